@@ -1,0 +1,1743 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using AppKit;
+using CoreFoundation;
+using CoreGraphics;
+using Foundation;
+using ObjCRuntime;
+using PdfKit;
+using SkiaSharp;
+using SkiaSharp.Views.Mac;
+
+namespace Ixlerio._xxx_____x___xxxxxxx____
+{
+    public class ___x__x_x_x_xx___xx____x : NSView, Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView, INSTextInputClient
+    {
+        private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = 
+            WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.
+                __x___x__x_x__xx_x__x__(
+                    Decode("", 
+                        "\u001DrdgóH\u0017xÇ"));
+
+        private Ixlerio._x_xx___x_xxx_x_x___xxx_._____x_xx___x_____xx _clipboard;
+        
+        public Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioOrganizer _xxxx_xx____x__x_x_xx_x { get; private set; }
+
+        private _x__x_x_xx_xxxx___xx__xx _spellChecker;
+        private readonly int _poolSize = 20;
+        private static List<IMacIxlerioCanvasView> _canvasPool = new List<IMacIxlerioCanvasView>();
+        private static object _poolLock = new object();
+        private List<IMacIxlerioCanvasView> _activeCanvases = new List<IMacIxlerioCanvasView>();
+        private readonly int _instanceId;
+        private readonly nint _notFound = unchecked((nint)9223372036854775807L);
+        private static int _instanceCount;
+        private static string[] _dragTypes;
+        private static string _lastDroppedText;
+        private static DateTime _lastDropTime;
+        private NSObject _boundsObserver;
+        private NSObject _frameObserver;
+        private static ___x__x_x_x_xx___xx____x _focusedView;
+        private NSWindow _observedWindow;
+        private bool _hasFocus;
+        private bool _isWindowKey;
+        private SKRect _visibleRect;
+
+        public ___x__x_x_x_xx___xx____x(____x_xxx_x_xxx_xxxx_x_x organizerKind, CGRect frame) : base(frame)
+        {
+            _clipboard = new Ixlerio._x_xx___x_xxx_x_x___xxx_._____x_xx___x_____xx((Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView)this);
+            _instanceId = _instanceCount++;
+            switch (organizerKind)
+            {
+                case ____x_xxx_x_xxx_xxxx_x_x._xxxx_xx____x__x_x_xx_x___xxx___x_x_xxxx___xxx_:
+                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_.__xxxx_x____xxx____x__((Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView)this);
+                    break;
+                case ____x_xxx_x_xxx_xxxx_x_x.__x_x__xx_x_x____xxx___xxx__:
+                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_.______xx_x__x_xx__x___xx((Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView)this);
+                    break;
+                case ____x_xxx_x_xxx_xxxx_x_x._xx_x___xxx__xxx_x_xx_x_xx____xx:
+                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_.__x_xx_x_x_x_x_x_xxx__((Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView)this);
+                    break;
+                case ____x_xxx_x_xxx_xxxx_x_x._xxx__xx_x_x__xx__xxx__xx_x__x:
+                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_.____x___xxx___x__x_xx_((Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView)this);
+                    break;
+                case ____x_xxx_x_xxx_xxxx_x_x.__x_xxx_x_xxx___x_x___xx:
+                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_._x_x_x_xx__x__xx____x__x((Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView)this);
+                    break;
+            }
+
+            RegisterForDraggedTypes(_dragTypes);
+            FillPool();
+        }
+
+        static ___x__x_x_x_xx___xx____x()
+        {
+            _dragTypes = new[]
+            {
+                (string) NSPasteboard.NSPasteboardTypeFileUrl,
+                (string) NSPasteboard.NSPasteboardTypeString,
+                (string) NSPasteboard.NSPasteboardTypePNG,
+                (string) NSPasteboard.NSPasteboardTypeTIFF,
+                _xx__x__xxxx___x_xxxx__x._x_x__xx__xx__x__x_
+            };
+
+            WelreLio._x___x__xxx_x_x_x____x_x._x__x___xx______x__x_x__.FallbackImageLoader = stream =>
+            {
+                stream.Seek(0, SeekOrigin.Begin);
+                return NSImage.FromStream(stream).ToSKBitmap();
+            };
+        }
+
+        private void FillPool()
+        {
+            lock (_poolLock)
+            {
+                while (_canvasPool.Count < _poolSize)
+                {
+                    _canvasPool.Add(CreateCanvasView());
+                }
+            }
+
+        }
+
+        private IMacIxlerioCanvasView CreateCanvasView()
+        {
+            if (_______xxxxx__x_xx_xxx_x._xxxx____xxxxx_xx_x_xxx)
+            {
+                return new _xx___xxxxx__x__xx__xxx_(new CGRect(0f, 0f, 100f, 100f), this);
+            }
+            else
+            {
+                return new __x_____x_xx__x____x_xxx(new CGRect(0f, 0f, 100f, 100f), this);
+            }
+        }
+
+        private void ReturnToPool(IMacIxlerioCanvasView canvasView)
+        {
+            lock (_poolLock)
+            {
+                _activeCanvases.Remove(canvasView);
+                _canvasPool.Add(canvasView);
+            }
+        }
+
+        private void ReleaseCanvases()
+        {
+            lock (_poolLock)
+            {
+                while (_activeCanvases.Count > 0)
+                {
+                    var canvasView = _activeCanvases[0];
+                    _x___xxxxxxx_xx__x__xx(() =>
+                    {
+                        canvasView.RemoveFromSuperview();
+                    });
+                    _activeCanvases.Remove(canvasView);
+                    _canvasPool.Add(canvasView);
+                }
+            }
+        }
+
+        private IMacIxlerioCanvasView RentCanvasView(Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioSheet sheet)
+        {
+            lock (_poolLock)
+            {
+                IMacIxlerioCanvasView canvasView;
+                if (_canvasPool.Count == 0)
+                {
+                    canvasView = CreateCanvasView();
+                }
+                else
+                {
+                    canvasView = _canvasPool[0];
+                    _canvasPool.Remove(canvasView);
+                }
+                _activeCanvases.Add(canvasView);
+                canvasView._____x_x__x_xxxxx_xx_(this);
+                canvasView._x_xxx___xx_xxxxxxxx_xx_ = sheet;
+                return canvasView;
+            }
+        }
+
+        public float ___x__x__xxxxxx_x____x__ { get; set; }
+
+        public override NSDragOperation DraggingEntered(INSDraggingInfo draggingInfo)
+        {
+            _x_x___xxxx_xxx___xx___x = true;
+            return EvaluateDrag(draggingInfo);
+        }
+
+        public override void DraggingEnded(INSDraggingInfo draggingInfo)
+        {
+            _x_x___xxxx_xxx___xx___x = false;
+        }
+
+        public override void MagnifyWithEvent(NSEvent theEvent)
+        {
+            base.MagnifyWithEvent(theEvent);
+            var magnification = (float)theEvent.Magnification;
+            var zoom = 1 + magnification;
+
+            ____xxx__xx_xx_xxx_xxxxx?.Invoke(this,
+                new Ixlerio._x_xx___x_xxx_x_x___xxx_._x_xxxx_x_x_xxx__xxx_xx(zoom));
+        }
+
+        private static string Decode(string value, string key)
+        {
+            var seed = (char)(key[0] + key[1] + key[2] +
+                                 key[3]);
+            var chars = value.ToCharArray();
+            for (var i = 0; i < chars.Length; i++)
+            {
+                chars[i] = (char) (chars[i] ^ ((seed + i * 7) % 255));
+            }
+
+            return new string(chars);
+        }
+
+        private NSDragOperation GetDropOperation(INSDraggingInfo draggingInfo)
+        {
+            NSDragOperation sourceMask = draggingInfo.DraggingSourceOperationMask;
+            if (draggingInfo.DraggingPasteboard.Types.Any(
+                    type => _dragTypes.Contains(type)) &&
+                ((long)sourceMask & (long)NSDragOperation.Copy) != 0)
+            {
+                return NSDragOperation.Copy;
+            }
+            return NSDragOperation.None;
+        }
+
+        public override NSDragOperation DraggingUpdated(INSDraggingInfo draggingInfo)
+        {
+            return EvaluateDrag(draggingInfo);
+        }
+
+        public override void DraggingExited(INSDraggingInfo draggingInfo)
+        {
+            _xxxx_xx____x__x_x_xx_x._xxxx____x___xxxx_x_x_();
+        }
+
+        private NSDragOperation EvaluateDrag(INSDraggingInfo draggingInfo)
+        {
+            var location = draggingInfo.DraggingLocation;
+            location = ConvertPointFromView(location, null);
+
+            __xx__xxx_xx__xxxx_xx_x_ dropEffect = default;
+            if (_xxxx_xx____x__x_x_xx_x._xxx__x_x__xx__x__x____ != null &&
+                _xxxx_xx____x__x_x_xx_x._xxx__x_x__xx__x__x____(draggingInfo,
+                    _xxxx_xx____x__x_x_xx_x._xxxx_____xx__x_____x_(
+                        new SKPoint((float) location.X, (float) location.Y), true), (float) location.X, (float) location.Y,
+                    ref dropEffect))
+            {
+                switch (dropEffect)
+                {
+                    case __xx__xxx_xx__xxxx_xx_x_.__xx__x_____x_xxx_x___xx:
+                        return NSDragOperation.Copy;
+                    case __xx__xxx_xx__xxxx_xx_x_.______x___xxx______xxxxx:
+                        return NSDragOperation.Move;
+                    case __xx__xxx_xx__xxxx_xx_x_.__x___xxxxx____x___x____:
+                        return NSDragOperation.Link;
+                    case __xx__xxx_xx__xxxx_xx_x_.__x_xxxx_xxx_x_xxxx_xx_x:
+                    default:
+                        return NSDragOperation.None;
+                }
+            }
+
+            _xxxx_xx____x__x_x_xx_x.___x_xxx_xxxx__x_x____x_((float)location.X, (float)location.Y);
+
+            return GetDropOperation(draggingInfo);
+        }
+
+        public override bool PerformDragOperation(INSDraggingInfo draggingInfo)
+        {
+            if (_xxxx_xx____x__x_x_xx_x.__xxxxxxxx_x_x___x_x__xx != null &&
+                _xxxx_xx____x__x_x_xx_x.__xxxxxxxx_x_x___x_x__xx(draggingInfo))
+            {
+                return true;
+            }
+
+            if (_xxxx_xx____x__x_x_xx_x.__x_____x_x_xx__x__xxx_())
+            {
+                return true;
+            }
+
+            var pasteboard = draggingInfo.DraggingPasteboard;
+
+            _lastDropTime = DateTime.UtcNow;
+
+            if (_xx__x__xxxx___x_xxxx__x.____x__xx__x_x___x__xxx(pasteboard,
+                    _xxxx_xx____x__x_x_xx_x.__xxxxx_xxx__xxxxxx))
+            {
+                var files = _xx__x__xxxx___x_xxxx__x._xxx___xxx_x_xx_x___xxx(out var isUrl, pasteboard,
+                    _xxxx_xx____x__x_x_xx_x.__xxxxx_xxx__xxxxxx);
+                foreach (var file in files)
+                {
+                    _xxxx_xx____x__x_x_xx_x._x____x___x_xxx_x_x___(file, false);
+                    if (files.Length > 1)
+                    {
+                        _xxxx_xx____x__x_x_xx_x._x____x___x_xxx_x_x___(
+                            Decode(
+                            "(", 
+                            "öI1°*æK1u\u001Eñ"), false);
+                    }
+                }
+
+                return true;
+            }
+
+            if (_xx__x__xxxx___x_xxxx__x.______x___xx__x_x__xx_x_(pasteboard) &&
+                _xxxx_xx____x__x_x_xx_x.____xx__x_xx_x_x___xx_)
+            {
+                var image = _xx__x__xxxx___x_xxxx__x.______xx_x___xx_xx_xx_xx(pasteboard);
+                _xxxx_xx____x__x_x_xx_x._x____x___x_xxx_x_x___(image);
+                return true;
+            }
+
+            if (_xx__x__xxxx___x_xxxx__x._xx__x_x_x_xxx_xx_x_x_x_(pasteboard))
+            {
+                var text = _xx__x__xxxx___x_xxxx__x._xxxxxxx__x_x__x_xx_(pasteboard);
+
+                if (!string.IsNullOrEmpty(text))
+                {
+                    _xxxx_xx____x__x_x_xx_x._x____x___x_xxx_x_x___(text, false);
+                    _lastDroppedText = text;
+                }
+
+                return true;
+            }
+
+            return false;
+        }
+
+        public bool __x_x__xx_x__xx__(object draggingInfo)
+        {
+            return _xx__x__xxxx___x_xxxx__x.______x___xx__x_x__xx_x_(((INSDraggingInfo)draggingInfo).DraggingPasteboard);
+        }
+
+        public SKBitmap ____x_xx_xx_xxxx___xxxx(object draggingInfo)
+        {
+            var pasteboard = ((INSDraggingInfo)draggingInfo).DraggingPasteboard;
+            if (_xx__x__xxxx___x_xxxx__x.______x___xx__x_x__xx_x_(pasteboard))
+            {
+                return _xx__x__xxxx___x_xxxx__x.______xx_x___xx_xx_xx_xx(pasteboard);
+            }
+
+            return null;
+        }
+
+        public bool ___xx_xxx_xx_x_x______x_(object draggingInfo)
+        {
+            return _xx__x__xxxx___x_xxxx__x.____x__xx__x_x___x__xxx(
+                ((INSDraggingInfo) draggingInfo).DraggingPasteboard,
+                _xxxx_xx____x__x_x_xx_x.__xxxxx_xxx__xxxxxx);
+        }
+
+        public string[] __xx___xxxxx_x____x__xx_(object draggingInfo, out bool isUrl)
+        {
+            isUrl = false;
+
+            var pasteboard = ((INSDraggingInfo) draggingInfo).DraggingPasteboard;
+            if (_xx__x__xxxx___x_xxxx__x.____x__xx__x_x___x__xxx(
+                    pasteboard,
+                    _xxxx_xx____x__x_x_xx_x.__xxxxx_xxx__xxxxxx))
+            {
+                return _xx__x__xxxx___x_xxxx__x._xxx___xxx_x_xx_x___xxx(out isUrl, pasteboard,
+                    _xxxx_xx____x__x_x_xx_x.__xxxxx_xxx__xxxxxx);
+            }
+
+            return null;
+        }
+
+        public bool _x_____x_x___x___x_x_x_x(object draggingInfo)
+        {
+            return _xx__x__xxxx___x_xxxx__x._xx__x_x_x_xxx_xx_x_x_x_(((INSDraggingInfo)draggingInfo).DraggingPasteboard);
+        }
+
+        public string _xxx_______xxxx___x_x__(object draggingInfo)
+        {
+            var pasteboard = ((INSDraggingInfo)draggingInfo).DraggingPasteboard;
+            if (_xx__x__xxxx___x_xxxx__x._xx__x_x_x_xxx_xx_x_x_x_(pasteboard))
+            {
+                return _xx__x__xxxx___x_xxxx__x._xxxxxxx__x_x__x_xx_(pasteboard);
+            }
+
+            return null;
+        }
+
+        public void _____x_x__xx_xxx_x__xx()
+        {
+            if (_boundsObserver != null)
+            {
+                NSNotificationCenter.DefaultCenter.RemoveObserver(_boundsObserver);
+            }
+            if (_frameObserver != null)
+            {
+                NSNotificationCenter.DefaultCenter.RemoveObserver(_frameObserver);
+            }
+
+            ReleaseCanvases();
+
+            _x_x____xxxx_xx_xx__x = null;
+            ___xxxx_x_xxx__xxxx__x__ = null;
+            _____x_x__xx_x__xxx____x = null;
+            ___xx_x_x__xxxx__xxx_x = null;
+            _x___x____x_xxx__ = null;
+        }
+
+        private NSScrollView ParentScrollView
+        {
+            get
+            {
+                if (Superview != null)
+                {
+                    return Superview.Superview as NSScrollView;
+                }
+
+                return null;
+            }
+        }
+
+        public void __x__x_x__xx_____xxxxx_x()
+        {
+            _______xxxxx__x_xx_xxx_x.___xx__xx_xx_xx_x__x_xx_ = false;
+
+            if (ParentScrollView != null)
+            {
+                ParentScrollView.ContentView.PostsBoundsChangedNotifications = true;
+                ParentScrollView.ContentView.PostsFrameChangedNotifications = true;
+                _boundsObserver =
+                    NSNotificationCenter.DefaultCenter.AddObserver(BoundsChangedNotification,
+                        ____xxxxx_x___x___x_x_x_, ParentScrollView.ContentView);
+                _frameObserver =
+                    NSNotificationCenter.DefaultCenter.AddObserver(FrameChangedNotification,
+                        ____xxxxx_x___x___x_x_x_, ParentScrollView.ContentView);
+            }
+            __xx_xxx_xx__xxx__x__x_x();
+            _x____x____xx__x__xxxxx();
+            ___x_xxxx_xx___x__x___x_ = true;
+
+            _xxxx_xx____x__x_x_xx_x.____xxx__x_xx_____x___xx((int)Bounds.Width, (int)Bounds.Height);
+
+            if (_x_x__xx_x_xx___x_xxx_x)
+            {
+                ___xxxxxx_xx______x__xxx();
+            }
+        }
+
+        public float _x___xx_x__xxx_x__x____x => (float)base.Bounds.Height;
+
+        public bool ____x_x___xxx_xx___xx__x { get; private set; }
+
+        public override bool IsFlipped => true;
+
+        public Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioCanvasView _x_x_____x_x_xx_____x___(
+            Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioSheet sheet)
+        {
+            var canvasView = RentCanvasView(sheet);
+            AddSubview((NSView)canvasView);
+            return canvasView;
+        }
+
+        public void _______xx_x___x_xx____xx(
+            Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioCanvasView canvasView, SKRect rect)
+        {
+            if (_xxxx_xx____x__x_x_xx_x._xx_x_xx_xx____xxxxxxxx_ != 1.0f)
+            {
+                rect.Bottom = rect.Bottom + 1.0f;
+            }
+
+            if (___x__x__xxxxxx_x____x__ > 0)
+            {
+                var innerBounds = _xx___xxx__x_x______x_x.GetSKRect(Bounds);
+                innerBounds.Inflate(-___x__x__xxxxxx_x____x__, -___x__x__xxxxxx_x____x__);
+                rect.Intersect(innerBounds);
+            }
+
+            if (canvasView.__x_xx_x_xxxxx_x____xx_ != rect)
+            {
+                var previousRect = canvasView._xx_x_x___xxxx_xxx___;
+                canvasView._xx_x_x___xxxx_xxx___ = rect;
+                foreach (var uncoveredRect in Ixlerio._x_xx___x_xxx_x_x___xxx_.______x_x____x_x_xx__xx.Subtract(previousRect, rect))
+                {
+                    SetNeedsDisplayInRect(_xx___xxx__x_x______x_x.GetCGRect(uncoveredRect));
+                }
+            }
+        }
+
+        public override void DrawRect(CGRect dirtyRect)
+        {
+            var context = NSGraphicsContext.CurrentContext.CGContext;
+
+            if (___x__x__xxxxxx_x____x__ > 0)
+            {
+                context.SetStrokeColor(_xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._x__xx_x_xxxx___xxx_xx_x.Red / 255f,
+                    _xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._x__xx_x_xxxx___xxx_xx_x.Green / 255f,
+                    _xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._x__xx_x_xxxx___xxx_xx_x.Blue / 255f,
+                    _xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._x__xx_x_xxxx___xxx_xx_x.Alpha / 255f);
+
+                var borderRect = Bounds;
+                borderRect.Inflate(-___x__x__xxxxxx_x____x__/2.0f, -___x__x__xxxxxx_x____x__/2.0f);
+                context.StrokeRectWithWidth(borderRect, ___x__x__xxxxxx_x____x__);
+            }
+
+            var highlightRects = _xxxx_xx____x__x_x_xx_x._xx_x____x___xx____xx__x();
+
+            var dirty = _xx___xxx__x_x______x_x.GetSKRect(dirtyRect);
+
+            context.SetFillColor(
+                _xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._xxxx___xxx___x_x__xxx_.Red / 255f,
+                _xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._xxxx___xxx___x_x__xxx_.Green / 255f,
+                _xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._xxxx___xxx___x_x__xxx_.Blue / 255f,
+                1);
+            foreach (var highlight in highlightRects)
+            {
+                highlight.Inflate(-Ixlerio._x_xx___x_xxx_x_x___xxx_._xxxx_xxx_x_xxxxxxx_x__._xx_xx_xx__x__x_xxx__,
+                    -Ixlerio._x_xx___x_xxx_x_x___xxx_._xxxx_xxx_x_xxxxxxx_x__._xx_xx_xx__x__x_xxx__);
+                var scaled = WelreLio._x___x__xxx_x_x_x____x_x._____x____xx__xx_x_x___.
+                    Scale(highlight, _xxxx_xx____x__x_x_xx_x._xx_x_xx_xx____xxxxxxxx_);
+                if (scaled.IntersectsWith(dirty))
+                {
+                    scaled.Intersect(dirty);
+                    context.FillRect(_xx___xxx__x_x______x_x.GetCGRect(scaled));
+                }
+            }
+        }
+
+        internal void _xx__x________x_____x_x(CGSize size)
+        {
+            _xxxx_xx____x__x_x_xx_x.__x__x__xx_x__x_xxxx___((int)size.Width, (int)size.Height);
+        }
+
+        public void _x_____x___xxx_xx____xxx(Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioCanvasView canvasView)
+        {
+            var macCanvasView = canvasView as IMacIxlerioCanvasView;
+
+            macCanvasView.RemoveFromSuperview();
+            ReturnToPool(macCanvasView);
+        }
+
+        public void _xx_xx__x_xxx___x_x_xxxx(__xx____xx__xx____x_x_x_ cursor)
+        {
+            switch (cursor)
+            {
+                case __xx____xx__xx____x_x_x_.Arrow:
+                    AppKit.NSCursor.ArrowCursor.Set();
+                    break;
+                case __xx____xx__xx____x_x_x_.IBeam:
+                    AppKit.NSCursor.IBeamCursor.Set();
+                    break;
+                case __xx____xx__xx____x_x_x_.Hand:
+                    AppKit.NSCursor.PointingHandCursor.Set();
+                    break;
+                default:
+                    break;
+            }       
+        }
+
+        public void _x____x_x_x__x_xxxxx__x_(__xx____xx__xx____x_x_x_ cursor)
+        {
+           
+        }
+
+        public override void UpdateTrackingAreas()
+        {
+            base.UpdateTrackingAreas();
+
+            var trackingAreas = TrackingAreas();
+            foreach (var area in trackingAreas) {
+                RemoveTrackingArea(area);
+            }
+
+            var trackingArea = new NSTrackingArea(
+                rect: Bounds,
+                options: NSTrackingAreaOptions.ActiveAlways |
+                         NSTrackingAreaOptions.MouseEnteredAndExited |
+                         NSTrackingAreaOptions.MouseMoved,
+                owner: this,
+                userInfo: null);
+
+            AddTrackingArea(trackingArea);
+        }
+
+        public override void MouseExited(NSEvent theEvent)
+        {
+            _xx_xx__x_xxx___x_x_xxxx(__xx____xx__xx____x_x_x_.Arrow);
+            _xxxx_xx____x__x_x_xx_x.__x_xxx__x_xx_x___x_xx();
+        }
+
+        public override void SetFrameSize(CGSize newSize)
+        {
+            if (newSize == Frame.Size)
+            {
+                return;
+            }
+
+            base.SetFrameSize(newSize);
+
+            _xxxx_xx____x__x_x_xx_x.____xxx__x_xx_____x___xx((int)newSize.Width, (int)newSize.Height);
+        }
+
+        public _x__x_x_xx_xxxx___xx__xx __xx_xxx_xx__x_x_xx_()
+        {
+            if (_spellChecker == null)
+            {
+                _spellChecker = new _xx___x___xxx__xx____x__();
+                _spellChecker.___x______xx_xxxxxx___x_(null, null, null, null);
+            }
+
+            return _spellChecker;
+        }
+
+        public void ___xxxxxx_xx______x__xxx()
+        {
+            if (Window != null)
+            {
+                if (_focusedView != null && _focusedView != this)
+                {
+                    _focusedView.ResignFirstResponder();
+                }
+
+                _focusedView = this;
+                Window.MakeFirstResponder(this);
+                _hasFocus = true;
+            }
+        }
+
+        public override void RightMouseDown(NSEvent theEvent)
+        {
+            if (_xxxx_xx____x__x_x_xx_x.__x_xx______xxxx_xxx_xxx)
+            {
+                return;
+            }
+
+            var location = theEvent.LocationInWindow;
+			location = ConvertPointFromView(location, null);
+
+            GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
+            
+            _xxxx_xx____x__x_x_xx_x.____xx__x__x_x___x_xx__x((float)location.X, (float)location.Y, (int)theEvent.ClickCount, 1, shift, control,
+                alt, command, false, new SKPoint((float)location.X, (float)location.Y), out _);
+        }
+
+        public bool __xx_x___xxx_xxx__xx__ => true;
+
+        public override void MouseDown(NSEvent theEvent)
+        {
+            if (_xxxx_xx____x__x_x_xx_x.__x_xx______xxxx_xxx_xxx)
+            {
+                return;
+            }
+
+            ____x_x___xxx_xx___xx__x = true;
+
+            ___xxxxxx_xx______x__xxx();
+            
+            InputContext.HandleEvent(theEvent);
+
+            var location = theEvent.LocationInWindow;
+			location = ConvertPointFromView(location, null);
+
+            GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
+            
+            _xxxx_xx____x__x_x_xx_x.____xx__x__x_x___x_xx__x((float)location.X, (float)location.Y, (int)theEvent.ClickCount, control ? 1 : 0 ,
+                shift, control, alt, command, false, new SKPoint((float)location.X, (float)location.Y), out _);
+
+	        ___xxxx_x_xxx__xxxx__x__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_._x___x__x_xxxxxxx__xxxxx((float)location.X, (float)location.Y, control ? 1 : 0));
+        }
+
+        public override void MouseDragged(NSEvent theEvent)
+        {
+            InputContext.HandleEvent(theEvent);
+
+            __xx_xxx_xx__xxx__x__x_x();
+
+            var location = theEvent.LocationInWindow;
+			location = ConvertPointFromView(location, null);
+            GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
+            _xxxx_xx____x__x_x_xx_x._x__xxxxx_x_xxxx_x_xx_x_((float)location.X, (float)location.Y, shift, control, alt, command, false);
+
+	        _x___x____x_xxx__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_._x___x__x_xxxxxxx__xxxxx((float)location.X, (float)location.Y, 0));
+        }
+
+        public override void MouseMoved(NSEvent theEvent)
+        {
+            WelreLio._x_x_x_xx____xx__x_xx___._xxxx__xx_xxxxxxx_x__xx.__x____x__x__x__xx__xx();
+
+            InputContext.HandleEvent(theEvent);
+
+            __xx_xxx_xx__xxx__x__x_x();
+
+            var location = theEvent.LocationInWindow;
+			location = ConvertPointFromView(location, null);
+            GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
+            _xxxx_xx____x__x_x_xx_x._x__xxxxx_x_xxxx_x_xx_x_((float)location.X, (float)location.Y, shift, control, alt, command, false);
+
+	        _x___x____x_xxx__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_._x___x__x_xxxxxxx__xxxxx((float) location.X, (float) location.Y, -1));
+        }
+
+        public override void MouseUp(NSEvent theEvent)
+        {
+            ____x_x___xxx_xx___xx__x = false;
+
+            InputContext.HandleEvent(theEvent);
+            var location = theEvent.LocationInWindow;
+			location = ConvertPointFromView(location, null);
+            _xxxx_xx____x__x_x_xx_x.__xxxxx__x_x_xxxx____x_((float)location.X, (float)location.Y);
+
+            _xx____xxxxx_xx__xx__x_x?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_._x___x__x_xxxxxxx__xxxxx((float)location.X, (float)location.Y, 0));
+        }
+
+        public override void FlagsChanged(NSEvent theEvent)
+        {
+            var location = theEvent.LocationInWindow;
+			location = ConvertPointFromView(location, null);
+            GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
+            _xxxx_xx____x__x_x_xx_x._x__xxxxx_x_xxxx_x_xx_x_((float)location.X, (float)location.Y, shift, control, alt, command, false);
+
+	        ____xxxx___xx__xxxxx__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.___xxxx____x_xx_x_x___(shift, control, alt, command));
+        }
+
+        private void GetModifiers(NSEvent theEvent, out bool shift, out bool control, out bool alt, out bool command)
+        {
+			shift = (theEvent.ModifierFlags & NSEventModifierMask.ShiftKeyMask) != 0;
+			control = (theEvent.ModifierFlags & NSEventModifierMask.ControlKeyMask) != 0;
+			alt = (theEvent.ModifierFlags & NSEventModifierMask.AlternateKeyMask) != 0;
+			command = (theEvent.ModifierFlags & NSEventModifierMask.CommandKeyMask) != 0;
+        }
+
+        public override void KeyDown(NSEvent theEvent)
+        {
+            if (_xxxx_xx____x__x_x_xx_x.__x_xx______xxxx_xxx_xxx && theEvent.KeyCode != 53)
+            {
+                return;
+            }
+
+            if (_xxxx_xx____x__x_x_xx_x._____x_xxx___xx_x_xxx_)
+            {
+                _x_xxxxx__x_xx__xx___xx_?.Invoke(this, EventArgs.Empty);
+                return;
+            }
+
+            if (_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._xx_x___x_______xx___x_x)
+            {
+                InputContext.HandleEvent(theEvent);
+                return;
+            }
+
+            var keyArgs = new Ixlerio._x_xx___x_xxx_x_x___xxx_._xxxx________xxx__xx__xx(theEvent);
+            _____x_x__xx_x__xxx____x?.Invoke(this, keyArgs);
+            if (keyArgs.__x______xx__xx_xxxx_)
+            {
+                return;
+            }
+
+            GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
+            _x_xx____xxxxx___x___ navigation = GetNavigation(theEvent);
+            if (navigation != _x_xx____xxxxx___x___.None)
+            {
+                _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(navigation, shift, true);
+                return;
+            }
+
+            if (_xxxx_xx____x__x_x_xx_x._xxxxxxx____xx_x_x__x(theEvent.Characters))
+            {
+                return;
+            }
+
+            var paragraphIndex = _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x;
+            if (_xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x_x_x__xx_____xx__xx_xx(paragraphIndex) &&
+                _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._xxx_xx_x_xx_x_xx____x_x(paragraphIndex) == Ixlerio.___xxx________xx_xxx___._xxx_xx__x_x_xx__x_._xx_x__x__x_x___xx_x_xx &&
+                theEvent.KeyCode != 36)
+            {
+                return;
+            }
+
+            switch ((_x_xx____xxxxx_____xxx_x)theEvent.KeyCode)
+            {
+                case _x_xx____xxxxx_____xxx_x._x___x_x__x_x_xx_xxx___:
+                    _xxxx_xx____x__x_x_xx_x.__x___xxx_______x_x__x(-1.0f);
+                    break;
+                case _x_xx____xxxxx_____xxx_x.__x_x_x______x_x____x_:
+                    _xxxx_xx____x__x_x_xx_x.__x___xxx_______x_x__x(1.0f);
+                    break;
+                case _x_xx____xxxxx_____xxx_x.__xxx___xx_x__xxx_xxx:
+                    _xxxx_xx____x__x_x_xx_x.__x___xxx__xxx_x___xx__x(true, (alt | command), false);
+                    break;
+                case _x_xx____xxxxx_____xxx_x._x___xx_x_____x___x___x:
+                    _xxxx_xx____x__x_x_xx_x.__x___xxx__xxx_x___xx__x(false, (alt | command), false);
+                    break;
+                case _x_xx____xxxxx_____xxx_x.__x_xx___x____x__x_x_xxx:
+                {
+                    if (_xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__x___xx______x_x_xx_xx)
+                    {
+                        if (!shift)
+                        {
+                            Window.SelectNextKeyView(this);
+                        }
+                        else
+                        {
+                            Window.SelectPreviousKeyView(this);
+                        }
+                    }
+                    else
+                    {
+                        _xxxx_xx____x__x_x_xx_x.___x__xxx_x_x___x_xxx__x(shift);
+                    }
+                    break;
+                }
+                case _x_xx____xxxxx_____xxx_x.________xxx_xxxxx___xx_x:
+                {
+                    if (!_xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__x___xx______x_x_xx_xx)
+                    {
+                        if (_xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x__xxxxxx___x____x_x_x)
+                        {
+                            if (shift)
+                            {
+                                _xxxx_xx____x__x_x_xx_x.___x_xx_xxx___xx_xx____x(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.__xx_____x_x___xx_x___x, out _, false);
+                            }
+                            else if (_xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.____x__xx_xx_x_x_x__x__(_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____, _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._x____xxxxxx_xxxx___x_xx))
+                            {
+                                _xxxx_xx____x__x_x_xx_x.___x_xx_xxx___xx_xx____x(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.___x__xx________x__xx_, out _, false);
+                            }
+                            else if (_xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.___x___xxx__________xxx_(_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____, _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._x____xxxxxx_xxxx___x_xx, out _))
+                            {
+                                _xxxx_xx____x__x_x_xx_x.___x_xx_xxx___xx_xx____x(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.__x__x_x_x_______xx__, out _, false);
+                            }
+                            else if (_xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.____xx_xxx_xxx_x_x_x___(_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_, out var link))
+                            {
+                                _x_x___xx__________xxxxx(link, -1.0f, -1.0f, _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.___xxxx__x__x__x__xx_xx, false);
+                            }
+                            else
+                            {
+                                _xxxx_xx____x__x_x_xx_x.___x_xx_xxx___xx_xx____x(theEvent.Characters, out _, false);
+                            }
+                        }
+                        else
+                        {
+                            _xxxx_xx____x__x_x_xx_x.___x_xx_xxx___xx_xx____x(theEvent.Characters, out _, false);
+                        }
+                    }
+                }
+ 
+                        break;
+                case _x_xx____xxxxx_____xxx_x._xxxxxxxx__xxxxx____xxx:
+                    _xxxx_xx____x__x_x_xx_x._xxxx____x___xxxx_x_x_();
+                    break;
+                default:
+                    InputContext.HandleEvent(theEvent);
+                    break;
+            }
+
+        }
+
+        public void _____x_xx__xxx_x__x__xx_(bool asPlainText, bool fromMenu)
+        {
+            if (_xxxx_xx____x__x_x_xx_x.__x_xx______xxxx_xxx_xxx)
+            {
+                return;
+            }
+            _clipboard.___xx_x_x_xxx___xxx__(asPlainText, fromMenu);
+        }
+
+        public bool __x_xxxx_x_x__x__x__x_x_()
+        {
+            if (_xxxx_xx____x__x_x_xx_x.__x_xx______xxxx_xxx_xxx)
+            {
+                return false;
+            }
+            return _clipboard._xx___x_x__xx_xx_x___x_x();
+        }
+
+        public bool _x__x_x___x__x_xxx__xxx(__x____x_x_x_xxx___x___x copyMode = __x____x_x_x_xxx___x___x._xx___xx_x__xxx__xxx_x)
+        {
+            return _clipboard.__xxxx_x________x_x____(copyMode);
+        }
+
+        [Action("copy:")]
+        public void __x_x_xxxxx_xx_xxx__x__x(IntPtr sender)
+        {
+            _x__x_x___x__x_xxx__xxx(__x____x_x_x_xxx___x___x._xx___xx_x__xxx__xxx_x);
+        }
+
+        [Action("cut:")]
+        public void _x_xxxx___xxx____x__xx_(IntPtr sender)
+        {
+            __x_xxxx_x_x__x__x__x_x_();
+        }
+
+        [Action("paste:")]
+        public void __x_x__xx___x_xx_xx_x__x(IntPtr sender)
+        {
+            _____x_xx__xxx_x__x__xx_(false, true);
+        }
+
+        [Action("selectAll:")]
+        public void __xxxxx_x_xxx_xxx___x(IntPtr sender)
+        {
+            _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.DocumentStart, false, false);
+            _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.DocumentEnd, true, false);
+        }
+
+        [Action("undo:")]
+        public void _x_xx___x_______x_______(IntPtr sender)
+        {
+            _xxxx_xx____x__x_x_xx_x._x__xxxx___xxxx_xxx____x();
+        }
+
+        [Action("redo:")]
+        public void ______x____x___xx_x___(IntPtr sender)
+        {
+            _xxxx_xx____x__x_x_xx_x.__x_xx__xx__xxxxxxx_xxx_();
+        }
+
+        private _x_xx____xxxxx___x___ GetNavigation(NSEvent keyEvent)
+        {
+            GetModifiers(keyEvent, out var shift, out var control, out var alt,
+                out var command);
+            switch ((_x_xx____xxxxx_____xxx_x)keyEvent.KeyCode)
+            {
+                case _x_xx____xxxxx_____xxx_x.__x_xx_xxx__xxxxx____x__:
+                    return command
+                        ? _x_xx____xxxxx___x___.LineStart
+                        : (alt
+                            ? _x_xx____xxxxx___x___.WordLeft
+                            : _x_xx____xxxxx___x___.Left);
+                case _x_xx____xxxxx_____xxx_x._xxxx__x_xx___xx___:
+                    return command
+                        ? _x_xx____xxxxx___x___.LineEnd
+                        : (alt
+                            ? _x_xx____xxxxx___x___.WordRight
+                            : _x_xx____xxxxx___x___.Right);
+                case _x_xx____xxxxx_____xxx_x.__x____xxx___xx____:
+                    return command
+                        ? _x_xx____xxxxx___x___.DocumentEnd
+                        : (alt
+                            ? _x_xx____xxxxx___x___.ParagraphEnd
+                            : _x_xx____xxxxx___x___.Down);
+                case _x_xx____xxxxx_____xxx_x._xx__xxx__x____xxxxx__x:
+                    return command
+                        ? _x_xx____xxxxx___x___.DocumentStart
+                        : (alt
+                            ? _x_xx____xxxxx___x___.ParagraphStart
+                            : _x_xx____xxxxx___x___.Up);
+                case _x_xx____xxxxx_____xxx_x._xxx_xx_xx_x__xx_x____x_:
+                    return _x_xx____xxxxx___x___.LineStart;
+                case _x_xx____xxxxx_____xxx_x._x_________xxxx_x__x_:
+                    return _x_xx____xxxxx___x___.LineEnd;
+                case _x_xx____xxxxx_____xxx_x._x___x_x__x_x_xx_xxx___:
+                {
+                    if (shift | alt)
+                    {
+                        return _x_xx____xxxxx___x___.PageUp;
+                    }
+                    break;
+                }
+                case _x_xx____xxxxx_____xxx_x.__x_x_x______x_x____x_:
+                {
+                    if (shift | alt)
+                    {
+                        return _x_xx____xxxxx___x___.PageDown;
+                    }
+                    break;
+                }
+                default:
+                    break;
+            }
+
+            return _x_xx____xxxxx___x___.None;
+        }
+
+        public override bool AcceptsFirstResponder()
+        {
+            return true;
+        }
+
+        private void UpdateFocusState()
+        {
+            _xxxx_xx____x__x_x_xx_x._x__xxxx_x_xxx_x__x_x_ = _hasFocus && _isWindowKey;
+        }
+
+        private void OnWindowDidBecomeKey(object sender, EventArgs e)
+        {
+            _isWindowKey = true;
+            UpdateFocusState();
+        }
+
+        private void OnWindowDidResignKey(object sender, EventArgs e)
+        {
+            _isWindowKey = false;
+            UpdateFocusState();
+        }
+
+        public override bool BecomeFirstResponder()
+        {
+            if (Window != null && _observedWindow != Window)
+            {
+                try
+                {
+                    if (_observedWindow != null)
+                    {
+                        _observedWindow.DidBecomeKey -= OnWindowDidBecomeKey;
+                        _observedWindow.DidResignKey -= OnWindowDidResignKey;
+                    }
+
+                    _observedWindow = Window;
+                    _observedWindow.DidBecomeKey += OnWindowDidBecomeKey;
+                    _observedWindow.DidResignKey += OnWindowDidResignKey;
+                }
+                catch (Exception ex)
+                {
+                    Log.__xx_xxx_x_xxxxx__xxxx(
+                        Decode(
+                            "~+>>=@\t\u0001\u0001\\âîõ¸úÐÈÚÏâ¥¹¤ª\u0080\u0082\u0096\u0088q)vxl\u0005hZ^\u0003-,90\u0001D \u001Cóîéû×ÆÓ\u009F\u0098ú¾®±«\u0096\u0080\u009F\u0099Ä&",
+                            "")
+                        + ex);
+                }
+            }
+
+            _hasFocus = true;
+            if (Window != null && Window.IsKeyWindow != _isWindowKey)
+            {
+                if (!_isWindowKey)
+                {
+                    OnWindowDidBecomeKey(null, null);
+                }
+                else
+                {
+                    OnWindowDidResignKey(null, null);
+                }
+            }
+
+            UpdateFocusState();
+            return true;
+        }
+
+        public override bool ResignFirstResponder()
+        {
+            _hasFocus = false;
+            UpdateFocusState();
+            return true;
+        }
+
+        public bool __xx_xx____xxx__xxxx => _hasFocus;
+
+        public bool __x_x_x_xxx__x_xxx____x => _isWindowKey && _hasFocus;
+
+        public float ___xxx_xxxxxxx__x___x__
+        {
+            get
+            {
+                if (ParentScrollView == null)
+                {
+                    return 0f;
+                }
+
+                return (float)ParentScrollView.ContentView.Bounds.Y;
+            }
+        }
+
+        public void ____xxxxx_x___x___x_x_x_(Foundation.NSNotification notification)
+        {
+            __xx_xxx_xx__xxx__x__x_x();
+
+            var mouseLocation = Window == null ? new CGPoint(0f, 0f) : Window.MouseLocationOutsideOfEventStream;
+            mouseLocation = ConvertPointFromView(mouseLocation, null);
+
+            _xxxx_xx____x__x_x_xx_x._xxxxxxx_xx_xxx__x_xx_x_((float)mouseLocation.X, (float)mouseLocation.Y);
+        }
+
+        public void __xx__x__x_xx_xx_____xx_(SKRect rect)
+        {
+            BeginInvokeOnMainThread(() =>
+            {
+                try
+                {
+                    rect = WelreLio._x___x__xxx_x_x_x____x_x._____x____xx__xx_x_x___.Scale(rect, _xxxx_xx____x__x_x_xx_x._xx_x_xx_xx____xxxxxxxx_);
+                    if (rect.Width > 0 && rect.Height > 0)
+                    {
+                        ScrollRectToVisible(_xx___xxx__x_x______x_x.GetCGRect(rect));
+                        _visibleRect = rect;
+                    }
+                    else
+                    {
+                        Log._xxxx_xx_x_x__x_x(Decode("", "$Ñ®ù\u0006ÚTG") + rect);
+                    }
+                }
+                catch (Exception)
+                {
+                    Log._xxxx_xx_x_x__x_x(
+                        Decode(
+                            "DsuM[YYYe)+9\u0004\u0018\u001B\u001F\u0012ê«û÷\u0080ìËÏÝ\u0094¸°¨¯\u0083\u009F¢\u0092f}?]qUXF^\u0014 #><\t\t]ZÓíìâ§\u0084",
+                            "±Ãm*`OhîÛ+Á")
+                        + rect);
+                }
+            });
+        }
+
+        public void __xx_xxx_xx__xxx__x__x_x()
+        {
+            var visibleRect = VisibleRect();
+            _visibleRect = _xx___xxx__x_x______x_x.GetSKRect(visibleRect);
+        }
+
+        public SKRect ___xxx_xx_x_x___xxx_x_x()
+        {
+            return _visibleRect;
+        }
+
+        public float __xxxx__xx_x___x__xx_x__
+        {
+            get
+            {
+                if (ParentScrollView != null)
+                {
+                    return (float)ParentScrollView.Bounds.Height;
+                }
+
+                return (float)base.Bounds.Height;
+            }
+        }
+
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.____xxx____x__x______> _x_x____xxxx_xx_xx__x;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_._x___x__x_xxxxxxx__xxxxx> ___xxxx_x_xxx__xxxx__x__;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_._x___x__x_xxxxxxx__xxxxx> _xx____xxxxx_xx__xx__x_x;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_._x_xxxx_x_x_xxx__xxx_xx> ____xxx__xx_xx_xxx_xxxxx;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.___xxxx____x_xx_x_x___> ____xxxx___xx__xxxxx__;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_._xxxx________xxx__xx__xx> _____x_x__xx_x__xxx____x;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.__xx_x___xx___xxxx_x_x__> ___xx_x_x__xxxx__xxx_x;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_._xxxxx_xx_xx__xx_x__xxxx> _x_x______x_x_xxxxx_xxx_;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_._x___x__x_xxxxxxx__xxxxx> _x___x____x_xxx__;
+        public event EventHandler _x_xxxxx__x_xx__xx___xx_;
+
+        public void _xxxxxx_xx___x_____xxx(float height)
+        {
+            BeginInvokeOnMainThread(() =>
+            {
+                SetFrameSize(new CGSize(Frame.Width, height));
+                __xx_xxx_xx__xxx__x__x_x();
+                _x_x____xxxx_xx_xx__x?.Invoke(this,
+                    new Ixlerio._x_xx___x_xxx_x_x___xxx_.____xxx____x__x______((float)Frame.Width, height));
+            });
+        }
+
+        [Export("firstRectForCharacterRange:actualRange:")]
+        public CGRect GetFirstRect(NSRange range, out NSRange actualRange)
+        {
+            var position = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__((long) range.Location);
+            var characterBounds = _xxxx_xx____x__x_x_xx_x._xx_xx____xxx_xx_xxx__x(position);
+            var screenRect = ConvertRectToView(_xx___xxx__x_x______x_x.GetCGRect(characterBounds), null);
+
+            screenRect = Window.ConvertRectToScreen(screenRect);
+
+            var index = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.____xxx__xx_x_x___xx____(position);
+
+            actualRange = new NSRange((nint)index, 1);
+
+            return screenRect;
+        }
+
+        [Export("attributedSubstringForProposedRange:actualRange:")]
+        public NSAttributedString GetAttributedSubstring(NSRange range, out NSRange actualRange)
+        {
+            var start = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__((long)range.Location);
+            var end = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__((long)(range.Location + range.Length));
+            var text = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.______x_x_xxx________(start, end, false);
+
+            var attributedText = new NSAttributedString(text);
+
+            var startIndex = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.____xxx__xx_x_x___xx____(start);
+            var endIndex = startIndex + _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.___x_xx____xxxx__x_x____(start, end);
+
+            actualRange = new NSRange((nint)startIndex, (nint)(endIndex - startIndex));
+
+            return attributedText;
+        }
+
+        [Export("doCommandBySelector:")]
+        void DoCommandBySelector(Selector selector)
+        {
+            switch (selector.Name)
+            {
+                case "moveToBeginningOfParagraph:":
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.LineStart, false, true);
+                    break;
+                case "moveToBeginningOfParagraphAndModifySelection:":
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.LineStart, true, true);
+                    break;
+                case "moveBackward:":
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.Left, false, true);
+                    break;
+                case "moveBackwardAndModifySelection:":
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.Left, true, true);
+                    break;
+                case "deleteForward:":
+                    _xxxx_xx____x__x_x_xx_x.__x___xxx__xxx_x___xx__x(false, false, false);
+                    break;
+                case "moveToEndOfParagraph:":
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.LineEnd, false, true);
+                    break;
+                case "moveToEndOfParagraphAndModifySelection:":
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.LineEnd, true, true);
+                    break;
+                case "moveForward:":
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.Right, false, true);
+                    break;
+                case "moveForwardAndModifySelection:":
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.Right, true, true);
+                    break;
+                case "deleteBackward:":
+                    _xxxx_xx____x__x_x_xx_x.__x___xxx__xxx_x___xx__x(true, false, false);
+                    break;
+                case "centerSelectionInVisibleArea:":
+                    _xxxx_xx____x__x_x_xx_x.__x__xxxxxxxxxxx_x__xx_x(___xxx_xx_x_x___xxx_x_x().Height);
+                    break;
+                case "moveDown:":
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.Down, false, true);
+                    break;
+                case "moveDownAndModifySelection:":
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.Down, true, true);
+                    break;
+                case "insertNewlineIgnoringFieldEditor:":
+                    _xxxx_xx____x__x_x_xx_x.___x_xx_xxx___xx_xx____x(Decode("F", ""), out _, false);
+                    break;
+                case "moveUp:":
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.Up, false, true);
+                    break;
+                case "moveUpAndModifySelection:":
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.Up, true, true);
+                    break;
+                case "transpose:":
+                    _xxxx_xx____x__x_x_xx_x._x_x___x___xxxxxxx();
+                    break;
+                case "cancelOperation:":
+                case "noop:":
+                    break;
+                default:
+                    Log._xxxx_xx_x_x__x_x(
+                        Decode(
+                                "@mH\\L^\u001D7?3-\u0005\n\u000B\u001B\u0008£îøü¿ÈÂÀ\u009Bª¨¾³²\u0080Ì\u0080\u009FnlscqW\u000C", 
+                                "ËØtù\u0015ö\u0015}Ñ6ô")
+                            + selector.Name);
+                    break;
+            }
+        }
+
+        [Export("insertText:replacementRange:")]
+        public void InsertText(NSObject insertString, NSRange replacementRange)
+        {
+            string text;
+            if (insertString is NSAttributedString attributedString)
+            {
+                text = attributedString.Value;
+            }
+            else if (insertString is NSString)
+            {
+                text = insertString.ToString();
+            }
+            else
+            {
+                throw new Exception(Decode("\u001F?='\u0016\u0008\u0017\u000Fçí°øüÏÉÐÎá¼¶¦¸Ä\u0082\u009CÙRm{[|V@W]\u0014\"6!", ""));
+            }
+
+            if (text == _lastDroppedText)
+            {
+                var elapsed = DateTime.UtcNow - _lastDropTime;
+                if (elapsed.TotalSeconds < 1d)
+                {
+                    return;
+                }
+            }
+
+            text = _xxxx_xx____x__x_x_xx_x.____x_xxxx_x__xxxxxx__x(text, out _);
+
+            if (replacementRange.Location == _notFound)
+            {
+                if (_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._xx_x___x_______xx___x_x)
+                {
+                    _xxxx_xx____x__x_x_xx_x.__xx_xx_xx__x_xxxxx_xxx(_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.__x__x___x_x_xx_x__xx_xx,
+                        _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._x___x_x_x_xx__________, false);
+                }
+
+                _xxxx_xx____x__x_x_xx_x.___x_xx_xxx___xx_xx____x(text, out _, false);
+                return;
+            }
+
+            var start = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__((long)replacementRange.Location);
+            var end = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x_x_xx_x_x__xxx___xxx__(start, (int)replacementRange.Length, true);
+            _xxxx_xx____x__x_x_xx_x._x_xxxxxxx_x__x_____x_(text, start, end, out _, false);
+        }
+
+        [WelreLio._x_x_x_xx____xx__x_xx___.UmbraPreserve]
+        public NSString[] ValidAttributesForMarkedText
+        {
+            [Export("validAttributesForMarkedText")]
+            get
+            {
+                return new NSString[0];
+            }
+        }
+
+        [Export("setMarkedText:selectedRange:replacementRange:")]
+        public void SetMarkedText(NSObject markedString, NSRange selectedRange, NSRange replacementRange)
+        {
+            string text;
+            if (markedString is NSAttributedString attributedString)
+            {
+                text = attributedString.Value;
+            }
+            else if (markedString is NSString)
+            {
+                text = markedString.ToString();
+            }
+            else
+            {
+                throw new Exception(Decode("\u001E<<\u0018\u0017\u000B\u0016\u0008æî±÷ýÌÈ×Ïâ½©§»Å\u0085\u009DÚQldZ\u007FWGV^\u0015-7\"", ""));
+            }
+
+            Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ start;
+            if (replacementRange.Location == _notFound)
+            {
+                start = _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._xx_x___x_______xx___x_x
+                    ? _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.__x__x___x_x_xx_x__xx_xx
+                    : _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____;
+                _xxxx_xx____x__x_x_xx_x.___x_xx_xxx___xx_xx____x(text, out _, false);
+            }
+            else
+            {
+                start = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__((long)replacementRange.Location);
+                var end = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x_x_xx_x_x__xxx___xxx__(start, (int)replacementRange.Length, true);
+                _xxxx_xx____x__x_x_xx_x._x_xxxxxxx_x__x_____x_(text, start, end, out _, false);
+            }
+
+            var selectionStart = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x_x_xx_x_x__xxx___xxx__(start, (int)selectedRange.Location, true);
+            var selectionEnd = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x_x_xx_x_x__xxx___xxx__(selectionStart, (int)selectedRange.Length, true);
+            _xxxx_xx____x__x_x_xx_x.__xx_xx_xx__x_xxxxx_xxx(selectionStart, selectionEnd, false);
+            _xxxx_xx____x__x_x_xx_x._x__xxx__x____x_xxxx__x_(start,
+                _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x_x_xx_x_x__xxx___xxx__(start, text.Length, true));
+        }
+
+        [Export("unmarkText")]
+        public void UnmarkText()
+        {
+            _xxxx_xx____x__x_x_xx_x.____x_xx_xx_x__xx_xx___x();
+        }
+
+        [WelreLio._x_x_x_xx____xx__x_xx___.UmbraPreserve]
+        public bool HasMarkedText
+        {
+            [Export("hasMarkedText")]
+            get
+            {
+                return _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._xx_x___x_______xx___x_x;
+            }
+        }
+
+        [WelreLio._x_x_x_xx____xx__x_xx___.UmbraPreserve]
+        public NSRange SelectedRange
+        {
+            [Export("selectedRange")]
+            get
+            {
+                var startIndex = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.____xxx__xx_x_x___xx____(_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____);
+                var endIndex = startIndex + _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.___x_xx____xxxx__x_x____(
+                    _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____,
+                    _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._x____xxxxxx_xxxx___x_xx);
+                return new NSRange((nint)startIndex, (nint)(endIndex - startIndex));
+            }
+        }
+
+        [WelreLio._x_x_x_xx____xx__x_xx___.UmbraPreserve]
+        public NSRange MarkedRange
+        {
+            [Export("markedRange")]
+            get
+            {
+                if (!_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._xx_x___x_______xx___x_x)
+                {
+                    return new NSRange(_notFound, 0);
+                }
+
+                var startIndex = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.____xxx__xx_x_x___xx____(_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____);
+                var endIndex = startIndex + _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.___x_xx____xxxx__x_x____(
+                    _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____,
+                    _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._x____xxxxxx_xxxx___x_xx);
+                return new NSRange((nint)startIndex, (nint)(endIndex - startIndex));
+            }
+        }
+
+        [Export("characterIndexForPoint:")]
+        public nuint GetCharacterIndex(CGPoint point)
+        {
+            point = Window.ConvertPointFromScreen(point);
+            point = ConvertPointFromView(point, null);
+            var position = _xxxx_xx____x__x_x_xx_x._xxxx_____xx__x_____x_(new SKPoint((float)point.X, (float)point.Y), true);
+            return (nuint)_xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.____xxx__xx_x_x___xx____(position);
+        }
+
+        public bool _x_x___xx__________xxxxx(string link, float x, float y,
+            Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ position, bool isHover)
+        {
+            var linkArgs = new Ixlerio._x_xx___x_xxx_x_x___xxx_.__xx_x___xx___xxxx_x_x__(link,
+                x, y, position,
+                isHover);
+            ___xx_x_x__xxxx__xxx_x?.Invoke(this, linkArgs);
+            if (linkArgs.__x___x__xxxxxx__xx_xxxx)
+            {
+                return true;
+            }
+            if (String.IsNullOrEmpty(link))
+            {
+                return true;
+            }
+
+            if (link.StartsWith(Decode("\u0016", "/Z\t¢ú\u0081uv1")))
+            {
+                var URL = link.Substring(1);
+                _xxxx_xx____x__x_x_xx_x._xxx_x__x_xxx_x_xxxxx(URL);
+                return true;
+            }
+
+            if (!IsExternalLink(link, out var externalUri))
+            {
+                return true;
+            }
+
+            try
+            {
+                Process.Start(new ProcessStartInfo(externalUri.AbsoluteUri) { UseShellExecute = true });
+            }
+            catch (Exception ex)
+            {
+                Log.
+                    __xx_xxx_x_xxxxx__xxxx(
+                        Decode(
+                            "dA@P'j?7+F\u0002\u0004\u001Eì©üþðÎ\u008C", 
+                                "") 
+                        + link
+                        + Decode(
+                            "ñõÿ", "\u0086\t\u009A§þ¦") 
+                        + ex);
+            }
+
+            return true;
+        }
+
+        private static bool IsExternalLink(string link, out Uri uri)
+        {
+            if (!Uri.TryCreate(link, UriKind.Absolute, out uri))
+            {
+                return false;
+            }
+
+            return uri.Scheme == Uri.UriSchemeHttp ||
+                   uri.Scheme == Uri.UriSchemeHttps ||
+                   uri.Scheme == Uri.UriSchemeMailto;
+        }
+
+        public bool _x__xx_x_x______x_xxxxxx(string text, float x, float y,
+            Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ position, int clickCount)
+        {
+            var clickArgs = new Ixlerio._x_xx___x_xxx_x_x___xxx_._xxxxx_xx_xx__xx_x__xxxx(text,
+                x, y, position, clickCount);
+            _x_x______x_x_xxxxx_xxx_?.Invoke(this, clickArgs);
+
+            return clickArgs.__x___x_xxxx__xxx_;
+        }
+
+        public void _x__x___xx_x__x_xx_x_x_x(System.Action action)
+        {
+            BeginInvokeOnMainThread(action);
+        }
+
+        public void _x___xxxxxxx_xx__x__xx(System.Action action)
+        {
+            InvokeOnMainThread(action);
+        }
+
+        public float __xxx__x_x_____x_x___xxx => (float)(Window?.BackingScaleFactor ?? 1f);
+
+        public float _x____xxxx_x__x__x__x_x_ => 1.0f;
+
+        public bool ___x_xxxx_xx___x__x___x_ { get; private set; }
+
+        public bool _x_x__xx_x_xx___x_xxx_x { get; set; }
+
+        public Ixlerio._x_xx___x_xxx_x_x___xxx_.ClickHandler __x_x__xx_____xx___x____ { get; set; }
+
+        public bool _x_x___xxxx_xxx___xx___x { get; set; }
+
+        public void _x____x____xx__x__xxxxx()
+        {
+            _x__x___xx_x__x_xx_x_x_x(() =>
+            {
+                if (ParentScrollView != null)
+                {
+                    ParentScrollView.BackgroundColor = NSColor.FromRgb(_xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._xxxxx_x__xx_xxx_x_x.Red,
+                        _xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._xxxxx_x__xx_xxx_x_x.Green,
+                        _xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._xxxxx_x__xx_xxx_x_x.Blue);
+                    NeedsDisplay = true;
+                }
+            });
+        }
+
+        public void _x_xxx_x__x_xx_x_x_x_x_(float x, float y, Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ position, Ixlerio._x_xx___x_xxx_x_x___xxx_._xx__xxx__x___xxx_x__ target, string link)
+        {
+            var skipWordLookup = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.____xxx____xx__x_x____x_(
+                position, position, false, false);
+
+            if (target == null)
+            {
+                string misspelledWord = null;
+                Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ wordStart = null, wordEnd = null;
+                if (!skipWordLookup)
+                {
+                    misspelledWord = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._____xx_xx__xxx_____x_x(position,
+                        ref wordStart, ref wordEnd);
+                }
+
+                if (misspelledWord != null && _xxxx_xx____x__x_x_xx_x._x__x_x_x___xxx_x_xxx(misspelledWord) && !_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.___x_xx____xxx__x_x___)
+                {
+                    var suggestions = _spellChecker._xx_xxxxxxxx_xx_____x__(misspelledWord);
+                    var menu = new NSMenu();
+
+                    if (suggestions.Count > 0)
+                    {
+                        foreach (var suggestion in suggestions)
+                        {
+                            var suggestionItem = new NSMenuItem(suggestion,
+                                (sender, args) =>
+                                {
+                                    _xxxx_xx____x__x_x_xx_x._x_xxxxxxx_x__x_____x_(suggestion, wordStart,
+                                        wordEnd, out _, false);
+                                });
+                            menu.AddItem(suggestionItem);
+                        }
+                    }
+                    else
+                    {
+                        var noSuggestionsItem =
+                            new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.__xxxx_xx__x____xxxxx_x._x____x____x___xxxx___x_,
+                                (sender, args) => { })
+                            {
+                                Action = null
+                            };
+                        menu.AddItem(noSuggestionsItem);
+                    }
+
+                    menu.AddItem(NSMenuItem.SeparatorItem);
+
+                    var ignoreItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.__xxxx_xx__x____xxxxx_x.__xx__x_xxx__xxxx__x_x__,
+                        (sender, args) =>
+                        {
+                            _spellChecker._x___x___xxx___xxxx__x_(misspelledWord);
+
+                            _xxxx_xx____x__x_x_xx_x.___x_xxxxx__xxxx_xx_x__x();
+                        });
+
+                    var learnItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.__xxxx_xx__x____xxxxx_x._x___x___x___xx___x_xx,
+                        (sender, args) =>
+                        {
+                            _spellChecker.__xxxxx_xx__xx__xxx__(misspelledWord);
+
+                            _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x____xxx__x__x_x_xx_x__(position._x_x__xxx___xx____xxx_x, ___xx_____x_x_xx___x_xx_.___xx_x_x_xxxx__x_,
+                                _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_);
+                        });
+
+                    menu.AddItem(ignoreItem);
+                    menu.AddItem(learnItem);
+
+                    menu.PopUpMenu(null,
+                        new CGPoint(x, y), this);
+                }
+                else if (__x_x__xx_____xx___x____ != null)
+                {
+                    __x_x__xx_____xx___x____(x, y, position);
+                }
+                else
+                {
+                    var cutItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.__xxxx_xx__x____xxxxx_x._____x_x_xxxxx___x_x__x,
+                                  (sender, args) =>
+                                  {
+                                      _x_xxxx___xxx____x__xx_(IntPtr.Zero);
+                                  });
+                    var copyItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.__xxxx_xx__x____xxxxx_x.___xx__x__xxx_xxx_xxxxx_,
+                                  (sender, args) =>
+                                  {
+                                      __x_x_xxxxx_xx_xxx__x__x(IntPtr.Zero);
+                                  });
+                    var pasteItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.__xxxx_xx__x____xxxxx_x._xxx____x_x___xx_____xx_,
+                                  (sender, args) =>
+                                  {
+                                      __x_x__xx___x_xx_xx_x__x(IntPtr.Zero);
+                                  });
+                    if (!_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.___x_xx____xxx__x_x___)
+                    {
+                        cutItem.Action = null;
+                        copyItem.Action = null;
+                    }
+
+
+                    var editMenu = new NSMenu();
+
+                    editMenu.AddItem(cutItem);
+                    editMenu.AddItem(copyItem);
+                    editMenu.AddItem(pasteItem);
+
+                    editMenu.PopUpMenu(null, new CGPoint(x, y), this);
+
+                }
+            }
+            else
+            {
+                __x_x__xx_____xx___x____?.Invoke(x, y, position);
+            }
+        }
+
+        public void ___xx__xxx_x_x_x_x____x_(Ixlerio._x_xx___x_xxx_x_x___xxx_.__xxxx__x___x_x_xxxx_x sheet, Ixlerio.___xxx________xx_xxx___._x_x_xxxxx_x_xxx_x_____x printSettings)
+        {
+            var exporter = 
+                Ixlerio._x_xx___x_xxx_x_x___xxx_
+                    ._x__xx___x_x_x___x____xx._xxx__x_x_____x_x_x_x__x(
+                        _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_);
+
+            if (sheet != null)
+            {
+                ((Ixlerio._x_xx___x_xxx_x_x___xxx_.__xxxx_x____xxx____x__) exporter).
+                    _xxxxx___xx__xxx_x_xx___(sheet, true);
+            }
+
+            var pdfPath = Decode("tbce1SXXVK/#3u\u0012\r\u0016", "{ú'b\u0089|");
+
+            exporter.
+                ____x_x________x_xx(
+                    pdfPath,
+                    null,
+                    null,
+                    printSettings, 75,
+                    false,
+                    (page, progress) =>
+                    {
+                        Log.
+                            __x__x__xx_xx_xx___xx__(
+                                Decode("", 
+                            "") 
+                            + page 
+                            + Decode("", 
+                            "aÁ¹t¦\u008F¥\u009AjI") 
+                            + (progress*100).ToString(Decode("ë\u009D", ""))
+                            + Decode("+<", "Z÷WdaÔÇ\u0015"));
+                    },
+                    () =>
+                    {
+                        __x_xxx__x___x_x___xx__x(pdfPath, printSettings);
+                    });
+        }
+
+        public void __x_xxx__x___x_x___xx__x(string path, Ixlerio.___xxx________xx_xxx___._x_x_xxxxx_x_xxx_x_____x printSettings)
+        {
+            BeginInvokeOnMainThread(
+                () =>
+                {
+                    var pdfView = new PdfView();
+                    var fullPath = Path.GetFullPath(path);
+                    var url = new Foundation.NSUrl(fullPath, false);
+                    
+                    pdfView.Document = new PdfDocument(url);
+                    pdfView.AutoScales = true;
+                    pdfView.DisplaysPageBreaks = false;
+                    
+                    AddSubview(pdfView);
+
+                    var printInfo = new NSPrintInfo();                    
+                    pdfView.Print(printInfo, true);
+
+                    pdfView.RemoveFromSuperview();
+                    pdfView.Dispose();
+
+                    System.IO.File.Delete(fullPath);
+                }
+            );
+        }
+        
+        public void _x_x_x_xxx__xx_x_x_x___x(EventHandler handler)
+        {
+            _x___xxx_x___x___x__xx_._xx_x____xxxx_x______xx_(handler);
+        }
+
+        public void __x___x___xx__x_x_xx___(EventHandler handler)
+        {
+            _x___xxx_x___x___x__xx_._xxxxxxxx__xxx___x_x__(handler);
+        }
+
+        public float _____x_xxxxx_xx_x_x___x_(float fontSize, int level)
+        {
+            return level*_______xxxxx__x_xx_xxx_x.____x__x_x_xx__xx_xx_x;
+        }
+
+        public void _x_x_xx_x___xx_____x_xxx(string text)
+        {
+            _xx__x__xxxx___x_xxxx__x.__x___x_______xxx______(text);
+        }
+
+        public void __x__xx_xxxxx__x_x___xx_(List<Ixlerio.___xxx________xx_xxx___.___xxxx___xxxx_xx___x> items, string text, string html, string rtf, SKBitmap image)
+        {
+            _xx__x__xxxx___x_xxxx__x._xx_x__xx_x_x_x_x_x_(items, text, html, rtf,
+                image);
+        }
+
+        public List<Ixlerio.___xxx________xx_xxx___.___xxxx___xxxx_xx___x> __x__xx_x_x__x_xx_xxxxx()
+        {
+            return _xx__x__xxxx___x_xxxx__x._xxxx_x_xxx__x___xx_____();
+        }
+
+        public string __x__x__xxxxx_x____xxxx_()
+        {
+            return _xx__x__xxxx___x_xxxx__x._xxx__x_xx_x__xx__x_xx_();
+        }
+
+        public string __x____x__xx_x____xx_()
+        {
+            return _xx__x__xxxx___x_xxxx__x._xxxxxxx__x_x__x_xx_();
+        }
+
+        public string[] ___xxx___x_x__x_x_x___x()
+        {
+            return _xx__x__xxxx___x_xxxx__x._xxx___xxx_x_xx_x___xxx(out _);
+        }
+
+        public SKBitmap _xxxx_x_xx_x_xxxxxx_____()
+        {
+            return _xx__x__xxxx___x_xxxx__x.______xx_x___xx_xx_xx_xx();
+        }
+
+        public bool _xxx_xx____xxxx_xx_x_x__()
+        {
+            return _xx__x__xxxx___x_xxxx__x.______x_x_xx__x_xxx();
+        }
+
+        public bool __x____xx_xx__x_x__x_()
+        {
+            return _xx__x__xxxx___x_xxxx__x.____x__xx__x_x___x__xxx();
+        }
+
+        public bool _x____xxx_xxxx_xxx____x()
+        {
+            return _xx__x__xxxx___x_xxxx__x.______x___xx__x_x__xx_x_();
+        }
+
+        public bool _x__xx______x__xxx_x_x_x()
+        {
+            return _xx__x__xxxx___x_xxxx__x._xx__x_x_x_xxx_xx_x_x_x_();
+        }
+
+        public bool ____x__xxx______xx__x()
+        {
+            return _xx__x__xxxx___x_xxxx__x._x_xxx__x_xxxx_xxxxxx_xx();
+        }
+
+    }
+
+}

@@ -1,0 +1,13 @@
+using AppKit;
+
+namespace SyvaFen
+{
+	class MainClass
+	{
+		static void Main (string[] args)
+		{
+			NSApplication.Init ();
+			NSApplication.Main (args);
+		}
+	}
+}

@@ -1,0 +1,60 @@
+using System;
+using Foundation;
+using TinyIoC;
+
+namespace LorroTo
+{
+    internal static partial class MacMain
+    {
+        public static void RegisterServices(TinyIoCContainer container,
+                                            WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x clientConfig,
+                                            WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx coreConfig)
+        {
+            WelreLio._xxxxx_xx____x___x_____.__x____xxxxxxxxx___xxx_._xxx_xx__xx__xxx_x__xxx(container, clientConfig, coreConfig);
+            container.Register<WelreLio.__xxx___xx_x_x____xx_.ISkiaTypefaceManager, Ixlerio._x_xxx_x__x_x___x_xx_x__._x_xx_xx__xx_xxxx_x____x>().AsSingleton();
+            container.Register<WelreLio.Drawing.SkiaSharp.ISkiaNativeImageLoader, ____x_xxx___xxx___xxxxxx>().AsSingleton();
+            container.Register<WelreLio.___x_x____xxx_x_____xx__.IGraphicsManager, WelreLio.Drawing.SkiaSharp.__xx_x__xxxx_xx__x__xx__>().AsSingleton();
+            container.Register<WelreLio._x_xxxx___xx_xx_xx_x_.______xx__x____x_x__x>().AsSingleton();
+            container.Register<WelreLio._xxxxx_xx____x___x_____.INativeDesktopUtilities, _xx__x___xx__xxxxx_x_x_>().AsSingleton();
+            container.Register<WelreLio._xxxxxx__x_xxxxx__xxx__.INativeCoreUtilities, _x_xx_x_x__xx__xxxx_xxx>().AsSingleton();
+            container.Register<WelreLio.___xxxx____x___x___xx_x_.INativeClientUtilities, _x_xx_x_x__xx__xxxx_xxx>().AsSingleton();
+            container.Register<WelreLio._xxxxx_xx____x___x_____._xxx___xxxxx_xx_x_xxx__x.IPlatformUpdateLogic, MacUpdates>().AsSingleton();
+            container.Register<Ixlerio.____xxxxxxxx__xxx_xx_, Ixlerio._x_x___xxxxx__xxx_xxx__._xx_x__xxxxxx_x_x_x__x>().AsSingleton();
+            container.Register<WelreLio._xxxxx_xx____x___x_____.IFileTypeAccessor, __xx__xxxxx_x_xx__xx___x>().AsSingleton();
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx appInfo = CreateAppInfo();
+            container.Register<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx>(appInfo);
+        }
+
+        static WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx CreateAppInfo()
+        {
+            string appName = __x__xxx__x___xxxxx____x._x_xx__xxx__xxx__x_____();
+
+            string osVersionString = NSProcessInfo.ProcessInfo.OperatingSystemVersionString;
+
+            System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(STR_LEN_215());
+
+            System.Version osVersion;
+            System.Text.RegularExpressions.Match match = regex.Match(osVersionString);
+            if (match.Success)
+            {
+                int major = int.Parse(match.Groups[STR_LEN_216()].Value);
+                int minor = int.Parse(match.Groups[STR_LEN_217()].Value);
+                int patch = match.Groups[STR_LEN_218()].Success ? int.Parse(match.Groups[STR_LEN_219()].Value) : 0;
+                osVersion = new System.Version(major, minor, patch);
+            }
+            else
+            {
+                osVersion = new System.Version(0, 0, 0, 0);
+            }
+
+            return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.__x_xx___x_xx_x_xx_x_xx_(
+                appName,
+                System.Reflection.Assembly.GetEntryAssembly().GetName().Version,
+                WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx_x__xxxxxx_xxxx_xx_x_.Macos,
+                WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x_xx_xx_x_x__xxxxx_x_.Gui,
+                osVersion,
+                osVersionString,
+                false);
+        }
+    }
+}

@@ -1,0 +1,27 @@
+namespace WelreLio.WinDesktop.Platform
+{
+    using Ixlerio;
+    using Ixlerio.Windows;
+    using WelreLio.Client;
+    using WelreLio.Desktop;
+    using WelreLio.Graphics;
+    using WelreLio.Core;
+    using WelreLio.WinDesktop.Graphics;
+
+    internal static class PlatformRegistration
+    {
+        public static void Register(TinyIoC.TinyIoCContainer container, ClientMode clientMode, CoreOptions coreOptions)
+        {
+            DesktopRegistration.Register(container, clientMode, coreOptions);
+            container.Register<IGraphicsManager, WpfGraphicsManager>().AsSingleton();
+            container.Register<INativeDesktopUtilities, NativeDesktopUtilities>().AsSingleton();
+            container.Register<INativeClientUtilities, NativeUtilities>().AsSingleton();
+            container.Register<INativeCoreUtilities, NativeUtilities>().AsSingleton();
+            container.Register<UpdateManager.IPlatformUpdateLogic, WindowsUpdateLogic>().AsSingleton();
+            container.Register<IPlatformServices, WindowsPlatformServices>().AsSingleton();
+            container.Register<IFileTypeAccessor, FileTypeAccessor>();
+            IPlatformSettings platformSettings = PlatformSettingsFactory.Create();
+            container.Register<IPlatformSettings>(platformSettings);
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using CefSharp;
+using System.IO;
+using WelreLio.Platform;
+using WelreLio.Sys;
+
+namespace WelreLio.WindowsPlatform 
+{
+
+    public class ResourceSchemeHandlerFactory : ISchemeHandlerFactory 
+    {
+
+        [UmbraPreserveAttribute]
+        public IResourceHandler Create(IBrowser browser, IFrame frame, string schemeName, IRequest request) 
+        {
+            Stream stream = null;
+            string mimeType = null;
+            if (EmbeddedResources.TryGetResource(new System.Uri(request.Url), out stream, out mimeType)) 
+            {
+                return ResourceHandler.FromStream(stream, mimeType, false);
+            }
+            else 
+            {
+                return null;
+            }
+        }
+    }
+
+}

@@ -1,0 +1,455 @@
+using Patagames.Pdf.Enums;
+using Patagames.Pdf.Net.Controls.Wpf;
+using Patagames.Pdf.Net.Exceptions;
+using System;
+using System.IO;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+
+namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
+{
+	internal class PdfViewerControl : ContentControl, WelreLio._xxxx__x_xxx_x_x_x___x__.IPdfViewer
+	{
+		private Grid _grid;
+
+		private ___xxxxxx___xxx_xxxx_xx_ _pageViewer;
+
+		private ScrollViewer _pageScrollViewer;
+
+		private ___xxxxxx___xxx_xxxx_xx_ _thumbnailViewer;
+
+		private ScrollViewer _thumbnailScrollViewer;
+
+		private _x____x_xx_x______xxxx _searcher;
+
+		private ColumnDefinition _thumbnailColumn;
+
+		private ColumnDefinition _pageColumn;
+
+		private StackPanel _passwordPanel;
+
+		private TextBlock _passwordPrompt;
+
+		private PasswordBox _passwordBox;
+
+		private string _filePath;
+
+		private string _password;
+
+		private const int MaxBufferedFileSize = 200000000;
+
+		private bool _thumbnailsVisible = true;
+
+		private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Unscramble("ÍÈÂìÇÝª¤ÿ\u008F¶\u0088\u0089\u009B\u008Cp$Pho\u0008z]U&&'$\u000E\u0001\n%\u0013äÿêä", "\u000Cêy)Ê\u0010¯["));
+
+		public PdfViewerControl()
+		{
+			Patagames.Pdf.Net.PdfCommon.Initialize(WelreLio._____x__x__x_xx___x_x_._xxxx_xxxxxxxx______x___.______x_x_x___xx_xx_x_x_, null, null);
+			_grid = new Grid();
+			_thumbnailColumn = new ColumnDefinition();
+			_pageColumn = new ColumnDefinition();
+			_thumbnailColumn.Width = new GridLength(20.0, GridUnitType.Star);
+			_pageColumn.Width = new GridLength(80.0, GridUnitType.Star);
+			_grid.ColumnDefinitions.Add(_thumbnailColumn);
+			_grid.ColumnDefinitions.Add(_pageColumn);
+			base.Content = _grid;
+			_pageScrollViewer = new ScrollViewer
+			{
+				VerticalScrollBarVisibility = ScrollBarVisibility.Auto,
+				HorizontalScrollBarVisibility = ScrollBarVisibility.Auto,
+				Focusable = false,
+				CanContentScroll = true
+			};
+			Grid.SetColumn(_pageScrollViewer, 1);
+			Grid.SetRow(_pageScrollViewer, 0);
+			_grid.Children.Add(_pageScrollViewer);
+			_pageViewer = new ___xxxxxx___xxx_xxxx_xx_(this)
+			{
+				ShowCurrentPageHighlight = false,
+				SizeMode = SizeModes.None
+			};
+			_pageScrollViewer.Content = _pageViewer;
+			_passwordPanel = new StackPanel
+			{
+				HorizontalAlignment = System.Windows.HorizontalAlignment.Center,
+				VerticalAlignment = System.Windows.VerticalAlignment.Center
+			};
+			_passwordPrompt = new TextBlock
+			{
+				TextAlignment = System.Windows.TextAlignment.Center
+			};
+			_passwordPrompt.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb((byte)(WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx___xxx__x_xxx_xx__x.__x_x_x_____xx__x_x___x.Red * 255.0), (byte)(WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx___xxx__x_xxx_xx__x.__x_x_x_____xx__x_x___x.Green * 255.0), (byte)(WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx___xxx__x_xxx_xx__x.__x_x_x_____xx__x_x___x.Blue * 255.0)));
+			_passwordBox = new PasswordBox
+			{
+				Margin = new Thickness(0.0, 10.0, 0.0, 0.0)
+			};
+			_passwordBox.KeyDown += delegate(object sender, System.Windows.Input.KeyEventArgs e)
+			{
+				if (e.Key == System.Windows.Input.Key.Return)
+				{
+					LoadWithPassword(_filePath, _passwordBox.Password);
+				}
+			};
+			_passwordPanel.Children.Add(_passwordPrompt);
+			_passwordPanel.Children.Add(_passwordBox);
+			_thumbnailScrollViewer = new ScrollViewer
+			{
+				VerticalScrollBarVisibility = ScrollBarVisibility.Auto,
+				HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled,
+				Focusable = false,
+				CanContentScroll = true
+			};
+			Grid.SetColumn(_thumbnailScrollViewer, 0);
+			Grid.SetRow(_thumbnailScrollViewer, 0);
+			_grid.Children.Add(_thumbnailScrollViewer);
+			_thumbnailViewer = new ___xxxxxx___xxx_xxxx_xx_(this)
+			{
+				ShowCurrentPageHighlight = false,
+				SizeMode = SizeModes.FitToWidth
+			};
+			_thumbnailScrollViewer.Content = _thumbnailViewer;
+			_pageViewer.CurrentPageChanged += OnPageChanged;
+			_pageViewer.___x__x_xxx___x_xxx_x_x_ += delegate(object sender, System.Windows.Input.MouseButtonEventArgs e)
+			{
+				if (e.ChangedButton == System.Windows.Input.MouseButton.Right)
+				{
+					Focus();
+					WelreLio._xxxx__x_xxx_x_x_x___x__.__x____x_xxxx____xx__x.__x____xxxxxxxx__x_x_xx();
+					e.Handled = true;
+				}
+			};
+			_thumbnailViewer.___x__x_xxx___x_xxx_x_x_ += delegate(object sender, System.Windows.Input.MouseButtonEventArgs e)
+			{
+				if (e.ChangedButton == System.Windows.Input.MouseButton.Right)
+				{
+					Focus();
+					WelreLio._xxxx__x_xxx_x_x_x___x__.__x____x_xxxx____xx__x.__x____xxxxxxxx__x_x_xx();
+					e.Handled = true;
+				}
+			};
+			_thumbnailViewer._x_x_xxx_x_x_xx_x__ += delegate(object sender, System.Windows.Input.MouseButtonEventArgs e)
+			{
+				try
+				{
+					_pageViewer.CurrentPageChanged -= OnPageChanged;
+					int num = _thumbnailViewer.PointInPage(e.GetPosition(_thumbnailViewer));
+					_pageViewer.ScrollToPage(num);
+					_pageViewer.CurrentIndex = num;
+				}
+				finally
+				{
+					_pageViewer.CurrentPageChanged += OnPageChanged;
+					e.Handled = true;
+				}
+			};
+			_searcher = new _x____x_xx_x______xxxx(_pageViewer);
+			_searcher._x_x__x________x_x____x_ += delegate
+			{
+				Xwt.Application.ExecuteOnApplicationThread(new Action(delegate
+				{
+					_x__xx___x___x_xx__x____?.Invoke(this, EventArgs.Empty);
+				}), true);
+			};
+		}
+
+		private void OnPageChanged(object sender, EventArgs e)
+		{
+			_thumbnailViewer.ScrollToPage(_pageViewer.CurrentIndex);
+			_thumbnailViewer.CurrentIndex = _pageViewer.CurrentIndex;
+		}
+
+		public void __xxxxx_x___xx_xx___xx(string path)
+		{
+			LoadWithPassword(path, null);
+		}
+
+		private void LoadWithPassword(string path, string password)
+		{
+			__x_xxxx_x_xx_____x__xx();
+			Logger._xxxxxx__xx_xxx_xxxx___x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(Unscramble("\u00039<\0\u0002\u001C\u001E\u00A0×ÊÓ¼ØÚÐÌ×»", "\\r\u0003}bVV\\*"), Array.Empty<object>()), 158);
+			_filePath = path;
+			_password = password;
+			base.Content = _grid;
+			try
+			{
+				FileInfo fileInfo = new FileInfo(path);
+				byte[] array = null;
+				if (fileInfo.Length < MaxBufferedFileSize)
+				{
+					array = File.ReadAllBytes(path);
+				}
+				if (array == null)
+				{
+					_pageViewer.LoadDocument(path, password);
+					_thumbnailViewer.LoadDocument(path, password);
+				}
+				else
+				{
+					_pageViewer.LoadDocument(array, password);
+					_thumbnailViewer.LoadDocument(array, password);
+				}
+				_x_x__xx_x___xxx____xxx = ((WelreLio._xx_x_____x___x._xx_xx_x____xx______xxx_)WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx)._x__x__x__x___x___x__x;
+				WelreLio._xxxx__x_xxx_x_x_x___x__._xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(10, delegate
+				{
+					_pageScrollViewer.ScrollToVerticalOffset(0.0);
+					_thumbnailScrollViewer.ScrollToVerticalOffset(0.0);
+					return false;
+				});
+				_pageScrollViewer.Content = _pageViewer;
+			}
+			catch (InvalidPasswordException)
+			{
+				_passwordBox.Password = "";
+				if (password == null)
+				{
+					_passwordPrompt.Text = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", ""), 0, false);
+				}
+				else
+				{
+					_passwordPrompt.Text = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("\\}lULS^l\u001941p5\r\0\töçýòÔÊÈÝË²¢\u00AD¡", "]x\u008C®ú\u0097"), 0, false);
+				}
+				Logger._xxxxxx__xx_xxx_xxxx___x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(Unscramble("", "h8TtÜ&Ó\u0091¿íÂ") + path, Array.Empty<object>()), 197);
+				_pageScrollViewer.Content = _passwordPanel;
+			}
+		}
+
+		public void __x_xxxx_x_xx_____x__xx()
+		{
+			_filePath = null;
+			_password = null;
+			_pageViewer.CloseDocument();
+			_thumbnailViewer.CloseDocument();
+		}
+
+		private static string Unscramble(string text, string key)
+		{
+			char c = (char)(key[0] + key[1] + key[2] + key[3]);
+			char[] array = text.ToCharArray();
+			for (int i = 0; i < array.Length; i++)
+			{
+				array[i] = (char)(array[i] ^ (c + i * 7) % 255);
+			}
+			return new string(array);
+		}
+
+		public void __xxx_xx____x_x_x____xx_()
+		{
+			EnsureZoomMode();
+			_pageViewer.SizeMode = SizeModes.Zoom;
+			_pageViewer.Zoom *= 1.33f;
+		}
+
+		public void ____xxx____x_x________x_()
+		{
+			EnsureZoomMode();
+			_pageViewer.Zoom /= 1.33f;
+		}
+
+		public bool ____x__xx_xxxx___x_xx__x
+		{
+			get
+			{
+				return _pageViewer.SizeMode == SizeModes.Zoom && _pageViewer.Zoom == 1f;
+			}
+			set
+			{
+				if (value)
+				{
+					EnsureZoomMode();
+					_pageViewer.Zoom = 1f;
+				}
+			}
+		}
+
+		public float _xxxx_x_x__x___x__x_____
+		{
+			get
+			{
+				return _pageViewer.Zoom;
+			}
+			set
+			{
+				EnsureZoomMode();
+				_pageViewer.Zoom = value;
+			}
+		}
+
+		private void EnsureZoomMode()
+		{
+			if (_pageViewer.SizeMode != SizeModes.Zoom)
+			{
+				float zoom = 1f / _pageViewer.Zoom;
+				_pageViewer.SizeMode = SizeModes.Zoom;
+				_pageViewer.Zoom = zoom;
+			}
+		}
+
+		public bool ______xx___xx_x_____x_xx
+		{
+			get
+			{
+				return _pageViewer.SizeMode == SizeModes.None;
+			}
+			set
+			{
+				if (value)
+				{
+					_pageViewer.SizeMode = SizeModes.None;
+				}
+			}
+		}
+
+		public bool _x_xxx__xx_xxxxxx__xx___
+		{
+			get
+			{
+				return _pageViewer.SizeMode == SizeModes.FitToWidth;
+			}
+			set
+			{
+				if (value)
+				{
+					_pageViewer.SizeMode = SizeModes.FitToWidth;
+				}
+			}
+		}
+
+		public event EventHandler _x__xx___x___x_xx__x____;
+
+		public bool _x_x__xx_x___xxx____xxx
+		{
+			get
+			{
+				return _thumbnailsVisible;
+			}
+			set
+			{
+				if (_thumbnailsVisible == value)
+				{
+					return;
+				}
+				_thumbnailsVisible = value;
+				if (_thumbnailsVisible)
+				{
+					_thumbnailScrollViewer.Visibility = System.Windows.Visibility.Visible;
+					_thumbnailColumn.Width = new GridLength(20.0, GridUnitType.Star);
+					_pageColumn.Width = new GridLength(80.0, GridUnitType.Star);
+					_thumbnailViewer.LoadDocument(_filePath, _password);
+				}
+				else
+				{
+					_thumbnailScrollViewer.Visibility = System.Windows.Visibility.Collapsed;
+					_thumbnailColumn.Width = new GridLength(0.0, GridUnitType.Star);
+					_pageColumn.Width = new GridLength(100.0, GridUnitType.Star);
+				}
+			}
+		}
+
+		public void __xxxx___xxxxxxxxx_xxx_()
+		{
+			PageRotate pageRotate = PageRotate.Normal;
+			switch (_pageViewer.CurrentPage.Rotation)
+			{
+			case PageRotate.Normal:
+				pageRotate = PageRotate.Rotate90;
+				break;
+			case PageRotate.Rotate90:
+				pageRotate = PageRotate.Rotate180;
+				break;
+			case PageRotate.Rotate180:
+				pageRotate = PageRotate.Rotate270;
+				break;
+			case PageRotate.Rotate270:
+				pageRotate = PageRotate.Normal;
+				break;
+			}
+			_pageViewer.RotatePage(_pageViewer.CurrentIndex, pageRotate);
+			_thumbnailViewer.RotatePage(_pageViewer.CurrentIndex, pageRotate);
+		}
+
+		public void __x__xx__x___x____x_xx__()
+		{
+			PageRotate pageRotate = PageRotate.Normal;
+			switch (_pageViewer.CurrentPage.Rotation)
+			{
+			case PageRotate.Normal:
+				pageRotate = PageRotate.Rotate270;
+				break;
+			case PageRotate.Rotate90:
+				pageRotate = PageRotate.Normal;
+				break;
+			case PageRotate.Rotate180:
+				pageRotate = PageRotate.Rotate90;
+				break;
+			case PageRotate.Rotate270:
+				pageRotate = PageRotate.Rotate180;
+				break;
+			}
+			_pageViewer.RotatePage(_pageViewer.CurrentIndex, pageRotate);
+			_thumbnailViewer.RotatePage(_pageViewer.CurrentIndex, pageRotate);
+		}
+
+		public void ___xxxxx_x_x_xx__xx__xxx()
+		{
+			Ixlerio.__xxx__x_xxx_____x___x_x._xxxx__x________x_x_x_x._____xxxx__________xx_(base.Dispatcher, _filePath, false);
+		}
+
+		public void ___xxx____x__xx__xx____x(string text, bool matchCase)
+		{
+			_searcher._x_xx_____x__xxxxxxx_xx(matchCase ? FindFlags.MatchCase : FindFlags.None, text);
+		}
+
+		public int _x_xxx__x___xx____x___
+		{
+			get
+			{
+				return _searcher._x____xxxxx_x___xxx___;
+			}
+		}
+
+		public int __xx___xx_x_x_x_x__xxxx
+		{
+			get
+			{
+				return _searcher._x_xxxx___x__x___xx_____;
+			}
+		}
+
+		public string _xxxxx___xx___xx_xxxxx_
+		{
+			get
+			{
+				return _pageViewer.SelectedText;
+			}
+		}
+
+		public void _x___x_xxx____xxx_xx__x_(bool forward)
+		{
+			int num = _searcher._x_xxxx___x__x___xx_____;
+			if (forward)
+			{
+				num++;
+				if (num > _searcher._x____xxxxx_x___xxx___)
+				{
+					num = 1;
+				}
+			}
+			else
+			{
+				num--;
+				if (num < 1)
+				{
+					num = _searcher._x____xxxxx_x___xxx___;
+				}
+			}
+			_searcher._xx_x_xx__xxx____x__x__(num);
+		}
+
+		public void __x_xx_xx__x__x_xxxx__x_()
+		{
+			_searcher._x_xxxxxx_xx_xx___x_x___();
+		}
+	}
+}

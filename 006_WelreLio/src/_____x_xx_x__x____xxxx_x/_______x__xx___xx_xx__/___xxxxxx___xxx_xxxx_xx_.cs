@@ -1,0 +1,41 @@
+using Patagames.Pdf.Net;
+using Patagames.Pdf.Net.Controls.Wpf;
+using System;
+using System.Windows;
+using System.Windows.Input;
+
+namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
+{
+	internal class ___xxxxxx___xxx_xxxx_xx_ : PdfViewer
+	{
+		private _______x_xx__x___xx_x___ _owner;
+
+		public EventHandler<MouseButtonEventArgs> _x_x_xxx_x_x_xx_x__;
+		public EventHandler<MouseButtonEventArgs> ___x__x_xxx___x_xxx_x_x_;
+
+		public ___xxxxxx___xxx_xxxx_xx_(_______x_xx__x___xx_x___ owner)
+		{
+			_owner = owner;
+		}
+
+		protected override void OnMouseUp(MouseButtonEventArgs e)
+		{
+			___x__x_xxx___x_xxx_x_x_?.Invoke(this, e);
+
+			if (!e.Handled)
+			{
+				base.OnMouseUp(e);
+			}
+		}
+
+		protected override void OnMouseDown(MouseButtonEventArgs e)
+		{
+			_x_x_xxx_x_x_xx_x__?.Invoke(this, e);
+
+			if (!e.Handled)
+			{
+				base.OnMouseDown(e);
+			}
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using SkiaSharp;
+using WelreLio.Drawing;
+
+namespace WelreLio.Drawing.SkiaSharp
+{
+    public class NullSkiaNativeImageLoader : ISkiaNativeImageLoader
+    {
+        public SKBitmap LoadBitmap(string path)
+        {
+            // Callers must handle null; no bitmap is ever loaded.
+            return null;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Ixlerio.Editing
+{
+    public class MeasureResult
+    {
+        public float Width;
+        public float Height;
+        public bool IsValid = true;
+    }
+}

@@ -1,0 +1,150 @@
+using System.Buffers;
+using System.Linq;
+
+namespace Ixlerio.___xxx________xx_xxx___
+{
+    public class _xxx___x_xx__x___x____x
+    {
+        public readonly _x_x_x__xx___x___xxxxxxx ____xx_x__x_xxxxx___xx;
+
+        public readonly string _xx__xxxx_xx_x_x_______;
+
+        public readonly int _x_xxxxx_xx________x__;
+
+        internal string _x_x___xx__x_x_xx_x_____;
+
+        public _xx_x_____xxxx_x_____xx_ _x__xx_xx_xxx__xxx__xx_ { get; private set; }
+
+        public ___x_xxxxx_xx_x___xxx___ __x_x__x__xx__xxx_x_____ { get; set; }
+
+        public static _xxx___x_xx__x___x____x _xxxx_x_x______x_xxxx_xx(
+            _xx_x_____xxxx_x_____xx_ position,
+            int count,
+            ___x_xxxxx_xx_x___xxx___ style)
+        {
+            return new _xxx___x_xx__x___x____x(_x_x_x__xx___x___xxxxxxx.__xxxxxx______x_x_x_xxx_,
+                position, 
+                null, 
+                count,
+                style);
+        }
+
+        public static _xxx___x_xx__x___x____x _x_xx__xxx______x___x_xx(
+            _xx_x_____xxxx_x_____xx_ position,
+            string text,
+            ___x_xxxxx_xx_x___xxx___ style)
+        {
+            return new _xxx___x_xx__x___x____x(_x_x_x__xx___x___xxxxxxx._x_x__x_xx____xx_x__x___, 
+                position, 
+                text, 
+                0, 
+                style);
+        }
+
+        public static _xxx___x_xx__x___x____x __xxx__x_xx__x__xxxxxxx_(
+            ___x_xxxxx_xx_x___xxx___ style,
+            string text)
+        {
+            return new _xxx___x_xx__x___x____x(
+                _x_x_x__xx___x___xxxxxxx.__x____x__x_x_x__xx___xx, null, null, 0, style)
+            {
+                _x_x___xx__x_x_xx_x_____ = text
+            };
+        }
+
+        public static _xxx___x_xx__x___x____x _x_x__xxx_____xxxxxx(
+            ___x_xxxxx_xx_x___xxx___ style,
+            string text)
+        {
+            return new _xxx___x_xx__x___x____x(
+                _x_x_x__xx___x___xxxxxxx._x__x_x_x___x__x_x_x_xx_, null, null, 0, style)
+            {
+                _x_x___xx__x_x_xx_x_____ = text
+            };
+        }
+
+        _xxx___x_xx__x___x____x(_x_x_x__xx___x___xxxxxxx kind,
+                                _xx_x_____xxxx_x_____xx_ position,
+                                string text,
+                                int count,
+                                ___x_xxxxx_xx_x___xxx___ style)
+        {
+            ____xx_x__x_xxxxx___xx = kind;
+            _x__xx_xx_xxx__xxx__xx_ = position;
+            _xx__xxxx_xx_x_x_______ = text;
+            _x_xxxxx_xx________x__ = count;
+            __x_x__x__xx__xxx_x_____ = style;
+        }
+
+        private static string UnscrambleText(string source, string key)
+        {
+            char[] chars = source.ToCharArray();
+
+            char seed = (char)(key[0] +
+                               key[1] +
+                               key[2] +
+                               key[3]);
+
+            for (int i = 0; i <
+                chars.Length; i++)
+            {
+                chars[i] = (char)(
+                    chars[i] ^
+                    (seed + i * 7) % 255);
+            }
+
+            return new string(chars);
+        }
+
+        public bool ___x______x__x__xxx__x_(_xx_x_____xxxx_x_____xx_ from, int lineDelta)
+        {
+            var positionShifted = false;
+            if (_x__xx_xx_xxx__xxx__xx_ != null)
+                if (_x__xx_xx_xxx__xxx__xx_ >= from)
+                {
+                    _x__xx_xx_xxx__xxx__xx_ = new _xx_x_____xxxx_x_____xx_(_x__xx_xx_xxx__xxx__xx_._x_x__xxx___xx____xxx_x + lineDelta, _x__xx_xx_xxx__xxx__xx_.___xxx_xx_xx_____xxx___x);
+                    positionShifted = true;
+                }
+            var builder = new __xx_x___xx_xxx_x_xxxx_x();
+            bool styleShifted = false;
+            builder.__x_x__xxxx__x___xx__xx_(__x_x__x__xx__xxx_x_____);
+            if (builder.__x__xxxx_x_x_xxxx_x >= from)
+            {
+                builder.__x__xxxx_x_x_xxxx_x = new _xx_x_____xxxx_x_____xx_(builder.__x__xxxx_x_x_xxxx_x._x_x__xxx___xx____xxx_x + lineDelta, builder.__x__xxxx_x_x_xxxx_x.___xxx_xx_xx_____xxx___x);
+                styleShifted = true;
+            }
+            if (builder._x__xxxx_x_x__xxxx__x_x_ >= from)
+            {
+                builder._x__xxxx_x_x__xxxx__x_x_ = new _xx_x_____xxxx_x_____xx_(builder._x__xxxx_x_x__xxxx__x_x_._x_x__xxx___xx____xxx_x + lineDelta, builder._x__xxxx_x_x__xxxx__x_x_.___xxx_xx_xx_____xxx___x);
+                styleShifted = true;
+            }
+            if (builder._xxx__x__xx___x_x__x__xx >= from)
+            {
+                builder._xxx__x__xx___x_x__x__xx = new _xx_x_____xxxx_x_____xx_(builder._xxx__x__xx___x_x__x__xx._x_x__xxx___xx____xxx_x + lineDelta, builder._xxx__x__xx___x_x__x__xx.___xxx_xx_xx_____xxx___x);
+                styleShifted = true;
+            }
+            if (styleShifted)
+            {
+                __x_x__x__xx__xxx_x_____ = new ___x_xxxxx_xx_x___xxx___(builder);
+            }
+            return positionShifted || styleShifted;
+        }
+
+        public bool _x_xx__x____x___xx_xx_x_(_xx_x_____xxxx_x_____xx_ start, _xx_x_____xxxx_x_____xx_ end)
+        {
+            if (_x__xx_xx_xxx__xxx__xx_ == null)
+            {
+                return false;
+            }
+            return _x__xx_xx_xxx__xxx__xx_ >= start && _x__xx_xx_xxx__xxx__xx_ <= end;
+        }
+
+        public override string ToString()
+        {
+            return $"{____xx_x__x_xxxxx___xx}" + UnscrambleText("2Y\0", "\u0088Î\u000F«zþÒQ") +
+                $"{_x__xx_xx_xxx__xxx__xx_}" + UnscrambleText("'ZpdW\u0010", "") +
+                $"{_xx__xxxx_xx_x_x_______}" + UnscrambleText("", "") +
+                $"{_x_xxxxx_xx________x__}" + UnscrambleText("", "þI7±") + _x_x___xx__x_x_xx_x_____;
+        }
+    }
+}

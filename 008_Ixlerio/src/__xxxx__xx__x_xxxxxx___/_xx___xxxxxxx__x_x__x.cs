@@ -1,0 +1,45 @@
+namespace Ixlerio.__xxxx__xx__x_xxxxxx___;
+
+/// <summary>
+/// Keeps a running count per flag kind.
+/// </summary>
+public class _xx___xxxxxxx__x_x__x
+{
+    public _xx___xxxxxxx__x_x__x() { }
+    private System.Collections.Generic.Dictionary<_x_xxxx_x__x__xxx_____x,int> ____x_x__xxxx__xx_xxx__x =
+        new System.Collections.Generic.Dictionary<_x_xxxx_x__x__xxx_____x, int>();
+
+    /// <summary>
+    /// Adds one when the flag is set and subtracts one otherwise. A kind not yet seen starts at
+    /// zero, so a count can go below zero.
+    /// </summary>
+    public void __xxx_xx_x_x_xxx__xx_xx(
+        ___x_xxxxxxx_xx_xxx_xxxx _x__xx____xxx___x__x_xx)
+    {
+        if (!____x_x__xxxx__xx_xxx__x.ContainsKey(
+                _x__xx____xxx___x__x_xx.__xxxxx_x__xxx_x_xx___xx))
+        {
+            ____x_x__xxxx__xx_xxx__x[
+                _x__xx____xxx___x__x_xx.__xxxxx_x__xxx_x_xx___xx] = 0;
+        }
+
+        ____x_x__xxxx__xx_xxx__x[
+            _x__xx____xxx___x__x_xx.__xxxxx_x__xxx_x_xx___xx] +=
+            _x__xx____xxx___x__x_xx.__xx_x____x_x_x_x__x_xx_  ? 1 : -1;
+    }
+
+    /// <summary>
+    /// Unknown kinds and counts of zero or below both read as false.
+    /// </summary>
+    public bool __x__xx_xxx_xxxx____xx_(
+        _x_xxxx_x__x__xxx_____x _x__x_xx__x_x_xx_x_x_)
+    {
+        return ____x_x__xxxx__xx_xxx__x.ContainsKey(_x__x_xx__x_x_xx_x_x_)
+               && ____x_x__xxxx__xx_xxx__x[_x__x_xx__x_x_xx_x_x_] > 0;
+    }
+
+    public void ____xxx__x_x__x___xxx__()
+    {
+        ____x_x__xxxx__xx_xxx__x.Clear();
+    }
+}

@@ -1,0 +1,503 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Timers;
+using Timer = System.Timers.Timer;
+
+namespace Ixlerio._x__xx__xx__x_x___xx_x_x
+{
+    // A class to represent a document in the markdown editor.
+    public partial class _xx_xx_x_x__x__xx_xx_xx
+    {
+        public string __xxx_xx_xx_xx_xxx____x(int lineIndex, int indent, bool includeChildren, bool markLines)
+        {
+            Guid blockId = _x_x_x_xx__xxxxxxx___x__(lineIndex);
+            List<string> ancestors = new();
+            int line = lineIndex;
+            int blockStart = _xx__x_xxxx_____xx_x_xx[blockId]._xx__xxxx_x_xxxxxx_x_xx_;
+            int level = __xx_x__xxx___xx___xx___(line);
+            while (line >= 0)
+            {
+                string text = ___xx__x_xxxxxx_________(line);
+                bool include = line == lineIndex;
+                if (!include)
+                {
+                    include = ___xx___xxxxx__xxx____x._x_x_xx_xxxx_x___x_x_x(text, __x__x__xx___x___xx_(line), out _, out _, out _, out _, null) switch
+                    {
+                        ___xx_xx_x_xx____xxxxx_x.Normal or ___xx_xx_x_xx____xxxxx_x.HR => false,
+                        _ => true
+                    };
+                }
+                if (include)
+                {
+                    ancestors.Add(text);
+                }
+                line--;
+                for (; line >= 0; line--)
+                {
+                    int parentLevel = __xx_x__xxx___xx___xx___(line);
+                    if (parentLevel < level)
+                    {
+                        level = parentLevel;
+                        break;
+                    }
+                }
+                if (level <= blockStart)
+                {
+                    break;
+                }
+            }
+            StringBuilder builder = new();
+            for (int i = (ancestors.Count - 1); i >= 0; i--)
+            {
+                string body = ___xx___xxxxx__xxx____x._xxxx__xxxx_xx_xxxxx___x(ancestors[i], out ___xx_xx_x_xx____xxxxx_x kind, out string prefix);
+                builder.Append(new string('\t', indent++) + (kind switch
+                {
+                    ___xx_xx_x_xx____xxxxx_x.Fence or ___xx_xx_x_xx____xxxxx_x.Table or ___xx_xx_x_xx____xxxxx_x.Code => prefix,
+                    _ => __xx_xx_x__xxx_x_xxx___("\u0017d", ""),
+                }));
+                if (kind == ___xx_xx_x_xx____xxxxx_x.Code || ____xx_x______xx__xxx___(lineIndex))
+                {
+                    builder.Append(__xx_xx_x__xxx_x_xxx___("\u0097", "3Ôè\u0007ü@¿â\u001C\u009A\"º\u000C") + body.Trim() + __xx_xx_x__xxx_x_xxx___("ñ", "\u0007(¯²ð"));
+                }
+                else
+                {
+                    builder.Append(body);
+                }
+                if (markLines)
+                {
+                    builder.Append('\uF402');
+                }
+                if (i > 0)
+                {
+                    builder.Append(__xx_xx_x__xxx_x_xxx___("T", ""));
+                }
+            }
+            if (includeChildren)
+            {
+                int baseLevel = __xx_x__xxx___xx___xx___(lineIndex);
+                line = lineIndex + 1;
+                bool lastBlank = true;
+                bool first = true;
+                bool anyAppended = false;
+                for (; line < _x_x___xx_x__xxxxx_x_; line++)
+                {
+                    if (_xx_x_x_x__xxx____x__xx_[line].__x________x_xxxx___xx__ == __x_x__x_xx_x_x_x_x_x___.__x_x_xx___________xxx__)
+                    {
+                        break;
+                    }
+                    level = __xx_x__xxx___xx___xx___(line);
+                    if (level <= baseLevel)
+                    {
+                        break;
+                    }
+                    string childText = ___xx__x_xxxxxx_________(line);
+                    bool isBlank = childText.Trim().Length == 0;
+                    if (!isBlank || !lastBlank)
+                    {
+                        builder.Append(__xx_xx_x__xxx_x_xxx___("S", "¢0\u009Fæ%Â\rA:"));
+                        if (first)
+                        {
+                            first = false;
+                            builder.Append(_x__x_x__xxxx_x__xxxx__x);
+                            if (markLines)
+                            {
+                                builder.Append('\uF402');
+                            }
+                            builder.Append(__xx_xx_x__xxx_x_xxx___("A", ""));
+                        }
+                        for (int k = 0; k < indent; k++)
+                        {
+                            builder.Append(__xx_xx_x__xxx_x_xxx___("/8", "@\u0085ôV¯,áøyG±éã}"));
+                        }
+                        builder.Append(childText);
+                        if (isBlank)
+                        {
+                            builder.Append(_x__x_x__xxxx_x__xxxx__x);
+                            lastBlank = true;
+                        }
+                        else
+                        {
+                            lastBlank = false;
+                        }
+                        if (markLines)
+                        {
+                            builder.Append('\uF402');
+                        }
+                        anyAppended = true;
+                    }
+                }
+                if (anyAppended && !lastBlank)
+                {
+                    builder.Append(__xx_xx_x__xxx_x_xxx___("\u0018", "*éf\u0097ñí:\"Æ"));
+                    builder.Append(_x__x_x__xxxx_x__xxxx__x);
+                    if (markLines)
+                    {
+                        builder.Append('\uF402');
+                    }
+                }
+            }
+            return builder.ToString();
+        }
+
+        // Update the given token Id.
+        private int ____xxx__x_x_xxx_x_x__(int line, ______xxxxx___x_x____x_ source, _x__xx_x___x___xxx___x context)
+        {
+            _xx__x_xxxx_____xx_x_xx[_x_x_x_xx__xxxxxxx___x__(line)].____xxxx_xx____x_x_xxxx = true;
+
+            _x_x__x_x__x___xx_xx___x(line,
+              out int lowLimit, out int hiLimit);
+
+            for (int baseId = lowLimit; baseId <= hiLimit; baseId++)
+            {
+                _____x_x__x_xxx_x__xx_?.Invoke(this,
+                         new(___xx____xx__xx_x__x_xx_._xxx_x___x__xx_____xx_x, baseId, 1,
+                             baseId == line,
+                             baseId == hiLimit, source, context));
+            }
+
+            if (___xx___xxxxx__xxx____x._x__x__xxxxxxx_x__x____(___xx__x_xxxxxx_________(line)))
+            {
+                _xxx_x_xxx___x_xx__xxx_();
+            }
+            return hiLimit;
+        }
+        private void _xxx_x_xxx___x_xx__xxx_()
+        {
+            lock (_x_x_x____x_xx__x_____x)
+            {
+                if (__x_x_x_xxxxx__xx_xx__ == null)
+                {
+                    __x_x_x_xxxxx__xx_xx__ = new Timer(500);
+                    __x_x_x_xxxxx__xx_xx__.Start();
+                }
+                if (!_____x_xxx___xxxx______x)
+                {
+                    __x_x_x_xxxxx__xx_xx__.Elapsed += _xxxxx_xx_xxx_xxxxx_x__;
+                    _____x_xxx___xxxx______x = true;
+                }
+            }
+        }
+
+        // Fire updaters. Lock for duration of execution to protect against detatchment.
+        private void _xxxxx_xx_xxx_xxxxx_x__(object sender, ElapsedEventArgs e)
+        {
+            lock (_x_x_x____x_xx__x_____x)
+            {
+                if (_____x_xxx___xxxx______x)
+                {
+                    foreach (var tokenizer in _x_xxxx________x_x_xx___.ToList())
+                        if (tokenizer._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx.__x_xx_x____xxx_xx____x)
+                        {
+                            __xxx__xx_x_x_x_xx_xxxx(tokenizer.__x___x__x___x_xxxxxxx_, ______xxxxx___x_x____x_.__xxx__x_x__xxxx_xxxxxx, null);
+                        }
+                    _____x_xxx___xxxx______x = false;
+                }
+                __x_x_x_xxxxx__xx_xx__.Elapsed -= _xxxxx_xx_xxx_xxxxx_x__;
+            }
+        }
+
+        public void __xxx__xx_x_x_x_xx_xxxx(int line, ______xxxxx___x_x____x_ source, _x__xx_x___x___xxx___x context)
+        {
+            if (line < _x_x___xx_x__xxxxx_x_)
+            {
+                _xx_x_xx___xx_xxx_xxxxxx?.Invoke(this, new(___xx____xx__xx_x__x_xx_._xxxx__x_xx___x_x__x__xx, line, 1, false, true, source, context));
+            }
+        }
+
+        private void ___xxx_xx_______x_xxxx__(int start, int count, ______xxxxx___x_x____x_ source, _x__xx_x___x___xxx___x context)
+        {
+            _x_xxx_xxx_x_x__x__x_xx?.Invoke(this, new(___xx____xx__xx_x__x_xx_._xxxxxx_x_____xxx___xx__, start, count, true, true, source, context));
+        }
+
+        private void __x_x___x_xxx__x_xx_xxx_(int start, int count, ______xxxxx___x_x____x_ source, _x__xx_x___x___xxx___x context)
+        {
+            _xx__x_xxxx_____xx_x_xx[_x_x_x_xx__xxxxxxx___x__(start)].____xxxx_xx____x_x_xxxx = true;
+
+            _x_x_x__x_x_xxx_x_x__?.Invoke(this, new(___xx____xx__xx_x__x_xx_._xxxxxx_x_____xxx___xx__, start, count, true, true, source, context));
+        }
+
+        //
+        // The plain caret change
+        //
+        public ____xxx_xx__x_x__xxx____ _x_x_xxxxx_xxx_x_x____xx(____xxx_xx__x_x__xxx____ position,
+                      string text, _x__xx_x___x___xxx___x context,
+                      out bool changed, out bool handled,
+                      bool force = false)
+        {
+            return _x_x_xxxxx_xxx_x_x____xx(position, text,
+                       ______xxxxx___x_x____x_.__x__x_______x__x____xx, context,
+                       out changed, out handled, false,
+                       force);
+        }
+
+        //
+        // A change to the paragraph text
+        //
+        public ____xxx_xx__x_x__xxx____ _____x__x_____x__xxx_x__(____xxx_xx__x_x__xxx____ position,
+                            string text, _x__xx_x___x___xxx___x context,
+                            out bool changed, out bool handled,
+                            bool force = false)
+        {
+            return _x_x_xxxxx_xxx_x_x____xx(position, text,
+                       ______xxxxx___x_x____x_._xxx_x_x_xx__x_x__, context,
+                       out changed, out handled, false, force);
+        }
+
+        //
+        // (Typically) large changes which are outside the editing zone,
+        // but shouldn't trigger a reparse (e.g. marking a list item)
+        //
+        public ____xxx_xx__x_x__xxx____ __xxx_x__xxx_x____xxxxxx(____xxx_xx__x_x__xxx____ position,
+                          string text, _x__xx_x___x___xxx___x context,
+                          out bool changed, out bool handled)
+        {
+            return ____x_x_xx_____x___x_x_(position, text, true, true,
+                       ______xxxxx___x_x____x_.__xxxxx__xx__x__x_____x, context,
+                       out changed, out handled);
+        }
+
+        internal ____xxx_xx__x_x__xxx____ _x_x_xxxxx_xxx_x_x____xx(____xxx_xx__x_x__xxx____ position,
+                                string text, ______xxxxx___x_x____x_ source, _x__xx_x___x___xxx___x context,
+                                out bool changed, out bool handled, bool recursive = false, bool force = false)
+        {
+            return ____x_x_xx_____x___x_x_(position, text, false, force, source, context,
+                       out changed, out handled, recursive);
+        }
+
+        private ____xxx_xx__x_x__xxx____ ____x_x_xx_____x___x_x_(____xxx_xx__x_x__xxx____ position, string text, bool outOfBand, bool force, ______xxxxx___x_x____x_ source, _x__xx_x___x___xxx___x context, out bool changed, out bool handled, bool recursive = false)
+        {
+            // Respond to a change, either from the foreground or from the background.
+            lock (_x__x___x_xxx_xxx_x__x_)
+            {
+                handled = false;
+                // Changed to no text at all
+                if (text.Length == 0 || !force && _xxx______xx__x__xx(position, true, false))
+                {
+                    changed = false;
+                    return position;
+                }
+                // Turn carriage returns into newlines.
+                text = text.Replace('\r', '\n');
+                if (_x__x_xxx____x__xxxxx___(position))
+                {
+                    if (text == __xx_xx_x__xxx_x_xxx___("h", "d©N\u0006>\u009B5v]E"))
+                    {
+                        changed = false;
+                        return position;
+                    }
+                    text = text.Replace('\n', ' ');
+                }
+                // This is an actual change.
+                changed = true;
+
+                if (!outOfBand)  // If out of band mode
+                {
+                    text = _xxx_x__x_xxx__xxx____.__xxx_x_xxxxxxx__xx_xx__(text);
+                }
+                string lineText = ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___);
+                string newText = string.IsNullOrEmpty(lineText) ? text
+                                          : lineText[..position.____x_xxx_xxxxx___xxxx__] + text + lineText[position.____x_xxx_xxxxx___xxxx__..];
+                // Break into paragraphs (typically only one)
+                string[] lines = newText.Split(new[] { '\n' }, StringSplitOptions.None);
+
+                int newLength; int delta;
+                if (source == ______xxxxx___x_x____x_.__x__x_______x__x____xx)
+                {
+                    if ((text == __xx_xx_x__xxx_x_xxx___("\u0015", "") || text == ___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_) && __x_____xxxxxxx__x__x__ && !recursive)
+                    {
+                        string before;
+                        string after;
+                        ____xxx_xx__x_x__xxx____ cellStart;
+                        if (___xx___xxxxx__xxx____x._xxxx____xx_xxx___xxx_xx(lineText, out int pipeCount) || ___xx___xxxxx__xxx____x._xxxx____xx_xxx___xxx_xx(newText, out _))
+                        {
+                            int rowEnd = lineText.Length;
+                            _xxxx___xxx__x___xxx_ marker = ___xx___xxxxx__xxx____x._x__x__x__xxxxx___xx_x_x(lineText, out _, out _);
+                            if (marker != null)
+                                rowEnd = lineText.Remove(lineText.LastIndexOf(marker.ToString())).Length;
+                            if (position.____x_xxx_xxxxx___xxxx__ == rowEnd)
+                            {
+                                ____xxx_xx__x_x__xxx____ target = position;
+                                if (marker != null)
+                                    target = new ____xxx_xx__x_x__xxx____(position.__xx___x_x__x_x_xxxxx___, position.____x_xxx_xxxxx___xxxx__ + marker.ToString().Length);
+                                string emptyRow = new string('|', pipeCount - 1);
+                                if (lineText != emptyRow || !__x__x__xx___x___xx_(position.__xx___x_x__x_x_xxxxx___ - 1))
+                                {
+                                    return _x_x_xxxxx_xxx_x_x____xx(target, text + emptyRow, source, context, out _, out _, true, false);
+                                }
+                                ____xxx_xx__x_x__xxx____ lineStart = new(position.__xx___x_x__x_x_xxxxx___, 0);
+                                _xxx_x_x__x___xx_xx_x_(lineStart, emptyRow.Length, context, out _);
+                                return lineStart;
+                            }
+                            if (position.____x_xxx_xxxxx___xxxx__ == 0)
+                            {
+                                before = null;
+                                after = null;
+                                cellStart = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
+                            }
+                            else
+                            {
+                                string plainLine = ___xx___xxxxx__xxx____x.___xxxxxx_____x__xx____x(lineText);
+                                int cellFrom = plainLine.LastIndexOf('|', position.____x_xxx_xxxxx___xxxx__ - 1);
+                                int cellTo = plainLine.IndexOf('|', position.____x_xxx_xxxxx___xxxx__);
+                                if (cellFrom != -1 && cellTo != -1 && cellFrom < position.____x_xxx_xxxxx___xxxx__)
+                                {
+                                    cellFrom++;
+                                    int breakBefore = plainLine.LastIndexOf(___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_, position.____x_xxx_xxxxx___xxxx__);
+                                    if (breakBefore != -1)
+                                    {
+                                        breakBefore += ___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_.Length;
+                                    }
+
+                                    if (breakBefore > cellFrom)
+                                    {
+                                        cellFrom = breakBefore;
+                                    }
+
+                                    int breakAfter = plainLine.IndexOf(___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_, position.____x_xxx_xxxxx___xxxx__);
+                                    if (breakAfter != -1 && breakAfter < cellTo)
+                                    {
+                                        cellTo = breakAfter;
+                                    }
+
+                                    before = lineText[cellFrom..position.____x_xxx_xxxxx___xxxx__];
+                                    after = lineText[position.____x_xxx_xxxxx___xxxx__..cellTo];
+                                    cellStart = new(position.__xx___x_x__x_x_xxxxx___, cellFrom);
+                                }
+                                else
+                                {
+                                    before = null;
+                                    after = null;
+                                    cellStart = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
+                                }
+                            }
+                        }
+                        else
+                        {
+                            before = lines[0];
+                            after = lines[1];
+                            cellStart = new(position.__xx___x_x__x_x_xxxxx___, 0);
+                        }
+                        if (cellStart != ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x)
+                        {
+                            string prefix = ___xx___xxxxx__xxx____x._x_xxxxxxxx_x_____x__x__(before);
+                            if (prefix.Length > 0)
+                            {
+                                handled = true;
+                                if (before.Length == prefix.Length && after.Length == 0 && !___xx___xxxxx__xxx____x._x__xx_x___xx__x_xxxx_xx(prefix))
+                                {
+                                    _xxx_x_x__x___xx_xx_x_(cellStart, prefix.Length, source, context, out _);
+                                    return cellStart;
+                                }
+                                return _x_x_xxxxx_xxx_x_x____xx(position, text + prefix, source, context, out _, out _, true, false);
+                            }
+                        }
+                    }
+                }
+                if (source == ______xxxxx___x_x____x_.__x__x_______x__x____xx || source == ______xxxxx___x_x____x_._xxx_x_x_xx__x_x__)
+                {
+                    _x__xx_____xx___xxxx_x(context, __xx_xx_x__xxx_x_xxx___(":\u0014òíýâÉÁÓÆð®³«§²\u0082\u0086", "\u000Eì'Q\u0003+"), false);
+                }
+                _x_x_xxxxxxxxxx___x_x_x();
+                ___x_xxxx__x__x___x_xx_x(position.__xx___x_x__x_x_xxxxx___, lines[0]);
+                _x_xxxx___x_xxx__x_x_x_.____x____xxxxx_x__x__x__(______________xx_x_xxx_x.__xxx_xx_x_xx__x__xx__(position, text.Length, context), source);
+                if (lines.Length > 1)
+                {
+                    ___xxx_xx_______x_xxxx__(position.__xx___x_x__x_x_xxxxx___ + 1, lines.Length - 1, source, context);
+                    for (int i = 1; i < lines.Length; i++)
+                    {
+                        ___xx_xxxx__xx_____x_x_(position.__xx___x_x__x_x_xxxxx___ + i, lines[i]);
+                    }
+                    __x_x___x_xxx__x_xx_xxx_(position.__xx___x_x__x_x_xxxxx___ + 1, lines.Length - 1, source, context);
+                }
+                newLength = 0;
+                for (int i = 0; i < lines.Length; i++)
+                {
+                    newLength += ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___ + i).Length;
+                }
+                newLength += lines.Length - 1;
+                delta = newLength - lineText.Length;
+                _xx_x___x_x__xx_x_____?.Invoke(this, _x__xxxxx__x__xx____x_._xxx____x___x_x_x_xx___(position, delta));
+                for (int next = (____xxx__x_x_xxx_x_x__(position.__xx___x_x__x_x_xxxxx___, source, context) + 1);
+                     next < position.__xx___x_x__x_x_xxxxx___ + lines.Length;
+                     next = (____xxx__x_x_xxx_x_x__(next, source, context) + 1)) ;
+
+                __x___x__xx_xx__xxxxxx__(source, context);
+
+                if (source == ______xxxxx___x_x____x_.__x__x_______x__x____xx || source == ______xxxxx___x_x____x_._xxx_x_x_xx__x_x__)
+                {
+                    _x_x_x__xx__x__x___xxx__(context, __xx_xx_x__xxx_x_xxx___("»\u0097rm}bIASFp.3+'2\u0002\u0006", "uB\u0098¢«NûÔJ#×"));
+                }
+
+                newLength = 0;
+                for (int i = 0; i < lines.Length; i++)
+                {
+                    newLength += ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___ + i).Length;
+                }
+                newLength += lines.Length - 1;
+                delta = newLength - lineText.Length;
+                _______x_xx_x_x_xx_x__x_(_x__xxxxx__x__xx____x_._xxx____x___x_x_x_xx___(position, delta));
+
+                return _xx__xxxxxxx___xxx_xx(position, delta, true);
+            }
+        }
+
+        public ____xxx_xx__x_x__xxx____ _xx__xxxxxxx___xxx_xx(____xxx_xx__x_x__xxx____ position, int offset, bool useDisplayText = true)
+        {
+            // Move the LineStart by (- back, + forwards)
+            if (offset == 0)
+            {
+                return position;
+            }
+            int line = position.__xx___x_x__x_x_xxxxx___;
+            int column = position.____x_xxx_xxxxx___xxxx__;
+            int remaining = offset;
+            if (offset > 0)
+            {
+                string lineText;
+                do
+                {
+                    lineText = useDisplayText ? __xx__x______x___xxx__(___xx__x_xxxxxx_________(line), line) : ___xx__x_xxxxxx_________(line);
+                    int available = lineText.Length - column;
+                    if (available >= remaining)
+                    {
+                        return new(line, column + remaining);
+                    }
+                    remaining -= available + 1;
+                    line++;
+                    column = 0;
+                }
+                while (line < _x_x___xx_x__xxxxx_x_);
+                return new(line - 1, lineText.Length);
+            }
+            else
+            {
+                // go backwards
+                remaining = -remaining;
+                while (true)
+                {
+                    int available = column;
+                    if (available >= remaining)
+                        return new(line, column - remaining);
+                    remaining -= available + 1;
+                    line--;
+                    if (line < 0)
+                        return __x__xx___xx____xxxxxxx_; // Just home.
+                    string previousText = useDisplayText ? __xx__x______x___xxx__(___xx__x_xxxxxx_________(line), line) : ___xx__x_xxxxxx_________(line);
+
+                    column = previousText.Length; // start at the end of the string
+                }
+            }
+        }
+
+        public string __xx__x______x___xxx__(string text, int line)
+        {
+            if (text == __xxx_x___x_xx__xx_x__x_)
+            {
+                return _xxx__xxx____x__xxx_____(_x_x_x_xx__xxxxxxx___x__(line), line);
+            }
+            return text;
+        }
+    }
+}

@@ -1,0 +1,344 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+namespace Ixlerio._x__xx__xx__x_x___xx_x_x
+{
+  public partial class _xx_xx_x_x__x__xx_xx_xx
+  {
+    public string _xxx__xxx____x__xxx_____(Guid id, int
+      startLine)
+    {
+      var builder = new StringBuilder();
+      ____xxx_xx__x_x__xxx____ start, end;
+      ___xxxxx_xxxx_x_xx_xx_(id, false, out start, out end);
+      if (start.__xx___x_x__x_x_xxxxx___ == end.__xx___x_x__x_x_xxxxx___)
+        return __xxx_x___x_xx__xx_x__x_;
+      if (startLine < start.__xx___x_x__x_x_xxxxx___)
+        startLine = start.__xx___x_x__x_x_xxxxx___;
+      int
+        minLevel = int.MaxValue,
+        minIndent = int.MaxValue;
+      for (int
+        line = startLine; line <= end.__xx___x_x__x_x_xxxxx___; line++)
+      {
+        _x__xx__xx__xx__x_x___xx lineInfo = _xx_x_x_x__xxx____x__xx_[line];
+        if (lineInfo.__x________x_xxxx___xx__ == __x_x__x_xx_x_x_x_x_x___.___x__xx__x_xxx_x_xxxxx_ &&
+          lineInfo._x_x_____xxx____xx__x__ < minLevel)
+        {
+          minLevel = lineInfo._x_x_____xxx____xx__x__;
+          minIndent = ___xx___xxxxx__xxx____x._xxxxx_x_x____xx_x_x_xx(___xx__x_xxxxxx_________(line));
+        }
+      }
+      int
+        headingNumber = 1;
+      for (int line = 0; line <= end.__xx___x_x__x_x_xxxxx___; line++)
+      {
+        if (_xx_x_x_x__xxx____x__xx_[line].__x________x_xxxx___xx__ == __x_x__x_xx_x_x_x_x_x___.___x__xx__x_xxx_x_xxxxx_)
+        {
+          if (line >= startLine)
+            {
+              if (builder.Length > 0)
+                builder.Append(___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_);
+              string
+                text = ___xx__x_xxxxxx_________(line);
+              int
+                indent = ___xx___xxxxx__xxx____x._xxxxx_x_x____xx_x_x_xx(text);
+              string
+                content = ___xx___xxxxx__xxx____x._xxxx__xxxx_xx_xxxxx___x(text, out ___xx_xx_x_xx____xxxxx_x _, out string _);
+              string[] parts = content.Split(new string[]{__xx_xx_x__xxx_x_xxx___("²÷î\u009D", "\u0088aLX\u0091}")},
+                    StringSplitOptions.RemoveEmptyEntries);
+              for (int partIndex = 0; partIndex < parts.Length; partIndex++)
+              {
+                content = parts[partIndex];
+                if (partIndex > 0)
+                  builder.Append(___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_);
+                string
+                  anchor;
+                for (int level = minIndent; level < indent; level++)
+                  builder.Append(__xx_xx_x__xxx_x_xxx___("ÝÊ", "¹7Hª"));
+                if (indent == minIndent)
+                {
+                  content = __xxx___xx_x___x_xxxx__x.__x___xx___x___x_xx___(content);
+                  content = __xx_xx_x__xxx_x_xxx___("\u007Fv", "") + content.Trim() + __xx_xx_x__xxx_x_xxx___("ÏÆ", "");
+                }
+                while (true)
+                {
+                  var links = ___xx_xxx_xx__x_xx_xxxxx._x____x__x__xx_x__x__(content);
+                  if (links.Count == 0)
+                    break;
+                  content = content.Replace(links[0]._____xx__xx___xxx__x_x_, links[0]._xx_xxx_x_xxxxxxx_x___xx[1].__xxxx___xx_x_x_x_xx__xx);
+                }
+                anchor = __xx_xx_x__xxx_x_xxx___("©\u00AD®²´\u008A\u008Cß", "") + headingNumber;
+                builder.Append(__xx_xx_x__xxx_x_xxx___("[", "") + content + __xx_xx_x__xxx_x_xxx___("Öºº", "") + anchor +
+                  __xx_xx_x__xxx_x_xxx___("Ð", "") + "\uF401");
+              }
+            }
+            headingNumber++;
+        }
+      }
+      return builder.ToString();
+    }
+
+    internal int __x_x__xxx__xx_xxx__x_x(int headingNumber)
+    {
+      int count = 1;
+      for (int line = 0; line < _xx_x_x_x__xxx____x__xx_.Count; line++)
+      {
+        if (_xx_x_x_x__xxx____x__xx_[line].__x________x_xxxx___xx__ == __x_x__x_xx_x_x_x_x_x___.___x__xx__x_xxx_x_xxxxx_)
+        {
+          if (count == headingNumber)
+            return line;
+          count++;
+        }
+      }
+      return -1;
+    }
+
+    internal int ____x_x__xx_xxx___xx___(int lineIndex)
+    {
+      int count = 0;
+      for (int line = 0; line <= lineIndex; line++)
+      {
+        if (_xx_x_x_x__xxx____x__xx_[line].__x________x_xxxx___xx__ == __x_x__x_xx_x_x_x_x_x___.___x__xx__x_xxx_x_xxxxx_)
+        {
+          count++;
+          if (line == lineIndex)
+            return count;
+        }
+      }
+      return -1;
+    }
+    static bool _x__x_x___x_____xx_(string text)
+    {
+      if (text == __xxx_x___x_xx__xx_x__x_)
+        return true;
+      return false;
+    }
+
+    public bool ________x_xx_x_____x___x(int line)
+    {
+      return _x__x_x___x_____xx_(___xx__x_xxxxxx_________(line));
+    }
+
+    public int _x___xx_x___x_x__x__xx_(____xxx_xx__x_x__xxx____ from,
+      ____xxx_xx__x_x__xxx____ to)
+    {
+      if (from.__xx___x_x__x_x_xxxxx___ == to.__xx___x_x__x_x_xxxxx___)
+        return to.____x_xxx_xxxxx___xxxx__ - from.____x_xxx_xxxxx___xxxx__;
+      if (from > to)
+      {
+        ____xxx_xx__x_x__xxx____ swap = from;
+        from = to;
+        to = swap;
+      }
+      int length = 0;
+      length += ___xx__x_xxxxxx_________(from.__xx___x_x__x_x_xxxxx___).Length -
+        from.____x_xxx_xxxxx___xxxx__ + 1;
+      for (int
+        line = from.__xx___x_x__x_x_xxxxx___ + 1; line <
+        to.__xx___x_x__x_x_xxxxx___; line++)
+        length += ___xx__x_xxxxxx_________(line).Length + 1;
+      length += to.____x_xxx_xxxxx___xxxx__;
+      return length;
+    }
+
+    public ____xxx_xx__x_x__xxx____ _xxx_x_x__x___xx_xx_x_(____xxx_xx__x_x__xxx____ from,
+      ____xxx_xx__x_x__xxx____ to, _x__xx_x___x___xxx___x context,
+        out bool changed, bool force = false)
+    {
+      return _x_____x_x_xx_x__xx___x(from, to,
+          ______xxxxx___x_x____x_.__x__x_______x__x____xx, context,
+          out changed, force);
+    }
+
+    public ____xxx_xx__x_x__xxx____ _xxx_x_x__x___xx_xx_x_(____xxx_xx__x_x__xxx____ position,
+      int count, _x__xx_x___x___xxx___x context, out bool changed)
+    {
+      return _xxx_x_x__x___xx_xx_x_(position, count,
+          ______xxxxx___x_x____x_.__x__x_______x__x____xx, context,
+          out changed);
+    }
+
+    internal ____xxx_xx__x_x__xxx____ _xxx_x_x__x___xx_xx_x_(____xxx_xx__x_x__xxx____ position,
+      int count, ______xxxxx___x_x____x_ mode, _x__xx_x___x___xxx___x context,
+        out bool changed)
+    {
+      var other = _xx__xxxxxxx___xxx_xx(position, count, true);
+      if (other < position)
+      {
+        return _x_____x_x_xx_x__xx___x(other, position, mode, context,
+          out changed, false);
+      }
+      return _x_____x_x_xx_x__xx___x(position, other, mode,
+          context, out changed, false);
+    }
+    ____xxx_xx__x_x__xxx____ _x_____x_x_xx_x__xx___x(____xxx_xx__x_x__xxx____ from, ____xxx_xx__x_x__xxx____ to,
+        ______xxxxx___x_x____x_ mode, _x__xx_x___x___xxx___x context,
+          out bool changed, bool force = false)
+    {
+      lock (_x__x___x_xxx_xxx_x__x_)
+      {
+        if (mode != ______xxxxx___x_x____x_.__xxxxx__xx__x__x_____x &&
+          ___x_x__x____x___x____x_(from, to, true, false) &&
+            !force)
+        {
+          changed = false;
+          return from;
+        }
+        if (from == to)
+        {
+          changed = false;
+          return from;
+        }
+        if (mode ==
+          ______xxxxx___x_x____x_.__x__x_______x__x____xx)
+        {
+          _x__xx_____xx___xxxx_x(context,
+            __xx_xx_x__xxx_x_xxx___("ÒøÈÎÆÜ\u0092¦\u00A0²¹", "·\u008E\u009F°R"), false);
+        }
+
+        _x_x_xxxxxxxxxx___x_x_x();
+        string
+          removedText = _x__xxxxxxxx__x_x_xx_xx_(from, to,
+            false);
+
+        _x_xxxx___x_xxx__x_x_x_.____x____xxxxx_x__x__x__(______________xx_x_xxx_x.__x_xxx_xxx_x_x__xxxxxxx(
+          from, removedText, context), mode);
+        if (from.__xx___x_x__x_x_xxxxx___ == to.__xx___x_x__x_x_xxxxx___)
+        {
+          string lineText = ___xx__x_xxxxxx_________(from.__xx___x_x__x_x_xxxxx___);
+          lineText = lineText.Substring(0, from.____x_xxx_xxxxx___xxxx__) + lineText.Substring(
+              to.____x_xxx_xxxxx___xxxx__);
+          ___x_xxxx__x__x___x_xx_x(from.__xx___x_x__x_x_xxxxx___, lineText);
+          ____xxx__x_x_xxx_x_x__(from.__xx___x_x__x_x_xxxxx___, mode,
+            context);
+        }
+        else
+        {
+          string
+            head = ___xx__x_xxxxxx_________(from.__xx___x_x__x_x_xxxxx___);
+          head = head.Substring(0, from.____x_xxx_xxxxx___xxxx__);
+          string
+            tail = ___xx__x_xxxxxx_________(to.__xx___x_x__x_x_xxxxx___);
+          tail = tail.Substring(to.____x_xxx_xxxxx___xxxx__);
+          ___x_xxxx__x__x___x_xx_x(from.__xx___x_x__x_x_xxxxx___, head + tail);
+          int
+            removedLines = to.__xx___x_x__x_x_xxxxx___ -
+              from.__xx___x_x__x_x_xxxxx___;
+          if (removedLines > 0)
+            ___x______x__x__xxxx_xxx(from.__xx___x_x__x_x_xxxxx___ + 1, removedLines,
+              mode, context);
+          ____xxx__x_x_xxx_x_x__(from.__xx___x_x__x_x_xxxxx___, mode,
+            context);
+        }
+
+        __x___x__xx_xx__xxxxxx__(mode, context);
+        if (mode ==
+          ______xxxxx___x_x____x_.__x__x_______x__x____xx)
+        {
+          _x_x_x__xx__x__x___xxx__(context,
+            __xx_xx_x__xxx_x_xxx___("", "LK\u0015)"));
+        }
+        _xx_x___x_x__xx_x_____?.Invoke(this, _x__xxxxx__x__xx____x_.__x___x_x_xxx_x_x_xxx(from,
+          to));
+        _______x_xx_x_x_xx_x__x_(_x__xxxxx__x__xx____x_.__x___x_x_xxx_x_x_xxx(from, to));
+        changed = true;
+        return from;
+      }
+    }
+
+    void _______x_xx_x_x_xx_x__x_(_x__xxxxx__x__xx____x_ args)
+    {
+      if (_x_xxxx___x_xxx__x_x_x_.____xx_xx__xxxxxx___x_)
+      {
+        _xx_xxxxxxx_xxx_xxxxxx_.Enqueue(args);
+        return;
+      }
+      _____xx_xx__x___xx___x_?.Invoke(this, args);
+    }
+    internal void __x_x__x__x_x_xxx_xx_x_x()
+    {
+      while (_xx_xxxxxxx_xxx_xxxxxx_.Count > 0)
+      {
+        var args = _xx_xxxxxxx_xxx_xxxxxx_.Dequeue();
+        _____xx_xx__x___xx___x_?.Invoke(this, args);
+      }
+    }
+    void _x_x_xxxxxxxxxx___x_x_x()
+    {
+      _xx__x__x__xx__x_xx__(_x____x_____x_x_x_xxx_x);
+    }
+    void _xx__x__x__xx__x_xx__(List<int> boundaries)
+    {
+      boundaries.Clear();
+      foreach (var item in _x_xxxx________x_x_xx___)
+      {
+        if (item._x_xxxxx___xxxx_xx___xx_ == ___x_____x_______x_x_xxx._xx_xxxxx__x___xxxx__x_x)
+        {
+          if (item._xxxxx__xx__x___xx___x_x == _xxx__xxxx_x___x__x_x___.___x__x___x_xxxxx_xx_xx_)
+            boundaries.Add(item.__x___x__x___x_xxxxxxx_ + 1);
+          else if (item._xxxxx__xx__x___xx___x_x == _xxx__xxxx_x___x__x_x___.__xx__x__x__xxx_xx_x_x_x)
+            boundaries.Add(item.__x___x__x___x_xxxxxxx_);
+        }
+      }
+    }
+    void __x___x__xx_xx__xxxxxx__(______xxxxx___x_x____x_ mode,
+      _x__xx_x___x___xxx___x context)
+    {
+      var current = new List<int>();
+      _xx__x__x__xx__x_xx__(current);
+      bool
+        insideOld = false,
+        insideNew = false;
+      int
+        oldIndex = 0,
+        newIndex = 0,
+        first = -1,
+        last = -1;
+      for (int
+        line = 0; line < _x_x___xx_x__xxxxx_x_; line++)
+      {
+        if (oldIndex < _x____x_____x_x_x_xxx_x.Count && _x____x_____x_x_x_xxx_x[oldIndex] == line)
+        {
+          insideOld = !insideOld;
+          oldIndex++;
+        }
+        if (newIndex < current.Count && current[newIndex] == line)
+        {
+          insideNew = !insideNew;
+          newIndex++;
+        }
+        if (insideOld != insideNew)
+        {
+          _xx_x_xx___xx_xxx_xxxxxx?.Invoke(this, new ______x_xx____xx_xxx__x(___xx____xx__xx_x__x_xx_._xxxx__x_xx___x_x__x__xx,
+            line, 1, false, false, mode,
+            context));
+          if (first == -1)
+            first = line;
+          last = line;
+        }
+      }
+      if (first != -1)
+        for (int
+          line = first; line < last; line += ________xxxxxxx__xx_x(line)) ;
+    }
+
+    string _____xxxx_xx_xx_____xxxx(int? value)
+    {
+      if (!value.HasValue)
+        value = 0;
+      return
+        __xx_xx_x__xxx_x_xxx___("\u0013EM%%r0\u0004ZL\u001E\u0019ùë¼ûêÔÞÛÉï¨¾´¶\u008A\u009EÑÚfhdv3WI]^$:!#0\u0006\u000E\0D¢", "")+$"{value}"+
+          __xx_xx_x__xxx_x_xxx___("[¾»¡æìÂÄ\u008F", "Ü\u009C\u0085zj");
+    }
+    string _____xxx_xx___x___x_x_xx(int? value)
+    {
+      if (!value.HasValue)
+        value = 0;
+      return
+        __xx_xx_x__xxx_x_xxx___("", "Q\u008C¶[5·y\u009Fô\u0001jí¾\u001BÉz\u0001")+$"{value}"+__xx_xx_x__xxx_x_xxx___(
+          "", "\u001BÈ\u0099A\u0010ð^");
+    }
+  }
+}

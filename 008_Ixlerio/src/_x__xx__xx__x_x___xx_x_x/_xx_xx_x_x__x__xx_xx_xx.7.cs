@@ -1,0 +1,791 @@
+using Ixlerio._x_x_x__x__x_x___x_xx_;
+using System;
+using System.Text;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using WelreLio._xxxxxx__x___xxx_xxxx_;
+namespace Ixlerio._x__xx__xx__x_x___xx_x_x
+{
+    public partial class _xx_xx_x_x__x__xx_xx_xx
+    {
+        private string
+        _x___x_x___x_xxx_x_x__x
+        (
+            string source
+        )
+        {
+            if
+            (
+                ___xx___xxxxx__xxx____x._xx_xx_xxxx_xxx____xx__
+                (
+                    source
+                )
+            )
+            {
+                return source;
+            }
+            source = ___xx___xxxxx__xxx____x._xxxxxx_x__xx__xxx__x_x_
+            (
+                source,
+                __xx_xx_x__xxx_x_xxx___
+                (
+                    "8i`'",
+                    "S×ßøOnÓ²G"
+                )
+            );
+            List<_x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_> replacements = new List<_x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_>();
+            _xxx_xxx__x____xx__x[] markers = new _xxx_xxx__x____xx__x[5]
+            {
+                ___xx___xxxxx__xxx____x.___x_xx_xxx__xx_____xx__,
+                ___xx___xxxxx__xxx____x.____x_xx__xx__x_x__x_x,
+                ___xx___xxxxx__xxx____x.__xx_x_x_xxx__xxxx__,
+                ___xx___xxxxx__xxx____x._x_x____xxx_______x__xx_,
+                ___xx___xxxxx__xxx____x._xx_x_xxx____x_x____x
+            };
+            int markerIndex = 0;
+            int initialStart = 0;
+            int item = initialStart;
+            string text = source;
+            text = ___xx_xxx__xxx_xx_xx___x(text);
+            while (markerIndex < markers.Length)
+            {
+                _xxx_xxx__x____xx__x item2 = markers[markerIndex];
+                string text2 = item2.__xxx____x_x__xxx_x__;
+                string text3 = item2._xx_xxxxxxxxx____x_x____;
+                if
+                (
+                    ___xx___xxxxx__xxx____x._x__x_x_xxx_x_xxx__x_x_
+                    (
+                        text,
+                        text2,
+                        text3,
+                        item,
+                        item2._xx__xxxx_x_x____xx__x__,
+                        item2.__xx___x__xxxxxxx__x_x,
+                        item2._x_xxxxx_xxxx__x_xxx_xx_,
+                        out int openStart,
+                        out int closeStart,
+                        out bool hasClosing
+                    )
+                )
+                {
+                    if (!hasClosing)
+                    {
+                        text3 = "";
+                    }
+                    if (item2 == ___xx___xxxxx__xxx____x.__xx_x_x_xxx__xxxx__)
+                    {
+                        replacements.Add
+                        (
+                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            (
+                                openStart,
+                                text2.Length,
+                                __xx_xx_x__xxx_x_xxx___
+                                (
+                                    "m+a",
+                                    "ô{¶*!Ä\u0088t½}7"
+                                )
+                            )
+                        );
+                        replacements.Add
+                        (
+                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            (
+                                closeStart,
+                                text3.Length,
+                                __xx_xx_x__xxx_x_xxx___
+                                (
+                                    "",
+                                    "\u001F\u009E\tÛ"
+                                )
+                            )
+                        );
+                    }
+                    else if (item2 == ___xx___xxxxx__xxx____x.___x_xx_xxx__xx_____xx__)
+                    {
+                        replacements.Add
+                        (
+                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            (
+                                openStart,
+                                text2.Length,
+                                __xx_xx_x__xxx_x_xxx___
+                                (
+                                    "¹ÿæø\u009F",
+                                    ""
+                                )
+                            )
+                        );
+                        replacements.Add
+                        (
+                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            (
+                                closeStart,
+                                text3.Length,
+                                __xx_xx_x__xxx_x_xxx___
+                                (
+                                    "ÒÚ\u008Fqi,",
+                                    ""
+                                )
+                            )
+                        );
+                    }
+                    else if (item2 == ___xx___xxxxx__xxx____x.____x_xx__xx__x_x__x_x)
+                    {
+                        replacements.Add
+                        (
+                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            (
+                                openStart,
+                                text2.Length,
+                                __xx_xx_x__xxx_x_xxx___
+                                (
+                                    ":~ak\u001C",
+                                    ""
+                                )
+                            )
+                        );
+                        replacements.Add
+                        (
+                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            (
+                                closeStart,
+                                text3.Length,
+                                __xx_xx_x__xxx_x_xxx___
+                                (
+                                    "õÿ¤«\u0095Ò",
+                                    "_\u001Cëb"
+                                )
+                            )
+                        );
+                    }
+                    else if (item2 == ___xx___xxxxx__xxx____x._x_x____xxx_______x__xx_)
+                    {
+                        replacements.Add
+                        (
+                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            (
+                                openStart,
+                                text2.Length,
+                                __xx_xx_x__xxx_x_xxx___
+                                (
+                                    "ý½ñ",
+                                    "æ¢\u000E*i"
+                                )
+                            )
+                        );
+                        replacements.Add
+                        (
+                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            (
+                                closeStart,
+                                text3.Length,
+                                __xx_xx_x__xxx_x_xxx___
+                                (
+                                    "\u0007m<n",
+                                    "c½1è¾@\u0006²ê\u008FÀ\u000C;"
+                                )
+                            )
+                        );
+                    }
+                    else if (item2 == ___xx___xxxxx__xxx____x._xx_x_xxx____x_x____x)
+                    {
+                        int num = openStart + text2.Length;
+                        string text4 = ___xx___xxxxx__xxx____x.____x__xx__xxxx_xx_xx
+                        (
+                            text.Substring(num, closeStart - num),
+                            out int linkOffset,
+                            out int linkLength
+                        );
+                        if (text4 != null)
+                        {
+                            text4 = __xx_xx_x__xxx_x_xxx___
+                            (
+                                "K",
+                                "KÎ\u001C5"
+                            ) + text4.Substring(2, text4.Length - 4);
+                            replacements.Add
+                            (
+                                new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                                (
+                                    num + linkOffset,
+                                    linkLength,
+                                    ""
+                                )
+                            );
+                            string text5 = text.Substring(0, num + linkOffset);
+                            string text6 = new string(___xx___xxxxx__xxx____x.__xx_x____xxxxxxx_xxx_xx[0], linkLength);
+                            string text7 = text.Substring(num + linkOffset + linkLength);
+                            text = text5 + text6 + text7;
+                        }
+                        replacements.Add
+                        (
+                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            (
+                                openStart,
+                                text2.Length,
+                                __xx_xx_x__xxx_x_xxx___
+                                (
+                                    "Áv|rt",
+                                    "ê\u0004j¤ôN1"
+                                ) + text4 + __xx_xx_x__xxx_x_xxx___
+                                (
+                                    "ó",
+                                    ""
+                                )
+                            )
+                        );
+                        replacements.Add
+                        (
+                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            (
+                                closeStart,
+                                text3.Length,
+                                __xx_xx_x__xxx_x_xxx___
+                                (
+                                    "¶¾ëïÇÃ\u008A",
+                                    ""
+                                )
+                            )
+                        );
+                    }
+                    item = ((!(text2 == text3)) ? (openStart + text2.Length) : (closeStart + 1));
+                    StringBuilder stringBuilder = new StringBuilder();
+                    stringBuilder.Append(text.Substring(0, openStart));
+                    for (int i = 0; i < text2.Length; i++)
+                    {
+                        stringBuilder.Append(___xx___xxxxx__xxx____x.__xx_x____xxxxxxx_xxx_xx);
+                    }
+                    int length = closeStart - (openStart + text2.Length);
+                    stringBuilder.Append(text.Substring(openStart + text2.Length, length));
+                    for (int j = 0; j < text3.Length; j++)
+                    {
+                        stringBuilder.Append(___xx___xxxxx__xxx____x.__xx_x____xxxxxxx_xxx_xx);
+                    }
+                    stringBuilder.Append(text.Substring(closeStart + text3.Length));
+                    text = stringBuilder.ToString();
+                }
+                else
+                {
+                    markerIndex++;
+                    item = initialStart;
+                }
+            }
+            string text8 = _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_.__xx___x_xxxxx_____xx_xx
+            (
+                source,
+                replacements
+            );
+            string text9 = text8;
+            replacements.Clear();
+            string text10 = null;
+            string item3;
+            while (true)
+            {
+                item3 = ___xx___xxxxx__xxx____x.____x__xx__xxxx_xx_xx
+                (
+                    text9,
+                    out int foundStart,
+                    out int foundLength
+                );
+                if (item3 == null)
+                {
+                    break;
+                }
+                if (text10 == null)
+                {
+                    text10 = __xx_xx_x__xxx_x_xxx___
+                    (
+                        "\0",
+                        ""
+                    ) + item3.Substring(2, item3.Length - 4);
+                }
+                replacements.Add
+                (
+                    new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                    (
+                        foundStart,
+                        foundLength,
+                        ""
+                    )
+                );
+                text9 = text9.Substring(0, foundStart) + new string(___xx___xxxxx__xxx____x.__xx_x____xxxxxxx_xxx_xx[0], foundLength) + text9.Substring(foundStart + foundLength);
+            }
+            if (text10 != null)
+            {
+                int insertPosition = ___xx___xxxxx__xxx____x._x__x_xxxx_x_xx_x_xxx__x
+                (
+                    text8,
+                    out ___xx_xx_x_xx____xxxxx_x kind,
+                    out string value
+                );
+                replacements.Add
+                (
+                    new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                    (
+                        insertPosition,
+                        0,
+                        __xx_xx_x__xxx_x_xxx___
+                        (
+                            "¤ìÖÌÚ",
+                            ""
+                        ) + text10 + __xx_xx_x__xxx_x_xxx___
+                        (
+                            "F",
+                            "\u001C\u007F¡;Ð$"
+                        )
+                    )
+                );
+                replacements.Add
+                (
+                    new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                    (
+                        text8.Length,
+                        0,
+                        __xx_xx_x__xxx_x_xxx___
+                        (
+                            "ýç¼¦¼\u008AÕ",
+                            "s\u00AD¡þã\u009E>\""
+                        )
+                    )
+                );
+            }
+            return _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_.__xx___x_xxxxx_____xx_xx
+            (
+                text8,
+                replacements
+            );
+        }
+        private string
+        ___xx_xxx__xxx_xx_xx___x
+        (
+            string input
+        )
+        {
+            return _____x__x_x__x_x__xx____.Replace
+            (
+                input,
+                (Match match) =>
+                {
+                    string masked = match.Groups[2].Value;
+                    masked = new string('x', masked.Length);
+                    return string.Concat
+                    (
+                        new string[5]
+                        {
+                            __xx_xx_x__xxx_x_xxx___
+                            (
+                                ")",
+                                "þ?qÂ\u0011Þt"
+                            ),
+                            $"{match.Groups[1]}",
+                            __xx_xx_x__xxx_x_xxx___
+                            (
+                                "0\\",
+                                ""
+                            ),
+                            masked,
+                            __xx_xx_x__xxx_x_xxx___
+                            (
+                                "ô",
+                                "Nì¹è¦Æø\u00172Ùþ"
+                            )
+                        }
+                    );
+                }
+            );
+        }
+        private bool
+        _x_x_xx__x__xx_xxxx_xx
+        (
+            int lineIndex
+        )
+        {
+            if (lineIndex >= _x_x___xx_x__xxxxx_x_ - 1)
+            {
+                return true;
+            }
+            return ___xx__x_xxxxxx_________(lineIndex + 1).Length == 0;
+        }
+        private bool
+        _x__x__xxx_x_x_x__x_x_xx
+        (
+            int lineIndex
+        )
+        {
+            if (lineIndex == 0)
+            {
+                return true;
+            }
+            return ___xx__x_xxxxxx_________(lineIndex - 1).Length == 0;
+        }
+        private static string
+        _xx___x____xx_xxxx____xx
+        (
+            string value,
+            int start,
+            int length = -1
+        )
+        {
+            if (value == null)
+            {
+                return "";
+            }
+            start = Math.Min(start, value.Length);
+            int num = (length != -1) ? Math.Min(start + length, value.Length) : value.Length;
+            return value.Substring(start, num - start);
+        }
+        public string
+        _x__xxxxxxxx__x_x_xx_xx_
+        (
+            ____xxx_xx__x_x__xxx____ start,
+            ____xxx_xx__x_x__xxx____ end,
+            bool convert = false
+        )
+        {
+            if (start == ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x || end == ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x)
+            {
+                return "";
+            }
+            if (start.__xx___x_x__x_x_xxxxx___ == end.__xx___x_x__x_x_xxxxx___)
+            {
+                string text = ___xx__x_xxxxxx_________(start.__xx___x_x__x_x_xxxxx___);
+                if (convert)
+                {
+                    text = _x__xx___x__x_xxxxxx(text);
+                }
+                return _xx___x____xx_xxxx____xx
+                (
+                    text,
+                    start.____x_xxx_xxxxx___xxxx__,
+                    end.____x_xxx_xxxxx___xxxx__ - start.____x_xxx_xxxxx___xxxx__
+                );
+            }
+            string text2 = ___xx__x_xxxxxx_________(start.__xx___x_x__x_x_xxxxx___);
+            text2 = _xx___x____xx_xxxx____xx
+            (
+                text2,
+                start.____x_xxx_xxxxx___xxxx__
+            );
+            string text3 = ___xx__x_xxxxxx_________(end.__xx___x_x__x_x_xxxxx___);
+            text3 = _xx___x____xx_xxxx____xx
+            (
+                text3,
+                0,
+                end.____x_xxx_xxxxx___xxxx__
+            );
+            StringBuilder stringBuilder = new StringBuilder();
+            stringBuilder.Append(text2 + __xx_xx_x__xxx_x_xxx___
+            (
+                "|",
+                "wCfUdBh\u0017`"
+            ));
+            for (int i = start.__xx___x_x__x_x_xxxxx___ + 1; i < end.__xx___x_x__x_x_xxxxx___; i++)
+            {
+                stringBuilder.Append(___xx__x_xxxxxx_________(i) + __xx_xx_x__xxx_x_xxx___
+                (
+                    "i",
+                    "u\u0003J\u00A0Q)@stîà"
+                ));
+            }
+            stringBuilder.Append(text3);
+            string text4 = stringBuilder.ToString();
+            if (convert)
+            {
+                text4 = _x__xx___x__x_xxxxxx(text4);
+            }
+            return text4;
+        }
+        public string
+        _xxxx_x_x_x_xxx_xxx_xx__
+        (
+            ____xxx_xx__x_x__xxx____ position,
+            out ____xxx_xx__x_x__xxx____ wordStart,
+            out ____xxx_xx__x_x__xxx____ wordEnd
+        )
+        {
+            string text = ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___);
+            char[] chars = text.ToCharArray();
+            bool changed = false;
+            ____x_xx____xxxxx._xx_xxx___xx_x_x__x_____._xxxxx___x_xx_xx_x__xxx_
+            (
+                text,
+                delegate(int index, int length)
+                {
+                    changed = true;
+                    for (int k = index; k < index + length; k++)
+                    {
+                        chars[k] = ' ';
+                    }
+                }
+            );
+            for (int i = 0; i < chars.Length; i++)
+            {
+                if (_xxx_x__x_xxx__xxx____._xx_x__xx__x___xx__xxx_x(chars[i]))
+                {
+                    chars[i] = ' ';
+                    changed = true;
+                }
+            }
+            if (changed)
+            {
+                text = new string(chars);
+            }
+            if (position.____x_xxx_xxxxx___xxxx__ >= text.Length || !_____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(text[position.____x_xxx_xxxxx___xxxx__]))
+            {
+                wordStart = (wordEnd = position);
+                return "";
+            }
+            int num = -1;
+            for (int num2 = position.____x_xxx_xxxxx___xxxx__; num2 >= 0 && _____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(text[num2]); num2--)
+            {
+                num = num2;
+            }
+            int num3 = -1;
+            for (int num4 = position.____x_xxx_xxxxx___xxxx__; num4 < text.Length && _____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(text[num4]); num4++)
+            {
+                num3 = num4;
+            }
+            wordStart = new ____xxx_xx__x_x__xxx____(position.__xx___x_x__x_x_xxxxx___, num);
+            wordEnd = new ____xxx_xx__x_x__xxx____(position.__xx___x_x__x_x_xxxxx___, num3 + 1);
+            return text.Substring(num, num3 - num + 1);
+        }
+        public bool
+        _x______x___x__x__x____x
+        (
+            ____xxx_xx__x_x__xxx____ position
+        )
+        {
+            _____x_xxxxx__xxxxxx____.____xx___xxx__x_x_xx_x
+            (
+                ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___),
+                position.____x_xxx_xxxxx___xxxx__,
+                out char before,
+                out char after
+            );
+            return _____x_xxxxx__xxxxxx____._xxxxxx___xxxxxxxxx__x(before) || _____x_xxxxx__xxxxxx____._xx___xx__x__x_xx_x_(before);
+        }
+        public bool
+        _xxx_x_x__xxx____x_x__x
+        (
+            ____xxx_xx__x_x__xxx____ position
+        )
+        {
+            _____x_xxxxx__xxxxxx____.____xx___xxx__x_x_xx_x
+            (
+                ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___),
+                position.____x_xxx_xxxxx___xxxx__,
+                out char before,
+                out char after
+            );
+            return _____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(before) && _____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(after);
+        }
+        public bool
+        _xxxx_______x__x__x_xxx
+        (
+            ____xxx_xx__x_x__xxx____ position
+        )
+        {
+            _____x_xxxxx__xxxxxx____.____xx___xxx__x_x_xx_x
+            (
+                ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___),
+                position.____x_xxx_xxxxx___xxxx__,
+                out char before,
+                out char after
+            );
+            return !_____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(before) && _____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(after);
+        }
+        public bool
+        ______xx___x__x_x_x
+        (
+            ____xxx_xx__x_x__xxx____ position
+        )
+        {
+            _____x_xxxxx__xxxxxx____.____xx___xxx__x_x_xx_x
+            (
+                ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___),
+                position.____x_xxx_xxxxx___xxxx__,
+                out char before,
+                out char after
+            );
+            return _____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(before) && !_____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(after);
+        }
+        private void
+        _x_x__x_x__x___xx_xx___x
+        (
+            int lineIndex,
+            out int firstLine,
+            out int lastLine
+        )
+        {
+            List<string> lines = __x_x_xx_xx_______xxxx__(lineIndex, out firstLine);
+            lastLine = firstLine + lines.Count - 1;
+        }
+        public List<string>
+        __x_x_xx_xx_______xxxx__
+        (
+            int lineIndex,
+            out int firstLine
+        )
+        {
+            List<string> lines = new List<string>();
+            LinkedList<string> previousLines = new LinkedList<string>();
+            firstLine = lineIndex;
+            if (lineIndex >= _x_x___xx_x__xxxxx_x_)
+            {
+                return lines;
+            }
+            string text = ___xx__x_xxxxxx_________(lineIndex);
+            if (_x__x_x___x_____xx_(text))
+            {
+                text = __xx__x______x___xxx__(text, lineIndex);
+            }
+            if (!__x_____xxxxxxx__x__x__ || ___xx___xxxxx__xxx____x.__xxxx___x______xxxxxx(text))
+            {
+                lines.Add(text);
+                return lines;
+            }
+            int num = firstLine = lineIndex - 1;
+            bool flag = true;
+            while (num >= 0)
+            {
+                string text2 = ___xx__x_xxxxxx_________(num);
+                if (___xx___xxxxx__xxx____x.__xxxx___x______xxxxxx(text2))
+                {
+                    break;
+                }
+                if (!text2.StartsWith(__xx_xx_x__xxx_x_xxx___
+                (
+                    "Þ&-4",
+                    ""
+                ), StringComparison.OrdinalIgnoreCase))
+                {
+                    flag = false;
+                }
+                firstLine = num;
+                previousLines.AddFirst(text2 + __xx_xx_x__xxx_x_xxx___
+                (
+                    "»",
+                    "\u007FIàñøøS´\u0089"
+                ));
+                num--;
+            }
+            if (flag)
+            {
+                firstLine = lineIndex;
+            }
+            else
+            {
+                lines.AddRange(previousLines);
+            }
+            lines.Add(text);
+            if (!flag || !text.StartsWith(__xx_xx_x__xxx_x_xxx___
+            (
+                "èïöý",
+                "\t&Ù¿&Ý\u0089\u0091¶æ"
+            ), StringComparison.OrdinalIgnoreCase))
+            {
+                for (num = lineIndex + 1; num < _x_x___xx_x__xxxxx_x_; num++)
+                {
+                    string text3 = ___xx__x_xxxxxx_________(num);
+                    if (___xx___xxxxx__xxx____x.__xxxx___x______xxxxxx(text3))
+                    {
+                        break;
+                    }
+                    lines.Add(text3);
+                }
+            }
+            return lines;
+        }
+        public void
+        __xxx___xx_xx_x_xx_
+        (
+            int lineIndex,
+            out string line,
+            out string before,
+            out string after
+        )
+        {
+            line = (before = (after = ""));
+            List<string> list = __x_x_xx_xx_______xxxx__(lineIndex, out int start);
+            if (list.Count == 0)
+            {
+                return;
+            }
+            StringBuilder stringBuilder = new StringBuilder();
+            StringBuilder stringBuilder2 = new StringBuilder();
+            for (int i = start; i < lineIndex; i++)
+            {
+                stringBuilder2.Append(list[i - start] + __xx_xx_x__xxx_x_xxx___
+                (
+                    "[",
+                    "\u00AD\n\u008E5\u0081"
+                ));
+            }
+            line = list[lineIndex - start];
+            for (int j = lineIndex + 1; j - start < list.Count; j++)
+            {
+                stringBuilder.Append(__xx_xx_x__xxx_x_xxx___
+                (
+                    "\u0092",
+                    ""
+                ) + list[j - start]);
+            }
+            before = stringBuilder2.ToString();
+            after = stringBuilder.ToString();
+        }
+        public _xxx_xxx__x____xx__x[] ___xxxxxxx__x_x_x___x_x_
+        {
+            get
+            {
+                _x_x______x_x_xxx_x_x___ result = ____x___x_x_x____xxx____;
+                if (result != _x_x______x_x_xxx_x_x___.__xx_xxxxx_x_xxx___xxxx)
+                {
+                    if (result == _x_x______x_x_xxx_x_x___._xx__xxx__x__xx_x_xx_xx_)
+                    {
+                        if (_______xx_x___xx__xxx___.___xxxxx___x_xx_xx__x_x)
+                        {
+                            return ___xx___xxxxx__xxx____x._x_x___xx__xxxx_____x_xx;
+                        }
+                        return ___xx___xxxxx__xxx____x.___xxx_x_x______xxx___xx;
+                    }
+                }
+                else
+                {
+                    return ___xx___xxxxx__xxx____x.___xxxx_x_xxx_x____x_x_x;
+                }
+                return null;
+            }
+        }
+        public _xxx_xxx__x____xx__x[] _xx_x_xx_xxxxx_x_x__xxx_
+        {
+            get
+            {
+                return ___xx___xxxxx__xxx____x.___x__xx_____xxx_x_x_xx_;
+            }
+        }
+        private ____xxx_xx__x_x__xxx____ __x__xx___xx____xxxxxxx_
+        {
+            get
+            {
+                return new ____xxx_xx__x_x__xxx____(0, 0);
+            }
+        }
+        private ____xxx_xx__x_x__xxx____ _xxxx_xx_xxxx____xx__xx
+        {
+            get
+            {
+                if (_x_x___xx_x__xxxxx_x_ == 0)
+                {
+                    return new ____xxx_xx__x_x__xxx____(0, 0);
+                }
+                return new ____xxx_xx__x_x__xxx____(_x_x___xx_x__xxxxx_x_ - 1, ___xx__x_xxxxxx_________(_x_x___xx_x__xxxxx_x_ - 1).Length);
+            }
+        }
+        private _xx_xxxx__x___x_xx_x_x_x __xx__x_x_x_xx___x_x__x(___xx_xx_x_xx____xxxxx_x kind)
+        {
+            return _xx_xxxx__x___x_xx_x_x_x.Default;
+        }
+    }
+}

@@ -1,0 +1,373 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using WelreLio;
+using System.Linq;
+using Newtonsoft.Json;
+using System.Text.RegularExpressions;
+
+namespace Ixlerio._x__xx__xx__x_x___xx_x_x
+{
+	public partial class _xx_xx_x_x__x__xx_xx_xx
+	{
+		public void _xx_x_xxx__xxx__xx_x___x ( int lineIndex , _x__xx_x___x___xxx___x context )
+		{
+			if (____x_____x__x____x___) {
+				return ;
+			}
+
+			string text = ___xx__x_xxxxxx_________ ( lineIndex ) ;
+			string original = text ;
+			
+			bool isCode = ____xx_x______xx__xxx___ ( lineIndex ) || 
+				___xx___xxxxx__xxx____x._xx_x_xx__xx__x__x_x___x ( text ) ;
+			
+			int start = 0 ;
+			int end = 0 ;
+			
+			___xx_xx_x_xx____xxxxx_x format = isCode ? 
+					___xx_xx_x_xx____xxxxx_x . Code : 
+					___xx___xxxxx__xxx____x._x_x_xx_xxxx_x___x_x_x ( 
+						text , __x__x__xx___x___xx_ ( lineIndex ) , 
+						out _xx_xxxx__x___x_xx_x_x_x state , 
+						out start , out end , out int extra , 
+						__xx__x_x_x_xx___x_x__x ) ;
+			
+			text = ___xx___xxxxx__xxx____x.__x____x_xxxxxx_xxxxx___ ( 
+						text , "" , "" , 
+						format , 
+						start , end , 
+						___xxxxxxx__x_x_x___x_x_ ,
+						_xx_x_xx_xxxxx_x_x__xxx_ ) ;
+			
+			___xxxx_xxx_____x_x__xx_ ( 
+				_x__xxxxxxxx__xx__xx__x_._x_x__x_xx_x_x_x_xx_xxxx , 
+				ref text , 
+				start , end , 
+				format );
+			___xxxx_xxx_____x_x__xx_ ( 
+				_x__xxxxxxxx__xx__xx__x_._x__xxx___xxx_x____x_x_x , ref text , 
+				start , end , 
+				format 
+			);
+			___xxxx_xxx_____x_x__xx_ ( 
+				_x__xxxxxxxx__xx__xx__x_.__xx_xxx_______xxx____x_ , ref text , 
+				start , end , 
+				format 
+			);
+			
+			___xxxx_xxx_____x_x__xx_ ( 
+				_x__xxxxxxxx__xx__xx__x_.__x_xxx___xx_x________ , 
+				ref text , start , 
+				end , format 
+			);
+			___xxxx_xxx_____x_x__xx_ ( 
+				_x__xxxxxxxx__xx__xx__x_._x__x_____________xx_x , ref text , 
+				start , end , 
+				format 
+			);
+			text =  
+				___xx___xxxxx__xxx____x.__x____x_xxxxxx_xxxxx___ ( 
+					text , 
+					"" , "" , format , 
+					start , end , 
+					_xx_x_xx_xxxxx_x_x__xxx_ , 
+					___xxxxxxx__x_x_x___x_x_ ) ;
+
+			
+			if ( original != text ) {
+				
+				____xxx_xx__x_x__xxx____ lineStart = new ____xxx_xx__x_x__xxx____ ( lineIndex , 0 ) ;
+				
+				_x__xx_____xx___xxxx_x ( 
+					context , __xx_xx_x__xxx_x_xxx___ ( "" , "ßX\u000C\u0087L\u0006?ÅlTÑ" ) , false ) ;
+				
+				_xxx_x_x__x___xx_xx_x_ ( lineStart , original . Length , context , out bool changed ) ;
+				
+				_x_x_xxxxx_xxx_x_x____xx ( lineStart , text , context , out changed , out bool inserted , false ) ;
+				
+				_x_x_x__xx__x__x___xxx__ ( 
+					context , 
+					__xx_xx_x__xxx_x_xxx___ ( 
+						"²\u0082\u0083\u009A\u008AaYw}UIJTR7\u000C>*2\u0007\u0019\0\u0012ìîÄöùÖ" , 
+						">\u0001ßÁ±m\u00824»Ó" ) ) ;
+			}
+		}
+
+		private List< Tuple< int , int > > ___xxxx_xxx_____x_x__xx_ ( 
+					_x__xxxxxxxx__xx__xx__x_ markerType , 
+					ref string text , 
+					int start , 
+					int end , 
+					___xx_xx_x_xx____xxxxx_x format )
+		{
+			List<Tuple<int, int>> ranges =
+				___xx___xxxxx__xxx____x.__xx_x____xx_x___xx___xx (
+						markerType , 
+						text , 
+						format , start , 
+						end , _xx_x_xx_xxxxx_x_x__xxx_ ) ;
+
+			if ( ranges . Count > 0 ) {
+				
+				StringBuilder builder = new StringBuilder ( ) ;
+				
+				int position = 0 ;
+				foreach ( Tuple< int , int > range in ranges ) {
+
+					string segment = 
+							text . Substring ( 
+									position , 
+									range . Item1 - position ) ;
+
+					position = 
+							range . Item1 + range . Item2 ;
+
+					builder . Append ( segment ) ;
+				}
+				builder . Append ( 
+							text . Substring ( 
+									position ) ) ;
+				text = builder . ToString ( ) ;
+				
+			}
+			
+			return ranges ;
+		}
+		
+		public long _xxxx_x_x_xx____xx_xx_x ( ____xxx_xx__x_x__xxx____ position ) {
+			return position.__xx___x_x__x_x_xxxxx___ * ___xxx_xxxx__xx___xxxx + position.____x_xxx_xxxxx___xxxx__;
+		}
+
+		public int _______xxxx_xxx__x___x ( ____xxx_xx__x_x__xxx____ position ) {
+			return _____xx____xxx__xxxxxx_ ( 
+				_xxx__x__xxx__xxxxxx_xxx , 
+				0 , position ) ;
+		}
+
+		public ____xxx_xx__x_x__xxx____ __x_x__x___xxxxxxxx__x_x ( long encoded ) {
+			int line = ( int ) ( encoded / ___xxx_xxxx__xx___xxxx ) ;
+			int offset = ( int ) ( encoded % ___xxx_xxxx__xx___xxxx ) ;
+			if(offset > __x___x_xx__x_xx_____x__){
+				offset -= ___xxx_xxxx__xx___xxxx ;
+			}
+
+			return _xx__xxxxxxx___xxx_xx ( 
+					new ____xxx_xx__x_x__xxx____ ( 
+						line , 0 
+						) , 
+					offset , true ) ;
+		}
+		
+		public List<____xx_xx_xxxxxx_xx_x__> _x_x__xx_x__xxxx____x__x ( 
+				string text , 
+				bool isCode , bool includeBreaks ) {
+			
+			___xx_xx_x_xx____xxxxx_x format = 
+					isCode ? 
+							___xx_xx_x_xx____xxxxx_x.Code : 
+							___xx___xxxxx__xxx____x._x_x_xx_xxxx_x___x_x_x ( 
+									text , false , 
+									out _xx_xxxx__x___x_xx_x_x_x state , 
+									out int start , out int end , 
+									out int extra , __xx__x_x_x_xx___x_x__x ) ;
+			
+			List< __xxx__x__xxxx_xx__x_x_x > markers = null ;
+			if(isCode) {
+				markers = new List< __xxx__x__xxxx_xx__x_x_x > ( ) ;
+			}else{
+				markers = 
+						____xxxx_xx_x_x_____xx_ ( text , 
+								isCode , false ) ;
+			}
+			
+			return _x_x__xx_x__xxxx____x__x ( 
+					text , 
+					format , 
+					markers , 
+					includeBreaks ) ;
+		}
+		
+		private List<____xx_xx_xxxxxx_xx_x__> _x_x__xx_x__xxxx____x__x ( 
+				string text , 
+				___xx_xx_x_xx____xxxxx_x format , 
+				List< __xxx__x__xxxx_xx__x_x_x > markers , 
+				bool includeBreaks ) {
+
+			List<____xx_xx_xxxxxx_xx_x__> result = 
+						new List<____xx_xx_xxxxxx_xx_x__> ( ) ;
+			
+			markers = markers . Where ( 
+					marker => 
+						____xxx_x___x_x_xx_x_x_x . Contains ( marker . _xxx_x_x_x_x_xxx__x_x_xx ) 
+			).ToList ( ) ;
+
+			List< __xxx__x__xxxx_xx__x_x_x > extraMarkers = new List< __xxx__x__xxxx_xx__x_x_x > ( ) ;
+			foreach ( __xxx__x__xxxx_xx__x_x_x marker in markers ) {
+				if ( marker . _xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_ . _x__xxx_x__xx__x_xx_xx_ && ! marker . _x_x__x_x____x_xxxxx_ ) {
+					extraMarkers . Add ( new __xxx__x__xxxx_xx__x_x_x ( _x__xxxxxxxx__xx__xx__x_ . __x_x__xx_xxxx____x_x___ , marker . ___x__x_x______x_ , true , null , null ) ) ;
+					extraMarkers . Add ( new __xxx__x__xxxx_xx__x_x_x ( _x__xxxxxxxx__xx__xx__x_ . __x_x__xx_xxxx____x_x___ , marker . ___x__x_x______x_ + 1 , false , null , null ) ) ;
+				}
+			}
+			extraMarkers . Add ( new __xxx__x__xxxx_xx__x_x_x ( _x__xxxxxxxx__xx__xx__x_ . __x_x__xx_xxxx____x_x___ , text . Length + 1 , true , null , null ) ) ;
+
+			markers . AddRange ( extraMarkers ) ;
+			markers . Sort ( ) ;
+
+			int depth = 0 ;
+			int previousPosition = 0 ;
+			
+			for ( int i = 0 ; i < markers . Count ; i ++ ) {
+				__xxx__x__xxxx_xx__x_x_x marker = markers [ i ] ;
+				
+				int newDepth = depth + ( marker . _x_x__x_x____x_xxxxx_ ? 1 : -1 ) ;
+				
+				if ( newDepth > 0 && depth == 0 ) {
+					for ( int j = previousPosition ; j < marker . ___x__x_x______x_ ; j ++ ) {
+						if ( j == text . Length ) {
+							result . Add ( new _xx_xx_x_x__x__xx_xx_xx.____xx_xx_xxxxxx_xx_x__ ( '\0' , j ) ) ;
+						}else {
+							result . Add (
+								new _xx_xx_x_x__x__xx_xx_xx.____xx_xx_xxxxxx_xx_x__ (
+									text [ j ] , j ) ) ;
+						}
+					}
+					if ( includeBreaks && marker . _xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_ . _x_xx_x_x_x________xx__x && marker . _x_x__x_x____x_xxxxx_ ) {
+						result . Add ( new _xx_xx_x_x__x__xx_xx_xx.____xx_xx_xxxxxx_xx_x__ ( '\n' , marker . ___x__x_x______x_ ) ) ;
+					}
+				}
+				previousPosition = marker . ___x__x_x______x_ ;
+				depth = newDepth ;
+			}
+			return result ;
+		}
+		
+		public ____xxx_xx__x_x__xxx____ _________xxxx_x_______x ( __xx_x__xxxx_xxx_xxx_x location ) {
+			if ( location == null || location . _x_x____x_x_xx____x__ >= _x_x___xx_x__xxxxx_x_ ) {
+				return ____xxx_xx__x_x__xxx____ . __xx_x_xxx_xx_x_____x_x ;
+			}
+			int line = location . _x_x____x_x_xx____x__ ;
+			int column = location . ___x_xx__x__xx______x__ ;
+			if ( column < 0 ) {
+				return ____xxx_xx__x_x__xxx____ . __xx_x_xxx_xx_x_____x_x ;
+			}
+			if ( ! location . _x_xxxxxxx_____x___x____ ) {
+				return new ____xxx_xx__x_x__xxx____ ( line , column ) ;
+			}
+			
+			int offset = 0 ;
+			string text = ___xx__x_xxxxxx_________ ( line ) ;
+			
+			if ( location . _x_xxx_xxxxx_x_xx___x_x . HasValue ) {
+				if ( location . __xxx_xxxxx_xx___xxx . HasValue ) {
+					int[] cellStarts = ___xx___xxxxx__xxx____x . ________xxx__xxxxxx__x ( text , false ) ;
+					if ( cellStarts . Length <= location . _x_xxx_xxxxx_x_xx___x_x . Value ) {
+						return ____xxx_xx__x_x__xxx____ . __xx_x_xxx_xx_x_____x_x ;
+					}
+					offset += cellStarts [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
+					string cell = ___xx___xxxxx__xxx____x . _x___x_x_x_xxx_x____x___ ( text , false ) [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
+					
+					if ( location . __xxx_xxxxx_xx___xxx . Value > 1 ) {
+						MatchCollection matches = ___xx___xxxxx__xxx____x . _xx________xx_x_xx___x . Matches ( cell ) ;
+						if ( matches . Count <= location . __xxx_xxxxx_xx___xxx . Value - 2 ) {
+							return ____xxx_xx__x_x__xxx____ . __xx_x_xxx_xx_x_____x_x ;
+						}
+						int skip = matches [ location . __xxx_xxxxx_xx___xxx . Value - 2 ] . Groups [ 1 ] . Index + ___xx___xxxxx__xxx____x . __x__x_x___xxxx__x___x_ . Length ;
+						offset += skip ;
+						text = cell . Substring ( skip ) ;
+					}else {
+						text = cell ;
+					}
+				}
+			}
+			
+			List<____xx_xx_xxxxxx_xx_x__> characters = _x_x__xx_x__xxxx____x__x ( text , ____xx_x______xx__xxx___ ( line ) , true ) ;
+			
+			if ( column >= characters . Count ) {
+				if ( ! __x__x__xx___x___xx_ ( line ) ) {
+					return ____xxx_xx__x_x__xxx____ . __xx_x_xxx_xx_x_____x_x ;
+				}
+				int[] bounds = ___xx___xxxxx__xxx____x . ________xxx__xxxxxx__x ( text , false ) ;
+				return new ____xxx_xx__x_x__xxx____ ( line , bounds [ bounds . Length - 2 ] ) ;
+			}
+			if ( column > 0 && characters [ column - 1 ] . ____xx__x__x___x___xx_xx != '\n' ) {
+				return new ____xxx_xx__x_x__xxx____ ( line , characters [ column - 1 ] . _xxx___x_xxxxx_x_x_____ + 1 + offset ) ;
+			}
+			return new ____xxx_xx__x_x__xxx____ ( line , characters [ column ] . _xxx___x_xxxxx_x_x_____ + offset ) ;
+		}
+		
+		public __xx_x__xxxx_xxx_xxx_x ____xxx__xx_xx_xxxx__ ( ____xxx_xx__x_x__xxx____ position , bool rich ) {
+			if ( position == ____xxx_xx__x_x__xxx____ . __xx_x_xxx_xx_x_____x_x ) {
+				return null ;
+			}
+			int line = position . __xx___x_x__x_x_xxxxx___ ;
+			int column = position . ____x_xxx_xxxxx___xxxx__ ;
+			
+			__xx_x__xxxx_xxx_xxx_x location = new __xx_x__xxxx_xxx_xxx_x ( ) {
+				_x_xxxxxxx_____x___x____ = rich , 
+				_x_x____x_x_xx____x__ = line 
+			} ;
+			if ( ! rich ) {
+				location . ___x_xx__x__xx______x__ = column ;
+				return location ;
+			}
+			
+			string text = ___xx__x_xxxxxx_________ ( line ) ;
+			
+			if ( __x__x__xx___x___xx_ ( line ) ) {
+				int[] cellStarts = ___xx___xxxxx__xxx____x . ________xxx__xxxxxx__x ( text , false ) ;
+				string[] cells = ___xx___xxxxx__xxx____x . _x___x_x_x_xxx_x____x___ ( text , false ) ;
+				location . _x_xxx_xxxxx_x_xx___x_x = ___xx___xxxxx__xxx____x . __x__xx___xx_xxxx_____ ( cellStarts , column ) ;
+				column -= cellStarts [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
+				string cell = cells [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
+				string[] parts = __xxx___xx_x___x_xxxx__x . __xx__xxxx_x_x_____xx_x ( ___xx___xxxxx__xxx____x . _xx________xx_x_xx___x , cell , 1 , -1 ) ;
+				for ( int i = 0 ; i < parts . Length ; i ++ ) {
+					string part = parts [ i ] ;
+					if ( column <= part . Length ) {
+						location . __xxx_xxxxx_xx___xxx = i + 1 ;
+						text = parts [ i ] ;
+						break ;
+					}
+					column -= part . Length + ___xx___xxxxx__xxx____x . __x__x_x___xxxx__x___x_ . Length ;
+				}
+			}
+			
+			List<____xx_xx_xxxxxx_xx_x__> characters = _x_x__xx_x__xxxx____x__x ( text , ____xx_x______xx__xxx___ ( line ) , true ) ;
+			for ( int i = 0 ; i < characters . Count ; i ++ ) {
+				if ( characters [ i ] . _xxx___x_xxxxx_x_x_____ >= column ) {
+					location . ___x_xx__x__xx______x__ = i ;
+					return location ;
+				}
+			}
+			location . ___x_xx__x__xx______x__ = characters . Count ;
+			return location ;
+		}
+		
+		public ____xxx_xx__x_x__xxx____ _x_x_xx_xxx_x__xx____xx ( int delta ) {
+			return _xx__xxxxxxx___xxx_xx ( __x__xx___xx____xxxxxxx_ , delta , true ) ;
+		}
+		
+		private int _____xx____xxx__xxxxxx_ ( List<string> lines , int firstLine , ____xxx_xx__x_x__xxx____ position ) {
+			int lineCount = position . __xx___x_x__x_x_xxxxx___ - firstLine ;
+			int offset = position . ____x_xxx_xxxxx___xxxx__ ;
+			for ( int i = 0 ; i < lineCount ; i ++ ) {
+				offset += lines [ i ] . Length + 1 ;
+			}
+			return offset ;
+		}
+		
+		public ____xxx_xx__x_x__xxx____ ____x__x_x_xxxxx_x_xx_ ( 
+				____xxx_xx__x_x__xxx____ position , 
+				_____x__x_xx_xx_xx_x_xx direction , 
+				bool extend , 
+				bool firstOption = false , 
+				bool secondOption = false , 
+				bool thirdOption = false ) {
+			return _x___xx_x_____xx___xxxxx ( 
+					position , direction , extend , 
+					firstOption , secondOption , thirdOption , 
+					new HashSet<____xxx_xx__x_x__xxx____> ( ) , 
+					new HashSet<____xxx_xx__x_x__xxx____> ( ) ) ;
+		}
+	}
+}

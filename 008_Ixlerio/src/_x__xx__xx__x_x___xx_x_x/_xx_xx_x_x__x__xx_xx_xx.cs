@@ -1,0 +1,422 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Text.RegularExpressions;
+
+#pragma warning disable IDE0052 // Remove unread private members
+
+namespace Ixlerio._x__xx__xx__x_x___xx_x_x
+{
+    public partial class _xx_xx_x_x__x__xx_xx_xx
+    {
+        #region Fields
+
+        public _xx_xxxx__x___x_xx_x_x_x _x_xx_xxxxx___xx_x___x__ = _______xx_x___xx__xxx___.___xxxx__xxx_xxx____x___;
+
+        #endregion
+
+        #region Constructor
+
+        public _xx_xx_x_x__x__xx_xx_xx(_x_x______x_x_xxx_x_x___ mode, bool flag)
+        {
+            _xxx___xx__x___xx_x_ = System.Guid.NewGuid().ToString();
+            ____x___x_x_x____xxx____ = mode;
+            __xxxx_xxxx__xxxxx__xx_x = flag;
+
+            _x_xxxx___x_xxx__x_x_x_ = new _xx_xx___xxxx_xx_xxxx(this);
+            _xxxx__x_x____x__xx___xx();
+
+            _x_x___xx_xxx__x_x__xx__ += __x_x___xx_xxxxx___x___x;
+            _____x_x__x_xxx_x__xx_ += _xx__x_x_xxx____xxxx_;
+            _xxx_x_x__x__xx__x_xx_x += _xxxx___xx_xx__x_____x_x;
+            _x_x_x__x_x_xxx_x_x__ += ____x___x_x_xxxx__x_xxx_;
+        }
+        #endregion
+
+        #region Collections
+
+        public readonly string _x_x___xxxxx_x___x_ = $"{'\u200B'}";
+        public readonly object _x__x___x_xxx_xxx_x__x_ = new object();
+
+        private List<string> _xxx__x__xxx__xxxxxx_xxx = new List<string>();
+        private List<_xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx> _x_xxxx________x_x_xx___ = new List<_xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx>();
+        private List<_xx_xx_x_x__x__xx_xx_xx._x__xx__xx__xx__x_x___xx> _xx_x_x_x__xxx____x__xx_ = new List<_xx_xx_x_x__x__xx_xx_xx._x__xx__xx__xx__x_x___xx>();
+        private Queue<_x__xxxxx__x__xx____x_> _xx_xxxxxxx_xxx_xxxxxx_ = new Queue<_x__xxxxx__x__xx____x_>();
+        private Dictionary<Guid, _xx_xx_x_x__x__xx_xx_xx._xx_xxxxxx_x__x__> _xx__x_xxxx_____xx_x_xx = new Dictionary<Guid, _xx_xx_x_x__x__xx_xx_xx._xx_xxxxxx_x__x__>();
+
+        private Regex ___x____xxx__xxx_x_x__ = new Regex(string.Concat(new string[] { __xx_xx_x__xxx_x_xxx___("Î\u008AqiaJJ\u000FXF@,\"s", ""), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("íäµµ\u008F\u009C³Û\u009BdazvXt\u0015jjnc\t\u0007", ""), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("^!81c\u000EK[U6\u0015}$7\u001F\t/@Ýß¥¾Æú", "Èh0¡«\u0090òÝ`"), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("Ù\u00A0»°Ü\u008FÍÚÐ¬¸\u008Dâ\u0083±ÇÜ\u00A0]", "1õ>\u001FR@1êÈM"), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("", "ø.é\u0011\u000E"), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("", ""), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("\u0082Û", "") }));
+
+        private readonly object _x_x_x____x_xx__x_____x = new object();
+        private List<int> _x____x_____x_x_x_xxx_x = new List<int>();
+
+        private readonly string _xxx_xx____x_xx_xx____x_ = string.Concat(new string[] { __xx_xx_x__xxx_x_xxx___("\u000E", ",~\u0087ý\u0001d\"%\u0018·°¿ãõÊ"), _x___x_xxxx_x____x__x__x, __xx_xx_x__xxx_x_xxx___("", "L'c·¢S¶É"), _x___x_xxxx_x____x__x__x, __xx_xx_x__xxx_x_xxx___("\u0094", "") });
+        private readonly string __xx____x_x_xx__xx_x_x_x = __xx_xx_x__xxx_x_xxx___("", "êØYWàk");
+        private readonly string _xx_xxxxx__xx________x = string.Concat(__xx_xx_x__xxx_x_xxx___("ãÉ\u009DÊ", ""), _x___x_xxxx_x____x__x__x, __xx_xx_x__xxx_x_xxx___("^\u0019N", "ÜÂg[\u0007'J~\u008CáåS"));
+        private readonly string __xx__xxx_x_x_xx_x_xx_ = string.Concat(__xx_xx_x__xxx_x_xxx___("L", "Âº¤P´nq{í\""), _x___x_xxxx_x____x__x__x, __xx_xx_x__xxx_x_xxx___("Ô", "\u0098¡¥\t"));
+        private readonly string _x_x_x_x_x__xx__x__x_x__ = string.Concat(__xx_xx_x__xxx_x_xxx___("\u0008Y0fn", ""), _x___x_xxxx_x____x__x__x);
+
+        private _x__xxxxxxxx__xx__xx__x_[] ____xxx_x___x_x_xx_x_x_x = new _x__xxxxxxxx__xx__xx__x_[]
+        {
+            _x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___,
+            _x__xxxxxxxx__xx__xx__x_._xxxx__xxxxxxxx____x_x,
+            _x__xxxxxxxx__xx__xx__x_.____x__x_xxx__x_xx__x_x_,
+            _x__xxxxxxxx__xx__xx__x_._x__xxx_x__xx__x_xx_xx_,
+            _x__xxxxxxxx__xx__xx__x_._x_xx_x_x_x________xx__x,
+            _x__xxxxxxxx__xx__xx__x_.______x_____x____xx_x__,
+            _x__xxxxxxxx__xx__xx__x_._x____x_x_x___x_x____x,
+            _x__xxxxxxxx__xx__xx__x_.____xxxx_xx_x_x__xx_xxx_
+        };
+
+        private Dictionary<__x__xxxx_x_xx_x_xx_x, HashSet<____xxx_xx__x_x__xxx____>> _____xxx_xxx_x_x_x___x_ = new Dictionary<__x__xxxx_x_xx_x_xx_x, HashSet<____xxx_xx__x_x__xxx____>>();
+
+        #endregion
+
+        #region Properties
+
+        public bool ___x___xxx_xxxx_x__x_(System.Guid id) => _xx__x_xxxx_____xx_x_xx[id].____xxxx_xx____x_x_xxxx;
+
+        #endregion
+
+        #region Events and Handlers
+
+        /// <summary>
+        /// Resets the tracker and start over
+        /// </summary>
+        public void _xxxx__x_x____x__xx___xx()
+        {
+            _xxx__x__xxx__xxxxxx_xxx.Clear();
+            _xx_x_x_x__xxx____x__xx_.Clear();
+            _xx__x_xxxx_____xx_x_xx.Clear();
+            _xx___xx__x___xxxxx___x(0, default(Guid?));
+            _xx_x___x_x__xx_x_____?.Invoke(this, _x__xxxxx__x__xx____x_.__x___x_x_xxx_x_x_xxx(_x_x__xxxx_xx_xx__xx_x_x(__x_x__xxx_xx_x_xx_), _xxxx_xx_xxxx____xx__xx));
+            _x_xxxx___x_xxx__x_x_x_._x_x__xxx__x_____x__x_x_();
+            _xx_xxxxxxx_xxx_xxxxxx_.Clear();
+            _x_xxxx________x_x_xx___.Clear();
+            _x_x___xx_xxx__x_x__xx__?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Called when this editor instance detects an update from the view model.
+        /// </summary>
+        private void ____x___x_x_xxxx__x_xxx_(object sender, ______x_xx____xx_xxx__x e)
+        {
+            if (____x___x_x_x____xxx____ == _x_x______x_x_xxx_x_x___.__xx_xxxxx_x_xxx___xxxx)
+                return;
+            _xx_x__x___xxxxx___xxxx(e.___x_x_x_xx___x_xx_xx___, e._xxxx__xx____xx___xxx_x_);
+        }
+
+        /// <summary>
+        /// Called when this editor instance detects an update from the view model.
+        /// Deletions
+        /// </summary>
+        private void _xxxx___xx_xx__x_____x_x(object sender, ______x_xx____xx_xxx__x e)
+        {
+            if (____x___x_x_x____xxx____ == _x_x______x_x_xxx_x_x___.__xx_xxxxx_x_xxx___xxxx)
+                return;
+
+            for (int i = e.___x_x_x_xx___x_xx_xx___; i < e.___x_x_x_xx___x_xx_xx___ + e._xxxx__xx____xx___xxx_x_; i++)
+                ____x_xx_x_x_xx_x_x__xxx |= _x_xxx___xxx_____x_x_xx_(i);
+
+            _xx_x__x___xxxxx___xxxx(e.___x_x_x_xx___x_xx_xx___, -e._xxxx__xx____xx___xxx_x_);
+            _x_x_____x__xx_xx__x__x_();
+        }
+
+        private void _x_x_____x__xx_xx__x__x_()
+        {
+            if (_____x_xx___x_xxxx__x_xx)
+                _x_xxx___xxxxx___x_xxx_();
+            if (____x_xx_x_x_xx_x_x__xxx)
+                _______xx_xxxx__xx___();
+        }
+
+        /// <summary>
+        /// Called when this editor instance detects an update from the view model.
+        /// Full updates
+        /// </summary>
+        private void _xx__x_x_xxx____xxxx_(object sender, ______x_xx____xx_xxx__x e)
+        {
+            if (____x___x_x_x____xxx____ == _x_x______x_x_xxx_x_x___.__xx_xxxxx_x_xxx___xxxx)
+                return;
+
+            bool renumber = false;
+            int renumberStart = -1;
+
+            int index = e.___x_x_x_xx___x_xx_xx___;
+            bool nextFollows = ___xxx___xxx_xxx_xxxx_x_(index);
+            List<string> lines = __x_x_xx_xx_______xxxx__(index, out int blockStart);
+
+            for (int i = blockStart; i < blockStart + lines.Count; i++)
+                ____x_xx_x_x_xx_x_x__xxx |= _x_xxx___xxx_____x_x_xx_(i);
+
+            index = blockStart;
+
+            bool isNumbered = false;
+            bool isBlock = false;
+
+            _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx update = __xxxxxx_xxxx__x_x__x(index);
+            if (update != null)
+            {
+                _x_xxxx________x_x_xx___.Add(update);
+                _____x_xx___x_xxxx__x_xx = true;
+                ____x_xx_x_x_xx_x_x__xxx = true;
+                isNumbered = update._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx._x________x_x_xx_x__x_xx;
+                isBlock = update._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx._x_xx_x__xxx__xx____xxx;
+                if (e.__x___xxxxxx___xxxxx__x == ______xxxxx___x_x____x_.__x__x_______x__x____xx)
+                {
+                    if (isNumbered)
+                    {
+                        renumber = true;
+                        renumberStart = index;
+                    }
+                }
+            }
+            if (!isNumbered && nextFollows)
+            {
+                renumber = true;
+                renumberStart = index + 1;
+            }
+
+            if (e._xx_x_xxx_x___xx_x___x_)
+            {
+                _x_x_____x__xx_xx__x__x_();
+                if (renumber)
+                {
+                    _x_x__x_xxxx___x_x__x__(renumberStart, ___xx__x_xxxxxx_________, _x_x___xx_x__xxxxx_x_,
+                        (range, length) => _xxx_x_x__x___xx_xx_x_(range, length, ______xxxxx___x_x____x_.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _),
+                        (range, text) => _x_x_xxxxx_xxx_x_x____xx(range, text, ______xxxxx___x_x____x_.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _, out _, false, false));
+                }
+            }
+
+            if (isBlock && e.__x___xxxxxx___xxxxx__x == ______xxxxx___x_x____x_.__x__x_______x__x____xx)
+            {
+                string[] blockLines = ___xx___xxxxx__xxx____x._x___x_x_x_xxx_x____x___(lines[0], false);
+                int[] lineOffsets = ___xx___xxxxx__xxx____x.________xxx__xxxxxx__x(lines[0], false);
+                int lineIndex = 0;
+                while (lineIndex < blockLines.Length)
+                {
+                    string[] parts = __xxx___xx_x___x_xxxx__x.__xx__xxxx_x_x_____xx_x(___xx___xxxxx__xxx____x._xx________xx_x_xx___x, blockLines[lineIndex], 1, -1);
+                    bool inRun = false;
+                    for (int partIndex = 0; partIndex < parts.Length; partIndex++)
+                    {
+                        if (___xx___xxxxx__xxx____x._x____xxx___x_xxxx__x___(parts[partIndex]))
+                        {
+                            if (!inRun)
+                            {
+                                _x_x__x_xxxx___x_x__x__(partIndex, k => parts[k], parts.Length,
+                                    (range, length) =>
+                                    {
+                                        int[] starts = _xx_xxx__x_xx____x_x_x_(parts);
+                                        ____xxx_xx__x_x__xxx____ target = new ____xxx_xx__x_x__xxx____(index, range.____x_xxx_xxxxx___xxxx__ + lineOffsets[lineIndex] + starts[range.__xx___x_x__x_x_xxxxx___]);
+                                        _xxx_x_x__x___xx_xx_x_(target, length, ______xxxxx___x_x____x_.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _);
+                                        parts[range.__xx___x_x__x_x_xxxxx___] = parts[range.__xx___x_x__x_x_xxxxx___].Remove(range.____x_xxx_xxxxx___xxxx__, length);
+                                    },
+                                    (range, text) =>
+                                    {
+                                        int[] starts = _xx_xxx__x_xx____x_x_x_(parts);
+                                        ____xxx_xx__x_x__xxx____ target = new ____xxx_xx__x_x__xxx____(index, range.____x_xxx_xxxxx___xxxx__ + lineOffsets[lineIndex] + starts[range.__xx___x_x__x_x_xxxxx___]);
+                                        _x_x_xxxxx_xxx_x_x____xx(target, text, ______xxxxx___x_x____x_.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _, out _, false, false);
+                                        parts[range.__xx___x_x__x_x_xxxxx___] = parts[range.__xx___x_x__x_x_xxxxx___].Insert(range.____x_xxx_xxxxx___xxxx__, text);
+                                    });
+                            }
+                            inRun = true;
+                        }
+                        else
+                        {
+                            inRun = false;
+                        }
+                    }
+                    lineIndex++;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Calculates the start offset of each of the given lines, counting the separator after each line.
+        /// </summary>
+        private int[] _xx_xxx__x_xx____x_x_x_(string[] lines)
+        {
+            int[] starts = new int[lines.Length];
+            int offset = 0;
+            for (int i = 0; i < lines.Length; i++)
+            {
+                starts[i] = offset;
+                offset += lines[i].Length + ___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_.Length;
+            }
+            return starts;
+        }
+
+        private static void _x_x__x_xxxx___x_x__x__(int startIndex, Func<int, string> getLine, int lineCount, Action<____xxx_xx__x_x__xxx____, int> removeText, Action<____xxx_xx__x_x__xxx____, string> insertText)
+        {
+            // Iterate backwards to find the first line of the run
+            int line = startIndex - 1;
+            for (; line >= 0; line--)
+            {
+                if (!___xx___xxxxx__xxx____x._x____xxx___x_xxxx__x___(getLine.Invoke(line)))
+                    break;
+            }
+            line++;
+
+            int firstLine = line;
+            int maxDepth = 99;
+            int[] counters = new int[maxDepth];
+
+            for (; line < lineCount; line++)
+            {
+                if (!___xx___xxxxx__xxx____x._x____xxx___x_xxxx__x___(getLine.Invoke(line), out int depth, out int number, out int numberEnd, out _))
+                    break;
+                if (line == firstLine)
+                {
+                    counters[depth] = number;
+                }
+                else
+                {
+                    int expected = counters[depth] + 1;
+                    for (int deeper = depth + 1; deeper < maxDepth; deeper++)
+                    {
+                        counters[deeper] = 0;
+                    }
+
+                    counters[depth] = expected;
+                    if (number != expected)
+                    {
+                        ____xxx_xx__x_x__xxx____ position = new ____xxx_xx__x_x__xxx____(line, numberEnd - depth);
+                        removeText(position, $"{number}".Length + depth);
+                        StringBuilder replacement = new StringBuilder();
+                        for (int k = 0; k < depth; k++)
+                        {
+                            replacement.Append(__xx_xx_x__xxx_x_xxx___("S", "=Ö:\u000Cá"));
+                        }
+
+                        replacement.Append($"{expected}");
+                        insertText(position, replacement.ToString());
+                    }
+                }
+            }
+        }
+        #endregion
+
+        #region Update Handling and CoRoutines
+
+        private void _x_xxx___xxxxx___x_xxx_()
+        {
+            _x_xxxx________x_x_xx___.Sort((_xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx first, _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx second) => { return first.__x___x__x___x_xxxxxxx_ - second.__x___x__x___x_xxxxxxx_; });
+            _____x_xx___x_xxxx__x_xx = false;
+        }
+
+        /// <summary>
+        /// Cleans a string by replacing markers with empty strings.
+        /// </summary>
+        internal string _x__xx___x__xxxx___x_xx_(string text)
+        {
+            text = text.Replace(___x_x_______xxxx_x_x_x, "");
+            text = text.Replace(_xxxxxxxxxxx_xx_xx____xx, "");
+            return text;
+        }
+
+        private _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx __xxxxxx_xxxx__x_x__x(int index)
+        {
+            if (_x_x_xxx_x_____xx____xx)
+                return null;
+
+            string text = _x__xx___x__xxxx___x_xx_(___xx__x_xxxxxx_________(index));
+            if (___xx___xxxxx__xxx____x._x_xxx_xx_xx__x__x_xxxx(text))
+                return new _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx(_xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx._xx_xxxxx__x___xxxx__x_x, 0, index);
+            if (___xx___xxxxx__xxx____x._x____xxx___x_xxxx__x___(text))
+                return new _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx(_xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx._x________x_x_xx_x__x_xx, 0, index);
+
+            int level = ___xx___xxxxx__xxx____x._xxxxx_x_x____xx_x_x_xx(text);
+            if (level != 0)
+                return new _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx(_xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx.____xx_____x____xx_xx__, level, index);
+
+            if (___xx___xxxxx__xxx____x._xxxx____xx_xxx___xxx_xx(text, out int blockValue))
+                return new _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx(_xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx._x_xx_x__xxx__xx____xxx, blockValue, index);
+
+            if (_x__x_x___x_____xx_(text))
+                return new _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx(_xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx.__x_xx_x____xxx_xx____x, 0, index);
+
+            return null;
+        }
+
+        private void _x_x__xx_xxxx_x__xx_xx(object sender, EventArgs e)
+            => _____x_xx_xxx_____xx__?.Invoke(sender, e);
+
+        private void __x_x___xx_xxxxx___x___x(object sender, EventArgs e)
+        {
+            _x_xxxx___x_xxx__x_x_x_._x_x__xxx__x_____x__x_x_();
+            _x_xxxx________x_x_xx___.Clear();
+            if (____x___x_x_x____xxx____ == _x_x______x_x_xxx_x_x___._xx__xxx__x__xx_x_xx_xx_)
+            {
+                for (int index = 0; index < _x_x___xx_x__xxxxx_x_;)
+                {
+                    List<string> lines = __x_x_xx_xx_______xxxx__(index, out int blockStart);
+                    if (blockStart != index)
+                        throw new Exception(__xx_xx_x__xxx_x_xxx___("xT% 362E\t\u0001\u0008îú¯æüÖØÛ×§ç¢¼²\u0086\u0099", ""));
+                    _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx update = __xxxxxx_xxxx__x_x__x(index);
+                    if (update != null)
+                        _x_xxxx________x_x_xx___.Add(update);
+                    index += lines.Count;
+                }
+                _______xx_xxxx__xx___();
+            }
+        }
+
+        private bool _x_xxx___xxx_____x_x_xx_(int index)
+        {
+            bool removed = false;
+            for (int i = 0; i < _x_xxxx________x_x_xx___.Count; i++)
+            {
+                if (_x_xxxx________x_x_xx___[i].__x___x__x___x_xxxxxxx_ == index)
+                {
+                    bool isLevel = _x_xxxx________x_x_xx___[i]._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx.____xx_____x____xx_xx__;
+                    _x_xxxx________x_x_xx___.Remove(_x_xxxx________x_x_xx___[i]);
+                    removed = true;
+                    if (!isLevel)
+                        break;
+                    _xxx_x_xxx___x_xx__xxx_();
+                    break;
+                }
+                if (_x_xxxx________x_x_xx___[i].__x___x__x___x_xxxxxxx_ > index)
+                    break;
+            }
+            return removed;
+        }
+
+        #endregion
+
+        #region Update metadata
+
+        public void _xxxxx_x__x_x_x_xxx___x_(Guid id, bool value)
+        {
+            _xx__x_xxxx_____xx_x_xx[id].____xxxx_xx____x_x_xxxx = value;
+        }
+
+        #endregion
+
+        #region Update
+
+        private void _xx_x__x___xxxxx___xxxx(int startIndex, int delta)
+        {
+            // Shift everything after/equal to the index
+            for (int i = 0; i < _x_xxxx________x_x_xx___.Count; i++)
+            {
+                if (_x_xxxx________x_x_xx___[i].__x___x__x___x_xxxxxxx_ >= startIndex)
+                {
+                    _x_xxxx________x_x_xx___[i].__x___x__x___x_xxxxxxx_ += delta;
+                }
+            }
+            List<int> shiftedItems = new List<int>();
+            foreach (int item in _x____x_____x_x_x_xxx_x)
+            {
+                int shifted;
+                if ((shifted = item) >= startIndex)
+                {
+                    shifted += delta;
+                }
+                shiftedItems.Add(shifted);
+            }
+            _x____x_____x_x_x_xxx_x = shiftedItems;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,515 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Threading.Tasks;
+using CSharpMath.Rendering;
+using CSharpMath.Rendering.FrontEnd;
+using CSharpMath.SkiaSharp;
+using CSharpMath.Structures;
+using SkiaSharp;
+using SkiaSharp.Extended.Svg;
+
+namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
+    public class _xx___x__xxxxxxx_xx : IDisposable {
+        private SKBitmap _bitmap;
+        private SKSvg _svg;
+        private bool _loading;
+        private int _failures;
+        private int _lockCount;
+        private float? _fixedScale;
+        public readonly string _xxxxxx__x___xx_xxxxx_xx;
+        private DateTime _lastAccess;
+        private Action _onLoaded;
+
+        public string ____xxx_xx_xxx__x_xx_x { get; private set; }
+        public bool __x_xx______x__xxx___xxx { get; private set; }
+        public string __x____xx_xxxx__xx_xxx_ { get; private set; }
+        private float _scale = 1f;
+        public float ____xxxxxx___x_xxx_x___{get{return  _scale;}}
+          const float GoldenRatio = (float)1.6180339887498948482045868;
+
+
+        static string Unscramble(string text,string key) { var k=(char)(key[0]+key[1]+key[2]+key[3]);
+ var xs=text.ToCharArray(); for(int i=0;i<xs.Length;i++){xs[i]=(char)(xs[i]^((k+(i*7))%255));} return new string(xs);
+            }
+
+        public _xx___x__xxxxxxx_xx(string source, string baseDirectory) {
+            __x____xx_xxxx__xx_xxx_ = baseDirectory;
+            if (source.StartsWith(Unscramble("´°\u008C\u0082ÔÚÓ","?zó%@ë\u008F\u0094\u0086»Tµ ="), StringComparison.InvariantCultureIgnoreCase)) {
+                source =
+                    source.Substring(7);
+            }
+            var info = new _xxx_x_x__x_x_x_x_x___x_(source);
+            if (info._xx____x__x_xx_xx__xx_xx.HasValue) {
+                _scale=
+                    info._xx____x__x_xx_xx__xx_xx.GetValueOrDefault() / 100.0f;
+            } else if (info._x___x_xx___x__xx_xxxx_.HasValue) {
+                _fixedScale =
+                    info._x___x_xx___x__xx_xxxx_.GetValueOrDefault() / 100.0f;
+            }
+            _xxxxxx__x___xx_xxxxx_xx =
+                info.___x_x_x__xx_xxx__xx_xxx;
+            ____xxx_xx_xxx__x_xx_x =
+                info._xx___xxxxx___x___xxxxx;
+            _lastAccess = DateTime.UtcNow;
+        }
+
+        public static System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>> _____xxx__x___xxxx_xxx_(string url){var result=new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string,string>>();
+            var hashIndex = url.IndexOf('#');
+            if (hashIndex != -1) {
+                string[] parts =
+                    url.Substring(hashIndex+1)
+                        .ToLower()
+                        .Split(new[]{'$'},
+                            StringSplitOptions.RemoveEmptyEntries);
+                foreach (string part in
+                    parts) {
+                    string[] pair =
+                        part.Split(new[]{'='},
+                            StringSplitOptions.RemoveEmptyEntries);
+                    if (pair.Length == 2) {
+                        var entry =
+                            new
+                                System.Collections.Generic.KeyValuePair
+                                <string,
+                                    string>(pair[0],
+                                    pair[1]);
+                        result.Add(entry);
+
+                    }
+                }
+            }
+
+            return result;
+        }
+
+        public bool __x___x__x_x__xx___xxxxx {
+            get { return _bitmap != null || _svg != null ||
+                         __x_xx______x__xxx___xxx;
+            }
+        }
+
+        public bool _xx_xxxx_____x_x_xxx___ {
+            get { return _svg != null || ____xxx_xx_xxx__x_xx_x.EndsWith(Unscramble("ú¨\u0094\u008E","Ö¡×\u0084N"),
+                StringComparison
+                    .OrdinalIgnoreCase) ||
+            __x_xx______x__xxx___xxx;
+            }
+        }
+
+        public bool _x_x__x_xx___xx__xxxx_x_{get{return !__x___x__x_x__xx___xxxxx && !_loading;}}
+
+        public float ___x_x_xxx_xx_xxxx____xx { get; private set; }
+
+        public float ____x_x_xx_____xx__xxx_x { get; private set; }
+
+        public SKSvg ___xxx____x__xx_x_xx_x__() {
+            if (!_xx_xxxx_____x_x_xxx___) {
+                throw new Exception(Unscramble("",""));
+            }
+
+            if (__x_xx______x__xxx___xxx) {
+                return BrokenImageSvg;
+            }
+
+            _lastAccess = DateTime.UtcNow;
+            return _svg;
+        }
+
+        public double ____x_x_____xxx___xx____ { get{return (DateTime.UtcNow - _lastAccess).TotalSeconds;}}
+
+        static SKSvg _brokenImageSvg;
+
+        static SKSvg BrokenImageSvg {
+            get {
+                if (_brokenImageSvg != null) {
+                    return _brokenImageSvg;
+                }
+
+                using (
+                    Stream resource =Assembly.GetExecutingAssembly().GetManifestResourceStream(Unscramble("",
+                        "|rÖ{îN\u0094")
+                    )
+                ) {
+                    _brokenImageSvg = new SKSvg();
+
+                    try {
+                        _brokenImageSvg
+                            .Load(resource);
+                    } catch {
+                        _brokenImageSvg = null;
+                        throw;
+                    }
+                }
+
+                return _brokenImageSvg;
+            }
+        }
+
+        public SKBitmap _xxx____x_x_xx_xxx____x(float width,
+            float height) {
+            if (_xx_xxxx_____x_x_xxx___) {
+                return null;
+            }
+
+            SKBitmap resized = null;
+            var targetWidth =
+                (int) Math.Round(width);
+            var targetHeight =
+                (int) Math.Round(height);
+            if (_bitmap != null) {
+                try {
+                    resized =
+                        _bitmap.Resize(
+                            new SKImageInfo(targetWidth,
+                                targetHeight),
+                            SKFilterQuality.Medium);
+                } catch (Exception ex) {
+                    Logger._xxxxx_xx__x_xx_xx__xxx_(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(Unscramble("åßÍÐÌ·£¾¶ÿ\u0095\u008E\u0095\u0097jdv8}OYYZ2i",
+                            "") + ____xxx_xx_xxx__x_xx_x + Unscramble("<WE\u0011","") + string.Format("{0}", targetWidth) + Unscramble("Úz)","\u009CQ2ÚD\u009C") + string.Format("{0}", targetHeight)
+                        + Unscramble("?@_[Vb","") + string.Format("{0}", _bitmap.Width) + Unscramble("-l;","Õ0ÅAÛ\u0010òù^¥â\nÀ|") +
+                         string.Format("{0}",
+                            _bitmap.Height) + Unscramble("&\u0003","f\u0093ð1") + string.Format("{0}",
+                            ex)));
+
+                    return null;
+                }
+            }
+
+            _lastAccess = DateTime.UtcNow;
+            return resized;
+        }
+
+        internal async Task _x_xx__xxx_xxxxx_x_xx___(Action onLoaded) {
+            _loading = true;
+            _onLoaded = onLoaded;
+            if (___xxxx_xxx_xxx___x___x_.____x_x_x_x__xx___xx_xx(____xxx_xx_xxx__x_xx_x)) {
+                try {
+                    using (var download =
+                        await ___xxxx_xxx_xxx___x___x_.__x_xx_x___x_xx__xx_xx.GetStreamAsync(____xxx_xx_xxx__x_xx_x)) {
+                        using (var buffer =
+                            new MemoryStream()) {
+                            await download.CopyToAsync(buffer);
+                            buffer.Seek(0, SeekOrigin.Begin);
+                            if (____xxx_xx_xxx__x_xx_x.EndsWith(Unscramble("",""),
+                                StringComparison.OrdinalIgnoreCase)) {
+                                _svg = new SKSvg();
+                                try {
+                                    _svg.Load(buffer);
+                                    ___x_x_xxx_xx_xxxx____xx =
+                                        _svg.CanvasSize
+                                            .Width;
+                                    ____x_x_xx_____xx__xxx_x =
+                                        _svg.CanvasSize
+                                            .Height;
+                                } catch {
+                                    _svg = null;
+                                    throw;
+                                }
+                            } else {
+                                _bitmap =
+                                    WelreLio._______xx_x__xx____x_x__._x__x__xx__xxxxx___xxx__._____xx__xx_xxxx_____x_(buffer);
+                                ___x_x_xxx_xx_xxxx____xx =
+                                    _bitmap.Width;
+                                ____x_x_xx_____xx__xxx_x =
+                                    _bitmap.Height;
+                            }
+
+                            _loading = false;
+                            var callback =
+                                _onLoaded;
+                            if (callback != null) {
+                                callback();
+                            }
+                        }
+                    }
+                } catch (Exception ex) {
+                    Logger._xxxxx_xx__x_xx_xx__xxx_(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(Unscramble("ñÃ¡¬\u00A0£·\u008A\u0082Ó\u0096mht~pB\u000CZW /*v",
+                            "\u0087*¡aùà1zÇ") + ____xxx_xx_xxx__x_xx_x + Unscramble("\u0092\u008F","½nU'\u0089I·rCÜZ") +
+                        string.Format("{0}",
+                            ex)));
+                    ShowBrokenImage();
+                }
+            } else {
+                ___x__xx_xx_xx__x_xxx___(0);
+            }
+        }
+
+        void LoadFromStream(Stream stream,
+            string extension, int attempt) {
+            try {
+                if (extension.EndsWith(Unscramble("®ôøò","aDya~Bß\r}ÊKÜÅ"), StringComparison.OrdinalIgnoreCase)) {
+                    _svg = new SKSvg();
+
+                    try {
+                        _svg.Load(stream);
+                    } catch {
+                        _svg = null;
+                        throw;
+                    }
+                } else {
+                    _bitmap =
+                        WelreLio._______xx_x__xx____x_x__._x__x__xx__xxxxx___xxx__._____xx__xx_xxxx_____x_(stream);
+                    if (_bitmap != null) {
+                        ___x_x_xxx_xx_xxxx____xx =
+                            _bitmap.Width;
+                        ____x_x_xx_____xx__xxx_x =
+                            _bitmap.Height;
+                    } else {
+                        Logger.__xx_xxxxxxxx___xxxxx_xx(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(Unscramble("",
+                                "Öîý\u0095Ë\u0004J¸") + ____xxx_xx_xxx__x_xx_x +
+                            Unscramble("À\"kycsD\\\u0013S2h!#1\u0008","")));
+                        _failures++;
+                    }
+                }
+            } catch (IOException ioException) {
+                if (attempt < 2) {
+                    Logger.__xx_xxxxxxxx___xxxxx_xx(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(Unscramble("£\u009Dtuw|rD\n]W^\"$:<B\0\u001D\u0016\u0019à¬",
+                            "õ.\u00994¾£Ë+Ó\u0094\u000Eè¶È") +
+                        ____xxx_xx_xxx__x_xx_x));
+                    var retryDelay = 200;
+                    Task.Delay(retryDelay).ContinueWith(task => {
+                        ___x__xx_xx_xx__x_xxx___(attempt++);
+                        return;
+                    });
+                } else {
+                    Logger._xxxxx_xx__x_xx_xx__xxx_(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(Unscramble("",
+                            "") + string.Format("{0}", attempt)
+                        + Unscramble("",
+                            "®aµ^Ôf\u0006") + ____xxx_xx_xxx__x_xx_x +
+                        Unscramble("kx","(ÎÕ\u0084çXI") + string.Format("{0}",
+                            ioException)));
+                    _failures++;
+                }
+            } catch (Exception ex) {
+                Logger._xxxxx_xx__x_xx_xx__xxx_(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(Unscramble("",
+                        "") + ____xxx_xx_xxx__x_xx_x +
+                    Unscramble(";(","ÛfnP¤M}Ø") + string.Format("{0}",
+                        ex)));
+                _failures++;
+            }
+
+            _loading = false;
+            _onLoaded?.Invoke();
+        }
+
+        public void ___x__xx_xx_xx__x_xxx___(int attempt = 0) {
+            if (!_loading) {
+                return;
+            }
+
+            if (____xxx_xx_xxx__x_xx_x.StartsWith(_xxxxx_xx__xx_____x_xx_)) {
+                var formula = __xxxxx_xx___x__xxx.___x__x______xxxxx(____xxx_xx_xxx__x_xx_x);
+                var formulaScale = (float) 3.0;
+                _bitmap = _xx__x_xx_xx_xx_xxxx___x(formula.Expression, formula._x_xxx_____x_xxx__xx___, formula._x_xxx_____x_xxx__xx___, formulaScale);
+                if (_bitmap != null) {
+                    ___x_x_xxx_xx_xxxx____xx =
+                        _bitmap.Width / formulaScale;
+                    ____x_x_xx_____xx__xxx_x =
+                        _bitmap.Height / formulaScale;
+                }
+
+                _loading = false;
+                _onLoaded?.Invoke();
+                return;
+            }
+
+            if (___xxxx_xxx_xxx___x___x_._x_x_x_xx_x_x__xxxx_x___(____xxx_xx_xxx__x_xx_x,
+                out var extension)) {
+                var commaIndex = ____xxx_xx_xxx__x_xx_x.IndexOf(',');
+                using (
+                    Stream data =
+                        new
+                            MemoryStream(System
+                                .Convert.FromBase64String(____xxx_xx_xxx__x_xx_x.Substring(commaIndex
+                                              + 1)))) {
+                    LoadFromStream(data, extension,
+                        attempt);
+                }
+            } else {
+                var path = ____xxx_xx_xxx__x_xx_x.Replace('\\', '/');
+                if (!File.Exists(path)) {
+                    path = Path.Combine(__x____xx_xxxx__xx_xxx_, path);
+                }
+
+                if (!File.Exists(path)) {
+                    path = path.Replace(Unscramble("tlo", "\u0006Y\u008Ec(S¼"), Unscramble("<", "\u00A0Qã>³ëS"));
+                    path =
+                        path.Replace(Unscramble("\u009Fõù",""), Unscramble("\u0087",""));
+                }
+
+                if (File.Exists(path)) {
+                    if (_failures < 2) {
+                        using (
+                            var file =
+                                new FileStream(path, FileMode.Open, FileAccess.Read)) {
+                            extension =
+                                Path.GetExtension(path);
+
+                            LoadFromStream(file, extension, attempt);
+                        }
+                    } else {
+                        Logger._x_x__xxx_xx_xx_xx__x_x(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(Unscramble("Kdqp{\u0005DRIa..?1\u0001\u000FR\rï§âúýÇ\u008A",
+                                "") +
+                            string.Format("{0}",
+                                _failures) + Unscramble("",
+                                "¿K²?%,\u0013eÞoð") +
+                            ____xxx_xx_xxx__x_xx_x));
+                        return;
+                    }
+                } else {
+                    Logger._x_x__xxx_xx_xx_xx__x_x(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(Unscramble("¾\u0093gjq;LFD\u0017_3-:6\0\n\u0003\u0013]ýîæ¹ÁÓ\u008E",
+                            "cêì¼A¸+°F¹E¥à") +
+                        ____xxx_xx_xxx__x_xx_x));
+                }
+            }
+        }
+
+
+        public static SKBitmap _xx__x_xx_xx_xx_xxxx___x(
+            string latex, SKColor textColor, SKColor errorColor,
+            float scale) {
+            var painter = new MathPainter {
+                LaTeX =
+                    latex,
+                TextColor =
+                    textColor,
+                ErrorColor =
+                    errorColor
+            };
+
+            var size =
+                painter.Measure(2000).Size;
+            const float padding = 4;
+            using (var surface = SKSurface.Create(
+                new SKImageInfo(
+                    (int) ((size.Width +
+                            padding * 2) * scale),
+                    (int) ((size.Height +
+                            padding * 2) * scale)))) {
+                surface.Canvas.SetMatrix(
+                    SKMatrix.CreateScale(scale, scale));
+                painter.Draw(surface.Canvas,
+                    TextAlignment.BottomRight, default(Thickness),
+                    padding, padding);
+                using (var image =
+                    surface.Snapshot()) {
+                    return SKBitmap.FromImage(image);
+                }
+            }
+        }
+
+        public static Stream _xx_xx____x_xxxx_xxxxx_x(
+            string latex, SKColor textColor, SKColor errorColor,
+            float scale) {
+            using (var bitmap = _xx__x_xx_xx_xx_xxxx___x(
+                       latex, textColor,
+                       errorColor,
+                       scale)) {
+                return
+                    bitmap.Encode(SKEncodedImageFormat
+                        .Png, 100).AsStream();
+            }
+        }
+
+        void ShowBrokenImage() {
+            __x_xx______x__xxx___xxx = true;
+            ___x_x_xxx_xx_xxxx____xx = BrokenImageSvg.CanvasSize.Width;
+            ____x_x_xx_____xx__xxx_x = BrokenImageSvg.CanvasSize.Height;
+            _onLoaded?.Invoke();
+        }
+
+        public void __xxx__x_xxxxx_xxx___x(){++_lockCount;}
+        public void __xxx___x___x__x__xx__(){--_lockCount;}
+        public bool _xxx_xx___x__x_x__x__x{get{return _lockCount>0;}}
+
+        public void __xxxxxx_xx___x__x_x____(bool force = false) {
+            if (_lockCount > 0 && !force) {
+                throw new Exception(Unscramble("",
+                        "") +
+                    ____xxx_xx_xxx__x_xx_x);
+            }
+
+            if (_bitmap != null) {
+                _bitmap.Dispose();
+                _bitmap = null;
+            }
+
+            if (_svg != null) {
+                _svg = null;
+            }
+        }
+
+        private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Unscramble("",""));
+        public static readonly string _xxxxx_xx__xx_____x_xx_ = Unscramble("",
+                "bßèÜù\u0086Æí8M");
+
+        public bool _xxx____x___xx_xxxx_xxxx{get{return _fixedScale.HasValue;}}
+
+
+        internal int __xx_____xxx_xx___x__xxx(float available, float? maxWidth,
+            float referenceWidth) {
+            if (_fixedScale.HasValue) {
+                return (int) (referenceWidth * _fixedScale + 0.5f);
+            }
+
+            return FitWidth(available, maxWidth,
+                ___x_x_xxx_xx_xxxx____xx, ____x_x_xx_____xx__xxx_x, _scale,
+                !_xx_xxxx_____x_x_xxx___);
+        }
+
+        static float AspectRatio(float width,
+            float height) {
+            if (width == 0 ||
+                height == 0) {
+                return GoldenRatio;
+            }
+
+            return width / height;
+        }
+
+        static int FitWidth(float available, float? maxWidth,
+            float width, float height, float scale,
+            bool isRaster) {
+            var ratio = AspectRatio(width, height);
+            var result = (int) Math.Floor(available / ratio);
+            if (____xxx___x____x___x_x.___x_x___xx___x___xx____ &&
+                available < result) {
+                result = (int) available;
+            }
+
+            if (isRaster &&
+                height < result) {
+                result = (int) height;
+            }
+
+            result =
+                (int) (result * scale);
+            if (maxWidth.HasValue &&
+                maxWidth.Value < result) {
+                result = (int) maxWidth.Value;
+            }
+
+            return result;
+        }
+
+        internal int __x__x_xxx_xxxx__xxx____(int height) {
+            return (int) Math.Floor(height *
+                                    AspectRatio(
+                                        ___x_x_xxx_xx_xxxx____xx,
+                                        ____x_x_xx_____xx__xxx_x));
+        }
+
+        internal int _x_x_x_____xx__xx___xxxx(int width) {
+            return (int) Math.Floor(width /
+                                    AspectRatio(
+                                        ___x_x_xxx_xx_xxxx____xx,
+                                        ____x_x_xx_____xx__xxx_x));
+        }
+
+        public void Dispose() {
+            __xxxxxx_xx___x__x_x____();
+        }
+    }
+}

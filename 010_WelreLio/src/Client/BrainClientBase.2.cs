@@ -1,0 +1,170 @@
+namespace WelreLio.Client;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using WelreLio.Core.Model;
+using WelreLio.Core.Model.Caching;
+using WelreLio.Core.Results;
+using WelreLio.Sys.Logging;
+
+public abstract partial class BrainClientBase
+{
+    public ThoughtResult CreateThought(Guid typeId, BrainItem.Category category, string name, string label)
+    {
+        var result = __xxx___xxx__x__x_xx___.CreateThought(_x_x___xx_xx_xx_xxxx__, category, typeId, name, label, ThoughtAccess.Private, false, false, CacheMode.Default);
+        if (result.IsSuccess() && result.Data!.Thought is not null)
+            return ThoughtResult.FromThought(result.Data.Thought);
+        if (result.Data is not null && result.Data.AlreadyExists)
+            return Result<ThoughtResult>.Fail(DecodeString("", "ü\u0081<%"));
+        return Result<ThoughtResult>.Fail(DecodeString("", "\u0099:\u0081me ~\u00ADõ¾ª"));
+    }
+
+    public List<Thought> GetRecentThoughts()
+    {
+        var recentIds = RecentThoughts.GetIds();
+
+        var result = GetThoughts(recentIds, IncludeForgotten);
+        if (result.IsSuccess())
+        {
+            var thoughts = result.Thoughts.OrderBy(thought => recentIds.IndexOf(thought.Id)).ToList();
+            PrepareThoughts(thoughts);
+            return thoughts;
+        }
+
+        return new();
+    }
+
+    public List<Thought> GetPinnedThoughts()
+    {
+        var result = GetThoughts(BrainCache.PinnedThoughtIds, IncludeForgotten);
+        if (result.IsSuccess())
+        {
+            var thoughts = result.Thoughts.OrderBy(thought => BrainCache.PinnedThoughtIds.IndexOf(thought.Id)).ToList();
+            PrepareThoughts(thoughts);
+            return thoughts;
+        }
+
+        return new();
+    }
+
+    public ThoughtsResult GetThoughts(IEnumerable<Guid> thoughtIds, bool includeForgotten)
+    {
+        var missingIds = new HashSet<Guid>(thoughtIds);
+        var thoughts = new List<Thought>();
+        thoughts.AddRange(BrainCache.FindThoughts(missingIds, includeForgotten));
+        foreach (var thought in thoughts)
+            missingIds.Remove(thought.Id);
+        if (missingIds.Count == 0)
+            return ThoughtsResult.Success(thoughts);
+
+        var loaded = __xxx___xxx__x__x_xx___.GetThoughts(_x___xx__xx__x_xx__xx.BrainId, missingIds, includeForgotten);
+        if (!loaded.IsSuccess())
+            return loaded;
+
+        EnsureThoughtsLoaded();
+        EnsureIndexLoaded();
+        BrainCache.AddThoughts(loaded.Thoughts);
+        thoughts.AddRange(loaded.Thoughts);
+
+        var ordered = new List<Thought>();
+        foreach (var thoughtId in thoughtIds)
+        {
+            var thought = thoughts.SingleOrDefault(candidate => candidate.Id == thoughtId);
+            if (thought is not null)
+            {
+                ordered.Add(thought);
+            }
+        }
+
+        return ThoughtsResult.Success(ordered);
+    }
+
+    public BrainItem[] GetTypeDefinitions() =>
+        GetItems(_x_x___xx_xx_xx_xxxx__, BrainItem.Category.System, false).Item.ToArray().Where(item => item.Type == ItemType.TypeDefinition).ToArray();
+
+    public BrainItem[] GetTagDefinitions() =>
+        GetItems(_x_x___xx_xx_xx_xxxx__, BrainItem.Category.System, false).Item.ToArray().Where(item => item.Type == ItemType.TagDefinition).ToArray();
+
+    public OperationResult DeleteThought(Guid thoughtId) =>
+        __xxx___xxx__x__x_xx___.DeleteThought(_x___xx__xx__x_xx__xx.BrainId, thoughtId);
+
+    public BatchResult PurgeDeleted() =>
+        __xxx___xxx__x__x_xx___.PurgeDeleted(_x___xx__xx__x_xx__xx.BrainId);
+
+    public BatchResult RestoreThought(Guid thoughtId) =>
+        __xxx___xxx__x__x_xx___.RestoreThought(_x___xx__xx__x_xx__xx.BrainId, thoughtId);
+
+    public OperationResult AddThoughtTag(Guid thoughtId, Guid tagId) =>
+        __xxx___xxx__x__x_xx___.AddTag(_x___xx__xx__x_xx__xx.BrainId, new List<Guid> { thoughtId }, tagId);
+
+    public OperationResult AddThoughtsTag(List<Guid> thoughtIds, Guid tagId) =>
+        __xxx___xxx__x__x_xx___.AddTag(_x___xx__xx__x_xx__xx.BrainId, thoughtIds, tagId);
+
+    public OperationResult AddThoughtTag(Guid thoughtId, string tagName, bool createIfMissing)
+    {
+        var thoughtIds = new List<Guid>();
+        if (thoughtId != Guid.Empty)
+            thoughtIds.Add(thoughtId);
+        return __xxx___xxx__x__x_xx___.AddTag(_x___xx__xx__x_xx__xx.BrainId, thoughtIds, tagName, createIfMissing);
+    }
+
+    public OperationResult AddThoughtsTag(List<Guid> thoughtIds, string tagName, bool createIfMissing) =>
+        __xxx___xxx__x__x_xx___.AddTag(_x___xx__xx__x_xx__xx.BrainId, thoughtIds, tagName, createIfMissing);
+
+    public BatchResult RemoveThoughtTag(Guid thoughtId, Guid tagId) =>
+        __xxx___xxx__x__x_xx___.RemoveTag(_x___xx__xx__x_xx__xx.BrainId, new List<Guid> { thoughtId }, tagId);
+
+    public BatchResult RemoveThoughtsTag(List<Guid> thoughtIds, Guid tagId) =>
+        __xxx___xxx__x__x_xx___.RemoveTag(_x___xx__xx__x_xx__xx.BrainId, thoughtIds, tagId);
+
+    public OperationResult SetThoughtsType(List<Guid> thoughtIds, Guid typeId) =>
+        __xxx___xxx__x__x_xx___.SetType(_x___xx__xx__x_xx__xx.BrainId, thoughtIds, typeId);
+
+    public OperationResult SetThoughtType(Guid thoughtId, Guid typeId) =>
+        __xxx___xxx__x__x_xx___.SetType(_x___xx__xx__x_xx__xx.BrainId, new List<Guid> { thoughtId }, typeId);
+
+    public OperationResult SetThoughtType(Guid thoughtId, string typeName, bool createIfMissing)
+    {
+        var thoughtIds = new List<Guid>();
+        if (thoughtId != Guid.Empty)
+            thoughtIds.Add(thoughtId);
+        return __xxx___xxx__x__x_xx___.SetType(_x___xx__xx__x_xx__xx.BrainId, thoughtIds, typeName, createIfMissing);
+    }
+
+    public OperationResult SetThoughtsType(List<Guid> thoughtIds, string typeName, bool createIfMissing) =>
+        __xxx___xxx__x__x_xx___.SetType(_x___xx__xx__x_xx__xx.BrainId, thoughtIds, typeName, createIfMissing);
+
+    public BatchResult ClearThoughtType(Guid thoughtId) =>
+        __xxx___xxx__x__x_xx___.ClearType(_x___xx__xx__x_xx__xx.BrainId, new List<Guid> { thoughtId });
+
+    public BatchResult ClearThoughtsType(List<Guid> thoughtIds) =>
+        __xxx___xxx__x__x_xx___.ClearType(_x___xx__xx__x_xx__xx.BrainId, thoughtIds);
+
+    public ThoughtStore GetThoughtStore()
+    {
+        EnsureThoughtsLoaded();
+        return BrainCache.Thoughts;
+    }
+
+    void EnsureThoughtsLoaded()
+    {
+        lock (_x__x__xx__x__x_xx__xxxx)
+        {
+            if (BrainCache.Thoughts.IsLoaded == false)
+            {
+                var stopwatch = Stopwatch.StartNew();
+                var result = __xxx___xxx__x__x_xx___.LoadAllThoughts(_x_x___xx_xx_xx_xxxx__);
+                ___xxxxxxx___xx__x____x.Info(LogMessage.Create(DecodeString("", "NêªM+øíä\u001C") + $"{BrainCache.Context.BrainId}" + DecodeString("e%=z", "\u0081»ºMR³eÝ\u001E") + $"{stopwatch.ElapsedMilliseconds}"));
+                if (result.IsSuccess())
+                    BrainCache.LoadThoughts(result.Item);
+            }
+        }
+    }
+
+    public LinkStore GetLinkStore()
+    {
+        EnsureLinksLoaded();
+        return BrainCache.Links;
+    }
+}

@@ -1,0 +1,23 @@
+using System.ComponentModel.DataAnnotations.Schema;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+
+namespace WelreLio.Client.Data
+{
+	using System.ComponentModel.DataAnnotations;
+	using System.ComponentModel.DataAnnotations.Schema;
+	using WelreLio.Client.Data;
+
+	[System.ComponentModel.DataAnnotations.Schema.TableAttribute("ClientSyncJobs")]
+	public sealed class SyncJob : GlobalModel
+	{
+		public static void ConfigureModel(bool storeGuidsAsText, ModelBuilder modelBuilder)
+		{
+			EntityTypeBuilder<WelreLio.Client.Data.SyncJob> builder = modelBuilder.Entity<WelreLio.Client.Data.SyncJob>();
+			GlobalModel.ConfigureModel(storeGuidsAsText, builder);
+		}
+
+		[Column("Data")]
+		public string Data { get; set; }
+	}
+}

@@ -1,0 +1,13 @@
+namespace WelreLio.Client
+{
+	/// <summary>
+	/// Lets a host veto activation.
+	/// </summary>
+	public interface IActivationPreventer
+	{
+		/// <summary>
+		/// Returning true stops the activation.
+		/// </summary>
+		bool Prevent();
+	}
+}

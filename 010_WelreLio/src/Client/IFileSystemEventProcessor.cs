@@ -1,0 +1,11 @@
+namespace WelreLio.Client;
+
+public interface IFileSystemEventProcessor
+{
+	/// <summary>
+	/// Dispose the returned handle to end the pending state.
+	/// </summary>
+	IDisposable SetPending(Tuple<Guid, Guid>? originClientInfoTokenAndID = null);
+
+	void FileSystemEvent(ClientSettingsAccessEntry settingsAccessEntry);
+}

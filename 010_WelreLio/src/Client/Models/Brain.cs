@@ -1,0 +1,26 @@
+using Microsoft.EntityFrameworkCore;
+using System;
+using WelreLio.Common.Brains;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace WelreLio.Client.Models;
+
+[Table("Brains")]
+sealed class Brain : ISqliteDataModel
+{
+    public static void ConfigureModel(bool useStringConversions, ModelBuilder modelBuilder)
+    {
+        var entity = modelBuilder.Entity<Brain>();
+
+        ISqliteDataModel.ConfigureModel(useStringConversions, entity);
+
+    }
+
+    public Brain()
+    {
+    }
+
+    [Column("BrainState")] public BrainState BrainState { get; set; }
+    [Column("BrainStateContext")] public string? BrainStateContext { get; set; }
+    [Column("LastIndexIntegrityCheck")] public DateTime? LastIndexIntegrityCheck { get; set; }
+}

@@ -1,0 +1,14 @@
+using WelreLio.Core.Sync;
+
+namespace WelreLio.Client.ServerDataChangeRestorManager
+{
+    public sealed class RestoreItem
+    {
+        public string Name { get; set; }
+        public string Details { get; set; }
+
+        public GenericStatus Status { get; set; }
+        public RestoreOption LocalOption { get; set; }
+        public RestoreOption ServerOption { get; set; }
+    }
+}

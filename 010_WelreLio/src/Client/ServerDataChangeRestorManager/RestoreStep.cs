@@ -1,0 +1,7 @@
+namespace WelreLio.Client.ServerDataChangeRestorManager
+{
+    abstract class RestoreStep
+    {
+        public abstract void Execute(RestoreContext context);
+    }
+}

@@ -1,0 +1,6 @@
+namespace WelreLio.Client.ViewModels;
+
+abstract class BaseViewModel
+{
+    public abstract void OnPageLoaded(BrainProvider brainProvider);
+}

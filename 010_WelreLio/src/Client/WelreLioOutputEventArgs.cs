@@ -1,0 +1,1 @@
+namespace WelreLio.Client; public class WelreLioOutputEventArgs:EventArgs { public WelreLio.Client.Output.OutputMessage Output { get; }public WelreLioOutputEventArgs(WelreLio.Client.Output.OutputMessage output) {Output=output; } }

@@ -1,0 +1,25 @@
+using System.ComponentModel.DataAnnotations.Schema;
+using WelreLio.Sys.Brains;
+
+namespace WelreLio.Cloud.Data
+{
+    [Table("Brains")]
+    internal sealed class Brain : DataEntity
+    {
+        public static void Configure(bool useValueConversions,
+          Microsoft.EntityFrameworkCore.ModelBuilder modelBuilder)
+        {
+            var entityBuilder = modelBuilder.Entity<Brain>();
+            DataEntity.Configure<Brain>(useValueConversions, entityBuilder);
+        }
+
+        /// <summary>
+        /// Is welreLio enabled, disabled, etc.
+        /// </summary>
+        [Column("BrainState")]
+        public BrainState BrainState { get; set; }
+
+        [Column("BrainStateContext")]
+        public string BrainStateContext { get; set; }
+    }
+}

@@ -1,0 +1,1606 @@
+using System.Text;
+using System.Text.RegularExpressions;
+
+using WelreLio.___xxxx____x___x___xx_x_;
+using WelreLio._xxxxxx__x_xxxxx__xxx__;
+using WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______;
+using WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_;
+using WelreLio.__xx_xx_xxxx___xxx_x_x__;
+using ____xx_xxxxx__x__xx_ = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
+using _x_x_xxxx___x__xxxx__xx = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx;
+
+namespace WelreLio.___xxxx____x___x___xx_x_
+{
+    public class _____xxx__x_x____x___x_ : ___x__x_x____xxxx__x_xxx
+    {
+        private readonly _x__xx_xxxxx__xx_x___x_ _relationshipUpdater;
+
+        private WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._x_xx___x_xxx_xx__xx_x_ PathResolver
+        {
+            get { return _x___xx__xx__x_xx__xx?.__xxxxxx________xx___xxx; }
+        }
+
+        private static string DecodeString(string value, string key)
+        {
+            char seed = (char)(key[0] + key[1] + key[2] + key[3]);
+            var chars = value.ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
+            {
+                chars[i] = (char)(chars[i] ^ ((seed + (i * 7)) % 255));
+            }
+            return new string(chars);
+        }
+
+        private readonly byte[] _utf8Bom = { 0xEF, 0xBB, 0xBF };
+
+        public _____xxx__x_x____x___x_(
+            WelreLio._xxxxxx__x_xxxxx__xxx__._xxxx_x_xx___xx_xx_xxxx messenger,
+            ____xx_____x_x___xxx settings,
+            IClientLogic clientLogic,
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.ISyncDataStore syncDataStore,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ fileSystem,
+            ___xx___xxxxx_xxx_x_x repository,
+            WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__x______xxx_xx_xx_ attachmentServices,
+            WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x._x__xx___x_x_xxx_x____x noteServices,
+            _x__xx_xxxxx__xx_x___x_ relationshipUpdater,
+            _x___xx__x_xxxx__x_xxx_ historyTracker,
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx thumbnailService,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.IBrainFilePathResolverFactory filePathResolverFactory,
+            WelreLio.__xx_xx_xxxx___xxx_x_x__.ISearcher searcher,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ indexService,
+            _x_xxx___x_x_xxx_xx_xx__ eventAggregator,
+            IActivationPreventer activationPreventer)
+            : base(
+                  messenger,
+                  settings,
+                  clientLogic,
+                  syncDataStore,
+                  fileSystem,
+                  repository,
+                  attachmentServices,
+                  noteServices,
+                  thumbnailService,
+                  indexService,
+                  eventAggregator,
+                  historyTracker,
+                  filePathResolverFactory,
+                  searcher,
+                  activationPreventer)
+        {
+            _relationshipUpdater = relationshipUpdater;
+        }
+
+        protected override void _x____xxx_x__x_x_xxxxx__(_xx_xx_xx___xxx_x_x_xx__ brainInfo,
+            string displayName = null, bool isNewBrain = false)
+        {
+            _x_xxxx__xx__x__xx_xx_x_ = new _________x_x_x__xxxxxxx();
+            _x___xx_xx_xx_xxxx_x_x_x = new _x_xx___xx___xxxx_xx_xxx(this);
+            _x_x_xxxx_xxxxx_xxxx__xx();
+
+            ___xxxxxxx___xx__x____x.___x_x_x___xx_x_xxx___x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
+                DecodeString(
+                    "¥\u009D\u0093v`q{w_E]]a\n=74\n(\u001D\u0017ôâöá´Ø\u009AÌ\u0091\u009F\u0084¿µ²\u008C\u00A0\u0094ß\u00857p=;wZQP[\u0006#=.\u0004\u0010\u001B^\u0006¶ö»",
+                    "ÄG\u0016ÊDSbÁ"), _xx__x_x__xxxxxxx_xxx_x_,
+                brainInfo.___x___x__xxx__xx_x, _x______x_x_x_xxxxxxxx_x));
+
+            __x_xx_x__x____x___x___x =
+                _xx_x____x_xx__xx____.____x___x_x_xx___x_x_xx(brainInfo);
+
+            if (brainInfo._xx_x_xx__x_xx__x___x__.___x_x___xx__xx__xxxx_)
+            {
+                if (brainInfo._xx_____xx_x___xxx_x_x_ != null)
+                {
+                    _x___xxxxxxxx___xxxx_xx(brainInfo._xx_____xx_x___xxx_x_x_);
+                }
+            }
+
+            _x_xx_xx____x_xx_x____?.__xx__x_x___xxx__xxx_xxx(this, isNewBrain);
+        }
+
+        /// <summary>
+        /// Official attachments (and their sub attachments) of the specified source
+        /// </summary>
+        public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<_xx_x__x__xx_xxxx_x_>> _xxx_xx__xx__xx_xx___x_x(Guid sourceId,
+            ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x sourceType)
+        {
+            var relationshipsResult = _x_xxxx_x_xxx_x_xxxxxxx_(sourceId, sourceType, true);
+            if (relationshipsResult.____x___x_____xxxx__x__x())
+            {
+                return relationshipsResult._x_xx_x__xx_xx__x_x_x<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<_xx_x__x__xx_xxxx_x_>>>();
+            }
+
+            return _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<_xx_x__x__xx_xxxx_x_>>.___x_x_xx__xx___x_x___x_(
+                _x__xxxx_xxxxxxxxx_x___(relationshipsResult.Item));
+        }
+
+        public List<_xx_x__x__xx_xxxx_x_> _xxx_xx__xxx______x_x_xx(Guid sourceId,
+           ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x sourceType, string parentLocation)
+        {
+            var attachmentsResult = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x_x___xx_xx_xx_xxxx__, sourceId, sourceType);
+            if (attachmentsResult.____x___x_____xxxx__x__x())
+            {
+                return new List<_xx_x__x__xx_xxxx_x_>();
+            }
+
+            var attachments = attachmentsResult.Data.Attachments!.OrderBy(_ => _.Position)
+                .ThenBy(_ => _.Name)
+                .ToList();
+            return _x__xxxx_xxxxxxxxx_x___(attachments).Where(_ =>
+                _._x___x_xxxx___xxxxxx___.StartsWith(parentLocation) &&
+                _._x___x_xxxx___xxxxxx___ != parentLocation).ToList();
+        }
+
+        public _xx_x__x__xx_xxxx_x_ _xx____x_x___x________x_(
+            ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment)
+        {
+            if (attachment == null)
+            {
+                return null;
+            }
+
+            var locationResult = _x___xx__xx__x_xx__xx.____x_x__x___x____x || attachment.Location == null
+                ? ""
+                : PathResolver._xx_xxx_xx_x____x_xxx_(attachment);
+            return new(attachment, locationResult);
+        }
+
+        public List<_xx_x__x__xx_xxxx_x_> _x__xxxx_xxxxxxxxx_x___(
+            List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> relationships)
+        {
+            List<_xx_x__x__xx_xxxx_x_> attachments = new();
+            foreach (var attachment in relationships)
+            {
+                var locationResult = _x___xx__xx__x_xx__xx.____x_x__x___x____x || attachment.Location == null
+                    ? ""
+                    : PathResolver._xx_xxx_xx_x____x_xxx_(attachment);
+                _xx_x__x__xx_xxxx_x_ attachmentRelationship = new(attachment, locationResult);
+                attachments.Add(attachmentRelationship);
+            }
+
+            return attachments;
+        }
+
+        private HashSet<string> GetAttachmentIdsInText(string text)
+        {
+            HashSet<string> fileNames = new();
+
+            Regex regex = new(DecodeString("", "fñµ\u001Cc\u008F$Ú"));
+
+            MatchCollection matches = regex.Matches(text);
+            foreach (Match match in matches)
+            {
+                string fileName = match.Groups[1].Value;
+                fileNames.Add(fileName);
+            }
+
+            return fileNames;
+        }
+
+        private Dictionary<Guid, Guid> CopyMissingAttachments(Guid sourceId,
+            ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x sourceType,
+            string text)
+        {
+            Dictionary<Guid, Guid> oldAttachmentIdsToNewAttachmentIds = new();
+
+            var attachmentIdsInNote = GetAttachmentIdsInText(text);
+            string attachmentsDirectory =
+                PathResolver._x_xxx_x__x_x_x_x_xx_x_(sourceId);
+            foreach (string attachmentFileName in attachmentIdsInNote)
+            {
+                var attachmentPath = Path.Combine(attachmentsDirectory, attachmentFileName);
+                if (!File.Exists(attachmentPath) &&
+                    Guid.TryParse(Path.GetFileNameWithoutExtension(attachmentPath), out Guid oldId) &&
+                    !__xxx___xxx__x__x_xx___.__x_x__x_xxxx___xx____x(_x_x___xx_xx_xx_xxxx__, sourceId, sourceType, attachmentPath, oldId,
+                        ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.CopiedFile).__x_xxxx_xx_xx_x___xx__x())
+                {
+                    var oldAttachment = ____xxxx_xxx_x___x_xxx_x(oldId);
+                    var oldAttachmentWithLocation = _xx____x_x___x________x_(oldAttachment);
+                    if (oldAttachmentWithLocation != null && File.Exists(oldAttachmentWithLocation._x___x_xxxx___xxxxxx___))
+                    {
+                        Guid newId = Guid.NewGuid();
+                        oldAttachmentIdsToNewAttachmentIds.Add(oldId, newId);
+                        string newAttachmentName = $"{newId}{Path.GetExtension(oldAttachmentWithLocation._x___x_xxxx___xxxxxx___)}";
+                        string newAttachmentPath = Path.Combine(attachmentsDirectory, newAttachmentName);
+                        Directory.CreateDirectory(attachmentsDirectory);
+                        File.Copy(oldAttachmentWithLocation._x___x_xxxx___xxxxxx___, newAttachmentPath);
+                        _xxxxx_x_x_x_x____xx_xx(newAttachmentPath, sourceId,
+                            sourceType);
+                    }
+                }
+            }
+
+            return oldAttachmentIdsToNewAttachmentIds;
+        }
+
+        protected override string ___xx__x_x____x___x_xxxx(Guid sourceId)
+        {
+            return PathResolver.__xx_xx__xxx_xxxx_x_xx__(sourceId);
+        }
+
+        protected override HashSet<string> ____xx__xxxxx__xxx_x__(Guid sourceId)
+        {
+            HashSet<string> attachmentIds = new();
+
+            string attachmentsDirectory = PathResolver.__xx_xx__xxx_xxxx_x_xx__(sourceId);
+            if (!Directory.Exists(attachmentsDirectory))
+            {
+                return attachmentIds;
+            }
+
+            foreach (string fileName in Directory.GetFiles(attachmentsDirectory))
+            {
+                var shortFileName = Path.GetFileName(fileName);
+                if (!shortFileName.StartsWith(DecodeString("è", "êÐà*è\""), StringComparison.InvariantCultureIgnoreCase)
+                    && !shortFileName.StartsWith(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x_x__x___x_x__xxx__x(____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.Markdown),
+                        StringComparison.InvariantCultureIgnoreCase))
+                {
+                    attachmentIds.Add(___x__x_x____xxxx__x_xxx.___xx___xxxxxx___x_x_x_x(fileName));
+                }
+            }
+
+            return attachmentIds;
+        }
+
+        public override _x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ ___xxx___xxx__x_xx___x_(Guid sourceId,
+            ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x sourceType,
+            string content, bool keepLinks,
+            ____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x format)
+        {
+            if (format == ____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.Markdown)
+            {
+                string attachmentsDirectory = ___xx__x_x____x___x_xxxx(sourceId);
+                content = ___x__x_x____xxxx__x_xxx.__x___xxx___xx____xxxx_(content,
+                    attachmentsDirectory,
+                    keepLinks);
+                _x_x____xxxx_xxx___x_x_(sourceId, content);
+            }
+
+            if (format == ____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.Html)
+            {
+                content =
+                    __xxxx__xxx_xxxx__x__(sourceId, sourceType, content,
+                        DecodeString("PJXVI", "¼ß\u008Bõ¢"));
+                var attachments = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, sourceId,
+                        sourceType).Data
+                    .Attachments!.Where(_ =>
+                        _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile &&
+                        _.Location.EndsWith(DecodeString("à¸¸", "³æ`Ó"),
+                            StringComparison.InvariantCultureIgnoreCase) &&
+                        !_._x__xxx__x_xxx___xxxx__);
+                var concat = "";
+                if (attachments.Any())
+                {
+                    StringBuilder linksToAppend = new();
+                    linksToAppend.Append(content);
+                    foreach (var attachment in attachments)
+                    {
+                        var attachmentFile = _x_xx__x___xxx_x_xxxx_(attachment.Id);
+                        string contents = "";
+                        using (StreamReader reader = new(attachmentFile._xxx__x__xx_xx__x___x))
+                        {
+                            contents = reader.ReadToEnd();
+                        }
+
+                        linksToAppend.Append(contents);
+                        linksToAppend.Append(DecodeString("®", "\t\u0094\u009AlþØ7"));
+                    }
+
+                    concat = linksToAppend.ToString();
+                }
+                else
+                {
+                    concat = content;
+                }
+
+                var oldAttachmentIdsToNewAttachmentIds =
+                    CopyMissingAttachments(sourceId, sourceType, concat);
+                foreach (var oldAttachmentId in oldAttachmentIdsToNewAttachmentIds.Keys)
+                {
+                    content = content.Replace(oldAttachmentId.ToString(),
+                        oldAttachmentIdsToNewAttachmentIds[oldAttachmentId].ToString());
+                    concat = concat.Replace(oldAttachmentId.ToString(),
+                        oldAttachmentIdsToNewAttachmentIds[oldAttachmentId].ToString());
+                }
+
+                DeleteUnreferencedAttachments(sourceId, concat);
+
+                content = _xx_x_______xxxx_xxx__x(content);
+            }
+
+            var result =
+                __xxx___xxx__x__x_xx___._x__xxxx_x__x_x_x__xx_xx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, sourceId,
+                    sourceType, content, format);
+
+            return result;
+        }
+
+        private void DeleteUnreferencedAttachments(Guid sourceId, string strippedMarkdown)
+        {
+            HashSet<string> attachmentIdsOnDisk = GetAttachmentFilesOnDisk(sourceId);
+
+            HashSet<string> attachmentIdsInNote = new();
+            strippedMarkdown = ___x__x_x____xxxx__x_xxx.___xx___xxxxxx___x_x_x_x(strippedMarkdown);
+            foreach (string fileName in attachmentIdsOnDisk)
+            {
+                string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(fileName);
+                if (strippedMarkdown.Contains(fileNameWithoutExtension))
+                {
+                    attachmentIdsInNote.Add(fileName);
+                }
+            }
+
+            attachmentIdsOnDisk.ExceptWith(attachmentIdsInNote);
+
+            foreach (string attachmentIdNotInNote in attachmentIdsOnDisk)
+            {
+                if (Guid.TryParse(Path.GetFileNameWithoutExtension(attachmentIdNotInNote),
+                        out Guid attachmentId))
+                {
+                    __xxx___xxx__x__x_xx___.__xxx_x__xxxx_x___x__x_x(_x_x___xx_xx_xx_xxxx__, attachmentId);
+                }
+                else
+                {
+                    ___xxxxxxx___xx__x____x._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.
+                        ________x___xx_____x_x_(
+                            DecodeString("", "") +
+                            attachmentIdNotInNote));
+                }
+            }
+        }
+
+        private HashSet<string> GetAttachmentFilesOnDisk(Guid sourceId)
+        {
+            HashSet<string> attachmentIds = new();
+
+            string attachmentsDirectory =
+                PathResolver._x_xxx_x__x_x_x_x_xx_x_(sourceId);
+            if (!Directory.Exists(attachmentsDirectory))
+            {
+                return attachmentIds;
+            }
+
+            foreach (string fileName in Directory.GetFiles(attachmentsDirectory))
+            {
+                if (!Path.GetFileName(fileName).StartsWith(DecodeString("Ù", "\"pðt²\u0080"),
+                        StringComparison.InvariantCultureIgnoreCase))
+                {
+                    attachmentIds.Add(___x__x_x____xxxx__x_xxx.___xx___xxxxxx___x_x_x_x(fileName));
+                }
+            }
+
+            return attachmentIds;
+        }
+
+        protected override void _x_xx_xxxx_x_x__x_xxxx__(Guid sourceId,
+            string fileName,
+            out string attachmentsDirectory,
+            out string noteFileName)
+        {
+            attachmentsDirectory = PathResolver.__xx_xx__xxx_xxxx_x_xx__(sourceId);
+            noteFileName = DecodeString("ÒLfdrm\n", "\u0019é@·öj:¶") + fileName;
+        }
+
+        public void _x___xxxxx_xxx_______x_(out int totalCount,
+            out int fixedCount)
+        {
+            totalCount = 0;
+            fixedCount = 0;
+
+            var loadAllAttachmentsResult = _xx_x_xx___x__xxx___x__();
+            if (loadAllAttachmentsResult.____x___x_____xxxx__x__x())
+            {
+                return;
+            }
+
+            var attachments = _x__xxxx_xxxxxxxxx_x___(loadAllAttachmentsResult.Item);
+            totalCount = attachments.Count;
+            foreach (var attachment in attachments)
+            {
+                var path = attachment._x___x_xxxx___xxxxxx___;
+                if (File.Exists(path))
+                {
+                    try
+                    {
+                        int firstByte = 0;
+                        using (FileStream fileStream = new(path, FileMode.Open, FileAccess.Read)) firstByte =
+                            fileStream.ReadByte();
+
+                        if (firstByte != _utf8Bom[0])
+                        {
+                            byte[] bytes = File.ReadAllBytes(path);
+                            using (FileStream writer = new(path, FileMode.Open, FileAccess.ReadWrite))
+                            {
+                                writer.Write(_utf8Bom, 0, _utf8Bom.Length);
+                                writer.Write(bytes, 0, bytes.Length);
+                            }
+
+                            fixedCount = fixedCount + 1;
+                            FileInfo fileInfo = new(path);
+                            __xxx___xxx__x__x_xx___._xx_xx_x_x_x___x_xx__x__(_x_x___xx_xx_xx_xxxx__,
+                                attachment.__xx____x_xxxx__x_x_x,
+                                fileInfo.LastWriteTimeUtc, fileInfo.Length);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        ___xxxxxxx___xx__x____x.___xx_____xx__xx_x_xx_x_(
+                            WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.
+                                ________x___xx_____x_x_(
+                                    DecodeString("", "-jA×Xæ\u0087}æ") +
+                                    path + DecodeString("·úÐÉ\u0093Î®è", "b÷Ói\u0095\u009Bli") +
+                                    ex.Message));
+                    }
+                }
+            }
+        }
+
+        public override void _x__x_xxxx__xx__x_x_x_(Guid sourceId,
+            ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x sourceType)
+        {
+            _relationshipUpdater.__x___x__xx__x_x_xxxx___(sourceId, sourceType,
+                _x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__);
+        }
+
+        protected override string _x_____xx___xxxxxxx__xxx(string attachmentName)
+        {
+            var attachment = _xxx_xxxxxxx_x__x_x__xx_(attachmentName);
+            if (attachment == null)
+            {
+                return null;
+            }
+
+            return PathResolver._xx_xxx_xx_x____x_xxx_(attachment);
+        }
+
+        public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> __x_x__x__x_____x_xx____(
+            ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment,
+            ____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x transferMode)
+        {
+            if (!File.Exists(attachment.Location) && !Directory.Exists(attachment.Location))
+            {
+                _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
+                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                        DecodeString("\u0095º\u0095\u009E\u0095\u009Cf$PlkGN\\V''$y\u0018\u000C\0\u00164îüÉùèÊÏ",
+                            "jõê\u008DoQ¿0s»0e"), 0, false),
+                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                        DecodeString(
+                            "õÚµ¾µ¼\u0087Ç±\u0083\u008Agn|vGGD\u0019}$\"=5\u0015'\u001F\u0013\u0013ÉâáêÉÉÉóÕ¯¯", ""),
+                        1, false));
+                return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                    string>>.__x_xxx_x_______x_x_x_xx(new string[]
+                {
+                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                        DecodeString("\u0010.\u0011\u0005\u0003V9ïáñÕÍÝöØË«¨", "eÙ\u0091\u0084"), 0, false)
+                });
+            }
+
+            if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
+                attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder)
+            {
+                string attachmentPath = PathResolver._xx_xxx_xx_x____x_xxx_(attachment);
+                if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, true) !=
+                    ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
+                {
+                    return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                        string>>.__x_xxx_x_______x_x_x_xx((List<string>)null);
+                }
+            }
+
+            var location = attachment.Location;
+            if (!___x__x_x____xxxx__x_xxx.__x____xx____xx_x_xx(attachment.Type, location, out string validationError))
+            {
+                return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                        string>>.__x_xxx_x_______x_x_x_xx(new string[] { validationError });
+            }
+
+            string fileName = "";
+            fileName =
+                attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.ExternalFolder
+                    ? Path.GetFileName(location)
+                    : new DirectoryInfo(location).Name;
+            var relationshipsResult =
+                _x_xxxx_x_xxx_x_xxxxxxx_(attachment.SourceId, attachment.SourceType, false);
+            if (relationshipsResult.____x___x_____xxxx__x__x())
+            {
+                return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                        string>>.__x_xxx_x_______x_x_x_xx(relationshipsResult.Errors);
+            }
+
+            var existingAttachment = _x__xxxx_xxxxxxxxx_x___(relationshipsResult.Item).SingleOrDefault(_ =>
+                (_._xxx_xx_x__x_x_x_x__x___ == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
+                 _._xxx_xx_x__x_x_x_x__x___ == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder) &&
+                _.____xx_xx_xx_xx__x_xx__.ToLower() == attachment.Name.ToLower());
+            if (existingAttachment != null)
+            {
+                string title = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                    DecodeString("1\u0015âæþÿ±àÄØÞ\u0087±¹¤ª¦\u0083\u009D\u009Cn`sc0qEGV$", ""), 0, false);
+                string message = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                    DecodeString("{/,84\u0005G6\u001E\u0012àÉëóÒÜìÙÓ¢§»º\u0094Éº\u0090\u0084p", "îÙn\u0008´\u0089"),
+                    new string[] { attachment.Name });
+                string replaceButton = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                    DecodeString("\u0082¤µ·\u008D\u008EÞ±\u0097jhQcKZDtQ+*?3\u0002\u001CA$\u0018ôçóúÅ",
+                        "è\u0083ßz«öå\u001Bu^\u0008Ì"), 0, false);
+                string cancelButton = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                    DecodeString("\u0005!.:2\u0003E4\u0010ìâËíõÐÞò×Ñ\u00A0¡½¸\u0096Ç£\u0083\u0091v", "þð\u009BµY?\u009F"),
+                    0, false);
+                string keepBothButton = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                    DecodeString("", "F·ÃMüH\u0091Ð¤"), 0, false);
+                string choice = _x__xx______xx__x______x._x___xx_xx____x____x_(title, message,
+                    new string[] { cancelButton, keepBothButton, replaceButton });
+                if (choice == replaceButton)
+                {
+                    var deleteResult = ___xxx_x_x_xx_x_x_xxxxx(existingAttachment.__xx____x_xxxx__x_x_x, true);
+                    if (deleteResult.____x___x_____xxxx__x__x())
+                    {
+                        return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                            string>>.__x_xxx_x_______x_x_x_xx(deleteResult.Errors);
+                    }
+                }
+                else if (choice == keepBothButton)
+                {
+                    fileName = Path.GetFileName(
+                        WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.___x_xx_xx_xxxxxxxx_x_x(
+                            existingAttachment._x___x_xxxx___xxxxxx___));
+                }
+                else
+                {
+                    return _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>.___x_x_xx__xx___x_x___x_("");
+                }
+            }
+
+            string destinationPath = null;
+            using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
+            {
+                string noteAttachmentsDirectory =
+                    _x___xx__xx__x_xx__xx.__xxxxxx________xx___xxx._x___x__xxxx_xxx_x_x___x(attachment
+                        .SourceId);
+                Directory.CreateDirectory(noteAttachmentsDirectory);
+
+                if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.ExternalFile ||
+                    attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.ExternalFolder)
+                {
+                    destinationPath = Path.Combine(noteAttachmentsDirectory, fileName);
+                    var cloneResult =
+                        __xxx___xxx__x__x_xx___._xxx___xxx_xx_x___x_____(_x_x___xx_xx_xx_xxxx__, attachment.Id,
+                            location,
+                            destinationPath,
+                            transferMode);
+                    if (cloneResult.__x_xxxx_xx_xx_x___xx__x())
+                    {
+                        if (attachment.Type ==
+                            ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.ExternalFolder)
+                        {
+                            _x__x_xxxx__xx__x_x_x_(attachment.SourceId, attachment.SourceType);
+                        }
+                    }
+                    else if (cloneResult.____x___x_____xxxx__x__x())
+                    {
+                        _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                DecodeString("tJM)?z\u000E\u000C\u000C\u0008\u0007\u001BæøöþäÚÝÙÏ",
+                                    "M]ÂÃ-\u0096ÖHVä{&"), 0, false),
+                            cloneResult.Errors[0],
+                            new string[]
+                            {
+                                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                    DecodeString("\u0080¼¤£±\u008BÂ¼±", ""), 0, false)
+                            });
+                    }
+                }
+                else
+                {
+                    return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                            string>>.__x_xxx_x_______x_x_x_xx(new string[]
+                    {
+                        DecodeString("ïÃÂÚ®\u00A0´÷¿\u0091\u0098\u0092\u0099jduyj\u0005XJJ$h", "á;\u0095ó®Jzèü!\u0003") +
+                        $"{attachment.Type}"
+                    });
+                }
+            }
+
+            return _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>.___x_x_xx__xx___x_x___x_(destinationPath);
+        }
+
+        public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> __xxx_x__xxx__x_x_x__xx(List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> attachments,
+            ____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x transferMode, Action<int> progress)
+        {
+            var errors = new _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>();
+            var attachmentIds = new List<Guid>();
+            var names = new Dictionary<Guid, string>();
+            var locations = new Dictionary<Guid, string>();
+
+            foreach (var attachment in attachments)
+            {
+                var pass = true;
+                if (!File.Exists(attachment.Location) && !Directory.Exists(attachment.Location))
+                {
+                    errors.Errors.AddRange(_x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int>>
+                        .__x_xxx_x_______x_x_x_xx(new string[]
+                        {
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                DecodeString("\u0089¡¨\u008E\u009AÁ°\u0094ii]uUn@CS ", "¶#C¯EL]{\u0099óñ"), 0, false)
+                        }).Errors);
+                    pass = false;
+                }
+
+                if (transferMode == ____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x.Copy)
+                {
+                    string attachmentPath = PathResolver._xx_xxx_xx_x____x_xxx_(attachment);
+                    if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, false) !=
+                        ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
+                    {
+                        errors.Errors.AddRange(_x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int>>
+                            .__x_xxx_x_______x_x_x_xx((List<string>)null).Errors);
+                        pass = false;
+                    }
+                }
+
+                string location = attachment.Location;
+                if (!___x__x_x____xxxx__x_xxx.__x____xx____xx_x_xx(attachment.Type, location, out string validationError))
+                {
+                    errors.Errors.Add(validationError);
+                    pass = false;
+                }
+
+                string name = "";
+                name = attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.ExternalFolder
+                    ? Path.GetFileName(location)
+                    : new DirectoryInfo(location).Name;
+                var relationshipsResult = _x_xxxx_x_xxx_x_xxxxxxx_(attachment.SourceId, attachment.SourceType, false);
+                if (relationshipsResult.____x___x_____xxxx__x__x())
+                {
+                    return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                        string>>.__x_xxx_x_______x_x_x_xx(relationshipsResult.Errors);
+                }
+
+                var existingAttachment = _x__xxxx_xxxxxxxxx_x___(relationshipsResult.Item).SingleOrDefault(_ =>
+                    (_._xxx_xx_x__x_x_x_x__x___ == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
+                     _._xxx_xx_x__x_x_x_x__x___ == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder) &&
+                    _.____xx_xx_xx_xx__x_xx__.ToLower() == attachment.Name.ToLower());
+                if (existingAttachment != null)
+                {
+                    name = Path.GetFileName(
+                        WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.___x_xx_xx_xxxxxxxx_x_x(
+                            existingAttachment._x___x_xxxx___xxxxxx___));
+                }
+
+                if (pass)
+                {
+                    attachmentIds.Add(attachment.Id);
+                    names.Add(attachment.Id, name);
+                    locations.Add(attachment.Id, location);
+                }
+            }
+
+            using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
+            {
+                var cloneResult = __xxx___xxx__x__x_xx___._xx_____x___xx__x_xx_x__(
+                    _x_x___xx_xx_xx_xxxx__, attachmentIds, names, locations,
+                    transferMode,
+                    false, progress);
+                if (cloneResult.____x___x_____xxxx__x__x())
+                {
+                    errors.Errors.AddRange(_x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int>>
+                        .__x_xxx_x_______x_x_x_xx(new string[]
+                        {
+                            string.Format(
+                                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                    DecodeString("]mTBF\u0015\u0017'5/.\0\u000F\u0007\u001FåÍýäòÖ", "³Õ²ÛùH\u000Bª\u0085"), 0, false),
+                                cloneResult.Errors[0])
+                        }).Errors);
+                }
+            }
+
+            return errors;
+        }
+
+        public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>
+            __xxxx____xx_xx_x__x_xxx(
+                ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment,
+                string destinationPath,
+                ____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x transferMode)
+        {
+            using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
+            {
+                if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
+                    attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder)
+                {
+                    string attachmentPath =
+                        PathResolver._xx_xxx_xx_x____x_xxx_(
+                            attachment);
+                    if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, true) !=
+                        ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
+                    {
+                        return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                            string>>.__x_xxx_x_______x_x_x_xx((List<string>)null);
+                    }
+                }
+
+                if (File.Exists(destinationPath) || Directory.Exists(destinationPath))
+                {
+                    string title =
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            DecodeString("´\u009E\u009Fjbs5d@\\R{=% .\"\u0007\u0001\u0010\u0011íèæ·ôÎÚÙÙ",
+                                ""), 0, false);
+                    string message =
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            DecodeString("", "ôþ®G\u0091ZÄÔ\u0085"),
+                            new string[] { attachment.Name });
+                    string replaceButton =
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            DecodeString("ÅáîúòÃ\u0085ôÐ¬¢\u008B\u00ADµ\u0090\u009E²\u0097nab|\u007FW\u0004c]O*,7>",
+                                "\u001Etd\u008AXUÕ"), 0, false);
+                    string cancelButton =
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            DecodeString("vP!+!2r%\u0003\u001D\u001D:þäçïáÆÞÑÒ¬¯§ô²\u009C\u0080\u0086", ""),
+                            0, false);
+                    string keepBothButton =
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            DecodeString("|V'!;<L/\u0019\u001B\u001BÀôúéÕëÀØÛ¨¢±\u00ADÎ¬\u008B\u0090\u008CFdfq",
+                                ""), 0, false);
+                    string choice = _x__xx______xx__x______x._x___xx_xx____x____x_(
+                        title, message,
+                        new string[] { cancelButton, keepBothButton, replaceButton });
+                    if (choice == replaceButton)
+                    {
+                        if (!(attachment.Type ==
+                              ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile
+                              ? WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.
+                                  ___x__x_xxxx___xxxxxxxx_(destinationPath)
+                              : WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.
+                                  __x_____x________x_x___(destinationPath, true)))
+                        {
+                            return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx.
+                                _x______x_x_x_x____x__x<string>>.__x_xxx_x_______x_x_x_xx(new string[]
+                                {
+                                    DecodeString("ãÆÀ\u0092Èã¸´¨³\u0087\u008E\u0091ÛfrxkkOCS\u001B#=$6=\r\u0001\u0016\u0014õ¨",
+                                        "º%ÄûN\u0011") + destinationPath +
+                                    DecodeString("Ò", "\u008DÀHf\u0091c!2M¾¥æéB")
+                                });
+                        }
+                    }
+                    else if (choice == keepBothButton)
+                    {
+                        destinationPath =
+                            WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.___x_xx_xx_xxxxxxxx_x_x(
+                                destinationPath);
+                    }
+                    else
+                    {
+                        return _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>.___x_x_xx__xx___x_x___x_("");
+                    }
+                }
+
+                string location = _x___xx__xx__x_xx__xx.__xxxxxx________xx___xxx._xx_xxx_xx_x____x_xxx_(
+                    attachment);
+                if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
+                    attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder)
+                {
+                    __xxx___xxx__x__x_xx___._xxx___xxx_xx_x___x_____(_x_x___xx_xx_xx_xxxx__, attachment.Id,
+                        location,
+                        destinationPath, transferMode);
+                    if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder)
+                    {
+                        _x__x_xxxx__xx__x_x_x_(attachment.SourceId, attachment.SourceType);
+                    }
+                }
+                else
+                {
+                    return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                            string>>.__x_xxx_x_______x_x_x_xx(new string[]
+                    {
+                        DecodeString("", "±\u001B°\u001D\u0099®") +
+                        $"{attachment.Type}"
+                    });
+                }
+
+                return _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>.___x_x_xx__xx___x_x___x_(
+                    destinationPath);
+            }
+        }
+
+        public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> _xxxx_xxx_xxx_x_________(
+            List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> attachments,
+            string directory,
+            ____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x transferMode,
+            Action<int> progress)
+        {
+            var errors = new _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>();
+            var attachmentIds = new List<Guid>();
+            var paths = new Dictionary<Guid, string>();
+            var locations = new Dictionary<Guid, string>();
+
+            foreach (var attachment in attachments)
+            {
+                var path = Path.Combine(directory, attachment.Name);
+                var pass = true;
+                if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
+                    attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder)
+                {
+                    var attachmentPath = PathResolver._xx_xxx_xx_x____x_xxx_(attachment);
+                    if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, true) !=
+                        ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
+                    {
+                        errors.Errors.Add(DecodeString("uS--o?.D\u0002\u001CYõôëµ", "") +
+                                          attachmentPath);
+                        pass = false;
+                    }
+                }
+
+                if (File.Exists(path) || Directory.Exists(path))
+                {
+                    string title =
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            DecodeString("", "©\u008Fh5;øjÅ¶©\u0080"),
+                            0, false);
+                    string message =
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            DecodeString("", "¬\u0008òíùh<"),
+                            new string[] { attachment.Name });
+                    string replaceButton =
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            DecodeString("i]Z.&7y\u0018\u000C\0\u0016?ùáüâÞËÅÔÕ©¤ºû\u008E\u0086\u009A\u009D\u0099cb",
+                                "\u0083vÏc¦oÁ×"), 0, false);
+                    string cancelButton =
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            DecodeString("©\u009D\u009Aoev6YOAQ~: ##\u001D\n\u0002\u0015\u0016èëû¸ÎÏÂÂ",
+                                ""), 0, false);
+                    string keepBothButton =
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            DecodeString("\u0088º»\u008D\u0087\u0088Ø»l`v_YA\\B~+%45\t\u0004\u001A[7æïáÚðÒÅ",
+                                "C\t>B\u000C|é\\k\u00939=\u007F"),
+                            0, false);
+                    string choice = _x__xx______xx__x______x._x___xx_xx____x____x_(
+                        title, message,
+                        new string[] { cancelButton, keepBothButton, replaceButton });
+                    if (choice == replaceButton)
+                    {
+                        bool deleted = attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile
+                            ? WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x__x_xxxx___xxxxxxxx_(path)
+                            : WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.__x_____x________x_x___(path,
+                                true);
+                        if (!deleted)
+                        {
+                            ___xxxxxxx___xx__x____x.___xx_____xx__xx_x_xx_x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
+                                    DecodeString("", "´â\u001Bæ¯O") + path +
+                                    DecodeString("N", "P4\u0084W\u0098")));
+                            continue;
+                        }
+                    }
+                    else if (choice == keepBothButton)
+                    {
+                        path = WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.___x_xx_xx_xxxxxxxx_x_x(path);
+                    }
+                    else
+                    {
+                        continue;
+                    }
+                }
+
+                if (attachment.Type != ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile &&
+                    attachment.Type != ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder)
+                {
+                    errors.Errors.Add(DecodeString("", "") + $"{attachment.Type}");
+                }
+                else if (pass)
+                {
+                    attachmentIds.Add(attachment.Id);
+                    paths.Add(attachment.Id, path);
+                    locations.Add(attachment.Id, _x___xx__xx__x_xx__xx.__xxxxxx________xx___xxx._xx_xxx_xx_x____x_xxx_(attachment));
+                }
+            }
+
+            using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
+            {
+                var cloneResult = __xxx___xxx__x__x_xx___._xx_____x___xx__x_xx_x__(
+                    _x_x___xx_xx_xx_xxxx__, attachmentIds, paths, locations,
+                    transferMode,
+                    true, progress);
+                if (cloneResult.____x___x_____xxxx__x__x())
+                {
+                    errors.Errors.AddRange(_x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>>
+                        .__x_xxx_x_______x_x_x_xx(new string[]
+                        {
+                            string.Format(
+                                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                    DecodeString("", "Õoyi\u009Fi"), 0, false),
+                                cloneResult.Errors[0])
+                        }).Errors);
+                }
+
+                foreach (var attachment in attachments)
+                {
+                    if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder)
+                    {
+                        _x__x_xxxx__xx__x_x_x_(attachment.SourceId, attachment.SourceType);
+                    }
+                }
+
+                return _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>.___x_x_xx__xx___x_x___x_(
+                    directory);
+            }
+        }
+
+        public string _x_xx_xxxxxx_x_x___xxx__(Guid sourceId)
+        {
+            return PathResolver._x___x__xxxx_xxx_x_x___x(sourceId);
+        }
+
+        public string __xx___xxx_x__x____x()
+        {
+            return Directory
+                .GetParent(PathResolver._x___x__xxxx_xxx_x_x___x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x)).FullName;
+        }
+
+        public override string _x_x_xx_x__x__xxx(bool create = false)
+        {
+            var attachmentResult =
+                ___xxxx__xx_xxx__xxxxx_(create, out var wasCreated);
+            if (attachmentResult != null)
+            {
+                return PathResolver._xx_xxx_xx_x____x_xxx_(attachmentResult);
+            }
+
+            return null;
+        }
+
+        protected override void _x____x_x_xxxx__x____xx(string location)
+        {
+            var attachmentsResult = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, _x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
+                ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Brain);
+            if (attachmentsResult.__x_xxxx_xx_xx_x___xx__x())
+            {
+                foreach (var attachment in attachmentsResult.Data.Attachments!.Where(
+                             _ => _.Location == location))
+                {
+                    ___xxx_x_x_xx_x_x_xxxxx(attachment.Id, true);
+                    var locationResult = PathResolver._xx_xxx_xx_x____x_xxx_(attachment);
+                    __x__xx_xx__xx__xx__xx_x(locationResult);
+                }
+            }
+        }
+
+        protected override void _x__xxx_xx_xxxxxxxxxx_x_(_x_x_xxxx___x__xxxx__xx.___xxx_____x_x__x_x sourceResult,
+            string attachmentName, ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x sourceType)
+        {
+            var attachmentsResult = _xxx_xx__xx__xx_xx___x_x(sourceResult.Data.___xx_xxxx___x__x_x.Value,
+                sourceType);
+            if (!attachmentsResult.__x_xxxx_xx_xx_x___xx__x())
+            {
+                return;
+            }
+
+            foreach (_xx_x__x__xx_xxxx_x_ attachment in attachmentsResult.Item)
+            {
+                if (attachment._xx___x__x_x_x_x_xxx_xx_
+                    .Equals(
+                        attachmentName,
+                        StringComparison.InvariantCultureIgnoreCase))
+                {
+                    ___xxx_x_x_xx_x_x_xxxxx(
+                        attachment.__xx____x_xxxx__x_x_x,
+                        true);
+                    return;
+                }
+            }
+        }
+
+        public override _x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ _x_x____x_x_x_x___xxxx__(
+            string attachmentToReplace,
+            ___x_x_xxxx_x__xx__xxxx_.___xx_x_________x_xxx__ target,
+            Dictionary<string, ____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_> locationTypes,
+            _xxx_xxx_x__xxxxx_xxxxx_ conflictMode,
+            bool openAfterImport, params string[] files)
+        {
+            if (!_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__.__xx_xxx__xxxxxxx___xx &&
+                _x_xxxx_x_xxx_x_xxxxxxx_(target._x___xx_xxxx_x____xxxx, target._x_x__xx_xx___xxx__xx, false).Item.Any())
+            {
+                _x__xx______xx__x______x.__x__xx_xxxxxx__x_xx__x_(____xx_xxxxx__x__xx_.__x___x__x_x__x__x_.MultipleAttachments);
+                return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                    .__x_xxx_x_______x_x_x_xx(new string[] { DecodeString("", "") });
+            }
+
+            List<string> invalidFiles = new();
+            foreach (var file in files)
+            {
+                if (!___x_x_x__x_xxxxxx___x_.__x_xxx_x_x__x__x_xx__xx(file, out string encodedBrain, out string encodedOwner,
+                        out Guid encodedSourceId, out _) ||
+                    !(target._x___xx_xxxx_x____xxxx == encodedSourceId) ||
+                    !(___x_x_x__x_xxxxxx___x_._x_________x_xxxx_x__xx(_x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx) == encodedBrain) ||
+                    !(___x_x_x__x_xxxxxx___x_._x_x_x___xxxxx_x_x(_x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx, _x_x___xx_xx_xx_xxxx__) == encodedOwner))
+                {
+                    invalidFiles.Add(file);
+                }
+            }
+
+            ____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__ creationMode = attachmentToReplace != null
+                ? ____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__.AddOrUpdateAttachment
+                : ____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__.AddAttachment;
+            return ___xx______x_x_x_xx__x_x(new __x__x_xx__x___x_x__xx__._xx__xxxx_xx_x__xxxxxxxx(
+                invalidFiles, locationTypes, conflictMode, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x,
+                () => new __x__x_xx__x___x_x__xx__.__x_xx__x___xxxxxxxx_x_x(target._x___xx_xxxx_x____xxxx, target._x_x__xx_xx___xxx__xx),
+                creationMode, attachmentToReplace, openAfterImport));
+        }
+
+        protected override _x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ ___xx______x_x_x_xx__x_x(
+            __x__x_xx__x___x_x__xx__._xx__xxxx_xx_x__xxxxxxxx request)
+        {
+            List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> createdRelationships;
+            var brain = _x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__;
+            if (!brain.__xx_xxx__xxxxxxx___xx)
+            {
+                if (!(request._x_xx_x_xxx_______x__x.Count == 1 &&
+                      request._x_xx_x_xxx_______x__x.Single().__xxx__x__xxx_x_xx__x__x._xx_xx________xx_x__x_ ==
+                      ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Brain))
+                {
+                    if (request._x_xx_x_xxx_______x__x.Any(_ =>
+                            _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.File ||
+                            _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Folder))
+                    {
+                        _x__xx______xx__x______x.__x__xx_xxxxxx__x_xx__x_(____xx_xxxxx__x__xx_.__x___x__x_x__x__x_.FileAttachments);
+                        return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                            .__x_xxx_x_______x_x_x_xx(new string[]
+                            {
+                                DecodeString("Fnbp<B^EY\\. 15\u0016\u001AP\u0016\u000Cà¬÷óÒÉÍÚØ\u00A0", "ÀV\u008A^Vë\u001EO\u000BÁC")
+                            });
+                    }
+                }
+            }
+
+            foreach (var item in request._x_xx_x_xxx_______x__x.Where(_ =>
+                         _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.File))
+            {
+                try
+                {
+                    if (item.___xx_x____xx_x__x_xx_x)
+                    {
+                        File.OpenRead(item._xx_xxxx_____xx_x_xxxx__).Dispose();
+                    }
+                }
+                catch (IOException)
+                {
+                    _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            DecodeString("", ""), 0, false),
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            DecodeString("\u00A0\u009E\u0081\u0095p'UelJ^rY\"-<%4\n\u000C4\u0010ìâ", "óÐs\u00ADÜ8"), 1, false),
+                        new string[]
+                        {
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                DecodeString("A\u007FelpH\u0003{p", "·G\tú%×"), 0, false)
+                        });
+                    ___xxxxxxx___xx__x____x._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.
+                        ________x___xx_____x_x_(DecodeString("", "B*\u000FØ¡-q¯á\u0018-¡\u0097") + item._xx_xxxx_____xx_x_xxxx__));
+                    return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                        .__x_xxx_x_______x_x_x_xx(new string[]
+                        {
+                            DecodeString("", "\u00AD?\\k\u0082") + item._xx_xxxx_____xx_x_xxxx__
+                        });
+                }
+            }
+
+            createdRelationships = new List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>();
+            using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
+            {
+                if (request._xxxx_xx_xxxxxxx_xx__xxx.Contains(_xxx____x_xx__x_x_xxxxx_.DuplicateItems))
+                {
+                    if (!request._x__x__x_x_xxx___x___x_)
+                    {
+                        _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                DecodeString("", ""), 0, false),
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                DecodeString("", "wùÚú0è"), 0, false));
+                    }
+                    else
+                    {
+                        var notification = WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__.__x_xxxxx_xx_xxx_xx__x_(
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                DecodeString("", "Åtý¨«q\u00AD\n\u0005¼\u0015"), 0, false),
+                            _xx__x_x__xxxxxxx_xxx_x_,
+                            WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__.____xx___x____xx_______.Warning,
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxxxx___xx_x_x_xx__x_.None);
+                        _x__xx______xx__x______x.__xxx__xx_xx_____x__x_x(notification);
+                    }
+                }
+
+                if (request._xxxx_xx_xxxxxxx_xx__xxx.Contains(_xxx____x_xx__x_x_xxxxx_.InaccessibleItems))
+                {
+                    _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            DecodeString("c_FT0g\u0015%,\n\u001E2\u0019âíüåôÊÌôÐ¬¢", ""), 0, false),
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            DecodeString("[W^\\Ho\r=$2\u0016*\u0011\u001AåôýüòÄìØÔÚ", ""), 1, false));
+                }
+
+                if (request._xxxx_xx_xxxxxxx_xx__xxx.Contains(_xxx____x_xx__x_x_xxxxx_.PathTooLong))
+                {
+                    StringBuilder longPaths = new();
+                    foreach (var item in request._x_xx_x_xxx_______x__x.Where(_ =>
+                                 _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.File ||
+                                 _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Folder))
+                    {
+                        if (!item.___xx_x____xx_x__x_xx_x)
+                        {
+                            longPaths.Append(item.__________x_____x_xx_x + DecodeString("²", "ñ\u008FæP£®@\u001B'\n¡\u0081"));
+                        }
+                    }
+
+                    _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            DecodeString("", "Ï:P8_\u00033à0\t"), 0, false),
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            DecodeString("", "\u00862Ì%÷\u0083\u0005Ú/Z}ûnE\u000Bd"), 0,
+                            new string[] { 150.ToString() }) +
+                        DecodeString("To", "\u0008\u001BrÈWwI@ëÏ\u008A@ã~") + longPaths.ToString());
+                }
+
+                if (!request._x__x__x_x_xxx___x___x_)
+                {
+                    return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                        .__x_xxx_x_______x_x_x_xx(new string[] { DecodeString("", "\u0014_\u000Cm\u0006ò") });
+                }
+
+                foreach (var item in request._x_xx_x_xxx_______x__x.OrderByDescending(_ =>
+                             !_._xx_xx_x_x_x_xx___ &&
+                             _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Folder))
+                {
+                    if (item.______xxx___x______xxx__)
+                    {
+                        continue;
+                    }
+
+                    ____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_ locationType;
+                    if (request._x_xx_x__xx_xxx_xxxx_xx.ContainsKey(item._xx_xxxx_____xx_x_xxxx__))
+                    {
+                        locationType = request._x_xx_x__xx_xxx_xxxx_xx[item._xx_xxxx_____xx_x_xxxx__];
+                    }
+                    else
+                    {
+                        string alternatePath = item._xx_xxxx_____xx_x_xxxx__.Replace(
+                            DecodeString(":", "\u0011\u00AD\u0090Ê"), DecodeString("×Ë1", "6¦\u009Ew\"q"));
+                        if (request._x_xx_x__xx_xxx_xxxx_xx.ContainsKey(alternatePath))
+                        {
+                            locationType = request._x_xx_x__xx_xxx_xxxx_xx[alternatePath];
+                        }
+                        else
+                        {
+                            throw new Exception(DecodeString("", "") + item._xx_xxxx_____xx_x_xxxx__ +
+                                                DecodeString("", "") +
+                                                request._x_xx_x__xx_xxx_xxxx_xx.Keys.FirstOrDefault() +
+                                                DecodeString("3", "Ëg)ö\u008Co\u00864\u00824UKÔ"));
+                        }
+                    }
+
+                    var destination = item.__xxx__x__xxx_x_xx__x__x;
+                    if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Url ||
+                        locationType == ____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.Link)
+                    {
+                        Guid targetId = destination._xx___xxx_x_____x_____x
+                            ? destination.___x_x_xxxxxxxx_x__xx_x_
+                            : destination._x_xxx__x____x____x__x_;
+                        var linkResult = _x__x__x___x___x_x_xxxxx(item.___x____xxxx_xxxxxxx__, item._xx_xxxx_____xx_x_xxxx__,
+                            destination._xx_xx________xx_x__x_, targetId, item.___xxxx____xxx_x_xx,
+                            destination._xx___xxx_x_____x_____x, request.___x_______x_xx__x__xx,
+                            item._xxx__xx__xx_x_x__x__x);
+                        if (linkResult.__x_xxxx_xx_xx_x___xx__x())
+                        {
+                            Guid? previousSourceId = _x_xxxx__xx__x__xx_xx_x_.__xx_xxx____xx_xx_x__xxx();
+                            createdRelationships.AddRange(linkResult.Data.Attachments);
+                            _x_xxxx__xx__x__xx_xx_x_._x______xxx_xxxxx__x_x(linkResult.Data.Attachments[0].SourceId);
+                            _x___xx_xx_xx_xxxx_x_x_x._x_xxxxx____x_xxx_x___x_(linkResult.Data.Attachments[0].SourceId);
+                            if (previousSourceId.HasValue)
+                            {
+                                _x_xxxx__xx__x__xx_xx_x_._x______xxx_xxxxx__x_x(previousSourceId.Value);
+                                _x___xx_xx_xx_xxxx_x_x_x._x_xxxxx____x_xxx_x___x_(previousSourceId.Value);
+                            }
+
+                            _x_xx_xx____x_xx_x____._x___x______x_x____x___(true);
+                        }
+                        else
+                        {
+                            item.______xxx___x______xxx__ = true;
+                        }
+
+                        continue;
+                    }
+
+                    if (!item._xx_xx_x_x_x_xx___ && !destination._xx___xxx_x_____x_____x &&
+                        locationType != ____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.Link)
+                    {
+                        Guid existingId;
+                        string existingPath = null;
+                        var relationshipsResult = _x_xxxx_x_xxx_x_xxxxxxx_(destination._x_xxx__x____x____x__x_,
+                            destination._xx_xx________xx_x__x_, false);
+                        if (relationshipsResult.____x___x_____xxxx__x__x())
+                        {
+                            return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                                .__x_xxx_x_______x_x_x_xx(relationshipsResult.Errors);
+                        }
+
+                        var existingAttachment = relationshipsResult.Item.SingleOrDefault(_ =>
+                            (_.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
+                             _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder) &&
+                            _.Name.ToLower() == item._x__x_xx____xx_xxxxxx__x.ToLower());
+                        if (existingAttachment != null)
+                        {
+                            existingId = existingAttachment.Id;
+                            existingPath = PathResolver._xx_xxx_xx_x____x_xxx_(existingAttachment);
+                        }
+                        else
+                        {
+                            existingId = Guid.Empty;
+                        }
+
+                        if (!string.IsNullOrEmpty(existingPath))
+                        {
+                            _xxx_xxx_x__xxxxx_xxxxx_ conflictMode = request._xxxxxx__xx_xx__xxxx_x_;
+                            if (conflictMode == _xxx_xxx_x__xxxxx_xxxxx_.Ask)
+                            {
+                                string title =
+                                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                        DecodeString("", "½¹UÔ\u0082["), 0, false);
+                                string message =
+                                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                        DecodeString("\u0007#040\u0001C2\u0012îìÕï÷ÖØðÕ¯®£¿¾\u0090Å¦\u009Cy|",
+                                            "±Iª\u009DE\u0094"), new string[] { item.___x____xxxx_xxxxxxx__ });
+                                string replaceButton =
+                                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                        DecodeString("", "\u0094\u008E\u0089ýnGãþ§Ñ?¬g"), 0, false);
+                                string cancelButton =
+                                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                        DecodeString("", "/\u0082ÒÕGGã\u0002B"), 0, false);
+                                string keepBothButton =
+                                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                        DecodeString("\u0007#040\u0001C2\u0012îìÕï÷ÖØðÕ¯®£¿¾\u0090Å¹\u009CdxMyiL",
+                                            "å\u0085Ñ\u0006k"), 0, false);
+                                string choice = _x__xx______xx__x______x._x___xx_xx____x____x_(
+                                    title, message,
+                                    new string[] { cancelButton, keepBothButton, replaceButton });
+                                if (choice == replaceButton)
+                                {
+                                    conflictMode = _xxx_xxx_x__xxxxx_xxxxx_.Replace;
+                                }
+                                else if (choice == keepBothButton)
+                                {
+                                    conflictMode = _xxx_xxx_x__xxxxx_xxxxx_.KeepBoth;
+                                }
+                                else
+                                {
+                                    conflictMode = _xxx_xxx_x__xxxxx_xxxxx_.Skip;
+                                }
+                            }
+
+                            if (conflictMode == _xxx_xxx_x__xxxxx_xxxxx_.Replace)
+                            {
+                                var deleteResult = ___xxx_x_x_xx_x_x_xxxxx(existingId, true);
+                                if (deleteResult.____x___x_____xxxx__x__x())
+                                {
+                                    return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                                        .__x_xxx_x_______x_x_x_xx(deleteResult.Errors);
+                                }
+                            }
+                            else if (conflictMode == _xxx_xxx_x__xxxxx_xxxxx_.KeepBoth)
+                            {
+                                string uniqueName = Path.GetFileName(
+                                    WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.___x_xx_xx_xxxxxxxx_x_x(existingPath));
+                                if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Folder)
+                                {
+                                    foreach (var child in request._x_xx_x_xxx_______x__x.Where(_ =>
+                                                 _._xx_xx_x_x_x_xx___ &&
+                                                 _.__________x_____x_xx_x.StartsWith(item.__________x_____x_xx_x)))
+                                    {
+                                        child.__________x_____x_xx_x = uniqueName +
+                                            child.__________x_____x_xx_x.Substring(item.__________x_____x_xx_x.Length);
+                                    }
+                                }
+
+                                item.__________x_____x_xx_x = uniqueName;
+                                item.___x____xxxx_xxxxxxx__ = uniqueName;
+                            }
+                            else
+                            {
+                                if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Folder)
+                                {
+                                    foreach (var child in request._x_xx_x_xxx_______x__x.Where(_ =>
+                                                 _._xx_xx_x_x_x_xx___ &&
+                                                 _.__________x_____x_xx_x.StartsWith(item.__________x_____x_xx_x)))
+                                    {
+                                        child.______xxx___x______xxx__ = true;
+                                    }
+                                }
+
+                                item.______xxx___x______xxx__ = true;
+                                continue;
+                            }
+                        }
+                    }
+
+                    if (!item._x__x__x_xxx_x_xxxxx_xx_(this, ____x_x_xx__x_________x_.ImportAttachments))
+                    {
+                        return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                            .__x_xxx_x_______x_x_x_xx(new string[]
+                            {
+                                DecodeString("k0, 6,\0(\u0016\tõáá÷éÍÄÜ\u0099¦¦§¹¹\u0087", "")
+                            });
+                    }
+
+                    ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx attachmentType;
+                    if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.File)
+                    {
+                        attachmentType = item._xx_xx_x_x_x_xx___
+                            ? ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalSubFile
+                            : ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile;
+                    }
+                    else
+                    {
+                        attachmentType = item._xx_xx_x_x_x_xx___
+                            ? ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalSubFolder
+                            : ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder;
+                    }
+
+                    double position = __xxx___xxx__x__x_xx___.__x__x_x_x___x__xx_x_x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
+                        destination._x_xxx__x____x____x__x_, destination._xx_xx________xx_x__x_).Item - 1d;
+                    var relationship = new ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
+                        destination._x_xxx__x____x____x__x_, destination._xx_xx________xx_x__x_,
+                        item._x__x_xx____xx_xxxxxx__x, item.__________x_____x_xx_x, item._x_xx___xx_xx_xx__xx___x,
+                        item._x_xxxx____x__xx_x_xxx_, attachmentType, position);
+                    _x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ createResult;
+                    if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.File)
+                    {
+                        using (FileStream fileStream = File.OpenRead(item._xx_xxxx_____xx_x_xxxx__))
+                        {
+                            createResult = __xxx___xxx__x__x_xx___.__xx___x__xx_x__xx____xx(
+                                _x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, relationship, true, locationType,
+                                fileStream, item._xx_xxxx_____xx_x_xxxx__);
+                        }
+
+                        if (createResult.__x_xxxx_xx_xx_x___xx__x() &&
+                            locationType == ____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.Move)
+                        {
+                            string createdAttachmentFileName =
+                                PathResolver._xx_xxx_xx_x____x_xxx_(relationship);
+                            File.SetCreationTime(createdAttachmentFileName,
+                                File.GetCreationTime(item._xx_xxxx_____xx_x_xxxx__));
+                            File.SetLastWriteTime(createdAttachmentFileName,
+                                File.GetLastWriteTime(item._xx_xxxx_____xx_x_xxxx__));
+                            File.SetLastAccessTime(createdAttachmentFileName,
+                                File.GetLastAccessTime(item._xx_xxxx_____xx_x_xxxx__));
+
+                            try
+                            {
+                                File.Delete(item._xx_xxxx_____xx_x_xxxx__);
+                            }
+                            catch (Exception ex)
+                            {
+                                if (File.Exists(item._xx_xxxx_____xx_x_xxxx__))
+                                {
+                                    _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
+                                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.
+                                            ___x___xxx_x_______xxxx(
+                                                DecodeString("VhSG]\u0018j%9<0\u000E\0:\u001C\u0008ïï",
+                                                    "\u000Bq9]ì\u0096,aÞs"), 0, false),
+                                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.
+                                            ___x___xxx_x_______xxxx(
+                                                DecodeString(
+                                                    "ãßÆÔ°ç\u0093¸®\u008C\u0089\u0097³lzdr\u007FAcUw.>*2\u001B\r\u0007\u00174áþìðÐÌÉÚÝÛ",
+                                                    "ðJxòQ:8ºÚ\u0014D"), 0, false));
+                                }
+
+                                ___xxxxxxx___xx__x____x.___xx_____xx__xx_x_xx_x_(
+                                    WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.
+                                        ________x___xx_____x_x_(
+                                            DecodeString(
+                                                "ÀòÆÒÁÝÜ²¨°û\u0087\u0091\u0093\u0092\u008Erd{u\u0002^X^R l7?\r\r\u001B\u001F\u0013ã«",
+                                                "¥^ê¦o\u001BÐ¶éØ\u009FÏB") + item._xx_xxxx_____xx_x_xxxx__ +
+                                            DecodeString("\u0085æ", "ß{ëx\u0014l\u00AD|") +
+                                            $"{ex}"));
+                            }
+
+                            if (_x_xx_xx____x_xx_x____ != null &&
+                                _x_xx_xx____x_xx_x____._xxxxx____x_xx__xx__x_x != null)
+                            {
+                                HashSet<Guid> sourceIds = new();
+                                sourceIds.Add(relationship.SourceId);
+                                _x_xx_xx____x_xx_x____._xxxxx____x_xx__xx__x_x._x_____x_xx__xxx___x_x_x(false, sourceIds);
+                            }
+                        }
+                    }
+                    else
+                    {
+                        createResult = __xxx___xxx__x__x_xx___.__xx___x__xx_x__xx____xx(
+                            _x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, relationship, true, locationType,
+                            null, item._xx_xxxx_____xx_x_xxxx__);
+                    }
+
+                    if (createResult.__x_xxxx_xx_xx_x___xx__x())
+                    {
+                        createdRelationships.AddRange(createResult.Data.Attachments);
+                    }
+                    else
+                    {
+                        return createResult;
+                    }
+                }
+
+                foreach (var item in request._x_xx_x_xxx_______x__x.Where(_ =>
+                             _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Folder &&
+                             !_._xx_xx_x_x_x_xx___ &&
+                             !_.______xxx___x______xxx__ &&
+                             request._x_xx_x__xx_xxx_xxxx_xx[_._xx_xxxx_____xx_x_xxxx__] ==
+                             ____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.Move))
+                {
+                    Directory.Delete(item._xx_xxxx_____xx_x_xxxx__, true);
+                }
+            }
+
+            if (request._x_xx_x_xxx_______x__x.Any())
+            {
+                if (request._x_xx_x_xxx_______x__x.First().__xxx__x__xxx_x_xx__x__x._xx___xxx_x_____x_____x)
+                {
+                    foreach (Guid sourceId in createdRelationships.Select(_ => _.SourceId).Distinct())
+                    {
+                        _xx_xxxxx_x_x________x_x(sourceId);
+                    }
+                }
+
+                _____x_xx______xx_xxx(new ____x_xx_x__xx__xx_xxx_x
+                {
+                    __x_xx__x_x__x_x_x______ = __xx_xxx___x__xxxxx_x_x.AttachmentsAdded,
+                    __xxxx__x____x_x__xx__x = createdRelationships
+                });
+            }
+
+            ___x__x_x____xxxx__x_xxx.___xx_xxx_x__x__xx_x_x_x?.Invoke(this, request);
+            return _x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_._xx___x__x_xx_xxx_x_xx_x(createdRelationships);
+        }
+
+        public override _x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ _xxx______xx_xx_xx____x(Guid thoughtId)
+        {
+            using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
+            {
+                var attachmentsResult = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
+                    thoughtId, ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought);
+                if (attachmentsResult.____x___x_____xxxx__x__x())
+                {
+                    return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>
+                        .__x_xxx_x_______x_x_x_xx((List<string>)null);
+                }
+
+                foreach (var attachment in attachmentsResult.Data.Attachments.Where(_ =>
+                             _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
+                             _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.ExternalFile ||
+                             _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder ||
+                             _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.ExternalFolder).ToList())
+                {
+                    if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
+                        attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder)
+                    {
+                        string attachmentPath = PathResolver._xx_xxx_xx_x____x_xxx_(attachment);
+                        if (File.Exists(attachmentPath))
+                        {
+                            FileInfo fileInfo = new(attachmentPath);
+                            fileInfo.IsReadOnly = false;
+                            if (__xx__xx_x_x__xxxxx____x(attachmentPath, false, true) !=
+                                ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
+                            {
+                                return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>
+                                    .__x_xxx_x_______x_x_x_xx((List<string>)null);
+                            }
+                        }
+                    }
+                }
+
+                return __xxx___xxx__x__x_xx___._xxxx___x___xx_x____x__x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
+                    new List<Guid> { thoughtId });
+            }
+        }
+
+        public override _x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ ___x__x__xx_x_x_xxx__x_(List<Guid> thoughtIds)
+        {
+            using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
+            {
+                foreach (Guid thoughtId in thoughtIds)
+                {
+                    var attachmentsResult = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
+                        thoughtId, ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought);
+                    if (attachmentsResult.____x___x_____xxxx__x__x())
+                    {
+                        return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>
+                            .__x_xxx_x_______x_x_x_xx((List<string>)null);
+                    }
+
+                    foreach (var attachment in attachmentsResult.Data.Attachments.Where(_ =>
+                                 _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
+                                 _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.ExternalFile ||
+                                 _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder ||
+                                 _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.ExternalFolder).ToList())
+                    {
+                        if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
+                            attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder)
+                        {
+                            string attachmentPath = PathResolver._xx_xxx_xx_x____x_xxx_(attachment);
+                            if (File.Exists(attachmentPath))
+                            {
+                                FileInfo fileInfo = new(attachmentPath);
+                                fileInfo.IsReadOnly = false;
+                                if (__xx__xx_x_x__xxxxx____x(attachmentPath, false, true) !=
+                                    ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
+                                {
+                                    return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>
+                                        .__x_xxx_x_______x_x_x_xx((List<string>)null);
+                                }
+                            }
+                        }
+                    }
+                }
+
+                return __xxx___xxx__x__x_xx___._xxxx___x___xx_x____x__x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtIds);
+            }
+        }
+
+        protected override void _xxx__x__xx_x__xx__xx_(bool force)
+        {
+            ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ previousAttachment = null;
+            ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ currentAttachment = null;
+            if (__x_____x__x__x__xxx_xx_.__x_xxx_x__xxx_xxx__x__.HasValue)
+            {
+                var attachmentsResult = __xxx___xxx__x__x_xx___.__xx___xxxx__x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
+                    __x_____x__x__x__xxx_xx_.__x_xxx_x__xxx_xxx__x__.Value,
+                    ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought);
+                if (attachmentsResult.__x_xxxx_xx_xx_x___xx__x())
+                {
+                    currentAttachment = attachmentsResult.Data.Attachments.FirstOrDefault(_ =>
+                        _.Name?.StartsWith(DecodeString("UH\\[N$<6(O", "")) ?? false);
+                }
+            }
+
+            if (currentAttachment != null)
+            {
+                if (!ReferenceEquals(currentAttachment, __x__x_____x__x_xx_x_xx) || force)
+                {
+                    previousAttachment = __x__x_____x__x_xx_x_xx ?? ___xxxx__xx_xxx__xxxxx_(false, out _);
+                    __x__x_____x__x_xx_x_xx = currentAttachment;
+                    _x_xx_xx____x_xx_x____._x_x____x__xxxxxxx_xxxx_(false);
+                }
+            }
+            else if (__x__x_____x__x_xx_x_xx != null)
+            {
+                previousAttachment = __x__x_____x__x_xx_x_xx;
+                __x__x_____x__x_xx_x_xx = null;
+                _x_xx_xx____x_xx_x____._x_x____x__xxxxxxx_xxxx_(false);
+            }
+
+            if (previousAttachment != null)
+            {
+                _x_xx_xx____x_xx_x____.__x___x__x____xxxx__xx_x(PathResolver._xx_xxx_xx_x____x_xxx_(previousAttachment));
+            }
+        }
+
+        protected override string ___x_x_x______xxx____xxx(Guid sourceId)
+        {
+            return PathResolver._x_________xxx_x_x_x_x_x(sourceId);
+        }
+
+        public async Task<List<_x__x__xx_____xx_xxx____>> _x_x_x_xx__xxx_xx_xxx_x_(string query, int maxResults,
+            ____xx_xxxxx__x__xx_._x___xx___xx__________x searchScope,
+            Action<List<_x__x__xx_____xx_xxx____>> onResults, CancellationTokenSource cancellation)
+        {
+            return (await _xxxxx____xxxxxxxxx_xx._xx_xx___x_xxx__xx__xx_x(query, maxResults, this, onResults, cancellation,
+                searchScope, null)).___xxxxxxx__xxx_xxx_x_x;
+        }
+
+        public async Task<List<_x__x__xx_____xx_xxx____>> _xx_xxx_____xx__xxx_(string query, int maxResults,
+            List<Guid> sourceIds, ____xx_xxxxx__x__xx_._x___xx___xx__________x searchScope,
+            Action<List<_x__x__xx_____xx_xxx____>> onResults, CancellationTokenSource cancellation)
+        {
+            return (await _xxxxx____xxxxxxxxx_xx.__xxx__x_x_x__x_x__x(query, maxResults, _x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx,
+                sourceIds, onResults, cancellation, searchScope, null)).___xxxxxxx__xxx_xxx_x_x;
+        }
+
+        protected static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger ___xxxxxxx___xx__x____x =
+            WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(
+                DecodeString("5\0\n4\u000Fåâü·ãËÇÐÒ·ä\u0095½¬\u008D\u0099\u009B\u008BAxpqqeBZO'1$", ""));
+    }
+}

@@ -1,0 +1,237 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using WelreLio._x_xxxx___xx_xx_xx_x_;
+using WelreLio._xxxxxx__x_xxxxx__xxx__;
+using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
+using WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx;
+using WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__;
+
+namespace WelreLio.___xxxx____x___x___xx_x_
+{
+    public abstract partial class ___x__x_x____xxxx__x_xxx
+    {
+        public List<_x__x__xx_____xx_xxx____> _x__x____xxx_x___xx_____(string query, bool prepareQuery, bool includeUnresolved, int maxResults = 100)
+        {
+            var stopwatch = Stopwatch.StartNew();
+            var searchText = prepareQuery ? _xxxxx____xxxxxxxxx_xx._x_xx_xxx___xx_x_xxxx_x(query) : query;
+            var results = _xxxxx____xxxxxxxxx_xx._xx_xx___x_xxx__xx__xx_x(searchText, maxResults, this, null, null, _x___xx___xx__________x.Default, null).Result.___xxxxxxx__xxx_xxx_x_x;
+            results = results.Where(_ => _.__x_x_x_x_xxx____xx_____ == __xx_xxxx_x_x___xx__xxxx.Thought).ToList();
+            ___xxxxxxx___xx__x____x.___x_x_x___xx_x_xxx___x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("OahBIYUZ(9\u0007>\u0003\u001B\u0013\u001F^æäöùÊØÀßÓ°ëãù\u00A0Ç", "äTbr\u000BìÉ4") + stopwatch.ElapsedMilliseconds.ToString()));
+            var resolved = _xxxx__x__xxx_x_x_xx_x_x(results, includeUnresolved);
+            ___xxxxxxx___xx__x____x.___x_x_x___xx_x_xxx___x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("", ",l¥\u009FüB") + stopwatch.ElapsedMilliseconds.ToString()));
+            return resolved;
+        }
+        public int ___xxxx____xxx_x____xx_(string name, int maxResults = 100)
+        {
+            var count = 0;
+            foreach (var result in _xxxxx____xxxxxxxxx_xx._xx_xx___x_xxx__xx__xx_x(_xxxxx____xxxxxxxxx_xx._x_xx_xxx___xx_x_xxxx_x(name), maxResults, this, null, null, _x___xx___xx__________x.Exact, null).Result.___xxxxxxx__xxx_xxx_x_x)
+            {
+                if (result.______xxx_xx____xxx__ == __x__x_____x____xx_x____.Thought && result._x______xxxx_xxxx______x != null && result._x______xxxx_xxxx______x is __x___x_x_xxx_x_xx_x thought && thought.___xx_x__xxxxxx_xxxxxxx.ToLower() == name.ToLower())
+                {
+                    count++;
+                }
+            }
+            return count;
+        }
+        public List<_x__x__xx_____xx_xxx____> _xxxx__x__xxx_x_x_xx_x_x(List<_x__x__xx_____xx_xxx____> results, bool includeUnresolved)
+        {
+            var entities = new Dictionary<System.Guid, ISearchableEntity>();
+            var ids = results.Where(_ => _.__x_x_x_x_xxx____xx_____ == __xx_xxxx_x_x___xx__xxxx.Thought && !_.___xxxx_xxx____x__xx__x_).Select(_ => _._____x______xxxxxxx__xx_).Distinct().ToList();
+            var thoughtsResult = _x_____xxx_x_x__x_(ids, true);
+            if (!thoughtsResult.__x_xxxx_xx_xx_x___xx__x())
+            {
+                return new List<_x__x__xx_____xx_xxx____>();
+            }
+            foreach (var thought in thoughtsResult.Thoughts)
+            {
+                entities[thought.Id] = thought;
+            }
+            foreach (var id in ids)
+            {
+                if (!entities.ContainsKey(id))
+                {
+                    var link = _____xx__xx_xx_xxxx_xxx_(id, true).Link;
+                    entities[id] = link;
+                }
+            }
+            var filtered = new List<_x__x__xx_____xx_xxx____>();
+            foreach (var result in results)
+            {
+                if (result._x______xxxx_xxxx______x == null)
+                {
+                    result._x______xxxx_xxxx______x = entities.TryGetValue(result._____x______xxxxxxx__xx_, out var found) ? found : null;
+                }
+                if (result._x______xxxx_xxxx______x != null)
+                {
+                    if (result._x______xxxx_xxxx______x is __x___x_x_xxx_x_xx_x thought)
+                    {
+                        if (!_x___xxxxxxxxxx_x_xx_xxx && (thought.ForgottenDateTime.HasValue))
+                        {
+                            continue;
+                        }
+                        if (_x__xx__x_xxx_xx_xxx___x && (thought.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(_____x_xx_x_xx______x___.Thought)))
+                        {
+                            continue;
+                        }
+                    }
+                    else if (result._x______xxxx_xxxx______x is __xx_x___xx__x____xx_x__)
+                    {
+                        var link = result._x______xxxx_xxxx______x as __xx_x___xx__x____xx_x__;
+                        var thoughtA = _xxxxxxx___x_x_xx___xx__(link.ThoughtIdA).Thought;
+                        var thoughtB = _xxxxxxx___x_x_xx___xx__(link.ThoughtIdB).Thought;
+                        if (!_x___xxxxxxxxxx_x_xx_xxx && (thoughtA.ForgottenDateTime.HasValue || thoughtB.ForgottenDateTime.HasValue))
+                        {
+                            continue;
+                        }
+                        if (_x__xx__x_xxx_xx_xxx___x && (thoughtA.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(_____x_xx_x_xx______x___.Thought) || thoughtB.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(_____x_xx_x_xx______x___.Thought)))
+                        {
+                            continue;
+                        }
+                        if (string.IsNullOrEmpty(link.___xx_x__xxxxxx_xxxxxxx))
+                        {
+                            result.____xxxxx____x__x__x_xxx = thoughtA.___xx_x__xxxxxx_xxxxxxx + __xxxx___x_x_x_x_x__x_x_("'05", "±¹(sUgÁ[J¡yñ") + thoughtB.___xx_x__xxxxxx_xxxxxxx;
+                        }
+                        else
+                        {
+                            result.____xxxxx____x__x__x_xxx = link.___xx_x__xxxxxx_xxxxxxx;
+                        }
+                    }
+                    filtered.Add(result);
+                }
+                else if (result.___xxxx_xxx____x__xx__x_ | includeUnresolved)
+                {
+                    filtered.Add(result);
+                }
+                else
+                {
+                    ___xxxxxxx___xx__x____x._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("ÌÍÄÄË«§·÷\u00AD\u0080\u008D\u0081\u0099j)brmP@G\u001A", ")\u0011¨¼ám\u001Ccõ/") + $"{result._____x______xxxxxxx__xx_}" + __xxxx___x_x_x_x_x__x_x_("", "")));
+                }
+            }
+            return filtered;
+        }
+        public ___xx__xxx____x_x_x_xx_ ___xxxx__xx_xxx__xxxxx_(bool useCached, out bool fromCache)
+        {
+            fromCache = false;
+            if (useCached && __x__x_____x__x_xx_x_xx != null)
+            {
+                fromCache = true;
+                return __x__x_____x__x_xx_x_xx;
+            }
+            else
+            {
+                return _xxx_xxxxxxx_x__x_x__xx_(___xx__xxx____x_x_x_xx_._x___x__xx__xxx______x);
+            }
+        }
+        public void ___xx_xx_x_xx_xx_x_x_xx()
+        {
+            _x____x_x_xxxx__x____xx(___xx__xxx____x_x_x_xx_._x___x__xx__xxx______x);
+        }
+        public void __xxx__xx_xx_x_x_x__xxx_(string filePath)
+        {
+            ___xx_xx_xx_xx____x_x_xx(filePath, ___xx__xxx____x_x_x_xx_._x___x__xx__xxx______x);
+        }
+        public void _x__x___xxxxx_x_x___x___(System.Guid id, string value)
+        {
+            var result = __xxx___xxx__x__x_xx___.______x___x___x__xxxx_x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, value);
+            if (result.__x_xxxx_xx_xx_x___xx__x())
+            {
+                if (!string.IsNullOrEmpty(result.String))
+                {
+                    _x_xx_xx____x_xx_x____.___xx__x___xxx_x__x__x_._x_x_xx_x__xx__x__xx_xx_(result.String);
+                }
+                _xxx__x__xx_x__xx__xx_(true);
+            }
+        }
+        public void ______x_xxxxxx_x__x_x__()
+        {
+            _x____x_x_xxxx__x____xx(___xx__xxx____x_x_x_xx_._x_xx__x_x____x__x_x__xx);
+            _xxx__x__x_____xxxx__xx_._xx_x__xx__xxx___xxxxxx_(new _xxxxxx_xxxxxxxxxx__x(_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, _x_x___xx_xx_xx_xxxx__, false));
+        }
+        public void _xxxx_xx____x_x_x_x__x_x(string filePath)
+        {
+            ___xx_xx_xx_xx____x_x_xx(filePath, ___xx__xxx____x_x_x_xx_._x_xx__x_x____x__x_x__xx);
+            _xxx__x__x_____xxxx__xx_._xx_x__xx__xxx___xxxxxx_(new _xxxxxx_xxxxxxxxxx__x(_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, _x_x___xx_xx_xx_xxxx__, false));
+        }
+        protected ___xx__xxx____x_x_x_xx_ _xxx_xxxxxxx_x__x_x__xx_(string location)
+        {
+            if (!_x___xx__xx__x_xx__xx.____x_x__x___x____x)
+            {
+                var attachments = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, _x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Brain);
+                if (attachments.__x_xxxx_xx_xx_x___xx__x())
+                {
+                    return attachments.Data.Attachments.FirstOrDefault(attachment => attachment.Location == location);
+                }
+            }
+            return null;
+        }
+        public string _xx_xxxxx____x__xxx_xxx()
+        {
+            return _x_____xx___xxxxxxx__xxx(___xx__xxx____x_x_x_xx_._x_xx__x_x____x__x_x__xx);
+        }
+        void ___xx_xx_xx_xx____x_x_xx(string filePath, string location)
+        {
+            var existingPath = _x_____xx___xxxxxxx__xxx(location);
+            if (string.IsNullOrEmpty(existingPath))
+            {
+                var request = new _xx__xxxx_xx_x__xxxxxxxx(new string[] { filePath }, __xx_x_xx_xxx__x___x_x_(__x__x_x_x__x_xxxx_x_xx_.File, new string[] { filePath }), _xxx_xxx_x__xxxxx_xxxxx_.___xxx_x_x_xx_x_________, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x, () => new __x_xx__x___xxxxxxxx_x_x(_x_x___xx_xx_xx_xxxx__, ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Brain), __xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__.Replace, null, false);
+                request._x_xx_x_xxx_______x__x.Single().___x____xxxx_xxxxxxx__ = location;
+                request._x_xx_x_xxx_______x__x.Single().__________x_____x_xx_x = location;
+                ___xx______x_x_x_xx__x_x(request);
+                return;
+            }
+            using (var stream = File.OpenRead(filePath))
+            {
+                if (location == ___xx__xxx____x_x_x_xx_._x___x__xx__xxx______x)
+                {
+                    __xxx___xxx__x__x_xx___._x_x_x_x_x___xx___x__xx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, stream);
+                    __x__xx_xx__xx__xx__xx_x(existingPath);
+                    return;
+                }
+                if (location == ___xx__xxx____x_x_x_xx_._x_xx__x_x____x__x_x__xx)
+                {
+                    __xxx___xxx__x__x_xx___._xx___x__x_xx____x_xxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, stream);
+                    return;
+                }
+                throw new Exception(__xxxx___x_x_x_x_x__x_x_("", "³RÜ\u0080àw¼wÉ"));
+            }
+        }
+        protected void __x__xx_xx__xx__xx__xx_x(string path)
+        {
+            if (path == null)
+            {
+                return;
+            }
+            _x_xx_xx____x_xx_x____.___xx__x___xxx_x__x__x_._x_x_xx_x__xx__x__xx_xx_(path);
+            Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xx__xx__x_x_xxx_xx_x__x.____x___xx_x__xx____xx_._x_xx__x_xx__x_x___xxx__(path, (string)null);
+        }
+        protected _x_x___x__x_xx_xxx_xxx__ _x________xxxxxxxxx_x__()
+        {
+            var result = __xxx___xxx__x__x_xx___.____x_x_xxxxx__xxxxx_x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x);
+            if (result.__x_xxxx_xx_xx_x___xx__x())
+            {
+                return result;
+            }
+            else
+            {
+                return _x_x___x__x_xx_xxx_xxx__._x_xx_x_x________xx__x(new List<_x____xxx___xxx_x_x_x_x>());
+            }
+        }
+        public _x_x_x_xx__x____x_xx_xx_ ___xxx_x_x_xx_x_x_xxxxx(System.Guid thoughtId, bool includeLinked)
+        {
+            using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
+            {
+                return __xxx___xxx__x__x_xx___.__xxxx__xx__xx_xx_xx___x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, includeLinked);
+            }
+        }
+        public _x_x_x_xx__x____x_xx_xx_ ___x_x___xxx_xx____x_x__(List<System.Guid> thoughtIds, bool includeLinked, Action<int> progress)
+        {
+            using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
+            {
+                return __xxx___xxx__x__x_xx___.__xx____xxxx___x_x_____(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtIds, includeLinked, progress);
+            }
+        }
+    }
+}

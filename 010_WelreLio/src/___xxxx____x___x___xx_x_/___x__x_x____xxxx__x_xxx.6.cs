@@ -1,0 +1,229 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using WelreLio._xxxxxx__x_xxxxx__xxx__;
+using WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx;
+using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
+using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx;
+using WelreLio.___x_x____xxx_x_____xx__;
+
+namespace WelreLio.___xxxx____x___x___xx_x_ {
+    public abstract partial class ___x__x_x____xxxx__x_xxx {
+        private HashSet<__x___x_x_xxx_x_xx_x> _x____xx_xxxxxxxxx_xx__x(Guid parentId, string labels,
+            HashSet<__x___x_x_xxx_x_xx_x> visited = null, int depth = 1) {
+            if (visited == null) {
+                visited = new HashSet<__x___x_x_xxx_x_xx_x>();
+            }
+            ____xxx__xx_x___x_x__ related = _x__xxx__x__xxx____xxxx(parentId, false, false);
+            HashSet<__x___x_x_xxx_x_xx_x> matches = new HashSet<__x___x_x_xxx_x_xx_x>();
+            foreach (string label in labels.Split(',').Select(part => part.Trim()).ToList()) {
+                if (label.Length > 0) {
+                    foreach (__x___x_x_xxx_x_xx_x item in related.Data._xxxxx___x______xxxx__xx) {
+                        if (!visited.Contains(item) &&
+                            !matches.Contains(item) &&
+                            !((__x___x__xx__x_____xx__)item).Id.Equals(parentId) &&
+                            item.Kind == ___xxxxxx__xx_x_xx_x___.Tag) {
+                            if (item.___xx_x__xxxxxx_xxxxxxx.Split(',').Select(
+                                    part => part.Trim()).ToList().Contains(label)) {
+                                matches.Add(item);
+                            }
+                        }
+                    }
+                }
+            }
+            foreach (__x___x_x_xxx_x_xx_x item in related.Data._xxxxx___x______xxxx__xx) {
+                visited.Add(item);
+            }
+            HashSet<__x___x_x_xxx_x_xx_x> nested = new HashSet<__x___x_x_xxx_x_xx_x>();
+            foreach (__x___x_x_xxx_x_xx_x match in matches) {
+                nested.UnionWith(
+                    _x____xx_xxxxxxxxx_xx__x(
+                        ((__x___x__xx__x_____xx__)match).Id,
+                        labels,
+                        visited,
+                        depth + 1
+                    )
+                );
+            }
+            matches.UnionWith(nested);
+            return matches;
+        }
+        public _xx_____x_x_x_xx_x___xxx __x____x___xx_x_x_xxx__(string value, Guid id) {
+            return __xxx___xxx__x__x_xx___.___xxxx__xxxx___x__x_x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, value);
+        }
+        public _x_x_x_xx__x____x_xx_xx_ _x_x____x_xx____x_xx_xxx(string value, Guid id) {
+            return __xxx___xxx__x__x_xx___.__xxx___xxx_xxx_xx__x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, value);
+        }
+        public _xx_____x_x_x_xx_x___xxx __x__xx_xxxx_xx____x___(DateTime date, Guid id) {
+            return __xxx___xxx__x__x_xx___._xxxxx____xxxx_xxx_xxx_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, date);
+        }
+        public _xx_____x_x_x_xx_x___xxx _xx_x___x_xx__xxxxx__x__(string value, Guid id) {
+            return __xxx___xxx__x__x_xx___._xx____x_x____x_xxx_xxx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, value);
+        }
+        public _xx_____x_x_x_xx_x___xxx _x__xx_xxx_xx_xxx_(Guid id, _x___x__xx_x__x__xx_x__? option, bool flag) {
+            return __xxx___xxx__x__x_xx___._____x__x__xxxxx_xxx_xx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, option, flag);
+        }
+        public _x_xxx_x__xxx__xx_x_x_x_ _x__xxxxxxx_xx_xx_xxx__(List<Guid> ids) {
+            return __xxx___xxx__x__x_xx___.__xxxxx_x_x___xxx___xxx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, ids);
+        }
+        public _x_xxx_x__xxx__xx_x_x_x_ _x_xxxx_xx_x__xx_xx__x_(
+            Guid id,
+            List<Guid> ids,
+            _x___x__xx_x__x__xx_x__? firstOption, 
+            _x___x__xx_x__x__xx_x__? secondOption) {
+            return __xxx___xxx__x__x_xx___._x_x_xx__x__x_____xx_x_x(id, ids, firstOption, secondOption);
+        }
+        public _x_xxx_x__xxx__xx_x_x_x_ ___xx__x_x_x_xx____xxx(List<Guid> ids, int mode) {
+            if (mode != 0) {
+                //Skip exist 
+                _xx___x_x_____xx__xxx_x firstKnown = _x__xx_____x______xxx_x_();
+                __x_________xxx_x____ secondKnown = _x_xxx_xx__x____xx____x();
+                ids = ids.Where(id =>
+                    id != _x___xx__xx__x_xx__xx.__x_x_xx__xx_x___x___xx
+                    && !firstKnown._x__xxxxxxx__xxx_x___x_(id)
+                    && !secondKnown._x__xxxxxxx__xxx_x___x_(id)
+                ).ToList();
+            }
+            _x_xxx_x__xxx__xx_x_x_x_ result = __xxx___xxx__x__x_xx___._xxxxx_xx_x_x_xx_xx_x___(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, ids, mode);
+            _x_xx__xx_xxxx_xx__x_xxx();
+            return result;
+        }
+        public _xx_____x_x_x_xx_x___xxx _xx_x_xx_x____xxx__xxx_(___xxxxxx__xx_x_xx_x___ kind, Guid id) {
+            return __xxx___xxx__x__x_xx___.__xx_xxxxxx___xxxxx_xxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, kind);
+        }
+        private _x_x_x_xx__x____x_xx_xx_ _xx___xx_____xxxxx_xxx__(
+            string filePath,
+            Guid ownerId,
+            ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind
+            ) {
+            return _xx_x__xx_x_____xx_____x(filePath, ownerId, kind, ____xxx_xx__xxxx___x__xx.On);
+        }
+        public _x_x_x_xx__x____x_xx_xx_ _xxxxx_x_x_x_x____xx_xx(
+            string filePath,
+            Guid ownerId,
+            ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind
+        ) {
+            return _xx_x__xx_x_____xx_____x(filePath, ownerId, kind, ____xxx_xx__xxxx___x__xx.W64);
+        }
+        protected _x_x_x_xx__x____x_xx_xx_ _xx_x__xx_x_____xx_____x(Stream stream,
+            DateTime modifiedUtc, string fileName,
+            Guid ownerId,
+            ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind,
+            ____xxx_xx__xxxx___x__xx storage
+        ) {
+            switch (storage) {
+                case ____xxx_xx__xxxx___x__xx.On:
+                case ____xxx_xx__xxxx___x__xx.W64:
+                    Guid id = Guid.Parse(Path.GetFileNameWithoutExtension(fileName));
+                    ___xx__xxx____x_x_x_xx_ attachment =
+                        new ___xx__xxx____x_x_x_xx_(_x_x___xx_xx_xx_xxxx__, ownerId, kind, fileName, fileName,
+                            stream.Length, modifiedUtc, storage, 0d) {
+                        Id = id
+                    };
+                    return __xxx___xxx__x__x_xx___.__xx___x__xx_x__xx____xx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, attachment, false, __x__x_x_x__x_xxxx_x_xx_.______xxx_x__x_x__xxx_x, stream, "");
+                default:
+                    throw new Exception(__xxxx___x_x_x_x_x__x_x_("\u0099§³\u008D\u008DÑ\u0099tsovtNO_L\u001F24$>B", "±kBo9I") + $"{storage}");
+            }
+        }
+        private _x_x_x_xx__x____x_xx_xx_ _xx_x__xx_x_____xx_____x(string filePath,
+            Guid ownerId, ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind,
+            ____xxx_xx__xxxx___x__xx storage) {
+            switch (storage) {
+                case ____xxx_xx__xxxx___x__xx.On:
+                case ____xxx_xx__xxxx___x__xx.W64:
+                    string fileName = Path.GetFileName(filePath);
+                    Guid id = Guid.Parse(Path.GetFileNameWithoutExtension(filePath));
+                    FileInfo fileInfo = new FileInfo(filePath);
+                    ___xx__xxx____x_x_x_xx_ attachment =
+                        new ___xx__xxx____x_x_x_xx_(_x_x___xx_xx_xx_xxxx__, ownerId, kind, fileName, fileName,
+                            fileInfo.Length, fileInfo.LastWriteTimeUtc, storage, 0d) {
+                        Id = id
+                    };
+                    return __xxx___xxx__x__x_xx___.__xx___x__xx_x__xx____xx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, attachment, false, __x__x_x_x__x_xxxx_x_xx_.______xxx_x__x_x__xxx_x, null, "");
+                default:
+                    throw new Exception(__xxxx___x_x_x_x_x__x_x_("zFT,.p6*\u0011\r\u0010\u0012ìíáâ½ÐÒÂÜà", "\u008C\u0004Ä×Fªh") + $"{storage}");
+            }
+        }
+        public static Dictionary<string, __x__x_x_x__x_xxxx_x_xx_> __xx_x_xx_xxx__x___x_x_(
+            __x__x_x_x__x_xxxx_x_xx_ state,
+            params string[] paths
+        ) {
+            Dictionary<string, __x__x_x_x__x_xxxx_x_xx_> result = new Dictionary<string, __x__x_x_x__x_xxxx_x_xx_>();
+            List<string> pending = paths.ToList();
+            while (pending.Count > 0) {
+                string path = pending[0];
+                pending.RemoveAt(0);
+                if (path.StartsWith(__xxxx___x_x_x_x_x__x_x_("Dir:", "Gd\u0092±ÀóÑ"), StringComparison.InvariantCultureIgnoreCase)) {
+                    path = path.Substring(7);
+                    if (WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__) {
+                        if (path.StartsWith(__xxxx___x_x_x_x_x__x_x_("{", "¦-b\u001Es"),
+                                StringComparison.InvariantCultureIgnoreCase)) {
+                            path = path.Substring(1);
+                        }
+
+                        path = path.Replace(__xxxx___x_x_x_x_x__x_x_("\u0003", "(z;N\u0086)Q·eÉÆ@"), __xxxx___x_x_x_x_x__x_x_("H", "ônMc\u0013O I÷"));
+                    }
+                }
+
+                result.Add(path, state);
+                if (Directory.Exists(path)) {
+                    string[] files = Directory.GetFiles(path);
+                    string[] directories = Directory.GetDirectories(path);
+
+                    foreach (string file in files) {
+                        if (!pending.Contains(file)) {
+                            pending.Add(file);
+                        }
+                    }
+
+                    foreach (string directory in directories) {
+                        if (!pending.Contains(directory)) {
+                            pending.Add(directory);
+                        }
+                    }
+                }
+            }
+
+            return result;
+        }
+
+        public ___xx__xxx____x_x_x_xx_ ____xxxx_xxx_x___x_xxx_x(Guid attachmentId) {
+            ___xx__xxx____x_x_x_xx_ attachment = null;
+            attachment= __x_xx_x__x____x___x___x._x_xxx_x_xx_x_x__xx____(attachmentId);
+            if (attachment != null) {
+                return attachment;
+            }
+            _x_x_x_xx__x____x_xx_xx_ response = __xxx___xxx__x__x_xx___._x_x____xxx_x_x____x___x(_x_x___xx_xx_xx_xxxx__, attachmentId);
+            if (response.__x_xxxx_xx_xx_x___xx__x() && response.Data.Attachments != null && response.Data.Attachments.Count > 0) {
+                __x_xx_x__x____x___x___x.___x_x_xx__xx__xxx___x(response.Data.Attachments.FirstOrDefault());
+            }
+            return __x_xx_x__x____x___x___x._x_xxx_x_xx_x_x__xx____(attachmentId);
+        }
+        public _x______x_x_x_x____x__x<List<___xx__xxx____x_x_x_xx_>> _x_xxxx_x_xxx_x_xxxxxxx_(Guid parentId,
+            ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind, bool skipCheck) {
+            List<___xx__xxx____x_x_x_xx_> attachments = null;
+            __x_xx_x__x____x___x___x._x_x_xx____xxxxxx___xx__(parentId, out attachments);
+            if (attachments == null) {
+                var response = __xxx___xxx__x__x_xx___.__xx___xxxx__x(_x_x___xx_xx_xx_xxxx__, parentId, kind);
+                if (response.____x___x_____xxxx__x__x()) {
+                    return __x_______xxx___xx_xxx_<_x______x_x_x_x____x__x<List<___xx__xxx____x_x_x_xx_>>>.__x_xxx_x_______x_x_x_xx(response.Errors);
+                }
+                attachments = response.Data.Attachments;
+                __x_xx_x__x____x___x___x.__x___x_x_xxxx__xxx___xx(parentId, attachments);
+            }
+            if (!skipCheck) {
+                _x_x_xxx_x_xxx_xxx_xxxx(attachments);
+            }
+            return _x______x_x_x_x____x__x<List<___xx__xxx____x_x_x_xx_>>.___x_x_xx__xx___x_x___x_(
+                attachments.OrderBy(item => item.Position).ThenBy(item => item.Name)
+                    .ToList());
+        }
+        public _x_x_x_xx__x____x_xx_xx_ __x__xxx_x__x_x_xxxx_x__(Guid parentId, ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind) {
+            return __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x_x___xx_xx_xx_xxxx__, parentId, kind);
+        }
+        public _xx__x__x____x___xxx _xxx__x__x__x__xx__xxxxx(Guid attachmentId) {
+            return __xxx___xxx__x__x_xx___.____x_x_x____xxx___xxxx_(_x_x___xx_xx_xx_xxxx__, attachmentId);
+        }
+    }
+}

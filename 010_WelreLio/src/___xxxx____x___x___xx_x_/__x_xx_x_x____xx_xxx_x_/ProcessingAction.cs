@@ -1,0 +1,32 @@
+using WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___;
+using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
+namespace WelreLio.___xxxx____x___x___xx_x_.__x_xx_x_x____xx_xxx_x_;
+public abstract class ProcessingAction
+{
+    public abstract string Name { get; }
+    private bool _executed;
+    private readonly WelreLio._xxxxxx__x_xxxxx__xxx__._xxxx_x_xx___xx_xx_xxxx _notifier;
+    public ProcessingAction(WelreLio._xxxxxx__x_xxxxx__xxx__._xxxx_x_xx___xx_xx_xxxx notifier)
+    {
+        _notifier = notifier;
+    }
+    public void Execute()
+    {
+        if (_executed)
+        {
+            _notifier.__x__xxx_xx___xx___x____(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decrypt("", "@Ä¢§ºÏ4Äç\u0083\rBS"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decrypt("", "!\u0098§ò\u0011"), 0, false));
+            return;
+        }
+        _executed = true;
+        OnExecute();
+    }
+    protected abstract void OnExecute();
+    private static string Decrypt(string text, string key)
+    {
+        var seed = (char)(key[0] + key[1] + key[2] + key[3]);
+        var chars = text.ToCharArray();
+        for (int i = 0; i < chars.Length; i++)
+            chars[i] = (char)(chars[i] ^ (seed + i * 7) % 255);
+        return new string(chars);
+    }
+}

@@ -1,0 +1,20 @@
+namespace WelreLio.___xxxx____x___x___xx_x_;
+
+public class __xx_xxxxxxx__xx_x_xxxx
+{
+	public bool __xx_x__xx_xx_xxxxxxxx_x { get; set; }
+
+	public string _xx_x________xx_xxx__x { get; set; }
+
+	public bool _xxxx_xx_x_____xx_xxxx_x { get; set; }
+
+	public bool ___xx_x_x_xxx_x___x_ { get; set; }
+
+	public bool _xx__xx___xx____xxxxxxx_ { get; set; }
+
+	public _xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__.___x_xxxx___x_x_xx_xx_x_ __x__x_x___xx_xx_xx { get; set; }
+
+	public _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xxxx_x_xxxx____xxxxx_x _x__x_x_x____x_____x____ { get; set; }
+
+	public bool _xxxxx__x_xxxx_xx__xx_ { get; set; }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.ComponentModel.DataAnnotations.Schema;
+using Microsoft.EntityFrameworkCore;
+using WelreLio._xx__xx___xxxx_x___x____;
+using WelreLio._xx__xx___xxxx_x___x____._x___x__x_x__x_xx_x_____;
+
+namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_
+{
+    [Table("Brains")]
+    sealed class BrainEntry : _xxxxxx___x__x__x_xxx___
+    {
+        #region --properties--
+
+        #region --db properties--
+
+        [Column("BrainState")]
+        public _xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xxx__xx___x_____xxx_ BrainState { get; set; }
+
+        [Column("BrainStateContext")]
+        public string BrainStateContext { get; set; }
+
+        [Column("LastIndexIntegrityCheck")]
+        public DateTime? LastIndexIntegrityCheck { get; set; }
+
+        [Column("PendingBrainIndexState")]
+        public string PendingBrainIndexState { get; set; }
+        #endregion
+
+        #endregion
+
+        #region --methods--
+        #region --db methods--
+
+        public static void RegisterModel(bool convertValues, ModelBuilder modelBuilder)
+        {
+            var entity = modelBuilder.Entity<BrainEntry>();
+
+            _xxxxxx___x__x__x_xxx___.__xxxxxxxx__xxxx__x__xx_(convertValues, entity);
+        }
+        #endregion
+
+        #endregion
+    }
+}

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using SkiaSharp;
+using WelreLio._x______xxxx_x_x__x_xx_._xxxxxx_xxx__xx__xxxx;
+using WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x;
+using WelreLio._xxxx___xx_x__x_xxxxxx;
+
+namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
+{
+    public partial class VisualStateManager
+    {
+        private class StateData
+        {
+            public override string ToString()
+            {
+                string text = Decode("{oGRT/#60+\u0003\u001FT/¸", "Ï%×SSº\u007F");
+                int count = ThoughtStates.Count;
+                string text2 = text + count.ToString() + Decode("cv\u0011^", "");
+                int count2 = LinkStates.Count;
+                return text2 + count2.ToString() + Decode("0", "");
+            }
+
+            public void Clear()
+            {
+                MarkedId = null;
+                PressedIndex = -1;
+                PressedThought = null;
+                PairStartId = null;
+                PairEndId = null;
+                ThoughtStates.Clear();
+                LinkStates.Clear();
+            }
+
+            public StateData Clone()
+            {
+                return new StateData
+                {
+                    PressedThought = PressedThought,
+                    MarkedId = MarkedId,
+                    PressedIndex = PressedIndex,
+                    PairEndId = PairEndId,
+                    PairStartId = PairStartId,
+                    ThoughtStates = new Dictionary<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>(ThoughtStates),
+                    LinkStates = new Dictionary<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>(LinkStates)
+                };
+            }
+
+            private static string Decode(string input, string key)
+            {
+                char c = (char)((int)key[0] + (int)key[1] + (int)key[2] + (int)key[3]);
+                char[] array = input.ToCharArray();
+                for (int i = 0; i < array.Length; i++)
+                {
+                    int num = ((int)c + i * 7) % 255;
+                    array[i] = (char)((int)array[i] ^ num);
+                }
+
+                return new string(array);
+            }
+
+            public static void CopyEntries<K, V>(Dictionary<K, V> target, Dictionary<K, V> source)
+            {
+                foreach (K key in source.Keys)
+                {
+                    ((IDictionary<K, V>)target)[key] = ((IDictionary<K, V>)source)[key];
+                }
+            }
+
+            public void CopyFrom(StateData other)
+            {
+                Clear();
+                CopyEntries<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>(LinkStates, other.LinkStates);
+                CopyEntries<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>(ThoughtStates, other.ThoughtStates);
+                PressedIndex = other.PressedIndex;
+                PressedThought = other.PressedThought;
+            }
+
+            public bool IsSameAs(StateData other)
+            {
+                if (_xxxxxx_x__x_xxxxx__xx._x__xx_x__xxx_x__x_____<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>((IDictionary<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>)ThoughtStates, (IDictionary<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>)other.ThoughtStates) && PressedIndex == other.PressedIndex)
+                {
+                    if (MarkedId == other.MarkedId && PressedThought == other.PressedThought && PairEndId == other.PairEndId && PairStartId == other.PairStartId)
+                    {
+                        return _xxxxxx_x__x_xxxxx__xx._x__xx_x__xxx_x__x_____<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>((IDictionary<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>)LinkStates, (IDictionary<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>)other.LinkStates);
+                    }
+                }
+
+                return false;
+            }
+
+            public int PressedIndex = -1;
+
+            public _x_x_x______xxx_xx_xxxxx PressedThought;
+
+            public Guid? MarkedId = null;
+
+            public Dictionary<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_> ThoughtStates = new Dictionary<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>();
+
+            public Guid? PairStartId = null;
+
+            public Dictionary<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_> LinkStates = new Dictionary<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>();
+
+            public Guid? PairEndId = null;
+        }
+    }
+}

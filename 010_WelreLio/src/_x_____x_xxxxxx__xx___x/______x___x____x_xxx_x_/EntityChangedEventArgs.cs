@@ -1,0 +1,35 @@
+using System;
+using WelreLio._xxx_x__xx_x_x_xx_xxxxx_;
+
+namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
+{
+    /// <summary>
+    /// Event payload whose values are all fixed at construction; the get-only properties have no
+    /// setters, so every listener sees the same values for the life of the instance.
+    /// </summary>
+    public class EntityChangedEventArgs : EventArgs
+    {
+        public Guid EntityId { get; }
+        public Guid BrainId { get; }
+        public _x___xx_x_x__x_x____xx_x Entity { get; }
+        public int Revision { get; }
+        public _x_xx_x___xx_xx___x_x__ Change { get; }
+        public int Position { get; }
+        public ______xx_____xx______xxx._xx__xxxxx_xxx_xxxx_xx__ Kind { get; }
+
+        /// <summary>
+        /// Arguments are stored as passed, without null or range checks, so any validation of
+        /// revision or position must happen before construction.
+        /// </summary>
+        public EntityChangedEventArgs(Guid entityId, Guid brainId, _x___xx_x_x__x_x____xx_x entity, int revision, _x_xx_x___xx_xx___x_x__ change, int position, ______xx_____xx______xxx._xx__xxxxx_xxx_xxxx_xx__ kind)
+        {
+            EntityId = entityId;
+            BrainId = brainId;
+            Entity = entity;
+            Revision = revision;
+            Change = change;
+            Position = position;
+            Kind = kind;
+        }
+    }
+}

@@ -1,0 +1,36 @@
+namespace WelreLio._x_____x_xxxxxx__xx___x.____xx_x_x_xxx_x_x______
+{
+    using System.ComponentModel.DataAnnotations.Schema;
+    using Microsoft.EntityFrameworkCore;
+
+    using WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx;
+
+    [Table("Brains")]
+    sealed class Brain :
+        _x___xxx_xxx_xxxx__x__x
+    {
+        #region " Methods "
+        
+        public static void ConfigureModel(
+            bool isSqlite, ModelBuilder modelBuilder)
+        {
+            var entityBuilder =
+                modelBuilder.Entity<Brain>();
+            _x___xxx_xxx_xxxx__x__x._xxxx_x___x_xxx_xxxx_x_(
+                isSqlite,
+                entityBuilder);
+        }
+
+        #endregion
+
+        #region " BrainState + BrainStateContext "
+
+        [Column("BrainState")]
+        public _xx___xx_x_xx_xxxxxx___x BrainState { get; set; }
+
+        [Column("BrainStateContext")]
+        public string BrainStateContext { get; set; }
+
+        #endregion
+    }
+}

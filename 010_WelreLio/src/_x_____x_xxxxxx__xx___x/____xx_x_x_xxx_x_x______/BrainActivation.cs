@@ -1,0 +1,67 @@
+namespace WelreLio._x_____x_xxxxxx__xx___x.____xx_x_x_xxx_x_x______
+{
+    using System.ComponentModel.DataAnnotations.Schema;
+    using Microsoft.EntityFrameworkCore;
+    using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+
+    [Table("BrainActivations")]
+    public sealed class BrainActivation :
+        _x___xxx_xxx_xxxx__x__x
+    {
+        #region " Methods "
+        
+        public static void ConfigureModel(
+            bool isSqlite, ModelBuilder modelBuilder)
+        {
+            var entityBuilder =
+                modelBuilder.Entity<BrainActivation>();
+            _x___xxx_xxx_xxxx__x__x._xxxx_x___x_xxx_xxxx_x_(
+                isSqlite,
+                entityBuilder);
+
+            if (isSqlite)
+            {
+                entityBuilder
+                    .Property(entity =>
+                        entity.BrainId)
+                    .HasConversion<string>()
+                    ;
+
+                entityBuilder
+                    .Property(entity =>
+                        entity.UserId)
+                    .HasConversion<string>()
+                    ;
+
+                entityBuilder
+                    .Property(entity =>
+                        entity.Accessed)
+                    .HasConversion<long>(new DateTimeToTicksConverter())
+                    ;
+            }
+        }
+
+        #endregion
+
+        #region " BrainId "
+
+        [Column("BrainId")]
+        public System.Guid BrainId { get; set; }
+
+        #endregion
+
+        #region " UserId "
+
+        [Column("UserId")]
+        public System.Guid UserId { get; set; }
+
+        #endregion
+
+        #region " Accessed "
+
+        [Column("Accessed")]
+        public System.DateTime Accessed { get; set; }
+
+        #endregion
+    }
+}

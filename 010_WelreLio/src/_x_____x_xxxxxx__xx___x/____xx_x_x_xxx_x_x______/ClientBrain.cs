@@ -1,0 +1,149 @@
+namespace WelreLio._x_____x_xxxxxx__xx___x.____xx_x_x_xxx_x_x______
+{
+    using System.ComponentModel.DataAnnotations.Schema;
+    using Microsoft.EntityFrameworkCore;
+    using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+
+    using WelreLio._xxx_x__xx_x_x_xx_xxxxx_.____x__x_xx_xx_xx_x_xx_x;
+
+    [Table("ClientBrains")]
+    public class ClientBrain :
+        _x___xxx_xxx_xxxx__x__x
+    {
+        #region " Constants "
+
+        public const int MaxConsecutiveSyncFailureCount = 5;
+
+        #endregion
+
+        #region " BrainRetentionPeriod "
+
+        public static readonly System.TimeSpan BrainRetentionPeriod =
+            System.TimeSpan.FromDays(7);
+
+        #endregion
+
+        #region " Methods "
+
+        public static ClientBrain Create(
+            System.Guid brainId,
+            System.Guid userId) =>
+            new ClientBrain
+                {
+                    __xxx_xxx__x_x____x_x___ = System.Guid.NewGuid(),
+                    BrainId = brainId,
+                    UserId = userId,
+                    BrainStatus =
+                            _x__x_xxxx_x_______xxxx_._x_xx_xxxxxxxxx_xxxxx_x_
+                };
+
+        public static void ConfigureModel(
+            bool isSqlite, ModelBuilder modelBuilder)
+        {
+            var entityBuilder =
+                modelBuilder.Entity<ClientBrain>();
+            _x___xxx_xxx_xxxx__x__x._xxxx_x___x_xxx_xxxx_x_(
+                isSqlite,
+                entityBuilder);
+
+            if (isSqlite)
+            {
+                entityBuilder
+                    .Property(entity =>
+                        entity.BrainId)
+                    .HasConversion<string>()
+                    ;
+
+                entityBuilder
+                    .Property(entity =>
+                        entity.UserId)
+                    .HasConversion<string>()
+                    ;
+
+                entityBuilder
+                    .Property(entity =>
+                        entity.LastSyncDate)
+                    .HasConversion<long>(new DateTimeToTicksConverter())
+                    ;
+            }
+        }
+
+        #endregion
+
+        #region " BrainId "
+
+        [Column("BrainId")]
+        public System.Guid BrainId { get; set; }
+        #endregion
+
+        #region " UserId "
+
+        [Column("UserId")]
+        public System.Guid UserId { get; set; }
+
+        #endregion
+
+        #region " AutoSync "
+
+        [Column("AutoSync")]
+        public bool AutoSync { get; set; }
+
+        #endregion
+
+        #region " BrainKey + BrainKeyString "
+
+        private static string DecodeString(
+            string value, string key)
+        {
+            var keyChar = (char)
+                (key[0] + key[1] +
+                 key[2] + key[3]);
+
+            var chars = value.ToCharArray();
+            for (var i = 0;
+                i < chars.Length;
+                i++)
+            {
+                chars[i] = (char)
+                (
+                    chars[i] ^
+                        (keyChar + i * 7) % 255
+                );
+            }
+
+            return (new string(chars));
+        }
+
+        [_xx___xxxxxxx_x_x_xxAttribute(_xx__x_xx__xxxxxx____xx = true)]
+        [Column("BrainKey")]
+        public int BrainKey { get; set; }
+
+        [NotMapped]
+        public string BrainKeyString =>
+            (DecodeString("\u007c", "\u0067\u001f\u00b2\u0005\u006b\u0020\u004b\u0029") +
+                BrainKey.ToString().PadLeft(2, '0'));
+
+        #endregion
+
+        #region " LastSyncDate "
+
+        [Column("LastSyncDate")]
+        public System.DateTime LastSyncDate { get; set; }
+
+        #endregion
+
+        #region " BrainStatus "
+
+        [Column("BrainStatus")]
+        public _x__x_xxxx_x_______xxxx_ BrainStatus { get; set; }
+
+        #endregion
+
+        #region " ConsecutiveSyncFailureCount "
+
+        [Column("ConsecutiveSyncFailureCount")]
+        public int ConsecutiveSyncFailureCount { get; set; }
+
+        #endregion
+    }
+}

@@ -1,0 +1,5 @@
+namespace WelreLio.Search;
+
+public class AccessControlFilter : ISearchResultAccessControlFilter
+{
+}

@@ -1,0 +1,10 @@
+namespace WelreLio.Search;
+
+/// <summary>
+/// Pairs an entity with the time it entered the indexing queue.
+/// </summary>
+public class IndexingQueueEntry
+{
+    public Data.Entity Entity { get; set; }
+    public DateTime QueuedAt { get; set; }
+}

@@ -1,0 +1,5 @@
+namespace WelreLio.Search;
+
+public partial class SearchResultAccessControlFilter : ISearchResultAccessControlFilter
+{
+}

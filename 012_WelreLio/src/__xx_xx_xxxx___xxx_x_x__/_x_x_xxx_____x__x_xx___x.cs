@@ -1,0 +1,11 @@
+using WelreLio.___xxxx____x___x___xx_x_;
+
+namespace WelreLio.__xx_xx_xxxx___xxx_x_x__;
+public class _x_x_xxx_____x__x_xx___x
+{
+    /// <summary>
+    /// Holds null until assigned; the DateTime defaults to MinValue.
+    /// </summary>
+    public _xx_xx_xx___xxx_x_x_xx__ _xx____xx__x__xxx_____x_ { get; set; } = null!;
+    public DateTime _x__________x__xx_x_x__x { get; set; }
+}

@@ -1,0 +1,12 @@
+namespace WelreLio.AppCore.Configuration
+{
+    public enum CoreType
+    {
+        Visual,
+        VulcanClient,
+        Client,
+        Test,
+        SelfHost,
+        Server
+    }
+}

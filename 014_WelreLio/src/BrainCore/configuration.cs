@@ -1,0 +1,5 @@
+using Microsoft.Extensions.Configuration;
+
+namespace WelreLio.BrainCore
+{
+}

@@ -1,0 +1,12 @@
+using WelreLio;
+
+namespace WelreLio.Core.DataExchange {
+	/// <summary>
+	/// Hands out loggers by category name, in the same way as Microsoft.Extensions.Logging
+	/// providers.
+	/// </summary>
+	public interface IDataExchangeLoggerProvider
+	{
+		IDataExchangeLogger CreateLogger(string categoryName);
+	}
+}

@@ -1,0 +1,9 @@
+using WelreLio.Core.Logging;
+namespace WelreLio.Core.DataExchange {
+  /// <summary>
+  /// A sync job carries its own logger and can itself appear as a log source.
+  /// </summary>
+  public interface ISyncJob : IDataExchangeJob, IDataExchangeLoggable {
+    ILogger Logger { get; }
+  }
+}

@@ -1,0 +1,11 @@
+namespace WelreLio.Core;
+
+public class DependencyResolverEventArgs : EventArgs
+{
+	public string Message { get; }
+
+	public DependencyResolverEventArgs(string message)
+	{
+		Message = message;
+	}
+}

@@ -1,0 +1,13 @@
+using WelreLio._xx_x__x__x_x__x_x_xx;
+
+namespace WelreLio.Core.Enums
+{
+    /// <summary>
+    /// The only member is 1, so an unset value of 0 matches no provider.
+    /// </summary>
+    public enum AccountProvider
+    {
+        [UmbraPreserve]
+        Google = 1
+    }
+}

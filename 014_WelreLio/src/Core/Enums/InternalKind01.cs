@@ -1,0 +1,16 @@
+namespace WelreLio.Core.Enums
+{
+    /// <summary>
+    /// Members start at 1, so a default-initialized value of 0 matches no named member.
+    /// </summary>
+    public enum InternalKind01
+    {
+        Value1 = 1,
+        Value2 = 2,
+        Value3 = 3,
+        Value4 = 4,
+        Value5 = 5,
+        Value6 = 6,
+        Value7 = 7,
+    }
+}

@@ -1,0 +1,14 @@
+namespace WelreLio.Core.Enums
+{
+    /// <summary>
+    /// Value0 is the default a zeroed field of this type holds.
+    /// </summary>
+    public enum InternalKind08
+    {
+        Value0 = 0,
+        Value1 = 1,
+        Value2 = 2,
+        Value3 = 3,
+        Value4 = 4,
+    }
+}

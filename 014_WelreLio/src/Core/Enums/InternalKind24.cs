@@ -1,0 +1,11 @@
+namespace WelreLio.Core.Enums
+{
+    /// <summary>
+    /// Value0 is what an unset field of this type holds.
+    /// </summary>
+    public enum InternalKind24
+    {
+        Value0 = 0,
+        Value1 = 1,
+    }
+}

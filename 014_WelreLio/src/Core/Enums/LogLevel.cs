@@ -1,0 +1,20 @@
+using WelreLio._xx_x__x__x_x__x_x_xx;
+
+namespace WelreLio.Core.Enums
+{
+    /// <summary>
+    /// Levels rise with severity from 0 to 3, so a threshold check such as level &gt;= Warn keeps
+    /// Warn and Error.
+    /// </summary>
+    public enum LogLevel
+    {
+        [UmbraPreserve]
+        Debug = 0,
+        [UmbraPreserve]
+        Info = 1,
+        [UmbraPreserve]
+        Warn = 2,
+        [UmbraPreserve]
+        Error = 3
+    }
+}

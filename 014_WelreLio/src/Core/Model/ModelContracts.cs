@@ -1,0 +1,97 @@
+using System;
+using WelreLio.Sys;
+
+namespace WelreLio.Core.Model {
+    public interface IAttachmentSource {
+        Guid Id { get; }
+
+        string Name { get; }
+
+        string Location { get; }
+
+        Attachment.AttachmentKind Kind { get; }
+
+        DateTime CreationDateTime { get; }
+
+        DateTime ModificationDateTime { get; }
+
+        Guid BrainId { get; }
+    }
+
+    public interface ISearchableEntity {
+        Guid Id { get; }
+
+        Guid BrainId { get; }
+
+        SearchableEntityType SearchableEntityType { get; }
+
+        string NameForSearch { get; }
+
+        string NameForSearchSort { get; }
+    }
+
+    public enum BrainFileStatus : int {
+        [UmbraPreserve]
+        Missing = -3,
+        [UmbraPreserve]
+        Empty = -2,
+        [UmbraPreserve]
+        Corrupt = -1,
+        [UmbraPreserve]
+        Valid = 1,
+    }
+
+    public enum SortMethod : int {
+        Alphabetical = 0,
+        ReverseAlphabetical = 1,
+        CreationDate = 2,
+        ReverseCreationDate = 3,
+        ModificationDate = 4,
+        ReverseModificationDate = 5,
+        AccessDate = 6,
+        ReverseAccessDate = 7,
+    }
+
+    public enum LinkDirection : int {
+        OneWay = 0,
+        TwoWay = 1,
+    }
+
+    public enum BrainVisibility : int {
+        Private = 0,
+        Public = 1,
+    }
+
+    public enum LinkMeaning : int {
+        Normal = 0,
+        Jump = 1,
+    }
+
+    public enum ThoughtRelation : int {
+        Child = 1,
+        Parent = 2,
+        Jump = 3,
+        Sibling = 4,
+        Tag = 5,
+    }
+
+    public enum NotesStyle : int {
+        Default = 0,
+        Serif = 1,
+        SansSerif = 2,
+        Custom = 3,
+    }
+
+    public enum WallpaperMode : int {
+        Center = 0,
+        Stretch = 1,
+        Tile = 2,
+    }
+
+    public enum TransferMode : int {
+        [UmbraPreserve]
+        Move = 0,
+        [UmbraPreserve]
+        Copy = 1,
+    }
+}

@@ -1,0 +1,18 @@
+using System.Runtime.Serialization;
+
+namespace WelreLio.Core.Responses
+{
+  public class StringResult : ResultBase<StringResult>
+  {
+    [DataMember(Name = "s")]
+    public string String { get; set; }
+
+    public static StringResult Create(string value)
+    {
+      return new StringResult()
+      {
+        String = value
+      };
+    }
+  }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using WelreLio.Core.Model;
+
+namespace WelreLio.Core.Responses
+{
+  public class SyncPointsResult : ResultBase<SyncPointsResult>
+  {
+    [DataMember(Name = "p")]
+    public List<SyncPoint> SyncPoints { get; set; }
+
+    public static SyncPointsResult Create(List<SyncPoint> syncPoints) => new SyncPointsResult()
+    {
+      SyncPoints = syncPoints
+    };
+  }
+}

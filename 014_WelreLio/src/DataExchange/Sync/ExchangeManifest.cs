@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization;
+
+namespace WelreLio.DataExchange.Sync
+{
+	[DataContract]
+	public class ExchangeManifest
+	{
+		[DataMember(Name="BrainId", IsRequired=true)]
+		public Guid BrainId
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name="AttachmentFileStates")]
+		public Dictionary<Guid, WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.__x_xx____xxxx_x__xx___> AttachmentFileStates
+		{
+			get;
+			set;
+		} = new Dictionary<Guid, WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.__x_xx____xxxx_x__xx___>();
+
+		[DataMember(Name="ExchangeFormatVersion")]
+		public int ExchangeFormatVersion
+		{
+			get;
+			set;
+		}
+
+		public void EnsureRequiredFiles(string folderPath)
+		{
+			if (this.ExchangeFormatVersion < 1)
+			{
+				this.CreateFileIfMissing(Path.Combine(folderPath, DataExchangeConstants.Version1FileName1));
+				this.CreateFileIfMissing(Path.Combine(folderPath, DataExchangeConstants.Version1FileName2));
+				this.CreateFileIfMissing(Path.Combine(folderPath, DataExchangeConstants.Version1FileName3));
+			}
+			if (this.ExchangeFormatVersion < 5)
+			{
+				this.CreateFileIfMissing(Path.Combine(folderPath, DataExchangeConstants.Version5FileName1));
+				this.CreateFileIfMissing(Path.Combine(folderPath, DataExchangeConstants.Version5FileName2));
+			}
+		}
+
+		private void CreateFileIfMissing(string filePath)
+		{
+			if (!File.Exists(filePath))
+			{
+				File.Create(filePath).Close();
+			}
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace WelreLio.Engine.Search
+{
+    public class WelreLio_NPC_Found_EventArgs : EventArgs
+    {
+        public Guid NPC_Guid { get; set; }
+    }
+}

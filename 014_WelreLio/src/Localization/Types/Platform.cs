@@ -1,0 +1,11 @@
+namespace WelreLio.Localization.Types
+{
+    public enum Platform
+    {
+        Windows,
+
+        Linux,
+
+        OSX,
+    }
+}

@@ -1,0 +1,8 @@
+namespace WelreLio.Rendering {
+    public interface IOffscreenStageRenderer {
+        /// <summary>
+        /// Writes the rendered stage into the stream supplied by the caller.
+        /// </summary>
+        void Render(System.IO.Stream output);
+    }
+}

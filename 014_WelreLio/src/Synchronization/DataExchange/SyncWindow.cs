@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace WelreLio.Synchronization.DataExchange
+{
+   [DataContract]
+   public class SyncWindow
+   {
+      [DataMember(Name = "BrainId")]
+      public Guid BrainId { get; set; }
+
+      [DataMember(Name = "CommonSyncPointId")]
+      public Guid? CommonSyncPointId { get; set; }
+
+      [DataMember(Name = "AdditionalCommonSyncPointIds")]
+      public List<Guid> AdditionalCommonSyncPointIds { get; set; } = new List<Guid>();
+
+      [DataMember(Name = "WindowCloseDateTime")]
+      public DateTime WindowCloseDateTime { get; set; }
+
+      [DataMember(Name = "WindowOpenDateTime")]
+      public DateTime WindowOpenDateTime { get; set; }
+
+      [DataMember(Name = "NewSyncPointDateTime")]
+      public DateTime NewSyncPointDateTime { get; set; }
+
+      public IEnumerable<Guid> AllCommonSyncPointIds
+      {
+         get
+         {
+            if (CommonSyncPointId.HasValue)
+            {
+               yield return CommonSyncPointId.Value;
+            }
+
+            foreach (Guid t in AdditionalCommonSyncPointIds)
+            {
+               yield return t;
+            }
+         }
+      }
+   }
+}

@@ -1,0 +1,112 @@
+using System;
+using WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx;
+
+namespace WelreLio.____x___xxxxx_x_xx_xxxx
+{
+    public sealed class ___x_xx___xxxxxxx_xxx__x
+    {
+        /// <summary>
+        /// This specific application's GUID
+        /// </summary>
+        private static readonly Guid AppId = Guid.Parse(Decode("t/4l\u0006WXBQ¶î¡ü²\u0092\u009BÖ\u008DïðåçëÈÕ\u0090Í1k\"u{\u0012\u001CP_", "ûú\u0003JÙ³"));
+
+        /// <summary>
+        /// Whether this is a Mac running OS X
+        /// </summary>
+        public static bool _x_x__xx_____x____xxxxx_ { get; } = System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX);
+
+        private static string Decode(string text, string key)
+        {
+            char seed = (char)(key[0] +
+                               key[1] +
+                               key[2] +
+                               key[3]);
+            char[] chars = text.ToCharArray();
+            for (int i = 0; i <
+                chars.Length; i++)
+                chars[i] = (char)(
+                    chars[i] ^ ((
+                        seed + (i * 7)) % 255));
+
+            return new string(chars);
+        }
+
+        /// <summary>
+        /// Whether this is Windows
+        /// </summary>
+        public static bool _______x_x_xx___xxx_x_x { get; } = System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows);
+
+        /// <summary>
+        /// Whether this is a Windows running Windows 7 or Vista
+        /// </summary>
+        public static bool __xxxxxx_x_xxx____x_x { get; } = ___x_xx___xxxxxxx_xxx__x._______x_x_xx___xxx_x_x && Environment.OSVersion.Version.Major <= 6 && !(Environment.OSVersion.Version.Minor > 1);
+
+        /// <summary>
+        /// Whether this OS version is older than the supported minimum (Windows 7 or earlier, Windows 8.0, OS X before 10.13)
+        /// </summary>
+        public bool ____x__xx__x__xxx_x_x_xx => __xxxxxx_x_xxx____x_x || _______x_x_xx___xxx_x_x && (_xx____x__xxx__x_x__x_x.Major == 8 && _xx____x__xxx__x_x__x_x.Minor < 1) ||
+                                                (_x_x__xx_____x____xxxxx_ && _xx____x__xxx__x_x__x_x.Major != 0 && (_xx____x__xxx__x_x__x_x.Major < 10 || (_xx____x__xxx__x_x__x_x.Major == 10 && _xx____x__xxx__x_x__x_x.Minor < 13)));
+
+        /// <summary>
+        /// Human readable name.
+        /// </summary>
+        public string _x________xx_x__xx_x { get; }
+
+        /// <summary>
+        /// Unique to an install of the app.
+        /// </summary>
+        public Guid __x_x_x_xxx_x_xxxxx_ { get; }
+
+        /// <summary>
+        /// The version of this install
+        /// </summary>
+        public Version __x____xxx__x_xx__xxxxx { get; }
+
+        /// <summary>
+        /// The user agent
+        /// </summary>
+        public _xx_xx_xxx_x_x_xxx___x_x ___x___x__x__xxx___ { get; }
+
+        /// <summary>
+        /// The type of device
+        /// </summary>
+        public __x__x_x_x_xxxxxx____xx_ _x___xx__xx__xx_xx__xx_x { get; }
+
+        /// <summary>
+        /// Version of the OS
+        /// </summary>
+        public Version _xx____x__xxx__x_x__x_x { get; }
+
+        /// <summary>
+        /// Friendly name of the OS (not reliable)
+        /// </summary>
+        public string _xx__x_xxxx_xx________xx { get; }
+
+        /// <summary>
+        /// Whether this device is a mobile device (phone)
+        /// </summary>
+        public bool _x_xxx____xx____x_x_x_xx => _x___xx__xx__xx_xx__xx_x == __x__x_x_x_xxxxxx____xx_.Android ||
+                                               _x___xx__xx__xx_xx__xx_x == __x__x_x_x_xxxxxx____xx_.Ios;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="___x_xx___xxxxxxx_xxx__x" /> class.
+        /// </summary>
+        private ___x_xx___xxxxxxx_xxx__x(string name, Guid installId, Version version, _xx_xx_xxx_x_x_xxx___x_x userAgent, __x__x_x_x_xxxxxx____xx_ deviceType, Version osVersion, string osName)
+        {
+            _x________xx_x__xx_x = name;
+            __x_x_x_xxx_x_xxxxx_ = installId;
+            __x____xxx__x_xx__xxxxx = version;
+            ___x___x__x__xxx___ = userAgent;
+            _x___xx__xx__xx_xx__xx_x = deviceType;
+            _xx____x__xxx__x_x__x_x = osVersion;
+            _xx__x_xxxx_xx________xx = osName;
+        }
+
+        public static ___x_xx___xxxxxxx_xxx__x ____xx_x_x_x_______xxxxx(string name, Version version, _xx_xx_xxx_x_x_xxx___x_x userAgent, __x__x_x_x_xxxxxx____xx_ deviceType, Version osVersion, string osName)
+        {
+            var installId = WelreLio.__xxxx_x__xx_x_xx_x_x___.___xxx____xxx_xxx_xx_xx.__xx___x_xxxx_xxxxx_x_x_(AppId, name);
+
+            return new ___x_xx___xxxxxxx_xxx__x(name, installId, version, userAgent, deviceType, osVersion, osName);
+        }
+    }
+}

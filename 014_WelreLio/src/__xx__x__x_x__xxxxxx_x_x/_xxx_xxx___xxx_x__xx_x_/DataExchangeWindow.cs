@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx_xxx___xxx_x__xx_x_;
+
+namespace WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx_xxx___xxx_x__xx_x_
+{
+    [DataContract]
+    public class DataExchangeWindow
+    {
+        [DataMember(Name = "BrainId")]
+        public Guid BrainId { get; set; }
+
+        [DataMember(Name = "CommonSyncPointId")]
+        public Guid? CommonSyncPointId { get; set; }
+
+        [DataMember(Name = "AdditionalCommonSyncPointIds")]
+        public List<Guid> AdditionalCommonSyncPointIds { get; set; } = new List<Guid>();
+
+        [DataMember(Name = "WindowCloseDateTime")]
+        public DateTime WindowCloseDateTime { get; set; }
+
+        [DataMember(Name = "WindowOpenDateTime")]
+        public DateTime WindowOpenDateTime { get; set; }
+
+        [DataMember(Name = "NewSyncPointDateTime")]
+        public DateTime NewSyncPointDateTime { get; set; }
+
+        public IEnumerable<Guid> AllCommonSyncPointIds
+        {
+            get
+            {
+                if (CommonSyncPointId.HasValue)
+                {
+                    yield return CommonSyncPointId.Value;
+                }
+
+                foreach (Guid t in AdditionalCommonSyncPointIds)
+                {
+                    yield return t;
+                }
+            }
+        }
+    }
+}

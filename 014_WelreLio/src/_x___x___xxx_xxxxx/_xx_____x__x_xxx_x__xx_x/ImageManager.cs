@@ -1,0 +1,223 @@
+namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
+{
+	using CoreFx;
+	using CoreFx.System.Drawing;
+	using System;
+	using System.Collections.Generic;
+	using System.IO;
+
+	public abstract class ImageManager<TImage> :
+		IImageManager
+	{
+		private readonly WelreLio.__x___x___xx__x_x_xxxxx
+			._xxx_xx___xxx__xxx_<ImageRequest> loadQueue;
+
+		protected abstract LoadedImage<TImage> LoadFromStream(Stream stream);
+
+		protected abstract LoadedImage<TImage> LoadFromName(string name);
+
+		protected abstract LoadedImage<TImage> LoadFromFile(string fileName);
+
+		protected abstract TImage Resize(TImage image, SizeF size);
+
+		protected abstract TImage Recolor(TImage image, _xxxx_xxx__x_xxx_x_x__x_ color);
+
+		public abstract _xxxx_xxx__x_xxx_x_x__x_ GetAverageColor(ImageRequest request);
+
+		public abstract _xxxx_xxx__x_xxx_x_x__x_ GetAverageColor(TImage image);
+
+		public event EventHandler<ImageLoadedEventArgs> ImageLoaded;
+
+		private readonly WelreLio.__x___x___xx__x_x_xxxxx.
+			_x__xx__xx_xx__x___xxxx_<TImage> cache =
+			new WelreLio.__x___x___xx__x_x_xxxxx.
+				_x__xx__xx_xx__x___xxxx_<TImage>();
+
+		private readonly List<ImageRequest>
+			pending =
+			new List<ImageRequest>();
+
+		public ImageManager()
+		{
+			loadQueue =
+					new WelreLio.__x___x___xx__x_x_xxxxx._xxx_xx___xxx__xxx_<ImageRequest>
+					(2, ProcessRequest);
+		}
+
+		void OnImageLoaded(Guid id)
+		{
+			ImageLoaded?.Invoke(
+				this,
+				new ImageLoadedEventArgs
+				{
+					Id = id
+				});
+		}
+
+		public bool IsCached(ImageRequest request)
+		{
+			return cache._____x__xxxxxxxxx_x__x__(request);
+		}
+
+		public TImage GetImage(ImageRequest request)
+		{
+			return cache.__x__xxx___xx__x__x___x(request);
+		}
+
+		public SizeF GetImageSize(ImageRequest request)
+		{
+			return cache._xx______x_x_xxxx____x_(request);
+		}
+
+		public void RemoveImage(string path)
+		{
+			cache.___x___x_x__x_____x__xx(path);
+		}
+
+		public void RequestImage(ImageRequest request)
+		{
+			lock (pending)
+			{
+				// Used to check if already waiting for this image
+				if (!pending.Contains(request))
+				{
+					pending.Add(request);
+
+					loadQueue._xxxx_xxxxxx_xxxx_____x(request);
+				}
+			}
+		}
+
+		public void ProcessRequest(ImageRequest request)
+		{
+			CachedImage<TImage> cached = Load(request);
+
+			if (cached == null)
+			{ return; }
+
+			SizeF size = _xxx_x_xxxx_xxx_x_xxx___._xxxx__x_xxx_x_x_x______(cached.OriginalSize, request.Size, request.SizeMode, false);
+
+			if (cached.Size != size)
+			{
+				Log.__xxxx__x_x_x_xxx_x_x_x_(
+					WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.____xx__xxx_xxxxxx_xx_xx._x__xxxxx___x_x__x_x_xx(
+						Decode("", "\u0008\u0090ç\u000C"),
+						new object[] { cached.Size, size, request.Source.__xxxxx_x___xxx___xx_xxx }),
+					74);
+
+				CachedImage<TImage> resized =
+					new CachedImage<TImage>(Resize(cached.Image, size), size, cached.OriginalSize, cached.BitsPerPixel);
+
+				cache.___x__x___x__xx____xxxx_(request.Source.__xxxxx_x___xxx___xx_xxx, resized);
+			}
+
+			OnImageLoaded(request.Id);
+
+			lock (pending)
+			{ pending.Remove(request); }
+		}
+
+		private CachedImage<TImage> Load(ImageRequest request)
+		{
+			var changed = false;
+			var bitmapInfo = cache._xxxxx___x__xxx____xx_x(request);
+			if (bitmapInfo == null)
+			{ changed = true; }
+			else
+			{
+				SizeF contentSize = _xxx_x_xxxx_xxx_x_xxx___._xxxx__x_xxx_x_x_x______(bitmapInfo.OriginalSize, request.Size, request.SizeMode, false);
+
+				if (contentSize.Width > bitmapInfo.Size.Width)
+				{ changed = true; }
+			}
+
+			if (changed)
+			{
+				LoadedImage<TImage> loaded;
+				TImage image;
+				SizeF size, fittedSize, limitedSize;
+
+				if (request.Source.__x___x_xx__x__x___xx__x == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.___xx_xxx____xx__xxxx__.____x__xxx_xx___xxx_)
+				{
+					loaded = LoadFromFile(request.Source.__xxxxx_x___xxx___xx_xxx);
+				}
+				else if (request.Source.__x___x_xx__x__x___xx__x == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.___xx_xxx____xx__xxxx__._xx__x_x_____x_xx__xx_)
+				{
+					using (Stream stream = typeof(IImageManager).Assembly.GetManifestResourceStream(request.Source.__xxxxx_x___xxx___xx_xxx))
+					{
+						loaded = LoadFromStream(stream);
+					}
+				}
+				else if (request.Source.__x___x_xx__x__x___xx__x == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.___xx_xxx____xx__xxxx__._____x_______xxx_x__x__x)
+				{
+					loaded = LoadFromName(request.Source.__xxxxx_x___xxx___xx_xxx);
+				}
+				else
+				{
+					throw new Exception(Decode("", ")I\nk¯'\u0015.") + "__x___x_xx__x__x___xx__x" + Decode("\u0086ÂÚ\u009B", "") + nameof(ImageRequest.Source));
+				}
+
+				if (!loaded.Success)
+				{
+					Log.__xxxx__x_x_x_xxx_x_x_x_(
+						WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.____xx__xxx_xxxxxx_xx_xx._x__xxxxx___x_x__x_x_xx(
+							Decode("", "öÓz!\u008EEI×á"),
+							new object[] { request.Source.__xxxxx_x___xxx___xx_xxx }),
+						132);
+					return null;
+				}
+
+				image = loaded.Image;
+				size = loaded.Size;
+				fittedSize = _xxx_x_xxxx_xxx_x_xxx___._xxxx__x_xxx_x_x_x______(loaded.Size, request.Size, request.SizeMode, false);
+				limitedSize = _xxx_x_xxxx_xxx_x_xxx___.__x______xxx__xxxxx_xx_(loaded.Size, 20000);
+
+				if (fittedSize != loaded.Size && limitedSize != loaded.Size)
+				{
+					if (limitedSize.Width > fittedSize.Width)
+					{ size = limitedSize; }
+					else
+					{ size = fittedSize; }
+
+					image = Resize(loaded.Image, size);
+					(loaded.Image as IDisposable)?.Dispose();
+				}
+
+				if (request.Source._x_x____xx_xx___x_xx___x)
+				{
+					if (GetAverageColor(image).____xxxxxxxx__x__xx_xxx_ < 64)
+					{ image = Recolor(image, _xxxx_xxx__x_xxx_x_x__x_.___x__xx_xxxxxxx__xx); }
+				}
+
+				bitmapInfo = new CachedImage<TImage>(image, size, loaded.Size, loaded.BitsPerPixel);
+
+				cache.___x__x___x__xx____xxxx_(request.Source.__xxxxx_x___xxx___xx_xxx, bitmapInfo);
+			}
+
+			return bitmapInfo;
+		}
+
+		private static string Decode(string encoded, string key)
+		{
+			char seed =
+				(char)(key[0]
+				+ key[1]
+				+ key[2]
+				+ key[3]);
+
+			char[] cc = encoded.ToCharArray();
+			for (int i = 0; i < cc.Length; i++)
+			{
+				cc[i] =
+					(char)(cc[i] ^ ((seed + i * 7) % 255));
+			}
+			return new string(cc);
+		}
+
+		private static readonly WelreLio.__x___x___xx__x_x_xxxxx
+			._x_xx_x_xx__x_x_xx_x_x_.ILogger Log =
+			WelreLio.__x___x___xx__x_x_xxxxx
+			._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_
+			._x_____x_xxxxx__xxx_xx(Decode("ÊÊÊÊÊÊÊ", "¾\u0099Â|Æ0"));
+	}
+}

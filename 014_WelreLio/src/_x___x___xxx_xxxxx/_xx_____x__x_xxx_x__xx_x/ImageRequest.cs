@@ -1,0 +1,22 @@
+namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
+{
+	using System;
+
+	public struct ImageRequest
+	{
+		public static readonly ImageRequest Empty = new ImageRequest
+		{
+
+		};
+
+		public bool IsValid { get { return Source.___x_x_xx_xxx_xxx_______; } }
+
+		public WelreLio._xxx_____xx_x_x_xx__x._x_x_x__x__xxxxxxx_____x Source { get; set; }
+
+		public CoreFx.System.Drawing.SizeF Size { get; set; }
+
+		public Guid Id { get; set; }
+
+		public _x_________xx___xxx__x SizeMode { get; set; }
+	}
+}

@@ -1,0 +1,70 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_;
+
+namespace WelreLio._x__xx_xxx___x_xxxxx__xx._xx_x_x_x_x_x__xxx_x__x_;
+
+public sealed class DataExchangeLoggerProvider : IDataExchangeLoggerProvider
+{
+    public IDataExchangeLogger _xxx_xx_xxxx_x_xx_xxxxx(string name)
+    {
+        return new DataExchangeLogger(name);
+    }
+
+    private sealed class DataExchangeLogger: IDataExchangeLogger
+    {
+        private readonly ILogger _logger;
+
+        public DataExchangeLogger(string name)
+        {
+            _logger = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(name);
+        }
+
+        public void ___xxx_xxxx__xx_x__x__xx(
+            _xx__x___x__xxx_xx_xxx_._xx__xx_x__xxx___xxx___ level, IDataExchangeLoggable loggable, string message, [CallerLineNumber] int lineNumber = -1)
+        {
+            Write(lineNumber, level, loggable._xxx_xxx__x_x___x_x__x_x, loggable.____x_x__xx_x_x_xx_x___x, message);
+        }
+
+        public Task _xxxx__xxxxxxx__xx_xx(
+            _xx__x___x__xxx_xx_xxx_._xx__xx_x__xxx___xxx___ level, IDataExchangeLoggable loggable, string message, [CallerLineNumber] int lineNumber = 0)
+        {
+            Write(lineNumber, level, loggable._xxx_xxx__x_x___x_x__x_x, loggable.____x_x__xx_x_x_xx_x___x, message);            return Task.CompletedTask;
+        }
+
+        private void Write(int lineNumber, _xx__x___x__xxx_xx_xxx_._xx__xx_x__xxx___xxx___ level, Guid firstId, Guid secondId, string message)
+        {
+            string cleanedMessage = message.Replace(Decrypt("n", "zS££¤&|ù\u001B\u0084s"), Decrypt("PI", "\u0012Õcß5!%×ð")).Replace(Decrypt("ê", "ÞÔ¤?cãs\u0095"), Decrypt("îç", "\u0019\u0088úöqZ"));
+            var logMessage = _xx____x____xxxx_xx____x.___xxx___x_x__xxx____x(string.Concat(Decrypt("äÇ«¯\u009A¾ÛÈ", "}sáäÙ\u008E^"), $"{firstId}", Decrypt("", "7úã\u00ADÉ_Y~"), $"{secondId}", Decrypt("#6PAXAX'\"tu", "íöÃfuó"), cleanedMessage), Array.Empty<object>());
+            switch (level)
+            {
+                case _xx__x___x__xxx_xx_xxx_._xx__xx_x__xxx___xxx___.Debug:
+                    _logger._x__x_xx_x_xxx__x_xx_xxx(logMessage, lineNumber);
+                    return;
+                case _xx__x___x__xxx_xx_xxx_._xx__xx_x__xxx___xxx___.Info:
+                    _logger.______x_x_____x____x___x(logMessage, lineNumber);
+                    return;
+                case _xx__x___x__xxx_xx_xxx_._xx__xx_x__xxx___xxx___.Warn:
+                    _logger._xxxx_x_x__xx_xx_x__x_(logMessage, lineNumber);
+                    return;
+                case _xx__x___x__xxx_xx_xxx_._xx__xx_x__xxx___xxx___.Error:
+                    _logger.____xx____x____xx_______(logMessage, lineNumber);
+                    return;
+                default:
+                    return;
+            }
+        }
+
+        private static string Decrypt(string value, string keyText)
+        {
+            char key = (char)((int)keyText[0] + (int)keyText[1] + (int)keyText[2] + (int)keyText[3]);
+            char[] chars = value.ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
+            {
+                chars[i] = (char)(chars[i] ^ (key + i * 7) % 255);
+            }
+            return new string(chars);
+        }
+    }
+}

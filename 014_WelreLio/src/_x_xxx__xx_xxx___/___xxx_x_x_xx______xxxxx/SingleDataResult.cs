@@ -1,0 +1,19 @@
+using System.Runtime.Serialization;
+using WelreLio._x_xxx__xx_xxx___.__x_x_x____x_x____xx_xx;
+using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
+
+namespace WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx;
+
+public class SingleDataResult : _xx_xxxx__________x___xx<SingleDataResult>
+{
+    [DataMember(Name = "data")]
+    public _xx_____x__x___x_xx_xxx Data { get; set; }
+
+    public static SingleDataResult Create(_xx_____x__x___x_xx_xxx data)
+    {
+        return new SingleDataResult
+        {
+            Data = data
+        };
+    }
+}

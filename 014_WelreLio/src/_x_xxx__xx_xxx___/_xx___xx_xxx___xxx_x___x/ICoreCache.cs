@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx;
+
+namespace WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x
+{
+    /// <summary>
+    /// In-memory cache keyed by Guid. It holds items, records and lists of related ids.
+    /// </summary>
+    public interface ICoreCache
+    {
+        void StoreItem(___xx_x_x___xx____x__ item);
+        ___xx_x_x___xx____x__ GetItem(Guid id);
+
+        void StoreRecord(_x_x_xxx__xxx_x__xxx_x__ record);
+        _x_x_xxx__xxx_x__xxx_x__ GetRecord(Guid id);
+        void SetRelatedIds(Guid id, List<Guid> relatedIds);
+        List<Guid> GetRelatedIds(Guid id);
+    }
+}

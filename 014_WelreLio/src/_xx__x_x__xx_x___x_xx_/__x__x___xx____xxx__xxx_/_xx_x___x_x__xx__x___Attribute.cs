@@ -1,0 +1,16 @@
+using System;
+using System.Runtime.CompilerServices;
+using WelreLio._xx__x_x__xx_x___x_xx_.__xxx_x_x___x_xxxxx_x_;
+using WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______;
+
+namespace WelreLio._xx__x_x__xx_x___x_xx_.__x__x___xx____xxx__xxx_
+{
+    [AttributeUsage(AttributeTargets.Property)]
+    public sealed class _xx_x___x_x__xx__x___Attribute : Attribute
+    {
+        public bool __xx__xx_x_____x_x_xx { get; set; } = false;
+        public bool _x_x_x_x__x_x__xxxx____ { get; set; } = false;
+    }
+
+    
+}

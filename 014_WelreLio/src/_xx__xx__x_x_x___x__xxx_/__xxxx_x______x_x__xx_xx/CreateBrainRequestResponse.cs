@@ -1,0 +1,52 @@
+namespace WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx
+{
+  public class CreateBrainRequestResponse
+  {
+    public string Name;
+    public _xx_xx_x__x_x_xx_xx_xxx_ Source;
+    public bool IsEnabled;
+    public float Size;
+    public float Width;
+    public _xx_xx_x__x_x_xx_xx_xxx_ Target;
+    public string Description;
+
+    public CreateBrainRequestResponse()
+    {
+      this.Name = "";
+      this.Source = (_xx_xx_x__x_x_xx_xx_xxx_) null;
+      this.IsEnabled = false;
+      this.Size = 70f;
+      this.Width = 650f;
+      this.Target = (_xx_xx_x__x_x_xx_xx_xxx_) null;
+      this.Description = Decode("¶\u0094eeydv\u0005\u0004fT(<*2}7\u001F\u0013\råô§", "I\u000ESI²\u0088 \u00AD");
+    }
+
+    private static string Decode(string value, string key)
+    {
+      char seed = (char) (key[0] + key[1] + key[2] + key[3]);
+      char[] chars = value.ToCharArray();
+      for (int index = 0; index < chars.Length; ++index)
+        chars[index] = (char) (chars[index] ^ (seed + index * 7) % 255);
+      return new string(chars);
+    }
+
+    public CreateBrainRequestResponse(
+      string name,
+      _xx_xx_x__x_x_xx_xx_xxx_ source,
+      bool isEnabled,
+      float size,
+      float width,
+      __xx_xxxxxxx___x__x_x__ mode,
+      _xx_xx_x__x_x_xx_xx_xxx_ target,
+      string description)
+    {
+      this.Name = name;
+      this.Source = source;
+      this.IsEnabled = isEnabled;
+      this.Size = size;
+      this.Width = width;
+      this.Target = target;
+      this.Description = description;
+    }
+  }
+}

@@ -1,0 +1,28 @@
+using System;
+
+namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
+{
+	public class EntryInfo
+	{
+		public EntryInfo(__xx_xxxxx___xxxx_x__x_.___xxxx____x____x___x_x kind,
+			Guid id, string name, string description,
+			__xx_xxxxx___xxxx_x__x_._____x_xx__x_x______x status)
+		{
+			Kind = kind;
+			Id = id;
+			Name = name;
+			Description = description;
+			Status = status;
+		}
+
+		public __xx_xxxxx___xxxx_x__x_.___xxxx____x____x___x_x Kind { get; set; }
+
+		public __xx_xxxxx___xxxx_x__x_._____x_xx__x_x______x Status { get; set; }
+
+		public string Name { get; set; }
+
+		public string Description { get; set; }
+
+		public Guid Id { get; set; }
+	}
+}

@@ -1,0 +1,80 @@
+using System;
+
+namespace WelreLio._xxxxx_xxxx__x_xx____x
+{
+    public class AttachmentContent
+    {
+        private __x__xx__x_xxxxxx_xx__x._x__x_xx__x_x_xxx_xx_x _attachment;
+        private string _content;
+        private string _overrideContent;
+        public AttachmentContent(__x__xx__x_xxxxxx_xx__x._x__x_xx__x_x_xxx_xx_x attachment, string content)
+        {
+            _attachment = attachment;
+            Content = content;
+        }
+
+        public AttachmentContent()
+        {
+        }
+
+        public __x__xx__x_xxxxxx_xx__x._x__x_xx__x_x_xxx_xx_x Attachment
+        {
+            get => _attachment;
+            set => _attachment = value;
+        }
+
+        public __x__xx__x_xxxxxx_xx__x._x_xx__x_xxxx__x_xxxxx_x Type => _attachment.Type;
+        public Guid Id => _attachment.Id;
+        public Guid SourceId => _attachment.SourceId;
+        public string Name => _attachment.Name;
+        public string Location => _attachment.Location;
+
+        public string EffectiveContent
+        {
+            get
+            {
+                if (Type != __x__xx__x_xxxxxx_xx__x._x_xx__x_xxxx__x_xxxxx_x._____x_xx_xx_x_x_x___xx)
+                    return Content;
+                return Location;
+            }
+        }
+
+        public __x__xx__x_xxxxxx_xx__x._x__x_xx__x_x_xxx_xx_x.____xx_x__x_xx__xx______ SourceType => _attachment.SourceType;
+
+        public string Content
+        {
+            get => _overrideContent ?? _content;
+            set => _content = value;
+        }
+
+        public string OriginalContent => _content;
+
+        public void OverrideContent(string content)
+        {
+            _overrideContent = content;
+        }
+
+        public override string ToString()
+        {
+            return
+                DecodeString("", "") + $"{Attachment}" +
+                DecodeString("ni\u0004..\0Q", "ï@¯bax\u009C|;\u0094L½·½Ñû") + $"{Type}" +
+                DecodeString("\u0007\u0012p$z", "") + $"{Id}" +
+                DecodeString("ÊÍ§\u0094vxr}VB\u0010", "") + $"{SourceId}" +
+                DecodeString("", "ým[\u0001Ìd÷8\u0086ùÔ") + Name +
+                DecodeString("", "") + Location +
+                DecodeString("", "\u0006÷îÑ&£ÅDp") + $"{SourceType}" +
+                DecodeString("", "") + Content +
+                DecodeString("Ó", "");
+        }
+
+        private static string DecodeString(string encoded, string key)
+        {
+            var seed = (char)(key[0] + key[1] + key[2] + key[3]);
+            var chars = encoded.ToCharArray();
+            for (var i = 0; i < chars.Length; i++)
+                chars[i] = (char)(chars[i] ^ (seed + i * 7) % 255);
+            return new string(chars);
+        }
+    }
+}

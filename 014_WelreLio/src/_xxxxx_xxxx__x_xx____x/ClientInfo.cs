@@ -1,0 +1,83 @@
+using System;
+
+namespace WelreLio._xxxxx_xxxx__x_xx____x
+{
+    public sealed class ClientInfo
+    {
+        static ClientInfo()
+        {
+            ClientIdNamespace = Guid.Parse(DecodeString("x+0h\u0002[DN\u00AD²ê¥ø\u008E\u009E\u0087Ú\u0089ëôáë×ÄÉ\u0094É5o&yG\u001E\0T[", "Õ·Ft"));
+            IsMac = System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX);
+            IsWindows = System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows);
+            IsWindows7OrOlder = IsWindows && Environment.OSVersion.Version.Major <= 6 && Environment.OSVersion.Version.Minor <= 1;
+        }
+
+        private ClientInfo(
+            string clientName,
+            Guid clientId,
+            Version clientVersion,
+            __x__xx__x_xxxxxx_xx__x._xx_xx___x_x__x____x__ clientKind,
+            __x__xx__x_xxxxxx_xx__x._xxxx__x_x_x_x_xx__x____ platform,
+            Version osVersion,
+            string details,
+            bool isEnabled)
+        {
+            ClientName = clientName;
+            ClientId = clientId;
+            ClientVersion = clientVersion;
+            ClientKind = clientKind;
+            Platform = platform;
+            OsVersion = osVersion;
+            Details = details;
+            IsEnabled = isEnabled;
+        }
+        public string ClientName { get; }
+        public Guid ClientId { get; }
+
+        public Version ClientVersion { get; }
+
+        public __x__xx__x_xxxxxx_xx__x._xx_xx___x_x__x____x__ ClientKind { get; }
+
+        public __x__xx__x_xxxxxx_xx__x._xxxx__x_x_x_x_xx__x____ Platform { get; }
+
+        public Version OsVersion { get; }
+
+        public string Details { get; }
+
+        public bool IsEnabled { get; }
+
+        public bool IsMobile => Platform == __x__xx__x_xxxxxx_xx__x._xxxx__x_x_x_x_xx__x____.Android ||
+                                Platform == __x__xx__x_xxxxxx_xx__x._xxxx__x_x_x_x_xx__x____.Ios;
+        public bool IsOutdatedOs =>
+            IsWindows7OrOlder ||
+            IsWindows && OsVersion.Major == 8 && OsVersion.Minor < 1 ||
+            IsMac && OsVersion.Major != 0 &&
+            (OsVersion.Major < 10 || OsVersion.Major == 10 && OsVersion.Minor < 13);
+
+        public static bool IsMac { get; }
+
+        public static bool IsWindows { get; }
+
+        public static bool IsWindows7OrOlder { get; }
+        private static readonly Guid ClientIdNamespace;
+
+        public static ClientInfo Create(string clientName,
+            Version clientVersion, __x__xx__x_xxxxxx_xx__x._xx_xx___x_x__x____x__ clientKind,
+            __x__xx__x_xxxxxx_xx__x._xxxx__x_x_x_x_xx__x____ platform,
+            Version osVersion, string details, bool isEnabled)
+        {
+            var clientId = WelreLio._x_x_xxx__x____x_xx_xx._x__x_xx_x_x_xx____xxxxx._x_xx_x_x_x__x_x_x_xx_x(ClientIdNamespace, clientName);
+            return new ClientInfo(clientName, clientId, clientVersion, clientKind,
+                platform, osVersion, details, isEnabled);
+        }
+
+        private static string DecodeString(string encoded, string key)
+        {
+            var seed = (char)(key[0] + key[1] + key[2] + key[3]);
+            var chars = encoded.ToCharArray();
+            for (var i = 0; i < chars.Length; i++)
+                chars[i] = (char)(chars[i] ^ (seed + i * 7) % 255);
+            return new string(chars);
+        }
+    }
+}

@@ -1,0 +1,26 @@
+namespace WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__
+{
+    using System.Collections.Generic;
+    using System.Runtime.Serialization;
+
+    /// <summary>
+    /// Event lists share the "data" key with the other list responses, so the response type alone
+    /// tells which element type is expected.
+    /// </summary>
+    public class CalendarEventsResponse:__x__x___x___xxx___xxxx<CalendarEventsResponse >
+    {
+
+        [DataMember(Name = "data")]
+        public List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____x_xxx__x_xx_x___x__> CalendarEvents { get; set; }
+
+        /// <summary>
+        /// Stores the caller's list by reference, with no copy or null check.
+        /// </summary>
+        public static CalendarEventsResponse Create(List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____x_xxx__x_xx_x___x__> calendarEvents)
+        {
+            var response = new CalendarEventsResponse();
+            response.CalendarEvents = calendarEvents;
+            return response;
+        }
+    }
+}

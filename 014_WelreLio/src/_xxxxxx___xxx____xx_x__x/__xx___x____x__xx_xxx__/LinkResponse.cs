@@ -1,0 +1,22 @@
+namespace WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__
+{
+    using System.Runtime.Serialization;
+
+    /// <summary>
+    /// Singular form of LinksResponse. It also uses the "data" key, but for one link rather than a
+    /// list.
+    /// </summary>
+    public class LinkResponse:__x__x___x___xxx___xxxx<LinkResponse >
+    {
+
+        [DataMember(Name = "data")]
+        public WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.___xx_xxxx_xxxx___x_ Link { get; set; }
+
+        public static LinkResponse Create(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.___xx_xxxx_xxxx___x_ link)
+        {
+            var response = new LinkResponse();
+            response.Link = link;
+            return response;
+        }
+    }
+}

@@ -1,0 +1,45 @@
+namespace WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__
+{
+    using System.Runtime.Serialization;
+
+    public class LinksResponse:__x__x___x___xxx___xxxx<LinksResponse >
+    {
+        [DataMember(Name = "data")]
+        public System.Collections.Generic.List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.___xx_xxxx_xxxx___x_> Links { get; set; }
+
+        /// <summary>
+        /// Leaves Links null, so consumers must handle a null list as well as an empty one.
+        /// </summary>
+        public LinksResponse()
+        {
+        }
+
+        /// <summary>
+        /// Wraps one link in a new one-element list. A null link still yields a list of count 1
+        /// holding null.
+        /// </summary>
+        public LinksResponse(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.___xx_xxxx_xxxx___x_ link)
+        {
+            Links = new System.Collections.Generic.List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.___xx_xxxx_xxxx___x_>();
+            Links.Add(link);
+        }
+
+        /// <summary>
+        /// Stores the given list by reference and does not copy it.
+        /// </summary>
+        public static LinksResponse Create(System.Collections.Generic.List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.___xx_xxxx_xxxx___x_> links)
+        {
+            var response = new LinksResponse();
+            response.Links = links;
+            return response;
+        }
+
+        /// <summary>
+        /// Same as the single-link constructor, so it always produces a fresh list.
+        /// </summary>
+        public static LinksResponse Create(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.___xx_xxxx_xxxx___x_ link)
+        {
+            return new LinksResponse(link);
+        }
+    }
+}

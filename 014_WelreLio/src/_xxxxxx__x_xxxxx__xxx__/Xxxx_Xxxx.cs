@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using WelreLio.Sys;
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__
+{
+    /// <summary>
+    /// Represents changes to be made during synchronization.
+    /// </summary>
+    public class _xxx__xx_xx__xxxx_____x_
+    {
+        /// <summary>
+        /// Dictionary of Ḅrain IDs and names for creation.
+        /// </summary>
+        public Dictionary<Guid, string> ____x_xxxxxxx__x___x_x_x { get; set; }
+
+        /// <summary>
+        /// Dictionary of Field Definition IDs, Field Definition IDs, and names for update.
+        /// </summary>
+        public Dictionary<Guid, string> _x_x___x____xx__xxx_xx_ { get; set; }
+
+        /// <summary>
+        /// Dictionary of Field Definition IDs and data type names for deletion.
+        /// </summary>
+        public Dictionary<Guid, string> __xx_xx_xx___x__x__x__x { get; set; }
+
+        /// <summary>
+        /// Dictionary of idea and Ḅrain IDs and note textsfor_creation and update.
+        /// </summary>
+        public Dictionary<Guid, string> ___x__xxxxxxxxx__x____x_ { get; set; }
+
+        /// <summary>
+        /// Dictionary of idea and Ḅrain IDs and sanitation textsfor_creation and update.
+        /// </summary>
+        public Dictionary<Guid, string> _x_xxxxxxx______xxxx_xx_ { get; set; }
+
+        /// <summary>
+        /// Dictionary of idea and Ḅrain IDsto___append___to___text.
+        /// </summary>
+        public Dictionary<Guid, string> _xx_xxx__xx_xxxx_x__x { get; set; }
+
+        /// <summary>
+        /// Dictionary of idea and Ḅrain IDs andindices_separator.
+        /// </summary>
+        public Dictionary<Guid, string> __x__xx_x_x_x_x_x__x____ { get; set; }
+
+        /// <summary>
+        /// Sandbox Ḅrain ID.
+        /// </summary>
+        public Guid _x_xxx______x_x_x_xxx_xx { get; set; }
+
+        /// <summary>
+        /// Initializes a new instance of the synchronization changes class.
+        /// </summary>
+        public _xxx__xx_xx__xxxx_____x_()
+        {
+            ____x_xxxxxxx__x___x_x_x = new Dictionary<Guid, string>();
+            _x_x___x____xx__xxx_xx_ = new Dictionary<Guid, string>();
+            __xx_xx_xx___x__x__x__x = new Dictionary<Guid, string>();
+            ___x__xxxxxxxxx__x____x_ = new Dictionary<Guid, string>();
+            _x_xxxxxxx______xxxx_xx_ = new Dictionary<Guid, string>();
+            _xx_xxx__xx_xxxx_x__x = new Dictionary<Guid, string>();
+            __x__xx_x_x_x_x_x__x____ = new Dictionary<Guid, string>();
+            _x_xxx______x_x_x_xxx_xx = Guid.Empty;
+        }
+
+        /// <summary>
+        /// Gets a value indicating whether any changes are left to be made.
+        /// </summary>
+        public bool __xxx_x_x_xx___xxx_xx_xx
+        {
+            get
+            {
+                return
+                    ____x_xxxxxxx__x___x_x_x.Count > 0 ||
+                    ___x__xxxxxxxxx__x____x_.Count > 0 ||
+                    _x_x___x____xx__xxx_xx_.Count > 0 ||
+                    __xx_xx_xx___x__x__x__x.Count > 0 ||
+                    _x_xxxxxxx______xxxx_xx_.Count > 0 ||
+                    _xx_xxx__xx_xxxx_x__x.Count > 0 ||
+                    __x__xx_x_x_x_x_x__x____.Count > 0;
+            }
+        }
+    }
+
+    /// <summary>
+    /// To be used if dependency injection is available.
+    /// </summary>
+    public sealed class __xxxx___xxx__xx___xx :
+        IDependencyResolver
+    {
+        private readonly TinyIoC.TinyIoCContainer _xx_xx_x___xxx_xx_x__x__;
+
+        /// <summary>
+        /// Initializes a new instance of the __xxxx___xxx__xx___xx class.
+        /// </summary> 
+        /// <param name="_x_xx_____x____x">container.</param>
+        public __xxxx___xxx__xx___xx(
+            TinyIoC.TinyIoCContainer _x_xx_____x____x)
+        {
+            _xx_xx_x___xxx_xx_x__x__ = _x_xx_____x____x;
+        }
+
+        /// <summary>
+        /// Resolves the class for the given type.
+        /// </summary>
+        /// <typeparam name="T">
+        /// T.
+        /// </typeparam>
+        /// <returns>
+        /// The sought T.
+        /// </returns>
+        public T ______x_xx_xx_x___xxxx__<T>()
+            where T : class
+        {
+            return _xx_xx_x___xxx_xx_x__x__.Resolve<T>();
+        }
+
+        /// <summary>
+        /// Resolves the class for the given type.
+        /// </summary>
+        /// <param name="_xxx_x_x____xxx__x__xx_">
+        /// Class type.
+        /// </param>
+        /// <returns>
+        /// The sought class.
+        /// </returns>
+        public object ______x_xx_xx_x___xxxx__(Type _xxx_x_x____xxx__x__xx_)
+        {
+            return _xx_xx_x___xxx_xx_x__x__.Resolve(_xxx_x_x____xxx__x__xx_);
+        }
+    }
+
+    /// <summary>
+    /// Event Arguments for Progress events.
+    /// </summary>
+    public class _x__x_xxx_x_x____xxx_xx_ : System.EventArgs
+    {
+        /// <summary>
+        /// Gets the Text for this Event.
+        /// </summary>
+        public string __xxxx_x_x__x__x______x { get; }
+
+        /// <summary>
+        /// Initializes a new instance of the _x__x_xxx_x_x____xxx_xx_ class.
+        /// </summary>
+        /// <param name="_x_x_xxx____x_xxx_____x">The Text ot the Event.</param>
+        public _x__x_xxx_x_x____xxx_xx_(string _x_x_xxx____x_xxx_____x)
+        {
+            __xxxx_x_x__x__x______x = _x_x_xxx____x_xxx_____x;
+        }
+    }
+
+    /// <summary>
+    /// Return value for creation and duplication functions.
+    /// </summary>
+    public class _xxxxxx_xxxxxxxxxx__x
+    {
+        /// <summary>
+        /// Gets the Id of the created element.
+        /// </summary>
+        public Guid _xx_xxxx__xx_x__x__x_xx_ { get; }
+
+        /// <summary>
+        /// Gets the Ḅrain Id of the created element.
+        /// </summary>
+        public Guid _xx_____xxx__x_x__xx_x_ { get; }
+
+        /// <summary>
+        /// Gets a value indicating whether a ournal was created or saved.
+        /// </summary>
+        public bool _x_xx__xxxxx___x_x____x { get; }
+
+        /// <summary>
+        /// Initializes a new instance of the _xxxxxx_xxxxxxxxxx__x class.
+        /// </summary>
+        /// <param name="_x_x___x__xx___xxxxxxxxx">Id of created idea.</param>
+        /// <param name="_xx_x______xxx__x____x__">Ḅrain ID of created idea.</param>
+        /// <param name="__xx__xxxxx__xxx____xxx_">Whether a ournal was created or saved.</param>
+        public _xxxxxx_xxxxxxxxxx__x(Guid _x_x___x__xx___xxxxxxxxx, Guid _xx_x______xxx__x____x__, bool __xx__xxxxx__xxx____xxx_ = false)
+        {
+            _xx_xxxx__xx_x__x__x_xx_ = _x_x___x__xx___xxxxxxxxx;
+            _xx_____xxx__x_x__xx_x_ = _xx_x______xxx__x____x__;
+            _x_xx__xxxxx___x_x____x = __xx__xxxxx__xxx____xxx_;
+        }
+    }
+}

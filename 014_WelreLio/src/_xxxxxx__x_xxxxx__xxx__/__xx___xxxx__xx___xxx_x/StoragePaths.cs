@@ -1,0 +1,116 @@
+using System;
+using System.IO;
+using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x;
+
+public class StoragePaths
+{
+    public static readonly string ReservedName = Decode("\u0085¿°\u00AD", "Õ\u0017.®");
+    private readonly _x_x__xx_xxx_x__x__x_xxx _environment;
+
+    private readonly ___xxxxxx_xx__xxx_xxxxxx _settings;
+
+    public StoragePaths(_x_x__xx_xxx_x__x__x_xxx environment, ___xxxxxx_xx__xxx_xxxxxx settings)
+    {
+        this._environment = environment;
+        _settings = settings;
+    }
+
+    private static string Decode(string value, string key)
+    {
+        var num = (char)(key[0] + key[1] +
+                         key[2] + key[3]);
+        var array = value.ToCharArray();
+        for (var i = 0; i < array.Length; i++) array[i] = (char)(array[i] ^ ((num + i * 7) % 255));
+
+        return new string(array);
+    }
+
+    public string GetShortPath(Guid id)
+    {
+        var text = Convert.ToBase64String(id.ToByteArray()).Substring(0, 22);
+        if (_environment._xxxx__x_xxx_x_xxxx_xx == ____xx_xxxxx__x__xx_.__x_xx_xx_x_x__xxxxx_x_.Windows &&
+            (int)_environment._xx_x_x____x__x_xxx_xx_ == 0) text = text.Substring(0, 5);
+
+        return Path.Combine(GetShortRootFolder(), text);
+    }
+
+    public string GetNewTempFilePath(){
+        return Path.Combine(GetWorkingFolder(), Guid.NewGuid().ToString(Decode("Ì", "* \u0014$\u000EâY¤z\u0097lkI")));
+    }
+
+    public string GetWellKnownWorkingFilePath()
+    {
+        return Path.Combine(GetWorkingFolder(), _xxx_x_xx_xxx___xx_xx_._x_x____xxxxxx__x_xxxx);
+    }
+
+    public string GetNamedWorkingFilePath(){
+        return Path.Combine(GetWorkingFolder(), Decode("ÛóåÐîÊÍ²¦\u00AD¡µ\u008C\u0084", "&\u00A0ÉþNsj\u0019!_âÆ\u001D"));
+    }
+
+    public  string GetWorkingFolder()
+    {
+        var text = Path.Combine(_settings._xx__x___xxx_x_x____x__, Decode("¹\u0091\u0096s", "u\u0005\u009FÓlï³"));
+        Directory.CreateDirectory(text);
+        return text;
+    }
+
+    public string GetShortRootFolder()
+    {
+        var text = _settings._x_xxx_x___xxx___x_xx___;
+        Directory.CreateDirectory(text);
+        return text;
+    }
+
+    public string GetWorkingFilePath(string fileName){
+        return Path.Combine(GetWorkingFolder(), fileName);
+    }
+
+    public string GetNamedFilePath(string name){
+        return Path.Combine(_settings._xx__x___xxx_x_x____x__,
+                Decode("ü\u00A0¾¦µ²\u008A\u0098", "\u0013b\u0017.éç"),
+                name + Decode("", ""));
+    }
+
+    public string GetNestedNamedFilePath(string name){
+        return Path.Combine(_settings._xx__x___xxx_x_x____x__, Decode("", ""),
+                Decode("ÅýßÁÑÇÖÓ\u00AD", "XÏ!BÕ"),
+                name + Decode("", "\tºÖ°Ôweñ\u00011DÆ9\u00A0"));
+    }
+
+    public string GetAuxiliaryFilePath(string fileName){
+        return Path.Combine(_settings._xx__x___xxx_x_x____x__, Decode("F~{~JDNZ6 ?9", "$\u0094'*u]Ì"), fileName);
+    }
+
+    public string GetBrainFolder(Guid brainId){
+        return Path.Combine(GetBrainsRootFolder(), brainId.ToString());
+    }
+
+    public string GetBrainsRootFolder(){
+        return Path.Combine(_settings._xx__x___xxx_x_x____x__, Decode("öÛÑÄÖ", ""));
+    }
+
+    public string GetVersionedFilePath(____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment, Guid version)
+    {
+        string text;
+        if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx._xx_xx_xxxxx__x_x_xx__xx ||
+            attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx._xxx___xx_x_x___xxx_x_)
+            text = attachment.Name + Decode("\u0008", "µm\u001E\u0016_5I¶Y5") +
+                   version.ToString(Decode("ñ", ""));
+        else
+            text = Path.GetFileNameWithoutExtension(attachment.Location) +
+                   Decode("\u0015", "aÖÀQ\u0086") +
+                   version.ToString(Decode("\u0007", "")) + Path.GetExtension(attachment.Location);
+
+        return Path.Combine(GetBrainFolder(attachment.BrainId), text);
+    }
+
+    public string GetVersionedFilePath(Guid brainId, Guid version, string fileName)
+    {
+        var fileNameWithoutExtension = Path.GetFileNameWithoutExtension(fileName);
+        var extension = Path.GetExtension(fileName);
+        return Path.Combine(GetBrainsRootFolder(), brainId.ToString(),
+            fileNameWithoutExtension + Decode("Ò", "") + version.ToString(Decode("\u008F", "/smÑL?\u0090\u008Dbv")) + extension);
+    }
+}

@@ -1,0 +1,11 @@
+namespace WelreLio.Commands
+{
+    [Handle("Edit.CopyAsTextOutline")]
+    public class CopyAsTextOutline : CopyAsTextOutlineBase
+    {
+        protected override void DoExecute(CommandContext context)
+        {
+            DoExecute(false);
+        }
+    }
+}

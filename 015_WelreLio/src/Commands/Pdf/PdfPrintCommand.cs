@@ -1,0 +1,13 @@
+using WelreLio.Controls;
+using WelreLio.Interfaces;
+
+namespace WelreLio.Commands.Pdf;
+
+[Command("Pdf.Print")]
+public class PdfPrintCommand : PdfCommand
+{
+    protected override void ExecutePdfCommand(CommandArgs args)
+    {
+        _PdfViewer!.Print();
+    }
+}

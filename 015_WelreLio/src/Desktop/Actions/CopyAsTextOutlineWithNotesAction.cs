@@ -1,0 +1,10 @@
+using WelreLio.ViewModels.Menu;
+
+namespace WelreLio.Desktop.Actions {
+	[ActionInfo("Edit.CopyAsTextOutlineWithNotes")]
+	public class CopyAsTextOutlineWithNotesAction : CopyAsTextOutlineAction {
+		protected override void Execute(BrainMenuHierarchyItem item) {
+			base.Execute(true);
+		}
+	}
+}

@@ -1,0 +1,46 @@
+using System;
+
+namespace WelreLio.Desktop.AppActions
+{
+    [Action("Brain.OpenBrainInNewTab")]
+    public class OpenBrainInNewTabAppAction : BrainAppAction
+    {
+        public override bool CanExecute(ActionContext actionContext)
+        {
+            return this.HasMind
+                && !AppAction.IsBrainOpen
+                && !this.Mind.IsOpen;
+        }
+
+        public override bool IsVisible(ActionContext context)
+        {
+            return this.CanExecute(context);
+        }
+
+        protected override void Execute(ActionContext context)
+        {
+            if (MainWindow.CanOpenBrain(this.Mind.Id, this.Mind.ExternalId, false))
+            {
+                MainWindow.BrainTabs.OpenBrain(this.Mind, true);
+            }
+        }
+
+        #region Wait
+        public override bool ShowsWaitCursor
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        public override bool WaitsForCompletion
+        {
+            get
+            {
+                return false;
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,12 @@
+using WelreLio.Core.Data;
+
+namespace WelreLio.Desktop.AttachmentActions;
+
+[DisplayName("Attachment.CopySelectionAttachmentsIntoBrain")]
+public class CopySelectionAttachmentsIntoBrainAction : SelectionAttachmentsIntoBrainActionBase
+{
+	public CopySelectionAttachmentsIntoBrainAction()
+	{
+		createActionItemType = AttachmentTransferType.Copy;
+	}
+}

@@ -1,0 +1,34 @@
+namespace WelreLio.Desktop.BrainCommands
+{
+	using WelreLio.Processing;
+
+	[CommandName("Brain.OpenBrainInNewWindow")]
+	public class OpenBrainInNewWindowCommand : BrainCommand
+	{
+		public override bool CanExecute(CommandContext context)
+		{
+			if (HasBrain && !IsBrainWindow)
+			{
+				return !Brain.IsOpen;
+			}
+			return false;
+		}
+
+		public override bool IsVisible(CommandContext context)
+		{
+			return CanExecute(context);
+		}
+
+		protected override void Execute(CommandContext context)
+		{
+			if (Workspace.PrepareBrain(Brain.UserId, Brain.BrainId, false))
+			{
+				Workspace.OpenInNewWindow(Brain);
+			}
+		}
+
+		public override bool RequiresOpenBrain => false;
+
+		public override bool RequiresSelection => false;
+	}
+}

@@ -1,0 +1,24 @@
+using Ixlerio.Text;
+using WelreLio.Core.Commands;
+using WelreLio.Ui.Editor;
+using WelreLio.Ui.Notes;
+
+#pragma warning disable S3776, S1481, S125, S1135
+
+namespace WelreLio.Desktop.Commands
+{
+    [CommandName("NotesTable.InsertColumn")]
+    public class InsertColumnCommand : NotesTableCommand
+    {
+        public override void ExecuteOnTable(NotesEditorContext context, bool fromContextMenu)
+        {
+            TextPosition position = context.TableEditor.Selection.Start;
+
+            if (fromContextMenu && MenuTarget != null)
+                position =
+                    MenuTarget.Position;
+
+            context.TableEditor.InsertColumn(position);
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using Xwt;
+
+namespace WelreLio.Desktop.Commands
+{
+	[CommandId("Attachment.LinkToFolder")]
+	public class LinkToFolderCommand : AttachmentCommandBase
+	{
+		public override bool CanExecute(CommandContext context)
+		{
+			return CommandBase.IsThoughtSelected && DesktopSettings.CanEditAttachments;
+		}
+
+		protected override void OnExecute(CommandContext context)
+		{
+            SelectFolderDialog dialog = new SelectFolderDialog(WelreLio.Core.Localizer.Translate(DecodeString("", ""), 0, false));
+            dialog.Multiselect = false;
+            WelreLio.Core.Attachments.IAttachmentSource source = CommandBase.SelectedAttachmentSource;
+
+			if (dialog.Run())
+			{
+				WelreLio.Core.Results.ChangeSet changes = ((WelreLio.Storage.LocalBrain)CommandBase.ActiveBrain).AddAttachments(source, WelreLio.Storage.LocalBrain.GetAttachmentName(WelreLio.Core.Attachments.AttachmentKind.External, new string[] { dialog.Folder }), WelreLio.Storage.AttachmentLocation.External, false, new string[] { dialog.Folder });
+
+				if (DesktopSettings.Preferences.SyncAfterAttach)
+					CommandBase.BrainController.ApplyChanges(changes);
+			}
+		}
+
+        private static string DecodeString(string encoded, string key)
+        {
+            char seed = (char)(key[0] + key[1] + key[2] + key[3]);
+
+            char[] chars = encoded.ToCharArray();
+
+            for (int i = 0; i < chars.Length; i++)
+            {
+                chars[i] = (char)(chars[i] ^ (seed + i * 7) % 255);
+            }
+
+            return new string(chars);
+        }
+    }
+}

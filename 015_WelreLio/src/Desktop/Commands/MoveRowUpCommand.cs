@@ -1,0 +1,83 @@
+using Ixlerio.Text;
+using WelreLio.Core.Commands;
+using WelreLio.Ui.Editor;
+using WelreLio.Ui.Notes;
+
+#pragma warning disable S3776, S1481, S125, S1135
+
+namespace WelreLio.Desktop.Commands
+{
+    [CommandName("NotesTable.MoveRowUp")]
+    public class MoveRowUpCommand : NotesTableCommand
+    {
+        public override bool IsEnabled(
+            CommandInvocation invocation)
+        {
+            if (MenuTarget != null)
+                return
+                    !IsFirstTableLine(
+                        MenuTarget.Position
+                            .Line);
+
+            return (base.IsEnabled(invocation) &&
+                    IsSelectionInTable &&
+                    !IsFirstTableLine(
+                        Editor.Document.Selection.Start.Line));
+        }
+
+        public override bool IsVisible(
+            CommandInvocation invocation)
+        {
+            if (MenuTarget != null)
+                return !MenuTarget.IsColumn;
+
+            return base.IsVisible(invocation);
+        }
+
+        public override string MenuTitle
+        {
+            get
+            {
+                if (MenuTarget == null)
+                    return base.MenuTitle;
+
+                return base.MenuTitle + Unscramble("kYYZ,\"4", "°\u008Cp{à·äL\u0013ª'\u0091\u0095Ù)ÛE");
+            }
+        }
+
+        private static string Unscramble(
+            string text,
+            string key)
+        {
+            char conv = (char)(
+                key[0] +
+                key[1] +
+                key[2] +
+                key[3]);
+            char[] src = text.ToCharArray();
+            for (int i = 0; i < src.Length; ++i)
+                // Xor string and return decryption
+                src[i] = (char)(src[i] ^ ((int)(conv + i * 7) % 255));
+            return new string(src);
+        }
+
+        public override string Description
+        {
+            get
+            {
+                return base.Description + Unscramble("", "ØBFö\u0085eò`");
+            }
+        }
+
+        public override void ExecuteOnTable(NotesEditorContext context, bool fromContextMenu)
+        {
+            TextPosition position = context.TableEditor.Selection.Start;
+
+            if (fromContextMenu && MenuTarget != null)
+                position =
+                    MenuTarget.Position;
+
+            context.TableEditor.MoveRowUp(position);
+        }
+    }
+}

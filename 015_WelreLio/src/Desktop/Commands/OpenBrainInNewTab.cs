@@ -1,0 +1,40 @@
+namespace WelreLio.Desktop.Commands
+{
+    [CommandDescriptor("Brain.OpenBrainInNewTab")]
+    public class OpenBrainInNewTab : CommandBase
+    {
+        public override bool IsEnabledInternal(BrainScreen brainScreen)
+        {
+            return RemoteBrainAccess && !MenuCommand.IsBrainOpen && !Brain.IsOffline;
+        }
+
+        public override bool IsVisibleInternal(BrainScreen brainScreen)
+        {
+            return IsEnabledInternal(brainScreen);
+        }
+
+        protected override void RunInternal(BrainScreen brainScreen)
+        {
+            if (BrainsOpener.CanOpenBrain(Brain.UserId, Brain.BrainId, false))
+            {
+                BrainsOpener.Tabs.OpenInNewTab(Brain, true);
+            }
+        }
+
+        public override bool HideMenuCommand
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        public override bool CommandAlwaysAvailable
+        {
+            get
+            {
+                return false;
+            }
+        }
+    }
+}

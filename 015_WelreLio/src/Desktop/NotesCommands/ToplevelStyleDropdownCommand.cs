@@ -1,0 +1,29 @@
+using Xwt;
+using WelreLio.Commands;
+
+namespace WelreLio.Desktop.NotesCommands
+{
+	[Command("Notes.ToplevelStyleDropdown")]
+	public class ToplevelStyleDropdownCommand : EditorCommand
+	{
+		public override void Execute(NotesEditorContext context)
+		{
+		}
+
+		public override bool ShowInMenu
+		{
+			get
+			{
+				return false;
+			}
+		}
+
+		public override bool ShowInCommandPalette
+		{
+			get
+			{
+				return false;
+			}
+		}
+	}
+}

@@ -1,0 +1,224 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using WelreLio.Common;
+using WelreLio.Sys.Logging;
+using Xwt;
+
+namespace WelreLio.Dialogs;
+
+public class DialogBase : AppWindow
+{
+    private static readonly ILogger logger = LogManager.GetLogger(Decode("", "p\u0018Ýã\u0008É"));
+
+    private bool isModal;
+
+    private const double MinButtonWidth = 75.0;
+
+    private Widget rootWidget;
+
+    private Widget content;
+
+    protected string result;
+
+    protected Button primaryButton;
+
+    protected Action acceptAction;
+
+    protected Button extraButton;
+
+    protected List<Button> buttons = new List<Button>();
+
+    protected List<Button> leftButtons = new List<Button>();
+
+    public DialogBase()
+    {
+        App.WindowManager.RegisterDialog(this);
+        ShowInTaskbar = false;
+        Resizable = false;
+        CloseAction = delegate
+        {
+            Close();
+        };
+    }
+
+    private static string Decode(string text, string key)
+    {
+        char c = (char)(key[0] + key[1] + key[2] + key[3]);
+        char[] array = text.ToCharArray();
+        for (int i = 0; i < array.Length; i++)
+        {
+            array[i] = (char)(array[i] ^ ((int)c + i * 7) % 255);
+        }
+        return new string(array);
+    }
+
+    public string RunModal(Window parent)
+    {
+        if (GetShowBlocker() != null)
+        {
+            return null;
+        }
+        Prepare(parent);
+        isModal = true;
+        if (parent == null)
+        {
+            ShowInTaskbar = true;
+        }
+        App.WindowManager.RunModal(this, parent);
+        return result;
+    }
+
+    public void ShowModeless(Window parent)
+    {
+        if (GetShowBlocker() != null)
+        {
+            return;
+        }
+        Prepare(parent);
+        isModal = false;
+        App.WindowManager.ShowModeless(this, parent == null ? null : parent.Content);
+    }
+
+    private void Prepare(Window parent)
+    {
+        BuildLayout();
+        if (App.WindowManager.IsMinimized(parent))
+        {
+            App.WindowManager.Restore(parent);
+        }
+        PositionWindow(parent);
+        ApplyStyle();
+    }
+
+    private void BuildLayout()
+    {
+        if (primaryButton != null || buttons.Count > 0)
+        {
+            rootWidget = new VBox();
+            Box rootBox = (Box)rootWidget;
+            rootBox.PackStart(content, true);
+            HBox buttonRow = new HBox();
+            buttonRow.ExpandHorizontal = true;
+            HBox rightBox = new HBox
+            {
+                HorizontalPlacement = WidgetPlacement.End
+            };
+            rightBox.Margin = 5.0;
+            HBox leftBox = new HBox
+            {
+                HorizontalPlacement = WidgetPlacement.Start
+            };
+            leftBox.Margin = 5.0;
+            buttonRow.PackStart(leftBox);
+            buttonRow.PackStart(new HBox(), true);
+            buttonRow.PackStart(rightBox);
+            rootBox.PackStart(buttonRow);
+            MatchWidths(buttons.Concat(new List<Button> { primaryButton }));
+            if (OSInfo.IsWindows)
+            {
+                rightBox.PackStart(primaryButton);
+            }
+            foreach (Button item in buttons)
+            {
+                rightBox.PackStart(item);
+            }
+            if (OSInfo.IsMac)
+            {
+                rightBox.PackStart(primaryButton);
+            }
+            foreach (Button item2 in leftButtons)
+            {
+                leftBox.PackStart(item2);
+            }
+        }
+        else
+        {
+            rootWidget = content;
+        }
+        base.Content = rootWidget;
+    }
+
+    protected virtual void PositionWindow(Window parent)
+    {
+        CenterOnParent(parent);
+    }
+
+    protected void CenterOnParent(Window parent)
+    {
+        Point center;
+        Screen screen;
+        if (parent != null)
+        {
+            center = parent.ScreenBounds.Center;
+            screen = parent.Screen;
+        }
+        else
+        {
+            center = Desktop.PrimaryScreen.VisibleBounds.Center;
+            screen = Desktop.PrimaryScreen;
+        }
+        Point location;
+        location = default(Point);
+        Size preferredSize = Content.Surface.GetPreferredSize(false);
+        location.X = center.X - Math.Max(preferredSize.Width, Width) / 2.0;
+        location.Y = center.Y - Math.Max(preferredSize.Height, Height) / 2.0;
+        Location = location;
+        if (parent != null && Visible)
+        {
+            EnsureOnScreen(screen);
+        }
+    }
+
+    public Widget Content
+    {
+        get
+        {
+            return content;
+        }
+        set
+        {
+            content = value;
+        }
+    }
+
+    protected override void OnClosed()
+    {
+        base.OnClosed();
+        if (isModal)
+        {
+            App.WindowManager.EndModal(this);
+            isModal = false;
+        }
+        ReleaseResources();
+        Dispose();
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        logger.Debug(LogFormatter.Format(Decode("\0\"!)\u000F\u0014\u0007\u001B\u001B£ÈãùöÈéÝÚ®¦·íþ", "Ô\u008Bwlöç\u0088a£") + GetType().Name, Array.Empty<object>()), 158);
+        base.Dispose(disposing);
+        if (isModal)
+        {
+            Application.Invoke(delegate
+            {
+                App.WindowManager.EndModal(this);
+            }, true);
+            isModal = false;
+        }
+        ReleaseResources();
+    }
+
+    public static void MatchWidths(IEnumerable<Widget> widgets)
+    {
+        double width = MinButtonWidth;
+        foreach (Widget item in widgets)
+        {
+            width = Math.Max(item.Surface.GetPreferredSize(true).Width, width);
+        }
+        foreach (Widget item2 in widgets)
+        {
+            item2.WidthRequest = width;
+        }
+    }
+}

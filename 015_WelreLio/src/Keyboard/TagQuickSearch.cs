@@ -1,0 +1,10 @@
+namespace WelreLio.Keyboard
+{
+	public partial class SearchBox
+	{
+		private partial class TagQuickSearch : QuickSearch
+		{
+			public SelectTag _selectTag;
+		}
+	}
+}

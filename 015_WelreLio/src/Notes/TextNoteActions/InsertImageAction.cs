@@ -1,0 +1,11 @@
+namespace WelreLio.Notes.TextNoteActions
+{
+  [Injection("Notes.InsertImage")]
+  public class InsertImageAction : EditableNoteAction
+  {
+    public override void doAction(INoteEditControllerAccess notesController)
+    {
+      notesController.Shortcut_ToggleImageCode();
+    }
+  }
+}

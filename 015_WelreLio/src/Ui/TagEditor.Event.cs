@@ -1,0 +1,6 @@
+namespace WelreLio.UI
+{
+    public partial class TagEditor : DialogWindow
+    {
+    }
+}

@@ -1,0 +1,19 @@
+using WelreLio.VB.Commands.CommandContext;
+using WelreLio.VB.Windows;
+using Xwt;
+
+namespace WelreLio.VB.Commands;
+
+[Command("Attachment.AddFromBrainBox")]
+public class Command_AttachmentAddFromBrainBox: Command
+{
+    protected override void Execute(ICommandContext context)
+    {
+        AddAttachmentFromBrainBoxWindow val = new AddAttachmentFromBrainBoxWindow(AttachmentSource, AppBrainModel, BrainController, true);
+        Point point = Desktop.MouseLocation;
+        val.X = point.X - val.Width / 2.0;
+        val.Y = point.Y - val.Height / 2.0;
+        val.ShowAdjacent(ActiveContext.Window.Screen);
+        val.Show();
+    }
+}

@@ -1,0 +1,40 @@
+namespace ValviDex.Logic.BrainContextualMenuEntries
+{
+    [BrainContextualMenuEntryMetadata("Brain.OpenBrainInNewTab")]
+    public class OpenBrainInNewTabEntry : BrainContextualMenuEntry
+    {
+        public override bool IsVisible(MenuEntryContext context)
+        {
+            return HasBrain && !ContextualMenuEntry.IsBrainOpen && !Brain.IsNewBrainPlaceholder;
+        }
+
+        public override bool IsEnabled(MenuEntryContext context)
+        {
+            return IsVisible(context);
+        }
+
+        protected override void Execute(MenuEntryContext context)
+        {
+            if (DesktopApp.EnsureBrainAvailable(Brain.AccessorId, Brain.BrainId, false))
+            {
+                DesktopApp.Tabs.OpenBrainInNewTab(Brain, true);
+            }
+        }
+
+        public override bool SupportsMultiSelection
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        public override bool ShowsInToolbar
+        {
+            get
+            {
+                return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using Xwt;
+using Xwt.Drawing;
+
+namespace WelreLio.Widgets
+{
+	public class BusySpinner : Canvas
+	{
+		private DateTime startTime;
+
+		protected override void Dispose(bool disposing) {
+			base.Dispose(disposing);
+			__x_xx___x__xxx____xx_._xxx_xxx_x_xxxx___xxxx_._xx_x__x_xx_x_xx___x__x_(OnTick);
+		}
+
+		private void OnTick(object sender, EventArgs e) {
+			QueueDraw();
+		}
+
+		public double CycleSeconds = 3.0;
+
+		public Color SpokeColor = Colors.Black;
+
+		public int SpokeCount = 12;
+
+		public BusySpinner() {
+			startTime = DateTime.Now;
+			__x_xx___x__xxx____xx_._xxx_xxx_x_xxxx___xxxx_._x_____xx___x_xx_x_x_xxx(OnTick);
+			WidthRequest = (HeightRequest = 20.0);
+			if (__x_xx___x__xxx____xx_._____xxx_x___xxx___x____) {
+				SpokeColor = Colors.White;
+			}
+		}
+
+		protected override void OnDraw(Context ctx, Rectangle dirtyRect) {
+			double phase = (DateTime.Now - startTime).TotalMilliseconds % (CycleSeconds * 1000.0) / (CycleSeconds * 1000.0);
+			DrawSpinner(ctx, base.Bounds, phase);
+		}
+
+		private void DrawSpinner(Context ctx, Rectangle bounds, double phase) {
+			double num = Math.Min(bounds.Height, bounds.Width);
+			ctx.SetLineWidth(num / 10.0);
+			ctx.Translate(bounds.Center);
+			ctx.Rotate(phase * 360.0);
+			for (int i = 0; i < SpokeCount; i++) {
+				ctx.SetColor(SpokeColor.WithAlpha(0.25 + 0.75 / (double)SpokeCount * (double)i));
+				ctx.Rotate(360.0 / (double)SpokeCount);
+				ctx.MoveTo(num * 0.2, 0.0);
+				ctx.LineTo(num * 0.45, 0.0);
+				ctx.Stroke();
+			}
+		}
+	}
+}

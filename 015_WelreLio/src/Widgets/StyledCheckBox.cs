@@ -1,0 +1,48 @@
+using Styling;
+using PlatformServices;
+
+using Xwt;
+
+namespace WelreLio.Widgets
+{
+    public class StyledCheckBox : CheckBox
+    {
+        public StyledCheckBox()
+        {
+            Initialize();
+        }
+
+        public StyledCheckBox(string label)
+        {
+            base.Label = label;
+            Initialize();
+        }
+
+        private void Initialize()
+        {
+            if (WelreLio.Common.PlatformInfo.IsGtk)
+            {
+                BackgroundColor = UiColors.ControlBackground;
+            }
+            if (WelreLio.Common.PlatformInfo.SupportsAccessibleText &&
+                UiPlatform.IsAccessibilityActive)
+            {
+                UiPlatform.Instance.SetAccessibleText(this, Decode("", "«\u008EXLD¿Êq4"), null);
+            }
+            this.TextColor = UiColors.Text;
+        }
+
+        private static string Decode(string text, string key)
+        {
+            char seed = (char)(key[0] + key[1] +
+                key[2] + key[3]);
+            char[] chars = text.ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
+            {
+                chars[i] = (char)(chars[i] ^
+                    ((seed + i * 7) % 255));
+            }
+            return new string(chars);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using WelreLio._xxx_x__xxxxx_xxx__x_x___x_.___xxxxx_x___x____x___x_;
+using WelreLio._xxxxxx___xxx____xx_x__x.____x___x___x_x_____x_;
+using WelreLio._x_x__x__x_xx_x_x______x;
+
+namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
+{
+    [_xx__x_x_x___xx__x_x___("Media.Forward10Seconds")]
+    public class ForwardTenSecondsMediaCommand : MediaCommandBase
+    {
+        protected override void ExecuteMediaCommand(__xx____x__xx___x______x context)
+        {
+            // Positive offset in seconds moves playback ten seconds later.
+            MediaPlayer._xxxx_____x______xxx__x(10.0d);
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using Xwt;
+
+namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
+{
+    [__xx_____xx____x__xx__xx("Attachment.LinkToUrl")]
+    public class LinkToUrlCommand: AttachmentCommand
+    {
+        public override bool __x__x_x_____x____x_xxx_(_xx___xxxx_xx_x___x____ parameter)
+        {
+            return _xxxxxxx_x__xxxx___xx.______x_x_xxxxxx______xx && _xxxxx_____x_xxxx___x._x_x____xx_x_xx_xxxxx_x_ || !HasAttachments;
+        }
+
+        protected override void _x__xxx___xxx_xx_xxx_x_(_xx___xxxx_xx_x___x____ parameter)
+        {
+            WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource initialSource = _xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x;
+            _____x__xx_xx_xxx__xx_ dialog = new _____x__xx_xx_xxx__xx_(__x_xx_x_____xx_x_xxxx_x.___x___x_x__x__x__xxxx__, new Action<string>(url =>
+            {
+                url = url.Trim();
+                if (url.Length == 0)
+                {
+                    return;
+                }
+                url = AttachmentCommand.NormalizeUrl(url);
+                if (!WelreLio.___x_xxx_x__x_x_____xxx.__x_x_xx__x_x_xxxxx___x_._x_xx___x_xxx___x__x_x(url, false))
+                {
+                    AttachmentCommand.Logger.__x_xx____xx__xx____x_xx(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(DecodeString("fZAY.:%=;F\u0019\u001B[ãýäöýÍ\u008CÚÔ·©£¿¹Ä¾\u00A0µ!s?k", "S[ô\u0083C¿r?\u000E "), new object[] { url }), 174);
+                    return;
+                }
+                WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource source = initialSource == null ? _xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x : initialSource;
+                WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__ attachment = _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x__x_x___x_xxxxx_xx____(source, _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx.___x__x_x__x__xxxx_xx_x((WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xx__x__x_x___xx_x___)0, new string[] { url }), (WelreLio._xx_xx_x__xx______x____x.____x___xx__xxx_x__xxx)0, false, new string[] { url });
+                if (_xxxxx_____x_xxxx___x._______x_x_xxxxx_____.___x_x__xxxxx_x_x___xxx_)
+                {
+                    _xxxxxxx_x__xxxx___xx.____x______x____xx___x.____x_x___x_x__xxxx_xx__(attachment);
+                }
+            }), "", WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", ""), 0, false), 1024);
+            Point location = Xwt.Desktop.MouseLocation;
+            location.X -= dialog.Width / 2;
+            location.Y -= dialog.Height / 2;
+            dialog.Location = location;
+            dialog.Show();
+        }
+
+        private static string DecodeString(string encoded, string key)
+        {
+            char seed = (char)(key[0] + key[1] + key[2] + key[3]);
+            char[] chars = encoded.ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
+            {
+                chars[i] = (char)(chars[i] ^ (seed + i * 7) % 255);
+            }
+            return new string(chars);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using WelreLio;
+using WelreLio._x_x__x_x_xx_x_x_x_x_x_x;
+using WelreLio._x_x___xxx_xx___xxx__x_;
+using WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_;
+using WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.___xxx_x_____xxxxx_xxx_;
+using WelreLio.___x_xx_x___xx__x__x;
+using WelreLio.___x_xx_x___xx__x__x._xx_xxx_;
+using WelreLio.___x_xx_x___xx__x__x._x__xxxxx_xxx_x____xxx_;
+using WelreLio.___x_xx_x___xx__x__x._xx_xxxx__x__x___xx_xx_;
+using WelreLio.___x_xx_x___xx__x__x._xxxx_xxxxxxxx___x;
+using WelreLio.___xx__x___x__xxx__xxx.__xxx_x_x_xx__x_xxxx;
+using WelreLio.___xx_____x_x_x__xx;
+using WelreLio.___xx_____x_x_x__xx._xx___x__x__xxxx____x;
+using WelreLio.___xx_____x_x_x__xx._x_xx_xxx_xxxxx_;
+using WelreLio.___xx_____xx_xx___x;
+using WelreLio.___xx_____xx_xx___x.__xx_x__x___xxx_xx;
+using Xwt;

@@ -1,0 +1,44 @@
+namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx {
+	[_x_x__xxx_x_x_x____x_xxx("NotesTable.JustifyColumnLeft")]
+	public class JustifyColumnLeftCommand : ____x___x__xx_xxxxxx_xx {
+		public override string __xxxxxxx__xx___x_x_xx {
+			get {
+				if (____xx_xx_x_x___xxxx__xx == null) {
+					return base.__xxxxxxx__xx___x_x_xx;
+				}
+				return base.__xxxxxxx__xx___x_x_xx + DecodeString ("º" + "i" + "i" + "j" + "|" + "r" + "D", "");
+			}
+		}
+		public override string ___xxxx_____xxxxxx_xxx__ {
+			get {
+				return base.___xxxx_____xxxxxx_xxx__ + DecodeString ("_" + "M" + "E" + "V" + "P" + "." + " ", "\x96" + "®" + "K" + "\x8C" + "¯" + "7" + "³");
+			}
+		}
+		public override bool _x__x_xx__xx_x__x_xxxxx_ (_x_xx_x___x____x___x___ context) {
+			if (____xx_xx_x_x___xxxx__xx != null) {
+				return ____xx_xx_x_x___xxxx__xx.__xxx_x_x_xx_xx_x__xxxx;
+			}
+			return base._x__x_xx__xx_x__x_xxxxx_ (context);
+		}
+		static string DecodeString (string data, string key) {
+			char seed = (char)(key[0] + key[1] + key[2] + key[3]);
+			var chars = data.ToCharArray ();
+
+			for (var i = 0; i < chars.Length; i++) {
+				chars [i] = (char)(chars [i] ^ (seed + i * 7) % 255);
+			}
+			return new string (chars);
+		}
+
+		public override bool _xx______xx____x___xxxxx (_x_xx_x___x____x___x___ context) {
+			return ____xx_xx_x_x___xxxx__xx != null || base._xx______xx____x___xxxxx (context) && __xx_xxxx_xxxxxxxx_;
+		}
+		public override void _xxxxxxx_xxxx_x___x_____ (__x__xxxxxxx__x_xxx_____ target, bool useContextItem) {
+			Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x item = target._xx__xxx_x_x_x_xx_x__._xx_xxx_x__xx_x__x_x___x._x_xx_x_xxxx__xxx_x___x_;
+			if (useContextItem && ____xx_xx_x_x___xxxx__xx != null) {
+				item = ____xx_xx_x_x___xxxx__xx._x__x__x__xxx___x_x_xxx_;
+			}
+			target._xx__xxx_x_x_x_xx_x__.___xxxxxx_xxxxxxx__x__x_(item, Ixlerio._x_xx___x_xxxxx__x_x_x_.left);
+		}
+	}
+}

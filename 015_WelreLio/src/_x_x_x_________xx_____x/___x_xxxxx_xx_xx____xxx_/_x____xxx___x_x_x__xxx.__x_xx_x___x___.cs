@@ -1,0 +1,13 @@
+using static WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x;
+using WelreLio._xx__xx__x_x_x___x__xxx_;
+
+namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
+{
+    [__xx__x_xx__xx_xxxx_xxx_("Application.Quit")]
+    public class QuitCommand : __xxxx___x__x_____x____x
+    {
+        public override bool ___x__xx_xxxx_x________x => __x_xxxxxxxxx_x___xx_xxx;
+
+        public override bool __x__xxx_xx__xxx_x__x_x => __x_xxxxxxxxx_x___xx_xxx;
+    }
+}

@@ -1,0 +1,28 @@
+using Xwt;
+
+namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
+{
+    public class AppLabel : Label
+    {
+        #region Constructors
+        public AppLabel()
+        {
+            Initialize();
+        }
+
+        public AppLabel(string label)
+        {
+            Text = label;
+
+            Initialize();
+        }
+        #endregion
+
+        #region Methods
+        private void Initialize()
+        {
+            TextColor = _xxxxx_x_x_xx___xxxx._____x_xx_xx__xxx__x___;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,1 @@
+namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._x_xx_x__xx_xxx_x___x__xx;

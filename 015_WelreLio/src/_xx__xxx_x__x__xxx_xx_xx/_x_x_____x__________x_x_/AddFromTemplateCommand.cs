@@ -1,0 +1,24 @@
+namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
+{
+    [_xx_xxxx_x__x_x______xx_("Attachment.AddFromTemplate")]
+    public class AddFromTemplateCommand : ________x__x_x_x_xx__x_
+    {
+        /// <inheritdoc />
+        public override bool ______xxxxxx_xx__x_xx__(___xxxxx____x_____xxx__x parameter)
+        {
+            return ________x__x_x_x_xx__x_.___x___x_xx_x__x_xx_x_ && __x____x__x_xx_xxxx_xxx._x__x_x__xxx_x_xx______;
+        }
+
+        protected override void _x______x_x________xx_(___xxxxx____x_____xxx__x parameter)
+        {
+            _xxx__x___xxx__x__x_x___ dialog =
+                new _xxx__x___xxx__x__x_x___(________x__x_x_x_xx__x_._x__x__x_xx__x_x__x____,
+                                             ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_, ________x__x_x_x_xx__x_._x_x_xx_xxxxx____, false);
+            Xwt.Point mouseLocation = Xwt.Desktop.MouseLocation;
+            dialog.X = mouseLocation.X - dialog.Width / 2d;
+            dialog.Y = mouseLocation.Y - dialog.Height / 2d;
+            dialog._x__xx_xx_xx__xxxxx_x_xx(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_.Screen);
+            dialog.Show();
+        }
+    }
+}

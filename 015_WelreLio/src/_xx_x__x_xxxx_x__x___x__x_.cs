@@ -1,0 +1,13 @@
+using WelreLio;
+using WelreLio._x_x___xxx_xx___xxx__x_;
+using WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_;
+using WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.___xxx_x_____xxxxx_xxx_;
+using WelreLio.___x_xx_x___xx__x__x;
+using WelreLio.___x_xx_x___xx__x__x.__xx_xxxxxxx__x__xx__;
+using WelreLio.___x_xx_x___xx__x__x.___x_x_xx_x_xxxx_;
+using WelreLio.___x_xx_x___xx__x__x._xx_xxx_;
+using WelreLio.___x_xx_x___xx__x__x._xx_xxxx__x__x___xx_xx_;
+using WelreLio.___x_xx_x___xx__x__x._xx_x_xxxx__x_______x;
+using WelreLio.___x_xx_x___xx__x__x._xxxx_xxxxxxxx___x;
+using Xwt;
+using Xwt.Motion;

@@ -1,0 +1,649 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+
+namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
+{
+    public static class DistribHelpers
+    {
+        #region Fields
+
+        private static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger _logger = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x("");
+        private static HashSet<string> _resourceNames;
+        private static Xwt.Drawing.Image _brainIcon;
+
+        private static Dictionary<string, Xwt.Drawing.Image> _imageCache = new Dictionary<string, Xwt.Drawing.Image>();
+        private static bool _isShowingDialog = false;
+        private static List<IDisposable> _finishedTimers = new List<IDisposable>();
+        private static IDisposable _cleanupTimer = null;
+
+        #endregion
+
+        public static bool HasManifestResource(string resourceName)
+        {
+            if (_resourceNames is null)
+            {
+                string[] names = Assembly.GetExecutingAssembly().GetManifestResourceNames();
+                _resourceNames = new HashSet<string>();
+
+                foreach (string name in names)
+                {
+                    _resourceNames.Add(name);
+                }
+            }
+
+            return _resourceNames.Contains(resourceName);
+        }
+
+        public static Xwt.Drawing.Image GetImage(string imageName, bool adaptToTheme = true)
+        {
+            if (_imageCache.ContainsKey(imageName))
+            {
+                return _imageCache[imageName];
+            }
+
+            Xwt.Drawing.Image image = _x__x_x_xx____x____xx_xx._xx______x_xx__xx_xxxx_._xx_xxxxx__xxxx_x___x_(imageName);
+
+            if (adaptToTheme)
+            {
+                if (_x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x._xxx__xxxx_x____xxx_x__x() || _x__x_x_xx____x____xx_xx._____xxxx_xx_xxxx_xx_xx_)
+                {
+                    Xwt.Drawing.Image adapted = _x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x.______x_xxxxxx_x_xxxxxx(image);
+                    image.Dispose();
+                    image = adapted;
+                }
+            }
+
+            _imageCache.Add(imageName, image);
+            return image;
+        }
+
+        public static Xwt.Drawing.Color NegativeColor(Xwt.Drawing.Color backgroundColor)
+        {
+            backgroundColor.Red = 1 - backgroundColor.Red;
+            backgroundColor.Green = 1 - backgroundColor.Green;
+            backgroundColor.Blue = 1 - backgroundColor.Blue;
+            return backgroundColor;
+        }
+
+        public static Xwt.Drawing.Color GetContrastingColor(Xwt.Drawing.Color backgroundColor)
+        {
+            if (backgroundColor.Brightness > 0.5)
+            {
+                return Xwt.Drawing.Colors.Black;
+            }
+
+            return Xwt.Drawing.Colors.White;
+        }
+
+        public static Xwt.Drawing.Color EnsureVisibleColor(Xwt.Drawing.Color color)
+        {
+            if (_x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x._xxx__xxxx_x____xxx_x__x() || _x__x_x_xx____x____xx_xx._____xxxx_xx_xxxx_xx_xx_)
+            {
+                if (color.Brightness <= 0.17647058823529416)
+                {
+                    return _x_xx__xxxx_x_xxxxxxx__._x_xx_x___x_x_x_x____x_;
+                }
+            }
+            else if (color.Brightness >= 0.8235294117647058)
+            {
+                return _x_xx__xxxx_x_xxxxxxx__._x_xx_x___x_x_x_x____x_;
+            }
+
+            return color;
+        }
+
+        /// <summary>
+        /// Returns the physical addresses of the machine's network interfaces.
+        /// </summary>
+        /// <returns>The device MAC addresses.</returns>
+        public static string[] GetMacAddresses()
+        {
+            System.Net.NetworkInformation.NetworkInterface[] interfaces = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces();
+            List<string> addresses = new List<string>();
+
+            foreach (System.Net.NetworkInformation.NetworkInterface networkInterface in interfaces)
+            {
+                string address = networkInterface.GetPhysicalAddress().ToString();
+                if (address.Length > 0)
+                {
+                    addresses.Add(address);
+                }
+            }
+
+            if (addresses.Count == 0)
+            {
+                throw new Exception(DecodeString("ø¤¥¿¿\u0085È\u009B\u0099Ýbig:lil\u0016\\ / <\u0013\u0014@", "93ùX'Ýüæ\u008Eúø"));
+            }
+
+            return addresses.ToArray();
+        }
+
+        public static void LaunchUrl(string url, bool openAsFile = true)
+        {
+            if (url.StartsWith(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx.___xxx____x_x_xx___x_x_x))
+            {
+                ______xxxxx__x____xxxxxx._x__xx______xx__xx_x__x_(url);
+            }
+            else if (url.StartsWith(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx))
+            {
+                ______xxxxx__x____xxxxxx.__xxxxx__xxx_xx_xx___xx_(new string[]
+                {
+                    url.Substring(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx.Length)
+                });
+            }
+            else if (url.StartsWith(WelreLio.___xx_x_x_x_x__xx____x__._xxx__xxx_xxxx_xx_x__xx_._____x_x__xxx_xx____x__))
+            {
+                ______xxxxx__x____xxxxxx._xx_x_xxxx_x_x_x__xxx_x_(url);
+            }
+            else if (openAsFile)
+            {
+                PerformOperation(_x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x.__x___________x_x_xxx_xx(url));
+            }
+        }
+
+        public static void OpenFile(string path)
+        {
+            ____x__xx_x_xx_x_x_x_x__ operation;
+
+            if (path.EndsWith(WelreLio.___xx_x_x_x_x__xx____x__.__x__xx__x_x_x__x_x_xxxx.___xxx_x_xxxxx_xxx__x_x_, StringComparison.OrdinalIgnoreCase))
+            {
+                operation = ____x__xx_x_xx_x_x_x_x__._x__x_x_x_x_x__xxxxx___;
+            }
+            else
+            {
+                operation = _x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x.__xx__xx_xxx_x_xx___xx(path);
+            }
+
+            PerformOperation(operation);
+        }
+
+        private static void PerformOperation(____x__xx_x_xx_x_x_x_x__ operation)
+        {
+            if (operation == ____x__xx_x_xx_x_x_x_x__.___xxx___xx_x_xxx_)
+            {
+                _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 0, false), WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 1, false));
+
+                return;
+            }
+            else if (operation == ____x__xx_x_xx_x_x_x_x__._x_x_x__xx_xx_xxxx_x)
+            {
+                _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("XyPYP_Zh\u000C /\u0003\n\u0018\u001A\u001Bëø½ÔÎéßÆÑ\u00AD¨³\u00AD\u0089\u0088\u0080´\u008FwdqpASKQ", "\u009CÞKNZSÈXdMV"), 0, false), WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 1, false));
+
+                return;
+            }
+            else if (operation == ____x__xx_x_xx_x_x_x_x__.__xxx____x_xx__x_xx_x_x)
+            {
+                _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 0, false), WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 1, false));
+
+                return;
+            }
+            else if (operation == ____x__xx_x_xx_x_x_x_x__._x__x_x_x_x_x__xxxxx___)
+            {
+                _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("åÊÅÎ¥¬·÷¡\u0093\u009A\u0094\u009FlfwwT\tk[_13!,:\u0002+\u001D\u0017ç", "®\u000Eß\u000Cà¹H\u00A0\u00863\u008B©u"), 0, false), WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 1, false));
+            }
+        }
+
+        public static string UserIdentifier { get; set; }
+
+        private static Tuple<bool, string, bool> ShowActivationDialog(Tuple<bool, Guid> activationInfo)
+        {
+            TaskCompletionSource<Tuple<bool, string, bool>> tcs = new TaskCompletionSource<Tuple<bool, string, bool>>();
+
+            if (_isShowingDialog)
+            {
+                _logger._x___x_x_xxx_xxx_xxx_x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_("", Array.Empty<object>()), 139);
+
+                return new Tuple<bool, string, bool>(false, "", false);
+            }
+            else
+            {
+                _isShowingDialog = true;
+
+                Xwt.Application.ExecuteOnApplicationThread(() =>
+                {
+                    _x_xxx_xx_____x__xxxx__x dialog = new _x_xxx_xx_____x__xxxx__x(activationInfo.Item1, activationInfo.Item2);
+                    string dialogResult = dialog._x_xxxxxx_xxxx_x_x_x_x(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______);
+
+                    tcs.SetResult(new Tuple<bool, string, bool>(dialog._____x______xx______xxx_, dialog.___x____x_x_x____x__x_xx, dialogResult == WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 0, false)));
+                }, true);
+
+                Tuple<bool, string, bool> result = tcs.Task.Result;
+
+                _isShowingDialog = false;
+
+                return result;
+            }
+        }
+
+        private static void HandleRestart()
+        {
+            if (!_x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x._x_xxxxxx____x__xx__x_x(false))
+            {
+                _x__x_x_xx____x____xx_xx._xxx__x_x_x_xx_xxxx_xx_x(true, false, true, true, false);
+            }
+        }
+
+        public static void ReportException(string context, Exception exception, bool isFatal)
+        {
+            try
+            {
+                ReportExceptionCore(context, exception, isFatal);
+            }
+            catch (Exception reportException)
+            {
+                string message = reportException.GetType().FullName + DecodeString("Ð\u0083\u0096tbcu\u0002^X^R l;;\u000F\u000C\u0003\u001F\u0013ã«ç÷ÈÆÀÑÐ¦®ñ½§\u0085\u0088\u0084\u008Fje\u007F6?i_]\\+'jw", "°T9²õ\u0099") + context + "" + string.Format("{0}", isFatal) + DecodeString("CV2öâõðÎÆÂ\u0095ù»©´¨«\u008F\u0082\u009AÁ#", "çL\u0089±jo\u0085,\u0081ZgZ\r") + string.Format("{0}", exception);
+                Console.WriteLine(message);
+                _logger._xxxxxx_xxx____________x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(message, Array.Empty<object>()), 180);
+                throw;
+            }
+        }
+
+        private static void ReportExceptionCore(string context, Exception exception, bool isFatal)
+        {
+            if (_x__x_x_xx____x____xx_xx.__xx__x_x_x_xx_x_x_x__x_ is null)
+            {
+                throw exception;
+            }
+
+            try
+            {
+                ______xxxxx__x____xxxxxx._xxx_x__x_______x__x___x(false);
+            }
+            catch (Exception)
+            {
+                _logger._xxxxxx_xxx____________x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(DecodeString("\u000E*:\u0005\u0017\u001A\u001C\u0013íªæðöÊÈ\u0094È£¿¹¹¹Å\u0082\u009C\u008Egz0skWE]]a,:$4\n\u000CR\u001CøäëåèÊÅß\u0098×§£°·\u008B\u0087\u0097ÍÞ}hi", "Â\u007F\u001Aî]Sr"), Array.Empty<object>()), 196);
+            }
+
+            string platformName = WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.___x__xx____xxxx_____x_x ? "" : DecodeString("¸½\u0080¥¢", "UtJÁ\u000BM¥ë");
+            System.Text.StringBuilder report = new System.Text.StringBuilder();
+            report.Append(DecodeString("ªnhViC@^\u0017", "\rÐÛE×W") + Assembly.GetEntryAssembly().GetName().Version?.ToString() + DecodeString("\u001F", "ÞàÃ»¤i9") + platformName + DecodeString("¹\u008D\u0087", "@Ó\u000Fv:\u000BÔ\u0019æ") + UserIdentifier + Environment.NewLine);
+            report.Append(DateTime.UtcNow.ToString("") + Environment.NewLine);
+            report.Append("" + context + "" + isFatal.ToString() + Environment.NewLine);
+            report.Append((exception == null ? null : exception.ToString()) + Environment.NewLine);
+
+            string logDirectory = _x__x_x_xx____x____xx_xx.__xx__x_x_x_xx_x_x_x__x_._xx_xxx_x__x_x__x_xx__xx();
+            Directory.CreateDirectory(logDirectory);
+
+            string logFilePath = Path.Combine(logDirectory, string.Format("", DateTime.UtcNow));
+
+            if (exception is ReflectionTypeLoadException)
+            {
+                Exception[] loaderExceptions = (exception as ReflectionTypeLoadException).LoaderExceptions;
+
+                report.Append(Environment.NewLine + "" + Environment.NewLine);
+
+                foreach (Exception loaderException in loaderExceptions)
+                {
+                    report.Append(loaderException.Message + Environment.NewLine);
+                }
+            }
+
+            File.WriteAllText(logFilePath, report.ToString());
+            _logger._xxxxxx_xxx____________x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(DecodeString("ÀûòÕÌÇþÑ) ;25\u0006xZS#'4;;\u0001L\u0016\u0002âíÿâôËÅ\u0092\u0093êíäÿöé", "Owñ\u0012Or") + report.ToString() + DecodeString("üõòëàÙÖÏÄ<52+ \u0019\u0016\u000F\u0004}zsha^WLEB»°©¦¨£", "h¼\u008D\u000FÇWÁ\"Ä"), Array.Empty<object>()), 221);
+
+            try
+            {
+                _x__x_x_xx____x____xx_xx._x_x_xx____x_xxx__xx__x_._xx_xx__x___xx__xxx_____(exception, WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.___x__xx____xxxx_____x_x ? WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.___x_x_xxx____xxx__x_xx.Windows : WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.___x_x_xxx____xxx__x_xx.Mac, UserIdentifier.Trim(), _x__x_x_xx____x____xx_xx.__xxxx____x_xxxx_xx__x__, context, isFatal, ShowActivationDialog, HandleRestart);
+                return;
+            }
+            catch (Exception ex)
+            {
+                _logger._xxxxxx_xxx____________x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_("" + string.Format("{0}", ex), Array.Empty<object>()), 230);
+            }
+
+            if (_isShowingDialog)
+            {
+                _logger._x___x_x_xxx_xxx_xxx_x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_("", Array.Empty<object>()), 234);
+                return;
+            }
+
+            _isShowingDialog = true;
+
+            Xwt.Application.ExecuteOnApplicationThread(() =>
+            {
+                string dialogResult = new __x__xxxxxx_xx_x____xx(isFatal, logFilePath)._x_xxxxxx_xxxx_x_x_x_x(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______);
+
+                if (isFatal || dialogResult == WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("\u00A0\u009E\u0081\u0095p'BrmQMAN", "ÇG4¢Åº·ùÃ\u0017"), 0, false))
+                {
+                    if (!_x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x._x_xxxxxx____x__xx__x_x(false))
+                    {
+                        _x__x_x_xx____x____xx_xx._xxx__x_x_x_xx_xxxx_xx_x(true, false, true, true, false);
+                    }
+                }
+            }, true);
+
+            _isShowingDialog = false;
+        }
+
+        public static Xwt.Drawing.Color AsColor(this WelreLio._xx___________xx_xx.__xxxx_xxxxx_x____ color)
+        {
+            return Xwt.Drawing.Color.FromInt(color._x_____x___x__xxx__xx_x_());
+        }
+
+        public static SkiaSharp.SKColor AsBgraColor(this WelreLio._xx___________xx_xx.__xxxx_xxxxx_x____ color) =>
+            new SkiaSharp.SKColor((uint)color._x_____x___x__xxx__xx_x_());
+
+        public static WelreLio._xx___________xx_xx.__xxxx_xxxxx_x____ AsWelreLioColor(this Xwt.Drawing.Color color) =>
+            WelreLio._xx___________xx_xx.__xxxx_xxxxx_x____._____x__xx__xx___x_x___((int)(color.Alpha * 255), (int)(color.Red * 255), (int)(color.Green * 255), (int)(color.Blue * 255));
+
+        public static CoreFx.System.Drawing.___x__x__xx__xxx_x_____x DotNetRectangle(this Xwt.Rectangle rectangle)
+        {
+            return new CoreFx.System.Drawing.___x__x__xx__xxx_x_____x((float)rectangle.X, (float)rectangle.Y, (float)rectangle.Width, (float)rectangle.Height);
+        }
+
+        public static Xwt.Rectangle XwtRectangleF(this CoreFx.System.Drawing.___x__x__xx__xxx_x_____x rectangleF)
+        {
+            return new Xwt.Rectangle(rectangleF.__x__xx__xxxx_xxxx__x, rectangleF._xxxxxx_x_x_xxx__xxx__x, rectangleF._xx__x_xx___xxx_xx_xxxxx, rectangleF._xx___x__x__x____xx___x);
+        }
+
+        #region Timers
+
+        public static void StartTimer(int intervalMilliseconds, Func<bool> callback)
+        {
+            StartTimer(TimeSpan.FromMilliseconds(intervalMilliseconds), callback);
+        }
+
+        public static void StartTimer(TimeSpan interval, Func<bool> callback)
+        {
+            IDisposable timer = null;
+            timer = Xwt.Application.TimeoutInvoke(interval, () =>
+            {
+                bool keepRunning = callback();
+                if (!keepRunning)
+                {
+                    _finishedTimers.Add(timer);
+                }
+
+                return keepRunning;
+            });
+
+            // Periodically disposes the timers that have stopped.
+            if (_cleanupTimer is null)
+            {
+                _cleanupTimer = Xwt.Application.TimeoutInvoke(TimeSpan.FromMilliseconds(5000), () =>
+                {
+                    if (_finishedTimers.Count > 0)
+                    {
+                        foreach (IDisposable finishedTimer in _finishedTimers)
+                        {
+                            finishedTimer.Dispose();
+                        }
+                        _finishedTimers.Clear();
+                    }
+
+                    return true;
+                });
+            }
+        }
+        #endregion
+
+        public static void LimitLength(this Xwt.TextEntry textEntry, int maxLength)
+        {
+            textEntry.Changed += (sender, e) =>
+            {
+                if (textEntry.Text.Length > maxLength)
+                {
+                    textEntry.Text = textEntry.Text.Substring(0, maxLength);
+                    textEntry.CursorPosition = maxLength;
+                }
+            };
+        }
+
+        private static string DecodeString(string text, string key)
+        {
+            char seed = (char)(key[0] + key[1] + key[2] + key[3]);
+            char[] chars = text.ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
+            {
+                chars[i] = (char)(chars[i] ^ ((seed + (i * 7)) % 255));
+            }
+
+            return new string(chars);
+        }
+
+        public static string JoinTrimmedLines(string text)
+        {
+            string[] lines = text.Split('\n');
+            System.Text.StringBuilder builder = new System.Text.StringBuilder();
+
+            int lineCount = 0;
+            foreach (string line in lines)
+            {
+                if (lineCount > 0)
+                {
+                    builder.Append(DecodeString("j", "¾\u0017\u00ADÆTð"));
+                }
+                builder.Append(line.Trim());
+                lineCount++;
+            }
+
+            return builder.ToString();
+        }
+
+        public static string ToSafeFileName(string name, string defaultName)
+        {
+            if (string.IsNullOrWhiteSpace(name))
+            {
+                return defaultName;
+            }
+
+            if (name.Length > 150)
+            {
+                name = name.Substring(0, 150);
+            }
+
+            System.Text.StringBuilder builder = new System.Text.StringBuilder(name);
+
+            foreach (char c in Path.GetInvalidFileNameChars())
+            {
+                builder.Replace(c, '_');
+            }
+
+            return builder.ToString();
+        }
+
+        private static readonly string[] _knownExtensions = new string[]
+        {
+            "",
+            DecodeString("~07\u0003", "Þk7Î\u0095\u0097à"),
+            DecodeString("%xiG", "\u009D$4\u0015iu"),
+            "",
+            ""
+        };
+
+        public static bool HasKnownExtension(string path)
+        {
+            return !string.IsNullOrEmpty(path) && _knownExtensions.Contains(Path.GetExtension(path).ToLower());
+        }
+
+        public static bool IsKnownExtension(string extension)
+        {
+            return _knownExtensions.Contains(DecodeString("ò", "fÚ\u0083\u0018=V") + extension);
+        }
+
+        private static readonly string[] _knownEntryNames = new string[]
+        {
+            "",
+            DecodeString("íÈÒÃ×Ïí®³", "×ôßìG"),
+            DecodeString("ÄÂÝÞÈ¬ºÿ±±\u008F", "\u000B\u0092\u0015íì(ÊÙ")
+        };
+
+        internal static Xwt.Drawing.Image GetGlyphImage(string glyph, int size)
+        {
+            Xwt.Drawing.Image image = null;
+
+            if (glyph.StartsWith(DecodeString("\u00AD¦§¹¨\u008CÐ", "ë\u0091å]`ìòØ")))
+            {
+                image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.__xx_x_xxxxxxx__x_x____x.____xxx_x___xx__x_xx__, size);
+            }
+            else
+            {
+                string imagePath = _x__x_x_xx____x____xx_xx.__xxxxxx_xxxxxxxxxxx_x__.____x_xxxx_xxx_xx_x_x_xx(WelreLio._xxxxxx__xx__xx_xxxxxx.__x__xxx_xxxxxx_x__xx__x.__x____xx_xxxx___xxx_x(glyph));
+                if (File.Exists(imagePath))
+                {
+                    image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.__xx_x_xxxxxxx__x_x____x.___xxx___x__xx_xx__x_xxx(new string[] { imagePath }), size);
+                    if (image is null)
+                    {
+                        File.Delete(imagePath);
+                    }
+                }
+
+                if (image is null)
+                {
+                    image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.__xx_x_xxxxxxx__x_x____x.___xxx_x____xxxxxx__, size);
+                }
+            }
+
+            return image;
+        }
+
+        internal static Xwt.Drawing.Image GetButtonImage(WelreLio.___xx_x_x_x_x__xx____x__.___xxxxxxxxxxx_xxxxx button, int size)
+        {
+            if (button is null)
+            {
+                return null;
+            }
+
+            Xwt.Drawing.Image image = null;
+
+            if (button._x_xxx___xxxxx_____xx__ == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.Glyph)
+            {
+                image = GetGlyphImage(button.__xxx_x____xxxxxxx_x_xx_, size);
+            }
+            else
+            {
+                if (WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.___x__xx____xxxx_____x_x && (button._x_xxx___xxxxx_____xx__ == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.Maximize || button._x_xxx___xxxxx_____xx__ == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.Minimize))
+                {
+                    image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.__xx_x_xxxxxxx__x_x____x._x__xx____x__x_x__x, size);
+                }
+                else
+                {
+                    if (button._x_xxx___xxxxx_____xx__ == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.Brain)
+                    {
+                        if (_brainIcon is null)
+                        {
+                            _brainIcon = _x__x_x_xx____x____xx_xx._xx______x_xx__xx_xxxx_._xx_xxxxx__xxxx_x___x_(DecodeString("³\u0086\u0090¾vj{w\u000EcKFW7%!v\u0016\u000B\u000C\u0013\u001Eñ§ÔòøÄÙßÎ\u0088«\u00A0¸®Ê®\u0084\u009Co|!fsC", "#¼Þ)q")).WithSize(size);
+                        }
+                        image = _brainIcon;
+                    }
+                    else if (!string.IsNullOrEmpty(button.________x________xxx_xx))
+                    {
+                        image = _x__x_x_xx____x____xx_xx._xx______x_xx__xx_xxxx_._x__xx_xxxx_x_x_xx__xx(button.________x________xxx_xx, size);
+                    }
+                }
+            }
+
+            if (image is null)
+            {
+                _logger._x___x_x_xxx_xxx_xxx_x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(DecodeString("\u008B\u0096\u0085\u009D\u009D\"}xr>CM_V#),=}\r\u0008\u001D\u0017\u00A0ááç¼ÂÞÅÙÜ®\u00A0±µ\u0096É", "\u001Cãdz²") + string.Format("{0}", button), Array.Empty<object>()), 413);
+
+                image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.__xx_x_xxxxxxx__x_x____x._xxxx_x__x__x_____xx_x_x, size);
+            }
+
+            return image;
+        }
+
+        private static Xwt.Drawing.Image LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.__xx_x_xxxxxxx__x_x____x icon, int size)
+        {
+            try
+            {
+                Xwt.Drawing.Image image = null;
+
+                if (icon._x_x___xx__xx_x_x__xx_xx == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x_x__xx____xx_xxxx__xx_.Embedded)
+                {
+                    image = _x__x_x_xx____x____xx_xx._xx______x_xx__xx_xxxx_._xx_xxxxx__xxxx_x___x_(typeof(WelreLio.___xx_x_x_x_x__xx____x__.___x_xx_xxx_x_x_xx_x_).Assembly, icon.__x_xxxx_xx_xxx____x_x_x);
+                }
+                else if (icon._x_x___xx__xx_x_x__xx_xx == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x_x__xx____xx_xxxx__xx_.File)
+                {
+                    image = _x__x_x_xx____x____xx_xx._xx______x_xx__xx_xxxx_.__xxxxx__x__xxx__x_xx__(icon.__x_xxxx_xx_xxx____x_x_x, -1, -1);
+                }
+                else
+                {
+                    throw new Exception(DecodeString("*èåõõÆÅÕÓ\u009E", "\u0018=tµ") + nameof(icon._x_x___xx__xx_x_x__xx_xx) + DecodeString("C\u0005\u001FX", "\u0098ìÃ\u001A\u00A0t`5\u00A0ï") + nameof(icon));
+                }
+
+                if (image != null)
+                {
+                    return image.WithSize(new Xwt.Size(size, size));
+                }
+            }
+            catch (Exception ex)
+            {
+                _logger._xxxxxx_xxx____________x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_("" + icon.__x_xxxx_xx_xxx____x_x_x + "" + ex.Message, Array.Empty<object>()), 436);
+            }
+
+            return null;
+        }
+
+        public static object GetClipboardData(Xwt.TransferDataType dataType)
+        {
+            object data = null;
+            try
+            {
+                data = Xwt.Clipboard.GetData(dataType);
+            }
+            catch (Exception ex)
+            {
+                _logger._xxxxxx_xxx____________x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(DecodeString("X\\HWI4.!;|\0\u000B\u0004\u001F\u0017ò\u00ADãóËÅÕ\u0097ß±¸¶·\u0091\u009C\u0086\u0098\u009A%x|:SM[DT!=7y\u0003\u000B\u0007\u0005\u001Eìëãü¿ÂÌÀÚâ¦¶÷ª\u009C\u009C\u0096Ú", "«zÍ)QkB.@") + string.Format("{0}", dataType) + DecodeString("¢¿", "eï\u0015.\r") + string.Format("{0}", ex), Array.Empty<object>()), 446);
+            }
+
+            return data;
+        }
+
+        public static int GetStableHashCode(this string text)
+        {
+            int hash1 = 5381;
+            int hash2 = hash1;
+
+            for (int i = 0; i < text.Length && text[i] != '\0'; i += 2)
+            {
+                hash1 = ((hash1 << 5) + hash1) ^ text[i];
+
+                if (i == text.Length - 1 || text[i + 1] == '\0')
+                {
+                    break;
+                }
+
+                hash2 = ((hash2 << 5) + hash2) ^ text[i + 1];
+            }
+
+            return hash1 + (hash2 * 1566083941);
+        }
+
+        public static bool ContainsOnlyKnownEntries(string directory)
+        {
+            foreach (string entry in Directory.EnumerateFileSystemEntries(directory))
+            {
+                string entryName = Path.GetFileName(entry).ToLower();
+                if (!_knownEntryNames.Contains(entryName))
+                {
+                    return false;
+                }
+            }
+
+            return true;
+        }
+
+        public static string GetHostName(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx context)
+        {
+            string hostName = "";
+            Guid brainId = context._xxxxx__x__x_x___xxx_x._x_x____x__x__xx_x__xxx_.__xxxx___xx_x_xx__x_x__x;
+
+            if (brainId != WelreLio._x______xxxx_x_x__x_xx_.__xxxxx___xx___xx_xxx___._xxxx_xx_x_xx_x__xxx_xxx._x_x_x____xx_xxx__xx_xx_)
+            {
+                WelreLio._x______xxxx_x_x__x_xx_.__xxxxx___xx___xx_xxx___.___xx__xxx____xxx__xx__ brain = _x__x_x_xx____x____xx_xx.__x__x_xxxxx_x__xxxxxx._x__x___x___x___x_xxx__(brainId);
+
+                if (brain != null)
+                {
+                    hostName = new Uri(brain._xxxx_xx__xxx_x_____x_xx).Host;
+                }
+            }
+
+            return hostName;
+        }
+    }
+}

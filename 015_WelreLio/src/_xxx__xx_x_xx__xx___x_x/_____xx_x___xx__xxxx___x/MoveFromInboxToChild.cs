@@ -1,0 +1,48 @@
+using System;
+using WelreLio._xxx_x__xx_x_x_xx_xxxxx_;
+using WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx;
+using WelreLio._x_____x_xxxxxx__xx___x;
+
+namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
+{
+
+	[_x_xx_xxx____x__xxxx_xxx("Attachment.MoveFromInboxToChild")]
+	public class MoveFromInboxToChild : _____x_xx______xx_xx_x__
+	{
+		public override string __xxxxxx_xx____xx__xxx_(____x____xx____x_x_xxx_x context)
+		{
+			return _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x___xx_x_x____xxx_x(__xxx_x_x__x__x__x____xx.Count), 0, false);
+		}
+
+		public override string _x_x_xx_x_xx_xxx_x_xx_x(____x____xx____x_x_xxx_x context)
+		{
+			return _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x___xx_x_x____xxx_x(__xxx_x_x__x__x__x____xx.Count), 1, false);
+		}
+
+		public override bool ___x_x_x_xxx_xx_x_x__xx_(____x____xx____x_x_xxx_x context)
+		{
+			return _____x_xx______xx_xx_x__.____x_xx__xx_x__xx_x_xx;
+		}
+
+		public override bool _xx_x_xxxx__x__x___x_xxx(____x____xx____x_x_xxx_x context)
+		{
+			return _____x_xx______xx_xx_x__.___x_xxx_xxxx__xx__x_x;
+		}
+
+		protected override void __x_______x_x_xx_xxxx_(____x____xx____x_x_xxx_x context)
+		{
+			WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_________xxx___xx_xxx_.__xxx__x_xxxx__x_xxx_xx lastAttachment = null;
+			Guid inboxId = _____x_xx______xx_xx_x__.__xxxx_x_xxx__x____xxxx_.Id;
+			foreach (_x_xx_x___x__x___xxxxx thought in __xxx_x_x__x__x__x____xx)
+			{
+				string linkName;
+				_xxx__x_xxxx_x___xxxx_x_ relation;
+				_x_xxx_xx____x_xxx_x____(thought, true, out linkName, out relation);
+				lastAttachment = _______xxxx____x_xxx____._xx__x___xxxx_xx___x.__xx___xx_xxxx_x_xxx_xxx(relation, ___xx__xx_x_xx___x_xxx_.Link, thought._xxxx_x__x_xxx_x_xx_xxx_, linkName, false, inboxId);
+			}
+
+			if (lastAttachment != null && ___xx__xx__xx___xxx_x_x._x_x_xx_x_x_xx_xx_xx_x_._______xx__xxx_xx__xxx__)
+				_______xxxx____x_xxx____._x_x__x_xxx___x____x__x_._x_x_xxxx_x__xx_x____x__(lastAttachment);
+		}
+	}
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Linq;
+
+using Xwt;
+using Xwt.Drawing;
+
+namespace WelreLio._xxx__xxxxxx___xx____xx {
+	public class ContentCanvas: Canvas {
+
+		Widget content;
+		public Widget Content {
+			get { return content; }
+			set {
+				if (content != null)
+					RemoveChild (content);
+				content = value;
+				if (content != null)
+					AddChild (content);
+				LayoutContent ();
+			}
+		}
+
+		public delegate void DrawRoutine (Context ctx, Rectangle dirtyRect, Rectangle bounds);
+		DrawRoutine drawRoutine;
+		protected override void OnDraw (Context ctx, Rectangle dirtyRect) {
+			if (drawRoutine == null)
+				return;
+			drawRoutine (ctx, dirtyRect, Bounds);
+		}
+
+		void LayoutContent () {
+			if (content != null && Children.Contains (content))
+				__x__x___x_xx_x__xxx__x_.__xx__x_x_xxx_xxxx_x (this, content, Bounds);
+		}
+
+		public ContentCanvas(DrawRoutine routine) {
+			drawRoutine = routine;
+
+			this.BoundsChanged += (sender, e) => { LayoutContent (); };
+		}
+	}
+}

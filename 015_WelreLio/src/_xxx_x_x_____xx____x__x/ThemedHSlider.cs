@@ -1,0 +1,31 @@
+using System;
+using Xwt;
+using Xwt.Drawing;
+using WelreLio.Data;
+using WelreLio;
+
+namespace WelreLio._xxx_x_x_____xx____x__x
+{
+    public class ThemedHSlider : HSlider
+    {
+        public ThemedHSlider()
+        {
+            ApplyStyle();
+        }
+
+        void ApplyStyle()
+        {
+            if (garvabex._x________xxxx_x_x_x__x._x_xx__xxxxx____x____xxx && __x_x_____xx___x___xx_xx.______x__x____xxxx__xxx_)
+                __x_x_____xx___x___xx_xx.__xx__x___x_x_x_xxxx_x_._x_x_xx_xxx_x_xx_xx_x_x(this, null, Decode("", "M²~âk!3Ù\u008A\u0081"));
+        }
+
+        static String Decode(String encoded, String key)
+        {
+            char seed = (char)(key[0] + key[1] + key[2] + key[3]);
+            char[] chars = encoded.ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
+                chars[i] = (char)(chars[i] ^ (seed + i * 7) % 255);
+            return new string(chars);
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using Xwt;
+using Xwt.Drawing;
+using WelreLio.Data;
+
+namespace WelreLio._xxx_x_x_____xx____x__x
+{
+    public class ThemedScrollView : ScrollView
+    {
+        public ThemedScrollView()
+        {
+            ApplyStyle();
+        }
+        
+        void ApplyStyle()
+        {
+            if (garvabex._x________xxxx_x_x_x__x._x_xx__xxxxx____x____xxx && __x_x_____xx___x___xx_xx.______x__x____xxxx__xxx_)
+                __x_x_____xx___x___xx_xx.__xx__x___x_x_x_xxxx_x_._x_x_xx_xxx_x_xx_xx_x_x(this, null, Decode("EdW_WTn\u0010';8\u000C\u001D\u0002V<éãàéÍÅÃ\u0099í¦¾¼¶\u008D¾\u0086\u0093\u008A`~", ""));
+        }
+
+        static String Decode(String encoded, String key)
+        {
+            char seed = (char)(key[0] + key[1] + key[2] + key[3]);
+            char[] chars = encoded.ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
+                chars[i] = (char)(chars[i] ^ (seed + i * 7) % 255);
+            return new string(chars);
+        }
+    }
+}

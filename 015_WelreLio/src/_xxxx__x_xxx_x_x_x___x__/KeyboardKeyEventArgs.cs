@@ -1,0 +1,20 @@
+using System;
+using Xwt;
+
+namespace WelreLio._xxxx__x_xxx_x_x_x___x__
+{
+    public class KeyboardKeyEventArgs : EventArgs
+    {
+        public KeyboardKey Key;
+        public KeyboardKeyModifiers Modifiers;
+        public bool IsRepeat;
+        public bool Handled;
+        
+        public KeyboardKeyEventArgs(KeyboardKey key, KeyboardKeyModifiers modifiers, bool isRepeat)
+        {
+            Key = key;
+            Modifiers = modifiers;
+            IsRepeat = isRepeat;
+        }
+    }
+}

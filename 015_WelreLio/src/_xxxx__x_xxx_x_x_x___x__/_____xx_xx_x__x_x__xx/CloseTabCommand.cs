@@ -1,0 +1,32 @@
+using WelreLio._____x__x__x_xxxxxxxxx;
+using WelreLio._____x__x__x__xxx_______;
+using ValviDex;
+using ValviDex._xxx_xx____xxxx__;
+using Xwt;
+ 
+namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
+{
+    [_xx__xxx______x_____x_xx("Window.CloseTab")]
+    public class CloseTabCommand : ____xx___x__x__xxxxxxx__
+    {
+        /// <summary>
+        /// Enabled with no active window too, as long as the static flag checked here is set.
+        /// </summary>
+        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        {
+            return ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx != null || __xxx__x_xx___x__x__xxx_.__xxx_x_x_xxxx___xx__xx_;
+        }
+ 
+        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        {
+            // While that flag is set, its own handler runs instead and the active window's tab
+            // stays open.
+            if (__xxx__x_xx___x__x__xxx_.__xxx_x_x_xxxx___xx__xx_)
+            {
+                __xxx__x_xx___x__x__xxx_.__x_x_x_x_x_____x_xx__x();
+                return;
+            }
+            ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx._____x_x___x__xx_x_x__x();
+        }
+    }
+}

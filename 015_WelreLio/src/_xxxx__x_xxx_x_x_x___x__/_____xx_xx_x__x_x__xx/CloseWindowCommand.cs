@@ -1,0 +1,30 @@
+using WelreLio._____x__x__x__xxx_______;
+using ValviDex;
+using ValviDex._xxx_xx____xxxx__;
+using Xwt;
+ 
+namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
+{
+    [_xx__xxx______x_____x_xx("Window.CloseWindow")]
+    public class CloseWindowCommand : ____xx___x__x__xxxxxxx__
+    {
+        /// <summary>
+        /// The negation of the same flag that ShowSystemMenuCommand uses as its visibility test.
+        /// </summary>
+        public override bool __x_x_xx______x__xxx_
+        {
+            get { return !____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_; }
+        }
+ 
+        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        {
+            // Only available while an active window exists.
+            return ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx != null;
+        }
+ 
+        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        {
+            ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.Close();
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using WelreLio._____x__x__x__xxx_______;
+using WelreLio.__.xxx__x___xx_x__xxxx;
+using ValviDex;
+using ValviDex._xxx_xx____xxxx__;
+using Xwt;
+ 
+namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
+{
+    [_xx__xxx______x_____x_xx("Window.DuplicateTab")]
+    public class DuplicateTabCommand : ____xx___x__x__xxxxxxx__
+    {
+        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        {
+            // Requires at least one tab to copy from.
+            return ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx != null && ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx > 0;
+        }
+ 
+        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        {
+            _x____x__xxxxxxx_xx__ tab;
+            _x___xxx_xxx_x_xx_x___xx view;
+            // When the main window's flag is set, the tab and view come from the other property.
+            // The view is reached through an "as" cast, so that tab's content must be of the cast
+            // type.
+            if (__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx)
+            {
+                tab = ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_;
+                view = (____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___)._xxx________x__x_xx__x;
+            }
+            else
+            {
+                tab = ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
+                view = ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.___xxxx__xx____x____xxx;
+            }
+            // The new tab is built by a static helper from the chosen tab. View state is carried
+            // over only when a view exists; otherwise it is null.
+            __xx___xx_xxxxx_xx___xx newTab = new __xx___xx_xxxxx_xx___xx(____xxx__x_xx_x__x__x___.___x_xxx_x_xxx_xxx_x_xx(tab));
+            newTab.____x_xx_xxxx__x_x_____x = view == null ? null : view.__xx__xxxx__x_x_x__x__._xx_x_xx___xx____xxxxx;
+            ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.___x__xxx__x__x_x_xx__x_(newTab);
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using WelreLio.__._x_xx___x__xx_xxxxxxx__x;
+using WelreLio._____x__x__x_xxxxxxxxx;
+using ValviDex;
+using ValviDex._xxx_xx____xxxx__;
+
+namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
+{
+    [_xx__xxx______x_____x_xx("Window.HideBrainNameInTab")]
+    public class HideBrainNameInTabCommand : ____xx___x__x__xxxxxxx__
+    {
+        public override bool __x_x_____xxxxxx__xxxx__(___________x_xxxxx_xx_x context)
+        {
+            return _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxxxxx_____xx___xxxx__;
+        }
+
+        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        {
+            // Toggles the setting, then walks every tab of every window so all tab titles update,
+            // not only the active one.
+            _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxxxxx_____xx___xxxx__ = !_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxxxxx_____xx___xxxx__;
+            foreach (__xx_x__xx____x___x_____ current in __xx_x__xx____x___x_____._xx_____x__xxxx__xxxx___)
+            {
+                // Each tab's content is cast with "as", so every tab's content must be of that
+                // type.
+                foreach (_x____x__xxxxxxx_xx__ tab in current.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
+                {
+                    (tab._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___)._xxxxxxxx_xx_xxxxx_xx();
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,1660 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json;
+using WelreLio._________x_xxx_xx___xxx_.___x__xxxxxx_x_xxx_xx__;
+using WelreLio._________x_xxx_xx___xxx_.___x__xxxxxx_x_xxx_xx__.__xx_xxx____xxxxxxxxx;
+using WelreLio._________x_xxx_xx___xxx_.___x__xxxxxx_x_xxx_xx__.__xx_xxx____xxxxxxxxx.__x_______xx_xxx_x_xx_x;
+using WelreLio._________x_xxx_xx___xxx_.___x__xxxxxx_x_xxx_xx__.__xx_xxx____xxxxxxxxx._x____x__x__xxx;
+using WelreLio._________x_xxx_xx___xxx_.__x____x_x_xxxxx__x_x.___x____x_xx____x___x._x______xxxxxxxxx___;
+using WelreLio._________x_xxx_xx___xxx_.__x__x___x___x_x_x_xx_xx.___x____x_xx___x__x;
+using WelreLio._x_x_xx___xxx_xxxxxxx_._x_xxxxx__x_x__x.Api._xxxxxxx__x_xxxxx______x;
+using WelreLio._x_x_xx___xxx_xxxxxxx_._x_xxxxx__x_x__x.Api._xxxxxxx__x_xxxxx______x._xxx_xx__xx_xx___x____;
+using WelreLio._x_x_xx___xxx_xxxxxxx_._x____x__x_x____._xxxxxxx._xx_x_xx___x___x_x_._x___x_x___x__x_____x;
+using WelreLio._x_x_xx___xxx_xxxxxxx_._x____x__x_x____._x____x__xxxxxx_x__x.___xxx_xx_x_x_____x___;
+using WelreLio.Core.Logic.AutomationRules.Actions;
+using WelreLio.Core.Logic.AutomationRules.Extensions;
+using WelreLio.Core.Logic.AutomationRules.Models;
+using WelreLio.Core.Logic.Core;
+using WelreLio.Core.Logic.Platform;
+using WelreLio.Core.Models;
+using WelreLio.Models;
+using WelreLio_MUI_Client_API;
+using WelreLio_MUI_Client_API.Models;
+using WelreLio_MUI_Client_API.ModelsEx;
+using WelreLio_MUI_Common.ApiEvents;
+using WelreLio_MUI_Common_Models_Ex;
+using WelreLio_MUI_Common_Models_UI;
+using WelreLio_MUI_UI_Models;
+using TheBrondouXwtApp.Scripts._________x_xxx_xx___xxx_.___x__xxxxxx_x_xxx_xx__;
+namespace WelreLio._xxxx__x_xxx_x_x_x___x__
+{
+public class __xx_x__xx____x___x_____ : Xwt.Window
+{
+private bool isFullScreen;
+private bool wasNativeFullScreen;
+private bool wasMaximized;
+private Xwt.Rectangle boundsBeforeFullScreen;
+private __xx___x__x_xxxx__xxxx_x pendingSettings;
+private bool isUpdating;
+public object _xxx_x__x_x_xxxx_x___xx;
+private static System.DateTime lastDropTime;
+public const int ___x_xxxx___xxxx__xxxx_x = 500;
+public const int ____xxx_xx_xxxx_x_x_xxxx = 400;
+public const int _x_x____x_xxx_x_____x_x_ = 525;
+public const int _xx__x__x_____xxx__x_x__ = 54;
+public const int _x__x_________x__xx_x__x = 10;
+public const int __xx__xx_xxx_______x___x = 30;
+private Xwt.Screen currentScreen;
+private Xwt.Rectangle currentScreenBounds;
+private Xwt.Rectangle normalBounds;
+private _x__xxxxxx__x_xxx_xx_ titleBar;
+private int titleOffset;
+private ITitleBarWidget pressedWidget;
+
+public static __xx_x__xx____x___x_____ _x_xxxx_x__xxxxx__x_x_x { get; private set; }
+
+public Xwt.Rectangle _xx_x_x_x__x__x_x_x_xxx_ { get; private set; }
+
+public static _x___xxx_xxx_x_xx_x___xx ___x___xxxxxx_x_xxx_xx__
+{
+get
+{
+if (_x_xxxx_x__xxxxx__x_x_x == null)
+{
+return (null);
+}
+else
+{
+return (_x_xxxx_x__xxxxx__x_x_x.___xxxx__xx____x____xxx);
+}
+}
+}
+
+public static _____x__x_x_xx_x_x_x__xx _x_x_xx__xxxxxxxxxxxxx_x
+{
+get
+{
+if (_x_xxxx_x__xxxxx__x_x_x == null)
+{
+return (null);
+}
+else
+{
+return (_x_xxxx_x__xxxxx__x_x_x._x__xx_xxx___x__xx_xx_xx);
+}
+}
+}
+
+public System.Nullable<System.Guid> _xxxx_x_x_xx_xx__x__xx
+{
+get
+{
+if (____x__xx_x__x__x__x__xx == null || ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx == null)
+{
+return (null);
+}
+else
+if (ActiveBrainView != null && ActiveBrainView._x_____x_x_x_x__xx__x___)
+{
+return (ActiveBrainView.__x___xx__x_xxxx____xx);
+}
+else
+{
+return (null);
+}}
+}
+
+public static System.Collections.Generic.IReadOnlyCollection<__xx_x__xx____x___x_____> _xx_____x__xxxx__xxxx___
+{
+get
+{
+return (allWindows.AsReadOnly());
+}
+}
+
+public static WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xxx__xxxx____x_ ___xx__xxxx_xx___xx____x
+{
+get
+{
+__xxx__x_xx___x__x__xxx_ item = __xxx__x_xx___x__x__xxx_._xxxx_x__x_x_xx_xx__xx_x().Where(candidate => candidate is _xx_x____xxxx____xxx__x || candidate is _xxx__xx___x_x___x__xx).SingleOrDefault();
+if (item is _xxx__xx___x_x___x__xx)
+{
+return ((item as _xxx__xx___x_x___x__xx).__x__xx___x____xx__xxx__);
+}
+else
+if (item is _xx_x____xxxx____xxx__x)
+{
+return ((item as _xx_x____xxxx____xxx__x)._x_xxxxx_xxxxx_xxx_x___x);
+}
+else
+if (___x_xx__x_xx_xxx__x_ != null)
+{
+return (___x_xx__x_xx_xxx__x_._xx__xx_xx___x_xxx_xx_);
+}
+else
+{
+return (null);
+}}
+}
+
+public static WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx ____xx__x__x__xx_xx__xxx
+{
+get
+{
+if (___x___xxxxxx_x_xxx_xx__ != null)
+{
+return (___x___xxxxxx_x_xxx_xx__.__xx__xxxx__x_x_x__x__);
+}
+else
+{
+return (null);
+}}
+}
+
+public static _xxx_x__x__xxxxx____x_xx ___x_xx__x_xx_xxx__x_
+{
+get
+{
+if (_x_xxxx_x__xxxxx__x_x_x == null)
+{
+return (null);
+}
+else
+{
+return (_x_xxxx_x__xxxxx__x_x_x.___xxx____xx_x__x__xxx);
+}
+}
+}
+
+public static WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx._x___xxx__x______x___x__ _x__x_x__x____xx__xxxxxx
+{
+get
+{
+WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx inst = ____xx__x__x__xx_xx__xxx;
+if (inst != null&&inst._x__xx__x__x__x_xxxx___ != null)
+{
+return (inst._x__xx__x__x__x_xxxx___);
+}
+else
+{
+return (null);
+}}
+}
+
+public _x___xxx_xxx_x_xx_x___xx ___xxxx__xx____x____xxx
+{
+get
+{
+if (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx == null)
+{
+return (null);
+}
+else
+if (ActiveBrainView != null)
+{
+return (ActiveBrainView._xxx________x__x_xx__x);
+}
+else
+{
+return (null);
+}}
+}
+
+private static string DecodeString(string text, string key)
+{
+char seed = ((char) (key[0] + key[1] + key[2] + key[3]));
+char[] chars = text.ToCharArray();
+for (int index = 0; index < chars.Length; index++)
+{
+chars[index] = (char) (chars[index] ^ ((seed + index * 7) % 255));
+}
+return (new string(chars));
+}
+
+private void ShowUnsupportedAndQuit()
+{
+_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("]rmVMT_o\u0006 \u001A4\u0007\u000E\u001C\nåÁáàòÇ", "\u0016ØKÕ\u00AD"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "RÞäÅkÅ\u0001\u008B½"), 1, false));
+_x_xx__xx__x_xxx___x_xx_.___xx_____x__xxxx_xx__x(false);
+}
+
+public void ______x__xxxxx_x__xx__x(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain, bool activate = true)
+{
+__x__xx_x_xx_xxxxxx_xxx(brain, null, _x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x, activate);
+}
+
+public void _____xx__x_xx_x_x___xxx_(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain)
+{
+if (brain.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x._____x_xx_xxxx_xxx_x_xxx.__xxx_xxx__xxx______xx)
+{
+WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._xxx_xx___x_x__x__x._xxxxxx_x_______x_xxx__x(brain);
+return;
+}
+if (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx == null)
+{
+return;
+}
+ActiveBrainView?._xxx__x__xxx_xxx_x_____(brain);
+____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+}
+
+private static ___x__x__xxx_x__xxx_x___ CurrentBrainView
+{
+get
+{
+if (_x_xxxx_x__xxxxx__x_x_x == null)
+{
+return (null);
+}
+return (_x_xxxx_x__xxxxx__x_x_x.ActiveBrainView);
+}
+}
+
+private ___x__x__xxx_x__xxx_x___ ActiveBrainView
+{
+get
+{
+return (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___);
+}
+}
+
+public _____x__x_x_xx_x_x_x__xx _x__xx_xxx___x__xx_xx_xx
+{
+get
+{
+if (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx == null)
+{
+return (null);
+}
+if (ActiveBrainView != null)
+{
+return (ActiveBrainView.__x_x__xx_xxx____xxxxx_x);
+}
+return (null);
+}
+}
+
+public _xxx_x__x__xxxxx____x_xx ___xxx____xx_x__x__xxx
+{
+get
+{
+if (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx == null)
+{
+return (null);
+}
+if (ActiveBrainView != null)
+{
+return (ActiveBrainView._x____x___x___x_xxx_____);
+}
+return (null);
+}
+}
+
+public bool _x___xx_x_xx_x__xxxx__x
+{
+get
+{
+return (isFullScreen);
+}
+set
+{
+if (isFullScreen == value)
+{
+return;
+}
+if (!isFullScreen)
+{
+boundsBeforeFullScreen = base.ScreenBounds;
+wasNativeFullScreen = base.WindowState == Xwt.WindowState.FullScreen;
+wasMaximized = base.WindowState == Xwt.WindowState.Maximized;
+}
+if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_ && base.WindowState == Xwt.WindowState.Maximized && !isFullScreen)
+{
+base.WindowState = Xwt.WindowState.Normal;
+_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(100, () => {
+boundsBeforeFullScreen = ScreenBounds;
+ApplyFullScreen(value);
+return false;
+});
+return;
+}
+ApplyFullScreen(value);
+}
+}
+
+private void ApplyFullScreen(bool value)
+{
+____x__xx_x__x__x__x__xx.____x___xx__xxxxx_x____ = value;
+if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+{
+if (value && base.WindowState != Xwt.WindowState.FullScreen)
+{
+_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.___xxxx_xx__x_xx______x(this);
+}
+else if (!wasNativeFullScreen && base.WindowState == Xwt.WindowState.FullScreen)
+{
+_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.___xxxx_xx__x_xx______x(this);
+}
+}
+else
+{
+_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__x_x___xxxx____xx_xxx_(this, !value);
+base.Decorated = !value;
+if (value)
+{
+base.ScreenBounds = base.Screen.Bounds.Inflate(new Xwt.Size(2, 2));
+}
+else
+{
+base.ScreenBounds = boundsBeforeFullScreen;
+if (wasMaximized)
+{
+_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(100, () => {
+WindowState = Xwt.WindowState.Maximized;
+return false;
+});
+}
+}
+}
+isFullScreen = value;
+__x____x_xxxx____xx__x.____xxx__xx__xx_x_x__(this);
+if (___x___xxxxxx_x_xxx_xx__ != null)
+{
+___x___xxxxxx_x_xxx_xx__.______x_____x_x__x_x_xx();
+}
+}
+
+private __xx_x__xx____x___x_____(__xx___x__x_xxxx__xxxx_x settings)
+{
+if (CheckPendingUpdate())
+{
+isUpdating = true;
+return;
+}
+_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xxx_x_x_xxxx__x__xx__(this);
+BuildLayout();
+InitBounds(settings);
+pendingSettings = settings;
+Shown += OnShown;
+____x__xx_x__x__x__x__xx.__xxx_x_x____xx____xxxxx += (sender, e) =>
+{
+__x__xx_x_xx_xxxxxx_xxx(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x, false);
+};
+____x__xx_x__x__x__x__xx._x__xx_x_xx___x__x___xxx += (sender, e) =>
+{
+((___x__x__xxx_x__xxx_x___) e._______x_x_x__x_x_xx_x_._____xxxxxx___xx_xxx__).__x_x__x_xx_x___x___x();
+};
+allWindows.Add(this);
+isFirstWindow = false;
+}
+
+public static __xx_x__xx____x___x_____ __xx____x_____x__xx__(__xx___x__x_xxxx__xxxx_x settings)
+{
+return (new __xx_x__xx____x___x_____(settings));
+}
+
+public static __xx_x__xx____x___x_____ __xxxx_x_xxxxxxx__x_x___(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain, System.Nullable<System.Guid> thoughtId, System.Nullable<Xwt.Rectangle> bounds = null)
+{
+var window = new __xx_x__xx____x___x_____(null);
+Xwt.Rectangle r;
+if (bounds.HasValue)
+{
+r = bounds.Value;
+}
+else
+{
+if (_x_xxxx_x__xxxxx__x_x_x == null)
+{
+r = ___x_xxxx_xx_x____x__x_();
+}
+else
+{
+r = _x_xxxx_x__xxxxx__x_x_x.ScreenBounds;
+}r = window._xxxxx_x_x_xxx_x_x_xx__x(r, false);
+}window.ScreenBounds = r;
+window.Show();
+window.______x__xxxxx_x__xx__x(brain, true);
+if (thoughtId.HasValue)
+{
+window.___xxxx__xx____x____xxx.__xx__xxxx__x_x_x__x__._x__xx__x_x____x__xxxxxx(thoughtId.Value, true);
+}return (window);
+}
+
+public static __xx_x__xx____x___x_____ ___x__x__x_x__x_x__xx___(System.Nullable<System.Guid> userId)
+{
+var window = new __xx_x__xx____x___x_____(null);
+if (!window.isUpdating)
+{
+if (userId.HasValue)
+{
+window.__x__xx_x_xx_xxxxxx_xxx(userId.Value, false);
+}
+else
+{
+window.__x__xx_x_xx_xxxxxx_xxx(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x, true);
+}}
+return (window);
+}
+
+public static __xx_x__xx____x___x_____ ___x_x__x_x_xxx_xx__x_x(_x____x__xxxxxxx_xx__ tab)
+{
+var window = new __xx_x__xx____x___x_____(null);
+if (!window.isUpdating)
+{
+window.___x__x____xx______x___(tab);
+}return (window);
+}
+
+private static bool CheckPendingUpdate()
+{
+if (isFirstWindow)
+{
+System.Version pendingVersion = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xx____x____xx___xx__xx;
+if (pendingVersion != null)
+{
+_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xx____x____xx___xx__xx = null;
+_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx___xxx__x__xx___xx__ = pendingVersion;
+if (_x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio._xxxx__x_xxx_x_x_x___x__.__x___xxx_x___xx_______x.IPlatformUpdateLogic>()._x__x__xxxx_xxx__xxx__x(pendingVersion, false))
+{
+return true;
+}
+_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "0»À5d½Ýf\u00149c£_x"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u00151>\n\u0002\u0013U×ùôöêÀ\u0082õÛ¨¤ª²", ""), 1, false));
+}
+int countdown = _x__x_________x__xx_x__x;
+Xwt.Application.TimeoutInvoke(1000, () => {
+if (countdown == 0)
+_x_xx__xx__x_xxx___x_xx_._xx____x__xx__x__xx__xxx.___xx____x_x_xxx_xx___xx();
+countdown--;
+return (countdown > -1);
+});
+Xwt.Desktop.ScreensChanged += (sender, e) =>
+{
+Logger._____x_x___x_xxxxx_x_x_x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("äÝ·©¶´\u0092«\u0087\u0097\u0093biw:D^JXId97:\u0005\u000E\u0018\u0010\u0018\u00ADªÇùóÏÉÕÏ«§·÷¿\u0089\u0080Ó\u00ADkgtxi\u0005N\\O/,<", ""), System.Array.Empty<object>()), 381);
+foreach (__xx_x__xx____x___x_____ win in allWindows)
+{
+_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xxx_x_x_xxxx__x__xx__(win);
+win.__xx_xxx___xx_xxxxxxx_();
+}};
+}
+return (false);
+}
+
+private void OnShown(object sender, System.EventArgs e)
+{
+if (pendingSettings != null)
+{
+try
+{
+RestoreSettings();
+}
+catch (System.Exception ex)
+{
+Logger.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("_YKJFI-$<y\u0003\u0006\u001B\u0012\u0014÷ªæðöÊÈ\u0094É§º¤¸¬\u008C\u0082\u0094Úq}qc{\u001F\u000C", "}\u0088\n\n\u0014µð") + string.Format("{0}", (ex)), System.Array.Empty<object>()), 401);
+Logger.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("", "rc\u0089ª¡µè\u0084ßÉú") + string.Format("{0}", (pendingSettings._x_____x__x_xxxx__xxxxxx)) + DecodeString("BU", "#Å²Ò/\u0008·Ê") + string.Format("{0}", (pendingSettings.__xx___xxx__x__xx___x_)) + DecodeString("¯ª", "\u0007%oçÍ\u00AD½ý¯þõ3\u0096kh") + string.Format("{0}", (pendingSettings._xx_x_____x___xxx_x_x_x)) + DecodeString("\u0007\u0012", "¡Óù»\u0092\u0087Ù") + string.Format("{0}", (pendingSettings.__xxxx__xx_x____x_x__xx)) + DecodeString("ÅÉÚ", "Êpô¼¯Ð´* \u00A0\u0093Ý8") + JsonConvert.SerializeObject(_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____x__xxx_xx_xxxx__x__x), System.Array.Empty<object>()), 402);
+pendingSettings = null;
+}
+}
+}
+
+public static bool ___xx__x_x_x_x_x___xx_x(System.Guid userId, System.Guid brainId, bool silent)
+{
+string minVersionText, requiredVersionText;
+_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x___x__xxxxxxxx_xx__x(userId, brainId, out minVersionText, out requiredVersionText);
+var appVersion = System.Reflection.Assembly.GetEntryAssembly().GetName().Version;
+if (_x_xx__xx__x_xxx___x_xx_.______xx__x__x___x__x___)
+{
+appVersion = new Version(_x_xx__xx__x_xxx___x_xx_.__x_x__xxxxx______xxx_xx);
+}
+Version minVersion;
+if (!Version.TryParse(minVersionText, out minVersion))
+{
+minVersion = new Version(DecodeString("ÚßÈ.7 %", ""));
+}
+Version requiredVersion;
+if (!Version.TryParse(requiredVersionText, out requiredVersion))
+{
+requiredVersion = new Version(DecodeString("", "h,Ë§,\u0093\u0011"));
+}
+bool meetsMin = appVersion >= minVersion;
+bool meetsRequired = appVersion >= requiredVersion;
+if (meetsRequired && meetsMin)
+{
+return true;
+}
+Logger._____x_x___x_xxxxx_x_x_x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("", "¶\u0093£\u00AD_M") + string.Format("{0}", (brainId)) + DecodeString("Á#idj\"", "") + string.Format("{0}", (appVersion)) + DecodeString("\u0093È¤«ò", "\u0094\u009A\\(ï¾È") + string.Format("{0}", (minVersion)) + DecodeString("\u0083ØÔÉ\u0082", "vP\u0080\\;\nF") + string.Format("{0}", (requiredVersion)), System.Array.Empty<object>()), 426);
+if (silent)
+{
+return false;
+}
+if (!meetsRequired)
+{
+string neededVersion = requiredVersion > minVersion ? requiredVersionText : minVersionText;
+_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("}RM6-4?O&\n\u0001+áùáðÏÉüÐÍ¶££½»", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "Ð-ññ\u009C«"), 1, new[]{neededVersion}));
+return false;
+}
+if (!_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_xx_x___xx___x__x__.Contains(brainId))
+{
+var dialog = new __x_x__x__xxx__x____xxx(brainId, minVersionText);
+return dialog._x__xxxxx_xx_xxxx___(_x_xxxx_x__xxxxx__x_x_x) == WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "»\u008Aõ%IðK"), 0, false);
+}
+return true;
+}
+
+private void RestoreSettings()
+{
+if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+{
+if (pendingSettings._xxx_x_x________x_x__x__ == Xwt.WindowState.Maximized)
+{
+_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(2000, () => {
+WindowState = Xwt.WindowState.Maximized;
+return false;
+});
+}
+else
+{
+if (pendingSettings._xxx_x_x________x_x__x__ != Xwt.WindowState.Minimized)
+{
+WindowState = pendingSettings._xxx_x_x________x_x__x__;
+}}
+}else
+{
+if (pendingSettings._xxx_x_x________x_x__x__ != Xwt.WindowState.Minimized)
+{
+WindowState = pendingSettings._xxx_x_x________x_x__x__;
+}}
+if (pendingSettings.____xxxx__xx____x_____x.Count == 0)
+{
+__x__xx_x_xx_xxxxxx_xxx(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x, false);
+}foreach (__xx___xx_xxxxx_xx___xx tabSettings in pendingSettings.____xxxx__xx____x_____x)
+{
+if (tabSettings.SelectBrain && !tabSettings.IsInboxTab)
+{
+__x__xx_x_xx_xxxxxx_xxx(tabSettings.UserId, false);
+continue;
+}
+if (tabSettings.IsInboxTab)
+{
+_x___xxxxx___x__x(tabSettings.UserId);
+continue;
+}
+if (!___xx__x_x_x_x_x___xx_x(tabSettings.____x_xx_xxxx__x_x_____x._x_x_xxxx__xxxxx_x__xxx, tabSettings.BrainId, true))
+{
+__x__xx_x_xx_xxxxxx_xxx(tabSettings.UserId, false);
+continue;
+}
+___x__x__xxx_x__xxx_x___ view = (___x__x__xxx_x__xxx_x___) __x__xx_x_xx_xxxxxx_xxx(tabSettings.____x_xx_xxxx__x_x_____x, tabSettings.PlexPersistentUserState, tabSettings.UserId, true)._____xxxxxx___xx_xxx__;
+_x___xxx_xxx_x_xx_x___xx brainView = view._xxx________x__x_xx__x;
+WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain = brainView.__xx__xxxx__x_x_x__x__;
+brainView.__xx_xx_xxxx__xx___xxx__.___x__xxxx____x_x_x_x_ = ((_x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x) (tabSettings.MainSplitterIsHorizontal ? 0 : 1));
+brainView.__xx_xx_xxxx__xx___xxx__._xx_xxxxx_xx_x_xx__x__ = tabSettings.MainSplitterPosition;
+if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
+{
+brainView.__xx_xx_xxxx__xx___xxx__.___xx____x__x__x___x_xx();
+}
+else if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
+{
+brainView.__xx_xx_xxxx__xx___xxx__.____x__x___xx_xx_xxx_xx();
+}
+if (tabSettings.MainSplitterSwapped)
+{
+if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+{
+_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(0, () => {
+brainView.__xx_xx_xxxx__xx___xxx__.______xx_x_xxxx__x_xx();
+return false;
+});
+}
+else
+{
+brainView.__xx_xx_xxxx__xx___xxx__.______xx_x_xxxx__x_xx();
+}}
+brainView._x__x____x_xxx___xxxxxx_ = tabSettings.RightPanelIsOpen;
+brainView.__xx_x__x_xx_x_xx__xxxx._xx_xxxxx_xx_x_xx__x__ = tabSettings.RightPanelSpitterPosition;
+brainView.__xxx__x__x___x_____xxx_ = tabSettings.RightPanelSelectedTab;
+brainView._xxx_xxx___x___xxx_xxx = tabSettings.TimelinePanelIsOpen;
+brain._xx____xxxxx__xx_x___x = tabSettings.NotesEditorTextZoomRatio;
+if (tabSettings.ShowForgottenThoughts)
+{
+brain.___xx___xx___x___x_x_(true);
+brainView.__xx_x_xx_xxxx_xx_xxx__x = true;
+}
+if (tabSettings.ShouldHidePrivateThoughts)
+{
+brain.__x___xx__xx__xxxxxxxx_x(true);
+}
+if (tabSettings.SelectedThoughtIds != null && tabSettings.SelectedThoughtIds.Count > 0)
+{
+brain._x__xx__x__x__x_xxxx___.________________xx______(tabSettings.SelectedThoughtIds, false, true);
+}}
+if (pendingSettings._____xxx_xx__x_x_x__xx__ > -1 && pendingSettings._____xxx_xx__x_x_x__xx__ < ____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_.Count)
+{
+____x__xx_x__x__x__x__xx._x__x_x__xx___xx_x(____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_[pendingSettings._____xxx_xx__x_x_x__xx__], true);
+}pendingSettings = null;
+}
+
+public void ___x__xxx__x__x_x_xx__x_(__xx___xx_xxxxx_xx___xx tabSettings)
+{
+if (tabSettings.SelectBrain)
+{
+if (tabSettings.IsInboxTab)
+{
+_x___xxxxx___x__x(tabSettings.UserId);
+}
+else
+{
+__x__xx_x_xx_xxxxxx_xxx(tabSettings.UserId, false);
+}
+}
+else
+{
+___x__x__xxx_x__xxx_x___ view = (___x__x__xxx_x__xxx_x___) __x__xx_x_xx_xxxxxx_xxx(tabSettings.____x_xx_xxxx__x_x_____x, tabSettings.PlexPersistentUserState, tabSettings.UserId, true)._____xxxxxx___xx_xxx__;
+_x___xxx_xxx_x_xx_x___xx brainView = view._xxx________x__x_xx__x;
+WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain = brainView.__xx__xxxx__x_x_x__x__;
+brainView.__xx_xx_xxxx__xx___xxx__.___x__xxxx____x_x_x_x_ = ((_x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x) (tabSettings.MainSplitterIsHorizontal ? 0 : 1));
+brainView.__xx_xx_xxxx__xx___xxx__._xx_xxxxx_xx_x_xx__x__ = tabSettings.MainSplitterPosition;
+if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
+{
+brainView.__xx_xx_xxxx__xx___xxx__.___xx____x__x__x___x_xx();
+}
+else if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
+{
+brainView.__xx_xx_xxxx__xx___xxx__.____x__x___xx_xx_xxx_xx();
+}
+if (tabSettings.MainSplitterSwapped)
+{
+if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+{
+_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(0, () => {
+brainView.__xx_xx_xxxx__xx___xxx__.______xx_x_xxxx__x_xx();
+return false;
+});
+}
+else
+{
+brainView.__xx_xx_xxxx__xx___xxx__.______xx_x_xxxx__x_xx();
+}}
+brainView._x__x____x_xxx___xxxxxx_ = tabSettings.RightPanelIsOpen;
+brainView.__xx_x__x_xx_x_xx__xxxx._xx_xxxxx_xx_x_xx__x__ = tabSettings.RightPanelSpitterPosition;
+brainView._xxx_xxx___x___xxx_xxx = tabSettings.TimelinePanelIsOpen;
+brainView.__xxx__x__x___x_____xxx_ = tabSettings.RightPanelSelectedTab;
+brain._xx____xxxxx__xx_x___x = tabSettings.NotesEditorTextZoomRatio;
+if (tabSettings.ShowForgottenThoughts)
+{
+brain.___xx___xx___x___x_x_(true);
+brainView.__xx_x_xx_xxxx_xx_xxx__x = true;
+}
+if (tabSettings.ShouldHidePrivateThoughts)
+{
+brain.__x___xx__xx__xxxxxxxx_x(true);
+}
+if (tabSettings.SelectedThoughtIds != null && tabSettings.SelectedThoughtIds.Count > 0)
+{
+brain._x__xx__x__x__x_xxxx___.________________xx______(tabSettings.SelectedThoughtIds, false, true);
+}}
+____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+}
+
+protected override void OnBecomeKey()
+{
+OnBecomeMain();
+}
+
+public static void __x__xxxxxxxxx_____x_xx_()
+{
+if (_x_xxxx_x__xxxxx__x_x_x != null && _x_xxxx_x__xxxxx__x_x_x.___xxxx__xx____x____xxx != null)
+{
+_x_xxxx_x__xxxxx__x_x_x.___xxxx__xx____x____xxx._x______xxx___xx__x_x___();
+}_xxxxxxxx_x_x___x_xx_xx_.__x_x_xx__x_xx__xxxx?._xxx_x_x___xxx_x___xx_xx();
+}
+
+public bool __xx____x_xx_xxx_xx__x
+{
+get
+{
+return (_xxx_x__x_x_xxxx_x___xx != null);
+}
+}
+
+protected override void OnBecomeMain()
+{
+_x_xxxx_x__xxxxx__x_x_x = this;
+if (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx != null)
+{
+_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___).__x___xx__x_xxxx____xx;
+}
+__x____x_xxxx____xx__x.____xxx__xx__xx_x_x__(this);
+titleBar.QueueDraw();
+foreach (__xx_x__xx____x___x_____ win in allWindows)
+{
+if (_x_xxxx_x__xxxxx__x_x_x != win && win.___xxxx__xx____x____xxx != null)
+{
+win.___xxxx__xx____x____xxx._x______xxx___xx__x_x___();
+}
+}}
+
+public static int _xxx____xx_x___x_xxxxx_x
+{
+get
+{
+return (allWindows.Count);
+}
+}
+
+public static void _x__xx_____x__x_xxx__xxx(System.Guid userId)
+{
+if (openedUserIds.Contains(userId))
+{
+return;
+}
+openedUserIds.Add(userId);
+}
+
+public _x____x__xxxxxxx_xx__ __x__xx_x_xx_xxxxxx_xxx(System.Guid userId, bool isDefault = false)
+{
+_x__xx_____x__x_xxx__xxx(userId);
+SaveActiveView();
+var root = new ___x__x__xxx_x__xxx_x___(userId, true, isDefault);
+_x____x__xxxxxxx_xx__ tab = ____x__xx_x__x__x__x__xx.__x_x_x__x___xx_x_xxxx_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "*\u0014ë9"), 0, false), root, ((WelreLio._xx_x_____x___x._____x_xx_xxxx_xxx_x_xxx) (-1)));
+____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
+root.____x__xxx__x__xxx__();
+____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+return (tab);
+}
+
+public _x____x__xxxxxxx_xx__ _x___xxxxx___x__x(System.Guid userId)
+{
+_x__xx_____x__x_xxx__xxx(userId);
+SaveActiveView();
+var view = new ___x__x__xxx_x__xxx_x___(userId, false, false);
+view.___xxxxxxx__xxxxxxx_x_x(userId);
+_x____x__xxxxxxx_xx__ tab = ____x__xx_x__x__x__x__xx.__x_x_x__x___xx_x_xxxx_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "§\u001Au«Î"), 0, false), view, ((WelreLio._xx_x_____x___x._____x_xx_xxxx_xxx_x_xxx) (-1)));
+____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
+view.____x__xxx__x__xxx__();
+____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+return (tab);
+}
+
+public _x____x__xxxxxxx_xx__ __x__xx_x_xx_xxxxxx_xxx(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain, WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.__xx__x__xxx__xxxx__x_x_ userState, System.Guid userId, bool activate = true)
+{
+_x__xx_____x__x_xxx__xxx(userId);
+SaveActiveView();
+var view = new ___x__x__xxx_x__xxx_x___(userId, false, false);
+var tab = ____x__xx_x__x__x__x__xx.__x_x_x__x___xx_x_xxxx_x("", view, brain.____xxxx_x_xx__xx___x_x);
+if (activate)
+{
+____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
+}
+else
+{
+var previous = ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
+____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
+____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = previous;
+}view.__xx_x_xx___xx_xx___x(brain, userState);
+view._xxxxxxxx_xx_xxxxx_xx();
+view.____x__xxx__x__xxx__();
+__x____x_xxxx____xx__x.____xxx__xx__xx_x_x__(view.ParentWindow as __xx_x__xx____x___x_____);
+____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+return (tab);
+}
+
+private void SaveActiveView()
+{
+if (___x___xxxxxx_x_xxx_xx__ != null)
+{
+___x___xxxxxx_x_xxx_xx__.__xx_xxx____x_xx_x_x__x_.___x__x_x__x_x_xxxxx___();
+}
+}
+
+public void ___x__x____xx______x___(_x____x__xxxxxxx_xx__ tab)
+{
+____x__xx_x__x__x__x__xx._xxxxx_xx_xx_x_xx__(tab);
+____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
+}
+
+public void _____x_x___x__xx_x_x__x()
+{
+if (allWindows.Contains(this))
+{
+(_x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx ? _x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_ : _x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx)._x____xx__x_xx______xxx_();
+}
+}
+
+public void _x_x___x_xxxx__xx_x_x()
+{
+foreach (var tab in new List<_x____x__xxxxxxx_xx__>(____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_))
+{
+var keptTab = _x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
+if (_x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx)
+{
+keptTab = _x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_;
+if (tab == ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx)
+{
+____x__xx_x__x__x__x__xx._x__x_x__xx___xx_x(keptTab, true);
+}}
+if (tab != keptTab)
+{
+tab._x____xx__x_xx______xxx_();
+}}
+}
+
+public new void Close()
+{
+OnClosed();
+}
+
+protected override void OnClosed()
+{
+if (_x_xx__xx__x_xxx___x_xx_._x_x__x_xxx____xxx_xx__ != null)
+{
+((Xwt.WindowFrame) _x_xx__xx__x_xxx___x_xx_._x_x__x_xxx____xxx_xx__).Close();
+_x_xx__xx__x_xxx___x_xx_._x_x__x_xxx____xxx_xx__ = null;
+}
+if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_
+&& !isClosingAll
+&& !_x_xx__xx__x_xxx___x_xx_._x______xx_x_xxxx____x
+&& allWindows.Count == 1
+&& ____x__xx_x__x__x__x__xx != null
+&& ____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx != 0)
+{
+____xxx__x_xx_x__x__x___.___x___x_xxxxxxx_xxx___();
+}
+else
+{
+____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+}
+if (____x__xx_x__x__x__x__xx != null)
+{
+foreach (var tab in ____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
+{
+((___x__x__xxx_x__xxx_x___) tab._____xxxxxx___xx_xxx__).__x_x__x_xx_x___x___x();
+}}
+__x____x_xxxx____xx__x.____xxx__xx__xx_x_x__(this);
+allWindows.Remove(this);
+if (allWindows.Count == 0)
+{
+_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____x_____x___xxx_x__x_x = _xx_x_x______x____xx__._x____xx__xxx__x___(_xx_x_x_x__x__x_x_x_xxx_);
+_x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___._xxx__xx_xxxxx__xxx_x_>().____xxx_x__x_x__x_x__xxx();
+if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_
+&& !isClosingAll)
+{
+_x_xx__xx__x_xxx___x_xx_._xxx_xx_x_x____x_x____(false, true, true, true, true);
+}}
+if (_x_xxxx_x__xxxxx__x_x_x == this)
+{
+_x_xxxx_x__xxxxx__x_x_x = null;
+}
+_x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio._xx_x_____x___x._x___xx___xxx_x_xx_x___x>().____xx_xx____xx_xxxxxx_x();
+Dispose();
+}
+
+public static void _xx__xxxx___xxxx_x_x_xx(System.Guid userId)
+{
+CloseWindows(userId, true);
+}
+
+public static void __x_xx_____xx_xx_x____xx(bool closingAll)
+{
+CloseWindows(null, closingAll);
+}
+
+private static void CloseWindows(System.Nullable<System.Guid> userId, bool closingAll)
+{
+var windows = new List<__xx_x__xx____x___x_____>(allWindows);
+isClosingAll = closingAll;
+foreach (var win in windows)
+{
+if (userId.HasValue)
+{
+if (win._xxxx_x_x_xx_xx__x__xx != userId)
+{
+continue;
+}}
+win.Close();
+}
+isClosingAll = false;
+}
+
+protected override void OnBoundsChanged(Xwt.BoundsChangedEventArgs args)
+{
+base.OnBoundsChanged(args);
+_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__x_x__xxxxxx__xxxxxxxxx();
+if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx
+&& isFullScreen
+&& _x_xxxx_x__xxxxx__x_x_x.WindowState != Xwt.WindowState.FullScreen)
+{
+_x___xx_x_xx_x__xxxx__x = false;
+}
+if (WindowState == Xwt.WindowState.Normal && !___x__xxx___xxx_x__xx___)
+{
+var windowRect = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.GetWindowRect(this);
+if (windowRect.X != -32000d || windowRect.Y != -32000d)
+{
+_xx_x_x_x__x__x_x_x_xxx_ = windowRect;
+}}
+____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+}
+
+public static System.Collections.Generic.Dictionary<Xwt.Rectangle, __xx_x__xx____x___x_____> ____xxx_x___x_x_x___x___()
+{
+var result = new System.Collections.Generic.Dictionary<Xwt.Rectangle, __xx_x__xx____x___x_____>();
+foreach (var win in allWindows)
+if (win.Opacity != 0)
+{
+var tabBar = win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___;
+var tabBarBounds = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_xx_x______x_xx_x_(tabBar);
+result[tabBarBounds] = win;
+}return (result);
+}
+
+public bool ___x__xxx___xxx_x__xx___
+{
+get
+{
+return (_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xx___x_x__x___x_xx_x_x(this));
+}
+}
+
+public void __x__x_xx__xxx_xx__x_xxx()
+{
+_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xxxxx_x_x_xxxx__xx__xx(this);
+____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+}
+
+public void _x__xx__________x_x_xx_x()
+{
+_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.___xx____xxx_x_x__x__xx_(this);
+}
+
+public static void _x_x_xxx__xxx_x_x_____x_(WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain, System.Guid thoughtId, bool handleErrors = true)
+{
+try
+{
+var presenter = _xxxxxxxx_x_x___x_xx_xx_.__x_x_xx__x_xx__xxxx;
+if (presenter != null)
+{
+presenter._____x___x___xx__xxxx__x(brain.__xxx_x______xxx_x_x_x_x(thoughtId).Thought, false);
+}
+else
+{
+brain._x__xx__x_x____x__xxxxxx(thoughtId, true);
+}}
+catch (System.Exception)
+{
+if (!handleErrors)
+{
+throw;
+}
+if (brain._xx_x_xx___xx____xxxxx.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x._____x_xx_xxxx_xxx_x_xxx.__xxxxxxx__x_xxxxx_)
+{
+WelreLio._xx_x_____x___x._xx__xxx_x__x_______xxxx share = _x_xx__xx__x_xxx___x_xx_._x__xxx_x__x____x_x__x._x_xxx__x_x_xxxxxx_x__x_(brain._xx_x_xx___xx____xxxxx);
+if (share != null && share.__xxxx__x_xx___x_x__x__)
+{
+string title = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false);
+string message = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "²\u0088^Â\u008Aø//Ð[y£"), 1, false);
+string confirm = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("/\u0001\u000Föæþ¹ÍÜÂÐ", "Ø'¡Ë=ºÜÉ#"), 0, false);
+string cancel = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false);
+if (_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xx_x_x_xx_xxxx___xxx_x(title, message, new string[]{confirm, cancel}) == confirm)
+{
+_x_xx__xx__x_xxx___x_xx_._x__xxx_x__x____x_x__x.____x_xx_x_x_x_xx__x_x__(brain._xx_x_xx___xx____xxxxx, false, false, thoughtId);
+}
+return;
+}}
+_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u0093\u0080\u009F\u0080\u009Bel>S{VXZT <&930\u0003\u001D\u000CçïúÛó×ìÞÍÑ¢", ""), 1, false));
+}
+}
+
+public static bool __x_xx___x_xx_xx__x____(string link)
+{
+if (link.StartsWith(WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx._xxxx_x_xx____x__xxxx_xx))
+{
+link = link.Substring(WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx._xxxx_x_xx____x__xxxx_xx.Length);
+return (____x__x__xxx__x_xx_xx_._xxxxxx__xxxxx_xx_xx_x(link));
+}
+return false;
+}
+
+public static System.Collections.Generic.List<_x___xxx_xxx_x_xx_x___xx> __x_xxx_x_xx_xx__(System.Guid brainId)
+{
+var result = new System.Collections.Generic.List<_x___xxx_xxx_x_xx_x___xx>();
+foreach (__xx_x__xx____x___x_____ win in _xx_____x__xxxx__xxxx___)
+{
+foreach (_x____x__xxxxxxx_xx__ tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
+{
+var view = tab._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___;
+if (view != null && view._xxx________x__x_xx__x != null)
+{
+if (brainId == System.Guid.Empty || view._xxx________x__x_xx__x.__xx__xxxx__x_x_x__x__.___x__x_xxxx__x__xxx__x_ == brainId)
+{
+result.Add(view._xxx________x__x_xx__x);
+}
+}
+}
+}
+return (result);
+}
+
+public static System.Collections.Generic.List<_____x__x_x_xx_x_x_x__xx> __x_____x_xx___x_xx_xxxx()
+{
+var result = new System.Collections.Generic.List<_____x__x_x_xx_x_x_x__xx>();
+foreach (__xx_x__xx____x___x_____ win in _xx_____x__xxxx__xxxx___)
+{
+foreach (_x____x__xxxxxxx_xx__ tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
+{
+var view = tab._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___;
+if (view != null && view.__x_x__xx_xxx____xxxxx_x != null)
+{
+result.Add(view.__x_x__xx_xxx____xxxxx_x);
+}
+}
+}
+return (result);
+}
+
+public static void __x_x__x_x__xx__xx_xx__x(bool force = false)
+{
+foreach (_x___xxx_xxx_x_xx_x___xx brainView in __x_xxx_x_xx_xx__(System.Guid.Empty))
+{
+brainView._xxx__xxxxx_xxx___x_x__x._x__xx__x_x__x___xxxx__(force);
+}
+}
+
+public static void ___x___x___xxx__xx__xxx()
+{
+if (__x____x_xxxx____xx__x.__xxx_x__x_x_xx___xxxx__.TotalSeconds > 5)
+{
+__x_x__x_x__xx__xx_xx__x(true);
+}
+}
+
+public static void ___xxxx___x_______x___(string[] files)
+{
+WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain = (_x_xxxx_x__xxxxx__x_x_x?.____x__xx_x__x__x__x__xx?.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___)?._xxx________x__x_xx__x?.__xx__xxxx__x_x_x__x__;
+if (files.Length == 1)
+{
+string file = files[0];
+string extension = System.IO.Path.GetExtension(file);
+if (extension.Equals(WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___._xxx__xx_xxxxx__xxx_x_._xx_x_xx_xxx_x_xxxx__x_x, System.StringComparison.OrdinalIgnoreCase))
+{
+var importDialog = new _x__x___x__xxxx_xxx___(brain);
+importDialog.__xx__x_xx__xxx_____x_(file);
+importDialog._x__xxxxx_xx_xxxx___(_x_xxxx_x__xxxxx__x_x_x);
+return;
+}
+if (extension.Equals(WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___._xxx__xx_xxxxx__xxx_x_._x__xxx__x__xxxxx_x_x, System.StringComparison.OrdinalIgnoreCase))
+{
+if (__xx_xxx_xx__xxxxx_xxx.__xxx_x_x_x_xxxxxxx____x(file) == null)
+{
+_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "PÌ¯£\u0013"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "f\u00967°³åÉS»\u0017üãÑ"), 0, false));
+return;
+}
+if (brain != null)
+{
+var addDialog = new _xxxx____xx_xxx___xx_(brain, _xxxx____xx_xxx___xx_._xx_x_xxx_x_x_xx_x__x_xx.__xxx_xxx__xxx______xx, null);
+addDialog._x__xxxxx_xx_xxxx___(_x_xxxx_x__xxxxx__x_x_x);
+return;
+}
+_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u007F+(<89K.\u0001\u001BèæÛþøÉÎ\u009Cü¸³«§²\u0082\u0086¥\u0090ejkB}PkU\\Z\"", "I\u008FÌ\u0095oxWîXÁ "), 0, false));
+return;
+}
+ImportFiles(files);
+return;
+}
+ImportFiles(files);
+}
+
+private static void ImportFiles(string[] files)
+{
+System.Nullable<System.Guid> userId = _x_xxxx_x__xxxxx__x_x_x?._xxxx_x_x_xx_xx__x__xx;
+if (!userId.HasValue || userId.Value == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_)
+{
+_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("ÜòÁÅÉ\u0096ñ©\u0098§¾\u0090¨\u0086\u0096\u0097jlvwGlBEQ7", ""), 1, false));
+return;
+}
+if (((WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>) _x_xx__xx__x_xxx___x_xx_.__xx___xxxx__xxx__x_.__x_x_x_x_x____x_xxx_xx_(userId.Value)._____x__x__xx_xxx_xx_xx_(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x__x__x__x____x__xx__.Import, files))._x__x_xx_xxx__xx____x__())
+{
+string notice = files.Length > 1 ? WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "09\u0095ç a\u0016\u000C"), new string[]{files.Length.ToString(DecodeString("M:", "T¬è\u0019óV"))}) : WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("üÒ¡¥©ö\u0096\u0092\u0088\u0099ºgnt|KIoFZ+'\u00128&", ""), 0, false);
+_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___x___x__xxxx___x___x_(notice, userId.Value, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Success, WelreLio._____x__x__x__xxx_______._xxx_______x______x___x.Normal));
+}
+else
+{
+_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("¬\u0082\u0091\u0095z'VvwIIWn.\t+2", "ZVô@p\u009E_©Ø\u0082z"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("²mh~`1`L]W'-\u00048\u001F\u0001\u0008", ""), 1, false));
+}
+lastDropTime = System.DateTime.UtcNow;
+_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(2100, () => {
+if ((System.DateTime.UtcNow - lastDropTime).TotalSeconds >= 2)
+{
+_x_xx__xx__x_xxx___x_xx_.__xx___xxxx__xxx__x_._xxx_xxxx_xx_x__xx______(userId.Value);
+}
+return false;
+});
+}
+
+public static void ___xxx_xxxxx_xx__x_x_xx(WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ account)
+{
+var dialog = new __x__x__x__x__x__x___x_(account);
+dialog._x__xxxxx_xx_xxxx___(_x_xxxx_x__xxxxx__x_x_x);
+if (dialog.___x_x______x____xx_____ != System.Guid.Empty)
+{
+CurrentBrainView._x_xxxx__xx___x_x_x__(dialog.___x_x______x____xx_____);
+_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = dialog.___x_x______x____xx_____;
+}
+}
+
+public static bool _xxx__xxxx____x_x_x_x_xx(string link)
+{
+System.Guid brainId = default, thoughtId = default;
+WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____ linkKind = WelreLio._____x__x__x__xxx_______._x_x_x_______x____x__xx.__xx_x_x_x____xx__xxxxxx(link, ref brainId, ref thoughtId);
+switch (linkKind)
+{
+case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____.Activate:
+case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____.ActivateBrain:
+case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____.ActivateTab:
+{
+if (_x_xxxx_x__xxxxx__x_x_x == null)
+{
+___x__x__x_x__x_x__xx___(null);
+}
+System.Nullable<System.Guid> activeUserId = _x_xxxx_x__xxxxx__x_x_x._xxxx_x_x_xx_xx__x__xx;
+if (!activeUserId.HasValue || activeUserId.Value == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_)
+{
+___xxx_xxxxx_xx__x_x_xx(_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.___xxx__x_x____xxxx__x_().Single(account => ((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_xxxxx__x__xx_xx_____) account).___xxx_x___x_xx____x_ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._x_x_xx___xxx__xxxx_xx__));
+}
+var window = _x_xxxx_x__xxxxx__x_x_x;
+window.Present();
+if (linkKind == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____.Activate || _x_x_xx__xxxxxxxxxxxxx_x != null)
+{
+return true;
+}
+if (linkKind == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____.ActivateTab)
+{
+window._____x_x___x__xx_x_x__x();
+}
+if (_x_x_xx__xxxxxxxxxxxxx_x == null)
+{
+window.__x__xx_x_xx_xxxxxx_xxx(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x, false);
+}
+return true;
+}
+case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____.BrainThought:
+{
+WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ unavailableBrain;
+var window = _xxx___x__x_xxx__x_xx_(brainId, thoughtId, out unavailableBrain);
+if (window != null)
+{
+_x_x_xxx__xxx_x_x_____x_(window.___xxxx__xx____x____xxx.__xx__xxxx__x_x_x__x__, thoughtId, true);
+return true;
+}
+if (unavailableBrain != null)
+{
+string title = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "iÛ\u0095þÜ"), 0, false);
+string message = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("Z{V_R]$f\r$<\r\u0005\\,ÒËÀôêÊÍÐÌÚ\u0092¢\u0086¾\u008F\u0086\u0084\u0092¼tl}u", "êX\u009D6ºÍª"), 1, false);
+string openInBrowser = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "å\u009A\u008B¡Geª"), 0, false);
+string download = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false);
+string cancel = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "×\u00A0=ô\u000B»"), 0, false);
+string choice = _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xx_x_x_xx_xxxx___xxx_x(title, message, new string[]{download, openInBrowser, cancel});
+if (choice == download)
+{
+_x_xx__xx__x_xxx___x_xx_._x__xxx_x__x____x_x__x.____x_xx_x_x_x_xx__x_x__(unavailableBrain, false, false, thoughtId);
+Logger._____x_x___x_xxxxx_x_x_x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("ÒòÓÅÞÖ¡£§»»Ã¨\u0083\u0099ii.", "") + string.Format("{0}", (brainId)) + DecodeString("©\u00A0»", "æÓ£)_Ú8\u0008æ/"), System.Array.Empty<object>()), 1097);
+}
+else if (choice == openInBrowser)
+{
+var user = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_x___x_xx___x__xxx__x.SingleOrDefault(candidate => candidate._x__x_xx__xxx_x_xx__x___ == unavailableBrain._x_x_xxxx__xxxxx_x__xxx);
+var account = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.___xxx__x_x____xxxx__x_().Single(candidate => ((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_xxxxx__x__xx_xx_____) candidate).___xxx_x___x_xx____x_ == user._________x_xxxxxx__x____);
+if (((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_xxxxx__x__xx_xx_____) account).___xxx_x___x_xx____x_ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._x_x_xx___xxx__xxxx_xx__)
+{
+string url = WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._xxxx__xx__x_x_x__x_x__ + DecodeString(",'=\n\u0004\u0002W", "qÚ\u008Bv 4") + brainId.ToString() + DecodeString("\nX[U4/'\".K", "\u0090Bpáë¯eâ") + thoughtId.ToString();
+_xx_x_x______x____xx__._xxxx_xx___x___xxxxx__(url, true);
+}
+else
+{
+Logger.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("", "He\u007F£") + account.____xx_x__x_xxx___x_xx__, System.Array.Empty<object>()), 1106);
+}
+}
+else
+{
+return false;
+}
+return true;
+}
+string notFoundMessage = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("ÐÁØÁØ§¢à\u0097®\u0082\u0083\u009FÖUUB[}UCVYK#\u000B52\u000E\u000C\u0014", "ÓËÀ=þ"), new string[]{WelreLio._____x__x__x_xx___x_x_._____xxxx_xx___xxx____._x__x_xx_x_x_x_xxxx__xx_(brainId)});
+_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("Nobk~AH\u001Ay0(99p0>?4àþÉ÷ôÈÿÛÍ¬¢", "=Ôï\u0001O¦¤ß?"), 0, false), notFoundMessage);
+Logger.__xx_xx_xx_x__xxxx__x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("", "póxpÍ××P4{") + link + DecodeString("", "u-uÔ¦Olý\u000B³ó\r\u0002¤") + brainId.ToString() + DecodeString("", "¤vó=\u001Bi") + thoughtId.ToString(), System.Array.Empty<object>()), 1117);
+return true;
+}
+case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____.Thought:
+if (____xx__x__x__xx_xx__xxx != null && ___x___xxxxxx_x_xxx_xx__ != null)
+{
+var window = _x_xxxx_x__xxxxx__x_x_x;
+if (_xxxxxxxx_x_x___x_xx_xx_.__x_x_xx__x_xx__xxxx == null)
+{
+window.Present();
+}
+_x_x_xxx__xxx_x_x_____x_(____xx__x__x__xx_xx__xxx, thoughtId, true);
+return true;
+}
+return false;
+default:
+return false;
+}
+}
+
+public static __xx_x__xx____x___x_____ _xxx___x__x_xxx__x_xx_(System.Guid brainId, System.Nullable<System.Guid> thoughtId, out WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ unavailableBrain)
+{
+unavailableBrain = null;
+if (____xx__x__x__xx_xx__xxx != null && ___x___xxxxxx_x_xxx_xx__ != null && ____xx__x__x__xx_xx__xxx.___x__x_xxxx__x__xxx__x_ == brainId)
+{
+var current = _x_xxxx_x__xxxxx__x_x_x;
+if (_xxxxxxxx_x_x___x_xx_xx_.__x_x_xx__x_xx__xxxx == null)
+{
+current.Present();
+}
+return (current);
+}
+foreach (__xx_x__xx____x___x_____ win in _xx_____x__xxxx__xxxx___)
+{
+if (win.___xxxx__xx____x____xxx != null && win.___xxxx__xx____x____xxx.__xx__xxxx__x_x_x__x__.___x__x_xxxx__x__xxx__x_ == brainId)
+{
+win.Present();
+return (win);
+}
+}
+foreach (__xx_x__xx____x___x_____ win in _xx_____x__xxxx__xxxx___)
+{
+foreach (_x____x__xxxxxxx_xx__ tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
+{
+var view = tab._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___;
+if (view != null && view._xxx________x__x_xx__x != null && view._xxx________x__x_xx__x.__xx__xxxx__x_x_x__x__.___x__x_xxxx__x__xxx__x_ == brainId)
+{
+win.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
+win.Present();
+return (win);
+}
+}
+}
+var userIds = new System.Collections.Generic.List<System.Guid>(){_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x};
+userIds.AddRange(_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_x___x_xx___x__xxx__x.Where(user => user._x__x_xx__xxx_x_xx__x___ != _x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x && user._x_x__x_xx____xxx_xx___x).Select(user => user._x__x_xx__xxx_x_xx__x___));
+foreach (System.Guid userId in userIds)
+{
+var brain = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._xx_x_xxx__xx_xxxx__xx_(userId, true, true, true).SingleOrDefault(candidate => candidate.____xxx______x_xx______x == brainId);
+if (brain != null)
+{
+if (brain.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x._____x_xx_xxxx_xxx_x_xxx.__xxx_xxx__xxx______xx)
+{
+unavailableBrain = brain;
+return (null);
+}
+var current = _x_xxxx_x__xxxxx__x_x_x;
+if (current != null)
+{
+current.Present();
+current.__x__xx_x_xx_xxxxxx_xxx(brain, null, userId, true);
+return (current);
+}
+__xxxx_x_xxxxxxx__x_x___(brain, thoughtId);
+return (current);
+}
+}
+return (null);
+}
+
+public int _____x___x_xxxxx____xxxx
+{
+get
+{
+if (____x__xx_x__x__x__x__xx.____x___xx__xxxxx_x____)
+{
+return (0);
+}
+else
+if (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+{
+return (6);
+}
+else
+{
+return (12);
+}}
+}
+
+public __xx_x_x____x_x_______ ____x__xx_x__x__x__x__xx { get; private set; }
+
+public _x__xxxxxx__x_xxx_xx_ _xxx_____xxxx__xx_xx__
+{
+get
+{
+return (titleBar);
+}
+}
+
+public int __x__x__x____xxxxxxxxxx
+{
+get
+{
+return (titleOffset + 60);
+}
+}
+
+private void BuildLayout()
+{
+base.Padding = new Xwt.WidgetSpacing();
+if (iconImage == null)
+{
+iconImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(DecodeName("", "ï5uVÝqe)\u0006"), false);
+logoImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(_x_xx__xx__x_xxx___x_xx_._x___x_x___xxxx__xxxx__ ? DecodeName("^y}]TL]Ul\r5$5\u0011\u0003\u0003TÈåîñø×\u0085ñÖ²©«§\u0090\u008C\u008D\u009E°i`fQ}QA\u001FHQ!", "\u0087kê,t\u009E") : DecodeName("ßúüâÕÏÜÒí\u008E´«´\u0092\u0082\u0084ÕJgp\u007FzU\u0003wT0'5%\u0012\n\u000B\u001C2èïç¸íÊÌ", "f\u009Az\u0010¡ì\u001B"), false);
+secondaryLogoImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(DecodeName("ßúüâÕÏÜÒí\u008E´«´\u0092\u0082\u0084ÕJgp\u007FzU\u0003}U &(\u001E=\n\u0002]\nïï", "\nÍS`.O\u000C\u009A"), false);
+menuImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(DecodeName("", "7R£fv\u0094\u008C"), true);
+}
+titleOffset = ((int) (iconImage.Width)) + 4;
+var topBar = new _x__xxxxxx__x_xxx_xx_(this, iconImage, logoImage, secondaryLogoImage, menuImage);
+titleBar = topBar;
+titleBar.WidthRequest = 400;
+titleBar.HeightRequest = 525;
+var topBarWidgetContainer = new __xx_x_x____x_x_______(this);
+____x__xx_x__x__x__x__xx = topBarWidgetContainer;
+titleBar.AddChild(____x__xx_x__x__x__x__xx);
+titleBar.BoundsChanged += OnTitleBarBoundsChanged;
+base.BoundsChanged += (sender, e) => { if (base.WindowState == Xwt.WindowState.Normal) normalBounds = base.ScreenBounds; };
+if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+{
+var handler= new System.Func<____xx_x_x__x_x___xx_xx, double, double, Xwt.PointerButton, bool>((eventType, x, y, button) => {
+if (eventType == ____xx_x_x__x_x___xx_xx._xx__x__x__xx__x_x_xx)
+{
+var hitWidget = _xxx_xx_x___xx__x__xx__.__xxx_x_____x_x_x__x___x(titleBar, x, y);
+pressedWidget = hitWidget;
+if (pressedWidget != null)
+{
+var widgetBounds = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_xx_x______x_xx_x_(pressedWidget.__x__x__xxxx_xxx_xxx__x);
+x = x - widgetBounds.X;
+y = y - widgetBounds.Y;
+var pressArgs = new Xwt.ButtonEventArgs();
+pressArgs.X = x;
+pressArgs.Y = y;
+pressArgs.Button = button;
+pressedWidget._x__xx_x____xx__xxxxx_x(pressedWidget, pressArgs);
+return true;
+}
+else
+{
+return false;
+}}
+else
+{
+if (pressedWidget == null)
+{
+return false;
+}
+var bounds = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_xx_x______x_xx_x_(pressedWidget.__x__x__xxxx_xxx_xxx__x);
+x = x - bounds.X;
+y = y - bounds.Y;
+if (eventType == ____xx_x_x__x_x___xx_xx._xx__xx_xxx_x____xx_x_xx)
+{
+var releaseArgs = new Xwt.ButtonEventArgs();
+releaseArgs.X = x;
+releaseArgs.Y = y;
+releaseArgs.Button = button;
+pressedWidget._x_____x_x__xxxx____(pressedWidget, releaseArgs);
+pressedWidget = null;
+}
+else
+{
+var moveArgs = new Xwt.MouseMovedEventArgs(DateTime.Now.Ticks, x, y);
+pressedWidget.___x_xx____xx___xxx_x_x_(pressedWidget, moveArgs);
+}return true;
+}
+});
+var getButtonArea= new System.Func<Xwt.Rectangle>(() => {
+Xwt.Rectangle area = Xwt.Rectangle.Zero;
+for (int index = 0; index < ____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___.___xxxx_x_xx__x_______; index++)
+{
+var tab = ____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._x___x_xx_____x_x_xx__(index);
+var tabBounds = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_xx_x______x_xx_x_(tab);
+if (area == Xwt.Rectangle.Zero)
+{
+area = tabBounds;
+}
+else
+{
+area = area.Union(tabBounds);
+}}
+area.X = area.X - base.ScreenBounds.X;
+area.Y = area.Y - base.ScreenBounds.Y;
+area.Width += 25;
+return (area);
+});
+_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._________xxx_xxx_____x__(this, titleBar, -1, 5, handler, getButtonArea);
+____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___.__x_xx___x__xxx__x_x__x += (sender, e) => { _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_xx___xx_x_x_______xx(this, getButtonArea); };
+____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx_x_x_x_x__x_x_xx____x = topBar._xxxxxx________x___xx_xx;
+var lastReleaseTicks = 0L;
+titleBar.ButtonReleased += (sender, e) =>
+{
+if (WindowState == Xwt.WindowState.Normal || WindowState == Xwt.WindowState.Maximized)
+{
+if (lastReleaseTicks > 0L)
+{
+if (DateTime.UtcNow.Ticks - lastReleaseTicks <= _______x_xx__x__________.__x__xx__xxx__xxxxx_xx && e.Y < _____x___x_xxxxx____xxxx)
+{
+__x__xx_x_xx__x_xxxx___();
+}
+}}
+lastReleaseTicks = DateTime.UtcNow.Ticks;
+__xx_xxx___xx_xxxxxxx_();
+};
+base.Title = "";
+}
+else
+{
+Content = titleBar;
+base.Title = _______x_xx__x__________.__xx_xx__x_________xxxx_;
+}}
+
+public void __x__xx_x_xx__x_xxxx___()
+{
+var action = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x___xx_x___x__x_xx__x_();
+if (action == ______xxxx_x_____x__x_x._x___xxx____x_xx_x____)
+{
+ToggleMaximize();
+}
+else
+if (action == ______xxxx_x_____x__x_x._xxxx_xxx_xx___x_x_xxx)
+{
+_x__xx__________x_x_xx_x();
+}}
+
+private void ToggleMaximize()
+{
+if (WindowState == Xwt.WindowState.Maximized)
+{
+ScreenBounds = normalBounds;
+}
+else
+{
+normalBounds = ScreenBounds;
+WindowState = Xwt.WindowState.Maximized;
+}}
+
+private static string DecodeName(string text, string key)
+{
+char seed = ((char) (key[0] + key[1] + key[2] + key[3]));
+char[] chars = text.ToCharArray();
+for (int index = 0; index < chars.Length; index++)
+{
+chars[index] = (char) (chars[index] ^ ((seed + index * 7) % 255));
+}
+return (new string(chars));
+}
+
+private void InitBounds(__xx___x__x_xxxx__xxxx_x settings)
+{
+Xwt.Rectangle bounds;
+if (settings != null)
+{
+bounds = new Xwt.Rectangle(settings._x_____x__x_xxxx__xxxxxx, settings.__xx___xxx__x__xx___x_, settings._xx_x_____x___xxx_x_x_x, settings.__xxxx__xx_x____x_x__xx);
+}
+else
+{
+bounds = _xx_x_x______x____xx__.__xxx____x_x_x__x_xxx__(_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____x_____x___xxx_x__x_x);
+}bounds = _xxxxx_x_x_xxx_x_x_xx__x(bounds, false);
+ScreenBounds = bounds;
+normalBounds = bounds;
+}
+
+public Xwt.Rectangle _xxxxx_x_x_xxx_x_x_xx__x(Xwt.Rectangle bounds, bool scaled)
+{
+bounds = AvoidOverlap(bounds);
+if (!IsOnScreen(bounds, scaled))
+{
+bounds = ___x_xxxx_xx_x____x__x_();
+if (scaled)
+{
+bounds = _xxx_xx_x___xx__x__xx__._xx___x__xx_x_____x__xxx(bounds, Xwt.Desktop.PrimaryScreen.ScaleFactor);
+}
+bounds = AvoidOverlap(bounds);
+}return (bounds);
+}
+
+private static bool IsOnScreen(Xwt.Rectangle bounds, bool scaled)
+{
+if (bounds.IsEmpty)
+{
+return false;
+}
+foreach (var screen in Xwt.Desktop.Screens)
+{
+var visible = screen.VisibleBounds;
+if (scaled)
+{
+visible = _xxx_xx_x___xx__x__xx__._xx___x__xx_x_____x__xxx(visible, screen.ScaleFactor);
+}
+if (visible.Inflate(10, 10).Contains(bounds))
+{
+return true;
+}}
+return false;
+}
+
+private Xwt.Rectangle AvoidOverlap(Xwt.Rectangle bounds)
+{
+bool overlapping;
+do
+{
+overlapping = false;
+foreach (__xx_x__xx____x___x_____ win in allWindows)
+{
+if (win != this)
+{
+double dx = bounds.X - win.ScreenBounds.X;
+double dy = bounds.Y - win.ScreenBounds.Y;
+if (dx * dx + dy * dy < 4)
+{
+if (win.ScreenBounds.Size == bounds.Size)
+{
+overlapping = true;
+break;
+}}
+}}
+if (overlapping)
+{
+bounds.X = bounds.X + 30;
+bounds.Y = bounds.Y + 30;
+}} while (overlapping);
+return (bounds);
+}
+
+public static Xwt.Rectangle ___x_xxxx_xx_x____x__x_()
+{
+var visibleBounds = Xwt.Desktop.PrimaryScreen.VisibleBounds;
+Xwt.Rectangle result;
+result = default;
+result.Width = ((int) (Math.Max((visibleBounds.Width * 0.800000011920929), 400)));
+result.Height = ((int) (Math.Max((visibleBounds.Height * 0.800000011920929), 525)));
+result.X = ((int) (visibleBounds.X + (visibleBounds.Width - result.Width) * 0.5));
+result.Y = ((int) (visibleBounds.Y + (visibleBounds.Height - result.Height) * 0.5));
+return (result);
+}
+
+private void OnTitleBarBoundsChanged(object sender, System.EventArgs e)
+{
+if (titleBar.Bounds.Width < 500)
+{
+titleOffset = 0;
+}
+else
+{
+titleOffset = ((int) (iconImage.Width));
+}
+if (((Xwt.Widget) (____x__xx_x__x__x__x__xx)).ParentWindow == this)
+{
+var childBounds = new Xwt.Rectangle(0, _____x___x_xxxxx____xxxx, titleBar.Bounds.Width, titleBar.Bounds.Height - _____x___x_xxxxx____xxxx);
+titleBar.SetChildBounds(____x__xx_x__x__x__x__xx, childBounds);
+}
+_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xx_x___x___x_x_xx____xx(titleBar);
+}
+
+public void __xx_xxx___xx_xxxxxxx_()
+{
+var previousScreen = currentScreen;
+var previousBounds = currentScreenBounds;
+if (base.Visible)
+{
+currentScreen = base.Screen;
+}
+else
+{
+currentScreen = null;
+}
+Xwt.Rectangle visibleBounds;
+try
+{
+if (currentScreen == null)
+{
+visibleBounds = Xwt.Desktop.PrimaryScreen.VisibleBounds;
+}
+else
+{
+visibleBounds = currentScreen.VisibleBounds;
+}
+currentScreenBounds = visibleBounds;
+if (currentScreen == previousScreen && visibleBounds == previousBounds)
+{
+return;
+}}
+catch (System.Exception ex)
+{
+Logger.__xx_xx_xx_x__xxxx__x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeName("ÈïáùïÍÅÕ\u0099¥¿\u00AD°¬\u0097\u0083\u009E\u0096 n`5JBFX\\^2(\u00032\u000C\r\u001F\0<êùýþÒ\u0092\u008F", "®¾(ë!dv") + string.Format("{0}", (ex)), System.Array.Empty<object>()), 319);
+return;
+}var x = base.ScreenBounds.X;
+var y = base.ScreenBounds.Y;
+var width = base.ScreenBounds.Width;
+var height = base.ScreenBounds.Height;
+if (base.ScreenBounds.Height > visibleBounds.Height)
+{
+y = visibleBounds.Top;
+height = visibleBounds.Height;
+}
+if (base.ScreenBounds.Width > visibleBounds.Width)
+{
+x = visibleBounds.Left;
+width = visibleBounds.Width;
+}
+x = Math.Min(x, (visibleBounds.Right - width));
+x = Math.Max(x, visibleBounds.Left);
+y = Math.Min(y, (visibleBounds.Top + (visibleBounds.Height * 0.8999999761581421)));
+y = Math.Max(y, visibleBounds.Top);
+var r = new Xwt.Rectangle(x, y, width, height);
+_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__x_xx_xxx_xxx_x_xxx__x_(this, r);
+}
+
+private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(DecodeString("ÍÈÂìÇÝª¤ÿ\u009Cº\u0095\u0086\u0080\u0094s$\\yvHz]U&&'", "³ð\u0011ã\u000B·I!/Rz+"));
+private static System.Collections.Generic.List<__xx_x__xx____x___x_____> allWindows = new System.Collections.Generic.List<__xx_x__xx____x___x_____>();
+private static bool isFirstWindow = true;
+private static bool isClosingAll = false;
+private static System.Collections.Generic.HashSet<System.Guid> openedUserIds = new System.Collections.Generic.HashSet<System.Guid>();
+private static Xwt.Drawing.Image iconImage = null;
+private static Xwt.Drawing.Image logoImage = null;
+private static Xwt.Drawing.Image secondaryLogoImage = null;
+private static Xwt.Drawing.Image menuImage = null;
+}
+}

@@ -1,0 +1,345 @@
+using System;
+using System.Linq;
+using Xwt;
+using Xwt.Drawing;
+
+namespace WelreLio._xxxx__x_xxx_x_x_x___x__
+{
+    public class __xx_x_x____x_x_______ : Canvas
+    {
+        private __xx_x__xx____x___x_____ mainWindow;
+        private _x_xx__________x_____ tabStrip;
+        private _x____x__xxxxxxx_xx__ currentTab;
+        private _x____x__xxxxxxx_xx__ mainTab = null;
+        private bool tabStripHidden;
+
+        // Getters.
+        public __xx_x__xx____x___x_____ __xx_xx_xxxx_x___xxx__xx => mainWindow;
+        public Rectangle __x___x__x__x__x_xxx_x__ => _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xx__x___xx_xxxx___xx_(currentTab.___xxxx_x_x______x_xx__);
+        public int ___xxx_xx_x_xx__xxx_xxxx => tabStrip.Children.Count() - 1;
+        public _x_xx__________x_____ __xxxxx_xxxx_x_x___x___ => tabStrip;
+        
+        // Getters/Setters.
+        public bool ____x___xx__xxxxx_x____
+        {
+            get { return tabStripHidden; }
+            set
+            {
+                if (tabStripHidden == value)
+                    return;
+                
+                tabStripHidden = value;
+                __x___xx__xx_xx_xxx_x_x();
+            }
+        }
+
+        // Events.
+        public event EventHandler __xxx_x_x____xx____xxxxx;
+        public event EventHandler<_x___xx____xx____xx_> _x__xx_x_xx___x__x___xxx;
+
+        public __xx_x_x____x_x_______(__xx_x__xx____x___x_____ window)
+        {
+            mainWindow = window;
+
+            tabStrip = new _x_xx__________x_____(this);
+            if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+            {
+                tabStrip.ButtonReleased += (sender, e) =>
+                {
+                    mainWindow.__xx_xxx___xx_xxxxxxx_();
+                };
+            }
+
+            AddChild(tabStrip);
+        }
+
+        protected override void OnBoundsChanged()
+        {
+            __x___xx__xx_xx_xxx_x_x();
+        }
+
+        public void __x___xx__xx_xx_xxx_x_x()
+        {
+            Rectangle bounds = Bounds;
+
+            if (!tabStripHidden)
+            {
+                bounds.Height = tabStrip.HeightRequest;
+
+                SetChildBounds(tabStrip, bounds);
+
+                tabStrip.Visible = true;
+
+                bounds.Top = bounds.Bottom;
+                bounds.Bottom = Bounds.Bottom;
+
+                if (currentTab != null)
+                {
+                    SetChildBounds(currentTab.___xxxx_x_x______x_xx__, bounds);
+                }
+            }
+            else
+            {
+                tabStrip.Visible = false;
+
+                if (currentTab != null)
+                {
+                    SetChildBounds(currentTab.___xxxx_x_x______x_xx__, bounds);
+                }
+            }
+        }
+
+        // Current gui
+        public _x____x__xxxxxxx_xx__ __xxxxxxx_xxxxxxxxxx 
+        {
+            get { return currentTab; }
+            set { _x__x_x__xx___xx_x(value); }
+        }
+
+        // Main gui
+        public _x____x__xxxxxxx_xx__ ________x__x_x_xx__xxx_
+        {
+            get { return mainTab ?? currentTab; }
+            set { mainTab = value; }
+        }
+
+        public bool ___xx__x_xxxxx_xxxx___xx { get; set; } = false;
+
+        public void _xxxxx_xx_xx_x_xx__(_x____x__xxxxxxx_xx__ tab)
+        {
+            tabStrip.______x____xxxxx_____x(tab);
+
+            if (currentTab == null)
+            {
+                _x__x_x__xx___xx_x(tab);
+            }
+        }
+
+        public _x____x__xxxxxxx_xx__ __x_x_x__x___xx_x_xxxx_x(string title, Widget content, WelreLio._xx_x_____x___x._____x_xx_xxxx_xxx_x_xxx kind)
+        {
+            var tab = new _x____x__xxxxxxx_xx__(title, tabStrip, content, kind);
+            
+            tabStrip.______x____xxxxx_____x(tab);
+            
+            if (currentTab == null)
+            {
+                _x__x_x__xx___xx_x(tab);
+            }
+
+            return tab;
+        }
+
+        public void _xx__xxx__xx_____x____(object sender, EventArgs e)
+        {
+            if (__xxx_x_x____xx____xxxxx != null)
+            {
+                __xxx_x_x____xx____xxxxx(this, null);
+            }
+        }
+
+        public void ____xx___x_x__xx_x__xxxx(_x____x__xxxxxxx_xx__ tab, bool keepWindowOpen)
+        {
+            _x____x__xxxxxxx_xx__ nextTab = null;
+
+            if (tab.Opacity != 0)
+            {
+                nextTab = tabStrip._xx_x_xx_xx_x___x_x__x__(tab);
+            }
+
+            var closeWindow = false;
+            if (currentTab == tab)
+            {
+                if (nextTab == null)
+                {
+                    if (IsPrimaryContent(tab))
+                    {
+                        if (!keepWindowOpen)
+                        {
+                            _x__x_x__xx___xx_x(mainWindow.__x__xx_x_xx_xxxxxx_xxx(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x, false), true);
+                        }
+                        else
+                        {
+                            closeWindow = true;
+                        }
+                    }
+                    else
+                    {
+                        closeWindow = true;
+                    }
+                }
+                else
+                {
+                    _x__x_x__xx___xx_x(nextTab);
+                }
+            }
+
+            tabStrip._x_xx___xxx_xx_xx__x__xx(tab);
+            
+            tab.Dispose();
+            
+            if (closeWindow)
+            {
+                mainWindow.Close();
+            }
+        }
+
+        private bool IsPrimaryContent(_x____x__xxxxxxx_xx__ tab)
+        {
+            return ((___x__x__xxx_x__xxx_x___) tab._____xxxxxx___xx_xxx__)._xx__x__xxxx___x_xx_x___;
+        }
+
+        public void _xx_xx___x___x_xxxx_x_xx(_x____x__xxxxxxx_xx__ tab)
+        {
+            var nextTab = tabStrip._xx_x_xx_xx_x___x_x__x__(tab);
+
+            tabStrip._x_x_x_x__xx_x_x_xx_x_x(tab, false);
+
+            if (nextTab != null)
+            {
+                _x__x_x__xx___xx_x(nextTab, false);
+            }
+        }
+
+        public void _xx_x__x_xxx___x__(_x____x__xxxxxxx_xx__ tab)
+        {
+            if (_x__xx_x_xx___x__x___xxx != null)
+            {
+                _x__xx_x_xx___x__x___xxx(this, new _x___xx____xx____xx_(tab));
+            }
+
+            ____xx___x_x__xx_x__xxxx(tab, false);
+        }
+
+        public void _x__x_x__xx___xx_x(_x____x__xxxxxxx_xx__ tab, bool focus = true)
+        {
+            if (currentTab == tab)
+            {
+                return;
+            }
+
+            if (_x_xx__xx__x_xxx___x_xx_._x_x__x_xxx____xxx_xx__ != null)
+            {
+                _x_xx__xx__x_xxx___x_xx_._x_x__x_xxx____xxx_xx__.Close();
+                _x_xx__xx__x_xxx___x_xx_._x_x__x_xxx____xxx_xx__ = null;
+            }
+
+            _x____x__xxxxxxx_xx__ previousTab = null;
+            if (currentTab != null)
+            {
+                previousTab = currentTab;
+                previousTab._______x__xx_x__xx_x__xx = false;
+                RemoveChild(previousTab.___xxxx_x_x______x_xx__);
+                previousTab.___xxxx_x_x______x_xx__.Visible = false;
+            }
+
+            currentTab = tab;
+
+            currentTab._______x__xx_x__xx_x__xx = true;
+            currentTab.___xxxx_x_x______x_xx__.Visible = true;
+
+            ___x__x__xxx_x__xxx_x___ content = currentTab._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___;
+
+            var hiddenWidgets = new System.Collections.Generic.List<Widget>();
+
+            if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
+            {
+                if (content != null)
+                {
+                    if (content._xxx________x__x_xx__x != null)
+                    {
+                        hiddenWidgets.Add(content._xxx________x__x_xx__x.__xx_xxx____x_xx_x_x__x_);
+                        
+                        hiddenWidgets.Add(content._xxx________x__x_xx__x.__x_x_x_x__x_x_xx_xx_xxx);
+                        
+                        hiddenWidgets.Add(content._xxx________x__x_xx__x._xxx__xxxxx_xxx___x_x__x);
+                    }
+
+                    if (content.__x_x__xx_xxx____xxxxx_x != null)
+                    {
+                        hiddenWidgets.Add(content.__x_x__xx_xxx____xxxxx_x._____xxx_x_xx_xx__xx_xx);
+                    }
+
+                    if (content._x____x___x___x_xxx_____ != null)
+                    {
+                        hiddenWidgets.Add(content._x____x___x___x_xxx_____._xx_x__xxx_x_xxx__x_xx__._xxxxx_xx__x_xxx_xx_xx__);
+                    }
+                }
+            }
+
+            foreach (var widget in hiddenWidgets)
+            {
+                widget.Visible = false;
+            }
+
+            AddChild(currentTab.___xxxx_x_x______x_xx__);
+
+            __x___xx__xx_xx_xxx_x_x();
+
+            if (content != null)
+            {
+                if (focus)
+                {
+                    if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
+                    {
+                        Application.TimeoutInvoke(10, () => { FocusContent(content); return false; });
+                    }
+
+                    FocusContent(content);
+                }
+
+                if (!content.__x___xx__x_xxxx____xx.Equals(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x))
+                {
+                    _x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = content.__x___xx__x_xxxx____xx;
+
+                    ((__xx_x__xx____x___x_____)ParentWindow)._xxx_____xxxx__xx_xx__.QueueDraw();
+                }
+            }
+            
+            __x____x_xxxx____xx__x.____xxx__xx__xx_x_x__(ParentWindow as __xx_x__xx____x___x_____);
+            
+            __xxx__x_xx___x__x__xxx_.___xx_xxxx___x__xxxx_x_();
+
+            if (content != null)
+            {
+                content._xxxxxxxx_xx_xxxxx_xx();
+
+                if (content.__x_x__xx_xxx____xxxxx_x != null)
+                {
+                    content.__x_x__xx_xxx____xxxxx_x._xxxxx___xx_x__x___x___.__x_xx___x_x_x_xxx___x();
+                }
+                else if (content._xxx________x__x_xx__x != null)
+                {
+                    content._xxx________x__x_xx__x._x____xx_x______xx_x_x_x.__x_xx___x_x_x_xxx___x();
+                }
+            }
+
+            foreach (var widget in hiddenWidgets)
+            {
+                widget.Visible = true;
+            }
+
+            if (previousTab != null)
+            {
+                (previousTab._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___)._xxxxxxxx_xx_xxxxx_xx();
+            }
+
+            ____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+        }
+
+        private static void FocusContent(___x__x__xxx_x__xxx_x___ content)
+        {
+            if (content._xxx________x__x_xx__x != null)
+            {
+                content._xxx________x__x_xx__x.__xx_xxx____x_xx_x_x__x_.SetFocus();
+            }
+            else if (content.__x_x__xx_xxx____xxxxx_x != null)
+            {
+                content.__x_x__xx_xxx____xxxxx_x._xxxxx___xx_x__x___x___._xxxxx_xx__x_xxx_xx_xx__.SetFocus();
+            }
+            else if (content._x____x___x___x_xxx_____ != null)
+            {
+                content._x____x___x___x_xxx_____._xx_x__xxx_x_xxx__x_xx__._xxxxx_xx__x_xxx_xx_xx__.SetFocus();
+            }
+        }
+    }
+}

@@ -1,0 +1,373 @@
+using System.Collections.Generic;
+using Xwt;
+using Xwt.Drawing;
+
+namespace WelreLio._xxxx__x_xxx_x_x_x___x__
+{
+    public class _x_xx__________x_____ : Canvas
+    {
+        public delegate void ButtonEventDelegate( ButtonEventArgs args, Widget widget );
+
+        private __xx_x_x____x_x_______ _owner;
+
+        private __xx_x____x__x___xxx_xx _addButton;
+
+        private const int AddButtonWidth = 30;
+
+        private const int AddButtonHeight = 20;
+
+        private const int TabSpacing = -4;
+
+        private const int MaxTabWidth = 325;
+
+        private const int MinTabWidth = 60;
+
+        private bool _isMouseOver;
+
+        private double _mouseX;
+
+        private double _mouseY;
+
+        private double _lockedTabWidth;
+
+        private double _computedTabWidth;
+
+        public __xx_x_x____x_x_______ _x__x_xxx__xx_x_xxx_x_x_
+        {
+            get
+            {
+                return _owner;
+            }
+        }
+
+        public List<_x____x__xxxxxxx_xx__> _xx__xxxxx_____xxxxx_xx_
+        {
+            get;
+            private set;
+        }
+
+        public ButtonEventDelegate _xx_x_x_x_x__x_x_xx____x
+        {
+            get;
+            set;
+        }
+
+        public event System.EventHandler __x_xx___x__xxx__x_x__x;
+
+        public int __xx__xxxx_x__xxx_xxxxx_
+        {
+            get
+            {
+                if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+                {
+                    return ((ParentWindow == null || ParentWindow.WindowState != WindowState.Maximized) ? 54 : 0) + 10 + 4;
+                }
+                return 8;
+            }
+        }
+
+        public int __x___xxx___xxxx_x_xx__x
+        {
+            get
+            {
+                return _owner.__xx_xx_xxxx_x___xxx__xx.__x__x__x____xxxxxxxxxx + 25;
+            }
+        }
+
+        protected override void OnButtonPressed( ButtonEventArgs args )
+        {
+            base.OnButtonPressed( args );
+
+            if ( _xx_x_x_x_x__x_x_xx____x != null )
+            {
+                _xx_x_x_x_x__x_x_xx____x( args, this );
+            }
+        }
+
+        public _x_xx__________x_____( __xx_x_x____x_x_______ owner )
+        {
+            _owner = owner;
+            HeightRequest = 23.0;
+            _xx__xxxxx_____xxxxx_xx_ = new List<_x____x__xxxxxxx_xx__>();
+            #region xwt
+            _addButton = new __xx_x____x__x___xxx_xx( DecodeString( "", "UB\u00ca&\u00ea\u001a\u00b2E\u00e7FD\u001b\u0081" ), ButtonStyle.AlwaysBorderless )
+            {
+                CanGetFocus = false
+            };
+            _addButton.___xx___xx__xxx______x += delegate
+            {
+                ___________x_xxxxx_xx_x request = new ___________x_xxxxx_xx_x( __xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx );
+                __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<global::WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.____x__x__xxxx_xx_x__x>()._xx____x___x___xxxx( request );
+            };
+            #endregion
+
+            AddChild( _addButton );
+
+            _x__x_xx__x_xxxx_x__xx__();
+            BoundsChanged += delegate
+            {
+                _x__x_xx__x_xxxx_x__xx__();
+            };
+
+            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xx_x___x___x_x_xx____xx( this );
+
+            MouseEntered += delegate
+            {
+                _isMouseOver = true;
+            };
+            MouseExited += delegate
+            {
+                _isMouseOver = false;
+                if ( _lockedTabWidth != _computedTabWidth )
+                {
+                    _x__x_xx__x_xxxx_x__xx__();
+                }
+            };
+            MouseMoved += delegate( object sender, MouseMovedEventArgs e )
+            {
+                _mouseX = e.X;
+                _mouseY = e.Y;
+            };
+
+            if ( WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx )
+            {
+                long lastClickTicks = 0L;
+                ButtonPressed += delegate( object sender, ButtonEventArgs e )
+                {
+                    e.Handled = true;
+                    if ( lastClickTicks > 0L && System.DateTime.UtcNow.Ticks - lastClickTicks <= _______x_xx__x__________.__x__xx__xxx__xxxxx_xx )
+                    {
+                        ( ParentWindow as __xx_x__xx____x___x_____ )?.__x__xx_x_xx__x_xxxx___();
+                    }
+                    lastClickTicks = System.DateTime.UtcNow.Ticks;
+                };
+            }
+        }
+
+        protected override void OnDraw( Context context, Rectangle dirtyRect )
+        {
+            context.MoveTo( 0.0, base.Bounds.Height - 1.5 );
+            context.LineTo( base.Bounds.Width, base.Bounds.Height - 1.5 );
+            context.SetColor( _x_xx___xxx__x_xxx_xx__x.__xxxx_xx_xxxxx____x_x__.WithAlpha( 0.5 ) );
+            context.Stroke();
+            context.MoveTo( 0.0, base.Bounds.Height - 0.5 );
+            context.LineTo( base.Bounds.Width, base.Bounds.Height - 0.5 );
+            context.SetColor( _x_xx___xxx__x_xxx_xx__x.__xxxx_xx_xxxxx____x_x__ );
+            context.Stroke();
+        }
+
+        private static string DecodeString( string text, string key )
+        {
+            char seed = (char)( key[0] + key[1] + key[2] + key[3] );
+            char[] chars = text.ToCharArray();
+            for ( int i = 0; i < chars.Length; i++ )
+            {
+                chars[i] = (char)( chars[i] ^ ( seed + i * 7 ) % 255 );
+            }
+            return new string( chars );
+        }
+
+        public void ______x____xxxxx_____x( _x____x__xxxxxxx_xx__ tab )
+        {
+            AddChild( tab );
+            _xx__xxxxx_____xxxxx_xx_.Add( tab );
+            tab._____xx_x_xxxxx_xx__ = this;
+            ResetTabWidth();
+            _x__x_xx__x_xxxx_x__xx__();
+            ____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+        }
+
+        private void ResetTabWidth()
+        {
+            _ = _xx__xxxxx_x__x_xxxx__x_;
+            _lockedTabWidth = _computedTabWidth;
+        }
+
+        public void _x_xx_xx_xxxxx__xxx__xxx( _x____x__xxxxxxx_xx__ tab, double screenX )
+        {
+            double originX = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxx_xx__x_____x_xx_xx( this ).X;
+            double localX = screenX - originX;
+            Rectangle childBounds = GetChildBounds( tab );
+            childBounds.X = localX;
+            SetChildBounds( tab, childBounds );
+            ReorderTab( tab, childBounds.X );
+        }
+
+        public void __x__xxxxx_xxxxx__x_____( Widget widget )
+        {
+            base.AddChild( widget, 500.0, 0.0 );
+        }
+
+        public void _x_xx___xxx_xx_xx__x__xx( _x____x__xxxxxxx_xx__ tab )
+        {
+            base.RemoveChild( tab );
+            _xx__xxxxx_____xxxxx_xx_.Remove( tab );
+            _x__x_xx__x_xxxx_x__xx__();
+        }
+
+        public void _x_x_x_x__xx_x_x_xx_x_x( _x____x__xxxxxxx_xx__ tab, bool updateHover = true )
+        {
+            tab.Opacity = 0.0;
+            _x__x_xx__x_xxxx_x__xx__( null, updateHover );
+        }
+
+        public void _x__x_x_x___x_xxx__x_xx( _x____x__xxxxxxx_xx__ tab )
+        {
+            global::Xwt.Rectangle bounds = tab.Bounds;
+            base.RemoveChild( tab );
+            base.AddChild( tab );
+            _x__x_xx__x_xxxx_x__xx__( null, false );
+        }
+
+        public _x____x__xxxxxxx_xx__ _x___x_xx_____x_x_xx__( int index )
+        {
+            return _xx__xxxxx_____xxxxx_xx_[index];
+        }
+
+        public _x____x__xxxxxxx_xx__ _xx_x_xx_xx_x___x_x__x__( _x____x__xxxxxxx_xx__ tab )
+        {
+            _x____x__xxxxxxx_xx__ result = null;
+            bool foundTab = false;
+            foreach ( _x____x__xxxxxxx_xx__ current in _xx__xxxxx_____xxxxx_xx_ )
+            {
+                if ( current != tab )
+                {
+                    result = current;
+                    if ( foundTab )
+                    {
+                        break;
+                    }
+                }
+                else
+                {
+                    foundTab = true;
+                }
+            }
+            return result;
+        }
+
+        public int ___xxxx_x_xx__x_______
+        {
+            get
+            {
+                return _xx__xxxxx_____xxxxx_xx_.Count;
+            }
+        }
+
+        private int VisibleTabCount
+        {
+            get
+            {
+                int count = _xx__xxxxx_____xxxxx_xx_.Count;
+                foreach ( Xwt.Widget current in _xx__xxxxx_____xxxxx_xx_ )
+                {
+                    if ( current.Opacity == 0.0 )
+                    {
+                        count--;
+                    }
+                }
+                return count;
+            }
+        }
+
+        public void _x__x_xx__x_xxxx_x__xx__( _x____x__xxxxxxx_xx__ excludedTab = null, bool updateHover = true )
+        {
+            int x = this.__xx__xxxx_x__xxx_xxxxx_;
+            foreach ( _x____x__xxxxxxx_xx__ current in _xx__xxxxx_____xxxxx_xx_ )
+            {
+                if ( current.Opacity != 0.0 )
+                {
+                    if ( current != excludedTab )
+                    {
+                        Rectangle rectangle = new Rectangle( (double)x, 0.0, (double)_xx__xxxxx_x__x_xxxx__x_, 23.0 );
+                        SetChildBounds( current, rectangle );
+                        if ( updateHover )
+                        {
+                            if ( ! _isMouseOver || ! rectangle.Contains( _mouseX, _mouseY ) )
+                            {
+                                current._x__x_xx__xx__xxxxx_xx__( this, null );
+                            }
+                            else
+                            {
+                                current._x____xx_xx_xx_xx__xxxx( this, null );
+                            }
+                        }
+                    }
+                    x += (int)_xx__xxxxx_x__x_xxxx__x_ + 4;
+                }
+            }
+            SetChildBounds( _addButton, new Rectangle( (double)x - 3.0, 0.0, 30.0, 20.0 ) );
+            if ( __x_xx___x__xxx__x_x__x != null )
+            {
+                __x_xx___x__xxx__x_x__x( this, System.EventArgs.Empty );
+            }
+        }
+
+        private int IndexOfTab( _x____x__xxxxxxx_xx__ tab )
+        {
+            int index = 0;
+            bool found = false;
+            foreach ( _x____x__xxxxxxx_xx__ current in _xx__xxxxx_____xxxxx_xx_ )
+            {
+                if ( current == tab )
+                {
+                    found = true;
+                    break;
+                }
+                index++;
+            }
+            if ( !found )
+            {
+                return -1;
+            }
+            return index;
+        }
+
+        private void ReorderTab( _x____x__xxxxxxx_xx__ tab, double tabX )
+        {
+            int oldIndex = IndexOfTab( tab );
+            int x = __xx__xxxx_x__xxx_xxxxx_;
+            int i = 0;
+            foreach ( _x____x__xxxxxxx_xx__ current in _xx__xxxxx_____xxxxx_xx_ )
+            {
+                if ( tabX < (double)x + _xx__xxxxx_x__x_xxxx__x_ / 2.0 )
+                {
+                    break;
+                }
+                x += (int)_xx__xxxxx_x__x_xxxx__x_ + 4;
+                i++;
+            }
+            if ( i >= _xx__xxxxx_____xxxxx_xx_.Count - 1 )
+            {
+                i = _xx__xxxxx_____xxxxx_xx_.Count - 1;
+            }
+            if ( i != oldIndex )
+            {
+                MoveTab( oldIndex, i );
+                _x__x_xx__x_xxxx_x__xx__( tab );
+            }
+        }
+
+        private void MoveTab( int fromIndex, int toIndex )
+        {
+            _x____x__xxxxxxx_xx__ item = _xx__xxxxx_____xxxxx_xx_[fromIndex];
+            _xx__xxxxx_____xxxxx_xx_.Remove( item );
+            _xx__xxxxx_____xxxxx_xx_.Insert( toIndex, item );
+        }
+
+        public double _xx__xxxxx_x__x_xxxx__x_
+        {
+            get
+            {
+                _computedTabWidth = System.Math.Min( 325.0, (VisibleTabCount > 0) ? ((base.Bounds.Width - ((double)__xx__xxxx_x__xxx_xxxxx_ + (double)__x___xxx___xxxx_x_xx__x + -8.0)) / (double)VisibleTabCount + -4.0) : 325.0 );
+                _computedTabWidth = System.Math.Max( _computedTabWidth, 60.0 );
+                if ( _lockedTabWidth == 0.0 || ! _isMouseOver )
+                {
+                    _lockedTabWidth = _computedTabWidth;
+                    return _computedTabWidth;
+                }
+                return _lockedTabWidth;
+            }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using Xwt;
+using WelreLio._xxxxx_xx____x___x_____;
+using WelreLio.___xxxx____x___x___xx_x_;
+using WelreLio._xxxxxx__x_xxxxx__xxx__;
+using WelreLio.___xxxx____x___x___xx_x_._x__x_x_x__xx___x_xxxx_x_;
+using Ixlerio;
+
+namespace WelreLio._xxxxx_xx____x___x_____
+{
+    [_x__x_____xxx_x__x__xx_("CursorInTable")]
+    public class CursorInTableCondition : _x_____x_x__x_xx_xx_
+    {
+        public override bool __x_xxxxxxx_xxxx_xxxxx => true;
+
+        public override bool _____xxx_x_x__xxxxxx_xxx(_xx_x___xxx__x_x_x_xx_x_ context)
+        {
+            if (context?.__xx_x_xxxx_xx_x_xxx___x?.___xx__xxx___x__x_xxxxx_?.___xxxxx_xxxxx_xxxx_xxx_?._xxx_____x___xxxx_xxx == null)
+            {
+                return false;
+            }
+
+            var position =
+                context.__xx_x_xxxx_xx_x_xxx___x.___xx__xxx___x__x_xxxxx_.___xxxxx_xxxxx_xxxx_xxx_.
+                    _xxx_____x___xxxx_xxx
+                    .____x_____xxx_xxx__x___x._xxxx__x___xxx_x__x___x_;
+
+            return context.__xx_x_xxxx_xx_x_xxx___x.___xx__xxx___x__x_xxxxx_.___xxxxx_xxxxx_xxxx_xxx_._xx_xx_x_x___xx__x_.
+                       _x_xxx_x__xxx_x_xxx__xx(position) ||
+                   context.__xx_x_xxxx_xx_x_xxx___x.___xx__xxx___x__x_xxxxx_.___xxxxx_xxxxx_xxxx_xxx_._xx_xx_x_x___xx__x_.
+                       _x_xxx_x__xxx_x_xxx__xx(position + 1) ||
+                   context.__xx_x_xxxx_xx_x_xxx___x.___xx__xxx___x__x_xxxxx_.___xxxxx_xxxxx_xxxx_xxx_._xx_xx_x_x___xx__x_.
+                       _x_xxx_x__xxx_x_xxx__xx(position - 1);
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using Xwt;
+
+namespace WelreLio._xxxxx_xx____x___x_____ 
+{
+    public class StyledTextEntry : TextEntry
+    {
+        #region Properties
+
+        private bool isEmpty = true;
+        public bool IsEmpty { get { return isEmpty; } }
+
+        #endregion Properties
+
+        #region UI-Actions for changes
+
+        #region StyledTextEntry()
+        public StyledTextEntry() 
+        {
+            BackgroundColor = ___xxx__x___x___x_xx_._x__x___x_x__xx___x_xxx_;
+            TextColor = ___xxx__x___x___x_xx_._x_____x_x_x__xxxx__;
+
+            Changed += new System.EventHandler(
+                (sender, e) => { 
+                isEmpty = Text.Length == 0; }
+
+        );
+
+            if (WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__ && _x_xxx____x___x__x_____x.__xx_x__xx_x_x_xxxx_x___)
+                _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.__x_______x_xxx_x__xxx_(this, Decode("", "À'\"\u0095ÌÁD"), null);
+		}
+        #endregion StyledTextEntry()
+
+        #region Decode(encoded, key)
+        private static string Decode(string encoded, string key)
+        {
+            char chkey = (char)(key[0] + key[1] + key[2] + key[3]);
+            char[] arrClear = encoded.ToCharArray();
+            for (int ix = 0; ix < arrClear.Length; ix++) { arrClear[ix] = (char)(arrClear[ix] ^ (chkey + ix * 7) % 255); }
+            return new string(arrClear);
+        }
+        #endregion Decode(encoded, key)
+
+        #endregion UI-Actions for changes
+
+    }
+
+}

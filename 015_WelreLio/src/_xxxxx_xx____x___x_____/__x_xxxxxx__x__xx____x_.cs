@@ -1,0 +1,414 @@
+using System;
+using WelreLio._xxxxxx__x_xxxxx__xxx__;
+using WelreLio.___xxxx____x___x___xx_x_;
+using Newtonsoft.Json;
+
+namespace WelreLio._xxxxx_xx____x___x_____;
+
+public class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_._x_xxx___x_x_xxx_xx_xx__
+{
+    private System.Collections.Generic.List<string> _names;
+
+    private System.DateTime _validatedDate = System.DateTime.MinValue;
+
+    public __x_xxxxxx__x__xx____x_(WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx.IClientDataConnectionManager connectionManager) : base(connectionManager)
+    {
+    }
+
+    public string __x_x_xxxxx_x_x_xxx___x_ { get => this.__xxx___x_xx__x_xxx_x<string>(Text1Key); set => this._x_x_xx__x___x_____xx_(Text1Key, value); }
+
+    public string __x_____xxx_xx__x____x_x { get => this.__xxx___x_xx__x_xxx_x<string>(Text2Key); set => this._x_x_xx__x___x_____xx_(Text2Key, value); }
+
+    public string ____x_xxxx__x_xxx_xxx_x_ { get => this.__xxx___x_xx__x_xxx_x<string>(Text3Key); set => this._x_x_xx__x___x_____xx_(Text3Key, value); }
+
+    public string _x_xx___xx___xx____xxx { get => this.__xxx___x_xx__x_xxx_x<string>(Text4Key); set => this._x_x_xx__x___x_____xx_(Text4Key, value); }
+
+    public CoreFx.System.Drawing._xx_xx__x_xxx_xx_____x_x __xxx_xx___xx___xx____xx { get => this.__xxx___x_xx__x_xxx_x<CoreFx.System.Drawing._xx_xx__x_xxx_xx_____x_x>(ColorKey); set => this._x_x_xx__x___x_____xx_(ColorKey, value); }
+
+    public System.DateTime _xx__x___xx_x___xxxx____ { get => this.__xxx___x_xx__x_xxx_x<System.DateTime>(Date1Key); set => this._x_x_xx__x___x_____xx_(Date1Key, value); }
+
+    public int __xxx_x____x_x__x__ { get => this.__xxx___x_xx__x_xxx_x<int>(Number1Key); set => this._x_x_xx__x___x_____xx_(Number1Key, value); }
+
+    private static string DecodeKey(string encoded, string salt)
+    {
+        char seed = (char)((int)salt[0] + (int)salt[1] + (int)salt[2] + (int)salt[3]);
+        char[] chars = encoded.ToCharArray();
+        for (int i = 0; i < chars.Length; i++)
+        {
+            chars[i] = (char)(chars[i] ^ ((int)seed + i * 7) % 255);
+        }
+        return new string(chars);
+    }
+
+    public string _xx_xx_xxxxxx_x_x__xx_x_ { get => this.__xxx___x_xx__x_xxx_x<string>(Text5Key); set => this._x_x_xx__x___x_____xx_(Text5Key, value); }
+
+    public System.DateTime __x_xxxxxxxxx_x__x_x
+    {
+        get
+        {
+            System.DateTime date = this.__xxx___x_xx__x_xxx_x<System.DateTime>(Date2Key);
+            if (date == _validatedDate)
+            {
+                return date;
+            }
+            if (_x_xxx____x___x__x_____x._xxxxxxxxx_x_____xx__xxx.___xxxx_xxx_xx______x_xx(date, __xxx_x____x_x__x__, ___x_x_________xx_x_xx__, _xx_xx_xxxxxx_x_x__xx_x_))
+            {
+                _validatedDate = date;
+                return date;
+            }
+            return System.DateTime.MinValue;
+        }
+
+        set
+        {
+            this._x_x_xx__x___x_____xx_(Date2Key, value);
+        }
+    }
+
+    public System.DateTime _____xxxxxx_x___x__x { get => this.__xxx___x_xx__x_xxx_x<System.DateTime>(Date3Key); set => this._x_x_xx__x___x_____xx_(Date3Key, value); }
+
+    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___xxxx__x___xx__x_x ___x_x_________xx_x_xx__ { get => this.__xxx___x_xx__x_xxx_x<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___xxxx__x___xx__x_x>(LevelKey); set => this._x_x_xx__x___x_____xx_(LevelKey, value); }
+
+    public string ____xxxx__x___xxxx__x_x_ { get => this.__xxx___x_xx__x_xxx_x<string>(Text6Key); set => this._x_x_xx__x___x_____xx_(Text6Key, value); }
+
+    public System.Version __xx_x__x____xxxxxx___x { get => this.__xxx___x_xx__x_xxx_x<System.Version>(Version1Key); set => this._x_x_xx__x___x_____xx_(Version1Key, value); }
+
+    public System.Version ___x_x_x_x_x_xxx__xx_x { get => this.__xxx___x_xx__x_xxx_x<System.Version>(Version2Key); set => this._x_x_xx__x___x_____xx_(Version2Key, value); }
+
+    public System.Version __x__xx_x_x__xx_xx______ { get => this.__xxx___x_xx__x_xxx_x<System.Version>(Version3Key); set => this._x_x_xx__x___x_____xx_(Version3Key, value); }
+
+    public System.Version __x__xxxx_xxxxx_x_____ { get => this.__xxx___x_xx__x_xxx_x<System.Version>(Version4Key); set => this._x_x_xx__x___x_____xx_(Version4Key, value); }
+
+    public string _xx_xx__xx_xx__xx___x__ { get => this.__xxx___x_xx__x_xxx_x<string>(ModeTextKey); set => this._x_x_xx__x___x_____xx_(ModeTextKey, value); }
+
+    public System.Collections.Generic.HashSet<System.Guid> ______xx______xxxxx_x_xx { get => JsonConvert.DeserializeObject<System.Collections.Generic.HashSet<System.Guid>>(this.__xxx___x_xx__x_xxx_x<string>(GuidSetKey)) ?? new(); set => this._x_x_xx__x___x_____xx_(GuidSetKey, value == null ? "" : JsonConvert.SerializeObject(value, Newtonsoft.Json.Formatting.None)); }
+
+    public string _xx__x_x__x_x_xxxxxxx_x_ { get => this.__xxx___x_xx__x_xxx_x<string>(Text7Key); set => this._x_x_xx__x___x_____xx_(Text7Key, value); }
+
+    public string ___xx_x_x_xx___xx_xxxxxx { get => this.__xxx___x_xx__x_xxx_x<string>(Text8Key); set => this._x_x_xx__x___x_____xx_(Text8Key, value); }
+
+    public string _xx_xxxxxx____xxx__x__ { get => this.__xxx___x_xx__x_xxx_x<string>(Text9Key); set => this._x_x_xx__x___x_____xx_(Text9Key, value); }
+
+    public string _xxx_xx_x_x_xx_xxx_x { get => this.__xxx___x_xx__x_xxx_x<string>(Text10Key); set => this._x_x_xx__x___x_____xx_(Text10Key, value); }
+
+    public System.Collections.Generic.List<_x_x_____xx_xxxx_x_x_x> __xxx_____xxxxx___xxx_x { get => this.__xxx___x_xx__x_xxx_x<System.Collections.Generic.List<_x_x_____xx_xxxx_x_x_x>>(ItemListKey); set => this._x_x_xx__x___x_____xx_(ItemListKey, value); }
+
+    public int _x__x_x_x_x______x__xx_ { get => this.__xxx___x_xx__x_xxx_x<int>(Number2Key); set => this._x_x_xx__x___x_____xx_(Number2Key, value); }
+
+    public System.Collections.Generic.List<WelreLio.___xxxx____x___x___xx_x_.___xxxxxxxx_xx_x___x_x__> _x_x_xx_____x_xxxx_x_xxx { get => this.__xxx___x_xx__x_xxx_x<System.Collections.Generic.List<WelreLio.___xxxx____x___x___xx_x_.___xxxxxxxx_xx_x___x_x__>>(EntryListKey); set => this._x_x_xx__x___x_____xx_(EntryListKey, value); }
+
+    public double _____xxx_x_xx { get => this.__xxx___x_xx__x_xxx_x<double>(DecimalKey); set => this._x_x_xx__x___x_____xx_(DecimalKey, value); }
+
+    public System.Guid ____xx____x_x_xx__xx_x_ { get => this.__xxx___x_xx__x_xxx_x<System.Guid>(IdKey); set => this._x_x_xx__x___x_____xx_(IdKey, value); }
+
+    public _xx__x_xx______x__xxxx _xx_x_xx____xx__x_x__x_x { get => this.__xxx___x_xx__x_xxx_x<_xx__x_xx______x__xxxx>(OptionKey); set => this._x_x_xx__x___x_____xx_(OptionKey, value); }
+
+    public float _xx_x___x__xxxx_x__xx_ { get => this.__xxx___x_xx__x_xxx_x<float>(FactorKey); set => this._x_x_xx__x___x_____xx_(FactorKey, value); }
+
+    public bool __xx_x_xx_x_x_x__xx_x___ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag01Key); set => this._x_x_xx__x___x_____xx_(Flag01Key, value); }
+
+    public bool ___x____x___xxxx_xx___ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag02Key); set => this._x_x_xx__x___x_____xx_(Flag02Key, value); }
+
+    public bool _x____x_xxx_x__x_x_x_x__ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag03Key); set => this._x_x_xx__x___x_____xx_(Flag03Key, value); }
+
+    public bool _xx__x_x_xx____xx__xxx__ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag04Key); set => this._x_x_xx__x___x_____xx_(Flag04Key, value); }
+
+    public bool ___x_x______x_x_x____x_x { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag05Key); set => this._x_x_xx__x___x_____xx_(Flag05Key, value); }
+
+    public bool _xx_x_x_xx__x__x_x____x_ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag06Key); set => this._x_x_xx__x___x_____xx_(Flag06Key, value); }
+
+    public bool _xx___xxxx__x_x__xxx____ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag07Key); set => this._x_x_xx__x___x_____xx_(Flag07Key, value); }
+
+    public bool ______xxx_x______xx_ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag08Key); set => this._x_x_xx__x___x_____xx_(Flag08Key, value); }
+
+    public int __xx__xxx_xx____xxxxxx_x { get => this.__xxx___x_xx__x_xxx_x<int>(Number3Key); set => this._x_x_xx__x___x_____xx_(Number3Key, value); }
+
+    public bool _xxxx__xxxxx__xxx_ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag09Key); set => this._x_x_xx__x___x_____xx_(Flag09Key, value); }
+
+    public bool _xxx_xxx_xxxxx_xx__ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag10Key); set => this._x_x_xx__x___x_____xx_(Flag10Key, value); }
+
+    public bool __xxx_x_xxxx___xx_x_xxxx { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag11Key); set => this._x_x_xx__x___x_____xx_(Flag11Key, value); }
+
+    public bool _x____xxxx_x_x_x_x_xxx { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag12Key); set => this._x_x_xx__x___x_____xx_(Flag12Key, value); }
+
+    public bool ______xxx___x_x___x_xx { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag13Key); set => this._x_x_xx__x___x_____xx_(Flag13Key, value); }
+
+    public bool _x_xx_x_x_x_xxx___x__x_x
+    {
+        get
+        {
+            if (WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__)
+            {
+                return false;
+            }
+            return this.__xxx___x_xx__x_xxx_x<bool>(Flag14Key);
+        }
+
+        set
+        {
+            this._x_x_xx__x___x_____xx_(Flag14Key, value);
+        }
+    }
+
+    public bool _x_xx_x______x__x_xxx_ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag15Key); set => this._x_x_xx__x___x_____xx_(Flag15Key, value); }
+
+    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_ _x_xx_x_xxxx___xx_x___x_ { get => this.__xxx___x_xx__x_xxx_x<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_>(ModeKey); set => this._x_x_xx__x___x_____xx_(ModeKey, value); }
+
+    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x _x_xxx__xxxxx__x_xx__ { get => this.__xxx___x_xx__x_xxx_x<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x>(StyleKey); set => this._x_x_xx__x___x_____xx_(StyleKey, value); }
+
+    public bool __xxx_x__xx____x__xxx_x
+    {
+        get
+        {
+            return this.__xxx___x_xx__x_xxx_x<bool>(WelreLio.___xxxx____x___x___xx_x_._x_xxx___x_x_xxx_xx_xx__._xxxx_xxxx_x_____xx_xx) && _x_xxx____x___x__x_____x._xxx___xxxxxx_x_____xxxx;
+        }
+
+        set
+        {
+            if (value == this.__xxx_x__xx____x__xxx_x) return;
+
+            if (_x_xxx____x___x__x_____x._xxx___xxxxxx_x_____xxxx == false && value == true)
+            {
+                _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____
+                ( 
+                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeKey("", ""), 
+                    0, 
+                    false
+                ), 
+                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                    DecodeKey("", ")M?(³d³\u0017ñÝ§;"), 
+                    0, 
+                    false
+                ));
+                return ;
+            }
+            this._x_x_xx__x___x_____xx_(WelreLio.___xxxx____x___x___xx_x_._x_xxx___x_x_xxx_xx_xx__._xxxx_xxxx_x_____xx_xx, value);
+        }
+    }
+
+    public WelreLio.___xxxx____x___x___xx_x_._xx__x_xx____xx_x_x_x__x _xx_x_xxxxxxx___x_ { get => this.__xxx___x_xx__x_xxx_x<WelreLio.___xxxx____x___x___xx_x_._xx__x_xx____xx_x_x_x__x>(KindKey); set => this._x_x_xx__x___x_____xx_(KindKey, value); }
+
+    public bool _x_xx_xxxxxxx___xxx__x_ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag16Key); set => this._x_x_xx__x___x_____xx_(Flag16Key, value); }
+
+    public bool __x_x_xxx_xx_xx_x_x__xx_ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag17Key); set => this._x_x_xx__x___x_____xx_(Flag17Key, value); }
+
+    public bool __xx__x__x________x__x_x { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag18Key); set => this._x_x_xx__x___x_____xx_(Flag18Key, value); }
+
+    public bool ___xxx_x_x_xxxx_x_xxxxx_ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag19Key); set => this._x_x_xx__x___x_____xx_(Flag19Key, value); }
+
+    public bool _x_x____xxx__xxx_x_x_x__ 
+    { 
+        get => this.__xxx___x_xx__x_xxx_x<bool>(Flag20Key);
+        set
+        {
+            this._x_x_xx__x___x_____xx_(Flag20Key, value);
+            _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.__x____xx__xx_x_xxx = value;
+        }
+    }
+
+    public bool __x__xx__xxxx_xx__x__x__ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag21Key); set => this._x_x_xx__x___x_____xx_(Flag21Key, value); }
+
+    public bool __xx__x_x_xxx__xxxxx___x 
+    { 
+        get => this.__xxx___x_xx__x_xxx_x<bool>(Flag22Key); 
+        set {
+
+            if (this.__xx__x_x_xxx__xxxxx___x == value) return;
+
+            this._x_x_xx__x___x_____xx_(Flag22Key, value); 
+        }
+    }
+
+    public bool __x__x___x_x_x__xx_xxx 
+    { 
+        get => this.__xxx___x_xx__x_xxx_x<bool>(Flag23Key); 
+        set 
+        {
+            if (this.__x__x___x_x_x__xx_xxx == value) return;
+
+            this._x_x_xx__x___x_____xx_(Flag23Key, value); 
+        }
+    }
+
+    public bool _xx_x_x_x____xx__xxxx_x_ 
+    { 
+        get => this.__xxx___x_xx__x_xxx_x<bool>(Flag24Key); 
+        set
+        {
+            if (this._xx_x_x_x____xx__xxxx_x_ == value) return;
+
+            this._x_x_xx__x___x_____xx_(Flag24Key, value); 
+        }
+    }
+
+    public void __x_x_xx__x_x_xxx_x__xx_(string name, bool enabled)
+    {
+        if (enabled && !(this.__xx__xx_x_xxx___x____x(name)))
+        {
+            this._names.Add(name);
+            this._x_x_xx__x___x_____xx_(NameListKey, this._names);
+            return;
+        }
+
+        if (enabled == false && this.__xx__xx_x_xxx___x____x(name))
+        {
+            this._names.Remove(name);
+            this._x_x_xx__x___x_____xx_(NameListKey, this._names);
+        }
+    }
+
+    public bool __xx__xx_x_xxx___x____x(string name)
+    {
+        if (this._names == null)
+        {
+            this._names = this.__xxx___x_xx__x_xxx_x<System.Collections.Generic.List<string>>(NameListKey);
+            if (this._names == null)
+            {
+                this._names = new();
+            }
+        }
+        return this._names.Contains(name);
+    }
+
+    protected override void _x_____xx_x____x_xx____() {
+        base._x_____xx_x____x_xx____();
+
+        base.__x___x__xxxxx_xx__xxx_x<string>(Text1Key, "");
+        base.__x___x__xxxxx_xx__xxx_x<string>(Text2Key, "");
+        base.__x___x__xxxxx_xx__xxx_x<string>(Text3Key, "");
+        base.__x___x__xxxxx_xx__xxx_x<string>(Text4Key, "");
+        base._x____x_x___x_x_x_x__xxx<CoreFx.System.Drawing._xx_xx__x_xxx_xx_____x_x>(ColorKey, CoreFx.System.Drawing._xx_xx__x_xxx_xx_____x_x._x__xx_xxx___x_x__xx_x__);
+        base._x____x_x___x_x_x_x__xxx<System.DateTime>(Date1Key, System.DateTime.MinValue);
+        base._x____x_x___x_x_x_x__xxx<int>(Number1Key, 0);
+        base._x____x_x___x_x_x_x__xxx<System.DateTime>(Date2Key, DateTime.MinValue);
+        base._x____x_x___x_x_x_x__xxx<System.DateTime>(Date3Key, DateTime.MinValue);
+        base.__x___x__xxxxx_xx__xxx_x<string>(Text5Key, "");
+        base.__x___x__xxxxx_xx__xxx_x<System.Version>(Version1Key, null);
+        base.__x___x__xxxxx_xx__xxx_x<System.Version>(Version2Key, null);
+        base.__x___x__xxxxx_xx__xxx_x<System.Version>(Version3Key, null);
+        base.__x___x__xxxxx_xx__xxx_x<System.Version>(Version4Key, null);
+        base.__x___x__xxxxx_xx__xxx_x<string>(ModeTextKey, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xxxxxxx__x___x_xxx__xxx.Web.ToString());
+        base.__x___x__xxxxx_xx__xxx_x<string>(GuidSetKey, "");
+        base.__x___x__xxxxx_xx__xxx_x<string>(Text7Key, null);
+        base.__x___x__xxxxx_xx__xxx_x<string>(Text8Key, null);
+        base.__x___x__xxxxx_xx__xxx_x<string>(Text10Key, null);
+        base.__x___x__xxxxx_xx__xxx_x<System.Collections.Generic.List<_x_x_____xx_xxxx_x_x_x>>(ItemListKey, null);
+        base.__x___x__xxxxx_xx__xxx_x<string>(Text9Key, null);
+        base._x____x_x___x_x_x_x__xxx<int>(Number2Key, 0);
+        base.__x___x__xxxxx_xx__xxx_x<System.Collections.Generic.List<WelreLio.___xxxx____x___x___xx_x_.___xxxxxxxx_xx_x___x_x__>>(EntryListKey, WelreLio.___xxxx____x___x___xx_x_.___xxxxxxxx_xx_x___x_x__._x____x__xxx___x____x_x);
+        base._x____x_x___x_x_x_x__xxx<double>(DecimalKey, -1);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag08Key, false);
+        base._x____x_x___x_x_x_x__xxx<Guid>(IdKey, WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____._x_x__x_xxx___xxxxxx_xx_._xx_xx_xxx__x___xx_x__x_);
+        base._x____x_x___x_x_x_x__xxx<_xx__x_xx______x__xxxx>(OptionKey, _xx__x_xx______x__xxxx._xx______xxx__x_x_xxx__);
+        base._x____x_x___x_x_x_x__xxx<float>(FactorKey, 1.0f);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag06Key, true);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag07Key, false);
+        base._x____x_x___x_x_x_x__xxx<int>(Number3Key, 0);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag09Key, false);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag10Key, true);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag11Key, false);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag01Key, false);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag02Key, false);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag04Key, false);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag05Key, false);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag13Key, true);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag15Key, false);
+
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag14Key, true);
+
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag12Key, false);
+        base._x____x_x___x_x_x_x__xxx<bool>(WelreLio.___xxxx____x___x___xx_x_._x_xxx___x_x_xxx_xx_xx__._xxxx_xxxx_x_____xx_xx, true);
+        base._x____x_x___x_x_x_x__xxx<WelreLio.___xxxx____x___x___xx_x_._xx__x_xx____xx_x_x_x__x>(KindKey, default);
+
+        base._x____x_x___x_x_x_x__xxx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___xxxx__x___xx__x_x>(LevelKey, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___xxxx__x___xx__x_x._x__xxxxxx_x_xxxx_x___xx);
+        
+        base.__x___x__xxxxx_xx__xxx_x<string>(Text6Key, "");
+        base._x____x_x___x_x_x_x__xxx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_> (ModeKey, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_._x__xxxxxx_x_xxxx_x___xx);
+        base._x____x_x___x_x_x_x__xxx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x> (StyleKey, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x._xx__x__xx_xx___x_x);
+
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag16Key, false);
+        base.__x___x__xxxxx_xx__xxx_x<System.Collections.Generic.List<string>>(NameListKey, new());
+
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag17Key, true);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag18Key, false);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag03Key, false);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag19Key, true);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag20Key, true);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag21Key, false);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag22Key, false);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag23Key, true);
+        base._x____x_x___x_x_x_x__xxx<bool>(Flag24Key, false);
+
+        if (base._x_x_x__xx_____xx__x_xx_<bool>(LegacyModeFlagKey, out bool legacyEnabled) == true)
+        {
+            var mode = legacyEnabled == true ? WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.Web : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.None;
+            this.__xxxx_x__xxx__xx___x_xx(LegacyModeFlagKey);
+            this._x_xx_x_xxxx___xx_x___x_ = mode;
+        }
+
+        if (_xxxxxxx_xxxxx__x_x___.______x_xxxx_x_xxxx_x_ != null)
+        {
+            this._xxx_xx_x_x_xx_xxx_x = _xxxxxxx_xxxxx__x_x___.______x_xxxx_x_xxxx_x_;
+        }
+    }
+
+    private static readonly string ColorKey = DecodeKey("¯¨¹¹©\u008C\u0082\u0097\u0095u'rxkKH@", "6àî¼\u008B_\u0080");
+    private static readonly string Text1Key = DecodeKey("¹´±\u008BÂ\u0090\u009Bvlwxl\\", "\u000CæÂ\u001B´Nþ");
+    private static readonly string Text2Key = DecodeKey("\u001C\u001Fìä¿þöÈÉÙÞ¶¡¿³", "ó1ª¥ñ\u0090L\u001F");
+    private static readonly string Text3Key = DecodeKey("\u00A0³¸°Ë\u009F\u0096\u009Bpjxc{]X", "");
+    private static readonly string Text4Key = DecodeKey("", "");
+    private static readonly string Date1Key = DecodeKey("", "");
+    private static readonly string Version1Key = DecodeKey("", "Ut\u0018\u0010H×\u000BØ.ý");
+    private static readonly string Version2Key = DecodeKey("%':\u0004\u0018\u0016TèïáùïÁÝ×Ë³®¡»", "l+2\u0086Ó$\u009EL");
+    private static readonly string Version3Key = DecodeKey("vzuykC\u0003]\\,&\"2.\u0004\u0005\u0017\u000CäúüÿòÊ", "");
+    private static readonly string Version4Key = DecodeKey("", "\u00198ß£y\u0093");
+    private static readonly string ModeTextKey = DecodeKey("txkwiA\u0005QQ!) 00", "");
+    private static readonly string GuidSetKey = DecodeKey("ÔØË×É¡å»¾\u008E\u0088\u009C\u0090\u008Eah}tMB@QY'<4*,\u000F\u0002\u001A\u001DíûòåÿÌÂÀ", "");
+    private static readonly string ItemListKey = DecodeKey("e{buIDOAU,$\u007F++\u0007\u0019\u0011", "1²:å\u0008!¸Æ");
+    private static readonly string Text7Key = DecodeKey("LDK. 36*\u000C\u0003\u001DTäðÿùïÐÛÓÍ¨", "");
+    private static readonly string Text8Key = DecodeKey("\u009Fv}xrAHD^Q+b'2\u0004\u0005\n\u0013\u0005ôäàíÐÆÚÝ", "Æ\u000BÇee\u0099<");
+    private static readonly string Text10Key = DecodeKey("", "");
+    private static readonly string Text9Key = DecodeKey("D[-$?7-\u0001\u0019\\\u0015áôúæùÏÏÒÌÚ¢«»·\u0086\u008C\u0082", "à\u0011]ã·\u000CÞ");
+    private static readonly string EntryListKey = DecodeKey("\u009B\u0096\u0098qlqe}M\u0002@_ :,>8\n\u000C\u001B\u0017åõëöóÑÎÂ", "f5º\u0096ð^Ù\u008BÔk");
+    private static readonly string Number2Key = DecodeKey("SNPJ%&<64M\u0019\u0014\u0019\rååñõÅÀÞÒ×«¨¶¢", "ÁØ¼Ì\u001E\u000Cäm\u0011");
+    private static readonly string DecimalKey = DecodeKey("", "AðGê&\u0014JM¬\r");
+    private static readonly string IdKey = DecodeKey("WM4';:\u0001\u0013\u0007\u001A\u0012\u00ADæðëëÓÞÑÉ«\u00AD", ">×PÏ}\u008C4¸öh\u0003");
+    private static readonly string OptionKey = DecodeKey("/\u0002\u000B\u0002\u0012çþõå°ÖÏÒÖ¤¥\u00A0²¸", "¢U\u0015RPó¢?");
+    private static readonly string FactorKey = DecodeKey("É¤¡¸¼¹\u0094\u008F\u0083Özhax", "\u008F\u008FÀÙ«<=õ");
+    private static readonly string Flag09Key = DecodeKey("", "");
+    private static readonly string Flag10Key = DecodeKey("sxt~zTHZX':~41\u000B\u0018\u0016\u0014õøýóëÍÎÅÊ¦¨¼¦¹\u0082\u0098\u0092\u0090", "");
+    private static readonly string Flag11Key = DecodeKey("CH$.*$8\n\u0008\u0017\n®÷êóìÑÏÇÑÚ±¾²´\u0090\u009A\u0095\u0096\u008Cee", "¥·2££");
+    private static readonly string Flag01Key = DecodeKey("ãèÄÎÊÄØª¨·ªÎ\u0094\u0085\u009C\u008Ce~fqEIZ\\_\">871\u0015\u000E\u0006\u001Eçç", "");
+    private static readonly string Flag04Key = DecodeKey("¼¡¿\u0087\u008D\u009D\u0093\u0093fi`4H[LDX%?7-\u0008\u0008\u001B\u0012\u0014÷îøùóÉÊÑÃ²¨¾³»\u0081", "");
+    private static readonly string Flag05Key = DecodeKey("", "\u0018ùíäÆÚÜ¶Ín+£ñ");
+    private static readonly string Flag12Key = DecodeKey("N7)5?\u0013\r\u0001\u0015\u0018÷¥óíÔÆÍÝÑ¦¤¥¼º\u0092\u008C\u009D\u0097p}y}qI]QU+'7", "");
+    private static readonly string Flag08Key = DecodeKey("", "4C\u008AØ$U\u0018¾");
+    private static readonly string Flag13Key = DecodeKey("", "");
+    private static readonly string Flag19Key = DecodeKey("\u0090\u0095\u008B\u0093\u0099vn|zET\0FT,=0;<\t\u0018\u001A\u000FñæþõìÄÅÝÉ\u00AD¡¼¢", "");
+    private static readonly string Flag15Key = DecodeKey("ybrx@^VT\"-<x5\r\u000F\u0017;òæçûÒÂÇÔñÑ\u0092¬¶", "");
+    private static readonly string Flag14Key = DecodeKey("øýóûÁÙ××£¢½û¹\u008E\u0088\u0094\u009CdbjthWKRPR## +\u0010\u000C\u0006\u001E\u001Bò", "¢û\u0013ÖA¼å6VÚkct÷");
+    private static readonly string ModeKey = DecodeKey("", "R\u0001à ¶");
+    private static readonly string Flag06Key = DecodeKey("", "®-\u00ADàÌ#W\u0090");
+    private static readonly string Flag07Key = DecodeKey("", "");
+    private static readonly string Number3Key = DecodeKey("enFLTJZ(.1(L\u001D\u0019\u0007\u0010ðáñÿÓ", "×'x\u009DOø");
+    private static readonly string Flag02Key = DecodeKey("", "¡\u009D5rý");
+    private static readonly string KindKey = DecodeKey("", "");
+    private static readonly string Flag16Key = DecodeKey("lQOW]M##7>\u0011G\u0005\u0004\u001BæùàîÎÅÂÓÓ±¸", "V\u00972û");
+    private static readonly string NameListKey = DecodeKey("ZC]Y#?15\u0001\u000C\u0003Y\u0016ìè÷ÿÏËÀÛÐ¥¥¶ª", "Ne\u000BkÁ\u0086\u0093");
+    private static readonly string Flag17Key = DecodeKey("", "Ö?\u0087\u009C.²K`oa®");
+    private static readonly string Flag18Key = DecodeKey("", "");
+    private static readonly string Flag03Key = DecodeKey("©\u0092\u0082\u0088\u0090\u008Eaeq|S\tZZI \"4+>\u0015\0\u001B\u000EñìõáûËØÀ", "Õ!jxíÅ");
+    private static readonly string Flag20Key = DecodeKey("", "");
+    private static readonly string StyleKey = DecodeKey("", "NË\u0098\u0091ßFÂ{");
+    private static readonly string Flag21Key = DecodeKey("\u0088rbhpnFDR]Lh)=(\u0003\u000B\u001C\u0012\u0016äþ÷íÀÚÊÄØª¯·«\u0089\u0089\u0089", "Ûb\u0091)\u00AD\u007F");
+    private static readonly string Flag22Key = DecodeKey("", "»°Ûzê\u0097ûµ\u00ADpÇ§\u0098·");
+    private static readonly string Flag23Key = DecodeKey("þçùÅÏÃÝÑ¥¨§õ\u0091\u0090\u009E\u0094\u0091hldkN@SVJ,#=?\u0019\u0001\u001B", "");
+    private static readonly string Flag24Key = DecodeKey("þçùÅÏÃÝÑ¥¨§õ\u008B\u008E\u009E\u0098\u008CcjfzRAYTM1) .", "eC\u0085`§T");
+    private static readonly string LegacyModeFlagKey = DecodeKey("L1/7=-\u0003\u0003\u0017\u001Eñ§ýøèÀÊÚÖ¤»\u00A0¸¹\u008A\u008F", "\u0005¹Þ\u009E\u00AD0Ss");
+    private static readonly string Number1Key = DecodeKey("!*:\0\u0008\u0006\u001Eìêõä°ÄÀÇ", "ù\u0013l×³¦\u000E");
+    private static readonly string Date2Key = DecodeKey("ÒÛÕÑÛ·©½¹\u0084\u009BÁ\u0093\u0085q~ri", "é\u0011¡\u0006·");
+    private static readonly string Text5Key = DecodeKey("ØÝÓÛ¡¹··\u0083\u0082\u009DÛ\u0089tosmE", "nVc\u0080\u000C\u0099");
+    private static readonly string LevelKey = DecodeKey("", "¹tî\u008CXû\t¿SüR");
+    private static readonly string Text6Key = DecodeKey("", "v\u0082ñz\u0016ØÞNÓøë");
+    private static readonly string Date3Key = DecodeKey("qzjpxVN\\Z%4`<2\u0010\u001E", "");
+}

@@ -1,0 +1,51 @@
+using WelreLio.____xx__x__x__x__x;
+using Xwt;
+using Xwt.Drawing;
+
+namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
+{
+    public class ThemedButton : Button
+    {
+        public ThemedButton()
+        {
+            ApplyStyle();
+        }
+
+        public ThemedButton(string label)
+        {
+            this.Label = label;
+
+            ApplyStyle();
+        }
+
+        public ThemedButton(Image image)
+        {
+            this.Image = image;
+
+            ApplyStyle();
+        }
+
+        private void ApplyStyle()
+        {
+            if (_x_______x________x___._x_x_xx_xxxx___x_x____xx)
+                __x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx.___xxxx_xx__x__x_x_x___x(this, __x_x_xx____x____xx_x_x._xx_____________xxxx_x_x ? Decode("", "\u009Aäæ¼yaH¾½nJcÅ") : Decode("hBUQ4\n!19!\u001F\u0005\u000C\u0010è", ""), null);
+        }
+
+        public void PerformClick()
+        {
+            OnClicked(EventArgs.Empty);
+        }
+
+        private static string Decode(string text, string key)
+        {
+            char seed = (char)(key[0] + key[1] + key[2] + key[3]);
+            char[] chars = text.ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
+            {
+                chars[i] = (char)(chars[i] ^ (seed + i * 7) % 255);
+            }
+
+            return new string(chars);
+        }
+    }
+}

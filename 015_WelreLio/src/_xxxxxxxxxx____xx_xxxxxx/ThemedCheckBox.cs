@@ -1,0 +1,43 @@
+using WelreLio.____xx__x__x__x__x;
+using Xwt;
+using Xwt.Drawing;
+
+namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
+{
+    public class ThemedCheckBox : CheckBox
+    {
+        public ThemedCheckBox()
+        {
+            ApplyStyle();
+        }
+
+        public ThemedCheckBox(string label)
+        {
+            this.Label = label;
+
+            ApplyStyle();
+        }
+
+        private void ApplyStyle()
+        {
+            if (_x_______x________x___._____xxx___x_______xx___)
+                this.BackgroundColor = _xx_xxxx__x_____xx_x__x.___x__xx__xxxxxx____xx_;
+            if (_x_______x________x___._x_x_xx_xxxx___x_x____xx)
+                __x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx.___xxxx_xx__x__x_x_x___x(this, __x_x_xx____x____xx_x_x._xx_____________xxxx_x_x ? Decode("", "") : Decode("7ëîøãÓÊÈÖù©\u00AD¬½\u009F\u008B\u0093", "ÂæÒþ_oâuó"), null);
+
+            this.TextColor = _xx_xxxx__x_____xx_x__x._xxx_x_____x_xxxx_xx_;
+        }
+
+        private static string Decode(string text, string key)
+        {
+            char seed = (char)(key[0] + key[1] + key[2] + key[3]);
+            char[] chars = text.ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
+            {
+                chars[i] = (char)(chars[i] ^ (seed + i * 7) % 255);
+            }
+
+            return new string(chars);
+        }
+    }
+}
