@@ -1,0 +1,39 @@
+// Gap: the command classes of the desktop (015) are marked [Command("..")], [CommandId("..")], [CommandName("..")];
+// the attributes are defined nowhere. Each names the command the class stands for.
+using System;
+
+namespace WelreLio
+{
+    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
+    public sealed class CommandAttribute : Attribute
+    {
+        public CommandAttribute(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
+    public sealed class CommandIdAttribute : Attribute
+    {
+        public CommandIdAttribute(string id)
+        {
+            Id = id;
+        }
+
+        public string Id { get; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
+    public sealed class CommandNameAttribute : Attribute
+    {
+        public CommandNameAttribute(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; }
+    }
+}

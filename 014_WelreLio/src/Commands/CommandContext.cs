@@ -1,0 +1,12 @@
+// Gap: the context handed to the desktop's commands (IsEnabled/CanExecute/Execute(CommandContext)) and
+// actions (ActionContext); called by ~450 files of 015 and defined nowhere.
+namespace WelreLio
+{
+    public class CommandContext
+    {
+    }
+
+    public class ActionContext
+    {
+    }
+}
