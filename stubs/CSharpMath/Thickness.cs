@@ -1,0 +1,19 @@
+// Stand-in for CSharpMath (LaTeX maths painting): the padding the painter keeps free around its box.
+namespace CSharpMath.Structures
+{
+    public readonly struct Thickness
+    {
+        public Thickness(float left, float top, float right, float bottom)
+        {
+            Left = left;
+            Top = top;
+            Right = right;
+            Bottom = bottom;
+        }
+
+        public float Left { get; }
+        public float Top { get; }
+        public float Right { get; }
+        public float Bottom { get; }
+    }
+}
