@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace Ixlerio
+{
+    /// <summary>
+    /// Base of the platform spell checkers. Dictionaries lists the spelling languages (culture
+    /// names) a platform checker has registered; the settings pick one of them.
+    /// </summary>
+    public abstract class SpellChecker
+    {
+        public static List<string> Dictionaries { get; } = new List<string>();
+
+        public static IEnumerable<string> Languages => Dictionaries;
+    }
+}
