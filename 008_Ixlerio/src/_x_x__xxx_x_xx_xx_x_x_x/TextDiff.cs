@@ -189,6 +189,7 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x
 
         private static string DecodeString(string encoded, string key)
         {
+            if (key.Length < 4) return encoded;
             var seed = (char)(key[0] + key[1] + key[2] + key[3]);
             var chars = encoded.ToCharArray();
             for (var index = 0; index < chars.Length; index++)
