@@ -18,7 +18,7 @@ using WelreLio.Sys.Logging;
 
 namespace WelreLio.Client
 {
-    public class BrainClient : ClientBase
+    public partial class BrainClient : ClientBase
     {
         /// <summary>
         /// Construct a new BrainClient class instance.

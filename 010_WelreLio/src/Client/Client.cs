@@ -12,7 +12,7 @@ using WelreLio.Common.Models;
 
 namespace WelreLio.Client
 {
-    public class Client
+    public partial class Client
     {
         private readonly HttpClient _httpClient;
         private readonly WelreLio.Common.CalsaViaClientSettings _sett;

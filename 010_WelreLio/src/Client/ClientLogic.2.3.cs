@@ -17,7 +17,7 @@ namespace WelreLio.Client {
     // Summary:
     //     Implements logic behavoir of the client (responsible for keeping the state of
     //     the client consistent with WelreLio server state).
-    public class ClientLogic : ClientLogicBase {
+    public partial class ClientLogic : ClientLogicBase {
         //
         // Summary:
         //     Refreshes the attachments of a source.

@@ -6,7 +6,7 @@ using WelreLio.Data.Sqlite;
 
 namespace WelreLio.Client
 {
-    public static class ClientServiceRegistration
+    public static partial class ClientServiceRegistration
     {
 
 

@@ -6,7 +6,7 @@ using WelreLio.Core;
 
 namespace WelreLio.Client
 {
-public static class ClientServiceRegistration
+public static partial class ClientServiceRegistration
     {
         public static void RegisterServices(TinyIoCContainer container, ClientConfiguration configuration, WelreLio.Core.IPlatformServices platformServices)
         {

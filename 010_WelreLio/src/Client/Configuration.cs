@@ -41,7 +41,7 @@ namespace WelreLio.Client {
         }
     }
 
-    public static class ClientServiceRegistration {
+    public static partial class ClientServiceRegistration {
 
         public static void RegisterServices(TinyIoCContainer container, IDataConnectionArguments arguments, DatabaseProvider databaseProvider) {
             container.Register(arguments);
