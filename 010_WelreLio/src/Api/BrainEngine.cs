@@ -14,6 +14,8 @@ namespace WelreLio.Api
 {
     public partial class BrainEngine
     {
+        private static string DecodeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public ApiResponse GetThoughts(List<Guid> thoughtIds)
         {
             using (_xx_x_xx__x_xxx__x__xxx_.TraceBeginAndEnd())

@@ -13,6 +13,8 @@ namespace WelreLio.Client
 {
     public partial class AttachmentsImportSynchro
     {
+        private static string DecryptString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public ServiceResult<string> AddAttachment(Attachment attachmentToAdd, AttachmentImportModeEnum importMode)
         {
             if (!File.Exists(attachmentToAdd.Location) && !Directory.Exists(attachmentToAdd.Location))

@@ -14,6 +14,8 @@ namespace WelreLio.Client
 {
     public partial class BrainClient
     {
+        private static string Decode(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         private AttachmentsResult ImportItems(ImportRequest request)
         {
             BrainFeatures features = Brain.Features;

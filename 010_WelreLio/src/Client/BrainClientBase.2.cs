@@ -10,6 +10,8 @@ using WelreLio.Sys.Logging;
 
 public abstract partial class BrainClientBase
 {
+    private static string DecodeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
     public ThoughtResult CreateThought(Guid typeId, BrainItem.Category category, string name, string label)
     {
         var result = __xxx___xxx__x__x_xx___.CreateThought(_x_x___xx_xx_xx_xxxx__, category, typeId, name, label, ThoughtAccess.Private, false, false, CacheMode.Default);

@@ -10,6 +10,8 @@ namespace WelreLio.Client
 {
     public abstract partial class BrainController
     {
+        private static string DecryptString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         protected AttachResult AttachWithChecks(
             string name,
             string location,

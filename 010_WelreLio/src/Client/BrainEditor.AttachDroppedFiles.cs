@@ -8,6 +8,8 @@ using WelreLio.Core.Results;
 
 namespace WelreLio.Client {
     public partial class BrainEditor {
+        private static string Unscramble(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         private AttachResult AttachDroppedFiles(FileDrop.Request request) {
             List<NewAttachment> added;
             BrainPermissions permissions = Session.Permissions;

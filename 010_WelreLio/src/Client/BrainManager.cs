@@ -14,6 +14,8 @@ namespace WelreLio.Client
 {
 	public partial class BrainManager
 	{
+	    private static string DecodeText(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 		private List<BrainListItem> GetBrainItems(Guid serverId, SyncService syncService)
 		{
 			var result = new List<BrainListItem>();

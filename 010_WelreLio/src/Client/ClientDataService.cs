@@ -13,6 +13,8 @@ namespace WelreLio.Client
 {
     public partial class ClientDataService
     {
+        private static string DecodeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public void UpdateLocalDataItem(BrainSet brainSet, Action<LocalDataItem> update)
         {
             var localDataItem = __x_xxxxxxxx_x___xxx__.Single(item => item.BrainId == brainSet.BrainId && item.OwnerId == brainSet.OwnerId);

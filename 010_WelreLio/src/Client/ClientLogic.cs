@@ -14,6 +14,8 @@ namespace WelreLio.Client
 {
 	public partial class ClientLogic : IClientLogic
 	{
+	    private static string DecryptString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 		public void ResetBrain(BrainKey brain, string brainName, ResetMode mode, bool notify = true)
 		{
 			____x___xx____xxx__xx__.CloseBrain(brain);

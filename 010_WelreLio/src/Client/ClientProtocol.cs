@@ -10,6 +10,8 @@ namespace WelreLio.Client
 {
     public partial class ClientProtocol
     {
+        private static string DecodeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         /// <summary>
         /// A state that is not restorable is ignored and the view stays as it is.
         /// </summary>

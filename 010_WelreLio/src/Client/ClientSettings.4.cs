@@ -100,6 +100,7 @@ public class ClientSettings : SettingsBase
 
 	private static string Decode(string text, string key)
 	{
+		if (key.Length < 4) return text;
 		char c = (char)(key[0] + key[1] + key[2] + key[3]);
 		char[] array = text.ToCharArray();
 		for (int i = 0; i < array.Length; i++)
@@ -1447,6 +1448,40 @@ public class ClientSettings : SettingsBase
 			SetValue(Text15Key, value);
 		}
 	}
+
+	/// <summary>
+	/// Address of the update feed that ClientStartup checks in standalone mode; unset, no check is made.
+	/// </summary>
+	public string UpdateFeedUrl
+	{
+		get
+		{
+			return GetValue<string>(UpdateFeedUrlKey);
+		}
+		set
+		{
+			SetValue(UpdateFeedUrlKey, value);
+		}
+	}
+
+	/// <summary>
+	/// Address of the remote access server that ClientStartup connects to.
+	/// </summary>
+	public string ServerAddress
+	{
+		get
+		{
+			return GetValue<string>(ServerAddressKey);
+		}
+		set
+		{
+			SetValue(ServerAddressKey, value);
+		}
+	}
+
+	private static readonly string UpdateFeedUrlKey = "UpdateFeedUrl";
+
+	private static readonly string ServerAddressKey = "ServerAddress";
 
 	public ClientSettings(WelreLio.Client.Data.IClientDataConnectionManager connectionManager)
 		: base(connectionManager)

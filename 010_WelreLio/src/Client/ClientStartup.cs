@@ -34,9 +34,9 @@ namespace WelreLio.Client
 
             // Access is held only for the migration and released before any update or connection
             // work begins.
-            using (var dataConManager = dependencyResolver.Resolve<IClientDataConnectionManager>().RequestAccess())
+            using (var dataConManager = dependencyResolver.Resolve<IClientDataConnectionManager>().GetConnection())
             {
-                dataConManager.MigrateBrainEntityDbContext();
+                dataConManager.Initialize();
             }
 
             if (dependencyResolver.Resolve<IRemoteAccessService>().Mode == RemoteAccessMode.Standalone)

@@ -11,6 +11,8 @@ namespace WelreLio.Client
 {
     public abstract partial class ClientState
     {
+        private static string Unscramble(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public void InvokeNewRelatedLoaded(RelatedThoughtsModel model)
         {
             // A model that is no longer current is dropped, so a late load cannot overwrite newer

@@ -16,6 +16,8 @@ namespace WelreLio.Client
 {
     public partial class ClientVault
     {
+        private static string DecodeText(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         private readonly string _instanceToken;
 
         private readonly Lazy<ClientInterface> _clientInterface;

@@ -11,6 +11,8 @@ namespace WelreLio.Client
 {
 	public abstract partial class CommandBase
 	{
+	    private static string Decode(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 		public abstract Response Execute
 			(string commandId,
 			 CommandRequestData request,

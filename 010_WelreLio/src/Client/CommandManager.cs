@@ -12,6 +12,8 @@ namespace WelreLio.Client
 {
 	public abstract partial class CommandManager
 	{
+	    private static string DecryptString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 		#region links
 		public LinkResponse GetLinkAt(int index, Guid thoughtId)
 		{

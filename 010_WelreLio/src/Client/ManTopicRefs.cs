@@ -15,6 +15,8 @@ namespace WelreLio.Client
 {
     public partial class ManTopicRefs
     {
+        private static string DecodeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public void MoveManTopicRef(NoteLiteral note, string internalPath, ManBrainRefInfo manRefCategory, bool sendRequest = true)
         {
             __xxx_x_xx__x_x__x_x__.Invalidate(note);

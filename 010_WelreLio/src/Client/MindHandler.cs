@@ -19,6 +19,8 @@ namespace WelreLio.Client
 {
     public partial class MindHandler
     {
+        private static string DecodeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         #region client side inner algorithm
 
         private List<Guid> FindRouteIds(Guid routeStartId, Guid routeEndId, int hopCount, out int hopCountActual)

@@ -12,6 +12,8 @@ namespace WelreLio.Client
 {
 	public abstract partial class SecondaryServer
 	{
+	    private static string DecodeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 		public Result<string> DownloadAttachment(IAttachmentSource source)
 		{
 			return Server.DownloadAttachment(Id, source);

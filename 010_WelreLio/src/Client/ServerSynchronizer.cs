@@ -13,6 +13,8 @@ namespace WelreLio.Client
 {
     public partial class ServerSynchronizer
     {
+        private static string DecryptString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         /// <summary>
         /// проверяет длину имен файлов и папок, при превышении возвращает сообщение об ошибке
         /// </summary>

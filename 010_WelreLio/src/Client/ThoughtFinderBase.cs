@@ -13,6 +13,8 @@ namespace WelreLio.Client
 {
     public abstract partial class ThoughtFinderBase
     {
+        private static string DecodeText(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public NoteResult GetNotes(
             Guid id,
             Attachment.EntityKind kind, 

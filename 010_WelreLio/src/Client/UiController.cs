@@ -13,6 +13,8 @@ namespace WelreLio.Client
 {
     public abstract partial class UiController
     {
+        private static string Decode(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public OperationResult UnlinkFromOtherParents(Guid thoughtId, Guid keptParentId)
         {
             var plex = LoadPlex(thoughtId, false, false);

@@ -15,6 +15,8 @@ namespace WelreLio.Client
 {
     public partial class WorkspaceManager
     {
+        private static string DecryptString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         private List<LinkedBrain> BuildLinkedBrains(Guid workspaceBrainId, RemoteSession remoteSession)
         {
             List<LinkedBrain> list = new List<LinkedBrain>();

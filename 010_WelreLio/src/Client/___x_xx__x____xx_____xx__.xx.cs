@@ -20,6 +20,8 @@ namespace WelreLio.Client
 {
     public partial class BrainClient
     {
+        private static string DecodeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         private WelreLio.Core.Api.FileResponse ImportItems(FileTransfer.Batch batch)
         {
             List<WelreLio.Core.Model.Attachment> addedAttachments;

@@ -13,6 +13,8 @@ using System.Linq;
 
 namespace WelreLio.Client {
     public abstract partial class BrainBase {
+        private static string DecodeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public OutEntries CreateAttachments(Dictionary<string, AttachmentType> entries, FilteredEventDefinition filter, bool withoutGroup, bool silent, params string[] paths) {
             var groupId = withoutGroup ? Guid.Empty : Plex.ActiveThought?.Id ?? Plex.HomeThoughtId;
             return _x__xxxx_xxxxxx_x___x___(new AttachmentRequest(paths,

@@ -11,6 +11,8 @@ namespace WelreLio.Client
 {
     public partial class instance__process_attachments_post
     {
+        private static string Decode(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         private ThoughtResponse ProcessAttachment(string _description, string _value, Attachment.Kind _type, System.Guid _thoughtId, SourceKind _sourceKind, bool _create_MissingThought, bool _create_MissingThoughtType, AttachmentSettings.Position _position = AttachmentSettings.Position.Last)
         {
             Regex Regex = new System.Text.RegularExpressions.Regex(Decode(" ÞÍ¾Àü\u0092óê\u0099", "ØÁ\u008BXÊêÙ\u0090õ+~"));

@@ -7,6 +7,8 @@ namespace WelreLio.ClientSync
 {
     public partial class SyncClientLogic : IClientLogic
     {
+        private static string DecryptString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         List<BrainInfo> CreateBrainInfos(Guid userId, IServerLogicConnector connector)
         {
             var retVal = new List<BrainInfo>();

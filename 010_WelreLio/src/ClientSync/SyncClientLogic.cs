@@ -10,6 +10,8 @@ namespace WelreLio.ClientSync
 {
     public partial class SyncClientLogic : IClientLogic
     {
+        private static string DecodeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public void Publish(Models.AuthToken token)
         {
             using (var context = connectionManager.Open())

@@ -12,6 +12,8 @@ namespace WelreLio.Import
 {
     public partial class AttachmentImporter
     {
+        private static string DecodeText(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         private ImportResult ImportItems(ImportModel.Request request)
         {
 

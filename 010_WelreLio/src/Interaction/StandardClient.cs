@@ -11,6 +11,8 @@ namespace WelreLio.Interaction
 {
     public partial class StandardClient
     {
+        private static string Decode(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public Thought ThtCreateCanvas(FileRepresentation _fileRep)
         {
             var _dataToken = _xx_xxx_xxxx__xx_xx__x.GetTempFilePath();

@@ -6,6 +6,8 @@ using WelreLio.ThoughtNode.DataExchange;
 
 namespace WelreLio.Licensing {
     public partial class AttachmentCacheService : IClientLogic {
+        private static string DecryptString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 
         public void DeleteClient(Guid clientId) {
             using WelreLio.Licensing.IBrainConnectionManager.DataSession session = connectionManager.OpenBrainSession();

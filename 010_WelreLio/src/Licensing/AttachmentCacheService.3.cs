@@ -7,6 +7,8 @@ namespace WelreLio.Licensing;
 
 public partial class AttachmentCacheService : IClientLogic
 {
+    private static string DecodeText(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
     public void DeleteBrain(WelreLio.ThoughtNode.AttachmentSource source, string brainName, BusyIndicator busyIndicator, bool reportProgress = true)
     {
         pathResolverFactory.Release(source);

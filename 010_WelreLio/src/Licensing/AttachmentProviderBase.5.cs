@@ -7,6 +7,8 @@ namespace WelreLio.Licensing
 {
     public abstract partial class AttachmentProviderBase
     {
+        private static string Decrypt(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         /// <summary>
         /// Applies one synced change set. An invalid set is ignored with nothing touched. A
         /// notes-only set only republishes notes and never refreshes thoughts or layout.

@@ -9,6 +9,8 @@ namespace WelreLio.Licensing
 {
 	public abstract partial class AttachmentProviderBase
 	{
+	    private static string DecodeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 		public void SetTimestamp(Guid thoughtId, DateTime timestamp)
 		{
 			if (timestamps.ContainsKey(thoughtId))

@@ -12,6 +12,8 @@ namespace WelreLio.Licensing;
 
 public abstract partial class AttachmentProviderBase
 {
+    private static string DecodeText(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
     private void EnsureThoughtsLoaded()
     {
         lock (____x___x__xx__x_x_x____)

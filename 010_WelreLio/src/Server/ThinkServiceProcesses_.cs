@@ -13,6 +13,8 @@ namespace WelreLio.Server;
 
 public abstract partial class ThinkService
 {
+    private static string DecodeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
     private void EnsureThoughts()
     {
         lock (_xxx_x_xxx__xx____x__x__)

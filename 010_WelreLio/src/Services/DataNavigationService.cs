@@ -10,6 +10,8 @@ namespace WelreLio.Services
 {
     public partial class DataNavigationService
     {
+        private static string DecodeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         private string _GetThoughtDescription(Thought thought)
         {
             var GraphAction = GetThoughtGraph(thought.Id, false, false);

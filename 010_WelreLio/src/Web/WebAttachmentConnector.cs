@@ -9,6 +9,8 @@ using WelreLio.Web.Navigation;
 
 namespace WelreLio.Web {
 	public abstract partial class WebAttachmentConnector {
+	    private static string Unscramble(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 		public abstract AttachResult Attach(string label, AttachmentTarget target, Dictionary<string, SourceInfo> sources, ImportContext context, bool openAfterAttach, params string[] tags);
 
 		protected AttachResult ConnectUrl(string path, string url, Attachment.AttachmentType attachmentType, Guid parentId, EAttachmentSourceType sourceType, bool allowExisting, bool interactive, AttachmentSettings.ProcessMode mode) {

@@ -13,6 +13,8 @@ namespace WelreLio.____xxxxx_x_x__x_x___
 {
     public abstract partial class BrainClientBase
     {
+        private static string DecodeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         private bool ImportReferencedFiles(Guid brainId, LogicalDataFile.FileLocation fileLocation,
             ref string content, bool relativeFolder, bool encrypt, string folderReference)
         {

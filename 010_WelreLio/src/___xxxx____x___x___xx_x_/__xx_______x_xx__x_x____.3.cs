@@ -17,6 +17,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 {
 	public partial class __xx_______x_xx__x_x____ : IClientLogic
 	{
+	    private static string DecodeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 		public ClientResult _x_xx_xxx__x_xxxx_x_xx_x(IClientCommand command, Action<int> reportProgress)
 		{
 			if (command.CommandType != ClientCommandType.DuplicateBrain)

@@ -11,6 +11,8 @@ namespace WelreLio._xx_x_____x___x
 {
     public class _x_x_x_x_xx__x_x_x_xx___ : ___x_xxx___x__xxxx_xx___
     {
+        private static string Decode(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         readonly _____xx_x_xxxxx_xxxxxx_ _source;
 
         readonly ConcurrentDictionary<Guid, _xx_xxxx_x___x__x_x_xx__> _thoughts

@@ -11,6 +11,8 @@ namespace WelreLio.Client.BLL
     [DataContract]
     public sealed class UserInfo
     {
+        private static string DecodeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         
         [DataMember(Name = "UserId")]
         public Guid UserId { get; set; } = Guid.Empty;

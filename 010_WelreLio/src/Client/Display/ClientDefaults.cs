@@ -12,6 +12,8 @@ namespace WelreLio.Client.Display
 {
   public partial class ClientDefaults
   {
+      private static string DecodeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
     static ServiceContext sharedContext = null;
 
 

@@ -4,6 +4,8 @@ namespace WelreLio.Client.Display
 {
     public partial class ThoughtDisplayDefaults
     {
+        private static string DecodeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public static readonly SizeF DefaultImageSize = new SizeF(100, 100);
         public static readonly SizeF DefaultIconSize = new SizeF(32, 32);
         /// <summary>

@@ -5,6 +5,8 @@ namespace WelreLio.Client.Model
     using WelreLio.Core;
 
     public partial class DB {
+        private static string Unscramble(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 
 		// this is the client's active database instance
 		private static WelreLio.Database.BrainDatabase activeDatabase = null;

@@ -17,6 +17,8 @@ namespace WelreLio.Client.Rendering
     /// </summary>
     public partial class OutcomeStage : IStageController
     {
+        private static string DecryptString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         /// <summary>
         /// Attaches a neuron to the current group node at its center coordinate.
         /// </summary>

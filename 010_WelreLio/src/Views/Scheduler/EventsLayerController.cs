@@ -2,6 +2,8 @@ using System;
 using RectangleF = CoreFx.System.Drawing.RectangleF;
 namespace WelreLio.Views.Scheduler;
 public partial class EventsLayerController : Stage.IStageController{
+    private static string Unscramble(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 void DrawRuler(){
 Canvas.FillColor=Stage.Colors.Default;
 Canvas.StrokeColor=Stage.Colors.DefaultStroke;

@@ -8,6 +8,8 @@ namespace WelreLio.Client.Logic.Brains;
 
 public abstract partial class Single_Brain
 {
+    private static string DecryptString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
     public AccessResult ExternalBrain_Open(Guid externalId, Thought.RelationshipType relationship, string brainFolderName, string brainFilename)
     {
         var aa = BrainData.Open(Guid, relationship, externalId, brainFolderName, brainFilename, DatabaseType.Standard, false, false, ThoughtStore.LoadMode.Default);

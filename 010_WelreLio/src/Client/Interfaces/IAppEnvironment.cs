@@ -1,0 +1,33 @@
+namespace WelreLio.Client
+{
+    /// <summary>
+    /// How the application was started; client data is migrated only in the normal run.
+    /// </summary>
+    public enum AppRunMode
+    {
+        Normal
+    }
+
+    /// <summary>
+    /// The application's run environment (ClientDataMigrator).
+    /// </summary>
+    public interface IAppEnvironment
+    {
+        AppRunMode RunMode { get; }
+    }
+
+    /// <summary>
+    /// Receives the files that the file system watcher hands to the migrator (FileSystemEventProcessorBL).
+    /// </summary>
+    public interface IMigratorHost
+    {
+        void RegisterNewFileUploader(string fileSystemPath);
+    }
+
+    /// <summary>
+    /// The host of an open brain (WelreLioClient, the desktop's dialogs).
+    /// </summary>
+    public interface IBrainHost
+    {
+    }
+}
