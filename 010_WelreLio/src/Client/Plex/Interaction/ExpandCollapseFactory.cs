@@ -5,7 +5,7 @@ using WelreLio.Client.Plex.Layouts.Expanded;
 using WelreLio.Core.Model;
 using WelreLio.Core.Strings;
 using WelreLio.Graphics.Drawing;
-using SkFx.System.Drawing;
+using CoreFx.System.Drawing;
 
 namespace WelreLio.Client.Plex.Interaction
 {
