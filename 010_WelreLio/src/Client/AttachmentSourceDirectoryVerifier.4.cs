@@ -519,7 +519,7 @@ namespace WelreLio.Client
                                 attachment.Type == AttachmentType.LinkAttachment)
                             {
                                 graphicsManager.ImageManager.RemoveImage(location);
-                                Ixlerio.Model.IxlerioImageManager.Instance.ForceImageReload(location, null);
+                                global::Ixlerio.Model.IxlerioImageManager.Instance.ForceImageReload(location, null);
                             }
                         }
                     }

@@ -12,7 +12,7 @@ public class CMIBrainData : CMIBrainDataNoFeatures
 	StyleKind m_eStyle;
 	ChoiceKind m_ePrimaryChoice;
 	LayoutKind m_eLayout;
-	Ixlerio.FontKind m_eFont;
+	global::Ixlerio.FontKind m_eFont;
 	ChoiceKind m_eSecondaryChoice;
 	bool m_bOption71;
 	#endregion
@@ -52,7 +52,7 @@ public class CMIBrainData : CMIBrainDataNoFeatures
 		FillFieldValue(KeyOption67, true);
 		FillFieldValue(KeyOption68, false);
 		FillFieldValue(KeyLayout, LayoutKind.Standard);
-		FillFieldValue(KeyFont, default(Ixlerio.FontKind));
+		FillFieldValue(KeyFont, default(global::Ixlerio.FontKind));
 		FillFieldValue(KeyStyle, StyleKind.Standard);
 		FillFieldValue(KeyPrimaryChoice, ChoiceKind.Primary);
 		FillFieldValue(KeySecondaryChoice, ChoiceKind.Secondary);
@@ -60,7 +60,7 @@ public class CMIBrainData : CMIBrainDataNoFeatures
 		FillFieldValue(KeyOption70, true);
 		FillFieldValue(KeyOption71, false);
 		FillClassFieldValue<string>(KeyText05, WelreLio.Core.DefaultValues.DefaultText);
-		FillClassFieldValue<string>(KeyText06, Ixlerio.KnownValues.Names[0]);
+		FillClassFieldValue<string>(KeyText06, global::Ixlerio.KnownValues.Names[0]);
 		FillFieldValue(KeyMode, WelreLio.Core.ModeSettings.ModeKind.Extended);
 		FillFieldValue(KeyOption54, true);
 		FillFieldValue(KeyOption51, false);
@@ -80,14 +80,14 @@ public class CMIBrainData : CMIBrainDataNoFeatures
 		FillFieldValue(KeyOption39, false);
 		FillFieldValue(KeyOption40, false);
 		FillFieldValue(KeyOption41, false);
-		FillFieldValue(KeyAnchor, Ixlerio.AnchorKind.Center);
+		FillFieldValue(KeyAnchor, global::Ixlerio.AnchorKind.Center);
 		FillFieldValue(KeyNumber05, 75);
 		FillFieldValue(KeyOption42, false);
 		FillFieldValue(KeyOption43, false);
 		FillFieldValue(KeyOption44, true);
 		FillFieldValue(KeyOption45, false);
 		FillFieldValue(KeyOption46, false);
-		FillFieldValue(KeyFill, default(Ixlerio.FillKind));
+		FillFieldValue(KeyFill, default(global::Ixlerio.FillKind));
 		FillFieldValue(KeyOption47, true);
 		FillFieldValue(KeyOption10, false);
 		FillFieldValue(KeyOption11, true);
@@ -142,25 +142,25 @@ public class CMIBrainData : CMIBrainDataNoFeatures
 		m_eSecondaryChoice = GetFieldValue<ChoiceKind>(KeySecondaryChoice);
 		m_bOption71 = GetFieldValue<bool>(KeyOption71);
 		m_eLayout = GetFieldValue<LayoutKind>(KeyLayout);
-		m_eFont = GetFieldValue<Ixlerio.FontKind>(KeyFont);
+		m_eFont = GetFieldValue<global::Ixlerio.FontKind>(KeyFont);
 
-		Ixlerio.SharedSettings.Number02 = Number02;
-		Ixlerio.SharedSettings.Option47A = Option47;
-		Ixlerio.SharedSettings.Option47B = Option47;
-		Ixlerio.SharedSettings.Option48 = Option48;
-		Ixlerio.SharedSettings.Option13 = Option13;
-		Ixlerio.SharedSettings.Option35 = Option35;
-		Ixlerio.SharedSettings.Option36 = Option36;
-		Ixlerio.SharedSettings.Option54 = Option54;
-		Ixlerio.SharedSettings.FixedOptionA = true;
-		Ixlerio.SharedSettings.Option15 = Option15;
-		Ixlerio.SharedSettings.FixedOptionB = false;
-		Ixlerio.SharedSettings.Option14 = Option14;
-		Ixlerio.SharedSettings.Option29 = Option29;
-		Ixlerio.SharedSettings.Option30 = Option30;
-		Ixlerio.SharedSettings.Option10 = Option10;
-		Ixlerio.SharedSettings.Text05 = Text05;
-		Ixlerio.SharedSettings.Font = Font;
+		global::Ixlerio.SharedSettings.Number02 = Number02;
+		global::Ixlerio.SharedSettings.Option47A = Option47;
+		global::Ixlerio.SharedSettings.Option47B = Option47;
+		global::Ixlerio.SharedSettings.Option48 = Option48;
+		global::Ixlerio.SharedSettings.Option13 = Option13;
+		global::Ixlerio.SharedSettings.Option35 = Option35;
+		global::Ixlerio.SharedSettings.Option36 = Option36;
+		global::Ixlerio.SharedSettings.Option54 = Option54;
+		global::Ixlerio.SharedSettings.FixedOptionA = true;
+		global::Ixlerio.SharedSettings.Option15 = Option15;
+		global::Ixlerio.SharedSettings.FixedOptionB = false;
+		global::Ixlerio.SharedSettings.Option14 = Option14;
+		global::Ixlerio.SharedSettings.Option29 = Option29;
+		global::Ixlerio.SharedSettings.Option30 = Option30;
+		global::Ixlerio.SharedSettings.Option10 = Option10;
+		global::Ixlerio.SharedSettings.Text05 = Text05;
+		global::Ixlerio.SharedSettings.Font = Font;
 	}
 
 	#region /////////////////////////////////////////
@@ -264,22 +264,22 @@ public class CMIBrainData : CMIBrainDataNoFeatures
 		set { SetFieldValue(KeyNumber01, value); }
 	}
 
-	public Ixlerio.FillKind Fill
+	public global::Ixlerio.FillKind Fill
 	{
-		get { return GetFieldValue<Ixlerio.FillKind>(KeyFill); }
+		get { return GetFieldValue<global::Ixlerio.FillKind>(KeyFill); }
 		set { SetFieldValue(KeyFill, value); }
 	}
 
 	public bool Option10
 	{
 		get { return GetFieldValue<bool>(KeyOption10); }
-		set { SetFieldValue(KeyOption10, value); Ixlerio.SharedSettings.Option10 = value; }
+		set { SetFieldValue(KeyOption10, value); global::Ixlerio.SharedSettings.Option10 = value; }
 	}
 
 	public bool Option11
 	{
 		get { return GetFieldValue<bool>(KeyOption11); }
-		set { SetFieldValue(KeyOption11, value); Ixlerio.SharedSettings.Option11 = value; }
+		set { SetFieldValue(KeyOption11, value); global::Ixlerio.SharedSettings.Option11 = value; }
 	}
 
 	public bool Option12
@@ -291,19 +291,19 @@ public class CMIBrainData : CMIBrainDataNoFeatures
 	public bool Option13
 	{
 		get { return GetFieldValue<bool>(KeyOption13); }
-		set { SetFieldValue(KeyOption13, value); Ixlerio.SharedSettings.Option13 = value; }
+		set { SetFieldValue(KeyOption13, value); global::Ixlerio.SharedSettings.Option13 = value; }
 	}
 
 	public bool Option14
 	{
 		get { return GetFieldValue<bool>(KeyOption14); }
-		set { SetFieldValue(KeyOption14, value); Ixlerio.SharedSettings.Option14 = value; }
+		set { SetFieldValue(KeyOption14, value); global::Ixlerio.SharedSettings.Option14 = value; }
 	}
 
 	public bool Option15
 	{
 		get { return GetFieldValue<bool>(KeyOption15); }
-		set { SetFieldValue(KeyOption15, value); Ixlerio.SharedSettings.Option15 = value; }
+		set { SetFieldValue(KeyOption15, value); global::Ixlerio.SharedSettings.Option15 = value; }
 	}
 
 	public bool Option16
@@ -393,13 +393,13 @@ public class CMIBrainData : CMIBrainDataNoFeatures
 	public bool Option29
 	{
 		get { return GetFieldValue<bool>(KeyOption29); }
-		set { SetFieldValue(KeyOption29, value); Ixlerio.SharedSettings.Option29 = value; }
+		set { SetFieldValue(KeyOption29, value); global::Ixlerio.SharedSettings.Option29 = value; }
 	}
 
 	public bool Option30
 	{
 		get { return GetFieldValue<bool>(KeyOption30); }
-		set { SetFieldValue(KeyOption30, value); Ixlerio.SharedSettings.Option30 = value; }
+		set { SetFieldValue(KeyOption30, value); global::Ixlerio.SharedSettings.Option30 = value; }
 	}
 
 	public bool Option31
@@ -429,19 +429,19 @@ public class CMIBrainData : CMIBrainDataNoFeatures
 	public bool Option35
 	{
 		get { return GetFieldValue<bool>(KeyOption35); }
-		set { SetFieldValue(KeyOption35, value); Ixlerio.SharedSettings.Option35 = value; }
+		set { SetFieldValue(KeyOption35, value); global::Ixlerio.SharedSettings.Option35 = value; }
 	}
 
 	public bool Option36
 	{
 		get { return GetFieldValue<bool>(KeyOption36); }
-		set { SetFieldValue(KeyOption36, value); Ixlerio.SharedSettings.Option36 = value; }
+		set { SetFieldValue(KeyOption36, value); global::Ixlerio.SharedSettings.Option36 = value; }
 	}
 
 	public float Number02
 	{
 		get { return GetFieldValue<float>(KeyNumber02); }
-		set { SetFieldValue(KeyNumber02, value); Ixlerio.SharedSettings.Number02 = value; }
+		set { SetFieldValue(KeyNumber02, value); global::Ixlerio.SharedSettings.Number02 = value; }
 	}
 
 	public int Number03
@@ -486,9 +486,9 @@ public class CMIBrainData : CMIBrainDataNoFeatures
 		set { SetFieldValue(KeyOption41, value); }
 	}
 
-	public Ixlerio.AnchorKind Anchor
+	public global::Ixlerio.AnchorKind Anchor
 	{
-		get { return (Ixlerio.AnchorKind)GetFieldValue<int>(KeyAnchor); }
+		get { return (global::Ixlerio.AnchorKind)GetFieldValue<int>(KeyAnchor); }
 		set { SetFieldValue(KeyAnchor, value); }
 	}
 
@@ -534,15 +534,15 @@ public class CMIBrainData : CMIBrainDataNoFeatures
 		set
 		{
 			SetFieldValue(KeyOption47, value);
-			Ixlerio.SharedSettings.Option47A = value;
-			Ixlerio.SharedSettings.Option47B = value;
+			global::Ixlerio.SharedSettings.Option47A = value;
+			global::Ixlerio.SharedSettings.Option47B = value;
 		}
 	}
 
 	public bool Option48
 	{
 		get { return GetFieldValue<bool>(KeyOption48); }
-		set { SetFieldValue(KeyOption48, value); Ixlerio.SharedSettings.Option48 = value; }
+		set { SetFieldValue(KeyOption48, value); global::Ixlerio.SharedSettings.Option48 = value; }
 	}
 
 	public bool Option49
@@ -590,7 +590,7 @@ public class CMIBrainData : CMIBrainDataNoFeatures
 	public bool Option54
 	{
 		get { return GetFieldValue<bool>(KeyOption54); }
-		set { SetFieldValue(KeyOption54, value); Ixlerio.SharedSettings.Option54 = value; }
+		set { SetFieldValue(KeyOption54, value); global::Ixlerio.SharedSettings.Option54 = value; }
 	}
 
 	public bool Option55
@@ -725,14 +725,14 @@ public class CMIBrainData : CMIBrainDataNoFeatures
 		set { m_eLayout = value; SetFieldValue(KeyLayout, value); }
 	}
 
-	public Ixlerio.FontKind Font
+	public global::Ixlerio.FontKind Font
 	{
 		get { return m_eFont; }
 		set
 		{
 			m_eFont = value;
 			SetFieldValue(KeyFont, value);
-			Ixlerio.SharedSettings.Font = value;
+			global::Ixlerio.SharedSettings.Font = value;
 		}
 	}
 
@@ -769,7 +769,7 @@ public class CMIBrainData : CMIBrainDataNoFeatures
 	public string Text05
 	{
 		get { return GetFieldValue<string>(KeyText05); }
-		set { SetFieldValue(KeyText05, value); Ixlerio.SharedSettings.Text05 = value; }
+		set { SetFieldValue(KeyText05, value); global::Ixlerio.SharedSettings.Text05 = value; }
 	}
 
 	public string Text06

@@ -57,7 +57,7 @@ namespace WelreLio.Client
                 {
                     var reportConfigPath = Path.GetDirectoryName(entryAssembly.Location);
                     // onReady is passed on only here, in development mode.
-                    _dependencyResolver.Resolve<Ixlerio.DevelopmentReportHost>().Start(
+                    _dependencyResolver.Resolve<global::Ixlerio.DevelopmentReportHost>().Start(
                         _dependencyResolver.Resolve<ClientSettings>().ReportHostUrl,
                         _dependencyResolver.Resolve<ApplicationInfo>().ApplicationName,
                         reportConfigPath,

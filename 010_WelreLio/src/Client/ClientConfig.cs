@@ -9,7 +9,7 @@ namespace WelreLio.Client
         private Setting93Option _setting93;
         private SettingMode _setting94;
         private Setting95Option _setting95;
-        private Ixlerio.Setting96Option _setting96;
+        private global::Ixlerio.Setting96Option _setting96;
         private SettingMode _setting97;
         private bool _setting101;
 
@@ -124,9 +124,9 @@ namespace WelreLio.Client
             set { SetValue(Setting13Key, value); }
         }
 
-        public Ixlerio.Setting14Option Setting14
+        public global::Ixlerio.Setting14Option Setting14
         {
-            get { return GetValue<Ixlerio.Setting14Option>(Setting14Key); }
+            get { return GetValue<global::Ixlerio.Setting14Option>(Setting14Key); }
             set { SetValue(Setting14Key, value); }
         }
 
@@ -136,7 +136,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Setting15Key, value);
-                Ixlerio.GlobalSettings.Setting15 = value;
+                global::Ixlerio.GlobalSettings.Setting15 = value;
             }
         }
 
@@ -146,7 +146,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Setting16Key, value);
-                Ixlerio.GlobalSettings.Setting16 = value;
+                global::Ixlerio.GlobalSettings.Setting16 = value;
             }
         }
 
@@ -162,7 +162,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Setting18Key, value);
-                Ixlerio.GlobalSettings.Setting18 = value;
+                global::Ixlerio.GlobalSettings.Setting18 = value;
             }
         }
 
@@ -172,7 +172,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Setting19Key, value);
-                Ixlerio.GlobalSettings.Setting19 = value;
+                global::Ixlerio.GlobalSettings.Setting19 = value;
             }
         }
 
@@ -182,7 +182,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Setting20Key, value);
-                Ixlerio.GlobalSettings.Setting20 = value;
+                global::Ixlerio.GlobalSettings.Setting20 = value;
             }
         }
 
@@ -288,7 +288,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Setting37Key, value);
-                Ixlerio.GlobalSettings.Setting37 = value;
+                global::Ixlerio.GlobalSettings.Setting37 = value;
             }
         }
 
@@ -298,7 +298,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Setting38Key, value);
-                Ixlerio.GlobalSettings.Setting38 = value;
+                global::Ixlerio.GlobalSettings.Setting38 = value;
             }
         }
 
@@ -332,7 +332,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Setting43Key, value);
-                Ixlerio.GlobalSettings.Setting43 = value;
+                global::Ixlerio.GlobalSettings.Setting43 = value;
             }
         }
 
@@ -342,7 +342,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Setting44Key, value);
-                Ixlerio.GlobalSettings.Setting44 = value;
+                global::Ixlerio.GlobalSettings.Setting44 = value;
             }
         }
 
@@ -352,7 +352,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Setting45Key, value);
-                Ixlerio.GlobalSettings.Setting45 = value;
+                global::Ixlerio.GlobalSettings.Setting45 = value;
             }
         }
 
@@ -398,9 +398,9 @@ namespace WelreLio.Client
             set { SetValue(Setting52Key, value); }
         }
 
-        public Ixlerio.Setting53Option Setting53
+        public global::Ixlerio.Setting53Option Setting53
         {
-            get { return (Ixlerio.Setting53Option)GetValue<int>(Setting53Key); }
+            get { return (global::Ixlerio.Setting53Option)GetValue<int>(Setting53Key); }
             set { SetValue(Setting53Key, value); }
         }
 
@@ -458,8 +458,8 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Setting62Key, value);
-                Ixlerio.GlobalSettings.Setting62A = value;
-                Ixlerio.GlobalSettings.Setting62B = value;
+                global::Ixlerio.GlobalSettings.Setting62A = value;
+                global::Ixlerio.GlobalSettings.Setting62B = value;
             }
         }
 
@@ -469,7 +469,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Setting63Key, value);
-                Ixlerio.GlobalSettings.Setting63 = value;
+                global::Ixlerio.GlobalSettings.Setting63 = value;
             }
         }
 
@@ -527,7 +527,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Setting72Key, value);
-                Ixlerio.GlobalSettings.Setting72 = value;
+                global::Ixlerio.GlobalSettings.Setting72 = value;
             }
         }
 
@@ -685,14 +685,14 @@ namespace WelreLio.Client
             }
         }
 
-        public Ixlerio.Setting96Option Setting96
+        public global::Ixlerio.Setting96Option Setting96
         {
             get { return _setting96; }
             set
             {
                 _setting96 = value;
                 SetValue(Setting96Key, value);
-                Ixlerio.GlobalSettings.Setting96 = value;
+                global::Ixlerio.GlobalSettings.Setting96 = value;
             }
         }
 
@@ -740,7 +740,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Setting102Key, value);
-                Ixlerio.GlobalSettings.Setting102 = value;
+                global::Ixlerio.GlobalSettings.Setting102 = value;
             }
         }
 
@@ -848,7 +848,7 @@ namespace WelreLio.Client
             SetDefault<bool>(Setting91Key, true);
             SetDefault<bool>(Setting92Key, false);
             SetDefault<Setting95Option>(Setting95Key, Setting95Option.Standard);
-            SetDefault<Ixlerio.Setting96Option>(Setting96Key, Ixlerio.Setting96Option.None);
+            SetDefault<global::Ixlerio.Setting96Option>(Setting96Key, global::Ixlerio.Setting96Option.None);
             SetDefault<Setting93Option>(Setting93Key, Setting93Option.Standard);
             SetDefault<SettingMode>(Setting94Key, SettingMode.Primary);
             SetDefault<SettingMode>(Setting97Key, SettingMode.Secondary);
@@ -856,7 +856,7 @@ namespace WelreLio.Client
             SetDefault<bool>(Setting100Key, true);
             SetDefault<bool>(Setting101Key, false);
             SetDefaultRef<string>(Setting102Key, WelreLio.Core.CoreDefaults.Setting102);
-            SetDefaultRef<string>(Setting103Key, Ixlerio.KnownValues.Setting103Values[0]);
+            SetDefaultRef<string>(Setting103Key, global::Ixlerio.KnownValues.Setting103Values[0]);
             SetDefault<WelreLio.Core.Settings.Setting104Option>(Setting104Key, WelreLio.Core.Settings.Setting104Option.Default);
             SetDefault<bool>(Setting72Key, true);
             SetDefault<bool>(Setting68Key, false);
@@ -877,16 +877,16 @@ namespace WelreLio.Client
             SetDefault<bool>(Setting50Key, false);
             SetDefault<bool>(Setting51Key, false);
             SetDefault<bool>(Setting52Key, false);
-            SetDefault<Ixlerio.Setting53Option>(Setting53Key, Ixlerio.Setting53Option.Default);
+            SetDefault<global::Ixlerio.Setting53Option>(Setting53Key, global::Ixlerio.Setting53Option.Default);
             SetDefault<int>(Setting54Key, 75);
             SetDefault<bool>(Setting55Key, false);
             SetDefault<bool>(Setting56Key, false);
             SetDefault<bool>(Setting57Key, true);
             SetDefault<bool>(Setting58Key, false);
             SetDefault<bool>(Setting59Key, false);
-            SetDefaultRef<string>(Setting60Key, Ixlerio.Registry.EntryTable.Entries[0].Name);
+            SetDefaultRef<string>(Setting60Key, global::Ixlerio.Registry.EntryTable.Entries[0].Name);
             SetDefault<bool>(Setting61Key, false);
-            SetDefault<Ixlerio.Setting14Option>(Setting14Key, Ixlerio.Setting14Option.None);
+            SetDefault<global::Ixlerio.Setting14Option>(Setting14Key, global::Ixlerio.Setting14Option.None);
             SetDefault<bool>(Setting62Key, true);
             SetDefault<bool>(Setting15Key, false);
             SetDefault<bool>(Setting16Key, true);
@@ -944,24 +944,24 @@ namespace WelreLio.Client
             _setting97 = GetValue<SettingMode>(Setting97Key);
             _setting101 = GetValue<bool>(Setting101Key);
             _setting95 = GetValue<Setting95Option>(Setting95Key);
-            _setting96 = GetValue<Ixlerio.Setting96Option>(Setting96Key);
-            Ixlerio.GlobalSettings.Setting45 = Setting45;
-            Ixlerio.GlobalSettings.Setting62A = Setting62;
-            Ixlerio.GlobalSettings.Setting62B = Setting62;
-            Ixlerio.GlobalSettings.Setting63 = Setting63;
-            Ixlerio.GlobalSettings.Setting18 = Setting18;
-            Ixlerio.GlobalSettings.Setting43 = Setting43;
-            Ixlerio.GlobalSettings.Setting44 = Setting44;
-            Ixlerio.GlobalSettings.Setting72 = Setting72;
-            Ixlerio.GlobalSettings.GlobalFlag1 = true;
-            Ixlerio.GlobalSettings.Setting20 = Setting20;
-            Ixlerio.GlobalSettings.GlobalFlag2 = false;
-            Ixlerio.GlobalSettings.Setting19 = Setting19;
-            Ixlerio.GlobalSettings.Setting37 = Setting37;
-            Ixlerio.GlobalSettings.Setting38 = Setting38;
-            Ixlerio.GlobalSettings.Setting15 = Setting15;
-            Ixlerio.GlobalSettings.Setting102 = Setting102;
-            Ixlerio.GlobalSettings.Setting96 = Setting96;
+            _setting96 = GetValue<global::Ixlerio.Setting96Option>(Setting96Key);
+            global::Ixlerio.GlobalSettings.Setting45 = Setting45;
+            global::Ixlerio.GlobalSettings.Setting62A = Setting62;
+            global::Ixlerio.GlobalSettings.Setting62B = Setting62;
+            global::Ixlerio.GlobalSettings.Setting63 = Setting63;
+            global::Ixlerio.GlobalSettings.Setting18 = Setting18;
+            global::Ixlerio.GlobalSettings.Setting43 = Setting43;
+            global::Ixlerio.GlobalSettings.Setting44 = Setting44;
+            global::Ixlerio.GlobalSettings.Setting72 = Setting72;
+            global::Ixlerio.GlobalSettings.GlobalFlag1 = true;
+            global::Ixlerio.GlobalSettings.Setting20 = Setting20;
+            global::Ixlerio.GlobalSettings.GlobalFlag2 = false;
+            global::Ixlerio.GlobalSettings.Setting19 = Setting19;
+            global::Ixlerio.GlobalSettings.Setting37 = Setting37;
+            global::Ixlerio.GlobalSettings.Setting38 = Setting38;
+            global::Ixlerio.GlobalSettings.Setting15 = Setting15;
+            global::Ixlerio.GlobalSettings.Setting102 = Setting102;
+            global::Ixlerio.GlobalSettings.Setting96 = Setting96;
         }
 
         private static readonly string Setting81Key = DecodeString("[@\\&\"<02\0\u000F\u0002V\u0019éãàèËÓÕ", "");

@@ -18,7 +18,7 @@ public class ClientSettings : SettingsBase
 
 	private DisplayOrder _orderSetting;
 
-	private Ixlerio.RenderMode _renderSetting;
+	private global::Ixlerio.RenderMode _renderSetting;
 
 	private DisplaySize _secondarySizeSetting;
 
@@ -214,11 +214,11 @@ public class ClientSettings : SettingsBase
 		}
 	}
 
-	public Ixlerio.FilterMode FilterSetting
+	public global::Ixlerio.FilterMode FilterSetting
 	{
 		get
 		{
-			return GetValue<Ixlerio.FilterMode>(FilterSettingKey);
+			return GetValue<global::Ixlerio.FilterMode>(FilterSettingKey);
 		}
 		set
 		{
@@ -235,7 +235,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option10Key, value);
-			Ixlerio.GlobalOptions.Option10 = value;
+			global::Ixlerio.GlobalOptions.Option10 = value;
 		}
 	}
 
@@ -248,7 +248,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option11Key, value);
-			Ixlerio.GlobalOptions.Option11 = value;
+			global::Ixlerio.GlobalOptions.Option11 = value;
 		}
 	}
 
@@ -273,7 +273,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option13Key, value);
-			Ixlerio.GlobalOptions.Option13 = value;
+			global::Ixlerio.GlobalOptions.Option13 = value;
 		}
 	}
 
@@ -286,7 +286,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option14Key, value);
-			Ixlerio.GlobalOptions.Option14 = value;
+			global::Ixlerio.GlobalOptions.Option14 = value;
 		}
 	}
 
@@ -299,7 +299,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option15Key, value);
-			Ixlerio.GlobalOptions.Option15 = value;
+			global::Ixlerio.GlobalOptions.Option15 = value;
 		}
 	}
 
@@ -504,7 +504,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option29Key, value);
-			Ixlerio.GlobalOptions.Option29 = value;
+			global::Ixlerio.GlobalOptions.Option29 = value;
 		}
 	}
 
@@ -517,7 +517,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option30Key, value);
-			Ixlerio.GlobalOptions.Option30 = value;
+			global::Ixlerio.GlobalOptions.Option30 = value;
 		}
 	}
 
@@ -578,7 +578,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option35Key, value);
-			Ixlerio.GlobalOptions.Option35 = value;
+			global::Ixlerio.GlobalOptions.Option35 = value;
 		}
 	}
 
@@ -591,7 +591,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option36Key, value);
-			Ixlerio.GlobalOptions.Option36 = value;
+			global::Ixlerio.GlobalOptions.Option36 = value;
 		}
 	}
 
@@ -604,7 +604,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Factor02Key, value);
-			Ixlerio.GlobalOptions.Factor02 = value;
+			global::Ixlerio.GlobalOptions.Factor02 = value;
 		}
 	}
 
@@ -692,11 +692,11 @@ public class ClientSettings : SettingsBase
 		}
 	}
 
-	public Ixlerio.SortMode SortSetting
+	public global::Ixlerio.SortMode SortSetting
 	{
 		get
 		{
-			return (Ixlerio.SortMode)GetValue<int>(SortSettingKey);
+			return (global::Ixlerio.SortMode)GetValue<int>(SortSettingKey);
 		}
 		set
 		{
@@ -809,8 +809,8 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option48Key, value);
-			Ixlerio.GlobalOptions.Option48A = value;
-			Ixlerio.GlobalOptions.Option48B = value;
+			global::Ixlerio.GlobalOptions.Option48A = value;
+			global::Ixlerio.GlobalOptions.Option48B = value;
 		}
 	}
 
@@ -823,7 +823,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option49Key, value);
-			Ixlerio.GlobalOptions.Option49 = value;
+			global::Ixlerio.GlobalOptions.Option49 = value;
 		}
 	}
 
@@ -932,7 +932,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option55Key, value);
-			Ixlerio.GlobalOptions.Option55 = value;
+			global::Ixlerio.GlobalOptions.Option55 = value;
 		}
 	}
 
@@ -1216,7 +1216,7 @@ public class ClientSettings : SettingsBase
 		}
 	}
 
-	public Ixlerio.RenderMode RenderSetting
+	public global::Ixlerio.RenderMode RenderSetting
 	{
 		get
 		{
@@ -1226,7 +1226,7 @@ public class ClientSettings : SettingsBase
 		{
 			_renderSetting = value;
 			SetValue(RenderSettingKey, value);
-			Ixlerio.GlobalOptions.RenderSetting = value;
+			global::Ixlerio.GlobalOptions.RenderSetting = value;
 		}
 	}
 
@@ -1301,7 +1301,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Text07Key, value);
-			Ixlerio.GlobalOptions.Text07 = value;
+			global::Ixlerio.GlobalOptions.Text07 = value;
 		}
 	}
 
@@ -1516,7 +1516,7 @@ public class ClientSettings : SettingsBase
 		SetDefault(Option69Key, true);
 		SetDefault(Option70Key, false);
 		SetDefault(OrderSettingKey, DisplayOrder.Default);
-		SetDefault(RenderSettingKey, default(Ixlerio.RenderMode));
+		SetDefault(RenderSettingKey, default(global::Ixlerio.RenderMode));
 		SetDefault(ViewSettingKey, DisplayMode.Default);
 		SetDefault(PrimarySizeSettingKey, DisplaySize.Normal);
 		SetDefault(SecondarySizeSettingKey, DisplaySize.Compact);
@@ -1524,7 +1524,7 @@ public class ClientSettings : SettingsBase
 		SetDefault(Option72Key, true);
 		SetDefault(Option73Key, false);
 		SetDefaultObject(Text07Key, CoreDefaults.DefaultText);
-		SetDefaultObject(Text08Key, Ixlerio.TextOptions.Values[0]);
+		SetDefaultObject(Text08Key, global::Ixlerio.TextOptions.Values[0]);
 		SetDefault(ThemeSettingKey, WelreLio.Core.Options.ThemeKind.Dark);
 		SetDefault(Option55Key, true);
 		SetDefault(Option52Key, false);
@@ -1545,16 +1545,16 @@ public class ClientSettings : SettingsBase
 		SetDefault(Option39Key, false);
 		SetDefault(Option40Key, false);
 		SetDefault(Option41Key, false);
-		SetDefault(SortSettingKey, Ixlerio.SortMode.Standard);
+		SetDefault(SortSettingKey, global::Ixlerio.SortMode.Standard);
 		SetDefault(Number02Key, 75);
 		SetDefault(Option42Key, false);
 		SetDefault(Option43Key, false);
 		SetDefault(Option44Key, true);
 		SetDefault(Option45Key, false);
 		SetDefault(Option46Key, false);
-		SetDefaultObject(Text04Key, Ixlerio.Registry.Instance.Entries[0].Name);
+		SetDefaultObject(Text04Key, global::Ixlerio.Registry.Instance.Entries[0].Name);
 		SetDefault(Option47Key, false);
-		SetDefault(FilterSettingKey, default(Ixlerio.FilterMode));
+		SetDefault(FilterSettingKey, default(global::Ixlerio.FilterMode));
 		SetDefault(Option48Key, true);
 		SetDefault(Option10Key, false);
 		SetDefault(Option11Key, true);
@@ -1612,24 +1612,24 @@ public class ClientSettings : SettingsBase
 		_secondarySizeSetting = GetValue<DisplaySize>(SecondarySizeSettingKey);
 		_option73 = GetValue<bool>(Option73Key);
 		_orderSetting = GetValue<DisplayOrder>(OrderSettingKey);
-		_renderSetting = GetValue<Ixlerio.RenderMode>(RenderSettingKey);
-		Ixlerio.GlobalOptions.Factor02 = Factor02;
-		Ixlerio.GlobalOptions.Option48A = Option48;
-		Ixlerio.GlobalOptions.Option48B = Option48;
-		Ixlerio.GlobalOptions.Option49 = Option49;
-		Ixlerio.GlobalOptions.Option13 = Option13;
-		Ixlerio.GlobalOptions.Option35 = Option35;
-		Ixlerio.GlobalOptions.Option36 = Option36;
-		Ixlerio.GlobalOptions.Option55 = Option55;
-		Ixlerio.GlobalOptions.FixedOptionA = true;
-		Ixlerio.GlobalOptions.Option15 = Option15;
-		Ixlerio.GlobalOptions.FixedOptionB = false;
-		Ixlerio.GlobalOptions.Option14 = Option14;
-		Ixlerio.GlobalOptions.Option29 = Option29;
-		Ixlerio.GlobalOptions.Option30 = Option30;
-		Ixlerio.GlobalOptions.Option10 = Option10;
-		Ixlerio.GlobalOptions.Text07 = Text07;
-		Ixlerio.GlobalOptions.RenderSetting = RenderSetting;
+		_renderSetting = GetValue<global::Ixlerio.RenderMode>(RenderSettingKey);
+		global::Ixlerio.GlobalOptions.Factor02 = Factor02;
+		global::Ixlerio.GlobalOptions.Option48A = Option48;
+		global::Ixlerio.GlobalOptions.Option48B = Option48;
+		global::Ixlerio.GlobalOptions.Option49 = Option49;
+		global::Ixlerio.GlobalOptions.Option13 = Option13;
+		global::Ixlerio.GlobalOptions.Option35 = Option35;
+		global::Ixlerio.GlobalOptions.Option36 = Option36;
+		global::Ixlerio.GlobalOptions.Option55 = Option55;
+		global::Ixlerio.GlobalOptions.FixedOptionA = true;
+		global::Ixlerio.GlobalOptions.Option15 = Option15;
+		global::Ixlerio.GlobalOptions.FixedOptionB = false;
+		global::Ixlerio.GlobalOptions.Option14 = Option14;
+		global::Ixlerio.GlobalOptions.Option29 = Option29;
+		global::Ixlerio.GlobalOptions.Option30 = Option30;
+		global::Ixlerio.GlobalOptions.Option10 = Option10;
+		global::Ixlerio.GlobalOptions.Text07 = Text07;
+		global::Ixlerio.GlobalOptions.RenderSetting = RenderSetting;
 	}
 
 	private static readonly string Factor05Key = Decode("", "·\u0011_\u0097ÚÍ");

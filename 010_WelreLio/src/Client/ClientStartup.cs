@@ -47,7 +47,7 @@ namespace WelreLio.Client
                 if (entryAssembly != null)
                 {
                     string folder = Path.GetDirectoryName(entryAssembly.Location);
-                    dependencyResolver.Resolve<Ixlerio.Updater>().CheckForUpdates(dependencyResolver.Resolve<ClientSettings>().UpdateFeedUrl, dependencyResolver.Resolve<AppInfo>().Version ,folder,restartAction);
+                    dependencyResolver.Resolve<global::Ixlerio.Updater>().CheckForUpdates(dependencyResolver.Resolve<ClientSettings>().UpdateFeedUrl, dependencyResolver.Resolve<AppInfo>().Version ,folder,restartAction);
                 }
             }
             var remoteAccessService= dependencyResolver.Resolve<IRemoteAccessService>();

@@ -145,7 +145,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Flag10Key, value);
-                Ixlerio.RuntimeSettings.Flag10 = value;
+                global::Ixlerio.RuntimeSettings.Flag10 = value;
             }
         }
 
@@ -156,7 +156,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Flag11Key, value);
-                Ixlerio.RuntimeSettings.Flag11 = value;
+                global::Ixlerio.RuntimeSettings.Flag11 = value;
             }
         }
 
@@ -174,7 +174,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Flag13Key, value);
-                Ixlerio.RuntimeSettings.Flag13 = value;
+                global::Ixlerio.RuntimeSettings.Flag13 = value;
             }
         }
 
@@ -185,7 +185,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Flag14Key, value);
-                Ixlerio.RuntimeSettings.Flag14 = value;
+                global::Ixlerio.RuntimeSettings.Flag14 = value;
             }
         }
 
@@ -196,7 +196,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Flag15Key, value);
-                Ixlerio.RuntimeSettings.Flag15 = value;
+                global::Ixlerio.RuntimeSettings.Flag15 = value;
             }
         }
 
@@ -321,7 +321,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Flag29Key, value);
-                Ixlerio.RuntimeSettings.Flag29 = value;
+                global::Ixlerio.RuntimeSettings.Flag29 = value;
             }
         }
 
@@ -331,7 +331,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Flag30Key, value);
-                Ixlerio.RuntimeSettings.Flag30 = value;
+                global::Ixlerio.RuntimeSettings.Flag30 = value;
             }
         }
 
@@ -370,7 +370,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Flag35Key, value);
-                Ixlerio.RuntimeSettings.Flag35 = value;
+                global::Ixlerio.RuntimeSettings.Flag35 = value;
             }
         }
         public bool Flag36
@@ -379,7 +379,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Flag36Key, value);
-                Ixlerio.RuntimeSettings.Flag36 = value;
+                global::Ixlerio.RuntimeSettings.Flag36 = value;
             }
         }
 
@@ -389,7 +389,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Number02Key, value);
-                Ixlerio.RuntimeSettings.Number02 = value;
+                global::Ixlerio.RuntimeSettings.Number02 = value;
             }
         }
 
@@ -511,8 +511,8 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Flag48Key, value);
-                Ixlerio.RuntimeSettings.Flag48A = value;
-                Ixlerio.RuntimeSettings.Flag48B = value;
+                global::Ixlerio.RuntimeSettings.Flag48A = value;
+                global::Ixlerio.RuntimeSettings.Flag48B = value;
             }
         }
 
@@ -523,7 +523,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Flag49Key, value);
-                Ixlerio.RuntimeSettings.Flag49 = value;
+                global::Ixlerio.RuntimeSettings.Flag49 = value;
             }
         }
 
@@ -583,7 +583,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Flag55Key, value);
-                Ixlerio.RuntimeSettings.Flag55 = value;
+                global::Ixlerio.RuntimeSettings.Flag55 = value;
             }
         }
 
@@ -760,15 +760,15 @@ namespace WelreLio.Client
             }
         }
 
-        private Ixlerio.RuntimeOption runtimeOption;
-        public Ixlerio.RuntimeOption RuntimeOption
+        private global::Ixlerio.RuntimeOption runtimeOption;
+        public global::Ixlerio.RuntimeOption RuntimeOption
         {
             get => runtimeOption;
             set
             {
                 runtimeOption = value;
                 SetValue(RuntimeOptionKey, value);
-                Ixlerio.RuntimeSettings.RuntimeOption = value;
+                global::Ixlerio.RuntimeSettings.RuntimeOption = value;
             }
         }
 
@@ -830,7 +830,7 @@ namespace WelreLio.Client
             set
             {
                 SetValue(Text07Key, value);
-                Ixlerio.RuntimeSettings.Text07 = value;
+                global::Ixlerio.RuntimeSettings.Text07 = value;
             }
         }
         public string Text08
@@ -947,7 +947,7 @@ namespace WelreLio.Client
             SetDefault<bool>(Flag69Key, true);
             SetDefault<bool>(Flag70Key, false);
             SetDefault<TertiaryOption>(TertiaryOptionKey, TertiaryOption.Default);
-            SetDefault<Ixlerio.RuntimeOption>(RuntimeOptionKey, Ixlerio.RuntimeOption.None);
+            SetDefault<global::Ixlerio.RuntimeOption>(RuntimeOptionKey, global::Ixlerio.RuntimeOption.None);
             SetDefault<PrimaryOption>(PrimaryOptionKey, PrimaryOption.Default);
             SetDefault<SecondaryOption>(SecondaryOptionAKey, SecondaryOption.First);
             SetDefault<SecondaryOption>(SecondaryOptionBKey, SecondaryOption.Second);
@@ -955,7 +955,7 @@ namespace WelreLio.Client
             SetDefault<bool>(Flag72Key, true);
             SetDefault<bool>(Flag73Key, false);
             SetDefaultReference<string>(Text07Key, WelreLio.Core.ClientDefaults.DefaultText);
-            SetDefaultReference<string>(Text08Key, Ixlerio.OptionLists.Entries[0]);
+            SetDefaultReference<string>(Text08Key, global::Ixlerio.OptionLists.Entries[0]);
             SetDefault<ClientConnectionModes>(ConnectionModeKey, ClientConnectionModes.Automatic);
             SetDefault<bool>(Flag55Key, true);
             SetDefault<bool>(Flag52Key, false);
@@ -983,7 +983,7 @@ namespace WelreLio.Client
             SetDefault<bool>(Flag44Key, true);
             SetDefault<bool>(Flag45Key, false);
             SetDefault<bool>(Flag46Key, false);
-            SetDefaultReference<string>(Text04Key, Ixlerio.Catalog.Current.Items[0].Name);
+            SetDefaultReference<string>(Text04Key, global::Ixlerio.Catalog.Current.Items[0].Name);
             SetDefault<bool>(Flag47Key, false);
             SetDefault<Sfx_QualityLevels>(SfxQualityKey, Sfx_QualityLevels.High);
             SetDefault<bool>(Flag48Key, true);
@@ -1043,24 +1043,24 @@ namespace WelreLio.Client
             secondaryOptionB = GetValue<SecondaryOption>(SecondaryOptionBKey);
             flag73Value = GetValue<bool>(Flag73Key);
             tertiaryOption = GetValue<TertiaryOption>(TertiaryOptionKey);
-            runtimeOption = GetValue<Ixlerio.RuntimeOption>(RuntimeOptionKey);
-            Ixlerio.RuntimeSettings.Number02 = Number02;
-            Ixlerio.RuntimeSettings.Flag48A = Flag48;
-            Ixlerio.RuntimeSettings.Flag48B = Flag48;
-            Ixlerio.RuntimeSettings.Flag49 = Flag49;
-            Ixlerio.RuntimeSettings.Flag13 = Flag13;
-            Ixlerio.RuntimeSettings.Flag35 = Flag35;
-            Ixlerio.RuntimeSettings.Flag36 = Flag36;
-            Ixlerio.RuntimeSettings.Flag55 = Flag55;
-            Ixlerio.RuntimeSettings.StaticFlagA = true;
-            Ixlerio.RuntimeSettings.Flag15 = Flag15;
-            Ixlerio.RuntimeSettings.StaticFlagB = false;
-            Ixlerio.RuntimeSettings.Flag14 = Flag14;
-            Ixlerio.RuntimeSettings.Flag29 = Flag29;
-            Ixlerio.RuntimeSettings.Flag30 = Flag30;
-            Ixlerio.RuntimeSettings.Flag10 = Flag10;
-            Ixlerio.RuntimeSettings.Text07 = Text07;
-            Ixlerio.RuntimeSettings.RuntimeOption = RuntimeOption;
+            runtimeOption = GetValue<global::Ixlerio.RuntimeOption>(RuntimeOptionKey);
+            global::Ixlerio.RuntimeSettings.Number02 = Number02;
+            global::Ixlerio.RuntimeSettings.Flag48A = Flag48;
+            global::Ixlerio.RuntimeSettings.Flag48B = Flag48;
+            global::Ixlerio.RuntimeSettings.Flag49 = Flag49;
+            global::Ixlerio.RuntimeSettings.Flag13 = Flag13;
+            global::Ixlerio.RuntimeSettings.Flag35 = Flag35;
+            global::Ixlerio.RuntimeSettings.Flag36 = Flag36;
+            global::Ixlerio.RuntimeSettings.Flag55 = Flag55;
+            global::Ixlerio.RuntimeSettings.StaticFlagA = true;
+            global::Ixlerio.RuntimeSettings.Flag15 = Flag15;
+            global::Ixlerio.RuntimeSettings.StaticFlagB = false;
+            global::Ixlerio.RuntimeSettings.Flag14 = Flag14;
+            global::Ixlerio.RuntimeSettings.Flag29 = Flag29;
+            global::Ixlerio.RuntimeSettings.Flag30 = Flag30;
+            global::Ixlerio.RuntimeSettings.Flag10 = Flag10;
+            global::Ixlerio.RuntimeSettings.Text07 = Text07;
+            global::Ixlerio.RuntimeSettings.RuntimeOption = RuntimeOption;
         }
 
         private static readonly string Number09Key = Decode("#(\u0004\u000E\n\u0004\u0018êè÷ê\u008EÉÁÁÙ°¹¸¢º", "ó3kÀA±Ç§");

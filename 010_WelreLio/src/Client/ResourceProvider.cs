@@ -177,7 +177,7 @@ namespace WelreLio.Client {
                 return;
             }
             FileUtils.Default.TryDeleteFile(path);
-            Ixlerio.IO.FileTracker.Shared.Forget(path, null);
+            global::Ixlerio.IO.FileTracker.Shared.Forget(path, null);
         }
         protected WelreLio.Core.Results.ItemListResult GetItemList() {
             WelreLio.Core.Results.ItemListResult itemsResult = _xxxx__x________xx___.GetItems(_x_x_xxx_x__xxxx__x____.BrainId);

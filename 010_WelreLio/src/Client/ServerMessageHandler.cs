@@ -208,7 +208,7 @@ namespace WelreLio.Client
                         }
 
                         _graphicsManager.ImageCache.Invalidate(message.LocalFilePath);
-                        Ixlerio.Platform.Files.FileTagging.SetTag(message.LocalFilePath, null);
+                        global::Ixlerio.Platform.Files.FileTagging.SetTag(message.LocalFilePath, null);
                         File.SetLastWriteTimeUtc(message.LocalFilePath, serverModifiedTime);
                     }
                 }

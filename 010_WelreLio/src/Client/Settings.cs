@@ -12,7 +12,7 @@ namespace WelreLio.Client {
         private PanelMode option94Value;
         private PanelPosition option95Value;
         private SortOrder option96Value;
-        private Ixlerio.LayoutMode option97Value;
+        private global::Ixlerio.LayoutMode option97Value;
         private PanelPosition option98Value;
         private bool option102Value;
 
@@ -105,8 +105,8 @@ namespace WelreLio.Client {
             set { SetValue(Option14Key, value); }
         }
 
-        public Ixlerio.RenderMode Option15 {
-            get { return GetValue<Ixlerio.RenderMode>(Option15Key); }
+        public global::Ixlerio.RenderMode Option15 {
+            get { return GetValue<global::Ixlerio.RenderMode>(Option15Key); }
             set { SetValue(Option15Key, value); }
         }
 
@@ -114,7 +114,7 @@ namespace WelreLio.Client {
             get { return GetValue<bool>(Option16Key); }
             set {
                 SetValue(Option16Key, value);
-                Ixlerio.GlobalSettings.Option16 = value;
+                global::Ixlerio.GlobalSettings.Option16 = value;
             }
         }
 
@@ -122,7 +122,7 @@ namespace WelreLio.Client {
             get { return GetValue<bool>(Option17Key); }
             set {
                 SetValue(Option17Key, value);
-                Ixlerio.GlobalSettings.Option17 = value;
+                global::Ixlerio.GlobalSettings.Option17 = value;
             }
         }
 
@@ -135,7 +135,7 @@ namespace WelreLio.Client {
             get { return GetValue<bool>(Option19Key); }
             set {
                 SetValue(Option19Key, value);
-                Ixlerio.GlobalSettings.Option19 = value;
+                global::Ixlerio.GlobalSettings.Option19 = value;
             }
         }
 
@@ -143,7 +143,7 @@ namespace WelreLio.Client {
             get { return GetValue<bool>(Option20Key); }
             set {
                 SetValue(Option20Key, value);
-                Ixlerio.GlobalSettings.Option20 = value;
+                global::Ixlerio.GlobalSettings.Option20 = value;
             }
         }
 
@@ -151,7 +151,7 @@ namespace WelreLio.Client {
             get { return GetValue<bool>(Option21Key); }
             set {
                 SetValue(Option21Key, value);
-                Ixlerio.GlobalSettings.Option21 = value;
+                global::Ixlerio.GlobalSettings.Option21 = value;
             }
         }
 
@@ -239,7 +239,7 @@ namespace WelreLio.Client {
             get { return GetValue<bool>(Option38Key); }
             set {
                 SetValue(Option38Key, value);
-                Ixlerio.GlobalSettings.Option38 = value;
+                global::Ixlerio.GlobalSettings.Option38 = value;
             }
         }
 
@@ -247,7 +247,7 @@ namespace WelreLio.Client {
             get { return GetValue<bool>(Option39Key); }
             set {
                 SetValue(Option39Key, value);
-                Ixlerio.GlobalSettings.Option39 = value;
+                global::Ixlerio.GlobalSettings.Option39 = value;
             }
         }
 
@@ -275,7 +275,7 @@ namespace WelreLio.Client {
             get { return GetValue<bool>(Option44Key); }
             set {
                 SetValue(Option44Key, value);
-                Ixlerio.GlobalSettings.Option44 = value;
+                global::Ixlerio.GlobalSettings.Option44 = value;
             }
         }
 
@@ -283,7 +283,7 @@ namespace WelreLio.Client {
             get { return GetValue<bool>(Option45Key); }
             set {
                 SetValue(Option45Key, value);
-                Ixlerio.GlobalSettings.Option45 = value;
+                global::Ixlerio.GlobalSettings.Option45 = value;
             }
         }
 
@@ -291,7 +291,7 @@ namespace WelreLio.Client {
             get { return GetValue<float>(Option46Key); }
             set {
                 SetValue(Option46Key, value);
-                Ixlerio.GlobalSettings.Option46 = value;
+                global::Ixlerio.GlobalSettings.Option46 = value;
             }
         }
 
@@ -330,8 +330,8 @@ namespace WelreLio.Client {
             set { SetValue(Option53Key, value); }
         }
 
-        public Ixlerio.QualityLevel Option54 {
-            get { return (Ixlerio.QualityLevel)GetValue<int>(Option54Key); }
+        public global::Ixlerio.QualityLevel Option54 {
+            get { return (global::Ixlerio.QualityLevel)GetValue<int>(Option54Key); }
             set { SetValue(Option54Key, value); }
         }
 
@@ -379,8 +379,8 @@ namespace WelreLio.Client {
             get { return GetValue<bool>(Option63Key); }
             set {
                 SetValue(Option63Key, value);
-                Ixlerio.GlobalSettings.Option63A = value;
-                Ixlerio.GlobalSettings.Option63B = value;
+                global::Ixlerio.GlobalSettings.Option63A = value;
+                global::Ixlerio.GlobalSettings.Option63B = value;
             }
         }
 
@@ -388,7 +388,7 @@ namespace WelreLio.Client {
             get { return GetValue<bool>(Option64Key); }
             set {
                 SetValue(Option64Key, value);
-                Ixlerio.GlobalSettings.Option64 = value;
+                global::Ixlerio.GlobalSettings.Option64 = value;
             }
         }
 
@@ -436,7 +436,7 @@ namespace WelreLio.Client {
             get { return GetValue<bool>(Option73Key); }
             set {
                 SetValue(Option73Key, value);
-                Ixlerio.GlobalSettings.Option73 = value;
+                global::Ixlerio.GlobalSettings.Option73 = value;
             }
         }
 
@@ -567,12 +567,12 @@ namespace WelreLio.Client {
             }
         }
 
-        public Ixlerio.LayoutMode Option97 {
+        public global::Ixlerio.LayoutMode Option97 {
             get { return option97Value; }
             set {
                 option97Value = value;
                 SetValue(Option97Key, value);
-                Ixlerio.GlobalSettings.Option97 = value;
+                global::Ixlerio.GlobalSettings.Option97 = value;
             }
         }
 
@@ -611,7 +611,7 @@ namespace WelreLio.Client {
             get { return GetValue<string>(Option103Key); }
             set {
                 SetValue(Option103Key, value);
-                Ixlerio.GlobalSettings.Option103 = value;
+                global::Ixlerio.GlobalSettings.Option103 = value;
             }
         }
 
@@ -710,7 +710,7 @@ namespace WelreLio.Client {
             RegisterDefault<bool>(Option92Key, true);
             RegisterDefault<bool>(Option93Key, false);
             RegisterDefault<SortOrder>(Option96Key, SortOrder.Default);
-            RegisterDefault<Ixlerio.LayoutMode>(Option97Key, Ixlerio.LayoutMode.Default);
+            RegisterDefault<global::Ixlerio.LayoutMode>(Option97Key, global::Ixlerio.LayoutMode.Default);
             RegisterDefault<PanelMode>(Option94Key, PanelMode.Default);
             RegisterDefault<PanelPosition>(Option95Key, PanelPosition.Left);
             RegisterDefault<PanelPosition>(Option98Key, PanelPosition.Right);
@@ -719,7 +719,7 @@ namespace WelreLio.Client {
             RegisterDefault<bool>(Option102Key, false);
 
             RegisterNullableDefault<string>(Option103Key, CoreDefaults.DefaultValue);
-            RegisterNullableDefault<string>(Option104Key, Ixlerio.KnownValues.Values[0]);
+            RegisterNullableDefault<string>(Option104Key, global::Ixlerio.KnownValues.Values[0]);
             RegisterDefault<ViewStyle>(Option105Key, ViewStyle.Compact);
             RegisterDefault<bool>(Option73Key, true);
             RegisterDefault<bool>(Option69Key, false);
@@ -740,16 +740,16 @@ namespace WelreLio.Client {
             RegisterDefault<bool>(Option51Key, false);
             RegisterDefault<bool>(Option52Key, false);
             RegisterDefault<bool>(Option53Key, false);
-            RegisterDefault<Ixlerio.QualityLevel>(Option54Key, Ixlerio.QualityLevel.Standard);
+            RegisterDefault<global::Ixlerio.QualityLevel>(Option54Key, global::Ixlerio.QualityLevel.Standard);
             RegisterDefault<int>(Option55Key, 75);
             RegisterDefault<bool>(Option56Key, false);
             RegisterDefault<bool>(Option57Key, false);
             RegisterDefault<bool>(Option58Key, true);
             RegisterDefault<bool>(Option59Key, false);
             RegisterDefault<bool>(Option60Key, false);
-            RegisterNullableDefault<string>(Option61Key, Ixlerio.Registry.Current.Items[0].Id);
+            RegisterNullableDefault<string>(Option61Key, global::Ixlerio.Registry.Current.Items[0].Id);
             RegisterDefault<bool>(Option62Key, false);
-            RegisterDefault<Ixlerio.RenderMode>(Option15Key, Ixlerio.RenderMode.Default);
+            RegisterDefault<global::Ixlerio.RenderMode>(Option15Key, global::Ixlerio.RenderMode.Default);
             RegisterDefault<bool>(Option63Key, true);
             RegisterDefault<bool>(Option16Key, false);
             RegisterDefault<bool>(Option17Key, true);
@@ -808,25 +808,25 @@ namespace WelreLio.Client {
             option98Value = GetValue<PanelPosition>(Option98Key);
             option102Value = GetValue<bool>(Option102Key);
             option96Value = GetValue<SortOrder>(Option96Key);
-            option97Value = GetValue<Ixlerio.LayoutMode>(Option97Key);
+            option97Value = GetValue<global::Ixlerio.LayoutMode>(Option97Key);
 
-            Ixlerio.GlobalSettings.Option46 = Option46;
-            Ixlerio.GlobalSettings.Option63A = Option63;
-            Ixlerio.GlobalSettings.Option63B = Option63;
-            Ixlerio.GlobalSettings.Option64 = Option64;
-            Ixlerio.GlobalSettings.Option19 = Option19;
-            Ixlerio.GlobalSettings.Option44 = Option44;
-            Ixlerio.GlobalSettings.Option45 = Option45;
-            Ixlerio.GlobalSettings.Option73 = Option73;
-            Ixlerio.GlobalSettings.FixedOptionA = true;
-            Ixlerio.GlobalSettings.Option21 = Option21;
-            Ixlerio.GlobalSettings.FixedOptionB = false;
-            Ixlerio.GlobalSettings.Option20 = Option20;
-            Ixlerio.GlobalSettings.Option38 = Option38;
-            Ixlerio.GlobalSettings.Option39 = Option39;
-            Ixlerio.GlobalSettings.Option16 = Option16;
-            Ixlerio.GlobalSettings.Option103 = Option103;
-            Ixlerio.GlobalSettings.Option97 = Option97;
+            global::Ixlerio.GlobalSettings.Option46 = Option46;
+            global::Ixlerio.GlobalSettings.Option63A = Option63;
+            global::Ixlerio.GlobalSettings.Option63B = Option63;
+            global::Ixlerio.GlobalSettings.Option64 = Option64;
+            global::Ixlerio.GlobalSettings.Option19 = Option19;
+            global::Ixlerio.GlobalSettings.Option44 = Option44;
+            global::Ixlerio.GlobalSettings.Option45 = Option45;
+            global::Ixlerio.GlobalSettings.Option73 = Option73;
+            global::Ixlerio.GlobalSettings.FixedOptionA = true;
+            global::Ixlerio.GlobalSettings.Option21 = Option21;
+            global::Ixlerio.GlobalSettings.FixedOptionB = false;
+            global::Ixlerio.GlobalSettings.Option20 = Option20;
+            global::Ixlerio.GlobalSettings.Option38 = Option38;
+            global::Ixlerio.GlobalSettings.Option39 = Option39;
+            global::Ixlerio.GlobalSettings.Option16 = Option16;
+            global::Ixlerio.GlobalSettings.Option103 = Option103;
+            global::Ixlerio.GlobalSettings.Option97 = Option97;
         }
 
 

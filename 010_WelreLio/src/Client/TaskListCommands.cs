@@ -58,7 +58,7 @@ namespace WelreLio.Client
             _control = view;
         }
 
-        private Ixlerio._x_xx_x____x_x_x_xx__xx.IIxlerioWrapperView View
+        private global::Ixlerio._x_xx_x____x_x_x_xx__xx.IIxlerioWrapperView View
         {
             get
             {
@@ -66,7 +66,7 @@ namespace WelreLio.Client
             }
         }
 
-        public Ixlerio._xxxxx_____x_x_x_xx_____._x__xx_______x_x______xx Wrapper
+        public global::Ixlerio._xxxxx_____x_x_x_xx_____._x__xx_______x_x______xx Wrapper
         {
             get
             {
@@ -74,7 +74,7 @@ namespace WelreLio.Client
             }
         }
 
-        private Ixlerio._x_xx_x____x_x_x_xx__xx.IIxlerioOrganizer Organizer
+        private global::Ixlerio._x_xx_x____x_x_x_xx__xx.IIxlerioOrganizer Organizer
         {
             get
             {
@@ -106,7 +106,7 @@ namespace WelreLio.Client
 
         public void Init()
         {
-            _thoughtChanged = new WelreLio._x__x_xx___x___xxx__xxx_.____x_x_x___xxx___x_xxx_<Ixlerio._xxxxx_____x_x_x_xx_____._xx__xx___x_x__x_xxx___x>(_thoughtPause, ProcessRowChange, false);
+            _thoughtChanged = new WelreLio._x__x_xx___x___xxx__xxx_.____x_x_x___xxx___x_xxx_<global::Ixlerio._xxxxx_____x_x_x_xx_____._xx__xx___x_x__x_xxx___x>(_thoughtPause, ProcessRowChange, false);
             _noteChanged = new WelreLio._x__x_xx___x___xxx__xxx_.____x_x_x___xxx___x_xxx_<string>(_notePause, UpdateStatus, false);
             var attachmentsController = new WelreLio._x_x_x_xxxx_xxxxx__xx_xx._xxxxx__xxxx___x__x___x_.____xx_x__xx_xxx__xxxxx._xx_x_x__xxx_x_xx_xxx(new WelreLio._x_x_x_xxxx_xxxxx__xx_xx._xxxxx__xxxx___x__x___x_.____xx_x__xx_xxx__xxxxx.__x_xxxx__xx__xx_xxxxxx_(WelreLio._x_x_x_xxxx_xxxxx__xx_xx._xxxxx__xxxx___x__x___x_.____xx_x__xx_xxx__xxxxx._x___xx__xx_xx____x_xx__.___x___xxxxxx_xx_xx__xx, WelreLio._x_x_x_xxxx_xxxxx__xx_xx._xxxxx__xxxx___x__x___x_.____xx_x__xx_xxx__xxxxx.__xxx__xxxxx_x_xxx____xx.___x_xx_xx__x____x__xx_x, _imageLinkPattern));
             _attachmentsDisplayController = new WelreLio._x_x_x_xxxx_xxxxx__xx_xx._xxxxx__xxxx___x__x___x_.____xx_x__xx_xxx__xxxxx.__x_xxxx_x___x__x_xx___(ThoughtService, attachmentsController, WelreLio._x_x_x_xxxx_xxxxx__xx_xx._xxxxx__xxxx___x__x___x_.____xx_x__xx_xxx__xxxxx._x_xx_xx____xxxxxx_x.__x_xx__xxx_xx_x__x_, _imageLinkPattern);
@@ -247,7 +247,7 @@ namespace WelreLio.Client
         }
 
 
-        public void HandleClick(object control, Ixlerio._x_xx_x____x_x_x_xx__xx._x_x__x_x__xx_xxxx__x_xx args)
+        public void HandleClick(object control, global::Ixlerio._x_xx_x____x_x_x_xx__xx._x_x__x_x__xx_xxxx__x_xx args)
         {
             _control._xx__x_xx__x_xx_xx______();
             if (args._xx__x___x_xxxx_xx____xx < 15)
@@ -260,7 +260,7 @@ namespace WelreLio.Client
 
             bool booleanValue;
             string imageName, toolTip;
-            Ixlerio._xxxxx_____x_x_x_xx_____.__xxx__xx______x_____ imageLocation;
+            global::Ixlerio._xxxxx_____x_x_x_xx_____.__xxx__xx______x_____ imageLocation;
             bool imageEnabled;
 
             if (!ThoughtService.__x_xxx___xx_x_xxx_x___x())
@@ -277,20 +277,20 @@ namespace WelreLio.Client
 
             var row = location.___xxxxxxxx__xx__xx__x__;
             var text = Wrapper._xx_____xxx_x_x_x_x____x(row);
-            Ixlerio.__x__xxxxx___x___xxx_xx_ type = default;
+            global::Ixlerio.__x__xxxxx___x___xxx_xx_ type = default;
             string marker = default;
             if (text.Length > 0)
             {
                 var imageIndex = Math.Min(text.Length - 1, location.___x_x___xx_x_xxxxxx__x_);
-                var column = Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_._x__xxx___xx_xx_xx__x__x(text, ref type, ref marker);
-                if (type == Ixlerio.__x__xxxxx___x___xxx_xx_.________xx_xxxxxxxx__x || type == Ixlerio.__x__xxxxx___x___xxx_xx_.___xx___x_xx_x____xxxx_x)
+                var column = global::Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_._x__xxx___xx_xx_xx__x__x(text, ref type, ref marker);
+                if (type == global::Ixlerio.__x__xxxxx___x___xxx_xx_.________xx_xxxxxxxx__x || type == global::Ixlerio.__x__xxxxx___x___xxx_xx_.___xx___x_xx_x____xxxx_x)
                 {
                     if (imageIndex == column - 2 || imageIndex == column - 1)
                     {
                         //// Valid place to check for image toggle
-                        var imageStart = new Ixlerio._xxxxx_____x_x_x_xx_____.__xxx__xx______x_____(row, column - 2);
-                        var imageEnd = new Ixlerio._xxxxx_____x_x_x_xx_____.__xxx__xx______x_____(row, column);
-                        var imageToggle = type == Ixlerio.__x__xxxxx___x___xxx_xx_.________xx_xxxxxxxx__x ? M("\u008D\u008D", "j\u0097ÞÅÉ|") : M("$0", "d/Î¦X\u0084¼~ÝJý");
+                        var imageStart = new global::Ixlerio._xxxxx_____x_x_x_xx_____.__xxx__xx______x_____(row, column - 2);
+                        var imageEnd = new global::Ixlerio._xxxxx_____x_x_x_xx_____.__xxx__xx______x_____(row, column);
+                        var imageToggle = type == global::Ixlerio.__x__xxxxx___x___xxx_xx_.________xx_xxxxxxxx__x ? M("\u008D\u008D", "j\u0097ÞÅÉ|") : M("$0", "d/Î¦X\u0084¼~ÝJý");
                         Organizer.___xxx__x_xxxx_xxxx__xx_(imageToggle, imageStart, imageEnd, out booleanValue, true);
                         args.____x_x_____xx_x__x_xxx_ = true;
                     }
@@ -299,7 +299,7 @@ namespace WelreLio.Client
         }
 
 
-        public void OnRowChanged(object control, Ixlerio._xxxxx_____x_x_x_xx_____._xx__xx___x_x__x_xxx___x re)
+        public void OnRowChanged(object control, global::Ixlerio._xxxxx_____x_x_x_xx_____._xx__xx___x_x__x_xxx___x re)
         {
             if (_organizing)
             {
@@ -319,7 +319,7 @@ namespace WelreLio.Client
             _thoughtListRelations.Add(key);
         }
 
-        private void ProcessRowChange(Ixlerio._xxxxx_____x_x_x_xx_____._xx__xx___x_x__x_xxx___x args)
+        private void ProcessRowChange(global::Ixlerio._xxxxx_____x_x_x_xx_____._xx__xx___x_x__x_xxx___x args)
         {
             var editor = new RowLineEditor();
             editor.Owner = this;
@@ -705,8 +705,8 @@ namespace WelreLio.Client
                 out var forget, 
                 out var lastTouched, 
                 false);
-            var data = new Ixlerio._xxxxx_____x_x_x_xx_____._x__xx_______x_x______xx(
-                Ixlerio._xxxxx_____x_x_x_xx_____.__x_x__x_x__xxxxx___x.Source, false);
+            var data = new global::Ixlerio._xxxxx_____x_x_x_xx_____._x__xx_______x_x______xx(
+                global::Ixlerio._xxxxx_____x_x_x_xx_____.__x_x__x_x__xxxxx___x.Source, false);
             data._xx_xxxx__xxx__xxxx___x_(
                 data._x_xx___x_x_x___x_xxx_x, raw);
             int id = 0;
@@ -720,9 +720,9 @@ namespace WelreLio.Client
 
                 //// This recognizes image template.
                 var isImageLink = _imageLinkRegex.IsMatch(line) && 
-                    !Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_._x___x___x_x_x__xx_____(line);
+                    !global::Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_._x___x___x_x_x__xx_____(line);
                 var isImage = !isImageLink && 
-                    _imageRegex.IsMatch(line) && !Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_._x___x___x_x_x__xx_____(line);
+                    _imageRegex.IsMatch(line) && !global::Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_._x___x___x_x_x__xx_____(line);
 
                 if (isImageLink)
                 {
@@ -748,8 +748,8 @@ namespace WelreLio.Client
                             count = "";
                         }
 
-                        full.Append(M("¶¿\u0080\u008Aê", "\u0091²%,ÙÀiR©ýX") + Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_._x_xxxxx_x_xxx__xxxxxx__(attachment.____x______x___xx____x__, true) + M("Ä\u0088", "") + count + M("Kc", "ö\u0005R\u0014Ëò©0æo&k÷:ò"));
-                        image.Append(M("\u0099âëï\u008D", "") + Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_._x_xxxxx_x_xxx__xxxxxx__(attachment.____x______x___xx____x__, true) + M("\u0017y", "\u008E±Õ4÷ïD\tL\u001C") + count + M("\u009A", "ó4\u001Em¹ÎQP") + string.Format("{0}", '\uF401') + M("\u000E", ""));
+                        full.Append(M("¶¿\u0080\u008Aê", "\u0091²%,ÙÀiR©ýX") + global::Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_._x_xxxxx_x_xxx__xxxxxx__(attachment.____x______x___xx____x__, true) + M("Ä\u0088", "") + count + M("Kc", "ö\u0005R\u0014Ëò©0æo&k÷:ò"));
+                        image.Append(M("\u0099âëï\u008D", "") + global::Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_._x_xxxxx_x_xxx__xxxxxx__(attachment.____x______x___xx____x__, true) + M("\u0017y", "\u008E±Õ4÷ïD\tL\u001C") + count + M("\u009A", "ó4\u001Em¹ÎQP") + string.Format("{0}", '\uF401') + M("\u000E", ""));
                     }
 
                     var build = data._______x__x_x______x____(i,
@@ -776,9 +776,9 @@ namespace WelreLio.Client
             var lines = item.Split('\n');
             var last = lines[lines.Length - 1];
             int imagesStart;
-            Ixlerio.__x__xxxxx___x___xxx_xx_ type = default;
+            global::Ixlerio.__x__xxxxx___x___xxx_xx_ type = default;
             string marker = default;
-            imagesStart = Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_._x__xxx___xx_xx_xx__x__x(last, ref type, ref marker);
+            imagesStart = global::Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_._x__xxx___xx_xx_xx__x__x(last, ref type, ref marker);
 
             if (last.Length > imagesStart)
             {
@@ -815,7 +815,7 @@ namespace WelreLio.Client
         private static readonly string _statusArg = M("\u0012\u0016\u000C", "v\u000B\u000BãÔÞF$\u009Cb@");
         private static readonly string _imageLinkPattern = M("0]C½´±±µ\u008E\u0092\u008A\u0093ý÷ýúäÅÅ\u008FÒ=7*:$\u0005\u0005O\u0012~vu{pDB[FÜó¤¸¼", "l\u000C¿6>SFPår\u0098\u001BR");
         private static readonly string _imagePattern = M("R;%\u001F\u0016\u000F\u001F\u0017ltlq_YCXF££í°\u00A0\u0098\u0097\u0099\u0081âà¬ÿáÛÖÞ×\" 9(BQ\u0006o\u0011a", "SrÞg5oà\u0099+üpe·E");
-        private WelreLio._x__x_xx___x___xxx__xxx_.____x_x_x___xxx___x_xxx_<Ixlerio._xxxxx_____x_x_x_xx_____._xx__xx___x_x__x_xxx___x> _thoughtChanged;
+        private WelreLio._x__x_xx___x___xxx__xxx_.____x_x_x___xxx___x_xxx_<global::Ixlerio._xxxxx_____x_x_x_xx_____._xx__xx___x_x__x_xxx___x> _thoughtChanged;
         private const int _thoughtPause = 500;//ms
 
         private WelreLio._x__x_xx___x___xxx__xxx_.____x_x_x___xxx___x_xxx_<string> _noteChanged;
@@ -876,9 +876,9 @@ namespace WelreLio.Client
 
                 string images = rowText.Substring(start, end - start);
                 string prefix = rowText.Substring(start - 3, 2);
-                Ixlerio.__x__xxxxx___x___xxx_xx_ type = default;
+                global::Ixlerio.__x__xxxxx___x___xxx_xx_ type = default;
                 string marker = default;
-                int column = Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_._x__xxx___xx_xx_xx__x__x(line, ref type, ref marker);
+                int column = global::Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_._x__xxx___xx_xx_xx__x__x(line, ref type, ref marker);
                 column -= 2;
                 string head = "";
                 if (column > 0)

@@ -222,7 +222,7 @@ namespace WelreLio.Client
                             }
 
                             this._graphicsManager.ThumbnailCache.Invalidate(request.FilePath);
-                            Ixlerio.IO.FileTracker.Default.MarkChanged(request.FilePath, (string)null);
+                            global::Ixlerio.IO.FileTracker.Default.MarkChanged(request.FilePath, (string)null);
                             File.SetLastWriteTimeUtc(request.FilePath, latestVersionTime);
                         }
                     }

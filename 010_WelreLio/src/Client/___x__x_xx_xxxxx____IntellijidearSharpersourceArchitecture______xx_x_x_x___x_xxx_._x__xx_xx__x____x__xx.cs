@@ -513,7 +513,7 @@ namespace WelreLio.Client
                             if (item.Type == LocalItemType.File || item.Type == LocalItemType.Image)
                             {
                                 _graphicsManager.ImageCache.Remove(fullPath);
-                                Ixlerio.Imaging.Thumbnails.ThumbnailCache.Clear(fullPath, null);
+                                global::Ixlerio.Imaging.Thumbnails.ThumbnailCache.Clear(fullPath, null);
                             }
                         }
                     }

@@ -172,7 +172,7 @@ namespace WelreLio.Client.Brains
                         }
 
                         _graphics.Thumbnails.Invalidate(message.FilePath);
-                        Ixlerio.IO.FileTracker.Default.Register(message.FilePath, null);
+                        global::Ixlerio.IO.FileTracker.Default.Register(message.FilePath, null);
                         File.SetLastWriteTimeUtc(message.FilePath, modifiedTime);
                     }
                 }

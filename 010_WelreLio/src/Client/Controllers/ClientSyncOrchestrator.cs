@@ -1009,7 +1009,7 @@ namespace WelreLio.Client.Controllers
                     {
                         string filePath = brainFilePathResolver.GetPath(entity);
                         _graphicsManager.ImageCache.Invalidate(filePath);
-                        Ixlerio.Imaging.Caching.ImageCache.Remove(filePath, null);
+                        global::Ixlerio.Imaging.Caching.ImageCache.Remove(filePath, null);
                     }
 
                     if (reloadRequest != null)

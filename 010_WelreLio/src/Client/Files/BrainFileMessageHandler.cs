@@ -141,7 +141,7 @@ namespace WelreLio.Client.Files
                                 await download.Content.CopyToAsync(output);
                         }
                         _graphicsManager.ImageCache.Invalidate(message.LocalPath);
-                        Ixlerio.Platform.Shell.Notifier.FileUpdated(message.LocalPath, null);
+                        global::Ixlerio.Platform.Shell.Notifier.FileUpdated(message.LocalPath, null);
                         File.SetLastWriteTimeUtc(message.LocalPath, serverModified);
                     }
                 }

@@ -10,7 +10,7 @@ namespace WelreLio.Client.Linking
 
         public bool IsAttachment => Type == ItemLinkType.Attachment;
 
-        public Ixlerio.Data.LinkMetadata Metadata { get; set; }
+        public global::Ixlerio.Data.LinkMetadata Metadata { get; set; }
 
         public bool IsCalendarEvent => Type == ItemLinkType.CalendarEvent;
 

@@ -10,10 +10,10 @@ using WelreLio.Sys;
 
 namespace WelreLio.Client.Links
 {
-    public class BelleRenResolver : Ixlerio.WikiLinkResolver
+    public class BelleRenResolver : global::Ixlerio.WikiLinkResolver
     {
         ThoughtIndex thoughts;
-        Ixlerio.SpellChecker spellChecker;
+        global::Ixlerio.SpellChecker spellChecker;
 
         public LinkMatchMode MatchMode;
         bool useSuggestions;
@@ -23,7 +23,7 @@ namespace WelreLio.Client.Links
         private LruCache<string, Tuple<LinkStatus, object>> cache = new LruCache<string, Tuple<LinkStatus, object>>(5000,4);
 
 
-        public BelleRenResolver(ThoughtIndex thoughtIndex,Ixlerio.SpellChecker checker, bool suggest)
+        public BelleRenResolver(ThoughtIndex thoughtIndex,global::Ixlerio.SpellChecker checker, bool suggest)
         {
             thoughts = thoughtIndex;
             spellChecker = checker;

@@ -14,7 +14,7 @@ namespace WelreLio.Client.Links
         public bool IsAttachment => Type == LinkTargetType.Attachment;
 
      
-        public Ixlerio.Http.HttpResource Resource
+        public global::Ixlerio.Http.HttpResource Resource
         { get; set; }
 
         public bool IsCalendarEvent => Type == LinkTargetType.CalendarEvent;

@@ -25,7 +25,7 @@ namespace WelreLio.Client.Notes
 
         public bool IsAttachmentAvailable { get { return Command == NotesUiCommand.Attachment; } }
 
-        public Ixlerio.Model.TextPosition Position { get; set; }
+        public global::Ixlerio.Model.TextPosition Position { get; set; }
 
         public bool IsCalendarEventAvailable { get { return Command == NotesUiCommand.CalendarEvent; } }
 
@@ -113,7 +113,7 @@ namespace WelreLio.Client.Notes
         /// Holds each phrase's last status and thought id, so later calls with useCache set can
         /// answer without a database lookup.
         /// </summary>
-        Ixlerio.View.SimpleCache<string, Tuple<PhraseStatus, object>> phraseCache = new Ixlerio.View.SimpleCache<string, Tuple<PhraseStatus, object>>(5000, 4);
+        global::Ixlerio.View.SimpleCache<string, Tuple<PhraseStatus, object>> phraseCache = new global::Ixlerio.View.SimpleCache<string, Tuple<PhraseStatus, object>>(5000, 4);
 
         public override PhraseStatus IsRecognized(string originalPhrase, out object id, bool useCache)
         {

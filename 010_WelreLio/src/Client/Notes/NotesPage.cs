@@ -7,8 +7,8 @@ namespace WelreLio.Client.Notes
 	using System.Text.RegularExpressions;
 	using System.Threading.Tasks;
 
-	using Ixlerio.Documents;
-	using Ixlerio.Editor;
+	using global::Ixlerio.Documents;
+	using global::Ixlerio.Editor;
 	using WelreLio.Core;
 	using WelreLio.Core.Model;
 	using WelreLio.Core.Model.Data;
@@ -521,7 +521,7 @@ namespace WelreLio.Client.Notes
 			}
 			else
 			{
-				indent = TextHelper.Normalize(Organizer.GetListPrefix(Ixlerio.BlockStyle.Bullet));
+				indent = TextHelper.Normalize(Organizer.GetListPrefix(global::Ixlerio.BlockStyle.Bullet));
 				sb.Append($"{indent}{_paragraphBreak}{cellSeparator}");
 			}
 			int itemCount = 0;
@@ -1074,7 +1074,7 @@ namespace WelreLio.Client.Notes
 									}
 								}
 								bool canLink = true;
-								foreach (Ixlerio.Documents.Markup.Token token in LinkScanner.FindLinks(markup))
+								foreach (global::Ixlerio.Documents.Markup.Token token in LinkScanner.FindLinks(markup))
 								{
 									if (token.Start <= match.Index && token.Start + token.Length >= match.Index)
 									{

@@ -802,7 +802,7 @@ namespace WelreLio.Client.Sync
 					{
 						string path = resolver.GetPath(attachment);
 						_graphicsManager.ImageCache.Evict(path);
-						Ixlerio.Imaging.Caching.ImageCache.Remove(path, (string)null);
+						global::Ixlerio.Imaging.Caching.ImageCache.Remove(path, (string)null);
 					}
 					if (snapshot != null)
 					{

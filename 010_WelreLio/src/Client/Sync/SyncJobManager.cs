@@ -1219,7 +1219,7 @@ namespace WelreLio.Client.Sync
 				{
 					string path = resolver.GetPath(attachment);
 					_graphicsManager.ImageCache.Invalidate(path);
-					Ixlerio.IO.Shell.ShellNotifier.NotifyUpdated(path, null);
+					global::Ixlerio.IO.Shell.ShellNotifier.NotifyUpdated(path, null);
 				}
 
 				if (changeSet != null)
