@@ -5,7 +5,7 @@ namespace WelreLio.Drawing.SkiaSharp
 {
     public class NullSkiaNativeImageLoader : ISkiaNativeImageLoader
     {
-        public SKBitmap LoadBitmap(string path)
+        public SKBitmap LoadImage(string path)
         {
             // Callers must handle null; no bitmap is ever loaded.
             return null;

@@ -91,7 +91,7 @@ public sealed class SkiaImageManager : ImageManagerBase<SKBitmap>
 		using (SKCanvas sKCanvas = new SKCanvas(sKBitmap))
 		{
 			sKCanvas.DrawColor(TransparentColor, SKBlendMode.Src);
-			backgroundPaint.Color = SkiaColorConverter.ToSKColor(color);
+			backgroundPaint.Color = SkiaConversionExtensions.ToSKColor(color);
 			sKCanvas.DrawRoundRect(new SKRect(0f, 0f, bitmap.Width, bitmap.Height), new SKSize(bitmap.Width / 5, bitmap.Height / 5), backgroundPaint);
 			sKCanvas.DrawBitmap(bitmap, 0f, 0f);
 		}

@@ -63,7 +63,7 @@ public sealed class SkiaTypefaceManager : ISkiaTypefaceManager
 		return GetTypeface(familyName, useEmbeddedFont: false, '\0');
 	}
 
-	public SKTypeface MatchTypeface(string familyName, bool useEmbeddedFont, char character)
+	public SKTypeface GetTypefaceForCharacter(string familyName, bool useEmbeddedFont, char character)
 	{
 		return GetTypeface(familyName, useEmbeddedFont, character);
 	}
