@@ -3,7 +3,7 @@ namespace WelreLio.Search
     /// <summary>
     /// Declares no members of its own, so it adds nothing beyond what the interface requires.
     /// </summary>
-    public class SearchResultAccessControlFilter : ISearchResultAccessControlFilter
+    public partial class SearchResultAccessControlFilter : ISearchResultAccessControlFilter
     {
     }
 }

@@ -3,7 +3,7 @@ using WelreLio.Data;
 
 namespace WelreLio.Search;
 
-public class SearchResultAccessControlFilter : ISearchResultAccessControlFilter
+public partial class SearchResultAccessControlFilter : ISearchResultAccessControlFilter
 {
 }
 
