@@ -1,12 +1,12 @@
 namespace WelreLio.Search;
 
-using Lucene.Net.Analysis;
-using Lucene.Net.Analysis.Core;
-using Lucene.Net.Analysis.Miscellaneous;
-using Lucene.Net.Index;
-using Lucene.Net.Search;
-using Lucene.Net.Store;
-using Lucene.Net.Util;
+using global::Lucene.Net.Analysis;
+using global::Lucene.Net.Analysis.Core;
+using global::Lucene.Net.Analysis.Miscellaneous;
+using global::Lucene.Net.Index;
+using global::Lucene.Net.Search;
+using global::Lucene.Net.Store;
+using global::Lucene.Net.Util;
 using WelreLio._x_x_xxx__xx__x_xxx_x___;
 using WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_;
 using WelreLio._x_xxx__xx_xxx___;
@@ -61,7 +61,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
 
     Options appVersion;
 
-    Lucene.Net.Store.Directory directory;
+    global::Lucene.Net.Store.Directory directory;
 
     string baseDirectory;
 
@@ -267,7 +267,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
         LastSearchError = null;
 
         // Lucene docs suggest opening one static instance for your entire application...
-        directory = Lucene.Net.Store.FSDirectory.Open(baseDirectory);
+        directory = global::Lucene.Net.Store.FSDirectory.Open(baseDirectory);
 
         FSLockFactory lockFactory = nativeUtils.__xx_x_x_x_xxxxxxxx_(baseDirectory)
                                                             ? new SimpleFSLockFactory()
@@ -362,7 +362,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
             }
 
             logger.Error(MessageFormatter.Format(string.Concat(DecodeString("¾\u0096bc@tiEB\\\u007F!.\"08&\u0012\u0012\u001D\u000Fòäûõ\u0082ÊÑÂÙ\u00AD¸ýú´\u0086\u0083\u0099\u009Ene}}\u0001_]_I!k40\u000C\u0002N\u001C\u0012£îøêúÅÙÛÉ»éò", "p'«¯Æ\u0011\u0013lûj\u0088tp"), $"{directory}", DecodeString("¥\u00A0»²\u0083ïÉÛÚ¶¹½´\u008CÓ", ""), lockException.Message)));
-            Lucene.Net.Index.IndexWriter.Unlock(directory);
+            global::Lucene.Net.Index.IndexWriter.Unlock(directory);
             logger.Info(MessageFormatter.Format(string.Concat(DecodeString("ÔûöÿÆÙÂÞÊª¡\u00ADû\u0097\u0087\u009C\u0098\u009Dmhp;U[YC[e*:6\u0004H\u0006\u0018]àâàüÃÓÁÇÅãè", "g=-µJ!9¬@üzÚ"), $"{directory}", DecodeString("Ø,)Qcj@ACN(&(v)\u000BK\u0002\u000Bïäëðø\u0083ËÂ\u0098Ñ©¿¹º\u008EÇ", "\u007FaÒGÄÔ*3"))));
             indexWriter = OpenWriter( directory, analyzer, snapshotPolicy, ownerId);
         }
@@ -377,7 +377,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
         try
         {
 
-            searcherManager = new Lucene.Net.Search.SearcherManager(indexWriter, false, null);
+            searcherManager = new global::Lucene.Net.Search.SearcherManager(indexWriter, false, null);
             logger.Info(MessageFormatter.Format(DecodeString("àß\u00A0º¬¾\u0090\u0085\u0085\u0093\u009Edz/uoAJF\\$i", "|î_èeÜ\u008B¬")));
         }
         catch (Exception ex)
@@ -419,7 +419,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
         return Task.FromResult(AverageSample);
     }
 
-    IndexWriter OpenWriter(Lucene.Net.Store.Directory indexDirectory, Analyzer Analyzer2, 
+    IndexWriter OpenWriter(global::Lucene.Net.Store.Directory indexDirectory, Analyzer Analyzer2, 
                                      SnapshotDeletionPolicy deletionPolicy, Guid? ownerId)
     {
         var dir = indexDirectory;
@@ -427,9 +427,9 @@ public partial class LuceneSearcher : ISearcher, IDisposable
 
         var indexWriterConfig = new IndexWriterConfig(LuceneVersion.LUCENE_48, Analyzer2);
         indexWriterConfig.RAMBufferSizeMB = 250.0;
-        indexWriterConfig.MergedSegmentWarmer = new Lucene.Net.Index.SimpleMergedSegmentWarmer(InfoStream.Default);
+        indexWriterConfig.MergedSegmentWarmer = new global::Lucene.Net.Index.SimpleMergedSegmentWarmer(InfoStream.Default);
         indexWriterConfig.IndexDeletionPolicy = deletionPolicy;
-        var wr = new Lucene.Net.Index.IndexWriter( dir, indexWriterConfig );
+        var wr = new global::Lucene.Net.Index.IndexWriter( dir, indexWriterConfig );
 
         if (ownerId.HasValue)
         {

@@ -320,7 +320,7 @@ namespace WelreLio.Search.Indexing {
   public class LuceneDocumentComparer : DocumentFieldComparer {
     public LuceneDocumentComparer(string fieldName) : base(fieldName) {
     }
-    public new int Compare(Lucene.Net.Documents.Document first, Lucene.Net.Documents.Document second) {
+    public new int Compare(global::Lucene.Net.Documents.Document first, global::Lucene.Net.Documents.Document second) {
       return base.Compare(first, second);
     }
   }

@@ -15,7 +15,7 @@ namespace WelreLio.Search.Service
 {
     public partial class LuceneSearcher : ISearcher, IDisposable
     {
-        private List<Lucene.Net.Documents.Document> SearchDocuments(string query, 
+        private List<global::Lucene.Net.Documents.Document> SearchDocuments(string query, 
             int maxResults, 
             Guid? brainId, 
             List<Guid> includeIds, 
@@ -191,7 +191,7 @@ namespace WelreLio.Search.Service
 
         }
 
-        private List<Lucene.Net.Documents.Document> SearchAllFields(string query, 
+        private List<global::Lucene.Net.Documents.Document> SearchAllFields(string query, 
             int maxResults, 
             ref ScoreDoc namesAfter, 
             ref ScoreDoc labelsAfter, 
