@@ -11,6 +11,7 @@ namespace WelreLio.WinDesktop.Preview
     using WelreLio.Desktop;
     using WelreLio.Common;
     using WelreLio.Common.Logging;
+    using WelreLio.WinUI.Platform.Interop;
 
     public class PreviewHandlerHost : FrameworkElement, IInteractiveFilePreview
     {

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using WelreLio.WinDesktop.Preview;
 
 namespace WelreLio.WinUI.Platform.Interop
 {
