@@ -8,12 +8,12 @@ namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
 {
 	internal class ___xxxxxx___xxx_xxxx_xx_ : PdfViewer
 	{
-		private _______x_xx__x___xx_x___ _owner;
+		private PdfViewerControl _owner;
 
 		public EventHandler<MouseButtonEventArgs> _x_x_xxx_x_x_xx_x__;
 		public EventHandler<MouseButtonEventArgs> ___x__x_xxx___x_xxx_x_x_;
 
-		public ___xxxxxx___xxx_xxxx_xx_(_______x_xx__x___xx_x___ owner)
+		public ___xxxxxx___xxx_xxxx_xx_(PdfViewerControl owner)
 		{
 			_owner = owner;
 		}

@@ -60,8 +60,8 @@ namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
                 }
             };
             browser.WpfKeyboardHandler = new WpfImeKeyboardHandler(browser);
-            var requestHandler = new __x__xxxx____x_xxx__x___();
-            requestHandler._xxxx__xxx______xx__x__x += OnRenderProcessTerminated;
+            var requestHandler = new BrowserRequestHandler();
+            requestHandler.RenderProcessTerminated += OnRenderProcessTerminated;
             browser.RequestHandler = requestHandler;
             WebBrowserExtensions.RegisterJsObject(browser, DecodeString("", "ºT|Ní\u000B"),
                 new ScriptBridge(this));
