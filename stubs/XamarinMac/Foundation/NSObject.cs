@@ -1,0 +1,50 @@
+// Stand-in for Xamarin.Mac's Foundation.NSObject: the managed base of every host object; main-thread calls go to NSRunLoop.Main.
+using System;
+using System.Threading;
+using ObjCRuntime;
+
+namespace Foundation
+{
+	public class NSObject : IDisposable
+	{
+		static long lastHandle;
+
+		public NSObject ()
+		{
+			Handle = new IntPtr (Interlocked.Increment (ref lastHandle));
+		}
+
+		protected NSObject (NativeHandle handle)
+		{
+			Handle = handle == NativeHandle.Zero ? new IntPtr (Interlocked.Increment (ref lastHandle)) : handle;
+		}
+
+		public NativeHandle Handle { get; private set; }
+
+		public void InvokeOnMainThread (Action action) => NSRunLoop.Main.Invoke (action);
+
+		public void BeginInvokeOnMainThread (Action action) => NSRunLoop.Main.BeginInvoke (action);
+
+		public void Dispose ()
+		{
+			Dispose (true);
+			GC.SuppressFinalize (this);
+		}
+
+		protected virtual void Dispose (bool disposing)
+		{
+		}
+	}
+
+	public class NSCoder : NSObject
+	{
+	}
+
+	public class NSNotification : NSObject
+	{
+		public NSNotification () { }
+		public NSNotification (string name, NSObject obj) { Name = name; Object = obj; }
+		public string Name { get; }
+		public NSObject Object { get; }
+	}
+}

@@ -1,0 +1,53 @@
+// Stand-in for Xamarin.Mac's Foundation.NSRunLoop: the main run loop is a real single-thread dispatch loop (a queue of actions run on the thread that runs it).
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+
+namespace Foundation
+{
+	public class NSRunLoop : NSObject
+	{
+		static readonly NSRunLoop main = new NSRunLoop ();
+		readonly BlockingCollection<Action> queue = new BlockingCollection<Action> ();
+		Thread thread;
+
+		public static NSRunLoop Main => main;
+
+		internal bool IsLoopThread => thread == Thread.CurrentThread;
+
+		// Runs queued actions on the calling thread until Stop.
+		internal void Run ()
+		{
+			thread = Thread.CurrentThread;
+			foreach (var action in queue.GetConsumingEnumerable ())
+				action ();
+		}
+
+		internal void Stop () => queue.CompleteAdding ();
+
+		internal void BeginInvoke (Action action)
+		{
+			if (!queue.IsAddingCompleted)
+				queue.Add (action);
+		}
+
+		internal void Invoke (Action action)
+		{
+			if (thread == null || IsLoopThread) {
+				action ();
+				return;
+			}
+			if (queue.IsAddingCompleted)
+				return;
+			using (var done = new ManualResetEventSlim ()) {
+				Exception error = null;
+				BeginInvoke (() => {
+					try { action (); } catch (Exception e) { error = e; } finally { done.Set (); }
+				});
+				done.Wait ();
+				if (error != null)
+					throw error;
+			}
+		}
+	}
+}
