@@ -15,6 +15,8 @@ namespace AppKit
 
 		public NSApplicationDelegate Delegate { get; set; }
 
+		public NSWindow KeyWindow { get; internal set; }
+
 		internal static void Log (string message) => Console.WriteLine ("[AppKit] " + message);
 
 		public static void Init ()

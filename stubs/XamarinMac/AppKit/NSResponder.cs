@@ -1,26 +1,174 @@
-// Stand-in for Xamarin.Mac's AppKit.NSResponder and NSView: the bases of windows and controls; they keep what the code sets.
+// Stand-in for Xamarin.Mac's AppKit.NSResponder, NSView and basic controls. No window server: views keep the frame,
+// subviews and settings the code gives them; the event methods are the overridable hooks the code implements.
+using System;
+using System.Collections.Generic;
+using CoreGraphics;
 using Foundation;
 using ObjCRuntime;
 
 namespace AppKit
 {
+	[Flags]
+	public enum NSViewResizingMask : ulong
+	{
+		NotSizable = 0,
+		MinXMargin = 1,
+		WidthSizable = 2,
+		MaxXMargin = 4,
+		MinYMargin = 8,
+		HeightSizable = 16,
+		MaxYMargin = 32,
+	}
+
 	public class NSResponder : NSObject
 	{
 		public NSResponder () { }
 		protected NSResponder (NativeHandle handle) : base (handle) { }
 		public NSResponder (NSCoder coder) { }
+
+		public virtual bool AcceptsFirstResponder () => false;
+		public virtual bool BecomeFirstResponder () => true;
+		public virtual bool ResignFirstResponder () => true;
+		public virtual void MouseDown (NSEvent theEvent) { }
+		public virtual void MouseUp (NSEvent theEvent) { }
+		public virtual void MouseDragged (NSEvent theEvent) { }
+		public virtual void MouseMoved (NSEvent theEvent) { }
+		public virtual void MouseEntered (NSEvent theEvent) { }
+		public virtual void MouseExited (NSEvent theEvent) { }
+		public virtual void RightMouseDown (NSEvent theEvent) { }
+		public virtual void RightMouseUp (NSEvent theEvent) { }
+		public virtual void RightMouseDragged (NSEvent theEvent) { }
+		public virtual void ScrollWheel (NSEvent theEvent) { }
+		public virtual void MagnifyWithEvent (NSEvent theEvent) { }
+		public virtual void PressureChange (NSEvent theEvent) { }
+		public virtual void KeyDown (NSEvent theEvent) { }
+		public virtual void KeyUp (NSEvent theEvent) { }
+		public virtual void FlagsChanged (NSEvent theEvent) { }
 	}
 
 	public class NSView : NSResponder
 	{
+		readonly List<NSView> subviews = new List<NSView> ();
+		CGRect frame;
+
 		public NSView () { }
+		public NSView (CGRect frameRect) { frame = frameRect; }
 		protected NSView (NativeHandle handle) : base (handle) { }
 		public NSView (NSCoder coder) : base (coder) { }
+
+		public static NSString FrameChangedNotification => new NSString ("NSViewFrameDidChangeNotification");
+		public static NSString BoundsChangedNotification => new NSString ("NSViewBoundsDidChangeNotification");
+
+		public virtual CGRect Frame {
+			get => frame;
+			set {
+				frame = value;
+				SetFrameSize (value.Size);
+			}
+		}
+
+		public virtual CGRect Bounds { get => new CGRect (CGPoint.Empty, frame.Size); set => frame.Size = value.Size; }
+		public NSView Superview { get; private set; }
+		public NSView[] Subviews => subviews.ToArray ();
+		public virtual NSWindow Window => Superview?.Window ?? window;
+		internal NSWindow window;
+		public NSViewResizingMask AutoresizingMask { get; set; }
+		public bool Hidden { get; set; }
+		public bool WantsLayer { get; set; }
+		public bool NeedsDisplay { get; set; }
+		public bool PostsFrameChangedNotifications { get; set; }
+		public bool TranslatesAutoresizingMaskIntoConstraints { get; set; }
+		public virtual bool IsFlipped => false;
+		public NSAppearance Appearance { get; set; }
+		public NSAppearance EffectiveAppearance => Appearance ?? Window?.Appearance ?? NSAppearance.GetAppearance (NSAppearance.NameAqua);
+
+		public virtual void SetFrameSize (CGSize newSize) => frame.Size = newSize;
+		public virtual void SetFrameOrigin (CGPoint newOrigin) => frame.Location = newOrigin;
+		public virtual void DrawRect (CGRect dirtyRect) { }
+		public virtual void UpdateTrackingAreas () { }
+		public virtual void DidChangeBackingProperties () { }
+		public virtual bool AcceptsFirstMouse (NSEvent theEvent) => false;
+		public virtual bool MouseDownCanMoveWindow => false;
+
+		public virtual void AddSubview (NSView aView)
+		{
+			aView.RemoveFromSuperview ();
+			subviews.Add (aView);
+			aView.Superview = this;
+		}
+
+		public void RemoveFromSuperview ()
+		{
+			Superview?.subviews.Remove (this);
+			Superview = null;
+		}
+
+		public void SetNeedsDisplayInRect (CGRect invalidRect) => NeedsDisplay = true;
+		public void Display () => DrawRect (Bounds);
+
+		public CGPoint ConvertPointFromView (CGPoint aPoint, NSView aView) => Offset (aPoint, aView, -1);
+		public CGPoint ConvertPointToView (CGPoint aPoint, NSView aView) => Offset (aPoint, aView, 1);
+
+		// Window coordinates are the sum of the frames' origins up to the window's content.
+		CGPoint Offset (CGPoint point, NSView other, int sign)
+		{
+			CGPoint mine = OriginInWindow (this), theirs = OriginInWindow (other);
+			return new CGPoint (point.X + sign * (mine.X - theirs.X), point.Y + sign * (mine.Y - theirs.Y));
+		}
+
+		static CGPoint OriginInWindow (NSView view)
+		{
+			nfloat x = 0, y = 0;
+			for (var v = view; v != null; v = v.Superview) {
+				x += v.frame.X;
+				y += v.frame.Y;
+			}
+			return new CGPoint (x, y);
+		}
+
+		readonly List<NSTrackingArea> trackingAreas = new List<NSTrackingArea> ();
+		public NSTrackingArea[] TrackingAreas () => trackingAreas.ToArray ();
+		public void AddTrackingArea (NSTrackingArea area) => trackingAreas.Add (area);
+		public void RemoveTrackingArea (NSTrackingArea area) => trackingAreas.Remove (area);
+
+		int lastTrackingTag;
+		public nint AddTrackingRect (CGRect aRect, NSObject anObject, IntPtr data, bool assumeInside) => ++lastTrackingTag;
+		public void RemoveTrackingRect (nint tag) { }
+	}
+
+	[Flags]
+	public enum NSTrackingAreaOptions : ulong
+	{
+		MouseEnteredAndExited = 0x01,
+		MouseMoved = 0x02,
+		CursorUpdate = 0x04,
+		ActiveWhenFirstResponder = 0x10,
+		ActiveInKeyWindow = 0x20,
+		ActiveInActiveApp = 0x40,
+		ActiveAlways = 0x80,
+		AssumeInside = 0x100,
+		InVisibleRect = 0x200,
+		EnabledDuringMouseDrag = 0x400,
+	}
+
+	public class NSTrackingArea : NSObject
+	{
+		public NSTrackingArea (CGRect rect, NSTrackingAreaOptions options, NSObject owner, NSDictionary userInfo)
+		{
+			Rect = rect;
+			Options = options;
+			Owner = owner;
+		}
+
+		public CGRect Rect { get; }
+		public NSTrackingAreaOptions Options { get; }
+		public NSObject Owner { get; }
 	}
 
 	public class NSControl : NSView
 	{
 		public NSControl () { }
+		public NSControl (CGRect frameRect) : base (frameRect) { }
 		protected NSControl (NativeHandle handle) : base (handle) { }
 		public NSControl (NSCoder coder) : base (coder) { }
 
@@ -32,6 +180,7 @@ namespace AppKit
 		string stringValue = string.Empty;
 
 		public NSTextField () { }
+		public NSTextField (CGRect frameRect) : base (frameRect) { }
 		protected NSTextField (NativeHandle handle) : base (handle) { }
 		public NSTextField (NSCoder coder) : base (coder) { }
 
@@ -54,5 +203,47 @@ namespace AppKit
 		bool animating;
 
 		public void StartAnimation (NSObject sender) => animating = true;
+	}
+
+	public enum NSScrollerStyle : long
+	{
+		Legacy = 0,
+		Overlay = 1,
+	}
+
+	public class NSScrollView : NSView
+	{
+		public NSScrollView () { }
+		public NSScrollView (CGRect frameRect) : base (frameRect) { }
+		protected NSScrollView (NativeHandle handle) : base (handle) { }
+
+		NSView documentView;
+		public NSView DocumentView {
+			get => documentView;
+			set {
+				documentView?.RemoveFromSuperview ();
+				documentView = value;
+				if (value != null)
+					AddSubview (value);
+			}
+		}
+
+		public NSScrollerStyle ScrollerStyle { get; set; }
+		public bool AutohidesScrollers { get; set; }
+		public bool HasVerticalScroller { get; set; }
+		public bool HasHorizontalScroller { get; set; }
+		public bool DrawsBackground { get; set; }
+		public bool AllowsMagnification { get; set; }
+		public nfloat Magnification { get; set; } = 1;
+	}
+
+	public class NSViewController : NSResponder
+	{
+		public NSViewController () { }
+		protected NSViewController (NativeHandle handle) : base (handle) { }
+		public NSViewController (NSCoder coder) : base (coder) { }
+
+		public NSView View { get; set; }
+		public virtual void ViewDidLoad () { }
 	}
 }

@@ -1,26 +1,200 @@
-// Stand-in for Xamarin.Mac's AppKit.NSWindow and NSWindowController. No window server: a window keeps its state;
-// a controller made from a nib name "loads" it by creating the window class registered under that name and an
+// Stand-in for Xamarin.Mac's AppKit.NSWindow, NSScreen and NSWindowController. No window server: a window keeps its state
+// and raises its notifications when the code's own calls change it; the screen is one display of a fixed size.
+// A controller made from a nib name "loads" it by creating the window class registered under that name and an
 // object for each [Outlet] property of the controller (the nib files are not part of the tree), then calls WindowDidLoad.
 using System;
+using System.Collections.Generic;
 using System.Reflection;
+using CoreGraphics;
 using Foundation;
 using ObjCRuntime;
 
 namespace AppKit
 {
+	[Flags]
+	public enum NSWindowStyle : ulong
+	{
+		Borderless = 0,
+		Titled = 1,
+		Closable = 2,
+		Miniaturizable = 4,
+		Resizable = 8,
+		FullSizeContentView = 1 << 15,
+	}
+
+	public enum NSWindowLevel : long
+	{
+		Normal = 0,
+		Floating = 3,
+		ModalPanel = 8,
+		MainMenu = 24,
+		Status = 25,
+		PopUpMenu = 101,
+	}
+
+	public enum NSWindowOrderingMode : long
+	{
+		Below = -1,
+		Out = 0,
+		Above = 1,
+	}
+
+	public enum NSWindowDepth
+	{
+		TwentyfourBitRgb = 0x208,
+		SixtyfourBitRgb = 0x210,
+		OneHundredTwentyEightBitRgb = 0x220,
+	}
+
+	public enum NSBackingStore : ulong
+	{
+		Retained = 0,
+		Nonretained = 1,
+		Buffered = 2,
+	}
+
+	public class NSScreen : NSObject
+	{
+		public static NSScreen MainScreen { get; } = new NSScreen ();
+		public static NSScreen[] Screens => new[] { MainScreen };
+
+		public CGRect Frame => new CGRect (0, 0, 1920, 1080);
+		public CGRect VisibleFrame => new CGRect (0, 0, 1920, 1055);
+		public nfloat BackingScaleFactor => 1;
+		public NSWindowDepth Depth => NSWindowDepth.TwentyfourBitRgb;
+	}
+
 	public class NSWindow : NSResponder
 	{
+		readonly List<NSWindow> childWindows = new List<NSWindow> ();
+		NSView contentView;
+		CGRect frame;
+
 		public NSWindow () { }
 		protected NSWindow (NativeHandle handle) : base (handle) { }
 		public NSWindow (NSCoder coder) : base (coder) { }
+		public NSWindow (CGRect contentRect, NSWindowStyle aStyle, NSBackingStore bufferingType, bool deferCreation)
+		{
+			frame = contentRect;
+			StyleMask = aStyle;
+		}
+
+		public event EventHandler DidResize;
+		public event EventHandler DidBecomeKey;
+		public event EventHandler DidResignKey;
+		public event EventHandler WillClose;
 
 		public bool IsVisible { get; private set; }
+		public bool IsKeyWindow { get; private set; }
+		public bool IsMiniaturized { get; private set; }
+		public string Title { get; set; } = string.Empty;
+		public NSWindowStyle StyleMask { get; set; }
+		public NSWindowLevel Level { get; set; }
+		public NSAppearance Appearance { get; set; }
+		public NSColor BackgroundColor { get; set; }
+		public bool IsOpaque { get; set; } = true;
+		public bool HasShadow { get; set; } = true;
+		public bool IsMovable { get; set; } = true;
+		public bool MovableByWindowBackground { get; set; }
+		public bool TitlebarAppearsTransparent { get; set; }
+		public bool AcceptsMouseMovedEvents { get; set; }
+		public bool ReleasedWhenClosed { get; set; } = true;
+		public NSWindowDepth DepthLimit { get; set; }
+		public NSWindow ParentWindow { get; private set; }
+		public NSWindow[] ChildWindows => childWindows.ToArray ();
+		public NSScreen Screen => NSScreen.MainScreen;
+		public nfloat BackingScaleFactor => Screen.BackingScaleFactor;
+		public CGPoint MouseLocationOutsideOfEventStream { get; internal set; }
+		public NSResponder FirstResponder { get; private set; }
+
+		public NSView ContentView {
+			get => contentView;
+			set {
+				contentView = value;
+				if (value != null) {
+					value.window = this;
+					value.Frame = new CGRect (CGPoint.Empty, frame.Size);
+				}
+			}
+		}
+
+		public CGRect Frame => frame;
+
+		public void SetFrame (CGRect frameRect, bool display)
+		{
+			var resized = frameRect.Size != frame.Size;
+			frame = frameRect;
+			if (contentView != null)
+				contentView.Frame = new CGRect (CGPoint.Empty, frame.Size);
+			if (resized)
+				DidResize?.Invoke (this, EventArgs.Empty);
+		}
+
+		public void SetFrame (CGRect frameRect, bool display, bool animate) => SetFrame (frameRect, display);
 
 		public void MakeKeyAndOrderFront (NSObject sender)
 		{
 			IsVisible = true;
-			NSApplication.Log ("window shown: " + GetType ().FullName);
+			MakeKeyWindow ();
+			NSApplication.Log ("window shown: " + GetType ().FullName + (Title.Length > 0 ? " \"" + Title + "\"" : ""));
 		}
+
+		public void MakeKeyWindow ()
+		{
+			if (IsKeyWindow)
+				return;
+			var previous = NSApplication.SharedApplication?.KeyWindow;
+			if (previous != null && previous != this) {
+				previous.IsKeyWindow = false;
+				previous.DidResignKey?.Invoke (previous, EventArgs.Empty);
+			}
+			IsKeyWindow = true;
+			if (NSApplication.SharedApplication != null)
+				NSApplication.SharedApplication.KeyWindow = this;
+			DidBecomeKey?.Invoke (this, EventArgs.Empty);
+		}
+
+		public void OrderFront (NSObject sender) => IsVisible = true;
+		public void OrderOut (NSObject sender) => IsVisible = false;
+
+		public void Close ()
+		{
+			WillClose?.Invoke (this, EventArgs.Empty);
+			IsVisible = false;
+			ParentWindow?.RemoveChildWindow (this);
+		}
+
+		public void Miniaturize (NSObject sender) => IsMiniaturized = true;
+		public void Deminiaturize (NSObject sender) => IsMiniaturized = false;
+		public void Zoom (NSObject sender) { }
+		public void ToggleFullScreen (NSObject sender) { }
+		public void SelectNextKeyView (NSObject sender) { }
+		public void SelectPreviousKeyView (NSObject sender) { }
+
+		public bool MakeFirstResponder (NSResponder aResponder)
+		{
+			if (FirstResponder != null && FirstResponder != aResponder && !FirstResponder.ResignFirstResponder ())
+				return false;
+			FirstResponder = aResponder;
+			return aResponder == null || aResponder.BecomeFirstResponder ();
+		}
+
+		public void AddChildWindow (NSWindow childWin, NSWindowOrderingMode place)
+		{
+			childWin.ParentWindow?.RemoveChildWindow (childWin);
+			childWindows.Add (childWin);
+			childWin.ParentWindow = this;
+		}
+
+		public void RemoveChildWindow (NSWindow childWin)
+		{
+			childWindows.Remove (childWin);
+			childWin.ParentWindow = null;
+		}
+
+		public CGRect ConvertRectToScreen (CGRect aRect) => new CGRect (aRect.X + frame.X, aRect.Y + frame.Y, aRect.Width, aRect.Height);
+		public CGPoint ConvertPointFromScreen (CGPoint point) => new CGPoint (point.X - frame.X, point.Y - frame.Y);
+		public CGPoint ConvertScreenToBase (CGPoint point) => ConvertPointFromScreen (point);
 	}
 
 	public class NSWindowController : NSResponder

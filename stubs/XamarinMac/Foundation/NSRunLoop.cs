@@ -25,6 +25,13 @@ namespace Foundation
 
 		internal void Stop () => queue.CompleteAdding ();
 
+		public static NSRunLoop Current => main;
+
+		// A timer made with NSTimer.CreateTimer runs once it is added; a scheduled one runs already.
+		public void AddTimer (NSTimer timer, NSRunLoopMode forMode) => timer.Start ();
+
+		public void AddTimer (NSTimer timer, NSString forMode) => timer.Start ();
+
 		internal void BeginInvoke (Action action)
 		{
 			if (!queue.IsAddingCompleted)

@@ -1,0 +1,123 @@
+// Stand-in for Xamarin.Mac's System.nfloat and CoreGraphics geometry (CGPoint, CGSize, CGRect): values that compute for real.
+using System;
+
+namespace System
+{
+	public readonly struct nfloat : IComparable<nfloat>, IEquatable<nfloat>
+	{
+		readonly double v;
+
+		public nfloat (double value) { v = value; }
+		public nfloat (float value) { v = value; }
+
+		public static readonly nfloat MaxValue = new nfloat (double.MaxValue);
+		public static readonly nfloat MinValue = new nfloat (double.MinValue);
+
+		public static explicit operator nfloat (double value) => new nfloat (value);
+		public static implicit operator nfloat (float value) => new nfloat (value);
+		public static implicit operator nfloat (int value) => new nfloat (value);
+		public static implicit operator nfloat (long value) => new nfloat (value);
+		public static implicit operator double (nfloat value) => value.v;
+		public static explicit operator float (nfloat value) => (float)value.v;
+		public static explicit operator int (nfloat value) => (int)value.v;
+		public static explicit operator long (nfloat value) => (long)value.v;
+
+		public static nfloat operator + (nfloat a, nfloat b) => new nfloat (a.v + b.v);
+		public static nfloat operator - (nfloat a, nfloat b) => new nfloat (a.v - b.v);
+		public static nfloat operator * (nfloat a, nfloat b) => new nfloat (a.v * b.v);
+		public static nfloat operator / (nfloat a, nfloat b) => new nfloat (a.v / b.v);
+		public static nfloat operator - (nfloat a) => new nfloat (-a.v);
+		public static bool operator == (nfloat a, nfloat b) => a.v == b.v;
+		public static bool operator != (nfloat a, nfloat b) => a.v != b.v;
+		public static bool operator < (nfloat a, nfloat b) => a.v < b.v;
+		public static bool operator > (nfloat a, nfloat b) => a.v > b.v;
+		public static bool operator <= (nfloat a, nfloat b) => a.v <= b.v;
+		public static bool operator >= (nfloat a, nfloat b) => a.v >= b.v;
+
+		public int CompareTo (nfloat other) => v.CompareTo (other.v);
+		public bool Equals (nfloat other) => v.Equals (other.v);
+		public override bool Equals (object obj) => obj is nfloat f && Equals (f);
+		public override int GetHashCode () => v.GetHashCode ();
+		public override string ToString () => v.ToString ();
+	}
+}
+
+namespace CoreGraphics
+{
+	public struct CGPoint : IEquatable<CGPoint>
+	{
+		public nfloat X { get; set; }
+		public nfloat Y { get; set; }
+
+		public CGPoint (nfloat x, nfloat y) { X = x; Y = y; }
+
+		public static readonly CGPoint Empty = default;
+		public bool IsEmpty => X == 0 && Y == 0;
+
+		public static bool operator == (CGPoint a, CGPoint b) => a.X == b.X && a.Y == b.Y;
+		public static bool operator != (CGPoint a, CGPoint b) => !(a == b);
+		public bool Equals (CGPoint other) => this == other;
+		public override bool Equals (object obj) => obj is CGPoint p && this == p;
+		public override int GetHashCode () => HashCode.Combine (X, Y);
+		public override string ToString () => "{" + X + ", " + Y + "}";
+	}
+
+	public struct CGSize : IEquatable<CGSize>
+	{
+		public nfloat Width { get; set; }
+		public nfloat Height { get; set; }
+
+		public CGSize (nfloat width, nfloat height) { Width = width; Height = height; }
+
+		public static readonly CGSize Empty = default;
+		public bool IsEmpty => Width == 0 && Height == 0;
+
+		public static bool operator == (CGSize a, CGSize b) => a.Width == b.Width && a.Height == b.Height;
+		public static bool operator != (CGSize a, CGSize b) => !(a == b);
+		public bool Equals (CGSize other) => this == other;
+		public override bool Equals (object obj) => obj is CGSize s && this == s;
+		public override int GetHashCode () => HashCode.Combine (Width, Height);
+		public override string ToString () => "{" + Width + ", " + Height + "}";
+	}
+
+	public struct CGRect : IEquatable<CGRect>
+	{
+		public CGPoint Location { get; set; }
+		public CGSize Size { get; set; }
+
+		public CGRect (nfloat x, nfloat y, nfloat width, nfloat height) { Location = new CGPoint (x, y); Size = new CGSize (width, height); }
+		public CGRect (CGPoint location, CGSize size) { Location = location; Size = size; }
+
+		public static readonly CGRect Empty = default;
+
+		public nfloat X { get => Location.X; set => Location = new CGPoint (value, Y); }
+		public nfloat Y { get => Location.Y; set => Location = new CGPoint (X, value); }
+		public nfloat Width { get => Size.Width; set => Size = new CGSize (value, Height); }
+		public nfloat Height { get => Size.Height; set => Size = new CGSize (Width, value); }
+		public nfloat Left => X;
+		public nfloat Top => Y;
+		public nfloat Right => X + Width;
+		public nfloat Bottom => Y + Height;
+		public bool IsEmpty => Width <= 0 || Height <= 0;
+
+		public nfloat GetMinX () => X;
+		public nfloat GetMinY () => Y;
+		public nfloat GetMaxX () => X + Width;
+		public nfloat GetMaxY () => Y + Height;
+		public nfloat GetMidX () => X + Width / 2;
+		public nfloat GetMidY () => Y + Height / 2;
+
+		public bool Contains (CGPoint point) => point.X >= X && point.X < Right && point.Y >= Y && point.Y < Bottom;
+
+		public bool IntersectsWith (CGRect r) => r.X < Right && X < r.Right && r.Y < Bottom && Y < r.Bottom;
+
+		public CGRect Inset (nfloat dx, nfloat dy) => new CGRect (X + dx, Y + dy, Width - 2 * dx, Height - 2 * dy);
+
+		public static bool operator == (CGRect a, CGRect b) => a.Location == b.Location && a.Size == b.Size;
+		public static bool operator != (CGRect a, CGRect b) => !(a == b);
+		public bool Equals (CGRect other) => this == other;
+		public override bool Equals (object obj) => obj is CGRect r && this == r;
+		public override int GetHashCode () => HashCode.Combine (Location, Size);
+		public override string ToString () => "{" + Location + ", " + Size + "}";
+	}
+}

@@ -1,0 +1,114 @@
+// Stand-in for Xamarin.Mac's Foundation.NSProcessInfo, NSFileManager, NSUserDefaults and NSBundle: they answer from this machine
+// (its operating system, file systems, the process's files); user defaults are kept for the run.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
+
+namespace Foundation
+{
+	public struct NSOperatingSystemVersion
+	{
+		public nint Major;
+		public nint Minor;
+		public nint PatchVersion;
+
+		public NSOperatingSystemVersion (nint major, nint minor, nint patchVersion)
+		{
+			Major = major;
+			Minor = minor;
+			PatchVersion = patchVersion;
+		}
+	}
+
+	public class NSProcessInfo : NSObject
+	{
+		public static NSProcessInfo ProcessInfo { get; } = new NSProcessInfo ();
+
+		static Version OsVersion => Environment.OSVersion.Version;
+
+		// The form macOS gives: "Version 10.15.7 (Build 19H15)"; here the version is this machine's kernel's.
+		public string OperatingSystemVersionString => "Version " + OsVersion.Major + "." + Math.Max (OsVersion.Minor, 0) + "." + Math.Max (OsVersion.Build, 0) + " (Build " + RuntimeInformation.OSDescription + ")";
+
+		public NSOperatingSystemVersion OperatingSystemVersion => new NSOperatingSystemVersion (OsVersion.Major, Math.Max (OsVersion.Minor, 0), Math.Max (OsVersion.Build, 0));
+
+		public bool IsOperatingSystemAtLeastVersion (NSOperatingSystemVersion version)
+		{
+			var current = OperatingSystemVersion;
+			if (current.Major != version.Major)
+				return current.Major > version.Major;
+			if (current.Minor != version.Minor)
+				return current.Minor > version.Minor;
+			return current.PatchVersion >= version.PatchVersion;
+		}
+
+		public string ProcessName => System.Diagnostics.Process.GetCurrentProcess ().ProcessName;
+		public int ProcessIdentifier => Environment.ProcessId;
+		public string HostName => Environment.MachineName;
+		public nint ProcessorCount => Environment.ProcessorCount;
+		public ulong PhysicalMemory => (ulong)GC.GetGCMemoryInfo ().TotalAvailableMemoryBytes;
+		public string[] Arguments => Environment.GetCommandLineArgs ();
+	}
+
+	public class NSFileSystemAttributes
+	{
+		public ulong Size { get; internal set; }
+		public ulong FreeSize { get; internal set; }
+	}
+
+	public class NSFileManager : NSObject
+	{
+		public static NSFileManager DefaultManager { get; } = new NSFileManager ();
+
+		public NSFileSystemAttributes GetFileSystemAttributes (string path)
+		{
+			var drive = new DriveInfo (Path.GetFullPath (path));
+			return new NSFileSystemAttributes { Size = (ulong)drive.TotalSize, FreeSize = (ulong)drive.AvailableFreeSpace };
+		}
+
+		public NSFileSystemAttributes GetFileSystemAttributes (string path, out NSError error)
+		{
+			error = null;
+			try {
+				return GetFileSystemAttributes (path);
+			} catch (Exception) {
+				error = new NSError (new NSString ("NSCocoaErrorDomain"), 260);
+				return null;
+			}
+		}
+	}
+
+	public class NSUserDefaults : NSObject
+	{
+		readonly Dictionary<string, object> values = new Dictionary<string, object> ();
+
+		public static NSUserDefaults StandardUserDefaults { get; } = new NSUserDefaults ();
+
+		public void SetBool (bool value, string defaultName) { lock (values) values [defaultName] = value; }
+		public void SetString (string value, string defaultName) { lock (values) values [defaultName] = value; }
+		public string StringForKey (string defaultName) { lock (values) return values.TryGetValue (defaultName, out var v) ? v as string : null; }
+		public bool BoolForKey (string defaultName) { lock (values) return values.TryGetValue (defaultName, out var v) && v is bool b && b; }
+		public bool Synchronize () => true;
+	}
+
+	public class NSBundle : NSObject
+	{
+		readonly Assembly assembly;
+
+		NSBundle (Assembly assembly) { this.assembly = assembly; }
+
+		public static NSBundle MainBundle { get; } = new NSBundle (Assembly.GetEntryAssembly ());
+
+		public string BundlePath => AppContext.BaseDirectory.TrimEnd (Path.DirectorySeparatorChar);
+		public string ResourcePath => BundlePath;
+		public string ExecutablePath => Environment.ProcessPath;
+		public string BundleIdentifier => assembly?.GetName ().Name;
+
+		public string PathForResource (string name, string ofType)
+		{
+			var path = Path.Combine (ResourcePath, string.IsNullOrEmpty (ofType) ? name : name + "." + ofType);
+			return File.Exists (path) || Directory.Exists (path) ? path : null;
+		}
+	}
+}

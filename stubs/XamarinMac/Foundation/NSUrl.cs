@@ -1,0 +1,180 @@
+// Stand-in for Xamarin.Mac's Foundation URL loading (NSUrl, NSUrlRequest, NSUrlResponse, NSUrlProtocol). NSUrlProtocol.RegisterClass
+// keeps the registered protocol classes; a request the program loads (NSUrlProtocol.Load) is handed to the first class whose
+// CanInitWithRequest accepts it, and its StartLoading answers through the client.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using ObjCRuntime;
+
+namespace Foundation
+{
+	public class NSUrl : NSObject
+	{
+		readonly Uri uri;
+		readonly string text;
+
+		public NSUrl (string urlString)
+		{
+			text = urlString;
+			Uri.TryCreate (urlString, UriKind.Absolute, out uri);
+		}
+
+		public NSUrl (string path, bool isDir) : this (new Uri (System.IO.Path.GetFullPath (path)).AbsoluteUri) { }
+
+		public static NSUrl FromString (string s) => s == null ? null : new NSUrl (s);
+		public static NSUrl FromFilename (string path) => new NSUrl (path, false);
+		public static NSUrl CreateFileUrl (string path, bool isDir, NSUrl relativeToUrl) => new NSUrl (path, isDir);
+
+		public string AbsoluteString => uri?.AbsoluteUri ?? text;
+		public string Scheme => uri?.Scheme;
+		public string Path => uri != null ? Uri.UnescapeDataString (uri.AbsolutePath) : null;
+		public string Host => uri?.Host;
+		public string Query => uri == null || uri.Query.Length == 0 ? null : uri.Query.Substring (1);
+		public string Fragment => uri == null || uri.Fragment.Length == 0 ? null : uri.Fragment.Substring (1);
+		public string LastPathComponent => System.IO.Path.GetFileName (Path ?? string.Empty);
+		public string PathExtension => System.IO.Path.GetExtension (Path ?? string.Empty).TrimStart ('.');
+		public bool IsFileUrl => uri != null && uri.IsFile;
+
+		public static implicit operator Uri (NSUrl url) => url?.uri;
+		public static implicit operator NSUrl (Uri uri) => uri == null ? null : new NSUrl (uri.AbsoluteUri);
+
+		public override string ToString () => AbsoluteString;
+	}
+
+	public enum NSUrlRequestCachePolicy : ulong
+	{
+		UseProtocolCachePolicy = 0,
+		ReloadIgnoringLocalCacheData = 1,
+		ReturnCacheDataElseLoad = 2,
+		ReturnCacheDataDoNotLoad = 3,
+	}
+
+	public class NSUrlRequest : NSObject
+	{
+		public NSUrlRequest () { }
+		public NSUrlRequest (NSUrl url) { Url = url; }
+		public NSUrlRequest (NSUrl url, NSUrlRequestCachePolicy cachePolicy, double timeoutInterval) { Url = url; }
+
+		public static NSUrlRequest FromUrl (NSUrl url) => new NSUrlRequest (url);
+
+		public NSUrl Url { get; protected set; }
+		public virtual string HttpMethod { get; set; } = "GET";
+		public NSDictionary Headers { get; protected set; } = new NSMutableDictionary ();
+		public NSData Body { get; set; }
+		public NSUrl MainDocumentURL { get; set; }
+	}
+
+	public class NSMutableUrlRequest : NSUrlRequest
+	{
+		public NSMutableUrlRequest () { }
+		public NSMutableUrlRequest (NSUrl url) : base (url) { }
+
+		public new NSUrl Url { get => base.Url; set => base.Url = value; }
+		public new NSDictionary Headers { get => base.Headers; set => base.Headers = value; }
+		public override string HttpMethod { get; set; } = "GET";
+
+		public virtual NSObject MutableCopy () => this;
+	}
+
+	public enum NSUrlCacheStoragePolicy : ulong
+	{
+		Allowed = 0,
+		AllowedInMemoryOnly = 1,
+		NotAllowed = 2,
+	}
+
+	public class NSUrlResponse : NSObject
+	{
+		public NSUrlResponse (NSUrl url, string mimetype, nint expectedContentLength, string textEncodingName)
+		{
+			Url = url;
+			MimeType = mimetype;
+			ExpectedContentLength = expectedContentLength;
+			TextEncodingName = textEncodingName;
+		}
+
+		public NSUrl Url { get; }
+		public string MimeType { get; }
+		public long ExpectedContentLength { get; }
+		public string TextEncodingName { get; }
+	}
+
+	public class NSHttpUrlResponse : NSUrlResponse
+	{
+		public NSHttpUrlResponse (NSUrl url, string mimetype, nint expectedContentLength, string textEncodingName)
+			: base (url, mimetype, expectedContentLength, textEncodingName) { StatusCode = 200; }
+
+		public NSHttpUrlResponse (NSUrl url, nint statusCode, string httpVersion, NSDictionary headerFields)
+			: base (url, null, -1, null) { StatusCode = statusCode; AllHeaderFields = headerFields; }
+
+		public nint StatusCode { get; }
+		public NSDictionary AllHeaderFields { get; }
+	}
+
+	public interface INSUrlProtocolClient
+	{
+		void ReceivedResponse (NSUrlProtocol protocol, NSUrlResponse response, NSUrlCacheStoragePolicy policy);
+		void DataLoaded (NSUrlProtocol protocol, NSData data);
+		void FinishedLoading (NSUrlProtocol protocol);
+		void FailedWithError (NSUrlProtocol protocol, NSError error);
+		void Redirected (NSUrlProtocol protocol, NSUrlRequest redirectedToEequest, NSUrlResponse redirectResponse);
+	}
+
+	public class NSUrlProtocol : NSObject
+	{
+		static readonly List<Type> registered = new List<Type> ();
+
+		protected NSUrlProtocol (NativeHandle handle) : base (handle) { }
+		public NSUrlProtocol (NSUrlRequest request, NSCachedUrlResponse cachedResponse, INSUrlProtocolClient client)
+		{
+			Request = request;
+			Client = client;
+		}
+
+		public NSUrlRequest Request { get; private set; }
+		public INSUrlProtocolClient Client { get; private set; }
+
+		public virtual void StartLoading () { }
+		public virtual void StopLoading () { }
+
+		public static bool RegisterClass (Class protocolClass)
+		{
+			lock (registered)
+				registered.Insert (0, protocolClass.Type);
+			return true;
+		}
+
+		public static void UnregisterClass (Class protocolClass)
+		{
+			lock (registered)
+				registered.Remove (protocolClass.Type);
+		}
+
+		// Hands a request the program loads to the most recently registered protocol class that accepts it
+		// (its static CanInitWithRequest), created with its (handle) constructor as the runtime does; false if none does.
+		internal static bool Load (NSUrlRequest request, INSUrlProtocolClient client)
+		{
+			Type[] types;
+			lock (registered)
+				types = registered.ToArray ();
+			foreach (var type in types) {
+				var canInit = type.GetMethod ("CanInitWithRequest", BindingFlags.Public | BindingFlags.Static);
+				if (canInit == null || !(bool)canInit.Invoke (null, new object[] { request }))
+					continue;
+				var ctor = type.GetConstructors (BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+					.First (c => c.GetParameters ().Length == 1);
+				var protocol = (NSUrlProtocol)ctor.Invoke (new object[] { ctor.GetParameters () [0].ParameterType == typeof (NativeHandle) ? (object)NativeHandle.Zero : IntPtr.Zero });
+				protocol.Request = request;
+				protocol.Client = client;
+				protocol.StartLoading ();
+				return true;
+			}
+			return false;
+		}
+	}
+
+	public class NSCachedUrlResponse : NSObject
+	{
+	}
+}
