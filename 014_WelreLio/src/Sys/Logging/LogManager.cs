@@ -37,17 +37,25 @@ namespace WelreLio.Sys.Logging
             }
 
             public string Name => logger.Name;
-            public void Trace(string message) => logger.Trace(message);
-            public void Debug(string message) => logger.Debug(message);
-            public void Info(string message) => logger.Info(message);
-            public void Warn(string message) => logger.Warn(message);
-            public void Warn(string message, Exception exception) => logger.Warn(exception, message);
-            public void Warning(string message) => logger.Warn(message);
-            public void Error(string message) => logger.Error(message);
-            public void Error(Exception exception) => logger.Error(exception, exception?.Message);
-            public void Error(string message, Exception exception) => logger.Error(exception, message);
-            public void Error(Exception exception, string message) => logger.Error(exception, message);
-            public void Fatal(string message, Exception exception) => logger.Fatal(exception, message);
+
+            private void Put(NLog.LogLevel level, string message, int line, Exception exception = null)
+            {
+                logger.Log(level, exception, line != 0 ? message + " (#" + line + ")" : message);
+            }
+
+            public void Trace(string message, int line = 0) => Put(NLog.LogLevel.Trace, message, line);
+            public void Debug(string message, int line = 0) => Put(NLog.LogLevel.Debug, message, line);
+            public void Info(string message, int line = 0) => Put(NLog.LogLevel.Info, message, line);
+            public void Warn(string message, int line = 0) => Put(NLog.LogLevel.Warn, message, line);
+            public void Warning(string message, int line = 0) => Put(NLog.LogLevel.Warn, message, line);
+            public void Error(string message, int line = 0) => Put(NLog.LogLevel.Error, message, line);
+            public void Error(string message, Exception exception) => Put(NLog.LogLevel.Error, message, 0, exception);
+            public void Log(string message, int line = 0) => Put(NLog.LogLevel.Info, message, line);
+            public void Write(string message, int line = 0) => Put(NLog.LogLevel.Info, message, line);
+            public void LogDebug(string message, int line = 0) => Put(NLog.LogLevel.Debug, message, line);
+            public void LogInfo(string message, int line = 0) => Put(NLog.LogLevel.Info, message, line);
+            public void LogWarning(string message, int line = 0) => Put(NLog.LogLevel.Warn, message, line);
+            public void LogError(string message, int line = 0) => Put(NLog.LogLevel.Error, message, line);
         }
     }
 }
