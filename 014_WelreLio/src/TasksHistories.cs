@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 

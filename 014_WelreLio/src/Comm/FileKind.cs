@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using WelreLio.Utilities;
 
 namespace WelreLio.Comm

@@ -1,3 +1,4 @@
+using System;
 using System.Globalization;
 using System.Text;
 using Newtonsoft.Json;

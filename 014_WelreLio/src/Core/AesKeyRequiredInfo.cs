@@ -1,3 +1,4 @@
+using System;
 namespace WelreLio.Core;
 
 public class AesKeyRequiredInfo

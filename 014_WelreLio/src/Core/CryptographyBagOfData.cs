@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 namespace WelreLio.Core;
 
 public class CryptographyBagOfData

@@ -1,3 +1,4 @@
+using System;
 using WelreLio.Core.Data;
 using WelreLio.Utilities;
 

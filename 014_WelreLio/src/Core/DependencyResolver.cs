@@ -1,3 +1,4 @@
+using System;
 using TinyIoC;
 
 namespace WelreLio.Core;

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using System.Net;
 
 namespace WelreLio.Core;

@@ -1,3 +1,4 @@
+using System;
 using Newtonsoft.Json;
 using System.Security.Cryptography;
 using System.Globalization;

@@ -1,3 +1,4 @@
+using System;
 using CoreFx.System.Drawing;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 namespace WelreLio.Search;
 
 public class SearchResultSet

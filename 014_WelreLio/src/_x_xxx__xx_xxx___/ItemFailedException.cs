@@ -1,3 +1,4 @@
+using System;
 namespace WelreLio._x_xxx__xx_xxx___;
 
 public class ItemFailedException : Exception

@@ -1,3 +1,4 @@
+using System;
 namespace WelreLio._xx__xx___xxxx_x___x____;
 
 /// <summary>

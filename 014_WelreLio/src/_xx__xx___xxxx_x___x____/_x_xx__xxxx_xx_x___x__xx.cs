@@ -1,3 +1,4 @@
+using System;
 using WelreLio.Sys;
 
 namespace WelreLio._xx__xx___xxxx_x___x____;

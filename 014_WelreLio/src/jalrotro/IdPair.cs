@@ -1,3 +1,4 @@
+using System;
 namespace WelreLio.jalrotro
 {
     public class IdPair

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 namespace WelreLio.jalrotro
 {
     public class NameGroups

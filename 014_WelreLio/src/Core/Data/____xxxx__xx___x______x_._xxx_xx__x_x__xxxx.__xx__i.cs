@@ -1,3 +1,4 @@
+using System;
 using WelreLio.Core.Entities;
 
 namespace WelreLio.Core.Data;

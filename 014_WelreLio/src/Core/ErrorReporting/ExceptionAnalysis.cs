@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System;
 using System.Collections;
 using System.Diagnostics;
 using System.Runtime.Serialization;

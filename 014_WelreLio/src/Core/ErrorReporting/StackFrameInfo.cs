@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using System.Diagnostics;
 using System.Reflection;
 using System.Runtime.Serialization;

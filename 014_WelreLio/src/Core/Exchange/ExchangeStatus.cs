@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System;
 using System.Runtime.Serialization;
 
 namespace WelreLio.Core.Exchange;

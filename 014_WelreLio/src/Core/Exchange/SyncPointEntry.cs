@@ -1,3 +1,4 @@
+using System;
 namespace WelreLio.Core.Exchange;
 
 internal sealed class SyncPointEntry

@@ -1,3 +1,4 @@
+using System;
 namespace WelreLio.Core.FileHandling;
 
 [AttributeUsage(AttributeTargets.Property)]

@@ -1,3 +1,4 @@
+using System;
 using WelreLio.Core.Brains;
 
 namespace WelreLio.Core.Files;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System;
 namespace WelreLio._x_xxx__xx_xxx___._xx__x__x_xxxx_xx_____x;
 
 #pragma warning disable CS1591

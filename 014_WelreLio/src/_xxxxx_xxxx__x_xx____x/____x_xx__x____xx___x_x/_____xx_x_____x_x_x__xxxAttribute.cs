@@ -1,3 +1,4 @@
+using System;
 namespace WelreLio._xxxxx_xxxx__x_xx____x.____x_xx__x____xx___x_x;
 
 [AttributeUsage(AttributeTargets.Property)]

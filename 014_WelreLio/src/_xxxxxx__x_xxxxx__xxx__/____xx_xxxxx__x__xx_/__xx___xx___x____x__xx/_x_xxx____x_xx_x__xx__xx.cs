@@ -1,3 +1,4 @@
+using System;
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx
 {
     /// <summary>
