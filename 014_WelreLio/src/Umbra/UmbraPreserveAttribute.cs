@@ -17,3 +17,12 @@ namespace WelreLio
     {
     }
 }
+
+namespace WelreLio.Attributes
+{
+    // The files that import it as WelreLio.Attributes.
+    [AttributeUsage(AttributeTargets.All, Inherited = false)]
+    public sealed class UmbraPreserveAttribute : Umbra.UmbraPreserveAttribute
+    {
+    }
+}

@@ -88,10 +88,5 @@ namespace WelreLio.Core.Model {
         Tile = 2,
     }
 
-    public enum TransferMode : int {
-        [UmbraPreserve]
-        Move = 0,
-        [UmbraPreserve]
-        Copy = 1,
-    }
+    // TransferMode (Move, Copy) is declared once, in Enums.cs.
 }
