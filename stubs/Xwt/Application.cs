@@ -1,0 +1,233 @@
+// Stand-in for the Xwt UI toolkit (headless): the application object with a real single-thread dispatch loop.
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using Xwt.Backends;
+
+namespace Xwt
+{
+	public class ExceptionEventArgs : EventArgs
+	{
+		public ExceptionEventArgs (Exception ex)
+		{
+			ErrorException = ex;
+		}
+
+		public Exception ErrorException { get; }
+	}
+
+	public static class Application
+	{
+		static readonly object sync = new object ();
+		static readonly Queue<Action> queue = new Queue<Action> ();
+		static readonly List<Timer> timers = new List<Timer> ();
+		static Thread uiThread;
+		static int runDepth;
+		static bool exitRequested;
+		static Toolkit toolkit;
+
+		public static event EventHandler<ExceptionEventArgs> UnhandledException;
+		public static event EventHandler Activated;
+		public static event EventHandler Deactivated;
+
+		public static Toolkit Toolkit => toolkit;
+
+		/// <summary>True when the caller is not on the thread that initialised (or runs) the loop.</summary>
+		public static bool InvokeRequired => uiThread != null && Thread.CurrentThread != uiThread;
+
+		public static bool IsRunning => runDepth > 0;
+
+		public static void Initialize () => Initialize (ToolkitType.Other);
+
+		public static void Initialize (ToolkitType type)
+		{
+			toolkit = Toolkit.Load (type);
+			uiThread = Thread.CurrentThread;
+			exitRequested = false;
+		}
+
+		public static void Initialize (string backendType) => Initialize (ToolkitType.Other);
+
+		/// <summary>Initialises the toolkit inside a host application that runs its own loop (the host pumps <see cref="MainLoop"/>).</summary>
+		public static void InitializeAsGuest (ToolkitType type)
+		{
+			Initialize (type);
+		}
+
+		public static void InitializeAsGuest (string backendType) => InitializeAsGuest (ToolkitType.Other);
+
+		/// <summary>Runs the loop on the calling thread until <see cref="Exit"/> is called.</summary>
+		public static void Run ()
+		{
+			if (toolkit == null)
+				Initialize ();
+			uiThread = Thread.CurrentThread;
+			runDepth++;
+			try {
+				while (true) {
+					Action next;
+					lock (sync) {
+						while (queue.Count == 0 && !exitRequested)
+							Monitor.Wait (sync);
+						if (queue.Count == 0 && exitRequested) {
+							exitRequested = false;
+							return;
+						}
+						next = queue.Dequeue ();
+					}
+					Execute (next);
+				}
+			} finally {
+				runDepth--;
+			}
+		}
+
+		/// <summary>Ends the innermost <see cref="Run"/> once the work queued before this call is done.</summary>
+		public static void Exit ()
+		{
+			lock (sync) {
+				exitRequested = true;
+				Monitor.PulseAll (sync);
+			}
+			lock (timers) {
+				foreach (var t in timers)
+					t.Dispose ();
+				timers.Clear ();
+			}
+		}
+
+		/// <summary>Processes the work that is queued now, without waiting for more (for hosts that own the loop).</summary>
+		public static void MainLoop ()
+		{
+			while (true) {
+				Action next;
+				lock (sync) {
+					if (queue.Count == 0)
+						return;
+					next = queue.Dequeue ();
+				}
+				Execute (next);
+			}
+		}
+
+		/// <summary>Handles the pending events: same as <see cref="MainLoop"/> for this headless toolkit.</summary>
+		public static void DispatchPendingEvents () => MainLoop ();
+
+		static void Execute (Action action)
+		{
+			try {
+				action ();
+			} catch (Exception ex) {
+				var h = UnhandledException;
+				if (h == null)
+					throw;
+				h (null, new ExceptionEventArgs (ex));
+			}
+		}
+
+		static void Enqueue (Action action)
+		{
+			if (action == null)
+				throw new ArgumentNullException (nameof (action));
+			lock (sync) {
+				queue.Enqueue (action);
+				Monitor.PulseAll (sync);
+			}
+		}
+
+		/// <summary>Queues the action on the application thread.</summary>
+		public static void Invoke (Action action) => Enqueue (action);
+
+		/// <summary>Queues the action on the application thread (it always runs later, whatever the flag).</summary>
+		public static void Invoke (Action action, bool async) => Enqueue (action);
+
+		public static Task InvokeAsync (Action action)
+		{
+			var tcs = new TaskCompletionSource<bool> ();
+			Enqueue (() => {
+				try {
+					action ();
+					tcs.SetResult (true);
+				} catch (Exception ex) {
+					tcs.SetException (ex);
+				}
+			});
+			return tcs.Task;
+		}
+
+		public static Task<T> InvokeAsync<T> (Func<T> func)
+		{
+			var tcs = new TaskCompletionSource<T> ();
+			Enqueue (() => {
+				try {
+					tcs.SetResult (func ());
+				} catch (Exception ex) {
+					tcs.SetException (ex);
+				}
+			});
+			return tcs.Task;
+		}
+
+		/// <summary>Runs the action now when on the application thread (unless <paramref name="async"/>), else queues it there.</summary>
+		public static void ExecuteOnApplicationThread (Action action, bool async = false)
+		{
+			if (!InvokeRequired && !async && action != null)
+				action ();
+			else
+				Enqueue (action);
+		}
+
+		/// <summary>Calls the callback on the application thread after the delay, again after each delay while it returns true.</summary>
+		public static IDisposable TimeoutInvoke (int milliseconds, Func<bool> action) => TimeoutInvoke (TimeSpan.FromMilliseconds (milliseconds), action);
+
+		public static IDisposable TimeoutInvoke (TimeSpan timeSpan, Func<bool> action)
+		{
+			if (action == null)
+				throw new ArgumentNullException (nameof (action));
+			var handle = new TimeoutHandle ();
+			Timer timer = null;
+			timer = new Timer (_ => {
+				if (handle.Cancelled)
+					return;
+				Enqueue (() => {
+					if (handle.Cancelled)
+						return;
+					if (action ())
+						timer.Change (timeSpan, Timeout.InfiniteTimeSpan);
+					else
+						handle.Dispose ();
+				});
+			}, null, Timeout.Infinite, Timeout.Infinite);
+			handle.Timer = timer;
+			lock (timers)
+				timers.Add (timer);
+			timer.Change (timeSpan, Timeout.InfiniteTimeSpan);
+			return handle;
+		}
+
+		sealed class TimeoutHandle : IDisposable
+		{
+			public Timer Timer;
+			public volatile bool Cancelled;
+
+			public void Dispose ()
+			{
+				Cancelled = true;
+				if (Timer == null)
+					return;
+				lock (timers)
+					timers.Remove (Timer);
+				Timer.Dispose ();
+			}
+		}
+
+		public static void NotifyActivated () => Activated?.Invoke (null, EventArgs.Empty);
+		public static void NotifyDeactivated () => Deactivated?.Invoke (null, EventArgs.Empty);
+
+		public static void Dispose ()
+		{
+			Exit ();
+		}
+	}
+}

@@ -1,0 +1,562 @@
+// Stand-in for the Xwt UI toolkit (headless): containers (Box, HBox, VBox, Table, FrameBox, Frame, ScrollView, Paned, Notebook, Expander) that keep their children and lay them out.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xwt.Drawing;
+
+namespace Xwt
+{
+	public enum PackOrigin { Start, End }
+
+	public class Box : Widget
+	{
+		readonly Orientation direction;
+		readonly List<Widget> packed = new List<Widget> ();
+		readonly Dictionary<Widget, (bool expand, PackOrigin origin)> info = new Dictionary<Widget, (bool, PackOrigin)> ();
+		double spacing = 6;
+
+		internal Box (Orientation dir)
+		{
+			direction = dir;
+		}
+
+		public Orientation Orientation => direction;
+
+		public double Spacing {
+			get => spacing;
+			set { spacing = value; OnPreferredSizeChanged (); }
+		}
+
+		public IEnumerable<Widget> Children => packed;
+
+		public void PackStart (Widget widget) => Pack (widget, false, PackOrigin.Start);
+		public void PackStart (Widget widget, bool expand) => Pack (widget, expand, PackOrigin.Start);
+		public void PackStart (Widget widget, bool expand, bool fill) => Pack (widget, expand, PackOrigin.Start, fill);
+		public void PackStart (Widget widget, bool expand = false, WidgetPlacement vpos = WidgetPlacement.Fill, WidgetPlacement hpos = WidgetPlacement.Fill, double marginLeft = -1, double marginTop = -1, double marginRight = -1, double marginBottom = -1, double margin = -1)
+		{
+			Pack (widget, expand, PackOrigin.Start);
+			Place (widget, vpos, hpos, marginLeft, marginTop, marginRight, marginBottom, margin);
+		}
+
+		public void PackEnd (Widget widget) => Pack (widget, false, PackOrigin.End);
+		public void PackEnd (Widget widget, bool expand) => Pack (widget, expand, PackOrigin.End);
+		public void PackEnd (Widget widget, bool expand, bool fill) => Pack (widget, expand, PackOrigin.End, fill);
+		public void PackEnd (Widget widget, bool expand = false, WidgetPlacement vpos = WidgetPlacement.Fill, WidgetPlacement hpos = WidgetPlacement.Fill, double marginLeft = -1, double marginTop = -1, double marginRight = -1, double marginBottom = -1, double margin = -1)
+		{
+			Pack (widget, expand, PackOrigin.End);
+			Place (widget, vpos, hpos, marginLeft, marginTop, marginRight, marginBottom, margin);
+		}
+
+		static void Place (Widget widget, WidgetPlacement vpos, WidgetPlacement hpos, double l, double t, double r, double b, double all)
+		{
+			widget.VerticalPlacement = vpos;
+			widget.HorizontalPlacement = hpos;
+			if (all != -1)
+				widget.Margin = all;
+			if (l != -1) widget.MarginLeft = l;
+			if (t != -1) widget.MarginTop = t;
+			if (r != -1) widget.MarginRight = r;
+			if (b != -1) widget.MarginBottom = b;
+		}
+
+		void Pack (Widget widget, bool expand, PackOrigin origin, bool fill = true)
+		{
+			if (widget == null)
+				throw new ArgumentNullException (nameof (widget));
+			if (direction == Orientation.Vertical)
+				widget.ExpandVertical = expand;
+			else
+				widget.ExpandHorizontal = expand;
+			info[widget] = (expand, origin);
+			packed.Remove (widget);
+			packed.Add (widget);
+			RegisterChild (widget);
+			OnPreferredSizeChanged ();
+		}
+
+		public bool Remove (Widget widget)
+		{
+			if (widget == null || !packed.Remove (widget))
+				return false;
+			info.Remove (widget);
+			UnregisterChild (widget);
+			OnPreferredSizeChanged ();
+			return true;
+		}
+
+		public void Clear ()
+		{
+			foreach (var w in packed.ToArray ())
+				Remove (w);
+		}
+
+		public void ReplaceChild (Widget oldChild, Widget newChild)
+		{
+			int i = packed.IndexOf (oldChild);
+			if (i < 0)
+				return;
+			var inf = info[oldChild];
+			Remove (oldChild);
+			packed.Insert (i, newChild);
+			info[newChild] = inf;
+			RegisterChild (newChild);
+			OnPreferredSizeChanged ();
+		}
+
+		public void SetChildPacking (Widget child, bool expand, bool fill = true)
+		{
+			if (info.TryGetValue (child, out var inf))
+				info[child] = (expand, inf.origin);
+			OnPreferredSizeChanged ();
+		}
+
+		public int ChildCount => packed.Count;
+
+		protected override Size OnGetPreferredSize (SizeConstraint widthConstraint, SizeConstraint heightConstraint)
+		{
+			double main = 0, cross = 0;
+			int n = 0;
+			foreach (var w in packed.Where (c => c.Visible)) {
+				var s = w.Surface.GetPreferredSize (true);
+				main += direction == Orientation.Vertical ? s.Height : s.Width;
+				cross = Math.Max (cross, direction == Orientation.Vertical ? s.Width : s.Height);
+				n++;
+			}
+			if (n > 1)
+				main += spacing * (n - 1);
+			return direction == Orientation.Vertical ? new Size (cross, main) : new Size (main, cross);
+		}
+
+		/// <summary>Places the visible children one after another; the extra room goes to the expanding ones.</summary>
+		protected override void OnReallocate ()
+		{
+			var size = Size;
+			var visible = packed.Where (c => c.Visible).ToList ();
+			if (visible.Count == 0)
+				return;
+			bool vertical = direction == Orientation.Vertical;
+			double total = vertical ? size.Height : size.Width;
+			double needed = spacing * (visible.Count - 1);
+			var pref = visible.Select (w => w.Surface.GetPreferredSize (true)).ToList ();
+			foreach (var s in pref)
+				needed += vertical ? s.Height : s.Width;
+			int expanders = visible.Count (w => info[w].expand);
+			double extra = expanders > 0 ? Math.Max (0, total - needed) / expanders : 0;
+			double start = 0, end = total;
+			for (int i = 0; i < visible.Count; i++) {
+				var w = visible[i];
+				double len = (vertical ? pref[i].Height : pref[i].Width) + (info[w].expand ? extra : 0);
+				double pos;
+				if (info[w].origin == PackOrigin.Start) {
+					pos = start;
+					start += len + spacing;
+				} else {
+					end -= len;
+					pos = end;
+					end -= spacing;
+				}
+				var m = w.Margin;
+				var r = vertical
+					? new Rectangle (m.Left, pos + m.Top, Math.Max (0, size.Width - m.HorizontalSpacing), Math.Max (0, len - m.VerticalSpacing))
+					: new Rectangle (pos + m.Left, m.Top, Math.Max (0, len - m.HorizontalSpacing), Math.Max (0, size.Height - m.VerticalSpacing));
+				w.SetAllocation (r);
+			}
+		}
+	}
+
+	public class HBox : Box
+	{
+		public HBox () : base (Orientation.Horizontal)
+		{
+		}
+	}
+
+	public class VBox : Box
+	{
+		public VBox () : base (Orientation.Vertical)
+		{
+		}
+	}
+
+	public class TablePlacement
+	{
+		internal TablePlacement (Widget child)
+		{
+			Child = child;
+		}
+
+		public Widget Child { get; }
+		public int Left { get; set; }
+		public int Top { get; set; }
+		public int Right { get; set; }
+		public int Bottom { get; set; }
+		public bool ExpandHorizontal { get; set; }
+		public bool ExpandVertical { get; set; }
+		public WidgetPlacement HorizontalPlacement { get; set; }
+		public WidgetPlacement VerticalPlacement { get; set; }
+	}
+
+	public class Table : Widget
+	{
+		readonly List<TablePlacement> placements = new List<TablePlacement> ();
+		readonly Dictionary<int, double> rowSpacings = new Dictionary<int, double> ();
+		readonly Dictionary<int, double> colSpacings = new Dictionary<int, double> ();
+
+		public double DefaultRowSpacing { get; set; } = 6;
+		public double DefaultColumnSpacing { get; set; } = 6;
+
+		public IEnumerable<TablePlacement> Placements => placements;
+		public IEnumerable<Widget> Children => placements.Select (p => p.Child);
+
+		public int RowCount => placements.Count == 0 ? 0 : placements.Max (p => p.Bottom);
+		public int ColumnCount => placements.Count == 0 ? 0 : placements.Max (p => p.Right);
+
+		public void Add (Widget widget, int left, int top, int rowspan = 1, int colspan = 1, bool hexpand = false, bool vexpand = false, WidgetPlacement hpos = WidgetPlacement.Fill, WidgetPlacement vpos = WidgetPlacement.Fill, double marginLeft = -1, double marginTop = -1, double marginRight = -1, double marginBottom = -1, double margin = -1)
+		{
+			if (widget == null)
+				throw new ArgumentNullException (nameof (widget));
+			Remove (widget);
+			if (margin != -1)
+				widget.Margin = margin;
+			if (marginLeft != -1) widget.MarginLeft = marginLeft;
+			if (marginTop != -1) widget.MarginTop = marginTop;
+			if (marginRight != -1) widget.MarginRight = marginRight;
+			if (marginBottom != -1) widget.MarginBottom = marginBottom;
+			placements.Add (new TablePlacement (widget) {
+				Left = left, Top = top, Right = left + colspan, Bottom = top + rowspan,
+				ExpandHorizontal = hexpand, ExpandVertical = vexpand, HorizontalPlacement = hpos, VerticalPlacement = vpos
+			});
+			RegisterChild (widget);
+			OnPreferredSizeChanged ();
+		}
+
+		public bool Remove (Widget widget)
+		{
+			var p = placements.FirstOrDefault (x => x.Child == widget);
+			if (p == null)
+				return false;
+			placements.Remove (p);
+			UnregisterChild (widget);
+			OnPreferredSizeChanged ();
+			return true;
+		}
+
+		public void Clear ()
+		{
+			foreach (var p in placements.ToArray ())
+				Remove (p.Child);
+		}
+
+		public void InsertRow (int top, int bottom)
+		{
+			int n = bottom - top;
+			foreach (var p in placements.Where (x => x.Top >= top)) {
+				p.Top += n;
+				p.Bottom += n;
+			}
+		}
+
+		public void RemoveRow (int row)
+		{
+			foreach (var p in placements.Where (x => x.Top == row).ToArray ())
+				Remove (p.Child);
+			foreach (var p in placements.Where (x => x.Top > row)) {
+				p.Top--;
+				p.Bottom--;
+			}
+		}
+
+		public void SetRowSpacing (int row, double spacing) => rowSpacings[row] = spacing;
+		public void SetColumnSpacing (int col, double spacing) => colSpacings[col] = spacing;
+
+		public TablePlacement GetPlacement (Widget w) => placements.FirstOrDefault (p => p.Child == w);
+
+		protected override Size OnGetPreferredSize (SizeConstraint widthConstraint, SizeConstraint heightConstraint)
+		{
+			var colW = new double[ColumnCount];
+			var rowH = new double[RowCount];
+			foreach (var p in placements.Where (x => x.Child.Visible)) {
+				var s = p.Child.Surface.GetPreferredSize (true);
+				colW[p.Left] = Math.Max (colW[p.Left], s.Width / Math.Max (1, p.Right - p.Left));
+				rowH[p.Top] = Math.Max (rowH[p.Top], s.Height / Math.Max (1, p.Bottom - p.Top));
+			}
+			double w = colW.Sum () + Math.Max (0, colW.Length - 1) * DefaultColumnSpacing;
+			double h = rowH.Sum () + Math.Max (0, rowH.Length - 1) * DefaultRowSpacing;
+			return new Size (w, h);
+		}
+	}
+
+	/// <summary>A box around one child, with padding, border and background.</summary>
+	public class FrameBox : Widget
+	{
+		public FrameBox ()
+		{
+		}
+
+		public FrameBox (Widget content)
+		{
+			Content = content;
+		}
+
+		public new Widget Content { get => base.Content; set => base.Content = value; }
+
+		public WidgetSpacing Padding { get; set; }
+		public WidgetSpacing BorderWidth { get; set; }
+		public Color BorderColor { get; set; }
+		public double BorderWidthLeft { get => BorderWidth.Left; set => BorderWidth = new WidgetSpacing (value, BorderWidth.Top, BorderWidth.Right, BorderWidth.Bottom); }
+		public double BorderWidthTop { get => BorderWidth.Top; set => BorderWidth = new WidgetSpacing (BorderWidth.Left, value, BorderWidth.Right, BorderWidth.Bottom); }
+		public double BorderWidthRight { get => BorderWidth.Right; set => BorderWidth = new WidgetSpacing (BorderWidth.Left, BorderWidth.Top, value, BorderWidth.Bottom); }
+		public double BorderWidthBottom { get => BorderWidth.Bottom; set => BorderWidth = new WidgetSpacing (BorderWidth.Left, BorderWidth.Top, BorderWidth.Right, value); }
+		public double PaddingLeft { get => Padding.Left; set => Padding = new WidgetSpacing (value, Padding.Top, Padding.Right, Padding.Bottom); }
+		public double PaddingTop { get => Padding.Top; set => Padding = new WidgetSpacing (Padding.Left, value, Padding.Right, Padding.Bottom); }
+		public double PaddingRight { get => Padding.Right; set => Padding = new WidgetSpacing (Padding.Left, Padding.Top, value, Padding.Bottom); }
+		public double PaddingBottom { get => Padding.Bottom; set => Padding = new WidgetSpacing (Padding.Left, Padding.Top, Padding.Right, value); }
+
+		protected override Size OnGetPreferredSize (SizeConstraint widthConstraint, SizeConstraint heightConstraint)
+		{
+			var s = base.OnGetPreferredSize (widthConstraint, heightConstraint);
+			return new Size (s.Width + Padding.HorizontalSpacing + BorderWidth.HorizontalSpacing, s.Height + Padding.VerticalSpacing + BorderWidth.VerticalSpacing);
+		}
+	}
+
+	public class Frame : Widget
+	{
+		public Frame ()
+		{
+		}
+
+		public Frame (Widget content)
+		{
+			Content = content;
+		}
+
+		public new Widget Content { get => base.Content; set => base.Content = value; }
+		public string Label { get; set; }
+		public FrameType Type { get; set; }
+		public WidgetSpacing Padding { get; set; }
+		public WidgetSpacing BorderWidth { get; set; }
+		public Color BorderColor { get; set; }
+	}
+
+	public class ScrollAdjustment
+	{
+		double value;
+
+		public double LowerValue { get; set; }
+		public double UpperValue { get; set; } = 100;
+		public double PageSize { get; set; } = 10;
+		public double PageIncrement { get; set; } = 10;
+		public double StepIncrement { get; set; } = 1;
+
+		public double Value {
+			get => value;
+			set {
+				var v = Math.Max (LowerValue, Math.Min (value, Math.Max (LowerValue, UpperValue - PageSize)));
+				if (v == this.value)
+					return;
+				this.value = v;
+				ValueChanged?.Invoke (this, EventArgs.Empty);
+			}
+		}
+
+		public event EventHandler ValueChanged;
+	}
+
+	public class ScrollView : Widget
+	{
+		public ScrollView ()
+		{
+		}
+
+		public ScrollView (Widget child)
+		{
+			Content = child;
+		}
+
+		public new Widget Content { get => base.Content; set => base.Content = value; }
+		public ScrollPolicy HorizontalScrollPolicy { get; set; } = ScrollPolicy.Automatic;
+		public ScrollPolicy VerticalScrollPolicy { get; set; } = ScrollPolicy.Automatic;
+		public bool BorderVisible { get; set; } = true;
+		public ScrollAdjustment HorizontalScrollControl { get; } = new ScrollAdjustment ();
+		public ScrollAdjustment VerticalScrollControl { get; } = new ScrollAdjustment ();
+
+		public Rectangle VisibleRect => new Rectangle (HorizontalScrollControl.Value, VerticalScrollControl.Value, Size.Width, Size.Height);
+
+		public event EventHandler VisibleRectChanged;
+
+		/// <summary>Scrolls so that the point is at the top left of the visible area.</summary>
+		public void ScrollToPoint (Point point)
+		{
+			HorizontalScrollControl.Value = point.X;
+			VerticalScrollControl.Value = point.Y;
+		}
+
+		public void ScrollToTop () => VerticalScrollControl.Value = VerticalScrollControl.LowerValue;
+		public void ScrollToBottom () => VerticalScrollControl.Value = VerticalScrollControl.UpperValue;
+
+		protected override Size OnGetPreferredSize (SizeConstraint widthConstraint, SizeConstraint heightConstraint)
+		{
+			var s = base.OnGetPreferredSize (widthConstraint, heightConstraint);
+			return new Size (HorizontalScrollPolicy == ScrollPolicy.Never ? s.Width : 0, VerticalScrollPolicy == ScrollPolicy.Never ? s.Height : 0);
+		}
+	}
+
+	public class Panel
+	{
+		internal Panel (Paned owner)
+		{
+			this.owner = owner;
+		}
+
+		readonly Paned owner;
+		Widget content;
+
+		public bool Resize { get; set; }
+		public bool Shrink { get; set; }
+
+		public Widget Content {
+			get => content;
+			set {
+				owner.SetPanel (content, value);
+				content = value;
+			}
+		}
+	}
+
+	public class Paned : Widget
+	{
+		double position;
+
+		internal Paned (Orientation o)
+		{
+			Orientation = o;
+			Panel1 = new Panel (this);
+			Panel2 = new Panel (this);
+		}
+
+		public Orientation Orientation { get; }
+		public Panel Panel1 { get; }
+		public Panel Panel2 { get; }
+
+		public double Position {
+			get => position;
+			set {
+				if (position == value)
+					return;
+				position = value;
+				PositionChanged?.Invoke (this, EventArgs.Empty);
+			}
+		}
+
+		public double PositionFraction {
+			get { var t = Orientation == Orientation.Horizontal ? Size.Width : Size.Height; return t > 0 ? position / t : 0; }
+			set { var t = Orientation == Orientation.Horizontal ? Size.Width : Size.Height; Position = value * t; }
+		}
+
+		public event EventHandler PositionChanged;
+
+		internal void SetPanel (Widget old, Widget w)
+		{
+			if (old != null)
+				UnregisterChild (old);
+			if (w != null)
+				RegisterChild (w);
+		}
+	}
+
+	public class HPaned : Paned
+	{
+		public HPaned () : base (Orientation.Horizontal)
+		{
+		}
+	}
+
+	public class VPaned : Paned
+	{
+		public VPaned () : base (Orientation.Vertical)
+		{
+		}
+	}
+
+	public class NotebookTab
+	{
+		internal NotebookTab (Notebook owner, Widget child)
+		{
+			this.owner = owner;
+			Child = child;
+		}
+
+		readonly Notebook owner;
+
+		public Widget Child { get; }
+		public string Label { get; set; }
+		public Image Image { get; set; }
+	}
+
+	public enum NotebookTabOrientation { Top, Left, Right, Bottom }
+
+	public class Notebook : Widget
+	{
+		readonly List<NotebookTab> tabs = new List<NotebookTab> ();
+		int current = -1;
+
+		public IReadOnlyList<NotebookTab> Tabs => tabs;
+		public NotebookTabOrientation TabOrientation { get; set; }
+		public bool ExpandTabLabels { get; set; }
+
+		public void Add (Widget w, string label) => Add (w, label, null);
+
+		public void Add (Widget w, string label, Image image)
+		{
+			tabs.Add (new NotebookTab (this, w) { Label = label, Image = image });
+			RegisterChild (w);
+			if (current < 0)
+				CurrentTabIndex = 0;
+		}
+
+		public void Remove (Widget w)
+		{
+			int i = tabs.FindIndex (t => t.Child == w);
+			if (i < 0)
+				return;
+			tabs.RemoveAt (i);
+			UnregisterChild (w);
+			if (current >= tabs.Count)
+				CurrentTabIndex = tabs.Count - 1;
+		}
+
+		public NotebookTab CurrentTab => current >= 0 && current < tabs.Count ? tabs[current] : null;
+
+		public int CurrentTabIndex {
+			get => current;
+			set {
+				if (current == value)
+					return;
+				current = value;
+				CurrentTabChanged?.Invoke (this, EventArgs.Empty);
+			}
+		}
+
+		public event EventHandler CurrentTabChanged;
+	}
+
+	public class Expander : Widget
+	{
+		bool expanded;
+
+		public string Label { get; set; }
+		public new Widget Content { get => base.Content; set => base.Content = value; }
+
+		public bool Expanded {
+			get => expanded;
+			set {
+				if (expanded == value)
+					return;
+				expanded = value;
+				ExpandChanged?.Invoke (this, EventArgs.Empty);
+			}
+		}
+
+		public event EventHandler ExpandChanged;
+	}
+}

@@ -1,0 +1,227 @@
+// Stand-in for the Xwt UI toolkit (headless): menus and menu items keep their items and state; Popup opens and closes at once (no user), raising Opening and Closed.
+using System;
+using System.Collections.ObjectModel;
+using Xwt.Drawing;
+
+namespace Xwt
+{
+	public class MenuItemCollection : Collection<MenuItem>
+	{
+		readonly Menu owner;
+
+		internal MenuItemCollection (Menu owner)
+		{
+			this.owner = owner;
+		}
+
+		protected override void InsertItem (int index, MenuItem item)
+		{
+			base.InsertItem (index, item);
+			item.ParentMenu = owner;
+		}
+
+		protected override void RemoveItem (int index)
+		{
+			this[index].ParentMenu = null;
+			base.RemoveItem (index);
+		}
+
+		protected override void ClearItems ()
+		{
+			foreach (var i in this)
+				i.ParentMenu = null;
+			base.ClearItems ();
+		}
+	}
+
+	public class Menu : IDisposable
+	{
+		public Menu ()
+		{
+			Items = new MenuItemCollection (this);
+		}
+
+		public MenuItemCollection Items { get; }
+		public Font Font { get; set; }
+		public object Tag { get; set; }
+		public bool IsOpen { get; private set; }
+
+		/// <summary>The item whose sub-menu this is, if any.</summary>
+		public MenuItem ParentItem { get; internal set; }
+
+		public void InsertAfter (MenuItem newItem, MenuItem oldItem) => Items.Insert (Items.IndexOf (oldItem) + 1, newItem);
+
+		public void InsertBefore (MenuItem newItem, MenuItem oldItem)
+		{
+			int i = Items.IndexOf (oldItem);
+			Items.Insert (i < 0 ? 0 : i, newItem);
+		}
+
+		public void Popup () => Open ();
+		public void Popup (Widget parentWidget) => Open ();
+		public void Popup (Widget parentWidget, double x, double y) => Open ();
+		public void Popup (Widget parentWidget, Point position) => Open ();
+
+		/// <summary>Nobody chooses an item in a headless toolkit: the menu opens and closes again.</summary>
+		void Open ()
+		{
+			IsOpen = true;
+			Opening?.Invoke (this, EventArgs.Empty);
+			IsOpen = false;
+			Closed?.Invoke (this, EventArgs.Empty);
+		}
+
+		public event EventHandler Opening;
+		public event EventHandler Closed;
+
+		public event EventHandler Disposed;
+
+		public void Dispose ()
+		{
+			foreach (var i in Items)
+				i.Dispose ();
+			Disposed?.Invoke (this, EventArgs.Empty);
+		}
+	}
+
+	public class MenuItem : IDisposable
+	{
+		Menu subMenu;
+
+		public MenuItem ()
+		{
+		}
+
+		public MenuItem (string label)
+		{
+			Label = label;
+		}
+
+		public MenuItem (Command command) : this (command.Label)
+		{
+		}
+
+		public string Label { get; set; }
+		public string Markup { get; set; }
+		public Image Image { get; set; }
+		public bool UseMnemonic { get; set; } = true;
+		public bool Sensitive { get; set; } = true;
+		public bool Visible { get; set; } = true;
+		public string TooltipText { get; set; }
+		public string ToolTip { get => TooltipText; set => TooltipText = value; }
+		public KeyShortcut Shortcut { get; set; }
+		public object Tag { get; set; }
+		public Menu ParentMenu { get; internal set; }
+
+		public Menu SubMenu {
+			get => subMenu;
+			set {
+				if (subMenu != null)
+					subMenu.ParentItem = null;
+				subMenu = value;
+				if (value != null)
+					value.ParentItem = this;
+			}
+		}
+
+		public event EventHandler Clicked;
+
+		protected virtual void OnClicked (EventArgs e) => Clicked?.Invoke (this, e);
+
+		/// <summary>Chooses the item as a user would: raises Clicked when it is sensitive.</summary>
+		public void Click ()
+		{
+			if (Sensitive)
+				OnClicked (EventArgs.Empty);
+		}
+
+		public void Show () => Visible = true;
+		public void Hide () => Visible = false;
+
+		public virtual void Dispose ()
+		{
+			subMenu?.Dispose ();
+		}
+	}
+
+	public class CheckBoxMenuItem : MenuItem
+	{
+		bool isChecked;
+
+		public CheckBoxMenuItem ()
+		{
+		}
+
+		public CheckBoxMenuItem (string label) : base (label)
+		{
+		}
+
+		public bool Checked {
+			get => isChecked;
+			set {
+				if (isChecked == value)
+					return;
+				isChecked = value;
+				Toggled?.Invoke (this, EventArgs.Empty);
+			}
+		}
+
+		public event EventHandler Toggled;
+
+		protected override void OnClicked (EventArgs e)
+		{
+			Checked = !Checked;
+			base.OnClicked (e);
+		}
+	}
+
+	public class RadioButtonMenuItemGroup
+	{
+		internal RadioButtonMenuItem Active;
+	}
+
+	public class RadioButtonMenuItem : MenuItem
+	{
+		bool isChecked;
+		RadioButtonMenuItemGroup group = new RadioButtonMenuItemGroup ();
+
+		public RadioButtonMenuItem ()
+		{
+		}
+
+		public RadioButtonMenuItem (string label) : base (label)
+		{
+		}
+
+		public RadioButtonMenuItemGroup Group { get => group; set => group = value ?? new RadioButtonMenuItemGroup (); }
+
+		public bool Checked {
+			get => isChecked;
+			set {
+				if (isChecked == value)
+					return;
+				isChecked = value;
+				if (value) {
+					var old = group.Active;
+					group.Active = this;
+					if (old != null && old != this)
+						old.Checked = false;
+				} else if (group.Active == this)
+					group.Active = null;
+				Toggled?.Invoke (this, EventArgs.Empty);
+			}
+		}
+
+		public event EventHandler Toggled;
+
+		protected override void OnClicked (EventArgs e)
+		{
+			Checked = true;
+			base.OnClicked (e);
+		}
+	}
+
+	public class SeparatorMenuItem : MenuItem
+	{
+	}
+}

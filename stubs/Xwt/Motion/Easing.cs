@@ -1,0 +1,22 @@
+// Stand-in for the Xwt UI toolkit (headless): easing curves of animations (the project imports Xwt.Motion).
+using System;
+
+namespace Xwt.Motion
+{
+	public class Easing
+	{
+		readonly Func<double, double> func;
+
+		public Easing (Func<double, double> func)
+		{
+			this.func = func;
+		}
+
+		public double Func (double t) => func (t);
+
+		public static readonly Easing Linear = new Easing (t => t);
+		public static readonly Easing SinIn = new Easing (t => 1 - Math.Cos (t * Math.PI / 2));
+		public static readonly Easing SinOut = new Easing (t => Math.Sin (t * Math.PI / 2));
+		public static readonly Easing SinInOut = new Easing (t => -0.5 * (Math.Cos (Math.PI * t) - 1));
+	}
+}

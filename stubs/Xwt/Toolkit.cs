@@ -1,0 +1,87 @@
+// Stand-in for the Xwt UI toolkit (headless): the toolkit object that wraps native widgets and hands out native handles.
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using Xwt.Backends;
+
+namespace Xwt
+{
+	public sealed class Toolkit
+	{
+		static readonly Dictionary<ToolkitType, ToolkitEngineBackend> engines = new Dictionary<ToolkitType, ToolkitEngineBackend> ();
+		static readonly ConditionalWeakTable<object, object> backends = new ConditionalWeakTable<object, object> ();
+
+		Toolkit (ToolkitType type, ToolkitEngineBackend backend)
+		{
+			Type = type;
+			Backend = backend;
+		}
+
+		public ToolkitType Type { get; }
+		public ToolkitEngineBackend Backend { get; }
+
+		public static Toolkit CurrentEngine { get; private set; } = new Toolkit (ToolkitType.Other, new ToolkitEngineBackend ());
+
+		/// <summary>Makes a backend (e.g. a platform's) the engine used when that toolkit type is loaded.</summary>
+		public static void RegisterBackend (ToolkitType type, ToolkitEngineBackend backend) => engines[type] = backend;
+
+		public static Toolkit Load (ToolkitType type)
+		{
+			if (!engines.TryGetValue (type, out var backend))
+				backend = new ToolkitEngineBackend ();
+			CurrentEngine = new Toolkit (type, backend);
+			backend.InitializeApplication ();
+			return CurrentEngine;
+		}
+
+		/// <summary>The backend object of a widget or window (what the engine made for it, else the object itself).</summary>
+		public static object GetBackend (object obj)
+		{
+			if (obj == null)
+				return null;
+			if (backends.TryGetValue (obj, out var b))
+				return b;
+			var made = CurrentEngine.Backend.CreateBackend (obj);
+			if (made != null) {
+				backends.AddOrUpdate (obj, made);
+				return made;
+			}
+			return obj;
+		}
+
+		/// <summary>Wraps a native widget of the platform in an Xwt widget.</summary>
+		public Widget WrapWidget (object nativeWidget, NativeWidgetSizing preferredSizing = NativeWidgetSizing.External, bool reparent = true)
+		{
+			if (nativeWidget is Widget w)
+				return w;
+			return new NativeWidgetHost (nativeWidget) { Sizing = preferredSizing };
+		}
+
+		public object GetNativeWidget (Widget w)
+		{
+			if (w is NativeWidgetHost host)
+				return host.NativeWidget;
+			return Backend.GetNativeWidget (w) ?? GetBackend (w);
+		}
+
+		public object GetNativeWindow (WindowFrame w) => w == null ? null : Backend.GetNativeWindow (w) ?? GetBackend (w);
+
+		public object GetNativeImage (Drawing.Image image) => image;
+
+		public void InvokePlatformCode (Action a) => a ();
+
+		public T CreateObject<T> () where T : new() => new T ();
+	}
+
+	/// <summary>A widget that holds a native widget of the platform.</summary>
+	public class NativeWidgetHost : Widget
+	{
+		public NativeWidgetHost (object nativeWidget)
+		{
+			NativeWidget = nativeWidget;
+		}
+
+		public object NativeWidget { get; }
+		public NativeWidgetSizing Sizing { get; set; }
+	}
+}

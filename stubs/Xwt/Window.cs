@@ -1,0 +1,448 @@
+// Stand-in for the Xwt UI toolkit (headless): windows and dialogs keep their bounds, content and state; Show/Close raise their events; a dialog run with no user returns cancelled (null).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xwt.Drawing;
+
+namespace Xwt
+{
+	public class CloseRequestedHandlerArgs : CloseRequestedEventArgs
+	{
+	}
+
+	public class WindowFrame : XwtComponent
+	{
+		static readonly List<WindowFrame> open = new List<WindowFrame> ();
+
+		Rectangle bounds = new Rectangle (0, 0, 400, 300);
+		bool visible, disposed;
+		WindowState state;
+		string title = string.Empty;
+		Widget focused;
+
+		public WindowFrame ()
+		{
+		}
+
+		public WindowFrame (string title) : this ()
+		{
+			Title = title;
+		}
+
+		/// <summary>The windows shown and not yet closed, in the order they were shown.</summary>
+		public static IReadOnlyList<WindowFrame> OpenWindows => open;
+
+		public string Name { get; set; }
+		public string Title { get => title; set => title = value ?? string.Empty; }
+		public Image Icon { get; set; }
+		public bool Decorated { get; set; } = true;
+		public bool ShowInTaskbar { get; set; } = true;
+		public bool Resizable { get; set; } = true;
+		public bool Sensitive { get; set; } = true;
+		public bool Topmost { get; set; }
+		public double Opacity { get; set; } = 1;
+		public WindowLocation InitialLocation { get; set; }
+		public WindowFrame TransientFor { get; set; }
+		public bool HasFocus => visible && Desktop.ActiveWindow == this;
+		public bool FullScreen { get => state == WindowState.FullScreen; set => WindowState = value ? WindowState.FullScreen : WindowState.Normal; }
+
+		public WindowState WindowState {
+			get => state;
+			set {
+				if (state == value)
+					return;
+				state = value;
+				StateChanged?.Invoke (this, EventArgs.Empty);
+			}
+		}
+
+		public Rectangle Bounds {
+			get => bounds;
+			set {
+				if (value.Width < 0) value.Width = 0;
+				if (value.Height < 0) value.Height = 0;
+				var old = bounds;
+				bounds = value;
+				if (old.Location != value.Location)
+					Moved?.Invoke (this, EventArgs.Empty);
+				if (old.Size != value.Size) {
+					OnBoundsChanged (new BoundsChangedEventArgs { Bounds = value });
+					Resized?.Invoke (this, EventArgs.Empty);
+				}
+			}
+		}
+
+		public Rectangle ScreenBounds { get => Bounds; set => Bounds = value; }
+		public Point Location { get => bounds.Location; set => Bounds = new Rectangle (value, bounds.Size); }
+		public Size Size { get => bounds.Size; set => Bounds = new Rectangle (bounds.Location, value); }
+		public double X { get => bounds.X; set => Location = new Point (value, bounds.Y); }
+		public double Y { get => bounds.Y; set => Location = new Point (bounds.X, value); }
+		public double Width { get => bounds.Width; set => Size = new Size (value, bounds.Height); }
+		public double Height { get => bounds.Height; set => Size = new Size (bounds.Width, value); }
+
+		public Screen Screen => Desktop.GetScreenAtLocation (bounds.Center) ?? Desktop.PrimaryScreen;
+
+		public bool Visible {
+			get => visible;
+			set {
+				if (value)
+					Show ();
+				else
+					Hide ();
+			}
+		}
+
+		public void Show ()
+		{
+			if (disposed)
+				throw new ObjectDisposedException (GetType ().Name);
+			if (visible)
+				return;
+			if (InitialLocation != WindowLocation.Manual) {
+				var area = (InitialLocation == WindowLocation.CenterParent && TransientFor != null) ? TransientFor.Bounds : Desktop.PrimaryScreen.VisibleBounds;
+				Location = new Point (area.X + (area.Width - Width) / 2, area.Y + (area.Height - Height) / 2);
+			}
+			visible = true;
+			lock (open)
+				open.Add (this);
+			Desktop.SetActiveWindow (this);
+			OnShown ();
+			Shown?.Invoke (this, EventArgs.Empty);
+		}
+
+		public void Hide ()
+		{
+			if (!visible)
+				return;
+			visible = false;
+			lock (open)
+				open.Remove (this);
+			Desktop.WindowGone (this);
+			OnHidden ();
+			Hidden?.Invoke (this, EventArgs.Empty);
+		}
+
+		/// <summary>Brings the window to front and makes it the active one.</summary>
+		public void Present ()
+		{
+			if (!visible)
+				Show ();
+			Desktop.SetActiveWindow (this);
+		}
+
+		/// <summary>Asks to close: returns false when a CloseRequested handler (or OnCloseRequested) refuses.</summary>
+		public bool Close ()
+		{
+			if (disposed)
+				return true;
+			if (!OnCloseRequested ())
+				return false;
+			var args = new CloseRequestedEventArgs ();
+			CloseRequested?.Invoke (this, args);
+			if (!args.AllowClose)
+				return false;
+			Hide ();
+			OnClosed ();
+			Closed?.Invoke (this, EventArgs.Empty);
+			return true;
+		}
+
+		internal void MoveFocusTo (Widget w)
+		{
+			if (focused == w)
+				return;
+			var old = focused;
+			focused = w;
+			old?.SetHasFocus (false);
+			w?.SetHasFocus (true);
+		}
+
+		public Widget FocusedWidget => focused;
+
+		protected virtual bool OnCloseRequested () => true;
+		protected virtual void OnClosed ()
+		{
+		}
+		protected virtual void OnShown ()
+		{
+		}
+		protected virtual void OnHidden ()
+		{
+		}
+		protected virtual void OnBoundsChanged (BoundsChangedEventArgs a)
+		{
+			BoundsChanged?.Invoke (this, a);
+		}
+
+		public event EventHandler<CloseRequestedEventArgs> CloseRequested;
+		public event EventHandler Closed;
+		public event EventHandler Shown;
+		public event EventHandler Hidden;
+		public event EventHandler Moved;
+		public event EventHandler Resized;
+		public event EventHandler StateChanged;
+		public event EventHandler<BoundsChangedEventArgs> BoundsChanged;
+
+		protected override void Dispose (bool disposing)
+		{
+			if (disposed)
+				return;
+			if (visible)
+				Hide ();
+			disposed = true;
+			base.Dispose (disposing);
+		}
+	}
+
+	public class BoundsChangedEventArgs : EventArgs
+	{
+		public Rectangle Bounds { get; set; }
+	}
+
+	public class Window : WindowFrame
+	{
+		Widget content;
+		WidgetSpacing padding = new WidgetSpacing (12, 12, 12, 12);
+		Menu mainMenu;
+
+		public Window ()
+		{
+		}
+
+		public Window (string title) : base (title)
+		{
+		}
+
+		public Widget Content {
+			get => content;
+			set {
+				if (content != null)
+					content.ownerWindow = null;
+				content = value;
+				if (content != null) {
+					content.ownerWindow = this;
+					LayoutContent ();
+				}
+			}
+		}
+
+		public WidgetSpacing Padding { get => padding; set { padding = value; LayoutContent (); } }
+		public double PaddingLeft { get => padding.Left; set { padding.Left = value; LayoutContent (); } }
+		public double PaddingRight { get => padding.Right; set { padding.Right = value; LayoutContent (); } }
+		public double PaddingTop { get => padding.Top; set { padding.Top = value; LayoutContent (); } }
+		public double PaddingBottom { get => padding.Bottom; set { padding.Bottom = value; LayoutContent (); } }
+
+		public Menu MainMenu { get => mainMenu; set => mainMenu = value; }
+
+		protected override void OnBoundsChanged (BoundsChangedEventArgs a)
+		{
+			LayoutContent ();
+			base.OnBoundsChanged (a);
+		}
+
+		/// <summary>Gives the content the window's size less the padding.</summary>
+		void LayoutContent ()
+		{
+			if (content == null)
+				return;
+			var m = content.Margin;
+			content.SetAllocation (new Rectangle (padding.Left + m.Left, padding.Top + m.Top,
+				Math.Max (0, Width - padding.HorizontalSpacing - m.HorizontalSpacing),
+				Math.Max (0, Height - padding.VerticalSpacing - m.VerticalSpacing)));
+		}
+
+		protected override void Dispose (bool disposing)
+		{
+			if (disposing)
+				content?.Dispose ();
+			base.Dispose (disposing);
+		}
+	}
+
+	/// <summary>A button of a dialog: a button that answers the dialog with its command.</summary>
+	public class DialogButton : Button
+	{
+		public DialogButton (string label) : base (label)
+		{
+		}
+
+		public DialogButton (string label, Command cmd) : this (label)
+		{
+			Command = cmd;
+		}
+
+		public DialogButton (string label, Image icon, Command cmd) : this (label, cmd)
+		{
+			Image = icon;
+		}
+
+		public DialogButton (Command cmd) : this (cmd.Label, cmd)
+		{
+		}
+
+		internal Dialog ParentDialog;
+
+		public Command Command { get; set; }
+		public bool PackOrigin { get; set; }
+
+		/// <summary>After Clicked, the dialog responds with the button's command.</summary>
+		protected override void OnClicked (EventArgs e)
+		{
+			base.OnClicked (e);
+			ParentDialog?.OnCommandActivated (Command);
+		}
+	}
+
+	public class DialogButtonCollection : System.Collections.ObjectModel.Collection<DialogButton>
+	{
+		readonly Dialog owner;
+
+		internal DialogButtonCollection (Dialog owner)
+		{
+			this.owner = owner;
+		}
+
+		public void Add (params Command[] commands)
+		{
+			foreach (var c in commands)
+				Add (new DialogButton (c));
+		}
+
+		public DialogButton GetCommandButton (Command cmd) => this.FirstOrDefault (b => b.Command == cmd);
+
+		protected override void InsertItem (int index, DialogButton item)
+		{
+			item.ParentDialog = owner;
+			base.InsertItem (index, item);
+		}
+	}
+
+	public class DialogButtonEventArgs : EventArgs
+	{
+	}
+
+	public class Dialog : Window
+	{
+		Command resultCommand;
+		bool running;
+
+		public Dialog ()
+		{
+			Buttons = new DialogButtonCollection (this);
+			InitialLocation = WindowLocation.CenterParent;
+		}
+
+		public DialogButtonCollection Buttons { get; }
+		public Command DefaultCommand { get; set; }
+		public bool IsRunning => running;
+
+		public event EventHandler<DialogCommandActivatedEventArgs> CommandActivated;
+
+		internal protected virtual void OnCommandActivated (Command cmd)
+		{
+			var args = new DialogCommandActivatedEventArgs (cmd);
+			CommandActivated?.Invoke (this, args);
+			if (!args.Handled)
+				Respond (cmd);
+		}
+
+		/// <summary>Shows the dialog modally and returns the command it was answered with. With no user, nothing answers: a dialog that the code itself does not answer while showing it returns null (cancelled).</summary>
+		public Command Run () => Run (null);
+
+		public Command Run (WindowFrame parent)
+		{
+			resultCommand = null;
+			if (parent != null)
+				TransientFor = parent;
+			running = true;
+			try {
+				Show ();
+			} finally {
+				running = false;
+			}
+			if (Visible)
+				Hide ();
+			return resultCommand;
+		}
+
+		public void Respond (Command cmd)
+		{
+			resultCommand = cmd;
+			if (running || Visible)
+				Hide ();
+		}
+
+		public void EnableCommand (Command cmd)
+		{
+			var b = Buttons.GetCommandButton (cmd);
+			if (b != null)
+				b.Sensitive = true;
+		}
+
+		public void DisableCommand (Command cmd)
+		{
+			var b = Buttons.GetCommandButton (cmd);
+			if (b != null)
+				b.Sensitive = false;
+		}
+	}
+
+	public class DialogCommandActivatedEventArgs : EventArgs
+	{
+		public DialogCommandActivatedEventArgs (Command command)
+		{
+			Command = command;
+		}
+
+		public Command Command { get; }
+		public bool Handled { get; set; }
+	}
+
+	public class Command : IEquatable<Command>
+	{
+		public Command (string id) : this (id, id)
+		{
+		}
+
+		public Command (string id, string label)
+		{
+			Id = id;
+			Label = label;
+		}
+
+		public Command (string id, string label, Image icon) : this (id, label)
+		{
+			Icon = icon;
+		}
+
+		public string Id { get; }
+		public string Label { get; }
+		public Image Icon { get; }
+		public bool IsStockButton { get; internal set; }
+
+		public static readonly Command Ok = new Command ("Ok", "OK") { IsStockButton = true };
+		public static readonly Command Cancel = new Command ("Cancel") { IsStockButton = true };
+		public static readonly Command Yes = new Command ("Yes") { IsStockButton = true };
+		public static readonly Command No = new Command ("No") { IsStockButton = true };
+		public static readonly Command Close = new Command ("Close") { IsStockButton = true };
+		public static readonly Command Delete = new Command ("Delete") { IsStockButton = true };
+		public static readonly Command Apply = new Command ("Apply") { IsStockButton = true };
+		public static readonly Command Stop = new Command ("Stop") { IsStockButton = true };
+		public static readonly Command Save = new Command ("Save") { IsStockButton = true };
+		public static readonly Command Add = new Command ("Add") { IsStockButton = true };
+		public static readonly Command Remove = new Command ("Remove") { IsStockButton = true };
+		public static readonly Command Clear = new Command ("Clear") { IsStockButton = true };
+		public static readonly Command Copy = new Command ("Copy") { IsStockButton = true };
+		public static readonly Command Cut = new Command ("Cut") { IsStockButton = true };
+		public static readonly Command Paste = new Command ("Paste") { IsStockButton = true };
+		public static readonly Command Retry = new Command ("Retry") { IsStockButton = true };
+		public static readonly Command Ignore = new Command ("Ignore") { IsStockButton = true };
+
+		public bool Equals (Command other) => other is object && other.Id == Id;
+		public override bool Equals (object obj) => Equals (obj as Command);
+		public override int GetHashCode () => Id?.GetHashCode () ?? 0;
+		public static bool operator == (Command a, Command b) => ReferenceEquals (a, b) || (a is object && a.Equals (b));
+		public static bool operator != (Command a, Command b) => !(a == b);
+		public override string ToString () => Id;
+	}
+}
