@@ -23,6 +23,7 @@ namespace Xwt
 		static readonly Queue<Action> queue = new Queue<Action> ();
 		static readonly List<Timer> timers = new List<Timer> ();
 		static Thread uiThread;
+		static SynchronizationContext guestContext;
 		static int runDepth;
 		static bool exitRequested;
 		static Toolkit toolkit;
@@ -42,9 +43,10 @@ namespace Xwt
 
 		public static void Initialize (ToolkitType type)
 		{
-			toolkit = Toolkit.Load (type);
 			uiThread = Thread.CurrentThread;
+			guestContext = null;
 			exitRequested = false;
+			toolkit = Toolkit.Load (type);
 		}
 
 		public static void Initialize (string backendType) => Initialize (ToolkitType.Other);
@@ -53,6 +55,9 @@ namespace Xwt
 		public static void InitializeAsGuest (ToolkitType type)
 		{
 			Initialize (type);
+			// The host owns the loop: work is posted to the host's synchronization context when it has one,
+			// else the host pumps it with MainLoop / DispatchPendingEvents (or its engine backend takes it).
+			guestContext = SynchronizationContext.Current;
 		}
 
 		public static void InitializeAsGuest (string backendType) => InitializeAsGuest (ToolkitType.Other);
@@ -130,6 +135,17 @@ namespace Xwt
 		{
 			if (action == null)
 				throw new ArgumentNullException (nameof (action));
+			(toolkit?.Backend ?? Toolkit.CurrentEngine.Backend).InvokeAsync (action);
+		}
+
+		/// <summary>Queues work on this toolkit's own loop (or the guest host's context).</summary>
+		internal static void EnqueueLocal (Action action)
+		{
+			var ctx = guestContext;
+			if (ctx != null && runDepth == 0) {
+				ctx.Post (_ => Execute (action), null);
+				return;
+			}
 			lock (sync) {
 				queue.Enqueue (action);
 				Monitor.PulseAll (sync);

@@ -195,7 +195,7 @@ namespace Xwt
 
 		public Menu Menu { get; set; }
 
-		public event EventHandler<MenuButtonEventArgs> MenuRequested;
+		public event EventHandler MenuRequested;
 
 		/// <summary>Opens the button's menu: asks MenuRequested for one when none is set, then pops it up.</summary>
 		protected override void OnClicked (EventArgs e)
@@ -203,7 +203,7 @@ namespace Xwt
 			base.OnClicked (e);
 			var args = new MenuButtonEventArgs { Menu = Menu };
 			MenuRequested?.Invoke (this, args);
-			args.Menu?.Popup (this);
+			(args.Menu ?? Menu)?.Popup (this);
 		}
 	}
 

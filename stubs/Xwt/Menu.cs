@@ -57,10 +57,10 @@ namespace Xwt
 			Items.Insert (i < 0 ? 0 : i, newItem);
 		}
 
-		public void Popup () => Open ();
-		public void Popup (Widget parentWidget) => Open ();
-		public void Popup (Widget parentWidget, double x, double y) => Open ();
-		public void Popup (Widget parentWidget, Point position) => Open ();
+		public virtual void Popup () => Open ();
+		public virtual void Popup (Widget parentWidget) => Open ();
+		public virtual void Popup (Widget parentWidget, double x, double y) => Open ();
+		public virtual void Popup (Widget parentWidget, Point position) => Open ();
 
 		/// <summary>Nobody chooses an item in a headless toolkit: the menu opens and closes again.</summary>
 		void Open ()

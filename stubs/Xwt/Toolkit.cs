@@ -28,10 +28,34 @@ namespace Xwt
 		public static Toolkit Load (ToolkitType type)
 		{
 			if (!engines.TryGetValue (type, out var backend))
-				backend = new ToolkitEngineBackend ();
+				backend = FindEngine (type) ?? new ToolkitEngineBackend ();
 			CurrentEngine = new Toolkit (type, backend);
 			backend.InitializeApplication ();
 			return CurrentEngine;
+		}
+
+		/// <summary>Looks for a platform engine (a ToolkitEngineBackend subclass) in the backend assembly of the toolkit type.</summary>
+		static ToolkitEngineBackend FindEngine (ToolkitType type)
+		{
+			string name = type == ToolkitType.XamMac || type == ToolkitType.Cocoa ? "Xwt.Mac" : type == ToolkitType.Wpf ? "Xwt.WPF" : null;
+			if (name == null)
+				return null;
+			System.Reflection.Assembly asm;
+			try {
+				asm = System.Reflection.Assembly.Load (name);
+			} catch (Exception) {
+				return null;
+			}
+			System.Type[] types;
+			try {
+				types = asm.GetTypes ();
+			} catch (System.Reflection.ReflectionTypeLoadException e) {
+				types = e.Types;
+			}
+			foreach (var t in types)
+				if (t != null && !t.IsAbstract && typeof (ToolkitEngineBackend).IsAssignableFrom (t) && t.GetConstructor (System.Type.EmptyTypes) != null)
+					return (ToolkitEngineBackend)Activator.CreateInstance (t);
+			return null;
 		}
 
 		/// <summary>The backend object of a widget or window (what the engine made for it, else the object itself).</summary>

@@ -90,7 +90,7 @@ namespace Xwt
 			}
 		}
 
-		public bool Sensitive { get => sensitive; set => sensitive = value; }
+		public virtual bool Sensitive { get => sensitive; set => sensitive = value; }
 
 		public bool HasFocus => hasFocus;
 

@@ -181,7 +181,7 @@ namespace Xwt
 		public event EventHandler Moved;
 		public event EventHandler Resized;
 		public event EventHandler StateChanged;
-		public event EventHandler<BoundsChangedEventArgs> BoundsChanged;
+		public event EventHandler BoundsChanged;
 
 		protected override void Dispose (bool disposing)
 		{

@@ -37,6 +37,7 @@ namespace Xwt.Backends
 
 		public virtual object GetNativeWindow (WindowFrame window) => null;
 
-		public virtual void InvokeAsync (Action action) => Application.Invoke (action);
+		/// <summary>Runs the action later on the application thread: on the toolkit's own loop unless a platform engine overrides it.</summary>
+		public virtual void InvokeAsync (Action action) => Application.EnqueueLocal (action);
 	}
 }

@@ -21,6 +21,7 @@ namespace Xwt.Drawing
 		protected Image (Image source)
 		{
 			Data = source.Data;
+			NativeImage = source.NativeImage;
 			size = source.size;
 			hasSize = source.hasSize;
 			Alpha = source.Alpha;
@@ -35,6 +36,10 @@ namespace Xwt.Drawing
 		}
 
 		public object Tag { get; set; }
+
+		/// <summary>The platform image this one wraps, if it was made from one.</summary>
+		internal object NativeImage;
+
 		public double Alpha { get; private set; } = 1;
 
 		public Size Size => hasSize ? size : DefaultSize;
@@ -56,6 +61,10 @@ namespace Xwt.Drawing
 				return FromStream (s);
 			}
 		}
+
+		/// <summary>Wraps a platform image (e.g. an NSImage); its size is set with WithSize.</summary>
+		public static Image FromNativeImage (object nativeImage)
+			=> new Image (Array.Empty<byte> (), new Size (16, 16)) { NativeImage = nativeImage };
 
 		public static Image FromFile (string file)
 		{
