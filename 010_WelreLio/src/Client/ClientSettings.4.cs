@@ -18,7 +18,7 @@ public class ClientSettings : SettingsBase
 
 	private DisplayOrder _orderSetting;
 
-	private Ixlerio.RenderMode _renderSetting;
+	private global::Ixlerio.RenderMode _renderSetting;
 
 	private DisplaySize _secondarySizeSetting;
 
@@ -100,6 +100,7 @@ public class ClientSettings : SettingsBase
 
 	private static string Decode(string text, string key)
 	{
+		if (key.Length < 4) return text;
 		char c = (char)(key[0] + key[1] + key[2] + key[3]);
 		char[] array = text.ToCharArray();
 		for (int i = 0; i < array.Length; i++)
@@ -213,11 +214,11 @@ public class ClientSettings : SettingsBase
 		}
 	}
 
-	public Ixlerio.FilterMode FilterSetting
+	public global::Ixlerio.FilterMode FilterSetting
 	{
 		get
 		{
-			return GetValue<Ixlerio.FilterMode>(FilterSettingKey);
+			return GetValue<global::Ixlerio.FilterMode>(FilterSettingKey);
 		}
 		set
 		{
@@ -234,7 +235,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option10Key, value);
-			Ixlerio.GlobalOptions.Option10 = value;
+			global::Ixlerio.GlobalOptions.Option10 = value;
 		}
 	}
 
@@ -247,7 +248,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option11Key, value);
-			Ixlerio.GlobalOptions.Option11 = value;
+			global::Ixlerio.GlobalOptions.Option11 = value;
 		}
 	}
 
@@ -272,7 +273,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option13Key, value);
-			Ixlerio.GlobalOptions.Option13 = value;
+			global::Ixlerio.GlobalOptions.Option13 = value;
 		}
 	}
 
@@ -285,7 +286,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option14Key, value);
-			Ixlerio.GlobalOptions.Option14 = value;
+			global::Ixlerio.GlobalOptions.Option14 = value;
 		}
 	}
 
@@ -298,7 +299,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option15Key, value);
-			Ixlerio.GlobalOptions.Option15 = value;
+			global::Ixlerio.GlobalOptions.Option15 = value;
 		}
 	}
 
@@ -503,7 +504,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option29Key, value);
-			Ixlerio.GlobalOptions.Option29 = value;
+			global::Ixlerio.GlobalOptions.Option29 = value;
 		}
 	}
 
@@ -516,7 +517,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option30Key, value);
-			Ixlerio.GlobalOptions.Option30 = value;
+			global::Ixlerio.GlobalOptions.Option30 = value;
 		}
 	}
 
@@ -577,7 +578,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option35Key, value);
-			Ixlerio.GlobalOptions.Option35 = value;
+			global::Ixlerio.GlobalOptions.Option35 = value;
 		}
 	}
 
@@ -590,7 +591,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option36Key, value);
-			Ixlerio.GlobalOptions.Option36 = value;
+			global::Ixlerio.GlobalOptions.Option36 = value;
 		}
 	}
 
@@ -603,7 +604,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Factor02Key, value);
-			Ixlerio.GlobalOptions.Factor02 = value;
+			global::Ixlerio.GlobalOptions.Factor02 = value;
 		}
 	}
 
@@ -691,11 +692,11 @@ public class ClientSettings : SettingsBase
 		}
 	}
 
-	public Ixlerio.SortMode SortSetting
+	public global::Ixlerio.SortMode SortSetting
 	{
 		get
 		{
-			return (Ixlerio.SortMode)GetValue<int>(SortSettingKey);
+			return (global::Ixlerio.SortMode)GetValue<int>(SortSettingKey);
 		}
 		set
 		{
@@ -808,8 +809,8 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option48Key, value);
-			Ixlerio.GlobalOptions.Option48A = value;
-			Ixlerio.GlobalOptions.Option48B = value;
+			global::Ixlerio.GlobalOptions.Option48A = value;
+			global::Ixlerio.GlobalOptions.Option48B = value;
 		}
 	}
 
@@ -822,7 +823,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option49Key, value);
-			Ixlerio.GlobalOptions.Option49 = value;
+			global::Ixlerio.GlobalOptions.Option49 = value;
 		}
 	}
 
@@ -931,7 +932,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Option55Key, value);
-			Ixlerio.GlobalOptions.Option55 = value;
+			global::Ixlerio.GlobalOptions.Option55 = value;
 		}
 	}
 
@@ -1215,7 +1216,7 @@ public class ClientSettings : SettingsBase
 		}
 	}
 
-	public Ixlerio.RenderMode RenderSetting
+	public global::Ixlerio.RenderMode RenderSetting
 	{
 		get
 		{
@@ -1225,7 +1226,7 @@ public class ClientSettings : SettingsBase
 		{
 			_renderSetting = value;
 			SetValue(RenderSettingKey, value);
-			Ixlerio.GlobalOptions.RenderSetting = value;
+			global::Ixlerio.GlobalOptions.RenderSetting = value;
 		}
 	}
 
@@ -1300,7 +1301,7 @@ public class ClientSettings : SettingsBase
 		set
 		{
 			SetValue(Text07Key, value);
-			Ixlerio.GlobalOptions.Text07 = value;
+			global::Ixlerio.GlobalOptions.Text07 = value;
 		}
 	}
 
@@ -1448,6 +1449,40 @@ public class ClientSettings : SettingsBase
 		}
 	}
 
+	/// <summary>
+	/// Address of the update feed that ClientStartup checks in standalone mode; unset, no check is made.
+	/// </summary>
+	public string UpdateFeedUrl
+	{
+		get
+		{
+			return GetValue<string>(UpdateFeedUrlKey);
+		}
+		set
+		{
+			SetValue(UpdateFeedUrlKey, value);
+		}
+	}
+
+	/// <summary>
+	/// Address of the remote access server that ClientStartup connects to.
+	/// </summary>
+	public string ServerAddress
+	{
+		get
+		{
+			return GetValue<string>(ServerAddressKey);
+		}
+		set
+		{
+			SetValue(ServerAddressKey, value);
+		}
+	}
+
+	private static readonly string UpdateFeedUrlKey = "UpdateFeedUrl";
+
+	private static readonly string ServerAddressKey = "ServerAddress";
+
 	public ClientSettings(WelreLio.Client.Data.IClientDataConnectionManager connectionManager)
 		: base(connectionManager)
 	{
@@ -1481,7 +1516,7 @@ public class ClientSettings : SettingsBase
 		SetDefault(Option69Key, true);
 		SetDefault(Option70Key, false);
 		SetDefault(OrderSettingKey, DisplayOrder.Default);
-		SetDefault(RenderSettingKey, default(Ixlerio.RenderMode));
+		SetDefault(RenderSettingKey, default(global::Ixlerio.RenderMode));
 		SetDefault(ViewSettingKey, DisplayMode.Default);
 		SetDefault(PrimarySizeSettingKey, DisplaySize.Normal);
 		SetDefault(SecondarySizeSettingKey, DisplaySize.Compact);
@@ -1489,7 +1524,7 @@ public class ClientSettings : SettingsBase
 		SetDefault(Option72Key, true);
 		SetDefault(Option73Key, false);
 		SetDefaultObject(Text07Key, CoreDefaults.DefaultText);
-		SetDefaultObject(Text08Key, Ixlerio.TextOptions.Values[0]);
+		SetDefaultObject(Text08Key, global::Ixlerio.TextOptions.Values[0]);
 		SetDefault(ThemeSettingKey, WelreLio.Core.Options.ThemeKind.Dark);
 		SetDefault(Option55Key, true);
 		SetDefault(Option52Key, false);
@@ -1510,16 +1545,16 @@ public class ClientSettings : SettingsBase
 		SetDefault(Option39Key, false);
 		SetDefault(Option40Key, false);
 		SetDefault(Option41Key, false);
-		SetDefault(SortSettingKey, Ixlerio.SortMode.Standard);
+		SetDefault(SortSettingKey, global::Ixlerio.SortMode.Standard);
 		SetDefault(Number02Key, 75);
 		SetDefault(Option42Key, false);
 		SetDefault(Option43Key, false);
 		SetDefault(Option44Key, true);
 		SetDefault(Option45Key, false);
 		SetDefault(Option46Key, false);
-		SetDefaultObject(Text04Key, Ixlerio.Registry.Instance.Entries[0].Name);
+		SetDefaultObject(Text04Key, global::Ixlerio.Registry.Instance.Entries[0].Name);
 		SetDefault(Option47Key, false);
-		SetDefault(FilterSettingKey, default(Ixlerio.FilterMode));
+		SetDefault(FilterSettingKey, default(global::Ixlerio.FilterMode));
 		SetDefault(Option48Key, true);
 		SetDefault(Option10Key, false);
 		SetDefault(Option11Key, true);
@@ -1577,24 +1612,24 @@ public class ClientSettings : SettingsBase
 		_secondarySizeSetting = GetValue<DisplaySize>(SecondarySizeSettingKey);
 		_option73 = GetValue<bool>(Option73Key);
 		_orderSetting = GetValue<DisplayOrder>(OrderSettingKey);
-		_renderSetting = GetValue<Ixlerio.RenderMode>(RenderSettingKey);
-		Ixlerio.GlobalOptions.Factor02 = Factor02;
-		Ixlerio.GlobalOptions.Option48A = Option48;
-		Ixlerio.GlobalOptions.Option48B = Option48;
-		Ixlerio.GlobalOptions.Option49 = Option49;
-		Ixlerio.GlobalOptions.Option13 = Option13;
-		Ixlerio.GlobalOptions.Option35 = Option35;
-		Ixlerio.GlobalOptions.Option36 = Option36;
-		Ixlerio.GlobalOptions.Option55 = Option55;
-		Ixlerio.GlobalOptions.FixedOptionA = true;
-		Ixlerio.GlobalOptions.Option15 = Option15;
-		Ixlerio.GlobalOptions.FixedOptionB = false;
-		Ixlerio.GlobalOptions.Option14 = Option14;
-		Ixlerio.GlobalOptions.Option29 = Option29;
-		Ixlerio.GlobalOptions.Option30 = Option30;
-		Ixlerio.GlobalOptions.Option10 = Option10;
-		Ixlerio.GlobalOptions.Text07 = Text07;
-		Ixlerio.GlobalOptions.RenderSetting = RenderSetting;
+		_renderSetting = GetValue<global::Ixlerio.RenderMode>(RenderSettingKey);
+		global::Ixlerio.GlobalOptions.Factor02 = Factor02;
+		global::Ixlerio.GlobalOptions.Option48A = Option48;
+		global::Ixlerio.GlobalOptions.Option48B = Option48;
+		global::Ixlerio.GlobalOptions.Option49 = Option49;
+		global::Ixlerio.GlobalOptions.Option13 = Option13;
+		global::Ixlerio.GlobalOptions.Option35 = Option35;
+		global::Ixlerio.GlobalOptions.Option36 = Option36;
+		global::Ixlerio.GlobalOptions.Option55 = Option55;
+		global::Ixlerio.GlobalOptions.FixedOptionA = true;
+		global::Ixlerio.GlobalOptions.Option15 = Option15;
+		global::Ixlerio.GlobalOptions.FixedOptionB = false;
+		global::Ixlerio.GlobalOptions.Option14 = Option14;
+		global::Ixlerio.GlobalOptions.Option29 = Option29;
+		global::Ixlerio.GlobalOptions.Option30 = Option30;
+		global::Ixlerio.GlobalOptions.Option10 = Option10;
+		global::Ixlerio.GlobalOptions.Text07 = Text07;
+		global::Ixlerio.GlobalOptions.RenderSetting = RenderSetting;
 	}
 
 	private static readonly string Factor05Key = Decode("", "·\u0011_\u0097ÚÍ");
