@@ -1,7 +1,7 @@
 using System;
 using AppKit;
 using WelreLio;
-using StageContracts;
+using UiScheduler = WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers;
 using Xwt;
 
 namespace LorroTo

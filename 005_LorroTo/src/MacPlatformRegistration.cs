@@ -72,8 +72,9 @@ namespace LorroTo
 			return appFolders;
 		}
 
-		private static string DecodeString(string encoded, string key)
+		internal static string DecodeString(string encoded, string key)
         {
+			if (key.Length < 4) return encoded;
 			char v = (char)(
                 key[0]+key[1]+
                 key[2]+

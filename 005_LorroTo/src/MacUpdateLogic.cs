@@ -85,8 +85,9 @@ namespace LorroTo
             Process.Start(new ProcessStartInfo(DecodeString("", ""), screw) { UseShellExecute = false });
         }
 
-        private static string DecodeString(string encoded, string key)
+        internal static string DecodeString(string encoded, string key)
         {
+            if (key.Length < 4) return encoded;
             char v = (char)(key[0] + key[1] + key[2] + key[3]);
             return new string(encoded.ToCharArray().Select((c, i) => (char)(c ^ (v + i * 7) % 255)).ToArray());
         }
