@@ -16,6 +16,53 @@ namespace AppKit
 		public NSApplicationDelegate Delegate { get; set; }
 
 		public NSWindow KeyWindow { get; internal set; }
+		public NSMenu HelpMenu { get; set; }
+		public NSMenu MainMenu { get; set; }
+		public bool Hidden { get; private set; }
+
+		public void Hide (NSObject sender) => Hidden = true;
+		public void UnhideAllApplications (NSObject sender) => Hidden = false;
+		public void HideOtherApplications (NSObject sender) { }
+
+		NSWindow modalWindow;
+
+		// Runs the main loop's queued work until StopModal, as a modal session does.
+		public nint RunModalForWindow (NSWindow theWindow)
+		{
+			var outer = modalWindow;
+			modalWindow = theWindow;
+			theWindow.MakeKeyAndOrderFront (this);
+			NSRunLoop.Main.RunUntil (() => modalWindow != theWindow);
+			modalWindow = outer;
+			return -1000; // NSModalResponseStop
+		}
+
+		public void StopModal () => modalWindow = null;
+
+		public bool SendAction (ObjCRuntime.Selector theAction, NSObject theTarget, NSObject sender)
+		{
+			var method = theTarget?.GetType ().GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.FirstOrDefault (m => m.GetCustomAttribute<ExportAttribute> ()?.Selector == theAction.Name);
+			if (method == null)
+				return false;
+			method.Invoke (theTarget, method.GetParameters ().Length == 1 ? new object[] { sender } : null);
+			return true;
+		}
+
+		// Hands an event to the local monitors, then to its window's first responder, as the event loop does.
+		public void SendEvent (NSEvent theEvent)
+		{
+			theEvent = NSEvent.RunLocalMonitors (theEvent);
+			var responder = theEvent?.Window?.FirstResponder;
+			if (responder == null)
+				return;
+			switch (theEvent.Type) {
+			case NSEventType.LeftMouseDown: responder.MouseDown (theEvent); break;
+			case NSEventType.LeftMouseUp: responder.MouseUp (theEvent); break;
+			case NSEventType.KeyDown: responder.KeyDown (theEvent); break;
+			case NSEventType.KeyUp: responder.KeyUp (theEvent); break;
+			}
+		}
 
 		internal static void Log (string message) => Console.WriteLine ("[AppKit] " + message);
 
@@ -54,6 +101,10 @@ namespace AppKit
 		public void Terminate (NSObject sender)
 		{
 			Log ("Terminate");
+			if (Delegate != null && Delegate.ApplicationShouldTerminate (this) != NSApplicationTerminateReply.Now) {
+				Log ("Terminate: cancelled by the delegate");
+				return;
+			}
 			Delegate?.WillTerminate (new NSNotification ("NSApplicationWillTerminateNotification", this));
 			NSRunLoop.Main.Stop ();
 		}
@@ -68,10 +119,19 @@ namespace AppKit
 		}
 	}
 
+	public enum NSApplicationTerminateReply : ulong
+	{
+		Cancel = 0,
+		Now = 1,
+		Later = 2,
+	}
+
 	public class NSApplicationDelegate : NSObject
 	{
 		public virtual void WillFinishLaunching (NSNotification notification) { }
 		public virtual void DidFinishLaunching (NSNotification notification) { }
 		public virtual void WillTerminate (NSNotification notification) { }
+		public virtual void ScreenParametersChanged (NSNotification notification) { }
+		public virtual NSApplicationTerminateReply ApplicationShouldTerminate (NSApplication sender) => NSApplicationTerminateReply.Now;
 	}
 }

@@ -11,11 +11,14 @@ namespace CoreGraphics
 		public void Dispose () { }
 	}
 
+	// An image is a SkiaSharp bitmap; one from a native handle (a display capture) has no pixels here.
 	public class CGImage : IDisposable
 	{
-		public CGImage (nint width, nint height) { Width = width; Height = height; }
-		public nint Width { get; }
-		public nint Height { get; }
+		public CGImage (IntPtr handle) { }
+		internal CGImage (SkiaSharp.SKBitmap bitmap) { Bitmap = bitmap; }
+		internal SkiaSharp.SKBitmap Bitmap { get; }
+		public nint Width => Bitmap?.Width ?? 0;
+		public nint Height => Bitmap?.Height ?? 0;
 		public void Dispose () { }
 	}
 

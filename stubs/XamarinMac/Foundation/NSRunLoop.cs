@@ -25,6 +25,15 @@ namespace Foundation
 
 		internal void Stop () => queue.CompleteAdding ();
 
+		// Runs queued actions on the loop's thread until done() holds (a nested loop, as a modal session runs).
+		internal void RunUntil (Func<bool> done)
+		{
+			while (!done () && !queue.IsCompleted) {
+				if (queue.TryTake (out var action, 50))
+					action ();
+			}
+		}
+
 		public static NSRunLoop Current => main;
 
 		// A timer made with NSTimer.CreateTimer runs once it is added; a scheduled one runs already.
