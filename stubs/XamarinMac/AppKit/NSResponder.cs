@@ -74,7 +74,9 @@ namespace AppKit
 		internal NSWindow window;
 		public NSViewResizingMask AutoresizingMask { get; set; }
 		public bool Hidden { get; set; }
-		public bool WantsLayer { get; set; }
+		bool wantsLayer;
+		public bool WantsLayer { get => wantsLayer; set { wantsLayer = value; if (value && Layer == null) Layer = new CoreAnimation.CALayer { Frame = frame }; } }
+		public CoreAnimation.CALayer Layer { get; set; }
 		public bool NeedsDisplay { get; set; }
 		public bool PostsFrameChangedNotifications { get; set; }
 		public bool TranslatesAutoresizingMaskIntoConstraints { get; set; }
