@@ -34,9 +34,9 @@ namespace WelreLio.Client
 
             // Access is held only for the migration and released before any update or connection
             // work begins.
-            using (var dataConManager = dependencyResolver.Resolve<IClientDataConnectionManager>().RequestAccess())
+            using (var dataConManager = dependencyResolver.Resolve<IClientDataConnectionManager>().GetConnection())
             {
-                dataConManager.MigrateBrainEntityDbContext();
+                dataConManager.Initialize();
             }
 
             if (dependencyResolver.Resolve<IRemoteAccessService>().Mode == RemoteAccessMode.Standalone)
@@ -47,7 +47,7 @@ namespace WelreLio.Client
                 if (entryAssembly != null)
                 {
                     string folder = Path.GetDirectoryName(entryAssembly.Location);
-                    dependencyResolver.Resolve<Ixlerio.Updater>().CheckForUpdates(dependencyResolver.Resolve<ClientSettings>().UpdateFeedUrl, dependencyResolver.Resolve<AppInfo>().Version ,folder,restartAction);
+                    dependencyResolver.Resolve<global::Ixlerio.Updater>().CheckForUpdates(dependencyResolver.Resolve<ClientSettings>().UpdateFeedUrl, dependencyResolver.Resolve<AppInfo>().Version ,folder,restartAction);
                 }
             }
             var remoteAccessService= dependencyResolver.Resolve<IRemoteAccessService>();
