@@ -93,6 +93,12 @@ namespace AppKit
 				Log ("DidFinishLaunching");
 				app.Delegate?.DidFinishLaunching (new NSNotification ("NSApplicationDidFinishLaunchingNotification", app));
 			});
+			// No user here to choose Quit: XAMARIN_MAC_QUIT_AFTER_SECONDS asks the application to terminate after that time,
+			// through the same Terminate that the Quit menu item calls.
+			if (double.TryParse (Environment.GetEnvironmentVariable ("XAMARIN_MAC_QUIT_AFTER_SECONDS"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var seconds)) {
+				Log ("NSApplication.Main: Quit after " + seconds + " s");
+				NSTimer.CreateScheduledTimer (seconds, false, _ => app.Terminate (app));
+			}
 			NSRunLoop.Main.Run ();
 			Log ("NSApplication.Main: main loop ended");
 			Environment.Exit (0); // NSApplicationMain does not return: Terminate ends the process
@@ -105,7 +111,9 @@ namespace AppKit
 				Log ("Terminate: cancelled by the delegate");
 				return;
 			}
-			Delegate?.WillTerminate (new NSNotification ("NSApplicationWillTerminateNotification", this));
+			var willTerminate = new NSNotification ("NSApplicationWillTerminateNotification", this);
+			NSNotificationCenter.DefaultCenter.PostNotification (willTerminate);
+			Delegate?.WillTerminate (willTerminate);
 			NSRunLoop.Main.Stop ();
 		}
 

@@ -1,46 +1,6 @@
-// Stand-in for Xamarin.Mac's System.nfloat and CoreGraphics geometry (CGPoint, CGSize, CGRect): values that compute for real.
+// Stand-in for Xamarin.Mac's CoreGraphics geometry (CGPoint, CGSize, CGRect): values that compute for real. nfloat is
+// System.Runtime.InteropServices.NFloat, as the .NET macOS SDK names it (a global using alias in the projects).
 using System;
-
-namespace System
-{
-	public readonly struct nfloat : IComparable<nfloat>, IEquatable<nfloat>
-	{
-		readonly double v;
-
-		public nfloat (double value) { v = value; }
-		public nfloat (float value) { v = value; }
-
-		public static readonly nfloat MaxValue = new nfloat (double.MaxValue);
-		public static readonly nfloat MinValue = new nfloat (double.MinValue);
-
-		public static explicit operator nfloat (double value) => new nfloat (value);
-		public static implicit operator nfloat (float value) => new nfloat (value);
-		public static implicit operator nfloat (int value) => new nfloat (value);
-		public static implicit operator nfloat (long value) => new nfloat (value);
-		public static implicit operator double (nfloat value) => value.v;
-		public static explicit operator float (nfloat value) => (float)value.v;
-		public static explicit operator int (nfloat value) => (int)value.v;
-		public static explicit operator long (nfloat value) => (long)value.v;
-
-		public static nfloat operator + (nfloat a, nfloat b) => new nfloat (a.v + b.v);
-		public static nfloat operator - (nfloat a, nfloat b) => new nfloat (a.v - b.v);
-		public static nfloat operator * (nfloat a, nfloat b) => new nfloat (a.v * b.v);
-		public static nfloat operator / (nfloat a, nfloat b) => new nfloat (a.v / b.v);
-		public static nfloat operator - (nfloat a) => new nfloat (-a.v);
-		public static bool operator == (nfloat a, nfloat b) => a.v == b.v;
-		public static bool operator != (nfloat a, nfloat b) => a.v != b.v;
-		public static bool operator < (nfloat a, nfloat b) => a.v < b.v;
-		public static bool operator > (nfloat a, nfloat b) => a.v > b.v;
-		public static bool operator <= (nfloat a, nfloat b) => a.v <= b.v;
-		public static bool operator >= (nfloat a, nfloat b) => a.v >= b.v;
-
-		public int CompareTo (nfloat other) => v.CompareTo (other.v);
-		public bool Equals (nfloat other) => v.Equals (other.v);
-		public override bool Equals (object obj) => obj is nfloat f && Equals (f);
-		public override int GetHashCode () => v.GetHashCode ();
-		public override string ToString () => v.ToString ();
-	}
-}
 
 namespace CoreGraphics
 {
