@@ -8,7 +8,7 @@ namespace LorroTo
 	public class MacNativeImageLoader :
 		WelreLio.Drawing.SkiaSharp.ISkiaNativeImageLoader
 	{
-		public SKBitmap ____xxxx_xxxx__xx___xx__ (string path)
+		public SKBitmap LoadImage (string path)
 		{
 			SKBitmap bitmap = null;
 

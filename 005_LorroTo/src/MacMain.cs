@@ -12,7 +12,7 @@ namespace LorroTo
         {
             WelreLio._xxxxx_xx____x___x_____.__x____xxxxxxxxx___xxx_._xxx_xx__xx__xxx_x__xxx(container, clientConfig, coreConfig);
             container.Register<WelreLio.__xxx___xx_x_x____xx_.ISkiaTypefaceManager, Ixlerio._x_xxx_x__x_x___x_xx_x__._x_xx_xx__xx_xxxx_x____x>().AsSingleton();
-            container.Register<WelreLio.Drawing.SkiaSharp.ISkiaNativeImageLoader, ____x_xxx___xxx___xxxxxx>().AsSingleton();
+            container.Register<WelreLio.Drawing.SkiaSharp.ISkiaNativeImageLoader, MacNativeImageLoader>().AsSingleton();
             container.Register<WelreLio.___x_x____xxx_x_____xx__.IGraphicsManager, WelreLio.Drawing.SkiaSharp.__xx_x__xxxx_xx__x__xx__>().AsSingleton();
             container.Register<WelreLio._x_xxxx___xx_xx_xx_x_.______xx__x____x_x__x>().AsSingleton();
             container.Register<WelreLio._xxxxx_xx____x___x_____.INativeDesktopUtilities, _xx__x___xx__xxxxx_x_x_>().AsSingleton();

@@ -49,7 +49,14 @@ namespace AppKit
 
 		public bool SelectFile (string fullPath, string rootFullPath) => Launch (Path.GetDirectoryName (fullPath));
 
-		public NSImage IconForFile (string fullPath) => new NSImage ();
+		// No icon service here: every file gets the generic document icon, a blank 32 x 32 image.
+		public NSImage IconForFile (string fullPath)
+		{
+			using (var bitmap = new SkiaSharp.SKBitmap (32, 32))
+			using (var image = SkiaSharp.SKImage.FromBitmap (bitmap))
+			using (var png = image.Encode (SkiaSharp.SKEncodedImageFormat.Png, 100))
+				return new NSImage (NSData.FromArray (png.ToArray ())) { Size = new CoreGraphics.CGSize (32, 32) };
+		}
 
 		public void RecycleUrls (NSArray urls, NSWorkspaceUrlHandler completionHandler)
 		{
