@@ -27,7 +27,7 @@ namespace LorroTo
 
         static WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx CreateAppInfo()
         {
-            string appName = __x__xxx__x___xxxxx____x._x_xx__xxx__xxx__x_____();
+            string appName = _x___x___x____xxxxxxxxx.___x_xx_xx____x_x_x__xxx();
 
             string osVersionString = NSProcessInfo.ProcessInfo.OperatingSystemVersionString;
 
