@@ -177,9 +177,38 @@ namespace AppKit
 		public virtual string StringValue { get; set; } = string.Empty;
 	}
 
+	public class NSCell : NSObject
+	{
+		NSTextView fieldEditor;
+
+		// The field editor a cell edits its text in, one per cell here.
+		public NSText FieldEditorForView (NSView view) => fieldEditor ?? (fieldEditor = new NSTextView ());
+	}
+
+	public class NSTextFieldCell : NSCell
+	{
+	}
+
+	public class NSText : NSView
+	{
+		public virtual string Value { get; set; } = string.Empty;
+	}
+
+	public class NSTextView : NSText
+	{
+		public NSColor InsertionPointColor { get; set; }
+	}
+
+	public class NSImageView : NSControl
+	{
+		public NSImage Image { get; set; }
+	}
+
 	public class NSTextField : NSControl
 	{
 		string stringValue = string.Empty;
+
+		public NSCell Cell { get; set; } = new NSTextFieldCell ();
 
 		public NSTextField () { }
 		public NSTextField (CGRect frameRect) : base (frameRect) { }
