@@ -21,8 +21,6 @@ namespace Xwt.Mac
 
 	public class HandleReopenEventArgs : EventArgs
 	{
-		public bool HasVisibleWindows { get; set; }
-		public bool Handled { get; set; }
 	}
 
 	public class AppDelegate : NSApplicationDelegate

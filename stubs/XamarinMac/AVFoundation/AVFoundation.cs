@@ -24,7 +24,6 @@ namespace CoreAnimation
 		readonly List<CALayer> sublayers = new List<CALayer> ();
 
 		public CGRect Frame { get; set; }
-		public CALayer[] Sublayers => sublayers.ToArray ();
 
 		public void AddSublayer (CALayer layer) => sublayers.Add (layer);
 	}
@@ -44,8 +43,7 @@ namespace AVFoundation
 
 	public class AVPlayerItem : NSObject
 	{
-		public AVPlayerItem (AVUrlAsset asset) { Asset = asset; }
-		public AVUrlAsset Asset { get; }
+		public AVPlayerItem (AVUrlAsset asset) { }
 		public CMTime CurrentTime { get; private set; } = new CMTime (0, 1000);
 		public CMTime Duration => CMTime.Invalid;
 		public void Seek (CMTime time) => CurrentTime = time;
@@ -64,7 +62,6 @@ namespace AVFoundation
 
 	public class AVPlayerLayer : CALayer
 	{
-		public AVPlayer Player { get; private set; }
-		public static AVPlayerLayer FromPlayer (AVPlayer player) => new AVPlayerLayer { Player = player };
+		public static AVPlayerLayer FromPlayer (AVPlayer player) => new AVPlayerLayer ();
 	}
 }

@@ -10,16 +10,13 @@ namespace AppKit
 	{
 		NSAppearance (string name) { Name = name; }
 
-		public static NSString NameAqua { get; } = new NSString ("NSAppearanceNameAqua");
 		public static NSString NameVibrantLight { get; } = new NSString ("NSAppearanceNameVibrantLight");
 		public static NSString NameVibrantDark { get; } = new NSString ("NSAppearanceNameVibrantDark");
-		public static NSString NameDarkAqua { get; } = new NSString ("NSAppearanceNameDarkAqua");
 
 		public string Name { get; }
 
 		public static NSAppearance GetAppearance (NSString name) => new NSAppearance (name);
 
-		public static NSAppearance CurrentAppearance { get; set; }
 	}
 
 	public class NSColor : NSObject
@@ -32,15 +29,12 @@ namespace AppKit
 		public nfloat AlphaComponent { get; }
 
 		public static NSColor Clear { get; } = new NSColor (0, 0, 0, 0);
-		public static NSColor Black { get; } = new NSColor (0, 0, 0, 1);
-		public static NSColor White { get; } = new NSColor (1, 1, 1, 1);
 
 		public static NSColor FromRgba (nfloat red, nfloat green, nfloat blue, nfloat alpha) => new NSColor (red, green, blue, alpha);
 		public static NSColor FromRgb (nfloat red, nfloat green, nfloat blue) => new NSColor (red, green, blue, 1);
 		public static NSColor FromRgba (int red, int green, int blue, int alpha) => new NSColor (red / 255f, green / 255f, blue / 255f, alpha / 255f);
 		public static NSColor FromRgb (int red, int green, int blue) => FromRgba (red, green, blue, 255);
 
-		public CGColor CGColor => new CGColor (RedComponent, GreenComponent, BlueComponent, AlphaComponent);
 	}
 
 	public class NSCursor : NSObject

@@ -17,7 +17,6 @@ namespace AppKit
 
 		public NSWindow KeyWindow { get; internal set; }
 		public NSMenu HelpMenu { get; set; }
-		public NSMenu MainMenu { get; set; }
 		public bool Hidden { get; private set; }
 
 		public void Hide (NSObject sender) => Hidden = true;
@@ -47,21 +46,6 @@ namespace AppKit
 				return false;
 			method.Invoke (theTarget, method.GetParameters ().Length == 1 ? new object[] { sender } : null);
 			return true;
-		}
-
-		// Hands an event to the local monitors, then to its window's first responder, as the event loop does.
-		public void SendEvent (NSEvent theEvent)
-		{
-			theEvent = NSEvent.RunLocalMonitors (theEvent);
-			var responder = theEvent?.Window?.FirstResponder;
-			if (responder == null)
-				return;
-			switch (theEvent.Type) {
-			case NSEventType.LeftMouseDown: responder.MouseDown (theEvent); break;
-			case NSEventType.LeftMouseUp: responder.MouseUp (theEvent); break;
-			case NSEventType.KeyDown: responder.KeyDown (theEvent); break;
-			case NSEventType.KeyUp: responder.KeyUp (theEvent); break;
-			}
 		}
 
 		internal static void Log (string message) => Console.WriteLine ("[AppKit] " + message);

@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.Mac's AppKit.NSEvent. No input devices here: an event carries what it was made with; the local
-// monitors are kept and see every event the program sends through NSApplication.SendEvent.
+// monitors are kept (no input arrives to hand them).
 using System;
 using System.Collections.Generic;
 using CoreGraphics;
@@ -56,17 +56,6 @@ namespace AppKit
 		ScrollWheel = 1UL << 22,
 	}
 
-	public enum NSEventPhase : ulong
-	{
-		None = 0,
-		Began = 1,
-		Stationary = 2,
-		Changed = 4,
-		Ended = 8,
-		Cancelled = 16,
-		MayBegin = 32,
-	}
-
 	public delegate NSEvent LocalEventHandler (NSEvent theEvent);
 
 	public class NSEvent : NSObject
@@ -82,16 +71,11 @@ namespace AppKit
 		public string CharactersIgnoringModifiers { get; set; } = string.Empty;
 		public bool IsARepeat { get; set; }
 		public nint ClickCount { get; set; } = 1;
-		public nfloat DeltaX { get; set; }
-		public nfloat DeltaY { get; set; }
 		public nfloat ScrollingDeltaX { get; set; }
 		public nfloat ScrollingDeltaY { get; set; }
 		public bool HasPreciseScrollingDeltas { get; set; }
 		public nfloat Magnification { get; set; }
-		public float Pressure { get; set; }
 		public nint Stage { get; set; }
-		public NSEventPhase Phase { get; set; }
-		public NSEventPhase MomentumPhase { get; set; }
 		public double Timestamp { get; set; }
 		public nuint ButtonNumber { get; set; }
 
@@ -102,22 +86,6 @@ namespace AppKit
 			lock (monitors)
 				monitors.Add ((mask, handler));
 			return new NSObject ();
-		}
-
-		// Runs the local monitors whose mask takes the event; a monitor that returns null swallows it.
-		internal static NSEvent RunLocalMonitors (NSEvent theEvent)
-		{
-			(NSEventMask Mask, LocalEventHandler Handler)[] current;
-			lock (monitors)
-				current = monitors.ToArray ();
-			foreach (var monitor in current) {
-				if (((ulong)monitor.Mask & (1UL << (int)theEvent.Type)) == 0)
-					continue;
-				theEvent = monitor.Handler (theEvent);
-				if (theEvent == null)
-					return null;
-			}
-			return theEvent;
 		}
 	}
 }

@@ -15,19 +15,14 @@ namespace AppKit
 		public NSMenuItem () { }
 		public NSMenuItem (string title) { Title = title; }
 		public NSMenuItem (string title, EventHandler handler) { Title = title; Activated += handler; }
-		public NSMenuItem (string title, string charCode, EventHandler handler) : this (title, handler) { KeyEquivalent = charCode; }
 
 		public static NSMenuItem SeparatorItem => new NSMenuItem { IsSeparatorItem = true };
 
 		public event EventHandler Activated;
 
 		public string Title { get; set; }
-		public string KeyEquivalent { get; set; }
-		public bool Enabled { get; set; } = true;
 		public bool IsSeparatorItem { get; private set; }
-		public NSMenu Submenu { get; set; }
-
-		public void PerformClick () => Activated?.Invoke (this, EventArgs.Empty);
+		public Selector Action { get; set; }
 	}
 
 	public class NSMenu : NSObject
@@ -38,11 +33,8 @@ namespace AppKit
 		public NSMenu (string title) { Title = title; }
 
 		public string Title { get; set; }
-		public NSMenuItem[] Items => items.ToArray ();
-		public nint Count => items.Count;
 
 		public void AddItem (NSMenuItem newItem) => items.Add (newItem);
-		public void RemoveAllItems () => items.Clear ();
 
 		public bool PopUpMenu (NSMenuItem item, CGPoint location, NSView view) => false;
 	}

@@ -33,7 +33,6 @@ namespace AppKit
 		public virtual void MouseUp (NSEvent theEvent) { }
 		public virtual void MouseDragged (NSEvent theEvent) { }
 		public virtual void MouseMoved (NSEvent theEvent) { }
-		public virtual void MouseEntered (NSEvent theEvent) { }
 		public virtual void MouseExited (NSEvent theEvent) { }
 		public virtual void RightMouseDown (NSEvent theEvent) { }
 		public virtual void RightMouseUp (NSEvent theEvent) { }
@@ -42,7 +41,6 @@ namespace AppKit
 		public virtual void MagnifyWithEvent (NSEvent theEvent) { }
 		public virtual void PressureChange (NSEvent theEvent) { }
 		public virtual void KeyDown (NSEvent theEvent) { }
-		public virtual void KeyUp (NSEvent theEvent) { }
 		public virtual void FlagsChanged (NSEvent theEvent) { }
 	}
 
@@ -79,13 +77,10 @@ namespace AppKit
 		public CoreAnimation.CALayer Layer { get; set; }
 		public bool NeedsDisplay { get; set; }
 		public bool PostsFrameChangedNotifications { get; set; }
-		public bool TranslatesAutoresizingMaskIntoConstraints { get; set; }
 		public virtual bool IsFlipped => false;
 		public NSAppearance Appearance { get; set; }
-		public NSAppearance EffectiveAppearance => Appearance ?? Window?.Appearance ?? NSAppearance.GetAppearance (NSAppearance.NameAqua);
 
 		public virtual void SetFrameSize (CGSize newSize) => frame.Size = newSize;
-		public virtual void SetFrameOrigin (CGPoint newOrigin) => frame.Location = newOrigin;
 		public virtual void DrawRect (CGRect dirtyRect) { }
 		public virtual void UpdateTrackingAreas () { }
 		public virtual void DidChangeBackingProperties () { }
@@ -106,10 +101,8 @@ namespace AppKit
 		}
 
 		public void SetNeedsDisplayInRect (CGRect invalidRect) => NeedsDisplay = true;
-		public void Display () => DrawRect (Bounds);
 
 		public CGPoint ConvertPointFromView (CGPoint aPoint, NSView aView) => Offset (aPoint, aView, -1);
-		public CGPoint ConvertPointToView (CGPoint aPoint, NSView aView) => Offset (aPoint, aView, 1);
 
 		// Window coordinates are the sum of the frames' origins up to the window's content.
 		CGPoint Offset (CGPoint point, NSView other, int sign)
@@ -159,12 +152,10 @@ namespace AppKit
 		{
 			Rect = rect;
 			Options = options;
-			Owner = owner;
 		}
 
 		public CGRect Rect { get; }
 		public NSTrackingAreaOptions Options { get; }
-		public NSObject Owner { get; }
 	}
 
 	public class NSControl : NSView
@@ -262,9 +253,6 @@ namespace AppKit
 		public NSScrollerStyle ScrollerStyle { get; set; }
 		public bool AutohidesScrollers { get; set; }
 		public bool HasVerticalScroller { get; set; }
-		public bool HasHorizontalScroller { get; set; }
-		public bool DrawsBackground { get; set; }
-		public bool AllowsMagnification { get; set; }
 		public nfloat Magnification { get; set; } = 1;
 	}
 
@@ -275,6 +263,5 @@ namespace AppKit
 		public NSViewController (NSCoder coder) : base (coder) { }
 
 		public NSView View { get; set; }
-		public virtual void ViewDidLoad () { }
 	}
 }

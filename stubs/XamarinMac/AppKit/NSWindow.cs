@@ -56,12 +56,9 @@ namespace AppKit
 	public class NSScreen : NSObject
 	{
 		public static NSScreen MainScreen { get; } = new NSScreen ();
-		public static NSScreen[] Screens => new[] { MainScreen };
 
 		public CGRect Frame => new CGRect (0, 0, 1920, 1080);
-		public CGRect VisibleFrame => new CGRect (0, 0, 1920, 1055);
 		public nfloat BackingScaleFactor => 1;
-		public NSWindowDepth Depth => NSWindowDepth.TwentyfourBitRgb;
 	}
 
 	public class NSWindow : NSResponder
@@ -101,7 +98,6 @@ namespace AppKit
 		public bool ReleasedWhenClosed { get; set; } = true;
 		public NSWindowDepth DepthLimit { get; set; }
 		public NSWindow ParentWindow { get; private set; }
-		public NSWindow[] ChildWindows => childWindows.ToArray ();
 		public NSScreen Screen => NSScreen.MainScreen;
 		public nfloat BackingScaleFactor => Screen.BackingScaleFactor;
 		public CGPoint MouseLocationOutsideOfEventStream { get; internal set; }
@@ -120,18 +116,6 @@ namespace AppKit
 
 		public CGRect Frame => frame;
 
-		public void SetFrame (CGRect frameRect, bool display)
-		{
-			var resized = frameRect.Size != frame.Size;
-			frame = frameRect;
-			if (contentView != null)
-				contentView.Frame = new CGRect (CGPoint.Empty, frame.Size);
-			if (resized)
-				DidResize?.Invoke (this, EventArgs.Empty);
-		}
-
-		public void SetFrame (CGRect frameRect, bool display, bool animate) => SetFrame (frameRect, display);
-
 		public void MakeKeyAndOrderFront (NSObject sender)
 		{
 			IsVisible = true;
@@ -139,7 +123,7 @@ namespace AppKit
 			NSApplication.Log ("window shown: " + GetType ().FullName + (Title.Length > 0 ? " \"" + Title + "\"" : ""));
 		}
 
-		public void MakeKeyWindow ()
+		void MakeKeyWindow ()
 		{
 			if (IsKeyWindow)
 				return;
@@ -153,9 +137,6 @@ namespace AppKit
 				NSApplication.SharedApplication.KeyWindow = this;
 			DidBecomeKey?.Invoke (this, EventArgs.Empty);
 		}
-
-		public void OrderFront (NSObject sender) => IsVisible = true;
-		public void OrderOut (NSObject sender) => IsVisible = false;
 
 		public void Close ()
 		{

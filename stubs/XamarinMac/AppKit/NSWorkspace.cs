@@ -17,19 +17,6 @@ namespace AppKit
 
 		public int ProcessIdentifier { get; }
 		public string BundleIdentifier => NSBundle.MainBundle.BundleIdentifier;
-		public string LocalizedName => Process.GetProcessById (ProcessIdentifier).ProcessName;
-		public NSUrl ExecutableUrl => NSUrl.FromFilename (Environment.ProcessPath);
-		public bool Active => true;
-
-		public static NSRunningApplication GetRunningApplication (int pid)
-		{
-			try {
-				Process.GetProcessById (pid);
-				return pid == Environment.ProcessId ? CurrentApplication : new NSRunningApplication (pid);
-			} catch (ArgumentException) {
-				return null;
-			}
-		}
 	}
 
 	public class NSWorkspace : NSObject

@@ -12,7 +12,6 @@ namespace CoreGraphics
 		public CGPoint (nfloat x, nfloat y) { X = x; Y = y; }
 
 		public static readonly CGPoint Empty = default;
-		public bool IsEmpty => X == 0 && Y == 0;
 
 		public static bool operator == (CGPoint a, CGPoint b) => a.X == b.X && a.Y == b.Y;
 		public static bool operator != (CGPoint a, CGPoint b) => !(a == b);
@@ -30,7 +29,6 @@ namespace CoreGraphics
 		public CGSize (nfloat width, nfloat height) { Width = width; Height = height; }
 
 		public static readonly CGSize Empty = default;
-		public bool IsEmpty => Width == 0 && Height == 0;
 
 		public static bool operator == (CGSize a, CGSize b) => a.Width == b.Width && a.Height == b.Height;
 		public static bool operator != (CGSize a, CGSize b) => !(a == b);
@@ -58,20 +56,10 @@ namespace CoreGraphics
 		public nfloat Top => Y;
 		public nfloat Right => X + Width;
 		public nfloat Bottom => Y + Height;
-		public bool IsEmpty => Width <= 0 || Height <= 0;
-
-		public nfloat GetMinX () => X;
-		public nfloat GetMinY () => Y;
-		public nfloat GetMaxX () => X + Width;
-		public nfloat GetMaxY () => Y + Height;
-		public nfloat GetMidX () => X + Width / 2;
-		public nfloat GetMidY () => Y + Height / 2;
 
 		public bool Contains (CGPoint point) => point.X >= X && point.X < Right && point.Y >= Y && point.Y < Bottom;
 
 		public bool IntersectsWith (CGRect r) => r.X < Right && X < r.Right && r.Y < Bottom && Y < r.Bottom;
-
-		public CGRect Inset (nfloat dx, nfloat dy) => new CGRect (X + dx, Y + dy, Width - 2 * dx, Height - 2 * dy);
 
 		public static bool operator == (CGRect a, CGRect b) => a.Location == b.Location && a.Size == b.Size;
 		public static bool operator != (CGRect a, CGRect b) => !(a == b);

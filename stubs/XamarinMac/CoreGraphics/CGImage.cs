@@ -1,16 +1,8 @@
-// Stand-in for Xamarin.Mac's CoreGraphics image types (CGColor, CGImage, CGContext): values the code hands on; nothing is drawn.
+// Stand-in for Xamarin.Mac's CoreGraphics image types (CGImage, CGContext): values the code hands on; nothing is drawn.
 using System;
 
 namespace CoreGraphics
 {
-	public class CGColor : IDisposable
-	{
-		public CGColor (nfloat red, nfloat green, nfloat blue, nfloat alpha) { Components = new[] { red, green, blue, alpha }; }
-		public nfloat[] Components { get; }
-		public nfloat Alpha => Components [3];
-		public void Dispose () { }
-	}
-
 	// An image is a SkiaSharp bitmap; one from a native handle (a display capture) has no pixels here.
 	public class CGImage : IDisposable
 	{

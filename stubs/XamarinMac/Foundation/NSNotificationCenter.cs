@@ -34,8 +34,6 @@ namespace Foundation
 				observers.Remove (observer as Observer);
 		}
 
-		public void PostNotificationName (string aName, NSObject anObject) => PostNotification (new NSNotification (aName, anObject));
-
 		public void PostNotification (NSNotification notification)
 		{
 			Observer[] matching;

@@ -25,21 +25,6 @@ namespace Foundation
 
 		public void BeginInvokeOnMainThread (Action action) => NSRunLoop.Main.BeginInvoke (action);
 
-		public static NSObject FromObject (object value)
-		{
-			switch (value) {
-			case null: return null;
-			case NSObject o: return o;
-			case string s: return new NSString (s);
-			case bool b: return new NSNumber (b);
-			case int i: return new NSNumber (i);
-			case long l: return new NSNumber (l);
-			case double d: return new NSNumber (d);
-			case float f: return new NSNumber (f);
-			default: return new NSString (value.ToString ());
-			}
-		}
-
 		public void Dispose ()
 		{
 			Dispose (true);

@@ -43,12 +43,6 @@ namespace Foundation
 			return current.PatchVersion >= version.PatchVersion;
 		}
 
-		public string ProcessName => System.Diagnostics.Process.GetCurrentProcess ().ProcessName;
-		public int ProcessIdentifier => Environment.ProcessId;
-		public string HostName => Environment.MachineName;
-		public nint ProcessorCount => Environment.ProcessorCount;
-		public ulong PhysicalMemory => (ulong)GC.GetGCMemoryInfo ().TotalAvailableMemoryBytes;
-		public string[] Arguments => Environment.GetCommandLineArgs ();
 	}
 
 	public class NSFileSystemAttributes
@@ -86,10 +80,7 @@ namespace Foundation
 		public static NSUserDefaults StandardUserDefaults { get; } = new NSUserDefaults ();
 
 		public void SetBool (bool value, string defaultName) { lock (values) values [defaultName] = value; }
-		public void SetString (string value, string defaultName) { lock (values) values [defaultName] = value; }
 		public string StringForKey (string defaultName) { lock (values) return values.TryGetValue (defaultName, out var v) ? v as string : null; }
-		public bool BoolForKey (string defaultName) { lock (values) return values.TryGetValue (defaultName, out var v) && v is bool b && b; }
-		public bool Synchronize () => true;
 	}
 
 	public class NSBundle : NSObject
@@ -101,14 +92,6 @@ namespace Foundation
 		public static NSBundle MainBundle { get; } = new NSBundle (Assembly.GetEntryAssembly ());
 
 		public string BundlePath => AppContext.BaseDirectory.TrimEnd (Path.DirectorySeparatorChar);
-		public string ResourcePath => BundlePath;
-		public string ExecutablePath => Environment.ProcessPath;
 		public string BundleIdentifier => assembly?.GetName ().Name;
-
-		public string PathForResource (string name, string ofType)
-		{
-			var path = Path.Combine (ResourcePath, string.IsNullOrEmpty (ofType) ? name : name + "." + ofType);
-			return File.Exists (path) || Directory.Exists (path) ? path : null;
-		}
 	}
 }

@@ -36,7 +36,7 @@ namespace Foundation
 
 		public static NSRunLoop Current => main;
 
-		// A timer made with NSTimer.CreateTimer runs once it is added; a scheduled one runs already.
+		// A scheduled timer runs already; adding it to a mode changes nothing here.
 		public void AddTimer (NSTimer timer, NSRunLoopMode forMode) => timer.Start ();
 
 		public void AddTimer (NSTimer timer, NSString forMode) => timer.Start ();

@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Mac's Foundation value classes (NSString, NSData, NSNumber, NSError, NSArray, NSDictionary, NSRange):
+// Stand-in for Xamarin.Mac's Foundation value classes (NSString, NSData, NSError, NSArray, NSDictionary, NSRange):
 // each holds its managed value.
 using System;
 using System.Collections.Generic;
@@ -44,38 +44,13 @@ namespace Foundation
 			}
 		}
 
-		public static NSData FromFile (string path) => File.Exists (path) ? new NSData (File.ReadAllBytes (path)) : null;
-
 		public byte[] ToArray () => (byte[])bytes.Clone ();
-
-		public Stream AsStream () => new MemoryStream (bytes, false);
 
 		public bool Save (string file, bool auxiliaryFile)
 		{
 			File.WriteAllBytes (file, bytes);
 			return true;
 		}
-	}
-
-	public class NSNumber : NSObject
-	{
-		readonly double value;
-
-		public NSNumber (double value) { this.value = value; }
-		public NSNumber (long value) { this.value = value; }
-		public NSNumber (bool value) { this.value = value ? 1 : 0; }
-
-		public static NSNumber FromDouble (double value) => new NSNumber (value);
-		public static NSNumber FromBoolean (bool value) => new NSNumber (value);
-		public static NSNumber FromInt32 (int value) => new NSNumber (value);
-		public static NSNumber FromInt64 (long value) => new NSNumber (value);
-
-		public double DoubleValue => value;
-		public int Int32Value => (int)value;
-		public long Int64Value => (long)value;
-		public bool BoolValue => value != 0;
-
-		public override string ToString () => value.ToString (System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	public class NSError : NSObject
@@ -112,9 +87,7 @@ namespace Foundation
 		public nuint Count => (nuint)items.Count;
 
 		public static NSArray FromNSObjects (params NSObject[] items) => new NSArray (items ?? Array.Empty<NSObject> ());
-		public static NSArray FromObjects (params object[] items) => new NSArray ((items ?? Array.Empty<object> ()).Select (NSObject.FromObject));
 		public static NSArray FromArray<T> (T[] items) where T : NSObject => new NSArray (items);
-		public static NSArray FromStrings (params string[] items) => new NSArray (items.Select (s => (NSObject)new NSString (s)));
 		public static T[] ArrayFromHandle<T> (NativeHandle handle) where T : class => Array.Empty<T> ();
 
 		public T GetItem<T> (nuint index) where T : NSObject => items [(int)index] as T;
@@ -131,7 +104,6 @@ namespace Foundation
 
 		public nuint Count => (nuint)map.Count;
 		public NSObject[] Keys => map.Keys.ToArray ();
-		public NSObject[] Values => map.Values.ToArray ();
 
 		public virtual NSObject this [NSObject key] {
 			get => key != null && map.TryGetValue (key, out var v) ? v : null;
@@ -143,17 +115,8 @@ namespace Foundation
 			set => this [(NSObject)new NSString (key)] = value;
 		}
 
-		public NSObject ObjectForKey (NSObject key) => this [key];
 		public bool ContainsKey (NSObject key) => map.ContainsKey (key);
 
-		public static NSDictionary FromObjectAndKey (NSObject obj, NSObject key) => new NSDictionary (key, obj);
-		public static NSDictionary FromObjectsAndKeys (NSObject[] objects, NSObject[] keys)
-		{
-			var d = new NSDictionary ();
-			for (int i = 0; i < objects.Length; i++)
-				d.map [keys [i]] = objects [i];
-			return d;
-		}
 	}
 
 	public class NSMutableDictionary : NSDictionary

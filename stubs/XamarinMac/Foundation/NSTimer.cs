@@ -40,8 +40,6 @@ namespace Foundation
 
 		public static NSTimer CreateScheduledTimer (TimeSpan interval, Action<NSTimer> block) => CreateScheduledTimer (interval.TotalSeconds, false, block);
 
-		public static NSTimer CreateTimer (double seconds, bool repeats, Action<NSTimer> block) => new NSTimer (seconds, repeats, block);
-
 		static NSTimer Schedule (NSTimer t)
 		{
 			t.Start ();

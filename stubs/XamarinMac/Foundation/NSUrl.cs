@@ -24,16 +24,10 @@ namespace Foundation
 
 		public static NSUrl FromString (string s) => s == null ? null : new NSUrl (s);
 		public static NSUrl FromFilename (string path) => new NSUrl (path, false);
-		public static NSUrl CreateFileUrl (string path, bool isDir, NSUrl relativeToUrl) => new NSUrl (path, isDir);
 
 		public string AbsoluteString => uri?.AbsoluteUri ?? text;
 		public string Scheme => uri?.Scheme;
 		public string Path => uri != null ? Uri.UnescapeDataString (uri.AbsolutePath) : null;
-		public string Host => uri?.Host;
-		public string Query => uri == null || uri.Query.Length == 0 ? null : uri.Query.Substring (1);
-		public string Fragment => uri == null || uri.Fragment.Length == 0 ? null : uri.Fragment.Substring (1);
-		public string LastPathComponent => System.IO.Path.GetFileName (Path ?? string.Empty);
-		public string PathExtension => System.IO.Path.GetExtension (Path ?? string.Empty).TrimStart ('.');
 		public bool IsFileUrl => uri != null && uri.IsFile;
 
 		public static implicit operator Uri (NSUrl url) => url?.uri;
@@ -59,10 +53,16 @@ namespace Foundation
 		public static NSUrlRequest FromUrl (NSUrl url) => new NSUrlRequest (url);
 
 		public NSUrl Url { get; protected set; }
-		public virtual string HttpMethod { get; set; } = "GET";
-		public NSDictionary Headers { get; protected set; } = new NSMutableDictionary ();
-		public NSData Body { get; set; }
-		public NSUrl MainDocumentURL { get; set; }
+
+		internal NSMutableDictionary Properties { get; } = new NSMutableDictionary ();
+
+		public NSObject MutableCopy ()
+		{
+			var copy = new NSMutableUrlRequest (Url);
+			foreach (var key in Properties.Keys)
+				copy.Properties [key] = Properties [key];
+			return copy;
+		}
 	}
 
 	public class NSMutableUrlRequest : NSUrlRequest
@@ -71,10 +71,6 @@ namespace Foundation
 		public NSMutableUrlRequest (NSUrl url) : base (url) { }
 
 		public new NSUrl Url { get => base.Url; set => base.Url = value; }
-		public new NSDictionary Headers { get => base.Headers; set => base.Headers = value; }
-		public override string HttpMethod { get; set; } = "GET";
-
-		public virtual NSObject MutableCopy () => this;
 	}
 
 	public enum NSUrlCacheStoragePolicy : ulong
@@ -89,27 +85,18 @@ namespace Foundation
 		public NSUrlResponse (NSUrl url, string mimetype, nint expectedContentLength, string textEncodingName)
 		{
 			Url = url;
-			MimeType = mimetype;
-			ExpectedContentLength = expectedContentLength;
-			TextEncodingName = textEncodingName;
 		}
 
 		public NSUrl Url { get; }
-		public string MimeType { get; }
-		public long ExpectedContentLength { get; }
-		public string TextEncodingName { get; }
 	}
 
 	public class NSHttpUrlResponse : NSUrlResponse
 	{
 		public NSHttpUrlResponse (NSUrl url, string mimetype, nint expectedContentLength, string textEncodingName)
-			: base (url, mimetype, expectedContentLength, textEncodingName) { StatusCode = 200; }
+			: base (url, mimetype, expectedContentLength, textEncodingName) { }
 
 		public NSHttpUrlResponse (NSUrl url, nint statusCode, string httpVersion, NSDictionary headerFields)
-			: base (url, null, -1, null) { StatusCode = statusCode; AllHeaderFields = headerFields; }
-
-		public nint StatusCode { get; }
-		public NSDictionary AllHeaderFields { get; }
+			: base (url, null, -1, null) { }
 	}
 
 	public interface INSUrlProtocolClient
@@ -118,7 +105,6 @@ namespace Foundation
 		void DataLoaded (NSUrlProtocol protocol, NSData data);
 		void FinishedLoading (NSUrlProtocol protocol);
 		void FailedWithError (NSUrlProtocol protocol, NSError error);
-		void Redirected (NSUrlProtocol protocol, NSUrlRequest redirectedToEequest, NSUrlResponse redirectResponse);
 	}
 
 	public class NSUrlProtocol : NSObject
@@ -134,6 +120,11 @@ namespace Foundation
 
 		public NSUrlRequest Request { get; private set; }
 		public INSUrlProtocolClient Client { get; private set; }
+		public NSObject WeakClient => Client as NSObject;
+
+		// Request properties: values a protocol marks a request with (e.g. "handled"), kept on the request.
+		public static void SetProperty (NSObject value, string key, NSMutableUrlRequest inRequest) => inRequest.Properties [key] = value;
+		public static NSObject GetProperty (string key, NSUrlRequest inRequest) => inRequest.Properties [key];
 
 		public virtual void StartLoading () { }
 		public virtual void StopLoading () { }
@@ -143,12 +134,6 @@ namespace Foundation
 			lock (registered)
 				registered.Insert (0, protocolClass.Type);
 			return true;
-		}
-
-		public static void UnregisterClass (Class protocolClass)
-		{
-			lock (registered)
-				registered.Remove (protocolClass.Type);
 		}
 
 		// Hands a request the program loads to the most recently registered protocol class that accepts it

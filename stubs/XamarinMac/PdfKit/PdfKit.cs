@@ -51,7 +51,6 @@ namespace PdfKit
 	{
 		public virtual void DidBeginDocumentFind (NSNotification notification) { }
 		public virtual void DidMatchString (PdfSelection instance) { }
-		public virtual void DidEndDocumentFind (NSNotification notification) { }
 	}
 
 	public class PdfDocument : NSObject
@@ -71,7 +70,6 @@ namespace PdfKit
 		}
 
 		public PdfDocumentDelegate Delegate { get; set; }
-		public nint PageCount => pages.Count;
 
 		public PdfPage GetPage (nint index) => index >= 0 && index < pages.Count ? pages [(int)index] : null;
 		public nint GetPageIndex (PdfPage page) => pages.IndexOf (page);
@@ -87,7 +85,6 @@ namespace PdfKit
 					for (int at = page.Text.IndexOf (text, comparison); at >= 0 && !cancelled; at = page.Text.IndexOf (text, at + text.Length, comparison))
 						Delegate?.DidMatchString (new PdfSelection (page, page.Text.Substring (at, text.Length)));
 				}
-				Delegate?.DidEndDocumentFind (new NSNotification ("PDFDocumentDidEndFindNotification", this));
 			});
 		}
 

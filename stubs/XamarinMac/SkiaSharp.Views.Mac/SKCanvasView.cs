@@ -31,10 +31,6 @@ namespace SkiaSharp.Views.Mac
 
 		public event EventHandler<SKPaintSurfaceEventArgs> PaintSurface;
 
-		public bool IgnorePixelScaling { get; set; }
-
-		public SKSize CanvasSize => new SKSize ((float)Bounds.Width, (float)Bounds.Height);
-
 		public override void DrawRect (CGRect dirtyRect) => SKViewPainter.Paint (this, (surface, info) => PaintSurface?.Invoke (this, new SKPaintSurfaceEventArgs (surface, info)));
 	}
 
@@ -45,8 +41,6 @@ namespace SkiaSharp.Views.Mac
 		protected SKGLView (NativeHandle handle) : base (handle) { }
 
 		public event EventHandler<SKPaintGLSurfaceEventArgs> PaintSurface;
-
-		public SKSize CanvasSize => new SKSize ((float)Bounds.Width, (float)Bounds.Height);
 
 		public override void DrawRect (CGRect dirtyRect) => SKViewPainter.Paint (this, (surface, info) => PaintSurface?.Invoke (this, new SKPaintGLSurfaceEventArgs (surface, info)));
 	}
@@ -65,9 +59,6 @@ namespace SkiaSharp.Views.Mac
 	public static class AppleExtensions
 	{
 		public static CGPoint ToCGPoint (this SKPoint point) => new CGPoint (point.X, point.Y);
-		public static SKPoint ToSKPoint (this CGPoint point) => new SKPoint ((float)point.X, (float)point.Y);
-		public static CGRect ToCGRect (this SKRect rect) => new CGRect (rect.Left, rect.Top, rect.Width, rect.Height);
-		public static SKRect ToSKRect (this CGRect rect) => new SKRect ((float)rect.Left, (float)rect.Top, (float)rect.Right, (float)rect.Bottom);
 
 		// Images travel as their encoded data (PNG) between NSImage and SkiaSharp.
 		public static SKBitmap ToSKBitmap (this NSImage image)

@@ -12,7 +12,6 @@ namespace WebKit
 {
 	public class WKPreferences : NSObject
 	{
-		public bool JavaScriptEnabled { get; set; } = true;
 	}
 
 	public class WKWebViewConfiguration : NSObject
@@ -29,7 +28,6 @@ namespace WebKit
 	{
 		public virtual void DidCommitNavigation (WKWebView webView, WKNavigation navigation) { }
 		public virtual void DidFinishNavigation (WKWebView webView, WKNavigation navigation) { }
-		public virtual void DidFailNavigation (WKWebView webView, WKNavigation navigation, NSError error) { }
 	}
 
 	// The navigation history of a web view, and the load of one address through the registered URL protocols.
@@ -41,7 +39,6 @@ namespace WebKit
 		public string Current => current >= 0 ? entries [current] : null;
 		public bool CanGoBack => current > 0;
 		public bool CanGoForward => current < entries.Count - 1;
-		public NSError Error { get; private set; }
 
 		public void Push (string url)
 		{
@@ -55,7 +52,6 @@ namespace WebKit
 
 		public void Load (string url)
 		{
-			Error = null;
 			if (url != null && NSUrl.FromString (url) is NSUrl nsUrl && nsUrl.Scheme != null)
 				NSUrlProtocol.Load (new NSUrlRequest (nsUrl), this);
 		}
@@ -63,8 +59,7 @@ namespace WebKit
 		public void ReceivedResponse (NSUrlProtocol protocol, NSUrlResponse response, NSUrlCacheStoragePolicy policy) { }
 		public void DataLoaded (NSUrlProtocol protocol, NSData data) { }
 		public void FinishedLoading (NSUrlProtocol protocol) { }
-		public void FailedWithError (NSUrlProtocol protocol, NSError error) => Error = error;
-		public void Redirected (NSUrlProtocol protocol, NSUrlRequest redirectedToEequest, NSUrlResponse redirectResponse) { }
+		public void FailedWithError (NSUrlProtocol protocol, NSError error) { }
 	}
 
 	public class WKWebView : NSView
@@ -80,7 +75,6 @@ namespace WebKit
 		public NSUrl Url => NSUrl.FromString (history.Current);
 		public bool CanGoBack => history.CanGoBack;
 		public bool CanGoForward => history.CanGoForward;
-		public string CustomUserAgent { get; set; }
 
 		public WKNavigation LoadRequest (NSUrlRequest request)
 		{
@@ -103,10 +97,7 @@ namespace WebKit
 			var navigation = new WKNavigation ();
 			NavigationDelegate?.DidCommitNavigation (this, navigation);
 			history.Load (history.Current);
-			if (history.Error != null)
-				NavigationDelegate?.DidFailNavigation (this, navigation, history.Error);
-			else
-				NavigationDelegate?.DidFinishNavigation (this, navigation);
+			NavigationDelegate?.DidFinishNavigation (this, navigation);
 			return navigation;
 		}
 	}
@@ -131,10 +122,9 @@ namespace WebKit
 
 		public WebScriptObject WindowScriptObject { get; } = new WebScriptObject ();
 		public string ApplicationNameForUserAgent { get; set; }
-		public string CustomUserAgent { get; set; }
 
 		public string UserAgentForUrl (NSUrl url) =>
-			CustomUserAgent ?? "Mozilla/5.0 (Macintosh) AppleWebKit (KHTML, like Gecko)" + (string.IsNullOrEmpty (ApplicationNameForUserAgent) ? "" : " " + ApplicationNameForUserAgent);
+			"Mozilla/5.0 (Macintosh) AppleWebKit (KHTML, like Gecko)" + (string.IsNullOrEmpty (ApplicationNameForUserAgent) ? "" : " " + ApplicationNameForUserAgent);
 
 		public string MainFrameUrl {
 			get => history.Current;
