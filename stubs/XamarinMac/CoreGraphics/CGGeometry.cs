@@ -1,46 +1,6 @@
-// Stand-in for Xamarin.Mac's System.nfloat and CoreGraphics geometry (CGPoint, CGSize, CGRect): values that compute for real.
+// Stand-in for Xamarin.Mac's CoreGraphics geometry (CGPoint, CGSize, CGRect): values that compute for real. nfloat is
+// System.Runtime.InteropServices.NFloat, as the .NET macOS SDK names it (a global using alias in the projects).
 using System;
-
-namespace System
-{
-	public readonly struct nfloat : IComparable<nfloat>, IEquatable<nfloat>
-	{
-		readonly double v;
-
-		public nfloat (double value) { v = value; }
-		public nfloat (float value) { v = value; }
-
-		public static readonly nfloat MaxValue = new nfloat (double.MaxValue);
-		public static readonly nfloat MinValue = new nfloat (double.MinValue);
-
-		public static explicit operator nfloat (double value) => new nfloat (value);
-		public static implicit operator nfloat (float value) => new nfloat (value);
-		public static implicit operator nfloat (int value) => new nfloat (value);
-		public static implicit operator nfloat (long value) => new nfloat (value);
-		public static implicit operator double (nfloat value) => value.v;
-		public static explicit operator float (nfloat value) => (float)value.v;
-		public static explicit operator int (nfloat value) => (int)value.v;
-		public static explicit operator long (nfloat value) => (long)value.v;
-
-		public static nfloat operator + (nfloat a, nfloat b) => new nfloat (a.v + b.v);
-		public static nfloat operator - (nfloat a, nfloat b) => new nfloat (a.v - b.v);
-		public static nfloat operator * (nfloat a, nfloat b) => new nfloat (a.v * b.v);
-		public static nfloat operator / (nfloat a, nfloat b) => new nfloat (a.v / b.v);
-		public static nfloat operator - (nfloat a) => new nfloat (-a.v);
-		public static bool operator == (nfloat a, nfloat b) => a.v == b.v;
-		public static bool operator != (nfloat a, nfloat b) => a.v != b.v;
-		public static bool operator < (nfloat a, nfloat b) => a.v < b.v;
-		public static bool operator > (nfloat a, nfloat b) => a.v > b.v;
-		public static bool operator <= (nfloat a, nfloat b) => a.v <= b.v;
-		public static bool operator >= (nfloat a, nfloat b) => a.v >= b.v;
-
-		public int CompareTo (nfloat other) => v.CompareTo (other.v);
-		public bool Equals (nfloat other) => v.Equals (other.v);
-		public override bool Equals (object obj) => obj is nfloat f && Equals (f);
-		public override int GetHashCode () => v.GetHashCode ();
-		public override string ToString () => v.ToString ();
-	}
-}
 
 namespace CoreGraphics
 {
@@ -52,7 +12,6 @@ namespace CoreGraphics
 		public CGPoint (nfloat x, nfloat y) { X = x; Y = y; }
 
 		public static readonly CGPoint Empty = default;
-		public bool IsEmpty => X == 0 && Y == 0;
 
 		public static bool operator == (CGPoint a, CGPoint b) => a.X == b.X && a.Y == b.Y;
 		public static bool operator != (CGPoint a, CGPoint b) => !(a == b);
@@ -70,7 +29,6 @@ namespace CoreGraphics
 		public CGSize (nfloat width, nfloat height) { Width = width; Height = height; }
 
 		public static readonly CGSize Empty = default;
-		public bool IsEmpty => Width == 0 && Height == 0;
 
 		public static bool operator == (CGSize a, CGSize b) => a.Width == b.Width && a.Height == b.Height;
 		public static bool operator != (CGSize a, CGSize b) => !(a == b);
@@ -98,20 +56,10 @@ namespace CoreGraphics
 		public nfloat Top => Y;
 		public nfloat Right => X + Width;
 		public nfloat Bottom => Y + Height;
-		public bool IsEmpty => Width <= 0 || Height <= 0;
-
-		public nfloat GetMinX () => X;
-		public nfloat GetMinY () => Y;
-		public nfloat GetMaxX () => X + Width;
-		public nfloat GetMaxY () => Y + Height;
-		public nfloat GetMidX () => X + Width / 2;
-		public nfloat GetMidY () => Y + Height / 2;
 
 		public bool Contains (CGPoint point) => point.X >= X && point.X < Right && point.Y >= Y && point.Y < Bottom;
 
 		public bool IntersectsWith (CGRect r) => r.X < Right && X < r.Right && r.Y < Bottom && Y < r.Bottom;
-
-		public CGRect Inset (nfloat dx, nfloat dy) => new CGRect (X + dx, Y + dy, Width - 2 * dx, Height - 2 * dy);
 
 		public static bool operator == (CGRect a, CGRect b) => a.Location == b.Location && a.Size == b.Size;
 		public static bool operator != (CGRect a, CGRect b) => !(a == b);
