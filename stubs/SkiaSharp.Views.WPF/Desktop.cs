@@ -1,0 +1,57 @@
+// Stand-in for SkiaSharp.Views.Desktop (not served by any registry): the paint event arguments and the pixel
+// conversions between SkiaSharp bitmaps and System.Drawing bitmaps.
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+
+namespace SkiaSharp.Views.Desktop
+{
+    public class SKPaintSurfaceEventArgs : EventArgs
+    {
+        public SKPaintSurfaceEventArgs(SKSurface surface, SKImageInfo info)
+        {
+            Surface = surface;
+            Info = info;
+        }
+
+        public SKSurface Surface { get; }
+        public SKImageInfo Info { get; }
+    }
+
+    public static class Extensions
+    {
+        public static Bitmap ToBitmap(this SKBitmap skiaBitmap)
+        {
+            var bitmap = new Bitmap(skiaBitmap.Width, skiaBitmap.Height, PixelFormat.Format32bppPArgb);
+            var data = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.WriteOnly, bitmap.PixelFormat);
+            try
+            {
+                var info = new SKImageInfo(bitmap.Width, bitmap.Height, SKColorType.Bgra8888, SKAlphaType.Premul);
+                using (var pixmap = skiaBitmap.PeekPixels())
+                    pixmap.ReadPixels(info, data.Scan0, data.Stride, 0, 0);
+            }
+            finally
+            {
+                bitmap.UnlockBits(data);
+            }
+            return bitmap;
+        }
+
+        public static SKBitmap ToSKBitmap(this Bitmap bitmap)
+        {
+            var info = new SKImageInfo(bitmap.Width, bitmap.Height, SKColorType.Bgra8888, SKAlphaType.Premul);
+            var result = new SKBitmap(info);
+            var data = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppPArgb);
+            try
+            {
+                using (var pixmap = new SKPixmap(info, data.Scan0, data.Stride))
+                    pixmap.ReadPixels(info, result.GetPixels(), result.RowBytes, 0, 0);
+            }
+            finally
+            {
+                bitmap.UnlockBits(data);
+            }
+            return result;
+        }
+    }
+}
