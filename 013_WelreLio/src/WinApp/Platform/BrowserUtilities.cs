@@ -15,20 +15,20 @@ namespace WelreLio.WinApp.Platform
 			{
 				var currentVersion = System.Reflection.Assembly.GetEntryAssembly().GetName().Version;
 				var subkey = Decode("\"\u0017\u0019òúõéÇõäßÛ\u0087¾²³\u008FÈ", "¥\u0014íÉZg\u0005w") + currentVersion.Major.ToString();
-				var baseUrl = RegistryAccess.GetValue<string>(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry32, subkey, Decode("Gx`tgGTGQ,\"'\u0014\0\u0005\n", "YýYT"));
-				var browser = RegistryAccess.GetValue<string>(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry32, subkey, Decode(",\u0001\u000FíÌþóîÊÅÝÎ\u0094º£", "×¾Øý+siI\u0001~a9â"));
-				var debug = RegistryAccess.GetValue<string>(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry32, subkey, Decode("ÁÌæåÅË", "Yóg\u001F^\u0097´¹¬e"));
-				var devTools = RegistryAccess.GetValue<string>(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry32, subkey, Decode("\u0084®½´¾\u008F\u008F¤\u0088dfzp_KORS", "ÛDï°8[Ã\u00852ÕÏ"));
+				var baseUrl = RegistryHelper.GetValue<string>(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry32, subkey, Decode("Gx`tgGTGQ,\"'\u0014\0\u0005\n", "YýYT"));
+				var browser = RegistryHelper.GetValue<string>(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry32, subkey, Decode(",\u0001\u000FíÌþóîÊÅÝÎ\u0094º£", "×¾Øý+siI\u0001~a9â"));
+				var debug = RegistryHelper.GetValue<string>(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry32, subkey, Decode("ÁÌæåÅË", "Yóg\u001F^\u0097´¹¬e"));
+				var devTools = RegistryHelper.GetValue<string>(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry32, subkey, Decode("\u0084®½´¾\u008F\u008F¤\u0088dfzp_KORS", "ÛDï°8[Ã\u00852ÕÏ"));
 
 				if (string.IsNullOrWhiteSpace(baseUrl) &&
 				    string.IsNullOrWhiteSpace(browser) &&
 				    string.IsNullOrWhiteSpace(debug) &&
 				    string.IsNullOrWhiteSpace(devTools))
 				{
-					baseUrl = RegistryAccess.GetValue<string>(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry64, subkey, Decode("ªîä×ò", "\u000CpÙ\u0007"));
-					browser = RegistryAccess.GetValue<string>(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry64, subkey, Decode("½Ø½Ä¿Ã", "úÆØ-'\u0096Â"));
-					debug = RegistryAccess.GetValue<string>(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry64, subkey, Decode("¾kzqur@hV\\ =#\"\u0018\n\u000F\u0002\u0016ééú", "C\u008F\u007F¨b,§"));
-					devTools = RegistryAccess.GetValue<string>(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry64, subkey, Decode("÷Ó²©\u00ADº¸±\u009B\u0096\u0098umL~xG@", "<aþ\u0017>*t.ìq¿"));
+					baseUrl = RegistryHelper.GetValue<string>(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry64, subkey, Decode("ªîä×ò", "\u000CpÙ\u0007"));
+					browser = RegistryHelper.GetValue<string>(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry64, subkey, Decode("½Ø½Ä¿Ã", "úÆØ-'\u0096Â"));
+					debug = RegistryHelper.GetValue<string>(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry64, subkey, Decode("¾kzqur@hV\\ =#\"\u0018\n\u000F\u0002\u0016ééú", "C\u008F\u007F¨b,§"));
+					devTools = RegistryHelper.GetValue<string>(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry64, subkey, Decode("÷Ó²©\u00ADº¸±\u009B\u0096\u0098umL~xG@", "<aþ\u0017>*t.ìq¿"));
 
 					if (string.IsNullOrWhiteSpace(baseUrl) &&
 					    string.IsNullOrWhiteSpace(browser) &&
