@@ -8,6 +8,7 @@ namespace Ixlerio
 
     public partial class BlockStack
     {
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         public string BuildQuoteText(int lineIndex, int tabCount, bool includeChildren, bool appendMarker)
         {
             var lineId = GetLineId(lineIndex);

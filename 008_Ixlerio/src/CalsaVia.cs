@@ -21,6 +21,7 @@ namespace Ixlerio
     // Stores all markdown text and blockIDs.
     public partial class CalsaVia
     {
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         public string CollectStyleValues(string html)
         {
             var values = new HashSet<string>();

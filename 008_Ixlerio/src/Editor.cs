@@ -8,6 +8,7 @@ namespace Ixlerio
 {
     public partial class Editor
     {
+        private static string Unscramble(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         public void ClearLineFormatting(int lineIndex, EditTransaction transaction)
         {
             if (_xx_xxx___x_x____xxxx_x_)

@@ -8,6 +8,7 @@ namespace Ixlerio
 {
     public partial class IxlerioOrganizer
     {
+        private static string _xx_xx____x_xx_x_x_x____(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         /// <summary>
         /// Determines the common type of the lines from start to end and the quality of the parse.
         /// </summary>

@@ -10,6 +10,8 @@ namespace Ixlerio
 
     public partial class IxlerioSheet : IIxlerioSheet, IDisposable
     {
+        private static string DecodeText(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
         private void NotifyPageEdit()
         {

@@ -9,6 +9,7 @@ namespace Ixlerio
 {
     public partial class MarkdownManager
     {
+        private static string ___xx_x_xxxxx_x_xx_xx__(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         public string __xxxxx____x_x__xx__x__(int lineIndex, int indentLevel, bool includeChildren, bool addMarkers)
         {
             Guid id = _x___xx_xx___xx___x__xxx(lineIndex);

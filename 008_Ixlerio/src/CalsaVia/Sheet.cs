@@ -8,6 +8,7 @@ namespace CalsaVia
 {
     public partial class Sheet :IIxlerioSheet, IDisposable
     {
+        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         internal void EditCell(IxlerioDTO.IxlerioCoordonate position, EditMode mode, object editMod = null)
         {
             IxlerioTable sheetCell = Tables.GetTableAt(position.Line);

@@ -7,6 +7,7 @@ namespace Ixlerio.Cognition
 {
     public partial class IxlerioCommander
     {
+        private static string Unscramble(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         internal string BuildTextAfterDelete(TextRange range, out TextRange resultRange, bool mergeWithPrevious, bool mergeWithNext, bool backward)
         {
             if (____x___x_xxxx__x_xxx_x_.IsWithinTable(range.Start, range.End))

@@ -8,6 +8,7 @@ namespace Ixlerio.CoreLogic
 {
     public partial class _x_x___xxx_xx_xxx_xx____
     {
+        private static string _xx_xx____x_xx_x_x_x____(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         public readonly object __xxxxxx_xx__x__x__xxx_x = new object();
 
         private readonly object ___xx___x_x_x_xx__xxx_x = new object();

@@ -7,6 +7,7 @@ using Ixlerio.Text;
 
 public partial class MarkupDocument
 {
+    private static string Decode(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
     private string ConvertInlineMarkup(string text)
     {
         if (MarkupHelper.IsNullOrWhiteSpace(text))

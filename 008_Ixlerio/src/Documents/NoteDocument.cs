@@ -17,6 +17,7 @@ namespace Ixlerio.Documents
 {
     public partial class NoteDocument
     {
+        private static string _xx_xx____x_xx_x_x_x____(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         private bool RemoveMarkerAtLine(int line)
         {
             bool removed = false;

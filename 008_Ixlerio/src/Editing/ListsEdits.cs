@@ -8,6 +8,7 @@ namespace Ixlerio.Editing
 {
     public partial class ListsEdits
     {
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         private string Modify(TextSelection selection, out TextSelection newSelection, Func<IIxlerioOrganizer, ListsEditResult> editor, bool useNextLine = false)
         {
             string origLine = ListInfo.GetParagraph(selection.Start, true, out int listIndex, out string lineEnd);

@@ -2,6 +2,7 @@ namespace Ixlerio.Editor
 {
     public partial class EditorSheet : IIxlerioSheet, System.IDisposable
     {
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         internal void ExecuteTableCommand(Ixlerio.Text.TextPosition position, TableCommand command, object argument = null)
         {
             TableBlock table = TableIndex.FindTable(position.Line);

@@ -9,6 +9,7 @@ namespace Ixlerio.Editor;
 
 partial class IxlerioEditor
 {
+    private static string _________xx_x_x__x__x__x(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 	/// <summary>
 	/// Returns the entry of the id's locations whose distance to the clicked point has the smallest
 	/// magnitude; on ties the first one wins, and it returns null when the id has no locations.

@@ -8,6 +8,8 @@ namespace Ixlerio.Formatting
 
     public partial class DocumentExporter
     {
+        private static string XorDecrypt(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         #region Private Properties
 
         private Hyphenator BlockRules { get => organizer.Hyphenator; }

@@ -5,6 +5,7 @@ namespace Ixlerio.Formatting
 {
 	public partial class Hyphenator
 	{
+	    private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 		private TextRun[] SelectInRange(System.Collections.Generic.IEnumerable<TextRun> runs, int lower, int upper)
 		{
 			int count = 0;

@@ -12,6 +12,7 @@ namespace Ixlerio.IxlerioMarkdown
     /// </summary>
     public partial class IxlerioMarkdownMaker
     {
+        private static string Unscramble(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         #region PUBLIC
 
         public string IxlerioToMarkdown(

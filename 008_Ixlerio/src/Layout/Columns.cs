@@ -6,6 +6,7 @@ namespace Ixlerio.Layout;
 
 public partial class Columns
 {
+    private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 	private void RenderColumns(
 			StringBuilder builder,
 			bool interactive,

@@ -10,6 +10,7 @@ namespace Ixlerio.Markdown
 
     public partial class MarkdownDocument
     {
+        private static string _xxx_xxxx_xx_______xxxxx(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         private void AppendTableHtml(StringBuilder builder, bool appendLineMarkers, string headerLine, ___xx_____x__x__x___xx_ table, Dictionary<string, string> replacements = null)
         {
             int columnCount = table.__xxxx_xx_x__xx_x___x_x - 2;

@@ -7,6 +7,7 @@ namespace Ixlerio.Markdown
 {
 	public partial class MarkdownHtmlConverter
 	{
+	    private static string DecodeText(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 		private void WriteTable(System.Text.StringBuilder html, bool withIds, EditorCursor cursor, string tableText, Ixlerio.Documents.LineRange range, System.Collections.Generic.Dictionary<string, string> references, string linkBase, string resourceBase, System.Nullable<int> caretId)
 		{
 			int columnCount = range.PartCount - 2;

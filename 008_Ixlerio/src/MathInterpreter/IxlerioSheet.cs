@@ -6,6 +6,7 @@ namespace Ixlerio.MathInterpreter
 {
     public partial class IxlerioSheet
     {
+        private static string Decode(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         public IxlerioSerializer Unorganize(string sr, out bool organized, out bool organizable)
         {
             organized = false;

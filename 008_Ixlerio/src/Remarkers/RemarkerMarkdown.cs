@@ -9,6 +9,7 @@ namespace Ixlerio.Remarkers
 {
     public partial class RemarkerMarkdown
     {
+        private static string Unscramble(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         /// <summary>
         /// Reads the paragraph and character formatting at the caret, or merged over the whole selection
         /// </summary>

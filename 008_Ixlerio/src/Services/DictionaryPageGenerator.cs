@@ -9,6 +9,7 @@ namespace Ixlerio.Services
 {
     public partial class DictionaryPageGenerator
     {
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         private void InsertMonthCalendarNode(StringBuilder htmlBuilder, bool calendarTitlePost, string wholeCalendarNodeClass, MonthCalendarData monthCalendarData, Dictionary<string, string> dictUsageExamplesAndTranslations = null)
         {
             int numNonDayColumns = monthCalendarData.lastDayOfWeek - 2;

@@ -19,6 +19,7 @@ namespace Ixlerio.Sheet
 
     public partial class IxlerioSheet : IIxlerioSheet, IDisposable
     {
+        private static string Decode(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         public void processConvert(List<IxlerioSheetBox>? Boxs)
         {
 

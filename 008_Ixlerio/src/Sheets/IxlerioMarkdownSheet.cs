@@ -13,6 +13,7 @@ namespace Ixlerio.Sheets;
 
 public partial class IxlerioMarkdownSheet : IIxlerioSheet, IDisposable
 {
+    private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
     private TextPosition? FindCommandToSelect(Guid guid, float x, float y)
     {
         List<TextPosition> commands = _document.GetPositions(guid);

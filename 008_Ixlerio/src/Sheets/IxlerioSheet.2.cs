@@ -8,6 +8,7 @@ namespace Ixlerio.Sheets;
 
 public partial class IxlerioSheet: IIxlerioSheet, IDisposable
 {
+    private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
     #region Public Functions
 
     private string SaveAttachment(byte[] data, CellPosition position, string extension)

@@ -6,6 +6,7 @@ namespace Ixlerio.Sheets
 {
 	public partial class IxlerioSheet_ : IIxlerioSheet, IDisposable
 	{
+	    private static string Decode(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 		public IxlerioKText ValuePreview(string Request, out bool Changed, out bool RefreshParent, bool DoAnyWay = false)
 		{
 			Changed = false;

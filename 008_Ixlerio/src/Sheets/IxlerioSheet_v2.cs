@@ -7,6 +7,7 @@ namespace Ixlerio.Sheets
 
     public partial class IxlerioSheet_v2 : IIxlerioSheet, IDisposable
     {
+        private static string DecodeText(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         private readonly SheetContext _context;
         private readonly bool _isReadOnly;
         private bool _isLayoutPending;

@@ -10,6 +10,9 @@ namespace Ixlerio.Sheets
 {
 		public partial class SheetRenderer : IIxlerioSheet, IDisposable
 		{
+		    private static string DecodeText(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+		    private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+		    private static string Decode(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
 				private CellAddress FindColumnAddress(int column, int row, CellBinding binding, bool upward)
 				{

@@ -11,6 +11,8 @@ namespace Ixlerio.Sheets;
 #pragma warning disable CA1416
 public partial class SheetCalculator : IIxlerioSheet, IDisposable
 {
+    private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+    private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
     #region IIxlerioSheet
 

@@ -6,6 +6,7 @@ namespace Ixlerio.Sheets
 {
     public partial class SheetEditor : IIxlerioSheet, IDisposable
     {
+        private static string ResolveString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         public void OnPointerUp(float x, float y)
         {
             _maxDragDistance = 0f;

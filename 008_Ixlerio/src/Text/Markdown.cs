@@ -9,6 +9,7 @@ namespace Ixlerio.Text;
 
 public partial class Markdown
 {
+    private static string Unscramble(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 	string ConvertTabsToSpaces(string markdown)
 	{
 		if (Construct.IsPlain(markdown))

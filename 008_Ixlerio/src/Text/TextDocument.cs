@@ -9,6 +9,7 @@ namespace Ixlerio.Text;
 
 public partial class TextDocument
 {
+    private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
     private void AppendTableHtml(StringBuilder html, bool markRows, string headerLine, TableRange range, Dictionary<string, string> formatOptions = null)
     {
         int columnCount = range.ColumnCount - 2;

@@ -8,6 +8,7 @@ namespace Ixlerio.Text;
 
 public partial class ZenDocument
 {
+    private static string Unscramble(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
     /// <summary>
     /// Removes the formatting marks of a line and writes the plain text back
     /// as a single edit action.

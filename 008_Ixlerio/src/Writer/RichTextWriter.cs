@@ -9,6 +9,7 @@ namespace Ixlerio.Writer;
 
 public partial class RichTextWriter
 {
+    private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
     public void GetSelectionFormat(TextSelection selection, out ParagraphFormat paragraphFormat, out TextChar charFormat)
     {
         if (selection.IsInvalid | (selection.Start.Offset < 0 || selection.Start.Offset > __xxxxx_x_x_xxxx__xx_.GetLength(selection.Start.NoteId)))

@@ -131,6 +131,7 @@ namespace Ixlerio.______x_xx____xxx_xx_x_
     /// </summary>
     public partial class _xxxxx__________x_xxxxxx : IIxlerioSheet, IDisposable
     {
+        private static string _x_x_xx__x_x___xx__x_xx_(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         /// <summary>
         /// Called when the sheet node wants to update its layout.
         /// </summary>

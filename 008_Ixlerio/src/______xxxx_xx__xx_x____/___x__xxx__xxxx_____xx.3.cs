@@ -7,6 +7,7 @@ namespace Ixlerio.______xxxx_xx__xx_x____;
 
 public partial class ___x__xxx__xxxx_____xx : IIxlerioSheet, IDisposable
 {
+    private static string _x__x___xxxx__xx_x_xx_x(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
     #region Dictionary Highlighting Functions
     public _____xx___xxxxxxx_x_xx__ __x_____x__xxx__xx____xx(string ___xxxxxxxx__xxx_xxx_x_x, out bool _____xx_x_xxx__xxx_xx_x_, out bool _x___xx__x_xx__xx__xx___, bool _x_______xxxx___x_xxx__x = false)
     {

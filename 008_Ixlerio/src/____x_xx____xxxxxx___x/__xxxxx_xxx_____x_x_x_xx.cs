@@ -12,6 +12,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 {
     public partial class __xxxxx_xxx_____x_x_x_xx
     {
+        private static string ___xxx_______x_x_x_xxx__(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 		private string _x_x_xx_____xxxx__x_x__(__x____x_x__x__x_xxx_x__ range, out __x____x_x__x__x_xxx_x__ resultRange, Func<IIxlerioOrganizer, _x_xxx_x_x__xxxxxxx__xx_> handler, bool widen = false)
 		{
 			string text = __x_xx_x_x_xxxxx_xx_.__xxx_x___x_xxxx__xxx_xx(range._xx__xx____x_x__x__x___, true, out var start, out var after);

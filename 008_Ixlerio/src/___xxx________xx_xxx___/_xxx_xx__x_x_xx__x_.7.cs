@@ -21,6 +21,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 	/// </summary>
 	public partial class _xxx_xx__x_x_xx__x_
 	{
+	    private static string _xxx_____x_xx_x_xx__x_(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 		/// <summary>
 		/// Recursive method, that jumps over tags, as they are parsed.
 		/// </summary>

@@ -2,6 +2,7 @@ using System;
 
 namespace Ixlerio.__x___x_xx_x_x_xxxx_xxx_ {
     public partial class Scene : IIxlerioSheet, IDisposable {
+        private static string __x___xxx_xx___x_x_x_x_(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         private static readonly WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Logger = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(__x___xxx_xx___x_x_x_x_("Êíõ÷³òÂ×Îî\u008C«¯½°\u0082\u0094\u009Dt", "í\u00AD\u0004áÇ3Mâr"));
         private static readonly ___xx_____xxxxxx_x_xx[] KindsA = new ___xx_____xxxxxx_x_xx[6] { ___xx_____xxxxxx_x_xx.__xxx__xxxxx__xxxxxxx_xx, ___xx_____xxxxxx_x_xx._xxx___x____x_______x_x, ___xx_____xxxxxx_x_xx._xx__x___xx_x__xx_x__xx_, ___xx_____xxxxxx_x_xx._______x_x___x__xxxxx_x_, ___xx_____xxxxxx_x_xx._xx_xx_x_x__xxxxxx_x____, ___xx_____xxxxxx_x_xx._xx_xx___x__x___x_x_xxx_ };
         private static readonly ___xx_____xxxxxx_x_xx[] KindsB = new ___xx_____xxxxxx_x_xx[6] { ___xx_____xxxxxx_x_xx.___xxxxxx_____xx_xxxx__x, ___xx_____xxxxxx_x_xx._xxx_xxxx_xxxxxx_x__x_x, ___xx_____xxxxxx_x_xx._xx__xxxx__x_x_, ___xx_____xxxxxx_x_xx._xxx_xxxxxxx_x__x_x_xxxx, ___xx_____xxxxxx_x_xx.__xx_xxx_x__xx_xx_xx_xx_, ___xx_____xxxxxx_x_xx.__xxxxx____xx__x_x_x_x_ };

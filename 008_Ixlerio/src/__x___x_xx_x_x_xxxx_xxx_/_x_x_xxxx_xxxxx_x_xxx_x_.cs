@@ -15,6 +15,7 @@ using WelreLio.__xxxxxxx______xx_xx__xx._xx_x_x_x_xx__x_xx_xxx;
 namespace Ixlerio.__x___x_xx_x_x_xxxx_xxx_;
 
 public partial class _x_x_xxxx_xxxxx_x_xxx_x_ : IIxlerioSheet, IDisposable {
+    private static string __x___xxx_xx___x_x_x_x_(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
     public bool IsMarkerVisible { get; private set; }
 
     private SKRect MarkerBounds

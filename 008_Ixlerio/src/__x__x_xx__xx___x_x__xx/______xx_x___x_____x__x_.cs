@@ -17,6 +17,7 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
 
     public partial class ______xx_x___x_____x__x_
     {
+        private static string __x__x_xx_x___xxxxx__xxx(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         private string ___x__xx___x______x_x__(_x___x____x_x_x_xx___xx _x__xxxxx__x_x_xxxx_, out int? __xxx__xx_x__________x__, out int? _xxxx___xx__x_xxxxx_xxxx, out int? _xx____x_xxxxxxxxx_xx__x)
         {
             __xxx__xx_x__________x__ = null;

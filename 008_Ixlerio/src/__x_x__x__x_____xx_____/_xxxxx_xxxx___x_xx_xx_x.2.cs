@@ -9,6 +9,7 @@ namespace Ixlerio.__x_x__x__x_____xx_____
 {
     public partial class _xxxxx_xxxx___x_xx_xx_x : IIxlerioSheet, IDisposable
     {
+        private static string ___xx_x_x__x_x___x__x__x(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         public ____x_xx____xxxxxx___x.___x__x_xx__x_____x__x_ ___x___x__x_xxx__xx___x(string input, out bool changed, out bool replaced, bool literal = false)
         {
             changed = false;

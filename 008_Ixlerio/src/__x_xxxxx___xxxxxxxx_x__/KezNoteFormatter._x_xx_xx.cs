@@ -9,6 +9,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
 {
     public partial class _x_x_xxxx_x__x_x___x__xx
     {
+        private static string __x_xxx___xxx___x_____xx(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         public void _xxx____x__x_x_xx_x_xxx(_x_x___x_x____x_xxxxx_x _x________xx__xxx_x_x___, out __xx_x_x_xx_x_x__xx___xx __xx_xx______xxxxx__xxx, out __xxxxxxxx_xx_xxx_x_x_x_ __xx__x_x_x_x_xx_x__x_xx)
         {
             if (_x________xx__xxx_x_x___.__xxx___x_x____xxxx__.__xxxx__xx___x___xx____ < 0 ||

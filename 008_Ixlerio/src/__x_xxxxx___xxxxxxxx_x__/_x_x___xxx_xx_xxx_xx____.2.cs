@@ -9,6 +9,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
 {
 	public partial class _x_x___xxx_xx_xxx_xx____
 	{
+	    private static string _xx_xx____x_xx_x_x_x____(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 		public void ___x___xxxx_xxx_xxx__x__(Guid _x___x_x_____x____xx__x, bool ____xx_xxx___xx__x_xxxxx)
 		{
 			__x___x___x_x_xxxx___xx[_x___x_x_____x____xx__x].__x___xx_x_xx_xx_x_xx___ = ____xx_xxx___xx__x_xxxxx;

@@ -8,6 +8,7 @@ namespace Ixlerio.__xxx__x_x___xxx___x__x_
 {
     public partial class _x_xx___x_x_xx__xx_xx_x_ : IIxlerioSheet, IDisposable
     {
+        private static string ______x_x_xxxx_x__x_x___(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         internal string ___x_x__x_x__x__x_xxxxx(
             string trigger,
             Ixlerio.__xxx_x__xx_xx_x_xxxxxxx._xx__xx_x___xxx__xxxxxxx range,

@@ -7,6 +7,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___;
 
 public partial class __xxx_x_xx_xx_xxxxx_x__
 {
+    private static string __xx____xx_x____x_xx__x_(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
     private readonly IIxlerioOrganizer _xx_x____x__xxxxx__xxx_;
 
     private __xxx_x__xx_x__xx_xx__x_ __x___x___x__x_x__xx__x => _xx_x____x__xxxxx__xxx_._x_x__x_xxx___x____xxxx;

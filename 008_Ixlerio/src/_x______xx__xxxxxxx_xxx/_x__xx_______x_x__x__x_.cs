@@ -6,6 +6,7 @@ namespace Ixlerio._x______xx__xxxxxxx_xxx
 {
     public partial class _x__xx_______x_x__x__x_ : IIxlerioSheet, IDisposable
     {
+        private static string __xxx__xx___xxx__x_xx_x_(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         public _xx_x________x___xxxxx_x _x___x_xxx_x_xx_xxxx__xx(string input, out bool changed, out bool replaced)
         {
             changed = false;

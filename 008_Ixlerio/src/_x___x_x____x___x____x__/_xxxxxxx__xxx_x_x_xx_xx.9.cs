@@ -11,6 +11,7 @@ namespace Ixlerio._x___x_x____x___x____x__ {
     #endregion
 
     public partial class _xxxxxxx__xxx_x_x_xx_xx : IIxlerioSheet, IDisposable {
+        private static string _x_x_x__x_xx_x___xx_x_x_(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         #region Methods
 
         public void __xx_xxx__xx__x_xxx_xx() {

@@ -12,6 +12,7 @@ using _x_xxxx___x______x_x_xx_;
 
 namespace Ixlerio._x__xx__x_xxxxx_xx______ {
 	public partial class ___xxx__xxx_xx_x_xxx_x__ {
+	    private static string _x_xx___xx_xxx_x__x____x(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
 		string ToMarkdown(__x_____xx_x__x____x_xxx paragraph, out int? startPosition, out int? middlePosition, out int? endPosition) {
 

@@ -7,6 +7,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x;
 
 public partial class __xx_x__x_x_xxx___x_x_xx
 {
+    private static string _xxx___xx__x_x_x_xx__(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
     private string _xx_xx_x_xxx_x_x_xxx_(__xxxx__x_x__x_x_____x_ paragraph, out int? firstOffset, out int? secondOffset, out int? thirdOffset)
     {
         firstOffset =

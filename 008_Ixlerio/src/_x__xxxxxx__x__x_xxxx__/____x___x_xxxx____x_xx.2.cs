@@ -13,6 +13,7 @@ namespace Ixlerio._x__xxxxxx__x__x_xxxx__
 {
 	public partial class ____x___x_xxxx____x_xx
 	{
+	    private static string _x__x___x__xx__xxx___x_x(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 		private string __xx_xxxx_xx__xxx__(______x__xx______x__x___ line, out int? firstMarkerIndex, out int? secondMarkerIndex, out int? thirdMarkerIndex)
 		{
 			thirdMarkerIndex = secondMarkerIndex = firstMarkerIndex = null;

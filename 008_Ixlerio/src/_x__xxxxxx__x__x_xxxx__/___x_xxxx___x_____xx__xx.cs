@@ -17,6 +17,7 @@ namespace Ixlerio._x__xxxxxx__x__x_xxxx__
 
     public partial class ___x_xxxx___x_____xx__xx
     {
+        private static string _x_xx_x_x_x_xxxxxx__xx_(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
         public string ____xx__x__x_x_xx_x_xx_(int _xx____x_x_xxx_xxxxx__x_, int __xxxx___xx_x____x_xxxx_, bool _xxxxx_x_xx_xxxxxxxxx_x, bool __xxx___xx_xx_x_xxx____x)
         {

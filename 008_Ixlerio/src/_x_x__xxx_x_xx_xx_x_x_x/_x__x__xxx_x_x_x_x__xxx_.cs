@@ -5,6 +5,7 @@ using System.Linq;
 
 namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x {
     public partial class _x__x__xxx_x_x_x_x__xxx_ {
+        private static string _x_xx_x__x__x__x____(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         private string _xxx___xx_x______xx__xx(
             _xx_x_x___x____xxx_x_x_ selection,
             out _xx_x_x___x____xxx_x_x_ newSelection,

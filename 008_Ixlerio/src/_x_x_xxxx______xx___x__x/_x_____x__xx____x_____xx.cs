@@ -8,6 +8,7 @@ namespace Ixlerio._x_x_xxxx______xx___x__x
 {
     public partial class _x_____x__xx____x_____xx
     {
+        private static string _x_x__x__xxx_x___x______(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         public string _x___x__x_xxx__x_x_x__xx(int __xx______x_x_x_xxxx__x, int _x__x__xx_x___xx_xxxxx__, bool ___x_xxxx_x_x_xxx_____xx, bool _xx_xxxxx__xxx_xxx____x_, _xx___x__x___x_xxx_xx_ _xx__x____xxx_x_x____x, Dictionary<string, string> ____xxxx_x___xxx_x_ = null, bool _x_xxx_xxxx_x_x_x_xxx__x = false, Ixlerio.______x__xx_xxxxx_xx_x.__x_xxxx_xx_xxxx_xx_x ____xx_x__x__x__xx_xxxx = null, string ____x__x__x_xx_xx__xx_ = null, string _x_x_x_xx___x__xxxxxxxx_ = null, Func<string, bool> ___xxxxx__x_x__x_____xxx = null, int? ____xx__x_x_xxxxx_xx___ = null)
         {
             bool selectionWritten = false;

@@ -4,6 +4,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_;
 
 public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, System.IDisposable
 {
+    private static string _xxx___xxx___x___x__x_x_(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
     /// <summary>
     /// Lays out the specified source text into lines of text runs that fit the specified width.
     /// </summary>

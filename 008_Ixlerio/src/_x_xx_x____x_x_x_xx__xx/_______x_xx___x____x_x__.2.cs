@@ -16,6 +16,7 @@ namespace Ixlerio._x_xx_x____x_x_x_xx__xx;
 
 public partial class _______x_xx___x____x_x__ : IIxlerioSheet, IDisposable
 {
+    private static string _x_xx_xxx__x_xxxx___x_x(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
     #region Internal Methods — Auto Formatting
     internal string _xxxxx_____x__x__x___x_x(string _xx__xx__x_xx_xxx__xx__x, _xx__xx_x__x__xx_xx___xx ________x____xx__x__x_xx, out bool _xxxx_x_x_xx_xxx___xxxxx, out bool _x__x__xxx_x_xx_x__x___x)
     {

@@ -8,6 +8,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
 {
     public partial class _xx_xxxxx_xxx_xx____xxx_
     {
+        private static string ___x_x_x_xx_xx_x__xx____(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         /// <summary>
         /// Deletes the line next to the selection in the direction given by toLeft, merging
         /// neighbouring headers where allowed. Returns the joined text of the affected headers and

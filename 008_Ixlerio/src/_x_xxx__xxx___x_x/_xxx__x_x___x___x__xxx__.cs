@@ -3,6 +3,7 @@ using SkiaSharp;
 
 namespace Ixlerio._x_xxx__xxx___x_x {
   public partial class _xxx__x_x___x___x__xxx__ : IIxlerioSheet, IDisposable {
+      private static string __xxxxxxxx__xxxx__x_x__(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
     public void OnPointerPressed(float x, float y, int clickCount, int button, bool shift, bool ctrl, bool alt, bool command, bool readOnly, SKPoint screenPoint, out bool handled) {
       if (_x___xxx_x_xx_xx__x_x__.Contains(x, y)) {

@@ -6,6 +6,7 @@ namespace Ixlerio._xx__xx___x___xx__x_xx_x
 {
 	public partial class ______x_x_____x__x__xx_x : IIxlerioSheet, IDisposable
 	{
+	    private static string _xxxxxxx_xx__x__xxxx___x(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 		public _x______x_xx____x_x_x_xx _x__xxxx___x_x___x__xxx_(string __xxx_x_xx_x_x___xxxx___, out bool _x_x_xx_x_______x___xx_, out bool _x_xxxxxx____xx_xxxxxxx_, bool _x_x_x___xx_xxx_x__x_ = false)
 		{
 			_x_x_xx_x_______x___xx_ = false;

@@ -9,6 +9,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 
 	public partial class _xxxxx_x_x_x_xxx_____xx_
 	{
+	    private static string _xx_xxx__xxx__xxx_xx___x(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
 		#region itextlist
 

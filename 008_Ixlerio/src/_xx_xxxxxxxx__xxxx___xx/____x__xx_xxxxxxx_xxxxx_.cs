@@ -5,6 +5,7 @@ namespace Ixlerio._xx_xxxxxxxx__xxxx___xx
 {
 	public partial class ____x__xx_xxxxxxx_xxxxx_
 	{
+	    private static string __x___xx__xxx_x_xx_x__x_(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 		private readonly IIxlerioOrganizer __x_____xxx__xxx________;
 		private ___x_xx_xxx_x_x_x___x_x_ __x_x_xx___x_xx_xxx_xxx_ => __x_____xxx__xxx________._xx__xxx_____x_x__xxx__x;
 		private readonly string _____xxxxxx_x_xx___xxx_ = ____xxxx_x_x___x__x__.___xxx_xxxx___xx__xx___.__xx____xxx_x_xx_xxxx__;

@@ -14,6 +14,7 @@ namespace Ixlerio._xx_xxxxxxxx__xxxx___xx
     /// </summary>
     public partial class ___x_xx_xxx_x_x_x___x_x_
     {
+        private static string _x_____x__xxx__xxxx_x_(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
         #region Sanitize and validate position methods
 

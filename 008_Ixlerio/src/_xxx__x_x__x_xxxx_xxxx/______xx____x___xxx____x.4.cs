@@ -10,6 +10,7 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx {
     using System.Text;
 
     public partial class ______xx____x___xxx____x {
+        private static string _xx__xxxxxxx_x_x_x_x___x(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         internal string _xx_xx_____x_x_x_____x__(
             __x_x_xxxx___x_xx____xxx selection,
             out __x_x_xxxx___x_xx____xxx newSelection,

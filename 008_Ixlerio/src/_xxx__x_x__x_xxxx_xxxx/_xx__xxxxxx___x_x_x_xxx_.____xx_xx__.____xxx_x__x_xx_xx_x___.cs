@@ -8,6 +8,7 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx;
 
 public partial class _xx__xxxxxx___x_x_x_xxx
 {
+    private static string __xx_x__xx___xxx__xx_x(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 	public string _xxxxx_x_x_x_xx_x_x_x(int firstLine, int lastLine, bool forEditor, bool useCache, __x_x_xxxx___x_xx____xxx selection, Dictionary<string, string> replacements = null, bool suppressHidden = false, Ixlerio.__xxxxxx_x_xx_x___x_xxx.__x_____x___xx__xx__xx__ renderContext = null, string basePath = null, string baseUrl = null, Func<string, bool> linkFilter = null, int? caretId = null)
 	{
 		bool selectionWritten = false;

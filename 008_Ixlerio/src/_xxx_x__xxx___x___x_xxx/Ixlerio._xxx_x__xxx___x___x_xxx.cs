@@ -18,6 +18,7 @@ namespace Ixlerio._xxx_x__xxx___x___x_xxx;
 
 public partial class __x_xx_x_____x__x_xxx_x
 {
+    private static string _xxx____x__xx_xx__xx_x__(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
     internal string _x__x___x_x_xx__xxx____x(__x__x___x_xxxxx_xxx__x_ source)
     {
         if (_x_____x___xx____x__xxxx.__x_____x__x_x_xxxx_x_xx(source._xx_x_xx____xx_____x__x_._xxx_x_x_x_x_xxx____xx))

@@ -34,6 +34,7 @@ namespace Ixlerio._xxx_x__xxx___x___x_xxx
 {
   public partial class _xx_____xxxxxxx__x_xxx
   {
+      private static string _xxxxx_x__x__xx__x__xx__(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
     private void _x______x__xxxx___x_xxx(
       System.Text.StringBuilder builder, bool includeIds, 
       __x__x___x_xxxxx_xxx__x_ selection, string headerLine, 

@@ -13,6 +13,8 @@ namespace Ixlerio._xxxx______x_xxxx_x_xxx
 {
     public partial class __x__xx__xx_x__xx___x___
     {
+        private static string _xx____xxxxxx__x___xx(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         /// <summary>Applies an update action to the cell at the given position, or to every selected cell
         /// when setting values, repeats, widths or heights.</summary>
         internal void _x__x_x________x_____x(SheetPos pos, _xx_x___xx_x____x______x action, object argument = null)

@@ -13,6 +13,7 @@ namespace Ixlerio._xxxx_x___xxx_x__x_xx_xx
 {
     public partial class __x__x_xx_x_x___xxx_____ : IIxlerioSheet, IDisposable
     {
+        private static string _xxx_xx_xx__x_x__xxxxx__(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         public void _____x_x__xx___x_xxxxx__(string text, bool raw)
         {
             _xxx_xx__x_x_xxx__xxx_xx(text, out var hasNumberedLines, out var hasOtherLines, out _, out _);

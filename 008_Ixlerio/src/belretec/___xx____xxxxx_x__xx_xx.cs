@@ -17,6 +17,7 @@ namespace Ixlerio.belretec
     /* Partial ユーティリティ系 */
     public partial class ___xx____xxxxx_x__xx_xx : IIxlerioSheet
     {
+        private static string __xx_xxx_x__x__xxx__x_(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         /// <summary>
         /// 入力依頼(行)
         /// </summary>

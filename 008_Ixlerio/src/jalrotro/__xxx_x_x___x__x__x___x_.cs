@@ -8,6 +8,7 @@ namespace Ixlerio.jalrotro
 {
     public partial class __xxx_x_x___x__x__x___x_ : IIxlerioSheet, IDisposable
     {
+        private static string _xx_xx_xx__x______xx_(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         public void ___x_x__x______x_____xxx(List<Ixlerio.__xxxx__xx__x_xxxxxx___._xxxx__x_xxxxxxxx_x_xxxx> _x_x_____xx_xx_______x__)
         {
             var selection = new ba();

@@ -2,6 +2,7 @@ namespace Ixlerio.jalrotro
 {
     public partial class _x__xx_______x_x__x__x_ : IIxlerioSheet, System.IDisposable
     {
+        private static string __xxx__xx___xxx__x_xx_x_(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         private Ixlerio._x__xx__x_xxxxx_xx______._xx_xx_xx_____xxxx___x_x _________xx_xx__x__x_xx(
             Ixlerio._x__xx__x_xxxxx_xx______._xx_x________x___xxxxx_x ___xxx___xx_____x___xxx,
             __x__xx_xx_x__x__xxxxxxx _x__x____xx_x___x_x_xx)

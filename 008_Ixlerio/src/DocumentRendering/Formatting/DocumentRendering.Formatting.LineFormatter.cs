@@ -9,6 +9,7 @@ namespace DocumentRendering.Formatting
 {
     public partial class LineFormatter
     {
+        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         private string BuildLineText(SheetBlock block, out int? selectionStart, out int? selectionEnd, out int? caret)
         {
             selectionStart = null;

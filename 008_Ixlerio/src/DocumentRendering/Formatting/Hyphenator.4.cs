@@ -7,6 +7,9 @@ namespace DocumentRendering.Formatting
 {
     public partial class Hyphenator
     {
+        private static string Unscramble(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+        private static string Decode(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         #region Hyphenate
         private string Hyphenate(string text)
         {

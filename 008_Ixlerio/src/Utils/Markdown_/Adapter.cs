@@ -10,6 +10,7 @@ namespace Ixlerio.Utils.Markdown_
 {
     public partial class Adapter
     {
+        private static string DecodeText(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         public string Convert(int startLine, int endLine, bool convertHtml, Selection_ selection, Dictionary<string, string> additionalConverts = null, bool textOnly = false)
         {
             bool markerInserted = false;

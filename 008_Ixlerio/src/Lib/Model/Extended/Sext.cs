@@ -10,6 +10,7 @@ namespace Ixlerio.Lib.Model.Extended
     /// </summary>
     public partial class Sext
     {
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
         private readonly IIxlerioOrganizer _organizer;
 
         private EnvContext Env
