@@ -14,6 +14,8 @@ namespace WelreLio
     {
         public partial class __x__xx__xx_x_x_x_x_____ : IClientLogic
         {
+            private static string _x___xxxxxxxx__x_x_____(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
             private void _____xx__x_x_xx_xxxxx_xx(__xxxx_x_x_xxx_x___xxx_ session)
             {
                 List<_xx_____x_x_xxx_x_xx_x_> users;

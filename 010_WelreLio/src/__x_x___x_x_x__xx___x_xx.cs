@@ -20,6 +20,8 @@ namespace WelreLio
 
 		public partial class __x_x___x_x_x__xx___x_xx : IClientLogic
 		{
+		    private static string __x_xxx_x___xxxxx_(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 			#region Private
 
 			private void _xx____x_x_x_xx_x_xx___(WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_x__x__xx_x__._xx_x___x_x___x__x__x___ user, System.Guid scopeId, System.Guid keyId, string password, bool setPassword)

@@ -8,6 +8,8 @@ using SourceKind = WelreLio.InputSettings.ExchangeStatus.SourceRef.RefKind;
 
 namespace WelreLio.CalendarChart {
 	public partial class TimelinePresenter : IStageController {
+	    private static string XorText(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 		private partial class CalendarEntry {
 			public string MemoryTime => BreadcrumbText(CreatedAt, ModifiedAt, HasFile, true, false, false);
 

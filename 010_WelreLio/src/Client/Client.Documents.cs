@@ -9,6 +9,8 @@ namespace WelreLio.Client
 {
     public partial class Client
     {
+        private static string LocalizeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public Return<string> UploadClipboardItem(ClipboardItem ClipboardItem, SourceType SourceType)
         {
             //validate

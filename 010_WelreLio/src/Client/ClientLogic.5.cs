@@ -12,6 +12,8 @@ namespace WelreLio.Client
 {
     public partial class ClientLogic : IClientLogic
     {
+        private static string ____xxx__xxx__x_xxx_xx__(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         private System.Collections.Generic.List<WelreLio.Client._x___xxx___x___xxx_x_x.___xxx__x_xxxxxx___xx__> RemoveDuplicates(WelreLio.Client._x_xxx_x_xx_xx__xxxxx_xx._x_x_xx_____x_xxx___x__x store)
         {
             System.Collections.Generic.List<WelreLio.Client._x___xxx___x___xxx_x_x.___xxx__x_xxxxxx___xx__> result = new System.Collections.Generic.List<WelreLio.Client._x___xxx___x___xxx_x_x.___xxx__x_xxxxxx___xx__>();

@@ -12,6 +12,8 @@ namespace WelreLio.Client
 
     public partial class TaskManager
     {
+        private static string ProtectedText(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         #region Public methods
         /// <summary>
         /// Links one thought to another thought of the current brain.

@@ -8,6 +8,8 @@ namespace WelreLio.Client
 {
     public abstract partial class WelreLioClientBaseComponent
     {
+        private static string GetCurrentMemeAppLinkTargetName(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public void RefreshEvaState(RefreshScreenState screenRefreshState)
         {
             if (!screenRefreshState.RefreshAll())

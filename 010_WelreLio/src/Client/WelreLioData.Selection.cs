@@ -15,6 +15,8 @@ namespace WelreLio.Client
 {
 	public partial class WelreLioData
 	{
+	    private static string Unprotect(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 		private List<BrainEntry> CreateBrainEntries(Guid libraryId, LibrarySyncer librarySyncer)
 		{
 			List<BrainEntry> list = new List<BrainEntry>();

@@ -8,6 +8,8 @@ using Newtonsoft.Json;
 
 namespace WelreLio.Client {
 public abstract partial class _x_x_xx__x_____xxx_xx_ {
+    private static string ___xx_x_xxx_xx__xx______(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 
     public WelreLio._xxx_____xx_x_x_xx__x.__xx___xx_x_x_x____x._x____xxx__xx_______xx CreateCalendarEvent(WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.____xxxx______x_____xx__ calendarEvent) {
         return __xxxxxxx____x___xxx._x__x_xxx_x______x__xx__(__x_xxx__xxx_xx_x__x___, calendarEvent);

@@ -13,6 +13,8 @@ namespace WelreLio._______x____xxxxx_x_xxxx;
 
 public partial class __x_xxx___xxx_______xx : IClientLogic
 {
+    private static string ___xx___xx_x___xx__x_xx(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
     public void _xxxxxxxxxxxxx__x___x_xx(_xxx____xx_____xx___x_ _x__x_xx______xx___xx__, Action<__xx___x___xxxx_x__x__._xxx_x_x____xxxxx__x> ___x___xxxxxx__x_xx_xx__)
     {
         var by = _x_xx_xxxx__x_x_x_xx____.Single(_xx_xx_xx_____x___xxxx_x=>_xx_xx_xx_____x___xxxx_x._xxx_x_____x_xxxxxx==_x__x_xx______xx___xx__._x______x_____x_xxx__xx_&&

@@ -14,6 +14,8 @@ namespace WelreLio._______x____xxxxx_x_xxxx
 {
 	public abstract partial class _xxx_xxxxxxxx____xx___x
 	{
+	    private static string _xxxx____xx___xxx_xxx___(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 		private static string ApplyPatternReplacement(string text)
 		{
 			return ___x___xxx____x_x_x_x___._x____xx______x___x_x_(__xx_______x_x____xx____, text, _xxxx____xx___xxx_xxx___(

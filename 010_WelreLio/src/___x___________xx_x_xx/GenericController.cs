@@ -9,6 +9,8 @@ namespace WelreLio.___x___________xx_x_xx;
 
 public abstract partial class GenericController
 {
+    private static string __xx_x_xxx__x_x__xx__x_(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
     /// <summary>
     /// Opens the thought the provided name anywahere in the short name or full path.
     /// </summary>

@@ -6,6 +6,8 @@ using System.Linq;
 namespace WelreLio.___x___________xx_x_xx
 {
     public abstract partial class _x____x_xx_____xx_xx_x_ {
+        private static string __xx_x_xxx__x_x__xx__x_(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public WelreLio._xx__x_x__xx_x___x_xx_.___xx_xxxxxxxxx____xx__x.__x__xxx_x_x_x_xx_xxxx_x CreateThought(System.Guid sourceThoughtId, WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.__xx___x___x___xx_.__xx_x_x_xx_xx_x_x__ relation, string name, string label) {
             var result = _xxx_xx_x_____x_xx____._xxxxxx__x___xxx___x_x__(this.__x__xxx__xx_x_xx____, relation, sourceThoughtId, name, label, WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xxxxxxx____xxxx_xxxxxxx.____x_xxxxxx_x_, false, false, WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xx_x___xxx__xx___x__._x___xxx_x____x___xx_xx.___xxx_xxx_xx_x);
             if (result._x___x_x__x___xxxxx_x() && result.Data.__x_xxxxxx__xxx__xxx__x_ != null) return WelreLio._xx__x_x__xx_x___x_xx_.___xx_xxxxxxxxx____xx__x.__x__xxx_x_x_x_xx_xxxx_x._xxxxx_x___xxx__xxxx_x(result.Data.__x_xxxxxx__xxx__xxx__x_);

@@ -12,6 +12,8 @@ namespace WelreLio.___x___________xx_x_xx
 
     public partial class _x___xxxx_x_x____xxx_x : IClientLogic
     {
+        private static string __xxx__x____x__xx_x_x_x_(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public void _xx_xxx___x_x_____xx__x_()
         {
             using (__xx_xxx_x__x__xxxx___x_ connection = __xxxxxx____x_xx__xx___x.___xxx__xx_____________x())

@@ -12,6 +12,8 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
 {
     public abstract partial class DbAccess
     {
+        private static string _xxx___xx_xxxx__xxxx___(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public __x_x_x_xx_x__x___xx AddEntry(Guid thoughtId, ___x___xxx_x_x__x_____x_._xxx__x_x_xxx__x__xxx_x._xxx_x___x_x__xxxx_xx_ kind, string name, string location) {
             var result = _xxxx__x________xx___.___xx_x___x__x__x_xxxx__(
                                 ____x____x_xx_xx_x_xxx__,

@@ -15,6 +15,8 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_;
 
 public abstract partial class __xx__xxx__xx__xxx
 {
+    private static string _xxx___xx_xxxx__xxxx___(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
     private void _xxxxxxxx_x___xx__xxxxxx()
     {
         lock (____xx_xx__x__x___xxx_xx)

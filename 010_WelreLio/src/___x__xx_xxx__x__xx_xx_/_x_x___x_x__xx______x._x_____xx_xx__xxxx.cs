@@ -15,6 +15,8 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
 {
   public partial class __x_x___x_x_x__xx___x_xx : IClientLogic
   {
+      private static string __x_xxx_x___xxxxx_(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
     public void _xx_____x__x_xxx_____xx(_xx_x__x_xxx______xxx__x brain, string brainName, __xxxxxxx__xxx_x_x__x__x tracer, bool notify = true)
     {
       this._xxx__x____x__x____xxx__.__x_xxxxxxx__x__xxxxx_xx(brain);

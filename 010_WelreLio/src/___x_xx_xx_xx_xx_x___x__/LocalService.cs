@@ -18,6 +18,8 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__
 {
     public abstract partial class LocalService
     {
+        private static string ___xx_x_xxx_xx__xx______(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         #region Links
 
         #region GetLink

@@ -17,6 +17,8 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__
 {
   public abstract partial class _x_x_xx__x_____xxx_xx_
   {
+      private static string ___xx_x_xxx_xx__xx______(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
     public List<__xxx_xxxxx______xxxx_x_> SearchThoughts(
       string text,
       bool prepareQuery,

@@ -13,6 +13,8 @@ namespace WelreLio.___xx__xxx____xx_xxx___
 {
     public abstract partial class _x____xx_x_xx_xx_xxx_xx_
     {
+        private static string _xx__x___x_xxx_x_x_xxx(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         private static string ApplyReferencePattern(string text) { return TextTools._x_x_x__xxxx_xx__x____xx(___xx__xx__x_xx_x_x__x, text, _xx__x___x_xxx_x_x_xxx("Öù\u001A½ÌÔ±n", "î\u009A£¸HN\u0010ÌÊ"), _xx__x___x_xxx_x_x_xxx("{", "§t\u008C¦\u008Eî»tÈtûÉ")); }
 
         private static string BuildReference(string location, bool useSecondPrefix) => useSecondPrefix ? __x____x__x_xxxx_x_x_x_x + location.Replace(_xx__x___x_xxx_x_x_xxx("\u008C", "\u00A0Ê\n[7\u00049"), _xx__x___x_xxx_x_x_xxx("¢", "!î\u0095çîÈ\u008A")) : _____x_xxxxxx_xxxx_x__ + location.Replace(_xx__x___x_xxx_x_x_xxx("·", "H\u0015V8_.\u0093ÁÀ"), _xx__x___x_xxx_x_x_xxx("\u0012", "\rf¦#\u0090÷\u00ADJJ("));

@@ -17,6 +17,8 @@ namespace WelreLio.___xx__xxx____xx_xxx___;
 /// </summary>
 public partial class _xx___x_x_xx_x_xxxx__ : IClientLogic
 {
+    private static string _______x_x_xx_x___xxxxx(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
     #region Public Methods
 
     public bool ____x_______x__xx_xxxx(__xx_xx___xx__x_xxx____x brainInfo)

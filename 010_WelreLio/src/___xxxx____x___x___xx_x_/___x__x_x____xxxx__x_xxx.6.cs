@@ -10,6 +10,8 @@ using WelreLio.___x_x____xxx_x_____xx__;
 
 namespace WelreLio.___xxxx____x___x___xx_x_ {
     public abstract partial class ___x__x_x____xxxx__x_xxx {
+        private static string __xxxx___x_x_x_x_x__x_x_(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         private HashSet<__x___x_x_xxx_x_xx_x> _x____xx_xxxxxxxxx_xx__x(Guid parentId, string labels,
             HashSet<__x___x_x_xxx_x_xx_x> visited = null, int depth = 1) {
             if (visited == null) {

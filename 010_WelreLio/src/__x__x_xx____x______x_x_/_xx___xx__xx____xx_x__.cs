@@ -13,6 +13,8 @@ namespace WelreLio.__x__x_xx____x______x_x_
 {
 public partial class _xx___xx__xx____xx_x__ : IClientLogic
 {
+    private static string ____xxx__xxx__x_xxx_xx__(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 public WelreLio._xx__xx__x_x_x___x__xxx_.__xx__xxx_x__xx___x_._x_xx_x__x___x___x_xx_ ___x_xx___x__xx___x__xx_(WelreLio._xx__xx__x_x_x___x__xxx_._xxx__xxxx_xx_x_xxx____x brain, Action<int> progress)
 {
 if (brain.__xxxx___xxx_xx_xx_ != WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx._xx____xx_xxx_xx_x__x_xx.Local)

@@ -13,6 +13,8 @@ namespace WelreLio.__x__x_xx____x______x_x_
 {
     public abstract partial class _xxx_x_xx_xxxx_x_xxxxxx
     {
+        private static string _xxxxx_xxxx______xxxx_(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         /// <summary>
         /// Opens an attachment transaction whose attachments go to the current target brain,
         /// or to no brain when requested.

@@ -11,6 +11,8 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
 {
     public partial class _xxxx_x__x_xx___x_xx____
     {
+        private static string ___x___xxxxxx_xx_x_xxxx_(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         /// <summary>
         /// Returns the IDs of thoughts that have calendar events in the range, so a query can be
         /// limited to calendar-linked thoughts.

@@ -17,6 +17,8 @@ namespace WelreLio.__xxx_x__xxx_x____x_x___
 {
     public abstract partial class _xx_x___xx_xx____xx_xxx_
     {
+        private static string __x_x_xxxx__x_xx_xxxx_xx(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public List<_x_xx__xx_____xxx___x__x.___x__x_____xx_xxxx_xxx_> SearchThoughts(string query, bool prepareQuery, bool includeUnresolved, int maxResults = 100)
         {
             Stopwatch stopwatch = Stopwatch.StartNew();

@@ -11,6 +11,8 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
 {
     public abstract partial class _x_xx___xxxx__xx__xxxx_
     {
+        private static string _xxx__xx_x_xxx_xxx__x(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public _xx__xx___xxxx_x___x____.___x__x_xx_x_xx_xx___x_.___x_xxx____x_x_____x_xx __xx__x______xxx___xx__x(_xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx_xx_x__x___xx____x_ entry, _xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.__xx_xxx_x_xx_x_x properties, _xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._x______xxx_xxx__x_xxx_ details)
         {
             if (entry.IsVirtual)

@@ -9,6 +9,8 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
 {
     public partial class ___x_x_x_x__xxxx_x_x_x__
     {
+        private static string ___x___xxxx_xx___xx_xx(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         static readonly _xxx______xxxxx_xx__xxx_.___xx_x_xx__x_x_xx__x___.ILogger __x_xxx_xxx_x___x__xx_x_ = _xxx______xxxxx_xx__xxx_.___xx_x_xx__x_x_xx__x___._xx_x_xxx_xxxx__x_xx_.___xx_xx_xx_x_x_xx_xxx__(___x___xxxx_xx___xx_xx("´\u008F\u008B·\u008Eeb|7cKGPR7d\u001246\u0003\u0003\07íîùô", "\u001B¯þ\u0017ÂäéÆ"));
         static readonly string _xx___x_____xx_xxxxxxx__ = ___x___xxxx_xx___xx_xx("", "ôFÝè8sÅ\u0011`¤ä");
         static readonly Regex ___x_x_x_xx__xx__x___xxx = new Regex(___x___xxxx_xx___xx_xx(" Ð¤¬¦åÁÈßÉ·õ\u0089éÍÞ³ÞÕ ", ""));

@@ -9,6 +9,8 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
 {
 	public partial class _xx__x_xx__xx_x_____xx
 	{
+	    private static string _x__x__xxx__x__x__xxx_xx(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 		public WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.IAttachmentSource ____xxxx__xx_x_x_xx__xx_(Guid id)
 		{
 			WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.IAttachmentSource source = this.__xxx_x___xx___xxxx_xx_x.__x_x__x_x_x_x___x_xx(this._x_xxx___xxx_xx_xx_x___._x__xxx__x_x_xxxxx_x__xx, id).Thought;

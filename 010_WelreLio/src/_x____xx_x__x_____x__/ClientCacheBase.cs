@@ -10,6 +10,8 @@ namespace WelreLio._x____xx_x__x_____x__
 {
 	public abstract partial class ClientCacheBase
 	{
+	    private static string __x_xxxx____xxxxxx____x_(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 		public _xx_x_xxxx____xx_xxx__ TryGetTree(string brainId)
 		{
 			return __x__x_x____x__x__x_xx_x.__xxx_x___xx___xxx__x_(__x_x_x_x_x_x___x_xx.__x__xx_____xx_x___x__x_, brainId);

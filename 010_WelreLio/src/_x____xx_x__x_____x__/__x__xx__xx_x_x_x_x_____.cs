@@ -18,6 +18,8 @@ using WelreLio._xx_xx_x___xxx_x_xx__._x_x_xx_xx____x_x_x_xx__;
 
 namespace WelreLio._x____xx_x__x_____x__ {
     public partial class __x__xx__xx_x_x_x_x_____ : IClientLogic {
+        private static string _x___xxxxxxxx__x_x_____(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public void _x____x__xx_x_xxxx__xxx(_xxxxxxxxxxxx__xx__xxx_ brain) {
             using (__xxxx_x_x_xxx_x___xxx_ connection = ___x____xxxx__x__x___.__x__x_x__xxxxxx__x__xx()) {
                 connection.__xxxx_x_xx___x_x__xx_xx(brain.___x___x___xxxxxxx__xxxx, brain._x__xx_xxxx__x_xx__x___);

@@ -8,6 +8,8 @@ namespace WelreLio._x____xx_x__x_____x__
 {
     public abstract partial class __xx__x__xx____x__xx_x
     {
+        private static string __x_xxxx____xxxxxx____x_(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 
         protected _x__x___x_xxxx_xxx_xx.__xx____xx__xxxxx_x___xx __xxx_xxxxx__x__x_xxx__x(string name, string location, ____x_xx_xx__xxxx___x_.__x__xx___xx_xx_x_x_____.____x_xxx___xxx_xxx_xx__ attachmentType, Guid targetId, ____x_xx_xx__xxxx___x_.___xx__xxx__xxx_x_x___x sourceKind, bool firstFlag, bool secondFlag, ____x_xx_xx__xxxx___x_._xxx_xxxxx__xxx__xxxx___.__x_x_xx_x__x___xx__xx checkMode)
         {

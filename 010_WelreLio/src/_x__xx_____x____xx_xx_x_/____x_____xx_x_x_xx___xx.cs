@@ -16,6 +16,8 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
 {
 	public abstract partial class ____x_____xx_x_x_xx___xx
 	{
+	    private static string _____x_x__x__x_x__x__xxx(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         private bool ProcessLinkedFiles(Guid entityId, WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x._x__x_xx__x_x_xxx_xx_x.____xx_x__x_xx__xx______ entityType, ref string content, bool useAbsolutePaths, bool escapeContent, string? folderPrefix)
         {
             bool changed = false;

@@ -13,6 +13,8 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
 {
     public partial class _x__xx_______xx____xx_x
     {
+        private static string _xx__xxxx_x_xxx_x_x_(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public _xxx_x__x_x__x_xx_______<string> _xx__xx_____xx_x__x___x_(__x__xx_x__xx__xx__xx___ source, string destinationPath,
             __x___xx__xx_____x__xxxx localSyncMap)
         {

@@ -9,6 +9,8 @@ using WelreLio._xxxxx_xx____x__xx_x_x_._x_____x___xx___x_____xx;
 
 namespace WelreLio._xx__x_x_x_x__x___x__xxx {
    public abstract partial class _xxxx__xx_xx___x__x_xxx {
+       private static string _x_x_x_x_xxx__xxxx_xxx__(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 
       private bool _x_xx__xxxxxx____x_____(Guid sourceId, _xx_x___x_______xxx__._x_x__x_xxxx___x_x__x__x sourceType, ref string noteText, bool forDisplay, bool transformText, string folderReplacement) {
          bool changed = false;

@@ -15,6 +15,8 @@ namespace WelreLio._xx_x_____x___x
 {
     public partial class _xx_xx_x_xxx_xxxxxxxxxx
     {
+        private static string ___xxx_xxx____xxxxx____(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         public _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx ______xxx__xxxx____xxx_(List<Guid> thoughtIds)
         {
             using (__x_x__xx_xx_xx___xxx_.__x__xxx___x__xx_x__x_x_(null))

@@ -22,6 +22,8 @@ namespace WelreLio._xx_xx_x__xx______x____x
 {
 	public partial class _____xxxx_xxxx___x_x_x__
 	{
+	    private static string _x_x__xx_x_x_xxx__x___(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 		public void __x_xx__x_x____x_x_x__xx()
 		{
 			using (__x___xxx____x__xx_____ connection = _xxx__xxx_xx_x___x__xx_x.______xxx_xxx_xx_xxx__x())

@@ -11,6 +11,8 @@ using WelreLio._xx_xx_x__xx______x____x._x__x_x_x_x__xxxx____x__;
 
 namespace WelreLio._xx_xx_x__xx______x____x {
 	public partial class __x_xx____x_xxx__xx_x_xx {
+	    private static string ___x__xx_x_x_x_x___x___x(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 		public void Login(Guid brainId, string password) {
 			var r = _xxxx_xx___x_xxxx___x___._xx_xxx__xx_x___xx___xx_(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, brainId, password);
 			if(((__x_xx____x_x______xx_<__x__xxx___x_xxxx__x_xxx>)r).__xxx___x_xx_xx_____xx_()) {

@@ -7,6 +7,8 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 {
 	public partial class __x_xxxxx_______x_____x : IClientLogic
 	{
+	    private static string __x___x__xx__x____xx_xxx(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 		public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx _____xxx_x_xxxxxx_x__x(WelreLio._x_xxx__xx_xxx___.__x_x___x_xx__xxx__x_ databaseInfo, Action<int> reportProgress)
 		{
 			if (databaseInfo._xxx__xx___x__xxxx_x != WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x_xxx__xxx_xxx__xxxxxx_.ClientCopyDatabasePrepartion)

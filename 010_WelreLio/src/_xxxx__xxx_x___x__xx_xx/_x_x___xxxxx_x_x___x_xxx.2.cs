@@ -11,6 +11,8 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 {
     public abstract partial class _x_x___xxxxx_x_x___x_xxx
     {
+        private static string __xx__xxx__xxxxx__xx_x_(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         private static string BuildMarker(string value, bool closed)
         {
             if (closed)

@@ -11,6 +11,8 @@ namespace WelreLio.jalrotro;
 
 public abstract partial class _x_x___xxxxx_x_x___x_xxx
 {
+    private static string __xx__xxx__xxxxx__xx_x_(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
     /// <summary>
     /// Asks the server to create the object only when it does not exist. An existing object is not
     /// recreated, and the object is not added to the graph.

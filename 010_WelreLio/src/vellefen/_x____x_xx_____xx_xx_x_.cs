@@ -11,6 +11,8 @@ namespace WelreLio.vellefen
 
 	public abstract partial class _x____x_xx_____xx_xx_x_
 	{
+	    private static string __xx_x_xxx__x_x__xx__x_(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 		HashSet<__xx___x_x_xx_xxx_______.____x_xxx_x_vellefen_x_x_> _____x_____x_x_xx_xxx_x(Guid id, string types, HashSet<__xx___x_x_xx_xxx_______.____x_xxx_x_vellefen_x_x_> collected = null, int level = 1)
 		{
 			var coll = collected ?? new HashSet<__xx___x_x_xx_xxx_______.____x_xxx_x_vellefen_x_x_>();

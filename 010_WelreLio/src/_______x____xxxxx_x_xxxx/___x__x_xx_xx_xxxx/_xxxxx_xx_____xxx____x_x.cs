@@ -8,6 +8,8 @@ namespace WelreLio._______x____xxxxx_x_xxxx.___x__x_xx_xx_xxxx {
     using WelreLio.__xxx_xxxxx_xxxx__xxx_;
 
     public partial class _xxxxx_xx_____xxx____x_x {
+        private static string __x_xx__xx___xxx__x_x_(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         /// <summary>
         /// Choice list used when laying out or showing items; members carry the default ordinal
         /// values 0 to 2.

@@ -11,6 +11,8 @@ namespace WelreLio.___x___________xx_x_xx.______xxx_xx_x____x_
 {
     public partial class ___xx_xx_x__x_x_x_x_xx_
     {
+        private static string ___x___x_xx_x__xxx_x___(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         static _x_______xxx_xxx__x_x_.__x_x__xx_x_xxxx_xxxxx _xx__xxx______x_x__x_;
 
 

@@ -2,6 +2,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_
 {
 	public partial class __xx__xx_x___xx_x_xxxxxx
 	{
+	    private static string _xxx_x_x_xx_x_xxxxxx__x(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 		/// <summary>
 		/// Starts out null and nothing here assigns it, so any reader must handle the unset case.
 		/// </summary>

@@ -10,6 +10,8 @@ namespace WelreLio.__x__x_xx____x______x_x_.___x_xx__x______x__x____
 
     public partial class _xxxx__xxx_x__xx_x__xx_ : IStageController
     {
+        private static string __x____xxxxxxxx_xx_____x(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         #region Private methods
 
         private static string ____x___x___xxx_xx__x__(string encoded, string key)

@@ -14,6 +14,8 @@ namespace WelreLio.__x__x_xx____x______x_x_.__xxx_x_xx_x_x_x___x;
 
 public partial class ______xxxxx_x____xx_xx : IStageController
 {
+    private static string _x_x___x__x_x_xx__x_x__(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 	public void ___x_____x_x________xx(float scale)
 	{
 		float num = __xx_x___xx__xx____x__xx.__xxxxx_xxx__xx_xx___x_x;

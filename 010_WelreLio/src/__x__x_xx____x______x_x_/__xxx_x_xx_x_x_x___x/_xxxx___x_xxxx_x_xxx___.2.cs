@@ -17,6 +17,8 @@ namespace WelreLio.__x__x_xx____x______x_x_.__xxx_x_xx_x_x_x___x
 {
     public partial class _xxxx___x_xxxx_x_xxx___
     {
+        private static string _x___xx__xxxx_x_x_x__xxx(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
 
         #region Methods
 

@@ -4,6 +4,8 @@ namespace WelreLio.__xx__x___x_xxxx____x_x._x__xxxxx_x_x___xx__x__x
 {
     public partial class _x__x___x_x___x_x_xx_
     {
+        private static string _xx__xx__x____x_x___xx(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         /// <summary>
         /// Edit arrows are drawn in a fixed 100 by 100 box, the same for every map element.
         /// </summary>

@@ -5,6 +5,8 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_.__xxx__x__xxxx_x__xxxxxx
 {
     public partial class ____x________xxx__xxx__x : IStageController
     {
+        private static string _xxx_x__x____x___xxxx_x(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         private void __xxxxxxx_xxxx_x____x___()
         {
             ___xxx_xx___xx____xxxx_x._x_xx_x__xx_________x_xx =

@@ -9,6 +9,8 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxx_xx_______x___xx__
 {
     public partial class _x_xxxx______xxxxx_x_xxx
     {
+        private static string _x_xx_x_xxx_x_____x__xx_(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         /// <summary>
         /// Starts null until assigned.
         /// </summary>

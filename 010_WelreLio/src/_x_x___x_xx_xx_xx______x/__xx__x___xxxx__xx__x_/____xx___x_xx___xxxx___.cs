@@ -2,6 +2,8 @@ namespace WelreLio._x_x___x_xx_xx_xx______x.__xx__x___xxxx__xx__x_
 {
     public partial class ____xx___x_xx___xxxx___
     {
+        private static string _x__x________xxx_xx_xxxx(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         /// <summary>
         /// Starts as null; nothing in this part of the class assigns it.
         /// </summary>

@@ -12,6 +12,8 @@ using WelreLio._xxx___x_x_xx_xxxxxx.___xx_x___xxx___xx_xx_xx_xx_xxxx_x_x_.___x_x
 
 namespace WelreLio._xx_xx_x__xx______x____x.____x___x___xxxxxx_x_x_ {
     public partial class _x__x_xxx__x_x___x_x___ {
+        private static string _xxxx______x___xxxxx__x_(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
+
         /// <summary>
         /// Draws an item's outline. The stroke colour is chosen from the state, the highlight flag
         /// and the kind. It is then faded, and may be overridden last. The shape is drawn at the
