@@ -24,7 +24,7 @@ namespace WelreLio.Client
             {
                 Converters =
                 {
-                    new CoreJsonConverter()
+                    new RectangleFJsonConverter()
                 }
             };
         }

@@ -23,7 +23,7 @@ namespace WelreLio.Client
             {
                 Converters =
                 {
-                    new CoreJsonConverter()
+                    new RectangleFJsonConverter()
                 }
             };
         }

@@ -25,7 +25,7 @@ namespace WelreLio.Client
             {
                 return new JsonSerializerSettings
                 {
-                    Converters = { new CoreJsonConverter() }
+                    Converters = { new RectangleFJsonConverter() }
                 };
             };
         }

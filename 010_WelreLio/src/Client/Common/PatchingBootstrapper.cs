@@ -22,7 +22,7 @@ namespace WelreLio.Client.Common
             {
                 Converters =
                 {
-                    new CoreJsonConverter()
+                    new RectangleFJsonConverter()
                 }
             };
         }
