@@ -6,6 +6,7 @@ using Microsoft.EntityFrameworkCore.ChangeTracking;
 using WelreLio.Client.Model;
 using WelreLio.Core;
 using WelreLio.Core.Data;
+using WelreLio.Data.Storage;
 
 namespace WelreLio.Client.Data
 {
@@ -40,17 +41,17 @@ namespace WelreLio.Client.Data
         {
             if (isSqlite)
             {
-                SchemaVerificationLogic.EnsureSchema<Account>(ctx);
-                SchemaVerificationLogic.EnsureSchema<AttachmentToRevert>(ctx);
-                SchemaVerificationLogic.EnsureSchema<Model.Brain>(ctx);
-                SchemaVerificationLogic.EnsureSchema<BrainActivation>(ctx);
-                SchemaVerificationLogic.EnsureSchema<BrainAutoSync>(ctx);
-                SchemaVerificationLogic.EnsureSchema<BrainPastThoughtsList>(ctx);
-                SchemaVerificationLogic.EnsureSchema<ClientBrain>(ctx);
-                SchemaVerificationLogic.EnsureSchema<ClientBrainAccessEntry>(ctx);
-                SchemaVerificationLogic.EnsureSchema<Endpoint>(ctx);
-                SchemaVerificationLogic.EnsureSchema<MetaSetting>(ctx);
-                SchemaVerificationLogic.EnsureSchema<PersistedClientSyncJob>(ctx);
+                ctx.CreateTableIfNotExists<Account>();
+                ctx.CreateTableIfNotExists<AttachmentToRevert>();
+                ctx.CreateTableIfNotExists<Model.Brain>();
+                ctx.CreateTableIfNotExists<BrainActivation>();
+                ctx.CreateTableIfNotExists<BrainAutoSync>();
+                ctx.CreateTableIfNotExists<BrainPastThoughtsList>();
+                ctx.CreateTableIfNotExists<ClientBrain>();
+                ctx.CreateTableIfNotExists<ClientBrainAccessEntry>();
+                ctx.CreateTableIfNotExists<Endpoint>();
+                ctx.CreateTableIfNotExists<MetaSetting>();
+                ctx.CreateTableIfNotExists<PersistedClientSyncJob>();
             }
         }
 
@@ -138,7 +139,7 @@ namespace WelreLio.Client.Data
         /// </summary>
         public void ChangeBrainGuidInMetaDatabase(Guid brainId, Guid newBrainId)
         {
-            GuidTransformer guidTransformer = new GuidTransformer(brainId, newBrainId);
+            GuidMapper guidTransformer = new GuidMapper(brainId, newBrainId);
 
             // Each query here returns untracked rows, so Remove starts tracking them and
             // Entry(e).CurrentValues can then produce the copy.
@@ -149,7 +150,7 @@ namespace WelreLio.Client.Data
                 newEntity.BrainId = newBrainId;
                 // Child ids pass through the same GuidTransformer, so one old id maps to the same
                 // new id in every table.
-                newEntity.AttachmentId = guidTransformer.GetGuid(newEntity.AttachmentId);
+                newEntity.AttachmentId = guidTransformer.Map(newEntity.AttachmentId);
                 // This id is derived from user, notebook and attachment, so it is rebuilt after
                 // both of those change.
                 newEntity.Id = AttachmentToRevert.GetId(newEntity.UserId, newEntity.BrainId, newEntity.AttachmentId);
@@ -169,7 +170,7 @@ namespace WelreLio.Client.Data
                 ctx.Remove(e);
                 ClientBrain newEntity = (ClientBrain)(object)ctx.Entry(e).CurrentValues.ToObject();
                 newEntity.BrainId = newBrainId;
-                newEntity.Id = guidTransformer.GetGuid(newEntity.Id);
+                newEntity.Id = guidTransformer.Map(newEntity.Id);
                 // The copy counts as never synced and purely local, so it is treated as a new
                 // notebook on the next sync.
                 newEntity.LastSyncDate = DateTime.MinValue;
@@ -182,7 +183,7 @@ namespace WelreLio.Client.Data
                 ctx.Remove(e);
                 ClientBrainAccessEntry newEntity = (ClientBrainAccessEntry)(object)ctx.Entry(e).CurrentValues.ToObject();
                 newEntity.BrainId = newBrainId;
-                newEntity.Id = guidTransformer.GetGuid(newEntity.Id);
+                newEntity.Id = guidTransformer.Map(newEntity.Id);
                 ctx.Add(newEntity);
             }
         }

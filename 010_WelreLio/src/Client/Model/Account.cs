@@ -6,6 +6,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Newtonsoft.Json;
 using WelreLio.Core.Data;
+using IndexAttribute = WelreLio.Data.Storage.IndexAttribute;
 
 namespace WelreLio.Client.Model
 {
@@ -38,7 +39,7 @@ namespace WelreLio.Client.Model
             }
         }
 
-        [Index(IsUnique = true)]
+        [Index(Unique = true)]
         [Column("UserId")]                 public Guid   UserId                   { get; set; }
         [Column("Username")]               public string Username                 { get; set; }
         [Column("FirstName")]              public string FirstName                { get; set; }
@@ -47,7 +48,7 @@ namespace WelreLio.Client.Model
         [Column("OfflineAccessToken")]     public string OfflineAccessToken       { get; set; }
         [Column("EndpointId")]             public Guid   EndpointId               { get; set; }
 
-        [Index(IsUnique = true)]
+        [Index(Unique = true)]
         [Column("AccountKey")]
         public int AccountKeyInt { get; set; }
 

@@ -4,6 +4,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using WelreLio.Core.Data;
+using IndexAttribute = WelreLio.Data.Storage.IndexAttribute;
 
 namespace WelreLio.Client.Model
 {
@@ -51,7 +52,7 @@ namespace WelreLio.Client.Model
         [Column("UserId")]       public Guid     UserId         { get; set; }
         [Column("AutoSync")]     public bool     AutoSync       { get; set; }
 
-        [Index(IsUnique = true)]
+        [Index(Unique = true)]
         [Column("BrainKey")]
         public int      BrainKeyInt    { get; set; }
 

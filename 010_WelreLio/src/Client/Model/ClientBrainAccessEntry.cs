@@ -4,6 +4,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using WelreLio.Core.Data;
+using IndexAttribute = WelreLio.Data.Storage.IndexAttribute;
 using WelreLio.Core.Model;
 
 namespace WelreLio.Client.Model
