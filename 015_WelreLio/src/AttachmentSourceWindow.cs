@@ -2,7 +2,7 @@ using WelreLio.IO.Document;
 using WelreLio.Interfaces;
 using WelreLio.Services;
 using Xwt;
-using WelreLio.Xwt.Images;
+using WelreLio.XwtUi.Images;
 
 namespace WelreLio
 {

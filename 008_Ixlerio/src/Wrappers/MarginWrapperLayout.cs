@@ -1,4 +1,4 @@
-using WelreLio.Ixlerio.IxlerioWrapper;
+using WelreLio.IxlerioApp.IxlerioWrapper;
 
 namespace Ixlerio.Wrappers;
 

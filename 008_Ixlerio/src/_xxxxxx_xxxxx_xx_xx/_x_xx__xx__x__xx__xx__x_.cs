@@ -9,7 +9,7 @@ using System.ComponentModel.Design;
 using System.Linq;
 using System.Text;
 using System.Web;
-using WelreLio.Ixlerio;
+using WelreLio.IxlerioApp;
 
 namespace Ixlerio._xxxxxx_xxxxx_xx_xx
 {

@@ -1,10 +1,10 @@
-namespace WelreLio.Ixlerio {
+namespace WelreLio.IxlerioApp {
     public class ControllerWindowEventArgs : System.EventArgs {
-        public WelreLio.Ixlerio.Controllers.ControllerWindow
+        public WelreLio.IxlerioApp.Controllers.ControllerWindow
             Window { get; }
 
         public ControllerWindowEventArgs(
-            WelreLio.Ixlerio.Controllers.ControllerWindow
+            WelreLio.IxlerioApp.Controllers.ControllerWindow
                 window) {
             Window = window;
         }

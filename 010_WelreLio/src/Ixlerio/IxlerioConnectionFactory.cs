@@ -2,7 +2,7 @@ using System;
 using System.Net;
 using System.Net.Http;
 
-namespace WelreLio.Ixlerio {
+namespace WelreLio.IxlerioApp {
     /// <summary>
     /// Creates HttpClient instances, routed through the configured proxy when one is enabled.
     /// </summary>

@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 
-namespace WelreLio.Ixlerio {
+namespace WelreLio.IxlerioApp {
     public abstract class IxlerioSettings {
         private bool _defaultsLoaded;
 

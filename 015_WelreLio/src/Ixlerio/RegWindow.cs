@@ -5,7 +5,7 @@ using WelreLio.Systems.Logging;
 
 #pragma warning disable 1591
 
-namespace WelreLio.Ixlerio
+namespace WelreLio.IxlerioApp
 {
     public class RegWindow : BaseWindow
     {

@@ -61,7 +61,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 					{
 						try
 						{
-							if (thought._x__xxx_xxx_x_xxxx___x_._x__xxxxx___xx_x_xx_xxx_.StartsWith(WelreLio.Ixlerio.___x____x(WelreLio.Ixlerio.Lib.Symbols.DaliCamera)))
+							if (thought._x__xxx_xxx_x_xxxx___x_._x__xxxxx___xx_x_xx_xxx_.StartsWith(WelreLio.IxlerioApp.___x____x(WelreLio.IxlerioApp.Lib.Symbols.DaliCamera)))
 							{
 								row.__x____xx__x__xxxxx_xxx_ = ___xx__x_x__x_______x._x_x__x_xx_____xxxxxx_._x____x_x__xxx_x_xx__x_x(typeof(_xxxx_____xx____xxx).Assembly,
 									thought._x__xxx_xxx_x_xxxx___x_._x__xxxxx___xx_x_xx_xxx_).WithBoxSize(12);
@@ -74,7 +74,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 						}
 						catch (Exception ex)
 						{
-							Logger.____xxxxx___xx__xx_x__x_(WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(WelreLio.Ixlerio.___x____x("4aZ`XCDOS YC=-'7\n:*4<("), ((_xx___x_xxx_______x_x__)thought).Id, thought.Name, thought._x__xxx_xxx_x_xxxx___x_._x__xxxxx___xx_x_xx_xxx_, ex));
+							Logger.____xxxxx___xx__xx_x__x_(WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(WelreLio.IxlerioApp.___x____x("4aZ`XCDOS YC=-'7\n:*4<("), ((_xx___x_xxx_______x_x__)thought).Id, thought.Name, thought._x__xxx_xxx_x_xxxx___x_._x__xxxxx___xx_x_xx_xxx_, ex));
 						}
 					}
 					else
@@ -89,7 +89,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 							}
 							catch (Exception ex)
 							{
-								Logger.____xxxxx___xx__xx_x__x_(WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(WelreLio.Ixlerio.___x____x("VaKY3XYgBBc;9,:)d0oC9F.&p$"), ((_xx___x_xxx_______x_x__)thought).Id, thought.Name, thought._x__xxx_xxx_x_xxxx___x_._x__xxxxx___xx_x_xx_xxx_, ex));
+								Logger.____xxxxx___xx__xx_x__x_(WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(WelreLio.IxlerioApp.___x____x("VaKY3XYgBBc;9,:)d0oC9F.&p$"), ((_xx___x_xxx_______x_x__)thought).Id, thought.Name, thought._x__xxx_xxx_x_xxxx___x_._x__xxxxx___xx_x_xx_xxx_, ex));
 							}
 						}
 						else
@@ -145,14 +145,14 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 							}
 							catch (_xxx_xx___x_xxxx__xx_x__)
 							{
-								______x______xx_x_____xx modification = ______x______xx_x_____xx.__x_x__x______x_x_xxxxxx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(WelreLio.Ixlerio.___x____x(WelreLio.Ixlerio.Lib.Symbols.IceScreen), 0, false),
+								______x______xx_x_____xx modification = ______x______xx_x_____xx.__x_x__x______x_x_xxxxxx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(WelreLio.IxlerioApp.___x____x(WelreLio.IxlerioApp.Lib.Symbols.IceScreen), 0, false),
 									__xx__xxx______x___x_x__.____x_xx___xx_xxx_xxxx_, ______x______xx_x_____xx._x_x_xx_xx___x_x_x___xxx.Warning, ___xxxx_xxx__x_xxx_x_xx.None);
 								___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__x__xx___xx______xx_x(modification);
 							}
 						}
 						else
 						{
-							______x______xx_x_____xx modification = ______x______xx_x_____xx.__x_x__x______x_x_xxxxxx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(WelreLio.Ixlerio.___x____x(WelreLio.Ixlerio.Lib.Symbols.MoonBeden), 0, false),
+							______x______xx_x_____xx modification = ______x______xx_x_____xx.__x_x__x______x_x_xxxxxx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(WelreLio.IxlerioApp.___x____x(WelreLio.IxlerioApp.Lib.Symbols.MoonBeden), 0, false),
 								__xx__xxx______x___x_x__.____x_xx___xx_xxx_xxxx_, ______x______xx_x_____xx._x_x_xx_xx___x_x_x___xxx.Warning, ___xxxx_xxx__x_xxx_x_xx.None);
 							___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__x__xx___xx______xx_x(modification);
 						}
@@ -207,8 +207,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 				}
 
 
-				if (___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_______xx_x_x___x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(WelreLio.Ixlerio.___x____x(WelreLio.Ixlerio.Lib.Symbols.DaliFire), 0, false),
-					WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(WelreLio.Ixlerio.___x____x("\u0018\u001C#sqwkxw9,<!#\u0017\u0019\u00065}?|.s+I"),
+				if (___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_______xx_x_x___x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(WelreLio.IxlerioApp.___x____x(WelreLio.IxlerioApp.Lib.Symbols.DaliFire), 0, false),
+					WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(WelreLio.IxlerioApp.___x____x("\u0018\u001C#sqwkxw9,<!#\u0017\u0019\u00065}?|.s+I"),
 						thoughtIds.Count.ToString(_xxx____x_____x_x____x("o\u0018", ""))),
 					new string[]
 					{
@@ -241,7 +241,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 		#region Private Members
 
 		private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Logger =
-			WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(WelreLio.Ixlerio.___x____x(WelreLio.Ixlerio.Lib.Symbols.BugZap));
+			WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(WelreLio.IxlerioApp.___x____x(WelreLio.IxlerioApp.Lib.Symbols.BugZap));
 
 
 		private static readonly int DefaultListWidth = 252;

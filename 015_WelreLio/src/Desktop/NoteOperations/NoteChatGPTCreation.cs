@@ -7,7 +7,7 @@ using WelreLio.Chat;
 using WelreLio.Data;
 using WelreLio.EventSystem.EventObjects.Item.Note;
 using WelreLio.UI.Components.Directors;
-using WelreLio.Xwt.Windows._Package.ChatGPT;
+using WelreLio.XwtUi.Windows._Package.ChatGPT;
 using Xwt;
 
 namespace WelreLio.Desktop.NoteOperations

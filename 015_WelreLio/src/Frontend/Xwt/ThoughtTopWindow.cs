@@ -12,14 +12,14 @@ using WelreLio.Common.Logging;
 using WelreLio.Core;
 using WelreLio.Core.Commands;
 using WelreLio.Core.Settings;
-using WelreLio.Frontend.Xwt.Tabs;
-using WelreLio.Frontend.Xwt.Updates;
-using WelreLio.Frontend.Xwt.Windows;
+using WelreLio.Frontend.XwtUi.Tabs;
+using WelreLio.Frontend.XwtUi.Updates;
+using WelreLio.Frontend.XwtUi.Windows;
 using WelreLio.Logic;
 using WelreLio.Logic.Accounts;
 using WelreLio.Logic.State;
 
-namespace WelreLio.Frontend.Xwt
+namespace WelreLio.Frontend.XwtUi
 {
 	public class ThoughtTopWindow : Window
 	{

@@ -7,7 +7,7 @@ using WelreLio.Sys;
 using WelreLio.Sys.Logging;
 using Xwt;
 
-namespace WelreLio.Xwt.UserControls;
+namespace WelreLio.XwtUi.UserControls;
 
 public class ChangeCalendarUserControl : BaseWindow
 {

@@ -1,6 +1,6 @@
 using Xwt;
 
-namespace WelreLio.Xwt.UserControls;
+namespace WelreLio.XwtUi.UserControls;
 
 
 public class SwitchUserControl : BaseWindow

@@ -6,8 +6,8 @@ using System;
 using System.Collections.Generic;
 using WelreLio.Core;
 using WelreLio.Core.Model;
-using WelreLio.Desktop.Xwt.Notes.Commands;
-using WelreLio.Desktop.Xwt.Notes.Controls;
+using WelreLio.Desktop.XwtUi.Notes.Commands;
+using WelreLio.Desktop.XwtUi.Notes.Controls;
 using WelreLio.Drawing;
 using WelreLio.Plex;
 using WelreLio.Utils;
@@ -15,7 +15,7 @@ using WelreLio.Utils.Logging;
 using Xwt;
 using Xwt.Drawing;
 
-namespace WelreLio.Desktop.Xwt.Notes
+namespace WelreLio.Desktop.XwtUi.Notes
 {
     public class NoteHtmlViewer : VBox
     {
