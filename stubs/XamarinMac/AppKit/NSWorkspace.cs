@@ -17,19 +17,6 @@ namespace AppKit
 
 		public int ProcessIdentifier { get; }
 		public string BundleIdentifier => NSBundle.MainBundle.BundleIdentifier;
-		public string LocalizedName => Process.GetProcessById (ProcessIdentifier).ProcessName;
-		public NSUrl ExecutableUrl => NSUrl.FromFilename (Environment.ProcessPath);
-		public bool Active => true;
-
-		public static NSRunningApplication GetRunningApplication (int pid)
-		{
-			try {
-				Process.GetProcessById (pid);
-				return pid == Environment.ProcessId ? CurrentApplication : new NSRunningApplication (pid);
-			} catch (ArgumentException) {
-				return null;
-			}
-		}
 	}
 
 	public class NSWorkspace : NSObject
@@ -49,7 +36,14 @@ namespace AppKit
 
 		public bool SelectFile (string fullPath, string rootFullPath) => Launch (Path.GetDirectoryName (fullPath));
 
-		public NSImage IconForFile (string fullPath) => new NSImage ();
+		// No icon service here: every file gets the generic document icon, a blank 32 x 32 image.
+		public NSImage IconForFile (string fullPath)
+		{
+			using (var bitmap = new SkiaSharp.SKBitmap (32, 32))
+			using (var image = SkiaSharp.SKImage.FromBitmap (bitmap))
+			using (var png = image.Encode (SkiaSharp.SKEncodedImageFormat.Png, 100))
+				return new NSImage (NSData.FromArray (png.ToArray ())) { Size = new CoreGraphics.CGSize (32, 32) };
+		}
 
 		public void RecycleUrls (NSArray urls, NSWorkspaceUrlHandler completionHandler)
 		{

@@ -1,21 +1,16 @@
-// Stand-in for Xamarin.Mac's CoreGraphics image types (CGColor, CGImage, CGContext): values the code hands on; nothing is drawn.
+// Stand-in for Xamarin.Mac's CoreGraphics image types (CGImage, CGContext): values the code hands on; nothing is drawn.
 using System;
 
 namespace CoreGraphics
 {
-	public class CGColor : IDisposable
-	{
-		public CGColor (nfloat red, nfloat green, nfloat blue, nfloat alpha) { Components = new[] { red, green, blue, alpha }; }
-		public nfloat[] Components { get; }
-		public nfloat Alpha => Components [3];
-		public void Dispose () { }
-	}
-
+	// An image is a SkiaSharp bitmap; one from a native handle (a display capture) has no pixels here.
 	public class CGImage : IDisposable
 	{
-		public CGImage (nint width, nint height) { Width = width; Height = height; }
-		public nint Width { get; }
-		public nint Height { get; }
+		public CGImage (IntPtr handle) { }
+		internal CGImage (SkiaSharp.SKBitmap bitmap) { Bitmap = bitmap; }
+		internal SkiaSharp.SKBitmap Bitmap { get; }
+		public nint Width => Bitmap?.Width ?? 0;
+		public nint Height => Bitmap?.Height ?? 0;
 		public void Dispose () { }
 	}
 
