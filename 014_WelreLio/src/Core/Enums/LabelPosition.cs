@@ -1,4 +1,4 @@
-using WelreLio.__xxxxxx_x_x___x_xx___x;
+using WelreLio.Umbra;
 
 namespace WelreLio.Core.Enums;
 
