@@ -1,3 +1,4 @@
+using WelreLio.Core;
 using Newtonsoft.Json;
 using System;
 using System.IO;

@@ -1,3 +1,4 @@
+using WelreLio.Core;
 using System;
 using WelreLio.Sync;
 using TinyIoC;

@@ -1,3 +1,5 @@
+using System;
+using WelreLio.Core;
 using TinyIoC;
 
 namespace WelreLio.jalrotro
