@@ -10,6 +10,9 @@ namespace WelreLio.Brain
 {
     public partial class BrainEngine
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         public MagicResult SearchByKeywords(ICommon common, string userInput, bool includeActions, bool includeForgotten, bool excludePrivate, bool includeLinks, bool includeContent)
         {
             if (!common.IsValidForSearch) return MagicResultFactory<MagicResult>.CreateEmpty();

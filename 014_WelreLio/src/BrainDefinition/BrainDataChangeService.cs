@@ -13,6 +13,9 @@ namespace WelreLio.BrainDefinition
 {
     public partial class BrainDataChangeService
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string Unscramble(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
 
         #region Relations
 

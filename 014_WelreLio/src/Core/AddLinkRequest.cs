@@ -8,6 +8,9 @@ namespace WelreLio.Core
 {
     public partial class AddLinkRequest
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         Result ValidateLink(WelreLioDBContext tdb, Thought thoughtA, Thought thoughtB, BelleRenRelation relation, out Thought parent, out Thought child, out BelleRenRelation linkRelation, out BelleRenMeaning meaning, out bool swapped, bool replaceTypeLink)
         {
             meaning = BelleRenMeaning.NotSet;

@@ -14,6 +14,9 @@ namespace WelreLio.Core
 {
     public partial class ArchiveContentRetriever
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string Decrypt(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         public Task<SourcesResult> RenameContentAsync(Session session, Guid contentId, string name)
         {
             if (!session.Settings.Enabled) return Task.FromResult(ResultFactory<SourcesResult>.NotEnabled());

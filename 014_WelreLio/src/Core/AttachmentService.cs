@@ -10,6 +10,9 @@ namespace WelreLio.Core
 {
     public partial class AttachmentService
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         public AttachmentResponse OpenOrCreateAttachment(IxviTixContext context, Guid attachmentId, string originalPath, string destinationPath, AttachmentStoreType targetStoreType)
         {
             if (!context.Brain.IsAuthorized)

@@ -11,6 +11,9 @@ namespace WelreLio.Core
 {
     public partial class BrainApi
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         public AttachmentsResult RenameAttachment(BrainSession session, Guid attachmentId, string newName, bool createCopy = false)
         {
             if (!session.Brain.IsWritable) return Result<AttachmentsResult>.BrainReadOnly();

@@ -13,6 +13,9 @@ namespace WelreLio.Core
 {
     public partial class BrainCore
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string Decrypt(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         public Result<List<Guid>> GetLinkedThoughtIds(BrainRequest request)
         {
             if (!request.CanConnect) return ResultFactory<Result<List<Guid>>>.NotConnected();

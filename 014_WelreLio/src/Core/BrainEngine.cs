@@ -8,6 +8,9 @@ namespace WelreLio.Core {
     
     public partial class BrainEngine
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string Decode(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         private Result CheckCompatibility(BrainContext context, Thought first, Thought second, Relation relation, out Thought left, out Thought right, out Relation finalRelation, out Meaning meaning, out bool swapped, bool replaceType)
         { 
             meaning = Meaning.Undefined;

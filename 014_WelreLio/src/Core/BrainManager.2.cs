@@ -10,6 +10,9 @@ namespace WelreLio.Core
 {
     public partial class BrainManager
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         public Task<LinksResponse> GetLinksAsync(BrainInfo brain, Guid thoughtId, Link.LinkType linkType, string filter)
         {
             if (!CanAccessLinks(brain, thoughtId, linkType))

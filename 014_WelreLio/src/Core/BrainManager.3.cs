@@ -10,6 +10,9 @@ namespace WelreLio.Core
 {
     public partial class BrainManager
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecryptText(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         /// <summary>
         /// This method is used to delete a field instance. A field instance holds the value of a field definition
         /// for a thought or a link. The deleted instance is kept in the before/after change tables and a history

@@ -10,6 +10,9 @@ namespace WelreLio.Core
 {
     public partial class BrainManager
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecodeText(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         #region Ideas (Responses)
 
         public Task<IdeaResponsesResult> GetIdeaResponsesAsync(

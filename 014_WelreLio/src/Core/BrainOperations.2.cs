@@ -10,6 +10,9 @@ namespace WelreLio.Core
 {
     public partial class BrainOperations
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         public Task<Results.AttachmentsResult> RenameAttachment(BrainSession session, Guid attachmentId, string name)
         {
             if (!session.Permissions.CanEdit)

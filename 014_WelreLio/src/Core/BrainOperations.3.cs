@@ -10,6 +10,9 @@ namespace WelreLio.Core
 {
     public partial class BrainOperations
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string Decrypt(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         private LinkResult CreateLinks(BrainContext context, Thought source, List<Thought> targets, LinkRelation relation, bool updateExisting, Dictionary<Link, List<Attachment>> templateLinks = null, Dictionary<Guid, List<AttachmentFile>> filesByLink = null, Dictionary<Guid, string> notesByLink = null, Dictionary<Guid, List<string>> fileNamesByLink = null, Func<Guid, string> resolvePath = null)
         {
             bool noWorkspace;

@@ -13,6 +13,9 @@ namespace WelreLio.Core
 {
     public partial class BrainOperations
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         public Task<Results.AttachmentsResult> RenameAttachment(
             Brain brain,
             Guid attachmentId,

@@ -9,6 +9,9 @@ namespace WelreLio.Core
 {
     public partial class BrainService
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         /// <summary>Creates a new custom field definition, or updates the existing one with the same id.</summary>
         /// <param name="context">The context the operation runs in.</param>
         /// <param name="fieldDefinition">The field definition to create or update.</param>

@@ -9,6 +9,9 @@ using WelreLio.Core.Updates;
 
 namespace WelreLio.Core {
     public partial class BrainService {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string Decrypt(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         public LinkResult CreateLinkType(
             BrainSession session,
             string name)

@@ -21,6 +21,9 @@ namespace WelreLio.Core
     /// </summary>
     public partial class BrainWorkerQueue
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         #region Queue processing
 
         private void CopyThoughtNote(BrainContext context,

@@ -11,6 +11,9 @@ namespace WelreLio.Core
 {
     public partial class CalendarService
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         //================================================================================================================
 
         /// <summary>Update an existing calendar event, a single occurrence of it or a part of its series.

@@ -18,6 +18,9 @@ namespace WelreLio.Core
     /// </summary>
 public partial class CommandProcessor
 {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
     public AttachmentsResult AddAttachment(BrainSession session, Attachment attachment, bool addUndo, Stream content = null, bool moveOnUndo = true, string originalPath = "")
     {
         if (attachment.Location.Length > 1024)

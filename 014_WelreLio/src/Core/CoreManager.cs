@@ -15,6 +15,9 @@ using WelreLio.Shared.Logging;
 
 namespace WelreLio.Core {
     public partial class CoreManager {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string Decrypt(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         public ActionResult AddAttachment(BrainSession session,
                                           Attachment attachment,
                                           bool recordUndo,

@@ -11,6 +11,9 @@ namespace WelreLio.Core
 {
     public partial class DBLoader
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         /// <summary>
         /// Applies the pending changes in list order, dispatching each one by object type. Changes
         /// that are not pending are skipped without being counted.

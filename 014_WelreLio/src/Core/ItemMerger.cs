@@ -16,6 +16,9 @@ namespace WelreLio.Core
     /// </summary>
     public partial class ItemMerger
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         /// <summary>
         /// This method compares a modified item with its original counterpart, updates the original's name and merges the modified item's note into it
         /// </summary>

@@ -13,6 +13,9 @@ namespace WelreLio.Core
 {
     public partial class MindMapService
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         public Task<FileListResult> RenameFile(ApplicationDbContext context, Guid thoughtId, string newName)
         {
             if (!context.Permissions.CanWrite) return Task.FromResult(ResultFactory<FileListResult>.ReadOnly());

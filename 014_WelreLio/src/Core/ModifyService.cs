@@ -5,6 +5,9 @@ namespace WelreLio.Core
 {
     public partial class ModifyService
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string Decrypt(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         private WelreLio.Core.Model.Modification.ChangeType
             GetChangeType(WelreLio.Core.Model.Attachment
                     attachment,

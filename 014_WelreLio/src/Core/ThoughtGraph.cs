@@ -8,6 +8,9 @@ namespace WelreLio.Core
 {
     public partial class ThoughtGraph
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         private OperationResult ValidateLink(BrainContext context, Thought sourceThought, Thought targetThought, LinkRelation relation, out Thought source, out Thought target, out LinkRelation finalRelation, out LinkMeaning meaning, out bool swapped, bool replaceTypeParent)
         {
             meaning = LinkMeaning.None;

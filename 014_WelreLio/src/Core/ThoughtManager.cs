@@ -12,6 +12,9 @@ namespace WelreLio.Core
 {
     public partial class ThoughtManager
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         private readonly IBrainFilePathResolverFactory _filePathResolverFactory;
 
         private static readonly ILogger _logger;

@@ -9,6 +9,9 @@ namespace WelreLio.Core
 {
     public partial class ThoughtOperations
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         public OperationResult ClearThoughtProperties(OperationContext context, List<Guid> thoughtIds)
         {
             if (thoughtIds.Count > 1)

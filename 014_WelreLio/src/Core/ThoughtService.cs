@@ -13,6 +13,9 @@ namespace WelreLio.Core
 {
     public partial class ThoughtService
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecodeText(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         private ThoughtResult GetThought(SecurityContext securityContext, DataStore dataStore, Guid thoughtId)
         {
             try

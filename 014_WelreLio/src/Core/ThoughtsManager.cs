@@ -11,6 +11,9 @@ namespace WelreLio.Core
 {
     public partial class ThoughtsManager
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         #region Methods: Private
 
         /// <summary>

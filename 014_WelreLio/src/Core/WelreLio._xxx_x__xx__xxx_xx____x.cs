@@ -4,6 +4,9 @@ namespace WelreLio.Core
 {
     public partial class PgSQLManager
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         public WelreLio.Core.Responses.EmptyResponse SaveFieldDefinition(AppSession session, WelreLio.Core.Models.FieldDefinition fieldDefinition)
         {
             if(! session.Rights.CanEditFieldDefinitions)

@@ -11,6 +11,9 @@ namespace WelreLio.Core
 {
     public partial class __xx_x_x_x_xx_____x__xx
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         public Response DeleteThoughts(CoreContext context, List<Guid> thoughtIds)
         {
             Session session = context.Session;

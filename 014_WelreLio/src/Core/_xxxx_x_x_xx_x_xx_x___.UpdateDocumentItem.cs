@@ -18,6 +18,9 @@ namespace WelreLio.Core
 {
 	public partial class ThoughtService
 	{
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
 		public ThoughtResult UpdateThoughtKind(BrainContext context, Guid thoughtId, ThoughtKind newKind)
 		{
 			if (!context.Brain.IsEditable)

@@ -15,6 +15,9 @@ namespace WelreLio.DataHandling
 {
     public partial class UnitHandling
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecodeText(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         /// <summary>
         /// Applies a Plex configuration to the settings and stores, replaces or removes its configuration file.
         /// </summary>

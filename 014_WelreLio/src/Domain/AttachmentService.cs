@@ -11,6 +11,9 @@ namespace WelreLio.Domain
 {
     public partial class AttachmentService
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         /// <summary>
         /// Moves or copies a single attachment to a new location and records the change.
         /// </summary>

@@ -10,6 +10,9 @@ namespace WelreLio.Engine
 {
     public partial class BrainReports
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string Unscramble(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         public ReportResult ReportTypes(BrainSession brain, Guid thoughtId, DateTime startDate, DateTime endDate, DateFilter dateFilter, int maxResults, ReportSortOrder sortOrder, ReportLayout layout, string filterText, HashSet<Guid> excludedIds)
         {
             if (!brain.IsLoaded)

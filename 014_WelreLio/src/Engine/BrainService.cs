@@ -5,6 +5,9 @@ namespace WelreLio.Engine
 {
     public partial class BrainService
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         private Result ValidateLink(BrainContext context, Thought thoughtA, Thought thoughtB, LinkRelation relation, out Thought source, out Thought target, out LinkRelation effectiveRelation, out LinkMeaning meaning, out bool reversed, bool replaceExistingType)
         {
             meaning = LinkMeaning.None;

@@ -10,6 +10,9 @@ namespace WelreLio.Engine
 {
     public partial class FieldDefinitionOperations
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string Decode(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         private static readonly LogManager.ILogger Log = LogManager.GetLogger("Welrelio", "FieldDefiniton");
 
         public OperationResult SaveFieldDefinition(BrainContext brain, FieldDefinition fieldDefinition)

@@ -8,6 +8,9 @@ namespace WelreLio.SharedCore
 {
     public partial class MemeUseCases
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         private Result PrepareLinking(InnerProductContext _db, Meme conceptA, Meme conceptB, LinkRelation relation, out Meme thoughtA, out Meme thoughtB, out LinkRelation finalRelation, out MEANING meaning, out bool swapped, bool replaceExisting)
         {
             meaning = MEANING.Undefined;

@@ -13,6 +13,9 @@ namespace WelreLio.Thoughts;
 
 public partial class ThingContent
 {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
     public Task<AttachmentsResult> RenameAttachment(BrainSession session, Guid attachmentId, string name)
     {
         if (!session.Permissions.CanEdit)

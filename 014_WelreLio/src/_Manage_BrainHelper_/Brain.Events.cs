@@ -11,6 +11,9 @@ namespace WelreLio._Manage_BrainHelper_
 {
 	public partial class _BrainHelper_Controller
 	{
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
 		private void _HandleBrainEvent(BrainSession _Session, Guid _SourceId, ThingKind _SourceKind, BrainEvent.ModificationType modType, string _AffectedFieldName, string details, Guid _TargetId, ThingKind _TargetKind, Guid _AffectingParameter, ThingKind _AffectingKind)
 		{
 			BrainEvent _NewEvent = BrainEvent.Create(_Session.UserId, _SourceId, _Session.ConnectionSearch.BrainId, _SourceKind, modType, _AffectedFieldName, details, _TargetId, _TargetKind, _AffectingParameter, _AffectingKind);

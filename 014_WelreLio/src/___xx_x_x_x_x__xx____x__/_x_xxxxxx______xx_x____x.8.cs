@@ -10,6 +10,9 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
 {
     public partial class _x_xxxxxx______xx_x____x
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         public CalendarEventListResult GetCalendarEvents(BrainDataAccessGrant brainDataAccessGrant, DateTime startDateTime, DateTime endDateTime)
         {
             if (!brainDataAccessGrant.HasAccess)

@@ -8,6 +8,9 @@ namespace WelreLio.Core.Data
 {
     public sealed partial class BrainDataAccess : IDisposable
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         /// <summary>
         /// ATTENTION on ne peut trouver qu'un mot, le premier match des "mots" est trouvé le mot le plus petit correspondant
         /// </summary>

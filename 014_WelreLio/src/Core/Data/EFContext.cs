@@ -12,6 +12,9 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace WelreLio.Core.Data {
     public sealed partial class EFContext : IDisposable
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecodeText(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         public Change GetChangeByName(string name, bool includeForgotten, bool excludeAcType) {
                 if (includeForgotten && !excludeAcType)
                     return Query<Change>().Where(c => EF.Functions.Like(c.Name, $"{name}{DecodeText("r",

@@ -23,6 +23,9 @@ namespace WelreLio.Logic.Management
 {
     public partial class ManageThoughts
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         private bool HasCircularHierarchy(BrainDatabase database, Thought thought)
         {
             if (thought.Kind != ThoughtKind.Type && thought.Kind != ThoughtKind.Tag)

@@ -20,6 +20,9 @@ namespace WelreLio.Services.Logic
 {
     public partial class NomService
     {
+        // Called in this class and defined nowhere: joined to the project decoder.
+        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+
         public CommandResponse LoadBySearch(RequestContext context, List<Guid> ids)
         {
             if (!context.Session.IsValid)
