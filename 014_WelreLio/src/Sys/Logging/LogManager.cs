@@ -27,6 +27,19 @@ namespace WelreLio.Sys.Logging
             return GetLogger(type?.FullName);
         }
 
+        public static ILogger CreateLogger(string name)
+        {
+            return GetLogger(name);
+        }
+
+        // The start names the log file of the run; lines go there as well as to the console.
+        public static void SetLogFile(string path)
+        {
+            var config = NLog.LogManager.Configuration;
+            config.AddRule(NLog.LogLevel.Info, NLog.LogLevel.Fatal, new FileTarget("file") { FileName = path, Layout = "${longdate} ${level:uppercase=true} ${logger}: ${message}${onexception:inner= ${exception}}" });
+            NLog.LogManager.Configuration = config;
+        }
+
         internal sealed class Logger : ILogger, WelreLio.Common.Logging.ILogger, WelreLio.Diagnostics.Logging.ILogger, WelreLio.Logging.ILogger
         {
             private readonly NLog.Logger logger;
