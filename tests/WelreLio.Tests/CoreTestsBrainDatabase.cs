@@ -1,14 +1,23 @@
 using System;
 using System.IO;
+using Microsoft.Data.Sqlite;
 using Xunit;
 
 namespace WelreLio.Tests
 {
-    public class CoreBrainDatabaseTests
+    public class CoreBrainDatabaseTests : IDisposable
     {
-        static BrainDatabaseContext CreateBrainDatabase(out string path)
+        readonly string directory = Directory.CreateTempSubdirectory("brain-").FullName;
+
+        public void Dispose()
         {
-            path = Path.Combine(Path.GetTempPath(), "brain-" + Guid.NewGuid().ToString("N") + ".db");
+            SqliteConnection.ClearAllPools();
+            Directory.Delete(directory, true);
+        }
+
+        BrainDatabaseContext CreateBrainDatabase(out string path)
+        {
+            path = Path.Combine(directory, Guid.NewGuid().ToString("N") + ".db");
             var db = new BrainDatabaseContext(path);
             db.Database.EnsureCreated();
             return db;
