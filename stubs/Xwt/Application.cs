@@ -56,7 +56,7 @@ namespace Xwt
 		{
 			Initialize (type);
 			// The host owns the loop: work is posted to the host's synchronization context when it has one,
-			// else the host pumps it with MainLoop / DispatchPendingEvents (or its engine backend takes it).
+			// else the host pumps it with MainLoop (or its engine backend takes it).
 			guestContext = SynchronizationContext.Current;
 		}
 
@@ -115,9 +115,6 @@ namespace Xwt
 				Execute (next);
 			}
 		}
-
-		/// <summary>Handles the pending events: same as <see cref="MainLoop"/> for this headless toolkit.</summary>
-		public static void DispatchPendingEvents () => MainLoop ();
 
 		static void Execute (Action action)
 		{
@@ -237,9 +234,6 @@ namespace Xwt
 				Timer.Dispose ();
 			}
 		}
-
-		public static void NotifyActivated () => Activated?.Invoke (null, EventArgs.Empty);
-		public static void NotifyDeactivated () => Deactivated?.Invoke (null, EventArgs.Empty);
 
 		public static void Dispose ()
 		{

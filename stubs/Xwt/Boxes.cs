@@ -6,7 +6,7 @@ using Xwt.Drawing;
 
 namespace Xwt
 {
-	public enum PackOrigin { Start, End }
+	enum PackOrigin { Start, End }
 
 	public class Box : Widget
 	{
@@ -24,7 +24,7 @@ namespace Xwt
 
 		public double Spacing {
 			get => spacing;
-			set { spacing = value; OnPreferredSizeChanged (); }
+			set { spacing = value; }
 		}
 
 		public IEnumerable<Widget> Children => packed;
@@ -71,7 +71,6 @@ namespace Xwt
 			packed.Remove (widget);
 			packed.Add (widget);
 			RegisterChild (widget);
-			OnPreferredSizeChanged ();
 		}
 
 		public bool Remove (Widget widget)
@@ -80,7 +79,6 @@ namespace Xwt
 				return false;
 			info.Remove (widget);
 			UnregisterChild (widget);
-			OnPreferredSizeChanged ();
 			return true;
 		}
 
@@ -90,34 +88,14 @@ namespace Xwt
 				Remove (w);
 		}
 
-		public void ReplaceChild (Widget oldChild, Widget newChild)
-		{
-			int i = packed.IndexOf (oldChild);
-			if (i < 0)
-				return;
-			var inf = info[oldChild];
-			Remove (oldChild);
-			packed.Insert (i, newChild);
-			info[newChild] = inf;
-			RegisterChild (newChild);
-			OnPreferredSizeChanged ();
-		}
-
-		public void SetChildPacking (Widget child, bool expand, bool fill = true)
-		{
-			if (info.TryGetValue (child, out var inf))
-				info[child] = (expand, inf.origin);
-			OnPreferredSizeChanged ();
-		}
-
 		public int ChildCount => packed.Count;
 
-		protected override Size OnGetPreferredSize (SizeConstraint widthConstraint, SizeConstraint heightConstraint)
+		internal override Size NaturalSize ()
 		{
 			double main = 0, cross = 0;
 			int n = 0;
 			foreach (var w in packed.Where (c => c.Visible)) {
-				var s = w.Surface.GetPreferredSize (true);
+				var s = w.PreferredSizeWithMargin ();
 				main += direction == Orientation.Vertical ? s.Height : s.Width;
 				cross = Math.Max (cross, direction == Orientation.Vertical ? s.Width : s.Height);
 				n++;
@@ -137,7 +115,7 @@ namespace Xwt
 			bool vertical = direction == Orientation.Vertical;
 			double total = vertical ? size.Height : size.Width;
 			double needed = spacing * (visible.Count - 1);
-			var pref = visible.Select (w => w.Surface.GetPreferredSize (true)).ToList ();
+			var pref = visible.Select (w => w.PreferredSizeWithMargin ()).ToList ();
 			foreach (var s in pref)
 				needed += vertical ? s.Height : s.Width;
 			int expanders = visible.Count (w => info[w].expand);
@@ -227,7 +205,6 @@ namespace Xwt
 				ExpandHorizontal = hexpand, ExpandVertical = vexpand, HorizontalPlacement = hpos, VerticalPlacement = vpos
 			});
 			RegisterChild (widget);
-			OnPreferredSizeChanged ();
 		}
 
 		public bool Remove (Widget widget)
@@ -237,7 +214,6 @@ namespace Xwt
 				return false;
 			placements.Remove (p);
 			UnregisterChild (widget);
-			OnPreferredSizeChanged ();
 			return true;
 		}
 
@@ -267,16 +243,15 @@ namespace Xwt
 		}
 
 		public void SetRowSpacing (int row, double spacing) => rowSpacings[row] = spacing;
-		public void SetColumnSpacing (int col, double spacing) => colSpacings[col] = spacing;
 
 		public TablePlacement GetPlacement (Widget w) => placements.FirstOrDefault (p => p.Child == w);
 
-		protected override Size OnGetPreferredSize (SizeConstraint widthConstraint, SizeConstraint heightConstraint)
+		internal override Size NaturalSize ()
 		{
 			var colW = new double[ColumnCount];
 			var rowH = new double[RowCount];
 			foreach (var p in placements.Where (x => x.Child.Visible)) {
-				var s = p.Child.Surface.GetPreferredSize (true);
+				var s = p.Child.PreferredSizeWithMargin ();
 				colW[p.Left] = Math.Max (colW[p.Left], s.Width / Math.Max (1, p.Right - p.Left));
 				rowH[p.Top] = Math.Max (rowH[p.Top], s.Height / Math.Max (1, p.Bottom - p.Top));
 			}
@@ -303,18 +278,12 @@ namespace Xwt
 		public WidgetSpacing Padding { get; set; }
 		public WidgetSpacing BorderWidth { get; set; }
 		public Color BorderColor { get; set; }
-		public double BorderWidthLeft { get => BorderWidth.Left; set => BorderWidth = new WidgetSpacing (value, BorderWidth.Top, BorderWidth.Right, BorderWidth.Bottom); }
-		public double BorderWidthTop { get => BorderWidth.Top; set => BorderWidth = new WidgetSpacing (BorderWidth.Left, value, BorderWidth.Right, BorderWidth.Bottom); }
-		public double BorderWidthRight { get => BorderWidth.Right; set => BorderWidth = new WidgetSpacing (BorderWidth.Left, BorderWidth.Top, value, BorderWidth.Bottom); }
-		public double BorderWidthBottom { get => BorderWidth.Bottom; set => BorderWidth = new WidgetSpacing (BorderWidth.Left, BorderWidth.Top, BorderWidth.Right, value); }
-		public double PaddingLeft { get => Padding.Left; set => Padding = new WidgetSpacing (value, Padding.Top, Padding.Right, Padding.Bottom); }
 		public double PaddingTop { get => Padding.Top; set => Padding = new WidgetSpacing (Padding.Left, value, Padding.Right, Padding.Bottom); }
-		public double PaddingRight { get => Padding.Right; set => Padding = new WidgetSpacing (Padding.Left, Padding.Top, value, Padding.Bottom); }
 		public double PaddingBottom { get => Padding.Bottom; set => Padding = new WidgetSpacing (Padding.Left, Padding.Top, Padding.Right, value); }
 
-		protected override Size OnGetPreferredSize (SizeConstraint widthConstraint, SizeConstraint heightConstraint)
+		internal override Size NaturalSize ()
 		{
-			var s = base.OnGetPreferredSize (widthConstraint, heightConstraint);
+			var s = base.NaturalSize ();
 			return new Size (s.Width + Padding.HorizontalSpacing + BorderWidth.HorizontalSpacing, s.Height + Padding.VerticalSpacing + BorderWidth.VerticalSpacing);
 		}
 	}
@@ -332,34 +301,9 @@ namespace Xwt
 
 		public new Widget Content { get => base.Content; set => base.Content = value; }
 		public string Label { get; set; }
-		public FrameType Type { get; set; }
 		public WidgetSpacing Padding { get; set; }
 		public WidgetSpacing BorderWidth { get; set; }
 		public Color BorderColor { get; set; }
-	}
-
-	public class ScrollAdjustment
-	{
-		double value;
-
-		public double LowerValue { get; set; }
-		public double UpperValue { get; set; } = 100;
-		public double PageSize { get; set; } = 10;
-		public double PageIncrement { get; set; } = 10;
-		public double StepIncrement { get; set; } = 1;
-
-		public double Value {
-			get => value;
-			set {
-				var v = Math.Max (LowerValue, Math.Min (value, Math.Max (LowerValue, UpperValue - PageSize)));
-				if (v == this.value)
-					return;
-				this.value = v;
-				ValueChanged?.Invoke (this, EventArgs.Empty);
-			}
-		}
-
-		public event EventHandler ValueChanged;
 	}
 
 	public class ScrollView : Widget
@@ -377,186 +321,28 @@ namespace Xwt
 		public ScrollPolicy HorizontalScrollPolicy { get; set; } = ScrollPolicy.Automatic;
 		public ScrollPolicy VerticalScrollPolicy { get; set; } = ScrollPolicy.Automatic;
 		public bool BorderVisible { get; set; } = true;
-		public ScrollAdjustment HorizontalScrollControl { get; } = new ScrollAdjustment ();
-		public ScrollAdjustment VerticalScrollControl { get; } = new ScrollAdjustment ();
 
-		public Rectangle VisibleRect => new Rectangle (HorizontalScrollControl.Value, VerticalScrollControl.Value, Size.Width, Size.Height);
+		Point scroll;
+
+		public Rectangle VisibleRect => new Rectangle (scroll, Size);
 
 		public event EventHandler VisibleRectChanged;
 
 		/// <summary>Scrolls so that the point is at the top left of the visible area.</summary>
 		public void ScrollToPoint (Point point)
 		{
-			HorizontalScrollControl.Value = point.X;
-			VerticalScrollControl.Value = point.Y;
+			if (scroll == point)
+				return;
+			scroll = point;
+			VisibleRectChanged?.Invoke (this, EventArgs.Empty);
 		}
 
-		public void ScrollToTop () => VerticalScrollControl.Value = VerticalScrollControl.LowerValue;
-		public void ScrollToBottom () => VerticalScrollControl.Value = VerticalScrollControl.UpperValue;
+		public void ScrollToTop () => ScrollToPoint (new Point (scroll.X, 0));
 
-		protected override Size OnGetPreferredSize (SizeConstraint widthConstraint, SizeConstraint heightConstraint)
+		internal override Size NaturalSize ()
 		{
-			var s = base.OnGetPreferredSize (widthConstraint, heightConstraint);
+			var s = base.NaturalSize ();
 			return new Size (HorizontalScrollPolicy == ScrollPolicy.Never ? s.Width : 0, VerticalScrollPolicy == ScrollPolicy.Never ? s.Height : 0);
 		}
-	}
-
-	public class Panel
-	{
-		internal Panel (Paned owner)
-		{
-			this.owner = owner;
-		}
-
-		readonly Paned owner;
-		Widget content;
-
-		public bool Resize { get; set; }
-		public bool Shrink { get; set; }
-
-		public Widget Content {
-			get => content;
-			set {
-				owner.SetPanel (content, value);
-				content = value;
-			}
-		}
-	}
-
-	public class Paned : Widget
-	{
-		double position;
-
-		internal Paned (Orientation o)
-		{
-			Orientation = o;
-			Panel1 = new Panel (this);
-			Panel2 = new Panel (this);
-		}
-
-		public Orientation Orientation { get; }
-		public Panel Panel1 { get; }
-		public Panel Panel2 { get; }
-
-		public double Position {
-			get => position;
-			set {
-				if (position == value)
-					return;
-				position = value;
-				PositionChanged?.Invoke (this, EventArgs.Empty);
-			}
-		}
-
-		public double PositionFraction {
-			get { var t = Orientation == Orientation.Horizontal ? Size.Width : Size.Height; return t > 0 ? position / t : 0; }
-			set { var t = Orientation == Orientation.Horizontal ? Size.Width : Size.Height; Position = value * t; }
-		}
-
-		public event EventHandler PositionChanged;
-
-		internal void SetPanel (Widget old, Widget w)
-		{
-			if (old != null)
-				UnregisterChild (old);
-			if (w != null)
-				RegisterChild (w);
-		}
-	}
-
-	public class HPaned : Paned
-	{
-		public HPaned () : base (Orientation.Horizontal)
-		{
-		}
-	}
-
-	public class VPaned : Paned
-	{
-		public VPaned () : base (Orientation.Vertical)
-		{
-		}
-	}
-
-	public class NotebookTab
-	{
-		internal NotebookTab (Notebook owner, Widget child)
-		{
-			this.owner = owner;
-			Child = child;
-		}
-
-		readonly Notebook owner;
-
-		public Widget Child { get; }
-		public string Label { get; set; }
-		public Image Image { get; set; }
-	}
-
-	public enum NotebookTabOrientation { Top, Left, Right, Bottom }
-
-	public class Notebook : Widget
-	{
-		readonly List<NotebookTab> tabs = new List<NotebookTab> ();
-		int current = -1;
-
-		public IReadOnlyList<NotebookTab> Tabs => tabs;
-		public NotebookTabOrientation TabOrientation { get; set; }
-		public bool ExpandTabLabels { get; set; }
-
-		public void Add (Widget w, string label) => Add (w, label, null);
-
-		public void Add (Widget w, string label, Image image)
-		{
-			tabs.Add (new NotebookTab (this, w) { Label = label, Image = image });
-			RegisterChild (w);
-			if (current < 0)
-				CurrentTabIndex = 0;
-		}
-
-		public void Remove (Widget w)
-		{
-			int i = tabs.FindIndex (t => t.Child == w);
-			if (i < 0)
-				return;
-			tabs.RemoveAt (i);
-			UnregisterChild (w);
-			if (current >= tabs.Count)
-				CurrentTabIndex = tabs.Count - 1;
-		}
-
-		public NotebookTab CurrentTab => current >= 0 && current < tabs.Count ? tabs[current] : null;
-
-		public int CurrentTabIndex {
-			get => current;
-			set {
-				if (current == value)
-					return;
-				current = value;
-				CurrentTabChanged?.Invoke (this, EventArgs.Empty);
-			}
-		}
-
-		public event EventHandler CurrentTabChanged;
-	}
-
-	public class Expander : Widget
-	{
-		bool expanded;
-
-		public string Label { get; set; }
-		public new Widget Content { get => base.Content; set => base.Content = value; }
-
-		public bool Expanded {
-			get => expanded;
-			set {
-				if (expanded == value)
-					return;
-				expanded = value;
-				ExpandChanged?.Invoke (this, EventArgs.Empty);
-			}
-		}
-
-		public event EventHandler ExpandChanged;
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Xwt UI toolkit (headless): a canvas that keeps its children at the bounds the code gives them; drawing requests are counted, not painted.
+// Stand-in for the Xwt UI toolkit (headless): a canvas that keeps its children at the bounds the code gives them; nothing is painted.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,14 +16,11 @@ namespace Xwt
 
 		public IEnumerable<Widget> Children => childBounds.Keys;
 
-		/// <summary>How many redraws were requested (nothing paints in a headless toolkit).</summary>
-		public int PendingDraws { get; private set; }
-
 		public void AddChild (Widget w) => AddChild (w, 0, 0);
 
 		public void AddChild (Widget w, double x, double y)
 		{
-			var s = w.Surface.GetPreferredSize ();
+			var s = w.PreferredSize ();
 			AddChild (w, new Rectangle (x, y, s.Width, s.Height));
 		}
 
@@ -58,14 +55,13 @@ namespace Xwt
 
 		public Rectangle GetChildBounds (Widget w) => childBounds.TryGetValue (w, out var r) ? r : Rectangle.Zero;
 
-		public void QueueDraw () => PendingDraws++;
-		public void QueueDraw (Rectangle rect) => PendingDraws++;
-
-		/// <summary>Runs the drawing code once on a context that keeps state (hosts and tests may call it).</summary>
-		public void Draw (Context ctx)
+		/// <summary>Asks for a redraw; nothing paints in a headless toolkit.</summary>
+		public void QueueDraw ()
 		{
-			PendingDraws = 0;
-			OnDraw (ctx, Bounds);
+		}
+
+		public void QueueDraw (Rectangle rect)
+		{
 		}
 
 		protected virtual void OnDraw (Context ctx, Rectangle dirtyRect)

@@ -24,7 +24,6 @@ namespace Xwt
 			set {
 				text = value ?? string.Empty;
 				Markup = null;
-				OnPreferredSizeChanged ();
 			}
 		}
 
@@ -32,17 +31,16 @@ namespace Xwt
 		public Alignment TextAlignment { get; set; }
 		public EllipsizeMode Ellipsize { get; set; }
 		public WrapMode Wrap { get; set; }
-		public bool Selectable { get; set; }
 
 		public event EventHandler<LinkLabelEventArgs> LinkClicked;
 
 		protected virtual void OnLinkClicked (LinkLabelEventArgs args) => LinkClicked?.Invoke (this, args);
 
-		protected override Size OnGetPreferredSize (SizeConstraint widthConstraint, SizeConstraint heightConstraint)
+		internal override Size NaturalSize ()
 		{
 			var layout = new TextLayout { Text = text, Font = Font };
-			if (Wrap != WrapMode.None && widthConstraint.IsConstrained)
-				layout.Width = widthConstraint.AvailableSize;
+			if (Wrap != WrapMode.None && WidthRequest > 0)
+				layout.Width = WidthRequest;
 			return layout.GetSize ();
 		}
 	}
@@ -76,10 +74,8 @@ namespace Xwt
 		public void Activate ()
 		{
 			var args = new NavigateToUrlEventArgs (Uri);
-			OnNavigateToUrl (args);
 		}
 
-		protected virtual void OnNavigateToUrl (NavigateToUrlEventArgs e) => NavigateToUrl?.Invoke (this, e);
 	}
 
 	public class NavigateToUrlEventArgs : EventArgs
@@ -118,12 +114,9 @@ namespace Xwt
 			image = img;
 		}
 
-		public string Label { get => label; set { label = value; OnPreferredSizeChanged (); } }
-		public Image Image { get => image; set { image = value; OnPreferredSizeChanged (); } }
-		public bool UseMnemonic { get; set; } = true;
+		public string Label { get => label; set { label = value; } }
+		public Image Image { get => image; set { image = value; } }
 		public ButtonStyle Style { get; set; }
-		public ButtonType Type { get; set; }
-		public ContentPosition ImagePosition { get; set; }
 		public Color LabelColor { get; set; }
 		public bool IsDefault { get; set; }
 
@@ -138,48 +131,11 @@ namespace Xwt
 				OnClicked (EventArgs.Empty);
 		}
 
-		protected override Size OnGetPreferredSize (SizeConstraint widthConstraint, SizeConstraint heightConstraint)
+		internal override Size NaturalSize ()
 		{
 			var t = new TextLayout { Text = label ?? string.Empty, Font = Font }.GetSize ();
 			var i = image?.Size ?? Size.Zero;
 			return new Size (t.Width + i.Width + 16, Math.Max (t.Height, i.Height) + 8);
-		}
-	}
-
-	public class ToggleButton : Button
-	{
-		bool active;
-
-		public ToggleButton ()
-		{
-		}
-
-		public ToggleButton (string label) : base (label)
-		{
-		}
-
-		public ToggleButton (Image img) : base (img)
-		{
-		}
-
-		public bool Active {
-			get => active;
-			set {
-				if (active == value)
-					return;
-				active = value;
-				OnToggled (EventArgs.Empty);
-			}
-		}
-
-		public event EventHandler Toggled;
-
-		protected virtual void OnToggled (EventArgs e) => Toggled?.Invoke (this, e);
-
-		protected override void OnClicked (EventArgs e)
-		{
-			Active = !Active;
-			base.OnClicked (e);
 		}
 	}
 
@@ -197,19 +153,13 @@ namespace Xwt
 
 		public event EventHandler MenuRequested;
 
-		/// <summary>Opens the button's menu: asks MenuRequested for one when none is set, then pops it up.</summary>
+		/// <summary>Raises MenuRequested, then pops the button's menu up.</summary>
 		protected override void OnClicked (EventArgs e)
 		{
 			base.OnClicked (e);
-			var args = new MenuButtonEventArgs { Menu = Menu };
-			MenuRequested?.Invoke (this, args);
-			(args.Menu ?? Menu)?.Popup (this);
+			MenuRequested?.Invoke (this, EventArgs.Empty);
+			Menu?.Popup (this);
 		}
-	}
-
-	public class MenuButtonEventArgs : EventArgs
-	{
-		public Menu Menu { get; set; }
 	}
 
 	public class CheckBox : Widget
@@ -226,8 +176,7 @@ namespace Xwt
 			this.label = label;
 		}
 
-		public string Label { get => label; set { label = value; OnPreferredSizeChanged (); } }
-		public bool AllowMixed { get; set; }
+		public string Label { get => label; set { label = value; } }
 
 		public bool Active {
 			get => state == CheckBoxState.On;
@@ -259,7 +208,7 @@ namespace Xwt
 			OnClicked (EventArgs.Empty);
 		}
 
-		protected override Size OnGetPreferredSize (SizeConstraint widthConstraint, SizeConstraint heightConstraint)
+		internal override Size NaturalSize ()
 		{
 			var t = new TextLayout { Text = label ?? string.Empty, Font = Font }.GetSize ();
 			return new Size (t.Width + 20, Math.Max (t.Height, 16));
@@ -334,7 +283,7 @@ namespace Xwt
 			Content = content;
 		}
 
-		public string Label { get => label; set { label = value; OnPreferredSizeChanged (); } }
+		public string Label { get => label; set { label = value; } }
 		public new Widget Content { get => base.Content; set => base.Content = value; }
 
 		public RadioButtonGroup Group {
@@ -369,13 +318,10 @@ namespace Xwt
 		internal void SetActiveState (bool value)
 		{
 			active = value;
-			OnActiveChanged (EventArgs.Empty);
 		}
 
-		public event EventHandler ActiveChanged;
 		public event EventHandler Clicked;
 
-		protected virtual void OnActiveChanged (EventArgs e) => ActiveChanged?.Invoke (this, e);
 		protected virtual void OnClicked (EventArgs e) => Clicked?.Invoke (this, e);
 
 		public void Click ()
@@ -414,7 +360,6 @@ namespace Xwt
 		public bool ShowFrame { get; set; } = true;
 		public bool MultiLine { get; set; }
 		public Alignment TextAlignment { get; set; }
-		public bool HasCompletions => false;
 
 		public int CursorPosition {
 			get => cursor;
@@ -449,10 +394,6 @@ namespace Xwt
 			OnSelectionChanged (EventArgs.Empty);
 		}
 
-		public void SetCompletions (string[] completions)
-		{
-		}
-
 		/// <summary>The user pressed Enter in the entry.</summary>
 		public void Activate () => OnActivated (EventArgs.Empty);
 
@@ -464,17 +405,13 @@ namespace Xwt
 		protected virtual void OnActivated (EventArgs e) => Activated?.Invoke (this, e);
 		protected virtual void OnSelectionChanged (EventArgs e) => SelectionChanged?.Invoke (this, e);
 
-		protected override Size OnGetPreferredSize (SizeConstraint widthConstraint, SizeConstraint heightConstraint)
+		internal override Size NaturalSize ()
 			=> new Size (120, Font.Size * 1.25 + 8);
 	}
 
 	public class PasswordEntry : TextEntry
 	{
 		public string Password { get => Text; set => Text = value; }
-	}
-
-	public class SearchTextEntry : TextEntry
-	{
 	}
 
 	public class ImageView : Widget
@@ -490,9 +427,9 @@ namespace Xwt
 			this.image = image;
 		}
 
-		public Image Image { get => image; set { image = value; OnPreferredSizeChanged (); } }
+		public Image Image { get => image; set { image = value; } }
 
-		protected override Size OnGetPreferredSize (SizeConstraint widthConstraint, SizeConstraint heightConstraint) => image?.Size ?? Size.Zero;
+		internal override Size NaturalSize () => image?.Size ?? Size.Zero;
 	}
 
 	public class Slider : Widget
@@ -508,9 +445,7 @@ namespace Xwt
 		public double MinimumValue { get => min; set { min = value; Value = this.value; } }
 		public double MaximumValue { get => max; set { max = value; Value = this.value; } }
 		public double StepIncrement { get; set; } = 1;
-		public bool SnapToTicks { get; set; }
 		public int Digits { get; set; }
-		public double SliderPosition => max > min ? (value - min) / (max - min) : 0;
 
 		public double Value {
 			get => value;
@@ -542,69 +477,12 @@ namespace Xwt
 		}
 	}
 
-	public class SpinButton : Widget
-	{
-		double value, min, max = 100;
-
-		public double MinimumValue { get => min; set { min = value; Value = this.value; } }
-		public double MaximumValue { get => max; set { max = value; Value = this.value; } }
-		public double IncrementValue { get; set; } = 1;
-		public int Digits { get; set; }
-		public bool Wrap { get; set; }
-		public bool IsIndeterminate { get; set; }
-
-		public double Value {
-			get => value;
-			set {
-				var v = Math.Max (min, Math.Min (max, value));
-				if (this.value == v)
-					return;
-				this.value = v;
-				ValueChanged?.Invoke (this, EventArgs.Empty);
-			}
-		}
-
-		public event EventHandler ValueChanged;
-	}
-
 	public class ProgressBar : Widget
 	{
 		double fraction;
 
 		public double Fraction { get => fraction; set => fraction = Math.Max (0, Math.Min (1, value)); }
 		public bool Indeterminate { get; set; }
-	}
-
-	public class Spinner : Widget
-	{
-		public bool Animate { get; set; }
-	}
-
-	public class Separator : Widget
-	{
-		internal Separator (Orientation o)
-		{
-			Orientation = o;
-		}
-
-		public Orientation Orientation { get; }
-
-		protected override Size OnGetPreferredSize (SizeConstraint widthConstraint, SizeConstraint heightConstraint)
-			=> Orientation == Orientation.Horizontal ? new Size (0, 1) : new Size (1, 0);
-	}
-
-	public class HSeparator : Separator
-	{
-		public HSeparator () : base (Orientation.Horizontal)
-		{
-		}
-	}
-
-	public class VSeparator : Separator
-	{
-		public VSeparator () : base (Orientation.Vertical)
-		{
-		}
 	}
 
 	public class DatePicker : Widget
@@ -628,22 +506,11 @@ namespace Xwt
 		public event EventHandler DateChanged;
 	}
 
-	public class ColorPicker : Widget
+
+	/// <summary>A busy indicator; it keeps whether it animates and its colour.</summary>
+	public class Spinner : Widget
 	{
-		Color color = Colors.Black;
-
-		public Color Color {
-			get => color;
-			set {
-				if (color == value)
-					return;
-				color = value;
-				ColorChanged?.Invoke (this, EventArgs.Empty);
-			}
-		}
-
-		public bool SupportsAlpha { get; set; }
-		public string Title { get; set; }
-		public event EventHandler ColorChanged;
+		public bool Animate { get; set; }
+		public Color Color { get; set; } = Colors.Black;
 	}
 }

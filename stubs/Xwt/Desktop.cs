@@ -42,8 +42,8 @@ namespace Xwt
 
 		public static event EventHandler ScreensChanged;
 
-		public static Screen GetScreenAtLocation (double x, double y) => screens.FirstOrDefault (s => s.Bounds.Contains (x, y));
-		public static Screen GetScreenAtLocation (Point p) => GetScreenAtLocation (p.X, p.Y);
+		internal static Screen GetScreenAtLocation (double x, double y) => screens.FirstOrDefault (s => s.Bounds.Contains (x, y));
+		internal static Screen GetScreenAtLocation (Point p) => GetScreenAtLocation (p.X, p.Y);
 
 		/// <summary>The window most recently shown or presented and still open.</summary>
 		public static WindowFrame ActiveWindow {
@@ -64,15 +64,8 @@ namespace Xwt
 				stack.Remove (w);
 		}
 
-		public static Image GetFileIcon (string filename, IconSize size) => new ImageBuilder (16, 16).ToVectorImage ();
-
-		/// <summary>Hands the file or URL to the system's opener where one exists; returns false when none could be started.</summary>
-		public static bool OpenFile (string filename) => Open (filename);
-		public static bool OpenUrl (string url) => Open (url);
-		public static bool OpenUrl (Uri uri) => Open (uri.ToString ());
-		public static bool OpenFolder (string folder) => Open (folder);
-
-		static bool Open (string target)
+		/// <summary>Hands the file to the system's opener where one exists; returns false when none could be started.</summary>
+		public static bool OpenFile (string target)
 		{
 			try {
 				using (Process.Start (new ProcessStartInfo ("xdg-open", "\"" + target + "\"") { UseShellExecute = false }))
@@ -83,5 +76,4 @@ namespace Xwt
 		}
 	}
 
-	public enum IconSize { Small, Medium, Large }
 }

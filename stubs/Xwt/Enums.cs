@@ -11,17 +11,11 @@ namespace Xwt
 	public enum ScrollPolicy { Always, Automatic, Never }
 	public enum CheckBoxState { Off, On, Mixed }
 	public enum WindowState { Normal, Minimized, Maximized, FullScreen, Iconified }
-	public enum WindowLocation { Manual, CenterScreen, CenterParent }
 	public enum PointerButton { Left = 1, Middle = 2, Right = 3, ExtendedButton1 = 4, ExtendedButton2 = 5 }
-	public enum ScrollDirection { Up, Down, Left, Right }
-	public enum ToolkitType { Gtk, Gtk3, Wpf, XamMac, Cocoa, Other }
-	public enum ButtonStyle { Normal, Flat, Borderless, AlwaysBorderless }
-	public enum ButtonType { Normal, Disclosure, DropDown, Help }
-	public enum ContentPosition { Left, Right, Top, Bottom, Center }
+	public enum ToolkitType { Wpf, XamMac, Other }
+	public enum ButtonStyle { Normal, Flat, AlwaysBorderless }
 	public enum SelectionMode { None, Single, Multiple }
-	public enum GridLinesVisibility { None, Horizontal, Vertical, Both }
-	public enum FrameType { WidgetBox, Custom }
-	public enum NativeWidgetSizing { External, DefaultPreferredSize }
+	public enum NativeWidgetSizing { External }
 	public enum DragDropAction { None = 0, Copy = 1, Move = 2, Link = 4, All = Copy | Move | Link, Default = 8 }
 
 	[Flags]

@@ -127,62 +127,9 @@ namespace Xwt
 		public bool Run (WindowFrame parentWindow) => false;
 	}
 
-	public class MessageDescription
-	{
-		public MessageDescription ()
-		{
-		}
-
-		public string Icon { get; set; }
-		public string Text { get; set; }
-		public string SecondaryText { get; set; }
-		public Collection<Command> Buttons { get; } = new Collection<Command> ();
-		public Command DefaultButton { get; set; }
-		public bool AllowApplyToAll { get; set; }
-		public bool ApplyToAll { get; set; }
-
-		public void AddButton (Command command) => Buttons.Add (command);
-	}
-
-	public class ConfirmationMessage : MessageDescription
-	{
-		public ConfirmationMessage ()
-		{
-		}
-
-		public ConfirmationMessage (string text, Command button) : this (text, null, button)
-		{
-		}
-
-		public ConfirmationMessage (string text, string secondaryText, Command button)
-		{
-			Text = text;
-			SecondaryText = secondaryText;
-			Buttons.Add (Command.Cancel);
-			Buttons.Add (button);
-			ConfirmButton = button;
-		}
-
-		public Command ConfirmButton { get; set; }
-	}
-
-	public class GenericMessage : MessageDescription
-	{
-		public GenericMessage ()
-		{
-		}
-
-		public GenericMessage (string text, string secondaryText = null)
-		{
-			Text = text;
-			SecondaryText = secondaryText;
-		}
-	}
-
 	/// <summary>Message boxes. No user answers them here: a confirmation is refused, a question returns null (cancelled), a notice just returns.</summary>
 	public static class MessageDialog
 	{
-		public static WindowFrame RootWindow { get; set; }
 
 		/// <summary>The messages shown, newest last (what a user would have read).</summary>
 		public static IReadOnlyList<string> Shown => shown;
@@ -218,8 +165,6 @@ namespace Xwt
 			return false;
 		}
 
-		public static bool Confirm (ConfirmationMessage message) => Confirm (null, message);
-		public static bool Confirm (WindowFrame parent, ConfirmationMessage message) => Confirm (parent, message.Text, message.SecondaryText, message.ConfirmButton);
 
 		public static Command AskQuestion (string primaryText, params Command[] buttons) => AskQuestion (null, primaryText, null, buttons);
 		public static Command AskQuestion (string primaryText, string secondaryText, params Command[] buttons) => AskQuestion (null, primaryText, secondaryText, buttons);
@@ -236,11 +181,5 @@ namespace Xwt
 			return null;
 		}
 
-		public static Command RunCustomDialog (MessageDescription message) => RunCustomDialog (null, message);
-		public static Command RunCustomDialog (WindowFrame parent, MessageDescription message)
-		{
-			Note ("dialog", message.Text, message.SecondaryText);
-			return null;
-		}
 	}
 }

@@ -50,7 +50,6 @@ namespace Xwt
 			Height = height;
 		}
 
-		public bool IsZero => Width == 0 && Height == 0;
 
 		public static Size operator + (Size a, Size b) => new Size (a.Width + b.Width, a.Height + b.Height);
 		public static Size operator - (Size a, Size b) => new Size (a.Width - b.Width, a.Height - b.Height);
@@ -125,16 +124,9 @@ namespace Xwt
 		public Rectangle Inflate (Size s) => Inflate (s.Width, s.Height);
 		public Rectangle Offset (double dx, double dy) => new Rectangle (X + dx, Y + dy, Width, Height);
 		public Rectangle Offset (Point p) => Offset (p.X, p.Y);
-		public Rectangle WithPosition (double x, double y) => new Rectangle (x, y, Width, Height);
-		public Rectangle WithPosition (Point p) => WithPosition (p.X, p.Y);
 		public Rectangle WithSize (double width, double height) => new Rectangle (X, Y, width, height);
 		public Rectangle WithSize (Size s) => WithSize (s.Width, s.Height);
-		public Rectangle WithX (double x) => new Rectangle (x, Y, Width, Height);
-		public Rectangle WithY (double y) => new Rectangle (X, y, Width, Height);
-		public Rectangle WithWidth (double w) => new Rectangle (X, Y, w, Height);
-		public Rectangle WithHeight (double h) => new Rectangle (X, Y, Width, h);
 		public Rectangle Round () => FromLTRB (Math.Round (Left), Math.Round (Top), Math.Round (Right), Math.Round (Bottom));
-		public Rectangle Shrink (double d) => Inflate (-d, -d);
 
 		public static bool operator == (Rectangle a, Rectangle b) => a.X == b.X && a.Y == b.Y && a.Width == b.Width && a.Height == b.Height;
 		public static bool operator != (Rectangle a, Rectangle b) => !(a == b);
@@ -166,14 +158,12 @@ namespace Xwt
 		public double HorizontalSpacing => Left + Right;
 		public double VerticalSpacing => Top + Bottom;
 
-		public double GetSpacingForOrientation (Orientation o) => o == Orientation.Vertical ? VerticalSpacing : HorizontalSpacing;
 
 		public void Set (double left, double top, double right, double bottom)
 		{
 			Left = left; Top = top; Right = right; Bottom = bottom;
 		}
 
-		public void SetAll (double padding) => Set (padding, padding, padding, padding);
 
 		public static implicit operator WidgetSpacing (double value) => new WidgetSpacing (value, value, value, value);
 

@@ -9,8 +9,6 @@ namespace Xwt
 {
 	public interface IDataField
 	{
-		Type FieldType { get; }
-		int Index { get; }
 	}
 
 	public class DataField : IDataField
@@ -33,29 +31,8 @@ namespace Xwt
 		}
 	}
 
-	public class ListRowEventArgs : EventArgs
-	{
-		public ListRowEventArgs (int row)
-		{
-			Row = row;
-		}
-
-		public int Row { get; }
-	}
-
-	public interface IListDataSource
-	{
-		int RowCount { get; }
-		object GetValue (int row, int column);
-		void SetValue (int row, int column, object value);
-		Type[] ColumnTypes { get; }
-		event EventHandler<ListRowEventArgs> RowInserted;
-		event EventHandler<ListRowEventArgs> RowDeleted;
-		event EventHandler<ListRowEventArgs> RowChanged;
-	}
-
 	/// <summary>Rows of values, one column per data field.</summary>
-	public class ListStore : IListDataSource
+	public class ListStore
 	{
 		readonly IDataField[] fields;
 		readonly List<object[]> rows = new List<object[]> ();
@@ -69,7 +46,6 @@ namespace Xwt
 		}
 
 		public int RowCount => rows.Count;
-		public Type[] ColumnTypes => fields.Select (f => f.FieldType).ToArray ();
 
 		int Column (IDataField field)
 		{
@@ -83,28 +59,14 @@ namespace Xwt
 		{
 			rows.Add (new object[fields.Length]);
 			int r = rows.Count - 1;
-			RowInserted?.Invoke (this, new ListRowEventArgs (r));
+			RowsShifted?.Invoke (r, 1);
 			return r;
-		}
-
-		public int InsertRowAfter (int row)
-		{
-			rows.Insert (row + 1, new object[fields.Length]);
-			RowInserted?.Invoke (this, new ListRowEventArgs (row + 1));
-			return row + 1;
-		}
-
-		public int InsertRowBefore (int row)
-		{
-			rows.Insert (row, new object[fields.Length]);
-			RowInserted?.Invoke (this, new ListRowEventArgs (row));
-			return row;
 		}
 
 		public void RemoveRow (int row)
 		{
 			rows.RemoveAt (row);
-			RowDeleted?.Invoke (this, new ListRowEventArgs (row));
+			RowsShifted?.Invoke (row, -1);
 		}
 
 		public void Clear ()
@@ -123,155 +85,19 @@ namespace Xwt
 			return v == null ? default : (T)v;
 		}
 
-		public void SetValues<T1> (int row, DataField<T1> c1, T1 v1) => SetValue (row, c1, v1);
-
-		public void SetValues<T1, T2> (int row, DataField<T1> c1, T1 v1, DataField<T2> c2, T2 v2)
-		{
-			SetValue (row, c1, v1);
-			SetValue (row, c2, v2);
-		}
-
-		public void SetValues<T1, T2, T3> (int row, DataField<T1> c1, T1 v1, DataField<T2> c2, T2 v2, DataField<T3> c3, T3 v3)
-		{
-			SetValue (row, c1, v1);
-			SetValue (row, c2, v2);
-			SetValue (row, c3, v3);
-		}
-
 		public object GetValue (int row, int column) => rows[row][column];
 
 		public void SetValue (int row, int column, object value)
 		{
 			rows[row][column] = value;
-			RowChanged?.Invoke (this, new ListRowEventArgs (row));
 		}
 
-		public event EventHandler<ListRowEventArgs> RowInserted;
-		public event EventHandler<ListRowEventArgs> RowDeleted;
-		public event EventHandler<ListRowEventArgs> RowChanged;
+		/// <summary>Row inserted (+1) or removed (-1) at an index: lets a list view keep its selection on the same rows.</summary>
+		internal event Action<int, int> RowsShifted;
 	}
 
 	public interface IDataField<T> : IDataField
 	{
-	}
-
-	/// <summary>A position in a tree store.</summary>
-	public class TreePosition
-	{
-		internal TreePosition (TreeStore store, TreePosition parent)
-		{
-			Store = store;
-			Parent = parent;
-		}
-
-		internal readonly TreeStore Store;
-		internal readonly TreePosition Parent;
-		internal readonly List<TreePosition> Children = new List<TreePosition> ();
-		internal object[] Values;
-	}
-
-	public class TreeNavigator
-	{
-		TreePosition pos;
-
-		internal TreeNavigator (TreePosition pos)
-		{
-			this.pos = pos;
-		}
-
-		public TreePosition CurrentPosition => pos;
-
-		public TreeNavigator SetValue<T> (DataField<T> field, T value)
-		{
-			pos.Values[pos.Store.Column (field)] = value;
-			return this;
-		}
-
-		public T GetValue<T> (DataField<T> field)
-		{
-			var v = pos.Values[pos.Store.Column (field)];
-			return v == null ? default : (T)v;
-		}
-
-		public TreeNavigator AddChild ()
-		{
-			pos = pos.Store.AddChildAt (pos);
-			return this;
-		}
-
-		public bool MoveToParent ()
-		{
-			if (pos.Parent == null)
-				return false;
-			pos = pos.Parent;
-			return true;
-		}
-
-		public bool MoveToChild ()
-		{
-			if (pos.Children.Count == 0)
-				return false;
-			pos = pos.Children[0];
-			return true;
-		}
-
-		public bool MoveNext ()
-		{
-			var list = pos.Parent?.Children ?? pos.Store.Roots;
-			int i = list.IndexOf (pos);
-			if (i + 1 >= list.Count)
-				return false;
-			pos = list[i + 1];
-			return true;
-		}
-
-		public bool MovePrevious ()
-		{
-			var list = pos.Parent?.Children ?? pos.Store.Roots;
-			int i = list.IndexOf (pos);
-			if (i <= 0)
-				return false;
-			pos = list[i - 1];
-			return true;
-		}
-
-		public void Remove ()
-		{
-			var list = pos.Parent?.Children ?? pos.Store.Roots;
-			list.Remove (pos);
-		}
-	}
-
-	public class TreeStore
-	{
-		readonly IDataField[] fields;
-		internal readonly List<TreePosition> Roots = new List<TreePosition> ();
-
-		public TreeStore (params IDataField[] fields)
-		{
-			this.fields = fields;
-		}
-
-		internal int Column (IDataField field)
-		{
-			int c = Array.IndexOf (fields, field);
-			if (c < 0)
-				throw new ArgumentException ("The field is not a column of this store");
-			return c;
-		}
-
-		internal TreePosition AddChildAt (TreePosition parent)
-		{
-			var p = new TreePosition (this, parent) { Values = new object[fields.Length] };
-			(parent?.Children ?? Roots).Add (p);
-			return p;
-		}
-
-		public TreeNavigator AddNode () => new TreeNavigator (AddChildAt (null));
-		public TreeNavigator AddNode (TreePosition parent) => new TreeNavigator (AddChildAt (parent));
-		public TreeNavigator GetFirstNode () => new TreeNavigator (Roots.Count > 0 ? Roots[0] : null);
-		public TreeNavigator GetNavigatorAt (TreePosition pos) => new TreeNavigator (pos);
-		public void Clear () => Roots.Clear ();
 	}
 
 	// Cell views: how a column shows a field.
@@ -280,7 +106,6 @@ namespace Xwt
 	{
 		public bool Visible { get; set; } = true;
 		public bool Expands { get; set; }
-		public IDataField VisibleField { get; set; }
 	}
 
 	public class TextCellView : CellView
@@ -295,8 +120,6 @@ namespace Xwt
 		}
 
 		public IDataField TextField { get; set; }
-		public IDataField MarkupField { get; set; }
-		public IDataField EditableField { get; set; }
 		public string Text { get; set; }
 		public bool Editable { get; set; }
 		public EllipsizeMode Ellipsize { get; set; }
@@ -307,57 +130,6 @@ namespace Xwt
 	public class WidgetEventArgs : EventArgs
 	{
 		public bool Handled { get; set; }
-	}
-
-	public class ImageCellView : CellView
-	{
-		public ImageCellView ()
-		{
-		}
-
-		public ImageCellView (IDataField imageField)
-		{
-			ImageField = imageField;
-		}
-
-		public IDataField ImageField { get; set; }
-		public Image Image { get; set; }
-	}
-
-	public class CheckBoxCellView : CellView
-	{
-		public CheckBoxCellView ()
-		{
-		}
-
-		public CheckBoxCellView (IDataField activeField)
-		{
-			ActiveField = activeField;
-		}
-
-		public IDataField ActiveField { get; set; }
-		public IDataField StateField { get; set; }
-		public IDataField EditableField { get; set; }
-		public bool Editable { get; set; }
-		public bool Active { get; set; }
-
-		public event EventHandler<WidgetEventArgs> Toggled;
-	}
-
-	public class ComboBoxCellView : CellView
-	{
-		public IDataField SelectedIndexField { get; set; }
-		public IDataField ItemsField { get; set; }
-		public bool Editable { get; set; }
-	}
-
-	public class CanvasCellView : CellView
-	{
-		protected virtual void OnDraw (Context ctx, Rectangle cellArea)
-		{
-		}
-
-		protected virtual Size OnGetRequiredSize () => Size.Zero;
 	}
 
 	public class ListViewColumn
@@ -381,8 +153,6 @@ namespace Xwt
 		public string Title { get; set; }
 		public bool CanResize { get; set; }
 		public bool Expands { get; set; }
-		public bool SortIndicatorVisible { get; set; }
-		public IDataField SortDataField { get; set; }
 		public Alignment Alignment { get; set; }
 		public IList<CellView> Views => views;
 	}
@@ -435,12 +205,6 @@ namespace Xwt
 				OnSelectionChanged (EventArgs.Empty);
 		}
 
-		public void UnselectRow (int row)
-		{
-			if (selected.Remove (row))
-				OnSelectionChanged (EventArgs.Empty);
-		}
-
 		public void SelectAll ()
 		{
 			for (int i = 0; i < Count; i++)
@@ -484,40 +248,31 @@ namespace Xwt
 
 	public class ListView : RowSelectionWidget
 	{
-		IListDataSource source;
+		ListStore source;
 
 		public ListView ()
 		{
 		}
 
-		public ListView (IListDataSource source)
+		public ListView (ListStore source)
 		{
 			DataSource = source;
 		}
 
 		public ListViewColumnCollection Columns { get; } = new ListViewColumnCollection ();
 		public bool HeadersVisible { get; set; } = true;
-		public GridLinesVisibility GridLinesVisible { get; set; }
-		public int CurrentEventRow { get; internal set; } = -1;
 
-		public IListDataSource DataSource {
+		public ListStore DataSource {
 			get => source;
 			set {
-				if (source != null) {
-					source.RowInserted -= OnRowInserted;
-					source.RowDeleted -= OnRowDeleted;
-				}
+				if (source != null)
+					source.RowsShifted -= RowsShifted;
 				source = value;
 				UnselectAll ();
-				if (source != null) {
-					source.RowInserted += OnRowInserted;
-					source.RowDeleted += OnRowDeleted;
-				}
+				if (source != null)
+					source.RowsShifted += RowsShifted;
 			}
 		}
-
-		void OnRowInserted (object s, ListRowEventArgs e) => RowsShifted (e.Row, 1);
-		void OnRowDeleted (object s, ListRowEventArgs e) => RowsShifted (e.Row, -1);
 
 		protected override int Count => source?.RowCount ?? 0;
 
@@ -531,19 +286,6 @@ namespace Xwt
 
 		public int GetRowAtPosition (Point p) => GetRowAtPosition (p.X, p.Y);
 
-		public event EventHandler<ListViewRowEventArgs> RowActivated;
-
-		public void ActivateRow (int row) => RowActivated?.Invoke (this, new ListViewRowEventArgs (row));
-	}
-
-	public class ListViewRowEventArgs : EventArgs
-	{
-		public ListViewRowEventArgs (int row)
-		{
-			RowIndex = row;
-		}
-
-		public int RowIndex { get; }
 	}
 
 	/// <summary>Items of a ComboBox or ListBox: values with the text shown for them.</summary>
@@ -551,7 +293,7 @@ namespace Xwt
 	{
 		readonly Dictionary<object, string> labels = new Dictionary<object, string> ();
 
-		public event EventHandler<ItemCollectionEventArgs> Changed;
+		internal event EventHandler<ItemCollectionEventArgs> Changed;
 
 		public void Add (object item, string label)
 		{
@@ -601,7 +343,7 @@ namespace Xwt
 		}
 	}
 
-	public class ItemCollectionEventArgs : EventArgs
+	class ItemCollectionEventArgs : EventArgs
 	{
 		public ItemCollectionEventArgs (int index, int delta)
 		{
@@ -632,7 +374,7 @@ namespace Xwt
 
 		public ItemCollection Items { get; } = new ItemCollection ();
 		public CellViewCollection Views { get; } = new CellViewCollection ();
-		public IListDataSource ItemsSource { get; set; }
+		public ListStore ItemsSource { get; set; }
 
 		/// <summary>Whether the list is dropped down; no user opens it here.</summary>
 		public bool IsDropDownOpen { get; set; }
@@ -675,11 +417,6 @@ namespace Xwt
 	{
 	}
 
-	public class ComboBoxEntry : ComboBox
-	{
-		public TextEntry TextEntry { get; } = new TextEntry ();
-	}
-
 	public class ListBox : RowSelectionWidget
 	{
 		public ListBox ()
@@ -698,66 +435,31 @@ namespace Xwt
 
 		public ItemCollection Items { get; } = new ItemCollection ();
 		public CellViewCollection Views { get; } = new CellViewCollection ();
-		public IListDataSource DataSource { get; set; }
+		ListStore source;
 
-		protected override int Count => DataSource?.RowCount ?? Items.Count;
+		/// <summary>Rows from a store instead of the items.</summary>
+		public ListStore DataSource {
+			get => source;
+			set {
+				if (source != null)
+					source.RowsShifted -= RowsShifted;
+				source = value;
+				UnselectAll ();
+				if (source != null)
+					source.RowsShifted += RowsShifted;
+			}
+		}
+
+		protected override int Count => source?.RowCount ?? Items.Count;
 
 		public object SelectedItem {
 			get => SelectedRow >= 0 && SelectedRow < Items.Count ? Items[SelectedRow] : null;
 			set => SelectRow (Items.IndexOf (value));
 		}
 
-		public event EventHandler<ListViewRowEventArgs> RowActivated;
-
-		public void ActivateRow (int row) => RowActivated?.Invoke (this, new ListViewRowEventArgs (row));
 	}
 
 	public class TreeView : Widget
 	{
-		TreePosition selected;
-
-		public TreeView ()
-		{
-		}
-
-		public TreeView (TreeStore store)
-		{
-			DataSource = store;
-		}
-
-		public TreeStore DataSource { get; set; }
-		public ListViewColumnCollection Columns { get; } = new ListViewColumnCollection ();
-		public bool HeadersVisible { get; set; } = true;
-		public SelectionMode SelectionMode { get; set; } = SelectionMode.Single;
-
-		public TreePosition SelectedRow => selected;
-
-		public void SelectRow (TreePosition pos)
-		{
-			if (selected == pos)
-				return;
-			selected = pos;
-			SelectionChanged?.Invoke (this, EventArgs.Empty);
-		}
-
-		public void UnselectAll () => SelectRow (null);
-
-		public void ExpandRow (TreePosition pos, bool expandChildren)
-		{
-		}
-
-		public void ExpandAll ()
-		{
-		}
-
-		public void CollapseRow (TreePosition pos)
-		{
-		}
-
-		public void ScrollToRow (TreePosition pos)
-		{
-		}
-
-		public event EventHandler SelectionChanged;
 	}
 }

@@ -51,12 +51,6 @@ namespace Xwt
 
 		public void InsertAfter (MenuItem newItem, MenuItem oldItem) => Items.Insert (Items.IndexOf (oldItem) + 1, newItem);
 
-		public void InsertBefore (MenuItem newItem, MenuItem oldItem)
-		{
-			int i = Items.IndexOf (oldItem);
-			Items.Insert (i < 0 ? 0 : i, newItem);
-		}
-
 		public virtual void Popup () => Open ();
 		public virtual void Popup (Widget parentWidget) => Open ();
 		public virtual void Popup (Widget parentWidget, double x, double y) => Open ();
@@ -104,14 +98,13 @@ namespace Xwt
 		public string Label { get; set; }
 		public string Markup { get; set; }
 		public Image Image { get; set; }
-		public bool UseMnemonic { get; set; } = true;
 		public bool Sensitive { get; set; } = true;
 		public bool Visible { get; set; } = true;
 		public string TooltipText { get; set; }
 		public string ToolTip { get => TooltipText; set => TooltipText = value; }
 		public KeyShortcut Shortcut { get; set; }
 		public object Tag { get; set; }
-		public Menu ParentMenu { get; internal set; }
+		internal Menu ParentMenu { get; set; }
 
 		public Menu SubMenu {
 			get => subMenu;
@@ -171,52 +164,6 @@ namespace Xwt
 		protected override void OnClicked (EventArgs e)
 		{
 			Checked = !Checked;
-			base.OnClicked (e);
-		}
-	}
-
-	public class RadioButtonMenuItemGroup
-	{
-		internal RadioButtonMenuItem Active;
-	}
-
-	public class RadioButtonMenuItem : MenuItem
-	{
-		bool isChecked;
-		RadioButtonMenuItemGroup group = new RadioButtonMenuItemGroup ();
-
-		public RadioButtonMenuItem ()
-		{
-		}
-
-		public RadioButtonMenuItem (string label) : base (label)
-		{
-		}
-
-		public RadioButtonMenuItemGroup Group { get => group; set => group = value ?? new RadioButtonMenuItemGroup (); }
-
-		public bool Checked {
-			get => isChecked;
-			set {
-				if (isChecked == value)
-					return;
-				isChecked = value;
-				if (value) {
-					var old = group.Active;
-					group.Active = this;
-					if (old != null && old != this)
-						old.Checked = false;
-				} else if (group.Active == this)
-					group.Active = null;
-				Toggled?.Invoke (this, EventArgs.Empty);
-			}
-		}
-
-		public event EventHandler Toggled;
-
-		protected override void OnClicked (EventArgs e)
-		{
-			Checked = true;
 			base.OnClicked (e);
 		}
 	}

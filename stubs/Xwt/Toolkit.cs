@@ -1,15 +1,11 @@
 // Stand-in for the Xwt UI toolkit (headless): the toolkit object that wraps native widgets and hands out native handles.
 using System;
-using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using Xwt.Backends;
 
 namespace Xwt
 {
 	public sealed class Toolkit
 	{
-		static readonly Dictionary<ToolkitType, ToolkitEngineBackend> engines = new Dictionary<ToolkitType, ToolkitEngineBackend> ();
-		static readonly ConditionalWeakTable<object, object> backends = new ConditionalWeakTable<object, object> ();
 
 		Toolkit (ToolkitType type, ToolkitEngineBackend backend)
 		{
@@ -22,22 +18,16 @@ namespace Xwt
 
 		public static Toolkit CurrentEngine { get; private set; } = new Toolkit (ToolkitType.Other, new ToolkitEngineBackend ());
 
-		/// <summary>Makes a backend (e.g. a platform's) the engine used when that toolkit type is loaded.</summary>
-		public static void RegisterBackend (ToolkitType type, ToolkitEngineBackend backend) => engines[type] = backend;
-
 		public static Toolkit Load (ToolkitType type)
 		{
-			if (!engines.TryGetValue (type, out var backend))
-				backend = FindEngine (type) ?? new ToolkitEngineBackend ();
-			CurrentEngine = new Toolkit (type, backend);
-			backend.InitializeApplication ();
+			CurrentEngine = new Toolkit (type, FindEngine (type) ?? new ToolkitEngineBackend ());
 			return CurrentEngine;
 		}
 
 		/// <summary>Looks for a platform engine (a ToolkitEngineBackend subclass) in the backend assembly of the toolkit type.</summary>
 		static ToolkitEngineBackend FindEngine (ToolkitType type)
 		{
-			string name = type == ToolkitType.XamMac || type == ToolkitType.Cocoa ? "Xwt.Mac" : type == ToolkitType.Wpf ? "Xwt.WPF" : null;
+			string name = type == ToolkitType.XamMac ? "Xwt.Mac" : type == ToolkitType.Wpf ? "Xwt.WPF" : null;
 			if (name == null)
 				return null;
 			System.Reflection.Assembly asm;
@@ -58,19 +48,12 @@ namespace Xwt
 			return null;
 		}
 
-		/// <summary>The backend object of a widget or window (what the engine made for it, else the object itself).</summary>
+		/// <summary>The backend (native) object of a widget or window as the platform engine knows it, else the object itself.</summary>
 		public static object GetBackend (object obj)
 		{
-			if (obj == null)
-				return null;
-			if (backends.TryGetValue (obj, out var b))
-				return b;
-			var made = CurrentEngine.Backend.CreateBackend (obj);
-			if (made != null) {
-				backends.AddOrUpdate (obj, made);
-				return made;
-			}
-			return obj;
+			var engine = CurrentEngine.Backend;
+			object native = obj is Widget w ? engine.GetNativeWidget (w) : obj is WindowFrame f ? engine.GetNativeWindow (f) : null;
+			return native ?? obj;
 		}
 
 		/// <summary>Wraps a native widget of the platform in an Xwt widget.</summary>
@@ -90,15 +73,11 @@ namespace Xwt
 
 		public object GetNativeWindow (WindowFrame w) => w == null ? null : Backend.GetNativeWindow (w) ?? GetBackend (w);
 
-		public object GetNativeImage (Drawing.Image image) => image;
-
 		public void InvokePlatformCode (Action a) => a ();
-
-		public T CreateObject<T> () where T : new() => new T ();
 	}
 
 	/// <summary>A widget that holds a native widget of the platform.</summary>
-	public class NativeWidgetHost : Widget
+	class NativeWidgetHost : Widget
 	{
 		public NativeWidgetHost (object nativeWidget)
 		{

@@ -47,8 +47,8 @@ namespace Xwt
 	{
 		readonly Dictionary<TransferDataType, object> data = new Dictionary<TransferDataType, object> ();
 
-		public void AddText (string text) => data[TransferDataType.Text] = text;
-		public void AddUris (params Uri[] uris) => data[TransferDataType.Uri] = uris;
+		internal void AddText (string text) => data[TransferDataType.Text] = text;
+		internal void AddUris (params Uri[] uris) => data[TransferDataType.Uri] = uris;
 		public void AddImage (Image image) => data[TransferDataType.Image] = image;
 		public void AddValue (TransferDataType type, object value) => data[type] = value;
 		public void AddValue<T> (T value) where T : class => data[TransferDataType.FromType (typeof (T))] = value;
@@ -63,10 +63,6 @@ namespace Xwt
 		public object GetValue (TransferDataType type) => type != null && data.TryGetValue (type, out var v) ? v : null;
 		public T GetValue<T> () where T : class => GetValue (TransferDataType.FromType (typeof (T))) as T;
 		public bool HasType (TransferDataType type) => type != null && data.ContainsKey (type);
-	}
-
-	public class TransferDataSource : TransferDataStore
-	{
 	}
 
 	/// <summary>The clipboard of this process: what is set can be read back.</summary>
@@ -123,11 +119,11 @@ namespace Xwt
 		internal DragOperation (Widget source)
 		{
 			Source = source;
-			Data = new TransferDataSource ();
+			Data = new TransferDataStore ();
 		}
 
 		public Widget Source { get; }
-		public TransferDataSource Data { get; }
+		public TransferDataStore Data { get; }
 		public DragDropAction AllowedActions { get; set; } = DragDropAction.All;
 
 		public void SetDragImage (Image image, double hotX, double hotY)
@@ -164,22 +160,6 @@ namespace Xwt
 		public bool DeleteSource { get; }
 	}
 
-	public class DragOverCheckEventArgs : EventArgs
-	{
-		public DragOverCheckEventArgs (Point position, TransferDataType[] dataTypes, DragDropAction action)
-		{
-			Position = position;
-			DataTypes = dataTypes;
-			Action = action;
-			AllowedAction = DragDropAction.Default;
-		}
-
-		public Point Position { get; }
-		public TransferDataType[] DataTypes { get; }
-		public DragDropAction Action { get; }
-		public DragDropAction AllowedAction { get; set; }
-	}
-
 	public class DragOverEventArgs : EventArgs
 	{
 		public DragOverEventArgs (Point position, ITransferData data, DragDropAction action)
@@ -195,23 +175,6 @@ namespace Xwt
 		public DragDropAction Action { get; }
 		public DragDropAction AllowedAction { get; set; }
 	}
-
-	public class DragCheckEventArgs : EventArgs
-	{
-		public DragCheckEventArgs (Point position, TransferDataType[] dataTypes, DragDropAction action)
-		{
-			Position = position;
-			DataTypes = dataTypes;
-			Action = action;
-		}
-
-		public Point Position { get; }
-		public TransferDataType[] DataTypes { get; }
-		public DragDropAction Action { get; }
-		public DragDropResult Result { get; set; } = DragDropResult.None;
-	}
-
-	public enum DragDropResult { None, Success, Canceled }
 
 	public class DragEventArgs : EventArgs
 	{

@@ -6,9 +6,6 @@ using Xwt.Drawing;
 
 namespace Xwt
 {
-	public class CloseRequestedHandlerArgs : CloseRequestedEventArgs
-	{
-	}
 
 	public class WindowFrame : XwtComponent
 	{
@@ -41,8 +38,7 @@ namespace Xwt
 		public bool Sensitive { get; set; } = true;
 		public bool Topmost { get; set; }
 		public double Opacity { get; set; } = 1;
-		public WindowLocation InitialLocation { get; set; }
-		public WindowFrame TransientFor { get; set; }
+		internal WindowFrame TransientFor { get; set; }
 		public bool HasFocus => visible && Desktop.ActiveWindow == this;
 		public bool FullScreen { get => state == WindowState.FullScreen; set => WindowState = value ? WindowState.FullScreen : WindowState.Normal; }
 
@@ -98,10 +94,6 @@ namespace Xwt
 				throw new ObjectDisposedException (GetType ().Name);
 			if (visible)
 				return;
-			if (InitialLocation != WindowLocation.Manual) {
-				var area = (InitialLocation == WindowLocation.CenterParent && TransientFor != null) ? TransientFor.Bounds : Desktop.PrimaryScreen.VisibleBounds;
-				Location = new Point (area.X + (area.Width - Width) / 2, area.Y + (area.Height - Height) / 2);
-			}
 			visible = true;
 			lock (open)
 				open.Add (this);
@@ -227,8 +219,6 @@ namespace Xwt
 		}
 
 		public WidgetSpacing Padding { get => padding; set { padding = value; LayoutContent (); } }
-		public double PaddingLeft { get => padding.Left; set { padding.Left = value; LayoutContent (); } }
-		public double PaddingRight { get => padding.Right; set { padding.Right = value; LayoutContent (); } }
 		public double PaddingTop { get => padding.Top; set { padding.Top = value; LayoutContent (); } }
 		public double PaddingBottom { get => padding.Bottom; set { padding.Bottom = value; LayoutContent (); } }
 
@@ -308,17 +298,11 @@ namespace Xwt
 				Add (new DialogButton (c));
 		}
 
-		public DialogButton GetCommandButton (Command cmd) => this.FirstOrDefault (b => b.Command == cmd);
-
 		protected override void InsertItem (int index, DialogButton item)
 		{
 			item.ParentDialog = owner;
 			base.InsertItem (index, item);
 		}
-	}
-
-	public class DialogButtonEventArgs : EventArgs
-	{
 	}
 
 	public class Dialog : Window
@@ -329,21 +313,14 @@ namespace Xwt
 		public Dialog ()
 		{
 			Buttons = new DialogButtonCollection (this);
-			InitialLocation = WindowLocation.CenterParent;
 		}
 
 		public DialogButtonCollection Buttons { get; }
-		public Command DefaultCommand { get; set; }
 		public bool IsRunning => running;
-
-		public event EventHandler<DialogCommandActivatedEventArgs> CommandActivated;
 
 		internal protected virtual void OnCommandActivated (Command cmd)
 		{
-			var args = new DialogCommandActivatedEventArgs (cmd);
-			CommandActivated?.Invoke (this, args);
-			if (!args.Handled)
-				Respond (cmd);
+			Respond (cmd);
 		}
 
 		/// <summary>Shows the dialog modally and returns the command it was answered with. With no user, nothing answers: a dialog that the code itself does not answer while showing it returns null (cancelled).</summary>
@@ -372,30 +349,6 @@ namespace Xwt
 				Hide ();
 		}
 
-		public void EnableCommand (Command cmd)
-		{
-			var b = Buttons.GetCommandButton (cmd);
-			if (b != null)
-				b.Sensitive = true;
-		}
-
-		public void DisableCommand (Command cmd)
-		{
-			var b = Buttons.GetCommandButton (cmd);
-			if (b != null)
-				b.Sensitive = false;
-		}
-	}
-
-	public class DialogCommandActivatedEventArgs : EventArgs
-	{
-		public DialogCommandActivatedEventArgs (Command command)
-		{
-			Command = command;
-		}
-
-		public Command Command { get; }
-		public bool Handled { get; set; }
 	}
 
 	public class Command : IEquatable<Command>
@@ -418,25 +371,8 @@ namespace Xwt
 		public string Id { get; }
 		public string Label { get; }
 		public Image Icon { get; }
-		public bool IsStockButton { get; internal set; }
 
-		public static readonly Command Ok = new Command ("Ok", "OK") { IsStockButton = true };
-		public static readonly Command Cancel = new Command ("Cancel") { IsStockButton = true };
-		public static readonly Command Yes = new Command ("Yes") { IsStockButton = true };
-		public static readonly Command No = new Command ("No") { IsStockButton = true };
-		public static readonly Command Close = new Command ("Close") { IsStockButton = true };
-		public static readonly Command Delete = new Command ("Delete") { IsStockButton = true };
-		public static readonly Command Apply = new Command ("Apply") { IsStockButton = true };
-		public static readonly Command Stop = new Command ("Stop") { IsStockButton = true };
-		public static readonly Command Save = new Command ("Save") { IsStockButton = true };
-		public static readonly Command Add = new Command ("Add") { IsStockButton = true };
-		public static readonly Command Remove = new Command ("Remove") { IsStockButton = true };
-		public static readonly Command Clear = new Command ("Clear") { IsStockButton = true };
-		public static readonly Command Copy = new Command ("Copy") { IsStockButton = true };
-		public static readonly Command Cut = new Command ("Cut") { IsStockButton = true };
-		public static readonly Command Paste = new Command ("Paste") { IsStockButton = true };
-		public static readonly Command Retry = new Command ("Retry") { IsStockButton = true };
-		public static readonly Command Ignore = new Command ("Ignore") { IsStockButton = true };
+		public static readonly Command Ok = new Command ("Ok", "OK");
 
 		public bool Equals (Command other) => other is object && other.Id == Id;
 		public override bool Equals (object obj) => Equals (obj as Command);

@@ -1,5 +1,5 @@
 // Stand-in for the Xwt UI toolkit (headless): accessibility roles (the project imports Xwt.Accessibility).
 namespace Xwt.Accessibility
 {
-	public enum Role { None, Button, CheckBox, ComboBox, Label, Link, List, Menu, MenuItem, RadioButton, ScrollView, TextEntry, Window, Custom }
+	public enum Role { None }
 }

@@ -3,36 +3,9 @@ using System;
 
 namespace Xwt.Backends
 {
-	public interface IBackend
-	{
-	}
-
-	public interface IWidgetBackend : IBackend
-	{
-	}
-
-	public interface IWindowFrameBackend : IBackend
-	{
-	}
-
-	public interface IWindowBackend : IWindowFrameBackend
-	{
-	}
-
-	/// <summary>The headless engine; a platform backend derives from it and is registered with <see cref="Toolkit.RegisterBackend"/>.</summary>
+	/// <summary>The headless engine; a platform backend assembly (Xwt.Mac, Xwt.WPF) may hold a subclass, which Toolkit.Load then uses.</summary>
 	public class ToolkitEngineBackend
 	{
-		public virtual void InitializeApplication ()
-		{
-		}
-
-		public virtual void DisposeBackend ()
-		{
-		}
-
-		/// <summary>Makes the backend object for a widget or window, or null to use the headless one.</summary>
-		public virtual object CreateBackend (object frontend) => null;
-
 		public virtual object GetNativeWidget (Widget w) => null;
 
 		public virtual object GetNativeWindow (WindowFrame window) => null;

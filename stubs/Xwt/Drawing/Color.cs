@@ -34,11 +34,6 @@ namespace Xwt.Drawing
 			set { ToHsl (out _, out double s, out double l); this = FromHsl (value, s, l, a); }
 		}
 
-		public double Saturation {
-			get { ToHsl (out _, out double s, out _); return s; }
-			set { ToHsl (out double h, out _, out double l); this = FromHsl (h, value, l, a); }
-		}
-
 		public double Light {
 			get { ToHsl (out _, out _, out double l); return l; }
 			set { ToHsl (out double h, out double s, out _); this = FromHsl (h, s, value, a); }
@@ -139,25 +134,6 @@ namespace Xwt.Drawing
 
 		public Color WithAlpha (double alpha) => new Color (r, g, b, alpha);
 
-		public Color WithIncreasedLight (double lightIncrement)
-		{
-			ToHsl (out double h, out double s, out double l);
-			return FromHsl (h, s, Clamp (l + lightIncrement), a);
-		}
-
-		public Color WithIncreasedSaturation (double increment)
-		{
-			ToHsl (out double h, out double s, out double l);
-			return FromHsl (h, Clamp (s + increment), l, a);
-		}
-
-		/// <summary>Moves the light away from the reference colour's light by the given amount.</summary>
-		public Color WithIncreasedContrast (Color referenceColor, double amount)
-		{
-			double rl = referenceColor.Light, l = Light;
-			return WithIncreasedLight (l >= rl ? amount : -amount);
-		}
-
 		/// <summary>Blends this colour towards the target by the given amount (0: this, 1: target).</summary>
 		public Color BlendWith (Color target, double amount)
 		{
@@ -168,9 +144,6 @@ namespace Xwt.Drawing
 				b + (target.b - b) * amount,
 				a + (target.a - a) * amount);
 		}
-
-		public uint ToUInt ()
-			=> ((uint)Math.Round (r * 255) << 24) | ((uint)Math.Round (g * 255) << 16) | ((uint)Math.Round (b * 255) << 8) | (uint)Math.Round (a * 255);
 
 		public string ToHexString () => ToHexString (true);
 
@@ -204,8 +177,6 @@ namespace Xwt.Drawing
 		public static Color Purple => Color.FromBytes (128, 0, 128);
 		public static Color MediumBlue => Color.FromBytes (0, 0, 205);
 		public static Color Orange => Color.FromBytes (255, 165, 0);
-		public static Color Brown => Color.FromBytes (165, 42, 42);
-		public static Color Cyan => new Color (0, 1, 1);
 		public static Color Magenta => new Color (1, 0, 1);
 	}
 }

@@ -12,7 +12,6 @@ namespace Xwt.Drawing
 			public double LineWidth = 1;
 			public double[] Dash = Array.Empty<double> ();
 			public double DashOffset;
-			public Pattern Pattern;
 			public Font Font = Font.SystemFont;
 			public double GlobalAlpha = 1;
 			public double TranslateX, TranslateY, ScaleX = 1, ScaleY = 1, Rotation;
@@ -30,7 +29,6 @@ namespace Xwt.Drawing
 
 		public Color CurrentColor => state.Color;
 		public double LineWidth => state.LineWidth;
-		public Pattern Pattern { get => state.Pattern; set => state.Pattern = value; }
 		public Font Font { get => state.Font; set => state.Font = value; }
 		public double GlobalAlpha { get => state.GlobalAlpha; set => state.GlobalAlpha = value; }
 
@@ -51,8 +49,6 @@ namespace Xwt.Drawing
 			state.Dash = pattern ?? Array.Empty<double> ();
 		}
 
-		public void SetGlobalAlpha (double alpha) => state.GlobalAlpha = alpha;
-
 		public void Translate (double tx, double ty)
 		{
 			state.TranslateX += tx;
@@ -69,12 +65,6 @@ namespace Xwt.Drawing
 
 		public void Rotate (double angle) => state.Rotation += angle;
 
-		public void ResetTransform ()
-		{
-			state.TranslateX = state.TranslateY = state.Rotation = 0;
-			state.ScaleX = state.ScaleY = 1;
-		}
-
 		public void Fill () => ClearPath ();
 		public void FillPreserve ()
 		{
@@ -84,9 +74,6 @@ namespace Xwt.Drawing
 		{
 		}
 		public void Clip () => ClearPath ();
-		public void ClipPreserve ()
-		{
-		}
 
 		public void DrawTextLayout (TextLayout layout, double x, double y)
 		{
@@ -129,9 +116,7 @@ namespace Xwt.Drawing
 		public Point CurrentPoint => current;
 		public bool HasPath => hasPath;
 
-		protected void ClearPath () => hasPath = false;
-
-		public void NewPath () => hasPath = false;
+		internal void ClearPath () => hasPath = false;
 
 		public void ClosePath ()
 		{
@@ -144,18 +129,13 @@ namespace Xwt.Drawing
 		}
 
 		public void MoveTo (Point p) => MoveTo (p.X, p.Y);
-		public void RelMoveTo (double dx, double dy) => MoveTo (current.X + dx, current.Y + dy);
 		public void LineTo (double x, double y) => MoveTo (x, y);
 		public void LineTo (Point p) => MoveTo (p.X, p.Y);
-		public void RelLineTo (double dx, double dy) => MoveTo (current.X + dx, current.Y + dy);
 		public void CurveTo (double x1, double y1, double x2, double y2, double x3, double y3) => MoveTo (x3, y3);
 		public void CurveTo (Point p1, Point p2, Point p3) => MoveTo (p3.X, p3.Y);
-		public void RelCurveTo (double dx1, double dy1, double dx2, double dy2, double dx3, double dy3) => MoveTo (current.X + dx3, current.Y + dy3);
 
 		public void Arc (double xc, double yc, double radius, double angle1, double angle2)
 			=> MoveTo (xc + radius * Math.Cos (angle2 * Math.PI / 180), yc + radius * Math.Sin (angle2 * Math.PI / 180));
-
-		public void ArcNegative (double xc, double yc, double radius, double angle1, double angle2) => Arc (xc, yc, radius, angle1, angle2);
 
 		public void Rectangle (double x, double y, double width, double height) => MoveTo (x, y);
 		public void Rectangle (Rectangle rectangle) => Rectangle (rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height);
@@ -165,70 +145,9 @@ namespace Xwt.Drawing
 		public void RoundRectangle (Rectangle rectangle, double radius) => RoundRectangle (rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height, radius);
 		public void RoundRectangle (Point p, double width, double height, double radius) => RoundRectangle (p.X, p.Y, width, height, radius);
 
-		public void AppendPath (DrawingPath path)
-		{
-		}
-
 		public virtual void Dispose ()
 		{
 		}
 	}
 
-	public abstract class Pattern : IDisposable
-	{
-		public virtual void Dispose ()
-		{
-		}
-	}
-
-	public abstract class Gradient : Pattern
-	{
-		readonly List<KeyValuePair<double, Color>> stops = new List<KeyValuePair<double, Color>> ();
-
-		public IReadOnlyList<KeyValuePair<double, Color>> Stops => stops;
-
-		public Gradient AddColorStop (double position, Color color)
-		{
-			stops.Add (new KeyValuePair<double, Color> (position, color));
-			return this;
-		}
-	}
-
-	public sealed class LinearGradient : Gradient
-	{
-		public LinearGradient (double x0, double y0, double x1, double y1)
-		{
-			Start = new Point (x0, y0);
-			End = new Point (x1, y1);
-		}
-
-		public Point Start { get; }
-		public Point End { get; }
-	}
-
-	public sealed class RadialGradient : Gradient
-	{
-		public RadialGradient (double cx0, double cy0, double radius0, double cx1, double cy1, double radius1)
-		{
-			Center0 = new Point (cx0, cy0);
-			Center1 = new Point (cx1, cy1);
-			Radius0 = radius0;
-			Radius1 = radius1;
-		}
-
-		public Point Center0 { get; }
-		public Point Center1 { get; }
-		public double Radius0 { get; }
-		public double Radius1 { get; }
-	}
-
-	public sealed class ImagePattern : Pattern
-	{
-		public ImagePattern (Image img)
-		{
-			Image = img;
-		}
-
-		public Image Image { get; }
-	}
 }

@@ -5,8 +5,8 @@ using System.Reflection;
 
 namespace Xwt.Drawing
 {
-	public enum ImageFileType { Png, Jpeg, Bmp }
-	public enum ImageFormat { ARGB32, RGB24, Other }
+	public enum ImageFileType { Png, Jpeg }
+	public enum ImageFormat { Other }
 
 	public class Image : IDisposable
 	{
@@ -45,7 +45,6 @@ namespace Xwt.Drawing
 		public Size Size => hasSize ? size : DefaultSize;
 
 		internal virtual Size DefaultSize => Size.Zero;
-		public bool HasFixedSize => hasSize;
 		public double Width => Size.Width;
 		public double Height => Size.Height;
 
@@ -109,8 +108,7 @@ namespace Xwt.Drawing
 		public Image WithAlpha (double alpha) => new Image (this) { Alpha = alpha };
 
 		public BitmapImage ToBitmap () => new BitmapImage (this);
-		public BitmapImage ToBitmap (double scaleFactor) => new BitmapImage (this);
-		public BitmapImage ToBitmap (ImageFormat format) => new BitmapImage (this);
+		public BitmapImage ToBitmap (double scaleFactor, ImageFormat format = ImageFormat.Other) => new BitmapImage (this);
 
 		public void Save (string file, ImageFileType fileType)
 		{
@@ -160,24 +158,4 @@ namespace Xwt.Drawing
 		}
 	}
 
-	/// <summary>Builds an image by drawing on a context.</summary>
-	public sealed class ImageBuilder : IDisposable
-	{
-		public ImageBuilder (double width, double height)
-		{
-			Width = width;
-			Height = height;
-			Context = new Context ();
-		}
-
-		public double Width { get; }
-		public double Height { get; }
-		public Context Context { get; }
-
-		public Image ToVectorImage () => new Image (Array.Empty<byte> (), new Size (Width, Height));
-		public BitmapImage ToBitmap () => ToVectorImage ().ToBitmap ();
-		public BitmapImage ToBitmap (ImageFormat format) => ToBitmap ();
-
-		public void Dispose () => Context.Dispose ();
-	}
 }

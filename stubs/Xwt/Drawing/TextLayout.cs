@@ -5,22 +5,14 @@ using System.Collections.Generic;
 namespace Xwt.Drawing
 {
 	public enum TextTrimming { Word, WordElipsis, Middle }
-	public enum TextDirection { LeftToRight, RightToLeft }
 
-	public abstract class TextAttribute
+	abstract class TextAttribute
 	{
 		public int StartIndex { get; set; }
 		public int Count { get; set; }
 	}
 
-	public sealed class FontWeightTextAttribute : TextAttribute { public FontWeight Weight { get; set; } }
-	public sealed class FontStyleTextAttribute : TextAttribute { public FontStyle Style { get; set; } }
-	public sealed class ColorTextAttribute : TextAttribute { public Color Color { get; set; } }
-	public sealed class BackgroundTextAttribute : TextAttribute { public Color Color { get; set; } }
-	public sealed class UnderlineTextAttribute : TextAttribute { public bool Underline { get; set; } = true; }
-	public sealed class StrikethroughTextAttribute : TextAttribute { public bool Strikethrough { get; set; } = true; }
-	public sealed class FontTextAttribute : TextAttribute { public Font Font { get; set; } }
-	public sealed class LinkTextAttribute : TextAttribute { public Uri Target { get; set; } }
+	sealed class FontWeightTextAttribute : TextAttribute { public FontWeight Weight { get; set; } }
 
 	public class TextLayout : IDisposable
 	{
@@ -51,19 +43,9 @@ namespace Xwt.Drawing
 		public Alignment TextAlignment { get; set; }
 		public WrapMode WrapMode { get; set; } = WrapMode.Word;
 		public double Baseline => Font.Size * 0.8;
-		public double Meanline => Font.Size * 0.5;
-		public IReadOnlyList<TextAttribute> Attributes => attributes;
 
-		public void SetMarkup (string markup) => Text = markup;
-
-		public void AddAttribute (TextAttribute attribute) => attributes.Add (attribute);
 		public void ClearAttributes () => attributes.Clear ();
-		public void SetForeground (Color color, int startIndex, int count) => attributes.Add (new ColorTextAttribute { Color = color, StartIndex = startIndex, Count = count });
-		public void SetBackground (Color color, int startIndex, int count) => attributes.Add (new BackgroundTextAttribute { Color = color, StartIndex = startIndex, Count = count });
 		public void SetFontWeight (FontWeight weight, int startIndex, int count) => attributes.Add (new FontWeightTextAttribute { Weight = weight, StartIndex = startIndex, Count = count });
-		public void SetFontStyle (FontStyle style, int startIndex, int count) => attributes.Add (new FontStyleTextAttribute { Style = style, StartIndex = startIndex, Count = count });
-		public void SetUnderline (int startIndex, int count) => attributes.Add (new UnderlineTextAttribute { StartIndex = startIndex, Count = count });
-		public void SetStrikethrough (int startIndex, int count) => attributes.Add (new StrikethroughTextAttribute { StartIndex = startIndex, Count = count });
 
 		double CharWidth => Font.Size * 0.55;
 		double LineHeight => Font.Size * 1.25;
@@ -99,38 +81,6 @@ namespace Xwt.Drawing
 			if (Height > 0)
 				h = Math.Min (h, Height);
 			return new Size (Math.Ceiling (w), Math.Ceiling (h));
-		}
-
-		/// <summary>Character index at a point of the laid-out text, or -1 when outside it.</summary>
-		public int GetIndexFromCoordinates (double x, double y)
-		{
-			if (x < 0 || y < 0)
-				return -1;
-			var lines = Lines ();
-			int line = (int)(y / LineHeight);
-			if (line >= lines.Count)
-				return -1;
-			int index = 0;
-			for (int i = 0; i < line; i++)
-				index += lines[i].Length + 1;
-			int col = (int)(x / CharWidth);
-			if (col > lines[line].Length)
-				return -1;
-			return Math.Min (index + col, text.Length);
-		}
-
-		public int GetIndexFromCoordinates (Point p) => GetIndexFromCoordinates (p.X, p.Y);
-
-		public Point GetCoordinateFromIndex (int index)
-		{
-			var lines = Lines ();
-			int pos = 0;
-			for (int i = 0; i < lines.Count; i++) {
-				if (index <= pos + lines[i].Length)
-					return new Point ((index - pos) * CharWidth, i * LineHeight);
-				pos += lines[i].Length + 1;
-			}
-			return new Point (0, lines.Count * LineHeight);
 		}
 
 		public IEnumerable<double> GetLinePositions ()

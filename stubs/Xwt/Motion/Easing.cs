@@ -15,8 +15,5 @@ namespace Xwt.Motion
 		public double Func (double t) => func (t);
 
 		public static readonly Easing Linear = new Easing (t => t);
-		public static readonly Easing SinIn = new Easing (t => 1 - Math.Cos (t * Math.PI / 2));
-		public static readonly Easing SinOut = new Easing (t => Math.Sin (t * Math.PI / 2));
-		public static readonly Easing SinInOut = new Easing (t => -0.5 * (Math.Cos (Math.PI * t) - 1));
 	}
 }
