@@ -1,11 +1,15 @@
 // Stand-in for the Xwt UI toolkit (headless): the toolkit object that wraps native widgets and hands out native handles.
 using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using Xwt.Backends;
 
 namespace Xwt
 {
 	public sealed class Toolkit
 	{
+		static readonly Dictionary<ToolkitType, ToolkitEngineBackend> engines = new Dictionary<ToolkitType, ToolkitEngineBackend> ();
+		static readonly ConditionalWeakTable<object, object> backends = new ConditionalWeakTable<object, object> ();
 
 		Toolkit (ToolkitType type, ToolkitEngineBackend backend)
 		{
@@ -18,9 +22,14 @@ namespace Xwt
 
 		public static Toolkit CurrentEngine { get; private set; } = new Toolkit (ToolkitType.Other, new ToolkitEngineBackend ());
 
+		/// <summary>Makes a platform engine the one used when that toolkit type is loaded (the Xwt.Mac stand-in registers itself).</summary>
+		public static void RegisterBackend (ToolkitType type, ToolkitEngineBackend backend) => engines[type] = backend;
+
 		public static Toolkit Load (ToolkitType type)
 		{
-			CurrentEngine = new Toolkit (type, FindEngine (type) ?? new ToolkitEngineBackend ());
+			if (!engines.TryGetValue (type, out var backend))
+				backend = FindEngine (type) ?? new ToolkitEngineBackend ();
+			CurrentEngine = new Toolkit (type, backend);
 			return CurrentEngine;
 		}
 
@@ -48,12 +57,18 @@ namespace Xwt
 			return null;
 		}
 
-		/// <summary>The backend (native) object of a widget or window as the platform engine knows it, else the object itself.</summary>
+		/// <summary>The backend object of a widget or window: what the platform engine made for it (made once), else the object itself.</summary>
 		public static object GetBackend (object obj)
 		{
-			var engine = CurrentEngine.Backend;
-			object native = obj is Widget w ? engine.GetNativeWidget (w) : obj is WindowFrame f ? engine.GetNativeWindow (f) : null;
-			return native ?? obj;
+			if (obj == null)
+				return null;
+			if (backends.TryGetValue (obj, out var b))
+				return b;
+			var made = CurrentEngine.Backend.CreateBackend (obj);
+			if (made == null)
+				return obj;
+			backends.AddOrUpdate (obj, made);
+			return made;
 		}
 
 		/// <summary>Wraps a native widget of the platform in an Xwt widget.</summary>

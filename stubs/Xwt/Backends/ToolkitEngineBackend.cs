@@ -3,9 +3,27 @@ using System;
 
 namespace Xwt.Backends
 {
-	/// <summary>The headless engine; a platform backend assembly (Xwt.Mac, Xwt.WPF) may hold a subclass, which Toolkit.Load then uses.</summary>
+	/// <summary>What a platform engine makes for a widget.</summary>
+	public interface IWidgetBackend
+	{
+	}
+
+	/// <summary>What a platform engine makes for a window frame.</summary>
+	public interface IWindowFrameBackend
+	{
+	}
+
+	/// <summary>What a platform engine makes for a window.</summary>
+	public interface IWindowBackend : IWindowFrameBackend
+	{
+	}
+
+	/// <summary>The headless engine; a platform engine (Xwt.Mac, Xwt.WPF) derives from it and registers itself, or is found in its assembly by Toolkit.Load.</summary>
 	public class ToolkitEngineBackend
 	{
+		/// <summary>Makes the backend object for a widget or window, or null to keep the headless one.</summary>
+		public virtual object CreateBackend (object frontend) => null;
+
 		public virtual object GetNativeWidget (Widget w) => null;
 
 		public virtual object GetNativeWindow (WindowFrame window) => null;
