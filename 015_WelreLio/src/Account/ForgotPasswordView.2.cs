@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using WelreLio.Common;
 using WelreLio.Utilities;
 using Xwt;
-namespace WelreLio.Account {
+namespace WelreLio.AccountViews {
     public sealed class ForgotPasswordView : VBox {
         public ForgotPasswordView(AccountWindowController controller) {
             _controller = controller;

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using Xwt;
 using WelreLio.Common;
 
-namespace WelreLio.Account;
+namespace WelreLio.AccountViews;
 
 public sealed class ForgotPasswordView : VBox
 {

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using WelreLio.Common;
 using WelreLio.Utilities;
 using Xwt;
-namespace WelreLio.Account {
+namespace WelreLio.AccountViews {
     public class SignUpView : VBox {
         public SignUpView(AccountWindowController controller) {
             _controller = controller;

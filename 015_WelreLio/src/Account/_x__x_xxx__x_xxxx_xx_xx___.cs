@@ -4,7 +4,7 @@ using Xwt;
 using WelreLio.Common;
 using WelreLio.Utilities;
 
-namespace WelreLio.Account { 
+namespace WelreLio.AccountViews { 
 public class RegistrationPage : VBox // Регистрация
 {
     private readonly AccountWindow host;

@@ -6,7 +6,7 @@ using WelreLio.Common.Api;
 using static WelreLio.Common.Localizer;
 using WelreLio.Common;
 
-namespace WelreLio.Account
+namespace WelreLio.AccountViews
 {
     public class SignUpPage : VBox
     {

@@ -1,4 +1,4 @@
-namespace WelreLio.Link
+namespace WelreLio.Links
 {
     using System;
     using System.Collections.Generic;

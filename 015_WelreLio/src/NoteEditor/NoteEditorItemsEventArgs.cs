@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using WelreLio.Items;
 
-namespace WelreLio.NoteEditor
+namespace WelreLio.NoteEditors
 {
     /// <summary>
     /// Event data for note editor item events; fields are public and mutable so handlers can read

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Xwt.Drawing;
 
-namespace WelreLio.ThoughtGraph
+namespace WelreLio.ThoughtGraphs
 {
     public class GraphElement
     {

@@ -1,7 +1,7 @@
 using WelreLio.Client;
 using WelreLio.Sys.Logging;
 
-namespace WelreLio.Actions.Brain
+namespace WelreLio.Actions.Brains
 {
     [Extension.App.Action("Edit.CaptureImageToClipboard")]
     public class CaptureImageToClipboard : AppAction

@@ -2,7 +2,7 @@ using WelreLio.Client;
 using WelreLio.Core;
 using WelreLio.Extension;
 
-namespace WelreLio.Actions.Brain
+namespace WelreLio.Actions.Brains
 {
     [Extension.App.Action("Brain.RenameBrain")]
     public class RenameBrain : BrainAction

@@ -3,7 +3,7 @@ using WelreLio.Core.Data;
 using WelreLio.Extension;
 using WelreLio.Extension.App;
 
-namespace WelreLio.Actions.Brain
+namespace WelreLio.Actions.Brains
 {
     [Extension.App.Action("Brain.SetHomeThought")]
     public class SetHomeThought : AppAction

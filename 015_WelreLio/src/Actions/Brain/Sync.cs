@@ -4,7 +4,7 @@ using WelreLio.Client;
 using WelreLio.Core;
 using WelreLio.Extension;
 
-namespace WelreLio.Actions.Brain
+namespace WelreLio.Actions.Brains
 {
     [Extension.App.Action("Brain.Sync")]
     public class Sync : AppAction

@@ -2,7 +2,7 @@ using System.Linq;
 using WelreLio.Client;
 using WelreLio.Extension;
 
-namespace WelreLio.Actions.Brain
+namespace WelreLio.Actions.Brains
 {
     [Extension.App.Action("Brain.SyncAutomatically")]
     public class SyncAutomatically : BrainAction

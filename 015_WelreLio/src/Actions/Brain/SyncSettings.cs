@@ -1,7 +1,7 @@
 using Xwt;
 using WelreLio.Client;
 
-namespace WelreLio.Actions.Brain
+namespace WelreLio.Actions.Brains
 {
     [Extension.App.Action("Brain.SyncSettings")]
     public class SyncSettings : AppAction

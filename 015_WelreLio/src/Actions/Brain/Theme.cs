@@ -2,7 +2,7 @@ using WelreLio.Client;
 using WelreLio.Extension;
 using WelreLio.Extension.App;
 
-namespace WelreLio.Actions.Brain
+namespace WelreLio.Actions.Brains
 {
     [Extension.App.Action("Brain.Theme")]
     public class Theme : AppAction

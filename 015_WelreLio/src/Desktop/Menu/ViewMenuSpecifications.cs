@@ -13,7 +13,7 @@ using WelreLio.Bl;
 using Xwt;
 using Xwt.Drawing;
 
-namespace WelreLio.Desktop.Menu
+namespace WelreLio.Desktop.Menus
 {
 	#region Open
 

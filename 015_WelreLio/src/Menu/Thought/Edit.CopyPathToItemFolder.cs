@@ -4,7 +4,7 @@ using WelreLio.Core.Model;
 using WelreLio.Data;
 using Xwt;
 
-namespace WelreLio.Menu.Thought
+namespace WelreLio.Menus.Thought
 {
     [Menu("Edit.CopyPathToItemFolder")]
     public class CopyPathToItemFolderMenu : BrainCommandHandlerBase

@@ -5,7 +5,7 @@ using WelreLio.Core.Net;
 using WelreLio.Data;
 using Xwt;
 
-namespace WelreLio.Menu.Thought
+namespace WelreLio.Menus.Thought
 {
     [Menu("Edit.CopyWebThoughtURL")]
     public class CopyWebThoughtURLMenu : BrainCommandHandlerBase

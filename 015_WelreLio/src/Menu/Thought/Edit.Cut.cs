@@ -1,6 +1,6 @@
 using WelreLio.Core;
 
-namespace WelreLio.Menu.Thought
+namespace WelreLio.Menus.Thought
 {
 	[Menu("Edit.Cut")]
 	public class CutMenu : BrainCommandHandlerBase

@@ -1,4 +1,4 @@
-namespace WelreLio.Menu.Thought
+namespace WelreLio.Menus.Thought
 {
     [Menu("Edit.PasteAlternate")]
     public class PasteAlternateMenu : BrainCommandHandlerBase

@@ -8,7 +8,7 @@ using WelreLio.Sys;
 using WelreLio.UI.Components;
 using WelreLio.UI.Components.Dialogs;
 
-namespace WelreLio.UI.Windows.NotesTable.Menu;
+namespace WelreLio.UI.Windows.NotesTable.Menus;
 
 [ExportIxlerioCommand("NotesTable.MoveCellDown")]
 public class MoveCellDownCommand : NotesTableCommand {
