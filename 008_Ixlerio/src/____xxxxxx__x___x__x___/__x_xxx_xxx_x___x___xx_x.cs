@@ -1,5 +1,5 @@
 using System;
-using WelreLio.__xxx___xx_x_x____xx_;
+// using WelreLio.__xxx___xx_x_x____xx_; (no file of the project declares this namespace; nothing here uses it)
 using System;
 
 namespace Ixlerio.____xxxxxx__x___x__x___
