@@ -1,5 +1,5 @@
 using System;
-// using WelreLio.UI; (no file of the project declares this namespace; nothing here uses it)
+using WelreLio.UI;
 
 namespace Ixlerio
 {
