@@ -16,6 +16,37 @@ namespace AppKit
 		public NSApplicationDelegate Delegate { get; set; }
 
 		public NSWindow KeyWindow { get; internal set; }
+		public NSMenu HelpMenu { get; set; }
+		public bool Hidden { get; private set; }
+
+		public void Hide (NSObject sender) => Hidden = true;
+		public void UnhideAllApplications (NSObject sender) => Hidden = false;
+		public void HideOtherApplications (NSObject sender) { }
+
+		NSWindow modalWindow;
+
+		// Runs the main loop's queued work until StopModal, as a modal session does.
+		public nint RunModalForWindow (NSWindow theWindow)
+		{
+			var outer = modalWindow;
+			modalWindow = theWindow;
+			theWindow.MakeKeyAndOrderFront (this);
+			NSRunLoop.Main.RunUntil (() => modalWindow != theWindow);
+			modalWindow = outer;
+			return -1000; // NSModalResponseStop
+		}
+
+		public void StopModal () => modalWindow = null;
+
+		public bool SendAction (ObjCRuntime.Selector theAction, NSObject theTarget, NSObject sender)
+		{
+			var method = theTarget?.GetType ().GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.FirstOrDefault (m => m.GetCustomAttribute<ExportAttribute> ()?.Selector == theAction.Name);
+			if (method == null)
+				return false;
+			method.Invoke (theTarget, method.GetParameters ().Length == 1 ? new object[] { sender } : null);
+			return true;
+		}
 
 		internal static void Log (string message) => Console.WriteLine ("[AppKit] " + message);
 
@@ -46,6 +77,12 @@ namespace AppKit
 				Log ("DidFinishLaunching");
 				app.Delegate?.DidFinishLaunching (new NSNotification ("NSApplicationDidFinishLaunchingNotification", app));
 			});
+			// No user here to choose Quit: XAMARIN_MAC_QUIT_AFTER_SECONDS asks the application to terminate after that time,
+			// through the same Terminate that the Quit menu item calls.
+			if (double.TryParse (Environment.GetEnvironmentVariable ("XAMARIN_MAC_QUIT_AFTER_SECONDS"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var seconds)) {
+				Log ("NSApplication.Main: Quit after " + seconds + " s");
+				NSTimer.CreateScheduledTimer (seconds, false, _ => app.Terminate (app));
+			}
 			NSRunLoop.Main.Run ();
 			Log ("NSApplication.Main: main loop ended");
 			Environment.Exit (0); // NSApplicationMain does not return: Terminate ends the process
@@ -54,7 +91,13 @@ namespace AppKit
 		public void Terminate (NSObject sender)
 		{
 			Log ("Terminate");
-			Delegate?.WillTerminate (new NSNotification ("NSApplicationWillTerminateNotification", this));
+			if (Delegate != null && Delegate.ApplicationShouldTerminate (this) != NSApplicationTerminateReply.Now) {
+				Log ("Terminate: cancelled by the delegate");
+				return;
+			}
+			var willTerminate = new NSNotification ("NSApplicationWillTerminateNotification", this);
+			NSNotificationCenter.DefaultCenter.PostNotification (willTerminate);
+			Delegate?.WillTerminate (willTerminate);
 			NSRunLoop.Main.Stop ();
 		}
 
@@ -68,10 +111,19 @@ namespace AppKit
 		}
 	}
 
+	public enum NSApplicationTerminateReply : ulong
+	{
+		Cancel = 0,
+		Now = 1,
+		Later = 2,
+	}
+
 	public class NSApplicationDelegate : NSObject
 	{
 		public virtual void WillFinishLaunching (NSNotification notification) { }
 		public virtual void DidFinishLaunching (NSNotification notification) { }
 		public virtual void WillTerminate (NSNotification notification) { }
+		public virtual void ScreenParametersChanged (NSNotification notification) { }
+		public virtual NSApplicationTerminateReply ApplicationShouldTerminate (NSApplication sender) => NSApplicationTerminateReply.Now;
 	}
 }

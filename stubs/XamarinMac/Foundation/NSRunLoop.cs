@@ -25,9 +25,18 @@ namespace Foundation
 
 		internal void Stop () => queue.CompleteAdding ();
 
+		// Runs queued actions on the loop's thread until done() holds (a nested loop, as a modal session runs).
+		internal void RunUntil (Func<bool> done)
+		{
+			while (!done () && !queue.IsCompleted) {
+				if (queue.TryTake (out var action, 50))
+					action ();
+			}
+		}
+
 		public static NSRunLoop Current => main;
 
-		// A timer made with NSTimer.CreateTimer runs once it is added; a scheduled one runs already.
+		// A scheduled timer runs already; adding it to a mode changes nothing here.
 		public void AddTimer (NSTimer timer, NSRunLoopMode forMode) => timer.Start ();
 
 		public void AddTimer (NSTimer timer, NSString forMode) => timer.Start ();
