@@ -123,8 +123,20 @@ namespace Xwt
 		public Color Color { get; set; }
 		public bool SupportsAlpha { get; set; }
 
+		/// <summary>The dialog's size and where the code places it; nothing is shown, so it has no size of its own.</summary>
+		public Size Size { get; set; }
+		public Point ScreenPosition { get; set; }
+
+		/// <summary>No user picks a colour here: the dialog is cancelled.</summary>
 		public bool Run () => Run (null);
 		public bool Run (WindowFrame parentWindow) => false;
+
+		/// <summary>Cancelled as well: the callback that would get the picked colour is not called.</summary>
+		public bool Run (WindowFrame parentWindow, Action<Color> colorSelected) => false;
+
+		public void Close ()
+		{
+		}
 	}
 
 	/// <summary>Message boxes. No user answers them here: a confirmation is refused, a question returns null (cancelled), a notice just returns.</summary>
