@@ -2,6 +2,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using WelreLio.Core.Model;
+using WelreLio.Core.Enums;
 
 namespace WelreLio.Client.Model
 {
