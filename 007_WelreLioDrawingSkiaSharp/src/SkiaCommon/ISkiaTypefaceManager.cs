@@ -12,6 +12,6 @@ namespace WelreLio.SkiaCommon
         /// <summary>
         /// The typeface of the family, or a fallback, that can draw the character.
         /// </summary>
-        SKTypeface GetTypefaceForCharacter(string familyName, bool flag, char character);
+        SKTypeface GetTypefaceForCharacter(string familyName, bool useEmbeddedFont, char character);
     }
 }
