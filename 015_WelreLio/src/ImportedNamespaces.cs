@@ -806,7 +806,6 @@ namespace WelreLio.Views.Transitions { }
 namespace WelreLio.WPF.Lunch { }
 namespace WelreLio.WebSearch { }
 namespace WelreLio.WebSearchNoSandbox.Controls { }
-namespace WelreLio.WelreLio.Common.StateAndSnapShot { }
 namespace WelreLio.WelreLioClient.Attachments { }
 namespace WelreLio.WelreLioCore.GraphicElements.Layers { }
 namespace WelreLio.WelreLioCore._x____xx_xx______xx_ { }
