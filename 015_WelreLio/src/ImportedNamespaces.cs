@@ -2481,7 +2481,6 @@ namespace WelreLio._xx_xx__xx__xxxxx_x_xx__ { }
 namespace WelreLio._xx_xx__xx__xxxxx_x_xx__.__x_xx__x_x__x_x___x_xx { }
 namespace WelreLio._xx_xx__xxxxx_x_x___x___ { }
 namespace WelreLio._xx_xx_x____xxxx__x__x.__xxxx__x_________x { }
-namespace WelreLio._xx_xx_x___xxx_x_xx__.WelreLio._x____xx_x__x_____x__.__x__xxxx_x_xx__x_xxxxx_ { }
 namespace WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_._xxx_xxxxx__xxx__xxxx___ { }
 namespace WelreLio._xx_xx_x___xxx_x_xx__._x__x___x_xxxx_xxx_xx { }
 namespace WelreLio._xx_xx_x___xxx_x_xx__._xxx_x_x_x__xxxxxxx_x { }
