@@ -55,6 +55,7 @@ namespace AppKit
 			if (shared != null)
 				return;
 			shared = new NSApplication ();
+			System.Threading.SynchronizationContext.SetSynchronizationContext (new AppKitSynchronizationContext ());
 			Log ("NSApplication.Init: shared application created");
 		}
 
