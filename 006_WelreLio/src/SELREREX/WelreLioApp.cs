@@ -12,6 +12,7 @@ using System.Threading;
 using System.Windows;
 using Microsoft.Search.Interop;
 using Microsoft.Win32;
+using WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__;
 using WelreLio.Core;
 using WelreLio.Desktop;
 using WelreLio.Desktop.Platform;
@@ -121,7 +122,7 @@ namespace SELREREX
                 var url = args[1];
 
                 // notify an already-running instance of the request, if there is one
-                if (SingleInstance.TryNotifyRunningApp(url))
+                if (SingleInstance.SendArguments(url))
                 {
                     logger.Info("Notified existing instance of URL");
                     return;
@@ -133,7 +134,7 @@ namespace SELREREX
                 var openFileRequest = UrlSchemes.OpenFilePrefix + args[0];
 
                 // notify an already-running instance of the request, if there is one
-                if (SingleInstance.TryNotifyRunningApp(openFileRequest))
+                if (SingleInstance.SendArguments(openFileRequest))
                 {
                     logger.Info("Notified existing instance of request to open file");
                     return;
@@ -147,7 +148,7 @@ namespace SELREREX
             if (!AcquireMutex())
             {
                 logger.Info("Mutex unavailable. Presenting existing instance.");
-                if (!SingleInstance.TryPresentRunningApp())
+                if (!SingleInstance.NotifyRunningInstance())
                 {
                     logger.Info("Failed to present existing instance - killing process.");
                     KillOtherInstances();
@@ -294,7 +295,7 @@ namespace SELREREX
 
         private static void RunApplication()
         {
-            if (SingleInstance.TryPresentRunningApp())
+            if (SingleInstance.NotifyRunningInstance())
             {
                 logger.Info("Application is already running. Presenting existing instance.");
                 return;
@@ -393,7 +394,7 @@ namespace SELREREX
                            };
             // Registering the "internal" scheme has to happen on the settings object before
             // Initialize, because schemes cannot be added afterward.
-            settings.RegisterScheme(new CefSharp.CefCustomScheme { SchemeName = "internal", SchemeHandlerFactory = new BrnSchemeHandlerFactory() });
+            settings.RegisterScheme(new CefSharp.CefCustomScheme { SchemeName = "internal", SchemeHandlerFactory = new WelreLio.WindowsPlatform.ResourceSchemeHandlerFactory() });
             CefSharp.Cef.Initialize(settings);
 
             BrnManager.SetTempAppDirIfNeeded();
@@ -470,7 +471,7 @@ namespace SELREREX
 
             // The listener starts only after the startup callback is queued. Until then, other
             // launches time out on connect and fall back to their own handling.
-            SingleInstance.Start();
+            SingleInstance.StartListening();
 
             System.Windows.Application.Current.Deactivated += (sender, e) => { WindowManager.DismissToolTip(); };
 
@@ -500,7 +501,7 @@ namespace SELREREX
             // user on the machine.
             const string systemKey = @"Software\WelreLio 13";
 
-            string preferenceDefaultsValue = RegistryHelper.GetValue<string>(RegistryHive.LocalMachine, RegistryView.Registry64, systemKey, "PreferenceDefaults");
+            string preferenceDefaultsValue = WelreLio.RegistryHelper.GetValue<string>(RegistryHive.LocalMachine, RegistryView.Registry64, systemKey, "PreferenceDefaults");
             
             if (!string.IsNullOrWhiteSpace(preferenceDefaultsValue))
             {
