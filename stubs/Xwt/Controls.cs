@@ -75,7 +75,6 @@ namespace Xwt
 		{
 			var args = new NavigateToUrlEventArgs (Uri);
 		}
-
 	}
 
 	public class NavigateToUrlEventArgs : EventArgs
@@ -505,7 +504,6 @@ namespace Xwt
 		public event EventHandler ValueChanged;
 		public event EventHandler DateChanged;
 	}
-
 
 	/// <summary>A busy indicator; it keeps whether it animates and its colour.</summary>
 	public class Spinner : Widget

@@ -142,7 +142,6 @@ namespace Xwt
 	/// <summary>Message boxes. No user answers them here: a confirmation is refused, a question returns null (cancelled), a notice just returns.</summary>
 	public static class MessageDialog
 	{
-
 		/// <summary>The messages shown, newest last (what a user would have read).</summary>
 		public static IReadOnlyList<string> Shown => shown;
 		static readonly List<string> shown = new List<string> ();
@@ -177,7 +176,6 @@ namespace Xwt
 			return false;
 		}
 
-
 		public static Command AskQuestion (string primaryText, params Command[] buttons) => AskQuestion (null, primaryText, null, buttons);
 		public static Command AskQuestion (string primaryText, string secondaryText, params Command[] buttons) => AskQuestion (null, primaryText, secondaryText, buttons);
 		public static Command AskQuestion (WindowFrame parent, string primaryText, string secondaryText, params Command[] buttons)
@@ -192,6 +190,5 @@ namespace Xwt
 			Note ("question", primaryText, secondaryText);
 			return null;
 		}
-
 	}
 }

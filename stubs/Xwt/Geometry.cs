@@ -50,7 +50,6 @@ namespace Xwt
 			Height = height;
 		}
 
-
 		public static Size operator + (Size a, Size b) => new Size (a.Width + b.Width, a.Height + b.Height);
 		public static Size operator - (Size a, Size b) => new Size (a.Width - b.Width, a.Height - b.Height);
 		public static Size operator * (Size s, double f) => new Size (s.Width * f, s.Height * f);
@@ -158,12 +157,10 @@ namespace Xwt
 		public double HorizontalSpacing => Left + Right;
 		public double VerticalSpacing => Top + Bottom;
 
-
 		public void Set (double left, double top, double right, double bottom)
 		{
 			Left = left; Top = top; Right = right; Bottom = bottom;
 		}
-
 
 		public static implicit operator WidgetSpacing (double value) => new WidgetSpacing (value, value, value, value);
 

@@ -1,4 +1,4 @@
-// Stand-in for the Xwt UI toolkit (headless): data fields, list/tree stores, cell views, item collections and the list widgets (ComboBox, ListBox, ListView, TreeView) with their selection.
+// Stand-in for the Xwt UI toolkit (headless): data fields, the list store, cell views, item collections and the list widgets (ComboBox, ListBox, ListView) with their selection.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,20 +13,14 @@ namespace Xwt
 
 	public class DataField : IDataField
 	{
-		internal int index = -1;
-
-		internal DataField (Type type)
+		internal DataField ()
 		{
-			FieldType = type;
 		}
-
-		public Type FieldType { get; }
-		public int Index => index;
 	}
 
 	public class DataField<T> : DataField
 	{
-		public DataField () : base (typeof (T))
+		public DataField ()
 		{
 		}
 	}
@@ -40,9 +34,6 @@ namespace Xwt
 		public ListStore (params IDataField[] fields)
 		{
 			this.fields = fields;
-			for (int i = 0; i < fields.Length; i++)
-				if (fields[i] is DataField f)
-					f.index = i;
 		}
 
 		public int RowCount => rows.Count;
@@ -75,8 +66,6 @@ namespace Xwt
 				RemoveRow (r);
 		}
 
-		public void SetValue<T> (int row, IDataField<T> column, T value) => SetValue (row, Column (column), value);
-
 		public void SetValue<T> (int row, DataField<T> column, T value) => SetValue (row, Column (column), value);
 
 		public T GetValue<T> (int row, DataField<T> column)
@@ -94,10 +83,6 @@ namespace Xwt
 
 		/// <summary>Row inserted (+1) or removed (-1) at an index: lets a list view keep its selection on the same rows.</summary>
 		internal event Action<int, int> RowsShifted;
-	}
-
-	public interface IDataField<T> : IDataField
-	{
 	}
 
 	// Cell views: how a column shows a field.
@@ -177,7 +162,6 @@ namespace Xwt
 			return c;
 		}
 	}
-
 
 	/// <summary>Selection of rows shared by the list widgets.</summary>
 	public abstract class RowSelectionWidget : Widget
@@ -285,7 +269,6 @@ namespace Xwt
 		}
 
 		public int GetRowAtPosition (Point p) => GetRowAtPosition (p.X, p.Y);
-
 	}
 
 	/// <summary>Items of a ComboBox or ListBox: values with the text shown for them.</summary>
@@ -456,7 +439,6 @@ namespace Xwt
 			get => SelectedRow >= 0 && SelectedRow < Items.Count ? Items[SelectedRow] : null;
 			set => SelectRow (Items.IndexOf (value));
 		}
-
 	}
 
 	public class TreeView : Widget

@@ -6,7 +6,6 @@ using Xwt.Drawing;
 
 namespace Xwt
 {
-
 	public class WindowFrame : XwtComponent
 	{
 		static readonly List<WindowFrame> open = new List<WindowFrame> ();
@@ -273,7 +272,6 @@ namespace Xwt
 		internal Dialog ParentDialog;
 
 		public Command Command { get; set; }
-		public bool PackOrigin { get; set; }
 
 		/// <summary>After Clicked, the dialog responds with the button's command.</summary>
 		protected override void OnClicked (EventArgs e)
@@ -318,7 +316,7 @@ namespace Xwt
 		public DialogButtonCollection Buttons { get; }
 		public bool IsRunning => running;
 
-		internal protected virtual void OnCommandActivated (Command cmd)
+		internal void OnCommandActivated (Command cmd)
 		{
 			Respond (cmd);
 		}
@@ -348,7 +346,6 @@ namespace Xwt
 			if (running || Visible)
 				Hide ();
 		}
-
 	}
 
 	public class Command : IEquatable<Command>

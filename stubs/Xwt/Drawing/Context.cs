@@ -104,7 +104,6 @@ namespace Xwt.Drawing
 		public void DrawImage (Image img, Rectangle srcRect, Rectangle destRect, double alpha)
 		{
 		}
-
 	}
 
 	/// <summary>A path being built: keeps the current point and whether it holds any segment.</summary>
@@ -149,5 +148,4 @@ namespace Xwt.Drawing
 		{
 		}
 	}
-
 }

@@ -157,5 +157,4 @@ namespace Xwt.Drawing
 		{
 		}
 	}
-
 }
