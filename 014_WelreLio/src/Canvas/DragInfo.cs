@@ -4,7 +4,7 @@ using WelreLio.Platform.Graphics;
 using CoreFx.System.Drawing;
 using WelreLio.Model;
 
-namespace WelreLio.Canvas {
+namespace WelreLio.CanvasModel {
     public class DragInfo {
         public PointerDevice Device;
         public PointerButton Button;

@@ -1,4 +1,4 @@
-namespace WelreLio.Canvas
+namespace WelreLio.CanvasModel
 {
     public class DragInfo
     {
@@ -93,7 +93,7 @@ namespace WelreLio.Canvas
     }
 }
 
-namespace WelreLio.Canvas.Regions
+namespace WelreLio.CanvasModel.Regions
 {
     /// <summary>
     /// CircleRegion
@@ -233,7 +233,7 @@ namespace WelreLio.Canvas.Regions
 
     public class ImageRegion : Region
     {
-        private WelreLio.Canvas.Imaging.ImageHandle image;
+        private WelreLio.CanvasModel.Imaging.ImageHandle image;
         private bool interpolate;
 
         public CoreFx.System.Drawing.RectangleF ImageBounds { get; set; }
@@ -256,9 +256,9 @@ namespace WelreLio.Canvas.Regions
         }
 
         public void Init(RenderContext context,
-            WelreLio.Canvas.Imaging.ImageHandle imageHandle, CoreFx.System.Drawing.RectangleF rect, bool interpolateImage)
+            WelreLio.CanvasModel.Imaging.ImageHandle imageHandle, CoreFx.System.Drawing.RectangleF rect, bool interpolateImage)
         {
-            if (imageHandle.Equals(WelreLio.Canvas.Imaging.ImageHandle.Empty))
+            if (imageHandle.Equals(WelreLio.CanvasModel.Imaging.ImageHandle.Empty))
                 throw new System.ArgumentException("5=\'+\u0012/\u00196\\a\"\u001Ct\u0007\u0000\u0003\u0001u=*\u0014*\u0014 !-=13\u0010ov\u0015\u0001&\u0011Ss\u0007\u0000c2\u0018\u0002\u0013\u0004M`A_]k&\u0001S\u001A");
             ValidateValue("(<6BCF8J3", rect.X);
             ValidateValue(DecodeString("F^!=199\t\t]#", "v!DXbÅb>\u0005nú"), rect.Y);

@@ -2,7 +2,7 @@ using System;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-namespace WelreLio.Colors
+namespace WelreLio.ColorValues
 {
 	public partial struct Color
 	{

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-namespace WelreLio.Colors
+namespace WelreLio.ColorValues
 {
 	[JsonConverter(typeof(Color.ColorJsonConverter))]
 	public partial struct Color

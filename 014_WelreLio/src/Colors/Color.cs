@@ -6,7 +6,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 
-namespace WelreLio.Colors
+namespace WelreLio.ColorValues
 {
     [JsonConverter(typeof(ColorJsonConverter))]
     public struct Color

@@ -6,7 +6,7 @@ using WelreLio.Core.Types;
 using WelreLio.Data;
 using WelreLio.Utils;
 
-namespace WelreLio.Keyboard
+namespace WelreLio.KeyboardSearch
 {
 	public partial class SearchBox : VBox
 	{

@@ -1,4 +1,4 @@
-namespace WelreLio.Keyboard
+namespace WelreLio.KeyboardSearch
 {
 	public partial class SearchBox
 	{

@@ -1,11 +1,11 @@
 using System;
-using WelreLio.Canvas;
+using WelreLio.CanvasModel;
 using WelreLio.Platform.Graphics;
 using CoreFx.System.Drawing;
 using WelreLio.Model;
 using WelreLio.Utilities;
 
-namespace WelreLio.Canvas.Shapes {
+namespace WelreLio.CanvasModel.Shapes {
     public sealed class CircleShape : Shape {
         public static int InstanceCount = 0;
         private PointF _center;

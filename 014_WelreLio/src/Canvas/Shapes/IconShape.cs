@@ -1,10 +1,10 @@
 using System;
-using WelreLio.Canvas;
+using WelreLio.CanvasModel;
 using WelreLio.Platform.Graphics;
 using CoreFx.System.Drawing;
 using WelreLio.Model;
 
-namespace WelreLio.Canvas.Shapes {
+namespace WelreLio.CanvasModel.Shapes {
     public class IconShape : Shape {
         private Icons.IconKind _icon;
         private bool _isActive = false;

@@ -1,12 +1,12 @@
 using System;
 using System.Linq;
-using WelreLio.Canvas;
+using WelreLio.CanvasModel;
 using WelreLio.Platform.Graphics;
 using CoreFx.System.Drawing;
 using WelreLio.Model;
 using WelreLio.Utilities;
 
-namespace WelreLio.Canvas.Shapes {
+namespace WelreLio.CanvasModel.Shapes {
     public sealed class QuadShape : Shape {
         public static int InstanceCount = 0;
         private PointF[] _corners;

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using WelreLio.Box;
+using WelreLio.Boxes;
 using WelreLio.Core;
 using WelreLio.Core.Model;
 using WelreLio.Core.Results;
@@ -12,7 +12,7 @@ using WelreLio.Client;
 using WelreLio.Client.Brains;
 using Ixlerio.Text;
 
-namespace WelreLio.Box.Menus
+namespace WelreLio.Boxes.Menus
 {
     /// <summary>
     /// Default handler for clipboard paste

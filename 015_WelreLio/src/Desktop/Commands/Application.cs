@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Xwt;
-using WelreLio.Keyboard;
+using WelreLio.KeyboardSearch;
 using WelreLio.Sys;
 using AppShell;
 using AppShell.Menus;

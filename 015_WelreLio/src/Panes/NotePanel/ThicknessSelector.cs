@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using WelreLio.Colors;
+using WelreLio.ColorValues;
 using WelreLio.Core;
 using WelreLio.Data;
 using WelreLio.Logging;

@@ -9,7 +9,7 @@ using WelreLio.Core.Utility;
 using WelreLio.Core.Utility.Logging;
 using Xwt;
 
-namespace WelreLio.Desktop.Application.Action.Actions.NavigateActions.PasteActions
+namespace WelreLio.Desktop.ApplicationActions.Action.Actions.NavigateActions.PasteActions
 {
     public abstract class PasteActionBase : GUIAction
     {

@@ -8,7 +8,7 @@ using WelreLio.Core.Symt;
 using WelreLio.Core.Utility;
 using WelreLio.Core.Utility.Logging;
 
-namespace WelreLio.Desktop.Application.Action.Actions.NavigateActions.PasteActions
+namespace WelreLio.Desktop.ApplicationActions.Action.Actions.NavigateActions.PasteActions
 {
     [GUITransientAction("Edit.PasteDisabled")]
     public class PasteDisabledAction : PasteOnPlexAction

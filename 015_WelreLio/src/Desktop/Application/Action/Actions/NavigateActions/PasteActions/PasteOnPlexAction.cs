@@ -3,7 +3,7 @@ using WelreLio.Application.PluginCore.Actions;
 using WelreLio.Core;
 using WelreLio.Core.Application;
 
-namespace WelreLio.Desktop.Application.Action.Actions.NavigateActions.PasteActions
+namespace WelreLio.Desktop.ApplicationActions.Action.Actions.NavigateActions.PasteActions
 {
     [GUITransientAction( "Edit.PasteOnPlex" )]
     public class PasteOnPlexAction : PasteActionBase
