@@ -22,7 +22,7 @@ namespace Xwt
 
 		public static Toolkit CurrentEngine { get; private set; } = new Toolkit (ToolkitType.Other, new ToolkitEngineBackend ());
 
-		/// <summary>Makes a backend (e.g. a platform's) the engine used when that toolkit type is loaded.</summary>
+		/// <summary>Makes a platform engine the one used when that toolkit type is loaded (the Xwt.Mac stand-in registers itself).</summary>
 		public static void RegisterBackend (ToolkitType type, ToolkitEngineBackend backend) => engines[type] = backend;
 
 		public static Toolkit Load (ToolkitType type)
@@ -30,14 +30,13 @@ namespace Xwt
 			if (!engines.TryGetValue (type, out var backend))
 				backend = FindEngine (type) ?? new ToolkitEngineBackend ();
 			CurrentEngine = new Toolkit (type, backend);
-			backend.InitializeApplication ();
 			return CurrentEngine;
 		}
 
 		/// <summary>Looks for a platform engine (a ToolkitEngineBackend subclass) in the backend assembly of the toolkit type.</summary>
 		static ToolkitEngineBackend FindEngine (ToolkitType type)
 		{
-			string name = type == ToolkitType.XamMac || type == ToolkitType.Cocoa ? "Xwt.Mac" : type == ToolkitType.Wpf ? "Xwt.WPF" : null;
+			string name = type == ToolkitType.XamMac ? "Xwt.Mac" : type == ToolkitType.Wpf ? "Xwt.WPF" : null;
 			if (name == null)
 				return null;
 			System.Reflection.Assembly asm;
@@ -58,7 +57,7 @@ namespace Xwt
 			return null;
 		}
 
-		/// <summary>The backend object of a widget or window (what the engine made for it, else the object itself).</summary>
+		/// <summary>The backend object of a widget or window: what the platform engine made for it (made once), else the object itself.</summary>
 		public static object GetBackend (object obj)
 		{
 			if (obj == null)
@@ -66,11 +65,10 @@ namespace Xwt
 			if (backends.TryGetValue (obj, out var b))
 				return b;
 			var made = CurrentEngine.Backend.CreateBackend (obj);
-			if (made != null) {
-				backends.AddOrUpdate (obj, made);
-				return made;
-			}
-			return obj;
+			if (made == null)
+				return obj;
+			backends.AddOrUpdate (obj, made);
+			return made;
 		}
 
 		/// <summary>Wraps a native widget of the platform in an Xwt widget.</summary>
@@ -90,15 +88,11 @@ namespace Xwt
 
 		public object GetNativeWindow (WindowFrame w) => w == null ? null : Backend.GetNativeWindow (w) ?? GetBackend (w);
 
-		public object GetNativeImage (Drawing.Image image) => image;
-
 		public void InvokePlatformCode (Action a) => a ();
-
-		public T CreateObject<T> () where T : new() => new T ();
 	}
 
 	/// <summary>A widget that holds a native widget of the platform.</summary>
-	public class NativeWidgetHost : Widget
+	class NativeWidgetHost : Widget
 	{
 		public NativeWidgetHost (object nativeWidget)
 		{

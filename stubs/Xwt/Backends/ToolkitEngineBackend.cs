@@ -3,34 +3,25 @@ using System;
 
 namespace Xwt.Backends
 {
-	public interface IBackend
+	/// <summary>What a platform engine makes for a widget.</summary>
+	public interface IWidgetBackend
 	{
 	}
 
-	public interface IWidgetBackend : IBackend
+	/// <summary>What a platform engine makes for a window frame.</summary>
+	public interface IWindowFrameBackend
 	{
 	}
 
-	public interface IWindowFrameBackend : IBackend
-	{
-	}
-
+	/// <summary>What a platform engine makes for a window.</summary>
 	public interface IWindowBackend : IWindowFrameBackend
 	{
 	}
 
-	/// <summary>The headless engine; a platform backend derives from it and is registered with <see cref="Toolkit.RegisterBackend"/>.</summary>
+	/// <summary>The headless engine; a platform engine (Xwt.Mac, Xwt.WPF) derives from it and registers itself, or is found in its assembly by Toolkit.Load.</summary>
 	public class ToolkitEngineBackend
 	{
-		public virtual void InitializeApplication ()
-		{
-		}
-
-		public virtual void DisposeBackend ()
-		{
-		}
-
-		/// <summary>Makes the backend object for a widget or window, or null to use the headless one.</summary>
+		/// <summary>Makes the backend object for a widget or window, or null to keep the headless one.</summary>
 		public virtual object CreateBackend (object frontend) => null;
 
 		public virtual object GetNativeWidget (Widget w) => null;
