@@ -12,8 +12,8 @@ using System;
 
  namespace WelreLio.Core {
    public partial class BrainEditor {
-        // Called in this class and defined nowhere: joined to the project decoder.
-        private static string DecodeText(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+  // Called in this class and defined nowhere: joined to the project decoder.
+  private static string DecodeText(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
 
   private ChangeRecord.ChangeType GetAttachmentChangeType(Attachment attachment, ChangeRecord.ChangeType changeType) {

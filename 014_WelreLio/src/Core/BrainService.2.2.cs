@@ -12,8 +12,8 @@ namespace WelreLio.Core
 {
   public partial class BrainService
   {
-        // Called in this class and defined nowhere: joined to the project decoder.
-        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+    // Called in this class and defined nowhere: joined to the project decoder.
+    private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
     public CalendarEventsResult
       GetCalendarEvents(Brain brain, DateTime start, DateTime end)

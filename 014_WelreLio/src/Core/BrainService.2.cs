@@ -11,8 +11,8 @@ namespace WelreLio.Core;
 
 public partial class BrainService
 {
-        // Called in this class and defined nowhere: joined to the project decoder.
-        private static string Unscramble(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+    // Called in this class and defined nowhere: joined to the project decoder.
+    private static string Unscramble(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
     public Result<PasteConflicts> Paste(BrainContext context, Guid targetThoughtId, ClipboardContent content,
         bool keepIds, bool force)

@@ -18,8 +18,8 @@ namespace WelreLio.Core
     /// </summary>
 public partial class CommandProcessor
 {
-        // Called in this class and defined nowhere: joined to the project decoder.
-        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+    // Called in this class and defined nowhere: joined to the project decoder.
+    private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
     public AttachmentsResult AddAttachment(BrainSession session, Attachment attachment, bool addUndo, Stream content = null, bool moveOnUndo = true, string originalPath = "")
     {

@@ -15,8 +15,8 @@ namespace WelreLio.Core;
 
 public partial class LinkCommand
 {
-        // Called in this class and defined nowhere: joined to the project decoder.
-        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+    // Called in this class and defined nowhere: joined to the project decoder.
+    private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
     public Result<List<Guid>> GetLinkedThoughtIds(BrainQueryContext context)
     {

@@ -11,8 +11,8 @@ namespace WelreLio.Core;
 
 public partial class Thought
 {
-        // Called in this class and defined nowhere: joined to the project decoder.
-        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+    // Called in this class and defined nowhere: joined to the project decoder.
+    private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
     public BrainResponse<List<Guid>> GetLinkedThoughtIds(
         ThoughtQuery query)

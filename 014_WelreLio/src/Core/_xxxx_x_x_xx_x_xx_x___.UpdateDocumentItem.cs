@@ -18,8 +18,8 @@ namespace WelreLio.Core
 {
 	public partial class ThoughtService
 	{
-        // Called in this class and defined nowhere: joined to the project decoder.
-        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+		// Called in this class and defined nowhere: joined to the project decoder.
+		private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
 		public ThoughtResult UpdateThoughtKind(BrainContext context, Guid thoughtId, ThoughtKind newKind)
 		{

@@ -12,8 +12,8 @@ namespace WelreLio.Data;
 
 public partial class ClipboardHelper
 {
-        // Called in this class and defined nowhere: joined to the project decoder.
-        private static string Unscramble(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+	// Called in this class and defined nowhere: joined to the project decoder.
+	private static string Unscramble(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
 	private Result PasteContent(DataModel dataModel, Guid parentThoughtId, ClipboardData.Content clipboardContent, PasteConflicts conflicts, bool sameBrain, bool useAlternateLabel = false)
 	{

@@ -7,8 +7,8 @@ namespace WelreLio.DataAccess
 {
 	public sealed partial class Connection : IDisposable
 	{
-        // Called in this class and defined nowhere: joined to the project decoder.
-        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+		// Called in this class and defined nowhere: joined to the project decoder.
+		private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
 		public List<Attachment> GetAttachments(AttachmentType type, string location)
 		{

@@ -11,8 +11,8 @@ namespace WelreLio.Engine;
 
 public partial class AttachmentService
 {
-        // Called in this class and defined nowhere: joined to the project decoder.
-        private static string Decrypt(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+    // Called in this class and defined nowhere: joined to the project decoder.
+    private static string Decrypt(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
     public OperationResult RelocateAttachment(UserSession userSession, Guid attachmentId, string previousLocation, string targetPath, CopySource source)
     {

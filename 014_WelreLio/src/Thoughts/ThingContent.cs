@@ -13,8 +13,8 @@ namespace WelreLio.Thoughts;
 
 public partial class ThingContent
 {
-        // Called in this class and defined nowhere: joined to the project decoder.
-        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+    // Called in this class and defined nowhere: joined to the project decoder.
+    private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
     public Task<AttachmentsResult> RenameAttachment(BrainSession session, Guid attachmentId, string name)
     {

@@ -11,8 +11,8 @@ namespace WelreLio._Manage_BrainHelper_
 {
 	public partial class _BrainHelper_Controller
 	{
-        // Called in this class and defined nowhere: joined to the project decoder.
-        private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+		// Called in this class and defined nowhere: joined to the project decoder.
+		private static string DecryptString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
 		private void _HandleBrainEvent(BrainSession _Session, Guid _SourceId, ThingKind _SourceKind, BrainEvent.ModificationType modType, string _AffectedFieldName, string details, Guid _TargetId, ThingKind _TargetKind, Guid _AffectingParameter, ThingKind _AffectingKind)
 		{

@@ -15,8 +15,8 @@ namespace WelreLio._x__x__xx_______xxxxx__x
 {
 	public partial class ______x___x_______x__
 	{
-        // Called in this class and defined nowhere: joined to the project decoder.
-        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+		// Called in this class and defined nowhere: joined to the project decoder.
+		private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
 		public BrainData GetData(BrainDataRequest request, string searchText, bool searchLabels, bool includeForgotten, bool onlyPublic, bool searchLinks, bool searchContent)
 		{

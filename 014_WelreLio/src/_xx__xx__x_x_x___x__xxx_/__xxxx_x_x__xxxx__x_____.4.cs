@@ -12,8 +12,8 @@ using WelreLio._xx__xx__x_x_x___x__xxx_._x_x_x_xx__xxxx_xxxx_;
 
 public partial class __xxxx_x_x__xxxx__x_____
 {
-        // Called in this class and defined nowhere: joined to the project decoder.
-        private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+   // Called in this class and defined nowhere: joined to the project decoder.
+   private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
    private ThoughtDeleteResult DeleteThought(UserAccess access, ThoughtStore store, Guid thoughtId)
    {

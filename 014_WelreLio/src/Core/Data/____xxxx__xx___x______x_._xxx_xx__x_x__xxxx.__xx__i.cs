@@ -5,8 +5,8 @@ namespace WelreLio.Core.Data;
 
 public sealed partial class ThoughtStore : IDisposable
 {
-        // Called in this class and defined nowhere: joined to the project decoder.
-        private static string Decrypt(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
+    // Called in this class and defined nowhere: joined to the project decoder.
+    private static string Decrypt(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
     /// <summary>
     /// Get the attachments of a type at a location
