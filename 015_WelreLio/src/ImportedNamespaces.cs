@@ -2,9 +2,6 @@
 // here, empty, so that those imports resolve; the types the files need are filled where they belong.
 namespace AIDream { }
 namespace Base { }
-namespace Brain.Client.Dxo { }
-namespace Brain.UIFramework { }
-namespace Brain.XwtUI { }
 namespace BuildInfo { }
 namespace CalsaVia.AI { }
 namespace CalsaVia.Base.Data.Logic { }
@@ -412,7 +409,6 @@ namespace WelreLio.Core.Systems.DataExchange.Converters { }
 namespace WelreLio.Core.Tags { }
 namespace WelreLio.Core.Tests { }
 namespace WelreLio.Core.Themes { }
-namespace WelreLio.Core.Thought.Marshal { }
 namespace WelreLio.Core.Timelines { }
 namespace WelreLio.Core.Tools.Converters { }
 namespace WelreLio.Core.Undo { }
