@@ -9,14 +9,6 @@ namespace Xwt
 		{
 		}
 
-		public ButtonEventArgs (double x, double y, PointerButton button, int multiplePress = 1)
-		{
-			X = x;
-			Y = y;
-			Button = button;
-			MultiplePress = multiplePress;
-		}
-
 		public bool Handled { get; set; }
 		public double X { get; set; }
 		public double Y { get; set; }
@@ -42,24 +34,6 @@ namespace Xwt
 		public double X { get; set; }
 		public double Y { get; set; }
 		public Point Position => new Point (X, Y);
-		public long Timestamp { get; }
-	}
-
-	public class MouseScrolledEventArgs : EventArgs
-	{
-		public MouseScrolledEventArgs (long timestamp, double x, double y, ScrollDirection direction)
-		{
-			Timestamp = timestamp;
-			X = x;
-			Y = y;
-			Direction = direction;
-		}
-
-		public bool Handled { get; set; }
-		public double X { get; }
-		public double Y { get; }
-		public Point Position => new Point (X, Y);
-		public ScrollDirection Direction { get; }
 		public long Timestamp { get; }
 	}
 
@@ -103,7 +77,7 @@ namespace Xwt
 		public bool AllowClose { get; set; } = true;
 	}
 
-	public enum CursorType { Arrow, IBeam, Crosshair, Hand, Move, ResizeLeft, ResizeRight, ResizeLeftRight, ResizeUp, ResizeDown, ResizeUpDown, ResizeNE, ResizeNW, ResizeSE, ResizeSW, DragCopy, NotAllowed, Wait, Help, Invisible, None }
+	public enum CursorType { Arrow, Crosshair, ResizeLeftRight, ResizeUpDown, None }
 
 	public enum Key
 	{
