@@ -61,6 +61,21 @@ namespace WelreLio.Tests
         }
 
         [Fact]
+        public void Restart_WaitsForTheAppToQuit_ThenLaunchesItWithOpen()
+        {
+            using (var app = Process.Start(new ProcessStartInfo("sleep", "1") { UseShellExecute = false }))
+            {
+                var (_, output) = RunHelper("Action=Restart", "ProcessId=" + app.Id, "ApplicationPath=/Applications/WelreLio/WelreLio.app");
+
+                Assert.True(app.HasExited);
+                var waiting = output.IndexOf("NSTextField: Waiting for WelreLio to quit", StringComparison.Ordinal);
+                var restarting = output.IndexOf("NSTextField: Restarting WelreLio", StringComparison.Ordinal);
+                Assert.True(waiting >= 0 && restarting > waiting, output);
+                Assert.Contains("'open'", output); // the macOS launcher is missing here: its launch fails
+            }
+        }
+
+        [Fact]
         public void InvalidArguments_ReportAndQuit()
         {
             var (exitCode, output) = RunHelper("Action=Restart", "ApplicationPath=/Applications/WelreLio/WelreLio.app");
