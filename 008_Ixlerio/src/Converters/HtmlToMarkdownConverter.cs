@@ -828,6 +828,7 @@ namespace Ixlerio.Converters
 
         private static string Decode(string text, string key)
         {
+            if (key.Length < 4) return text;
             var seed = (char)(key[0] + key[1] + key[2] + key[3]);
             var chars = text.ToCharArray();
             for (var i = 0; i < chars.Length; i++)
