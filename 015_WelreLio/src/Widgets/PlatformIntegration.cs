@@ -1,0 +1,67 @@
+// Stand-in for the host platform's accessibility and screen services that the themed widgets call
+// (the macOS and Windows front ends own the native side); the flags are the program's own settings.
+using System;
+using System.Runtime.CompilerServices;
+using Xwt;
+
+namespace WelreLio.Common
+{
+    public static class PlatformInfo
+    {
+        public static bool IsMac => OperatingSystem.IsMacOS();
+        public static bool IsWindows => OperatingSystem.IsWindows();
+        public static bool IsGtk => OperatingSystem.IsLinux();
+        public static bool SupportsAccessibleText => IsMac || IsWindows;
+        public static bool UsesTallControls => IsMac;
+    }
+
+    public static class RuntimeOptions
+    {
+        public static bool UiTestingEnabled { get; set; }
+        public static bool IsWindows => PlatformInfo.IsWindows;
+    }
+}
+
+namespace WelreLio
+{
+    public static class AppInfo
+    {
+        public static class Features
+        {
+            public static bool AccessibilityEnabled { get; set; }
+            public static bool UseSolidControlBackgrounds => WelreLio.Common.PlatformInfo.IsWindows;
+        }
+    }
+
+    public static class DesktopIntegration
+    {
+        public static bool UseAlternateLabels { get; set; }
+        public static PlatformServices.UiPlatform Native => PlatformServices.UiPlatform.Instance;
+        public static PlatformServices.UiPlatform.RegionalSettings Regional => PlatformServices.UiPlatform.Settings;
+    }
+}
+
+namespace PlatformServices
+{
+    public class UiPlatform
+    {
+        public class RegionalSettings
+        {
+            public bool WeekStartsOnMonday { get; set; } = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek == DayOfWeek.Monday;
+        }
+
+        readonly ConditionalWeakTable<object, string[]> accessibleTexts = new ConditionalWeakTable<object, string[]>();
+
+        public static UiPlatform Instance { get; } = new UiPlatform();
+        public static RegionalSettings Settings { get; } = new RegionalSettings();
+        public static bool IsAccessibilityActive { get; set; }
+        public static bool IsMac => WelreLio.Common.PlatformInfo.IsMac;
+        public static bool IsDarkTheme { get; set; }
+
+        public void SetAccessibleText(Widget widget, string label, string description) => accessibleTexts.AddOrUpdate(widget, new[] { label, description });
+        public void SetMenuAccessibleText(Menu menu, string label) => accessibleTexts.AddOrUpdate(menu, new[] { label, null });
+        public void SetAccessibility(Widget widget, string label, string description) => SetAccessibleText(widget, label, description);
+        public void SetMenuAccessibility(Menu menu, string label) => SetMenuAccessibleText(menu, label);
+        public Rectangle GetScreenBounds(Widget widget) => widget.ScreenBounds;
+    }
+}
