@@ -115,7 +115,7 @@ public class DialogBase : AppWindow
             buttonRow.PackStart(rightBox);
             rootBox.PackStart(buttonRow);
             MatchWidths(buttons.Concat(new List<Button> { primaryButton }));
-            if (OSInfo.IsWindows)
+            if (PlatformInfo.IsWindows)
             {
                 rightBox.PackStart(primaryButton);
             }
@@ -123,7 +123,7 @@ public class DialogBase : AppWindow
             {
                 rightBox.PackStart(item);
             }
-            if (OSInfo.IsMac)
+            if (PlatformInfo.IsMac)
             {
                 rightBox.PackStart(primaryButton);
             }
@@ -155,8 +155,8 @@ public class DialogBase : AppWindow
         }
         else
         {
-            center = Desktop.PrimaryScreen.VisibleBounds.Center;
-            screen = Desktop.PrimaryScreen;
+            center = Xwt.Desktop.PrimaryScreen.VisibleBounds.Center;
+            screen = Xwt.Desktop.PrimaryScreen;
         }
         Point location;
         location = default(Point);

@@ -1,0 +1,87 @@
+// Gap: the dialogs (Dialogs/DialogBase.cs) derive from AppWindow and register with App.WindowManager,
+// which runs a window modally (until EndModal) or beside its parent; defined nowhere in the tree.
+using System.Collections.Generic;
+using Xwt;
+
+namespace WelreLio.Common
+{
+    public class AppWindow : Window
+    {
+        public System.Action CloseAction { get; set; }
+
+        public AppWindow()
+        {
+            CloseRequested += (sender, e) =>
+            {
+                if (CloseAction == null)
+                    return;
+                e.AllowClose = false;
+                CloseAction();
+            };
+        }
+
+        /// <summary>The modal window that must end before this one may show.</summary>
+        protected virtual Window GetShowBlocker() => App.WindowManager.GetModalWindow(this);
+
+        protected virtual void ReleaseResources()
+        {
+        }
+
+        protected virtual void ApplyStyle()
+        {
+        }
+
+        public void EnsureOnScreen(Screen screen)
+        {
+            var area = screen.VisibleBounds;
+            var location = Location;
+            location.X = System.Math.Max(area.Left, System.Math.Min(location.X, area.Right - Width));
+            location.Y = System.Math.Max(area.Top, System.Math.Min(location.Y, area.Bottom - Height));
+            Location = location;
+        }
+    }
+
+    public static class App
+    {
+        public static WindowManager WindowManager { get; } = new WindowManager();
+    }
+
+    public class WindowManager
+    {
+        readonly List<Window> dialogs = new List<Window>();
+        readonly List<Window> modal = new List<Window>();
+
+        public void RegisterDialog(Window dialog)
+        {
+            dialogs.Add(dialog);
+            dialog.Closed += (sender, e) => dialogs.Remove(dialog);
+        }
+
+        /// <summary>The modal window that blocks <paramref name="window"/>, if another one runs.</summary>
+        public Window GetModalWindow(Window window) => modal.Count > 0 && modal[modal.Count - 1] != window ? modal[modal.Count - 1] : null;
+
+        public void RunModal(Window window, Window parent)
+        {
+            modal.Add(window);
+            if (parent != null)
+                parent.Sensitive = false;
+            // Headless: the work queued while it shows runs now; a dialog nobody answers is hidden
+            // unanswered, as Xwt's own Dialog.Run does.
+            window.Show();
+            Application.MainLoop();
+            if (modal.Contains(window) && window.Visible)
+                window.Hide();
+            if (parent != null)
+                parent.Sensitive = true;
+            modal.Remove(window);
+        }
+
+        public void EndModal(Window window) => modal.Remove(window);
+
+        public void ShowModeless(Window window, Widget parent) => window.Show();
+
+        public bool IsMinimized(Window window) => window != null && (window.WindowState == WindowState.Minimized || window.WindowState == WindowState.Iconified);
+
+        public void Restore(Window window) => window.WindowState = WindowState.Normal;
+    }
+}
