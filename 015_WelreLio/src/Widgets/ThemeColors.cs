@@ -1,0 +1,12 @@
+// Gap: the themed widgets read their colours from ThemeColors; the values are the light theme's
+// BackgroundColor and ForegroundColor of WelreLio.Desktop.Colors (Desktop/Colors.cs).
+using Xwt.Drawing;
+
+namespace WelreLio
+{
+    public static class ThemeColors
+    {
+        public static Color Background { get; } = new Color(0.9, 0.9, 0.9);
+        public static Color Foreground { get; } = new Color(0.0, 0.0, 0.0);
+    }
+}
