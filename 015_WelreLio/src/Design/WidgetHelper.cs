@@ -7,7 +7,6 @@ using SkiaSharp;
 using Xwt;
 using Xwt.Drawing;
 
-using Image = Xwt.Drawing.Image;
 using Window = Xwt.Window;
 using Point = Xwt.Point;
 
@@ -109,7 +108,7 @@ namespace WelreLio.Design
         Xwt.Point GetAbsolutePoint(Xwt.Point point);
         void CopyToClipboard(Window window, string content);
         void BringWindowToFront(Window window);
-        void StartDrag(DragInfo dragInfo);
+        void StartDrag(WelreLio.CanvasModel.DragInfo dragInfo);
         void SetAccessibilityInfo(Widget widget, string label, string description);
         void SetMenuTitle(Menu menu, string title);
         void SetMenuItemShortcutText(MenuItem menuItem, string shortcutText);
@@ -150,13 +149,13 @@ namespace WelreLio.Design
         OpenFileResult RevealFile(string filePath);
         void NavigateBrowser(string url);
         Widget GetItemCell(string cellName, int rowIndex);
-        IStageView GetNativeStageWrapper(WelreLio.Stage.IStageController stageController);
+        IStageView GetNativeStageWrapper(WelreLio.Graphics.IStageController stageController);
         IAttachmentWebView GetNativeAttachmentWebViewWrapper(AttachmentWebViewKind viewKind, Action<string> onSearchTextChanged);
         Xwt.Widget BeginSkiaTestview(Window window, out WelreLio.Testing.ISkiaTestView skiaTestView);
         /// <summary>
         /// Returns the host widget and hands back the wrapper view through the out parameter.
         /// </summary>
-        Xwt.Widget GetIxlerioWrapperWidget(Ixlerio.IIxlerioWrapperViewInitializer ixlerioView, bool suppressFocus, out Ixlerio.IxlerioInternals.IIxlerioWrapperView ixlerioWrapperView);
+        Xwt.Widget GetIxlerioWrapperWidget(Ixlerio.IIxlerioWrapperViewInitializer ixlerioView, bool suppressFocus, out Ixlerio.IIxlerioWrapperView ixlerioWrapperView);
         Xwt.KeyEventArgs GetKeyEventArgs(Ixlerio.IxlerioInternals.IEventArgsInternal eventArgs);
         /// <summary>
         /// Same pattern: the widget is placed in the layout, the out value controls the viewer.
