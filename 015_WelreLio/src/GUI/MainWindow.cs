@@ -11,7 +11,7 @@ using Xwt;
 namespace WelreLio.Gui {
     using WelreLio._xx__xxx_x__x__xxx_xx_xx;
 
-    public class MainWindow : Xwt.Window {
+    public partial class MainWindow : Xwt.Window {
         public const int NarrowWidthThreshold = 500;
         public const int MinimumWidth = 400;
         public const int MinimumHeight = 525;
