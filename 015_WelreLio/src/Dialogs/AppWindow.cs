@@ -7,21 +7,11 @@ namespace WelreLio.Common
 {
     public class AppWindow : Window
     {
+        /// <summary>What Escape does in this window (the front end's key handling runs it).</summary>
         public System.Action CloseAction { get; set; }
 
-        public AppWindow()
-        {
-            CloseRequested += (sender, e) =>
-            {
-                if (CloseAction == null)
-                    return;
-                e.AllowClose = false;
-                CloseAction();
-            };
-        }
-
-        /// <summary>The modal window that must end before this one may show.</summary>
-        protected virtual Window GetShowBlocker() => App.WindowManager.GetModalWindow(this);
+        /// <summary>The window that keeps this one from showing; none unless a subclass says so.</summary>
+        protected virtual Window GetShowBlocker() => null;
 
         protected virtual void ReleaseResources()
         {
@@ -48,17 +38,12 @@ namespace WelreLio.Common
 
     public class WindowManager
     {
-        readonly List<Window> dialogs = new List<Window>();
         readonly List<Window> modal = new List<Window>();
 
+        /// <summary>Nothing in the tree asks for the registered dialogs yet, so none are kept.</summary>
         public void RegisterDialog(Window dialog)
         {
-            dialogs.Add(dialog);
-            dialog.Closed += (sender, e) => dialogs.Remove(dialog);
         }
-
-        /// <summary>The modal window that blocks <paramref name="window"/>, if another one runs.</summary>
-        public Window GetModalWindow(Window window) => modal.Count > 0 && modal[modal.Count - 1] != window ? modal[modal.Count - 1] : null;
 
         public void RunModal(Window window, Window parent)
         {
