@@ -3,6 +3,7 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+using EntityBase = WelreLio.Storage.Entities.EntityBase;
 
 namespace WelreLio.Client.Entities
 {

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
+using EntityBase = WelreLio.Storage.Entities.EntityBase;
 
 namespace WelreLio.Client.Entities
 {

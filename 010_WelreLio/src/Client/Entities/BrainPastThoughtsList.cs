@@ -4,6 +4,7 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
+using EntityBase = WelreLio.Storage.Entities.EntityBase;
 
 namespace WelreLio.Client.Entities
 {

@@ -4,6 +4,8 @@ using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using WelreLio.Core.Data;
+using EntityBase = WelreLio.Storage.Entities.EntityBase;
+using IndexedAttribute = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
 
 namespace WelreLio.Client.Entities
 {

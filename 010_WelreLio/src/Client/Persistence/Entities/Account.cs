@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 using WelreLio.Client.Persistence;
 using WelreLio.Common.Annotations;
+using EntityBase = WelreLio.Client.Database.EntityBase;
 
 namespace WelreLio.Client.Persistence.Entities;
 

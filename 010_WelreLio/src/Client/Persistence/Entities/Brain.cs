@@ -3,6 +3,8 @@ using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using WelreLio.Client.Persistence;
 using WelreLio.Common.Brains;
+using EntityBase = WelreLio.Client.Database.EntityBase;
+using BrainState = WelreLio.Core.Enums.BrainState;
 
 namespace WelreLio.Client.Persistence.Entities;
 

@@ -2,6 +2,7 @@ using Microsoft.EntityFrameworkCore;
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using WelreLio.Client.Persistence;
+using EntityBase = WelreLio.Client.Database.EntityBase;
 
 namespace WelreLio.Client.Persistence.Entities;
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 using Newtonsoft.Json;
 using WelreLio.Client.Persistence;
+using EntityBase = WelreLio.Client.Database.EntityBase;
 
 namespace WelreLio.Client.Persistence.Entities;
 
