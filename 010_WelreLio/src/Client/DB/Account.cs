@@ -6,6 +6,8 @@ using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Newtonsoft.Json;
 using WelreLio.Sys.Serialisation;
 
+using DbRecord = WelreLio.Client.Database.EntityBase;
+
 namespace WelreLio.Client.DB;
 
 [Table("Accounts")]

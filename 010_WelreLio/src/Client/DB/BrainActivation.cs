@@ -2,6 +2,8 @@ using System;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 
+using DbRecord = WelreLio.Client.Database.EntityBase;
+
 namespace WelreLio.Client.DB;
 
 [System.ComponentModel.DataAnnotations.Schema.Table("BrainActivations")]

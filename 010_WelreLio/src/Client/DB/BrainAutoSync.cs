@@ -1,6 +1,8 @@
 using System;
 using Microsoft.EntityFrameworkCore;
 
+using DbRecord = WelreLio.Client.Database.EntityBase;
+
 namespace WelreLio.Client.DB;
 
 [System.ComponentModel.DataAnnotations.Schema.Table("BrainAutoSync")]

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 
+using DbRecord = WelreLio.Client.Database.EntityBase;
+
 namespace WelreLio.Client.DB;
 
 [System.ComponentModel.DataAnnotations.Schema.Table("BrainPastThoughtsLists")]

@@ -3,6 +3,8 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using WelreLio.Sys.Brains;
 
+using DbRecord = WelreLio.Client.Database.EntityBase;
+
 namespace WelreLio.Client.DB;
 
 [System.ComponentModel.DataAnnotations.Schema.Table("Brains")]

@@ -4,6 +4,8 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using WelreLio.Sys.Serialisation;
 
+using DbRecord = WelreLio.Client.Database.EntityBase;
+
 namespace WelreLio.Client.DB;
 
 [System.ComponentModel.DataAnnotations.Schema.Table("ClientBrains")]

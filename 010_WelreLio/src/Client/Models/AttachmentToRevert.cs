@@ -3,6 +3,8 @@ using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using WelreLio.Utilities;
 
+using ISqliteDataModel = WelreLio.Client.Database.EntityBase;
+
 namespace WelreLio.Client.Models;
 
 /// <summary>

@@ -3,6 +3,8 @@ using System;
 using WelreLio.Common.Brains;
 using System.ComponentModel.DataAnnotations.Schema;
 
+using ISqliteDataModel = WelreLio.Client.Database.EntityBase;
+
 namespace WelreLio.Client.Models;
 
 [Table("Brains")]

@@ -3,6 +3,8 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
 
+using ISqliteDataModel = WelreLio.Client.Database.EntityBase;
+
 namespace WelreLio.Client.Models;
 
 [Table("BrainActivations")]

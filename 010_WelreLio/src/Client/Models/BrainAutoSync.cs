@@ -2,6 +2,8 @@ using Microsoft.EntityFrameworkCore;
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
 
+using ISqliteDataModel = WelreLio.Client.Database.EntityBase;
+
 namespace WelreLio.Client.Models;
 
 [Table("BrainAutoSync")]

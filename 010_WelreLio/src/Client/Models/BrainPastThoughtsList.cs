@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 
+using ISqliteDataModel = WelreLio.Client.Database.EntityBase;
+
 namespace WelreLio.Client.Models;
 
 [Table("BrainPastThoughtsLists")]

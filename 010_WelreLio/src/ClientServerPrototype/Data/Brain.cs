@@ -7,6 +7,8 @@ using WelreLio.Core.Brains;
 #pragma warning disable 8618
 #pragma warning disable 8632
 
+using DbEntity = WelreLio.Storage.Entities.EntityBase;
+
 namespace WelreLio.ClientServerPrototype.Data;
 
 ///     <remarks>

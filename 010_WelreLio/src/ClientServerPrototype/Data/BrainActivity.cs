@@ -7,6 +7,8 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 #pragma warning disable 8632
 #pragma warning disable 1591
 
+using DbEntity = WelreLio.Storage.Entities.EntityBase;
+
 namespace WelreLio.ClientServerPrototype.Data;
 
 ///     <remarks>

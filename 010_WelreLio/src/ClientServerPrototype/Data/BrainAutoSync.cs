@@ -6,6 +6,8 @@ using Microsoft.EntityFrameworkCore;
 #pragma warning disable 8632
 #pragma warning disable 1591
 
+using DbEntity = WelreLio.Storage.Entities.EntityBase;
+
 namespace WelreLio.ClientServerPrototype.Data;
 
 [Table("BrainAutoSync")]

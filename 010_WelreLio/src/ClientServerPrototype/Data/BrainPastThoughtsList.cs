@@ -8,6 +8,8 @@ using Newtonsoft.Json;
 #pragma warning disable 8632
 #pragma warning disable 1591
 
+using DbEntity = WelreLio.Storage.Entities.EntityBase;
+
 namespace WelreLio.ClientServerPrototype.Data;
 
 ///     <remarks>

@@ -4,6 +4,8 @@ using System.ComponentModel.DataAnnotations.Schema;
 using Newtonsoft.Json;
 using WelreLio.Sys.Data;
 
+using DataEntity = WelreLio.Storage.Entities.EntityBase;
+
 namespace WelreLio.Cloud.Data
 {
     [Table("Accounts")]

@@ -2,6 +2,8 @@ using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using WelreLio.Utilities;
 
+using DataEntity = WelreLio.Storage.Entities.EntityBase;
+
 namespace WelreLio.Cloud.Data
 {
     [Table("AttachmentsToRevert")]

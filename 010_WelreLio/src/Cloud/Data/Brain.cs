@@ -1,6 +1,8 @@
 using System.ComponentModel.DataAnnotations.Schema;
 using WelreLio.Sys.Brains;
 
+using DataEntity = WelreLio.Storage.Entities.EntityBase;
+
 namespace WelreLio.Cloud.Data
 {
     [Table("Brains")]

@@ -1,6 +1,8 @@
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
 
+using DataEntity = WelreLio.Storage.Entities.EntityBase;
+
 namespace WelreLio.Cloud.Data
 {
     [Table("BrainAutoSync")]

@@ -3,6 +3,8 @@ using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using WelreLio.Sys.Data;
 
+using DataEntity = WelreLio.Storage.Entities.EntityBase;
+
 namespace WelreLio.Cloud.Data
 {
     [Table("ClientBrains")]
