@@ -16,7 +16,6 @@ namespace WelreLio.Client
 	/// </summary>
 	public sealed class ErrorReporter
 	{
-	    private static string Decrypt(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
 
 		private readonly ErrorReportFolderProvider _folderProvider;
 		private readonly IServerLogicConnectorFactory _connectorFactory;

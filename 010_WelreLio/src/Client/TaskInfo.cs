@@ -15,7 +15,6 @@ namespace WelreLio.Client
 	/// </summary>
 	public class TaskInfo
 	{
-	    private static string Decrypt(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
 
 		[NotNull]
 		private TaskData _taskData;

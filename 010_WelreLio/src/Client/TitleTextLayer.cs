@@ -8,7 +8,6 @@ namespace WelreLio.Client
 {
 	public class TitleTextLayer : DrawingLayer
 	{
-	    private static string Decrypt(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
 
 		private string _text;
 		private string _fontFamily;

@@ -10,7 +10,6 @@ namespace WelreLio._xx_x_____x___x
 {
     public class __x__x_xx__xx_x___x__x
     {
-        private static string Decode(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
 
         List<Guid> _groupIds;
         String _userName;

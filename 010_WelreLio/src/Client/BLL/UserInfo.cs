@@ -11,7 +11,6 @@ namespace WelreLio.Client.BLL
     [DataContract]
     public sealed class UserInfo
     {
-        private static string DecodeString(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
 
         
         [DataMember(Name = "UserId")]

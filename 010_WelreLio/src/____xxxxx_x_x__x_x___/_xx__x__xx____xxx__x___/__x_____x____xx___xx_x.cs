@@ -10,7 +10,6 @@ namespace WelreLio.____xxxxx_x_x__x_x___._xx__x__xx____xxx__x___
 {
 	public class __x_____x____xx___xx_x
 	{
-	    private static string Unscramble(string text, string key) => global::WelreLio.EncodedStringTable.Decode(text, key);
 
 		////////////////////////////////////////////////////////////
 		// Member variables.
