@@ -16,7 +16,6 @@ namespace WelreLio.Client
 	/// </summary>
 	public sealed class ErrorReporter
 	{
-
 		private readonly ErrorReportFolderProvider _folderProvider;
 		private readonly IServerLogicConnectorFactory _connectorFactory;
 		private readonly AppEnvironment _environment;

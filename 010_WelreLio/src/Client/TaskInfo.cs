@@ -15,7 +15,6 @@ namespace WelreLio.Client
 	/// </summary>
 	public class TaskInfo
 	{
-
 		[NotNull]
 		private TaskData _taskData;
 

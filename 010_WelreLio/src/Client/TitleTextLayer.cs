@@ -8,7 +8,6 @@ namespace WelreLio.Client
 {
 	public class TitleTextLayer : DrawingLayer
 	{
-
 		private string _text;
 		private string _fontFamily;
 

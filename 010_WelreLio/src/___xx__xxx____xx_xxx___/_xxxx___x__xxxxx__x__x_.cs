@@ -14,7 +14,6 @@ namespace WelreLio.___xx__xxx____xx_xxx___
 {
     public sealed class _xxxx___x__xxxxx__x__x_ : IAttachmentSourceDirectoryVerifier
     {
-
         private readonly IBrainDataConnectionManager connectionManager;
         private readonly IBrainFilePathResolverFactory pathResolverFactory;
         private readonly IGraphicsManager graphicsManager;

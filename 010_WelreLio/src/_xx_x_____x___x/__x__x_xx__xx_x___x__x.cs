@@ -10,7 +10,6 @@ namespace WelreLio._xx_x_____x___x
 {
     public class __x__x_xx__xx_x___x__x
     {
-
         List<Guid> _groupIds;
         String _userName;
         Guid _userId;

@@ -9,7 +9,6 @@ namespace WelreLio._xx_x_____x___x
     [DataContract]
     public sealed class __x_xxxxxx___x__xx___xx_
     {
-
         [DataMember(Name = "BrainId")]
         public Guid BrainId { get; set; }
 

@@ -11,7 +11,6 @@ namespace WelreLio.Client.BLL
     [DataContract]
     public sealed class UserInfo
     {
-
         
         [DataMember(Name = "UserId")]
         public Guid UserId { get; set; } = Guid.Empty;

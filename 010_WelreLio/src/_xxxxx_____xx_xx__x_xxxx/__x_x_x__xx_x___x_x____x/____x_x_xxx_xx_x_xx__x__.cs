@@ -2,7 +2,6 @@ using System;
 
 namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_x_x__xx_x___x_x____x {
 	public class ____x_x_xxx_xx_x_xx__x__ {
-
 		public static readonly string __x_xx_x_x__x__xx__x_xx = Decode(@"", "\u0086iÜÑ÷\u0010p");
 		public readonly _x__x__x_x___x__x_xxx_x _x___xx_xxxx_xxxx__x_x_;
 		public readonly string[] _xx_x_x__x__x___xxx_x__x;

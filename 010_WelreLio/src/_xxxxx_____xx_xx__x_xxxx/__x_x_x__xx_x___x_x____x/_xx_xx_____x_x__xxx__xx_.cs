@@ -3,7 +3,6 @@ using System;
 namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_x_x__xx_x___x_x____x {
 	public class _xx_xx_____x_x__xxx__xx_ : Ixlerio._x__x_x____x_xx__xx_xxx_ {
 
-
 		public _xx_xx_____x_x__xxx__xx_(__x_xxx____xx_x_x__x_xxx lookup, Ixlerio.___x_x_x_xxxx_____xxxxxx dictionary,
 			Boolean checkWordList) {
 			this.lookup = lookup;

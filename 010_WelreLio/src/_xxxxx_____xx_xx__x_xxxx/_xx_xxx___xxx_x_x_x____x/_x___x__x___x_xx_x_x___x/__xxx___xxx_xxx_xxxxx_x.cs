@@ -15,7 +15,6 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx._xx_xxx___xxx_x_x_x____x._x___x__x__
 {
     sealed class __xxx___xxx_xxx_xxxxx_x : ___x__xxx_xx__x_x_xxxx<_xxx_x__x_x_x_____xx__x>
     {
-
         readonly _____x_xx_____x_x_xx___ _patcher;
 
         public __xxx___xxx_xxx_xxxxx_x(_____x_xx_____x_x_xx___ patcher)
