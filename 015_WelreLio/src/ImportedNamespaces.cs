@@ -651,11 +651,6 @@ namespace WelreLio.Palette { }
 namespace WelreLio.Palettes.Commands { }
 namespace WelreLio.Palettes.Controls { }
 namespace WelreLio.Panels.Icon { }
-namespace WelreLio.Platform.Commands { }
-namespace WelreLio.Platform.Sys { }
-namespace WelreLio.Platform.Sys.Threading { }
-namespace WelreLio.Platform.Timelines { }
-namespace WelreLio.Platform.Ui { }
 namespace WelreLio.Plex.EntryModel { }
 namespace WelreLio.Plex.Nodes { }
 namespace WelreLio.Plex.Visuals { }
@@ -824,7 +819,6 @@ namespace WelreLio.Xwt_Sdk { }
 namespace WelreLio.Xx_x_XXX___ { }
 namespace WelreLio.Xxxxx___xx._x___x_x_x_x____x_x_xx { }
 namespace WelreLio.ZVisual { }
-namespace WelreLio._._xxxxx_x____x_x_x____.____xx_x____._xx__xxx__x___x__xxx_x_ { }
 namespace WelreLio._0___x_xxxxx_xxxx_xx__x_.__x__xxx_x_x_x__xxx_x__x_____ { }
 namespace WelreLio._0___x_xxxxx_xxxx_xx__x_.__x_xx___x__x_xx_xxxx_x_x_x_x { }
 namespace WelreLio._0___x_xxxxx_xxxx_xx__x_._x_x_xxx_xx______x_x_x_xx_x_x { }

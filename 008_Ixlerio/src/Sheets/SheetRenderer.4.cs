@@ -20,7 +20,7 @@ namespace Ixlerio.Sheets
 
       return DrawLabel(
           labelCanvas, label, anchor, target,
-          WelreLio.Strings.StringUtil.Contains(label, '\t'),
+          WelreLio.StringColors.StringUtil.Contains(label, '\t'),
           latex => {
             var painter = new MathPainter();
             painter.LaTeX = latex;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Reflection;
-using WelreLio.App.Core.Extensions;
+using WelreLio.AppSettings.Core.Extensions;
 using WelreLio.Utilities.Extensions;
 using WelreLio.Utilities.SafeNavigation;
 using WelreLio.StorageSource.Core.Integration.WebClient;

@@ -8,7 +8,7 @@ using System.Text;
 using WelreLio.Sys;
 using WelreLio.Sys.Logging;
 
-namespace WelreLio.Localization
+namespace WelreLio.Localizations
 {
    /// <summary>
    ///    Контроллер локализации.

@@ -5,12 +5,12 @@ using System.Linq;
 using System.Reflection;
 using System.IO;
 using System.Globalization;
-using WelreLio.Localization.Storage;
-using WelreLio.Localization.Types;
+using WelreLio.Localizations.Storage;
+using WelreLio.Localizations.Types;
 using WelreLio.Sys;
 using WelreLio.Sys.Logging;
 
-namespace WelreLio.Localization
+namespace WelreLio.Localizations
 {
     public static class Localizer
     {

@@ -4,7 +4,7 @@ using System;
 using System.Globalization;
 using System.Text.RegularExpressions;
 
-namespace WelreLio.Strings;
+namespace WelreLio.StringColors;
 
 /*
  * Структура для работы с цветом.

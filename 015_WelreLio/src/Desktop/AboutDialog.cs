@@ -18,14 +18,14 @@ namespace WelreLio.Desktop
 
         private void InitComponent()
         {
-            this.Title = WelreLio.Localization.LocalizedStrings.GetString(
+            this.Title = WelreLio.Localizations.LocalizedStrings.GetString(
                 Decode("\0,+\u00182\u0010\u000E\u0001;ÏÊÊüýÏÅÖ\u0096ë¯¹¸¾", "\u001A³´¾`,dt"),
                 0,
                 false);
             this.Width = 600;
 
             var label = new HtmlLabel(
-                WelreLio.Localization.LocalizedStrings.GetString(
+                WelreLio.Localizations.LocalizedStrings.GetString(
                     Decode(",\u0010\u001FÌæäòíçãþþ¨©£¹ºÊ¯\u0097\u008AbzffiMD\\", "»\u0017\u008D\r©åýÁp`6°"), 
                     0,
                     false)) { Wrap = WrapMode.Word };
@@ -51,11 +51,11 @@ namespace WelreLio.Desktop
             this.Close();
 
             Analytics.Instance.Record(
-                WelreLio.Localization.LocalizedStrings.GetString(
+                WelreLio.Localizations.LocalizedStrings.GetString(
                     Decode("þ¢©\u009A´\u0096\u008C\u0083µ±KI}zNFW\u0019j,8??", ""), 
                     0,
                     false),
-                WelreLio.Localization.LocalizedStrings.GetString(
+                WelreLio.Localizations.LocalizedStrings.GetString(
                     Decode("", "*:8/ýSïæU\u0004"), 
                     new [] { hostBrainCount.ToString(Decode("\\)", "]öJs¬AV\u0011n")), localBrainCount.ToString(Decode("\u001Fh", "×\u0018á\u007F\u0010SH²Ù´ôZ;P")) })); 
         }

@@ -10,9 +10,9 @@ namespace WelreLio.Desktop
             this.WidthRequest = 400;
 
             var htmlLabel = new HtmlLabel(
-                WelreLio.Localization.LocalizedStrings.GetString(Decode("", ""), 0, false)) { Wrap = WrapMode.Word, TextAlignment = Alignment.Center };
+                WelreLio.Localizations.LocalizedStrings.GetString(Decode("", ""), 0, false)) { Wrap = WrapMode.Word, TextAlignment = Alignment.Center };
             
-            var linkLabel = new LinkLabel(WelreLio.Localization.LocalizedStrings.GetString(Decode("", "û\u00078\u00ADFÒ9çHBDµÃ¢"), 0, false)) { HorizontalPlacement = WidgetPlacement.Center, MarginTop = 10};
+            var linkLabel = new LinkLabel(WelreLio.Localizations.LocalizedStrings.GetString(Decode("", "û\u00078\u00ADFÒ9çHBDµÃ¢"), 0, false)) { HorizontalPlacement = WidgetPlacement.Center, MarginTop = 10};
             linkLabel.NavigateToUrl += (sender, e) =>
                 {
                     controller.Execute<OpenHelpCommand>(HelpTopic.PublicBrains);

@@ -1,5 +1,5 @@
 using Xwt;
-using WelreLio.Localization;
+using WelreLio.Localizations;
 
 namespace WelreLio.Desktop
 {

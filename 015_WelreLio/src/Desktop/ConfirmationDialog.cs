@@ -1,4 +1,4 @@
-using WelreLio.Localization;
+using WelreLio.Localizations;
 using Xwt;
 
 namespace WelreLio.Desktop;

@@ -1,5 +1,5 @@
 using System;
-using WelreLio.Localization;
+using WelreLio.Localizations;
 using WelreLio.Widgets;
 using WelreLio.Ui;
 using Xwt;

@@ -2,7 +2,7 @@ using System;
 using Xwt;
 using Xwt.Drawing;
 using WelreLio.Widgets;
-using WelreLio.Localization;
+using WelreLio.Localizations;
 using WelreLio.Ui;
 
 namespace WelreLio.Desktop

@@ -1,6 +1,6 @@
 using System;
 using WelreLio.Widgets;
-using WelreLio.Localization;
+using WelreLio.Localizations;
 using WelreLio.Ui;
 using Xwt;
 

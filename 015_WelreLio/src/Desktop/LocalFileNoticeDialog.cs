@@ -1,5 +1,5 @@
 using System;
-using WelreLio.Localization;
+using WelreLio.Localizations;
 
 namespace WelreLio.Desktop;
 

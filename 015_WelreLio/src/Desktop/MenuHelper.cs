@@ -7,7 +7,7 @@ using WelreLio.Common.Diagnostics;
 using WelreLio.Core.Menus;
 using WelreLio.Sys.Utilities;
 using WelreLio.Client.Windows;
-using WelreLio.Localization;
+using WelreLio.Localizations;
 using WelreLio.Desktop;
 using WelreLio.Desktop.Handlers;
 

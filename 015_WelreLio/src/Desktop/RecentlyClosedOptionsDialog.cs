@@ -1,7 +1,7 @@
 using System;
 using Xwt;
 
-using WelreLio.Localization;
+using WelreLio.Localizations;
 using WelreLio.Ui;
 using WelreLio.Desktop.Events;
 

@@ -1,6 +1,6 @@
 using Xwt;
 using Xwt.Drawing;
-using WelreLio.Localization;
+using WelreLio.Localizations;
 
 namespace WelreLio.Desktop
 {

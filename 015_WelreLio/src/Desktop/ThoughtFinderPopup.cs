@@ -6,7 +6,7 @@ using Ixlerio.Query;
 using Ixlerio.Views;
 using SkiaSharp;
 using WelreLio.Desktop.Controls;
-using WelreLio.Localization;
+using WelreLio.Localizations;
 using WelreLio.UI;
 using Xwt;
 using Xwt.Drawing;

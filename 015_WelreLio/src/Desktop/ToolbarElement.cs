@@ -5,7 +5,7 @@ using WelreLio.Common;
 using WelreLio.Common.Logging;
 using WelreLio.Desktop.Commands;
 using WelreLio.Desktop.Controls;
-using WelreLio.Localization;
+using WelreLio.Localizations;
 using Xwt;
 using Xwt.Drawing;
 using MainWindow = WelreLio.Desktop.Windows.MainWindow;

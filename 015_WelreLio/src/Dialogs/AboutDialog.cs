@@ -1,6 +1,6 @@
 using Xwt;
 using WelreLio.Analytics;
-using WelreLio.Localization;
+using WelreLio.Localizations;
 using WelreLio.Logging;
 using WelreLio.Services;
 

@@ -9,11 +9,11 @@ namespace WelreLio.Dialogs
     {
       HeightRequest = 170.0;
       WidthRequest = 400.0;
-      Label label = new TextLabel(WelreLio.Localization.Localizer.Translate(Decode("ØÊËÝ×Øè\u0081»¼\u008B\u0087Þ\u00A0\u009Foy}uEo_E{(-:6\"\u0007\u0001\u0010\u0014öæóíÉÈÀ", "beÉ\u000BV"), 0, false)){
+      Label label = new TextLabel(WelreLio.Localizations.Localizer.Translate(Decode("ØÊËÝ×Øè\u0081»¼\u008B\u0087Þ\u00A0\u009Foy}uEo_E{(-:6\"\u0007\u0001\u0010\u0014öæóíÉÈÀ", "beÉ\u000BV"), 0, false)){
         Wrap = WrapMode.Word,
         TextAlignment = Alignment.Center
       };
-      LinkLabel linkLabel = new LinkLabel(WelreLio.Localization.Localizer.Translate(Decode("", "\u0012>2Ò"), 0, false));
+      LinkLabel linkLabel = new LinkLabel(WelreLio.Localizations.Localizer.Translate(Decode("", "\u0012>2Ò"), 0, false));
       linkLabel.HorizontalPlacement = WidgetPlacement.Center;
       linkLabel.MarginTop = 10.0;
       linkLabel.NavigateToUrl += (sender, args) => controller.ShowDialog<SettingsDialog>(SettingsSection.Default);

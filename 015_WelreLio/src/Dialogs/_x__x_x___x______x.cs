@@ -1,7 +1,7 @@
 using System;
 using Xwt;
 using Xwt.Drawing;
-using WelreLio.Localization;
+using WelreLio.Localizations;
 
 namespace WelreLio.Dialogs;
 public class ConfirmActionDialog:ConfirmationDialog

@@ -98,7 +98,7 @@ namespace WelreLio.MediaViewer
                 return;
             }
             this.IsMessageVisible = true;
-            this.messageLabel.Text = WelreLio.Localization.Translator.Translate(DecodeString("èÆÉ\u00AD»þ\u009A»\u0081\u0085\u0092¹m||sPJXq_\u0007':89", ""), 0, false);
+            this.messageLabel.Text = WelreLio.Localizations.Translator.Translate(DecodeString("èÆÉ\u00AD»þ\u009A»\u0081\u0085\u0092¹m||sPJXq_\u0007':89", ""), 0, false);
             MediaPanel.Log.Write(WelreLio.Core.Logging.LogMessage.Create(DecodeString("nOUQ^f+=7\u0007I\u001D\u001E\röåýý\u0081ÉÛ\u0096", "Ãhâ\u0014ï\u009E]") + path, System.Array.Empty<object>()), 78);
         }
         

@@ -1,6 +1,6 @@
 namespace WelreLio.PackageStore
 {
-  using WelreLio.Localization;
+  using WelreLio.Localizations;
   using Xwt;
 
   public class PackageStoreMarketOfflinePanel : VBox

@@ -1,7 +1,7 @@
 namespace WelreLio.PackageStore
 {
   using WelreLio.Diagnostics.Logging;
-  using WelreLio.Localization;
+  using WelreLio.Localizations;
   using WelreLio.Market;
   using Xwt;
 

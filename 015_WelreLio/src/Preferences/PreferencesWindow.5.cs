@@ -34,7 +34,7 @@ namespace WelreLio.Preferences
             row.MarginTop = 5;
             row.MarginBottom = 5;
 
-            row.PackStart (new WrappingLabel(WelreLio.Localization.Strings.Get(textKey, 0, false)));
+            row.PackStart (new WrappingLabel(WelreLio.Localizations.Strings.Get(textKey, 0, false)));
             panel.PackStart( row );
 
         }
@@ -48,7 +48,7 @@ namespace WelreLio.Preferences
 
         private HBox AddSliderRow(VBox panel, HSlider slider, PreferenceGroup group, string preferenceKey, string preferenceName)
         {
-            Label caption = new WrappingLabel(WelreLio.Localization.Strings.Get(Unscramble("", "") + preferenceName, 0, false) + Unscramble("\u0019", ""))
+            Label caption = new WrappingLabel(WelreLio.Localizations.Strings.Get(Unscramble("", "") + preferenceName, 0, false) + Unscramble("\u0019", ""))
             { WidthRequest =140 };
             return AddSliderRow(panel, slider, group, preferenceKey, preferenceName, caption);
         }
@@ -75,9 +75,9 @@ namespace WelreLio.Preferences
             }
 
             row.PackStart(caption);
-            row.PackStart(CreateSliderLabel(WelreLio.Localization.Strings.Get(Unscramble("ZLM_U&f\u001F$8\u0002\u000E\0\u001Cîäëæ²", "") + preferenceName, 1), true));
+            row.PackStart(CreateSliderLabel(WelreLio.Localizations.Strings.Get(Unscramble("ZLM_U&f\u001F$8\u0002\u000E\0\u001Cîäëæ²", "") + preferenceName, 1), true));
             row.PackStart(slider, true);
-            row.PackStart(CreateSliderLabel(WelreLio.Localization.Strings.Get(Unscramble("¸mj~vG\t~GY%/#=1\u0005\u0008\u0007U", "/\\\u0093ÝSN") + preferenceName, 2), false));
+            row.PackStart(CreateSliderLabel(WelreLio.Localizations.Strings.Get(Unscramble("¸mj~vG\t~GY%/#=1\u0005\u0008\u0007U", "/\\\u0093ÝSN") + preferenceName, 2), false));
 
             panel.PackStart(row);
             return row;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using WelreLio.Commands;
 using WelreLio.Core.Logging;
-using WelreLio.Localization;
+using WelreLio.Localizations;
 using WelreLio.Media.Playback;
 using WelreLio.Desktop;
 using WelreLio.Desktop.Controls;

@@ -1,6 +1,6 @@
 using WelreLio.Alerts;
 using WelreLio.Core;
-using WelreLio.Localization;
+using WelreLio.Localizations;
 using WelreLio.Logging;
 using Xwt;
 

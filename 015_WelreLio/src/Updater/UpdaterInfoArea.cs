@@ -1,5 +1,5 @@
 using WelreLio.Core;
-using WelreLio.Localization;
+using WelreLio.Localizations;
 using Xwt;
 
 namespace WelreLio.Updater;

@@ -1,6 +1,6 @@
 using System;
 using Xwt;
-using WelreLio.Localization;
+using WelreLio.Localizations;
 
 namespace WelreLio.ValviDex
 {

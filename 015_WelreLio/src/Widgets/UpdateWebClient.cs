@@ -5,7 +5,7 @@ using System.Net;
 using Xwt;
 using Drawing = Xwt.Drawing;
 using WelreLio.Core.Logger;
-using WelreLio.Localization;
+using WelreLio.Localizations;
 using WelreLio.Sys;
 using WelreLio.ViewComponent;
 

@@ -12,7 +12,7 @@ using static Ixlerio.Database.GeneralO;
 using static Ixlerio.StringO;
 using Xwt.Drawing;
 using static WelreLio.sync.___xxxxx___xx__xxx___x.__x_x_______x_x__x___xx;
-using WelreLio.App.Commands;
+using WelreLio.AppSettings.Commands;
 
 namespace WelreLio._xxxxxx_x_x_____x______
 {

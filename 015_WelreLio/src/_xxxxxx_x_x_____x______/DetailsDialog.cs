@@ -6,7 +6,7 @@ using WelreLio.Data;
 using static Ixlerio.Database.GeneralO;
 using static WelreLio.Data.GeneralO;
 using static Ixlerio.StringO;
-using WelreLio.App.Commands;
+using WelreLio.AppSettings.Commands;
 
 namespace WelreLio._xxxxxx_x_x_____x______
 {

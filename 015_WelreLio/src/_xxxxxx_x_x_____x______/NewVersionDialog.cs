@@ -1,7 +1,7 @@
 using Xwt;
 using Xwt.Drawing;
 using System;
-using WelreLio.App.Commands;
+using WelreLio.AppSettings.Commands;
 using static WelreLio.Data.GeneralO;
 using static Ixlerio.StringO;
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 
-namespace WelreLio.App.Settings;
+namespace WelreLio.AppSettings.Settings;
 
 /// <summary>
 /// Serialized form of the user's preferences. The JSON names in the attributes are the stored keys,

@@ -1,4 +1,4 @@
-namespace WelreLio.Localization.Types
+namespace WelreLio.Localizations.Types
 {
     public enum Language
     {

@@ -5,7 +5,7 @@ using WelreLio._xxxx____xxx_xx_xx__.__x__xxx______x___xx_;
 using WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___;
 using WelreLio._x___x__x_x____xx_x_x_._xx_xx__x_xxxxx_xx_x.__x___x_;
 using WelreLio._x__x_x____x_x_xx____x.__x___xx_xxx_____x;
-using static WelreLio.Strings.__x__x_xx___x__x_xx__x;
+using static WelreLio.StringColors.__x__x_xx___x__x_xx__x;
 using Ixlerio._xxxxx_____x_x_x_xx_____;
 using Ixlerio._x_xx_x____x_x_x_xx__xx;
 using Ixlerio._x_xx__xx_x_xx___x_x_x;

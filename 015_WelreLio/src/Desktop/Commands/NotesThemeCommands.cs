@@ -5,7 +5,7 @@ using WelreLio.Core._x__x_x____x_x_xx____x.__x___xx_xxx_____x;
 using IxlerioUtilities.Desktop;
 using WelreLio._x__x_xx___x___xxx__xxx_._x___xxx_____x___x_x;
 using Xwt;
-using static WelreLio.Strings.DesktopPage;
+using static WelreLio.StringColors.DesktopPage;
 using WelreLio._x___x__x_x____xx_x_x_._xx__x__x_____xxx_x.__x___x_;
 using WelreLio._x__x_xxxxxx_x__xxxx_;
 using WelreLio.__x_x__xxx_x_______xxx_;

@@ -4,7 +4,7 @@ using WelreLio.Core;
 using WelreLio.Core.Diagnostics;
 using IxlerioUtilities.Desktop;
 using WelreLio._x__x_xx___x___xxx__xxx_._x___xxx_____x___x_x;
-using WelreLio.Strings;
+using WelreLio.StringColors;
 using WelreLio._xx__xx_xx______x_x_x__;
 using WelreLio.Core._x__x_x____x_x_xx____x.__x___xx_xxx_____x;
 using System.IO;

@@ -81,7 +81,7 @@ namespace WelreLio.Desktop.Toolbar
                 LinkStyle = Decode("\u009E⃖ì", "èÎÖ0yð\u001A") + shortcutText;
             }
 
-            Control.TooltipText = WelreLio.Localization.Strings.Translate(_title, 0, false) + LinkStyle;
+            Control.TooltipText = WelreLio.Localizations.Strings.Translate(_title, 0, false) + LinkStyle;
         }
 
         private ToolbarImageButton CreateControl(string imagePath, string title)

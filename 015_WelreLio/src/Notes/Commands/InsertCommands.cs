@@ -179,11 +179,11 @@ namespace WelreLio.Notes.Commands
             switch (CurrentNote.GetLinkKind(CurrentNote.SelectedLink))
             {
                 case NoteEditor.LinkKind.WebLink:
-                    return WelreLio.Localization.Strings.Get(Unscramble("ÀåüõþÈÉ\u009Aõ\u00AD½µ¤ð±\u008D\u0098\u009FCjd~qKcC_/\u0004&86", ""), 0, false);
+                    return WelreLio.Localizations.Strings.Get(Unscramble("ÀåüõþÈÉ\u009Aõ\u00AD½µ¤ð±\u008D\u0098\u009FCjd~qKcC_/\u0004&86", ""), 0, false);
                 case NoteEditor.LinkKind.FileLink:
-                    return WelreLio.Localization.Strings.Get(Unscramble("Chcx}MN\u001FvP2('u6\u0008\u001B\u0012?æøúõÏéÌÂÔ²ª¦¼\u00AD\u0082\u0080\u0081\u0095kew}tOA@[+>", "C§$ðo\u008ANÓ\u001F?"), 0, false);
+                    return WelreLio.Localizations.Strings.Get(Unscramble("Chcx}MN\u001FvP2('u6\u0008\u001B\u0012?æøúõÏéÌÂÔ²ª¦¼\u00AD\u0082\u0080\u0081\u0095kew}tOA@[+>", "C§$ðo\u008ANÓ\u001F?"), 0, false);
                 case NoteEditor.LinkKind.BelleRen:
-                    return WelreLio.Localization.Strings.Get(Unscramble("Link editor", "\u0004Ô\u000Cw)§\u000F"), 0, false);
+                    return WelreLio.Localizations.Strings.Get(Unscramble("Link editor", "\u0004Ô\u000Cw)§\u000F"), 0, false);
                 default:
                     return base.GetSubmenuLabel(nObject);
             }

@@ -128,9 +128,9 @@ public class TakeActionCommand : NoteActionCommand
 
     public override string GetLabel(CommandState state) => Panel.GetActionMode(Panel.SelectedText) switch
     {
-        NotesPanel.ActionMode.Ask => WelreLio.Localization.Texts.Get(Decode("¹md}vpA\u0002}U5-<x\t\u0005\0\u00178ãóçúòìÚÔÖó¯£¿", ""), 0, false),
-        NotesPanel.ActionMode.Improve => WelreLio.Localization.Texts.Get(Decode("¾ja~{OL\u0001xR0.!w4\u0006\u0005\u0010=àþø÷ñçÎÀÒ´¨¤²\u0093\u0080\u0082\u0087\u0093mgusJMCF])<", ""), 0, false),
-        NotesPanel.ActionMode.Chat => WelreLio.Localization.Texts.Get(Decode("ãÈÃØÝ\u00AD®ÿ\u0096°\u0092\u0088\u0087ÕWkz}^EY]T,\u001D?09\t\t0\u0012äëäôòÜ", ""), 0, false),
+        NotesPanel.ActionMode.Ask => WelreLio.Localizations.Texts.Get(Decode("¹md}vpA\u0002}U5-<x\t\u0005\0\u00178ãóçúòìÚÔÖó¯£¿", ""), 0, false),
+        NotesPanel.ActionMode.Improve => WelreLio.Localizations.Texts.Get(Decode("¾ja~{OL\u0001xR0.!w4\u0006\u0005\u0010=àþø÷ñçÎÀÒ´¨¤²\u0093\u0080\u0082\u0087\u0093mgusJMCF])<", ""), 0, false),
+        NotesPanel.ActionMode.Chat => WelreLio.Localizations.Texts.Get(Decode("ãÈÃØÝ\u00AD®ÿ\u0096°\u0092\u0088\u0087ÕWkz}^EY]T,\u001D?09\t\t0\u0012äëäôòÜ", ""), 0, false),
         _ => base.GetLabel(state),
     };
 
