@@ -16,6 +16,8 @@ using WelreLio.____xx_x_xxxxx_xxxxx___.__xxx____xx_x_____xx___;
 using WelreLio._xxxxxx___xxx____xx_x__x;
 using WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_;
 using WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___;
+using Ixlerio;
+using Ixlerio.__xxxxxx_x_xx_x___x_xxx;
 
 namespace WelreLio.____x_xxx__xxx___x_x_
 {

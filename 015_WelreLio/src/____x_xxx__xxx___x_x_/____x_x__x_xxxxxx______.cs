@@ -24,6 +24,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xwt;
 using Xwt.Drawing;
+using WelreLio.Design;
 
 
 namespace WelreLio.____x_xxx__xxx___x_x_

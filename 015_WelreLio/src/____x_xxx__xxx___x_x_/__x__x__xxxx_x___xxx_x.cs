@@ -1,4 +1,5 @@
 using WelreLio.____xx_x_xxxxx_xxxxx___;
+using WelreLio.Client;
 
 namespace WelreLio.____x_xxx__xxx___x_x_
 {

@@ -11,6 +11,7 @@ using Ixlerio._xx__xxxx_xxxxx_xxx_____;
 using WelreLio.____xx_x_xxxxx_xxxxx___;
 
 using Xwt;
+using Ixlerio;
 
 namespace WelreLio.____x_xxx__xxx___x_x_ {
 	public class __xxx__x_xx__x_x_xx__x : _x___x___xx__xx__x_x__xx {

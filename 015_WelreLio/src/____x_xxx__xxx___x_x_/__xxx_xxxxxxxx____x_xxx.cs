@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using Xwt;
 using Xwt.Drawing;
+using WelreLio.Design;
 
 namespace WelreLio.____x_xxx__xxx___x_x_
 {

@@ -12,6 +12,7 @@ using WelreLio.view;
 using WelreLio.____x__x__x_______xx_x__;
 using WelreLio.____xx_x_xxxxx_xxxxx___;
 using Xwt;
+using WelreLio.Design;
 
 namespace WelreLio.____x_xxx__xxx___x_x_
 {

@@ -6,6 +6,7 @@ using Localization = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x;
 using RepeatKind = WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._x_x_xx_xxxxxxxxxx_xxxx_;
 using RepeatEnd = WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._x__x_xx_x__x__xxxxx_xxx;
 using MonthlyMode = WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.___x_xx_x_xx_xxx_xxxx_;
+using WelreLio.Design;
 
 namespace WelreLio.____x_xxx__xxx___x_x_
 {

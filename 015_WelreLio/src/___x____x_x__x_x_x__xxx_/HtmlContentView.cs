@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Text;
 using ___x_xxx_x__x_x_____xxx;
 using WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x;
+using WelreLio.Design;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {

@@ -6,6 +6,7 @@ using Ixlerio.Time;
 using WelreLio.___x_xxx_x__x_x_____xxx;
 using Xwt;
 using Xwt.Drawing;
+using WelreLio.Design;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {

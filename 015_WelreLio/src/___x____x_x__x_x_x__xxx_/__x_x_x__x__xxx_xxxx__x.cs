@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xwt;
 using SkiaSharp;
+using WelreLio.Design;
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
 	public class __x_x_x__x__xxx_xxxx__x : Canvas, WelreLio._xx_xx_x__xx______x____x.____x___x___xxxxxx_x_x_.PlexUiHelper

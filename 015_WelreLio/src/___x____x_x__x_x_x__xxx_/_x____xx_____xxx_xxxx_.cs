@@ -8,6 +8,7 @@ using WelreLio.__xxx_xx______xx_x_x;
 using WelreLio.TBlib;
 using Xwt;
 using Xwt.Drawing;
+using WelreLio.Design;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 	public abstract class _x____xx_____xxx_xxxx_ : Dialog

@@ -9,6 +9,8 @@ using WelreLio._xx_xx_x__xx______x____x.____x___x___xxxxxx_x_x_;
 using WelreLio._xxxx__x__xxx_xx_xx_x_x_;
 using WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x;
 using WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_;
+using WelreLio.Client.Timeline;
+using WelreLio.Design;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {

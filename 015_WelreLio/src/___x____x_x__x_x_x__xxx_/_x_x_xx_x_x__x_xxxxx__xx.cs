@@ -10,6 +10,7 @@ using WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx;
 using Xwt;
 using Ixlerio._x_x_xx__x__x_xxxxx___;
 using Xwt.Drawing;
+using WelreLio.Design;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {

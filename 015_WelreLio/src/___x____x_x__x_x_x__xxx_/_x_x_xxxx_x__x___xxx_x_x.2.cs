@@ -4,6 +4,7 @@ using System.Linq;
 using WelreLio._xxxx__x__xxx_xx_xx_x_x_;
 using Xwt;
 using Xwt.Drawing;
+using WelreLio.Design;
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
     public partial class _x_x_xxxx_x__x___xxx_x_x : _xx__xxxx___xxxxx_xxxx, CancellableDialog

@@ -1,3 +1,4 @@
+using WelreLio.Design;
 namespace WelreLio.___x____x_x__x_x_x__xxx_ {
     using System;
     using WelreLio._xx_xx_x__xx______x____x;

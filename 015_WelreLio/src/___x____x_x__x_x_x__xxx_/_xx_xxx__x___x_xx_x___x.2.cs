@@ -12,6 +12,7 @@ using WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x;
 using WelreLio._xxx__x_x_x_xx____x;
 using WelreLio.___x_xxx_x__x_x_____xxx;
 using Xwt;
+using WelreLio.Design;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_ 
 {

@@ -62,6 +62,7 @@ using WelreLio.___xxx___xx_x_x_xxx.___xx___xx_xx____x____x.__xx___xxx_x___xx_xx;
 using WelreLio.___xxx___xx_x_x_xxx.___xx___xx_xx____x____x.__xx__xxxxx_x____xxx;
 using Xwt;
 using Xwt.Drawing;
+using WelreLio.Design;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {

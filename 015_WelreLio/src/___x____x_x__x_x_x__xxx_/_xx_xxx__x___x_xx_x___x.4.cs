@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using WelreLio.Design;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {

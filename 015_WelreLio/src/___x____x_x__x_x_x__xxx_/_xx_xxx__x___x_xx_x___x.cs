@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using WelreLio;
 using Xwt;
+using WelreLio.Design;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {

@@ -5,6 +5,7 @@ using System;
 using WelreLio.___x_xx_x___xx__x__x;
 using WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x;
 using WelreLio.___xx__x___x__xxx__xxx;
+using WelreLio.Design;
 
 namespace WelreLio.___xx__x___x__xxx__xxx {
     public class MediaPlayerPanel : VBox {

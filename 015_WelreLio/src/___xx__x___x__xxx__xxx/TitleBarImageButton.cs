@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xwt;
 using Xwt.Drawing;
+using WelreLio.Design;
 
 namespace WelreLio.___xx__x___x__xxx__xxx {
 	public class TitleBarImageButton : Canvas, ITitleBarWidget {

@@ -33,6 +33,8 @@ using WelreLio.___xx_____xxxxx_x_x___._____xxxx__x_xxxx____;
 using WelreLio.___xx_____xxxxx_x_x___.____x_xx_xx_x___;
 using WelreLio.___xx_____xxxxx_x_x___.___x_x_x__xx___x_x____;
 using Xwt;
+using Ixlerio;
+using Ixlerio.__xxxxxx_x_xx_x___x_xxx;
 
 namespace WelreLio.___xx__x___x__xxx__xxx
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Xwt;
 using Xwt.Drawing;
+using WelreLio.Design;
 
 namespace WelreLio.___xx__x___x__xxx__xxx
 {

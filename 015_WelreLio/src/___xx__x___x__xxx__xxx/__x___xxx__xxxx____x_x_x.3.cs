@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using WelreLio.Design;
 
 
 namespace WelreLio.___xx__x___x__xxx__xxx;

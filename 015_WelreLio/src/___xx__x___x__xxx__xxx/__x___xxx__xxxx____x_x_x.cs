@@ -11,6 +11,7 @@ using System.ComponentModel.Design;
 using WelreLio;
 using Xwt;
 using WelreLio.___xx__x___x__xxx__xxx;
+using WelreLio.Design;
 namespace WelreLio.___xx__x___x__xxx__xxx {
     using _x_xxx____x_x_x_xxxx_xxx = global::WelreLio.___xx__x___x__xxx__xxx.__x___xxx__xxxx____x_x_x;
     public partial class __x___xxx__xxxx____x_x_x : __x_xxx_______xxxxxx__, ITabbedWindow {

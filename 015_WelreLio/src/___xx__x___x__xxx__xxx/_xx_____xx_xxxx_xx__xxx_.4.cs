@@ -6,6 +6,7 @@ using WelreLio.___x__xx_xxx__x__xx_xx_;
 using Xwt;
 using ___x___xxx_x_x__x_____x_ = WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_;
 using _xx_xx_x__xx____xx__x = WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x__xx____xx__x;
+using WelreLio.Client;
 
 namespace WelreLio.___xx__x___x__xxx__xxx;
 

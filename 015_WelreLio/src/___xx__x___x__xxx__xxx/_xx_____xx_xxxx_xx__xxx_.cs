@@ -13,6 +13,7 @@ using System.Diagnostics;
 using Newtonsoft.Json;
 using System.Reflection;
 using Xwt.Drawing;
+using WelreLio.Design;
 
 namespace WelreLio.___xx__x___x__xxx__xxx
 {

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using WelreLio.Design;
 
 namespace WelreLio.___xx__x___x__xxx__xxx {
     public class _xx___x_xxxx_x____x : IDisposable {

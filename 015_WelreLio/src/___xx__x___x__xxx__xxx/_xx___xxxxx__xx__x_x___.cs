@@ -28,6 +28,7 @@ using Xwt.Accessibility;
 using Xwt.Backends;
 using Xwt.Drawing;
 using Xwt.Motion;
+using WelreLio.Design;
 
 namespace WelreLio.___xx__x___x__xxx__xxx
 {

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using WelreLio.Design;
 
 namespace WelreLio.__x_x__xxx_x_______xxx_
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Xwt;
 using Xwt.Drawing;
+using WelreLio.Design;
 
 namespace WelreLio.__x_x__xxx_x_______xxx_
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Xwt;
+using WelreLio.Design;
 
 namespace WelreLio.__x_x__xxx_x_______xxx_
 {

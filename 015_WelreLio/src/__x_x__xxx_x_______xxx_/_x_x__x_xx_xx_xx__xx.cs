@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Xwt;
+using WelreLio.Design;
 
 namespace WelreLio.__x_x__xxx_x_______xxx_
 {

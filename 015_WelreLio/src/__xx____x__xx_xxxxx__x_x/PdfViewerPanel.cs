@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Net;
 using Xwt;
+using WelreLio.Design;
 
 namespace WelreLio.__xx____x__xx_xxxxx__x_x
 {

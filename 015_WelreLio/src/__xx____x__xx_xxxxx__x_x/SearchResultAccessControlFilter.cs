@@ -6,6 +6,7 @@ using WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using WelreLio.Client;
 
 namespace WelreLio.__xx____x__xx_xxxxx__x_x
 {

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
+using WelreLio.Design;
 
 namespace WelreLio.__xx____x__xx_xxxxx__x_x
 {

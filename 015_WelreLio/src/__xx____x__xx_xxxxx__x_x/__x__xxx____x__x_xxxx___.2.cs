@@ -1,3 +1,4 @@
+using WelreLio.Design;
 namespace WelreLio.__xx____x__xx_xxxxx__x_x
 {
     using _xxxxx_xx____x__xx_x_x_;

@@ -15,6 +15,8 @@ using WelreLio.__________x_xxxx___xxx._________x___x___x___xx_x____;
 using WelreLio._xxxxx_xx____x__xx_x_x_;
 using WelreLio.___________xxx_x_____x_xx_;
 using WelreLio._xxxxxxxx__x__x_x____;
+using WelreLio.Design;
+using WelreLio.__xx____x__xx_xxxxx__x_x;
 
 namespace WelreLio.__xx____x__xx_xxxxx__x_x
 {

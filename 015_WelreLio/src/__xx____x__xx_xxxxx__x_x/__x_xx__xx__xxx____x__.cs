@@ -53,6 +53,8 @@ using System.Threading.Tasks;
 using System.Xml.Linq;
 using Xwt;
 using Xwt.Drawing;
+using WelreLio.Client.Timeline;
+using WelreLio.Design;
 
 namespace WelreLio.__xx____x__xx_xxxxx__x_x {
 	public class __x_xx__xx__xxx____x__ : Canvas, TimelineUiHelper {

@@ -11,6 +11,7 @@ using WelreLio._xxxxx_xx____x__xx_x_x_;
 using WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___;
 using Xwt;
 using Xwt.Drawing;
+using WelreLio.Design;
 
 namespace WelreLio.__xx____x__xx_xxxxx__x_x
 {

@@ -9,6 +9,7 @@ using AttachmentLocation = WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_
 using AttachmentOwner = WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._x_xx___________xxxx_x__;
 using IAttachmentSource = WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.IAttachmentSource;
 using TransferMode = WelreLio._xx__x_x_x_x__x___x__xxx._xxxxxxx_x_xx_xx____x__;
+using WelreLio.Client;
 
 namespace WelreLio.__xx____x__xx_xxxxx__x_x {
     public partial class DesktopApplication : IAllowProProvider {

@@ -12,6 +12,7 @@ using WelreLio._xxxxx_xx____x__xx_x_x_;
 using Ixlerio._x_xx_xx__x_x_xxxxx_xx_x;
 using WelreLio._xx__x_x_x_x__x___x__xxx;
 using WelreLio._x_xx_x__x___x_xx__x____;
+using WelreLio.__xx____x__xx_xxxxx__x_x;
 using static WelreLio.___x__x_x___x___x__x___._____x_xxxxxx___x;
 #nullable enable
 

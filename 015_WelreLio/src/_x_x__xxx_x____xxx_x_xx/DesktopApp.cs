@@ -17,6 +17,7 @@ using Localization = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___;
 using LogFormat = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___;
 using PlatformInfo = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x;
 using TaskLogging = WelreLio._xxx__xxx__xx__x__x_xxxx._xxxxx___x_xx__xx__x__;
+using WelreLio.Design;
 
 namespace WelreLio._x_x__xxx_x____xxx_x_xx
 {

@@ -7,6 +7,7 @@ using System.IO;
 
 
 using Xwt;
+using WelreLio.Design;
 
 
 

@@ -1,3 +1,4 @@
+using WelreLio.Design;
 namespace WelreLio._x_x__xxx_x____xxx_x_xx
 {
     using System;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Xwt;
+using WelreLio.Design;
 
 #pragma warning disable CS1591
 

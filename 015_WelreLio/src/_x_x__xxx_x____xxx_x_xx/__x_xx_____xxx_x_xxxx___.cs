@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using WelreLio;
 using Xwt;
 using WelreLio._xxxxx_____xx_xx__x_xxxx;
+using WelreLio.Design;
 
 namespace WelreLio._x_x__xxx_x____xxx_x_xx
 {

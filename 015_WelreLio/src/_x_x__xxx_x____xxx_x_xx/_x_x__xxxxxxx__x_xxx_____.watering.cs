@@ -37,6 +37,7 @@ using Ixlerio._xx_xxxx_xx__x__x____x__x_xx_x__;
 using Ixlerio._xx_xxxx_xx__x__x____x__x._x_x__x__x_x__x_x_x_x_;
 using WelreLio.xxx_xxxx_xx__x_xx_;
 using ValviDex;
+using Ixlerio.__xxxxxx_x_xx_x___x_xxx;
 
 
 namespace WelreLio._x_x__xxx_x____xxx_x_xx

@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Text;
 using Xwt;
 using Xwt.Drawing;
+using WelreLio.Design;
 namespace WelreLio._x_x__xxx_x____xxx_x_xx
 {
     public class _x_xxx__xx_xxx_x__x__x_x : IDisposable

@@ -8,6 +8,7 @@ using Xwt;
 
 using WelreLio;
 using WelreLio.Desktop.Ux;
+using WelreLio.Design;
 
 
 namespace WelreLio._x_x__xxx_x____xxx_x_xx

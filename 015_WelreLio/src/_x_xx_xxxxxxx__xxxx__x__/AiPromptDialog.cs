@@ -13,6 +13,7 @@ using WelreLio._xx__xx___xxxx_x___x____.___x__x_xx_x_xx_xx___x_;
 using WelreLio.__xxx_x_xxxx_____x_xxx_;
 using WelreLio.__xxx_x_xxxx_____x_xxx_._xxx_xx_______x___xx__;
 using Xwt;
+using WelreLio.Design;
 
 // ReSharper disable AccessToStaticMemberViaDerivedType
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {

@@ -1,3 +1,4 @@
+using WelreLio.Design;
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
     using System;
     using System.IO;

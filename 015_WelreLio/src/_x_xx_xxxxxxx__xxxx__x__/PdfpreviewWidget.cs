@@ -10,6 +10,7 @@ using WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x;
 using WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x;
 using WelreLio._xx__xx___xxxx_x___x____;
 using Xwt;
+using WelreLio.Design;
 
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 {

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using WelreLio.Design;
 
 
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__

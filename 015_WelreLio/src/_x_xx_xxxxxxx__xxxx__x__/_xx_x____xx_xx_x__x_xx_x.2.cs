@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using CalsaVia.Win;
 using System.Text.RegularExpressions;
 using WelreLioCore.Dialogs;
+using WelreLio.Design;
 
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 {

@@ -3,6 +3,7 @@ using WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x;
 using System.Collections.Generic;
 using Xwt;
 using Xwt.Drawing;
+using WelreLio.Design;
 
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
     public partial class _xx_x____xx_xx_x__x_xx_x : ___x__x_xx__xxx_x__x__, ITabbedWindow {

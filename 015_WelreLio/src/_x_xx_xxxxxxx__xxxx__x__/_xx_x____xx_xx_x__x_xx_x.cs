@@ -59,6 +59,7 @@ using System.Net.Http.Headers;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Authentication;
+using WelreLio.Design;
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 {
     public partial class _xx_x____xx_xx_x__x_xx_x : ___x__x_xx__xxx_x__x__ , ITabbedWindow

@@ -7,6 +7,7 @@ using WelreLio.___xxx_x__x_x___xx__x__x;
 using WelreLio._._xxxxx_x____x_x_x____.____xx_x____._xx__xxx__x___x__xxx_x_;
 using WelreLio._xx__xx___xxxx_x___x____;
 using __xxx_xx__x_x__xxxx__x_x = WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x;
+using WelreLio.Design;
 
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 {

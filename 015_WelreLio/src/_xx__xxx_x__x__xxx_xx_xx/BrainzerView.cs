@@ -3,6 +3,7 @@ using WelreLio.____x___xxxxx_x_xx_xxxx;
 using WelreLio.__xxxx_x__xx_x_xx_x_x___;
 using WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__;
 using Xwt;
+using WelreLio.Design;
 
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx

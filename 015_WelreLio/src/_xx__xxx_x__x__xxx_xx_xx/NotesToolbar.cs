@@ -11,6 +11,7 @@ using WelreLio._x_x_____x__________x_x_;
 using WelreLio._xxx____x_xx_xx___x__xxx;
 using Xwt;
 using Xwt.Drawing;
+using WelreLio.ValviDex.Keyboard;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 {

@@ -9,6 +9,7 @@ using WelreLio.__xxxx_x__xx_x_xx_x_x___;
 using WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__;
 using WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_x___xx__x___xxxx_x_;
 using Xwt;
+using WelreLio.Design;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 {

@@ -12,6 +12,7 @@ using CalsaVia;
 
 using WelreLio.____x___xxxxx_x_xx_xxxx;
 using WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx;
+using WelreLio._xx__xxx_x__x__xxx_xx_xx;
 
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx

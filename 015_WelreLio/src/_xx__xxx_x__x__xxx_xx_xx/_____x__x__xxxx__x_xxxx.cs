@@ -1,3 +1,4 @@
+using WelreLio.Design;
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 	using System;
 	using System.Collections.Generic;

@@ -13,6 +13,7 @@ using WelreLio._xx__xxx_x__x__xxx_xx_xx._unsorted_x_xxxxxx___x___x_xx_xx._WelreL
 using WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__;
 using WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_x___xx__x___xxxx_x_;
 using WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_;
+using WelreLio.ValviDex.Keyboard;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
     /// <summary>Command list</summary>

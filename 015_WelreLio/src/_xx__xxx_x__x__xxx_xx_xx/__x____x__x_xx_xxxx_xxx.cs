@@ -6,6 +6,7 @@ using System.Reflection;
 using WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__;
 using WelreLio.____x___xxxxx_x_xx_xxxx;
 using Xwt;
+using WelreLio.Design;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 {

@@ -9,6 +9,7 @@ using WelreLio._xx__xxx_x__x__xxx_xx_xx;
 using Xwt;
 using Xwt.Drawing;
 using Ixlerio;
+using WelreLio.Design;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 {

@@ -9,6 +9,7 @@ using CalsaVia;
 using WelreLio;
 
 using DataIdType = System.UInt32;
+using WelreLio.Design;
 
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Xwt;
+using WelreLio.Design;
+using WelreLio.ValviDex.Keyboard;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 {

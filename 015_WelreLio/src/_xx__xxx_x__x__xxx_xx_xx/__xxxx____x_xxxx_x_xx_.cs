@@ -10,6 +10,7 @@ using WelreLio.__xx__x___x_xxxx____x_x;
 using WelreLio.__xxxx_x__xx_x_xx_x_x___;
 using WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__;
 using UI = WelreLio._xx__xxx_x__x__xxx_xx_xx._x___xxx____xxxx__x_x__x;
+using WelreLio.Design;
 
 #pragma warning disable CS0067
 

@@ -2,6 +2,7 @@ using System;
 using WelreLio;
 using Xwt;
 using Xwt.Drawing;
+using WelreLio.Design;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 public class _x___xxx____xxxx__x_x__x : Canvas, ITitleBarWidget {

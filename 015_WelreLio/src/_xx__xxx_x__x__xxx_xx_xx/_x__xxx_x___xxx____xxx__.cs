@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using WelreLio._xx__xxxx_____xxxxxxx._xx_xxx_x_xxx__;
 using WelreLio._xx__xxx_x_x__xx_x_x_____._x__x_x__xx____x_xx_x___;
 using WelreLio._xx__xxxxxxxx__x_xx_x__xx__.__x_xxx_x_xx_x__x__xxx__;
+using WelreLio.Design;
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 {
 	public class _x__xxx_x___xxx____xxx__ : VBox

@@ -7,6 +7,7 @@ using System.Xml;
 using WelreLio.____x___xxxxx_x_xx_xxxx;
 using WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__;
 using Xwt;
+using WelreLio.ValviDex.Keyboard;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
     public partial class _xx_xxxx_x_xxxxxxx___x {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xwt;
 using WelreLio.____x___xxxxx_x_xx_xxxx;
+using WelreLio.ValviDex.Keyboard;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 {

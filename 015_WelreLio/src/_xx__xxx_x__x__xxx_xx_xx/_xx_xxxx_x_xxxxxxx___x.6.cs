@@ -8,6 +8,7 @@ using WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx;
 using WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxxxxxx_xxxx_;
 using Xwt;
 using Xwt.Drawing;
+using WelreLio.ValviDex.Keyboard;
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 {
     public partial class _xx_xxxx_x_xxxxxxx___x

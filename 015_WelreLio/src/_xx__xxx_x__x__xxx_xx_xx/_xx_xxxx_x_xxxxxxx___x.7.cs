@@ -7,6 +7,7 @@ using WelreLio.__xx__x___x_xxxx____x_x;
 using WelreLio.__xxxx_x__xx_x_xx_x_x___;
 using Xwt;
 using Xwt.Drawing;
+using WelreLio.ValviDex.Keyboard;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 {

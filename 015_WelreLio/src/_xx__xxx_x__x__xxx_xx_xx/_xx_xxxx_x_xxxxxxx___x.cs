@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xwt;
+using WelreLio.ValviDex.Keyboard;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 {

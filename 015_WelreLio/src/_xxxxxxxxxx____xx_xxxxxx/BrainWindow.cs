@@ -7,6 +7,7 @@ using Xwt.Drawing;
 using LogMessage = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._x____xx__x_xx_x_xx___xx;
 using Localizer = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x;
 using PlatformInfo = WelreLio.____xx__x__x__x__x._x_______x________x___;
+using WelreLio.Design;
 
 #nullable enable
 

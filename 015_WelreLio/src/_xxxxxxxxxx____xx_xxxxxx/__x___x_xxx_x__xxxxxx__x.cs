@@ -5,6 +5,7 @@ using WelreLio._xxxxxxxxxx____xx_xxxxxx._xx_xxxx_x_xxxx__xx____;
 using WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___;
 using WelreLio.__xxxx_xx_xxx__x___xxx_xx.____xxxxxxx_xx;
 using WelreLio.____xx_x_x_x___x__x___x.___x______x___xx___x___;
+using WelreLio._x_x___x_xx_xx_xx______x;
 
 namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
     /// <summary>

@@ -1,4 +1,5 @@
 using WelreLio._x_x___x_xx_xx_xx______x;
+using WelreLio.Client;
 
 namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 {

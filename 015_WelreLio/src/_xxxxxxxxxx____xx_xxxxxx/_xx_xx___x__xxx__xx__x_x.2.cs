@@ -18,6 +18,7 @@ using WelreLio.____xx__x__x__x__x._xx__xx____xx_xxx__x;
 using _x_x___x_xx_xx_xx______x;
 using WelreLio._x____xxxx__x_xx____x;
 using WelreLio.____xx__x__x__x__x;
+using WelreLio.Design;
 namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 {
     public partial class _xx_xx___x__xxx__xx__x_x : ___xx_x_x_xxxxx__xxx_x_, ITabbedWindow

@@ -13,6 +13,7 @@ using WelreLio.____x__x_x_x___xxxxx.____xx_x__x__x;
 using WelreLio.___xx____xxx__x_x.xx_x__x_x_x_x_xx_;
 using WelreLio.____xx__x__x__x__x;
 using WelreLio;
+using WelreLio.Design;
 namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 {
     /// <summary>

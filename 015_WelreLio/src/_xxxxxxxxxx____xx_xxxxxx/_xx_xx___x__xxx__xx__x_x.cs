@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using WelreLio.____xx__x__x__x__x;
 using WelreLio.TabsBrowser;
+using WelreLio.Design;
 namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 {
 	public partial class _xx_xx___x__xxx__xx__x_x : ___xx_x_x_xxxxx__xxx_x_, ITabbedWindow

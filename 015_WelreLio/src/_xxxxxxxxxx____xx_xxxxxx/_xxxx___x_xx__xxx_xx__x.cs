@@ -10,6 +10,7 @@ using WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___;
 using Xwt;
 using Xwt.Drawing;
 using Application = Xwt.Application;
+using WelreLio.Design;
 
 namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 {

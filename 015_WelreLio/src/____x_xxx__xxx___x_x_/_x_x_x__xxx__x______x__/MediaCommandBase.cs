@@ -5,6 +5,7 @@ using WelreLio.___xx__xx_____x______x;
 using WelreLio._xxxxxx___xxx____xx_x__x.____x___x___x_x_____x_;
 using WelreLio._x_x__x__x_xx_x_x______x;
 using WelreLio.____xx_x_xxxxx_xxxxx___.__xx__xxx_xxx___xx_xx_x;
+using WelreLio.Design;
 
 namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
 {

@@ -108,6 +108,7 @@ using _xx_____xxx_x____x_xx_;
 using _xx_xxxxxxx__x_x_xx_x;
 using ___xxx_x__x_x___x__;
 using _xx__x_x__x_xxxxxx;
+using WelreLio.Design;
 
 namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__ {
 	[_xx__x_x_x___xx__x_x___("Attachment.OpenAttachment")]

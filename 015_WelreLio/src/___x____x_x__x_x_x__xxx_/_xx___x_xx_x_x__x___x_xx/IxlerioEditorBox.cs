@@ -7,6 +7,7 @@ using System.Resources;
 using Xwt;
 using Xwt.Drawing;
 using Font = Xwt.Drawing.Font;
+using Ixlerio.__xxxxxx_x_xx_x___x_xxx;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx
 {

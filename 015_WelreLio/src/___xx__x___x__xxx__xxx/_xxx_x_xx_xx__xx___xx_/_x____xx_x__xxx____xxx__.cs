@@ -12,6 +12,7 @@ using WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x;
 using WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x.__x__x__x_xx_x_x__x_x__x__;
 using Xwt;
 using Xwt.Drawing;
+using WelreLio.Design;
 
 namespace WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_
 {

@@ -5,6 +5,7 @@ using System.Text;
 using WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x;
 using WelreLio._xx__x_x_x_x__x___x__xxx;
 using WelreLio._xxxxx_xx____x__xx_x_x_;
+using WelreLio.Desktop.Export;
 
 #nullable disable
 

@@ -6,6 +6,7 @@ using WelreLio._xx__x_x_x_x__x___x__xxx;
 using WelreLio._xxxxx_xx____x__xx_x_x_;
 using WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___;
 using WelreLio._xxxxx_xx____x__xx_x_x_._x_____x___xx___x_____xx;
+using WelreLio.Desktop.Export;
 
 #nullable disable
 

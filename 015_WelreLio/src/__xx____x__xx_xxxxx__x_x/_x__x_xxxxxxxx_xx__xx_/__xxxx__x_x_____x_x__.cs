@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using WelreLio._xx__x_x_x_x__x___x__xxx;
 using WelreLio._xxxxx_xx____x__xx_x_x_;
+using WelreLio.Desktop.Export;
 
 #nullable disable
 

@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading;
 using WelreLio.__xxx_x_xxxx_____x_xxx_;
 using WelreLio._xx__xx___xxxx_x___x____;
+using WelreLio.Desktop.Export;
 
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._x___x_x__xx____x_xxx__x
 {

@@ -1,3 +1,4 @@
+using WelreLio.Design;
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___ {
     public abstract class __xx____xx__xx__x_xx_x_x : _xxxx_xx__xx___x_xxx__x_ {
         protected abstract void __xxx_x_x_x_x_xx___xx(_xx_____x_xx_xxx____x_xx parameters);

@@ -21,6 +21,7 @@ using UpdateChannel = WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.
 using UpdateInfo = WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._x_xx__x_xx__x___xx_x_x._____xxxx__xx_xx_xxx__x;
 using UpdateResult = WelreLio.____x___xxxxx_x_xx_xxxx._x___x_xxx__x_x__x__x._x_xx__xxx_x_x_____xx_x<WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._x_xx__x_xx__x___xx_x_x._____xxxx__xx_xx_xxx__x>;
 using IUpdateResult = WelreLio.____x___xxxxx_x_xx_xxxx._x___x_xxx__x_x__x__x.___xx______x__xx_x_x_x_<WelreLio.____x___xxxxx_x_xx_xxxx._x___x_xxx__x_x__x__x._x_xx__xxx_x_x_____xx_x<WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._x_xx__x_xx__x___xx_x_x._____xxxx__xx_xx_xxx__x>>;
+using WelreLio.Desktop.Updates;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
 {

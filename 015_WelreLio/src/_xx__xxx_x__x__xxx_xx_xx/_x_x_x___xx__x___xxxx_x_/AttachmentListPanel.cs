@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using WelreLio.____x___xxxxx_x_xx_xxxx;
+using WelreLio.Design;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_x___xx__x___xxxx_x_
 {

@@ -1,4 +1,5 @@
 using WelreLio.____xx__x__x__x__x;
+using WelreLio.Design;
 
 
 

@@ -6,6 +6,7 @@ using System.Threading;
 using WelreLio._x_x___x_xx_xx_xx______x;
 using WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x;
 using WelreLio.____xx__x__x__x__x;
+using WelreLio.Desktop.Export;
 
 namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.___xxx____x_x_xxx_x__xxx
 {
