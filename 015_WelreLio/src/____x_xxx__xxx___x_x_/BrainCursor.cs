@@ -7,7 +7,7 @@ using WelreLio.___x_x_x_x__xx__xxxxxxxxxxx___;
 using WelreLio._x__x__xxxx__x__x__x__xx._xxxxxxxxx__x_xx___xxxxx;
 using WelreLio._xxxxxx___xxx____xx_x__x;
 using WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__;
-using WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__;
+using static WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__;
 
 namespace WelreLio.____x_xxx__xxx___x_x_
 {

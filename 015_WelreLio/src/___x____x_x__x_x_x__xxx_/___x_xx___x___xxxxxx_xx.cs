@@ -7,7 +7,7 @@ using WelreLio.___x_xxx_x__x_x_____xxx;
 using WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x;
 using WelreLio._xx_xx_x__xx______x____x;
 using WelreLio._xx_xx_x__xx______x____x.__________x__x___xx__x;
-using WelreLio._xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx;
+using static WelreLio._xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx;
 using WelreLio._xx_xx_x__xx______x____x.____x___x___xxxxxx_x_x_;
 using WelreLio._xx_xx_x__xx______x____x.____x___x___xxxxxx_x_x_.__x_x_xx_x_x_x;
 using WelreLio._xx_xx_x__xx______x____x.____x___x___xxxxxx_x_x_.__x_x_xx_x_x_x._xx__xx_x_____xx_xx__xx;

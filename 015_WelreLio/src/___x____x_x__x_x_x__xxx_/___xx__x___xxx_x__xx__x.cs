@@ -6,7 +6,7 @@ using WelreLio.___x_xxx_x__x_x_____xxx;
 using WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x;
 using WelreLio._xxxx__x__xxx_xx_xx_x_x_;
 using WelreLio._xx_xx_x__xx______x____x;
-using WelreLio._xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx;
+using static WelreLio._xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx;
 using WelreLio._xx_xx_x__xx______x____x.____x___x___xxxxxx_x_x_;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_

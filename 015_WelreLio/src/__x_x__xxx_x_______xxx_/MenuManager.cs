@@ -9,7 +9,7 @@ using Newtonsoft.Json;
 using WelreLio._x__x__xx_______xxxxx__x;
 using WelreLio._x_x__x_xx___xx______xx_;
 using WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_;
-using WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____;
+using static WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____;
 using WelreLio._x_x_x_xxxx_xxxxx__xx_xx;
 using WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__xx_xxx_xxx_x_xx_x__x_;
 using WelreLio.__xx_x_x_x__xx__xxx__x;

@@ -1,4 +1,4 @@
-using WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____;
+using static WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____;
 using WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x___x;
 
 namespace WelreLio.__x_x__xxx_x_______xxx_ {

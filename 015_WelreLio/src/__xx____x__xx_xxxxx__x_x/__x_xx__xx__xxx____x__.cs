@@ -1,7 +1,7 @@
 using WelreLio.__xx____x__xx_xxxxx__x_x;
 using WelreLio._xx__x_x_x_x__x___x__xxx;
 using WelreLio._xx__x_x_x_x__x___x__xxx._xxxx_x_x_x___x__x_______;
-using WelreLio._xx__x_x_x_x__x___x__xxx._xxxx__xx_xx___x__x_xxx;
+using static WelreLio._xx__x_x_x_x__x___x__xxx._xxxx__xx_xx___x__x_xxx;
 using WelreLio._xx__x_x_x_x__x___x__xxx._x_xx_______x_xxx__x_x;
 using WelreLio._xx__x_x_x_x__x___x__xxx._x_xx__xxxxxxx_xx__x___;
 using WelreLio._xx__x_x_x_x__x___x__xxx._x_xx__xxx_xx___x_xx;

@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 
 using AccountKind = WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.___x__x_xx__xx_xx___x__;
 using AccountInfo = WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x_x_xxx__xx__xxx____x_.___xxx__x_x_x_x_xx____xx;
-using Brain = WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_.__xx___x_x__xxxx___x_x;
 using FileTools = WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x.___x____xx__xx___x_xx__x;
 using ILogger = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger;
 using Localization = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___;
@@ -21,6 +20,7 @@ using WelreLio.Design;
 
 namespace WelreLio._x_x__xxx_x____xxx_x_xx
 {
+    using Brain = WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_.__xx___x_x__xxxx___x_x;
     public class DesktopApp
     {
         public enum LaunchMode

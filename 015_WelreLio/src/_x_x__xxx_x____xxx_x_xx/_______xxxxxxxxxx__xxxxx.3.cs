@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using WelreLio.___xx_xxx_________xx_x__;
 using WelreLio._xxx__xxx__xx__x__x_xxxx;
-using static WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_;
+using WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_;
 
 namespace WelreLio._x_x__xxx_x____xxx_x_xx
 {

@@ -6,7 +6,7 @@ using WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x;
 using WelreLio._x_xx_xxxxxxx__xxxx__x__._xx_x___xx____xxxxx___x___;
 using WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___;
 using WelreLio.__x___x_xxx__xx__xx_x_xx;
-using WelreLio.__xxx_x_xxxx_____x_xxx_._x_xx___xxxx__xx__xxxx_;
+using static WelreLio.__xxx_x_xxxx_____x_xxx_._x_xx___xxxx__xx__xxxx_;
 using WelreLio.__xxx_x_xxxx_____x_xxx_.______xxx_x_____x_x_;
 using WelreLio.____x_xxxxxxx_xx_x________;
 using WelreLio._x___x___x_x_xxx_x___x.__x___x_x_x__x___xx___;

@@ -109,7 +109,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			}
 
 			
-			public _x__xx_x_xx_xxx__x_xx_x(Widget owner, Button anchorButton, DateTime fromDate, DateTime toDate, WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x__xx_x___x_x_xx__xxxx rangeType)
+			public _x__xx_x_xx_xxx__x_xx_x(Widget owner, Xwt.Button anchorButton, DateTime fromDate, DateTime toDate, WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x__xx_x___x_x_xx__xxxx rangeType)
 				: base(owner, false)
 			{
 				__x_x___x__xx____xx___ = anchorButton;

@@ -9,13 +9,13 @@ using WelreLio.____x___xxxxx_x_xx_xxxx._x_____xx__xxx_xxxx__x;
 using WelreLio.__xx__x___x_xxxx____x_x;
 using WelreLio.__xxxx_x__xx_x_xx_x_x___;
 using WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__;
-using UI = WelreLio._xx__xxx_x__x__xxx_xx_xx._x___xxx____xxxx__x_x__x;
 using WelreLio.Design;
 
 #pragma warning disable CS0067
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 {
+    using UI = WelreLio._xx__xxx_x__x__xxx_xx_xx._x___xxx____xxxx__x_x__x;
 	
 	public class __xxxx____x_xxxx_x_xx_ : Canvas
 	{		

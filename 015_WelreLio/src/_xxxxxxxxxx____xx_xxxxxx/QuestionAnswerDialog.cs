@@ -1,7 +1,7 @@
 using System;
 using WelreLio.____xx__x__x__x__x;
 using WelreLio._x_x___x_xx_xx_xx______x;
-using static WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___;
+using WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___;
 
 namespace WelreLio._xxxxxxxxxx____xx_xxxxxx;
 

@@ -11,7 +11,7 @@ using WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x;
 using WelreLio._x_x___xxx_xx___xxx__x_;
 using WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_;
 using WelreLio.___xx_x__xx__.__xx_x_xx_xx_xxxxxx__x__;
-using static WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_;
+using WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_;
 using static WelreLio.___xx__x___x__xxx__xxx._____xxx_____xxxxx_;
 using static WelreLio.___xx_x__xx__.__xx_x_xx_xx_xxxxxx__x____._____x___xx__xx_xxxx_;
 
