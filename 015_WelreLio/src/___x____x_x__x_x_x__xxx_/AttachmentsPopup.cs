@@ -4,7 +4,7 @@ using WelreLio._xx_xx_x__xx______x____x;
 using Xwt;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_ {
-	public class AttachmentsPopup : _xx__xxxx___xxxxx_xxxx {
+	public class AttachmentsPopup : RoundedPopupWindow {
 		#region Fields
 
 		__x_xx____x_xxx__xx_x_xx brain;

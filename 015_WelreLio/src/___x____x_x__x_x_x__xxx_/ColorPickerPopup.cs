@@ -5,7 +5,7 @@ using BrainColor = WelreLio.__xxxxx___xx____x__xx__._____xx_x_x__xx__xx_x;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
-    public class ColorPickerPopup : _xx__xxxx___xxxxx_xxxx
+    public class ColorPickerPopup : RoundedPopupWindow
     {
         private HBox customColorRow;
         private HBox autoColorRow;
@@ -319,7 +319,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 bounds.Y += 12;
             bounds.Height -= 12;
 
-            _xx__xxxx___xxxxx_xxxx._____x_x_x_xxxxxx__xx___ (ctx, bounds, WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 5f : 0f, Colors.Transparent, (_x_x_x_x_x_xxx_xx_____x.____xx___xx_xx__x__xx)(opensUpward ? 4 : 1));
+            RoundedPopupWindow.DrawRoundedBackground (ctx, bounds, WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 5f : 0f, Colors.Transparent, (_x_x_x_x_x_xxx_xx_____x.____xx___xx_xx__x__xx)(opensUpward ? 4 : 1));
         }
 
         /// <summary>

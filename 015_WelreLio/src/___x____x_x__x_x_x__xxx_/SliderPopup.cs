@@ -3,7 +3,7 @@ using WelreLio._xx_xx_x__xx______x____x;
 using Xwt;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_ {
-	public class SliderPopup : _xx__xxxx___xxxxx_xxxx {
+	public class SliderPopup : RoundedPopupWindow {
 		VSlider slider;
 		/// <summary>
 		/// The slider runs from 0 to ScaleFactor while callers use values divided by it: an

@@ -17,7 +17,7 @@ using Xwt.Drawing;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
-	public class ___x_xx___x___xxxxxx_xx : _xx__xxxx___xxxxx_xxxx
+	public class ___x_xx___x___xxxxxx_xx : RoundedPopupWindow
 	{
 		bool _isWide;
 		private const int WideWidth = 500;

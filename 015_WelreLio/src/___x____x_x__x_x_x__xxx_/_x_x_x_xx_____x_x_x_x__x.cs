@@ -13,7 +13,7 @@ using Rectangle = Xwt.Rectangle;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
-    public class _x_x_x_xx_____x_x_x_x__x : _xx__xxxx___xxxxx_xxxx
+    public class _x_x_x_xx_____x_x_x_x__x : RoundedPopupWindow
     {
         private const int MaxIconCount = 72;
         private const int MaxRecentCount = 144;

@@ -5,7 +5,7 @@ using WelreLio.Design;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
-    public partial class _x_x_xxxx_x__x___xxx_x_x : _xx__xxxx___xxxxx_xxxx, CancellableDialog
+    public partial class _x_x_xxxx_x__x___xxx_x_x : RoundedPopupWindow, CancellableDialog
     {
         public override bool CanClose => (colorPicker == null || colorPicker.CanClose) && !blockClose && !reminderCombo.IsDropDownOpen;
         public bool _____xxxxx____xxxxx__xx_ => sourceView._x_x_xx__xx____xxx_xxxxx != null;

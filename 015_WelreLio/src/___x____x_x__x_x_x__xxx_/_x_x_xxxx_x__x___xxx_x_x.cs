@@ -5,7 +5,7 @@ using Xwt.Drawing;
 using WelreLio.Design;
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
-    public partial class _x_x_xxxx_x__x___xxx_x_x : _xx__xxxx___xxxxx_xxxx, CancellableDialog
+    public partial class _x_x_xxxx_x__x___xxx_x_x : RoundedPopupWindow, CancellableDialog
     {
         public Guid _x_xx_x_x____x_x_x_x_xx_ => eventId;
         public int? ____xxxxxxxx___x__xx__x_ => reminderCheck.State == CheckBoxState.On ? (int?)reminderMinuteOptions[reminderCombo.SelectedIndex] : null;

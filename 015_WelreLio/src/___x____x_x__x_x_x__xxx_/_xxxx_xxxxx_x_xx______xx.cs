@@ -8,7 +8,7 @@ using Xwt;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
-    public class _xxxx_xxxxx_x_xx______xx : _xx__xxxx___xxxxx_xxxx
+    public class _xxxx_xxxxx_x_xx______xx : RoundedPopupWindow
     {
         private _xxxx_xx____x_xx__xx _context;
         private IIxlerioWrapperView _wrapperView;

@@ -4,7 +4,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
     /// Fixed 500x400 dialog hosting the attachment panel; the panel is handed a callback that
     /// disposes this dialog, so it closes itself when the panel asks.
     /// </summary>
-    public class _xxx__x___xxx__x__x_x___ : _xx____xx_x___x____xxxx
+    public class _xxx__x___xxx__x__x_x___ : WelreLio.___x____x_x__x_x_x__xxx_.RoundedPopupWindow
     {
         /// <summary>
         /// Static, so every instance shares it; constructing a second dialog overwrites it and

@@ -22,7 +22,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 	using ThoughtResultBase = WelreLio.____x___xxxxx_x_xx_xxxx._x___x_xxx__x_x__x__x.___xx______x__xx_x_x_x_<WelreLio.____x___xxxxx_x_xx_xxxx._x___x_xxx__x_x__x__x.__xx_x___x_x__x__x__x_x>;
 	using ThoughtTextBox = WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_x___xx__x___xxxx_x_._xxxx__xxx_x_xx__xx__;
 
-    public class _____x__x__xxxx__x_xxxx : _xx____xx_x___x____xxxx, CancellableDialog {
+    public class _____x__x__xxxx__x_xxxx : WelreLio.___x____x_x__x_x_x__xxx_.RoundedPopupWindow, CancellableDialog {
         public EventHandler ___xxxx_x_xx_xxx__x__xxx;
 		
         public _____x__x__xxxx__x_xxxx(_x_xx_x_xx_x_x__x__xxxx host, Guid thoughtId, Relation relation, ThoughtKind kind) 

@@ -11,7 +11,7 @@ using Xwt.Drawing;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 {
-    public class _x_x_x_____xxxx_xxx__xxx : _xx____xx_x___x____xxxx
+    public class _x_x_x_____xxxx_xxx__xxx : WelreLio.___x____x_x__x_x_x__xxx_.RoundedPopupWindow
     {
         private static List<string> _titles;
         private static List<string> _bodies;
