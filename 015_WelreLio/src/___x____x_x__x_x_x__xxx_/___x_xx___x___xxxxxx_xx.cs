@@ -7,7 +7,7 @@ using WelreLio.___x_xxx_x__x_x_____xxx;
 using WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x;
 using WelreLio._xx_xx_x__xx______x____x;
 using WelreLio._xx_xx_x__xx______x____x.__________x__x___xx__x;
-using WelreLio._xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx;
+using static WelreLio._xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx;
 using WelreLio._xx_xx_x__xx______x____x.____x___x___xxxxxx_x_x_;
 using WelreLio._xx_xx_x__xx______x____x.____x___x___xxxxxx_x_x_.__x_x_xx_x_x_x;
 using WelreLio._xx_xx_x__xx______x____x.____x___x___xxxxxx_x_x_.__x_x_xx_x_x_x._xx__xx_x_____xx_xx__xx;
@@ -17,7 +17,7 @@ using Xwt.Drawing;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
-	public class ___x_xx___x___xxxxxx_xx : _xx__xxxx___xxxxx_xxxx
+	public class ___x_xx___x___xxxxxx_xx : RoundedPopupWindow
 	{
 		bool _isWide;
 		private const int WideWidth = 500;
