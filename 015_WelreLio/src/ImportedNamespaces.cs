@@ -2838,7 +2838,6 @@ namespace WelreLio.sync { }
 namespace WelreLio.sys.cs { }
 namespace WelreLio.utils { }
 namespace WelreLio.v14 { }
-namespace WelreLio.x.____x._x { }
 namespace WelreLio.xPluginsCommon._xxx__x_xxx_xxxx.x_x_x_xx_x___xxx___x_xx { }
 namespace WelreLio.x__xx_x_x_x_x_x__x_x_ { }
 namespace WelreLio.x_x___xx_x_x_x_xxxx__x_ { }
