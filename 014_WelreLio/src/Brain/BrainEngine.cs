@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using WelreLio.Brain.MagicClasses;
-using WelreLio.Brain.Model;
+using WelreLio.BrainEngines.MagicClasses;
+using WelreLio.BrainEngines.Model;
 using WelreLio.Sys;
 using WelreLio.Sys.Logging;
 
-namespace WelreLio.Brain
+namespace WelreLio.BrainEngines
 {
     public partial class BrainEngine
     {

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using WelreLio.BrainService.API;
 
-namespace WelreLio.BrainService.Storage
+namespace WelreLio.BrainServiceStorage
 {
     public class FilePaths
     {
