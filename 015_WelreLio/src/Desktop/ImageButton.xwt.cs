@@ -11,7 +11,6 @@ using WelreLio.Logging;
 using Xwt;
 using Xwt.Drawing;
 using WelreLio.LayoutEngine;
-using Image = Xwt.Drawing.Image;
 using WelreLio._____x_xxx___xx_x____xxx_x.__xx____xx_xx_x__xxx_x;
 using IAttachmentSource = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.IAttachmentSource;
 using ISearchableEntity = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ISearchableEntity;

@@ -6,7 +6,6 @@ using WelreLio.Sys.Logging;
 using WelreLio.SkiaCommon;
 using Xwt.Drawing;
 using Font = Xwt.Drawing.Font;
-using Image = Xwt.Drawing.Image;
 using Point = Xwt.Point;
 using Size = Xwt.Size;
 

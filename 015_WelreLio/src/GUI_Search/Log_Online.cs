@@ -5,7 +5,6 @@ using WelreLio.Config;
 using WelreLio.Data.Help.JsonSaveds.Logs;
 using WelreLio.Logs;
 using Xwt;
-using Image = Xwt.Drawing.Image;
 using Ixlerio.___xxx_x__x____x__xx__x_x;
 using Ixlerio.___x_x_x__xxxx____x__x;
 using Ixlerio.__x__x_xxx_x_x___x_;

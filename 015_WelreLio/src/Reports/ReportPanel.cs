@@ -11,7 +11,6 @@ using WelreLio.Desktop;
 using Xwt.Drawing;
 using WelreLio.Controls;
 using System.IO;
-using Image = Xwt.Drawing.Image;
 using WelreLio.UI;
 using Cursor = Xwt.Cursor;
 using WelreLio.Dialogs;

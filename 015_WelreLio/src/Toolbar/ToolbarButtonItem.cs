@@ -11,7 +11,6 @@ using WelreLio.Desktop.Menus;
 using WelreLio.Toolbar.Commands;
 using Xwt;
 using Xwt.Drawing;
-using Image = Xwt.Drawing.Image;
 
 namespace WelreLio.Toolbar
 {

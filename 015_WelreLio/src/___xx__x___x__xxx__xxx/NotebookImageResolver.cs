@@ -6,7 +6,6 @@ using WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_x__x
 using WelreLio.___x_xx_x___xx__x__x;
 using WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x;
 using SkiaSharp;
-using Image = Xwt.Drawing.Image;
 
 namespace WelreLio.___xx__x___x__xxx__xxx
 {

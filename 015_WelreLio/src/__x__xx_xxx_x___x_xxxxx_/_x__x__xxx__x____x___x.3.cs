@@ -11,7 +11,6 @@ using WelreLio._xx_xx__xx__xxxxx_x_xx__;
 using WelreLio._xx_xx_x___xxx_x_xx__;
 using WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_;
 using WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_._xxx_xxxxx__xxx__xxxx___;
-using Image = Xwt.Drawing.Image;
 using MenuItem = Xwt.MenuItem;
 using Point = Xwt.Point;
 

@@ -1,6 +1,5 @@
 using Xwt;
 using Xwt.Drawing;
-using Image = Xwt.Drawing.Image;
 using WelreLio._xxx_____xx_x_x_xx__x;
 
 namespace WelreLio.__x_xxxx____xx_xxx_xx;

@@ -5,7 +5,6 @@ using WelreLio._x_xxxx__xx_x__xxxxxx_;
 using WelreLio.Core.Extra;
 using Xwt;
 using Xwt.Drawing;
-using Image = Xwt.Drawing.Image;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 {

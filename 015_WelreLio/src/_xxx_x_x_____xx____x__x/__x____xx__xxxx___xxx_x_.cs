@@ -20,7 +20,6 @@ using _xxx_x_xx_x__x__xxxx__x_;
 using _xxx_x_xx_x__x__xxxx__x_.__xxx__x_xx__x__xx_x_;
 using Xwt;
 using Xwt.Drawing;
-using Image = Xwt.Drawing.Image;
 namespace WelreLio._xxx_x_x_____xx____x__x
 {
 	public partial class __x____xx__xxxx___xxx_x_ : VBox, IIxlerioNotesEditor

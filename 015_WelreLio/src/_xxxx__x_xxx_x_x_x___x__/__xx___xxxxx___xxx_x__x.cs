@@ -10,7 +10,6 @@ using WelreLio._xx_x_____x___x;
 using WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx;
 using Xwt;
 using Xwt.Drawing;
-using Image = Xwt.Drawing.Image;
 using ListView = Xwt.ListView;
 
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__

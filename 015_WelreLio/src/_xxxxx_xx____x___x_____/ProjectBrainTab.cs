@@ -21,7 +21,6 @@ using WelreLio.Ui.Elements;
 using WelreLio.Ui.Layout.Canvas;
 using WelreLio.Ui.Shapes;
 using WelreLio.Ui.Utils;
-using Image = Xwt.Drawing.Image;
 using WelreLio.Core.Helpers;
 using WelreLio.Search;
 using System.Threading;

@@ -8,7 +8,6 @@ using WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx;
 using WelreLio.__xxx__x______xx_xx_xx_x;
 using WelreLio.__xxx______xx__xxxx_x___;
 using Xwt;
-using Image = Xwt.Drawing.Image;
 
 namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
 {
