@@ -1,0 +1,493 @@
+// Gap: files reach the program's logger through these namespaces, whose names (and the names of its LogManager.GetLogger,
+// LogMessage.Format and logging methods) callers use and no file declares; these names hand on to WelreLio.Sys.Logging.
+using System;
+
+namespace WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void _____x_x___x_xxxxx_x_x_x(string message) => Info(message);
+        void __x__x__xx__x_xx_x_xx_x_(string message) => Error(message);
+        void __xx_xx_xx_x__xxxx__x(string message) => Warn(message);
+        void _xxxxxx__xx_xxx_xxxx___x(string message) => Info(message);
+    }
+
+    public static class __x__xx_x_xxxx__x_x_x__x
+    {
+        public static ILogger __xxxxxx__x_x_x__x_x___x(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger __xxxxxx__x_x_x__x_x___x(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class __x__x____x__x___x___x : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string __x_xx_xx_xxx_x_xxxx_x_x(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void ________x_xxx___x__xxxxx(string message) => Error(message);
+        void __xxx_xxx_x_xxxxx_xx__xx(string message) => Info(message);
+        void __xxxx_x_xxxxxxx__x_x_x_(string message) => Warn(message);
+        void _xx_x__xxxx_xx___x____xx(string message) => Info(message);
+    }
+
+    public static class _x_xxxx_xxxxxxxxx_x__x_x
+    {
+        public static ILogger _x___xx__x___x_xx_xx__x(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger _x___xx__x___x_xx_xx__x(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class _____xx__x___x_x__x_x : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string _x___xx_x_x_x_xx__xxxxxx(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void _____x_x__x_x__xxx__x_xx(string message) => Debug(message);
+        void _____xx___xx_x_x_xx_x_x_(string message) => Error(message);
+        void __x_xx____xx__xx____x_xx(string message) => Warn(message);
+        void _xxxxxxx__xxxxxxx____xx(string message) => Info(message);
+    }
+
+    public static class _xx_x_x__xxx____x_x__
+    {
+        public static ILogger _x_x_x_x_x_xx___xxxx_x_x(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger _x_x_x_x_x_xx___xxxx_x_x(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class ____x_x_xx_x_x_____x_x_x : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string _____x__xxx_xx_xxxx_xx__(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void ___x_x__x_xx__x_xx_____x(string message) => Info(message);
+        void __xxxx__x__xxxxx__xxx(string message) => Info(message);
+        void __xxxx__x_x_x_xxx_x_x_x_(string message) => Info(message);
+        void _x_xxx_xx__x__x____x___x(string message) => Error(message);
+    }
+
+    public static class __xxxx__xxx__xx____xxx_
+    {
+        public static ILogger _x_____x_xxxxx__xxx_xx(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger _x_____x_xxxxx__xxx_xx(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class ____xx__xxx_xxxxxx_xx_xx : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string _x__xxxxx___x_x__x_x_xx(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void __xx_xx_x___xxxxxx____x(string message) => Info(message);
+        void __xxx_x_xx__xxxxxx_(string message) => Error(message);
+        void _x_______xx_____x___xx(string message) => Warn(message);
+        void _x__xx_x_xxxx_x__x_x_x_x(string message) => Info(message);
+    }
+
+    public static class _x__xx_xx_x_xx___x_x_x_
+    {
+        public static ILogger _x__x__xx_xxx_x_x______(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger _x__x__xx_xxx_x_x______(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class _xxxx_____xx_xx___ : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string ___xx_xx_xx__x_xxxxxx_x_(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void ______x_x_____x____x___x(string message) => Info(message);
+        void ____xx____x____xx_______(string message) => Error(message);
+        void _x__x_xx_x_xxx__x_xx_xxx(string message) => Info(message);
+        void _xxxx_x_x__xx_xx_x__x_(string message) => Warn(message);
+    }
+
+    public static class __x__x____x_x__x__x_xx_x
+    {
+        public static ILogger ____x_x_xxx___x_x_x__x_(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger ____x_x_xxx___x_x_x__x_(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class _xx____x____xxxx_xx____x : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string ___xxx___x_x__xxx____x(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void __xx_xx_xxxxxx_x_____xxx(string message) => Error(message);
+        void _x__xxx_xx_______x_xxxx_(string message) => Info(message);
+    }
+
+    public static class _xx_x_xxxxxxxx__x__x
+    {
+        public static ILogger __x__xxxxx_xxx____x__x__(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger __x__xxxxx_xxx____x__x__(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class _xx_xxxx__x_xxx__x______ : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string ___xxx__xxx_xx__xxxx__x(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void ____x____x__xx___xx_x_x_(string message) => Error(message);
+        void _xx__x__x__xx_xx_xxxx_(string message) => Info(message);
+    }
+
+    public static class __xx_xxxx_xxxxxx_x_x_x_
+    {
+        public static ILogger _xx_x_____xx__x____x__xx(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger _xx_x_____xx__x____x__xx(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class ___xx__xx_x_x_xx__xxx_x_ : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string ___xx_xx__xxxxx_x____x__(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void ______x_x_xxxx__xxx__(string message) => Info(message);
+        void __x__xx_xx_xx__x__xxx__(string message) => Error(message);
+        void _x___xxx__xxxxxxx____xx_(string message) => Warn(message);
+    }
+
+    public static class _x_x_xxxx_x__xxxxx____x_
+    {
+        public static ILogger ____x___x__x_x_xxxx__x__(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger ____x___x__x_x_xxxx__x__(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class _xx__xxxx_____xx___x_x_x : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string _xxxxxxx_xxxx___x_x_x__x(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void _____x___x___xx_xx_xx_x_(string message) => Error(message);
+        void _x__xx_x_xx__xxx_x___(string message) => Info(message);
+        void _x_xxx______x_xx___x__x(string message) => Info(message);
+    }
+
+    public static class _xx___x_xx__x___x_x_x_x
+    {
+        public static ILogger _xx_x___x_x__x_____xxx_(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger _xx_x___x_x__x_____xxx_(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class _x_xx_x______xxx_x___x_ : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string ___x__x_xxxxxx__xxx_xx_x(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void __xxx__xx_x____xx__x_xx(string message) => Error(message);
+        void _x_x__xxx_x___x_x______x(string message) => Warn(message);
+        void _x_xxxx_____xx_xxxx_xx_(string message) => Info(message);
+        void _xx_x_x__xx_xx___xxx___x(string message) => Debug(message);
+    }
+
+    public static class ___x__xx_x_____x__x_x
+    {
+        public static ILogger _xxxxx_x___xxxx_x(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger _xxxxx_x___xxxx_x(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class _x_x_x_xxx_xxx__xx__x_xx : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string _xx_x_xx_xxxxx_xxxxx___x(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void __x__xx__xx___xxxx_xxxx(string message) => Warn(message);
+        void __x_x_____xx_xx__x__xxx_(string message) => Info(message);
+        void _xx_x___xx_xxxx_xx_x__x(string message) => Error(message);
+    }
+
+    public static class _x___xxxx_x_____xxx
+    {
+        public static ILogger _x_xx_x__x_x_xxx___xxxxx(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger _x_xx_x__x_x_xxx___xxxxx(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class ___x__x__xx___x_xx__xx_ : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string __xxx__x____x_xxx_xx_x__(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void __x__x__xx_xx_xx___xx__(string message) => Info(message);
+        void __xx_xxx_x_xxxxx__xxxx(string message) => Error(message);
+        void _xxxx_xx_x_x__x_x(string message) => Warn(message);
+    }
+
+    public static class ____x_xxx__xx_x___xxx_x
+    {
+        public static ILogger __x___x__x_x__xx_x__x__(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger __x___x__x_x__xx_x__x__(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class _____x_x____xxx___xx__x : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string _x__x__x____x_xx_xx__x__(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void ___x__xx___xxxxxxx_x____(string message) => Warn(message);
+        void _xx___x__x_x__x___x_x__(string message) => Error(message);
+        void _xx_x_x_xxxx_x_x__x__xxx(string message) => Info(message);
+    }
+
+    public static class _xxxx__x____x____xxx_x_
+    {
+        public static ILogger ____xxxxx_x__x_x_xx__xx(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger ____xxxxx_x__x_x_xx__xx(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class _xx_xxxx_xxx_xx_xxxxx_xx : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string ____x_______xx____xxxx_x(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void __xx_x_x_x_xx_xx____x__(string message) => Info(message);
+        void __xxx___x_x_x_xxxxx__xxx(string message) => Info(message);
+        void __xxx__xxxxxxx_x___x____(string message) => Warn(message);
+        void _x____xxx__xx_xxxx_x(string message) => Error(message);
+    }
+
+    public static class _x___x_xx___x____x_xxx__
+    {
+        public static ILogger __x_x____xxxx____xx__xx_(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger __x_x____xxxx____xx__xx_(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public static class LogManager
+    {
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class __x_xx_x_xxxxxxx_xx___ : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string __xx______x_xxx_x_xxxxxx(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void ___x_x_x___xx_x_xxx___x_(string message) => Info(message);
+        void ___xx_____xx__xx_x_xx_x_(string message) => Error(message);
+        void _x__xxx___xx_xxx_x__xx_x(string message) => Info(message);
+        void _xx_x_xx____xxxxxx_x_xx_(string message) => Warn(message);
+    }
+
+    public static class ______xx_x__x___xxxx_xxx
+    {
+        public static ILogger __xxxx_x__xxxx_xx_x__xx(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger __xxxx_x__xxxx_xx_x__xx(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class _x__x_xxxx__xx_x__x_xx_ : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string ________x___xx_____x_x_(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void __x___x_xxxxx_xxx___xx__(string message) => Error(message);
+        void __x_x_x___x_x____x__x___(string message) => Info(message);
+    }
+
+    public static class ___x__xxxxxx_x_x_xx_xx
+    {
+        public static ILogger ___xx__x_xx__xx_xx__x_x_(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger ___xx__x_xx__xx_xx__x_x_(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class ____x_x__x___xx_x_____ : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string _x_x_x_____xx_xxxx_x_xxx(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void ____xxxxx___xx__xx_x__x_(string message) => Warn(message);
+        void __xx__x_xxxxx_x_xxx__x_(string message) => Error(message);
+        void _xxxxx_xxxx___x__xxx__(string message) => Info(message);
+    }
+
+    public static class __x__x__x_xxx_xxxx_x_x__
+    {
+        public static ILogger __x_x__xxx___x_xx_xx_xx(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger __x_x__xxx___x_xx_xx_xx(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class __xxxxxxxx_____x_x_x__xx : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string __xxxxxx_xx__x_xx__xxxx_(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio._xx_xx__xx__xxxxx_x_xx__.__x_xx__x_x__x_x___x_xx
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void __x_xxx______x____xxxxx_(string message) => Error(message);
+        void _x____xxx__xxxxxxxx_x(string message) => Info(message);
+        void _x_x__xx___x_x___x__xx_x(string message) => Info(message);
+        void _x_x__xxx_x_xxx_____xxxx(string message) => Warn(message);
+    }
+
+    public static class _xx_x_xxx_x_xxx_x__x_x_x
+    {
+        public static ILogger ___x_xx_x__x_xx___x_x_(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger ___x_xx_x__x_xx___x_x_(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class _x_______x______xxxxx__ : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string ___xx_xxxx_xxx_xx___x_x(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio._xxx______xxxxx_xx__xxx_.___xx_x_xx__x_x_xx__x___
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void _x_______x_xx__x_xxx____(string message) => Error(message);
+        void _xx_xx___x__xx_x_xx_xx__(string message) => Debug(message);
+        void _xxx__x__x____xxx__x__(string message) => Info(message);
+    }
+
+    public static class _xx_x_xxx_xxxx__x_xx_
+    {
+        public static ILogger ___xx_xx_xx_x_x_xx_xxx__(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger ___xx_xx_xx_x_x_xx_xxx__(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class __x_xxxx_xxxx_xx___xx___ : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string ______x__x___x_x_x_x_x(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void __xx_xxxxxxxx___xxxxx_xx(string message) => Warn(message);
+        void _x_x__xxx_xx_xx_xx__x_x(string message) => Info(message);
+        void _xxxxx_xx__x_xx_xx__xxx_(string message) => Error(message);
+    }
+
+    public static class _x____xxxx_xxxx__x___
+    {
+        public static ILogger ___x_x___x__x____x_xxxx(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger ___x_x___x__x____x_xxxx(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class _xxx_x_xx____x_xxx_xx___ : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string ___xxx_x_____x____x_xxx_(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void _xx_x___xx__xxx____x(string message) => Warn(message);
+        void _xx_xxx_xxx__x__xx____x(string message) => Info(message);
+        void _xxxx________x_x_xxxxxx_(string message) => Error(message);
+    }
+
+    public static class _xxxxxxxxxx_xx_x___xxx_x
+    {
+        public static ILogger __x__xx_xx__x_x__x_xx__(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger __x__xx_xx__x_x__x_xx__(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+}
+
+namespace WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void ___xx__x__xx___x__x_x_x(string message) => Info(message);
+        void _xxxxxx_xxx____________x(string message) => Error(message);
+    }
+
+    public static class __x_xx__x_x____x____x_x_
+    {
+        public static ILogger ____x_______xx___x_xx_x(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger ____x_______xx___x_xx_x(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+    }
+
+    public class _xx_x_x___x_xxx_xx_x_ : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string _xx_x___xx_____xxxxx_(string format, params object[] args) => Format(format, args);
+    }
+}
