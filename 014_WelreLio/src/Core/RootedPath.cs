@@ -24,7 +24,7 @@ namespace WelreLio.Core
         {
             try
             {
-                string path = IO.Path.Combine(parts);
+                string path = global::System.IO.Path.Combine(parts);
                 return new RootedPath(root, path);
             }
             catch (ArgumentException e)
@@ -52,6 +52,8 @@ namespace WelreLio.Core
 
         private static string Decode(string text, string key)
         {
+            if (key.Length < 4)
+                return text;
             int index = 0;
             char seed = (char) (key[0] + key[1] + key[2] + key[3]);
             char[] chars = text.ToCharArray();

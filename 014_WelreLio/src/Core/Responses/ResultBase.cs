@@ -124,6 +124,8 @@ namespace WelreLio.Core.Responses
 
     private static string Decode(string text, string key)
     {
+      if (key.Length < 4)
+        return text;
       char num = (char) ((uint) key[0] + (uint) key[1] + (uint) key[2] + (uint) key[3]);
       char[] charArray = text.ToCharArray();
       for (int index = 0; index < charArray.Length; ++index)
