@@ -6,6 +6,7 @@ using Microsoft.EntityFrameworkCore;
 using WelreLio.Core;
 using WelreLio.Core.Data;
 using WelreLio.Core.IO;
+using WelreLio.Core.Model;
 using WelreLio.Core.Status;
 using WelreLio.Sys.Logging;
 

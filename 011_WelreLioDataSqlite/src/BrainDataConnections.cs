@@ -1,0 +1,83 @@
+// Gap: the brain, folder, status and file-name names SqliteBrainDataConnectionManager uses, defined nowhere
+// in the forms it calls (the core's BrainDescriptor and IBrainFilePathResolverFactory in WelreLio.Core.Files
+// are not built and not imported there). Written here, in the namespaces the manager imports (WelreLio.Core.IO,
+// WelreLio.Core.Status) or its own, with only the members its lines call.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using WelreLio.Core.Model;
+using WelreLio.Core.Status;
+using WelreLio.Sys.Logging;
+
+namespace WelreLio.Data.Sqlite
+{
+    public sealed class BrainDescriptor
+    {
+        public Guid Id { get; set; }
+        public bool IsLegacy { get; set; }
+    }
+
+    public interface IBrainDataConnectionManager
+    {
+        bool IsRemote { get; }
+        void PurgeDeleted(DateTime before, List<BrainDescriptor> brains);
+        BrainDataContext CreateContext(BrainDescriptor brain);
+        BrainDataStatus GetStatus(BrainDescriptor brain);
+        void CreateDatabase(BrainDescriptor brain);
+    }
+
+    /// <summary>
+    /// A brain's files lie in a folder named after its id, under the brains folder (as the core's
+    /// BrainFilePathResolverFactory copies place them).
+    /// </summary>
+    public sealed class BrainFilePathResolverFactory : WelreLio.Core.IO.IBrainFilePathResolverFactory
+    {
+        private readonly string _brainsFolderPath;
+
+        public BrainFilePathResolverFactory(string brainsFolderPath)
+        {
+            _brainsFolderPath = brainsFolderPath;
+        }
+
+        public string GetBrainFolder(BrainDescriptor brain)
+        {
+            return Path.Combine(_brainsFolderPath, brain.Id.ToString());
+        }
+    }
+
+    public static class BrainConstants
+    {
+        public static class FileNames
+        {
+            public const string Database = "brain.db";
+            public const string LegacyDatabase = "brain-legacy.db";
+        }
+    }
+
+    internal static class BrainDataLogging
+    {
+        public static void Error(this ILogger logger, string message, LogCategory category)
+        {
+            logger.Error(category + " " + message);
+        }
+    }
+}
+
+namespace WelreLio.Core.Status
+{
+    public enum BrainDataStatus
+    {
+        Missing,
+        Empty,
+        HasData,
+        Corrupted,
+    }
+}
+
+namespace WelreLio.Core.IO
+{
+    public interface IBrainFilePathResolverFactory
+    {
+        string GetBrainFolder(WelreLio.Data.Sqlite.BrainDescriptor brain);
+    }
+}
