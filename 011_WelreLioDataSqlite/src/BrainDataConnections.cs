@@ -1,7 +1,7 @@
 // Gap: the brain, folder, status and file-name names SqliteBrainDataConnectionManager uses, defined nowhere
 // in the forms it calls (the core's BrainDescriptor and IBrainFilePathResolverFactory in WelreLio.Core.Files
 // are not built and not imported there). Written here, in the namespaces the manager imports (WelreLio.Core.IO,
-// WelreLio.Core.Status) or its own, with only the members its lines call.
+// WelreLio.Core.Status, and WelreLio.Core.Data, where the client's registration names the interface) or its own, with only the members its lines call.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,15 +15,6 @@ namespace WelreLio.Data.Sqlite
     {
         public Guid Id { get; set; }
         public bool IsLegacy { get; set; }
-    }
-
-    public interface IBrainDataConnectionManager
-    {
-        bool IsRemote { get; }
-        void PurgeDeleted(DateTime before, List<BrainDescriptor> brains);
-        BrainDataContext CreateContext(BrainDescriptor brain);
-        BrainDataStatus GetStatus(BrainDescriptor brain);
-        void CreateDatabase(BrainDescriptor brain);
     }
 
     /// <summary>
@@ -71,6 +62,24 @@ namespace WelreLio.Core.Status
         Empty,
         HasData,
         Corrupted,
+    }
+}
+
+namespace WelreLio.Core.Data
+{
+    using System;
+    using System.Collections.Generic;
+    using WelreLio.Core.Status;
+    using WelreLio.Data.Sqlite;
+
+    // The client's registration pairs this interface with SqliteBrainDataConnectionManager.
+    public interface IBrainDataConnectionManager
+    {
+        bool IsRemote { get; }
+        void PurgeDeleted(DateTime before, List<BrainDescriptor> brains);
+        BrainDataContext CreateContext(BrainDescriptor brain);
+        BrainDataStatus GetStatus(BrainDescriptor brain);
+        void CreateDatabase(BrainDescriptor brain);
     }
 }
 
