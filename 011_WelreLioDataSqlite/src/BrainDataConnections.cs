@@ -36,12 +36,13 @@ namespace WelreLio.Data.Sqlite
         }
     }
 
+    // The brain database's file name as the other copies of the manager and ClientLogic name it.
     public static class BrainConstants
     {
         public static class FileNames
         {
-            public const string Database = "brain.db";
-            public const string LegacyDatabase = "brain-legacy.db";
+            public const string Database = "Brain.db";
+            public const string LegacyDatabase = "Brain.legacy.db";
         }
     }
 

@@ -26,14 +26,12 @@ namespace WelreLio.Data.Sqlite
     public sealed class BrainDataContext : DbContext
     {
         private readonly Guid _brainId;
-        private readonly BrainDataSettings _settings;
         private readonly bool _convertDates;
         private readonly Action<DbContextOptionsBuilder> _configure;
 
         public BrainDataContext(Guid brainId, BrainDataSettings settings, bool convertDates, Action<DbContextOptionsBuilder> configure)
         {
             _brainId = brainId;
-            _settings = settings;
             _convertDates = convertDates;
             _configure = configure;
         }
