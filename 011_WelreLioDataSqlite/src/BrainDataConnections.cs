@@ -11,7 +11,7 @@ using WelreLio.Sys.Logging;
 
 namespace WelreLio.Data.Sqlite
 {
-    public sealed class BrainDescriptor
+    public sealed partial class BrainDescriptor
     {
         public Guid Id { get; set; }
         public bool IsLegacy { get; set; }
@@ -74,7 +74,7 @@ namespace WelreLio.Core.Data
     using WelreLio.Data.Sqlite;
 
     // The client's registration pairs this interface with SqliteBrainDataConnectionManager.
-    public interface IBrainDataConnectionManager
+    public partial interface IBrainDataConnectionManager
     {
         bool IsRemote { get; }
         void PurgeDeleted(DateTime before, List<BrainDescriptor> brains);
@@ -86,7 +86,7 @@ namespace WelreLio.Core.Data
 
 namespace WelreLio.Core.IO
 {
-    public interface IBrainFilePathResolverFactory
+    public partial interface IBrainFilePathResolverFactory
     {
         string GetBrainFolder(WelreLio.Data.Sqlite.BrainDescriptor brain);
     }

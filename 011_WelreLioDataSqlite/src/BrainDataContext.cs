@@ -23,7 +23,7 @@ namespace WelreLio.Data.Sqlite
         public DateTime? DeletedDateTime { get; set; }
     }
 
-    public sealed class BrainDataContext : DbContext
+    public sealed partial class BrainDataContext : DbContext
     {
         private readonly Guid _brainId;
         private readonly bool _convertDates;
