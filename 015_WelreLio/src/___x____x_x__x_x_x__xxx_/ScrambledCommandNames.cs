@@ -1,0 +1,5 @@
+// Join: the desktop's command classes in chunk D (_xxxx__x_xxx_x_x_x___x__) and DesktopXwt/CrossPlatform carry these
+// names for the command attribute and the command context; their twins (e.g. DesktopXwt/CrossPlatform/Edit.Undo.cs and
+// Desktop/Commands/UndoCommand.cs) name them Command and CommandContext, which stand in the core (014_WelreLio/src/Commands).
+global using _xx__xxx______x_____x_xx = WelreLio.CommandAttribute;
+global using ___________x_xxxxx_xx_x = WelreLio.CommandContext;
