@@ -5,7 +5,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 {
 	public class __x__x__xxxx_x___xxx_x : IActivationPreventer
 	{
-		public bool _____x__x_xxxxx_xxx_xxx_()
+		public bool Prevent()
 		{
 			// Activation is refused while a note is being generated or awaits confirmation.
 			if (___x_x__x_x_xxxx___x_xx_.IsNoteGenerationInProgress ||
