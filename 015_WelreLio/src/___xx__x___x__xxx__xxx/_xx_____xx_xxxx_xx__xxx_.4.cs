@@ -113,7 +113,7 @@ public class __x_x___x__xx____xxx___
 
 public class __x___xx___xxx_x_x_xx_ : IActivationPreventer
 {
-	public bool __xxx_xxxxx_xx_______xx()
+	public bool Prevent()
 	{
 	    // Returning true blocks activation while a note is being generated or awaits confirmation.
 	    // If any link in the chain is null, the call is skipped, but activation is still blocked.

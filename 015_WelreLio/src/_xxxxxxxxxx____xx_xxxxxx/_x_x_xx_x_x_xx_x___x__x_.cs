@@ -9,7 +9,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         /// Returns true to block activation while note generation runs or awaits confirmation. The
         /// call chain is skipped if any link is null.
         /// </summary>
-        public bool _x_xx__x___x__xx_x_x__x_()
+        public bool Prevent()
         {
             if (_x_xxx_xx_xx_x_x___x__x_.IsNoteGenerationInProgress || _x_xxx_xx_xx_x_x___x__x_.IsNoteGenerationPendingConfirmation)
             {
