@@ -358,7 +358,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             }
         }
 
-        public void _xx_xx_xx_x_xx_xx_x_x___()
+        public void Cancel()
         {
             _skipSave = true;
         }

@@ -67,7 +67,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
                     {
                         if (popup is CancellableDialog)
                         {
-                            ((CancellableDialog)popup)._xx__xx_x_x__x_xxx__xx_();
+                            ((CancellableDialog)popup).Cancel();
                         }
                         popup.ClosePopup(true);
                         if (__x_xx_x_____xx_x_xxxx_x.___x___x_x__x__x__xxxx__ != null)

@@ -199,7 +199,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             SetChildBounds(toolbar, toolbarBounds);
         }
 
-        void TimelineUiHelper.__x__x_xxxxx_x___x__x__(float x, float y, DateTime start, DateTime? end, bool create, Guid? itemId)
+        void TimelineUiHelper.PokeTimeline(float x, float y, DateTime start, DateTime? end, bool create, Guid? itemId)
         {
             bool created = false;
             if (create)
@@ -266,7 +266,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             }
         }
 
-        public void ___xx__xxxx___x__xxxx__x(float x, float y, DateTime start, DateTime? end, bool create, Guid? itemId)
+        public void InspectTimeline(float x, float y, DateTime start, DateTime? end, bool create, Guid? itemId)
         {
             if (itemId.HasValue)
             {
@@ -274,7 +274,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             }
         }
 
-        public void _xx___x__x________x___x_(Guid itemId, DateTime start, DateTime end)
+        public void EventMoved(Guid itemId, DateTime start, DateTime end)
         {
             var item = brain.___x___________xxx_x__x(itemId);
             var calendarEvent = item.CalendarEvent;

@@ -5,6 +5,6 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
     public partial class _x_x_xxxx_x__x___xxx_x_x
     {
-        public void _xx__xx_x_x__x_xxx__xx_() => skipSave = true;
+        public void Cancel() => skipSave = true;
     }
 }

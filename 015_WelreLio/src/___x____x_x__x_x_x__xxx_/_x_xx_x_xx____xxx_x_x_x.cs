@@ -8,7 +8,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
     using Xwt.Drawing;
 
     public class _x_xx_x_xx____xxx_x_x_x : Canvas, ITitleBarWidget {
-        public Widget _xx__x_x_xxxx_________xx => this;
+        public Widget TitlebarWidget => this;
 
         private enum TabState {
             Inactive,
@@ -164,9 +164,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             contentPopup._xxxxxx__x_xx___x_xx___(content);
             contentPopup.Visible = false;
 
-            ButtonPressed += __x_____xxx___x__xxx_xx_;
-            ButtonReleased += _xx_xx_x__x_xx_xx_xxx_x;
-            MouseMoved += _xx__x_x____x_x___xx_x_;
+            ButtonPressed += TitlebarWidget_MouseCaptured;
+            ButtonReleased += TitlebarWidget_MouseButtonReleased;
+            MouseMoved += TitlebarWidget_MouseMoved;
             MouseEntered += __xx__x_xxxx_xxx_____x__;
             MouseExited += _x__x__x_xx_x___xx____;
         }
@@ -349,7 +349,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             SetState(isSelected ? TabState.Active : TabState.Inactive);
         }
 
-        public void __x_____xxx___x__xxx_xx_(object sender, ButtonEventArgs e) {
+        public void TitlebarWidget_MouseCaptured(object sender, ButtonEventArgs e) {
             dragStarted = false;
 
             pressPosition = e.Position;
@@ -400,7 +400,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             }
         }
 
-        public void _xx_xx_x__x_xx_xx_xxx_x(object sender, ButtonEventArgs e) {
+        public void TitlebarWidget_MouseButtonReleased(object sender, ButtonEventArgs e) {
             // A click selects this tab only when no drag began and no floating copy exists, so a
             // drag release does not also reselect.
             if (detachedCopy == null && tabStrip != null && !dragStarted) tabStrip.___xxxx____x_xxxxxxxxxx._x__xx__x____xx___x___(this, true);
@@ -460,7 +460,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 
         private bool MovesWholeWindow => tabStrip != null && tabStrip.___xxxxxx__xx_xx___xx_ == 1 && __x_xx_x_____xx_x_xxxx_x._x__x_x_xxxxxxx__x__xxxx == 1;
 
-        public void _xx__x_x____x_x___xx_x_(object sender, MouseMovedEventArgs e) {
+        public void TitlebarWidget_MouseMoved(object sender, MouseMovedEventArgs e) {
             if (!isMouseDown) return;
 
             e.Handled = true;

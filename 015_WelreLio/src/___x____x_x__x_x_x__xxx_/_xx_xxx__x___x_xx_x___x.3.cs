@@ -196,7 +196,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
       _xxxx___xxxx__x_x__x_x_.Sensitive = __x____xxx_x__xx________.State == CheckBoxState.Off;
     }
 
-    public void SelectNextTab()
+    public void SelectNextTabIfAny()
     {
       List<___xxx__xxx____xxxx__x_> list = _xxx_x__x_x__x_x_x__x__.__x_xxxx___xx_x__x_x___x.____x_x___xxxxxxxx____;
       ___xxx__xxx____xxxx__x_ currentTab = _xxx_x__x_x__x_x_x__x__._xx_xxxxxxx______x__xx__;
@@ -215,7 +215,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
       return new string(charArray);
     }
 
-    public void SelectPreviousTab()
+    public void SelectPreviousTabIfAny()
     {
       List<___xxx__xxx____xxxx__x_> list = _xxx_x__x_x__x_x_x__x__.__x_xxxx___xx_x__x_x___x.____x_x___xxxxxxxx____;
       ___xxx__xxx____xxxx__x_ currentTab = _xxx_x__x_x__x_x_x__x__._xx_xxxxxxx______x__xx__;

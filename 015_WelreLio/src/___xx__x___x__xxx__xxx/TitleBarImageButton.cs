@@ -157,21 +157,21 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 			}
 		}
 
-		public Widget Widget {
+		public Widget TitlebarWidget {
 			get {
 				return this;
 			}
 		}
 
-		public void HandleButtonPressed(object sender, ButtonEventArgs args) {
+		public void TitlebarWidget_MouseCaptured(object sender, ButtonEventArgs args) {
 			OnButtonPressed(args);
 		}
 
-		public void HandleButtonReleased(object sender, ButtonEventArgs args) {
+		public void TitlebarWidget_MouseButtonReleased(object sender, ButtonEventArgs args) {
 			OnButtonReleased(args);
 		}
 
-		public void HandleMouseMoved(object sender, MouseMovedEventArgs args) {
+		public void TitlebarWidget_MouseMoved(object sender, MouseMovedEventArgs args) {
 		}
 
 		protected override void OnButtonPressed(ButtonEventArgs args) {

@@ -187,7 +187,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             _x__xxx__xxxxx_xxxx__xxx.Sensitive = _x___x__x_xx__x_xx_xx_x_.State == CheckBoxState.Off;
         }
 
-        public void _xxxxxx__x_x_xxxx_x__x()
+        public void SelectNextTabIfAny()
         {
             List<__x_xxx_xx__xx_x_x_____> items = _x__x____xx__xx___x_._xxx____x__xxx_xxxxxx__x._xxxxxxx__xx_xx_xxx_xx_x;
             __x_xxx_xx__xx_x_x_____ current = _x__x____xx__xx___x_._x_xx__xx_____xxxx___xx;
@@ -201,7 +201,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             _x__x____xx__xx___x_._x_xx__xx_____xxxx___xx = items[nextIndex];
         }
 
-        public void __xx_xxxx_x_xx____x_x__x()
+        public void SelectPreviousTabIfAny()
         {
             List<__x_xxx_xx__xx_x_x_____> items = _x__x____xx__xx___x_._xxx____x__xxx_xxxxxx__x._xxxxxxx__xx_xx_xxx_xx_x;
             __x_xxx_xx__xx_x_x_____ current = _x__x____xx__xx___x_._x_xx__xx_____xxxx___xx;

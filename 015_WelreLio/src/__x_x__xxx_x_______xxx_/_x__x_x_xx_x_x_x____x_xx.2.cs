@@ -163,7 +163,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			this._x_xxx__x_xx_x_xxxx_x_x.Sensitive = (this._x_xx_xxx__xx__x_xx_x__.State == global::Xwt.CheckBoxState.Off);
 		}
 
-		public void _x_x__x_x_x_____xx__x__x()
+		public void SelectNextTabIfAny()
 		{
 			List<__x_x__xxx_____x____xx_x> items = this.__xx_x_xx_x___xxxx_____x._x_xx_xx__x_xxx_xxx_xx__.__xxx____xxx___x___x____;
 			__x_x__xxx_____x____xx_x current = this.__xx_x_xx_x___xxxx_____x._xx_x__xx_xxxx___x___x_x;
@@ -175,7 +175,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			this.__xx_x_xx_x___xxxx_____x._xx_x__xx_xxxx___x___x_x = items[num];
 		}
 
-		public void ___xx________xxx_x_xx_()
+		public void SelectPreviousTabIfAny()
 		{
 			List<__x_x__xxx_____x____xx_x> items = this.__xx_x_xx_x___xxxx_____x._x_xx_xx__x_xxx_xxx_xx__.__xxx____xxx___x___x____;
 			__x_x__xxx_____x____xx_x current = this.__xx_x_xx_x___xxxx_____x._xx_x__xx_xxxx___x___x_x;

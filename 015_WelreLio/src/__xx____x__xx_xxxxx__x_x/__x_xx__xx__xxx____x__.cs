@@ -222,7 +222,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x {
 
 		#region Client
 
-		void TimelineUiHelper.______x_xxxxx_xx_x_xx__x (float x, float y, DateTime start, DateTime? end, bool create, Guid? eventId) {
+		void TimelineUiHelper.PokeTimeline (float x, float y, DateTime start, DateTime? end, bool create, Guid? eventId) {
 			var created = false;
 			if (create && eventId==null)
 			{
@@ -273,12 +273,12 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x {
 			return new string(chars);
 		}
 
-		public void __x___x____x_x__xx___x_x (float x, float y, DateTime start, DateTime? end, bool create, Guid? eventId) {
+		public void InspectTimeline (float x, float y, DateTime start, DateTime? end, bool create, Guid? eventId) {
 			if (eventId != null)                                                                                                         
 				_x__xx_x____x_xx_xx_xx_.___x___xxxxxxxxx__x__x__ (this, x, y);
 		}
 
-		public void _xx_x__xx_xx_xxx__x_x_x (Guid eventId, DateTime start, DateTime end) {
+		public void EventMoved (Guid eventId, DateTime start, DateTime end) {
 			var calendarEvent = model._x__x_____xx_xxxx_x__xx_ (eventId).CalendarEvent;
 
 			if (calendarEvent!=null)

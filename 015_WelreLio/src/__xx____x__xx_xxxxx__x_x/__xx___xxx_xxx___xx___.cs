@@ -300,7 +300,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             _deleteButton.Sensitive = true;
         }
 
-        public void _xx___xx_x___x__xxx_x___()
+        public void Cancel()
         {
             _raiseClosedOnDispose = true;
         }

@@ -94,7 +94,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x {
     }
 
     public class NoteGenerationActivationPreventer : IActivationPreventer {
-        public bool _x__x_xxx_xx____xx___xx_() {
+        public bool Prevent() {
             // Returning true blocks activation both while notes are generating and while a
             // generated result waits for confirmation.
             if (_x__xx_x____x_xx_xx_xx_.IsNoteGenerationInProgress || _x__xx_x____x_xx_xx_xx_.IsNoteGenerationPendingConfirmation) {

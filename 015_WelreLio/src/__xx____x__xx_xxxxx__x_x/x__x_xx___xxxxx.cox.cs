@@ -210,7 +210,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			___x____x_xx__xxx___xxx_.Sensitive = _xx_x__x_x_xxx_x______xx.State == CheckBoxState.Off;
 		}
 
-		public void _x___x__x___x_xxx_x_xx_x()
+		public void SelectNextTabIfAny()
 		{
 			var aiCommandPresets = _x__x_xxxxx___xx____x_x.__xx__xxxx_xxxxx___x_x_.__xxxxxxxxx_xxx__x_xxxx;
 			var aiCurrentPreset  = _x__x_xxxxx___xx____x_x._x__x____x_xxx_x___x__x;
@@ -220,7 +220,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			_x__x_xxxxx___xx____x_x._x__x____x_xxx_x___x__x = aiCommandPresets[ind];
 		}
 
-		public void __x_xxxxx_xx__x__x__xxx()
+		public void SelectPreviousTabIfAny()
 		{
 			var aiCommandPresets = _x__x_xxxxx___xx____x_x.__xx__xxxx_xxxxx___x_x_.__xxxxxxxxx_xxx__x_xxxx;
 			var aiCurrentPreset  = _x__x_xxxxx___xx____x_x._x__x____x_xxx_x___x__x;

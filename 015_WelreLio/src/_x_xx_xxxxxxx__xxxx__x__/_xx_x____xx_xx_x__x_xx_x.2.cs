@@ -192,7 +192,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             _x_xxx_x_x___x__x_xxxx.Sensitive = __x_x_xxxx_x__x_xxx__x_.State == CheckBoxState.Off;
         }
 
-        public void ______xxx___xxxxxx_x___()
+        public void SelectNextTabIfAny()
         {
             var items = _xxxx__x_x_x_x_xx__._xxxxx_xx_x_x__x_xx_x___._xxx_xx__x__x__x_xx__;
             var current = _xxxx__x_x_x_x_xx__.________x_xxx_x_x_x___x_;
@@ -204,7 +204,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             _xxxx__x_x_x_x_xx__.________x_xxx_x_x_x___x_ = items[next];
         }
 
-        public void _x_xx__x____xxxx_x__x_x_()
+        public void SelectPreviousTabIfAny()
         {
             var items = _xxxx__x_x_x_x_xx__._xxxxx_xx_x_x__x_xx_x___._xxx_xx__x__x__x_xx__;
             var current = _xxxx__x_x_x_x_xx__.________x_xxx_x_x_x___x_;

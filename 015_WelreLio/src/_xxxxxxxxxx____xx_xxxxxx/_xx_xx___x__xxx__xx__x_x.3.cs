@@ -154,7 +154,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             this._xx_____x_xxxxx_x_xx_.Sensitive = this.__xx____x_x_xxx_xx.State == CheckBoxState.Off;
             this.__x____xxx_x_xxxx__xxx__.Sensitive = this.__xx____x_x_xxx_xx.State == CheckBoxState.Off;
         }
-        public void ____x___x__x___xx___xx_x()
+        public void SelectNextTabIfAny()
         {
             List<_x_xxx__x_x_xxx_x_____xx> availablePlugins = this._xxx_xx_xxxx__x___x_xx._xxxx____xxxx_xx__xx_xxx._x__x_xx_xxx_xx____xx;
             _x_xxx__x_x_xxx_x_____xx current = this._xxx_xx_xxxx__x___x_xx.__x_x_xx_xxx_xxxx_x___x_;
@@ -165,7 +165,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             }
             this._xxx_xx_xxxx__x___x_xx.__x_x_xx_xxx_xxxx_x___x_ = availablePlugins[offset];
         }
-        public void _xx_x__x_xxxx_xxx__x__x()
+        public void SelectPreviousTabIfAny()
         {
             List<_x_xxx__x_x_xxx_x_____xx> availablePlugins = this._xxx_xx_xxxx__x___x_xx._xxxx____xxxx_xx__xx_xxx._x__x_xx_xxx_xx____xx;
             _x_xxx__x_x_xxx_x_____xx current = this._xxx_xx_xxxx__x___x_xx.__x_x_xx_xxx_xxxx_x___x_;
