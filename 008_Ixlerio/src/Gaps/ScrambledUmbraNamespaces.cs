@@ -1,0 +1,27 @@
+// Gap: files of this part mark members with [UmbraPreserve] through these namespaces, which no file
+// declares; the attribute is WelreLio.Umbra.UmbraPreserveAttribute (it has no behaviour).
+using System;
+
+namespace WelreLio._x_x_x_xx____xx__x_xx___
+{
+    [AttributeUsage(AttributeTargets.All, Inherited = false)]
+    public sealed class UmbraPreserveAttribute : WelreLio.Umbra.UmbraPreserveAttribute
+    {
+    }
+}
+
+namespace WelreLio._xx___x___xxxxxx_xxxxxx
+{
+    [AttributeUsage(AttributeTargets.All, Inherited = false)]
+    public sealed class UmbraPreserveAttribute : WelreLio.Umbra.UmbraPreserveAttribute
+    {
+    }
+}
+
+namespace WelreLio.___x_xx_x___xx__x__x
+{
+    [AttributeUsage(AttributeTargets.All, Inherited = false)]
+    public sealed class UmbraPreserveAttribute : WelreLio.Umbra.UmbraPreserveAttribute
+    {
+    }
+}
