@@ -445,14 +445,14 @@ namespace SELREREX
                     {
                         var url = PendingUrlNavigationRequest;
                         PendingUrlNavigationRequest = null;
-                        WindowManager.NavigateTo(url);
+                        WindowManager.HandleLink(url);
                     }
 
                     if (pendingFileOpenRequest != null)
                     {
                         var urlOrFilePath = pendingFileOpenRequest;
                         pendingFileOpenRequest = null;
-                        WindowManager.HandleOpenedFiles(new string[] { urlOrFilePath });
+                        WindowManager.OpenFiles(new string[] { urlOrFilePath });
                     }
                 });
 
@@ -463,7 +463,7 @@ namespace SELREREX
                 {
                     var windowsSearchPrompt = new WarningPromptWindow(((IPreferencesProvider)Bootstrapper.Preferences).StatusTemplate);
                     (Toolkit.CurrentEngine.GetNativeWindow(windowsSearchPrompt) as Xwt.WPFBackend.WindowFrameBackend).Window.Topmost = true;
-                    windowsSearchPrompt.Show(WindowManager.CurrentSearchAndCockpitWindow);
+                    windowsSearchPrompt.Show(WindowManager.Current);
                 }
 
                 StartupTasks.Run();

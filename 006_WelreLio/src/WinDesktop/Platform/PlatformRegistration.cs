@@ -7,6 +7,9 @@ namespace WelreLio.WinDesktop.Platform
     using WelreLio.Graphics;
     using WelreLio.Core;
     using WelreLio.WinDesktop.Graphics;
+    using WelreLio.WinUI.Platform.Wpf;
+    using WelreLio.WindowsPlatform;
+    using WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__;
 
     internal static class PlatformRegistration
     {
@@ -19,7 +22,7 @@ namespace WelreLio.WinDesktop.Platform
             container.Register<INativeCoreUtilities, NativeUtilities>().AsSingleton();
             container.Register<UpdateManager.IPlatformUpdateLogic, WindowsUpdateLogic>().AsSingleton();
             container.Register<IPlatformServices, WindowsPlatformServices>().AsSingleton();
-            container.Register<IFileTypeAccessor, FileTypeAccessor>();
+            container.Register<IFileTypeAccessor, WindowsFileTypeAccessor>();
             IPlatformSettings platformSettings = PlatformSettingsFactory.Create();
             container.Register<IPlatformSettings>(platformSettings);
         }
