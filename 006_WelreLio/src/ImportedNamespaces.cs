@@ -3,7 +3,6 @@
 // filled where they belong.
 namespace CoreFx.System.Windows.Media { }
 namespace Ixlerio.Model { }
-namespace Ixlerio.Retrieval { }
 namespace Ixlerio.Windows { }
 namespace Ixlerio.__x__xxxxx__xxxxxxx___x_.__xx_xxx_x___xx______ { }
 namespace Ixlerio._x_xx_x____x_x_x_xx__xx { }

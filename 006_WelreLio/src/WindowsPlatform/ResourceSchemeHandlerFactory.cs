@@ -1,5 +1,6 @@
 using CefSharp;
 using System.IO;
+using WelreLio.Desktop;
 using WelreLio.Platform;
 using WelreLio.Sys;
 
@@ -14,7 +15,7 @@ namespace WelreLio.WindowsPlatform
         {
             Stream stream = null;
             string mimeType = null;
-            if (EmbeddedResources.TryGetResource(new System.Uri(request.Url), out stream, out mimeType)) 
+            if (EmbeddedResources.TryOpenUri(new System.Uri(request.Url), out stream, out mimeType)) 
             {
                 return ResourceHandler.FromStream(stream, mimeType, false);
             }
