@@ -7,7 +7,7 @@ using Xwt;
 
 namespace WelreLio.Dialogs;
 
-public class DialogBase : AppWindow
+public class DialogBase : BaseWindow
 {
     private static readonly ILogger logger = LogManager.GetLogger(Decode("", "p\u0018Ýã\u0008É"));
 
@@ -33,7 +33,7 @@ public class DialogBase : AppWindow
 
     public DialogBase()
     {
-        App.WindowManager.RegisterDialog(this);
+        App.Dialogs.Register(this);
         ShowInTaskbar = false;
         Resizable = false;
         CloseAction = delegate
@@ -55,7 +55,7 @@ public class DialogBase : AppWindow
 
     public string RunModal(Window parent)
     {
-        if (GetShowBlocker() != null)
+        if (GetBlockingDialog() != null)
         {
             return null;
         }
@@ -65,30 +65,30 @@ public class DialogBase : AppWindow
         {
             ShowInTaskbar = true;
         }
-        App.WindowManager.RunModal(this, parent);
+        App.Dialogs.RunModal(this, parent);
         return result;
     }
 
     public void ShowModeless(Window parent)
     {
-        if (GetShowBlocker() != null)
+        if (GetBlockingDialog() != null)
         {
             return;
         }
         Prepare(parent);
         isModal = false;
-        App.WindowManager.ShowModeless(this, parent == null ? null : parent.Content);
+        App.Dialogs.Show(this, parent == null ? null : parent.Content);
     }
 
     private void Prepare(Window parent)
     {
         BuildLayout();
-        if (App.WindowManager.IsMinimized(parent))
+        if (App.Dialogs.IsMinimized(parent))
         {
-            App.WindowManager.Restore(parent);
+            App.Dialogs.Restore(parent);
         }
         PositionWindow(parent);
-        ApplyStyle();
+        OnBeforeShow();
     }
 
     private void BuildLayout()
@@ -187,7 +187,7 @@ public class DialogBase : AppWindow
         base.OnClosed();
         if (isModal)
         {
-            App.WindowManager.EndModal(this);
+            App.Dialogs.ReleaseModal(this);
             isModal = false;
         }
         ReleaseResources();
@@ -202,7 +202,7 @@ public class DialogBase : AppWindow
         {
             Application.Invoke(delegate
             {
-                App.WindowManager.EndModal(this);
+                App.Dialogs.ReleaseModal(this);
             }, true);
             isModal = false;
         }

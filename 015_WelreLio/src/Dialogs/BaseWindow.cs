@@ -1,23 +1,24 @@
-// Gap: the dialogs (Dialogs/DialogBase.cs) derive from AppWindow and register with App.WindowManager,
-// which runs a window modally (until EndModal) or beside its parent; defined nowhere in the tree.
+// Gap: the windows and dialogs (Dialogs/BaseDialog.cs, Dialogs/DialogBase.cs, Dialogs/ProgressWindow.cs,
+// Preferences/PreferencesWindow.2.cs ...) derive from BaseWindow and register with App.Dialogs, which runs a
+// window modally (until it is released) or beside its parent; defined nowhere in the tree.
 using System.Collections.Generic;
 using Xwt;
 
-namespace WelreLio.Common
+namespace WelreLio
 {
-    public class AppWindow : Window
+    public class BaseWindow : Window
     {
         /// <summary>What Escape does in this window (the front end's key handling runs it).</summary>
         public System.Action CloseAction { get; set; }
 
         /// <summary>The window that keeps this one from showing; none unless a subclass says so.</summary>
-        protected virtual Window GetShowBlocker() => null;
+        protected virtual Window GetBlockingDialog() => null;
 
-        protected virtual void ReleaseResources()
+        protected virtual void OnBeforeShow()
         {
         }
 
-        protected virtual void ApplyStyle()
+        protected virtual void ReleaseResources()
         {
         }
 
@@ -33,15 +34,15 @@ namespace WelreLio.Common
 
     public static class App
     {
-        public static WindowManager WindowManager { get; } = new WindowManager();
+        public static DialogManager Dialogs { get; } = new DialogManager();
     }
 
-    public class WindowManager
+    public class DialogManager
     {
         readonly List<Window> modal = new List<Window>();
 
         /// <summary>Nothing in the tree asks for the registered dialogs yet, so none are kept.</summary>
-        public void RegisterDialog(Window dialog)
+        public void Register(Window dialog)
         {
         }
 
@@ -61,9 +62,9 @@ namespace WelreLio.Common
             modal.Remove(window);
         }
 
-        public void EndModal(Window window) => modal.Remove(window);
+        public void ReleaseModal(Window window) => modal.Remove(window);
 
-        public void ShowModeless(Window window, Widget parent) => window.Show();
+        public void Show(Window window, Widget parent) => window.Show();
 
         public bool IsMinimized(Window window) => window != null && (window.WindowState == WindowState.Minimized || window.WindowState == WindowState.Iconified);
 
