@@ -41,6 +41,16 @@ namespace WelreLio
     }
 }
 
+namespace WelreLio.Widgets
+{
+    /// <summary>The application as the widgets of this folder name it (a namespace WelreLio.DesktopApp hides any such type).</summary>
+    internal static class DesktopApp
+    {
+        public static bool AlternateTestNames => DesktopIntegration.UseAlternateLabels;
+        public static PlatformServices.UiPlatform Platform => PlatformServices.UiPlatform.Instance;
+    }
+}
+
 namespace PlatformServices
 {
     public class UiPlatform
@@ -62,6 +72,8 @@ namespace PlatformServices
         public void SetMenuAccessibleText(Menu menu, string label) => accessibleTexts.AddOrUpdate(menu, new[] { label, null });
         public void SetAccessibility(Widget widget, string label, string description) => SetAccessibleText(widget, label, description);
         public void SetMenuAccessibility(Menu menu, string label) => SetMenuAccessibleText(menu, label);
+        public void RegisterForUiTesting(Widget widget, string label, string description) => SetAccessibleText(widget, label, description);
+        public void RegisterMenuForUiTesting(Menu menu, string label) => SetMenuAccessibleText(menu, label);
         public Rectangle GetScreenBounds(Widget widget) => widget.ScreenBounds;
     }
 }
