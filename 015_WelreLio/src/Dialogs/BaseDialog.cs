@@ -126,8 +126,8 @@ namespace WelreLio.Dialogs
 				point = parent.ScreenBounds.Center;
 				screen = parent.Screen;
 			} else {
-				point = Desktop.PrimaryScreen.VisibleBounds.Center;
-				screen = Desktop.PrimaryScreen;
+				point = Xwt.Desktop.PrimaryScreen.VisibleBounds.Center;
+				screen = Xwt.Desktop.PrimaryScreen;
 			}
 
 			Point p = new Point();

@@ -18,7 +18,7 @@ namespace WelreLio.Ui.Components
 		public WidgetAnimation(AnimationType type, int duration, double startValue, double endValue, Action finished = null, Action<object> updated = null)
 		{
 			Type = type;
-			StartTick = Environment.TickCount;
+			StartTick = global::System.Environment.TickCount;
 			Duration = duration;
 			StartValue = startValue;
 			EndValue = endValue;
@@ -29,7 +29,7 @@ namespace WelreLio.Ui.Components
 		public WidgetAnimation(AnimationType type, int duration, Rectangle startBounds, Rectangle endBounds, Action finished = null, Action<object> updated = null)
 		{
 			Type = type;
-			StartTick = Environment.TickCount;
+			StartTick = global::System.Environment.TickCount;
 			Duration = duration;
 			StartBounds = startBounds;
 			EndBounds = endBounds;
