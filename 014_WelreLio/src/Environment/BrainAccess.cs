@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 // ReSharper disable once CheckNamespace
-namespace WelreLio.Environment {
+namespace WelreLio.Environments {
 	[JsonConverter(typeof(BrainAccess.BrainAccessConverter))]
 	public struct BrainAccess {
 		public BrainAccess(Guid brainId, String brainName, Guid ownerId, String ownerName,

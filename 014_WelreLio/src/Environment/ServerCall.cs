@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 
-namespace WelreLio.Environment
+namespace WelreLio.Environments
 {
     public sealed class ServerCall
     {

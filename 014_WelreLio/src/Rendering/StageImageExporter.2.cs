@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using WelreLio.Graphics;
-using WelreLio.Environment.Paths;
+using WelreLio.Environments.Paths;
 
 // ReSharper disable once CheckNamespace
 namespace WelreLio.Rendering {

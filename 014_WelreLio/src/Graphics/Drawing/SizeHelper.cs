@@ -30,42 +30,42 @@ namespace WelreLio.Graphics.Drawing {
             return new CoreFx.System.Drawing.SizeF((Single) (Int32) Math.Round(width, MidpointRounding.AwayFromZero), (Single) (Int32) Math.Round(height, MidpointRounding.AwayFromZero));
         }
 
-        public static CoreFx.System.Drawing.RectangleF Place(CoreFx.System.Drawing.RectangleF area, CoreFx.System.Drawing.SizeF size, ResizeMode mode, Boolean force, WelreLio.Environment.Enums.Alignment alignment) {
+        public static CoreFx.System.Drawing.RectangleF Place(CoreFx.System.Drawing.RectangleF area, CoreFx.System.Drawing.SizeF size, ResizeMode mode, Boolean force, WelreLio.Environments.Enums.Alignment alignment) {
             CoreFx.System.Drawing.SizeF resized = Resize(size, area.Size, mode, force);
             CoreFx.System.Drawing.PointF center = RectangleExtensions.GetCenter(area);
             Single x = 0F;
             switch (alignment) {
-                case WelreLio.Environment.Enums.Alignment.TopLeft:
-                case WelreLio.Environment.Enums.Alignment.MiddleLeft:
-                case WelreLio.Environment.Enums.Alignment.BottomLeft:
+                case WelreLio.Environments.Enums.Alignment.TopLeft:
+                case WelreLio.Environments.Enums.Alignment.MiddleLeft:
+                case WelreLio.Environments.Enums.Alignment.BottomLeft:
                     x = area.Left;
                     break;
-                case WelreLio.Environment.Enums.Alignment.MiddleCenter:
-                case WelreLio.Environment.Enums.Alignment.TopCenter:
-                case WelreLio.Environment.Enums.Alignment.BottomCenter:
+                case WelreLio.Environments.Enums.Alignment.MiddleCenter:
+                case WelreLio.Environments.Enums.Alignment.TopCenter:
+                case WelreLio.Environments.Enums.Alignment.BottomCenter:
                     x = center.X - resized.Width / 2F;
                     break;
-                case WelreLio.Environment.Enums.Alignment.TopRight:
-                case WelreLio.Environment.Enums.Alignment.MiddleRight:
-                case WelreLio.Environment.Enums.Alignment.BottomRight:
+                case WelreLio.Environments.Enums.Alignment.TopRight:
+                case WelreLio.Environments.Enums.Alignment.MiddleRight:
+                case WelreLio.Environments.Enums.Alignment.BottomRight:
                     x = area.Right - resized.Width;
                     break;
             }
             Single y = 0F;
             switch (alignment) {
-                case WelreLio.Environment.Enums.Alignment.TopLeft:
-                case WelreLio.Environment.Enums.Alignment.TopCenter:
-                case WelreLio.Environment.Enums.Alignment.TopRight:
+                case WelreLio.Environments.Enums.Alignment.TopLeft:
+                case WelreLio.Environments.Enums.Alignment.TopCenter:
+                case WelreLio.Environments.Enums.Alignment.TopRight:
                     y = area.Top;
                     break;
-                case WelreLio.Environment.Enums.Alignment.MiddleCenter:
-                case WelreLio.Environment.Enums.Alignment.MiddleLeft:
-                case WelreLio.Environment.Enums.Alignment.MiddleRight:
+                case WelreLio.Environments.Enums.Alignment.MiddleCenter:
+                case WelreLio.Environments.Enums.Alignment.MiddleLeft:
+                case WelreLio.Environments.Enums.Alignment.MiddleRight:
                     y = center.Y - resized.Height / 2F;
                     break;
-                case WelreLio.Environment.Enums.Alignment.BottomLeft:
-                case WelreLio.Environment.Enums.Alignment.BottomCenter:
-                case WelreLio.Environment.Enums.Alignment.BottomRight:
+                case WelreLio.Environments.Enums.Alignment.BottomLeft:
+                case WelreLio.Environments.Enums.Alignment.BottomCenter:
+                case WelreLio.Environments.Enums.Alignment.BottomRight:
                     y = area.Bottom - resized.Height;
                     break;
             }
