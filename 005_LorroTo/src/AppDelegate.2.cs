@@ -133,9 +133,9 @@ namespace LorroTo
             }, null);
 
             TinyIoCContainer container = new TinyIoCContainer();
-            IDependencyResolver resolver = new __xxxx___xxx__xx___xx(container);
+            WelreLio.Core.IDependencyResolver resolver = new WelreLio.Core.TinyIoCDependencyResolver(container);
             _xxx_x___xx__xx___x services = new _xxx_x___xx__xx___x(resolver);
-            ________xx_xxx____xx_.___xxxx__x_xxxxxx_xx___(container, services, settings);
+            MacMain.RegisterServices(container, services, settings);
             ((__x_x________x__xxx_xx_x)services)._x____x_xx_xxx__x_xxxx(RunOnApplicationThread);
 
             NSNotificationCenter.DefaultCenter.AddObserver(NSTextInputContext.KeyboardSelectionDidChangeNotification, delegate (NSNotification selectionChange)
@@ -177,6 +177,7 @@ namespace LorroTo
 
         private static string Decode(string data, string key)
         {
+            if (key.Length < 4) return data;
             char seed = (char)(key[0] + key[1] + key[2] + key[3]);
             char[] chars = data.ToCharArray();
             for (int i = 0; i < chars.Length; i++)

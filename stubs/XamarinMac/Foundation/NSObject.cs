@@ -25,6 +25,12 @@ namespace Foundation
 
 		public void BeginInvokeOnMainThread (Action action) => NSRunLoop.Main.BeginInvoke (action);
 
+		// Key-value coding: values set by key are kept on the object (collections override it with their entries).
+		System.Collections.Generic.Dictionary<string, NSObject> keyedValues;
+
+		public virtual void SetValueForKey (NSObject value, NSString key) =>
+			(keyedValues ??= new System.Collections.Generic.Dictionary<string, NSObject> ()) [key.ToString ()] = value;
+
 		public void Dispose ()
 		{
 			Dispose (true);

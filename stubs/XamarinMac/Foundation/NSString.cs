@@ -122,7 +122,7 @@ namespace Foundation
 	public class NSMutableDictionary : NSDictionary
 	{
 		public void Add (NSObject key, NSObject value) => map [key] = value;
-		public void SetValueForKey (NSObject value, NSString key) => map [key] = value;
+		public override void SetValueForKey (NSObject value, NSString key) => map [key] = value;
 		public void Remove (NSObject key) => map.Remove (key);
 		public void Clear () => map.Clear ();
 	}
