@@ -32,7 +32,7 @@ namespace LorroTo
 
         public override void DidFinishLaunching (NSNotification notification)
         {
-            NSUrlProtocol.RegisterClass(new Class(typeof(_x__x__x___x__xxxx_xx)));
+            NSUrlProtocol.RegisterClass(new Class(typeof(AppCacheUrlProtocol)));
             WindowBackend.SetReleasedWhenClosed = false;
             ViewBackend.UseLayers = false;
             Application.InitializeAsGuest(ToolkitType.XamMac);
