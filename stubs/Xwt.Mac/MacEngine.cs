@@ -51,6 +51,11 @@ namespace Xwt.Mac
 		[ModuleInitializer]
 		internal static void Register () => Toolkit.RegisterBackend (ToolkitType.XamMac, new MacEngine ());
 
+		MacEngine ()
+		{
+			new MacDesktopBackend ();
+		}
+
 		public override void InvokeAsync (Action action)
 		{
 			if (NSApplication.SharedApplication != null)
@@ -72,6 +77,16 @@ namespace Xwt.Mac
 		public override object GetNativeWidget (Widget w) => (Toolkit.GetBackend (w) as ViewBackend)?.Widget;
 
 		public override object GetNativeWindow (WindowFrame window) => (Toolkit.GetBackend (window) as WindowBackend)?.Window;
+	}
+
+	/// <summary>The engine's desktop backend; the host tells it when its screens changed (display or dock changes).</summary>
+	public class MacDesktopBackend : DesktopBackend
+	{
+		internal MacDesktopBackend () { Instance = this; }
+
+		public static MacDesktopBackend Instance { get; private set; }
+
+		public void NotifyScreensChanged () => OnScreensChanged ();
 	}
 
 	public class WindowBackend : IWindowBackend

@@ -42,6 +42,8 @@ namespace Xwt
 
 		public static event EventHandler ScreensChanged;
 
+		internal static void RaiseScreensChanged () => ScreensChanged?.Invoke (null, EventArgs.Empty);
+
 		internal static Screen GetScreenAtLocation (double x, double y) => screens.FirstOrDefault (s => s.Bounds.Contains (x, y));
 		internal static Screen GetScreenAtLocation (Point p) => GetScreenAtLocation (p.X, p.Y);
 
@@ -74,5 +76,14 @@ namespace Xwt
 				return false;
 			}
 		}
+	}
+}
+
+namespace Xwt.Backends
+{
+	/// <summary>The desktop backend of a platform engine: it tells Xwt when the host's screens changed.</summary>
+	public abstract class DesktopBackend
+	{
+		protected void OnScreensChanged () => Desktop.RaiseScreensChanged ();
 	}
 }
