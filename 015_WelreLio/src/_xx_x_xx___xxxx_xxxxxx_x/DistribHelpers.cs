@@ -7,6 +7,8 @@ using System.Threading.Tasks;
 
 namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 {
+    using Environment = System.Environment; // the namespace WelreLio.Environment hides System.Environment here
+
     public static class DistribHelpers
     {
         #region Fields

@@ -12,6 +12,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 		string Decode(string value, string key)
 		{
+			if (key.Length < 4) return value;
 			char seed = (char)(key[0] + key[1] +
 												  key[2] + key[3]);
 			char[] chars = value.ToCharArray();
