@@ -307,7 +307,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             Xwt.Application.ExecuteOnApplicationThread(() =>
             {
-                string dialogResult = new __x__xxxxxx_xx_x____xx(isFatal, logFilePath)._x_xxxxxx_xxxx_x_x_x_x(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______);
+                string dialogResult = new NoticeDialog(isFatal, logFilePath)._x_xxxxxx_xxxx_x_x_x_x(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______);
 
                 if (isFatal || dialogResult == WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("\u00A0\u009E\u0081\u0095p'BrmQMAN", "ÇG4¢Åº·ùÃ\u0017"), 0, false))
                 {
