@@ -287,12 +287,12 @@ namespace Ixlerio.Converters
                     var hasWhitespaceBefore = false;
                     var hasWhitespaceAfter = false;
 
-                    if (beforeIndex < 0 || WelreLio.Text.TextHelper.IsWhiteSpace(line[beforeIndex]))
+                    if (beforeIndex < 0 || WelreLio.Text.CharacterClasses.IsWhitespace(line[beforeIndex]))
                     {
                         hasWhitespaceBefore = true;
                     }
 
-                    if (afterIndex >= line.Length || WelreLio.Text.TextHelper.IsWhiteSpace(line[afterIndex]))
+                    if (afterIndex >= line.Length || WelreLio.Text.CharacterClasses.IsWhitespace(line[afterIndex]))
                     {
                         hasWhitespaceAfter = true;
                     }

@@ -31,14 +31,14 @@ namespace Ixlerio.Markdown
             for (int index = 0; index < text.Length; index++)
             {
                 char c = text[index];
-                if (!WelreLio.TextUtilities.Characters.IsWhiteSpace(c))
+                if (!WelreLio.Text.CharacterClasses.IsWhitespace(c))
                 {
                     if (atRunStart)
                     {
                         builder.Append(_marker);
                         atRunStart = (needsClosing = false);
                     }
-                    if (WelreLio.TextUtilities.Characters.IsWordCharacter(c))
+                    if (WelreLio.Text.CharacterClasses.IsWordCharacter(c))
                     {
                         needsClosing = true;
                     }
@@ -57,7 +57,7 @@ namespace Ixlerio.Markdown
             if (!needsClosing && node.NextSibling != null)
             {
                 string nextText = node.NextSibling.InnerText;
-                if (!string.IsNullOrEmpty(nextText) && WelreLio.TextUtilities.Characters.IsWordContinuation(nextText[0]))
+                if (!string.IsNullOrEmpty(nextText) && WelreLio.Text.CharacterClasses.IsWordStart(nextText[0]))
                 {
                     needsClosing = true;
                 }
