@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System.Linq;
+using WelreLio.Services;
 
 namespace WelreLio.Core
 {
@@ -44,7 +45,7 @@ namespace WelreLio.Core
 
             Salt = CryptoHelper.GenerateSalt();
 
-            Iv = CryptoHelper.GenerateIv();
+            Iv = CryptoHelper.GenerateIV();
 
             byte[] bytesEncrypted = CryptoHelper.DeriveKey(password, Salt);
 

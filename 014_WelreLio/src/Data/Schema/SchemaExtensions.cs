@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
 using System.Reflection;
+using WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx;
 
 
 namespace WelreLio.Data.Schema;
@@ -167,7 +168,7 @@ public static class SchemaExtensions
                         string tableName = entityType.GetTableName();
                         string columnName = property.GetColumnName();
                         string uniquePart = indexAttribute.IsUnique ? Unscramble(",FThyzs", "õGuY_G¸Ëy\r$") : "";
-                        string filterPart = indexAttribute.HasFilter ? Unscramble("", "") : "";
+                        string filterPart = indexAttribute.IgnoreCase ? Unscramble("", "") : "";
                         string statement = Unscramble("UOajf|", "") + uniquePart + Unscramble("K;7ÄÂÖµÕå\u008Aÿ÷ëæ\u0088\u008C\u0092±½£×Ü", "T¢Ù\u009AÛ1¦×EU") + tableName + Unscramble("\u0091", "ùáÚ\u0018\u001B") + columnName + Unscramble("£¨ÀØ½\u0086", "C\u0019Ä`*Ù×/Cû¡àL\u008D") + tableName + Unscramble("{HE", "") + columnName + Unscramble("\"", "") + filterPart + Unscramble("Ò", "");
                         statements.Add(statement);
                     }
