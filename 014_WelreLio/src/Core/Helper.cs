@@ -9,7 +9,7 @@ namespace WelreLio.Core
 
     public class Helper 
     {
-        private static readonly ILogger _logger = LogFactory.GetLogger(DecodeString("", ""));
+        private static readonly ILogger _logger = LogManager.GetLogger(DecodeString("", ""));
 
         private static List<string> _lowercaseWords = null;
 
