@@ -1,4 +1,5 @@
 using System;
+using WelreLio.Graphics;
 
 namespace WelreLio.Maths
 {
@@ -8,7 +9,7 @@ namespace WelreLio.Maths
     /// </summary>
     public class ColorSpace
     {
-        public static ColorValue FromHsl(double hue, double saturation, double lightness)
+        public static ArgbColor FromHsl(double hue, double saturation, double lightness)
         {
             byte R, G, B;
 
@@ -47,7 +48,7 @@ namespace WelreLio.Maths
                 B = (byte)(System.Math.Round(b * 255.0f));
             }
 
-            return ColorValue.FromArgb(R, G, B);
+            return ArgbColor.FromArgb(R, G, B);
         }
 
         private static double HueToRgb(double hue, double temp1, double temp2)
@@ -235,11 +236,11 @@ namespace WelreLio.Maths
         /// <summary>
         /// Always uses D50 and always returns alpha 255.
         /// </summary>
-        public static ColorValue LabToRgb(double l, double a, double b)
+        public static ArgbColor LabToRgb(double l, double a, double b)
         {
             byte red, green, blue;
             LabToRgb(l, a, b, WhitePointD50, out red, out green, out blue);
-            return ColorValue.FromArgb(255, red, green, blue);
+            return ArgbColor.FromArgb(255, red, green, blue);
         }
     }
 }
