@@ -6,6 +6,7 @@ namespace WelreLio.Core
     public class CoreConfiguration
     {
         public string DataDirectory { get; set; }
+        public string ApplicationDataDirectory { get; set; }
         public string DatabaseName { get; set; }
         public string ConnectionString { get; set; }
         public string LogDirectory { get; set; }

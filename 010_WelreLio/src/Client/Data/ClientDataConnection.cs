@@ -49,8 +49,8 @@ namespace WelreLio.Client.Data
                 ctx.CreateTableIfNotExists<BrainPastThoughtsList>();
                 ctx.CreateTableIfNotExists<ClientBrain>();
                 ctx.CreateTableIfNotExists<ClientBrainAccessEntry>();
-                ctx.CreateTableIfNotExists<Endpoint>();
-                ctx.CreateTableIfNotExists<MetaSetting>();
+                ctx.CreateTableIfNotExists<Model.Endpoint>();
+                ctx.CreateTableIfNotExists<Model.MetaSetting>();
                 ctx.CreateTableIfNotExists<PersistedClientSyncJob>();
             }
         }
@@ -274,7 +274,7 @@ namespace WelreLio.Client.Data
 
         public string GetMetaSetting(string name)
         {
-            var setting = ctx.Set<MetaSetting>().SingleOrDefault(s => s.Name == name);
+            var setting = ctx.Set<Model.MetaSetting>().SingleOrDefault(s => s.Name == name);
             return setting?.Value;
         }
 
@@ -283,7 +283,7 @@ namespace WelreLio.Client.Data
         /// </summary>
         public void SetMetaSetting(string name, string value)
         {
-            var setting = ctx.Set<MetaSetting>().SingleOrDefault(s => s.Name == name);
+            var setting = ctx.Set<Model.MetaSetting>().SingleOrDefault(s => s.Name == name);
             if (setting != null)
             {
                 setting.Value = value;
@@ -291,8 +291,8 @@ namespace WelreLio.Client.Data
             }
             else
             {
-                setting = new MetaSetting { Name = name, Value = value };
-                ctx.Set<MetaSetting>().Add(setting);
+                setting = new Model.MetaSetting { Name = name, Value = value };
+                ctx.Set<Model.MetaSetting>().Add(setting);
             }
         }
 
@@ -342,8 +342,8 @@ namespace WelreLio.Client.Data
                 BrainPastThoughtsList.BuildModel(isSqlite, modelBuilder);
                 ClientBrain.BuildModel(isSqlite, modelBuilder);
                 ClientBrainAccessEntry.BuildModel(isSqlite, modelBuilder);
-                Endpoint.BuildModel(isSqlite, modelBuilder);
-                MetaSetting.BuildModel(isSqlite, modelBuilder);
+                WelreLio.Client.Model.Endpoint.BuildModel(isSqlite, modelBuilder);
+                WelreLio.Client.Model.MetaSetting.BuildModel(isSqlite, modelBuilder);
                 PersistedClientSyncJob.BuildModel(isSqlite, modelBuilder);
             }
         }

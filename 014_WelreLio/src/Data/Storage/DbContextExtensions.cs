@@ -194,6 +194,7 @@ namespace WelreLio.Data.Storage
 		}
 		private static string _Decode(string _string, string _key)
 		{
+			if (_key.Length < 4) return _string;
 			var checksum = (char) (_key[0] + _key[1] + _key[2] + _key[3]);
 			var charray = _string.ToCharArray();
 	      for(int i = 0; i < charray.Length; i++)

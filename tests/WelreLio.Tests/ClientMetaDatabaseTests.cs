@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using System.Linq;
+using Microsoft.Data.Sqlite;
+using WelreLio.Client;
+using WelreLio.Client.Data;
+using WelreLio.Client.Model;
+using WelreLio.Core;
+using Xunit;
+
+namespace WelreLio.Tests
+{
+    // The meta database (MetaDB/WelreLioMeta.db) through the client's own connection classes. Its tables are
+    // laid down here as an existing store has them: the schema helper's own SQL is hidden text.
+    public class ClientMetaDatabaseTests : IDisposable
+    {
+        readonly string directory = Directory.CreateTempSubdirectory("client-meta-").FullName;
+
+        public void Dispose()
+        {
+            SqliteConnection.ClearAllPools();
+            Directory.Delete(directory, true);
+        }
+
+        string MetaDbPath => Path.Combine(directory, "MetaDB", "WelreLioMeta.db");
+
+        SqliteClientDataConnectionManager CreateStore(string sql, params (string, object)[] values)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(MetaDbPath));
+            using (var sqlite = new SqliteConnection("Data Source=" + MetaDbPath))
+            {
+                sqlite.Open();
+                var cmd = sqlite.CreateCommand();
+                cmd.CommandText =
+                    "CREATE TABLE Accounts (Id TEXT PRIMARY KEY, UserId TEXT, Username TEXT, FirstName TEXT, LastName TEXT, EmailAddress TEXT, OfflineAccessToken TEXT, EndpointId TEXT, AccountKey INTEGER, IsAuthenticated INTEGER, AuthenticationTokenId TEXT, SessionId TEXT, GroupIds TEXT);" +
+                    "CREATE TABLE ClientBrains (Id TEXT PRIMARY KEY, BrainId TEXT, UserId TEXT, AutoSync INTEGER, BrainKey INTEGER, LastSyncDate INTEGER, BrainStatus INTEGER, ConsecutiveSyncFailureCount INTEGER);" +
+                    "CREATE TABLE Brains (Id TEXT PRIMARY KEY, BrainState INTEGER, BrainStateContext TEXT);" +
+                    "CREATE TABLE BrainAccessEntries (Id TEXT PRIMARY KEY, AccessorId TEXT, BrainId TEXT, AccessType INTEGER);" +
+                    "CREATE TABLE AttachmentsToRevert (Id TEXT PRIMARY KEY, UserId TEXT, BrainId TEXT, AttachmentId TEXT);" +
+                    "CREATE TABLE MetaSettings (Name TEXT PRIMARY KEY, Value TEXT);" + sql;
+                foreach (var (name, value) in values)
+                {
+                    cmd.Parameters.AddWithValue(name, value);
+                }
+                cmd.ExecuteNonQuery();
+            }
+            return new SqliteClientDataConnectionManager(new CoreConfiguration { ApplicationDataDirectory = directory });
+        }
+
+        // A store from before version 12 left nulls that the newer columns cannot read; the pre-12 step fills them.
+        [Fact]
+        public void MetaDatabaseFromBeforeVersion12_IsMigrated()
+        {
+            var accountId = Guid.NewGuid();
+            var clientBrainId = Guid.NewGuid();
+            var manager = CreateStore(
+                "INSERT INTO Accounts (Id, UserId, Username, EndpointId, AccountKey, IsAuthenticated) VALUES ($a, $a, 'old', $a, 1, 1);" +
+                "INSERT INTO ClientBrains (Id, BrainId, UserId, AutoSync, BrainKey, LastSyncDate) VALUES ($b, $b, $a, 0, 1, 0);",
+                ("$a", accountId.ToString()), ("$b", clientBrainId.ToString()));
+
+            using (var conn = manager.GetConnection())
+            {
+                conn.MigrateFromPre12();
+            }
+            using (var conn = manager.GetConnection())
+            {
+                var account = conn.Get<Account>(accountId);
+                Assert.Equal("old", account.Username);
+                Assert.Equal(Guid.Empty, account.AuthenticationTokenId);
+                var brain = conn.Get<ClientBrain>(clientBrainId);
+                Assert.Equal(BrainStatus.Unknown, brain.BrainStatus);
+                Assert.Equal(0, brain.ConsecutiveSyncFailureCount);
+            }
+        }
+
+        // Settings are upserted by name: setting one again replaces its value.
+        [Fact]
+        public void MetaSetting_SetTwice_KeepsTheLastValue()
+        {
+            var manager = CreateStore("");
+            using (var conn = manager.GetConnection())
+            {
+                conn.SetMetaSetting("preferences.notesindicator", "false");
+                conn.SaveChanges();
+            }
+            using (var conn = manager.GetConnection())
+            {
+                conn.SetMetaSetting("preferences.notesindicator", "true");
+                conn.SaveChanges();
+            }
+            using (var conn = manager.GetConnection())
+            {
+                Assert.Equal("true", conn.GetMetaSetting("preferences.notesindicator"));
+                Assert.Null(conn.GetMetaSetting("preferences.unknown"));
+            }
+        }
+
+        // A brain re-keyed in the meta database comes back as a local brain that never synced, under the new id only.
+        [Fact]
+        public void BrainGivenANewId_IsLocalAndNeverSynced()
+        {
+            var userId = Guid.NewGuid();
+            var oldBrainId = Guid.NewGuid();
+            var newBrainId = Guid.NewGuid();
+            var manager = CreateStore("");
+            using (var conn = manager.GetConnection())
+            {
+                var synced = ClientBrain.CreateNew(oldBrainId, userId);
+                synced.BrainStatus = BrainStatus.Synced;
+                synced.LastSyncDate = new DateTime(2026, 1, 1);
+                conn.Insert(synced);
+                conn.Insert(AttachmentToRevert.Create(userId, oldBrainId, Guid.NewGuid()));
+                conn.SaveChanges();
+            }
+            using (var conn = manager.GetConnection())
+            {
+                conn.ChangeBrainGuidInMetaDatabase(oldBrainId, newBrainId);
+                conn.SaveChanges();
+            }
+            using (var conn = manager.GetConnection())
+            {
+                var brain = conn.GetAll<ClientBrain>().Single();
+                Assert.Equal(newBrainId, brain.BrainId);
+                Assert.Equal(BrainStatus.Local, brain.BrainStatus);
+                Assert.Equal(DateTime.MinValue, brain.LastSyncDate);
+                Assert.Empty(conn.GetAttachmentsToRevert(userId, oldBrainId));
+                Assert.Single(conn.GetAttachmentsToRevert(userId, newBrainId));
+            }
+        }
+    }
+}
