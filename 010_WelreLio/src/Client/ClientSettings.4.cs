@@ -1490,6 +1490,8 @@ public class ClientSettings : SettingsBase
 
 	protected override void InitializeDefaults()
 	{
+		SetDefaultObject<string>(UpdateFeedUrlKey, null);
+		SetDefaultObject<string>(ServerAddressKey, null);
 		SetDefault(Option59Key, true);
 		SetDefault(Option60Key, false);
 		SetDefault(Number04Key, 0);

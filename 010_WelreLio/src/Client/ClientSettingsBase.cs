@@ -4,7 +4,7 @@ using WelreLio.Client.Data;
 using WelreLio.Logging;
 
 namespace WelreLio.Client {
-public abstract class ClientSettingsBase
+public abstract class SettingsBase
 {
 
 	private bool _initialized;
@@ -15,20 +15,20 @@ public abstract class ClientSettingsBase
 
 	private Dictionary<string, object> _values = new Dictionary<string, object>();
 
-	public ClientSettingsBase(WelreLio.Client.Data.IClientDataConnectionManager connectionManager)
+	public SettingsBase(WelreLio.Client.Data.IClientDataConnectionManager connectionManager)
 	{
 		_connectionManager = connectionManager;
 	}
 
-	protected abstract void Initialize();
+	protected abstract void InitializeDefaults();
 
 	protected bool TryReadValue<T>(string key, out T value)
 	{
 		var flag = false;
 		string text2;
-		using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.OpenConnection())
+		using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection())
 		{
-			text2 = (connection.GetSetting(key) ?? "");
+			text2 = (connection.GetMetaSetting(key) ?? "");
 			if (text2 != "")
 			{
 				flag = true;
@@ -57,7 +57,7 @@ public abstract class ClientSettingsBase
 		if (!_initialized)
 		{
 			_initialized = true;
-			Initialize();
+			InitializeDefaults();
 		}
 		return (T)_values[key.ToLowerInvariant()];
 	}
@@ -67,11 +67,11 @@ public abstract class ClientSettingsBase
 		if (!_initialized)
 		{
 			_initialized = true;
-			Initialize();
+			InitializeDefaults();
 		}
-		using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.OpenConnection())
+		using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection())
 		{
-			connection.SetSetting(key, Newtonsoft.Json.JsonConvert.SerializeObject(value));
+			connection.SetMetaSetting(key, Newtonsoft.Json.JsonConvert.SerializeObject(value));
 			connection.SaveChanges();
 		}
 		_values[key.ToLowerInvariant()] = value;
@@ -79,9 +79,9 @@ public abstract class ClientSettingsBase
 
 	protected void RemoveValue(string key)
 	{
-		using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.OpenConnection())
+		using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection())
 		{
-			connection.SetSetting(key, null);
+			connection.SetMetaSetting(key, null);
 			connection.SaveChanges();
 		}
 		_values[key.ToLowerInvariant()] = null;
@@ -92,12 +92,12 @@ public abstract class ClientSettingsBase
 		Overrides[key.ToLowerInvariant()] = value;
 	}
 
-	protected void LoadStructValue<T>(string key, T defaultValue) where T : struct
+	protected void SetDefault<T>(string key, T defaultValue) where T : struct
 	{
 		string text2;
-		using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.OpenConnection())
+		using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection())
 		{
-			text2 = (connection.GetSetting(key) ?? "");
+			text2 = (connection.GetMetaSetting(key) ?? "");
 		}
 		if (Overrides.ContainsKey(key.ToLowerInvariant()))
 		{
@@ -127,12 +127,12 @@ public abstract class ClientSettingsBase
 		}
 	}
 
-	protected void LoadClassValue<T>(string key, T defaultValue) where T : class
+	protected void SetDefaultObject<T>(string key, T defaultValue) where T : class
 	{
 		string text2;
-		using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.OpenConnection())
+		using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection())
 		{
-			text2 = (connection.GetSetting(key) ?? "");
+			text2 = (connection.GetMetaSetting(key) ?? "");
 		}
 		try
 		{
@@ -150,6 +150,7 @@ public abstract class ClientSettingsBase
 
 	private static string Decode(string text, string key)
 	{
+		if (key.Length < 4) return text;
 		var c = (char)(key[0] + key[1] + key[2] + key[3]);
 		var arr = text.ToCharArray();
 		for (int i = 0; i < arr.Length; i++)
