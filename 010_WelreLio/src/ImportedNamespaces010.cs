@@ -555,3 +555,4 @@ namespace WelreLio.xx_x_____xxxxx_xx_x___._xx_____x_xxx___x_xxxxx_xx_ { }
 namespace WelreLio.xx_x_____xxxxx_xx_x___.x_x__xx_x___x_x________ { }
 namespace WelreLio.xxx__x__x_x_xx_xx____.__xxx___x__xx___xx_x__ { }
 namespace WelreLio.xxxxxxx_xx_xxx___x { }
+namespace WelreLio.Core.FileSystem { }

@@ -99,3 +99,14 @@ namespace Ixlerio
 		public static readonly string[] Values = { string.Empty };
 	}
 }
+
+namespace WelreLio.Client
+{
+	// The to-do list's sort order (CoreSettings.TodoSortOrder); its values start at 1, one above the list control's
+	// zero-based sort index (ToDoListHelper).
+	public enum ReportSortOrder
+	{
+		ByNameAscending = 1,
+		DescendingBy
+	}
+}
