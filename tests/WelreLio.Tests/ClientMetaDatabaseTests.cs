@@ -34,6 +34,7 @@ namespace WelreLio.Tests
                 cmd.CommandText =
                     "CREATE TABLE Accounts (Id TEXT PRIMARY KEY, UserId TEXT, Username TEXT, FirstName TEXT, LastName TEXT, EmailAddress TEXT, OfflineAccessToken TEXT, EndpointId TEXT, AccountKey INTEGER, IsAuthenticated INTEGER, AuthenticationTokenId TEXT, SessionId TEXT, GroupIds TEXT);" +
                     "CREATE TABLE ClientBrains (Id TEXT PRIMARY KEY, BrainId TEXT, UserId TEXT, AutoSync INTEGER, BrainKey INTEGER, LastSyncDate INTEGER, BrainStatus INTEGER, ConsecutiveSyncFailureCount INTEGER);" +
+                    "CREATE UNIQUE INDEX IX_ClientBrains_BrainKey ON ClientBrains (BrainKey);" +
                     "CREATE TABLE Brains (Id TEXT PRIMARY KEY, BrainState INTEGER, BrainStateContext TEXT);" +
                     "CREATE TABLE BrainAccessEntries (Id TEXT PRIMARY KEY, AccessorId TEXT, BrainId TEXT, AccessType INTEGER);" +
                     "CREATE TABLE AttachmentsToRevert (Id TEXT PRIMARY KEY, UserId TEXT, BrainId TEXT, AttachmentId TEXT);" +
@@ -125,6 +126,32 @@ namespace WelreLio.Tests
                 Assert.Equal(DateTime.MinValue, brain.LastSyncDate);
                 Assert.Empty(conn.GetAttachmentsToRevert(userId, oldBrainId));
                 Assert.Single(conn.GetAttachmentsToRevert(userId, newBrainId));
+            }
+        }
+
+        // A new brain takes the next brain key the store accepts: a key already taken is refused by its unique index
+        // and the refused row is not written later.
+        [Fact]
+        public void NewBrain_TakesTheFirstFreeBrainKey()
+        {
+            var userId = Guid.NewGuid();
+            var manager = CreateStore("");
+            using (var conn = manager.GetConnection())
+            {
+                var first = ClientBrain.CreateNew(Guid.NewGuid(), userId);
+                first.BrainKeyInt = 1;
+                Assert.True(conn.TryInsertWithConstraint(first));
+
+                var second = ClientBrain.CreateNew(Guid.NewGuid(), userId);
+                second.BrainKeyInt = 1;
+                Assert.False(conn.TryInsertWithConstraint(second));
+                second.BrainKeyInt = 2;
+                Assert.True(conn.TryInsertWithConstraint(second));
+                conn.SaveChanges();
+            }
+            using (var conn = manager.GetConnection())
+            {
+                Assert.Equal(new[] { "B01", "B02" }, conn.GetAll<ClientBrain>().Select(b => b.BrainKey).OrderBy(k => k));
             }
         }
     }
