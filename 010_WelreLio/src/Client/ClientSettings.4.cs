@@ -339,11 +339,11 @@ public class ClientSettings : SettingsBase
 		}
 	}
 
-	public WelreLio.Core.Options.Priority PrioritySetting
+	public WelreLio.Core.Enums.Priority PrioritySetting
 	{
 		get
 		{
-			return GetValue<WelreLio.Core.Options.Priority>(PrioritySettingKey);
+			return GetValue<WelreLio.Core.Enums.Priority>(PrioritySettingKey);
 		}
 		set
 		{
@@ -1590,7 +1590,7 @@ public class ClientSettings : SettingsBase
 		SetDefault(Option16Key, false);
 		SetDefault(Option17Key, true);
 		SetDefaultObject<string>(Text03Key, null);
-		SetDefault(PrioritySettingKey, WelreLio.Core.Options.Priority.Normal);
+		SetDefault(PrioritySettingKey, WelreLio.Core.Enums.Priority.Normal);
 		SetDefaultObject(Text01Key, Decode("ctQF_XM", ".\u0095DK\u000BP¼ã"));
 		SetDefault(Number03Key, 0);
 		SetDefault(LastActiveSecondsKey, 0);

@@ -39,11 +39,6 @@ namespace WelreLio.Core.Options
 		Default,
 		Dark
 	}
-
-	public enum Priority
-	{
-		Normal
-	}
 }
 
 namespace WelreLio.Core
