@@ -38,6 +38,7 @@ namespace WelreLio.Tests
                     "CREATE TABLE Brains (Id TEXT PRIMARY KEY, BrainState INTEGER, BrainStateContext TEXT);" +
                     "CREATE TABLE BrainAccessEntries (Id TEXT PRIMARY KEY, AccessorId TEXT, BrainId TEXT, AccessType INTEGER);" +
                     "CREATE TABLE AttachmentsToRevert (Id TEXT PRIMARY KEY, UserId TEXT, BrainId TEXT, AttachmentId TEXT);" +
+                    "CREATE TABLE BrainActivations (Id TEXT PRIMARY KEY, BrainId TEXT, UserId TEXT, Accessed INTEGER);" +
                     "CREATE TABLE MetaSettings (Name TEXT PRIMARY KEY, Value TEXT);" + sql;
                 foreach (var (name, value) in values)
                 {
@@ -152,6 +153,31 @@ namespace WelreLio.Tests
             using (var conn = manager.GetConnection())
             {
                 Assert.Equal(new[] { "B01", "B02" }, conn.GetAll<ClientBrain>().Select(b => b.BrainKey).OrderBy(k => k));
+            }
+        }
+
+        // The recent-brains list keeps one activation per brain and user; opening a brain again moves it to the front.
+        [Fact]
+        public void BrainOpenedAgain_KeepsOneActivation_AndBecomesTheLatest()
+        {
+            var userId = Guid.NewGuid();
+            var first = Guid.NewGuid();
+            var second = Guid.NewGuid();
+            var manager = CreateStore("");
+            foreach (var brainId in new[] { first, second, first })
+            {
+                using (var conn = manager.GetConnection())
+                {
+                    conn.LogBrainActivation(brainId, userId);
+                    conn.SaveChanges();
+                }
+            }
+            using (var conn = manager.GetConnection())
+            {
+                var activations = conn.GetBrainActivations(userId);
+                Assert.Equal(2, activations.Count);
+                Assert.Equal(first, activations.OrderByDescending(a => a.Accessed).First().BrainId);
+                Assert.Empty(conn.GetBrainActivations(Guid.NewGuid()));
             }
         }
     }
