@@ -180,5 +180,30 @@ namespace WelreLio.Tests
                 Assert.Empty(conn.GetBrainActivations(Guid.NewGuid()));
             }
         }
+
+        // The core settings live in the meta database under their names: what one start sets the next start reads, and
+        // a stored value that cannot be read gives the default.
+        [Fact]
+        public void CoreSettings_SetOnce_AreReadByTheNextStart()
+        {
+            if (Ixlerio.SpellChecker.Dictionaries.Count == 0)
+            {
+                Ixlerio.SpellChecker.Dictionaries.Add("en-US");
+            }
+            var manager = CreateStore("");
+            var settings = new CoreSettings(manager);
+            Assert.Equal(ReportSortOrder.ByNameAscending, settings.TodoSortOrder);
+            settings.TodoSortOrder = ReportSortOrder.DescendingBy;
+            settings.SchemaVersion = 41;
+            using (var conn = manager.GetConnection())
+            {
+                conn.SetMetaSetting("application.schemaversion", "{not a number");
+                conn.SaveChanges();
+            }
+
+            var next = new CoreSettings(manager);
+            Assert.Equal(ReportSortOrder.DescendingBy, next.TodoSortOrder);
+            Assert.Equal(0, next.SchemaVersion);
+        }
     }
 }

@@ -11,5 +11,7 @@ namespace Ixlerio
         public static List<string> Dictionaries { get; } = new List<string>();
 
         public static IEnumerable<string> Languages => Dictionaries;
+
+        public static List<string> SupportedSpellcheckLanguages => Dictionaries;
     }
 }

@@ -63,7 +63,8 @@ namespace WelreLio.Client
     {
         None = 0,
         IgnoreCommonWords,
-        All
+        All,
+        ShowHowReferenced
     }
 
     public enum NotesShowIcon
@@ -71,7 +72,8 @@ namespace WelreLio.Client
         Hide = 0,
         Above,
         Below,
-        Inline
+        Inline,
+        DisplayEmotions
     }
 
     public enum SearchKinds
@@ -86,6 +88,8 @@ namespace WelreLio.Client
     {
         Never = 0,
         OnHover,
-        Always
+        Always,
+        Tokenized,
+        TokenizedByColor
     }
 }

@@ -89,6 +89,16 @@ namespace Ixlerio
 		}
 	}
 
+	// The notes editor's preferences that CoreSettings hands on when they are loaded or set.
+	public static class IxlerioPreferences
+	{
+		public static float EmojiHeightModifier;
+		public static bool AnimateCursorMovement, AnimateCursorDuringTyping, BlinkCursor, HighlightLinesOnHover;
+		public static bool EnableWidowAndOrphanProtection, EnableOrphanHeaderProtection, ReplaceURLWithTitle;
+		public static bool RequireModifiedKeyToFollowLinkWhenEditing, HideLinkIcons, EmailAndPhoneNumberRecognition;
+		public static bool HideTagsWhenNotFocussed, AutoSmartQuotes, OutlineBrainLinks, UnderlineNonBrainLinks;
+	}
+
 	public static class TextOptions
 	{
 		public static readonly string[] Values = { string.Empty };
