@@ -53,7 +53,8 @@ namespace Ixlerio
 {
 	public enum RenderMode
 	{
-		Default
+		Default,
+		Standard
 	}
 
 	public enum SortMode
