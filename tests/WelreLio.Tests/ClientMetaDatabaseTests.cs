@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using Microsoft.Data.Sqlite;
 using WelreLio.Client;
 using WelreLio.Client.Data;
@@ -204,6 +207,43 @@ namespace WelreLio.Tests
             var next = new CoreSettings(manager);
             Assert.Equal(ReportSortOrder.DescendingBy, next.TodoSortOrder);
             Assert.Equal(0, next.SchemaVersion);
+        }
+
+        // With a proxy set in the core settings, the client's HTTP requests go to that proxy (a listener on this machine
+        // here), which answers for the service.
+        [Fact]
+        public void ServiceRequests_GoThroughTheProxySetInTheSettings()
+        {
+            if (Ixlerio.SpellChecker.Dictionaries.Count == 0)
+            {
+                Ixlerio.SpellChecker.Dictionaries.Add("en-US");
+            }
+            var proxy = new TcpListener(IPAddress.Loopback, 0);
+            proxy.Start();
+            var requestLine = System.Threading.Tasks.Task.Run(() =>
+            {
+                using (var client = proxy.AcceptTcpClient())
+                using (var stream = client.GetStream())
+                {
+                    var buffer = new byte[4096];
+                    var read = stream.Read(buffer, 0, buffer.Length);
+                    var reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok");
+                    stream.Write(reply, 0, reply.Length);
+                    return Encoding.ASCII.GetString(buffer, 0, read).Split("\r\n")[0];
+                }
+            });
+
+            var settings = new CoreSettings(CreateStore(""));
+            settings.UseProxy = true;
+            settings.ProxyAddress = "http://127.0.0.1";
+            settings.ProxyPort = ((IPEndPoint)proxy.LocalEndpoint).Port.ToString();
+            using (var http = new StandardHttpClientFactory(settings).CreateClient())
+            {
+                Assert.Equal("ok", http.GetStringAsync("http://brains.service.test/status").Result);
+                Assert.Equal(TimeSpan.FromMinutes(2), http.Timeout);
+            }
+            Assert.Equal("GET http://brains.service.test/status HTTP/1.1", requestLine.Result);
+            proxy.Stop();
         }
     }
 }
