@@ -134,7 +134,6 @@ namespace WelreLio.Client.Cursors { }
 namespace WelreLio.Client.Data.Enums { }
 namespace WelreLio.Client.Entries { }
 namespace WelreLio.Client.Formatting { }
-namespace WelreLio.Client.Graphics { }
 namespace WelreLio.Client.Interfaces { }
 namespace WelreLio.Client.Interfaces.ViewModels.Modelless { }
 namespace WelreLio.Client.Internal { }
