@@ -1,0 +1,115 @@
+// Gap: the base of the desktop's actions ([ActionId("Edit.Copy")] class CopyAction : ActionBase ...), used by ~30
+// action classes and declared nowhere. Members are the ones its subclasses override; an action runs through Run,
+// which asks its rules (IsEnabled, CanExecute) first.
+using System;
+
+namespace WelreLio.Desktop.Actions
+{
+    public abstract class ActionBase
+    {
+        private string _id;
+
+        /// <summary>The id the class is marked with ([ActionId], [ActionExport] or [ActionType]).</summary>
+        public string Id => _id ??= GetId(GetType());
+
+        public virtual string Title => Id;
+
+        public virtual string Tooltip => Title;
+
+        public virtual string MenuText => Title;
+
+        public virtual string ImageName => null;
+
+        public virtual string IconName => null;
+
+        public virtual string StateImageName => ImageName;
+
+        public virtual bool WorksInTextFields => false;
+
+        public virtual bool AppliesToSelection => false;
+
+        public virtual bool ShowInToolbar => true;
+
+        public virtual bool ShowInMenu => true;
+
+        public virtual bool IsToggle => false;
+
+        public virtual bool IsRepeatable => false;
+
+        public virtual bool IsRecordable => true;
+
+        public virtual bool CanExecute(ActionContext context) => true;
+
+        public virtual bool IsEnabled(ActionContext context) => CanExecute(context);
+
+        public virtual bool IsVisible(ActionContext context) => true;
+
+        public virtual bool IsAvailable(ActionContext context) => true;
+
+        public virtual string GetTitle(ActionContext context) => Title;
+
+        public virtual string GetText(ActionContext context) => GetTitle(context);
+
+        public virtual string GetMenuText(ActionContext context) => MenuText;
+
+        public virtual string GetTooltip(ActionContext context) => Tooltip;
+
+        public virtual string GetDescription(ActionContext context) => GetTooltip(context);
+
+        /// <summary>Runs the action when its rules allow it; answers whether it ran.</summary>
+        public bool Run(ActionContext context)
+        {
+            if (!IsAvailable(context) || !IsEnabled(context) || !CanExecute(context))
+                return false;
+            Execute(context);
+            return true;
+        }
+
+        protected virtual void Execute(ActionContext context)
+        {
+            OnExecute(context);
+        }
+
+        protected virtual void OnExecute(ActionContext context)
+        {
+        }
+
+        public static string GetId(Type type)
+        {
+            foreach (object attribute in type.GetCustomAttributes(false))
+            {
+                switch (attribute)
+                {
+                    case ActionIdAttribute id: return id.Id;
+                    case ActionExportAttribute export: return export.Id;
+                    case ActionTypeAttribute actionType: return actionType.Id;
+                }
+            }
+            return null;
+        }
+    }
+
+    /// <summary>Marks an action class with the id it is exported under ([ActionExport("Navigate.Forward")]).</summary>
+    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
+    public sealed class ActionExportAttribute : Attribute
+    {
+        public ActionExportAttribute(string id)
+        {
+            Id = id;
+        }
+
+        public string Id { get; }
+    }
+
+    /// <summary>Marks an action class with its action type ([ActionType("Thought.RememberThought")]).</summary>
+    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
+    public sealed class ActionTypeAttribute : Attribute
+    {
+        public ActionTypeAttribute(string id)
+        {
+            Id = id;
+        }
+
+        public string Id { get; }
+    }
+}

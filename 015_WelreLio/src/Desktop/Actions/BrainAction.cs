@@ -1,0 +1,16 @@
+// Gap: the base of the actions that work on the open brain (class DeleteLinkAction : BrainAction ...), used by
+// ~15 actions of WelreLio.Desktop.Actions and declared nowhere. An action like ActionBase, with the members its
+// subclasses override.
+namespace WelreLio.Desktop.Actions
+{
+    public abstract class BrainAction : ActionBase
+    {
+        public virtual string Text => Title;
+
+        public virtual string Category => null;
+
+        public virtual bool IsDestructive => false;
+
+        public virtual bool IsChecked(ActionContext context) => false;
+    }
+}

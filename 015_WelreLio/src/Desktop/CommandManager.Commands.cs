@@ -1,0 +1,47 @@
+// Gap: the command manager's register of commands (CommandManager.Commands, Get<T>(), GetCommand<T>()), called by
+// the shortcut editor, views and commands and declared nowhere. Every AppCommand class of the program (and of
+// an assembly built on it) that is marked [Command]/[CommandId]/[CommandName] ... is registered once, under that
+// name, on first use.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using WelreLio.Desktop.Commands;
+
+namespace WelreLio.Desktop
+{
+    public partial class CommandManager
+    {
+        private static Dictionary<string, AppCommand> _commands;
+
+        private static Dictionary<string, AppCommand> Registered => _commands ??= AppDomain.CurrentDomain.GetAssemblies()
+            .Where(assembly => assembly == typeof(AppCommand).Assembly
+                || assembly.GetReferencedAssemblies().Any(name => name.FullName == typeof(AppCommand).Assembly.FullName))
+            .SelectMany(assembly => assembly.GetTypes())
+            .Where(type => typeof(AppCommand).IsAssignableFrom(type) && !type.IsAbstract && AppCommand.GetName(type) != null
+                && type.GetConstructor(Type.EmptyTypes) != null)
+            .Select(type => (AppCommand)Activator.CreateInstance(type))
+            .GroupBy(command => command.Name)
+            .ToDictionary(group => group.Key, group => group.First());
+
+        public static IEnumerable<AppCommand> Commands => Registered.Values;
+
+        public static AppCommand Get(string name)
+        {
+            return name != null && Registered.TryGetValue(name, out AppCommand command) ? command : null;
+        }
+
+        public static T Get<T>() where T : AppCommand
+        {
+            return Registered.Values.OfType<T>().FirstOrDefault();
+        }
+
+        public static T GetCommand<T>() where T : AppCommand => Get<T>();
+
+        /// <summary>Runs the command registered under the name; answers whether it ran.</summary>
+        public static bool Execute(string name, CommandContext context)
+        {
+            AppCommand command = Get(name);
+            return command != null && command.Run(context);
+        }
+    }
+}

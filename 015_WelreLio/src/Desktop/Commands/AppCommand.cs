@@ -1,0 +1,133 @@
+// Gap: the base of the desktop's commands ([Command("Edit.Undo")] class UndoCommand : AppCommand ...); used by
+// ~45 command classes, the command manager and the shortcut editor, and declared nowhere; its twin copies
+// (UpgradeCommand.cs / Application.Upgrade.cs ...) name it CommandBase. Members are the ones its subclasses
+// override and its callers call.
+using System;
+
+namespace WelreLio.Desktop.Commands
+{
+    public abstract class AppCommand
+    {
+        private string _name;
+
+        public static object ActiveSession { get; set; }
+
+        /// <summary>The name the class is marked with ([Command], [CommandId], [CommandName], [CommandDescription] ...).</summary>
+        public string Name => _name ??= GetName(GetType());
+
+        public virtual string Key => Name;
+
+        public virtual string Title => Name;
+
+        public virtual string DisplayName => Title;
+
+        public virtual string ModeText => null;
+
+        public virtual bool IsCustomizable => true;
+
+        public virtual bool RestoresFocus => true;
+
+        public virtual bool CreatesUndo => false;
+
+        public virtual bool RecordsUndo => true;
+
+        public virtual bool IsRecordable => true;
+
+        public virtual bool IsCheckable => false;
+
+        public virtual bool ShowInToolbar => true;
+
+        public virtual string ToolTip => Description;
+
+        public virtual string Description => DisplayName;
+
+        public virtual string Label => Title;
+
+        public virtual string LabelKey => Key;
+
+        public virtual string IconName => null;
+
+        public virtual string ShortcutText => null;
+
+        public virtual bool ShowShortcut => true;
+
+        public virtual bool ShowInMenu => true;
+
+        public virtual bool IsShownInMenu => ShowInMenu;
+
+        public virtual bool IsEnabledInMenu => true;
+
+        public virtual bool IsEnabledInToolbar => true;
+
+        public virtual bool IsUndoable => CreatesUndo;
+
+        public virtual bool IsToggle => IsCheckable;
+
+        public virtual bool CanExecute(CommandContext context) => true;
+
+        public virtual bool IsEnabled(CommandContext context) => CanExecute(context);
+
+        public virtual bool IsVisible(CommandContext context) => true;
+
+        public virtual bool IsChecked(CommandContext context) => false;
+
+        public virtual bool IsAvailable(CommandContext context) => true;
+
+        public virtual bool IsActive(CommandContext context) => IsChecked(context);
+
+        public virtual string GetTitle(CommandContext context) => Title;
+
+        public virtual string GetText(CommandContext context) => GetTitle(context);
+
+        public virtual string GetLabel(CommandContext context) => Label;
+
+        public virtual string GetLocationText(CommandContext context) => null;
+
+        public virtual string GetDescription(CommandContext context) => DisplayName;
+
+        public virtual string GetCaption(CommandContext context) => GetTitle(context);
+
+        public virtual string GetTooltip(CommandContext context) => GetDescription(context);
+
+        public virtual string GetToolTip(CommandContext context) => GetTooltip(context);
+
+        /// <summary>Runs the command when its rules allow it; answers whether it ran.</summary>
+        public bool Run(CommandContext context)
+        {
+            if (!IsEnabled(context) || !CanExecute(context))
+                return false;
+            Execute(context);
+            return true;
+        }
+
+        protected virtual void Execute(CommandContext context)
+        {
+            OnExecute(context);
+        }
+
+        protected virtual void OnExecute(CommandContext context)
+        {
+            ExecuteCore(context);
+        }
+
+        protected virtual void ExecuteCore(CommandContext context)
+        {
+        }
+
+        public static string GetName(Type type)
+        {
+            foreach (object attribute in type.GetCustomAttributes(false))
+            {
+                switch (attribute)
+                {
+                    case CommandAttribute command: return command.Name;
+                    case CommandIdAttribute id: return id.Id;
+                    case CommandNameAttribute name: return name.Name;
+                    case CommandDescriptionAttribute description: return description.Name;
+                    case CommandDescriptorAttribute descriptor: return descriptor.Name;
+                }
+            }
+            return null;
+        }
+    }
+}

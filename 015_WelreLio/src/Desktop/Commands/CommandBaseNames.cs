@@ -1,0 +1,5 @@
+// The command base AppCommand (WelreLio.Desktop.Commands) is named bare by commands and option panels in the
+// neighbouring namespaces (WelreLio.Desktop.Options, .NotesCommands, .SelectionCommands, WelreLio.Commands.*),
+// and CommandBase by the twin copies of the same commands (UpgradeCommand.cs is Application.Upgrade.cs ...).
+global using AppCommand = WelreLio.Desktop.Commands.AppCommand;
+global using CommandBase = WelreLio.Desktop.Commands.AppCommand;
