@@ -9,7 +9,7 @@ namespace WelreLio.Desktop.Actions
     {
         private string _id;
 
-        /// <summary>The id the class is marked with ([ActionId], [ActionExport] or [ActionType]).</summary>
+        /// <summary>The id the class is marked with ([ActionId], [Action], [ActionExport] or [ActionType]).</summary>
         public string Id => _id ??= GetId(GetType());
 
         public virtual string Title => Id;
@@ -81,6 +81,7 @@ namespace WelreLio.Desktop.Actions
                 switch (attribute)
                 {
                     case ActionIdAttribute id: return id.Id;
+                    case ActionAttribute action: return action.Id;
                     case ActionExportAttribute export: return export.Id;
                     case ActionTypeAttribute actionType: return actionType.Id;
                 }
