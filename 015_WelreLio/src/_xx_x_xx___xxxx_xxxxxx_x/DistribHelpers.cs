@@ -45,13 +45,13 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 return _imageCache[imageName];
             }
 
-            Xwt.Drawing.Image image = _x__x_x_xx____x____xx_xx._xx______x_xx__xx_xxxx_._xx_xxxxx__xxxx_x___x_(imageName);
+            Xwt.Drawing.Image image = App.Images.LoadResource(imageName);
 
             if (adaptToTheme)
             {
-                if (_x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x._xxx__xxxx_x____xxx_x__x() || _x__x_x_xx____x____xx_xx._____xxxx_xx_xxxx_xx_xx_)
+                if (App.MainWindow.IsDarkTheme() || App.ForceDarkTheme)
                 {
-                    Xwt.Drawing.Image adapted = _x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x.______x_xxxxxx_x_xxxxxx(image);
+                    Xwt.Drawing.Image adapted = App.MainWindow.InvertImage(image);
                     image.Dispose();
                     image = adapted;
                 }
@@ -81,16 +81,16 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
         public static Xwt.Drawing.Color EnsureVisibleColor(Xwt.Drawing.Color color)
         {
-            if (_x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x._xxx__xxxx_x____xxx_x__x() || _x__x_x_xx____x____xx_xx._____xxxx_xx_xxxx_xx_xx_)
+            if (App.MainWindow.IsDarkTheme() || App.ForceDarkTheme)
             {
                 if (color.Brightness <= 0.17647058823529416)
                 {
-                    return _x_xx__xxxx_x_xxxxxxx__._x_xx_x___x_x_x_x____x_;
+                    return ThemeColors.ContrastFallback;
                 }
             }
             else if (color.Brightness >= 0.8235294117647058)
             {
-                return _x_xx__xxxx_x_xxxxxxx__._x_xx_x___x_x_x_x____x_;
+                return ThemeColors.ContrastFallback;
             }
 
             return color;
@@ -141,7 +141,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             }
             else if (openAsFile)
             {
-                PerformOperation(_x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x.__x___________x_x_xxx_xx(url));
+                PerformOperation(App.MainWindow.GetLauncherTypeForUrl(url));
             }
         }
 
@@ -155,7 +155,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             }
             else
             {
-                operation = _x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x.__xx__xx_xxx_x_xx___xx(path);
+                operation = App.MainWindow.GetLauncherTypeForFile(path);
             }
 
             PerformOperation(operation);
@@ -165,25 +165,25 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             if (operation == ____x__xx_x_xx_x_x_x_x__.___xxx___xx_x_xxx_)
             {
-                _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 0, false), WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 1, false));
+                App.Dialogs.ShowError(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 0, false), WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 1, false));
 
                 return;
             }
             else if (operation == ____x__xx_x_xx_x_x_x_x__._x_x_x__xx_xx_xxxx_x)
             {
-                _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("XyPYP_Zh\u000C /\u0003\n\u0018\u001A\u001Bëø½ÔÎéßÆÑ\u00AD¨³\u00AD\u0089\u0088\u0080´\u008FwdqpASKQ", "\u009CÞKNZSÈXdMV"), 0, false), WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 1, false));
+                App.Dialogs.ShowError(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("XyPYP_Zh\u000C /\u0003\n\u0018\u001A\u001Bëø½ÔÎéßÆÑ\u00AD¨³\u00AD\u0089\u0088\u0080´\u008FwdqpASKQ", "\u009CÞKNZSÈXdMV"), 0, false), WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 1, false));
 
                 return;
             }
             else if (operation == ____x__xx_x_xx_x_x_x_x__.__xxx____x_xx__x_xx_x_x)
             {
-                _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 0, false), WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 1, false));
+                App.Dialogs.ShowError(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 0, false), WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 1, false));
 
                 return;
             }
             else if (operation == ____x__xx_x_xx_x_x_x_x__._x__x_x_x_x_x__xxxxx___)
             {
-                _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("åÊÅÎ¥¬·÷¡\u0093\u009A\u0094\u009FlfwwT\tk[_13!,:\u0002+\u001D\u0017ç", "®\u000Eß\u000Cà¹H\u00A0\u00863\u008B©u"), 0, false), WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 1, false));
+                App.Dialogs.ShowError(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("åÊÅÎ¥¬·÷¡\u0093\u009A\u0094\u009FlfwwT\tk[_13!,:\u0002+\u001D\u0017ç", "®\u000Eß\u000Cà¹H\u00A0\u00863\u008B©u"), 0, false), WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 1, false));
             }
         }
 
@@ -221,9 +221,9 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
         private static void HandleRestart()
         {
-            if (!_x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x._x_xxxxxx____x__xx__x_x(false))
+            if (!App.MainWindow.IsShown(false))
             {
-                _x__x_x_xx____x____xx_xx._xxx__x_x_x_xx_xxxx_xx_x(true, false, true, true, false);
+                App.ShowMainWindow(true, false, true, true, false);
             }
         }
 
@@ -244,7 +244,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
         private static void ReportExceptionCore(string context, Exception exception, bool isFatal)
         {
-            if (_x__x_x_xx____x____xx_xx.__xx__x_x_x_xx_x_x_x__x_ is null)
+            if (App.Folders is null)
             {
                 throw exception;
             }
@@ -265,7 +265,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             report.Append("" + context + "" + isFatal.ToString() + Environment.NewLine);
             report.Append((exception == null ? null : exception.ToString()) + Environment.NewLine);
 
-            string logDirectory = _x__x_x_xx____x____xx_xx.__xx__x_x_x_xx_x_x_x__x_._xx_xxx_x__x_x__x_xx__xx();
+            string logDirectory = App.Folders.GetLogFolder();
             Directory.CreateDirectory(logDirectory);
 
             string logFilePath = Path.Combine(logDirectory, string.Format("", DateTime.UtcNow));
@@ -287,7 +287,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             try
             {
-                _x__x_x_xx____x____xx_xx._x_x_xx____x_xxx__xx__x_._xx_xx__x___xx__xxx_____(exception, WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.___x__xx____xxxx_____x_x ? WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.___x_x_xxx____xxx__x_xx.Windows : WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.___x_x_xxx____xxx__x_xx.Mac, UserIdentifier.Trim(), _x__x_x_xx____x____xx_xx.__xxxx____x_xxxx_xx__x__, context, isFatal, ShowActivationDialog, HandleRestart);
+                App.CrashReporter.Report(exception, WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.___x__xx____xxxx_____x_x ? WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.___x_x_xxx____xxx__x_xx.Windows : WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.___x_x_xxx____xxx__x_xx.Mac, UserIdentifier.Trim(), App.ClientId, context, isFatal, ShowActivationDialog, HandleRestart);
                 return;
             }
             catch (Exception ex)
@@ -309,9 +309,9 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
                 if (isFatal || dialogResult == WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("\u00A0\u009E\u0081\u0095p'BrmQMAN", "ÇG4¢Åº·ùÃ\u0017"), 0, false))
                 {
-                    if (!_x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x._x_xxxxxx____x__xx__x_x(false))
+                    if (!App.MainWindow.IsShown(false))
                     {
-                        _x__x_x_xx____x____xx_xx._xxx__x_x_x_xx_xxxx_xx_x(true, false, true, true, false);
+                        App.ShowMainWindow(true, false, true, true, false);
                     }
                 }
             }, true);
@@ -330,14 +330,14 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         public static WelreLio._xx___________xx_xx.__xxxx_xxxxx_x____ AsWelreLioColor(this Xwt.Drawing.Color color) =>
             WelreLio._xx___________xx_xx.__xxxx_xxxxx_x____._____x__xx__xx___x_x___((int)(color.Alpha * 255), (int)(color.Red * 255), (int)(color.Green * 255), (int)(color.Blue * 255));
 
-        public static CoreFx.System.Drawing.___x__x__xx__xxx_x_____x DotNetRectangle(this Xwt.Rectangle rectangle)
+        public static CoreFx.System.Drawing.RectangleF DotNetRectangle(this Xwt.Rectangle rectangle)
         {
-            return new CoreFx.System.Drawing.___x__x__xx__xxx_x_____x((float)rectangle.X, (float)rectangle.Y, (float)rectangle.Width, (float)rectangle.Height);
+            return new CoreFx.System.Drawing.RectangleF((float)rectangle.X, (float)rectangle.Y, (float)rectangle.Width, (float)rectangle.Height);
         }
 
-        public static Xwt.Rectangle XwtRectangleF(this CoreFx.System.Drawing.___x__x__xx__xxx_x_____x rectangleF)
+        public static Xwt.Rectangle XwtRectangleF(this CoreFx.System.Drawing.RectangleF rectangleF)
         {
-            return new Xwt.Rectangle(rectangleF.__x__xx__xxxx_xxxx__x, rectangleF._xxxxxx_x_x_xxx__xxx__x, rectangleF._xx__x_xx___xxx_xx_xxxxx, rectangleF._xx___x__x__x____xx___x);
+            return new Xwt.Rectangle(rectangleF.X, rectangleF.Y, rectangleF.Width, rectangleF.Height);
         }
 
         #region Timers
@@ -482,7 +482,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             }
             else
             {
-                string imagePath = _x__x_x_xx____x____xx_xx.__xxxxxx_xxxxxxxxxxx_x__.____x_xxxx_xxx_xx_x_x_xx(WelreLio._xxxxxx__xx__xx_xxxxxx.__x__xxx_xxxxxx_x__xx__x.__x____xx_xxxx___xxx_x(glyph));
+                string imagePath = App.IconCache.GetIconPath(WelreLio._xxxxxx__xx__xx_xxxxxx.__x__xxx_xxxxxx_x__xx__x.__x____xx_xxxx___xxx_x(glyph));
                 if (File.Exists(imagePath))
                 {
                     image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.__xx_x_xxxxxxx__x_x____x.___xxx___x__xx_xx__x_xxx(new string[] { imagePath }), size);
@@ -526,13 +526,13 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                     {
                         if (_brainIcon is null)
                         {
-                            _brainIcon = _x__x_x_xx____x____xx_xx._xx______x_xx__xx_xxxx_._xx_xxxxx__xxxx_x___x_(DecodeString("³\u0086\u0090¾vj{w\u000EcKFW7%!v\u0016\u000B\u000C\u0013\u001Eñ§ÔòøÄÙßÎ\u0088«\u00A0¸®Ê®\u0084\u009Co|!fsC", "#¼Þ)q")).WithSize(size);
+                            _brainIcon = App.Images.LoadResource(DecodeString("³\u0086\u0090¾vj{w\u000EcKFW7%!v\u0016\u000B\u000C\u0013\u001Eñ§ÔòøÄÙßÎ\u0088«\u00A0¸®Ê®\u0084\u009Co|!fsC", "#¼Þ)q")).WithSize(size);
                         }
                         image = _brainIcon;
                     }
                     else if (!string.IsNullOrEmpty(button.________x________xxx_xx))
                     {
-                        image = _x__x_x_xx____x____xx_xx._xx______x_xx__xx_xxxx_._x__xx_xxxx_x_x_xx__xx(button.________x________xxx_xx, size);
+                        image = App.Images.LoadFileIcon(button.________x________xxx_xx, size);
                     }
                 }
             }
@@ -555,11 +555,11 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
                 if (icon._x_x___xx__xx_x_x__xx_xx == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x_x__xx____xx_xxxx__xx_.Embedded)
                 {
-                    image = _x__x_x_xx____x____xx_xx._xx______x_xx__xx_xxxx_._xx_xxxxx__xxxx_x___x_(typeof(WelreLio.___xx_x_x_x_x__xx____x__.___x_xx_xxx_x_x_xx_x_).Assembly, icon.__x_xxxx_xx_xxx____x_x_x);
+                    image = App.Images.LoadResource(typeof(WelreLio.___xx_x_x_x_x__xx____x__.___x_xx_xxx_x_x_xx_x_).Assembly, icon.__x_xxxx_xx_xxx____x_x_x);
                 }
                 else if (icon._x_x___xx__xx_x_x__xx_xx == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x_x__xx____xx_xxxx__xx_.File)
                 {
-                    image = _x__x_x_xx____x____xx_xx._xx______x_xx__xx_xxxx_.__xxxxx__x__xxx__x_xx__(icon.__x_xxxx_xx_xxx____x_x_x, -1, -1);
+                    image = App.Images.LoadIcon(icon.__x_xxxx_xx_xxx____x_x_x, -1, -1);
                 }
                 else
                 {
@@ -635,7 +635,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             if (brainId != WelreLio._x______xxxx_x_x__x_xx_.__xxxxx___xx___xx_xxx___._xxxx_xx_x_xx_x__xxx_xxx._x_x_x____xx_xxx__xx_xx_)
             {
-                WelreLio._x______xxxx_x_x__x_xx_.__xxxxx___xx___xx_xxx___.___xx__xxx____xxx__xx__ brain = _x__x_x_xx____x____xx_xx.__x__x_xxxxx_x__xxxxxx._x__x___x___x___x_xxx__(brainId);
+                WelreLio._x______xxxx_x_x__x_xx_.__xxxxx___xx___xx_xxx___.___xx__xxx____xxx__xx__ brain = App.ServerManager.FindServer(brainId);
 
                 if (brain != null)
                 {
