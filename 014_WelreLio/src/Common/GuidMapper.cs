@@ -14,7 +14,7 @@ namespace WelreLio.Common
         {
             this.sourceRootId = sourceRootId;
             this.targetRootId = targetRootId;
-            this.derivedSourceRootId = GuidHelper.Derive(sourceRootId);
+            this.derivedSourceRootId = GuidDerivation.Derive(sourceRootId);
         }
 
         public Guid? Map(Guid? id)
@@ -38,9 +38,9 @@ namespace WelreLio.Common
             }
             if (id == this.derivedSourceRootId)
             {
-                return GuidHelper.Derive(this.targetRootId);
+                return GuidDerivation.Derive(this.targetRootId);
             }
-            return WelreLio.Identity.GuidFactory.Create(this.targetRootId, id.ToString());
+            return WelreLio.Sys.GuidUtility.Create(this.targetRootId, id.ToString());
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using WelreLio.Core;
 using WelreLio.Common;
+using WelreLio.Sys;
 
 namespace WelreLio.Core
 {
