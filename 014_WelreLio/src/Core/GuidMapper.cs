@@ -1,7 +1,6 @@
 using System;
 using WelreLio.Core;
 using WelreLio.Common;
-using WelreLio.Sys;
 
 namespace WelreLio.Core
 {

@@ -26,12 +26,12 @@ public class PasswordProtectedKey
         string password)
     {
         Message = message;
-        byte[] key = _x_x_x_x___xx_x__xxxx___.____xxx_x____x__xxxx__xx();
-        Salt = _x_x_x_x___xx_x__xxxx___.___xxx_x__x__x___x_x_x_();
-        Iv = _x_x_x_x___xx_x__xxxx___.___xxxxx_xxxx_xxxxx_x_x_();
-        byte[] derivedKey = _x_x_x_x___xx_x__xxxx___.__x__xxx___x__xx_x_xxxxx(password, Salt);
-        KeyHash = _x_x_x_x___xx_x__xxxx___._xx__xx_xxx_x_x_x_x_(derivedKey);
-        EncryptedKey = _x_x_x_x___xx_x__xxxx___._x________xx__x__x_x_x_x(key, derivedKey, Iv);
+        byte[] key = WelreLio.Services.CryptoHelper.GenerateKey();
+        Salt = WelreLio.Services.CryptoHelper.GenerateSalt();
+        Iv = WelreLio.Services.CryptoHelper.GenerateIV();
+        byte[] derivedKey = WelreLio.Services.CryptoHelper.DeriveKey(password, Salt);
+        KeyHash = WelreLio.Services.CryptoHelper.ComputeHash(derivedKey);
+        EncryptedKey = WelreLio.Services.CryptoHelper.Encrypt(key, derivedKey, Iv);
     }
 
     public byte[] DecryptKey(string password)
@@ -42,19 +42,19 @@ public class PasswordProtectedKey
                 "´è4L\u0092,Ç4$mØR}ën+E\u0006"));
         }
 
-        return _x_x_x_x___xx_x__xxxx___._xx_x_x_x__x__xxx_x____x(EncryptedKey, DeriveKey(password),
+        return WelreLio.Services.CryptoHelper.Decrypt(EncryptedKey, DeriveKey(password),
             Iv);
     }
 
     private byte[] DeriveKey(string password)
     {
-        return _x_x_x_x___xx_x__xxxx___.__x__xxx___x__xx_x_xxxxx(password, Salt);
+        return WelreLio.Services.CryptoHelper.DeriveKey(password, Salt);
     }
 
     public bool VerifyPassword(string password)
     {
-        byte[] derivedKey = _x_x_x_x___xx_x__xxxx___.__x__xxx___x__xx_x_xxxxx(password, Salt);
-        return KeyHash.SequenceEqual(_x_x_x_x___xx_x__xxxx___._xx__xx_xxx_x_x_x_x_(derivedKey));
+        byte[] derivedKey = WelreLio.Services.CryptoHelper.DeriveKey(password, Salt);
+        return KeyHash.SequenceEqual(WelreLio.Services.CryptoHelper.ComputeHash(derivedKey));
     }
 
     private static string Unscramble(string text, string keyText)
