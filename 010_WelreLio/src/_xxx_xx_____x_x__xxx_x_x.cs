@@ -271,7 +271,7 @@ namespace WelreLio
                     context.____xx__x_x_____xx_x__x._xxxxx__xxxx___x__x__xxx<_x___________x_x__x__xxx>(link);
                     _xxx_xxxxx_xx___x_xxxx_ removedEntry = _xxx_xxxxx_xx___x_xxxx_._xx_x__x_x__x_xxxxx__((_x__x__xxxxxx_x__x_x)link);
                     context.____xx__x_x_____xx_x__x._x_x_x___x_xx__xxx__xx_x<_xxx_xxxxx_xx___x_xxxx_>(removedEntry);
-                    context._xxxxxx__x_x_xxx_xx____.Add(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("òÜ°ª\u009B·\u0094\u0082\u0089\u0087\u0095pr<UIIEc]/#51+\u001F)\u0011\u0008áûùçêÌÃÝ", "¥G¾\u000B\u0083¼ä"), 0, false));
+                    context._xxxxxx__x_x_xxx_xx____.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("òÜ°ª\u009B·\u0094\u0082\u0089\u0087\u0095pr<UIIEc]/#51+\u001F)\u0011\u0008áûùçêÌÃÝ", "¥G¾\u000B\u0083¼ä"), 0, false));
                     return;
                 }
                 if (modified)
@@ -283,7 +283,7 @@ namespace WelreLio
                     context.___xxxxxxx___xxxxx_____x.__xxx_x__xxxxx_______();
                     context.___xxxxxxx___xxxxx_____x._x_xx_xxx_xxxx_xx_xx__(new Guid[2]
                     {link.ThoughtIdA, link.ThoughtIdB});
-                    context._xxxxxx__x_x_xxx_xx____.Add(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "è_\u0094\u0008q"), 0, false));
+                    context._xxxxxx__x_x_xxx_xx____.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "è_\u0094\u0008q"), 0, false));
                     return;
                 }
                 if (merged)
@@ -293,7 +293,7 @@ namespace WelreLio
                     context.____xx__x_x_____xx_x__x._x_x_x___x_xx__xxx__xx_x<_xxx_xxxxx_xx___x_xxxx_>(mergedEntry);
                     context.___xxxxxxx___xxxxx_____x._xxxx__x__xxx______xx_x(new Guid[1]
                     {((_xx__xx_xxxxx___xxxx_x)link).Id});
-                    context._xxxxxx__x_x_xxx_xx____.Add(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", ":ÃÝs¥*-,Ì"), 0, false));
+                    context._xxxxxx__x_x_xxx_xx____.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ":ÃÝs¥*-,Ì"), 0, false));
                 }
             }
 

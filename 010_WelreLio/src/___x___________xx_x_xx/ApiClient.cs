@@ -205,7 +205,7 @@ public class ApiClient
             var requestUri = new Uri(request._xx__xx_x__xx___xx___);
             var failedResponse = new T();
             
-            failedResponse.Errors.Add(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("¼\u009Dstory\ri^MS\"\u0003;/!\u0006\u001E\u0019\u001Bæø", "OaÈxá\u00A0ºTãÚP+\u0094"), new[] { requestUri.Host }));
+            failedResponse.Errors.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¼\u009Dstory\ri^MS\"\u0003;/!\u0006\u001E\u0019\u001Bæø", "OaÈxá\u00A0ºTãÚP+\u0094"), new[] { requestUri.Host }));
             failedResponse.__x__xxx___x_xx_____xx_ = true;
             return failedResponse;
         }
@@ -267,14 +267,14 @@ public class ApiClient
             {
                 response.Errors = new List<string>
                 {
-                    __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("PPv{W\x12%sj", "¨ÅR§\u008CA~M×?"), 0, false)
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("PPv{W\x12%sj", "¨ÅR§\u008CA~M×?"), 0, false)
                 };
             }
             else 
             {
                 response.Errors = new List<string>
                 {
-                    __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("ÂáñÅ\u0083ñÉ°¦¢ù\u008A\u008C\u0081\u0096¾kovrl@BP_\u0012  $)", "ÆôÚúÔfSBì\u008A"), 0, false)
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÂáñÅ\u0083ñÉ°¦¢ù\u008A\u008C\u0081\u0096¾kovrl@BP_\u0012  $)", "ÆôÚúÔfSBì\u008A"), 0, false)
                 };
             }
         }

@@ -391,16 +391,16 @@ private static string Decode(string text, string key)
                 catch(System.IO.IOException)
                 {
                     _____x__xxx_xx_______.___xx_x_xxx_____xxx____x(
-                        WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Decode("¯\u0083\u008Aou PnQECy\\%('(\u000B\u0007\u00171\u0017éé", "TîÏ×"),
                             0,
                             false),
-                        WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Decode("éÁÈ®ºá\u0093¯\u0096\u0084\u0080¸bkjenMEU\u007F)++", "&Ü=lDå§Å\r\u008E"),
                             1,
                             false),
                         new string[] {
-                            WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                            WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                 Decode("°\u008Cu|`x3k`", "r\u0004\u001Ba¸"),
                                 0,
                                 false)
@@ -433,11 +433,11 @@ private static string Decode(string text, string key)
                     if(!request._x__x_x_x__x_x_xx__xx)
                     {
                         _____x__xxx_xx_______.___xx_x_xxx_____xxx____x(
-                            WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                            WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                 Decode("", "n:ý\u000CÝø\nâ"),
                                 0,
                                 false),
-                            WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                            WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                 Decode("", "§6\u0004Ý0'\u008E±"),
                                 0,
                                 false));
@@ -446,7 +446,7 @@ private static string Decode(string text, string key)
                     {
                         WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx notification =
                             WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx._____x__x__x__xx_xxx__x_(
-                                WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                     Decode("ØÖÙÝËî\u0092¼¹\u0099\u009B\u0089\u0094\u009DdbjX}[fTVX2%", "ç\rö±Ã\u001B\u0002ø ¡"),
                                     0,
                                     false),
@@ -461,11 +461,11 @@ private static string Decode(string text, string key)
                 if(request.______xx__x_x_xx_x_xx_.Contains(_x__x___x_x_____x_.__x_x_xxx____x_x_xx__x))
                 {
                     _____x__xxx_xx_______.___xx_x_xxx_____xxx____x(
-                        WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Decode("", "\rÎ\u0090íÉ\u008DèP«ý"),
                             0,
                             false),
-                        WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Decode("«\u0087\u008Eky<\\RUAG} )4+,\u000F\u0003\u0013=ëåõ", "¿÷\t.îÉ\r\u0086\u00ADU*¡§\u001B"),
                             1,
                             false));
@@ -491,11 +491,11 @@ private static string Decode(string text, string key)
 
                     int maximum = 150;
                     _____x__xxx_xx_______.___xx_x_xxx_____xxx____x(
-                        WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Decode("µ\u0085\u008Ci\u007F:^P[_Ej,8??", " ×A·|wÑ\u00A0\u0091-"),
                             0,
                             false),
-                        WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Decode("", "\u0082K)b\u0004d"),
                             0,
                             new string[] { maximum.ToString() })
@@ -619,26 +619,26 @@ private static string Decode(string text, string key)
                             if(action == ________x_xx_x_x_x__x__x.AskWhenConflict)
                             {
                                 string title =
-                                    WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                         Decode("5\u0011\u001EêâóµäÀÜÒû½¥\u00A0®¢\u0087\u0081\u0090\u0091log4uA[ZX", ""),
                                         0,
                                         false);
                                 string message =
-                                    WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                         Decode(";ïìøôÅ\u0087öÞÒ\u00A0\u0089«³\u0092\u009C¬\u0099\u0093c`zyU\u0006{SE0", ""),
                                         new string[] { item._xx_xx__xxx_xx_xxx_xxxx });
                                 string replaceOption =
-                                    WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                         Decode("", "©ÞÙºÅèÃ"),
                                         0,
                                         false);
                                 string skipOption =
-                                    WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                         Decode("/\u001B\u0018ìèé»ÚÊÆÔýÇ¯¾\u00A0\u0098\u008D\u0087\u0096\u009B\u0097ey:HVF@", "`*J\u0096Ñ"),
                                         0,
                                         false);
                                 string keepBothOption =
-                                    WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                         Decode("z,-?5\u0006F)\u001F\u0011áÎêðÓÓíÚÒ¥¦¸»«È¦\u0091\u009EsH~lw", ""),
                                         0,
                                         false);

@@ -205,28 +205,28 @@ public abstract partial class _x____x_xx_____xx_xx_x_
             {
                 if (result == ___xx___xx____x__xx_x_.__xx_xx_x____xxxxx__xx__)
                 {
-                    _____x__xxx_xx_______.___xx_x_xxx_____xxx____x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__xx_x_xxx__x_x__xx__x_("\u0091\u0086\u0099\u0082\u0099gb ThWKRPR## u/\u0006\u0006\u00128ìàöÓÏçÚÂÿ¶ª»·", "@Æª+\u0093'"),
+                    _____x__xxx_xx_______.___xx_x_xxx_____xxx____x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xx_x_xxx__x_x__xx__x_("\u0091\u0086\u0099\u0082\u0099gb ThWKRPR## u/\u0006\u0006\u00128ìàöÓÏçÚÂÿ¶ª»·", "@Æª+\u0093'"),
                                                   1, false),
                                               string.Format(
-                                                  __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__xx_x_xxx__x_x__xx__x_("\u0084¡»¨\u0086\u0084\u0085®iby;ZJFTtP%&1?", ",ÞêÑìÆ¬''úhSF¨"),
+                                                  global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xx_x_xxx__x_x__xx__x_("\u0084¡»¨\u0086\u0084\u0085®iby;ZJFTtP%&1?", ",ÞêÑìÆ¬''úhSF¨"),
                                                     0, false),
                                                   name));
                 }
                 else if (result == ___xx___xx____x__xx_x_.__xx___xx__xxx)
                 {
-                    _____x__xxx_xx_______.___xx_x_xxx_____xxx____x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__xx_x_xxx__x_x__xx__x_("\u0080±¨\u0091\u0088\u0097\u0092ÐGy`zAA]RP1b\u001E5\u0017\r)\u001F\u0011áÂüÖÕÓìÇÝª¤", ""),
+                    _____x__xxx_xx_______.___xx_x_xxx_____xxx____x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xx_x_xxx__x_x__xx__x_("\u0080±¨\u0091\u0088\u0097\u0092ÐGy`zAA]RP1b\u001E5\u0017\r)\u001F\u0011áÂüÖÕÓìÇÝª¤", ""),
                                                   1, false),
                                               string.Format(
-                                                  __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__xx_x_xxx__x_x__xx__x_("8íçäòðÑúÚß¶æ\u009D³¼\u0080¤\u009C\u0095xNfzx", "\u008A¥{Ï÷äÂNä=ªë"),
+                                                  global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xx_x_xxx__x_x__xx__x_("8íçäòðÑúÚß¶æ\u009D³¼\u0080¤\u009C\u0095xNfzx", "\u008A¥{Ï÷äÂNä=ªë"),
                                                     0, false),
                                                   name));
                 }
                 else
                 {
-                    _____x__xxx_xx_______.___xx_x_xxx_____xxx____x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__xx_x_xxx__x_x__xx__x_("s ? ;\u0006\rA7\tðêññÍÂÀÁ\u0092\u008E¥§½\u0099\u008F\u0081\u0091²mEdl]TL]U", "\u0001õ\u0094²ê"),
+                    _____x__xxx_xx_______.___xx_x_xxx_____xxx____x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xx_x_xxx__x_x__xx__x_("s ? ;\u0006\rA7\tðêññÍÂÀÁ\u0092\u008E¥§½\u0099\u008F\u0081\u0091²mEdl]TL]U", "\u0001õ\u0094²ê"),
                                                   1, false),
                                               string.Format(
-                                                  __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__xx_x_xxx__x_x__xx__x_("íÚÒ·¯¿¬\u0089\u008F\u0088\u0083ÕVdzvpQCrR.,\u0003#?\u0011\t", "ló\u000F?)¨\u0086hÕ6"),
+                                                  global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xx_x_xxx__x_x__xx__x_("íÚÒ·¯¿¬\u0089\u008F\u0088\u0083ÕVdzvpQCrR.,\u0003#?\u0011\t", "ló\u000F?)¨\u0086hÕ6"),
                                                   0, false),
                                               name));
                 }
@@ -235,28 +235,28 @@ public abstract partial class _x____x_xx_____xx_xx_x_
             {
                 if (result == ___xx___xx____x__xx_x_.__xx_xx_x____xxxxx__xx__)
                 {
-                    _____x__xxx_xx_______.___xx_x_xxx_____xxx____x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__xx_x_xxx__x_x__xx__x_("", "Æ»=Æ§\u009D\u00828"),
+                    _____x__xxx_xx_______.___xx_x_xxx_____xxx____x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xx_x_xxx__x_x__xx__x_("", "Æ»=Æ§\u009D\u00828"),
                                                   1, false),
                                               string.Format(
-                                                  __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__xx_x_xxx__x_x__xx__x_("9îæûóóÐýÛÜ·é\u0088¼°\u0086¦\u009E\u009Bkbj", "\u0091ÈÇXCÐ³y0¼"), 0,
+                                                  global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xx_x_xxx__x_x__xx__x_("9îæûóóÐýÛÜ·é\u0088¼°\u0086¦\u009E\u009Bkbj", "\u0091ÈÇXCÐ³y0¼"), 0,
                                                   false),
                                               name));
                 }
                 else if (result == ___xx___xx____x__xx_x_.__xx___xx__xxx)
                 {
-                    _____x__xxx_xx_______.___xx_x_xxx_____xxx____x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__xx_x_xxx__x_x__xx__x_("8íçäòðÑúÚß¶æ\u008B³±\u0081\u009F\u0097", " *ÄllØr\u009C"),
+                    _____x__xxx_xx_______.___xx_x_xxx_____xxx____x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xx_x_xxx__x_x__xx__x_("8íçäòðÑúÚß¶æ\u008B³±\u0081\u009F\u0097", " *ÄllØr\u009C"),
                                                   1, false),
                                               string.Format(
-                                                  __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__xx_x_xxx__x_x__xx__x_("", "=\u0093\u0082tÅ"), 0,
+                                                  global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xx_x_xxx__x_x__xx__x_("", "=\u0093\u0082tÅ"), 0,
                                                   false),
                                               name));
                 }
                 else
                 {
-                    _____x__xxx_xx_______.___xx_x_xxx_____xxx____x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__xx_x_xxx__x_x__xx__x_("wT,=59*3\u0005\u0016\r¯ÌêúøÐÎ", "¸K;ôÜXÕÁ\\"),
+                    _____x__xxx_xx_______.___xx_x_xxx_____xxx____x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xx_x_xxx__x_x__xx__x_("wT,=59*3\u0005\u0016\r¯ÌêúøÐÎ", "¸K;ôÜXÕÁ\\"),
                                                   1, false),
                                               string.Format(
-                                                  __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__xx_x_xxx__x_x__xx__x_("", "¨ølNB\u008E\u0097Y^.Õ«\u009C"), 0,
+                                                  global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xx_x_xxx__x_x__xx__x_("", "¨ølNB\u008E\u0097Y^.Õ«\u009C"), 0,
                                                   false),
                                               name));
                 }

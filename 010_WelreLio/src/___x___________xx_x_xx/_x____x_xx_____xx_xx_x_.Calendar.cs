@@ -92,9 +92,9 @@ public abstract partial class _x____x_xx_____xx_xx_x_
         if (!_xxx___xx_x____x(_xxx_xxxxx_xxxxxxxxxx__.Brain, guid))
         {
             _____x__xxx_xx_______.___xx_x_xxx_____xxx____x(
-                __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     __xx_x_xxx__x_x__xx__x_("þ¨©£¹ºÊª\u0091\u009Ad{|RxJBW]n\u0013'!0\u0006", "^êä\u008C\u000B\u0011ý¼é$"), 0, false), 
-                __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     __xx_x_xxx__x_x__xx__x_("«\u0099\u0097\u009C§°í§ýüÝá\u0080\u0081\x7f\x83\x84o§ÌøíñØãÓÒÐë\u0097\u000B", "#\u0094VÅx;:î"), 0, false));
             
             return false;
@@ -168,17 +168,17 @@ public abstract partial class _x____x_xx_____xx_xx_x_
             {
 
                 if (_____x__xxx_xx_______._xx_xx__x_x_xx_x_x___x_x(
-                        __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__xx_x_xxx__x_x__xx__x_("", ""), 0, false), 
-                        __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xx_x_xxx__x_x__xx__x_("", ""), 0, false), 
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             __xx_x_xxx__x_x__xx__x_("ÝÉÆÂÚÛí\u008B²»º\u0095\u009E°\u009Emct|1uBY^\u0011,<2=\u0011\t\u0017.éçúñõÐØ", "B/$,\x0016Xbts£"), 0, false),
                         new string[]
                         {
-                            __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                            global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                 __xx_x_xxx__x_x__xx__x_("KecjJB\u001Du\n", "!k¯Ì=¸¥N\u0008f\u000C"), 0, false),
-                            __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                            global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                 __xx_x_xxx__x_x__xx__x_("ÀüäãñË\u0082ðÛ¯«ªº", "ué\u0099×Ùß`\x001D\u0004p"), 0, false)
                         })
-                        == __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                        == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             __xx_x_xxx__x_x__xx__x_("ÄøàïÍÇ\u009Eøõ", "ÛÚ_pAïVð)>×4\u0089I\u0087"), 0, false))
                 {
                     ______xxxxxx_x_xx_x_x_x_.____x_x__x_xx___x_xxx___(unknown, true, true);
@@ -190,9 +190,9 @@ public abstract partial class _x____x_xx_____xx_xx_x_
             }
 
             _____x__xxx_xx_______.___xx_x_xxx_____xxx____x(
-                __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     __xx_x_xxx__x_x__xx__x_("O{xLHI\u001B} )4+,\"\u0008\u001A\u0012çí¾Ã÷ÑÀÖ", "¡%\u0018,·½=\u0085ñ&k"), 0, false), 
-                __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     __xx_x_xxx__x_x__xx__x_("MyvrJK\u001D{\"+*%. \u000E\u001C\u0010åã\u00A0ÔðÏùÔÔÚ¥¹±¿¶\u0081\u009F\u0082\u0099nyg", "ÑHâ\u000C§Aî+kÓ"), 0, false));
             return false;
         }

@@ -172,7 +172,7 @@ namespace WelreLio.___x___________xx_x_xx
 
                                 if (i % 100 == 0)
                                 {
-                                    var message = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("", "¾\u001Fþõ´á×ÝâD§AÌ"), new string[] { i.ToString(Decode("&_", "çBþ?\u008C\\²5Æ9¼Ì1")), jobResult._xxx__x__x_x___x_xxxxxx.Count.ToString(Decode("¥Â", "")) });
+                                    var message = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "¾\u001Fþõ´á×ÝâD§AÌ"), new string[] { i.ToString(Decode("&_", "çBþ?\u008C\\²5Æ9¼Ì1")), jobResult._xxx__x__x_x___x_xxxxxx.Count.ToString(Decode("¥Â", "")) });
                                     var percent = 81 + (int)(18f * i / jobResult._xxx__x__x_x___x_xxxxxx.Count);
                                     __x________xxxx__xxx_x_(message, percent);
                                     var logMessage = Decode("ÞâýÁÓÇÛÛã£²·±ÜÍ", "") + i + Decode("DDR", "w¼Ëds") + jobResult._xxx__x__x_x___x_xxxxxx.Count + Decode("N", "¹iuÇ\u0086Ö");
@@ -219,8 +219,8 @@ namespace WelreLio.___x___________xx_x_xx
                 if (_x___x___xxx_x_xx_x_xxxx > 0)
                 {
                     _statusNotifier.___xx_x_xxx_____xxx____x(
-                        __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("9\u001A\u000Eêþç´èÅßÙÏ°\u0083³½¯\u0095\u009E\u009D\u009DjnvXTSOVT./?,,", ""), 0, false),
-                        string.Format(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("·k}{iV\u0007yZN*>'\u0012\0\u000C \u0004\rìêüüÄæÚÁÝ\u00A0¢¼½±\u0092\u009E", ")Ò\u0018êµ\u00A0Î§T>Ò"), 1, false), _x___x___xxx_x_xx_x_xxxx));
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("9\u001A\u000Eêþç´èÅßÙÏ°\u0083³½¯\u0095\u009E\u009D\u009DjnvXTSOVT./?,,", ""), 0, false),
+                        string.Format(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("·k}{iV\u0007yZN*>'\u0012\0\u000C \u0004\rìêüüÄæÚÁÝ\u00A0¢¼½±\u0092\u009E", ")Ò\u0018êµ\u00A0Î§T>Ò"), 1, false), _x___x___xxx_x_xx_x_xxxx));
                 }
 
                 return _xxxx_xx_x_xxxx_xx_xx<List<_xxx___x____x_>>.___x______xx___x_x_____x(list);
@@ -232,8 +232,8 @@ namespace WelreLio.___x___________xx_x_xx
                     Logger._____x___x___xx_xx_xx_x_(_x_xx_x______xxx_x___x_.___x__x_xxxxxx__xxx_xx_x(Decode("oI[Z69=4\u000CI\u000BG\u0003", "0½Cø\u008AG\n"), exception), 182);
 
                     _statusNotifier.___xx_x_xxx_____xxx____x(
-                        __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("JgawmR\u0003qI0&\"\u00137\u0004\0\u001C\u001DÕáûúø", ""), 0, false),
-                        __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("\u0089VG\u008F×ÛïÁß¶ÑÕÓåØÕdSpó", "8[0\u001Bø\u001BÛ"), 0, false) + Decode("q\u0088", "DO\u0012ÕS6\u0003") + exception.Message);
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("JgawmR\u0003qI0&\"\u00137\u0004\0\u001C\u001DÕáûúø", ""), 0, false),
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0089VG\u008F×ÛïÁß¶ÑÕÓåØÕdSpó", "8[0\u001Bø\u001BÛ"), 0, false) + Decode("q\u0088", "DO\u0012ÕS6\u0003") + exception.Message);
                 }
 
                 return __xxx_xxxx_____xxx_xxxx_<_xxxx_xx_x_xxxx_xx_xx<List<_xxx___x____x_>>>._xx__x__x_xx___x_x____xx((List<string>)null);
@@ -254,7 +254,7 @@ namespace WelreLio.___x___________xx_x_xx
             if (_xx_x__x_x__x______x_ == null)
             {
                 _xx_x__x_x__x______x_ = ____xxxxxxxxx_x_xx___xxx.__x______x______x______x(
-                    __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("–Â{¨lŸ…G¾zZìŒ¨öœÖte`G¯|?ó‡Éd¡¸{ _ ", ""), 0, false),
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("–Â{¨lŸ…G¾zZìŒ¨öœÖte`G¯|?ó‡Éd¡¸{ _ ", ""), 0, false),
                     ___xx___x_xx_xxxxxxxx._xx___x_xx____x___,
                     ___xx___x_xx_xxxxxxxx._x__x_x__x__xx___xx_x_,
                     ____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.InProgress,
@@ -289,7 +289,7 @@ namespace WelreLio.___x___________xx_x_xx
                 _statusNotifier._xx____x____xx_xx___x__x(_xx_x__x_x__x______x_);
             });
 
-            _xx_x__x_x__x______x_._____xxx___xx__x_xxx_xx = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("ÀÁ", "D«\u0087f¼a7±"), 0, false);
+            _xx_x__x_x__x______x_._____xxx___xx__x_xxx_xx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÀÁ", "D«\u0087f¼a7±"), 0, false);
             _xx_x__x_x__x______x_._x_xxx__x__xxxx__xxx_xxx = 95;
             _statusNotifier._xx____x____xx_xx___x__x(_xx_x__x_x__x______x_);
 
@@ -302,7 +302,7 @@ namespace WelreLio.___x___________xx_x_xx
 
             _syncDataStore._xxxxxxx_xxx_xxx__x___x(job.___xxx_____x_xx_x_xxx__x);
 
-            _xx_x__x_x__x______x_._____xxx___xx__x_xxx_xx = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("ÀÁ", ""), 0, false);
+            _xx_x__x_x__x______x_._____xxx___xx__x_xxx_xx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÀÁ", ""), 0, false);
             _xx_x__x_x__x______x_._x_xxx__x__xxxx__xxx_xxx = 100;
 
             _xx_x__x_x__x______x_.__xx_______xxx__xx__x__ = ____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.Completed;

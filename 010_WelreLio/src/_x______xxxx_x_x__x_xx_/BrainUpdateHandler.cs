@@ -57,12 +57,12 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
                 case _xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.AccessRevoked:
                 case _xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.AccessExpired:
                     host.___xxxx__x_xxxxxx_x_x___(__x___xx___xx_xxx_xx___._xxx_xxx_x_x__xx___xx_xx(
-                        _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("9\u001Eñúñðû\u008BéËÎ¤º¡·±¥\u009F\u0086\u0098b`bssPh^P#,+1", "¸[\u008BÔáéÞ|Ø\u0008;"), 0, false),
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("9\u001Eñúñðû\u008BéËÎ¤º¡·±¥\u009F\u0086\u0098b`bssPh^P#,+1", "¸[\u008BÔáéÞ|Ø\u0008;"), 0, false),
                         __x___xx___xx_xxx_xx___.____x_x__x___x______x_x.Warning, _x___x_xxx_x__xx_x_x____.Default));
                     return;
                 case _xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.UpgradeRequired:
                     host.___xxxx__x_xxxxxx_x_x___(__x___xx___xx_xxx_xx___._xxx_xxx_x_x__xx___xx_xx(
-                        _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("ÚûÖßÒÝ¤æ\u0086¸©\u0081\u0099\u009C\u0098mLfdxG_]K9\u0006:!=\0\u0002\u001C\u001D\u0011òÎøòÁÂÕÓ", ""), 0, false),
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÚûÖßÒÝ¤æ\u0086¸©\u0081\u0099\u009C\u0098mLfdxG_]K9\u0006:!=\0\u0002\u001C\u001D\u0011òÎøòÁÂÕÓ", ""), 0, false),
                         __x___xx___xx_xxx_xx___.____x_x__x___x______x_x.Warning, _x___x_xxx_x__xx_x_x____.Default));
                     return;
                 case _xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.Removed:
@@ -79,7 +79,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
 
         private async Task UpdateLocalFileAsync(___xxxxxxxxxxx_xxxxx message)
         {
-            string openLocalOption = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", ""), 0, false);
+            string openLocalOption = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false);
             __x___xx___xx_xxx_xx___ notification = null;
             try
             {
@@ -95,7 +95,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
                     if (await Task.WhenAny(modifiedTask, timeout) != modifiedTask)
                     {
                         notification = __x___xx___xx_xxx_xx___._xxx_xxx_x_x__xx___xx_xx(
-                            _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("%\0\u0014\u0014èîÓíÔÆÍÝÑ¦¤¥\u0090º\u008A\u009D\u0091\u0089-Iy}|MDZ\\\u0004&\"\u001B?\u0011\t\0\u000E×íýåôËÅ", "Ð\u0083Û8)¦Õ"), 0, false),
+                            global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("%\0\u0014\u0014èîÓíÔÆÍÝÑ¦¤¥\u0090º\u008A\u009D\u0091\u0089-Iy}|MDZ\\\u0004&\"\u001B?\u0011\t\0\u000E×íýåôËÅ", "Ð\u0083Û8)¦Õ"), 0, false),
                             __x___xx___xx_xxx_xx___.____x_x__x___x______x_x.Progress, _x___x_xxx_x__xx_x_x____.Pinned);
                         host.___xxxx__x_xxxxxx_x_x___(notification);
                     }
@@ -111,10 +111,10 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
                         }
                         if (localFile.Exists)
                         {
-                            if (await AskAsync(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", ""), 0, false),
-                                    _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", ""), 0, false),
+                            if (await AskAsync(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false),
+                                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false),
                                     openLocalOption,
-                                    _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "vbùÍ½"), 0, false)) == openLocalOption)
+                                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "vbùÍ½"), 0, false)) == openLocalOption)
                             {
                                 fileReady.Invoke(message.________x________xxx_xx);
                                 return;
@@ -123,8 +123,8 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
                         else
                         {
                             host._xx__xxxxxxxxx_x_xxx_x__(
-                                _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("d_UW))\u0012.\u0015\t\u000C\u001E\u0010áåæÑÅËÞÐÎí\u0082´¹»\u0095¸\u0084", "\u0010\u000EAÉRZÇ\rÏ"), 0, false),
-                                _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("åÀÔÔ¨®\u0093\u00AD\u0094\u0086\u008D\u009D\u0091aefQEK^PNm\t>-3\u0002#\u001B\u000FÆæçùòÊÍ×", ""), 0, false));
+                                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("d_UW))\u0012.\u0015\t\u000C\u001E\u0010áåæÑÅËÞÐÎí\u0082´¹»\u0095¸\u0084", "\u0010\u000EAÉRZÇ\rÏ"), 0, false),
+                                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("åÀÔÔ¨®\u0093\u00AD\u0094\u0086\u008D\u009D\u0091aefQEK^PNm\t>-3\u0002#\u001B\u000FÆæçùòÊÍ×", ""), 0, false));
                         }
                         return;
                     }
@@ -144,7 +144,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
                                 notification = __x___xx___xx_xxx_xx___._xxx_xxx_x_x__xx___xx_xx("",
                                     __x___xx___xx_xxx_xx___.____x_x__x___x______x_x.Progress, _x___x_xxx_x__xx_x_x____.Pinned);
                             }
-                            notification._xxx__xx___x_xxxx_____ = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("\u0007>:6\n\u00085\u000FöèóÿóÀÂÇò¤¤¿³¯Ê¯\u009D\u008Eod`wyMEUu!3+&(5\u000F\u0003\u000B\u0016éã", "^Mx&Þ;ÌÕ½zê<"), 0, false);
+                            notification._xxx__xx___x_xxxx_____ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0007>:6\n\u00085\u000FöèóÿóÀÂÇò¤¤¿³¯Ê¯\u009D\u008Eod`wyMEUu!3+&(5\u000F\u0003\u000B\u0016éã", "^Mx&Þ;ÌÕ½zê<"), 0, false);
                             host.___xxxx__x_xxxxxx_x_x___(notification);
                         }
 
@@ -159,10 +159,10 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
                             }
                             if (localFile.Exists)
                             {
-                                if (await AskAsync(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", ""), 0, false),
-                                        _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("?\u0016âîâðÝ×ÞÐÛ×«¨º¯ª\u008C\u009C\u0087\u009Bt#QiPFBsQ2\"?5\0\u000C\u0006\u0018\u001A", ""), 0, false),
+                                if (await AskAsync(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false),
+                                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("?\u0016âîâðÝ×ÞÐÛ×«¨º¯ª\u008C\u009C\u0087\u009Bt#QiPFBsQ2\"?5\0\u000C\u0006\u0018\u001A", ""), 0, false),
                                         openLocalOption,
-                                        _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("Ìàè×Åß\u0096ü§£·¾\u008E", "Â\u001F³øqöú4k"), 0, false)) == openLocalOption)
+                                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("Ìàè×Åß\u0096ü§£·¾\u008E", "Â\u001F³øqöú4k"), 0, false)) == openLocalOption)
                                 {
                                     fileReady.Invoke(message.________x________xxx_xx);
                                     return;
@@ -171,8 +171,8 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
                             else
                             {
                                 host._xx__xxxxxxxxx_x_xxx_x__(
-                                    _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "µÂú8A\u0098r'\u0086"), 0, false),
-                                    _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "¢\u007F ,8Mao/"), 0, false));
+                                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "µÂú8A\u0098r'\u0086"), 0, false),
+                                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "¢\u007F ,8Mao/"), 0, false));
                             }
                             return;
                         }
@@ -202,9 +202,9 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
                     notification = null;
                 }
                 host._xx__xxxxxxxxx_x_xxx_x__(
-                    _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("Yt@@\\R\u007F1829\t\u0005\n\u0018\tÌîþéÅÕ\u0080ýÙ¢®¢\u008D¯", ""), 0, false),
-                    _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("TOEGYY\u0002>%9<\u000E\0\u0011\u0015öÁõûîÀÞ\u009Dï¯\u00AD·¦¸\u0087\u009F\u0097\u009DDz}yo", "í&ÁC(^ZE÷\u0090kZ"), 0, false),
-                    _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("¹v~ewq\u0008b\u007F", "%\u001AEw|b´ÐRÞ\t\u0004"), 0, false));
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("Yt@@\\R\u007F1829\t\u0005\n\u0018\tÌîþéÅÕ\u0080ýÙ¢®¢\u008D¯", ""), 0, false),
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("TOEGYY\u0002>%9<\u000E\0\u0011\u0015öÁõûîÀÞ\u009Dï¯\u00AD·¦¸\u0087\u009F\u0097\u009DDz}yo", "í&ÁC(^ZE÷\u0090kZ"), 0, false),
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¹v~ewq\u0008b\u007F", "%\u001AEw|b´ÐRÞ\t\u0004"), 0, false));
             }
             finally
             {

@@ -33,11 +33,11 @@ namespace WelreLio._x______xxxx_x_x__x_xx_ {
 
 				if(File.Exists(targetPath) || Directory.Exists(targetPath)) {
 
-					String title = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xx___xx__xx__xx_x_x_xxx("J|}OEV\u0016y/!1\u001E\u001A\0\u0003\u0003=êâõöÈËÛ\u0098é\u00AD¿¾¼", "NÉU\u00A0Çæ\u0013§\u0007¦§\u0002\u00074òæ\u00AD"),0,false);
-					String message = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xx___xx__xx__xx_x_x_xxx("", ""),new String[] { item.Name });
-					String optionReplace = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xx___xx__xx__xx_x_x_xxx("\u0089½º\u008E\u0086\u0097Ù¸oaq^Z@CC}*\"56\u0008\u000B\u001BX/áûþøÃÂ", "8ZYá>EólÊ/å¥És"),0,false);
-					String optionCancel = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xx___xx__xx__xx_x_x_xxx("rT%'=>N!\u0007\u0019\u0019ÆòøëëåÂÚÝ®\u00A0³£ð¶\u0098\u009C\u008A", "¤\u0084'å5\""),0,false);
-					String optionKeepBoth = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xx___xx__xx__xx_x_x_xxx("", "Í\u0019l6%î\u0011óö+Êî"),0,false);
+					String title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xx__xx__xx_x_x_xxx("J|}OEV\u0016y/!1\u001E\u001A\0\u0003\u0003=êâõöÈËÛ\u0098é\u00AD¿¾¼", "NÉU\u00A0Çæ\u0013§\u0007¦§\u0002\u00074òæ\u00AD"),0,false);
+					String message = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xx__xx__xx_x_x_xxx("", ""),new String[] { item.Name });
+					String optionReplace = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xx__xx__xx_x_x_xxx("\u0089½º\u008E\u0086\u0097Ù¸oaq^Z@CC}*\"56\u0008\u000B\u001BX/áûþøÃÂ", "8ZYá>EólÊ/å¥És"),0,false);
+					String optionCancel = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xx__xx__xx_x_x_xxx("rT%'=>N!\u0007\u0019\u0019ÆòøëëåÂÚÝ®\u00A0³£ð¶\u0098\u009C\u008A", "¤\u0084'å5\""),0,false);
+					String optionKeepBoth = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xx__xx__xx_x_x_xxx("", "Í\u0019l6%î\u0011óö+Êî"),0,false);
 
 					String choice = _xxx_____xx__xx._x__x___x_xx_xxx__x__x_(title,message,new String[] { optionCancel, optionKeepBoth, optionReplace });
 
@@ -100,11 +100,11 @@ namespace WelreLio._x______xxxx_x_x__x_xx_ {
 
 
 				if(File.Exists(target) || Directory.Exists(target)) {
-					String title = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xx___xx__xx__xx_x_x_xxx("", ""),0,false);
-					String message = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xx___xx__xx__xx_x_x_xxx("ú¬\u00AD¿µ\u0086Æ©\u009F\u0091`IksR\\lYS\"';:\u0014I:\u0010\u0004÷", ""),new String[] { item.Name });
-					String optionReplace = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xx___xx__xx__xx_x_x_xxx("qU\"&>?q \u0004\u0018\u001EÇñùäêæÃÝÜ\u00AD¡¬¢ó¶\u008E\u0082\u0095`kj", "-«\u007FÜj)ö+êF÷T0Ç"),0,false);
-					String optionCancel = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xx___xx__xx__xx_x_x_xxx("ó×¤\u00A0¼½Ï®\u0086\u009A\u0098@tziUk@X[(\"1-N4\u0005\u001C\u000C", "¶¦Ñ\u00887\u001E\"B"),0,false);
-					String optionKeepBoth = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xx___xx__xx__xx_x_x_xxx("", "³\u008CF\u0086\r5"),0,false);
+					String title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xx__xx__xx_x_x_xxx("", ""),0,false);
+					String message = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xx__xx__xx_x_x_xxx("ú¬\u00AD¿µ\u0086Æ©\u009F\u0091`IksR\\lYS\"';:\u0014I:\u0010\u0004÷", ""),new String[] { item.Name });
+					String optionReplace = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xx__xx__xx_x_x_xxx("qU\"&>?q \u0004\u0018\u001EÇñùäêæÃÝÜ\u00AD¡¬¢ó¶\u008E\u0082\u0095`kj", "-«\u007FÜj)ö+êF÷T0Ç"),0,false);
+					String optionCancel = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xx__xx__xx_x_x_xxx("ó×¤\u00A0¼½Ï®\u0086\u009A\u0098@tziUk@X[(\"1-N4\u0005\u001C\u000C", "¶¦Ñ\u00887\u001E\"B"),0,false);
+					String optionKeepBoth = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xx__xx__xx_x_x_xxx("", "³\u008CF\u0086\r5"),0,false);
 
 
 					String choice = _xxx_____xx__xx._x__x___x_xx_xxx__x__x_(title,message,new String[] { optionCancel, optionKeepBoth, optionReplace });
@@ -140,7 +140,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_ {
 				_x_xx______x_xx_xx_x_x__ saveResult = _xxx__xxx___xxx__xxxxx_.__xxx__xx_xx___x__x___xx(____xxxx_x_xx_x__x____,thoughtIds,paths,names,options,true,progress);
 
 				if(saveResult.__xxx_x_xx_xx__x_xx_xxx_()) {
-					result.Errors.AddRange(___xxx__xxx_x__xxx_x_xxx<_xx_x_xxxx__xx_____x___<String>>.__xxx___xx_x_xx_xxx_x(new String[] { string.Format(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xx___xx__xx__xx_x_x_xxx("\u0089¡¨\u008E\u009AÁ£\u0093`tc\u007FB\\JRx69=+", "c0sÅzè"),0,false),saveResult.Errors[0]) }).Errors);
+					result.Errors.AddRange(___xxx__xxx_x__xxx_x_xxx<_xx_x_xxxx__xx_____x___<String>>.__xxx___xx_x_xx_xxx_x(new String[] { string.Format(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xx__xx__xx_x_x_xxx("\u0089¡¨\u008E\u009AÁ£\u0093`tc\u007FB\\JRx69=+", "c0sÅzè"),0,false),saveResult.Errors[0]) }).Errors);
 				}
 
 

@@ -231,7 +231,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
 
             progress._x__x_xx__x__xx___xxxxx = _x___x_xxx_x__xx_x_x____.___xxx_xx__xxx___x_;
             progress._____x_xx_xxx____x_xx__x = _x___x_xxx_x__xx_x_x____.___xxx_xx__xxx___x_x___x;
-            progress._xxx__xx___x_xxxx_____ = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("X\\[]K4\u0003'40\u000C\r_;\rãìàòÌÎöØÒ¡©¡©\u00A0\u0086\u008B°\u0094ii`", "rx¶{mÓ±CE"), 0, false);
+            progress._xxx__xx___x_xxxx_____ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("X\\[]K4\u0003'40\u000C\r_;\rãìàòÌÎöØÒ¡©¡©\u00A0\u0086\u008B°\u0094ii`", "rx¶{mÓ±CE"), 0, false);
             progress._xxx_xx__xxx___x__ = 5;
 
             reporter.___xxxx__x_xxxxxx_x_x___(progress);
@@ -278,7 +278,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
                 }
             }
 
-            progress._xxx__xx___x_xxxx_____ = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "÷v¨ÍI\u009F\u001BÅ\u0011"), 0, false);
+            progress._xxx__xx___x_xxxx_____ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "÷v¨ÍI\u009F\u001BÅ\u0011"), 0, false);
             progress._xxx_xx__xxx___x__ = 98;
             progress._____x_xx_xxx____x_xx__x = _x___x_xxx_x__xx_x_x____.________xx_x_x___x____x____;
 

@@ -125,7 +125,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_ {
                         var report = new StringBuilder();
                         var baseDirectory = _x_x__xx__x_x__x_x____x_.____xx___xx__x__x__x__x();
                         var index = 0;
-                        var separator = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__x_x_x____x___xx__x____("z4?;)L+\u0002\u0016\u0017ëÇöãâÇÁÐÑ\u00AD¨¦ª", ""), 1, false);
+                        var separator = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x_x_x____x___xx__x____("z4?;)L+\u0002\u0016\u0017ëÇöãâÇÁÐÑ\u00AD¨¦ª", ""), 1, false);
                         foreach (Tuple<int, int> pair in exception.__x___xxx_xxx_x___x_xxx)
                         {
                             var otherNumber = exception.__xx_xxxxxxx__xxx__x____[index];
@@ -135,12 +135,12 @@ namespace WelreLio._x______xxxx_x_x__x_xx_ {
                             report.Append(firstPath + __x_x_x____x___xx__x____("f", "") + separator + __x_x_x____x___xx__x____("\u0017", "") + secondPath + __x_x_x____x___xx__x____("³", ""));
                         }
                         ____xx_x___xxxxxx_x__._xxxxxx_xxx____________x(_xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(__x_x_x____x___xx__x____("", "Ñu!a@\u0096CØ") + String.Format("{0}", report), Array.Empty<object>()), 193);
-                        _x_x_x___xxxxxxxx_xxx__._xx__xxxxxxxxx_x_xxx_x__(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__x_x_x____x___xx__x____("", "ÅHÏùù\u0004\u0007þÄ"), 0, false), _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__x_x_x____x___xx__x____("\u0088¦©\u008D\u009BÞµ\u008CgdzPGPsXP# :9\u0015\u001B", "º\u008D&_7\u0014æÕ"), new[] { report.ToString() }));
+                        _x_x_x___xxxxxxxx_xxx__._xx__xxxxxxxxx_x_xxx_x__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x_x_x____x___xx__x____("", "ÅHÏùù\u0004\u0007þÄ"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x_x_x____x___xx__x____("\u0088¦©\u008D\u009BÞµ\u008CgdzPGPsXP# :9\u0015\u001B", "º\u008D&_7\u0014æÕ"), new[] { report.ToString() }));
                         return false;
                     }
                     catch (Exception exception) {
                         ____xx_x___xxxxxx_x__._xxxxxx_xxx____________x(_xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(__x_x_x____x___xx__x____("", "\\ÄÛç\u0093]÷2¦\u009C¹") + String.Format("{0}", exception), Array.Empty<object>()), 201);
-                        _x_x_x___xxxxxxxx_xxx__._xx__xxxxxxxxx_x_xxx_x__(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__x_x_x____x___xx__x____("", "4ÖYß¢TC8P4MØ"), 0, false), _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__x_x_x____x___xx__x____(" \u001E\u0001\u0015ó¦ÊäïËÙæË¹®\u00A0²\u0088\u008C¸\u0094\u008Bth|pQF^P|^2,", ""), new[] { exception.Message }));
+                        _x_x_x___xxxxxxxx_xxx__._xx__xxxxxxxxx_x_xxx_x__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x_x_x____x___xx__x____("", "4ÖYß¢TC8P4MØ"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x_x_x____x___xx__x____(" \u001E\u0001\u0015ó¦ÊäïËÙæË¹®\u00A0²\u0088\u008C¸\u0094\u008Bth|pQF^P|^2,", ""), new[] { exception.Message }));
                         return false;
                     }
                 }

@@ -105,7 +105,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
 			RefreshActiveThought();
 			if (_x___xx___x__xx_xxx_xxxx)
 			{
-				_xxx_x__xx_x_x_xx_xxxxx_.__x__xxx_____xxxx_x__xx notification = _xxx_x__xx_x_x_xx_xxxxx_.__x__xxx_____xxxx_x__xx.___xx_x___x_xxx__x__xx(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx("", ""), 0, false), __x_x__x__xx______x___x, _xxx_x__xx_x_x_xx_xxxxx_.__x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.__xxx__xxx_xx_x__x_x___x, _xxx_x__xx_x_x_xx_xxxxx_._x_xx_x___xx_xx___x_x__._x_x_x_xx__xx_xx);
+				_xxx_x__xx_x_x_xx_xxxxx_.__x__xxx_____xxxx_x__xx notification = _xxx_x__xx_x_x_xx_xxxxx_.__x__xxx_____xxxx_x__xx.___xx_x___x_xxx__x__xx(___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx("", ""), 0, false), __x_x__x__xx______x___x, _xxx_x__xx_x_x_xx_xxxxx_.__x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.__xxx__xxx_xx_x__x_x___x, _xxx_x__xx_x_x_xx_xxxxx_._x_xx_x___xx_xx___x_x__._x_x_x_xx__xx_xx);
 				_x_x____x_xxxx__x______x._x___xx_xxx___xxxx__xx__(notification);
 			}
 		}

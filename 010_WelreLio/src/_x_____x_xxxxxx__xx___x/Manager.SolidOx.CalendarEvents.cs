@@ -88,7 +88,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
 		{
 			if (!__x_x_xx______xxx___x_x_(_xxxx___x___x_x___xx___x.RecurringCalendarEvent, id))
 			{
-				_x_x____x_xxxx__x______x._x___xxxxxx_x_xx_x_x___x(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx("mYVR*+}\u001B\u0002\u000B\n\u0005\u000EÀîüðÅÃ\u0080áÕ·¦´", "Wsðm¿I"), 0, false), _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx("", ""), 0, false));
+				_x_x____x_xxxx__x______x._x___xxxxxx_x_xx_x_x___x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx("mYVR*+}\u001B\u0002\u000B\n\u0005\u000EÀîüðÅÃ\u0080áÕ·¦´", "Wsðm¿I"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx("", ""), 0, false));
 				return false;
 			}
 

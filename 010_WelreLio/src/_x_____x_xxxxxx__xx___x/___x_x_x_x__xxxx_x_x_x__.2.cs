@@ -203,7 +203,7 @@ _x____xx_xx_xx__xxx___x_();
 _x_x__x_xxxxxx_x__xxx_xx;
                 return true;
             }
-            errorMessage = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(___x___xxxx_xx___xx_xx("", "4\u0096\u0016#8c37½"), 0, false);
+            errorMessage = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(___x___xxxx_xx___xx_xx("", "4\u0096\u0016#8c37½"), 0, false);
             userId = Guid.Empty;
             return false;
         }

@@ -70,7 +70,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
                     }
 
                     string messageKey = _x__x__xxx__x__x__xxx_xx("\u008F£ª°\u0094Ã²\u0092ooWwsBHFu#$5$\u001B\u001D\u000F\u0016\u001FåÅîî", "\u001CÜV{,òÝí\u0014ø¶&20,6");
-                    errorMessage = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(messageKey, 0, new[] { maxNameLength.ToString() }) + _x__x__xxx__x__x__xxx_xx("¨£", "ÙùúÓµ^^A\u0007") + list.ToString();
+                    errorMessage = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(messageKey, 0, new[] { maxNameLength.ToString() }) + _x__x__xxx__x__x__xxx_xx("¨£", "ÙùúÓµ^^A\u0007") + list.ToString();
                     return false;
                 }
             }
@@ -80,7 +80,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
                 if (fileName.Length > maxNameLength)
                 {
                     string messageKey = _x__x__xxx__x__x__xxx_xx("\u0095¥¬\u008A\u009EÝ¼keuQqIHVH\u000F)\"3.!\u0013\u0011\u001CåãÃôä", "");
-                    errorMessage = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(messageKey, 0, new[] { maxNameLength.ToString() }) + _x__x__xxx__x__x__xxx_xx("t\u008F", "") + fileName;
+                    errorMessage = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(messageKey, 0, new[] { maxNameLength.ToString() }) + _x__x__xxx__x__x__xxx_xx("t\u008F", "") + fileName;
                     return false;
                 }
             }
@@ -109,11 +109,11 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
 
                 if (File.Exists(destinationPath) || Directory.Exists(destinationPath))
                 {
-                    string title = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx("þ¨©£¹ºÊ\u00AD\u009B\u0095dMw\u007FnPh]W&+'6(M>\u0018\u000C\u0013ã", "HÊ©ý\u0099Þ"), 0, false);
-                    string message = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx("?ëèüøù\u008BêÚÖ¤\u008D·¿®\u0090¨\u009D\u0097gdfui\n\u007FWA4", "W$ ßp\u000E¿¹0àÚ7\u0087?"), new[] { attachment.Name });
-                    string overwriteOption = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx(")\u001D\u001Aîæ÷¹ØÌÀÖÿ¹¡¼¢\u009E\u008B\u0085\u0094\u0095hk{8OA[^X#\"", ""), 0, false);
-                    string cancelOption = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx("òÔ¥§½¾Î¡\u0087\u0099\u0099As{jTdA[Z/#2,q5\u0019\u001B\u000B", ""), 0, false);
-                    string renameOption = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx("ÄîïùóÄ\u0084÷ÑÓ£\u0088¬²\u0091\u009D³\u0098\u0090`a}xV\u0007{R[5\u000E<.\t", ""), 0, false);
+                    string title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx("þ¨©£¹ºÊ\u00AD\u009B\u0095dMw\u007FnPh]W&+'6(M>\u0018\u000C\u0013ã", "HÊ©ý\u0099Þ"), 0, false);
+                    string message = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx("?ëèüøù\u008BêÚÖ¤\u008D·¿®\u0090¨\u009D\u0097gdfui\n\u007FWA4", "W$ ßp\u000E¿¹0àÚ7\u0087?"), new[] { attachment.Name });
+                    string overwriteOption = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx(")\u001D\u001Aîæ÷¹ØÌÀÖÿ¹¡¼¢\u009E\u008B\u0085\u0094\u0095hk{8OA[^X#\"", ""), 0, false);
+                    string cancelOption = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx("òÔ¥§½¾Î¡\u0087\u0099\u0099As{jTdA[Z/#2,q5\u0019\u001B\u000B", ""), 0, false);
+                    string renameOption = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx("ÄîïùóÄ\u0084÷ÑÓ£\u0088¬²\u0091\u009D³\u0098\u0090`a}xV\u0007{R[5\u000E<.\t", ""), 0, false);
                     string answer = _x_x____x_xxxx__x______x._xxxxx____x_xxx_x(title, message, new[] { cancelOption, renameOption, overwriteOption });
                     if (answer == overwriteOption)
                     {
@@ -184,11 +184,11 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
 
                 if (File.Exists(targetPath) || Directory.Exists(targetPath))
                 {
-                    string title = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx("", "ä\u009Cæ§õ\u008Bóä"), 0, false);
-                    string message = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx("áÅÒÖ®¯á\u0090´\u0088\u008E·\u0081h{{UrJM^P#3`\u00019\u001B\u001E", ""), new[] { attachment.Name });
-                    string overwriteOption = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx("ÀâóõÏÀ\u0080óÕ¯¯\u0094\u00A0¶\u0095\u0099·\u0094ml}q|R\u0003f^2%14;", "i\u00A0o\u000B\u0003kGé\u008A"), 0, false);
-                    string cancelOption = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx("ÍùöòÊË\u009Dü¨¤ª\u0093¥\u008D\u0098\u0086ºnfiztG_\u001Cj+.>", "\u0007!\u0016K%"), 0, false);
-                    string renameOption = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx("\u00151>\n\u0002\u0013UÄàüòÛÝÅÀÎ\u0082§¡°±\u008D\u0088\u0086×Jmjf_K_Z", "\u008DhÅ\u0095ÉRg]ïÇ"), 0, false);
+                    string title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx("", "ä\u009Cæ§õ\u008Bóä"), 0, false);
+                    string message = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx("áÅÒÖ®¯á\u0090´\u0088\u008E·\u0081h{{UrJM^P#3`\u00019\u001B\u001E", ""), new[] { attachment.Name });
+                    string overwriteOption = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx("ÀâóõÏÀ\u0080óÕ¯¯\u0094\u00A0¶\u0095\u0099·\u0094ml}q|R\u0003f^2%14;", "i\u00A0o\u000B\u0003kGé\u008A"), 0, false);
+                    string cancelOption = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx("ÍùöòÊË\u009Dü¨¤ª\u0093¥\u008D\u0098\u0086ºnfiztG_\u001Cj+.>", "\u0007!\u0016K%"), 0, false);
+                    string renameOption = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx("\u00151>\n\u0002\u0013UÄàüòÛÝÅÀÎ\u0082§¡°±\u008D\u0088\u0086×Jmjf_K_Z", "\u008DhÅ\u0095ÉRg]ïÇ"), 0, false);
                     string answer = _x_x____x_xxxx__x______x._xxxxx____x_xxx_x(title, message, new[] { cancelOption, renameOption, overwriteOption });
                     if (answer == overwriteOption)
                     {
@@ -236,7 +236,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
                 CopyResult copyResult = __xxx_x___xx___xxxx_xx_x._x___xx_x_xxxx_x__x__x_(___x_x______x_x__x, ids, targetPaths, storedPaths, options, true, progress);
                 if (((CopyResultBase)copyResult).__x__xx_x_xx_x_x_____xx_())
                 {
-                    string format = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx("", "Q¸Faê4"), 0, false);
+                    string format = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx("", "Q¸Faê4"), 0, false);
                     StringResult failure = StringResultBase._xxx_x_x___xxxx__x__xx(new[] { string.Format(format, ((CopyResultBase)copyResult).Errors[0]) });
                     ((StringResultBase)result).Errors.AddRange(((StringResultBase)failure).Errors);
                 }

@@ -71,7 +71,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x {
             using (var fs = File.OpenRead(thtFilePath)) {
                 var thtResult = __xxx_x___xx___xxxx_xx_x.___xx___xx____xxx_____(_x_xxx___xxx_xx_xx_x___._x__xxx__x_x_xxxxx_x__xx, thtAttachment, true, _xxx__x_xxxx_x___xxxx_x_.OriginalOnly, fs, thtFilePath);
                 if (thtResult._x_xx__x_x__x_xx____x()) {
-                    _x_x____x_xxxx__x______x._x___xx_xxx___xxxx__xx__(__x__xxx_____xxxx_x__xx.___xxx_xxxx_xx____x___xx(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx("è¤¸\u00A0¤©Ê¸\u0093\u008FdK`x{MY_X4.!;", ""), 0, false), ___x_x______x_x__x, _x_xxx___xxx_xx_xx_x___.__x__xxx__xxx__xxxx___x, __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Attachment, _x_xx_x___xx_xx___x_x__.None));
+                    _x_x____x_xxxx__x______x._x___xx_xxx___xxxx__xx__(__x__xxx_____xxxx_x__xx.___xxx_xxxx_xx____x___xx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx("è¤¸\u00A0¤©Ê¸\u0093\u008FdK`x{MY_X4.!;", ""), 0, false), ___x_x______x_x__x, _x_xxx___xxx_xx_xx_x___.__x__xxx__xxx__xxxx___x, __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Attachment, _x_xx_x___xx_xx___x_x__.None));
                     var thtFileName = _x____x_xx____xx_____x.__x__x_x_x___xxxxxx_xx_.__xxx_xxx__xx__xxx____x(thtResult.Data.Attachments[0]);
                     return new _x_xx_x___x__x___xxxxx(thtResult.Data.Attachments[0], thtFileName);
                 }

@@ -16,7 +16,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
         {
             if (!_x_xxx___xxx_xx_xx_x___._xx_x_xxx__x_x__x__x__.__xxx_xxxx_x__xx_xxxxxx_ && __xxxx_x_xx_x__x___xx(location._xx___xx_x_x_x__xxx____x, location._x_xx___x__x_xxxxxx__x_x, false, false).Item.Count() > 0)
             {
-                _x_x____x_xxxx__x______x._x___xxxxxx_x_xx_x_x___x(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx("kF^'\u000C4>*\u000C\u0003\u001DTÔøèäüÀÎæÖ\u0090µ¡", ""), 0, false), _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx("", "²µ\u007FZúÅÈ"), 0, false));
+                _x_x____x_xxxx__x______x._x___xxxxxx_x_xx_x_x___x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx("kF^'\u000C4>*\u000C\u0003\u001DTÔøèäüÀÎæÖ\u0090µ¡", ""), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx("", "²µ\u007FZúÅÈ"), 0, false));
                 return __xxxx_xx_x_x_x_xx__x__x<__xxx__x_xxxx__x_xxx_xx>._xxx_x_x___xxxx__x__xx(new[] { _x__x__xxx__x__x__xxx_xx("5\u0013íí¯÷éÐÊÑÑ\u00AD¢\u00A0¡¯Ã\u008B\u0083\u009D cgf}AFT\\", "z\u000C§E¢\u0095â¯[ÓyZ\u0013") });
             }
             List<string> list = new List<string>();

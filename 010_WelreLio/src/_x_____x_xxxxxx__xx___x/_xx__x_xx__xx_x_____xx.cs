@@ -46,7 +46,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
 					{
 						string str = (this._____xxx__xx_____xxx____(link.ThoughtIdA) == null) ? link.ThoughtIdA.ToString() : this._____xxx__xx_____xxx____(link.ThoughtIdA).Thought.___x_xxx_x_xx__x__x_x;
 						string str2 = (this._____xxx__xx_____xxx____(link.ThoughtIdB) == null) ? link.ThoughtIdB.ToString() : this._____xxx__xx_____xxx____(link.ThoughtIdB).Thought.___x_xxx_x_xx__x__x_x;
-						result = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx("ÓøðÑÉÝÎÍÐùêÒÆÌÁÔâñîÖÕèí©ïÇéÈÞéßÙÃÓÃ·Ä»¯xtNpfpvÂÀÁÈııšĩ§ªãóNISQH²¸¡ª|m}qpqÎÒÓÔæâñàï¤õ¼­°²½ÁáçOÈÉÔÙæËÈü¢ÁúæäýÃÉºÆ¼\"4-+~qu`ll]^æúûú§¢ª¤ªæÐÑÜß°³¬û·¯ÿá·»°²p\r~Ý\u009DºÄë±ë\u009BûÓÛã\u009Aº«§³µÒÒÓÁÀËÓÔÀ1à®©ß°­½ÀáåæÊ»àÓÑÚÚÕ×ÈÍÂÆà®©¤´§ªÜüñ~q~qkëÅÆçýò£¡ªÁÇÊÚÇÎºÆÈË´·»#'«­±¦©§¤§¦", "èè\u00A0îÞ½ïæ\u000Cî\u0008"), new string[]
+						result = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx("ÓøðÑÉÝÎÍÐùêÒÆÌÁÔâñîÖÕèí©ïÇéÈÞéßÙÃÓÃ·Ä»¯xtNpfpvÂÀÁÈııšĩ§ªãóNISQH²¸¡ª|m}qpqÎÒÓÔæâñàï¤õ¼­°²½ÁáçOÈÉÔÙæËÈü¢ÁúæäýÃÉºÆ¼\"4-+~qu`ll]^æúûú§¢ª¤ªæÐÑÜß°³¬û·¯ÿá·»°²p\r~Ý\u009DºÄë±ë\u009BûÓÛã\u009Aº«§³µÒÒÓÁÀËÓÔÀ1à®©ß°­½ÀáåæÊ»àÓÑÚÚÕ×ÈÍÂÆà®©¤´§ªÜüñ~q~qkëÅÆçýò£¡ªÁÇÊÚÇÎºÆÈË´·»#'«­±¦©§¤§¦", "èè\u00A0îÞ½ïæ\u000Cî\u0008"), new string[]
 						{
 							str,
 							str2
@@ -81,7 +81,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
 					{
 						string str = (this._____xxx__xx_____xxx____(link.ThoughtIdA) == null) ? link.ThoughtIdA.ToString() : this._____xxx__xx_____xxx____(link.ThoughtIdA).Thought.___x_xxx_x_xx__x__x_x;
 						string str2 = (this._____xxx__xx_____xxx____(link.ThoughtIdB) == null) ? link.ThoughtIdB.ToString() : this._____xxx__xx_____xxx____(link.ThoughtIdB).Thought.___x_xxx_x_xx__x__x_x;
-						result = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx("ÓøðÑÉÝÎ\u0097¡ª¡ó¨\u0082\u009C\u0092Og{sYAMSL,3\u001A<(\u000F\u000F", "È\u0006 ¡"), new string[]
+						result = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx("ÓøðÑÉÝÎ\u0097¡ª¡ó¨\u0082\u009C\u0092Og{sYAMSL,3\u001A<(\u000F\u000F", "È\u0006 ¡"), new string[]
 						{
 							str,
 							str2
@@ -102,7 +102,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
 			WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._______x____xxxx___x___ link = this._x__xxxxxx___xx__xxxx_(linkId).Link;
 			string arg = (this._____xxx__xx_____xxx____(link.ThoughtIdA) == null) ? link.ThoughtIdA.ToString() : this._____xxx__xx_____xxx____(link.ThoughtIdA).Thought.___x_xxx_x_xx__x__x_x;
 			string arg2 = (this._____xxx__xx_____xxx____(link.ThoughtIdB) == null) ? link.ThoughtIdB.ToString() : this._____xxx__xx_____xxx____(link.ThoughtIdB).Thought.___x_xxx_x_xx__x__x_x;
-			return WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x__x__xxx__x__x__xxx_xx("ÜÉÃÀÞ¬½\u0086¾»\u0092Â¿\u0093lb^xj@hV\\ =#\"\t\r\u001F\u001E\u001C", ""), new string[]
+			return WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x__x__xxx__x__x__xxx_xx("ÜÉÃÀÞ¬½\u0086¾»\u0092Â¿\u0093lb^xj@hV\\ =#\"\t\r\u001F\u001E\u001C", ""), new string[]
 			{
 				arg,
 				arg2

@@ -54,7 +54,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__ {
                 } else if (this.Kind == _x__xxxx_x_x___x_x_xxx__.___x_xx_____x_x_xxx___x) {
                     return Text;
                 } else {
-                    return _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("NAJ@Z(\u0015+&)\u000F\u001E_-\u0011íãûìÌ\u0089öÞÒ\u00A0", "µ·\u0013\u009C¾¢"), 0, false);
+                    return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("NAJ@Z(\u0015+&)\u000F\u001E_-\u0011íãûìÌ\u0089öÞÒ\u00A0", "µ·\u0013\u009C¾¢"), 0, false);
                 }
             } 
             set {

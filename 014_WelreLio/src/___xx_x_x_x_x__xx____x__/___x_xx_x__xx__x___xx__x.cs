@@ -12,7 +12,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
         private readonly HashSet<Guid> _busyIds = new HashSet<Guid>();
 		public void _xx__xxxxxxxxx_x_xxx_x__(string title, string message)
 		{
-			__xx__x_x____x___x__x_x?.Invoke(this, new _x_x__xx___x_xx_xxxxx(title, message, new string[] { _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("ÿ±¿¦¶\u008EÉ¡¾", ""), 0, false) }));
+			__xx__x_x____x___x__x_x?.Invoke(this, new _x_x__xx___x_xx_xxxxx(title, message, new string[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÿ±¿¦¶\u008EÉ¡¾", ""), 0, false) }));
 		}
 
 		
@@ -67,7 +67,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
 			{
 				text = Decode("C~v\u007FdLFBT+%|\r\u0019\u0017\u000B\u0006=íîÅùøÕäÚë°¦", "\u00A0`¾EV");
 			}
-			_xx__xxxxxxxxx_x_xxx_x__(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("Lc}zcI]O+&>y\u000B\u0015\u000B\u0001\u001BåíÛùÍÖÄ", "^\u0013&r\u001F"), 0, false), _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(text, 0, false));
+			_xx__xxxxxxxxx_x_xxx_x__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("Lc}zcI]O+&>y\u000B\u0015\u000B\u0001\u001BåíÛùÍÖÄ", "^\u0013&r\u001F"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(text, 0, false));
 		}
 
 		private static string Decode(string text, string key)

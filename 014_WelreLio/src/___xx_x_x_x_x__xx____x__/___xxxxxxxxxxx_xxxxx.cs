@@ -94,9 +94,9 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
                 }
                 if (_items.Count == 1)
                 {
-                    return Decode("\u008Få", "") + _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "UÈ/G"), 0, false);
+                    return Decode("\u008Få", "") + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "UÈ/G"), 0, false);
                 }
-                return _items.Count.ToString(Decode("n\u0017", "\u0006£I-BÎ<ß®'r")) + Decode("»", "6ôJ&\u0082\u0097s°hw\u000E|lpdk") + _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "ù³\u0016ß£Û"), 0, false);
+                return _items.Count.ToString(Decode("n\u0017", "\u0006£I-BÎ<ß®'r")) + Decode("»", "6ôJ&\u0082\u0097s°hw\u000E|lpdk") + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "ù³\u0016ß£Û"), 0, false);
             }
         }
 

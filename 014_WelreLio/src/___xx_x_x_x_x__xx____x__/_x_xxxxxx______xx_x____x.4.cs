@@ -40,7 +40,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
 							____xxxx___x__xx_x_xxxxx._x___x_x_xxx_xxx_xxx_x(_xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(___xxx__x___x__xx_x_x("5\u001Bèäêò½ÐÄ\u0092ú¯··õº\u008A\u0086\u0094Øe\u007FmplWC^V\u0005f", "KùÖþÉ¹ÀÑî¯") + string.Format("{0}", ex), Array.Empty<object>()), 3713);
 							return __xxx__xxx_x__xx.___xxx__xxx_x__xxx_x_xxx<__xxx__xxx_x__xx._x_xx______x_xx_xx_x_x__>.__xxx___xx_x_xx_xxx_x(new string[]
 							{
-								_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(___xxx__x___x__xx_x_x("=ÔÑÖÎµbÑ¯ÿÓ·ú«¬¸¾ÐÊ¸¡§Z<9+", "ÔÜ\u009EÖ\u0099ÑVÎ\u00A0(q"), 0, false)
+								global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(___xxx__x___x__xx_x_x("=ÔÑÖÎµbÑ¯ÿÓ·ú«¬¸¾ÐÊ¸¡§Z<9+", "ÔÜ\u009EÖ\u0099ÑVÎ\u00A0(q"), 0, false)
 							});
 						}
 						return __xxx__xxx_x__xx._x_xx______x_xx_xx_x_x__.__x_x__x__xxxx__xxxxxx__(new List<_xxx___xx_xxx__xxxx_.__xx__xxx_xx___xxxxx___x>
@@ -61,7 +61,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
 						____xxxx___x__xx_x_xxxxx._x___x_x_xxx_xxx_xxx_x(_xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(___xxx__x___x__xx_x_x("áÏÜÐ¦®ñ¬°Æ\u0080\u009B\u008Df*wqsC\rQC!, #7\n\u0002IZ", "Qì]\u000Ca\n\u0097") + string.Format("{0}", ex), Array.Empty<object>()), 3724);
 						return __xxx__xxx_x__xx.___xxx__xxx_x__xxx_x_xxx<__xxx__xxx_x__xx._x_xx______x_xx_xx_x_x__>.__xxx___xx_x_xx_xxx_x(new string[]
 						{
-							_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(___xxx__x___x__xx_x_x("B|_Wi'd¨º\u008Dä°\u009C\u008B±¹¸Ë`cgxOI\u007FVOJ\u001B", "Ò\u008B`y\n\u0088ÓÁ<"), 0, false)
+							global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(___xxx__x___x__xx_x_x("B|_Wi'd¨º\u008Dä°\u009C\u008B±¹¸Ë`cgxOI\u007FVOJ\u001B", "Ò\u008B`y\n\u0088ÓÁ<"), 0, false)
 						});
 					}
 				}
@@ -77,7 +77,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
 						____xxxx___x__xx_x_xxxxx._x___x_x_xxx_xxx_xxx_x(_xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(___xxx__x___x__xx_x_x("ú¢£½½»Æ\u0099\u009BÛ`eaa?@DX^b,(4;\u0015\u0018\u001A\u0015ï²¯", "·ñT¾¬§Öº2\u0082") + string.Format("{0}", ex), Array.Empty<object>()), 3733);
 						return __xxx__xxx_x__xx.___xxx__xxx_x__xxx_x_xxx<__xxx__xxx_x__xx._x_xx______x_xx_xx_x_x__>.__xxx___xx_x_xx_xxx_x(new string[]
 						{
-							_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(___xxx__x___x__xx_x_x("³\u008Fwca4bG_O{%\"><\u0004!\u0007\u0019\u0019ÎëèúúêÂ×Ð§\u00AD", "ùB\t±\u001FÊ/ò"), 0, false)
+							global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(___xxx__x___x__xx_x_x("³\u008Fwca4bG_O{%\"><\u0004!\u0007\u0019\u0019ÎëèúúêÂ×Ð§\u00AD", "ùB\t±\u001FÊ/ò"), 0, false)
 						});
 					}
 				}

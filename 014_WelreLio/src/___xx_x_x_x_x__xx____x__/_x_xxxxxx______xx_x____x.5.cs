@@ -62,7 +62,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
                 {
                     return ___xxx__xxx_x__xxx_x_xxx<_x_xx______x_xx_xx_x_x__>.__xxx___xx_x_xx_xxx_x(new string[1]
                     {
-                        _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(___xxx__x___x__xx_x_x("hFI-;~\u001A1\u0013\t5\u001BèäêòÛÍÇ×ô¡¾¬°\u0090\u008C\u0089\u009A\u009Dd", "_=R>Ã\"'<²"), 0, false)
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(___xxx__x___x__xx_x_x("hFI-;~\u001A1\u0013\t5\u001BèäêòÛÍÇ×ô¡¾¬°\u0090\u008C\u0089\u009A\u009Dd", "_=R>Ã\"'<²"), 0, false)
                     });
                 }
                 context.__xx__x____x__xx_x__x_x_(___xxx__x___x__xx_x_x("NLM_\u0019m 8\u0012.\u0015\t\u000C\u001E\u0010áåæ×ÁÊË", ""), Array.Empty<string>());

@@ -22,13 +22,13 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
             if (events.Any(
                     other => other.IsRecurringInstance))
             {
-                var firstChoice = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(___xxx__x___x__xx_x_x("¨°perQPGóáÉÜ´_700<*'\f", "F6´\u009CYÛ\u008E"));
-                var secondChoice = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(___xxx__x___x__xx_x_x("|¶ù¢ê«Ù·£\u0099Ûæ§£ª\u0004wv_NSKTÖäì±ô", "Ûó;U%¥"));
-                var thirdChoice = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(___xxx__x___x__xx_x_x("Ã÷ÈÉßÓ¯\u00ADá\u0095µ\u0085\u0085\u0095\u009C@dcBuAnD\\.3=", "¡qi\u001B`´E%¡"));
-                var skipChoice = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(___xxx__x___x__xx_x_x("CwHI_S/-a\u00182\n\u000E", "\u0082QÖlgß4)É\u001As"));
+                var firstChoice = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(___xxx__x___x__xx_x_x("¨°perQPGóáÉÜ´_700<*'\f", "F6´\u009CYÛ\u008E"));
+                var secondChoice = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(___xxx__x___x__xx_x_x("|¶ù¢ê«Ù·£\u0099Ûæ§£ª\u0004wv_NSKTÖäì±ô", "Ûó;U%¥"));
+                var thirdChoice = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(___xxx__x___x__xx_x_x("Ã÷ÈÉßÓ¯\u00ADá\u0095µ\u0085\u0085\u0095\u009C@dcBuAnD\\.3=", "¡qi\u001B`´E%¡"));
+                var skipChoice = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(___xxx__x___x__xx_x_x("CwHI_S/-a\u00182\n\u000E", "\u0082QÖlgß4)É\u001As"));
                 var choice = _x___x_xx____xxxxx___xxx._x__x___x_xx_xxx__x__x_(
-                    _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(___xxx__x___x__xx_x_x("¸\u009A\u0097geyy{\u000B~VY4:=?3\u0003.\u0004\u001Cîó", "íé|\u0098ð¯`\u0016²\u009FÆA7¡º")),
-                    _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(___xxx__x___x__xx_x_x("m)*+95\r\u000F_<\u001AêèàòÌÎýÂÒ±¥£¶\u0084º\u008A\u0095\u0088w~ztFaAEI%%1<\u0013", "Ï\u0098%«µ©p")),
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(___xxx__x___x__xx_x_x("¸\u009A\u0097geyy{\u000B~VY4:=?3\u0003.\u0004\u001Cîó", "íé|\u0098ð¯`\u0016²\u009FÆA7¡º")),
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(___xxx__x___x__xx_x_x("m)*+95\r\u000F_<\u001AêèàòÌÎýÂÒ±¥£¶\u0084º\u008A\u0095\u0088w~ztFaAEI%%1<\u0013", "Ï\u0098%«µ©p")),
                     new[] {skipChoice, firstChoice, secondChoice, thirdChoice});
 
                 if (choice == skipChoice || choice == null)

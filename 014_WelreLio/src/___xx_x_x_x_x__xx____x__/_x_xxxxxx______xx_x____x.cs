@@ -56,7 +56,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
             #region Validate Parameters
             new __xxx__xxx_x__xx.___xxxxxx__x__x__xxxx___();
             if (String.IsNullOrWhiteSpace(_____xx_x__xx_xx_xxxx__))
-                return __xxx__xxx_x__xx.___xxx__xxx_x__xxx_x_xxx<__xxx__xxx_x__xx.___xxxxxx__x__x__xxxx___>.__xxx___xx_x_xx_xxx_x(_xxx___xx_xxx__xxxx_._x_xxxxxxx_xx____x_x__xx.__x_x_x_xx_xxx____x_x__x, _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(___xxx__x___x__xx_x_x("", ""), 0, false)); // JA903
+                return __xxx__xxx_x__xx.___xxx__xxx_x__xxx_x_xxx<__xxx__xxx_x__xx.___xxxxxx__x__x__xxxx___>.__xxx___xx_x_xx_xxx_x(_xxx___xx_xxx__xxxx_._x_xxxxxxx_xx____x_x__xx.__x_x_x_xx_xxx____x_x__x, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(___xxx__x___x__xx_x_x("", ""), 0, false)); // JA903
             if (!_xxxxx_x_xx__x_x_x_x_xx_.___x__x_xx__xxx______xxx.__x__xxx_______x_x__x)
                 return __xxx__xxx_x__xx.___xxx__xxx_x__xxx_x_xxx<__xxx__xxx_x__xx.___xxxxxx__x__x__xxxx___>.__x_x__x_x____x_x_xxxxx();
             #endregion Validate Parameters

@@ -43,6 +43,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
         //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
         static string Decode(string text, string key)
         {
+            if (key.Length < 4) return text;
             char seed = (char)(key[0] + key[1] + key[2] + key[3]);
             char[] characters = text.ToCharArray();
             for (int index = 0; index < characters.Length; index++)

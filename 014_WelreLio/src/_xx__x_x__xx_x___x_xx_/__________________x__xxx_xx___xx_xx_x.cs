@@ -87,7 +87,7 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
 				if (Kind == WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_________xxx____xxx.__xx__xxx_x_xx_xx___x_xx)
 				    return Text;
 
-			    return __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("tKTN \"\u0003=,\u0013\u0001\0U×çûùñÒÂ\u0093ü¨¤ª", "¿æ¡½"), 0, false);
+			    return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("tKTN \"\u0003=,\u0013\u0001\0U×çûùñÒÂ\u0093ü¨¤ª", "¿æ¡½"), 0, false);
 		    }
 		    set => _displayNameOverride = value;
 		}

@@ -137,10 +137,10 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
                 case 0:
                     return OperationResult._x_______x_xxxx_xxxxxx__(null);
                 case 1:
-                    brain.__xx_xxxx_xxxxx_xxx_x___(_x_xxx_xx_____x__x__xxxx("", "9\u0003û2\u0019ý"), new string[] { thoughtsToChange.ElementAt(0).Name, __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(_x_xxx_xx_____x__x__xxxx("\u0011%66N&\r\u0016\u0019ðùÅáïÃ", "{Ô\u0082q"), accessType, false) });
+                    brain.__xx_xxxx_xxxxx_xxx_x___(_x_xxx_xx_____x__x__xxxx("", "9\u0003û2\u0019ý"), new string[] { thoughtsToChange.ElementAt(0).Name, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x_xxx_xx_____x__x__xxxx("\u0011%66N&\r\u0016\u0019ðùÅáïÃ", "{Ô\u0082q"), accessType, false) });
                     break;
                 default:
-                    brain.__xx_xxxx_xxxxx_xxx_x___(_x_xxx_xx_____x__x__xxxx("ÄöûÉ\u0083çÞ¶\u009Aµ»»\u0086\u0098\u009A\u0095lHst{V_gC1-", "\u008Ae+vÃIÔ]"), new string[] { __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(_x_xxx_xx_____x__x__xxxx("", "\u008FRØçéõø9àí"), accessType, false) });
+                    brain.__xx_xxxx_xxxxx_xxx_x___(_x_xxx_xx_____x__x__xxxx("ÄöûÉ\u0083çÞ¶\u009Aµ»»\u0086\u0098\u009A\u0095lHst{V_gC1-", "\u008Ae+vÃIÔ]"), new string[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x_xxx_xx_____x__x__xxxx("", "\u008FRØçéõø9àí"), accessType, false) });
                     break;
             }
 

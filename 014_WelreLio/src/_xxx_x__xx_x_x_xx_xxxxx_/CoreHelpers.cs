@@ -14,22 +14,22 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
 
             if (size < 1000)
             {
-                string unit = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("Bytes", "£3Ø.ù"), 0, false);
+                string unit = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("Bytes", "£3Ø.ù"), 0, false);
                 result = string.Format(Unscramble("Àò´ð", "") + unit, size);
             }
             else if (size < 1000000)
             {
-                string unit = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("\u0016>84,H>\0\tëç÷¹Õç", "\u0004¶ÀÇ&eAÝÂ|ÎG2"), 0, false);
+                string unit = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u0016>84,H>\0\tëç÷¹Õç", "\u0004¶ÀÇ&eAÝÂ|ÎG2"), 0, false);
                 result = string.Format(Unscramble("´æçª\u0096Ò", "{4LÓ\u008E") + unit, size / 1000.0);
             }
             else if (size < 1000000000)
             {
-                string unit = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("MB", "\u0010nÔÎÁ"), 0, false);
+                string unit = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("MB", "\u0010nÔÎÁ"), 0, false);
                 result = string.Format(Unscramble("!QR!G\0¤", "ÔL®\u008A¯îsue") + unit, size / 1000000.0);
             }
             else
             {
-                string unit = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("k1%?)O;\u001B\u0004\u0014êì¼Þâ", ""), 0, false);
+                string unit = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("k1%?)O;\u001B\u0004\u0014êì¼Þâ", ""), 0, false);
                 result = string.Format(Unscramble("¬îß¢Á\u0087\"", "") + unit, size / 1000000000.0);
             }
 
@@ -42,22 +42,22 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
 
             if (size < 1024)
             {
-                string unit = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", ""), 0, false);
+                string unit = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false);
                 result = string.Format(Unscramble("\u0007³÷±", "S®ÄµùáâÛ\u0005ív") + unit, size);
             }
             else if (size < 1048576)
             {
-                string unit = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", ""), 0, false);
+                string unit = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false);
                 result = string.Format(Unscramble("", "") + unit, size / 1024.0);
             }
             else if (size < 1073741824)
             {
-                string unit = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("/õáãå³÷ßÀÐ®\u00A0à\u0098µ¡", ""), 0, false);
+                string unit = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("/õáãå³÷ßÀÐ®\u00A0à\u0098µ¡", ""), 0, false);
                 result = string.Format(Unscramble("'SP?I\u0002¦", "") + unit, size / 1048576.0);
             }
             else
             {
-                string unit = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("\u0016>84,H>\0\tëç÷¹ÙÌî", "¶pç4bÓ"), 0, false);
+                string unit = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u0016>84,H>\0\tëç÷¹ÙÌî", "¶pç4bÓ"), 0, false);
                 result = string.Format(Unscramble("\u000CN¿Â¡ç\u0081", "ô\u0013\u000BdvÊh") + unit, size / 1073741824.0);
             }
 
@@ -71,28 +71,28 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
             if (date >= today + TimeSpan.FromDays(1) &&
                 date < today + TimeSpan.FromDays(2))
             {
-                return _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("Tomorrow", "\u001A¯ÝñÅ"), 0, false);
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("Tomorrow", "\u001A¯ÝñÅ"), 0, false);
             }
 
             if (date >= today &&
                 date < today + TimeSpan.FromDays(1))
             {
-                return _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("uZ5>5<\u0007G$\u0018\u001Aäõ", "\u000C*B¿îé"), 0, false);
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("uZ5>5<\u0007G$\u0018\u001Aäõ", "\u000C*B¿îé"), 0, false);
             }
 
             if (date >= today - TimeSpan.FromDays(1) &&
                 date < today)
             {
-                return _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("/\u000C\u0003\u0004\u001Fâé½ÃÄÛÛÓÏ\u00A0ª«", ""), 0, false);
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("/\u000C\u0003\u0004\u001Fâé½ÃÄÛÛÓÏ\u00A0ª«", ""), 0, false);
             }
 
             if (longFormat)
             {
-                return _x_xx_xxxx_x_x_xx___x_x._xx_x__xx___x_xxxx_x__xx(date, false, true, true, false, false);
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.FormatDate(date, false, true, true, false, false);
             }
             else
             {
-                return _x_xx_xxxx_x_x_xx___x_x._x_x_x_x__xx_____x___x__(date, true, true, false, false);
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.FormatShortDate(date, true, true, false, false);
             }
         }
         private static string Unscramble(string text, string key)
@@ -109,8 +109,8 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
         }
         public static string ToRelativeDateTimeString(this DateTime date, bool detailedTime = true)
         {
-            return ToRelativeDateString(date, false) + _x_xx_xxxx_x_x_xx___x_x.__x_______xxx__x_xxxx_ +
-                (detailedTime ? _x_xx_xxxx_x_x_xx___x_x._x_x_x_x__xx_____x___x__(date, false, false, true, true) : _x_xx_xxxx_x_x_xx___x_x._x_x_x_x__xx_____x___x__(date, false, false, true, false));
+            return ToRelativeDateString(date, false) + global::WelreLio.___xx_xxx_________xx_x__.Localization.DateTimeSeparator +
+                (detailedTime ? global::WelreLio.___xx_xxx_________xx_x__.Localization.FormatShortDate(date, false, false, true, true) : global::WelreLio.___xx_xxx_________xx_x__.Localization.FormatShortDate(date, false, false, true, false));
         }
 
         public static double PercentToFactor(int percent)
@@ -251,7 +251,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
         public static ______xx_____xx______xxx.__x_x__xx_x__xxx_x_x____ CreateNormalEntry(Guid brainId)
         {
             ______xx_____xx______xxx.__x_x__xx_x__xxx_x_x____ entry =
-                ______xx_____xx______xxx.__x_x__xx_x__xxx_x_x____._x_xxx_x__x__x_x__x___x_(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("«\u0084\u0080\u0098\u008Cr#[iRAQY[!\r'.\0\u000B\u0007\u001B\u0018êÿáÍÈÈÛÒÔ·\u0084°µº", "®@¸;7"), 0, false));
+                ______xx_____xx______xxx.__x_x__xx_x__xxx_x_x____._x_xxx_x__x__x_x__x___x_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("«\u0084\u0080\u0098\u008Cr#[iRAQY[!\r'.\0\u000B\u0007\u001B\u0018êÿáÍÈÈÛÒÔ·\u0084°µº", "®@¸;7"), 0, false));
             entry.Id = GetNormalEntryId(brainId);
             entry.BrainId = brainId;
             entry.Kind = ______xx_____xx______xxx.____x_x_xxxxxxx__x__xx_x.Normal;

@@ -129,7 +129,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
 				}
 				catch (IOException)
 				{
-					return __xxxx_xx_x_x_x_xx__x__x<__xxx__x_xxxx__x_xxx_xx>._xxx_x_x___xxxx__x__xx(new string[] { _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x___xxxx_xx_x_xxxx____("Do not select wide characters (Outlook Adress Book names, or Attachment names) for path.", "¥%!wö"), 0, false) });
+					return __xxxx_xx_x_x_x_xx__x__x<__xxx__x_xxxx__x_xxx_xx>._xxx_x_x___xxxx__x__xx(new string[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x___xxxx_xx_x_xxxx____("Do not select wide characters (Outlook Adress Book names, or Attachment names) for path.", "¥%!wö"), 0, false) });
 				}
 				___xx_xx__xx_xxxx___xxx.____xxxx_xxx___x_x____(_x___xxxx_xx_x_xxxx____("Modified Attachment Re-inserted.  %(  (Next Files).", "â\u008DÚO³"));
 				___xx_xx__xx_xxxx___xxx._xxxx____x__xx_xxxxxxx_._xx_x___x_x_x_xxx_xxxx_x._x_x__xxx_xx_x_____x_xx();

@@ -55,7 +55,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_ {
                 else if (Kind == _xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._xx___xx_____x_xxx_x_._xxx___xxx____x_xx_x____)
                     return Prefix;
                 else
-                    return _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("Popj|N\u007FQH7%$y\u000B\u000B\u0007\u001D\u0015öæ¯ÐôÈÎ", "ag\u0019!ôi\u009C"), 0, false);
+                    return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("Popj|N\u007FQH7%$y\u000B\u000B\u0007\u001D\u0015öæ¯ÐôÈÎ", "ag\u0019!ôi\u009C"), 0, false);
             }
             set {
                 _displayNameOverride = value;

@@ -90,7 +90,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 _defaultText = defaultText;
             }
             else {
-                _defaultText = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(SecretConstants.attach, 0, false);
+                _defaultText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(SecretConstants.attach, 0, false);
             }
 
             _button = new __xx__x_x____xx_x___x_x(_x__x_xxxx_xxx_x___xxx__._____x__x_xx_x__x____x_x, true, _x______x_____xx___xx__x.____xx__xx______x_x_xxx_, attachmentSource as ISearchableEntity, false, 0, null, null, null);

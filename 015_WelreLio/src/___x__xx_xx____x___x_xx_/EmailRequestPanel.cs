@@ -22,19 +22,19 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             _emailEntry = new _x__xxx_x_xx_xx____xx_x()
             {
                 HeightRequest = 28,
-                PlaceholderText = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("ÅáîúòÃ\u0085þÖ§®\u00A0û\u0089\u0090\u008F\u0083\u0096ajkZnfGPQS", "¨º\u001Fþà¸"), 0, false),
+                PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("ÅáîúòÃ\u0085þÖ§®\u00A0û\u0089\u0090\u008F\u0083\u0096ajkZnfGPQS", "¨º\u001Fþà¸"), 0, false),
                 HorizontalPlacement = WidgetPlacement.Fill,
             };
             _emailEntry.KeyReleased += OnEmailKeyReleased;
 
-            var submitButton = new __x__x____x___xxx_x____x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("", "I¹9´lc\"Ù\u009B"), 0, false))
+            var submitButton = new __x__x____x___xxx_x____x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", "I¹9´lc\"Ù\u009B"), 0, false))
             {
                 HeightRequest = 28,
                 HorizontalPlacement = WidgetPlacement.Fill
             };
             submitButton.Clicked += OnSubmitClicked;
 
-            var backLink = new LinkLabel(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("Ws@D@Q\u0013\u0008$50\u000EI\"\u001A\u001Bêä", "øj¼ò"), 0, false))
+            var backLink = new LinkLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("Ws@D@Q\u0013\u0008$50\u000EI\"\u001A\u001Bêä", "øj¼ò"), 0, false))
             {
                 HorizontalPlacement = WidgetPlacement.Center,
                 MarginTop = 10,

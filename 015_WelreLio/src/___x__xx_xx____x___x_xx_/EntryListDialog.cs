@@ -10,7 +10,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_;
 
 public class EntryListDialog:__x_xxx__x_x__x____x_
 {
-    readonly static string OkResult=__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("WiW^^V\u0011\u0015,\">","Óp©'>¸\u0092d«é\u009C\u001BÉ"),0,false);
+    readonly static string OkResult=global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("WiW^^V\u0011\u0015,\">","Óp©'>¸\u0092d«é\u009C\u001BÉ"),0,false);
     ListView entryList;
     ListStore entryStore;
     Button editButton;
@@ -26,7 +26,7 @@ public class EntryListDialog:__x_xxx__x_x__x____x_
     }
     void BuildUi()
     {
-        Title=__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("YMJ^V'i\u000342\u0002\r\u0014=\u0011âýûòÌÝÃ\u0099ê¬¸¿¿","69m@-à¨ö¦2ó"),0,false);
+        Title=global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("YMJ^V'i\u000342\u0002\r\u0014=\u0011âýûòÌÝÃ\u0099ê¬¸¿¿","69m@-à¨ö¦2ó"),0,false);
         Width=400;
         Height=220;
         VBox box=new();
@@ -34,18 +34,18 @@ public class EntryListDialog:__x_xxx__x_x__x____x_
         entryList.SelectionChanged+=OnSelectionChanged;
         entryStore=new(idField,nameField,valueField);
         entryList.DataSource=entryStore;
-        entryList.Columns.Add(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("DnoysD\u0004|YQ'*1\u001E\u000C\r\0\u0018\u0017ëøà´ïÉÂÓ","¨\u001A\u001Aÿj"),0,false), new TextCellView(nameField));
-        entryList.Columns.Add(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("ÉýúÎÆ×\u0099ó¤¢²½\u0084\u00AD\u0081\u0092\u008Dje}nR\u0006nRY6.!*","täü¹ÿ\u0096\u0090wugjmWes"),0,false), new TextCellView(valueField));
+        entryList.Columns.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("DnoysD\u0004|YQ'*1\u001E\u000C\r\0\u0018\u0017ëøà´ïÉÂÓ","¨\u001A\u001Aÿj"),0,false), new TextCellView(nameField));
+        entryList.Columns.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÉýúÎÆ×\u0099ó¤¢²½\u0084\u00AD\u0081\u0092\u008Dje}nR\u0006nRY6.!*","täü¹ÿ\u0096\u0090wugjmWes"),0,false), new TextCellView(valueField));
         box.PackStart(entryList,true);
         HBox buttons=new();
-        Button addButton = new __x__x____x___xxx_x____x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("ÝÉÆÂÚÛí\u0087°¶¾\u0081\u0088±\u0095gz~qqR^\u001Az&-","ó_\u0004B±F"),0,false));
+        Button addButton = new __x__x____x___xxx_x____x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÝÉÆÂÚÛí\u0087°¶¾\u0081\u0088±\u0095gz~qqR^\u001Az&-","ó_\u0004B±F"),0,false));
         addButton.Clicked+=(OnAddClicked);
         buttons.PackStart(addButton,true);
-        editButton=new __x__x____x___xxx_x____x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("vP!+!2r.\u000B\u001F\u0019\u0018ãÈúÿÒÆÙÙÊ¶â\u0096¾\u0088\u009C","wiOf¡\u009E½×\u00AA"),0,false));
+        editButton=new __x__x____x___xxx_x____x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("vP!+!2r.\u000B\u001F\u0019\u0018ãÈúÿÒÆÙÙÊ¶â\u0096¾\u0088\u009C","wiOf¡\u009E½×\u00AA"),0,false));
         editButton.Sensitive=false;
         editButton.Clicked+=(OnEditClicked);
         buttons.PackStart(editButton,true);
-        deleteButton=new __x__x____x___xxx_x____x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("^HICYZj\u000637\u0001\0\u000B0\u0012çúþññÒÞ\u009Aé§¤¿¡»","øÄQ\u000B@\u0081b\u0093Q*"),0,false));
+        deleteButton=new __x__x____x___xxx_x____x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("^HICYZj\u000637\u0001\0\u000B0\u0012çúþññÒÞ\u009Aé§¤¿¡»","øÄQ\u000B@\u0081b\u0093Q*"),0,false));
         deleteButton.Sensitive=false;
         deleteButton.Clicked+=(OnDeleteClicked);
         buttons.PackStart(deleteButton,true);
@@ -90,7 +90,7 @@ public class EntryListDialog:__x_xxx__x_x__x____x_
     }
     void OnDeleteClicked(Object sender, EventArgs e)
     {
-        if(MessageDialog.Confirm(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("¶\u0090`d`q3iJ\\X'\"\u000B;8\u0013\u0005\u0018\u0016\u000Bõ£×ôÌÏÙÅÓ\u0081©¿¿\u0095\u008D¼\u0093\u0091`og\u007FEmARM+\"<-","ºÌ83±t"),0,false), Command.Ok))
+        if(MessageDialog.Confirm(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("¶\u0090`d`q3iJ\\X'\"\u000B;8\u0013\u0005\u0018\u0016\u000Bõ£×ôÌÏÙÅÓ\u0081©¿¿\u0095\u008D¼\u0093\u0091`og\u007FEmARM+\"<-","ºÌ83±t"),0,false), Command.Ok))
         {
             __xx_xxx_xxxx_xxx__xx___ entry=entriesById[entryStore.GetValue(entryList.SelectedRow,idField)];
             _xxxxxxxx_xx__x___xx_x__.__x_xx_x__x_xx__xx_xxxx._xx__xx__xx_x__xxxx__x__(((__x____x___x____xxx__)entry).___x____xx_____x__xx_xxx);

@@ -54,7 +54,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         }
         private void BuildLayout()
         {
-            Title = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode(".\n\tïõúÑõÂÆÞß\u0091\u0092¤\u00A0·\u0087", "^þÊC?·¶Áâó"), 0, false);
+            Title = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(".\n\tïõúÑõÂÆÞß\u0091\u0092¤\u00A0·\u0087", "^þÊC?·¶Áâó"), 0, false);
             Width = 550;
             Padding = 0;
             var vbOutermost = new Xwt.VBox();
@@ -82,7 +82,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 var extension = exporters[i].___x___x_x_x__x_xx__xx != null
                         ? Decode("±\u008E", "ï{w¶½ÅWÄ") + exporters[i].___x___x_x_x__x_xx__xx + Decode("I", "|\u0006§6è")
                         : "";
-                var format = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(exporters[i]._xx____x_xx___xx_x_xx_xx, 0, false) +
+                var format = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(exporters[i]._xx____x_xx___xx_x_xx_xx, 0, false) +
                              Decode("M", "¦ïfpÈ#\n~'") +
                              extension;
                 formatList.Items.Add(format);
@@ -134,13 +134,13 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 MarginBottom = 15
             };
             vbOutermost.PackStart(hbButtons);
-            closeButton = new __x__x____x___xxx_x____x(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+            closeButton = new __x__x____x___xxx_x____x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                         Decode("", "T¬DN½ø\u0093:w"),
                                         0, false));
-            exportButton = new __x__x____x___xxx_x____x(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+            exportButton = new __x__x____x___xxx_x____x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                         Decode("", "³\u008CÆ¾\u001BØ\u0017G\u0082«4n43¾*:±"),
                                         0, false));
-            openButton = new __x__x____x___xxx_x____x(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+            openButton = new __x__x____x___xxx_x____x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                         Decode("", "Ù\t\u0088é&{"),
                                         0, false));
             __x_xxx__x_x__x____x_._x______x__x_xxxx_____x(closeButton, exportButton, openButton);
@@ -159,7 +159,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             closeButton.Clicked += OnCloseClicked;
             exportButton.Clicked += OnExportClicked;
             openButton.Clicked += OnOpenClicked;
-            addToIndexCheckBox = new __x__xxx___x__xxxxxx__x_(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+            addToIndexCheckBox = new __x__xxx___x__xxxxxx__x_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                         Decode("¬\u0088\u0087\u0091tyPrCE_P\u0010\t%>3\u0015<\0%\u0018èîñíÉÈÀ", "ß<4\u0099"),
                                         0, false));
             hbButtons.PackStart(addToIndexCheckBox);
@@ -172,7 +172,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             {
                 exportButton.Sensitive = true;
                 var exporter = exporters[formatList.SelectedRow];
-                var formatName = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(exporter._xx____x_xx___xx_x_xx_xx,
+                var formatName = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(exporter._xx____x_xx___xx_x_xx_xx,
                                                                                             0, false);
                 var formatDescription = GetFormatDescription(formatName);
                 descriptionView._x___x_x_x__xxxxx__xx__x.___xxx__xx_xx_x__xx_xx.____x__xx________x_x_x_x(descriptionView._x___x_x_x__xxxxx__xx__x.
@@ -191,7 +191,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             else
             {
                 var formatDescription =
-                    GetFormatDescription(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                    GetFormatDescription(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         Decode("", "ÀqJa_«Ù\\i\u009Cõ"), 0, false));
                 descriptionView._x___x_x_x__xxxxx__xx__x.___xxx__xx_xx_x__xx_xx.____x__xx________x_x_x_x(descriptionView._x___x_x_x__xxxxx__xx__x.
                                                                                                                     ___xxx__xx_xx_x__xx_xx._x_x_xx____x_xxx_xx_x__,
@@ -217,7 +217,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
         private void UpdateState()
         {
-            closeButton.Label = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+            closeButton.Label = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     state != ExportBrainView.ExportState.Completed
                         ? Decode("ø´¼»¹³Ê¨\u0093\u0097bmc", "\u008C6·@\u009D\rè")
                         : Decode("TActq\"\u001F*,úݰä\u009CKǶãå\u0085\u0097À²­©\u009DÐ²¬­*……Äbmc", "u\u0097w!(Üh\"D\u009C"),
@@ -277,7 +277,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             exportPath = "";
             if (!selectedExporter.___x__x_x_x_____)
             {
-                var dlg = new Xwt.SelectFolderDialog(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                var dlg = new Xwt.SelectFolderDialog(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                                                             Decode("Y[Z^JK\u0002$57\r\u000E^$\u001BééðîçÇÃÒØ¶\u008F»¸\u008C\u0088\u0089¡\u0095pgw", "Õ¹Ü¯ÀÈ\u0014¡\u00957N;"),
                                                                         0, false))
                 {
@@ -290,9 +290,9 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                     && !_x__x___xxxxxx__x_xxxxxx._xxx__xx____xx_x___xxx__(dlg.Folder))
                 {
                     _xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx.___xx_x_xxx_____xxx____x(
-                        WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("·\u0081qg}bYMJ^V'i\u001A<(\u000F\u000F", ""), 0,
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("·\u0081qg}bYMJ^V'i\u001A<(\u000F\u000F", ""), 0,
                             false),
-                        WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Decode("lHGQ78\u00173\0\u0004\0\u0011SÂäþýÅÕçÆò¬¾\u0094µ¯\u0092\u0094¤\u0089lit}{", "\u0004ÃuëRk\u0081á¿<(a\u007F;(¬"), 0,
                             false));
                     return;
@@ -302,7 +302,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             }
             else
             {
-                var dlg = new Xwt.SaveFileDialog(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                var dlg = new Xwt.SaveFileDialog(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                                                             Decode("\u008F©¨°\u0094\u0099°\u0092bf~\u007F1uHX^!=\u0016>2\0(\u001A\u001BíçèÂôÐÇ×", "\u001BHæ\u0080)"), 0,
                                                                                   false))
                 {
@@ -335,7 +335,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                      backgroundProcess.__x___x__xxxxx_xxx__x___ = processId;
                      backgroundProcess.__x_x____x___xx_xx_xx_x = WelreLio._xx__x_x__xx_x___x_xx_._xx_x__xxx_xx_xxxxxx__xx.Object;
                      backgroundProcess.__xx_______xxx__xx__x__ = WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.NotStarted;
-                     UpdateProcess(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("", "â¡½\rÐ¾ý\u0017\u0011\n¼CÂ"), 0, false), 0);
+                     UpdateProcess(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "â¡½\rÐ¾ý\u0017\u0011\n¼CÂ"), 0, false), 0);
                      exportResult = selectedExporter.___x_x_xx_xx__xx_x__x(brain, processId, exportPath, addToIndex, cancellationTokenSource.Token, backgroundProcess);
                      if (!string.IsNullOrEmpty(exportResult._xx__x_xx_x_x____xxxxx_))
                      {
@@ -343,7 +343,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                      }
                      else
                      {
-                         UpdateProcess(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("", "ö\u0081ìÞEi<\t\u0091æ[«ú"), 0, false), -1);
+                         UpdateProcess(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "ö\u0081ìÞEi<\t\u0091æ[«ú"), 0, false), -1);
                      }
                  }
                  catch (System.Exception e)
@@ -351,7 +351,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                      Logger._____x___x___xx_xx_xx_x_(
                          WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._x_xx_x______xxx_x___x_
                                   .___x__x_xxxxxx__xxx_xx_x(Decode("ÓãñãÒÌÓÃÛ¡ìµ»\u0088\u0084\u009A\u0084\u0098%hfhHFH\u0016X<;=+\u0014]N", "ÍzrË`0") + $"{e}"), 343);
-                     UpdateProcess(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                     UpdateProcess(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                                                 Decode("ËíìÌØÅüÖ§¡»¼Ì¯\u0091\u009E\u0092ci", ""),  0, false) + 
                             System.Environment.NewLine + e.Message, -1);
                  }

@@ -147,11 +147,11 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
                 if (_importers[this._importerList.SelectedRow] is Importers._xxx_xxx_xxxx_x__xx__xx_)
                 {
-                    this._selectButton.Label = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("", "Ó\u0008BÄê¨\u00897aDJ"), 0, false);
+                    this._selectButton.Label = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "Ó\u0008BÄê¨\u00897aDJ"), 0, false);
                     return;
                 }
 
-                this._selectButton.Label = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("5îúþêëâÄÕ×\u00AD®þ\u0084»\u0089\u0089\u0090\u008ED`|r", "×ïkIòù:ù£N"), 0, false);
+                this._selectButton.Label = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("5îúþêëâÄÕ×\u00AD®þ\u0084»\u0089\u0089\u0090\u008ED`|r", "×ïkIòù:ù£N"), 0, false);
             }
         }
 
@@ -159,20 +159,20 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         {
             if (_importIntoCurrentBrain)
             {
-                var cancel = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("+\u0005\u0003\nêâ½ÙÀÆÌÓÑ", ""), 0, false);
+                var cancel = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("+\u0005\u0003\nêâ½ÙÀÆÌÓÑ", ""), 0, false);
                 string answer;
                 if (_x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx)
                     answer = _xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx._xx_xx__x_x_xx_x_x___x_x(
-                        __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("", ""), 0, false),
-                        __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("XuoI_@\u007F+(<89K;\u0012\u0008ïááñÔÉÛÝË´®\u00A0²\u0088\u008C¯\u0089\u0091ssg{{aXPQQ", "i¯g\u0090¾ß\u008B/§_"),
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false),
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("XuoI_@\u007F+(<89K;\u0012\u0008ïááñÔÉÛÝË´®\u00A0²\u0088\u008C¯\u0089\u0091ssg{{aXPQQ", "i¯g\u0090¾ß\u008B/§_"),
                             new[] { Path.GetFileName(this._path), this._host._x__x_x__x___x_______x_x._x___x_x_xxxxx__xx__xx_ }),
-                        new[] { __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("ÔÉÛÝË´\u0083§´°\u008C\u008Dß±mwagha_ELP(", ""), 0, false), cancel });
+                        new[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÔÉÛÝË´\u0083§´°\u008C\u008Dß±mwagha_ELP(", ""), 0, false), cancel });
                 else
                     answer = _xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx._xx_xx__x_x_xx_x_x___x_x(
-                        __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("GxlLXE|V'!;<L=\u0019\u0003\u0012à", "zÀ±!]2¼"), 0, false),
-                        __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("", ""),
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("GxlLXE|V'!;<L=\u0019\u0003\u0012à", "zÀ±!]2¼"), 0, false),
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""),
                             new[] { Path.GetFileName(this._path), this._host._x__x_x__x___x_______x_x._x___x_x_xxxxx__xx__xx_ }),
-                        new[] { cancel, __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("qR6\"&/&\0\u0011\u001B\u0011â¢Ú÷ÑÇÝÂÿ±¿¦¶\u008E", ",\u0007\u0091s)h"), 0, false) });
+                        new[] { cancel, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("qR6\"&/&\0\u0011\u001B\u0011â¢Ú÷ÑÇÝÂÿ±¿¦¶\u008E", ",\u0007\u0091s)h"), 0, false) });
 
                 if (answer == null || answer == cancel)
                     return;
@@ -181,7 +181,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             this._importButton.Sensitive = false;
             this._newBrainRadio.Sensitive = false;
             this._currentBrainRadio.Sensitive = false;
-            this.ReportProgress(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("¦\u009B\u008Dj~g^HICYZj\u0018&8\u0012\u0013\u0007\u001B\u001BÊçá÷íÒ", ""), 0, false), 0);
+            this.ReportProgress(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¦\u009B\u008Dj~g^HICYZj\u0018&8\u0012\u0013\u0007\u001B\u001BÊçá÷íÒ", ""), 0, false), 0);
 
             if (_importIntoCurrentBrain && _selectedImporter is Importers.__xx__x____x__xxx_xxxx)
             {
@@ -201,7 +201,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
                 if (result.____xxxx__xxxxxx_x_xxxx())
                 {
-                    this.ReportProgress(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("§\u0098\u008Ckyf7pF]AY\u000C:4*>\u0012\u0004\u001B\u0015ÄèùûûÁ", "]ñ\u0006\u00999±Ô\rüÕ"), 0, false), 0);
+                    this.ReportProgress(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("§\u0098\u008Ckyf7pF]AY\u000C:4*>\u0012\u0004\u001B\u0015ÄèùûûÁ", "]ñ\u0006\u00999±Ô\rüÕ"), 0, false), 0);
                     return;
                 }
 
@@ -216,17 +216,17 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                         {
                             if (this._host._x____xxxxx_x_x_xxx(result.Item._x_xx_x__xxx_x_xx___xx__, dialog._xx_x__xxx__x_x___xxxx__, true).____xxxx__xxxxxx_x_xxxx())
                             {
-                                this.ReportProgress(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("ÑòÖÂÆÏì\u009C¾²¦\u0095\u0089\u0090\u008EgmVvwIYA_", "Ãâ\u0013Þb\u000C"), 0, false), 0);
+                                this.ReportProgress(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÑòÖÂÆÏì\u009C¾²¦\u0095\u0089\u0090\u008EgmVvwIYA_", "Ãâ\u0013Þb\u000C"), 0, false), 0);
                             }
                             else
                             {
-                                this.ReportProgress(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("¿\u0090ucan\u000Fk@[M(.&<", "Ây\u0014¦Ã\u0089b"), 0, false), 0);
+                                this.ReportProgress(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¿\u0090ucan\u000Fk@[M(.&<", "Ây\u0014¦Ã\u0089b"), 0, false), 0);
                             }
                         }
                     }
                     else
                     {
-                        this.ReportProgress(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("·k}{iV\u0007sXS5 6.\u0004", ""), 0, false), 0);
+                        this.ReportProgress(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("·k}{iV\u0007sXS5 6.\u0004", ""), 0, false), 0);
                     }
 
                     Close();
@@ -258,7 +258,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                     return;
                 }
 
-                this.ReportProgress(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("0í÷áçè\u008DéÞÕÏª¨\u00A0¾", ""), 0, false), 0);
+                this.ReportProgress(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("0í÷áçè\u008DéÞÕÏª¨\u00A0¾", ""), 0, false), 0);
                 if (result.Item.Count > 0)
                 {
                     this.WriteImportLog(result.Item, this._path);
@@ -274,20 +274,20 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                     if (items.Count > 0)
                     {
                         _xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx.___xx_x_xxx_____xxx____x(
-                            __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("{T0(<!\u0018\n\u000B\u001D\u0017\u0018¨ÈæéÍÛÃóÛ±©°®\u0084\u008C«\u0083\u008FlbtSLX@DI", "Å\u0092_z\u0099@q"), 0, false),
-                            __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("", "qæ^¹ÃO\n|"), 1,
+                            global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("{T0(<!\u0018\n\u000B\u001D\u0017\u0018¨ÈæéÍÛÃóÛ±©°®\u0084\u008C«\u0083\u008FlbtSLX@DI", "Å\u0092_z\u0099@q"), 0, false),
+                            global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "qæ^¹ÃO\n|"), 1,
                                 new[] { items.Count.ToString(Decode("4±", "\r'ìYP\u0090ùÊGI")) }));
                     }
 
                     if (!this._importIntoCurrentBrain)
                     {
-                        var open = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("", ""), 0, false);
+                        var open = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false);
 
-                        var notNow = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("\u00022:!3\rD2\u0019\u0011åèø", "½µìßk\\¿f\u0008Þ\u009B"), 0, false);
+                        var notNow = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u00022:!3\rD2\u0019\u0011åèø", "½µìßk\\¿f\u0008Þ\u009B"), 0, false);
 
                         if (_xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx._xx_xx__x_x_xx_x_x___x_x(
-                                __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("´h||hUlFWQ+,|\u0010\r\u0017\u0001\u0007\u0008ÀåüèóÃÙÑ", "\u0015më\u008FWöþYªH"), 0, false),
-                                __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("Éêþúî×îØÙÓ©ªú\u009F\u008D°\u009F\u0082©gc`OMf@RP\u0007>23\u000F", ""), 0, false),
+                                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("´h||hUlFWQ+,|\u0010\r\u0017\u0001\u0007\u0008ÀåüèóÃÙÑ", "\u0015më\u008FWöþYªH"), 0, false),
+                                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("Éêþúî×îØÙÓ©ªú\u009F\u008D°\u009F\u0082©gc`OMf@RP\u0007>23\u000F", ""), 0, false),
                                 new[] { open, notNow }) == open)
                         {
                             var brain = _xxxxxxxx_xx__x___xx_x__.__x_xx_x__x_xx__xx_xxxx._x_x__x___xxxx__x_x__xx(brainId, true, true, false)
@@ -377,7 +377,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             if (this._selectedImporter is Importers._xxx_xxx_xxxx_x__xx__xx_)
             {
                 SelectFolderDialog folderDialog =
-                    new SelectFolderDialog(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("ØõïÉßÀÿ«¨¼¸¹Ë¿\u0096\u0096gjdQqIHVH\u0005!.:2\u0003?\u001B\rìâ", "óp´xsü\u001C"), 0, false))
+                    new SelectFolderDialog(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ØõïÉßÀÿ«¨¼¸¹Ë¿\u0096\u0096gjdQqIHVH\u0005!.:2\u0003?\u001B\rìâ", "óp´xsü\u001C"), 0, false))
                     {
                         Multiselect = false
                     };
@@ -392,7 +392,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             else
             {
                 OpenFileDialog fileDialog =
-                    new OpenFileDialog(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("[tPH\\Ax*+=78H>\u0011\u0017çêäÑ÷ÉÉ÷Ó\u00A0¤\u00A0±\u0089\u008D\u009F\u009E\u009C", ""), 0, false));
+                    new OpenFileDialog(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("[tPH\\Ax*+=78H>\u0011\u0017çêäÑ÷ÉÉ÷Ó\u00A0¤\u00A0±\u0089\u008D\u009F\u009E\u009C", ""), 0, false));
 
                 fileDialog.Filters.Add(new FileDialogFilter(Decode("nA[(&<", ".¾zÄ|\u0011¸ôAØà\"ã\u0008+´"),
                     patterns.ToArray()));
@@ -473,7 +473,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                     catch (Exception ex)
                     {
                         Log._____x___x___xx_xx_xx_x_(Logging._x_xx_x______xxx_x___x_.___x__x_xxxxxx__xxx_xx_x(Decode("\u0001&\"[ëò\u00a0«Ìµ³«¹Þççé", "Ã\u00adEqëØW¿lÌon\u0080~h\u0097ÖªÇîß\u009cÉÕ") + $"{ex}"));
-                        this.ReportProgress(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("f[M+9&w5\t\u000B\r\u000CæéåýûàÌÝ×·»µ", "7¬\u0083Ç_:\u008BÎ`"), 0, false) + Environment.NewLine + ex.Message, -1);
+                        this.ReportProgress(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("f[M+9&w5\t\u000B\r\u000CæéåýûàÌÝ×·»µ", "7¬\u0083Ç_:\u008BÎ`"), 0, false) + Environment.NewLine + ex.Message, -1);
                     }
 
                     this._state = this._importPlan?._x__xxxxxxx_xxx_xx___ ?? false ? ImportState.ReadyToImport : ImportState.CannotImport;
@@ -517,7 +517,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
         private void BuildLayout()
         {
-            Title = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("", "\u00A0g\n¹\u009E"), 0, false);
+            Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", "\u00A0g\n¹\u009E"), 0, false);
             Width = 550;
 
             Padding = 0;
@@ -527,9 +527,9 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             var header = new VBox { Margin = 15, MarginBottom = 0 };
             root.PackStart(header);
 
-            _newBrainRadio = new __x__x_xxx__xx__x_x____(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("nCES1>\u00151>\n\u0002\u0013UÁûõöêÀâÖÍ\u0083º®¿³", "y-×¨²l¦g¼\u0083?¥\u0017"), 0, false));
+            _newBrainRadio = new __x__x_xxx__xx__x_x____(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("nCES1>\u00151>\n\u0002\u0013UÁûõöêÀâÖÍ\u0083º®¿³", "y-×¨²l¦g¼\u0083?¥\u0017"), 0, false));
 
-            var currentBrainLabel = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("ÌáãõÓÜëßÜ¨¤µ÷¡\u0083\u008A¡\u0093FyspNiAwN\"#?", "å´tvq®C+²~\u008D\u001D"), 0, false);
+            var currentBrainLabel = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("ÌáãõÓÜëßÜ¨¤µ÷¡\u0083\u008A¡\u0093FyspNiAwN\"#?", "å´tvq®C+²~\u008D\u001D"), 0, false);
 
             var canImportIntoCurrent =
                 this._host != null &&
@@ -539,7 +539,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
             if (canImportIntoCurrent)
             {
-                currentBrainLabel = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("", "\u008A¡®\u0096õ]ÌFu0´Å*"),
+                currentBrainLabel = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", "\u008A¡®\u0096õ]ÌFu0´Å*"),
                     new[]
                     {
                         this._host._x__x_x__x___x_______x_x._x___x_x_xxxxx__xx__xx_,
@@ -549,7 +549,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
             if (!_xxxxxxxx_xx__x___xx_x__._xxxxx_xxxxxxxxxx_xxxx__)
             {
-                currentBrainLabel += DecodeText("¿", "lÊ¥Â;\u0087Q\u001Bî\\\u0091£÷P&") + __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                currentBrainLabel += DecodeText("¿", "lÊ¥Â;\u0087Q\u001Bî\\\u0091£÷P&") + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     DecodeText("6\u0005\u001BàÉ÷óÕÁÀØ\u0093\u008B¥¾\u00A0©\u0089º\u009D\u0099FyspNw\\Z", ""), 0, false);
             }
 
@@ -630,7 +630,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             this._pathBox = new HBox();
             right.PackStart(this._pathBox);
 
-            var pathLabel = new ___xx__x_xx__xxxx__x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("ÝöÒÆÂÃú¬\u00AD¿µ\u0086Æ¼\u0099\u0088wov", "\u0099Uî¶ÃV\u0014a"), 0, false));
+            var pathLabel = new ___xx__x_xx__xxxx__x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("ÝöÒÆÂÃú¬\u00AD¿µ\u0086Æ¼\u0099\u0088wov", "\u0099Uî¶ÃV\u0014a"), 0, false));
             this._pathBox.PackStart(pathLabel);
 
             this._pathEntry = new _x__xxx_x_xx_xx____xx_x { PlaceholderText = DecodeText("", "WåHHªdi\u0087½E") };
@@ -655,14 +655,14 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             root.PackStart(buttons);
 
             this._closeButton =
-                new __x__x____x___xxx_x____x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("", "u³5mêI"), 0, false));
+                new __x__x____x___xxx_x____x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", "u³5mêI"), 0, false));
 
             this._importButton =
                 new __x__x____x___xxx_x____x(
-                    __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("", ""), 0, false));
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", ""), 0, false));
 
             this._selectButton =
-                new __x__x____x___xxx_x____x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("nCES1>\u00151>\n\u0002\u0013UÑìüòýÑêÜÖ¥\u00AD½", ""), 0, false));
+                new __x__x____x___xxx_x____x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("nCES1>\u00151>\n\u0002\u0013UÑìüòýÑêÜÖ¥\u00AD½", ""), 0, false));
             __x_xxx__x_x__x____x_._x______x__x_xxxx_____x(new Widget[] { this._closeButton, this._importButton,
                 this._selectButton });
 

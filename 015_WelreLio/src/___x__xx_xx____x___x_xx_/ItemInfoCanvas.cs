@@ -48,7 +48,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             {
                 if (item.___x___x_x___x____xxxxx is _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.__x__xx__x__x_x_x_x_x_.ExternalFile or _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.__x__xx__x__x_x_x_x_x_.ExternalUrl)
                 {
-                    _details.Add(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                    _details.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         DecodeString("9K~«", "[ð\u0016y|©"), 0, false));
                 }
                 else if (item.___x___x_x___x____xxxxx is _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.__x__xx__x__x_x_x_x_x_.InternalFile or _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.__x__xx__x__x_x_x_x_x_.InternalUrl)
@@ -71,18 +71,18 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                         _xxxxxxxx_xx__x___xx_x__.___xxx_____x_x___x_xxxxx.__xxx_xx_xx_x_xxxxx__xxx<
                             INativeClientUtilities>().__xxx____xx_xxx_x_x___xx(length);
                     _details.Add(sizeText);
-                    _details.Add(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                    _details.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         DecodeString("]rmVMT_o\t;\"<\u0007\u0003\u001F\u001Cîó\u00A0ØóÇÃ×ÑÚ¢", ""), 0, false) +
                                  DecodeString("ôõ", "°\u0097¾ÇÚñU\u0098\u001Bï)8\u0010") +
                                  __xx__xx____xxxx_xx__x_._x____xx___xx___x_x__x_x(fileInfo.LastWriteTime, true));
-                    _details.Add(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                    _details.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         DecodeString("6çúãöùÀ\u0082òÎµ©¬¾°\u0081\u0085\u0086×BzjwiAO", "n\u0005ÆA<Y\u0086h#"), 0, false) +
                                  DecodeString("\u0005f", "") +
                                  __xx__xx____xxxx_xx__x_._x____xx___xx___x_x__x_x(fileInfo.CreationTime, true));
                 }
                 else if (!Directory.Exists(path: item._xxxx__x__x_x_xx_x_x____))
                 {
-                    _details.Add(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                    _details.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         DecodeString("\u008C\u00AD¼¥¼\u0083\u008EÜ¸u|nuuIN\\Mn\u0001'99-\u0005\u0005>\u0010óãð", ")B°¥\u0003Å/"), 0, false));
                 }
             }

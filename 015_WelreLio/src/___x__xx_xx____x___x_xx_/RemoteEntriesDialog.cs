@@ -27,14 +27,14 @@ public class RemoteEntriesDialog:__x_xxx__x_x__x____x_
     }
     void BuildUi()
     {
-        Title=__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("\u008D¹¶²\u008A\u008BÝ·cgqp{`TG_3&.:\u001C\u0007\u0008\u001D\u000Cîóý»ÈÊÞÝÝ","MKêF\u0082\u0092r·qJ]\u000Eµ"),0,false);
+        Title=global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u008D¹¶²\u008A\u008BÝ·cgqp{`TG_3&.:\u001C\u0007\u0008\u001D\u000Cîóý»ÈÊÞÝÝ","MKêF\u0082\u0092r·qJ]\u000Eµ"),0,false);
         Padding=0;
         VBox outer=new();
         Content=outer;
         VBox inner=new();
         inner.Margin=15;
         outer.PackStart(inner);
-        infoLabel=new ___xx__x_xx__xxxx__x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("&\0\u0011\u001B\u0011â¢ÞûÏÉÈÓø¼¿·«\u008E\u0086\u0082´\u009FgdgwTT\0yS\".868","9+\u001Cá£Ø"),0,false));
+        infoLabel=new ___xx__x_xx__xxxx__x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("&\0\u0011\u001B\u0011â¢ÞûÏÉÈÓø¼¿·«\u008E\u0086\u0082´\u009FgdgwTT\0yS\".868","9+\u001Cá£Ø"),0,false));
         infoLabel.Wrap=WrapMode.Word;
         inner.PackStart(infoLabel);
         entryList=new ListView();
@@ -47,10 +47,10 @@ public class RemoteEntriesDialog:__x_xxx__x_x__x____x_
         entryList.SelectionChanged+=(sender, e)=>{removeButton.Sensitive=entryList.SelectedRow!=-1;};
         inner.PackStart(entryList,true);
         HBox buttons=new();
-        Button openButton=new __x__x____x___xxx_x____x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("\n<=\u000F\u0005\u0016V2çãõüÇìÈÃÛ·¢²¶\u00A0\u008B\u008C\u0099\u0088kx`4bGAXX'?\u00156\u000F\0\u0002\u0010=àéþíñÒ",""),0,false));
+        Button openButton=new __x__x____x___xxx_x____x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\n<=\u000F\u0005\u0016V2çãõüÇìÈÃÛ·¢²¶\u00A0\u008B\u008C\u0099\u0088kx`4bGAXX'?\u00156\u000F\0\u0002\u0010=àéþíñÒ",""),0,false));
         buttons.PackStart(openButton);
         openButton.Clicked+=(OnOpenClicked);
-        removeButton=new __x__x____x___xxx_x____x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("¤\u008E\u008F\u0099\u0093c%_xNFIPy;>4*1\u0007\u00015\u0018áæåùêÖ\u0082÷Ó²«\u00A0¸³\u0081\u0088\u0086¸bk`csP","®x«\u000E"),0,false));
+        removeButton=new __x__x____x___xxx_x____x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("¤\u008E\u008F\u0099\u0093c%_xNFIPy;>4*1\u0007\u00015\u0018áæåùêÖ\u0082÷Ó²«\u00A0¸³\u0081\u0088\u0086¸bk`csP","®x«\u000E"),0,false));
         buttons.PackStart(removeButton);
         removeButton.Sensitive=false;
         removeButton.Clicked+=(OnRemoveClicked);
@@ -84,10 +84,10 @@ public class RemoteEntriesDialog:__x_xxx__x_x__x____x_
                         entryStore.SetValue(row,textField,$"{entry.__x_xx__x_x__x_xxxx___x_}"+DecodeString("}n","¼\u0082[¬O`\u009D`ô")+entry._____xxx__x_xxx_x_xxx_x);
                         entryStore.SetValue(row,idField,entry.___x_x_____x___x_x___x_x);
                     }
-                    infoLabel.Text=__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("","\u0017Û\t\u0004ë¬Iõ\u0012eÂïà"),0,false);
+                    infoLabel.Text=global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("","\u0017Û\t\u0004ë¬Iõ\u0012eÂïà"),0,false);
                     return;
                 }
-                infoLabel.Text=__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("","Ù\u00AD\u001BÓo]ÓÅ$#\u0089"),0,false);
+                infoLabel.Text=global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("","Ù\u00AD\u001BÓo]ÓÅ$#\u0089"),0,false);
             };
         },TaskScheduler.FromCurrentSynchronizationContext());
     }

@@ -45,11 +45,11 @@ public class SearchPickerPopup : _xx_x_x_x______x_xx_x {
 
     private string GetModeTitle(Ixlerio.___xxx_xx_x_x_x_x____xx mode) {
         return mode switch {
-            Ixlerio.___xxx_xx_x_x_x_x____xx.All => WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("´\u009E\u009Fjbs5dF^Cm  69\u0015\u0007\u001DX<èûúøÂÂÚÜß¢¦½¡", ""), 0, false),
-            Ixlerio.___xxx_xx_x_x_x_x____xx.Exact => WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("ÏûøÌÈÉ\u009Bú¬¤¥\u008Bº\u008A\u0088\u0097\u008Flx?VzQHGO\u0004 \"$*", "ÈÙ¤D"), 0, false),
-            Ixlerio.___xxx_xx_x_x_x_x____xx.Contains => WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("k_\\($5w&\u0008\0\u0001/ææôûëÉß\u009Aë\u00AD¹¥»¿\u0097\u0085\u0087\u0083", ""), 0, false),
-            Ixlerio.___xxx_xx_x_x_x_x____xx.StartsWith => WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("xlkãëíüÞåÒð¦÷ôL[¦©§", "ÜÅîÙÆçÄç"), 0, false),
-            Ixlerio.___xxx_xx_x_x_x_x____xx.Fuzzy => WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble(">èéãùú\u008AíÝ×´\u0094«¹¹\u0080\u009E\u009E\u008A.S|prGC__", "cõ*ö+\u0098©®ô"), 0, false),
+            Ixlerio.___xxx_xx_x_x_x_x____xx.All => WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("´\u009E\u009Fjbs5dF^Cm  69\u0015\u0007\u001DX<èûúøÂÂÚÜß¢¦½¡", ""), 0, false),
+            Ixlerio.___xxx_xx_x_x_x_x____xx.Exact => WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÏûøÌÈÉ\u009Bú¬¤¥\u008Bº\u008A\u0088\u0097\u008Flx?VzQHGO\u0004 \"$*", "ÈÙ¤D"), 0, false),
+            Ixlerio.___xxx_xx_x_x_x_x____xx.Contains => WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("k_\\($5w&\u0008\0\u0001/ææôûëÉß\u009Aë\u00AD¹¥»¿\u0097\u0085\u0087\u0083", ""), 0, false),
+            Ixlerio.___xxx_xx_x_x_x_x____xx.StartsWith => WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("xlkãëíüÞåÒð¦÷ôL[¦©§", "ÜÅîÙÆçÄç"), 0, false),
+            Ixlerio.___xxx_xx_x_x_x_x____xx.Fuzzy => WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(">èéãùú\u008AíÝ×´\u0094«¹¹\u0080\u009E\u009E\u008A.S|prGC__", "cõ*ö+\u0098©®ô"), 0, false),
             _ => null
         };
     }
@@ -107,12 +107,12 @@ public class SearchPickerPopup : _xx_x_x_x______x_xx_x {
         searchEditor = new WelreLio.___x__xx_xx____x___x_xx_._x___xxxx___xx__x_xx_xxx.___x____xx___xx_xxx__xx(
             Ixlerio.____x_xx____xxxxxx___x.___x__x_____x_xx_xx___.SingleLine, true, false, true
         ) { WidthRequest = 150 };
-        searchEditor._xxxx_x_xxx___x____xx___ = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("¶\u0090`d`q3bD\\M\u0013\"\"0?\u0017\u0005\u0003V,ãìæøÊïßÙÊ¶", ""),0,false);
+        searchEditor._xxxx_x_xxx___x____xx___ = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("¶\u0090`d`q3bD\\M\u0013\"\"0?\u0017\u0005\u0003V,ãìæøÊïßÙÊ¶", ""),0,false);
         searchEditor.____x__x_xx_x_x_x__xx_xx += OnSearchTextChanged;
         searchEditor.__xxxx__x_xxxx_xxxx___ = true;
         searchRow.PackStart(searchEditor);
 
-        searchRow.PackStart(new ___xx__x_xx__xxxx__x(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("õÑÞª¢³õ¤\u0086\u009E\u0083\u00ADcaqxVFB\u0019m*>'", "×úÄ\u001AòÔ"), 0, false) + Unscramble("RO", "i\u009CÔ\u008DÍCVEc¼")));
+        searchRow.PackStart(new ___xx__x_xx__xxxx__x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("õÑÞª¢³õ¤\u0086\u009E\u0083\u00ADcaqxVFB\u0019m*>'", "×úÄ\u001AòÔ"), 0, false) + Unscramble("RO", "i\u009CÔ\u008DÍCVEc¼")));
 
         modeComboBox = new _x__x_xx_x__x_xxx_____x_();
         modeComboBox.Items.Add(Ixlerio.___xxx_xx_x_x_x_x____xx.All, GetModeTitle(Ixlerio.___xxx_xx_x_x_x_x____xx.All));
@@ -123,8 +123,8 @@ public class SearchPickerPopup : _xx_x_x_x______x_xx_x {
         modeComboBox.SelectionChanged += OnModeChanged;
         searchRow.PackStart(modeComboBox);
 
-        optionCheckBox = new __x__xxx___x__xxxxxx__x_(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("§\u0083\u0090\u0094o` SsM^b]S#. 4\u0010G?\u0019\u0012üÞöùÄÆÛðÒª¿¡", ""), 0, false)) { MarginTop = 4, MarginBottom = 4 };
-        optionCheckBox.TooltipText = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("\u008B¿¼\u0088\u0084\u0095×GgabNAGWZ4(<{\u0013\r\u0006\u0008*\u001AåèúïäÆÞÃÍ", "áõ³D\u000Fþ|"), 1, false);
+        optionCheckBox = new __x__xxx___x__xxxxxx__x_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("§\u0083\u0090\u0094o` SsM^b]S#. 4\u0010G?\u0019\u0012üÞöùÄÆÛðÒª¿¡", ""), 0, false)) { MarginTop = 4, MarginBottom = 4 };
+        optionCheckBox.TooltipText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u008B¿¼\u0088\u0084\u0095×GgabNAGWZ4(<{\u0013\r\u0006\u0008*\u001AåèúïäÆÞÃÍ", "áõ³D\u000Fþ|"), 1, false);
         optionCheckBox.Toggled += OnOptionToggled;
         searchRow.PackStart(optionCheckBox);
 
@@ -151,8 +151,8 @@ public class SearchPickerPopup : _xx_x_x_x______x_xx_x {
         pageLabel = new ___xx__x_xx__xxxx__x();
         footer.PackStart(pageLabel);
 
-        previousButton = new __x__x____x___xxx_x____x(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("QuBF^_\u0011\0\":/1\u000C\u001C\u0012\u001Dñãá´ñÚÊÀ", "èæZê½\u0016\u0008Äi"), 0, false));
-        nextButton = new __x__x____x___xxx_x____x(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("Ó÷ÄÀÜÝï\u008E\u00A0¸©·\u008E\u009E\u009Cb|`d3jNJM", "%p·J'láU"), 0, false));
+        previousButton = new __x__x____x___xxx_x____x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("QuBF^_\u0011\0\":/1\u000C\u001C\u0012\u001Dñãá´ñÚÊÀ", "èæZê½\u0016\u0008Äi"), 0, false));
+        nextButton = new __x__x____x___xxx_x____x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("Ó÷ÄÀÜÝï\u008E\u00A0¸©·\u008E\u009E\u009Cb|`d3jNJM", "%p·J'láU"), 0, false));
 
         previousButton.Clicked += (sender, e) => {
             offset -= 25;
@@ -235,7 +235,7 @@ public class SearchPickerPopup : _xx_x_x_x______x_xx_x {
             offset
         );
         resultsView._x___x_x_x__xxxxx__xx__x.___xxx__xx_xx_x__xx_xx.____x__xx________x_x_x_x(resultsView._x___x_x_x__xxxxx__xx__x.___xxx__xx_xx_x__xx_xx._x_x_xx____x_xxx_xx_x__, results.__xx_xxx_xxxxx_x_x_xxxxx);
-        pageLabel.Text = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+        pageLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
             Unscramble("#\u0007\u0014\u0010ìí¿ÞðÈÙçÞ®¬³£±\u0097Â¾\u009BvjxrmvD\\M/", "«3\u001FioC\u0015BÄ,-·ÓO\u008Ct"),
             new string[] {
                 (1 + offset).ToString(),

@@ -31,63 +31,63 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             _firstNameEntry = new _x__xxx_x_xx_xx____xx_x()
             {
                 HeightRequest = 28,
-                PlaceholderText = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("", ""), 0, false),
+                PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", ""), 0, false),
                 HorizontalPlacement = WidgetPlacement.Fill,
             };
             _lastNameEntry = new _x__xxx_x_xx_xx____xx_x()
             {
                 HeightRequest = 28,
-                PlaceholderText = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("", "øßù\u0084hm¦Û"), 0, false),
+                PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", "øßù\u0084hm¦Û"), 0, false),
                 HorizontalPlacement = WidgetPlacement.Fill,
             };
 
             _emailEntry = new _x__xxx_x_xx_xx____xx_x()
             {
                 HeightRequest = 28,
-                PlaceholderText = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("*\u001C\u001Dïåö¶ÓÉÊÝÕì\u008C½¶·\u0089", "CL\u007F_àQ"), 0, false),
+                PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("*\u001C\u001Dïåö¶ÓÉÊÝÕì\u008C½¶·\u0089", "CL\u007F_àQ"), 0, false),
                 HorizontalPlacement = WidgetPlacement.Fill,
             };
             _additionalEntry = new _x__xxx_x_xx_xx____xx_x()
             {
                 HeightRequest = 28,
-                PlaceholderText = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("y-*>6\u0007I\"\u001A\u001Bêä¿ÍìÃßÚÚ¯¬", ""), 0, false),
+                PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("y-*>6\u0007I\"\u001A\u001Bêä¿ÍìÃßÚÚ¯¬", ""), 0, false),
                 HorizontalPlacement = WidgetPlacement.Fill,
             };
 
             _passwordEntry = new ___x_x__x__x________xx()
             {
                 HeightRequest = 28,
-                PlaceholderText = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("ÖðÁËÁÒ\u0092\u008F¥¶±±È½\u0095\u0088p}~j{", ""), 0, false),
+                PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("ÖðÁËÁÒ\u0092\u008F¥¶±±È½\u0095\u0088p}~j{", ""), 0, false),
                 HorizontalPlacement = WidgetPlacement.Fill,
             };
             _confirmPasswordEntry = new ___x_x__x__x________xx()
             {
                 HeightRequest = 28,
-                PlaceholderText = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("wS $ 1s(\u0004\u0015\u0010î©ÍúòÅÃÃÕï§¾§¬\u008D\u009B\u0094", "Ðìs\u0002ä"), 0, false),
+                PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("wS $ 1s(\u0004\u0015\u0010î©ÍúòÅÃÃÕï§¾§¬\u008D\u009B\u0094", "Ðìs\u0002ä"), 0, false),
                 HorizontalPlacement = WidgetPlacement.Fill,
             };
 
-            _primaryOptionCheckBox = new __x__xxx___x__xxxxxx__x_(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("", ">Våw{u"), 0, false))
+            _primaryOptionCheckBox = new __x__xxx___x__xxxxxx__x_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", ">Våw{u"), 0, false))
             {
                 State = CheckBoxState.On,
                 VerticalPlacement = WidgetPlacement.Center,
                 MarginTop = MarginBottom = 3,
             };
-            _secondaryOptionCheckBox = new __x__xxx___x__xxxxxx__x_(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("rT%'=>N+\u0001\u0012\u0015í¤ØöëÃßÑÈ¶¬´\u009E°±\u0089\u0092\u0097@{q~p", ""), 0, false))
+            _secondaryOptionCheckBox = new __x__xxx___x__xxxxxx__x_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("rT%'=>N+\u0001\u0012\u0015í¤ØöëÃßÑÈ¶¬´\u009E°±\u0089\u0092\u0097@{q~p", ""), 0, false))
             {
                 State = CheckBoxState.Off,
                 VerticalPlacement = WidgetPlacement.Center,
                 MarginTop = MarginBottom = 3,
             };
 
-            var signupButton = new __x__x____x___xxx_x____x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("\u007F+(<89K \u001C\u001Dèæ¡ÕïÁÊÆÜ\u0081¤\u00ADº©\u008D\u009E", "ñ¯\r\u008C:"), 0, false))
+            var signupButton = new __x__x____x___xxx_x____x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("\u007F+(<89K \u001C\u001Dèæ¡ÕïÁÊÆÜ\u0081¤\u00ADº©\u008D\u009E", "ñ¯\r\u008C:"), 0, false))
             {
                 HeightRequest = 28,
                 HorizontalPlacement = WidgetPlacement.Fill
             };
             signupButton.Clicked += OnSignupClicked;
 
-            var backLink = new LinkLabel(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("", "z\u0006OW\u001A¬ò/w4Ô"), 0, false))
+            var backLink = new LinkLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", "z\u0006OW\u001A¬ò/w4Ô"), 0, false))
             {
                 HeightRequest = 28,
                 HorizontalPlacement = WidgetPlacement.Center,
@@ -199,41 +199,41 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         {
             if (string.IsNullOrWhiteSpace(_firstNameEntry.Text))
             {
-                _host.__x__x__x_x_xx_x_x___x = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("", ""), 0, false);
+                _host.__x__x__x_x_xx_x_x___x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", ""), 0, false);
                 return false;
             }
             if (string.IsNullOrWhiteSpace(_lastNameEntry.Text))
             {
-                _host.__x__x__x_x_xx_x_x___x = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("lFWQ+,|\u0015\u000F\0\u0007\u001BRÎãâëöÈÊøÚ±½\u009E¶³\u0080", "&:[l\u008AyoO"), 0, false);
+                _host.__x__x__x_x_xx_x_x___x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("lFWQ+,|\u0015\u000F\0\u0007\u001BRÎãâëöÈÊøÚ±½\u009E¶³\u0080", "&:[l\u008AyoO"), 0, false);
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(_emailEntry.Text))
             {
-                _host.__x__x__x_x_xx_x_x___x = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("AervNO\u0001zR#\"<w-\u000E\u001D\u0006\u0015ííÔõþÏÁ", ",\u0012;\u008B¦ö¼ðIÜ"), 0, false);
+                _host.__x__x__x_x_xx_x_x___x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("AervNO\u0001zR#\"<w-\u000E\u001D\u0006\u0015ííÔõþÏÁ", ",\u0012;\u008B¦ö¼ðIÜ"), 0, false);
                 return false;
             }
             if (!WelreLio._x_______xxx_xxx__x_x_._xx___x__x___x__x_x___xx._xxx__x____x__x____x_xxx(_emailEntry.Text))
             {
-                _host.__x__x__x_x_xx_x_x___x = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("", ""), 0, false);
+                _host.__x__x__x_x_xx_x_x___x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", ""), 0, false);
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(_additionalEntry.Text))
             {
-                _host.__x__x__x_x_xx_x_x___x = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("", "\u009CUJ\u0088I\u000BB¨ß£Ë(Ð"), 0, false);
+                _host.__x__x__x_x_xx_x_x___x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", "\u009CUJ\u0088I\u000BB¨ß£Ë(Ð"), 0, false);
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(_passwordEntry.Password) || _passwordEntry.Password.Length < 8)
             {
-                _host.__x__x__x_x_xx_x_x___x = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("", "`\u0011·ÕBaÎø"), 0, false);
+                _host.__x__x__x_x_xx_x_x___x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", "`\u0011·ÕBaÎø"), 0, false);
                 return false;
             }
 
             if (!_passwordEntry.Password.Equals(_confirmPasswordEntry.Password))
             {
-                _host.__x__x__x_x_xx_x_x___x = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("\u00173\0\u0004\0\u0011SÈäõðÎ\u0089þÔÏ°½¾ª»\u0095©\u009Bµl~\\ykEE", "àèÛ\u00AD\u0003Å\u0011×[lª/"), 0, false);
+                _host.__x__x__x_x_xx_x_x___x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("\u00173\0\u0004\0\u0011SÈäõðÎ\u0089þÔÏ°½¾ª»\u0095©\u009Bµl~\\ykEE", "àèÛ\u00AD\u0003Å\u0011×[lª/"), 0, false);
                 return false;
             }
 

@@ -193,7 +193,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         {
             _x___x__xx_xx_xxx_x_xx__.___xx___x__x_____xx_x((Xwt.Canvas)drawingSurface);
 
-            var licenseName = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("\u0010Jn\u0014\\usì­È\x0013", "¯6ù/Ö\u000C"), 0, false);
+            var licenseName = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0010Jn\u0014\\usì­È\x0013", "¯6ù/Ö\u000C"), 0, false);
 
             int y = (int)(_xxxx__x_xx__x_xx__._____xx_x_____x_xxxx_x_ * scale);
             int x = (int)(_xxxx__x_xx__x_xx__.___x_x_x___x_xxx___ * scale);
@@ -212,7 +212,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             {
                 Xwt.Label licenseLabel = new ___xx__x_xx__xxxx__x(licenseName +
                     Decode("kl", ",\u009C£Ø8ç@r") +
-                    string.Format(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("F`q{qB\u0002rX.=;x\u0018\u001C\u001B\u001B\u000BåôÊôèÆ", "ÚÕ\u0004MA;\u0088QªûÌúe\u0099"), 0, false), WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx.____xx_xx_x____x_x__xx__(_xxxxxxxx_xx__x___xx_x__._____xx_x_xxxxx_x____, true, true, false, false)))
+                    string.Format(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("F`q{qB\u0002rX.=;x\u0018\u001C\u001B\u001B\u000BåôÊôèÆ", "ÚÕ\u0004MA;\u0088QªûÌúe\u0099"), 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.FormatShortDate(_xxxxxxxx_xx__x___xx_x__._____xx_x_xxxxx_x____, true, true, false, false)))
                 {
                     TextColor = _xxxx__x_xx__x_xx__.___xx_x__xxx____x___xx_
                 };
@@ -256,11 +256,11 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 {
                     if (_xxxxxxxx_xx__x___xx_x__._x___x_xxxxx___xx____x__ == WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_x__x_xxxx__x__xx_.Trial)
                     {
-                        prefix = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("c<052?:Ƹ,\x001fÓç¼| Qß¿çvîïÊõéý", "2\u0092\\Ç"), 0, false);
+                        prefix = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("c<052?:Ƹ,\x001fÓç¼| Qß¿çvîïÊõéý", "2\u0092\\Ç"), 0, false);
                     }
                     else
                     {
-                        prefix = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("Ko^zıÚ¥ú\x0012§Äx\x00b6\x007f~t}nfd~}~ld01Fg", "&TÄ#«|ß"), 0, false);
+                        prefix = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("Ko^zıÚ¥ú\x0012§Äx\x00b6\x007f~t}nfd~}~ld01Fg", "&TÄ#«|ß"), 0, false);
                     }
                 }
                 else
@@ -269,14 +269,14 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 }
 
                 string daysMessage = daysLeft == 1
-                    ? WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("·\u0093ce\u007Fp0dN\\O5f\n.-\r\u0019\u0017\nÉéÁûùçËÈ", "v,nâCp\u0083\u009EbQód"), 0, false)
-                    : string.Format(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("àÂÓÕ¯\u00A0à\u0094¾\u008C\u009F\u0085ÖE\u007F~|nFYxV{'4'", "Ã\u0007\x0011\t\u0007)C(&:K\x002ã"), 0, false), daysLeft);
+                    ? WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("·\u0093ce\u007Fp0dN\\O5f\n.-\r\u0019\u0017\nÉéÁûùçËÈ", "v,nâCp\u0083\u009EbQód"), 0, false)
+                    : string.Format(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("àÂÓÕ¯\u00A0à\u0094¾\u008C\u009F\u0085ÖE\u007F~|nFYxV{'4'", "Ã\u0007\x0011\t\u0007)C(&:K\x002ã"), 0, false), daysLeft);
                 daysMessage = prefix + Decode("U", "\u0085m\u0086ûèx·l") + daysMessage;
 
                 if (_xxxxxxxx_xx__x___xx_x__._xx___x_xx__x_xxx)
                 {
                     daysMessage = licenseName + Decode("ï", "V6lÖÑè£\u0091\u0084") +
-                        WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("Ó÷ÄÀÜÝï\u0089\u00AD¹¨\u0090Å·\u0081qa}sy", ",Y@F\x0001\u008aǶè"), 0, false);
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("Ó÷ÄÀÜÝï\u0089\u00AD¹¨\u0090Å·\u0081qa}sy", ",Y@F\x0001\u008aǶè"), 0, false);
                 }
 
                 Xwt.Label daysLabel = new ___xx__x_xx__xxxx__x(daysMessage)
@@ -339,7 +339,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             if ((_xxxxxxxx_xx__x___xx_x__._x___x_xxxxx___xx____x__ == WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_x__x_xxxx__x__xx_.Trial && !_xxxxxxxx_xx__x___xx_x__._x_xxx_x______x__xxx__) ||
                 !_xxxxxxxx_xx__x___xx_x__._xxxxx_xxxxxxxxxx_xxxx__)
             {
-                Xwt.Button buyButton = new __xxxx_xx_x_____x_x_x___(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("QYV_\t%ֽ\x0010ùꢥϨ۫¶|ØGP=cV", "Û@Tü%\u0081ßñSÌ"), 0, false), __xxx_xx___xxx_x__x.__________xx_xxxx__x_x_, __xxx_xx___xxx_x__x.__xx_x____x_xxx_x_xx_x_x);
+                Xwt.Button buyButton = new __xxxx_xx_x_____x_x_x___(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("QYV_\t%ֽ\x0010ùꢥϨ۫¶|ØGP=cV", "Û@Tü%\u0081ßñSÌ"), 0, false), __xxx_xx___xxx_x__x.__________xx_xxxx__x_x_, __xxx_xx___xxx_x__x.__xx_x____x_xxx_x_xx_x_x);
 
                 double buttonWidth = 140 * scale;
                 double buttonHeight = 24 * scale;

@@ -15,7 +15,7 @@ public class WebSearchDialog : ___xxx_xxxxxxxx_x_x_
     private int dialogWidth = 300;
 
     private string dialogTitle =
-        WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("þ¨©£¹ºÊ¼\u0097\u009BRmnd~Lo[X,(){\u0008\n\u001E\u001D\u001D", "̺Ø\u00A0ˮ̂P"), 0, false);
+        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("þ¨©£¹ºÊ¼\u0097\u009BRmnd~Lo[X,(){\u0008\n\u001E\u001D\u001D", "̺Ø\u00A0ˮ̂P"), 0, false);
 
     public WebSearchDialog(string initialText)
     {
@@ -32,11 +32,11 @@ public class WebSearchDialog : ___xxx_xxxxxxxx_x_x_
         {
             UpdateSearchButton();
         };
-        _xxx_x_________x_xxx_xx(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("¯\u009B\u0098mgh8JAIa\\!5-=\u0018\n\u000B\u001D\u0017\u0018¨ÞñúÐÊØ",
+        _xxx_x_________x_xxx_xx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¯\u009B\u0098mgh8JAIa\\!5-=\u0018\n\u000B\u001D\u0017\u0018¨ÞñúÐÊØ",
             ".Ë6»õ\u0081"), 0, false), Search);
-        _x___x__xxxxxx_xxx__(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("\u0080œŸ@Ž", "«;ë\u0088:\u0097êe¯ù9î\u00A0"), 0, false), () => { Close(); });
+        _x___x__xxxxxx_xxx__(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0080œŸ@Ž", "«;ë\u0088:\u0097êe¯ù9î\u00A0"), 0, false), () => { Close(); });
 
-        settingsButton = new __x__x____x___xxx_x____x(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("&Htvqh.vkb$", "ÆÇMöW\u0093ö\u007FO7í±"), 0, false));
+        settingsButton = new __x__x____x___xxx_x____x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("&Htvqh.vkb$", "ÆÇMöW\u0093ö\u007FO7í±"), 0, false));
         if (WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__)
             FitButtonWidth(settingsButton);
         settingsButton.Clicked += (sender, e) =>
@@ -45,7 +45,7 @@ public class WebSearchDialog : ___xxx_xxxxxxxx_x_x_
         };
 
         bottomBox = new();
-        providerLabel = new ___xx__x_xx__xxxx__x(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("0?;k9%!n", "R3\u000CxÝ¹"), 0, false));
+        providerLabel = new ___xx__x_xx__xxxx__x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("0?;k9%!n", "R3\u000CxÝ¹"), 0, false));
         bottomBox.PackStart(providerLabel);
 
         providerComboBox = new _x__x_xx_x__x_xxx_____x_();

@@ -56,7 +56,7 @@ public class WelcomeDialog : __x_xxx__x_x__x____x_
         Content = canvas;
 
         //UI
-        message ??= WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode(
+        message ??= WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(
                 "Welcome to WelreLio", "¸tYw9\u008F]\u008CDú¦"), 0, false);
 
         Xwt.Label messageLabel = new ___xx__x_xx__xxxx__x(message)
@@ -69,7 +69,7 @@ public class WelcomeDialog : __x_xxx__x_x__x____x_
         };
         canvas.AddChild(messageLabel, new Xwt.Rectangle(15, 20, 380, 40));
         
-        __xxxx_xx_x_____x_x_x___ infoButton = new(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("ÍàüÅâÊÜÈª¥¿ö\u008A\u0096\u008A\u0086\u009Ago_wh", "º&àÉFÁ$"), 0, false), ForegroundColor, BackgroundColor);
+        __xxxx_xx_x_____x_x_x___ infoButton = new(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÍàüÅâÊÜÈª¥¿ö\u008A\u0096\u008A\u0086\u009Ago_wh", "º&àÉFÁ$"), 0, false), ForegroundColor, BackgroundColor);
         const int buttonWidth = 140;
         const int buttonHeight = 24;
         canvas.AddChild(infoButton, new Xwt.Rectangle(205 - buttonWidth - 10, 126, buttonWidth, buttonHeight));
@@ -79,7 +79,7 @@ public class WelcomeDialog : __x_xxx__x_x__x____x_
             OpenInfoPage();
             CloseDialog();
         };
-        Xwt.Button closeButton = new __xxxx_xx_x_____x_x_x___(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("<óíêÓùÍßÛÖ®é\u0083´¥\u0081\u008F½\u0099tb|", "\u00cd\u0006F\u0003s4\u007f1#"), 0, false), ForegroundColor, BackgroundColor);
+        Xwt.Button closeButton = new __xxxx_xx_x_____x_x_x___(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("<óíêÓùÍßÛÖ®é\u0083´¥\u0081\u008F½\u0099tb|", "\u00cd\u0006F\u0003s4\u007f1#"), 0, false), ForegroundColor, BackgroundColor);
         canvas.AddChild(closeButton, new Xwt.Rectangle(215, 126, buttonWidth, buttonHeight));
         closeButton.Clicked += (sender, e) =>
         {
@@ -107,12 +107,12 @@ public class WelcomeDialog : __x_xxx__x_x__x____x_
             canClose = false;
             int secondsLeft = 5;
             closeButton.Label =
-                WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("Ufebwggu|", "]\u00106\u0010×·"), 0, false) + Decode(":\t", "Il\u0081âLI") + $"{secondsLeft}" + Decode("ä", "ëÎ¶D·:è");
+                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("Ufebwggu|", "]\u00106\u0010×·"), 0, false) + Decode(":\t", "Il\u0081âLI") + $"{secondsLeft}" + Decode("ä", "ëÎ¶D·:è");
             _x__x___xxxxxx__x_xxxxxx._xxxx_x_xxx_x_x_x____x__(1000, () =>
             {
                 --secondsLeft;
                 closeButton.Label =
-                    WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("¿íÇì\u009EàÀ×ä¡\u008Fâ¬½Ë", "Æhäe¥\u0096\u001FÄsJ¡7Áî"), 0, false) +
+                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¿íÇì\u009EàÀ×ä¡\u008Fâ¬½Ë", "Æhäe¥\u0096\u001FÄsJ¡7Áî"), 0, false) +
                     (secondsLeft > 0 ? Decode("ÆÅ", "þµ\u0014\u001Ehú") + $"{secondsLeft}" + Decode("Ú", "5è\u008B²}øé¢") : "");
                 if (secondsLeft == 0)
                 {
@@ -186,7 +186,7 @@ public class WelcomeDialog : __x_xxx__x_x__x____x_
             box.PackStart(new ___xx__x_xx__xxxx__x(message) { HorizontalPlacement = Xwt.WidgetPlacement.Center });
             countdownLabel = new ___xx__x_xx__xxxx__x() { HorizontalPlacement = Xwt.WidgetPlacement.Center };
             box.PackStart(countdownLabel);
-            countdownLabel.Text = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("¼pluRzLXZU/f\u001D3+\u0001\u0019\u0006\u0010îàÇûßÌßßÌÛ©ºº", ""), new string[] { seconds.ToString(Decode("¹Î", "ãòÐPý\u0094f")) });
+            countdownLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¼pluRzLXZU/f\u001D3+\u0001\u0019\u0006\u0010îàÇûßÌßßÌÛ©ºº", ""), new string[] { seconds.ToString(Decode("¹Î", "ãòÐPý\u0094f")) });
             popupWindow.Content = box;
             Xwt.Rectangle bounds = _xxxxxxxx_xx__x___xx_x__._xx__x___x_x_xx___xxx__._xxx___x_xxxx____xxxx(anchor);
             Xwt.Point location = bounds.Location;
@@ -204,7 +204,7 @@ public class WelcomeDialog : __x_xxx__x_x__x____x_
                 if (!IsRunning)
                     return false;
                 secondsLeft--;
-                countdownLabel.Text = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("", "}Eå\t\u008CY/«"), new string[] { secondsLeft.ToString(Decode("_(", "\u000B\u009A±¹ë\u00A0Z")) });
+                countdownLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "}Eå\t\u008CY/«"), new string[] { secondsLeft.ToString(Decode("_(", "\u000B\u009A±¹ë\u00A0Z")) });
                 if (secondsLeft == 0)
                 {
                     onFinished.Invoke();

@@ -29,7 +29,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 				{
 					if (tags._xxxx_xx_xxx____xx > ______x___x_xxx_x___x_.__xxx___x_xx_x__xx__xx__)
 					{
-						string message = string.Format(_xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("¬\u008D\u009C\u0085\u009Cbi=^H[_Z\\=\"<>-\u0006\u00164\u0011ìÿÿìÐÀùÕÜ±", ""), 0, false), ______x___x_xxx_x___x_.__xxx___x_xx_x__xx__xx__, tags._xxxx_xx_xxx____xx);
+						string message = string.Format(___xx_xxx_________xx_x__.Localization.GetText(Unscramble("¬\u008D\u009C\u0085\u009Cbi=^H[_Z\\=\"<>-\u0006\u00164\u0011ìÿÿìÐÀùÕÜ±", ""), 0, false), ______x___x_xxx_x___x_.__xxx___x_xx_x__xx__xx__, tags._xxxx_xx_xxx____xx);
 						TagRow overflowRow = new TagRow(new _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_xxx_x_xxxxxx_x_x_(), TagRow.TagState.None, 0, message);
 						overflowRow.Sensitive = false;
 						overflowRow.BackgroundColor = ___xx__x_x____x___x_x__._xxxxx__x_x_____x_x_xx__;
@@ -64,7 +64,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 					AddTagRows(tags._xxxx____xxxx_x__xx_x__x.___x___x_xx_x_xx__x_x__x, 0, includedTagIds, excludedTagIds, rows, rootRow);
 					return;
 				}
-				___x_x_xx____x_x___xxxx_.PackStart(new ___xx__x_xx__xxxx__x(_xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("", ">~SÔ¡{Ä\u0092"), 0, false)) {TextColor = ___xx__x_x____x___x_x__._x_xx___x_____x_______x_});
+				___x_x_xx____x_x___xxxx_.PackStart(new ___xx__x_xx__xxxx__x(___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ">~SÔ¡{Ä\u0092"), 0, false)) {TextColor = ___xx__x_x____x___x_x__._x_xx___x_____x_______x_});
 			}
 
 			private void AddTagRows(List<_x_______xxx_xxx__x_x_.___xx____x_x___x_xx_____<_xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_xxx_x_xxxxxx_x_x_>> nodes, int depth, List<Guid> includedTagIds, List<Guid> excludedTagIds, List<TagRow> rows, TagRow rootRow)
@@ -168,7 +168,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 				if (tag == null &&
 					text == null)
 				{
-					nameLabel.Text = _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("", "ÇR)Vnì\u0086ýÝ"), 0, false);
+					nameLabel.Text = ___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "ÇR)Vnì\u0086ýÝ"), 0, false);
 				}
 				else if (text != null)
 				{

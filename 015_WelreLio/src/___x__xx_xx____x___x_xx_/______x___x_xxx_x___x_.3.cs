@@ -18,19 +18,19 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
                     var
                     allRadio = new __x__x_xxx__xx__x_x____(
-                        WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("ÄøÔÄÀÍî\u0086¢¹", "+¯ÐêÓ¥\u00A0\u001FP"), 0, false));
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÄøÔÄÀÍî\u0086¢¹", "+¯ÐêÓ¥\u00A0\u001FP"), 0, false));
 
                     var
                     hoursAgoRadio = new __x__x_xxx__xx__x_x____(
-                        WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("\u001C0,\u000C\u0018\u0005V2ééýýËÌÔ", "¥¸*ÅU"), 0, false));
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u001C0,\u000C\u0018\u0005V2ééýýËÌÔ", "¥¸*ÅU"), 0, false));
 
                     var
                     daysAgoRadio = new __x__x_xxx__xx__x_x____(
-                        WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble(@"!Ó¶ÉÔËÿÿÿÿÿèéË\ùÿúø©©ø#&,", @"\¶õîþ¡¡ÅÅÍC>5"), 0, false));
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(@"!Ó¶ÉÔËÿÿÿÿÿèéË\ùÿúø©©ø#&,", @"\¶õîþ¡¡ÅÅÍC>5"), 0, false));
 
                     var
                     weeksAgoRadio = new __x__x_xxx__xx__x_x____(
-                        WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("DxTD@Mn\u0002802\u0017", "-t\u0004pü«]c\u0088c1"), 0, false));
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("DxTD@Mn\u0002802\u0017", "-t\u0004pü«]c\u0088c1"), 0, false));
 
                     var group = weeksAgoRadio.Group;
                     daysAgoRadio.Group = group;
@@ -72,7 +72,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
                     datesBox.PackStart(
                         new ___xx__x_xx__xxxx__x(
-                            WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                            WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                 Unscramble(@"/&&ý",
                                     "\u0003/AÜo"), 0, false)));
 

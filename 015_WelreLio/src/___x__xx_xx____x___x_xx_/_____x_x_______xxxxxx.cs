@@ -50,15 +50,15 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
         private void BuildLayout()
         {
-            base.Title = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("\u0086\u00A0±»±\u0082Â¾\u009Blhwr[KHCU(&;%s!\u0005\u0016\tïîàáÌÑÅÁÝÍ²¤±¨", ""), 0, false);
+            base.Title = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0086\u00A0±»±\u0082Â¾\u009Blhwr[KHCU(&;%s!\u0005\u0016\tïîàáÌÑÅÁÝÍ²¤±¨", ""), 0, false);
             base.Width = 350d;
-            _x_x_x_x____x_xx__xxx_x(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", "/\u001Bé\tF\u008D)"), 0, false), new string[] { WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("ûµ³ºº²Í©\u0090\u0096cbb", ""), 0, false) });
+            _x_x_x_x____x_xx__xxx_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "/\u001Bé\tF\u008D)"), 0, false), new string[] { WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ûµ³ºº²Í©\u0090\u0096cbb", ""), 0, false) });
             _firstEntry = new _x__xxx_x_xx_xx____xx_x() { WidthRequest = 300d };
             _secondEntry = new _x__xxx_x_xx_xx____xx_x() { WidthRequest = 300d };
             Xwt.Table table = new Xwt.Table();
-            table.Add(new ___xx__x_xx__xxxx__x(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", "t£å°`å\u001Cµ\u000C\u0080A«|"), 0, false) + DecodeString("@", "")), 0, 0, 1, 1, false, false);
+            table.Add(new ___xx__x_xx__xxxx__x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "t£å°`å\u001Cµ\u000C\u0080A«|"), 0, false) + DecodeString("@", "")), 0, 0, 1, 1, false, false);
             table.Add(_firstEntry, 1, 0, 1, 1, false, false);
-            table.Add(new ___xx__x_xx__xxxx__x(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", "*`¥N\u001Bü\u0081Õe\r4j\u0003"), 0, false) + DecodeString("\u008A", "åÃ¸Nì")), 0, 2, 1, 1, false, false);
+            table.Add(new ___xx__x_xx__xxxx__x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "*`¥N\u001Bü\u0081Õe\r4j\u0003"), 0, false) + DecodeString("\u008A", "åÃ¸Nì")), 0, 2, 1, 1, false, false);
             table.Add(_secondEntry, 1, 2, 1, 1, false, false);
             Content = table;
         }

@@ -290,23 +290,23 @@ public class ___x__xxx_xxxxxx_xx_____ : _xx_x_x_x______x_xx_x
 		};
 		mainBox.PackStart(vBox);
 		modeGroup = new RadioButtonGroup();
-		categoryRadio = new __x__x_xxx__xx__x_x____(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("ðÒ£¥¿°ð¬\u008F\u009C\u0094,KbxiVI", "¨\u0005Ù-\u0082#Q«)êU\tà"), 0, false))
+		categoryRadio = new __x__x_xxx__xx__x_x____(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ðÒ£¥¿°ð¬\u008F\u009C\u0094,KbxiVI", "¨\u0005Ù-\u0082#Q«)êU\tà"), 0, false))
 		{
 			Group = modeGroup
 		};
-		searchRadio = new __x__x_xxx__xx__x_x____(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", ""), 0, false))
+		searchRadio = new __x__x_xxx__xx__x_x____(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false))
 		{
 			Group = modeGroup
 		};
-		suggestRadio = new __x__x_xxx__xx__x_x____(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("Uq~JBS\u0015\u000B*?9p6\u0019\u0014\u001DäûûÿòÊØ", "Õ9)Øc\u008B)mò"), 0, false))
+		suggestRadio = new __x__x_xxx__xx__x_x____(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("Uq~JBS\u0015\u000B*?9p6\u0019\u0014\u001DäûûÿòÊØ", "Õ9)Øc\u008B)mò"), 0, false))
 		{
 			Group = modeGroup
 		};
-		randomRadio = new __x__x_xxx__xx__x_x____(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", "·\u0013^M\u0014küÊ"), 0, false))
+		randomRadio = new __x__x_xxx__xx__x_x____(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "·\u0013^M\u0014küÊ"), 0, false))
 		{
 			Group = modeGroup
 		};
-		recentRadio = new __x__x_xxx__xx__x_x____(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("YMJ^V'i\u000763\rD#\u001D\u001Cããà", "ó2Ì*\u009Eí¯Ë0fÏ\u001FÂ¯"), 0, false))
+		recentRadio = new __x__x_xxx__xx__x_x____(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("YMJ^V'i\u000763\rD#\u001D\u001Cããà", "ó2Ì*\u009Eí¯Ë0fÏ\u001FÂ¯"), 0, false))
 		{
 			Group = modeGroup,
 			Sensitive = (recentImages.Count > 0)
@@ -318,11 +318,11 @@ public class ___x__xxx_xxxxxx_xx_____ : _xx_x_x_x______x_xx_x
 		vBox.PackStart(recentRadio);
 		searchBox = new WelreLio.___x__xx_xx____x___x_xx_._x___xxxx___xx__x_xx_xxx.___x____xx___xx_xxx__xx(Ixlerio.____x_xx____xxxxxx___x.___x__x_____x_xx_xx___.___xx_x_xx__x_x_x_x, true, false, true)
 		{
-			_xxxx_x_xxx___x____xx___ = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("©\u009D\u009Aoev6VEBZ\u0015\u0011,1%=\r", ""), 0, false)
+			_xxxx_x_xxx___x____xx___ = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("©\u009D\u009Aoev6VEBZ\u0015\u0011,1%=\r", ""), 0, false)
 		};
 		searchBox.____x__x_xx_x_x_x__xx_xx += RefreshImages;
 		vBox.PackStart(searchBox);
-		shuffleButton = new __x__x____x___xxx_x____x(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("áÅÒÖ®¯á\u009F¾\u008B\u0085Üªi}ipqA", "\u0099YÔÝ]\u009B"), 0, false));
+		shuffleButton = new __x__x____x___xxx_x____x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("áÅÒÖ®¯á\u009F¾\u008B\u0085Üªi}ipqA", "\u0099YÔÝ]\u009B"), 0, false));
 		shuffleButton.Clicked += OnShuffleClicked;
 		vBox.PackStart(shuffleButton);
 		hintLabel = new ___xx__x_xx__xxxx__x
@@ -385,26 +385,26 @@ public class ___x__xxx_xxxxxx_xx_____ : _xx_x_x_x______x_xx_x
 		shuffleButton.Visible = randomRadio.Active;
 		if (searchRadio.Active)
 		{
-			hintLabel.Text = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("bDUW-.~\u001E=\n\u0002])äéýõõíÅÁÍ²²\u00AD¡µ\u008C\u0084\u0082", ""), 0, false);
+			hintLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("bDUW-.~\u001E=\n\u0002])äéýõõíÅÁÍ²²\u00AD¡µ\u008C\u0084\u0082", ""), 0, false);
 			searchBox.SetFocus();
 			searchBox.__xx_xx__x__x_x_x_x_x_xx();
 			currentMode = IconMode._x_x_xx_xx_xxx___x_xx__x;
 		}
 		if (suggestRadio.Active)
 		{
-			hintLabel.Text = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("ÄîïùóÄ\u0084øÛÐ¨ã\u0087®\u0085\u008E\u0095\u0084\u008AOcgoP\\SCW*\" ", "\u009C¼Cãu"), 0, false);
+			hintLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÄîïùóÄ\u0084øÛÐ¨ã\u0087®\u0085\u008E\u0095\u0084\u008AOcgoP\\SCW*\" ", "\u009C¼Cãu"), 0, false);
 			scrollView.SetFocus();
 			currentMode = IconMode.___x_______x__xx___xx__;
 		}
 		if (randomRadio.Active)
 		{
-			hintLabel.Text = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", ""), 0, false);
+			hintLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false);
 			shuffleButton.SetFocus();
 			currentMode = IconMode.__x__x_x_x__x_xxxx_xx_x_;
 		}
 		if (recentRadio.Active)
 		{
-			hintLabel.Text = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("\u0080¢³µ\u008F\u0080À¼\u009Fke<KEDK[H\n$\",-\u0013\u000E\0\u0012íçã", "0!\u0008k·ñ\u0082"), 0, false);
+			hintLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0080¢³µ\u008F\u0080À¼\u009Fke<KEDK[H\n$\",-\u0013\u000E\0\u0012íçã", "0!\u0008k·ñ\u0082"), 0, false);
 			scrollView.SetFocus();
 			currentMode = IconMode.__xxx___xx_x___xx___x_x_;
 		}

@@ -99,7 +99,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 				tooltiputl = Decode("É⃣×", "mTÔS4x\u008F") + icon;
 			}
 
-			this._____xx_xx___xx___xx___.TooltipText = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(this.tooltipBase, 0, false) + tooltiputl;
+			this._____xx_xx___xx___xx___.TooltipText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(this.tooltipBase, 0, false) + tooltiputl;
 		}
 
 		private ___xxxxx_x_xx_xxx_xxxx__ CreateButton(string imagePath, string tooltip)

@@ -71,7 +71,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         }
 
         private static ___xxxxx_x_xx_xxx_xxxx__ CreateIconButton(string icon, string tooltip) => new ___xxxxx_x_xx_xxx_xxxx__(icon, null) {
-            TooltipText = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(tooltip, 0, false),
+            TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(tooltip, 0, false),
             WidthRequest = 24,
             HeightRequest = 24
         };
@@ -81,9 +81,9 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             _wrapperView._x___x_x_x__xxxxx__xx__x.__xx___xxxxx_x___x_xx__x(__xx__xx_xx__xxx___, false);
             _wrapperView._xx__x_xx_xxx__xx_x___xx = __xxx_x_xx_x__xx_xx_xx_x;
             _wrapperView.____x___xx_x___xxxxx___ += OnViewEvent;
-            Title = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("(\u001A\u001Bíçè¸ÓËß×Ê\u0094¯«¸¹Í¾\u0098\u008Clb", "¢G\u0089øÁ27çc:äÏ÷\u0082"), 0, false);
+            Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("(\u001A\u001Bíçè¸ÓËß×Ê\u0094¯«¸¹Í¾\u0098\u008Clb", "¢G\u0089øÁ27çc:äÏ÷\u0082"), 0, false);
 
-            _x_x_x_x____x_xx__xxx_x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("}39 4\u000CG1\u0007\u000Eéõ", "e¯y°a"), 0, false), new[] { __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("ÀüäãñË\u0082ðÛ¯«ªº", "÷uÏE\u0086¹¹ú\u008Dp"), 0, false) });
+            _x_x_x_x____x_xx__xxx_x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("}39 4\u000CG1\u0007\u000Eéõ", "e¯y°a"), 0, false), new[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÀüäãñË\u0082ðÛ¯«ªº", "÷uÏE\u0086¹¹ú\u008Dp"), 0, false) });
 
             var root = new HBox();
             Content = root;
@@ -94,8 +94,8 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             var rightColumn = new VBox();
             root.PackStart(rightColumn);
 
-            leftColumn.PackStart(new ___xx__x_xx__xxxx__x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", "ó1|\u0091¡/"), 0, false)));
-            var colorsLabel = new ___xx__x_xx__xxxx__x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("ïÛØ¬¨©û\u0092\u008C\u009E\u0094\u008BTokxy\ri^TP4>", "ï(ÄÎ_Êþ«r="), 0, false));
+            leftColumn.PackStart(new ___xx__x_xx__xxxx__x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "ó1|\u0091¡/"), 0, false)));
+            var colorsLabel = new ___xx__x_xx__xxxx__x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ïÛØ¬¨©û\u0092\u008C\u009E\u0094\u008BTokxy\ri^TP4>", "ï(ÄÎ_Êþ«r="), 0, false));
             colorsLabel.Font = colorsLabel.Font.WithWeight(FontWeight.Bold);
             colorsLabel.MarginTop = 20;
             leftColumn.PackStart(colorsLabel);
@@ -114,7 +114,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             AddColorRow(ColorSlot.Fifth, colorRows);
             UpdateColorButtons();
 
-            var sizeLabel = new ___xx__x_xx__xxxx__x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", "`ÊïCû\u0093"), 0, false)) {
+            var sizeLabel = new ___xx__x_xx__xxxx__x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "`ÊïCû\u0093"), 0, false)) {
                 MarginTop = 20
             };
             sizeLabel.Font = colorsLabel.Font.WithWeight(FontWeight.Bold);
@@ -124,14 +124,14 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 WidthRequest = 150,
                 HeightRequest = _x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx ? 74 : 77
             };
-            _sizeList.Items.Insert(0, _____xx___xx_xx_xx_xxx.__xx_xx___x___x_x_x_x_[2], __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("aERV./a\u00182\u0010\u000E\u0001-èâãð²ðÃËÝó§¿³¾", "~U\u008EÂÈi"), 0, false));
-            _sizeList.Items.Insert(0, _____xx___xx_xx_xx_xxx.__xx_xx___x___x_x_x_x_[1], __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("áÅÒÖ®¯á\u0098²\u0090\u008E\u0081\u00ADimbs3wBH\\\r\"*<)\u000E", ""), 0, false));
-            _sizeList.Items.Insert(0, _____xx___xx_xx_xx_xxx.__xx_xx___x___x_x_x_x_[0], __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("û¯¬¸´\u0085Ç¾\u0098\u008Ac~@sGDU\u0019m,66\t\u000C\t\u0003\u001A", "º]¤\u0003S\u0010¦W«"), 0, false));
+            _sizeList.Items.Insert(0, _____xx___xx_xx_xx_xxx.__xx_xx___x___x_x_x_x_[2], global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("aERV./a\u00182\u0010\u000E\u0001-èâãð²ðÃËÝó§¿³¾", "~U\u008EÂÈi"), 0, false));
+            _sizeList.Items.Insert(0, _____xx___xx_xx_xx_xxx.__xx_xx___x___x_x_x_x_[1], global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("áÅÒÖ®¯á\u0098²\u0090\u008E\u0081\u00ADimbs3wBH\\\r\"*<)\u000E", ""), 0, false));
+            _sizeList.Items.Insert(0, _____xx___xx_xx_xx_xxx.__xx_xx___x___x_x_x_x_[0], global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("û¯¬¸´\u0085Ç¾\u0098\u008Ac~@sGDU\u0019m,66\t\u000C\t\u0003\u001A", "º]¤\u0003S\u0010¦W«"), 0, false));
             SelectCurrentSize();
             _sizeList.SelectionChanged += OnSizeSelectionChanged;
             leftColumn.PackStart(_sizeList);
 
-            var themesLabel = new ___xx__x_xx__xxxx__x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", ""), 0, false));
+            var themesLabel = new ___xx__x_xx__xxxx__x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false));
             themesLabel.Font = colorsLabel.Font.WithWeight(FontWeight.Bold);
 
             var themesHeader = new HBox();
@@ -207,22 +207,22 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             switch(slot)
             {
                 case ColorSlot.First:
-                    labelText = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("ïÛØ¬¨©û\u0092\u008C\u009E\u0094\u008BTokxy\rzP_Z", "z=}v\u0003êê¨¹"), 0, false);
+                    labelText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ïÛØ¬¨©û\u0092\u008C\u009E\u0094\u008BTokxy\rzP_Z", "z=}v\u0003êê¨¹"), 0, false);
                     break;
                 case ColorSlot.Second:
-                    labelText = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("¨\u009A\u009Bnfw9PJXVI\u0015 *;8J?\u0017\u0001ô", "\u0001\u00A0Å\u0085û23Lì"), 0, false);
+                    labelText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("¨\u009A\u009Bnfw9PJXVI\u0015 *;8J?\u0017\u0001ô", "\u0001\u00A0Å\u0085û23Lì"), 0, false);
                     break;
                 case ColorSlot.Third:
-                    labelText = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("\u000C&71\u000B\u000C\\7ïóëæÈËÏÜÝ\u0091\u008A¤º°", "òV\u00ADQ#\u009B\u0014"), 0, false);
+                    labelText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u000C&71\u000B\u000C\\7ïóëæÈËÏÜÝ\u0091\u008A¤º°", "òV\u00ADQ#\u009B\u0014"), 0, false);
                     break;
                 case ColorSlot.Fourth:
-                    labelText = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", ""), 0, false);
+                    labelText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false);
                     break;
                 case ColorSlot.Fifth:
-                    labelText = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", ""), 0, false);
+                    labelText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false);
                     break;
                 case ColorSlot.Sixth:
-                    labelText = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("\\vGA[\\l\u0007?#;\u00168\u001B\u001Fìí¡ÆüÃÎ÷Ý§¢", "ñ\u0088âºCû0Ç´"), 0, false);
+                    labelText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\\vGA[\\l\u0007?#;\u00168\u001B\u001Fìí¡ÆüÃÎ÷Ý§¢", "ñ\u0088âºCû0Ç´"), 0, false);
                     break;
             }
             var label = new ___xx__x_xx__xxxx__x(labelText) {
@@ -340,7 +340,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             var themeNames = _themeStore._xx___x__xxxx__x_xxxxx_x();
             foreach (var group in new[] { DecodeString("", "Ofg®gÎ5"), DecodeString(")\u0015\té", ""), DecodeString("cY]", "") })
             {
-                _themeList.Items.Add(null, __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("ú¬\u00AD¿µ\u0086Æ¡\u0099\u0089`\u007FGrDEJ\u0018z6$')", "\rvëO¤\u0099´Ä") + group, 0, false));
+                _themeList.Items.Add(null, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ú¬\u00AD¿µ\u0086Æ¡\u0099\u0089`\u007FGrDEJ\u0018z6$')", "\rvëO¤\u0099´Ä") + group, 0, false));
                 foreach (var themeName in themeNames)
                 {
                     var storedTheme = _themeStore.__xxx___xx__x__xx___xx_(themeName);
@@ -357,7 +357,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             }
             if (isCustomTheme)
             {
-                __xx__xx_xx__xxx___._____x____xx_xx_x____xx = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("~()#9:J%\u001D\råôÚýùÎÏ\u009FûÊµ¹»¶", ""), 0, false);
+                __xx__xx_xx__xxx___._____x____xx_xx_x____xx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("~()#9:J%\u001D\råôÚýùÎÏ\u009FûÊµ¹»¶", ""), 0, false);
                 _themeList.Items.Insert(0, __xx__xx_xx__xxx___, __xx__xx_xx__xxx___._____x____xx_xx_x____xx);
             }
             SelectCurrentTheme();
@@ -395,25 +395,25 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             switch(kind)
             {
                 case _x__x__xxx_xx___.Background:
-                    header = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("ÜöÇÁÛÜì\u0087¿£»\u0096¸\u009B\u009Fol>YqWARV", ""), 0, false);
+                    header = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÜöÇÁÛÜì\u0087¿£»\u0096¸\u009B\u009Fol>YqWARV", ""), 0, false);
                     break;
                 case _x__x__xxx_xx___.Node:
-                    header = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", ""), 0, false);
+                    header = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false);
                     break;
                 case _x__x__xxx_xx___.ActiveNode:
-                    header = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", ""), 0, false);
+                    header = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false);
                     break;
                 case _x__x__xxx_xx___.ParentNode:
-                    header = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", "P_åÂ9\\\u0097¦íj\u000B¤&Í"), 0, false);
+                    header = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "P_åÂ9\\\u0097¦íj\u000B¤&Í"), 0, false);
                     break;
                 case _x__x__xxx_xx___.ChildNode:
-                    header = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", "\u000E\u001DÉçð¥=E¯¨:\u0004þ"), 0, false);
+                    header = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "\u000E\u001DÉçð¥=E¯¨:\u0004þ"), 0, false);
                     break;
                 case _x__x__xxx_xx___.SiblingNode:
-                    header = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("ÛÏÌØÔ¥ç\u009E¸ª\u0080\u009F§\u0092gdu9V@MWS//|", "Ó\u0011tFcÆ\u0081\u000B³)"), 0, false);
+                    header = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÛÏÌØÔ¥ç\u009E¸ª\u0080\u009F§\u0092gdu9V@MWS//|", "Ó\u0011tFcÆ\u0081\u000B³)"), 0, false);
                     break;
                 case _x__x__xxx_xx___.JumpNode:
-                    header = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("ù\u00ADª¾¶\u0087É\u00A0\u009A\u0088axFqEJK\u001Bt&+511\u0001Y", "¿<yHÊ\u0083W¨\u000E"), 0, false);
+                    header = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ù\u00ADª¾¶\u0087É\u00A0\u009A\u0088axFqEJK\u001Bt&+511\u0001Y", "¿<yHÊ\u0083W¨\u000E"), 0, false);
                     break;
             }
             var menuItem = new MenuItem(header) {
@@ -423,7 +423,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
             menu.Items.Add(__xxx_x______xx_x__x____.__x_xx___xxx_x_x___x_x__());
 
-            menuItem = new MenuItem(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("³\u0097ga{|\u000Cg_C[6\u0018;?\u000C\rA0\u0012êÿ", ""), 0, false) + DecodeString("ðñ", "") + __xx__xx_xx__xxx___._xxxxxxxxxx_x_xxx____x__(kind));
+            menuItem = new MenuItem(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("³\u0097ga{|\u000Cg_C[6\u0018;?\u000C\rA0\u0012êÿ", ""), 0, false) + DecodeString("ðñ", "") + __xx__xx_xx__xxx___._xxxxxxxxxx_x_xxx____x__(kind));
             menuItem.Clicked += (menuSender, menuArgs) => {
                 var nameDialog = new _______xx_____x__x_x_x(_previewWidget, __xx__xx_xx__xxx___._xxxxxxxxxx_x_xxx____x__(kind), null, new Point(e._x____xxx_xx_x_x_x__xxx_, e._xx___x________xx_xxx_xx));
                 nameDialog.___x_x__x_____xxxxxx___ += (dialogSender, dialogArgs) => {
@@ -434,7 +434,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             };
             menu.Items.Add(menuItem);
 
-            menuItem = new MenuItem(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", "ù\u0007Û\u00AD\u0011ú3®ô¡ÀÛ"), 0, false));
+            menuItem = new MenuItem(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "ù\u0007Û\u00AD\u0011ú3®ô¡ÀÛ"), 0, false));
             menuItem.SubMenu = new _xxxxx_x____x__xx__x__x_();
             menu.Items.Add(menuItem);
 
@@ -454,13 +454,13 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
             if (kind >= _x__x__xxx_xx___.Node && kind <= _x__x__xxx_xx___.JumpNode)
             {
-                menuItem = new MenuItem(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("ý©¦¢º»Í¤\u009E\u008CetZ}yNO\u001F{P*\"&", ""), 0, false));
+                menuItem = new MenuItem(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ý©¦¢º»Í¤\u009E\u008CetZ}yNO\u001F{P*\"&", ""), 0, false));
                 menuItem.SubMenu = new _xxxxx_x____x__xx__x__x_();
                 menu.Items.Add(menuItem);
 
                 var colorItems = menuItem.SubMenu.Items;
 
-                var defaultColorItem = __x_x__xx____xx_xxx__.___x_xx_x_xxxxxx___xxx__(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", ""), 0, false), false);
+                var defaultColorItem = __x_x__xx____xx_xxx__.___x_xx_x_xxxxxx___xxx__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false), false);
                 defaultColorItem.Clicked += (menuSender, menuArgs) => {
                     __xx__xx_xx__xxx___.____xxxx__x_xxx________(kind, null);
                     ApplyTheme();
@@ -468,7 +468,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 defaultColorItem.Checked = !__xx__xx_xx__xxx___._x___x_x__x_x___x_____x_(kind).HasValue;
                 colorItems.Add(defaultColorItem);
 
-                var customColorItem = __x_x__xx____xx_xxx__.___x_xx_x_xxxxxx___xxx__(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", "#\u008Dù%ê9MOm^ÚoI\u001B0\u000F"), 0, false), false);
+                var customColorItem = __x_x__xx____xx_xxx__.___x_xx_x_xxxxxx___xxx__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "#\u008Dù%ê9MOm^ÚoI\u001B0\u000F"), 0, false), false);
                 customColorItem.Clicked += (menuSender, menuArgs) => {
                     ChooseCustomColor(kind);
                 };
@@ -477,8 +477,8 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
                 _x___x__xx_xx_xxx_x_xx__.__xx_xx___xx_x__x__xx__(menuItem.SubMenu);
 
-                menuItem = new MenuItem(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("¹lm\u007FuF\u0006aYI!8\u00061\u0005\n\u000B[0æþåýíõÝÕØ«§·", "\u0096.\u0087±cóØå"), 0, false));
-                string defaultLabel = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("ÃçôðÌÍ\u009FöÐ²¨§\u008F\u008A\u008C\u009D\u0092ÐBhrzWED", "P\\·#²ç2"), 0, false);
+                menuItem = new MenuItem(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("¹lm\u007FuF\u0006aYI!8\u00061\u0005\n\u000B[0æþåýíõÝÕØ«§·", "\u0096.\u0087±cóØå"), 0, false));
+                string defaultLabel = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÃçôðÌÍ\u009FöÐ²¨§\u008F\u008A\u008C\u009D\u0092ÐBhrzWED", "P\\·#²ç2"), 0, false);
                 menuItem.SubMenu = new _xxxxx_x____x__xx__x__x_();
                 menu.Items.Add(menuItem);
 
@@ -497,7 +497,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 }
                 _x___x__xx_xx_xxx_x_xx__.__xx_xx___xx_x__x__xx__(menuItem.SubMenu);
 
-                var firstToggleItem = __x_x__xx____xx_xxx__.___x_xx_x_xxxxxx___xxx__(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", "jP×ÒßµÝç\u0089"), 0, false), false);
+                var firstToggleItem = __x_x__xx____xx_xxx__.___x_xx_x_xxxxxx___xxx__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "jP×ÒßµÝç\u0089"), 0, false), false);
                 firstToggleItem.Checked = __xx__xx_xx__xxx___._xxx____xxxxx__x_xx__xx_(kind);
                 firstToggleItem.Clicked += (menuSender, menuArgs) => {
                     __xx__xx_xx__xxx___._xxxx_xxxxxx___xx_xxxxxx(kind, !__xx__xx_xx__xxx___._xxx____xxxxx__x_xx__xx_(kind));
@@ -505,7 +505,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 };
                 menu.Items.Add(firstToggleItem);
 
-                var secondToggleItem = __x_x__xx____xx_xxx__.___x_xx_x_xxxxxx___xxx__(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("§\u0083\u0090\u0094o` [sWOBlW# 1u#\u0005\u001C4\u001Fõÿ", "V\u0019Ê©g»\u008F\"e\u0082*ª{"), 0, false), false);
+                var secondToggleItem = __x_x__xx____xx_xxx__.___x_xx_x_xxxxxx___xxx__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("§\u0083\u0090\u0094o` [sWOBlW# 1u#\u0005\u001C4\u001Fõÿ", "V\u0019Ê©g»\u008F\"e\u0082*ª{"), 0, false), false);
                 secondToggleItem.Checked = __xx__xx_xx__xxx___._____x__xx____x_xx_x___x(kind);
                 secondToggleItem.Clicked += (menuSender, menuArgs) => {
                     __xx__xx_xx__xxx___._x_xxxxx__xx__x___x_x__x(kind, !__xx__xx_xx__xxx___._____x__xx____x_xx_x___x(kind));
@@ -518,7 +518,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             {
                 menu.Items.Add(__xxx_x______xx_x__x____.__x_xx___xxx_x_x___x_x__());
 
-                var checkItem = __x_x__xx____xx_xxx__.___x_xx_x_xxxxxx___xxx__(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("?ëèüøù\u008BâÜÎ¤»\u009B¾¸\u0089\u008EÜµdn{\\hW_[_9", ""), 0, false), false);
+                var checkItem = __x_x__xx____xx_xxx__.___x_xx_x_xxxxxx___xxx__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("?ëèüøù\u008BâÜÎ¤»\u009B¾¸\u0089\u008EÜµdn{\\hW_[_9", ""), 0, false), false);
                 checkItem.Clicked += (menuSender, menuArgs) => {
                     __xx__xx_xx__xxx___.___xxxxx___x_xxxx__x__xx(kind, __x___x__x__x_____xx_xx_.Left);
                     ApplyTheme();
@@ -526,7 +526,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 checkItem.Checked = __xx__xx_xx__xxx___._xx_x_x_x_xxx__x_xxx_(kind) == __x___x__x__x_____xx_xx_.Left;
                 menu.Items.Add(checkItem);
 
-                checkItem = __x_x__xx____xx_xxx__.___x_xx_x_xxxxxx___xxx__(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", "\u001F\u0018ó/Ô"), 0, false), false);
+                checkItem = __x_x__xx____xx_xxx__.___x_xx_x_xxxxxx___xxx__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "\u001F\u0018ó/Ô"), 0, false), false);
                 checkItem.Clicked += (menuSender, menuArgs) => {
                     __xx__xx_xx__xxx___.___xxxxx___x_xxxx__x__xx(kind, __x___x__x__x_____xx_xx_.Center);
                     ApplyTheme();
@@ -534,7 +534,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 checkItem.Checked = __xx__xx_xx__xxx___._xx_x_x_x_xxx__x_xxx_(kind) == __x___x__x__x_____xx_xx_.Center;
                 menu.Items.Add(checkItem);
 
-                checkItem = __x_x__xx____xx_xxx__.___x_xx_x_xxxxxx___xxx__(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("ZLM_U&f\u00019)\u0001\u0018&\u0011åêë»ÎÊÍÙÌõ³¾\u00A0²\u0084\u0090", "Yèir\u0013·b|\u001DX\u000Bì"), 0, false), false);
+                checkItem = __x_x__xx____xx_xxx__.___x_xx_x_xxxxxx___xxx__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ZLM_U&f\u00019)\u0001\u0018&\u0011åêë»ÎÊÍÙÌõ³¾\u00A0²\u0084\u0090", "Yèir\u0013·b|\u001DX\u000Bì"), 0, false), false);
                 checkItem.Clicked += (menuSender, menuArgs) => {
                     __xx__xx_xx__xxx___.___xxxxx___x_xxxx__x__xx(kind, __x___x__x__x_____xx_xx_.Right);
                     ApplyTheme();
@@ -544,7 +544,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
                 menu.Items.Add(__xxx_x______xx_x__x____.__x_xx___xxx_x_x___x_x__());
 
-                checkItem = __x_x__xx____xx_xxx__.___x_xx_x_xxxxxx___xxx__(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", "ÌzR5\u00152q\u0094¼ü"), 0, false), false);
+                checkItem = __x_x__xx____xx_xxx__.___x_xx_x_xxxxxx___xxx__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "ÌzR5\u00152q\u0094¼ü"), 0, false), false);
                 checkItem.Clicked += (menuSender, menuArgs) => {
                     var style = __xx__xx_xx__xxx___._xxxx__xxxx_x___x__(kind);
                     if (style == _xxx___x___xxxx_xx_x__x.ItalicUnderline)
@@ -569,7 +569,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 checkItem.Checked = __xx__xx_xx__xxx___._xxxx__xxxx_x___x__(kind) == _xxx___x___xxxx_xx_x__x.Italic || __xx__xx_xx__xxx___._xxxx__xxxx_x___x__(kind) == _xxx___x___xxxx_xx_x__x.ItalicUnderline;
                 menu.Items.Add(checkItem);
 
-                checkItem = __x_x__xx____xx_xxx__.___x_xx_x_xxxxxx___xxx__(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", "£1m\u008Frp"), 0, false), false);
+                checkItem = __x_x__xx____xx_xxx__.___x_xx_x_xxxxxx___xxx__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "£1m\u008Frp"), 0, false), false);
                 checkItem.Clicked += (menuSender, menuArgs) => {
                     var style = __xx__xx_xx__xxx___._xxxx__xxxx_x___x__(kind);
                     if (style == _xxx___x___xxxx_xx_x__x.ItalicUnderline)
@@ -714,7 +714,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             }
             catch (Exception ex)
             {
-                __x_x_xx__x_x_____xxx__x.___xx_x_xxx_____xxx____x(__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("2\u0014åçýþ\u008EéÁÁÙ°\u009E¹½²\u0083Ã½\u0096seclOG_G^\u0012;?52\0\u0001", ""), 0, false), __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("ëßÜ¨¤µ÷®\u0088\u009A\u0090\u008FPcwtE\tgXL,8%\u0008>\u0014\u001E\u0011+ðæòûûÈ", "â\u0016\u00806"), 1, false));
+                __x_x_xx__x_x_____xxx__x.___xx_x_xxx_____xxx____x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("2\u0014åçýþ\u008EéÁÁÙ°\u009E¹½²\u0083Ã½\u0096seclOG_G^\u0012;?52\0\u0001", ""), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ëßÜ¨¤µ÷®\u0088\u009A\u0090\u008FPcwtE\tgXL,8%\u0008>\u0014\u001E\u0011+ðæòûûÈ", "â\u0016\u00806"), 1, false));
                 _xx_x______x___x_xxx_x._____x___x___xx_xx_xx_x_(_x_xx_x______xxx_x___x_.___x__x_xxxxxx__xxx_xx_x(DecodeString("Bgzzy\u0004E]M`7/'/\u0006J\u001F\u0017\u000Bãþ´èÖÐÜÒ\u009E£¥¿¿Ïâ", "") + $"{ex}" + DecodeString("\t", "mÅM)bM") + serializedTheme, Array.Empty<object>()));
             }
             if (parsedTheme == null)

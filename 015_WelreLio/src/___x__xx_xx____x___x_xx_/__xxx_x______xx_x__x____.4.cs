@@ -14,7 +14,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         static MenuItem _xx_xxx_xx_xxx_xx__x____(__xx_x_x_xxx_xxx_xx_ context)
         {
             var capp = __x__xxx______x_x_x_____._x___x_xxx_xx_x_x__xx_xx;
-            var item = new MenuItem(_xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__x_xxxxxx_x_xxx_xx___("", "#\u0003ÅôHíQ5&"), 0, false));
+            var item = new MenuItem(___xx_xxx_________xx_x__.Localization.GetText(__x_xxxxxx_x_xxx_xx___("", "#\u0003ÅôHíQ5&"), 0, false));
             if (capp.______xxxxxx_x_xx_x_x_x_.___xx_xxx____x__xxxxxx_ == null)
                 return item;
 
@@ -24,7 +24,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             var tg = capp.______xxxxxx_x_xx_x_x_x_.___xx_xxx____x__xxxxxx_.TypeId == null ? Guid.Empty : capp.______xxxxxx_x_xx_x_x_x_.___xx_xxx____x__xxxxxx_.TypeId.Value;
 
             MenuItem mitem;
-            var s = _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__x_xxxxxx_x_xxx_xx___("", "ó«\u009E\"x¸\u001F²§"), 0, false);
+            var s = ___xx_xxx_________xx_x__.Localization.GetText(__x_xxxxxx_x_xxx_xx___("", "ó«\u009E\"x¸\u001F²§"), 0, false);
             var allowed = capp._xxx___xx_x____x(_xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xxx_xxxxx_xxxxxxxxxx__.Manage, capp.______xxxxxx_x_xx_x_x_x_.___xx_xxx____x__xxxxxx_.Id);
             if (tg == Guid.Empty)
             {
@@ -51,13 +51,13 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
             nodeItem.Items.Add(mitem);
 
-            var emitem = new MenuItem(_xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__x_xxxxxx_x_xxx_xx___("", "þl\u009E\u008A"), 0, false));
+            var emitem = new MenuItem(___xx_xxx_________xx_x__.Localization.GetText(__x_xxxxxx_x_xxx_xx___("", "þl\u009E\u008A"), 0, false));
             if (allowed)
                 emitem.Clicked += (sender, e) =>
                     {
                         if (!_xxxxxxxx_xx__x___xx_x__._xxxxx_xxxxxxxxxx_xxxx__)
                         {
-                            _xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx.___xx_x_xxx_____xxx____x(_xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__x_xxxxxx_x_xxx_xx___("", "ùÓ)\\\u008FÂiÄäw8"), 0, false), _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__x_xxxxxx_x_xxx_xx___("", "çcE!ä\u0085Y#"), 0, false));
+                            _xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx.___xx_x_xxx_____xxx____x(___xx_xxx_________xx_x__.Localization.GetText(__x_xxxxxx_x_xxx_xx___("", "ùÓ)\\\u008FÂiÄäw8"), 0, false), ___xx_xxx_________xx_x__.Localization.GetText(__x_xxxxxx_x_xxx_xx___("", "çcE!ä\u0085Y#"), 0, false));
                             return;
                         }
                         var tentry = new _xx_xxxx_xxx_x__xx_x__xx(__x__xxx______x_x_x_____.___x_______x_x_x_xx_x__, capp, capp.______xxxxxx_x_xx_x_x_x_.___xx_xxx____x__xxxxxx_);
@@ -122,7 +122,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
         static MenuItem _xx_xx___x__x_xx_x_x_x_(__xx_x_x_xxx_xxx_xx_ context)
         {
-            var item = new MenuItem(_xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__x_xxxxxx_x_xxx_xx___("z[+9}\t\u0004\u0004\n\u0015\tíäüÍÙ×Ë", "ØMËEÓ>\u0016WB\u009B`üj\u009B|"), 0, false));
+            var item = new MenuItem(___xx_xxx_________xx_x__.Localization.GetText(__x_xxxxxx_x_xxx_xx___("z[+9}\t\u0004\u0004\n\u0015\tíäüÍÙ×Ë", "ØMËEÓ>\u0016WB\u009B`üj\u009B|"), 0, false));
             item.SubMenu = new _xxxxx_x____x__xx__x__x_();
             var capp = __x__xxx______x_x_x_____._x___x_xxx_xx_x_x__xx_xx;
 
@@ -170,7 +170,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
             item.SubMenu.Items.Add(ri);
 
-            var le = new MenuItem(_xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__x_xxxxxx_x_xxx_xx___("\u0019>\u000C\u001C^9\u001BòØêêÄ", "C©³³c"), 0, false));
+            var le = new MenuItem(___xx_xxx_________xx_x__.Localization.GetText(__x_xxxxxx_x_xxx_xx___("\u0019>\u000C\u001C^9\u001BòØêêÄ", "C©³³c"), 0, false));
             if (!capp._xxx__xxxxxx___xxx_x__x_(true))
                 le.Sensitive = false;
 
@@ -199,11 +199,11 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
         static MenuItem _x__x_x_xxx__x__xx_xxx_(__xx_x_x_xxx_xxx_xx_ context)
         {
-            var item = new MenuItem(_xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__x_xxxxxx_x_xxx_xx___("", ""), 0, false)) { SubMenu = new _xxxxx_x____x__xx__x__x_() };
+            var item = new MenuItem(___xx_xxx_________xx_x__.Localization.GetText(__x_xxxxxx_x_xxx_xx___("", ""), 0, false)) { SubMenu = new _xxxxx_x____x__xx__x__x_() };
 
             var capp = __x__xxx______x_x_x_____._x___x_xxx_xx_x_x__xx_xx;
 
-            var x = new MenuItem(_xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__x_xxxxxx_x_xxx_xx___("", "5®\u0004¾@\u001C"), 0, false));
+            var x = new MenuItem(___xx_xxx_________xx_x__.Localization.GetText(__x_xxxxxx_x_xxx_xx___("", "5®\u0004¾@\u001C"), 0, false));
             if (!capp._xxx__xxxxxx___xxx_x__x_(true))
                 x.Sensitive = false;
 
@@ -216,7 +216,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
             item.SubMenu.Items.Add(x);
 
-            var y = new MenuItem(_xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__x_xxxxxx_x_xxx_xx___("", "ïÂ+Þ\u009EYöR"), 0, false));
+            var y = new MenuItem(___xx_xxx_________xx_x__.Localization.GetText(__x_xxxxxx_x_xxx_xx___("", "ïÂ+Þ\u009EYöR"), 0, false));
             if (!capp._xxx__xxxxxx___xxx_x__x_(true))
                 y.Sensitive = false;
 

@@ -130,11 +130,11 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
             if (entries.Any())
             {
-                items.Insert(0, new _xxx_xxx___x_x_____xx___(null, WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble(">ëæÿøÎÃ\u0080ôÈ·«²°²\u0083\u0083\u0080ÕWo|hsGYQn1,\"", "`\u00ADê\u0084>æn"), 0, false), null, null));
+                items.Insert(0, new _xxx_xxx___x_x_____xx___(null, WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(">ëæÿøÎÃ\u0080ôÈ·«²°²\u0083\u0083\u0080ÕWo|hsGYQn1,\"", "`\u00ADê\u0084>æn"), 0, false), null, null));
                 items.Add(new _xxx_xxx___x_x_____xx___(null, null, null, null));
             }
 
-            items.Add(new _xxx_xxx___x_x_____xx___(null, WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("äÁØÑ¢¤µö\u009E\u0092\u0099\u0095\u0098kgtvk\u0008yQV2%1#;6\u0015\0\u000Eäå", ""), 0, false), null, null));
+            items.Add(new _xxx_xxx___x_x_____xx___(null, WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("äÁØÑ¢¤µö\u009E\u0092\u0099\u0095\u0098kgtvk\u0008yQV2%1#;6\u0015\0\u000Eäå", ""), 0, false), null, null));
 
             foreach (var fileType in fileTypeAccessor.__xx__x__x___xx____xx__())
             {
@@ -262,12 +262,12 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 {
                     Guid homeThoughtId = __x__xxx______x_x_x_____._xxxxx__xxx_xx___x___x_.______x_x____x_xxxx_xx__.Value;
                     _homeThoughtView = new WelreLio.___x__xx_xx____x___x_xx_._x___xxxx___xx__x_xx_xxx._xx__xx_xxx_x_x__xx___xx(-1, true, true, homeThoughtId);
-                    homeTab = _tabView._x_x___xx__x_xxxx____xx(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("`E_LZ(9\u00022\u0007\u001E^6\u001Aá¢ÚôÃÇ×", "µÒz \u008B7\u009B¡\u00A0\u001D¿úo"), 0, false), _homeThoughtView);
+                    homeTab = _tabView._x_x___xx__x_xxxx____xx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("`E_LZ(9\u00022\u0007\u001E^6\u001Aá¢ÚôÃÇ×", "µÒz \u008B7\u009B¡\u00A0\u001D¿úo"), 0, false), _homeThoughtView);
                 }
             }
 
             _templateList = new ListView();
-            var templatesTab = _tabView._x_x___xx__x_xxxx____xx(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("", ""), 0, false), _templateList);
+            var templatesTab = _tabView._x_x___xx__x_xxxx____xx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false), _templateList);
             _templateList.HeadersVisible = false;
             _templateList.DataSource = _listStore;
             _templateList.Columns.Add("", IconField, NameField);
@@ -287,11 +287,11 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 string message;
                 if (((WelreLio.___x___________xx_x_xx._x____x_xx_____xx_xx_x_)_brain)._____xx_____xx_x__xx___x(attachmentSource.Id, attachmentSource.____x______xxxxxxx_xxx_, false).Item.Count() > 0)
                 {
-                    message = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("Lc}zcI]O+&>y\u000B\u000B\0\u001A\u0017èüêòÜÐßÓÚ¨ª«»¨\u0090£\u009F¨rh", ""), 0, false);
+                    message = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("Lc}zcI]O+&>y\u000B\u000B\0\u001A\u0017èüêòÜÐßÓÚ¨ª«»¨\u0090£\u009F¨rh", ""), 0, false);
                 }
                 else
                 {
-                    message = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("N}sxaO[M)( {\u001A\n\u0006\u00149\u000Bòì÷óÏÌÞÃÍ\u0084¢·\u009F\u0097\u008D\u0081\u0082\u008ELbChN", "GêH\u008D\u0010¢xøËQ"), 0, false);
+                    message = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("N}sxaO[M)( {\u001A\n\u0006\u00149\u000Bòì÷óÏÌÞÃÍ\u0084¢·\u009F\u0097\u008D\u0081\u0082\u008ELbChN", "GêH\u008D\u0010¢xøËQ"), 0, false);
                 }
                 var messageLabel = new ___xx__x_xx__xxxx__x(message){MarginBottom = 2};
                 _messageBox.PackStart(messageLabel);
@@ -330,7 +330,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
         private void CreateAttachment(string templatePath, string extension)
         {
-            var fileName = _x__x___xxxxxx__x_xxxxxx._x_x___x_xx_xxx___xxxx__(_attachmentSource.__x_xx__x____xx_xxx__x_, WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("", ""), 0, false)) + extension;
+            var fileName = _x__x___xxxxxx__x_xxxxxx._x_x___x_xx_xxx___xxxx__(_attachmentSource.__x_xx__x____xx_xxx__x_, WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false)) + extension;
             var tempRoot = _xxxxxxxx_xx__x___xx_x__.___xxxx_xx_xxx_xxx___xxx._xx_x___x__x_____xxxxxxx();
             var tempDirectory = System.IO.Path.Combine(tempRoot, Guid.NewGuid().ToString());
             System.IO.Directory.CreateDirectory(tempDirectory);
@@ -394,8 +394,8 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
         private static bool IsHeaderRow(string name)
         {
-            return name == WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("EbyvCGT\u0019\u007F1829\t\u0005\n\u0018\tªß÷ôÐËÏÁÙ\u0090³¢¬º\u008B", ""), 0, false)
-                || name == WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("ÓøóÈÍÝÞï\u0089»¢¼\u0087\u0083\u009F\u009Co|!BxI[^X4\"\u001B&9\u0011", ""), 0, false)
+            return name == WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("EbyvCGT\u0019\u007F1829\t\u0005\n\u0018\tªß÷ôÐËÏÁÙ\u0090³¢¬º\u008B", ""), 0, false)
+                || name == WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÓøóÈÍÝÞï\u0089»¢¼\u0087\u0083\u009F\u009Co|!BxI[^X4\"\u001B&9\u0011", ""), 0, false)
                 || name == null;
         }
         private void OnListButtonEvent(object sender, ButtonEventArgs e)

@@ -31,7 +31,7 @@ public class _x___x___x_x____xx__x {
 
 	public bool __x_xxx_xx___x__xxx___x_;
 
-	private static readonly string UnregisteredName = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+	private static readonly string UnregisteredName = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 		Decode( "©\u009D\u009Aoev6]TL]U\u0016!5:;K/\u0006\tõçâÅøÐßÛ×§´", "" ), 0, false );
 
 	public string __xxx___xx_x__x__x_xx_ => name;

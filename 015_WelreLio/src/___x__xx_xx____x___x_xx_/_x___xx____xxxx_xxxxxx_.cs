@@ -15,7 +15,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
 		private void InitializeComponents()
 		{
-			base.Title = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("g^.,3#\u000C\0\0\u0012\u000EäìËÿüÈÄÕ\u0097\u0094®º¹¹",
+			base.Title = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("g^.,3#\u000C\0\0\u0012\u000EäìËÿüÈÄÕ\u0097\u0094®º¹¹",
 			                                   ":~\u0091é¥NÞq"), 0, false);
 			base.Width = 280;
 
@@ -27,16 +27,16 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 			                                  true));
 
 			Xwt.ComboBox modeComboBox = new _x__x_xx_x__x_xxx_____x_();
-			modeComboBox.Items.Add(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("1 w\"{{\u007fzC*:>7CA",
+			modeComboBox.Items.Add(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("1 w\"{{\u007fzC*:>7CA",
 			                                                       "ÓK,\\$¸±\u0098®\u008B/"), 0, false));
-			modeComboBox.Items.Add(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("0\u000F\u001D\u001D\u001Còßñ÷ÃÝÕÓú¬\u00AD¿µ\u0086Æ½\u0093\u0090jzv\\SGBeX(.1-\t\u0008\0",
+			modeComboBox.Items.Add(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("0\u000F\u001D\u001D\u001Còßñ÷ÃÝÕÓú¬\u00AD¿µ\u0086Æ½\u0093\u0090jzv\\SGBeX(.1-\t\u0008\0",
 			                                                       "¡\r\u0006®\u001EÆö4"), 0, false));
 			modeComboBox.SelectedIndex = (_x_xxx_x__xxx_x_xx_x___x) ? 0 : 1;
 
 			mainBox.PackStart(modeComboBox);
 
 			Xwt.HBox countRow = new Xwt.HBox();
-			countRow.PackStart(new ___xx__x_xx__xxxx__x(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("SH\"#", "Éx\u0019LèiQ½]¤\u0002"), 0, false)));
+			countRow.PackStart(new ___xx__x_xx__xxxx__x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("SH\"#", "Éx\u0019LèiQ½]¤\u0002"), 0, false)));
 
 
 			Xwt.ComboBox countComboBox = new _x__x_xx_x__x_xxx_____x_();
@@ -46,7 +46,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 			countComboBox.SelectedIndex = _x_xx_x_x_xx____x_____x_ - 1;
 			countRow.PackStart(countComboBox);
 
-			countRow.PackStart(new ___xx__x_xx__xxxx__x(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("!\u0003\u0018b\u001ehX",
+			countRow.PackStart(new ___xx__x_xx__xxxx__x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("!\u0003\u0018b\u001ehX",
 			                                                            ";¹_Y\""), 0, false)));
 
 			mainBox.PackStart(countRow);
@@ -128,7 +128,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
 		private Xwt.Label CreateHeaderLabel(string text, bool isFirst = false)
 		{
-            Xwt.Label label = new ___xx__x_xx__xxxx__x(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(text, 0, false));
+            Xwt.Label label = new ___xx__x_xx__xxxx__x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(text, 0, false));
 			if (!isFirst) {
 				label.MarginTop = 15;
 			}
@@ -138,7 +138,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
 		private Xwt.CheckBox CreateCheckBox(string text, bool isChecked)
 		{
-            Xwt.CheckBox checkBox = new __x__xxx___x__xxxxxx__x_(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(text, 0, false));
+            Xwt.CheckBox checkBox = new __x__xxx___x__xxxxxx__x_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(text, 0, false));
 			checkBox.State = isChecked ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off;
 			checkBox.MarginLeft = 20;
 			return checkBox;

@@ -65,7 +65,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
             _____x____xx_____x__xxxx = new(_host, _x___xxxx___xx__x_xx_xxx._xxx_x__x____x__x___x__x.____x_x_xxx_xxxxx_x__xx._xxx___xx___x___x____, true, true, false, false, false, _xxxxxx____x_xxxxxxxx, __x_x_x___x__xxxxx_x__, false, false);
 
-            _____x____xx_____x__xxxx._xxxx_x_xxx___x____xx___ = __x_x_x___x__xxxxx_x__ ? _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("\u00160\u0001\u000B\u0001\u0012RÀøôùëÃùÜÔ·®¸£ð±\u0084\u009C\u008FeadY\u007FHI|H\u0016--\u001A4\n\0", ")aíÙí\u009C<"), 0, false) : _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("t^_)#4t\"\u001A\n\u0017\táßúöÕÀÆÁ\u0092\u0097¢¾\u00AD¸\u008E\u0099º\u009Ano", "ÍM¡s\u0018Kì<ñ\u0090#"), 0, false);
+            _____x____xx_____x__xxxx._xxxx_x_xxx___x____xx___ = __x_x_x___x__xxxxx_x__ ? ___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u00160\u0001\u000B\u0001\u0012RÀøôùëÃùÜÔ·®¸£ð±\u0084\u009C\u008FeadY\u007FHI|H\u0016--\u001A4\n\0", ")aíÙí\u009C<"), 0, false) : ___xx_xxx_________xx_x__.Localization.GetText(DecodeString("t^_)#4t\"\u001A\n\u0017\táßúöÕÀÆÁ\u0092\u0097¢¾\u00AD¸\u008E\u0099º\u009Ano", "ÍM¡s\u0018Kì<ñ\u0090#"), 0, false);
 
             _____x____xx_____x__xxxx.___x_xx__x__xx___x_xx__ = -8;
             _____x____xx_____x__xxxx.WidthRequest = Width - 16;

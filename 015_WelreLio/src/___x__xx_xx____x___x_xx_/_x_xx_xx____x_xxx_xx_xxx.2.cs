@@ -329,9 +329,9 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             {
                 _x___x_xx_xxxxxx___xxx__._____x___x___xx_xx_xx_x_(WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._x_xx_x______xxx_x___x_.___x__x_xxxxxx__xxx_xx_x(____xx_xx_______x__xxx("", "") + plainNode + ____xx_xx_______x__xxx("", "\tæ2®t 6\u009A¶"), Array.Empty<object>()), 1128);
                 string contentTitle;
-                contentTitle = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(____xx_xx_______x__xxx("ó«¿·ª¥\u0083\u0087\u0081\u0093v%QxNIAAp*$:\u0015:\u0008\u0019\u001D\u0014ìÇÿãûèÃ×Ó§¡ª²", ""), 0, false);
+                contentTitle = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(____xx_xx_______x__xxx("ó«¿·ª¥\u0083\u0087\u0081\u0093v%QxNIAAp*$:\u0015:\u0008\u0019\u001D\u0014ìÇÿãûèÃ×Ó§¡ª²", ""), 0, false);
                 string contentDescription;
-                contentDescription = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(____xx_xx_______x__xxx("ñ©¹±¨§\u008D\u0099\u0083\u0091t#WzLG_Cr,\"8\u0017\u0004\u0006\u001B\u001F\u0012êÅýíÅêÁÑÕ¥£´¼", "Ûî¼87\u0004l@"), 1, false);
+                contentDescription = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(____xx_xx_______x__xxx("ñ©¹±¨§\u008D\u0099\u0083\u0091t#WzLG_Cr,\"8\u0017\u0004\u0006\u001B\u001F\u0012êÅýíÅêÁÑÕ¥£´¼", "Ûî¼87\u0004l@"), 1, false);
                 _xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx.___xx_x_xxx_____xxx____x(contentTitle, contentDescription);
             }
         }

@@ -347,7 +347,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         default:
         {
           ____xxxxxxxxx_x_xx___xxx notification = ____xxxxxxxxx_x_xx___xxx._____x__x__x__xx_xxx__x_(
-            __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(____xx_xx_______x__xxx("", "íª\u007FÂ5ÆÜ´²ñ"), 0, false),
+            global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(____xx_xx_______x__xxx("", "íª\u007FÂ5ÆÜ´²ñ"), 0, false),
             _________xx__x__x_x__xx_.___x_______x__x__xxxx___,
             ____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.Warning,
             __xx_x_x_x_xxxxxx_x_x_x.Long);

@@ -91,7 +91,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             if (WelreLio._x_______xxx_xxx__x_x_._xx___x__x___x__x_x___xx._xxx__x__xx_xx_x__x_x_xx(_xxxx_x_x_xx_xx_xx___.Text))
                 _xxx_xx___x_x_x_____xx_x.Text = DateTime.Now.ToString(WelreLio._x_______xxx_xxx__x_x_._xx___x__x___x__x_x___xx._x_x___xx_x_x_x_xx__x_(_xxxx_x_x_xx_xx_xx___.Text));
             else
-                _xxx_xx___x_x_x_____xx_x.Text = DecodeString("\u0096", "§êÛPÑ\u0001\u0080") + WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("+\u001F\u001Cèäõ·ðÕËÓÙ±¯¿»º\u0095Ã·\u008Ep~~u[GYQ}-;=6*+\u0003\u0007\u001Fò", "Ç\u001A\u0097õ¹"), 2, false) + DecodeString("·", "ûB+5õX");
+                _xxx_xx___x_x_x_____xx_x.Text = DecodeString("\u0096", "§êÛPÑ\u0001\u0080") + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("+\u001F\u001Cèäõ·ðÕËÓÙ±¯¿»º\u0095Ã·\u008Ep~~u[GYQ}-;=6*+\u0003\u0007\u001Fò", "Ç\u001A\u0097õ¹"), 2, false) + DecodeString("·", "ûB+5õX");
         }
 
         private void RefreshIndexViews()
@@ -214,7 +214,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             Regex regex = new Regex(_x____________x_xx_xxx_ + pattern, RegexOptions.IgnoreCase | RegexOptions.Compiled);
             foreach (_xx___x____xx_x_xx_xx___._xxx______x____xxxx__x_ item in _xx_x__x_x_x___x_xx_xx)
             {
-                string input = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("\u0086\u00A0±»±\u0082Â£\u0088goue{KOVIo", "\u0001\u001F¦û§!Z") + item.__xxx__xx_x_x____xxx__x, 0, false);
+                string input = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("\u0086\u00A0±»±\u0082Â£\u0088goue{KOVIo", "\u0001\u001F¦û§!Z") + item.__xxx__xx_x_x____xxx__x, 0, false);
                 if (regex.IsMatch(input))
                     matches.Add(item);
             }
@@ -238,7 +238,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 _xx_x__x_x_x___x_xx_xx.Add(new _xx___x____xx_x_xx_xx___._xxx______x____xxxx__x_(category, section, name));
             CheckBox checkBox = new __x__xxx___x__xxxxxx__x_()
             {
-                Label = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x("_" + name, 0, false),
+                Label = WelreLio.___xx_xxx_________xx_x__.Localization.GetText("_" + name, 0, false),
                 MarginTop = 4.0,
                 MarginLeft = (double) indent
             };
@@ -261,7 +261,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
           string name,
           int width = 250)
         {
-            string text = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("[OLXT%g\0%;\u0003\t\u0001\u001Fïëêå³", "Åû¡»õà") + name, 0, false);
+            string text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("[OLXT%g\0%;\u0003\t\u0001\u001Fïëêå³", "Åû¡»õà") + name, 0, false);
             if (!text.EndsWith("T{5xxx\u001E\0x ;"))
                 text += "m";
             if (!_xxx__xx____xx_x__xx_x__)
@@ -277,7 +277,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
         private Label CreateSectionLabel(string text, bool noTopMargin = false)
         {
-            Label label = new ___xx__x_xx__xxxx__x(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(text, 0, false));
+            Label label = new ___xx__x_xx__xxxx__x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(text, 0, false));
             if (!noTopMargin)
                 label.MarginTop = 15.0;
             label.Font = label.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
@@ -286,13 +286,13 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
         private void UpdateRadiusLabel()
         {
-            __xx___x__x_xxx__xxxxxx_.Text = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("sW$ <=O8\u001D\u0013\u001Báù÷÷ÃÂÝ\u009Bë¢¤µ½\u00AD¢\u0088\u0098\u009Az", ":Ý\u009F\u007Fâ_"), 0, false) + "(" + $"{(int) _x_x__xxx_xxxxxxx__x_x_x.Value / 1000}" + DecodeText("S\u000E", "Ã°cH\u0081vô\u0003ro");
+            __xx___x__x_xxx__xxxxxx_.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("sW$ <=O8\u001D\u0013\u001Báù÷÷ÃÂÝ\u009Bë¢¤µ½\u00AD¢\u0088\u0098\u009Az", ":Ý\u009F\u007Fâ_"), 0, false) + "(" + $"{(int) _x_x__xxx_xxxxxxx__x_x_x.Value / 1000}" + DecodeText("S\u000E", "Ã°cH\u0081vô\u0003ro");
         }
 
         private void UpdateNeighborCountLabel()
         {
             int num = (int) (Math.Round(_x___xx__x_xx___x__xxx.Value / 5.0) * 5.0);
-            ___x__x_x_xxx___xxxxxxxx.Text = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("\u008C¦·±\u008B\u008CÜ©smisoAEQ\\3i\u001A=3\u0016\r\u0019\u000C<éááöÌþÙÓÊ\u00AD", "\u000C^Ò\u008BE/É;lVí\u000FP"), 0, false) + "(" + $"{num}" + DecodeText("i", "á0°\u0089\u007FXx\"z");
+            ___x__x_x_xxx___xxxxxxxx.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("\u008C¦·±\u008B\u008CÜ©smisoAEQ\\3i\u001A=3\u0016\r\u0019\u000C<éááöÌþÙÓÊ\u00AD", "\u000C^Ò\u008BE/É;lVí\u000FP"), 0, false) + "(" + $"{num}" + DecodeText("i", "á0°\u0089\u007FXx\"z");
         }
 
         private double SliderToLogValue(double sliderValue)

@@ -21,7 +21,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_ {
             row.MarginBottom = 5;
 
             row.PackStart( new ___xx__x_xx__xxxx__x (
-                __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( textKey , 0 , false )
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( textKey , 0 , false )
             ) );
             container.PackStart( row );
         }
@@ -32,7 +32,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_ {
 
         private HBox __xxx_x_xx_x___x__xxx_x_( VBox container , HSlider slider , ___x__x____x__xxxxx_x___ setting , String settingKey , String settingName ) {
             var label = new ___xx__x_xx__xxxx__x (
-                __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( _x_x_x_xxxxxxx_x__("=éæâúû\u008DúÃÝÙ£¿±µ\u0081\u008C\u0083Ù", "3A2Ò\u001BN\u0092Ù\u000B$") + settingName , 0 , false ) + _x_x_x_xxxxxxx_x__("\u0017", "\n*\u000BíLQNb\u000C2Ý^")
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( _x_x_x_xxxxxxx_x__("=éæâúû\u008DúÃÝÙ£¿±µ\u0081\u008C\u0083Ù", "3A2Ò\u001BN\u0092Ù\u000B$") + settingName , 0 , false ) + _x_x_x_xxxxxxx_x__("\u0017", "\n*\u000BíLQNb\u000C2Ý^")
             ) {
                 WidthRequest = 140
             };
@@ -53,12 +53,12 @@ namespace WelreLio.___x__xx_xx____x___x_xx_ {
 
             row.PackStart( label );
             row.PackStart( __xx_x_x_xx__x_x_x_x_x_( 
-                __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( _x_x_x_xxxxxxx_x__("", "") + settingName , 1 , false ) 
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( _x_x_x_xxxxxxx_x__("", "") + settingName , 1 , false ) 
             ) , true );
 
             row.PackStart( slider , true );
             row.PackStart( __xx_x_x_xx__x_x_x_x_x_( 
-                __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( _x_x_x_xxxxxxx_x__("\u0019\r\n\u001E\u0016ç©ÞçùÅÏÃÝÑ¥¨§õ", "") + settingName , 2 , false ) 
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( _x_x_x_xxxxxxx_x__("\u0019\r\n\u001E\u0016ç©ÞçùÅÏÃÝÑ¥¨§õ", "") + settingName , 2 , false ) 
             ) );
 
             container.PackStart( row );

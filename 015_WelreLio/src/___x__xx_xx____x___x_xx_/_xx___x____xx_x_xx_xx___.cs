@@ -173,11 +173,11 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 || ____xxx__x_xx_x_xx_x_x
                 != _xxxxxxxx_xx__x___xx_x__._x_xxx_xx_xx_xxx___x__x_._xxxxx_xx___xxxx_x__x__)
             {
-                if (_xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx._xx_xx__x_x_xx_x_x___x_x(_xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__x_____x___x__x__xx_x_(">èéãùú\u008AûÀÜ¦¢¼°²\u0080\u008F\u0082ÖRb}a}Q^wWM\u0005%55\u0005\u000C\u0003#\u0011ÑíøÿäÎÉÓÞ°", "§]s\u0002þ²7"), 0, false),
-                _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__x_____x___x__x__xx_x_("", "(0më\u0019ìÞ"), 1, false), [
-                    _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__x_____x___x__x__xx_x_("¿pxguO\u0006vSN", ""), 0, false),
-                    _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__x_____x___x__x__xx_x_("ØÔÜÛÙÓê\u0085½", ""), 0, false)])
-                    == _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__x_____x___x__x__xx_x_("", "õ+1\u0092å"), 0, false))
+                if (_xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx._xx_xx__x_x_xx_x_x___x_x(___xx_xxx_________xx_x__.Localization.GetText(__x_____x___x__x__xx_x_(">èéãùú\u008AûÀÜ¦¢¼°²\u0080\u008F\u0082ÖRb}a}Q^wWM\u0005%55\u0005\u000C\u0003#\u0011ÑíøÿäÎÉÓÞ°", "§]s\u0002þ²7"), 0, false),
+                ___xx_xxx_________xx_x__.Localization.GetText(__x_____x___x__x__xx_x_("", "(0më\u0019ìÞ"), 1, false), [
+                    ___xx_xxx_________xx_x__.Localization.GetText(__x_____x___x__x__xx_x_("¿pxguO\u0006vSN", ""), 0, false),
+                    ___xx_xxx_________xx_x__.Localization.GetText(__x_____x___x__x__xx_x_("ØÔÜÛÙÓê\u0085½", ""), 0, false)])
+                    == ___xx_xxx_________xx_x__.Localization.GetText(__x_____x___x__x__xx_x_("", "õ+1\u0092å"), 0, false))
                 {
                     _x__x___xxxxxx__x_xxxxxx._xxxx_x_xxx_x_x_x____x__(100, () =>
                     {

@@ -82,7 +82,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_ {
             if (__xx_xx_xx___xxxxx____xx != null) {
                 typeSubtype = __xx_xx_xx___xxxxx____xx._x_x__x_____xx_x_____;
                 if (__xx_xx_xx___xxxxx____xx.___x___x_x___x____xxxxx == KtpType.interest) {
-                    typeSubtype = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( Unscramble( "\01(\u0011\u0008\u0017\u0012PÌáòýÄáÁøÒ°®¡", "Ø-0\u0017«\u009Dúff·À" ), 0, false );
+                    typeSubtype = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( Unscramble( "\01(\u0011\u0008\u0017\u0012PÌáòýÄáÁøÒ°®¡", "Ø-0\u0017«\u009Dúff·À" ), 0, false );
                 }
             }
             else {

@@ -170,11 +170,11 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             {
                 ((Widget)_sortComboBox).WidthRequest = 130.0;
             }
-            _sortComboBox.Items.Add(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", "\u0087ýÖj"), 0));
-            _sortComboBox.Items.Add(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("\u0012\">:.\u0017D5\u0019\u000BãÀûÿËÏÙÒÚ", "k6WG/U\u0083é"), 0));
+            _sortComboBox.Items.Add(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "\u0087ýÖj"), 0));
+            _sortComboBox.Items.Add(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0012\">:.\u0017D5\u0019\u000BãÀûÿËÏÙÒÚ", "k6WG/U\u0083é"), 0));
             _sortComboBox.SelectedIndex = (int)(_controller.___x_xx__x_xxx_xxx_xxx - 1);
             _sortComboBox.SelectionChanged += new EventHandler(OnSortSelectionChanged);
-            _toolbar.PackStart((Widget)new ___xx__x_xx__xxxx__x(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("", "Q@\u0099%ÓÏtD_rbïúgA\u000BÄ^"), 0) + DecodeString("X", "\u008Bí È"))
+            _toolbar.PackStart((Widget)new ___xx__x_xx__xxxx__x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "Q@\u0099%ÓÏtD_rbïúgA\u000BÄ^"), 0) + DecodeString("X", "\u008Bí È"))
             {
                 MarginLeft = 5.0,
                 MarginRight = 5.0
@@ -270,7 +270,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         public void _x_xx_xxxxx___x_____x___()
         {
             string text = _xxxxxxxx_xx__x___xx_x__.___xxxx_xx_xxx_xxx___xxx._xxxx_x_xxx__x__x___x_x(DecodeString("º\u008C\u0098Ü\u0088rn`a2SNW", "?æHnPVk"));
-            string defaultName = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("´`aaAtJO]Nn\u0013!\u00113/\u0003\u0002\u000C", "¿Ê¢Ì¤"), 0);
+            string defaultName = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("´`aaAtJO]Nn\u0013!\u00113/\u0003\u0002\u000C", "¿Ê¢Ì¤"), 0);
             Ixlerio.____x_xx____xxxxxx___x._x__x_x__x___x__x_xx_xx exportFormat = Ixlerio.____x_xx____xxxxxx___x.__x_xxxx__xx___x_x_x_xx_._x__xxxxxxxx____xxxxxxx(_xxxxxxxx_xx__x___xx_x__._x_xxx_xx_xx_xxx___x__x_.__x____xxx__x__xx____xx, _xxxxxxxx_xx__x___xx_x__._x_xxx_xx_xx_xxx___x__x_._xx_____x__xxx_xx__xx_);
             _xxxx____x_xx_xx_xxxx___(defaultName, text, askColor: true, delegate
             {
@@ -283,7 +283,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             Ixlerio.__x_x__x__x_____xx_____._x_xx_x_x_xx_x___x_x_ exporter = Ixlerio.__x_x__x__x_____xx_____._x_xx_x_x_xx_x___x_x_.__xx__x__xxx___x_x__x_x(_controller._x_x___x__xx___x___x_xxx);
             ((Ixlerio.__x_x__x__x_____xx_____._xx_____x__x_xx____x)exporter)._xxxx___x___x_x_x_x_x = Organizer._xxxx___x___x_x_x_x_x;
             ((Ixlerio.__x_x__x__x_____xx_____._xx_____x__x_xx____x)exporter).__xx___xxxxx_x___x_xx__x(Organizer.__x__x___xxxxxxxxx___x_, askColor);
-            WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx task = WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx._____x__x__x__xx_xxx__x_(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("ÏçûóîáÏÛÍ¯µà\u0090¤\u0093\u0085\u0083\u008CiiiExE", ""), 0), ((_x____x_xx_____xx_xx_x_)_xx_xx___x_____xxxx_xx_).___x_______x__x__xxxx___, (WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_)0, (WelreLio._xx__x_x__xx_x___x_xx_.__xx_x_x_x_xxxxxx_x_x_x)1);
+            WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx task = WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx._____x__x__x__xx_xxx__x_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÏçûóîáÏÛÍ¯µà\u0090¤\u0093\u0085\u0083\u008CiiiExE", ""), 0), ((_x____x_xx_____xx_xx_x_)_xx_xx___x_____xxxx_xx_).___x_______x__x__xxxx___, (WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_)0, (WelreLio._xx__x_x__xx_x___x_xx_.__xx_x_x_x_xxxxxx_x_x_x)1);
             _xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx._xx____x____xx_xx___x__x(task);
             Ixlerio.____x_xx____xxxxxx___x._x__x_x__x___x__x_xx_xx format = Ixlerio.____x_xx____xxxxxx___x.__x_xxxx__xx___x_x_x_xx_._x__xxxxxxxx____xxxxxxx(_xxxxxxxx_xx__x___xx_x__._x_xxx_xx_xx_xxx___x__x_.__x____xxx__x__xx____xx, _xxxxxxxx_xx__x___xx_x__._x_xxx_xx_xx_xxx___x__x_._xx_____x__xxx_xx__xx_);
             exporter.__x__x__xx_xx__xx___xxx(path, defaultName, _xx_x__xxxx_xx__x_xxxxx_.__xxx__x__xx_________xx_, format, 75, false, delegate(int page, float progress)

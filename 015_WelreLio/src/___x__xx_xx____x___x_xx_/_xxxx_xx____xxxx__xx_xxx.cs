@@ -46,7 +46,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
 				Xwt.Rectangle bounds = new Xwt.Rectangle (0, 0, 256, 256);
 
-				nameLabel = new ___xx__x_xx__xxxx__x(name + Decode(")\u0002", "") + WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("", ""), 0, false) + Decode("T", "kE\u0087E¼@Í|5\u001An"))
+				nameLabel = new ___xx__x_xx__xxxx__x(name + Decode(")\u0002", "") + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false) + Decode("T", "kE\u0087E¼@Í|5\u001An"))
                 {
                     Wrap = Xwt.WrapMode.WordAndCharacter,
                     TextAlignment = Xwt.Alignment.Center,
@@ -288,38 +288,38 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             {
                 typeIcon.Image = Xwt.Drawing.Image.FromResource(Decode("°\u0083\u0097»sifx3`NAR4(>{\u0015\u000E\u000B\u0016\u001D\u000C¨ÏæúËÇãÃß±¹\u00A0ô³\u008D\u0082\u0099\u0089`\"ctF", ""));
 
-                typeIcon.TooltipText = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("CpoPKV]\u0011\u0004?52\u000C:\u0004\u0016\nðÿ½ÈÄÅÀÂØ", "fÆ\u000BÕT"), 0, false);
+                typeIcon.TooltipText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("CpoPKV]\u0011\u0004?52\u000C:\u0004\u0016\nðÿ½ÈÄÅÀÂØ", "fÆ\u000BÕT"), 0, false);
             }
             else if (brain.___x__x_xxxxxx__xx___x == WelreLio.___x___________xx_x_xx.____x_x_x_x__x_____xxx_.Owned)
             {
                 typeIcon.Image = Xwt.Drawing.Image.FromResource(Decode("ØûÿãÚÎßÓê\u008F·ª\u008B\u0093\u0081\u0085ÒMfs~ET\0wN\"#?\u000B+\u0007\u0019\u0001\u0008¬ÚéùýÀÈ\u009DÊ¯¯", "H¦.oeQ"));
 
-                typeIcon.TooltipText = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("]rmVMT_o\n=74\n8\u0006\u0018ôòý»ÏÚÄÒÝÛ", ""), 0, false);
+                typeIcon.TooltipText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("]rmVMT_o\n=74\n8\u0006\u0018ôòý»ÏÚÄÒÝÛ", ""), 0, false);
             }
             else if (brain.___x__x_xxxxxx__xx___x == WelreLio.___x___________xx_x_xx.____x_x_x_x__x_____xxx_.Shared)
             {
                 typeIcon.Image = Xwt.Drawing.Image.FromResource(Decode("vAUuL$%=t%\r\u001C\u001D\tëû¼ÐÍÆÉÐÏí\u0088£¹¶\u0088¾\u0080\u009Aw\u007Fb6SINUWl9>0", "Ç^\u0005öÓÕb4;\u0089"));
 
-                typeIcon.TooltipText = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("", ""), 0, false);
+                typeIcon.TooltipText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false);
             }
 
             if (brain._xxxx_x_xxx_xx_xx_xx_x_x == WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._x___x__xx_xx_xxxx.Syncing
                 || brain._xxxx_x_xxx_xx_xx_xx_x_x == WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._x___x__xx_xx_xxxx.Synced)
             {
                 syncIcon.Image = Xwt.Drawing.Image.FromResource(Decode("Cv@nA[(&a\u00128\u0017\0\u0006\u0016ð©ÇøýÄÏÂ\u0096ý´¬½µ±\u009D\u0091\u0083\u008Bu#AuN@CC[!b#4\u0006", "<Ø`¡\u0087ÈÇ"));
-                syncIcon.TooltipText = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode(")\u000E\u0001\náàë»ÞÑËØÖé¯¾½¹\u008B\u0085\u0099\u0083\u0087(XzwKZDRZ", ""), 0, false);
+                syncIcon.TooltipText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(")\u000E\u0001\náàë»ÞÑËØÖé¯¾½¹\u008B\u0085\u0099\u0083\u0087(XzwKZDRZ", ""), 0, false);
             }
             else if (brain._xxxx_x_xxx_xx_xx_xx_x_x == WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._x___x__xx_xx_xxxx.SyncError)
             {
                 syncIcon.Image = Xwt.Drawing.Image.FromResource(Decode("úÝÙ\u0081¸°±±È©\u0091\u0088h~~h1o@U\\':~\u0015,\u0004\u0005\u001D)õéûãî\u008AûÇÛ¬®\u00ADû¬\u008D\u008D", "\u0017eÔ]Ô\u0018µ"));
 
-                syncIcon.TooltipText = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("¬\u008D\u009C\u0085\u009Cbi=XSIFXk-8;;\t\u000B\u0007\u0001\u0005\u00ADÚäúóÏÎ", ""), 0, false);
+                syncIcon.TooltipText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¬\u008D\u009C\u0085\u009Cbi=XSIFXk-8;;\t\u000B\u0007\u0001\u0005\u00ADÚäúóÏÎ", ""), 0, false);
             }
             else if (brain._xxxx_x_xxx_xx_xx_xx_x_x == WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._x___x__xx_xx_xxxx.NotSynced)
             {
                 syncIcon.Visible = false;
 
-                syncIcon.TooltipText = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("", "\u0096\u009AJ(òÔ%ªè\u00ADõ"), 0, false);
+                syncIcon.TooltipText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "\u0096\u009AJ(òÔ%ªè\u00ADõ"), 0, false);
             }
 
 

@@ -216,7 +216,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
           __x_xxxx__xx_x__x__x_xx._xx_x___x__x_x_____x__x_);
         var settings = new _xx_x__x__x____________(project, __x_xxxx__xx_x__x__x_xx._x_x_xxx_xxx_x_x_x_x_xx)
         {
-          __x__x__x_x_xx_x_x___x = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+          __x__x__x_x_xx_x_x___x = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
             _x_x_x_xxxx__xxxxxxxx_xx("aERV./a\u001A2\u0003\u0002\u001CWÌèéüòñÏÀÍÖ´¨°", ""), 0, false)
         };
         settings.___xxxx_x____xxx____x___(

@@ -26,7 +26,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
         private void BuildContent()
             {
-            Title = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("",""), 0, false);
+            Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("",""), 0, false);
             Width = 280;
 
             Xwt.VBox mainBox = new Xwt.VBox (); 
@@ -37,19 +37,19 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             Xwt.ComboBox languageComboBox = new _x__x__x__xxxx____x_____()
                 {
                 };
-            languageComboBox.Items.Add (_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("é¤¤ªµ©¶\u008E\u009E\u0098umkRtEG]^n\u0006*1\u0008\u000C9\u0014\u0014\u001AåùýôÌ","\u0098é9þ8ø\u0088§"), 0, false));
-            languageComboBox.Items.Add (_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("5\u0008\u0018\u001EáýÂòòÄØÖÞ\u0085¡®º²\u0083Å\u00A0\u009Clgys[VD_j%++6(\n\u0005\u001F","\u0089²Ài+BÑ\u0081:"), 0, false));
+            languageComboBox.Items.Add (global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("é¤¤ªµ©¶\u008E\u009E\u0098umkRtEG]^n\u0006*1\u0008\u000C9\u0014\u0014\u001AåùýôÌ","\u0098é9þ8ø\u0088§"), 0, false));
+            languageComboBox.Items.Add (global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("5\u0008\u0018\u001EáýÂòòÄØÖÞ\u0085¡®º²\u0083Å\u00A0\u009Clgys[VD_j%++6(\n\u0005\u001F","\u0089²Ài+BÑ\u0081:"), 0, false));
             languageComboBox.SelectedIndex = _xx____xx_x_______xxxxx  ? 0 : 1;
             mainBox.PackStart (languageComboBox);
 
             Xwt.HBox columnsBox = new Xwt.HBox ();
-            columnsBox.PackStart (new _xxxx_x___xx_xxxxx___xxx (_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("5\u0008\u0018\u001EáýÂòòÄØÖÞ\u0085¡®º²\u0083Å§\u0089Ug_dxBBJ",""), 0, false)));
+            columnsBox.PackStart (new _xxxx_x___xx_xxxxx___xxx (global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("5\u0008\u0018\u001EáýÂòòÄØÖÞ\u0085¡®º²\u0083Å§\u0089Ug_dxBBJ",""), 0, false)));
             Xwt.ComboBox columnsComboBox = new _x__x__x__xxxx____x_____();
             for (int count = 1; count < 21; count++)
                 columnsComboBox.Items.Add (count.ToString());
             columnsComboBox.SelectedIndex = __xxxx_xxx_x__x_x_xxx_ - 1;
             columnsBox.PackStart (columnsComboBox);
-            columnsBox.PackStart (new _xxxx_x___xx_xxxxx___xxx (_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("0\u000F\u001D\u001D\u001Còßñ÷ÃÝÕÓú¬\u00AD¿µ\u0086Æº\u0086©j_f|GAW",""), 0, false)));
+            columnsBox.PackStart (new _xxxx_x___xx_xxxxx___xxx (global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("0\u000F\u001D\u001D\u001Còßñ÷ÃÝÕÓú¬\u00AD¿µ\u0086Æº\u0086©j_f|GAW",""), 0, false)));
             mainBox.PackStart (columnsBox);
 
             mainBox.PackStart (CreateHeader(Decode("","")));
@@ -113,7 +113,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
         private Xwt.Label CreateHeader(string text,bool isFirst = false)
             {
-            Xwt.Label label = new _xxxx_x___xx_xxxxx___xxx (_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(text, 0, false));
+            Xwt.Label label = new _xxxx_x___xx_xxxxx___xxx (global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(text, 0, false));
             if(!isFirst)
                 label.MarginTop = 15;
             label.Font = label.Font.WithWeight (Xwt.Drawing.FontWeight.Bold);
@@ -121,7 +121,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             }
         private Xwt.CheckBox CreateCheckBox(string text,bool isChecked)
             {
-            return new __x___x___xx______xxxx_x(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(text, 0, false))
+            return new __x___x___xx______xxxx_x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(text, 0, false))
             {
                 State = isChecked ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off,
                 MarginLeft = 20,

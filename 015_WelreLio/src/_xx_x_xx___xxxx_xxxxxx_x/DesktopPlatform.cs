@@ -43,11 +43,11 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 {
                     _x__x_x_xx____x____xx_xx.__x__x_xxxxx_x__xxxxxx.__x__xx_xx___x_xx__x___x(accountInfo, brainId);
                 }
-                if ((!wasLicensed && _x__x_x_xx____x____xx_xx._xxx_xx_xxxx____xxxx_xx && _x__x_x_xx____x____xx_xx._x_xxx___x__xxxxxx_xx_) & offerRestart && _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._x__x___x_xx_xxx__x__x_(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("Ø×ÉÖÿ¥¡»¿²\u008AÅ§\u0089fznrx`NF\\#3+1", "\u0011'K\u001BéswwY\u008E¸½"), 0, false), WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", "ôz\n]L%c\u0018"), 1, false), new string[]
+                if ((!wasLicensed && _x__x_x_xx____x____xx_xx._xxx_xx_xxxx____xxxx_xx && _x__x_x_xx____x____xx_xx._x_xxx___x__xxxxxx_xx_) & offerRestart && _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._x__x___x_xx_xxx__x__x_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("Ø×ÉÖÿ¥¡»¿²\u008AÅ§\u0089fznrx`NF\\#3+1", "\u0011'K\u001BéswwY\u008E¸½"), 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "ôz\n]L%c\u0018"), 1, false), new string[]
                 {
-                    WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("{53::2M%:", "[\u008C\u0097¹·"), 0, false), 
-                    WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("ðÌ´³¡»ò\u00A0\u008B\u009F\u009Bek", "+Ý^K"), 0, false)
-                }) == WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("ÀüäãñË\u0082üñ", "i'O¢Ñ¢"), 0, false))
+                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("{53::2M%:", "[\u008C\u0097¹·"), 0, false), 
+                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ðÌ´³¡»ò\u00A0\u008B\u009F\u009Bek", "+Ý^K"), 0, false)
+                }) == WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÀüäãñË\u0082üñ", "i'O¢Ñ¢"), 0, false))
                 {
                     WelreLio._xxxxxx__xx__xx_xxxxxx._xxx_x____x_xxxxxx_xx_x_.EnableExceptionLogging(System.Threading.Tasks.Task.Run(new System.Action(() =>
                     {

@@ -165,25 +165,25 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             if (operation == ____x__xx_x_xx_x_x_x_x__.___xxx___xx_x_xxx_)
             {
-                _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 0, false), WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 1, false));
+                _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 1, false));
 
                 return;
             }
             else if (operation == ____x__xx_x_xx_x_x_x_x__._x_x_x__xx_xx_xxxx_x)
             {
-                _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("XyPYP_Zh\u000C /\u0003\n\u0018\u001A\u001Bëø½ÔÎéßÆÑ\u00AD¨³\u00AD\u0089\u0088\u0080´\u008FwdqpASKQ", "\u009CÞKNZSÈXdMV"), 0, false), WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 1, false));
+                _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("XyPYP_Zh\u000C /\u0003\n\u0018\u001A\u001Bëø½ÔÎéßÆÑ\u00AD¨³\u00AD\u0089\u0088\u0080´\u008FwdqpASKQ", "\u009CÞKNZSÈXdMV"), 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 1, false));
 
                 return;
             }
             else if (operation == ____x__xx_x_xx_x_x_x_x__.__xxx____x_xx__x_xx_x_x)
             {
-                _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 0, false), WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 1, false));
+                _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 1, false));
 
                 return;
             }
             else if (operation == ____x__xx_x_xx_x_x_x_x__._x__x_x_x_x_x__xxxxx___)
             {
-                _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("åÊÅÎ¥¬·÷¡\u0093\u009A\u0094\u009FlfwwT\tk[_13!,:\u0002+\u001D\u0017ç", "®\u000Eß\u000Cà¹H\u00A0\u00863\u008B©u"), 0, false), WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 1, false));
+                _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("åÊÅÎ¥¬·÷¡\u0093\u009A\u0094\u009FlfwwT\tk[_13!,:\u0002+\u001D\u0017ç", "®\u000Eß\u000Cà¹H\u00A0\u00863\u008B©u"), 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 1, false));
             }
         }
 
@@ -208,7 +208,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                     _x_xxx_xx_____x__xxxx__x dialog = new _x_xxx_xx_____x__xxxx__x(activationInfo.Item1, activationInfo.Item2);
                     string dialogResult = dialog._x_xxxxxx_xxxx_x_x_x_x(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______);
 
-                    tcs.SetResult(new Tuple<bool, string, bool>(dialog._____x______xx______xxx_, dialog.___x____x_x_x____x__x_xx, dialogResult == WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 0, false)));
+                    tcs.SetResult(new Tuple<bool, string, bool>(dialog._____x______xx______xxx_, dialog.___x____x_x_x____x__x_xx, dialogResult == WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 0, false)));
                 }, true);
 
                 Tuple<bool, string, bool> result = tcs.Task.Result;
@@ -307,7 +307,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             {
                 string dialogResult = new NoticeDialog(isFatal, logFilePath)._x_xxxxxx_xxxx_x_x_x_x(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______);
 
-                if (isFatal || dialogResult == WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("\u00A0\u009E\u0081\u0095p'BrmQMAN", "ÇG4¢Åº·ùÃ\u0017"), 0, false))
+                if (isFatal || dialogResult == WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u00A0\u009E\u0081\u0095p'BrmQMAN", "ÇG4¢Åº·ùÃ\u0017"), 0, false))
                 {
                     if (!_x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x._x_xxxxxx____x__xx__x_x(false))
                     {

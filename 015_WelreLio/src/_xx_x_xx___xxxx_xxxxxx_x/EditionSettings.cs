@@ -96,7 +96,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 {
                     return DecodeString("¥ô", "");
                 }
-                return WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("üÖ§¡»¼Ì¨\u0092\u0098\u008Br#B~PZYXP", "[\u008A%\u00ADãé"), 0, false) + DecodeString("é", "S¥âí¾\u009A6");
+                return WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("üÖ§¡»¼Ì¨\u0092\u0098\u008Br#B~PZYXP", "[\u008A%\u00ADãé"), 0, false) + DecodeString("é", "S¥âí¾\u009A6");
             }
         }
 

@@ -50,7 +50,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                     __xxx_xxxx__x____x_x_x.__xxxxx_xxxx___xx_x___x,
                     default(WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x__xxxx_x_x___x_x_xxx__))
                 {
-                    ____xxxx____x___xx__ = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("Ìæ÷ñËÌ\u009Cí¨¨»²´\u0097º\u0083\u0097pb|auFY\u001FmQ24$>\u0006", "f\"#ÜÃ$"), 0, false)
+                    ____xxxx____x___xx__ = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("Ìæ÷ñËÌ\u009Cí¨¨»²´\u0097º\u0083\u0097pb|auFY\u001FmQ24$>\u0006", "f\"#ÜÃ$"), 0, false)
                 });
                 if (!m_SelectedId.HasValue)
                 {
@@ -65,7 +65,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                     __xxx_xxxx__x____x_x_x._x__xxxxxxx_xxx_xx_xx___,
                     default(WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x__xxxx_x_x___x_x_xxx__))
                 {
-                    ____xxxx____x___xx__ = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode(")\u000E\u001C\u000C®ÉëâÈÚÚÔ", "7*\u0096l«J,²ªê}]"), 0, false),
+                    ____xxxx____x___xx__ = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(")\u000E\u001C\u000C®ÉëâÈÚÚÔ", "7*\u0096l«J,²ªê}]"), 0, false),
                     __x_x__x_xxx_xx__xx__xxx = ____xxxx_x___xxxxx_x_xxx
                 };
                 _x_xxx_x_x__xx_x_xx___.Add(_xxx___x_x_x__x__xx___x);

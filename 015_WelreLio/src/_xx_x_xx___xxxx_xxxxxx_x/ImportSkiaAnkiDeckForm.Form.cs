@@ -73,19 +73,19 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 		private ListStore _listStore;
 
 		/// <summary>Текст первого способа группировки.</summary>
-		private string _mode1Text = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("ÃåýþàÆËäØ´§³º\u0085£\u0087\u0094\u0090kl<MHH[RT7\u000405:\u0015", "Cí\u0080ÓnI\u0087\u00ADª"), 0, false);
+		private string _mode1Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("ÃåýþàÆËäØ´§³º\u0085£\u0087\u0094\u0090kl<MHH[RT7\u000405:\u0015", "Cí\u0080ÓnI\u0087\u00ADª"), 0, false);
 
 		/// <summary>Текст второго способа группировки.</summary>
-		private string _mode2Text = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("+\u001D\u0015æÈþóÌÀÜßÛ¢\u00AD\u008B¿¼\u0088\u0084\u0095×U``czL_~X\"\"\"&", "§x\u00185üi"), 0, false);
+		private string _mode2Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("+\u001D\u0015æÈþóÌÀÜßÛ¢\u00AD\u008B¿¼\u0088\u0084\u0095×U``czL_~X\"\"\"&", "§x\u00185üi"), 0, false);
 
 		/// <summary>Текст третьего способа группировки.</summary>
-		private string _mode3Text = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("\u008E¦¸¹¥\u0085\u0096«dxcw~Ao[X,(){\u0010\n\u0004\u001A4\u001Eäèøè", "\u0014ù0\u008Aà"), 0, false);
+		private string _mode3Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("\u008E¦¸¹¥\u0085\u0096«dxcw~Ao[X,(){\u0010\n\u0004\u001A4\u001Eäèøè", "\u0014ù0\u008Aà"), 0, false);
 
 		/// <summary>Текст четвертого способа группировки.</summary>
-		private string _mode4Text = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("v^P!\r=>3\r\u001F\u001A\u001CçîÖðÁËÁÒ\u0092\u0086²¥½\u00AD\u0088\u008C\u0098·liplvICG", "ÒÆè\u00AD\u0098°"), 0, false);
+		private string _mode4Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("v^P!\r=>3\r\u001F\u001A\u001CçîÖðÁËÁÒ\u0092\u0086²¥½\u00AD\u0088\u008C\u0098·liplvICG", "ÒÆè\u00AD\u0098°"), 0, false);
 
 		/// <summary>Текст пятого способа группировки.</summary>
-		private string _mode5Text = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("v^P!\r=>3\r\u001F\u001A\u001CçîÖðÁËÁÒ\u0092\u0082¾¥¹¼\u008E\u0088\u0090®qfb", "øì¬\u009D¢ì\u000CdB"), 0, false);
+		private string _mode5Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("v^P!\r=>3\r\u001F\u001A\u001CçîÖðÁËÁÒ\u0092\u0082¾¥¹¼\u008E\u0088\u0090®qfb", "øì¬\u009D¢ì\u000CdB"), 0, false);
 
 		/// <summary>Последнее введенное сочетание значений (для отключения кнопки).</summary>
 		private string _lastInputState = "";
@@ -162,7 +162,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			_inputPanel.Visible = false;
 			_progressPanel.Visible = true;
 			WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___ progress = WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___._x___x_x_____x____x_x__(
-				WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("YOCPz,-\u00022.\t\r\u0010\u001FÅáîúòÃ\u0085ôÐ®£§»»", "Î<\u009Ft\u0081"), 0, false),
+				WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("YOCPz,-\u00022.\t\r\u0010\u001FÅáîúòÃ\u0085ôÐ®£§»»", "Î<\u009Ft\u0081"), 0, false),
 				_context.____xxxx_x_xx_x__x____,
 				_context._xxxxx__x__x_x___xxx_x.__xx__xx__x_x_xxx__x_x_,
 				WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___.____x_x__x___x______x_x.Running,
@@ -204,13 +204,13 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 					if (hasProblems)
 					{
 						shownItems = problemItems;
-						_listLabel.Text = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("", ""), 0, false)
+						_listLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("", ""), 0, false)
 							+ Deobfuscate("§", "E01ö\r\u0001A");
 					}
 					else
 					{
 						shownItems = _items;
-						_listLabel.Text = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("", "GoRVpõ"), 0, false)
+						_listLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("", "GoRVpõ"), 0, false)
 							+ Deobfuscate("¶", "VîøN\u00ADfIâ");
 					}
 					var shownCount = shownItems.Count;
@@ -228,14 +228,14 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 					}
 					string message = null;
 					if (!hasProblems && !hasError)
-						message = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("", "¸,³\u008EC\u001Ew"), totalCount.ToString(Deobfuscate("y\u000E", "\n\u0010¸dk£*m\u009E")));
+						message = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("", "¸,³\u008EC\u001Ew"), totalCount.ToString(Deobfuscate("y\u000E", "\n\u0010¸dk£*m\u009E")));
 					else if (hasError)
-						message = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("", "Æìfê³Ðúq)"), 0, false);
+						message = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("", "Æìfê³Ðúq)"), 0, false);
 					else
-						message = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("3\u0015íîÐöûôÈÄ×£ªµ\u0093·\u0084\u0080\u009C\u009D,LbeqW_uU4&+", "å\t}\tElÀ\u0088~á"), shownCount.ToString(Deobfuscate("\u001Dj", "")),
+						message = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("3\u0015íîÐöûôÈÄ×£ªµ\u0093·\u0084\u0080\u009C\u009D,LbeqW_uU4&+", "å\t}\tElÀ\u0088~á"), shownCount.ToString(Deobfuscate("\u001Dj", "")),
 							totalCount.ToString(Deobfuscate("ç\u0080", "Þ©\u007F¡?³\u009E")));
 					if (shownCount > ___xx_x_x__x_x_xxxx_xxx)
-						message += Deobfuscate("S", "HT³#ªg}") + WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("", "\u009B\u009EÕ)s"), ___xx_x_x__x_x_xxxx_xxx.ToString(Deobfuscate("\u008E÷", "")));
+						message += Deobfuscate("S", "HT³#ªg}") + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("", "\u009B\u009EÕ)s"), ___xx_x_x__x_x_xxxx_xxx.ToString(Deobfuscate("\u008E÷", "")));
 					_resultLabel.Text = message;
 					_x__xx__xx___xx__xxxx_x_.Sensitive = !hasProblems
 						&& totalCount > 0;
@@ -256,7 +256,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			_progressPanel.Visible = true;
 			_canClose = false;
 			WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___ progress = WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___._x___x_x_____x____x_x__(
-				WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("", ""), 0, false),
+				WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("", ""), 0, false),
 				_context.____xxxx_x_xx_x__x____,
 				_context._xxxxx__x__x_x___xxx_x.__xx__xx__x_x_xxx__x_x_,
 				WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___.____x_x__x___x______x_x.Running,
@@ -289,8 +289,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 					base.Close();
 					if (hasError)
 						_x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(
-							WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("", "hÜúg;F"), 0, false),
-							WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("", "¦+a\r°4Íx{¬/·w"), 0, false));
+							WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("", "hÜúg;F"), 0, false),
+							WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("", "¦+a\r°4Íx{¬/·w"), 0, false));
 				}, true);
 			});
 		}
@@ -363,7 +363,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 		/// </summary>
 		private void BuildUi()
 		{
-			Title = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("Ce}~`FKdX4'3:\u0005#\u0007\u0014\u0010ìí¿ÌöÒÁÑ", "ÐC\u0019×\"F\u0011Ã"), 0, false);
+			Title = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("Ce}~`FKdX4'3:\u0005#\u0007\u0014\u0010ìí¿ÌöÒÁÑ", "ÐC\u0019×\"F\u0011Ã"), 0, false);
 			var table = new Table();
 			_inputPanel = table;
 			var progressWidget = new _xxx_x__x__xxxx_x__xx_x_.__xxx__xxxxx_x__xxx_____(_context._xxxxx__x__x_x___xxx_x.__xx__xx__x_x_xxx__x_x_, _context);
@@ -376,19 +376,19 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			Content = mainBox;
 			mainBox.PackStart(_inputPanel);
 			mainBox.PackStart(_progressPanel);
-			table.Add(new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("ü¨¦«\u0097³\u0080¹\u0097\u0089milsYMJ^V'i\u0008<2\u0007", "\u001EAxâ¾vSp\u0097Í"), 0, false)
+			table.Add(new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("ü¨¦«\u0097³\u0080¹\u0097\u0089milsYMJ^V'i\u0008<2\u0007", "\u001EAxâ¾vSp\u0097Í"), 0, false)
 				+ Deobfuscate("ë", "\u000BÓà\u0012T\u00186@n")),
 				0, 0, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill);
 			_pathEntry = new ___xxxxx_x__x__x__xx__x_() { WidthRequest = 300 };
 			table.Add(_pathEntry, 1, 0, 1, 1, false, false, WidgetPlacement.Fill,
 				WidgetPlacement.Center);
-			table.Add(new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("ÄàþóßËÈáß±¤®µ¸\u00A0\u0082\u0093\u0095no!DxTGSZ%", ""), 0, false)
+			table.Add(new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("ÄàþóßËÈáß±¤®µ¸\u00A0\u0082\u0093\u0095no!DxTGSZ%", ""), 0, false)
 				+ Deobfuscate("÷", "PÕô²qÕ¢\u0014/")),
 				0, 1, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill);
 			_passwordEntry = new ___xxxxx_x__x__x__xx__x_();
 			table.Add(_passwordEntry, 1, 1, 1, 1, false, false, WidgetPlacement.Fill,
 				WidgetPlacement.Fill);
-			table.Add(new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("", ""), 0, false)
+			table.Add(new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("", ""), 0, false)
 				+ Deobfuscate("§", "")),
 				2, 0, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill);
 			_modeComboBox = new _x__x__x__xxxx____x_____() { WidthRequest = 300 };
@@ -401,16 +401,16 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			table.Add(_modeComboBox, 3, 0, 1, 1, false, false, WidgetPlacement.Fill,
 				WidgetPlacement.Fill);
 			var optionsBox = new HBox();
-			_firstOptionCheckBox = new __x___x___xx______xxxx_x(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("ÞöÈÉõÕ¦\u009Bµ§²\u0084\u008F\u0096¾kh|xy\u000BeTT.:*\u0015<\u0017\u000E", "D+¨\u0080p"), 0, false));
+			_firstOptionCheckBox = new __x___x___xx______xxxx_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("ÞöÈÉõÕ¦\u009Bµ§²\u0084\u008F\u0096¾kh|xy\u000BeTT.:*\u0015<\u0017\u000E", "D+¨\u0080p"), 0, false));
 			_firstOptionCheckBox.State = CheckBoxState.Off;
-			_secondOptionCheckBox = new __x___x___xx______xxxx_x(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("ËýõÆèÞÓì\u00A0¼¿»\u0082\u008D«\u009F\u009Cict4sMHSE", ""), 0, false));
+			_secondOptionCheckBox = new __x___x___xx______xxxx_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("ËýõÆèÞÓì\u00A0¼¿»\u0082\u008D«\u009F\u009Cict4sMHSE", ""), 0, false));
 			_secondOptionCheckBox.State = CheckBoxState.Off;
 			optionsBox.PackStart(_firstOptionCheckBox);
 			optionsBox.PackStart(_secondOptionCheckBox);
 			table.Add(optionsBox, 3, 1, 1, 1, false, false, WidgetPlacement.Fill,
 				WidgetPlacement.Fill);
 			var loadBox = new HBox();
-			_loadButton = new ______x_xx____x__x__xx_(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("®\u0086\u0098\u0099DbwHDXCW^!\u000F;8\u000C\u0008\t[,ñïçñúÑ", ""), 0, false))
+			_loadButton = new ______x_xx____x__x__xx_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("®\u0086\u0098\u0099DbwHDXCW^!\u000F;8\u000C\u0008\t[,ñïçñúÑ", ""), 0, false))
 			{
 				Sensitive = false
 			};
@@ -420,7 +420,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			table.Add(loadBox, 1, 2, 1, 3, false, false, WidgetPlacement.Start,
 				WidgetPlacement.Center);
 			_listLabel = new _xxxx_x___xx_xxxxx___xxx(
-				WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("ßÉÉÊôÒ§\u0098´¨³\u0087\u008E\u0091¿jk}wx\u0008\u007FQH7%$$", "ÀÈ'èQ/4²õ¹\u001F3"), 0, false)
+				WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("ßÉÉÊôÒ§\u0098´¨³\u0087\u008E\u0091¿jk}wx\u0008\u007FQH7%$$", "ÀÈ'èQ/4²õ¹\u001F3"), 0, false)
 				+ Deobfuscate("\r", ""));
 			table.Add(_listLabel, 0, 3, 1, 1, false, false, WidgetPlacement.Fill,
 				WidgetPlacement.Fill);
@@ -429,14 +429,14 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 				WidgetPlacement.Fill);
 			_listStore = new ListStore(_firstColumnField, _secondColumnField);//поля/колонки данных
 			_listView.DataSource = _listStore;
-			_listView.Columns.Add(new ListViewColumn(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("ÿ©©ª\u0094²\u0087¸\u0094\u0088lfmpXJK]WXh\u000F1=\r\u001B\u0015", "\u0006á^s\"¿\u0003"), 0, false), new TextCellView(_firstColumnField)));
-			_listView.Columns.Add(new ListViewColumn(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("", ")\u009Að\u009C{¢x÷\r"), 0, false), new TextCellView(_secondColumnField)));
+			_listView.Columns.Add(new ListViewColumn(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("ÿ©©ª\u0094²\u0087¸\u0094\u0088lfmpXJK]WXh\u000F1=\r\u001B\u0015", "\u0006á^s\"¿\u0003"), 0, false), new TextCellView(_firstColumnField)));
+			_listView.Columns.Add(new ListViewColumn(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("", ")\u009Að\u009C{¢x÷\r"), 0, false), new TextCellView(_secondColumnField)));
 			_listLabel.Visible = false;
 			_listView.Visible = false;
-			var hintLabel = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("", ""), 0, false)) { Wrap = WrapMode.Word };
+			var hintLabel = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("", ""), 0, false)) { Wrap = WrapMode.Word };
 			table.Add(hintLabel, 1, 4, 1, 3, false, false, WidgetPlacement.Fill,
 				WidgetPlacement.Fill);
-			_x___xxx_xxxxxxxxx_x_xx_(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Deobfuscate("", "ÀªÉø'òî"), 0, false),
+			_x___xxx_xxxxxxxxx_x_xx_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Deobfuscate("", "ÀªÉø'òî"), 0, false),
 				Save);
 			_x__xx__xx___xx__xxxx_x_.Sensitive = false;
 			_xx_x__x_x_______xx_x_xx();

@@ -12,17 +12,17 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
         private void BuildContent(bool singleButton, string detail)
         {
-            this.Title = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("ðÎ±¥£ö\u008A\u0088\u0088\u008C\u008Bfie}{c_FT0", ""), 0, false);
-            Label messageLabel = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("ÁùàöÒ\u0089ûÛÙ»º´»«\u0083\u0089±\u0089qec", "#}«8J¢Õ¿\u0088"), 1, new string[] { detail }));
+            this.Title = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ðÎ±¥£ö\u008A\u0088\u0088\u008C\u008Bfie}{c_FT0", ""), 0, false);
+            Label messageLabel = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÁùàöÒ\u0089ûÛÙ»º´»«\u0083\u0089±\u0089qec", "#}«8J¢Õ¿\u0088"), 1, new string[] { detail }));
             messageLabel.Wrap = WrapMode.Word;
             if (singleButton)
             {
-                ___x____x___x_x_xxx_____(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("", "Ê¤?m\u0016"), 0, false));
+                ___x____x___x_x_xxx_____(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "Ê¤?m\u0016"), 0, false));
             }
             else
             {
-                ___x____x___x_x_xxx_____(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("\n$/\u000B\u0019\\:ïéúüòÖÏ", ""), 0, false),
-                    WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("{7><(O:\n\u0005\tåùæ", ""), 0, false));
+                ___x____x___x_x_xxx_____(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\n$/\u000B\u0019\\:ïéúüòÖÏ", ""), 0, false),
+                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("{7><(O:\n\u0005\tåùæ", ""), 0, false));
             }
             this.Content = messageLabel;
             this.Width = 600;

@@ -142,7 +142,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         private string GetItemText(int index, bool withDuration)
         {
             var time = GetTimeAt(index);
-            string text = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._x___xxxxx_____x___(
+            string text = WelreLio.___xx_xxx_________xx_x__.Localization.FormatShortDate(
                 DateTime.Now.Date + time,
                 false,
                 false,
@@ -164,21 +164,21 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             {
                 if (duration.TotalMinutes == 1)
                     text = Decode("\u0088à", "\u0018µÎ\u001Dlé~ro")
-                           + WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("é\u00AD¦·µ\u0089\u0089\u008BÛ±megmE", ""), 0, false);
+                           + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("é\u00AD¦·µ\u0089\u0089\u008BÛ±megmE", ""), 0, false);
                 else
                     text = duration.TotalMinutes.ToString() + Decode("\\", "ê¨H\u00A0/\\#M\u0096\u0094u\\í")
-                           + WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", ""), 0, false);
+                           + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false);
             }
             else if (duration.TotalHours == 1)
             {
                 text = Decode("^V", "")
-                       + WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("°\u0082\u009F\u009Cmaas3lDGK", ""), 0, false);
+                       + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("°\u0082\u009F\u009Cmaas3lDGK", ""), 0, false);
             }
             else
             {
                 text = duration.TotalHours.ToString()
                        + Decode("Ý", "&Ëe¦ö\u0097Ã")
-                       + WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("gS,-#?3\u0001E:\u0016õõý", "Uvþh©ó\u000Eâiî°\r\u001A"), 0, false);
+                       + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("gS,-#?3\u0001E:\u0016õõý", "Uvþh©ó\u000Eâiî°\r\u001A"), 0, false);
             }
 
             return text;
@@ -275,7 +275,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 DateTime.Now.Date +
                 m_Time;
             Text =
-                WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._x___xxxxx_____x___(dateTime,
+                WelreLio.___xx_xxx_________xx_x__.Localization.FormatShortDate(dateTime,
                     false,
                     false,
                     true,

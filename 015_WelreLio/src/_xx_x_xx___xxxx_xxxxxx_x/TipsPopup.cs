@@ -173,7 +173,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             this.showTipsCheckBox =
             new __x___x___xx______xxxx_x(
-                     WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("âÄÕ×\u00AD®þ\u0083·\u0095\u009FÝ©jfgCwU_rN\u0012<.$)\u0011\u001B", "\u0090²ç{erÏNH"), 0, false));
+                     WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("âÄÕ×\u00AD®þ\u0083·\u0095\u009FÝ©jfgCwU_rN\u0012<.$)\u0011\u001B", "\u0090²ç{erÏNH"), 0, false));
             this.showTipsCheckBox.State = _x__x_x_xx____x____xx_xx._x__x_x_xx__xxx__xx_xxxx._xx_xxx_xxxx_x____x_x__x ? CheckBoxState.On : CheckBoxState.Off;
 
             this.showTipsCheckBox.Toggled += (sender, e) =>

@@ -34,13 +34,13 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             this.Title = this.title;
             this.Width = 450;
-            ___x____x___x_x_xxx_____(this.message, WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("ÀÃîö", "®©\u0018½dÐ¥y[þ"), 0, false));
+            ___x____x___x_x_xxx_____(this.message, WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÀÃîö", "®©\u0018½dÐ¥y[þ"), 0, false));
             var mainBox = new Xwt.VBox()
             {
                 Spacing = 20
             };
             this.Content = mainBox;
-            var versionLabel = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("QuBF^_\u0011\u0013=0:\u0016\u000C^!\u001B÷ÿúõÏéÙ×Ô¨ª°µ\u0085", "DüZy\u001E4íe\u009A"), 0, new string[] { version.ToString() }));
+            var versionLabel = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("QuBF^_\u0011\u0013=0:\u0016\u000C^!\u001B÷ÿúõÏéÙ×Ô¨ª°µ\u0085", "DüZy\u001E4íe\u009A"), 0, new string[] { version.ToString() }));
             mainBox.PackStart(versionLabel);
             this.notesView = new WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_x__x__xxxx_x__xx_x_.__xxxxx_xx__xx_xx__xx_x_
                 (Ixlerio.__xxx_x__xx_xx_x_xxxxxxx.____xxx__x____xx___x_x_x._____x__xxx__xx____x, false, true, false);
@@ -69,7 +69,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             if (this.showNotice)
             {
-                var noticeLabel = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("", "²ö\u0014Â"), 0, false));
+                var noticeLabel = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "²ö\u0014Â"), 0, false));
                 noticeLabel.Font = noticeLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
                 mainBox.PackStart(noticeLabel);
             }
@@ -78,11 +78,11 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 if (this.showNotice)
                 {
 
-                    this.skipCheckBox = new __x___x___xx______xxxx_x(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("\u0083§´°\u008C\u008Dß\u00ADpcoay\re_TF\u0015%;,$\u001B\u0015\u0012+õèòîÄÛ", "+pGäþËó"), 0, false));
+                    this.skipCheckBox = new __x___x___xx______xxxx_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u0083§´°\u008C\u008Dß\u00ADpcoay\re_TF\u0015%;,$\u001B\u0015\u0012+õèòîÄÛ", "+pGäþËó"), 0, false));
                 }
                 else
                 {
-                    this.skipCheckBox = new __x___x___xx______xxxx_x(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("ÚÌÍßÕ¦æ\u009A¦¹\u0085\u009F\u0097×EgAyivN_P.#\u000F2=\n\u0004", "óäö¾¯\u0085Z\u001CWIGL\nW\u0011Ê@@NL><8$%"), 0, false));
+                    this.skipCheckBox = new __x___x___xx______xxxx_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÚÌÍßÕ¦æ\u009A¦¹\u0085\u009F\u0097×EgAyivN_P.#\u000F2=\n\u0004", "óäö¾¯\u0085Z\u001CWIGL\nW\u0011Ê@@NL><8$%"), 0, false));
                 }
                 this.skipCheckBox.Toggled += (sender, e) =>
                 {

@@ -42,7 +42,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         /// <summary>
         /// Dialogue title
         /// </summary>
-        private string dialogTitle = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", ":3L\u009C"), 0, false);
+        private string dialogTitle = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ":3L\u009C"), 0, false);
 
         /// <summary>
         /// Constructor
@@ -77,11 +77,11 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 UpdateSearchState();
             };
 
-            _x___xxx_xxxxxxxxx_x_xx_(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("\n<=\u000F\u0005\u0016V(ãïÇþÃÛÓßú¬\u00AD¿µ\u0086Æ¼\u0093\u009Cwo{", "â&0\u0015("), 0, false), () => Search());
+            _x___xxx_xxxxxxxxx_x_xx_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\n<=\u000F\u0005\u0016V(ãïÇþÃÛÓßú¬\u00AD¿µ\u0086Æ¼\u0093\u009Cwo{", "â&0\u0015("), 0, false), () => Search());
 
-            __x___x_x____x_____x_(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("\u0003=;\"2\nE1\u0015ïôë", "%MÇ\u0007"), 0, false), () => { Close(); });
+            __x___x_x____x_____x_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0003=;\"2\nE1\u0015ïôë", "%MÇ\u0007"), 0, false), () => { Close(); });
 
-            manageButton = new ______x_xx____x__x__xx_(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("°\u0092bf~\u007F1qHVh'(\"46!\u0005\u0012\u0016îï¡ÓùÍß", "x¹Zh_\u0012²\u0089>éPû"), 0, false));
+            manageButton = new ______x_xx____x__x__xx_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("°\u0092bf~\u007F1qHVh'(\"46!\u0005\u0012\u0016îï¡ÓùÍß", "x¹Zh_\u0012²\u0089>éPû"), 0, false));
             if (___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.___x__xx____xxxx_____x_x)
                 _x_x_xxxxx_xxxx_x_xx_x_x(manageButton);
 
@@ -91,7 +91,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 ManageSearchEngines();
             };
             engineRow = new Xwt.HBox();
-            engineLabel = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("·\u0093ce\u007Fp0rIQi$)=55 \u0002\u0013\u0015ïà\u00A0ÆùÂØÒÐú¨ª½µ\u0087", "\\k·t\u001E\u0015v"), 0, false));
+            engineLabel = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("·\u0093ce\u007Fp0rIQi$)=55 \u0002\u0013\u0015ïà\u00A0ÆùÂØÒÐú¨ª½µ\u0087", "\\k·t\u001E\u0015v"), 0, false));
             engineRow.PackStart(engineLabel);
 
             // Search engine

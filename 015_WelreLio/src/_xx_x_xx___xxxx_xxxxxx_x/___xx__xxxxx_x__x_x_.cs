@@ -76,7 +76,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         private Xwt.CheckBoxMenuItem CreateDaysMenuItem(int days)
         {
             var menuItem = _xx___xxxx_xx__x____x__.____x___x__x____xx_x__xx(
-                _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", new string[] { days.ToString("Q\u0016") }), false);
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", new string[] { days.ToString("Q\u0016") }), false);
             menuItem.Clicked += (sender, e) =>
             {
                 _days = days;
@@ -96,7 +96,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 _selectedUser = user;
                 LoadData();
             };
-            menuItem.TooltipText = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", new string[] { id }); //tooltip is needed for Xwt GTK to be able to show long text.
+            menuItem.TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", new string[] { id }); //tooltip is needed for Xwt GTK to be able to show long text.
             menuItem.Checked = _selectedUser != null && _selectedUser.Id == user.Id;
             return menuItem;
         }
@@ -114,7 +114,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             {
                 //< -Recent
                 var filterItem = _xx___xxxx_xx__x____x__.____x___x__x____xx_x__xx(
-                    _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         Unscramble("í£®±µ\u0096ª\u0098\u0096\u0090ahg5cE\\bM > ", "'X\u0081¾\u000E\";¸Å"), 0, false), false);
                 filterItem.Clicked += (sender, e) =>
                 {
@@ -129,7 +129,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             {
                 //< -Favorite
                 var filterItem = _xx___xxxx_xx__x____x__.____x___x__x____xx_x__xx(
-                    _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 0, false), false);
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 0, false), false);
                 filterItem.Clicked += (sender, e) =>
                 {
                     _favoritesOnly = true;
@@ -192,19 +192,19 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             //1. cnt label text
             if (count == MaxCount)
             {
-                _countLabel.Text = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", new string[]
+                _countLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", new string[]
                 {
                     MaxCount.ToString(Unscramble("1¶", "\u0013\u0091tfP5*\nñù")),
                     _days.ToString(Unscramble("9N", "ÒòæÊ²+\u008BäQ"))
                 });
-                _countLabel.TooltipText = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                _countLabel.TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Unscramble("bR] \"'\u0019\t\t\u0001\u0011\u0018÷¥ÜöÔæÂÙÿ««¿¿º\u0095¬\u0086\u009EGcbhsGTQ_", "R\u0018ïÕò"),
                     new string[] { MaxCount.ToString("") });
                 _countLabel.TextColor = _x_xx__xxxx_x_xxxxxxx__._x__xx__xx_xx_xx_x__xx__;
             }
             else
             {
-                _countLabel.Text = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                _countLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Unscramble("Qor}qRn\\Z,.5$p&\u0004\u0012\u0014æíüßó", "\u0011[ù\u009C9Ä"),
                     new string[]
                     {
@@ -219,15 +219,15 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             if (_selectedUser == null)
             {
                 _rangeLabel.Text = _favoritesOnly
-                    ? _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 0, false)
-                    : _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__("", 0, false);
+                    ? global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 0, false)
+                    : global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 0, false);
             }
             else
             {
                 string s = _selectedUser._____xxx____x___xxx_x__;
                 if (s.Length > 25)
                     s = s.Substring(0, 25).Trim() + Unscramble("\t\0\u001B", "\u009DyOÀ-rK¡Äì");
-                _rangeLabel.Text = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                _rangeLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Unscramble("ÜðÿÆÄÅû×§£³¾\u0091Ç¿\u0099\u0092\u007FXg~P", "@\u000C\u009E£²"),
                     new string[] { s });
             }

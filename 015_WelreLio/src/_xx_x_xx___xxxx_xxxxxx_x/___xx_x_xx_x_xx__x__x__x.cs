@@ -200,7 +200,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
             if (!string.IsNullOrEmpty(description)) {
                 tip = Decode("x⁌F", "]sp\u0017#Y") + description;
             }
-            _xxx__x_x___x__x__xx__.TooltipText = ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_commandId, 0, false) + tip;
+            _xxx__x_x___x__x__xx__.TooltipText = ___xx_xxx_________xx_x__.Localization.GetText(_commandId, 0, false) + tip;
         }
 
         public _____xx___x_____x_x__x_x _xxx__x_x___x__x__xx__ { get; private set; }

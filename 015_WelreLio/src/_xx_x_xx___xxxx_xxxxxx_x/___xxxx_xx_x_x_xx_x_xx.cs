@@ -89,7 +89,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x{
 			string name;
 			if (_xxxxx_xxxx___xx__xx___x != null) {
 				name = _xxxxx_xxxx___xx__xx___x._x__x__x_xx_xxxxxx_x__x;
-				if ( _xxxxx_xxxx___xx__xx___x._x_xxx___xxxxx_____xx__ == _xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.__xxxx_x_xx__xxxxx__xxx_x__ ) name = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__ ( Unscramble ( "" , "8\r%çðç½¢\u0086\u0091:ÚH" ) , 0 , false );
+				if ( _xxxxx_xxxx___xx__xx___x._x_xxx___xxxxx_____xx__ == _xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.__xxxx_x_xx__xxxxx__xxx_x__ ) name = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText ( Unscramble ( "" , "8\r%çðç½¢\u0086\u0091:ÚH" ) , 0 , false );
 			} else name = _____xx__x__x__xxxx_xx_x;
 			string position = "";
 			if (count > 0) position = count > 1 ? Unscramble("ÀÏ" , "") + String.Format ( "{0}" , index + 1 ) + Unscramble("|" , "]CèÉP=b") + String.Format ( "{0}" , count ) + Unscramble("þ" , "0ÅÜ\u0005ßî") : "";

@@ -161,7 +161,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 					return;
 				if (!_x__x_x_xx____x____xx_xx._xxx_xx_xxxx____xxxx_xx & value)
 				{
-					_x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", ""), 0, false), ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("|3-*\u00139\r\u001F\u001B\u0016î©ÝåùÏÆÒÐÚ¥¦½µ\u0085\u00A0\u009E§\u008Ci", ""), 0, false));
+					_x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false), ___xx_xxx_________xx_x__.Localization.GetText(Decode("|3-*\u00139\r\u001F\u001B\u0016î©ÝåùÏÆÒÐÚ¥¦½µ\u0085\u00A0\u009E§\u008Ci", ""), 0, false));
 					return;
 				}
 				base.__xxx__xxxxx__x___xxxx(WelreLio._x______xxxx_x_x__x_xx_.__xx_xxxxx___xxx__._x____xx__xxxxxxxxxx__, value);

@@ -113,13 +113,13 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
 
 			// Default message
 			if (message == null)
-				message = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("HgyFoUQK/\":u7\u0019\u0017\u0005\u001FáéÇõñÚÀ", "#ï7Ã\u0013?\u008C2"), 0, false);
+				message = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("HgyFoUQK/\":u7\u0019\u0017\u0005\u001FáéÇõñÚÀ", "#ï7Ã\u0013?\u008C2"), 0, false);
 
 			var messageLabel = new _xxxx_x___xx_xxxxx___xxx(message) { HorizontalPlacement = WidgetPlacement.Center, Wrap = WrapMode.Word, TextAlignment = Alignment.Center, Font = canvas.Font.WithScaledSize(HasLicenseNotice ? 1.1 : 1.25), TextColor = _x_x_x_x_x___x_x___x_xxx };
 			canvas.AddChild(messageLabel, new Rectangle(15, 20, 380, 40));
 
 			// Buy button
-			var buyButton = new __xxx__xx__x_xxx___x__x_(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", ""), 0, false), _x_x_x_x_x___x_x___x_xxx, _xxxxxxxxx_xx_x_x_x___x);
+			var buyButton = new __xxx__xx__x_xxx___x__x_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false), _x_x_x_x_x___x_x___x_xxx, _xxxxxxxxx_xx_x_x_x___x);
 			var buttonWidth = 140;
 			var buttonHeight = 24;
 			canvas.AddChild(buyButton, new Rectangle(205 - buttonWidth - 10, 126, buttonWidth, buttonHeight));
@@ -130,7 +130,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
 			};
 
 			// Cancel button
-			var cancelButton = new __xxx__xx__x_xxx___x__x_(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", "ÄuÜKqE\u0001"), 0, false), _x_x_x_x_x___x_x___x_xxx, _xxxxxxxxx_xx_x_x_x___x);
+			var cancelButton = new __xxx__xx__x_xxx___x__x_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "ÄuÜKqE\u0001"), 0, false), _x_x_x_x_x___x_x___x_xxx, _xxxxxxxxx_xx_x_x_x___x);
 			canvas.AddChild(cancelButton, new Rectangle(215, 126, buttonWidth, buttonHeight));
 			cancelButton.Clicked += (object sender, EventArgs e) => {
 				___x__x____x__x_xxx_x_x();
@@ -152,11 +152,11 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
 				canClose = false; // The window cannot be closed until the countdown ends
 
 				var secondsLeft = 5;
-				cancelButton.Label = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", "¹U}ÊÅúZ7"), 0, false) + DecodeString("ÀÏ", "\u009E$ý m") + string.Format("{0}", secondsLeft) + DecodeString("\u001D", "");
+				cancelButton.Label = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "¹U}ÊÅúZ7"), 0, false) + DecodeString("ÀÏ", "\u009E$ý m") + string.Format("{0}", secondsLeft) + DecodeString("\u001D", "");
 
 				____x___x_xx___xxx_xx_xx.____xxx_x_x_xxxx_____x(1000, () => {
 					--secondsLeft;
-					cancelButton.Label = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("ïÂÒÛ\u0080¨º®\u0088\u0087\u0081Ø°duq\u007FmI[SO", "ùµá\u0018yN¹+\u009DW#k_"), 0, false) + (secondsLeft > 0 ? DecodeString("¶µ", "\u008Dc8mÄvµ") + string.Format("{0}", secondsLeft) + DecodeString("5", "<üª8i\u001A>\u008AL#") : "");
+					cancelButton.Label = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ïÂÒÛ\u0080¨º®\u0088\u0087\u0081Ø°duq\u007FmI[SO", "ùµá\u0018yN¹+\u009DW#k_"), 0, false) + (secondsLeft > 0 ? DecodeString("¶µ", "\u008Dc8mÄvµ") + string.Format("{0}", secondsLeft) + DecodeString("5", "<üª8i\u001A>\u008AL#") : "");
 
 					if (secondsLeft == 0) {
 						cancelButton.Sensitive = true;
@@ -270,7 +270,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
 
 				countdownLabel = new _xxxx_x___xx_xxxxx___xxx() { HorizontalPlacement = WidgetPlacement.Center };
 				box.PackStart(countdownLabel);
-				countdownLabel.Text = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", ""), new[] { seconds.ToString(DecodeString("\u0084á", "\u0007\u001B»ìU\u0091")) });
+				countdownLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), new[] { seconds.ToString(DecodeString("\u0084á", "\u0007\u001B»ìU\u0091")) });
 
 				frame.Content = box;
 
@@ -296,7 +296,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
 
 					--secondsLeft;
 
-					countdownLabel.Text = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", ""), new[] { secondsLeft.ToString(DecodeString("V/", "µ\u0003iõ\u009EKÚ")) });
+					countdownLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), new[] { secondsLeft.ToString(DecodeString("V/", "µ\u0003iõ\u009EKÚ")) });
 
 					if (secondsLeft == 0) {
 						onElapsed();

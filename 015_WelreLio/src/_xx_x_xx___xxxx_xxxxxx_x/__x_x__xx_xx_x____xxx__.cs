@@ -22,20 +22,20 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             _emailEntry = new ___xxxxx_x__x__x__xx__x_
             {
                 HeightRequest = 28,
-                PlaceholderText = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("GcptpA\u0003xT% >y\u000B\u0016\t\u0001\u0014àåêÙïáÆÓÐ¬", "")),
+                PlaceholderText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("GcptpA\u0003xT% >y\u000B\u0016\t\u0001\u0014àåêÙïáÆÓÐ¬", "")),
                 HorizontalPlacement = Xwt.WidgetPlacement.Fill
             };
 
             _emailEntry.KeyReleased += OnEmailKeyReleased;
 
-            var startTrialButton = new ______x_xx____x__x__xx_(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("@bsuO@\0yS$#?v\u000C\u0003\u0003\u0010>ïèùû", "")))
+            var startTrialButton = new ______x_xx____x__x__xx_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("@bsuO@\0yS$#?v\u000C\u0003\u0003\u0010>ïèùû", "")))
             {
                 HeightRequest = 28,
                 HorizontalPlacement = Xwt.WidgetPlacement.Fill,
             };
             startTrialButton.Clicked += OnStartTrialClicked;
 
-            var switchLink = new Xwt.LinkLabel(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "¬X?#S")))
+            var switchLink = new Xwt.LinkLabel(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "¬X?#S")))
             {
                 HorizontalPlacement = Xwt.WidgetPlacement.Center,
                 MarginTop = 10,

@@ -248,9 +248,9 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			{
 				_listTypeCombo.WidthRequest = 130;
 			}
-			_listTypeCombo.Items.Add(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+			_listTypeCombo.Items.Add(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 				Decode("/áûýëÔ\u0089àÔÑ¦", "mnso"), 0, false));
-			_listTypeCombo.Items.Add(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+			_listTypeCombo.Items.Add(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 				Decode("¿\u0091\u008Blxe6[GYQv--917\0\u0008", "ò«\u001D2¿n\u0084"), 0, false));
 			_listTypeCombo.SelectedIndex = (int)_presenter._xx______xx_________ - 1;
 			_listTypeCombo.SelectionChanged += (object sender, EventArgs e) =>
@@ -261,7 +261,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 				_presenter.___x__xxxxx_x__x();
 			};
 			_headerBox.PackStart(new _xxxx_x___xx_xxxxx___xxx(
-				WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+				WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 					Decode("٫َٜٞƱۯٲكścㅀ⅓Ⱬջțڌ֊Įÿɾؒ๸ßܜٸĤĘ°࿖ԎϜဠճҬ࿐ૢந౳խ౨ց˞ɆǇԪڬÇδ՚ĺʉĻʳʳὋὥὦὕὴὛὧὪὪὼὃὶὬὋὭὗὼὤὄὤԩԠϦȈ౲෇Øʩ౳ङঢ়৐୦থୀ৐.", "T\u001E·ûl\"-\u008Dx"), 0, false)
 				+ Decode("5", "Ǆs>tSmmi"))
 			{
@@ -356,7 +356,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 		public void _xxxxx_x__xxxx_xx_____x_()
 		{
 			string fileName = _x__x_x_xx____x____xx_xx.__xxxxxx_xxxxxxxxxxx_x__.__xx________x__x_xxxxxx(Decode("\u0091\u0091t diKGD\u0019N!*", "¨.·i\u0003IäßÊþçE"));
-			string s = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+			string s = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 				Decode("ڗ=́-̼ü̢ôײĪ°¥úәዂഽご×áð¸#Æò±äæєý¨ÃªŢËûſ”Ϭؿپ֦ׯԙألڵܸݧݲ۲έুභԖर泅²Çø÷Ĩû»¯¨³ļú²ù¬ѼȜͿ°Óäüݠݭѡલਜਏෙݟ֞ଜ୾Ցࡑ͖᧘᫘ء்㞞᤟年厩อ٠௨ޞߣߑࠣ", "ÁÌ¨ÝÔə¡®ªƏÏĜèà¡ý½ƼԤӥҠɿĤøҧȠȝ\n"), 0, false);
 			__x_xx_xxx_xxxx_x_xxx(s, fileName, true, () =>
 			{
@@ -371,7 +371,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			report.__xx__x___x_x_xx____x__(Organizer.___xx__x____xxx___xx____, flag);
 
 			var record = WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___.___xx__xx__x__xx___x_xx(
-				WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("oG[SN\u0001/;-\u000F\u0015@0\u0004óåãìöÈÊäß¤", "ç\u00A0HP"), 0, false),
+				WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("oG[SN\u0001/;-\u000F\u0015@0\u0004óåãìöÈÊäß¤", "ç\u00A0HP"), 0, false),
 				_xx_x_xxx_x_xxx_x__x_xx.__xx_x_x___xxxx_xx____,
 				WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___.____x_x__x___x______x_x.No,
 				WelreLio.___xx_x_x_x_x__xx____x__._x___x_xxx_x__xx_x_x____.Export);

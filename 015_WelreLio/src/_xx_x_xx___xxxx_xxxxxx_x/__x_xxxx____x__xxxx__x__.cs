@@ -91,7 +91,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 				statusIcon.Image =
 					Xwt.Drawing.Image.FromResource(Decode("Ì÷ÃïÆÚ«§þ\u0093»\u0096\u0087\u0087\u0095r'Yz\u007FBI@\u0014\u0003:.?37\u001F\u0013\rõô\u00A0ÇùÎÅÅÝ\u0091¶£³","nùÂmT\u0005³"));
 				statusIcon.TooltipText =
-					WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("VGZCVY b\u0011(\0\u0001\u0001%\tåÿçê\u008EõËØÓ·¯",""),
+					WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("VGZCVY b\u0011(\0\u0001\u0001%\tåÿçê\u008EõËØÓ·¯",""),
 						0, false);
 			}
 			else if(item.__x__xxx__x___xx_xxxx
@@ -100,7 +100,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 				statusIcon.Image =
 					Xwt.Drawing.Image.FromResource(Decode("k.(\u0016)\u0003\0\u001EY:àÿøîÎØ\u0081ÿÐ¥¬·ªÎ¥\u009C\u0094\u0095jXfxTR]\u001Bo:$2=;H\u001D\u001A\u001C","L7ëÏ@á\u008B³\u001D·\u0084(Y"));
 				statusIcon.TooltipText =
-					WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("eJEN%,7w\"\u0015\u000F\u001C\u0012ÐþðìêÕ\u0083çÂ¬ªµ³",""),
+					WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("eJEN%,7w\"\u0015\u000F\u001C\u0012ÐþðìêÕ\u0083çÂ¬ªµ³",""),
 						0, false);
 			}
 			else if(item.__x__xxx__x___xx_xxxx
@@ -109,7 +109,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 				statusIcon.Image =
 					Xwt.Drawing.Image.FromResource(Decode("\u00072\u0004*\u001D\u0017\u0014ê¥ÖüÓÌÚÚÌí\u0083¼¹¸\u0083\u009EÚ¹qkxvLRL@N1g\u001C8=\u0004\0]\nïï","[\u008BÚ\u0091QU¡\tó$»Ëô\u0091H"));
 				statusIcon.TooltipText =
-					WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("JkfoBMT\u0016}4,=51\u001D\u0011\u0003\u000Bö¢ßõÂÉÃ", "ì\u0083?WÊãù"),
+					WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("JkfoBMT\u0016}4,=51\u001D\u0011\u0003\u000Bö¢ßõÂÉÃ", "ì\u0083?WÊãù"),
 						0, false);
 			}
 			if(item._x__x___x___xxxx_x_xxxxx == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx_xx__xx___x_x_x_x_.__xx_x____x_xxx_xx_xx_xx_x)
@@ -117,7 +117,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 				badgeIcon.Image =
 					Xwt.Drawing.Image.FromResource(Decode("Ì÷ÃïÆÚ«§þ\u0093»\u0096\u0087\u0087\u0095r'Yz\u007FBI@\u0014\u0003:.?37\u001F\u0013\rõô\u00A0ÅéÁÆØÛ\u0091¶£³","[\u008F·õT¸ò"));
 				badgeIcon.TooltipText =
-					WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("øÙ°¹°¿ºÈ¯\u0086\u009AjdGqlOO]W+=)y\u000E\u0010\u000E\u001F\u0013â","Ë\u0099Å\u008AEó"),
+					WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("øÙ°¹°¿ºÈ¯\u0086\u009AjdGqlOO]W+=)y\u000E\u0010\u000E\u001F\u0013â","Ë\u0099Å\u008AEó"),
 						0, false);
 				return;
 			}
@@ -126,7 +126,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 				badgeIcon.Image =
 					Xwt.Drawing.Image.FromResource(Decode("4\u000F\u000B7\u000Eâãÿ¶ÛÃÞßÏ\u00AD¹þ\u009E³\u0084\u008B\u0096\u0089,KbvwK\u007FG[5=<x\u0008\n\u0007\u001B\nôâê»ìÍÍ",""));
 				badgeIcon.TooltipText =
-					WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("®\u008F\u0082\u008Ba`k;^QKXVi/>=9\u000B\u0005\u0019\u0003\u0007«ÙýöÈÛÛÓÙ","sDÑZ\u0096¢ú\u001D§À"),
+					WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("®\u008F\u0082\u008Ba`k;^QKXVi/>=9\u000B\u0005\u0019\u0003\u0007«ÙýöÈÛÛÓÙ","sDÑZ\u0096¢ú\u001D§À"),
 						0, false);
 				return;
 			}
@@ -134,7 +134,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			{
 				badgeIcon.Visible = false;
 				badgeIcon.TooltipText =
-					WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("\u009D²\u00AD\u0096\u008D\u0094\u009F,KbvwKzZI(*&:4\u0010\u0012\\)òîøôèÆ","¥ãZì9:!Å"),
+					WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u009D²\u00AD\u0096\u008D\u0094\u009F,KbvwKzZI(*&:4\u0010\u0012\\)òîøôèÆ","¥ãZì9:!Å"),
 						0, false);
 			}
 		}
@@ -225,7 +225,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 				caption = new _xxxx_x___xx_xxxxx___xxx(
 					text
 					+ Decode("5n", "")
-					+ WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "ÌÝrqÂæ"), 0, false)
+					+ WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "ÌÝrqÂæ"), 0, false)
 					+ Decode("\u009F", "\u001AzBß"))
 				{
 					Wrap = Xwt.WrapMode.WordAndCharacter,

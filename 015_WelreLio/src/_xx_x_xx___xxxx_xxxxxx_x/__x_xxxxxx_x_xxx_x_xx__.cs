@@ -270,7 +270,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             __x___xxxx__x_xxx_x__xxx._x_xx__xxxxxxx_xx_xxxx(_drawCanvas); //Clear everything to draw on the latest situation
 
             var textColor = new Color(1, 1, 1, 0.7);
-            var prefix = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("üÖ¤¡»¼Ì¨\u0092\u0098\u008Br#F~NLQD[", "\u0093Ä¬³\u0097K"), 0, false);
+            var prefix = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("üÖ¤¡»¼Ì¨\u0092\u0098\u008Br#F~NLQD[", "\u0093Ä¬³\u0097K"), 0, false);
 
             var top = (int)(_xxxx__xxxxxxxx__x_xx_x._x____xxxxxx_x_x_x_xxx_x * _scale);
             var left = (int)(_xxxx__xxxxxxxx__x_xx_x._x__xx__x___x____xx_x_x_ * _scale);
@@ -288,7 +288,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             if (_x__x_x_xx____x____xx_xx.__x_xxxxxxxx__x_xx_x_x_ != -1)
             {
-                var dateLabel = new _xxxx_x___xx_xxxxx___xxx(prefix + DecodeString("\u0083\u0094", "äz§¦") + string.Format(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString(" ™  ’%(j™„ˆ", "7ðRÕ®¶\u009Am(TÌ"), 0, false), WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._x___xxxxx_____x___(_x__x_x_xx____x____xx_xx._x__xx____x__xxxx_xxx, true, true, false, false)))
+                var dateLabel = new _xxxx_x___xx_xxxxx___xxx(prefix + DecodeString("\u0083\u0094", "äz§¦") + string.Format(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString(" ™  ’%(j™„ˆ", "7ðRÕ®¶\u009Am(TÌ"), 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.FormatShortDate(_x__x_x_xx____x____xx_xx._x__xx____x__xxxx_xxx, true, true, false, false)))
                 {
                     TextColor = textColor
                 };
@@ -342,11 +342,11 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 {
                     if (_x__x_x_xx____x____xx_xx._xx___x_x_xx_xx_x_x___ == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.___x_x_xx__x_x__xxx_x_x_.Trial)
                     {
-                        messagePrefix = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("íÙÖÒª«ý\u009B\u0083\u0087\u009A\u0082ÓU~|NSANZ", ""), 0, false);
+                        messagePrefix = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("íÙÖÒª«ý\u009B\u0083\u0087\u009A\u0082ÓU~|NSANZ", ""), 0, false);
                     }
                     else
                     {
-                        messagePrefix = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString(" [ ‹ óX{+à·\n\"å", "þ+íVÎÔ¼"), 0, false);
+                        messagePrefix = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString(" [ ‹ óX{+à·\n\"å", "þ+íVÎÔ¼"), 0, false);
                     }
                 }
                 else
@@ -354,13 +354,13 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                     messagePrefix = prefix;
                 }
 
-                var message = remainingDays == 1 ? WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("   ²: ¼H§\u0007áÀ", "à·\n\"å"), 0, false) : string.Format(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("   ±: ‚íı\u001A¶Çó", ""), 0, false), remainingDays);
+                var message = remainingDays == 1 ? WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("   ²: ¼H§\u0007áÀ", "à·\n\"å"), 0, false) : string.Format(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("   ±: ‚íı\u001A¶Çó", ""), 0, false), remainingDays);
                 message = messagePrefix + DecodeString("\u000B", "") +
                                           message;
 
                 if (_x__x_x_xx____x____xx_xx._xx____xx_xx__xxxxx___xx)
                 {
-                    message = prefix + DecodeString("ë", "\u0082þÖs\u0082O¯Óî") + WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", "\u00ADó³\u0015W¨õÀö"), 0, false);
+                    message = prefix + DecodeString("ë", "\u0082þÖs\u0082O¯Óî") + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "\u00ADó³\u0015W¨õÀö"), 0, false);
                 }
 
                 var messageLabel = new _xxxx_x___xx_xxxxx___xxx(message)
@@ -430,7 +430,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             }
             else if (_x__x_x_xx____x____xx_xx._xx___x_x_xx_xx_x_x___ == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.___x_x_xx__x_x__xxx_x_x_.Trial && !_x__x_x_xx____x____xx_xx._xxxx___x_x_xxx___xxx || !_x__x_x_xx____x____xx_xx._xxx_xx_xxxx____xxxx_xx)
             {
-                var actionButton = new __xxx__xx__x_xxx___x__x_(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("\\SMJsY-?;6\u000EI;\u0005\u001BñëõýÑÉÚ", "\u00ADä7PAþ"), 0, false), __x__x__xx_xx_xx__xx._x_x_x_x_x___x_x___x_xxx, __x__x__xx_xx_xx__xx._xxxxxxxxx_xx_x_x_x___x);
+                var actionButton = new __xxx__xx__x_xxx___x__x_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\\SMJsY-?;6\u000EI;\u0005\u001BñëõýÑÉÚ", "\u00ADä7PAþ"), 0, false), __x__x__xx_xx_xx__xx._x_x_x_x_x___x_x___x_xxx, __x__x__xx_xx_xx__xx._xxxxxxxxx_xx_x_x_x___x);
                 var buttonWidth = 140 * _scale;
                 var buttonHeight = 24 * _scale;
                 _drawCanvas.AddChild(actionButton, new Rectangle(TextLeft, top + (int)(5 * _scale), buttonWidth, buttonHeight));

@@ -72,12 +72,12 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 						var thought =
 							___xx_xx_____xx____x_xxx.___x_xx_x_xxx_x_____x(_____xx_xx_x____xx_x___.___xx_x_x____x______xx__.Value);
 						var title
-							= WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xxx__xx__xxx_xxxx_xx_x("", ""), 0, false);
+							= WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xxx__xx__xxx_xxxx_xx_x("", ""), 0, false);
 						var message
-							= WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xxx__xx__xxx_xxxx_xx_x("", "óÆQI\u0091"), new string[] { thought._x__x__x_xx_xxxxxx_x__x });
-						var confirm = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xxx__xx__xxx_xxxx_xx_x("", "½\u008F5E\u0004"), 0, false);
+							= WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xxx__xx__xxx_xxxx_xx_x("", "óÆQI\u0091"), new string[] { thought._x__x__x_xx_xxxxxx_x__x });
+						var confirm = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xxx__xx__xxx_xxxx_xx_x("", "½\u008F5E\u0004"), 0, false);
 
-						if (_x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._x__x___x_xx_xxx__x__x_(title, message, new string[] { confirm, WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xxx__xx__xxx_xxxx_xx_x("", "L©«73v©_9"), 0, false) }) == confirm)
+						if (_x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._x__x___x_xx_xxx__x__x_(title, message, new string[] { confirm, WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xxx__xx__xxx_xxxx_xx_x("", "L©«73v©_9"), 0, false) }) == confirm)
 						{
 							_xx_x__xx__xxx_x_xxx_x.__xxx_xxxx_x__xx__x_____<WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_._xxx__xxx_xxx__x_x_x_xx_>().___xx__xxx____xx_xxxxxx(new _xxx_x___x_x_x_x_x____(__x__x_x___xx__x_xxx_.___x___xx_____x_x_xxxx__));
 							return;
@@ -91,12 +91,12 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 						var calendarEvent = ___xx_xx_____xx____x_xxx.__xxxx______xx___xx___x_(_____xx_xx_x____xx_x___.___xx__x__xxx_x__xxxxxx.Value).CalendarEvent;
 
 						var title
-							= WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xxx__xx__xxx_xxxx_xx_x("", "\u00A0Åü\u0092Òh^ç\u0090"), 0, false);
+							= WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xxx__xx__xxx_xxxx_xx_x("", "\u00A0Åü\u0092Òh^ç\u0090"), 0, false);
 						var message
-							= WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xxx__xx__xxx_xxxx_xx_x("z,-?5\u0006F+\u0013\u0011áÿ÷ÚÁËËÛØ¢¸\u0094®º\u0088\u0099Ú¶fybyxC", ""), new string[] { calendarEvent.NameForSearch });
-						var confirm = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xxx__xx__xxx_xxxx_xx_x("", ""), 0, false);
+							= WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xxx__xx__xxx_xxxx_xx_x("z,-?5\u0006F+\u0013\u0011áÿ÷ÚÁËËÛØ¢¸\u0094®º\u0088\u0099Ú¶fybyxC", ""), new string[] { calendarEvent.NameForSearch });
+						var confirm = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xxx__xx__xxx_xxxx_xx_x("", ""), 0, false);
 
-						if (_x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._x__x___x_xx_xxx__x__x_(title, message, new string[] { confirm, WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xxx__xx__xxx_xxxx_xx_x("", "éV\u0085Üï£I.Ê\u001C"), 0, false) }) == confirm)
+						if (_x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._x__x___x_xx_xxx__x__x_(title, message, new string[] { confirm, WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xxx__xx__xxx_xxxx_xx_x("", "éV\u0085Üï£I.Ê\u001C"), 0, false) }) == confirm)
 						{
 							______xxxxx__x____xxxxxx._x___xxx_x_x__x___xx_x_x.___x__x__xx_x___x_x_xxx._xxxx__x_x__xxxxx_._xxx__x_xxx_x___xx___xx_ = _____xx_xx_x____xx_x___.___xx__x__xxx_x__xxxxxx;
 							_xx_x__xx__xxx_x_xxx_x.__xxx_xxxx_x__xx__x_____<WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_.__xxx___xx_x_xxxx___xxx>().___xx__xxx____xx_xxxxxx(new _xxx_x___x_x_x_x_x____(__x__x_x___xx__x_xxx_.___x___xx_____x_x_xxxx__));

@@ -270,8 +270,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             if (expectedModified != modified)
             {
                 ____xx_x_xxx_xxx_xxx__xx._xxxxxx_xxx____________x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(__xxx__xx__xxx_xxxx_xx_x("dReJ-+i8.eQaUx]1\r\t¼¼²é´NLRO¥¡¨¹¢hjr|w\u0082CGV^S\\K", "¨Z\bÈ\u0018>I{\t") + noteThoughtId + "]", new object[0]), 1107);
-                string title = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xxx__xx__xxx_xxxx_xx_x("XrPNA|$.::.M)\u0010\u0016\u0011éùØòÌÂýÒÐ±¥¼´¯\u0087\u009B\u0093°jhz|HMK", "-:~06\u001BËªþ\u008C\u008C1º"), 0, false);
-                string message = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xxx__xx__xxx_xxxx_xx_x("^xj@_v^(< $s'\n\u001C\u0017ïóÂüòÈçÔÖË¯¢º\u0095\u008D\u009D\u0095º\u0091bdrrGM", "ß\u001DÍEÙ"), 1, false);
+                string title = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xxx__xx__xxx_xxxx_xx_x("XrPNA|$.::.M)\u0010\u0016\u0011éùØòÌÂýÒÐ±¥¼´¯\u0087\u009B\u0093°jhz|HMK", "-:~06\u001BËªþ\u008C\u008C1º"), 0, false);
+                string message = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xxx__xx__xxx_xxxx_xx_x("^xj@_v^(< $s'\n\u001C\u0017ïóÂüòÈçÔÖË¯¢º\u0095\u008D\u009D\u0095º\u0091bdrrGM", "ß\u001DÍEÙ"), 1, false);
                 _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(title, message);
                 return;
             }

@@ -208,7 +208,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                     bool expected = true;
                     if (readOnly.GetValueOrDefault() == expected & readOnly.HasValue)
                     {
-                        _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xxx__xx__xxx_xxxx_xx_x("", ")\u0081ù5\u0002£]"), 0, false), WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xxx__xx__xxx_xxxx_xx_x("", "\u0093\u0093fF#,²"), new string[]
+                        _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xxx__xx__xxx_xxxx_xx_x("", ")\u0081ù5\u0002£]"), 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xxx__xx__xxx_xxxx_xx_x("", "\u0093\u0093fF#,²"), new string[]
                                 {
                         Path.GetFileName(path)
                                 }));

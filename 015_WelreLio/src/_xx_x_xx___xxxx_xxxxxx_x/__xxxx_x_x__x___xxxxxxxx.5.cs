@@ -245,7 +245,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 default:
                 {
                     WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___ onClicked = WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___.___xx__xx__x__xx___x_xx(
-                        WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xxx__xx__xxx_xxxx_xx_x("5íýõäÛÁÅÇÕ³æ\u0081¹\u009C\u0087\u009F\u009B\u0096oX`enMI^\\", "æUøFÛV"), 0, false),
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xxx__xx__xxx_xxxx_xx_x("5íýõäÛÁÅÇÕ³æ\u0081¹\u009C\u0087\u009F\u009B\u0096oX`enMI^\\", "æUøFÛV"), 0, false),
                         this.___xx_xx_____xx____x_xxx.__xx_x_x___xxxx_xx____,
                         (WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___.____x_x__x___x______x_x)3,
                         (WelreLio.___xx_x_x_x_x__xx____x__._x___x_xxx_x__xx_x_x____)2

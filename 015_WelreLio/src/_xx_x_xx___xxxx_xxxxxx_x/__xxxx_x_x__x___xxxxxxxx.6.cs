@@ -106,8 +106,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			}
 			if (!_x_xxxxxxxx_xxx_xx_.___x_x___xx____x_x_x_x_x(note.___xxx_xxxx_xx_x_x_xxx_x, note._x_xxxx_x_x_xx__xx_x_xxx))
 			{
-				string title = ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xxx__xx__xxx_xxxx_xx_x("+\u0003\u0007\u001FòÍëÿéËÙ\u009Cð®±¯¹µ\u0087¹\u0094\u0094edz|sMl^Js/#?", ">\n·e\u0004µ:"), 0, false);
-				string message = ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xxx__xx__xxx_xxxx_xx_x("ÙñÑÉÀÿ¥¡»¹¯Ê¢\u009C\u008F`dfrNAGWZ4.!;\u001A\u000C\u0018=\u0011\u0011í", "z7(½"), 1, false);
+				string title = ___xx_xxx_________xx_x__.Localization.GetText(__xxx__xx__xxx_xxxx_xx_x("+\u0003\u0007\u001FòÍëÿéËÙ\u009Cð®±¯¹µ\u0087¹\u0094\u0094edz|sMl^Js/#?", ">\n·e\u0004µ:"), 0, false);
+				string message = ___xx_xxx_________xx_x__.Localization.GetText(__xxx__xx__xxx_xxxx_xx_x("ÙñÑÉÀÿ¥¡»¹¯Ê¢\u009C\u008F`dfrNAGWZ4.!;\u001A\u000C\u0018=\u0011\u0011í", "z7(½"), 1, false);
 				_x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(title, message);
 				return;
 			}
@@ -167,8 +167,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			searchName = ____xx___xx_x_____._____x___x_x_x_x__x_x__(_x_xxxxxxxx_xxx_xx_._____x_xxx__x_x_x_xxx__x._x___x__xx__x_x_x_____xx, _x_xxxxxxxx_xxx_xx_._____x_xxx__x_x_x_xxx__x.______xx_x__x_xx___xx___, false);
 			if (!_x_xxxxxxxx_xxx_xx_.___x_x___xx____x_x_x_x_x(_x_xxxxxxxx_xxx_xx_._____x_xxx__x_x_x_xxx__x._x___x__xx__x_x_x_____xx, _x_xxxxxxxx_xxx_xx_._____x_xxx__x_x_x_xxx__x.______xx_x__x_xx___xx___))
 			{
-				string title = ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xxx__xx__xxx_xxxx_xx_x("e]M%4\u000B15\u0017\u0005\u0003V6èûõ÷ËÍãÒÒ\u00A0¯§³\u008E\u0086©\u0099\u008FIe}q", ""), 0, false);
-				string message = ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xxx__xx__xxx_xxxx_xx_x("úÔ¶¬£\u0092º\u008C\u0098\u009C\u0088,@~a\u007FIEWi$$*5)\r\u0004\u001C?ïõÂüòÈ", ""), 1, false);
+				string title = ___xx_xxx_________xx_x__.Localization.GetText(__xxx__xx__xxx_xxxx_xx_x("e]M%4\u000B15\u0017\u0005\u0003V6èûõ÷ËÍãÒÒ\u00A0¯§³\u008E\u0086©\u0099\u008FIe}q", ""), 0, false);
+				string message = ___xx_xxx_________xx_x__.Localization.GetText(__xxx__xx__xxx_xxxx_xx_x("úÔ¶¬£\u0092º\u008C\u0098\u009C\u0088,@~a\u007FIEWi$$*5)\r\u0004\u001C?ïõÂüòÈ", ""), 1, false);
 				_x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(title, message);
 				return;
 			}

@@ -188,7 +188,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			_x___x_x_x_x_x____x_xxxx = _x__x_xx_x__xx__xx____._xx____x_x_x___x_x__x_(result._x__x__x_x___x__x, true)
 				.Thoughts;
 			_x___xxx_xxxx__x____xxxx.Text = ____x___x____x___x____x_.ToString(____[0]) + ____[1] +
-			                              _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(____[9], 0);
+			                              global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(____[9], 0);
 			_xx___xx___x____xx__xxx.Content = _____x_x__x_x_x___xxxx;
 			__xxx_x_x_x__x_xxxxxx__x(0);
 		}
@@ -199,9 +199,9 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			_____x_x__x_x_x___xxxx.BackgroundColor = ____xx__xxx_x_xxxx__;
 			__x___xxxx__x_xxx_x__xxx._x_xx__xxxxxxx_xx_xxxx(_____x_x__x_x_x___xxxx);
 
-			var message = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(____[2], 0);
+			var message = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(____[2], 0);
 			if (______x__xx__x__x__x___ == ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xxx_xxxx______x_xxx.Cloud) {
-				message = message + ____[4] + ____[5] + _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(____[10], 0);
+				message = message + ____[4] + ____[5] + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(____[10], 0);
 			}
 
 			var messageLabel = new _xxxx_x___xx_xxxxx___xxx(message)

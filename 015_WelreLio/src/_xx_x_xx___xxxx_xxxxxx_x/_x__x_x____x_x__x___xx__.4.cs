@@ -22,7 +22,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 {
                     if (tagTree._x_xx_xxxxxxx__xx_xxxxxx > __x_____xxxx_xxx__xxxx__)
                     {
-                        string message = string.Format(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                        string message = string.Format(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                 _x_xx_xxx__x_x__x_x__xx_("\u0008) )\0\u000F\nX9íøâõÁÞÇÛÛ\u008E«©\u0099²\u0089\u0098\u009A\u008FLlEyxU", ""), 0, false), __x_____xxxx_xxx__xxxx__,
                             tagTree._x_xx_xxxxxxx__xx_xxxxxx);
                         _xx_xxxx___xx_x_xxxx__x_ limitRow = new _xx_xxxx___xx_x_xxxx__x_(
@@ -68,7 +68,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 }
                 else
                 {
-                    _xxxx_____xx___x___xxx_x.PackStart(new _xxxx_x___xx_xxxxx___xxx(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                    _xxxx_____xx___x___xxx_x.PackStart(new _xxxx_x___xx_xxxxx___xxx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         _x_xx_xxx__x_x__x_x__xx_(
                             "", "\tb'\u0013±3ïL£"), 0, false))
                     {
@@ -188,7 +188,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
                 if (tag == null && text == null)
                 {
-                    nameLabel.Text = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                    nameLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         DecodeText("¶\u008E\u0082\u0096s|!CsPJU^%#", ""), 0, false);
                 }
                 else if (text != null)

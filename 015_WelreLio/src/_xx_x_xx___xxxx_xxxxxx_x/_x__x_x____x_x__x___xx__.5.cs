@@ -14,10 +14,10 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 {
                     _xxxx_____x_xxxx_____xxx = anchorButton;
 
-                    RadioButton anyTimeRadio = new __x_x__x_xx_xxxxx_x__(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", "$\u0082ý7À\u00AD<µ\u008B"), 0, false));
-                    RadioButton firstKindRadio = new __x_x__x_xx_xxxxx_x__(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("æÞ²¦¢£ð¨\u0083\u0097\u0093d`us", "Á\\s#"), 0, false));
-                    RadioButton secondKindRadio = new __x_x__x_xx_xxxxx_x__(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("[ugqWX\u001Dy3-.\"8\0", "ïã\u00A0\u0094õv"), 0, false));
-                    RadioButton thirdKindRadio = new __x_x__x_xx_xxxxx_x__(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", ""), 0, false));
+                    RadioButton anyTimeRadio = new __x_x__x_xx_xxxxx_x__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "$\u0082ý7À\u00AD<µ\u008B"), 0, false));
+                    RadioButton firstKindRadio = new __x_x__x_xx_xxxxx_x__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("æÞ²¦¢£ð¨\u0083\u0097\u0093d`us", "Á\\s#"), 0, false));
+                    RadioButton secondKindRadio = new __x_x__x_xx_xxxxx_x__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("[ugqWX\u001Dy3-.\"8\0", "ïã\u00A0\u0094õv"), 0, false));
+                    RadioButton thirdKindRadio = new __x_x__x_xx_xxxxx_x__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false));
 
                     RadioButton leadRadio = anyTimeRadio;
                     HBox kindRow;
@@ -41,7 +41,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                     _x__xx_x__xxxx__xxxxx_xx._xx____x__xx_xxx___xx__ = today.AddMonths(-1);
                     HBox rangeRow = new HBox { MarginLeft = 20.0, MarginRight = 5.0, MarginBottom = 5.0 };
                     rangeRow.PackStart(_x__xx_x__xxxx__xxxxx_xx);
-                    rangeRow.PackStart(new _xxxx_x___xx_xxxxx___xxx(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("ThdtP]\u001EcQ", ""), 0, false)));
+                    rangeRow.PackStart(new _xxxx_x___xx_xxxxx___xxx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ThdtP]\u001EcQ", ""), 0, false)));
                     ________x_x____x___x__xx = new __x____xx__xx__xx_x__x { WidthRequest = 75.0 };
                     ________x_x____x___x__xx._xx____x__xx_xxx___xx__ = today + TimeSpan.FromDays(1.0);
                     rangeRow.PackStart(________x_x____x___x__xx);

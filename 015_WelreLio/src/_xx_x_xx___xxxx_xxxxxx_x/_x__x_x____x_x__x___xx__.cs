@@ -26,19 +26,19 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
 
 		void UpdateTimeButtonLabel() {
 			if (__x_xx_x__xx_x_x__x_x_.Equals(DateTime.MinValue) && ___xx___xx___xxx__xxxx_x.Equals(DateTime.MinValue)) {
-				__x_xx_x__xx_x_xxx_xxxx_.Label = ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xx_x__x____xxxx_xx__("%\u001Bõãáî\u008FéÃÚ", "BÍ±µ¿\"m`;n)\u001C"), 0, false);
+				__x_xx_x__xx_x_xxx_xxxx_.Label = ___xx_xxx_________xx_x__.Localization.GetText(__xx_x__x____xxxx_xx__("%\u001Bõãáî\u008FéÃÚ", "BÍ±µ¿\"m`;n)\u001C"), 0, false);
 				return;
 			}
 			string prefix = "";
 			switch (_xxx_xx_xxx___xx__x__) {
 			case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxxxx___xx_xxx_xx__xx.Created:
-				prefix = ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xx_x__x____xxxx_xx__("î¦º¾ª«È\u00A0\u009B\u009Fjlx}{", "´À¸\u008EÎ?\u0087Sp"), 0, false) + __xx_x__x____xxxx_xx__("<-", "");
+				prefix = ___xx_xxx_________xx_x__.Localization.GetText(__xx_x__x____xxxx_xx__("î¦º¾ª«È\u00A0\u009B\u009Fjlx}{", "´À¸\u008EÎ?\u0087Sp"), 0, false) + __xx_x__x____xxxx_xx__("<-", "");
 				break;
 			case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxxxx___xx_xxx_xx__xx.Modified:
-				prefix = ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xx_x__x____xxxx_xx__("î", "\u0080Âaq\u007F÷"), 0, false) + __xx_x__x____xxxx_xx__("ª·", "\u0006/2)÷E²\u0095Ê");
+				prefix = ___xx_xxx_________xx_x__.Localization.GetText(__xx_x__x____xxxx_xx__("î", "\u0080Âaq\u007F÷"), 0, false) + __xx_x__x____xxxx_xx__("ª·", "\u0006/2)÷E²\u0095Ê");
 				break;
 			case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxxxx___xx_xxx_xx__xx.Visited:
-				prefix = ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xx_x__x____xxxx_xx__("", "T\u00A0®%."), 0, false) + __xx_x__x____xxxx_xx__("«¸", "»Bt\u001F\u0098\u000B");
+				prefix = ___xx_xxx_________xx_x__.Localization.GetText(__xx_x__x____xxxx_xx__("", "T\u00A0®%."), 0, false) + __xx_x__x____xxxx_xx__("«¸", "»Bt\u001F\u0098\u000B");
 				break;
 			}
 			__x_xx_x__xx_x_xxx_xxxx_.Label = prefix + __x_xx_x__xx_x_x__x_x_.ToShortDateString() + __xx_x__x____xxxx_xx__("\r\u0019\u001B", "|\rÈÚ±øÚê") + ___xx___xx___xxx__xxxx_x.ToShortDateString();
@@ -87,7 +87,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
 
 		void UpdateThoughtTypesButtonLabel() {
 			if (___x____x___xx_x_x___xxx.Count == 0) {
-				__xxx____xxxx_xx____x.Label = ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xx_x__x____xxxx_xx__("", ""), 0, false);
+				__xxx____xxxx_xx____x.Label = ___xx_xxx_________xx_x__.Localization.GetText(__xx_x__x____xxxx_xx__("", ""), 0, false);
 				return;
 			}
 			string label = "";
@@ -98,7 +98,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
 				}
 				string name;
 				if (source == null) {
-					name = ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xx_x__x____xxxx_xx__("", "á\u0083Ã<Õe\u0011ß"), 0, false);
+					name = ___xx_xxx_________xx_x__.Localization.GetText(__xx_x__x____xxxx_xx__("", "á\u0083Ã<Õe\u0011ß"), 0, false);
 				} else {
 					name = source._xx_____x_xxxxx_x_x_xxxx;
 				}
@@ -158,7 +158,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
 
 		void UpdateTagsButtonLabel() {
 			if (__xxx_xxx_____xx____x__x.Count == 0 && _x_______x_x__xxx___x.Count == 0) {
-				_____x__x_x_xx_xx_____.Label = ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xx_x__x____xxxx_xx__("ñÏÁ×Í²ã\u0095·\u008E", "ã«ü\u0017½I>´¤ÚL¯"), 0, false);
+				_____x__x_x_xx_xx_____.Label = ___xx_xxx_________xx_x__.Localization.GetText(__xx_x__x____xxxx_xx__("ñÏÁ×Í²ã\u0095·\u008E", "ã«ü\u0017½I>´¤ÚL¯"), 0, false);
 				return;
 			}
 			___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.____xx__xx_x___x_xxxx_x_ thought;
@@ -170,7 +170,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
 				if (thought != null) {
 					name = thought._xx_____x_xxxxx_x_x_xxxx;
 				} else {
-					name = ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xx_x__x____xxxx_xx__("", "jq´Qâ?"), 0, false);
+					name = ___xx_xxx_________xx_x__.Localization.GetText(__xx_x__x____xxxx_xx__("", "jq´Qâ?"), 0, false);
 				}
 				if (string.IsNullOrEmpty(label)) {
 					label += name;
@@ -191,7 +191,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
 					if (thought != null) {
 						name = thought._xx_____x_xxxxx_x_x_xxxx;
 					} else {
-						name = ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(__xx_x__x____xxxx_xx__("", "jq´Qâ?"), 0, false);
+						name = ___xx_xxx_________xx_x__.Localization.GetText(__xx_x__x____xxxx_xx__("", "jq´Qâ?"), 0, false);
 					}
 					if (string.IsNullOrEmpty(label)) {
 						label += __xx_x__x____xxxx_xx__("\u0093", "") + name;

@@ -11,7 +11,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
             headerBox.MarginTop = 5;
             headerBox.MarginBottom = 5;
 
-            headerBox.PackStart(new _xxxx_x___xx_xxxxx___xxx(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(title, 0, false)));
+            headerBox.PackStart(new _xxxx_x___xx_xxxxx___xxx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(title, 0, false)));
 
             container.PackStart(headerBox);
         }
@@ -30,7 +30,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
 
         private HBox _xx___xxx__x__x__x_xx(VBox container, HSlider slider, ___xxxx__xx________x___ setting, string settingKey, string name) { //创建滑块，以及横向框
             //额外创建文字
-            var label = new _xxxx_x___xx_xxxxx___xxx(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xx__x______xxx__x__xx_("¨\u009A\u009Bnfw9NWIU_3-!58\u0017E", "Á\u0083j=ÇÔ5MGÁ") + name, 0, false) + _xx__x______xxx__x__xx_("ò", "")) {
+            var label = new _xxxx_x___xx_xxxxx___xxx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx__x______xxx__x__xx_("¨\u009A\u009Bnfw9NWIU_3-!58\u0017E", "Á\u0083j=ÇÔ5MGÁ") + name, 0, false) + _xx__x______xxx__x__xx_("ò", "")) {
                 WidthRequest = 140
             };
 
@@ -52,9 +52,9 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
             }
 
             rowBox.PackStart(label);
-            rowBox.PackStart(____x_____xxxx_x_xx__xx_(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xx__x______xxx__x__xx_("\u0005!.:2\u0003E\"\u000BåáëçùÍÉÔË\u0091", "\u008Eã\u008E@Uöç4") + name, 1, false), true));
+            rowBox.PackStart(____x_____xxxx_x_xx__xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx__x______xxx__x__xx_("\u0005!.:2\u0003E\"\u000BåáëçùÍÉÔË\u0091", "\u008Eã\u008E@Uöç4") + name, 1, false), true));
             rowBox.PackStart(slider, true);
-            rowBox.PackStart(____x_____xxxx_x_xx__xx_(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xx__x______xxx__x__xx_("\u008E¸¹³\u0089\u008AÚ«qow}mCCW^1g", "\u0086]\u0097OÑº") + name, 2, false), false));
+            rowBox.PackStart(____x_____xxxx_x_xx__xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx__x______xxx__x__xx_("\u008E¸¹³\u0089\u008AÚ«qow}mCCW^1g", "\u0086]\u0097OÑº") + name, 2, false), false));
             container.PackStart(rowBox);
 
             return rowBox;

@@ -66,15 +66,15 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             _groupUsersStore = new Xwt.ListStore(_groupUserNameField, _groupUserIdField, _groupUserTypeField);
             _domainsStore = new Xwt.ListStore(_domainIdField, _domainNameField);
 
-            _x___xxx_xxxxxxxxx_x_xx_(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+            _x___xxx_xxxxxxxxx_x_xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 UnscrambleCaption("ûµ³ºº²Í¹\u0090\u008Ee", ""), 0, false), OnSaveClicked);
             _xx_x__x_x_______xx_x_xx();
             #region setup main canvas
             _mainBox = new Xwt.VBox();
             _urlRow = new Xwt.HBox();
-            _urlRow.PackStart(new _xxxx_x___xx_xxxxx___xxx(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+            _urlRow.PackStart(new _xxxx_x___xx_xxxxx___xxx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 UnscrambleCaption("", "áç²é¯ÞÂ\t\u0096Å"), 0, false)));
-            _copyButton = new ______x_xx____x__x__xx_(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+            _copyButton = new ______x_xx____x__x__xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 UnscrambleCaption("", "\u007FR\u00A0ïI6¬×ò=E"), 0, false))
             {
                 VerticalPlacement = Xwt.WidgetPlacement.Center
@@ -92,7 +92,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
 
             _publicRow = new Xwt.HBox();
-            _publicCheckBox = new __x___x___xx______xxxx_x(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+            _publicCheckBox = new __x___x___xx______xxxx_x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 UnscrambleCaption("", "Á³\u008FP¡"), 0, false))
             {
                 Sensitive = false
@@ -119,7 +119,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             _accessCaptionBox = new Xwt.VBox();
 
             _accessCaptionBox.WidthRequest = _xxx__xx_x_xxx_x__xxx_x_.____xx__x_xxxx_xx__x ? 64 : 44;
-            _accessCaptionBox.PackStart(new _xxxx_x___xx_xxxxx___xxx(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+            _accessCaptionBox.PackStart(new _xxxx_x___xx_xxxxx___xxx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 UnscrambleCaption("O{xLHI\u001By'#%\u001A-\u0007\u0004\u001A:áêõäí\u008BùÀß³\u0089¬µ¸\u0097\u0098", ""),
                 0, false)));
             _accessRow.PackStart(_accessCaptionBox, true);
@@ -128,18 +128,18 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             _accessBox = new Xwt.VBox();
             _accessListView = new Xwt.ListView();
             _accessListView.DataSource = _accessStore;
-            _accessListView.Columns.Add(new Xwt.ListViewColumn(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+            _accessListView.Columns.Add(new Xwt.ListViewColumn(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 UnscrambleCaption("_KH\\XYk\t73\u0015*\u001D\u0017\u0014êÊñúÅÔÝ\u009Bÿ¬¦¤µ±§\u008E\u0097\u009Epy]}iCA",
                     "Ä\u0001ænÊð¤1\u0008"), 0, false), new Xwt.TextCellView(
                 _accessTypeTextField)));
-            _accessListView.Columns.Add(new Xwt.ListViewColumn(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+            _accessListView.Columns.Add(new Xwt.ListViewColumn(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 UnscrambleCaption("ý©¦¢º»Í¯\u0095\u0091tE|tuMkR[Z5>z\u0018\r\u0005\u0005\u001A\u0010ÂþüïÑýÜÓÏ", ""),
                 0, false), new Xwt.TextCellView(
                 _accessNameField)));
             _accessListView.ButtonPressed += OnAccessListButton;
             _accessListView.ButtonReleased += OnAccessListButton;
             _accessBox.PackStart(_accessListView, true);
-            var hintLabel = new _xxxx_x___xx_xxxxx___xxx(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+            var hintLabel = new _xxxx_x___xx_xxxxx___xxx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 UnscrambleCaption("", ""), 0, false))
             {
                 Wrap = Xwt.WrapMode.Word,
@@ -167,7 +167,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             _domainsComboBox.SelectionChanged += OnDomainSelected;
             _accessBox.PackStart(_domainsComboBox);
             _inviteRow = new Xwt.HBox();
-            _inviteButton = new ______x_xx____x__x__xx_(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+            _inviteButton = new ______x_xx____x__x__xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 UnscrambleCaption("", "[\u0082þÇs"), 0, false))
             {
                 VerticalPlacement = Xwt.WidgetPlacement.Center,
@@ -176,7 +176,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             _inviteEntry = new ___xxxxx_x__x__x__xx__x_
             {
                 VerticalPlacement = Xwt.WidgetPlacement.Center,
-                PlaceholderText = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(UnscrambleCaption("", ""), 0, false)
+                PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(UnscrambleCaption("", ""), 0, false)
             };
             _inviteEntry.Changed += delegate
             {
@@ -205,7 +205,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             Height = 460;
             Width = 460;
             Content = _canvas;
-            Title = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(UnscrambleCaption("", ""),
+            Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(UnscrambleCaption("", ""),
                 new[] { brain._x__x_____x_x_xxx_____xx });
             Shown += OnShown;
             Closed += delegate { _isClosed = true; };
@@ -321,7 +321,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
         private void UpdatePublicInfo()
         {
-            _publicInfoLabel.Text = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+            _publicInfoLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 Unscramble("4\u001E\u001Féãô´äÌÆÂÿ¶ª»·¡" + "\u0084\u008D\u0090\u008Fw%BlBKGV} )4+,/\u0003\u0012\u0014",
                     "V\u009F Z\u001Eä\u001B"),
                 _publicCheckBox.State == Xwt.CheckBoxState.On ? 0 : 1, false);
@@ -358,7 +358,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 _accessors.SingleOrDefault(
                     accessor =>
                         accessor.AccessorId == _brain.__xx__xx__x_x_xxx__x_x_);
-            AddAccessRow(_brain.__xx__xx__x_x_xxx__x_x_, _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+            AddAccessRow(_brain.__xx__xx__x_x_xxx__x_x_, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 Unscramble("\t=:\u000E\u0006\u0017Y;áåçØÓÉÆØü§¨·ª\u0093É£" + "\u0090", "7sKW\u0090"), 0, false), "",
                 loggedAccessor?.AccessType ?? ____xxxx_x__xx__x__x___.Undefined);
             foreach (__x__xx__x__x__x_x__x_xx currentAccessor in
@@ -459,19 +459,19 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             switch (accessType)
             {
                 case ____xxxx_x__xx__x__x___.Owner:
-                    accessTypeText = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("", ""), 0, false);
+                    accessTypeText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false);
                     break;
                 case ____xxxx_x__xx__x__x___.ProjectShared:
-                    accessTypeText = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                    accessTypeText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         Unscramble("/\u001B\u0018ìèé»ÙÇÃÅúÍ§¤º\u009A\u0081\u008A\u0095\u0084\u008D(ZfrVLB", ""), 0, false);
                     break;
                 case ____xxxx_x__xx__x__x___.InviteJoin:
-                    accessTypeText = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                    accessTypeText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         Unscramble("\u0003'40\u000C\r_=\u001BïùÖéÃÀÞöÝ¦©\u00A0©Ïº\u008A\u0097\u0099`~",
                             "\u0014JÜ\u000Cºïlå\u001DÜê"), 0, false);
                     break;
                 case ____xxxx_x__xx__x__x___.Undefined:
-                    accessTypeText = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("", "\u0019,5["), 0, false);
+                    accessTypeText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "\u0019,5["), 0, false);
                     break;
                 default:
                     accessTypeText = accessType.ToString();
@@ -585,7 +585,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             clickatorMenu.Items.Add(new Xwt.SeparatorMenuItem());
 
-            Xwt.MenuItem denyItem = new Xwt.MenuItem(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("", ""), 0, false))
+            Xwt.MenuItem denyItem = new Xwt.MenuItem(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false))
             {
                 Sensitive = _x__x_x_xx____x____xx_xx._x_x_x_____x_xx____x_x__ ||
                             accessorId != _brain.__xx__xx__x_x_xxx__x_x_
@@ -720,7 +720,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                                     "ÈúûÍÇÈ\u0098ø\u00A0¢¦\u009B\u0092\u0086\u0087\u009B½ghwjS\tg[J\"&8<\u001A\u000B\u000C\u001D" +
                                     "\u0017ÃíôåûÖß",
                                 "3/y°Y"), 0, false),
-                        new[] { _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("", "øÙ.]\u0095"), 0, false) });
+                        new[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "øÙ.]\u0095"), 0, false) });
 #pragma warning restore 4014
                     return;
                 }
@@ -836,7 +836,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                             ._xxx____x_x_x_xxxx__(Unscramble(
                                     "¤\u008E\u008F\u0099\u0093c%W}ISlG]*$\u0010;<\u0003\u001E\u0007UÌæÑóóÌÂÀÿ¹¡¼¢",
                                 "Û\u0011L§#D°ÄóÍ+\u000B\u0014"), 0, false),
-                        new[] { _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+                        new[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                             "ThP_]Wn\u0008\u0005", "Êä\u0082ãÅÂèZ<"), 0, false) });
 #pragma warning restore 4014
                     return;
@@ -902,7 +902,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                                 ._xxx____x_x_x_xxxx__(Unscramble(
                                         "^HICYZj\u000E60\u0014%\u001C\u0014\u0015íËòûúÕÞ\u009Aþ¯¨¹»\u00AD¤\u009E\u0096¸g`~pM@BG",
                                     "\u0088ëè¼\nË"), 0, false),
-                            new[] { _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+                            new[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                                 "ºuszzr\rez",
                                 "\u0092óM%=¯\u001CÕñV"), 0, false) });
 #pragma warning restore 4014

@@ -123,7 +123,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
         
         private _____xx___x_____x_x__x_x CreateToolbarButton(string iconName, string tooltipKey) {
             _____xx___x_____x_x__x_x button = new _____xx___x_____x_x__x_x(iconName, null);
-            button.TooltipText = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(tooltipKey, 0, false);
+            button.TooltipText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(tooltipKey, 0, false);
             button.VerticalPlacement = WidgetPlacement.Center;
             Widget widget = button;
             widget.MinWidth = widget.MinHeight = 24;
@@ -223,7 +223,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
                         start = swap;
                     }
                 }
-                eventId = this.timeline.__x_xxx_x__x__xxxx_xx___(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", ""), 0, false), null, start, end.Value, allDay);
+                eventId = this.timeline.__x_xxx_x__x__xxxx_xx___(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false), null, start, end.Value, allDay);
                 this.timeline._xxx__x_xxx_x___xx___xx_ = eventId;
                 created = true;
             }

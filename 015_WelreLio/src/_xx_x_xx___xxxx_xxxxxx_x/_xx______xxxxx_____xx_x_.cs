@@ -30,62 +30,62 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             _firstNameEntry = new ___xxxxx_x__x__x__xx__x_
             {
                 HeightRequest = 28,
-                PlaceholderText = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("ÙÍÊÞÖ§é\u0082º»\u008A\u0084ß¾iu}aRBGT", "^Nt|A§;³")),
+                PlaceholderText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÙÍÊÞÖ§é\u0082º»\u008A\u0084ß¾iu}aRBGT", "^Nt|A§;³")),
                 HorizontalPlacement = Xwt.WidgetPlacement.Fill
             };
             _lastNameEntry = new ___xxxxx_x__x__x__xx__x_
             {
                 HeightRequest = 28,
-                PlaceholderText = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("ÙÍÊÞÖ§é\u0082º»\u008A\u0084ß´atz[}NO", "")),
+                PlaceholderText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÙÍÊÞÖ§é\u0082º»\u008A\u0084ß´atz[}NO", "")),
                 HorizontalPlacement = Xwt.WidgetPlacement.Fill
             };
             _emailEntry = new ___xxxxx_x__x__x__xx__x_
             {
                 HeightRequest = 28,
-                PlaceholderText = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("ÝÉÆÂÚÛí\u0086¾¿¶\u0088Ã±\u0096bc}", "Û`ãyßTÈ")),
+                PlaceholderText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÝÉÆÂÚÛí\u0086¾¿¶\u0088Ã±\u0096bc}", "Û`ãyßTÈ")),
                 HorizontalPlacement = Xwt.WidgetPlacement.Fill
             };
             _organizationEntry = new ___xxxxx_x__x__x__xx__x_
             {
                 HeightRequest = 28,
-                PlaceholderText = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "I ÁÖh\u009F")),
+                PlaceholderText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "I ÁÖh\u009F")),
                 HorizontalPlacement = Xwt.WidgetPlacement.Fill
             };
 
             _passwordEntry = new _x__x___x_____x__x__xx__
             {
                 HeightRequest = 28,
-                PlaceholderText = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "")),
+                PlaceholderText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "")),
                 HorizontalPlacement = Xwt.WidgetPlacement.Fill
             };
             _confirmPasswordEntry = new _x__x___x_____x__x__xx__
             {
                 HeightRequest = 28,
-                PlaceholderText = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "d¦Ôfõëc8È\u000B\u008E\u0092R\u0006K")),
+                PlaceholderText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "d¦Ôfõëc8È\u000B\u008E\u0092R\u0006K")),
                 HorizontalPlacement = Xwt.WidgetPlacement.Fill
             };
 
-            _subscribeCheckBox = new __x___x___xx______xxxx_x(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "\"\u009D\u0081»H")))
+            _subscribeCheckBox = new __x___x___xx______xxxx_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "\"\u009D\u0081»H")))
             {
                 State = Xwt.CheckBoxState.On,
                 VerticalPlacement = Xwt.WidgetPlacement.Center,
                 MarginTop = MarginBottom = 3
             };
-            _agreeCheckBox = new __x___x___xx______xxxx_x(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("*\u001C\u001Dïåö¶ÓÉÊÝÕì\u0080¾£»\u0097\u0089\u0080\u008EgmYyJ@M^x3)&8", "A\u0096<Z/j")))
+            _agreeCheckBox = new __x___x___xx______xxxx_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("*\u001C\u001Dïåö¶ÓÉÊÝÕì\u0080¾£»\u0097\u0089\u0080\u008EgmYyJ@M^x3)&8", "A\u0096<Z/j")))
             {
                 State = Xwt.CheckBoxState.Off,
                 VerticalPlacement = Xwt.WidgetPlacement.Center,
                 MarginTop = MarginBottom = 3
             };
 
-            var registerButton = new ______x_xx____x__x__xx_(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("cGTP,-\u007F\u00140\u0001\u0004\u001AUÁûõöêÀíÐÙ®½¡¢", "j§]·")))
+            var registerButton = new ______x_xx____x__x__xx_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("cGTP,-\u007F\u00140\u0001\u0004\u001AUÁûõöêÀíÐÙ®½¡¢", "j§]·")))
             {
                 HeightRequest = 28,
                 HorizontalPlacement = Xwt.WidgetPlacement.Fill,
             };
             registerButton.Clicked += OnRegisterClicked;
 
-            var switchLink = new Xwt.LinkLabel(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("ú¬\u00AD¿µ\u0086Æ£\u0099\u009Alb=VNOFX", "Ý\u001Fc^<&ãíQ\u0093á")))
+            var switchLink = new Xwt.LinkLabel(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ú¬\u00AD¿µ\u0086Æ£\u0099\u009Alb=VNOFX", "Ý\u001Fc^<&ãíQ\u0093á")))
             {
                 HeightRequest = 28,
                 HorizontalPlacement = Xwt.WidgetPlacement.Center,
@@ -187,43 +187,43 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             if (string.IsNullOrWhiteSpace(_firstNameEntry.Text))
             {
-                _host._x___xxx_xx______xxx__xx = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("DnoysD\u0004}WX/#z\u0016\u000B\u001A\u0003\u001E\u0010âÊúèÒÜá×Ð¡", "\u0085\u0004ûzëFÄ"));
+                _host._x___xxx_xx______xxx__xx = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("DnoysD\u0004}WX/#z\u0016\u000B\u001A\u0003\u001E\u0010âÊúèÒÜá×Ð¡", "\u0085\u0004ûzëFÄ"));
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(_lastNameEntry.Text))
             {
-                _host._x___xxx_xx______xxx__xx = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "TÈ6çá"));
+                _host._x___xxx_xx______xxx__xx = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "TÈ6çá"));
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(_emailEntry.Text))
             {
-                _host._x___xxx_xx______xxx__xx = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("ÎøùóÉÊ\u009A÷\u00AD®¹¹ð¨\u0085\u0080\u0089kgwRsDE_", "\u009D\u0008øëbz±zìÈ.ª"));
+                _host._x___xxx_xx______xxx__xx = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÎøùóÉÊ\u009A÷\u00AD®¹¹ð¨\u0085\u0080\u0089kgwRsDE_", "\u009D\u0008øëbz±zìÈ.ª"));
                 return false;
             }
 
             if (!WelreLio._xxxxxx__xx__xx_xxxxxx.__x__xxx_xxxxxx_x__xx__x.__xxx_xxx_x_x___xxx__xxx(_emailEntry.Text))
             {
-                _host._x___xxx_xx______xxx__xx = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("\u0003'40\u000C\r_4\u0010áäúµëÇÆÖÒ¬¨\u0096·\u0080\u0081\u0083", "O\u0008!ÎÇ\u0005YW7"));
+                _host._x___xxx_xx______xxx__xx = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0003'40\u000C\r_4\u0010áäúµëÇÆÖÒ¬¨\u0096·\u0080\u0081\u0083", "O\u0008!ÎÇ\u0005YW7"));
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(_organizationEntry.Text))
             {
-                _host._x___xxx_xx______xxx__xx = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("ÞÈÉÃÙÚê\u0087½¾\u0089\u0089À¸\u0095wx{wGr]PN-+<=", "Í\u009D¶xEr´I¤ß/'\u0095"));
+                _host._x___xxx_xx______xxx__xx = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÞÈÉÃÙÚê\u0087½¾\u0089\u0089À¸\u0095wx{wGr]PN-+<=", "Í\u009D¶xEr´I¤ß/'\u0095"));
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(_passwordEntry.Password) || _passwordEntry.Password.Length < 8)
             {
-                _host._x___xxx_xx______xxx__xx = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("_x_xxxx__x____xx__xxx|x€rp€z—¦‚€œš¢ª|¤˜‰¨kCZX:alkWc]_dy", "\u0089-ÃO_´\rDüQúÌó²Ã"));
+                _host._x___xxx_xx______xxx__xx = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("_x_xxxx__x____xx__xxx|x€rp€z—¦‚€œš¢ª|¤˜‰¨kCZX:alkWc]_dy", "\u0089-ÃO_´\rDüQúÌó²Ã"));
                 return false;
             }
 
             if (!_passwordEntry.Password.Equals(_confirmPasswordEntry.Password))
             {
-                _host._x___xxx_xx______xxx__xx = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("_xx___xxx_x___xx_x_x|x€rp€z—¦‚€œš¢ªœŒwƒznohbl\u0081K", "LK[e¬âU"));
+                _host._x___xxx_xx______xxx__xx = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("_xx___xxx_x___xx_x_x|x€rp€z—¦‚€œš¢ªœŒwƒznohbl\u0081K", "LK[e¬âU"));
                 return false;
             }
 

@@ -71,7 +71,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 				MarginLeft = Spacing,
 				MarginRight = Spacing
 			};
-			_expandAllButton = new ______x_xx____x__x__xx_(___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", "Ûý\u0002É\u000BÜº^C"), 0, false))
+			_expandAllButton = new ______x_xx____x__x__xx_(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "Ûý\u0002É\u000BÜº^C"), 0, false))
 			{
 				VerticalPlacement = WidgetPlacement.Center
 			};
@@ -80,7 +80,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 				__x_xxxxx_x__x_x_xx__xxx();
 				_commandList.__x_xx__x_xx_xx_x_xxx__x();
 			};
-			_collapseAllButton = new ______x_xx____x__x__xx_(___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", ""), 0, false))
+			_collapseAllButton = new ______x_xx____x__x__xx_(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false))
 			{
 				VerticalPlacement = WidgetPlacement.Center
 			};
@@ -93,7 +93,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			{
 				WidthRequest = 200.0,
 				VerticalPlacement = WidgetPlacement.Center,
-				__x__x__xx_xx_x_x_xxxxxx = ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("})&\":;M:\u0003\u001D\u0019ãÿñõÁÌÃ\u0099í\u00A0\u00AD¡¹\u0089«\u0080\u009B\u0090dbwi", "uürTój\u0093Å4"), 0, false),
+				__x__x__xx_xx_x_x_xxxxxx = ___xx_xxx_________xx_x__.Localization.GetText(DecodeString("})&\":;M:\u0003\u001D\u0019ãÿñõÁÌÃ\u0099í\u00A0\u00AD¡¹\u0089«\u0080\u009B\u0090dbwi", "uürTój\u0093Å4"), 0, false),
 				MarginRight = Spacing
 			};
 			_searchBox._xxx__xxx_xxx________x__ += delegate
@@ -147,7 +147,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 					};
 				}
 			};
-			_descriptionLabel = new _xxxx_x___xx_xxxxx___xxx(___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("\u0083§´°\u008C\u008Dß¨rbhpnFDR]Lh\u00061\"\0\u0006\u0011\u0005\u001AÕþü÷ÑÜ", "±¯íxÁOñ¸"), 1, false))
+			_descriptionLabel = new _xxxx_x___xx_xxxxx___xxx(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0083§´°\u008C\u008Dß¨rbhpnFDR]Lh\u00061\"\0\u0006\u0011\u0005\u001AÕþü÷ÑÜ", "±¯íxÁOñ¸"), 1, false))
 			{
 				TextColor = _x_xx__xxxx_x_xxxxxxx__.________xx__xxx_xx_____x,
 				TextAlignment = Alignment.Center,
@@ -242,7 +242,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			}
 			if (shownCategories == 0)
 			{
-				string text = ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("\\vGA[\\l\u0019\"28\0\u001E\u0016\u0014âíü¸ÓËèÝÔ\u00AD¦\u00A0±¯¥\u0085\u0084\u0096dDa{hBC_QQ!", "õ1^\u0092dîAÙË"), 0, false);
+				string text = ___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\\vGA[\\l\u0019\"28\0\u001E\u0016\u0014âíü¸ÓËèÝÔ\u00AD¦\u00A0±¯¥\u0085\u0084\u0096dDa{hBC_QQ!", "õ1^\u0092dîAÙË"), 0, false);
 				text = string.Format(text, filter);
 				CommandRow emptyRow = new CommandRow(this, _commandList, text, null);
 				_commandList._xx__x_____xxxx_xx_x_xx(emptyRow);
@@ -290,11 +290,11 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 				_searchBox.___x__x_x_x_xx__xx_x_x_ = true;
 				if (_selectedRow.Command._x___xxxx__xxx_x____)
 				{
-					_promptLabel.Text = ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("¶\u0090`d`q3tYW_%5+;?\u0006\u0019_3\u001AÿïûúÐÍàÅÑ¨¼§", "\"\u001FcN¦º"), 0, false);
+					_promptLabel.Text = ___xx_xxx_________xx_x__.Localization.GetText(DecodeString("¶\u0090`d`q3tYW_%5+;?\u0006\u0019_3\u001AÿïûúÐÍàÅÑ¨¼§", "\"\u001FcN¦º"), 0, false);
 				}
 				else
 				{
-					_promptLabel.Text = ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("k_\\($5w0\u0015\u000B\u0013\u0019ñïÿûúÕ\u0083ÿÞ»«¿¶¬\u0081¿\u009B\u0095p}sbjfM]T.<\r3\u001E\u000C\n\u001C\u001Eåã", ""), 0, false);
+					_promptLabel.Text = ___xx_xxx_________xx_x__.Localization.GetText(DecodeString("k_\\($5w0\u0015\u000B\u0013\u0019ñïÿûúÕ\u0083ÿÞ»«¿¶¬\u0081¿\u009B\u0095p}sbjfM]T.<\r3\u001E\u000C\n\u001C\u001Eåã", ""), 0, false);
 				}
 				_promptLabel.Opacity = 1.0;
 				_descriptionLabel.Opacity = 1.0;
@@ -319,7 +319,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			}
 			else if (!_selectedRow.Command._x___xxxx__xxx_x____)
 			{
-				ShowError(___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("x*+=78H=\u0006\u001EäìâòðÆÉÀ\u0094\u008A\u00AD¶´²\u0085\u0099\u0096ªig}b~Q_qX.)!!\u001E\u0006)\u0019\u0019\u0011áèð", "ÎBZÐ\u000Fò÷"), 0, false));
+				ShowError(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("x*+=78H=\u0006\u001EäìâòðÆÉÀ\u0094\u008A\u00AD¶´²\u0085\u0099\u0096ªig}b~Q_qX.)!!\u001E\u0006)\u0019\u0019\u0011áèð", "ÎBZÐ\u000Fò÷"), 0, false));
 				args.__x_xx__x__xx___x_xx_xx = true;
 			}
 			else if ((args._xx_______x____x__x_x_x_.ConsoleKey == ConsoleKey.Backspace || args._xx_______x____x__x_x_x_.ConsoleKey == ConsoleKey.Delete) && args.__x_xxxx___x_x_xx_xx__x_ == KeyboardKeyModifiers.None)
@@ -351,11 +351,11 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 		{
 			if (binding.___x___x___x_x_x__xx_x__ == KeyboardKeyModifiers.None && !IsFunctionKey(binding.___xx___x_xx__xxxx__xxx_))
 			{
-				return ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("\u0008:;\r\u0007\u0008X-öîôüÒÂÀÖÙ°ä\u009A½¦\u0084\u0082\u0095\u0089gG~|v@DQI\u0015(\"97\u000B\u000B", "!¶¡ÒIÉ"), 0, false);
+				return ___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0008:;\r\u0007\u0008X-öîôüÒÂÀÖÙ°ä\u009A½¦\u0084\u0082\u0095\u0089gG~|v@DQI\u0015(\"97\u000B\u000B", "!¶¡ÒIÉ"), 0, false);
 			}
 			if (char.IsLetterOrDigit(binding.___xx___x_xx__xxxx__xxx_.ConfigurationString, 0) && binding.___xx___x_xx__xxxx__xxx_.ConfigurationString.Length == 1 && binding.___x___x___x_x_x__xx_x__ == KeyboardKeyModifiers.Shift)
 			{
-				return ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("öÐ¡«¡²ò³\u0098\u0094\u009Eeuk{\u007FFY\u001FsZ?/;:\u0010\r1\u0013\u001AìøúõÏÉÃûÒ\u00A0¢´°\u0085\u0095¹\u0094\u008Ejb|~", ""), 0, false);
+				return ___xx_xxx_________xx_x__.Localization.GetText(DecodeString("öÐ¡«¡²ò³\u0098\u0094\u009Eeuk{\u007FFY\u001FsZ?/;:\u0010\r1\u0013\u001AìøúõÏÉÃûÒ\u00A0¢´°\u0085\u0095¹\u0094\u008Ejb|~", ""), 0, false);
 			}
 			foreach (_xxx_____x__x___xx___xx_._xx_xxxx_xxxxxxxx__xxx_ command in _xx_x__xx__xxx_x_xxx_x.__x_xxx__xxxx__x__x_xx__)
 			{
@@ -366,10 +366,10 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 					{
 						if (command._x___xxxx__xxx_x____)
 						{
-							if (_x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._x__x___x_xx_xxx__x__x_(___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", ""), 0, false), ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("ÞÈÉÃÙÚê\u009B\u00A0¼\u0086\u0082\u009C\u0090\u0092gna7kBWWS\"85\u001A6\u0008\t\u001D\u0015åÀþÂíÀûÒÈ¯¡¡±", ""), new string[] { __x__x__xxxx__xx_xxxx_x(command) + DecodeString("1&?", "&Ï\u0010\u000Bèz\u000E2\u0010{(¢\râ") + __x_xxx_x_x_x_xxxxxxx__(command) }), new string[]
+							if (_x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._x__x___x_xx_xxx__x__x_(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false), ___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÞÈÉÃÙÚê\u009B\u00A0¼\u0086\u0082\u009C\u0090\u0092gna7kBWWS\"85\u001A6\u0008\t\u001D\u0015åÀþÂíÀûÒÈ¯¡¡±", ""), new string[] { __x__x__xxxx__xx_xxxx_x(command) + DecodeString("1&?", "&Ï\u0010\u000Bèz\u000E2\u0010{(¢\râ") + __x_xxx_x_x_x_xxxxxxx__(command) }), new string[]
 							{
-								___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("\u008Aº¢©\u008B\u0085Ü«dxcw~A", "¾ot&÷\tùù£"), 0, false),
-								___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", "í1º\u0085;\u0010p\u0095Ç»/eêÜ"), 0, false)
+								___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u008Aº¢©\u008B\u0085Ü«dxcw~A", "¾ot&÷\tùù£"), 0, false),
+								___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "í1º\u0085;\u0010p\u0095Ç»/eêÜ"), 0, false)
 							}) == DecodeString("", ""))
 							{
 								ClearBindings(command, true);
@@ -378,7 +378,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 						}
 						else
 						{
-							_x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("×óÀÄÀÑ\u0093\u008F®«»\u008F\u0086\u009C\u0091¾mevpN@]\u001Bh*>==", ""), 0, false), ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("÷Ó\u00A0¤\u00A0±ó´\u0099\u0097\u009Fdzjx~AX\u001Cr%>,:=\u0011\u000E3\u0011\u0011âäúüëÇåÄÛ\u0092\u00AD¡´\u0088\u0086\u0088µ\u009Ckb|ncMl^\\*,7=", ""), new string[] { __x__x__xxxx__xx_xxxx_x(command) + DecodeString("ÀÙÎ", "ê$Ì\u0005K]\u001B\u0089ÐYç") + __x_xxx_x_x_x_xxxxxxx__(command) }));
+							_x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("×óÀÄÀÑ\u0093\u008F®«»\u008F\u0086\u009C\u0091¾mevpN@]\u001Bh*>==", ""), 0, false), ___xx_xxx_________xx_x__.Localization.GetText(DecodeString("÷Ó\u00A0¤\u00A0±ó´\u0099\u0097\u009Fdzjx~AX\u001Cr%>,:=\u0011\u000E3\u0011\u0011âäúüëÇåÄÛ\u0092\u00AD¡´\u0088\u0086\u0088µ\u009Ckb|ncMl^\\*,7=", ""), new string[] { __x__x__xxxx__xx_xxxx_x(command) + DecodeString("ÀÙÎ", "ê$Ì\u0005K]\u001B\u0089ÐYç") + __x_xxx_x_x_x_xxxxxxx__(command) }));
 						}
 						return _cancelledResult;
 					}
@@ -490,12 +490,12 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 		public static string __x__x__xxxx__xx_xxxx_x(_xxx_____x__x___xx___xx_._xx_xxxx_xxxxxxxx__xxx_ command)
 		{
 			string[] parts = command.__x_x_x_xx__x_x__xxx_xxx.Split(new char[1] { '.' }, 2);
-			return ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", "") + parts[0], 0, false);
+			return ___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "") + parts[0], 0, false);
 		}
 
 		public static string __x_xxx_x_x_x_xxxxxxx__(_xxx_____x__x___xx___xx_._xx_xxxx_xxxxxxxx__xxx_ command)
 		{
-			return ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(command._xx_____xx__xxx_xxxx_x, 0, false).Replace(DecodeString("6?_\u001BO\u001B`", "và(\u0096¥rÀ\u0096p"), "").Replace(DecodeString("È\u0094Æ\u0080%", "ë\u000C{uz"), "")
+			return ___xx_xxx_________xx_x__.Localization.GetText(command._xx_____xx__xxx_xxxx_x, 0, false).Replace(DecodeString("6?_\u001BO\u001B`", "và(\u0096¥rÀ\u0096p"), "").Replace(DecodeString("È\u0094Æ\u0080%", "ë\u000C{uz"), "")
 				.Replace(DecodeString("ÌÑ\u00812t2", ""), "")
 				.Replace(DecodeString("Æ\u0096Ä\u0086", ""), "")
 				.Replace(DecodeString("", "ûñ\u008A\u001F©¾f¤"), "")
@@ -504,7 +504,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
 		public static string _xx_xxx___x_xxxxxxxxxx_(_xxx_____x__x___xx___xx_._xx_xxxx_xxxxxxxx__xxx_ command)
 		{
-			return ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(command._xx_____xx__xxx_xxxx_x, 1, false).Replace(DecodeString("Þ$v$f\0\t", "\u0012øÌ'"), "").Replace(DecodeString("®î¬Þ\u008A", ""), "")
+			return ___xx_xxx_________xx_x__.Localization.GetText(command._xx_____xx__xxx_xxxx_x, 1, false).Replace(DecodeString("Þ$v$f\0\t", "\u0012øÌ'"), "").Replace(DecodeString("®î¬Þ\u008A", ""), "")
 				.Replace(DecodeString("¡ªô¦à\u0086", "ö\u0099U\u009Bòo\u000C"), "")
 				.Replace(DecodeString("\u001C8z,", "\u0091Ã÷îïã£VGË"), "")
 				.Replace(DecodeString("\u001F?{/{@", "\u009A|#\u0003¥iiò¾äq"), "")

@@ -45,7 +45,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                         case "Command":
                             menuitem.__xxxx_x_xx_________x__ = __x_x_____xx_x_xx__x_.____x____xx_x__xxxxxx;
                             menuitem.___x_xx_x__xxxx__x__xxxx = __xxx_xxxx_x__xx__x_____(id.Value);
-                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xxx___xx_xxxx_xxx_x("", "\u0096X?\u009FÛfÖG") + id.Value, 0, false);
+                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx___xx_xxxx_xxx_x("", "\u0096X?\u009FÛfÖG") + id.Value, 0, false);
                             break;
                         case "Separator":
                             menuitem.__xxxx_x_xx_________x__ = __x_x_____xx_x_xx__x_.___xxx_xx____xxxx_x__xx_;
@@ -77,35 +77,35 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                             break;
                         case "Tags":
                             menuitem.__xxxx_x_xx_________x__ = __x_x_____xx_x_xx__x_.__xxxxx_xx_xx__xx_xx_x;
-                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xxx___xx_xxxx_xxx_x("", "P2\u0091¡e«lrnõ\u0083*"), 1, false);
+                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx___xx_xxxx_xxx_x("", "P2\u0091¡e«lrnõ\u0083*"), 1, false);
                             break;
                         case "ReplaceTag":
                             menuitem.__xxxx_x_xx_________x__ = __x_x_____xx_x_xx__x_.____x_xx__xxxxxx_x__x;
-                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xxx___xx_xxxx_xxx_x("×ôÏÄÑÙÚë\u0098»µ\u0094\u008F\u0087\u0082ÓWicv@KJb\\#", "\u009CØù%µ¥)<ú\u0081c"), 1, false);
+                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx___xx_xxxx_xxx_x("×ôÏÄÑÙÚë\u0098»µ\u0094\u008F\u0087\u0082ÓWicv@KJb\\#", "\u009CØù%µ¥)<ú\u0081c"), 1, false);
                             break;
                         case "ThoughtType":
                             menuitem.__xxxx_x_xx_________x__ = __x_x_____xx_x_xx__x_._x_x__x_x_xxx__x__x_xxxx;
-                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xxx___xx_xxxx_xxx_x("", ""), 1, false);
+                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx___xx_xxxx_xxx_x("", ""), 1, false);
                             break;
                         case "SavedReports":
                             menuitem.__xxxx_x_xx_________x__ = __x_x_____xx_x_xx__x_._x_x_x__xx________x___x_;
-                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xxx___xx_xxxx_xxx_x("cPR6d\u00029)\u0003\t&\u001Eòæâãí", "´µqRlóm\u001D¥ë=\u008B×"), 1, false);
+                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx___xx_xxxx_xxx_x("cPR6d\u00029)\u0003\t&\u001Eòæâãí", "´µqRlóm\u001D¥ë=\u008B×"), 1, false);
                             break;
                         case "LinkType":
                             menuitem.__xxxx_x_xx_________x__ = __x_x_____xx_x_xx__x_.____xx_xx_x_x____x;
-                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xxx___xx_xxxx_xxx_x("©\u008E\u009C\u008C/DfxvpRB\\", "4ð[d{\u0088·\u001F"), 1, false);
+                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx___xx_xxxx_xxx_x("©\u008E\u009C\u008C/DfxvpRB\\", "4ð[d{\u0088·\u001F"), 1, false);
                             break;
                         case "SelectionTags":
                             menuitem.__xxxx_x_xx_________x__ = __x_x_____xx_x_xx__x_.__xxxx___xx____xx_xxxx_;
-                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xxx___xx_xxxx_xxx_x("Ìíáã³÷ÎÞÜ£³§º²·\u008B\u0096\u008B", "pWiP2Ê/"), 1, false);
+                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx___xx_xxxx_xxx_x("Ìíáã³÷ÎÞÜ£³§º²·\u008B\u0096\u008B", "pWiP2Ê/"), 1, false);
                             break;
                         case "SelectionType":
                             menuitem.__xxxx_x_xx_________x__ = __x_x_____xx_x_xx__x_._xx_xxx___xxxx__xxxxx__;
-                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xxx___xx_xxxx_xxx_x("°`bf4rMCS^0\"=74\u001E\u001E\u0010", ""), 1, false);
+                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx___xx_xxxx_xxx_x("°`bf4rMCS^0\"=74\u001E\u001E\u0010", ""), 1, false);
                             break;
                         case "SelectionPrivacy":
                             menuitem.__xxxx_x_xx_________x__ = __x_x_____xx_x_xx__x_.____x___xx_xxx_xxxx__;
-                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xxx___xx_xxxx_xxx_x("", ""), 0, false);
+                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx___xx_xxxx_xxx_x("", ""), 0, false);
                             break;
                         case "WordCountLabel":
                             menuitem.__xxxx_x_xx_________x__ = __x_x_____xx_x_xx__x_._x_x_x__xxxx___x_____x;
@@ -154,7 +154,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                                 menuitem._x_xx_x_xx_xx_x___x___x = _____x__x___x__xxxxx_(image.Value);
                             }
 
-                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xxx___xx_xxxx_xxx_x("âÓÓ±å", "À,\u0003¿Ë¶@b,\u000BU\u007FVj") + title.Value, 1, false);
+                            menuitem._xxxx__xxx_x_xx_x_xxxx_ = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx___xx_xxxx_xxx_x("âÓÓ±å", "À,\u0003¿Ë¶@b,\u000BU\u007FVj") + title.Value, 1, false);
                             menuitem._xxxxx_x__xxxxx_x_xx_x__ = title.Value;
                             break;
                     }

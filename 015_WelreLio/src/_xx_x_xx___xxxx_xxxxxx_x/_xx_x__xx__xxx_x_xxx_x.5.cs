@@ -130,7 +130,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
         private static MenuItem __x__xxxxxx___xx__x___x_(____x_x__x_xx___x_______ owner)
         {
-            MenuItem menu = new MenuItem(___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xxx___xx_xxxx_xxx_x("ò££¡õ±\u008C\u009C\u0092\u009Drd{uvHWD", ""), 0, false));
+            MenuItem menu = new MenuItem(___xx_xxx_________xx_x__.Localization.GetText(_xxx___xx_xxxx_xxx_x("ò££¡õ±\u008C\u009C\u0092\u009Drd{uvHWD", ""), 0, false));
             menu.SubMenu = new _xx_x_x__x_xxx___xx_xx__();
             _x___xx_x__xx__x_xx_xx brain = ______xxxxx__x____xxxxxx.__x_____xx_x__xx__xxxx_x;
             List<Guid> commonIds = new List<global::System.Guid>();
@@ -187,7 +187,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 }
             }
 
-            newItem = new MenuItem(___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xxx___xx_xxxx_xxx_x("¶fdd6QCZ`Z%", ""), 0, false));
+            newItem = new MenuItem(___xx_xxx_________xx_x__.Localization.GetText(_xxx___xx_xxxx_xxx_x("¶fdd6QCZ`Z%", ""), 0, false));
             if (!brain.__x_x_x_xx____xx__x_x_(true))
             {
                 newItem.Sensitive = false;
@@ -208,7 +208,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 {
                     MenuItem limitItem = new MenuItem();
                     limitItem.Sensitive = false;
-                    limitItem.Label = string.Format(___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(_xxx___xx_xxxx_xxx_x("þß²»®±¸Ê¯\u009B\u008AqdnotJL\u007FX8\u0006#:)\r\u001E>\u001E+çêç", ""), 0, false), _xxxx___xxx_xxx___xxxxx, ((___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_xx__xxxx._xxxxx__x__xx_xx___x__x_<___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.____xx__xx_x___x_xxxx_x_>)tree)._x_xx_xxxxxxx__xx_xxxxxx);
+                    limitItem.Label = string.Format(___xx_xxx_________xx_x__.Localization.GetText(_xxx___xx_xxxx_xxx_x("þß²»®±¸Ê¯\u009B\u008AqdnotJL\u007FX8\u0006#:)\r\u001E>\u001E+çêç", ""), 0, false), _xxxx___xxx_xxx___xxxxx, ((___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_xx__xxxx._xxxxx__x__xx_xx___x__x_<___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.____xx__xx_x___x_xxxx_x_>)tree)._x_xx_xxxxxxx__xx_xxxxxx);
                     menu.SubMenu.Items.Add(limitItem);
                 }
 

@@ -48,7 +48,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             previewView._x_x_xxxx_xxx_x_xxxxx_x_.____x_x___x_x__;
 
         private string dialogTitle =
-            WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+            WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                 "",
                 "R\u000CÖ\u000F\"î\u0099µÍ_áÈyE"));
 
@@ -72,14 +72,14 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             return new _____xx___x_____x_x__x_x(icon)
             {
-                TooltipText = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(tooltip),
+                TooltipText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(tooltip),
                 WidthRequest = 24,
                 HeightRequest = 24
             };
         }
 
         private string SizeText =>
-            WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+            WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                 "ÆàñûñÂ\u0082ðÈ¤©»³\u0099\u008B\u0088\u0087\u0094df{8IASFj)=+",
                 "Dc*°")) +
             Unscramble(
@@ -124,20 +124,20 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             if (topicIds.Count > 1)
             {
-                var countLabel = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+                var countLabel = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                     "òÔ¥§½¾Î¤\u009C\u0090\u009DpnVvCRCPR7d\u00186,\u0012\u001F\u0001\u0018öàÿùí",
                     "+{)æ\r²\u0007%"))) { MarginBottom = 20 };
                 left.PackStart(countLabel);
             }
 
             // ── content options ──────────────────
-            var optionsHeader = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+            var optionsHeader = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                 "",
                 "\u0014©Ê\u001EQ")));
             optionsHeader.Font = optionsHeader.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
             left.PackStart(optionsHeader);
 
-            var nameCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+            var nameCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                 "ù\u00ADª¾¶\u0087É\u00AD\u0087\u0099e\u007Fw]OD[XY->\u007F\u000C7\t\u0018\u0013\u0013öÝùãòÀß",
                 "Ã^MNòý\u00055Z")));
             left.PackStart(nameCheck);
@@ -148,7 +148,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 RefreshPreview();
             };
 
-            var labelCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+            var labelCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                 "MyvrJK\u001Dy3-.\"8 \u0004\u0011\u000Cíâàá²÷ÂÞÍØ®¹\u0098º\u0080\u008C\u009C\u0084",
                 "j\u000BÖ¼\u00063e å")));
             left.PackStart(labelCheck);
@@ -159,7 +159,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 RefreshPreview();
             };
 
-            contentCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+            contentCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                 "«\u009F\u009Cict4bZJWI!\u000F=:\u0015\n\u000B\u001B\u0008\u00ADÆøöôÕìÚß\u008F¬¾£·\u008A\u0082\u0080",
                 "ò¿Çu@û\u0017^\u009D¬")));
             left.PackStart(contentCheck);
@@ -172,7 +172,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             if (topicIds.Count > 1)
             {
-                separatorCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+                separatorCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                     "wS $ 1s'\u0019\u0017\u0018ôâÊúÿÖÇÔÖËè\u0085»©\u008B\u0093\u009F\u0099\u008AgaFnNLC",
                     "\u0013hß×¶ø¦")));
                 left.PackStart(separatorCheck);
@@ -184,7 +184,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 };
             }
 
-            var resolveLinksCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+            var resolveLinksCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                 "öÐ¡«¡²ò\u00A0\u0098\u0094\u0099tbJz\u007FVGTVKh\u0018'>5\u000C\u0012#\u0016êùôòÕýýúÎ",
                 "Íìæ\u0011y²\u0005")));
             left.PackStart(resolveLinksCheck);
@@ -194,7 +194,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 _x__x_x_xx____x____xx_xx._x__x_x_xx__xxx__xx_xxxx._x__x_xxx___xxx_x____x__ = resolveLinksCheck.State == CheckBoxState.On;
             };
 
-            var darkModeCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+            var darkModeCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                 "",
                 "Þ\u009A\u0081v 2\u00AD>-57b")));
             left.PackStart(darkModeCheck);
@@ -216,7 +216,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             if (topicIds.Count > 1)
             {
-                var combineCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+                var combineCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                     "\u0094¾¿\u0089\u0083\u0094ÔA{uvj@h\\Y4%*8)J&\u0007\u0015ôîÚýóÖÍÙÌë§¯¸¾\u00AD\u008F³\u0098\u0090rhzoQ",
                     "ô \u0015¦nÛ")));
                 left.PackStart(combineCheck);
@@ -229,7 +229,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             }
 
             // format
-            var formatHeader = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+            var formatHeader = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                 "?ëèüøù\u008BïÁß\u00A0¼ª\u0092²\u0087\u009E\u009F\u009Co|!PrVFSM",
                 "ë\\Ò`\u0093\u008DîIä®×d")))
             { MarginTop = 20 };
@@ -243,23 +243,23 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             {
                 formatList.HeightRequest = 108; // 4 items × ~27 px
             }
-            formatList.Items.Add(Ixlerio._x_x__x______xx_xxx___.Pdf, WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+            formatList.Items.Add(Ixlerio._x_x__x______xx_xxx___.Pdf, WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                 "",
                 "íÊÈ$s½®-ít\u000C\u0086")));
-            formatList.Items.Add(Ixlerio._x_x__x______xx_xxx___.Html, WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+            formatList.Items.Add(Ixlerio._x_x__x______xx_xxx___.Html, WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                 "&\0\u0011\u001B\u0011â¢ÐèÄÉÛÓù«¨§´\u0085\u0089\u009AÛ´PF^",
                 "\u008B\u009A`Û\r¨õ")));
-            formatList.Items.Add(Ixlerio._x_x__x______xx_xxx___.Markdown, WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+            formatList.Items.Add(Ixlerio._x_x__x______xx_xxx___.Markdown, WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                 "",
                 "(&Î\u008Dâ\nÉdz")));
-            formatList.Items.Add(Ixlerio._x_x__x______xx_xxx___.PlainText, WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+            formatList.Items.Add(Ixlerio._x_x__x______xx_xxx___.PlainText, WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                 "ÉýúÎÆ×\u0099ý·©²®\u0084¬\u0080\u0095\u0088hi}n\u000F|JNI",
                 "")));
             formatList.SelectedItem = _x__x_x_xx____x____xx_xx._x__x_x_xx__xxx__xx_xxxx.__x___x_x_xx_____xx__xx;
             formatList.SelectionChanged += OnFormatChanged;
             left.PackStart(formatList);
 
-            var sizeHeader = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+            var sizeHeader = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                 "",
                 "")))
             { MarginTop = 30 };
@@ -286,7 +286,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             if (topicIds.Count > 1)
             {
-                var pageBreakCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+                var pageBreakCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                     "\u0002$57\r\u000E^4\u000CàíçÿåÇÌÃÐ¡¥¦÷°\u0086\u0089\u0090¾vnsrS",
                     "\u0011sõËF\u0005mÜ>Ü")));
                 left.PackStart(pageBreakCheck);
@@ -300,7 +300,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 };
             }
 
-            var splitPagesCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+            var splitPagesCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                 "ÈúûÍÇÈ\u0098þ¶®³\u00AD\u0085£\u0081\u0096\u0089in|m\u000EwORY\r?<::\u0014+\u001B\u0014öìâ",
                 ".`ò\u000B¢")));
             left.PackStart(splitPagesCheck);
@@ -312,14 +312,14 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             };
 
             // ====================== filters panel ======================
-            var filterHeader = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+            var filterHeader = new _xxxx_x___xx_xxxxx___xxx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                 ")\u001D\u001Aîæ÷¹Ý×ÉÒÎ¤\u008C\u00A0µ¨\u0089\u008E\u009C\u008D/Endv@DEW\u000F7:<3\r\u0019",
                 "o¦¢´\u009DÃ\u0003\\n")))
             { MarginTop = 30 };
             filterHeader.Font = filterHeader.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
             left.PackStart(filterHeader);
 
-            var selectionOnlyCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+            var selectionOnlyCheck = new __x___x___xx______xxxx_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                 "",
                 "")));
             left.PackStart(selectionOnlyCheck);
@@ -380,12 +380,12 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             right.PackStart(textFrame, true, true);
 
             _x___xxx_xxxxxxxxx_x_xx_(
-                WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                     "",
                     "IHé0;\u0099è®3Õ©")),
                 OnSave);
             __x___x_x____x_____x_(
-                WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                     "3\r\u000BòâúµáÅßÄÛ",
                     "")),
                 () => Close());
@@ -727,11 +727,11 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                     break;
             }
 
-            var dlg = new SaveFileDialog(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+            var dlg = new SaveFileDialog(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                 "X\\[]K4\u0003'40\u000C\r_+\u001Aêè÷ïäÀÜÒú¬\u00AD¿µ\u0086¼\u0086\u0082\u0091`",
                 "\u000B[Z\\=ì\u0002X`úBd")));
 
-            var defaultName = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+            var defaultName = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                 "",
                 "\u0090+KªjÄmÖ"));
             if (topicIds.Count == 1)
@@ -755,10 +755,10 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 if (File.Exists(fileName) && WelreLio.___xx_x_x_x_x__xx____x__._xxx__xxx_xxxx_xx_x__xx_._xxxx___xxx___x___x___x_(fileName) != ___xx_x_x_____x_x_x_x_xx.Overwrite)
                 {
                     _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(
-                        WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                             "",
                             "åÙõ()ü4\u000BÊ")),
-                        WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                             "\u0008=7\u0014\u0002\0\u0001*êïæ¶ÙÏÁÑ÷\u00ADª»²º",
                             "=HüÈ\u0006cAf"),
                             fileName));
@@ -825,10 +825,10 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             if (unresolvedCount > 0)
             {
                 _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(
-                    WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                         "",
                         "_@G\u0005")),
-                    WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                         "¬\u0086\u0097\u0091jk=YSMNBX\0$1,\r\u0002\0\u0001RÅëøôúÂùÛü§½\u0084¿±\u0090\u008B\u009B\u008EUlrBlI_",
                         "9ï\u001B¤\u000B\u0082J6\u0018ú"),
                         1,
@@ -867,7 +867,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             ((Ixlerio.__xxx__x_x___xxx___x__x_._xx_x_______xx_xxxxxxxx)exporter).__xx__x___x_x_xx____x__(
                 theme, _x__x_x_xx____x____xx_xx._x__x_x_xx__xxx__xx_xxxx.______x_____x__xxx_x__x);
             WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___ progress = WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___.___xx__xx__x__xx___x_xx(
-                WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(
+                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
                     "",
                     "9LÆjsÑ+\u001D\u000FI\u008971,")),
                 brain.__xx_x_x___xxxx_xx____,

@@ -21,7 +21,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
         private int _windowWidth = 400;
 
-        private string _windowTitle = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decrypt(
+        private string _windowTitle = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt(
             "hZ[-'(x\u001E\u000C\n\u001C\u001EåÌçûøçÃÐÔÐ¡ã\u0080²\u0096\u0085\u0095",
             "úÖ+/\u009471-70Ì\u0097"), 0, false);
 
@@ -44,7 +44,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         void SetItem(____xx__xx_x___x_xxxx_x_ item)
         {
             _item = item;
-            _headerLabel.Text = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+            _headerLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 Decrypt("", "4îdØMëÌ\u008CY\u000Fµ\u0002¶el"), _item._xx_____x_xxxxx_x_x_xxxx);
             if (_item.Kind == __xx___xxx___xxx____.Application)
             {
@@ -74,13 +74,13 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             Width = _windowWidth;
             _headerLabel = new _xxxx_x___xx_xxxxx___xxx();
             _choiceGroup = new RadioButtonGroup();
-            _applicationRadio = new __x_x__x_xx_xxxxx_x__(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+            _applicationRadio = new __x_x__x_xx_xxxxx_x__(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 Decrypt("", "ßÝà/ìÔ\u0014\u007F%"), 0, false))
             { Group = _choiceGroup, MarginLeft = 20 };
-            _urlToAccountRadio = new __x_x__x_xx_xxxxx_x__(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+            _urlToAccountRadio = new __x_x__x_xx_xxxxx_x__(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 Decrypt("\u0008:;\r\u0007\u0008X>ìêüþÅìÇÛØ\u0087£°´°\u0081Ã\u00A0\u0082so", "\u0096×ßý\"ÜÃÊt·"), 0, false))
             { Group = _choiceGroup, MarginLeft = 20 };
-            _accountRadio = new __x_x__x_xx_xxxxx_x__(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+            _accountRadio = new __x_x__x_xx_xxxxx_x__(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 Decrypt("ÛÏÌØÔ¥ç\u0093¿¿\u008B\u008B\u0096±kgtSwD@\\]o\u001C.1", "8\u0088\u0013Ë\t"), 0, false))
             { Group = _choiceGroup };
             _descriptionLabel = new _xxxx_x___xx_xxxxx___xxx
@@ -126,17 +126,17 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             if (SelectedKind == __xx___xxx___xxx____.UrlToAccount)
             {
-                _descriptionLabel.Text = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                _descriptionLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Decrypt("", ""), 0, false);
             }
             else if (SelectedKind == __xx___xxx___xxx____.Account)
             {
-                _descriptionLabel.Text = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                _descriptionLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Decrypt("øª«½·¸È®\u009C\u009AmmtSvHIpR#%?0p1\r\u0014>äûìäôÔßÛÖ®", "1Ü\u0089%RÅ\u00A0"), 0, false);
             }
             else
             {
-                _descriptionLabel.Text = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                _descriptionLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Decrypt("", "\u008A¡'\u008Bi"), 0, false);
             }
         }

@@ -25,7 +25,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
         public _xxx_xxxxxxxx__x___xx(Guid ownerId)
         {
-            Title = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decrypt(
+            Title = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt(
                 "§\u0083\u0090\u0094o`" + " VtLEB]~%.;.\u000C\u001D^#\u0017" + "ñàö",
                 "D[»\u0088" + "T\u000B\u001B;A"), 0, false);
             Width = 400d;
@@ -33,7 +33,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             box.Margin = (WidgetSpacing)10d;
             Content = box;
             box.PackStart(new _xxxx_x___xx_xxxxx___xxx(
-                WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decrypt(
+                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt(
                     "aERV./a\u00155\u000B" + "\u0004\u0001\u001CÁäíúéÍ" +
                     "Þ\u009FëÚª¨·¯£\u008A" + "\u0093\u0098\u008Bhy@tqP^Tj*",
                     ""), 0, false)));
@@ -48,7 +48,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             if (existingUserIds.Count > 0)
             {
-                var message = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decrypt(
+                var message = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt(
                     "",
                     "µm\u0011ú\u0002" + "cÔdkMÛ×\n¥ëMê"), 0, false) + Environment.NewLine;
                 foreach (Guid userId in existingUserIds)
@@ -80,7 +80,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             if (availableUsers.Count == 0)
             {
                 userCombo.Items.Add(
-                    WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         Decrypt("", ""), 0, false));
                 userCombo.Sensitive = false;
             }
@@ -97,7 +97,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             else
             {
                 _x___xxx_xxxxxxxxx_x_xx_(
-                    WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decrypt(
+                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt(
                         "®\u0086\u008Evf~9]DBP_-",
                         ""), 0, false),
                     new Action(() => { Close(); }));

@@ -10,7 +10,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
         public void AddOkButton(Action onOk)
         {
-            AddOkButton(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("(\u0004\u000C\u000BéãºÔé", ">¶â\u0092å!\u008F"), 0, false), onOk);
+            AddOkButton(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("(\u0004\u000C\u000BéãºÔé", ">¶â\u0092å!\u008F"), 0, false), onOk);
         }
 
         public void AddOkButton(string label, Action onOk)
@@ -29,7 +29,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
         public void AddCancelButton()
         {
-            sy = new __x_xx___xx_x___x__x_xx_(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("²\u0082\u008Arbz5aH^T[)", "¾ÁÎ¡"), 0, false));
+            sy = new __x_xx___xx_x___x__x_xx_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("²\u0082\u008Arbz5aH^T[)", "¾ÁÎ¡"), 0, false));
             sy.Clicked += delegate(object sender, EventArgs e)
             {
                 _xx_x_x_x__x__x__x_xx_x();

@@ -49,13 +49,13 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				}
 
 				if (!wasLicensed && ___xx__xx__xx___xxx_x_x._xxxx_x______x__x__x_x_x && ___xx__xx__xx___xxx_x_x.__x_xx_x__xx_xx_x___x_ && allowFollowUp && ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._xxxxx____x_xxx_x(
-					WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "ZÀÑÐJé"), 0, false),
-					WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("±\u008CchQ\u007FK]YXPk\u0019#=\u0013\t\u000B\u00139áÿ÷úÔÂÊ", "\u0013òÀ1A{\u001EK"), 1, false),
+					WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "ZÀÑÐJé"), 0, false),
+					WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("±\u008CchQ\u007FK]YXPk\u0019#=\u0013\t\u000B\u00139áÿ÷úÔÂÊ", "\u0013òÀ1A{\u001EK"), 1, false),
 					new string[]
 					{
-						WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("ü°¸§µ\u008FÆ\u00A0½", ""), 0, false),
-						WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("x4<;93J(\u0013\u0017ãââ", "\u0090Æê÷ÕÄÐbê=\u0008rO"), 0, false)
-					}) == WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("\u0001?%,0\u0008C;0", "íä\u0090ß{6e{å¶¸\r"), 0, false)
+						WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ü°¸§µ\u008FÆ\u00A0½", ""), 0, false),
+						WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("x4<;93J(\u0013\u0017ãââ", "\u0090Æê÷ÕÄÐbê=\u0008rO"), 0, false)
+					}) == WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0001?%,0\u0008C;0", "íä\u0090ß{6e{å¶¸\r"), 0, false)
 				)
 				{
 					_x_x___x_xxxx__x_xx_xx_.EnableExceptionLogging(Task.Run(() =>

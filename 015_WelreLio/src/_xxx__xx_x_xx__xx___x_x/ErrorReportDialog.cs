@@ -36,16 +36,16 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			};
 			this._introLabel = new _x_xx__xx_x__xxx_xx_x_x {
                 Wrap = Xwt.WrapMode.Word,
-                Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx (DecodeString ("\u000f~~$|(Y\u0002EFK]\\\u0012\\;kp~Wc,fkVazeB`Yn", ""), 0, false), 
+                Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText (DecodeString ("\u000f~~$|(Y\u0002EFK]\\\u0012\\;kp~Wc,fkVazeB`Yn", ""), 0, false), 
                 MarginBottom = 10.0
 			};
 			this._sendCheckBox = new __x__x_x______xxxxxxx__x {
                 State = (___xx__xx__xx___xxx_x_x.__xx__xx__xxx_xx___xx_x_ ? Xwt.CheckBoxState.Off : Xwt.CheckBoxState.On), 
-                Label = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx (DecodeString (">x", ""), 0, false), 
+                Label = WelreLio.___xx_xxx_________xx_x__.Localization.GetText (DecodeString (">x", ""), 0, false), 
                 MarginBottom = 10.0
 			};
 			this._commentsLabel = new _x_xx__xx_x__xxx_xx_x_x {
-                Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx (DecodeString ("-", ""), 0, false), 
+                Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText (DecodeString ("-", ""), 0, false), 
                 MarginLeft = 20.0, 
                 MarginBottom = 5.0
 			};
@@ -56,17 +56,17 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			};
 			this._detailsLabel = new _x_xx__xx_x__xxx_xx_x_x {
                 Wrap = Xwt.WrapMode.Word, 
-                Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx (DecodeString ("<", ""), 0, false), 
+                Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText (DecodeString ("<", ""), 0, false), 
                 MarginLeft = 20.0
 			};
 			Xwt.Box reportIdRow = new Xwt.HBox {
                 MarginLeft = 20.0
 			};
 			this._reportIdCaptionLabel = new _x_xx__xx_x__xxx_xx_x_x {
-                Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx (DecodeString ("]^\u001d\n\u0006jH='\u0012\u0015=lVh!\u001f\u000e'\u0013\t\u001d", ""), 0, false)
+                Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText (DecodeString ("]^\u001d\n\u0006jH='\u0012\u0015=lVh!\u001f\u000e'\u0013\t\u001d", ""), 0, false)
 			};
 			this._reportIdLabel = new _x_xx__xx_x__xxx_xx_x_x (reportId.ToString ());
-			this._copyButton = new __x_xx___xx_x___x__x_xx_ (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx (DecodeString ("QiPFB\u0019}*<*", ""), 0, false)) {
+			this._copyButton = new __x_xx___xx_x___x__x_xx_ (WelreLio.___xx_xxx_________xx_x__.Localization.GetText (DecodeString ("QiPFB\u0019}*<*", ""), 0, false)) {
                 MarginTop = (double)(_xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ ? 4 : 0)
 			};
 			this._copyButton.Clicked += delegate(object sender, EventArgs e)
@@ -84,16 +84,16 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             mainBox.PackStart(this._commentsEntry);
             this._sendCheckBox.Toggled += this.OnSendToggled;
 			this.OnSendToggled (null, null);
-			base.Title = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx (DecodeString (",.5\u0003?{:y", "\u0004\u001E©\\ÞG¿|uKSÎñ"), 0, false);
+			base.Title = WelreLio.___xx_xxx_________xx_x__.Localization.GetText (DecodeString (",.5\u0003?{:y", "\u0004\u001E©\\ÞG¿|uKSÎñ"), 0, false);
 			if (singleButton)
 			{
-				this._xx_xx_xx__x__xx______xx (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx (DecodeString ("bd::74rO<", "\u001CËàçègáj$¸\u001A"), 0, false), new string[0]);
+				this._xx_xx_xx__x__xx______xx (WelreLio.___xx_xxx_________xx_x__.Localization.GetText (DecodeString ("bd::74rO<", "\u001CËàçègáj$¸\u001A"), 0, false), new string[0]);
 			}
 			else
 			{
-				this._xx_xx_xx__x__xx______xx (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx (DecodeString ("IahNZ\u0001uR*?;7\u0015\u0002", "¹`×\u001A\u0087/"), 0, false), new string[]
+				this._xx_xx_xx__x__xx______xx (WelreLio.___xx_xxx_________xx_x__.Localization.GetText (DecodeString ("IahNZ\u0001uR*?;7\u0015\u0002", "¹`×\u001A\u0087/"), 0, false), new string[]
 				{
-					WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx (DecodeString ("lfw9\"\r\u001f", ""), 0, false)
+					WelreLio.___xx_xxx_________xx_x__.Localization.GetText (DecodeString ("lfw9\"\r\u001f", ""), 0, false)
 				});
 			}
 			base.Content = mainBox;

@@ -138,11 +138,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 					
 					if(fileExists)
 					{
-						statusLabel.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("Òuów°ò³v¼pô", "ÿ¸ÝXêävÙ¡y"), ex.Message);
+						statusLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("Òuów°ò³v¼pô", "ÿ¸ÝXêävÙ¡y"), ex.Message);
 					}
 					else
 					{
-						statusLabel.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("©ô³w«ôk;Ê«y¾", "\u0010ó)¬j\n"), 0, false);
+						statusLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("©ô³w«ôk;Ê«y¾", "\u0010ó)¬j\n"), 0, false);
 					}
 					
 					logger._x_______x_xx__x_xxx____(WelreLio._xxx______xxxxx_xx__xxx_.___xx_x_xx__x_x_xx__x___.__x_xxxx_xxxx_xx___xx___.______x__x___x_x_x_x_x(DecodeString("ø°8\u0014|ò·w¦.ö°v·o· ï°:æie»zSò°y°^è£{½yËîÊÌäÔÑ", "Æô\u0019ó\u009E[ÐÞÚãó") + url + DecodeString("èù", "ÑýíW'ùäư¼ê±;") + String.Format("{0}", ex)), 116);

@@ -29,7 +29,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             HeightRequest = 170;
             WidthRequest = 400;
             var info = new _x_xx__xx_x__xxx_xx_x_x(
-                WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decrypt("áÅÒÖ®¯á\u009A²\u0083\u0082\u009C×VifbtJLtV2\u0002#45\u000F)\u001E\u0016\u0019ïÿùúÖÀßÙ", "Bf%×"), 0, false))
+                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("áÅÒÖ®¯á\u009A²\u0083\u0082\u009C×VifbtJLtV2\u0002#45\u000F)\u001E\u0016\u0019ïÿùúÖÀßÙ", "Bf%×"), 0, false))
             {
                 Wrap = WrapMode.Word,
                 TextAlignment = Alignment.Center
@@ -37,7 +37,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             var link =
                 new LinkLabel(
-                    WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decrypt("æÀÑÛÑ¢â\u009Fµ\u0086\u0081\u0081Ø±jkzt", "¦\u008B;5g.¼ßÞÃ"), 0, false)
+                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("æÀÑÛÑ¢â\u009Fµ\u0086\u0081\u0081Ø±jkzt", "¦\u008B;5g.¼ßÞÃ"), 0, false)
                 ) {HorizontalPlacement = WidgetPlacement.Center, MarginTop = 10};
             link.NavigateToUrl +=
                 (sender, e) => actions._xxx_x____x__xx_xx___xxx<__xxx_x_x___xx_xx_x___x_>(____x_xx_____x__xxxx_.___xx__x__x_x__xx____xxx);

@@ -35,17 +35,17 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
         private void BuildLayout()
         {
             Title = IsFirstVariant
-                        ? WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("ºolxtE\u0007tRR 86\u0018\u0013\t\u0006\u0018SÐâæõÅõËØÓ·¯", "Ñd?\u0089e^©\u0002j"), ItemName)
-                        : WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("òÔ¥§½¾Î£\u008B\u0099\u0099pnPkAN@\u001Bh*>==", " \u0097\u001Eàç"), ItemName);
+                        ? WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ºolxtE\u0007tRR 86\u0018\u0013\t\u0006\u0018SÐâæõÅõËØÓ·¯", "Ñd?\u0089e^©\u0002j"), ItemName)
+                        : WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("òÔ¥§½¾Î£\u008B\u0099\u0099pnPkAN@\u001Bh*>==", " \u0097\u001Eàç"), ItemName);
             Width = 350;
-            _xx_xx_xx__x__xx______xx(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "¯åÄ\u0086m}Ô\u0002y>\u00AD+6"), 0, false), new[] {WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode(""), 0, false)});
+            _xx_xx_xx__x__xx______xx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "¯åÄ\u0086m}Ô\u0002y>\u00AD+6"), 0, false), new[] {WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(""), 0, false)});
 
             var vBox = new VBox();
             Content = vBox;
 
             var title = new _x_xx__xx_x__xxx_xx_x_x(IsFirstVariant
-                                                        ? WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode(""), ItemName)
-                                                        : WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "vr¯>}kÞ®wW÷û"), ItemName))
+                                                        ? WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(""), ItemName)
+                                                        : WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "vr¯>}kÞ®wW÷û"), ItemName))
                             {
                                 Margin = 10,
                                 WidthRequest = 330,
@@ -57,15 +57,15 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             title.TextColor = __x_____x_x_xxx__x_x_x_.__x____x_xxxx_xx_xxxx_x;
             var text = new _x_xx__xx_x__xxx_xx_x_x(IsFirstVariant
-                                                       ? WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", ""), 0, false):
-                                                       WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("\u001A\u000C\r\u001F\u0015æ¦ËóñÁß×û²¦§»ò\u00A0\u0085\u009F\u009EiucthJE_hM) $/"), 0, false)) { 
+                                                       ? WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false):
+                                                       WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u001A\u000C\r\u001F\u0015æ¦ËóñÁß×û²¦§»ò\u00A0\u0085\u009F\u009EiucthJE_hM) $/"), 0, false)) { 
                                                            MarginBottom = 10,
                                                            WidthRequest = 330,
                                                            Wrap = WrapMode.Word
                                                        };
 
-            _firstConfirmation = new __x__x_x______xxxxxxx__x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode(""), 0, false)) { MarginLeft = 20 };
-            _secondConfirmation = new __x__x_x______xxxxxxx__x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("\u0082¤µ·\u008D\u008EÞ³\u009Bjh`~`[Q^Pk\u0018;3\u0012+\u000E\u0018\u0013ëÿÐüõÉÊÚÒ¦", "\u0093\u00A0)iÜÆ\u0080ï"), 0, false)) {MarginLeft = 20};
+            _firstConfirmation = new __x__x_x______xxxxxxx__x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(""), 0, false)) { MarginLeft = 20 };
+            _secondConfirmation = new __x__x_x______xxxxxxx__x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0082¤µ·\u008D\u008EÞ³\u009Bjh`~`[Q^Pk\u0018;3\u0012+\u000E\u0018\u0013ëÿÐüõÉÊÚÒ¦", "\u0093\u00A0)iÜÆ\u0080ï"), 0, false)) {MarginLeft = 20};
 
             vBox.PackStart(title);
             vBox.PackStart(text);

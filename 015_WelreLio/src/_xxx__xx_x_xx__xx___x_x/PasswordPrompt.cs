@@ -50,16 +50,16 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 			passwordEntry = new __x_xxx_x_xx_x___xxxx__x();
 
-			passwordEntry.PlaceholderText = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("ÊüýÏÅÖ\u0096ú¨®¦¢\u0092\u009DÞ§\u009Fu~ctPM", "\u000C\u009D\u0005ßU"), 0, false);
+			passwordEntry.PlaceholderText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÊüýÏÅÖ\u0096ú¨®¦¢\u0092\u009DÞ§\u009Fu~ctPM", "\u000C\u009D\u0005ßU"), 0, false);
 
             passwordEntry.KeyReleased += OnKeyReleased;
 			base.AddChild(passwordEntry);
 
-			openButton = new __x_xx___xx_x___x__x_xx_(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("¸ઠ\u0095º\u0089ߧéââæû¢¾©s|x¡~CtMLtM", "\u001b¬\"\"dk"), 0, false));
+			openButton = new __x_xx___xx_x___x__x_xx_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("¸ઠ\u0095º\u0089ߧéââæû¢¾©s|x¡~CtMLtM", "\u001b¬\"\"dk"), 0, false));
             openButton.Clicked += OnOpenClicked;
 	        base.AddChild(openButton);
 
-			messageLabel = new _x_xx__xx_x__xxx_xx_x_x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("<\u0016çáûü\u008CìÞÔÌ¼¼§ô¥\u008D\u008C\u0084\u0084uxD{SFFXZ", "È FInV¨E³"), 0, false));
+			messageLabel = new _x_xx__xx_x__xxx_xx_x_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("<\u0016çáûü\u008CìÞÔÌ¼¼§ô¥\u008D\u008C\u0084\u0084uxD{SFFXZ", "È FInV¨E³"), 0, false));
 			messageLabel.TextAlignment = Alignment.Center;
 			messageLabel.TextColor = __x_____x_x_xxx__x_x_x_._x_x_xx___x_x__x_xxx;
 			base.AddChild(messageLabel);
@@ -108,20 +108,20 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
         		// Check the result of the extraction.
         		if (result == WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__x________x__xxxxxx_._x____xx_x___x_x_____x__.____xxxx___x____x___)
         		{
-                    passwordEntry.PlaceholderText = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("\t=:\u000E\u0006\u0017Y;ëïáãÑÜ\u0081åÈ§¨·ª\u0093", "Y®°\u0094eN®ü"), 0, false);
+                    passwordEntry.PlaceholderText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\t=:\u000E\u0006\u0017Y;ëïáãÑÜ\u0081åÈ§¨·ª\u0093", "Y®°\u0094eN®ü"), 0, false);
                     PasswordAccepted?.Invoke(this, EventArgs.Empty);
                 }
                 else if (result == WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__x________x__xxxxxx_._x____xx_x___x_x_____x__.__x__x_xx_xxx_x__x_)
                     {
-                    passwordEntry.PlaceholderText = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("ö¤Ò´Ü÷÷¼¼¤ŠзÇÇÊÑÓÑĿʫ", "YqN>z£¿\u008CnÂ\u008D"), 0, false);
+                    passwordEntry.PlaceholderText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ö¤Ò´Ü÷÷¼¼¤ŠзÇÇÊÑÓÑĿʫ", "YqN>z£¿\u008CnÂ\u008D"), 0, false);
                 }
                 else if (result == WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__x________x__xxxxxx_._x____xx_x___x_x_____x__.__x_xxx_xxx_xxxx_____)
                 {
-                    passwordEntry.PlaceholderText = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("¼ifbz{\ro_[M?= u+\u0007\u0013\u0018\u000C÷éðîñÉÜÅÊ«¹¶", "ð:^o>"), 0, false);
+                    passwordEntry.PlaceholderText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("¼ifbz{\ro_[M?= u+\u0007\u0013\u0018\u000C÷éðîñÉÜÅÊ«¹¶", "ð:^o>"), 0, false);
                 }
                 else
                 {
-                    passwordEntry.PlaceholderText = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("ëëº¨Ŧ¼´Ä¼ġѯħиΉ˛·¸ªÃÁÑʛñµ»°\\_girg[rZmY{kqdHCLJ", "¯Ô¶\u0018¼j"), 0, false);
+                    passwordEntry.PlaceholderText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ëëº¨Ŧ¼´Ä¼ġѯħиΉ˛·¸ªÃÁÑʛñµ»°\\_girg[rZmY{kqdHCLJ", "¯Ô¶\u0018¼j"), 0, false);
                 }
                 
 		}
@@ -178,7 +178,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		if (String.IsNullOrWhiteSpace(fileKind))
         	fileKindFrame.Visible = false;
 
-        passwordEntry.PlaceholderText = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("zdlppӑnketowԑ̄", "fp\u0008~\u0082Ú9"), 0, false);
+        passwordEntry.PlaceholderText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("zdlppӑnketowԑ̄", "fp\u0008~\u0082Ú9"), 0, false);
     }
 
     public void ReleaseResources()

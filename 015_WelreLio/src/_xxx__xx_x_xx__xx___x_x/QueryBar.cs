@@ -158,7 +158,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             ___xx__x_x_xx__x_x___xx_.Text = __x_xx_x_x_x_x_____x_x.ToString(_xxx_x_x__x_x__x__x____("Ç\u00A0", ""))
                 + _xxx_x_x__x_x__x__x____("Â", "\u0089Ó°Ô\u007F·E")
-                + WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xxx_x_x__x_x__x__x____("ë¥·¡§¨Í¸\u0094\u0088ouz", "\u000EØ\u0097;BÑoèÕ?"), 0, false);
+                + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx_x_x__x_x__x__x____("ë¥·¡§¨Í¸\u0094\u0088ouz", "\u000EØ\u0097;BÑoèÕ?"), 0, false);
 
             _x___xx_xx_____xx__x_xxx.Content = __xxx_xxxxxxxx______xx;
             this.ShowRows(0);
@@ -170,16 +170,16 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             this.__xxx_xxxxxxxx______xx.BackgroundColor = __xx__xxx__x_xxxxx__xx;
             _xx_xxx__x___x_x_____x.__xx_x_x____x_xx_x_x__(this.__xxx_xxxxxxxx______xx);
 
-            var caption = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xxx_x_x__x_x__x__x____("¢\u0092\u008Ei\u007F`5kG`EQ\">6)\u0012", "qÏÓÛ[ûm\u0086"), 0, false);
+            var caption = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx_x_x__x_x__x__x____("¢\u0092\u008Ei\u007F`5kG`EQ\">6)\u0012", "qÏÓÛ[ûm\u0086"), 0, false);
             if (this._xx_x_____xxx__xxxx_x_x_ == VIEW_TYPE.RECENCY)
             {
-                caption = caption + _xxx_x_x__x_x__x__x____("¥", "þæÞêò/Æô\u0093æ2\u0082Û¢F\u0089²") + _xxx_x_x__x_x__x__x____("ð", "F¯é\u001B~") + WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xxx_x_x__x_x__x__x____("zJFR6?|\n\u000F\u0015\u001A\u001C\u0012äÈèÙëÒÌ×Ó¯¬¾£\u00AD¶\u0085\u0089\u009FAh~U{v@\\M", ""), 0, false);
+                caption = caption + _xxx_x_x__x_x__x__x____("¥", "þæÞêò/Æô\u0093æ2\u0082Û¢F\u0089²") + _xxx_x_x__x_x__x__x____("ð", "F¯é\u001B~") + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx_x_x__x_x__x__x____("zJFR6?|\n\u000F\u0015\u001A\u001C\u0012äÈèÙëÒÌ×Ó¯¬¾£\u00AD¶\u0085\u0089\u009FAh~U{v@\\M", ""), 0, false);
             }
 
             Label l1 = new _x_xx__xx_x__xxx_xx_x_x( caption) { TextColor = __x_x_xxx_x_xxx___xx_x_ , Margin=10};
             __xxx_xxxxxxxx______xx.PackStart(l1);
 
-            Button MoreButton = new __x_xx___xx_x___x__x_xx_(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xxx_x_x__x_x__x__x____(";õóúúò\u008DéÐÖÜ£¡", ""),0,false)){ Margin=10};
+            Button MoreButton = new __x_xx___xx_x___x__x_xx_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx_x_x__x_x__x__x____(";õóúúò\u008DéÐÖÜ£¡", ""),0,false)){ Margin=10};
             HBox l1box = new HBox();
             l1box.PackStart(MoreButton);
             __xxx_xxxxxxxx______xx.PackStart(l1box);

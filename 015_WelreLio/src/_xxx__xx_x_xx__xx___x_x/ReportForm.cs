@@ -83,11 +83,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		{
 			return category switch
 			{
-				Ixlerio.____xx_xx_x_x_______xxx._x_x_xx___xxx__xx_ => WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("&\0\u0011\u001B\u0011â¢ÕõÏÜüÓÑ¡¨¦¶\u0092É¯\u0099\u008Cljp|TNMTP/3", "\u0096\u0018Éé¢ÆÝ")), 
-				Ixlerio.____xx_xx_x_x_______xxx._x__x_xxx_xxxxx_x_ => WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "\u000F~F²\u0080UQ=")), 
-				Ixlerio.____xx_xx_x_x_______xxx._x_xxxx_x_x__xx__ => WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("ÝÉÆÂÚÛí\u008C¾¶«µ\u0088\u0098\u009E`~~j1vBDN.(\">*\u001C", "W\u0004ôI%\u008Få\u00A0\u008D8¦HÀ")), 
-				Ixlerio.____xx_xx_x_x_______xxx._xx_x__xxxxx_x_x_x_ => WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("\u0007#040\u0001C2\u0014ìýÃòòÀÏÇÕ³æ\u0081£°\u0086\u008E\u0080¶g[{oqAX", "O¾ÂrÀVãcªÇ")), 
-				Ixlerio.____xx_xx_x_x_______xxx._xx_x__xxxx_x_x_x_ => WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "«ì[Põß\u008Fc\r2gkÎ¼ø")), 
+				Ixlerio.____xx_xx_x_x_______xxx._x_x_xx___xxx__xx_ => WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("&\0\u0011\u001B\u0011â¢ÕõÏÜüÓÑ¡¨¦¶\u0092É¯\u0099\u008Cljp|TNMTP/3", "\u0096\u0018Éé¢ÆÝ")), 
+				Ixlerio.____xx_xx_x_x_______xxx._x__x_xxx_xxxxx_x_ => WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "\u000F~F²\u0080UQ=")), 
+				Ixlerio.____xx_xx_x_x_______xxx._x_xxxx_x_x__xx__ => WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÝÉÆÂÚÛí\u008C¾¶«µ\u0088\u0098\u009E`~~j1vBDN.(\">*\u001C", "W\u0004ôI%\u008Få\u00A0\u008D8¦HÀ")), 
+				Ixlerio.____xx_xx_x_x_______xxx._xx_x__xxxxx_x_x_x_ => WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0007#040\u0001C2\u0014ìýÃòòÀÏÇÕ³æ\u0081£°\u0086\u008E\u0080¶g[{oqAX", "O¾ÂrÀVãcªÇ")), 
+				Ixlerio.____xx_xx_x_x_______xxx._xx_x__xxxx_x_x_x_ => WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "«ì[Põß\u008Fc\r2gkÎ¼ø")), 
 				_ => null, 
 			};
 		}
@@ -158,11 +158,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			{
 				WidthRequest = 150.0
 			};
-			_searchBox._x___xx__x____x_xx___ = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("\u007F+(<89K*\u001C\u0014õÛêúøÇßÝËî\u0094«´®\u0080\u0082·\u0097ns}", "É\u0093ñëvp"));
+			_searchBox._x___xx__x____x_xx___ = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u007F+(<89K*\u001C\u0014õÛêúøÇßÝËî\u0094«´®\u0080\u0082·\u0097ns}", "É\u0093ñëvp"));
 			_searchBox._xxx_x_xx__x_x__xxxx_x_ += OnSearchTextChanged;
 			_searchBox._xxx_xxxxxxx____x____x_ = true;
 			searchRow.PackStart(_searchBox);
-			searchRow.PackStart(new Label(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "èèú\u0097;O/")) + Decode("kx", ":m¾êÙ\u001A\u000B\u0093q")));
+			searchRow.PackStart(new Label(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "èèú\u0097;O/")) + Decode("kx", ":m¾êÙ\u001A\u000B\u0093q")));
 			_categoryCombo = new ___xxxx__x___xx__x__x___();
 			_categoryCombo.Items.Add(Ixlerio.____xx_xx_x_x_______xxx._x_x_xx___xxx__xx_, GetCategoryTitle(Ixlerio.____xx_xx_x_x_______xxx._x_x_xx___xxx__xx_));
 			_categoryCombo.Items.Add(Ixlerio.____xx_xx_x_x_______xxx._x_xxxx_x_x__xx__, GetCategoryTitle(Ixlerio.____xx_xx_x_x_______xxx._x_xxxx_x_x__xx__));
@@ -171,11 +171,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			_categoryCombo.SelectedItem = Ixlerio.____xx_xx_x_x_______xxx._x_xxxx_x_x__xx__;
 			_categoryCombo.SelectionChanged += OnCategoryChanged;
 			searchRow.PackStart(_categoryCombo);
-			_filterCheckBox = new __x__x_x______xxxxxxx__x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("\\vGA[\\l\u000F?9*6\t\u001F\u001Fâüàä³ëÅÞÀ\u0092¢\u00AD°²\u0097¬\u009E\u0096tt", "")))
+			_filterCheckBox = new __x__x_x______xxxxxxx__x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\\vGA[\\l\u000F?9*6\t\u001F\u001Fâüàä³ëÅÞÀ\u0092¢\u00AD°²\u0097¬\u009E\u0096tt", "")))
 			{
 				MarginTop = 4.0,
 				MarginBottom = 4.0,
-				TooltipText = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "\nÚ\n´öî¡\u0017TR×M"), 1)
+				TooltipText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "\nÚ\n´öî¡\u0017TR×M"), 1)
 			};
 			_filterCheckBox.Toggled += OnFilterToggled;
 			searchRow.PackStart(_filterCheckBox);
@@ -201,8 +201,8 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			body.PackEnd(pagingRow);
 			_pageLabel = new _x_xx__xx_x__xxx_xx_x_x();
 			pagingRow.PackStart(_pageLabel);
-			_previousButton = new __x_xx___xx_x___x__x_xx_(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "")));
-			_nextButton = new __x_xx___xx_x___x__x_xx_(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("\u008C¦·±\u008B\u008CÜ¿nf{ExHNQM/5`\u001B9\u001B\u001E", "")));
+			_previousButton = new __x_xx___xx_x___x__x_xx_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "")));
+			_nextButton = new __x_xx___xx_x___x__x_xx_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u008C¦·±\u008B\u008CÜ¿nf{ExHNQM/5`\u001B9\u001B\u001E", "")));
 			_nextButton.Clicked += delegate
 			{
 				_offset += 25;
@@ -279,7 +279,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		{
 			_results = await Ixlerio._____xx_xxxx_x__xx_x_xx_._xxxxx_xx_x__x__xx_x___x._xxx__x_xx_xxx___x_x____((Ixlerio.____xx_xx_x_x_______xxx)_categoryCombo.SelectedItem, _searchBox._x_xxxxx__xxxxx_____xxxx, _filterCheckBox.State == CheckBoxState.On, _contextText, _platformText, _offset);
 			_resultsView.___xxx_xx_xx_x___x_xxxx_._xx_xxx_x_____xx___xx__._x___xx____x_xxx_x_xx__x(_resultsView.___xxx_xx_xx_x___x_xxxx_._xx_xxx_x_____xx___xx__._xx_xxx__xx____x___xx__, _results._x_xxx__xx_xxx_x__xx_x);
-			_pageLabel.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "\u0005X©\u00974ÜaÐ¤"), (1 + _offset).ToString(), (_results.__x__x__x__xx__x___xxx_x + _offset).ToString(), _results._x__xx_____xx_xx_x_____.ToString());
+			_pageLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "\u0005X©\u00974ÜaÐ¤"), (1 + _offset).ToString(), (_results.__x__x__x__xx__x___xxx_x + _offset).ToString(), _results._x__xx_____xx_xx_x_____.ToString());
 			_previousButton.Sensitive = _offset > 0;
 			_nextButton.Sensitive = _results._x__xx_____xx_xx_x_____ > _offset + _results.__x__x__x__xx__x___xxx_x;
 		}

@@ -176,9 +176,9 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
         {
             var reportName = (string)null;
             var dialog = new __x___xxx_x_______x_xx__(
-                WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     DecodeString("\u0012\">:.\u0017D4\u0016\u000BãÿÆþÒÆÂÃð¤¡¶", "¡*T â\u0081\u008A,.Z@"), 0, false), 
-                WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     DecodeString("", ""), 0, false), 
                 null, 
                 40, 
@@ -198,25 +198,25 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                     if (this.CurrentReport == null
                         || existingReport.__xx_xx_____xxxx__x_____ != this.CurrentReport.__xx_xx_____xxxx__x_____)
                     {
-                        var overwriteAnswer = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                        var overwriteAnswer = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             DecodeString(
                                 "1\u000Fõüàø³ëÝ×Ë·µ§¡¹", ""), 
                             0, 
                             false);
                         var answer =
                             ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._xxxxx____x_xxx_x(
-                                WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                     DecodeString(
                                         "A\u007FelpH\u0003{M';'%7\u0011\t", "ÚÔK\u0008j)5JYºw/"), 
                                     0, 
                                     false), 
-                                WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                     DecodeString("", "XÂô6h,eª®\u0087-\u000CE"), 
                                     new[] { existingReport._xxxx_x__x_xxx_x_xx_xxx_ }), 
                                 new[]
                                     {
                                         overwriteAnswer, 
-                                        WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                             DecodeString(
                                                 "\u0006>&-\u000F\t@6\u001Díéôô", 
                                                 "\n\u008BÍà'\u000B«få\tÌ"), 
@@ -319,17 +319,17 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
         {
             if (confirm)
             {
-                var deleteAnswer = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                var deleteAnswer = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     DecodeString("ÅûáèÌÄ\u009FüÚª¨\u00A0¾", "JhúÙ´½z\u0006>«:3\u000F¦"), 
                     0, 
                     false);
                 var answer =
                     ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._xxxxx____x_xxx_x(
-                        WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             DecodeString("¼sy`tL\u0007tRR 86", ""), 
                             0, 
                             false), 
-                        WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             DecodeString(
                                 "\u0090¬\u00A0¸¬\u0091Â·\u009Fnldr]JBUS3%.\"4\u000B\u0005", 
                                 "\u009F?¹*\u0090ÔYË\u0002éþÞ¹"), 
@@ -337,7 +337,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                         new[]
                             {
                                 deleteAnswer, 
-                                WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                     DecodeString("|08'5\u000FF,\u0017\u0013çîþ", "\u0093c\u000C;"), 
                                     0, 
                                     false)

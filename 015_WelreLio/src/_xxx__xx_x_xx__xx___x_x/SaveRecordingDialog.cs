@@ -122,13 +122,13 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             Content = mainBox;
 
 #pragma warning disable 618
-            mainBox.PackStart(new _x_xx__xx_x__xxx_xx_x_x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("j\\]/%6v\u001A\u001E\u001D\u001B\tö§ØòòÕøÖÂµ", "}ø\u0014£½¦Q5"), 0, false))
+            mainBox.PackStart(new _x_xx__xx_x__xxx_xx_x_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("j\\]/%6v\u001A\u001E\u001D\u001B\tö§ØòòÕøÖÂµ", "}ø\u0014£½¦Q5"), 0, false))
                               {
                                   Wrap = Xwt.WrapMode.Word
                               }
                              );
             var optionsHeader = new _x_xx__xx_x__xxx_xx_x_x
-                (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("ÜöÇÁÛÜì\u008C¨§±\u0097\u0098Ý»ajudmfC]N3'#", "ÑM\u00A0Ø\u001D¥\t\u001Día²\u00139$"), 0, false))
+                (WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("ÜöÇÁÛÜì\u008C¨§±\u0097\u0098Ý»ajudmfC]N3'#", "ÑM\u00A0Ø\u001D¥\t\u001Día²\u00139$"), 0, false))
                                 {
                                     MarginTop = 15
                                 };
@@ -143,9 +143,9 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             _xx___xxx_x___x__x_x__x_ firstOption =
                 new _xx___xxx_x___x__x_x__x_(
-                                             WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("7\u0013àäàñ³áÓÂÖ²³à\u009A²\u008F\u0093¡\u009DrjgahFNdKZ4>", "º+M@¯\u0085íî\u008Fâ"), 0, false));
+                                             WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("7\u0013àäàñ³áÓÂÖ²³à\u009A²\u008F\u0093¡\u009DrjgahFNdKZ4>", "º+M@¯\u0085íî\u008Fâ"), 0, false));
             _xx___xxx_x___x__x_x__x_ secondOption = new _xx___xxx_x___x__x_x__x_
-                (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("", "\u000Fö\u0012Ä\r0"), 0, false));
+                (WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", "\u000Fö\u0012Ä\r0"), 0, false));
 #pragma warning restore 618
 
             secondOption.Group = firstOption.Group;
@@ -162,7 +162,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                                                           };
 
             var pathHeader = new _x_xx__xx_x__xxx_xx_x_x
-                (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("\u0083§´°\u008C\u008Dß½xwagh\rf^[^2$;5", "ÃÄ\u0094ªÐ_\u0088òõa"), 0, false))
+                (WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("\u0083§´°\u008C\u008Dß½xwagh\rf^[^2$;5", "ÃÄ\u0094ªÐ_\u0088òõa"), 0, false))
                              {
                                  MarginTop = 15
                              };
@@ -205,9 +205,9 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             mainBox.PackEnd(buttonBox);
 
             __x_xx___xx_x___x__x_xx_ cancelButton = new __x_xx___xx_x___x__x_xx_
-                (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("\u00022:!3\rD2\u0019\u0011åèø", ""), 0, false));
+                (WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("\u00022:!3\rD2\u0019\u0011åèø", ""), 0, false));
             _saveButton = new __x_xx___xx_x___x__x_xx_
-                (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("ÔþÿÉÃÔ\u0094\u0084°¿¹¯\u0090Å°\u0098bczf", ""), 0, false));
+                (WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("ÔþÿÉÃÔ\u0094\u0084°¿¹¯\u0090Å°\u0098bczf", ""), 0, false));
 #pragma warning restore 618
 
             if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)

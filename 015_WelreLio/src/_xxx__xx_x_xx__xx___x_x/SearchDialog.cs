@@ -28,11 +28,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
         private CheckBox _firstOptionCheckBox;
         private CheckBox _secondOptionCheckBox;
         private ListStore _resultStore;
-        private string _domainOption1 = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("M{wDf@Qn&:=9<\u0003)\u001D\u001Aîæ÷¹ÊÍÃÆÝ©¼\u0081·°\u0081\u0098", ""), 0, false);
-        private string _domainOption2 = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "\u0080%z\u0004E¸"), 0, false);
-        private string _domainOption3 = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("3\u0015íîÐöûôÈÄ×£ªµ\u0093·\u0084\u0080\u009C\u009D,EyyuiMQ_-;", "ð@\u0094¯àÅ\u0082ø"), 0, false);
-        private string _domainOption4 = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("k]U&\u0008>3\u000C\0\u001C\u001F\u001BâíËÿüÈÄÕ\u0097\u0085¿º°®\u008D\u008B\u009D´odoauLDB", "Ý\u001ETÜ\u000C\u00A0]\u0088Ð÷"), 0, false);
-        private string _domainOption5 = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("M{wDf@Qn&:=9<\u0003)\u001D\u001Aîæ÷¹ßÑØÒÙ©\u00AD«\u0083¯\u0088\u0098", ";Óö\u0005-\rëbf"), 0, false);
+        private string _domainOption1 = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("M{wDf@Qn&:=9<\u0003)\u001D\u001Aîæ÷¹ÊÍÃÆÝ©¼\u0081·°\u0081\u0098", ""), 0, false);
+        private string _domainOption2 = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "\u0080%z\u0004E¸"), 0, false);
+        private string _domainOption3 = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("3\u0015íîÐöûôÈÄ×£ªµ\u0093·\u0084\u0080\u009C\u009D,EyyuiMQ_-;", "ð@\u0094¯àÅ\u0082ø"), 0, false);
+        private string _domainOption4 = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("k]U&\u0008>3\u000C\0\u001C\u001F\u001BâíËÿüÈÄÕ\u0097\u0085¿º°®\u008D\u008B\u009D´odoauLDB", "Ý\u001ETÜ\u000C\u00A0]\u0088Ð÷"), 0, false);
+        private string _domainOption5 = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("M{wDf@Qn&:=9<\u0003)\u001D\u001Aîæ÷¹ßÑØÒÙ©\u00AD«\u0083¯\u0088\u0098", ";Óö\u0005-\rëbf"), 0, false);
 
         private string _lastCriteria = "";
 
@@ -126,7 +126,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             var progress = __x__xxx_____xxxx_x__xx.___xxx_xxxx_xx____x___xx
             (
-                WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "ìÓ\u0003ü\u0002A\\è"), 0, false),
+                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "ìÓ\u0003ü\u0002A\\è"), 0, false),
                 _session.___x_x______x_x__x,
                 _session._x_xxx___xxx_xx_xx_x___.__x__xxx__xxx__xxxx___x,
                 __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.________x_xxx_xx__x___x,
@@ -170,12 +170,12 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                     if (hasFiltered)
                     {
                         displayed = filtered;
-                        _legendLabel.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "\u0094®\u007FsZ8¡ea-Ç"), 0, false) + DecodeString("g", "d.G\u0083ÒÏ1¾G¾");
+                        _legendLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "\u0094®\u007FsZ8¡ea-Ç"), 0, false) + DecodeString("g", "d.G\u0083ÒÏ1¾G¾");
                     }
                     else
                     {
                         displayed = _searchResults;
-                        _legendLabel.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "Û\u0086£É|ò"), 0, false) + DecodeString("\u007F", "ä.[ÖÂI\u009CVÞä4");
+                        _legendLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "Û\u0086£É|ò"), 0, false) + DecodeString("\u007F", "ä.[ÖÂI\u009CVÞä4");
                     }
 
                     // Fill list
@@ -194,20 +194,20 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                     string message;
                     if (!hasFiltered && !failed)
                     {
-                        message = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("½jduYqB\u007FQK.(32\u001A\u000C\r\u001F\u0015æ¦Â÷éÇÃ×Ê\u0086¨»»¸", "¢ÂIMÏ\u009A.g¥\u0003\u0010Ç1"), totalCount.ToString(DecodeString("Ó\u0094", "\u0081ú\u000C\u0015")));
+                        message = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("½jduYqB\u007FQK.(32\u001A\u000C\r\u001F\u0015æ¦Â÷éÇÃ×Ê\u0086¨»»¸", "¢ÂIMÏ\u009A.g¥\u0003\u0010Ç1"), totalCount.ToString(DecodeString("Ó\u0094", "\u0081ú\u000C\u0015")));
                     }
                     else if (failed)
                     {
-                        message = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "$\u00A0\u0007`hO\u0091iv\""), 0, false);
+                        message = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "$\u00A0\u0007`hO\u0091iv\""), 0, false);
                     }
                     else
                     {
-                        message = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("×ññÂìÚß\u0090¬\u00A0»¿\u0086\u0089·\u0093ce\u007Fp0`^AU3;\t9(\n\u000F", "yÊ÷U\u0018Ç¶\u001E"), displayedCount.ToString(DecodeString("®×", "\u0004\r\u0092=ºÄÃhË\u0015½PPÌv^")), totalCount.ToString(DecodeString("\u0003d", "B¿üN\u00172")));
+                        message = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("×ññÂìÚß\u0090¬\u00A0»¿\u0086\u0089·\u0093ce\u007Fp0`^AU3;\t9(\n\u000F", "yÊ÷U\u0018Ç¶\u001E"), displayedCount.ToString(DecodeString("®×", "\u0004\r\u0092=ºÄÃhË\u0015½PPÌv^")), totalCount.ToString(DecodeString("\u0003d", "B¿üN\u00172")));
                     }
 
                     if (displayedCount > MaxDisplayedRows)
                     {
-                        message = message + DecodeString("Á", "¤\u0086¿ö-Ý\u000Ck") + WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("Ce}~`FKdX4'3:\u0005#\u0007\u0014\u0010ìí¿ÞöÔÞÀö£±\u0083¿±\u0092\u0082", "Kq\n>µ\u00AD\u0090Ïqe"), MaxDisplayedRows.ToString(DecodeString("\u0002c", "")));
+                        message = message + DecodeString("Á", "¤\u0086¿ö-Ý\u000Ck") + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("Ce}~`FKdX4'3:\u0005#\u0007\u0014\u0010ìí¿ÞöÔÞÀö£±\u0083¿±\u0092\u0082", "Kq\n>µ\u00AD\u0090Ïqe"), MaxDisplayedRows.ToString(DecodeString("\u0002c", "")));
                     }
 
                     _resultLabel.Text = message;
@@ -229,7 +229,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             _xxx_x__xx_x_x_xx_xxxxx_.__x__xxx_____xxxx_x__xx progress = __x__xxx_____xxxx_x__xx.___xxx_xxxx_xx____x___xx
             (
-                WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("\u00140\u000E\u0003/\u001B\u0018ÑïáôþÅÈðÒ£¥¿°ð·\u0089\u0083\u0096cjyyy", "s¡\u0095§\u008Aäfú\u0099ù¿\u00AD¡¼"), 0, false),
+                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u00140\u000E\u0003/\u001B\u0018ÑïáôþÅÈðÒ£¥¿°ð·\u0089\u0083\u0096cjyyy", "s¡\u0095§\u008Aäfú\u0099ù¿\u00AD¡¼"), 0, false),
                 _session.___x_x______x_x__x,
                 _session._x_xxx___xxx_xx_xx_x___.__x__xxx__xxx__xxxx___x,
                 __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.________x_xxx_xx__x___x,
@@ -264,8 +264,8 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
                     if (failed)
                     {
-                        ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("x69=+N\"\u001C\u0007\u0013ñÞøìóÃ", ""), 0, false),
-                            WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("ÕóÏÌîØÙ\u0096®¢µ\u0081\u0084\u008B±\u0095eg}~\u000EbVVY3>871%\u000C\u0001\u001Cêý", "Ùg1!\u0018j\u0091("), 0, false));
+                        ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("x69=+N\"\u001C\u0007\u0013ñÞøìóÃ", ""), 0, false),
+                            WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÕóÏÌîØÙ\u0096®¢µ\u0081\u0084\u008B±\u0095eg}~\u000EbVVY3>871%\u000C\u0001\u001Cêý", "Ùg1!\u0018j\u0091("), 0, false));
                     }
                 }, true);
             });
@@ -293,7 +293,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
         private void BuildUi()
         {
-            Title = _xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("çÁÁÒüª¯\u0080¼\u0090\u008B\u008F\u0096\u0099@bsuO@\0aU7&4", "Í*âÆ&ªT-O§m\u009C"), 0, false);
+            Title = ___xx_xxx_________xx_x__.Localization.GetText(DecodeString("çÁÁÒüª¯\u0080¼\u0090\u008B\u008F\u0096\u0099@bsuO@\0aU7&4", "Í*âÆ&ªT-O§m\u009C"), 0, false);
 
             var table = new Table();
             _formWidget = table;
@@ -309,17 +309,17 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             content.PackStart(_spinnerWidget);
 
             // NAME
-            table.Add(new _x_xx__xx_x__xxx_xx_x_x(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("ÌøöûçÃÐé§¹¼¶½\u0080¨\u009A\u009Bnfw9XLBW", "Oãhîõb&>lì\u0092"), 0, false) + DecodeString("ê", "\\¸óÇ")), 0, 0);
+            table.Add(new _x_xx__xx_x__xxx_xx_x_x(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÌøöûçÃÐé§¹¼¶½\u0080¨\u009A\u009Bnfw9XLBW", "Oãhîõb&>lì\u0092"), 0, false) + DecodeString("ê", "\\¸óÇ")), 0, 0);
             _nameEntry = new _x__x_xx_x_xx_xxxx______() {WidthRequest = 300};
             table.Add(_nameEntry, 1, 0, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Center);
 
             // FAMILLY NAME
-            table.Add(new _x_xx__xx_x__xxx_xx_x_x(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", ""), 0, false) + DecodeString("j", "J¯Ô\u00813yyÃãß\u0011ö")), 0, 1);
+            table.Add(new _x_xx__xx_x__xxx_xx_x_x(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false) + DecodeString("j", "J¯Ô\u00813yyÃãß\u0011ö")), 0, 1);
             _familyNameEntry = new _x__x_xx_x_xx_xxxx______();
             table.Add(_familyNameEntry, 1, 1);
 
             // DOMAIN
-            table.Add(new _x_xx__xx_x__xxx_xx_x_x(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("D`~s_KHa_1$.58 \u0002\u0013\u0015ïà\u00A0Üò", ""), 0, false) + DecodeString("\u0089", "[\u0019¾\u0080")), 2, 0);
+            table.Add(new _x_xx__xx_x__xxx_xx_x_x(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("D`~s_KHa_1$.58 \u0002\u0013\u0015ïà\u00A0Üò", ""), 0, false) + DecodeString("\u0089", "[\u0019¾\u0080")), 2, 0);
             _domainCombo = new ___xxxx__x___xx__x__x___() { WidthRequest = 300 };
             _domainCombo.Items.Add(_domainOption1);
             _domainCombo.Items.Add(_domainOption2);
@@ -331,22 +331,22 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             // CHECKBOX
             var checkBoxes = new HBox();
-            _firstOptionCheckBox = new __x__x_x______xxxxxxx__x(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("¼kgtVpA~VJ-),3\u0019\r\n\u001E\u0016ç©ÇòòÌØÔûÞµ¨", ")çm|fÑ\r\u0097÷\u0003Ü"), 0, false)) { State = CheckBoxState.Off };
-            _secondOptionCheckBox = new __x__x_x______xxxxxxx__x(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "¤î\u0019Ä"), 0, false)) { State = CheckBoxState.Off };
+            _firstOptionCheckBox = new __x__x_x______xxxxxxx__x(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("¼kgtVpA~VJ-),3\u0019\r\n\u001E\u0016ç©ÇòòÌØÔûÞµ¨", ")çm|fÑ\r\u0097÷\u0003Ü"), 0, false)) { State = CheckBoxState.Off };
+            _secondOptionCheckBox = new __x__x_x______xxxxxxx__x(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "¤î\u0019Ä"), 0, false)) { State = CheckBoxState.Off };
             checkBoxes.PackStart(_firstOptionCheckBox);
             checkBoxes.PackStart(_secondOptionCheckBox);
             table.Add(checkBoxes, 3, 1);
 
             // BUTTONS
             var buttons = new HBox();
-            _searchButton = new __x_xx___xx_x___x__x_xx_(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("\u00135\r\u000E0\u0016\u001BÔèä÷ÃÊÕó×¤\u00A0¼½Ï¸\u009D\u0093\u008Blid", "¸\u0096\u0093r^¶."), 0, false)) { Sensitive = false };
+            _searchButton = new __x_xx___xx_x___x__x_xx_(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u00135\r\u000E0\u0016\u001BÔèä÷ÃÊÕó×¤\u00A0¼½Ï¸\u009D\u0093\u008Blid", "¸\u0096\u0093r^¶."), 0, false)) { Sensitive = false };
             _resultLabel = new _x_xx__xx_x__xxx_xx_x_x();
             buttons.PackStart(_searchButton);
             buttons.PackStart(_resultLabel);
             table.Add(buttons, 1, 2, 1, 3, false, false, WidgetPlacement.Start, WidgetPlacement.Center);
 
             // Legend
-            _legendLabel = new _x_xx__xx_x__xxx_xx_x_x(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "Î>ì,6"), 0, false) + DecodeString("q", "õêe\u0005C\u001Cq"));
+            _legendLabel = new _x_xx__xx_x__xxx_xx_x_x(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "Î>ì,6"), 0, false) + DecodeString("q", "õêe\u0005C\u001Cq"));
             table.Add(_legendLabel, 0, 3);
 
             // Results
@@ -356,19 +356,19 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             _resultStore = new ListStore(_nameField, _typeField);
             _resultList.DataSource = _resultStore;
 
-            _resultList.Columns.Add(new ListViewColumn(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("k]U&\u0008>3\u000C\0\u001C\u001F\u001BâíËÿüÈÄÕ\u0097\u0082¢¨º®\u0086", "É¡Xiñ"), 0, false), new TextCellView(_nameField)));
+            _resultList.Columns.Add(new ListViewColumn(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("k]U&\u0008>3\u000C\0\u001C\u001F\u001BâíËÿüÈÄÕ\u0097\u0082¢¨º®\u0086", "É¡Xiñ"), 0, false), new TextCellView(_nameField)));
 
             // type
-            _resultList.Columns.Add(new ListViewColumn(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("ÒòÌÍñÙÚ\u0097©£¶\u0080\u008B\u008A²\u0094d`|}\u000FiIBX6", "?ä¿°\u008DÊê"), 0, false), new TextCellView(_typeField)));
+            _resultList.Columns.Add(new ListViewColumn(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÒòÌÍñÙÚ\u0097©£¶\u0080\u008B\u008A²\u0094d`|}\u000FiIBX6", "?ä¿°\u008DÊê"), 0, false), new TextCellView(_typeField)));
 
 
             _legendLabel.Visible = false;
             _resultList.Visible = false;
 
-            Label infoLabel = new _x_xx__xx_x__xxx_xx_x_x(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("ÊúôÅéÁÒï¡»¾¸\u0083\u0082ª\u009C\u009Dhdu7wF\\[U--", "\u00078\u001B2\u001Eð¢ßÛ¸ü"), 0, false)) { Wrap = WrapMode.Word };
+            Label infoLabel = new _x_xx__xx_x__xxx_xx_x_x(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÊúôÅéÁÒï¡»¾¸\u0083\u0082ª\u009C\u009Dhdu7wF\\[U--", "\u00078\u001B2\u001Eð¢ßÛ¸ü"), 0, false)) { Wrap = WrapMode.Word };
             table.Add(infoLabel, 1, 4, 1, 3);
 
-            _x_xx__x___x_x__x__x__x_(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("ÁçûøâÄÕêÚ¶¡µ¸\u0087\u00AD\u0099\u0096\u0092ij:IGY\\V] ", "(æ\u0099ÞBü½\u008B6¨SU@=\u0087\u0097ô"), 0, false), () =>
+            _x_xx__x___x_x__x__x__x_(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÁçûøâÄÕêÚ¶¡µ¸\u0087\u00AD\u0099\u0096\u0092ij:IGY\\V] ", "(æ\u0099ÞBü½\u008B6¨SU@=\u0087\u0097ô"), 0, false), () =>
             {
                 ApplyResults();
             });

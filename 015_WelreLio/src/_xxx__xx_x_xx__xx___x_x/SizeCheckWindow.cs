@@ -34,10 +34,10 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
         void BuildContent()
         {
-            Title = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decrypt("þ¢©\u009A´\u0096\u008C\u0083µ±KI}zNFW\u0019j,8??", "/Z\u0013#^"), 0, false);
+            Title = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("þ¢©\u009A´\u0096\u008C\u0083µ±KI}zNFW\u0019j,8??", "/Z\u0013#^"), 0, false);
             Width = 600;
 
-            var description = new _x_xx__xx_x__xxx_xx_x_x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decrypt("»fm^xj@_qu\u000C\u000C&71\u000B\u000C\\=åôíçõÓÞØ×Ñ", "\u008E¯Îí`\u0013\t3ß"), 0, false))
+            var description = new _x_xx__xx_x__xxx_xx_x_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("»fm^xj@_qu\u000C\u000C&71\u000B\u000C\\=åôíçõÓÞØ×Ñ", "\u008E¯Îí`\u0013\t3ß"), 0, false))
             {
                 Wrap = WrapMode.Word,
             };
@@ -61,8 +61,8 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             Close();
             ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(
-                WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decrypt(@"", @""), 0, false),
-                WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt(@"", @""), 0, false),
+                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Decrypt("\r7>/\u0007\u001B\u0013\u000EÆÄßÝÉÆÂÚÛí\u0085¡½\u00AD\u0087\u0099\u009D\u0094mI~uoJH@^", ""),
                     new string[] { w.ToString(Decrypt("i\u001E", "W^@1\u009C¿")), h.ToString(Decrypt("<I", "¼~|º{£")) }));
         }

@@ -15,7 +15,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
         private Button editButton;
         private Label providerLabel;
         private int dialogWidth = 300;
-        private string dialogTitle = _xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("nXYS)*z\u000C\u0007\u000B#\u0012\u001F÷ïûÞÈÉÃÙÚê\u009F»\u00AD\u008C\u0082", "Û\u0003\u0008CI%w³xb"), 0, false);
+        private string dialogTitle = ___xx_xxx_________xx_x__.Localization.GetText(Unscramble("nXYS)*z\u000C\u0007\u000B#\u0012\u001F÷ïûÞÈÉÃÙÚê\u009F»\u00AD\u008C\u0082", "Û\u0003\u0008CI%w³xb"), 0, false);
         #endregion
         #region Constructors and Destructors
         public WebSearchDialog(string searchText)
@@ -30,13 +30,13 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             searchEntry = new _x__x_xx_x_xx_xxxx______();
             searchEntry.Text = searchText;
             searchEntry.Changed += (sender, e) => { UpdateOkSensitivity(); };
-            _x_xx__x___x_x__x__x__x_(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("Ó÷ÄÀÜÝï\u009Fª´\u008E\u0081\u008A\u0080\u009AiLfwqKL\u001Cj%&<64", "½ù\u009FÀ<ü\u00E9"), 0, false), Search);
-            _xx__xxx___xxxx__x_x____(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "Öéë¤%Ûªí¼"), 0, false), () => { Close(); });
-            editButton = new __x_xx___xx_x___x__x_xx_(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "!g\u0088,(#"), 0, false));
+            _x_xx__x___x_x__x__x__x_(___xx_xxx_________xx_x__.Localization.GetText(Unscramble("Ó÷ÄÀÜÝï\u009Fª´\u008E\u0081\u008A\u0080\u009AiLfwqKL\u001Cj%&<64", "½ù\u009FÀ<ü\u00E9"), 0, false), Search);
+            _xx__xxx___xxxx__x_x____(___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "Öéë¤%Ûªí¼"), 0, false), () => { Close(); });
+            editButton = new __x_xx___xx_x___x__x_xx_(___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "!g\u0088,(#"), 0, false));
             if (_xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___) { FitButtonWidth(editButton); }
             editButton.Clicked += (sender, e) => { EditProviders(); };
             providerBox = new HBox();
-            providerLabel = new _x_xx__xx_x__xxx_xx_x_x(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("©\u009D\u009Aoev6HCOg^#;3?\u001A\u000C\r\u001F\u0015æ¦ÜóüÖÈÚü®\u00A0§»¹", "\u0099\u0081Þó\"_S"), 0, false));
+            providerLabel = new _x_xx__xx_x__xxx_xx_x_x(___xx_xxx_________xx_x__.Localization.GetText(Unscramble("©\u009D\u009Aoev6HCOg^#;3?\u001A\u000C\r\u001F\u0015æ¦ÜóüÖÈÚü®\u00A0§»¹", "\u0099\u0081Þó\"_S"), 0, false));
             providerBox.PackStart(providerLabel);
             providerCombo = new ___xxxx__x___xx__x__x___();
             foreach (_x_____x_xxxxxx__xx___x._x_______x__x_____xx_x__ provider in ___xx__xx__xx___xxx_x_x._x_x_xx_x_x_xx_xx_xx_x_._xxx_xx___xx_x_x_x_x__x)

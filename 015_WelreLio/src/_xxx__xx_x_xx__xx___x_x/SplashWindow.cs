@@ -200,7 +200,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             _xx_xxx__x___x_x_____x.__xx_x_x____x_xx_x_x__(_drawingCanvas);
             var textColor = new Color(1f, 1f, 1f, 0.7);
 
-            var productName = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", ""), 0,
+            var productName = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0,
                 false);
             var top = (int) (_xx_xx__xxxxx_xx__x___x_._xxxxxxx___x_xxx___x___x*_scale);
             var left = (int) (_xx_xx__xxxxx_xx__x___x_._xx__xx_xxxxxxx_xxx_xxx*_scale);
@@ -221,8 +221,8 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             {
                 var expiryLabel = new _x_xx__xx_x__xxx_xx_x_x(productName + DecodeString("\u0008\r", "Ý\u0093õ¾¤ó\t-%î-Òþ") +
                     string.Format(
-                        WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "-OãyÞ\u0007"), 0, false),
-                        WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x._x_x_x_x__xx_____x___x__(
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "-OãyÞ\u0007"), 0, false),
+                        WelreLio.___xx_xxx_________xx_x__.Localization.FormatShortDate(
                             ___xx__xx__xx___xxx_x_x.__xx______x_xx______xx__, true, true, false, false)))
                 {
                     TextColor = textColor
@@ -269,11 +269,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                     if (___xx__xx__xx___xxx_x_x._x__x__xxx__x_xx__x_x___ ==
                         WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._____xxx______xxxx_xx_x.Trial)
                     {
-                        subject = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", ""), 0, false);
+                        subject = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false);
                     }
                     else
                     {
-                        subject = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                        subject = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             DecodeString("aERV./a\u0017?\u000B\u001E\u0006WÌîíðòÐÏ", "gY\u001BIè(\u0004"), 0, false);
                     }
                 }
@@ -283,16 +283,16 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 }
 
                 var warningText = daysLeft == 1
-                    ? WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                    ? WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         DecodeString("øª«½·¸È¬\u0096\u0094v~?]gVDF^1\0>\u00180\0(\u0012\u0003", ""), 0, false)
                     : string.Format(
-                        WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", ""), 0, false),
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false),
                         daysLeft);
                 warningText = subject + DecodeString("\u0010", "rÇV\u009FVø") + warningText;
                 if (___xx__xx__xx___xxx_x_x._xxx______x_x_xxx_____x_)
                 {
                     warningText = productName + DecodeString("!", "´\u0011³\u0087X-ïÈ") +
-                                  WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                                  WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                       DecodeString("", "Ú\u008EÅÉ¥À\u0098Ô\u0087MëYCÊ\næ\u000C"), 0, false);
                 }
 
@@ -355,7 +355,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 !___xx__xx__xx___xxx_x_x.____x_x_xx__xxx___xxx_x || !___xx__xx__xx___xxx_x_x._xxxx_x______x__x__x_x_x)
             {
                 var purchaseButton = new _xx_xx__xxx__xxx_xx__x_(
-                    WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         DecodeString("", "{YªÕò¸(Ï\u0095Feî\u008DÇ"), 0, false),
                     _x_x__x___x__xxx_xxx_xxx._x___xx_x_x_xxxx__xxxx__, _x_x__x___x__xxx_xxx_xxx.___xxxx__xxxxxxxxx_xx);
                 var buttonWidth = 140d*_scale;

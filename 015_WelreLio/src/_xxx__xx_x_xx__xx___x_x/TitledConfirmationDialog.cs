@@ -36,12 +36,12 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
         {
             Title = DialogTitle;
             Width = 350;
-            _xx_xx_xx__x__xx______xx(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("mYVR*+}\u001B\u0012\u001B\u0006\u0011\u0013ÆùóðÎàÛÜØí\u008B¢«¶\u0081\u0083"), 0, false), new[] {WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("¸w}dxp\u000BoRT\"-#"), 0, false)});
+            _xx_xx_xx__x__xx______xx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("mYVR*+}\u001B\u0012\u001B\u0006\u0011\u0013ÆùóðÎàÛÜØí\u008B¢«¶\u0081\u0083"), 0, false), new[] {WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¸w}dxp\u000BoRT\"-#"), 0, false)});
 
             var vBox = new VBox();
             Content = vBox;
 
-            var text = new _x_xx__xx_x__xxx_xx_x_x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode(""), 0, false))
+            var text = new _x_xx__xx_x__xxx_xx_x_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(""), 0, false))
                        {
                            MarginBottom = 10,
                            WidthRequest = 330,
@@ -50,15 +50,15 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             _x_xx__xx_x__xxx_xx_x_x extraMessage = null;
             if (ShowExtraMessage)
-                extraMessage = new _x_xx__xx_x__xxx_xx_x_x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "°\u0013\u001A._Vz"), 0, false))
+                extraMessage = new _x_xx__xx_x__xxx_xx_x_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "°\u0013\u001A._Vz"), 0, false))
                         {
                             MarginBottom = 10,
                             WidthRequest = 330,
                             Wrap = WrapMode.Word
                         };
 
-            _firstConfirmation = new __x__x_x______xxxxxxx__x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("äÎÏÙÓ¤ä\u0090«¬\u008F\u008A\u009A¹qkxvXSDP\u0015\u000B\u00011!;$.\u0012\u0019êýÿ"), 0, false)) { MarginLeft = 20 };
-            _secondConfirmation = new __x__x_x______xxxxxxx__x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("f@Q[Q\"b\u0017?\r\r\u001B\u0013?öêû÷\u008EóÆÜÏ\u0080«¿¶°\u0092¯\u0091®mn~vz", "\u00AD¢\tÈ\u000B{¨"), 0, false)) { MarginLeft = 20 };
+            _firstConfirmation = new __x__x_x______xxxxxxx__x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("äÎÏÙÓ¤ä\u0090«¬\u008F\u008A\u009A¹qkxvXSDP\u0015\u000B\u00011!;$.\u0012\u0019êýÿ"), 0, false)) { MarginLeft = 20 };
+            _secondConfirmation = new __x__x_x______xxxxxxx__x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("f@Q[Q\"b\u0017?\r\r\u001B\u0013?öêû÷\u008EóÆÜÏ\u0080«¿¶°\u0092¯\u0091®mn~vz", "\u00AD¢\tÈ\u000B{¨"), 0, false)) { MarginLeft = 20 };
 
             vBox.PackStart(text);
             if (extraMessage != null)

@@ -631,7 +631,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                     bool flag2 = !___xx__xx__xx___xxx_x_x._xxxx_x______x__x__x_x_x && value;
                     if (flag2)
                     {
-                        ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("Ext}ZBD@R-'~\u0002.\u0002\u001E\u0012\u001EäÜàÆïË", "TK\u009FÃ"), 0, false), WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("ÍàüÅâÊÜÈª¥¿ö\u008C\u0096\u0088\u0098\u0097`bt{tOCSr,\u0019\"8", ""), 0, false));
+                        ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("Ext}ZBD@R-'~\u0002.\u0002\u001E\u0012\u001EäÜàÆïË", "TK\u009FÃ"), 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÍàüÅâÊÜÈª¥¿ö\u008C\u0096\u0088\u0098\u0097`bt{tOCSr,\u0019\"8", ""), 0, false));
                     }
                     else
                     {

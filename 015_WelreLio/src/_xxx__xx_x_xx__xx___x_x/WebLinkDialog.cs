@@ -49,11 +49,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		}
 		void BuildContent ()
 		{
-			base.Title = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx (DecodeString ("ÞÈÉÃÙÚê\u0086³·\u0081\u0080\u008B°\u0092`{}pNS]\u001By-.!76\u0008\u0019$\tíùõåêÌÉÀ", "ã2\u009AéÝg\u00A0"), 0, false);
+			base.Title = WelreLio.___xx_xxx_________xx_x__.Localization.GetText (DecodeString ("ÞÈÉÃÙÚê\u0086³·\u0081\u0080\u008B°\u0092`{}pNS]\u001By-.!76\u0008\u0019$\tíùõåêÌÉÀ", "ã2\u009AéÝg\u00A0"), 0, false);
 			base.Width = 350.0;
-			this._xx_xx_xx__x__xx______xx (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx (DecodeString ("¾q\u007FfvN\t}TJ&", ""), 0, false), new string[]
+			this._xx_xx_xx__x__xx______xx (WelreLio.___xx_xxx_________xx_x__.Localization.GetText (DecodeString ("¾q\u007FfvN\t}TJ&", ""), 0, false), new string[]
 			{
-				WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx (DecodeString ("sMK2\":u!\u0008\u001E\u0014\u001Bé", "¢\u009D¢N\u007F»¹-"), 0, false)
+				WelreLio.___xx_xxx_________xx_x__.Localization.GetText (DecodeString ("sMK2\":u!\u0008\u001E\u0014\u001Bé", "¢\u009D¢N\u007F»¹-"), 0, false)
 			});
 			this._titleEntry = new _x__x_xx_x_xx_xxxx______ {
                 WidthRequest = 300.0
@@ -62,9 +62,9 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 WidthRequest = 300.0
 			};
 		    var table = new Table ();
-		    table.Add (new _x_xx__xx_x__xxx_xx_x_x (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx (DecodeString ("®\u0098\u0099lhi;QBDP_Z\u0003#0+\r\0\u001E\u0003\r«Âò÷Ä", "\u0016e\u0082ì£µÄ·"), 0, false) + DecodeString ("B", "·\n\u0013£a")), 0, 0, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill, -1.0, -1.0, -1.0, -1.0, -1.0);
+		    table.Add (new _x_xx__xx_x__xxx_xx_x_x (WelreLio.___xx_xxx_________xx_x__.Localization.GetText (DecodeString ("®\u0098\u0099lhi;QBDP_Z\u0003#0+\r\0\u001E\u0003\r«Âò÷Ä", "\u0016e\u0082ì£µÄ·"), 0, false) + DecodeString ("B", "·\n\u0013£a")), 0, 0, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill, -1.0, -1.0, -1.0, -1.0, -1.0);
 		    table.Add (this._titleEntry, 1, 0, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill, -1.0, -1.0, -1.0, -1.0, -1.0);
-		    table.Add (new _x_xx__xx_x__xxx_xx_x_x (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx (DecodeString ("i\u0015w9>9959!Q\t*o!wkfkfNfH{{L:>^{+\u001D-.?.B81F8IN\u000e", "Ýl\u0093ØÝÛÎ¹Z\u00062}C6)!¹"), 0, false) + DecodeString ("\u008F", "")), 0, 2, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill, -1.0, -1.0, -1.0, -1.0, -1.0);
+		    table.Add (new _x_xx__xx_x__xxx_xx_x_x (WelreLio.___xx_xxx_________xx_x__.Localization.GetText (DecodeString ("i\u0015w9>9959!Q\t*o!wkfkfNfH{{L:>^{+\u001D-.?.B81F8IN\u000e", "Ýl\u0093ØÝÛÎ¹Z\u00062}C6)!¹"), 0, false) + DecodeString ("\u008F", "")), 0, 2, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill, -1.0, -1.0, -1.0, -1.0, -1.0);
 		    table.Add (this._urlEntry, 1, 2, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill, -1.0, -1.0, -1.0, -1.0, -1.0);
 		    base.Content = table;
 		}

@@ -38,7 +38,7 @@ using Xwt;
             if(_xx__x_x___x_x_____xx_x_.Equals(DateTime.MinValue) 
                 && _x_x__xxx_x__x_x_xx_.Equals(DateTime.MinValue))
             {
-                _xxx___x_____x_x_xxxxx.Label = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xxx_x_x__x_x__x__x____("}SM+9&w!\u000B\u0002", 
+                _xxx___x_____x_x_xxxxx.Label = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx_x_x__x_x__x__x____("}SM+9&w!\u000B\u0002", 
                     "\u009FÐuIfGîoÆ§ý"));
                 return;
             }
@@ -46,14 +46,14 @@ using Xwt;
             switch(_xxx__x_xx_x_xxx_x_xx_x)
             {
                 case WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._x_x_xx_xx_xxx___xx_x___.v__xx_x__x_x___x_x____xx:
-                    prefix = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xxx_x_x__x_x__x__x____("", "")) + _xxx_x_x__x_x__x__x____("¢¿", "ZfreR³¬¤Õ");
+                    prefix = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx_x_x__x_x__x__x____("", "")) + _xxx_x_x__x_x__x__x____("¢¿", "ZfreR³¬¤Õ");
                     break;
                 case WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._x_x_xx_xx_xxx___xx_x___.v_x_xx_x___x_____x_x___:
-                    prefix = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xxx_x_x__x_x__x__x____("i'9?%*K/\u0001\u001Fàüêò", 
+                    prefix = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx_x_x__x_x__x__x____("i'9?%*K/\u0001\u001Fàüêò", 
                         "\u0002\u0092XNÂ¸ô")) + _xxx_x_x__x_x__x__x____("\u0092\u008F", "Æ©¤\u0093j/\u001B\u009EuA");
                     break;
                 case WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._x_x_xx_xx_xxx___xx_x___.v_x_x__xxx_x__xx_x___:
-                    prefix = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xxx_x_x__x_x__x__x____("", "0\u0007\u0005çG´W2"))
+                    prefix = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx_x_x__x_x__x__x____("", "0\u0007\u0005çG´W2"))
                         + _xxx_x_x__x_x__x__x____("âÿ", "ã/Ùë`.lÑ¬");
                     break;
             }
@@ -124,7 +124,7 @@ using Xwt;
         {
             if(_x_xxx__x__x_x_x_x_x___x.Count == 0)
             {
-                ___x_x___xx_____x_____x_.Label = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xxx_x_x__x_x__x__x____("öÎÂÖ²³à\u0094°\u008F", ""));
+                ___x_x___xx_____x_____x_.Label = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx_x_x__x_x__x__x____("öÎÂÖ²³à\u0094°\u008F", ""));
                 return;
             }            
             WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.IAttachmentSource source;
@@ -139,7 +139,7 @@ using Xwt;
                 string name = null;
                 if (source is null)
                 {
-                    name = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xxx_x_x__x_x__x__x____("", "¸>F\u0019ÔSL&"));
+                    name = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx_x_x__x_x__x__x____("", "¸>F\u0019ÔSL&"));
                 }
                 else 
                 {
@@ -235,7 +235,7 @@ using Xwt;
         {
             if (_xx_x__x__x_xx__x_xx___x.Count == 0 && __xx_xx_xxx__xx_____xx.Count == 0)
             {
-                _xx_x__x__x___x__x_xx_xx.Label = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xxx_x_x__x_x__x__x____(" \u001Cðèüá²âÆÝ", ".²MD\u0015QÍ"));
+                _xx_x__x__x___x__x_xx_xx.Label = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx_x_x__x_x__x__x____(" \u001Cðèüá²âÆÝ", ".²MD\u0015QÍ"));
                 return;
             }
 
@@ -246,7 +246,7 @@ using Xwt;
             {
                 var thought = _x_x_xxx_x___x__xx_x__x._____xxx__xx_____xxx____(id).Thought;
                 var name = thought is not null ? thought.___x_xxx_x_xx__x__x_x : 
-                    _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xxx_x_x__x_x__x__x____("äØ´¤\u00A0\u00ADÎ²\u0080\u0081\u009Dclw}", "d\u0081M\u0083ÅØs5"));
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx_x_x__x_x__x__x____("äØ´¤\u00A0\u00ADÎ²\u0080\u0081\u009Dclw}", "d\u0081M\u0083ÅØs5"));
                 if (string.IsNullOrEmpty(text))
                 {
                     text = text + name;

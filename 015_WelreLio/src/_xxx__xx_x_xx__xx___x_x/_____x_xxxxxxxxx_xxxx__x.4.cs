@@ -17,10 +17,10 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             {
                 ____xx____xx_x___xxxx__x = anchorButton;
 
-                var dynamicRadio = new _xx___xxx_x___x__x_x__x_(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("", ""), 0, false));
-                var weekRadio = new _xx___xxx_x___x__x_x__x_(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("ÖîâöÒÓ\u0080øÓ§£·±º\u0082", "r\u008A$c PÝl"), 0, false));
-                var monthRadio = new _xx___xxx_x___x__x_x__x_(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("", ""), 0, false));
-                var yearRadio = new _xx___xxx_x___x__x_x__x_(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("", "ÁÝô\u0018¡jÜg4\u00ADÑþ"), 0, false));
+                var dynamicRadio = new _xx___xxx_x___x__x_x__x_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", ""), 0, false));
+                var weekRadio = new _xx___xxx_x___x__x_x__x_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("ÖîâöÒÓ\u0080øÓ§£·±º\u0082", "r\u008A$c PÝl"), 0, false));
+                var monthRadio = new _xx___xxx_x___x__x_x__x_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", ""), 0, false));
+                var yearRadio = new _xx___xxx_x___x__x_x__x_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", "ÁÝô\u0018¡jÜg4\u00ADÑþ"), 0, false));
 
                 dynamicRadio.Group = weekRadio.Group = monthRadio.Group = yearRadio.Group;
                 _x___xxxx_____x______xx.PackStart(dynamicRadio);
@@ -43,7 +43,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                     MarginBottom = 5
                 };
                 rangeBox.PackStart(__x__x___xxxx___x_xx_);
-                rangeBox.PackStart(new _x_xx__xx_x__xxx_xx_x_x(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("(äøàäé\u008AÿÝ", "§\u0003fi*"), 0, false)));
+                rangeBox.PackStart(new _x_xx__xx_x__xxx_xx_x_x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("(äøàäé\u008AÿÝ", "§\u0003fi*"), 0, false)));
                 _x____xx_xxx_xx__xxx__x = new _xxxxxx______xx_xxxx_xx_
                 {
                     WidthRequest = 75

@@ -72,7 +72,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             var shortcut = _xx_x_x_xxx__xxxx_xx__._x_xx___xxxx_x_x___x__x;
             if (!string.IsNullOrEmpty(shortcut))
                 suffix = DecodeString("1\u200B?", "\u0002ÎcÜdÂ>¤\u0018") + shortcut;
-            _x__x__xx_x____x_xxxx_x.TooltipText = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(tooltipKey, 0, false) + suffix;
+            _x__x__xx_x____x_xxxx_x.TooltipText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(tooltipKey, 0, false) + suffix;
         }
 
         _xx_xxxx__xx_x____x__xx CreateButton(string imagePath, string tooltip)

@@ -28,18 +28,18 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 		private void InitializeLayout()
 		{
-			base.Title = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "ÄÃ\u000E©Ñ/¹\u008B1"), 0, false);
+			base.Title = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "ÄÃ\u000E©Ñ/¹\u008B1"), 0, false);
 			base.Width = 280.0;
 			VBox layout = new VBox();
 			Content = layout;
 			layout.PackStart(CreateSectionLabel(DecodeString("\u009D°°\u0086\u0089\u0085ªekoayGnXYS)*z\t\u0007\u0005\u0011\u0003\u001BáØûõÔÏÇÂÎ", "æw¸·@"), true));
 			ComboBox modeComboBox = new ___xxxx__x___xx__x__x___();
-			modeComboBox.Items.Add(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("\u0080¿\u008D\u008D\u008C\u0082¯``rnDLk_\\($5w!\u0003\n!\u0013ÐïýýüÒÄÛÕ", ""), 0, false));
-			modeComboBox.Items.Add(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "Du\u0010C\u0081YÆ\u000CÔ\u0099VWÆ"), 0, false));
+			modeComboBox.Items.Add(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0080¿\u008D\u008D\u008C\u0082¯``rnDLk_\\($5w!\u0003\n!\u0013ÐïýýüÒÄÛÕ", ""), 0, false));
+			modeComboBox.Items.Add(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "Du\u0010C\u0081YÆ\u000CÔ\u0099VWÆ"), 0, false));
 			modeComboBox.SelectedIndex = ((!_xxx_xx_x__x_x_x__xxxx_x) ? 1 : 0);
 			layout.PackStart(modeComboBox);
 			HBox countRow = new HBox();
-			countRow.PackStart(new _x_xx__xx_x__xxx_xx_x_x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("\u0083²²\u0080\u008F\u0087¨geqc{AhZ[-'(x\u0008\u0014?\u001D)òâèüä", "\u0081\u0093|?üÜ"), 0, false)));
+			countRow.PackStart(new _x_xx__xx_x__xxx_xx_x_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0083²²\u0080\u008F\u0087¨geqc{AhZ[-'(x\u0008\u0014?\u001D)òâèüä", "\u0081\u0093|?üÜ"), 0, false)));
 			ComboBox countComboBox = new ___xxxx__x___xx__x__x___();
 			for (int count = 1; count < 21; count++)
 			{
@@ -47,7 +47,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			}
 			countComboBox.SelectedIndex = _xxxxx__xxx______x_xxx_x - 1;
 			countRow.PackStart(countComboBox);
-			countRow.PackStart(new _x_xx__xx_x__xxx_xx_x_x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString(";\n\u001A\u0018çÿÀüÌÆÚÐØ\u0087£°´°\u0081Ã¡\u008BWeBmy@DL", "²\u008AÙQE\u0018Õ"), 0, false)));
+			countRow.PackStart(new _x_xx__xx_x__xxx_xx_x_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString(";\n\u001A\u0018çÿÀüÌÆÚÐØ\u0087£°´°\u0081Ã¡\u008BWeBmy@DL", "²\u008AÙQE\u0018Õ"), 0, false)));
 			layout.PackStart(countRow);
 			layout.PackStart(CreateSectionLabel(DecodeString("Ø÷õÅÄÚçÙ¯«¥½»¢\u0084\u0095\u0097lm?\\vTHWO+&>", "êÇ\u0018ÀX^\u0080ALæ"), false));
 			CheckBox firstOptionBox = CreateOptionCheckBox(DecodeString("LCAQX6\u001B5;?\u0011\t\u0017>èéãùú\u008AèÚÐ¬£\u009A½³\u0096\u008D\u0099\u008Cs", "-\u0084,A\u0014"), ___x_xx___x_x_____xxxxx);
@@ -102,7 +102,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 		private Label CreateSectionLabel(string text, bool isFirst = false)
 		{
-			Label label = new _x_xx__xx_x__xxx_xx_x_x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(text, 0, false));
+			Label label = new _x_xx__xx_x__xxx_xx_x_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(text, 0, false));
 			if (!isFirst)
 			{
 				label.MarginTop = 15.0;
@@ -113,7 +113,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 		private CheckBox CreateOptionCheckBox(string text, bool isChecked)
 		{
-			return new __x__x_x______xxxxxxx__x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(text, 0, false))
+			return new __x__x_x______xxxxxxx__x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(text, 0, false))
 			{
 				State = ((!isChecked) ? CheckBoxState.Off : CheckBoxState.On),
 				MarginLeft = 20.0

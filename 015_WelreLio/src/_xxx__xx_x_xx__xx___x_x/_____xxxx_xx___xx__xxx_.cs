@@ -272,7 +272,7 @@ var slotTime = GetSlotTime(index);
 
 
 
-var label = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x._x_x_x_x__xx_____x___x__(DateTime.Now.Date + slotTime,  false, false, true, false);
+var label = WelreLio.___xx_xxx_________xx_x__.Localization.FormatShortDate(DateTime.Now.Date + slotTime,  false, false, true, false);
 
 
 
@@ -302,20 +302,20 @@ var duration = slotTime - _______xxxxxx__xx_x_x___.Value;
 			{
 				if (duration.TotalMinutes == 1)
 				{
-					no = DecodeString("ëÁ", "Ê\u0090\u0019ff=¥8") + WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("NHEJZT*.|\u0014\t\t\u001B\u0001\u0019", "¥bDÍýxÞ"), 0, false);
+					no = DecodeString("ëÁ", "Ê\u0090\u0019ff=¥8") + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("NHEJZT*.|\u0014\t\t\u001B\u0001\u0019", "¥bDÍýxÞ"), 0, false);
 				}
 				else
 				{
-					no = duration.TotalMinutes.ToString() + DecodeString("1", "4þQ\u008C¹îÑ¹#") + WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "íã3\u009Ec\u0083#8"), 0, false);
+					no = duration.TotalMinutes.ToString() + DecodeString("1", "4þQ\u008C¹îÑ¹#") + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "íã3\u009Ec\u0083#8"), 0, false);
 				}
 			}
 			else if (duration.TotalHours == 1)
 			{
-				no = DecodeString("ØÐ", "") + WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "C\u001F81Ð±"), 0, false);
+				no = DecodeString("ØÐ", "") + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "C\u001F81Ð±"), 0, false);
 			}
 			else
 			{
-				no = duration.TotalHours.ToString() + DecodeString("ø", "\u009CÙ\tYÀ\u001D") + WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "bø,\u0017D\u0002½mV"), 0, false);
+				no = duration.TotalHours.ToString() + DecodeString("ø", "\u009CÙ\tYÀ\u001D") + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "bø,\u0017D\u0002½mV"), 0, false);
 			}
 
 			return no;
@@ -473,7 +473,7 @@ var scrollRow = row;
 
 
 
-			Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x._x_x_x_x__xx_____x___x__(dateTime,  false, false, true, false);
+			Text = WelreLio.___xx_xxx_________xx_x__.Localization.FormatShortDate(dateTime,  false, false, true, false);
 
 
 				

@@ -123,11 +123,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             mainBox.PackStart(sidePanel);
 
             sourceGroup = new RadioButtonGroup();
-            folderRadio = new _xx___xxx_x___x__x_x__x_(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("uQ^*\"3u+\n\u001F\u0019PÇþüíÒÍ", ""), 0, false)) { Group = sourceGroup };
-            searchRadio = new _xx___xxx_x___x__x_x__x_(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("^HICYZj\u000216\u000EI=\u0010\u001Dñéù", ""), 0, false)) { Group = sourceGroup };
-            suggestedRadio = new _xx___xxx_x___x__x_x__x_(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("]IFBZ[m\u0003271H>\u0001\u001Cåìãã÷ÊÂÀ", "¬¹8zØ\u0014?\u0089j'"), 0, false)) { Group = sourceGroup };
-            randomRadio = new _xx___xxx_x___x__x_x__x_(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("[OLXT%g\u001941\u000BB!\u001Bïìàû", "\u0011Þ^ÐÛôÁ"), 0, false)) { Group = sourceGroup };
-            recentRadio = new _xx___xxx_x___x__x_x__x_(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("ú¬\u00AD¿µ\u0086Æ¦\u0095\u0092k\"A\u007FBMAB", "´ÄfÞb\u008DÅQ"), 0, false)) { Group = sourceGroup, Sensitive = recentImages.Count > 0 };
+            folderRadio = new _xx___xxx_x___x__x_x__x_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("uQ^*\"3u+\n\u001F\u0019PÇþüíÒÍ", ""), 0, false)) { Group = sourceGroup };
+            searchRadio = new _xx___xxx_x___x__x_x__x_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("^HICYZj\u000216\u000EI=\u0010\u001Dñéù", ""), 0, false)) { Group = sourceGroup };
+            suggestedRadio = new _xx___xxx_x___x__x_x__x_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("]IFBZ[m\u0003271H>\u0001\u001Cåìãã÷ÊÂÀ", "¬¹8zØ\u0014?\u0089j'"), 0, false)) { Group = sourceGroup };
+            randomRadio = new _xx___xxx_x___x__x_x__x_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("[OLXT%g\u001941\u000BB!\u001Bïìàû", "\u0011Þ^ÐÛôÁ"), 0, false)) { Group = sourceGroup };
+            recentRadio = new _xx___xxx_x___x__x_x__x_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ú¬\u00AD¿µ\u0086Æ¦\u0095\u0092k\"A\u007FBMAB", "´ÄfÞb\u008DÅQ"), 0, false)) { Group = sourceGroup, Sensitive = recentImages.Count > 0 };
             sidePanel.PackStart(folderRadio);
             sidePanel.PackStart(searchRadio);
             sidePanel.PackStart(suggestedRadio);
@@ -136,12 +136,12 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             searchBox = new WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x._xxxxxx_x_x__xx_x_x__xx_(Ixlerio._x__xx__x_xxxxx_xx______._x_xxx_xxxx_xx__x_x_x_x.____x_x_x__xx__x_x_x_, true, false, true)
             {
-                _x___xx__x____x_xx___ = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("uQ^*\"3u+\n\u001F\u0019PÖéòèÂÀ", "RÃ\u0090\u008AH"), 0, false)
+                _x___xx__x____x_xx___ = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("uQ^*\"3u+\n\u001F\u0019PÖéòèÂÀ", "RÃ\u0090\u008AH"), 0, false)
             };
             searchBox._xxx_x_xx__x_x__xxxx_x_ += RefreshImages;
             sidePanel.PackStart(searchBox);
 
-            shuffleButton = new __x_xx___xx_x___x__x_xx_(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("^HICYZj\u000216\u000EI=\u001D\tåìýý", "J\u0001lbï¢õ"), 0, false));
+            shuffleButton = new __x_xx___xx_x___x__x_xx_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("^HICYZj\u000216\u000EI=\u001D\tåìýý", "J\u0001lbï¢õ"), 0, false));
             shuffleButton.Clicked += OnShuffleClicked;
             sidePanel.PackStart(shuffleButton);
 
@@ -214,7 +214,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             if (searchRadio.Active)
             {
-                hintLabel.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("\u0080¢³µ\u008F\u0080À¼\u009Fke<JEF\\VT\n$\",-\u0013\u000E\0\u0012íçã", ""), 0, false);
+                hintLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0080¢³µ\u008F\u0080À¼\u009Fke<JEF\\VT\n$\",-\u0013\u000E\0\u0012íçã", ""), 0, false);
                 searchBox.SetFocus();
                 searchBox.__xx_xxxx_xxxxxxx_______();
                 currentSource = ImageSource.____xxxxxx_x_xx_x_x_x_xx;
@@ -222,21 +222,21 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             if (suggestedRadio.Active)
             {
-                hintLabel.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("\u008C¦·±\u008B\u008CÜ°bga8NQLU\\33\u0007;/\u0017\u0018\u0004\u001B\u000Bïâúè", "4vo®d°\u0083IÍÈf"), 0, false);
+                hintLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u008C¦·±\u008B\u008CÜ°bga8NQLU\\33\u0007;/\u0017\u0018\u0004\u001B\u000Bïâúè", "4vo®d°\u0083IÍÈf"), 0, false);
                 scrollView.SetFocus();
                 currentSource = ImageSource.___xxx__xx_xx__x_x_xxx_x;
             }
 
             if (randomRadio.Active)
             {
-                hintLabel.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("F`q{qB\u0002zY.&a\u0004<\n\u000F\u001D\u0014ÉéýáîÖÉÅÑÐ¨¾", ""), 0, false);
+                hintLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("F`q{qB\u0002zY.&a\u0004<\n\u000F\u001D\u0014ÉéýáîÖÉÅÑÐ¨¾", ""), 0, false);
                 shuffleButton.SetFocus();
                 currentSource = ImageSource._xxx_x_xxx____x___xxxxxx;
             }
 
             if (recentRadio.Active)
             {
-                hintLabel.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("lFWQ+,|\u0010\u0003\u0008\0[.æéôöëïÃÇÏ°¼³£·\u008A\u0082\u0080", "ZJì\u0096G°]"), 0, false);
+                hintLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("lFWQ+,|\u0010\u0003\u0008\0[.æéôöëïÃÇÏ°¼³£·\u008A\u0082\u0080", "ZJì\u0096G°]"), 0, false);
                 scrollView.SetFocus();
                 currentSource = ImageSource._xx_x___xx_xxx_xx_x;
             }

@@ -180,7 +180,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 _xx_x___x_x_x__x___xx_ = true;
                 new _x_xxx___x___x__xx__xxx_(__xx_x___xx_x__x_xxxx___._xxx__x__x___x_x_x_x__xx().First(info => info.__xxx_xxx__x_x____x_x___ == brain._x_xxx__xxx___x___xx___), brain.____x_x_xxx_x_____x__)
                 {
-                    _______x__x__x____x___x_ = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(__xxxx___xx_x_x_xxxxxxx("áÅÒÖ®¯á\u009A²\u0083\u0082\u009C×Mgh\u007FsvNCL)5+1", "M´UN)a7C"), 0, false)
+                    _______x__x__x____x___x_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__xxxx___xx_x_x_xxxxxxx("áÅÒÖ®¯á\u009A²\u0083\u0082\u009C×Mgh\u007FsvNCL)5+1", "M´UN)a7C"), 0, false)
                 }._x__xx_x__x___x_xxxxxxx(__x_xx__xx__xxxx_x_x__xx._xx_x___x_xxxxx__xx__xx);
                 _xx_x___x_x_x__x___xx_ = false;
             }

@@ -438,7 +438,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		{
 			Xwt.Application.Invoke(delegate
 			{
-				if (args.__x_____xxx_____x___x_ == WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(___xx__xx__xx___xxx_x_x.DecodeString("", ""), 0, false))
+				if (args.__x_____xxx_____x___x_ == WelreLio.___xx_xxx_________xx_x__.Localization.GetText(___xx__xx__xx___xxx_x_x.DecodeString("", ""), 0, false))
 				{
 					___xx__xx__xx___xxx_x_x.ShowMessage(args.___xx__xx_x___x_x_x__xx, false);
 					return;

@@ -44,7 +44,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 		private int dialogWidth = 400;
 
-		private string dialogTitle = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("·\u0093ce\u007Fp0fDRT&-\u0004?3\0/\u001B\u0018ìèé»ÈÊÞÝÝ", "`\u00056X¶gÏ¸I"), 0, false);
+		private string dialogTitle = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("·\u0093ce\u007Fp0fDRT&-\u0004?3\0/\u001B\u0018ìèé»ÈÊÞÝÝ", "`\u00056X¶gÏ¸I"), 0, false);
 
 		public LinkChatUserDialog(_xx__x_xx__xx_x_____xx chatService, __x_x__xx_x__xxx_x_x____ request)
 		{
@@ -65,7 +65,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		private void LoadRequest(__x_x__xx_x__xxx_x_x____ newRequest)
 		{
 			this.request = newRequest;
-			this.headerLabel.Text = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("¾kh|xy\u000Bo[[//*\u001D4\n\u000F6\u0010áëáò²÷ÂÞÍØ®¹\u009Dµ\u0084\u0086", ""), new string[]
+			this.headerLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("¾kh|xy\u000Bo[[//*\u001D4\n\u000F6\u0010áëáò²÷ÂÞÍØ®¹\u009Dµ\u0084\u0086", ""), new string[]
 			{
 				this.request.___x_xxx_x_xx__x__x_x
 			});
@@ -97,17 +97,17 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			base.Width = (double)this.dialogWidth;
 			this.headerLabel = new _x_xx__xx_x__xxx_xx_x_x();
 			this.radioGroup = new RadioButtonGroup();
-			this.newAccountRadio = new _xx___xxx_x___x__x_x__x_(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("", ""), 0, false))
+			this.newAccountRadio = new _xx___xxx_x___x__x_x__x_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", ""), 0, false))
 			{
 				Group = this.radioGroup,
 				MarginLeft = 20.0
 			};
-			this.pickUserRadio = new _xx___xxx_x___x__x_x__x_(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("", "Æ|ä±\u0099ñ\u0006M-"), 0, false))
+			this.pickUserRadio = new _xx___xxx_x___x__x_x__x_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", "Æ|ä±\u0099ñ\u0006M-"), 0, false))
 			{
 				Group = this.radioGroup,
 				MarginLeft = 20.0
 			};
-			this.personRadio = new _xx___xxx_x___x__x_x__x_(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("", "&Ä¶@\u001A\u001D«8("), 0, false))
+			this.personRadio = new _xx___xxx_x___x__x_x__x_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", "&Ä¶@\u001A\u001D«8("), 0, false))
 			{
 				Group = this.radioGroup
 			};
@@ -152,15 +152,15 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		{
 			if (this.SelectedKind == ____x_x_xxxxxxx__x__xx_x.linkChatUserToAccountPickUser)
 			{
-				this.descriptionLabel.Text = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("", "\u0006Ñô>òhm\u0011àÈP"), 0, false);
+				this.descriptionLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", "\u0006Ñô>òhm\u0011àÈP"), 0, false);
 				return;
 			}
 			if (this.SelectedKind == ____x_x_xxxxxxx__x__xx_x.linkChatUserToPerson)
 			{
-				this.descriptionLabel.Text = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("", ""), 0, false);
+				this.descriptionLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", ""), 0, false);
 				return;
 			}
-			this.descriptionLabel.Text = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("ÛÏÌØÔ¥ç\u0093¿¿\u008B\u008B\u0096±kgtSwD@\\]o\u0006 $0\u0005\u00076\u001Cóäüüì×ÃÞÖ", "ú\u009EÎ7Ò"), 0, false);
+			this.descriptionLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("ÛÏÌØÔ¥ç\u0093¿¿\u008B\u008B\u0096±kgtSwD@\\]o\u0006 $0\u0005\u00076\u001Cóäüüì×ÃÞÖ", "ú\u009EÎ7Ò"), 0, false);
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             var labelRow = new HBox { MarginLeft = 20 };
             labelRow.MarginTop = 5;
             labelRow.MarginBottom = 5;
-            labelRow.PackStart(new _x_xx__xx_x__xxx_xx_x_x(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(textKey)));
+            labelRow.PackStart(new _x_xx__xx_x__xxx_xx_x_x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(textKey)));
             parentBox.PackStart(labelRow);
         }
 
@@ -23,7 +23,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
         private HBox AddSlider(VBox parentBox, HSlider slider, __x__xx____x__x_x___x_x_ settings, string propertyName, string settingName)
         {
-            Label captionLabel = new _x_xx__xx_x__xxx_xx_x_x(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("¥\u0081\u008E\u009A\u0092b\"ChDNJDX*(7*N", "=êfS³") + settingName) + _x_xxxxx_x_x_____x__x__x("L", "")) { WidthRequest = 140 };
+            Label captionLabel = new _x_xx__xx_x__xxx_xx_x_x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x_xxxxx_x_x_____x__x__x("¥\u0081\u008E\u009A\u0092b\"ChDNJDX*(7*N", "=êfS³") + settingName) + _x_xxxxx_x_x_____x__x__x("L", "")) { WidthRequest = 140 };
 
             return AddSlider(parentBox, slider, settings, propertyName, settingName, captionLabel);
         }
@@ -42,9 +42,9 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             }
 
             sliderRow.PackStart(captionLabel);
-            sliderRow.PackStart(__x__x_xxx___x_xxx__xx__(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", "\u001Bî_ì") + settingName, 1), true));
+            sliderRow.PackStart(__x__x_xxx___x_xxx__xx__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x_xxxxx_x_x_____x__x__x("", "\u001Bî_ì") + settingName, 1), true));
             sliderRow.PackStart(slider, true);
-            sliderRow.PackStart(__x__x_xxx___x_xxx__xx__(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", "5uá\u0080\u001E.£Í¤") + settingName, 2), false));
+            sliderRow.PackStart(__x__x_xxx___x_xxx__xx__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x_xxxxx_x_x_____x__x__x("", "5uá\u0080\u001E.£Í¤") + settingName, 2), false));
 
             parentBox.PackStart(sliderRow);
 

@@ -112,7 +112,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 _x_xx__x___xx_x_xxxxxxx.Text = DateTime.Now.ToString(WelreLio._xxx______xxxxx_xx__xxx_._____x__x___x_xxxx__x__._xx_xxxx_xx___x____xx_x(_x____xx_____x____x_x_x_.Text));
                 return;
             }
-            _x_xx__x___xx_x_xxxxxxx.Text = _____x__x_xx__x_xxxx_x__(",", "\u008E&\u0084ÊI¯q,ºx") + WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_____x__x_xx__x_xxxx_x__("uQ^*\"3u2\u001B\u0015\u0011\u001B÷éýùÄÛ\u0081õÈ·¿½´¤\u0086\u009A\u0090ºky\u007FxTiAAY0", ""), 2, false) + _____x__x_xx__x_xxxx_x__("o", "");
+            _x_xx__x___xx_x_xxxxxxx.Text = _____x__x_xx__x_xxxx_x__(",", "\u008E&\u0084ÊI¯q,ºx") + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_____x__x_xx__x_xxxx_x__("uQ^*\"3u2\u001B\u0015\u0011\u001B÷éýùÄÛ\u0081õÈ·¿½´¤\u0086\u009A\u0090ºky\u007FxTiAAY0", ""), 2, false) + _____x__x_xx__x_xxxx_x__("o", "");
         }
         private void RefreshViewLayouts()
         {
@@ -207,7 +207,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             Regex regex = new Regex(__x____xxx_x__xxxxxx____._xx___x____x_x__xxx_xxxx + pattern, RegexOptions.Compiled | RegexOptions.IgnoreCase);
             foreach (__x____xxx_x__xxxxxx____._______xxxxx_xxxx_xxxx entry in __x____xxx_x__xxxxxx____.____xx_xx__x__xx_x_x__x)
             {
-                string text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("\u00137\u0004\0\u001C\u001D¯ØýóûÁÙ××£¢½û", "³\u009D3ÒDÂðÛ.ú2[\u0005~\u0089Ü") + entry.__xxx__xx_xxxxxxx_xxxx_x, 0, false);
+                string text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u00137\u0004\0\u001C\u001D¯ØýóûÁÙ××£¢½û", "³\u009D3ÒDÂðÛ.ú2[\u0005~\u0089Ü") + entry.__xxx__xx_xxxxxxx_xxxx_x, 0, false);
                 if (regex.IsMatch(text))
                 {
                     result.Add(entry);
@@ -230,7 +230,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             }
             __x__x_x______xxxxxxx__x checkBox = new __x__x_x______xxxxxxx__x
             {
-                Label = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("\u0084®¯¹³\u0084Ä¡\u008AeakgyMITK\u0011", "\u0085Ü\u008AÓ\u000C") + key, 0, false), 
+                Label = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0084®¯¹³\u0084Ä¡\u008AeakgyMITK\u0011", "\u0085Ü\u008AÓ\u000C") + key, 0, false), 
                 MarginTop = 4.0, 
                 MarginLeft = (double)indent
             };
@@ -251,7 +251,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
         }
         private Label CreateOptionLabel(__x__xx____x__x_x___x_x_ section, string group, string key, int width = 250)
         {
-            string str = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "Ç\u0099aß$\u0092") + key, 0, false);
+            string str = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "Ç\u0099aß$\u0092") + key, 0, false);
             if (!str.EndsWith(DecodeString("¢", "Ü\u0085àUV")))
             {
                 str += DecodeString("y", "Q#\u008CB\u0017qàé\u001A#Ò[¤");
@@ -272,7 +272,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
         }
         private Label CreateHeadingLabel(string key, bool first = false)
         {
-            Label label = new _x_xx__xx_x__xxx_xx_x_x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(key, 0, false));
+            Label label = new _x_xx__xx_x__xxx_xx_x_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, 0, false));
             if (!first)
             {
                 label.MarginTop = 15.0;
@@ -292,11 +292,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
         }
         private void UpdateDelayLabel()
         {
-            _________xx_x_x__xxxxxx_.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "æÉ^LÈÜ®û\u0089a"), 0, false) + DecodeString("121", "\u0006&³+\t\u00903Ãª") + string.Format("{0}", (int)_x____x_xx_x_xxx__xxxx__.Value / 1000) + DecodeString("&u", "");
+            _________xx_x_x__xxxxxx_.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "æÉ^LÈÜ®û\u0089a"), 0, false) + DecodeString("121", "\u0006&³+\t\u00903Ãª") + string.Format("{0}", (int)_x____x_xx_x_xxx__xxxx__.Value / 1000) + DecodeString("&u", "");
         }
         private void UpdateStepLabel()
         {
-            _x__x_xx_xxxx___x_xx___.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("sW$ <=O8\u001D\u0013\u001Báù÷÷ÃÂÝ\u009Bè«¥¤¿·\u0092®\u009B\u0097vg\u007FOvBY\\", "grR\u000B#_Ø¡Ìf\u0008"), 0, false) + DecodeString("01", "") + string.Format("{0}", Math.Round(_x____xx_x____xxx_xx.Value / 5.0) * 5.0) + DecodeString("|", ",\u009A×ºªà");
+            _x__x_xx_xxxx___x_xx___.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("sW$ <=O8\u001D\u0013\u001Báù÷÷ÃÂÝ\u009Bè«¥¤¿·\u0092®\u009B\u0097vg\u007FOvBY\\", "grR\u000B#_Ø¡Ìf\u0008"), 0, false) + DecodeString("01", "") + string.Format("{0}", Math.Round(_x____xx_x____xxx_xx.Value / 5.0) * 5.0) + DecodeString("|", ",\u009A×ºªà");
         }
         private double SliderToValue(double sliderPosition)
         {

@@ -15,17 +15,17 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
         void Build(bool singleButton, string name)
         {
-            Title = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("G{bxl\u000By]_98*5)\u0001\u000F7\u000Bòèü", ""), 0, false);
+            Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("G{bxl\u000By]_98*5)\u0001\u000F7\u000Bòèü", ""), 0, false);
 
-            var label = new _x_xx__xx_x__xxx_xx_x_x(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("g[BXLk\u0019=?\u0019\u0018\n\u0015\táï×ëÒÈÜ", "Î\nýKgZ5\u00AD"), 1, new[] { name })) { Wrap = WrapMode.Word };
+            var label = new _x_xx__xx_x__xxx_xx_x_x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("g[BXLk\u0019=?\u0019\u0018\n\u0015\táï×ëÒÈÜ", "Î\nýKgZ5\u00AD"), 1, new[] { name })) { Wrap = WrapMode.Word };
 
             if (singleButton)
             {
-                _xx_xx_xx__x__xx______xx(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("\u0002<'3\u0011D#\u001D\u000Còìæï", "p\u0093Å}o[\u0017¢ö"), 0, false));
+                _xx_xx_xx__x__xx______xx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0002<'3\u0011D#\u001D\u000Còìæï", "p\u0093Å}o[\u0017¢ö"), 0, false));
             }
             else
             {
-                _xx_xx_xx__x__xx______xx(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "[¢½tbÅòàG\u000F§KÁ"), 0, false), _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("eU\\ZNm\u00184++\u0007\u001F\0", "#õÞ(6\u0018*ï\\\u001BÒ\u008E\u00ADÑ"), 0, false));
+                _xx_xx_xx__x__xx______xx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "[¢½tbÅòàG\u000F§KÁ"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("eU\\ZNm\u00184++\u0007\u001F\0", "#õÞ(6\u0018*ï\\\u001BÒ\u008E\u00ADÑ"), 0, false));
             }
 
             Content = label;

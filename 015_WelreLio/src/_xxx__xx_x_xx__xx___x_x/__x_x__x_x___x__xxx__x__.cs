@@ -115,7 +115,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             _x___x_x_xx__x__x__xxx.__x_xx_x__x_x_xx_xx__x_x += (sender, args) =>
             {
                 _resultLabel.Text =
-                    WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         Decode("", "Ê\u0017C©j÷³"), $"{_x___x_x_xx__x__x__xxx._xx_xxx_x____xx_xxxxx_x}");
             };
 
@@ -191,7 +191,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                             : 0,
                     MarginLeft = 5,
                     MarginRight = 2,
-                    _x___xx__x____x_xx___ = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                    _x___xx__x____x_xx___ = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         Decode("", "_³Slq%(I¯|0"), 0, false)
                 };
             _findNextButton = new
@@ -386,7 +386,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             }
             else
             {
-                errorMessage = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                errorMessage = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Decode("\u0087»¢¸¬Ë¼\u0097\u009CAfe{zkCGx$\u000E #3\0", "\u00154Ô¤\u00804è"), 0, false);
             }
 
@@ -469,14 +469,14 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                     if (fileDownloaded)
                     {
                         _messageLabel.Text =
-                            WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                            WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                 Decode("RlWCA\u0014\u0011: 41\u0001\u0006>\u0016áãçûûóÎ×", ""),
                                 e.Message);
                     }
                     else
                     {
                         _messageLabel.Text =
-                            WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                            WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                 Decode("", "\u00A0\rHN'\u008B©"), 0, false);
                     }
                     Logger._x_______x_xx__x_xxx____(

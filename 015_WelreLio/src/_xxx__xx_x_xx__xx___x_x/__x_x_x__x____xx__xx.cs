@@ -116,7 +116,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				{
 					if ((selected.__x_x_xxxx_xx_xxxx_xx__ == WelreLio._x_____x_xxxxxx__xx___x._x__x_xxxx_x_______xxxx_._xxxx___xxx_x_x_x__) && (___xx__xx__xx___xxx_x_x._xx_xx_xx__x__x____x_xx.______x_xxxxx__x_xx_x___(selected)))
 					{
-						___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("éÎÁÊ¡\u00A0«û\u009E\u0091\u008B\u0098\u0096ItLpuMMc]K4$1-\u0007\r", "\u009A.Ê\u0011|ØÍo"), 0, false), WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("\u009A.Ê\u0011|ØÍo", "ÛfêÃ\u000Cë\u0090ýSÀ`"), 1, false));
+						___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("éÎÁÊ¡\u00A0«û\u009E\u0091\u008B\u0098\u0096ItLpuMMc]K4$1-\u0007\r", "\u009A.Ê\u0011|ØÍo"), 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u009A.Ê\u0011|ØÍo", "ÛfêÃ\u000Cë\u0090ýSÀ`"), 1, false));
 						return;
 					}
 					__x_x_xxxxx_xxx__xx_x___.__xx_x_x_xxx_x_x__x___x_ = selected;
@@ -138,7 +138,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			___xxx__x___x_xx__xxxx_x();
 			Application.Invoke((Action)(() =>
 			{
-				((__x_xx___xx_x__xxx_xxx__)Parent).___xx___x____xx_x_____xx._x_x_x_x___x_x_xx_x_xx = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("KbvwK`ZI5f\r$<\r\u0005\u0001", ""), 0, false);
+				((__x_xx___xx_x__xxx_xxx__)Parent).___xx___x____xx_x_____xx._x_x_x_x___x_x_xx_x_xx = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("KbvwK`ZI5f\r$<\r\u0005\u0001", ""), 0, false);
 				return;
 			}), true);
 			OnBrainStatusChanged(WelreLio._x_____x_xxxxxx__xx___x._x__x_xxxx_x_______xxxx_._x___xxxxxx_xx_x__xx__);
@@ -212,8 +212,8 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				____xxxxx_xxx__xx___x_x_._x_x__xxxx_x_xx_xxx___x_(100, new Func<bool>(() =>
 				{
 					var progressWindow = new _x___xxxxxxx__xx__xx__x();
-					progressWindow.Title = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("8êëý÷ø\u0088ïÁÈ»ç\u0096¾¬\u0096\u0098¦\u0089gYbrnD^RN('!", ""), 0, false);
-					var progressLabel = new _x_xx__xx_x__xxx_xx_x_x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString(":Èó\v]^Îç", "fCÎ«\u009Fë\u0085Òù¾"), 0, false)) { Margin = 10, Wrap = Xwt.WrapMode.Word, WidthRequest = 300, TextAlignment = Xwt.Alignment.Center };
+					progressWindow.Title = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("8êëý÷ø\u0088ïÁÈ»ç\u0096¾¬\u0096\u0098¦\u0089gYbrnD^RN('!", ""), 0, false);
+					var progressLabel = new _x_xx__xx_x__xxx_xx_x_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString(":Èó\v]^Îç", "fCÎ«\u009Fë\u0085Òù¾"), 0, false)) { Margin = 10, Wrap = Xwt.WrapMode.Word, WidthRequest = 300, TextAlignment = Xwt.Alignment.Center };
 					progressWindow.Content = progressLabel;
 					WelreLio._xxx______xxxxx_xx__xxx_._x_x___x_xxxx__x_xx_xx_.EnableExceptionLogging(System.Threading.Tasks.Task.Run(() =>
 					{
@@ -229,7 +229,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 						 }
 						 else
 						 {
-							 progressLabel.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("|\u008D×¯\u008Dµ>\u0098¿\u0082", "fÒ\u00ADìz0^\u0002*½\u0010_"), new string[] { stage.ToString(DecodeString("¼É", "")), progress.ToString(DecodeString("ì\u0099", "")), WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "#r\u009A\u008EFÚ>n¼¼") + message, 0, false) });
+							 progressLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("|\u008D×¯\u008Dµ>\u0098¿\u0082", "fÒ\u00ADìz0^\u0002*½\u0010_"), new string[] { stage.ToString(DecodeString("¼É", "")), progress.ToString(DecodeString("ì\u0099", "")), WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "#r\u009A\u008EFÚ>n¼¼") + message, 0, false) });
 						 }
 						}), true);
 					}));

@@ -83,7 +83,7 @@ public class __x_x_x__x__x____x__xx
 	private 
 		CheckBoxMenuItem CreateDaysMenuItem(int days)
 	{
-		_xx_xxxx__x_x__x_xx____ item = _xx_xxxx__x_x__x_xx____.__xxx____xxx__x_x___xxxx(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("c]\\## \u0018\n\u0008\u001E\u0010\u001Bö¢ßûÒÜë×Ä·", "§WSÞ¦\u009C©"), new string[1] { days.ToString(Decode("Ä¡", "")) }), false);
+		_xx_xxxx__x_x__x_xx____ item = _xx_xxxx__x_x__x_xx____.__xxx____xxx__x_x___xxxx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("c]\\## \u0018\n\u0008\u001E\u0010\u001Bö¢ßûÒÜë×Ä·", "§WSÞ¦\u009C©"), new string[1] { days.ToString(Decode("Ä¡", "")) }), false);
 		item.Clicked += delegate
 		{
 			_days = days;
@@ -104,7 +104,7 @@ public class __x_x_x__x__x____x__xx
 			_selectedGraph = graph;
 			UpdateActivity();
 		};
-		by.TooltipText = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("w\u0001pM%.m_$q\u001Da*!Vq'pj^ e", "U\u0098±\u0083&¤ð´ "), new string[1] { name });
+		by.TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("w\u0001pM%.m_$q\u001Da*!Vq'pj^ e", "U\u0098±\u0083&¤ð´ "), new string[1] { name });
 		by.Checked = _selectedGraph != null && ((_x___x___xx_xxxxx__x__x_)_selectedGraph).Id == ((_x___x___xx_xxxxx__x__x_)graph).Id;
 		return by;
 	}
@@ -118,7 +118,7 @@ public class __x_x_x__x__x____x__xx
 			obj.Items.Add(CreateDaysMenuItem(days));
 		}
 		obj.Items.Add(new SeparatorMenuItem());
-		CheckBoxMenuItem item = _xx_xxxx__x_x__x_xx____.__xxx____xxx__x_x___xxxx(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("pLSRP1\u000F;;\u000F\u000F\n\u0005SÅçþÌÓÂÜÆ", ""), 0, false), false);
+		CheckBoxMenuItem item = _xx_xxxx__x_x__x_xx____.__xxx____xxx__x_x___xxxx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("pLSRP1\u000F;;\u000F\u000F\n\u0005SÅçþÌÓÂÜÆ", ""), 0, false), false);
 		item.Clicked += delegate
 		{
 			_allGraphs = false;
@@ -127,7 +127,7 @@ public class __x_x_x__x__x____x__xx
 		};
 		item.Checked = !_allGraphs && _selectedGraph == null;
 		obj.Items.Add(item);
-		item = _xx_xxxx__x_x__x_xx____.__xxx____xxx__x_x___xxxx(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("sO\u001BkO^R6\t;\r\u000B9\u0016#k\u0096°Þñô", ""), 0, false), false);
+		item = _xx_xxxx__x_x__x_xx____.__xxx____xxx__x_x___xxxx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("sO\u001BkO^R6\t;\r\u000B9\u0016#k\u0096°Þñô", ""), 0, false), false);
 		item.Clicked += delegate
 		{
 			_allGraphs = true;
@@ -164,13 +164,13 @@ public class __x_x_x__x__x____x__xx
 		_window.___x__xx_xx_xxx__x(DateTime.UtcNow - TimeSpan.FromDays(_days), DateTime.UtcNow, _allGraphs, _selectedGraph == null ? Guid.Empty : _selectedGraph.UserId, MaxEntries, out count);
 		if (count == MaxEntries)
 		{
-			_countLabel.Text = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("×H÷ÿÚ.ØàêÀÌÎÀÌÙÏjvh~jbcccf&0Â\"û±¥¢\u0098", "_»&û2\nXâ\u0008UÌ\u0090½"), new string[2] { MaxEntries.ToString(Decode("è\u009D", "¾\\!j\n\u0003%@\"{Ø")), _days.ToString(Decode("=J", "")) });
-			_countLabel.TooltipText = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("×éðÿÏÜìÞÜª¬·ªÎ©\u0081\u0081½hgQqAIIPO\u000284\u001C6\u0015\u001D\u0018\u001Aûìô", ""), new string[1] { MaxEntries.ToString(Decode("¨Ý", "")) });
+			_countLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("×H÷ÿÚ.ØàêÀÌÎÀÌÙÏjvh~jbcccf&0Â\"û±¥¢\u0098", "_»&û2\nXâ\u0008UÌ\u0090½"), new string[2] { MaxEntries.ToString(Decode("è\u009D", "¾\\!j\n\u0003%@\"{Ø")), _days.ToString(Decode("=J", "")) });
+			_countLabel.TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("×éðÿÏÜìÞÜª¬·ªÎ©\u0081\u0081½hgQqAIIPO\u000284\u001C6\u0015\u001D\u0018\u001Aûìô", ""), new string[1] { MaxEntries.ToString(Decode("¨Ý", "")) });
 			_countLabel.TextColor = __x_____x_x_xxx__x_x_x_.__x____x_xxxx_xx_xxxx_x;
 		}
 		else
 		{
-			_countLabel.Text = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("_qxGGDtV$\"4?\u0012F,\u001E\u001Cêì÷êéÉ", "\u0090<Ðo7 j{"), new string[2] { count.ToString(Decode("×\u0090", "")), _days.ToString(Decode("e\u0002", "\u000BæqÇÍu\u009E")) });
+			_countLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("_qxGGDtV$\"4?\u0012F,\u001E\u001Cêì÷êéÉ", "\u0090<Ðo7 j{"), new string[2] { count.ToString(Decode("×\u0090", "")), _days.ToString(Decode("e\u0002", "\u000BæqÇÍu\u009E")) });
 			_countLabel.TooltipText = "";
 			_countLabel.TextColor = __x_____x_x_xxx__x_x_x_.__xxxx_x__x__xx_xxxx__x_;
 		}
@@ -178,11 +178,11 @@ public class __x_x_x__x__x____x__xx
 		{
 			if (_allGraphs)
 			{
-				_filterLabel.Text = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("¸ºÚç÷Û±Æ\u009Fõ¿®ÓÀÁ¿ºÁ¹¨®W", "!\u000B*UÉ"), 0, false);
+				_filterLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¸ºÚç÷Û±Æ\u009Fõ¿®ÓÀÁ¿ºÁ¹¨®W", "!\u000B*UÉ"), 0, false);
 			}
 			else
 			{
-				_filterLabel.Text = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("ÀüÃÂÀÁÿ««¿¿º\u0095Ãµ\u0097o_b}mU", "}ä¤\u008BN´ñ"), 0, false);
+				_filterLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÀüÃÂÀÁÿ««¿¿º\u0095Ãµ\u0097o_b}mU", "}ä¤\u008BN´ñ"), 0, false);
 			}
 		}
 		else
@@ -192,7 +192,7 @@ public class __x_x_x__x__x____x__xx
 			{
 				name = name.Substring(0, 25).Trim() + Decode("ïæá", "Jý\u0015d{\u007F");
 			}
-			_filterLabel.Text = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("èÆ½", "-è\u000FÆ«6å"), new string[1] { name });
+			_filterLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("èÆ½", "-è\u000FÆ«6å"), new string[1] { name });
 		}
 	}
 

@@ -19,12 +19,12 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 		public SelectAccountDialog(Guid ownerId)
 		{
-			base.Title = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("i]Z.&7y\u001D\r\u0003\u001C\täÉìõòÑÅÆ\u0097\u0094®º¹¹", ""), 0, false);
+			base.Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("i]Z.&7y\u001D\r\u0003\u001C\täÉìõòÑÅÆ\u0097\u0094®º¹¹", ""), 0, false);
 			base.Width = 400.0;
 			VBox layout = new VBox();
 			layout.Margin = 10.0;
 			base.Content = layout;
-			layout.PackStart(new _x_xx__xx_x__xxx_xx_x_x(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("", "¶èw¸ô"), 0, false)));
+			layout.PackStart(new _x_xx__xx_x__xxx_xx_x_x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", "¶èw¸ô"), 0, false)));
 			ComboBox userCombo = new ___xxxx__x___xx__x__x___();
 			layout.PackStart(userCombo);
 			List<Guid> linkedUserIds = (from link in ___xx__xx__xx___xxx_x_x.__xx_x___xx_x__x_xxxx___.____xxx_xx_xx_x__x
@@ -33,7 +33,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			List<____xx_x_x_xxx_x_x______.__xx_xx_x___x___xxxx___> profiles = ___xx__xx__xx___xxx_x_x.__xx_x___xx_x__x_xxxx___._xxx__x__x___x_x_x_x__xx();
 			if (linkedUserIds.Count > 0)
 			{
-				string linkedText = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("", "NWO3JG'±"), 0, false) + Environment.NewLine;
+				string linkedText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", "NWO3JG'±"), 0, false) + Environment.NewLine;
 				foreach (Guid userId in linkedUserIds)
 				{
 					____xx_x_x_xxx_x_x______._xxxx__xxx____xx___xxx_x user = ___xx__xx__xx___xxx_x_x.__xx_x___xx_x__x_xxxx___._x_xx_xxxxx_x__x_x_x.Single((____xx_x_x_xxx_x_x______._xxxx__xxx____xx___xxx_x u) => u._x_x__x_xxxxxx_x__xxx_xx == userId);
@@ -56,7 +56,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			}
 			if (availableUsers.Count == 0)
 			{
-				userCombo.Items.Add(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("", "¦Ò¥ËÄ\u0087\u0097¿"), 0, false));
+				userCombo.Items.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", "¦Ò¥ËÄ\u0087\u0097¿"), 0, false));
 				userCombo.Sensitive = false;
 			}
 			userCombo.SelectedIndex = 0;
@@ -70,7 +70,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				});
 				return;
 			}
-			this._x_xx__x___x_x__x__x__x_(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("_Q_FV.i\r42\0\u000F\u001D", ""), 0, false), delegate
+			this._x_xx__x___x_x__x__x__x_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("_Q_FV.i\r42\0\u000F\u001D", ""), 0, false), delegate
 			{
 				base.Close();
 			});

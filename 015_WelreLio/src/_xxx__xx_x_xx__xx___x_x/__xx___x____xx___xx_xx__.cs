@@ -65,11 +65,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x {
         private _xx_xxxx__xx_x____x__xx _directionButton = CreateImageButton(Unscramble("®jlRe\u007FLB\u001D~$;$\"2\u0014E;\u0014áàëæ²áßÅÌÐ¨¾ú·\u008B\u0087\u009B²\u008Fslx5RGW", "\u0002*O\u007Fiq{s«"), Unscramble("¼ifbz{\rfXVT\u0016?;+\u0007\u001B\u0004\u001E\u001Bö¢ÐòÀÆÈÓù\u00AD¹·º\u0094\u008E\u0081\u009B", ""));
         private _xx_xxxx__xx_x____x__xx _infoButton = CreateImageButton(Unscramble("", "üÒæ ¬Ü`ÚÙ"), Unscramble("\u0004./93\u0004D%\u0010\u0010óêüïòÛßÇÛ·¸º¿\u0092Æ§\u009F\u008Eqcac", ""));
         private double _spacing = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ ? 6 : 3;
-        private string _noTypeText = _xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("{/,84\u0005G$\u001F\u0011ðëûîñÚÀÆØ¶¿»¼\u0093Éº\u008C\u008Ca", "ð\u008B ¢Ì\u0003\\"));
+        private string _noTypeText = ___xx_xxx_________xx_x__.Localization.GetText(Unscramble("{/,84\u0005G$\u001F\u0011ðëûîñÚÀÆØ¶¿»¼\u0093Éº\u008C\u008Ca", "ð\u008B ¢Ì\u0003\\"));
 
         private string _lastName = "";
         private _xx_xxxx__xx_x____x__xx _editTypeButton = CreateImageButton(Unscramble("ñÄÖø³©¦¸ó\u00A0\u008E\u0081\u0092ug\u007F8TIJU\\3i\u000C (\u0017\u0005\u001F\u000BQÃéýï\u008CÙÞÐ", "+\u0006÷|»ö0"), Unscramble("§\u0083\u0090\u0094o` YuMAaJP6(&/\u000B\u000C\u0003Y;áåçÎØØÊ", ""));
-        private string _defaultThicknessText = _xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("\u0096°\u0081\u008B\u0081\u0092ÒHb|rpUAEY1>8=,H)\u0011\u001Dãüüã", ""));
+        private string _defaultThicknessText = ___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u0096°\u0081\u008B\u0081\u0092ÒHb|rpUAEY1>8=,H)\u0011\u001Dãüüã", ""));
 
         private List<Widget> _containers = new List<Widget>();
 
@@ -123,7 +123,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x {
         {
             return new _xx_xxxx__xx_x____x__xx(imageName)
             {
-                TooltipText = _xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(tooltipKey),
+                TooltipText = ___xx_xxx_________xx_x__.Localization.GetText(tooltipKey),
                 WidthRequest = 24,
                 HeightRequest = 24,
             };
@@ -189,7 +189,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x {
                 }
             };
             _labelEntry.PlaceholderText =
-                        _xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("_KH\\XYk\u0018;5\u0014\u000F\u0007\u0002-öäâüÒÓÇÐÏí\u0086°ºº\u008A", "\u0018\u0088ªÏç"));
+                        ___xx_xxx_________xx_x__.Localization.GetText(Unscramble("_KH\\XYk\u0018;5\u0014\u000F\u0007\u0002-öäâüÒÓÇÐÏí\u0086°ºº\u008A", "\u0018\u0088ªÏç"));
             nameColumn.PackStart(_labelEntry);
 
             _containers.Add(_labelEntry);
@@ -215,7 +215,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x {
             _directionCheckBox = new __x__x_x______xxxxxxx__x()
             {
                 Label =
-                        _xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("9íêþöÇ\u0089âÜÒ¨\u009A£·¯\u0083\u009F\u0080\u0092fy?WqCzUB", "õÁÉûÚ?:j")),
+                        ___xx_xxx_________xx_x__.Localization.GetText(Unscramble("9íêþöÇ\u0089âÜÒ¨\u009A£·¯\u0083\u009F\u0080\u0092fy?WqCzUB", "õÁÉûÚ?:j")),
                 VerticalPlacement = WidgetPlacement.Center
             };
             styleRow.PackStart(_directionCheckBox);
@@ -248,7 +248,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x {
             {
                 _typeButton.Visible = false;
                 _editTypeButton.Visible = false;
-                typeRow.PackStart(new _x_xx__xx_x__xxx_xx_x_x(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("kF^'\u000C4>*\u000C\u0003\u001DTÍááýÉÝÛ×Ê\u0089©\u009E§³", "´\u0088Ø\u0017&¯Ä\\")))
+                typeRow.PackStart(new _x_xx__xx_x__xxx_xx_x_x(___xx_xxx_________xx_x__.Localization.GetText(Unscramble("kF^'\u000C4>*\u000C\u0003\u001DTÍááýÉÝÛ×Ê\u0089©\u009E§³", "´\u0088Ø\u0017&¯Ä\\")))
                 { MarginBottom = 6, MarginRight = 5 });
 
                 var upgradeLink = new _xx_______xxx_xxxxxxx_x(___xx__xx__xx___xxx_x_x.__x__________xxxxx_x_xxx.__x_x_x_x_x_xxx_xxx__x__(Unscramble("üÇÓÿ¶ª»·Î£\u008B\u0086\u0097pdb7iJORY0d\u0001*0H\u001D\u001A\u001C", "í>P,\rÏj\u0086Så")), ButtonStyle.Flat) { MarginBottom = 4 };
@@ -740,7 +740,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x {
                 _thicknessItems = new List<__xxx__x______xx_x_>
                 {
                     new __xxx__x______xx_x_(_x__x___x_xx_xx_x_x_x___.__xxx_xxx__xx_xxx__xxx_x, ______x___xxxxx__x____x.__xx_xx___x__xxx_xx_xx_, _x_xx__xx__x_x___x_x_x_.__xxxx_xx_x__x_x__xxxx, default(_xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._xx___xx_____x_xxx_x_))
-                    { _x_x_______x_x___xx___ = _xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "ÐfRÊ/ÒÑ¶\u0012ÊØ"), 1, false), _xxxxx__x__xx_xxx_xx____ = -1, _x___x__x__x_xx_x__x__ = CurrentColor },
+                    { _x_x_______x_x___xx___ = ___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "ÐfRÊ/ÒÑ¶\u0012ÊØ"), 1, false), _xxxxx__x__xx_xxx_xx____ = -1, _x___x__x__x_xx_x__x__ = CurrentColor },
                     new __xxx__x______xx_x_(_x__x___x_xx_xx_x_x_x___.__xxx_xxx__xx_xxx__xxx_x, ______x___xxxxx__x____x.__xx_xx___x__xxx_xx_xx_, _x_xx__xx__x_x___x_x_x_.__xxxx_xx_x__x_x__xxxx, default(_xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._xx___xx_____x_xxx_x_))
                     { _x_x_______x_x___xx___ = Unscramble("W@@", "Ö¤ôö\u0018\u0005"), _xxxxx__x__xx_xxx_xx____ = 50, _x___x__x__x_xx_x__x__ = CurrentColor },
                     new __xxx__x______xx_x_(_x__x___x_xx_xx_x_x_x___.__xxx_xxx__xx_xxx__xxx_x, ______x___xxxxx__x____x.__xx_xx___x__xxx_xx_xx_, _x_xx__xx__x_x___x_x_x_.__xxxx_xx_x__x_x__xxxx, default(_xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._xx___xx_____x_xxx_x_))

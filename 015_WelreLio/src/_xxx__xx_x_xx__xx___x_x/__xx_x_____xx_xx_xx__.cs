@@ -101,7 +101,7 @@ _______x__xxx_xxx______x = includeFirstEntry ? 0 : -1;
 
 			default(WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._xx___xx_____x_xxx_x_)){
 
-				_x_x_______x_x___xx___ = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "K\u009FÏ\u009DMù´e"), 0, false)
+				_x_x_______x_x___xx___ = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "K\u009FÏ\u009DMù´e"), 0, false)
 				
 			});
 
@@ -124,7 +124,7 @@ _______x__xxx_xxx______x = includeFirstEntry ? 0 : -1;
 
 			default(WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._xx___xx_____x_xxx_x_)){
 
-				_x_x_______x_x___xx___ = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "ö¨¶d\u001B4\u0001\u000B"), 0, false),
+				_x_x_______x_x___xx___ = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "ö¨¶d\u001B4\u0001\u000B"), 0, false),
 
 
 				_x__xxxxx_x__xxx__x = _______x__xxx_xxx______x

@@ -78,7 +78,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
         private void BuildLayout()
         {
-            Title = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("JnmKYF})&\":;M>\u0018\u000C\u0013ã", "\u00AD-\u0006.ºÓÓ["));
+            Title = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("JnmKYF})&\":;M>\u0018\u000C\u0013ã", "\u00AD-\u0006.ºÓÓ["));
             Width = 550;
             Padding = 0;
 
@@ -121,7 +121,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                     _exporters[index].__xx_x__x_xx_x____x__ +
                     Decode("ÿ", "¤|¢\u0013\u0002º8:òàÒz¦") : "";
 
-                string itemText = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_exporters[index].____x_xxx_x__x_x__x__xx) + Decode("\u0018", "\t6\u0099_\n") + status;
+                string itemText = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_exporters[index].____x_xxx_x__x_x__x__xx) + Decode("\u0018", "\t6\u0099_\n") + status;
                 _formatList.Items.Add(itemText);
             }
 
@@ -207,14 +207,14 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             _closeButton =
                 new __x_xx___xx_x___x__x_xx_(
-                    WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("\u00AD\u0083\u0089qc}4bIAUX(", "KüÌÚ2¨²×\u0010\u0089Â\t"))
+                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u00AD\u0083\u0089qc}4bIAUX(", "KüÌÚ2¨²×\u0010\u0089Â\t"))
                     );
 
             _exportButton =
-                new __x_xx___xx_x___x__x_xx_(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("ÓåÔÄÀÍ\u0084®¯¹³\u0084Ä´\u0080ph|a^V^EWQ", "¥\u0088«¼¼")));
+                new __x_xx___xx_x___x__x_xx_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÓåÔÄÀÍ\u0084®¯¹³\u0084Ä´\u0080ph|a^V^EWQ", "¥\u0088«¼¼")));
 
             _openButton =
-                    new __x_xx___xx_x___x__x_xx_(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("1\u0003òæâãÚÌÍßÕ¦æ\u009C¾²\u0093¹\u0097\u008Atd{ThP_]W", "")));
+                    new __x_xx___xx_x___x__x_xx_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("1\u0003òæâãÚÌÍßÕ¦æ\u009C¾²\u0093¹\u0097\u008Atd{ThP_]W", "")));
 
             __xxxx_xx_x__x___x_x_xx.__xx_x_xx__x____xxx____x(new Xwt.Widget[]
                 {
@@ -242,7 +242,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             _optionCheckBox =
                 new __x__x_x______xxxxxxx__x
-                    (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("dP_YO0\u000F;8\u000C\u0008\t[0êçøìËÉþÑ×§ª¤¾±\u008B", "Á{\u0093Pjw\u0082")));
+                    (WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("dP_YO0\u000F;8\u000C\u0008\t[0êçøìËÉþÑ×§ª¤¾±\u008B", "Á{\u0093Pjw\u0082")));
             buttonBox.PackStart(_optionCheckBox);
 
             OnFormatSelectionChanged(this, EventArgs.Empty);
@@ -257,7 +257,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 WelreLio._xxx__xx_x_xx__xx___x_x.__xxxx_xx__xx__xxx_x.IBrainDataExporter exporter =
                     _exporters[_formatList.SelectedRow];
 
-                string formatName = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(exporter.____x_xxx_x__x_x__x__xx);
+                string formatName = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(exporter.____x_xxx_x__x_x__x__xx);
 
                 string description = GetDescription(formatName);
 
@@ -277,7 +277,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             }
             else
             {
-                string defaultDescription = GetDescription(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("ÐäÓÅÃÌû¯¬¸´\u0085Ç¤\u009E\u008Ajh", "ÁO¿Ä*¡t½")));
+                string defaultDescription = GetDescription(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÐäÓÅÃÌû¯¬¸´\u0085Ç¤\u009E\u008Ajh", "ÁO¿Ä*¡t½")));
 
                 _descriptionView.
                     ___xxx_xx_xx_x___x_xxxx_.
@@ -315,7 +315,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
         private void UpdateState()
         {
-            _closeButton.Label = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_state != ExportState.Completed ? Decode("«\u0085\u0083\u008Aic:XCGSRR", "¿O\u0094FNçpÀ\u0091") : Decode("", "Ä£´Fï\u0011Ü"));
+            _closeButton.Label = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_state != ExportState.Completed ? Decode("«\u0085\u0083\u008Aic:XCGSRR", "¿O\u0094FNçpÀ\u0091") : Decode("", "Ä£´Fï\u0011Ü"));
 
             switch (_state)
             {
@@ -402,7 +402,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             {
                 Xwt.SelectFolderDialog folderDialog =
                        new Xwt.SelectFolderDialog(
-                           WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("X\\[]K4\u0003'40\u000C\r_+\u001Aêè÷ïäÆÜÓÛ·\u0088º»\u008D\u0087\u0088¢\u0094q`v", "ï\u0084Åâvzc#Ö")));
+                           WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("X\\[]K4\u0003'40\u000C\r_+\u001Aêè÷ïäÆÜÓÛ·\u0088º»\u008D\u0087\u0088¢\u0094q`v", "ï\u0084Åâvzc#Ö")));
 
                 folderDialog.Multiselect = false;
                 folderDialog.CanCreateFolders = true;
@@ -414,9 +414,9 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                     !____xxxxx_xxx__xx___x_x_.______xx_x__xx____xx(folderDialog.Folder))
                 {
                     ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(
-                        WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "þÝÐ|\u0010\u0085¸"))
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "þÝÐ|\u0010\u0085¸"))
                         ,
-                        WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("\u0097¡\u0090\u0088\u009C\u0081¸mj~vG\thZP'/#\u0011,(\u0002\0>ïùäîÎ×ÃÐß¤¬", "¢ÁÌ¡¸Æ"))
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0097¡\u0090\u0088\u009C\u0081¸mj~vG\thZP'/#\u0011,(\u0002\0>ïùäîÎ×ÃÐß¤¬", "¢ÁÌ¡¸Æ"))
                         );
                     return;
                 }
@@ -427,7 +427,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             {
                 Xwt.SaveFileDialog fileDialog =
                     new Xwt.SaveFileDialog(
-                            WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("\u0019\u001B\u001A\u001E\n\u000BÂäõ÷ÍÎ\u009EäÛ©©°®§\u0081\u0083\u0093¹lm\u007FuF|FBQ!", "¿J´\u009Dê\u0095íu8"))
+                            WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0019\u001B\u001A\u001E\n\u000BÂäõ÷ÍÎ\u009EäÛ©©°®§\u0081\u0083\u0093¹lm\u007FuF|FBQ!", "¿J´\u009Dê\u0095íu8"))
                         );
                 fileDialog.InitialFileName = Decode("kML,8%x", ">o1O\u00873")
                     + System.DateTime.Now.ToString(Decode("", "Î±\"\u001A\u0011iÍ\t")) +
@@ -470,7 +470,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                         _statusItem.______x_x_xx_xx_x____x_x = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._____x_x_x__x_____xxxx.File;
 
                         _statusItem._xx___xx__x__x____x_xxx_ = WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Running;
-                        ReportStatus(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("ÿ¹¸\u00A0¤©\u00A0\u0082\u0093\u0095no!EiEYFP. \u000B-,\u000C\u0018\u0005", "^«\u0006ªÝ\r\u0088")), 0);
+                        ReportStatus(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÿ¹¸\u00A0¤©\u00A0\u0082\u0093\u0095no!EiEYFP. \u000B-,\u000C\u0018\u0005", "^«\u0006ªÝ\r\u0088")), 0);
 
                         _exportResult =
                         _selectedExporter._xxxx__x____xx_xxxx_x___(_brain, _operationId,
@@ -479,14 +479,14 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                         if (!string.IsNullOrEmpty(_exportResult._x_x__xxx_xxxx_x_xxx__xx))
                             ReportStatus(_exportResult._x_x__xxx_xxxx_x_xxx__xx);
                         else
-                            ReportStatus(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("MwfrV_vP!+!2r&\u0012\u0001\u0017\ròÎûöÒÅÕÃÛ", "î³\u0015Pl?\u0087h<WxM")));
+                            ReportStatus(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("MwfrV_vP!+!2r&\u0012\u0001\u0017\ròÎûöÒÅÕÃÛ", "î³\u0015Pl?\u0087h<WxM")));
                     }
                     catch (Exception exception)
                     {
                         Logger._x_______x_xx__x_xxx____(WelreLio._xxx______xxxxx_xx__xxx_.___xx_x_xx__x_x_xx__x___.__x_xxxx_xxxx_xx___xx___.______x__x___x_x_x_x_x(Decode("\u0017'5/" +
                             ".\0\u000F\u0007\u001Få¨é÷ôÈÞÀÜà£»§µ\u008D\u008DÑ\u009Dxwagh\u0019\n", "6»\u0090¿Ì\u007FDK(Ü×") + string.Format("{0}", exception)));
 
-                        ReportStatus(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "åªë"+
+                        ReportStatus(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "åªë"+
                             "ëzÅ\u0005q¤Ð")) + System.Environment.NewLine + exception.Message);
                     }
 

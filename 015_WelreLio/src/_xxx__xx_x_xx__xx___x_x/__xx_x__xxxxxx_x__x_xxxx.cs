@@ -114,11 +114,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				}
 
 				if (_importers[_formatList.SelectedRow] is ___x_____xx_x__x__xx__x)
-					_chooseButton.Label = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+					_chooseButton.Label = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 					                                                                       Decode("O`dtP]t^_)#4t2\r\u0003\u0013\u001EðÍýõÄÂÜ",
 					                                                                              "\u0005ó%çS\u0088r«Aë;"), 0, false);
 				else
-					_chooseButton.Label = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+					_chooseButton.Label = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 					                                                                       Decode("@}gqWXwS $ 1s7\u000E\u001E\u001CãóÈüðÆ",
 					                                                                              ""), 0, false);
 			}
@@ -128,7 +128,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		{
 			if (_copyToDestination)
 			{
-				var importedBy = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+				var importedBy = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 				                                                                   Decode("\u00AD\u0083\u0089qc}4bIAUX(",
 				                                                                          "òò\u0088\u0081û·u;SØ"), 0, false);
 				string importedNotBy;
@@ -136,10 +136,10 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
 					importedNotBy =
 						___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._xxxxx____x_xxx_x(
-						                                                                  _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+						                                                                  global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 						                                                                                                               Decode("t);=+\u0014#\u0007\u0014\u0010ìí¿ÌöÒÁÑ",
 						                                                                                                                      "Ì \u0090¿ò\u009C"), 0, false),
-						                                                                  _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+						                                                                  global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 						                                                                                                               Decode("",
 						                                                                                                                      "g&øF\u0084úË"),
 						                                                                                                               new[]
@@ -149,7 +149,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 						                                                                                                               }),
 						                                                                  new[]
 						                                                                  {
-							                                                                  _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+							                                                                  global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 							                                                                                                               Decode("íÆÂÖ²³\u008A¼½\u008F\u0085\u0096ÖIj~znWhDLK)#",
 							                                                                                                                      "\u008E¡ç\u008C÷Mr¼GBù"), 0, false),
 							                                                                  importedBy
@@ -157,10 +157,10 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				else
 					importedNotBy =
 						___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._xxxxx____x_xxx_x(
-						                                                                  _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+						                                                                  global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 						                                                                                                               Decode("",
 						                                                                                                                      "VèªîrW\u001BR\u0012Ï"), 0, false),
-						                                                                  _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+						                                                                  global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 						                                                                                                               Decode("\\qSECL{/,84\u0005G'\u0016\u000CëåýýèÅßÙÏ°¢¼¾´\u0088«\u008D\u0095w\u007F{wGe\\TU-",
 						                                                                                                                      "\u0093\u000B(N¦O"),
 						                                                                                                               new[]
@@ -171,7 +171,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 						                                                                  new[]
 						                                                                  {
 							                                                                  importedBy,
-							                                                                  _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+							                                                                  global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 							                                                                                                               Decode("ìÁÃÕ³¼\u008B¿¼\u0088\u0084\u0095×He\u007FyoPiGM4( ",
 							                                                                                                                      ""), 0, false)
 						                                                                  });
@@ -182,7 +182,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			_importAsNewRadio.Sensitive = false;
 			_copyToRadio.Sensitive = false;
 			ReportProgress(
-			               _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+			               global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 			                                                            Decode("ÛôÐÈÜÁøª«½·¸È¾\u0080\u009Aq~xvxo@DT0=",
 			                                                                   "Ù÷õÊ\u0085NQ"), 0, false), 0);
 			if (_copyToDestination &&
@@ -202,7 +202,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				        if (result.__x__xx_x_xx_x_x_____xx_())
 				        {
 					        ReportProgress(
-					                       _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+					                       global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 					                                                                    Decode("°lx`di\n{SJ4\"\u0001%9\u0011\u000B\u0005\u0011\u0010èËõòÎÌÔ",
 					                                                                           "¢îÓ\u0094ØÐ"), 0, false), 0);
 					        return;
@@ -220,19 +220,19 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 							                                          c.__x_xx__xxx__xxxxxx_, true)
 							                  .__x__xx_x_xx_x_x_____xx_())
 								        ReportProgress(
-								                       _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+								                       global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 								                                                                    Decode("¤\u0099\u008Blxe6JHHLK'*$2:#\r\u001A\u0016ôúê",
 								                                                                           "(J±É\u0095¯}ï\u0090¢Åå!\u0013"), 0, false), 0);
 							        else
 								        ReportProgress(
-								                       _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+								                       global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 								                                                                    Decode("", ".C%»´¨\n}"), 0, false), 0);
 						        }
 					        }
 					        else
 					        {
 						        ReportProgress(
-						                       _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+						                       global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 						                                                                    Decode("0í÷áçè\u008DéÞÕÏª¨\u00A0¾",
 						                                                                           "Â\u0008ÕØ+Ä\u008F£/"), 0, false), 0);
 					        }
@@ -270,7 +270,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				        }
 
 				        ReportProgress(
-				                       _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+				                       global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 				                                                                    Decode("²nz~jk\u0008n[V2%5#;",
 				                                                                           "é>§,i|éi'§^"), 0, false), 0);
 				        if (importResult.Item.Count > 0)
@@ -286,10 +286,10 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 					        if (items.Count > 0)
 						        ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(
-						                                                                               _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+						                                                                               global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 						                                                                                                                            Decode("o@DT0=\u0014>?\t\u0003\u0014TÄúýùï×ï×Í¥¤º°¸§\u009F\u0083\u0091n`GxlLXE",
 						                                                                                                                                   ""), 0, false),
-						                                                                               _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+						                                                                               global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 						                                                                                                                            Decode("°lx`di`BSU/ `\u0010.\u0011\u0005\u0003\u000B;ãùñøÖÌÔóË·¥½½¨\u0085\u009F\u0099\u008Fq",
 						                                                                                                                                   "\u0082}<½ú#×\u0019"),
 						                                                                                                                            1,
@@ -301,18 +301,18 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 					        if (!_copyToDestination)
 					        {
 						        var open =
-							        _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+							        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 							                                                     Decode("BrzasM\u0004~HZ(",
 							                                                            "¿âO\u000Em×j"), 0, false);
 						        var stay =
-							        _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+							        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 							                                                     Decode("µ\u008Bry{u\u000CjQY]  ",
 							                                                            "\u00ADT\u009FVcór$\n"), 0, false);
 						        if (___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._xxxxx____x_xxx_x(
-							                                                                        _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+							                                                                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 							                                                                                                                     Decode(">\u0013õãáîåÁÎÚÒ£å\u009B´\u0090\u0088\u009C\u0081¿kfbuESK",
 							                                                                                                                            "cdFiÃIyz\u00843J¦à"), 0, false),
-							                                                                        _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+							                                                                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 							                                                                                                                     Decode("[tPH\\Ax*+=78H)\u001B\"íüÇöðÑøÜõ±\u00AD¡\u0094¯\u0085\u0082\u009C",
 							                                                                                                                            "Vøàá\r®Oã,"), 0, false),
 							                                                                        new[] {open, stay}) == open)
@@ -409,7 +409,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			{
 				var dialog =
 					new SelectFolderDialog(
-					                       _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+					                       global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 					                                                                    Decode("",
 					                                                                           "G;Mç\tö\u009Eq4"), 0, false))
 					{
@@ -423,7 +423,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			else
 			{
 				var dialog = new OpenFileDialog(
-				                                _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+				                                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 				                                                                             Decode("¿\u0090ucaneANZR#e\u0001<\u000C\u0002\r\u0001:êæôÜöÇÁÛÜ\u0096\u00A0¤»»",
 				                                                                                    "ó«\u000BL5³"), 0, false));
 				dialog.Filters.Add(new FileDialogFilter(Decode("\u0083º®¿³\u0097", "Z\u0096Ø÷äq"), names.ToArray()));
@@ -493,7 +493,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 					                                                                              "À\u008BÉ\u008Eû{ú·") +
 					                                                                       $"{ex}"), 383);
 					        ReportProgress(
-					                       _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode(
+					                       global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(
 						                                                                        "PMWAGHm\u001F?='\u0016\u0008\u0017\u000FçíÖö÷ÉÙÁß",
 						                                                                        "\u0015\u009Fôoq>>ã^Äã`-ô\u0008o"), 0, false) + Environment.NewLine + ex.Message, -1);
 				        }
@@ -546,7 +546,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 		private void BuildLayout()
 		{
-			Title = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeLayoutText("", "Ê\u00AD%\u008D\u0010³\u00AD"), 0, false);
+			Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeLayoutText("", "Ê\u00AD%\u008D\u0010³\u00AD"), 0, false);
 			Width = 550;
 			Padding = 0;
 			var vbox = new VBox();
@@ -555,11 +555,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			var headerVBox = new VBox {Margin = 15, MarginBottom = 0};
 			vbox.PackStart(headerVBox);
 
-			_importAsNewRadio = new _xx___xxx_x___x__x_x__x_(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+			_importAsNewRadio = new _xx___xxx_x___x__x_x__x_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 			                                                                                          DecodeLayoutText("NcesQ^uQ^*\"3u!\u001B\u0015\u0016\nàÂöíãÚÎßÓ",
 			                                                                                                           "ü×\u0097\u009A¯qÉ"), 0, false));
 
-			var destinationMessage = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+			var destinationMessage = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 			                                                                        DecodeLayoutText("êÇÁ×Í²\u0089½º\u008E\u0086\u0097Ù¿bi@t`[Q^P\u000B#\u0011(\0\u0001\u0001",
 			                                                                                         "òlÈ{³$\u008C"), 0, false);
 			var ableToCopyTo = _brain != null &&
@@ -568,7 +568,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			                   ___xx__xx__xx___xxx_x_x._xxxx_x______x__x__x_x_x;
 			if (ableToCopyTo)
 				destinationMessage =
-					_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+					global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 					                                             DecodeLayoutText("áÂÆÒ¶¿\u0096°\u0081\u008B\u0081\u0092ÒEovMOe\\TU-",
 					                                                              "ì}§\u0096VB\u0014"),
 					                                             new[]
@@ -580,7 +580,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			if (!___xx__xx__xx___xxx_x_x._xxxx_x______x__x__x_x_x)
 				destinationMessage = destinationMessage + DecodeLayoutText("\u0093", "È7rAÛ\u0016")
 				                                        +
-				                                        _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+				                                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 				                                                                                     DecodeLayoutText(
 				                                                                                                      "\u009E\u00AD\u0083\u0088±\u009Fj~xwq\u0008bZW;\0>\u00036\0.\u0001\u001Bèæßäò",
 				                                                                                                      ""), 0, false);
@@ -649,7 +649,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			rightVBox.PackStart(_fileNameBox);
 
 			var folderNameLabelText = new _x_xx__xx_x__xxx_xx_x_x(
-			                                                      _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+			                                                      global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 			                                                                                                   DecodeLayoutText(
 				                                                                                                   "ÙúîÊÞÇþ¨©£¹ºÊ¸\u009D\u008Cskj",
 				                                                                                                   ""), 0, false));
@@ -682,17 +682,17 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 			vbox.PackStart(buttonsHBox);
 			_cancelButton = new __x_xx___xx_x___x__x_xx_(
-			                                             _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+			                                             global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 			                                                                                          DecodeLayoutText(
 				                                                                                          "Ìàè×Åß\u0096ü§£·¾\u008E",
 				                                                                                          "Óà:\u009F2Y"), 0, false));
 			_importButton = new __x_xx___xx_x___x__x_xx_(
-			                                             _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+			                                             global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 			                                                                                          DecodeLayoutText(
 				                                                                                          "ÒÏÙßÅÊ\u0081¥²¶\u008E\u008FÁ¿\u0090ucanc][BR*",
 				                                                                                          "îÏ_}\u000B¯;"), 0, false));
 			_chooseButton = new __x_xx___xx_x___x__x_xx_(
-			                                             _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+			                                             global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 			                                                                                          DecodeLayoutText(
 				                                                                                          "",
 				                                                                                          ""), 0, false));

@@ -46,13 +46,13 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                                                                                                     && entry.__x__x______x_xxx_______ == item._xx_x_xxx__x_x__x__x__._x____xx__xxx_xx__xxxx_);
             if (record._x_xxxxxxx__x_x___xx_xx != DateTime.MinValue)
             {
-                dateLabel.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "\u001CÓk«K"), 0, false)
+                dateLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "\u001CÓk«K"), 0, false)
                                  + Unscramble("\u000B\u0018", "Û8rªñ.½")
                                  + WelreLio._xxx_x__xx_x_x_xx_xxxxx_.___xxx__xx__x_x__x_._xxxx___x__xx_xx_xxxx__(record._x_xxxxxxx__x_x___xx_xx.ToLocalTime(), true);
             }
             else
             {
-                dateLabel.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("§\u0083\u0090\u0094o` FeMI\u001FvZ0(&", "P\u001F;9"), 0, false);
+                dateLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("§\u0083\u0090\u0094o` FeMI\u001FvZ0(&", "P\u001F;9"), 0, false);
             }
 
             var table = new Table {
@@ -73,7 +73,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             table.SetRowSpacing(2, 5);
 
             CheckBox syncCheckBox = new __x__x_x______xxxxxxx__x(
-                WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("ÛÏÌØÔ¥ç\u0083®°\u0086Â²\u008FvfCnpF", ""), 0, false)
+                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÛÏÌØÔ¥ç\u0083®°\u0086Â²\u008FvfCnpF", ""), 0, false)
             );
             syncCheckBox.State = CheckBoxState.Off;
             if (!___xx__xx__xx___xxx_x_x.___xx___xxxxxxx__x_x___)
@@ -106,7 +106,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 == WelreLio._x_____x_xxxxxx__xx___x._x__x_xxxx_x_______xxxx_._xx_xxxxx_x___x___x___
             ){
                 spinner.Visible = true;
-                statusLabel.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", ""), 0, false);
+                statusLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false);
 
                 WelreLio._xxx______xxxxx_xx__xxx_._x_x___x_xxxx__x_xx_xx_.EnableExceptionLogging(
                     Task.Run(()=>{
@@ -121,7 +121,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                                 }
                                 else
                                 {
-                                    statusLabel.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                                    statusLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                         Unscramble("=éæâúû\u008DùÈÖÜè\u0088¦©\u008D\u009B³\u009F\u009Bef}uEo_E}--==\u0004\u001B", "\u000EëZ%{o5"), 0, false);
                                 }
                             }
@@ -131,26 +131,26 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                             }
                             else if (result._xx_____xx_____x____x__ && result._xxxxxxx_x_x__x_xx_xxx)
                             {
-                                statusLabel.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                                statusLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                     Unscramble("RtEG]^n\u00147;?M&\u001E\u001B\u001EêÌúÿðÌÝØÊ\u00A0\u008F»»\u008F\u008F\u008A\u0085", "S·î\u001C×Kúk=\u00815"), 0, false);
                                 statusImage.Image = ____xxxxx_xxx__xx___x_x_._xxx__x_x__x___x__xxxx_x(
                                     Unscramble("åÐÚ\u0084¿µ²\u008CÇ´\u0092\u008Dmy{k\u000C`]VY ?}\t\u0018\u0006\u000C%\tåÿçê\u008EõËØÓ·¯\u009D·¼\u0087\u0081·\u0093bdv}l\u0008]Z\\", "@÷\u0014e\u0099ø"), true);
                             }
                             else if (result._xx_____xx_____x____x__)
                             {
-                                statusLabel.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                                statusLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                     Unscramble("8êëý÷ø\u0088þÍÕ¡ç\u009C¸½\u0084\u0080°\u0092cgwrm", ""), 0, false);
                                 statusImage.Image = ____xxxxx_xxx__xx___x_x_._xxx__x_x__x___x__xxxx_x(
                                     Unscramble("~Y]}4,=5L-\u0015\u0004\u0015ñãã´èÅÎÑØ·å\u0081\u00A0\u008E\u0084½\u0081\u009Dp~a7lHMTP\0\"068\u0003\u001EZ\u000Bìî", "ÇíÊ©ð"), true);
                             }
                             else if (result._xxxxxxx_x_x__x_xx_xxx)
                             {
-                                statusLabel.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", ""), 0, false);
+                                statusLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false);
                                 statusImage.Image = ____xxxxx_xxx__xx___x_x_._xxx__x_x__x___x__xxxx_x(Unscramble("", "\u009C(3VÕ"), true);
                             }
                             else
                             {
-                                statusLabel.Text = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", ""), 0, false);
+                                statusLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false);
                                 statusImage.Image = ____xxxxx_xxx__xx___x_x_._xxx__x_x__x___x__xxxx_x(
                                     Unscramble("öÁÕõÌ¤¥½ô¥\u008D\u009C\u009D\u0089j|=SLIHSNj\u0018+7\u00034\u001A\u0014\u0008öù¿ÍïòÂðÚ¶¬þ§°\u0082", ""), true);
                             }

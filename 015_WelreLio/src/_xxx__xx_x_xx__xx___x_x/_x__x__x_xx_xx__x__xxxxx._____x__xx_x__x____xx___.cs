@@ -30,9 +30,9 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 			System.Collections.Generic.List<string> result2 = new System.Collections.Generic.List<string>();
 
-			string eam = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("$\u000E\u000F\u0019\u0013ä¤ÜýíÁÈçÞ®¬³£·\u008A\u0082°\u0095lo|~}Q\u0002gC1-", "Ç\u00A0Y\u009EûUïU"), 0, false);
-			string ffm = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode(",\u0006\u0017\u0011ëì¼ÔÅÕÉÐï¦¦´»«\u008F\u0082\u009A¸ldwtvEY\u001Ar!&>", "b\u0097\"L¤y"), 0, false);
-			string lower = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode($"\"BackgroundColorInt\", \"ForegroundColorInt\"", ""), 0, false);
+			string eam = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("$\u000E\u000F\u0019\u0013ä¤ÜýíÁÈçÞ®¬³£·\u008A\u0082°\u0095lo|~}Q\u0002gC1-", "Ç\u00A0Y\u009EûUïU"), 0, false);
+			string ffm = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(",\u0006\u0017\u0011ëì¼ÔÅÕÉÐï¦¦´»«\u008F\u0082\u009A¸ldwtvEY\u001Ar!&>", "b\u0097\"L¤y"), 0, false);
+			string lower = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode($"\"BackgroundColorInt\", \"ForegroundColorInt\"", ""), 0, false);
 
 			if (descriptions.Any(description => description.TypeId.HasValue))
 			{
@@ -53,15 +53,15 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 			if (result2.Count == 2)
 			{
-				noption = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode($"", ""), new[] { result2.ElementAt(0), result2.ElementAt(1) });
+				noption = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode($"", ""), new[] { result2.ElementAt(0), result2.ElementAt(1) });
 			}
 			else if (result2.Count == 3)
 			{
-				noption = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode($"", ""), 0, false);
+				noption = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode($"", ""), 0, false);
 			}
 			else
 			{
-				noption = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode($"", ""), new[] { result2.ElementAt(0) });
+				noption = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode($"", ""), new[] { result2.ElementAt(0) });
 			}
 
 
@@ -87,9 +87,9 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 			var pickerRow = new HBox() { MarginLeft = 10 };
 
-			var nameLabel = new _x_xx__xx_x__xxx_xx_x_x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("ðÒ£¥¿°ð¨\u0089\u0081\u009DgZu{{FXZU/\u000B 8;\u0008\u0002\u0011\r®×üüñÂØÈì×©¸³³\u0096", "ùG7<`s\u0091\u008Dk"), 0, false) + Decode("$", ""));
+			var nameLabel = new _x_xx__xx_x__xxx_xx_x_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ðÒ£¥¿°ð¨\u0089\u0081\u009DgZu{{FXZU/\u000B 8;\u0008\u0002\u0011\r®×üüñÂØÈì×©¸³³\u0096", "ùG7<`s\u0091\u008Dk"), 0, false) + Decode("$", ""));
 
-			thoughtPicker = new __x__xxxxxx_xxxx___x_xx(brain, null, WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "[Æ2úïï"), 0, false)) { WidthRequest = 180, HeightRequest = 30, MarginLeft = 10 };
+			thoughtPicker = new __x__xxxxxx_xxxx___x_xx(brain, null, WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "[Æ2úïï"), 0, false)) { WidthRequest = 180, HeightRequest = 30, MarginLeft = 10 };
 
 			pickerRow.PackStart(nameLabel);
 
@@ -106,8 +106,8 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			Height = 180;
 			Width = 525;
 			Content = canvas;
-			Title = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("\u007F+(<89K!\u0016\u0008æíÜóñÁÈÆÐ¯©\u008Dº²\u0085\u0086\u0098\u009Bt)Z|hOO", ""), 0, false);
-			_x_xx__x___x_x__x__x__x_(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("úÊ²¹»µÌ¦»", "\u0007\u0004{2¯;3"), 0, false), CloseDialog);
+			Title = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u007F+(<89K!\u0016\u0008æíÜóñÁÈÆÐ¯©\u008Dº²\u0085\u0086\u0098\u009Bt)Z|hOO", ""), 0, false);
+			_x_xx__x___x_x__x__x__x_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("úÊ²¹»µÌ¦»", "\u0007\u0004{2¯;3"), 0, false), CloseDialog);
 
 			_xx___x__x_xx_xxxxx___x();
 

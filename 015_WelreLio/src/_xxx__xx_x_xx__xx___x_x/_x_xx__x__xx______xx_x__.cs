@@ -18,53 +18,53 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			firstEntry = new _x__x_xx_x_xx_xxxx______
 			{
 				HeightRequest = 28,
-				PlaceholderText = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("çÃÐÔÐ¡ã\u0098´\u0085\u0080\u009EÙ¸o\u007FgolH]R","\u0015UÃulH\u009Bò"), 0, false),
+				PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("çÃÐÔÐ¡ã\u0098´\u0085\u0080\u009EÙ¸o\u007FgolH]R","\u0015UÃulH\u009Bò"), 0, false),
 				HorizontalPlacement = WidgetPlacement.Fill
 			};
 
 			secondEntry = new _x__x_xx_x_xx_xxxx______()
 			{
 				HeightRequest = 28,
-				PlaceholderText = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("\u000F;8\u000C\u0008\t[0ìíøö±êÌÇÏ\u008C¨½²","ìÞo\u0010"), 0, false),
+				PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u000F;8\u000C\u0008\t[0ìíøö±êÌÇÏ\u008C¨½²","ìÞo\u0010"), 0, false),
 				HorizontalPlacement = WidgetPlacement.Fill
 			};
 
 			thirdEntry = new _x__x_xx_x_xx_xxxx______()
 			{
 				HeightRequest = 28,
-				PlaceholderText = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("§\u0083\u0090\u0094o` YsDC_\u0016z+,=7","µL0±\"üÙâ\u0003û·®"), 0, false),
+				PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("§\u0083\u0090\u0094o` YsDC_\u0016z+,=7","µL0±\"üÙâ\u0003û·®"), 0, false),
 				HorizontalPlacement = WidgetPlacement.Fill
 			};
 
 			fourthEntry = new _x__x_xx_x_xx_xxxx______()
 			{
 				HeightRequest = 28,
-				PlaceholderText = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("÷Ó\u00A0¤\u00A0±ó¨\u0084\u0095\u0090o&ZexVEST%","N¯Ngè\u008Eñ"), 0, false),
+				PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("÷Ó\u00A0¤\u00A0±ó¨\u0084\u0095\u0090o&ZexVEST%","N¯Ngè\u008Eñ"), 0, false),
 				HorizontalPlacement = WidgetPlacement.Fill
 			};
 
 			passwordEntry = new __x_xxx_x_xx_x___xxxx__x
 			{
 				HeightRequest = 28,
-				PlaceholderText = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("YMJ^V'i\u0002:;\n\u0004_(\u001EõþãôÐÍ","XéS\u0087|:n"), 0, false),
+				PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("YMJ^V'i\u0002:;\n\u0004_(\u001EõþãôÐÍ","XéS\u0087|:n"), 0, false),
 				HorizontalPlacement = WidgetPlacement.Fill
 			};
 
 			confirmPasswordEntry = new __x_xxx_x_xx_x___xxxx__x
 			{
 				HeightRequest = 28,
-				PlaceholderText = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("","¬¹*>\u009Cùi\u0016"), 0, false),
+				PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("","¬¹*>\u009Cùi\u0016"), 0, false),
 				HorizontalPlacement = WidgetPlacement.Fill
 			};
 
-			firstCheckBox = new __x__x_x______xxxxxxx__x(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("","/\\´(\u0086xcX"), 0, false))
+			firstCheckBox = new __x__x_x______xxxxxxx__x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("","/\\´(\u0086xcX"), 0, false))
 			{
 				State = CheckBoxState.On,
 				VerticalPlacement = WidgetPlacement.Center,
 				MarginTop = MarginBottom = 3
 			};
 
-			secondCheckBox = new __x__x_x______xxxxxxx__x(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("","Mí\u0090\u0099÷÷%"), 0, false))
+			secondCheckBox = new __x__x_x______xxxxxxx__x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("","Mí\u0090\u0099÷÷%"), 0, false))
 			{
 				State = CheckBoxState.Off,
 				VerticalPlacement = WidgetPlacement.Center,
@@ -80,7 +80,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			optionsRow.PackStart(firstCheckBox);
 			optionsRow.PackStart(secondCheckBox);
 
-			var submitButton = new __x_xx___xx_x___x__x_xx_(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("ëßÜ¨¤µ÷¬\u0088\u0089\u009C\u0092*H`|ASKt_ %$6+","am@\u00A0¨^z£\u000BH"), 0, false))
+			var submitButton = new __x_xx___xx_x___x__x_xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ëßÜ¨¤µ÷¬\u0088\u0089\u009C\u0092*H`|ASKt_ %$6+","am@\u00A0¨^z£\u000BH"), 0, false))
 			{
 				HeightRequest = 28,
 				HorizontalPlacement = WidgetPlacement.Fill
@@ -88,7 +88,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 			submitButton.Clicked += OnSubmitClicked;
 
-			var switchLink = new LinkLabel(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("®\u0098\u0099lhi;PLMXV\u0011\n\"32\u000C","\u0091õ):!"), 0, false))
+			var switchLink = new LinkLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("®\u0098\u0099lhi;PLMXV\u0011\n\"32\u000C","\u0091õ):!"), 0, false))
 			{
 				HeightRequest = 28,
 				HorizontalPlacement = WidgetPlacement.Center,
@@ -169,37 +169,37 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		{
 			if (string.IsNullOrWhiteSpace(firstEntry.Text))
 			{
-				host._______x__x__x____x___x_ = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("","t5?d=\u0011\u0006¢*Ú"), 0, false);
+				host._______x__x__x____x___x_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("","t5?d=\u0011\u0006¢*Ú"), 0, false);
 				return false;
 			}
 			if (string.IsNullOrWhiteSpace(secondEntry.Text))
 			{
-				host._______x__x__x____x___x_ = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("ºolxtE\u0007|XY,\"}\u0017\u0008\u001B\u001C\u001F\u0013ãÇóêÔéÏØÙ","0jýfí~¥º·ù"), 0, false);
+				host._______x__x__x____x___x_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ºolxtE\u0007|XY,\"}\u0017\u0008\u001B\u001C\u001F\u0013ãÇóêÔéÏØÙ","0jýfí~¥º·ù"), 0, false);
 				return false;
 			}
 			if (string.IsNullOrWhiteSpace(thirdEntry.Text))
 			{
-				host._______x__x__x____x___x_ = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("µ\u0091akar2oEVQQh\0=(\u0011\0\u001E\u0010;èíúö","pA\u00AD\u0092"), 0, false);
+				host._______x__x__x____x___x_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("µ\u0091akar2oEVQQh\0=(\u0011\0\u001E\u0010;èíúö","pA\u00AD\u0092"), 0, false);
 				return false;
 			}
 			if (!_xxx______xxxxx_xx__xxx_._____x__x___x_xxxx__x__.__xx_x_x__x_x__xxxxxx_(thirdEntry.Text))
 			{
-				host._______x__x__x____x___x_ = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("AervNO\u0001zR#\"<w)\t\u0018\u0014\u0010êîÔõþÏÁ","ßç\u000E/ö½*$gEÂ"), 0, false);
+				host._______x__x__x____x___x_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("AervNO\u0001zR#\"<w)\t\u0018\u0014\u0010êîÔõþÏÁ","ßç\u000E/ö½*$gEÂ"), 0, false);
 				return false;
 			}
 			if (string.IsNullOrWhiteSpace(fourthEntry.Text))
 			{
-				host._______x__x__x____x___x_ = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("1\u0015âæþÿ±êÂÓÒ¬ç\u009D¾\u00AD\u0096\u0085\u009D\u009DWzuepDAV","Íþu3,\u001EG¸.\u0006"), 0, false);
+				host._______x__x__x____x___x_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("1\u0015âæþÿ±êÂÓÒ¬ç\u009D¾\u00AD\u0096\u0085\u009D\u009DWzuepDAV","Íþu3,\u001EG¸.\u0006"), 0, false);
 				return false;
 			}
 			if (string.IsNullOrWhiteSpace(passwordEntry.Password) || passwordEntry.Password.Length < 8)
 			{
-				host._______x__x__x____x___x_ = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("","\u0004#]Ë×0Ø\u0086"), 0, false);
+				host._______x__x__x____x___x_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("","\u0004#]Ë×0Ø\u0086"), 0, false);
 				return false;
 			}
 			if (!passwordEntry.Password.Equals(confirmPasswordEntry.Password))
 			{
-				host._______x__x__x____x___x_ = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("\u000C&71\u000B\u000C\\5ïàçû²óËÂËÈ©¿°¨¦\u0086¾\u0098\u008AKl`xJ","2þú\u001C¶7d("), 0, false);
+				host._______x__x__x____x___x_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u000C&71\u000B\u000C\\5ïàçû²óËÂËÈ©¿°¨¦\u0086¾\u0098\u008AKl`xJ","2þú\u001C¶7d("), 0, false);
 				return false;
 			}
 			return true;

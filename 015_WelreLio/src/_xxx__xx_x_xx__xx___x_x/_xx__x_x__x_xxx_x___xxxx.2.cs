@@ -67,11 +67,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		{
 			if (size > 50000000)
 			{
-				___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xx___xxxxxxx_xxxxxx__x("JEO{lxlk5`E<<5$ä\u00178\u0017=N¬\u009d©ÿ\u0007%\u001e`bR(ºç°\u0013Ò\u009b\u0089Wd\u0095", ""), 0, false), WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xx___xxxxxxx_xxxxxx__x("GMzyg&(iz$441", ""), 1, false));
+				___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xxxxxxx_xxxxxx__x("JEO{lxlk5`E<<5$ä\u00178\u0017=N¬\u009d©ÿ\u0007%\u001e`bR(ºç°\u0013Ò\u009b\u0089Wd\u0095", ""), 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xxxxxxx_xxxxxx__x("GMzyg&(iz$441", ""), 1, false));
 			}
 			else
 			{
-				___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xx___xxxxxxx_xxxxxx__x("\u009F·«\u0083\u009E±\u009Fj~~j1gIP^&\0=69\0%\0.îçÃ÷ïÃÎ", "Æ\n\u0008øtÑte\tY-"), 0, false), WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xx___xxxxxxx_xxxxxx__x("{~xm<kgxÉ\"c}#ôÎ´ÎºÓÕÛÆ\u0002ï", "&f\u0001¢\u000FF\u00A0{ï"), 2, false));
+				___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xxxxxxx_xxxxxx__x("\u009F·«\u0083\u009E±\u009Fj~~j1gIP^&\0=69\0%\0.îçÃ÷ïÃÎ", "Æ\n\u0008øtÑte\tY-"), 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xxxxxxx_xxxxxx__x("{~xm<kgxÉ\"c}#ôÎ´ÎºÓÕÛÆ\u0002ï", "&f\u0001¢\u000FF\u00A0{ï"), 2, false));
 			}
 		}
 

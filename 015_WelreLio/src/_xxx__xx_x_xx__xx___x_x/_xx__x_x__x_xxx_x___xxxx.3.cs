@@ -256,8 +256,8 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			if (dt != modified) // File modified
 			{
 				_x_x__xx__xx__xx_x____xx._x_______x_xx__x_xxx____(___xx_x_xx__x_x_xx__x___.__x_xxxx_xxxx_xx___xx___.______x__x___x_x_x_x_x(_xx___xxxxxxx_xxxxxx__x("", "") + ownerThoughtId + _xx___xxxxxxx_xxxxxx__x("9WB\\P\u001C.%519\u000F\u0008\u0010[ñàþôû\u0085ÁÖÔµ¡\u00A0¸®Ä\u009F\u0097\u0081u(xwn\u0004HSU#2\"4(\u0006\u000E_", ""), Array.Empty<object>()), 1107);
-				string caption = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xx___xxxxxxx_xxxxxx__x("ÿ×Ë£¾\u0091¿\u008B\u009D\u009F\u0085ÐElzuM]|^P.\u000164\u0015\u0001\0\u00183ëÿ÷ÔÏÃÇÓÕ¦®", "\u00ADÚÉ_gÀ"), 0, false);
-				string message = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xx___xxxxxxx_xxxxxx__x("p*86)$\u000C\u0006\u0002\u0012ö¥ÑøÎÉÁÁðª¤º\u0095º\u0088\u0099\u009D\u0094mD~lzkBPR$ 53", "ØDæ:ú\u001F5<#"), 1, false);
+				string caption = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xxxxxxx_xxxxxx__x("ÿ×Ë£¾\u0091¿\u008B\u009D\u009F\u0085ÐElzuM]|^P.\u000164\u0015\u0001\0\u00183ëÿ÷ÔÏÃÇÓÕ¦®", "\u00ADÚÉ_gÀ"), 0, false);
+				string message = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xxxxxxx_xxxxxx__x("p*86)$\u000C\u0006\u0002\u0012ö¥ÑøÎÉÁÁðª¤º\u0095º\u0088\u0099\u009D\u0094mD~lzkBPR$ 53", "ØDæ:ú\u001F5<#"), 1, false);
 				___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(caption, message);
 				return;
 			}

@@ -48,7 +48,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 ___xx__xx__xx___xxx_x_x._x_x_xx_x_x_xx_xx_xx_x_._xxx___xx_x___x_xxxxx_x_))
                 dateText = now.ToString(_xxx______xxxxx_xx__xxx_._____x__x___x_xxxx__x__._xx_xxxx_xx___x____xx_x(___xx__xx__xx___xxx_x_x._x_x_xx_x_x_xx_xx_xx_x_._xxx___xx_x___x_xxxxx_x_));
             else
-                dateText = _xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x._xx_x__xx___x_xxxx_x__xx(now, false, true, true, true, false);
+                dateText = ___xx_xxx_________xx_x__.Localization.FormatDate(now, false, true, true, true, false);
             bool inserted ;
             if (!_x__x___x___xx_xx_xx_._x_x_____x_x_x_x_x___x_)
             {

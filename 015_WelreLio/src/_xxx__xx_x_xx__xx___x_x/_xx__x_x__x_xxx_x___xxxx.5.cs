@@ -203,7 +203,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				{
 					if (new FileInfo(path).IsReadOnly == true)
 					{
-						___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xx___xxxxxxx_xxxxxx__x("", ""), 0, false), _xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xx___xxxxxxx_xxxxxx__x("ãÈÀÁÙ\u00AD¾\u0087±º\u0091Ã¦\u009Ebn^vs_k]W'", "T¡æÃ\u0085f;\u0083à(¥"), new[] { Path.GetFileName(path) }));
+						___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(___xx_xxx_________xx_x__.Localization.GetText(_xx___xxxxxxx_xxxxxx__x("", ""), 0, false), ___xx_xxx_________xx_x__.Localization.GetText(_xx___xxxxxxx_xxxxxx__x("ãÈÀÁÙ\u00AD¾\u0087±º\u0091Ã¦\u009Ebn^vs_k]W'", "T¡æÃ\u0085f;\u0083à(¥"), new[] { Path.GetFileName(path) }));
 						return;
 					}
 				}

@@ -277,7 +277,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 case _xx__x_x__x_xxx_x___xxxx.________x_xx__xxxxx__x_x._x__xxxxxx__xx_xxx__xx__:
                 default:
                     var item = WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__x__xxx_____xxxx_x__xx.___xx_x___x_xxx__x__xx(
-                        WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             _xx___xxxxxxx_xxxxxx__x("0êøöéäÌÆÂÒ¶å\u009C¶¡\u0084\u009A\u009C\u0093j[}jSNLYY", "ÐAR\u001A\u0002£Ì"),
                             0,
                             false), _xxxxxxxx__x__xx__xx_x_.__x_x__x__xx______x___x, WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.__x_x__x___xx__xx__x_,

@@ -99,8 +99,8 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x {
 			}
 			if (!_x__x___x___xx_xx_xx_._x______x__x__x_x_x_x__(link.__xxxx_x___xxxx__x_x__, link.________xx_xx__x___x_xxx))
 			{
-				string message = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xx___xxxxxxx_xxxxxx__x("=\u0015õíüÓùÍßÝËî\u008E\u00A0£½\u008F\u0083\u0095«ekkvhJE_~P4\u0001=5\t", "4N>²æ\u0010Ó+÷k>Û"), 0, false);
-				string title = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xx___xxxxxxx_xxxxxx__x("WOSKFy'#%7-H$\u001A\rãåùóÍÀÀÖÙµ¡\u00A0¸\u009B\u008B\u0099¾\u0090oc", "\u00AD\u0081+¾|Ð]"), 1, false);
+				string message = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xxxxxxx_xxxxxx__x("=\u0015õíüÓùÍßÝËî\u008E\u00A0£½\u008F\u0083\u0095«ekkvhJE_~P4\u0001=5\t", "4N>²æ\u0010Ó+÷k>Û"), 0, false);
+				string title = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xxxxxxx_xxxxxx__x("WOSKFy'#%7-H$\u001A\rãåùóÍÀÀÖÙµ¡\u00A0¸\u009B\u008B\u0099¾\u0090oc", "\u00AD\u0081+¾|Ð]"), 1, false);
 				___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(message, title);
 				return;
 			}
@@ -155,8 +155,8 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x {
 			selectedMarkup = __x__xx_______xx___x_xx.__x___xx_xxxxxxx____x_(_x__x___x___xx_xx_xx_._xx_x_x__x_x_x__xxx___x_.____xxx_x___xxx__xx_x_, _x__x___x___xx_xx_xx_._xx_x_x__x_x_x__xxx___x_._xx_x__x_x_x_xxxxxxxx_x, false);
 			if (!_x__x___x___xx_xx_xx_._x______x__x__x_x_x_x__(_x__x___x___xx_xx_xx_._xx_x_x__x_x_x__xxx___x_.____xxx_x___xxx__xx_x_, _x__x___x___xx_xx_xx_._xx_x_x__x_x_x__xxx___x_._xx_x__x_x_x_xxxxxxxx_x))
 			{
-				string message = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xx___xxxxxxx_xxxxxx__x("(\u0002\0\u001EñÌôþêÊÞ\u009Dó¯¾®º´\u0080¸\u0097\u0095dk{\u007FrJm]K\u000C. >", "çXÅ`d0Ë"), 0, false);
-				string title = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_xx___xxxxxxx_xxxxxx__x("xz~{pq", "5X¿z"), 1, false);
+				string message = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xxxxxxx_xxxxxx__x("(\u0002\0\u001EñÌôþêÊÞ\u009Dó¯¾®º´\u0080¸\u0097\u0095dk{\u007FrJm]K\u000C. >", "çXÅ`d0Ë"), 0, false);
+				string title = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xx___xxxxxxx_xxxxxx__x("xz~{pq", "5X¿z"), 1, false);
 				___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(message, title);
 				return;
 			}

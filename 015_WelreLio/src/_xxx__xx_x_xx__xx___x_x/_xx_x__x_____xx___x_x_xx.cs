@@ -17,12 +17,12 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			inputEntry = new _x__x_xx_x_xx_xxxx______
 			{
 				HeightRequest = 28,
-				PlaceholderText = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("¹lm\u007FuF\u0006cYZ-%|\u000C\u0013\u0002\u001C\u001B\u001DîïÞêÚËÌÝ×",""), 0, false),
+				PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("¹lm\u007FuF\u0006cYZ-%|\u000C\u0013\u0002\u001C\u001B\u001DîïÞêÚËÌÝ×",""), 0, false),
 				HorizontalPlacement = WidgetPlacement.Fill
 			};
 			inputEntry.KeyReleased += OnEntryKeyReleased;
 
-			var submitButton = new __x_xx___xx_x___x__x_xx_(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("","&yóÅ\u009E\u008B"), 0, false))
+			var submitButton = new __x_xx___xx_x___x__x_xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("","&yóÅ\u009E\u008B"), 0, false))
 			{
 				HeightRequest = 28,
 				HorizontalPlacement = WidgetPlacement.Fill
@@ -30,7 +30,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 			submitButton.Clicked += OnSubmitClicked;
 
-			var switchLink = new LinkLabel(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("ÕñþÊÂÓ\u0095\u008E¦·¾°Ë\u00A0\u009C\u009Dkg","kF¡>\u0094d0\u0080"), 0, false))
+			var switchLink = new LinkLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÕñþÊÂÓ\u0095\u008E¦·¾°Ë\u00A0\u009C\u009Dkg","kF¡>\u0094d0\u0080"), 0, false))
 			{
 				HorizontalPlacement = WidgetPlacement.Center,
 				MarginTop = 10

@@ -42,7 +42,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		public static string ___xx___x___x_xx__xxx_ =>
 			_x___x_xxx_x__x__xx_x_x == __x__xxxxx___xx_x__x_xxx
 				? Decode("\u009BÚ", "W\u000BÛ¯¾)=")
-				: _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "\u0015wÔ\u0094F"), 0, false) +
+				: global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "\u0015wÔ\u0094F"), 0, false) +
 				  Decode("ê", "");
 
 		public static int __xxx___x__x_x_xx_x__xx_ =>

@@ -122,7 +122,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 		private static MenuItem __xx__xx__xxx__xxxx__(__x_x___xxxxx__x__xx_x context)
 		{
-			MenuItem tagsItem = new MenuItem(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(__x__xxx_xxx_xx_x__x__("", ""), 0, false));
+			MenuItem tagsItem = new MenuItem(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x__xxx_xxx_xx_x__x__("", ""), 0, false));
 			tagsItem.SubMenu = new _x____x_x_xx_____x___xxx();
 			_x_____x_xxxxxx__xx___x._xx__x_xx__xx_x_____xx brain = __x_xx__xx__xxxx_x_x__xx._x__xxxx_xxxx__xx_x__x;
 			List<Guid> commonTagIds = new List<Guid>();
@@ -166,7 +166,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 					}
 				}
 			}
-			MenuItem menuItem = new MenuItem(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(__x__xxx_xxx_xx_x__x__("4åéû»ÒÆÝåÙØ", "âæZUÆ"), 0, false));
+			MenuItem menuItem = new MenuItem(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x__xxx_xxx_xx_x__x__("4åéû»ÒÆÝåÙØ", "âæZUÆ"), 0, false));
 			if (!brain._____xx_xxxxx_x__xxx__(true))
 			{
 				menuItem.Sensitive = false;
@@ -186,7 +186,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				{
 					MenuItem limitItem = new MenuItem();
 					limitItem.Sensitive = false;
-					limitItem.Label = string.Format(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(__x__xxx_xxx_xx_x__x__("_|STORYm\u000E8+/\n\u000C\r\u0012ìîÝöæäÁÜÏ¯¼\u0080°\u0089\u0085\u008C\u0081", "RnÖzc\u0011ç"), 0, false), _x_x_xxxx__xxx__xxx___, tagTree._x_xx_xx____x_x__x_____x);
+					limitItem.Label = string.Format(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x__xxx_xxx_xx_x__x__("_|STORYm\u000E8+/\n\u000C\r\u0012ìîÝöæäÁÜÏ¯¼\u0080°\u0089\u0085\u008C\u0081", "RnÖzc\u0011ç"), 0, false), _x_x_xxxx__xxx__xxx___, tagTree._x_xx_xx____x_x__x_____x);
 					tagsItem.SubMenu.Items.Add(limitItem);
 				}
 				_x_xxxx_x__xx_x_xx_x_xxx(tagsItem, tagTree.___xx_x_xx_x_xx_xxx__xx_._x_x_x__xx_x__x_x__xxxx_, 0, commonTagIds, null, null, true);
@@ -211,14 +211,14 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			{
 				return null;
 			}
-			MenuItem typeItem = new MenuItem(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(__x__xxx_xxx_xx_x__x__("UzHX\u001Ao;95", ""), 0, false));
+			MenuItem typeItem = new MenuItem(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x__xxx_xxx_xx_x__x__("UzHX\u001Ao;95", ""), 0, false));
 			if (brain._xx_x_x_x_x__x_xxx___x__.___x___x_xxxx___x_xx__xx == null || brain._xx_x_x_x_x__x_xxx___x__._x_xx_xx__xxxx_xxx__x.___xxx_xxx___x__xxx_x__x == _xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.__x__x_xxxxxxx__xxx_xxx.__xx____xx___xxx_xxx___x.ALL_OBJECTS_IN_BRAIN__GET_RELATIONSHIP_DATA_IN_DEFAULT_DRAW_MODE_ && brain._xx_x_x_x_x__x_xxx___x__.___x___x_xxxx___x_xx__xx.Kind == _xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.____x_x_xxxxxxx__x__xx_x.GRAPH_TO_DICTIONARY)
 			{
 				return null;
 			}
 			typeItem.SubMenu = new _x____x_x_xx_____x___xxx();
 			Guid typeId = (brain._xx_x_x_x_x__x_xxx___x__.___x___x_xxxx___x_xx__xx.TypeId != null) ? brain._xx_x_x_x_x__x_xxx___x__.___x___x_xxxx___x_xx__xx.TypeId.Value : Guid.Empty;
-			string label = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(__x__xxx_xxx_xx_x__x__("", "Þð\u0099;\u0019O-U"), 0, false);
+			string label = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x__xxx_xxx_xx_x__x__("", "Þð\u0099;\u0019O-U"), 0, false);
 			bool canEdit = brain.__x_x_xx______xxx___x_x_(_xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._xxxx___x___x_x___xx___x.TAG, brain._xx_x_x_x_x__x_xxx___x__.___x___x_xxxx___x_xx__xx.Id);
 			MenuItem menuItem;
 			if (typeId == Guid.Empty)
@@ -252,14 +252,14 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			}
 			_________xx_x_x____x_x(menuItem);
 			typeItem.SubMenu.Items.Add(menuItem);
-			MenuItem menuItem2 = new MenuItem(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(__x__xxx_xxx_xx_x__x__("", "÷ß\\æ"), 0, false));
+			MenuItem menuItem2 = new MenuItem(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x__xxx_xxx_xx_x__x__("", "÷ß\\æ"), 0, false));
 			if (canEdit)
 			{
 				menuItem2.Clicked += delegate(object sender, EventArgs e)
 				{
 					if (!___xx__xx__xx___xxx_x_x._xxxx_x______x__x__x_x_x)
 					{
-						___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(__x__xxx_xxx_xx_x__x__("", "\u008CT\u000Boi¬´"), 0, false), _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(__x__xxx_xxx_xx_x__x__("\0?1>'\r\u0019\u0003\u0017êâ½ÎØØÊÅüª¯\u0086¸\u0087\u0094§\u009B¬vd", ""), 0, false));
+						___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x__xxx_xxx_xx_x__x__("", "\u008CT\u000Boi¬´"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x__xxx_xxx_xx_x__x__("\0?1>'\r\u0019\u0003\u0017êâ½ÎØØÊÅüª¯\u0086¸\u0087\u0094§\u009B¬vd", ""), 0, false));
 						return;
 					}
 					_xxx_xxxx____xxx_xxxxx_ dialog = new _xxx_xxxx____xxx_xxxxx_(__x_xx__xx__xxxx_x_x__xx._xx__x___xxxxxx___xx__x, brain._xx_x_x_x_x__x_xxx___x__.___x___x_xxxx___x_xx__xx.Id, _xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._x_xxx__xxx_xx__xxxxx_.REALTIVE_LINKS, _xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.____x_x_xxxxxxx__x__xx_x.TYPE);

@@ -118,7 +118,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
         private static MenuItem _xx_x_xx_x__x___x__x_x__(__x_x___xxxxx__x__xx_x owner)
         {
             var viewModel = __x_xx__xx__xxxx_x_x__xx._x__xxxx_xxxx__xx_x__x;
-            var menu = new MenuItem(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(__x__xxx_xxx_xx_x__x__("",
+            var menu = new MenuItem(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x__xxx_xxx_xx_x__x__("",
                 ""), 0, false));
             if (viewModel._xx_x_x_x_x__x_xxx___x__.____xxx_xxxxx_xxxxx__x_x == null)
                 return menu;
@@ -126,7 +126,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             var typeId = viewModel._xx_x_x_x_x__x_xxx___x__.____xxx_xxxxx_xxxxx__x_x.TypeId ?? Guid.Empty; // null => empty = template ; not empty => clone from a specific brain
 
             MenuItem templateItem;
-            string title = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(__x__xxx_xxx_xx_x__x__("", ""), 0, false);
+            string title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x__xxx_xxx_xx_x__x__("", ""), 0, false);
             bool canEdit = viewModel.__x_x_xx______xxx___x_x_(______xx_____xx______xxx._xxxx___x___x_x___xx___x.Editor,
                 viewModel._xx_x_x_x_x__x_xxx___x__.____xxx_xxxxx_xxxxx__x_x.Id);
             if (typeId == Guid.Empty)
@@ -166,7 +166,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             _________xx_x_x____x_x(templateItem);
             menu.SubMenu.Items.Add(templateItem);
 
-            var copyItem = new MenuItem(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+            var copyItem = new MenuItem(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 __x__xxx_xxx_xx_x__x__("¶fdd6QCZ`B2,",
                     "<û¡\"Lj\u00ADR\u008FÊ\u0089ðÉT¢"), 0, false));
             if (canEdit)
@@ -177,9 +177,9 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                         if (!___xx__xx__xx___xxx_x_x._xxxx_x______x__x__x_x_x)
                         {
                             ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(
-                                _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(__x__xxx_xxx_xx_x__x__("",
+                                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x__xxx_xxx_xx_x__x__("",
                                     "Ñ¤#\u001AQý@1õqþì"), 0, false),
-                                _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(__x__xxx_xxx_xx_x__x__("YTHQ~& $>1\u000BB'\u0003ñíü×óÀÿÓÞ³\u008E\u00A0\u0085®\u008C",
+                                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x__xxx_xxx_xx_x__x__("YTHQ~& $>1\u000BB'\u0003ñíü×óÀÿÓÞ³\u008E\u00A0\u0085®\u008C",
                                     "u\u00A0\"æg9wÃs0\u0018"), 0, false));
                             return;
                         }
@@ -266,7 +266,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
         private static MenuItem _x__x____xxx_x___x_x__x(
             __x_x___xxxxx__x__xx_x owner)
         {
-            var menu = new MenuItem(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(__x__xxx_xxx_xx_x__x__("", ""),
+            var menu = new MenuItem(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x__xxx_xxx_xx_x__x__("", ""),
                 0, false));
             menu.SubMenu = new _x____x_x_xx_____x___xxx();
             // Brain
@@ -339,7 +339,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             menu.SubMenu.Items.Add(openItem);
             //  ------------------------------------------------------------
 
-            var dialogItem = new MenuItem(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(__x__xxx_xxx_xx_x__x__(
+            var dialogItem = new MenuItem(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x__xxx_xxx_xx_x__x__(
                 "_\\[èèÞøÍÓ/²¾ý¡Ê1á",
                 "á|I6¬Üt,\u000E\u0091M®yr"), 0, false));
             if (!viewModel._____xx_xxxxx_x__xxx__(

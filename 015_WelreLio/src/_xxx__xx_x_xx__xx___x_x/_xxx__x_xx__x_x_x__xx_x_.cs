@@ -339,17 +339,17 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				}
 				else
 				{
-					MenuItem _xxxxx_x_x_xxx_x_x__x = new MenuItem(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(__x__xxx_xxx_xx_x__x__("", "Éî->è\u007FEi"), 0, false));
+					MenuItem _xxxxx_x_x_xxx_x_x__x = new MenuItem(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x__xxx_xxx_xx_x__x__("", "Éî->è\u007FEi"), 0, false));
 					_xxxxx_x_x_xxx_x_x__x.Sensitive = false;
 					_x_x_x__x_xxxx_x_x____.Add(_xxxxx_x_x_xxx_x_x__x);
 				}
-				MenuItem _x__x_xx___x_x____x_xx = new MenuItem(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(__x__xxx_xxx_xx_x__x__("åÝÍ¥´\u008B±µ\u0097\u0085\u0083ÖSwkyp@BT[Th\u000435\r\u001B\u00156\u0012é", "\u0085uÍâð\u008D1Yø"), 0, false));
+				MenuItem _x__x_xx___x_x____x_xx = new MenuItem(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x__xxx_xxx_xx_x__x__("åÝÍ¥´\u008B±µ\u0097\u0085\u0083ÖSwkyp@BT[Th\u000435\r\u001B\u00156\u0012é", "\u0085uÍâð\u008D1Yø"), 0, false));
 				_x__x_xx___x_x____x_xx.Clicked += (_x_x____x___xx__x_x_xx_x, _____x__xx_xx__x_x_) =>
 				{
 					__xx_xxxxxx__xx___xx_x_x._x_xxx___xxx_xxx____.__xx_x_x____x_x_x___xx__(___x______xxxx_x__xx_x__);
 					__xx_xxxxxx__xx___xx_x_x._xx_xxx_x_____xx___xx__._xx_xx_xx_x___x_xx_x___(_x___x_x__xx_____xx__.____x_x___x__xxxxx_x_x_, (Ixlerio.__x___x____x_x___xxxx__x)1, __xx_xxxxxx__xx___xx_x_x._xx_x_x__x_x_x__xxx___x_);
 				};
-				MenuItem _xx___xx__xx__xx____ = new MenuItem(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(__x__xxx_xxx_xx_x__x__("", "h²n\u0081í"), 0, false));
+				MenuItem _xx___xx__xx__xx____ = new MenuItem(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(__x__xxx_xxx_xx_x__x__("", "h²n\u0081í"), 0, false));
 				_xx___xx__xx__xx____.Clicked += (_x_x____x___xx__x_x_xx_x, _____x__xx_xx__x_x_) =>
 				{
 					__xx_xxxxxx__xx___xx_x_x._x_xxx___xxx_xxx____._xx_xx_x__xxxxx_xx__xxx_(___x______xxxx_x__xx_x__);

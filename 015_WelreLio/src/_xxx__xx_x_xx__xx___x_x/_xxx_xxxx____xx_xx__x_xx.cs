@@ -38,12 +38,12 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             Title = title;
             this.Width = 450;
 
-            _xx_xx_xx__x__xx______xx(buttonText, _xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "ª\u0092\u000CaÐü±\u001F\n"), 0, false));
+            _xx_xx_xx__x__xx______xx(buttonText, ___xx_xxx_________xx_x__.Localization.GetText(Decode("", "ª\u0092\u000CaÐü±\u001F\n"), 0, false));
 
             VBox con = new VBox() { Spacing = 20 };
             Content = con;
 
-            Label version = new _x_xx__xx_x__xxx_xx_x_x(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("ÊüýÏÅÖ\u0096ê¶©µ¯\u0087Ç¦\u0092\u008Cud{uc_Q^R$.??", "Evv\\ýöãhÀæ«®\u0012"), 0, new[] { appVersion.ToString() }));
+            Label version = new _x_xx__xx_x__xxx_xx_x_x(___xx_xxx_________xx_x__.Localization.GetText(Decode("ÊüýÏÅÖ\u0096ê¶©µ¯\u0087Ç¦\u0092\u008Cud{uc_Q^R$.??", "Evv\\ýöãhÀæ«®\u0012"), 0, new[] { appVersion.ToString() }));
             con.PackStart(version);
 
             messageView = new _x___xx___xx__xx__x_x._xxxxxx_x_x__xx_x_x__xx_(Ixlerio._x__xx__x_xxxxx_xx______._x_xxx_xxxx_xx__x_x_x_x.Multiple, false, true, false);
@@ -65,14 +65,14 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             };
             if (isLicenseNotice)
             {
-                Label license = new _x_xx__xx_x__xxx_xx_x_x(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "(;rßÞÏ\u009E\u0080eÍ%"), 0, false));
+                Label license = new _x_xx__xx_x__xxx_xx_x_x(___xx_xxx_________xx_x__.Localization.GetText(Decode("", "(;rßÞÏ\u009E\u0080eÍ%"), 0, false));
                 license.Font = license.Font.WithWeight(FontWeight.Bold);
                 con.PackStart(license);
             }
 
             if (!hideCheckBox)
             {
-                dontShowCheckBox = new __x__x_x______xxxxxxx__x(_xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(isLicenseNotice ? Decode("\u0008:;\r\u0007\u0008X(ôïóíÅ\u0089áÛÐº\u0099¹·¨\u00A0\u009F\u0091\u009EVzuykC^", "") : Decode("´\u009E\u009Fjbs5wYTVJ b\u00175/\u0007\u001B$\u0018éâüýáÀÏÜÒ", ""), 0, false));
+                dontShowCheckBox = new __x__x_x______xxxxxxx__x(___xx_xxx_________xx_x__.Localization.GetText(isLicenseNotice ? Decode("\u0008:;\r\u0007\u0008X(ôïóíÅ\u0089áÛÐº\u0099¹·¨\u00A0\u009F\u0091\u009EVzuykC^", "") : Decode("´\u009E\u009Fjbs5wYTVJ b\u00175/\u0007\u001B$\u0018éâüýáÀÏÜÒ", ""), 0, false));
                 dontShowCheckBox.Toggled += (sender, e) => {
                     if (isLicenseNotice) {
                         ___xx__xx__xx___xxx_x_x._x_x_xx_x_x_xx_xx_xx_x_._x_xxx______xx____xx_x_x = dontShowCheckBox.State == CheckBoxState.On;

@@ -128,7 +128,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 Height = BaseHeight + e._xxx_x_xxx_x__x__x___x_;
             };
 
-            showTipsCheckBox = new __x__x_x______xxxxxxx__x(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", ""), 0, false));
+            showTipsCheckBox = new __x__x_x______xxxxxxx__x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false));
             showTipsCheckBox.State = ___xx__xx__xx___xxx_x_x._x_x_xx_x_x_xx_xx_xx_x_.___x___x_xxxxx_x____xx_x ? CheckBoxState.On : CheckBoxState.Off;
             showTipsCheckBox.Toggled += (sender, e) => {
                 ___xx__xx__xx___xxx_x_x._x_x_xx_x_x_xx_xx_xx_x_.___x___x_xxxxx_x____xx_x = showTipsCheckBox.State == CheckBoxState.On;

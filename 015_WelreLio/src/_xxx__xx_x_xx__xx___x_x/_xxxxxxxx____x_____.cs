@@ -53,7 +53,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			{
 				if (attachment._x__xx_xx___xx_x_x_xxx_x == ______xx_____xx______xxx._____xxx_xx_xxx_x__x_x_x.MLaunch || attachment._x__xx_xx___xx_x_x_xxx_x == ______xx_____xx______xxx._____xxx_xx_xxx_x__x_x_x.MWebPage)
 				{
-					_lines.Add(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "éýëy)1=\u008F\u0085"), 0, false));
+					_lines.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "éýëy)1=\u008F\u0085"), 0, false));
 				}
 				else if (attachment._x__xx_xx___xx_x_x_xxx_x == ______xx_____xx______xxx._____xxx_xx_xxx_x__x_x_x.MFolder || attachment._x__xx_xx___xx_x_x_xxx_x == ______xx_____xx______xxx._____xxx_xx_xxx_x__x_x_x.MLink)
 				{
@@ -71,12 +71,12 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 					long length = fileInfo.Length;
 					string sizeText = ___xx__xx__xx___xxx_x_x.__xx_____xxxxx_x_x__x___._______x_____x__x__x__x_<WelreLio._x_____x_xxxxxx__xx___x.INativeClientUtilities>()._x_xx__x_x_xxx_xx___x(length);
 					_lines.Add(sizeText);
-					_lines.Add(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "P¬à|f½\u0090w"), 0, false) + DecodeString("\0a", "Â\u008B®=´'®\u0008") + ___xxx__xx__x_x__x_._xxxx___x__xx_xx_xxxx__(fileInfo.LastWriteTime, true));
-					_lines.Add(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "ð8*ny«\u001Cy«"), 0, false) + DecodeString("):", "") + ___xxx__xx__x_x__x_._xxxx___x__xx_xx_xxxx__(fileInfo.CreationTime, true));
+					_lines.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "P¬à|f½\u0090w"), 0, false) + DecodeString("\0a", "Â\u008B®=´'®\u0008") + ___xxx__xx__x_x__x_._xxxx___x__xx_xx_xxxx__(fileInfo.LastWriteTime, true));
+					_lines.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "ð8*ny«\u001Cy«"), 0, false) + DecodeString("):", "") + ___xxx__xx__x_x__x_._xxxx___x__xx_xx_xxxx__(fileInfo.CreationTime, true));
 				}
 				else if (!Directory.Exists(attachment._xx_xx_x__x___xxx_xx_x_x))
 				{
-					_lines.Add(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "\u0080ÓØ)åÍ<k"), 0, false));
+					_lines.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "\u0080ÓØ)åÍ<k"), 0, false));
 				}
 			}
 			QueueDraw();

@@ -141,23 +141,23 @@ namespace WelreLio.___x___________xx_x_xx._____x_____xxx__x_x
             if (_x__x_xx_x_x_x___xx__xx.Days >= 1)
             {
                 if (_x__x_xx_x_x_x___xx__xx.Days == 1)
-                    r.Add(_xx___xx__xxxx_x_x_x____("RJ", "") + _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(_xx___xx__xxxx_x_x_x____("®kdu{wKI\u001D~ 1", "è$Ï\u001E»ïÇ\u0082jnÅÕ"), 0, false));
+                    r.Add(_xx___xx__xxxx_x_x_x____("RJ", "") + ___xx_xxx_________xx_x__.Localization.GetText(_xx___xx__xxxx_x_x_x____("®kdu{wKI\u001D~ 1", "è$Ï\u001E»ïÇ\u0082jnÅÕ"), 0, false));
                 else
-                    r.Add(_x__x_xx_x_x_x___xx__xx.Days.ToString(_xx___xx__xxxx_x_x_x____("B#", "")) + _xx___xx__xxxx_x_x_x____("\"", "\u009DIÚ@7;¾Uú\u009B[M") + _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(_xx___xx__xxxx_x_x_x____("qE^_-!!3s \n\u000B\n", ""), 0, false));
+                    r.Add(_x__x_xx_x_x_x___xx__xx.Days.ToString(_xx___xx__xxxx_x_x_x____("B#", "")) + _xx___xx__xxxx_x_x_x____("\"", "\u009DIÚ@7;¾Uú\u009B[M") + ___xx_xxx_________xx_x__.Localization.GetText(_xx___xx__xxxx_x_x_x____("qE^_-!!3s \n\u000B\n", ""), 0, false));
             }
             if (_x__x_xx_x_x_x___xx__xx.Hours > 0)
             {
                 if (_x__x_xx_x_x_x___xx__xx.Hours == 1)
-                    r.Add(_xx___xx__xxxx_x_x_x____("\u008Dã", ":ç\u009BþM") + _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(_xx___xx__xxxx_x_x_x____("ÐâÿüÌÎÀÐ\u0092\u008B¥¤ª", "O\u00A0b2\u009Apªá"), 0, false));
+                    r.Add(_xx___xx__xxxx_x_x_x____("\u008Dã", ":ç\u009BþM") + ___xx_xxx_________xx_x__.Localization.GetText(_xx___xx__xxxx_x_x_x____("ÐâÿüÌÎÀÐ\u0092\u008B¥¤ª", "O\u00A0b2\u009Apªá"), 0, false));
                 else
-                    r.Add(_x__x_xx_x_x_x___xx__xx.Hours.ToString(_xx___xx__xxxx_x_x_x____("1¶", "\u0097Åç:!ªr\u0084\t")) + _xx___xx__xxxx_x_x_x____("\u0087", "dc£<ü%\u009D\u0097ï\u009EP-{") + _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(_xx___xx__xxxx_x_x_x____("D~s@@ZT$f\u00079(\u0016\u0018", "°»»ç[³ö_LÛ¿~"), 0, false));
+                    r.Add(_x__x_xx_x_x_x___xx__xx.Hours.ToString(_xx___xx__xxxx_x_x_x____("1¶", "\u0097Åç:!ªr\u0084\t")) + _xx___xx__xxxx_x_x_x____("\u0087", "dc£<ü%\u009D\u0097ï\u009EP-{") + ___xx_xxx_________xx_x__.Localization.GetText(_xx___xx__xxxx_x_x_x____("D~s@@ZT$f\u00079(\u0016\u0018", "°»»ç[³ö_LÛ¿~"), 0, false));
             }
             if (_x__x_xx_x_x_x___xx__xx.Minutes > 0)
             {
                 if (_x__x_xx_x_x_x___xx__xx.Minutes == 1)
-                    r.Add(_xx___xx__xxxx_x_x_x____("½³", "ýP¿~f h7\u009E\u009C'") + _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(_xx___xx__xxxx_x_x_x____("9\u001D\u0016çåùùû\u008BáÚÔ´¼ª", "oNIf«"), 0, false));
+                    r.Add(_xx___xx__xxxx_x_x_x____("½³", "ýP¿~f h7\u009E\u009C'") + ___xx_xxx_________xx_x__.Localization.GetText(_xx___xx__xxxx_x_x_x____("9\u001D\u0016çåùùû\u008BáÚÔ´¼ª", "oNIf«"), 0, false));
                 else
-                    r.Add(_x__x_xx_x_x_x___xx__xx.Minutes.ToString(_xx___xx__xxxx_x_x_x____("´2", "¸9\u0090x8.Ço¡")) + _xx___xx__xxxx_x_x_x____("Ü", "R¥½G,") + _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(_xx___xx__xxxx_x_x_x____("1\u0005\u001E\u001Fíááó³éÂÜÌ´¢½", ""), 0, false));
+                    r.Add(_x__x_xx_x_x_x___xx__xx.Minutes.ToString(_xx___xx__xxxx_x_x_x____("´2", "¸9\u0090x8.Ço¡")) + _xx___xx__xxxx_x_x_x____("Ü", "R¥½G,") + ___xx_xxx_________xx_x__.Localization.GetText(_xx___xx__xxxx_x_x_x____("1\u0005\u001E\u001Fíááó³éÂÜÌ´¢½", ""), 0, false));
             }
 
             return string.Join(_xx___xx__xxxx_x_x_x____("_Z", ",<~\u008CHrÞ"), r);
@@ -181,22 +181,22 @@ namespace WelreLio.___x___________xx_x_xx._____x_____xxx__x_x
                 if (ts.TotalDays == 1)
                 {
                     if (_xx_xx_xxxx___xx_x__x_xx)
-                        return _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx.____xx_xx_x____x_x__xx__(_____xx_x_x___x__x___xx, true, ____x_____x___x_____xx_x);
+                        return ___xx_xxx_________xx_x__.Localization.FormatShortDate(_____xx_x_x___x__x___xx, true, ____x_____x___x_____xx_x);
                     return _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._______x____xxx____xx__x(_____xx_x_x___x__x___xx, _xx_xx_xxxx___xx_xxx_xxx, true, ____x_____x___x_____xx_x);
                 }
                 var ts1 = _x____xxxxxx__x_xxx_x_x_ - TimeSpan.FromDays(1);
                 if (_xx_xx_xxxx___xx_x__x_xx)
-                    return _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx.____xx_xx_x____x_x__xx__(_____xx_x_x___x__x___xx, true, ____x_____x___x_____xx_x) + ___x__x__xx_xxx_x___xx__("b⁚p", "") + _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx.____xx_xx_x____x_x__xx__(ts1, true, (____x_____x___x_____xx_x && (_____xx_x_x___x__x___xx.Year != ts1.Year)));
+                    return ___xx_xxx_________xx_x__.Localization.FormatShortDate(_____xx_x_x___x__x___xx, true, ____x_____x___x_____xx_x) + ___x__x__xx_xxx_x___xx__("b⁚p", "") + ___xx_xxx_________xx_x__.Localization.FormatShortDate(ts1, true, (____x_____x___x_____xx_x && (_____xx_x_x___x__x___xx.Year != ts1.Year)));
                 return _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._______x____xxx____xx__x(_____xx_x_x___x__x___xx, _xx_xx_xxxx___xx_xxx_xxx, true, ____x_____x___x_____xx_x) + ___x__x__xx_xxx_x___xx__("8\u200C\u0006", "1\"Òñ&:\u009DÏ±¥\u0099Ô'\u0002") + _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._______x____xxx____xx__x(ts1, _xx_xx_xxxx___xx_xxx_xxx, true, (____x_____x___x_____xx_x && (_____xx_x_x___x__x___xx.Year != ts1.Year)));
             }
             if (_____xx_x_x___x__x___xx.Year == _x____xxxxxx__x_xxx_x_x_.Year && _____xx_x_x___x__x___xx.DayOfYear == _x____xxxxxx__x_xxx_x_x_.DayOfYear)
             {
                 if (_xx_xx_xxxx___xx_x__x_xx)
-                    return _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx.____xx_xx_x____x_x__xx__(_____xx_x_x___x__x___xx, true, ____x_____x___x_____xx_x, true) + ___x__x__xx_xxx_x___xx__("ä⃘ò", "") + _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx.____xx_xx_x____x_x__xx__(_x____xxxxxx__x_xxx_x_x_, false, false, true);
-                return _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._______x____xxx____xx__x(_____xx_x_x___x__x___xx, _xx_xx_xxxx___xx_xxx_xxx, true, ____x_____x___x_____xx_x, true) + ___x__x__xx_xxx_x___xx__("%‟3", "ii4ýO") + _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx.____xx_xx_x____x_x__xx__(_x____xxxxxx__x_xxx_x_x_, false, false, true);
+                    return ___xx_xxx_________xx_x__.Localization.FormatShortDate(_____xx_x_x___x__x___xx, true, ____x_____x___x_____xx_x, true) + ___x__x__xx_xxx_x___xx__("ä⃘ò", "") + ___xx_xxx_________xx_x__.Localization.FormatShortDate(_x____xxxxxx__x_xxx_x_x_, false, false, true);
+                return _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._______x____xxx____xx__x(_____xx_x_x___x__x___xx, _xx_xx_xxxx___xx_xxx_xxx, true, ____x_____x___x_____xx_x, true) + ___x__x__xx_xxx_x___xx__("%‟3", "ii4ýO") + ___xx_xxx_________xx_x__.Localization.FormatShortDate(_x____xxxxxx__x_xxx_x_x_, false, false, true);
             }
             if (_xx_xx_xxxx___xx_x__x_xx)
-                return _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx.____xx_xx_x____x_x__xx__(_____xx_x_x___x__x___xx, true, ____x_____x___x_____xx_x, true) + ___x__x__xx_xxx_x___xx__("r⁊@", "e?Ëáw\u0098Ë\u009AÜr98") + _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx.____xx_xx_x____x_x__xx__(_x____xxxxxx__x_xxx_x_x_, true, (____x_____x___x_____xx_x && (_____xx_x_x___x__x___xx.Year != _x____xxxxxx__x_xxx_x_x_.Year)), true);
+                return ___xx_xxx_________xx_x__.Localization.FormatShortDate(_____xx_x_x___x__x___xx, true, ____x_____x___x_____xx_x, true) + ___x__x__xx_xxx_x___xx__("r⁊@", "e?Ëáw\u0098Ë\u009AÜr98") + ___xx_xxx_________xx_x__.Localization.FormatShortDate(_x____xxxxxx__x_xxx_x_x_, true, (____x_____x___x_____xx_x && (_____xx_x_x___x__x___xx.Year != _x____xxxxxx__x_xxx_x_x_.Year)), true);
             return _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._______x____xxx____xx__x(_____xx_x_x___x__x___xx, _xx_xx_xxxx___xx_xxx_xxx, true, ____x_____x___x_____xx_x, true) + ___x__x__xx_xxx_x___xx__("_ₕ\u00AD", "\u008E¦Á\u0088\\Ûl;¿þF5") + _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._______x____xxx____xx__x(_x____xxxxxx__x_xxx_x_x_, _xx_xx_xxxx___xx_xxx_xxx, true, (____x_____x___x_____xx_x && (_____xx_x_x___x__x___xx.Year != _x____xxxxxx__x_xxx_x_x_.Year)), true);
         }
 

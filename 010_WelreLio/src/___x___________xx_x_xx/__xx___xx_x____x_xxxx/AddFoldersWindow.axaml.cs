@@ -184,7 +184,7 @@ public sealed class __x__x_xxx____x_x_x_
                 RemoveReadOnlyAttribute(file);
                 if (_xx__x_x__xx_x___x_xx_.__xx__xx____xxxx_xx__x_.___xxx________x___xx__xx(file) != _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.___xx___xx____x__xx_x_.Success)
                 {
-                    dialogs.___xx_x_xxx_____xxx____x(_xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("aY@V2i\u00194.\r\u0003\u001F\u001F+ïùøþ", "7iç\u009BÃXqóê\u0013@ÁïáV"), 0, false), _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("¢\u009C\u0087\u0093v%QvPNKQu-9%=>\u0002\"\u00126íÿõóØÌÀÖ÷\u00A0±\u00AD³\u0091\u008B\u0088\u0099\u009Ce", "ì(2\u00A0ÃÊ»\n\u0019ÉÛÅ&Ü\u0002"), 0, false));
+                    dialogs.___xx_x_xxx_____xxx____x(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("aY@V2i\u00194.\r\u0003\u001F\u001F+ïùøþ", "7iç\u009BÃXqóê\u0013@ÁïáV"), 0, false), ___xx_xxx_________xx_x__.Localization.GetText(DecodeString("¢\u009C\u0087\u0093v%QvPNKQu-9%=>\u0002\"\u00126íÿõóØÌÀÖ÷\u00A0±\u00AD³\u0091\u008B\u0088\u0099\u009Ce", "ì(2\u00A0ÃÊ»\n\u0019ÉÛÅ&Ü\u0002"), 0, false));
                     _x__________xx_____x__x[file] = _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xx_xxx_xxx____xx_x__xxx.Update;
                     Logger._____x___x___xx_xx_xx_x_(_x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._x_xx_x______xxx_x___x_.___x__x_xxxxxx__xxx_xx_x(string.Concat(DecodeString("·´‚Õ…‡‚◊", "∞°∏©ù’Â≠º≥ÒÚ∏‡ÓÅ"), file, "ÍÌàÌë∏˝")));
                     break;
@@ -195,7 +195,7 @@ public sealed class __x__x_xxx____x_x_x_
             else if (Directory.Exists(file))
             {
                 if (_xx__x_x__xx_x___x_xx_.__xx__xx____xxxx_xx__x_._x__x__xxx_x_xxxxxxxxxxx(file, ref syncFile) == _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.___xx___xx____x__xx_x_.Success) continue;
-                dialogs.___xx_x_xxx_____xxx____x(_xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("B|gsQ\u0004fYM($:<6\0\u0004\u001B\u001B", "\u0096\u0017¦²"), 0, false), _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("ú´¿»©Ìª\u009F\u0087\u0097ci]uQ]UVZ\n*\u001E5\u0017\r\u000B0\u0014èîßøÙÅËùÓ\u00A0¡´¼", "h\u0091Nw¶?óþÐ¬"), 0, false));
+                dialogs.___xx_x_xxx_____xxx____x(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("B|gsQ\u0004fYM($:<6\0\u0004\u001B\u001B", "\u0096\u0017¦²"), 0, false), ___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ú´¿»©Ìª\u009F\u0087\u0097ci]uQ]UVZ\n*\u001E5\u0017\r\u000B0\u0014èîßøÙÅËùÓ\u00A0¡´¼", "h\u0091Nw¶?óþÐ¬"), 0, false));
                 _x__________xx_____x__x[file] = _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xx_xxx_xxx____xx_x__xxx.Update;
                 Logger._____x___x___xx_xx_xx_x_(_x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._x_xx_x______xxx_x___x_.___x__x_xxxxxx__xxx_xx_x(string.Concat(DecodeString(" åŸ§ÖÅÂ˚", "{Z=O\u0094´\u0018O"), syncFile, DecodeString("mj\u001713\u0003M\u0019\u001Aû©òò¾×ÉÒÞì§¡º¤Ä\u0084\u0080Ùhf/cnA\u000BP@`& :(\u000B\u000F\u0003X\u001EöýøòÁÈÄÞÑ«", ")r{v_4<?=><0.3B+#!U"))));
                 break;

@@ -67,14 +67,14 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._x__x_x_x_x____xxxx___x
 					{
 						continue;
 					}
-					brain._xx__xxxxxxxxx_x_xxx_x__(___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", "U\u0015é\u0086×¹"), 0, false), ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("\u0091©\u0090\u0086\u0082Ù½i}}~F`^DJ -7\u0015\u0007%\0\0\u0018àÍûõÅêÏÌÞ¦\u0086¾»´\u0083\u0089", "ñÂ¿`"), 0, false));
+					brain._xx__xxxxxxxxx_x_xxx_x__(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "U\u0015é\u0086×¹"), 0, false), ___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0091©\u0090\u0086\u0082Ù½i}}~F`^DJ -7\u0015\u0007%\0\0\u0018àÍûõÅêÏÌÞ¦\u0086¾»´\u0083\u0089", "ñÂ¿`"), 0, false));
 					__xxx_xxx_xx_xx__xxxxx[item] = ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x_______xxx__x__xx_x.___xxxxxx_x____xx_xx_x__;
 					Log._xxxxxx_xxx____________x(_xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(string.Concat(DecodeString("", ""), item, DecodeString("P¥ÊúöÄ\u0088Â×Ää©·ù\u0092\u0082\u008F\u0091Ñke~`\0H\\\u0015U-j$+:F\u000F\r[ãçÿãöÀÞ\u0093Û±¸£¿¾\u0085\u009F\u009B\u0096o", "~øá%\u009EÉë\u00188")), Array.Empty<object>()), 61);
 					break;
 				}
 				if (Directory.Exists(item) && ___xx_x_x_x_x__xx____x__._xxx__xxx_xxxx_xx_x__xx_._x____x_xx_x_xx______x_x(item, ref detectedName) != ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.___xx_x_x_____x_x_x_x_xx._x__xx_x_xxx_x_xx____x)
 				{
-					brain._xx__xxxxxxxxx_x_xxx_x__(___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("ÏãêðÔ\u0083ãÚ°§¹¹¹±\u0085\u0087\u0096g", ""), 0, false), ___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", "ïB*\u008C"), 0, false));
+					brain._xx__xxxxxxxxx_x_xxx_x__(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÏãêðÔ\u0083ãÚ°§¹¹¹±\u0085\u0087\u0096g", ""), 0, false), ___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "ïB*\u008C"), 0, false));
 					__xxx_xxx_xx_xx__xxxxx[item] = ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x_______xxx__x__xx_x.___xxxxxx_x____xx_xx_x__;
 					Log._xxxxxx_xxx____________x(_xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(string.Concat(DecodeString("\n\u0008\u0008\u000C\u000Bçêäòú\u0085ÉËÙ¤¸»¿²\u008AË\u0085\u0091hdj6yAGWM)))u", "ßØô±au"), detectedName, DecodeString("", "")), Array.Empty<object>()), 71);
 					break;

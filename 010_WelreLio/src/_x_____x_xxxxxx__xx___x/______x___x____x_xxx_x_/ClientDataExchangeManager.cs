@@ -156,41 +156,41 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
                 switch (response.FailReason)
                 {
                     case _x_x__x__x___xxxxx___x_x.NoPermissionToDataExchange:
-                        updateResponse._xx__x_xx__xxxx_x__xx__x = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("Tv\u009D!\u007Fhý¢", "TV\u009D!\u007Fhý¢"), 0, false);
+                        updateResponse._xx__x_xx__xxxx_x__xx__x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("Tv\u009D!\u007Fhý¢", "TV\u009D!\u007Fhý¢"), 0, false);
                         break;
                     case _x_x__x__x___xxxxx___x_x.UnknownBrain:
-                        updateResponse._xx__x_xx__xxxx_x__xx__x = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("ªxfl8XVY]Kn\u0012 4)\u0017\u0002\u001E\n\u0016üèð", "§\u0011SíÕ?\"Ø}{o°Ü"), 0, false);
+                        updateResponse._xx__x_xx__xxxx_x__xx__x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ªxfl8XVY]Kn\u0012 4)\u0017\u0002\u001E\n\u0016üèð", "§\u0011SíÕ?\"Ø}{o°Ü"), 0, false);
                         break;
                     case _x_x__x__x___xxxxx___x_x.BrainLocked:
-                        updateResponse._xx__x_xx__xxxx_x__xx__x = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("5\u0014\u001A\u0018¬Ìâåñ×\u0082þÓ¯¡¢£°§\u0087\u009B\u009Co|YsoWB]W", "÷\u0012Ôøl3"), 0, false);
+                        updateResponse._xx__x_xx__xxxx_x__xx__x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("5\u0014\u001A\u0018¬Ìâåñ×\u0082þÓ¯¡¢£°§\u0087\u009B\u009Co|YsoWB]W", "÷\u0012Ôøl3"), 0, false);
                         break;
                     case _x_x__x__x___xxxxx___x_x.BrainInUse:
-                        updateResponse._xx__x_xx__xxxx_x__xx__x = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("ÞíõÁ\u0087õÅÌª¾ý\u0098\u0093\u0089\u0086\u0098´vM`iHOA_S#\u00057.'2'1", "VÌ\u0080éÏ#\u001D"), 0, false);
+                        updateResponse._xx__x_xx__xxxx_x__xx__x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÞíõÁ\u0087õÅÌª¾ý\u0098\u0093\u0089\u0086\u0098´vM`iHOA_S#\u00057.'2'1", "VÌ\u0080éÏ#\u001D"), 0, false);
                         break;
                     case _x_x__x__x___xxxxx___x_x.NoBrainFound:
-                        updateResponse._xx__x_xx__xxxx_x__xx__x = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("eD*(|\u001C\u0012\u0015\u0001\u0007RÁøðññïÞöÚ¡¢¹¹¹°\u009C", "Yê[\u0096ê\u008A§"), 0, false);
+                        updateResponse._xx__x_xx__xxxx_x__xx__x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("eD*(|\u001C\u0012\u0015\u0001\u0007RÁøðññïÞöÚ¡¢¹¹¹°\u009C", "Yê[\u0096ê\u008A§"), 0, false);
                         break;
                     case _x_x__x__x___xxxxx___x_x.UserAuthenticationFailed:
                     case _x_x__x__x___xxxxx___x_x.BrainAlreadyLocked:
-                        updateResponse._xx__x_xx__xxxx_x__xx__x = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("ôÄ4ïùü¼Candu|pnz", "õÄ4\u0090úÏÕÆ)¯Q\u009A×"), 0, false);
+                        updateResponse._xx__x_xx__xxxx_x__xx__x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ôÄ4ïùü¼Candu|pnz", "õÄ4\u0090úÏÕÆ)¯Q\u009A×"), 0, false);
                         break;
 
                     case _x_x__x__x___xxxxx___x_x.SessionTypeNotSupported:
-                        updateResponse._xx__x_xx__xxxx_x__xx__x = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("è»§³ù\u009B\u0097\u009E\u009C\u0088,]uvsg^RS/\u001B*$+\r\u0008\u0017\nÒâÿàõÑÏÕ", "\u0006åÆ\t²¾\u0086º{Kæ®"), 0, false);
+                        updateResponse._xx__x_xx__xxxx_x__xx__x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("è»§³ù\u009B\u0097\u009E\u009C\u0088,]uvsg^RS/\u001B*$+\r\u0008\u0017\nÒâÿàõÑÏÕ", "\u0006åÆ\t²¾\u0086º{Kæ®"), 0, false);
                         break;
                     case _x_x__x__x___xxxxx___x_x.BrainDisabled:
-                        updateResponse._xx__x_xx__xxxx_x__xx__x = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "MÕ¿z\u008D"), 0, false);
+                        updateResponse._xx__x_xx__xxxx_x__xx__x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "MÕ¿z\u008D"), 0, false);
                         break;
                     case _x_x__x__x___xxxxx___x_x.ServerUnavailable:
-                        updateResponse._xx__x_xx__xxxx_x__xx__x = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", ""), 0, false);
+                        updateResponse._xx__x_xx__xxxx_x__xx__x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false);
                         break;
                     case _x_x__x__x___xxxxx___x_x.SyncWindowPending:
-                        updateResponse._xx__x_xx__xxxx_x__xx__x = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString(">\r\u0015á§ÕåìÊÞ\u009Dé¸¦¬\u0085¸\u0096\u009D\u009B\u009Ad{Zx|RJ[U!%\"0", "Ût2ê>]ò%×\u0095H\u0007¨"), 0, false);
+                        updateResponse._xx__x_xx__xxxx_x__xx__x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString(">\r\u0015á§ÕåìÊÞ\u009Dé¸¦¬\u0085¸\u0096\u009D\u009B\u009Ad{Zx|RJ[U!%\"0", "Ût2ê>]ò%×\u0095H\u0007¨"), 0, false);
                         updateResponse.__xxxxxx_x_x__xx___x_x_ = false;
                         break;
 
                     default:
-                        updateResponse._xx__x_xx__xxxx_x__xx__x = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("¿\u008A\u0094a'UelJ^\u001Do/#!9*\n)\0\u0018ééÝáý×Ï", ""), 0, false);
+                        updateResponse._xx__x_xx__xxxx_x__xx__x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("¿\u008A\u0094a'UelJ^\u001Do/#!9*\n)\0\u0018ééÝáý×Ï", ""), 0, false);
                         break;
                 }
 
@@ -240,7 +240,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
                             return _xx_xx____x_xx_x_xxx___x<_xxx_xxxx__xxx_xx___xxx>._x_xxxx__xx__xx_x_xx_x__(new _xxx_xxxx__xxx_xx___xxx()
                             {
                                 _xx_____xxx_xx__x_x____ = false,
-                                _xx__x_xx__xxxx_x__xx__x = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("\u00147;?M/\u0003\n\u0010ô£ÝõÔÈÜÞÚ\u0095\u00AD§²\u0092", ""), 0, false),
+                                _xx__x_xx__xxxx_x__xx__x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u00147;?M/\u0003\n\u0010ô£ÝõÔÈÜÞÚ\u0095\u00AD§²\u0092", ""), 0, false),
                                 __xxxxxx_x_x__xx___x_x_ = true
                             });
                         }
@@ -307,7 +307,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
                 {
                     return __xxxx_xx_x_x_x_xx__x__x<_xx_xx____x_xx_x_xxx___x<_x________x_x_x_xxxxx>>._xxx_x_x___xxxx__x__xx(new string[]
                     {
-                        _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("ô×Ûßí\u008F£ª°\u0094Ã²\u009Ajft|KI\u007FQO0 5!;6\u0015\u001D\u0019Ñçæøé×", "\u0012\u0091<Çá.B´N"), new string[] { networkSyncPointRecords.Errors.FirstOrDefault() })
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ô×Ûßí\u008F£ª°\u0094Ã²\u009Ajft|KI\u007FQO0 5!;6\u0015\u001D\u0019Ñçæøé×", "\u0012\u0091<Çá.B´N"), new string[] { networkSyncPointRecords.Errors.FirstOrDefault() })
                     });
                 }
 
@@ -357,7 +357,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
             {
                 return WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_________xxx___xx_xxx_.__xxxx_xx_x_x_x_xx__x__x<WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_________xxx___xx_xxx_._xx_xx____x_xx_x_xxx___x<WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__xx__xxxxxx_x_xx_xxx__x._x________x_x_x_xxxxx>>._xxx_x_x___xxxx__x__xx(new string[]
                 {
-                    _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("Ps\u007F{1c_FT0g\u001E8\u001D\n\u0001\u001E\u0015ïÛöøþôÄÛ×´", "]êØáÑÁDÍûüE#\r"), 0, false)
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("Ps\u007F{1c_FT0g\u001E8\u001D\n\u0001\u001E\u0015ïÛöøþôÄÛ×´", "]êØáÑÁDÍûüE#\r"), 0, false)
                 });
             }
             response.WindowOpenDateTime = openDate.Value;

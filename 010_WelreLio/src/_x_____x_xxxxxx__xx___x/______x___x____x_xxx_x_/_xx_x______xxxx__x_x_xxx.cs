@@ -323,11 +323,11 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
                     }
                     else
                     {
-                        var resumeOption = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("¯}eq7rB]@Q&\u000E893\t\n", "Ï¥ã£UÓ\u0090zòCÁ\u0002\u001F\u008Eó\u001Bx"), 2, false);
-                        var restartOption = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("\u0088\u009B\u0087\u0093Ù¬c~avGmYVR*+", ""), 3, false);
+                        var resumeOption = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("¯}eq7rB]@Q&\u000E893\t\n", "Ï¥ã£UÓ\u0090zòCÁ\u0002\u001F\u008Eó\u001Bx"), 2, false);
+                        var restartOption = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u0088\u009B\u0087\u0093Ù¬c~avGmYVR*+", ""), 3, false);
                         var answer = this.userInterface._xxxxx____x_xxx_x(
-                            _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "aÊ^\u0084Î[@\\"), 0, false),
-                            _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble(">\r\u0015á§ÂòíÐÁÖþ¨©£¹º", ""), 1, false),
+                            global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "aÊ^\u0084Î[@\\"), 0, false),
+                            global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(">\r\u0015á§ÂòíÐÁÖþ¨©£¹º", ""), 1, false),
                             new[] { resumeOption, restartOption });
                         if (answer == resumeOption)
                         {
@@ -383,7 +383,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
                         if (stage != null)
                         {
                             this.exchangeLogger._x_x__xx_xxxxxx_xxx_xx_x(_____xx______xx_x_xxx_xx.Information, existingJob, Unscramble("ûÕÄË¨¥½½ÁÀ", "") + $"{existingJob.__xxxx_xx__xx_xxx}" + Unscramble("\u008C", "®D¼õ'Ñ>Ð"));
-                            this.ReportProgress(existingJob, _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("¾\u008D\u0095`$C}lS@]U%", ""), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, 0, _x_xx_x___xx_xx___x_x__.Indeterminate, -1);
+                            this.ReportProgress(existingJob, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("¾\u008D\u0095`$C}lS@]U%", ""), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, 0, _x_xx_x___xx_xx___x_x__.Indeterminate, -1);
                             this.StartStage(stage, existingJob);
                             return;
                         }
@@ -453,11 +453,11 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
                 }
                 catch (_____xx__xxxxx__xx_xx_ ex)
                 {
-                    this.FailJob(job, Unscramble("", "") + $"{ex}", _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("b_I/5:{\u0019\u0011\u0018\u001E\n1éùÑõÍÜ×ßíµ\u00AD°¿", ""), new[] { $"{ex.__xx_xx_xxx_xx_______x_ / 1e6f:N1}" + Unscramble("?ko", "") }), ex, true);
+                    this.FailJob(job, Unscramble("", "") + $"{ex}", global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("b_I/5:{\u0019\u0011\u0018\u001E\n1éùÑõÍÜ×ßíµ\u00AD°¿", ""), new[] { $"{ex.__xx_xx_xxx_xx_______x_ / 1e6f:N1}" + Unscramble("?ko", "") }), ex, true);
                 }
                 catch (Exception ex)
                 {
-                    this.FailJob(job, Unscramble("", "") + $"{ex}", _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", ""), 1, false), ex, true);
+                    this.FailJob(job, Unscramble("", "") + $"{ex}", global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 1, false), ex, true);
                 }
             });
         }
@@ -519,12 +519,12 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
             }
 
             this.FinishJob(job);
-            this.ReportProgress(job, _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", ""), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Completed, _x_xx_x___xx_xx___x_x__.None, -1, _x_xx_x___xx_xx___x_x__.None, -1);
+            this.ReportProgress(job, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Completed, _x_xx_x___xx_xx___x_x__.None, -1, _x_xx_x___xx_xx___x_x__.None, -1);
             this.DeleteJobFolder(job);
 
             var isGenericMessage =
-                message == _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", ""), 0, false)
-                || message == _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("õÅÌª¾ý\u008E\u0088\u0085\u008A²\u0094cjvhDFLSn,$ -", ""), 0, false);
+                message == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false)
+                || message == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("õÅÌª¾ý\u008E\u0088\u0085\u008A²\u0094cjvhDFLSn,$ -", ""), 0, false);
             if (job._x___x_xx____xx____xx_xx)
             {
                 if (isGenericMessage || this.lastErrorMessages.ContainsKey(job._x_xx_x_x_xxx____x____x_) && this.lastErrorMessages[job._x_xx_x_x_xxx____x____x_] == message)
@@ -557,24 +557,24 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
                 {
                     if (exception != null)
                     {
-                        var text = message + Environment.NewLine + Environment.NewLine + _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("õÔÚØì\u009Aµ¹º\u00A0\u009E\u0081\u0095p[ugqWX", ""), 0, false);
-                        var reportOption = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble(")\u0007\rôèà»ÏÆÄÕ", "w¹%\u0015eaú"), 0, false);
-                        if (this.userInterface._xxxxx____x_xxx_x(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "9ëè!\u001D'Qh"), 0, false), text, new[] { reportOption, _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("³\u008Dtsa{2`K_[Z*", ""), 0, false) }) == reportOption)
+                        var text = message + Environment.NewLine + Environment.NewLine + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("õÔÚØì\u009Aµ¹º\u00A0\u009E\u0081\u0095p[ugqWX", ""), 0, false);
+                        var reportOption = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(")\u0007\rôèà»ÏÆÄÕ", "w¹%\u0015eaú"), 0, false);
+                        if (this.userInterface._xxxxx____x_xxx_x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "9ëè!\u001D'Qh"), 0, false), text, new[] { reportOption, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("³\u008Dtsa{2`K_[Z*", ""), 0, false) }) == reportOption)
                         {
                             this.syncService._xx___x_xxx_x__xxxx_(job, exception.ToString());
                         }
                     }
-                    else if (message == _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("qP^T\u0010\0>!5\u0013F&\u0018\u000BåçûýðÆÚÝÏ", ""), 0, false) && this.brainActionHandler != null)
+                    else if (message == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("qP^T\u0010\0>!5\u0013F&\u0018\u000BåçûýðÆÚÝÏ", ""), 0, false) && this.brainActionHandler != null)
                     {
-                        var openOption = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("YW]DXPk\u0003\u0018", ""), 0, false);
-                        if (this.userInterface._xxxxx____x_xxx_x(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "º¼cÙ>£"), 0, false), message, new[] { openOption, _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", ""), 0, false) }) == openOption)
+                        var openOption = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("YW]DXPk\u0003\u0018", ""), 0, false);
+                        if (this.userInterface._xxxxx____x_xxx_x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "º¼cÙ>£"), 0, false), message, new[] { openOption, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false) }) == openOption)
                         {
                             this.brainActionHandler(job.__x_xxxx_xx______xx_x_x_);
                         }
                     }
                     else
                     {
-                        this.userInterface._xxxxx____x_xxx_x(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("S~`v2fXCWM\u0002$57\r\u000E", "¹áC!"), 0, false), message, new[] { _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("\u0083½»¢²\u008AÅ½²", "+74+Ò\u0016Õ\u009E"), 0, false) });
+                        this.userInterface._xxxxx____x_xxx_x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("S~`v2fXCWM\u0002$57\r\u000E", "¹áC!"), 0, false), message, new[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u0083½»¢²\u008AÅ½²", "+74+Ò\u0016Õ\u009E"), 0, false) });
                     }
                 }
                 finally
@@ -589,7 +589,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
 
         private void FailJobTimedOut(_x___x__xx__xx__xx___x_ job)
         {
-            this.FailJob(job, Unscramble("¢\u0092j,~{OQ\u000FDX09;<\u0013", "®ì\u0088Ò\u0099"), _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "\u0090ë\u008BÒ\u00A0"), 0, false), null, false);
+            this.FailJob(job, Unscramble("¢\u0092j,~{OQ\u000FDX09;<\u0013", "®ì\u0088Ò\u0099"), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "\u0090ë\u008BÒ\u00A0"), 0, false), null, false);
         }
 
         private bool HandleFailure<T>(_x___x__xx__xx__xx___x_ job, __xxxx_xx_x_x_x_xx__x__x<T> outcome, int attempt)
@@ -610,7 +610,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
             var message =
                 !string.IsNullOrEmpty(error)
                 ? error
-                : _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("\u008D\u009C\u0082\u0090ÔG{bxl\u000BkVT$:&5", "\"3N;\u0080N"), 0, false);
+                : global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u008D\u009C\u0082\u0090ÔG{bxl\u000BkVT$:&5", "\"3N;\u0080N"), 0, false);
             var countFailure = false;
             if (outcome is __x___xxx_xx_xx_x_x_x__ negotiation)
             {
@@ -626,7 +626,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
             this.brainActivity._x_x_x____x_x__x_____xx(job._x_x_xx_x__xx_x_x_x_x_xx);
             this.brainActivity.__x_x_x__x_x__________x(job._x_x_xx_x__xx_x_x_x_x_xx);
 
-            this.ReportProgress(job, _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "Å¾æ0]"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, NegotiatingProgress, _x_xx_x___xx_xx___x_x__.Indeterminate, -1);
+            this.ReportProgress(job, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "Å¾æ0]"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, NegotiatingProgress, _x_xx_x___xx_xx___x_x__.Indeterminate, -1);
 
             for (var attempt = 1; attempt <= MaxAttempts; ++attempt)
             {
@@ -672,7 +672,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
                     {
                         this.exchangeLogger._x_x__xx_xxxxxx_xxx_xx_x(_____xx______xx_x_xxx_xx.Information, job, Unscramble("t.h,><\n\u000C\u0017\n\u00A0óáµïÚÄÒ", "-£B'ð½Ù¯òÎ=\u0018Ãy"));
                         this.FinishJob(job);
-                        this.ReportProgress(job, _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "û½Á¤¤ÒV"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Completed, _x_xx_x___xx_xx___x_x__.None, -1, _x_xx_x___xx_xx___x_x__.None, -1);
+                        this.ReportProgress(job, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "û½Á¤¤ÒV"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Completed, _x_xx_x___xx_xx___x_x__.None, -1, _x_xx_x___xx_xx___x_x__.None, -1);
                         this.brainManager._xx__xx_xx__x__x_xxx_x(job._x_x_xx_x__xx_x_x_x_x_xx);
                         if (this.lastErrorMessages.ContainsKey(job._x_xx_x_x_xxx____x____x_))
                         {
@@ -694,14 +694,14 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
 
         private void CreateLocalDelta(_x___x__xx__xx__xx___x_ job)
         {
-            this.ReportProgress(job, _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("¾\u008D\u0095`$AjzVLFR,.\u001C8=\u0004\07\u001Bõé", "\u0099ÏÓ°SÄ\u0095Yª©é2®©"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, CreatingLocalDeltaProgress, _x_xx_x___xx_xx___x_x__.Indeterminate, -1);
+            this.ReportProgress(job, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("¾\u008D\u0095`$AjzVLFR,.\u001C8=\u0004\07\u001Bõé", "\u0099ÏÓ°SÄ\u0095Yª©é2®©"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, CreatingLocalDeltaProgress, _x_xx_x___xx_xx___x_x__.Indeterminate, -1);
 
             var outcome = this.deltaCreator._xx____xxxx__xx_x_xx__(job);
             if (outcome._xxxx_xxxx___xx__x_x___x)
             {
                 var message = Unscramble("", "\u009A\u008Eò£¤]Ê¾");
                 this.syncService._xx___x_xxx_x__xxxx_(job, message);
-                this.FailJob(job, message, _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("\u0082¡±\u0085Ã±\u0089qec6VH[UW+-\06*\r\u001F", "G)êv'û\u008AP"), 0, false), null, true);
+                this.FailJob(job, message, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u0082¡±\u0085Ã±\u0089qec6VH[UW+-\06*\r\u001F", "G)êv'û\u008AP"), 0, false), null, true);
                 return;
             }
 
@@ -709,7 +709,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
             {
                 var message = Unscramble("1\u0003òæâã¾ÆÃÝÎ\u00A0¡¡¥ý\u0088\u0084\u009C\u009E!xnbuW\u0005", "[¯ùo·Ô\u001FKÜ");
                 this.syncService._xx___x_xxx_x__xxxx_(job, message);
-                this.FailJob(job, message, _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "d*¡\u0016£ø\u0012áÎ¿"), 0, false), null, true);
+                this.FailJob(job, message, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "d*¡\u0016£ø\u0012áÎ¿"), 0, false), null, true);
                 return;
             }
 
@@ -725,7 +725,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
         {
             var deltaFile = new FileInfo(this.jobPaths._x_x_xxxxx____xxxx__x_x(job._xxxx____xxxxx_xxxx__xx_));
             long totalBytes = deltaFile.Length;
-            this.ReportProgress(job, _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "wÁå\u0018Ën"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, UploadingLocalDeltaProgress, _x_xx_x___xx_xx___x_x__.Determinate, (int)((decimal)job.____________x__x_x_x_ / totalBytes * MaxAttempts));
+            this.ReportProgress(job, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "wÁå\u0018Ën"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, UploadingLocalDeltaProgress, _x_xx_x___xx_xx___x_x__.Determinate, (int)((decimal)job.____________x__x_x_x_ / totalBytes * MaxAttempts));
 
             for (var attempt = 1; attempt <= MaxAttempts; ++attempt)
             {
@@ -737,7 +737,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
                         this.exchangeLogger._x_x__xx_xxxxxx_xxx_xx_x(_____xx______xx_x_xxx_xx.Information, job, Unscramble("Vz}w~BHP\u001B", "") + $"{uploadedBytes:#,0}" + Unscramble("K\u001D\u001F\u00A0", "") + $"{totalBytes:#,0}" + Unscramble("b+)#;\u0016", "ü|<\u008CQéïN¦e"));
                     }
 
-                    this.ReportProgress(job, _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "\u001A_Ý<"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, UploadingLocalDeltaProgress, _x_xx_x___xx_xx___x_x__.Determinate, (int)((decimal)job.____________x__x_x_x_ / totalBytes * MaxAttempts));
+                    this.ReportProgress(job, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "\u001A_Ý<"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, UploadingLocalDeltaProgress, _x_xx_x___xx_xx___x_x__.Determinate, (int)((decimal)job.____________x__x_x_x_ / totalBytes * MaxAttempts));
                 });
                 if (((__xxxx_xx_x_x_x_xx__x__x<_x__x_____x__x_xx__xxxxx>)outcome)._x_xx__x_x__x_xx____x())
                 {
@@ -776,7 +776,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
 
         private void WaitForRemoteDelta(_x___x__xx__xx__xx___x_ job)
         {
-            this.ReportProgress(job, _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("h;'3y\u000E\u0017\t\u0003\u001BóááñÏÁÆÝÍ¥\u0083¯¡½", "ÇÒô«,OÊx¸\u0093>î8"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, WaitingForRemoteDeltaProgress, _x_xx_x___xx_xx___x_x__.Indeterminate, -1);
+            this.ReportProgress(job, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("h;'3y\u000E\u0017\t\u0003\u001BóááñÏÁÆÝÍ¥\u0083¯¡½", "ÇÒô«,OÊx¸\u0093>î8"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, WaitingForRemoteDeltaProgress, _x_xx_x___xx_xx___x_x__.Indeterminate, -1);
 
             for (var attempt = 1; attempt <= MaxAttempts; ++attempt)
             {
@@ -797,7 +797,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
                     }
 
                     Log.__x_xxxx__xxx___x__x____(__x_xxxx_xxxx_xx___xx___.______x__x___x_x_x_x_x(Unscramble("k+-16\u0004H\u001B\u0019]Àäå÷ÌÈÏÑ\u009C\u0081¸°±±ÜÍ½\u0095p\u007Fw~vEDQU6i##1\u0017\r\u0014\u001F¡ûÿ÷þÁ\u008BÝ×à£§¦·ÍÊ»\u0097b=.", "\u0086 h/GÏÝ^v¬") + $"{job._xxxx____xxxxx_xxxx__xx_}" + Unscramble("", "¬kÙê¢ó8") + $"{job.__x_xxxx_xx______xx_x_x_}"));
-                    this.userInterface._x___xxxxxx_x_xx_x_x___x(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "²Ë>\u0084¿)&®\u0093ïK"), 0, false), _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("æ×Ê³¦©°òª\u0084\u0082\u008DfagvuFDEkO'.1", "\u0089]Éú£ö¿"), 0, false));
+                    this.userInterface._x___xxxxxx_x_xx_x_x___x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "²Ë>\u0084¿)&®\u0093ïK"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("æ×Ê³¦©°òª\u0084\u0082\u008DfagvuFDEkO'.1", "\u0089]Éú£ö¿"), 0, false));
                     this.FinishJob(job);
                     this.ReportProgress(job, "", __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Completed, _x_xx_x___xx_xx___x_x__.None, -1, _x_xx_x___xx_xx___x_x__.None, -1);
                     return;
@@ -814,7 +814,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
 
         private void DownloadRemoteDelta(_x___x__xx__xx__xx___x_ job)
         {
-            this.ReportProgress(job, _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble(".ýåñ·äÈÙÛÐ¬«µ±±\u0081", "\u009CEk0\u0084+"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, DownloadingRemoteDeltaProgress, _x_xx_x___xx_xx___x_x__.Determinate, (int)((decimal)job._xxx_x_xxx_xx_xxxx_____x / job._x_xx__x_xxx_xxxx__x____ * MaxAttempts));
+            this.ReportProgress(job, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(".ýåñ·äÈÙÛÐ¬«µ±±\u0081", "\u009CEk0\u0084+"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, DownloadingRemoteDeltaProgress, _x_xx_x___xx_xx___x_x__.Determinate, (int)((decimal)job._xxx_x_xxx_xx_xxxx_____x / job._x_xx__x_xxx_xxxx__x____ * MaxAttempts));
 
             for (var attempt = 1; attempt <= MaxAttempts; ++attempt)
             {
@@ -826,7 +826,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
                     }
 
                     this.exchangeLogger._x_x__xx_xxxxxx_xxx_xx_x(_____xx______xx_x_xxx_xx.Information, job, Unscramble("", "\"ïp× °WaØà") + $"{downloadedBytes:#,0}" + Unscramble("È\u0080\u0090Ý", "ñ\u0090$B\u00ADP*q©\u0091") + $"{job._x_xx__x_xxx_xxxx__x____:#,0}" + Unscramble("¬ñãÕÍÜ", "\u007F9óßÒrDîíè®"));
-                    this.ReportProgress(job, _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("¾\u008D\u0095`$UwhHA[Z& >0", ""), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, DownloadingRemoteDeltaProgress, _x_xx_x___xx_xx___x_x__.Determinate, (int)((decimal)job._xxx_x_xxx_xx_xxxx_____x / job._x_xx__x_xxx_xxxx__x____ * MaxAttempts));
+                    this.ReportProgress(job, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("¾\u008D\u0095`$UwhHA[Z& >0", ""), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, DownloadingRemoteDeltaProgress, _x_xx_x___xx_xx___x_x__.Determinate, (int)((decimal)job._xxx_x_xxx_xx_xxxx_____x / job._x_xx__x_xxx_xxxx__x____ * MaxAttempts));
                 });
                 if (((__xxxx_xx_x_x_x_xx__x__x<_x__x_____x__x_xx__xxxxx>)outcome)._x_xx__x_x__x_xx____x())
                 {
@@ -850,7 +850,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
 
         private void WaitForRemoteMerge(_x___x__xx__xx__xx___x_ job)
         {
-            this.ReportProgress(job, _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("^muA\u0007`EQ&) )\u0008\u0006\u00082\u001CðêÀüÍÈÚÐÐº", "Y/-W¢í½g7-}"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, WaitingForRemoteMergeProgress, _x_xx_x___xx_xx___x_x__.Indeterminate, -1);
+            this.ReportProgress(job, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("^muA\u0007`EQ&) )\u0008\u0006\u00082\u001CðêÀüÍÈÚÐÐº", "Y/-W¢í½g7-}"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, WaitingForRemoteMergeProgress, _x_xx_x___xx_xx___x_x__.Indeterminate, -1);
 
             for (var attempt = 1; attempt <= MaxAttempts; ++attempt)
             {
@@ -877,7 +877,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
 
         private void MergeLocally(_x___x__xx__xx__xx___x_ job)
         {
-            this.ReportProgress(job, _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("[vx~\n{@V#\"=&5\r\r5\u0019\u000BçÁûøÃÅÜÎ", "ÕeÎýeN\u009E¸m"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, MergingLocallyProgress, _x_xx_x___xx_xx___x_x__.Indeterminate, -1);
+            this.ReportProgress(job, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("[vx~\n{@V#\"=&5\r\r5\u0019\u000BçÁûøÃÅÜÎ", "ÕeÎýeN\u009E¸m"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, MergingLocallyProgress, _x_xx_x___xx_xx___x_x__.Indeterminate, -1);
 
             var canWrite = job._x_x_xx_x__xx_x_x_x_x_xx.__xxx_xxxx_x___x__xx____ == _xxxxxxxx_x__x_xxx_xx_x.Owner || job._x_x_xx_x__xx_x_x_x_x_xx.__xxx_xxxx_x___x__xx____ == _xxxxxxxx_x__x_xxx_xx_x.ReadWrite;
             var isWritableSync = job.__xx__xxx___xx_____xxx__ == _xx__xxxxx_xxx_xxxx_xx__.Sync & canWrite;
@@ -924,7 +924,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
 
         private void CommitSyncPoints(_x___x__xx__xx__xx___x_ job)
         {
-            this.ReportProgress(job, _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "Oôè\u008Acä"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, WaitingForRemoteMergeProgress, _x_xx_x___xx_xx___x_x__.Indeterminate, -1);
+            this.ReportProgress(job, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "Oôè\u008Acä"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, WaitingForRemoteMergeProgress, _x_xx_x___xx_xx___x_x__.Indeterminate, -1);
 
             for (var attempt = 1; attempt <= MaxAttempts; ++attempt)
             {
@@ -951,7 +951,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
 
         private void FinalizeJob(_x___x__xx__xx__xx___x_ job)
         {
-            this.ReportProgress(job, _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "|æ\u0015¹J\u009FÈ"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, CommittingProgress, _x_xx_x___xx_xx___x_x__.Indeterminate, -1);
+            this.ReportProgress(job, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "|æ\u0015¹J\u009FÈ"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Progress, _x_xx_x___xx_xx___x_x__.Determinate, CommittingProgress, _x_xx_x___xx_xx___x_x__.Indeterminate, -1);
 
             for (var attempt = 1; attempt <= MaxAttempts; ++attempt)
             {
@@ -959,7 +959,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
                 if (((__xxxx_xx_x_x_x_xx__x__x<_x__x_____x__x_xx__xxxxx>)outcome)._x_xx__x_x__x_xx____x())
                 {
                     this.FinishJob(job);
-                    this.ReportProgress(job, _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("uTZXl\n?:.\t\t\u0007\u001Få", "XÀ\u0098t\u008CuÞ"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Completed, _x_xx_x___xx_xx___x_x__.None, -1, _x_xx_x___xx_xx___x_x__.None, -1);
+                    this.ReportProgress(job, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("uTZXl\n?:.\t\t\u0007\u001Få", "XÀ\u0098t\u008CuÞ"), 0, false), __x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Completed, _x_xx_x___xx_xx___x_x__.None, -1, _x_xx_x___xx_xx___x_x__.None, -1);
                     this.brainManager._xx__xx_xx__x__x_xxx_x(job._x_x_xx_x__xx_x_x_x_x_xx);
 
                     if (!job._x_x_xx_x__xx_x_x_x_x_xx._xx____xxxxxxx____x_x__x)
@@ -1020,15 +1020,15 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
         {
             if (job.__xxxx_xx__xx_xxx == _x___xx_x_x__x_x____xx_x.Finished)
             {
-                var title = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("êËÆÏ¢\u00AD´ö\u0091\u0087\u009B\u009D\u009Cb~tLprE[N%!$\u00168\u0011\t\u0001)øæì", "9a\u008F}M|Ã"), 0, false);
-                var text = string.Format(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "¤W±í¥ÄÛ·Q¹"), 1, false), request.Name);
-                var openOption = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "ÞÖ(oË¯³"), 0, false);
-                var closeOption = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("f^FM/)`\u0016=\r\t\u0014\u0014", ""), 0, false);
+                var title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("êËÆÏ¢\u00AD´ö\u0091\u0087\u009B\u009D\u009Cb~tLprE[N%!$\u00168\u0011\t\u0001)øæì", "9a\u008F}M|Ã"), 0, false);
+                var text = string.Format(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "¤W±í¥ÄÛ·Q¹"), 1, false), request.Name);
+                var openOption = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "ÞÖ(oË¯³"), 0, false);
+                var closeOption = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("f^FM/)`\u0016=\r\t\u0014\u0014", ""), 0, false);
                 if (job.__xx__xxx___xx_____xxx__ == _xx__xxxxx_xxx_xxxx_xx__.Download)
                 {
-                    title = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("\u000F,#$?\u0002\t]8óéæøÛÍÅÛÊ¨¢ª\u0091³\u0094\u0084\u009D\u0097acg{{", "é£½öïV\u0001û\u001CÓ3v"), 0, false);
-                    text = string.Format(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "\u000CñÈìab\rã"), 1, false), request.Name);
-                    openOption = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("ÛÕÓÚÚÒí\u0085¡½±", "©\u0097¼\u009B!iå[Úú"), 0, false);
+                    title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u000F,#$?\u0002\t]8óéæøÛÍÅÛÊ¨¢ª\u0091³\u0094\u0084\u009D\u0097acg{{", "é£½öïV\u0001û\u001CÓ3v"), 0, false);
+                    text = string.Format(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "\u000CñÈìab\rã"), 1, false), request.Name);
+                    openOption = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÛÕÓÚÚÒí\u0085¡½±", "©\u0097¼\u009B!iå[Úú"), 0, false);
                 }
 
                 if (this.userInterface._xxxxx____x_xxx_x(title, text, new[] { openOption, closeOption }) == openOption)

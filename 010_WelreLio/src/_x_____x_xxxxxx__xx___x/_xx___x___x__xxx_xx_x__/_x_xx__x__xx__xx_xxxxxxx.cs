@@ -732,16 +732,16 @@ namespace WelreLio._x_____x_xxxxxx__xx___x._xx___x___x__xxx_xx_x__
                          DecodeText("«", "VM\u008A]") +
                          string.Format("{0}{1}",
                              total == 1
-                                 ? WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("\u0014(\n:\u0010\n\u0019\u0005V+éÉûËÇÇÔÞÐ¢", ""), 0, false)
-                                 : WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("ùÛÿ\u00AD\u0085¹¤ªË¸\u009C¾mz@rpAE]]", ""), 0, false),
+                                 ? WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("\u0014(\n:\u0010\n\u0019\u0005V+éÉûËÇÇÔÞÐ¢", ""), 0, false)
+                                 : WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("ùÛÿ\u00AD\u0085¹¤ªË¸\u009C¾mz@rpAE]]", ""), 0, false),
                              '\uF401');
             if (_isSearching)
             {
-                status += DecodeText("[", "") + WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("\u00066$\u0008\"\u001C\u000F÷¤ÄèûÇÙÝÕ¥",
+                status += DecodeText("[", "") + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("\u00066$\u0008\"\u001C\u000F÷¤ÄèûÇÙÝÕ¥",
                               "@\u0006i¢4¿tê@\u009F"), 0, false);
                 if (total == 0)
                 {
-                    status += DecodeText("ä", "%7¡ðVÌ§") + WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("", ""), 0, false) + "\uF401";
+                    status += DecodeText("ä", "%7¡ðVÌ§") + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", ""), 0, false) + "\uF401";
                 }
             }
             else
@@ -750,16 +750,16 @@ namespace WelreLio._x_____x_xxxxxx__xx___x._xx___x___x__xxx_xx_x__
                 {
                     if (_x_xxxxx_xxxxxx_xxxx____ == null && __xx_x___xx__x_xxx_xxxxx.Count == 0)
                     {
-                        status += DecodeText("\u009C", "©âá(ñ") + WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("·\u0085µ\u0097Ln}a2mE|YK%%1(", "\u000C\u009BbÙÁAÎ"), 0, false) + "\uF401";
+                        status += DecodeText("\u009C", "©âá(ñ") + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("·\u0085µ\u0097Ln}a2mE|YK%%1(", "\u000C\u009BbÙÁAÎ"), 0, false) + "\uF401";
                     }
                     else
                     {
-                        status += DecodeText("d", "") + WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("", "÷¡l.7ô"), 0, false) + "\uF401";
+                        status += DecodeText("d", "") + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", "÷¡l.7ô"), 0, false) + "\uF401";
                     }
                 }
                 if (_pendingSearchResults.Count > 0)
                 {
-                    status += DecodeText("L", "!-%Ò058<") + WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("Y{_MeYDJk\u001F<7\u0004'\u0003\u0012\u0018ößýÝÏÔïÇÙ\u008B£µ¼º\u0088", "º5\u0015\u00086Ïz"), new string[]{
+                    status += DecodeText("L", "!-%Ò058<") + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("Y{_MeYDJk\u001F<7\u0004'\u0003\u0012\u0018ößýÝÏÔïÇÙ\u008B£µ¼º\u0088", "º5\u0015\u00086Ïz"), new string[]{
                    _maxItems.ToString(DecodeText("n\u0017", "s\u0082Fã[\u001AÁ\""))}) + DecodeText("[@\u001C\u0002\u0004èî¯»ÆÈÀÁ\u0091°£«½åÑÝÑÙ*0", "") + string.Format("{0}", '\uF401');
                 }
             }

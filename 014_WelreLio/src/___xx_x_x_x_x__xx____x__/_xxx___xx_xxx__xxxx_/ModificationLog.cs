@@ -203,17 +203,17 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_
       {
         if (String.IsNullOrEmpty(NewValue))
         {
-          return _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("6ííùñ÷ÆÍÇÓ®¦á\u0084¸\u0089\u0084\u0084\u009CeDntxH",
+          return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("6ííùñ÷ÆÍÇÓ®¦á\u0084¸\u0089\u0084\u0084\u009CeDntxH",
             "\u009B \u0098'í¸"), 0, false);
         }
 
         if (String.IsNullOrEmpty(OldValue))
         {
-          return _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("UpBDRR!($>1\u000BB2\u001EåíëÚüÆÎÞ", ""), 0, false);
+          return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("UpBDRR!($>1\u000BB2\u001EåíëÚüÆÎÞ", ""), 0, false);
         }
       }
 
-      return _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("~U%!)?>\u0005\u001F\u001B\u0016î©", "õ\u0089Ra") +
+      return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("~U%!)?>\u0005\u001F\u001B\u0016î©", "õ\u0089Ra") +
              modType, 0, false);
     }
 
@@ -248,10 +248,10 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_
       if (ModType == ModificationLog.ModificationType.SetType)
       {
         string oldType = OldValue == null
-                           ? _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("", "¹Ð×¹\u0091"), 0, false)
+                           ? global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "¹Ð×¹\u0091"), 0, false)
                            : OldValueDisplay;
         string newType = NewValue == null
-                           ? _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("\u0089½º\u008E\u0086\u0097Ùªnba|J]`EQ5)!.\u0008\r\u001CX(êÿëéÅÃ", "\u0092d'¯Ú+®\u0016"), 0, false)
+                           ? global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u0089½º\u008E\u0086\u0097Ùªnba|J]`EQ5)!.\u0008\r\u001CX(êÿëéÅÃ", "\u0092d'¯Ú+®\u0016"), 0, false)
                            : NewValueDisplay;
 
         return (oldType + Unscramble("\u0080✆\u008E", "") + newType).Trim();

@@ -35,20 +35,20 @@ namespace WelreLio.___x__xx_xx____x___x_xx_.____x_xxxxx_x_x___x___x
         {
             if (!__x_xx__xx_x_xx_x_x__xx._x__x___x_______x_x_xxx._x_x_xx__x_x_x_xxxx____.______xx___x_x___x_x__x)
             {
-                return WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("", ""), 0, false);
+                return WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false);
             }
 
-            return WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("ñÖ\u00ADª¯»¸Í¤\u009E\u008Cet VsNZ]]K#\u001E17\u0007\n\u0004\u001E\u0011ë", "×E±ã\u009Aº"), 0, false);
+            return WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ñÖ\u00ADª¯»¸Í¤\u009E\u008Cet VsNZ]]K#\u001E17\u0007\n\u0004\u001E\u0011ë", "×E±ã\u009Aº"), 0, false);
         }
 
         public override string ___x__x_____xxx_x___x__x(______x____x___xxx_x_ context)
         {
             if (!__x_xx__xx_x_xx_x_x__xx._x__x___x_______x_x_xxx._x_x_xx__x_x_x_xxxx____.______xx___x_x___x_x__x)
             {
-                return WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("cHCX]-.\u007F\u00160\u0012\u0008\u0007UÁæýçòÀØÖô®¼ª", "¬ä/_µ®\u0086"), 1, false);
+                return WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("cHCX]-.\u007F\u00160\u0012\u0008\u0007UÁæýçòÀØÖô®¼ª", "¬ä/_µ®\u0086"), 1, false);
             }
 
-            return WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Decode("", ""), 1, false);
+            return WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 1, false);
         }
 
         public override string _x__xx_x_x_x__xxxx___x

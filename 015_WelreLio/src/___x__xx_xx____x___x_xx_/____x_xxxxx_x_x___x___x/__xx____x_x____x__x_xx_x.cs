@@ -71,18 +71,18 @@ namespace WelreLio.___x__xx_xx____x___x_xx_.____x_xxxxx_x_x___x___x
 					WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xx_x___xxx__xx___x__.__x__x_xx_____x___xxx_ clipboardData = WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xx_x___xxx__xx___x__.__x__x_xx_____x___xxx_.____xxxxxxx______xx_x_((byte[])_x__x___xxxxxx__x_xxxxxx.__xxx_x__xx__x_x_xx_xx (_xxxxxxxx_xx__x___xx_x__.____x_____x__xxx__xxx_x));
 					int count = clipboardData.__x__xx__x_x__xxxx_xxx.Count ();
 					if (count == 1) {
-						return WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x (__x__xxxx_x____xxx_x__x_ (1, Decode ("K`{pEEV\u0017\u0005#'!r3\u000B\u0002\u000C\u001AÒåûîÅÁÄ", "ä:m{Å")), 1, false) + Decode (".", "") + clipboardData.__x__xx__x_x__xxxx_xxx.First ().__x_xx__x____xx_xxx__x_;
+						return WelreLio.___xx_xxx_________xx_x__.Localization.GetText (__x__xxxx_x____xxx_x__x_ (1, Decode ("K`{pEEV\u0017\u0005#'!r3\u000B\u0002\u000C\u001AÒåûîÅÁÄ", "ä:m{Å")), 1, false) + Decode (".", "") + clipboardData.__x__xx__x_x__xxxx_xxx.First ().__x_xx__x____xx_xxx__x_;
 					}else if (count > 1) {
-						return WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x (__x__xxxx_x____xxx_x__x_ (count, Decode ("ïÜ×¬©¡²ó¡\u008F\u009B\u008D/XneiA\u007FZV5 &!", "K\u0086Ð\n0¶")), 1, new[] {
+						return WelreLio.___xx_xxx_________xx_x__.Localization.GetText (__x__xxxx_x____xxx_x__x_ (count, Decode ("ïÜ×¬©¡²ó¡\u008F\u009B\u008D/XneiA\u007FZV5 &!", "K\u0086Ð\n0¶")), 1, new[] {
 							count.ToString ()
 						});
 					}
 					Log.___x_____xx_x__x____xx__ (WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._x_xx_x______xxx_x___x_.___x__x_xxxxxx__xxx_xx_x (Decode ("HKED_W2\u000E82\u0012\u000B\u001F\u0016\u000CáÎæôÅÄÊ\u0096Þ«¥¦¸\u0089\u0089\u009DÕÌ$\u007FzvU@FAOm", "Üc\u001AÁ¬f\u0094×:"), System.Array.Empty<object> ()), 74);
 				} else if (___xxxx__xxxx___x_xxx__x ()) {
 					if (_xxxxxxxx_xx__x___xx_x__._xx__x___x_x_xx___xxx__.___x__x_____xx_xx___ ()._xxx_x_x_x__xxx_x_xx___x.Count == 1) {
-						return WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x (Decode ("\015\u0017G \u0016\rñéÒîÕÉÌÞÐ¡¥¦", "ÕUý$¦8´U\t\u0001i"), 1, false);
+						return WelreLio.___xx_xxx_________xx_x__.Localization.GetText (Decode ("\015\u0017G \u0016\rñéÒîÕÉÌÞÐ¡¥¦", "ÕUý$¦8´U\t\u0001i"), 1, false);
 					}
-					return WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x (Decode ("", "÷\u008CçUNl[~A³\u0097EÓ\u0081"), 1, false);
+					return WelreLio.___xx_xxx_________xx_x__.Localization.GetText (Decode ("", "÷\u008CçUNl[~A³\u0097EÓ\u0081"), 1, false);
 				}
 			}
 			return base.___x__x_____xxx_x___x__x (entry);
@@ -211,9 +211,9 @@ namespace WelreLio.___x__xx_xx____x___x_xx_.____x_xxxxx_x_x___x___x
 			}
 			int count = clipboardData.__x__xx__x_x__xxxx_xxx.Count ();
 			if (count == 1) {
-				return WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x (Decode ("", "[\u0095ªË>\u0090z"), 0, false) + Decode ("\u0019", "Ò\u008BcwâF \u00ADä\u0010|a") + clipboardData.__x__xx__x_x__xxxx_xxx.First ().__x_xx__x____xx_xxx__x_;
+				return WelreLio.___xx_xxx_________xx_x__.Localization.GetText (Decode ("", "[\u0095ªË>\u0090z"), 0, false) + Decode ("\u0019", "Ò\u008BcwâF \u00ADä\u0010|a") + clipboardData.__x__xx__x_x__xxxx_xxx.First ().__x_xx__x____xx_xxx__x_;
 			}else if (count > 1) {
-				return WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x (Decode ("", "éü\"ÌÙ Ò"), new[] {
+				return WelreLio.___xx_xxx_________xx_x__.Localization.GetText (Decode ("", "éü\"ÌÙ Ò"), new[] {
 					count.ToString ()
 				});
 			}
@@ -233,9 +233,9 @@ namespace WelreLio.___x__xx_xx____x___x_xx_.____x_xxxxx_x_x___x___x
 		{
 			int count = _xxxxxxxx_xx__x___xx_x__._xx__x___x_x_xx___xxx__.___x__x_____xx_xx___ ()._xxx_x_x_x__xxx_x_xx___x.Count;
 			if (count == 1) {
-				return WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x (Decode ("", ""), 0, false);
+				return WelreLio.___xx_xxx_________xx_x__.Localization.GetText (Decode ("", ""), 0, false);
 			}
-			return WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x (Decode ("", "[\r8<¹\u008D@ÊÃ"), new[] {
+			return WelreLio.___xx_xxx_________xx_x__.Localization.GetText (Decode ("", "[\r8<¹\u008D@ÊÃ"), new[] {
 				count.ToString ()
 			});
 		}
@@ -270,7 +270,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_.____x_xxxxx_x_x___x___x
 		public static void __x__xx__x____x__x___x__ (WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.IAttachmentSource source, byte[] data, bool flag = false)
 		{
 			if (!_xxxxxxxx_xx__x___xx_x__._xxxxx_xxxxxxxxxx_xxxx__) {
-				_xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx.___xx_x_xxx_____xxx____x (WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x (Decode ("", "ä\u008B¨ÕH\t\u0089³É"), 0, false), WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x (Decode ("æÕËÐù§£¥±°\u0088Ã·\u0094ssPv{vLGO'\u001D88+\u0002\u0004\u0007\tÈæßäò", ""), 0, false));
+				_xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx.___xx_x_xxx_____xxx____x (WelreLio.___xx_xxx_________xx_x__.Localization.GetText (Decode ("", "ä\u008B¨ÕH\t\u0089³É"), 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText (Decode ("æÕËÐù§£¥±°\u0088Ã·\u0094ssPv{vLGO'\u001D88+\u0002\u0004\u0007\tÈæßäò", ""), 0, false));
 				return;
 			}
 			var clipboardData = WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xx_x___xxx__xx___x__.__x__x_xx_____x___xxx_.____xxxxxxx______xx_x_(data);
@@ -282,7 +282,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_.____x_xxxxx_x_x___x___x
 			}
 			var addResult = ((WelreLio.___x___________xx_x_xx._x____x_xx_____xx_xx_x_)__x_xx__xx_x_xx_x_x__xx._xxx__xx____x_______x_).__xx__x_x_xx__x____ (source.Id, clipboardData, false, flag);
 			if (addResult.____xxxx__xxxxxx_x_xxxx ()) {
-				_xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx.___xx_x_xxx_____xxx____x (WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x (Decode ("Y~QZQP[k\t73\u0015F?\u0017\u000EðîÆñÏÒÉÝÈ", "¶HÈLó"), 0, false), addResult.Errors [0]);
+				_xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx.___xx_x_xxx_____xxx____x (WelreLio.___xx_xxx_________xx_x__.Localization.GetText (Decode ("Y~QZQP[k\t73\u0015F?\u0017\u000EðîÆñÏÒÉÝÈ", "¶HÈLó"), 0, false), addResult.Errors [0]);
 				return;
 			}
 			if (addResult.Item.____xx_xx__x____x_x__x_x) {
@@ -291,7 +291,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_.____x_xxxxx_x_x___x___x
 				if (attachment._xx_x__xxx__x_x___xxxx__ != null) {
 					var updateResult = ((WelreLio.___x___________xx_x_xx._x____x_xx_____xx_xx_x_)__x_xx__xx_x_xx_x_x__xx._xxx__xx____x_______x_)._x____xxxxx_x_x_xxx (clipboardData.__x_x__x_xxx_xx___xx___x, attachment._xx_x__xxx__x_x___xxxx__, false);
 					if (updateResult.____xxxx__xxxxxx_x_xxxx ()) {
-						_xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx.___xx_x_xxx_____xxx____x (WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x (Decode ("gTKL'*1u'\r\u0019\u0003PÕíàîÄüÇÙÈ££¦", "È#\u0002<E\"%"), 0, false), updateResult.Errors [0]);
+						_xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx.___xx_x_xxx_____xxx____x (WelreLio.___xx_xxx_________xx_x__.Localization.GetText (Decode ("gTKL'*1u'\r\u0019\u0003PÕíàîÄüÇÙÈ££¦", "È#\u0002<E\"%"), 0, false), updateResult.Errors [0]);
 						return;
 					}
 				}

@@ -21,11 +21,11 @@ namespace WelreLio.___x__xx_xx____x___x_xx_.____x_xxxxx_x_x___x___x
         {
             if (!____xxxxx__xxx_xx_xx_xx_)
             {
-                return string.Format(_xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__x_x__x_x_xxxxx__x__xx, 0, false), _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("", ""), 0, false));
+                return string.Format(___xx_xxx_________xx_x__.Localization.GetText(__x_x__x_x_xxxxx__x__xx, 0, false), ___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", ""), 0, false));
             }
 
             bool isType = __xx___xx____xxx___xx_xx.____x______xxxxxxx_xxx_ == _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.__xx___x___x___xx_.__xx_x_x_xx_xx_x_x__.Type;
-            return string.Format(_xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__x_x__x_x_xxxxx__x__xx, 1, false), isType ? _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("%\n\u0005\u000Eåì÷·ôÏÁÀÛ«¾", "p«0\u001C-Æ®\\\u0016"), 0, false) : _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("ÔÅÔÝÔÛ¦ä\u009D±±\u008D", "#ìÇÁ\u0093Y"), 0, false));
+            return string.Format(___xx_xxx_________xx_x__.Localization.GetText(__x_x__x_x_xxxxx__x__xx, 1, false), isType ? ___xx_xxx_________xx_x__.Localization.GetText(DecodeText("%\n\u0005\u000Eåì÷·ôÏÁÀÛ«¾", "p«0\u001C-Æ®\\\u0016"), 0, false) : ___xx_xxx_________xx_x__.Localization.GetText(DecodeText("ÔÅÔÝÔÛ¦ä\u009D±±\u008D", "#ìÇÁ\u0093Y"), 0, false));
         }
 
         private static string DecodeText(string text, string key)
@@ -43,11 +43,11 @@ namespace WelreLio.___x__xx_xx____x___x_xx_.____x_xxxxx_x_x___x___x
         {
             if (!____xxxxx__xxx_xx_xx_xx_)
             {
-                return string.Format(_xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__x_x__x_x_xxxxx__x__xx, 2, false), _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("5\u001AõþõüÇ\u0087ÿÕÔ\u00A0¯§", "O[-\u00A0\u0012ómV&å"), 0, false));
+                return string.Format(___xx_xxx_________xx_x__.Localization.GetText(__x_x__x_x_xxxxx__x__xx, 2, false), ___xx_xxx_________xx_x__.Localization.GetText(DecodeText("5\u001AõþõüÇ\u0087ÿÕÔ\u00A0¯§", "O[-\u00A0\u0012ómV&å"), 0, false));
             }
 
             bool isType = __xx___xx____xxx___xx_xx.____x______xxxxxxx_xxx_ == _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.__xx___x___x___xx_.__xx_x_x_xx_xx_x_x__.Type;
-            return string.Format(_xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(__x_x__x_x_xxxxx__x__xx, 2, false), isType ? _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("", "i9þ;L"), 0, false) : _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeText("¾\u009Fqzqp{\u000B`ZT*", "ò\u000Fæ\u000BZhE"), 0, false));
+            return string.Format(___xx_xxx_________xx_x__.Localization.GetText(__x_x__x_x_xxxxx__x__xx, 2, false), isType ? ___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", "i9þ;L"), 0, false) : ___xx_xxx_________xx_x__.Localization.GetText(DecodeText("¾\u009Fqzqp{\u000B`ZT*", "ò\u000Fæ\u000BZhE"), 0, false));
         }
 
         public override string _x__xx_x_x_x__xxxx___x => base._x__xx_x_x_x__xxxx___x + "kYYZ,\"4";

@@ -107,7 +107,7 @@ public abstract class _x__xx___x__x_x_xxx_____ : __xx__x__xxxxx___xx__x
 
 	private WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx CreateProgressMessage(string actionName)
 	{
-		WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx progressMessage = WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx.___x____xxx_x__x__x_xx__(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("", "") + actionName + Unscramble("<\u0002\u001Cöÿû÷Ç", " +¥~ì¤\u007FýÓ[í"), 0, trueData: false), WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.___xx__xx____xx_xx_xxx, WelreLio._xx__x_x__xx_x___x_xx_.__xx_x_x_x_xxxxxx_x_x_x.__xx___x___xxxxx_xx__x);
+		WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx progressMessage = WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx.___x____xxx_x__x__x_xx__(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "") + actionName + Unscramble("<\u0002\u001Cöÿû÷Ç", " +¥~ì¤\u007FýÓ[í"), 0, trueData: false), WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.___xx__xx____xx_xx_xxx, WelreLio._xx__x_x__xx_x___x_xx_.__xx_x_x_x_xxxxxx_x_x_x.__xx___x___xxxxx_xx__x);
 		progressMessage._x_xxx__x__xxxx__xxx_xxx = 0;
 		progressMessage.______x_xxx____xx____xxx = WelreLio._xx__x_x__xx_x___x_xx_.__xx_x_x_x_xxxxxx_x_x_x.__xx___x___xxxxx_xx__x;
 		if (actionName != Unscramble("+\u0003\u0007\u001Fò¦ÈóóÁÙÓÍ¥", "?\u0094:W\u0005ÔPã#"))
@@ -179,7 +179,7 @@ public abstract class _x__xx___x__x_x_xxx_____ : __xx__x__xxxxx___xx__x
 		{
 			return;
 		}
-		WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx message = WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx.___x____xxx_x__x__x_xx__(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("eB|V4\"\t02\u0006\u0018\u0010\u000C\u0016éãÚôÖÀÖÞÝ¤¸ºµ\u008F\u009BÁ", "") + actionName + Unscramble("àÄÚÒ±¡µ³", "É=ó«$æs"), 0, trueData: false), WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.Notice, WelreLio._xx__x_x__xx_x___x_xx_.__xx_x_x_x_xxxxxx_x_x_x.__xx___x___xxxxx_xx__x);
+		WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx message = WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx.___x____xxx_x__x__x_xx__(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("eB|V4\"\t02\u0006\u0018\u0010\u000C\u0016éãÚôÖÀÖÞÝ¤¸ºµ\u008F\u009BÁ", "") + actionName + Unscramble("àÄÚÒ±¡µ³", "É=ó«$æs"), 0, trueData: false), WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.Notice, WelreLio._xx__x_x__xx_x___x_xx_.__xx_x_x_x_xxxxxx_x_x_x.__xx___x___xxxxx_xx__x);
 		message._x_xxx__x__xxxx__xxx_xxx = 100;
 		message.______x_xxx____xx____xxx = WelreLio._xx__x_x__xx_x___x_xx_.__xx_x_x_x_xxxxxx_x_x_x.____xxxx____x___x_x_x__;
 		_xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx._xx____x____xx_xx___x__x(message);
@@ -187,13 +187,13 @@ public abstract class _x__xx___x__x_x_xxx_____ : __xx__x__xxxxx___xx__x
 
 	private void ReportCancelled(string actionName)
 	{
-		WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx message = WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx.___x____xxx_x__x__x_xx__(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("åÂüÖ´¢\u0089°²\u0086\u0098\u0090\u008Cih`[sWCWQ\\'9=4\u000C\u001A^", "Óüãï\u0013j9") + actionName + Unscramble("çÊÜÚ¥«¢°¸", ""), 0, trueData: false), WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.Notice, WelreLio._xx__x_x__xx_x___x_xx_.__xx_x_x_x_xxxxxx_x_x_x.____xxxx____x___x_x_x__);
+		WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx message = WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx.___x____xxx_x__x__x_xx__(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("åÂüÖ´¢\u0089°²\u0086\u0098\u0090\u008Cih`[sWCWQ\\'9=4\u000C\u001A^", "Óüãï\u0013j9") + actionName + Unscramble("çÊÜÚ¥«¢°¸", ""), 0, trueData: false), WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.Notice, WelreLio._xx__x_x__xx_x___x_xx_.__xx_x_x_x_xxxxxx_x_x_x.____xxxx____x___x_x_x__);
 		_xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx._xx____x____xx_xx___x__x(message);
 	}
 
 	private void ReportError(string actionName, string errorText)
 	{
-		WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx message = WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx.___x____xxx_x__x__x_xx__(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("ÑþÐÊØÖý¤¦ª¤¼\u0090\u0082\u009D\u0097Og{\u007F{MHSM)( &r", "ÄÂ\u0099o`Ã½×u") + actionName + Unscramble("", "\u0019×ì\u008B|Ý5ãþ"), 0, trueData: false) + Unscramble("\u0083Ê", "") + errorText, WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.Notice, WelreLio._xx__x_x__xx_x___x_xx_.__xx_x_x_x_xxxxxx_x_x_x.____xxxx____x___x_x_x__);
+		WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx message = WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx.___x____xxx_x__x__x_xx__(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÑþÐÊØÖý¤¦ª¤¼\u0090\u0082\u009D\u0097Og{\u007F{MHSM)( &r", "ÄÂ\u0099o`Ã½×u") + actionName + Unscramble("", "\u0019×ì\u008B|Ý5ãþ"), 0, trueData: false) + Unscramble("\u0083Ê", "") + errorText, WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.Notice, WelreLio._xx__x_x__xx_x___x_xx_.__xx_x_x_x_xxxxxx_x_x_x.____xxxx____x___x_x_x__);
 		_xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx._xx____x____xx_xx___x__x(message);
 	}
 }

@@ -43,7 +43,7 @@ public class _xx_xxxx_____x__xxx___ : _x__xx___x__x_x_xxx_____
 
 	protected override void _x__x_x___xx___x_x__x_x_(______x____x___xxx_x_ context)
 	{
-		_xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx.___xx_x_xxx_____xxx____x(WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("2\tçìÕó÷ÑÅÜÔï\u009D¿±¯\u0085\u008F\u0097\u00ADnX}y", "âó\u0090\r·¬\u0094r"), 0, trueData: false), WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unscramble("", ""), 1, trueData: false));
+		_xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx.___xx_x_xxx_____xxx____x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("2\tçìÕó÷ÑÅÜÔï\u009D¿±¯\u0085\u008F\u0097\u00ADnX}y", "âó\u0090\r·¬\u0094r"), 0, trueData: false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 1, trueData: false));
 	}
 
 	protected override async Task ____x_x_x__x___xxx_xx__(_x_xx_xx____x_xxx_xx_xxx workspace, string input, CancellationToken cancellationToken, SynchronizationContext syncContext, WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_xx___xxx progressMessage = null)

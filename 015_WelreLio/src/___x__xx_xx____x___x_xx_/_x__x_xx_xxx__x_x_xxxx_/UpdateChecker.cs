@@ -67,8 +67,8 @@ public class UpdateChecker
             if ( userInitiated )
             {
                 System.Version pendingVersion = _xxxxxxxx_xx__x___xx_x__._x_xxx_xx_xx_xxx___x__x_.__x____xx_x_______x_xx_x;
-                string answer = _userInterface._xx_xx__x_x_xx_x_x___x_x( __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "ÖðÁËÁÒ\u0092\u0096ºµ¹«\u0083Ã¦\u009Ebnh", "æ\u0007ÛÈ¤k`\u009C" ), 0, false ), __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "VpAKAR\u0012\u0016:59+\u0003C&\u001Eãíé", "" ), 1, false ), new string[] { __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "3\r\u000BòâúµûÌÃ", "v\u0081J/ûZ×" ), 0, false ), __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "©\u0087\u008Duga8SK", "ìÃ·\u0083é¥ñi\u000E" ), 0, false ) } );
-                if ( answer == __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "", "" ), 0, false ) )
+                string answer = _userInterface._xx_xx__x_x_xx_x_x___x_x( global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "ÖðÁËÁÒ\u0092\u0096ºµ¹«\u0083Ã¦\u009Ebnh", "æ\u0007ÛÈ¤k`\u009C" ), 0, false ), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "VpAKAR\u0012\u0016:59+\u0003C&\u001Eãíé", "" ), 1, false ), new string[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "3\r\u000BòâúµûÌÃ", "v\u0081J/ûZ×" ), 0, false ), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "©\u0087\u008Duga8SK", "ìÃ·\u0083é¥ñi\u000E" ), 0, false ) } );
+                if ( answer == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "", "" ), 0, false ) )
                 {
                     _xxxxxxxx_xx__x___xx_x__._x_xxx_xx_xx_xxx___x__x_.__x____xx_x_______x_xx_x = null;
                     _xxxxxxxx_xx__x___xx_x__._x_xxx_xx_xx_xxx___x__x_._x_xxxx__xx__xxx__x___x_ = pendingVersion;
@@ -79,7 +79,7 @@ public class UpdateChecker
         }
 
         _checkCount++;
-        ____xxxxxxxxx_x_xx___xxx status = ____xxxxxxxxx_x_xx___xxx.___x____xxx_x__x__x_xx__( __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "hZ[-'(x\u0008\u0014\u000F\u0013\rå©ÍýùÀÁØÖØ", "Æn,Ê\u0093Ëèï]1" ), 0, false ), ____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.Busy, __xx_x_x_x_xxxxxx_x_x_x.Normal );
+        ____xxxxxxxxx_x_xx___xxx status = ____xxxxxxxxx_x_xx___xxx.___x____xxx_x__x__x_xx__( global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "hZ[-'(x\u0008\u0014\u000F\u0013\rå©ÍýùÀÁØÖØ", "Æn,Ê\u0093Ëèï]1" ), 0, false ), ____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.Busy, __xx_x_x_x_xxxxxx_x_x_x.Normal );
         _userInterface._xx____x____xx_xx___x__x( status );
 
         _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.___x__xx__xx_xx___xxx channel;
@@ -105,7 +105,7 @@ public class UpdateChecker
         if ( ((_xx__x_x__xx_x___x_xx_.___xx_xxxxxxxxx____xx__x.__xxx_xxxx_____xxx_xxxx_<_xx__x_x__xx_x___x_xx_.___xx_xxxxxxxxx____xx__x._xxxx_xx_x_xxxx_xx_xx<_xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xx_x_x_xxx_x_xx_x_x_.___xxx_x_x___xx_x__xx>>)result).____xxxx__xxxxxx_x_xxxx() )
         {
             Log.___x_____xx_x__x____xx__( _x_xx_x______xxx_x___x_.___x__x_xxxxxx__xxx_xx_x( DecodeString( "", "\u001D;\tíº#CGm" ) + ((_xx__x_x__xx_x___x_xx_.___xx_xxxxxxxxx____xx__x.__xxx_xxxx_____xxx_xxxx_<_xx__x_x__xx_x___x_xx_.___xx_xxxxxxxxx____xx__x._xxxx_xx_x_xxxx_xx_xx<_xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xx_x_x_xxx_x_xx_x_x_.___xxx_x_x___xx_x__xx>>)result).Errors.FirstOrDefault() ) );
-            status._____xxx___xx__x_xxx_xx = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "Âäõ÷ÍÎ\u009EâÎ¡\u00AD§¿Ï«\u0087\u0093\u009EnJrsMMK", "âû\u0086!»¤û(\u008EI-!" ), 0, false );
+            status._____xxx___xx__x_xxx_xx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "Âäõ÷ÍÎ\u009EâÎ¡\u00AD§¿Ï«\u0087\u0093\u009EnJrsMMK", "âû\u0086!»¤û(\u008EI-!" ), 0, false );
             status.__xx_______xxx__xx__x__ = ____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.Notice;
             _userInterface._xx____x____xx_xx___x__x( status );
             return;
@@ -127,17 +127,17 @@ public class UpdateChecker
             if ( userInitiated || _xxxxxxxx_xx__x___xx_x__._x_xxx_xx_xx_xxx___x__x_.__x_x______x____xx_____x == null || newVersion > _xxxxxxxx_xx__x___xx_x__._x_xxx_xx_xx_xxx___x__x_.__x_x______x____xx_____x )
             {
                 bool isUpgrade = newVersion > currentVersion;
-                string title = isUpgrade ? __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "-\u0019\u0016\u0012êë½ÏÑÌÎÂØê\u0085·®\u0085\u0095¸\u0090\u008Ewb}waQO\\P\"(==", "" ), 0, false ) : __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "\u0014>?\t\u0003\u0014TÔøë÷éÁ\u0085÷Ø²«§°®µ\u008F\u0083\u008Bih`TjBC]Y]*(", "ÂøÇÌ&\u0015" ), 0, false );
+                string title = isUpgrade ? global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "-\u0019\u0016\u0012êë½ÏÑÌÎÂØê\u0085·®\u0085\u0095¸\u0090\u008Ewb}waQO\\P\"(==", "" ), 0, false ) : global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "\u0014>?\t\u0003\u0014TÔøë÷éÁ\u0085÷Ø²«§°®µ\u008F\u0083\u008Bih`TjBC]Y]*(", "ÂøÇÌ&\u0015" ), 0, false );
                 string message = updateInfo.Message;
                 bool openStorePage = !isUpgrade && _x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__ && updateInfo.DownloadPage == null;
                 if ( openStorePage )
                 {
-                    message = message + DecodeString( "\u009A\u009D", "" ) + __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "¥\u0081\u008E\u009A\u0092b\"FjEI[S\u0013\t*<,\u0001\u000B;\u0005\u0018âþôÊú×ØÝÉ§\u00AD", "}yã\u0007;·õ\u001B wãÎ÷Ò" ), 0, false );
+                    message = message + DecodeString( "\u009A\u009D", "" ) + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "¥\u0081\u008E\u009A\u0092b\"FjEI[S\u0013\t*<,\u0001\u000B;\u0005\u0018âþôÊú×ØÝÉ§\u00AD", "}yã\u0007;·õ\u001B wãÎ÷Ò" ), 0, false );
                 }
-                string acceptLabel = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "", "\u0083å~\u008Exi¬Ã|¸," ), 0, false );
+                string acceptLabel = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "", "\u0083å~\u008Exi¬Ã|¸," ), 0, false );
                 if ( !string.IsNullOrEmpty( updateInfo.DownloadPage ) )
                 {
-                    acceptLabel = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "üÖ§¡»¼Ì¼\u0080\u0093\u009Frh:WGHBYs*>6", "´iâ·\u009F\u0080>." ), 0, false );
+                    acceptLabel = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "üÖ§¡»¼Ì¼\u0080\u0093\u009Frh:WGHBYs*>6", "´iâ·\u009F\u0080>." ), 0, false );
                 }
 
                 string answer = null;
@@ -161,7 +161,7 @@ public class UpdateChecker
                     }
                     else
                     {
-                        status._____xxx___xx__x_xxx_xx = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "", "" ), 0, false );
+                        status._____xxx___xx__x_xxx_xx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "", "" ), 0, false );
                         status.__xx_______xxx__xx__x__ = ____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.Busy;
                         status._x_xxx__x__xxxx__xxx_xxx = 0;
                         _userInterface._xx____x____xx_xx___x__x( status );
@@ -188,7 +188,7 @@ public class UpdateChecker
                             status._____xxx___xx__x_xxx_xx = "";
                             status.__xx_______xxx__xx__x__ = ____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.None;
                             _userInterface._xx____x____xx_xx___x__x( status );
-                            _userInterface.___xx_x_xxx_____xxx____x( __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "Âäõ÷ÍÎ\u009EâÎ¡\u00AD§¿Ï¬\u0080\u0081\u0093icr~gIFZX ", "nÆ\u0014=." ), 0, false ), __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "", "" ), 1, false ) + DecodeString( "®¡", "Úò>\u0098µ\u0086Îù#LøF" ) + ex.Message );
+                            _userInterface.___xx_x_xxx_____xxx____x( global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "Âäõ÷ÍÎ\u009EâÎ¡\u00AD§¿Ï¬\u0080\u0081\u0093icr~gIFZX ", "nÆ\u0014=." ), 0, false ), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "", "" ), 1, false ) + DecodeString( "®¡", "Úò>\u0098µ\u0086Îù#LøF" ) + ex.Message );
                             return;
                         }
 
@@ -196,8 +196,8 @@ public class UpdateChecker
                         status.__xx_______xxx__xx__x__ = ____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.None;
                         _userInterface._xx____x____xx_xx___x__x( status );
 
-                        answer = _userInterface._xx_xx__x_x_xx_x_x___x_x( __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "", "¾\u0082\nJÄ\u0017>\u0085è'^£}u0" ), 0, false ), __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "\u0084®¯¹³\u0084Ä¤\u0088dfzp2qOP\\F", "º\u0004Ó.¬%ïÜ)þêt" ), 1, false ), new string[] { __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "GygnNF\u0001oX7", "\u009BÏß¹©.0\u0087Û^óºÈj" ), 0, false ), __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "ìÀÈ·¥¿ö\u0091\u0089", "" ), 0, false ) } );
-                        if ( answer == __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "", "" ), 0, false ) )
+                        answer = _userInterface._xx_xx__x_x_xx_x_x___x_x( global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "", "¾\u0082\nJÄ\u0017>\u0085è'^£}u0" ), 0, false ), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "\u0084®¯¹³\u0084Ä¤\u0088dfzp2qOP\\F", "º\u0004Ó.¬%ïÜ)þêt" ), 1, false ), new string[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "GygnNF\u0001oX7", "\u009BÏß¹©.0\u0087Û^óºÈj" ), 0, false ), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "ìÀÈ·¥¿ö\u0091\u0089", "" ), 0, false ) } );
+                        if ( answer == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "", "" ), 0, false ) )
                         {
                             _xxxxxxxx_xx__x___xx_x__._x_xxx_xx_xx_xxx___x__x_._x_xxxx__xx__xxx__x___x_ = newVersion;
                             _platformUpdateLogic.__x___xxx____x_____xxx_( newVersion, true );
@@ -221,14 +221,14 @@ public class UpdateChecker
             {
                 if ( userInitiated || !_xxxxxxxx_xx__x___xx_x__._x_xxx_xx_xx_xxx___x__x_._x__x__xxxx___x_x__xxxx_ )
                 {
-                    ____xxxxxxxxx_x_xx___xxx.___x____xxx_x__x__x_xx__( __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "", "=Md\u0085ÕÏ¢á\u00133Ú;'#" ), 0, false ), ____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.Busy, __xx_x_x_x_xxxxxx_x_x_x.Normal );
+                    ____xxxxxxxxx_x_xx___xxx.___x____xxx_x__x__x_xx__( global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "", "=Md\u0085ÕÏ¢á\u00133Ú;'#" ), 0, false ), ____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.Busy, __xx_x_x_x_xxxxxx_x_x_x.Normal );
                     _userInterface._xx____x____xx_xx___x__x( status );
 
                     result = connector.__xx_xxxxxx_xxxx_xx( channel, _xxxxxxxx_xx__x___xx_x__._x_xxx_x______x__xxx__, true );
                     if ( ((_xx__x_x__xx_x___x_xx_.___xx_xxxxxxxxx____xx__x.__xxx_xxxx_____xxx_xxxx_<_xx__x_x__xx_x___x_xx_.___xx_xxxxxxxxx____xx__x._xxxx_xx_x_xxxx_xx_xx<_xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xx_x_x_xxx_x_xx_x_x_.___xxx_x_x___xx_x__xx>>)result).____xxxx__xxxxxx_x_xxxx() )
                     {
                         Log.___x_____xx_x__x____xx__( _x_xx_x______xxx_x___x_.___x__x_xxxxxx__xxx_xx_x( DecodeString( "ðÂÀÏ¢«ª¥®\u0082\u009E\u009EÙ`|{spT_\u0012M/g-=9\0\u0001Q\u001E\u0010ô\u00ADäúËÍ\u0090ÂÎ¡\u00AD§¿ÛÈ", "" ) + ((_xx__x_x__xx_x___x_xx_.___xx_xxxxxxxxx____xx__x.__xxx_xxxx_____xxx_xxxx_<_xx__x_x__xx_x___x_xx_.___xx_xxxxxxxxx____xx__x._xxxx_xx_x_xxxx_xx_xx<_xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xx_x_x_xxx_x_xx_x_x_.___xxx_x_x___xx_x__xx>>)result).Errors.FirstOrDefault() ) );
-                        status._____xxx___xx__x_xxx_xx = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "ïÛØ¬¨©û\u0089\u0093\u008E\u0090\u008Ce)M}y@AwYV*(0", "" ), 0, false );
+                        status._____xxx___xx__x_xxx_xx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "ïÛØ¬¨©û\u0089\u0093\u008E\u0090\u008Ce)M}y@AwYV*(0", "" ), 0, false );
                         status.__xx_______xxx__xx__x__ = ____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.Notice;
                         _userInterface._xx____x____xx_xx___x__x( status );
                         return;
@@ -254,9 +254,9 @@ public class UpdateChecker
 
                         if ( userInitiated || skippedMajorVersion == null || newMajorVersion > skippedMajorVersion )
                         {
-                            string title = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "\u0085¡®º²\u0083Å§\u0089ei{s3jNE\\2\u0011+'/\n\u0005\u001F9\tçäøúÀÅÕ", "Frà(´¶\t\u0099\u00896.m³" ), 0, false );
+                            string title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "\u0085¡®º²\u0083Å§\u0089ei{s3jNE\\2\u0011+'/\n\u0005\u001F9\tçäøúÀÅÕ", "Frà(´¶\t\u0099\u00896.m³" ), 0, false );
                             string message = updateInfo.Message;
-                            string acceptLabel = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "", "Z¤P^\u0081â\u000F¨7" ), 0, false );
+                            string acceptLabel = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "", "Z¤P^\u0081â\u000F¨7" ), 0, false );
 
                             string answer = null;
                             Xwt.Application.Invoke( () =>
@@ -302,11 +302,11 @@ public class UpdateChecker
                 {
                     if ( newVersion != null )
                     {
-                        status._____xxx___xx__x_xxx_xx = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "", ":õ\u0012/Æ´\r" ), 0, false );
+                        status._____xxx___xx__x_xxx_xx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "", ":õ\u0012/Æ´\r" ), 0, false );
                     }
                     else
                     {
-                        status._____xxx___xx__x_xxx_xx = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x( DecodeString( "})&\":;M?\u0001\u001C\u001EòèºÕÍÿÕÅÍ¬£½\u009B\u0097\u0089\u0086\u009A\u009Cg`vUOkGWS*.>", "6>\u0098,8" ), new string[] { channel.ToString() } );
+                        status._____xxx___xx__x_xxx_xx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "})&\":;M?\u0001\u001C\u001EòèºÕÍÿÕÅÍ¬£½\u009B\u0097\u0089\u0086\u009A\u009Cg`vUOkGWS*.>", "6>\u0098,8" ), new string[] { channel.ToString() } );
                     }
                     status.__xx_______xxx__xx__x__ = ____xxxxxxxxx_x_xx___xxx._xxxx___x___xx_x__xxx_x_.Notice;
                     _userInterface._xx____x____xx_xx___x__x( status );

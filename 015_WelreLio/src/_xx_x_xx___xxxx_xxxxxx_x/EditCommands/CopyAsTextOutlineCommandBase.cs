@@ -47,12 +47,12 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x.EditCommands
                 art.___x__xxxxxx__x_xx___x_();
                 ______xxxxx__x____xxxxxx._xxx_x__x_______x__x___x(false);
                 Xwt.Clipboard.SetText(art.___x__xx__x_xx__xx______(includeNotes));
-                WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___ m = WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___._x___x_x_____x____x_x__(list.Count.ToString() + CopyAsTextOutlineCommandBase.DecodeString("\u000B", "î4\u001Bìõ\n(Y") + WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(CopyAsTextOutlineCommandBase.DecodeString("", "¸M¼³êÏ%\u0092\u0008"), 0, false), _xx_xxxx_xxxxxxxx__xxx_._x___xx___x__xx__xxx__xx.____xxxx_x_xx_x__x____, _xx_xxxx_xxxxxxxx__xxx_._x___xx___x__xx__xxx__xx._xxxxx__x__x_x___xxx_x.__xx__xx__x_x_xxx__x_x_, WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___.____x_x__x___x______x_x.Success, WelreLio.___xx_x_x_x_x__xx____x__._x___x_xxx_x__xx_x_x____.Default);
+                WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___ m = WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___._x___x_x_____x____x_x__(list.Count.ToString() + CopyAsTextOutlineCommandBase.DecodeString("\u000B", "î4\u001Bìõ\n(Y") + WelreLio.___xx_xxx_________xx_x__.Localization.GetText(CopyAsTextOutlineCommandBase.DecodeString("", "¸M¼³êÏ%\u0092\u0008"), 0, false), _xx_xxxx_xxxxxxxx__xxx_._x___xx___x__xx__xxx__xx.____xxxx_x_xx_x__x____, _xx_xxxx_xxxxxxxx__xxx_._x___xx___x__xx__xxx__xx._xxxxx__x__x_x___xxx_x.__xx__xx__x_x_xxx__x_x_, WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___.____x_x__x___x______x_x.Success, WelreLio.___xx_x_x_x_x__xx____x__._x___x_xxx_x__xx_x_x____.Default);
                 _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_.___xxxx__x_xxxxxx_x_x___(m);
             }
             catch(System.Exception ex)
             {
-                _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(CopyAsTextOutlineCommandBase.DecodeString("Mb}f}DO\u001F}[/9z\u0018\r\u0019\t#\u0016êùôòÕíÝÄÒ¶", "d\u0082?ÙÍ{§\u0013_Oår"), 0, false), ex.Message);
+                _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(CopyAsTextOutlineCommandBase.DecodeString("Mb}f}DO\u001F}[/9z\u0018\r\u0019\t#\u0016êùôòÕíÝÄÒ¶", "d\u0082?ÙÍ{§\u0013_Oår"), 0, false), ex.Message);
             }
         }
 

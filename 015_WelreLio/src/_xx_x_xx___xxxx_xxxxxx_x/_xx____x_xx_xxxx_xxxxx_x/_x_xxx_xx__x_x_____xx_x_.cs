@@ -93,17 +93,17 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xx____x_xx_xxxx_xxxxx_x {
                 if (userInitiated) {
                     var pendingVersion = _x__x_x_xx____x____xx_xx._x__x_x_xx__xxx__xx_xxxx._x_x__xxxx_x___x____xx__;
                     if (_updateHost._x__x___x_xx_xxx__x__x_(
-                            WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                            WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                 Decode("ØÊËÝ×Øè\u0098¤¿\u0083\u009D\u0095Ù¬clpb", "/ßËÁ\u001F`\u0083Ù³ÆBT£\u0008"), 0),
-                            WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                            WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                 Decode("", "tÂØn^Ry\u00834Ô\u000E^¢P"), 1),
                             new[] {
-                                WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                     Decode("óÍË²¢ºõ»\u008C\u0083", ""), 0),
-                                WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                     Decode("IgmTH@\u001Br,", "â\u009EÂÆ\tºx\u0006)"), 0)
                             })
-                        == WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                        == WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Decode("bRZAS-d\u0008=,", "ù¡q\u0013>1åhÑ¤Þ"), 0)) {
                         _x__x_x_xx____x____xx_xx._x__x_x_xx__xxx__xx_xxxx._x_x__xxxx_x___x____xx__ = null;
                         _x__x_x_xx____x____xx_xx._x__x_x_xx__xxx__xx_xxxx._x_____x___xxxxxxx___x_x = pendingVersion;
@@ -116,7 +116,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xx____x_xx_xxxx_xxxxx_x {
 
             var status =
                 WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___._xxx_xxx_x_x__xx___xx_xx(
-                    WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         Decode("", ""), 0),
                     WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___.____x_x__x___x______x_x.Busy,
                     WelreLio.___xx_x_x_x_x__xx____x__._x___x_xxx_x__xx_x_x____.Update);
@@ -156,7 +156,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xx____x_xx_xxxx_xxxxx_x {
                             "-¾¤l+þ\u0010¶æ§")
                         + outcome.Errors.FirstOrDefault()));
                 status._xxx__xx___x_xxxx_____ =
-                    WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         Decode("¸mj~vG\t{EX\">4v\u001C\u000E\u0008\u0017\u0010ÄèùûûÁ",
                             ""),
                         0);
@@ -200,9 +200,9 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xx____x_xx_xxxx_xxxxx_x {
                                   currentVersion;
 
                     var title = isNewer
-                        ? WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                        ? WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Decode("", "åRc²"), 0)
-                        : WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                        : WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Decode("\u0007#040\u0001C!\u000Bæèäò°àÍÁÖ¨\u00AD½\u0080¸\u0096\u0098\u009B\u0096oIywtHJPU%",
                                 "«\u0093Ê9í6\u00AD"), 0);
 
@@ -214,7 +214,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xx____x_xx_xxxx_xxxxx_x {
 
                     if (selfUpdate) {
                         message = message + Decode("7N", "}±T¹°Ï4w±æu0\n}xA´") +
-                                  WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                                  WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                       Decode("ÊüýÏÅÖ\u0096ê¶©µ¯\u0087Ç½\u0096\u0090slxNRMQC[\u0017)\"/\u0008\u001A\n\u0012",
                                           "¡ë¡_Ñ\u0005"), 0);
                     }
@@ -222,14 +222,14 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xx____x_xx_xxxx_xxxxx_x {
 
                     var
                         installLabel =
-                            WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                            WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                 Decode("LfwqKL\u001Cl0#/!9M.\u001E\u000F\u0011êâõÿ", ""), 0);
 
                     if (!string.IsNullOrEmpty(info.DownloadPage)) {
                         //there is a different download page - link to that too
 
                         installLabel =
-                            WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                            WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                 Decode("J|}OEV\u0016j6)5/\u0007G<\u0012\u001F÷âÞõÓÍ",
                                     "7IW6ß6"), 0);
                     }
@@ -268,7 +268,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xx____x_xx_xxxx_xxxxx_x {
                             }
                             else {
                                 status._xxx__xx___x_xxxx_____ =
-                                    WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                         Decode("\u0005!.:2\u0003E'\täæúð²çÅÆÖÓ©¬°²\u008C\u008E",
                                             "e¿ï,\u008C+-"), 0);
                                 status.___xxx_x_x____xxxxx___x =
@@ -308,9 +308,9 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xx____x_xx_xxxx_xxxxx_x {
                                     _updateHost.___xxxx__x_xxxxxx_x_x___(status);
 
                                     _updateHost._xx__xxxxxxxxx_x_xxx_x__(
-                                        WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                             Decode("", "¹ByZo+sÀ¯"), 0),
-                                        WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                             Decode("ÊüýÏÅÖ\u0096ê¶©µ¯\u0087Ç´\u0098\u0089ha{zFoQ^R (",
                                                 ""), 1) + Decode("7N", "")
                                         + ex.Message
@@ -325,19 +325,19 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xx____x_xx_xxxx_xxxxx_x {
                                 _updateHost.___xxxx__x_xxxxxx_x_x___(status);
                                 choice =
                                     _updateHost._x__x___x_xx_xxx__x__x_(
-                                        WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                             Decode("x*+=78H8\u0004\u001Fãýõ¹ÌÀÍ×Ã", "Î#Nû\u0082§"),
                                             0),
-                                        WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                                        WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                             Decode("", ""), 1),
                                         new[] {
-                                            WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                                            WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                                 Decode("L`hWE_\u0016f#>", "\u0091hó $ÍÝ1å"), 0),
-                                            WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                                            WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                                 Decode("JzbiKE\u001Cw/", "<ÉÄ=¢g"), 0)
                                         });
 
-                                if (choice == WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                                if (choice == WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                         Decode("íÃÉ°¤¼÷¹\u0082\u009D", "Õó\u009DH\u00086\u0005$®Ê1|·"), 0)) {
                                     _x__x_x_xx____x____xx_xx._x__x_x_xx__xxx__xx_xxxx._x_____x___xxxxxxx___x_x = latestVersion;
                                     _platformUpdateLogic._x_xxx_xx_xx___x_xx_xx_(latestVersion, true);
@@ -368,7 +368,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xx____x_xx_xxxx_xxxxx_x {
                             .____xx___xx_xx_____xx_xx)
                     {
                         status = WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___._xxx_xxx_x_x__xx___xx_xx(
-                            WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                            WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                 Decode("`BSU/ `\0,\u0007\u000B\u0005\u001DQÅåñøÉÀÞÐ",
                                     "0¦\u00194à¦]þ75Ü"), 0),
                             WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___.____x_x__x___x______x_x.Busy,
@@ -386,7 +386,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xx____x_xx_xxxx_xxxxx_x {
                                 WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(
                                     Decode("", "") + refreshOutcome.Errors.FirstOrDefault()));
                             status._xxx__xx___x_xxxx_____ =
-                                WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                                WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                     Decode("ËÿüÈÄÕ\u0097\u0095·ª´¨\u0086Ä²\u0090edeS}JFT\\", ""), 0);
                             status.___xxx_x_x____xxxxx___x =
                                 WelreLio.___xx_x_x_x_x__xx____x__.__x___xx___xx_xxx_xx___.____x_x__x___x______x_x.Error;
@@ -430,12 +430,12 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xx____x_xx_xxxx_xxxxx_x {
                             {
                                 //let the user choose
 
-                                var title = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                                var title = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                     Decode("", "ÝZ£o´\u008F\u0093kX-y\u0003"), 0);
 
                                 var message = info.Message;
-                                var installLabel = WelreLio.___xx_x_x_x_x__xx____x__
-                                    ._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                                var installLabel = WelreLio.___xx_xxx_________xx_x__
+                                    .Localization.GetText(
                                         Decode("âÄÕ×\u00AD®þ\u0082®\u0081\u008D\u0087\u009F,EuvlKa\\H$", ""), 0);
 
                                 string choice = null;
@@ -494,13 +494,13 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xx____x_xx_xxxx_xxxxx_x {
                     if (userInitiated) {
                         if (latestVersion != null) {
                             status._xxx__xx___x_xxxx_____ = WelreLio.___xx_x_x_x_x__xx____x__.
-                                _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                     Decode("¯\u009B\u0098mgh8HTOSM%i\u000F9.\u0006\u000B\u0015\u00016èþàúÎÅÕÓ",
                                         "ÁÝï\\áÊu\rHâ"), 0);
                         }
                         else {
                             status._xxx__xx___x_xxxx_____ = WelreLio.___xx_x_x_x_x__xx____x__.
-                                _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                     Decode("K\u007F|HDU\u0017\u00157*4(\u0006D?\u0017)ãÿçòÍÇñÁß¬\u00A0²¸\u008D\u008D\u00A0\u0098¾mm}tDD",
                                         "·ªq;\u0088\u00ADêo\u0008\u0007¤5?°8`"), channel.ToString());
                         }

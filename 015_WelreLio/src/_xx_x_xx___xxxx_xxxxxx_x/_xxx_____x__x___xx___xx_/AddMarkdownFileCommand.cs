@@ -38,7 +38,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 				{
 					_xx_xxxx_xxxxxxxx__xxx_._xxx_____xxx_xx__x_x_xx.____xx__xx__xxxxxx______(@event);
 				}
-			}), "", WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("¿kef|NSx\\Y4d\u00146+\u0003\u001F9\u001AðâôøéËêÚÖ¤¦®»¸´\u0087\u0093\u009Ad``zyAY", "ù\u009c¿÷þÇø"), 0, false), 145);
+			}), "", WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("¿kef|NSx\\Y4d\u00146+\u0003\u001F9\u001AðâôøéËêÚÖ¤¦®»¸´\u0087\u0093\u009Ad``zyAY", "ù\u009c¿÷þÇø"), 0, false), 145);
 			Point mouseLocation = Desktop.MouseLocation;
 			mouseLocation.X -= inputDialog.Width / 2.0;
 			mouseLocation.Y -= inputDialog.Height / 2.0;

@@ -29,7 +29,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
         {
             WelreLioCore.___x_x____xxx___x__xxxxx brain = _xx_x_xx_x_xx_xxxx_xx;
             string newName = null;
-            ____x_xxx_xx__xx_x_x_x_ dialog = new ____x_xxx_xx__xx_x_x_x_(ValviDex._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("2\u0014åçýþ\u008EõËÛÝ®¯\u0093ª¾\u008F\u0083Ú¯j~}}", ""), 0, false), ValviDex._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", ""), 0, false), _xx_x_xx_x_xx_xxxx_xx._x__x_____x_x_xxx_____xx, 1024, (string value) => newName = value, false);
+            ____x_xxx_xx__xx_x_x_x_ dialog = new ____x_xxx_xx__xx_x_x_x_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("2\u0014åçýþ\u008EõËÛÝ®¯\u0093ª¾\u008F\u0083Ú¯j~}}", ""), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false), _xx_x_xx_x_xx_xxxx_xx._x__x_____x_x_xxx_____xx, 1024, (string value) => newName = value, false);
             dialog._x_xxxxxx_xxxx_x_x_x_x(_xx_xxxx_xxxxxxxx__xxx_.__xxx_xxxxx_xx_x__x___xx);
             if (!string.IsNullOrWhiteSpace(newName))
             {
@@ -59,7 +59,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
     {
         public override string ___x___xxxx___xxxx__xx(_xxx_x___x_x_x_x_x____ context)
         {
-            return ValviDex._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", "¾~bº]\u001Aå\u0081`ÞÕ"), 0, false);
+            return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "¾~bº]\u001Aå\u0081`ÞÕ"), 0, false);
         }
 
         public override bool __xxxxxxx__x__xx_xxx__xx => false;
@@ -161,7 +161,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 
             if (brain.__x__xxx__x___xx_xxxx != WelreLioCore.__xxxx___x_x_x__xx____x.ManualSync && !_x__x_x_xx____x____xx_xx._xxxxx__x__xxx__xxx_____)
             {
-                string message = ValviDex._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("ÎÝÅÑ\u0097\u0085µ¼º®Íº\u0083\u0097Sb|cu@OBjZ78=)\u0007\r", "ükÜX\u009EPº\u0003"), 0, false);
+                string message = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÎÝÅÑ\u0097\u0085µ¼º®Íº\u0083\u0097Sb|cu@OBjZ78=)\u0007\r", "ükÜX\u009EPº\u0003"), 0, false);
                 System.Guid brainId = brain._x__xxxxxx__xxxx_x__;
                 ValviDex._x___x__xxxx___xx__x___x syncTarget = brain._x_x____x__x__xx_x__xxx_;
                 ValviDex.__x___xx___xx_xxx_xx___ setupDialog = ValviDex.__x___xx___xx_xxx_xx___._x___x_x_____x____x_x__(message, brainId, syncTarget.__xxxx___xx_x_xx__x_x__x, ValviDex.__x___xx___xx_xxx_xx___.____x_x__x___x______x_x.ThoughtWithChild, ValviDex._x___x_xxx_x__xx_x_x____.Prompt);
@@ -175,19 +175,19 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
             }
             else if (brain.__x__xxx__x___xx_xxxx == WelreLioCore.__xxxx___x_x_x__xx____x.ManualSync)
             {
-                confirmed = _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._x__x___x_xx_xxx__x__x_(ValviDex._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("gCPTP!c\u0007\"\u000C\n^%\u001BèãçÿãÚÎßÓ", "Î\u009A\u0097\"\u0090þ<©¨Öó.H|ïXW"), 0, false), ValviDex._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("f@Q[Q\"b\0#\u000F\u000BA$\u0018éäæüâÕÏÜÒ", ""), 1, false), new string[2]
+                confirmed = _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._x__x___x_xx_xxx__x__x_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("gCPTP!c\u0007\"\u000C\n^%\u001BèãçÿãÚÎßÓ", "Î\u009A\u0097\"\u0090þ<©¨Öó.H|ïXW"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("f@Q[Q\"b\0#\u000F\u000BA$\u0018éäæüâÕÏÜÒ", ""), 1, false), new string[2]
                 {
-                    ValviDex._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("ûµ³ºº²Í®\u009E\u008Fnkatx", "¢ðIÜ\u000Bê"), 0, false),
-                    ValviDex._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("f^FM/)`\u0016=\r\t\u0014\u0014", "23fX¿/J\u0011%ãµ["), 0, false)
-                }) == ValviDex._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", "Ç!fTx\u001C³"), 0, false);
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ûµ³ºº²Í®\u009E\u008Fnkatx", "¢ðIÜ\u000Bê"), 0, false),
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("f^FM/)`\u0016=\r\t\u0014\u0014", "23fX¿/J\u0011%ãµ["), 0, false)
+                }) == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "Ç!fTx\u001C³"), 0, false);
             }
             else if (brain.__x__xxx__x___xx_xxxx == WelreLioCore.__xxxx___x_x_x__xx____x.ReadOnlySync)
             {
-                confirmed = _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._x__x___x_xx_xxx__x__x_(ValviDex._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", "Ràºë\u0018ÉãÌ-\u00A0f\\"), 0, false), ValviDex._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("j\\]/%6v\u000C\u001F\u0003\u0017UÎæóöòçÞÒÓ¯", "óC<º\u0091\"Âý\u008B~"), 1, false), new string[2]
+                confirmed = _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._x__x___x_xx_xxx__x__x_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "Ràºë\u0018ÉãÌ-\u00A0f\\"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("j\\]/%6v\u000C\u001F\u0003\u0017UÎæóöòçÞÒÓ¯", "óC<º\u0091\"Âý\u008B~"), 1, false), new string[2]
                 {
-                    ValviDex._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", "Â\u0091r\u0095grîÍ.0\u0099Øå"), 0, false),
-                    ValviDex._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", ""), 0, false)
-                }) == ValviDex._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString(":\nòùûõ\u008CüÀÛÑ¤¨", "\u008Eí¡Z4FiÙ\u0082ÄÛ1eD"), 0, false);
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "Â\u0091r\u0095grîÍ.0\u0099Øå"), 0, false),
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false)
+                }) == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString(":\nòùûõ\u008CüÀÛÑ¤¨", "\u008Eí¡Z4FiÙ\u0082ÄÛ1eD"), 0, false);
             }
 
             if (!confirmed)
@@ -203,7 +203,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
             {
                 if (_x__x_x_xx____x____xx_xx.__x__x_xxxxx_x__xxxxxx._x_x_x_xx___xx__x_xxxx__.Count(account => account.__xx_xx__x_x_xxx_xxxxx__) == 0)
                 {
-                    _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(ValviDex._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("", "´âýÙr\u0088ãe3"), 0, false), ValviDex._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("PrCE_P\u0010\u00165=9O&\07\u001Eçäç÷ÔæØÔÕ¯«³´º", "\u0085©[\u0089÷ø"), 1, false));
+                    _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "´âýÙr\u0088ãe3"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("PrCE_P\u0010\u00165=9O&\07\u001Eçäç÷ÔæØÔÕ¯«³´º", "\u0085©[\u0089÷ø"), 1, false));
                     return;
                 }
 

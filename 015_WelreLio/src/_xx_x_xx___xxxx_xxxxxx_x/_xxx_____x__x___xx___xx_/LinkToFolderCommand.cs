@@ -15,7 +15,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 
 		protected override void __x_xx_xx_xx_x__x_xx___x(_xxx_x___x_x_x_x_x____ context)
 		{
-			SelectFolderDialog selectFolderDialog = new SelectFolderDialog(WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("YNF[SS0\u001D;<\u0017I/\u0011\u0018\u00ADÆøöôòÂòÔ®\u00ADµ¥", "ÅGGÅz\u0092"), 0, false));
+			SelectFolderDialog selectFolderDialog = new SelectFolderDialog(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("YNF[SS0\u001D;<\u0017I/\u0011\u0018\u00ADÆøöôòÂòÔ®\u00ADµ¥", "ÅGGÅz\u0092"), 0, false));
 			selectFolderDialog.Multiselect = false;
 			WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.IAttachmentSource attachmentSource = _xx_xxxx_xxxxxxxx__xxx_.__x__xx__x_x__xx___x___;
 			if (selectFolderDialog.Run())

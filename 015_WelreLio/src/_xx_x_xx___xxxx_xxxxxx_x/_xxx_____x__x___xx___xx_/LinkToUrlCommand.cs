@@ -41,7 +41,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 						_xx_xxxx_xxxxxxxx__xxx_._xxx_____xxx_xx__x_x_xx.____xx__xx__xxxxxx______(@event);
 					}
 				}
-			}), "", WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(DecodeString("ËàøéÁÅÆï©¢¹û\u0099\u008D\u009E\u0094\u008AUubEpBITPP*)1)", "©jwü\u0014ö¨f<»[}"), 0, false), 1024);
+			}), "", WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ËàøéÁÅÆï©¢¹û\u0099\u008D\u009E\u0094\u008AUubEpBITPP*)1)", "©jwü\u0014ö¨f<»[}"), 0, false), 1024);
 			Point mouseLocation = Desktop.MouseLocation;
 			mouseLocation.X -= inputDialog.Width / 2.0;
 			mouseLocation.Y -= inputDialog.Height / 2.0;

@@ -26,9 +26,9 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 			content = content.Trim();
 			if (string.IsNullOrWhiteSpace(content) || _xxxx___xx_xxxxxx_xxx_x_.___x_xx__x_x__xx_xx_xx_)
 			{
-				return _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("n[V/(>3p \u0008\u001A\u000E¯Ûê÷ïÇÃæÑ©´", "\u008CqæHj"), 1, false);
+				return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("n[V/(>3p \u0008\u001A\u000E¯Ûê÷ïÇÃæÑ©´", "\u008CqæHj"), 1, false);
 			}
-			return _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", ""), new[] { content });
+			return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), new[] { content });
 		}
 		private static string Decode(string text, string key)
 		{
@@ -43,7 +43,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 
 		public override string _xxxx_xx_____x_xx__x___x(_xxx_x___x_x_x_x_x____ parameter)
 		{
-			return _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "[ÑbåH8"), 1, false);
+			return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "[ÑbåH8"), 1, false);
 		}
 
 		public override string _xx_____xx__xxx_xxxx_x

@@ -61,11 +61,11 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 			_x__x_x_xx____x____xx_xx._x__x_x_xx__xxx__xx_xxxx.___xxx___xxxx_x____x_x__ = !_x__x_x_xx____x____xx_xx._x__x_x_xx__xxx__xx_xxxx.___xxx___xxxx_x____x_x__;
 			if (_x__x_x_xx____x____xx_xx._x__x_x_xx__xxx__xx_xxxx.___xxx___xxxx_x____x_x__)
 			{
-				_x___xx___x__xx__xxx__xx.__x__x_x__x_xxxxx_x__x._x_xxxxx_x_x__x_x__x___x.___xxxx__x_xxxxxx_x_x___(__x___xx___xx_xxx_xx___._xxx_xxx_x_x__xx___xx_xx(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "H&k{\u0098kåç;03Asn"), 0, false), __x___xx___xx_xxx_xx___.____x_x__x___x______x_x.__xx_x____x__x_x_xx_x_x, _x___x_xxx_x__xx_x_x____.__x_x_x_x_xxx_xxx_xxxx));
+				_x___xx___x__xx__xxx__xx.__x__x_x__x_xxxxx_x__x._x_xxxxx_x_x__x_x__x___x.___xxxx__x_xxxxxx_x_x___(__x___xx___xx_xxx_xx___._xxx_xxx_x_x__xx___xx_xx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "H&k{\u0098kåç;03Asn"), 0, false), __x___xx___xx_xxx_xx___.____x_x__x___x______x_x.__xx_x____x__x_x_xx_x_x, _x___x_xxx_x__xx_x_x____.__x_x_x_x_xxx_xxx_xxxx));
 			}
 			else
 			{
-				_x___xx___x__xx__xxx__xx.__x__x_x__x_xxxxx_x__x._x_xxxxx_x_x__x_x__x___x.___xxxx__x_xxxxxx_x_x___(__x___xx___xx_xxx_xx___._xxx_xxx_x_x__xx___xx_xx(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("\u0087´«¬\u0087\u008A\u0091ÕFnxl1vLGO'\u001E9#6#\u0003\u0001\u0017àüûÿóÃï×ß¡²¢¡", "ó\u00918\r(VÌF"), 0, false), __x___xx___xx_xxx_xx___.____x_x__x___x______x_x.__xx_x____x__x_x_xx_x_x, _x___x_xxx_x__xx_x_x____.__x_x_x_x_xxx_xxx_xxxx));
+				_x___xx___x__xx__xxx__xx.__x__x_x__x_xxxxx_x__x._x_xxxxx_x_x__x_x__x___x.___xxxx__x_xxxxxx_x_x___(__x___xx___xx_xxx_xx___._xxx_xxx_x_x__xx___xx_xx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0087´«¬\u0087\u008A\u0091ÕFnxl1vLGO'\u001E9#6#\u0003\u0001\u0017àüûÿóÃï×ß¡²¢¡", "ó\u00918\r(VÌF"), 0, false), __x___xx___xx_xxx_xx___.____x_x__x___x______x_x.__xx_x____x__x_x_xx_x_x, _x___x_xxx_x__xx_x_x____.__x_x_x_x_xxx_xxx_xxxx));
 			}
 		}
 	}

@@ -14,7 +14,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 		{
 			if (_x_x__x_xx___xxxx__x____ && ____x_xx_x_x__xxxxx_x_x.HasFocus)
 			{
-				return _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("\\I@YZ,-~", "") + __x_x_x_xx__x_x__xxx_xxx, new[] { "" });
+				return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\\I@YZ,-~", "") + __x_x_x_xx__x_x__xxx_xxx, new[] { "" });
 			}
 			else
 			{
@@ -25,7 +25,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 					"" :
 					last._x_xx__x_xx_x__xxx__xx;
 
-				return _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "qÓ\u0090ë3\u0084Å") + __x_x_x_xx__x_x__xxx_xxx, new[] { lastName });
+				return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "qÓ\u0090ë3\u0084Å") + __x_x_x_xx__x_x__xxx_xxx, new[] { lastName });
 			}
 		}
 
@@ -63,7 +63,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 				var item = last._x_xx__x_xx_x__xxx__xx;
 
 				_x___xx___x__xx__xxx__xx.___x___x__xx_xx_x_xxx_xx(-1);
-				var action = __x___xx___xx_xxx_xx___._x___x_x_____x____x_x__(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+				var action = __x___xx___xx_xxx_xx___._x___x_x_____x____x_x__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 					Decode("", "") + __x_x_x_xx__x_x__xxx_xxx, new[] { item }),
 					_x___xx___x__xx__xxx__xx.____xxxx_x_xx_x__x____, 
 					_x___xx___x__xx__xxx__xx._xxxxx__x__x_x___xxx_x.__xx__xx__x_x_xxx__x_x_, 

@@ -103,13 +103,13 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 		public override void _x__xxx_x_x_xxxxx_xxxxx()
 		{
 			var dialog = new Xwt.OpenFileDialog(
-				WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("\n<=\u000F\u0005\u0016V+çïøþöÁÕÚÛë\u0085¾ª\u008E\u009A\u009B¢\u009Cg`vIUQCS{-'7", "¶n«} si\u001D\u0098®"),
+				WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\n<=\u000F\u0005\u0016V+çïøþöÁÕÚÛë\u0085¾ª\u008E\u009A\u009B¢\u009Cg`vIUQCS{-'7", "¶n«} si\u001D\u0098®"),
 				   0, false));
 
 			dialog.CurrentFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
 
 			dialog.Filters.Add(new Xwt.FileDialogFilter(
-				WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("", ",W=\u0019¡\u0004gm"),
+				WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ",W=\u0019¡\u0004gm"),
 				0, false), __x____xxx_x____x______.__xx_x_____x__xxx__x___x));
 
 			dialog.ActiveFilter = dialog.Filters[0];
@@ -126,9 +126,9 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 				catch (System.Exception ex)
 				{
 					___x_x_x__x_x__xxxx_____._xx__xxxxxxxxx_x_xxx_x__(
-						WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble(")\u001D\u001Aîæ÷¹ÊÄÎßß\u0095\u00A0ª»¸Ê¢\u009F\u0089nz{FoKI^\\-", "oÜâ>\u00AD/=\u00947/É\u008D"),
+						WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(")\u001D\u001Aîæ÷¹ÊÄÎßß\u0095\u00A0ª»¸Ê¢\u009F\u0089nz{FoKI^\\-", "oÜâ>\u00AD/=\u00947/É\u008D"),
 							0, false),
-						WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Unscramble("öÐ¡«¡²ò·\u008B\u0093\u0094eSfpqF\u0004xUO)? \u000B\u0010\u0006\u0012\u001B\u001Bè", "\u007F\u0081»õ«"),
+						WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("öÐ¡«¡²ò·\u008B\u0093\u0094eSfpqF\u0004xUO)? \u000B\u0010\u0006\u0012\u001B\u001Bè", "\u007F\u0081»õ«"),
 							1, new string[] { fileName }));
 
 					__x____xxx_x____x______._x_xx__x_____xxxxx_x____._xxxxxx_xxx____________x(

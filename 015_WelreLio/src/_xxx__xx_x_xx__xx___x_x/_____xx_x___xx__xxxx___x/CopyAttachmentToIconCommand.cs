@@ -110,9 +110,9 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
             if (!File.Exists(masterIcon))
             {
                 ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(
-                    _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         Decode("+\u0008\u0007\u0008ãîõ¹ßÑØÒÙ©¥ª¸©Ê\u00AD\u009B\u0095dF`b[K^\\]", ""), 0, false),
-                    _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         Decode("r#>':\u0005\u000C^6\nñíðòÌÍÁÂ\u0093\u0087ª¼·\u008F\u0093¡\u0085\u0099jF{jSN@Rz*&4",
                                ""), 1, false));
                 return;

@@ -160,7 +160,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
 					    ._xx_x_x__x_x_x__xxx___x_
 					    .___x__x___x____x__x_xxxx)
 				{
-					return WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+					return WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 						Decode("", "ÚíD,Ö\t\u0082b\u0086øÂ÷·\u001A")
 						, 0, false);
 				}
@@ -246,7 +246,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
 					    ._xx_x_x__x_x_x__xxx___x_
 					    .___x__x___x____x__x_xxxx)
 				{
-					return WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+					return WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 						Decode("íÚÑ®«¿¼ñ£\u0089\u009D\u008F-I~hfjDZP\u0003-4%;\u0016\u001F", "")
 						, 1, false);
 				}

@@ -24,7 +24,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
 
         public override string __xxxxxx_xx____xx__xxx_(____x____xx____x_x_xxx_x context)
         {
-            return WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("ÉþõòÇÃÐ\u0095", "PÁ'Q{¡®_k÷Ç") + __x_xxx__xxx______xxx_xx, 0, false);
+            return WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÉþõòÇÃÐ\u0095", "PÁ'Q{¡®_k÷Ç") + __x_xxx__xxx______xxx_xx, 0, false);
         }
 
         protected override void __x_______x_x_xx_xxxx_(____x____xx____x_x_xxx_x context)
@@ -37,7 +37,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
                 ___xxx_x_xx__xx___xx__x_._xx__x___xx_xxxx_x_x_x_(_______xxxx____x_xxx____._____x__xxxx___xx_xxxxx, exportedThoughts._x_xxxx_xxx__x_xxxx_xx__(), true);
 
                 var notification = WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__x__xxx_____xxxx_x__xx.___xxx_xxxx_xx____x___xx(
-                    WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("ÒÃÞÇÚ¥¬þ\u0092º\u008C\u0098Ý¾wy|~}DXVn)':15\u0010", "Ñ\u0094²\u0086\nuEZ9ªä"), 0, false),
+                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÒÃÞÇÚ¥¬þ\u0092º\u008C\u0098Ý¾wy|~}DXVn)':15\u0010", "Ñ\u0094²\u0086\nuEZ9ªä"), 0, false),
                     _______xxxx____x_xxx____._xx__x___xxxx_xx___x.___x_x______x_x__x,
                     _______xxxx____x_xxx____._xx__x___xxxx_xx___x._x_xxx___xxx_xx_xx_x___.__x__xxx__xxx__xxxx___x,
                     WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Success,
@@ -47,7 +47,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
             catch (Exception ex)
             {
                 Logger._x_______x_xx__x_xxx____(WelreLio._xxx______xxxxx_xx__xxx_.___xx_x_xx__x_x_xx__x___.__x_xxxx_xxxx_xx___xx___.______x__x___x_x_x_x_x(DecodeString("äÐÌÓÍ°¢½·À\u0090\u0086\u009C\u0090a+qvP^G[[yj*h\"", "\u0008ÔÆý\u0086"), new object[] { ex }), 40);
-                ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("", "GUéËÒ>Ö"), 0, false), ex.Message);
+                ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xxxxxx_x_xx_x_x___x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "GUéËÒ>Ö"), 0, false), ex.Message);
             }
         }
 

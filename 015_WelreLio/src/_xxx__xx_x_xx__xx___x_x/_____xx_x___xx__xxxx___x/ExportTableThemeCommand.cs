@@ -11,9 +11,9 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
 	{
 		public override void RunThemeCommand()
 		{
-			SaveFileDialog dialog = new SaveFileDialog(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "w\u008FÏ¸¾"), 0, false));
+			SaveFileDialog dialog = new SaveFileDialog(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "w\u008FÏ¸¾"), 0, false));
 			dialog.CurrentFolder = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-			dialog.Filters.Add(new FileDialogFilter(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "¨íqà«\u0096F"), 0, false), TableThemeCommandBase.ThemeFilePattern));
+			dialog.Filters.Add(new FileDialogFilter(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "¨íqà«\u0096F"), 0, false), TableThemeCommandBase.ThemeFilePattern));
 			dialog.ActiveFilter = dialog.Filters[0];
 			dialog.Multiselect = false;
 			dialog.InitialFileName = Decode("", "\n\u0012oLm¦\u0004kE") + global::System.DateTime.Now.ToString(Decode("\u001B\u0010\t\u000ESÈÁ¾þÅ", "õ¸lG6\u009DÄ¢_ï÷\u008CÞ\u0015")) + Decode("v", "\u000Có\u00A0·\u008D\u0092\ra_") + TableThemeCommandBase.ThemeFileExtension;

@@ -52,7 +52,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
 
         public override string __xxxxxx_xx____xx__xxx_(____x____xx____x_x_xxx_x context)
         {
-            return WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+            return WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 DecodeString("", "\u0018P°=«ã\u0080") + __x_xxx__xxx______xxx_xx,
                 new string[] { _______xxxx____x_xxx____._____x__xxxx___xx_xxxxx == null ? string.Empty : _______xxxx____x_xxx____._____x__xxxx___xx_xxxxx.___x_xxx_x_xx__x__x_x });
         }

@@ -56,10 +56,10 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
             WelreLio._xxx______xxxxx_xx__xxx_._x_x___x_xxxx__x_xx_xx_.EnableExceptionLogging(Task.Run(() =>
             {
                 var thoughts = ((WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._x_x___xxx______xx_xx._x__x_____xxxxx__x____x<WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.__x_x__xx_x__xxx_x_x____>)_______xxxx____x_xxx____._xx__x___xxxx_xx___x.____xxxx__xxxxx_xx_x_xx_()).__x__x___x_x__xxxx_x_();
-                var busyId = ___xx__xx__xx___xxx_x_x.__x________x___x_xxxx___.__xx_x___x__x__xx_____xx(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("ZmGDZ\u0015\u0001!199\u000C\u0002\u0014,èûæôñÁüÚÜ®\u0097¯§¹\u008D\u009E", ""), 0, false));
+                var busyId = ___xx__xx__xx___xxx_x_x.__x________x___x_xxxx___.__xx_x___x__x__xx_____xx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ZmGDZ\u0015\u0001!199\u000C\u0002\u0014,èûæôñÁüÚÜ®\u0097¯§¹\u008D\u009E", ""), 0, false));
                 var notifications = ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_;
                 var progress = WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__x__xxx_____xxxx_x__xx.___xxx_xxxx_xx____x___xx(
-                    WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx("Updating Keep Children When Not Visible on Thoughts With Tag", 0, false),
+                    WelreLio.___xx_xxx_________xx_x__.Localization.GetText("Updating Keep Children When Not Visible on Thoughts With Tag", 0, false),
                     _______xxxx____x_xxx____._xx__x___xxxx_xx___x.___x_x______x_x__x,
                     _______xxxx____x_xxx____._xx__x___xxxx_xx___x._x_xxx___xxx_xx_xx_x___.__x__xxx__xxx__xxxx___x,
                     WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Running,
@@ -80,8 +80,8 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
                 notifications._x___xx_xxx___xxxx__xx__(progress);
 
                 var message = mode == KeepVisibleMode.Enable
-                    ? WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx("Finished Updating Keep Children When Not Visible Grid Property on Thoughts With Tag", 0, false)
-                    : WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeString("\u0012%?\u000C\u0002]9ééáñøÀýÛÊ©¥¢°\u008B\u008B\u008F\u009F¨auk{h", "I\u009EA'üä"), 1, false);
+                    ? WelreLio.___xx_xxx_________xx_x__.Localization.GetText("Finished Updating Keep Children When Not Visible Grid Property on Thoughts With Tag", 0, false)
+                    : WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0012%?\u000C\u0002]9ééáñøÀýÛÊ©¥¢°\u008B\u008B\u008F\u009F¨auk{h", "I\u009EA'üä"), 1, false);
                 ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xx_xxx___xxxx__xx__(WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__x__xxx_____xxxx_x__xx.___xxx_xxxx_xx____x___xx(
                     message,
                     _______xxxx____x_xxx____._xx__x___xxxx_xx___x.___x_x______x_x__x,

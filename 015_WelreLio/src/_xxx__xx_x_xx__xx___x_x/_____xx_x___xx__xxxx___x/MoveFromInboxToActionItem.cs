@@ -10,12 +10,12 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
 	{
 		public override string __xxxxxx_xx____xx__xxx_(____x____xx____x_x_xxx_x context)
 		{
-			return _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x___xx_x_x____xxx_x(__xxx_x_x__x__x__x____xx.Count), _____x_xx______xx_xx_x__.__xxxx_x_xxx__x____xxxx_.___x_xxx_x_xx__x__x_x);
+			return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x___xx_x_x____xxx_x(__xxx_x_x__x__x__x____xx.Count), _____x_xx______xx_xx_x__.__xxxx_x_xxx__x____xxxx_.___x_xxx_x_xx__x__x_x);
 		}
 
 		public override string _x_x_xx_x_xx_xxx_x_xx_x(____x____xx____x_x_xxx_x context)
 		{
-			return _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(_x___xx_x_x____xxx_x(__xxx_x_x__x__x__x____xx.Count), 1, false);
+			return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_x___xx_x_x____xxx_x(__xxx_x_x__x__x__x____xx.Count), 1, false);
 		}
 
 		public override bool ___x_x_x_xxx_xx_x_x__xx_(____x____xx____x_x_xxx_x context)

@@ -55,7 +55,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
             if (Xwt.Clipboard.ContainsData(TransferDataType.Image))
             {
                 iconPath = _xx_xxx__x___x_x_____x._____x___xx__x____x_xx_(Xwt.Clipboard.GetImage(),
-                                                                       _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(
+                                                                       global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                                                            Decode("êÝ×Ôªå\u0082¸\u0093\u0093\u008B\u0091µiju|nFCP", ""),
                                                                            0, false), -1);
             }

@@ -47,10 +47,10 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x.__xxxx_xx__xx__xxx_x
             Guid id = brainId;
             archivePath = Path.Combine(folder, id.ToString() + Decode("3qI^Jo*=,", "ÝÒ!L!´"));
             ___xx__xx__xx___xxx_x_x.__xx_____xxxxx_x_x__x___._______x_____x__x__x__x_<WelreLio._x_____x_xxxxxx__xx___x._x_xx____x___xxxxx______>().__xxxxxx___x_xx__x__x(brain._x_xxx___xxx_xx_xx_x___._xx_x_xxx__x_x__x__x__, archivePath, true, progress);
-            progress._xx_xxxx_xx_x____x___xx_ = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("Æòá÷íÒéÝÚ®¦·ù\u0093\u008A\u009A\u009A\u0094eOy{{V", "\u0084fÛ¼\u0090EÍé"), 0, false);
+            progress._xx_xxxx_xx_x____x___xx_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("Æòá÷íÒéÝÚ®¦·ù\u0093\u008A\u009A\u009A\u0094eOy{{V", "\u0084fÛ¼\u0090EÍé"), 0, false);
             ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xx_xxx___xxxx__xx__(progress);
             WelreLio._xxx______xxxxx_xx__xxx_._x_x___xxx____xx____x_x_.__xx___x_x_xxxxxxx_xxxx(archivePath, targetPath, false);
-            progress._xx_xxxx_xx_x____x___xx_ = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "£ð\\åq\u0088"), 0, false);
+            progress._xx_xxxx_xx_x____x___xx_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "£ð\\åq\u0088"), 0, false);
             ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xx_xxx___xxxx__xx__(progress);
             return _xx_xx__xxxxxxxx_______x.__xx_xx___xxx_x___xxxxx_(null);
         }

@@ -75,21 +75,21 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x.__xxxx_xx__xx__xxx_x
                 progress.__xx__x__xxxx_x_xx_x__ = _x_xx_x___xx_xx___x_x__._none;
                 progress._x_x__xx_x___x___x_x_x = 2;
                 progress._xxxx__xxxxx__xx___x___x = _x_xx_x___xx_xx___x_x__._still;
-                progress._xx_xxxx_xx_x____x___xx_ = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "EÔQt\u0019ö"), 0, false);
+                progress._xx_xxxx_xx_x____x___xx_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "EÔQt\u0019ö"), 0, false);
                 ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xx_xxx___xxxx__xx__(progress);
                 WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._x_x___xxx______xx_xx._x_x____x_x__x____x___x_ items = brain._xx___x_x___x_xxx__x____(selectedIds, false).Item;
                 if (cancellationToken.IsCancellationRequested)
                 {
-                    return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("QcRFBCz,-?5\u0006F,\u0017\u0013çîþõÅÃ", "\u0004Ð|ÂÍ*Ï\u0007¡k§"), 0, false));
+                    return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("QcRFBCz,-?5\u0006F,\u0017\u0013çîþõÅÃ", "\u0004Ð|ÂÍ*Ï\u0007¡k§"), 0, false));
                 }
                 progress._x_x__xx_x___x___x_x_x = 4;
-                progress._xx_xxxx_xx_x____x___xx_ = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("<ø÷áçèçÃÐÔÐ¡ã\u0097º\u008E\u008A\u0085\u009B\u009Frdz|j@UE_7/;#", ""), 0, false);
+                progress._xx_xxxx_xx_x____x___xx_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("<ø÷áçèçÃÐÔÐ¡ã\u0097º\u008E\u008A\u0085\u009B\u009Frdz|j@UE_7/;#", ""), 0, false);
                 ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xx_xxx___xxxx__xx__(progress);
                 WelreLio._x_____x_xxxxxx__xx___x._x__x__xxx_xxx_x_x____x exporter = new WelreLio._x_____x_xxxxxx__xx___x._x__x__xxx_xxx_x_x____x(brain, items);
                 exporter.__xxx__xxx_x_x__x_xxxxx_();
                 if (cancellationToken.IsCancellationRequested)
                 {
-                    return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("\u008B\u00AD¬\u008C\u0098\u0085¼ifbz{\riPV\\#!8>\u0006", ""), 0, false));
+                    return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u008B\u00AD¬\u008C\u0098\u0085¼ifbz{\riPV\\#!8>\u0006", ""), 0, false));
                 }
                 exporter.___x____x_xxx_x__xxxx__(targetPath, progress, ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_, cancellationToken, delegate(string sourcePath, string destinationPath)
                 {
@@ -135,14 +135,14 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x.__xxxx_xx__xx__xxx_x
                 if (cancellationToken.IsCancellationRequested)
                 {
                     Directory.Delete(targetPath, true);
-                    return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "<ç<\u000BSÖSj:"), 0, false));
+                    return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "<ç<\u000BSÖSj:"), 0, false));
                 }
                 return _xx_xx__xxxxxxxx_______x.__xx_xx___xxx_x___xxxxx_(null);
             }
             catch (Exception ex)
             {
                 Log._x_______x_xx__x_xxx____(__x_xxxx_xxxx_xx___xx___.______x__x___x_x_x_x_x(Decode("", "ÉÎõïÎ\u001C´æ¢öfeg") + string.Format("{0}", ex)), 128);
-                return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("ü¸·¡§¨§\u0083\u0090\u0094o` PnQEC|J4$:<'\u0011\0\u0018\u000Cñ", "\u0093óãNki\u001AaVJ&Ûp"), 0, false) + Decode("ÿ", "è³.+b\u000EcCÇ") + ex.Message);
+                return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ü¸·¡§¨§\u0083\u0090\u0094o` PnQEC|J4$:<'\u0011\0\u0018\u000Cñ", "\u0093óãNki\u001AaVJ&Ûp"), 0, false) + Decode("ÿ", "è³.+b\u000EcCÇ") + ex.Message);
             }
         }
     }

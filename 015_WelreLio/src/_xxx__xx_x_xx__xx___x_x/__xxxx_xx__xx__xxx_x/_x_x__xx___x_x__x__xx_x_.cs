@@ -72,24 +72,24 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x.__xxxx_xx__xx__xxx_x
                 progress.__xx__x__xxxx_x_xx_x__ = _x_xx_x___xx_xx___x_x__._none;
                 progress._x_x__xx_x___x___x_x_x = 20;
                 progress._xxxx__xxxxx__xx___x___x = _x_xx_x___xx_xx___x_x__._still;
-                progress._xx_xxxx_xx_x____x___xx_ = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("\u00040?9/\u0010/\u001B\u0018ìèé»ÌÑÏÁÙÍ¯£³", "\u0015!Ó7\u0007\\"), 0, false);
+                progress._xx_xxxx_xx_x____x___xx_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u00040?9/\u0010/\u001B\u0018ìèé»ÌÑÏÁÙÍ¯£³", "\u0015!Ó7\u0007\\"), 0, false);
                 ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xx_xxx___xxxx__xx__(progress);
                 WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._x_x___xxx______xx_xx._x_x____x_x__x____x___x_ items = brain._xx___x_x___x_xxx__x____(selectedIds, false).Item;
                 progress._x_x__xx_x___x___x_x_x = 50;
-                progress._xx_xxxx_xx_x____x___xx_ = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("1\u0003òæâãÚÌÍßÕ¦æ\u008C·±\u0087\u009E\u009E\u0098uaaqUMN@X2$&,", "SbfX¾¾@\u0003+\u000CA"), 0, false);
+                progress._xx_xxxx_xx_x____x___xx_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("1\u0003òæâãÚÌÍßÕ¦æ\u008C·±\u0087\u009E\u009E\u0098uaaqUMN@X2$&,", "SbfX¾¾@\u0003+\u000CA"), 0, false);
                 ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xx_xxx___xxxx__xx__(progress);
                 if (cancellationToken.IsCancellationRequested)
                 {
-                    return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("\u0015/.\n\u001E\u0007>èéãùú\u008AèÓ×£¢¢¹¹\u0087", "n&*\u0091\u0089"), 0, false));
+                    return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0015/.\n\u001E\u0007>èéãùú\u008AèÓ×£¢¢¹¹\u0087", "n&*\u0091\u0089"), 0, false));
                 }
                 WelreLio._x_____x_xxxxxx__xx___x._x__x__xxx_xxx_x_x____x exporter = new WelreLio._x_____x_xxxxxx__xx___x._x__x__xxx_xxx_x_x____x(brain, items);
                 exporter.__xxx__xxx_x_x__x_xxxxx_();
                 progress._x_x__xx_x___x___x_x_x = 80;
-                progress._xx_xxxx_xx_x____x___xx_ = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("FrawmRi]Z.&7y\r\u0004\u001A\u001A\u0014æ", ""), 0, false);
+                progress._xx_xxxx_xx_x____x___xx_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("FrawmRi]Z.&7y\r\u0004\u001A\u001A\u0014æ", ""), 0, false);
                 ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xx_xxx___xxxx__xx__(progress);
                 if (cancellationToken.IsCancellationRequested)
                 {
-                    return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "\u0084¾NÝ\u009D"), 0, false));
+                    return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "\u0084¾NÝ\u009D"), 0, false));
                 }
                 File.WriteAllText(targetPath, exporter.___xx_x_x_x_x__x__x__xx_(true), new UTF8Encoding());
                 return _xx_xx__xxxxxxxx_______x.__xx_xx___xxx_x___xxxxx_(null);
@@ -97,7 +97,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x.__xxxx_xx__xx__xxx_x
             catch (System.Exception ex)
             {
                 Log._x_______x_xx__x_xxx____(__x_xxxx_xxxx_xx___xx___.______x__x___x_x_x_x_x(Decode("\u001A\u0014\u001F\u001B\t¢íåå÷ËË\u0093ß¹¸\u00A0¤©ÞË", "\u0089cÐ¡Kd»Â³\u0095") + string.Format("{0}", ex)), 91);
-                return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("`TCU3<\u000B?<\u0008\u0004\u0015WÅõüúîçßÃÑÑ¡\u0088¬«\u008D\u009B\u0084", "I\\\u0013l\tm÷\u0094¥"), 0, false) + Decode("\u0010", "") + ex.Message);
+                return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("`TCU3<\u000B?<\u0008\u0004\u0015WÅõüúîçßÃÑÑ¡\u0088¬«\u008D\u009B\u0084", "I\\\u0013l\tm÷\u0094¥"), 0, false) + Decode("\u0010", "") + ex.Message);
             }
         }
     }

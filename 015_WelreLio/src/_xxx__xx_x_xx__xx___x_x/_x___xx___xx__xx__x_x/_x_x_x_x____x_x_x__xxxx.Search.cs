@@ -60,22 +60,22 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x
                     var state = WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x.___xxx____x_xxxx__x_xxxx.___xxx_x__x_xxxx_____xx_();
                     if (state == Entities._x_xxx__xxx_xx__xxxxx_.Idle)
                     {
-                        header._xx_xxx__x__x_xxx_x__x_ = Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", ""), 0, false);
+                        header._xx_xxx__x__x_xxx_x__x_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false);
                         return;
                     }
                     if (state == Entities._x_xxx__xxx_xx__xxxxx_.Finished)
                     {
-                        header._xx_xxx__x__x_xxx_x__x_ = Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "Ì8\u0011½_`"), 0, false);
+                        header._xx_xxx__x__x_xxx_x__x_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "Ì8\u0011½_`"), 0, false);
                         return;
                     }
                     if (state == Entities._x_xxx__xxx_xx__xxxxx_.Failed)
                     {
-                        header._xx_xxx__x__x_xxx_x__x_ = Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("uHUI!!\u00022-\u0010\0\u0007TÂúê÷éÁáÇÔ°", ">¡\u0086¿("), 0, false);
+                        header._xx_xxx__x__x_xxx_x__x_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("uHUI!!\u00022-\u0010\0\u0007TÂúê÷éÁáÇÔ°", ">¡\u0086¿("), 0, false);
                         return;
                     }
                     if (state == Entities._x_xxx__xxx_xx__xxxxx_.Running)
                     {
-                        header._xx_xxx__x__x_xxx_x__x_ = Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Shared._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___ ? Decode("ÌÃÌÆØª\u009Bµ¤«\u0089\u0098Ý¹plqc{fDZV%\u001F&89\u000B\u001C\u0001", "\u009C¨hñ*\u00A0\u001B.u") : Decode("ÊÅÆÜÖÔ\u0091¯¢\u00AD³\u0092Ã·\u0089fke}\\NDX_\u000F(3\u0018\r", ",\u0084J\u009Eª"), 0, false);
+                        header._xx_xxx__x__x_xxx_x__x_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Shared._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___ ? Decode("ÌÃÌÆØª\u009Bµ¤«\u0089\u0098Ý¹plqc{fDZV%\u001F&89\u000B\u001C\u0001", "\u009C¨hñ*\u00A0\u001B.u") : Decode("ÊÅÆÜÖÔ\u0091¯¢\u00AD³\u0092Ã·\u0089fke}\\NDX_\u000F(3\u0018\r", ",\u0084J\u009Eª"), 0, false);
                         return;
                     }
                     throw new Exception(Decode("\u001D!3%\u0014\u000E\u0011\råã®ùõÍÁãÝÓ§¹½´\u008CÉ", "") + string.Format("{0}", state));
@@ -156,18 +156,18 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x
                     {
                         _host.___x_x____x___x_xxxxx_x_._x____x_xx____xx_x_xxxx_(found);
 
-                        ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xx_xxx___xxxx__xx__(Shared.__x__xxx_____xxxx_x__xx.___xx_x___x_xxx__x__xx(Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("sBOG_+\u00184+*\n\u0019Z:áýùáÿÑÉ×ø¸\u0081«", ""), 0, false), _host.___x_x____x___x_xxxxx_x_.__x_x__x__xx______x___x, Shared.__x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Info, Shared._x_xx_x___xx_xx___x_x__.None));
+                        ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xx_xxx___xxxx__xx__(Shared.__x__xxx_____xxxx_x__xx.___xx_x___x_xxx__x__xx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("sBOG_+\u00184+*\n\u0019Z:áýùáÿÑÉ×ø¸\u0081«", ""), 0, false), _host.___x_x____x___x_xxxxx_x_.__x_x__x__xx______x___x, Shared.__x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Info, Shared._x_xx_x___xx_xx___x_x__.None));
                     }
                     catch (Shared.__x_xx_x_x_x_xx__xx__xx_)
                     {
-                        ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xx_xxx___xxxx__xx__(Shared.__x__xxx_____xxxx_x__xx.___xx_x___x_xxx__x__xx(Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode(" \u001FàúìþÏÁØÇÕ´é\u009E§µ\u0095\u008B\u0085\u009DToa`{K^BpV\")15", ""), 0, false), _host.___x_x____x___x_xxxxx_x_.__x_x__x__xx______x___x, Shared.__x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Info, Shared._x_xx_x___xx_xx___x_x__.None));
+                        ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xx_xxx___xxxx__xx__(Shared.__x__xxx_____xxxx_x__xx.___xx_x___x_xxx__x__xx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(" \u001FàúìþÏÁØÇÕ´é\u009E§µ\u0095\u008B\u0085\u009DToa`{K^BpV\")15", ""), 0, false), _host.___x_x____x___x_xxxxx_x_.__x_x__x__xx______x___x, Shared.__x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Info, Shared._x_xx_x___xx_xx___x_x__.None));
                     }
 
                     _xxxx_xx_x_x__xxx___x_xx();
                     return null;
                 }
 
-                ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xx_xxx___xxxx__xx__(Shared.__x__xxx_____xxxx_x__xx.___xx_x___x_xxx__x__xx(Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("ÁüÁÕÍÝî¦¹¤´«È¤\u0090µl~WwjHI", "ò8D#ÔÖ\u0095sUÛ\u001E"), 0, false), _host.___x_x____x___x_xxxxx_x_.__x_x__x__xx______x___x, Shared.__x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Info, Shared._x_xx_x___xx_xx___x_x__.None));
+                ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xx_xxx___xxxx__xx__(Shared.__x__xxx_____xxxx_x__xx.___xx_x___x_xxx__x__xx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÁüÁÕÍÝî¦¹¤´«È¤\u0090µl~WwjHI", "ò8D#ÔÖ\u0095sUÛ\u001E"), 0, false), _host.___x_x____x___x_xxxxx_x_.__x_x__x__xx______x___x, Shared.__x__xxx_____xxxx_x__xx._xxxx__xxxx__x_xxxxx__xx.Info, Shared._x_xx_x___xx_xx___x_x__.None));
             }
 
             return text;
@@ -251,20 +251,20 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x
 
                     if (_primaryCount == 1)
                     {
-                        primaryHeader.__xx_x______x_xx_x_xx_xx = Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("\u0091¬±¥½\u008D¾\u0096\u0089wed9QKIpU,%.89)\n\u0006\u001Aè", ""), 0, false);
+                        primaryHeader.__xx_x______x_xx_x_xx_xx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0091¬±¥½\u008D¾\u0096\u0089wed9QKIpU,%.89)\n\u0006\u001Aè", ""), 0, false);
                     }
                     else
                     {
-                        primaryHeader.__xx_x______x_xx_x_xx_xx = Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("|S\\6(:\u000B\u0005\u0014\u001B\u0019\u0008\u00ADÉþõòÇÃÐö£½³¿»\u0096", "gþ+\u009DPkó¨C"), new string[] { _primaryCount.ToString(Decode("§à", "ÖÉÕSæKùo½")) });
+                        primaryHeader.__xx_x______x_xx_x_xx_xx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("|S\\6(:\u000B\u0005\u0014\u001B\u0019\u0008\u00ADÉþõòÇÃÐö£½³¿»\u0096", "gþ+\u009DPkó¨C"), new string[] { _primaryCount.ToString(Decode("§à", "ÖÉÕSæKùo½")) });
                     }
 
                     if (_secondaryCount == 1)
                     {
-                        secondaryHeader.__xx_x______x_xx_x_xx_xx = Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("qLQE]-\u001E6)\u0014\u0004\u001BX2êîÂëÅÁËÇÙ\u00AD©´\u0095¾\u0092\u008E\u009C", "(±lÛÇEÑ(\u00A0"), 0, false);
+                        secondaryHeader.__xx_x______x_xx_x_xx_xx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("qLQE]-\u001E6)\u0014\u0004\u001BX2êîÂëÅÁËÇÙ\u00AD©´\u0095¾\u0092\u008E\u009C", "(±lÛÇEÑ(\u00A0"), 0, false);
                     }
                     else
                     {
-                        secondaryHeader.__xx_x______x_xx_x_xx_xx = Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("«ef|vtqOBMS2c\u0004)\u0007\u000F\u0015\u0005\u001Bëïö×ÀÜÌÞØ·", "V6t÷Î²°Ì"), new string[] { _secondaryCount.ToString(Decode("j;", "©#\u00016\u000C¡'¬")) });
+                        secondaryHeader.__xx_x______x_xx_x_xx_xx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("«ef|vtqOBMS2c\u0004)\u0007\u000F\u0015\u0005\u001Bëïö×ÀÜÌÞØ·", "V6t÷Î²°Ì"), new string[] { _secondaryCount.ToString(Decode("j;", "©#\u00016\u000C¡'¬")) });
                     }
 
                     results.Insert(0, primaryHeader);
@@ -300,7 +300,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x
                 if (_offerQueryItem & isQueryCandidate)
                 {
                     var queryItem = new __xxx__x______xx_x_(_x__x___x_xx_xx_x_x_x___.__xxx_xxx__xx_xxx__xxx_x, ______x___xxxxx__x____x.___x_xxxx__xxxx__xx_xxxx, _x_xx__xx__x_x___x_x_x_._x__xxx_x_x_xx_xxxxx____, Entities._xx___xx_____x_xxx_x_.None);
-                    queryItem.__xx_x______x_xx_x_xx_xx = Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("[jwoGC`\\32\"!r*\u0004\u0002\u001D\ròØæ÷", ""), new string[] { request._x_xxxx_x_xx_x__x_xx_x_ });
+                    queryItem.__xx_x______x_xx_x_xx_xx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("[jwoGC`\\32\"!r*\u0004\u0002\u001D\ròØæ÷", ""), new string[] { request._x_xxxx_x_xx_x__x_xx_x_ });
                     results.Insert(0, queryItem);
                     ShowResults(results, false);
                     headerShown = true;
@@ -329,7 +329,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x
                 if (_showProgressHeader && !headerShown)
                 {
                     var progressItem = new __xxx__x______xx_x_(_x__x___x_xx_xx_x_x_x___.__xxx_xxx__xx_xxx__xxx_x, ______x___xxxxx__x____x.___x_xxxx__xxxx__xx_xxxx, _x_xx__xx__x_x___x_x_x_.___xx____xx_x_xxxx__, Entities._xx___xx_____x_xxx_x_.None);
-                    progressItem.__xx_x______x_xx_x_xx_xx = Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Shared._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___ ? Decode("sBOG_+\u00184+*\n\u0019Z8ðìñãûæÄÚÖ¥\u009F¦¸¹\u008B\u009C\u0081", "\u0017Qy>Áb¢Ñ;") : Decode("o&+#;74\u0008\u0007\u000Eîý¾ÔìÀÍÇß\u0082\u00A0¦º¹©\u008A\u0091¶R", "Å!\u0001TÈtâ\u008F3"), 0, false);
+                    progressItem.__xx_x______x_xx_x_xx_xx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Shared._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___ ? Decode("sBOG_+\u00184+*\n\u0019Z8ðìñãûæÄÚÖ¥\u009F¦¸¹\u008B\u009C\u0081", "\u0017Qy>Áb¢Ñ;") : Decode("o&+#;74\u0008\u0007\u000Eîý¾ÔìÀÍÇß\u0082\u00A0¦º¹©\u008A\u0091¶R", "Å!\u0001TÈtâ\u008F3"), 0, false);
                     results.Insert(0, progressItem);
                     ShowResults(results, false);
                     headerShown = true;
@@ -342,7 +342,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x
                 if (________x_xxxx_x__xx__xx == ____xxxxx____x_xx_x_x_x._xx_x____xxx_xxx_____x_x && results.Count > 0)
                 {
                     var thoughtsHeader = new __xxx__x______xx_x_(_x__x___x_xx_xx_x_x_x___.__xxx_xxx__xx_xxx__xxx_x, ______x___xxxxx__x____x.____x_xxx_xxx___xx_x_xx_, _x_xx__xx__x_x___x_x_x_._x___xx__xxxxxxx__x_, Entities._xx___xx_____x_xxx_x_.None);
-                    thoughtsHeader.__xx_x______x_xx_x_xx_xx = Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("®`mayIzJEH(?|\r\u0008\u0008\u001B\u0012\u0014÷ùÝññÍÞõÕ¦\u008C¦²°\u0091\u009F", "r0äv5J%Ir\u009Cü\u0001w¿"), 0, false);
+                    thoughtsHeader.__xx_x______x_xx_x_xx_xx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("®`mayIzJEH(?|\r\u0008\u0008\u001B\u0012\u0014÷ùÝññÍÞõÕ¦\u008C¦²°\u0091\u009F", "r0äv5J%Ir\u009Cü\u0001w¿"), 0, false);
                     results.Insert(0, thoughtsHeader);
                 }
 
@@ -393,7 +393,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x
                 if (results.Count > 0)
                 {
                     var contentHeader = new __xxx__x______xx_x_(_x__x___x_xx_xx_x_x_x___.__xxx_xxx__xx_xxx__xxx_x, ______x___xxxxx__x____x.____x_xxx_xxx___xx_x_xx_, _x_xx__xx__x_x___x_x_x_._x___xx__xxxxxxx__x_, Entities._xx___xx_____x_xxx_x_.None);
-                    contentHeader.__xx_x______x_xx_x_xx_xx = Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "!ïÃ\\\u0011k"), 0, false);
+                    contentHeader.__xx_x______x_xx_x_xx_xx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "!ïÃ\\\u0011k"), 0, false);
                     results.Insert(0, contentHeader);
                 }
 
@@ -432,7 +432,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x
                 if (results.Count > 0)
                 {
                     var extendedHeader = new __xxx__x______xx_x_(_x__x___x_xx_xx_x_x_x___.__xxx_xxx__xx_xxx__xxx_x, ______x___xxxxx__x____x.____x_xxx_xxx___xx_x_xx_, _x_xx__xx__x_x___x_x_x_._x___xx__xxxxxxx__x_, Entities._xx___xx_____x_xxx_x_.None);
-                    extendedHeader.__xx_x______x_xx_x_xx_xx = Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("Tktn@Bc]L3! u'\u0011\u0004\u0012\u000CëíÿÛÕÜÎÕÕ©®¼\u00AD\u0093", "\u009BkD»¦v£\u008A"), 0, false);
+                    extendedHeader.__xx_x______x_xx_x_xx_xx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("Tktn@Bc]L3! u'\u0011\u0004\u0012\u000CëíÿÛÕÜÎÕÕ©®¼\u00AD\u0093", "\u009BkD»¦v£\u008A"), 0, false);
                     results.Insert(0, extendedHeader);
                 }
 
@@ -713,8 +713,8 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x
                         break;
                 }
 
-                string typeName = Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "Ô4\nA×A§z") + typeKey, 0, false);
-                item._x_x_______x_x___xx___ = typeName + Decode("JOX", "") + Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "ßäsó?°Ü") + issue._x__x_x_____xx_xxx_xxx__, 0, false) + Decode("", "QÛ\u008DðÓd") + Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "'~8ËÕ@\u0086Â") + issue.__xxx__xx_xxxxxxx_xxxx_x, 0, false);
+                string typeName = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "Ô4\nA×A§z") + typeKey, 0, false);
+                item._x_x_______x_x___xx___ = typeName + Decode("JOX", "") + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "ßäsó?°Ü") + issue._x__x_x_____xx_xxx_xxx__, 0, false) + Decode("", "QÛ\u008DðÓd") + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "'~8ËÕ@\u0086Â") + issue.__xxx__xx_xxxxxxx_xxxx_x, 0, false);
                 item._xx_x_x_xxx_x___xxx__x_ = issue;
 
                 items.Add(item);
@@ -775,9 +775,9 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x
                         }
                         if (_showFilters)
                         {
-                            _selectionCheckBox = new __x__x_x______xxxxxxx__x(Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("ÒÿÓÆÅÄÀÔÅÉØý\u0080ÞÆÄÓ", "\u008B=UÕÉ  ýñ"), 0, false))
+                            _selectionCheckBox = new __x__x_x______xxxxxxx__x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÒÿÓÆÅÄÀÔÅÉØý\u0080ÞÆÄÓ", "\u008B=UÕÉ  ýñ"), 0, false))
                             {
-                                TooltipText = Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("Ï¿Å×ÒÒÓ\u0091¬±§«\u0096ÅüeefxwwÓ9bq`|U\u0003P", "±UÉ\u0095UõJCðö\u0005r"), 1, false),
+                                TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("Ï¿Å×ÒÒÓ\u0091¬±§«\u0096ÅüeefxwwÓ9bq`|U\u0003P", "±UÉ\u0095UõJCðö\u0005r"), 1, false),
                                 State = _limitToSelection ? CheckBoxState.On : CheckBoxState.Off,
                                 CanGetFocus = false
                             };
@@ -787,9 +787,9 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x
                                 SetFilters(_limitToNearby && !isOn, isOn);
                             };
 
-                            _nearbyCheckBox = new __x__x_x______xxxxxxx__x(Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("$\u001BäþðòóÍÜÃÑ°å\u0091±\u0089\u008B\u008A\u0082\u009Dvo]wL^", "¼¥æÜ\u009Fºå²"), 0, false))
+                            _nearbyCheckBox = new __x__x_x______xxxxxxx__x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("$\u001BäþðòóÍÜÃÑ°å\u0091±\u0089\u008B\u008A\u0082\u009Dvo]wL^", "¼¥æÜ\u009Fºå²"), 0, false))
                             {
-                                TooltipText = Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("¦\u0099eyqqrB]@P7d\u001206\n\t\u0003\u001AðíßùòÜ", "È²â\u0097¼\u0019\rss³"), 1, false),
+                                TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¦\u0099eyqqrB]@P7d\u001206\n\t\u0003\u001AðíßùòÜ", "È²â\u0097¼\u0019\rss³"), 1, false),
                                 State = _limitToNearby ? CheckBoxState.On : CheckBoxState.Off,
                                 CanGetFocus = false
                             };
@@ -884,17 +884,17 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x
                 CommitSelection();
             }
 
-            string progressSuffix = stage == SearchStage.Finished ? "" : Decode("[", "#\u008C\\o~\u00A0i\u0095<") + Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("õÈÕÉ¡¡\u0082²\u00AD\u0090\u0080\u0087ÔDfeyzvCu[3", "\"E·\u0087\\"), 0, false) + Decode(" ", "F!\u009B¦Óã");
+            string progressSuffix = stage == SearchStage.Finished ? "" : Decode("[", "#\u008C\\o~\u00A0i\u0095<") + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("õÈÕÉ¡¡\u0082²\u00AD\u0090\u0080\u0087ÔDfeyzvCu[3", "\"E·\u0087\\"), 0, false) + Decode(" ", "F!\u009B¦Óã");
             if (_statusLabel != null)
             {
                 string statusText;
                 if (_resultCount == 1)
                 {
-                    statusText = Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("B}~TN\\i':%;*K#\u001D\u001FÌéûõõ", "ïEZ\u0081½\u009E"), 0, false) + progressSuffix;
+                    statusText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("B}~TN\\i':%;*K#\u001D\u001FÌéûõõ", "ïEZ\u0081½\u009E"), 0, false) + progressSuffix;
                 }
                 else
                 {
-                    statusText = Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "Î¬\u0093a\u0081!*Û"), new string[] { _resultCount.ToString(Decode("v/", "\n¢Ë\u009F4£®")) }) + progressSuffix;
+                    statusText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "Î¬\u0093a\u0081!*Û"), new string[] { _resultCount.ToString(Decode("v/", "\n¢Ë\u009F4£®")) }) + progressSuffix;
                 }
 
                 _statusLabel.Text = statusText;
@@ -1075,7 +1075,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x
                 var content = new HBox();
                 var spinner = new ___x____xx_xxxx_x__xx_x_ { HeightRequest = 20, WidthRequest = 20 };
                 content.PackStart(spinner);
-                content.PackStart(new _x_xx__xx_x__xxx_xx_x_x(Shared._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("ÅøÅÙÑÑ\u0092¢½\u00A0°\u0097Ä¢\u009Daum}uMM", "ºÐ®³¼Å½»"), 0, false)));
+                content.PackStart(new _x_xx__xx_x__xxx_xx_x_x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÅøÅÙÑÑ\u0092¢½\u00A0°\u0097Ä¢\u009Daum}uMM", "ºÐ®³¼Å½»"), 0, false)));
                 _hintWindow.Content = content;
 
                 var origin = ___xx__xx__xx___xxx_x_x._x___xxxxx___xx_x_xx_xxx.__x_____x_____x_xxxx__(this);

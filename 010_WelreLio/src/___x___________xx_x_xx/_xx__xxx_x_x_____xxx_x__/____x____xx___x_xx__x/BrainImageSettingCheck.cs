@@ -72,10 +72,10 @@ internal sealed class BrainImageSettingCheck : _xx_x___x_xx_____xx__x_
         context._xxx__xxxx__x_xx_____.Add(
             new __x___xx_xxxx__x_x_xx_
             {
-                _____xx__x__xx____x_xxxx = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                _____xx__x__xx____x_xxxx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Unmask("", ""), 0, false
                 ),
-                __xxxxxxx_x_x_x___ = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                __xxxxxxx_x_x_x___ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Unmask("", "a&Wm\u0004Ì\u001EÞ"), 0, false
                 ),
                 _xxxx____xxxx___xxx_x = new RepairAction(
@@ -114,7 +114,7 @@ internal sealed class BrainImageSettingCheck : _xx_x___x_xx_____xx__x_
         private readonly _x_x_x_____xxxxxxxxx__xx _brain;
 
         public override string _xx___xxxxxx_x___x_xxx__ =>
-            __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(Unmask("", "¬\u008AÆv7è))\u0093"), 0, false);
+            global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unmask("", "¬\u008AÆv7è))\u0093"), 0, false);
 
         public RepairAction(_x_xxxxxx_x__xx_x__x___x brainService, IBrainDataConnectionManager connectionManager,
             _x_x_x_____xxxxxxxxx__xx brain) :

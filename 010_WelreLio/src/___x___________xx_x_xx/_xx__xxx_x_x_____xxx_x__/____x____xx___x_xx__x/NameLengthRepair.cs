@@ -20,8 +20,8 @@ namespace WelreLio.___x___________xx_x_xx._xx__xxx_x_x_____xxx_x__.____x____xx__
             if (truncated) {
                 List<__x___xx_xxxx__x_x_xx_> issues = context._xxx__xxxx__x_xx_____;
                 __x___xx_xxxx__x_x_xx_ issue = new __x___xx_xxxx__x_x_xx_();
-                issue._____xx__x__xx____x_xxxx = _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("ñÝ·«\u0098¶«\u0083\u008A\u0086\u0092ws?LmO@Y^&\u0005995+\r\u001E\u001FÒààäéàÎÁÚ²®¾¡µ\u008C\u0084", "}à\u0099½8âËA]µLÌ|nz"), 0, false);
-                issue.__xxxxxxx_x_x_x___ = _xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(DecodeString("eI[Wt*?7>\u0012\u000E\u001A\u000CR×øøõòÃÉøÒ¬¢\u009E¶³\u0080\u00A0\u009C\u0094eMud}WECN('!", ""), new string[]{(originalName.Length - 1024).ToString()});
+                issue._____xx__x__xx____x_xxxx = ___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ñÝ·«\u0098¶«\u0083\u008A\u0086\u0092ws?LmO@Y^&\u0005995+\r\u001E\u001FÒààäéàÎÁÚ²®¾¡µ\u008C\u0084", "}à\u0099½8âËA]µLÌ|nz"), 0, false);
+                issue.__xxxxxxx_x_x_x___ = ___xx_xxx_________xx_x__.Localization.GetText(DecodeString("eI[Wt*?7>\u0012\u000E\u001A\u000CR×øøõòÃÉøÒ¬¢\u009E¶³\u0080\u00A0\u009C\u0094eMud}WECN('!", ""), new string[]{(originalName.Length - 1024).ToString()});
                 issue.__xx____xxx_xxx_xxx_xx_ = entity;
                 issues.Add(issue);
             }

@@ -57,7 +57,7 @@ internal sealed class SourceReferenceCheck : _x__x_x______xxx_x____xx<____x_xx_x
             context.___xxx_xxx_x__xx____xx_.__xx___x________xxx__x(model, true, false);
             context._x____xx_x_xx___xx__xxxx.___xx___xxx_x_x____x____(new[] { ((____xx__x_x_x_x__xxxxx_)model).Id });
             context._____x_xx______xxx_x_x_.Add(
-                __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Unmask("", ""), 0, false
                 )
             );

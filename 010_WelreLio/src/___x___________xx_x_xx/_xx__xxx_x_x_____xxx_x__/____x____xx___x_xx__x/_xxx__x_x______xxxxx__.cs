@@ -84,11 +84,11 @@ namespace WelreLio.___x___________xx_x_xx._xx__xxx_x_x_____xxx_x__.____x____xx__
             {
                 var action = context._xxx__xxxx__x_xx_____;
                 var log = new __x___xx_xxxx__x_x_xx_();
-                log._____xx__x__xx____x_xxxx = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                log._____xx__x__xx____x_xxxx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     DecodeString("Ñý×ËøÖË£ª¦²\u0096\u0090Þ²\u0093vymOJFEPV1\u000227\u0004;\u0007\u0019\u000FðÏ÷êÃÕÇÅÈª¥¿", "퓓펐폺폎폄폘폘폕폇폓"),
                     new[] { thought.Name });
                 log.__xxxxxxx_x_x_x___ =
-                    __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         DecodeString("±\u009Dpj[wTBIGU73\u007F\u001D2\u0016\u0019\r/êæåðöÑâÒ×¤\u0084\u00A0¸º\u00A0\u008E\u0081\u009Asa\u007FbtKE", "ìeÆÜ\u0092\u009F1(ßdq"),
                         fields: 0, transferableLog: false);
                 log.__xx____xxx_xxx_xxx_xx_ = thought;
@@ -100,11 +100,11 @@ namespace WelreLio.___x___________xx_x_xx._xx__xxx_x_x_____xxx_x__.____x____xx__
             {
                 var action = context._xxx__xxxx__x_xx_____;
                 var log = new __x___xx_xxxx__x_x_xx_();
-                log._____xx__x__xx____x_xxxx = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                log._____xx__x__xx____x_xxxx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     DecodeString("\u001E\0\u001C\u000E?\u0013ðîõëÉÓ×\u009Bî¦º°±\u00AD\u0083\u0089\u00A0\u0093l\u007FvpkhLY^\u0011!?%*!\t\0\u0019óáÿâôËÅ", ""),
                     new[] { thought.Name });
                 log.__xxxxxxx_x_x_x___ =
-                    __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         DecodeString(":äøòÓÏÜÊÑÏ\u00AD¿«÷²\u0082\u009E\u0094\u0095vnvMHH[RT7\u000405:*\u0002\u001A\u001CÆìãôìÌÜÇÓ®¦", ""),
                         fields: 0, transferableLog: false);
                 log.__xx____xxx_xxx_xxx_xx_ = thought;
@@ -116,11 +116,11 @@ namespace WelreLio.___x___________xx_x_xx._xx__xxx_x_x_____xxx_x__.____x____xx__
             {
                 var action = context._xxx__xxxx__x_xx_____;
                 var log = new __x___xx_xxxx__x_x_xx_();
-                log._____xx__x__xx____x_xxxx = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                log._____xx__x__xx____x_xxxx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     DecodeString("_C]Q~P1)4(\u0008\u001C\u0016X)öâÿôÅÃúÝÓ¶\u00AD¹¬\u0091\u0087\u0080\u0091¨kecl[C^WI+9$>1\u000B", "苸茯敘櫌優讄"),
                     fields: 0, transferableLog: false);
                 log.__xxxxxxx_x_x_x___ =
-                    __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         DecodeString("ÓÿÑÍúÔµ\u00AD¨¤´\u0090\u0092Ü\u00ADsab{x@\u007FZV5 &!\u0012\u0002\u0007\u00144\u0010èêÐþÑÊÂÞÎ±¥¼´", "9~E\u009A\n©VÌ0"),
                         new[] { (originalName.Length - 1024).ToString() });
                 log.__xx____xxx_xxx_xxx_xx_ =
@@ -133,11 +133,11 @@ namespace WelreLio.___x___________xx_x_xx._xx__xxx_x_x_____xxx_x__.____x____xx__
             {
                 var action = context._xxx__xxxx__x_xx_____;
                 var log = new __x___xx_xxxx__x_x_xx_();
-                log._____xx__x__xx____x_xxxx = __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                log._____xx__x__xx____x_xxxx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     DecodeString("ÃïáýêÄÅÝØ´¤\u00A0¢Ì½\u0082\u009E\u0093khpOJFEPV1\028\u0004\u0004<\u001E\u0012öÿÖüÓÄÜÜÌ·£¾¶", "䰅䬥䬤䬰䭒䯤䯜䯟䰱䰴䰰䯂𣩃𣩚"),
                     fields: 0, transferableLog: false);
                 log.__xxxxxxx_x_x_x___ =
-                    __xxxxxxxx_x_x____x_xxx._x__x_x___________x____x(
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         DecodeString("挻挺挘拕挮挮挅挋挺挄挦挘挎挭挭挺㭲㭞㮿㮘㮔㮣ⷔ⷗ⷴⷎⷝⷭⷍⷜⷜⶵ⶯", "k¨åðØû{"),
                         new[] { (originalLabel.Length - 1024).ToString() });
                 log.__xx____xxx_xxx_xxx_xx_ =

@@ -41,10 +41,10 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxxx_x___xx_x______xx_._xxxxxxx___x
                     String sanitizedName = __x__xxx_xxxxxx_x__xx__x._x___xxx_x__x_xx_xx___(channel.Name, false, true);
                     List<_x_x_xx__xx__xxxx_xx> notifications = context._x_xx_xxx_x_____xxx_x_xx;
                     _x_x_xx__xx__xxxx_xx notification = new _x_x_xx__xx__xxxx_xx();
-                    notification.__x__x_x______x_xxxxx_x = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                    notification.__x__x_x______x_xxxxx_x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         Decrypt("Ñý×ËøÖË£ª¦²\u0096\u0090Þ¾\u0092jhszNjXVL$/'?\u0013\u001B&\u0018<ðÿóúÈÊËÛÈ\u0090¢¾ª«", "¦^#mpÃQ"),
                         new string[] { channel.Name });
-                    notification.__x_xx___xxx_xx_xxx__ = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+                    notification.__x_xx___xxx_xx_xxx__ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         Decrypt("\u0013?\u0011\r:\u0014õíèäôÐÒ\u009Cð¬««²½\u008F©\u0099\u0099rfmayQYxV~2958\n\u0004\u0015\u0019\nÉãýý", "\\Gz9@\u008Cç·\u000BË"),
                         new string[] { channel.Name, sanitizedName });
                     notification._xxxxxx__xxx___xx_xxx = channel;
@@ -116,9 +116,9 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxxx_x___xx_x______xx_._xxxxxxx___x
                 {
                     if (string.IsNullOrEmpty(_name))
                     {
-                        return _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decrypt("", "\u00A0\u008A¸ùÈvþv\u0089"), 0, false);
+                        return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("", "\u00A0\u008A¸ùÈvþv\u0089"), 0, false);
                     }
-                    return _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decrypt("", ""), 1, false);
+                    return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("", ""), 1, false);
                 }
             }
 
@@ -131,15 +131,15 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxxx_x___xx_x______xx_._xxxxxxx___x
                     channelManager._xx_xx__x__x__xx_______(_channelId, true);
                     channelManager.___xx__x_xxx_xxx_x__x__(true);
                     _messageService._xx__xxxxxxxxx_x_xxx_x__(
-                        _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decrypt("", "Ú\u0095tÒ-~_à£"), 0, false),
-                        _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decrypt("¿b~pQqRHSI+=)y\u0017\t\0\u0016\u001DàäÎâéÅÈÚÔ¥©º\u009B½\u008E\u008F°\u009Btna{_LGATZ2(0\u001F\u0007\u001A\u0013\u0005\u0017õøúõÏ", "xh\u008C\u008EÛ<y½c\u001470ë\"í4¼"), 0, false));
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("", "Ú\u0095tÒ-~_à£"), 0, false),
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("¿b~pQqRHSI+=)y\u0017\t\0\u0016\u001DàäÎâéÅÈÚÔ¥©º\u009B½\u008E\u008F°\u009Btna{_LGATZ2(0\u001F\u0007\u001A\u0013\u0005\u0017õøúõÏ", "xh\u008C\u008EÛ<y½c\u001470ë\"í4¼"), 0, false));
                     return;
                 }
                 channelManager.__x___x_xxxxxx_x__xx__xx(_name, _channelId);
                 channelManager.___xx__x_xxx_xxx_x__x__(true);
                 _messageService._xx__xxxxxxxxx_x_xxx_x__(
-                    _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decrypt("FhdvWKXV]3!;/s-\u0007\u001E\u001CçæâÔè×ËÒÐÒ££\u00A0\u0095\u0083\u0084\u0095¶\u009Drd{uaF]GR 86>5\u0001\u001B\u001A\u0018", "NÃ9¶\u007Fvdl¬"), 1, false),
-                    _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decrypt("ãÏÁÝ\u008A¤¥½¸\u0094\u0084\u0080\u0082-C}tzALXz6=146\u0008\t\u001D\u000EÏéâóÜÇßÛÖ®\u0084¡¸¬\u008F\u008F\u0085\u009DdCkf\u007FQCALV)#", ""), 1, false));
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("FhdvWKXV]3!;/s-\u0007\u001E\u001CçæâÔè×ËÒÐÒ££\u00A0\u0095\u0083\u0084\u0095¶\u009Drd{uaF]GR 86>5\u0001\u001B\u001A\u0018", "NÃ9¶\u007Fvdl¬"), 1, false),
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("ãÏÁÝ\u008A¤¥½¸\u0094\u0084\u0080\u0082-C}tzALXz6=146\u0008\t\u001D\u000EÏéâóÜÇßÛÖ®\u0084¡¸¬\u008F\u008F\u0085\u009DdCkf\u007FQCALV)#", ""), 1, false));
             }
 
             private static string Decrypt(string text, string key)

@@ -30,7 +30,7 @@ internal sealed class MissingDefaultItemCheck : _x_x_x_xxxxxx_x_x_xxxx
             } else {
                 Log._x___x_x_xxx_xxx_xxx_x(_xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(Decode("ÊÿâòÁ\u008CÝÕµè©¿³\u0080Ë\u009A\u0096lm/BuK^UQ4g=0(\u0017\u0003\u001F\u001F_àâæ»àÛÑÞÐå", "\"Å\u00ADóX&Î") + $"{ context.____x_xxxx_xx_xx___x_xxx._xx_xx___xxx_____x_x_x_ }", new object[] { }), 50);
             }
-            context._x_xx_xxx_x_____xxx_x_xx.Add(new _x_x_xx__xx__xxxx_xx { __x__x_x______x_xxxxx_x = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("|hpg:3)unek21#iogofaj", ""), 0, false), __x_xx___xxx_xx_xxx__ = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("«¯½µ,=>:8×¦¨«ßä>8>?8>9;;<;", "ö\u0081ùÒvFí°SÇÝ"), 0, false), _x_xx______xx_x_xxxx___x = new MissingDefaultItemCheck.RecreateDefaultItemFix(_ui, _connectionManager, context.____x_xxxx_xx_xx___x_xxx) });
+            context._x_xx_xxx_x_____xxx_x_xx.Add(new _x_x_xx__xx__xxxx_xx { __x__x_x______x_xxxxx_x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("|hpg:3)unek21#iogofaj", ""), 0, false), __x_xx___xxx_xx_xxx__ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("«¯½µ,=>:8×¦¨«ßä>8>?8>9;;<;", "ö\u0081ùÒvFí°SÇÝ"), 0, false), _x_xx______xx_x_xxxx___x = new MissingDefaultItemCheck.RecreateDefaultItemFix(_ui, _connectionManager, context.____x_xxxx_xx_xx___x_xxx) });
         }
         private static string Decode(string text, string key) {
             var seed = (char)(key[0] + key[1] + key[2] + key[3]);
@@ -56,7 +56,7 @@ internal sealed class MissingDefaultItemCheck : _x_x_x_xxxxxx_x_x_xxxx
                        _brain = brain;
                    }
 
-                   public override string ____x_xxx___x__x_x_xxx => _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("ÓÿÑÍúÔµ\u00AD¨¤´\u0090\u0092Ü´h{|\u007FsCc]T%\u0013&:)\u0004\u0002\u00059\u001CòäûõöÀÄÛÛ", "êT\u0098¿-è\u008Dúe;"), 0, false);
+                   public override string ____x_xxx___x__x_x_xxx => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÓÿÑÍúÔµ\u00AD¨¤´\u0090\u0092Ü´h{|\u007FsCc]T%\u0013&:)\u0004\u0002\u00059\u001CòäûõöÀÄÛÛ", "êT\u0098¿-è\u008Dúe;"), 0, false);
 
                    protected override void ____xxxxx__x___x_x_x___x() {
                        using (var connection = _connectionManager.__x_xx_xxx_xxx_xx__xx_xx(_brain)) {
@@ -77,7 +77,7 @@ internal sealed class MissingDefaultItemCheck : _x_x_x_xxxxxx_x_x_xxxx
                                connection._x_x_x___x_xx__xxx__xx_x<___x_x_x__x_x__x__xx___x>(idSetting);
                            }
                            _x_x_xx___xx___x_x__xx_._xxxx_xx__xx_xxxxxxx___x();
-                           _ui._xx__xxxxxxxxx_x_xxx_x__(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("®\u0090\u008CaN`ayDXXLFh\0=(\u0011\0\u001E\u00106êáöÎÉÇÚÑÕ°\u008A±\u00AD\u0089\u0088\u0080¶\u0093i{~|TBJaU7&4", "\u0089\u000C¯¥PÞô"), 0, false), _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("\0*&8)\t\u001A\u0010\u001Bñãåá±ëÄÇÈ«§·\u009F±\u0088\u0089§\u0092m|w\u007FjdOGS.&\u000C90\u0014\u0007\u0017\råãÊðïÀØØÈË¯¢º", "6\u0013)Ñ·<1U\u009C"), new [] { sourceSetting.Value }));
+                           _ui._xx__xxxxxxxxx_x_xxx_x__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("®\u0090\u008CaN`ayDXXLFh\0=(\u0011\0\u001E\u00106êáöÎÉÇÚÑÕ°\u008A±\u00AD\u0089\u0088\u0080¶\u0093i{~|TBJaU7&4", "\u0089\u000C¯¥PÞô"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\0*&8)\t\u001A\u0010\u001Bñãåá±ëÄÇÈ«§·\u009F±\u0088\u0089§\u0092m|w\u007FjdOGS.&\u000C90\u0014\u0007\u0017\råãÊðïÀØØÈË¯¢º", "6\u0013)Ñ·<1U\u009C"), new [] { sourceSetting.Value }));
                            connection._xx___xxxx_xx_x_x___x__();
                        }
                    }

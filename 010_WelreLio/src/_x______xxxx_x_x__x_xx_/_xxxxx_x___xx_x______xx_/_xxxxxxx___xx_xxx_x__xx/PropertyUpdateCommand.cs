@@ -42,10 +42,10 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxxx_x___xx_x______xx_._xxxxxxx___x
             context.____xx__x_x_____xx_x__x._xxxxx__xxxx___x__x__xxx<_xxx_xxxxx_xx___x_xxxx_>(placeholder);
             List<_x_x_xx__xx__xxxx_xx> notifications = context._x_xx_xxx_x_____xxx_x_xx;
             _x_x_xx__xx__xxxx_xx notification = new _x_x_xx__xx__xxxx_xx();
-            notification.__x__x_x______x_xxxxx_x = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+            notification.__x__x_x______x_xxxxx_x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 Decrypt(":;9×¨ÂÆÀ«Íà·ÇÍÄ½ÃÌÐÀÊ×ÌÏÁá¨ÙÀàÔÝÕÏÖ¨Á¯ÓÏÇ·¯ëÄÆ±¶ÎÍë¡ÐÊáÙÚÛÞÌÎÐè ÍÕÛíÖç®¾øµ¨©ÓááÑÖ¤±ÿûÝã¥ÏÓáÛãÏá¿¨ÙþöÆöÓÔ¡¾´°È¦ýêëí¯È¨¥¹é®ÃÄßÂÊþ£§·°²°½××¨É²¾±²¿´õ´¸´ßÙÌÉÉæËÜØù¥ëÍöûð­íåîú¹³»~°×Òè¬¬³®º«¦ñÅÔÚºàÌáÈÓïÊÜúë¬²×°ÌÌêÉ·ôÞÒæ­¯´³°±£¼àéâüï³¥¥îëàíÀÁÕÈÂÅÞÆÃÎûôè¿ë·¾á¥Áò¢¤© Þ®¡¬áÞÞóÓ±Ö°ç£ÿÛοÉÀê¯½ûè\u0093", "fÙ|\u0082¹[,"),
                 new string[] { typeof (T).Name, GetDisplayName(context, entity) });
-            notification.__x_xx___xxx_xx_xxx__ = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(
+            notification.__x_xx___xxx_xx_xxx__ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 Decrypt("\u008F³\u00AD\u0081®\u0080\u0081\u0099cy{mY\tg[J\"&8<\u000B\t\0\u0016\u0008öæþòÒÊÂÔþ¤»¬¤´\u0094\u009F\u009B\u0096o", "e\u0084.³"),
                 new string[] { typeof (T).Name });
             notification._xxxxxx__xxx___xx_xxx = entity;

@@ -44,7 +44,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxxx_x___xx_x______xx_._xxxxxxx___x
                     {
                         ((global::WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__xx_xxxxx___xxxx_x)item).Id,
                     });
-                    context._xxxxxx__x_x_xxx_xx____.Add(global::WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decrypt("\u001C>\u0012\u000C=\u0015öì÷å÷ÑÕ\u009D÷¨»¼¿³\u0083¨\u0093\u0095dfkwoa]WW4\u0014! .\0\u000F", "øî$LòU*½\u008DA9µÃ"), 0, false));
+                    context._xxxxxx__x_x_xxx_xx____.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("\u001C>\u0012\u000C=\u0015öì÷å÷ÑÕ\u009D÷¨»¼¿³\u0083¨\u0093\u0095dfkwoa]WW4\u0014! .\0\u000F", "øî$LòU*½\u008DA9µÃ"), 0, false));
                 }
             }
         }

@@ -36,7 +36,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x._xxxx_xxx_xxxx__x_x___xx._x__xx__xx_x
                     context.__xx_xx_xx__xx____xxx_.__x_xx___xx__xx_xxxxxx(new Guid[] {
                         ((_x___x___xx_xxxxx__x__x_)entity).Id
                     });
-                    context._xx___xx__xxx___x___xxx.Add(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("ñÝ·«\u0098¶«\u0083\u008A\u0086\u0092ws?UvU^]U%\n1;;\u000B\u0008\u0012\u0008Äþêøé÷ÄÇË£¢", "hä¹®£'U\u008BÈä\u0094ø\u0001«"), 0, false));
+                    context._xx___xx__xxx___x___xxx.Add(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ñÝ·«\u0098¶«\u0083\u008A\u0086\u0092ws?UvU^]U%\n1;;\u000B\u0008\u0012\u0008Äþêøé÷ÄÇË£¢", "hä¹®£'U\u008BÈä\u0094ø\u0001«"), 0, false));
                 }
             }
         }

@@ -43,8 +43,8 @@ namespace WelreLio._x_____x_xxxxxx__xx___x._xxxx_xxx_xxxx__x_x___xx._x__xx__xx_x
 
             context.___x_xxx__x_xxx_xxxx_xxx.Add(new __xx___x__xx__x___xx__xx
             {
-                _x______xx_x____x_xxxx = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", ""), 0, false),
-                ___xx_xxx___x___x_____x = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", ""), 0, false),
+                _x______xx_x____x_xxxx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false),
+                ___xx_xxx___x___x_____x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false),
                 ___x_x_x_xxxx__x__xx__x = new RestoreOnlineLinkTask(_host, _connectionManager, context.__x__x_x___x_xx___x)
             });
         }
@@ -67,7 +67,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x._xxxx_xxx_xxxx__x_x___xx._x__xx__xx_x
             {
                 get
                 {
-                    return _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("Bl`zkGDRY7%'#O%\u0006\u0005\u000EíåõÑÏÊËáÔ¬¿¶°«§\u008E\u0080\u0092ldEqkJH", "¦¿\u001B\u0084\u0006³ËG"), 0, false);
+                    return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("Bl`zkGDRY7%'#O%\u0006\u0005\u000EíåõÑÏÊËáÔ¬¿¶°«§\u008E\u0080\u0092ldEqkJH", "¦¿\u001B\u0084\u0006³ËG"), 0, false);
                 }
             }
 
@@ -113,7 +113,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x._xxxx_xxx_xxxx__x_x___xx._x__xx__xx_x
 
                     __x_x_xx__xx____xx_x___x.__xxx__xx_x__xx_____x_xx();
 
-                    _host._x___xxxxxx_x_xx_x_x___x(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", ""), 0, false), _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Decode("", "¼¥ç§\u00ADfîÝt¬"), new string[] { templateSetting.Value }));
+                    _host._x___xxxxxx_x_xx_x_x___x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "¼¥ç§\u00ADfîÝt¬"), new string[] { templateSetting.Value }));
 
                     connection._xxxx_____xx_xxx_xx___x_();
                 }

@@ -43,8 +43,8 @@ namespace WelreLio._x_____x_xxxxxx__xx___x._xxxx_xxx_xxxx__x_x___xx._x__xx__xx_x
                 List<__xx___x__xx__x___xx__xx> entries = context.___x_xxx__x_xxx_xxxx_xxx;
                 __xx___x__xx__x___xx__xx obj = new __xx___x__xx__x___xx__xx
                 {
-                    _x______xx_x____x_xxxx = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", ""), item.Name),
-                    ___xx_xxx___x___x_____x = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("ÄæúôÕÍÞÔßÍ¯¹\u00ADõ«\u0085\u009C\u0092\u0099gaWsC[QTJ > \u0013\u000F)\u001B\u0002\u001CçãÿüÎÓâÚÒ¤", "\u0003¬áîÒ,\u0092>¡\u0084¤ÐÇ"), item.Name, text),
+                    _x______xx_x____x_xxxx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), item.Name),
+                    ___xx_xxx___x___x_____x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÄæúôÕÍÞÔßÍ¯¹\u00ADõ«\u0085\u009C\u0092\u0099gaWsC[QTJ > \u0013\u000F)\u001B\u0002\u001CçãÿüÎÓâÚÒ¤", "\u0003¬áîÒ,\u0092>¡\u0084¤ÐÇ"), item.Name, text),
                     _x_x_xxxx_xxxx___xx = item,
                     ___x_x_x_xxxx__x__xx__x = new FixNameTask(_taskHost, _dependencyResolver, context._x_xxxx__xxx___x__x_x_x_, ((_x___x___xx_xxxxx__x__x_)item).Id, "")
                 };
@@ -93,9 +93,9 @@ namespace WelreLio._x_____x_xxxxxx__xx___x._xxxx_xxx_xxxx__x_x___xx._x__xx__xx_x
                 {
                     if (string.IsNullOrEmpty(_newName))
                     {
-                        return _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("Npl~oC@^%;9#'K(\u0016\u0016äüê", "B\u000EVc»ÐN¸\u0089å/m"), 0, false);
+                        return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("Npl~oC@^%;9#'K(\u0016\u0016äüê", "B\u000EVc»ÐN¸\u0089å/m"), 0, false);
                     }
-                    return _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("ßÃÝÑþÐ±©´¨\u0088\u009C\u0096Ø¯`brwD", ""), 0, false);
+                    return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ßÃÝÑþÐ±©´¨\u0088\u009C\u0096Ø¯`brwD", ""), 0, false);
                 }
             }
 
@@ -130,13 +130,13 @@ namespace WelreLio._x_____x_xxxxxx__xx___x._xxxx_xxx_xxxx__x_x___xx._x__xx__xx_x
                 {
                     element.___xx__xxxxx_x_xx_xx_xx_(_itemId, true);
                     element.____x____xxxxxxxxx_xxx__(true);
-                    _taskHost._x___xxxxxx_x_xx_x_x___x(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", ":Î·á"), 0, false), _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("\u00168\u0014\u0006'\u001B\u0008æíãñëß\u0083õÏ¶¨³¿³\u0080\u0082\u0087¾geuc{AhVI\":&&)\r\u0004\u001C", "_b\u009Dò\u0003©¯½X9"), 0, false));
+                    _taskHost._x___xxxxxx_x_xx_x_x___x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ":Î·á"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u00168\u0014\u0006'\u001B\u0008æíãñëß\u0083õÏ¶¨³¿³\u0080\u0082\u0087¾geuc{AhVI\":&&)\r\u0004\u001C", "_b\u009Dò\u0003©¯½X9"), 0, false));
                 }
                 else
                 {
                     element.____xxxx__xx__x__xxxxx__(_newName, _itemId);
                     element.____x____xxxxxxxxx_xxx__(true);
-                    _taskHost._x___xxxxxx_x_xx_x_x___x(_x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("¿b~pQqRHSI+=)y\u001F\u0011\u0018\u0012\u0019éåêøéöÎÜØ\u00AD¢ª", "\u0008¬\u009D©"), 1, false), _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("x\">0\u00111\u0012\u0008\u0013\tëýé¹ßÑØÒÙ©¥ª¸©¶\u008E\u009C\u0098lmkRxWH@P03':2", "Ò\u00A0Ôóm\u000F¬\u000Bê\u0091ð"), 0, false));
+                    _taskHost._x___xxxxxx_x_xx_x_x___x(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("¿b~pQqRHSI+=)y\u001F\u0011\u0018\u0012\u0019éåêøéöÎÜØ\u00AD¢ª", "\u0008¬\u009D©"), 1, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("x\">0\u00111\u0012\u0008\u0013\tëýé¹ßÑØÒÙ©¥ª¸©¶\u008E\u009C\u0098lmkRxWH@P03':2", "Ò\u00A0Ôóm\u000F¬\u000Bê\u0091ð"), 0, false));
                 }
             }
         }

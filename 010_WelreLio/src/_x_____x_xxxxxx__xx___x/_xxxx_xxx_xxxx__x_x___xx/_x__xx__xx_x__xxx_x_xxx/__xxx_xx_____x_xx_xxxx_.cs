@@ -31,8 +31,8 @@ namespace WelreLio._x_____x_xxxxxx__xx___x._xxxx_xxx_xxxx__x_x___xx._x__xx__xx_x
             List<__xx___x__xx__x___xx__xx> entries = instance.___x_xxx__x_xxx_xxxx_xxx;
             __xx___x__xx__x___xx__xx obj = new __xx___x__xx__x___xx__xx
             {
-                _x______xx_x____x_xxxx = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "8f\u0099,»D;\u000FÂ="), typeof(T).Name, __xxx_xxxx_x_x_xxxxx_xxx(instance, item)),
-                ___xx_xxx___x___x_____x = _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(Unscramble("", "2>QðÕà¸-õù\u0002"), typeof(T).Name),
+                _x______xx_x____x_xxxx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "8f\u0099,»D;\u000FÂ="), typeof(T).Name, __xxx_xxxx_x_x_xxxxx_xxx(instance, item)),
+                ___xx_xxx___x___x_____x = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "2>QðÕà¸-õù\u0002"), typeof(T).Name),
                 _x_x_xxxx_xxxx___xx = item
             };
             entries.Add(obj);

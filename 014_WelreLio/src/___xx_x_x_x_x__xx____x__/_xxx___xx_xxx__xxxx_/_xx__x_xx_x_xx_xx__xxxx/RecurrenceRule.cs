@@ -285,7 +285,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
             }
             if (Frequency == ____x__xxxxxx_xx___xxxx_._xx_x_x___x_x_x_xx_x)
             {
-                return _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "¯$U2«Jk"), 0, false);
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "¯$U2«Jk"), 0, false);
             }
 
             var description = "";
@@ -294,12 +294,12 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
                 if (Interval == 1)
                 {
                     // every day
-                    description = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("SgxyOC_]\u0011\u0014(7.\u0010\u001B\u0015\u0019\u001Dà¢×ûÈÄÖ", "█"), 0, false);
+                    description = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("SgxyOC_]\u0011\u0014(7.\u0010\u001B\u0015\u0019\u001Dà¢×ûÈÄÖ", "█"), 0, false);
                 }
                 else
                 {
                     // every N days
-                    description = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("WЫ∙╩", "s ШШ╒ыЯ╒╤ Ъ╘╕Ш♀▓a"), new string[] { Interval.ToString() });
+                    description = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("WЫ∙╩", "s ШШ╒ыЯ╒╤ Ъ╘╕Ш♀▓a"), new string[] { Interval.ToString() });
                 }
             }
             else if (Frequency == ____x__xxxxxx_xx___xxxx_._x_x_xx_x__x_x__xx____x_)
@@ -307,12 +307,12 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
                 if (Interval == 1)
                 {
                     // every week
-                    description = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("°\u0082\u009F\u009Cmaas3vNQL25+;?\u0006D&\u001D\u001Aíáí", "vШ – в Свтнtуц"), 0, false);
+                    description = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("°\u0082\u009F\u009Cmaas3vNQL25+;?\u0006D&\u001D\u001Aíáí", "vШ – в Свтнtуц"), 0, false);
                 }
                 else
                 {
                     // every N weeks
-                    description = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("\n\u000C\u0001\u0016\u0016èæê¸ÏÁÈÇË²¢\u00A0¶¹Í½\u0094\u009DkkwAuNOxVK#?\":\u000E", "\u000BG\u0092y\u007F©"), new string[] { Interval.ToString() });
+                    description = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\n\u000C\u0001\u0016\u0016èæê¸ÏÁÈÇË²¢\u00A0¶¹Í½\u0094\u009DkkwAuNOxVK#?\":\u000E", "\u000BG\u0092y\u007F©"), new string[] { Interval.ToString() });
                 }
                 System.Collections.Generic.List<string> dayNames = new System.Collections.Generic.List<string>();
                 foreach (System.DayOfWeek day in Days)
@@ -320,11 +320,11 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
                     dayNames.Add(day.ToString());
                 }
                 description = description + Decode("·", "&ц#6зТ▐K╥└╞к╢┘И┬ч")
-                    + _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("ìÖ«¨¸²\u008C\u008CÞ¥\u009BexfiGGSR\u0010\n\"", "╪8<Д═@┘Г╔m"), 0, false)
+                    + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ìÖ«¨¸²\u008C\u008CÞ¥\u009BexfiGGSR\u0010\n\"", "╪8<Д═@┘Г╔m"), 0, false)
                     + Decode("À", "ÎÄ¯\u009D2Î5¯\u0086Ã\u0011üu³");
                 if (dayNames.Count == 7)
                 {
-                    description += _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("y]V'%99;K>\u0016\u0019ôúýóóÇÎ\u009Cø¬«\u008A´¥\u0090", "óå:\u0019ë\u008Den"), 0, false);
+                    description += global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("y]V'%99;K>\u0016\u0019ôúýóóÇÎ\u009Cø¬«\u008A´¥\u0090", "óå:\u0019ë\u008Den"), 0, false);
                 }
                 else
                 {
@@ -336,24 +336,24 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
                 if (Interval == 1)
                 {
                     // every month
-                    description = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("æÐ\u00AD¢¢¼²\u0086Ä£\u009Dcr|gyMIT\u0016r)# 3\u000E\u0010", "§ü¢kÆ¹"), 0, false);
+                    description = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("æÐ\u00AD¢¢¼²\u0086Ä£\u009Dcr|gyMIT\u0016r)# 3\u000E\u0010", "§ü¢kÆ¹"), 0, false);
                 }
                 else
                 {
                     // every N months
-                    description = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("äÞÓ\u00A0\u00A0º´\u0084Æ½\u0093\u009Ep~a\u007FOKJ\u0018p+%&1\u000C\u001E:\u001C\u0011æÃÿìúÔÛÕ×", "Â\u009A\u0095½0ç«.ÌCM"), new string[] { Interval.ToString() });
+                    description = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("äÞÓ\u00A0\u00A0º´\u0084Æ½\u0093\u009Ep~a\u007FOKJ\u0018p+%&1\u000C\u001E:\u001C\u0011æÃÿìúÔÛÕ×", "Â\u009A\u0095½0ç«.ÌCM"), new string[] { Interval.ToString() });
                 }
                 description = description + Decode("Q", "мИСК8іТ ¤ераюiв╥╜┌x╘╨┌T▓v")
-                    + _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", ""), 0, false)
+                    + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false)
                     + Decode("y", "");
                 if (MonthlyMode == ___x_x_xx_x______xxxxx__._x____xx_x_x__xx_x_x__xx)
                 {
-                    description = description + _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("<\u0006\u001B\u0018èâüü\u008EõËÖÉ±¸´¶¼\u0083Ã°\u009Az", "<\u008A\u0080!Ì"), 0, false)
+                    description = description + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("<\u0006\u001B\u0018èâüü\u008EõËÖÉ±¸´¶¼\u0083Ã°\u009Az", "<\u008A\u0080!Ì"), 0, false)
                         + Decode("ÿ", "\u001A>°ÖÛ") + string.Format("{0}", start.Date.Day);
                 }
                 else if (MonthlyMode == ___x_x_xx_x______xxxxx__._xxxx___x__xxxxxx_xxxxx)
                 {
-                    description = description + _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "\rQó\n(ü"), 0, false)
+                    description = description + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "\rQó\n(ü"), 0, false)
                         + Decode("Ê", "{¦\u0012¶º");
                     int weekOfMonth = (start.Date.Day - 1) / 7 + 1;
                     if (weekOfMonth == 5)
@@ -363,19 +363,19 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
                     switch (weekOfMonth)
                     {
                         case 1:
-                            description = description + _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("AuNO]QQ#c\u0006>\u0001\u001C\u0002\u0005\u001Bëïö´çÁÝÅÉ", "\r\u0089\u0083úÏ©ëÊ"), 0, false) + Decode("Ô", "cÈÝêÒ");
+                            description = description + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("AuNO]QQ#c\u0006>\u0001\u001C\u0002\u0005\u001Bëïö´çÁÝÅÉ", "\r\u0089\u0083úÏ©ëÊ"), 0, false) + Decode("Ô", "cÈÝêÒ");
                             break;
                         case 2:
-                            description = description + _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("òÄÙÞ®\u00A0¾²ð·\u0089\u0090\u008Fp{uy}@\u0002`_\"'!2", ""), 0, false) + Decode("R", "");
+                            description = description + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("òÄÙÞ®\u00A0¾²ð·\u0089\u0090\u008Fp{uy}@\u0002`_\"'!2", ""), 0, false) + Decode("R", "");
                             break;
                         case 3:
-                            description = description + _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", "lÉÑÅ\u0003"), 0, false) + Decode("£", "¯H\u009BïÉ|ì");
+                            description = description + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "lÉÑÅ\u0003"), 0, false) + Decode("£", "¯H\u009BïÉ|ì");
                             break;
                         case 4:
-                            description = description + _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("GsLMC_S!e\0<\u0003\u0012\u001C\u0007\u0019íéô¶ÙÉØÆÏª", ""), 0, false) + Decode("[", "\u009DÅj\u00AD¤¼\u009Bâ/");
+                            description = description + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("GsLMC_S!e\0<\u0003\u0012\u001C\u0007\u0019íéô¶ÙÉØÆÏª", ""), 0, false) + Decode("[", "\u009DÅj\u00AD¤¼\u009Bâ/");
                             break;
                         case -1:
-                            description = description + _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("", ""), 0, false) + Decode("î", ":\u008CV±\u0089Þ");
+                            description = description + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false) + Decode("î", ":\u008CV±\u0089Þ");
                             break;
                     }
                     description += start.Date.DayOfWeek.ToString();
@@ -386,26 +386,26 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
                 if (Interval == 1)
                 {
                     // every year
-                    description = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("«╕▓▒╞╜1%┐▀\\й╫┌ы(olnь", "rjку▀╝"), 0, false);
+                    description = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("«╕▓▒╞╜1%┐▀\\й╫┌ы(olnь", "rjку▀╝"), 0, false);
                 }
                 else
                 {
                     // every N years
-                    description = _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("¹\u009D\u0096ffxvz\u0008\u007FQX7;\"20\u0006\t]#äéýúäðÂßÜ\u0089©º°®\u0095\u008B\u009D", "дох╧єФGzo:/"), new string[] { Interval.ToString() });
+                    description = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¹\u009D\u0096ffxvz\u0008\u007FQX7;\"20\u0006\t]#äéýúäðÂßÜ\u0089©º°®\u0095\u008B\u009D", "дох╧єФGzo:/"), new string[] { Interval.ToString() });
                 }
                 description = description + Decode("Ø", "ÜÚ@\u0001qµ")
-                    + _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("4\u000E\u0003\u0010\u0010êäô¶ÍÃÎÁÉ°¬¾´»Ë£\u009D", "ХаД∙N&have xdh"), 0, false)
+                    + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("4\u000E\u0003\u0010\u0010êäô¶ÍÃÎÁÉ°¬¾´»Ë£\u009D", "ХаД∙N&have xdh"), 0, false)
                     + Decode("\u00A0", "Õ9\u0097Ù¡Gx\u00A0") + string.Format("{0:MMMM d}", start.Date);
             }
             if (EndType == __xxxxxx_xx__x_xx_x_x_xx._xx__xx_xx_x_x__x__xxxx_)
             {
                 description = description + Decode("P£", "ÙÓäéÎ") + string.Format("{0}", Count) +
-                    Decode("Î", "Òm\u001C\u0092î\\ÇÙU;") + _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("BIG<7!/>\0Э%.Q ", "bEaG!4\"wÙ\u0002?[èI"), 0, false);
+                    Decode("Î", "Òm\u001C\u0092î\\ÇÙU;") + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("BIG<7!/>\0Э%.Q ", "bEaG!4\"wÙ\u0002?[èI"), 0, false);
             }
             else if (EndType == __xxxxxx_xx__x_xx_x_x_xx._xxx___x__x_x_x_xxxx____)
             {
                 description = description + Decode("5\0", "ХаД∙NжjйВ") +
-                    _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("\u00A0\u0092no}qqC\u0003f^!<\"%;\u000B\u000F\u0016TÔæûÿñ", "I²\u0016âÉ\u008EÈV"), 0, false) +
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u00A0\u0092no}qqC\u0003f^!<\"%;\u000B\u000F\u0016TÔæûÿñ", "I²\u0016âÉ\u008EÈV"), 0, false) +
                     Decode("û", "·a\rµ/ÛjÚ") + string.Format("{0:MMM d, yyyy}", Until.Value.ToLocalTime());
             }
 

@@ -70,7 +70,7 @@ public sealed class Brain_files : ICoreBlobStore
 		string text = _resolverFactory.____x__x___xx_____x_x_x(brain).__xxx_xxx__xx__xxx____x(file);
 		if (!overwrite && File.Exists(text))
 		{
-			return __xxxx_xx_x_x_x_xx__x__x<_x_________xxx___xx_xxx_._x_x__xxxx_xx_x______xxx>._xxx_x_x___xxxx__x__xx(new[] { _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("ZT_[Il\u000F9;;$\0\u0001\u001FàìöÓåÍØÆÊ", ""), new[] { text }) });
+			return __xxxx_xx_x_x_x_xx__x__x<_x_________xxx___xx_xxx_._x_x__xxxx_xx_x______xxx>._xxx_x_x___xxxx__x__xx(new[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("ZT_[Il\u000F9;;$\0\u0001\u001FàìöÓåÍØÆÊ", ""), new[] { text }) });
 		}
 		string directoryName = Path.GetDirectoryName(text);
 		Directory.CreateDirectory(directoryName);
@@ -325,7 +325,7 @@ public sealed class Brain_files : ICoreBlobStore
 		if (!File.Exists(text2))
 		{
 			Logger._x_______x_xx__x_xxx____(__x_xxxx_xxxx_xx___xx___.______x__x___x_x_x_x_x(DecodeText("WzLG_C\u001E7) .\u000E\u001A\nV\u001CðÿóúÈÊËÛÈã¬£·²Æ\u0099\u0086\u009Apb+8d\u0016P", "Ãaf\u0088{%"), text2));
-			return __xxxx_xx_x_x_x_xx__x__x<_x_________xxx___xx_xxx_._xx_xx____x_xx_x_xxx___x<______xx_____xx______xxx.__x__x_xxxxxxx__xxx_xxx>>._xxx_x_x___xxxx__x__xx(new[] { _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("Åõüúî\u008DëÅÌÞ¥¥¹¾\u008C\u009D¹\u0084³o~grLNvEQ(\u0018!;\u0012\0", ""), 0, false) });
+			return __xxxx_xx_x_x_x_xx__x__x<_x_________xxx___xx_xxx_._xx_xx____x_xx_x_xxx___x<______xx_____xx______xxx.__x__x_xxxxxxx__xxx_xxx>>._xxx_x_x___xxxx__x__xx(new[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("Åõüúî\u008DëÅÌÞ¥¥¹¾\u008C\u009D¹\u0084³o~grLNvEQ(\u0018!;\u0012\0", ""), 0, false) });
 		}
 		Directory.CreateDirectory(Path.GetDirectoryName(text));
 		File.Copy(text2, text);
@@ -345,7 +345,7 @@ public sealed class Brain_files : ICoreBlobStore
 			if (!Directory.Exists(text))
 			{
 				Logger._x_______x_xx__x_xxx____(__x_xxxx_xxxx_xx___xx___.______x__x___x_x_x_x_x(DecodeText("ÜÇÃÚÔ¶é¢²\u00AD\u0091\u0083\u0081\u009F\"dydmLBT\u001A <;7>\u000C\u0006\u0017\u0017ô§èçóÎ\u008AÅÊÞµ¥îû\u0099Ù\u008D", "s\u000By§m¼}Z\u009Eñ~P\u0010"), text));
-				return __xxxx_xx_x_x_x_xx__x__x<_x_________xxx___xx_xxx_._x__x_____x__x_xx__xxxxx>._xxx_x_x___xxxx__x__xx(new[] { _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("Eu|zn\rkEL^%%9>\u000C\u001D9\u00043ìÿàóÏÏéÄÒ©\u009F\u00A0¸\u0093\u008F", "»Õ¡Ì\\ë\u0015\u0086"), 0, false) });
+				return __xxxx_xx_x_x_x_xx__x__x<_x_________xxx___xx_xxx_._x__x_____x__x_xx__xxxxx>._xxx_x_x___xxxx__x__xx(new[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("Eu|zn\rkEL^%%9>\u000C\u001D9\u00043ìÿàóÏÏéÄÒ©\u009F\u00A0¸\u0093\u008F", "»Õ¡Ì\\ë\u0015\u0086"), 0, false) });
 			}
 			_xxx_x__x_xxx__xx_._x_xx__xxx____xxx_xx_x.__x___x___xxx_xx___x__x(text, path, true, false, false);
 		}
@@ -354,7 +354,7 @@ public sealed class Brain_files : ICoreBlobStore
 			if (!File.Exists(text))
 			{
 				Logger._x_______x_xx__x_xxx____(__x_xxxx_xxxx_xx___xx___.______x__x___x_x_x_x_x(DecodeText("µ\u009Ckb|n\u0001ZJEI+97y\r\u000E\u001D\u0006\u0015íí±ùëÒÌ×Ó¯¬¾£þ\u0083\u009E\u009C\u0097\"}bvmM\u0016\u0013Aq5", "îÉ·\u0086a"), text));
-				return __xxxx_xx_x_x_x_xx__x__x<_x_________xxx___xx_xxx_._x__x_____x__x_xx__xxxxx>._xxx_x_x___xxxx__x__xx(new[] { _x_xx_xxxx_x_x_xx___x_x.______x____xx_x_x__xx_xx(DecodeText("wK2(<{\u001D\u0017\u001E\u0010\u001B\u0017ëèúïëÚýÞÍ¶¥½½§\u009A\u0080\u009B©wm`r", "«\u0091Ï%uæ("), 0, false) });
+				return __xxxx_xx_x_x_x_xx__x__x<_x_________xxx___xx_xxx_._x__x_____x__x_xx__xxxxx>._xxx_x_x___xxxx__x__xx(new[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("wK2(<{\u001D\u0017\u001E\u0010\u001B\u0017ëèúïëÚýÞÍ¶¥½½§\u009A\u0080\u009B©wm`r", "«\u0091Ï%uæ("), 0, false) });
 			}
 			File.Move(text, path);
 		}

@@ -1,0 +1,10 @@
+// Gap: Localization.Initialize's resolver (ClientContainer hands it the CoreFilePathResolver) turns a file name into the
+// full path of the file in the program's folders; declared nowhere. The program's front ends resolve it from the container.
+namespace WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x
+{
+    public partial interface _x_x___x__x_xx__x__x_
+    {
+        // GetFullPath
+        string _x_xxxx_xx_x_x___xx(string fileName);
+    }
+}

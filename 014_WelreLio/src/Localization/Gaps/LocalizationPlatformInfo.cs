@@ -1,0 +1,26 @@
+// Gap: Localization.Initialize(settings, resolver, language) takes the program's platform info (ClientContainer calls it
+// with PlatformInfo) and reads whether the supplement strings are wanted and which platform runs; declared nowhere.
+// Only the members Localization reads; the type stays partial for the other members its callers name.
+namespace WelreLio.___xx_xxx_________xx_x__
+{
+    public partial class _xxx_x__xxx________xxx_x
+    {
+        // UseSupplementStrings: the desktop supplement of the string table is appended.
+        public bool _xx__xxxxxxxx_x_x___xxx_ { get; set; }
+
+        // Platform: the system the program runs on.
+        public _xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____ _x____x___xx__xx_xx_x_x { get; set; }
+    }
+}
+
+namespace WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_
+{
+    // Gap: the platform kinds the callers compare with (ClientInfo, BrainPathProvider, Localization, MacUmbraIoc).
+    public enum __xxx_x_x___xx__xxx_____
+    {
+        Windows,
+        Mac,
+        Ios,
+        Android,
+    }
+}
