@@ -27,19 +27,19 @@ namespace WelreLio
 
 					if (thoughtTypes.Root.Children.Count > 0)
 					{
-						ContentBox.PackStart(new SectionLabel(Localization.Translate(Unscramble("=\u0013\rëùæ·ôÏÁÀÛ«¾\u0085¡¯\u0083\u009E", "Ìý\u0090|Iâä\u0099\u008Dëô³¤¤Ú¦îôþô\u009Eúîðõ\u008Cñõ\"\"nÊôÌ¾ìÙáÔ«©÷ë÷ÜÍñÀÓ½À\"\"ÚÑÒìÿìË¿Î¨÷ê\u001C|×Ì×\u009C\"\"У\u009DÅÖÀ«\u009Bõ\u008BíùþîÜ \"\""), 0, false)) { BackgroundColor = Theme.HeaderBackground });
+						ContentBox.PackStart(new SectionLabel(Localization.GetText(Unscramble("=\u0013\rëùæ·ôÏÁÀÛ«¾\u0085¡¯\u0083\u009E", "Ìý\u0090|Iâä\u0099\u008Dëô³¤¤Ú¦îôþô\u009Eúîðõ\u008Cñõ\"\"nÊôÌ¾ìÙáÔ«©÷ë÷ÜÍñÀÓ½À\"\"ÚÑÒìÿìË¿Î¨÷ê\u001C|×Ì×\u009C\"\"У\u009DÅÖÀ«\u009Bõ\u008BíùþîÜ \"\""), 0, false)) { BackgroundColor = Theme.HeaderBackground });
 						AddNoTypeCheckBox();
 						AddThoughtTypeCheckBoxes(thoughtTypes.Root.Children, 0, false);
 					}
 					if (linkTypes.Root.Children.Count > 0)
 					{
-						ContentBox.PackStart(new SectionLabel(Localization.Translate(Unscramble("", ""), 0, false)) { BackgroundColor = Theme.HeaderBackground });
+						ContentBox.PackStart(new SectionLabel(Localization.GetText(Unscramble("", ""), 0, false)) { BackgroundColor = Theme.HeaderBackground });
 						AddLinkTypeCheckBoxes(linkTypes.Root.Children);
 					}
 					if (thoughtTypes.Root.Children.Count == 0 &&
 					   linkTypes.Root.Children.Count == 0)
 					{
-						ContentBox.PackStart(new SectionLabel(Localization.Translate(Unscramble("cPO0+6=q(\u0002 \u0002òìãÒæÌßÇ", "HHd\u008EÎú\u008EùÚ«°Ö«½\u008CôÚĞµºôëæç«\u0098ò\u0094"), 0, false)) { TextColor = Theme.SecondaryText });
+						ContentBox.PackStart(new SectionLabel(Localization.GetText(Unscramble("cPO0+6=q(\u0002 \u0002òìãÒæÌßÇ", "HHd\u008EÎú\u008EùÚ«°Ö«½\u008CôÚĞµºôëæç«\u0098ò\u0094"), 0, false)) { TextColor = Theme.SecondaryText });
 					}
 				}
 
@@ -47,7 +47,7 @@ namespace WelreLio
 				{
 					var row = new HBox();
 
-					Xwt.CheckBox checkBox = new WrappingCheckBox(Localization.Translate(Unscramble("", "s*úMÛ"), 0, false));
+					Xwt.CheckBox checkBox = new WrappingCheckBox(Localization.GetText(Unscramble("", "s*úMÛ"), 0, false));
 
 					if (_x_xx_xxx_xx_x___x__x___.Contains(SpecialIds.NoThoughtType))
 					{

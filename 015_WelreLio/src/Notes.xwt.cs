@@ -171,7 +171,7 @@ namespace Commands{
             {
                 strThoughtName = mentionedThought.Thought.Name;
             }
-            return Localization.GetString(DecodeString("rWR+,:?L", "") + ResourceSuffix, new string[] { strThoughtName });
+            return Localization.GetText(DecodeString("rWR+,:?L", "") + ResourceSuffix, new string[] { strThoughtName });
         }
         public override void Execute(NoteEditor menuCaller)
         {
@@ -254,12 +254,12 @@ namespace Commands{
                     strThoughtName = tmpMentioned.Thought.Name;
                 }
 
-                return Localization.GetString(DecodeString("DaxqBDU\u0016", "*¦0\u0006&o¨\u0014-xMÜ$¿Ê\u0019æ") + ResourceSuffix, new string[] { strThoughtName });
+                return Localization.GetText(DecodeString("DaxqBDU\u0016", "*¦0\u0006&o¨\u0014-xMÜ$¿Ê\u0019æ") + ResourceSuffix, new string[] { strThoughtName });
             }
 
             if (Note.HoveredLink.Kind == NoteLink.LinkKind.Thought)
             {
-                return Localization.GetString(DecodeString("ÊÿúóÄÂ×\u0094\u008F§»³®Ê§\u009B\u0097j\\g\u007FniN\\M)( ", "掳ⅳ⏬㵅⯡♬⎺╯⭡⽐ⅴ⑦✙〝ⷡㄣ⻦⸳㱅⣵⤝⻠✔⚷⏥≻"), 0, false);
+                return Localization.GetText(DecodeString("ÊÿúóÄÂ×\u0094\u008F§»³®Ê§\u009B\u0097j\\g\u007FniN\\M)( ", "掳ⅳ⏬㵅⯡♬⎺╯⭡⽐ⅴ⑦✙〝ⷡㄣ⻦⸳㱅⣵⤝⻠✔⚷⏥≻"), 0, false);
             }
 
             throw new Exception(DecodeString("Ёë--'ÇK{\fáȅíæf#", "½°m\u000E\u0006VøØ") + $"{Note.HoveredLink.Kind}");
@@ -325,10 +325,10 @@ namespace Commands{
         {
             if (Note != null && !Note.TryGetLinkRange(Note.CaretPosition, out var linkPosition))
             {
-                return Localization.GetString(DecodeString("ºnebws@\u0005|V4\"={\u0015\r\u0019\u0014\n\u000BÊäúð", "4"), 0, false);
+                return Localization.GetText(DecodeString("ºnebws@\u0005|V4\"={\u0015\r\u0019\u0014\n\u000BÊäúð", "4"), 0, false);
             }
 
-            return Localization.GetString(DecodeString("", ""), 0, false);
+            return Localization.GetText(DecodeString("", ""), 0, false);
         }
         public override string ToolTip
         {

@@ -40,7 +40,7 @@ namespace WelreLio.BrainGroups
                     brainSyncData.SourceId = null;
                     brainSyncContext.BrainData.SaveObjectToBrain<SourcedSyncData>(brainSyncData, true, false);
                     brainSyncContext.SyncTracker.MarkObjectsChanged(new Guid[] { ((BrainSyncDataBase)brainSyncData).Id });
-                    brainSyncContext.SyncMessages.Add(Localization.Translate(Decode("DfztUM^T_M/9-u/\0\u0003\u0004\u0017ëëÐûÍÍÁÒÜ¶\u008E¤¼\u008E\u0093½\u009A\u0089vhw", "\u0098Üj ¸h1l·°÷Ø!,"), 0, false));
+                    brainSyncContext.SyncMessages.Add(Localization.GetText(Decode("DfztUM^T_M/9-u/\0\u0003\u0004\u0017ëëÐûÍÍÁÒÜ¶\u008E¤¼\u008E\u0093½\u009A\u0089vhw", "\u0098Üj ¸h1l·°÷Ø!,"), 0, false));
                 }
             }
         }

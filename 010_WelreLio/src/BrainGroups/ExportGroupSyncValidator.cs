@@ -42,8 +42,8 @@ namespace WelreLio.BrainGroups
             }
             brainSyncContext.PendingActions.Add(new BrainSyncAction()
             {
-                Title = Localization.Translate(Decode("bL@Z\u000B'$29\u0017\u0005\u0007\u0003¯ÅæåîÍÅÕñ¯ª«\u0081´\u008C\u009F\u0096\u0090tTfznWnTK\\4$$/\u000B\u0006\u001E", "ï&n¡l l§\u000B\u0011Ü}\u000C»°¥"), 0, false),
-                Description = Localization.Translate(Decode("ÇëåùÖÈÙÑÜ°\u00A0¤®ð¨\u0085\u0080\u0089kgw_qHIgR.=(>)(\u0004\u001C\u001EÄâýöîÊÚÅÑÐ¨", "2®``Á!W¯eµg¹pzuz1¯Á!<%1a»"), 0, false),
+                Title = Localization.GetText(Decode("bL@Z\u000B'$29\u0017\u0005\u0007\u0003¯ÅæåîÍÅÕñ¯ª«\u0081´\u008C\u009F\u0096\u0090tTfznWnTK\\4$$/\u000B\u0006\u001E", "ï&n¡l l§\u000B\u0011Ü}\u000C»°¥"), 0, false),
+                Description = Localization.GetText(Decode("ÇëåùÖÈÙÑÜ°\u00A0¤®ð¨\u0085\u0080\u0089kgw_qHIgR.=(>)(\u0004\u001C\u001EÄâýöîÊÚÅÑÐ¨", "2®``Á!W¯eµg¹pzuz1¯Á!<%1a»"), 0, false),
                 Handler = new ResetExportSettingHandler(_brainSettingManager, _brainDataConnectionManager, brainSyncContext.Brain)
             });
         }
@@ -63,7 +63,7 @@ namespace WelreLio.BrainGroups
             private readonly IBrainDataConnectionManager _brainDataConnectionManager;
             private readonly Brain _brain;
 
-            public override string Name => Localization.Translate(Decode("à®_é71.:=4;((<6 lÅ", "\u009Bã.þ·~h,û"), 0, false);
+            public override string Name => Localization.GetText(Decode("à®_é71.:=4;((<6 lÅ", "\u009Bã.þ·~h,û"), 0, false);
 
             public ResetExportSettingHandler(
               BrainSettingManager brainSettingManager,

@@ -50,7 +50,7 @@ namespace WelreLio.Client {
         }
 
         private async Task OpenAttachmentAsync(AttachmentEvent attachmentEvent) {
-            string openAnyway = Localization.Get(Unscramble("a_ELP(c\u001B+\u0007\u0007", "î¢=TåK\u008Foð-²ø"), 0, false);
+            string openAnyway = Localization.GetText(Unscramble("a_ELP(c\u001B+\u0007\u0007", "î¢=TåK\u008Foð-²ø"), 0, false);
             Notification notification = null;
             try {
                 System.IO.FileInfo localFile = new System.IO.FileInfo(attachmentEvent.FilePath);
@@ -63,7 +63,7 @@ namespace WelreLio.Client {
                     Task<Result<DateTime>> modifiedTask = this.cloudClient.GetModifiedTimeAsync(((Attachment)attachmentEvent.Attachment).BrainId, attachmentEvent.AttachmentId);
                     bool download;
                     if ((await Task.WhenAny(modifiedTask, timeout) != modifiedTask)) {
-                        notification = Notification.Create(Localization.Get(Unscramble("", "{õÖõ\u0018"), 0, false), Notification.Phase.Running, NotificationStyle.Progress);
+                        notification = Notification.Create(Localization.GetText(Unscramble("", "{õÖõ\u0018"), 0, false), Notification.Phase.Running, NotificationStyle.Progress);
                         this.userInterface.ShowNotification(notification);
                     }
                     Result<DateTime> modified = await modifiedTask;
@@ -74,13 +74,13 @@ namespace WelreLio.Client {
                             notification = null;
                         }
                         if (localFile.Exists) {
-                            if ((await this.AskAsync(Localization.Get(Unscramble("d_UW))\u0012.\u0015\t\u000C\u001E\u0010áåæÑÅËÞÐÎí\u0082´¹»\u0095¸\u0084", "@é\u0010îm±þ\u0081}ÌÊ"), 0, false), Localization.Get(Unscramble("NesqsCl@O#*8:;\u000B\u0018;\u001Fíøêä³áÙÀÖ²\u0084¦°¿\u0088\u0083\u009F\u009F", "\u0019ÍÎM"), 0, false), new string[] { openAnyway, Localization.Get(Unscramble("", ""), 0, false) }) == openAnyway)) {
+                            if ((await this.AskAsync(Localization.GetText(Unscramble("d_UW))\u0012.\u0015\t\u000C\u001E\u0010áåæÑÅËÞÐÎí\u0082´¹»\u0095¸\u0084", "@é\u0010îm±þ\u0081}ÌÊ"), 0, false), Localization.GetText(Unscramble("NesqsCl@O#*8:;\u000B\u0018;\u001Fíøêä³áÙÀÖ²\u0084¦°¿\u0088\u0083\u009F\u009F", "\u0019ÍÎM"), 0, false), new string[] { openAnyway, Localization.GetText(Unscramble("", ""), 0, false) }) == openAnyway)) {
                                 this.openFile(attachmentEvent.FilePath);
                                 return;
                             }
                         }
                         else {
-                            this.userInterface.ShowMessage(Localization.Get(Unscramble("", ""), 0, false), Localization.Get(Unscramble("\u008F¦²¾²\u0080\u00AD\u0087\u008Ecjxz{KX{_-8*$s'\u0004\u0007\u0015äÉááØÌÝßÔÐ§©", "ºæ¦zÜ5ðúü"), 0, false));
+                            this.userInterface.ShowMessage(Localization.GetText(Unscramble("", ""), 0, false), Localization.GetText(Unscramble("\u008F¦²¾²\u0080\u00AD\u0087\u008Ecjxz{KX{_-8*$s'\u0004\u0007\u0015äÉááØÌÝßÔÐ§©", "ºæ¦zÜ5ðúü"), 0, false));
                         }
                         return;
                     }
@@ -97,7 +97,7 @@ namespace WelreLio.Client {
                             if ((null == notification)) {
                                 notification = Notification.Create("", Notification.Phase.Running, NotificationStyle.Progress);
                             }
-                            notification.Message = Localization.Get(Unscramble(" \u001B\u0019ëåõÖêÑÍÐÒ¬\u00AD¡¢\u0095\u0081\u0087\u0082\u009Cs&KyjJG]X$. 2\u0010\u0002\u001E\u0014\u000B\u000BÐèæèËÆÞ", "\u0099Î¦^jB¸ª´Ô"), 0, false);
+                            notification.Message = Localization.GetText(Unscramble(" \u001B\u0019ëåõÖêÑÍÐÒ¬\u00AD¡¢\u0095\u0081\u0087\u0082\u009Cs&KyjJG]X$. 2\u0010\u0002\u001E\u0014\u000B\u000BÐèæèËÆÞ", "\u0099Î¦^jB¸ª´Ô"), 0, false);
                             this.userInterface.ShowNotification(notification);
                         }
                         DownloadResult downloaded = await downloadTask;
@@ -108,13 +108,13 @@ namespace WelreLio.Client {
                                 notification = null;
                             }
                             if (localFile.Exists) {
-                                if ((await this.AskAsync(Localization.Get(Unscramble("", "-1\u0091ï=\u009BJÉuÑ\u00ADBÚ"), 0, false), Localization.Get(Unscramble("", "¼à)â´\u009D¿«"), 0, false), new string[] { openAnyway, Localization.Get(Unscramble("E{ahLD\u001F{^(.17", ""), 0, false) }) == openAnyway)) {
+                                if ((await this.AskAsync(Localization.GetText(Unscramble("", "-1\u0091ï=\u009BJÉuÑ\u00ADBÚ"), 0, false), Localization.GetText(Unscramble("", "¼à)â´\u009D¿«"), 0, false), new string[] { openAnyway, Localization.GetText(Unscramble("E{ahLD\u001F{^(.17", ""), 0, false) }) == openAnyway)) {
                                     this.openFile(attachmentEvent.FilePath);
                                     return;
                                 }
                             }
                             else {
-                                this.userInterface.ShowMessage(Localization.Get(Unscramble("«\u0082\u0096\u0092ooPlkGN\\V''$\u001F;\t\u001C\u0016\u0008¯Àê÷ù×þÂ", ""), 0, false), Localization.Get(Unscramble("", "\u001EÜg\u0008Ç"), 0, false));
+                                this.userInterface.ShowMessage(Localization.GetText(Unscramble("«\u0082\u0096\u0092ooPlkGN\\V''$\u001F;\t\u001C\u0016\u0008¯Àê÷ù×þÂ", ""), 0, false), Localization.GetText(Unscramble("", "\u001EÜg\u0008Ç"), 0, false));
                             }
                             return;
                         }
@@ -138,7 +138,7 @@ namespace WelreLio.Client {
                     this.userInterface.ShowNotification(notification);
                     notification = null;
                 }
-                this.userInterface.ShowMessage(Localization.Get(Unscramble("ÀûùËÅÕöÊ±\u00AD°²\u008C\u008D\u0081\u0082µ``c\u007FS\u0006gS\\ 8\u0007)", "\\¼í\u0086\u009FBm¼¼Ó¶TÓÂ\"ù"), 0, false), Localization.Get(Unscramble("", "\u0085Hiýõã|Âæ"), 0, false), new string[] { Localization.Get(Unscramble("²\u0082\u008Arbz5mb", "óþ\u0089t\u0095k"), 0, false) });
+                this.userInterface.ShowMessage(Localization.GetText(Unscramble("ÀûùËÅÕöÊ±\u00AD°²\u008C\u008D\u0081\u0082µ``c\u007FS\u0006gS\\ 8\u0007)", "\\¼í\u0086\u009FBm¼¼Ó¶TÓÂ\"ù"), 0, false), Localization.GetText(Unscramble("", "\u0085Hiýõã|Âæ"), 0, false), new string[] { Localization.GetText(Unscramble("²\u0082\u008Arbz5mb", "óþ\u0089t\u0095k"), 0, false) });
                 return;
             }
             finally {
@@ -157,10 +157,10 @@ namespace WelreLio.Client {
                     break;
                 case AttachmentEventKind.Unavailable:
                 case AttachmentEventKind.Unsupported:
-                    this.userInterface.ShowNotification(Notification.Create(Localization.Get(Unscramble("", ""), 0, false), Notification.Phase.Info, NotificationStyle.Plain));
+                    this.userInterface.ShowNotification(Notification.Create(Localization.GetText(Unscramble("", ""), 0, false), Notification.Phase.Info, NotificationStyle.Plain));
                     break;
                 case AttachmentEventKind.Oversized:
-                    this.userInterface.ShowNotification(Notification.Create(Localization.Get(Unscramble("w$;<7:\u0001E;\u0017ôâüûýÏîØÊÚ¥¹»©\u009B¨\u0084\u0083\u009Feey~L]s[W&'6>", "b\u0087F\n\\"), 0, false), Notification.Phase.Info, NotificationStyle.Plain));
+                    this.userInterface.ShowNotification(Notification.Create(Localization.GetText(Unscramble("w$;<7:\u0001E;\u0017ôâüûýÏîØÊÚ¥¹»©\u009B¨\u0084\u0083\u009Feey~L]s[W&'6>", "b\u0087F\n\\"), 0, false), Notification.Phase.Info, NotificationStyle.Plain));
                     break;
                 case AttachmentEventKind.Link:
                     this.openLink(attachmentEvent.Argument);

@@ -299,7 +299,7 @@ namespace WelreLio.Client
                 userId = account.UserId;
                 return true;
             }
-            errorMessage = Localization.GetString("", 0, false);
+            errorMessage = Localization.GetText("", 0, false);
             userId = Guid.Empty;
             return false;
         }

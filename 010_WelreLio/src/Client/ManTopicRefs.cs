@@ -20,7 +20,7 @@ namespace WelreLio.Client
         public void MoveManTopicRef(NoteLiteral note, string internalPath, ManBrainRefInfo manRefCategory, bool sendRequest = true)
         {
             __xxx_x_xx__x_x__x_x__.Invalidate(note);
-            TaskMessage details = TaskMessage.Create(Localization.GetString(DecodeString("\u001B\u000F\u000C\u0018\u0014å§ÔòòÀØÖø³©¦¸ó\u00A0\u008E\u009E\u009Cuaaq", "lH:p\u0094jq"), 0, false), TaskMessage.TaskState.Started, MessageChannel.Progress);
+            TaskMessage details = TaskMessage.Create(Localization.GetText(DecodeString("\u001B\u000F\u000C\u0018\u0014å§ÔòòÀØÖø³©¦¸ó\u00A0\u008E\u009E\u009Cuaaq", "lH:p\u0094jq"), 0, false), TaskMessage.TaskState.Started, MessageChannel.Progress);
             details.Progress = 1;
             if (sendRequest)
             {
@@ -41,7 +41,7 @@ namespace WelreLio.Client
                         {
                             details.State = TaskMessage.TaskState.Finished;
                             _x_x_x___xxxxxxxx_xxx__.SendMessage(details);
-                            _x_x_x___xxxxxxxx_xxx__.SendResult(Localization.GetString(DecodeString("^HICYZj\u000F75\u0005\u0013\u000B7\u000Eâãÿ¶ËÏÙØÞ", "ÏÂ@G/Õ\u009A¯"), 0, false), Localization.GetString(DecodeString("pR#%?0p!\t\u001F\u001FõíÍäüÍÅ\u009Cÿ©««\u009C²¶\u0099\u0094", "\u000E0,É1ùB\u008FÒW@\u000F®¢"), 0, false));
+                            _x_x_x___xxxxxxxx_xxx__.SendResult(Localization.GetText(DecodeString("^HICYZj\u000F75\u0005\u0013\u000B7\u000Eâãÿ¶ËÏÙØÞ", "ÏÂ@G/Õ\u009A¯"), 0, false), Localization.GetText(DecodeString("pR#%?0p!\t\u001F\u001FõíÍäüÍÅ\u009Cÿ©««\u009C²¶\u0099\u0094", "\u000E0,É1ùB\u008FÒW@\u000F®¢"), 0, false));
                         }
 
                         return;
@@ -158,7 +158,7 @@ namespace WelreLio.Client
 
                     if (sendRequest)
                     {
-                        _x_x_x___xxxxxxxx_xxx__.SendResult(Localization.GetString(DecodeString("T~\u007FICT\u0014\u0005-#3)\u0001)\0\u0018éé\u00A0Áõ×ÆÔ", "=\u0012øÇQRM\u0019ÁdI^ÜÞ"), 0, false), Localization.GetString(DecodeString("", ",SOpÝ\u0088Î\u0087Þ!Ë\u00A0¬\u0002>"), 0, false));
+                        _x_x_x___xxxxxxxx_xxx__.SendResult(Localization.GetText(DecodeString("T~\u007FICT\u0014\u0005-#3)\u0001)\0\u0018éé\u00A0Áõ×ÆÔ", "=\u0012øÇQRM\u0019ÁdI^ÜÞ"), 0, false), Localization.GetText(DecodeString("", ",SOpÝ\u0088Î\u0087Þ!Ë\u00A0¬\u0002>"), 0, false));
                     }
 
                     return;
@@ -169,7 +169,7 @@ namespace WelreLio.Client
             if (sendRequest)
             {
                 details.Progress = 100;
-                details.Text = Localization.GetString(DecodeString("lFWQ+,|\u001D\u0005\u000B\u000B\u0001\u0019Áøðññ\u0088éÑ×§½µ³", "ô»\u0005r¸]åT"), new string[]{internalPath});
+                details.Text = Localization.GetText(DecodeString("lFWQ+,|\u001D\u0005\u000B\u000B\u0001\u0019Áøðññ\u0088éÑ×§½µ³", "ô»\u0005r¸]åT"), new string[]{internalPath});
                 details.State = TaskMessage.TaskState.Succeeded;
                 _x_x_x___xxxxxxxx_xxx__.SendMessage(details);
             }

@@ -71,7 +71,7 @@ namespace WelreLio.Client
                     {
                         namesText.Append(name.Substring(prefixLength) + DecryptString("D", "dÃ²s¢S¥"));
                     }
-                    error = Localization.GetString(DecryptString("", "\u0013oIQ5Ï\u0017"), 0, new string[] { 150.ToString() }) + DecryptString("\u000E\u0001", "") +
+                    error = Localization.GetText(DecryptString("", "\u0013oIQ5Ï\u0017"), 0, new string[] { 150.ToString() }) + DecryptString("\u000E\u0001", "") +
                         namesText.ToString();
                     return false;
                 }
@@ -81,7 +81,7 @@ namespace WelreLio.Client
                 var fileName = Path.GetFileName(path);
                 if (fileName.Length > 150)
                 {
-                    error = Localization.GetString(DecryptString("»t\u007F{i\u000CoY[[\u0003#?>\u0004\u001A!\u0017\u0010áø×áÃÂËÑñ¢²", "tÏWc=Xõ"), 0, new string[] { 150.ToString() })
+                    error = Localization.GetText(DecryptString("»t\u007F{i\u000CoY[[\u0003#?>\u0004\u001A!\u0017\u0010áø×áÃÂËÑñ¢²", "tÏWc=Xõ"), 0, new string[] { 150.ToString() })
                         + DecryptString("\u008A\u008D", "ä#\u009EÙQ!y") + fileName;
                     return false;
                 }
@@ -117,11 +117,11 @@ namespace WelreLio.Client
 
                 if (File.Exists(filePath) || Directory.Exists(filePath))
                 {
-                    var title = Localization.GetString(DecryptString("ÅáîúòÃ\u0085ôÐ¬¢\u008B\u00ADµ\u0090\u009E²\u0097nab|\u007FW\u0004eQK*(", "»»ª_5Qôü½\u0098ß"), 0, false);
-                    var message = Localization.GetString(DecryptString("dNOYS$d\u001713\u0003(\u000C\u0012ñýÓøðÃÀÚÙµæ\u009B³¥\u0090", ",r·Éß\u0081\u0095°L"), new string[] { attachment.Name });
-                    var replaceAnswer = Localization.GetString(DecryptString("", "Ê¿\"±U\u0090Ù|D"), 0, false);
-                    var cancelAnswer = Localization.GetString(DecryptString("", ""), 0, false);
-                    var keepBothAnswer = Localization.GetString(DecryptString("", "Ô-Ç`ãì«¬J"), 0, false);
+                    var title = Localization.GetText(DecryptString("ÅáîúòÃ\u0085ôÐ¬¢\u008B\u00ADµ\u0090\u009E²\u0097nab|\u007FW\u0004eQK*(", "»»ª_5Qôü½\u0098ß"), 0, false);
+                    var message = Localization.GetText(DecryptString("dNOYS$d\u001713\u0003(\u000C\u0012ñýÓøðÃÀÚÙµæ\u009B³¥\u0090", ",r·Éß\u0081\u0095°L"), new string[] { attachment.Name });
+                    var replaceAnswer = Localization.GetText(DecryptString("", "Ê¿\"±U\u0090Ù|D"), 0, false);
+                    var cancelAnswer = Localization.GetText(DecryptString("", ""), 0, false);
+                    var keepBothAnswer = Localization.GetText(DecryptString("", "Ô-Ç`ãì«¬J"), 0, false);
                     var answer = _x_xx_x___x_x_xx_x_x_x.ShowQuestion(title, message, new string[] { cancelAnswer, keepBothAnswer, replaceAnswer });
                     if (answer == replaceAnswer)
                     {
@@ -200,11 +200,11 @@ namespace WelreLio.Client
 
                 if (System.IO.File.Exists(path) || Directory.Exists(path))
                 {
-                    var title = Localization.GetString(DecryptString("ÒôÅÇÝÞî\u0081§¹¹¦\u0092\u0098\u008BtDa{zOCRL\u0011\u0012$ 7\u0007", ""), 0, false);
-                    var message = Localization.GetString(DecryptString("ÄîïùóÄ\u0084÷ÑÓ£\u0088¬²\u0091\u009D³\u0098\u0090`a}xV\u0007dRF1", "M¡U<õÖgßï¦É\r¶H"), new string[] { attachment.Name });
-                    var replaceAnswer = Localization.GetString(DecryptString("", "Î\u00AD\u0012R#U"), 0, false);
-                    var cancelAnswer = Localization.GetString(DecryptString("", "ÏÀK\u0007ú\u009B·±VÒ¾\u001AV»"), 0, false);
-                    var keepBothAnswer = Localization.GetString(DecryptString("\u009C¶\u0087\u0081\u009B\u009C-LxtzcU]H6\n?98\t\u0005\u0010\u000E¯ÃêóíæÄÆÑ", "\u0083Àp$?^ë¼9\u0012"), 0, false);
+                    var title = Localization.GetText(DecryptString("ÒôÅÇÝÞî\u0081§¹¹¦\u0092\u0098\u008BtDa{zOCRL\u0011\u0012$ 7\u0007", ""), 0, false);
+                    var message = Localization.GetText(DecryptString("ÄîïùóÄ\u0084÷ÑÓ£\u0088¬²\u0091\u009D³\u0098\u0090`a}xV\u0007dRF1", "M¡U<õÖgßï¦É\r¶H"), new string[] { attachment.Name });
+                    var replaceAnswer = Localization.GetText(DecryptString("", "Î\u00AD\u0012R#U"), 0, false);
+                    var cancelAnswer = Localization.GetText(DecryptString("", "ÏÀK\u0007ú\u009B·±VÒ¾\u001AV»"), 0, false);
+                    var keepBothAnswer = Localization.GetText(DecryptString("\u009C¶\u0087\u0081\u009B\u009C-LxtzcU]H6\n?98\t\u0005\u0010\u000E¯ÃêóíæÄÆÑ", "\u0083Àp$?^ë¼9\u0012"), 0, false);
                     var answer = _x_xx_x___x_x_xx_x_x_x.ShowQuestion(title, message, new string[] { cancelAnswer, keepBothAnswer, replaceAnswer });
                     if (answer == replaceAnswer)
                     {
@@ -249,7 +249,7 @@ namespace WelreLio.Client
                 BatchResult downloadResult = _xxxx_xx___x_xxxx___x___.DownloadFiles(____x_xxxx_____xxx_xxxx_, datasAddedSuccessfully, id__path, id__name, settings, true, progressCallback);
                 if (downloadResult.HasErrors())
                 {
-                    result.Errors.AddRange(Result<string>.Fail(new string[] { string.Format(Localization.GetString(DecryptString("ÁùàöÒ\u0089ûÛÙ»º´»«\u0083\u0089±\u0089qec", ""), 0, false), downloadResult.Errors[0]) }).Errors);
+                    result.Errors.AddRange(Result<string>.Fail(new string[] { string.Format(Localization.GetText(DecryptString("ÁùàöÒ\u0089ûÛÙ»º´»«\u0083\u0089±\u0089qec", ""), 0, false), downloadResult.Errors[0]) }).Errors);
                 }
                 foreach (var attachment in attachments)
                 {

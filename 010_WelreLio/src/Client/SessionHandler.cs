@@ -234,7 +234,7 @@ namespace WelreLio.Client
                 var requestUri = new Uri(request.Url);
 
                 var failedResponse = new T();
-                failedResponse.Errors.Add(Localization.GetString(Decrypt("", "|sµ1®a;}8\u0093"), new[] { requestUri.Host }));
+                failedResponse.Errors.Add(Localization.GetText(Decrypt("", "|sµ1®a;}8\u0093"), new[] { requestUri.Host }));
 
                 failedResponse.IsConnectionError = true;
 
@@ -309,11 +309,11 @@ namespace WelreLio.Client
 
                 if (AccessPaths.Contains(uri.AbsolutePath))
                 {
-                    result.Errors = new List<string> { Localization.GetString(Decrypt("|OS'e\u0017+\u0012\u0008\u001C[(êçôÜöÀËÑÉ§§³²", "Êz{n¿Q"), 0, false) };
+                    result.Errors = new List<string> { Localization.GetText(Decrypt("|OS'e\u0017+\u0012\u0008\u001C[(êçôÜöÀËÑÉ§§³²", "Êz{n¿Q"), 0, false) };
                 }
                 else
                 {
-                    result.Errors = new List<string> { Localization.GetString(Decrypt("¡\u0080ok!SoVD@\u0017\u0014.#0\u0018\n\u000C\u0017\u001D\rãã÷þñÁßÅÊ", "¿¾(L'éô.%Á\u000Eæ"), 0, false) };
+                    result.Errors = new List<string> { Localization.GetText(Decrypt("¡\u0080ok!SoVD@\u0017\u0014.#0\u0018\n\u000C\u0017\u001D\rãã÷þñÁßÅÊ", "¿¾(L'éô.%Á\u000Eæ"), 0, false) };
                 }
             }
             else

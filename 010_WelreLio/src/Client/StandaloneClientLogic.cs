@@ -144,7 +144,7 @@ public class StandaloneClientLogic : ClientLogicBase
             }
             catch (IOException)
             {
-                Ui.ShowMessage(Localization.GetString(Unscramble("\u0004:=9/J.\0\u000BïõÏöÿÆÙÂÑÑ¡\u008B½·\u0087", "\u0004,!ï£_ï"), 0, false), Localization.GetString(Unscramble("", "»ÉrúF\u0004]\u0098"), 1, false), new[] { Localization.GetString(Unscramble("UkQX\\To\u0007\u0004", ""), 0, false) });
+                Ui.ShowMessage(Localization.GetText(Unscramble("\u0004:=9/J.\0\u000BïõÏöÿÆÙÂÑÑ¡\u008B½·\u0087", "\u0004,!ï£_ï"), 0, false), Localization.GetText(Unscramble("", "»ÉrúF\u0004]\u0098"), 1, false), new[] { Localization.GetText(Unscramble("UkQX\\To\u0007\u0004", ""), 0, false) });
                 Log.Error(LogEntry.Create(Unscramble("", "©\u0087«mb[\u00A0Æêz¸¨\rÁ") + item.FullPath, Array.Empty<object>()), 173);
                 return AttachmentsResult.Fail(Unscramble("HG/SeGNBM)( u+\u000B\u0003\u001D\u001D_òÿíòÌÎ\u0090ÃÑå¾¶»\u0085È\u0089\u0084\u0092h,", "v\u0008\u009Fâ32") + item.FullPath);
             }
@@ -157,17 +157,17 @@ public class StandaloneClientLogic : ClientLogicBase
             {
                 if (!request.HasItems)
                 {
-                    Ui.ShowMessage(Localization.GetString(Unscramble("", "Cp±Ir\u0003õ@"), 0, false), Localization.GetString(Unscramble("÷Ë²¨¼û\u009A\u008A\u0086\u0094½xdkpxFN|YG\n(:<\u0016\u0001", "\u009A:êò\u0011QÖU\u001B;¶©'E"), 0, false));
+                    Ui.ShowMessage(Localization.GetText(Unscramble("", "Cp±Ir\u0003õ@"), 0, false), Localization.GetText(Unscramble("÷Ë²¨¼û\u009A\u008A\u0086\u0094½xdkpxFN|YG\n(:<\u0016\u0001", "\u009A:êò\u0011QÖU\u001B;¶©'E"), 0, false));
                 }
                 else
                 {
-                    Notification notification = Notification.Create(Localization.GetString(Unscramble("", "\u0019ÏV\u0015l"), 0, false), ApplicationName, Notification.Style.Warning, NotificationPriority.Normal);
+                    Notification notification = Notification.Create(Localization.GetText(Unscramble("", "\u0019ÏV\u0015l"), 0, false), ApplicationName, Notification.Style.Warning, NotificationPriority.Normal);
                     Ui.ShowNotification(notification);
                 }
             }
             if (request.Warnings.Contains(ImportWarning.AccessDenied))
             {
-                Ui.ShowMessage(Localization.GetString(Unscramble("êÄÏ«¹ü\u009C\u0092\u0095\u0081\u0087½ghwjSN@Rz*&4", ""), 0, false), Localization.GetString(Unscramble("", "wíåÄ"), 1, false));
+                Ui.ShowMessage(Localization.GetText(Unscramble("êÄÏ«¹ü\u009C\u0092\u0095\u0081\u0087½ghwjSN@Rz*&4", ""), 0, false), Localization.GetText(Unscramble("", "wíåÄ"), 1, false));
             }
             if (request.Warnings.Contains(ImportWarning.PathTooLong))
             {
@@ -179,7 +179,7 @@ public class StandaloneClientLogic : ClientLogicBase
                         invalidPaths.Append(item.RelativePath + Unscramble("û", "oîþ\u0094Rbý"));
                     }
                 }
-                Ui.ShowMessage(Localization.GetString(Unscramble("", "Ed\u0005®² \u0011©bI"), 0, false), Localization.GetString(Unscramble("", "Ó¢he"), 0, new[] { 150.ToString() }) + Unscramble("²µ", "") + invalidPaths.ToString());
+                Ui.ShowMessage(Localization.GetText(Unscramble("", "Ed\u0005®² \u0011©bI"), 0, false), Localization.GetText(Unscramble("", "Ó¢he"), 0, new[] { 150.ToString() }) + Unscramble("²µ", "") + invalidPaths.ToString());
             }
             if (!request.HasItems)
             {
@@ -244,11 +244,11 @@ public class StandaloneClientLogic : ClientLogicBase
                             ConflictResolution resolution = request.ConflictResolution;
                             if (resolution == ConflictResolution.Ask)
                             {
-                                string title = Localization.GetString(Unscramble(":ìíÿõÆ\u0086éßÑ¡\u008Eª°\u0093\u0093\u00AD\u009A\u0092bg{zT\tz\\H//", "§ü3¦i$B"), 0, false);
-                                string message = Localization.GetString(Unscramble("áÅÒÖ®¯á\u0090´\u0088\u008E·\u0081h{{UrJM^P#3`\u00019\u001B\u001E", "âO\u0083ïÜMÍô\u008E"), new[] { item.DisplayName });
-                                string replaceText = Localization.GetString(Unscramble("", "\u00A0¦Ë\u0098dü"), 0, false);
-                                string skipText = Localization.GetString(Unscramble("\u0083§´°\u008C\u008Dß¾ikkPdJYE{P(+82\u0001\u001D^$\nêü", "ëÜ×'¥è\u0091ß¡\u0013:"), 0, false);
-                                string keepBothText = Localization.GetString(Unscramble("BduwMN\u001EqW))\u0016\"\u0008\u001B\u001B5\u0012êíþðÃÓ\u0080þÙ¦º\u0093·«\u008E", "iþUH6ZÑw\u0093"), 0, false);
+                                string title = Localization.GetText(Unscramble(":ìíÿõÆ\u0086éßÑ¡\u008Eª°\u0093\u0093\u00AD\u009A\u0092bg{zT\tz\\H//", "§ü3¦i$B"), 0, false);
+                                string message = Localization.GetText(Unscramble("áÅÒÖ®¯á\u0090´\u0088\u008E·\u0081h{{UrJM^P#3`\u00019\u001B\u001E", "âO\u0083ïÜMÍô\u008E"), new[] { item.DisplayName });
+                                string replaceText = Localization.GetText(Unscramble("", "\u00A0¦Ë\u0098dü"), 0, false);
+                                string skipText = Localization.GetText(Unscramble("\u0083§´°\u008C\u008Dß¾ikkPdJYE{P(+82\u0001\u001D^$\nêü", "ëÜ×'¥è\u0091ß¡\u0013:"), 0, false);
+                                string keepBothText = Localization.GetText(Unscramble("BduwMN\u001EqW))\u0016\"\u0008\u001B\u001B5\u0012êíþðÃÓ\u0080þÙ¦º\u0093·«\u008E", "iþUH6ZÑw\u0093"), 0, false);
                                 string choice = Ui.AskChoice(title, message, new[] { skipText, keepBothText, replaceText });
                                 if (choice == replaceText)
                                 {

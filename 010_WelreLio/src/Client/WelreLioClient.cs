@@ -398,8 +398,8 @@ namespace WelreLio.Client
         {
             if (!File.Exists(attachment.Location) && !Directory.Exists(attachment.Location))
             {
-                UserInteraction.ShowMessage(Localization.Get(Unscramble("", "ÛJð\u0087}Kæm7"), 0, false), Localization.Get(Unscramble("", "\u0014]Lf\u00A0ö\u0083"), 1, false));
-                return ResultBase<Result<string>>.Failure(new[] { Localization.Get(Unscramble("\n$/\u000B\u0019\\?éëëÛó×ìÞÍÑ¢", "\u009E\u0094x£0ö§×DU!\u0094\""), 0, false) });
+                UserInteraction.ShowMessage(Localization.GetText(Unscramble("", "ÛJð\u0087}Kæm7"), 0, false), Localization.GetText(Unscramble("", "\u0014]Lf\u00A0ö\u0083"), 1, false));
+                return ResultBase<Result<string>>.Failure(new[] { Localization.GetText(Unscramble("\n$/\u000B\u0019\\?éëëÛó×ìÞÍÑ¢", "\u009E\u0094x£0ö§×DU!\u0094\""), 0, false) });
             }
 
             if (attachment.Type == AttachmentType.File ||
@@ -437,11 +437,11 @@ namespace WelreLio.Client
 
             if (existing != null)
             {
-                var title = Localization.Get(Unscramble("¼ifbz{\rlXTZ\u00035=(\u0016*\u001F\u0019\u0018éåðî\u008FüÆÂÑ¡", "I9Õ\u00A0\u0006"), 0, false);
-                var question = Localization.Get(Unscramble("", "_ÓÁ5J±¹µvO\u0099>V"), new[] { attachment.Name });
-                var replace = Localization.Get(Unscramble("´\u009E\u009Fjbs5d@\\R{=% .\"\u0007\u0001\u0010\u0011íèæ·òÂÞÙÝ\u00A0¯", ""), 0, false);
-                var cancel = Localization.Get(Unscramble("µ\u0091akar2eC]]z>$'/!\u0006\u001E\u0011\u0012ìïç´òÜÀÆ", "M\u0081^Ä÷ð"), 0, false);
-                var keepBoth = Localization.Get(Unscramble("àÂÓÕ¯\u00A0à\u0093µ\u008F\u008F´\u0080itzVsML]Q\\2c\u001F>\u0007\u00192\u0018\ní", ""), 0, false);
+                var title = Localization.GetText(Unscramble("¼ifbz{\rlXTZ\u00035=(\u0016*\u001F\u0019\u0018éåðî\u008FüÆÂÑ¡", "I9Õ\u00A0\u0006"), 0, false);
+                var question = Localization.GetText(Unscramble("", "_ÓÁ5J±¹µvO\u0099>V"), new[] { attachment.Name });
+                var replace = Localization.GetText(Unscramble("´\u009E\u009Fjbs5d@\\R{=% .\"\u0007\u0001\u0010\u0011íèæ·òÂÞÙÝ\u00A0¯", ""), 0, false);
+                var cancel = Localization.GetText(Unscramble("µ\u0091akar2eC]]z>$'/!\u0006\u001E\u0011\u0012ìïç´òÜÀÆ", "M\u0081^Ä÷ð"), 0, false);
+                var keepBoth = Localization.GetText(Unscramble("àÂÓÕ¯\u00A0à\u0093µ\u008F\u008F´\u0080itzVsML]Q\\2c\u001F>\u0007\u00192\u0018\ní", ""), 0, false);
                 var answer = UserInteraction.Ask(title, question, new[] { cancel, keepBoth, replace });
                 if (answer == replace)
                 {
@@ -482,7 +482,7 @@ namespace WelreLio.Client
                     }
                     else if (copyResult.IsFailure())
                     {
-                        UserInteraction.ShowMessage(Localization.Get(Unscramble("", "ï\u0015\u0006u"), 0, false), copyResult.Errors[0], new[] { Localization.Get(Unscramble("", "Ù^Ãê\u0083"), 0, false) });
+                        UserInteraction.ShowMessage(Localization.GetText(Unscramble("", "ï\u0015\u0006u"), 0, false), copyResult.Errors[0], new[] { Localization.GetText(Unscramble("", "Ù^Ãê\u0083"), 0, false) });
                     }
                 }
                 else
@@ -505,7 +505,7 @@ namespace WelreLio.Client
                 bool canAttach = true;
                 if (!File.Exists(attachment.Location) && !Directory.Exists(attachment.Location))
                 {
-                    result.Errors.AddRange(ResultBase<Result<int>>.Failure(new[] { Localization.Get(Unscramble("", "\u0099£©´\"ë×@\""), 0, false) }).Errors);
+                    result.Errors.AddRange(ResultBase<Result<int>>.Failure(new[] { Localization.GetText(Unscramble("", "\u0099£©´\"ë×@\""), 0, false) }).Errors);
                     canAttach = false;
                 }
 
@@ -560,7 +560,7 @@ namespace WelreLio.Client
                     false, progress);
                 if (copyResult.IsFailure())
                 {
-                    result.Errors.AddRange(ResultBase<Result<int>>.Failure(new[] { string.Format(Localization.Get(Unscramble("ÈæéÍÛ\u009EâÐ\u00A0´£¿\u0082\u009C\u008A\u0092¸w~|h", ""), 0, false), copyResult.Errors[0]) }).Errors);
+                    result.Errors.AddRange(ResultBase<Result<int>>.Failure(new[] { string.Format(Localization.GetText(Unscramble("ÈæéÍÛ\u009EâÐ\u00A0´£¿\u0082\u009C\u008A\u0092¸w~|h", ""), 0, false), copyResult.Errors[0]) }).Errors);
                 }
             }
 
@@ -582,11 +582,11 @@ namespace WelreLio.Client
 
                 if (File.Exists(targetPath) || Directory.Exists(targetPath))
                 {
-                    string title = Localization.Get(Unscramble("ÄîïùóÄ\u0084÷ÑÓ£\u0088¬²\u0091\u009D³\u0098\u0090`a}xV\u0007d^J))", ""), 0, false);
-                    string question = Localization.Get(Unscramble("©\u009D\u009Aoev6YOAQ~: ##\u001D\n\u0002\u0015\u0016èëû¸ÉÁÓÆ", "1aáyÛ÷½|i\rÓL"), new[] { attachment.Name });
-                    string replace = Localization.Get(Unscramble("ëßÜ¨¤µ÷¦\u008E\u0082\u0090¹|bamcH@SP*)%v\r\u0003\u001D\u0018\u001Aáì", "qÀ\u0017f\u000B7$-\u0007"), 0, false);
-                    string cancel = Localization.Get(Unscramble("\u0008:;\r\u0007\u0008X;íç÷ÜØÎÝÁÿ¬¤·´¶\u0085\u0099Ú¨wea", ""), 0, false);
-                    string keepBoth = Localization.Get(Unscramble("", ""), 0, false);
+                    string title = Localization.GetText(Unscramble("ÄîïùóÄ\u0084÷ÑÓ£\u0088¬²\u0091\u009D³\u0098\u0090`a}xV\u0007d^J))", ""), 0, false);
+                    string question = Localization.GetText(Unscramble("©\u009D\u009Aoev6YOAQ~: ##\u001D\n\u0002\u0015\u0016èëû¸ÉÁÓÆ", "1aáyÛ÷½|i\rÓL"), new[] { attachment.Name });
+                    string replace = Localization.GetText(Unscramble("ëßÜ¨¤µ÷¦\u008E\u0082\u0090¹|bamcH@SP*)%v\r\u0003\u001D\u0018\u001Aáì", "qÀ\u0017f\u000B7$-\u0007"), 0, false);
+                    string cancel = Localization.GetText(Unscramble("\u0008:;\r\u0007\u0008X;íç÷ÜØÎÝÁÿ¬¤·´¶\u0085\u0099Ú¨wea", ""), 0, false);
+                    string keepBoth = Localization.GetText(Unscramble("", ""), 0, false);
                     string answer = UserInteraction.Ask(title, question, new[] { cancel, keepBoth, replace });
                     if (answer == replace)
                     {
@@ -650,11 +650,11 @@ namespace WelreLio.Client
 
                 if (File.Exists(targetPath) || Directory.Exists(targetPath))
                 {
-                    string title = Localization.Get(Unscramble("pR#%?0p#\u0005\u001F\u001FÄðæåéçÄÜß¬®\u00AD¡ò·\u0083\u0085\u0094e", ""), 0, false);
-                    string question = Localization.Get(Unscramble("\u00173\0\u0004\0\u0011SÂâþüåßÇÆÈ\u0080¥¿¾³\u008F\u008E\u0080ÕWoil", ""), new[] { attachment.Name });
-                    string replace = Localization.Get(Unscramble("\u0003'40\u000C\r_>\u0016êèÑãËÚÄôÑ«ª¿³\u0082\u009CÁ¤\u0098u`ryD", ""), 0, false);
-                    string cancel = Localization.Get(Unscramble("\u0003'40\u000C\r_>\u0016êèÑãËÚÄôÑ«ª¿³\u0082\u009CÁ¥\u0096l|", ""), 0, false);
-                    string keepBoth = Localization.Get(Unscramble("x*+=78H+\u001D\u0017çÌèþíÑïÜÔ§¤¦µ©Ê\u00A0\u0097\u009CqJ`bu", "Ãá\u0097þÛ\n"), 0, false);
+                    string title = Localization.GetText(Unscramble("pR#%?0p#\u0005\u001F\u001FÄðæåéçÄÜß¬®\u00AD¡ò·\u0083\u0085\u0094e", ""), 0, false);
+                    string question = Localization.GetText(Unscramble("\u00173\0\u0004\0\u0011SÂâþüåßÇÆÈ\u0080¥¿¾³\u008F\u008E\u0080ÕWoil", ""), new[] { attachment.Name });
+                    string replace = Localization.GetText(Unscramble("\u0003'40\u000C\r_>\u0016êèÑãËÚÄôÑ«ª¿³\u0082\u009CÁ¤\u0098u`ryD", ""), 0, false);
+                    string cancel = Localization.GetText(Unscramble("\u0003'40\u000C\r_>\u0016êèÑãËÚÄôÑ«ª¿³\u0082\u009CÁ¥\u0096l|", ""), 0, false);
+                    string keepBoth = Localization.GetText(Unscramble("x*+=78H+\u001D\u0017çÌèþíÑïÜÔ§¤¦µ©Ê\u00A0\u0097\u009CqJ`bu", "Ãá\u0097þÛ\n"), 0, false);
                     string answer = UserInteraction.Ask(title, question, new[] { cancel, keepBoth, replace });
                     if (answer == replace)
                     {
@@ -696,7 +696,7 @@ namespace WelreLio.Client
                     attachmentLocations, copyMode, true, progress);
                 if (copyResult.IsFailure())
                 {
-                    result.Errors.AddRange(ResultBase<Result<string>>.Failure(new[] { string.Format(Localization.Get(Unscramble("\n$/\u000B\u0019\\,îâöåùÀÞÔÜú´¿»©", ""), 0, false), copyResult.Errors[0]) }).Errors);
+                    result.Errors.AddRange(ResultBase<Result<string>>.Failure(new[] { string.Format(Localization.GetText(Unscramble("\n$/\u000B\u0019\\,îâöåùÀÞÔÜú´¿»©", ""), 0, false), copyResult.Errors[0]) }).Errors);
                 }
 
                 foreach (var attachment in attachments)
@@ -818,7 +818,7 @@ namespace WelreLio.Client
                 }
                 catch (IOException)
                 {
-                    UserInteraction.ShowMessage(Localization.Get(Unscramble("\u00068#7-H(\u0006\tíûÑôýÀßÀÓ¯¯\u0089¿±\u0081", "·K4\u000C\u0013ò´]\u000B\u0083Ð"), 0, false), Localization.Get(Unscramble("", ""), 1, false), new[] { Localization.Get(Unscramble("(\u0004\u000C\u000BéãºÔé", ""), 0, false) });
+                    UserInteraction.ShowMessage(Localization.GetText(Unscramble("\u00068#7-H(\u0006\tíûÑôýÀßÀÓ¯¯\u0089¿±\u0081", "·K4\u000C\u0013ò´]\u000B\u0083Ð"), 0, false), Localization.GetText(Unscramble("", ""), 1, false), new[] { Localization.GetText(Unscramble("(\u0004\u000C\u000BéãºÔé", ""), 0, false) });
                     Logger.Warn(LogMessage.Format(Unscramble("ÿòä\u008Eªº\u0085\u0097\u009A\u009C\u0093j+eqIKK\u0015H13868F\u0019\u001B[ðìñó¾ÃÞÜ×á", "\u0099\u0085#tÝO") + item.SourcePath, Array.Empty<object>()), 713);
                     return ResultBase<ThoughtResult>.Failure(new[] { Unscramble("", "\u0082*¦Þ\u0083£©") + item.SourcePath });
                 }
@@ -832,18 +832,18 @@ namespace WelreLio.Client
                 {
                     if (!request.CanWrite)
                     {
-                        UserInteraction.ShowMessage(Localization.Get(Unscramble("y18>*q#\u001F\u0006\u0014ðÝùãòÀ", "\u008FbYð\u0091LÚá~"), 0, false), Localization.Get(Unscramble("\"\u001C\u0007\u0013ñ¤×ñóÃèÌØ§¬´²º¨\u008D\u008B¶ggwcv", ""), 0, false));
+                        UserInteraction.ShowMessage(Localization.GetText(Unscramble("y18>*q#\u001F\u0006\u0014ðÝùãòÀ", "\u008FbYð\u0091LÚá~"), 0, false), Localization.GetText(Unscramble("\"\u001C\u0007\u0013ñ¤×ñóÃèÌØ§¬´²º¨\u008D\u008B¶ggwcv", ""), 0, false));
                     }
                     else
                     {
-                        Notification notification = Notification.Create(Localization.Get(Unscramble("", "\u001B°U\u00A0\u0097"), 0, false), DisplayName, Notification.ContentFormat.RichText, NotificationLevel.Info);
+                        Notification notification = Notification.Create(Localization.GetText(Unscramble("", "\u001B°U\u00A0\u0097"), 0, false), DisplayName, Notification.ContentFormat.RichText, NotificationLevel.Info);
                         UserInteraction.ShowNotification(notification);
                     }
                 }
 
                 if (request.Warnings.Contains(ImportWarning.Unsupported))
                 {
-                    UserInteraction.ShowMessage(Localization.Get(Unscramble("", ""), 0, false), Localization.Get(Unscramble("", "@û{×³Èâ7"), 1, false));
+                    UserInteraction.ShowMessage(Localization.GetText(Unscramble("", ""), 0, false), Localization.GetText(Unscramble("", "@û{×³Èâ7"), 1, false));
                 }
 
                 if (request.Warnings.Contains(ImportWarning.Missing))
@@ -857,9 +857,9 @@ namespace WelreLio.Client
                         }
                     }
                     IUserInteraction userInteraction = UserInteraction;
-                    string title = Localization.Get(Unscramble("", "ÙÍ\u008C¬¡Ï\u0015v´a"), 0, false);
+                    string title = Localization.GetText(Unscramble("", "ÙÍ\u008C¬¡Ï\u0015v´a"), 0, false);
                     string messageFormat = Unscramble("{7><(O.\u0006\u001A\u0018ÂäþýÅÕàÔÑ¦¹\u0094\u00A0¼\u0083\u0088\u0090¶br", "");
-                    userInteraction.ShowMessage(title, Localization.Get(messageFormat, 0, new[] { 150.ToString() }) + Unscramble("º½", "") + missingItems.ToString());
+                    userInteraction.ShowMessage(title, Localization.GetText(messageFormat, 0, new[] { 150.ToString() }) + Unscramble("º½", "") + missingItems.ToString());
                 }
 
                 if (!request.CanWrite)
@@ -948,11 +948,11 @@ namespace WelreLio.Client
                             var resolution = request.ConflictResolution;
                             if (resolution == ConflictResolution.Ask)
                             {
-                                string title = Localization.Get(Unscramble("", "g3¹½²©ì{\u0084"), 0, false);
-                                string question = Localization.Get(Unscramble("", "\u000C«È\u0006p"), new[] { item.Title });
-                                string replace = Localization.Get(Unscramble("ÇãðôðÁ\u0083òÒ®¬\u0095¯·\u0096\u0098°\u0095lo|~}Q\u0002a_1$.58", "¸\u0002ìÛä!"), 0, false);
-                                string skip = Localization.Get(Unscramble("äÎÏÙÓ¤ä\u0097±³\u0083¨\u008C\u0092p~Rwq@A]X6g\u0003#1\u0015", "ûa\u0084¾\u008C±ä"), 0, false);
-                                string keepBoth = Localization.Get(Unscramble("", "Q(hÆÌ¨Gôo´À"), 0, false);
+                                string title = Localization.GetText(Unscramble("", "g3¹½²©ì{\u0084"), 0, false);
+                                string question = Localization.GetText(Unscramble("", "\u000C«È\u0006p"), new[] { item.Title });
+                                string replace = Localization.GetText(Unscramble("ÇãðôðÁ\u0083òÒ®¬\u0095¯·\u0096\u0098°\u0095lo|~}Q\u0002a_1$.58", "¸\u0002ìÛä!"), 0, false);
+                                string skip = Localization.GetText(Unscramble("äÎÏÙÓ¤ä\u0097±³\u0083¨\u008C\u0092p~Rwq@A]X6g\u0003#1\u0015", "ûa\u0084¾\u008C±ä"), 0, false);
+                                string keepBoth = Localization.GetText(Unscramble("", "Q(hÆÌ¨Gôo´À"), 0, false);
                                 string answer = UserInteraction.Ask(title, question, new[] { skip, keepBoth, replace });
                                 if (answer == replace)
                                 {
@@ -1043,7 +1043,7 @@ namespace WelreLio.Client
                             {
                                 if (File.Exists(item.SourcePath))
                                 {
-                                    UserInteraction.ShowMessage(Localization.Get(Unscramble("\u0097«\u0092\u0088\u009CÛ«ey|pN@z\\H//", "H½ª\"ª1\u0019g`\u009BÃü\u0082"), 0, false), Localization.Get(Unscramble("\u0016(\u0013\u0007\u001DX>ëûûüÄîÀÆÈ¦«µ\u0097¹«\u0082\u0082\u009EgLxtzkLMY'\u0005?45\0\u0008", "Ã\u00ADqp\u0001n\u0082d¢Á"), 0, false));
+                                    UserInteraction.ShowMessage(Localization.GetText(Unscramble("\u0097«\u0092\u0088\u009CÛ«ey|pN@z\\H//", "H½ª\"ª1\u0019g`\u009BÃü\u0082"), 0, false), Localization.GetText(Unscramble("\u0016(\u0013\u0007\u001DX>ëûûüÄîÀÆÈ¦«µ\u0097¹«\u0082\u0082\u009EgLxtzkLMY'\u0005?45\0\u0008", "Ã\u00ADqp\u0001n\u0082d¢Á"), 0, false));
                                 }
                                 Logger.Error(LogMessage.Format(string.Concat(Unscramble("", "ÅëùÅ]Ò0\u0006©\u0083"), item.SourcePath, Unscramble("\0a", ""), $"{ex}"), Array.Empty<object>()), 909);
                             }

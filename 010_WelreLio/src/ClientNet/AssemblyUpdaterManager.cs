@@ -54,11 +54,11 @@ namespace WelreLio.ClientNet
                     break;
                 case MessageTypes.DataType.AllAlcsUpdatedData:
                 case MessageTypes.DataType.ClientUpdatedData:
-                    _clientMessenger.SendUpdateInfo(UpdateInfo.Create(Localization.Translate(DecryptString("", "ýÆ¨iNL(õsC"), 0, false),
+                    _clientMessenger.SendUpdateInfo(UpdateInfo.Create(Localization.GetText(DecryptString("", "ýÆ¨iNL(õsC"), 0, false),
                         UpdateInfo.UpdateState.RestartRequired, UpdateKind.Client));
                     break;
                 case MessageTypes.DataType.ClientUpdatedSpecialData:
-                    _clientMessenger.SendUpdateInfo(UpdateInfo.Create(Localization.Translate(DecryptString("\u000E/\"+>\u0001\u0008Z2ìýõåðÄÀ÷Ó³\u00AD¬¢²\u0096\u0092³\u008Duil~pAEFz,.->9\u0007", "3zs\"3"), 0, false),
+                    _clientMessenger.SendUpdateInfo(UpdateInfo.Create(Localization.GetText(DecryptString("\u000E/\"+>\u0001\u0008Z2ìýõåðÄÀ÷Ó³\u00AD¬¢²\u0096\u0092³\u008Duil~pAEFz,.->9\u0007", "3zs\"3"), 0, false),
                         UpdateInfo.UpdateState.RestartRequired, UpdateKind.Client));
                     break;
                 case MessageTypes.DataType.ShowLibraryUpdateDataFromServerData:
@@ -77,7 +77,7 @@ namespace WelreLio.ClientNet
         #region ============================================================ METHODS - private - TASKS
         private async Task DownloadAndExtractNewLibraryAsync(ClientMessage message)
         {
-            string expectedOutput = Localization.Translate(DecryptString("\u000B%#*\n\u0002]5ñíá", "U1ìÕ\u0002ß"), 0, false);
+            string expectedOutput = Localization.GetText(DecryptString("\u000B%#*\n\u0002]5ñíá", "U1ìÕ\u0002ß"), 0, false);
             UpdateInfo updateInfo = null;
             try
             {
@@ -100,7 +100,7 @@ namespace WelreLio.ClientNet
                     if (dateTask != completedTask)
                     {
                         // We didn't get a response from the server after 500 ms, may take a moment. Try to use current dll until it responds.
-                        updateInfo = UpdateInfo.Create(Localization.Translate(DecryptString("¬\u0087\u008D\u009F\u0091`Mgn@KG[X*?\u001A<\u000C\u0017\u000B\u0007RÀâôûôÏÃÓý\u00AD»\u009C¶ª\u0080\u009F\u0087¬g{c~qK", ""), 0, false),
+                        updateInfo = UpdateInfo.Create(Localization.GetText(DecryptString("¬\u0087\u008D\u009F\u0091`Mgn@KG[X*?\u001A<\u000C\u0017\u000B\u0007RÀâôûôÏÃÓý\u00AD»\u009C¶ª\u0080\u009F\u0087¬g{c~qK", ""), 0, false),
                             UpdateInfo.UpdateState.InProgress, UpdateKind.Library);
                         _clientMessenger.SendUpdateInfo(updateInfo);
                     }
@@ -118,10 +118,10 @@ namespace WelreLio.ClientNet
 
                         if (libraryFile.Exists)
                         {
-                            string result = await RunProcessAsync(Localization.Translate(DecryptString("JawuOOpLK'.<6\u0007\u0007\u0004?\u001Béüöè\u008FàÊ×Ù·\u009E¢", ""), 0, false),
-                                Localization.Translate(DecryptString("¿\u0096cacs\\P_SZ(*+;(+\u000F\u001D\u0008\u001Aô£ÑéÐÆÂôÖ\u00A0¯¸³\u008F\u008F", "fR&\u0014û¢um"), 0, false),
+                            string result = await RunProcessAsync(Localization.GetText(DecryptString("JawuOOpLK'.<6\u0007\u0007\u0004?\u001Béüöè\u008FàÊ×Ù·\u009E¢", ""), 0, false),
+                                Localization.GetText(DecryptString("¿\u0096cacs\\P_SZ(*+;(+\u000F\u001D\u0008\u001Aô£ÑéÐÆÂôÖ\u00A0¯¸³\u008F\u008F", "fR&\u0014û¢um"), 0, false),
                                 expectedOutput,
-                                Localization.Translate(DecryptString("´\u0088qx|t\u000FkNX^!'", "ÚaAy\u001EÃ¼¼,"), 0, false));
+                                Localization.GetText(DecryptString("´\u0088qx|t\u000FkNX^!'", "ÚaAy\u001EÃ¼¼,"), 0, false));
                             if (result == expectedOutput)
                             {
                                 _onLibraryUpdated(message.LibraryPath);
@@ -130,8 +130,8 @@ namespace WelreLio.ClientNet
                         }
                         else
                         {
-                            _clientMessenger.ShowMessage(Localization.Translate(DecryptString("ËâöòÎÌñÃÊ¤¯»·\u0084\u0086\u009B¾\u0098i|vh\u000F`JWY7\u001E\"", "xiªùÎ~± eP¨tÆ Ó"), 0, false),
-                                Localization.Translate(DecryptString("", "¾¤í\u0014fÅ"), 0, false));
+                            _clientMessenger.ShowMessage(Localization.GetText(DecryptString("ËâöòÎÌñÃÊ¤¯»·\u0084\u0086\u009B¾\u0098i|vh\u000F`JWY7\u001E\"", "xiªùÎ~± eP¨tÆ Ó"), 0, false),
+                                Localization.GetText(DecryptString("", "¾¤í\u0014fÅ"), 0, false));
                         }
 
                         return;
@@ -148,7 +148,7 @@ namespace WelreLio.ClientNet
                         if (downloadTask != completedTask)
                         {
                             updateInfo ??= UpdateInfo.Create("", UpdateInfo.UpdateState.InProgress, UpdateKind.Library);
-                            updateInfo.Message = Localization.Translate(DecryptString("F}{IKKtH7+202\u0003\u0003\03çåàòì\u008BèÜÍ¯¤\u00A0·¹\u008D\u0085\u0095µ`|jeirN@J)( ", "Þ×\u0080ÓOÄõ"), 0, false);
+                            updateInfo.Message = Localization.GetText(DecryptString("F}{IKKtH7+202\u0003\u0003\03çåàòì\u008BèÜÍ¯¤\u00A0·¹\u008D\u0085\u0095µ`|jeirN@J)( ", "Þ×\u0080ÓOÄõ"), 0, false);
                             _clientMessenger.SendUpdateInfo(updateInfo);
                         }
 
@@ -165,10 +165,10 @@ namespace WelreLio.ClientNet
 
                             if (libraryFile.Exists)
                             {
-                                string result = await RunProcessAsync(Localization.Translate(DecryptString("", "ÅS\u008B\u0099Ýñê´"), 0, false),
-                                    Localization.Translate(DecryptString("\u009A±\u0087\u0085\u009F\u009FC}dv}MAVT5\0*:-\u0001\u0019\\<òõáçØÌÝßÔÐ§©½µ\u0085", "ã¹wÂU\u0082ý"), 0, false),
+                                string result = await RunProcessAsync(Localization.GetText(DecryptString("", "ÅS\u008B\u0099Ýñê´"), 0, false),
+                                    Localization.GetText(DecryptString("\u009A±\u0087\u0085\u009F\u009FC}dv}MAVT5\0*:-\u0001\u0019\\<òõáçØÌÝßÔÐ§©½µ\u0085", "ã¹wÂU\u0082ý"), 0, false),
                                     expectedOutput,
-                                    Localization.Translate(DecryptString("MciPD\\\u0017\u0003& 69\u000F", "¢~P\u009D8"), 0, false));
+                                    Localization.GetText(DecryptString("MciPD\\\u0017\u0003& 69\u000F", "¢~P\u009D8"), 0, false));
                                 if (result == expectedOutput)
                                 {
                                     _onLibraryUpdated(message.LibraryPath);
@@ -177,8 +177,8 @@ namespace WelreLio.ClientNet
                             }
                             else
                             {
-                                _clientMessenger.ShowMessage(Localization.Translate(DecryptString("", "¿Vß\u009E\u009CY\\õ"), 0, false),
-                                    Localization.Translate(DecryptString("", "É°EOö\u0005\u001C"), 0, false));
+                                _clientMessenger.ShowMessage(Localization.GetText(DecryptString("", "¿Vß\u009E\u009CY\\õ"), 0, false),
+                                    Localization.GetText(DecryptString("", "É°EOö\u0005\u001C"), 0, false));
                             }
 
                             return;
@@ -210,9 +210,9 @@ namespace WelreLio.ClientNet
                 }
 
                 _clientMessenger.ShowMessage(
-                    Localization.Translate(DecryptString("HcqsMMnBI%(:4\u0005\t\u001A=\u0019ïúôê±îÈÕß±\u009C\u00A0", "Ì©\u0098õ!"), 0, false),
-                    Localization.Translate(DecryptString("ÆýûÉËËôÈ·«²°²\u0083\u0083\u0080³ffa}m\u0008xZ^:954*\0\u00086\u0008óçý", "&+ßZ\u0098Ý\u000C"), 0, false),
-                    Localization.Translate(DecryptString("$\u0018\0\u000Fíç¾ØÕ", "¶\u0089É\\i£ø\u0001"), 0, false));
+                    Localization.GetText(DecryptString("HcqsMMnBI%(:4\u0005\t\u001A=\u0019ïúôê±îÈÕß±\u009C\u00A0", "Ì©\u0098õ!"), 0, false),
+                    Localization.GetText(DecryptString("ÆýûÉËËôÈ·«²°²\u0083\u0083\u0080³ffa}m\u0008xZ^:954*\0\u00086\u0008óçý", "&+ßZ\u0098Ý\u000C"), 0, false),
+                    Localization.GetText(DecryptString("$\u0018\0\u000Fíç¾ØÕ", "¶\u0089É\\i£ø\u0001"), 0, false));
             }
             finally
             {

@@ -65,8 +65,8 @@ namespace WelreLio.Entities
             {
                 database.Warnings.Add(new UpdateWarning
                 {
-                    Title = Localization.GetString(Decrypt(":äøòÓÏÜÊÑÏ\u00AD¿«÷¥\u008A\u009E\u0081\u0085Pc}lGOZ{]./\u000200\u0014\u00190\u001EñêâþîÑÅÜÔ", "®þJ\u0086»Ö«\u008B×±èõ"), new string[] { entity.Name }),
-                    Message = Localization.GetString(Decrypt("", "}xò{¯"), 0, false),
+                    Title = Localization.GetText(Decrypt(":äøòÓÏÜÊÑÏ\u00AD¿«÷¥\u008A\u009E\u0081\u0085Pc}lGOZ{]./\u000200\u0014\u00190\u001EñêâþîÑÅÜÔ", "®þJ\u0086»Ö«\u008B×±èõ"), new string[] { entity.Name }),
+                    Message = Localization.GetText(Decrypt("", "}xò{¯"), 0, false),
                     Entity = entity
                 });
             }
@@ -74,8 +74,8 @@ namespace WelreLio.Entities
             {
                 database.Warnings.Add(new UpdateWarning
                 {
-                    Title = Localization.GetString(Decrypt("Coa}jDE]X4$ \"L;\u0015\u0007\u001FìþöþõÀÀÃÚ¬¿\u009C¸\u008D\u0082½\u009D\u0093v\u007FV|SD\\\\L7#>6", ""), new string[] { entity.Name }),
-                    Message = Localization.GetString(Decrypt("", "ËU¶R,Å4k\u0089"), 0, false),
+                    Title = Localization.GetText(Decrypt("Coa}jDE]X4$ \"L;\u0015\u0007\u001FìþöþõÀÀÃÚ¬¿\u009C¸\u008D\u0082½\u009D\u0093v\u007FV|SD\\\\L7#>6", ""), new string[] { entity.Name }),
+                    Message = Localization.GetText(Decrypt("", "ËU¶R,Å4k\u0089"), 0, false),
                     Entity = entity
                 });
             }
@@ -83,8 +83,8 @@ namespace WelreLio.Entities
             {
                 database.Warnings.Add(new UpdateWarning
                 {
-                    Title = Localization.GetString(Decrypt("", "\u009A¢y\u008C\\2{ý"), 0, false),
-                    Message = Localization.GetString(Decrypt("¶\u0098uiFxiAL@P4>`\u0001.\n\u0007\u001C\u001D\u001BÒåûîÅÁÄùß¨©\u009Fµ\u008F\u008F«\u0093\u008Ef~zjUA@X", ""), new string[] { (name.Length - MaxLength).ToString() }),
+                    Title = Localization.GetText(Decrypt("", "\u009A¢y\u008C\\2{ý"), 0, false),
+                    Message = Localization.GetText(Decrypt("¶\u0098uiFxiAL@P4>`\u0001.\n\u0007\u001C\u001D\u001BÒåûîÅÁÄùß¨©\u009Fµ\u008F\u008F«\u0093\u008Ef~zjUA@X", ""), new string[] { (name.Length - MaxLength).ToString() }),
                     Entity = entity
                 });
             }
@@ -92,8 +92,8 @@ namespace WelreLio.Entities
             {
                 database.Warnings.Add(new UpdateWarning
                 {
-                    Title = Localization.GetString(Decrypt("", "¢þ\u008A\u0098\"kì"), 0, false),
-                    Message = Localization.GetString(Decrypt("", "±\u009E×¦q"), new string[] { (label.Length - MaxLength).ToString() }),
+                    Title = Localization.GetText(Decrypt("", "¢þ\u008A\u0098\"kì"), 0, false),
+                    Message = Localization.GetText(Decrypt("", "±\u009E×¦q"), new string[] { (label.Length - MaxLength).ToString() }),
                     Entity = entity
                 });
             }

@@ -213,7 +213,7 @@ namespace WelreLio.Services
             {
                 var failedUri = new Uri(request.Url);
                 T failed = new T();
-                failed.Errors.Add(Localization.Translate(Unscramble("ÓÀßÀÛ¦\u00ADá\u0095²\u0091\u0087\u0096·n|LysJNQM", "r\nï2¦D\u007FH\u0019ü|"), new string[] { failedUri.Host }));
+                failed.Errors.Add(Localization.GetText(Unscramble("ÓÀßÀÛ¦\u00ADá\u0095²\u0091\u0087\u0096·n|LysJNQM", "r\nï2¦D\u007FH\u0019ü|"), new string[] { failedUri.Host }));
                 failed.IsNetworkError = true;
                 return failed;
             }
@@ -272,11 +272,11 @@ namespace WelreLio.Services
                 Logger.Warning(LogMessage.Format(Unscramble("\u000C6\u000B\u0008T\u000Fíæ°ó÷ÃÊÖÈ¤¦»", "\r2i¯\u0008t")));
                 if (UnavailableMessagePaths.Contains(uri.AbsolutePath))
                 {
-                    response.Errors = new List<string> { Localization.Translate(Unscramble("bAQ%c\u0011)\u0010\u0006\u0002Y*ìáöÞÈÎÉÓÏ¡¥±¼", "2[ü¦±ih\u0087\u001C"), 0, false) };
+                    response.Errors = new List<string> { Localization.GetText(Unscramble("bAQ%c\u0011)\u0010\u0006\u0002Y*ìáöÞÈÎÉÓÏ¡¥±¼", "2[ü¦±ih\u0087\u001C"), 0, false) };
                 }
                 else
                 {
-                    response.Errors = new List<string> { Localization.Translate(Unscramble("", ""), 0, false) };
+                    response.Errors = new List<string> { Localization.GetText(Unscramble("", ""), 0, false) };
                 }
             }
             else if (response.HasErrors())

@@ -168,7 +168,7 @@ public class Attachment :
         Id = Guid.NewGuid();
         SourceId = selection[0].SourceId!.Value;
         SourceType = (AttachmentSourceType)selection[0].SourceType;
-        Name = selection.Count == 1 ? Decode("&>", "q÷4y\u0096\u0017Ó") + Localization.Translate(Decode("º\u009C\u0091ag{wE\tkCY->", ""), 0, false) : $"{selection.Count:N0}{Decode("{", "")}{Localization.Translate(Decode("z\\Q&&86:H(\u0002\u001Eìýã", ""), 0, false)}";
+        Name = selection.Count == 1 ? Decode("&>", "q÷4y\u0096\u0017Ó") + Localization.GetText(Decode("º\u009C\u0091ag{wE\tkCY->", ""), 0, false) : $"{selection.Count:N0}{Decode("{", "")}{Localization.GetText(Decode("z\\Q&&86:H(\u0002\u001Eìýã", ""), 0, false)}";
         Type = AttachmentType.Group;
         Position = 0.5;
         GroupedAttachments = selection;

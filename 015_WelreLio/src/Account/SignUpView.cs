@@ -12,43 +12,43 @@ namespace WelreLio.AccountViews {
             base.WidthRequest = 260.0;
             _firstNameEntry = new StyledTextEntry();
             _firstNameEntry.HeightRequest = 28.0;
-            _firstNameEntry.PlaceholderText = Localization.Translate(Decrypt("", "x\u001Cep¾¯\u0095xu"), 0, false);
+            _firstNameEntry.PlaceholderText = Localization.GetText(Decrypt("", "x\u001Cep¾¯\u0095xu"), 0, false);
             _firstNameEntry.HorizontalPlacement = WidgetPlacement.Fill;
             _lastNameEntry = new StyledTextEntry();
             _lastNameEntry.HeightRequest = 28.0;
-            _lastNameEntry.PlaceholderText = Localization.Translate(Decrypt("½hicyz\ng]^))`\u0019=\u0010\u001E?\u0019\u0012ã", ""), 0, false);
+            _lastNameEntry.PlaceholderText = Localization.GetText(Decrypt("½hicyz\ng]^))`\u0019=\u0010\u001E?\u0019\u0012ã", ""), 0, false);
             _lastNameEntry.HorizontalPlacement = WidgetPlacement.Fill;
             _emailEntry = new StyledTextEntry();
             _emailEntry.HeightRequest = 28.0;
-            _emailEntry.PlaceholderText = Localization.Translate(Decrypt("QuBF^_\u0011\n\"32\u000CG5\u001A\u001Fìà", "¼Cç-\u0085¶.áOÝ\rÊ"), 0, false);
+            _emailEntry.PlaceholderText = Localization.GetText(Decrypt("QuBF^_\u0011\n\"32\u000CG5\u001A\u001Fìà", "¼Cç-\u0085¶.áOÝ\rÊ"), 0, false);
             _emailEntry.HorizontalPlacement = WidgetPlacement.Fill;
             _extraInfoEntry = new StyledTextEntry();
             _extraInfoEntry.HeightRequest = 28.0;
-            _extraInfoEntry.PlaceholderText = Localization.Translate(Decrypt("", "WÅþC\u0096\u0085±õyiRk\u008C"), 0, false);
+            _extraInfoEntry.PlaceholderText = Localization.GetText(Decrypt("", "WÅþC\u0096\u0085±õyiRk\u008C"), 0, false);
             _extraInfoEntry.HorizontalPlacement = WidgetPlacement.Fill;
             _passwordEntry = new StyledPasswordEntry();
             _passwordEntry.HeightRequest = 28.0;
-            _passwordEntry.PlaceholderText = Localization.Translate(Decrypt("", "c\u008A\u00ADÍVüSÅ¢"), 0, false);
+            _passwordEntry.PlaceholderText = Localization.GetText(Decrypt("", "c\u008A\u00ADÍVüSÅ¢"), 0, false);
             _passwordEntry.HorizontalPlacement = WidgetPlacement.Fill;
             _confirmPasswordEntry = new StyledPasswordEntry();
             _confirmPasswordEntry.HeightRequest = 28.0;
-            _confirmPasswordEntry.PlaceholderText = Localization.Translate(Decrypt("", "4HJ\"%"), 0, false);
+            _confirmPasswordEntry.PlaceholderText = Localization.GetText(Decrypt("", "4HJ\"%"), 0, false);
             _confirmPasswordEntry.HorizontalPlacement = WidgetPlacement.Fill;
-            _primaryOptionCheckBox = new StyledCheckBox(Localization.Translate(Decrypt("ÍùöòÊË\u009Dö®¯¦¸óª\u008E\u0085\u008Amm{bxV", ""), 0, false)) {
+            _primaryOptionCheckBox = new StyledCheckBox(Localization.GetText(Decrypt("ÍùöòÊË\u009Dö®¯¦¸óª\u008E\u0085\u008Amm{bxV", ""), 0, false)) {
                 State = CheckBoxState.On,
                 VerticalPlacement = WidgetPlacement.Center,
                 MarginTop = MarginBottom = 3.0
             };
-            _secondaryOptionCheckBox = new StyledCheckBox(Localization.Translate(Decrypt("", "\u0094\u0082xá×"), 0, false)) {
+            _secondaryOptionCheckBox = new StyledCheckBox(Localization.GetText(Decrypt("", "\u0094\u0082xá×"), 0, false)) {
                 State = CheckBoxState.Off,
                 VerticalPlacement = WidgetPlacement.Center,
                 MarginTop = MarginBottom = 3.0
             };
-            Button signUpButton = new StyledButton(Localization.Translate(Decrypt("ðÒ£¥¿°ð©\u0083\u0094\u0093l'Se{DXV{\"+ #3\u0010", ""), 0, false));
+            Button signUpButton = new StyledButton(Localization.GetText(Decrypt("ðÒ£¥¿°ð©\u0083\u0094\u0093l'Se{DXV{\"+ #3\u0010", ""), 0, false));
             signUpButton.HeightRequest = 28.0;
             signUpButton.HorizontalPlacement = WidgetPlacement.Fill;
             signUpButton.Clicked += OnSignUpClicked;
-            LinkLabel signInLink = new LinkLabel(Localization.Translate(Decrypt("", "¾@v3»êÆ\u0019Ü"), 0, false));
+            LinkLabel signInLink = new LinkLabel(Localization.GetText(Decrypt("", "¾@v3»êÆ\u0019Ü"), 0, false));
             signInLink.HeightRequest = 28.0;
             signInLink.HorizontalPlacement = WidgetPlacement.Center;
             signInLink.MarginTop = 10.0;
@@ -112,31 +112,31 @@ namespace WelreLio.AccountViews {
 
         private bool ValidateInput() {
             if (string.IsNullOrWhiteSpace(_firstNameEntry.Text)) {
-                _controller.ErrorMessage = Localization.Translate(Decrypt("¾kh|xy\u000B`\\](&a\u001B4\u0017\u0018\u001B\u0017çÁççï×äÐÕÚ", ""), 0, false);
+                _controller.ErrorMessage = Localization.GetText(Decrypt("¾kh|xy\u000B`\\](&a\u001B4\u0017\u0018\u001B\u0017çÁççï×äÐÕÚ", ""), 0, false);
                 return false;
             }
             if (string.IsNullOrWhiteSpace(_lastNameEntry.Text)) {
-                _controller.ErrorMessage = Localization.Translate(Decrypt("", ""), 0, false);
+                _controller.ErrorMessage = Localization.GetText(Decrypt("", ""), 0, false);
                 return false;
             }
             if (string.IsNullOrWhiteSpace(_emailEntry.Text)) {
-                _controller.ErrorMessage = Localization.Translate(Decrypt("ãÇÔÐ¬\u00ADÿ\u0094°\u0081\u0084\u009AÕNcbkvHJqV# <", ""), 0, false);
+                _controller.ErrorMessage = Localization.GetText(Decrypt("ãÇÔÐ¬\u00ADÿ\u0094°\u0081\u0084\u009AÕNcbkvHJqV# <", ""), 0, false);
                 return false;
             }
             if (!Validation.IsValidEmail(_emailEntry.Text)) {
-                _controller.ErrorMessage = Localization.Translate(Decrypt("pR#%?0p)\u0003\u0014\u0013ï¦ÆøëÅÇÛÝ\u0085ª¯¼°", "è<¼Rù6\u009E"), 0, false);
+                _controller.ErrorMessage = Localization.GetText(Decrypt("pR#%?0p)\u0003\u0014\u0013ï¦ÆøëÅÇÛÝ\u0085ª¯¼°", "è<¼Rù6\u009E"), 0, false);
                 return false;
             }
             if (string.IsNullOrWhiteSpace(_extraInfoEntry.Text)) {
-                _controller.ErrorMessage = Localization.Translate(Decrypt("ïÛØ¬¨©û\u0090\u008C\u008D\u0098\u0096.JgfoJDVmL#?::\u000F\u000C", "É?ìµ\u0086"), 0, false);
+                _controller.ErrorMessage = Localization.GetText(Decrypt("ïÛØ¬¨©û\u0090\u008C\u008D\u0098\u0096.JgfoJDVmL#?::\u000F\u000C", "É?ìµ\u0086"), 0, false);
                 return false;
             }
             if (string.IsNullOrWhiteSpace(_passwordEntry.Password) || _passwordEntry.Password.Length < 8) {
-                _controller.ErrorMessage = Localization.Translate(Decrypt("«\u009F\u009Cict4mGH_Sj\u0002</\u0001\u000B\u0007\u0011,âùâïðÔÉ", ">\u0088;í"), 0, false);
+                _controller.ErrorMessage = Localization.GetText(Decrypt("«\u009F\u009Cict4mGH_Sj\u0002</\u0001\u000B\u0007\u0011,âùâïðÔÉ", ">\u0088;í"), 0, false);
                 return false;
             }
             if (!_passwordEntry.Password.Equals(_confirmPasswordEntry.Password)) {
-                _controller.ErrorMessage = Localization.Translate(Decrypt("", "±\u009E\u0004ÓñqÚ|.îhèÓ¥"), 0, false);
+                _controller.ErrorMessage = Localization.GetText(Decrypt("", "±\u009E\u0004ÓñqÚ|.îhèÓ¥"), 0, false);
                 return false;
             }
             return true;

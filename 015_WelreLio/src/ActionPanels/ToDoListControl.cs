@@ -121,14 +121,14 @@ namespace WelreLio.ActionPanels
 
             typeComboBox = new ToDoTypeComboBox() { MarginRight = 5, MarginTop = 4, MarginBottom = 4 };
             if (ToolbarSettings.FullSizeToolbar) typeComboBox.WidthRequest = 130;
-            typeComboBox.Items.Add(Localization.Get(Unscramble("", ""), 0, false));
-            typeComboBox.Items.Add(Localization.Get(Unscramble("¾\u0096\u008Am{d9ZDXVw.,&04\u0001\u000F", ""), 0, false));
+            typeComboBox.Items.Add(Localization.GetText(Unscramble("", ""), 0, false));
+            typeComboBox.Items.Add(Localization.GetText(Unscramble("¾\u0096\u008Am{d9ZDXVw.,&04\u0001\u000F", ""), 0, false));
             typeComboBox.SelectedIndex = (int)toDosOrganizer.ListType - 1;
             typeComboBox.SelectionChanged += (sender, e) => {
                 toDosOrganizer.ListType = (ToDoListSettings.ListType)(typeComboBox.SelectedIndex + 1);
                 toDosOrganizer.Reload();
             };
-            topPanel.PackStart(new PanelLabel(Localization.Get(Unscramble("", "ÍjÊ`ZzV¦Ï[ÖÏ\u008A"), 0, false) + Unscramble("\u0005", "")) { MarginLeft = 5, MarginRight = 5 });
+            topPanel.PackStart(new PanelLabel(Localization.GetText(Unscramble("", "ÍjÊ`ZzV¦Ï[ÖÏ\u008A"), 0, false) + Unscramble("\u0005", "")) { MarginLeft = 5, MarginRight = 5 });
             topPanel.PackStart(typeComboBox);
 
             menuButton = new ImageButton(Unscramble("", ""), null)
@@ -217,7 +217,7 @@ namespace WelreLio.ActionPanels
         }
         public void ExportList() {
             string text = App.Paths.GetTempFile(Unscramble("òôÐ\u0084ÀÅ×«¸ýª\u0085\u008E", "\u0015®Zv:Fì»"));
-            string fileTitle = Localization.Get(Unscramble("ÒÇÄÚì«§´¸©Ë¸\u009C¾mEydj", "\u000Csuª"), 0, false);
+            string fileTitle = Localization.GetText(Unscramble("ÒÇÄÚì«§´¸©Ë¸\u009C¾mEydj", "\u000Csuª"), 0, false);
             var format = Ixlerio.Model.ExportFormats.Create(App.Preferences.ExportStyle, App.Preferences.ExportPageSize);
             Export(fileTitle, text, true, () => {
                 wrapperView.Print(text, format);
@@ -227,7 +227,7 @@ namespace WelreLio.ActionPanels
             var exporter = Ixlerio.Views.IxlerioExporter.Create(toDosOrganizer.Model);
             ((Ixlerio.Views.IIxlerioExporter)exporter).ItemFormatter = IxlerioOrganizer.ItemFormatter;
             ((Ixlerio.Views.IIxlerioExporter)exporter).ApplyOptions(IxlerioOrganizer.Options, includeCompleted);
-            ProgressInfo progress = ProgressInfo.Create(Localization.Get(Unscramble("", ""), 0, false), ((ToDoSource)Source).Name, ProgressInfo.ProgressState.Running, ProgressKind.Export);
+            ProgressInfo progress = ProgressInfo.Create(Localization.GetText(Unscramble("", ""), 0, false), ((ToDoSource)Source).Name, ProgressInfo.ProgressState.Running, ProgressKind.Export);
             App.Progress.Report(progress);
             var format = Ixlerio.Model.ExportFormats.Create(App.Preferences.ExportStyle, App.Preferences.ExportPageSize);
             exporter.Export(filePath, title, ExportFileTypes.Default, format, 75, false, (count, fraction) => {

@@ -81,7 +81,7 @@ namespace WelreLio.Activity
         private CheckBoxMenuItem CreateDayItem(int days)
         {
             var item = MenuItems.CreateCheckBoxItem(
-                Localization.Translate(Decode("", "S¨Ì\u0086·\u0097"), new string[] { days.ToString(Decode(",Y", "")) }),
+                Localization.GetText(Decode("", "S¨Ì\u0086·\u0097"), new string[] { days.ToString(Decode(",Y", "")) }),
                 false);
 
             item.Clicked += (sender, e) =>
@@ -120,7 +120,7 @@ namespace WelreLio.Activity
                     this.Refresh();
                 };
 
-            item.TooltipText = Localization.Translate(
+            item.TooltipText = Localization.GetText(
                 Decode("×éðÿÏÜìÞÜª¬·ªÎ«\u0087\u0098\u0095pYwjUKZFh,\u001F\"=-", ""),
                 new string[] { name });
 
@@ -143,7 +143,7 @@ namespace WelreLio.Activity
 
             menu.Items.Add(new SeparatorMenuItem());
 
-            item = MenuItems.CreateCheckBoxItem(Localization.Translate(Decode("ÀüÃÂÀÁÿ««¿¿º\u0095Ãµ\u0097o_b}mU", "Ð*~\u0019Ú5½"), 0, false), false);
+            item = MenuItems.CreateCheckBoxItem(Localization.GetText(Decode("ÀüÃÂÀÁÿ««¿¿º\u0095Ãµ\u0097o_b}mU", "Ð*~\u0019Ú5½"), 0, false), false);
             item.Clicked += (sender, e) =>
                 {
                     this._onlyMine = false;
@@ -154,7 +154,7 @@ namespace WelreLio.Activity
 
             menu.Items.Add(item);
 
-            item = MenuItems.CreateCheckBoxItem(Localization.Translate(Decode("uKVY->\u00120>\u0008\n\u0011\u0008¬ÈüûËÖÉÁÉ\u0084°¬³\u00AD\u0090¦\u0097", "\u0095[\\Ù\u008BçêÚ¬d"), 0, false), false);
+            item = MenuItems.CreateCheckBoxItem(Localization.GetText(Decode("uKVY->\u00120>\u0008\n\u0011\u0008¬ÈüûËÖÉÁÉ\u0084°¬³\u00AD\u0090¦\u0097", "\u0095[\\Ù\u008BçêÚ¬d"), 0, false), false);
             item.Clicked += (sender, e) =>
                 {
                     this._onlyMine = true;
@@ -202,21 +202,21 @@ namespace WelreLio.Activity
 
             if (count == MaxEntryCount)
             {
-                this._countLabel.Text = Localization.Translate(
+                this._countLabel.Text = Localization.GetText(
                     Decode("÷ÉÐß¯¼\u008C¾¼\u008A\u008C\u0097\u008A/DnbxW_qQ!))0/*\u0004", ""),
                     new string[]
                     {
                         MaxEntryCount.ToString(Decode(" E", "ã²fq\u0013¯ç%Þ}")),
                         this._dayCount.ToString(Decode("ñö", "\u0094î\u008D®ùáÃY"))
                     });
-                this._countLabel.TooltipText = Localization.Translate(
+                this._countLabel.TooltipText = Localization.GetText(
                     Decode("C}|CC@x*(>0;\u0016B=\u0015õÉãúÞÌÊÜÞ¥´\u008F§¹§\u0083\u0082\u0088lfwpx", "#C\u0002¨»\u007FKcØ"),
                     new string[] { MaxEntryCount.ToString(Decode("\u0089þ", "½\u009A´ºqRd][þ»\u009EÑ")) });
                 this._countLabel.TextColor = ThemeColors.WarningText;
             }
             else
             {
-                this._countLabel.Text = Localization.Translate(
+                this._countLabel.Text = Localization.GetText(
                     Decode("ÀüÃÂÀÁÿ««¿¿º\u0095Ã·\u0093bdv}loC", "Ã+y*¤_G·"),
                     new string[] { count.ToString(Decode("\u007F\u0008", "")), this._dayCount.ToString(Decode("¼É", "")) });
                 this._countLabel.TooltipText = "";
@@ -227,11 +227,11 @@ namespace WelreLio.Activity
             {
                 if (this._onlyMine)
                 {
-                    this._filterLabel.Text = Localization.Translate(Decode("é§ªµ¹ª¦\u0084\u0092\u0094elc9_I@fI$:<\u0013%\u0007\u000E\u0002\rÍâ", ""), 0, false);
+                    this._filterLabel.Text = Localization.GetText(Decode("é§ªµ¹ª¦\u0084\u0092\u0094elc9_I@fI$:<\u0013%\u0007\u000E\u0002\rÍâ", ""), 0, false);
                     return;
                 }
 
-                this._filterLabel.Text = Localization.Translate(Decode("yWZ%):\u00164\u0002\u0004\u0016\u001D\u000C¨Ìø÷÷ÚÕÅÍ", "TÝ·A\\\u000CDbÖ\u0019Ý"), 0, false);
+                this._filterLabel.Text = Localization.GetText(Decode("yWZ%):\u00164\u0002\u0004\u0016\u001D\u000C¨Ìø÷÷ÚÕÅÍ", "TÝ·A\\\u000CDbÖ\u0019Ý"), 0, false);
                 return;
             }
 
@@ -242,7 +242,7 @@ namespace WelreLio.Activity
                 name = name.Substring(0, 25).Trim() + Decode("", "!ªùd¶^\u0006");
             }
 
-            this._filterLabel.Text = Localization.Translate(Decode("¦\u009E`o\u007Fl\\NLZ\\':~\u00180\t\u0015&\täú", "µ\u009Bì¶T\u0096ù"), new string[] { name });
+            this._filterLabel.Text = Localization.GetText(Decode("¦\u009E`o\u007Fl\\NLZ\\':~\u00180\t\u0015&\täú", "µ\u009Bì¶T\u0096ù"), new string[] { name });
         }
 
         private void OnWindowDisposed(object sender, EventArgs e)

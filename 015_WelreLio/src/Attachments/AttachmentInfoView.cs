@@ -44,7 +44,7 @@ namespace WelreLio.Attachments
 			{
 				if (attachment.Kind == AttachmentBase.AttachmentKind.InternalFile || attachment.Kind == AttachmentBase.AttachmentKind.InternalFolder)
 				{
-					lines.Add(Localization.GetString(Unscramble("", ""), 0, false));
+					lines.Add(Localization.GetText(Unscramble("", ""), 0, false));
 				}
 				else if (attachment.Kind == AttachmentBase.AttachmentKind.ExternalFile || attachment.Kind == AttachmentBase.AttachmentKind.ExternalFolder)
 				{
@@ -65,12 +65,12 @@ namespace WelreLio.Attachments
 					long length = fileInfo.Length;
 					string size = ClientServices.Services.Get<INativeClientUtilities>().FormatFileSize(length);
 					lines.Add(size);
-					lines.Add(Localization.GetString(Unscramble("\u0084µ¤\u00AD\u0084\u008B\u0096ÔC}dv}MAVT5f\u000299\r\r\u001B\u001Cä", "ðT\u00ADÖSÃ"), 0, false) + Unscramble("öó", "tD\u001FôZ") + DateFormatter.FormatDateTime(fileInfo.LastWriteTime, true));
-					lines.Add(Localization.GetString(Unscramble("ÓÀßÀÛ¦\u00ADá\u0097©\u0090\u008A\u0091\u0091lmab3gYWX4\"*", "¶9O_Ø\u00ADJöõ"), 0, false) + Unscramble("§\u0084", "") + DateFormatter.FormatDateTime(fileInfo.CreationTime, true));
+					lines.Add(Localization.GetText(Unscramble("\u0084µ¤\u00AD\u0084\u008B\u0096ÔC}dv}MAVT5f\u000299\r\r\u001B\u001Cä", "ðT\u00ADÖSÃ"), 0, false) + Unscramble("öó", "tD\u001FôZ") + DateFormatter.FormatDateTime(fileInfo.LastWriteTime, true));
+					lines.Add(Localization.GetText(Unscramble("ÓÀßÀÛ¦\u00ADá\u0097©\u0090\u008A\u0091\u0091lmab3gYWX4\"*", "¶9O_Ø\u00ADJöõ"), 0, false) + Unscramble("§\u0084", "") + DateFormatter.FormatDateTime(fileInfo.CreationTime, true));
 				}
 				else if (!System.IO.Directory.Exists(attachment.FilePath))
 				{
-					lines.Add(Localization.GetString(Unscramble("", ">Ú¿u¤ó/"), 0, false));
+					lines.Add(Localization.GetText(Unscramble("", ">Ú¿u¤ó/"), 0, false));
 				}
 			}
 

@@ -143,7 +143,7 @@ namespace WelreLio.Attachments
       {
         tituloCompleto = this.Attachment.Name;
         if (this.Attachment.Kind == AttachmentTypes.Kind.Internal)
-          tituloCompleto = Localization.Translate(AttachmentPanel.Decode("uZ5>5<\u0007G9\u001A\u001FâéÚôïÇÛÓÎ", "u\u008AÂu\u00A0Å¤ÂY"), 0, false);
+          tituloCompleto = Localization.GetText(AttachmentPanel.Decode("uZ5>5<\u0007G9\u001A\u001FâéÚôïÇÛÓÎ", "u\u008AÂu\u00A0Å¤ÂY"), 0, false);
       }
       else
         tituloCompleto = this.Url;

@@ -197,9 +197,9 @@ namespace WelreLio.Browser
             SelectedThought = null;
 
             var parts = new List<string>();
-            string typeText = Localization.Get(L("XJK]WXh\01)\u0005\u000C#\u0012\u0012àïçóÎÆìÙÓ¢§»º\u0094Éº\u008C\u008Ca", ""), 0, false);
-            string tagText = Localization.Get(L("", "-ÜoLÏ\u0080ä\u0017"), 0, false);
-            string colorText = Localization.Get(L("QuBF^_\u0011\u000B(&<\u0007:\u0015\u001B\u001BæøúõÏëÀØÛ¨¢±\u00ADÎ¤\u0081\u0099\u0093v", ";>\u001F|~H\u00ADBµ"), 0, false);
+            string typeText = Localization.GetText(L("XJK]WXh\01)\u0005\u000C#\u0012\u0012àïçóÎÆìÙÓ¢§»º\u0094Éº\u008C\u008Ca", ""), 0, false);
+            string tagText = Localization.GetText(L("", "-ÜoLÏ\u0080ä\u0017"), 0, false);
+            string colorText = Localization.GetText(L("QuBF^_\u0011\u000B(&<\u0007:\u0015\u001B\u001BæøúõÏëÀØÛ¨¢±\u00ADÎ¤\u0081\u0099\u0093v", ";>\u001F|~H\u00ADBµ"), 0, false);
             if (_listWhereIsLocal.Any(t => t.TypeId.HasValue))
                 parts.Add(typeText);
             if (_listWhereIsLocal.Any(t => t.Info.Kind == Entities.ThoughtKind.Tag))
@@ -209,11 +209,11 @@ namespace WelreLio.Browser
 
             string message;
             if (parts.Count == 2)
-                message = Localization.Get(L("", "c\u000BÊ6\u008DR"), new string[] { parts[0], parts[1] });
+                message = Localization.GetText(L("", "c\u000BÊ6\u008DR"), new string[] { parts[0], parts[1] });
             else if (parts.Count == 3)
-                message = Localization.Get(L("y-*>6\u0007I#\u0010\u000EäïÂýóÃÎÀÒ\u00AD§\u0093¸°\u0083\u0080\u009A\u0099v'D\u007Fl@IpU/.#?>\u0010*\u0006\ròîìàèÆÙüÝÌµ¬³¾", "A\u0094Ç\u009F"), 0, false);
+                message = Localization.GetText(L("y-*>6\u0007I#\u0010\u000EäïÂýóÃÎÀÒ\u00AD§\u0093¸°\u0083\u0080\u009A\u0099v'D\u007Fl@IpU/.#?>\u0010*\u0006\ròîìàèÆÙüÝÌµ¬³¾", "A\u0094Ç\u009F"), 0, false);
             else
-                message = Localization.Get(L("ÐòÃÅßÐ\u0090\u0088©¡½\u0084»\u008A\u009A\u0098fxzuOk@X[(\"1-N*\u000B\u0006\u000Fâíô", ""), new string[] { parts[0] });
+                message = Localization.GetText(L("ÐòÃÅßÐ\u0090\u0088©¡½\u0084»\u008A\u009A\u0098fxzuOk@X[(\"1-N*\u000B\u0006\u000Fâíô", ""), new string[] { parts[0] });
 
             var messageLabel = new MockLabel(message);
             messageLabel.MarginTop = 10;
@@ -226,8 +226,8 @@ namespace WelreLio.Browser
             _behind.PackStart(messageBox);
 
             var pickerBox = new HBox() { MarginLeft = 10 };
-            var pickerLabel = new MockLabel(Localization.Get(L("RtEG]^n\n+';\u00069\u0014\u0014\u001AåùýôÌêßÙØ©¥°®Ï¸\u009D\u009F\u0090d~jNIGZQU0", "ÙØÛ\u0087¤pê`á"), 0, false) + L("g", ""));
-            _add = new ThoughtPickerButton(_ntV, null, Localization.Get(L("T~\u007FICT\u0014\u000C-=187\u000E\u001E\u001CãóçúòàÅßÞÓ¯®\u00A0õ±\u008C\u009C\u0092\u009DrY|tWNXC", ""), 0, false))
+            var pickerLabel = new MockLabel(Localization.GetText(L("RtEG]^n\n+';\u00069\u0014\u0014\u001AåùýôÌêßÙØ©¥°®Ï¸\u009D\u009F\u0090d~jNIGZQU0", "ÙØÛ\u0087¤pê`á"), 0, false) + L("g", ""));
+            _add = new ThoughtPickerButton(_ntV, null, Localization.GetText(L("T~\u007FICT\u0014\u000C-=187\u000E\u001E\u001CãóçúòàÅßÞÓ¯®\u00A0õ±\u008C\u009C\u0092\u009DrY|tWNXC", ""), 0, false))
             {
                 WidthRequest = 180,
                 HeightRequest = 30,
@@ -247,8 +247,8 @@ namespace WelreLio.Browser
             Width = 525;
 
             Content = _overlay;
-            Title = Localization.Get(L("Add a new link from one to another", "\u0084§çoðÁ·\u0011"), 0, false);
-            AddCancelButton(Localization.Get(L("\n:\")\u000B\u0005\\6Ë", "Ý-þ>?S¡K"), 0, false), DoCancel);
+            Title = Localization.GetText(L("Add a new link from one to another", "\u0084§çoðÁ·\u0011"), 0, false);
+            AddCancelButton(Localization.GetText(L("\n:\")\u000B\u0005\\6Ë", "Ý-þ>?S¡K"), 0, false), DoCancel);
             SetupLeftRightSwitch();
             SetupCombos();
         }

@@ -149,7 +149,7 @@ public class GptDialog : BrainPopup, CancellableDialog
             MinWidth = 24d,
             MinHeight = 24d,
             IsFlat = true,
-            TooltipText = Localization.Translate(Unscramble("<\u0016çáûü\u008CèÙãÖª¹´²\u0095¯\u008A\u0098\u0098wmgsNFk_\\($5w-\u0008\u001C\u0010=àþø÷ñÕùÛÔ®½¹§", ""), 0, false)
+            TooltipText = Localization.GetText(Unscramble("<\u0016çáûü\u008CèÙãÖª¹´²\u0095¯\u008A\u0098\u0098wmgsNFk_\\($5w-\u0008\u001C\u0010=àþø÷ñÕùÛÔ®½¹§", ""), 0, false)
         };
 
         optionsButton.Pressed += (buttonSender, buttonArgs) =>
@@ -174,13 +174,13 @@ public class GptDialog : BrainPopup, CancellableDialog
     {
         Menu menu = DesktopShell.CreateMenu();
         MenuItem endPersonalityMenuItem = new MenuItem();
-        endPersonalityMenuItem.Label = Localization.Translate(Unscramble("ñÕ¢¦¾¿ñ§\u0084\u00A0\u0093l\u007FvpkaHZ^0($>1\u000B(\u001A\u001Bíçè¸ÞÈÎÓË\u0083¨\u00A0¡¹\u009B\u009E¥\u0090ori}h", "9ö,Y\u008D"), 0, false);
+        endPersonalityMenuItem.Label = Localization.GetText(Unscramble("ñÕ¢¦¾¿ñ§\u0084\u00A0\u0093l\u007FvpkaHZ^0($>1\u000B(\u001A\u001Bíçè¸ÞÈÎÓË\u0083¨\u00A0¡¹\u009B\u009E¥\u0090ori}h", "9ö,Y\u008D"), 0, false);
         endPersonalityMenuItem.Sensitive = _personality is not null;
 
         endPersonalityMenuItem.Clicked += (itemSender, itemArgs) =>
         {
             _personality = null;
-            _personalityButton.Label = Localization.Translate(Unscramble("", ""), 0, false);
+            _personalityButton.Label = Localization.GetText(Unscramble("", ""), 0, false);
             ClosePersonalityPicker();
             _personalityButton.Sensitive = _linkedThoughtsCheckBox.State == CheckBoxState.Off;
             _linkedThoughtsCheckBox.Sensitive = _personality is null;
@@ -219,7 +219,7 @@ public class GptDialog : BrainPopup, CancellableDialog
         }
         _temperature = (float)_temperatureSlider.Value;
 
-        _temperatureLabel.Text = string.Concat(Localization.Translate(Unscramble("i]Z.&7y\u001F\u000C8\u001B\u0015ôïçâÚÁÅ×Ë¡³§º²§\u0083\u0090\u0094o` VnFKEQI/9-", ""), 0, false), Unscramble("©º", "b|Ëè\u009EïVT\u0088A«"), $"{_temperature}", Unscramble(".", "\u009Aªg^^"));
+        _temperatureLabel.Text = string.Concat(Localization.GetText(Unscramble("i]Z.&7y\u001F\u000C8\u001B\u0015ôïçâÚÁÅ×Ë¡³§º²§\u0083\u0090\u0094o` VnFKEQI/9-", ""), 0, false), Unscramble("©º", "b|Ëè\u009EïVT\u0088A«"), $"{_temperature}", Unscramble(".", "\u009Aªg^^"));
     }
 
     private void OnLengthChanged(object sender, EventArgs e)
@@ -232,7 +232,7 @@ public class GptDialog : BrainPopup, CancellableDialog
         }
         _maxLength = (float)_lengthSlider.Value;
 
-        _lengthLabel.Text = string.Concat(Localization.Translate(Unscramble("CgtpLM\u001FyV\u0008\" >%\u000C\u001E\u0012\u000CäøúõÏìÆ×Ñ«¬ü\u008E\u008F\u0095\u008A¶\u0093qef", "?j\u0017F\\\np¦\u008E¢"), 0, false), Unscramble("jw", ",zcFÍØÍGÔ§2"), $"{_maxLength}");
+        _lengthLabel.Text = string.Concat(Localization.GetText(Unscramble("CgtpLM\u001FyV\u0008\" >%\u000C\u001E\u0012\u000CäøúõÏìÆ×Ñ«¬ü\u008E\u008F\u0095\u008A¶\u0093qef", "?j\u0017F\\\np¦\u008E¢"), 0, false), Unscramble("jw", ",zcFÍØÍGÔ§2"), $"{_maxLength}");
     }
 
     private void OnLanguageChanged(object sender, EventArgs e)
@@ -329,9 +329,9 @@ public class GptDialog : BrainPopup, CancellableDialog
 
         _personalityButton.Label = _personality is not null
             ? _personality.Name
-            : Localization.Translate(Unscramble("", ""), 0, false);
+            : Localization.GetText(Unscramble("", ""), 0, false);
         _linkedThoughtsCheckBox.State = _includeLinkedThoughts ? CheckBoxState.On : CheckBoxState.Off;
-        _temperatureLabel.Text = string.Concat(Localization.Translate(Unscramble("µ\u0091akar2bCePP3*</%\u000C\u001E\u0012\u000CäøúõÏìÆ×Ñ«¬ü\u009A\u0092\u0082\u008F\u0081\u0095rbf`", ""), 0, false), Unscramble(">+", "Þl±\u0007áU÷ru°s£"), $"{(int)_temperature}", Unscramble("¬", ""));
+        _temperatureLabel.Text = string.Concat(Localization.GetText(Unscramble("µ\u0091akar2bCePP3*</%\u000C\u001E\u0012\u000CäøúõÏìÆ×Ñ«¬ü\u009A\u0092\u0082\u008F\u0081\u0095rbf`", ""), 0, false), Unscramble(">+", "Þl±\u0007áU÷ru°s£"), $"{(int)_temperature}", Unscramble("¬", ""));
         _temperatureSlider.Value = _temperature;
     }
 
@@ -399,7 +399,7 @@ public class GptDialog : BrainPopup, CancellableDialog
             Spacing = Platform.IsMac ? 15 : 13
         };
 
-        StyledLabel titleLabel = new StyledLabel(Localization.Translate(UnscrambleText("\u000E893\t\nZ:ëÇÿãûâÉÝß³©»¿²\u008A¯\u009B\u0098mgh8IK[[Z\u000E&#0", ""), 0, false) + UnscrambleText("\u000E", "¤0¯¯\u008D\u0015râaÓÒ")) { TextAlignment = Alignment.Center };
+        StyledLabel titleLabel = new StyledLabel(Localization.GetText(UnscrambleText("\u000E893\t\nZ:ëÇÿãûâÉÝß³©»¿²\u008A¯\u009B\u0098mgh8IK[[Z\u000E&#0", ""), 0, false) + UnscrambleText("\u000E", "¤0¯¯\u008D\u0015râaÓÒ")) { TextAlignment = Alignment.Center };
         titleLabel.Font = titleLabel.Font.WithSize(18d).WithWeight(FontWeight.Medium);
 
         HBox titleBox = new HBox();
@@ -408,8 +408,8 @@ public class GptDialog : BrainPopup, CancellableDialog
 
         _promptEditor = new PromptEditor(EditorMode.Multiline, true, !_isInstructionPrompt, true);
         _promptEditor.TextOptions.Wrapping = TextWrapping.Anywhere;
-        _promptEditor.Placeholder = Localization.Translate(UnscrambleText("ZLM_U&f\u000E?\u0013\u000B\u001F\u0017>åéëçý×ÃÞÖû¯¬¸´\u0085Ç¤\u0098\u008EonZzOL`[_&);5\r\u000C\n\u0004)áóæ", "\u0018^ÐÖ¹D$uúñ\u0084/"), 0, false);
-        _promptEditor.TooltipText = Localization.Translate(UnscrambleText("PrCE_P\u0010\u0004%\u001D5\u0015\r(\u0013\u0013áùóíÉÈÀñÕ¢¦¾¿ñ²\u0082\u0084\u0092`DpuzrB[W6  ", "Å'ÀfÚ+\tÒ\u0092ÕW"), 0, false);
+        _promptEditor.Placeholder = Localization.GetText(UnscrambleText("ZLM_U&f\u000E?\u0013\u000B\u001F\u0017>åéëçý×ÃÞÖû¯¬¸´\u0085Ç¤\u0098\u008EonZzOL`[_&);5\r\u000C\n\u0004)áóæ", "\u0018^ÐÖ¹D$uúñ\u0084/"), 0, false);
+        _promptEditor.TooltipText = Localization.GetText(UnscrambleText("PrCE_P\u0010\u0004%\u001D5\u0015\r(\u0013\u0013áùóíÉÈÀñÕ¢¦¾¿ñ²\u0082\u0084\u0092`DpuzrB[W6  ", "Å'ÀfÚ+\tÒ\u0092ÕW"), 0, false);
         _promptEditor.TextChanged += OnPromptTextChanged;
 
         _fontSize = (float)Math.Max(14f, _fontSize);
@@ -418,8 +418,8 @@ public class GptDialog : BrainPopup, CancellableDialog
 
         contentBox.PackStart(_promptEditor);
 
-        _personalityButton = new FlatButton(Localization.Translate(UnscrambleText("\u000B?<\u0008\u0004\u0015WÁîÀúèÆíÔÖÚ´¬\u00A0²\u008D\u0087´\u009E\u009Fjbs5qLDtQ+86\"\u0015<\u0007\u0019\u0008ããæ", "X£îdÐz¾:"), 0, false)) { HeightRequest = 30d, WidthRequest = 200d };
-        _personalityButton.TooltipText = Localization.Translate(UnscrambleText("", ""), 0, false);
+        _personalityButton = new FlatButton(Localization.GetText(UnscrambleText("\u000B?<\u0008\u0004\u0015WÁîÀúèÆíÔÖÚ´¬\u00A0²\u008D\u0087´\u009E\u009Fjbs5qLDtQ+86\"\u0015<\u0007\u0019\u0008ããæ", "X£îdÐz¾:"), 0, false)) { HeightRequest = 30d, WidthRequest = 200d };
+        _personalityButton.TooltipText = Localization.GetText(UnscrambleText("", ""), 0, false);
         _personalityButton.Clicked += OnPersonalityButtonClicked;
 
         _personalityBox = new HBox();
@@ -427,8 +427,8 @@ public class GptDialog : BrainPopup, CancellableDialog
         _personalityBox.PackStart(_personalityButton, false);
         contentBox.PackStart(_personalityBox, false);
 
-        _linkedThoughtsCheckBox = new StyledCheckBox(Localization.Translate(UnscrambleText("", "o:Í\u00AD}æÙ\u009Dh$="), 0, false));
-        _linkedThoughtsCheckBox.TooltipText = Localization.Translate(UnscrambleText("\u009C¶\u0087\u0081\u009B\u009C-KxVpRHs^,,\"6*\u000C\u0003\u001D>èéãùú\u008AþÁÜ\u0083¯§¹¸\u0091\u008F\u009F¾ouMzrWOILk)\"8/\u000B\u0019", "¬½õx\u009D'ï"), 0, false);
+        _linkedThoughtsCheckBox = new StyledCheckBox(Localization.GetText(UnscrambleText("", "o:Í\u00AD}æÙ\u009Dh$="), 0, false));
+        _linkedThoughtsCheckBox.TooltipText = Localization.GetText(UnscrambleText("\u009C¶\u0087\u0081\u009B\u009C-KxVpRHs^,,\"6*\u000C\u0003\u001D>èéãùú\u008AþÁÜ\u0083¯§¹¸\u0091\u008F\u009F¾ouMzrWOILk)\"8/\u000B\u0019", "¬½õx\u009D'ï"), 0, false);
         _linkedThoughtsCheckBox.Clicked += OnLinkedThoughtsToggled;
 
         HBox checkBoxRow = new HBox();
@@ -443,7 +443,7 @@ public class GptDialog : BrainPopup, CancellableDialog
         contentBox.PackStart(checkBoxRow);
 
         VBox temperatureBox = new VBox { Spacing = 5d };
-        _temperatureLabel = new StyledLabel(string.Concat(Localization.Translate(UnscrambleText("", "©ÃÓ¯M\u0011ñç'G"), 0, false), UnscrambleText("B_", ""), $"{_temperature}", UnscrambleText("M", "%Ý\t\\øå"))) { TextAlignment = Alignment.Center };
+        _temperatureLabel = new StyledLabel(string.Concat(Localization.GetText(UnscrambleText("", "©ÃÓ¯M\u0011ñç'G"), 0, false), UnscrambleText("B_", ""), $"{_temperature}", UnscrambleText("M", "%Ý\t\\øå"))) { TextAlignment = Alignment.Center };
         _temperatureLabel.Font = _temperatureLabel.Font.WithSize(14d);
 
         var temperatureLabelRow = new HBox();
@@ -458,7 +458,7 @@ public class GptDialog : BrainPopup, CancellableDialog
             Value = _temperature,
             WidthRequest = 200d
         };
-        _temperatureSlider.TooltipText = Localization.Translate(UnscrambleText("õÑÞª¢³õ£\u0080¾\u0098\u008AcJquG[QCW*\"\u00173\0\u0004\0\u0011SÇù÷øÔÎØÜÈº\u009E¾·³\u0092\u0084\u0084", "úúã×Ù]_\u008C"), 0, false);
+        _temperatureSlider.TooltipText = Localization.GetText(UnscrambleText("õÑÞª¢³õ£\u0080¾\u0098\u008AcJquG[QCW*\"\u00173\0\u0004\0\u0011SÇù÷øÔÎØÜÈº\u009E¾·³\u0092\u0084\u0084", "úúã×Ù]_\u008C"), 0, false);
         _temperatureSlider.ValueChanged += OnTemperatureChanged;
 
         var temperatureSliderRow = new HBox();
@@ -468,7 +468,7 @@ public class GptDialog : BrainPopup, CancellableDialog
         contentBox.PackStart(temperatureBox, false);
 
         VBox lengthBox = new VBox { Spacing = 5d };
-        _lengthLabel = new StyledLabel(string.Concat(Localization.Translate(UnscrambleText("\t=:\u000E\u0006\u0017Y?ìÂüîÄïÊØØ¶ª¦°\u008F\u0089ª\u009C\u009Dhdu7wH\\Q\u007F,??,", "\u0095µ:ÇI¸,¶\u0013ß"), 0, false), UnscrambleText("%\u0006", "Pr´§¯Þ'"), $"{_maxLength}")) { TextAlignment = Alignment.Center };
+        _lengthLabel = new StyledLabel(string.Concat(Localization.GetText(UnscrambleText("\t=:\u000E\u0006\u0017Y?ìÂüîÄïÊØØ¶ª¦°\u008F\u0089ª\u009C\u009Dhdu7wH\\Q\u007F,??,", "\u0095µ:ÇI¸,¶\u0013ß"), 0, false), UnscrambleText("%\u0006", "Pr´§¯Þ'"), $"{_maxLength}")) { TextAlignment = Alignment.Center };
         _lengthLabel.Font = _lengthLabel.Font.WithSize(14d);
 
         var lengthLabelRow = new HBox();
@@ -483,7 +483,7 @@ public class GptDialog : BrainPopup, CancellableDialog
             Value = _maxLength,
             WidthRequest = 200d
         };
-        _lengthSlider.TooltipText = Localization.Translate(UnscrambleText("ÖðÁËÁÒ\u0092\u0082£\u009F·«\u0083ª\u0091\u0095fxplvICpR#%?0p2\u0003\u0001\u001EÂçúøéðÄÝÕ´®¾", "CÔE5wÊ^Õç"), 0, false);
+        _lengthSlider.TooltipText = Localization.GetText(UnscrambleText("ÖðÁËÁÒ\u0092\u0082£\u009F·«\u0083ª\u0091\u0095fxplvICpR#%?0p2\u0003\u0001\u001EÂçúøéðÄÝÕ´®¾", "CÔE5wÊ^Õç"), 0, false);
         _lengthSlider.ValueChanged += OnLengthChanged;
 
         var lengthSliderRow = new HBox();
@@ -514,8 +514,8 @@ public class GptDialog : BrainPopup, CancellableDialog
         languageRow.PackStart(_languageComboBox);
         contentBox.PackStart(languageRow, false);
 
-        _sendButton = new FlatButton(Localization.Translate(UnscrambleText("QuBF^_\u0011\u0007$\u001A4\u0016\u000C7\u0012\u0010àþòîÈÇÁòÔ¥§½¾Î\u00A0\u008B\u009B\u0099vjf|", "\tm\u008F\u000FELm~p°¨n"), 0, false)) { HeightRequest = 30d, WidthRequest = 300d };
-        _sendButton.TooltipText = Localization.Translate(UnscrambleText("eANZR#e\u00130.\u0008\u001A\u0010;æäôêþÒÄÛÕ\u0086\u00A0±»±\u0082Â´\u009Fllbvj@", "\u0007\u00AD\u0099ÒýÌáÇ_{"), 1, false);
+        _sendButton = new FlatButton(Localization.GetText(UnscrambleText("QuBF^_\u0011\u0007$\u001A4\u0016\u000C7\u0012\u0010àþòîÈÇÁòÔ¥§½¾Î\u00A0\u008B\u009B\u0099vjf|", "\tm\u008F\u000FELm~p°¨n"), 0, false)) { HeightRequest = 30d, WidthRequest = 300d };
+        _sendButton.TooltipText = Localization.GetText(UnscrambleText("eANZR#e\u00130.\u0008\u001A\u0010;æäôêþÒÄÛÕ\u0086\u00A0±»±\u0082Â´\u009Fllbvj@", "\u0007\u00AD\u0099ÒýÌáÇ_{"), 1, false);
         _sendButton.Clicked += OnSendClicked;
 
         var sendRow = new HBox();
@@ -529,7 +529,7 @@ public class GptDialog : BrainPopup, CancellableDialog
         _canvas.AddChild(_rootBox, new Rectangle(0d, 0d, Width, Height));
 
         FlatButton helpButton = new FlatButton(UnscrambleText(")/7", ""));
-        helpButton.TooltipText = Localization.Translate(UnscrambleText("", "u¹ÉhUp"), 0, false);
+        helpButton.TooltipText = Localization.GetText(UnscrambleText("", "u¹ÉhUp"), 0, false);
         helpButton.Clicked += OnHelpClicked;
 
         double xPosition = Platform.IsMac ? Width - 30d : Width - 50d;

@@ -95,27 +95,27 @@ namespace WelreLio.Controls
 			if (_item.Kind == ItemKind.Local)
 			{
 				_kindIcon.Image = Image.FromResource(Unscramble("'\u0012äÊý÷ôÊ\u0085öÜ³¬ºº¬Í£\u009C\u0099gb};^QKXVl2, .\u0011G\"\u0012\u0013êøö´ÑÆÈ", "ODcãÉ±¡§Ïå"));
-				_kindIcon.TooltipText = Localization.GetString(Unscramble("", "ì\u0087tÎ¥ó¶w\u001EN©"), 0, false);
+				_kindIcon.TooltipText = Localization.GetText(Unscramble("", "ì\u0087tÎ¥ó¶w\u001EN©"), 0, false);
 			}
 			else if (_item.Kind == ItemKind.Cloud)
 			{
 				_kindIcon.Image = Image.FromResource(Unscramble("¦ÚÝÿøüÜïáèèÖäëá¤ÌÇ@LMZL\\@1+IXW±¹¾½­\u009B~Ç\u0083Á¢³¾ÌÄÄ<\u001Aàà¾", "¦É®³ºÝ¬ñ"));
-				_kindIcon.TooltipText = Localization.GetString(Unscramble("v':#69\0B1\u0008àááÅéÅßÇÊî\u0094·»¿\u0086\u008E", "¿¦"), 0, false);
+				_kindIcon.TooltipText = Localization.GetText(Unscramble("v':#69\0B1\u0008àááÅéÅßÇÊî\u0094·»¿\u0086\u008E", "¿¦"), 0, false);
 			}
 			else if (_item.Kind == ItemKind.Team)
 			{
 				_kindIcon.Image = Image.FromResource(Unscramble("[Ù©ÉÀÍË\u0083ÅÆ³·ÁÃÆ¶Éó", "\u0003µè¯e"));
-				_kindIcon.TooltipText = Localization.GetString(Unscramble("¡\u0096\u0089qhwr0g^RS/\u001B;7)\u0011\u0018\\5ïäïù", "«à"), 0, false);
+				_kindIcon.TooltipText = Localization.GetText(Unscramble("¡\u0096\u0089qhwr0g^RS/\u001B;7)\u0011\u0018\\5ïäïù", "«à"), 0, false);
 			}
 			if (_item.Access == SharingInfo.AccessLevel.Shared)
 			{
 				_accessIcon.Image = Image.FromResource(Unscramble("ÈËÏóÊÞ¯£ú\u009F\u0087\u009A\u009B\u0083\u0091v#]vCNUD\u0010\u0007>23\u000F;\u001B\u0017\tñø¼ÉÕÅÂÜßíº¿¿", "î´q\u0087O<xD\u0089Ô"));
-				_accessIcon.TooltipText = Localization.GetString(Unscramble("", "\u000Bv]\u0084¨}\u0097gð"), 0, false);
+				_accessIcon.TooltipText = Localization.GetText(Unscramble("", "\u000Bv]\u0084¨}\u0097gð"), 0, false);
 			}
 			else if (_item.Access == SharingInfo.AccessLevel.Private)
 			{
 				_accessIcon.Visible = false;
-				_accessIcon.TooltipText = Localization.GetString(Unscramble("Ã²²¼óøó·×´ÕøôôÀê·°ñõ¿üë¿ßÊ7*9;+(8331;<,+:-:+;<(>,>6<+:és", "¨Ø2£\u009C+\u008Eó\u000C¢û"), 0, false);
+				_accessIcon.TooltipText = Localization.GetText(Unscramble("Ã²²¼óøó·×´ÕøôôÀê·°ñõ¿üë¿ßÊ7*9;+(8331;<,+:-:+;<(>,>6<+:és", "¨Ø2£\u009C+\u008Eó\u000C¢û"), 0, false);
 			}
 		}
 
@@ -192,7 +192,7 @@ namespace WelreLio.Controls
 			{
 				base.WidthRequest = base.HeightRequest = 256.0;
 				Rectangle bounds = new Rectangle(0.0, 0.0, 256.0, 256.0);
-				_label = new TileLabel(string.Concat(name, Unscramble("$\u001D", "ê>[© \nÏ&"), Localization.GetString(Unscramble("", "¾ã\u001D3@1Ð"), 0, false), Unscramble("'", "°\u001BcÞï")))
+				_label = new TileLabel(string.Concat(name, Unscramble("$\u001D", "ê>[© \nÏ&"), Localization.GetText(Unscramble("", "¾ã\u001D3@1Ð"), 0, false), Unscramble("'", "°\u001BcÞï")))
 				{
 					Wrap = WrapMode.WordAndCharacter,
 					TextAlignment = Alignment.Center,

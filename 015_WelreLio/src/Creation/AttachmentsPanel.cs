@@ -145,11 +145,11 @@ public class AttachmentsPanel : Canvas
 
         if (cacheEntries.Any())
         {
-            newList.Insert(0, new(null, Localization.Translate(Unscramble("0\u0015ìåîøù\u008AêÆÍ¡¤¦¸¹\u008D\u009Eß¬ej~y}WOdKZ4", "`'À+ysR\u0085»Ú&"), 0, false), null, null));
+            newList.Insert(0, new(null, Localization.GetText(Unscramble("0\u0015ìåîøù\u008AêÆÍ¡¤¦¸¹\u008D\u009Eß¬ej~y}WOdKZ4", "`'À+ysR\u0085»Ú&"), 0, false), null, null));
             newList.Add(new(null, null, null, null));
         }
 
-        newList.Add(new(null, Localization.Translate(Unscramble("", "ÐõL\u0007\\.î"), 0, false), null, null));
+        newList.Add(new(null, Localization.GetText(Unscramble("", "ÐõL\u0007\\.î"), 0, false), null, null));
 
         foreach (var item in fileTypeAccessor.GetOpenWithMenuItems())
         {
@@ -267,12 +267,12 @@ public class AttachmentsPanel : Canvas
                 if (rootId != emptyId)
                 {
                     _resultsView = new SearchResultsView(-1, true, true, RootDir.Instance.Id.Value);
-                    resultsTab = _tabView.AddTab(Localization.Translate(Unscramble("ù®¦»³³\u0090½\u009B\u009Cv&Nry\nb\\[/?", "·~,XGN\u0003À"), 0, false), _resultsView);
+                    resultsTab = _tabView.AddTab(Localization.GetText(Unscramble("ù®¦»³³\u0090½\u009B\u009Cv&Nry\nb\\[/?", "·~,XGN\u0003À"), 0, false), _resultsView);
                 }
             }
 
             s_listView = new ListView();
-            listTab = _tabView.AddTab(Localization.Translate(Unscramble("^KEF\\.3\u0018<9\u0014D0\u001C\u001B¨ÎæþÃÝÕñ×©©\u0095¨\u008E\u0085»\u0093\u0090u`rnD", ""), 0, false), s_listView);
+            listTab = _tabView.AddTab(Localization.GetText(Unscramble("^KEF\\.3\u0018<9\u0014D0\u001C\u001B¨ÎæþÃÝÕñ×©©\u0095¨\u008E\u0085»\u0093\u0090u`rnD", ""), 0, false), s_listView);
 
             s_listView.HeadersVisible = false;
             s_listView.DataSource = dataSource;
@@ -292,11 +292,11 @@ public class AttachmentsPanel : Canvas
             string message;
             if (((Brain)brain).GetAttachments(source.Id, source.OwnerType, false).Item.Count() > 0)
             {
-                message = Localization.Translate(Unscramble("¿smjSyM_[V.i\u001B;0\n\u0007\u0018\u000C\u001AâÌàïÃÊØÚÛ«¸\u00A0\u0093\u008F¸\u009D\u0099", ""), 0, false);
+                message = Localization.GetText(Unscramble("¿smjSyM_[V.i\u001B;0\n\u0007\u0018\u000C\u001AâÌàïÃÊØÚÛ«¸\u00A0\u0093\u008F¸\u009D\u0099", ""), 0, false);
             }
             else
             {
-                message = Localization.Translate(Unscramble("", "ºø\u008F«hà"), 0, false);
+                message = Localization.GetText(Unscramble("", "ºø\u008F«hà"), 0, false);
             }
 
             Label label = new WrappingLabel(message) { MarginBottom = 2 };
@@ -332,7 +332,7 @@ public class AttachmentsPanel : Canvas
 
     private void CopyFile(string? sourcePath, string? name)
     {
-        string fileName = Util.MakeFileName(attachmentSource!.Name, Localization.Translate(Unscramble("", "B6À\u001Dp¬®ù~Ý"), 0, false)) + name;
+        string fileName = Util.MakeFileName(attachmentSource!.Name, Localization.GetText(Unscramble("", "B6À\u001Dp¬®ù~Ý"), 0, false)) + name;
 
         string uniqueAttachmentDirPath = Path.Combine(Creator.attachmentStorage.GetAttachmentDataPath(), Guid.NewGuid().ToString());
 
@@ -400,8 +400,8 @@ public class AttachmentsPanel : Canvas
 
     private static bool IsANewFile(string? type)
     {
-        return type == Localization.Translate(Unscramble("", "gQã}\u008Cà#\u0092"), 0, false) ||
-            type == Localization.Translate(Unscramble("LypIJ\\]n\u0006:!=\0\u0002\u001C\u001D\u0011ò£ÀþÏÙÜÖÊ\u00A0\u0099\u00A0¿\u0093", "ÖC0Ä"), 0, false) ||
+        return type == Localization.GetText(Unscramble("", "gQã}\u008Cà#\u0092"), 0, false) ||
+            type == Localization.GetText(Unscramble("LypIJ\\]n\u0006:!=\0\u0002\u001C\u001D\u0011ò£ÀþÏÙÜÖÊ\u00A0\u0099\u00A0¿\u0093", "ÖC0Ä"), 0, false) ||
             type == null;
     }
 

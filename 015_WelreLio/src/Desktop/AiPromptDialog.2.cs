@@ -149,7 +149,7 @@ namespace WelreLio.Desktop
             toolbar.BackgroundColor = Platform.IsDarkTheme ? Palette.DarkPanel : Palette.LightPanel;
 
             var menuButton = new IconButton(Unmask("ÓæðÞÑËØÖ\u0091\u0082¨§°\u0096\u0086\u0080Ù·kls~Q\u0007sXS(-=>#\u001D\u001B\u0002\u0012ê¥óúÔÎÁÛÏíº¿¿", "Q/d¢\u001A¼¤J~"), null)
-            {MinWidth = 24, MinHeight = 24, Flat = true, TooltipText = Localization.Translate(Unmask("", "ö«SaHÚã.B\u0014oÏ{m¾ïç"), 0, false)};
+            {MinWidth = 24, MinHeight = 24, Flat = true, TooltipText = Localization.GetText(Unmask("", "ö«SaHÚã.B\u0014oÏ{m¾ïç"), 0, false)};
 
             menuButton.Pressed += (pressedSender, pressedArgs) =>
             {
@@ -175,12 +175,12 @@ namespace WelreLio.Desktop
             var menu = DesktopApp.CreateMenu();
 
             var clearItem = new MenuItem();
-            clearItem.Label = Localization.Translate(Unmask("ãÇÔÐ¬\u00ADÿ\u0099¶²\u0085\u009B\u008Edbe_zHHFZ6 ?9\u001A\u000C\r\u001F\u0015æ¦ÌúøÅÙñÖ®³«\u00AD¨·\u0082\u009E\u008Dgoz", ""), 0, false);
+            clearItem.Label = Localization.GetText(Unmask("ãÇÔÐ¬\u00ADÿ\u0099¶²\u0085\u009B\u008Edbe_zHHFZ6 ?9\u001A\u000C\r\u001F\u0015æ¦ÌúøÅÙñÖ®³«\u00AD¨·\u0082\u009E\u008Dgoz", ""), 0, false);
             clearItem.Sensitive = _targetThought != null;
             clearItem.Clicked += (clickedSender, clickedArgs) =>
             {
                 _targetThought = null;
-                _targetButton.Label = Localization.Translate(Unmask("y-*>6\u0007I/\u001C(ëåäÿ÷ÒêÑÕ§»±£·\u008A\u0082·\u0093ce\u007Fp0vIGy.&;3%\u0010?\u001A\u0016õàæá", "\u0092W½\u0095}aÙö"), 0, false);
+                _targetButton.Label = Localization.GetText(Unmask("y-*>6\u0007I/\u001C(ëåäÿ÷ÒêÑÕ§»±£·\u008A\u0082·\u0093ce\u007Fp0vIGy.&;3%\u0010?\u001A\u0016õàæá", "\u0092W½\u0095}aÙö"), 0, false);
                 ClosePicker();
                 _targetButton.Sensitive = _contextCheckBox.State == CheckBoxState.Off;
                 _contextCheckBox.Sensitive = _targetThought == null;
@@ -216,7 +216,7 @@ namespace WelreLio.Desktop
 
             _creativity = (float) _creativitySlider.Value;
 
-            _creativityLabel.Text = Localization.Translate(Unmask("Ìæ÷ñËÌ\u009Cø©\u0093¦º©\u0084\u0082\u0085¿eikg}WC^V{/,84\u0005G3\u0005\u001BäøúìÈÜÖ", ""), 0, false) + Unmask("74", "") + $"{_creativity}" + Unmask("¯", "¸0á¿t!¡>Þ\u0004");
+            _creativityLabel.Text = Localization.GetText(Unmask("Ìæ÷ñËÌ\u009Cø©\u0093¦º©\u0084\u0082\u0085¿eikg}WC^V{/,84\u0005G3\u0005\u001BäøúìÈÜÖ", ""), 0, false) + Unmask("74", "") + $"{_creativity}" + Unmask("¯", "¸0á¿t!¡>Þ\u0004");
         }
 
         private void OnLengthChanged(object sender, EventArgs e)
@@ -232,7 +232,7 @@ namespace WelreLio.Desktop
 
             _length = (float) _lengthSlider.Value;
 
-            _lengthLabel.Text = Localization.Translate(Unmask("", ""), 0, false) + Unmask(">+", "") + $"{_length}";
+            _lengthLabel.Text = Localization.GetText(Unmask("", ""), 0, false) + Unmask(">+", "") + $"{_length}";
         }
 
         private void OnLanguageChanged(object sender, EventArgs e)
@@ -330,12 +330,12 @@ namespace WelreLio.Desktop
             }
             else
             {
-                label = _targetButton.Label = Localization.Translate(Unmask("\u00A0\u0082\u0093\u0095no!WtpC]L'/:\u00129\r\u000F\u0003\u0019\u000BïâúßËÈÜØÙë\u009F¶®¢\u0087\u0081\u0082\u0098}xGrN]H^I", "à½& åk\u0082"), 0, false);
+                label = _targetButton.Label = Localization.GetText(Unmask("\u00A0\u0082\u0093\u0095no!WtpC]L'/:\u00129\r\u000F\u0003\u0019\u000BïâúßËÈÜØÙë\u009F¶®¢\u0087\u0081\u0082\u0098}xGrN]H^I", "à½& åk\u0082"), 0, false);
             }
             button.Label = label;
 
             _contextCheckBox.State = _includeContext ? CheckBoxState.On : CheckBoxState.Off;
-            _creativityLabel.Text = Localization.Translate(Unmask("XJK]WXh\u000C=\u000F\n\u0006\u0005\u0010\u0016ñËöôÄÚÎÂÔ«¥\u0096°\u0081\u008B\u0081\u0092ÒGywxTNX\\H:", "ÂÚ\u0099ä'WüæØ"), 0, false) + Unmask("sp", "pî+¾á\u008Cæy\u0089\nã") + $"{(int) _creativity}" + Unmask("y", "ô'6\nW|ø");
+            _creativityLabel.Text = Localization.GetText(Unmask("XJK]WXh\u000C=\u000F\n\u0006\u0005\u0010\u0016ñËöôÄÚÎÂÔ«¥\u0096°\u0081\u008B\u0081\u0092ÒGywxTNX\\H:", "ÂÚ\u0099ä'WüæØ"), 0, false) + Unmask("sp", "pî+¾á\u008Cæy\u0089\nã") + $"{(int) _creativity}" + Unmask("y", "ô'6\nW|ø");
             _creativitySlider.Value = _creativity;
         }
 
@@ -396,7 +396,7 @@ namespace WelreLio.Desktop
             contentBox.Spacing = Platform.IsMacOS ? 15 : 13;
 
             // Header
-            var titleLabel = new DialogLabel(Localization.Translate(UnmaskUi("\u000C&71\u000B\u000C\\8éÉááùäÏßÝÍ§¹½´\u008C\u00AD\u0099\u0096\u0092ij:OMYYTp$!6", "ÂRLæ\u000B\u0001\u0099"), 0, false) + UnmaskUi("*", ""))
+            var titleLabel = new DialogLabel(Localization.GetText(UnmaskUi("\u000C&71\u000B\u000C\\8éÉááùäÏßÝÍ§¹½´\u008C\u00AD\u0099\u0096\u0092ij:OMYYTp$!6", "ÂRLæ\u000B\u0001\u0099"), 0, false) + UnmaskUi("*", ""))
             { TextAlignment = Alignment.Center };
             titleLabel.Font =  titleLabel.Font.WithSize(18).WithWeight(FontWeight.Medium);
 
@@ -409,8 +409,8 @@ namespace WelreLio.Desktop
             _promptBox = new PromptTextBox(EditorKind.Plain, true, !HasWriteAccess, true);
             _promptBox.Editor.WrapMode = TextWrapping.WordOrCharacter;
 
-            _promptBox.PlaceholderText = Localization.Translate(UnmaskUi("/\u001B\u0018ìèé»ÝÊäÞÌÚ\u0081¨º¾\u0090\u0088\u0084\u009E\u0091hI}zNFW\u0019j*<:9/\t\u0002\u0013-èêñüÈÈÂÑÙ±\u009E´\u00A0«", "Î$Ê\u00AD±\u001FçüQ«"), 0, false);
-            _promptBox.TooltipText = Localization.Translate(UnmaskUi("9íêþöÇ\u0089ïÜò¬¾´\u009Fº\u0088\u0088\u0086\u009Awc~v[OLXT%g\u00048.\u000C\u000F=\u001BìíÛùòÈßÛÉ", "èÚ^["), 0, false);
+            _promptBox.PlaceholderText = Localization.GetText(UnmaskUi("/\u001B\u0018ìèé»ÝÊäÞÌÚ\u0081¨º¾\u0090\u0088\u0084\u009E\u0091hI}zNFW\u0019j*<:9/\t\u0002\u0013-èêñüÈÈÂÑÙ±\u009E´\u00A0«", "Î$Ê\u00AD±\u001FçüQ«"), 0, false);
+            _promptBox.TooltipText = Localization.GetText(UnmaskUi("9íêþöÇ\u0089ïÜò¬¾´\u009Fº\u0088\u0088\u0086\u009Awc~v[OLXT%g\u00048.\u000C\u000F=\u001BìíÛùòÈßÛÉ", "èÚ^["), 0, false);
             _promptBox.TextChanged += OnPromptChanged;
             _fontSize = (float) Math.Max(14f, _fontSize);
             var font = Font.FromName(_fontName).WithSize(_fontSize);
@@ -420,13 +420,13 @@ namespace WelreLio.Desktop
 
             // Target button
             _targetButton = new DialogButton(
-                Localization.Translate(
+                Localization.GetText(
                     UnmaskUi("âÄÕ×\u00AD®þ\u0096·«\u0083\u0087\u009FEl~rlDXZU/\u000C&71\u000B\u000C\\*åóÍúò×ÏÉÌë®¢¡¼\u008A\u009D", "ë¯\"èÇX"), 0, false))
             {
                 HeightRequest = 30,
                 WidthRequest = 200
             };
-            _targetButton.TooltipText = Localization.Translate(UnmaskUi("\u008F»¸\u008C\u0088\u0089Û½mE}mE`K[Y1+%10\u0008)\u001D\u001Aîæ÷¹ÍÀØðÕ¯¼ª®©°\u0083\u009D\u008Cf`{BrKGFP0", "äDVL\\V#¾"), 0, false);
+            _targetButton.TooltipText = Localization.GetText(UnmaskUi("\u008F»¸\u008C\u0088\u0089Û½mE}mE`K[Y1+%10\u0008)\u001D\u001Aîæ÷¹ÍÀØðÕ¯¼ª®©°\u0083\u009D\u008Cf`{BrKGFP0", "äDVL\\V#¾"), 0, false);
             _targetButton.Clicked += OnTargetClicked;
 
             _targetBox = new HBox();
@@ -436,8 +436,8 @@ namespace WelreLio.Desktop
             contentBox.PackStart(_targetBox, false);
 
             // Context checkbox
-            _contextCheckBox = new DialogCheckBox(Localization.Translate(UnmaskUi("o[X,(){\u001D\n$\u001E\u000C\u001AÁèúþÐÈÄÞÑ«\u0088º»\u008D\u0087\u0088Ø¨viPrHDKDX*\r=+#\u0008\0\u0001\u0019ûþ", ":g\u0090øæ"), 0, false));
-            _contextCheckBox.TooltipText = Localization.Translate(UnmaskUi("eANZR#e\u00130.\u0008\u001A\u0010;æäôêþÒÄÛÕ\u0086\u00A0±»±\u0082Â¦\u0089gJx~rA^VT\u0007'=\u00152\n\u001F\u0017\u0001ôÓáúð×ÃÁ", "Åæ\u001CXr\u001BI2Õ"), 0, false);
+            _contextCheckBox = new DialogCheckBox(Localization.GetText(UnmaskUi("o[X,(){\u001D\n$\u001E\u000C\u001AÁèúþÐÈÄÞÑ«\u0088º»\u008D\u0087\u0088Ø¨viPrHDKDX*\r=+#\u0008\0\u0001\u0019ûþ", ":g\u0090øæ"), 0, false));
+            _contextCheckBox.TooltipText = Localization.GetText(UnmaskUi("eANZR#e\u00130.\u0008\u001A\u0010;æäôêþÒÄÛÕ\u0086\u00A0±»±\u0082Â¦\u0089gJx~rA^VT\u0007'=\u00152\n\u001F\u0017\u0001ôÓáúð×ÃÁ", "Åæ\u001CXr\u001BI2Õ"), 0, false);
             _contextCheckBox.Clicked += OnContextToggled;
 
 
@@ -453,7 +453,7 @@ namespace WelreLio.Desktop
             var creativitySection = new VBox();
             creativitySection.Spacing = 5;
 
-            _creativityLabel = new DialogLabel(Localization.Translate(UnmaskUi("", "Í>\nçd~J*å\u0014²-ãX"), 0, false) + UnmaskUi("ìý", "") + $"{_creativity}" + UnmaskUi("\u008D", "")) { TextAlignment = Alignment.Center };
+            _creativityLabel = new DialogLabel(Localization.GetText(UnmaskUi("", "Í>\nçd~J*å\u0014²-ãX"), 0, false) + UnmaskUi("ìý", "") + $"{_creativity}" + UnmaskUi("\u008D", "")) { TextAlignment = Alignment.Center };
             _creativityLabel.Font =  _creativityLabel.Font.WithSize(14);
 
             var creativityLabelRow = new HBox();
@@ -468,7 +468,7 @@ namespace WelreLio.Desktop
                 MaximumValue = 100,
                 Value = _creativity,
                 WidthRequest = 200,
-                TooltipText = Localization.Translate(UnmaskUi("ñÕ¢¦¾¿ñ§\u0084º\u0094woV}qC_UO+&>\u00137\u0004\0\u001C\u001D¯ËýóüÐÂÄÐ´¾\u009Aº³\u008F\u009E\u0098\u0088", "ª®-/§\u0015ú#FÏ5G"), 0, false)
+                TooltipText = Localization.GetText(UnmaskUi("ñÕ¢¦¾¿ñ§\u0084º\u0094woV}qC_UO+&>\u00137\u0004\0\u001C\u001D¯ËýóüÐÂÄÐ´¾\u009Aº³\u008F\u009E\u0098\u0088", "ª®-/§\u0015ú#FÏ5G"), 0, false)
             };
 
 
@@ -485,7 +485,7 @@ namespace WelreLio.Desktop
             // Length section
             var lengthSection = new VBox {Spacing = 5};
 
-            _lengthLabel = new DialogLabel(Localization.Translate(UnmaskUi("¼ifbz{\rkXvP2(\u0013>\u000C\u000C\u0002\u0016\nìãýÞÈÉÃÙÚê\u009C½«\u0084¤\u0081\u0080\u0092p", ""), 0, false) + UnmaskUi("!\u0002", "") + $"{_length}") { TextAlignment = Alignment.Center };
+            _lengthLabel = new DialogLabel(Localization.GetText(UnmaskUi("¼ifbz{\rkXvP2(\u0013>\u000C\u000C\u0002\u0016\nìãýÞÈÉÃÙÚê\u009C½«\u0084¤\u0081\u0080\u0092p", ""), 0, false) + UnmaskUi("!\u0002", "") + $"{_length}") { TextAlignment = Alignment.Center };
             _lengthLabel.Font =  _lengthLabel.Font.WithSize(14);
 
             var lengthLabelRow = new HBox();
@@ -500,7 +500,7 @@ namespace WelreLio.Desktop
                 MaximumValue = 1000,
                 Value = _length,
                 WidthRequest = 200,
-                TooltipText = Localization.Translate(UnmaskUi("ÛÏÌØÔ¥ç\u0091¾\u0090\u008A\u0098\u0096½ggue\u007FQE\\T\u0005!.:2\u0003E%\u0016òãÍúéÍÞå×Ðª¹½«", "4\u0017N\u0006w"), 0, false)
+                TooltipText = Localization.GetText(UnmaskUi("ÛÏÌØÔ¥ç\u0091¾\u0090\u008A\u0098\u0096½ggue\u007FQE\\T\u0005!.:2\u0003E%\u0016òãÍúéÍÞå×Ðª¹½«", "4\u0017N\u0006w"), 0, false)
             };
             _lengthSlider.ValueChanged += OnLengthChanged;
 
@@ -535,12 +535,12 @@ namespace WelreLio.Desktop
 
             // Generate button
             _generateButton = new DialogButton(
-                Localization.Translate(
+                Localization.GetText(
                     UnmaskUi("k_\\($5w!\u000E \u001A\u0008æÍôöúÔÌÀÒ\u00AD§\u0094¾¿\u0089\u0083\u0094ÔEl~rlDXV", "¬¨\u0015Äa¯\u0012"), 0, false))
             {
                 HeightRequest = 30,
                 WidthRequest = 300,
-                TooltipText = Localization.Translate(UnmaskUi("ËÿüÈÄÕ\u0097\u0081®\u0080º¨\u0086\u00AD\u0094\u0096euoauLDuQ^*\"3u%\u000C\u001E\u0012\u000Cäøö", "Sú\u007FÁt\u0087"), 1, false),
+                TooltipText = Localization.GetText(UnmaskUi("ËÿüÈÄÕ\u0097\u0081®\u0080º¨\u0086\u00AD\u0094\u0096euoauLDuQ^*\"3u%\u000C\u001E\u0012\u000Cäøö", "Sú\u007FÁt\u0087"), 1, false),
             };
             _generateButton.Clicked += OnGenerateClicked;
 
@@ -558,7 +558,7 @@ namespace WelreLio.Desktop
                 new Rectangle(0, 0, Width, Height));
 
             var helpButton = new DialogButton(UnmaskUi("2&\0", "d}bÍ«\u001A,\u0093\u000B"));
-            helpButton.TooltipText = Localization.Translate(UnmaskUi("", "Oz\u0089\u00ADï/}a¯à£\u0089"), 0, false);
+            helpButton.TooltipText = Localization.GetText(UnmaskUi("", "Oz\u0089\u00ADï/}a¯à£\u0089"), 0, false);
 
             helpButton.Clicked += OnHelpClicked;
 

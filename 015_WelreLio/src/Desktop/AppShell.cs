@@ -16,7 +16,7 @@ public partial class AppShell
     private static MenuItem CreateThoughtTypeMenu(MenuContext context)
     {
         BrainSession session = AppState.CurrentSession;
-        MenuItem menu = new MenuItem(Localization.GetString(DecodeString("", "ÑßBÒ"), 0, false));
+        MenuItem menu = new MenuItem(Localization.GetText(DecodeString("", "ÑßBÒ"), 0, false));
         if (session.State.ActiveThought == null)
         {
             return menu;
@@ -24,7 +24,7 @@ public partial class AppShell
         menu.SubMenu = new StyledMenu();
         Guid currentTypeId = (session.State.ActiveThought.TypeId.HasValue ? session.State.ActiveThought.TypeId.Value : Guid.Empty);
         MenuItem noTypeItem;
-        string noTypeText = Localization.GetString(DecodeString("\u0082¤µ·\u008D\u008EÞ£\u0096ixssVyBXN >'3\u0004\u001BA#\u0013ðòâüÄ", "SBÏaq1Ú\u0016"), 0, false);
+        string noTypeText = Localization.GetText(DecodeString("\u0082¤µ·\u008D\u008EÞ£\u0096ixssVyBXN >'3\u0004\u001BA#\u0013ðòâüÄ", "SBÏaq1Ú\u0016"), 0, false);
         bool canEdit = session.HasAccess(AccessRight.Edit, session.State.ActiveThought.Id);
         if (currentTypeId == Guid.Empty)
         {
@@ -57,14 +57,14 @@ public partial class AppShell
         }
         ApplyMenuItemStyle(noTypeItem);
         menu.SubMenu.Items.Add(noTypeItem);
-        MenuItem createTypeItem = new MenuItem(Localization.GetString(DecodeString("¡\u0096\u0094w'^riqUC_", "æÜ \t,2"), 0, false));
+        MenuItem createTypeItem = new MenuItem(Localization.GetText(DecodeString("¡\u0096\u0094w'^riqUC_", "æÜ \t,2"), 0, false));
         if (canEdit)
         {
             createTypeItem.Clicked += (sender, e) =>
             {
                 if (!DesktopApp.CanCreateTypes)
                 {
-                    DesktopApp.Dialogs.ShowMessage(Localization.GetString(DecodeString("uH$-\n24\u0010\u0002\u001D\u0017®ÒþòîÂÎÔìÐ\u0096¿»", ""), 0, false), Localization.GetString(DecodeString("D{ur[AEGS.&a\u0002$\u0014\u000E\u00018îãÚôûÐãßèÍ©", "m\u0085¸Vt#"), 0, false));
+                    DesktopApp.Dialogs.ShowMessage(Localization.GetText(DecodeString("uH$-\n24\u0010\u0002\u001D\u0017®ÒþòîÂÎÔìÐ\u0096¿»", ""), 0, false), Localization.GetText(DecodeString("D{ur[AEGS.&a\u0002$\u0014\u000E\u00018îãÚôûÐãßèÍ©", "m\u0085¸Vt#"), 0, false));
                     return;
                 }
                 NewThoughtTypeDialog dialog = new NewThoughtTypeDialog(AppState.MainWindow, session, session.State.ActiveThought);
@@ -130,7 +130,7 @@ public partial class AppShell
 
     private static MenuItem CreateLinkTypeMenu(MenuContext context)
     {
-        MenuItem menu = new MenuItem(Localization.GetString(DecodeString("oS/?+b5r;h?3k", "AÙ\u0098ðaÉvvxÓ"), 0, false))
+        MenuItem menu = new MenuItem(Localization.GetText(DecodeString("oS/?+b5r;h?3k", "AÙ\u0098ðaÉvvxÓ"), 0, false))
         {
             SubMenu = new StyledMenu()
         };
@@ -190,7 +190,7 @@ public partial class AppShell
         };
         ApplyMenuItemStyle(editItem);
         menu.SubMenu.Items.Add(editItem);
-        propertiesItem = new MenuItem(Localization.GetString(DecodeString(")*\n\u0002.\u0004w", "LORlL\u0007\\\\"), 0, false));
+        propertiesItem = new MenuItem(Localization.GetText(DecodeString(")*\n\u0002.\u0004w", "LORlL\u0007\\\\"), 0, false));
         if (!session.CanEditLinks(true))
         {
             propertiesItem.Sensitive = false;
@@ -218,12 +218,12 @@ public partial class AppShell
 
     private static MenuItem CreateLinkDirectionMenu(MenuContext context)
     {
-        MenuItem menu = new MenuItem(Localization.GetString(DecodeString("", "\u0011ëM¦ãm\u0087a®ð"), 0, false))
+        MenuItem menu = new MenuItem(Localization.GetText(DecodeString("", "\u0011ëM¦ãm\u0087a®ð"), 0, false))
         {
             SubMenu = new StyledMenu()
         };
         BrainSession session = AppState.CurrentSession;
-        MenuItem firstItem = new MenuItem(Localization.GetString(DecodeString("=\u0012\u0010ð¢ÞûÊÍÿÄÔ²ª¦¼", "\u001Dòzå¨T¬\u0093"), 0, false));
+        MenuItem firstItem = new MenuItem(Localization.GetText(DecodeString("=\u0012\u0010ð¢ÞûÊÍÿÄÔ²ª¦¼", "\u001Dòzå¨T¬\u0093"), 0, false));
         if (!session.CanEditLinks(true))
         {
             firstItem.Sensitive = false;
@@ -237,7 +237,7 @@ public partial class AppShell
         };
         ApplyMenuItemStyle(firstItem);
         menu.SubMenu.Items.Add(firstItem);
-        MenuItem secondItem = new MenuItem(Localization.GetString(DecodeString("\u009D²°\u0090Â¾\u009Bil@b|IEP", ">äéÃ*\u0013"), 0, false));
+        MenuItem secondItem = new MenuItem(Localization.GetText(DecodeString("\u009D²°\u0090Â¾\u009Bil@b|IEP", ">äéÃ*\u0013"), 0, false));
         if (!session.CanEditLinks(true))
         {
             secondItem.Sensitive = false;

@@ -199,7 +199,7 @@ namespace WelreLio.Desktop
                 isShowingLogin = true;
                 new LoginDialog(AppStore.GetAccounts().First(account => account.ServerId == app.AccountServerId), app.Name)
                 {
-                    Message = Localization.Translate(Decrypt("", "²óÔçÚå\u0005\u0007x`\u0003¨D¿"), 0, false)
+                    Message = Localization.GetText(Decrypt("", "²óÔçÚå\u0005\u0007x`\u0003¨D¿"), 0, false)
                 }.RunModal(BrainWindow.Active);
                 isShowingLogin = false;
             }

@@ -121,7 +121,7 @@ namespace WelreLio.Desktop
 
             CloseViews();
 
-            Xwt.Application.Invoke(() => { (Parent as BrainTab).Header.Title = Localization.Get(Decode(";òæçûÐÊÙÅ\u0096ý´¬½µ\u0091", "2æøg«tJ\u0081\u0019|ÍBw;"), 0, false); }, true);
+            Xwt.Application.Invoke(() => { (Parent as BrainTab).Header.Title = Localization.GetText(Decode(";òæçûÐÊÙÅ\u0096ý´¬½µ\u0091", "2æøg«tJ\u0081\u0019|ÍBw;"), 0, false); }, true);
 
 
             UpdateTabStatus(BrainStatus.None);
@@ -246,7 +246,7 @@ namespace WelreLio.Desktop
 
                                                               .Text =
                                                                   Localization
-                                                                      .Get(Decode("ÚÌÍßÕ¦æ\u008D£®\u009DÅ¢\u008Bno}snWb\\_/", ""), current.ToString(Decode("ã\u0084", "")), total.ToString(Decode("\u0089þ", "\u001FG\rTùy}ëAö£Å")), Localization.Get(Decode("", "3v\u009C\r;e") + stage, 0, false));
+                                                                      .Get(Decode("ÚÌÍßÕ¦æ\u008D£®\u009DÅ¢\u008Bno}snWb\\_/", ""), current.ToString(Decode("ã\u0084", "")), total.ToString(Decode("\u0089þ", "\u001FG\rTùy}ëAö£Å")), Localization.GetText(Decode("", "3v\u009C\r;e") + stage, 0, false));
                                                       }
                                                   }, true);
                                               })));

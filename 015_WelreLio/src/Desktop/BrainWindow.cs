@@ -160,7 +160,7 @@ namespace WelreLio.Desktop
 
         private void ShowReleaseNotes()
         {
-            App.Dialogs.ShowMessage(Localization.Get(DecodeText("Nobk~AH\u001Au-\u000594;\u000B\u001F\u0016<îýáò", ""), 0, false), Localization.Get(DecodeText("¥\u008A\u0085\u008Edkv4oGc_^!%!<&\u0008\u001B\u001B\u0018", "À/}{)\u0006Ç\u001B"), 1, false));
+            App.Dialogs.ShowMessage(Localization.GetText(DecodeText("Nobk~AH\u001Au-\u000594;\u000B\u001F\u0016<îýáò", ""), 0, false), Localization.GetText(DecodeText("¥\u008A\u0085\u008Edkv4oGc_^!%!<&\u0008\u001B\u001B\u0018", "À/}{)\u0006Ç\u001B"), 1, false));
             App.RefreshMainMenu(false);
         }
 
@@ -315,7 +315,7 @@ namespace WelreLio.Desktop
                     if (App.Services.Get<IPlatformUpdateLogic>().CheckForUpdate(legacyVersion, false))
                         return true;
 
-                    App.Dialogs.ShowMessage(Localization.Get(DecodeText("", ";5YÞ-"), 0, false), Localization.Get(DecodeText("", "Æ\u0012Q»\u001A"), 1, false));
+                    App.Dialogs.ShowMessage(Localization.GetText(DecodeText("", ";5YÞ-"), 0, false), Localization.GetText(DecodeText("", "Æ\u0012Q»\u001A"), 1, false));
                 }
 
                 // Process admin config on application launch
@@ -389,14 +389,14 @@ namespace WelreLio.Desktop
             if (!meetsRecommended)
             {
                 string requiredVersion = recommendedVersion > minimumVersion ? recommendedVersionText : minimumVersionText;
-                App.Dialogs.ShowMessage(Localization.Get(DecodeText("¹\u009Epyp\u007Fz\u0008cQL\u0014,\"$7\n\u0002!\u001FðýæäøÀ", ""), 0, false), Localization.Get(DecodeText("", ""), 1, new string[] { requiredVersion }));
+                App.Dialogs.ShowMessage(Localization.GetText(DecodeText("¹\u009Epyp\u007Fz\u0008cQL\u0014,\"$7\n\u0002!\u001FðýæäøÀ", ""), 0, false), Localization.GetText(DecodeText("", ""), 1, new string[] { requiredVersion }));
                 return false;
             }
 
             if (!App.Settings.AcceptedBrainIds.Contains(brainId))
             {
                 var dialog = new BrainUpgradeDialog(brainId, minimumVersionText);
-                return dialog.ShowModal(MainWindow) == Localization.Get(DecodeText("", "\u009B]Uvé§\\[P"), 0, false);
+                return dialog.ShowModal(MainWindow) == Localization.GetText(DecodeText("", "\u009B]Uvé§\\[P"), 0, false);
             }
             return true;
         }
@@ -598,7 +598,7 @@ namespace WelreLio.Desktop
 
             var content = new BrainTabContent(userId, true, showWelcome);
 
-            var tab = TabHost.AddTab(Localization.Get(DecodeText("æÙÓÐ®\u008B§¦¨Í¨\u0083\u0099ii}", "%ÍnCü"), 0, false), content, BrainState.None);
+            var tab = TabHost.AddTab(Localization.GetText(DecodeText("æÙÓÐ®\u008B§¦¨Í¨\u0083\u0099ii}", "%ÍnCü"), 0, false), content, BrainState.None);
             TabHost.SelectedTab = tab;
 
             content.Activate();
@@ -615,7 +615,7 @@ namespace WelreLio.Desktop
             var content = new BrainTabContent(userId, false, false);
             content.ShowInbox(userId);
 
-            var tab = TabHost.AddTab(Localization.Get(DecodeText("ù®¦»³³\u0090½\u009B\u009Cv&Nry\nb\\[/?", ""), 0, false), content, BrainState.None);
+            var tab = TabHost.AddTab(Localization.GetText(DecodeText("ù®¦»³³\u0090½\u009B\u009Cv&Nry\nb\\[/?", ""), 0, false), content, BrainState.None);
             TabHost.SelectedTab = tab;
 
             content.Activate();
@@ -817,10 +817,10 @@ namespace WelreLio.Desktop
                     var storageInfo = App.BrainStorage.GetInfo(brain.Info);
                     if (storageInfo != null && storageInfo.IsCorrupt)
                     {
-                        string title = Localization.Get(DecodeText("ÔÅÔÝÔÛ¦ä\u0082¡±\u0085¹\u009B½jduLwIXSS6", "Þ¿\\\u009E¯¾"), 0, false);
-                        string message = Localization.Get(DecodeText("¾\u009Fqzqp{\u000B\u007FJT\"\u001C \u00104\n\u000F&\u0011ïòéýè", "¦\\±?}@"), 1, false);
-                        string resetOption = Localization.Get(DecodeText("RbjQC]\u0014\u00121!5", "°\u0087y^K\u001FCôN»sÇ\u009D"), 0, false);
-                        string cancelOption = Localization.Get(DecodeText("x4<;93J(\u0013\u0017ãââ", ""), 0, false);
+                        string title = Localization.GetText(DecodeText("ÔÅÔÝÔÛ¦ä\u0082¡±\u0085¹\u009B½jduLwIXSS6", "Þ¿\\\u009E¯¾"), 0, false);
+                        string message = Localization.GetText(DecodeText("¾\u009Fqzqp{\u000B\u007FJT\"\u001C \u00104\n\u000F&\u0011ïòéýè", "¦\\±?}@"), 1, false);
+                        string resetOption = Localization.GetText(DecodeText("RbjQC]\u0014\u00121!5", "°\u0087y^K\u001FCôN»sÇ\u009D"), 0, false);
+                        string cancelOption = Localization.GetText(DecodeText("x4<;93J(\u0013\u0017ãââ", ""), 0, false);
 
                         var answer = App.Dialogs.Ask(title, message, new string[] { resetOption, cancelOption });
                         if (answer == resetOption)
@@ -831,7 +831,7 @@ namespace WelreLio.Desktop
                     }
                 }
 
-                App.Dialogs.ShowMessage(Localization.Get(DecodeText("", ""), 0, false), Localization.Get(DecodeText("ÿÜ³´¯²¹Í®\u0094\u008Btn`thJE_lW)833\u0016'\u001F\u00038êùýþ", ""), 1, false));
+                App.Dialogs.ShowMessage(Localization.GetText(DecodeText("", ""), 0, false), Localization.GetText(DecodeText("ÿÜ³´¯²¹Í®\u0094\u008Btn`thJE_lW)833\u0016'\u001F\u00038êùýþ", ""), 1, false));
             }
         }
 
@@ -914,7 +914,7 @@ namespace WelreLio.Desktop
                 {
                     if (AttachmentFile.TryLoad(fileName) == null)
                     {
-                        App.Dialogs.ShowMessage(Localization.Get(DecodeText("", ""), 0, false), Localization.Get(DecodeText("qU\"&>?q$\u001F\u0015\u0012ìÝøòóÀ\u0082úÔ·©£¿¹¦\u0099\u0093\u0090o\\gspAm[U%", "Ì>HáG\u001A,"), 0, false));
+                        App.Dialogs.ShowMessage(Localization.GetText(DecodeText("", ""), 0, false), Localization.GetText(DecodeText("qU\"&>?q$\u001F\u0015\u0012ìÝøòóÀ\u0082úÔ·©£¿¹¦\u0099\u0093\u0090o\\gspAm[U%", "Ì>HáG\u001A,"), 0, false));
                         return;
                     }
 
@@ -924,7 +924,7 @@ namespace WelreLio.Desktop
                         attachmentDialog.ShowModal(MainWindow);
                     }
                     else
-                        App.Dialogs.ShowMessage(Localization.Get(DecodeText("û¯¬¸´\u0085Ç²\u0085\u009Foc@sGDU\u0019j,8??", "[x\u0094W-"), 0, false), Localization.Get(DecodeText("\u008A¼½\u008F\u0085\u0096ÖBuo|rwBTUZh\u0008,/\u0007\u001B\u001E\u0016\u0012Ñäö÷ÄÿÎÅü\u00A0¯·½", "à¼\n'\u0080"), 0, false));
+                        App.Dialogs.ShowMessage(Localization.GetText(DecodeText("û¯¬¸´\u0085Ç²\u0085\u009Foc@sGDU\u0019j,8??", "[x\u0094W-"), 0, false), Localization.GetText(DecodeText("\u008A¼½\u008F\u0085\u0096ÖBuo|rwBTUZh\u0008,/\u0007\u001B\u001E\u0016\u0012Ñäö÷ÄÿÎÅü\u00A0¯·½", "à¼\n'\u0080"), 0, false));
                 }
                 else
                 {
@@ -942,20 +942,20 @@ namespace WelreLio.Desktop
             var userId = MainWindow?.CurrentUserId;
             if (!userId.HasValue || userId.Value == Connection.InboxUserId)
             {
-                App.Dialogs.ShowMessage(Localization.Get(DecodeText("£\u009F\u009Ao\u007F [svYTJ~0,=7\u0003\u000B\u001C\u0012;÷þüè", "\"\"äÁ!°\u008D¬"), 0, false), Localization.Get(DecodeText("", ""), 1, false));
+                App.Dialogs.ShowMessage(Localization.GetText(DecodeText("£\u009F\u009Ao\u007F [svYTJ~0,=7\u0003\u000B\u001C\u0012;÷þüè", "\"\"äÁ!°\u008D¬"), 0, false), Localization.GetText(DecodeText("", ""), 1, false));
                 return;
             }
 
             if (App.FileImport.ForUser(userId.Value).Import(ImportMode.OpenFiles, files).IsSuccessful())
             {
                 string text = files.Length > 1
-                    ? Localization.Get(DecodeText("¤\u009A\u0099lr?QkC@Gz&-53\n\n.\u0001\u001BèæÍùå", "Á.«R\u001BPÖ»"), new string[] { files.Length.ToString(DecodeText("Ò\u0093", "øÂ\u001AÆ5½?\nÜ")) })
-                    : Localization.Get(DecodeText("&\u0018\u001Fëó¼ÐÔÂÃôØ§¯µ\u008C°¤\u009F\u0095\u0092mH~`", "IM\u0014Ä-¯Á\u008BK©Éà"), 0, false);
+                    ? Localization.GetText(DecodeText("¤\u009A\u0099lr?QkC@Gz&-53\n\n.\u0001\u001BèæÍùå", "Á.«R\u001BPÖ»"), new string[] { files.Length.ToString(DecodeText("Ò\u0093", "øÂ\u001AÆ5½?\nÜ")) })
+                    : Localization.GetText(DecodeText("&\u0018\u001Fëó¼ÐÔÂÃôØ§¯µ\u008C°¤\u009F\u0095\u0092mH~`", "IM\u0014Ä-¯Á\u008BK©Éà"), 0, false);
                 App.Dialogs.ShowNotification(Notification.Create(text, userId.Value, Notification.Kind.Success, NotificationAction.None));
             }
             else
             {
-                App.Dialogs.ShowMessage(Localization.Get(DecodeText("\u0085½¸\u008E\u0090Á°\u009Cl`v~uGnRY", "\u0012yöJÀ67F\u001B\u00ADÒjÇ\u0096ò"), 0, false), Localization.Get(DecodeText("e]X.0a\u0010<\r\u0007\u0017\u001DÔèÏñø", ""), 1, false));
+                App.Dialogs.ShowMessage(Localization.GetText(DecodeText("\u0085½¸\u008E\u0090Á°\u009Cl`v~uGnRY", "\u0012yöJÀ67F\u001B\u00ADÒjÇ\u0096ò"), 0, false), Localization.GetText(DecodeText("e]X.0a\u0010<\r\u0007\u0017\u001DÔèÏñø", ""), 1, false));
             }
 
             _lastImportTime = DateTime.UtcNow;
@@ -1019,11 +1019,11 @@ namespace WelreLio.Desktop
 
                         if (pendingBrain != null)
                         {
-                            string title = Localization.Get(DecodeText("Lm|e|CN\u001C{2&';r68=6\u001EðäóúÖÌäØì\u00A0¡¼®\u0084ª\u009D\u0097\u0094k", ""), 0, false);
-                            string message = Localization.Get(DecodeText("lM\\E\\#.|\u001B\u0012\u0006\u0007\u001BRÖØÝÖþÐÄÓÚ¶¬\u0084¸\u008C\u0080\u0081\u009C\u008EgKbvwK", "~tz³i\u000F®yzd4"), 1, false);
-                            string webOption = Localization.Get(DecodeText("kBXI6)!t.\u0018\n\u0018", "¡\u0012c\u0012ÚH"), 0, false);
-                            string resetOption = Localization.Get(DecodeText("ÂòúáóÍ\u0084õ×È¨¡»º\u0086", "ãAèr9Ü\u0014\u009B0"), 0, false);
-                            string cancelOption = Localization.Get(DecodeText("\u0081¿¥¬°\u0088Ã·\u009Amitt", "|\u0017*\u0006"), 0, false);
+                            string title = Localization.GetText(DecodeText("Lm|e|CN\u001C{2&';r68=6\u001EðäóúÖÌäØì\u00A0¡¼®\u0084ª\u009D\u0097\u0094k", ""), 0, false);
+                            string message = Localization.GetText(DecodeText("lM\\E\\#.|\u001B\u0012\u0006\u0007\u001BRÖØÝÖþÐÄÓÚ¶¬\u0084¸\u008C\u0080\u0081\u009C\u008EgKbvwK", "~tz³i\u000F®yzd4"), 1, false);
+                            string webOption = Localization.GetText(DecodeText("kBXI6)!t.\u0018\n\u0018", "¡\u0012c\u0012ÚH"), 0, false);
+                            string resetOption = Localization.GetText(DecodeText("ÂòúáóÍ\u0084õ×È¨¡»º\u0086", "ãAèr9Ü\u0014\u009B0"), 0, false);
+                            string cancelOption = Localization.GetText(DecodeText("\u0081¿¥¬°\u0088Ã·\u009Amitt", "|\u0017*\u0006"), 0, false);
 
                             string answer = App.Dialogs.Ask(title, message, new string[] { resetOption, webOption, cancelOption });
                             if (answer == resetOption)
@@ -1051,8 +1051,8 @@ namespace WelreLio.Desktop
                             return true;
                         }
 
-                        string notFoundMessage = Localization.Get(DecodeText("_|STORYm\u0008#96\u0008C!)ÎÇñá÷ÂÍÇß\u0087©¦º¸\u0080", "M\u0096cÊl\u0019Á3"), new string[] { IdFormatter.Format(brainId) });
-                        App.Dialogs.ShowMessage(Localization.Get(DecodeText("\u00A0\u0091\u0088pkv}1d_UR,g\u0005\u0005\u0012+\r\u0005<àáãÂôÐÇ×", ""), 0, false), notFoundMessage);
+                        string notFoundMessage = Localization.GetText(DecodeText("_|STORYm\u0008#96\u0008C!)ÎÇñá÷ÂÍÇß\u0087©¦º¸\u0080", "M\u0096cÊl\u0019Á3"), new string[] { IdFormatter.Format(brainId) });
+                        App.Dialogs.ShowMessage(Localization.GetText(DecodeText("\u00A0\u0091\u0088pkv}1d_UR,g\u0005\u0005\u0012+\r\u0005<àáãÂôÐÇ×", ""), 0, false), notFoundMessage);
                         Log.Warning(Logging.LogText.Format(string.Concat(DecodeText("û²¦§»ü\u008D\u0085\u0085Øfh{{x\r\nxVI'!=?B<\";D¥", "´\u009E)='ývBm"), url, DecodeText("§ìçýÊÄ\u009CÑÛüí", "N38Í\u000F\u008D+|"), brainId.ToString(), DecodeText(";VA_BY-8~3\u0005RO", ""), thoughtId.ToString()), Array.Empty<object>()), 1117);
                         return true;
                     }

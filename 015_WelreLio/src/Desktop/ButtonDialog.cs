@@ -8,7 +8,7 @@ namespace WelreLio.Desktop
 	{
 		public void AddOkButton(Action onOk)
 		{
-			AddOkButton(Localization.Translate(Decode("Fo\0\0úVuléc\0\0\0\0\0\0\0\0\0?ÿ\uffff\0ÿ\uffff\0ÿ\uffff\0ÿ\uffff\0þu", "Foú¥Ö¿ulÃÃÊc9þ"), 0, false), onOk);
+			AddOkButton(Localization.GetText(Decode("Fo\0\0úVuléc\0\0\0\0\0\0\0\0\0?ÿ\uffff\0ÿ\uffff\0ÿ\uffff\0ÿ\uffff\0þu", "Foú¥Ö¿ulÃÃÊc9þ"), 0, false), onOk);
 		}
 		public void AddOkButton(string text, Action onOk)
 		{
@@ -20,7 +20,7 @@ namespace WelreLio.Desktop
 		}
 		public void AddCancelButton()
 		{
-			CancelButton = new DialogButton(Localization.Translate(Decode("XTp´<Ã", "XTp´<Ã"), 0, false));
+			CancelButton = new DialogButton(Localization.GetText(Decode("XTp´<Ã", "XTp´<Ã"), 0, false));
 			CancelButton.Clicked += (sender, e) => { CancelAction.Invoke(); return; };
 			Buttons.Add(CancelButton);
 		}

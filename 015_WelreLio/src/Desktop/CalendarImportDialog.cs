@@ -21,9 +21,9 @@ namespace WelreLio.Desktop
 		public CalendarImportDialog()
 		{
 			AddCancelButton();
-			AddOkButton(Localization.Translate(Decode("Dx`oMG\u001Es[))'?", "qz¦s\u000F_Æ\u0080vèVm"), 0, false), Import);
+			AddOkButton(Localization.GetText(Decode("Dx`oMG\u001Es[))'?", "qz¦s\u000F_Æ\u0080vèVm"), 0, false), Import);
 			layout = new VBox();
-			var header = new TextLabel(Localization.Translate(Decode("2\u0014åçýþ\u008EãËÙÙ·¯\u0094®º\u0088\u0099\u0087ÕKop|zT", "jr\u009Aþm"), 0, false));
+			var header = new TextLabel(Localization.GetText(Decode("2\u0014åçýþ\u008EãËÙÙ·¯\u0094®º\u0088\u0099\u0087ÕKop|zT", "jr\u009Aþm"), 0, false));
 			header.MarginTop = 10;
 			header.MarginLeft = 10;
 			layout.PackStart(header);
@@ -40,7 +40,7 @@ namespace WelreLio.Desktop
 			toDatePicker.Changed += OnDateChanged;
 
 			hBox.PackStart(fromDatePicker);
-			hBox.PackStart(new TextLabel(Localization.Translate(Decode("ÆþÒÆÂÃ\u0090\u0084¢·", "×\u0080lÏÄÍH÷<\u0004"), 0, false)));
+			hBox.PackStart(new TextLabel(Localization.GetText(Decode("ÆþÒÆÂÃ\u0090\u0084¢·", "×\u0080lÏÄÍH÷<\u0004"), 0, false)));
 			hBox.PackStart(toDatePicker);
 			hBox.MarginLeft = 20;
 			hBox.MarginTop = 10;
@@ -57,7 +57,7 @@ namespace WelreLio.Desktop
 			Height = 170;
 			Width = 300;
 			Content = canvas;
-			Title = Localization.Translate(Decode("¨\u009A\u009Bnfw9Z@@VN$\r933\u0010\u0018\\-éóâð", ""), 0, false);
+			Title = Localization.GetText(Decode("¨\u009A\u009Bnfw9Z@@VN$\r933\u0010\u0018\\-éóâð", ""), 0, false);
 			UpdateCount();
 		}
 
@@ -87,7 +87,7 @@ namespace WelreLio.Desktop
 			var count = 0;
 			if (Session.Calendar != null)
 				count = CountEvents(fromDatePicker.Date, toDatePicker.Date);
-			countLabel.Text = Localization.Translate(Decode("", "Bu\u0010â½c×\u0015×ùçX¥ö"), new string[] { count.ToString(Decode("^'", "§Ý\\.Ûò^")) });
+			countLabel.Text = Localization.GetText(Decode("", "Bu\u0010â½c×\u0015×ùçX¥ö"), new string[] { count.ToString(Decode("^'", "§Ý\\.Ûò^")) });
 		}
 
 		void Import()
@@ -101,9 +101,9 @@ namespace WelreLio.Desktop
 				{
 					TaskLogging.EnableExceptionLogging(Task.Run(() =>
 					{
-						var activityId = App.Activities.Start(Localization.Translate(Decode("", "\u0003é3È2-Ä\u009EÓ¦IØ"), 0, false));
+						var activityId = App.Activities.Start(Localization.GetText(Decode("", "\u0003é3È2-Ä\u009EÓ¦IØ"), 0, false));
 						var progress = App.Progress;
-						var progressItem = ProgressItem.Create(Localization.Translate(Decode("", ""), 0, false), calendar.BrainId, calendar.Account.Owner, ProgressItem.ProgressState.Running, NotificationLevel.Visible);
+						var progressItem = ProgressItem.Create(Localization.GetText(Decode("", ""), 0, false), calendar.BrainId, calendar.Account.Owner, ProgressItem.ProgressState.Running, NotificationLevel.Visible);
 						progress.Report(progressItem);
 						var importResult = calendar.ImportEvents(result.CalendarEvents, (count) =>
 						{
@@ -113,10 +113,10 @@ namespace WelreLio.Desktop
 						progressItem.State = ProgressItem.ProgressState.Done;
 						progress.Report(progressItem);
 						if (importResult.IsFailed())
-							App.Progress.ShowError(Localization.Translate(Decode("ÎøùóÉÊ\u009Aÿ§¥µ£»\u00A0\u009A\u0096\u0094vz>CwQ@V", ""), 0, false), Localization.Translate(Decode("", "KNC÷"), 0, false));
+							App.Progress.ShowError(Localization.GetText(Decode("ÎøùóÉÊ\u009Aÿ§¥µ£»\u00A0\u009A\u0096\u0094vz>CwQ@V", ""), 0, false), Localization.GetText(Decode("", "KNC÷"), 0, false));
 						importedCount = importResult.Item;
 						Session.Workspace.MainView.Canvas.Redraw();
-						App.Progress.Report(ProgressItem.Create(Localization.Translate(Decode("¢\u0084\u0095\u0097lm?\\zJH@^\u0007?59*\u0016B6\u000CäæûåÙÁÇ×Í¥£", "õBZT×ö:R"), new string[] { importedCount.ToString(Decode("\u0096ï", "")) }), calendar.BrainId, calendar.Account.Owner, ProgressItem.ProgressState.Message, NotificationLevel.Silent));
+						App.Progress.Report(ProgressItem.Create(Localization.GetText(Decode("¢\u0084\u0095\u0097lm?\\zJH@^\u0007?59*\u0016B6\u000CäæûåÙÁÇ×Í¥£", "õBZT×ö:R"), new string[] { importedCount.ToString(Decode("\u0096ï", "")) }), calendar.BrainId, calendar.Account.Owner, ProgressItem.ProgressState.Message, NotificationLevel.Silent));
 						App.Activities.Finish(activityId);
 					}));
 				}

@@ -38,9 +38,9 @@ namespace WelreLio.Desktop
                     context.NewLocation,
                     Decode("", "±\u0016¸QT®ï")), Array.Empty<object>()), 1244);
                 Dialogs.ShowMessage(
-                    Localization.Translate(Decode("", "ÓáÄz5ùè(\\"), 0, false),
-                    Localization.Translate(Decode("ÔÅÔÝÔÛ¦ä\u0085·°ª\u0082\u009A\u009CSkepOTHB^,=999&\u0004\u0012\u0014æí", ".T\u0091\u00858q¡á~"), new string[] { MaxPathLength.ToString() }),
-                    new string[] { Localization.Translate(Decode("]SY@T,g\u001F\u001C", ""), 0, false) });
+                    Localization.GetText(Decode("", "ÓáÄz5ùè(\\"), 0, false),
+                    Localization.GetText(Decode("ÔÅÔÝÔÛ¦ä\u0085·°ª\u0082\u009A\u009CSkepOTHB^,=999&\u0004\u0012\u0014æí", ".T\u0091\u00858q¡á~"), new string[] { MaxPathLength.ToString() }),
+                    new string[] { Localization.GetText(Decode("]SY@T,g\u001F\u001C", ""), 0, false) });
                 return;
             }
 
@@ -52,17 +52,17 @@ namespace WelreLio.Desktop
                     Decode("VX\u000Cãèùè\u0082Ýß\u0097Ü\u00A0ì²ú\u008F\u008D\u009B\u0081\u0092wg3vNKNBT+%|", "")), Array.Empty<object>()), 1250);
 
                 if (Dialogs.Ask(
-                        Localization.Translate(Decode("", "\u0082ó\rØÙ\u000B8ÍÊ\u0098Õ\u008F¼^¡CW\u0081i."), 0, false),
-                        Localization.Translate(Decode("oLCD_\")}\u0008\u0004\u0005\0\u0002\u0018ÔêæñðÕËÃÙ\u00AD¾¸¶¸¥\u0085\u0095\u0095do", "EvÊ\u009B·%ÉiÐÆÙ"), 0, false),
+                        Localization.GetText(Decode("", "\u0082ó\rØÙ\u000B8ÍÊ\u0098Õ\u008F¼^¡CW\u0081i."), 0, false),
+                        Localization.GetText(Decode("oLCD_\")}\u0008\u0004\u0005\0\u0002\u0018ÔêæñðÕËÃÙ\u00AD¾¸¶¸¥\u0085\u0095\u0095do", "EvÊ\u009B·%ÉiÐÆÙ"), 0, false),
                         new string[]
                         {
-                            Localization.Translate(Decode("¼sy`tL\u0007sVP&)?", "6<9SÕ~"), 0, false),
-                            Localization.Translate(Decode("ÿ±¿¦¶\u008EÉ¡\u0083\u0099vy{}E", ""), 0, false)
-                        }) == Localization.Translate(Decode("UkQX\\To\u000B.8>\u0001\u0007", "T;\u0098î"), 0, false))
+                            Localization.GetText(Decode("¼sy`tL\u0007sVP&)?", "6<9SÕ~"), 0, false),
+                            Localization.GetText(Decode("ÿ±¿¦¶\u008EÉ¡\u0083\u0099vy{}E", ""), 0, false)
+                        }) == Localization.GetText(Decode("UkQX\\To\u000B.8>\u0001\u0007", "T;\u0098î"), 0, false))
                     return;
 
                 NetworkDriveDialog networkDialog = new NetworkDriveDialog();
-                if (networkDialog.Show(WindowManager.MainWindow) != Localization.Translate(Decode("sMK2\":u-\u001F\u0015\u0005\u000Cìèö", "½â·ØëÞo"), 0, false))
+                if (networkDialog.Show(WindowManager.MainWindow) != Localization.GetText(Decode("sMK2\":u-\u001F\u0015\u0005\u000Cìèö", "½â·ØëÞo"), 0, false))
                     return;
 
                 Log.Warn(StringFormat.Format(string.Concat(
@@ -81,9 +81,9 @@ namespace WelreLio.Desktop
                 {
                     Log.Warn(StringFormat.Format(Decode("¢\u0089\u0081\u0098\u0092q,pr@FHS\u001D\u0006930\u000E\u0014N1\u0015ñïòìðÔÔ\u009A\u009B\u0096¡µ¥»Å\u008D\u0081\u009F\"KbvwK_\u0013X.<'v4\nK\u0006\u0011å§áùø\u0083ÌÞÔÛ£¿ôº\u008C\u008DÐ\u0083\u0096c-z~U\tVXR!)!tA?\nV\u001EååüöÔ\u0087ÃÐÎ¤¯ñ¬·\u0083\u009E\u0091Ûw}~8{O_QX6&\">;\u0016B", ""), Array.Empty<object>()), 1287);
                     Dialogs.ShowMessage(
-                        Localization.Translate(Decode("ÍâýæýÄÏ\u009FûÞ¨£»¯¡\u0081\u0091\u0099\u0099cOfzKGCsW7)0.\u000E\u001A\u0016", "Fo@\u008Aú\u007FÝ×"), 0, false),
-                        Localization.Translate(Decode("", "ús®Þ"), 0, false),
-                        new string[] { Localization.Translate(Decode("dX@O-'~\u0018\u0015", ""), 0, false) });
+                        Localization.GetText(Decode("ÍâýæýÄÏ\u009FûÞ¨£»¯¡\u0081\u0091\u0099\u0099cOfzKGCsW7)0.\u000E\u001A\u0016", "Fo@\u008Aú\u007FÝ×"), 0, false),
+                        Localization.GetText(Decode("", "ús®Þ"), 0, false),
+                        new string[] { Localization.GetText(Decode("dX@O-'~\u0018\u0015", ""), 0, false) });
                     return;
                 }
 
@@ -100,40 +100,40 @@ namespace WelreLio.Desktop
                 if (BrainList.ActiveBrains.Count > 0)
                 {
                     Dialogs.ShowMessage(
-                        Localization.Translate(Decode("#\u0010\u000Fðëöý±åÌÚÕ\u00AD½\u0093¿¿\u008B\u008B\u0096¸phyymaEA_\"< $$", "a¿\u007FÍÈõ\u0084q"), 0, false),
-                        Localization.Translate(Decode("DudmDKV\u0014\u000C'9?3\u0003.\n\u0010óóçûûáØÐÑÑµ\u009F±ª\u0097\u0080\u0082\u0092\u008DC`do[mYE[&8<(\u0018", "b>å\u0082ÅI¥"), 0, false),
-                        new string[] { Localization.Translate(Decode("F~fmOI\0zw", "l\u001Df\u0014rM"), 0, false) });
+                        Localization.GetText(Decode("#\u0010\u000Fðëöý±åÌÚÕ\u00AD½\u0093¿¿\u008B\u008B\u0096¸phyymaEA_\"< $$", "a¿\u007FÍÈõ\u0084q"), 0, false),
+                        Localization.GetText(Decode("DudmDKV\u0014\u000C'9?3\u0003.\n\u0010óóçûûáØÐÑÑµ\u009F±ª\u0097\u0080\u0082\u0092\u008DC`do[mYE[&8<(\u0018", "b>å\u0082ÅI¥"), 0, false),
+                        new string[] { Localization.GetText(Decode("F~fmOI\0zw", "l\u001Df\u0014rM"), 0, false) });
                     return;
                 }
 
                 Dialogs.ShowMessage(
-                    Localization.Translate(Decode("", "k\\\u008BÏòþÊ"), 0, false),
-                    Localization.Translate(Decode("WD[\\WZ!e\u0017!\t\u0014\u001A\u001C\u0012äÌøôúößÑÍ§§¤¾°\u0082¯\u009B\u009Blnu", ""), 0, false),
-                    new string[] { Localization.Translate(Decode("öÎ¶½¿¹ðª§", ""), 0, false) });
+                    Localization.GetText(Decode("", "k\\\u008BÏòþÊ"), 0, false),
+                    Localization.GetText(Decode("WD[\\WZ!e\u0017!\t\u0014\u001A\u001C\u0012äÌøôúößÑÍ§§¤¾°\u0082¯\u009B\u009Blnu", ""), 0, false),
+                    new string[] { Localization.GetText(Decode("öÎ¶½¿¹ðª§", ""), 0, false) });
                 return;
             }
 
-            string title = Localization.Translate(Decode("2\u0014åçýþ\u008EäÆÔÒ¤¯\u0093ª¾\u008F\u0083\u0087¿jxt{kI_M\u0015\u0001!199\u000C\u0002\u00148óéæøîàÂÀÜ£³¡§¥", "Ô\u0083\u001B\u0003=pè\u000C-\u000C®C"), 0, false);
-            string locations = Localization.Translate(Decode("", ""), new string[] { GetDataFolder(), context.NewLocation });
-            string moveText = Localization.Translate(Decode("ÿ«¨¼¸¹Ë¯\u009B\u009BlnuUlDE]I\u0005!=3>\u0010\u0004\0\0®ÊáãõÍÍøÖÙ©", "oK3Í| ¡¡õ.\"/"), 0, false);
-            string switchText = Localization.Translate(Decode("", "\u0084¼vÁ}1\u000E"), 0, false);
+            string title = Localization.GetText(Decode("2\u0014åçýþ\u008EäÆÔÒ¤¯\u0093ª¾\u008F\u0083\u0087¿jxt{kI_M\u0015\u0001!199\u000C\u0002\u00148óéæøîàÂÀÜ£³¡§¥", "Ô\u0083\u001B\u0003=pè\u000C-\u000C®C"), 0, false);
+            string locations = Localization.GetText(Decode("", ""), new string[] { GetDataFolder(), context.NewLocation });
+            string moveText = Localization.GetText(Decode("ÿ«¨¼¸¹Ë¯\u009B\u009BlnuUlDE]I\u0005!=3>\u0010\u0004\0\0®ÊáãõÍÍøÖÙ©", "oK3Í| ¡¡õ.\"/"), 0, false);
+            string switchText = Localization.GetText(Decode("", "\u0084¼vÁ}1\u000E"), 0, false);
             string message;
             string confirm;
             if (moveData)
             {
                 message = string.Concat(moveText, Decode("Ñè", "¥\u001A\t\u0013¥ê&"), locations);
-                confirm = Localization.Translate(Decode("õÑÞª¢³õ¡\u0081\u0091\u0099\u0099cOfzKGCsW7)0.\u000E\u001A\u0016X0ëý÷", ""), 0, false);
+                confirm = Localization.GetText(Decode("õÑÞª¢³õ¡\u0081\u0091\u0099\u0099cOfzKGCsW7)0.\u000E\u001A\u0016X0ëý÷", ""), 0, false);
             }
             else
             {
                 message = string.Concat(switchText, Decode("ô\u000C", "u\u009A~p;"), locations);
-                confirm = Localization.Translate(Decode("", "9Ê\u001A±\u000EMàÈ¨"), 0, false);
+                confirm = Localization.GetText(Decode("", "9Ê\u001A±\u000EMàÈ¨"), 0, false);
             }
 
             if (Dialogs.Ask(title, message, new string[]
                 {
                     confirm,
-                    Localization.Translate(Decode("4\u0008ðÿý÷\u008EäÏÛß¦¦", "Ê¶Â2f8L\u0006/+¨ê"), 0, false)
+                    Localization.GetText(Decode("4\u0008ðÿý÷\u008EäÏÛß¦¦", "Ê¶Â2f8L\u0006/+¨ê"), 0, false)
                 }) != confirm)
                 return;
 
@@ -152,7 +152,7 @@ namespace WelreLio.Desktop
             {
                 Directory.Delete(context.NewLocation);
                 WindowManager.CloseAll(true);
-                ProgressWindow progress = new ProgressWindow(Localization.Translate(Decode("ÚÌÍßÕ¦æ\u0082¹«\u008D\u0085\u0095»sifx[MGWJn\n+&/\u0002\r\u0014", "ÔwcîÎÃS÷R"), 0, false));
+                ProgressWindow progress = new ProgressWindow(Localization.GetText(Decode("ÚÌÍßÕ¦æ\u0082¹«\u008D\u0085\u0095»sifx[MGWJn\n+&/\u0002\r\u0014", "ÔwcîÎÃS÷R"), 0, false));
                 progress.SetProgress(null);
 
                 Task delay = Task.Delay(1000);
@@ -176,33 +176,33 @@ namespace WelreLio.Desktop
 
                         if (!copied)
                             Dialogs.ShowMessage(
-                                Localization.Translate(Decode("¯\u008C\u0083\u0084\u009Fah:XCG^XJ\u0006$24\u0006\r-\u0004\u001CíåáÝÉÕËÖÈ¬¸¨", "mìû\u008CTåþd7Í"), 0, false),
+                                Localization.GetText(Decode("¯\u008C\u0083\u0084\u009Fah:XCG^XJ\u0006$24\u0006\r-\u0004\u001CíåáÝÉÕËÖÈ¬¸¨", "mìû\u008CTåþd7Í"), 0, false),
                                 string.Concat(
-                                    Localization.Translate(Decode("", "D\u0092§Ç\u0083"), 0, false),
+                                    Localization.GetText(Decode("", "D\u0092§Ç\u0083"), 0, false),
                                     Environment.NewLine,
                                     Environment.NewLine,
-                                    Localization.Translate(Decode("£\u0090\u008Fwju|\u000EaGYY\u000E%'=\u001A\u0014\u001F\u001B\tÁæýúñËïÒÏ²\u00AD¼", "\u0007å\u008FrYycJrêwà*Y"), 0, false)),
-                                new string[] { Localization.Translate(Decode("»t|{ys\ndy", ""), 0, false) });
+                                    Localization.GetText(Decode("£\u0090\u008Fwju|\u000EaGYY\u000E%'=\u001A\u0014\u001F\u001B\tÁæýúñËïÒÏ²\u00AD¼", "\u0007å\u008FrYycJrêwà*Y"), 0, false)),
+                                new string[] { Localization.GetText(Decode("»t|{ys\ndy", ""), 0, false) });
                         else
                             Dialogs.ShowMessage(
-                                Localization.Translate(Decode("q&9\"98\u0003C7\u001AìçÿãÝÍÍÝÝ¤\u008A½·´\u008A\u0098¶\u0090smlbrVR", "r¬ç5ig"), 0, false),
+                                Localization.GetText(Decode("q&9\"98\u0003C7\u001AìçÿãÝÍÍÝÝ¤\u008A½·´\u008A\u0098¶\u0090smlbrVR", "r¬ç5ig"), 0, false),
                                 string.Concat(
-                                    Localization.Translate(Decode("", "\u008A\u0097×ÙBøxÇ\"Ý"), 0, false),
+                                    Localization.GetText(Decode("", "\u008A\u0097×ÙBøxÇ\"Ý"), 0, false),
                                     Environment.NewLine,
                                     Environment.NewLine,
-                                    Localization.Translate(Decode("5\u001AõþõüÇ\u0087öÞÒ\u00A0\u0081¼¬\u0084\u00AD\u009D\u0084\u0092wO|wLGAu\\187*", "·!\u0015\u008Aã"), 0, false)),
-                                new string[] { Localization.Translate(Decode("", "1\u0090v+\u001Fq¨hdª<\u000BfWë¿»Q"), 0, false) });
+                                    Localization.GetText(Decode("5\u001AõþõüÇ\u0087öÞÒ\u00A0\u0081¼¬\u0084\u00AD\u009D\u0084\u0092wO|wLGAu\\187*", "·!\u0015\u008Aã"), 0, false)),
+                                new string[] { Localization.GetText(Decode("", "1\u0090v+\u001Fq¨hdª<\u000BfWë¿»Q"), 0, false) });
                     }
                     else
                     {
                         Dialogs.ShowMessage(
-                            Localization.Translate(Decode("\u0098¹\u0090\u0099\u0090\u009Fe)MtrMEE{W'#3> \u001B\u0011\u001E\u0010öÈúèÄËÛÙÏ½", ""), 0, false),
+                            Localization.GetText(Decode("\u0098¹\u0090\u0099\u0090\u009Fe)MtrMEE{W'#3> \u001B\u0011\u001E\u0010öÈúèÄËÛÙÏ½", ""), 0, false),
                             string.Concat(
-                                Localization.Translate(Decode("aVI2)(3s7\u0004\u001F\u001CôïçûûóØÔÎÚ¨¹½µ\u0085¤\u009F\u0081\u009B", "P\u0019Óî¨ô\u0003¾5"), 0, false),
+                                Localization.GetText(Decode("aVI2)(3s7\u0004\u001F\u001CôïçûûóØÔÎÚ¨¹½µ\u0085¤\u009F\u0081\u009B", "P\u0019Óî¨ô\u0003¾5"), 0, false),
                                 Environment.NewLine,
                                 Environment.NewLine,
-                                Localization.Translate(Decode("q&9\"98\u0003C2\u0012îìÝøèÀéÁÈ®º\u008C¹°\u0089\u0084\u009Cº`}|sn", ""), 0, false)),
-                            new string[] { Localization.Translate(Decode("ÁÿåìðÈ\u0083ûð", "rçû-ÜøÚ\u009C"), 0, false) });
+                                Localization.GetText(Decode("q&9\"98\u0003C2\u0012îìÝøèÀéÁÈ®º\u008C¹°\u0089\u0084\u009Cº`}|sn", ""), 0, false)),
+                            new string[] { Localization.GetText(Decode("ÁÿåìðÈ\u0083ûð", "rçû-ÜøÚ\u009C"), 0, false) });
                     }
 
                     Log.Warn(StringFormat.Format(Decode("\u008C§¹¿³\u0083Ë°\u008B`aae=@B@\\#3!'%C\u000C\u0010\u0011\u0013ãéº", ""), Array.Empty<object>()), 1398);

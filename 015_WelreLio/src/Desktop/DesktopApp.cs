@@ -68,8 +68,8 @@ namespace WelreLio.Desktop {
                     var indexStore = resolver.Resolve<SearchIndexStore>();
                     searcher.Initialize(indexStore);
                     if (await searcher.IsIndexDamagedAsync()) {
-                        var restoreButton = Localization.Get(DecodeText("", "I\u0006Ø£Áð"), 0, false);
-                        if (dialogs.Ask(Localization.Get(DecodeText("", ""), 0, false), Localization.Get(DecodeText("", "'}º¯íoJÈ\n"), 1, false), new[] { restoreButton, Localization.Get(DecodeText("µ\u008Bry{u\u000CjQY]  ", "\u0082AÒa\u0006ô"), 0, false) }) == restoreButton) {
+                        var restoreButton = Localization.GetText(DecodeText("", "I\u0006Ø£Áð"), 0, false);
+                        if (dialogs.Ask(Localization.GetText(DecodeText("", ""), 0, false), Localization.GetText(DecodeText("", "'}º¯íoJÈ\n"), 1, false), new[] { restoreButton, Localization.GetText(DecodeText("µ\u008Bry{u\u000CjQY]  ", "\u0082AÒa\u0006ô"), 0, false) }) == restoreButton) {
                             var backupPaths = await searcher.GetBackupPathsAsync(true);
                             var restoredPath = "";
                             foreach (var path in backupPaths) {
@@ -80,10 +80,10 @@ namespace WelreLio.Desktop {
                             }
                             if (!string.IsNullOrEmpty(restoredPath)) {
                                 var backupDate = DateTime.ParseExact(Path.GetFileName(restoredPath), DecodeText("âÛÐÉ\u009Aó\u0088á·¾Ì\u00A0§Û\u0090h", "ÄÏê\u001Cî\u0093"), CultureInfo.InvariantCulture);
-                                dialogs.ShowMessage(Localization.Get(DecodeText("çÔËÌ§ª±õ«\u0087\u0094\u0092\u0086ThwtTLBRZ", "°Ðo¹G%NRRc÷"), 0, false), string.Format(Localization.Get(DecodeText("¸\u0099wxs~E\tg[X&2\u0003=<\t\u001B\u0011\tçí", "\u001B\u009AÁ~\u0084±"), 1, false), backupDate));
+                                dialogs.ShowMessage(Localization.GetText(DecodeText("çÔËÌ§ª±õ«\u0087\u0094\u0092\u0086ThwtTLBRZ", "°Ðo¹G%NRRc÷"), 0, false), string.Format(Localization.GetText(DecodeText("¸\u0099wxs~E\tg[X&2\u0003=<\t\u001B\u0011\tçí", "\u001B\u009AÁ~\u0084±"), 1, false), backupDate));
                             } else {
-                                var rebuildButton = Localization.Get(DecodeText("", "?!¸\u0004´ÊÀ¨»"), 0, false);
-                                if (dialogs.Ask(Localization.Get(DecodeText("\u008C¢¥±\u0097Âº\u0094flhE{FCE_31\t74\u0008\u000E\u0016", "oÀ y["), 0, false), Localization.Get(DecodeText("Ìâåñ×\u0082úÔ¥\u00AD·\u0084¸\u0087\u0084\u0084\u009CsqIwtHNV", ""), 1, false), new[] { rebuildButton, Localization.Get(DecodeText("9÷ýäøð\u008BåÔÔ®ºª", "UÔA\u0010Vu\u0015w\u0095¢ÃÔÉk1\u0083á"), 0, false) }) == rebuildButton) {
+                                var rebuildButton = Localization.GetText(DecodeText("", "?!¸\u0004´ÊÀ¨»"), 0, false);
+                                if (dialogs.Ask(Localization.GetText(DecodeText("\u008C¢¥±\u0097Âº\u0094flhE{FCE_31\t74\u0008\u000E\u0016", "oÀ y["), 0, false), Localization.GetText(DecodeText("Ìâåñ×\u0082úÔ¥\u00AD·\u0084¸\u0087\u0084\u0084\u009CsqIwtHNV", ""), 1, false), new[] { rebuildButton, Localization.GetText(DecodeText("9÷ýäøð\u008BåÔÔ®ºª", "UÔA\u0010Vu\u0015w\u0095¢ÃÔÉk1\u0083á"), 0, false) }) == rebuildButton) {
                                     var indexFolder = await searcher.GetIndexFolderAsync();
                                     if (Directory.Exists(indexFolder)) {
                                         Directory.Delete(indexFolder, true);
@@ -95,7 +95,7 @@ namespace WelreLio.Desktop {
                     }
                 } catch (Exception ex) {
                     Log.Error(StringFormatter.Format(string.Concat(DecodeText("`L]W'-p#1E\u0005\u001D\u0013õáîúôÞÎ\u0092Ê¥¦¼¶´ÍÊ´\u0080cb~auLD\u000B\u0018", ""), $"{ex}")));
-                    dialogs.ShowMessage(Localization.Get(DecodeText("\u009D\u00AD\u0094\u0082\u0086ÕEkxtzBy[r, $>?\t\u0005\t\u001FÈæëóåÁÙ", "µ¬P&@\u009CKÛhùYµÆ"), 0, false), Localization.Get(DecodeText("ÀþáõÓ\u0086é×Ô¨®¶\u008D\u008F®\u0080\u009C\u0088mj~pZBg[X&24*", "G»v\u000C¦"), 1, false));
+                    dialogs.ShowMessage(Localization.GetText(DecodeText("\u009D\u00AD\u0094\u0082\u0086ÕEkxtzBy[r, $>?\t\u0005\t\u001FÈæëóåÁÙ", "µ¬P&@\u009CKÛhùYµÆ"), 0, false), Localization.GetText(DecodeText("ÀþáõÓ\u0086é×Ô¨®¶\u008D\u008F®\u0080\u009C\u0088mj~pZBg[X&24*", "G»v\u000C¦"), 1, false));
                     ExitApplication(false, true, false, false, false);
                     return;
                 }
@@ -103,7 +103,7 @@ namespace WelreLio.Desktop {
                 var currentVersion = Assembly.GetEntryAssembly().GetName().Version;
                 if (lastRunVersion != null && lastRunVersion > currentVersion) {
                     Log.Error(StringFormatter.Format(string.Concat(DecodeText("", ""), $"{lastRunVersion}", DecodeText("", "[1TÞ\u0089\u0013¹½"), $"{currentVersion}")));
-                    dialogs.Ask(Localization.Get(DecodeText("¿p{\u007Fe0hE]S,=\"\08\u0016\u0018\u001B\u0016îÕëäéÊØÔÜ", "KC\u0001k,\u0099Yo"), new[] { lastRunVersion.ToString() }), Localization.Get(DecodeText("\u008C¢¥±\u0097Â¾\u0093l`}bssIAI('!\u00048\u0015\u001E\u001B\u000Båã", "¹´\u009AÀr*3¸"), 1, new[] { currentVersion.ToString(), lastRunVersion.ToString() }), new[] { Localization.Get(DecodeText("", "üµMb¸¥nR\u001F\u001Ai"), 0, false) });
+                    dialogs.Ask(Localization.GetText(DecodeText("¿p{\u007Fe0hE]S,=\"\08\u0016\u0018\u001B\u0016îÕëäéÊØÔÜ", "KC\u0001k,\u0099Yo"), new[] { lastRunVersion.ToString() }), Localization.GetText(DecodeText("\u008C¢¥±\u0097Â¾\u0093l`}bssIAI('!\u00048\u0015\u001E\u001B\u000Båã", "¹´\u009AÀr*3¸"), 1, new[] { currentVersion.ToString(), lastRunVersion.ToString() }), new[] { Localization.GetText(DecodeText("", "üµMb¸¥nR\u001F\u001Ai"), 0, false) });
                     ExitApplication(false, true, false, false, false);
                     return;
                 }
@@ -112,8 +112,8 @@ namespace WelreLio.Desktop {
                 settings.PreviousVersion = null;
                 if (previousVersion != null && previousVersion != currentVersion) {
                     Log.Error(StringFormatter.Format(string.Concat(DecodeText("", ""), $"{previousVersion}", DecodeText("", "'\u000FÙ½"), $"{currentVersion}")));
-                    var reinstallButton = Localization.Get(DecodeText("", "\u00ADd\u001A¶Ð>¤ú¡\u0083C"), 0, false);
-                    if (dialogs.Ask(Localization.Get(DecodeText("\u0012,\u0017\u0003\u0001TÇéæúøÀÿÝì°£¯¡¹·\u0085¿\u009DwQkgoJE_", ""), 0, false), Localization.Get(DecodeText("ÁùàöÒ\u0089èÔÕ¯¯µ\u008C°³\u009D\u0090\u009AwoEwQCZb^0:980", "vró§"), 1, false), new[] { reinstallButton, Localization.Get(DecodeText("GygnNF\u0001u\\*(75", ""), 0, false) }) == reinstallButton) {
+                    var reinstallButton = Localization.GetText(DecodeText("", "\u00ADd\u001A¶Ð>¤ú¡\u0083C"), 0, false);
+                    if (dialogs.Ask(Localization.GetText(DecodeText("\u0012,\u0017\u0003\u0001TÇéæúøÀÿÝì°£¯¡¹·\u0085¿\u009DwQkgoJE_", ""), 0, false), Localization.GetText(DecodeText("ÁùàöÒ\u0089èÔÕ¯¯µ\u008C°³\u009D\u0090\u009AwoEwQCZb^0:980", "vró§"), 1, false), new[] { reinstallButton, Localization.GetText(DecodeText("GygnNF\u0001u\\*(75", ""), 0, false) }) == reinstallButton) {
                         Xwt.Application.ExecuteOnApplicationThread(() => {
                             if (AppEnvironment.IsWindows) {
                                 UiHelper.OpenLink(DecodeText("", "") + previousVersion.ToString(), true);
@@ -134,7 +134,7 @@ namespace WelreLio.Desktop {
                 Log.Info(StringFormatter.Format(edition + DecodeText("µ±\u0083", "5%Äv") + UiHelper.VersionText));
                 Log.Info(StringFormatter.Format(string.Concat(DecodeText("", "ä¹Uk¬"), $"{settings.ConnectAutomatically}")));
                 if (appEnvironment.IsExpired) {
-                    dialogs.ShowMessage(Localization.Get(DecodeText("ü²µ¡§ò¶\u0084\u0082\u008DpwaghFN~HZ4, 2\u000C\u000E#\u000E\rñéþ", "Sô\u009FÑ»/Ûþ"), 0, false), Localization.Get(DecodeText("LbeqW\u0002fT2=?&2\u0016\u001F\u0017\u001DÏ÷ëçý×Ãßßì¿¾\u00A0¾\u008F", ""), 1, new[] { UiHelper.VersionText }));
+                    dialogs.ShowMessage(Localization.GetText(DecodeText("ü²µ¡§ò¶\u0084\u0082\u008DpwaghFN~HZ4, 2\u000C\u000E#\u000E\rñéþ", "Sô\u009FÑ»/Ûþ"), 0, false), Localization.GetText(DecodeText("LbeqW\u0002fT2=?&2\u0016\u001F\u0017\u001DÏ÷ëçý×Ãßßì¿¾\u00A0¾\u008F", ""), 1, new[] { UiHelper.VersionText }));
                     Log.Warn(StringFormatter.Format(DecodeText("", "") + UiHelper.VersionText + DecodeText("¤\u009F\u0096éàûòõÌÇÞÑ) ;25\u000C\u0007\u001E\u0011hcz}tOFYP«¢¥¼·\u008E\u0081\u0098³", "DÝf&\u0014")));
                 }
                 if (AppEnvironment.IsProEdition && desktopUtilities.HasPendingUpdate()) {
@@ -166,7 +166,7 @@ namespace WelreLio.Desktop {
                 settings.StartupCompleted = false;
                 Log.Info(StringFormatter.Format(DecodeText("", "")));
                 var databaseReady = resolver.Resolve<DatabaseEngine>().IsReady();
-                var splashText = databaseReady ? Localization.Get(DecodeText("ÍâýæýÄÏ\u009FêÊ¨£½µ\u0085¤\u0099\u0090\u008Cgy}tL", "\u0081*J\u008Aw½J\u000B"), 0, false) : Localization.Get(DecodeText("øª«½·¸È¬\u0096\u0094v~?QqOY]Z. *>0\u0002", "¡5\u001EÇ @Ö«s¿ÍÆ¨Jó¬º"), 0, false);
+                var splashText = databaseReady ? Localization.GetText(DecodeText("ÍâýæýÄÏ\u009FêÊ¨£½µ\u0085¤\u0099\u0090\u008Cgy}tL", "\u0081*J\u008Aw½J\u000B"), 0, false) : Localization.GetText(DecodeText("øª«½·¸È¬\u0096\u0094v~?QqOY]Z. *>0\u0002", "¡5\u001EÇ @Ö«s¿ÍÆ¨Jó¬º"), 0, false);
                 splash = new SplashWindow(splashImage, settings.Theme, true, splashText, !databaseReady);
                 splash.Show();
                 Log.Info(StringFormatter.Format(DecodeText("}A]1>868F \u001D\u001CðèäòÎÄÞÇ\u008B", "Ùâ¼´\u0097")));
@@ -198,19 +198,19 @@ namespace WelreLio.Desktop {
                     splash.Dismiss();
                     if (unavailableBrains.Count == clientLogic.Brains.Count) {
                         Log.Error(StringFormatter.Format(DecodeText("\u0098¡Ê\u0097\u0091lb}5\u007FKORS\u001F5896\u0003\u001B\tM^ÆãæöÅÆ\u0088Â\u009D¢¢¼½À\u0086\u0080\u008CÜrj~pD\u0007LG]*$|<=F\u000B\u001D\u0017ç©ùù¾Þ\u009CÎ\u0094á\u0089¼½´\u008A\u008CÒ\u008Dim/cnAY\u0012M/g=00\u0006\t\u0005X\u000Bîè´ÙÐÈÙÙÍå\u00A0¼¹\u0080\u009C\u0086\u0099\u0093+\"=", "ºèxÀH"), GetDataFolder()));
-                        var answer = dialogs.Ask(Localization.Get(DecodeText("àÛÑÞÐ¶\u008A¼¶\u0085\u008D\u009Dµ\u0095`ox4uA[ZX", "\u0082z\n\u009B"), 0, false), Localization.Get(DecodeText(".\u0001\u001BèæüÐòÈÏ×Ë\u0083¯«¶·Í¯\u009F\u008CiukSsONTJr/>'2\u000C\u000E", "U*V\u0096"), new[] { GetDataFolder() }), new[] { Localization.Get(DecodeText("Gd\u007FtAIJ\u001B}3:=1<\u0007\u0019\u001D\u0014ì§Áâ÷Ñ", "Iã\u0097?NÞ(ÎÒdRùðA"), 0, false), Localization.Get(DecodeText("!\u0018\u0010\u0011\u0011õËû÷ÆÌÂôÖ\u00A0¯¸ô²\u008D\u0083\u0093\u009EqNa{HF\\pR(/7+", ""), 0, false) });
-                        if (answer == Localization.Get(DecodeText("\n=74\n\u00184\u0016ìãëçßËÏÒÓ\u0091\u0095¨¸¾\u0081\u009D²\u0085\u009Focg]METRL", "\u0006\u00121þ·"), 0, false)) {
-                            var folderDialog = new Xwt.SelectFolderDialog(Localization.Get(DecodeText("", "ß¹\u0093\u0011ÎxÉãÏ«¨©}g"), 0, false));
+                        var answer = dialogs.Ask(Localization.GetText(DecodeText("àÛÑÞÐ¶\u008A¼¶\u0085\u008D\u009Dµ\u0095`ox4uA[ZX", "\u0082z\n\u009B"), 0, false), Localization.GetText(DecodeText(".\u0001\u001BèæüÐòÈÏ×Ë\u0083¯«¶·Í¯\u009F\u008CiukSsONTJr/>'2\u000C\u000E", "U*V\u0096"), new[] { GetDataFolder() }), new[] { Localization.GetText(DecodeText("Gd\u007FtAIJ\u001B}3:=1<\u0007\u0019\u001D\u0014ì§Áâ÷Ñ", "Iã\u0097?NÞ(ÎÒdRùðA"), 0, false), Localization.GetText(DecodeText("!\u0018\u0010\u0011\u0011õËû÷ÆÌÂôÖ\u00A0¯¸ô²\u008D\u0083\u0093\u009EqNa{HF\\pR(/7+", ""), 0, false) });
+                        if (answer == Localization.GetText(DecodeText("\n=74\n\u00184\u0016ìãëçßËÏÒÓ\u0091\u0095¨¸¾\u0081\u009D²\u0085\u009Focg]METRL", "\u0006\u00121þ·"), 0, false)) {
+                            var folderDialog = new Xwt.SelectFolderDialog(Localization.GetText(DecodeText("", "ß¹\u0093\u0011ÎxÉãÏ«¨©}g"), 0, false));
                             if (!folderDialog.Run(MainWindow.Current)) {
                                 return;
                             }
                             await ChangeDataFolderAsync(folderDialog.Folder, true);
-                        } else if (answer == Localization.Get(DecodeText("QvMJO[Xm\u000B!(3\u000F\u000E\u0015\u000Fëæþ¹ÏÐÅÇ", "\u0017áè0\u000Cvñ\u0002àâ"), 0, false)) {
+                        } else if (answer == Localization.GetText(DecodeText("QvMJO[Xm\u000B!(3\u000F\u000E\u0015\u000Fëæþ¹ÏÐÅÇ", "\u0017áè0\u000Cvñ\u0002àâ"), 0, false)) {
                             ExitApplication(true, true, true, true, false);
                         }
                     } else {
                         Log.Error(StringFormatter.Format(DecodeText("pyb/9;;\u0016L\u0010\u0012äëä¶îÑÆßØ²¾ôõ§Ó\u0097Ñ\u0097us.zz\u0003Q\0E\u001F$?52\u000CI\u0014\u0015^ãåÿÿÒ\u0088ÎÄØä¦»ª\u0093\u008E\u0080\u0092Üky2wOS\u000EC]/#5v", ""), unavailableBrains.Count, clientLogic.Brains.Count));
-                        dialogs.Ask(Localization.Get(DecodeText("nA[(&<\u00102\u0008\u000F\u0017\u000BÃïëö÷\u008DþØÌÓ£", "Úýrà\tHqa¿#¾Áä$ø"), 0, false), Localization.Get(DecodeText("åÜÔÕ\u00AD¹\u0097·³\u0082\u0088\u0086¸kors1eBAW&'$\u00117\u000B\u00087\u001BõéÉùñÀÎÀÊ", ""), new[] { string.Join(DecodeText("ò-'", "²ä_\u0002ë\u0005"), unavailableBrains) }), new[] { Localization.Get(DecodeText("", "\u0002jhðGXô',Þ"), 0, false) });
+                        dialogs.Ask(Localization.GetText(DecodeText("nA[(&<\u00102\u0008\u000F\u0017\u000BÃïëö÷\u008DþØÌÓ£", "Úýrà\tHqa¿#¾Áä$ø"), 0, false), Localization.GetText(DecodeText("åÜÔÕ\u00AD¹\u0097·³\u0082\u0088\u0086¸kors1eBAW&'$\u00117\u000B\u00087\u001BõéÉùñÀÎÀÊ", ""), new[] { string.Join(DecodeText("ò-'", "²ä_\u0002ë\u0005"), unavailableBrains) }), new[] { Localization.GetText(DecodeText("", "\u0002jhðGXô',Þ"), 0, false) });
                     }
                 }
                 Log.Info(StringFormatter.Format(DecodeText("×ËÅÇÓ\u00A0¤¦¬¸¦\u0099\u0093\u0090oNfzxiD\\P4(<", "ÞçàöIL\u001A\u001A")));
@@ -251,7 +251,7 @@ namespace WelreLio.Desktop {
                 UiHelper.AddTimeout(resyncDelay, () => {
                     splash.Dismiss();
                     if (versionBlocked) {
-                        dialogs.ShowMessage(Localization.Get(DecodeText("\u008C\u00AD¼¥¼\u0083\u008EÜ»d|nSeTB@\\$", ""), 0, false), Localization.Get(DecodeText("", "}{à¯²/5"), 1, false), new[] { Localization.Get(DecodeText("²\u0082\u008Arbz5mb", ""), 0, false) });
+                        dialogs.ShowMessage(Localization.GetText(DecodeText("\u008C\u00AD¼¥¼\u0083\u008EÜ»d|nSeTB@\\$", ""), 0, false), Localization.GetText(DecodeText("", "}{à¯²/5"), 1, false), new[] { Localization.GetText(DecodeText("²\u0082\u008Arbz5mb", ""), 0, false) });
                         UiHelper.OpenLink(string.Concat(DecodeText("ÙÌË¶¾îôÍ\u009E\u0087\u0080ÐreqyPHYY\u0010&#>u\u0015\0\n\u0014\u000Fåâü", "Uü\u0002]÷´30¤N"), $"{currentVersion.Major}"), true);
                         ExitApplication(false, true, false, true, false);
                     }
@@ -267,7 +267,7 @@ namespace WelreLio.Desktop {
                 } catch (Exception ex) {
                     Log.Error(StringFormatter.Format(string.Concat(DecodeText(" \u000C\u001D\u0017çí°ãñ\u0085ÍÐÙ¤»¼ö", ""), GetDataFolder(), DecodeText("", "ì=\u0099\u009E\"g=mN"), $"{ex}")));
                     var lockedMessage = AppEnvironment.IsWindows ? DecodeText("hFI-;~\u0011?\u000C\0\u0016\u001EÕçÎõþÁØÁû²¦§»¯¥\u0085\u009D\u009CeuCt\u007F", "") : DecodeText("", "");
-                    dialogs.ShowMessage(Localization.Get(DecodeText("z4?;)L,\u0002\u0005\u0011÷ØúîÍÍ", "-\u0002ºU&=Äy·xô·"), 0, false), Localization.Get(lockedMessage, new[] { GetDataFolder() }));
+                    dialogs.ShowMessage(Localization.GetText(DecodeText("z4?;)L,\u0002\u0005\u0011÷ØúîÍÍ", "-\u0002ºU&=Äy·xô·"), 0, false), Localization.GetText(lockedMessage, new[] { GetDataFolder() }));
                     Xwt.Application.Exit();
                     return;
                 }

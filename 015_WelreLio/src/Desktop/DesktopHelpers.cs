@@ -148,19 +148,19 @@ namespace WelreLio.Desktop
 
 				if (result == OpenResult.NoHandler)
 				{
-					App.Dialogs.ShowWarning(Localization.Translate(Unscramble("󊈑񉈑򈈑򇈑򆈙򅈁򈈇񉈉񈈉姈姈姈姈姈妈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈婈", "\u009DI$Ä@ª\n½ü·\u0012\u0018¬"), 0, false), Localization.Translate(Unscramble("󄈙񃈑򂈑򄈊򁈚򆈗򇈑囈垈垈埈埈墈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈埈埈垈垈垈垈垈垈垈垈垈垈垈垈埈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈埈埈囈垈垈垈垈垈垈垈垈垈埈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈埈埈囈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈埈墈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈埈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈婈姈姈姈", "\u0018yt|7ÜO\\\u009A¯ä"), 1, false));
+					App.Dialogs.ShowWarning(Localization.GetText(Unscramble("󊈑񉈑򈈑򇈑򆈙򅈁򈈇񉈉񈈉姈姈姈姈姈妈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈婈", "\u009DI$Ä@ª\n½ü·\u0012\u0018¬"), 0, false), Localization.GetText(Unscramble("󄈙񃈑򂈑򄈊򁈚򆈗򇈑囈垈垈埈埈墈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈埈埈垈垈垈垈垈垈垈垈垈垈垈垈埈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈埈埈囈垈垈垈垈垈垈垈垈垈埈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈埈埈囈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈埈墈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈埈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈垈婈姈姈姈", "\u0018yt|7ÜO\\\u009A¯ä"), 1, false));
 				}
 				else if (result == OpenResult.AccessDenied)
 				{
-					App.Dialogs.ShowWarning(Localization.Translate(Unscramble("󋈎򈈎򅈎򄈎򃈖򆈄򅈍򈈏姈姈姈姈姈埈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈婈", "\u0018¦\u009E}É"), 0, false), Localization.Translate(Unscramble("ÇôëìÇÊÑ\u0095\u0083½¤¶½\u008D\u0081\u0096\u0094v'^x_U\\_S\");?2\n*\u0001\nïäçôèÆÎ", "Kôfã\u0088¹\u008B·¶Þa"), 1, false));
+					App.Dialogs.ShowWarning(Localization.GetText(Unscramble("󋈎򈈎򅈎򄈎򃈖򆈄򅈍򈈏姈姈姈姈姈埈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈婈", "\u0018¦\u009E}É"), 0, false), Localization.GetText(Unscramble("ÇôëìÇÊÑ\u0095\u0083½¤¶½\u008D\u0081\u0096\u0094v'^x_U\\_S\");?2\n*\u0001\nïäçôèÆÎ", "Kôfã\u0088¹\u008B·¶Þa"), 1, false));
 				}
 				else if (result == OpenResult.NotFound)
 				{
-					App.Dialogs.ShowWarning(Localization.Translate(Unscramble("`QH1(72p$\u0018\u0007\u001BâàâóóÐ\u0085ç×«©¡¢²¦\u0098\u0083\u0097rH~prJDV", "æï\u0080ÕÂº\u0094v`õÊv"), 0, false), Localization.Translate(Unscramble("󋈨򉈮򄈍񃈌󊈜񃈌夈姈姈姈姈姈姈姈女姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈婈", ""), 1, false));
+					App.Dialogs.ShowWarning(Localization.GetText(Unscramble("`QH1(72p$\u0018\u0007\u001BâàâóóÐ\u0085ç×«©¡¢²¦\u0098\u0083\u0097rH~prJDV", "æï\u0080ÕÂº\u0094v`õÊv"), 0, false), Localization.GetText(Unscramble("󋈨򉈮򄈍񃈌󊈜񃈌夈姈姈姈姈姈姈姈女姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈姈婈", ""), 1, false));
 				}
 				else if (result == OpenResult.BlockedExtension)
 				{
-					App.Dialogs.ShowWarning(Localization.Translate(Unscramble("úÛ¶¿²½\u0084Æ®\u0082\u0089do{wDF[\u0018x*(  \u0010\u0013\u000B\u0011:êæô", "á(òºM\u007F"), 0, false), Localization.Translate(Unscramble("°`\u007F`{FM\u0001wI0*11\r\u0002\0\u0001RÆäòêæÖÙÑß\u0084\u00A0¼²", ""), 1, false));
+					App.Dialogs.ShowWarning(Localization.GetText(Unscramble("úÛ¶¿²½\u0084Æ®\u0082\u0089do{wDF[\u0018x*(  \u0010\u0013\u000B\u0011:êæô", "á(òºM\u007F"), 0, false), Localization.GetText(Unscramble("°`\u007F`{FM\u0001wI0*11\r\u0002\0\u0001RÆäòêæÖÙÑß\u0084\u00A0¼²", ""), 1, false));
 				}
 			}
 
@@ -218,7 +218,7 @@ namespace WelreLio.Desktop
 					{
 						string dialogResult = new CrashNoticeDialog(isTerminating, logPath).Run(MainController.MainWindow);
 
-						if (isTerminating || dialogResult == Localization.Translate(Unscramble("²\u008Ctbf5pLCC_78", ""), 0, false))
+						if (isTerminating || dialogResult == Localization.GetText(Unscramble("²\u008Ctbf5pLCC_78", ""), 0, false))
 						{
 							if (!App.Platform.IsRunningInIde(false))
 							{
@@ -255,7 +255,7 @@ namespace WelreLio.Desktop
 					CrashReportDialog dialog = new CrashReportDialog(details.Item1, details.Item2);
 					string dialogResult = dialog.Run(MainController.MainWindow);
 					completion.SetResult(new Tuple<bool, string, bool>(dialog.SendReport, dialog.UserComment,
-					dialogResult == Localization.Translate(Unscramble("󒈤", " \u0086\u001BÚ"), 0, false)));
+					dialogResult == Localization.GetText(Unscramble("󒈤", " \u0086\u001BÚ"), 0, false)));
 				}, true);
 				var answer = completion.Task.Result;
 				isShowingCrashDialog = false;

@@ -33,7 +33,7 @@ namespace WelreLio.Desktop {
                 } else {
                     App.Accounts.ApplyAccountInfo (accountInfo, brainId);
                 }
-                if ((false == wasLicensed) && App.IsLicensed && App.IsInteractive && offerRestart && App.Dialogs.Ask(Localization.Translate(Decrypt("* \u001D+2>", "\u001A[\u001D(ô"), 0, false), Localization.Translate(Decrypt("vE[ \t73\u0015\u0001\0\u0018SÑûõëÁÃËñÙ·¯²¬º\u0082", "è]P\u0099Ò\u009C"), 1, false), new string[] { Localization.Translate(Decrypt("", "0/§ÂÉ;¼-]"), 0, false), Localization.Translate(Decrypt("¹v~ewq\u0008nUU!,<", ">..M4I\u001DV"), 0, false) }) == Localization.Translate(Decrypt("\u0005+y=0\u007F", "Ó(qw\u001FFîs~|"), 0, false)) {
+                if ((false == wasLicensed) && App.IsLicensed && App.IsInteractive && offerRestart && App.Dialogs.Ask(Localization.GetText(Decrypt("* \u001D+2>", "\u001A[\u001D(ô"), 0, false), Localization.GetText(Decrypt("vE[ \t73\u0015\u0001\0\u0018SÑûõëÁÃËñÙ·¯²¬º\u0082", "è]P\u0099Ò\u009C"), 1, false), new string[] { Localization.GetText(Decrypt("", "0/§ÂÉ;¼-]"), 0, false), Localization.GetText(Decrypt("¹v~ewq\u0008nUU!,<", ">..M4I\u001DV"), 0, false) }) == Localization.GetText(Decrypt("\u0005+y=0\u007F", "Ó(qw\u001FFîs~|"), 0, false)) {
                     TaskLogging.EnableExceptionLogging(Task.Run(() => {
                         Thread.Sleep(1000);
                         App.Platform.Restart(true);

@@ -349,7 +349,7 @@ namespace WelreLio.Desktop
                 }
                 if (!App.IsCloudSyncAvailable & value)
                 {
-                    App.MessageService.ShowInfo(Localization.GetString(Decode("", "¿zåÌG\u008Dçèp:r\u0019¬N"), 0, false), Localization.GetString(Decode("", "»P!}ñ0×Åë£\u0008A"), 0, false));
+                    App.MessageService.ShowInfo(Localization.GetText(Decode("", "¿zåÌG\u008Dçèp:r\u0019¬N"), 0, false), Localization.GetText(Decode("", "»P!}ñ0×Åë£\u0008A"), 0, false));
                     return;
                 }
                 SetValue(SettingsStore.CloudSyncEnabledKey, value);

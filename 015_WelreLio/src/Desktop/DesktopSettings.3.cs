@@ -398,8 +398,8 @@ namespace WelreLio.Desktop
                 {
                     DesktopApp.Dialogs.
                         ShowMessage(
-                            Localization.Get(Decode("", "@Èä`}H\u0097\u008Ev"), 0, false),
-                            Localization.Get(Decode("8÷éößÅÁÛßÒªå\u0081©\u0085\u008B\u0082\u0096\u0094ahypN@g[l1%", ""), 0, false));
+                            Localization.GetText(Decode("", "@Èä`}H\u0097\u008Ev"), 0, false),
+                            Localization.GetText(Decode("8÷éößÅÁÛßÒªå\u0081©\u0085\u008B\u0082\u0096\u0094ahypN@g[l1%", ""), 0, false));
 
                     return;
                 }

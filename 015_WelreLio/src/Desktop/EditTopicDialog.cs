@@ -261,12 +261,12 @@ namespace WelreLio.Desktop {
     private void OnRepeatButtonClicked(object? sender, EventArgs e) {
       CalendarEvent? calendarEvent = brain.FindCalendarEvent(eventId).CalendarEvent;
       if (recurrence!.IsUnsupported) {
-        string cancel = Localization.GetString(Decode(")\u0007\rôèà»ÒÌ", ""), 0, false);
+        string cancel = Localization.GetText(Decode(")\u0007\rôèà»ÒÌ", ""), 0, false);
         suppressAutoClose = true;
         string answer = Ui.Prompt.Ask(
-          Localization.GetString(Decode("eQR#!=5\u0007G\"\u0012\u001DðþáóÏÏêÀØª¿", ""), 0, false),
-          Localization.GetString(Decode("ï«¤µ»·\u008B\u0089Ý¨gjeel@BP_\u0004:=9/", "Ñ\u000Fãö<¿¿¹ÈÝ\n\u001B\u000F¥À\\\u001B"), 0, false),
-          new string[] { cancel, Localization.GetString(Decode("ûµ³ºº²Í³\u0094\u008B", ""), 0, false) });
+          Localization.GetText(Decode("eQR#!=5\u0007G\"\u0012\u001DðþáóÏÏêÀØª¿", ""), 0, false),
+          Localization.GetText(Decode("ï«¤µ»·\u008B\u0089Ý¨gjeel@BP_\u0004:=9/", "Ñ\u000Fãö<¿¿¹ÈÝ\n\u001B\u000F¥À\\\u001B"), 0, false),
+          new string[] { cancel, Localization.GetText(Decode("ûµ³ºº²Í³\u0094\u008B", ""), 0, false) });
         suppressAutoClose = false;
         if (answer == cancel) {
           return;
@@ -275,12 +275,12 @@ namespace WelreLio.Desktop {
       }
       else if (calendarEvent != null && calendarEvent.IsRecurringInstance) {
         if (calendarEvent.GetOccurrenceIndex(brain.GetRecurrenceMaster(calendarEvent)) > 0) {
-          string cancel = Localization.GetString(Decode("f^FM/)`\u0016=\r\t\u0014\u0014", "²\u0088\u0004ä"), 0, false);
+          string cancel = Localization.GetText(Decode("f^FM/)`\u0016=\r\t\u0014\u0014", "²\u0088\u0004ä"), 0, false);
           suppressAutoClose = true;
           string answer = Ui.Prompt.Ask(
-            Localization.GetString(Decode("¥\u0091mbb|rF\u0004c]\\3?&2\u000C\u000E5\u0001\u001Bëø", "\u009D¹:`M"), 0, false),
-            Localization.GetString(Decode("#\u0017èéÿóÏÍ\u0081ãÍ\u00A0ª¦¼²\u0082\u008D\u0080\u008Evn|zEn@|R0>06<\u0003", "½\u0002íÉ¨Ð"), 0, false),
-            new string[] { cancel, Localization.GetString(Decode("C}{brJ\u0005}r", "îñOÐ¬Ê"), 0, false) });
+            Localization.GetText(Decode("¥\u0091mbb|rF\u0004c]\\3?&2\u000C\u000E5\u0001\u001Bëø", "\u009D¹:`M"), 0, false),
+            Localization.GetText(Decode("#\u0017èéÿóÏÍ\u0081ãÍ\u00A0ª¦¼²\u0082\u008D\u0080\u008Evn|zEn@|R0>06<\u0003", "½\u0002íÉ¨Ð"), 0, false),
+            new string[] { cancel, Localization.GetText(Decode("C}{brJ\u0005}r", "îñOÐ¬Ê"), 0, false) });
           suppressAutoClose = false;
           if (answer == cancel) {
             return;
@@ -372,7 +372,7 @@ namespace WelreLio.Desktop {
       dateRow.PackStart(startDatePicker);
       startTimePicker = new TimePicker { WidthRequest = PickerWidth };
       dateRow.PackStart(startTimePicker);
-      dateRow.PackStart(new DialogLabel(Localization.GetString(Decode("", "eû^\u0012÷ó\u0091@«uD¦t"), 0, false)));
+      dateRow.PackStart(new DialogLabel(Localization.GetText(Decode("", "eû^\u0012÷ó\u0091@«uD¦t"), 0, false)));
       endDatePicker = new DatePicker { WidthRequest = PickerWidth, MaxDays = 36500 };
       dateRow.PackStart(endDatePicker);
       endTimePicker = new TimePicker { WidthRequest = PickerWidth };
@@ -383,9 +383,9 @@ namespace WelreLio.Desktop {
       rows.Add(optionsRow);
       Xwt.HBox checkBoxes = new Xwt.HBox { VerticalPlacement = Xwt.WidgetPlacement.Center, MarginTop = 4, MarginBottom = 4 };
       optionsRow.PackStart(checkBoxes);
-      allDayCheckBox = new DialogCheckBox(Localization.GetString(Decode("·\u0083\u009C\u009Dln`p2bF]|^?", ""), 0, false));
+      allDayCheckBox = new DialogCheckBox(Localization.GetText(Decode("·\u0083\u009C\u009Dln`p2bF]|^?", ""), 0, false));
       checkBoxes.PackStart(allDayCheckBox);
-      reminderCheckBox = new DialogCheckBox(Localization.GetString(Decode("¥\u0091mbb|rF\u0004c]R/#0>\u0010", "µÌ\u0014[ø8Hü"), 0, false));
+      reminderCheckBox = new DialogCheckBox(Localization.GetText(Decode("¥\u0091mbb|rF\u0004c]R/#0>\u0010", "µÌ\u0014[ø8Hü"), 0, false));
       checkBoxes.PackStart(reminderCheckBox);
       reminderComboBox = new DialogComboBox { Visible = false };
       foreach (int minutes in reminderChoices) {
@@ -398,7 +398,7 @@ namespace WelreLio.Desktop {
         Height += 20;
         Xwt.HBox occurrenceRow = new Xwt.HBox { MarginLeft = 10, MarginRight = 10, MarginTop = 5 };
         int occurrence = calendarEvent.GetOccurrenceIndex(brain.GetRecurrenceMaster(calendarEvent)) + 1;
-        occurrenceLabel = new DialogLabel(Localization.GetString(
+        occurrenceLabel = new DialogLabel(Localization.GetText(
           Decode("ìÖ«¨¸²\u008C\u008CÞ£\u0096o~]hpLSBL7%==$\u001E\n\u0018\t", ""),
           new string[] { occurrence.ToString() }));
         occurrenceLabel.TextColor = Xwt.Drawing.Colors.MediumBlue;
@@ -407,7 +407,7 @@ namespace WelreLio.Desktop {
       }
 
       Xwt.HBox repeatRow = new Xwt.HBox { MarginLeft = 10 - (Platform.IsWindows ? 6 : 0), MarginRight = 10, MarginTop = 5 };
-      repeatButton = new FlatButton(Localization.GetString(Decode("", "<ñÔ¥\u0019Ë\u0080Û"), 0, false));
+      repeatButton = new FlatButton(Localization.GetText(Decode("", "<ñÔ¥\u0019Ë\u0080Û"), 0, false));
       repeatButton.Sensitive = brain.IsEditable();
       repeatButton.Clicked += OnRepeatButtonClicked;
       repeatRow.PackStart(repeatButton);
@@ -418,7 +418,7 @@ namespace WelreLio.Desktop {
       rows.Add(repeatRow);
 
       titleInput = new TextInput(InputMode.SingleLine, true, false, true) {
-        Placeholder = Localization.GetString(Decode("v@]RR,\"6t$\u001E\n\u0018\t×þÿôÁÕ×", "²Ö\u0005\u0093zãÝ'têo"), 0, false),
+        Placeholder = Localization.GetText(Decode("v@]RR,\"6t$\u001E\n\u0018\t×þÿôÁÕ×", "²Ö\u0005\u0093zãÝ'têo"), 0, false),
         MarginLeft = 10,
         MarginRight = 10,
         MarginTop = 5,
@@ -431,7 +431,7 @@ namespace WelreLio.Desktop {
       box.PackStart(titleInput, true);
 
       location = new TextInput(InputMode.SingleLine, true, false, true) {
-        Placeholder = Localization.GetString(Decode(" \u0012ïìüþðÀ\u0082ÿÕ¢©»¿²\u008A", ""), 0, false),
+        Placeholder = Localization.GetText(Decode(" \u0012ïìüþðÀ\u0082ÿÕ¢©»¿²\u008A", ""), 0, false),
         MarginLeft = 10,
         MarginRight = 10,
         MarginBottom = 5,
@@ -444,8 +444,8 @@ namespace WelreLio.Desktop {
       box.PackStart(location, true);
 
       notesInput = new TextInput(InputMode.MultiLine, false, false, true) {
-        Placeholder = Localization.GetString(Decode("", ""), 0, false) + Decode("o~", ";ñs®W¬>ea") +
-          Localization.GetString(Decode("", "$¥\u001Bws(F\n"), 0, false) + Decode("Q", ""),
+        Placeholder = Localization.GetText(Decode("", ""), 0, false) + Decode("o~", ";ñs®W¬>ea") +
+          Localization.GetText(Decode("", "$¥\u001Bws(F\n"), 0, false) + Decode("Q", ""),
         MarginLeft = 10,
         MarginRight = 10,
       };
@@ -656,22 +656,22 @@ namespace WelreLio.Desktop {
         scope = RecurrenceScope.ThisAndFollowing;
       }
       else if (calendarEvent.IsRecurringInstance) {
-        string onlyThis = Localization.GetString(Decode("GsLMC_S!e\u00111\u0001\t\t\u00103íæèÌ÷ÏÞñÍ§§¤", "m)\u0081úY\u009CKË"), 0, false);
-        string thisAndFollowing = Localization.GetString(Decode("ßûôÅËÇÛÙí\u0089¹¹±\u0081\u0088µ\u0097oL~tsIZ]U%\u000C&20\u0011\u001F", ""), 0, false);
-        string allEvents = Localization.GetString(Decode("xZW$$&88J(\u001A\u0018îàëÔðÏþÙÝú°¨º¯\u0091", "D\u00A0>\ts\u001C·k>"), 0, false);
-        string cancel = Localization.GetString(Decode("¤\u0098\u0080\u008Fld?[~HNQW", "\n*\u0086,¢"), 0, false);
-        string applyToAll = Localization.GetString(Decode("èÄÌË©£ú\u0094©", "MÎN@2"), 0, false);
+        string onlyThis = Localization.GetText(Decode("GsLMC_S!e\u00111\u0001\t\t\u00103íæèÌ÷ÏÞñÍ§§¤", "m)\u0081úY\u009CKË"), 0, false);
+        string thisAndFollowing = Localization.GetText(Decode("ßûôÅËÇÛÙí\u0089¹¹±\u0081\u0088µ\u0097oL~tsIZ]U%\u000C&20\u0011\u001F", ""), 0, false);
+        string allEvents = Localization.GetText(Decode("xZW$$&88J(\u001A\u0018îàëÔðÏþÙÝú°¨º¯\u0091", "D\u00A0>\ts\u001C·k>"), 0, false);
+        string cancel = Localization.GetText(Decode("¤\u0098\u0080\u008Fld?[~HNQW", "\n*\u0086,¢"), 0, false);
+        string applyToAll = Localization.GetText(Decode("èÄÌË©£ú\u0094©", "MÎN@2"), 0, false);
         string answer;
         if (changes.AffectsWholeSeries) {
           answer = Ui.Prompt.Ask(
-            Localization.GetString(Decode("", ""), 0, false),
-            Localization.GetString(Decode("", "g`\u001EõÇ\u0094"), 0, false),
+            Localization.GetText(Decode("", ""), 0, false),
+            Localization.GetText(Decode("", "g`\u001EõÇ\u0094"), 0, false),
             new string[] { applyToAll, cancel });
         }
         else {
           answer = Ui.Prompt.Ask(
-            Localization.GetString(Decode("òÄÙÞ®\u00A0¾²ð·\u0089\u0090\u008Fp{yyy`ZVT5", "ØÔB¶ßë"), 0, false),
-            Localization.GetString(Decode("¿\u009B\u0094ddfxx\nnVP4. 2\u000E\u0006\t\u0004\n\rïãóÒÌÚÄÖÐ¦©", "rcu\u00A0\u009BM"), 0, false),
+            Localization.GetText(Decode("òÄÙÞ®\u00A0¾²ð·\u0089\u0090\u008Fp{yyy`ZVT5", "ØÔB¶ßë"), 0, false),
+            Localization.GetText(Decode("¿\u009B\u0094ddfxx\nnVP4. 2\u000E\u0006\t\u0004\n\rïãóÒÌÚÄÖÐ¦©", "rcu\u00A0\u009BM"), 0, false),
             new string[] { cancel, onlyThis, thisAndFollowing, allEvents });
         }
         if (answer == cancel) {

@@ -27,11 +27,11 @@ namespace WelreLio.Desktop
         private CheckBox wholeWordCheckBox;
         private CheckBox selectedOnlyCheckBox;
         private ListStore resultsStore;
-        private readonly string thoughtsScope = Localization.Translate(Decode("\u009B\u008D\u0085\u0096¸ol]smHJQ\\\u0004./93\u0004D%\u0010\u0010óêüïìÈÝÒÍ", "úÏ\u000B\u0008äÝ|(ü+\u0014\u0006Y\"¡Æî"), 0, false);
-        private readonly string labelsScope = Localization.Translate(Decode("", ""), 0, false);
-        private readonly string tagsScope = Localization.Translate(Decode("\u001D\u000B\u0007\u00146\u0010áÞöêÍÉÌÓù\u00ADª¾¶\u0087É¢\u009C\u0092oGs{EK]", "À^\u0015'nª\\P"), 0, false);
-        private readonly string linksScope = Localization.Translate(Decode("¯\u0099\u0099\u009AGcpIGY\\V] \u0008:;\r\u0007\u0008X8üÿ÷ëÎÆÂùÓ\u00A0«¥±°\u0088\u009E", ""), 0, false);
-        private readonly string notesScope = Localization.Translate(Decode("îÆØÙ\u0085¥¶\u008B\u0085\u0097\u0082\u0094\u009FaO{xLHI\u001B}7>0;7\u0003\t!\tîú", "ÓëQ\u0097S.ô8"), 0, false);
+        private readonly string thoughtsScope = Localization.GetText(Decode("\u009B\u008D\u0085\u0096¸ol]smHJQ\\\u0004./93\u0004D%\u0010\u0010óêüïìÈÝÒÍ", "úÏ\u000B\u0008äÝ|(ü+\u0014\u0006Y\"¡Æî"), 0, false);
+        private readonly string labelsScope = Localization.GetText(Decode("", ""), 0, false);
+        private readonly string tagsScope = Localization.GetText(Decode("\u001D\u000B\u0007\u00146\u0010áÞöêÍÉÌÓù\u00ADª¾¶\u0087É¢\u009C\u0092oGs{EK]", "À^\u0015'nª\\P"), 0, false);
+        private readonly string linksScope = Localization.GetText(Decode("¯\u0099\u0099\u009AGcpIGY\\V] \u0008:;\r\u0007\u0008X8üÿ÷ëÎÆÂùÓ\u00A0«¥±°\u0088\u009E", ""), 0, false);
+        private readonly string notesScope = Localization.GetText(Decode("îÆØÙ\u0085¥¶\u008B\u0085\u0097\u0082\u0094\u009FaO{xLHI\u001B}7>0;7\u0003\t!\tîú", "ÓëQ\u0097S.ô8"), 0, false);
         private string lastSearchState = "";
 
         private bool canClose = true;
@@ -120,7 +120,7 @@ namespace WelreLio.Desktop
             formPanel.Visible = false;
             progressPanel.Visible = true;
 
-            BackgroundOperation searchOperation = BackgroundOperation.Create(Localization.Translate(Decode("Ag{xbDUjZ6!58\u0007-\u0019\u0016\u0012êë½ÜÈÆËßÓ£", "ù®ðm\u000E~w2ñ\u00AD"), 0, false), session.UserId, session.Brain.Id, BackgroundOperation.OperationState.Running, OperationKind.Search);
+            BackgroundOperation searchOperation = BackgroundOperation.Create(Localization.GetText(Decode("Ag{xbDUjZ6!58\u0007-\u0019\u0016\u0012êë½ÜÈÆËßÓ£", "ù®ðm\u000E~w2ñ\u00AD"), 0, false), session.UserId, session.Brain.Id, BackgroundOperation.OperationState.Running, OperationKind.Search);
             OperationMonitor.Instance.Update(searchOperation);
 
             string findText = findEntry.Text;
@@ -162,12 +162,12 @@ namespace WelreLio.Desktop
                     if (hasConflicts)
                     {
                         shownMatches = conflicts;
-                        resultsHeaderLabel.Text = Localization.Translate(Decode("", ""), 0, false) + Decode("\u008A", "\u0094|A^íb");
+                        resultsHeaderLabel.Text = Localization.GetText(Decode("", ""), 0, false) + Decode("\u008A", "\u0094|A^íb");
                     }
                     else
                     {
                         shownMatches = matches;
-                        resultsHeaderLabel.Text = Localization.Translate(Decode("_IIJtR'\u00184(3\u0007\u000E\u0011?ëèüøù\u008BþÖÉ´¤»¥", "\u001B0^o>¢À¤ªP¼Æ"), 0, false) + Decode("\u0085", "");
+                        resultsHeaderLabel.Text = Localization.GetText(Decode("_IIJtR'\u00184(3\u0007\u000E\u0011?ëèüøù\u008BþÖÉ´¤»¥", "\u001B0^o>¢À¤ªP¼Æ"), 0, false) + Decode("\u0085", "");
                     }
 
                     int shownCount = shownMatches.Count;
@@ -189,20 +189,20 @@ namespace WelreLio.Desktop
                     string summary;
                     if (!hasConflicts && !failed)
                     {
-                        summary = Localization.Translate(Decode("", ""), new string[] { totalCount.ToString(Decode("Ú«", "")) ?? "" });
+                        summary = Localization.GetText(Decode("", ""), new string[] { totalCount.ToString(Decode("Ú«", "")) ?? "" });
                     }
                     else if (failed)
                     {
-                        summary = Localization.Translate(Decode("ÐôÊÏó×¤\u0095«¥°\u0082\u0089\u0094¼ifbz{\roI[Z69=4\u000C*\u0011\u0002\u0019íø", "{d.\u0088Ã¡"), 0, false);
+                        summary = Localization.GetText(Decode("ÐôÊÏó×¤\u0095«¥°\u0082\u0089\u0094¼ifbz{\roI[Z69=4\u000C*\u0011\u0002\u0019íø", "{d.\u0088Ã¡"), 0, false);
                     }
                     else
                     {
-                        summary = Localization.Translate(Decode("9ïãðÚÌÍâÒÎ©\u00AD°¿¥\u0081\u008E\u009A\u0092b\"VhSG]E{+><=", "\u0013²ÝÛ0Ïâ"), new string[] { shownCount.ToString(Decode("\u009Fè", "O\u001A£Äùº\u0017±")) ?? "", totalCount.ToString(Decode("R\u0013", "×ÂU,uüVBß")) ?? "" });
+                        summary = Localization.GetText(Decode("9ïãðÚÌÍâÒÎ©\u00AD°¿¥\u0081\u008E\u009A\u0092b\"VhSG]E{+><=", "\u0013²ÝÛ0Ïâ"), new string[] { shownCount.ToString(Decode("\u009Fè", "O\u001A£Äùº\u0017±")) ?? "", totalCount.ToString(Decode("R\u0013", "×ÂU,uüVBß")) ?? "" });
                     }
 
                     if (shownCount > MaxDisplayedMatches)
                     {
-                        summary = summary + Decode("{", "`ä4á\u00AD4\u0093Ä/\u0085") + Localization.Translate(Decode("ÌøöûçÃÐé§¹¼¶½\u0080¨\u009A\u009Bnfw9XL^@N\u000C)7\u00055\u000B\u001C\u001C", ""), new string[] { MaxDisplayedMatches.ToString(Decode("£Ä", "M¥@ºÒÕ")) ?? "" });
+                        summary = summary + Decode("{", "`ä4á\u00AD4\u0093Ä/\u0085") + Localization.GetText(Decode("ÌøöûçÃÐé§¹¼¶½\u0080¨\u009A\u009Bnfw9XL^@N\u000C)7\u00055\u000B\u001C\u001C", ""), new string[] { MaxDisplayedMatches.ToString(Decode("£Ä", "M¥@ºÒÕ")) ?? "" });
                     }
 
                     findSummaryLabel.Text = summary;
@@ -224,7 +224,7 @@ namespace WelreLio.Desktop
 
             canClose = false;
             
-            BackgroundOperation replaceOperation = BackgroundOperation.Create(Localization.Translate(Decode("\u0090´\u008A\u008F³\u0097eZjfqEHW})&\":;M8\u0014\u0008\u0013çîýõÅ", "\u0005\u001C¸üt)ØB!"), 0, false), session.UserId, session.Brain.Id, BackgroundOperation.OperationState.Running, OperationKind.Replace);
+            BackgroundOperation replaceOperation = BackgroundOperation.Create(Localization.GetText(Decode("\u0090´\u008A\u008F³\u0097eZjfqEHW})&\":;M8\u0014\u0008\u0013çîýõÅ", "\u0005\u001C¸üt)ØB!"), 0, false), session.UserId, session.Brain.Id, BackgroundOperation.OperationState.Running, OperationKind.Replace);
             OperationMonitor.Instance.Update(replaceOperation);
 
             System.Threading.Tasks.Task.Run(() =>
@@ -255,7 +255,7 @@ namespace WelreLio.Desktop
                     
                     if (failed)
                     {
-                        OperationMonitor.Instance.ShowError(Localization.Translate(Decode("", "ñ´ûl Øà%Çöd|>\u0018c°1"), 0, false), Localization.Translate(Decode("\u0094°\u008E\u0083¯\u009B\u0098VnbuADKqU\"&>?q#\u0015\u0017\u001EòýùøðæÍÆÝ©¼", "`Í8l\u001B\u0099\u0008UÎNw,æ9£8\u0003"), 0, false));
+                        OperationMonitor.Instance.ShowError(Localization.GetText(Decode("", "ñ´ûl Øà%Çöd|>\u0018c°1"), 0, false), Localization.GetText(Decode("\u0094°\u008E\u0083¯\u009B\u0098VnbuADKqU\"&>?q#\u0015\u0017\u001EòýùøðæÍÆÝ©¼", "`Í8l\u001B\u0099\u0008UÎNw,æ9£8\u0003"), 0, false));
                     }
                 }, true);
             });
@@ -286,7 +286,7 @@ namespace WelreLio.Desktop
 
         private void BuildLayout()
         {
-            Title = Localization.Translate(Decode("M{wDf@Qn&:=9<\u0003)\u001D\u001Aîæ÷¹ÊÌØßß", "SÝçñÈ´"), 0, false);
+            Title = Localization.GetText(Decode("M{wDf@Qn&:=9<\u0003)\u001D\u001Aîæ÷¹ÊÌØßß", "SÝçñÈ´"), 0, false);
 
             Table table = new Table();
             formPanel = table;
@@ -303,15 +303,15 @@ namespace WelreLio.Desktop
             mainBox.PackStart(formPanel);
             mainBox.PackStart(progressPanel);
 
-            table.Add(new StyledLabel(Localization.Translate(Decode("@dz\u007FcGTe[5 29\u0004,\u0006\u0017\u0011ëì¼ßÉÉÊ", "ýõ/âV}"), 0, false) + Decode("\u0013", "¼ï¯Ì\u000C\u009EÑÖØ\u0086¡")), 0, 0);
+            table.Add(new StyledLabel(Localization.GetText(Decode("@dz\u007FcGTe[5 29\u0004,\u0006\u0017\u0011ëì¼ßÉÉÊ", "ýõ/âV}"), 0, false) + Decode("\u0013", "¼ï¯Ì\u000C\u009EÑÖØ\u0086¡")), 0, 0);
             findEntry = new StyledTextEntry { WidthRequest = 300 };
             table.Add(findEntry, 1, 0, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Center);
 
-            table.Add(new StyledLabel(Localization.Translate(Decode("\\HFKwS \u00197)\u000C\u0006\r\u00108êëý÷ø\u0088ÿÑË®¨³²", "\u0016F3\u008A°Ö_"), 0, false) + Decode("Õ", "DyèIí§Â\u0091")), 0, 1);
+            table.Add(new StyledLabel(Localization.GetText(Decode("\\HFKwS \u00197)\u000C\u0006\r\u00108êëý÷ø\u0088ÿÑË®¨³²", "\u0016F3\u008A°Ö_"), 0, false) + Decode("Õ", "DyèIí§Â\u0091")), 0, 1);
             replaceEntry = new StyledTextEntry();
             table.Add(replaceEntry, 1, 1);
 
-            table.Add(new StyledLabel(Localization.Translate(Decode("ÂâüýáÉÊçÙ³¦°»º¢\u0084\u0095\u0097lm?Qq", "\"G\u0088\u0092¶´¹"), 0, false) + Decode("³", "@\\ysnê")), 2, 0);
+            table.Add(new StyledLabel(Localization.GetText(Decode("ÂâüýáÉÊçÙ³¦°»º¢\u0084\u0095\u0097lm?Qq", "\"G\u0088\u0092¶´¹"), 0, false) + Decode("³", "@\\ysnê")), 2, 0);
             scopeComboBox = new StyledComboBox { WidthRequest = 300 };
             scopeComboBox.Items.Add(thoughtsScope);
             scopeComboBox.Items.Add(labelsScope);
@@ -322,44 +322,44 @@ namespace WelreLio.Desktop
             table.Add(scopeComboBox, 3, 0);
 
             HBox optionsBox = new HBox();
-            matchCaseCheckBox = new StyledCheckBox(Localization.Translate(Decode("¦\u008E\u0080\u0091½jo@|PKOVY\u0007#040\u0001C=\u001CìæâòÝÄßÖ", "\t\u007F\u001B=¡â ü\u0083"), 0, false));
+            matchCaseCheckBox = new StyledCheckBox(Localization.GetText(Decode("¦\u008E\u0080\u0091½jo@|PKOVY\u0007#040\u0001C=\u001CìæâòÝÄßÖ", "\t\u007F\u001B=¡â ü\u0083"), 0, false));
             matchCaseCheckBox.State = CheckBoxState.Off;
-            wholeWordCheckBox = new StyledCheckBox(Localization.Translate(Decode("gAAR|*/\0<\u0010\u000B\u000F\u0016\u0019ÇãðôðÁ\u0083æÞ¥¬¨", "\u000C\u00ADa\u0006Ôtï!6"), 0, false));
+            wholeWordCheckBox = new StyledCheckBox(Localization.GetText(Decode("gAAR|*/\0<\u0010\u000B\u000F\u0016\u0019ÇãðôðÁ\u0083æÞ¥¬¨", "\u000C\u00ADa\u0006Ôtï!6"), 0, false));
             wholeWordCheckBox.State = CheckBoxState.Off;
             optionsBox.PackStart(matchCaseCheckBox);
             optionsBox.PackStart(wholeWordCheckBox);
             table.Add(optionsBox, 3, 1);
 
             HBox selectionBox = new HBox();
-            selectedOnlyCheckBox = new StyledCheckBox(Localization.Translate(Decode("\u001C\u0008\u0006\u000B7\u0013àÙ÷éÌÆÍÐøª«½·¸È¢\u009A\u0097zYttzEY]T,", ""), 0, false));
+            selectedOnlyCheckBox = new StyledCheckBox(Localization.GetText(Decode("\u001C\u0008\u0006\u000B7\u0013àÙ÷éÌÆÍÐøª«½·¸È¢\u009A\u0097zYttzEY]T,", ""), 0, false));
             selectedOnlyCheckBox.Sensitive = session.SelectedThoughts.Count > 0;
             selectedOnlyCheckBox.State = CheckBoxState.Off;
             selectionBox.PackStart(selectedOnlyCheckBox);
             table.Add(selectionBox, 3, 2);
 
             HBox findBox = new HBox();
-            findButton = new StyledButton(Localization.Translate(Decode("", "á1|Ë{E(£Ç\u0010"), 0, false)) { Sensitive = false };
+            findButton = new StyledButton(Localization.GetText(Decode("", "á1|Ë{E(£Ç\u0010"), 0, false)) { Sensitive = false };
             findSummaryLabel = new StyledLabel();
             findBox.PackStart(findButton);
             findBox.PackStart(findSummaryLabel);
             table.Add(findBox, 1, 2, 1, 2, false, false, WidgetPlacement.Start, WidgetPlacement.Center);
 
-            resultsHeaderLabel = new StyledLabel(Localization.Translate(Decode("ÊúôÅéÁÒï¡»¾¸\u0083\u0082ª\u009C\u009Dhdu7rB]@P79", "kòGæ\"=®H"), 0, false) + Decode("Ó", "*«ÄO'Åz\u008FIÜg\u0002\u008A"));
+            resultsHeaderLabel = new StyledLabel(Localization.GetText(Decode("ÊúôÅéÁÒï¡»¾¸\u0083\u0082ª\u009C\u009Dhdu7rB]@P79", "kòGæ\"=®H"), 0, false) + Decode("Ó", "*«ÄO'Åz\u008FIÜg\u0002\u008A"));
             table.Add(resultsHeaderLabel, 0, 3);
 
             resultsListView = new ListView { HeightRequest = 180 };
             table.Add(resultsListView, 1, 3, 1, 3);
             resultsStore = new ListStore(currentTextField, newTextField);
             resultsListView.DataSource = resultsStore;
-            resultsListView.Columns.Add(new ListViewColumn(Localization.Translate(Decode("ZJDUyQ\"\u001F1+\u000E\u0008\u0013\u0012:ìíÿõÆ\u0086íÓÛ«¹·", "\u0097¯\u001Fµ</S@"), 0, false), new TextCellView(currentTextField)));
-            resultsListView.Columns.Add(new ListViewColumn(Localization.Translate(Decode("", ""), 0, false), new TextCellView(newTextField)));
+            resultsListView.Columns.Add(new ListViewColumn(Localization.GetText(Decode("ZJDUyQ\"\u001F1+\u000E\u0008\u0013\u0012:ìíÿõÆ\u0086íÓÛ«¹·", "\u0097¯\u001Fµ</S@"), 0, false), new TextCellView(currentTextField)));
+            resultsListView.Columns.Add(new ListViewColumn(Localization.GetText(Decode("", ""), 0, false), new TextCellView(newTextField)));
             resultsHeaderLabel.Visible = false;
             resultsListView.Visible = false;
 
-            Label hintLabel = new StyledLabel(Localization.Translate(Decode("¨\u009C\u0092`J|}rB^Y] /\u00151>\n\u0002\u0013UÕèâù÷ËË", "oõ¼Ì«=*"), 0, false)) { Wrap = WrapMode.Word };
+            Label hintLabel = new StyledLabel(Localization.GetText(Decode("¨\u009C\u0092`J|}rB^Y] /\u00151>\n\u0002\u0013UÕèâù÷ËË", "oõ¼Ì«=*"), 0, false)) { Wrap = WrapMode.Word };
             table.Add(hintLabel, 1, 4, 1, 3);
 
-            AddButton(Localization.Translate(Decode("ÉÿóÀêÜÝ\u0092¢¾¹½\u0080\u008Fµ\u0091akar2qOAT^%(", "\u00ADg³ÆÆû\u009A3"), 0, false), () => { Replace(); });
+            AddButton(Localization.GetText(Decode("ÉÿóÀêÜÝ\u0092¢¾¹½\u0080\u008Fµ\u0091akar2qOAT^%(", "\u00ADg³ÆÆû\u009A3"), 0, false), () => { Replace(); });
             PrimaryButton.Sensitive = false;
             FinishLayout();
         }

@@ -131,31 +131,31 @@ namespace WelreLio.Desktop
 
             if (_importers[_importerList.SelectedRow] is FolderImporter)
             {
-                _openButton.Label = Localization.GetString(DecodeString("øÕÏ©¿\u00A0\u009F\u008B\u0088\u009C\u0098\u0099(^qwGJDqQ)(6(", "¥.M\u0090F÷ï"), 0, false);
+                _openButton.Label = Localization.GetText(DecodeString("øÕÏ©¿\u00A0\u009F\u008B\u0088\u009C\u0098\u0099(^qwGJDqQ)(6(", "¥.M\u0090F÷ï"), 0, false);
                 return;
             }
-            _openButton.Label = Localization.GetString(DecodeString("", ""), 0, false);
+            _openButton.Label = Localization.GetText(DecodeString("", ""), 0, false);
         }
 
         private void OnImportClicked(object sender, EventArgs e)
         {
             if (_importIntoCurrentBrain)
             {
-                string cancelLabel = Localization.GetString(DecodeString("ôÈ°¿½·Î¤\u008F\u009B\u009Fag", "C?\u000F%ðó4\u0004$"), 0, false);
+                string cancelLabel = Localization.GetText(DecodeString("ôÈ°¿½·Î¤\u008F\u009B\u009Fag", "C?\u000F%ðó4\u0004$"), 0, false);
                 string answer;
                 if (PlatformInfo.IsMac)
                 {
                     answer = App.UserInterface.AskQuestion(
-                        Localization.GetString(DecodeString("Ú÷ÑÇÝÂù\u00ADª¾¶\u0087Éº\u009C\u0088hn", "¥\"QzbèÇÁÈ\u009E"), 0, false),
-                        Localization.GetString(DecodeString("", "\u00A0±í\u0006ËR¸\u008Exc"), new[] { Path.GetFileName(_sourcePath), _brainView.Brain.Name }),
-                        new[] { Localization.GetString(DecodeString("", ""), 0, false), cancelLabel });
+                        Localization.GetText(DecodeString("Ú÷ÑÇÝÂù\u00ADª¾¶\u0087Éº\u009C\u0088hn", "¥\"QzbèÇÁÈ\u009E"), 0, false),
+                        Localization.GetText(DecodeString("", "\u00A0±í\u0006ËR¸\u008Exc"), new[] { Path.GetFileName(_sourcePath), _brainView.Brain.Name }),
+                        new[] { Localization.GetText(DecodeString("", ""), 0, false), cancelLabel });
                 }
                 else
                 {
                     answer = App.UserInterface.AskQuestion(
-                        Localization.GetString(DecodeString("JgawmRi]Z.&7y\n\u000C\u0018\u001F\u001F", ""), 0, false),
-                        Localization.GetString(DecodeString("", "?(>I¦Ãa½øÉ\u0005\u0087"), new[] { Path.GetFileName(_sourcePath), _brainView.Brain.Name }),
-                        new[] { cancelLabel, Localization.GetString(DecodeString("", "\u009F¹ÆÁ\u0007¼iVÅ!ªÌ"), 0, false) });
+                        Localization.GetText(DecodeString("JgawmRi]Z.&7y\n\u000C\u0018\u001F\u001F", ""), 0, false),
+                        Localization.GetText(DecodeString("", "?(>I¦Ãa½øÉ\u0005\u0087"), new[] { Path.GetFileName(_sourcePath), _brainView.Brain.Name }),
+                        new[] { cancelLabel, Localization.GetText(DecodeString("", "\u009F¹ÆÁ\u0007¼iVÅ!ªÌ"), 0, false) });
                 }
                 if (answer == null || answer == cancelLabel)
                 {
@@ -166,7 +166,7 @@ namespace WelreLio.Desktop
             _importButton.Sensitive = false;
             _newBrainRadio.Sensitive = false;
             _currentBrainRadio.Sensitive = false;
-            ReportProgress(Localization.GetString(DecodeString("", "Bô¥Ú¥µÎC"), 0, false), 0);
+            ReportProgress(Localization.GetText(DecodeString("", "Bô¥Ú¥µÎC"), 0, false), 0);
             if (_importIntoCurrentBrain && _selectedImporter is BrainImporter)
             {
                 ImportIntoCurrentThought();
@@ -183,7 +183,7 @@ namespace WelreLio.Desktop
                 Result<ImportOutcome> result = _brainView.ImportIntoThought(_brainView.ActiveThought.Id, request, true, false);
                 if (result.HasErrors())
                 {
-                    ReportProgress(Localization.GetString(DecodeString("", ""), 0, false), 0);
+                    ReportProgress(Localization.GetText(DecodeString("", ""), 0, false), 0);
                     return;
                 }
                 Application.ExecuteOnApplicationThread(() =>
@@ -196,17 +196,17 @@ namespace WelreLio.Desktop
                         {
                             if (_brainView.ApplyImportMapping(result.Item.ImportId, mappingDialog.Selection, true).HasErrors())
                             {
-                                ReportProgress(Localization.GetString(DecodeString("", "*§o)À|\u0093"), 0, false), 0);
+                                ReportProgress(Localization.GetText(DecodeString("", "*§o)À|\u0093"), 0, false), 0);
                             }
                             else
                             {
-                                ReportProgress(Localization.GetString(DecodeString("Éêþúî×\u0084ò×Ò¶¡±¯\u0087", ""), 0, false), 0);
+                                ReportProgress(Localization.GetText(DecodeString("Éêþúî×\u0084ò×Ò¶¡±¯\u0087", ""), 0, false), 0);
                             }
                         }
                     }
                     else
                     {
-                        ReportProgress(Localization.GetString(DecodeString("", "B¢dH!q]¶+\u0015\u0083"), 0, false), 0);
+                        ReportProgress(Localization.GetText(DecodeString("", "B¢dH!q]¶+\u0015\u0083"), 0, false), 0);
                     }
                     Close();
                 }, true);
@@ -238,7 +238,7 @@ namespace WelreLio.Desktop
                     ReportProgress(result.Errors.FirstOrDefault() ?? "", 0);
                     return;
                 }
-                ReportProgress(Localization.GetString(DecodeString("", "EF\u0019-VT"), 0, false), 0);
+                ReportProgress(Localization.GetText(DecodeString("", "EF\u0019-VT"), 0, false), 0);
                 if (result.Item.Count > 0)
                 {
                     WriteImportLog(result.Item, _sourcePath);
@@ -252,18 +252,18 @@ namespace WelreLio.Desktop
                     if (imported.Count > 0)
                     {
                         App.UserInterface.ShowMessage(
-                            Localization.GetString(DecodeString("ÑòÖÂÆÏ\u0086\u00A0±»±\u0082Â¶\u0088pfbdZ@XVY5-+\u0012(\u0016\u0002\u001C\u001EÉêþúî×", "þrYÍÉÑ¥"), 0, false),
-                            Localization.GetString(DecodeString("èÅßÙÏ°\u008F»¸\u008C\u0088\u0089Û¹vy}kScKAY >4<\u001B\u0013\u001F\u001D\u0015åÀýçñ×Ø", "sCÈ\";z"), 1, new[] { imported.Count.ToString(DecodeString("\u0090Õ", "M\u00A0P\u00A08æ\u001C\u001A")) }));
+                            Localization.GetText(DecodeString("ÑòÖÂÆÏ\u0086\u00A0±»±\u0082Â¶\u0088pfbdZ@XVY5-+\u0012(\u0016\u0002\u001C\u001EÉêþúî×", "þrYÍÉÑ¥"), 0, false),
+                            Localization.GetText(DecodeString("èÅßÙÏ°\u008F»¸\u008C\u0088\u0089Û¹vy}kScKAY >4<\u001B\u0013\u001F\u001D\u0015åÀýçñ×Ø", "sCÈ\";z"), 1, new[] { imported.Count.ToString(DecodeString("\u0090Õ", "M\u00A0P\u00A08æ\u001C\u001A")) }));
                     }
                     if (_importIntoCurrentBrain)
                     {
                         return;
                     }
-                    string openLabel = Localization.GetString(DecodeString("6\u000Eöýÿù°êÜÖÔ", "Mî\\Û\u0006¬ý"), 0, false);
-                    string laterLabel = Localization.GetString(DecodeString(">öþå÷ñ\u0088îÕÕ¡¬¼", "ãèËãîb¸Ôß\u0084ûLfïú"), 0, false);
+                    string openLabel = Localization.GetText(DecodeString("6\u000Eöýÿù°êÜÖÔ", "Mî\\Û\u0006¬ý"), 0, false);
+                    string laterLabel = Localization.GetText(DecodeString(">öþå÷ñ\u0088îÕÕ¡¬¼", "ãèËãîb¸Ôß\u0084ûLfïú"), 0, false);
                     string answer = App.UserInterface.AskQuestion(
-                        Localization.GetString(DecodeString("o@DT0=\u0014>?\t\u0003\u0014TÈåÿùïÐèÝÔ°««¡¹", "/?%\u0092É\u0006T"), 0, false),
-                        Localization.GetString(DecodeString("ZwQG]By-*>6\u0007I*\u001A%ìÿÆùñÒùÛô²¬¾\u0095¬\u0084\u0085\u009D", "z+G&\\ÝÙ¼ÛTßæ¢s"), 0, false),
+                        Localization.GetText(DecodeString("o@DT0=\u0014>?\t\u0003\u0014TÈåÿùïÐèÝÔ°««¡¹", "/?%\u0092É\u0006T"), 0, false),
+                        Localization.GetText(DecodeString("ZwQG]By-*>6\u0007I*\u001A%ìÿÆùñÒùÛô²¬¾\u0095¬\u0084\u0085\u009D", "z+G&\\ÝÙ¼ÛTßæ¢s"), 0, false),
                         new[] { openLabel, laterLabel });
                     if (answer != openLabel)
                     {
@@ -339,7 +339,7 @@ namespace WelreLio.Desktop
             _sourcePath = "";
             if (_selectedImporter is FolderImporter)
             {
-                SelectFolderDialog folderDialog = new SelectFolderDialog(Localization.GetString(DecodeString("", ""), 0, false));
+                SelectFolderDialog folderDialog = new SelectFolderDialog(Localization.GetText(DecodeString("", ""), 0, false));
                 folderDialog.Multiselect = false;
                 if (!folderDialog.Run(DesktopApp.MainWindow))
                 {
@@ -349,7 +349,7 @@ namespace WelreLio.Desktop
             }
             else
             {
-                OpenFileDialog fileDialog = new OpenFileDialog(Localization.GetString(DecodeString("", ""), 0, false));
+                OpenFileDialog fileDialog = new OpenFileDialog(Localization.GetText(DecodeString("", ""), 0, false));
                 fileDialog.Filters.Add(new FileDialogFilter(DecodeString("äßÕÒ¬º", "\u00802Ä/"), patterns.ToArray()));
                 fileDialog.ActiveFilter = fileDialog.Filters[0];
                 fileDialog.Multiselect = false;
@@ -402,7 +402,7 @@ namespace WelreLio.Desktop
                 catch (Exception ex)
                 {
                     _logger.Exception(LogMessage.Format(string.Concat(DecodeString("ÎÌÌÈÇÛ¦¸¶¾Á\u008E\u008E\u009F\u0091p~v:E]]_S#k;4\u0010\u0008\u001C\u0001\\àåÿîúÔÞÝÔ¬óð", "£õ\u001Dä*à\u0019"), $"{ex}")), 375);
-                    ReportProgress(Localization.GetString(DecodeString("", "\nÒê\u009B\u00A0E\u009F]è6ò"), 0, false) + Environment.NewLine + ex.Message, -1);
+                    ReportProgress(Localization.GetText(DecodeString("", "\nÒê\u009B\u00A0E\u009F]è6ò"), 0, false) + Environment.NewLine + ex.Message, -1);
                 }
                 _state = _preview?.CanImport ?? false ? DialogState.ReadyToImport : DialogState.Failed;
                 Application.Invoke(() =>
@@ -451,7 +451,7 @@ namespace WelreLio.Desktop
 
         private void BuildLayout()
         {
-            Title = Localization.GetString(DecodeText("TI[]K4\u0003'40\u000C\r_,\u0016òáñ", "\u009FÛSN\u000B±¬ã\u0004"), 0, false);
+            Title = Localization.GetText(DecodeText("TI[]K4\u0003'40\u000C\r_,\u0016òáñ", "\u009FÛSN\u000B±¬ã\u0004"), 0, false);
             Width = 550;
             Padding = 0;
             VBox root = new VBox();
@@ -462,16 +462,16 @@ namespace WelreLio.Desktop
             targetOptions.MarginBottom = 0;
             root.PackStart(targetOptions);
 
-            _newBrainRadio = new StyledRadioButton(Localization.GetString(DecodeText("", "íoûó·\u009A¡^"), 0, false));
-            string currentBrainLabel = Localization.GetString(DecodeText("?\u0010ôäàíäÎÏÙÓ¤ä\u0090¼»²\u0082¶\u0089bc\u007FVpd_UR,", "+ÀBH_\u0001ôÀØO¦ÎÐ;"), 0, false);
+            _newBrainRadio = new StyledRadioButton(Localization.GetText(DecodeText("", "íoûó·\u009A¡^"), 0, false));
+            string currentBrainLabel = Localization.GetText(DecodeText("?\u0010ôäàíäÎÏÙÓ¤ä\u0090¼»²\u0082¶\u0089bc\u007FVpd_UR,", "+ÀBH_\u0001ôÀØO¦ÎÐ;"), 0, false);
             bool canUseCurrentBrain = _brainView != null && _brainView.Brain != null && _brainView.ActiveThought != null && App.IsProEdition;
             if (canUseCurrentBrain)
             {
-                currentBrainLabel = Localization.GetString(DecodeText("", "Äkz$\u009CÂxNËt"), new[] { _brainView.Brain.Name, _brainView.ActiveThought.Name });
+                currentBrainLabel = Localization.GetText(DecodeText("", "Äkz$\u009CÂxNËt"), new[] { _brainView.Brain.Name, _brainView.ActiveThought.Name });
             }
             if (!App.IsProEdition)
             {
-                currentBrainLabel = currentBrainLabel + DecodeText("ø", "\u001DÈýô_jó¶\u001C\u0018\\\tu#") + Localization.GetString(DecodeText("N}sxaO[M)( {\u0013\r\u0006\u00081\u0011ÒåñÙÐÈÙÙî·£", ""), 0, false);
+                currentBrainLabel = currentBrainLabel + DecodeText("ø", "\u001DÈýô_jó¶\u001C\u0018\\\tu#") + Localization.GetText(DecodeText("N}sxaO[M)( {\u0013\r\u0006\u00081\u0011ÒåñÙÐÈÙÙî·£", ""), 0, false);
             }
             _newBrainRadio.Active = true;
             _currentBrainRadio = new StyledRadioButton(currentBrainLabel) { WidthRequest = 500 };
@@ -533,7 +533,7 @@ namespace WelreLio.Desktop
 
             _sourceBox = new HBox();
             rightColumn.PackStart(_sourceBox);
-            StyledLabel sourceLabel = new StyledLabel(Localization.GetString(DecodeText("$\u0019\u000BíûäÓ÷ÄÀÜÝï\u009B\u00A0£¯\u0087\u008E", "è<aæ,é\r\u0089\u0011ôö"), 0, false));
+            StyledLabel sourceLabel = new StyledLabel(Localization.GetText(DecodeText("$\u0019\u000BíûäÓ÷ÄÀÜÝï\u009B\u00A0£¯\u0087\u008E", "è<aæ,é\r\u0089\u0011ôö"), 0, false));
             _sourceBox.PackStart(sourceLabel);
             _sourceEntry = new StyledTextEntry();
             _sourceEntry.PlaceholderText = DecodeText("r,j713\u0003M\u0007\u001EîìóãûÁ", "");
@@ -552,9 +552,9 @@ namespace WelreLio.Desktop
 
             HBox buttons = new HBox { MarginRight = 15, MarginBottom = 15 };
             root.PackStart(buttons);
-            _cancelButton = new StyledButton(Localization.GetString(DecodeText("ÔèÐßÝ×î\u0084¯»¿\u0086\u0086", ""), 0, false));
-            _importButton = new StyledButton(Localization.GetString(DecodeText("`]GQ78\u00173\0\u0004\0\u0011SÍæâöÒÓìÀÈ·¥¿", "I\nÎ\u0007\u001B\u00A0\u0007È"), 0, false));
-            _openButton = new StyledButton(Localization.GetString(DecodeText("nCES1>\u00151>\n\u0002\u0013UÑìüòýÑêÜÖ¥\u00AD½", "C\u0019æãçü\u0088\u00AD"), 0, false));
+            _cancelButton = new StyledButton(Localization.GetText(DecodeText("ÔèÐßÝ×î\u0084¯»¿\u0086\u0086", ""), 0, false));
+            _importButton = new StyledButton(Localization.GetText(DecodeText("`]GQ78\u00173\0\u0004\0\u0011SÍæâöÒÓìÀÈ·¥¿", "I\nÎ\u0007\u001B\u00A0\u0007È"), 0, false));
+            _openButton = new StyledButton(Localization.GetText(DecodeText("nCES1>\u00151>\n\u0002\u0013UÑìüòýÑêÜÖ¥\u00AD½", "C\u0019æãçü\u0088\u00AD"), 0, false));
             ThemedDialog.MatchButtonWidths(new Widget[] { _cancelButton, _importButton, _openButton });
             if (PlatformInfo.IsMac)
             {

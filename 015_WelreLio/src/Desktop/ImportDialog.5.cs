@@ -119,11 +119,11 @@ namespace WelreLio.Desktop
                 if (_importers[_importerList.SelectedRow] is FolderImporter)
                 {
                     _selectButton.Label =
-                        Localization.Get(Decode("µi{}kTcGTP,-\u007F\u000B:\n\u0008\u0017\u000FÄæüóû×", "3W»¶Ä"), 0, false);
+                        Localization.GetText(Decode("µi{}kTcGTP,-\u007F\u000B:\n\u0008\u0017\u000FÄæüóû×", "3W»¶Ä"), 0, false);
                     return;
                 }
 
-                _selectButton.Label = Localization.Get(Decode("", ""), 0, false);
+                _selectButton.Label = Localization.GetText(Decode("", ""), 0, false);
             }
         }
 
@@ -131,21 +131,21 @@ namespace WelreLio.Desktop
         {
             if (_intoCurrentBrain)
             {
-                string cancel = Localization.Get(Decode("Ðåï¯ÌÏÆÂÂÑÍ¶¸«°¯¼", "R\u0017Î\u00A0M\u008AÚÝ\u000Cj"), 0, false);
+                string cancel = Localization.GetText(Decode("Ðåï¯ÌÏÆÂÂÑÍ¶¸«°¯¼", "R\u0017Î\u00A0M\u008AÚÝ\u000Cj"), 0, false);
                 string answer;
                 if (Platform.IsMac)
                 {
                     answer = DesktopApp.Ui.Ask(
-                        Localization.Get(Decode("PMWAGH\u0007#040\u0001C \u0012öåõ", "%.e`ÆQ"), 0, false),
-                        Localization.Get(Decode("ÌáãõÓÜëßÜ¨¤µ÷·\u0086\u009C\u009B\u0095jl[tPH\\AU--\u00057\u001A\u001E\u0004\u0007\u000Fëç÷ÕìÄÅÝ", "Æk¢°\u0016ý¨\u000FhYlP\u008B«p"), new string[] { Path.GetFileName(_sourcePath), _brain.Info.Name }),
-                        new string[] { Localization.Get(Decode("ïÀÄÔ°½\u0094¾¿\u0089\u0083\u0094ÔKd`xlQnFN5'!", "Ú_î}\r}³W¹"), 0, false), cancel });
+                        Localization.GetText(Decode("PMWAGH\u0007#040\u0001C \u0012öåõ", "%.e`ÆQ"), 0, false),
+                        Localization.GetText(Decode("ÌáãõÓÜëßÜ¨¤µ÷·\u0086\u009C\u009B\u0095jl[tPH\\AU--\u00057\u001A\u001E\u0004\u0007\u000Fëç÷ÕìÄÅÝ", "Æk¢°\u0016ý¨\u000FhYlP\u008B«p"), new string[] { Path.GetFileName(_sourcePath), _brain.Info.Name }),
+                        new string[] { Localization.GetText(Decode("ïÀÄÔ°½\u0094¾¿\u0089\u0083\u0094ÔKd`xlQnFN5'!", "Ú_î}\r}³W¹"), 0, false), cancel });
                 }
                 else
                 {
                     answer = DesktopApp.Ui.Ask(
-                        Localization.Get(Decode("", "\"ô?ÓÛ© "), 0, false),
-                        Localization.Get(Decode("", "úßqö*ú_Rg"), new string[] { Path.GetFileName(_sourcePath), _brain.Info.Name }),
-                        new string[] { cancel, Localization.Get(Decode("SLX@DI\0\"35\u000F\0@<\u0011óåãìÝÓÙÀÔ¬", "È¹f1ë\u009B°©\u000FÏ"), 0, false) });
+                        Localization.GetText(Decode("", "\"ô?ÓÛ© "), 0, false),
+                        Localization.GetText(Decode("", "úßqö*ú_Rg"), new string[] { Path.GetFileName(_sourcePath), _brain.Info.Name }),
+                        new string[] { cancel, Localization.GetText(Decode("SLX@DI\0\"35\u000F\0@<\u0011óåãìÝÓÙÀÔ¬", "È¹f1ë\u009B°©\u000FÏ"), 0, false) });
                 }
 
                 if (answer == null || answer == cancel)
@@ -157,7 +157,7 @@ namespace WelreLio.Desktop
             _importButton.Sensitive = false;
             _newBrainRadio.Sensitive = false;
             _currentBrainRadio.Sensitive = false;
-            ReportProgress(Localization.Get(Decode("ÃüèðÔÙðÒ£¥¿°ð¶\u0098\u0092\u0088v`~pWH\\\\H5", "Òð\u000Cº¥Ke0ë}"), 0, false), 0);
+            ReportProgress(Localization.GetText(Decode("ÃüèðÔÙðÒ£¥¿°ð¶\u0098\u0092\u0088v`~pWH\\\\H5", "Òð\u000Cº¥Ke0ë}"), 0, false), 0);
 
             if (_intoCurrentBrain && _selectedImporter is BrainLinkImporter)
             {
@@ -176,7 +176,7 @@ namespace WelreLio.Desktop
                 var response = _brain.RequestRemoteLink(((IIdentifiable)_brain.ActiveThought).Id, request, true, false);
                 if (response.Failed())
                 {
-                    ReportProgress(Localization.Get(Decode("@}gqWX\u001Dj ;;3\u0012\u0014\u000E\0\u0018ôîáûÚÂÃÝÝÛ", ""), 0, false), 0);
+                    ReportProgress(Localization.GetText(Decode("@}gqWX\u001Dj ;;3\u0012\u0014\u000E\0\u0018ôîáûÚÂÃÝÝÛ", ""), 0, false), 0);
                     return;
                 }
 
@@ -190,17 +190,17 @@ namespace WelreLio.Desktop
                         {
                             if (_brain.ConfirmRemoteLink(response.Item.RequestId, dialog.Authorization, true).Failed())
                             {
-                                ReportProgress(Localization.Get(Decode("", ""), 0, false), 0);
+                                ReportProgress(Localization.GetText(Decode("", ""), 0, false), 0);
                             }
                             else
                             {
-                                ReportProgress(Localization.Get(Decode("", ""), 0, false), 0);
+                                ReportProgress(Localization.GetText(Decode("", ""), 0, false), 0);
                             }
                         }
                     }
                     else
                     {
-                        ReportProgress(Localization.Get(Decode("<\u0011óåãì±åÂÙË®¬¤²", "þý;=âK\u001D\u0086"), 0, false), 0);
+                        ReportProgress(Localization.GetText(Decode("<\u0011óåãì±åÂÙË®¬¤²", "þý;=âK\u001D\u0086"), 0, false), 0);
                     }
 
                     Close();
@@ -226,7 +226,7 @@ namespace WelreLio.Desktop
                     return;
                 }
 
-                ReportProgress(Localization.Get(Decode("", ""), 0, false), 0);
+                ReportProgress(Localization.GetText(Decode("", ""), 0, false), 0);
                 if (result.Item.Count > 0)
                 {
                     WriteImportLog(result.Item, _sourcePath);
@@ -241,17 +241,17 @@ namespace WelreLio.Desktop
                     if (imported.Count > 0)
                     {
                         DesktopApp.Ui.ShowInfo(
-                            Localization.Get(Decode("éÊÞÚÎ·\u008E¸¹³\u0089\u008AÚ¾qx~jlbH@^!=53\u001A\u0010\u001E\u001A\u0014æÁâæòÖß", ""), 0, false),
-                            Localization.Get(Decode("÷¨¼¼¨\u0095¬\u0086\u0097\u0091jk=_SZ@DN\0.&<\u0003\u0013\u000B\u00118öøøöøïÀÄÔ°½", "\u001AÏßôxç"), 1, new string[] { imported.Count.ToString(Decode("Ï¸", "9Ý,>\u0091Ç\u0091!aöO\u00088")) }));
+                            Localization.GetText(Decode("éÊÞÚÎ·\u008E¸¹³\u0089\u008AÚ¾qx~jlbH@^!=53\u001A\u0010\u001E\u001A\u0014æÁâæòÖß", ""), 0, false),
+                            Localization.GetText(Decode("÷¨¼¼¨\u0095¬\u0086\u0097\u0091jk=_SZ@DN\0.&<\u0003\u0013\u000B\u00118öøøöøïÀÄÔ°½", "\u001AÏßôxç"), 1, new string[] { imported.Count.ToString(Decode("Ï¸", "9Ý,>\u0091Ç\u0091!aöO\u00088")) }));
                     }
 
                     if (!_intoCurrentBrain)
                     {
-                        string openOption = Localization.Get(Decode("", "\t\u0090\u0011$^áG1ê"), 0, false);
-                        string laterOption = Localization.Get(Decode("\u00022:!3\rD2\u0019\u0011åèø", ""), 0, false);
+                        string openOption = Localization.GetText(Decode("", "\t\u0090\u0011$^áG1ê"), 0, false);
+                        string laterOption = Localization.GetText(Decode("\u00022:!3\rD2\u0019\u0011åèø", ""), 0, false);
                         if (DesktopApp.Ui.Ask(
-                                Localization.Get(Decode("ÕÎÚÞÊË\u0082¤µ·\u008D\u008EÞ¾\u0093vbfoaF]GR 86", "ç ÑÂC6Á\u0096Ì?"), 0, false),
-                                Localization.Get(Decode("\u0081¢¦²\u0096\u009F¶\u0090`d`q3`DkV5\u0010/;(7\u0005>\u0008\u001AèÏæúËÇ", "C\u008F7¾\u0087r;l÷l¾&\u001A¨&"), 0, false),
+                                Localization.GetText(Decode("ÕÎÚÞÊË\u0082¤µ·\u008D\u008EÞ¾\u0093vbfoaF]GR 86", "ç ÑÂC6Á\u0096Ì?"), 0, false),
+                                Localization.GetText(Decode("\u0081¢¦²\u0096\u009F¶\u0090`d`q3`DkV5\u0010/;(7\u0005>\u0008\u001AèÏæúËÇ", "C\u008F7¾\u0087r;l÷l¾&\u001A¨&"), 0, false),
                                 new string[] { openOption, laterOption }) == openOption)
                         {
                             BrainEntry entry = DesktopApp.Brains.GetBrainEntries(brainId, true, true, false).Find(candidate => candidate.BrainId == newBrainId);
@@ -332,7 +332,7 @@ namespace WelreLio.Desktop
             _sourcePath = "";
             if (_selectedImporter is FolderImporter)
             {
-                var folderDialog = new SelectFolderDialog(Localization.Get(Decode("\u0087¸¬\u008C\u0098\u0085¼ifbz{\ryTTZ%9\u00124\u000E\r\u0015\u0005:ìíÿõÆüÆÂÑ¡", "CÙeL\u001F+(¼W"), 0, false))
+                var folderDialog = new SelectFolderDialog(Localization.GetText(Decode("\u0087¸¬\u008C\u0098\u0085¼ifbz{\ryTTZ%9\u00124\u000E\r\u0015\u0005:ìíÿõÆüÆÂÑ¡", "CÙeL\u001F+(¼W"), 0, false))
                 {
                     Multiselect = false
                 };
@@ -345,7 +345,7 @@ namespace WelreLio.Desktop
             }
             else
             {
-                var fileDialog = new OpenFileDialog(Localization.Get(Decode("ÙÕÅÒç·Óëÿ¦ÇÐÇÈÍ¯±¨÷Øú÷µ°¦³Ëã", "ë\u0098©\u0087Ì_í\u0018\u0011Wm)/Ò_¼¢"), 0, false));
+                var fileDialog = new OpenFileDialog(Localization.GetText(Decode("ÙÕÅÒç·Óëÿ¦ÇÐÇÈÍ¯±¨÷Øú÷µ°¦³Ëã", "ë\u0098©\u0087Ì_í\u0018\u0011Wm)/Ò_¼¢"), 0, false));
 
                 fileDialog.Filters.Add(new FileDialogFilter(Decode("ÄÏÐÖÐËÐÛÆøåöôÚäêó¸½ú¾´Îý¿´", "ê¥1£Ýà\u0017½1l"), patterns.ToArray()));
                 fileDialog.ActiveFilter = fileDialog.Filters[0];
@@ -401,7 +401,7 @@ namespace WelreLio.Desktop
                 {
                     Log.Error(LogMessage.Create(
                         string.Concat(Decode("Ñå÷áÐÂÍÁÙ§ê·¹¶\u008A\u0098\u0086\u009E#ndjvHJ\u0014R/9?%*E\u000F\u001C\u0014÷íýåôËÅ\u0088\u0099", "|*\u0086W3\u00AD,H£EÚÉ[³"), $"{ex}"), Array.Empty<object>()));
-                    ReportProgress(Localization.Get(Decode("NcesQ^\u001FmQ#5$>\u0001\u001D\u0015\u00138äåÿïÓÍ", "©\u001E²\u008CÜ"), 0, false) + Environment.NewLine + ex.Message, -1);
+                    ReportProgress(Localization.GetText(Decode("NcesQ^\u001FmQ#5$>\u0001\u001D\u0015\u00138äåÿïÓÍ", "©\u001E²\u008CÜ"), 0, false) + Environment.NewLine + ex.Message, -1);
                 }
 
                 _state = (_preview?.IsValid ?? false) ? ImportDialog.DialogState.Ready : ImportDialog.DialogState.Failed;
@@ -466,7 +466,7 @@ namespace WelreLio.Desktop
 
         private void BuildLayout()
         {
-            Title = Localization.Get(DecodeLayoutText("¨µ®ôä«Ù£µ", "-\u00A0ò\u001CýåÄ|ök"), 0, false);
+            Title = Localization.GetText(DecodeLayoutText("¨µ®ôä«Ù£µ", "-\u00A0ò\u001CýåÄ|ök"), 0, false);
             Width = 550;
             Padding = 0;
 
@@ -481,15 +481,15 @@ namespace WelreLio.Desktop
             root.PackStart(optionsBox);
 
             _newBrainRadio = new StyledRadioButton(
-                Localization.Get(DecodeLayoutText("\\qSECL{/,84\u0005G3\u0005\u001BäøöÔÄßíÄÜ\u00AD¥", "þî½i´%Zõ\u0088°ñÃ"), 0, false));
+                Localization.GetText(DecodeLayoutText("\\qSECL{/,84\u0005G3\u0005\u001BäøöÔÄßíÄÜ\u00AD¥", "þî½i´%Zõ\u0088°ñÃ"), 0, false));
 
             string currentBrainLabel =
-                Localization.Get(DecodeLayoutText("DykM[DsW$ <=O)\u000B\u0012)ëÉàøÉÉàÚþ±«¸¶", "T]Î\u008CYSt"), 0, false);
+                Localization.GetText(DecodeLayoutText("DykM[DsW$ <=O)\u000B\u0012)ëÉàøÉÉàÚþ±«¸¶", "T]Î\u008CYSt"), 0, false);
             bool canImportIntoBrain = _brain != null && _brain.Info != null &&
                                       _brain.ActiveThought != null && DesktopApp.IsConnected;
             if (canImportIntoBrain)
             {
-                currentBrainLabel = Localization.Get(DecodeLayoutText("ÆûíËÙÆý©¦¢º»Í«\u0095\u009CThLg}JD", "jøô7Gm0åÆ\u0097\u009B%Q\u0081D;ãÓ"), new string[]
+                currentBrainLabel = Localization.GetText(DecodeLayoutText("ÆûíËÙÆý©¦¢º»Í«\u0095\u009CThLg}JD", "jøô7Gm0åÆ\u0097\u009B%Q\u0081D;ãÓ"), new string[]
                 {
                     _brain.Info.Name,
                     _brain.ActiveThought.Name
@@ -499,7 +499,7 @@ namespace WelreLio.Desktop
             if (!DesktopApp.IsConnected)
             {
                 currentBrainLabel += DecodeLayoutText("á", "2c´wë«®ë") +
-                                     Localization.Get(DecodeLayoutText("1\u000CàéÖþÈÜÆÙÓê\u0084¼µ\u0099®\u0080¡\u0094aI`xII~GS", "\"Yc\u0098·\tý\u00A0²êì"), 0, false);
+                                     Localization.GetText(DecodeLayoutText("1\u000CàéÖþÈÜÆÙÓê\u0084¼µ\u0099®\u0080¡\u0094aI`xII~GS", "\"Yc\u0098·\tý\u00A0²êì"), 0, false);
             }
 
             _newBrainRadio.Active = true;
@@ -577,7 +577,7 @@ namespace WelreLio.Desktop
 
             _fileBox = new HBox();
             rightColumn.PackStart(_fileBox);
-            var headline = new HeaderLabel(Localization.Get(DecodeLayoutText("", ""), 0, false));
+            var headline = new HeaderLabel(Localization.GetText(DecodeLayoutText("", ""), 0, false));
             _fileBox.PackStart(headline);
 
             _fileEntry = new StyledTextEntry
@@ -602,11 +602,11 @@ namespace WelreLio.Desktop
             var buttonBox = new HBox { MarginRight = 15, MarginBottom = 15 };
             root.PackStart(buttonBox);
             _cancelButton =
-                new DialogButton(Localization.Get(DecodeLayoutText("ý³¹\u00A0´\u008CÇ³\u0096\u0090ehx", "¦B@\u0096"), 0, false));
+                new DialogButton(Localization.GetText(DecodeLayoutText("ý³¹\u00A0´\u008CÇ³\u0096\u0090ehx", "¦B@\u0096"), 0, false));
             _importButton =
-                new DialogButton(Localization.Get(DecodeLayoutText("\u007FP4$ -$\u000E\u000F\u0019\u0013ä¤ØõïÉßÀù·½¤¸°", "îÐm\tÝ"), 0, false));
+                new DialogButton(Localization.GetText(DecodeLayoutText("\u007FP4$ -$\u000E\u000F\u0019\u0013ä¤ØõïÉßÀù·½¤¸°", "îÐm\tÝ"), 0, false));
             _selectButton =
-                new DialogButton(Localization.Get(DecodeLayoutText("ÍæâöÒÓêÜÝ¯¥¶ö\u008C\u0083\u0081\u0091\u0098wL~t{C_", "!9XÑ\u0008zPHv"), 0, false));
+                new DialogButton(Localization.GetText(DecodeLayoutText("ÍæâöÒÓêÜÝ¯¥¶ö\u008C\u0083\u0081\u0091\u0098wL~t{C_", "!9XÑ\u0008zPHv"), 0, false));
             DialogBase.StyleButtons(new Widget[] { _cancelButton, _importButton, _selectButton });
 
             if (Platform.IsMac)

@@ -120,8 +120,8 @@ namespace WelreLio.Desktop
 			}
 			if (!__x_xxxx___xxxx_x_xxx.CanLink(trail.Start, trail.End))
 			{
-				string title = Localization.GetString(DecryptString("f@BX7\u000E60\u0014\u0008\u001C[5íüðôöÂþÑ×§ª¤¾±\u008Bª\u009C\u0088N`~|", "°5ðQ\u0015x\u0003B"), 0, false);
-				string message = Localization.GetString(DecryptString("", "G£\tÓÌ"), 1, false);
+				string title = Localization.GetText(DecryptString("f@BX7\u000E60\u0014\u0008\u001C[5íüðôöÂþÑ×§ª¤¾±\u008Bª\u009C\u0088N`~|", "°5ðQ\u0015x\u0003B"), 0, false);
+				string message = Localization.GetText(DecryptString("", "G£\tÓÌ"), 1, false);
 				AppServices.Dialogs.ShowMessage(title, message);
 				return;
 			}
@@ -180,8 +180,8 @@ namespace WelreLio.Desktop
 			selectedText = ______x_xx_xx_xx_xxxxxxx.GetText(__x_xxxx___xxxx_x_xxx.Selection.Start, __x_xxxx___xxxx_x_xxx.Selection.End, false);
 			if (!__x_xxxx___xxxx_x_xxx.CanLink(__x_xxxx___xxxx_x_xxx.Selection.Start, __x_xxxx___xxxx_x_xxx.Selection.End))
 			{
-				string title = Localization.GetString(DecryptString("âÜÎ¤»\u008A²´\u0090\u0084\u0080×HfywqMOa\\,\"-!5\u000C\u00047\u0017\rÊäúð", "Ï£ôDÎ¥\u0017ô½"), 0, false);
-				string message = Localization.GetString(DecryptString("QIYQH\u0007-9#1\u0017B:\u0014÷éãÿù÷ÎÞÜ£³§º²¥\u0085\u0083´iie", ""), 1, false);
+				string title = Localization.GetText(DecryptString("âÜÎ¤»\u008A²´\u0090\u0084\u0080×HfywqMOa\\,\"-!5\u000C\u00047\u0017\rÊäúð", "Ï£ôDÎ¥\u0017ô½"), 0, false);
+				string message = Localization.GetText(DecryptString("QIYQH\u0007-9#1\u0017B:\u0014÷éãÿù÷ÎÞÜ£³§º²¥\u0085\u0083´iie", ""), 1, false);
 				AppServices.Dialogs.ShowMessage(title, message);
 				return;
 			}

@@ -453,7 +453,7 @@ namespace WelreLio.Desktop
                     {
                         return true;
                     }
-                    App.Dialogs.ShowError(Localization.GetString(Decode("", "§\u0096´\u00A0\\4\n\u0014"), 0, false), Localization.GetString(Decode("`BSU/ `\0,\u0007\u000B\u0005\u001DQÀìý÷ÇÍ", "·wÑ#§bâÆ¿\u0014¨\u001B\u0019\u008F"), 1, false));
+                    App.Dialogs.ShowError(Localization.GetText(Decode("", "§\u0096´\u00A0\\4\n\u0014"), 0, false), Localization.GetText(Decode("`BSU/ `\0,\u0007\u000B\u0005\u001DQÀìý÷ÇÍ", "·wÑ#§bâÆ¿\u0014¨\u001B\u0019\u008F"), 1, false));
                 }
                 int countdown = DelayedStartupSeconds;
                 Xwt.Application.TimeoutInvoke(1000, () =>
@@ -549,13 +549,13 @@ namespace WelreLio.Desktop
             if (!meetsRequired)
             {
                 string neededVersion = requiredVersion > recommendedVersion ? requiredVersionText : recommendedVersionText;
-                App.Dialogs.ShowError(Localization.GetString(Decode("", "J\u0080à¡\u0007|f"), 0, false), Localization.GetString(Decode("s ? ;\u0006\rA8\u0018óÝ÷ëÓÎÁÛî¦»¤±\u00AD\u0083\u0089", "\u0081wå_èUÆ\u000B"), 1, new string[] { neededVersion }));
+                App.Dialogs.ShowError(Localization.GetText(Decode("", "J\u0080à¡\u0007|f"), 0, false), Localization.GetText(Decode("s ? ;\u0006\rA8\u0018óÝ÷ëÓÎÁÛî¦»¤±\u00AD\u0083\u0089", "\u0081wå_èUÆ\u000B"), 1, new string[] { neededVersion }));
                 return false;
             }
             if (!App.Settings.AcceptedBrainIds.Contains(brainId))
             {
                 VersionWarningDialog dialog = new VersionWarningDialog(brainId, recommendedVersionText);
-                return dialog.Run(Current) == Localization.GetString(Decode(";õóúúò\u008Dåú", ""), 0, false);
+                return dialog.Run(Current) == Localization.GetText(Decode(";õóúúò\u008Dåú", ""), 0, false);
             }
             return true;
         }
@@ -801,7 +801,7 @@ namespace WelreLio.Desktop
             MarkUserOpened(userId);
             SaveCurrentEditor();
             BrainTab tab = new BrainTab(userId, true, refresh);
-            TabItem item = Browser.AddTab(Localization.GetString(Decode("®\u0081\u009Bkg\\~mQ\u0002qH !!%", "@\u007Fq»Û.z³"), 0, false), tab, null, null);
+            TabItem item = Browser.AddTab(Localization.GetText(Decode("®\u0081\u009Bkg\\~mQ\u0002qH !!%", "@\u007Fq»Û.z³"), 0, false), tab, null, null);
             Browser.SelectedTab = item;
             tab.Initialize();
             WindowSession.Save();
@@ -814,7 +814,7 @@ namespace WelreLio.Desktop
             SaveCurrentEditor();
             BrainTab tab = new BrainTab(userId, false, false);
             tab.ShowInbox(userId);
-            TabItem item = Browser.AddTab(Localization.GetString(Decode("Íúò×ÏßÌé¯¨£õ£\u008D\u0094Ù·ho{c", ""), 0, false), tab, null, null);
+            TabItem item = Browser.AddTab(Localization.GetText(Decode("Íúò×ÏßÌé¯¨£õ£\u008D\u0094Ù·ho{c", ""), 0, false), tab, null, null);
             Browser.SelectedTab = item;
             tab.Initialize();
             WindowSession.Save();
@@ -1050,10 +1050,10 @@ namespace WelreLio.Desktop
                     RemoteBrain remoteBrain = App.Sync.GetRemoteBrain(brain.Info);
                     if (remoteBrain != null && remoteBrain.IsAvailable)
                     {
-                        string title = Localization.GetString(Decode("", "\u0095Í)ÀV"), 0, false);
-                        string message = Localization.GetString(Decode("", "ÏìÃØ°c®î"), 1, false);
-                        string download = Localization.GetString(Decode("1\u000Fõüàø³÷ÒÜÚ", "a7Ô\u0006\u008C½ÄÂqZ®"), 0, false);
-                        string cancel = Localization.GetString(Decode("a_ELP(c\u0017:\u000C\n\u0015\u001B", ""), 0, false);
+                        string title = Localization.GetText(Decode("", "\u0095Í)ÀV"), 0, false);
+                        string message = Localization.GetText(Decode("", "ÏìÃØ°c®î"), 1, false);
+                        string download = Localization.GetText(Decode("1\u000Fõüàø³÷ÒÜÚ", "a7Ô\u0006\u008C½ÄÂqZ®"), 0, false);
+                        string cancel = Localization.GetText(Decode("a_ELP(c\u0017:\u000C\n\u0015\u001B", ""), 0, false);
                         if (App.Dialogs.Ask(title, message, new string[] { download, cancel }) == download)
                         {
                             App.Sync.DownloadBrain(brain.Info, false, false, thoughtId);
@@ -1061,7 +1061,7 @@ namespace WelreLio.Desktop
                         return;
                     }
                 }
-                App.Dialogs.ShowError(Localization.GetString(Decode("", "\u0091¸Z^½\u0010ó«"), 0, false), Localization.GetString(Decode("+\u0008\u0007\u0008ãîõ¹ÚÀßÇÓ¯©»¿²\u008A¿\u009A\u0096togbSK_tV5)*", "|pð\u0088Y|"), 1, false));
+                App.Dialogs.ShowError(Localization.GetText(Decode("", "\u0091¸Z^½\u0010ó«"), 0, false), Localization.GetText(Decode("+\u0008\u0007\u0008ãîõ¹ÚÀßÇÓ¯©»¿²\u008A¿\u009A\u0096togbSK_tV5)*", "|pð\u0088Y|"), 1, false));
             }
         }
 
@@ -1152,7 +1152,7 @@ namespace WelreLio.Desktop
                 {
                     if (ArchiveInfo.Read(path) == null)
                     {
-                        App.Dialogs.ShowError(Localization.GetString(Decode("", "\u0017°ÄÙÅä\u0004v¸"), 0, false), Localization.GetString(Decode("\u0002$57\r\u000E^5\u000CäåýÎÉÍÂÓ\u0093\u008D¥¤¸\u008C\u008E\u008A·\u008Eeb|MHBCPz*&4", ""), 0, false));
+                        App.Dialogs.ShowError(Localization.GetText(Decode("", "\u0017°ÄÙÅä\u0004v¸"), 0, false), Localization.GetText(Decode("\u0002$57\r\u000E^5\u000CäåýÎÉÍÂÓ\u0093\u008D¥¤¸\u008C\u008E\u008A·\u008Eeb|MHBCPz*&4", ""), 0, false));
                         return;
                     }
                     if (brain != null)
@@ -1161,7 +1161,7 @@ namespace WelreLio.Desktop
                         archiveDialog.Run(Current);
                         return;
                     }
-                    App.Dialogs.ShowError(Localization.GetString(Decode(">èéãùú\u008AéÀØ©©\u009A½¹\u008E\u008Fß¬isbp", ""), 0, false), Localization.GetString(Decode("\u0087£°´°\u0081Ã¶\u0089bc\u007FLwC@Q\u0015\u00071$2,\u000B\r\u001F.éíâóÊÅØóÝ¤¢ª", "\u009A,÷\u0005£O"), 0, false));
+                    App.Dialogs.ShowError(Localization.GetText(Decode(">èéãùú\u008AéÀØ©©\u009A½¹\u008E\u008Fß¬isbp", ""), 0, false), Localization.GetText(Decode("\u0087£°´°\u0081Ã¶\u0089bc\u007FLwC@Q\u0015\u00071$2,\u000B\r\u001F.éíâóÊÅØóÝ¤¢ª", "\u009A,÷\u0005£O"), 0, false));
                     return;
                 }
                 ImportFilesToInbox(paths);
@@ -1175,20 +1175,20 @@ namespace WelreLio.Desktop
             Guid? userId = Current?.CurrentUserId;
             if (!userId.HasValue || userId.Value == Account.LocalUserId)
             {
-                App.Dialogs.ShowError(Localization.GetString(Decode("", "Zu2Y16ìÅ\u0004§"), 0, false), Localization.GetString(Decode("Yy|JT\u001Dt.\u001D<3/%\u001D\u0013\u0010ìæìùùæØÃ×Í", "\u0085cÒT«¸Ü´²Ú,"), 1, false));
+                App.Dialogs.ShowError(Localization.GetText(Decode("", "Zu2Y16ìÅ\u0004§"), 0, false), Localization.GetText(Decode("Yy|JT\u001Dt.\u001D<3/%\u001D\u0013\u0010ìæìùùæØÃ×Í", "\u0085cÒT«¸Ü´²Ú,"), 1, false));
                 return;
             }
             Result<Unit> result = App.Brains.GetUserApi(userId.Value).ImportFiles(ImportKind.Files, paths);
             if (result.IsSuccess)
             {
                 string message = paths.Length > 1
-                    ? Localization.GetString(Decode("Êäó÷ç\u0088äÀÞ¯º\u0091³º\u0080\u0088§\u0095@{q~pgCK", ""), new string[] { paths.Length.ToString(Decode("Ô\u0091", "")) })
-                    : Localization.GetString(Decode("&\u0018\u001Fëó¼ÐÔÂÃôØ§¯µ\u008C°¤\u009F\u0095\u0092mH~`", ""), 0, false);
+                    ? Localization.GetText(Decode("Êäó÷ç\u0088äÀÞ¯º\u0091³º\u0080\u0088§\u0095@{q~pgCK", ""), new string[] { paths.Length.ToString(Decode("Ô\u0091", "")) })
+                    : Localization.GetText(Decode("&\u0018\u001Fëó¼ÐÔÂÃôØ§¯µ\u008C°¤\u009F\u0095\u0092mH~`", ""), 0, false);
                 App.Dialogs.ShowNotification(Notification.Create(message, userId.Value, Notification.Target.Inbox, NotificationPriority.Normal));
             }
             else
             {
-                App.Dialogs.ShowError(Localization.GetString(Decode("/\u0003\u0016\u0014ú§Öö÷ÉÉ×î®\u0089«²", "Ï\u0015'ZÆ\u0014#"), 0, false), Localization.GetString(Decode("Jdswg\u0008kUR.,4\u00031$\u0008\u0017", ""), 1, false));
+                App.Dialogs.ShowError(Localization.GetText(Decode("/\u0003\u0016\u0014ú§Öö÷ÉÉ×î®\u0089«²", "Ï\u0015'ZÆ\u0014#"), 0, false), Localization.GetText(Decode("Jdswg\u0008kUR.,4\u00031$\u0008\u0017", ""), 1, false));
             }
             lastFilesImportTime = DateTime.UtcNow;
             Util.TimeoutInvoke(2100, () =>
@@ -1261,11 +1261,11 @@ namespace WelreLio.Desktop
                     }
                     if (missingBrain != null)
                     {
-                        string title = Localization.GetString(Decode("", ""), 0, false);
-                        string message = Localization.GetString(Decode("ÃðïÐËÖÝ\u0091\u0084¿µ²\u008CÇ¥¥²HlbrEHDRj*\u001E67\u000E\u001C\n4\u000Fåâü", "^¶\u0003v"), 1, false);
-                        string openOnWeb = Localization.GetString(Decode("", ""), 0, false);
-                        string download = Localization.GetString(Decode("", "8\u0007`\u0088"), 0, false);
-                        string cancel = Localization.GetString(Decode("", ""), 0, false);
+                        string title = Localization.GetText(Decode("", ""), 0, false);
+                        string message = Localization.GetText(Decode("ÃðïÐËÖÝ\u0091\u0084¿µ²\u008CÇ¥¥²HlbrEHDRj*\u001E67\u000E\u001C\n4\u000Fåâü", "^¶\u0003v"), 1, false);
+                        string openOnWeb = Localization.GetText(Decode("", ""), 0, false);
+                        string download = Localization.GetText(Decode("", "8\u0007`\u0088"), 0, false);
+                        string cancel = Localization.GetText(Decode("", ""), 0, false);
                         string answer = App.Dialogs.Ask(title, message, new string[] { download, openOnWeb, cancel });
                         if (answer == download)
                         {
@@ -1298,8 +1298,8 @@ namespace WelreLio.Desktop
                         }
                         return true;
                     }
-                    string notFound = Localization.GetString(Decode("", ">\u0090\u009ExM"), new string[] { GuidFormat.ToShortString(brainId) });
-                    App.Dialogs.ShowError(Localization.GetString(Decode("bSN7*5<N%\u001C\u0014\u0015í¤ÄÊÓèÌÂý£\u00A0¼\u0083·\u0091\u0080\u0096", ")&´+Y\u00038\u00054"), 0, false), notFound);
+                    string notFound = Localization.GetText(Decode("", ">\u0090\u009ExM"), new string[] { GuidFormat.ToShortString(brainId) });
+                    App.Dialogs.ShowError(Localization.GetText(Decode("bSN7*5<N%\u001C\u0014\u0015í¤ÄÊÓèÌÂý£\u00A0¼\u0083·\u0091\u0080\u0096", ")&´+Y\u00038\u00054"), 0, false), notFound);
                     logger.Warn(LogFormat.Format(string.Concat(new string[] { Decode("", ""), url, Decode("", "òµú0\u000C\u0015b"), brainId.ToString(), Decode("\tD_Q0+;.L\u0001\u000BL]", "¯\u0003Ì©\t"), thoughtId.ToString() }), Array.Empty<object>()), 1131);
                     return true;
                 }

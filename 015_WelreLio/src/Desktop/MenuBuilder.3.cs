@@ -26,11 +26,11 @@ namespace WelreLio.Desktop
 					{
 						var iReverseIndex = miSortOrder;
 						var schemeLabel = entries[nn].Name;
-						var miEntry = new MenuItem(Localization.GetString(DecodeString("éÞÕÒ§£°õ§\u008D\u0099\u0083ÐScpt", "]e=ª6ß\u0099o"), new[] { schemeLabel }));
+						var miEntry = new MenuItem(Localization.GetText(DecodeString("éÞÕÒ§£°õ§\u008D\u0099\u0083ÐScpt", "]e=ª6ß\u0099o"), new[] { schemeLabel }));
 						miEntry.Clicked += (sender, args) =>
 						{
 							brain.GoToHistory(iReverseIndex);
-							var wCommand = UndoableCommand.Create(Localization.GetString(DecodeString("´d{|wzA\u0005w])3`\02\u0007\u0005", "\u0093Rw\u009CJ-"), new[] { iReverseIndex == -1 ? schemeLabel : (-iReverseIndex).ToString() + DecodeString("\u008BÓÚ´®¡»¯", "") }), BrainWindow.CurrentBrain.CommandContext, BrainWindow.CurrentBrain.Navigator.Position, UndoableCommand.CommandKind.Navigation, CommandFlags.None);
+							var wCommand = UndoableCommand.Create(Localization.GetText(DecodeString("´d{|wzA\u0005w])3`\02\u0007\u0005", "\u0093Rw\u009CJ-"), new[] { iReverseIndex == -1 ? schemeLabel : (-iReverseIndex).ToString() + DecodeString("\u008BÓÚ´®¡»¯", "") }), BrainWindow.CurrentBrain.CommandContext, BrainWindow.CurrentBrain.Navigator.Position, UndoableCommand.CommandKind.Navigation, CommandFlags.None);
 							AppServices.Instance.ExecuteCommand(wCommand);
 						};
 						historyItems.Add(miEntry);
@@ -43,7 +43,7 @@ namespace WelreLio.Desktop
 					}
 					else
 					{
-						var miCategories = new MenuItem(Localization.GetString(DecodeString("\\}qS\u0003aU&&", ""), 0, false));
+						var miCategories = new MenuItem(Localization.GetText(DecodeString("\\}qS\u0003aU&&", ""), 0, false));
 						items.Add(miCategories);
 						miCategories.SubMenu = new AppMenu();
 						var miDefault = CreateDefaultItem(window);
@@ -62,12 +62,12 @@ namespace WelreLio.Desktop
 					for (var nn = 0; nn < entries.Count; ++nn)
 					{
 						var schemeLabel = entries[nn].Name;
-						var miEntry = new MenuItem(Localization.GetString(DecodeString("bGB[\\*/|\u001C\u0004\u000E\u001A[.æîþ", ""), new[] { schemeLabel }));
+						var miEntry = new MenuItem(Localization.GetText(DecodeString("bGB[\\*/|\u001C\u0004\u000E\u001A[.æîþ", ""), new[] { schemeLabel }));
 						var iReverseIndex = miSortOrder;
 						miEntry.Clicked += (sender, args) =>
 						{
 							brain.GoToHistory(iReverseIndex);
-							var wCommand = UndoableCommand.Create(Localization.GetString(DecodeString("ô¥´½´»\u0086Ä´\u009Cis GyGE", ""), new[] { iReverseIndex == 1 ? schemeLabel : iReverseIndex.ToString() + DecodeString("¢èóã÷ÊÂÀ", "") }), BrainWindow.CurrentBrain.CommandContext, BrainWindow.CurrentBrain.Navigator.Position, UndoableCommand.CommandKind.Navigation, CommandFlags.None);
+							var wCommand = UndoableCommand.Create(Localization.GetText(DecodeString("ô¥´½´»\u0086Ä´\u009Cis GyGE", ""), new[] { iReverseIndex == 1 ? schemeLabel : iReverseIndex.ToString() + DecodeString("¢èóã÷ÊÂÀ", "") }), BrainWindow.CurrentBrain.CommandContext, BrainWindow.CurrentBrain.Navigator.Position, UndoableCommand.CommandKind.Navigation, CommandFlags.None);
 							AppServices.Instance.ExecuteCommand(wCommand);
 						};
 						historyItems.Add(miEntry);
@@ -80,7 +80,7 @@ namespace WelreLio.Desktop
 					}
 					else
 					{
-						var miCategories = new MenuItem(Localization.GetString(DecodeString("ÃðòÖ\u0084ãÝÛ©", "\u001FÖ¶áíu¶22/"), 0, false));
+						var miCategories = new MenuItem(Localization.GetText(DecodeString("ÃðòÖ\u0084ãÝÛ©", "\u001FÖ¶áíu¶22/"), 0, false));
 						items.Add(miCategories);
 						miCategories.SubMenu = new AppMenu();
 						var miDefault = CreateDefaultItem(window);
@@ -137,7 +137,7 @@ namespace WelreLio.Desktop
 		private static MenuItem CreateCategoriesMenu(MenuHost window)
 		{
 			var brain = BrainWindow.CurrentBrain;
-			var miCategories = new MenuItem(Localization.GetString(DecodeString("", ""), 0, false));
+			var miCategories = new MenuItem(Localization.GetText(DecodeString("", ""), 0, false));
 			if (brain == null)
 			{
 				return null;
@@ -153,7 +153,7 @@ namespace WelreLio.Desktop
 			categories = categories.OrderBy(n => n.Name).ToArray();
 			if (categories.Length == 0)
 			{
-				var miEmpty = new MenuItem(Localization.GetString(DecodeString("äØ´¤\u00A0\u00ADÎ©\u0081¦\u009DrnvKEWAGH0", ".5À\u0092^°"), 0, false));
+				var miEmpty = new MenuItem(Localization.GetText(DecodeString("äØ´¤\u00A0\u00ADÎ©\u0081¦\u009DrnvKEWAGH0", ".5À\u0092^°"), 0, false));
 				miEmpty.Sensitive = false;
 				miCategories.SubMenu.Items.Add(miEmpty);
 			}
@@ -181,7 +181,7 @@ namespace WelreLio.Desktop
 		{
 			var brain = BrainWindow.CurrentBrain;
 			var isNotepad = mode == LinkMenuMode.Notepad;
-			var miLinks = new MenuItem(Localization.GetString(isNotepad ? DecodeString(":ïêãôòÇ\u0084åÐÐ³ª¼¯Ì»\u0095\u0087\u0092gnqOCN", "\u001Eòê}Olí\u0089H") : DecodeString("<\u001D\u0011ó£ÀúÅÚ", ""), 0, false));
+			var miLinks = new MenuItem(Localization.GetText(isNotepad ? DecodeString(":ïêãôòÇ\u0084åÐÐ³ª¼¯Ì»\u0095\u0087\u0092gnqOCN", "\u001Eòê}Olí\u0089H") : DecodeString("<\u001D\u0011ó£ÀúÅÚ", ""), 0, false));
 			if (brain == null || brain.State.ActiveThought == null)
 			{
 				return null;
@@ -197,14 +197,14 @@ namespace WelreLio.Desktop
 			var scanResult = brain.ScanLinks();
 			if (!isNotepad)
 			{
-				var miCreate = new MenuItem(Localization.GetString(DecodeString("", "GâÀÕÚE\u0093Wð"), 0, false));
+				var miCreate = new MenuItem(Localization.GetText(DecodeString("", "GâÀÕÚE\u0093Wð"), 0, false));
 				if (canCreateLinks)
 				{
 					miCreate.Clicked += (sender, args) =>
 													{
 														if (!AppServices.IsLinkCreationAvailable)
 														{
-															AppServices.Instance.ShowMessage(Localization.GetString(DecodeString("", ""), 0, false), Localization.GetString(DecodeString("XWIV\u007F%!;?2\nE&\0ðâýÔòÇþÐßÌ\u008F£\u0084©\u008D", "¨;¥\u0094Îù°"), 0, false));
+															AppServices.Instance.ShowMessage(Localization.GetText(DecodeString("", ""), 0, false), Localization.GetText(DecodeString("XWIV\u007F%!;?2\nE&\0ðâýÔòÇþÐßÌ\u008F£\u0084©\u008D", "¨;¥\u0094Îù°"), 0, false));
 															return;
 														}
 														var wContent = new LinkCreationDialog(BrainWindow.MainInstance, brain.State.ActiveThought.Id, LinkCreationScheme.CreateLinkOutRep, NotepadLinkType.OutRepLinkToExistingNote);
@@ -225,7 +225,7 @@ namespace WelreLio.Desktop
 			{
 				var miWarning = new MenuItem();
 				miWarning.Sensitive = false;
-				miWarning.Label = string.Format(Localization.GetString(DecodeString("", "¹¬I¬\u001Bö^\u0099"), 0, false), MaxLinkCount, scanResult.TotalCount);
+				miWarning.Label = string.Format(Localization.GetText(DecodeString("", "¹¬I¬\u001Bö^\u0099"), 0, false), MaxLinkCount, scanResult.TotalCount);
 				miLinks.SubMenu.Items.Add(miWarning);
 			}
 			var topicId = isNotepad ? brain.State.TopicId : brain.State.ActiveTopic.Id;

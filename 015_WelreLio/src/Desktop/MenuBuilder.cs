@@ -30,11 +30,11 @@ public partial class MenuBuilder
                 {
                     int target = offset;
                     string title = entry.Title;
-                    MenuItem entryItem = new MenuItem(Localization.GetString(Decode("+\0\u001B\u0010ååö·åÃÇÁ\u0092\u0096¤µ·", ""), new string[] { title }));
+                    MenuItem entryItem = new MenuItem(Localization.GetText(Decode("+\0\u001B\u0010ååö·åÃÇÁ\u0092\u0096¤µ·", ""), new string[] { title }));
                     entryItem.Clicked += (sender, args) =>
                     {
                         brain.Navigate(target);
-                        string label = Localization.GetString(Decode("QFYBYX#c\u0011?\u000B\u001D^\"\u0010áã", "®\u001B\tIí"), new string[] { target == -1 ? title : (-target).ToString() + Decode("", "") });
+                        string label = Localization.GetText(Decode("QFYBYX#c\u0011?\u000B\u001D^\"\u0010áã", "®\u001B\tIí"), new string[] { target == -1 ? title : (-target).ToString() + Decode("", "") });
                         UserAction action = UserAction.Create(label, BrainWindow.CurrentBrain.Identifier, BrainWindow.CurrentBrain.Info.Name, UserAction.Kind.Navigation, ActionOrigin.Menu);
                         App.Services.Record(action);
                     };
@@ -48,7 +48,7 @@ public partial class MenuBuilder
                 }
                 else
                 {
-                    MenuItem moreItem = new MenuItem(Localization.GetString(Decode("", "Ý\u008F\u000EFö"), 0, false));
+                    MenuItem moreItem = new MenuItem(Localization.GetText(Decode("", "Ý\u008F\u000EFö"), 0, false));
                     items.Add(moreItem);
                     moreItem.SubMenu = new AppMenu();
                     MenuItem historyItem = CreateHistoryItem(window);
@@ -67,12 +67,12 @@ public partial class MenuBuilder
                 foreach (HistoryEntry entry in entries)
                 {
                     string title = entry.Title;
-                    MenuItem entryItem = new MenuItem(Localization.GetString(Decode("¹md}vpA\u0002v^(<a\u00048\0\u0004", ""), new string[] { title }));
+                    MenuItem entryItem = new MenuItem(Localization.GetText(Decode("¹md}vpA\u0002v^(<a\u00048\0\u0004", ""), new string[] { title }));
                     int target = offset;
                     entryItem.Clicked += (sender, args) =>
                     {
                         brain.Navigate(target);
-                        string label = Localization.GetString(Decode("\u0085ª¥®\u0085\u008C\u0097×Dlfb3vNVV", "ß\u0083¤ÀÎýkÀ"), new string[] { target == 1 ? title : target.ToString() + Decode("J\u0010\u001B\u000Bïâúè", " h!ÀÀ?G¹|¹s") });
+                        string label = Localization.GetText(Decode("\u0085ª¥®\u0085\u008C\u0097×Dlfb3vNVV", "ß\u0083¤ÀÎýkÀ"), new string[] { target == 1 ? title : target.ToString() + Decode("J\u0010\u001B\u000Bïâúè", " h!ÀÀ?G¹|¹s") });
                         UserAction action = UserAction.Create(label, BrainWindow.CurrentBrain.Identifier, BrainWindow.CurrentBrain.Info.Name, UserAction.Kind.Navigation, ActionOrigin.Menu);
                         App.Services.Record(action);
                     };
@@ -86,7 +86,7 @@ public partial class MenuBuilder
                 }
                 else
                 {
-                    MenuItem moreItem = new MenuItem(Localization.GetString(Decode("", ""), 0, false));
+                    MenuItem moreItem = new MenuItem(Localization.GetText(Decode("", ""), 0, false));
                     items.Add(moreItem);
                     moreItem.SubMenu = new AppMenu();
                     MenuItem historyItem = CreateHistoryItem(window);
@@ -139,7 +139,7 @@ public partial class MenuBuilder
     private static MenuItem CreateBrainsMenuItem(MainWindow window)
     {
         BrainBase brain = BrainWindow.CurrentBrain;
-        MenuItem menuItem = new MenuItem(Localization.GetString(Decode("1æää¶ÌÇÛÑß\u0090¬\u00A0¸¬\u0091\u009F", ""), 0, false));
+        MenuItem menuItem = new MenuItem(Localization.GetText(Decode("1æää¶ÌÇÛÑß\u0090¬\u00A0¸¬\u0091\u009F", ""), 0, false));
         if (brain == null)
         {
             return null;
@@ -153,7 +153,7 @@ public partial class MenuBuilder
         brains = brains.OrderBy(info => info.Name).ToArray();
         if (brains.Length == 0)
         {
-            MenuItem emptyItem = new MenuItem(Localization.GetString(Decode("i'9?%*K\"\u001C)àþêòÏÁÛÝË´´", "cV\rtºáìy\u0015E"), 0, false));
+            MenuItem emptyItem = new MenuItem(Localization.GetText(Decode("i'9?%*K\"\u001C)àþêòÏÁÛÝË´´", "cV\rtºáìy\u0015E"), 0, false));
             emptyItem.Sensitive = false;
             menuItem.SubMenu.Items.Add(emptyItem);
         }
@@ -181,7 +181,7 @@ public partial class MenuBuilder
     {
         Brain brain = BrainWindow.CurrentBrain;
         bool pins = kind == ThoughtListMenu.Pins;
-        MenuItem menuItem = new MenuItem(Localization.GetString(pins ? Decode("\u0083¨£¸½\u008D\u008Eß¬hh{rtW\u0004c]O*,7>6\u0008\u0017", "HO÷1izf¢\u009A") : Decode("", "Õ\u000FG#³IØ1µ"), 0, false));
+        MenuItem menuItem = new MenuItem(Localization.GetText(pins ? Decode("\u0083¨£¸½\u008D\u008Eß¬hh{rtW\u0004c]O*,7>6\u0008\u0017", "HO÷1izf¢\u009A") : Decode("", "Õ\u000FG#³IØ1µ"), 0, false));
         if (brain == null || brain.State.ActiveThought == null)
         {
             return null;
@@ -199,14 +199,14 @@ public partial class MenuBuilder
         PagedResult<Thought> thoughts = (PagedResult<Thought>)result;
         if (!pins)
         {
-            MenuItem addItem = new MenuItem(Localization.GetString(Decode("", "à4\u00AD\\û\u0087\u0010&Z"), 0, false));
+            MenuItem addItem = new MenuItem(Localization.GetText(Decode("", "à4\u00AD\\û\u0087\u0010&Z"), 0, false));
             if (canAdd)
             {
                 addItem.Clicked += (sender, args) =>
                 {
                     if (!App.IsOnline)
                     {
-                        App.Services.ShowMessage(Localization.GetString(Decode("kF^'\u000C4>*\u000C\u0003\u001DTÔøèäüÀÎæÖ\u0090µ¡", "Ú\u0007\u0002I"), 0, false), Localization.GetString(Decode("", ""), 0, false));
+                        App.Services.ShowMessage(Localization.GetText(Decode("kF^'\u000C4>*\u000C\u0003\u001DTÔøèäüÀÎæÖ\u0090µ¡", "Ú\u0007\u0002I"), 0, false), Localization.GetText(Decode("", ""), 0, false));
                         return;
                     }
                     NewThoughtDialog dialog = new NewThoughtDialog(BrainWindow.Context, ((Entity)brain.State.ActiveThought).Id, LinkRelation.Child, ThoughtKind.Tag);
@@ -227,7 +227,7 @@ public partial class MenuBuilder
         {
             MenuItem limitItem = new MenuItem();
             limitItem.Sensitive = false;
-            limitItem.Label = string.Format(Localization.GetString(Decode("øÙ°¹°¿ºÈ©\u009D\u0088sfpavHJyZ:\u0008=8+\u000B\u0018<\u001CÕéèå", "ãA>RäÇU4*ò\u008E\u000By"), 0, false), _x___x_x_x_______x___xx, thoughts.TotalCount);
+            limitItem.Label = string.Format(Localization.GetText(Decode("øÙ°¹°¿ºÈ©\u009D\u0088sfpavHJyZ:\u0008=8+\u000B\u0018<\u001CÕéèå", "ãA>RäÇU4*ò\u008E\u000By"), 0, false), _x___x_x_x_______x___xx, thoughts.TotalCount);
             menuItem.SubMenu.Items.Add(limitItem);
         }
         Guid? rootId = pins ? brain.State.PinsRootId : brain.State.HomeThought.Id;

@@ -18,10 +18,10 @@ namespace WelreLio.Desktop
         }
         private void Build (Boolean singleButton, String message, String details)
         {
-            Title = Localization.GetString(Decode("","b\u0092xéð\u001FO"),0,false);
-            var label = new ThemedLabel (Localization.GetString(Decode("ü²µ¡§ò¶\u0084\u0094\u0080pbmayGoCJP4","A\u0097fz6ñ*ä%Ã\u001Bc"),1,String.Join ('\n', message, details))) {Wrap = WrapMode.Word};
-            if (singleButton) SetButtons (Localization.GetString(Decode("","\u0017<3Ë±/¿`a¦\u0006"),0,false));
-            else SetButtons (Localization.GetString(Decode("","¥áû«\u0015"),0,false),Localization.GetString(Decode("µ\u0085\u008Ci\u007F:IGZDVL1","f«±-Ò\u0017µ\\mNÒ4\u0018"),0,false));
+            Title = Localization.GetText(Decode("","b\u0092xéð\u001FO"),0,false);
+            var label = new ThemedLabel (Localization.GetText(Decode("ü²µ¡§ò¶\u0084\u0094\u0080pbmayGoCJP4","A\u0097fz6ñ*ä%Ã\u001Bc"),1,String.Join ('\n', message, details))) {Wrap = WrapMode.Word};
+            if (singleButton) SetButtons (Localization.GetText(Decode("","\u0017<3Ë±/¿`a¦\u0006"),0,false));
+            else SetButtons (Localization.GetText(Decode("","¥áû«\u0015"),0,false),Localization.GetText(Decode("µ\u0085\u008Ci\u007F:IGZDVL1","f«±-Ò\u0017µ\\mNÒ4\u0018"),0,false));
             Content = label;
             Width = 600;
         }
@@ -60,10 +60,10 @@ namespace WelreLio.Desktop
         {
             Title = title;
             Width = 450;
-            SetButtons (actionButtonText, Localization.GetString(Decode("x4<;93J(\u0013\u0017ãââ","IìK¸#¤\u0008\u0081Ùì"),0,false));
+            SetButtons (actionButtonText, Localization.GetText(Decode("x4<;93J(\u0013\u0017ãââ","IìK¸#¤\u0008\u0081Ùì"),0,false));
             var layout = new VBox { Spacing = 20 };
             Content = layout;
-            var versionLabel = new ThemedLabel (Localization.GetString(Decode("","Ð\u001Ecù¬15\u008C"),0,version.ToString ()));
+            var versionLabel = new ThemedLabel (Localization.GetText(Decode("","Ð\u001Ecù¬15\u008C"),0,version.ToString ()));
             layout.PackStart (versionLabel);
             notesView = new NotesView(Ixlerio.Notes.NotesViewMode.ReadOnly, false, true, false);
             notesView.Renderer.Style.SetPadding (0, 0, 5, 5);
@@ -85,13 +85,13 @@ namespace WelreLio.Desktop
             };
             if (isBeta)
             {
-                var betaLabel = new ThemedLabel (Localization.GetString(Decode("ÄîïùóÄ\u0084äÈÛ§¹±õ±\u008C\u0082\u0081\u0097ehgIGXE^L (","´ÕÀ5m½"),0,false));
+                var betaLabel = new ThemedLabel (Localization.GetText(Decode("ÄîïùóÄ\u0084äÈÛ§¹±õ±\u008C\u0082\u0081\u0097ehgIGXE^L (","´ÕÀ5m½"),0,false));
                 betaLabel.Font = betaLabel.Font.WithWeight (FontWeight.Bold);
                 layout.PackStart (betaLabel);
             }
             if (!manualCheck)
             {
-                skipCheckBox = new ThemedCheckBox (Localization.GetString(isBeta ? Decode("","Ä\u008Dû\u000BäÃb|") : Decode("*\u001C\u001Dïåö¶ÊÖÉÕÏ§ç\u0094¸\u0090\u008A\u0098¡\u009Fo`~s_BMZT","¨\u000F~8Ä"),0,false));
+                skipCheckBox = new ThemedCheckBox (Localization.GetText(isBeta ? Decode("","Ä\u008Dû\u000BäÃb|") : Decode("*\u001C\u001Dïåö¶ÊÖÉÕÏ§ç\u0094¸\u0090\u008A\u0098¡\u009Fo`~s_BMZT","¨\u000F~8Ä"),0,false));
                 skipCheckBox.Toggled += (sender, e) =>
                 {
                     if (isBeta)

@@ -17,7 +17,7 @@ public class ButtonDialog : DialogBase
 
     public void SetDefaultButton(Action onClick)
     {
-        SetDefaultButton(Localization.GetString(DecodeString("", "©{\u001A\u0095·m¬1"), 0, false), onClick);
+        SetDefaultButton(Localization.GetText(DecodeString("", "©{\u001A\u0095·m¬1"), 0, false), onClick);
     }
 
     private static string DecodeString(string text, string key)
@@ -49,7 +49,7 @@ public class ButtonDialog : DialogBase
 
     public void AddCancelButton()
     {
-        cancelButton = new DialogButton(Localization.GetString(DecodeString("", "n\u0094·áÆW\""), 0, false));
+        cancelButton = new DialogButton(Localization.GetText(DecodeString("", "n\u0094·áÆW\""), 0, false));
         cancelButton.Clicked += delegate
         {
             cancelAction.Invoke();
@@ -93,9 +93,9 @@ public class MiniCalendarWindow : ButtonDialog
     public MiniCalendarWindow()
     {
         AddCancelButton();
-        SetDefaultButton(Localization.GetString(DecodeString("\u00022:!3\rD5\u001D\u0013ãùñ", "\u0088·Ã<Ù!ü\r"), 0, false), ImportAndClose);
+        SetDefaultButton(Localization.GetText(DecodeString("\u00022:!3\rD5\u001D\u0013ãùñ", "\u0088·Ã<Ù!ü\r"), 0, false), ImportAndClose);
         layoutBox = new VBox();
-        DialogLabel headerLabel = new DialogLabel(Localization.GetString(DecodeString("NxysIJ\u001A\u007F'%5#; \u001A\u0016\u0014õû¡ÞøÅÏ×Ë", "1\u0096UìÃG\u000EÊqQs"), 0, false));
+        DialogLabel headerLabel = new DialogLabel(Localization.GetText(DecodeString("NxysIJ\u001A\u007F'%5#; \u001A\u0016\u0014õû¡ÞøÅÏ×Ë", "1\u0096UìÃG\u000EÊqQs"), 0, false));
         headerLabel.MarginTop = 10.0;
         headerLabel.MarginLeft = 10.0;
         layoutBox.PackStart(headerLabel);
@@ -114,7 +114,7 @@ public class MiniCalendarWindow : ButtonDialog
         endDatePicker.SelectedDate = today + TimeSpan.FromDays(1.0);
         endDatePicker.Changed += OnDateChanged;
         hBox.PackStart(startDatePicker);
-        hBox.PackStart(new DialogLabel(Localization.GetString(DecodeString("", "\u000C\":ï<öóN\u0091Gy"), 0, false)));
+        hBox.PackStart(new DialogLabel(Localization.GetText(DecodeString("", "\u000C\":ï<öóN\u0091Gy"), 0, false)));
         hBox.PackStart(endDatePicker);
         hBox.MarginLeft = 20.0;
         hBox.MarginTop = 10.0;
@@ -131,7 +131,7 @@ public class MiniCalendarWindow : ButtonDialog
         base.Height = 170.0;
         base.Width = 300.0;
         Content = canvas;
-        base.Title = Localization.GetString(DecodeString("", "í\u0081È¥\u0001³$C,F2`Âé"), 0, false);
+        base.Title = Localization.GetText(DecodeString("", "í\u0081È¥\u0001³$C,F2`Âé"), 0, false);
         UpdateEventCount();
     }
 
@@ -175,7 +175,7 @@ public class MiniCalendarWindow : ButtonDialog
             num = CountEvents(startDatePicker.SelectedDate, endDatePicker.SelectedDate);
         }
 
-        eventCountLabel.Text = Localization.GetString(DecodeString("CgtpLM\u001F|Z*( >'\u001F\u0015\u0019\nö¢ÖìÄÆÛÅû«¾¼½", ""), new string[1] { num.ToString(DecodeString("7°", "ïÊ©\u0015é²úÕæ1û\u0012(")) });
+        eventCountLabel.Text = Localization.GetText(DecodeString("CgtpLM\u001F|Z*( >'\u001F\u0015\u0019\nö¢ÖìÄÆÛÅû«¾¼½", ""), new string[1] { num.ToString(DecodeString("7°", "ïÊ©\u0015é²úÕæ1û\u0012(")) });
     }
 
     private void ImportAndClose()
@@ -189,9 +189,9 @@ public class MiniCalendarWindow : ButtonDialog
             {
                 Async.TaskLogging.EnableExceptionLogging(Task.Run(delegate
                 {
-                    Guid activityId = AppServices.Activity.Begin(Localization.GetString(DecodeString("\u0019\r\n\u001E\u0016ç©ÊððÆÞÔýÉ££\u00A0¨Ì\u00AD\u0095\u009B\u009Brdz|", "Ï+É\u0098D"), 0, false));
+                    Guid activityId = AppServices.Activity.Begin(Localization.GetText(DecodeString("\u0019\r\n\u001E\u0016ç©ÊððÆÞÔýÉ££\u00A0¨Ì\u00AD\u0095\u009B\u009Brdz|", "Ï+É\u0098D"), 0, false));
                     NotificationCenter notifications = AppServices.Notifications;
-                    StatusMessage message = StatusMessage.Create(Localization.GetString(DecodeString("", "\"'b\u0090\r"), 0, false), account.DisplayName, account.Provider.IconName, StatusMessage.MessageState.Running, MessageKind.Progress);
+                    StatusMessage message = StatusMessage.Create(Localization.GetText(DecodeString("", "\"'b\u0090\r"), 0, false), account.DisplayName, account.Provider.IconName, StatusMessage.MessageState.Running, MessageKind.Progress);
                     notifications.Post(message);
                     CalendarApi.ValueResult<int> importResult = account.ImportEvents(result.CalendarEvents, delegate(int progress)
                     {
@@ -202,12 +202,12 @@ public class MiniCalendarWindow : ButtonDialog
                     notifications.Post(message);
                     if (importResult.HasFailed())
                     {
-                        AppServices.Notifications.ShowError(Localization.GetString(DecodeString("¦\u0080\u0091\u009B\u0091a#P~NLDR{3)=.\u0012F;\u001F\tèî", ""), 0, false), Localization.GetString(DecodeString("6\u0010áëáò²çÏÝÝË£\u0088¢¾\u008C\u009D\u0083Ù«hfztUGuEL*>", ""), 0, false));
+                        AppServices.Notifications.ShowError(Localization.GetText(DecodeString("¦\u0080\u0091\u009B\u0091a#P~NLDR{3)=.\u0012F;\u001F\tèî", ""), 0, false), Localization.GetText(DecodeString("6\u0010áëáò²çÏÝÝË£\u0088¢¾\u008C\u009D\u0083Ù«hfztUGuEL*>", ""), 0, false));
                     }
 
                     importedCount = importResult.Item;
                     Session.Current.Brain.SearchIndex.Refresh();
-                    AppServices.Notifications.Post(StatusMessage.Create(Localization.GetString(DecodeString("", "\u0098÷°Þê|¶\u0084â¼Ü|\u000C¹w\u0018"), new string[1] { importedCount.ToString(DecodeString("\u0099î", "")) }), account.DisplayName, account.Provider.IconName, StatusMessage.MessageState.Summary, MessageKind.Standard));
+                    AppServices.Notifications.Post(StatusMessage.Create(Localization.GetText(DecodeString("", "\u0098÷°Þê|¶\u0084â¼Ü|\u000C¹w\u0018"), new string[1] { importedCount.ToString(DecodeString("\u0099î", "")) }), account.DisplayName, account.Provider.IconName, StatusMessage.MessageState.Summary, MessageKind.Standard));
                     AppServices.Activity.End(activityId);
                 }));
             }

@@ -137,7 +137,7 @@ public class NodeHeader : VBox
 
 			if (Thought.Kind == ThoughtTypes.Kind.Restricted)
 			{
-				caption = Localization.GetString(Dec("ÈéàéÀÏÊ\u0098ô©ªµ¼©\u0089\u00A0\u009A\u0088ax", ""), 0, false);
+				caption = Localization.GetText(Dec("ÈéàéÀÏÊ\u0098ô©ªµ¼©\u0089\u00A0\u009A\u0088ax", ""), 0, false);
 			}
 		}
 		else

@@ -163,27 +163,27 @@ namespace WelreLio.Desktop
         {
             if (Document.GetWordCount(_editor.NoteContext) != 1)
             {
-                return Localization.GetString(Decode("\u0003;/\u0007\u001A5\u0013\u0017ñãá´öÇÝÒê«¹¶ª", "=ÆÇ\u0081\u001Cd!Bð"), 1, new String[] { Document.GetWordCount(_editor.NoteContext).ToString(Decode("¼É", "\u009Ep,·èP¬¦\u008E\u008AR*¶")) });
+                return Localization.GetText(Decode("\u0003;/\u0007\u001A5\u0013\u0017ñãá´öÇÝÒê«¹¶ª", "=ÆÇ\u0081\u001Cd!Bð"), 1, new String[] { Document.GetWordCount(_editor.NoteContext).ToString(Decode("¼É", "\u009Ep,·èP¬¦\u008E\u008AR*¶")) });
             }
-            return Localization.GetString(Decode("Kcg\u007FRmK_I+9|\u000E\u000F\u0015\n\"\u0013ñîâ", "¸XX\u009B¢Ý"), 0, false);
+            return Localization.GetText(Decode("Kcg\u007FRmK_I+9|\u000E\u000F\u0015\n\"\u0013ñîâ", "¸XX\u009B¢Ý"), 0, false);
         }
 
         private String GetCharacterCountText()
         {
             if (Document.GetCharacterCount(_editor.NoteContext) != 1)
             {
-                return Localization.GetString(Decode("", ";O1~\r§"), 1, new String[] { Document.GetCharacterCount(_editor.NoteContext).ToString(Decode("²4", "\u0010-\nµT\u0092ú")) });
+                return Localization.GetText(Decode("", ";O1~\r§"), 1, new String[] { Document.GetCharacterCount(_editor.NoteContext).ToString(Decode("²4", "\u0010-\nµT\u0092ú")) });
             }
-            return Localization.GetString(Decode("$\u001E\u000C\u001AõÈðòÖÆÂ\u0099ý\u00AD\u00AD¡»\u0082\u009C\u008A\u0084¾mma{B\\JDN", ""), 0, false);
+            return Localization.GetText(Decode("$\u001E\u000C\u001AõÈðòÖÆÂ\u0099ý\u00AD\u00AD¡»\u0082\u009C\u008A\u0084¾mma{B\\JDN", ""), 0, false);
         }
 
         private String GetMatchCountText()
         {
             if (Organizer.SearchMatchCount != 1)
             {
-                return Localization.GetString(Decode("Hb`~QlT^J*>}\u0008\u0004\u001B\u001A\u001A\tÖîáìÌÓÝ", ""), 1, new String[] { Organizer.SearchMatchCount.ToString(Decode("D!", "\u0096cë$gFH\u0017uÉ\u007Fôì")) });
+                return Localization.GetText(Decode("Hb`~QlT^J*>}\u0008\u0004\u001B\u001A\u001A\tÖîáìÌÓÝ", ""), 1, new String[] { Organizer.SearchMatchCount.ToString(Decode("D!", "\u0096cë$gFH\u0017uÉ\u007Fôì")) });
             }
-            return Localization.GetString(Decode("", "Xnr·ø\u009Cß\u0096×"), 0, false);
+            return Localization.GetText(Decode("", "Xnr·ø\u009Cß\u0096×"), 0, false);
         }
 
         private void SetToggled(IconButton button, Boolean value)
@@ -369,7 +369,7 @@ namespace WelreLio.Desktop
                         else
                         {
                             String tooltip = String.Format(Decode("\u00036\0.\u0001\u001Bèæ¡Òø×ÀÆÖ°é\u0087¸½\u0084\u008F\u0082ÖNhzpo\rQ\u0001E\u00116#3", "]Ì\u008B¡L\u000B"), item.Text);
-                            styleMenu = new MenuButton(Localization.GetString(Decode("", "") + item.Text, 0, false), tooltip, 24, true)
+                            styleMenu = new MenuButton(Localization.GetText(Decode("", "") + item.Text, 0, false), tooltip, 24, true)
                             {
                                 WidthRequest = 150.0,
                                 MarginTop = Platform.IsMacOS ? 6 : 2,
@@ -397,7 +397,7 @@ namespace WelreLio.Desktop
                         else
                         {
                             String tooltip = String.Format(Decode("çÒ¤\u008A½·´\u008AÅ¶\u009Crc{ym\nb_X'\"={\u0012\u000C\u001E\u0014\u000BQÇéðÚÖÝÑÔÖ¨©½®Ï\u0098\u0081\u0091", "\u000FF3+\""), Array.Empty<object>());
-                            AiMenuButton = new MenuButton(Localization.GetString(Decode("", "\u0082ªëÂ\u009A¡R") + item.Text, 0, false), tooltip, 24, true)
+                            AiMenuButton = new MenuButton(Localization.GetText(Decode("", "\u0082ªëÂ\u009A¡R") + item.Text, 0, false), tooltip, 24, true)
                             {
                                 WidthRequest = 70.0,
                                 MarginTop = Platform.IsMacOS ? 5 : 2,
@@ -407,7 +407,7 @@ namespace WelreLio.Desktop
                             _widgetsByCommand[item.Command.Name] = AiMenuButton;
                             if (item.SubItems != null)
                             {
-                                String itemTooltip = Localization.GetString(Decode("8íäýöðÁ\u0082òÎµ©¬¾°\u0081\u0085\u0086×@lkWiPJQQ-\" !", "V®æ\u008FC]"), 1, false);
+                                String itemTooltip = Localization.GetText(Decode("8íäýöðÁ\u0082òÎµ©¬¾°\u0081\u0085\u0086×@lkWiPJQQ-\" !", "V®æ\u008FC]"), 1, false);
                                 AttachItemMenu(AiMenuButton, item.SubItems, itemTooltip);
                             }
                         }
@@ -427,7 +427,7 @@ namespace WelreLio.Desktop
                         else
                         {
                             String tooltip = String.Format(Decode("", "\u0007×:\u0004âu¦e"), Array.Empty<object>());
-                            MoreMenuButton = new MenuButton(Localization.GetString(Decode("·\u0094ngpv{\u0008", "") + item.Text, 0, false), tooltip, 24, true)
+                            MoreMenuButton = new MenuButton(Localization.GetText(Decode("·\u0094ngpv{\u0008", "") + item.Text, 0, false), tooltip, 24, true)
                             {
                                 WidthRequest = 65.0,
                                 MarginTop = Platform.IsMacOS ? 5 : 2,
@@ -437,7 +437,7 @@ namespace WelreLio.Desktop
                             _widgetsByCommand[item.Command.Name] = MoreMenuButton;
                             if (item.SubItems != null)
                             {
-                                String itemTooltip = Localization.GetString(Decode("", ""), 1, false);
+                                String itemTooltip = Localization.GetText(Decode("", ""), 1, false);
                                 AttachItemMenu(MoreMenuButton, item.SubItems, itemTooltip);
                             }
                         }
@@ -476,7 +476,7 @@ namespace WelreLio.Desktop
                 MarginBottom = Platform.IsMacOS ? 2 : 0,
                 MarginLeft = 5,
                 MarginRight = 2,
-                PlaceholderText = Localization.GetString(Decode("F`bxWnVP4(<{\u001A\n\u0004\u0015", "òWPm[ó!&úý"), 0, false)
+                PlaceholderText = Localization.GetText(Decode("F`bxWnVP4(<{\u001A\n\u0004\u0015", "òWPm[ó!&úý"), 0, false)
             };
             _findNextButton = new IconButton(Decode("vAUuL$%=t%\r\u001C\u001D\tëû¼ÐÍÆÉÐÏí\u0084¾¬º\u0095Ãº\u0094wob6QCU@\u00152'7", ""), Decode("", "`j\u009Eå3¼\u008AsÞs")) { MarginTop = Platform.IsMacOS ? 2 : 0 };
             _findPreviousButton = new IconButton(Decode("ReqYPHYY\u0010\u0001) 1\u0015\u0007\u001FX4éêõüÓ\u0089àÚÈ¦¹ÿ\u0096°\u0092\u0088\u0087ÕSxtn1VCS", ""), Decode("", "E\"{Øò")) { MarginTop = Platform.IsMacOS ? 2 : 0 };
@@ -493,9 +493,9 @@ namespace WelreLio.Desktop
                 MarginLeft = 5,
                 MarginRight = 2
             };
-            _replaceEntry.PlaceholderText = Localization.GetString(Decode("", ""), 0, false);
-            _replaceButton = CreateButton(Localization.GetString(Decode("", "à\u0015À\u009B¯øP[Ð_Ö"), 0, false));
-            _replaceAllButton = CreateButton(Localization.GetString(Decode("", "Úî\u0096\u0001P§l="), 0, false));
+            _replaceEntry.PlaceholderText = Localization.GetText(Decode("", ""), 0, false);
+            _replaceButton = CreateButton(Localization.GetText(Decode("", "à\u0015À\u009B¯øP[Ð_Ö"), 0, false));
+            _replaceAllButton = CreateButton(Localization.GetText(Decode("", "Úî\u0096\u0001P§l="), 0, false));
             _replaceBar.PackStart(_replaceEntry, true);
             _replaceBar.PackStart(_replaceButton);
             _replaceBar.PackStart(_replaceAllButton);
@@ -558,7 +558,7 @@ namespace WelreLio.Desktop
             HBox leftSpacer = new HBox() { ExpandHorizontal = true };
             HBox rightSpacer = new HBox() { ExpandHorizontal = true };
             HBox generationContent = new HBox() { Spacing = DefaultGap, MarginTop = (Platform.IsWindows ? 0 : 2), VerticalPlacement = WidgetPlacement.Center, HorizontalPlacement = WidgetPlacement.Center, ExpandHorizontal = true };
-            ToolbarLabel generationLabel = new ToolbarLabel(Localization.GetString(Decode("", "`B\nC=O"), 0, false) + Decode("\u0088", "¬eo1ëþùøI\u0010\u001A\u0015YËa#ñ"));
+            ToolbarLabel generationLabel = new ToolbarLabel(Localization.GetText(Decode("", "`B\nC=O"), 0, false) + Decode("\u0088", "¬eo1ëþùøI\u0010\u001A\u0015YËa#ñ"));
             generationLabel.MarginBottom = Platform.IsWindows ? 0 : 5;
             ToolbarComboBox viewCombo = new ToolbarComboBox()
             {
@@ -569,9 +569,9 @@ namespace WelreLio.Desktop
                 VerticalPlacement = WidgetPlacement.Center,
                 HorizontalPlacement = WidgetPlacement.Center
             };
-            viewCombo.Items.Add(Localization.GetString(Decode("°iyqh\u000ChYcV*942\u0015/\n\u0018\u0018öêæðÏÉíÚÒ¥££µ\u009B\u008F\u008C\u0098\u0094d$^jvADZZ.", ""), 0, false));
-            viewCombo.Items.Add(Localization.GetString(Decode("", "y«+\u0094Ó-R]"), 0, false));
-            viewCombo.Items.Add(Localization.GetString(Decode("øÒ°®¡÷¡\u008Eº\u009D\u0093qlzmgB@PN\">871%\u0002\u001A\u001DëûýÓ÷ÄÀÜÝï\u0085ª¤º\u0081\u008F", "\u0014{È^è¥ÝÒ"), 0, false));
+            viewCombo.Items.Add(Localization.GetText(Decode("°iyqh\u000ChYcV*942\u0015/\n\u0018\u0018öêæðÏÉíÚÒ¥££µ\u009B\u008F\u008C\u0098\u0094d$^jvADZZ.", ""), 0, false));
+            viewCombo.Items.Add(Localization.GetText(Decode("", "y«+\u0094Ó-R]"), 0, false));
+            viewCombo.Items.Add(Localization.GetText(Decode("øÒ°®¡÷¡\u008Eº\u009D\u0093qlzmgB@PN\">871%\u0002\u001A\u001DëûýÓ÷ÄÀÜÝï\u0085ª¤º\u0081\u008F", "\u0014{È^è¥ÝÒ"), 0, false));
             viewCombo.SelectedIndex = 1;
             viewCombo.SelectionChanged += (sender, e) =>
             {
@@ -601,7 +601,7 @@ namespace WelreLio.Desktop
                 }
                 UpdateShowChangesButton();
             };
-            _keepButton = new ToolbarButton(Localization.GetString(Decode("i]Z.&7y\u001F\u000C8\u001B\u0015ôïçâÚÁÅ×Ë¡³§º²\u00A0\u0085\u009F\u009EiucQuBF^_\u0011\u0007.7>\u0012\u001D", ""), 0, false))
+            _keepButton = new ToolbarButton(Localization.GetText(Decode("i]Z.&7y\u001F\u000C8\u001B\u0015ôïçâÚÁÅ×Ë¡³§º²\u00A0\u0085\u009F\u009EiucQuBF^_\u0011\u0007.7>\u0012\u001D", ""), 0, false))
             {
                 MarginTop = 5,
                 MarginBottom = 5,
@@ -623,7 +623,7 @@ namespace WelreLio.Desktop
                 Organizer.HasGeneratedContent = false;
                 viewCombo.SelectedIndex = 1;
             };
-            _retryButton = new ToolbarButton(Localization.GetString(Decode("", ""), 0, false))
+            _retryButton = new ToolbarButton(Localization.GetText(Decode("", ""), 0, false))
             {
                 MarginTop = 5,
                 MarginBottom = 5,
@@ -648,7 +648,7 @@ namespace WelreLio.Desktop
                 NoteActions.Dispatcher.Execute(new CommandRequest(CommandId.GenerateNote));
                 viewCombo.SelectedIndex = 1;
             };
-            _discardButton = new ToolbarButton(Localization.GetString(Decode("", "«\u0092!Ã!"), 0, false))
+            _discardButton = new ToolbarButton(Localization.GetText(Decode("", "«\u0092!Ã!"), 0, false))
             {
                 MarginTop = 5,
                 MarginBottom = 5,
@@ -681,7 +681,7 @@ namespace WelreLio.Desktop
             _generationSeparator = new VBox() { BackgroundColor = Theme.Separator, HeightRequest = 1, Visible = false };
 
             _aiToolsBar = new HBox() { Spacing = 1, HeightRequest = 30, Visible = false, MarginLeft = 5, MarginRight = 2 };
-            ToolbarLabel aiLabel = new ToolbarLabel(Localization.GetString(Decode("", "ça\u000F]\u0080U2Åö"), 0, false) + Decode("N", "\u008A¦-\u0016óú¬ëÛ%"));
+            ToolbarLabel aiLabel = new ToolbarLabel(Localization.GetText(Decode("", "ça\u000F]\u0080U2Åö"), 0, false) + Decode("N", "\u008A¦-\u0016óú¬ëÛ%"));
             _aiAskButton = new CommandButton(NoteActions.GetCommand<AiCommands.AskCommand>(), Decode("5\0\n4\u000Fåâü·äÂÝÞÈ¬ºÿ\u0091²\u0087\u008A\u0091\u0088-D~lzU\u0003zT6,#y\n\u0004\u000E\u001F\u001FÕàêûø\u008AÛÜÞ", ""), Decode("·\u0094ngpv{\u0008c[O':\u00046<\t\t].àêãóÉÌÎßÜ", "_\u0001²á?")) { MarginTop = 2, MarginLeft = 5, WidthRequest = DefaultButtonWidth };
             _aiToolsBar.PackStart(aiLabel);
             _aiToolsBar.PackStart(_aiAskButton);
@@ -1095,7 +1095,7 @@ namespace WelreLio.Desktop
         internal static bool ConfigureAiServer()
         {
             AiServerDialog = new AiServerDialog(AiCommands.Context.Current.GetHost());
-            if (AiServerDialog.Run(MainWindow.Instance) == Localization.GetString(Decode("}39 4\u000CG1\u0007\u000Eéõ", "TZç¨·¾£G"), 0, false))
+            if (AiServerDialog.Run(MainWindow.Instance) == Localization.GetText(Decode("}39 4\u000CG1\u0007\u000Eéõ", "TZç¨·¾£G"), 0, false))
             {
                 BrainSettings settings = (BrainSettings)MainWindow.Instance.Brain.Settings;
                 NoteEditor.ResetAiClient();
@@ -1113,7 +1113,7 @@ namespace WelreLio.Desktop
         {
             canceled = false;
             GenerationDialog = new NoteGenerationDialog(AiCommands.Context.Current.GetHost());
-            if (GenerationDialog.Run(MainWindow.Instance) == Localization.GetString(Decode("", ""), 0, false))
+            if (GenerationDialog.Run(MainWindow.Instance) == Localization.GetText(Decode("", ""), 0, false))
             {
                 if (GenerationDialog.WasCanceled)
                 {
@@ -1436,7 +1436,7 @@ namespace WelreLio.Desktop
 
         public static void AttachParagraphStyleMenu(Widget widget, List<ToolbarItem> items)
         {
-            widget.TooltipText = Localization.GetString(Decode("öÓ®§°¶»È£\u009B\u008Ffy?YoVAMh60<2", "wÔ¸°gæc"), 1, false);
+            widget.TooltipText = Localization.GetText(Decode("öÓ®§°¶»È£\u009B\u008Ffy?YoVAMh60<2", "wÔ¸°gæc"), 1, false);
             if (_paragraphStylePopupItems == null)
             {
                 _paragraphStylePopupItems = new List<PopupMenuItem>();
@@ -1601,7 +1601,7 @@ namespace WelreLio.Desktop
                     Image image = UiUtil.LoadImage(String.Format(Decode("µ\u0080\u008A´\u008Fde}4eM\\]I+;|\u0010\r\u0006\t\u0010\u000F\u00ADÄþìúÕ\u0083Ï\u008B¿ç\u00A0¹¹", ""), selected), true);
                     menuButton.Sensitive = true;
                     menuButton.Image = image;
-                    menuButton.Text = Localization.GetString(Decode("I~urGCP\u0015", "") + selected, 0, false);
+                    menuButton.Text = Localization.GetText(Decode("I~urGCP\u0015", "") + selected, 0, false);
                 }
                 else
                 {
@@ -1617,7 +1617,7 @@ namespace WelreLio.Desktop
                     }
                     Image image = UiUtil.LoadImage(String.Format(Decode("%\u0010\u001AÄÿõòÌ\u0087ôÒÍ®¸¼ªÏ¡\u0082\u0097\u009A`\u007F=TN\\JE\u0013?{/w\u0010\t\t", ""), selected), true);
                     menuButton.Image = image;
-                    menuButton.Text = Localization.GetString(Decode("WtODQYZk", "\u008BäÆÜ2Ç") + selected, 0, false);
+                    menuButton.Text = Localization.GetText(Decode("WtODQYZk", "\u008BäÆÜ2Ç") + selected, 0, false);
                 }
             }
             if (_paragraphStyleButton != null)

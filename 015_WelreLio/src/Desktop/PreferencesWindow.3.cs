@@ -305,11 +305,11 @@ namespace WelreLio.Desktop {
                 BrainApp.Preferences.DateFormat = this.dateFormatComboBox.SelectedText;
             };
             this.clockFormatComboBox.SelectedItem = BrainApp.Preferences.Use24HourClock
-                ? Localization.Translate(DecryptString("", "\u0082æîä\u0011äFb¯5"), 0, false)
-                : Localization.Translate(DecryptString("o[X,(){\u000C\u0011\u000F\u0017\u001D\rãã÷þÑ\u0087àØÌ±¾²³\u0095", "uírU'afËé\u008Dä4"), 0, false);
+                ? Localization.GetText(DecryptString("", "\u0082æîä\u0011äFb¯5"), 0, false)
+                : Localization.GetText(DecryptString("o[X,(){\u000C\u0011\u000F\u0017\u001D\rãã÷þÑ\u0087àØÌ±¾²³\u0095", "uírU'afËé\u008Dä4"), 0, false);
             this.clockFormatComboBox.SelectionChanged += (o, e) =>
             {
-                BrainApp.Preferences.Use24HourClock = this.clockFormatComboBox.SelectedText == Localization.Translate(DecryptString("", "ñÞ&Ô±\u0002àqæ"), 0, false);
+                BrainApp.Preferences.Use24HourClock = this.clockFormatComboBox.SelectedText == Localization.GetText(DecryptString("", "ñÞ&Ô±\u0002àqæ"), 0, false);
             };
             this.encryptionCheckBox.State = BrainApp.Preferences.EncryptionEnabled ? CheckBoxState.On : CheckBoxState.Off;
             this.encryptionCheckBox.Toggled += (o, e) =>
@@ -383,9 +383,9 @@ namespace WelreLio.Desktop {
                 BrainApp.Preferences.DoubleClickOpensNotes = this.doubleClickActionComboBox.SelectedItem.Equals(this.openNotesItem);
             };
 
-            var offText = Localization.Translate(DecryptString("", "qe^ç\u0094þ\u0012$"), 0, false);
-            var partialText = Localization.Translate(DecryptString("´\u009E\u009Fjbs5r[UQ[7)=9\u0004\u001BA7\u0011óêëê", "âÓ\u0081¸û,k\u0004Xì4"), 0, false);
-            var fullText = Localization.Translate(DecryptString("", "¶\u0007¸\u00A0\u0012_`É±ñ½Æ+"), 0, false);
+            var offText = Localization.GetText(DecryptString("", "qe^ç\u0094þ\u0012$"), 0, false);
+            var partialText = Localization.GetText(DecryptString("´\u009E\u009Fjbs5r[UQ[7)=9\u0004\u001BA7\u0011óêëê", "âÓ\u0081¸û,k\u0004Xì4"), 0, false);
+            var fullText = Localization.GetText(DecryptString("", "¶\u0007¸\u00A0\u0012_`É±ñ½Æ+"), 0, false);
             if (!BrainApp.Preferences.SearchIndexing)
                 this.searchIndexComboBox.SelectedItem = offText;
             else if (!BrainApp.Preferences.IndexAttachments)
@@ -473,16 +473,16 @@ namespace WelreLio.Desktop {
             this.moveDataFolderButton.Clicked += (o, e) =>
             {
                 var answer = BrainApp.Dialogs.AskQuestion(
-                    Localization.Translate(DecryptString("¬\u0086\u0097\u0091jk=JSMISO!%1<\u0013I-\u001D\u001DííôËëÉßÕÜ§\u0085¿´¿\u0091\u0085\u009C\u0094UhbywKK", "ÏéÚT+Þ\u0098"), 0, false),
-                    Localization.Translate(DecryptString("ðÒ£¥¿°ðµ\u009E\u0096\u009Cg{uy}@_\u001Dy))!187\u001F\u001D\u000BáàëÙóÀËÅÑÐ¨\u009Aµ©\u008C\u0080\u009E\u0090", "Ã©Iý¤ìQk2{¤\u0083"), 1, false),
+                    Localization.GetText(DecryptString("¬\u0086\u0097\u0091jk=JSMISO!%1<\u0013I-\u001D\u001DííôËëÉßÕÜ§\u0085¿´¿\u0091\u0085\u009C\u0094UhbywKK", "ÏéÚT+Þ\u0098"), 0, false),
+                    Localization.GetText(DecryptString("ðÒ£¥¿°ðµ\u009E\u0096\u009Cg{uy}@_\u001Dy))!187\u001F\u001D\u000BáàëÙóÀËÅÑÐ¨\u009Aµ©\u008C\u0080\u009E\u0090", "Ã©Iý¤ìQk2{¤\u0083"), 1, false),
                     new[]
                     {
-                        Localization.Translate(DecryptString("\u008B¥£ª\u008A\u0082Ý¹cgsrr", "î\"\u00826e\u0092\\z"), 0, false),
-                        Localization.Translate(DecryptString("ý³¹\u00A0´\u008CÇ¿¼", "¹è¥w÷\u0008"), 0, false)
+                        Localization.GetText(DecryptString("\u008B¥£ª\u008A\u0082Ý¹cgsrr", "î\"\u00826e\u0092\\z"), 0, false),
+                        Localization.GetText(DecryptString("ý³¹\u00A0´\u008CÇ¿¼", "¹è¥w÷\u0008"), 0, false)
                     });
-                if (answer == Localization.Translate(DecryptString("", "Ü$éð\u0010½þnÖhÂ"), 0, false))
+                if (answer == Localization.GetText(DecryptString("", "Ü$éð\u0010½þnÖhÂ"), 0, false))
                 {
-                    var dialog = new SelectFolderDialog(Localization.Translate(DecryptString("", "Ùrsã$¼0~"), 0, false));
+                    var dialog = new SelectFolderDialog(Localization.GetText(DecryptString("", "Ùrsã$¼0~"), 0, false));
                     if (!dialog.Run(WindowManager.MainWindow))
                         return;
                     BrainApp.MoveDataFolder(dialog.Folder, false);
@@ -493,7 +493,7 @@ namespace WelreLio.Desktop {
             this.backupFolderLabel.Text = BrainApp.Paths.BackupPath;
             this.chooseBackupFolderButton.Clicked += (o, e) =>
             {
-                var dialog = new SelectFolderDialog(Localization.Translate(DecryptString("", "È\u000FnWK¤QV¾û*"), 0, false));
+                var dialog = new SelectFolderDialog(Localization.GetText(DecryptString("", "È\u000FnWK¤QV¾û*"), 0, false));
                 if (!dialog.Run(WindowManager.MainWindow))
                     return;
                 var folderPath = Path.Combine(dialog.Folder, DecryptString("", "¾Ê\u0007]\\\u0018\"j¿`¨å"));
@@ -510,13 +510,13 @@ namespace WelreLio.Desktop {
                 }
                 else if (this.defaultBackupFolderCheckBox.State == CheckBoxState.Off
                     && BrainApp.Dialogs.AskQuestion(
-                        Localization.Translate(DecryptString("", ""), 0, false),
-                        Localization.Translate(DecryptString("ÍùöòÊË\u009Dê³\u00AD©³¯\u0081\u0085\u0091\u009Cr&L~|JLWn/5%<2\u0004.\u0018\n\u001AåùûéÛþÑÅÐ¬¢´", "§·?ê¤'yj²¢\u001Eµ"), 1, false),
+                        Localization.GetText(DecryptString("", ""), 0, false),
+                        Localization.GetText(DecryptString("ÍùöòÊË\u009Dê³\u00AD©³¯\u0081\u0085\u0091\u009Cr&L~|JLWn/5%<2\u0004.\u0018\n\u001AåùûéÛþÑÅÐ¬¢´", "§·?ê¤'yj²¢\u001Eµ"), 1, false),
                         new[]
                         {
-                            Localization.Translate(DecryptString("=óùàôÌ\u0087óÖÐ¦©¿", ""), 0, false),
-                            Localization.Translate(DecryptString("¿pxguO\u0006`}", "(\u008D\u0019/4UÎ)"), 0, false)
-                        }) == Localization.Translate(DecryptString("", "·\u0096|\u0003"), 0, false))
+                            Localization.GetText(DecryptString("=óùàôÌ\u0087óÖÐ¦©¿", ""), 0, false),
+                            Localization.GetText(DecryptString("¿pxguO\u0006`}", "(\u008D\u0019/4UÎ)"), 0, false)
+                        }) == Localization.GetText(DecryptString("", "·\u0096|\u0003"), 0, false))
                 {
                     this.defaultBackupFolderCheckBox.State = CheckBoxState.On;
                 }

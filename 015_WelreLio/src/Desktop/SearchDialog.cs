@@ -25,11 +25,11 @@ namespace WelreLio.Desktop {
         private CheckBox wholeWordCheckBox;
         private CheckBox selectionOnlyCheckBox;
         private ListStore resultsStore;
-        private String containsLabel = Localization.Translate(Unscramble("Ašœœ§©•§ˆ–Ž›€", "i©CTÅ"), 0, false);
-        private String startsWithLabel = Localization.Translate(Unscramble("8ìâ÷ÛÏÌýÓÍ¨ª±¼¤\u008E\u008F\u0099\u0093c%FqORI]H\u000F+3=3\u0015", ""), 0, false);
-        private String endsWithLabel = Localization.Translate(Unscramble("I\u007Fs@j\\]\u0012\">9=\0\u000F5\u0011\u001EêâóµîÀÞÜò¤®¶¶\u0092", "æ\u0014`³Æàè;ô(g"), 0, false);
-        private String regexLabel = Localization.Translate(Unscramble("\u0099\u008F\u0083\u0090ºmnC}oJLW^\u0006 1;1\u0002B6\u0002õíýøüÈçÝÚ¡³§º²\u0090", "lÔZDlÏ\u0012}W¨"), 0, false);
-        private String csvLabel = Localization.Translate(Unscramble("¶\u009E\u0090bLz\u007FpL@[_&)\u00173\0\u0004\0\u0011SÅÿæøÃÏËÑé±¦¢", ""), 0, false);
+        private String containsLabel = Localization.GetText(Unscramble("Ašœœ§©•§ˆ–Ž›€", "i©CTÅ"), 0, false);
+        private String startsWithLabel = Localization.GetText(Unscramble("8ìâ÷ÛÏÌýÓÍ¨ª±¼¤\u008E\u008F\u0099\u0093c%FqORI]H\u000F+3=3\u0015", ""), 0, false);
+        private String endsWithLabel = Localization.GetText(Unscramble("I\u007Fs@j\\]\u0012\">9=\0\u000F5\u0011\u001EêâóµîÀÞÜò¤®¶¶\u0092", "æ\u0014`³Æàè;ô(g"), 0, false);
+        private String regexLabel = Localization.GetText(Unscramble("\u0099\u008F\u0083\u0090ºmnC}oJLW^\u0006 1;1\u0002B6\u0002õíýøüÈçÝÚ¡³§º²\u0090", "lÔZDlÏ\u0012}W¨"), 0, false);
+        private String csvLabel = Localization.GetText(Unscramble("¶\u009E\u0090bLz\u007FpL@[_&)\u00173\0\u0004\0\u0011SÅÿæøÃÏËÑé±¦¢", ""), 0, false);
         private String lastCriteria = "";
         private bool canClose = true;
 
@@ -100,7 +100,7 @@ namespace WelreLio.Desktop {
             formWidget.Visible = false;
             progressWidget.Visible = true;
             OperationContext context = OperationContext.ForCommandName(
-                Localization.Translate(Unscramble("ž†‘˜", "4ªôSðÇ\u000EÚ"), 0, false),
+                Localization.GetText(Unscramble("ž†‘˜", "4ªôSðÇ\u000EÚ"), 0, false),
                 searchController.Owner,
                 searchController.Host.ViewId,
                 OperationContext.OperationState.Running,
@@ -143,10 +143,10 @@ namespace WelreLio.Desktop {
                             bool hasNonFolderItems = nonFolderItems.Count() > 0;
                             if (hasNonFolderItems) {
                                 shownItems = nonFolderItems;
-                                resultsHeaderLabel.Text = Localization.Translate(Unscramble("Œ‹–Ž›€", ""), 0, false) + Unscramble("D", "Ö·\u000EáÎ´°6m\u009BÐ¡");
+                                resultsHeaderLabel.Text = Localization.GetText(Unscramble("Œ‹–Ž›€", ""), 0, false) + Unscramble("D", "Ö·\u000EáÎ´°6m\u009BÐ¡");
                             } else {
                                 shownItems = results;
-                                resultsHeaderLabel.Text = Localization.Translate(Unscramble(" \u0004\u001A\u001FÃçôÅûÕÀÒÙ¤\u008C¦·±\u008B\u008CÜ«d{zziW", "\u001E¿X0Ð#"), 0, false) + ".";
+                                resultsHeaderLabel.Text = Localization.GetText(Unscramble(" \u0004\u001A\u001FÃçôÅûÕÀÒÙ¤\u008C¦·±\u008B\u008CÜ«d{zziW", "\u001E¿X0Ð#"), 0, false) + ".";
                             }
                             int shownCount = shownItems.Count;
                             int addedCount = 0;
@@ -170,13 +170,13 @@ namespace WelreLio.Desktop {
                             }
 
                             if (!hasNonFolderItems && !failed) {
-                                status = Localization.Translate(
+                                status = Localization.GetText(
                                     Unscramble("v^P!\r=>3\r\u001F\u001A\u001CçîÖðÁËÁÒ\u0092\u008E«¥»·\u0083\u009E²\u0094vdu", "Ç\u0008F\u001ANç"),
                                     new string[] { totalCount.ToString(Unscramble("¸Í", "ùµÛk9z\u0002¼%Ã")) ?? "" });
                             } else if (failed) {
-                                status = Localization.Translate(Unscramble("¼kgtVpA~VJ-),3\u0019\r\n\u001E\u0016ç©ËíÿÆÚÅÑÐ¨\u008Eµ®\u0085\u0081\u0084", ""), 0, false);
+                                status = Localization.GetText(Unscramble("¼kgtVpA~VJ-),3\u0019\r\n\u001E\u0016ç©ËíÿÆÚÅÑÐ¨\u008Eµ®\u0085\u0081\u0084", ""), 0, false);
                             } else {
-                                status = Localization.Translate(
+                                status = Localization.GetText(
                                     $"Displaying the _#{nameof(shownCount)}_ items found out of _#{nameof(totalCount)}_ (to avoid slowing down the user interface), as there is no shortcut to the result of your search",
                                     new string[] {
                                         shownCount.ToString(Unscramble("\u000B|", "²t|¡\"xm¨")) ?? "",
@@ -184,7 +184,7 @@ namespace WelreLio.Desktop {
                                     });
                             }
                             if (shownCount > MaxDisplayedResults) {
-                                status += " " + Localization.Translate(
+                                status += " " + Localization.GetText(
                                     $"Please type a more precise keyword to search the first _#{nameof(MaxDisplayedResults)}_ items more quickly.",
                                     new string[] { MaxDisplayedResults.ToString(Unscramble("\u009Eç", "")) ?? "" });
                             }
@@ -205,7 +205,7 @@ namespace WelreLio.Desktop {
             progressWidget.Visible = true;
             canClose = false;
             OperationContext context = OperationContext.ForCommandName(
-                Localization.Translate(Unscramble("ž†‘˜", ""), 0, false),
+                Localization.GetText(Unscramble("ž†‘˜", ""), 0, false),
                 searchController.Owner,
                 searchController.Host.ViewId,
                 OperationContext.OperationState.Running,
@@ -241,8 +241,8 @@ namespace WelreLio.Desktop {
                             Close();
                             if (failed) {
                                 MainController.Instance.ShowError(
-                                    Localization.Translate(Unscramble("¥¥§¹¹§»¸œ", "\u0013Û\u0004Øpà9"), 0, false),
-                                    Localization.Translate(Unscramble("¡ž’€ •˜›— Ÿ‹ žš§§› ‹•˜–‘– Ÿ‹Š“ œ‹— šŽ´²± ‹ —›Ž š¸-Ž“-Ž›Šœ- ›Ÿ”", "_{0,2ì\u0018¡2"), 0, false));
+                                    Localization.GetText(Unscramble("¥¥§¹¹§»¸œ", "\u0013Û\u0004Øpà9"), 0, false),
+                                    Localization.GetText(Unscramble("¡ž’€ •˜›— Ÿ‹ žš§§› ‹•˜–‘– Ÿ‹Š“ œ‹— šŽ´²± ‹ —›Ž š¸-Ž“-Ž›Šœ- ›Ÿ”", "_{0,2ì\u0018¡2"), 0, false));
                             }
                         },
                         true);
@@ -275,7 +275,7 @@ namespace WelreLio.Desktop {
         }
 
         private void BuildLayout() {
-            Title = Localization.Translate(Unscramble("Š›“‡¦šš¦Ÿ· š˜‹“", "qäI\u000C¾ÉÌ"), 0, false);
+            Title = Localization.GetText(Unscramble("Š›“‡¦šš¦Ÿ· š˜‹“", "qäI\u000C¾ÉÌ"), 0, false);
 
             Table table = new Table();
             formWidget = table;
@@ -299,17 +299,17 @@ namespace WelreLio.Desktop {
             mainBox.PackStart(progressWidget);
 
             // Search text
-            table.Add(new ThemedLabel(Localization.Translate(Unscramble("cE]^\0&+\u00048\u0014\u0007\u0013\u001AåÃçôðÌÍ\u009FþÖ¨©", "\t«N\"\r\u0016\u0096"), 0, false) + Unscramble("Y", "¼\u0090f¯ó¿\u0097")), 0, 0, 1, 1);
+            table.Add(new ThemedLabel(Localization.GetText(Unscramble("cE]^\0&+\u00048\u0014\u0007\u0013\u001AåÃçôðÌÍ\u009FþÖ¨©", "\t«N\"\r\u0016\u0096"), 0, false) + Unscramble("Y", "¼\u0090f¯ó¿\u0097")), 0, 0, 1, 1);
             searchTextEntry = new ThemedTextEntry { WidthRequest = 300 };
             table.Add(searchTextEntry, 1, 0, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Center);
 
             // Location text
-            table.Add(new ThemedLabel(Localization.Translate(Unscramble("\u00104\n\u000F3\u0017äÕëåðÂÉÔüÖ§¡»¼Ì»\u0095\u0087\u0092gnq", ""), 0, false) + Unscramble("\u0097", "à¦þ'}")), 0, 1);
+            table.Add(new ThemedLabel(Localization.GetText(Unscramble("\u00104\n\u000F3\u0017äÕëåðÂÉÔüÖ§¡»¼Ì»\u0095\u0087\u0092gnq", ""), 0, false) + Unscramble("\u0097", "à¦þ'}")), 0, 1);
             locationEntry = new ThemedTextEntry();
             table.Add(locationEntry, 1, 1);
 
             // Search mode
-            table.Add(new ThemedLabel(Localization.Translate(Unscramble("\u000E&89%\u0005\u0016+å÷âôÿÆîØÙÓ©ªú\u0092\u008C", "ý¤Ad6\u009A·"), 0, false) + Unscramble("r", "Èy[ª")), 2, 0);
+            table.Add(new ThemedLabel(Localization.GetText(Unscramble("\u000E&89%\u0005\u0016+å÷âôÿÆîØÙÓ©ªú\u0092\u008C", "ý¤Ad6\u009A·"), 0, false) + Unscramble("r", "Èy[ª")), 2, 0);
             modeComboBox = new ThemedComboBox { WidthRequest = 300 };
             modeComboBox.Items.Add(containsLabel);
             modeComboBox.Items.Add(startsWithLabel);
@@ -321,16 +321,16 @@ namespace WelreLio.Desktop {
 
             // Option checked or unchecked
             var optionsBox = new HBox();
-            caseSensitiveCheckBox = new ThemedCheckBox(Localization.Translate(Unscramble("’”—˜", ""), 0, false));
+            caseSensitiveCheckBox = new ThemedCheckBox(Localization.GetText(Unscramble("’”—˜", ""), 0, false));
             caseSensitiveCheckBox.State = CheckBoxState.Off;
-            wholeWordCheckBox = new ThemedCheckBox(Localization.Translate(Unscramble("ÜÈÆË÷Ó\u00A0\u0099·©\u008C\u0086\u008D\u0090¸mj~vG\t|P[&2", "\u008Fjv*Äè\u0095"), 0, false));
+            wholeWordCheckBox = new ThemedCheckBox(Localization.GetText(Unscramble("ÜÈÆË÷Ó\u00A0\u0099·©\u008C\u0086\u008D\u0090¸mj~vG\t|P[&2", "\u008Fjv*Äè\u0095"), 0, false));
             wholeWordCheckBox.State = CheckBoxState.Off;
             optionsBox.PackStart(caseSensitiveCheckBox);
             optionsBox.PackStart(wholeWordCheckBox);
             table.Add(optionsBox, 3, 1);
 
             var selectionBox = new HBox();
-            selectionOnlyCheckBox = new ThemedCheckBox(Localization.Translate(Unscramble("ÂâüýáÉÊçÙ³¦°»º¢\u0084\u0095\u0097lm?WqJTg^.,3#7\n\u0002", "~¾eá(ê#´Å"), 0, false));
+            selectionOnlyCheckBox = new ThemedCheckBox(Localization.GetText(Unscramble("ÂâüýáÉÊçÙ³¦°»º¢\u0084\u0095\u0097lm?WqJTg^.,3#7\n\u0002", "~¾eá(ê#´Å"), 0, false));
             selectionOnlyCheckBox.Sensitive = searchController.SelectedItems.Count > 0;
             selectionOnlyCheckBox.State = CheckBoxState.Off;
             selectionBox.PackStart(selectionOnlyCheckBox);
@@ -338,14 +338,14 @@ namespace WelreLio.Desktop {
 
             // Buttons
             var buttonBox = new HBox();
-            searchButton = new ThemedButton(Localization.Translate(Unscramble("ËýõÆèÞÓì\u00A0¼¿»\u0082\u008D«\u009F\u009Cict4qZJ@T!<", ""), 0, false)) { Sensitive = false };
+            searchButton = new ThemedButton(Localization.GetText(Unscramble("ËýõÆèÞÓì\u00A0¼¿»\u0082\u008D«\u009F\u009Cict4qZJ@T!<", ""), 0, false)) { Sensitive = false };
             statusLabel = new ThemedLabel();
             buttonBox.PackStart(searchButton);
             buttonBox.PackStart(statusLabel);
             table.Add(buttonBox, 1, 2, 1, 2, false, false, WidgetPlacement.Start, WidgetPlacement.Center);
 
             // Error/result message
-            resultsHeaderLabel = new ThemedLabel(Localization.Translate(Unscramble("°\u0094khRtEzJFQ%(7\u001D\t\u0006\u0002\u001A\u001B\u00ADØôëêÊÙÇ", "Æ¤l\u001FeO"), 0, false) + Unscramble("\r", "§Ö\u0092&GþÐÀ{"));
+            resultsHeaderLabel = new ThemedLabel(Localization.GetText(Unscramble("°\u0094khRtEzJFQ%(7\u001D\t\u0006\u0002\u001A\u001B\u00ADØôëêÊÙÇ", "Æ¤l\u001FeO"), 0, false) + Unscramble("\r", "§Ö\u0092&GþÐÀ{"));
             table.Add(resultsHeaderLabel, 0, 3);
 
             // Results
@@ -353,16 +353,16 @@ namespace WelreLio.Desktop {
             table.Add(resultsListView, 1, 3, 1, 3);
             resultsStore = new ListStore(nameField, pathField);
             resultsListView.DataSource = resultsStore;
-            resultsListView.Columns.Add(new ListViewColumn(Localization.Translate(Unscramble("ZJDUyQ\"\u001F1+\u000E\u0008\u0013\u0012:ìíÿõÆ\u0086íÓÛ«¹·", ""), 0, false), new TextCellView(nameField)));
-            resultsListView.Columns.Add(new ListViewColumn(Localization.Translate(Unscramble("!\u0007\u001B\u0018ÂäõÊúÖÁÕØ§\u008D¹¶²\u008A\u008BÝ»d}ue", ""), 0, false), new TextCellView(pathField)));
+            resultsListView.Columns.Add(new ListViewColumn(Localization.GetText(Unscramble("ZJDUyQ\"\u001F1+\u000E\u0008\u0013\u0012:ìíÿõÆ\u0086íÓÛ«¹·", ""), 0, false), new TextCellView(nameField)));
+            resultsListView.Columns.Add(new ListViewColumn(Localization.GetText(Unscramble("!\u0007\u001B\u0018ÂäõÊúÖÁÕØ§\u008D¹¶²\u008A\u008BÝ»d}ue", ""), 0, false), new TextCellView(pathField)));
             resultsHeaderLabel.Visible = false;
             resultsListView.Visible = false;
 
             // Help text
-            Label helpLabel = new ThemedLabel(Localization.Translate(Unscramble("ª\u009A\u0094fH~sL@\\_[\"-\u000B?<\u0008\u0004\u0015W×æüûõÍÍ", "/\u0088\u0008-ÈHV"), 0, false)) { Wrap = WrapMode.Word };
+            Label helpLabel = new ThemedLabel(Localization.GetText(Unscramble("ª\u009A\u0094fH~sL@\\_[\"-\u000B?<\u0008\u0004\u0015W×æüûõÍÍ", "/\u0088\u0008-ÈHV"), 0, false)) { Wrap = WrapMode.Word };
             table.Add(helpLabel, 1, 4, 1, 3);
 
-            AddDialogButton(Localization.Translate(Unscramble("", ""), 0, false), () => {
+            AddDialogButton(Localization.GetText(Unscramble("", ""), 0, false), () => {
                 ApplyToResults();
             });
             ApplyButton.Sensitive = false;

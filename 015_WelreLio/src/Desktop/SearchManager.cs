@@ -326,25 +326,25 @@ namespace WelreLio.Desktop
 
                     if (scope == SearchScope.CurrentBrain)
                     {
-                        hintItem.Text = Localization.Get(DecodeString("", "KNÂîGj"), 0, false);
+                        hintItem.Text = Localization.GetText(DecodeString("", "KNÂîGj"), 0, false);
                         return;
                     }
 
                     if (scope == SearchScope.SharedBrains)
                     {
-                        hintItem.Text = Localization.Get(DecodeString("}P]1)9\n:\u0015\u0018\u0018\u000F¬ÊâòÿÑÉãÛ³\u00AD¡¢", "Á\u009FA\u008BÆu0¨b\u009AþÍÃÞ"), 0, false);
+                        hintItem.Text = Localization.GetText(DecodeString("}P]1)9\n:\u0015\u0018\u0018\u000F¬ÊâòÿÑÉãÛ³\u00AD¡¢", "Á\u009FA\u008BÆu0¨b\u009AþÍÃÞ"), 0, false);
                         return;
                     }
 
                     if (scope == SearchScope.Everything)
                     {
-                        hintItem.Text = Localization.Get(DecodeString("¿\u0096\u009BpjxE{VY_No\u000B=3<\u0010\u000E8\u000Cí÷", "Ù\u00AD\\\t\u0006|c"), 0, false);
+                        hintItem.Text = Localization.GetText(DecodeString("¿\u0096\u009BpjxE{VY_No\u000B=3<\u0010\u000E8\u000Cí÷", "Ù\u00AD\\\t\u0006|c"), 0, false);
                         return;
                     }
 
                     if (scope == SearchScope.AllBrains)
                     {
-                        hintItem.Text = Localization.Get(AppEnvironment.IsMac ? DecodeString("", "") : DecodeString("", "äñQ/7\u009BGø@"), 0, false);
+                        hintItem.Text = Localization.GetText(AppEnvironment.IsMac ? DecodeString("", "") : DecodeString("", "äñQ/7\u009BGø@"), 0, false);
                         return;
                     }
 
@@ -427,18 +427,18 @@ namespace WelreLio.Desktop
                     try
                     {
                         Data.Activate(matchingSearchResult);
-                        DesktopApp.Notifications.Show(Notification.Create(Localization.Get(DecodeString("çÞ£»³¿\u008C\u0080\u009F\u0086\u0096v'QtjLZRN$,\r/\u0014\0", ""), 0, false), Data.CurrentBrain, Notification.Level.Information, NotificationOptions.None));
+                        DesktopApp.Notifications.Show(Notification.Create(Localization.GetText(DecodeString("çÞ£»³¿\u008C\u0080\u009F\u0086\u0096v'QtjLZRN$,\r/\u0014\0", ""), 0, false), Data.CurrentBrain, Notification.Level.Information, NotificationOptions.None));
                     }
                     catch (DbMemoryDataNotFoundException)
                     {
-                        DesktopApp.Notifications.Show(Notification.Create(Localization.Get(DecodeString("%\u0018åùññòÂÝÀÐ·ä\u0081ª¶\u0090\u008C\u0080\u009EWb~mxNYGs+-420", ""), 0, false), Data.CurrentBrain, Notification.Level.Information, NotificationOptions.None));
+                        DesktopApp.Notifications.Show(Notification.Create(Localization.GetText(DecodeString("%\u0018åùññòÂÝÀÐ·ä\u0081ª¶\u0090\u008C\u0080\u009EWb~mxNYGs+-420", ""), 0, false), Data.CurrentBrain, Notification.Level.Information, NotificationOptions.None));
                     }
 
                     ClearQuery();
                     return null;
                 }
 
-                DesktopApp.Notifications.Show(Notification.Create(Localization.Get(DecodeString("", "X\u008FÒ\u0010|Yya"), 0, false), Data.CurrentBrain, Notification.Level.Information, NotificationOptions.None));
+                DesktopApp.Notifications.Show(Notification.Create(Localization.GetText(DecodeString("", "X\u008FÒ\u0010|Yya"), 0, false), Data.CurrentBrain, Notification.Level.Information, NotificationOptions.None));
             }
 
             return currentRequest;
@@ -514,20 +514,20 @@ namespace WelreLio.Desktop
 
                     if (_searchResultsListThoughtsCacheCount == 1)
                     {
-                        thoughtsHeader.HeaderText = Localization.Get(DecodeString("sBOG_+\u00184+*\n\u0019Z4ììÓøóÈÍÝÞ\u008C©»µµ", ""), 0, false);
+                        thoughtsHeader.HeaderText = Localization.GetText(DecodeString("sBOG_+\u00184+*\n\u0019Z4ììÓøóÈÍÝÞ\u008C©»µµ", ""), 0, false);
                     }
                     else
                     {
-                        thoughtsHeader.HeaderText = Localization.Get(DecodeString("b]^4.<\t\u0007\u001A\u0005\u001B\n«Ïü÷ÌÉÁÒð¥¿±±\u0085\u0094", "]Ñx\u0089"), new string[] { _searchResultsListThoughtsCacheCount.ToString(DecodeString("Ë\u009C", "")) });
+                        thoughtsHeader.HeaderText = Localization.GetText(DecodeString("b]^4.<\t\u0007\u001A\u0005\u001B\n«Ïü÷ÌÉÁÒð¥¿±±\u0085\u0094", "]Ñx\u0089"), new string[] { _searchResultsListThoughtsCacheCount.ToString(DecodeString("Ë\u009C", "")) });
                     }
 
                     if (_searchResultListOtherCacheCount == 1)
                     {
-                        preferencesHeader.HeaderText = Localization.Get(DecodeString(")äéýõõöÎÁÌ¬³à\u009A²\u0086º\u0083\u009Dfb|pr@O|YK%%", ""), 0, false);
+                        preferencesHeader.HeaderText = Localization.GetText(DecodeString(")äéýõõöÎÁÌ¬³à\u009A²\u0086º\u0083\u009Dfb|pr@O|YK%%", ""), 0, false);
                     }
                     else
                     {
-                        preferencesHeader.HeaderText = Localization.Get(DecodeString("", "®\u0087²zàe"), new string[] { _searchResultListOtherCacheCount.ToString(DecodeString("\u0089Þ", "")) });
+                        preferencesHeader.HeaderText = Localization.GetText(DecodeString("", "®\u0087²zàe"), new string[] { _searchResultListOtherCacheCount.ToString(DecodeString("\u0089Þ", "")) });
                     }
 
                     entries.Insert(0, thoughtsHeader);
@@ -566,7 +566,7 @@ namespace WelreLio.Desktop
                 if (_offerToOpenUrls && queryIsUrl)
                 {
                     var openUrlEntry = new ResultsListEntry(ResultsListEntryStyle.Default, ResultsListEntryKind.Message, ResultsListEntryAction.OpenUrl, EntryIcon.None);
-                    openUrlEntry.HeaderText = Localization.Get(DecodeString("", ""), new string[] { request.Query });
+                    openUrlEntry.HeaderText = Localization.GetText(DecodeString("", ""), new string[] { request.Query });
                     entries.Insert(0, openUrlEntry);
                     ShowResultsList(entries, false);
                     resultsListShown = true;
@@ -595,7 +595,7 @@ namespace WelreLio.Desktop
                 if (_showSearchScopeHint && !resultsListShown)
                 {
                     var scopeHintEntry = new ResultsListEntry(ResultsListEntryStyle.Default, ResultsListEntryKind.Message, ResultsListEntryAction.ChangeSearchScope, EntryIcon.None);
-                    scopeHintEntry.HeaderText = Localization.Get(AppEnvironment.IsMac ? DecodeString("", "_.ìÒ¢´\u0097Ç¬\n") : DecodeString("¡\u009C`zl~OAXGU4i\r'9\u0002\u001E\u0014;\u0017ïáðÖÃÊÿä", "4\u000EÕÚþ\u0001¬2«"), 0, false);
+                    scopeHintEntry.HeaderText = Localization.GetText(AppEnvironment.IsMac ? DecodeString("", "_.ìÒ¢´\u0097Ç¬\n") : DecodeString("¡\u009C`zl~OAXGU4i\r'9\u0002\u001E\u0014;\u0017ïáðÖÃÊÿä", "4\u000EÕÚþ\u0001¬2«"), 0, false);
                     entries.Insert(0, scopeHintEntry);
                     ShowResultsList(entries, false);
                     resultsListShown = true;
@@ -608,7 +608,7 @@ namespace WelreLio.Desktop
                 if (ResultsListViewMode == SearchResultsListViewMode.FullText && entries.Count > 0)
                 {
                     var thoughtsHeader = new ResultsListEntry(ResultsListEntryStyle.Default, ResultsListEntryKind.Header, ResultsListEntryAction.None, EntryIcon.None);
-                    thoughtsHeader.HeaderText = Localization.Get(DecodeString("eX%9112\u0002\u001D\0\u0010÷¤ÅððÓÊÜÏ±\u0085¹¹µ\u0096\u00AD\u009D\u009EG\u007FuyjV", "\u000ELßû\u0004d"), 0, false);
+                    thoughtsHeader.HeaderText = Localization.GetText(DecodeString("eX%9112\u0002\u001D\0\u0010÷¤ÅððÓÊÜÏ±\u0085¹¹µ\u0096\u00AD\u009D\u009EG\u007FuyjV", "\u000ELßû\u0004d"), 0, false);
                     entries.Insert(0, thoughtsHeader);
                 }
 
@@ -659,7 +659,7 @@ namespace WelreLio.Desktop
                 if (entries.Count > 0)
                 {
                     var notesHeader = new ResultsListEntry(ResultsListEntryStyle.Default, ResultsListEntryKind.Header, ResultsListEntryAction.None, EntryIcon.None);
-                    notesHeader.HeaderText = Localization.Get(DecodeString("ÖéòèÂÀýÓÎ±§¦÷®\u0088\u009A\u0090\u008FEevXTSOVT./?,,", "\u0019J{¦\u009F"), 0, false);
+                    notesHeader.HeaderText = Localization.GetText(DecodeString("ÖéòèÂÀýÓÎ±§¦÷®\u0088\u009A\u0090\u008FEevXTSOVT./?,,", "\u0019J{¦\u009F"), 0, false);
                     entries.Insert(0, notesHeader);
                 }
 
@@ -698,7 +698,7 @@ namespace WelreLio.Desktop
                 if (entries.Count > 0)
                 {
                     var attachmentsHeader = new ResultsListEntry(ResultsListEntryStyle.Default, ResultsListEntryKind.Header, ResultsListEntryAction.None, EntryIcon.None);
-                    attachmentsHeader.HeaderText = Localization.Get(DecodeString("", "5?&À¢k0"), 0, false);
+                    attachmentsHeader.HeaderText = Localization.GetText(DecodeString("", "5?&À¢k0"), 0, false);
                     entries.Insert(0, attachmentsHeader);
                 }
 
@@ -1004,8 +1004,8 @@ namespace WelreLio.Desktop
                         break;
                 }
 
-                categoryName = Localization.Get(DecodeString("\u00173\0\u0004\0\u0011SÔù÷ÿÅÕËÛß¦¹ÿ", "") + categoryKey, 0, false);
-                entry.Name = categoryName + DecodeString("TE¢", "") + Localization.Get(DecodeString("·\u0093ce\u007Fp0u^V\\$:*8>\u0001\u0018\\", "5\u007FfØìQ×") + preference.Section, 0, false) + DecodeString("ÃÔÑ", "yÃK[Ü·ê\u0099") + Localization.Get(DecodeString("", "«\t\u001FÞ{Ë?\u0010ò") + preference.Name, 0, false);
+                categoryName = Localization.GetText(DecodeString("\u00173\0\u0004\0\u0011SÔù÷ÿÅÕËÛß¦¹ÿ", "") + categoryKey, 0, false);
+                entry.Name = categoryName + DecodeString("TE¢", "") + Localization.GetText(DecodeString("·\u0093ce\u007Fp0u^V\\$:*8>\u0001\u0018\\", "5\u007FfØìQ×") + preference.Section, 0, false) + DecodeString("ÃÔÑ", "yÃK[Ü·ê\u0099") + Localization.GetText(DecodeString("", "«\t\u001FÞ{Ë?\u0010ò") + preference.Name, 0, false);
                 entry.Preference = preference;
                 entries.Add(entry);
             }
@@ -1075,9 +1075,9 @@ namespace WelreLio.Desktop
 
                         if (_showIncludeToggles)
                         {
-                            _resultsListShowOtherContentButton = new ThemedCheckBox(Localization.Get(DecodeString("ôËÔÎ\u00A0¢\u0083½¬\u0093\u0081\u0080ÕPo}}|RD[U\r'<.", "¶\u008367\u0012<5(Ý"), 0, false))
+                            _resultsListShowOtherContentButton = new ThemedCheckBox(Localization.GetText(DecodeString("ôËÔÎ\u00A0¢\u0083½¬\u0093\u0081\u0080ÕPo}}|RD[U\r'<.", "¶\u008367\u0012<5(Ý"), 0, false))
                             {
-                                TooltipText = Localization.Get(DecodeString("ëÚ§¿·³°\u008C\u0083\u0082\u0092r#G~NLSCW*\"\u001C4\r\u0011", "òÍm\u008Aùsráh?w<4"), 1, false),
+                                TooltipText = Localization.GetText(DecodeString("ëÚ§¿·³°\u008C\u0083\u0082\u0092r#G~NLSCW*\"\u001C4\r\u0011", "òÍm\u008Aùsráh?w<4"), 1, false),
                                 State = _resultsListIncludeOtherContent ? CheckBoxState.On : CheckBoxState.Off,
                                 CanGetFocus = false
                             };
@@ -1089,9 +1089,9 @@ namespace WelreLio.Desktop
                                 SetResultsListIncludes(_resultsListIncludeOtherThoughts && !state, state);
                             };
 
-                            _resultsListShowOtherThoughtsButton = new ThemedCheckBox(Localization.Get(DecodeString("", "OL\u00AD\u0001x=íâ\u007FfÅ{\u0015"), 0, false))
+                            _resultsListShowOtherThoughtsButton = new ThemedCheckBox(Localization.GetText(DecodeString("", "OL\u00AD\u0001x=íâ\u007FfÅ{\u0015"), 0, false))
                             {
-                                TooltipText = Localization.Get(DecodeString("d[$>023\r\u001C\u0003\u0011ð¥ÑñÉËÊÂÝ±®\u009E¶³\u009F", ""), 1, false),
+                                TooltipText = Localization.GetText(DecodeString("d[$>023\r\u001C\u0003\u0011ð¥ÑñÉËÊÂÝ±®\u009E¶³\u009F", ""), 1, false),
                                 State = _resultsListIncludeOtherThoughts ? CheckBoxState.On : CheckBoxState.Off,
                                 CanGetFocus = false
                             };
@@ -1195,18 +1195,18 @@ namespace WelreLio.Desktop
                 AcceptSelection();
             }
 
-            string searchingSuffix = stage == SearchStage.Done ? "" : DecodeString("\u001D", "s\u009CDè¯¤ú") + Localization.Get(DecodeString("JEF\\VT\u0011/\"-3\u0012C2\u0014÷çôÄñãÍÁ", ""), 0, false) + DecodeString("90\u000B", "y6\u0091ÕÚSë");
+            string searchingSuffix = stage == SearchStage.Done ? "" : DecodeString("\u001D", "s\u009CDè¯¤ú") + Localization.GetText(DecodeString("JEF\\VT\u0011/\"-3\u0012C2\u0014÷çôÄñãÍÁ", ""), 0, false) + DecodeString("90\u000B", "y6\u0091ÕÚSë");
 
             if (_statusLabel != null)
             {
                 string statusText;
                 if (_searchResultsListTotalUserAuthorizedCount == 1)
                 {
-                    statusText = Localization.Get(DecodeString("", "\u008D\u0086ø`"), 0, false) + searchingSuffix;
+                    statusText = Localization.GetText(DecodeString("", "\u008D\u0086ø`"), 0, false) + searchingSuffix;
                 }
                 else
                 {
-                    statusText = Localization.Get(DecodeString("\u0011,1%=\r>\u0016\tôäû¸ÐÅßÑÑ¥´", "RÂp¼\u0012÷ªÇ««"), new string[] { _searchResultsListTotalUserAuthorizedCount.ToString(DecodeString("ýª", "ó7è\u007FÒ¹/®ç")) }) + searchingSuffix;
+                    statusText = Localization.GetText(DecodeString("\u0011,1%=\r>\u0016\tôäû¸ÐÅßÑÑ¥´", "RÂp¼\u0012÷ªÇ««"), new string[] { _searchResultsListTotalUserAuthorizedCount.ToString(DecodeString("ýª", "ó7è\u007FÒ¹/®ç")) }) + searchingSuffix;
                 }
 
                 _statusLabel.Text = statusText;
@@ -1403,7 +1403,7 @@ namespace WelreLio.Desktop
                 imageView.HeightRequest = 20;
                 imageView.WidthRequest = 20;
                 titleBox.PackStart(imageView);
-                titleBox.PackStart(new ThemedLabel(Localization.Get(DecodeString("áÜ¡µ\u00AD½\u008E\u0086\u0099\u0084\u0094t)]p}QIYQQ!", ""), 0, false)));
+                titleBox.PackStart(new ThemedLabel(Localization.GetText(DecodeString("áÜ¡µ\u00AD½\u008E\u0086\u0099\u0084\u0094t)]p}QIYQQ!", ""), 0, false)));
                 _resultListLocationRefreshed.Content = titleBox;
                 Point loc = DesktopApp.Screens.GetScreenLocation(this);
                 _resultListLocationRefreshed.ScreenBounds = new Rectangle(loc.X, loc.Y + ScreenBounds.Height, ScreenBounds.Width, 20);

@@ -126,7 +126,7 @@ namespace WelreLio.Desktop
             {
                 name = Resource.Name;
                 if (Resource.Type == TheResourceType.Notes)
-                    name = Localization.Translate(Decode("Ûø×ØÓÞ¥é\u0087¸½\u0084\u008F¸\u0096Nhzpo", "ó\u008FT¾iAd"), 0, false);
+                    name = Localization.GetText(Decode("Ûø×ØÓÞ¥é\u0087¸½\u0084\u008F¸\u0096Nhzpo", "ó\u008FT¾iAd"), 0, false);
             }
             else
             {

@@ -108,9 +108,9 @@ namespace WelreLio.Desktop
 
 		public bool IsPinned { get; set; }
 
-		private string _noTypeText = Localization.Get(Decode("8êëý÷ø\u0088ùÜÔ·®¸£\u008E\u0097\u0083\u0083\u009Fp}yrm\u000BxJJ$", "\u0017\u0095ª%g"), 0, false);
+		private string _noTypeText = Localization.GetText(Decode("8êëý÷ø\u0088ùÜÔ·®¸£\u008E\u0097\u0083\u0083\u009Fp}yrm\u000BxJJ$", "\u0017\u0095ª%g"), 0, false);
 
-		private string _noBrainText = Localization.Get(Decode("DnoysD\u0004ePP3*</2\u001B\u001F\u0007\u001B÷øúÿÒ\u0086û×Ú·", "Ýu,\u0080ÕjÂ\u009A]\""), 0, false);
+		private string _noBrainText = Localization.GetText(Decode("DnoysD\u0004ePP3*</2\u001B\u001F\u0007\u001B÷øúÿÒ\u0086û×Ú·", "Ýu,\u0080ÕjÂ\u009A]\""), 0, false);
 
 		private string _originalName = "";
 
@@ -502,10 +502,10 @@ namespace WelreLio.Desktop
 			}
 			else
 			{
-				_labelField.Placeholder = Localization.Get(Decode("[OLXT%g\u0004?1\u0010\u000B\u001B\u000EÑúàæøÖßÛÜ³é\u0082´¾\u0086\u0086", "Ê\u00AD\u001B\u008B6Û\u000Ce"), 0, false);
+				_labelField.Placeholder = Localization.GetText(Decode("[OLXT%g\u0004?1\u0010\u000B\u001B\u000EÑúàæøÖßÛÜ³é\u0082´¾\u0086\u0086", "Ê\u00AD\u001B\u008B6Û\u000Ce"), 0, false);
 				if (_thought.Kind == ThoughtKind.Tag)
 				{
-					_labelField.Placeholder = Localization.Get(Decode("", "ÚÖª´}Û"), 0, false);
+					_labelField.Placeholder = Localization.GetText(Decode("", "ÚÖª´}Û"), 0, false);
 				}
 			}
 			Image image = null;
@@ -587,12 +587,12 @@ namespace WelreLio.Desktop
 			if (_thought.ACType == 1)
 			{
 				_privacyButton.Image = UiUtil.GetIcon(Decode("", "%®Û$3Â\u0080R"), fill: true);
-				_privacyButton.TooltipText = Localization.Get(Decode("", ""), 0, false);
+				_privacyButton.TooltipText = Localization.GetText(Decode("", ""), 0, false);
 			}
 			else
 			{
 				_privacyButton.Image = UiUtil.GetIcon(Decode("", "\u009C-Î;U%\u0014)5\u0091\u00AD*Á"), fill: true);
-				_privacyButton.TooltipText = Localization.Get(Decode("ºolxtE\u0007d_Q0+;.1\u001A\0\u0006\u0018öÿûüÓ\u0089þÀÞ¯£²", "hÁeoÝ\u00834Ö\\"), 0, false);
+				_privacyButton.TooltipText = Localization.GetText(Decode("ºolxtE\u0007d_Q0+;.1\u001A\0\u0006\u0018öÿûüÓ\u0089þÀÞ¯£²", "hÁeoÝ\u00834Ö\\"), 0, false);
 			}
 		}
 
@@ -613,7 +613,7 @@ namespace WelreLio.Desktop
 			ClosePickers();
 			Rectangle bounds = ScreenHelper.GetScreenBounds(_typeButton);
 			bounds.Width = 300.0;
-			_typePicker = new TypePickerPopup(Content, bounds, _typeButton.ParentWindow, _session, _thought.TypeId, true, true, Localization.Get(Decode("û¯¬¸´\u0085Ç¤\u009F\u0091sj|or[_G[78:?\u0012F.\u0005\u000EíìüÍÙ×Ë", "\u0018q·~Xð*É,Ó\u008AË"), 0, false));
+			_typePicker = new TypePickerPopup(Content, bounds, _typeButton.ParentWindow, _session, _thought.TypeId, true, true, Localization.GetText(Decode("û¯¬¸´\u0085Ç¤\u009F\u0091sj|or[_G[78:?\u0012F.\u0005\u000EíìüÍÙ×Ë", "\u0018q·~Xð*É,Ó\u008AË"), 0, false));
 			_typePicker.CloseRequested = delegate
 			{
 				_typePicker.Dispose();
@@ -666,7 +666,7 @@ namespace WelreLio.Desktop
 				if (picker.SearchText.Trim().Length == 0)
 				{
 					flag = false;
-					picker.ShowMessage(Localization.Get(Decode("", "OáÊ¥o"), 0, false), true);
+					picker.ShowMessage(Localization.GetText(Decode("", "OáÊ¥o"), 0, false), true);
 				}
 				else
 				{
@@ -717,7 +717,7 @@ namespace WelreLio.Desktop
 			ClosePickers();
 			Rectangle bounds = ScreenHelper.GetScreenBounds(_brainsButton);
 			bounds.Width = 300.0;
-			_brainPicker = new BrainPickerPopup(Content, bounds, _brainsButton.ParentWindow, _session, GetBrainIds(), true, true, Localization.Get(Decode("]IFBZ[m\u001E97*\u0001\u0005\0+ðæàòìÑÅÖÉï\u0089¼¥´\u0083\u0085¦\u0098f{", "\u0090-&5[\u008Eyõu'Ïû"), 0, false));
+			_brainPicker = new BrainPickerPopup(Content, bounds, _brainsButton.ParentWindow, _session, GetBrainIds(), true, true, Localization.GetText(Decode("]IFBZ[m\u001E97*\u0001\u0005\0+ðæàòìÑÅÖÉï\u0089¼¥´\u0083\u0085¦\u0098f{", "\u0090-&5[\u008Eyõu'Ïû"), 0, false));
 			_brainPicker.CloseRequested = delegate
 			{
 				_brainPicker.Dispose();
@@ -769,7 +769,7 @@ namespace WelreLio.Desktop
 			{
 				if (picker.SearchText.Trim().Length == 0)
 				{
-					picker.ShowMessage(Localization.Get(Decode("RC^GZ%,~\u00120\u0011\t\u0001;Ïéâó", "§Ox¯\\T4n"), 0, false), true);
+					picker.ShowMessage(Localization.GetText(Decode("RC^GZ%,~\u00120\u0011\t\u0001;Ïéâó", "§Ox¯\\T4n"), 0, false), true);
 					return;
 				}
 				ThoughtFactory.CreateBrain(_session, _thought.Id, picker.SearchText, delegate(Guid brainId)
@@ -903,15 +903,15 @@ namespace WelreLio.Desktop
 					{
 						UiUtil.RunLater(0, () =>
 						{
-							if (App.Dialogs.Ask(Localization.Get(Decode("{/,84\u0005G$\u001F\u0011ðëûîñÚÀÆØ¶¿»¼\u0093É¼\u0090\u0092efwKEKOAY'\u001E97*\u0001\u0005\0\u0008", "BØ*ùF\u0098"), 0, false), Localization.Get(Decode("ù\u00ADª¾¶\u0087Éº\u009D\u0093qlzmpUAEY1>8=,H?\u0011\u0015ãäõÅûÉÍÇß¥\u009C§¹¨\u0083\u0083\u0086\u008A", "O¹ËèÊLY\u0013"), 1, new string[]
+							if (App.Dialogs.Ask(Localization.GetText(Decode("{/,84\u0005G$\u001F\u0011ðëûîñÚÀÆØ¶¿»¼\u0093É¼\u0090\u0092efwKEKOAY'\u001E97*\u0001\u0005\0\u0008", "BØ*ùF\u0098"), 0, false), Localization.GetText(Decode("ù\u00ADª¾¶\u0087Éº\u009D\u0093qlzmpUAEY1>8=,H?\u0011\u0015ãäõÅûÉÍÇß¥\u009C§¹¨\u0083\u0083\u0086\u008A", "O¹ËèÊLY\u0013"), 1, new string[]
 							{
 								removed[0],
 								count.ToString(Decode("^'", "âêxÉÙ"))
 							}), new string[]
 							{
-								Localization.Get(Decode("", ""), 0, false),
-								Localization.Get(Decode("qO5< 8s'\n\u001C\u001Aåë", ""), 0, false)
-							}) == Localization.Get(Decode("", "u\u0012{&OØv\u0087î¶öZ"), 0, false))
+								Localization.GetText(Decode("", ""), 0, false),
+								Localization.GetText(Decode("qO5< 8s'\n\u001C\u001Aåë", ""), 0, false)
+							}) == Localization.GetText(Decode("", "u\u0012{&OØv\u0087î¶öZ"), 0, false))
 							{
 								_log.Info(LogText.Format(Decode("", ""), count.ToString(Decode("wp", "ª_´z³\u001C:Ù/"))), 693);
 								session.RenameTag(thoughtId, TextUtils.ExtractLabel(removed[0]), TextUtils.ExtractLabel(added[0]));
@@ -1052,7 +1052,7 @@ namespace WelreLio.Desktop
 		{
 			return new IconButton(icon, (string)null)
 			{
-				TooltipText = Localization.Get(tooltipKey, 0, false),
+				TooltipText = Localization.GetText(tooltipKey, 0, false),
 				WidthRequest = ButtonSize,
 				HeightRequest = ButtonSize
 			};
@@ -1177,17 +1177,17 @@ namespace WelreLio.Desktop
 					App.ShowUpgrade(null, false);
 				};
 			}
-			Xwt.Label modifiedCaption = new CaptionLabel(Localization.Get(DecodeAlt("º\u009Bu~u|G\u0007d_Q0+;.1\u001A\0\u0006\u0018öÿûüÓ\u0089ãÚØª¬¸½»", ""), 0, false) + DecodeAlt("\u0002", "WAÀÞ\u0083"))
+			Xwt.Label modifiedCaption = new CaptionLabel(Localization.GetText(DecodeAlt("º\u009Bu~u|G\u0007d_Q0+;.1\u001A\0\u0006\u0018öÿûüÓ\u0089ãÚØª¬¸½»", ""), 0, false) + DecodeAlt("\u0002", "WAÀÞ\u0083"))
 			{
 				WidthRequest = IconSize
 			};
 			Xwt.Label modifiedValue = new CaptionLabel(DateFormatter.Format(Localization.ToLocalTime(_thought.ModificationDateTime), true));
-			Xwt.Label createdCaption = new CaptionLabel(Localization.Get(DecodeAlt("xY090?:H9\u001C\u0014÷îøãÎ×ÃÃß³¼¦³®Ê¨\u0080\u009C`|jr", ""), 0, false) + DecodeAlt("\u0081", "K\u008Eüä¨í\u0014#"))
+			Xwt.Label createdCaption = new CaptionLabel(Localization.GetText(DecodeAlt("xY090?:H9\u001C\u0014÷îøãÎ×ÃÃß³¼¦³®Ê¨\u0080\u009C`|jr", ""), 0, false) + DecodeAlt("\u0081", "K\u008Eüä¨í\u0014#"))
 			{
 				WidthRequest = IconSize
 			};
 			Xwt.Label createdValue = new CaptionLabel(DateFormatter.Format(Localization.ToLocalTime(_thought.CreationDateTime), true));
-			Xwt.Label idCaption = new CaptionLabel(Localization.Get(DecodeAlt("ýÒÍ¶\u00AD´¿Ï¼\u0087\u0099\u0088bdgJSG_SO0\"7*N.*", "Æ¬&\u0017ìZ.3N¿"), 0, false) + DecodeAlt("Ó", ""))
+			Xwt.Label idCaption = new CaptionLabel(Localization.GetText(DecodeAlt("ýÒÍ¶\u00AD´¿Ï¼\u0087\u0099\u0088bdgJSG_SO0\"7*N.*", "Æ¬&\u0017ìZ.3N¿"), 0, false) + DecodeAlt("Ó", ""))
 			{
 				WidthRequest = IconSize
 			};

@@ -118,7 +118,7 @@ namespace WelreLio.Desktop {
 
 			MenuContext context) {
 
-			MenuItem tagsItem = new MenuItem(Localization.Translate(Unscramble("UzHX\u001Ah'%54*\u000C\u0003\u001D.àïü", "{2V\u0014"), 0, false));
+			MenuItem tagsItem = new MenuItem(Localization.GetText(Unscramble("UzHX\u001Ah'%54*\u000C\u0003\u001D.àïü", "{2V\u0014"), 0, false));
 
 			tagsItem.SubMenu = new ScrollableMenu();
 
@@ -168,7 +168,7 @@ namespace WelreLio.Desktop {
 				}
 			}
 
-			MenuItem chooseItem = new MenuItem(Localization.Translate(Unscramble("¶fdd6QCZ`Z%", ""), 0, false));
+			MenuItem chooseItem = new MenuItem(Localization.GetText(Unscramble("¶fdd6QCZ`Z%", ""), 0, false));
 			if(!brain.CanEditSelection(true)) {
 				chooseItem.Sensitive = false;
 			}
@@ -199,7 +199,7 @@ namespace WelreLio.Desktop {
 
 					MenuItem limitItem = new MenuItem();
 					limitItem.Sensitive = false;
-					limitItem.Label = string.Format(Localization.Translate(Unscramble("", ""), 0, false), _x__x_xxxxx_xx___xxxxx__, treeModel.ResultCount);
+					limitItem.Label = string.Format(Localization.GetText(Unscramble("", ""), 0, false), _x__x_xxxxx_xx___xxxxx__, treeModel.ResultCount);
 					tagsItem.SubMenu.Items.Add(limitItem);
 				}
 

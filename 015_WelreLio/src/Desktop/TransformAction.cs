@@ -70,15 +70,15 @@ namespace WelreLio.Desktop{
 		string ToString(ActionType actiontype){
 			switch (actiontype) {
 			case ActionType.Translate:
-				return Localization.GetString(Decode("\0\"35\u000F\0@3\u0013íþÂýóÃÎÀÔ°ç\u0091»®\u008D\u008D\u0091\u009Fv`svrIU", ""), 0, false);
+				return Localization.GetText(Decode("\0\"35\u000F\0@3\u0013íþÂýóÃÎÀÔ°ç\u0091»®\u008D\u008D\u0091\u009Fv`svrIU", ""), 0, false);
 			case ActionType.Check_grammar:
-				return Localization.GetString(Decode(":ìíÿõÆ\u0086éÙÓ°\u0098·µ\u0085\u0084\u009A\u009A\u008E*EwnETZsU19%", ""), 0, false);
+				return Localization.GetText(Decode(":ìíÿõÆ\u0086éÙÓ°\u0098·µ\u0085\u0084\u009A\u009A\u008E*EwnETZsU19%", ""), 0, false);
 			case ActionType.Summarize:
-				return Localization.GetString(Decode("MyvrJK\u001D|.&;\u00058\u0008\u000E\u0011\rïõ\u00A0ÅóÓßÝÙÍ¯¹\u00AD", "\u000B7&\u00A0Ýüç\u0014\u0083Ú?ú\u0086Ç\u0097\u000Bwå"), 0, false);
+				return Localization.GetText(Decode("MyvrJK\u001D|.&;\u00058\u0008\u000E\u0011\rïõ\u00A0ÅóÓßÝÙÍ¯¹\u00AD", "\u000B7&\u00A0Ýüç\u0014\u0083Ú?ú\u0086Ç\u0097\u000Bwå"), 0, false);
 			case ActionType.Fix_grammar:
-				return Localization.GetString(Decode("t^_)#4t'\u0007\u0001\u0002.áç÷úÔÈÜ\u009Bò¶§³½\u00AD©\u008B§\u008Fzftk", "\u000BEyf\\¦·M"), 0, false);
+				return Localization.GetText(Decode("t^_)#4t'\u0007\u0001\u0002.áç÷úÔÈÜ\u009Bò¶§³½\u00AD©\u008B§\u008Fzftk", "\u000BEyf\\¦·M"), 0, false);
 			case ActionType.Expand:
-				return Localization.GetString(Decode("éÝÚ®¦·ù\u0098\u008A\u0082\u0087©geutjJ^\u001Dn3-!24\n\u000C", "im×þ¤í\u00130ÐðU\u0018"), 0, false);
+				return Localization.GetText(Decode("éÝÚ®¦·ù\u0098\u008A\u0082\u0087©geutjJ^\u001Dn3-!24\n\u000C", "im×þ¤í\u00130ÐðU\u0018"), 0, false);
 			default:
 				return null;
 			}
@@ -136,11 +136,11 @@ namespace WelreLio.Desktop{
 			container.PackStart(selectgroup);
 
 			_queryInput = new TextEntryView(Ixlerio.Controls.TextEditorMode.SingleLine, true, false, true){WidthRequest=150};
-			_queryInput.PlaceholderText = Localization.GetString(Decode("", "I\"?*©\u008Cy\u0005®Qs"), 0, false);
+			_queryInput.PlaceholderText = Localization.GetText(Decode("", "I\"?*©\u008Cy\u0005®Qs"), 0, false);
 			_queryInput.TextChanged += _queryInput_TextChanged;
 			_queryInput.SelectAllOnFocus = true;
 			selectgroup.PackStart(_queryInput);
-			selectgroup.PackStart(new StyledLabel(Localization.GetString(Decode("7\u0013àäàñ³âÄÜÍ\u0093¢¢°¿\u0097\u0085\u0083ÖSh|a", ""), 0, false)+ Decode("\u0089\u009A", "¶á\u0012\t]\u009C")));
+			selectgroup.PackStart(new StyledLabel(Localization.GetText(Decode("7\u0013àäàñ³âÄÜÍ\u0093¢¢°¿\u0097\u0085\u0083ÖSh|a", ""), 0, false)+ Decode("\u0089\u009A", "¶á\u0012\t]\u009C")));
 			
 			_actionTypeSelect=new StyledComboBox();
 			_actionTypeSelect.Items.Add(ActionType.Translate, ToString(ActionType.Translate));
@@ -151,9 +151,9 @@ namespace WelreLio.Desktop{
 			_actionTypeSelect.SelectionChanged += _actionTypeSelect_SelectionChanged;
 			selectgroup.PackStart(_actionTypeSelect);
 
-			_useWebSearch=new StyledCheckBox(Localization.GetString(Decode("\u000B?<\u0008\u0004\u0015WÆèàáÏÆÆÔÛË©¿ú\u0094\u008C\u0085\u0089¥\u009BehzodF^CM", ""), 0, false))
+			_useWebSearch=new StyledCheckBox(Localization.GetText(Decode("\u000B?<\u0008\u0004\u0015WÆèàáÏÆÆÔÛË©¿ú\u0094\u008C\u0085\u0089¥\u009BehzodF^CM", ""), 0, false))
 							{ MarginTop = 4, MarginBottom = 4 };
-			_useWebSearch.TooltipText=Localization.GetString(Decode("", "ÊÏ4Ûó\u009D)Ü"), 1, false);
+			_useWebSearch.TooltipText=Localization.GetText(Decode("", "ÊÏ4Ûó\u009D)Ü"), 1, false);
 			_useWebSearch.Toggled += _useWebSearch_Toggled;
 			selectgroup.PackStart(_useWebSearch);
 
@@ -181,8 +181,8 @@ namespace WelreLio.Desktop{
 			_pageIndicator = new StyledLabel();
 			bottomContainer.PackStart(_pageIndicator);
 
-			_downButton = new PopupButton(Localization.GetString(Decode("èÚÛ\u00AD§¨ø\u009B\u008B\u0085\u0086ªddjuiKY\u001Ci2\"8", "Y³õ©\u0096"), 0, false));
-			_upButton = new PopupButton(Localization.GetString(Decode("\u007F+(<89K*\u001C\u0014õÛêúøÇßÝËî\u0089«\u00AD¨", ""), 0, false));
+			_downButton = new PopupButton(Localization.GetText(Decode("èÚÛ\u00AD§¨ø\u009B\u008B\u0085\u0086ªddjuiKY\u001Ci2\"8", "Y³õ©\u0096"), 0, false));
+			_upButton = new PopupButton(Localization.GetText(Decode("\u007F+(<89K*\u001C\u0014õÛêúøÇßÝËî\u0089«\u00AD¨", ""), 0, false));
 			_upButton.Clicked+= (object? sender, EventArgs e) => {
 				_showIndex +=25;
 				_=LoadResults();
@@ -247,7 +247,7 @@ namespace WelreLio.Desktop{
 		async Task LoadResults(){
 			_ixlerioKit=await Ixlerio.Actions.ActionExecutor.ExecuteAction((ActionType)_actionTypeSelect.SelectedItem, _queryInput.Text, _useWebSearch.State == CheckBoxState.On, _inputText, _tempId, _showIndex);
 			_ixlerioWrapperControl.IxlerioControl.ViewModel.ChangeModel(_ixlerioWrapperControl.IxlerioControl.ViewModel.CurrentLayout, _ixlerioKit.Model);
-			_pageIndicator.Text=Localization.GetString(Decode("¬\u0086\u0097\u0091jk=\\NF[eX(.1-\u000F\u0015@8\u001D÷éùýìõÅÛÌ¬", ""), new string[]
+			_pageIndicator.Text=Localization.GetText(Decode("¬\u0086\u0097\u0091jk=\\NF[eX(.1-\u000F\u0015@8\u001D÷éùýìõÅÛÌ¬", ""), new string[]
 			{
 				(1 + _showIndex).ToString(),
 				(_ixlerioKit.Count + _showIndex).ToString(),

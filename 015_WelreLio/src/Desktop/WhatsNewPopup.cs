@@ -120,7 +120,7 @@ namespace WelreLio.Desktop
             {
                 Height = 65 + e.ContentHeight;
             };
-            showCheckBox = new ThemedCheckBox (Localization.GetString(Decode ("§\u0083\u0090\u0094o` AuSY\u001FkW):\02\u0012\u001A1\u0003-ñíáîÔØ","ê\u008D¡ÉP·AÏZZÎÑ\u008D"),0,false));
+            showCheckBox = new ThemedCheckBox (Localization.GetText(Decode ("§\u0083\u0090\u0094o` AuSY\u001FkW):\02\u0012\u001A1\u0003-ñíáîÔØ","ê\u008D¡ÉP·AÏZZÎÑ\u008D"),0,false));
             showCheckBox.State = AppSettings.Current.ShowWhatsNew ? CheckBoxState.On : CheckBoxState.Off;
             showCheckBox.Toggled += (sender, e) =>
             {

@@ -383,8 +383,8 @@ namespace WelreLio.Desktop
 						return true;
 
 					App.Dialogs.ShowMessage(
-					Localization.Translate(DecodeString("", "\u0097%=z_ë¬{º"), 0, false),
-					Localization.Translate(DecodeString("ÄÏÑÕÈÔã>8*5#53\u000026\u001f\u00175\u0019\u00129'sx|X[niv", "È¤6Ød\u000B"), 1, false));
+					Localization.GetText(DecodeString("", "\u0097%=z_ë¬{º"), 0, false),
+					Localization.GetText(DecodeString("ÄÏÑÕÈÔã>8*5#53\u000026\u001f\u00175\u0019\u00129'sx|X[niv", "È¤6Ød\u000B"), 1, false));
 				}
 
 				int secondsLeft = UpdateCheckDelaySeconds;
@@ -471,15 +471,15 @@ namespace WelreLio.Desktop
 			{
 				string neededVersion = requiredVersion > minimumVersion ? requiredVersionText : minimumVersionText;
 				App.Dialogs.ShowMessage(
-					Localization.Translate(DecodeString("ýÒÍ¶\u00AD´¿Ï¦\u008A\u0081«`~`sNF}SL1\" <\u0004", "#_Ñ\\"), 0, false),
-					Localization.Translate(DecodeString("xY090?:H#\u0011\u000CÔìâä÷ÊÂáß°½¦¤¸\u0080", "Óê«Ê\u000E=\u0010&ôJ"), 1, new string[] { neededVersion }));
+					Localization.GetText(DecodeString("ýÒÍ¶\u00AD´¿Ï¦\u008A\u0081«`~`sNF}SL1\" <\u0004", "#_Ñ\\"), 0, false),
+					Localization.GetText(DecodeString("xY090?:H#\u0011\u000CÔìâä÷ÊÂáß°½¦¤¸\u0080", "Óê«Ê\u000E=\u0010&ôJ"), 1, new string[] { neededVersion }));
 				return false;
 			}
 
 			if (!App.Settings.TrustedBrainIds.Contains(brainId))
 			{
 				var dialog = new UpgradeRequiredDialog(brainId, minimumVersionText);
-				return dialog.Run(Current) == Localization.Translate(DecodeString("c][BR*e\u001D\u0012", ""), 0, false);
+				return dialog.Run(Current) == Localization.GetText(DecodeString("c][BR*e\u001D\u0012", ""), 0, false);
 			}
 			return true;
 		}
@@ -709,7 +709,7 @@ namespace WelreLio.Desktop
 
 			var content = new TabContent(userId, true, forceVisual);
 
-			var tab = TabSelector.AddTab(Localization.Translate(DecodeString("", ""), 0, false), content, null, null);
+			var tab = TabSelector.AddTab(Localization.GetText(DecodeString("", ""), 0, false), content, null, null);
 			TabSelector.ActiveTab = tab;
 
 			content.Load();
@@ -727,7 +727,7 @@ namespace WelreLio.Desktop
 			var content = new TabContent(userId, false, false);
 			content.InitializeInbox(userId);
 
-			var tab = TabSelector.AddTab(Localization.Translate(DecodeString("ÐõÏÜÊØÉ\u0092¢·®Î¦\u008A\u0091ÒMepvX", "Õ<4M,¡\u0006\u0085íc"), 0, false), content, null, null);
+			var tab = TabSelector.AddTab(Localization.GetText(DecodeString("ÐõÏÜÊØÉ\u0092¢·®Î¦\u008A\u0091ÒMepvX", "Õ<4M,¡\u0006\u0085íc"), 0, false), content, null, null);
 			TabSelector.ActiveTab = tab;
 
 			content.Load();
@@ -956,10 +956,10 @@ namespace WelreLio.Desktop
 					var syncStatus = App.Sync.GetStatus(brain.Info);
 					if (syncStatus != null && syncStatus.HasPendingChanges)
 					{
-						string title = Localization.Translate(DecodeString("ÓÀßÀÛ¦\u00ADá\u0085¤\u008A\u0088¦\u0096GaarILDG^(3", ""), 0, false);
-						string text = Localization.Translate(DecodeString("", "\u00174Ð¼\u00A0ñ0"), 1, false);
-						string syncButton = Localization.Translate(DecodeString("ÒâêÑÃÝ\u0094\u0092±¡µ", ""), 0, false);
-						string cancelButton = Localization.Translate(DecodeString("", ""), 0, false);
+						string title = Localization.GetText(DecodeString("ÓÀßÀÛ¦\u00ADá\u0085¤\u008A\u0088¦\u0096GaarILDG^(3", ""), 0, false);
+						string text = Localization.GetText(DecodeString("", "\u00174Ð¼\u00A0ñ0"), 1, false);
+						string syncButton = Localization.GetText(DecodeString("ÒâêÑÃÝ\u0094\u0092±¡µ", ""), 0, false);
+						string cancelButton = Localization.GetText(DecodeString("", ""), 0, false);
 						if (App.Dialogs.Ask(title, text, new string[] { syncButton, cancelButton }) == syncButton)
 						{
 							App.Sync.Synchronize(brain.Info, false, false, thoughtId);
@@ -968,8 +968,8 @@ namespace WelreLio.Desktop
 					}
 				}
 				App.Dialogs.ShowMessage(
-					Localization.Translate(DecodeString("", "1Ó^íÌf'«3\u001C\u0018\u0018A"), 0, false),
-					Localization.Translate(DecodeString("", "sý<\u0014±\u008E.\u00A0\nç7"), 1, false));
+					Localization.GetText(DecodeString("", "1Ó^íÌf'«3\u001C\u0018\u0018A"), 0, false),
+					Localization.GetText(DecodeString("", "sý<\u0014±\u008E.\u00A0\nç7"), 1, false));
 			}
 		}
 
@@ -1055,8 +1055,8 @@ namespace WelreLio.Desktop
 					if (BrainArchive.TryOpen(path) == null)
 					{
 						App.Dialogs.ShowMessage(
-							Localization.Translate(DecodeString("O{xLHI\u001B~1+86\u000B\u000E\u0008\u0019\u001E¬ÝùãòÀ", ""), 0, false),
-							Localization.Translate(DecodeString(".\u0018\u0019\u0013éêºÙÐÈÙÙê\u00AD©¾¿Ï¡\u0081\u0080\u009CiewXSIFXi,.?<&\u000E\u0002\u0010", ""), 0, false));
+							Localization.GetText(DecodeString("O{xLHI\u001B~1+86\u000B\u000E\u0008\u0019\u001E¬ÝùãòÀ", ""), 0, false),
+							Localization.GetText(DecodeString(".\u0018\u0019\u0013éêºÙÐÈÙÙê\u00AD©¾¿Ï¡\u0081\u0080\u009CiewXSIFXi,.?<&\u000E\u0002\u0010", ""), 0, false));
 						return;
 					}
 					if (brain != null)
@@ -1066,8 +1066,8 @@ namespace WelreLio.Desktop
 						return;
 					}
 					App.Dialogs.ShowMessage(
-						Localization.Translate(DecodeString("", "?óð<3È_äí\u0019½÷$¾`"), 0, false),
-						Localization.Translate(DecodeString("hZ[-'(x\u001F\u0016\n\u001B\u0017Ôïëøù\u008DïÉÌÚ´£µ·¶\u0081\u0095\u009A\u009BQlgZFMUS", "Äá\u0008}¸£â"), 0, false));
+						Localization.GetText(DecodeString("", "?óð<3È_äí\u0019½÷$¾`"), 0, false),
+						Localization.GetText(DecodeString("hZ[-'(x\u001F\u0016\n\u001B\u0017Ôïëøù\u008DïÉÌÚ´£µ·¶\u0081\u0095\u009A\u009BQlgZFMUS", "Äá\u0008}¸£â"), 0, false));
 					return;
 				}
 				AttachFiles(paths);
@@ -1082,22 +1082,22 @@ namespace WelreLio.Desktop
 			if (!userId.HasValue || userId.Value == UserAccount.GuestUserId)
 			{
 				App.Dialogs.ShowMessage(
-					Localization.Translate(DecodeString("", "tÖLÌüFàÍ\u0086¨<"), 0, false),
-					Localization.Translate(DecodeString("ÔÊÉÝÁî\u0089¡\u0080¯\u0086\u0098°\u008Eanbt~OOtJM)?", ":Ï5^ÇüÒÈkW"), 1, false));
+					Localization.GetText(DecodeString("", "tÖLÌüFàÍ\u0086¨<"), 0, false),
+					Localization.GetText(DecodeString("ÔÊÉÝÁî\u0089¡\u0080¯\u0086\u0098°\u008Eanbt~OOtJM)?", ":Ï5^ÇüÒÈkW"), 1, false));
 				return;
 			}
 			if (App.BrainService.GetAttachmentStore(userId.Value).Attach(AttachmentKind.File, paths).IsSuccess())
 			{
 				string message = paths.Length > 1
-					? Localization.Translate(DecodeString("TJI]An\u000E:01\u0010+\u0015\u001C\u001AâÙûÙÐÈÙÙüª´", "@QZ1\u0084ñv\rÞÛ"), new string[] { paths.Length.ToString(DecodeString("Á¦", "*\u0011\"2Ì\u0098M¼")) })
-					: Localization.Translate(DecodeString("OcvtZ\u0007yC[(\r7>\u0004\u000C;\u0019?öêû÷âÈÖ", "¯\u0097ÈõqÅd\u0011_ão¨"), 0, false);
+					? Localization.GetText(DecodeString("TJI]An\u000E:01\u0010+\u0015\u001C\u001AâÙûÙÐÈÙÙüª´", "@QZ1\u0084ñv\rÞÛ"), new string[] { paths.Length.ToString(DecodeString("Á¦", "*\u0011\"2Ì\u0098M¼")) })
+					: Localization.GetText(DecodeString("OcvtZ\u0007yC[(\r7>\u0004\u000C;\u0019?öêû÷âÈÖ", "¯\u0097ÈõqÅd\u0011_ão¨"), 0, false);
 				App.Dialogs.ShowNotification(Notification.Create(message, userId.Value, NotificationLevel.Success, NotificationAction.None));
 			}
 			else
 			{
 				App.Dialogs.ShowMessage(
-					Localization.Translate(DecodeString("ÅýøÎÐ\u0081ðÜ\u00AD§·½´\u0088¯\u0091\u0098", ""), 0, false),
-					Localization.Translate(DecodeString("\u0002<;\u000F\u001F@3\u001DêæôüËÉìÐß", ""), 1, false));
+					Localization.GetText(DecodeString("ÅýøÎÐ\u0081ðÜ\u00AD§·½´\u0088¯\u0091\u0098", ""), 0, false),
+					Localization.GetText(DecodeString("\u0002<;\u000F\u001F@3\u001DêæôüËÉìÐß", ""), 1, false));
 			}
 			lastAttachTime = DateTime.UtcNow;
 			UiHelper.Timeout(2100, () =>
@@ -1164,11 +1164,11 @@ namespace WelreLio.Desktop
 					}
 					if (pendingBrain != null)
 					{
-						string title = Localization.Translate(DecodeString("\u008D¢½¦½\u0084\u008Fßºrfg{2vx}v^0$3:\u0016\u000C$\u0018,àáüîÄêÝ×Ôª", "[&ÜbICÏF¶\u0008<è"), 0, false);
-						string text = Localization.Translate(DecodeString("Âóî×ÊÕÜî\u0085¼´µ\u008DÄ¤ªLIocuDKE]k)\u001F16\r\u001D\u00155\u000Cäåý", "8Ú£Øè"), 1, false);
-						string openInWebButton = Localization.Translate(DecodeString("?öäåêÅÕ\u0080úÌ¦¤", ""), 0, false);
-						string syncButton = Localization.Translate(DecodeString("?ñÿæöÎ\u0089êÚË\u00AD¦¾¹»", "Ï5'Q\u008Eß°CC\u0084Çãü"), 0, false);
-						string cancelButton = Localization.Translate(DecodeString("\u000C (\u0017\u0005\u001FV<çã÷þÎ", ""), 0, false);
+						string title = Localization.GetText(DecodeString("\u008D¢½¦½\u0084\u008Fßºrfg{2vx}v^0$3:\u0016\u000C$\u0018,àáüîÄêÝ×Ôª", "[&ÜbICÏF¶\u0008<è"), 0, false);
+						string text = Localization.GetText(DecodeString("Âóî×ÊÕÜî\u0085¼´µ\u008DÄ¤ªLIocuDKE]k)\u001F16\r\u001D\u00155\u000Cäåý", "8Ú£Øè"), 1, false);
+						string openInWebButton = Localization.GetText(DecodeString("?öäåêÅÕ\u0080úÌ¦¤", ""), 0, false);
+						string syncButton = Localization.GetText(DecodeString("?ñÿæöÎ\u0089êÚË\u00AD¦¾¹»", "Ï5'Q\u008Eß°CC\u0084Çãü"), 0, false);
+						string cancelButton = Localization.GetText(DecodeString("\u000C (\u0017\u0005\u001FV<çã÷þÎ", ""), 0, false);
 						string choice = App.Dialogs.Ask(title, text, new string[] { syncButton, openInWebButton, cancelButton });
 						if (choice == syncButton)
 						{
@@ -1204,8 +1204,8 @@ namespace WelreLio.Desktop
 						}
 						return true;
 					}
-					string message = Localization.Translate(DecodeString("ÅêåîÅÌ×\u0097\u0082µ¯¼²Í¿£´Nfx|{B^T~^/!1?", ""), new string[] { GuidText.Shorten(brainId) });
-					App.Dialogs.ShowMessage(Localization.Translate(DecodeString("\u008C\u00AD¼¥¼\u0083\u008EÜ»sifx3qy~w!1\u000845\u000F>\u0018\u000C\u0013ã", ""), 0, false), message);
+					string message = Localization.GetText(DecodeString("ÅêåîÅÌ×\u0097\u0082µ¯¼²Í¿£´Nfx|{B^T~^/!1?", ""), new string[] { GuidText.Shorten(brainId) });
+					App.Dialogs.ShowMessage(Localization.GetText(DecodeString("\u008C\u00AD¼¥¼\u0083\u008EÜ»sifx3qy~w!1\u000845\u000F>\u0018\u000C\u0013ã", ""), 0, false), message);
 					log.Warn(LogFormat.Format(DecodeString("E|tuM\n_WKf+;.\u000C\r^W7ëúòöÈÌ\u008Fãï\u0088ñò", "")
 						+ url
 						+ DecodeString("]æùóðÎ\u008AÇÑ\u0086ã", "ùBæZ7å÷\u0015")

@@ -62,7 +62,7 @@ namespace WelreLio.Desktop {
             UpdateState();
         }
         void BuildUI() {
-            base.Title = Localization.GetString(Decode("\n.-\u000B\u0019\u0006=éæâúû\u008DþØÌÓ£", "©Ê\u008AP\u0001dç"), 0, false);
+            base.Title = Localization.GetText(Decode("\n.-\u000B\u0019\u0006=éæâúû\u008DþØÌÓ£", "©Ê\u008AP\u0001dç"), 0, false);
             base.Width = 550;
             base.Padding = 0;
             VBox vBox = new VBox();
@@ -88,7 +88,7 @@ namespace WelreLio.Desktop {
                         + Decode("j", "Å")
                     : "";
 
-                var col1 = Localization.GetString(this.exporters[i].NameKey, 0, false)
+                var col1 = Localization.GetText(this.exporters[i].NameKey, 0, false)
                     + Decode("\u008C", "N\u0082\rÎARé¯-6µ")
                     + extra;
 
@@ -143,9 +143,9 @@ namespace WelreLio.Desktop {
             };
             vBox.PackStart(hbox);
             
-            closeButton = new DialogButton(Localization.GetString(Decode("¯\u0090\u009F\u009B\u0097", "Ó½¢p½to¢§"), 0, false));
-            exportButton = new DialogButton(Localization.GetString(Decode(";ýüüèÕìÆ×Ñ«¬ü\u009C\u0098\u0097\u0081\u0087\u0088F~fmOI", "f\b<ËÉÅ\n"), 0, false));
-            openFolderButton = new DialogButton(Localization.GetString(Decode(":þýûéÖíÙÖÒª«ý\u0089\u0089\u0087\u0098¤\u0098vy\u007Fnc][BR*", "Qw\u0097\u001F3ÆïÆ\u00A0"), 0, false));
+            closeButton = new DialogButton(Localization.GetText(Decode("¯\u0090\u009F\u009B\u0097", "Ó½¢p½to¢§"), 0, false));
+            exportButton = new DialogButton(Localization.GetText(Decode(";ýüüèÕìÆ×Ñ«¬ü\u009C\u0098\u0097\u0081\u0087\u0088F~fmOI", "f\b<ËÉÅ\n"), 0, false));
+            openFolderButton = new DialogButton(Localization.GetText(Decode(":þýûéÖíÙÖÒª«ý\u0089\u0089\u0087\u0098¤\u0098vy\u007Fnc][BR*", "Qw\u0097\u001F3ÆïÆ\u00A0"), 0, false));
             
             DialogBase.MatchWidths(closeButton, exportButton, openFolderButton);
 
@@ -164,7 +164,7 @@ namespace WelreLio.Desktop {
             closeButton.Clicked += OnCloseClicked;
             exportButton.Clicked += OnExportClicked;
             openFolderButton.Clicked += OnOpenFolderClicked;
-            flattenCheckBox = new DialogCheckBox(Localization.GetString(Decode("ÝðñôûëùôðÈ¬©\u00AD«³ª\u0091\u009C", "ÓýÑ¬"), 0, false));
+            flattenCheckBox = new DialogCheckBox(Localization.GetText(Decode("ÝðñôûëùôðÈ¬©\u00AD«³ª\u0091\u009C", "ÓýÑ¬"), 0, false));
             hbox.PackStart(flattenCheckBox);
 
             OnSelectionChanged(this, EventArgs.Empty);
@@ -177,7 +177,7 @@ namespace WelreLio.Desktop {
                 exportButton.Sensitive = true;
             
                 var exporter = exporters[exporterList.SelectedRow];
-                var typeName = Localization.GetString(exporter.NameKey, 0, false);
+                var typeName = Localization.GetText(exporter.NameKey, 0, false);
                 var example = GetDescription(typeName);
                 previewView.Editor.Document.SetText(
                     previewView.Editor.Document.FullRange, 
@@ -194,7 +194,7 @@ namespace WelreLio.Desktop {
             }
             else
             {
-                var typeName = GetDescription(Localization.GetString(Decode("", "SÕ6SÙ-\u001A9"), 0, false));
+                var typeName = GetDescription(Localization.GetText(Decode("", "SÕ6SÙ-\u001A9"), 0, false));
                 previewView.Editor.Document.SetText(
                     previewView.Editor.Document.FullRange,
                     typeName);
@@ -234,7 +234,7 @@ namespace WelreLio.Desktop {
 
         void UpdateState()
         {
-            this.closeButton.Label = Localization.GetString(this.state != BrainDataExportDialog.ExportState.Succeeded ? Decode("þ¶¾¥·±È®\u0095\u0095`o}",
+            this.closeButton.Label = Localization.GetText(this.state != BrainDataExportDialog.ExportState.Succeeded ? Decode("þ¶¾¥·±È®\u0095\u0095`o}",
                 "hã¸·éê\u0016R¯") : Decode("ÍãéÐÄÜ\u0097\u0083«¡¦¹", "'Á!\u0085\""), 0, false);
             switch (this.state)
             {
@@ -292,7 +292,7 @@ namespace WelreLio.Desktop {
             this.exportPath = "";
             if(!this.selectedExporter.ExportsToFile)
             {
-                var folderDialog = new Xwt.SelectFolderDialog(Localization.GetString(Decode("X\\[]K4\u0003'40\u000C\r_+\u001Aêè÷ïäÆÜÓÛ·\u0088º»\u008D\u0087\u0088¢\u0094q`v", "àf\u008AKÏ\u0099¯G"), 0, false));
+                var folderDialog = new Xwt.SelectFolderDialog(Localization.GetText(Decode("X\\[]K4\u0003'40\u000C\r_+\u001Aêè÷ïäÆÜÓÛ·\u0088º»\u008D\u0087\u0088¢\u0094q`v", "àf\u008AKÏ\u0099¯G"), 0, false));
                 folderDialog.Multiselect = false;
                 folderDialog.CanCreateFolders = true;
                 if (!folderDialog.Run(AppWindows.MainWindow))
@@ -303,15 +303,15 @@ namespace WelreLio.Desktop {
                     !FolderHelper.IsEmpty(folderDialog.Folder))
                 {
 
-                    AppServices.Messages.ShowError(Localization.GetString(Decode("VbQG]By-*>6\u0007I:\u001C\u0008ïï", ")m~pgwgiê¿¹"), 0, false), 
-                        Localization.GetString(Decode("¦©§è·è¼Ó£ÒËÈ", "|ñ\u000BÆm\u0097"), 0, false));
+                    AppServices.Messages.ShowError(Localization.GetText(Decode("VbQG]By-*>6\u0007I:\u001C\u0008ïï", ")m~pgwgiê¿¹"), 0, false), 
+                        Localization.GetText(Decode("¦©§è·è¼Ó£ÒËÈ", "|ñ\u000BÆm\u0097"), 0, false));
                     return;
                 }
                 this.exportPath = folderDialog.Folder;
             }
             else
             {
-                var fileDialog = new Xwt.SaveFileDialog(Localization.GetString(Decode("gQ@XL1\u0008:;\r\u0007\u0008X.áç÷úÔáÇÙÙ\u0087£°´°\u0081¹\u009D\u008Foo", "!Võ´s\u0016 ·z"), 0, false));
+                var fileDialog = new Xwt.SaveFileDialog(Localization.GetText(Decode("gQ@XL1\u0008:;\r\u0007\u0008X.áç÷úÔáÇÙÙ\u0087£°´°\u0081¹\u009D\u008Foo", "!Võ´s\u0016 ·z"), 0, false));
                 fileDialog.InitialFileName = Decode("jNM+9&y", "1&fq{^\rõ\\[ª9") +
                     System.DateTime.Now.ToString(Decode("&\u001F\u0014\rVÏÄ½óú", "òÒõëåwªÎ\u001F")) +
                     Decode("¯",
@@ -344,7 +344,7 @@ namespace WelreLio.Desktop {
                     this.statusMessage.OperationId = this.operationId;
                     this.statusMessage.Severity = MessageSeverity.Information;
                     this.statusMessage.Status = StatusMessage.State.Active;
-                    UpdateStatus(Localization.GetString(Decode("vB1'=\"\u0019\r\n\u001E\u0016ç©ÝáýÑÞØÖØ\u0083µ¤´\u0090\u009D", "Ëâ×\u009CäØû\u0090évG"), 0, false), 0);
+                    UpdateStatus(Localization.GetText(Decode("vB1'=\"\u0019\r\n\u001E\u0016ç©ÝáýÑÞØÖØ\u0083µ¤´\u0090\u009D", "Ëâ×\u009CäØû\u0090évG"), 0, false), 0);
                     this.exportResult = selectedExporter.Export(
                         controller,
                         this.operationId,
@@ -361,14 +361,14 @@ namespace WelreLio.Desktop {
                     else
                     {
                         UpdateStatus(
-                            Localization.GetString(Decode("LhgqWXwS $ 1s!\u0013\u0002\u0016òóÍúñÓÆÔÌÚ", "eóÏßÕz\u00052\u00191X"), 0, false), 
+                            Localization.GetText(Decode("LhgqWXwS $ 1s!\u0013\u0002\u0016òóÍúñÓÆÔÌÚ", "eóÏßÕz\u00052\u00191X"), 0, false), 
                             -1);
                     }
                 }
                 catch (Exception ex)
                 {
                     logger.Error(LogText.Format(Decode("ëîêí", "]\u0098\u0094:") + string.Format("{0}", ex)), 343);
-                    UpdateStatus(Localization.GetString(Decode("éâèë", "Ó¢\u008B)Æ\u0014"), 0, false) + Environment.NewLine + ex.Message, -1);
+                    UpdateStatus(Localization.GetText(Decode("éâèë", "Ó¢\u008B)Æ\u0014"), 0, false) + Environment.NewLine + ex.Message, -1);
                 }
                 this.state = this.exportResult?.Succeeded == true ? BrainDataExportDialog.ExportState.Succeeded : BrainDataExportDialog.ExportState.Failed;
                 Xwt.Application.Invoke(() =>

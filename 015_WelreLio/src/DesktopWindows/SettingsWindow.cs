@@ -6,7 +6,7 @@ using Xwt;
 namespace WelreLio.DesktopWindows {
 	public partial class SettingsWindow : BaseDialog, ITabbedWindow {
 		private void BuildContent(SettingsPage initialPage = SettingsPage.General, string brainId = null) {
-			Title = Localization.Translate(DecodeString("\u000F;8\u000C\u0008\t[,ñï÷ýíÃÃ×Þ±ç\u0084¾ª\u0089\u0089", "\u009E¨s\u0090wëdx"), 0, false);
+			Title = Localization.GetText(DecodeString("\u000F;8\u000C\u0008\t[,ñï÷ýíÃÃ×Þ±ç\u0084¾ª\u0089\u0089", "\u009E¨s\u0090wëdx"), 0, false);
 			Width = 600;
 			Height = 650;
 			Padding = 0;
@@ -22,7 +22,7 @@ namespace WelreLio.DesktopWindows {
 			// General
 			var generalBox = new VBox { Spacing = 0 };
 			generalBox.Margin = 15;
-			var generalTab = tabs.AddTab(Localization.Translate(DecodeString("", "Æ«SbüÕj `ü\u0016´à´"), 0, false), generalBox);
+			var generalTab = tabs.AddTab(Localization.GetText(DecodeString("", "Æ«SbüÕj `ü\u0016´à´"), 0, false), generalBox);
 			VBox box = generalBox;
 			AddSectionHeader(box, DecodeString("ËÿüÈÄÕ\u0097\u0090µ«³¹\u0091\u008F\u009F\u009Bet BuMN^O", "4u}hfÓ\u000C"), true);
 
@@ -35,10 +35,10 @@ namespace WelreLio.DesktopWindows {
 
 			generalCombo1 = CreateComboBox();
 			if (AppGlobals.Shell.IsAvailable()) {
-				generalCombo1.Items.Add(Localization.Translate(DecodeString("", ""), 0, false));
+				generalCombo1.Items.Add(Localization.GetText(DecodeString("", ""), 0, false));
 			}
-			generalCombo1.Items.Add(Localization.Translate(DecodeString("\0\"35\u000F\0@%\u000EæìôêúÈÎÑÈì\u0085¹°¶\u0091", ""), 0, false));
-			generalCombo1.Items.Add(Localization.Translate(DecodeString("¾kh|xy\u000B|A_'-=33\u0007\u000E\u0001WÄæüþ", "\u001C9ÕÏ"), 0, false));
+			generalCombo1.Items.Add(Localization.GetText(DecodeString("\0\"35\u000F\0@%\u000EæìôêúÈÎÑÈì\u0085¹°¶\u0091", ""), 0, false));
+			generalCombo1.Items.Add(Localization.GetText(DecodeString("¾kh|xy\u000B|A_'-=33\u0007\u000E\u0001WÄæüþ", "\u001C9ÕÏ"), 0, false));
 			AddComboRow(generalLeft, generalCombo1, SettingsPage.General, DecodeString("8\u0007\u001EðÀþãû×ÊÒÙ¤", ""), DecodeString("\u009D¸²³\u0080", "ý\u0099¡\u0090!!|"), OnGeneralOptionChanged, 20);
 
 			generalCheck1 = CreateCheckBox(SettingsPage.General, DecodeString("wZUEw+86(\u0007\t\u000C\u0013", "ó\u0085Æá\u001BÞS¥Z"), DecodeString("aF]G_&8\u00043\u000F\u000C\0\u0001)íÿþü", "Óe\u0014ÔtÒt"), 0);
@@ -49,10 +49,10 @@ namespace WelreLio.DesktopWindows {
 
 			AddSectionHeader(box, DecodeString("", "²\u0096rÓTÀ"), false);
 			generalCombo2 = CreateComboBox();
-			generalCombo2.Items.Add(Localization.Translate(DecodeString("èÚÛ\u00AD§¨ø\u008D\u0096\u008E\u0094\u009CsmauxW\u0005|V2*/9", ""), 0, false));
-			generalCombo2.Items.Add(Localization.Translate(DecodeString("", ""), 0, false));
-			generalCombo2.Items.Add(Localization.Translate(DecodeString("áÅÒÖ®¯á\u0086¯\u0081\u008D\u0097\u008Bdflsn\nf[W$\n/%", "a&¡|j"), 0, false));
-			generalCombo2.Items.Add(Localization.Translate(DecodeString("", "mÛjtõ¸\u008E°"), 0, false));
+			generalCombo2.Items.Add(Localization.GetText(DecodeString("èÚÛ\u00AD§¨ø\u008D\u0096\u008E\u0094\u009CsmauxW\u0005|V2*/9", ""), 0, false));
+			generalCombo2.Items.Add(Localization.GetText(DecodeString("", ""), 0, false));
+			generalCombo2.Items.Add(Localization.GetText(DecodeString("áÅÒÖ®¯á\u0086¯\u0081\u008D\u0097\u008Bdflsn\nf[W$\n/%", "a&¡|j"), 0, false));
+			generalCombo2.Items.Add(Localization.GetText(DecodeString("", "mÛjtõ¸\u008E°"), 0, false));
 			AddComboRow(box, generalCombo2, SettingsPage.General, DecodeString("", "æ\u0081ws5J\u0084¡"), DecodeString("", ""), OnGeneralOptionChanged, 20);
 
 			generalSlider1 = new SettingsSlider();
@@ -79,7 +79,7 @@ namespace WelreLio.DesktopWindows {
 			generalSlider3.MarginTop = 8;
 			generalSlider3.ValueChanged += (s, e) => { UpdateGeneralSlider3Label(); };
 			generalSlider3Label = new InfoLabel { WidthRequest = 140 };
-			generalSlider3Label.Text = Localization.Translate(DecodeString("'\u0003\u0010\u0014\u0010á£ÄéÇÏÕÅÛ«¯¶©Ï¼\u0087\u0099\u0088bdgYNDZ[S\u0013\"6-\u0008", "¼iäX²<"), 0, false)
+			generalSlider3Label.Text = Localization.GetText(DecodeString("'\u0003\u0010\u0014\u0010á£ÄéÇÏÕÅÛ«¯¶©Ï¼\u0087\u0099\u0088bdgYNDZ[S\u0013\"6-\u0008", "¼iäX²<"), 0, false)
 				+ DecodeString("IZ", "")
 				+ $"{FormatValue(AppGlobals.Storage.Limit)}"
 				+ DecodeString("s", "l\u0005Ý\u0007A¦Ç½³Õé\u0018Ì");
@@ -92,15 +92,15 @@ namespace WelreLio.DesktopWindows {
 			AddSliderRow(box, generalSlider4, SettingsPage.General, DecodeString("k.\"!<\n\u001D\u0003", "\u0095Èvj\u001D×É|8"), DecodeString("", "")).MarginBottom = 6;
 
 			generalCombo3 = CreateComboBox();
-			generalCombo3.Items.Add(Localization.Translate(DecodeString("", "Ê'\u008F\r"), 1, false));
-			generalCombo3.Items.Add(Localization.Translate(DecodeString("", "ñ'(ÏÓ\u009Eª\u0008]"), 2, false));
-			generalCombo3.Items.Add(Localization.Translate(DecodeString("\u0093·\u0084\u0080\u009C\u009D,Ybrx@^VT\"-<x\t\u0005\u000C\"\u000BåôëûèÂÞØ×Ñ", "\u0019¢*ñn³á»ñ;ªS"), 3, false));
+			generalCombo3.Items.Add(Localization.GetText(DecodeString("", "Ê'\u008F\r"), 1, false));
+			generalCombo3.Items.Add(Localization.GetText(DecodeString("", "ñ'(ÏÓ\u009Eª\u0008]"), 2, false));
+			generalCombo3.Items.Add(Localization.GetText(DecodeString("\u0093·\u0084\u0080\u009C\u009D,Ybrx@^VT\"-<x\t\u0005\u000C\"\u000BåôëûèÂÞØ×Ñ", "\u0019¢*ñn³á»ñ;ªS"), 3, false));
 			AddComboRow(box, generalCombo3, SettingsPage.General, DecodeString("úÝÓ¶\u00AD¹¬¬", "9fë#\rs¶B\u000Eß\u0015"), DecodeString("»\u0097\u009AU~viDF[WI-$<", "XGèg®º.Ù\u0099DÏ\u000C"), OnGeneralOptionChanged, 20);
 
 			generalCombo4 = CreateComboBox();
-			generalCombo4.Items.Add(Localization.Translate(DecodeString("7\u0013àäàñ³ôÙ×ß¥µ«»¿\u0086\u0099ß¬a`GvsMzC]L## :\u0016\0\u001F\u0019", ""), 1, false));
-			generalCombo4.Items.Add(Localization.Translate(DecodeString("/\u001B\u0018ìèé»ÌÑÏ×ÝÍ££·¾\u0091Ç¤\u0096\u0099On{ur[UD[+82.\u0008\u0007\u0001", "·\u0084\u0007(²ÁÑº·NËà"), 2, false));
-			generalCombo4.Items.Add(Localization.Translate(DecodeString("", "¦¤ãñ\u008D\u001A2ª)"), 3, false));
+			generalCombo4.Items.Add(Localization.GetText(DecodeString("7\u0013àäàñ³ôÙ×ß¥µ«»¿\u0086\u0099ß¬a`GvsMzC]L## :\u0016\0\u001F\u0019", ""), 1, false));
+			generalCombo4.Items.Add(Localization.GetText(DecodeString("/\u001B\u0018ìèé»ÌÑÏ×ÝÍ££·¾\u0091Ç¤\u0096\u0099On{ur[UD[+82.\u0008\u0007\u0001", "·\u0084\u0007(²ÁÑº·NËà"), 2, false));
+			generalCombo4.Items.Add(Localization.GetText(DecodeString("", "¦¤ãñ\u008D\u001A2ª)"), 3, false));
 			AddComboRow(box, generalCombo4, SettingsPage.General, DecodeString("", "ýÈÁ¸l"), DecodeString("Ýñð×ÆÃÝê³\u00AD¼³³\u0090\u008A\u0086\u0090nf", "óà\u000B©¸³Ç"), OnGeneralOptionChanged, 20);
 
 			var generalOptionsRow = new HBox { Spacing = 0, MarginTop = 5 };
@@ -140,13 +140,13 @@ namespace WelreLio.DesktopWindows {
 			// Editing
 			var editingBox = new VBox { Spacing = 0 };
 			editingBox.Margin = 15;
-			var editingTab = tabs.AddTab(Localization.Translate(DecodeString("", "\u0090J=@\n\u008B"), 0, false), editingBox);
+			var editingTab = tabs.AddTab(Localization.GetText(DecodeString("", "\u0090J=@\n\u008B"), 0, false), editingBox);
 			box = editingBox;
 			AddSectionHeader(box, DecodeString("ÇãðôðÁ\u0083äÉ§¯µ¥»\u008B\u008F\u0096\u0089,]xxkBDGI", "£\u0093\u0086ÅT\u001Bß"), true);
 
 			editingCombo1 = CreateComboBox();
-			editingCombo1Item1 = Localization.Translate(DecodeString("", "´\u0080\u009AÒ/Br"), 1, false);
-			editingCombo1Item2 = Localization.Translate(DecodeString("y-*>6\u0007I>\u0007\u0019åïãýñÅÈÇ\u0095\u008D§\u0093»·\u0086\u0087²\u0099v`frJMCF])<", "\u0085lì^úc«5×"), 2, false);
+			editingCombo1Item1 = Localization.GetText(DecodeString("", "´\u0080\u009AÒ/Br"), 1, false);
+			editingCombo1Item2 = Localization.GetText(DecodeString("y-*>6\u0007I>\u0007\u0019åïãýñÅÈÇ\u0095\u008D§\u0093»·\u0086\u0087²\u0099v`frJMCF])<", "\u0085lì^úc«5×"), 2, false);
 			editingCombo1.Items.Add(editingCombo1Item1);
 			editingCombo1.Items.Add(editingCombo1Item2);
 			AddComboRow(box, editingCombo1, SettingsPage.Editing, DecodeString("-èèûòô×Ù", "\u0089zZ\u001B±"), DecodeString("\u00171%\u0001\u001D\u0018éÈóã÷ÓÉçÒ®½¨¾©", "\u008D`\u000B_\u0092y"), OnEditingOptionChanged, 20);
@@ -155,7 +155,7 @@ namespace WelreLio.DesktopWindows {
 			editingCheck1 = CreateCheckBox(SettingsPage.Editing, DecodeString("", "\u00938\u009D|¶x#"), DecodeString("]P_GU,\u001C'9(\u0003\u0003\u0006:ïéúðä×çÔÖÊ", "~\u0014Î¼O"), 0);
 			editingCheck1.WidthRequest = 200;
 			editingButtonRow.PackStart(editingCheck1);
-			editingButton = new ActionButton(Localization.Translate(DecodeString("Ìæ÷ñËÌ\u009Cé²¢¨°®\u0086\u0084\u0092\u009Ds)Zz{DFT{P+ 55\u0006\u001A", ""), 0, false));
+			editingButton = new ActionButton(Localization.GetText(DecodeString("Ìæ÷ñËÌ\u009Cé²¢¨°®\u0086\u0084\u0092\u009Ds)Zz{DFT{P+ 55\u0006\u001A", ""), 0, false));
 			editingButtonRow.PackStart(editingButton);
 			box.PackStart(editingButtonRow);
 
@@ -168,9 +168,9 @@ namespace WelreLio.DesktopWindows {
 
 			AddSectionHeader(box, DecodeString("_KH\\XYk\u001C!?\u0007\r\u001D\u0013\u0013çîá·ãÈÀÁÙ\u00AD¾", "u´#Í\u0016!Hä²qÆ"), false);
 			editingCombo2 = CreateComboBox();
-			editingCombo2Item1 = Localization.Translate(DecodeString("NxysIJ\u001Ak0,62,\0\u0002\u0010\u001Fò¦ÀøÙÖÊÕø®£\u008A§³\u0093¬\u0098\u0094et", "u·\u0018Äô+"), 1, false);
-			editingCombo2Item2 = Localization.Translate(DecodeString("", "¯#ÍgâÙ"), 2, false);
-			editingCombo2Item3 = Localization.Translate(DecodeString("", "â\u0091XÇi!}M\u0098"), 3, false);
+			editingCombo2Item1 = Localization.GetText(DecodeString("NxysIJ\u001Ak0,62,\0\u0002\u0010\u001Fò¦ÀøÙÖÊÕø®£\u008A§³\u0093¬\u0098\u0094et", "u·\u0018Äô+"), 1, false);
+			editingCombo2Item2 = Localization.GetText(DecodeString("", "¯#ÍgâÙ"), 2, false);
+			editingCombo2Item3 = Localization.GetText(DecodeString("", "â\u0091XÇi!}M\u0098"), 3, false);
 			editingCombo2.Items.Add(editingCombo2Item1);
 			editingCombo2.Items.Add(editingCombo2Item2);
 			editingCombo2.Items.Add(editingCombo2Item3);
@@ -190,8 +190,8 @@ namespace WelreLio.DesktopWindows {
 
 			AddSectionHeader(box, DecodeString("\u0002$57\r\u000E^'\u000CàêöèÄÆÌÓÎê\u0088½·\u0094\u0082\u0080\u0081¬vndpEP]", "%0Ë%Çë\u0019æ1W"), false);
 			editingCombo3 = CreateComboBox();
-			editingCombo3Item1 = Localization.Translate(DecodeString("AervNO\u0001fO!-7+\u0005\t\r\u0010\u000F\u00ADÙù÷èößÑÍ«¬§", "ÂøvÒùò¼\u00950\u0006"), 0, false);
-			editingCombo3Item2 = Localization.Translate(DecodeString("*\u001C\u001Dïåö¶ÏÔÈÒÞ°¬¾´»\u0096Â¼\u008Agg", "\u000Cøül1Ë)çÞ\u0004«"), 0, false);
+			editingCombo3Item1 = Localization.GetText(DecodeString("AervNO\u0001fO!-7+\u0005\t\r\u0010\u000F\u00ADÙù÷èößÑÍ«¬§", "ÂøvÒùò¼\u00950\u0006"), 0, false);
+			editingCombo3Item2 = Localization.GetText(DecodeString("*\u001C\u001Dïåö¶ÏÔÈÒÞ°¬¾´»\u0096Â¼\u008Agg", "\u000Cøül1Ë)çÞ\u0004«"), 0, false);
 			editingCombo3.Items.Add(editingCombo3Item1);
 			editingCombo3.Items.Add(editingCombo3Item2);
 			AddComboRow(box, editingCombo3, SettingsPage.Editing, DecodeString("", ""), DecodeString("IcWwKJ[vJ1-02\u000C\r\u0001\u0002", "¸¼æ©\u0010\u001B"), OnEditingOptionChanged, 20);
@@ -232,7 +232,7 @@ namespace WelreLio.DesktopWindows {
 				editingCheck19 = CreateCheckBox(SettingsPage.Editing, DecodeString("iY\\^0", "ðïÓq#òhæ"), DecodeString("", "ßdÆÂ\u009EÔ¶^À"), 0);
 				editingLinkRow.PackStart(editingCheck19);
 				editingLink = new LinkLabel {
-					Text = Localization.Translate(DecodeString("\0\"35\u000F\0@%\u000EæìôêúÈÎÑÈì\u009D¿¢½\u008D\u0089\u0080»qD\u007Fbm@iE_/<<", "Î-«\u009C\u000CK\u0082\u0094º^ýäë"), 1, false),
+					Text = Localization.GetText(DecodeString("\0\"35\u000F\0@%\u000EæìôêúÈÎÑÈì\u009D¿¢½\u008D\u0089\u0080»qD\u007Fbm@iE_/<<", "Î-«\u009C\u000CK\u0082\u0094º^ýäë"), 1, false),
 					VerticalPlacement = WidgetPlacement.Center,
 					MarginLeft = 5,
 					Visible = true
@@ -249,7 +249,7 @@ namespace WelreLio.DesktopWindows {
 			// Display
 			var displayBox = new VBox { Spacing = 0 };
 			displayBox.Margin = 15;
-			var displayTab = tabs.AddTab(Localization.Translate(DecodeString("ÏûøÌÈÉ\u009Bì±¯·½\u00AD\u0083\u0083\u0097\u009Ep$_wkC^q_+=?%", ""), 0, false), displayBox);
+			var displayTab = tabs.AddTab(Localization.GetText(DecodeString("ÏûøÌÈÉ\u009Bì±¯·½\u00AD\u0083\u0083\u0097\u009Ep$_wkC^q_+=?%", ""), 0, false), displayBox);
 			var displayColumns = new HBox { Spacing = 0 };
 			displayBox.PackStart(displayColumns);
 			var displayLeft = new VBox { Spacing = 0, WidthRequest = 280 };
@@ -260,8 +260,8 @@ namespace WelreLio.DesktopWindows {
 			box = displayLeft;
 			AddSectionHeader(box, DecodeString("\u0003'40\u000C\r_(\rãëñéÇÇÓÒÍë\u008B¶´\u0084\u009A\u008E\u009A", "Å\u009BB£ü\n¸q"), true);
 			displayCombo1 = CreateComboBox();
-			displayCombo1.Items.Add(Ixlerio.TextRendering.Default, Localization.Translate(DecodeString("", "}ÈËI7\u001CÞ\u001Ad"), 0, false));
-			displayCombo1.Items.Add(Ixlerio.TextRendering.Subpixel, Localization.Translate(DecodeString("", "Á}m\u0088ê²"), 0, false));
+			displayCombo1.Items.Add(Ixlerio.TextRendering.Default, Localization.GetText(DecodeString("", "}ÈËI7\u001CÞ\u001Ad"), 0, false));
+			displayCombo1.Items.Add(Ixlerio.TextRendering.Subpixel, Localization.GetText(DecodeString("", "Á}m\u0088ê²"), 0, false));
 			AddComboRow(box, displayCombo1, SettingsPage.Display, DecodeString("", "\u000Cy\u001C!\u0093®"), DecodeString("Êìíô×Ý", "\u008C>ÊðFÝQ\u008E"), OnDisplayOptionChanged, 20);
 
 			displayCombo2 = CreateComboBox();
@@ -273,22 +273,22 @@ namespace WelreLio.DesktopWindows {
 			AddComboRow(box, displayCombo2, SettingsPage.Display, DecodeString("ÚÁÅ×Ë¡«", ""), DecodeString("A}uGz@V],\"4", "\u009Dô÷\u0082"), OnDisplayOptionChanged, 20);
 
 			displayCombo3 = CreateComboBox();
-			displayCombo3.Items.Add(WelreLio.Model.LayoutStyle.Standard, Localization.Translate(DecodeString("", "¦ßÏ\u0082nF4#r"), 0, false));
-			displayCombo3.Items.Add(WelreLio.Model.LayoutStyle.Compact, Localization.Translate(DecodeString("", "¸6Ã\u0013\t"), 0, false));
-			displayCombo3.Items.Add(WelreLio.Model.LayoutStyle.Wide, Localization.Translate(DecodeString("bDUW-.~\u0007,\0\n\u0016\u0008äæìóî\u008Aé×Õ¯°", "\rSvO"), 0, false));
-			displayCombo3.Items.Add(WelreLio.Model.LayoutStyle.Outline, Localization.Translate(DecodeString(":ìíÿõÆ\u0086ÿÄØ¢®\u00A0¼\u008E\u0084\u008B\u0086ÒMe~pNB", ">ßÙ\u0086YC\u009BìJ°åL^["), 0, false));
+			displayCombo3.Items.Add(WelreLio.Model.LayoutStyle.Standard, Localization.GetText(DecodeString("", "¦ßÏ\u0082nF4#r"), 0, false));
+			displayCombo3.Items.Add(WelreLio.Model.LayoutStyle.Compact, Localization.GetText(DecodeString("", "¸6Ã\u0013\t"), 0, false));
+			displayCombo3.Items.Add(WelreLio.Model.LayoutStyle.Wide, Localization.GetText(DecodeString("bDUW-.~\u0007,\0\n\u0016\u0008äæìóî\u008Aé×Õ¯°", "\rSvO"), 0, false));
+			displayCombo3.Items.Add(WelreLio.Model.LayoutStyle.Outline, Localization.GetText(DecodeString(":ìíÿõÆ\u0086ÿÄØ¢®\u00A0¼\u008E\u0084\u008B\u0086ÒMe~pNB", ">ßÙ\u0086YC\u009BìJ°åL^["), 0, false));
 			AddComboRow(box, displayCombo3, SettingsPage.Display, DecodeString("Îõùû×Íß", ""), DecodeString("GrN]H^I\r(=7", "ó\u008A:Z©ß\u009A"), OnDisplayOptionChanged, 20);
 
 			displayCombo4 = CreateComboBox();
-			displayCombo4.Items.Add(1f, Localization.Translate(DecodeString("", "Jà\\O¢xL\u0097"), 0, false));
-			displayCombo4.Items.Add(1.3f, Localization.Translate(DecodeString("", "òBAéùnY+"), 0, false));
-			displayCombo4.Items.Add(1.6f, Localization.Translate(DecodeString("EanzrC\u0005bK%!+'9\r\t\u0014\u000BQÊìæüÇ", ""), 0, false));
+			displayCombo4.Items.Add(1f, Localization.GetText(DecodeString("", "Jà\\O¢xL\u0097"), 0, false));
+			displayCombo4.Items.Add(1.3f, Localization.GetText(DecodeString("", "òBAéùnY+"), 0, false));
+			displayCombo4.Items.Add(1.6f, Localization.GetText(DecodeString("EanzrC\u0005bK%!+'9\r\t\u0014\u000BQÊìæüÇ", ""), 0, false));
 			AddComboRow(box, displayCombo4, SettingsPage.Display, DecodeString("ÆíáóïÅÇ", ""), DecodeString("¸hcysrAUS", ""), OnDisplayOptionChanged, 20);
 
 			displayCombo5 = CreateComboBox();
-			displayCombo5.Items.Add(AutoZoomValue, Localization.Translate(DecodeString("]IFBZ[m\u001A#=9\u0003\u001F\u0011\u0015áìã¹ßÑØÒÙ©¥ª¸©\u0097\u00AD\u009D\u0097u[flx", "´ö±»Aüä\u0089X"), 1, false));
-			displayCombo5.Items.Add(100, Localization.Translate(DecodeString("DnoysD\u0004aJZ (&>\u000C\n\u0015\u0004PÄøçûÂÀÂÓÓ°¸\u0094¶\u008E\u0093½\u009C\u0086a", ""), 2, false));
-			displayCombo5.Items.Add(120, Localization.Translate(DecodeString("k_\\($5w0\u0015\u000B\u0013\u0019ñïÿûúÕ\u0083õÏ¶¨³¿³\u0080\u0082\u0087\u0089Df~cMLVV", "ìÜ\u0083á"), 3, false));
+			displayCombo5.Items.Add(AutoZoomValue, Localization.GetText(DecodeString("]IFBZ[m\u001A#=9\u0003\u001F\u0011\u0015áìã¹ßÑØÒÙ©¥ª¸©\u0097\u00AD\u009D\u0097u[flx", "´ö±»Aüä\u0089X"), 1, false));
+			displayCombo5.Items.Add(100, Localization.GetText(DecodeString("DnoysD\u0004aJZ (&>\u000C\n\u0015\u0004PÄøçûÂÀÂÓÓ°¸\u0094¶\u008E\u0093½\u009C\u0086a", ""), 2, false));
+			displayCombo5.Items.Add(120, Localization.GetText(DecodeString("k_\\($5w0\u0015\u000B\u0013\u0019ñïÿûúÕ\u0083õÏ¶¨³¿³\u0080\u0082\u0087\u0089Df~cMLVV", "ìÜ\u0083á"), 3, false));
 			AddComboRow(box, displayCombo5, SettingsPage.Display, DecodeString("°\u009BhhfzN", "?\u0099ó+'jH`Ê?ÕÑ[=pÛ"), DecodeString("i[B\\'#?<\u000E\u0013\u001D3\u0013íþÂñåÃ", "Ô:\u008A\u008E>åÜ"), OnDisplayOptionChanged, 20);
 
 			var displayLinkRow = new HBox { MarginLeft = 20 };
@@ -296,7 +296,7 @@ namespace WelreLio.DesktopWindows {
 			displayLinkRow.PackStart(displayCheck1);
 			box.PackStart(displayLinkRow);
 			displayLink = new LinkLabel {
-				Text = Localization.Translate(DecodeString("", "TT\u000C\u009B\u0089)h¶ðôf"), 1, false),
+				Text = Localization.GetText(DecodeString("", "TT\u000C\u009B\u0089)h¶ðôf"), 1, false),
 				VerticalPlacement = WidgetPlacement.Center,
 				MarginLeft = 5,
 				MarginTop = 2
@@ -378,9 +378,9 @@ namespace WelreLio.DesktopWindows {
 			AddOption(box, displayLabel1, true);
 			displayCombo6 = CreateComboBox();
 			displayCombo6.MarginLeft = 20;
-			displayCombo6.Items.Add(Localization.Translate(DecodeString("", "9é\u001C$æ"), 1, false));
-			displayCombo6.Items.Add(Localization.Translate(DecodeString("\u000E893\t\nZ+ðìöòìÀÂÐß²æ\u0082³³\u0090\u0082\u009D\u0097dl[~rQLZM\u000E&#0/", ""), 2, false));
-			displayCombo6.Items.Add(Localization.Translate(DecodeString("", "8_á\u008DÓÄoÀ!L"), 3, false));
+			displayCombo6.Items.Add(Localization.GetText(DecodeString("", "9é\u001C$æ"), 1, false));
+			displayCombo6.Items.Add(Localization.GetText(DecodeString("\u000E893\t\nZ+ðìöòìÀÂÐß²æ\u0082³³\u0090\u0082\u009D\u0097dl[~rQLZM\u000E&#0/", ""), 2, false));
+			displayCombo6.Items.Add(Localization.GetText(DecodeString("", "8_á\u008DÓÄoÀ!L"), 3, false));
 			AddOption(box, displayCombo6, true);
 
 			var displayLabel2 = CreateLabel(SettingsPage.Display, DecodeString("ÊÕÈÆò¬½µ¥¸\u0084\u008F\u0096", "Áºâ@?t\u008CµZ"), DecodeString("ÔòÌÏØÓ¯¯\u0083¿³\u008F\u0098»\u0097Og{sn", "®ªòKhì\u0093ª"), OnTextOptionChanged);
@@ -389,8 +389,8 @@ namespace WelreLio.DesktopWindows {
 			AddOption(box, displayLabel2, true);
 			displayCombo7 = CreateComboBox();
 			displayCombo7.MarginLeft = 20;
-			displayCombo7.Items.Add(Localization.Translate(DecodeString("", "Ä\u0008w\u009CÛ|i\\5\u007F±\r°"), 1, false));
-			displayCombo7.Items.Add(Localization.Translate(DecodeString("ÆàñûñÂ\u0082ãÈ¤®ª¤¸\u008A\u0088\u0097\u008A/Kc\u007F~OB\\^\u000C. >/*\u0004?\u0017\u000Bãþ", "\u0003ñ[2åDÌ\u0083i`½\u0007â¨´\u00A0"), 2, false));
+			displayCombo7.Items.Add(Localization.GetText(DecodeString("", "Ä\u0008w\u009CÛ|i\\5\u007F±\r°"), 1, false));
+			displayCombo7.Items.Add(Localization.GetText(DecodeString("ÆàñûñÂ\u0082ãÈ¤®ª¤¸\u008A\u0088\u0097\u008A/Kc\u007F~OB\\^\u000C. >/*\u0004?\u0017\u000Bãþ", "\u0003ñ[2åDÌ\u0083i`½\u0007â¨´\u00A0"), 2, false));
 			AddOption(box, displayCombo7, true);
 
 			AddSectionHeader(box, DecodeString(":ìíÿõÆ\u0086ÿÄØ¢®\u00A0¼\u008E\u0084\u008B\u0086ÒTy{wTN@R", ""), false);
@@ -400,8 +400,8 @@ namespace WelreLio.DesktopWindows {
 			}
 			AddComboRow(box, displayCombo8, SettingsPage.Display, DecodeString("¨rn`auMM", "PAç\u007Fþ"), DecodeString("ÑéèóÎÍÑ×", "ÌJ¸±Øª4"), OnListOptionChanged, 20);
 			displayCombo9 = CreateComboBox();
-			displayCombo9.Items.Add(Localization.Translate(DecodeString("çÃÐÔÐ¡ã\u0084©\u0087\u008F\u0095\u0085\u009Bhnqh\u000Cy_EJ7-:.", "\u009BDÛçëÅúb×\u0092"), 0, false));
-			displayCombo9.Items.Add(Localization.Translate(DecodeString("@bsuO@\0eN&,4*:\u0008\u000E\u0011\u0008¬ÅñùúÖÏÒÊ¤", "Go\u009F\u00ADôt"), 0, false));
+			displayCombo9.Items.Add(Localization.GetText(DecodeString("çÃÐÔÐ¡ã\u0084©\u0087\u008F\u0095\u0085\u009Bhnqh\u000Cy_EJ7-:.", "\u009BDÛçëÅúb×\u0092"), 0, false));
+			displayCombo9.Items.Add(Localization.GetText(DecodeString("@bsuO@\0eN&,4*:\u0008\u000E\u0011\u0008¬ÅñùúÖÏÒÊ¤", "Go\u009F\u00ADôt"), 0, false));
 			AddComboRow(box, displayCombo9, SettingsPage.Display, DecodeString("", ""), DecodeString("»\u0093\u009EdG}\u007FxJ_SM)( ", ""), OnListOptionChanged, 20);
 
 			displayCheck24 = CreateCheckBox(SettingsPage.Display, DecodeString("/ôäúïËÇ×", ""), DecodeString("AauqQOWm)3\"0", ""), 0);
@@ -428,14 +428,14 @@ namespace WelreLio.DesktopWindows {
 			// Advanced
 			var advancedBox = new VBox { Spacing = 0 };
 			advancedBox.Margin = 15;
-			var advancedTab = tabs.AddTab(Localization.Translate(DecodeString("[OLXT%g\0%;\u0003\t\u0001\u001Fïëêå³÷ÒÁÍ¥ª", ""), 0, false), advancedBox);
+			var advancedTab = tabs.AddTab(Localization.GetText(DecodeString("[OLXT%g\0%;\u0003\t\u0001\u001Fïëêå³÷ÒÁÍ¥ª", ""), 0, false), advancedBox);
 			box = advancedBox;
 			AddSectionHeader(box, DecodeString("QuBF^_\u0011\u0016?1=\u0007\u001B\u0015\u0019\u001Dàÿ½ÏÑÌÎÂØ·", "ÝÖ\u008DÒ}óu"), true);
 
 			advancedCombo1 = CreateComboBox();
-			advancedCombo1.Items.Add(Localization.Translate(DecodeString("", "y¢\u000B\u0097Tò_\u0095"), 0, false));
-			advancedCombo1.Items.Add(Localization.Translate(DecodeString("©\u009D\u009Aoev6OTHR^0,>4;\u0016B<\u0014íñÉäøÁþÂÝ¡³«¦", ""), 0, false));
-			advancedCombo1.Items.Add(Localization.Translate(DecodeString("øª«½·¸È½\u0086\u009Eeoc}qEHG\u0015\u000C,&2,", "Á\u000B\"ÍðÊ"), 0, false));
+			advancedCombo1.Items.Add(Localization.GetText(DecodeString("", "y¢\u000B\u0097Tò_\u0095"), 0, false));
+			advancedCombo1.Items.Add(Localization.GetText(DecodeString("©\u009D\u009Aoev6OTHR^0,>4;\u0016B<\u0014íñÉäøÁþÂÝ¡³«¦", ""), 0, false));
+			advancedCombo1.Items.Add(Localization.GetText(DecodeString("øª«½·¸È½\u0086\u009Eeoc}qEHG\u0015\u000C,&2,", "Á\u000B\"ÍðÊ"), 0, false));
 			AddComboRow(box, advancedCombo1, SettingsPage.Advanced, DecodeString("", "²J\u00155¿\u0008"), DecodeString("n\\^!\"\u00168,0\u001C\u0017\u001BõíüÙó÷ßÓË´²¾", ""), OnTextOptionChanged, 20);
 
 			advancedCombo2 = CreateComboBox();
@@ -460,7 +460,7 @@ namespace WelreLio.DesktopWindows {
 			languageCombo = CreateComboBox();
 			foreach (string language in Localization.AvailableLanguages) {
 				languageCombo.Items.Add(language == Localization.DefaultLanguage
-					? Localization.Translate(DecodeString("ëßÜ¨¤µ÷°\u0095\u008B\u0093\u0099vn|zET\0", "") + Localization.DefaultLanguage, 0, false)
+					? Localization.GetText(DecodeString("ëßÜ¨¤µ÷°\u0095\u008B\u0093\u0099vn|zET\0", "") + Localization.DefaultLanguage, 0, false)
 					: new CultureInfo(language).EnglishName);
 			}
 			AddComboRow(box, languageCombo, SettingsPage.Advanced, DecodeString("", "-=Ó\u0085£eHqN"), DecodeString("¦\u0098\u0089`~u{BMcWS#>3>\u0005", "¨½à¨\u000BªÞ"), OnTextOptionChanged, 20);
@@ -468,7 +468,7 @@ namespace WelreLio.DesktopWindows {
 			spellingLanguageCombo = CreateComboBox();
 			foreach (string language in Ixlerio.SpellChecker.Languages) {
 				spellingLanguageCombo.Items.Add(language == Localization.DefaultLanguage
-					? Localization.Translate(DecodeString("¾kh|xy\u000B|A_'-=33\u0007\u000E\u0001W", "") + Localization.DefaultLanguage, 0, false)
+					? Localization.GetText(DecodeString("¾kh|xy\u000B|A_'-=33\u0007\u000E\u0001W", "") + Localization.DefaultLanguage, 0, false)
 					: new CultureInfo(language).EnglishName);
 			}
 			AddComboRow(box, spellingLanguageCombo, SettingsPage.Advanced, DecodeString("", "|W\u0013Ï_(¸÷I"), DecodeString("ãÇÛ©\u00A0°²\u0084\u008B\u0084º\u009Ckkf{FM", "d5\u009Fw÷"), OnTextOptionChanged, 20);
@@ -489,7 +489,7 @@ namespace WelreLio.DesktopWindows {
 			}
 			folderEntry1.ReadOnly = true;
 			folderRow1.PackStart(folderEntry1);
-			folderButton1 = new ActionButton(Localization.Translate(DecodeString("Hz{MGH\u0018m6.4<\u0012\u0002\0\u0016\u0019ð¤ÂýóÃÎÀý\u00AD¥´²¬", "6õ\u008CS\u008FÂ9"), 0, false));
+			folderButton1 = new ActionButton(Localization.GetText(DecodeString("Hz{MGH\u0018m6.4<\u0012\u0002\0\u0016\u0019ð¤ÂýóÃÎÀý\u00AD¥´²¬", "6õ\u008CS\u008FÂ9"), 0, false));
 			folderRow1.PackStart(folderButton1);
 			advancedBox.PackStart(folderRow1);
 
@@ -508,7 +508,7 @@ namespace WelreLio.DesktopWindows {
 			}
 			folderEntry2.ReadOnly = true;
 			folderRow2.PackStart(folderEntry2);
-			folderButton2 = new ActionButton(Localization.Translate(DecodeString("2\u0014åçýþ\u008E÷ÜÐÚ¦¸´¶¼\u0083\u009EÚ¨fft{k`BX_';", ""), 0, false));
+			folderButton2 = new ActionButton(Localization.GetText(DecodeString("2\u0014åçýþ\u008E÷ÜÐÚ¦¸´¶¼\u0083\u009EÚ¨fft{k`BX_';", ""), 0, false));
 			folderRow2.PackStart(folderButton2);
 			advancedBox.PackStart(folderRow2);
 
@@ -520,11 +520,11 @@ namespace WelreLio.DesktopWindows {
 			proxyRow.MarginBottom = Platform.IsWindows ? 5 : 0;
 
 			var proxyServerRow = new HBox { MarginLeft = 40 };
-			proxyHostLabel = new InfoLabel(Localization.Translate(DecodeString("", "[ï\u00AD#Á\u009B\u0084!L§°"), 0, false));
+			proxyHostLabel = new InfoLabel(Localization.GetText(DecodeString("", "[ï\u00AD#Á\u009B\u0084!L§°"), 0, false));
 			proxyServerRow.PackStart(proxyHostLabel);
 			proxyHostEntry = new TextField { WidthRequest = 300 };
 			proxyServerRow.PackStart(proxyHostEntry);
-			proxyPortLabel = new InfoLabel(Localization.Translate(DecodeString("", "[û\u00AD2"), 0, false));
+			proxyPortLabel = new InfoLabel(Localization.GetText(DecodeString("", "[û\u00AD2"), 0, false));
 			proxyServerRow.PackStart(proxyPortLabel);
 			proxyPortEntry = new TextField { WidthRequest = 45 };
 			proxyServerRow.PackStart(proxyPortEntry);
@@ -537,11 +537,11 @@ namespace WelreLio.DesktopWindows {
 			proxyAuthRow.MarginBottom = Platform.IsWindows ? 5 : 0;
 
 			var proxyCredentialsRow = new HBox { MarginLeft = 40 };
-			proxyUserLabel = new InfoLabel(Localization.Translate(DecodeString("", "\u0087KHÁqm`½°"), 0, false));
+			proxyUserLabel = new InfoLabel(Localization.GetText(DecodeString("", "\u0087KHÁqm`½°"), 0, false));
 			proxyCredentialsRow.PackStart(proxyUserLabel);
 			proxyUserEntry = new TextField { WidthRequest = 180 };
 			proxyCredentialsRow.PackStart(proxyUserEntry);
-			proxyPasswordLabel = new InfoLabel(Localization.Translate(DecodeString("\u0008:;\r\u0007\u0008X-öîôüÒÂÀÖÙ°ä\u0081ª°\u009E\u0094¤\u009ApyfwmB", ""), 0, false));
+			proxyPasswordLabel = new InfoLabel(Localization.GetText(DecodeString("\u0008:;\r\u0007\u0008X-öîôüÒÂÀÖÙ°ä\u0081ª°\u009E\u0094¤\u009ApyfwmB", ""), 0, false));
 			proxyCredentialsRow.PackStart(proxyPasswordLabel);
 			proxyPasswordEntry = new PasswordField { WidthRequest = 180 };
 			proxyCredentialsRow.PackStart(proxyPasswordEntry);
@@ -549,13 +549,13 @@ namespace WelreLio.DesktopWindows {
 
 			// Accounts
 			accountPanel = new AccountPanel(this);
-			var accountTab = tabs.AddTab(Localization.Translate(DecodeString("£\u0087\u0094\u0090kl<IRBHPN&$2=,H&\u0011\u0002àæñåú", "^jÉU\u008FU\u0095¶k9Û"), 0, false), accountPanel);
+			var accountTab = tabs.AddTab(Localization.GetText(DecodeString("£\u0087\u0094\u0090kl<IRBHPN&$2=,H&\u0011\u0002àæñåú", "^jÉU\u008FU\u0095¶k9Û"), 0, false), accountPanel);
 			accountTab.Selected += (s, e) => { accountPanel.Reload(); };
 
 			// Integration
 			var integrationBox = new VBox { Spacing = 0 };
 			integrationBox.Margin = 15;
-			var integrationTab = tabs.AddTab(Localization.Translate(DecodeString("", ""), 0, false), integrationBox);
+			var integrationTab = tabs.AddTab(Localization.GetText(DecodeString("", ""), 0, false), integrationBox);
 			box = integrationBox;
 			AddSectionHeader(box, DecodeString("uQ^*\"3u2\u001B\u0015\u0011\u001B÷éýùÄÛ\u0081ùË¡¹¤°\u0085\u0090", "\u0084\u0003®ú¼¤¾#\u0008vvx@v"), true);
 			AddNote(box, DecodeString("Uq~JBS\u0015\u0012;51;\u0017\t\u001D\u0019äû¡ÓåÔÎÀÐ\u00AD¢\u00A0¡½\u008F¯\u0089\u0088lfg{yG", " Ù\u0089\u008DOß=?Ã"));
@@ -571,7 +571,7 @@ namespace WelreLio.DesktopWindows {
 			integrationCheck1 = CreateCheckBox(SettingsPage.Integration, DecodeString("", ""), DecodeString("\u0005$;&\u0019\0\u000EîåÀæøÊêÛò¥¾", "ëø\u0004gé¸,ü"), 0);
 			integrationLinkRow.PackStart(integrationCheck1);
 			var integrationLink = new LinkLabel {
-				Text = Localization.Translate(DecodeString("+\u001F\u001Cèäõ·ðÕËÓÙ±¯¿»º\u0095Ã¡\u0088fIdkkI@{K''\u0011>\u0015\0\u0015", "^c]P×\rô\u001Cl"), 1, false),
+				Text = Localization.GetText(DecodeString("+\u001F\u001Cèäõ·ðÕËÓÙ±¯¿»º\u0095Ã¡\u0088fIdkkI@{K''\u0011>\u0015\0\u0015", "^c]P×\rô\u001Cl"), 1, false),
 				VerticalPlacement = WidgetPlacement.Center,
 				MarginLeft = 5,
 				Visible = true
@@ -584,7 +584,7 @@ namespace WelreLio.DesktopWindows {
 			integrationLinkRow.MarginBottom = Platform.IsWindows ? 5 : 0;
 
 			var integrationEntryRow = new HBox { MarginLeft = 40 };
-			integrationLabel = new InfoLabel(Localization.Translate(DecodeString("", "ô\u009Cv\u008C"), 0, false));
+			integrationLabel = new InfoLabel(Localization.GetText(DecodeString("", "ô\u009Cv\u008C"), 0, false));
 			integrationEntryRow.PackStart(integrationLabel);
 			integrationEntry = new TextField { WidthRequest = 300 };
 			integrationEntryRow.PackStart(integrationEntry);

@@ -170,11 +170,11 @@ namespace WelreLio.Dialogs
 			_mainBox.PackStart(vbox);
 
 			_sourceGroup = new RadioButtonGroup();
-			_folderRadio = new DialogRadioButton(Localization.Translate(DecodeText("", "\"aØ#v\u0012¾\u009CºK"), 0, false)) {Group = _sourceGroup};
-			_searchRadio = new DialogRadioButton(Localization.Translate(DecodeText("", "õ¥Ñ\u001DÆ"), 0, false)) {Group = _sourceGroup};
-			_thoughtNameRadio = new DialogRadioButton(Localization.Translate(DecodeText("", "p5Üp\u009Fr"), 0, false)) {Group = _sourceGroup};
-			_randomRadio = new DialogRadioButton(Localization.Translate(DecodeText("", "¤wõB:uÜiB:Þ"), 0, false)) {Group = _sourceGroup};
-			_recentRadio = new DialogRadioButton(Localization.Translate(DecodeText("\u00A0\u0082\u0093\u0095no!_~KE\u001Ck%$+;(", ""), 0, false)) {Group = _sourceGroup, Sensitive = _recentIcons.Count > 0};
+			_folderRadio = new DialogRadioButton(Localization.GetText(DecodeText("", "\"aØ#v\u0012¾\u009CºK"), 0, false)) {Group = _sourceGroup};
+			_searchRadio = new DialogRadioButton(Localization.GetText(DecodeText("", "õ¥Ñ\u001DÆ"), 0, false)) {Group = _sourceGroup};
+			_thoughtNameRadio = new DialogRadioButton(Localization.GetText(DecodeText("", "p5Üp\u009Fr"), 0, false)) {Group = _sourceGroup};
+			_randomRadio = new DialogRadioButton(Localization.GetText(DecodeText("", "¤wõB:uÜiB:Þ"), 0, false)) {Group = _sourceGroup};
+			_recentRadio = new DialogRadioButton(Localization.GetText(DecodeText("\u00A0\u0082\u0093\u0095no!_~KE\u001Ck%$+;(", ""), 0, false)) {Group = _sourceGroup, Sensitive = _recentIcons.Count > 0};
 
 			vbox.PackStart(_folderRadio);
 			vbox.PackStart(_searchRadio);
@@ -183,11 +183,11 @@ namespace WelreLio.Dialogs
 			vbox.PackStart(_recentRadio);
 
 			_searchEntry = new Controls.SearchEntry(Ixlerio.Controls.EntryKind.Search, true, false, true);
-			_searchEntry.PlaceholderText = Localization.Translate(DecodeText("", "\u0015ßu\u0005i÷¨&¨"), 0, false);
+			_searchEntry.PlaceholderText = Localization.GetText(DecodeText("", "\u0015ßu\u0005i÷¨&¨"), 0, false);
 			_searchEntry.TextChanged += UpdateResults;
 			vbox.PackStart(_searchEntry);
 
-			_shuffleButton = new DialogButton(Localization.Translate(DecodeText("", "¼\to7\u008A"), 0, false));
+			_shuffleButton = new DialogButton(Localization.GetText(DecodeText("", "¼\to7\u008A"), 0, false));
 			_shuffleButton.Clicked += OnShuffleClicked;
 			vbox.PackStart(_shuffleButton);
 
@@ -233,26 +233,26 @@ namespace WelreLio.Dialogs
 
 			if (_searchRadio.Active)
 			{
-				_hintLabel.Text = Localization.Translate(DecodeText("Hz{MGH\u0018t'$<w3\u0002\u000F\u0007\u001FëÃÿëëÔØ×Ï«¦¾¤", ""), 0, false);
+				_hintLabel.Text = Localization.GetText(DecodeText("Hz{MGH\u0018t'$<w3\u0002\u000F\u0007\u001FëÃÿëëÔØ×Ï«¦¾¤", ""), 0, false);
 				_searchEntry.SetFocus();
 				_searchEntry.SelectAll();
 				_sourceMode = IconSource.Search;
 			}
 			if (_thoughtNameRadio.Active)
 			{
-				_hintLabel.Text = Localization.Translate(DecodeText("\"\u0004\u0015\u0017íî¾ÞýÊÂ\u009Dé´¯¨³®\u0090¢\u009C\u008AuzzuiMD\\J", "/úVå\u000Eô\u0013@"), 0, false);
+				_hintLabel.Text = Localization.GetText(DecodeText("\"\u0004\u0015\u0017íî¾ÞýÊÂ\u009Dé´¯¨³®\u0090¢\u009C\u008AuzzuiMD\\J", "/úVå\u000Eô\u0013@"), 0, false);
 				_scrollView.SetFocus();
 				_sourceMode = IconSource.ThoughtName;
 			}
 			if (_randomRadio.Active)
 			{
-				_hintLabel.Text = Localization.Translate(DecodeText("z,-?5\u0006F&\u0015\u0012ê¥ÀøÎÃÁØõ\u00AD¹¥ªª\u0085\u0099\u009D\u0094my", "ìú´¡(¨v"), 0, false);
+				_hintLabel.Text = Localization.GetText(DecodeText("z,-?5\u0006F&\u0015\u0012ê¥ÀøÎÃÁØõ\u00AD¹¥ªª\u0085\u0099\u009D\u0094my", "ìú´¡(¨v"), 0, false);
 				_shuffleButton.SetFocus();
 				_sourceMode = IconSource.Random;
 			}
 			if (_recentRadio.Active)
 			{
-				_hintLabel.Text = Localization.Translate(DecodeText("ëßÜ¨¤µ÷©\u0084\u0081\u009BÒVnq|NSg[O78$;+\u000F\u0002\u001A\u0008", ""), 0, false);
+				_hintLabel.Text = Localization.GetText(DecodeText("ëßÜ¨¤µ÷©\u0084\u0081\u009BÒVnq|NSg[O78$;+\u000F\u0002\u001A\u0008", ""), 0, false);
 				_scrollView.SetFocus();
 				_sourceMode = IconSource.Recent;
 			}

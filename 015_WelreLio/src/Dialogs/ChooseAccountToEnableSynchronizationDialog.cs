@@ -30,7 +30,7 @@ namespace WelreLio.Dialogs
 
         private void BuildUi()
         {
-            Title = Localization.GetString(Decode("\u000F;8\u000C\u0008\t[1âäðÿúãÕÀÞ°§±»\u009F\u0086\u008F\u009C\u008Fl}c9JLX__", "rÍ¢hðÑò\u0011\"N3ÑËÁj("), 0, false);
+            Title = Localization.GetText(Decode("\u000F;8\u000C\u0008\t[1âäðÿúãÕÀÞ°§±»\u009F\u0086\u008F\u009C\u008Fl}c9JLX__", "rÍ¢hðÑò\u0011\"N3ÑËÁj("), 0, false);
             Padding = 0;
 
             VBox mainBox = new VBox();
@@ -40,7 +40,7 @@ namespace WelreLio.Dialogs
             contentBox.Margin = 15;
             mainBox.PackStart(contentBox);
 
-            infoLabel = new DialogLabel(Localization.GetString(Decode("¥\u0081\u008E\u009A\u0092b\"^{OIHSx<?7+\u000E\u0006\u00024\u001FàåäöëÕ\u0083øÔ£\u00AD¹¹¹", ""), 0, false));
+            infoLabel = new DialogLabel(Localization.GetText(Decode("¥\u0081\u008E\u009A\u0092b\"^{OIHSx<?7+\u000E\u0006\u00024\u001FàåäöëÕ\u0083øÔ£\u00AD¹¹¹", ""), 0, false));
             infoLabel.Wrap = WrapMode.Word;
             contentBox.PackStart(infoLabel);
 
@@ -59,11 +59,11 @@ namespace WelreLio.Dialogs
 
             HBox buttonBox = new HBox();
 
-            DialogButton createAccountButton = new DialogButton(Localization.GetString(Decode("YMJ^V'i\u000342\u0002\r\u0014=\u0007òèæõÃÅñÔÝª¹½®\u0092Æ¬\u0099\u0093kipnfG@QQ!\n1:\u000F\u0012\0\u0001", "Bcø~eØxâL"), 0, false));
+            DialogButton createAccountButton = new DialogButton(Localization.GetText(Decode("YMJ^V'i\u000342\u0002\r\u0014=\u0007òèæõÃÅñÔÝª¹½®\u0092Æ¬\u0099\u0093kipnfG@QQ!\n1:\u000F\u0012\0\u0001", "Bcø~eØxâL"), 0, false));
             buttonBox.PackStart(createAccountButton);
             createAccountButton.Clicked += OnCreateAccountClicked;
 
-            enableButton = new DialogButton(Localization.GetString(Decode("\u0089½º\u008E\u0086\u0097Ù³gcu|GlHC[7\"26 \u000B\u000C\u0019\u0008êÿá·äÎÝÖÓ\u00AD¤´»«§\u008E\u0097\u0094vde", "ñ±Çb:kµÙ¹\u007F"), 0, false));
+            enableButton = new DialogButton(Localization.GetText(Decode("\u0089½º\u008E\u0086\u0097Ù³gcu|GlHC[7\"26 \u000B\u000C\u0019\u0008êÿá·äÎÝÖÓ\u00AD¤´»«§\u008E\u0097\u0094vde", "ñ±Çb:kµÙ¹\u007F"), 0, false));
             buttonBox.PackStart(enableButton);
             enableButton.Sensitive = false;
             enableButton.Clicked += OnEnableClicked;
@@ -105,10 +105,10 @@ namespace WelreLio.Dialogs
                         accountsStore.SetValue(row, nameField, string.Format("{0}", entry.Number) + Decode("}n", "f¦Tå¯B") + entry.Name);
                         accountsStore.SetValue(row, idField, entry.Id);
                     }
-                    infoLabel.Text = Localization.GetString(Decode("Ó÷ÄÀÜÝï\u0085®¸¼\u0083\u008E·\u0081um}x|HjQZ/2 !/M\"\u0014\u0014\u000FÒèìï", ")\u0091\u0080\\¿iØYl"), 0, false);
+                    infoLabel.Text = Localization.GetText(Decode("Ó÷ÄÀÜÝï\u0085®¸¼\u0083\u008E·\u0081um}x|HjQZ/2 !/M\"\u0014\u0014\u000FÒèìï", ")\u0091\u0080\\¿iØYl"), 0, false);
                     return;
                 }
-                infoLabel.Text = Localization.GetString(Decode("BduwMN\u001Ev]&#&4\u0015F,\u0019\u0008èïÜöÔäÁÛÒ¦©¥\u008C°µ\u0088\u0086\u008Dfx", "5ú\rÈõ"), 0, false);
+                infoLabel.Text = Localization.GetText(Decode("BduwMN\u001Ev]&#&4\u0015F,\u0019\u0008èïÜöÔäÁÛÒ¦©¥\u008C°µ\u0088\u0086\u008Dfx", "5ú\rÈõ"), 0, false);
             }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 

@@ -127,7 +127,7 @@ namespace WelreLio.Dialogs
         {
             return new IconButton(iconName, null)
             {
-                TooltipText = Localization.GetString(tooltipKey, 0, false),
+                TooltipText = Localization.GetText(tooltipKey, 0, false),
 
                 WidthRequest = 24f,
                 HeightRequest = 24f,
@@ -144,11 +144,11 @@ namespace WelreLio.Dialogs
             _previewView.Navigating += OnPreviewNavigating;
             _previewView.Editor.Zoom = 140;
 
-            Title = Localization.GetString(Decode("", "\u0005x9Y"), 0, false);
+            Title = Localization.GetText(Decode("", "\u0005x9Y"), 0, false);
 
-            SetDescription(Localization.GetString(Decode("*\u001A\u0002\tëå¼ØÐ×ÂÌ", ""), 0, false), new string[]
+            SetDescription(Localization.GetText(Decode("*\u001A\u0002\tëå¼ØÐ×ÂÌ", ""), 0, false), new string[]
             {
-                Localization.GetString(Decode("(\u0004\u000C\u000BéãºØÃÇÓÒÒ", "zß×8\u0019B£@áä\u0001"), 0, false)
+                Localization.GetText(Decode("(\u0004\u000C\u000BéãºØÃÇÓÒÒ", "zß×8\u0019B£@áä\u0001"), 0, false)
             });
 
             var hBoxLayout = new HBox();
@@ -160,7 +160,7 @@ namespace WelreLio.Dialogs
             var rightLayout = new VBox();
             hBoxLayout.PackStart(rightLayout);
 
-            var titleLabel = new ThemedLabel(Localization.GetString(
+            var titleLabel = new ThemedLabel(Localization.GetText(
                 Decode("nXYS)*z\u000F\u0003\u000B\u001C\u0012*íéþÿ\u008FëÀÚÒ¶¸", "_+¼âu\u0093Ä&àÞÀÏÑ"), 0, false));
 
             titleLabel.Font = titleLabel.Font.WithWeight(FontWeight.Bold);
@@ -187,7 +187,7 @@ namespace WelreLio.Dialogs
             AddColorRow(ColorRole.Color9, profileIconLayout);
             AddColorRow(ColorRole.Color10, profileIconLayout);
 
-            var profileLabel = new ThemedLabel(Localization.GetString(
+            var profileLabel = new ThemedLabel(Localization.GetText(
                 Decode("ÖðÁËÁÒ\u0092\u0097«³´º²\u0085\u0091\u0096f$AjzDX]W6\u001D823\0\u001F", ""), 0, false));
 
             profileLabel.Font = titleLabel.Font.WithWeight(FontWeight.Bold);
@@ -303,16 +303,16 @@ namespace WelreLio.Dialogs
 
             string text = role switch
             {
-                ColorRole.Color1 => Localization.GetString(Decode("wS $ 1s0\n\u0010\u0015åÓæðñÆ\u0084÷×Í£ª¦´\u0097\u0087\u0094´\u0091jbf", "\u0006vJlD"), 0, false),
-                ColorRole.Color2 => Localization.GetString(Decode("³\u0097ga{|\u000C}QUR \u0018;?\u000C\rA4\u001CçàõëÏÒÀÑÿ¬¦¾ª", ""), 0, false),
-                ColorRole.Color3 => Localization.GetString(Decode("", ""), 0, false),
-                ColorRole.Color4 => Localization.GetString(Decode("ðÒ£¥¿°ð±\u008D\u0091\u0096g]xrs@\u0002\u007FS/-\u000C91\u000B\u0019", "P\u0004Ë\u0094Z[ÁOØë"), 0, false),
-                ColorRole.Color5 => Localization.GetString(Decode("³\u0097ga{|\u000C}QUR \u0018;?\u000C\rA0\u0014öøæËÏÐèÚÎ¦\u00AD£·ª\u0088\u0089·\u0094oec", "â\u001EI\u00AD}\u0090"), 0, false),
-                ColorRole.Color6 => Localization.GetString(Decode("ðÒ£¥¿°ð±\u008D\u0091\u0096g]xrs@\u0002uS3;;\u00042\u0013)\u0013\u001AëàüúéÍÎò×Ó©¿", "þ³\u0007úµ·P^"), 0, false),
-                ColorRole.Color7 => Localization.GetString(Decode("\u008E¸¹³\u0089\u008AÚ¯bh}}KNHY^l\u000F9%-\u0011>\u001C\rÍááóÞËÇÝË", "ga8É\tBa×"), 0, false),
-                ColorRole.Color8 => Localization.GetString(Decode("", "äH´§þ\u00AD\u0010\u009E"), 0, false),
-                ColorRole.Color9 => Localization.GetString(Decode(">èéãùú\u008AÿÓÛ¬¢\u009A½¹\u008E\u008Fß¾iu}a_LFDUQ\u0004,70\u0005\u001B\u001F\u0002\u0010áÏüöÎÚ", "éÐ\u0005º"), 0, false),
-                ColorRole.Color10 => Localization.GetString(Decode("k_\\($5w4\u0006\u000C\u0019\u0019×âôõú\u0088ëÝÉ±½\u0093¸²\u0090\u0081\u009D¶kguTqICA", ".\u001AL\u009AÈÔoßh"), 0, false),
+                ColorRole.Color1 => Localization.GetText(Decode("wS $ 1s0\n\u0010\u0015åÓæðñÆ\u0084÷×Í£ª¦´\u0097\u0087\u0094´\u0091jbf", "\u0006vJlD"), 0, false),
+                ColorRole.Color2 => Localization.GetText(Decode("³\u0097ga{|\u000C}QUR \u0018;?\u000C\rA4\u001CçàõëÏÒÀÑÿ¬¦¾ª", ""), 0, false),
+                ColorRole.Color3 => Localization.GetText(Decode("", ""), 0, false),
+                ColorRole.Color4 => Localization.GetText(Decode("ðÒ£¥¿°ð±\u008D\u0091\u0096g]xrs@\u0002\u007FS/-\u000C91\u000B\u0019", "P\u0004Ë\u0094Z[ÁOØë"), 0, false),
+                ColorRole.Color5 => Localization.GetText(Decode("³\u0097ga{|\u000C}QUR \u0018;?\u000C\rA0\u0014öøæËÏÐèÚÎ¦\u00AD£·ª\u0088\u0089·\u0094oec", "â\u001EI\u00AD}\u0090"), 0, false),
+                ColorRole.Color6 => Localization.GetText(Decode("ðÒ£¥¿°ð±\u008D\u0091\u0096g]xrs@\u0002uS3;;\u00042\u0013)\u0013\u001AëàüúéÍÎò×Ó©¿", "þ³\u0007úµ·P^"), 0, false),
+                ColorRole.Color7 => Localization.GetText(Decode("\u008E¸¹³\u0089\u008AÚ¯bh}}KNHY^l\u000F9%-\u0011>\u001C\rÍááóÞËÇÝË", "ga8É\tBa×"), 0, false),
+                ColorRole.Color8 => Localization.GetText(Decode("", "äH´§þ\u00AD\u0010\u009E"), 0, false),
+                ColorRole.Color9 => Localization.GetText(Decode(">èéãùú\u008AÿÓÛ¬¢\u009A½¹\u008E\u008Fß¾iu}a_LFDUQ\u0004,70\u0005\u001B\u001F\u0002\u0010áÏüöÎÚ", "éÐ\u0005º"), 0, false),
+                ColorRole.Color10 => Localization.GetText(Decode("k_\\($5w4\u0006\u000C\u0019\u0019×âôõú\u0088ëÝÉ±½\u0093¸²\u0090\u0081\u009D¶kguTqICA", ".\u001AL\u009AÈÔoßh"), 0, false),
                 _ => null
             };
 
@@ -523,7 +523,7 @@ namespace WelreLio.Dialogs
                          Decode("8ðâ", "")
                      })
             {
-                var value = Localization.GetString(Decode("\u0016Iðâ", "1\u0086VC") + defaultCategory, 0, false);
+                var value = Localization.GetText(Decode("\u0016Iðâ", "1\u0086VC") + defaultCategory, 0, false);
 
                 _presetList.Items.Add(null, value);
                 foreach (var title in arrayOfStrings)
@@ -547,7 +547,7 @@ namespace WelreLio.Dialogs
 
             if (noMatch)
             {
-                CurrentTheme.Name = Localization.GetString(
+                CurrentTheme.Name = Localization.GetText(
                     Decode("\0\"35\u000F\0@!\u001DáæôÌ÷ÃÀÑ\u0095\u0081¼££±\u0088", ""), 0, false);
 
                 _presetList.Items.Insert(0, CurrentTheme, CurrentTheme.Name);
@@ -730,8 +730,8 @@ namespace WelreLio.Dialogs
             catch (Exception ex)
             {
                 _messages.ShowError(
-                    Localization.GetString(Decode("äÎÏÙÓ¤ä\u0085¹½\u008A\u0088\u00A0\u0093fgt6VK][I6\u00191%-\0<\u0001\u0015ãäêû", "`\u0013~®¤"), 0, false),
-                    Localization.GetString(Decode("", ""), 1, false));
+                    Localization.GetText(Decode("äÎÏÙÓ¤ä\u0085¹½\u008A\u0088\u00A0\u0093fgt6VK][I6\u00191%-\0<\u0001\u0015ãäêû", "`\u0013~®¤"), 0, false),
+                    Localization.GetText(Decode("", ""), 1, false));
 
                 Log.Error(LogFormat.Format(
                     Decode("", "ÃèKH\u00AD\"\u0092")

@@ -100,7 +100,7 @@ namespace WelreLio.Dialogs
 
     private void InitializeComponent()
     {
-      Title = Localization.Translate( UiText( "Ó÷ÄÀÜÝï\u008D·¦²\u0096\u009FÜ\u00ADh|cs", "" ), 0, false );
+      Title = Localization.GetText( UiText( "Ó÷ÄÀÜÝï\u008D·¦²\u0096\u009FÜ\u00ADh|cs", "" ), 0, false );
       Width = 600;
       Height = 300;
       Padding = 0;
@@ -112,25 +112,25 @@ namespace WelreLio.Dialogs
 
       Content = vBox;
 
-      var label = new ThemedLabel( Localization.Translate( UiText( "\u0006 1;1\u0002B6\u0002ñçýâ³ìÎÞÉ\u0094¢¶¡", "" ), 0, false ) );
+      var label = new ThemedLabel( Localization.GetText( UiText( "\u0006 1;1\u0002B6\u0002ñçýâ³ìÎÞÉ\u0094¢¶¡", "" ), 0, false ) );
       label.Wrap = WrapMode.Word;
       vBox.PackStart( label );
 
-      Label labelDestination = new ThemedLabel( Localization.Translate( UiText( "", "\u000C,S·?-\u001D\u001C" ), 0, false ) ) {MarginTop = 15};
+      Label labelDestination = new ThemedLabel( Localization.GetText( UiText( "", "\u000C,S·?-\u001D\u001C" ), 0, false ) ) {MarginTop = 15};
       labelDestination.Font = labelDestination.Font.WithWeight( FontWeight.Bold );
       vBox.PackStart(labelDestination);
 
       var vBoxDestination = new VBox { Margin = 20, MarginTop = 13, MarginBottom = 0 };
       vBox.PackStart( vBoxDestination );
 
-      var radioFile = new ThemedRadioButton( Localization.Translate( UiText( "", "Û(\u0008\u000E" ), 0, false ) );
-      var radioFolder = new ThemedRadioButton( Localization.Translate( UiText( "", "" ), 0, false ) ) { Group = radioFile.Group };
+      var radioFile = new ThemedRadioButton( Localization.GetText( UiText( "", "Û(\u0008\u000E" ), 0, false ) );
+      var radioFolder = new ThemedRadioButton( Localization.GetText( UiText( "", "" ), 0, false ) ) { Group = radioFile.Group };
       vBoxDestination.PackStart( radioFile );
       vBoxDestination.PackStart( radioFolder );
 
       radioFile.Group.ActiveRadioButtonChanged += ( a, b ) => { this._isFolder = radioFile.Group.ActiveRadioButton == radioFolder; };
 
-      var labelFileName = new ThemedLabel( Localization.Translate( UiText( "ú¬\u00AD¿µ\u0086Æª\u008E\u008Dj~g4mGLWI-$<", "ê\u00A0Cï¹ºú\u0007," ), 0, false ) ) { MarginTop = 15 };
+      var labelFileName = new ThemedLabel( Localization.GetText( UiText( "ú¬\u00AD¿µ\u0086Æª\u008E\u008Dj~g4mGLWI-$<", "ê\u00A0Cï¹ºú\u0007," ), 0, false ) ) { MarginTop = 15 };
       labelFileName.Font = labelFileName.Font.WithWeight( FontWeight.Bold );
       vBox.PackStart( labelFileName );
 
@@ -147,7 +147,7 @@ namespace WelreLio.Dialogs
 
       _textEntryFileName.ReadOnly = true;
       hBox.PackStart( _textEntryFileName, true );
-      _buttonBrowse = new MyButton( Localization.Translate( UiText( "rT%'=>N\"\u0016\u0005\u0013ñþ¿Û÷ÇÃÓÞ", "è$YÏK§Ã\u000E%\r¬" ), 0, false ) );
+      _buttonBrowse = new MyButton( Localization.GetText( UiText( "rT%'=>N\"\u0016\u0005\u0013ñþ¿Û÷ÇÃÓÞ", "è$YÏK§Ã\u000E%\r¬" ), 0, false ) );
       _buttonBrowse.Clicked += TextEntry_ButtonClicked;
       if( Platform.UsesGtk )
       {
@@ -159,8 +159,8 @@ namespace WelreLio.Dialogs
       var buttonBox = new HBox();
       vBox.PackEnd( buttonBox );
 
-      _buttonOk = new MyButton( Localization.Translate( UiText( "", "" ), 0, false ) );
-      var buttonCancel = new MyButton( Localization.Translate( UiText( "\u0081¿¥¬°\u0088Ã·\u009Amitt", "ÜÁø,HÊ4¥y0U\u0095" ), 0, false ) );
+      _buttonOk = new MyButton( Localization.GetText( UiText( "", "" ), 0, false ) );
+      var buttonCancel = new MyButton( Localization.GetText( UiText( "\u0081¿¥¬°\u0088Ã·\u009Amitt", "ÜÁø,HÊ4¥y0U\u0095" ), 0, false ) );
 
       if( Platform.UsesGtk )
       {

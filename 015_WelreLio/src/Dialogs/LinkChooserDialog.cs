@@ -37,7 +37,7 @@ namespace WelreLio.Dialogs
             _thought =
                     _brain.GetThoughtRecord(thoughtId).Thought;
 
-            ThemedLabel header = new(Localization.Translate(
+            ThemedLabel header = new(Localization.GetText(
                             Unscramble("^\u007FÍÙóÏÔÔ¶á۹Ù", "\u000ENÝE\u0086"),
                             new[] { _thought.Name }))
                             {
@@ -58,7 +58,7 @@ namespace WelreLio.Dialogs
             };
 
             Xwt.Label linkLabel = new ThemedLabel(
-                Localization.Translate(
+                Localization.GetText(
                         Unscramble("AervNO\u0001{X6,7\u0015\t\t\u0005!\u0005óïâÛðÈËØÒ¡½þ\u0087¬\u008C\u0081\u0092\u0088{EyyuqUC_", "·o:£Õ>õï\u009CÀ"),
                         0, false)
                 + Unscramble("W", "sL&ى")
@@ -66,7 +66,7 @@ namespace WelreLio.Dialogs
 
             _linkPicker = new LinkPickerField(
                     _brain, null,
-                    Localization.Translate(
+                    Localization.GetText(
                             Unscramble("T~\u007FICT\u0014\u000C-=18(\u0002\u001C\u0012ÔþþðïàÅßÞÓ¯®\u00A0õ±\u008C\u009C\u0092\u009DrA}uI}IG[", "\rXGcn¼Ñ\u0011\u0005nË"),
                             0, false))
             {
@@ -92,10 +92,10 @@ namespace WelreLio.Dialogs
             Width = 525;
             Content = _canvas;
 
-            Title = Localization.Translate(
+            Title = Localization.GetText(
                     Unscramble("^\u007FÍÚ²ášøïÜñ²Òñ¤Æä¤Ð", ",\\.%³"), 0, false);
 
-            AddAcceptButton(Localization.Translate(
+            AddAcceptButton(Localization.GetText(
                     Unscramble("C}{brJ\u0005}r", "\u0004´«\u009Cð\u001BÁeÚ\t"), 0, false), () => Accept());
 
             FinalizeButtons();

@@ -25,7 +25,7 @@ namespace WelreLio.Dialogs
 
         private void BuildUi()
         {
-            Title = Localization.GetString(Decode("MyvrJK\u001Dw &.18!\u0005\u0016\tïîàáï\u008DþØÌÓ£", "Pb8\u001EP\tC²\u0083³¹\u00A0ô"), 0, false);
+            Title = Localization.GetText(Decode("MyvrJK\u001Dw &.18!\u0005\u0016\tïîàáï\u008DþØÌÓ£", "Pb8\u001EP\tC²\u0083³¹\u00A0ô"), 0, false);
             Width = 400;
             Height = 220;
 
@@ -35,20 +35,20 @@ namespace WelreLio.Dialogs
             accountsList.SelectionChanged += OnSelectionChanged;
             accountsStore = new ListStore(idField, nameField, urlField);
             accountsList.DataSource = accountsStore;
-            accountsList.Columns.Add(new ListViewColumn(Localization.GetString(Decode("", "\u0005y«±iUiâ¯\u0012Ñ\u001C4ü"), 0, false), new TextCellView { TextField = nameField }));
-            accountsList.Columns.Add(new ListViewColumn(Localization.GetString(Decode("\u008A¼½\u008F\u0085\u0096ÖMf`t{Fo_\\O)$:/\u0011G1\u0013\u001A÷éàé", "N½\u00899NÍÁ\u0098Ãî¡"), 0, false), new TextCellView { TextField = urlField }));
+            accountsList.Columns.Add(new ListViewColumn(Localization.GetText(Decode("", "\u0005y«±iUiâ¯\u0012Ñ\u001C4ü"), 0, false), new TextCellView { TextField = nameField }));
+            accountsList.Columns.Add(new ListViewColumn(Localization.GetText(Decode("\u008A¼½\u008F\u0085\u0096ÖMf`t{Fo_\\O)$:/\u0011G1\u0013\u001A÷éàé", "N½\u00899NÍÁ\u0098Ãî¡"), 0, false), new TextCellView { TextField = urlField }));
             mainBox.PackStart(accountsList, true);
 
             HBox buttonBox = new HBox();
 
-            Button addButton = new DialogButton(Localization.GetString(Decode("\u00173\0\u0004\0\u0011SÉêüøÇÂëÛØ³¥¸¶«\u0095Ãµ\u009Fg", "?A\u00AD%b\u0080\u0081w¹"), 0, false));
+            Button addButton = new DialogButton(Localization.GetText(Decode("\u00173\0\u0004\0\u0011SÉêüøÇÂëÛØ³¥¸¶«\u0095Ãµ\u009Fg", "?A\u00AD%b\u0080\u0081w¹"), 0, false));
             addButton.Clicked += OnAddClicked;
 
-            editButton = new DialogButton(Localization.GetString(Decode("ðÒ£¥¿°ð¨\u008D\u009D\u009BelUyzUCZT5;a\u00139\r\u001F", "Ùë\u0002ìR!1Ø"), 0, false));
+            editButton = new DialogButton(Localization.GetText(Decode("ðÒ£¥¿°ð¨\u008D\u009D\u009BelUyzUCZT5;a\u00139\r\u001F", "Ùë\u0002ìR!1Ø"), 0, false));
             editButton.Sensitive = false;
             editButton.Clicked += OnEditClicked;
 
-            removeButton = new DialogButton(Localization.GetString(Decode("", ""), 0, false));
+            removeButton = new DialogButton(Localization.GetText(Decode("", ""), 0, false));
             removeButton.Sensitive = false;
             removeButton.Clicked += OnRemoveClicked;
 
@@ -101,7 +101,7 @@ namespace WelreLio.Dialogs
 
         private void OnRemoveClicked(object sender, EventArgs e)
         {
-            if (MessageDialog.Confirm(Localization.GetString(Decode("", ""), 0, false), Command.Ok))
+            if (MessageDialog.Confirm(Localization.GetText(Decode("", ""), 0, false), Command.Ok))
             {
                 ServerAccount account = accountsById[accountsStore.GetValue(accountsList.SelectedRow, idField)];
                 AppServices.Accounts.RemoveAccount(account.Id);
@@ -134,6 +134,6 @@ namespace WelreLio.Dialogs
             return new string(chars);
         }
 
-        private static readonly string OkButtonLabel = Localization.GetString(Decode("NfnUGA\u0018n%=7", "½å62Â\u008F£*p³\u000C"), 0, false);
+        private static readonly string OkButtonLabel = Localization.GetText(Decode("NfnUGA\u0018n%=7", "½å62Â\u008F£*p³\u000C"), 0, false);
     }
 }

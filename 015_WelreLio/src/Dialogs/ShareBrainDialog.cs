@@ -67,14 +67,14 @@ namespace WelreLio.Dialogs
             _usersStore = new ListStore(_userNameField, _userIdField, _userTypeField);
             _groupsStore = new ListStore(_groupIdField, _groupNameField);
 
-            AddActionButton(Localization.Translate(DecodeLayoutText("kECo381^¸ÔÌÎÕ×íÒß¨²¹¡±\u00A0", "\u00AD9Cwþ\u0098"), 0, false), OnSaveClicked);
+            AddActionButton(Localization.GetText(DecodeLayoutText("kECo381^¸ÔÌÎÕ×íÒß¨²¹¡±\u00A0", "\u00AD9Cwþ\u0098"), 0, false), OnSaveClicked);
             AddDefaultButtons();
 
             _mainBox = new VBox();
 
             _urlRow = new HBox();
-            _urlRow.PackStart(new DialogLabel(Localization.Translate(DecodeLayoutText("", "µÊ»,"), 0, false)));
-            _copyUrlButton = new DialogButton(Localization.Translate(DecodeLayoutText("0\u0012ãåÿð°àÈÚÎ\u0083º®¿³¥\u0088\u0091\u009Cr{!UrTR", "à\u0082.â÷"), 0, false)) {VerticalPlacement = WidgetPlacement.Center};
+            _urlRow.PackStart(new DialogLabel(Localization.GetText(DecodeLayoutText("", "µÊ»,"), 0, false)));
+            _copyUrlButton = new DialogButton(Localization.GetText(DecodeLayoutText("0\u0012ãåÿð°àÈÚÎ\u0083º®¿³¥\u0088\u0091\u009Cr{!UrTR", "à\u0082.â÷"), 0, false)) {VerticalPlacement = WidgetPlacement.Center};
             _urlEntry = new DialogTextEntry {ReadOnly = true, VerticalPlacement = WidgetPlacement.Center};
             _urlEntry.MarginLeft = PlatformInfo.IsMac ? 16 : 14;
             _urlRow.PackStart(_urlEntry, true);
@@ -82,7 +82,7 @@ namespace WelreLio.Dialogs
             _mainBox.PackStart(_urlRow);
 
             _publicRow = new HBox();
-            _publicCheckBox = new DialogCheckBox(Localization.Translate(DecodeLayoutText("\u000F;8\u000C\u0008\t[9çãåÚíÇÄÚú¡ªµ¤\u00ADË\u00AD\u009F\u0096m~@b|IEP{\"+*%.", ""), 0, false)) {Sensitive = false};
+            _publicCheckBox = new DialogCheckBox(Localization.GetText(DecodeLayoutText("\u000F;8\u000C\u0008\t[9çãåÚíÇÄÚú¡ªµ¤\u00ADË\u00AD\u009F\u0096m~@b|IEP{\"+*%.", ""), 0, false)) {Sensitive = false};
             _publicCheckBox.MarginLeft = PlatformInfo.IsMac ? 80 : 70;
             _publicRow.PackStart(_publicCheckBox);
             _mainBox.PackStart(_publicRow);
@@ -97,19 +97,19 @@ namespace WelreLio.Dialogs
             _accessorsRow = new HBox();
             _accessorsLabelBox = new VBox();
             _accessorsLabelBox.WidthRequest = PlatformInfo.IsMac ? 64 : 44;
-            _accessorsLabelBox.PackStart(new DialogLabel(Localization.Translate(DecodeLayoutText("\u0008:;\r\u0007\u0008X8àâæÛÒÆÇÛý\u00A0©´«¬È¸\u0087\u009EqKr{zU^", ""), 0, false)));
+            _accessorsLabelBox.PackStart(new DialogLabel(Localization.GetText(DecodeLayoutText("\u0008:;\r\u0007\u0008X8àâæÛÒÆÇÛý\u00A0©´«¬È¸\u0087\u009EqKr{zU^", ""), 0, false)));
             _accessorsRow.PackStart(_accessorsLabelBox, true);
 
             _accessorsBox = new VBox();
             _accessorsListView = new ListView();
             _accessorsListView.DataSource = _accessorsStore;
-            _accessorsListView.Columns.Add(new ListViewColumn(Localization.Translate(DecodeLayoutText("cGTP,-\u007F\u001D;\u000F\u00196\tãàþÖýÆÉÀÉï\u008B\u00A0º¨\u0089\u0085³\u009Abm|eQA]WU", ""), 0, false), new TextCellView(_accessorAccessTextField)));
-            _accessorsListView.Columns.Add(new ListViewColumn(Localization.Translate(DecodeLayoutText("ÚÌÍßÕ¦æ\u008A²´\u0090©\u0080\u0098hfNu~AXA\u0017\u0003(\" 1\r-\u0003\u0017\nöØçþÐ", ""), 0, false), new TextCellView(_accessorNameField)));
+            _accessorsListView.Columns.Add(new ListViewColumn(Localization.GetText(DecodeLayoutText("cGTP,-\u007F\u001D;\u000F\u00196\tãàþÖýÆÉÀÉï\u008B\u00A0º¨\u0089\u0085³\u009Abm|eQA]WU", ""), 0, false), new TextCellView(_accessorAccessTextField)));
+            _accessorsListView.Columns.Add(new ListViewColumn(Localization.GetText(DecodeLayoutText("ÚÌÍßÕ¦æ\u008A²´\u0090©\u0080\u0098hfNu~AXA\u0017\u0003(\" 1\r-\u0003\u0017\nöØçþÐ", ""), 0, false), new TextCellView(_accessorNameField)));
             _accessorsListView.ButtonPressed += OnAccessorsListButton;
             _accessorsListView.ButtonReleased += OnAccessorsListButton;
             _accessorsBox.PackStart(_accessorsListView, true);
 
-            Label hintLabel = new DialogLabel(Localization.Translate(DecodeLayoutText("", "|`KfH\u0086;çGM"), 0, false)) {Wrap = WrapMode.Word, MarginBottom = 5};
+            Label hintLabel = new DialogLabel(Localization.GetText(DecodeLayoutText("", "|`KfH\u0086;çGM"), 0, false)) {Wrap = WrapMode.Word, MarginBottom = 5};
             hintLabel.WidthRequest = 345;
             _accessorsBox.PackStart(hintLabel);
 
@@ -127,8 +127,8 @@ namespace WelreLio.Dialogs
             _accessorsBox.PackStart(_groupsComboBox);
 
             _addEmailRow = new HBox();
-            _addButton = new DialogButton(Localization.Translate(DecodeLayoutText("ÙÍÊÞÖ§é\u008B±µ\u0097¨\u0083\u0099iiOv\u007FFYB\u0016v(;=/\u0007", "\u009CÉ\u000F(\u000Bq"), 0, false)) {VerticalPlacement = WidgetPlacement.Center, Sensitive = false};
-            _emailEntry = new DialogTextEntry {VerticalPlacement = WidgetPlacement.Center, PlaceholderText = Localization.Translate(DecodeLayoutText("ëßÜ¬¤µ÷¥\u0083\u0087\u0081¾vj{waDMPO0d\u0010<;3\u001E\u0011\tÔàñÒóÄÅß", ""), 0, false)};
+            _addButton = new DialogButton(Localization.GetText(DecodeLayoutText("ÙÍÊÞÖ§é\u008B±µ\u0097¨\u0083\u0099iiOv\u007FFYB\u0016v(;=/\u0007", "\u009CÉ\u000F(\u000Bq"), 0, false)) {VerticalPlacement = WidgetPlacement.Center, Sensitive = false};
+            _emailEntry = new DialogTextEntry {VerticalPlacement = WidgetPlacement.Center, PlaceholderText = Localization.GetText(DecodeLayoutText("ëßÜ¬¤µ÷¥\u0083\u0087\u0081¾vj{waDMPO0d\u0010<;3\u001E\u0011\tÔàñÒóÄÅß", ""), 0, false)};
             _emailEntry.Changed += (sender, e) =>
             {
                 _addButton.Sensitive = EmailValidator.IsValid(_emailEntry.Text);
@@ -155,7 +155,7 @@ namespace WelreLio.Dialogs
             Height = 460;
             Width = 460;
             Content = _canvas;
-            Title = Localization.Translate(DecodeLayoutText("", ""), new string[] {brain.Name});
+            Title = Localization.GetText(DecodeLayoutText("", ""), new string[] {brain.Name});
             Shown += OnShown;
             Closed += (sender, e) =>
             {
@@ -172,7 +172,7 @@ namespace WelreLio.Dialogs
 
             if (model.HasErrors())
             {
-                App.Dialogs.ShowMessage(Localization.Translate(DecodeText("g[BXLk\u001F6(\u0017\r\u001D$\u0018õþ÷êÔáÏÜÐ¦®\u0085±«\u008A\u0088", "]ò\u0092?,\u0017X=\u000B"), 0, false), model.Errors[0]);
+                App.Dialogs.ShowMessage(Localization.GetText(DecodeText("g[BXLk\u001F6(\u0017\r\u001D$\u0018õþ÷êÔáÏÜÐ¦®\u0085±«\u008A\u0088", "]ò\u0092?,\u0017X=\u000B"), 0, false), model.Errors[0]);
                 CloseWithoutPrompt();
                 return;
             }
@@ -260,7 +260,7 @@ namespace WelreLio.Dialogs
 
         private void HandlePublicAccessChange()
         {
-            _publicInfoLabel.Text = Localization.Translate(DecodeText("\u0014>?\t\u0003\u0014TÄìæâßÖÊÛ×\u0081¤\u00AD°¯\u0090Ä¡\u008Dbkgv]@ITKL\u000F#24", "à\u001Epà«©M\u0095"), _publicCheckBox.State == CheckBoxState.On ? 0 : 1, false);
+            _publicInfoLabel.Text = Localization.GetText(DecodeText("\u0014>?\t\u0003\u0014TÄìæâßÖÊÛ×\u0081¤\u00AD°¯\u0090Ä¡\u008Dbkgv]@ITKL\u000F#24", "à\u001Epà«©M\u0095"), _publicCheckBox.State == CheckBoxState.On ? 0 : 1, false);
         }
 
         private static string DecodeText(string text, string key)
@@ -295,7 +295,7 @@ namespace WelreLio.Dialogs
             _accessors.Sort((first, second) => first.Name.CompareTo(second.Name));
 
             BrainAccessor currentAccount = _accessors.SingleOrDefault(accessor => accessor.AccessorId == _brain.AccountId);
-            AddLocalAccessor(_brain.AccountId, Localization.Translate(DecodeText("ñN¨ö÷\u0095ò÷\u008AùÃ \u009A£°¿ÝÓÏÑê²£ýÑÑß", "Î(\u009EáÃËæ¨\u0010\u00AD"), 0, false), "", currentAccount == null ? AccessType.None : currentAccount.AccessType);
+            AddLocalAccessor(_brain.AccountId, Localization.GetText(DecodeText("ñN¨ö÷\u0095ò÷\u008AùÃ \u009A£°¿ÝÓÏÑê²£ýÑÑß", "Î(\u009EáÃËæ¨\u0010\u00AD"), 0, false), "", currentAccount == null ? AccessType.None : currentAccount.AccessType);
 
 
             foreach (BrainAccessor currentEntry in _accessors.Where(accessor => accessor.AccessorId != _brain.AccountId))
@@ -320,7 +320,7 @@ namespace WelreLio.Dialogs
                 {
                     _usersComboBox.Visible = true;
                     _usersComboBox.Sensitive = true;
-                    AddLocalUser(Guid.Empty, Localization.Translate(DecodeText("\u00151>\n\u0002\u0013UÇíùãÜ×ÍÚÔ\u0080«¬³®\u0097Å³\u009De]|so", "}1'{n"), 0, false), BrainAccessorUserType.None);
+                    AddLocalUser(Guid.Empty, Localization.GetText(DecodeText("\u00151>\n\u0002\u0013UÇíùãÜ×ÍÚÔ\u0080«¬³®\u0097Å³\u009De]|so", "}1'{n"), 0, false), BrainAccessorUserType.None);
 
                     foreach (BrainAccessor user in users)
                     {
@@ -340,7 +340,7 @@ namespace WelreLio.Dialogs
                 {
                     _groupsComboBox.Visible = true;
                     _groupsComboBox.Sensitive = true;
-                    AddLocalGroup(Guid.Empty, Localization.Translate(DecodeText("ª\u009C\u009Dhdu7eCGA~1+86\u001E\u0005\u000E\u0011\u0008ñ§ÑóúâÞÜÏ±", "rØ8;Ú"), 0, false));
+                    AddLocalGroup(Guid.Empty, Localization.GetText(DecodeText("ª\u009C\u009Dhdu7eCGA~1+86\u001E\u0005\u000E\u0011\u0008ñ§ÑóúâÞÜÏ±", "rØ8;Ú"), 0, false));
 
                     foreach (BrainAccessor group in groups)
                     {
@@ -378,16 +378,16 @@ namespace WelreLio.Dialogs
             switch (accessType)
             {
                 case AccessType.Admin:
-                    accessText = Localization.Translate(DecodeText("4 Ô", "ö¶Ì+B"), 0, false);
+                    accessText = Localization.GetText(DecodeText("4 Ô", "ö¶Ì+B"), 0, false);
                     break;
                 case AccessType.Write:
-                    accessText = Localization.Translate(DecodeText("VpAKAR\u0012\u0006.8,\u001D\u0014\u000C\u001D\u0015ÃêóòíÖ\u0082äÈ¨¼ª¤", "5]J5ëÆ?R\u001A"), 0, false);
+                    accessText = Localization.GetText(DecodeText("VpAKAR\u0012\u0006.8,\u001D\u0014\u000C\u001D\u0015ÃêóòíÖ\u0082äÈ¨¼ª¤", "5]J5ëÆ?R\u001A"), 0, false);
                     break;
                 case AccessType.Read:
-                    accessText = Localization.Translate(DecodeText("Hz{MGH\u0018x \"&\u001B\u0012\u0006\u0007\u001B=àéôëì\u0088ÿÑÚ¦¬¢", "·U\u00A0^éP¡\u0089÷´"), 0, false);
+                    accessText = Localization.GetText(DecodeText("Hz{MGH\u0018x \"&\u001B\u0012\u0006\u0007\u001B=àéôëì\u0088ÿÑÚ¦¬¢", "·U\u00A0^éP¡\u0089÷´"), 0, false);
                     break;
                 case AccessType.None:
-                    accessText = Localization.Translate(DecodeText("ãèñçåûó¯þçÙÇÎ", "\u0099Æt¿\u0088¥{;M(¸"), 0, false);
+                    accessText = Localization.GetText(DecodeText("ãèñçåûó¯þçÙÇÎ", "\u0099Æt¿\u0088¥{;M(¸"), 0, false);
                     break;
                 default:
                     accessText = accessType.ToString();
@@ -437,7 +437,7 @@ namespace WelreLio.Dialogs
 
             AccessType accessType = _accessorsStore.GetValue(row, _accessorAccessTypeField);
 
-            CheckBoxMenuItem checkboxAdmin = CheckBoxMenuItemFactory.Create(Localization.Translate(DecodeText("·\u0093ce\u007Fp0`HZN\u0003:.?3%\u0008\u0011\u001Cóô\u00A0ÔøÎÃßÑÌ²¿µ¯\u008D\u009B", "\"¶s§\u008F"), 0, false), false);
+            CheckBoxMenuItem checkboxAdmin = CheckBoxMenuItemFactory.Create(Localization.GetText(DecodeText("·\u0093ce\u007Fp0`HZN\u0003:.?3%\u0008\u0011\u001Cóô\u00A0ÔøÎÃßÑÌ²¿µ¯\u008D\u009B", "\"¶s§\u008F"), 0, false), false);
             checkboxAdmin.Sensitive = accessor.BrainAccessorUserType == BrainAccessorUserType.User
                                       && App.IsOrganizationAdmin
                                       || accessorId == _brain.AccountId;
@@ -449,7 +449,7 @@ namespace WelreLio.Dialogs
             checkboxAdmin.Checked = accessType == AccessType.Admin;
             contextMenu.Items.Add(checkboxAdmin);
 
-            CheckBoxMenuItem checkboxWrite = CheckBoxMenuItemFactory.Create(Localization.Translate(DecodeText("ÏûøÌÈÉ\u009Bù§£¥\u009A\u00AD\u0087\u0084\u009Aº`itkl\u0008zFR6,\"", "®­©¨ù¬¹ÀÇ©ª­\u00AD§³µ¼"), 0, false), false);
+            CheckBoxMenuItem checkboxWrite = CheckBoxMenuItemFactory.Create(Localization.GetText(DecodeText("ÏûøÌÈÉ\u009Bù§£¥\u009A\u00AD\u0087\u0084\u009Aº`itkl\u0008zFR6,\"", "®­©¨ù¬¹ÀÇ©ª­\u00AD§³µ¼"), 0, false), false);
             checkboxWrite.Sensitive = accessor.BrainAccessorUserType == BrainAccessorUserType.User && App.IsOrganizationAdmin;
             checkboxWrite.Clicked += (sender, args) =>
             {
@@ -458,7 +458,7 @@ namespace WelreLio.Dialogs
             checkboxWrite.Checked = accessType == AccessType.Write;
             contextMenu.Items.Add(checkboxWrite);
 
-            CheckBoxMenuItem checkboxRead = CheckBoxMenuItemFactory.Create(Localization.Translate(DecodeText("ÿ«¨¼¸¹Ë©\u0097\u0093vKbvwKmPY$;<x\u000F\u0001\n\u0016\u001Cò", "ËÈÑÖ§Ç"), 0, false), false);
+            CheckBoxMenuItem checkboxRead = CheckBoxMenuItemFactory.Create(Localization.GetText(DecodeText("ÿ«¨¼¸¹Ë©\u0097\u0093vKbvwKmPY$;<x\u000F\u0001\n\u0016\u001Cò", "ËÈÑÖ§Ç"), 0, false), false);
             checkboxRead.Sensitive = App.IsOrganizationAdmin || accessorId != _brain.AccountId;
             checkboxRead.Clicked += (sender, args) =>
             {
@@ -469,7 +469,7 @@ namespace WelreLio.Dialogs
 
             contextMenu.Items.Add(new SeparatorMenuItem());
 
-            MenuItem removeUserOption = new MenuItem(Localization.Translate(DecodeText("ÒôÅÇÝÞî\u0082ª¼¨¡\u0098\u0090\u0091nFmvyPY\u001FjZ+\"\">", "À\u0090å_@Róx\u000FËl"), 0, false)) {Sensitive = App.IsOrganizationAdmin || accessorId != _brain.AccountId};
+            MenuItem removeUserOption = new MenuItem(Localization.GetText(DecodeText("ÒôÅÇÝÞî\u0082ª¼¨¡\u0098\u0090\u0091nFmvyPY\u001FjZ+\"\">", "À\u0090å_@Róx\u000FËl"), 0, false)) {Sensitive = App.IsOrganizationAdmin || accessorId != _brain.AccountId};
             removeUserOption.Clicked +=
                 (sender, args) =>
                 {
@@ -575,7 +575,7 @@ namespace WelreLio.Dialogs
                 }
                 else if (_emailEntry.Text.Trim().Length > 0)
                 {
-                    App.Dialogs.ShowMessage(Localization.Translate(DecodeText("Ü¦¨½_SÍÞéôèìÃ¨â÷ä? ¾¶Ñ¿Ø·ßÈëª«GN7BÆ»º«\u00ADê¿«¼»b{¨¨¨\u00A0¨¡\u008F\u0099", "U·Tó]ÆFÆñÆ\u0086Mä"), 0, false), Localization.Translate(DecodeText("\\vGA[\\l\u000C4>*'\u001E\u0012\u0013ïÉìõø×Ø\u009Cð®±¯¹µ\u0087¯\u009C\u0099ikOqxQOBK", "ùÇ\u0090ÅÞÑ°P\u0010YÈ"), 0, false), new string[] {Localization.Translate(DecodeText("ù·½¤¸°Ë£¸", "\u008AåNü\u008B%ôs¬~\u009Eb/¬B"), 0, false)});
+                    App.Dialogs.ShowMessage(Localization.GetText(DecodeText("Ü¦¨½_SÍÞéôèìÃ¨â÷ä? ¾¶Ñ¿Ø·ßÈëª«GN7BÆ»º«\u00ADê¿«¼»b{¨¨¨\u00A0¨¡\u008F\u0099", "U·Tó]ÆFÆñÆ\u0086Mä"), 0, false), Localization.GetText(DecodeText("\\vGA[\\l\u000C4>*'\u001E\u0012\u0013ïÉìõø×Ø\u009Cð®±¯¹µ\u0087¯\u009C\u0099ikOqxQOBK", "ùÇ\u0090ÅÞÑ°P\u0010YÈ"), 0, false), new string[] {Localization.GetText(DecodeText("ù·½¤¸°Ë£¸", "\u008AåNü\u008B%ôs¬~\u009Eb/¬B"), 0, false)});
                     return;
                 }
             }
@@ -586,18 +586,18 @@ namespace WelreLio.Dialogs
                 ConfirmDialog dialog = new ConfirmDialog();
                 if (account == null)
                 {
-                    dialog.Title = Localization.Translate(DecodeText("H?\u001AÝ+Z¿t8{ü<²óþÛ¯ëÙö±¤ úÞö¾·öîìÿÉç", ".Â-¸J¥7\u0087×¢e"), 0, false);
-                    dialog.Content = new DialogLabel(Localization.Translate(DecodeText("1ÚX:¶THÍw¨¹ÙÜm\u0089Ä¬¨¬\u007F¿::0lçïÏÌâ", "¢{c°89C\u0098â"), 0, false));
+                    dialog.Title = Localization.GetText(DecodeText("H?\u001AÝ+Z¿t8{ü<²óþÛ¯ëÙö±¤ úÞö¾·öîìÿÉç", ".Â-¸J¥7\u0087×¢e"), 0, false);
+                    dialog.Content = new DialogLabel(Localization.GetText(DecodeText("1ÚX:¶THÍw¨¹ÙÜm\u0089Ä¬¨¬\u007F¿::0lçïÏÌâ", "¢{c°89C\u0098â"), 0, false));
                 }
                 else
                 {
-                    dialog.Title = Localization.Translate(DecodeText("¤\u008E\u008F\u0099\u0093c%W}ISlG]*$\u0010;<\u0003\u001E\u0007UÏìãäÿÂÉçÓµ¤ª", "\u0001Iþô÷"), 0, false);
-                    dialog.Content = new DialogLabel(Localization.Translate(DecodeText("\u009E\u0088\u0089\u0083\u0099\u009A+IwsUj]WT*\n1:\u0005\u0014\u001D[+âøÿññÁÿÑÖ\u00AD¿¹¹¹¼\u0083\u0086\u0088Cm}~pdOP_2;", "@C\u0019¯xG:¼@"), 0, false));
+                    dialog.Title = Localization.GetText(DecodeText("¤\u008E\u008F\u0099\u0093c%W}ISlG]*$\u0010;<\u0003\u001E\u0007UÏìãäÿÂÉçÓµ¤ª", "\u0001Iþô÷"), 0, false);
+                    dialog.Content = new DialogLabel(Localization.GetText(DecodeText("\u009E\u0088\u0089\u0083\u0099\u009A+IwsUj]WT*\n1:\u0005\u0014\u001D[+âøÿññÁÿÑÖ\u00AD¿¹¹¹¼\u0083\u0086\u0088Cm}~pdOP_2;", "@C\u0019¯xG:¼@"), 0, false));
                 }
 
-                string saveButtonText = Localization.Translate(DecodeText("VnV]_Y\u0010\u001C) ",
+                string saveButtonText = Localization.GetText(DecodeText("VnV]_Y\u0010\u001C) ",
                                                                           "\u00A0âóú\u0089ÿ£\u00ADBd\u00ADAaÆ§®\u00ADâ\u0091Ãë®"), 0, false);
-                string cancelButtonText = Localization.Translate(DecodeText("º¨´¿®¦|Ë\u0080ÌîÏÒÍ×[àÞÍæ\u009A²ÑÕÜÁº¯³¯¯c¿òîÏ\u0090ÑÜï", "Þ±iV¼"), 0, false);
+                string cancelButtonText = Localization.GetText(DecodeText("º¨´¿®¦|Ë\u0080ÌîÏÒÍ×[àÞÍæ\u009A²ÑÕÜÁº¯³¯¯c¿òîÏ\u0090ÑÜï", "Þ±iV¼"), 0, false);
                 dialog.AddButtons(saveButtonText, new string[] {cancelButtonText});
                 if (dialog.Run(this) == saveButtonText)
                 {
@@ -648,7 +648,7 @@ namespace WelreLio.Dialogs
                 // at least one admin is required
                 if (_accessors.Count(accessor => accessor.AccessType == AccessType.Admin) == 0)
                 {
-                    App.Dialogs.ShowMessage(Localization.Translate(DecodeText("Æ[õ_ðJGV", "ý\u009Eô\u0082ö"), 0, false), Localization.Translate(DecodeText("!8H}=:OaÇ÷ßÛÛÀ¢âïâÛ¯%æË<íë§º0e", "=ç,³<L"), 0, false), new string[] {Localization.Translate(DecodeText("0\u000Côóáû²ìá", "ÒrãI\rA\u0014Ñ"), 0, false)});
+                    App.Dialogs.ShowMessage(Localization.GetText(DecodeText("Æ[õ_ðJGV", "ý\u009Eô\u0082ö"), 0, false), Localization.GetText(DecodeText("!8H}=:OaÇ÷ßÛÛÀ¢âïâÛ¯%æË<íë§º0e", "=ç,³<L"), 0, false), new string[] {Localization.GetText(DecodeText("0\u000Côóáû²ìá", "ÒrãI\rA\u0014Ñ"), 0, false)});
                     return;
                 }
 
@@ -656,10 +656,10 @@ namespace WelreLio.Dialogs
                 if (hasNewAccessors)
                 {
                     ConfirmDialog dialog = new ConfirmDialog();
-                    dialog.Title = Localization.Translate(DecodeText("¤T_k¡urVHÙÝÝæ·Ø­²¶¤º¥¬â£Ð¢Ü¢¾", ""), 0, false);
-                    dialog.Content = new DialogLabel(Localization.Translate(DecodeText("\0\"35\u000F\0@0\u0018êþÓêþÏÃõØ¡¬£¤ð¦\u0083\u009D\u009Ck{}DvD^ZT&\u0018=?+\u0005\u001F\u0017", ""), 1, false));
-                    string continueButtonText = Localization.Translate(DecodeText("Í¥­¶«\u00A0î¢××\u0085", "Exy®&è±ýB]"), 0, false);
-                    string cancelButtonText = Localization.Translate(DecodeText("Ù{\u0003X|çÜîäÁø¾\u0007¿Ç¦½ÂÚÎ\u0082¦£Ë¤Ä\u008A·¸\u0091¬£ÙëÂð×Ûé", "·@µ´rý\u0093Uk\u001F{\u0015xím¶ò"), 0, false);
+                    dialog.Title = Localization.GetText(DecodeText("¤T_k¡urVHÙÝÝæ·Ø­²¶¤º¥¬â£Ð¢Ü¢¾", ""), 0, false);
+                    dialog.Content = new DialogLabel(Localization.GetText(DecodeText("\0\"35\u000F\0@0\u0018êþÓêþÏÃõØ¡¬£¤ð¦\u0083\u009D\u009Ck{}DvD^ZT&\u0018=?+\u0005\u001F\u0017", ""), 1, false));
+                    string continueButtonText = Localization.GetText(DecodeText("Í¥­¶«\u00A0î¢××\u0085", "Exy®&è±ýB]"), 0, false);
+                    string cancelButtonText = Localization.GetText(DecodeText("Ù{\u0003X|çÜîäÁø¾\u0007¿Ç¦½ÂÚÎ\u0082¦£Ë¤Ä\u008A·¸\u0091¬£ÙëÂð×Ûé", "·@µ´rý\u0093Uk\u001F{\u0015xím¶ò"), 0, false);
                     dialog.AddButtons(continueButtonText, new string[] {cancelButtonText});
                     if (dialog.Run(this) == cancelButtonText)
                     {
@@ -686,7 +686,7 @@ namespace WelreLio.Dialogs
 
                     if (hasNewAccessors)
                     {
-                        App.Dialogs.ShowMessage(Localization.Translate(DecodeText("\u0003'40\u000C\r_=\u001BïùÖéÃÀÞöÝ¦©\u00A0©Ï¥\u008A\u0085\u008EdkvNH\\CS", "=¿Ã\u0086ü=\u0018Ðhl1"), 0, false), Localization.Translate(DecodeText(";ïìøôÅ\u0087õÓ×±\u008E¡»\u0088\u0086®\u0095\u009E`\u007F`4dEN_Q7\n <\"\u0002\u0007\u001B\u001BÐïÿì", "iÐbZ©0êØæá\u0091PàpÕ¡!"), 0, false), new string[] {Localization.Translate(DecodeText("kECJ*\"}\u0015*", "Â×\u0011}\u001FR#%¾ëûþ"), 0, false)});
+                        App.Dialogs.ShowMessage(Localization.GetText(DecodeText("\u0003'40\u000C\r_=\u001BïùÖéÃÀÞöÝ¦©\u00A0©Ï¥\u008A\u0085\u008EdkvNH\\CS", "=¿Ã\u0086ü=\u0018Ðhl1"), 0, false), Localization.GetText(DecodeText(";ïìøôÅ\u0087õÓ×±\u008E¡»\u0088\u0086®\u0095\u009E`\u007F`4dEN_Q7\n <\"\u0002\u0007\u001B\u001BÐïÿì", "iÐbZ©0êØæá\u0091PàpÕ¡!"), 0, false), new string[] {Localization.GetText(DecodeText("kECJ*\"}\u0015*", "Â×\u0011}\u001FR#%¾ëûþ"), 0, false)});
                     }
 
                     base.Close();
@@ -696,9 +696,9 @@ namespace WelreLio.Dialogs
                     // the save failed: show the error and keep the dialog open
                     HideLoadingOverlay();
                     ConfirmDialog messageDialog = new ConfirmDialog();
-                    messageDialog.Title = Localization.Translate(DecodeText("èÆÉ\u00AD»þ\u0082°\u0080\u0094\u0083\u009Fa}us[W^\\H", "Ü`Â\u00AD\nG\u0086¹\u0089"), 0, false);
+                    messageDialog.Title = Localization.GetText(DecodeText("èÆÉ\u00AD»þ\u0082°\u0080\u0094\u0083\u009Fa}us[W^\\H", "Ü`Â\u00AD\nG\u0086¹\u0089"), 0, false);
                     messageDialog.Content = new DialogLabel(apiResponse.Errors.FirstOrDefault() ?? "");
-                    messageDialog.AddButtons(Localization.Translate(DecodeText("-¾ÑýAáÇ{\u008E\u0082\u0082JòÊè", "I|\u000BõE"), 0, false), Array.Empty<string>());
+                    messageDialog.AddButtons(Localization.GetText(DecodeText("-¾ÑýAáÇ{\u008E\u0082\u0082JòÊè", "I|\u000BõE"), 0, false), Array.Empty<string>());
                     Application.Invoke(() =>
                     {
                         messageDialog.Run(AppWindows.Main);
@@ -723,10 +723,10 @@ namespace WelreLio.Dialogs
             if (HasChanges())
             {
                 ConfirmDialog dialog = new ConfirmDialog();
-                dialog.Title = Localization.Translate(DecodeText("S³°³ÆÐØÃ©ÁÆÒñ¡àÏß·¯\u007FÃ©­ÐÊÛ\u0081¾\u009A≸ÊËÄ", ""), 0, false);
-                dialog.Content = new DialogLabel(Localization.Translate(DecodeText("´\u009E\u009Fjbs5gMYC|7-:4 \u000B\u000C\u0013\u000E÷¥Ç÷ÓÆØÐØ\u0080¢°¶¸\u0083\u009E", "!\u000C-\u0096þ8$ë¸O\">G"), 0, false));
-                string discardButtonText = Localization.Translate(DecodeText("äØÀÏ\u00AD§þ\u008E»\u0096", "'\u0088$Ò\u0017¹"), 0, false);
-                string cancelButtonText = Localization.Translate(DecodeText("ÎæîÕÇÁ\u0098ó«", "Hý\u0092³WY"), 0, false);
+                dialog.Title = Localization.GetText(DecodeText("S³°³ÆÐØÃ©ÁÆÒñ¡àÏß·¯\u007FÃ©­ÐÊÛ\u0081¾\u009A≸ÊËÄ", ""), 0, false);
+                dialog.Content = new DialogLabel(Localization.GetText(DecodeText("´\u009E\u009Fjbs5gMYC|7-:4 \u000B\u000C\u0013\u000E÷¥Ç÷ÓÆØÐØ\u0080¢°¶¸\u0083\u009E", "!\u000C-\u0096þ8$ë¸O\">G"), 0, false));
+                string discardButtonText = Localization.GetText(DecodeText("äØÀÏ\u00AD§þ\u008E»\u0096", "'\u0088$Ò\u0017¹"), 0, false);
+                string cancelButtonText = Localization.GetText(DecodeText("ÎæîÕÇÁ\u0098ó«", "Hý\u0092³WY"), 0, false);
                 dialog.AddButtons(discardButtonText, new string[] {cancelButtonText});
                 if (dialog.Run(this) == discardButtonText)
                 {

@@ -46,7 +46,7 @@ namespace WelreLio.Dialogs
 			if (result.IsError())
 			{
 				App.Messages.Show(
-					Localization.Get(DecodeText("\u008E\u00A0«\u008F\u0095À¦\u0099v}wkrB_@Y0>\u001796\n\u0008\u0010/ëýüò", "àIÞÂ`y\u001D"), 0, false),
+					Localization.GetText(DecodeText("\u008E\u00A0«\u008F\u0095À¦\u0099v}wkrB_@Y0>\u001796\n\u0008\u0010/ëýüò", "àIÞÂ`y\u001D"), 0, false),
 					result.Errors[0]
 				);
 				CloseWithoutConfirmation();
@@ -210,7 +210,7 @@ namespace WelreLio.Dialogs
 				Strings.Workspace.RuleSelfDescriptionPublic :
 				DecodeText("ÁùÍÑÉÞÐ£\u0086\u00AD¶¹\u0090\u0099µ\u009Dsd||lWC^V", "ìÙ*\u009EâP");
 
-			_ruleDescriptionLabel.Text = Localization.Get(
+			_ruleDescriptionLabel.Text = Localization.GetText(
 				DecodeText("\u0014>?\t\u0003\u0014TÄìæâßÖÊÛ×\u0081¤\u00AD°¯\u0090Ä", "\u0016²W0°\u009Ae7îØ\u00AD") + description,
 				0,
 				false
@@ -235,7 +235,7 @@ namespace WelreLio.Dialogs
 			);
 			AddAccessorRow(
 				_brain.UserId,
-				Localization.Get(DecodeText("", "q,ïÆ\u0007\u0001x"), 0, false),
+				Localization.GetText(DecodeText("", "q,ïÆ\u0007\u0001x"), 0, false),
 				"",
 				self == null ? AccessType.None : self.AccessType
 			);
@@ -270,7 +270,7 @@ namespace WelreLio.Dialogs
 					_userComboBox.Sensitive = true;
 					AddUserRow(
 						Guid.Empty,
-						Localization.Get(DecodeText("", "ÇÅçm\u0097"), 0, false),
+						Localization.GetText(DecodeText("", "ÇÅçm\u0097"), 0, false),
 						BrainAccessorUserType.None
 					);
 					foreach (BrainAccessor user in users)
@@ -294,7 +294,7 @@ namespace WelreLio.Dialogs
 					_groupComboBox.Sensitive = true;
 					AddGroupRow(
 						Guid.Empty,
-						Localization.Get(DecodeText("\0\"35\u000F\0@0\u0018êþÓêþÏÃõØ¡¬£¤ð¤\u0088\u0097½pfeg", ""), 0, false)
+						Localization.GetText(DecodeText("\0\"35\u000F\0@0\u0018êþÓêþÏÃõØ¡¬£¤ð¤\u0088\u0097½pfeg", ""), 0, false)
 					);
 					foreach (BrainAccessor group in groups)
 					{
@@ -328,16 +328,16 @@ namespace WelreLio.Dialogs
 			switch (accessType)
 			{
 				case AccessType.Manage:
-					accessText = Localization.Get(DecodeText("", "Q×\u0086Èµ-J¨$"), 0, false);
+					accessText = Localization.GetText(DecodeText("", "Q×\u0086Èµ-J¨$"), 0, false);
 					break;
 				case AccessType.Modify:
-					accessText = Localization.Get(DecodeText(")\u001D\u001Aîæ÷¹ÛÁÅÇø³©¦¸\u009C\u0087\u0088\u0097\u008Ar&XdtPN@", "Å ¾È\u0005ñx§\u0012ìð"), 0, false);
+					accessText = Localization.GetText(DecodeText(")\u001D\u001Aîæ÷¹ÛÁÅÇø³©¦¸\u009C\u0087\u0088\u0097\u008Ar&XdtPN@", "Å ¾È\u0005ñx§\u0012ìð"), 0, false);
 					break;
 				case AccessType.Read:
-					accessText = Localization.Get(DecodeText("×óÀÄÀÑ\u0093\u0081¯»\u00AD¢\u0095\u008F\u009C\u0092Ehq|ST\0gY\".4*", "Ôn¿\u00905Ûu?S"), 0, false);
+					accessText = Localization.GetText(DecodeText("×óÀÄÀÑ\u0093\u0081¯»\u00AD¢\u0095\u008F\u009C\u0092Ehq|ST\0gY\".4*", "Ôn¿\u00905Ûu?S"), 0, false);
 					break;
 				case AccessType.None:
-					accessText = Localization.Get(DecodeText("", ""), 0, false);
+					accessText = Localization.GetText(DecodeText("", ""), 0, false);
 					break;
 				default:
 					accessText = accessType.ToString();
@@ -398,7 +398,7 @@ namespace WelreLio.Dialogs
 			AccessType currentAccess = _accessorStore.GetValue(row, _accessTypeField);
 
 			CheckBoxMenuItem item = CheckMenuItemFactory.Create(
-				Localization.Get(DecodeText("3\u0017äàüý\u008FíËßÉ\u0086¹³°\u008E¦\u008D\u0096\u0099wx<XDJG[U0>#9+\t\u001F", "\u008FÌ4æÍX{½Þ"), 0, false),
+				Localization.GetText(DecodeText("3\u0017äàüý\u008FíËßÉ\u0086¹³°\u008E¦\u008D\u0096\u0099wx<XDJG[U0>#9+\t\u001F", "\u008FÌ4æÍX{½Þ"), 0, false),
 				false
 			);
 			item.Sensitive = accessor.BrainAccessorUserType == BrainAccessorUserType.Full && App.IsAdministrator || accessorId == _brain.UserId;
@@ -410,7 +410,7 @@ namespace WelreLio.Dialogs
 			menu.Items.Add(item);
 
 			item = CheckMenuItemFactory.Create(
-				Localization.Get(DecodeText("", "ÝG¡\u009D\u0014Ï$ý"), 0, false),
+				Localization.GetText(DecodeText("", "ÝG¡\u009D\u0014Ï$ý"), 0, false),
 				false
 			);
 			item.Sensitive = accessor.BrainAccessorUserType == BrainAccessorUserType.Full && App.IsAdministrator;
@@ -422,7 +422,7 @@ namespace WelreLio.Dialogs
 			menu.Items.Add(item);
 
 			item = CheckMenuItemFactory.Create(
-				Localization.Get(DecodeText("", "\u000EÉ\u008Fô+3·I"), 0, false),
+				Localization.GetText(DecodeText("", "\u000EÉ\u008Fô+3·I"), 0, false),
 				false
 			);
 			item.Sensitive = App.IsAdministrator || accessorId != _brain.UserId;
@@ -436,7 +436,7 @@ namespace WelreLio.Dialogs
 			menu.Items.Add(new SeparatorMenuItem());
 
 			MenuItem removeItem = new MenuItem(
-				Localization.Get(DecodeText("¼ifbz{\roUQK\u0004?52\u000C(\u0013\u0014\u001Böÿ½ÈÄÅÀÀØ", "INbþx\u001C@#O<"), 0, false)
+				Localization.GetText(DecodeText("¼ifbz{\roUQK\u0004?52\u000C(\u0013\u0014\u001Böÿ½ÈÄÅÀÀØ", "INbþx\u001C@#O<"), 0, false)
 			)
 			{
 				Sensitive = App.IsAdministrator || accessorId != _brain.UserId
@@ -540,9 +540,9 @@ namespace WelreLio.Dialogs
 				else if (_grantEmailEntry.Text.Trim().Length > 0)
 				{
 					App.Messages.Show(
-						Localization.Get(DecodeText("\u008C¦·±\u008B\u008CÜ¼ea{ToEB\\x#$+&/M'\u0014\u000B\u000CçêñÏËÝÜÒ", "ü²HÐÍ·\u0095\u0004o"), 0, false),
-						Localization.Get(DecodeText("äÎÏÙÓ¤ä\u0094¼¶\u0092¯\u0086\u009AjdP{|C^G\u0015\u000B'&62\u000C\u00086\u0017àáã×ùÀÙ×Ê³", "\u0088×¡\u009EÌÕè&"), 0, false),
-						new string[] { Localization.Get(DecodeText("wI7>>6q)&", "y½>¿¯\u001D\u0015<æ"), 0, false) }
+						Localization.GetText(DecodeText("\u008C¦·±\u008B\u008CÜ¼ea{ToEB\\x#$+&/M'\u0014\u000B\u000CçêñÏËÝÜÒ", "ü²HÐÍ·\u0095\u0004o"), 0, false),
+						Localization.GetText(DecodeText("äÎÏÙÓ¤ä\u0094¼¶\u0092¯\u0086\u009AjdP{|C^G\u0015\u000B'&62\u000C\u00086\u0017àáã×ùÀÙ×Ê³", "\u0088×¡\u009EÌÕè&"), 0, false),
+						new string[] { Localization.GetText(DecodeText("wI7>>6q)&", "y½>¿¯\u001D\u0015<æ"), 0, false) }
 					);
 					return;
 				}
@@ -557,21 +557,21 @@ namespace WelreLio.Dialogs
 				var prompt = new PromptDialog();
 				if (self == null)
 				{
-					prompt.Title = Localization.Get(DecodeText("k_\\($5w%\u0003\u0007\u0001>ñëøöÞÅÎÑÈ±ç\u009D²\u00AD\u0096\u008D\u0094\u009FV`d{{", ""), 0, false);
+					prompt.Title = Localization.GetText(DecodeText("k_\\($5w%\u0003\u0007\u0001>ñëøöÞÅÎÑÈ±ç\u009D²\u00AD\u0096\u008D\u0094\u009FV`d{{", ""), 0, false);
 					prompt.Content = new ThemedLabel(
-						Localization.Get(DecodeText("\u008E¸¹³\u0089\u008AÚ¾gceZmGDZz!*5$-K;\u0012\u0008ïááñÏÁÆÝÏ©©©\u008C³\u0096\u0098°\u009Bcb}f", "òùZ\u0083\u0088`"), 0, false)
+						Localization.GetText(DecodeText("\u008E¸¹³\u0089\u008AÚ¾gceZmGDZz!*5$-K;\u0012\u0008ïááñÏÁÆÝÏ©©©\u008C³\u0096\u0098°\u009Bcb}f", "òùZ\u0083\u0088`"), 0, false)
 					);
 				}
 				else
 				{
-					prompt.Title = Localization.Get(DecodeText("ñÕ¢¦¾¿ñ£\u0089\u009D\u008FAxpqqgNW^1:~\u001A;\u0016\u001F\u0012\u001DäÜæâñÁ", "\u0002jÁ\u0087l+íå#fH"), 0, false);
+					prompt.Title = Localization.GetText(DecodeText("ñÕ¢¦¾¿ñ£\u0089\u009D\u008FAxpqqgNW^1:~\u001A;\u0016\u001F\u0012\u001DäÜæâñÁ", "\u0002jÁ\u0087l+íå#fH"), 0, false);
 					prompt.Content = new ThemedLabel(
-						Localization.Get(DecodeText("\u0084®¯¹³\u0084Ä´\u009CisLg}JDp[\\#>'u5\u0008\u0002\u0019\u0017ëëÁÿÌÇÙßÓ£\u0092½¬\u0092¦\u008A\u0098\u0095jJqzET]", "\u0010H±¶<1¥"), 0, false)
+						Localization.GetText(DecodeText("\u0084®¯¹³\u0084Ä´\u009CisLg}JDp[\\#>'u5\u0008\u0002\u0019\u0017ëëÁÿÌÇÙßÓ£\u0092½¬\u0092¦\u008A\u0098\u0095jJqzET]", "\u0010H±¶<1¥"), 0, false)
 					);
 				}
 
-				string confirm = Localization.Get(DecodeText("", "H\t\u009AÀû²F"), 0, false);
-				string cancel = Localization.Get(DecodeText("[USZZRm\u0004>", ""), 0, false);
+				string confirm = Localization.GetText(DecodeText("", "H\t\u009AÀû²F"), 0, false);
+				string cancel = Localization.GetText(DecodeText("[USZZRm\u0004>", ""), 0, false);
 
 				prompt.SetButtons(confirm, new string[] { cancel });
 				if (prompt.Run(this) == confirm)
@@ -624,9 +624,9 @@ namespace WelreLio.Dialogs
 				if (_accessors.Count(accessor => accessor.AccessType == AccessType.Manage) == 0)
 				{
 					App.Messages.Show(
-						Localization.Get(DecodeText("0\u0012ãåÿð°àÈÚÎ\u0083º®¿³¥\u0088\u0091\u009Cr{![xWXS^%\u0013'!0\u0006", "\u0098~+2\u0007"), 0, false),
-						Localization.Get(DecodeText("üÖ§¡»¼Ì¬\u0094\u009E\u008AD\u007FurLhST[6?}\u0014\u000E)\u000B\u001B\u0014êø×áÉÔÚ", "þíØò\u00AD5QO~MË"), 0, false),
-						new string[] { Localization.Get(DecodeText("UkQX\\To\u0007\u0004", ""), 0, false) }
+						Localization.GetText(DecodeText("0\u0012ãåÿð°àÈÚÎ\u0083º®¿³¥\u0088\u0091\u009Cr{![xWXS^%\u0013'!0\u0006", "\u0098~+2\u0007"), 0, false),
+						Localization.GetText(DecodeText("üÖ§¡»¼Ì¬\u0094\u009E\u008AD\u007FurLhST[6?}\u0014\u000E)\u000B\u001B\u0014êø×áÉÔÚ", "þíØò\u00AD5QO~MË"), 0, false),
+						new string[] { Localization.GetText(DecodeText("UkQX\\To\u0007\u0004", ""), 0, false) }
 					);
 					return;
 				}
@@ -636,12 +636,12 @@ namespace WelreLio.Dialogs
 				if (hasInvitations)
 				{
 					var prompt = new PromptDialog();
-					prompt.Title = Localization.Get(DecodeText("", "èºÝ¾5Á6l"), 0, false);
+					prompt.Title = Localization.GetText(DecodeText("", "èºÝ¾5Á6l"), 0, false);
 					prompt.Content = new ThemedLabel(
-						Localization.Get(DecodeText("ëßÜ¨¤µ÷¥\u0083\u0087\u0081¾vj{waDMPO0d\u001271\0\u0004\u0006\u0016Ñáñå÷ËËãÈ¨¾®¢¸", "Âý\u0087g·"), 1, false)
+						Localization.GetText(DecodeText("ëßÜ¨¤µ÷¥\u0083\u0087\u0081¾vj{waDMPO0d\u001271\0\u0004\u0006\u0016Ñáñå÷ËËãÈ¨¾®¢¸", "Âý\u0087g·"), 1, false)
 					);
-					string send = Localization.Get(DecodeText("éÇÍ´¨\u00A0û\u0093¨", "÷Rèx]\u000CçOé*\u0098"), 0, false);
-					string cancel = Localization.Get(DecodeText("~6>%71H.\u0015\u0015áìü", "©TgÖæ0¶®¡×\u009DEç"), 0, false);
+					string send = Localization.GetText(DecodeText("éÇÍ´¨\u00A0û\u0093¨", "÷Rèx]\u000CçOé*\u0098"), 0, false);
+					string cancel = Localization.GetText(DecodeText("~6>%71H.\u0015\u0015áìü", "©TgÖæ0¶®¡×\u009DEç"), 0, false);
 					prompt.SetButtons(send, new string[] { cancel });
 					if (prompt.Run(this) == cancel)
 					{
@@ -672,9 +672,9 @@ namespace WelreLio.Dialogs
 					if (hasInvitations)
 					{
 						App.Messages.Show(
-							Localization.Get(DecodeText("ÅáîúòÃ\u0085÷Ý©³\u008C§½\u008A\u0084°\u009Bcb}f2nOBK^!(\02\u0016\u0005\u0015", ""), 0, false),
-							Localization.Get(DecodeText("èÚÛ\u00AD§¨ø\u0098\u0080\u0082\u0086»sifx\\GHWJ3i\u000B8=\n\u0006\u00029\rãÏñòÌÎãÒÐ±", ""), 0, false),
-							new string[] { Localization.Get(DecodeText("", ""), 0, false) }
+							Localization.GetText(DecodeText("ÅáîúòÃ\u0085÷Ý©³\u008C§½\u008A\u0084°\u009Bcb}f2nOBK^!(\02\u0016\u0005\u0015", ""), 0, false),
+							Localization.GetText(DecodeText("èÚÛ\u00AD§¨ø\u0098\u0080\u0082\u0086»sifx\\GHWJ3i\u000B8=\n\u0006\u00029\rãÏñòÌÎãÒÐ±", ""), 0, false),
+							new string[] { Localization.GetText(DecodeText("", ""), 0, false) }
 						);
 					}
 					Close();
@@ -683,10 +683,10 @@ namespace WelreLio.Dialogs
 				{
 					HideBusy();
 					var errorDialog = new PromptDialog();
-					errorDialog.Title = Localization.Get(DecodeText("M}drV\u0005gW%?>0?\u0017\u000F\u0015=\rôâæ", ""), 0, false);
+					errorDialog.Title = Localization.GetText(DecodeText("M}drV\u0005gW%?>0?\u0017\u000F\u0015=\rôâæ", ""), 0, false);
 					errorDialog.Content = new ThemedLabel(result.Errors.FirstOrDefault() ?? "");
 					errorDialog.SetButtons(
-						Localization.Get(DecodeText("ZjRY[Ul\u0006\u001B", "\u0014}ý\u0088Dmüã<VB"), 0, false),
+						Localization.GetText(DecodeText("ZjRY[Ul\u0006\u001B", "\u0014}ý\u0088Dmüã<VB"), 0, false),
 						Array.Empty<string>()
 					);
 					Application.Invoke(() =>
@@ -789,7 +789,7 @@ namespace WelreLio.Dialogs
 			);
 
 			AddAcceptButton(
-				Localization.Get(DecodeCaption("ÂòúáóÍ\u0084âÙÉ£", "\u0099©Úb"), 0, false),
+				Localization.GetText(DecodeCaption("ÂòúáóÍ\u0084âÙÉ£", "\u0099©Úb"), 0, false),
 				OnAccept
 			);
 
@@ -799,7 +799,7 @@ namespace WelreLio.Dialogs
 
 			_linkRow = new HBox();
 			_linkRow.PackStart(new ThemedLabel(
-				Localization.Get(DecodeCaption("ÆàñûñÂ\u0082öÞ¨¼\u008D¤¼\u008D\u0085³\u009Abm|e3sNPu))%", "£\u0002;¡ðûJ§zâ"), 0, false)
+				Localization.GetText(DecodeCaption("ÆàñûñÂ\u0082öÞ¨¼\u008D¤¼\u008D\u0085³\u009Abm|e3sNPu))%", "£\u0002;¡ðûJ§zâ"), 0, false)
 			));
 
 			_copyLinkButton = new ThemedButton(Strings.Workspace.PropertiesLinkCopy)
@@ -851,7 +851,7 @@ namespace WelreLio.Dialogs
 
 			_accessLabelBox = new VBox();
 			_accessLabelBox.PackStart(new ThemedLabel(
-				Localization.Get(DecodeCaption("¤\u008E\u008F\u0099\u0093c%W}ISlG]*$\u0010;<\u0003\u001E\u0007U×úõåßÆÏÖÉ²", "¶hÍó/7\u000EÐÄc"), 0, false)
+				Localization.GetText(DecodeCaption("¤\u008E\u008F\u0099\u0093c%W}ISlG]*$\u0010;<\u0003\u001E\u0007U×úõåßÆÏÖÉ²", "¶hÍó/7\u000EÐÄc"), 0, false)
 			));
 			_accessLabelBox.WidthRequest = WelreLio.Core.Platform.IsMac ? 64 : 44;
 
@@ -869,7 +869,7 @@ namespace WelreLio.Dialogs
 
 			_accessorListView.Columns.Add(
 				new ListViewColumn(
-					Localization.Get(DecodeCaption("°\u0092bf~\u007F1cI]O\0;1>0$\u000F\u0010\u001Fòû¡ÕòÈÞß×\u0087µ¡\u00A0¬¶\u0099\u0094\u008A", "â.Ü\u0007â,"), 0, false),
+					Localization.GetText(DecodeCaption("°\u0092bf~\u007F1cI]O\0;1>0$\u000F\u0010\u001Fòû¡ÕòÈÞß×\u0087µ¡\u00A0¬¶\u0099\u0094\u008A", "â.Ü\u0007â,"), 0, false),
 					new TextCellView(_nameField)
 				)
 			);
@@ -936,7 +936,7 @@ namespace WelreLio.Dialogs
 			_grantRow.PackStart(_grantEmailEntry, true);
 
 			_grantButton = new ThemedButton(
-				Localization.Get(DecodeCaption("¡\u0085\u0092\u0096mn>RzLXqH !!\u0017>\u0007\u000E\u0001\n®Îàãõ×Ï", "=t:ù\"\u0097¡Þ\u0083ì¨3\u001CS"), 0, false)
+				Localization.GetText(DecodeCaption("¡\u0085\u0092\u0096mn>RzLXqH !!\u0017>\u0007\u000E\u0001\n®Îàãõ×Ï", "=t:ù\"\u0097¡Þ\u0083ì¨3\u001CS"), 0, false)
 			)
 			{
 				VerticalPlacement = WidgetPlacement.Center,
@@ -1008,9 +1008,9 @@ namespace WelreLio.Dialogs
 			if (HasChanges())
 			{
 				var prompt = new PromptDialog();
-				prompt.Title = Localization.Get(DecodeText("\u000C&71\u000B\u000C\\<äîú×îÂÃßùÜ¥¨§¨Ì¤\u0095\u0084\u008DgjqOK]\\R", "ËR.ûUÉOl"), 0, false);
+				prompt.Title = Localization.GetText(DecodeText("\u000C&71\u000B\u000C\\<äîú×îÂÃßùÜ¥¨§¨Ì¤\u0095\u0084\u008DgjqOK]\\R", "ËR.ûUÉOl"), 0, false);
 				prompt.Content = new ThemedLabel(
-					Localization.Get(DecodeText("ôÞß©£´ô¤\u008C\u0086\u0082¿wmzt`KLSN7e\u00077\u0013\u0006\u0018\u0010\u0018ÀâðöøÃÞ", "Ç\u008A\u0091ÌÑ"), 0, false)
+					Localization.GetText(DecodeText("ôÞß©£´ô¤\u008C\u0086\u0082¿wmzt`KLSN7e\u00077\u0013\u0006\u0018\u0010\u0018ÀâðöøÃÞ", "Ç\u008A\u0091ÌÑ"), 0, false)
 				);
 
 				string yes = Strings.Misc.Yes;

@@ -22,9 +22,9 @@ namespace WelreLio.Gui
             {
                 Log.Warning(LogText.Format(string.Concat(DecodeText("æÍÝÔ®¼ïµµ\u0085\u0085\u0095\u009C!J}wtJX\u0012})5+6(\u000C\u0018\u0008V_¡", "kú8\u00076"), newFolder, DecodeText("¥©ùä¾ÑÃÜ\u009A\u00AD§¡±ó", "")), Array.Empty<object>()), 1235);
                 Dialogs.ShowMessage(
-                    Localization.Translate(DecodeText("ÍâýæýÄÏ\u009FûÞ¨£»¯¡\u0081\u0091\u0099\u0099cOfzKGCsW7)0.\u000E\u001A\u0016", "\u00077ÍtÌ"), 0, false),
-                    Localization.Translate(DecodeText("", "jVö\u0012àDî\u0008"), new string[] { MaxDataFolderPathLength.ToString() }),
-                    new string[] { Localization.Translate(DecodeText("ìÀÈ·¥¿ö\u0090\u00AD", ""), 0, false) });
+                    Localization.GetText(DecodeText("ÍâýæýÄÏ\u009FûÞ¨£»¯¡\u0081\u0091\u0099\u0099cOfzKGCsW7)0.\u000E\u001A\u0016", "\u00077ÍtÌ"), 0, false),
+                    Localization.GetText(DecodeText("", "jVö\u0012àDî\u0008"), new string[] { MaxDataFolderPathLength.ToString() }),
+                    new string[] { Localization.GetText(DecodeText("ìÀÈ·¥¿ö\u0090\u00AD", ""), 0, false) });
                 return;
             }
 
@@ -33,18 +33,18 @@ namespace WelreLio.Gui
                 Log.Warning(LogText.Format(string.Concat(DecodeText("", "aVM\u0015\u0011#iç¬"), newFolder, DecodeText("«³éÄÍÂÅ\u009D°¤ò»\u0085Ç\u008FÕ\u0092a\u007FevRL\u000EYS +%10\u0008C", ";³k2\u009F©äZZr")), Array.Empty<object>()), 1241);
 
                 var answer = Dialogs.Ask(
-                    Localization.Translate(DecodeText("\u009A»\u0096\u009F\u0092\u009Dg'SvpKCGy))!18&\u0019\u0013\u0010îôÊüîÆÉÅ×Í¿", "ê¸÷<A\u0004\u009F"), 0, false),
-                    Localization.Translate(DecodeText("", "Bè¤\u0087¤"), 0, false),
+                    Localization.GetText(DecodeText("\u009A»\u0096\u009F\u0092\u009Dg'SvpKCGy))!18&\u0019\u0013\u0010îôÊüîÆÉÅ×Í¿", "ê¸÷<A\u0004\u009F"), 0, false),
+                    Localization.GetText(DecodeText("", "Bè¤\u0087¤"), 0, false),
                     new string[]
                     {
-                        Localization.Translate(DecodeText("", "L\u0085²)P=\u0018(×_\\3E@\u0016"), 0, false),
-                        Localization.Translate(DecodeText("zJ29;5L&\u0006\u0012\u000C÷å÷ÿ", ""), 0, false)
+                        Localization.GetText(DecodeText("", "L\u0085²)P=\u0018(×_\\3E@\u0016"), 0, false),
+                        Localization.GetText(DecodeText("zJ29;5L&\u0006\u0012\u000C÷å÷ÿ", ""), 0, false)
                     });
-                if (answer == Localization.Translate(DecodeText("mCI0$<w#\u0006\0\u0016\u0019ï", "\u0088¤t\u008D"), 0, false))
+                if (answer == Localization.GetText(DecodeText("mCI0$<w#\u0006\0\u0016\u0019ï", "\u0088¤t\u008D"), 0, false))
                     return;
 
                 var warningDialog = new FolderWarningDialog();
-                if (warningDialog.ShowDialog(WindowManager.MainWindow) != Localization.Translate(DecodeText("", ""), 0, false))
+                if (warningDialog.ShowDialog(WindowManager.MainWindow) != Localization.GetText(DecodeText("", ""), 0, false))
                     return;
 
                 Log.Warning(LogText.Format(string.Concat(DecodeText("9\u000BáùàöÄÂ\u008EÇÙ\u00A0¥¼µº\u0088\u0089\u0095\u008Fje\u007F8qIY\u0014O-i %1\u0006\t\u0016\u001E¡éáò½ÍØ\u0092Ê´¦¼¡ü\u0097\u0085Ñ\u008Dsb.2", "ùPDçêrôE"), newFolder, DecodeText("", "\u001CIüÞX\"\u000B**¾")), Array.Empty<object>()), 1252);
@@ -64,9 +64,9 @@ namespace WelreLio.Gui
                 {
                     Log.Warning(LogText.Format(DecodeText("ÉðöñÉÙ\u0094Øª¨¾°»Å®\u0081\u009Bkgc7ZL^VY5'=/sD?\u001A\u001Còâ®ôîÆ\u008AóÊÞ¯£§û\u0080\u0086\u0084\u009FÞoc4oJL\u0010XR!l55\r\u000C\n\u0004]ååö¹ÔÏË\u0095Ò¦½ñ¾°\u008A\u0089\u0091\u0089-*F}?ELZU-=p:;\u0017\u000B\u0016Zõàêåø\u0084ßÅÖà£§§¹\u0080\u009E\u009E\u008Aib};", "ÝÙaqBE<Fc"), Array.Empty<object>()), 1278);
                     Dialogs.ShowMessage(
-                        Localization.Translate(DecodeText("÷¤»¼·º\u0081Å±\u0098of`b^LJ\\^%\u0005<45\r\u00195\u0011\rãîàôÐÐ", "û6å¢«Õ\u0084ø"), 0, false),
-                        Localization.Translate(DecodeText("", "GÒ;\u001C|ñ!b\u001B"), 0, false),
-                        new string[] { Localization.Translate(DecodeText("àÜÄÃÑ«â\u009C\u0091", "¥ê«f"), 0, false) });
+                        Localization.GetText(DecodeText("÷¤»¼·º\u0081Å±\u0098of`b^LJ\\^%\u0005<45\r\u00195\u0011\rãîàôÐÐ", "û6å¢«Õ\u0084ø"), 0, false),
+                        Localization.GetText(DecodeText("", "GÒ;\u001C|ñ!b\u001B"), 0, false),
+                        new string[] { Localization.GetText(DecodeText("àÜÄÃÑ«â\u009C\u0091", "¥ê«f"), 0, false) });
                     return;
                 }
 
@@ -80,38 +80,38 @@ namespace WelreLio.Gui
                 if (BrainRegistry.OpenBrains.Count > 0)
                 {
                     Dialogs.ShowMessage(
-                        Localization.Translate(DecodeText("!\u0016\tòéèó³çÊÜ×¯³\u008D½½\u008D\u008D\u0094ºrfg{ogCC]\\2\"&\"", "\u00967ÒË\u0017VX"), 0, false),
-                        Localization.Translate(DecodeText("", ";¥~mõÌ=í"), 0, false),
-                        new string[] { Localization.Translate(DecodeText("ÁÿåìðÈ\u0083ûð", ""), 0, false) });
+                        Localization.GetText(DecodeText("!\u0016\tòéèó³çÊÜ×¯³\u008D½½\u008D\u008D\u0094ºrfg{ogCC]\\2\"&\"", "\u00967ÒË\u0017VX"), 0, false),
+                        Localization.GetText(DecodeText("", ";¥~mõÌ=í"), 0, false),
+                        new string[] { Localization.GetText(DecodeText("ÁÿåìðÈ\u0083ûð", ""), 0, false) });
                     return;
                 }
 
                 Dialogs.ShowMessage(
-                    Localization.Translate(DecodeText("", "ÔD\u0015#mÁ¹y2tÜ"), 0, false),
-                    Localization.Translate(DecodeText("", "Â»©I\u009E\u0097"), 0, false),
-                    new string[] { Localization.Translate(DecodeText("MciPD\\\u0017\u000F\u000C", "\u0002K\u0097*'9"), 0, false) });
+                    Localization.GetText(DecodeText("", "ÔD\u0015#mÁ¹y2tÜ"), 0, false),
+                    Localization.GetText(DecodeText("", "Â»©I\u009E\u0097"), 0, false),
+                    new string[] { Localization.GetText(DecodeText("MciPD\\\u0017\u000F\u000C", "\u0002K\u0097*'9"), 0, false) });
                 return;
             }
 
-            var title = Localization.Translate(DecodeText("¯\u009B\u0098mgh8^LJ\\^%\u0005<45\r\u00195\u0011\rãîàôÐÐ\u009EôÖ¤¢´³\u008F\u008F\u00AD\u0084\u009Clb`^HZJUI+9+", ""), 0, false);
-            var message = Localization.Translate(DecodeText("", "jå´R\u00A0Uã\u0018\u001F"), new string[] { GetDefaultDataFolder(), newFolder });
-            var movePrompt = Localization.Translate(DecodeText("z,-?5\u0006F,\u001E\u001Cêì÷ÛÒÆÇÛÏ\u0087££½¼\u0092\u0082\u0086\u0082-G~nvHJ}U$&", ""), 0, false);
-            var usePrompt = Localization.Translate(DecodeText("ñÕ¢¦¾¿ñ¥\u0085\u0095\u0095doSj~OCG\u007F+;54*\n\u001E\nTÒÿæâþÌÂÜÞ\u0089©¨º", "T\u000E\u0012AQ\nQ"), 0, false);
+            var title = Localization.GetText(DecodeText("¯\u009B\u0098mgh8^LJ\\^%\u0005<45\r\u00195\u0011\rãîàôÐÐ\u009EôÖ¤¢´³\u008F\u008F\u00AD\u0084\u009Clb`^HZJUI+9+", ""), 0, false);
+            var message = Localization.GetText(DecodeText("", "jå´R\u00A0Uã\u0018\u001F"), new string[] { GetDefaultDataFolder(), newFolder });
+            var movePrompt = Localization.GetText(DecodeText("z,-?5\u0006F,\u001E\u001Cêì÷ÛÒÆÇÛÏ\u0087££½¼\u0092\u0082\u0086\u0082-G~nvHJ}U$&", ""), 0, false);
+            var usePrompt = Localization.GetText(DecodeText("ñÕ¢¦¾¿ñ¥\u0085\u0095\u0095doSj~OCG\u007F+;54*\n\u001E\nTÒÿæâþÌÂÜÞ\u0089©¨º", "T\u000E\u0012AQ\nQ"), 0, false);
 
             string text;
             string confirmButton;
             if (newFolderIsEmpty)
             {
                 text = string.Concat(movePrompt, DecodeText("ÅÜ", "V\nS\u001C\u000C¿¢Ê"), message);
-                confirmButton = Localization.Translate(DecodeText("1\u0015âæþÿ±åÅÕÕ¥¬\u0092¥¿\u008C\u0082\u0080¾k{utjJ^J\u0014\u000C'93", "xí\u0095y\u0010%ø3"), 0, false);
+                confirmButton = Localization.GetText(DecodeText("1\u0015âæþÿ±åÅÕÕ¥¬\u0092¥¿\u008C\u0082\u0080¾k{utjJ^J\u0014\u000C'93", "xí\u0095y\u0010%ø3"), 0, false);
             }
             else
             {
                 text = string.Concat(usePrompt, DecodeText("I@", "S@4{O;\u009EDØbtó¢û"), message);
-                confirmButton = Localization.Translate(DecodeText("", "Ú\u00A0aï®ÔwEÍ#·Xã"), 0, false);
+                confirmButton = Localization.GetText(DecodeText("", "Ú\u00A0aï®ÔwEÍ#·Xã"), 0, false);
             }
 
-            if (Dialogs.Ask(title, text, new string[] { confirmButton, Localization.Translate(DecodeText("F~fmOI\0v]-)44", ""), 0, false) }) != confirmButton)
+            if (Dialogs.Ask(title, text, new string[] { confirmButton, Localization.GetText(DecodeText("F~fmOI\0v]-)44", ""), 0, false) }) != confirmButton)
                 return;
 
             var defaultFolderEntries = Directory.EnumerateFileSystemEntries(defaultFolder, DecodeText("D", "{´ß^\u0008n\u0019~"), SearchOption.TopDirectoryOnly)
@@ -129,7 +129,7 @@ namespace WelreLio.Gui
                 Directory.Delete(newFolder);
                 WindowManager.CloseAll(true);
 
-                var waitWindow = new PleaseWaitWindow(Localization.Translate(DecodeText(",\u0006\u0017\u0011ëì¼ÔÏÑÇÛÛ\u0081¸°±±\u00A0\u0084\u0098\u009Ep$\\}lULS^", ""), 0, false));
+                var waitWindow = new PleaseWaitWindow(Localization.GetText(DecodeText(",\u0006\u0017\u0011ëì¼ÔÏÑÇÛÛ\u0081¸°±±\u00A0\u0084\u0098\u009Ep$\\}lULS^", ""), 0, false));
                 waitWindow.Show(null);
 
                 var minimumDelay = Task.Delay(1000);
@@ -155,36 +155,36 @@ namespace WelreLio.Gui
                         if (!allCopied)
                         {
                             Dialogs.ShowMessage(
-                                Localization.Translate(DecodeText("\u009D²\u00AD\u0096\u008D\u0094\u009F,JqypJXpR &(3\u001F\u0016\n\u001B\u0017óÃççùÀÞÞÊÆ", ""), 0, false),
+                                Localization.GetText(DecodeText("\u009D²\u00AD\u0096\u008D\u0094\u009F,JqypJXpR &(3\u001F\u0016\n\u001B\u0017óÃççùÀÞÞÊÆ", ""), 0, false),
                                 string.Concat(
-                                    Localization.Translate(DecodeText("", "/DnnÕs}]\u0017r"), 0, false),
+                                    Localization.GetText(DecodeText("", "/DnnÕs}]\u0017r"), 0, false),
                                     Environment.NewLine,
                                     Environment.NewLine,
-                                    Localization.Translate(DecodeText("ÉîáêÁÀË\u009Búª¦´\u0095°\u0090\u0088±\u0089qec[pK@[U\u0001(%$;\u0016", "àåüÀ\u0013}¬¾Ô¢"), 0, false)),
-                                new string[] { Localization.Translate(DecodeText("F~fmOI\0zw", "°\u0098Çò'ü\u0017"), 0, false) });
+                                    Localization.GetText(DecodeText("ÉîáêÁÀË\u009Búª¦´\u0095°\u0090\u0088±\u0089qec[pK@[U\u0001(%$;\u0016", "àåüÀ\u0013}¬¾Ô¢"), 0, false)),
+                                new string[] { Localization.GetText(DecodeText("F~fmOI\0zw", "°\u0098Çò'ü\u0017"), 0, false) });
                         }
                         else
                         {
                             Dialogs.ShowMessage(
-                                Localization.Translate(DecodeText("", ""), 0, false),
+                                Localization.GetText(DecodeText("", ""), 0, false),
                                 string.Concat(
-                                    Localization.Translate(DecodeText("ÍâýæýÄÏ\u009FëÐ«¨\u00A0³\u008B\u0087\u0097§\u008Cc{quV@^Ps*:6", "\u001En\u009FTIøµr"), 0, false),
+                                    Localization.GetText(DecodeText("ÍâýæýÄÏ\u009FëÐ«¨\u00A0³\u008B\u0087\u0097§\u008Cc{quV@^Ps*:6", "\u001En\u009FTIøµr"), 0, false),
                                     Environment.NewLine,
                                     Environment.NewLine,
-                                    Localization.Translate(DecodeText("", "HKF~neîÚ"), 0, false)),
-                                new string[] { Localization.Translate(DecodeText("ÞÖÞÅ×Ñè\u0082\u009F", "ms;\u0080\u008D "), 0, false) });
+                                    Localization.GetText(DecodeText("", "HKF~neîÚ"), 0, false)),
+                                new string[] { Localization.GetText(DecodeText("ÞÖÞÅ×Ñè\u0082\u009F", "ms;\u0080\u008D "), 0, false) });
                         }
                     }
                     else
                     {
                         Dialogs.ShowMessage(
-                            Localization.Translate(DecodeText("Mb}f}DO\u001F{^(#;/!\u0001\u0011\u0019\u0019àÎáûÈÆÜòÔ¶®±\u00AD\u008F\u0095\u0097", "\"iF.S\u001FþQè"), 0, false),
+                            Localization.GetText(DecodeText("Mb}f}DO\u001F{^(#;/!\u0001\u0011\u0019\u0019àÎáûÈÆÜòÔ¶®±\u00AD\u008F\u0095\u0097", "\"iF.S\u001FþQè"), 0, false),
                             string.Concat(
-                                Localization.Translate(DecodeText("Nobk~AH\u001Ah-$5#6\u000C\u0002\u0014*óíùóóÐÂÜÞ\u008D¨¸°", "\u00A0/þ4É°u{ÜÏ\u0011\u008A"), 0, false),
+                                Localization.GetText(DecodeText("Nobk~AH\u001Ah-$5#6\u000C\u0002\u0014*óíùóóÐÂÜÞ\u008D¨¸°", "\u00A0/þ4É°u{ÜÏ\u0011\u008A"), 0, false),
                                 Environment.NewLine,
                                 Environment.NewLine,
-                                Localization.Translate(DecodeText("ÊëæïÂÍÔ\u0096ù¯¡±\u0096\u008D\u009F\u0095²\u008CtbfXMD]XP\u0006-&)\u0004\u001B", "\u00961äÚ¸!NjÃ\u001FÁ\\¢/1-\u0095J"), 0, false)),
-                            new string[] { Localization.Translate(DecodeText("YW]DXPk\u0003\u0018", ""), 0, false) });
+                                Localization.GetText(DecodeText("ÊëæïÂÍÔ\u0096ù¯¡±\u0096\u008D\u009F\u0095²\u008CtbfXMD]XP\u0006-&)\u0004\u001B", "\u00961äÚ¸!NjÃ\u001FÁ\\¢/1-\u0095J"), 0, false)),
+                            new string[] { Localization.GetText(DecodeText("YW]DXPk\u0003\u0018", ""), 0, false) });
                     }
 
                     Log.Warning(LogText.Format(DecodeText("", "AÈ(\u0007zÅ\u0017ZPU"), Array.Empty<object>()), 1389);

@@ -146,7 +146,7 @@ namespace WelreLio.Gui
                 {
                     HelperMethods.Desktop.OpenFile(imagePath);
                     BrainNotification notification = BrainNotification.Create(
-                        Localization.Translate(Unscramble("\u0086\u00A0±»±\u0082Â±\u0088c`~Cv@AV\u0014\u0016)#:-\u0005\u001B\u0017\u000BÃèþüùÇ", "<\u000EÊ\u00AD©â+7n"), 0, false),
+                        Localization.GetText(Unscramble("\u0086\u00A0±»±\u0082Â±\u0088c`~Cv@AV\u0014\u0016)#:-\u0005\u001B\u0017\u000BÃèþüùÇ", "<\u000EÊ\u00AD©â+7n"), 0, false),
                         ((Brain)_brain).Id,
                         ((Brain)_brain).Owner.UserId,
                         BrainNotification.NotificationKind.FileOpened,
@@ -480,11 +480,11 @@ namespace WelreLio.Gui
         {
             if (_modifiedTheme != null)
             {
-                string saveAsNew = Localization.Translate(Unscramble("", "i\u000C\u000C\u008Dç\u0099Åf¢"), 0, false);
+                string saveAsNew = Localization.GetText(Unscramble("", "i\u000C\u000C\u008Dç\u0099Åf¢"), 0, false);
                 string response = HelperMethods.Messages.Ask(
-                    Localization.Translate(Unscramble("EanzrC\u0005pK!. \u00014\u0006\u0007\u0014V-ãýøúÁÌõÏ×¶¸º´\u0086¬\u0086\u0097\u0091jkGsUDJ", ""), 0, false),
-                    string.Format(Localization.Translate(Unscramble("½hicyz\ni@X))\u001A=9\u000E\u000F_*\u001AöáõøÇìÈÞÍ±¥½½¥\u0081\u008E\u009A\u0092b\\auLX[", "*m;'Ç-\u009B÷"), 0, false), _modifiedTheme.Name),
-                    new string[] { saveAsNew, Localization.Translate(Unscramble("", "ë\u00AD\u0093 \u0096\u0018®¥Ø>8\nÏ"), 0, false) });
+                    Localization.GetText(Unscramble("EanzrC\u0005pK!. \u00014\u0006\u0007\u0014V-ãýøúÁÌõÏ×¶¸º´\u0086¬\u0086\u0097\u0091jkGsUDJ", ""), 0, false),
+                    string.Format(Localization.GetText(Unscramble("½hicyz\ni@X))\u001A=9\u000E\u000F_*\u001AöáõøÇìÈÞÍ±¥½½¥\u0081\u008E\u009A\u0092b\\auLX[", "*m;'Ç-\u009B÷"), 0, false), _modifiedTheme.Name),
+                    new string[] { saveAsNew, Localization.GetText(Unscramble("", "ë\u00AD\u0093 \u0096\u0018®¥Ø>8\nÏ"), 0, false) });
                 if (response == null)
                 {
                     return;
@@ -499,17 +499,17 @@ namespace WelreLio.Gui
             }
 
             InputDialog inputDialog = new InputDialog(
-                Localization.Translate(Unscramble("", ""), 0, false),
-                Localization.Translate(Unscramble("/\u001B\u0018ìèé»ÞÑËØÖë®¨¹¾Ì½\u0098\u0092\u0093cCuvGy\\V] $<6\u0005\r\u001D", "\u0013\u0018bÝW$m\u009FxCGñóð"), 0, false),
+                Localization.GetText(Unscramble("", ""), 0, false),
+                Localization.GetText(Unscramble("/\u001B\u0018ìèé»ÞÑËØÖë®¨¹¾Ì½\u0098\u0092\u0093cCuvGy\\V] $<6\u0005\r\u001D", "\u0013\u0018bÝW$m\u009FxCGñóð"), 0, false),
                 "", 40, name =>
                 {
                     if (BrainTheme.GetAll(null).Any(existingTheme => existingTheme.Name == name))
                     {
-                        string replace = Localization.Translate(Unscramble("", ""), 0, false);
+                        string replace = Localization.GetText(Unscramble("", ""), 0, false);
                         if (HelperMethods.Messages.Ask(
-                                Localization.Translate(Unscramble("\u00151>\n\u0002\u0013UÀûñþðñÄÖ×¤æ\u009C·«\u0081¿\u009A\u009ClmNeIM_^\\", "l:õ´^Êè1"), 0, false),
-                                string.Format(Localization.Translate(Unscramble("\u000C&71\u000B\u000C\\;òæçûÈËÏÜÝ\u0091\u0092¥±¶\u0087¨\u009C\u0085\u009Bgim^Z@CCM\u0001%26\u000E\u000F?\u0004\u0012éûæ", ""), 0, false), name),
-                                new string[] { replace, Localization.Translate(Unscramble("", "\u0099#ªòµ"), 0, false) }) != replace)
+                                Localization.GetText(Unscramble("\u00151>\n\u0002\u0013UÀûñþðñÄÖ×¤æ\u009C·«\u0081¿\u009A\u009ClmNeIM_^\\", "l:õ´^Êè1"), 0, false),
+                                string.Format(Localization.GetText(Unscramble("\u000C&71\u000B\u000C\\;òæçûÈËÏÜÝ\u0091\u0092¥±¶\u0087¨\u009C\u0085\u009Bgim^Z@CCM\u0001%26\u000E\u000F?\u0004\u0012éûæ", ""), 0, false), name),
+                                new string[] { replace, Localization.GetText(Unscramble("", "\u0099#ªòµ"), 0, false) }) != replace)
                         {
                             return;
                         }
@@ -523,11 +523,11 @@ namespace WelreLio.Gui
 
         private void DeleteButtonOnClicked(object sender, EventArgs e)
         {
-            string delete = Localization.Translate(Unscramble("*\u001A\u0002\tëå¼ÝÅËËÁÙ", "K%\u0001öC\u0015"), 0, false);
+            string delete = Localization.GetText(Unscramble("*\u001A\u0002\tëå¼ÝÅËËÁÙ", "K%\u0001öC\u0015"), 0, false);
             if (HelperMethods.Messages.Ask(
-                    Localization.Translate(Unscramble("", "EK\u0013p]\u0081;"), 0, false),
-                    Localization.Translate(Unscramble("ú¬\u00AD¿µ\u0086Æ\u00AD\u0084\u009ClbGrDEJ\u0018y!'7-\u0005#\u0007\u0014\u0010ìíÁêðËÝÀ", "{\u0017ÛP\u009B"), 0, false),
-                    new string[] { delete, Localization.Translate(Unscramble("", "\u0089âµxÑ¥n\u001E\u000B"), 0, false) }) == delete)
+                    Localization.GetText(Unscramble("", "EK\u0013p]\u0081;"), 0, false),
+                    Localization.GetText(Unscramble("ú¬\u00AD¿µ\u0086Æ\u00AD\u0084\u009ClbGrDEJ\u0018y!'7-\u0005#\u0007\u0014\u0010ìíÁêðËÝÀ", "{\u0017ÛP\u009B"), 0, false),
+                    new string[] { delete, Localization.GetText(Unscramble("", "\u0089âµxÑ¥n\u001E\u000B"), 0, false) }) == delete)
             {
                 ((BrainTheme)_themeListBox.Items[_themeListBox.SelectedRow]).Delete();
                 if (_themeListBox.Items.Count == 1)
@@ -541,7 +541,7 @@ namespace WelreLio.Gui
 
         private void ImportButtonOnClicked(object sender, EventArgs e)
         {
-            OpenFileDialog fileDialog = new OpenFileDialog(Localization.Translate(Unscramble("", "t¨Áç5"), 0, false));
+            OpenFileDialog fileDialog = new OpenFileDialog(Localization.GetText(Unscramble("", "t¨Áç5"), 0, false));
             string pattern = Platform.IsMac
                 ? FileTypes.Theme.Extension.Substring(1)
                 : Unscramble("\u001F", "ß\\§Q3¸±") + FileTypes.Theme.Extension;
@@ -557,8 +557,8 @@ namespace WelreLio.Gui
             if (theme == null)
             {
                 HelperMethods.Messages.Show(
-                    Localization.Translate(Unscramble("", ""), 0, false),
-                    Localization.Translate(Unscramble("\u00AD\u0099\u0096\u0092ij:YPHYYj-)>?O!\u0001\0\u001CèâöÛÒÆÇÛè«¯¼½\u0099\u008F\u0081\u0091", ""), 0, false));
+                    Localization.GetText(Unscramble("", ""), 0, false),
+                    Localization.GetText(Unscramble("\u00AD\u0099\u0096\u0092ij:YPHYYj-)>?O!\u0001\0\u001CèâöÛÒÆÇÛè«¯¼½\u0099\u008F\u0081\u0091", ""), 0, false));
                 return;
             }
 
@@ -590,9 +590,9 @@ namespace WelreLio.Gui
 
                 File.Copy(sourcePath, destFile, true);
                 HelperMethods.Messages.Show(
-                    Localization.Translate(Unscramble("@|dcqK\u0002vB1'=\"", "Oy½{\t{aÏÒÚ\u009E\u0007"), 0, false),
-                    Localization.Translate(Unscramble("&\0\u0011\u001B\u0011â¢ÑèÀÁÁâÕ¡¦·÷´\u008F\u008B\u0098\u0099Sja\\XWAGH&.", "gÁçQõF\u0087\u0001\"ëén"), 0, false),
-                    new string[] { Localization.Translate(Unscramble(":\nòùûõ\u008Cæû", "b*~mm"), 0, false) });
+                    Localization.GetText(Unscramble("@|dcqK\u0002vB1'=\"", "Oy½{\t{aÏÒÚ\u009E\u0007"), 0, false),
+                    Localization.GetText(Unscramble("&\0\u0011\u001B\u0011â¢ÑèÀÁÁâÕ¡¦·÷´\u008F\u008B\u0098\u0099Sja\\XWAGH&.", "gÁçQõF\u0087\u0001\"ëén"), 0, false),
+                    new string[] { Localization.GetText(Unscramble(":\nòùûõ\u008Cæû", "b*~mm"), 0, false) });
             }
         }
 
@@ -600,16 +600,16 @@ namespace WelreLio.Gui
         {
             BrainTheme theme = (BrainTheme)_themeListBox.Items[_themeListBox.SelectedRow];
             InputDialog inputDialog = new InputDialog(
-                Localization.Translate(Unscramble("+\u001F\u001Cèäõ·âÕÏÜÒ\u0097¢´µºÈ¿\u0091\u0095bgtLvRAQ", ""), 0, false),
+                Localization.GetText(Unscramble("+\u001F\u001Cèäõ·âÕÏÜÒ\u0097¢´µºÈ¿\u0091\u0095bgtLvRAQ", ""), 0, false),
                 theme.Name, theme.Name, 40, name =>
                 {
                     if (BrainTheme.GetAll(null).Any(existingTheme => existingTheme.Name == name))
                     {
-                        string replace = Localization.Translate(Unscramble("ãÇÔÐ¬\u00ADÿ\u009A\u00AD\u0087\u0084\u009A¯ko|}1i[QI5;9#;'\u0019\u0007\u000Eîæ", ""), 0, false);
+                        string replace = Localization.GetText(Unscramble("ãÇÔÐ¬\u00ADÿ\u009A\u00AD\u0087\u0084\u009A¯ko|}1i[QI5;9#;'\u0019\u0007\u000Eîæ", ""), 0, false);
                         if (HelperMethods.Messages.Ask(
-                                Localization.Translate(Unscramble("\u008C¦·±\u008B\u008CÜ»sifxILN_\\n\u0014/#97\u0002\u0014\u0015\u001AÇþÀòÖÅÕ", ""), 0, false),
-                                string.Format(Localization.Translate(Unscramble("ÑõÂÆÞß\u0091\u0084¿µ²\u008C½\u0098\u0092\u0093c#@sGDUvR7)2>\u0018-\u0017\u001F\u000EðøÖðÁËÁÒì±¥¼¨«", ""), 0, false), name),
-                                new string[] { replace, Localization.Translate(Unscramble("f^FM/)`\u0016=\r\t\u0014\u0014", "è\u000FÇdA\u0099v@¸#L#"), 0, false) }) != replace)
+                                Localization.GetText(Unscramble("\u008C¦·±\u008B\u008CÜ»sifxILN_\\n\u0014/#97\u0002\u0014\u0015\u001AÇþÀòÖÅÕ", ""), 0, false),
+                                string.Format(Localization.GetText(Unscramble("ÑõÂÆÞß\u0091\u0084¿µ²\u008C½\u0098\u0092\u0093c#@sGDUvR7)2>\u0018-\u0017\u001F\u000EðøÖðÁËÁÒì±¥¼¨«", ""), 0, false), name),
+                                new string[] { replace, Localization.GetText(Unscramble("f^FM/)`\u0016=\r\t\u0014\u0014", "è\u000FÇdA\u0099v@¸#L#"), 0, false) }) != replace)
                         {
                             return;
                         }
@@ -642,7 +642,7 @@ namespace WelreLio.Gui
 
         private bool SelectBackgroundImage()
         {
-            OpenFileDialog fileDialog = new OpenFileDialog(Localization.Translate(Unscramble("x*+=78H/\u0006\u001AëçÄÿûÈÉ\u009Dé¤¤ªµ©³\u008A\u009E\u0095qi\u007Fso", "4+ùâyh|¼°V¶"), 0, false));
+            OpenFileDialog fileDialog = new OpenFileDialog(Localization.GetText(Unscramble("x*+=78H/\u0006\u001AëçÄÿûÈÉ\u009Dé¤¤ªµ©³\u008A\u009E\u0095qi\u007Fso", "4+ùâyh|¼°V¶"), 0, false));
             fileDialog.Multiselect = false;
             EnsureBackgroundImageFolder();
             fileDialog.CurrentFolder = HelperMethods.LastPaths.BackgroundImageFolder;
@@ -695,7 +695,7 @@ namespace WelreLio.Gui
 
         private void InitOptionsWindow()
         {
-            Title = Localization.Translate(UnscrambleLabel("\u007F+(<89K.\u0001\u001BèæÛþøÉÎ\u009Cí©³¢°", "Ñà\u0092õ\u00AD"), 0, false);
+            Title = Localization.GetText(UnscrambleLabel("\u007F+(<89K.\u0001\u001BèæÛþøÉÎ\u009Cí©³¢°", "Ñà\u0092õ\u00AD"), 0, false);
             Width = _dialogType == OptionsDialogType.SelectingTheme ? 200 : 520;
             Height = _dialogType == OptionsDialogType.SelectingTheme ? 225 : 340;
             Padding = 0;
@@ -717,8 +717,8 @@ namespace WelreLio.Gui
             contentBox.PackStart(leftBox);
 
             Label themeLabel = new XWindowLabel(_dialogType == OptionsDialogType.SelectingTheme
-                ? Localization.Translate(UnscrambleLabel("8êëý÷ø\u0088ïÆÚ«§\u0084¿»\u0088\u0089Ý©geutjqDVW$", "\u0018¯ëÈO"), 0, false)
-                : Localization.Translate(UnscrambleLabel("±\u0095eg}~\u000Ee\\TU-\u001E9=2\u0003C \u0013çäõä", "^RC/q"), 0, false));
+                ? Localization.GetText(UnscrambleLabel("8êëý÷ø\u0088ïÆÚ«§\u0084¿»\u0088\u0089Ý©geutjqDVW$", "\u0018¯ëÈO"), 0, false)
+                : Localization.GetText(UnscrambleLabel("±\u0095eg}~\u000Ee\\TU-\u001E9=2\u0003C \u0013çäõä", "^RC/q"), 0, false));
             leftBox.PackStart(themeLabel);
 
             _themeListBox = new SbList
@@ -749,11 +749,11 @@ namespace WelreLio.Gui
                 footerBox.Margin = 15;
             }
 
-            _newButton = new CustomButton(Localization.Translate(UnscrambleLabel("µ\u0091akar2aXPQQ\u0012%16\u0007G#\u0016\u0008àÎæîÕÇÁ", "î\u0006î\u000Ej"), 0, false));
-            _renameButton = new CustomButton(Localization.Translate(UnscrambleLabel("\u008C¦·±\u008B\u008CÜ»sifxILN_\\n\u0015+;=\u000E\u000F3\r\u000Bòâú", "Ù¦×pÂ\u0081^"), 0, false));
-            _deleteButton = new CustomButton(Localization.Translate(UnscrambleLabel("|08'5\u000FF+\u0013\u0011áÿ÷", "aB|7<\u0019^K"), 0, false));
-            _exportButton = new CustomButton(Localization.Translate(UnscrambleLabel("Q;GQ{rDt;/\u001e,3q\u001c(-+6W2+*", "\u0014¼\u000C\u0002±ãVK"), 0, false));
-            _importButton = new CustomButton(Localization.Translate(UnscrambleLabel("\u0084js\u007fz\u0001|bbUVHe^JISJ\u00ADmcs~p", "#jRÉ©;Ûw.>Ç("), 0, false));
+            _newButton = new CustomButton(Localization.GetText(UnscrambleLabel("µ\u0091akar2aXPQQ\u0012%16\u0007G#\u0016\u0008àÎæîÕÇÁ", "î\u0006î\u000Ej"), 0, false));
+            _renameButton = new CustomButton(Localization.GetText(UnscrambleLabel("\u008C¦·±\u008B\u008CÜ»sifxILN_\\n\u0015+;=\u000E\u000F3\r\u000Bòâú", "Ù¦×pÂ\u0081^"), 0, false));
+            _deleteButton = new CustomButton(Localization.GetText(UnscrambleLabel("|08'5\u000FF+\u0013\u0011áÿ÷", "aB|7<\u0019^K"), 0, false));
+            _exportButton = new CustomButton(Localization.GetText(UnscrambleLabel("Q;GQ{rDt;/\u001e,3q\u001c(-+6W2+*", "\u0014¼\u000C\u0002±ãVK"), 0, false));
+            _importButton = new CustomButton(Localization.GetText(UnscrambleLabel("\u0084js\u007fz\u0001|bbUVHe^JISJ\u00ADmcs~p", "#jRÉ©;Ûw.>Ç("), 0, false));
             footerBox.PackStart(_newButton, false);
             footerBox.PackStart(_renameButton, false);
             footerBox.PackStart(_deleteButton, false);
@@ -797,7 +797,7 @@ namespace WelreLio.Gui
             scrollView.Content = _colorListBox;
             VBox colorsFrame = new VBox { BackgroundColor = ThemeColors.BackgroundColorLight };
             colorsFrame.PackStart(scrollView, true, true);
-            _colorsSection = _settingsPane.AddSection(Localization.Translate(UnscrambleLabel("\"N\u0001P.Ls<\u007ag\u0001^.Vt%Ht0w\t[*Z]s&", "\u008F5àF&ÐK\rÓ¶N·"), 0, false), colorsFrame);
+            _colorsSection = _settingsPane.AddSection(Localization.GetText(UnscrambleLabel("\"N\u0001P.Ls<\u007ag\u0001^.Vt%Ht0w\t[*Z]s&", "\u008F5àF&ÐK\rÓ¶N·"), 0, false), colorsFrame);
 
             HBox pairBox;
             VBox generalBox = new VBox()
@@ -814,9 +814,9 @@ namespace WelreLio.Gui
                 WidthRequest = 240
             };
             generalFrame.PackStart(generalBox, true, true);
-            _generalSection = _settingsPane.AddSection(Localization.Translate(UnscrambleLabel("*w}wus-k~\u007fq", "¤{\u000E\u0097("), 0, false), generalFrame);
+            _generalSection = _settingsPane.AddSection(Localization.GetText(UnscrambleLabel("*w}wus-k~\u007fq", "¤{\u000E\u0097("), 0, false), generalFrame);
 
-            Label backgroundLabel = new XWindowLabel(Localization.Translate(UnscrambleLabel("y-*>6\u0007I,\u0007\u001DêäÅðúËÈ\u009Aë®¬¨", "óínìe=î\u000B"), 0, false)) { MarginTop = 10, MarginLeft = 10 };
+            Label backgroundLabel = new XWindowLabel(Localization.GetText(UnscrambleLabel("y-*>6\u0007I,\u0007\u001DêäÅðúËÈ\u009Aë®¬¨", "óínìe=î\u000B"), 0, false)) { MarginTop = 10, MarginLeft = 10 };
             backgroundLabel.Font = backgroundLabel.Font.WithWeight(FontWeight.Bold);
             generalBox.PackStart(backgroundLabel);
 
@@ -827,26 +827,26 @@ namespace WelreLio.Gui
             backgroundImageRow.PackStart(checkBoxHolder);
 
             _backgroundImageCheckBox = new HiCheckBox { MarginLeft = 30, MarginTop = 4, MarginBottom = 4, MarginRight = 10, WidthRequest = 100 };
-            _backgroundImageCheckBox.Label = Localization.Translate(UnscrambleLabel("ÙÍÊÞÖ§é\u008C§½\u008A\u0084¥\u0090ejk;KBF]H^6(&", "?\u0002"), 0, false);
+            _backgroundImageCheckBox.Label = Localization.GetText(UnscrambleLabel("ÙÍÊÞÖ§é\u008C§½\u008A\u0084¥\u0090ejk;KBF]H^6(&", "?\u0002"), 0, false);
             checkBoxHolder.PackStart(_backgroundImageCheckBox);
-            _backgroundImageBrowseButton = new CustomButton(Localization.Translate(UnscrambleLabel("\u0084\"|d\bh\fm/_KQN", "fAaE\u0013e\u0003j"), 1, false));
+            _backgroundImageBrowseButton = new CustomButton(Localization.GetText(UnscrambleLabel("\u0084\"|d\bh\fm/_KQN", "fAaE\u0013e\u0003j"), 1, false));
             backgroundImageRow.PackStart(_backgroundImageBrowseButton);
             _backgroundImageOptionsBox = new VBox();
             generalBox.PackStart(_backgroundImageOptionsBox);
 
-            _openBackgroundImageButton = new CustomButton(Localization.Translate(UnscrambleLabel("ÄîïùóÄ\u0084óÊÞ¯£\u0080³\u0087\u0084\u0095Ù½i}mLCE\\G_5)!", "s\"\u00127'H0"), 0, false)) { MarginRight = 90, MarginLeft = 30 };
+            _openBackgroundImageButton = new CustomButton(Localization.GetText(UnscrambleLabel("ÄîïùóÄ\u0084óÊÞ¯£\u0080³\u0087\u0084\u0095Ù½i}mLCE\\G_5)!", "s\"\u00127'H0"), 0, false)) { MarginRight = 90, MarginLeft = 30 };
             _backgroundImageOptionsBox.PackStart(_openBackgroundImageButton);
 
             AddPairToValueBox(UnscrambleLabel(";ïìøôÅ\u0087òÅß¬¢\u0087²\u0084\u0085\u008AØµj~z`NF[WQ", "3\u0086Yl£\u0096Á"), 100, 100, out pairBox, out _horizontalPositionComboBox);
-            _horizontalPositionComboBox.Items.Add(Localization.Translate(UnscrambleLabel("8郈慫踐", "&³¬(n"), 0, false));
-            _horizontalPositionComboBox.Items.Add(Localization.Translate(UnscrambleLabel("I-'cN\u007f", "+^IC"), 0, false));
-            _horizontalPositionComboBox.Items.Add(Localization.Translate(UnscrambleLabel("LfwqKL\u001C{2&';\u0008\u000B\u000F\u001C\u001DQÔäóóÖ", "a\u0097\u00ADa\u0014ë"), 0, false));
+            _horizontalPositionComboBox.Items.Add(Localization.GetText(UnscrambleLabel("8郈慫踐", "&³¬(n"), 0, false));
+            _horizontalPositionComboBox.Items.Add(Localization.GetText(UnscrambleLabel("I-'cN\u007f", "+^IC"), 0, false));
+            _horizontalPositionComboBox.Items.Add(Localization.GetText(UnscrambleLabel("LfwqKL\u001C{2&';\u0008\u000B\u000F\u001C\u001DQÔäóóÖ", "a\u0097\u00ADa\u0014ë"), 0, false));
             _backgroundImageOptionsBox.PackStart(pairBox);
 
             AddPairToValueBox(UnscrambleLabel(".\u0018\u0019\u0013éêºÙÐÈÙÙê\u00AD©¾¿Ï¾\u008A\u0084\u0089lorv", "´\u0014,u"), 100, 100, out pairBox, out _verticalPositionComboBox);
-            _verticalPositionComboBox.Items.Add(Localization.Translate(UnscrambleLabel("½hicyz\ni@X))\u001A=9\u000E\u000F_,\u0010ö", "IB"), 0, false));
-            _verticalPositionComboBox.Items.Add(Localization.Translate(UnscrambleLabel("\u0095|~ldvowqre\u007f\u007f\u0006\u009dgm}}\u0081\u0087", "\u008Cû\u0086Âk`¼"), 0, false));
-            _verticalPositionComboBox.Items.Add(Localization.Translate(UnscrambleLabel("öÐ¡«¡²ò¡\u0098\u0090\u0091nSfpqF\u0004sWK2\"9", "Kj@¼äû×£\u009AÏ"), 0, false));
+            _verticalPositionComboBox.Items.Add(Localization.GetText(UnscrambleLabel("½hicyz\ni@X))\u001A=9\u000E\u000F_,\u0010ö", "IB"), 0, false));
+            _verticalPositionComboBox.Items.Add(Localization.GetText(UnscrambleLabel("\u0095|~ldvowqre\u007f\u007f\u0006\u009dgm}}\u0081\u0087", "\u008Cû\u0086Âk`¼"), 0, false));
+            _verticalPositionComboBox.Items.Add(Localization.GetText(UnscrambleLabel("öÐ¡«¡²ò¡\u0098\u0090\u0091nSfpqF\u0004sWK2\"9", "Kj@¼äû×£\u009AÏ"), 0, false));
             _backgroundImageOptionsBox.PackStart(pairBox);
 
             SetupColorList();
@@ -863,11 +863,11 @@ namespace WelreLio.Gui
 
             generalBox.PackStart(pairBox);
 
-            Label fontOptionsLabel = new XWindowLabel(Localization.Translate(UnscrambleLabel("ÝÉÆÂÚÛí\u0088£¹¶\u0088¹\u009C\u009Eno?VpRHG", ".\u000B\u0082ÝåTj"), 0, false)) { MarginTop = 10, MarginLeft = 10 };
+            Label fontOptionsLabel = new XWindowLabel(Localization.GetText(UnscrambleLabel("ÝÉÆÂÚÛí\u0088£¹¶\u0088¹\u009C\u009Eno?VpRHG", ".\u000B\u0082ÝåTj"), 0, false)) { MarginTop = 10, MarginLeft = 10 };
             fontOptionsLabel.Font = fontOptionsLabel.Font.WithWeight(FontWeight.Bold);
             generalBox.PackStart(fontOptionsLabel);
 
-            CustomButton fontOptionsButton = new CustomButton(Localization.Translate(UnscrambleLabel("ÉýúÎÆ×\u0099ü·\u00ADº´µ\u0080\u008A\u009B\u0098+IwsUf@BX7\u0018& \u000C\u0002", "\u0083Z£\u000Cí"), 0, false)) { MarginLeft = 30, MarginRight = 100 };
+            CustomButton fontOptionsButton = new CustomButton(Localization.GetText(UnscrambleLabel("ÉýúÎÆ×\u0099ü·\u00ADº´µ\u0080\u008A\u009B\u0098+IwsUf@BX7\u0018& \u000C\u0002", "\u0083Z£\u000Cí"), 0, false)) { MarginLeft = 30, MarginRight = 100 };
             generalBox.PackStart(fontOptionsButton);
             fontOptionsButton.Clicked += (_, __) =>
             {
@@ -884,7 +884,7 @@ namespace WelreLio.Gui
             out ComboBox widget)
         {
             textLineHolder = new HBox { MarginLeft = 30 };
-            textLineHolder.PackStart(new XWindowLabel(Localization.Translate(labelText, 0, false))
+            textLineHolder.PackStart(new XWindowLabel(Localization.GetText(labelText, 0, false))
             {
                 WidthRequest = valueLabelWidth,
             });
@@ -958,7 +958,7 @@ namespace WelreLio.Gui
                         : ThemeColors.AlternateRowBackgroundColor
                 };
 
-                Label keyLabel = new XWindowLabel(Localization.Translate(UnscrambleLabel("BduwMN\u001EtQ)#!t", "%º'þÅaaùe") + key.ToString(), 0, false))
+                Label keyLabel = new XWindowLabel(Localization.GetText(UnscrambleLabel("BduwMN\u001EtQ)#!t", "%º'þÅaaùe") + key.ToString(), 0, false))
                 {
                     WidthRequest = 255,
                     MarginLeft = 5

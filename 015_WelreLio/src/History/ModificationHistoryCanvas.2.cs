@@ -388,7 +388,7 @@ namespace WelreLio.History
 					if (thought != null) {
 						otherName = DecodeString("\u009B", "t\u001ETÙÍè]N_\u0002?") + TextCleaner.ToSingleLine(thought.Name) + DecodeString("\u0092", "Q\u0001ô\u0088µx4È");
 					} else {
-						otherName = DecodeString("Ý", ",ò\u000FX÷3p") + Localization.Translate(DecodeString("Æ¼ÀÞã Äãõßãææ", "ØT\u0099òûÔ¥\u0002¥T¦Ð"), 0, false) + DecodeString("ë", "@¢fmT\u009B7\"");
+						otherName = DecodeString("Ý", ",ò\u000FX÷3p") + Localization.GetText(DecodeString("Æ¼ÀÞã Äãõßãææ", "ØT\u0099òûÔ¥\u0002¥T¦Ð"), 0, false) + DecodeString("ë", "@¢fmT\u009B7\"");
 					}
 				}
 

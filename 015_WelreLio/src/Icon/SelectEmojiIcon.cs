@@ -44,9 +44,9 @@ namespace WelreLio.Icon
             }
 
             Platform.Dialogs.ShowMessage(
-                Localization.GetString("Preferences: Appearance", 0, false),
-                Localization.GetString(Decode("ãÇÔÐ¬\u00ADÿ\u0091¼\u0089\u0083Ú¾{z}yvHhYT( \u0014%1\u0015", "\u0003ø>mZ¹\u000BNV¯\u000E\u0089¡"), 1, false),
-                new string[] { Localization.GetString(Decode("QoU\\@X\u0013\u000B\0", "}Ä;\u0095L\u0005PÇ"), 0, false) });
+                Localization.GetText("Preferences: Appearance", 0, false),
+                Localization.GetText(Decode("ãÇÔÐ¬\u00ADÿ\u0091¼\u0089\u0083Ú¾{z}yvHhYT( \u0014%1\u0015", "\u0003ø>mZ¹\u000BNV¯\u000E\u0089¡"), 1, false),
+                new string[] { Localization.GetText(Decode("QoU\\@X\u0013\u000B\0", "}Ä;\u0095L\u0005PÇ"), 0, false) });
             _isInitialized = true;
         }
 

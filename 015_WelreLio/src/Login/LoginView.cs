@@ -33,7 +33,7 @@ namespace WelreLio.Login{
             userNameEntry = new StyledTextEntry{
                 HeightRequest = 28,
                 Text = userName,
-                PlaceholderText = Localization.GetString( DecodeString("¨\u009A\u009Bnfw9RJKZTo\u001D<3/\n\n\u001F\u001CÏõËøýÊÆ", "÷ÂZ×©\u008F÷"), 0, false ),
+                PlaceholderText = Localization.GetText( DecodeString("¨\u009A\u009Bnfw9RJKZTo\u001D<3/\n\n\u001F\u001CÏõËøýÊÆ", "÷ÂZ×©\u008F÷"), 0, false ),
                 HorizontalPlacement = WidgetPlacement.Fill
             };
 
@@ -50,7 +50,7 @@ namespace WelreLio.Login{
             passwordEntry = new StyledPasswordEntry{
 
                 HeightRequest = 28,
-                PlaceholderText = Localization.GetString( DecodeString("ºolxtE\u0007|XY,\"}\n\0\u001B\u001C\u0001\u0012öï", ""), 0, false ),
+                PlaceholderText = Localization.GetText( DecodeString("ºolxtE\u0007|XY,\"}\n\0\u001B\u001C\u0001\u0012öï", ""), 0, false ),
                 HorizontalPlacement = WidgetPlacement.Fill
             };
 
@@ -83,7 +83,7 @@ namespace WelreLio.Login{
 
             };
 
-            var createAccountLink = new LinkLabel( Localization.GetString( DecodeString("]IFBZ[m\u0006>?6\u0008C2\u0014ðîÿãÎÄßÀÍ®º«", ".eä\u00A03\u008F·;"), 0, false ) ){
+            var createAccountLink = new LinkLabel( Localization.GetText( DecodeString("]IFBZ[m\u0006>?6\u0008C2\u0014ðîÿãÎÄßÀÍ®º«", ".eä\u00A03\u008F·;"), 0, false ) ){
 
                 HeightRequest = 28,
                 HorizontalPlacement = WidgetPlacement.Center,
@@ -96,7 +96,7 @@ namespace WelreLio.Login{
                 loginWindow.ShowView<CreateAccountView>( ViewTransition.Forward );
             };
 
-            var forgotPasswordLink = new LinkLabel( Localization.GetString( DecodeString("éÝÚ®¦·ù\u0092\u008A\u008B\u009A\u0094,Jbr\u007FQIrY\"':8)", ""), 0, false ) ) {
+            var forgotPasswordLink = new LinkLabel( Localization.GetText( DecodeString("éÝÚ®¦·ù\u0092\u008A\u008B\u009A\u0094,Jbr\u007FQIrY\"':8)", ""), 0, false ) ) {
 
                 HeightRequest = 28,
                 HorizontalPlacement = WidgetPlacement.Center
@@ -109,7 +109,7 @@ namespace WelreLio.Login{
                 loginWindow.ShowView<ForgotPasswordView>( ViewTransition.Forward );
             };
 
-            var loginButton = new StyledButton( Localization.GetString( DecodeString("ÎøùóÉÊ\u009A÷\u00AD®¹¹ð©\u0083\u0094\u0093l", "Î±7Ò\u000Cao\u009A¢w9©\u0090"), 0, false ) ) {
+            var loginButton = new StyledButton( Localization.GetText( DecodeString("ÎøùóÉÊ\u009A÷\u00AD®¹¹ð©\u0083\u0094\u0093l", "Î±7Ò\u000Cao\u009A¢w9©\u0090"), 0, false ) ) {
 
                 HeightRequest = 28,
                 HorizontalPlacement = WidgetPlacement.Fill
@@ -251,7 +251,7 @@ namespace WelreLio.Login{
 
                         verificationCodeEntry.Visible = true;
 
-                        message = Localization.GetString( DecodeString( "ÝÉÆÂÚÛí\u008B²»°\u0093\u0083\u0080ÕW}~^~EY[I\u0003<$?\u001D\n\u0008\u0016(äùúÿïÁÏ", "L^)Å\u0006\u009Aå" ), 0, false );
+                        message = Localization.GetText( DecodeString( "ÝÉÆÂÚÛí\u008B²»°\u0093\u0083\u0080ÕW}~^~EY[I\u0003<$?\u001D\n\u0008\u0016(äùúÿïÁÏ", "L^)Å\u0006\u009Aå" ), 0, false );
 
                         loginWindow.Message = message;
                         loginWindow.ShowView<LoginView>( ViewTransition.Back );
@@ -261,7 +261,7 @@ namespace WelreLio.Login{
 
                     if( !loginWindow.Client.IsOnline() ){
 
-                        message = Localization.GetString( DecodeString( "", "" ), 0, false );
+                        message = Localization.GetText( DecodeString( "", "" ), 0, false );
 
                         loginWindow.Message = message;
                         loginWindow.ShowView<LoginView>( ViewTransition.Back );
@@ -273,7 +273,7 @@ namespace WelreLio.Login{
 
                     if( !verification.IsSuccess() ){
 
-                        message = Localization.GetString( DecodeString( "\u00AD\u0099\u0096\u0092ij:ZAJ_BP1b\u0007-\u000E.\u000E\u0015\tëùÓìÔÏíÚØ¦\u009C´ª¶\u0080\u0084\u0097\u009Awc~vYGDX^&", "" ), 0, false );
+                        message = Localization.GetText( DecodeString( "\u00AD\u0099\u0096\u0092ij:ZAJ_BP1b\u0007-\u000E.\u000E\u0015\tëùÓìÔÏíÚØ¦\u009C´ª¶\u0080\u0084\u0097\u009Awc~vYGDX^&", "" ), 0, false );
 
                         loginWindow.Message = message;
                         loginWindow.ShowView<LoginView>( ViewTransition.Back );

@@ -18,7 +18,7 @@ namespace WelreLio.Menus
             BrainController controller = Workbench.Controller;
             if (controller == null) return null;
 
-            var typeMenu = new MenuItem(Localization.Translate(DecodeString("ÃðòÖ\u0084åÁÏ£", ""), 0, false));
+            var typeMenu = new MenuItem(Localization.GetText(DecodeString("ÃðòÖ\u0084åÁÏ£", ""), 0, false));
             if
             (
                 controller.State.ActiveThought == null ||
@@ -33,7 +33,7 @@ namespace WelreLio.Menus
                 ? controller.State.ActiveThought.TypeId.Value
                 : Guid.Empty;
             MenuItem noneItem;
-            var noneText = Localization.Translate(DecodeString("*\u001C\u001Dïåö¶ËÎÂÁÜª½\u0080¥±\u0095\u0089\u0081\u008Eklc9KKXJJ$,", "\u0008Z\u0013øñly"), 0, false);
+            var noneText = Localization.GetText(DecodeString("*\u001C\u001Dïåö¶ËÎÂÁÜª½\u0080¥±\u0095\u0089\u0081\u008Eklc9KKXJJ$,", "\u0008Z\u0013øñly"), 0, false);
             var canEdit =
                 controller.HasPermission(Permission.EditThoughtTypes, controller.State.ActiveThought.Id);
             if (currentTypeId == Guid.Empty)
@@ -61,15 +61,15 @@ namespace WelreLio.Menus
             ApplyMenuItemStyle(noneItem);
             typeMenu.SubMenu.Items.Add(noneItem);
 
-            var editItem = new MenuItem(Localization.Translate(DecodeString("", ""), 0, false));
+            var editItem = new MenuItem(Localization.GetText(DecodeString("", ""), 0, false));
             if (canEdit)
                 editItem.Clicked += (sender, e) =>
                 {
                     if (!Licensing.IsFeatureEnabled)
                     {
                         Licensing.Notifier.ShowUnavailable(
-                            Localization.Translate(DecodeString("", ""), 0, false),
-                            Localization.Translate(DecodeString("", ""), 0, false)
+                            Localization.GetText(DecodeString("", ""), 0, false),
+                            Localization.GetText(DecodeString("", ""), 0, false)
                         );
                         return;
                     }
@@ -189,7 +189,7 @@ namespace WelreLio.Menus
         {
             BrainController controller = Workbench.Controller;
 
-            var typeMenu = new MenuItem(Localization.Translate(DecodeString("Jk{i\r~HHZ", "/ùÞþ\u001CÐÆÔø"), 0, false));
+            var typeMenu = new MenuItem(Localization.GetText(DecodeString("Jk{i\r~HHZ", "/ùÞþ\u001CÐÆÔø"), 0, false));
             if (controller.State.ActiveLink == null) return typeMenu;
 
             typeMenu.SubMenu = new StyledMenu();
@@ -199,7 +199,7 @@ namespace WelreLio.Menus
                 ? controller.State.ActiveLink.TypeId.Value
                 : Guid.Empty;
             MenuItem noneItem;
-            var noneText = Localization.Translate(DecodeString("Iîç§õ¨§­ß¾\u00adà¹î§Û¿¹èä·½¾\u0099ÂÐÉ×¾¿ã´¿æ¶ÒÛ", "\u0008A¿~qÙ5\u001E"), 0, false);
+            var noneText = Localization.GetText(DecodeString("Iîç§õ¨§­ß¾\u00adà¹î§Û¿¹èä·½¾\u0099ÂÐÉ×¾¿ã´¿æ¶ÒÛ", "\u0008A¿~qÙ5\u001E"), 0, false);
             var canEdit =
                 controller.HasPermission(Permission.EditLinkTypes, controller.State.ActiveLink.Id);
 
@@ -230,15 +230,15 @@ namespace WelreLio.Menus
 
             typeMenu.SubMenu.Items.Add(noneItem);
 
-            var editItem = new MenuItem(Localization.Translate(DecodeString("0rÎ½ÆÑ\n²Ýæ»\u00ad", "\u0084Á\u0082ÓÞ$pw~A"), 0, false));
+            var editItem = new MenuItem(Localization.GetText(DecodeString("0rÎ½ÆÑ\n²Ýæ»\u00ad", "\u0084Á\u0082ÓÞ$pw~A"), 0, false));
             if (canEdit)
                 editItem.Clicked += (sender, e) =>
                 {
                     if (!Licensing.IsFeatureEnabled)
                     {
                         Licensing.Notifier.ShowUnavailable(
-                            Localization.Translate(DecodeString("oBR[\0(:.\u0008\u0007\u0001X(ôìàøÄÂúÚì±¥", "̼ÅÔͯÿ»+"), 0, false),
-                            Localization.Translate(DecodeString("n]SX\u0001/;-\t\u0008\0[(úúôëÞÈÉàÚ¥º\u0099¹\u008E\u0097\u0083", "Ëä®Ë§¢ÐÔü¯þá"), 0, false)
+                            Localization.GetText(DecodeString("oBR[\0(:.\u0008\u0007\u0001X(ôìàøÄÂúÚì±¥", "̼ÅÔͯÿ»+"), 0, false),
+                            Localization.GetText(DecodeString("n]SX\u0001/;-\t\u0008\0[(úúôëÞÈÉàÚ¥º\u0099¹\u008E\u0097\u0083", "Ëä®Ë§¢ÐÔü¯þá"), 0, false)
                         );
                         return;
                     }

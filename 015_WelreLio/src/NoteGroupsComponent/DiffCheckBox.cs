@@ -168,7 +168,7 @@ namespace WelreLio.NoteGroupsComponent
         public void LoadDiffList()
         {
             string inputString = null;
-            ConfirmForm confirmForm = new ConfirmForm(Localization.Translate(decodrn("ËÅ×ÁÇÈí\u008F¿¬º\u0094¿\u0091\u008BlxeV~KH", "\u0006ËPwcp\u000E\u001BÒ"), 0, false), Localization.Translate(decodrn("¸\u0094\u0088ouz;NFZ^JK\u0008,9>", "ÀéEú\u000B"), 0, false), null, 40, delegate (string _a)
+            ConfirmForm confirmForm = new ConfirmForm(Localization.GetText(decodrn("ËÅ×ÁÇÈí\u008F¿¬º\u0094¿\u0091\u008BlxeV~KH", "\u0006ËPwcp\u000E\u001BÒ"), 0, false), Localization.GetText(decodrn("¸\u0094\u0088ouz;NFZ^JK\u0008,9>", "ÀéEú\u000B"), 0, false), null, 40, delegate (string _a)
             {
                 inputString = _a;
             }, false);
@@ -181,14 +181,14 @@ namespace WelreLio.NoteGroupsComponent
                 {
                     if (CurrentDiff == null || !(node.ID == CurrentDiff.ID))
                     {
-                        string overwriteText = Localization.Translate(decodrn("", "^/\u0098\u0080â¯r8"), 0, false);
-                        if (DesktopUI.Dialogs.Ask(Localization.Translate(decodrn("qO5< 8s+\u001D\u0017\u000B÷õçáù", ""), 0, false), Localization.Translate(decodrn("ÜðìÌØÅ\u0096ð°¨¦¬\u0090\u0080\u0084\u0092½icrrPDQCW*\"", ""), new string[]
+                        string overwriteText = Localization.GetText(decodrn("", "^/\u0098\u0080â¯r8"), 0, false);
+                        if (DesktopUI.Dialogs.Ask(Localization.GetText(decodrn("qO5< 8s+\u001D\u0017\u000B÷õçáù", ""), 0, false), Localization.GetText(decodrn("ÜðìÌØÅ\u0096ð°¨¦¬\u0090\u0080\u0084\u0092½icrrPDQCW*\"", ""), new string[]
                         {
                             node.Label
                         }), new string[]
                         {
                             overwriteText,
-                            Localization.Translate(decodrn("ÃýûâòÊ\u0085ñØ®¤«¹", "åðVT\u0016úåïl"), 0, false)
+                            Localization.GetText(decodrn("ÃýûâòÊ\u0085ñØ®¤«¹", "åðVT\u0016úåïl"), 0, false)
                         }) != overwriteText)
                         {
                             return;
@@ -268,14 +268,14 @@ namespace WelreLio.NoteGroupsComponent
         {
             if (_prompt)
             {
-                string confirmText = Localization.Translate(decodrn("¸w}dxp\u000BhVV$<*", "ndhUwQioMY"), 0, false);
-                if (DesktopUI.Dialogs.Ask(Localization.Translate(decodrn("ª\u009A\u0082\u0089jb=^DDJBX", "jPMSF]GH["), 0, false), Localization.Translate(decodrn("sM_YO0e\u0016<\u000C\u0002\u001A\u0010?ìä÷ñíËÌÀÒ\u00AD§", "é'<ÓBg\t"), new string[]
+                string confirmText = Localization.GetText(decodrn("¸w}dxp\u000BhVV$<*", "ndhUwQioMY"), 0, false);
+                if (DesktopUI.Dialogs.Ask(Localization.GetText(decodrn("ª\u009A\u0082\u0089jb=^DDJBX", "jPMSF]GH["), 0, false), Localization.GetText(decodrn("sM_YO0e\u0016<\u000C\u0002\u001A\u0010?ìä÷ñíËÌÀÒ\u00AD§", "é'<ÓBg\t"), new string[]
                 {
                     _value.Label
                 }), new string[]
                 {
                     confirmText,
-                    Localization.Translate(decodrn("®\u0086\u008Evf~9]DBP_-", "3fË\u0087\u0092C~"), 0, false)
+                    Localization.GetText(decodrn("®\u0086\u008Evf~9]DBP_-", "3fË\u0087\u0092C~"), 0, false)
                 }) != confirmText)
                 {
                     return;

@@ -188,7 +188,7 @@ namespace WelreLio.Notes
                 try {
                     var fileInfo = new FileInfo(path);
                     if (fileInfo.IsReadOnly) {
-                        Messages.Default.ShowWarning(Localization.Get(DecodeString("£\u009F\u0086\u0094q$TjmI_`R6%5", "%t5\u0018Èë\u009E¿"), 0, false), Localization.Get("xxx_xxx__xxxx_xx_x__", new string[] { Path.GetFileName(path) }));
+                        Messages.Default.ShowWarning(Localization.GetText(DecodeString("£\u009F\u0086\u0094q$TjmI_`R6%5", "%t5\u0018Èë\u009E¿"), 0, false), Localization.GetText("xxx_xxx__xxxx_xx_x__", new string[] { Path.GetFileName(path) }));
                         return;
                     }
                 }

@@ -206,7 +206,7 @@ namespace WelreLio.Notes
         {
           if (new FileInfo(path).IsReadOnly)
           {
-            MessageBoxes.Instance.ShowMessage(Localization.GetString(DecryptString("\x0080\x0080", "+²_v\x001DÿC"), 0, false), Localization.GetString(DecryptString("9îæûóóÐýÛÜ·é\u009C°½\u0087¥\u009F\u0094yAgyy", "D\\6£Ñ\u0015óÍBæ"), Path.GetFileName(path)));
+            MessageBoxes.Instance.ShowMessage(Localization.GetText(DecryptString("\x0080\x0080", "+²_v\x001DÿC"), 0, false), Localization.GetText(DecryptString("9îæûóóÐýÛÜ·é\u009C°½\u0087¥\u009F\u0094yAgyy", "D\\6£Ñ\u0015óÍBæ"), Path.GetFileName(path)));
             return;
           }
         }

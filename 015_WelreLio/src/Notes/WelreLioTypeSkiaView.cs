@@ -217,7 +217,7 @@ namespace WelreLio.Notes
 					FileInfo fi1 = new FileInfo(fn);
 					if (fi1.IsReadOnly == true)
 					{
-						Dialogs.ShowError(Localization.Get(DecodeString("4\n\réÿºÞÐÛßÅê¬¸¿¿", " î\u000FS\u0019"), 0, false), Localization.Get(DecodeString("ûÐ¨¹±µ\u0096¿\u0099\u0092\u0089(_qzFf^[G\u0003%??", "\u001AÈßõ\u0092ÉÚ/%"), new string[] { Path.GetFileName(fn) }));
+						Dialogs.ShowError(Localization.GetText(DecodeString("4\n\réÿºÞÐÛßÅê¬¸¿¿", " î\u000FS\u0019"), 0, false), Localization.GetText(DecodeString("ûÐ¨¹±µ\u0096¿\u0099\u0092\u0089(_qzFf^[G\u0003%??", "\u001AÈßõ\u0092ÉÚ/%"), new string[] { Path.GetFileName(fn) }));
 						return;
 					}
 				}

@@ -158,27 +158,27 @@ namespace WelreLio.NotesEditor
         {
             if (Document.CountWords(_host.DocumentRoot) != 1)
             {
-                return Localization.Get(Unscramble("ÈâàþÑìÔÞÊª¾ý\u008D\u008E\u009A\u008B¡\u0092wh`", ""), 1, new string[] { Document.CountWords(_host.DocumentRoot).ToString(Unscramble("C$", "")) });
+                return Localization.GetText(Unscramble("ÈâàþÑìÔÞÊª¾ý\u008D\u008E\u009A\u008B¡\u0092wh`", ""), 1, new string[] { Document.CountWords(_host.DocumentRoot).ToString(Unscramble("C$", "")) });
             }
-            return Localization.Get(Unscramble("\u0007?#;\u0016)\u0017\u0013õçý¸ÊËÙÖî¯µª¦", "ïì]\u000F\rtÎ]\u001C"), 0, false);
+            return Localization.GetText(Unscramble("\u0007?#;\u0016)\u0017\u0013õçý¸ÊËÙÖî¯µª¦", "ïì]\u000F\rtÎ]\u001C"), 0, false);
         }
 
         private string GetCharacterCountText()
         {
             if (Document.CountCharacters(_host.DocumentRoot) != 1)
             {
-                return Localization.Get(Unscramble("", "ÆBÒïsõ\u0005"), 1, new string[] { Document.CountCharacters(_host.DocumentRoot).ToString(Unscramble("\u0081æ", "929+Nf³8jüÜO<\u001D¿í")) });
+                return Localization.GetText(Unscramble("", "ÆBÒïsõ\u0005"), 1, new string[] { Document.CountCharacters(_host.DocumentRoot).ToString(Unscramble("\u0081æ", "929+Nf³8jüÜO<\u001D¿í")) });
             }
-            return Localization.Get(Unscramble("\u0081¹©\u0081\u0098·\u009Dh|`d3gCSK!$:0. \u0002\u0010\n\u001EåùñéÑ", "³\u000C\u0095z<l9Jà\u0097Ç{"), 0, false);
+            return Localization.GetText(Unscramble("\u0081¹©\u0081\u0098·\u009Dh|`d3gCSK!$:0. \u0002\u0010\n\u001EåùñéÑ", "³\u000C\u0095z<l9Jà\u0097Ç{"), 0, false);
         }
 
         private string GetMatchCountText()
         {
             if (Organizer.MatchCount != 1)
             {
-                return Localization.Get(Unscramble("", "*FW\u0094uçÕ@"), 1, new string[] { Organizer.MatchCount.ToString(Unscramble("\u00ADÚ", "")) });
+                return Localization.GetText(Unscramble("", "*FW\u0094uçÕ@"), 1, new string[] { Organizer.MatchCount.ToString(Unscramble("\u00ADÚ", "")) });
             }
-            return Localization.Get(Unscramble("", "mwou\u0010N\u0008µ7åU"), 0, false);
+            return Localization.GetText(Unscramble("", "mwou\u0010N\u0008µ7åU"), 0, false);
         }
 
         private void SetButtonActive(ToolbarButton button, bool value)
@@ -339,7 +339,7 @@ namespace WelreLio.NotesEditor
                         else
                         {
                             string tooltip = string.Format(Unscramble("¾\u0099\u009DBuo|r\rnTKT2\"$u+\u0004\u0011\u0010\u001Bö¢ÝõÕÍÜ\u0098Æô¶ü©\u008E\u0080", "\u001B\u0018\u00807lw\u00A0"), item.Name);
-                            styleDropDown = new ToolbarDropDown(Localization.Get(Unscramble("ºnebws@\u0005", "`\u000F\u00ADÜö\u008B9Ä{Ç") + item.Name, 0, false), tooltip, 24, true)
+                            styleDropDown = new ToolbarDropDown(Localization.GetText(Unscramble("ºnebws@\u0005", "`\u000F\u00ADÜö\u008B9Ä{Ç") + item.Name, 0, false), tooltip, 24, true)
                             {
                                 WidthRequest = 150d,
                                 MarginTop = Platform.IsWindows ? 6 : 2,
@@ -366,7 +366,7 @@ namespace WelreLio.NotesEditor
                         else
                         {
                             string tooltip = string.Format(Unscramble("k.(\u0016)\u0003\0\u001EY:àÿøîÎØ\u0081ÿÐ¥¬·ªÎ©\u0081\u0081\u0099w%S}DfZA] \"<=1\u0012C\u0004\u0015å", ""));
-                            InsertDropDown = new ToolbarDropDown(Localization.Get(Unscramble("", "\u0089\u000B\r-ÕnK") + item.Name, 0, false), tooltip, 24, true)
+                            InsertDropDown = new ToolbarDropDown(Localization.GetText(Unscramble("", "\u0089\u000B\r-ÕnK") + item.Name, 0, false), tooltip, 24, true)
                             {
                                 WidthRequest = 70d,
                                 MarginTop = Platform.IsWindows ? 5 : 2,
@@ -376,7 +376,7 @@ namespace WelreLio.NotesEditor
                             _buttons[item.Command.Key] = InsertDropDown;
                             if (item.MenuItems != null)
                             {
-                                string menuTooltip = Localization.Get(Unscramble("8íäýöðÁ\u0082òÎµ©¬¾°\u0081\u0085\u0086×@lkWiPJQQ-\" !", "\\¸ª»Ö\u001C"), 1, false);
+                                string menuTooltip = Localization.GetText(Unscramble("8íäýöðÁ\u0082òÎµ©¬¾°\u0081\u0085\u0086×@lkWiPJQQ-\" !", "\\¸ª»Ö\u001C"), 1, false);
                                 AttachItemMenu(InsertDropDown, item.MenuItems, menuTooltip);
                             }
                         }
@@ -395,7 +395,7 @@ namespace WelreLio.NotesEditor
                         else
                         {
                             string tooltip = string.Format(Unscramble("õÀÊôÏ¥¢¼÷¤\u0082\u009D\u009E\u0088k{<PMFIPOm\u0004>,:\u0015C=\u0015ñìâã°ÕÂÔ", "Â\u0003;\u00A0TÏh\u0012"));
-                            MoreDropDown = new ToolbarDropDown(Localization.Get(Unscramble("lYP)*<=N", "2Aû¿\u0001ÐÔQU$8\u0015") + item.Name, 0, false), tooltip, 24, true)
+                            MoreDropDown = new ToolbarDropDown(Localization.GetText(Unscramble("lYP)*<=N", "2Aû¿\u0001ÐÔQU$8\u0015") + item.Name, 0, false), tooltip, 24, true)
                             {
                                 WidthRequest = 65d,
                                 MarginTop = Platform.IsWindows ? 5 : 2,
@@ -405,7 +405,7 @@ namespace WelreLio.NotesEditor
                             _buttons[item.Command.Key] = MoreDropDown;
                             if (item.MenuItems != null)
                             {
-                                string menuTooltip = Localization.Get(Unscramble("", "¯~ý0îÜ²"), 1, false);
+                                string menuTooltip = Localization.GetText(Unscramble("", "¯~ý0îÜ²"), 1, false);
                                 AttachItemMenu(MoreDropDown, item.MenuItems, menuTooltip);
                             }
                         }
@@ -443,7 +443,7 @@ namespace WelreLio.NotesEditor
                 MarginBottom = Platform.IsWindows ? 2 : 0,
                 MarginLeft = 5d,
                 MarginRight = 2d,
-                PlaceholderText = Localization.Get(Unscramble("", "{8SHÛÞî´\u0001\u009D3"), 0, false)
+                PlaceholderText = Localization.GetText(Unscramble("", "{8SHÛÞî´\u0001\u009D3"), 0, false)
             };
             _findNextButton = new ToolbarButton(Unscramble("", ""), Unscramble("C{oGZuSW1#!t/\r\u0017\u0002", ""))
             {
@@ -471,9 +471,9 @@ namespace WelreLio.NotesEditor
                 MarginLeft = 5d,
                 MarginRight = 2d
             };
-            _replaceEntry.PlaceholderText = Localization.Get(Unscramble("ÝõÕÍÜóÙ\u00AD¿½«Îµ\u008B\u0085\u0090ehw", "\nvÜ6?"), 0, false);
-            _replaceButton = CreateButton(Localization.Get(Unscramble("", "e2mhd¿\u0003U"), 0, false));
-            _replaceAllButton = CreateButton(Localization.Get(Unscramble("ÚôÖÌÃòÚ¬¸¼¨Ïº\u008A\u0086\u0091dov[MD", "è7\u007Fô¡0é»"), 0, false));
+            _replaceEntry.PlaceholderText = Localization.GetText(Unscramble("ÝõÕÍÜóÙ\u00AD¿½«Îµ\u008B\u0085\u0090ehw", "\nvÜ6?"), 0, false);
+            _replaceButton = CreateButton(Localization.GetText(Unscramble("", "e2mhd¿\u0003U"), 0, false));
+            _replaceAllButton = CreateButton(Localization.GetText(Unscramble("ÚôÖÌÃòÚ¬¸¼¨Ïº\u008A\u0086\u0091dov[MD", "è7\u007Fô¡0é»"), 0, false));
             _replaceRow.PackStart(_replaceEntry, true);
             _replaceRow.PackStart(_replaceButton);
             _replaceRow.PackStart(_replaceAllButton);
@@ -535,7 +535,7 @@ namespace WelreLio.NotesEditor
 
             //---- table tools row
             _tableRow = new HBox { Spacing = 1d, HeightRequest = 30d, Visible = false, MarginLeft = 5d, MarginRight = 2d };
-            ToolbarLabel tableLabel = new ToolbarLabel(Localization.Get(Unscramble("", "3Úp^\r\u00963"), 0, false) + Unscramble("¼", ""));
+            ToolbarLabel tableLabel = new ToolbarLabel(Localization.GetText(Unscramble("", "3Úp^\r\u00963"), 0, false) + Unscramble("¼", ""));
             _tableSettingsButton = new TableToolButton(ToolbarDefinitions.GetIcon<TableSettingsIcon>(), Unscramble("þÙÝý´¬½µÌ\u00AD\u0095\u0084\u0095rbd5kDQP[6b\u001D5\u0015\r\u001CX3ëÿ÷ê\u008EóÏ×Ð¦\u009E¹½²\u0083Ã\u0084\u0095d", ""), Unscramble("5\u0012éæó÷Ä\u0089àÚÈ¦¹\u0085¹½\u008A\u0088Ú¯bh}}KNHY^", "Ç\u0080\u000E Røp¶g\nié\u0098~"))
             {
                 MarginTop = 2d,
@@ -930,7 +930,7 @@ namespace WelreLio.NotesEditor
         internal static bool EditStyleSheet()
         {
             StyleSheetEditor = new StyleSheetDialog(EditorContext.Current.CreateDialogOptions());
-            if (StyleSheetEditor.Run(MainWindow.Current) == Localization.Get(Unscramble("\u000B%#*\n\u0002];ñøãï", "4IJ\u0081¡\u0098(m"), 0, false))
+            if (StyleSheetEditor.Run(MainWindow.Current) == Localization.GetText(Unscramble("\u000B%#*\n\u0002];ñøãï", "4IJ\u0081¡\u0098(m"), 0, false))
             {
                 Brain brain = MainWindow.Current.BrainView.Brain;
                 NoteEditorHost.ReloadStyleSheets();
@@ -949,7 +949,7 @@ namespace WelreLio.NotesEditor
         {
             withHeaderRow = false;
             TableDialog = new InsertTableDialog(EditorContext.Current.CreateDialogOptions());
-            if (TableDialog.Run(MainWindow.Current) == Localization.Get(Unscramble("", ""), 0, false))
+            if (TableDialog.Run(MainWindow.Current) == Localization.GetText(Unscramble("", ""), 0, false))
             {
                 if (TableDialog.HasHeaderRow)
                 {
@@ -1188,7 +1188,7 @@ namespace WelreLio.NotesEditor
 
         public static void AttachStylePopup(Widget widget, List<ToolbarItem> items)
         {
-            widget.TooltipText = Localization.Get(Unscramble("", "c\u0086M;L\u0093±Á¦"), 1, false);
+            widget.TooltipText = Localization.GetText(Unscramble("", "c\u0086M;L\u0093±Á¦"), 1, false);
             if (_styleMenuItems == null)
             {
                 _styleMenuItems = new List<ToolbarMenuItem>();
@@ -1350,7 +1350,7 @@ namespace WelreLio.NotesEditor
                     Image image = UiUtil.LoadImage(string.Format(Unscramble("o*,\u0012%?\u000C\u0002]>äûäâòÔ\u0085ûÔ¡\u00A0«¦ò\u00AD\u0085\u0085\u009Ds)u%a\rZ__", ""), matchingKey), true);
                     dropDown.Sensitive = true;
                     dropDown.Icon = image;
-                    dropDown.Caption = Localization.Get(Unscramble("", "vX\u0015~`!é") + matchingKey, 0, false);
+                    dropDown.Caption = Localization.GetText(Unscramble("", "vX\u0015~`!é") + matchingKey, 0, false);
                 }
                 else
                 {
@@ -1366,7 +1366,7 @@ namespace WelreLio.NotesEditor
                     }
                     Image image = UiUtil.LoadImage(string.Format(Unscramble(">\u0019\u001D=ôìýõ\u008CíÕÄÕ±££ô¨\u0085\u008E\u0091\u0098v\"]uUM\\\u0018Ft6|)\u000E\0", ""), matchingKey), true);
                     dropDown.Icon = image;
-                    dropDown.Caption = Localization.Get(Unscramble("ÅâùöÃÇÔ\u0099", "") + matchingKey, 0, false);
+                    dropDown.Caption = Localization.GetText(Unscramble("ÅâùöÃÇÔ\u0099", "") + matchingKey, 0, false);
                 }
             }
 

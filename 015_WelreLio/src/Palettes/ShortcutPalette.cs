@@ -71,7 +71,7 @@ namespace WelreLio.Palettes
                     MarginLeft = Spacing,
                     MarginRight = Spacing
                 };
-                expandAllButton = new ThemedButton(Localization.GetString(Decode("", ""), 0, false))
+                expandAllButton = new ThemedButton(Localization.GetText(Decode("", ""), 0, false))
                 {
                     VerticalPlacement = WidgetPlacement.Center
                 };
@@ -80,7 +80,7 @@ namespace WelreLio.Palettes
                     CancelSelection();
                     commandList.ExpandAll();
                 };
-                collapseAllButton = new ThemedButton(Localization.GetString(Decode("\u008F»¸\u008C\u0088\u0089Û¬vnt|RB@VY0d\u001273\n\u000C\u0004\u0008çÈüû", ""), 0, false))
+                collapseAllButton = new ThemedButton(Localization.GetText(Decode("\u008F»¸\u008C\u0088\u0089Û¬vnt|RB@VY0d\u001273\n\u000C\u0004\u0008çÈüû", ""), 0, false))
                 {
                     VerticalPlacement = WidgetPlacement.Center
                 };
@@ -93,7 +93,7 @@ namespace WelreLio.Palettes
                 {
                     WidthRequest = 200,
                     VerticalPlacement = WidgetPlacement.Center,
-                    PlaceholderText = Localization.GetString(Decode("ÄîïùóÄ\u0084áÊÚ\u00A0¨¦¾\u008C\u008A\u0095\u0084ÐUhuiAAsXS(-=>\u0012", "#N1ÝM\tË\u009A"), 0, false),
+                    PlaceholderText = Localization.GetText(Decode("ÄîïùóÄ\u0084áÊÚ\u00A0¨¦¾\u008C\u008A\u0095\u0084ÐUhuiAAsXS(-=>\u0012", "#N1ÝM\tË\u009A"), 0, false),
                     MarginRight = Spacing
                 };
                 filterEntry.KeyPressed += (sender, e) =>
@@ -147,7 +147,7 @@ namespace WelreLio.Palettes
                         };
                     }
                 };
-                descriptionLabel = new ThemedLabel(Localization.GetString(Decode("", "xu\u009FFù1ð3"), 1, false))
+                descriptionLabel = new ThemedLabel(Localization.GetText(Decode("", "xu\u009FFù1ð3"), 1, false))
                 {
                     TextColor = ThemeColors.SecondaryText,
                     TextAlignment = Alignment.Center,
@@ -247,7 +247,7 @@ namespace WelreLio.Palettes
             }
             if (groupCount == 0)
             {
-                string noMatchesText = Localization.GetString(Decode("", "ÃÖ\r6©\u00A0²Ëù\u0004"), 0, false);
+                string noMatchesText = Localization.GetText(Decode("", "ÃÖ\r6©\u00A0²Ëù\u0004"), 0, false);
                 noMatchesText = string.Format(noMatchesText, filter);
                 ShortcutPalette.ShortcutItem noMatchesItem = new ShortcutPalette.ShortcutItem(this, commandList, noMatchesText, null);
                 commandList.AddItem(noMatchesItem);
@@ -284,11 +284,11 @@ namespace WelreLio.Palettes
                 filterEntry.IsCapturingShortcut = true;
                 if (selectedItem.Command.IsCustomizable)
                 {
-                    instructionLabel.Text = Localization.GetString(Decode("", "ï\u0080\u009EÎpL"), 0, false);
+                    instructionLabel.Text = Localization.GetText(Decode("", "ï\u0080\u009EÎpL"), 0, false);
                 }
                 else
                 {
-                    instructionLabel.Text = Localization.GetString(Decode("´\u009E\u009Fjbs5r[UQ[7)=9\u0004\u001BA=\u0018ýéýøÒÃýÝÓ±¾²\u00AD«¥\u008C\u009A\u0095l~S}\\NLZ\\'-", ""), 0, false);
+                    instructionLabel.Text = Localization.GetText(Decode("´\u009E\u009Fjbs5r[UQ[7)=9\u0004\u001BA=\u0018ýéýøÒÃýÝÓ±¾²\u00AD«¥\u008C\u009A\u0095l~S}\\NLZ\\'-", ""), 0, false);
                 }
                 instructionLabel.Opacity = 1;
                 descriptionLabel.Opacity = 1;
@@ -323,7 +323,7 @@ namespace WelreLio.Palettes
             }
             if (!selectedItem.Command.IsCustomizable)
             {
-                this.ShowMessage(Localization.GetString(Decode("$\u000E\u000F\u0019\u0013ä¤ÁêúÀÈÆÞ¬ªµ¤ð®\u0089\u008A\u0098mhbsMMCAN\"=;\u0015<\n\u0005\u001D\rÂâÍýýÍÍÔÜ", ""), 0, false));
+                this.ShowMessage(Localization.GetText(Decode("$\u000E\u000F\u0019\u0013ä¤ÁêúÀÈÆÞ¬ªµ¤ð®\u0089\u008A\u0098mhbsMMCAN\"=;\u0015<\n\u0005\u001D\rÂâÍýýÍÍÔÜ", ""), 0, false));
                 e.Handled = true;
                 return;
             }
@@ -357,11 +357,11 @@ namespace WelreLio.Palettes
         {
             if (gesture.Modifiers == KeyboardKeyModifiers.None && !ShortcutPalette.IsFunctionKey(gesture.Key))
             {
-                return Localization.GetString(Decode("àÂÓÕ¯\u00A0à\u0085®\u0086\u008C\u0094\u008Aeimpo\raTA]),&?/\u0006\u0014\u001E\u0018ìéáÍÀÚÁßÓ£", "\u0089)|u«\u0015^¿)§P4Ø\u0090"), 0, false);
+                return Localization.GetText(Decode("àÂÓÕ¯\u00A0à\u0085®\u0086\u008C\u0094\u008Aeimpo\raTA]),&?/\u0006\u0014\u001E\u0018ìéáÍÀÚÁßÓ£", "\u0089)|u«\u0015^¿)§P4Ø\u0090"), 0, false);
             }
             if (char.IsLetterOrDigit(gesture.Key.ConfigurationString, 0) && gesture.Key.ConfigurationString.Length == 1 && gesture.Modifiers == KeyboardKeyModifiers.Shift)
             {
-                return Localization.GetString(Decode("%\u0001\u000E\u001A\u0012ã¥ÂëÅÁËÇÙ\u00AD©´«ñ\u00AD\u0088\u008D\u0099lkc|^BI]O+&>62(\u0003\u0017\u0013çáêäÊÅÙÜÐ®\u00A0", ""), 0, false);
+                return Localization.GetText(Decode("%\u0001\u000E\u001A\u0012ã¥ÂëÅÁËÇÙ\u00AD©´«ñ\u00AD\u0088\u008D\u0099lkc|^BI]O+&>62(\u0003\u0017\u0013çáêäÊÅÙÜÐ®\u00A0", ""), 0, false);
             }
             foreach (AppCommand command in DesktopShell.ShortcutPaletteCommands)
             {
@@ -372,13 +372,13 @@ namespace WelreLio.Palettes
                     {
                         if (command.IsCustomizable)
                         {
-                            if (MessageDialogs.Instance.AskQuestion(Localization.GetString(Decode("×óÀÄÀÑ\u0093\u008F®«»\u008F\u0086\u009C\u0091¾mevpN@]\u001Bh*>==", "a\u0014¼a@o"), 0, false), Localization.GetString(Decode("", "Ð\u009F\\~Yýmî\u00A0±x"), new string[]
+                            if (MessageDialogs.Instance.AskQuestion(Localization.GetText(Decode("×óÀÄÀÑ\u0093\u008F®«»\u008F\u0086\u009C\u0091¾mevpN@]\u001Bh*>==", "a\u0014¼a@o"), 0, false), Localization.GetText(Decode("", "Ð\u009F\\~Yýmî\u00A0±x"), new string[]
                             {
                                 GetCategoryName(command) + Decode("sdA", "") + ShortcutPalette.GetCommandName(command)
                             }), new string[]
                             {
-                                Localization.GetString(Decode("|08'5\u000FF=\u0013\rèêñü", ""), 0, false),
-                                Localization.GetString(Decode("¾q\u007FfvN\tmTR /=", ""), 0, false)
+                                Localization.GetText(Decode("|08'5\u000FF=\u0013\rèêñü", ""), 0, false),
+                                Localization.GetText(Decode("¾q\u007FfvN\tmTR /=", ""), 0, false)
                             }) == Decode("£\u009Dpkovy", "\u001B%hI¬íé\u009AmSj8t!ã"))
                             {
                                 this.RemoveGestures(command, true);
@@ -387,7 +387,7 @@ namespace WelreLio.Palettes
                         }
                         else
                         {
-                            MessageDialogs.Instance.ShowInformation(Localization.GetString(Decode("wS $ 1s/\u000E\u000B\u001BïæüñÞÊÄÕÑÑ¡¾ú\u008F\u008B\u009D\u009C\u0092", "¢ùÚ»Ðµ\u0089{\u00A0¬"), 0, false), Localization.GetString(Decode("îØÙÓ©ªú\u008B\u0090\u008C\u0096\u0092\u008Cccw~Q\u0007{RG'#2(\u0005*\u0006\u0018\u0019íåõÐÎòÝÐë¢¸¿±±\u0081®\u0095\u0095meeZzeEUU%,4", "6[ÔDÎk\"\u0081XéÊ3"), new string[]
+                            MessageDialogs.Instance.ShowInformation(Localization.GetText(Decode("wS $ 1s/\u000E\u000B\u001BïæüñÞÊÄÕÑÑ¡¾ú\u008F\u008B\u009D\u009C\u0092", "¢ùÚ»Ðµ\u0089{\u00A0¬"), 0, false), Localization.GetText(Decode("îØÙÓ©ªú\u008B\u0090\u008C\u0096\u0092\u008Cccw~Q\u0007{RG'#2(\u0005*\u0006\u0018\u0019íåõÐÎòÝÐë¢¸¿±±\u0081®\u0095\u0095meeZzeEUU%,4", "6[ÔDÎk\"\u0081XéÊ3"), new string[]
                             {
                                 GetCategoryName(command) + Decode("\u000B\u000C\u0019", "\u001BÐ_ßÞí&4Ã") + ShortcutPalette.GetCommandName(command)
                             }));
@@ -517,17 +517,17 @@ namespace WelreLio.Palettes
             {
                 '.'
             }, 2);
-            return Localization.GetString(Decode("ÍúñÎËßÜì£®\u00A0²\u008D\u0087Þ", "_ú¿tÏ\u0093") + idParts[0], 0, false);
+            return Localization.GetText(Decode("ÍúñÎËßÜì£®\u00A0²\u008D\u0087Þ", "_ú¿tÏ\u0093") + idParts[0], 0, false);
         }
 
         public static string GetCommandName(AppCommand command)
         {
-            return Localization.GetString(command.TextKey, 0, false).Replace(Decode("", "!ã½ç\u0014¯úþ\u0080E÷ñä"), "").Replace(Decode("u'S\u0017Q", "\u001AójÜGÞ=\u009AJiÅ*ä"), "").Replace(Decode("\u008E\u0097Çó·ó", "e!\u0007!4ºî["), "").Replace(Decode("\u0096Æô¶", ""), "").Replace(Decode("Q\u0001±õ\u00AD¶", "£÷´#\u0096»\u000F"), "").Replace(Decode("\u008CÎ{-", "7\u0018®ù"), "");
+            return Localization.GetText(command.TextKey, 0, false).Replace(Decode("", "!ã½ç\u0014¯úþ\u0080E÷ñä"), "").Replace(Decode("u'S\u0017Q", "\u001AójÜGÞ=\u009AJiÅ*ä"), "").Replace(Decode("\u008E\u0097Çó·ó", "e!\u0007!4ºî["), "").Replace(Decode("\u0096Æô¶", ""), "").Replace(Decode("Q\u0001±õ\u00AD¶", "£÷´#\u0096»\u000F"), "").Replace(Decode("\u008CÎ{-", "7\u0018®ù"), "");
         }
 
         public static string GetCommandDescription(AppCommand command)
         {
-            return Localization.GetString(command.TextKey, 1, false).Replace(Decode("áê´æ\u00A0ÆË", "\u0003:b\"\u0096"), "").Replace(Decode("5g\u0013W\u0011", "EYr\u0004\u008EC3"), "").Replace(Decode("¯´æ\u0094Ö\u0090", ":/í8\u0094ù\u0006¹ð"), "").Replace(Decode("\u0017Eu1", "\u0018¾aþ\u0019¦÷á"), "").Replace(Decode("\u0005U\u0005Aaj", ""), "").Replace(Decode("\u00812t0", "\u0091Éè¶%m^q²"), "");
+            return Localization.GetText(command.TextKey, 1, false).Replace(Decode("áê´æ\u00A0ÆË", "\u0003:b\"\u0096"), "").Replace(Decode("5g\u0013W\u0011", "EYr\u0004\u008EC3"), "").Replace(Decode("¯´æ\u0094Ö\u0090", ":/í8\u0094ù\u0006¹ð"), "").Replace(Decode("\u0017Eu1", "\u0018¾aþ\u0019¦÷á"), "").Replace(Decode("\u0005U\u0005Aaj", ""), "").Replace(Decode("\u00812t0", "\u0091Éè¶%m^q²"), "");
         }
 
         private static bool IsFunctionKey(KeyboardKey key)

@@ -28,25 +28,25 @@ namespace WelreLio.Panels
       HBox rangeRow;
       rangeRow = new HBox();
       rangeRow.Spacing = 5;
-      rangeRow.PackStart(new TextLabel(Localization.Get(Unscramble("", "¢\u0096ÀQ<Õá\u0017"), 0, false) + Unscramble("ù", "´\u0019\u0095`þèÞè")) {WidthRequest = 64});
+      rangeRow.PackStart(new TextLabel(Localization.GetText(Unscramble("", "¢\u0096ÀQ<Õá\u0017"), 0, false) + Unscramble("ù", "´\u0019\u0095`þèÞè")) {WidthRequest = 64});
       rangeCombo = new DropDown();
       if (Platform.IsMac) rangeCombo.MarginLeft = 8;
       rangeCombo.Items.Add(
-        Localization.Get(Unscramble("ZjfrV_\u001Ck%7!'(7\u0013\u0001\u001D\u000C", "1§Êd\u000F"), 0, false));
+        Localization.GetText(Unscramble("ZjfrV_\u001Ck%7!'(7\u0013\u0001\u001D\u000C", "1§Êd\u000F"), 0, false));
       rangeCombo.Items.Add(
-        Localization.Get(Unscramble("OA[]K4i\u001C0,\u000C\u0018\u0005,\u0006öèç", ""), 1, false));
+        Localization.GetText(Unscramble("OA[]K4i\u001C0,\u000C\u0018\u0005,\u0006öèç", ""), 1, false));
       rangeCombo.Items.Add(
-        Localization.Get(Unscramble("yWI/5:{\u000E\u0006\u001A\u001E\n\u000BÒôäþÑ", "É\u00A0Zf\u008DÀ¾õÌ"), 2, false));
+        Localization.GetText(Unscramble("yWI/5:{\u000E\u0006\u001A\u001E\n\u000BÒôäþÑ", "É\u00A0Zf\u008DÀ¾õÌ"), 2, false));
       rangeCombo.Items.Add(
-        Localization.Get(Unscramble("", "âRû«ô_u\u008Ciì"), 3, false));
+        Localization.GetText(Unscramble("", "âRû«ô_u\u008Ciì"), 3, false));
       rangeCombo.Items.Add(
-        Localization.Get(Unscramble("", "\u0004\n_¡¨u"), 4, false));
+        Localization.GetText(Unscramble("", "\u0004\n_¡¨u"), 4, false));
       rangeCombo.Items.Add(
-        Localization.Get(Unscramble("\0<\u0010\u0008\u001C\u0001RÑïá÷íÒùÍË§º", ""), 5, false));
+        Localization.GetText(Unscramble("\0<\u0010\u0008\u001C\u0001RÑïá÷íÒùÍË§º", ""), 5, false));
       rangeCombo.Items.Add(
-        Localization.Get(Unscramble("`\\0(<!r1\u000F\u0001\u0017\ròÙíëÇÚ", "\u001Bõ\u0003\u001E¬YTwðEä[\tZ"), 6, false));
+        Localization.GetText(Unscramble("`\\0(<!r1\u000F\u0001\u0017\ròÙíëÇÚ", "\u001Bõ\u0003\u001E¬YTwðEä[\tZ"), 6, false));
       rangeCombo.Items.Add(
-        Localization.Get(Unscramble("QoawmR\u0003f^2&\"#\n\u001C\u001C\u0016\t", "jë@l]º\u001AK´\u0087D"), 7, false));
+        Localization.GetText(Unscramble("QoawmR\u0003f^2&\"#\n\u001C\u001C\u0016\t", "jë@l]º\u001AK´\u0087D"), 7, false));
       rangeRow.PackStart(rangeCombo);
       rangeCombo.SelectedIndex=0;
       rangeCombo.SelectionChanged += (sender, e) => {
@@ -54,51 +54,51 @@ namespace WelreLio.Panels
       };
 
       Button rangeButton = new FlatButton(
-        Localization.Get(Unscramble("", ""), 0, false));
+        Localization.GetText(Unscramble("", ""), 0, false));
       rangeRow.PackStart(rangeButton);
       rangeButton.Clicked += OnRangeButtonClicked;
       settingsBox.PackStart(rangeRow);
 
       //////// start from
       fromRow = new HBox();
-      fromRow.PackStart(new TextLabel(Localization.Get(Unscramble("", ""), 0, false) + Unscramble("¨", "")) {WidthRequest = 64});
+      fromRow.PackStart(new TextLabel(Localization.GetText(Unscramble("", ""), 0, false) + Unscramble("¨", "")) {WidthRequest = 64});
 
       fromButton = new FlatButton(
-        Localization.Get(Unscramble("Ù÷éÏÕÚ\u009Bý¯¦", "$#rÑ\u00106ëÛ\u009B\\"), 0, false)){WidthRequest=64};
+        Localization.GetText(Unscramble("Ù÷éÏÕÚ\u009Bý¯¦", "$#rÑ\u00106ëÛ\u009B\\"), 0, false)){WidthRequest=64};
       fromRow.PackStart(fromButton, true);
       fromButton.Clicked += OnFromClicked;
       settingsBox.PackStart(fromRow);
 
       //////// end at
       toRow = new HBox();
-      toRow.PackStart(new TextLabel(Localization.Get(Unscramble("", ""), 0, false) + Unscramble("\u000B", "")) {WidthRequest = 64});
+      toRow.PackStart(new TextLabel(Localization.GetText(Unscramble("", ""), 0, false) + Unscramble("\u000B", "")) {WidthRequest = 64});
 
       toButton = new FlatButton(
-        Localization.Get(Unscramble("#\u001D\u000FéÿàµãÅÜ", "Äk`à\u0094'Éû\u0002°"), 0, false)){WidthRequest=64};
+        Localization.GetText(Unscramble("#\u001D\u000FéÿàµãÅÜ", "Äk`à\u0094'Éû\u0002°"), 0, false)){WidthRequest=64};
       toRow.PackStart(toButton, true);
       toButton.Clicked += OnToClicked;
       settingsBox.PackStart(toRow);
 
       //////// item kind
       kindRow = new HBox();
-      kindRow.PackStart(new TextLabel(Localization.Get(Unscramble("áß±§½¢ó¥\u009F\u0086\u0098b`bssPXf@0\"", "5°>\u008FQñý\u000C\u0094,y\u0015Ø"), 0, false) + Unscramble("\u0083", "Úe<=\u007F\u009D©:")) { WidthRequest = 64 });
+      kindRow.PackStart(new TextLabel(Localization.GetText(Unscramble("áß±§½¢ó¥\u009F\u0086\u0098b`bssPXf@0\"", "5°>\u008FQñý\u000C\u0094,y\u0015Ø"), 0, false) + Unscramble("\u0083", "Úe<=\u007F\u009D©:")) { WidthRequest = 64 });
 
       kindCombo = new DropDown();
       if (Platform.IsMac) kindCombo.MarginLeft=4;
       kindCombo.Items.Add(
-        Localization.Get(Unscramble("Ûõçñ×Ø\u009Dûµ¼®µµ\u0089\u008E\u009C\u008Dr&FxiAY\\X,", "\u0094t[%°ÝÖ"), 0, false));
+        Localization.GetText(Unscramble("Ûõçñ×Ø\u009Dûµ¼®µµ\u0089\u008E\u009C\u008Dr&FxiAY\\X,", "\u0094t[%°ÝÖ"), 0, false));
       kindCombo.Items.Add(
-        Localization.Get(Unscramble("", "½\u0098ï\r×d\u0090=ù"), 0, false));
+        Localization.GetText(Unscramble("", "½\u0098ï\r×d\u0090=ù"), 0, false));
       kindCombo.Items.Add(
-        Localization.Get(Unscramble("", "qAs³¡\u0093"), 0, false));
+        Localization.GetText(Unscramble("", "qAs³¡\u0093"), 0, false));
       kindCombo.Items.Add(
-        Localization.Get(Unscramble("±\u008F\u0081\u0097rs ThWKRPR## (L'\u001F\u0003\u001Bö", "ÂpÝÒä\u001F"), 0, false));
+        Localization.GetText(Unscramble("±\u008F\u0081\u0097rs ThWKRPR## (L'\u001F\u0003\u001Bö", "ÂpÝÒä\u001F"), 0, false));
       kindCombo.Items.Add(
-        Localization.Get(Unscramble("", ""), 0, false));
+        Localization.GetText(Unscramble("", ""), 0, false));
       kindCombo.Items.Add(
-        Localization.Get(Unscramble("\u001E6*\u000E\u001A\u001BX<ðÿóúÈÊËÛÈ°ä\u0094\u00A0«\u0083\u009F\u009A\u009AoL~t{C_G", "ëã[!-y\u000F<ÇKÌkhæ"), 0, false));
+        Localization.GetText(Unscramble("\u001E6*\u000E\u001A\u001BX<ðÿóúÈÊËÛÈ°ä\u0094\u00A0«\u0083\u009F\u009A\u009AoL~t{C_G", "ëã[!-y\u000F<ÇKÌkhæ"), 0, false));
       kindCombo.Items.Add(
-        Localization.Get(Unscramble("", "(½u<Ø©\u00894«"), 0, false));
+        Localization.GetText(Unscramble("", "(½u<Ø©\u00894«"), 0, false));
 
       kindCombo.SelectionChanged += (sender, e) => {
         searchText = "";
@@ -111,7 +111,7 @@ namespace WelreLio.Panels
 
       //////// note
       noteRow = new HBox();
-      Label noteLabel = new TextLabel(Localization.Get(Unscramble("", ""), 0, new string[] { 150.ToString() }))
+      Label noteLabel = new TextLabel(Localization.GetText(Unscramble("", ""), 0, new string[] { 150.ToString() }))
         {MarginLeft = 79, Wrap = WrapMode.Word, WidthRequest = 220, MarginBottom = 2};
       noteRow.PackStart(noteLabel);
       settingsBox.PackStart(noteRow);
@@ -119,8 +119,8 @@ namespace WelreLio.Panels
 
       //////// text filter
       textRow = new HBox();
-      textRow.PackStart(new TextLabel(Localization.Get(Unscramble("uKES1>\u007F\u0019+\u0012\u000C\u0017\u0013ïìþãíëÍÞß", ""), 0, false) + Unscramble("²", "S$;Õ\u001Fê")) {WidthRequest = 64});
-      textEntry = new SearchEntry() {PlaceholderText = Localization.Get(Unscramble("í£½»©\u0096Ç±\u0083\u008Agn|vGGDy_()\u00124\u0005'\u001D0\u0014èîÆàÐÂ", ""), 0, false)};
+      textRow.PackStart(new TextLabel(Localization.GetText(Unscramble("uKES1>\u007F\u0019+\u0012\u000C\u0017\u0013ïìþãíëÍÞß", ""), 0, false) + Unscramble("²", "S$;Õ\u001Fê")) {WidthRequest = 64});
+      textEntry = new SearchEntry() {PlaceholderText = Localization.GetText(Unscramble("í£½»©\u0096Ç±\u0083\u008Agn|vGGDy_()\u00124\u0005'\u001D0\u0014èîÆàÐÂ", ""), 0, false)};
       textEntry.Changed += (sender, e) => {
         searchText = textEntry.Text;
       };
@@ -141,8 +141,8 @@ namespace WelreLio.Panels
 
       //////// second filter
       secondRow = new HBox();
-      secondRow.PackStart(new TextLabel(Localization.Get(Unscramble("\u0094¨¤´\u0090\u009DÞ¶\u008ArlwsOL^CM\u0016%)?", "öW%SÚ\u0082ñ\u0016"), 0, false) + Unscramble("È", "")) {WidthRequest = 64});
-      secondEntry = new SearchEntry() {PlaceholderText = Localization.Get(Unscramble("", ""), 0, false)};
+      secondRow.PackStart(new TextLabel(Localization.GetText(Unscramble("\u0094¨¤´\u0090\u009DÞ¶\u008ArlwsOL^CM\u0016%)?", "öW%SÚ\u0082ñ\u0016"), 0, false) + Unscramble("È", "")) {WidthRequest = 64});
+      secondEntry = new SearchEntry() {PlaceholderText = Localization.GetText(Unscramble("", ""), 0, false)};
       secondEntry.Changed += (sender, e) => {
         secondFilter = secondEntry.Text;
       };
@@ -164,17 +164,17 @@ namespace WelreLio.Panels
 
       //////// pick
       pickRow = new HBox();
-      pickRow.PackStart(new TextLabel(Localization.Get(Unscramble("[ugqWX\u001Dn(%*", "\u0084®´!Ãq¤T\u0013UïÝîÐ"), 0, false) + Unscramble("\u008D", "Vð,DèÙ@»\u001Dù\r\u0081¦")) {WidthRequest = 64});
+      pickRow.PackStart(new TextLabel(Localization.GetText(Unscramble("[ugqWX\u001Dn(%*", "\u0084®´!Ãq¤T\u0013UïÝîÐ"), 0, false) + Unscramble("\u008D", "Vð,DèÙ@»\u001Dù\r\u0081¦")) {WidthRequest = 64});
       pickButton = new FlatButton(
-        Localization.Get(Unscramble("ÜðìÌØÅ\u0096þª¡", "Ï\u0098}¨Ëã"), 0, false)){WidthRequest=64};
+        Localization.GetText(Unscramble("ÜðìÌØÅ\u0096þª¡", "Ï\u0098}¨Ëã"), 0, false)){WidthRequest=64};
       pickRow.PackStart(pickButton, true);
       pickButton.Clicked += OnPickClicked;
       settingsBox.PackStart(pickRow);
 
       //////// third filter
       thirdRow = new HBox();
-      thirdRow.PackStart(new TextLabel(Localization.Get(Unscramble("C}oI_@\u0015\u0011,1%=\r", ""), 0, false) + Unscramble("c", "ûw)¼N\r")) {WidthRequest = 64});
-      thirdEntry = new SearchEntry() {PlaceholderText = Localization.Get(Unscramble("", "e?yt\u0082»Øùú:}"), 0, false)};
+      thirdRow.PackStart(new TextLabel(Localization.GetText(Unscramble("C}oI_@\u0015\u0011,1%=\r", ""), 0, false) + Unscramble("c", "ûw)¼N\r")) {WidthRequest = 64});
+      thirdEntry = new SearchEntry() {PlaceholderText = Localization.GetText(Unscramble("", "e?yt\u0082»Øùú:}"), 0, false)};
       thirdEntry.Changed += (sender, e) => {
         thirdFilter = thirdEntry.Text;
       };
@@ -195,7 +195,7 @@ namespace WelreLio.Panels
 
       //////// match mode
       matchRow = new HBox() {MarginTop = 4};
-      matchRow.PackStart(new TextLabel(Localization.Get(Unscramble("", "d¸öÎ;\u0016"), 0, false) + Unscramble("þ", "lXM²¸¤Á\u001AIû")) {WidthRequest = 64});
+      matchRow.PackStart(new TextLabel(Localization.GetText(Unscramble("", "d¸öÎ;\u0016"), 0, false) + Unscramble("þ", "lXM²¸¤Á\u001AIû")) {WidthRequest = 64});
       matchCombo = new DropDown() {WidthRequest = 64};
       if (Platform.IsMac)
       {
@@ -203,11 +203,11 @@ namespace WelreLio.Panels
         matchCombo.MarginRight = 4;
       }
       matchCombo.Items.Add(
-        Localization.Get(Unscramble("VnbvRS\0gY3%#,\u001E\u0005\u000E\u0011\u0008ñÝéçû", ""), 0, false));
+        Localization.GetText(Unscramble("VnbvRS\0gY3%#,\u001E\u0005\u000E\u0011\u0008ñÝéçû", ""), 0, false));
       matchCombo.Items.Add(
-        Localization.Get(Unscramble("", ""), 1, false));
+        Localization.GetText(Unscramble("", ""), 1, false));
       matchCombo.Items.Add(
-        Localization.Get(Unscramble("í£½»©\u0096Ç¢\u0092\u008Ei\u007F`ZAJUDM\u00115#?", "¯üAÑ¡4Ñ«§"), 2, false));
+        Localization.GetText(Unscramble("í£½»©\u0096Ç¢\u0092\u008Ei\u007F`ZAJUDM\u00115#?", "¯üAÑ¡4Ñ«§"), 2, false));
       matchRow.PackStart(matchCombo, true);
       matchCombo.SelectedIndex = 0;
       settingsBox.PackStart(matchRow);
@@ -221,17 +221,17 @@ namespace WelreLio.Panels
       sortCombo = new DropDown();
       if (Platform.IsMac) sortCombo.MarginLeft = 4;
       sortCombo.Items.Add(
-        Localization.Get(Unscramble("A\u007FQG]B\u0013\n*?<", ""), 0, false));
+        Localization.GetText(Unscramble("A\u007FQG]B\u0013\n*?<", ""), 0, false));
       sortCombo.Items.Add(
-        Localization.Get(Unscramble("", ""), 0, false));
+        Localization.GetText(Unscramble("", ""), 0, false));
       sortCombo.Items.Add(
-        Localization.Get(Unscramble("¦\u009Esecl1gY@Z!!=20\u0011\u001F \u0013ûíÜùïÐ", "¹\u0006*\u000B´¹ö\u0086e`{¼"), 0, false));
+        Localization.GetText(Unscramble("¦\u009Esecl1gY@Z!!=20\u0011\u001F \u0013ûíÜùïÐ", "¹\u0006*\u000B´¹ö\u0086e`{¼"), 0, false));
       sortCombo.WidthRequest = 145;
       sortCombo.SelectedIndex = (int)defaultSortOrder - 1;
       sortCombo.SelectionChanged += (sender, e) => {
         sortOrder = (ReportOptions.SortOrder)(sortCombo.SelectedIndex+1);
       };
-      actionRow.PackStart(new TextLabel(Localization.Get(Unscramble("", "Ê\u0091w\u0085æB2@pet/xWÂ"), 0, false) + Unscramble("ä", "\u0012ö¹\u001C9¸\u000CR")) {WidthRequest = 64});
+      actionRow.PackStart(new TextLabel(Localization.GetText(Unscramble("", "Ê\u0091w\u0085æB2@pet/xWÂ"), 0, false) + Unscramble("ä", "\u0012ö¹\u001C9¸\u000CR")) {WidthRequest = 64});
       actionRow.PackStart(sortCombo);
 
       IconButton searchButton = new IconButton(
@@ -292,7 +292,7 @@ namespace WelreLio.Panels
 
       countLabel = new TextLabel(
         resultCount.ToString() + Unscramble("×", "MºÊ%FëU ") +
-        Localization.Get(Unscramble("", "¦«\u0097»æïà*u\t\u001EÀ"), 0, false));
+        Localization.GetText(Unscramble("", "¦«\u0097»æïà*u\t\u001EÀ"), 0, false));
       footer.PackStart(countLabel);
 
       if (!Account.IsFeatureAvailable) {
@@ -305,7 +305,7 @@ namespace WelreLio.Panels
         upgradeRow.MarginTop = 40;
         PackStart(upgradeRow);
 
-        Label upgradeLabel = new TextLabel(Localization.Get(Unscramble("", "r²^Ä Í\u0082F"), 0, false)){MarginBottom=2};
+        Label upgradeLabel = new TextLabel(Localization.GetText(Unscramble("", "r²^Ä Í\u0082F"), 0, false)){MarginBottom=2};
         upgradeRow.PackStart(upgradeLabel);
 
         LinkButton upgradeButton = new LinkButton(

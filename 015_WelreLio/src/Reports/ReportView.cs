@@ -133,7 +133,7 @@ namespace WelreLio.Reports
         public void SaveReportAs()
         {
             string name = null;
-            TextInputDialog dialog = new TextInputDialog(Localization.Translate(DecodeString("o!;=+\u0014I+\u001B\u0008æøÃýïÉßÀõ£¤µ", ""), 0, false), Localization.Translate(DecodeString("äØ´¤\u00A0\u00ADÎµ\u008B\u0085\u0093v\u007F\\xMB", "»fÌÇG\u0095Æ\u001C÷\u000B"), 0, false), null, 40, (s =>
+            TextInputDialog dialog = new TextInputDialog(Localization.GetText(DecodeString("o!;=+\u0014I+\u001B\u0008æøÃýïÉßÀõ£¤µ", ""), 0, false), Localization.GetText(DecodeString("äØ´¤\u00A0\u00ADÎµ\u008B\u0085\u0093v\u007F\\xMB", "»fÌÇG\u0095Æ\u001C÷\u000B"), 0, false), null, 40, (s =>
             {
                 name = s;
             }), false);
@@ -146,14 +146,14 @@ namespace WelreLio.Reports
             {
                 if ((object) CurrentReport == null || !(existingReport.Id == CurrentReport.Id))
                 {
-                    string str = Localization.Translate(DecodeString("õË±¸¼´Ï§\u0099\u0093\u008Fr~znD", "v{ùË§.\u0018\u008Ba&2"), 0, false);
-                    if (App.Dialogs.AskQuestion(Localization.Translate(DecodeString("\u00022:!3\rD>\u000E\u001AôúæòÖÌ", ""), 0, false), Localization.Translate(DecodeString("¥\u009Bvbfo\u000CfFRL2>:.\u0004+\0\u0018\u001BíùÿøÔÎÁÛ", ""), new string[1]
+                    string str = Localization.GetText(DecodeString("õË±¸¼´Ï§\u0099\u0093\u008Fr~znD", "v{ùË§.\u0018\u008Ba&2"), 0, false);
+                    if (App.Dialogs.AskQuestion(Localization.GetText(DecodeString("\u00022:!3\rD>\u000E\u001AôúæòÖÌ", ""), 0, false), Localization.GetText(DecodeString("¥\u009Bvbfo\u000CfFRL2>:.\u0004+\0\u0018\u001BíùÿøÔÎÁÛ", ""), new string[1]
                     {
                         existingReport.DisplayName
                     }), new string[2]
                     {
                         str,
-                        Localization.Translate(DecodeString("", ""), 0, false)
+                        Localization.GetText(DecodeString("", ""), 0, false)
                     }) != str)
                         return;
                 }
@@ -232,14 +232,14 @@ namespace WelreLio.Reports
         {
             if (confirm)
             {
-                string str = Localization.Translate(DecodeString("\u008Aº¢©\u008B\u0085Ü½ddjbx", "û·Þ6D·\u0095\u0012T"), 0, false);
-                if (App.Dialogs.AskQuestion(Localization.Translate(DecodeString("", "\u0082+C>ì\u0001"), 0, false), Localization.Translate(DecodeString("\u0091¯¡·\u00AD\u0092Ã°\u009Eooe}\\ICRR0$1#7\n\u0002", "¸jB^ô"), new string[1]
+                string str = Localization.GetText(DecodeString("\u008Aº¢©\u008B\u0085Ü½ddjbx", "û·Þ6D·\u0095\u0012T"), 0, false);
+                if (App.Dialogs.AskQuestion(Localization.GetText(DecodeString("", "\u0082+C>ì\u0001"), 0, false), Localization.GetText(DecodeString("\u0091¯¡·\u00AD\u0092Ã°\u009Eooe}\\ICRR0$1#7\n\u0002", "¸jB^ô"), new string[1]
                 {
                     report.DisplayName
                 }), new string[2]
                 {
                     str,
-                    Localization.Translate(DecodeString("", "®\u0016òb\u001C¡7"), 0, false)
+                    Localization.GetText(DecodeString("", "®\u0016òb\u001C¡7"), 0, false)
                 }) != str)
                     return;
             }

@@ -43,10 +43,10 @@ public partial class SearchPanel : VBox
             base(parent, false)
         {
             _x_xxx_xx_xx___x__x__xx_ = anchorButton;
-            RadioButton anyTimeRadio = new StyledRadioButton(Localization.Translate(Decrypt("Pl`xlQ\u0002rV-", ""), 0, false));
-            RadioButton allRadio = new StyledRadioButton(Localization.Translate(Decrypt("ÖîâöÒÓ\u0080øÓ§£·±º\u0082", "à+Ó¤îthø¨Ú"), 0, false));
-            RadioButton createdBeforeRadio = new StyledRadioButton(Localization.Translate(Decrypt("7\t\u0003\u0015óü¡ÕïÁÊÆÜ¤", ""), 0, false));
-            RadioButton blankRadio = new StyledRadioButton(Localization.Translate(Decrypt("", ""), 0, false));
+            RadioButton anyTimeRadio = new StyledRadioButton(Localization.GetText(Decrypt("Pl`xlQ\u0002rV-", ""), 0, false));
+            RadioButton allRadio = new StyledRadioButton(Localization.GetText(Decrypt("ÖîâöÒÓ\u0080øÓ§£·±º\u0082", "à+Ó¤îthø¨Ú"), 0, false));
+            RadioButton createdBeforeRadio = new StyledRadioButton(Localization.GetText(Decrypt("7\t\u0003\u0015óü¡ÕïÁÊÆÜ¤", ""), 0, false));
+            RadioButton blankRadio = new StyledRadioButton(Localization.GetText(Decrypt("", ""), 0, false));
             RadioButton defaultRadio = anyTimeRadio;
             RadioButtonGroup group = blankRadio.Group;
             createdBeforeRadio.Group = group;
@@ -69,7 +69,7 @@ public partial class SearchPanel : VBox
                 MarginLeft = 20, MarginRight = 5, MarginBottom = 5
             };
             rangeRow.PackStart(____x___x__xx_x__x____);
-            rangeRow.PackStart(new StyledLabel(Localization.Translate(Decrypt("", "\\°lNÒ"), 0, false)));
+            rangeRow.PackStart(new StyledLabel(Localization.GetText(Decrypt("", "\\°lNÒ"), 0, false)));
             _x__x_xxxx__x_xxxxx__xx = new DatePicker{ Date = today + System.TimeSpan.FromDays(1), WidthRequest = 75d };
             rangeRow.PackStart(_x__x_xxxx__x_xxxxx__xx);
             ContentBox.PackStart(rangeRow);

@@ -154,7 +154,7 @@ namespace WelreLio.Stickies
                 MinWidth = 24,
                 MinHeight = 24,
                 IsFlat = true,
-                TooltipText = Localization.Translate(UnscrambleText("üÖ§¡»¼Ì¨\u0099£\u0096ixssVnUY[7-'3\u000E\u0006+\u001F\u001Cèäõ·íÈÜÐý\u00A0¾¸·±\u0095¹\u009B\u0094o~xh", ",g\u0096\u008ELÚ fº"), 0, false)
+                TooltipText = Localization.GetText(UnscrambleText("üÖ§¡»¼Ì¨\u0099£\u0096ixssVnUY[7-'3\u000E\u0006+\u001F\u001Cèäõ·íÈÜÐý\u00A0¾¸·±\u0095¹\u009B\u0094o~xh", ",g\u0096\u008ELÚ fº"), 0, false)
             };
 
             menuButton.Pressed += (sender, e) =>
@@ -180,12 +180,12 @@ namespace WelreLio.Stickies
             Menu menu = Launcher.CreateMenu();
 
             MenuItem clearItem = new MenuItem();
-            clearItem.Label = Localization.Translate(UnscrambleText("íÙÖÒª«ý\u009B\u0088¼\u0087\u0099\u0088bdg]DFJD\\0\"=7$\u000E\u000F\u0019\u0013ä¤ÒôúÇß÷Ô¬½µ¯ª±\u0084\u009C\u008Fead", "â\u0087ÑmÐ¼°M,<\n'"), 0, false);
+            clearItem.Label = Localization.GetText(UnscrambleText("íÙÖÒª«ý\u009B\u0088¼\u0087\u0099\u0088bdg]DFJD\\0\"=7$\u000E\u000F\u0019\u0013ä¤ÒôúÇß÷Ô¬½µ¯ª±\u0084\u009C\u008Fead", "â\u0087ÑmÐ¼°M,<\n'"), 0, false);
             clearItem.Sensitive = _targetThought != null;
             clearItem.Clicked += (sender, e) =>
             {
                 _targetThought = null;
-                _thoughtButton.Label = Localization.Translate(UnscrambleText("", ""), 0, false);
+                _thoughtButton.Label = Localization.GetText(UnscrambleText("", ""), 0, false);
                 ClosePopup();
                 _thoughtButton.Sensitive = _settings.State == CheckBoxState.Off;
                 _settings.Sensitive = _targetThought == null;
@@ -227,7 +227,7 @@ namespace WelreLio.Stickies
             _level = (float)_levelSlider.Value;
 
             _levelLabel.Text = string.Concat(
-                Localization.Translate(UnscrambleText("", ""), 0, false),
+                Localization.GetText(UnscrambleText("", ""), 0, false),
                 UnscrambleText("\u001F\u000C", "sâ¤*R¥\u0099Ô\u007F"),
                 $"{_level}",
                 UnscrambleText("´", "ú\u001F²ÄO\u0095Ã"));
@@ -246,7 +246,7 @@ namespace WelreLio.Stickies
             _customWidth = (float)_widthSlider.Value;
 
             _widthLabel.Text = string.Concat(
-                Localization.Translate(UnscrambleText("", "<\u0014M÷\u00861"), 0, false),
+                Localization.GetText(UnscrambleText("", "<\u0014M÷\u00861"), 0, false),
                 UnscrambleText("C\u00A0", "Î\u0099r\u009EÐãq"),
                 $"{_customWidth}");
         }
@@ -344,14 +344,14 @@ namespace WelreLio.Stickies
             _entry.MoveCaretToEnd();
 
             _thoughtButton.Label = _targetThought == null
-                ? _thoughtButton.Label = Localization.Translate(UnscrambleText("<\u0016çáûü\u008CèÙãÖª¹´²\u0095¯\u008A\u0098\u0098wmgsNFk_\\($5w3\u0002\u001A6\u0013íþôàëòÅÛÎ¥¡¤", "Êu\u0015#¯"), 0, false)
+                ? _thoughtButton.Label = Localization.GetText(UnscrambleText("<\u0016çáûü\u008CèÙãÖª¹´²\u0095¯\u008A\u0098\u0098wmgsNFk_\\($5w3\u0002\u001A6\u0013íþôàëòÅÛÎ¥¡¤", "Êu\u0015#¯"), 0, false)
                 : _targetThought.Name;
 
             _settings.State = _custom
                 ? CheckBoxState.On : CheckBoxState.Off;
 
             _levelLabel.Text = string.Concat(
-                Localization.Translate(UnscrambleText("v", "\u008CªºÕ}\u001F"), 0, false),
+                Localization.GetText(UnscrambleText("v", "\u008CªºÕ}\u001F"), 0, false),
                 UnscrambleText("56", ""),
                 $"{(int)_level}",
                 UnscrambleText("ö", "Ûòy\u008BB"));
@@ -418,7 +418,7 @@ namespace WelreLio.Stickies
                 Spacing = (Appearance.IsMacOS ? 15 : 13)
             };
 
-            TextLabel lab1 = new TextLabel(Localization.Translate(Unscramble("Ìæ÷ñËÌ\u009Cø©\u0089¡¡¹¤\u008F\u009F\u009Drfz|sMnXYS)*z\u000F\r\u0019\u0019\u00140äáö", "ëÜ\u0082=d;³$íR"), 0, false) + Unscramble("-", "vp\u0095\u009A ^")) { TextAlignment = Alignment.Center };
+            TextLabel lab1 = new TextLabel(Localization.GetText(Unscramble("Ìæ÷ñËÌ\u009Cø©\u0089¡¡¹¤\u008F\u009F\u009Drfz|sMnXYS)*z\u000F\r\u0019\u0019\u00140äáö", "ëÜ\u0082=d;³$íR"), 0, false) + Unscramble("-", "vp\u0095\u009A ^")) { TextAlignment = Alignment.Center };
             lab1.Font = lab1.Font.WithSize(18).WithWeight(FontWeight.Medium);
 
             HBox hhh = new HBox();
@@ -427,8 +427,8 @@ namespace WelreLio.Stickies
 
             _entry = new StickyEntry(Ixlerio.Editing.EntryMode.MultiLine, true, !_canEdit, true);
             _entry.TextLayout.Wrapping = Ixlerio.TextWrapping.Word;
-            _entry.Placeholder = Localization.Translate(Unscramble("ú¬\u00AD¿µ\u0086Æ®\u009F³jxv]DFJD\\0\"=7$\u000E\u000F\u0019\u0013ä¤Å÷ïÏÎúÚ¯¬\u0080»¿\u0086\u0089\u009B\u0095nmueJ@TG", "ja\u000EähÎQ"), 0, false);
-            _entry.TooltipText = Localization.Translate(Unscramble("uQ^*\"3u#\0>\u0018\nàËöôÄÚÎÂÔ«¥\u0096°\u0081\u008B\u0081\u0092ÒPdbpCiOXY\u0017%>4+\u000F\u001D", ""), 0, false);
+            _entry.Placeholder = Localization.GetText(Unscramble("ú¬\u00AD¿µ\u0086Æ®\u009F³jxv]DFJD\\0\"=7$\u000E\u000F\u0019\u0013ä¤Å÷ïÏÎúÚ¯¬\u0080»¿\u0086\u0089\u009B\u0095nmueJ@TG", "ja\u000EähÎQ"), 0, false);
+            _entry.TooltipText = Localization.GetText(Unscramble("uQ^*\"3u#\0>\u0018\nàËöôÄÚÎÂÔ«¥\u0096°\u0081\u008B\u0081\u0092ÒPdbpCiOXY\u0017%>4+\u000F\u001D", ""), 0, false);
             _entry.TextChanged += new EventHandler<Ixlerio.Editing.TextChangedEventArgs>(Entry_TextChanged);
 
             _fontSize = Math.Max(14f, _fontSize);
@@ -437,13 +437,13 @@ namespace WelreLio.Stickies
 
             vbox.PackStart(_entry);
 
-            _thoughtButton = new TextButton(Localization.Translate(Unscramble("t^_)#4t \u0001!\u0019\táÌ÷÷ÅÕÏÁÕ¬¤\u0095±¾\u008A\u0082\u0093ÕPoe[pHYQC6\u001D88+\u0002\u0004\u0007", "MMPE«\tÍ¸¿\u0001"), 0, false))
+            _thoughtButton = new TextButton(Localization.GetText(Unscramble("t^_)#4t \u0001!\u0019\táÌ÷÷ÅÕÏÁÕ¬¤\u0095±¾\u008A\u0082\u0093ÕPoe[pHYQC6\u001D88+\u0002\u0004\u0007", "MMPE«\tÍ¸¿\u0001"), 0, false))
             {
                 HeightRequest = 30,
                 WidthRequest = 200
             };
 
-            _thoughtButton.TooltipText = Localization.Translate(Unscramble("", "â´\u0085[ò"), 0, false);
+            _thoughtButton.TooltipText = Localization.GetText(Unscramble("", "â´\u0085[ò"), 0, false);
             _thoughtButton.Clicked += new EventHandler(_thoughtButton_Clicked);
 
             _thoughtButtonBox = new HBox();
@@ -451,8 +451,8 @@ namespace WelreLio.Stickies
             _thoughtButtonBox.PackStart(_thoughtButton, false);
             vbox.PackStart(_thoughtButtonBox, false);
 
-            _settings = new ToggleBox(Localization.Translate(Unscramble("\u008D¹¶²\u008A\u008BÝ»kG\u007Fc{bI]_3);?2\n/\u001B\u0018ìèé»ÉÐÏòÐÖª©¦¾\u008C¯\u009F\u0085½ic`~Z]", "G¶[pïMç"), 0, false));
-            _settings.TooltipText = Localization.Translate(Unscramble("\u001D\t\u0006\u0002\u001A\u001B\u00ADËøÖðÒÈóÞ¬¬¢¶ª\u008C\u0083\u009D¾kh|xy\u000By@_\u0002 &:9\u0016\u000E\u001C?ïõÍúò×ÏÉÌë©¢¸¯\u008B\u0099", "bk\u0011zA\u0014tÔ¶W¥"), 0, false);
+            _settings = new ToggleBox(Localization.GetText(Unscramble("\u008D¹¶²\u008A\u008BÝ»kG\u007Fc{bI]_3);?2\n/\u001B\u0018ìèé»ÉÐÏòÐÖª©¦¾\u008C¯\u009F\u0085½ic`~Z]", "G¶[pïMç"), 0, false));
+            _settings.TooltipText = Localization.GetText(Unscramble("\u001D\t\u0006\u0002\u001A\u001B\u00ADËøÖðÒÈóÞ¬¬¢¶ª\u008C\u0083\u009D¾kh|xy\u000By@_\u0002 &:9\u0016\u000E\u001C?ïõÍúò×ÏÉÌë©¢¸¯\u008B\u0099", "bk\u0011zA\u0014tÔ¶W¥"), 0, false);
 
             _settings.Clicked += new EventHandler(CheckBoxToggled);
 
@@ -469,7 +469,7 @@ namespace WelreLio.Stickies
             VBox vb2 = new VBox() { Spacing = 5 };
 
             _levelLabel = new TextLabel(string.Concat(
-                Localization.Translate(Unscramble("", "ßî\"\u0086\u008C¬.¯àýÓ"), 0, false),
+                Localization.GetText(Unscramble("", "ßî\"\u0086\u008C¬.¯àýÓ"), 0, false),
                 Unscramble("\u008C\u009D", "@\u0019%8"),
                 $"{_level}",
                 Unscramble("\u0001", "")))
@@ -492,7 +492,7 @@ namespace WelreLio.Stickies
                 Value = _level,
                 WidthRequest = 200
             };
-            _levelSlider.TooltipText = Localization.Translate(Unscramble("", "©\u0081\u009A+\u0001¢\tG]/$<ÒF_Ó"), 0, false);
+            _levelSlider.TooltipText = Localization.GetText(Unscramble("", "©\u0081\u009A+\u0001¢\tG]/$<ÒF_Ó"), 0, false);
             _levelSlider.ValueChanged += new EventHandler(Spin2_ValueChanged);
 
             HBox ttth = new HBox();
@@ -506,7 +506,7 @@ namespace WelreLio.Stickies
             var vb3 = new VBox() { Spacing = 5 };
 
             _widthLabel = new TextLabel(string.Concat(
-                Localization.Translate(Unscramble("\\vGA[\\l\u00089\u00191\u0011\t4\u001Fïíý÷éÍÄÜý©¦¢º»Í½\u009E\u008AdDa`rW", "\u0099D\"\u0018kE\u001C/ê&´¢Çz×ñ"), 0, false),
+                Localization.GetText(Unscramble("\\vGA[\\l\u00089\u00191\u0011\t4\u001Fïíý÷éÍÄÜý©¦¢º»Í½\u009E\u008AdDa`rW", "\u0099D\"\u0018kE\u001C/ê&´¢Çz×ñ"), 0, false),
                 Unscramble("áÂ", "\u0005Ñ\tûúÎl\u0017"),
                 $"{_customWidth}"))
             {
@@ -528,7 +528,7 @@ namespace WelreLio.Stickies
                 Value = _customWidth,
                 WidthRequest = 200
             };
-            _widthSlider.TooltipText = Localization.Translate(Unscramble("MyvrJK\u001D{(\u0006 \"8#\u000E\u001C\u001CòæúüóÍîØÙÓ©ªú\u008C\u008D\u009B\u0094´\u0091sc`OMF\\CW5", "\u0089Rð<ÏMÒ\u000C"), 0, false);
+            _widthSlider.TooltipText = Localization.GetText(Unscramble("MyvrJK\u001D{(\u0006 \"8#\u000E\u001C\u001CòæúüóÍîØÙÓ©ªú\u008C\u008D\u009B\u0094´\u0091sc`OMF\\CW5", "\u0089Rð<ÏMÒ\u000C"), 0, false);
             _widthSlider.ValueChanged += new EventHandler(Spin1_ValueChanged);
 
             HBox ttth2 = new HBox();
@@ -563,10 +563,10 @@ namespace WelreLio.Stickies
 
             vbox.PackStart(uiop, false);
 
-            _applyButton = new TextButton(Localization.Translate(Unscramble("èÚÛ\u00AD§¨ø\u009C\u008D¥\u009D\u008DdOjxxVJFP/)\n<=\u000F\u0005\u0016V8ããñéÃÝÕ", ",*®§\u0007\u0080×~½"), 0, false))
+            _applyButton = new TextButton(Localization.GetText(Unscramble("èÚÛ\u00AD§¨ø\u009C\u008D¥\u009D\u008DdOjxxVJFP/)\n<=\u000F\u0005\u0016V8ããñéÃÝÕ", ",*®§\u0007\u0080×~½"), 0, false))
             { HeightRequest = 30, WidthRequest = 300 };
 
-            _applyButton.TooltipText = Localization.Translate(Unscramble("ÀâóõÏÀ\u0080ôÕ\u008D¥¥½\u0098\u0083\u0083\u0091\u0089b~xwqbDUW-.~\u0010;\u000B\t\u0001\u001Bõí", ""), 1, false);
+            _applyButton.TooltipText = Localization.GetText(Unscramble("ÀâóõÏÀ\u0080ôÕ\u008D¥¥½\u0098\u0083\u0083\u0091\u0089b~xwqbDUW-.~\u0010;\u000B\t\u0001\u001Bõí", ""), 1, false);
 
             _applyButton.Clicked += new EventHandler(_apply_Clicked);
 
@@ -582,7 +582,7 @@ namespace WelreLio.Stickies
             _canvasPaneOverlay.AddChild(_pane, new Rectangle(0, 0, Width, Height));
 
             TextButton helpButton = new TextButton(Unscramble("¥³³", ""));
-            helpButton.TooltipText = Localization.Translate(Unscramble("\u0002$57\r\u000E^6\u0017ËãçÿæÍÁÓÏ¥¿»¶\u008E£\u0087\u0094\u0090kl<QEK^", "\u0010\n¶uF."), 0, false);
+            helpButton.TooltipText = Localization.GetText(Unscramble("\u0002$57\r\u000E^6\u0017ËãçÿæÍÁÓÏ¥¿»¶\u008E£\u0087\u0094\u0090kl<QEK^", "\u0010\n¶uF."), 0, false);
             helpButton.Clicked += new EventHandler(_help_Clicked);
 
             double horizPos = Appearance.IsMacOS

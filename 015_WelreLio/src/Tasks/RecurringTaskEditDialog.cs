@@ -85,20 +85,20 @@ namespace WelreLio.Tasks
             this.Content = box;
 
             // frequency
-            _frequencyLabel = new ThemedLabel(Localization.GetString(Unscramble("UabsqMEW\u0017\u0012\"- .\u0011\u000F\u001F\u001B\u001A¨ßñëÇÈÄÄ", "\u0017sÌ©Òµ"), 0, false) + Unscramble("©", "bg\u00A0)ûd"));
+            _frequencyLabel = new ThemedLabel(Localization.GetText(Unscramble("UabsqMEW\u0017\u0012\"- .\u0011\u000F\u001F\u001B\u001A¨ßñëÇÈÄÄ", "\u0017sÌ©Òµ"), 0, false) + Unscramble("©", "bg\u00A0)ûd"));
             _frequencyLabel.Font = _frequencyLabel.Font.WithWeight(FontWeight.Bold);
 
             // repetition strategy
             _frequencyCombo = new ThemedComboBox();
-            _frequencyCombo.Items.Add(RecurrenceFrequency.Once, Localization.GetString(Unscramble("°\u0082\u009F\u009Cmaas3vNQL25+;?\u0006D?\u001D\tãÿ", "\nô!Ä\u0002\u00A0ÍÕ\u001D"), 0, false));
-            _frequencyCombo.Items.Add(RecurrenceFrequency.Daily, Localization.GetString(Unscramble("UabsqMEW\u0017\u0012\"- .\u0011\u000F\u001F\u001B\u001A¨ÉõòÎÐ", "\u009Et1¼k¬q)(m\u000CZ"), 0, false));
-            _frequencyCombo.Items.Add(RecurrenceFrequency.Weekly, Localization.GetString(Unscramble("", "/Î\u0082IÝ×\u009A"), 0, false));
-            _frequencyCombo.Items.Add(RecurrenceFrequency.Monthly, Localization.GetString(Unscramble("JLAVV(&*x\u000F\u0001\u0008\u0007\u000Bòâàöù\u008DçÞÖË®¡\u00AD", "\u0008\u000Bú\u0010\\Þ"), 0, false));
-            _frequencyCombo.Items.Add(RecurrenceFrequency.Annually, Localization.GetString(Unscramble("\u00A0\u0092no}qqC\u0003f^!<\"%;\u000B\u000F\u0016TØíîäñÝ", "\u009DÛ\u001C_èÌ÷ÌÈ"), 0, false));
+            _frequencyCombo.Items.Add(RecurrenceFrequency.Once, Localization.GetText(Unscramble("°\u0082\u009F\u009Cmaas3vNQL25+;?\u0006D?\u001D\tãÿ", "\nô!Ä\u0002\u00A0ÍÕ\u001D"), 0, false));
+            _frequencyCombo.Items.Add(RecurrenceFrequency.Daily, Localization.GetText(Unscramble("UabsqMEW\u0017\u0012\"- .\u0011\u000F\u001F\u001B\u001A¨ÉõòÎÐ", "\u009Et1¼k¬q)(m\u000CZ"), 0, false));
+            _frequencyCombo.Items.Add(RecurrenceFrequency.Weekly, Localization.GetText(Unscramble("", "/Î\u0082IÝ×\u009A"), 0, false));
+            _frequencyCombo.Items.Add(RecurrenceFrequency.Monthly, Localization.GetText(Unscramble("JLAVV(&*x\u000F\u0001\u0008\u0007\u000Bòâàöù\u008DçÞÖË®¡\u00AD", "\u0008\u000Bú\u0010\\Þ"), 0, false));
+            _frequencyCombo.Items.Add(RecurrenceFrequency.Annually, Localization.GetText(Unscramble("\u00A0\u0092no}qqC\u0003f^!<\"%;\u000B\u000F\u0016TØíîäñÝ", "\u009DÛ\u001C_èÌ÷ÌÈ"), 0, false));
 
             _frequencyCombo.SelectionChanged += OnLayoutChanged;
 
-            _intervalLabel = new ThemedLabel(Localization.GetString(Unscramble("", "ðÁ\u0017àWF"), 0, false) + Unscramble("Í", "\nóÏ*¥Q¤\u0098V"));
+            _intervalLabel = new ThemedLabel(Localization.GetText(Unscramble("", "ðÁ\u0017àWF"), 0, false) + Unscramble("Í", "\nóÏ*¥Q¤\u0098V"));
             _intervalLabel.Font = _intervalLabel.Font.WithWeight(FontWeight.Bold);
 
             // time
@@ -115,28 +115,28 @@ namespace WelreLio.Tasks
             _intervalBox.PackStart(_intervalUnitLabel);
 
             // weekly
-            _weekdaysLabel = new ThemedLabel(Localization.GetString(Unscramble("ÐâÿüÌÎÀÐ\u0092\u0091¯²\u00AD\u00AD\u0094\u0088\u009A\u0098f$C}oCL@t,", "\u009D¨²\u008B9I["), 0, false) + Unscramble("u", ""));
+            _weekdaysLabel = new ThemedLabel(Localization.GetText(Unscramble("ÐâÿüÌÎÀÐ\u0092\u0091¯²\u00AD\u00AD\u0094\u0088\u009A\u0098f$C}oCL@t,", "\u009D¨²\u008B9I["), 0, false) + Unscramble("u", ""));
             _weekdaysLabel.Font = _weekdaysLabel.Font.WithWeight(FontWeight.Bold);
 
-            CheckBox sun = new ThemedCheckBox(Localization.GetString(Unscramble(".èåêúôÊÎ\u009Cë¥¤»§®\u0086\u0084\u0092\u009D.AggoWfTLK#?\u0007.\u000C\r\u0011\u000E", "\u0008eg¥aw\u001C"), 0, false));
+            CheckBox sun = new ThemedCheckBox(Localization.GetText(Unscramble(".èåêúôÊÎ\u009Cë¥¤»§®\u0086\u0084\u0092\u009D.AggoWfTLK#?\u0007.\u000C\r\u0011\u000E", "\u0008eg¥aw\u001C"), 0, false));
             sun.Toggled += OnDayToggled;
             _dayCheckBoxes.Add(DayOfWeek.Sunday, sun);
-            CheckBox mon = new ThemedCheckBox(Localization.GetString(Unscramble("ÂôÉÎÞÐ®¢à\u0087¹\u0080\u009F\u0083\u008Aeimp2eCCKK\n( /\u0007\u001B=\u0018\u0010áíê", ":r\u0096S\u0088"), 0, false));
+            CheckBox mon = new ThemedCheckBox(Localization.GetText(Unscramble("ÂôÉÎÞÐ®¢à\u0087¹\u0080\u009F\u0083\u008Aeimp2eCCKK\n( /\u0007\u001B=\u0018\u0010áíê", ":r\u0096S\u0088"), 0, false));
             mon.Toggled += OnDayToggled;
             _dayCheckBoxes.Add(DayOfWeek.Monday, mon);
-            CheckBox tue = new ThemedCheckBox(Localization.GetString(Unscramble("~XUZ*$:>L;\u0015\u0014\u000B÷þöôÂÍ\u0081ðÔ¶¸¦\u0095\u0085\u0093\u009A\u0090\u008EP~wjDFW", "zm\u0007;1\u0093Õaâ"), 0, false));
+            CheckBox tue = new ThemedCheckBox(Localization.GetText(Unscramble("~XUZ*$:>L;\u0015\u0014\u000B÷þöôÂÍ\u0081ðÔ¶¸¦\u0095\u0085\u0093\u009A\u0090\u008EP~wjDFW", "zm\u0007;1\u0093Õaâ"), 0, false));
             tue.Toggled += OnDayToggled;
             _dayCheckBoxes.Add(DayOfWeek.Tuesday, tue);
-            CheckBox wed = new ThemedCheckBox(Localization.GetString(Unscramble("~9<q*57\u0018?991.", "Ó|»ZÙ£8\u0097ÉÔÑcd\u0007"), 0, false));
+            CheckBox wed = new ThemedCheckBox(Localization.GetText(Unscramble("~9<q*57\u0018?991.", "Ó|»ZÙ£8\u0097ÉÔÑcd\u0007"), 0, false));
             wed.Toggled += OnDayToggled;
             _dayCheckBoxes.Add(DayOfWeek.Wednesday, wed);
-            CheckBox thu = new ThemedCheckBox(Localization.GetString(Unscramble("bT).>0\u000E\u0002@'\u0019àÿãêúÈÎÑ\u0095\u0084\u00A0¢¤ª©\u0089\u0087\u008Eg{D\u007FkW_W[8", ""), 0, false));
+            CheckBox thu = new ThemedCheckBox(Localization.GetText(Unscramble("bT).>0\u000E\u0002@'\u0019àÿãêúÈÎÑ\u0095\u0084\u00A0¢¤ª©\u0089\u0087\u008Eg{D\u007FkW_W[8", ""), 0, false));
             thu.Toggled += OnDayToggled;
             _dayCheckBoxes.Add(DayOfWeek.Thursday, thu);
-            CheckBox fri = new ThemedCheckBox(Localization.GetString(Unscramble("·\u0083\u009C\u009Dln`p2qORMM4(:8\u0007G6\u001E\u000CöøßÿÕÜÊÄû¶¢¶¸\u0099", "\u0098\u001FT×Ý"), 0, false));
+            CheckBox fri = new ThemedCheckBox(Localization.GetText(Unscramble("·\u0083\u009C\u009Dln`p2qORMM4(:8\u0007G6\u001E\u000CöøßÿÕÜÊÄû¶¢¶¸\u0099", "\u0098\u001FT×Ý"), 0, false));
             fri.Toggled += OnDayToggled;
             _dayCheckBoxes.Add(DayOfWeek.Friday, fri);
-            CheckBox sat = new ThemedCheckBox(Localization.GetString(Unscramble("D~s@@ZT$f\u001D3>\u0011\u0019\0\u001Cîäë»ÚÊØÂÌó£¹\u00A0¾\u0090º\u0091\u0083\u008Btiub", ""), 0, false));
+            CheckBox sat = new ThemedCheckBox(Localization.GetText(Unscramble("D~s@@ZT$f\u001D3>\u0011\u0019\0\u001Cîäë»ÚÊØÂÌó£¹\u00A0¾\u0090º\u0091\u0083\u008Btiub", ""), 0, false));
             sat.Toggled += OnDayToggled;
             _dayCheckBoxes.Add(DayOfWeek.Saturday, sat);
 
@@ -150,7 +150,7 @@ namespace WelreLio.Tasks
             _weekdaysBox.PackStart(sat);
 
             // monthly
-            _monthlyLabel = new ThemedLabel(Localization.GetString(Unscramble("xÎØ×ÙÙåã÷ÝöôÆÇÞÔÕÉÎ", ""), 0, false) + Unscramble("G", ""));
+            _monthlyLabel = new ThemedLabel(Localization.GetText(Unscramble("xÎØ×ÙÙåã÷ÝöôÆÇÞÔÕÉÎ", ""), 0, false) + Unscramble("G", ""));
             _monthlyLabel.Font = _monthlyLabel.Font.WithWeight(FontWeight.Bold);
 
             // Sets the functions to be executed when a radio button is selected.
@@ -159,14 +159,14 @@ namespace WelreLio.Tasks
 
             _monthlyDayNumberRadio = new ThemedRadioButton
             {
-                Label = Localization.GetString(Unscramble("Øú÷ÄÄÆØØê\u0099·º\u0095\u0095\u009C\u0090\u0092gn<]A^aSq,$%0", "ðQxÑÙá"), 0, false),
+                Label = Localization.GetText(Unscramble("Øú÷ÄÄÆØØê\u0099·º\u0095\u0095\u009C\u0090\u0092gn<]A^aSq,$%0", "ðQxÑÙá"), 0, false),
                 Group = _monthlyGroup,
                 Tag = MonthlyRecurrenceMode.DayNumber
             };
 
             _monthlyWeekPatternRadio = new ThemedRadioButton
             {
-                Label = Localization.GetString(Unscramble("»\u009F\u0090``ztD\u0006}S^19 <\u000E\u0004\u000B[8âóÞþÈÃÈß", ""), 0, false),
+                Label = Localization.GetText(Unscramble("»\u009F\u0090``ztD\u0006}S^19 <\u000E\u0004\u000B[8âóÞþÈÃÈß", ""), 0, false),
                 Group = _monthlyGroup,
                 Tag = MonthlyRecurrenceMode.WeeklyPattern
             };
@@ -175,7 +175,7 @@ namespace WelreLio.Tasks
             _monthlyBox.PackStart(_monthlyDayNumberRadio);
             _monthlyBox.PackStart(_monthlyWeekPatternRadio);
 
-            _startLabel = new ThemedLabel(Localization.GetString(Unscramble("j,!66\u0008\u0006\nX/áèçëÒÂÀÖÙí\u0099¥¹\u00AD\u0092\u009E»\u0095", ""), 0, false) + Unscramble("¹", ""));
+            _startLabel = new ThemedLabel(Localization.GetText(Unscramble("j,!66\u0008\u0006\nX/áèçëÒÂÀÖÙí\u0099¥¹\u00AD\u0092\u009E»\u0095", ""), 0, false) + Unscramble("¹", ""));
             _startLabel.Font = _startLabel.Font.WithWeight(FontWeight.Bold);
 
             _startDatePicker = new DatePicker
@@ -186,14 +186,14 @@ namespace WelreLio.Tasks
             _startDatePicker.DateChanged += OnValueChanged;
 
             // end date and time.
-            _endLabel = new ThemedLabel(Localization.GetString(Unscramble("\u0010\"?<\u000C\u000E\0\u0010RÑïòííÔÈÚØ§ç\u0095¹º\u0096", ""), 0, false) + Unscramble("S", ""));
+            _endLabel = new ThemedLabel(Localization.GetText(Unscramble("\u0010\"?<\u000C\u000E\0\u0010RÑïòííÔÈÚØ§ç\u0095¹º\u0096", ""), 0, false) + Unscramble("S", ""));
             _endLabel.Font = _endLabel.Font.WithWeight(FontWeight.Bold);
 
             _endGroup = new RadioButtonGroup();
             _endGroup.ActiveRadioButtonChanged += OnLayoutChanged;
-            _noEndRadio = new ThemedRadioButton { Label = Localization.GetString(Unscramble("øÚ×¤¤¦¸¸Ê¹\u0097\u009Atz}ssGN\u001Cw%1+'", "þ\u0011ÂÙ@äÜ"), 0, false), Group = _endGroup, Tag = RecurrenceEnd.NoEnd };
-            _endAfterCountRadio = new ThemedRadioButton { Label = Localization.GetString(Unscramble("ºÈî", "ÙgÞ1\u009D@"), 0, false), Group = _endGroup, Tag = RecurrenceEnd.ByCount };
-            _endByDateRadio = new ThemedRadioButton { Label = Localization.GetString(Unscramble("8á", "¾HÏXºÉz"), 0, false), Group = _endGroup, Tag = RecurrenceEnd.ByDate };
+            _noEndRadio = new ThemedRadioButton { Label = Localization.GetText(Unscramble("øÚ×¤¤¦¸¸Ê¹\u0097\u009Atz}ssGN\u001Cw%1+'", "þ\u0011ÂÙ@äÜ"), 0, false), Group = _endGroup, Tag = RecurrenceEnd.NoEnd };
+            _endAfterCountRadio = new ThemedRadioButton { Label = Localization.GetText(Unscramble("ºÈî", "ÙgÞ1\u009D@"), 0, false), Group = _endGroup, Tag = RecurrenceEnd.ByCount };
+            _endByDateRadio = new ThemedRadioButton { Label = Localization.GetText(Unscramble("8á", "¾HÏXºÉz"), 0, false), Group = _endGroup, Tag = RecurrenceEnd.ByDate };
 
             _endCountEntry = new ThemedTextEntry();
             _endCountEntry.WidthRequest = 30;
@@ -210,14 +210,14 @@ namespace WelreLio.Tasks
             HBox x_time = new HBox();
             horiBox.PackStart(_endAfterCountRadio);
             horiBox.PackStart(_endCountEntry);
-            horiBox.PackStart(new ThemedLabel(Localization.GetString(Unscramble("%á\u0086\u009A\u0083\u008Dëú", "n5A9ÑyÞ¶"), 0, false)));
+            horiBox.PackStart(new ThemedLabel(Localization.GetText(Unscramble("%á\u0086\u009A\u0083\u008Dëú", "n5A9ÑyÞ¶"), 0, false)));
             x_time.PackStart(_endByDateRadio);
             x_time.PackStart(_endDatePicker);
             _endBox.PackStart(_noEndRadio);
             _endBox.PackStart(horiBox);
             _endBox.PackStart(x_time);
 
-            _summaryTitleLabel = new ThemedLabel(Localization.GetString(Unscramble("=>Ú^Ú\u00A0Ù½˜µú·\u008Eà·À t5", "xé.H@â\u0097="), 0, false) + Unscramble("_", "\nr\u008A^\u00A0é\u009Cí\u001BÄ¥¡"));
+            _summaryTitleLabel = new ThemedLabel(Localization.GetText(Unscramble("=>Ú^Ú\u00A0Ù½˜µú·\u008Eà·À t5", "xé.H@â\u0097="), 0, false) + Unscramble("_", "\nr\u008A^\u00A0é\u009Cí\u001BÄ¥¡"));
             _summaryTitleLabel.Font = _summaryTitleLabel.Font.WithWeight(FontWeight.Bold);
 
             _summaryLabel = new ThemedLabel();
@@ -309,11 +309,11 @@ namespace WelreLio.Tasks
 
                 if (_model.Frequency == RecurrenceFrequency.Daily)
                 {
-                    _intervalUnitLabel.Text = Localization.GetString(Unscramble("!\u0015îïýññÃ\u0083æÞ¡¼¢¥»\u008B\u008F\u0096ÔFhid", ""), 0, false);
+                    _intervalUnitLabel.Text = Localization.GetText(Unscramble("!\u0015îïýññÃ\u0083æÞ¡¼¢¥»\u008B\u008F\u0096ÔFhid", ""), 0, false);
                 }
                 else if (_model.Frequency == RecurrenceFrequency.Weekly)
                 {
-                    _intervalUnitLabel.Text = Localization.GetString(Unscramble(".èåêúôÊÎ\u009Cë¥¤»§®\u0086\u0084\u0092\u009D.PkpwP", "%k\u008E[¦ü/Á"), 0, false);
+                    _intervalUnitLabel.Text = Localization.GetText(Unscramble(".èåêúôÊÎ\u009Cë¥¤»§®\u0086\u0084\u0092\u009D.PkpwP", "%k\u008E[¦ü/Á"), 0, false);
 
                     rowNo++;
                     _layoutTable.Add(_weekdaysLabel, 0, rowNo, 1, 1, false, false, WidgetPlacement.End, DefaultPlacement);
@@ -322,7 +322,7 @@ namespace WelreLio.Tasks
                 }
                 else if (_model.Frequency == RecurrenceFrequency.Monthly)
                 {
-                    _intervalUnitLabel.Text = Localization.GetString(Unscramble(".èåêúôÊÎ\u009Cë¥¤»§®\u0086\u0084\u0092\u009D.'!(4/=9\u0010'8%3WiomízY", "ãs\u001B(X\u0018Í\u0003ó\u0083'3¸"), 0, false);
+                    _intervalUnitLabel.Text = Localization.GetText(Unscramble(".èåêúôÊÎ\u009Cë¥¤»§®\u0086\u0084\u0092\u009D.'!(4/=9\u0010'8%3WiomízY", "ãs\u001B(X\u0018Í\u0003ó\u0083'3¸"), 0, false);
 
                     rowNo++;
                     _layoutTable.Add(_monthlyLabel, 0, rowNo, 1, 1, false, false, WidgetPlacement.End, DefaultPlacement);
@@ -331,7 +331,7 @@ namespace WelreLio.Tasks
                 }
                 else if (_model.Frequency == RecurrenceFrequency.Annually)
                 {
-                    _intervalUnitLabel.Text = Localization.GetString(Unscramble("Gg\u008Bt\u0080vc1\u0089Ç¡ª\u00B4¿½Ð@äñø;-7/\0\u00129??1ã\u0083f½\u0080\u0081", ""), 0, false);
+                    _intervalUnitLabel.Text = Localization.GetText(Unscramble("Gg\u008Bt\u0080vc1\u0089Ç¡ª\u00B4¿½Ð@äñø;-7/\0\u00129??1ã\u0083f½\u0080\u0081", ""), 0, false);
                 }
 
                 rowNo++;

@@ -51,7 +51,7 @@ public class MainWindow : WindowWithMenu
     {
         return new MarkdownViewer(title, null)
         {
-            TooltipText = Localization.Translate(description, 0, false), WidthRequest = 24, HeightRequest = 24,
+            TooltipText = Localization.GetText(description, 0, false), WidthRequest = 24, HeightRequest = 24,
         };
     }
 
@@ -63,10 +63,10 @@ public class MainWindow : WindowWithMenu
         _ContentHtml.OnClickProperty = new Ixlerio.WrapperView.ClickHandler(ContentHtmlOnOnClickProperty);
         _ContentHtml.NavigationRequested += ContentHtmlOnNavigationRequested;
         
-        Title = Localization.Translate(GenerationString("", "44\u0005pÛã\u0017¿°"), 0, false);
-        base.InitWindow(Localization.Translate(GenerationString("2\u0002\nñãý´àØßÚÄ", "Þ\\\u008D§Bsñ. "), 0, false), new string[]
+        Title = Localization.GetText(GenerationString("", "44\u0005pÛã\u0017¿°"), 0, false);
+        base.InitWindow(Localization.GetText(GenerationString("2\u0002\nñãý´àØßÚÄ", "Þ\\\u008D§Bsñ. "), 0, false), new string[]
                                                    {
-                                                       Localization.Translate(GenerationString(")\u0007\rôèà»ßÂÄÒÝÓ", "?,\u0012íµòNÝÐ÷Ñ×îY"), 0, false)
+                                                       Localization.GetText(GenerationString(")\u0007\rôèà»ßÂÄÒÝÓ", "?,\u0012íµòNÝÐ÷Ñ×îY"), 0, false)
                                                    });
         
         HBox content = new HBox();
@@ -79,8 +79,8 @@ public class MainWindow : WindowWithMenu
         content.PackStart(contentRight);
 
         #region Colors
-        contentLeft.PackStart(new IconDescriptionRow(Localization.Translate(GenerationString("", ""), 0, false)));
-        var recentsHeader = new IconDescriptionRow(Localization.Translate(GenerationString("ÖðÁËÁÒ\u0092\u008D¥¥½¬²\u0085\u0091\u0096f$RwsI_G", "K] É½\u000FÒp÷"), 0, false))
+        contentLeft.PackStart(new IconDescriptionRow(Localization.GetText(GenerationString("", ""), 0, false)));
+        var recentsHeader = new IconDescriptionRow(Localization.GetText(GenerationString("ÖðÁËÁÒ\u0092\u008D¥¥½¬²\u0085\u0091\u0096f$RwsI_G", "K] É½\u000FÒp÷"), 0, false))
         {
             MarginTop = 20
         };
@@ -103,7 +103,7 @@ public class MainWindow : WindowWithMenu
         #endregion
         
         #region MenuTop
-        var middleTopHeader = new IconDescriptionRow(Localization.Translate(GenerationString("½hicyz\ne]M%4\u001A=9\u000E\u000F_0\u001AçéýõÅúÙÍÛ¶", "]£\u001AÞD!²QbÉ"), 0, false))
+        var middleTopHeader = new IconDescriptionRow(Localization.GetText(GenerationString("½hicyz\ne]M%4\u001A=9\u000E\u000F_0\u001AçéýõÅúÙÍÛ¶", "]£\u001AÞD!²QbÉ"), 0, false))
         {
             MarginTop = 20
         };
@@ -115,9 +115,9 @@ public class MainWindow : WindowWithMenu
             WidthRequest = 150,
             HeightRequest = (ApplicationConfig.isLinux ? 74 : 77)
         };
-        _MenuTop.Items.Insert(0, ThemeConfig.Scales[2], Localization.Translate(GenerationString("§%119§", "Ð\u000C0$á0\u0085\u0088áÂ)¢Ø"), 0, false));
-        _MenuTop.Items.Insert(0, ThemeConfig.Scales[1], Localization.Translate(GenerationString("§%120§", "\u0088°³U/"), 0, false));
-        _MenuTop.Items.Insert(0, ThemeConfig.Scales[0], Localization.Translate(GenerationString("§%121§", "ª,<3~Ññw\r~"), 0, false));
+        _MenuTop.Items.Insert(0, ThemeConfig.Scales[2], Localization.GetText(GenerationString("§%119§", "Ð\u000C0$á0\u0085\u0088áÂ)¢Ø"), 0, false));
+        _MenuTop.Items.Insert(0, ThemeConfig.Scales[1], Localization.GetText(GenerationString("§%120§", "\u0088°³U/"), 0, false));
+        _MenuTop.Items.Insert(0, ThemeConfig.Scales[0], Localization.GetText(GenerationString("§%121§", "ª,<3~Ññw\r~"), 0, false));
         UpdateMenuTopFromConfig();
         _MenuTop.SelectionChanged += MainMenuItemClicked;
         contentLeft.PackStart(_MenuTop);
@@ -126,7 +126,7 @@ public class MainWindow : WindowWithMenu
         
         
         #region Bottom menu
-        var bottomMenuHeader = new IconDescriptionRow(Localization.Translate(GenerationString("F`q{qB\u0002}U5-<\u00025\u0001\u0006\u0017WÐõë÷éÊÆÅì×£\u00A0±¨", ""), 0, false));
+        var bottomMenuHeader = new IconDescriptionRow(Localization.GetText(GenerationString("F`q{qB\u0002}U5-<\u00025\u0001\u0006\u0017WÐõë÷éÊÆÅì×£\u00A0±¨", ""), 0, false));
         bottomMenuHeader.Font = recentsHeader.Font.WithWeight(FontWeight.Bold);
         
         HBox tem3 = new HBox
@@ -220,13 +220,13 @@ public class MainWindow : WindowWithMenu
         string title = "";
         switch (kind)
         {
-            case ElementKind.Body: title = Localization.Translate(GenerationString("§%177§", "\u0015|lWÉ\u0008"), 0, false); break;
-            case ElementKind.Title: title = Localization.Translate(GenerationString("§%178§", "[âA²³ç½"), 0, false); break;
-            case ElementKind.Heading1: title = Localization.Translate(GenerationString("ÕñþÊÂÓ\u0095\u008C¦¤²\u00AD±\u0084\u0096\u0097g'Cb|QEGV$", ""), 0, false); break;
-            case ElementKind.Heading2: title = Localization.Translate(GenerationString("ÒôÅÇÝÞî\u0089¡¡¹\u0090¾\u0099\u009Dmb ]yBNXVXw", "bxÉñæ\u0012(¡&Fw"), 0, false); break;
-            case ElementKind.Heading3: title = Localization.Translate(GenerationString("QuBF^_\u0011\u0008\" >\u0011=\u0018\u0012\u0013à¢ÛÿÀÌÆØÚö", "9\u0004ëëQÝúí"), 0, false); break;
-            case ElementKind.Quote: title = Localization.Translate(GenerationString("DnoysD\u0004\u007FWK#>\03\u0007\u0004\u0015Y6àí÷óÏÏ\u009C", "¸IU¨v\u001F³Dè«"), 0, false); break;
-            case ElementKind.Code: title = Localization.Translate(GenerationString("hZ[-'(x\u0013\u000B\u001F\u0017\nÔïëøù\u008DâÔÙÛ¯£³ï", "dõ`q\u0095·EÕÍf¾"), 0, false); break;
+            case ElementKind.Body: title = Localization.GetText(GenerationString("§%177§", "\u0015|lWÉ\u0008"), 0, false); break;
+            case ElementKind.Title: title = Localization.GetText(GenerationString("§%178§", "[âA²³ç½"), 0, false); break;
+            case ElementKind.Heading1: title = Localization.GetText(GenerationString("ÕñþÊÂÓ\u0095\u008C¦¤²\u00AD±\u0084\u0096\u0097g'Cb|QEGV$", ""), 0, false); break;
+            case ElementKind.Heading2: title = Localization.GetText(GenerationString("ÒôÅÇÝÞî\u0089¡¡¹\u0090¾\u0099\u009Dmb ]yBNXVXw", "bxÉñæ\u0012(¡&Fw"), 0, false); break;
+            case ElementKind.Heading3: title = Localization.GetText(GenerationString("QuBF^_\u0011\u0008\" >\u0011=\u0018\u0012\u0013à¢ÛÿÀÌÆØÚö", "9\u0004ëëQÝúí"), 0, false); break;
+            case ElementKind.Quote: title = Localization.GetText(GenerationString("DnoysD\u0004\u007FWK#>\03\u0007\u0004\u0015Y6àí÷óÏÏ\u009C", "¸IU¨v\u001F³Dè«"), 0, false); break;
+            case ElementKind.Code: title = Localization.GetText(GenerationString("hZ[-'(x\u0013\u000B\u001F\u0017\nÔïëøù\u008DâÔÙÛ¯£³ï", "dõ`q\u0095·EÕÍf¾"), 0, false); break;
         }
 
         MenuItem item = new MenuItem(title);
@@ -234,7 +234,7 @@ public class MainWindow : WindowWithMenu
         menu.Items.Add(item);
         menu.Items.Add(MenuIO.CreateSeparator());
 
-        item = new MenuItem(Localization.Translate(GenerationString("]IFBZ[m\u0004>,:\u00159\u001C\u001Eïì¾ÑñËØ", "0´KèM\u008E²É"), 0, false) + GenerationString("¿¬", "\nx|\u0086ÅÐï\u001B^×÷") + Config.GetCss(kind));
+        item = new MenuItem(Localization.GetText(GenerationString("]IFBZ[m\u0004>,:\u00159\u001C\u001Eïì¾ÑñËØ", "0´KèM\u008E²É"), 0, false) + GenerationString("¿¬", "\nx|\u0086ÅÐï\u001B^×÷") + Config.GetCss(kind));
         item.Clicked += delegate
         {
             CssEditorWindow editor = new CssEditorWindow(mainContent, Config.GetCss(kind), null, new Point(e.X, e.Y));
@@ -247,7 +247,7 @@ public class MainWindow : WindowWithMenu
         };
         menu.Items.Add(item);
 
-        item = new MenuItem(Localization.Translate(GenerationString("y-*>6\u0007I \u001A\u0008æùÅðúËÈ\u009Aì§\u00A0·¿ª", ""), 0, false));
+        item = new MenuItem(Localization.GetText(GenerationString("y-*>6\u0007I \u001A\u0008æùÅðúËÈ\u009Aì§\u00A0·¿ª", ""), 0, false));
         item.SubMenu = new ContextMenu();
         menu.Items.Add(item);
         MenuItemCollection weightItems = item.SubMenu.Items;
@@ -267,11 +267,11 @@ public class MainWindow : WindowWithMenu
 
         if (kind >= ElementKind.Title && kind <= ElementKind.Code)
         {
-            item = new MenuItem(Localization.Translate(GenerationString("¸mj~vG\t`ZH&9\u00050:\u000B\u0008Z8íåÿå", ""), 0, false));
+            item = new MenuItem(Localization.GetText(GenerationString("¸mj~vG\t`ZH&9\u00050:\u000B\u0008Z8íåÿå", ""), 0, false));
             item.SubMenu = new ContextMenu();
             menu.Items.Add(item);
             MenuItemCollection backgroundItems = item.SubMenu.Items;
-            var defaultBackground = CheckMenuItem.Create(Localization.Translate(GenerationString("", "Ã\u007Ft\u0015"), 0, false), false);
+            var defaultBackground = CheckMenuItem.Create(Localization.GetText(GenerationString("", "Ã\u007Ft\u0015"), 0, false), false);
             defaultBackground.Clicked += delegate
             {
                 Config.SetBackgroundColor(kind, null);
@@ -280,7 +280,7 @@ public class MainWindow : WindowWithMenu
             bool hasNoBackground = !Config.GetBackgroundColor(kind).HasValue;
             defaultBackground.Checked = hasNoBackground;
             backgroundItems.Add(defaultBackground);
-            var customBackground = CheckMenuItem.Create(Localization.Translate(GenerationString("", "¦4\u0016çyÖÌmj:"), 0, false), false);
+            var customBackground = CheckMenuItem.Create(Localization.GetText(GenerationString("", "¦4\u0016çyÖÌmj:"), 0, false), false);
             customBackground.Clicked += delegate
             {
                 ShowBackgroundPicker(kind);
@@ -289,8 +289,8 @@ public class MainWindow : WindowWithMenu
             backgroundItems.Add(customBackground);
             XwtUtils.AdjustMenu(item.SubMenu);
 
-            item = new MenuItem(Localization.Translate(GenerationString("", "MdÚÇ!¨ªe/\u0012{.×"), 0, false));
-            string defaultLabel = Localization.Translate(GenerationString("", ""), 0, false);
+            item = new MenuItem(Localization.GetText(GenerationString("", "MdÚÇ!¨ªe/\u0012{.×"), 0, false));
+            string defaultLabel = Localization.GetText(GenerationString("", ""), 0, false);
             item.SubMenu = new ContextMenu();
             menu.Items.Add(item);
             MenuItemCollection spacingItems = item.SubMenu.Items;
@@ -309,7 +309,7 @@ public class MainWindow : WindowWithMenu
             }
             XwtUtils.AdjustMenu(item.SubMenu);
 
-            var italicItem = CheckMenuItem.Create(Localization.Translate(GenerationString("", ""), 0, false), false);
+            var italicItem = CheckMenuItem.Create(Localization.GetText(GenerationString("", ""), 0, false), false);
             italicItem.Checked = Config.IsItalic(kind);
             italicItem.Clicked += delegate
             {
@@ -318,7 +318,7 @@ public class MainWindow : WindowWithMenu
             };
             menu.Items.Add(italicItem);
 
-            var underlineItem = CheckMenuItem.Create(Localization.Translate(GenerationString("\"\u0004\u0015\u0017íî¾ÙñÑÉÀî©\u00AD¢³ó¥\u0087\u009Eº`x|", "P\u00A0T!m\u0012q\u008Aß\u007F8ªô\t"), 0, false), false);
+            var underlineItem = CheckMenuItem.Create(Localization.GetText(GenerationString("\"\u0004\u0015\u0017íî¾ÙñÑÉÀî©\u00AD¢³ó¥\u0087\u009Eº`x|", "P\u00A0T!m\u0012q\u008Aß\u007F8ªô\t"), 0, false), false);
             underlineItem.Checked = Config.IsUnderlined(kind);
             underlineItem.Clicked += delegate
             {
@@ -331,7 +331,7 @@ public class MainWindow : WindowWithMenu
         if (kind != ElementKind.Body)
         {
             menu.Items.Add(MenuIO.CreateSeparator());
-            var alignItem = CheckMenuItem.Create(Localization.Translate(GenerationString("EanzrC\u0005|V4\"=\u00014\u0006\u0007\u0014V3ãëàÑ×ÚÄÞØ¼", "X\u009C¯\\óß7.Úy"), 0, false), false);
+            var alignItem = CheckMenuItem.Create(Localization.GetText(GenerationString("EanzrC\u0005|V4\"=\u00014\u0006\u0007\u0014V3ãëàÑ×ÚÄÞØ¼", "X\u009C¯\\óß7.Úy"), 0, false), false);
             alignItem.Clicked += delegate
             {
                 Config.SetAlignment(kind, ElementAlignment.Left);
@@ -340,7 +340,7 @@ public class MainWindow : WindowWithMenu
             alignItem.Checked = Config.GetAlignment(kind) == ElementAlignment.Left;
             menu.Items.Add(alignItem);
 
-            alignItem = CheckMenuItem.Create(Localization.Translate(GenerationString("", ""), 0, false), false);
+            alignItem = CheckMenuItem.Create(Localization.GetText(GenerationString("", ""), 0, false), false);
             alignItem.Clicked += delegate
             {
                 Config.SetAlignment(kind, ElementAlignment.Center);
@@ -349,7 +349,7 @@ public class MainWindow : WindowWithMenu
             alignItem.Checked = Config.GetAlignment(kind) == ElementAlignment.Center;
             menu.Items.Add(alignItem);
 
-            alignItem = CheckMenuItem.Create(Localization.Translate(GenerationString("", ""), 0, false), false);
+            alignItem = CheckMenuItem.Create(Localization.GetText(GenerationString("", ""), 0, false), false);
             alignItem.Clicked += delegate
             {
                 Config.SetAlignment(kind, ElementAlignment.Right);
@@ -360,7 +360,7 @@ public class MainWindow : WindowWithMenu
 
             menu.Items.Add(MenuIO.CreateSeparator());
 
-            var lineAboveItem = CheckMenuItem.Create(Localization.Translate(GenerationString("", "\u00A0WbìT>\u0085ºÖn\u000FJ"), 0, false), false);
+            var lineAboveItem = CheckMenuItem.Create(Localization.GetText(GenerationString("", "\u00A0WbìT>\u0085ºÖn\u000FJ"), 0, false), false);
             lineAboveItem.Clicked += delegate
             {
                 SeparatorLines lines = Config.GetSeparatorLines(kind);
@@ -386,7 +386,7 @@ public class MainWindow : WindowWithMenu
             lineAboveItem.Checked = Config.GetSeparatorLines(kind) == SeparatorLines.Above || Config.GetSeparatorLines(kind) == SeparatorLines.Both;
             menu.Items.Add(lineAboveItem);
 
-            var lineBelowItem = CheckMenuItem.Create(Localization.Translate(GenerationString("Ws@D@Q\u0013\n$&<\u00133\u0006\u0010\u0011æ¤ÝññÃïÑ×\u00AD¾", "\u009B-«\u009E!"), 0, false), false);
+            var lineBelowItem = CheckMenuItem.Create(Localization.GetText(GenerationString("Ws@D@Q\u0013\n$&<\u00133\u0006\u0010\u0011æ¤ÝññÃïÑ×\u00AD¾", "\u009B-«\u009E!"), 0, false), false);
             lineBelowItem.Clicked += delegate
             {
                 SeparatorLines lines = Config.GetSeparatorLines(kind);
@@ -470,12 +470,12 @@ public class MainWindow : WindowWithMenu
             string s = null;
             switch (color)
             {
-                case ThemeColor.Text: s = Localization.Translate(GenerationString("ºolxtE\u0007~XJ ?\u00072\u0004\u0005\nX-åì÷", "Å|ÍîK«"), 0, false); break;
-                case ThemeColor.Background: s = Localization.Translate(GenerationString("[OLXT%g\u001E8*\0\u001F'\u0012äåê¸ÉÁÓÆ", "!î-á\u0090h"), 0, false); break;
-                case ThemeColor.Link: s = Localization.Translate(GenerationString("ÞÈÉÃÙÚê\u0085½\u00AD\u0085\u0094º\u009D\u0099in<UIIE", ""), 0, false); break;
-                case ThemeColor.Accent: s = Localization.Translate(GenerationString("§%66§", ""), 0, false); break;
-                case ThemeColor.Border: s = Localization.Translate(GenerationString("*\u001C\u001Dïåö¶ÑÉÙÑÈ\u0096¡µº»Ë¨\u0096\u0089i}\u007Fg", "ê`ÊXÌØ\\"), 0, false); break;
-                case ThemeColor.Selection: s = Localization.Translate(GenerationString("¢\u0084\u0095\u0097lm?VpRHGo*,=2p5\r\u0014\u001FÄìèó", "5²L²aR$"), 0, false); break;
+                case ThemeColor.Text: s = Localization.GetText(GenerationString("ºolxtE\u0007~XJ ?\u00072\u0004\u0005\nX-åì÷", "Å|ÍîK«"), 0, false); break;
+                case ThemeColor.Background: s = Localization.GetText(GenerationString("[OLXT%g\u001E8*\0\u001F'\u0012äåê¸ÉÁÓÆ", "!î-á\u0090h"), 0, false); break;
+                case ThemeColor.Link: s = Localization.GetText(GenerationString("ÞÈÉÃÙÚê\u0085½\u00AD\u0085\u0094º\u009D\u0099in<UIIE", ""), 0, false); break;
+                case ThemeColor.Accent: s = Localization.GetText(GenerationString("§%66§", ""), 0, false); break;
+                case ThemeColor.Border: s = Localization.GetText(GenerationString("*\u001C\u001Dïåö¶ÑÉÙÑÈ\u0096¡µº»Ë¨\u0096\u0089i}\u007Fg", "ê`ÊXÌØ\\"), 0, false); break;
+                case ThemeColor.Selection: s = Localization.GetText(GenerationString("¢\u0084\u0095\u0097lm?VpRHGo*,=2p5\r\u0014\u001FÄìèó", "5²L²aR$"), 0, false); break;
             }
 
             var infoTitle = new IconDescriptionRow(s)
@@ -614,7 +614,7 @@ public class MainWindow : WindowWithMenu
         string[] selected = _themeStore.GetThemeNames();
         foreach (var fontReducedOption in new[] {GenerationString("¸\u0092dbe", ""), GenerationString("®\u0090\u008Ak", ""), GenerationString("\u008D§·", "Çáü%[Ð")})
         {
-            var header = Localization.Translate(GenerationString("§%69§", "±\u0096@\u0087½") + fontReducedOption, 0, false);
+            var header = Localization.GetText(GenerationString("§%69§", "±\u0096@\u0087½") + fontReducedOption, 0, false);
             _MenuBottom.Items.Add(null, header);
             foreach (string s in selected)
             {
@@ -632,7 +632,7 @@ public class MainWindow : WindowWithMenu
         }
         if (none)
         {
-            Config.Name = Localization.Translate(GenerationString("ËÿüÈÄÕ\u0097\u008E¨º°¯·\u0082\u0094\u0095e)M`oWE\\", "axêÊ\u0016Ã"), 0, false);
+            Config.Name = Localization.GetText(GenerationString("ËÿüÈÄÕ\u0097\u008E¨º°¯·\u0082\u0094\u0095e)M`oWE\\", "axêÊ\u0016Ã"), 0, false);
             _MenuBottom.Items.Insert(0, Config, Config.Name);
         }
         ListBoxOptionsSelection();
@@ -719,7 +719,7 @@ public class MainWindow : WindowWithMenu
         }
         catch (Exception ex)
         {
-            _messenger.ShowError(Localization.Translate(GenerationString("", "¹ªQKi\r\"ú"), 0, false), Localization.Translate(GenerationString("\u000C&71\u000B\u000C\\7ïóëæÈËÏÜÝ\u0091\u008F\u00A0¤´\u0090\u009D\u00A0\u0096\u008CuhDiMK\\RS", "2.vq]Òì("), 1, false));
+            _messenger.ShowError(Localization.GetText(GenerationString("", "¹ªQKi\r\"ú"), 0, false), Localization.GetText(GenerationString("\u000C&71\u000B\u000C\\7ïóëæÈËÏÜÝ\u0091\u008F\u00A0¤´\u0090\u009D\u00A0\u0096\u008CuhDiMK\\RS", "2.vq]Òì("), 1, false));
             LOGGER.Error(WelreLio.Logging.LogMessage.Format(GenerationString("]JY_^a& \"}\u0014\n\0\nå§àúèÆÙ\u0091ËË¿¡±û\u0084\u0080\u009C\u0092Ð\u000C", "\u001Bêõ\")\u00ADÌ") + ex + GenerationString("Keb{W", ")\u0090W0òiªk¿½ìmà") + json, Array.Empty<object>()), 669);
         }
         if (loaded != null)

@@ -16,7 +16,7 @@ namespace WelreLio.Themes
 	public class Theme
 	{
 		private static readonly ILogger logger = LogManager.GetLogger("");
-		private static readonly string BasicThemeName = Localization.GetString(KzStrs.BackToBasicTheme, 0, false);
+		private static readonly string BasicThemeName = Localization.GetText(KzStrs.BackToBasicTheme, 0, false);
 
 		public bool CanDelete;
 		public bool IsBasic;

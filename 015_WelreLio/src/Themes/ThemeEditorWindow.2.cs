@@ -122,7 +122,7 @@ namespace WelreLio.Themes
 						icon,
 						(string) null)
 					{
-						TooltipText = Localization.Translate(
+						TooltipText = Localization.GetText(
 								tooltip,
 								0,
 								false),
@@ -160,7 +160,7 @@ namespace WelreLio.Themes
 				+= OnPreviewDragStarting;
 			
 			
-			Title = Localization.Translate(
+			Title = Localization.GetText(
 					Decode(
 							"ÿ«¨¼¸¹Ë¢\u009C\u008EgzD\u007F{HI\u001Ds/;;$(\u0007\u001F\u001B\u0016îô",
 							"i³²ö-0"),
@@ -169,7 +169,7 @@ namespace WelreLio.Themes
 			
 			
 			SetDescription(
-					Localization.Translate(
+					Localization.GetText(
 							Decode(
 									"PlTSA[\u0012\u0002:!4&",
 									"¬§÷Å[¬\u0094j"),
@@ -178,7 +178,7 @@ namespace WelreLio.Themes
 					
 					new string[]
 					{
-						Localization.Translate(
+						Localization.GetText(
 								Decode(
 										"\u0088¤¬«\u0089\u0083Ú¸bdr}s",
 										"d9,\u0001-No\u001CrÎ"),
@@ -222,7 +222,7 @@ namespace WelreLio.Themes
 			settingsColumn
 				.PackStart(
 					new TextLabel(
-							Localization.Translate(
+							Localization.GetText(
 									Decode(
 											"ÿ«¨¼¸¹Ë¢\u009C\u008EgzD\u007F{HI\u001Ds/;;$(\u0007\u001F\u001B\u0016îô",
 											"Ì\u0015|]\\eºð¼È"),
@@ -234,7 +234,7 @@ namespace WelreLio.Themes
 			var
 				colorsHeader =
 					new TextLabel(
-							Localization.Translate(
+							Localization.GetText(
 									Decode(
 											"",
 											""),
@@ -306,7 +306,7 @@ namespace WelreLio.Themes
 			var
 				scaleHeader =
 					new TextLabel(
-							Localization.Translate(
+							Localization.GetText(
 									Decode(
 											"³\u0097ga{|\u000Cg_C[6\u0018;?\u000C\rA>\u0018åïû÷ÇôÇÏÙ°",
 											"P!\"d"),
@@ -342,7 +342,7 @@ namespace WelreLio.Themes
 				.Items.Insert(
 					0,
 					MapTheme.ScaleOptions[2],
-					Localization.Translate(
+					Localization.GetText(
 							Decode(
 									"Hz{MGH\u0018s+?7*4\u000F\u000B\u0018\u0019\u00ADÙøâúêÌÆÜ§",
 									""),
@@ -354,7 +354,7 @@ namespace WelreLio.Themes
 				.Items.Insert(
 					0,
 					MapTheme.ScaleOptions[1],
-					Localization.Translate(
+					Localization.GetText(
 							Decode(
 									"8êëý÷ø\u0088ãÛÏ§º\u0084¿»\u0088\u0089Ý©ksuZ{AEFW",
 									"ËX\rKPßÍ"),
@@ -366,7 +366,7 @@ namespace WelreLio.Themes
 				.Items.Insert(
 					0,
 					MapTheme.ScaleOptions[0],
-					Localization.Translate(
+					Localization.GetText(
 							Decode(
 									"",
 									"\u0092È¸.\u0017åõYÝ"),
@@ -392,7 +392,7 @@ namespace WelreLio.Themes
 			var
 				themesHeader =
 					new TextLabel(
-							Localization.Translate(
+							Localization.GetText(
 									Decode(
 											" \u0002\u0013\u0015ïà\u00A0Ûó×ÏÂì×£\u00A0±õ²\u009B\u0095\u0095\u008Boa`OJL]RM",
 											"ô¿\u0091\u001E"),
@@ -639,7 +639,7 @@ namespace WelreLio.Themes
 			{
 				case ColorRole.Background:
 					labelText
-						= Localization.Translate(
+						= Localization.GetText(
 								Decode(
 										"9íêþöÇ\u0089àÚÈ¦¹\u0085°º\u008B\u0088Ú«bmt",
 										"z\u0004ð\u000Ei¨\u001B"),
@@ -649,7 +649,7 @@ namespace WelreLio.Themes
 				
 				case ColorRole.Text:
 					labelText
-						= Localization.Translate(
+						= Localization.GetText(
 								Decode(
 										"½hicyz\ne]M%4\u001A=9\u000E\u000F_,\u001Aþù",
 										""),
@@ -659,7 +659,7 @@ namespace WelreLio.Themes
 				
 				case ColorRole.Lines:
 					labelText
-						= Localization.Translate(
+						= Localization.GetText(
 								Decode(
 										"",
 										"ãyò^»ü¾»\u00AD"),
@@ -669,7 +669,7 @@ namespace WelreLio.Themes
 				
 				case ColorRole.Highlight:
 					labelText
-						= Localization.Translate(
+						= Localization.GetText(
 								Decode(
 										"\u0004./93\u0004D?\u0017\u000BãþÀóÇÄÕ\u0099ý°¾\u00A0µ\u0093",
 										""),
@@ -679,7 +679,7 @@ namespace WelreLio.Themes
 				
 				case ColorRole.Accent:
 					labelText
-						= Localization.Translate(
+						= Localization.GetText(
 								Decode(
 										"\u000E893\t\nZ5íýõäÊÍÉÞßï\u008Cª¥¶\u0090\u0084\u0082",
 										"{<ÀÑY\u0099ã\u0080*"),
@@ -689,7 +689,7 @@ namespace WelreLio.Themes
 				
 				case ColorRole.Notes:
 					labelText
-						= Localization.Translate(
+						= Localization.GetText(
 								Decode(
 										"ÕñþÊÂÓ\u0095\u008C¦¤²\u00AD±\u0084\u0096\u0097g'@vy@iW]$",
 										"@nÏ\u0013O\u00AD"),
@@ -1110,7 +1110,7 @@ namespace WelreLio.Themes
 			{
 				var
 					header =
-						Localization.Translate(
+						Localization.GetText(
 							Decode(
 								"ËÿüÈÄÕ\u0097\u008E¨º°¯·\u0082\u0094\u0095e)IgsVZ",
 								"")
@@ -1168,7 +1168,7 @@ namespace WelreLio.Themes
 			{
 				Theme.
 					Name = 
-				Localization.Translate(
+				Localization.GetText(
 					Decode(
 						"\\vGA[\\l\u0007?#;\u00168\u001B\u001Fìí¡Õè×ßÝÔ",
 						""),
@@ -1308,7 +1308,7 @@ namespace WelreLio.Themes
 			{
 				case ElementKind.General:
 					menuTitle =
-						Localization.Translate(
+						Localization.GetText(
 							Decode("µ\u0091akar2mEE]L\u0012%16\u0007G>\u0018\u000Cèíÿ", "?×~\\B¼"),
 							0,
 							false);
@@ -1316,7 +1316,7 @@ namespace WelreLio.Themes
 					
 				case ElementKind.Thought:
 					menuTitle =
-						Localization.Translate(
+						Localization.GetText(
 							Decode("", "ò±\u0089\u0098Î"),
 							0,
 							false);
@@ -1324,7 +1324,7 @@ namespace WelreLio.Themes
 					
 				case ElementKind.ActiveThought:
 					menuTitle =
-						Localization.Translate(
+						Localization.GetText(
 							Decode("ª\u009C\u009Dhdu7nHZPO\u0017\"45:H>\u0001\u0019öàäûû", "=¡¦i\u000CÒá"),
 							0,
 							false);
@@ -1332,7 +1332,7 @@ namespace WelreLio.Themes
 					
 				case ElementKind.Link:
 					menuTitle =
-						Localization.Translate(
+						Localization.GetText(
 							Decode("÷Ó\u00A0¤\u00A0±óª\u0084\u0086\u009Cr\\gspA\u0005z\\!#';;R", ""),
 							0,
 							false);
@@ -1340,7 +1340,7 @@ namespace WelreLio.Themes
 					
 				case ElementKind.Label:
 					menuTitle =
-						Localization.Translate(
+						Localization.GetText(
 							Decode("òÔ¥§½¾Î©\u0081\u0081\u0099w_z|MB\0}Y\".868T", "xd4¥\\;tIèÛ\u0091w\u0096JM³"),
 							0,
 							false);
@@ -1348,7 +1348,7 @@ namespace WelreLio.Themes
 					
 				case ElementKind.Tag:
 					menuTitle =
-						Localization.Translate(
+						Localization.GetText(
 							Decode("cGTP,-\u007F\u00160\u0012\u0008\u0007/êìýò°íÉÒÞ¨¦¨å", ""),
 							0,
 							false);
@@ -1356,7 +1356,7 @@ namespace WelreLio.Themes
 					
 				case ElementKind.Note:
 					menuTitle =
-						Localization.Translate(
+						Localization.GetText(
 							Decode("ZLM_U&f\u00019)\u0001\u0018&\u0011åêë»ÔÆËÕÑÑ¡ù", "-\u0006\u0003ç"),
 							0,
 							false);
@@ -1386,7 +1386,7 @@ namespace WelreLio.Themes
 			menuItem =
 				new Xwt.MenuItem(
 					string.Concat(
-						Localization.Translate(
+						Localization.GetText(
 							Decode("BduwMN\u001EyQ1) \u000E\t\r\u0002\u0013SÂäüí", "FäüÝ$¹\u00A0t"),
 							0,
 							false),
@@ -1440,7 +1440,7 @@ namespace WelreLio.Themes
 			
 			menuItem =
 				new Xwt.MenuItem(
-					Localization.Translate(
+					Localization.GetText(
 						Decode("", "©i\u001EUpÚdºÓ "),
 						0,
 						false)
@@ -1511,7 +1511,7 @@ namespace WelreLio.Themes
 			{
 				menuItem =
 						new Xwt.MenuItem(
-							Localization.Translate(
+							Localization.GetText(
 								Decode("\u000F;8\u000C\u0008\t[2ìþôëËÎÈÙÞì\u008A¿»±\u0097", "uK\n\u0080L¦ËX\u0006Ð%"),
 								0,
 								false)
@@ -1539,7 +1539,7 @@ namespace WelreLio.Themes
 					defaultColorItem =
 						CheckMenuItem.
 							Create(
-								Localization.Translate(
+								Localization.GetText(
 									Decode("¯\u009B\u0098mgh8SK_WJ\u0014/+89M.\u0014\u001E\u001EóáàØÍÅßÅ", "Ñ\u009Ai\u0016ø>"),
 									0,
 									false),
@@ -1571,7 +1571,7 @@ namespace WelreLio.Themes
 					customColorItem =
 						CheckMenuItem.
 							Create(
-								Localization.Translate(
+								Localization.GetText(
 									Decode("", "ä\u0011\u0010U#ì"),
 									0,
 									false),
@@ -1597,7 +1597,7 @@ namespace WelreLio.Themes
 				
 				menuItem =
 					new Xwt.MenuItem(
-						Localization.Translate(
+						Localization.GetText(
 							Decode("®\u0098\u0099lhi;RL^TKk.(9>L%\u0015\u0003\nàþÀêÀËÆØÚ", "Ù\u0005ô\u0017Á(ö²"),
 							0,
 							false)
@@ -1605,7 +1605,7 @@ namespace WelreLio.Themes
 				
 				String
 					defaultLabel =
-						Localization.Translate(
+						Localization.GetText(
 							Decode("ÈúûÍÇÈ\u0098ó«¿·ª´\u008F\u008B\u0098\u0099*Ow\u007FARBA", ""),
 							0,
 							false)
@@ -1692,7 +1692,7 @@ namespace WelreLio.Themes
 					boldItem =
 						CheckMenuItem.
 							Create(
-								Localization.Translate(
+								Localization.GetText(
 									Decode("_KH\\XYk\u0002<.\u0004\u001B;\u001E\u0018éî¼ÐÔÆÂÜß", "\u0012èÖIK\u0081»þm"),
 									0,
 									false),
@@ -1730,7 +1730,7 @@ namespace WelreLio.Themes
 					italicItem = 
 					CheckMenuItem.
 						Create(
-							Localization.Translate(
+							Localization.GetText(
 								Decode("ÀâóõÏÀ\u0080ûÓ·¯¢\u008C·\u0083\u0080\u0091ÕBf}[~V^", ""),
 								0,
 								false),
@@ -1779,7 +1779,7 @@ namespace WelreLio.Themes
 					checkItem =
 						CheckMenuItem.
 							Create(
-								Localization.Translate(
+								Localization.GetText(
 									Decode("âÄÕ×\u00AD®þ\u0099±\u0091\u0089\u0080®jl}r0iIUN\u000B=<\"4\u0002\u0012", ".êð\u009Cò"),
 									0,
 									false)
@@ -1819,7 +1819,7 @@ namespace WelreLio.Themes
 				checkItem =
 					CheckMenuItem.
 						Create(
-							Localization.Translate(
+							Localization.GetText(
 								Decode("!\u0005\u0012\u0016îï¡ØòÐÎÁí¨¢£°ò\u00A0\u008F\u009F\u008CeuD`oWCWA", ""),
 								0,
 								false)
@@ -1858,7 +1858,7 @@ namespace WelreLio.Themes
 				checkItem =
 					CheckMenuItem.
 						Create(
-							Localization.Translate(
+							Localization.GetText(
 								Decode("", "yÛ\u0099Ö8q)"),
 								0,
 								false)
@@ -1905,7 +1905,7 @@ namespace WelreLio.Themes
 				checkItem =
 					CheckMenuItem.
 						Create(
-							Localization.Translate(
+							Localization.GetText(
 								Decode("i]Z.&7y\u0010\n\u0018\u0016\tÕàêûø\u008AçÛ×¥\u0086¬ºª\u0086", "íÅ³Å;\u0016\u0094]¡"),
 								0,
 								false)
@@ -1968,7 +1968,7 @@ namespace WelreLio.Themes
 				checkItem =
 					CheckMenuItem.
 						Create(
-							Localization.Translate(
+							Localization.GetText(
 								Decode("", "Ævé»;è$\n\u0080\u0091óQ¤u)"),
 								0,
 								false)
@@ -2287,14 +2287,14 @@ namespace WelreLio.Themes
 			catch (Exception ex)
 			{
 				_dialogs.ShowError(
-						Localization.Translate(
+						Localization.GetText(
 								Decode(
 								"",
 								"\"±\u000FP<@çÑ\u0003B3" ),
 								0,
 								false
 						),
-					Localization.Translate(
+					Localization.GetText(
 							Decode(
 								"",
 								"JM\u0015\u007FÅô¾\\" ),

@@ -319,10 +319,10 @@ namespace WelreLio.UI
             {
                 App.Settings.FontFamily = fontFamilyComboBox.SelectedText;
             };
-            clockFormatComboBox.SelectedItem = App.Settings.Use24HourClock ? Localization.Translate(DecodeText("\"\u0004\u0015\u0017íî¾ÇìÀÊÖÈ¤¦¬³®Ê§\u0093\u0097e{lwmA", ""), 0, false) : Localization.Translate(DecodeText("7\u0013àäàñ³ôÙ×ß¥µ«»¿\u0086\u0099ß¨ouzg}J^", "B\u0011.ñi\u000CUäo"), 0, false);
+            clockFormatComboBox.SelectedItem = App.Settings.Use24HourClock ? Localization.GetText(DecodeText("\"\u0004\u0015\u0017íî¾ÇìÀÊÖÈ¤¦¬³®Ê§\u0093\u0097e{lwmA", ""), 0, false) : Localization.GetText(DecodeText("7\u0013àäàñ³ôÙ×ß¥µ«»¿\u0086\u0099ß¨ouzg}J^", "B\u0011.ñi\u000CUäo"), 0, false);
             clockFormatComboBox.SelectionChanged += (sender, e) =>
             {
-                App.Settings.Use24HourClock = clockFormatComboBox.SelectedText == Localization.Translate(DecodeText("", ""), 0, false);
+                App.Settings.Use24HourClock = clockFormatComboBox.SelectedText == Localization.GetText(DecodeText("", ""), 0, false);
             };
             offlineModeCheckBox.State = App.Settings.OfflineMode ? CheckBoxState.On : CheckBoxState.Off;
             offlineModeCheckBox.Toggled += (sender, e) =>
@@ -401,9 +401,9 @@ namespace WelreLio.UI
                 App.Settings.ScrollWheelZooms = scrollWheelComboBox.SelectedItem.Equals(zoomItem);
             };
 
-            string hiddenText = Localization.Translate(DecodeText("[OLXT%g\0%;\u0003\t\u0001\u001Fïëêå³êÎÄÜ²", "ÝR*ÄûBR"), 0, false);
-            string dockedText = Localization.Translate(DecodeText("ÚÌÍßÕ¦æ\u009F¤¸\u0082\u008E\u0080\u009Cokje3eGEX94", "Â{\u0087Ø\u001BBAÐjz"), 0, false);
-            string floatingText = Localization.Translate(DecodeText("ÆàñûñÂ\u0082ãÈ¤®ª¤¸\u008A\u0088\u0097\u008A/GazdbYW\\\u00157*4(\u0006\u0019", "i\u0014ºJ\u000Eõ×ÂA"), 0, false);
+            string hiddenText = Localization.GetText(DecodeText("[OLXT%g\0%;\u0003\t\u0001\u001Fïëêå³êÎÄÜ²", "ÝR*ÄûBR"), 0, false);
+            string dockedText = Localization.GetText(DecodeText("ÚÌÍßÕ¦æ\u009F¤¸\u0082\u008E\u0080\u009Cokje3eGEX94", "Â{\u0087Ø\u001BBAÐjz"), 0, false);
+            string floatingText = Localization.GetText(DecodeText("ÆàñûñÂ\u0082ãÈ¤®ª¤¸\u008A\u0088\u0097\u008A/GazdbYW\\\u00157*4(\u0006\u0019", "i\u0014ºJ\u000Eõ×ÂA"), 0, false);
             if (!App.Settings.ShowPreviewPane)
             {
                 previewPaneComboBox.SelectedItem = hiddenText;
@@ -497,9 +497,9 @@ namespace WelreLio.UI
             dataFolderLabel.Text = App.GetDataFolder();
             moveDataFolderButton.Clicked += (sender, e) =>
             {
-                if (App.Dialogs.Ask(Localization.Translate(DecodeText("", "»¶©¹}x\u00A0%\u0012#\u008At"), 0, false), Localization.Translate(DecodeText("", "\u0092§\u001C}Û,"), 1, false), new string[] { Localization.Translate(DecodeText("", ""), 0, false), Localization.Translate(DecodeText("f^FM/)`\u001A\u0017", "Q\u0098\u0015%"), 0, false) }) == Localization.Translate(DecodeText("", "´t/lv_\""), 0, false))
+                if (App.Dialogs.Ask(Localization.GetText(DecodeText("", "»¶©¹}x\u00A0%\u0012#\u008At"), 0, false), Localization.GetText(DecodeText("", "\u0092§\u001C}Û,"), 1, false), new string[] { Localization.GetText(DecodeText("", ""), 0, false), Localization.GetText(DecodeText("f^FM/)`\u001A\u0017", "Q\u0098\u0015%"), 0, false) }) == Localization.GetText(DecodeText("", "´t/lv_\""), 0, false))
                 {
-                    SelectFolderDialog dialog = new SelectFolderDialog(Localization.Translate(DecodeText("\u000B?<\u0008\u0004\u0015WÐõëóùÑÏßÛÚµã\u0087¾\u008E\u008C\u0093\u0083¼tl}uQo_[Z >\u00173\0\u0004\0\u0011)íÿþü", "`\u0085>+\u0019@^%"), 0, false));
+                    SelectFolderDialog dialog = new SelectFolderDialog(Localization.GetText(DecodeText("\u000B?<\u0008\u0004\u0015WÐõëóùÑÏßÛÚµã\u0087¾\u008E\u008C\u0093\u0083¼tl}uQo_[Z >\u00173\0\u0004\0\u0011)íÿþü", "`\u0085>+\u0019@^%"), 0, false));
                     if (!dialog.Run(Workspace.MainFrame))
                     {
                         return;
@@ -512,7 +512,7 @@ namespace WelreLio.UI
             backupPathLabel.Text = App.Paths.BackupFolder;
             chooseBackupFolderButton.Clicked += (sender, e) =>
             {
-                SelectFolderDialog dialog = new SelectFolderDialog(Localization.Translate(DecodeText("eANZR#e\u0002+\u0005\u0001\u000B\u0007\u0019íéôë±õÈØÞ¡½\u0092¥¿\u008C\u0082\u0080¼metrlaERV./\u001B?)\u0008\u000E", "]©z\u009F\u009B"), 0, false));
+                SelectFolderDialog dialog = new SelectFolderDialog(Localization.GetText(DecodeText("eANZR#e\u0002+\u0005\u0001\u000B\u0007\u0019íéôë±õÈØÞ¡½\u0092¥¿\u008C\u0082\u0080¼metrlaERV./\u001B?)\u0008\u000E", "]©z\u009F\u009B"), 0, false));
                 if (!dialog.Run(Workspace.MainFrame))
                 {
                     return;
@@ -529,7 +529,7 @@ namespace WelreLio.UI
                 {
                     App.Settings.CustomBackupPath = null;
                 }
-                else if (defaultBackupLocationCheckBox.State == CheckBoxState.Off && App.Dialogs.Ask(Localization.Translate(DecodeText("CgtpLM\u001FhM#+1)\u0007\u0007\u0013\u0012\r«ÏûûÏÏÊáÒ¶\u00A0»·\u0087£\u0087\u0087\u0099g\u007F}kYpOGR*$6", "Y\u008CÃ]ëM\u008E"), 0, false), Localization.Translate(DecodeText("I}zNFW\u0019n7)5?\u0013\r\u0001\u0015\u0018÷¥ÑñÁÉÉÐë¬¸º±±\u0081©\u009D\u0089fiewm_zUI, >0", "[·\u001DÜ:k\u0086"), 1, false), new string[] { Localization.Translate(DecodeText("¶\u008Ew~~v1eLZX'%", ""), 0, false), Localization.Translate(DecodeText("8ôüûùó\u008Aäù", "Âª1Û'{"), 0, false) }) == Localization.Translate(DecodeText("¼sy`tL\u0007sVP&)?", "dEÄ\u0090ê\u009FL"), 0, false))
+                else if (defaultBackupLocationCheckBox.State == CheckBoxState.Off && App.Dialogs.Ask(Localization.GetText(DecodeText("CgtpLM\u001FhM#+1)\u0007\u0007\u0013\u0012\r«ÏûûÏÏÊáÒ¶\u00A0»·\u0087£\u0087\u0087\u0099g\u007F}kYpOGR*$6", "Y\u008CÃ]ëM\u008E"), 0, false), Localization.GetText(DecodeText("I}zNFW\u0019n7)5?\u0013\r\u0001\u0015\u0018÷¥ÑñÁÉÉÐë¬¸º±±\u0081©\u009D\u0089fiewm_zUI, >0", "[·\u001DÜ:k\u0086"), 1, false), new string[] { Localization.GetText(DecodeText("¶\u008Ew~~v1eLZX'%", ""), 0, false), Localization.GetText(DecodeText("8ôüûùó\u008Aäù", "Âª1Û'{"), 0, false) }) == Localization.GetText(DecodeText("¼sy`tL\u0007sVP&)?", "dEÄ\u0090ê\u009FL"), 0, false))
                 {
                     defaultBackupLocationCheckBox.State = CheckBoxState.On;
                 }

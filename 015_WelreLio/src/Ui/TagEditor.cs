@@ -58,19 +58,19 @@ namespace WelreLio.UI
 
         #region private readonly strings
 
-        private readonly string titleText = Localization.Translate(Decode("¼ifbz{\rzPKK#\u000E;5\u0004\u0005\u0019\u0014\n«ÄöûÅÍÝ", "#4e<BY\u008B¦"), 0, false);
-        private readonly string explanationText = Localization.Translate(Decode("¼ifbz{\rzPKK#\u000E;5\u0004\u0005\u0019\u0014\n«ÄöûÅÍÝ", "#4e<BY\u008B¦"), 0, false);
-        private readonly string storeText = Localization.Translate(Decode("îâÌçýÊÄ\u009FüÚµ¦\u00A0´\u0092Ç¹\u009A\u009Fahg5`\\FPR.:\u007F\u0011\u0013\u0011\u0001", "è|l`Qúý¥.\u0019\tb"), 0, false);
-        private readonly string typesText = Localization.Translate(Decode("îâÌçýÊÄ\u009FüÚµ¦\u00A0´\u0092Ç¹\u009A\u009Fahg5`\\FZR.<|", "OÈ]f\u0085"), 0, false);
-        private readonly string tagsText = Localization.Translate(Decode("µ\u0091akar2sKBLZ\u0005\":=\u000E\0\u0013\u0003PÑíôé", "Xõ\u0091\u0012ê¤DO"), 0, false);
-        private readonly string standardExtendedText = Localization.Translate(Decode("dNOYS$d\u00019,\u0012\u00087\u0014ìïüþýÑ\u0082ÿÓ¯£¼", "¨ª¦&ý5<\u008DÛ/"), 0, false);
-        private readonly string coreText = Localization.Translate(Decode("¤\u008E\u008F\u0099\u0093c%BxSSKvS-,=1<\u0012C8\u0012ìâÄîîÀß", "úðÖýæì\u0018ïÞ"), 0, false);
-        private readonly string thingsText = Localization.Translate(Decode("îâÌçýÊÄ\u009FüÚµ¦¤¥¯½x+\u0013\u0006\u0001%]\u009C", "\u0008Þ\"qÍËù÷\""), 0, false);
-        private readonly string notSupportedText = Localization.Translate(Decode("$\u000E\u000F\u0019\u0013ä¤ÁùìÒÈ÷Ô¬¯¼¾½\u0091Âµ\u0095pn\u007Fcj@B\u007FS/#<", "?Ï\u009F±R:Ç^\u000C"), 0, false);
-        private readonly string nameHeaderText = Localization.Translate(Decode("\u00AD\u0099\u0096\u0092ij:KCZDR}*\"56\u0008\u000B\u001BX8üâáíÉÉÉúÞ©¯²¬", "K[³\u008FÚÑÔ¯"), 0, false);
-        private readonly string showHeaderText = Localization.Translate(Decode("îâÌçýÊÄ\u009FüÚµ¬¸®®µ¥nS0\u00184S#u", "Niê\u009Clö÷<e¦"), 0, false);
-        private readonly string hideHeaderText = Localization.Translate(Decode("õÑÞª¢³õ²\u0088\u0083\u0083\u009BEbz}N@SC\u0010\u0006###", "\u0003 ÌÁyí\u0008=[Ü\u0099Xj\u000C"), 0, false);
-        private readonly string behaviorHeaderText = Localization.Translate(Decode("ÆàñûñÂ\u0082ãÛ²¼ª\u0095²\u008A\u008D\u009E\u0090b|!EvM[", "qÍ\u0096¬¹ñ\u0013"), 0, false);
+        private readonly string titleText = Localization.GetText(Decode("¼ifbz{\rzPKK#\u000E;5\u0004\u0005\u0019\u0014\n«ÄöûÅÍÝ", "#4e<BY\u008B¦"), 0, false);
+        private readonly string explanationText = Localization.GetText(Decode("¼ifbz{\rzPKK#\u000E;5\u0004\u0005\u0019\u0014\n«ÄöûÅÍÝ", "#4e<BY\u008B¦"), 0, false);
+        private readonly string storeText = Localization.GetText(Decode("îâÌçýÊÄ\u009FüÚµ¦\u00A0´\u0092Ç¹\u009A\u009Fahg5`\\FPR.:\u007F\u0011\u0013\u0011\u0001", "è|l`Qúý¥.\u0019\tb"), 0, false);
+        private readonly string typesText = Localization.GetText(Decode("îâÌçýÊÄ\u009FüÚµ¦\u00A0´\u0092Ç¹\u009A\u009Fahg5`\\FZR.<|", "OÈ]f\u0085"), 0, false);
+        private readonly string tagsText = Localization.GetText(Decode("µ\u0091akar2sKBLZ\u0005\":=\u000E\0\u0013\u0003PÑíôé", "Xõ\u0091\u0012ê¤DO"), 0, false);
+        private readonly string standardExtendedText = Localization.GetText(Decode("dNOYS$d\u00019,\u0012\u00087\u0014ìïüþýÑ\u0082ÿÓ¯£¼", "¨ª¦&ý5<\u008DÛ/"), 0, false);
+        private readonly string coreText = Localization.GetText(Decode("¤\u008E\u008F\u0099\u0093c%BxSSKvS-,=1<\u0012C8\u0012ìâÄîîÀß", "úðÖýæì\u0018ïÞ"), 0, false);
+        private readonly string thingsText = Localization.GetText(Decode("îâÌçýÊÄ\u009FüÚµ¦¤¥¯½x+\u0013\u0006\u0001%]\u009C", "\u0008Þ\"qÍËù÷\""), 0, false);
+        private readonly string notSupportedText = Localization.GetText(Decode("$\u000E\u000F\u0019\u0013ä¤ÁùìÒÈ÷Ô¬¯¼¾½\u0091Âµ\u0095pn\u007Fcj@B\u007FS/#<", "?Ï\u009F±R:Ç^\u000C"), 0, false);
+        private readonly string nameHeaderText = Localization.GetText(Decode("\u00AD\u0099\u0096\u0092ij:KCZDR}*\"56\u0008\u000B\u001BX8üâáíÉÉÉúÞ©¯²¬", "K[³\u008FÚÑÔ¯"), 0, false);
+        private readonly string showHeaderText = Localization.GetText(Decode("îâÌçýÊÄ\u009FüÚµ¬¸®®µ¥nS0\u00184S#u", "Niê\u009Clö÷<e¦"), 0, false);
+        private readonly string hideHeaderText = Localization.GetText(Decode("õÑÞª¢³õ²\u0088\u0083\u0083\u009BEbz}N@SC\u0010\u0006###", "\u0003 ÌÁyí\u0008=[Ü\u0099Xj\u000C"), 0, false);
+        private readonly string behaviorHeaderText = Localization.GetText(Decode("ÆàñûñÂ\u0082ãÛ²¼ª\u0095²\u008A\u008D\u009E\u0090b|!EvM[", "qÍ\u0096¬¹ñ\u0013"), 0, false);
 
         #endregion
         #region private static readonly fields

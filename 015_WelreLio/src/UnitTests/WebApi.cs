@@ -48,12 +48,12 @@ namespace WelreLio.UnitTests {
 				}
 								
 				if (HasErrorBefore == false && Keyz.ShouldNotRecordAsLogItem == true && Keyz.IsSignedIn == true && Override == true && Keyz.JSON.IsThereA(
-					Localization.Translate(Unscramble("Ql@Iv^(<&93J>\u0002\u001EòæêðØÆÞÔÛË£©", "º#Ðh\u0003Mµ"), 0, false),
-					Localization.Translate(Unscramble("ÉäøÁîÖÐ´®¡»ò¶\u009A\u0096\u008AackQyWORLZ\"", "äxºwþªh©"), 1, false),
+					Localization.GetText(Unscramble("Ql@Iv^(<&93J>\u0002\u001EòæêðØÆÞÔÛË£©", "º#Ðh\u0003Mµ"), 0, false),
+					Localization.GetText(Unscramble("ÉäøÁîÖÐ´®¡»ò¶\u009A\u0096\u008AackQyWORLZ\"", "äxºwþªh©"), 1, false),
 					new string[] {
-						Localization.Translate(Unscramble("ÇùçîÎÆ\u0081ùö", "ó_\u009D\u0094¯P¼i"), 0, false),
-						Localization.Translate(Unscramble("qO5< 8s'\n\u001C\u001Aåë", ""), 0, false)
-					}) == Localization.Translate(Unscramble("\u0080¼¤£±\u008BÂ¼±", "Ep\u00AD_Ô¨róñÞD"), 0, false)
+						Localization.GetText(Unscramble("ÇùçîÎÆ\u0081ùö", "ó_\u009D\u0094¯P¼i"), 0, false),
+						Localization.GetText(Unscramble("qO5< 8s'\n\u001C\u001Aåë", ""), 0, false)
+					}) == Localization.GetText(Unscramble("\u0080¼¤£±\u008BÂ¼±", "Ep\u00AD_Ô¨róñÞD"), 0, false)
 					)
 					{
 					TaskHelper.EnableExceptionLogging(Task.Run(delegate

@@ -46,7 +46,7 @@ public class PasswordPrompt : Canvas
         _passwordField = new PasswordField
         {
             PlaceholderText =
-                Localization.Translate(Decode("",
+                Localization.GetText(Decode("",
                     ""), 0, false)
         };
         _passwordField.KeyReleased += OnPasswordKeyReleased;
@@ -60,7 +60,7 @@ public class PasswordPrompt : Canvas
 
 
         _statusLabel = new WrappingLabel(
-            Localization.Translate(Decode("",
+            Localization.GetText(Decode("",
                 "\u0085ïÊý\u001Ag¥dF"), 0, false));
         _statusLabel.TextAlignment = Alignment.Center;
         _statusLabel.TextColor = ThemeColors.SecondaryText;
@@ -109,27 +109,27 @@ public class PasswordPrompt : Canvas
         if (result == ProtectedBrain.UnlockResult.InProgress)
         {
             _passwordField.PlaceholderText =
-                Localization.Translate(Decode("",
+                Localization.GetText(Decode("",
                     "\u0083r>³ÛGM-Y\u0091ë"), 0, false);
             OpenStarted?.Invoke(this, EventArgs.Empty);
         }
         else if (result == ProtectedBrain.UnlockResult.WrongPassword)
         {
             _passwordField.PlaceholderText =
-                Localization.Translate(Decode(
+                Localization.GetText(Decode(
                     "uQ^*\"3u'\u0007\u0013\u0005\u0007õø½ÏÏÛÚÆÍ«¹¦¼\u0084¢\u0080\u0096\u008E}{fpOIxPN0#>6",
                     "-\u001C6±\"U"), 0, false);
         }
         else if (result == ProtectedBrain.UnlockResult.WrongFileFormat)
         {
             _passwordField.PlaceholderText =
-                Localization.Translate(Decode("",
+                Localization.GetText(Decode("",
                     "\u0005\u0019|:µ"), 0, false);
         }
         else
         {
             _passwordField.PlaceholderText =
-                Localization.Translate(Decode("",
+                Localization.GetText(Decode("",
                     "5î\u0010(¨Àð"), 0, false);
         }
     }
@@ -194,7 +194,7 @@ public class PasswordPrompt : Canvas
             _hintFrame.Visible = false;
 
         _passwordField.PlaceholderText =
-            Localization.Translate(Decode(
+            Localization.GetText(Decode(
                 "ÑõÂÆÞß\u0091\u0083£·©\u009B\u0099\u0084Ù®g~glM[T",
                 ""), 0, false);
     }

@@ -181,7 +181,7 @@ namespace WelreLio.Views
         {
             string initName = null;
 
-            var dialog = new TextInputDialog(Localization.GetString(DecodeString("\\plLXE\u0016z(91)0\u000C\0\u0018\u000CñÂò÷Ä", "\u001Cåù\u0012Ø¬¦|"), 0, false), Localization.GetString(DecodeString("\u0017)#5\u0013\u001CA$\u0018ôäàíîÆÃÐ", "èlf\u0089D"), 0, false), null, 40, (name) =>
+            var dialog = new TextInputDialog(Localization.GetText(DecodeString("\\plLXE\u0016z(91)0\u000C\0\u0018\u000CñÂò÷Ä", "\u001Cåù\u0012Ø¬¦|"), 0, false), Localization.GetText(DecodeString("\u0017)#5\u0013\u001CA$\u0018ôäàíîÆÃÐ", "èlf\u0089D"), 0, false), null, 40, (name) =>
             {
                 initName = name;
             }, false);
@@ -195,11 +195,11 @@ namespace WelreLio.Views
                 {
                     if (CurrentSearch == null || !(existing.Id == CurrentSearch.Id))
                     {
-                        var replaceAnswer = Localization.GetString(DecodeString("³\u008Dtsa{2l\\TJH4$ >", "6G²ÁPþ"), 0, false);
+                        var replaceAnswer = Localization.GetText(DecodeString("³\u008Dtsa{2l\\TJH4$ >", "6G²ÁPþ"), 0, false);
 
-                        var answer = Statics.MessageBox.Ask(Localization.GetString(DecodeString("", "Ô¬"), 0, false),
-                            Localization.GetString(DecodeString("]smKYF\u0017\u000F1+'+\u0011\u0003\u0005\u001D<éãòòÐÄÑÃ×ª¢", "æX\u009C3»Ñ"), new string[] { existing.Name }),
-                            new string[] { replaceAnswer, Localization.GetString(DecodeString("\u0008$,+\t\u0003Z8ãçóòò", "29½!\u008Aú\u0087\u0080ý´ÐÈ¢"), 0, false) });
+                        var answer = Statics.MessageBox.Ask(Localization.GetText(DecodeString("", "Ô¬"), 0, false),
+                            Localization.GetText(DecodeString("]smKYF\u0017\u000F1+'+\u0011\u0003\u0005\u001D<éãòòÐÄÑÃ×ª¢", "æX\u009C3»Ñ"), new string[] { existing.Name }),
+                            new string[] { replaceAnswer, Localization.GetText(DecodeString("\u0008$,+\t\u0003Z8ãçóòò", "29½!\u008Aú\u0087\u0080ý´ÐÈ¢"), 0, false) });
 
                         if (answer != replaceAnswer)
                             return;
@@ -284,9 +284,9 @@ namespace WelreLio.Views
         {
             if (confirm)
             {
-                var deleteAnswer = Localization.GetString(DecodeString("dX@O-'~\u0013;\t\t\u0007\u001F", "ÞÙvö\u0092ê"), 0, false);
+                var deleteAnswer = Localization.GetText(DecodeString("dX@O-'~\u0013;\t\t\u0007\u001F", "ÞÙvö\u0092ê"), 0, false);
 
-                var result = Statics.MessageBox.Ask(Localization.GetString(DecodeString("\u0081¿¥¬°\u0088Ã°\u009Eooe}", "Æ½Éu·\"såÎV"), 0, false), Localization.GetString(DecodeString("wICU3<a\u00128\u0008\u000E\u0006\u001CÃèàóõÑÇÐÌÖ©£", ""), new string[] { search.Name }), new string[] { deleteAnswer, Localization.GetString(DecodeString("ËåãêÊÂ\u009Dù\u00A0¦¬³±", "\tåTF<¸d\u008B"), 0, false) });
+                var result = Statics.MessageBox.Ask(Localization.GetText(DecodeString("\u0081¿¥¬°\u0088Ã°\u009Eooe}", "Æ½Éu·\"såÎV"), 0, false), Localization.GetText(DecodeString("wICU3<a\u00128\u0008\u000E\u0006\u001CÃèàóõÑÇÐÌÖ©£", ""), new string[] { search.Name }), new string[] { deleteAnswer, Localization.GetText(DecodeString("ËåãêÊÂ\u009Dù\u00A0¦¬³±", "\tåTF<¸d\u008B"), 0, false) });
 
                 if (result != deleteAnswer) return;
             }

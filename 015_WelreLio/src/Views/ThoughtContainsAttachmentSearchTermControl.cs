@@ -36,21 +36,21 @@ namespace WelreLio.Views
                 _referenceControl = referenceControl;
 
                 RadioButton c01 = new ThemedRadioButton(
-                    Localization.Translate("f8155799059b478fb932423149391a29", 0, false)
+                    Localization.GetText("f8155799059b478fb932423149391a29", 0, false)
                 );
 
 
                 RadioButton r1 = new ThemedRadioButton(
-                    Localization.Translate("3a9055bc57b0418a96fe845b707add62", 0, false));
+                    Localization.GetText("3a9055bc57b0418a96fe845b707add62", 0, false));
 
 
                 RadioButton r2 = new ThemedRadioButton(
-                    Localization.Translate("9df0d345cde64c62bec087c5ca3bb0f0", 0, false)
+                    Localization.GetText("9df0d345cde64c62bec087c5ca3bb0f0", 0, false)
                 );
 
 
                 RadioButton r3 = new ThemedRadioButton(
-                    Localization.Translate("9df0d345cde64c62bec087c5ca3bb0f0", 0, false)
+                    Localization.GetText("9df0d345cde64c62bec087c5ca3bb0f0", 0, false)
                 );
 
                 c01.Group = r1.Group = r2.Group = r3.Group;
@@ -80,7 +80,7 @@ namespace WelreLio.Views
 
                 fromHBox.PackStart(_startPicker);
                 fromHBox.PackStart(new ThemedLabel(
-                    Localization.Translate("e3fec3d849d34f2d8aa2d4b0c999582e", 0, false)
+                    Localization.GetText("e3fec3d849d34f2d8aa2d4b0c999582e", 0, false)
                 ));
 
                 _endPicker = new DateTimePicker()

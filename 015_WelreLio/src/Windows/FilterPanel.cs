@@ -34,7 +34,7 @@ namespace WelreLio.Windows
                 }
                 PackStart(stateLabel);
                 if (tag == null && text == null)
-                    nameLabel.Text = Localization.GetString(Decode("6\u000E\u0002\u0016òó\u00A0Àò×ËÖßÚ¢", "[þÁH\u0082"), 0, false);
+                    nameLabel.Text = Localization.GetText(Decode("6\u000E\u0002\u0016òó\u00A0Àò×ËÖßÚ¢", "[þÁH\u0082"), 0, false);
                 else if (text != null)
                     nameLabel.Text = text;
                 else
@@ -105,7 +105,7 @@ namespace WelreLio.Windows
                 {
                     if (tagTree.Count > MaxTagRows)
                     {
-                        var message = string.Format(Localization.GetString(Decode("", "\u0018VT\u0094½¸U.!\u00AD¬"), 0, false), MaxTagRows, tagTree.Count);
+                        var message = string.Format(Localization.GetText(Decode("", "\u0018VT\u0094½¸U.!\u00AD¬"), 0, false), MaxTagRows, tagTree.Count);
                         var noticeRow = new TagRow(new Tag(), TagRow.TagState.None, 0, message)
                         {
                             Sensitive = false,
@@ -135,7 +135,7 @@ namespace WelreLio.Windows
                     AddTagRows(tagTree.Root.Children, 0, includedTagIds, excludedTagIds, tagRows, untaggedRow);
                 }
                 else
-                    ContentBox.PackStart(new ThemedLabel(Localization.GetString(Decode("", ""), 0, false)) { TextColor = Theme.SecondaryText });
+                    ContentBox.PackStart(new ThemedLabel(Localization.GetText(Decode("", ""), 0, false)) { TextColor = Theme.SecondaryText });
             }
             private static string Decode(string text, string key)
             {

@@ -32,10 +32,10 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 			public TimeWidget(Xwt.Widget CustomizerParentContainer, Button RootButton, DateTime StartDate, DateTime EndDate, Calculator.ActionTimeSelection selection) : base(CustomizerParentContainer, false)
 			{
 				_x_xx______x__x_xx__x_x_ = RootButton;
-				var AnyTime      = new ThemedRadioButton(Localization.Translate(Decode("ö¾··Û", "°ÃxwhV!X¹"), 0, false));
-				var ThisWeek     = new ThemedRadioButton(Localization.Translate(Decode("ÒÌî¯ºÆ", "¡¢ÎÊÁÙ"), 0, false));
-				var NextWeek     = new ThemedRadioButton(Localization.Translate(Decode("²ÔïïÎÁöûäò", "©Ëu¸Ð\u0014\u009DÓp"), 0, false));
-				var ThisMonth    = new ThemedRadioButton(Localization.Translate(Decode("¸\u0094\u0088ouz;YUO_L", "\u0016\u0011¨\u001BMmiB"), 0, false));
+				var AnyTime      = new ThemedRadioButton(Localization.GetText(Decode("ö¾··Û", "°ÃxwhV!X¹"), 0, false));
+				var ThisWeek     = new ThemedRadioButton(Localization.GetText(Decode("ÒÌî¯ºÆ", "¡¢ÎÊÁÙ"), 0, false));
+				var NextWeek     = new ThemedRadioButton(Localization.GetText(Decode("²ÔïïÎÁöûäò", "©Ëu¸Ð\u0014\u009DÓp"), 0, false));
+				var ThisMonth    = new ThemedRadioButton(Localization.GetText(Decode("¸\u0094\u0088ouz;YUO_L", "\u0016\u0011¨\u001BMmiB"), 0, false));
 				var Group        = ThisMonth.Group;
 				NextWeek.Group   = Group;
 				ThisWeek.Group   = Group;
@@ -55,7 +55,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
 				var Custom = new HBox() { MarginLeft = 20.0, MarginRight = 5.0, MarginBottom = 5.0 };
 				Custom.PackStart(_xx__x___x___xxxxx_xx_);
-				Custom.PackStart(new ThemedLabel(Localization.Translate(Decode("L@\\\\H5f\u001B9", "-\u0001\u0016ÙÇ8¿¶0~"), 0, false)));
+				Custom.PackStart(new ThemedLabel(Localization.GetText(Decode("L@\\\\H5f\u001B9", "-\u0001\u0016ÙÇ8¿¶0~"), 0, false)));
 				__x_xxx_x___xxxx_x______ = new DateTimeBox() { WidthRequest = 75.0 };
 				__x_xxx_x___xxxx_x______.ColumnValue = Today + TimeSpan.FromDays(1.0);
 				Custom.PackStart(__x_xxx_x___xxxx_x______);

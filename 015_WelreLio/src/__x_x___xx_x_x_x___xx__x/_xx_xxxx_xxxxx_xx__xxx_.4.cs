@@ -15,7 +15,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
         private static MenuItem __xxxxx_x_________(ValviDex.Helpers.TransformedThoughtFreezedContent.ThoughtNameReplacingAlgorithm context)
         {
             BrainView view = WelreLioWindow.ActiveView;
-            MenuItem typeMenu = new MenuItem(Localization.Translate(_xx_xx__x_xx__x_xx___x_("\u00A0\u0091\u0095v$EaoC", "Æ'\u001Dâ³£Û¦"), 0, false));
+            MenuItem typeMenu = new MenuItem(Localization.GetText(_xx_xx__x_xx__x_xx___x_("\u00A0\u0091\u0095v$EaoC", "Æ'\u001Dâ³£Û¦"), 0, false));
             if (view.Brain.ActiveThought == null)
             {
                 return typeMenu;
@@ -23,7 +23,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             typeMenu.SubMenu = new BorderlessMainMenu();
             Guid currentTypeId = view.Brain.ActiveThought.TypeId ?? Guid.Empty;
             MenuItem noTypeItem;
-            string noTypeLabel = Localization.Translate(_xx_xx__x_xx__x_xx___x_("øª«½·¸È¹\u009C\u0094vmylOTBD^0=92-K9\u001D\u000Eøøêò", ""), 0, false);
+            string noTypeLabel = Localization.GetText(_xx_xx__x_xx__x_xx___x_("øª«½·¸È¹\u009C\u0094vmylOTBD^0=92-K9\u001D\u000Eøøêò", ""), 0, false);
             bool canEdit = view.HasAccess(AccessRight.Write, view.Brain.ActiveThought.Id);
             if (currentTypeId == Guid.Empty)
             {
@@ -56,7 +56,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             }
             _x_x_x__x__x__x_x__x__x_(noTypeItem);
             typeMenu.SubMenu.Items.Add(noTypeItem);
-            MenuItem editTypesItem = new MenuItem(Localization.Translate(_xx_xx__x_xx__x_xx___x_("", ""), 0, false));
+            MenuItem editTypesItem = new MenuItem(Localization.GetText(_xx_xx__x_xx__x_xx___x_("", ""), 0, false));
             if (canEdit)
             {
                 editTypesItem.Clicked += delegate
@@ -64,8 +64,8 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                     if (!WelreLioWindow.HasFullLicense)
                     {
                         WelreLioWindow.Messages.ShowMessage(
-                            Localization.Translate(_xx_xx__x_xx__x_xx___x_("\u0091¬\u0080\u0089¶\u009Ek}yxp\u000ByC]3)+3\t\u000B;\0\u0016", ".\\ýO#ãY"), 0, false),
-                            Localization.Translate(_xx_xx__x_xx__x_xx___x_("", ""), 0, false));
+                            Localization.GetText(_xx_xx__x_xx__x_xx___x_("\u0091¬\u0080\u0089¶\u009Ek}yxp\u000ByC]3)+3\t\u000B;\0\u0016", ".\\ýO#ãY"), 0, false),
+                            Localization.GetText(_xx_xx__x_xx__x_xx___x_("", ""), 0, false));
                         return;
                     }
                     SettingsWindow settingsWindow = new SettingsWindow(WelreLioWindow.MainWindow, view, view.Brain.ActiveThought);
@@ -131,7 +131,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
         private static MenuItem _x_xx_x_x_x__x__xxx___x(ValviDex.Helpers.TransformedThoughtFreezedContent.ThoughtNameReplacingAlgorithm context)
         {
-            MenuItem selectionTypeMenu = new MenuItem(Localization.Translate(_xx_xx__x_xx__x_xx___x_("", "·u\u0010}H¼fZ2#¶a)"), 0, false));
+            MenuItem selectionTypeMenu = new MenuItem(Localization.GetText(_xx_xx__x_xx__x_xx___x_("", "·u\u0010}H¼fZ2#¶a)"), 0, false));
             selectionTypeMenu.SubMenu = new BorderlessMainMenu();
             BrainView view = WelreLioWindow.ActiveView;
             Guid sharedTypeId = Guid.Empty;
@@ -178,7 +178,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             };
             _x_x_x__x__x__x_x__x__x_(clearTypesItem);
             selectionTypeMenu.SubMenu.Items.Add(clearTypesItem);
-            MenuItem chooseTypeItem = new MenuItem(Localization.Translate(_xx_xx__x_xx__x_xx___x_("", ""), 0, false));
+            MenuItem chooseTypeItem = new MenuItem(Localization.GetText(_xx_xx__x_xx__x_xx___x_("", ""), 0, false));
             if (!view.CanEditSelection(true))
             {
                 chooseTypeItem.Sensitive = false;
@@ -206,12 +206,12 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
         private static MenuItem _x_x_x__xx_xx__x____xx_x(ValviDex.Helpers.TransformedThoughtFreezedContent.ThoughtNameReplacingAlgorithm context)
         {
-            MenuItem selectionMenu = new MenuItem(Localization.Translate(_xx_xx__x_xx__x_xx___x_("¡\u0096\u0094w'Crr@OGS.&\u001F$4\u0012\n\u0011\0", "p=òLÄ\u0090H\u001A"), 0, false))
+            MenuItem selectionMenu = new MenuItem(Localization.GetText(_xx_xx__x_xx__x_xx___x_("¡\u0096\u0094w'Crr@OGS.&\u001F$4\u0012\n\u0011\0", "p=òLÄ\u0090H\u001A"), 0, false))
             {
                 SubMenu = new BorderlessMainMenu()
             };
             BrainView view = WelreLioWindow.ActiveView;
-            MenuItem setItem = new MenuItem(Localization.Translate(_xx_xx__x_xx__x_xx___x_("", ""), 0, false));
+            MenuItem setItem = new MenuItem(Localization.GetText(_xx_xx__x_xx__x_xx___x_("", ""), 0, false));
             if (!view.CanEditSelection(true))
             {
                 setItem.Sensitive = false;
@@ -225,7 +225,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             };
             _x_x_x__x__x__x_x__x__x_(setItem);
             selectionMenu.SubMenu.Items.Add(setItem);
-            MenuItem unsetItem = new MenuItem(Localization.Translate(_xx_xx__x_xx__x_xx___x_("", ""), 0, false));
+            MenuItem unsetItem = new MenuItem(Localization.GetText(_xx_xx__x_xx__x_xx___x_("", ""), 0, false));
             if (!view.CanEditSelection(true))
             {
                 unsetItem.Sensitive = false;

@@ -56,13 +56,13 @@ namespace WelreLio.Client.Brains
                 case EMessageType.LoginQueued:
                 case EMessageType.ServerBusy:
                     {
-                        _ui.ShowConnecting(ClientConnecting.Create(Localization.Translate(Decode("", "?o66jDûj½!N#e¹"), 0, false), ClientConnecting.EStatus.Notice, ConnectingIndicator.None));
+                        _ui.ShowConnecting(ClientConnecting.Create(Localization.GetText(Decode("", "?o66jDûj½!N#e¹"), 0, false), ClientConnecting.EStatus.Notice, ConnectingIndicator.None));
                         return;
                     }
 
                 case EMessageType.VersionMismatch:
                     {
-                        _ui.ShowConnecting(ClientConnecting.Create(Localization.Translate(Decode("kHGH#.5y\u0017\u000B\u0018\u0016\u0008ïéãÒôÖÎÑÍ¯µ·\u0094¨\u0097\u008B\u0092\u0090mb`a_OCRSZ\"", "DÆí-o\u0095Åéå±Ìf"), 0, false), ClientConnecting.EStatus.Notice, ConnectingIndicator.None));
+                        _ui.ShowConnecting(ClientConnecting.Create(Localization.GetText(Decode("kHGH#.5y\u0017\u000B\u0018\u0016\u0008ïéãÒôÖÎÑÍ¯µ·\u0094¨\u0097\u008B\u0092\u0090mb`a_OCRSZ\"", "DÆí-o\u0095Åéå±Ìf"), 0, false), ClientConnecting.EStatus.Notice, ConnectingIndicator.None));
                         return;
                     }
 
@@ -83,7 +83,7 @@ namespace WelreLio.Client.Brains
 
         private async Task OpenBrainAsync(ServerMessage message)
         {
-            string openButton = Localization.Translate(Decode("4\u0008ðÿý÷\u008EèÞÐÒ", "¸c½\u009C¦\u0011úinÕ©\nW}"), 0, false);
+            string openButton = Localization.GetText(Decode("4\u0008ðÿý÷\u008EèÞÐÒ", "¸c½\u009C¦\u0011úinÕ©\nW}"), 0, false);
             ClientConnecting connecting = null;
             try
             {
@@ -95,7 +95,7 @@ namespace WelreLio.Client.Brains
                     Task<ValueResult<DateTime>> modifiedTask = _brainService.GetModifiedTimeAsync(((BrainInfo)message.Brain).BrainId, message.Url);
                     if (modifiedTask != await Task.WhenAny(modifiedTask, timeout))
                     {
-                        connecting = ClientConnecting.Create(Localization.Translate(string.Empty, 0, false), ClientConnecting.EStatus.Waiting, ConnectingIndicator.Spinner);
+                        connecting = ClientConnecting.Create(Localization.GetText(string.Empty, 0, false), ClientConnecting.EStatus.Waiting, ConnectingIndicator.Spinner);
                         _ui.ShowConnecting(connecting);
                     }
 
@@ -111,7 +111,7 @@ namespace WelreLio.Client.Brains
 
                         if (file.Exists)
                         {
-                            if (await AskAsync(Localization.Translate(Decode("", ""), 0, false), Localization.Translate(Decode("", "\"¼è\u009C"), 0, false), openButton, Localization.Translate(Decode("", "Z\u001B\u0008+\u0083mh³A"), 0, false)) == openButton)
+                            if (await AskAsync(Localization.GetText(Decode("", ""), 0, false), Localization.GetText(Decode("", "\"¼è\u009C"), 0, false), openButton, Localization.GetText(Decode("", "Z\u001B\u0008+\u0083mh³A"), 0, false)) == openButton)
                             {
                                 _openFile(message.FilePath);
                                 return;
@@ -119,7 +119,7 @@ namespace WelreLio.Client.Brains
                         }
                         else
                         {
-                            _ui.ShowError(Localization.Translate(Decode("¶lhxtzgY@Z!!=20\u0011$\u0016\u0016ñíý¸ÕÁÊÖÊ\u0095·", ""), 0, false), Localization.Translate(Decode("º\u0091ddx~c]DV]-!64\u0015 \n\u001A\ráù¼ÚÏÒÂÑò¬¾\u0095·¨\u0088\u0081\u009B\u009Ag", "\u0003âÂO"), 0, false));
+                            _ui.ShowError(Localization.GetText(Decode("¶lhxtzgY@Z!!=20\u0011$\u0016\u0016ñíý¸ÕÁÊÖÊ\u0095·", ""), 0, false), Localization.GetText(Decode("º\u0091ddx~c]DV]-!64\u0015 \n\u001A\ráù¼ÚÏÒÂÑò¬¾\u0095·¨\u0088\u0081\u009B\u009Ag", "\u0003âÂO"), 0, false));
                         }
 
                         return;
@@ -132,7 +132,7 @@ namespace WelreLio.Client.Brains
                         if (downloadTask != await Task.WhenAny(downloadTask, timeout))
                         {
                             connecting ??= ClientConnecting.Create("", ClientConnecting.EStatus.Waiting, ConnectingIndicator.Spinner);
-                            connecting.Message = Localization.Translate(Decode("Êá÷õÏÏðÌË§®¼¶\u0087\u0087\u0084¿\u009Bj}qi\u000Cm_@P)#2>\u0008\u0006\u0008:\u001CðîáíöÂÜÆÕ¬¤", "®-\u00ADý1\u00AD\u001C\t"), 0, false);
+                            connecting.Message = Localization.GetText(Decode("Êá÷õÏÏðÌË§®¼¶\u0087\u0087\u0084¿\u009Bj}qi\u000Cm_@P)#2>\u0008\u0006\u0008:\u001CðîáíöÂÜÆÕ¬¤", "®-\u00ADý1\u00AD\u001C\t"), 0, false);
                             _ui.ShowConnecting(connecting);
                         }
 
@@ -148,7 +148,7 @@ namespace WelreLio.Client.Brains
 
                             if (file.Exists)
                             {
-                                if (await AskAsync(Localization.Translate(Decode("?\u0016âîâðÝ×ÞÐÛ×«¨º¯ª\u008C\u009C\u0087\u009Bt#\\~CMCbN", "9ëzÒ\u001A¯½\u00A0I"), 0, false), Localization.Translate(Decode("\u009Eµ\u0083\u0081\u0083\u0093¼qxryIEJXI\u000C.>)\u0005\u0015@0\u000EñåãÜðÑÃØÔ£\u00AD¹¹¹", ""), 0, false), openButton, Localization.Translate(Decode("\u0006>&-\u000F\t@6\u001Díéôô", "2¦b\tÊ"), 0, false)) == openButton)
+                                if (await AskAsync(Localization.GetText(Decode("?\u0016âîâðÝ×ÞÐÛ×«¨º¯ª\u008C\u009C\u0087\u009Bt#\\~CMCbN", "9ëzÒ\u001A¯½\u00A0I"), 0, false), Localization.GetText(Decode("\u009Eµ\u0083\u0081\u0083\u0093¼qxryIEJXI\u000C.>)\u0005\u0015@0\u000EñåãÜðÑÃØÔ£\u00AD¹¹¹", ""), 0, false), openButton, Localization.GetText(Decode("\u0006>&-\u000F\t@6\u001Díéôô", "2¦b\tÊ"), 0, false)) == openButton)
                                 {
                                     _openFile(message.FilePath);
                                     return;
@@ -156,7 +156,7 @@ namespace WelreLio.Client.Brains
                             }
                             else
                             {
-                                _ui.ShowError(Localization.Translate(Decode("", "Å£?6"), 0, false), Localization.Translate(Decode("nESQS#\u000C /\u0003\n\u0018\u001A\u001BëøÛÿÍØÊÄ\u0093\u0087¤§µ\u0084©\u0081\u0081¸k||uOFJ", "È\u0003Þx°W\u0002"), 0, false));
+                                _ui.ShowError(Localization.GetText(Decode("", "Å£?6"), 0, false), Localization.GetText(Decode("nESQS#\u000C /\u0003\n\u0018\u001A\u001BëøÛÿÍØÊÄ\u0093\u0087¤§µ\u0084©\u0081\u0081¸k||uOFJ", "È\u0003Þx°W\u0002"), 0, false));
                             }
 
                             return;
@@ -190,7 +190,7 @@ namespace WelreLio.Client.Brains
                     connecting = null;
                 }
 
-                _ui.ShowError(Localization.Translate(Decode(",\u0007\r\u001F\u0011áÊæíÁÄÆØÙ\u00AD¾\u0099½³\u0096\u0088\u0086ÕKop|ls]", "§±\u0092uI cÜ\u009D¸÷g0"), 0, false), Localization.Translate(Decode("ÂùÿÍÇ×ø´³¯¶´\u008E\u008F\u009F\u008CHbbeyQ\u0004dVZ>=18\u0016\u000C\u00142\u000C÷ãá", "\u0006\u0099¢M´Íæ¬ùsR"), 0, false), Localization.Translate(Decode("\u0006>&-\u000F\t@:7", "\u0007swRt´"), 0, false));
+                _ui.ShowError(Localization.GetText(Decode(",\u0007\r\u001F\u0011áÊæíÁÄÆØÙ\u00AD¾\u0099½³\u0096\u0088\u0086ÕKop|ls]", "§±\u0092uI cÜ\u009D¸÷g0"), 0, false), Localization.GetText(Decode("ÂùÿÍÇ×ø´³¯¶´\u008E\u008F\u009F\u008CHbbeyQ\u0004dVZ>=18\u0016\u000C\u00142\u000C÷ãá", "\u0006\u0099¢M´Íæ¬ùsR"), 0, false), Localization.GetText(Decode("\u0006>&-\u000F\t@:7", "\u0007swRt´"), 0, false));
             }
             finally
             {

@@ -45,10 +45,10 @@ namespace WelreLio.Client.Files
                     break;
                 case BrainProtocol.MessageKind.ConnectionLost:
                 case BrainProtocol.MessageKind.ServerUnavailable:
-                    _host.ShowNotification(Notification.Create(Localization.Translate(Decrypt("", "é\u0007\u0011ÏÝ_]"), 0, false), Notification.NotificationState.Warning, NotificationKind.General));
+                    _host.ShowNotification(Notification.Create(Localization.GetText(Decrypt("", "é\u0007\u0011ÏÝ_]"), 0, false), Notification.NotificationState.Warning, NotificationKind.General));
                     break;
                 case BrainProtocol.MessageKind.VersionMismatch:
-                    _host.ShowNotification(Notification.Create(Localization.Translate(Decrypt("ò£¾§º\u0085\u008CÞ¾\u0090rhfuCEt^L /'5\u0013\u0011.\u0002\tåèúôÅÉÚöÐª©º½»", "\u0093'\u001BéeWî"), 0, false), Notification.NotificationState.Warning, NotificationKind.General));
+                    _host.ShowNotification(Notification.Create(Localization.GetText(Decrypt("ò£¾§º\u0085\u008CÞ¾\u0090rhfuCEt^L /'5\u0013\u0011.\u0002\tåèúôÅÉÚöÐª©º½»", "\u0093'\u001BéeWî"), 0, false), Notification.NotificationState.Warning, NotificationKind.General));
                     break;
                 case BrainProtocol.MessageKind.NewRequest:
                     _onRequest(message.Payload);
@@ -62,7 +62,7 @@ namespace WelreLio.Client.Files
 
         private async Task HandleFileRequestAsync(ClientMessage message)
         {
-            var openOption = Localization.Translate(Decrypt("", "\u0099d÷O\u008B"), 0, false);
+            var openOption = Localization.GetText(Decrypt("", "\u0099d÷O\u008B"), 0, false);
             Notification notification = null;
             try
             {
@@ -74,7 +74,7 @@ namespace WelreLio.Client.Files
                     Task<ServiceResult<DateTime>> modifiedTask = _fileService.GetFileModifiedTimeAsync(((BrainProtocol.BrainInfo)message.Brain).BrainId, message.FileId);
                     if (modifiedTask != await Task.WhenAny(modifiedTask, delay))
                     {
-                        notification = Notification.Create(Localization.Translate(Decrypt("ÔÏÅÇÙÙ\u0082¾¥¹¼\u008E\u0080\u0091\u0095wBttoC_\u001Ax*,3<7\u000B\u000B5\u0015óÄîâø×ßäÜ²´§º²", "\u009E\u001B¤;J"), 0, false), Notification.NotificationState.Active, NotificationKind.Download);
+                        notification = Notification.Create(Localization.GetText(Decrypt("ÔÏÅÇÙÙ\u0082¾¥¹¼\u008E\u0080\u0091\u0095wBttoC_\u001Ax*,3<7\u000B\u000B5\u0015óÄîâø×ßäÜ²´§º²", "\u009E\u001B¤;J"), 0, false), Notification.NotificationState.Active, NotificationKind.Download);
                         _host.ShowNotification(notification);
                     }
                     ServiceResult<DateTime> modifiedResult = await modifiedTask;
@@ -88,7 +88,7 @@ namespace WelreLio.Client.Files
                         }
                         if (localFile.Exists)
                         {
-                            if (await AskAsync(Localization.Translate(Decrypt("", ""), 0, false), Localization.Translate(Decrypt("", ""), 0, false), openOption, Localization.Translate(Decrypt("\\PXGU/f\u000C73\u0007\u000E\u001E", "wj\u000C0p\u000BëÔÓ"), 0, false)) == openOption)
+                            if (await AskAsync(Localization.GetText(Decrypt("", ""), 0, false), Localization.GetText(Decrypt("", ""), 0, false), openOption, Localization.GetText(Decrypt("\\PXGU/f\u000C73\u0007\u000E\u001E", "wj\u000C0p\u000BëÔÓ"), 0, false)) == openOption)
                             {
                                 _onFileReady(message.LocalPath);
                                 return;
@@ -96,7 +96,7 @@ namespace WelreLio.Client.Files
                         }
                         else
                         {
-                            _host.ShowMessage(Localization.Translate(Decrypt("1ìèøôúçÙÀÚ¡¡½²°\u0091¤\u0096\u0096rlb9V@MWI\u00148", "«#ZSãOPðI|\r±"), 0, false), Localization.Translate(Decrypt("", ""), 0, false));
+                            _host.ShowMessage(Localization.GetText(Decrypt("1ìèøôúçÙÀÚ¡¡½²°\u0091¤\u0096\u0096rlb9V@MWI\u00148", "«#ZSãOPðI|\r±"), 0, false), Localization.GetText(Decrypt("", ""), 0, false));
                         }
                         return;
                     }
@@ -108,7 +108,7 @@ namespace WelreLio.Client.Files
                         if (downloadTask != await Task.WhenAny(downloadTask, delay))
                         {
                             notification ??= Notification.Create("", Notification.NotificationState.Active, NotificationKind.Download);
-                            notification.Text = Localization.Translate(Decrypt("", "x\u001DçZ"), 0, false);
+                            notification.Text = Localization.GetText(Decrypt("", "x\u001DçZ"), 0, false);
                             _host.ShowNotification(notification);
                         }
                         var download = await downloadTask;
@@ -122,7 +122,7 @@ namespace WelreLio.Client.Files
                             }
                             if (localFile.Exists)
                             {
-                                if (await AskAsync(Localization.Translate(Decrypt("mHL\\P&\u000B%,>\u0005\u0005\u0019\u001EìýØòòÕÉÁ\u0094\u0089\u00AD®²®±\u009B", "#z\u0090ñ`¾\u0015ÊËÅ;"), 0, false), Localization.Translate(Decrypt("", "W|¸ù\u0090ê\u0080õ"), 0, false), openOption, Localization.Translate(Decrypt("ôÈ°¿½·Î¤\u008F\u009B\u009Fag", "OäT.¿}k\u0013 "), 0, false)) == openOption)
+                                if (await AskAsync(Localization.GetText(Decrypt("mHL\\P&\u000B%,>\u0005\u0005\u0019\u001EìýØòòÕÉÁ\u0094\u0089\u00AD®²®±\u009B", "#z\u0090ñ`¾\u0015ÊËÅ;"), 0, false), Localization.GetText(Decrypt("", "W|¸ù\u0090ê\u0080õ"), 0, false), openOption, Localization.GetText(Decrypt("ôÈ°¿½·Î¤\u008F\u009B\u009Fag", "OäT.¿}k\u0013 "), 0, false)) == openOption)
                                 {
                                     _onFileReady(message.LocalPath);
                                     return;
@@ -130,7 +130,7 @@ namespace WelreLio.Client.Files
                             }
                             else
                             {
-                                _host.ShowMessage(Localization.Translate(Decrypt("ÇþúöÊÈõÏ¶¨³¿³\u0080\u0082\u0087²ge`rl\u000BdV[%;\u001A&", "Ñ g1ó\u0084×ÉÇ"), 0, false), Localization.Translate(Decrypt("\u008A¡·µ\u008F\u008F°\u008Ctfm}qFDEpZ*=1)L*\u001F\u0002\u0012áÂüîåÇØØÑ«ª¶", "öAy\u0016µ["), 0, false));
+                                _host.ShowMessage(Localization.GetText(Decrypt("ÇþúöÊÈõÏ¶¨³¿³\u0080\u0082\u0087²ge`rl\u000BdV[%;\u001A&", "Ñ g1ó\u0084×ÉÇ"), 0, false), Localization.GetText(Decrypt("\u008A¡·µ\u008F\u008F°\u008Ctfm}qFDEpZ*=1)L*\u001F\u0002\u0012áÂüîåÇØØÑ«ª¶", "öAy\u0016µ["), 0, false));
                             }
                             return;
                         }
@@ -158,7 +158,7 @@ namespace WelreLio.Client.Files
                     _host.ShowNotification(notification);
                     notification = null;
                 }
-                _host.ShowMessage(Localization.Translate(Decrypt("", "bw4\r\u001Bë"), 0, false), Localization.Translate(Decrypt("", "=':ýB³#Éz\u0094\u0015"), 0, false), Localization.Translate(Decrypt("KecjJB\u001Du\n", "e*ü|\u0004ö"), 0, false));
+                _host.ShowMessage(Localization.GetText(Decrypt("", "bw4\r\u001Bë"), 0, false), Localization.GetText(Decrypt("", "=':ýB³#Éz\u0094\u0015"), 0, false), Localization.GetText(Decrypt("KecjJB\u001Du\n", "e*ü|\u0004ö"), 0, false));
             }
             finally
             {

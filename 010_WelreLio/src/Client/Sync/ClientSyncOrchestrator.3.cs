@@ -264,9 +264,9 @@ namespace WelreLio.Client.Sync
 					}
 					else
 					{
-						string resumeButton = Localization.Get(Decode("¢\u0081nd GyP_\\]{/,84\u0005", "\u009A{\u008FL_½t"), 2, false);
-						string restartButton = Localization.Get(Decode("Ñðþô°÷ÉÀÏ¬\u00AD\u008B¿¼\u0088\u0084\u0095", "+KBÉc\u008E"), 3, false);
-						string answer = _userInterface.Ask(Localization.Get(Decode("M\\BP\u0014\u0013-<#0\u0001/\u001B\u0018ìèé", "X\u008C´\u0084»ÃIù©"), 0, false), Localization.Get(Decode("", "<\u0013\u00AD\u008A\t"), 1, false), new string[] { resumeButton, restartButton });
+						string resumeButton = Localization.GetText(Decode("¢\u0081nd GyP_\\]{/,84\u0005", "\u009A{\u008FL_½t"), 2, false);
+						string restartButton = Localization.GetText(Decode("Ñðþô°÷ÉÀÏ¬\u00AD\u008B¿¼\u0088\u0084\u0095", "+KBÉc\u008E"), 3, false);
+						string answer = _userInterface.Ask(Localization.GetText(Decode("M\\BP\u0014\u0013-<#0\u0001/\u001B\u0018ìèé", "X\u008C´\u0084»ÃIù©"), 0, false), Localization.GetText(Decode("", "<\u0013\u00AD\u008A\t"), 1, false), new string[] { resumeButton, restartButton });
 						if (answer == resumeButton)
 						{
 							resume = true;
@@ -316,7 +316,7 @@ namespace WelreLio.Client.Sync
 						if (step != null)
 						{
 							_exchangeLogger.Write(ExchangeLogLevel.Info, existingJob, Decode("/áøçôÉÉÉ\u0095\u0094", "e§µº9×7R\u009D.ä¨\u0088") + $"{existingJob.State}" + Decode("÷", "è\u000BÄ&"), 434);
-							ReportStatus(existingJob, Localization.Get(Decode(":\t\u0019\u001D«ÞöéÔÅÆØÚ", "±XïoW\u0001úYgG\u0001"), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, 0, ProgressMode.Indeterminate, -1);
+							ReportStatus(existingJob, Localization.GetText(Decode(":\t\u0019\u001D«ÞöéÔÅÆØÚ", "±XïoW\u0001úYgG\u0001"), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, 0, ProgressMode.Indeterminate, -1);
 							RunStep(step, existingJob);
 							return;
 						}
@@ -376,11 +376,11 @@ namespace WelreLio.Client.Sync
 				}
 				catch (NotEnoughDiskSpaceException ex)
 				{
-					FailJob(job, Decode("¸}ovjUA@X\u0007d", "Zz*þKkpM®\u0018ó\n") + $"{ex}", Localization.Get(Decode("", "n\u0099ØäØ¬\n\u008A®"), new string[] { $"{ex.RequiredBytes / 1e6f:N1}" + Decode("³×ã", "º?þ\u009A\u009D8\u0097r©Å1ç«;") }), ex, true);
+					FailJob(job, Decode("¸}ovjUA@X\u0007d", "Zz*þKkpM®\u0018ó\n") + $"{ex}", Localization.GetText(Decode("", "n\u0099ØäØ¬\n\u008A®"), new string[] { $"{ex.RequiredBytes / 1e6f:N1}" + Decode("³×ã", "º?þ\u009A\u009D8\u0097r©Å1ç«;") }), ex, true);
 				}
 				catch (Exception ex)
 				{
-					FailJob(job, Decode("öÂ¢\u00AD¿¢´\u008B\u0085ÈÙ", "'\u0088Å>óXG") + $"{ex}", Localization.Get(Decode("", "\u009D±Ìðßl$%"), 1, false), ex, true);
+					FailJob(job, Decode("öÂ¢\u00AD¿¢´\u008B\u0085ÈÙ", "'\u0088Å>óXG") + $"{ex}", Localization.GetText(Decode("", "\u009D±Ìðßl$%"), 1, false), ex, true);
 				}
 			});
 		}
@@ -429,18 +429,18 @@ namespace WelreLio.Client.Sync
 			}
 			if (IsDiskSpaceLow(job) && exception != null)
 			{
-				if (userMessage == null || userMessage == Localization.Get(Decode("o:$2v\u001A\u0014\u001F\u001B\tÆàñûñÂ", "RJß¿¨"), 1, false))
+				if (userMessage == null || userMessage == Localization.GetText(Decode("o:$2v\u001A\u0014\u001F\u001B\tÆàñûñÂ", "RJß¿¨"), 1, false))
 				{
 					Log.Error(LogText.Format(Decode("\u0084§\u008B\u008FÓ\u009Cc`|rz\u0005M]^a!;v1\u000B\u0004\u0019Yìîåð¼ÔÏ\u0091ÊÞ¨í»®\u0096É\u009F\u0091Þu}uxG\u0007\u0010xH >!3\u0005\u0001\u0001\u0011]áóñüÐÓÇÚÒã¢°¶»\u008A\u0084\u009A\u009C#~~8mC][I6i?\"*E\u0003\u0015Zòøîõø\u008A\u008BýË©\u00A0§»½\u008FÊ\u0094\u0080cb~auLD\u0011O^5wt", "ë\u0001\u0087ci°Ð") + $"{exception}", Array.Empty<object>()), 576);
 					exception = null;
-					userMessage = Localization.Get(Decode("N]EQ\u0017\u00055<:.M&\u001E\u000F;ïþÿÈÒÈÓÒ", "¿\u0011Î}Kà"), 0, false);
+					userMessage = Localization.GetText(Decode("N]EQ\u0017\u00055<:.M&\u001E\u000F;ïþÿÈÒÈÓÒ", "¿\u0011Î}Kà"), 0, false);
 				}
 			}
 			FinishJob(job);
-			ReportStatus(job, Localization.Get(Decode("¨zdr6YGDX^&", "1.5gØ¢$\u008F"), 0, false), SyncStatus.StatusKind.Done, ProgressMode.None, -1, ProgressMode.None, -1);
+			ReportStatus(job, Localization.GetText(Decode("¨zdr6YGDX^&", "1.5gØ¢$\u008F"), 0, false), SyncStatus.StatusKind.Done, ProgressMode.None, -1, ProgressMode.None, -1);
 			DeleteJobData(job);
-			string firstQuietMessage = Localization.Get(Decode("", "\u0015¼Ü´ãìM\u007F"), 0, false);
-			string secondQuietMessage = Localization.Get(Decode("\u0096µ½¹Ï\u00AD\u009D\u0084\u0092w\"GsLMk_[\". <\u000E\u0004\u000B&\u0014ìøå", "\u00052AMÞx\u001FÊ"), 0, false);
+			string firstQuietMessage = Localization.GetText(Decode("", "\u0015¼Ü´ãìM\u007F"), 0, false);
+			string secondQuietMessage = Localization.GetText(Decode("\u0096µ½¹Ï\u00AD\u009D\u0084\u0092w\"GsLMk_[\". <\u000E\u0004\u000B&\u0014ìøå", "\u00052AMÞx\u001FÊ"), 0, false);
 			bool isQuietMessage = userMessage == firstQuietMessage || userMessage == secondQuietMessage;
 			if (job.IsAutomatic)
 			{
@@ -470,18 +470,18 @@ namespace WelreLio.Client.Sync
 				{
 					if (exception != null)
 					{
-						string message = userMessage + Environment.NewLine + Environment.NewLine + Localization.Get(Decode("\\osG\u0005a\\.#\u000B'.\u000C\u0018#\u001D\u000Féÿà", ""), 0, false);
-						string reportButton = Localization.Get(Decode("5\u000Bñøüô\u008FûÊØÙ", ""), 0, false);
-						if (_userInterface.Ask(Localization.Get(Decode("\u0082¡±\u0085Ã±\u0089qec\\vGA[\\", "[îË»\u000Fv\u0008,ij"), 0, false), message, new string[] { reportButton, Localization.Get(Decode("/\u0001\u000Föæþ¹ÝÄÂÐß\u00AD", ""), 0, false) }) == reportButton)
+						string message = userMessage + Environment.NewLine + Environment.NewLine + Localization.GetText(Decode("\\osG\u0005a\\.#\u000B'.\u000C\u0018#\u001D\u000Féÿà", ""), 0, false);
+						string reportButton = Localization.GetText(Decode("5\u000Bñøüô\u008FûÊØÙ", ""), 0, false);
+						if (_userInterface.Ask(Localization.GetText(Decode("\u0082¡±\u0085Ã±\u0089qec\\vGA[\\", "[îË»\u000Fv\u0008,ij"), 0, false), message, new string[] { reportButton, Localization.GetText(Decode("/\u0001\u000Föæþ¹ÝÄÂÐß\u00AD", ""), 0, false) }) == reportButton)
 						{
 							_apiClient.ReportError(job, exception.ToString());
 							return;
 						}
 					}
-					else if (userMessage == Localization.Get(Decode("", "HQåð\u009Fêu"), 0, false) && _openSyncSettings != null)
+					else if (userMessage == Localization.GetText(Decode("", "HQåð\u009Fêu"), 0, false) && _openSyncSettings != null)
 					{
-						string settingsButton = Localization.Get(Decode("|08'5\u000FF =", ""), 0, false);
-						if (_userInterface.Ask(Localization.Get(Decode("9\u0008\u0016\u001C¨ÈæéÍÛôÞß©£´", "|\u008Eçwë\t2"), 0, false), userMessage, new string[] { settingsButton, Localization.Get(Decode("&\u001E\u0006\rïé\u00A0ÖýÍÉÔÔ", "LÁ1%(Þ{"), 0, false) }) == settingsButton)
+						string settingsButton = Localization.GetText(Decode("|08'5\u000FF =", ""), 0, false);
+						if (_userInterface.Ask(Localization.GetText(Decode("9\u0008\u0016\u001C¨ÈæéÍÛôÞß©£´", "|\u008Eçwë\t2"), 0, false), userMessage, new string[] { settingsButton, Localization.GetText(Decode("&\u001E\u0006\rïé\u00A0ÖýÍÉÔÔ", "LÁ1%(Þ{"), 0, false) }) == settingsButton)
 						{
 							_openSyncSettings(job.BrainId);
 							return;
@@ -489,7 +489,7 @@ namespace WelreLio.Client.Sync
 					}
 					else
 					{
-						_userInterface.Ask(Localization.Get(Decode("", ""), 0, false), userMessage, new string[] { Localization.Get(Decode("", "µ*u}i\u0087£"), 0, false) });
+						_userInterface.Ask(Localization.GetText(Decode("", ""), 0, false), userMessage, new string[] { Localization.GetText(Decode("", "µ*u}i\u0087£"), 0, false) });
 					}
 				}
 				finally
@@ -504,7 +504,7 @@ namespace WelreLio.Client.Sync
 
 		private void FailAfterRetries(SyncJob job)
 		{
-			FailJob(job, Decode("gU.h\"73\u001DK\0\u001Côõçðï", "º+\u0084ÈF"), Localization.Get(Decode("ÅäÊÈ\u009Cü²µ¡§ò¤\u008F\u009F\u009Drnm", "\u009CNXSg½\u000Fæ\n"), 0, false), null, false);
+			FailJob(job, Decode("gU.h\"73\u001DK\0\u001Côõçðï", "º+\u0084ÈF"), Localization.GetText(Decode("ÅäÊÈ\u009Cü²µ¡§ò¤\u008F\u009F\u009Drnm", "\u009CNXSg½\u000Fæ\n"), 0, false), null, false);
 		}
 
 		private bool ShouldRetry<T>(SyncJob job, ApiResult<T> result, int attempt) where T : ApiResult<T>, new()
@@ -526,7 +526,7 @@ namespace WelreLio.Client.Sync
 			}
 			else
 			{
-				userMessage = Localization.Get(Decode("\u009C¯³\u0087Å·\u008Bsg}8ZAEWK)$", "V»ý¿\u0085"), 0, false);
+				userMessage = Localization.GetText(Decode("\u009C¯³\u0087Å·\u008Bsg}8ZAEWK)$", "V»ý¿\u0085"), 0, false);
 			}
 			bool countFailure = false;
 			if ((object)result is NegotiationResponse negotiation)
@@ -541,7 +541,7 @@ namespace WelreLio.Client.Sync
 		{
 			_lockManager.ResetLock(job.Brain);
 			_lockManager.AcquireLock(job.Brain);
-			ReportStatus(job, Localization.Get(Decode(";\u0016\u0018\u001EªÂüðÔÎÏÙÕ¹£¿¿", ""), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressNegotiating, ProgressMode.Indeterminate, -1);
+			ReportStatus(job, Localization.GetText(Decode(";\u0016\u0018\u001EªÂüðÔÎÏÙÕ¹£¿¿", ""), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressNegotiating, ProgressMode.Indeterminate, -1);
 			for (int attempt = 1; attempt <= OneHundred; attempt++)
 			{
 				NegotiationResponse response = _negotiator.Negotiate(job);
@@ -580,7 +580,7 @@ namespace WelreLio.Client.Sync
 					{
 						_exchangeLogger.Write(ExchangeLogLevel.Info, job, Decode("èÂ\u0094Øª¨¾°»\u0096Ì\u0087\u0095\"ziy}", ""), 750);
 						FinishJob(job);
-						ReportStatus(job, Localization.Get(Decode("Ðóÿû±èÂ÷Ó£§·²\u00AD", "ß!ý\u0084s5õ"), 0, false), SyncStatus.StatusKind.Done, ProgressMode.None, -1, ProgressMode.None, -1);
+						ReportStatus(job, Localization.GetText(Decode("Ðóÿû±èÂ÷Ó£§·²\u00AD", "ß!ý\u0084s5õ"), 0, false), SyncStatus.StatusKind.Done, ProgressMode.None, -1, ProgressMode.None, -1);
 						_brainSessions.Reload(job.Brain);
 						if (_lastErrors.ContainsKey(job.PeerKey))
 						{
@@ -599,20 +599,20 @@ namespace WelreLio.Client.Sync
 
 		private void CreateLocalDelta(SyncJob job)
 		{
-			ReportStatus(job, Localization.Get(Decode("", "f#é_Ó\u0004ø\u0090Á¼|"), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressCreatingLocalDelta, ProgressMode.Indeterminate, -1);
+			ReportStatus(job, Localization.GetText(Decode("", "f#é_Ó\u0004ø\u0090Á¼|"), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressCreatingLocalDelta, ProgressMode.Indeterminate, -1);
 			DeltaCreationResult result = _deltaEngine.CreateLocalDelta(job);
 			if (result.IsBlocked)
 			{
 				string reason = Decode("îÊÉ¯µºõ¿\u008C\u0084\u0085\u0099ii}5uM\\PTV\"m$:\u0016\u0001\u0003Y", "YúâtTÔZÊ");
 				_apiClient.ReportError(job, reason);
-				FailJob(job, reason, Localization.Get(Decode("", "¦÷p¬î}å\u0085$áÞ\u0083"), 0, false), null, true);
+				FailJob(job, reason, Localization.GetText(Decode("", "¦÷p¬î}å\u0085$áÞ\u0083"), 0, false), null, true);
 				return;
 			}
 			if (result.IsInvalid)
 			{
 				string reason = Decode("\u001A\u001E\u001D\u001B\tö©óøðÑÍÚÔ²è£¹³\u0083Ë\u0082\u0098u`|8", "?Ü1\u0012Ë¿í`)ÎmSnF");
 				_apiClient.ReportError(job, reason);
-				FailJob(job, reason, Localization.Get(Decode("", "A\u0084D¶\u0080×ÉÉµõ"), 0, false), null, true);
+				FailJob(job, reason, Localization.GetText(Decode("", "A\u0084D¶\u0080×ÉÉµõ"), 0, false), null, true);
 				return;
 			}
 			lock (_jobLock)
@@ -625,7 +625,7 @@ namespace WelreLio.Client.Sync
 		private void UploadLocalDelta(SyncJob job)
 		{
 			long totalBytes = _syncDataStore.GetFileSize(job.Id, SyncFileKind.Delta, PeerFileNames.ContainerFile);
-			ReportStatus(job, Localization.Get(Decode("", "@\u0082\u0015èêN\u000BÏk"), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressUploadingLocalDelta, ProgressMode.Determinate, (int)((decimal)job.UploadedBytes / totalBytes * OneHundred));
+			ReportStatus(job, Localization.GetText(Decode("", "@\u0082\u0015èêN\u000BÏk"), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressUploadingLocalDelta, ProgressMode.Determinate, (int)((decimal)job.UploadedBytes / totalBytes * OneHundred));
 			for (int attempt = 1; attempt <= OneHundred; attempt++)
 			{
 				ApiResponse response = _apiClient.UploadDelta(job, job.UploadedBytes, uploadedBytes =>
@@ -635,7 +635,7 @@ namespace WelreLio.Client.Sync
 						_jobRepository.SetUploadedBytes(job, uploadedBytes);
 						_exchangeLogger.Write(ExchangeLogLevel.Info, job, Decode("ñÛÞÖ¡£«±ü", "Ó&¿êT\u0082") + $"{uploadedBytes:#,0}" + Decode("t4\u0004I", "à«Vq\u0086Þ:¥¿9") + $"{totalBytes:#,0}" + Decode("a*6\"8\u0017", ""), 827);
 					}
-					ReportStatus(job, Localization.Get(Decode(".ýåñ·õ×ÂÚÝ§£¿¿", ""), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressUploadingLocalDelta, ProgressMode.Determinate, (int)((decimal)job.UploadedBytes / totalBytes * OneHundred));
+					ReportStatus(job, Localization.GetText(Decode(".ýåñ·õ×ÂÚÝ§£¿¿", ""), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressUploadingLocalDelta, ProgressMode.Determinate, (int)((decimal)job.UploadedBytes / totalBytes * OneHundred));
 				});
 				if (response.IsSuccess())
 				{
@@ -668,7 +668,7 @@ namespace WelreLio.Client.Sync
 
 		private void WaitForRemoteDelta(SyncJob job)
 		{
-			ReportStatus(job, Localization.Get(Decode("¿\u008A\u0094a'@e{UMAS//\u001D30\u000B\u001F\u0017=áóï", "ñåå/\u0087XáuðºÉ\u0080é"), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressWaitingForRemoteDelta, ProgressMode.Indeterminate, -1);
+			ReportStatus(job, Localization.GetText(Decode("¿\u008A\u0094a'@e{UMAS//\u001D30\u000B\u001F\u0017=áóï", "ñåå/\u0087XáuðºÉ\u0080é"), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressWaitingForRemoteDelta, ProgressMode.Indeterminate, -1);
 			for (int attempt = 1; attempt <= OneHundred; attempt++)
 			{
 				ApiItemResponse<long> response = _apiClient.WaitForRemoteDelta(job);
@@ -688,10 +688,10 @@ namespace WelreLio.Client.Sync
 							return;
 						case DiskSpaceStatus.Low:
 							Log.Error(LogText.Format(Decode("\u0014$&<\u000E\u0013\u0007\u0014\u0010ïó±ññÕØÒÝ«ª¹²°\u0091Ì\u0080\u008Em{qp{\u0005_C[\"-o93D\u000F\u001B\në©®ßóÁ\u0090\u0091", "\u0099êîÐº§\rÙj") + $"{job.Id}" + Decode("\u0083èÃÙÖ¨÷ô", "Ã\u0081=!") + $"{job.BrainId}", Array.Empty<object>()), 896);
-							string title = Localization.Get(Decode("", "%Î\u001DN¡þü"), 0, false);
-							string message = Localization.Get(Decode("2ãþçúÅÌ\u009EçÑ¶¿º¸\u008D\u008D¦\u0098\u008EpjusBAJXI\u0017;3:\u0005", "V[È\u0005©\u0090G=*R"), 0, false);
-							string continueButton = Localization.Get(Decode("\u00022:!3\rD5\u0017\u0008èáûúÆ", "{Ä¨W"), 0, false);
-							string cancelButton = Localization.Get(Decode("", "ßKøpõ\u0080\u009Cý>Àû\u000B"), 0, false);
+							string title = Localization.GetText(Decode("", "%Î\u001DN¡þü"), 0, false);
+							string message = Localization.GetText(Decode("2ãþçúÅÌ\u009EçÑ¶¿º¸\u008D\u008D¦\u0098\u008EpjusBAJXI\u0017;3:\u0005", "V[È\u0005©\u0090G=*R"), 0, false);
+							string continueButton = Localization.GetText(Decode("\u00022:!3\rD5\u0017\u0008èáûúÆ", "{Ä¨W"), 0, false);
+							string cancelButton = Localization.GetText(Decode("", "ßKøpõ\u0080\u009Cý>Àû\u000B"), 0, false);
 							if (_userInterface.Ask(title, message, new string[] { continueButton, cancelButton }) == continueButton)
 							{
 								DownloadRemoteDelta(job);
@@ -702,7 +702,7 @@ namespace WelreLio.Client.Sync
 							return;
 						case DiskSpaceStatus.Insufficient:
 							Log.Error(LogText.Format(Decode("", "") + $"{job.Id}" + Decode("[Àûñþð\u009F\u008C", "") + $"{job.BrainId}", Array.Empty<object>()), 913);
-							_userInterface.ShowMessage(Localization.Get(Decode(",\r\u001C\u0005\u001Cãî¼ÛÒÆÇÛõ°\u0088´±±\u0081¿\u0091\u008FqctnzB", "`×\u0086¢:\u009F®,hcèñÛ"), 0, false), Localization.Get(Decode("s ? ;\u0006\rA?\u0013÷þôÿÉÄÇÐÒ·\u0099¡¹¼\u0083", "íäï{¾¸Ï\u001C"), 0, false));
+							_userInterface.ShowMessage(Localization.GetText(Decode(",\r\u001C\u0005\u001Cãî¼ÛÒÆÇÛõ°\u0088´±±\u0081¿\u0091\u008FqctnzB", "`×\u0086¢:\u009F®,hcèñÛ"), 0, false), Localization.GetText(Decode("s ? ;\u0006\rA?\u0013÷þôÿÉÄÇÐÒ·\u0099¡¹¼\u0083", "íäï{¾¸Ï\u001C"), 0, false));
 							FinishJob(job);
 							ReportStatus(job, "", SyncStatus.StatusKind.Done, ProgressMode.None, -1, ProgressMode.None, -1);
 							return;
@@ -721,7 +721,7 @@ namespace WelreLio.Client.Sync
 
 		private void DownloadRemoteDelta(SyncJob job)
 		{
-			ReportStatus(job, Localization.Get(Decode("", ""), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressDownloadingRemoteDelta, ProgressMode.Determinate, (int)((decimal)job.DownloadedBytes / job.RemoteDeltaSize * OneHundred));
+			ReportStatus(job, Localization.GetText(Decode("", ""), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressDownloadingRemoteDelta, ProgressMode.Determinate, (int)((decimal)job.DownloadedBytes / job.RemoteDeltaSize * OneHundred));
 			for (int attempt = 1; attempt <= OneHundred; attempt++)
 			{
 				ApiResponse response = _apiClient.DownloadDelta(job, job.DownloadedBytes, downloadedBytes =>
@@ -731,7 +731,7 @@ namespace WelreLio.Client.Sync
 						_jobRepository.SetDownloadedBytes(job, downloadedBytes);
 					}
 					_exchangeLogger.Write(ExchangeLogLevel.Info, job, Decode("Õ÷èÈÁÛÚ¦¬´÷", "ÀC(e!é") + $"{downloadedBytes:#,0}" + Decode("«ýÿ\u0080", "l\u0097P7\u0008Ø5Þ\ný\r") + $"{job.RemoteDeltaSize:#,0}" + Decode("×\u009C\u007Fyqh", ""), 945);
-					ReportStatus(job, Localization.Get(Decode("¸\u008B\u0097b&KyjJG]X$. 2", "×R\u0084=úf¹öL¶"), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressDownloadingRemoteDelta, ProgressMode.Determinate, (int)((decimal)job.DownloadedBytes / job.RemoteDeltaSize * OneHundred));
+					ReportStatus(job, Localization.GetText(Decode("¸\u008B\u0097b&KyjJG]X$. 2", "×R\u0084=úf¹öL¶"), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressDownloadingRemoteDelta, ProgressMode.Determinate, (int)((decimal)job.DownloadedBytes / job.RemoteDeltaSize * OneHundred));
 				});
 				if (response.IsSuccess())
 				{
@@ -752,7 +752,7 @@ namespace WelreLio.Client.Sync
 
 		private void WaitForRemoteMerge(SyncJob job)
 		{
-			ReportStatus(job, Localization.Get(Decode("ÃîðÆ\u0082ãÈ®«ª¥®\u008D\u0085\u0095½`|nDxIDF\\,>", "l×\u001A2ÉTÊ\u0017\nÂ\u000C"), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressWaitingForRemoteMerge, ProgressMode.Indeterminate, -1);
+			ReportStatus(job, Localization.GetText(Decode("ÃîðÆ\u0082ãÈ®«ª¥®\u008D\u0085\u0095½`|nDxIDF\\,>", "l×\u001A2ÉTÊ\u0017\nÂ\u000C"), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressWaitingForRemoteMerge, ProgressMode.Indeterminate, -1);
 			for (int attempt = 1; attempt <= OneHundred; attempt++)
 			{
 				ApiResponse response = _apiClient.WaitForRemoteMerge(job);
@@ -775,7 +775,7 @@ namespace WelreLio.Client.Sync
 
 		private void MergeLocally(SyncJob job)
 		{
-			ReportStatus(job, Localization.Get(Decode("ÝìòÀ\u0084áÊÐ¥¨§¨\u008B\u0087\u0097³\u009FrlXtAH\\[G", "-KÀU_µs\u0007[ª"), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressMergingLocally, ProgressMode.Indeterminate, -1);
+			ReportStatus(job, Localization.GetText(Decode("ÝìòÀ\u0084áÊÐ¥¨§¨\u008B\u0087\u0097³\u009FrlXtAH\\[G", "-KÀU_µs\u0007[ª"), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressMergingLocally, ProgressMode.Indeterminate, -1);
 			bool isCloudKind = job.Brain.Kind == BrainKind.Cloud || job.Brain.Kind == BrainKind.Standard;
 			bool bothOnCloudKind = job.Direction == SyncDirection.Both & isCloudKind;
 			bool reloadAll = job.Direction == SyncDirection.Push | bothOnCloudKind;
@@ -819,7 +819,7 @@ namespace WelreLio.Client.Sync
 
 		private void CommitSyncPoints(SyncJob job)
 		{
-			ReportStatus(job, Localization.Get(Decode("¾\u008D\u0095`$WqqGA]A+'7", "\u0099h:±hPMi"), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressWaitingForRemoteMerge, ProgressMode.Indeterminate, -1);
+			ReportStatus(job, Localization.GetText(Decode("¾\u008D\u0095`$WqqGA]A+'7", "\u0099h:±hPMi"), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressWaitingForRemoteMerge, ProgressMode.Indeterminate, -1);
 			for (int attempt = 1; attempt <= OneHundred; attempt++)
 			{
 				ApiResponse response = _apiClient.CommitSyncPoints(job);
@@ -842,14 +842,14 @@ namespace WelreLio.Client.Sync
 
 		private void FinalizeJob(SyncJob job)
 		{
-			ReportStatus(job, Localization.Get(Decode("[vx~\nm[W!+'/5\r\r", "ÍC!Õþ¼F\u0090\u0005"), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressCommittingSyncPoints, ProgressMode.Indeterminate, -1);
+			ReportStatus(job, Localization.GetText(Decode("[vx~\nm[W!+'/5\r\r", "ÍC!Õþ¼F\u0090\u0005"), 0, false), SyncStatus.StatusKind.Running, ProgressMode.Determinate, ProgressCommittingSyncPoints, ProgressMode.Indeterminate, -1);
 			for (int attempt = 1; attempt <= OneHundred; attempt++)
 			{
 				ApiResponse response = _apiClient.Finalize(job);
 				if (response.IsSuccess())
 				{
 					FinishJob(job);
-					ReportStatus(job, Localization.Get(Decode("CnpF\u0002pU,8#3)\u0001\u000F", ""), 0, false), SyncStatus.StatusKind.Done, ProgressMode.None, -1, ProgressMode.None, -1);
+					ReportStatus(job, Localization.GetText(Decode("CnpF\u0002pU,8#3)\u0001\u000F", ""), 0, false), SyncStatus.StatusKind.Done, ProgressMode.None, -1, ProgressMode.None, -1);
 					_brainSessions.Reload(job.Brain);
 					if (!job.Brain.IsTemporary)
 					{
@@ -902,15 +902,15 @@ namespace WelreLio.Client.Sync
 		{
 			if (job.State == SyncJobState.Finished)
 			{
-				string title = Localization.Get(Decode("»\u0098v\u007Fr}D\u0006aWK-,3-\u00053\u0001!\u0014ìÿöðëçËÀÞ°\u009A©¹½", ""), 0, false);
-				string message = string.Format(Localization.Get(Decode("", "Tw\u0006\u000F°eºª*E#\u001FIV§\r\u0012"), 1, false), navigation.PeerName);
-				string openButton = Localization.Get(Decode("õË±¸¼´Ï¦\u008E\u0080\u0094bmg\u007FuG{^R1,:-", "$M\u0083Â©Ík\u0015{"), 0, false);
-				string closeButton = Localization.Get(Decode("_Q_FV.i\r42\0\u000F\u001D", "R\u008AêUÙq:T¼ø"), 0, false);
+				string title = Localization.GetText(Decode("»\u0098v\u007Fr}D\u0006aWK-,3-\u00053\u0001!\u0014ìÿöðëçËÀÞ°\u009A©¹½", ""), 0, false);
+				string message = string.Format(Localization.GetText(Decode("", "Tw\u0006\u000F°eºª*E#\u001FIV§\r\u0012"), 1, false), navigation.PeerName);
+				string openButton = Localization.GetText(Decode("õË±¸¼´Ï¦\u008E\u0080\u0094bmg\u007FuG{^R1,:-", "$M\u0083Â©Ík\u0015{"), 0, false);
+				string closeButton = Localization.GetText(Decode("_Q_FV.i\r42\0\u000F\u001D", "R\u008AêUÙq:T¼ø"), 0, false);
 				if (job.Direction == SyncDirection.Pull)
 				{
-					title = Localization.Get(Decode("", ""), 0, false);
-					message = string.Format(Localization.Get(Decode("", ""), 1, false), navigation.PeerName);
-					openButton = Localization.Get(Decode("ÏáïÖÆÞ\u0099ñµ©½", ""), 0, false);
+					title = Localization.GetText(Decode("", ""), 0, false);
+					message = string.Format(Localization.GetText(Decode("", ""), 1, false), navigation.PeerName);
+					openButton = Localization.GetText(Decode("ÏáïÖÆÞ\u0099ñµ©½", ""), 0, false);
 				}
 				if (_userInterface.Ask(title, message, new string[] { openButton, closeButton }) == openButton)
 				{

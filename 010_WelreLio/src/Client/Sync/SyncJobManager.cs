@@ -363,11 +363,11 @@ namespace WelreLio.Client.Sync
 					}
 					else
 					{
-						string resumeButton = Localization.GetString(Decode("", "\u009DüÂÆ*\u00141µYl¸"), 2, false);
-						string restartButton = Localization.GetString(Decode("\u009Fª´\u0082Æ½\u0093\u008Epav^HICYZ", ""), 3, false);
+						string resumeButton = Localization.GetText(Decode("", "\u009DüÂÆ*\u00141µYl¸"), 2, false);
+						string restartButton = Localization.GetText(Decode("\u009Fª´\u0082Æ½\u0093\u008Epav^HICYZ", ""), 3, false);
 						string answer = _ui.Ask(
-							Localization.GetString(Decode("°\u0093\u009F\u009B.UkfiNOuQ^*\"3", ""), 0, false),
-							Localization.GetString(Decode("»\u0096\u0098\u009E+^viTEJrT%'=>", "A¡v\u008F\u007F5ò\u0097´Y¿^ès\u000B"), 1, false),
+							Localization.GetText(Decode("°\u0093\u009F\u009B.UkfiNOuQ^*\"3", ""), 0, false),
+							Localization.GetText(Decode("»\u0096\u0098\u009E+^viTEJrT%'=>", "A¡v\u008F\u007F5ò\u0097´Y¿^ès\u000B"), 1, false),
 							new string[] { resumeButton, restartButton });
 						if (answer == resumeButton)
 						{
@@ -434,7 +434,7 @@ namespace WelreLio.Client.Sync
 								342);
 							ReportStatus(
 								job,
-								Localization.GetString(Decode("{VX^j\u00197*\u0015\n\u0007\u001B\u001B", "~tæN>\u0099MåV¢Î§"), 0, false),
+								Localization.GetText(Decode("{VX^j\u00197*\u0015\n\u0007\u001B\u001B", "~tæN>\u0099MåV¢Î§"), 0, false),
 								SyncStatus.Severity.Normal,
 								ProgressMode.Determinate,
 								0,
@@ -517,7 +517,7 @@ namespace WelreLio.Client.Sync
 					HandleError(
 						job,
 						Decode("", "\u0099¯VVäV>W") + string.Format("{0}", ex),
-						Localization.GetString(
+						Localization.GetText(
 							Decode("w(<<(\u0015F*\u0004\u000FëùÜöÔâÀÚÉ¤¢\u0082¨¾\u0085\u0088", "©BÍ\u0084âí"),
 							new string[]
 							{
@@ -531,7 +531,7 @@ namespace WelreLio.Client.Sync
 					HandleError(
 						job,
 						Decode("", "¢\u0097\u009EäÇÔÊR&xh¶") + string.Format("{0}", ex),
-						Localization.GetString(Decode("Rqau3aY@V2\u0003'40\u000C\r", "RH}àu/QÖ¤PfÓ¦_"), 1, false),
+						Localization.GetText(Decode("Rqau3aY@V2\u0003'40\u000C\r", "RH}àu/QÖ¤PfÓ¦_"), 1, false),
 						ex,
 						true);
 				}
@@ -607,7 +607,7 @@ namespace WelreLio.Client.Sync
 			if (IsLowOnDiskSpace(job) && exception != null)
 			{
 				if (userMessage == null ||
-					userMessage == Localization.GetString(Decode("\n\u0019\t\r[9ñøþêÛÏÌØÔ¥", "êÖE\u008CÆ¬"), 1, false))
+					userMessage == Localization.GetText(Decode("\n\u0019\t\r[9ñøþêÛÏÌØÔ¥", "êÖE\u008CÆ¬"), 1, false))
 				{
 					Logger.Warn(
 						LogFormatter.Format(
@@ -618,7 +618,7 @@ namespace WelreLio.Client.Sync
 							Array.Empty<object>()),
 						480);
 					exception = null;
-					userMessage = Localization.GetString(
+					userMessage = Localization.GetText(
 						Decode("JYIM\u001By18>*q*\u0002\u0003?ëúûÄîÄÏÖ", "µ\u000Cêlé¡(·'\u008D\u009F¨±"),
 						0,
 						false);
@@ -628,7 +628,7 @@ namespace WelreLio.Client.Sync
 			FinishJob(job);
 			ReportStatus(
 				job,
-				Localization.GetString(Decode("~MU!g\u001667\t\t\u0017", "frÝvuñ"), 0, false),
+				Localization.GetText(Decode("~MU!g\u001667\t\t\u0017", "frÝvuñ"), 0, false),
 				SyncStatus.Severity.Done,
 				ProgressMode.Hidden,
 				-1,
@@ -636,8 +636,8 @@ namespace WelreLio.Client.Sync
 				-1);
 			DeleteJobFolder(job);
 			bool isCommonError =
-				userMessage == Localization.GetString(Decode("\u007F3: $s0\u0002\u001F\u001CÄîèóùÑÏßÛÚ", ".\u0090÷\u0083ªE"), 0, false) ||
-				userMessage == Localization.GetString(Decode(" +,3\u001asÊä¼Ô¬¡©¿Ä·ã¸à", "\u0007\u0007I)µÞº¶8Ã¿RØ"), 0, false);
+				userMessage == Localization.GetText(Decode("\u007F3: $s0\u0002\u001F\u001CÄîèóùÑÏßÛÚ", ".\u0090÷\u0083ªE"), 0, false) ||
+				userMessage == Localization.GetText(Decode(" +,3\u001asÊä¼Ô¬¡©¿Ä·ã¸à", "\u0007\u0007I)µÞº¶8Ã¿RØ"), 0, false);
 			if (job.IsBackground)
 			{
 				if (isCommonError ||
@@ -679,30 +679,30 @@ namespace WelreLio.Client.Sync
 							userMessage +
 							Environment.NewLine +
 							Environment.NewLine +
-							Localization.GetString(
+							Localization.GetText(
 								Decode("\u0093¾\u00A0¶ò°\u008F\u009F\u009CEu|znqOAWM2", "@>Ü¿%Ï×øµþe÷\u009d\u0004\u0083z¥àJ¿Þ {"),
 								0,
 								false);
-						string reportButton = Localization.GetString(Decode("", "ÞS\u0019}¶;Ü©Ni"), 0, false);
+						string reportButton = Localization.GetText(Decode("", "ÞS\u0019}¶;Ü©Ni"), 0, false);
 						if (_ui.Ask(
-								Localization.GetString(Decode("8\u000B\u0017ã©ËçîÌØõÑÞª¢³", "Â}ö4\u0018Ö÷\u000F<"), 0, false),
+								Localization.GetText(Decode("8\u000B\u0017ã©ËçîÌØõÑÞª¢³", "Â}ö4\u0018Ö÷\u000F<"), 0, false),
 								details,
-								new string[] { reportButton, Localization.GetString(Decode("", ""), 0, false) }) == reportButton)
+								new string[] { reportButton, Localization.GetText(Decode("", ""), 0, false) }) == reportButton)
 						{
 							_server.ReportError(job, exception.ToString());
 							return;
 						}
 					}
-					else if (userMessage == Localization.GetString(Decode("", "¶ý%°të"), 0, false) && _openBrain != null)
+					else if (userMessage == Localization.GetText(Decode("", "¶ý%°të"), 0, false) && _openBrain != null)
 					{
-						string openButton = Localization.GetString(Decode("jZBI+%|\u0016+", "þ:m\u0081èÆ\u0011Ù"), 0, false);
+						string openButton = Localization.GetText(Decode("jZBI+%|\u0016+", "þ:m\u0081èÆ\u0011Ù"), 0, false);
 						if (_ui.Ask(
-								Localization.GetString(Decode("", "g2\u001CX©\u0018Fn"), 0, false),
+								Localization.GetText(Decode("", "g2\u001CX©\u0018Fn"), 0, false),
 								userMessage,
 								new string[]
 								{
 									openButton,
-									Localization.GetString(Decode("ôÈ°¿½·Î¤\u008F\u009B\u009Fag", "'´â÷Ë¡"), 0, false)
+									Localization.GetText(Decode("ôÈ°¿½·Î¤\u008F\u009B\u009Fag", "'´â÷Ë¡"), 0, false)
 								}) == openButton)
 						{
 							_openBrain.Invoke(job.BrainId);
@@ -712,9 +712,9 @@ namespace WelreLio.Client.Sync
 					else
 					{
 						_ui.Ask(
-							Localization.GetString(Decode("¦\u0085jh<\\RUAGx*+=78", "2j{Ý"), 0, false),
+							Localization.GetText(Decode("¦\u0085jh<\\RUAGx*+=78", "2j{Ý"), 0, false),
 							userMessage,
-							new string[] { Localization.GetString(Decode("bRZAS-d\u001E\u0013", "|W\u0089Âú¹B\u00123"), 0, false) });
+							new string[] { Localization.GetText(Decode("bRZAS-d\u001E\u0013", "|W\u0089Âú¹B\u00123"), 0, false) });
 					}
 				}
 				finally
@@ -732,7 +732,7 @@ namespace WelreLio.Client.Sync
 			HandleError(
 				job,
 				Decode("ÿÝÖàª¯»¥Ã\u0098\u0094\u008Crnkf", "Ò\rÏûëù¦H"),
-				Localization.GetString(Decode("", ""), 0, false),
+				Localization.GetText(Decode("", ""), 0, false),
 				null,
 				false);
 		}
@@ -766,7 +766,7 @@ namespace WelreLio.Client.Sync
 			}
 			else
 			{
-				userMessage = Localization.GetString(Decode("", "\u0088£\u0098KA$\u0015Ú\u000B©§NÛ"), 0, false);
+				userMessage = Localization.GetText(Decode("", "\u0088£\u0098KA$\u0015Ú\u000B©§NÛ"), 0, false);
 			}
 
 			bool notify = false;
@@ -786,7 +786,7 @@ namespace WelreLio.Client.Sync
 			_syncTracker.Begin(job.Brain);
 			ReportStatus(
 				job,
-				Localization.GetString(Decode("", "u{µä¿Ðôs=K"), 0, false),
+				Localization.GetText(Decode("", "u{µä¿Ðôs=K"), 0, false),
 				SyncStatus.Severity.Normal,
 				ProgressMode.Determinate,
 				0,
@@ -855,7 +855,7 @@ namespace WelreLio.Client.Sync
 						FinishJob(job);
 						ReportStatus(
 							job,
-							Localization.GetString(Decode("", "d¨RÊC"), 0, false),
+							Localization.GetText(Decode("", "d¨RÊC"), 0, false),
 							SyncStatus.Severity.Done,
 							ProgressMode.Hidden,
 							-1,
@@ -884,7 +884,7 @@ namespace WelreLio.Client.Sync
 		{
 			ReportStatus(
 				job,
-				Localization.GetString(Decode("", "\u0018\u0001p\u00A0i"), 0, false),
+				Localization.GetText(Decode("", "\u0018\u0001p\u00A0i"), 0, false),
 				SyncStatus.Severity.Normal,
 				ProgressMode.Determinate,
 				ProgressCreateDelta,
@@ -898,7 +898,7 @@ namespace WelreLio.Client.Sync
 				HandleError(
 					job,
 					message,
-					Localization.GetString(Decode("áÀ®¤à\u0090®\u0091\u0085\u0083ÖIixtpJNaYK.>", "i/b·ë3\u0012"), 0, false),
+					Localization.GetText(Decode("áÀ®¤à\u0090®\u0091\u0085\u0083ÖIixtpJNaYK.>", "i/b·ë3\u0012"), 0, false),
 					null,
 					true);
 				return;
@@ -911,7 +911,7 @@ namespace WelreLio.Client.Sync
 				HandleError(
 					job,
 					message,
-					Localization.GetString(
+					Localization.GetText(
 						Decode("¤\u0087hn:^P[_E\u0010\u000C\"'?\u0013\u0006\u000E\u001A-åÿúÍÏÈâÚÒ¤", "6Í\u0016ÝUAÉ"),
 						0,
 						false),
@@ -934,7 +934,7 @@ namespace WelreLio.Client.Sync
 			long deltaSize = deltaFile.Length;
 			ReportStatus(
 				job,
-				Localization.GetString(Decode("", ""), 0, false),
+				Localization.GetText(Decode("", ""), 0, false),
 				SyncStatus.Severity.Normal,
 				ProgressMode.Determinate,
 				ProgressUpload,
@@ -964,7 +964,7 @@ namespace WelreLio.Client.Sync
 
 						ReportStatus(
 							job,
-							Localization.GetString(Decode("", ""), 0, false),
+							Localization.GetText(Decode("", ""), 0, false),
 							SyncStatus.Severity.Normal,
 							ProgressMode.Determinate,
 							ProgressUpload,
@@ -1010,7 +1010,7 @@ namespace WelreLio.Client.Sync
 		{
 			ReportStatus(
 				job,
-				Localization.GetString(Decode("Ðóÿû±ößÑË£»¹¹¹·\u0089\u009E\u0095vlTvjD", "\u001F\u000BÃ\u0095>ê£"), 0, false),
+				Localization.GetText(Decode("Ðóÿû±ößÑË£»¹¹¹·\u0089\u009E\u0095vlTvjD", "\u001F\u000BÃ\u0095>ê£"), 0, false),
 				SyncStatus.Severity.Normal,
 				ProgressMode.Determinate,
 				ProgressWaitRemoteDelta,
@@ -1048,10 +1048,10 @@ namespace WelreLio.Client.Sync
 									string.Format("{0}", job.BrainId),
 									Array.Empty<object>()),
 								802);
-							string title = Localization.GetString(Decode("", "D\u0005è£\u0080ç»"), 0, false);
-							string message = Localization.GetString(Decode("", "Pïk!e\u001DlHy ª¶©"), 0, false);
-							string continueButton = Localization.GetString(Decode("", "\u00ADÐ1íÐ7\u0094Ro»"), 0, false);
-							string cancelButton = Localization.GetString(Decode("\u0003=;\"2\nE1\u0018îäëù", "GA\u0017¡_¥j|¾5¸\u001C"), 0, false);
+							string title = Localization.GetText(Decode("", "D\u0005è£\u0080ç»"), 0, false);
+							string message = Localization.GetText(Decode("", "Pïk!e\u001DlHy ª¶©"), 0, false);
+							string continueButton = Localization.GetText(Decode("", "\u00ADÐ1íÐ7\u0094Ro»"), 0, false);
+							string cancelButton = Localization.GetText(Decode("\u0003=;\"2\nE1\u0018îäëù", "GA\u0017¡_¥j|¾5¸\u001C"), 0, false);
 							if (_ui.Ask(title, message, new string[] { continueButton, cancelButton }) == continueButton)
 							{
 								DownloadRemoteDelta(job);
@@ -1071,8 +1071,8 @@ namespace WelreLio.Client.Sync
 									Array.Empty<object>()),
 								819);
 							_ui.ShowMessage(
-								Localization.GetString(Decode("", ""), 0, false),
-								Localization.GetString(Decode("ÞÿÒÛÎÑØê\u0082¼ª\u0095\u0081\u0088\u009C\u009Fmn|msWOVY", "|z¨\u00874ÖÕk"), 0, false));
+								Localization.GetText(Decode("", ""), 0, false),
+								Localization.GetText(Decode("ÞÿÒÛÎÑØê\u0082¼ª\u0095\u0081\u0088\u009C\u009Fmn|msWOVY", "|z¨\u00874ÖÕk"), 0, false));
 							FinishJob(job);
 							ReportStatus(job, "", SyncStatus.Severity.Done, ProgressMode.Hidden, -1, ProgressMode.Hidden, -1);
 							return;
@@ -1091,7 +1091,7 @@ namespace WelreLio.Client.Sync
 		{
 			ReportStatus(
 				job,
-				Localization.GetString(Decode("", "í´Ç6y¨º"), 0, false),
+				Localization.GetText(Decode("", "í´Ç6y¨º"), 0, false),
 				SyncStatus.Severity.Normal,
 				ProgressMode.Determinate,
 				ProgressDownload,
@@ -1120,7 +1120,7 @@ namespace WelreLio.Client.Sync
 							851);
 						ReportStatus(
 							job,
-							Localization.GetString(Decode("", ""), 0, false),
+							Localization.GetText(Decode("", ""), 0, false),
 							SyncStatus.Severity.Normal,
 							ProgressMode.Determinate,
 							ProgressDownload,
@@ -1151,7 +1151,7 @@ namespace WelreLio.Client.Sync
 		{
 			ReportStatus(
 				job,
-				Localization.GetString(Decode("3\u001E\0\u0016RÓøþûúÕÞÝÕ¥\u008D±£¿·\u0089\u009E\u0095vl|n", "².:EÆ«ç"), 0, false),
+				Localization.GetText(Decode("3\u001E\0\u0016RÓøþûúÕÞÝÕ¥\u008D±£¿·\u0089\u009E\u0095vl|n", "².:EÆ«ç"), 0, false),
 				SyncStatus.Severity.Normal,
 				ProgressMode.Determinate,
 				ProgressWaitRemoteMerge,
@@ -1184,7 +1184,7 @@ namespace WelreLio.Client.Sync
 		{
 			ReportStatus(
 				job,
-				Localization.GetString(Decode("", "¨\u0015{$²é+#\u008D"), 0, false),
+				Localization.GetText(Decode("", "¨\u0015{$²é+#\u008D"), 0, false),
 				SyncStatus.Severity.Normal,
 				ProgressMode.Determinate,
 				ProgressMerge,
@@ -1240,7 +1240,7 @@ namespace WelreLio.Client.Sync
 		{
 			ReportStatus(
 				job,
-				Localization.GetString(Decode("i8&,x\u001B\r\u0005\u0013\u0015éýçûû", ""), 0, false),
+				Localization.GetText(Decode("i8&,x\u001B\r\u0005\u0013\u0015éýçûû", ""), 0, false),
 				SyncStatus.Severity.Normal,
 				ProgressMode.Determinate,
 				ProgressWaitRemoteMerge,
@@ -1273,7 +1273,7 @@ namespace WelreLio.Client.Sync
 		{
 			ReportStatus(
 				job,
-				Localization.GetString(Decode("", "<]½P\u008E\u001AñÞ"), 0, false),
+				Localization.GetText(Decode("", "<]½P\u008E\u001AñÞ"), 0, false),
 				SyncStatus.Severity.Normal,
 				ProgressMode.Determinate,
 				ProgressFinalize,
@@ -1287,7 +1287,7 @@ namespace WelreLio.Client.Sync
 					FinishJob(job);
 					ReportStatus(
 						job,
-						Localization.GetString(Decode("Ziy}\u000Bo\\W1$*\"8\0", "è¥¥Ô\u001E"), 0, false),
+						Localization.GetText(Decode("Ziy}\u000Bo\\W1$*\"8\0", "è¥¥Ô\u001E"), 0, false),
 						SyncStatus.Severity.Done,
 						ProgressMode.Hidden,
 						-1,
@@ -1353,34 +1353,34 @@ namespace WelreLio.Client.Sync
 		{
 			if (job.State == SyncJobState.Finished)
 			{
-				string title = Localization.GetString(
+				string title = Localization.GetText(
 					Decode("¢\u0093\u008Evmt\u007F\u000FfN@T#*&<4\u0008:\u001D\u0013öíùìÞÀÙÑÉ\u0091°¾´", "r¡4§àM\u001B"),
 					0,
 					false);
 				string message = string.Format(
-					Localization.GetString(
+					Localization.GetText(
 						Decode("{X783>\u0005I \u0014\nêíðìúòÂàÓ\u00AD¼·¿ª¤\u008A\u0087\u009FpZiy}", "\u0004\u0019÷!ÕËó¢¿"),
 						1,
 						false),
 					share.Name);
-				string openButton = Localization.GetString(
+				string openButton = Localization.GetText(
 					Decode("ìÀÈ·¥¿ö\u0091\u0087\u009B\u009D\u009Cb~tLprE[N%!$", "ÝîÏüý©ÚÚîúå»ñÔÙśƹÌÏëâ³Ï"),
 					0,
 					false);
-				string laterButton = Localization.GetString(
+				string laterButton = Localization.GetText(
 					Decode("\u0085»¡¨\u008C\u0084ß»aimpp", "Q|?ºZ\u0018\u001DòJÖé;ÄX"),
 					0,
 					false);
 				if (job.Type == SyncJobType.Download)
 				{
-					title = Localization.GetString(Decode("", "²Iø^·ú]f"), 0, false);
+					title = Localization.GetText(Decode("", "²Iø^·ú]f"), 0, false);
 					message = string.Format(
-						Localization.GetString(
+						Localization.GetText(
 							Decode("F§·±Ñ±\u008A\u0090Ï|»Í³»Ã¹¼áÓàÙ", "Z\u001Dð>Ê\u0084Ou`¯_ý%"),
 							1,
 							false),
 						share.Name);
-					openButton = Localization.GetString(Decode("", "Ðå©n\u0087\u0006"), 0, false);
+					openButton = Localization.GetText(Decode("", "Ðå©n\u0087\u0006"), 0, false);
 				}
 
 				if (_ui.Ask(title, message, new string[] { openButton, laterButton }) == openButton)

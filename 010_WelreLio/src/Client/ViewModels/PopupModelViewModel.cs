@@ -237,7 +237,7 @@ namespace WelreLio.Client.ViewModels
                 }
 
                 Document.SetSectionSourceText(TitleSectionId, name);
-                Document.SetSectionSourceText(LabelSectionId, Localization.Translate(Decode("^xj@_v^(< $s!\u0005\u0006\u001CòËï÷ùÏúÝÙÜ£¥»·\u0086\u008C\u0082", ":îÑ\u0015\u00ADeC7õ?\u0006°\u0002Â"), 0, false));
+                Document.SetSectionSourceText(LabelSectionId, Localization.GetText(Decode("^xj@_v^(< $s!\u0005\u0006\u001CòËï÷ùÏúÝÙÜ£¥»·\u0086\u008C\u0082", ":îÑ\u0015\u00ADeC7õ?\u0006°\u0002Â"), 0, false));
                 return;
             }
 
@@ -316,7 +316,7 @@ namespace WelreLio.Client.ViewModels
                     }
                     else
                     {
-                        text = Localization.Translate(Decode("\u008F¬£¤¿\u0082\u0089Ý¾gzd~pDXZU/\u001C'9(\u0003\u0003\u00067ïóÈúéÍÎ", "Ô·'\u000F¢U"), 0, false);
+                        text = Localization.GetText(Decode("\u008F¬£¤¿\u0082\u0089Ý¾gzd~pDXZU/\u001C'9(\u0003\u0003\u00067ïóÈúéÍÎ", "Ô·'\u000F¢U"), 0, false);
                     }
 
                     style = string.Concat(new string[]
@@ -440,7 +440,7 @@ namespace WelreLio.Client.ViewModels
             if (!attachments.IsSuccess())
             {
                 Logger.Warn(LogMessage.Format(Decode("", "¨TÖ\u0092·m^bO") + string.Join(Decode("t\u007F", ""), attachments.Errors), Array.Empty<object>()), 374);
-                Document.SetSectionText(AttachmentsSectionId, Localization.Translate(Decode("", "\u0080ºa«q»¬\\±"), new string[] { _paragraphMark }));
+                Document.SetSectionText(AttachmentsSectionId, Localization.GetText(Decode("", "\u0080ºa«q»¬\\±"), new string[] { _paragraphMark }));
                 return;
             }
 
@@ -490,11 +490,11 @@ namespace WelreLio.Client.ViewModels
                 title = "";
                 if (_notesEditor.ShowDates)
                 {
-                    text.Append(Decode("ê", "") + Localization.Translate(Decode("·n|jeX@BFV2i\u000F!(\u0002\t\u0019\u0015\u001AèùÚúÏÌ", "\nñ\u0085x¶¨"), 0, false) + Decode("\u000CZS¿¬", "\u0088/WaV4") + Localization.Translate(Decode("ÌæäòíàÈÚÎ®ºá\u0097©\u0090\u008A\u0091\u0091lmabYE_Wt/#'35\u0006\u000E", "Ê[P\u000C·*"), 0, false) + Decode("\u001DEBL]", "") + Localization.Translate(Decode("", "Ó¬ýd®"), 0, false) + Decode("\u009C", "") + string.Format("{0}{1}", _paragraphMark, '\uF403'));
+                    text.Append(Decode("ê", "") + Localization.GetText(Decode("·n|jeX@BFV2i\u000F!(\u0002\t\u0019\u0015\u001AèùÚúÏÌ", "\nñ\u0085x¶¨"), 0, false) + Decode("\u000CZS¿¬", "\u0088/WaV4") + Localization.GetText(Decode("ÌæäòíàÈÚÎ®ºá\u0097©\u0090\u008A\u0091\u0091lmabYE_Wt/#'35\u0006\u000E", "Ê[P\u000C·*"), 0, false) + Decode("\u001DEBL]", "") + Localization.GetText(Decode("", "Ó¬ýd®"), 0, false) + Decode("\u009C", "") + string.Format("{0}{1}", _paragraphMark, '\uF403'));
                 }
                 else
                 {
-                    text.Append(Decode("Ó", "") + Localization.Translate(Decode("", "%\u001BJ8 ï£Qf\u000F"), 0, false) + Decode("\u0085,%56", "\t|è\u008B®Æýî¹\u0099") + Localization.Translate(Decode("", "Ø!§+r¯æ\u000F»\u0084"), 0, false) + Decode("Ã", "3:ýT\u001C³Ïg$à&¡") + string.Format("{0}{1}", _paragraphMark, '\uF403'));
+                    text.Append(Decode("Ó", "") + Localization.GetText(Decode("", "%\u001BJ8 ï£Qf\u000F"), 0, false) + Decode("\u0085,%56", "\t|è\u008B®Æýî¹\u0099") + Localization.GetText(Decode("", "Ø!§+r¯æ\u000F»\u0084"), 0, false) + Decode("Ã", "3:ýT\u001C³Ïg$à&¡") + string.Format("{0}{1}", _paragraphMark, '\uF403'));
                 }
             }
             else
@@ -523,7 +523,7 @@ namespace WelreLio.Client.ViewModels
                         int totalCount = _brainSession.GetCalendarInfo(id).CalendarEvents.Count;
                         int shownCount = item.CalendarEvents.Count;
                         string color = Decode("9\"blfJH\t\u0019!&<8,_", "*8ßÀhs\u0091+FÂzy6") + string.Format("{0}", ColorUtil.Blend(Organizer.Theme.TextColor, Organizer.Theme.BackgroundColor, 0.4)) + Decode("\u0015SS->|+6\u001C\u0008NC²¬²¾¤", "");
-                        text.Append(Decode("å\u008A", "\u008BÎé«ï5l\u009DcÝjØ") + string.Format(Localization.Translate(Decode("", ""), 0, false), shownCount, totalCount) + color + Decode("/", "\u001Efs[Ýû:w\u0081") + _paragraphMark);
+                        text.Append(Decode("å\u008A", "\u008BÎé«ï5l\u009DcÝjØ") + string.Format(Localization.GetText(Decode("", ""), 0, false), shownCount, totalCount) + color + Decode("/", "\u001Efs[Ýû:w\u0081") + _paragraphMark);
                     }
 
                     foreach (CalendarEvent calendarEvent in events)
@@ -667,7 +667,7 @@ namespace WelreLio.Client.ViewModels
                 SortThoughts(relatives.Children, _notesEditor.SortOrder);
                 SortThoughts(relatives.Jumps, _notesEditor.SortOrder);
                 int total = relatives.Parents.Count + relatives.Jumps.Count + relatives.Siblings.Count + relatives.Children.Count;
-                relativesText.Append(Decode("@IR[_", "\u00828t4ø`¿") + total.ToString(Decode("Ù®", "KÃ\u001DkÑ")) + Decode("\u0095", "W¤Udv") + Localization.Translate(Decode("", ""), 0, false) + _paragraphMark);
+                relativesText.Append(Decode("@IR[_", "\u00828t4ø`¿") + total.ToString(Decode("Ù®", "KÃ\u001DkÑ")) + Decode("\u0095", "W¤Udv") + Localization.GetText(Decode("", ""), 0, false) + _paragraphMark);
                 Task backlinksTask;
                 if (total != 0)
                 {
@@ -697,7 +697,7 @@ namespace WelreLio.Client.ViewModels
                             }
                             else
                             {
-                                relativesText.Append(Decode("¬»", "IÛ¼ªOG\rè\u009E") + string.Format("{0}", linkedChildCount) + Decode("\u009D", "Ál\u007F\u0010þ¹") + Localization.Translate(Decode("åÝÍ¥´\u008B±µ\u0097\u0085\u0083ÖSnlyuMMB", "<µ?z"), 0, false) + Decode("³", "\u0099Ë\u0091£[ãnº×"));
+                                relativesText.Append(Decode("¬»", "IÛ¼ªOG\rè\u009E") + string.Format("{0}", linkedChildCount) + Decode("\u009D", "Ál\u007F\u0010þ¹") + Localization.GetText(Decode("åÝÍ¥´\u008B±µ\u0097\u0085\u0083ÖSnlyuMMB", "<µ?z"), 0, false) + Decode("³", "\u0099Ë\u0091£[ãnº×"));
                             }
                         }
 
@@ -901,7 +901,7 @@ namespace WelreLio.Client.ViewModels
                         }
                     }
 
-                    backlinksText.Insert(0, Decode("", "<w-¼H\u000EæX\u0016Y") + matchCount.ToString(Decode("\u0093Ô", "iÜ¥ñ~/UH\u00869\u0081")) + Decode("n", ";{'p\u0092\u008EWë;") + Localization.Translate(Decode("", "µïC\u0003\t\u0013I¾Ã2"), 0, false) + _paragraphMark);
+                    backlinksText.Insert(0, Decode("", "<w-¼H\u000EæX\u0016Y") + matchCount.ToString(Decode("\u0093Ô", "iÜ¥ñ~/UH\u00869\u0081")) + Decode("n", ";{'p\u0092\u008EWë;") + Localization.GetText(Decode("", "µïC\u0003\t\u0013I¾Ã2"), 0, false) + _paragraphMark);
                 }
                 catch (Exception exception)
                 {
@@ -1123,7 +1123,7 @@ namespace WelreLio.Client.ViewModels
                         }
                     }
 
-                    mentionsText.Insert(0, Decode("õþÇÈÒ", "5ÒzT®\u0098\u0080É(B÷") + matchCount.ToString(Decode("d\u0001", "¶n2Ò¶\u0006ßMyÁ%\u001F")) + Decode("e", "\u008Fû$\u0095\u000B") + Localization.Translate(Decode("", "\u0088N\u0008R\tÖX"), 0, false) + _paragraphMark);
+                    mentionsText.Insert(0, Decode("õþÇÈÒ", "5ÒzT®\u0098\u0080É(B÷") + matchCount.ToString(Decode("d\u0001", "¶n2Ò¶\u0006ßMyÁ%\u001F")) + Decode("e", "\u008Fû$\u0095\u000B") + Localization.GetText(Decode("", "\u0088N\u0008R\tÖX"), 0, false) + _paragraphMark);
                 }
                 catch (Exception exception)
                 {

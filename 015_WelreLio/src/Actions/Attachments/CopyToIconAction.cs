@@ -65,7 +65,7 @@ namespace WelreLio.Actions.Attachments
 
             if (!File.Exists(path))
             {
-                Platform.Dialogs.ShowError(Localization.Translate(Decode(":\u001BöÿòýÄ\u0086îÂÉ¥¨º´\u0085\u0089\u009AÛºmgwWOShZI-.", ""), 0, false), Localization.Translate(Decode("Nobk~AH\u001Az6=146\u0008\t\u001D\u000E¯ËîøóËßýÉ¥©\u0083¼¯\u0090\u0083\u009F\u009FFnbp", "+Rò\u0092ãP"), 1, false));
+                Platform.Dialogs.ShowError(Localization.GetText(Decode(":\u001BöÿòýÄ\u0086îÂÉ¥¨º´\u0085\u0089\u009AÛºmgwWOShZI-.", ""), 0, false), Localization.GetText(Decode("Nobk~AH\u001Az6=146\u0008\t\u001D\u000E¯ËîøóËßýÉ¥©\u0083¼¯\u0090\u0083\u009F\u009FFnbp", "+Rò\u0092ãP"), 1, false));
                 return;
             }
             if (Application.MessagePublisher != null)

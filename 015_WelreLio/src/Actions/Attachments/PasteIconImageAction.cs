@@ -45,7 +45,7 @@ namespace WelreLio.Actions.Attachments
             string path = null;
             if (Xwt.Clipboard.ContainsData(Xwt.TransferDataType.Image))
             {
-                path = TempImages.Save(Xwt.Clipboard.GetImage(), Localization.Translate(Decode("YPHYY\u0010\u0015- .\u0004\u000C&\u001B\u001CãîÜøÍÂ", "tvÆi\u000BB\u008A"), 0, false), -1);
+                path = TempImages.Save(Xwt.Clipboard.GetImage(), Localization.GetText(Decode("YPHYY\u0010\u0015- .\u0004\u000C&\u001B\u001CãîÜøÍÂ", "tvÆi\u000BB\u008A"), 0, false), -1);
             }
             else if (TryGetClipboardImageFile(out var clipboardPath))
             {

@@ -49,9 +49,9 @@ namespace WelreLio.Addins.MetaThoughtPluginUI
 			TaskLogging.EnableExceptionLogging(Task.Run(new Action(() =>
 			{
 				List<Thought> types = ((IRepository<Thought>)((Brain)CommandHandler.CurrentBrain).GetThoughtRepository()).GetTypes();
-				Guid progressId = DesktopServices.ProgressIndicator.Start(Localization.GetString(DecodeString("\u001A-\u0007\u0004\u001AUÁáñùùÌÂÔì¨»¦´±\u0081¼\u009A\u009CoXndxJ_", "lØÒ@9\"\u009DÚ2"), 0, false));
+				Guid progressId = DesktopServices.ProgressIndicator.Start(Localization.GetText(DecodeString("\u001A-\u0007\u0004\u001AUÁáñùùÌÂÔì¨»¦´±\u0081¼\u009A\u009CoXndxJ_", "lØÒ@9\"\u009DÚ2"), 0, false));
 				NotificationCenter notifications = DesktopServices.Notifications;
-				Notification progress = Notification.Create(Localization.GetString(DecodeString("âÕÏÜÒí\u0089¹¹±\u0081\u0084\u009A\u009CUcbq}JHcS''\06,\0\u0002\u0007", "Ç\u0086§ª?/"), 0, false),
+				Notification progress = Notification.Create(Localization.GetText(DecodeString("âÕÏÜÒí\u0089¹¹±\u0081\u0084\u009A\u009CUcbq}JHcS''\06,\0\u0002\u0007", "Ç\u0086§ª?/"), 0, false),
 					((Brain)CommandHandler.CurrentBrain).BrainId, ((Brain)CommandHandler.CurrentBrain).Info.Name, Notification.States.InProgress, NotificationPriority.Low);
 				notifications.Post(progress);
 
@@ -68,8 +68,8 @@ namespace WelreLio.Addins.MetaThoughtPluginUI
 				notifications.Post(progress);
 
 				string message = change == VisibilityChange.Visible
-					? Localization.GetString(DecodeString("\u008F¦º\u008B\u0087Þ´\u0096gcs~F\u007FYDW' 6\r\t\r\u0001&\u001Cöîüí", ""), 0, false)
-					: Localization.GetString(DecodeString("ÝÔÌÝÕì\u008A¸¶°\u0082\u0089\u0097¬kzyur@{[_/\u0018.$8\n\u001F", ""), 1, false);
+					? Localization.GetText(DecodeString("\u008F¦º\u008B\u0087Þ´\u0096gcs~F\u007FYDW' 6\r\t\r\u0001&\u001Cöîüí", ""), 0, false)
+					: Localization.GetText(DecodeString("ÝÔÌÝÕì\u008A¸¶°\u0082\u0089\u0097¬kzyur@{[_/\u0018.$8\n\u001F", ""), 1, false);
 				DesktopServices.Notifications.Post(Notification.Create(message, ((Brain)CommandHandler.CurrentBrain).BrainId,
 					((Brain)CommandHandler.CurrentBrain).Info.Name, Notification.States.Message, NotificationPriority.Normal));
 

@@ -156,12 +156,12 @@ namespace WelreLio.Boxes.Menus
                     if (count == 1)
                     {
                         //single thought
-                        return Localization.Translate(Pluralize(1, DecodeString("˥˚ʾ˹̊̄̎̈́̂̃̐X\x1C\x07\x06+\x043", "¾d^Ý¨Î\u001AÀ<\u0003Ã(³")), 1) + DecodeString("Ã", "ôq\u0080üÔ1µ\u0081%:k") + data.Thoughts.First().Name;
+                        return Localization.GetText(Pluralize(1, DecodeString("˥˚ʾ˹̊̄̎̈́̂̃̐X\x1C\x07\x06+\x043", "¾d^Ý¨Î\u001AÀ<\u0003Ã(³")), 1) + DecodeString("Ã", "ôq\u0080üÔ1µ\u0081%:k") + data.Thoughts.First().Name;
                     }
 
                     if (count > 1)
                     {
-                        return Localization.Translate(Pluralize(count, DecodeString("Gd\u007FtAIJ\u001By'#%v\u000F\u0007\u001E\0\u001EÖáÿâùÍØ", "ûS*\u008A")), 1, count.ToString());
+                        return Localization.GetText(Pluralize(count, DecodeString("Gd\u007FtAIJ\u001By'#%v\u000F\u0007\u001E\0\u001EÖáÿâùÍØ", "ûS*\u008A")), 1, count.ToString());
                     }
 
                     //fall back
@@ -171,10 +171,10 @@ namespace WelreLio.Boxes.Menus
                 {
                     if (App.Platform.GetClipboardFiles().Files.Count == 1)
                     {
-                        return Localization.Translate(DecodeString("¸ùÈ£ûȵ¹«¶³", "àsÂ\u008B\u001EînÎ2Â"), 1);
+                        return Localization.GetText(DecodeString("¸ùÈ£ûȵ¹«¶³", "àsÂ\u008B\u001EînÎ2Â"), 1);
                     }
 
-                    return Localization.Translate(DecodeString("líδ÷¤ÚµÀ¡", "%µË7"), 1);
+                    return Localization.GetText(DecodeString("líδ÷¤ÚµÀ¡", "%µË7"), 1);
                 }
             }
             return base.GetCommandInfo(args);
@@ -430,13 +430,13 @@ namespace WelreLio.Boxes.Menus
             if (count == 1)
             {
                 //single thought
-                return Localization.Translate(DecodeString("¨§¦ËêæêíúÚÄÇÝÐϸӸ׶٨", "ȧíüÖÞ"), 0) + DecodeString("\t", "Ç\u000FtÝÑ\nD¥|\u001E") + data.Thoughts.First().Name;
+                return Localization.GetText(DecodeString("¨§¦ËêæêíúÚÄÇÝÐϸӸ׶٨", "ȧíüÖÞ"), 0) + DecodeString("\t", "Ç\u000FtÝÑ\nD¥|\u001E") + data.Thoughts.First().Name;
             }
 
             if (count > 1)
             {
                 //there are multiple thoughts on the clipboard
-                return Localization.Translate(DecodeString("1\u0016íêïûø\u008DïÕÑËè\u009Dµ¨\u0096\u008C¤\u009F\u0091sj|o}y\\BL$ ", "îãËÓ?\u0084°\u0089ç"), count.ToString());
+                return Localization.GetText(DecodeString("1\u0016íêïûø\u008DïÕÑËè\u009Dµ¨\u0096\u008C¤\u009F\u0091sj|o}y\\BL$ ", "îãËÓ?\u0084°\u0089ç"), count.ToString());
             }
 
             //fall back
@@ -455,10 +455,10 @@ namespace WelreLio.Boxes.Menus
             int tabCount = App.Platform.GetClipboardFiles().Files.Count;
             if (tabCount == 1)
             {
-                return Localization.Translate(DecodeString("ʟͻ̽ʰƎъ́˜͓", "^C\u000BÛ0\u008C"), 0);
+                return Localization.GetText(DecodeString("ʟͻ̽ʰƎъ́˜͓", "^C\u000BÛ0\u008C"), 0);
             }
 
-            return Localization.Translate(DecodeString("\u001B8\n\u001E\\)áôúðÑÖÆÅÑÏª¨\u0095¯\u0096\u0088\u0093\u009F\u0093cc`h", "¬YÍ\u0082r\u0080wcK"), tabCount.ToString());
+            return Localization.GetText(DecodeString("\u001B8\n\u001E\\)áôúðÑÖÆÅÑÏª¨\u0095¯\u0096\u0088\u0093\u009F\u0093cc`h", "¬YÍ\u0082r\u0080wcK"), tabCount.ToString());
         }
         #endregion
 
@@ -536,7 +536,7 @@ namespace WelreLio.Boxes.Menus
             if (!App.CanEditBrain)
             {
                 //editing is not allowed
-                App.Messages.ShowError(Localization.Translate(DecodeString("ù̚Ï˰ʯù", "#³$½\u0091(+"), 0), Localization.Translate(DecodeString("\\SMJsY-?;6\u000EI-\u001A\u000CúËÿüÏÇÞÀÞ\u0096¡¿¢¹\u008D\u0098\u0080³lYbx", "~\\ùE>¨\u008A^"), 0));
+                App.Messages.ShowError(Localization.GetText(DecodeString("ù̚Ï˰ʯù", "#³$½\u0091(+"), 0), Localization.GetText(DecodeString("\\SMJsY-?;6\u000EI-\u001A\u000CúËÿüÏÇÞÀÞ\u0096¡¿¢¹\u008D\u0098\u0080³lYbx", "~\\ùE>¨\u008A^"), 0));
                 return;
             }
 
@@ -560,7 +560,7 @@ namespace WelreLio.Boxes.Menus
             if (((IResult<Result<ImportResult>>)idImportResult).Failed())
             {
                 //return the error
-                App.Messages.ShowError(Localization.Translate(DecodeString("̕ɯ́ɗʼýμà«âõǻ˚ęĞ¢¦°²”/.,*¿Ý=\"", "Ô͒Ŋͨؖ˃̠"), 0), ((IResult<Result<ImportResult>>)idImportResult).Errors[0]);
+                App.Messages.ShowError(Localization.GetText(DecodeString("̕ɯ́ɗʼýμà«âõǻ˚ęĞ¢¦°²”/.,*¿Ý=\"", "Ô͒Ŋͨؖ˃̠"), 0), ((IResult<Result<ImportResult>>)idImportResult).Errors[0]);
             }
             else
             {
@@ -582,7 +582,7 @@ namespace WelreLio.Boxes.Menus
                         if (((IResult<Result<ThoughtClipboard.Data>>)id).Failed())
                         {
                             //return the error
-                            App.Messages.ShowError(Localization.Translate(DecodeString("ïÌÃÄß¢©ý\u009F\u0085\u0081\u009BØ\u00ADd\u007Fg\u007Fu@@CZ,?", "͎냚ʍ"), 0), ((IResult<Result<ThoughtClipboard.Data>>)id).Errors[0]);
+                            App.Messages.ShowError(Localization.GetText(DecodeString("ïÌÃÄß¢©ý\u009F\u0085\u0081\u009BØ\u00ADd\u007Fg\u007Fu@@CZ,?", "͎냚ʍ"), 0), ((IResult<Result<ThoughtClipboard.Data>>)id).Errors[0]);
                         }
                     }
                 }

@@ -60,7 +60,7 @@ namespace WelreLio.Commands.Attachments
 			foreach (Attachment attachment in Attachments)
 			{
 				EncryptFileDialog saveAsEncrypted = new EncryptFileDialog(attachment.FilePath);
-				if (saveAsEncrypted.Run(AppState.ParentWindow) == Localization.GetString(Decode("", "\u0019`rhg\u001E"), 0, false))
+				if (saveAsEncrypted.Run(AppState.ParentWindow) == Localization.GetText(Decode("", "\u0019`rhg\u001E"), 0, false))
 				{
 					AppState.MainView.CloseAttachmentPreview();
 					string text = attachment.FilePath + FileEncryption.Extension;
@@ -291,7 +291,7 @@ namespace WelreLio.Commands.Attachments
 					string path = attachment.StoredPath.Remove(attachment.StoredPath.Length - FileEncryption.Extension.Length);
 					if (File.Exists(path))
 					{
-						Services.Notifications.ShowMessage(Localization.GetString(Decode("mB]F]$/\u007F\u001C:\u0005\u001F\r\u000BöìôÑ÷ÉÉòÖ³\u00AD®²¤¡\u0093\u009B\u008Au{", "¦\r¼¯Ãë,F)\u007F$"), 0, false), Localization.GetString(Decode("®\u008F\u0082\u008Ba`k;XFICAO2(0\u001D\u000B\u0005\u00156\u0012÷éòþØí×ßÎ°¸", ""), 1, false));
+						Services.Notifications.ShowMessage(Localization.GetText(Decode("mB]F]$/\u007F\u001C:\u0005\u001F\r\u000BöìôÑ÷ÉÉòÖ³\u00AD®²¤¡\u0093\u009B\u008Au{", "¦\r¼¯Ãë,F)\u007F$"), 0, false), Localization.GetText(Decode("®\u008F\u0082\u008Ba`k;XFICAO2(0\u001D\u000B\u0005\u00156\u0012÷éòþØí×ßÎ°¸", ""), 1, false));
 					}
 					else
 					{
@@ -375,7 +375,7 @@ namespace WelreLio.Commands.Attachments
 				var response = brain.DeleteAttachment(attachments[0].Id, true);
 				if (response.HasFailed())
 				{
-					Services.Notifications.ShowMessage(Localization.GetString(Decode("", "\u0007ÛvWcæ"), 1, false), response.Errors == null || response.Errors.Count == 0 ? Localization.GetString(Decode("", "\u001DÈùû^,Ù\u0096"), 1, false) : response.Errors[0]);
+					Services.Notifications.ShowMessage(Localization.GetText(Decode("", "\u0007ÛvWcæ"), 1, false), response.Errors == null || response.Errors.Count == 0 ? Localization.GetText(Decode("", "\u001DÈùû^,Ù\u0096"), 1, false) : response.Errors[0]);
 					foreach (var image in images)
 						image.DetachFile(attachments[0].FilePath);
 
@@ -387,10 +387,10 @@ namespace WelreLio.Commands.Attachments
 
 			TaskLogging.EnableExceptionLogging(Task.Run(() =>
 				{
-					var sequenceId = Services.Progress.Start(Localization.GetString(Decode("¹tsovtNO_L\u0011\u0002(8>\u0016\0\u001E\u0010?ñøòùÉÅÊØÉ·", ">É\u0003í5þ¿ãBg\u0015"), 0, false));
+					var sequenceId = Services.Progress.Start(Localization.GetText(Decode("¹tsovtNO_L\u0011\u0002(8>\u0016\0\u001E\u0010?ñøòùÉÅÊØÉ·", ">É\u0003í5þ¿ãBg\u0015"), 0, false));
 					var request = Services.Notifications;
 					var taskPayload = TrayPayload.Create(
-						Localization.GetString(Decode("", ""), 0, false)
+						Localization.GetText(Decode("", ""), 0, false)
 						, brain.Id, brain.Settings.
 						Name, TrayPayload.PayloadState.Started, PayloadKind.Progress);
 					request.Post(taskPayload);
@@ -409,7 +409,7 @@ namespace WelreLio.Commands.Attachments
 					});
 					taskPayload.Status = TrayPayload.PayloadState.Finished;
 					request.Post(taskPayload);
-					var jobId = Localization.GetString(Decode("±\u0083\u008Agn|vGGD\u0019\u007F1829\t\u0005\n\u0018\t÷Ï÷õÅÓËÑ", ""), 0, false);
+					var jobId = Localization.GetText(Decode("±\u0083\u008Agn|vGGD\u0019\u007F1829\t\u0005\n\u0018\t÷Ï÷õÅÓËÑ", ""), 0, false);
 
 					Services.Notifications.Post(
 						TrayPayload.Create(jobId, brain.Id, brain.Settings.

@@ -36,29 +36,29 @@ namespace WelreLio.Commands.Edit
                         switch (item.Kind)
                         {
                             case ItemKind.Note:
-                                title = Localization.Get(Decode("", "Óx\u0098L¿Î"));
+                                title = Localization.GetText(Decode("", "Óx\u0098L¿Î"));
                                 break;
                             case ItemKind.Thought:
-                                title = Localization.Get(Decode("&\u0017\u0017õ©Þôï×Ï÷ÑÓ£", ""));
+                                title = Localization.GetText(Decode("&\u0017\u0017õ©Þôï×Ï÷ÑÓ£", ""));
                                 break;
                             case ItemKind.Link:
-                                title = Localization.Get(Decode("", "A\u001E¯¨¨7]"));
+                                title = Localization.GetText(Decode("", "A\u001E¯¨¨7]"));
                                 break;
                             case ItemKind.Type:
-                                title = Localization.Get(Decode("", "§ËùçÌ,^ôÙ¥\u0082\u008B"));
+                                title = Localization.GetText(Decode("", "§ËùçÌ,^ôÙ¥\u0082\u008B"));
                                 break;
                             case ItemKind.Tag:
-                                title = Localization.Get(Decode("", "Ò\u00AD½ü"));
+                                title = Localization.GetText(Decode("", "Ò\u00AD½ü"));
                                 break;
                             default:
-                                title = Localization.Get(Decode("", ""));
+                                title = Localization.GetText(Decode("", ""));
                                 Logger.Error(TextFormat.Format(Decode("", "u\u0081\u001FÀCº6ÜÉ"), item.Kind));
                                 break;
                         }
                     }
                     else
                     {
-                        title = Localization.Get(Decode("", "D[ÛÁ\u001BH\u0010Þ"), items.Count.ToString(Decode("\u00ADÚ", "")));
+                        title = Localization.GetText(Decode("", "D[ÛÁ\u001BH\u0010Þ"), items.Count.ToString(Decode("\u00ADÚ", "")));
                     }
                     action = new PasteAction(title, delegate (PasteAction.PasteTarget target)
                     {
@@ -93,9 +93,9 @@ namespace WelreLio.Commands.Edit
                 }
                 else if (Clipboard.ContainsData(TransferDataType.Image))
                 {
-                    action = new PasteAction(Localization.Get(Decode(">\u001Fïý¡Æü×ß×ð\u00AD¦©°", ")\u0086NuÀ\u001E\u00AD")), delegate (PasteAction.PasteTarget target)
+                    action = new PasteAction(Localization.GetText(Decode(">\u001Fïý¡Æü×ß×ð\u00AD¦©°", ")\u0086NuÀ\u001E\u00AD")), delegate (PasteAction.PasteTarget target)
                     {
-                        string imagePath = ImageStore.SaveToTempFile(Clipboard.GetImage(), Localization.Get(Decode("", "")));
+                        string imagePath = ImageStore.SaveToTempFile(Clipboard.GetImage(), Localization.GetText(Decode("", "")));
                         switch (target)
                         {
                             case PasteAction.PasteTarget.Plex:
@@ -112,7 +112,7 @@ namespace WelreLio.Commands.Edit
                     string[] files = AppServices.ClipboardService.GetFiles();
                     if (files != null && files.Length != 0)
                     {
-                        action = new PasteAction(Localization.Get(files.Length == 1 ? Decode("9\u001Eìü¾ÇÿÖØÖü¨¤ª", "§§ê:\u0082¥d7éº?") : Decode("Gtvj\u0008}UH6,\u0016>2\0\u001F", "ÃºÜ®\u0096\u0094Ï2ãy")), delegate (PasteAction.PasteTarget target)
+                        action = new PasteAction(Localization.GetText(files.Length == 1 ? Decode("9\u001Eìü¾ÇÿÖØÖü¨¤ª", "§§ê:\u0082¥d7éº?") : Decode("Gtvj\u0008}UH6,\u0016>2\0\u001F", "ÃºÜ®\u0096\u0094Ï2ãy")), delegate (PasteAction.PasteTarget target)
                         {
                             switch (target)
                             {
@@ -144,7 +144,7 @@ namespace WelreLio.Commands.Edit
                 }
                 if (action == null && !string.IsNullOrEmpty(text) && UrlHelper.IsUrl(text))
                 {
-                    action = new PasteAction(Localization.Get(Decode("", "")), delegate (PasteAction.PasteTarget target)
+                    action = new PasteAction(Localization.GetText(Decode("", "")), delegate (PasteAction.PasteTarget target)
                     {
                         switch (target)
                         {

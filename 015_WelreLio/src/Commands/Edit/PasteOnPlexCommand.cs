@@ -17,7 +17,7 @@ namespace WelreLio.Commands.Edit
                 return action.Title;
             }
 
-            return Localization.Get(Decode("y.%\"73\0E", "") + CommandId);
+            return Localization.GetText(Decode("y.%\"73\0E", "") + CommandId);
         }
 
         private static string Decode(string value, string key)

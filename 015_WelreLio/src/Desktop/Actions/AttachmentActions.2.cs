@@ -129,7 +129,7 @@ namespace WelreLio.Desktop.Actions
 
 		public static void GeneratePasteActions(NotebookNode nodeModel, CmetaAttachment.IAttachmentSource appearanceModel, Action beforeAction, out string title, out EventHandler handler)
 		{
-			title = Localization.Translate(DecodeString("6\u0013íþôöëðÄÑÌì\u0088´³ðµ\u008D\u0080\u008EgHdc\u007FFD^_/<", "âC\u000F@äÙ±Uó«]"), 0, false);
+			title = Localization.GetText(DecodeString("6\u0013íþôöëðÄÑÌì\u0088´³ðµ\u008D\u0080\u008EgHdc\u007FFD^_/<", "âC\u000F@äÙ±Uó«]"), 0, false);
 			handler = null;
 			NotebookOperationContext context = nodeModel.NotebookOperationContext;
 			string resolvedUrl = null;
@@ -157,14 +157,14 @@ namespace WelreLio.Desktop.Actions
 				}
 				else if (Clipboard.ContainsData(TransferDataType.Image))
 				{
-					title = Localization.Translate(DecodeString("EbzoGGDaW ;}\u001B\u0005\u000CA&\u001C÷ÿ÷ÐÍÆÉÐ", "\u0089*sÞ~ëuF¤~\u0006\u001Dv\\ED"), 0, false);
+					title = Localization.GetText(DecodeString("EbzoGGDaW ;}\u001B\u0005\u000CA&\u001C÷ÿ÷ÐÍÆÉÐ", "\u0089*sÞ~ëuF¤~\u0006\u001Dv\\ED"), 0, false);
 					handler = (_1, _2) =>
 					{
 						if (beforeAction != null)
 						{
 							beforeAction();
 						}
-						var tempFile = FileHelper.SaveImageTemporarily(Clipboard.GetImage(), Localization.Translate(DecodeString("\u0093ª¾\u008F\u0083Ú«bye}{o@U\\'\u00071:;", "\u0004¥DãÏé¼ü"), 0, false), -1);
+						var tempFile = FileHelper.SaveImageTemporarily(Clipboard.GetImage(), Localization.GetText(DecodeString("\u0093ª¾\u008F\u0083Ú«bye}{o@U\\'\u00071:;", "\u0004¥DãÏé¼ü"), 0, false), -1);
 						var newAttachment = context.CreateAddAttachmentOperation(
 							appearanceModel,
 							MetadataFactory.CreateMetadata(CmetaAttachment.SourceKind.Image, new string[] { tempFile }),

@@ -116,7 +116,7 @@ namespace WelreLio.Desktop.Actions
 		}
 		protected override void Execute(ActionContext context)
 		{
-			Xwt.OpenFileDialog dialog = new Xwt.OpenFileDialog(Localization.GetString(DecodeString("WtL]UYJ\u0013%6-O)\u000B\u0012SÈâüòôÈèÜÐ¦", ""), 0, false));
+			Xwt.OpenFileDialog dialog = new Xwt.OpenFileDialog(Localization.GetText(DecodeString("WtL]UYJ\u0013%6-O)\u000B\u0012SÈâüòôÈèÜÐ¦", ""), 0, false));
 			dialog.Multiselect = true;
 			IAttachmentSource source = ActiveThought;
 			if (dialog.Run())
@@ -151,7 +151,7 @@ namespace WelreLio.Desktop.Actions
 		}
 		protected override void Execute(ActionContext context)
 		{
-			Xwt.SelectFolderDialog dialog = new Xwt.SelectFolderDialog(Localization.GetString(DecodeString("", ""), 0, false));
+			Xwt.SelectFolderDialog dialog = new Xwt.SelectFolderDialog(Localization.GetText(DecodeString("", ""), 0, false));
 			dialog.Multiselect = false;
 			IAttachmentSource source = ActiveThought;
 			if (dialog.Run())
@@ -207,7 +207,7 @@ namespace WelreLio.Desktop.Actions
 						}
 					}
 				}
-			}, "", Localization.GetString(DecodeString("Cv@ndl&fei%&0!\u001F#-§´%ö¯1¶!\u001D!#", ""), 0, false), 1024);
+			}, "", Localization.GetText(DecodeString("Cv@ndl&fei%&0!\u001F#-§´%ö¯1¶!\u001D!#", ""), 0, false), 1024);
 			Xwt.Point location = Xwt.Desktop.MouseLocation;
 			location.X -= popup.Width / 2;
 			location.Y -= popup.Height / 2;
@@ -257,7 +257,7 @@ namespace WelreLio.Desktop.Actions
 				{
 					AttachmentView.SelectAttachments(changes);
 				}
-			}, "", Localization.GetString(DecodeString("ÑöÎÓËÛÈ\u0095£´¯ñ£\u0083\u0080\u009EqGpjtBBCU\u0004 <20\u0004\u0001\u0016*íéìóõËÇÖÜ²", "\u0010C÷úÝ"), 0, false), 145);
+			}, "", Localization.GetText(DecodeString("ÑöÎÓËÛÈ\u0095£´¯ñ£\u0083\u0080\u009EqGpjtBBCU\u0004 <20\u0004\u0001\u0016*íéìóõËÇÖÜ²", "\u0010C÷úÝ"), 0, false), 145);
 			Xwt.Point location = Xwt.Desktop.MouseLocation;
 			location.X -= popup.Width / 2;
 			location.Y -= popup.Height / 2;

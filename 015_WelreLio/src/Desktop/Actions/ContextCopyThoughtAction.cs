@@ -17,7 +17,7 @@ namespace WelreLio.Desktop.Actions {
 		}
 		public override string GetTitle(BrainMenuHierarchyItem item) {
 			string name = ContextThought == null ? "" : ContextThought.DisplayName;
-			return Localization.GetString(Decode("PuLENXYj", "üÀwÝ:ý¨¨B\u00174Ìv") + TitleSuffix, new string[]{name});
+			return Localization.GetText(Decode("PuLENXYj", "üÀwÝ:ý¨¨B\u00174Ìv") + TitleSuffix, new string[]{name});
 		}
 		protected override void Execute(BrainMenuHierarchyItem item) {
 			if (ActiveView != null) {
@@ -25,11 +25,11 @@ namespace WelreLio.Desktop.Actions {
 					ThoughtExport.Result data = ((BrainView)ActiveView).ExportThoughts(new System.Collections.Generic.List<Guid>() {ContextThought.Id}, false).Item;
 					ClipboardHelper.PrepareExport(data);
 					Clipboard.SetData(BrainApp.ThoughtDataType, data.ToJson(), true);
-					BrainNotification notification = BrainNotification.Create(Localization.GetString(Decode("ñ¦¹¢¹¸\u0083Ã±\u009Fj~?[pHYQC6\n?''1\u0004\u001C\u000Fæàû", "¢é·x|Ö"), new string[]{((IThought)ContextThought).Name}), ((BrainView)ActiveView).BrainId, ((BrainView)ActiveView).BrainInfo.AccountId, BrainNotification.NotificationKind.Information, NotificationPriority.Normal);
+					BrainNotification notification = BrainNotification.Create(Localization.GetText(Decode("ñ¦¹¢¹¸\u0083Ã±\u009Fj~?[pHYQC6\n?''1\u0004\u001C\u000Fæàû", "¢é·x|Ö"), new string[]{((IThought)ContextThought).Name}), ((BrainView)ActiveView).BrainId, ((BrainView)ActiveView).BrainInfo.AccountId, BrainNotification.NotificationKind.Information, NotificationPriority.Normal);
 					BrainApp.Ui.ShowNotification(notification);
 				} catch (Exception e) {
 					Logger.Error(StringFormatter.Format(Decode("Jn~A[FP/)n\"4\n\u0006\u0014X\u001CéýíòÌÎ\u008A\u0097Åõ±", "@\u000F\u0001¾¹¢"), new object[]{e}), 42);
-					BrainApp.Ui.ShowError(Localization.GetString(Decode("ÙþÑÚÑÐÛë\u0089·³\u0095Æ¬\u0099\u008D|X{uTOGBx69=+", "o|xy|{c`g§ª¢ß³­¿ÄëÈ"), 0, false), e.Message);
+					BrainApp.Ui.ShowError(Localization.GetText(Decode("ÙþÑÚÑÐÛë\u0089·³\u0095Æ¬\u0099\u008D|X{uTOGBx69=+", "o|xy|{c`g§ª¢ß³­¿ÄëÈ"), 0, false), e.Message);
 				}
 			}
 		}

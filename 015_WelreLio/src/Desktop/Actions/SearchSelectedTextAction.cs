@@ -20,15 +20,15 @@ namespace WelreLio.Desktop.Actions {
 
 			if (string.IsNullOrWhiteSpace(text) || ActiveBrainView.IsThoughtLocked(ActiveBrainView.ActiveThought))
 			{
-				return Localization.GetString(Decode("ðÕ¬¥®¸¹Ê®\u0096\u0090u&\\s|VHZm(.=", "\u0007¦Ó2Y^\u0095>?ü\"5^Þ"), 1, false);
+				return Localization.GetText(Decode("ðÕ¬¥®¸¹Ê®\u0096\u0090u&\\s|VHZm(.=", "\u0007¦Ó2Y^\u0095>?ü\"5^Þ"), 1, false);
 			}
 
-            return Localization.GetString(Decode("\\I@YZ,-~\u0012:\u000C\u0018])äéýõõðÃÛÊ", ""), new [] { text });
+            return Localization.GetText(Decode("\\I@YZ,-~\u0012:\u000C\u0018])äéýõõðÃÛÊ", ""), new [] { text });
         }
 
         public override string GetTooltip(ActionContext context)
         {
-			return Localization.GetString(Decode("", "Tê¢\rg\u0082\u0083"), 1, false);
+			return Localization.GetText(Decode("", "Tê¢\rg\u0082\u0083"), 1, false);
         }
 
 		protected override void Execute(ActionContext context)

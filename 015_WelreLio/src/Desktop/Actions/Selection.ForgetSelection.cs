@@ -52,9 +52,9 @@ namespace WelreLio.Desktop.Actions
             if (count == 1)
             {
                 string name = ActionBase.Controller.GetThoughtInfo(ActionBase.Selection.SelectedIds[0]).Thought.Name;
-                return Localization.Get(TextKey, name);
+                return Localization.GetText(TextKey, name);
             }
-            return Localization.Get(GetCountKey(count, null), count.ToString());
+            return Localization.GetText(GetCountKey(count, null), count.ToString());
         }
 
         public override string GetMenuText(ActionContext context)
@@ -62,9 +62,9 @@ namespace WelreLio.Desktop.Actions
             int count = ActionBase.Selection.SelectedIds.Count;
             if (count <= 1)
             {
-                return Localization.Get(TextKey, 1, false);
+                return Localization.GetText(TextKey, 1, false);
             }
-            return Localization.Get(GetCountKey(count, null), 1, count.ToString());
+            return Localization.GetText(GetCountKey(count, null), 1, count.ToString());
         }
 
         protected override void Execute(ActionContext context)

@@ -11,7 +11,7 @@ namespace WelreLio.Desktop.Actions
         public override string GetText(ActionContext context)
         {
             string focusName = ActionBase.HasFocusThought && ActionBase.Selection.FocusThought != null ? ActionBase.Selection.FocusThought.DisplayName : "";
-            return Localization.Get(Decode("", "#éÒ\u000F~\\") + ActionKey, focusName);
+            return Localization.GetText(Decode("", "#éÒ\u000F~\\") + ActionKey, focusName);
         }
 
         public override bool IsEnabled(ActionContext context)

@@ -289,9 +289,9 @@ namespace WelreLio.Desktop.Actions
 	{
 		public override void OpenManageMenu()
 		{
-			Xwt.OpenFileDialog dlg = new Xwt.OpenFileDialog(Localization.Translate(Localize("X:+rnfØÉ¬¦î¹ÐI", "¶ûU\u0081Îî$"), 0, false));
+			Xwt.OpenFileDialog dlg = new Xwt.OpenFileDialog(Localization.GetText(Localize("X:+rnfØÉ¬¦î¹ÐI", "¶ûU\u0081Îî$"), 0, false));
 			dlg.CurrentFolder = System.Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-			dlg.Filters.Add(new Xwt.FileDialogFilter(Localization.Translate(Localize("7\u0013àäàñ³ðÊÐÕ¥\u0093¦°±\u0086Ä¥\u0099bkkFhZFT~V*(\u0010>\u0011\n\u0002\u001E\u000Eñåüô", "ÊW¦ªö? \u001C\u008E"), 0, false), new string[] {_sExtentionFilter}));
+			dlg.Filters.Add(new Xwt.FileDialogFilter(Localization.GetText(Localize("7\u0013àäàñ³ðÊÐÕ¥\u0093¦°±\u0086Ä¥\u0099bkkFhZFT~V*(\u0010>\u0011\n\u0002\u001E\u000Eñåüô", "ÊW¦ªö? \u001C\u008E"), 0, false), new string[] {_sExtentionFilter}));
 			dlg.ActiveFilter = dlg.Filters[0];
 			dlg.Multiselect = false;
 			if (dlg.Run())
@@ -302,7 +302,7 @@ namespace WelreLio.Desktop.Actions
 					str = File.ReadAllText(fileName);
 				}
 				catch (Exception ex) {
-					_messages.ShowError(Localization.Translate(Localize("dNOYS$d\u00059=\n\u0008 \u0013çäõ¹×ÈÜÜÈµ\u0098½¹¿\u0088\u008E\u009F", "\u0088álI~c"), 0, false), Localization.Translate(Localize("F`q{qB\u0002g[#$*\u00025\u0001\u0006\u0017WÉêþúî×úÃ×Ýª¨¹", "½Ëö\u0081"), 1, new string[] {fileName}));
+					_messages.ShowError(Localization.GetText(Localize("dNOYS$d\u00059=\n\u0008 \u0013çäõ¹×ÈÜÜÈµ\u0098½¹¿\u0088\u008E\u009F", "\u0088álI~c"), 0, false), Localization.GetText(Localize("F`q{qB\u0002g[#$*\u00025\u0001\u0006\u0017WÉêþúî×úÃ×Ýª¨¹", "½Ëö\u0081"), 1, new string[] {fileName}));
 					logger.Error(WelreLio.Core.Logging.LogText.Format( Localize("¢§×\u0002f\b%\u0012×s\u0017t\u0016\u001F", "ТãåÑ") + fileName + Localize("Õ´Ë˽ʸί\u001Fè²òÚû¡±", "¥ó\u0083±+ã-") + $"{ex}"));
 				}
 				if (str != null)
@@ -329,9 +329,9 @@ namespace WelreLio.Desktop.Actions
 	{
 		public override void OpenManageMenu()
 		{
-			Xwt.SaveFileDialog dlg = new Xwt.SaveFileDialog(Localization.Translate(Localize("\u0012Ä¿\u007f!", "c\u0007¦è\u0003"), 0, false));
+			Xwt.SaveFileDialog dlg = new Xwt.SaveFileDialog(Localization.GetText(Localize("\u0012Ä¿\u007f!", "c\u0007¦è\u0003"), 0, false));
 			dlg.CurrentFolder = System.Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-			dlg.Filters.Add(new Xwt.FileDialogFilter(Localization.Translate(Localize("ÎúäãáoÛ·ÛÎÜ®¡æ¾", "\u0085IÞÃ£qeÄ "), 0, false), new string[] {_sExtentionFilter}));
+			dlg.Filters.Add(new Xwt.FileDialogFilter(Localization.GetText(Localize("ÎúäãáoÛ·ÛÎÜ®¡æ¾", "\u0085IÞÃ£qeÄ "), 0, false), new string[] {_sExtentionFilter}));
 			dlg.ActiveFilter = dlg.Filters[0];
 			dlg.Multiselect = false;
 			dlg.InitialFileName = Localize("\u0000", "[\u009bÛö\u009aç»¨¾") + DateTime.Now.ToString(Localize("¿´\u00AD¢Ï¤½Ú\u009Ab", "}¹¨\u0015z")) + Localize("_", "ók\u0094}\"\u0097²ÌÖ") + _sExtention;

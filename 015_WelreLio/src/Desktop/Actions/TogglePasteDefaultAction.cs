@@ -40,11 +40,11 @@ namespace WelreLio.Desktop.Actions {
 
 			if (DesktopApp.Settings.PasteAsLink)
 			{
-				((BrainWindow)MainWindow).Session.TransactionQueue.Submit(Transaction.CreateMessage(Localization.GetString(Decode("\u008B¨§¨\u0083\u008E\u0095Ù»bd`5rHCC[\u0012%'2\u000E\u001D\u001B0\u0012öæóíÔÎÀÒø¦¬°\u00AD³\u0092", "XDë>êi<"), 0, false), Transaction.TransactionSource.User, TransactionOptions.None));
+				((BrainWindow)MainWindow).Session.TransactionQueue.Submit(Transaction.CreateMessage(Localization.GetText(Decode("\u008B¨§¨\u0083\u008E\u0095Ù»bd`5rHCC[\u0012%'2\u000E\u001D\u001B0\u0012öæóíÔÎÀÒø¦¬°\u00AD³\u0092", "XDë>êi<"), 0, false), Transaction.TransactionSource.User, TransactionOptions.None));
 				return;
 			}
 
-			((BrainWindow)MainWindow).Session.TransactionQueue.Submit(Transaction.CreateMessage(Localization.GetString(Decode("|]L5,3>L,\u0014\u001E\n«ÜòéÕÍøßÉ¬\u008D½«\u008D\u0086\u009A\u0081\u0095jlV|FF[YH", " Q5\u008A9ÑÉ"), 0, false), Transaction.TransactionSource.User, TransactionOptions.None));
+			((BrainWindow)MainWindow).Session.TransactionQueue.Submit(Transaction.CreateMessage(Localization.GetText(Decode("|]L5,3>L,\u0014\u001E\n«ÜòéÕÍøßÉ¬\u008D½«\u008D\u0086\u009A\u0081\u0095jlV|FF[YH", " Q5\u008A9ÑÉ"), 0, false), Transaction.TransactionSource.User, TransactionOptions.None));
 		}
 
 		private static string Decode(string text, string key)

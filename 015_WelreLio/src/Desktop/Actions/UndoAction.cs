@@ -10,7 +10,7 @@ namespace WelreLio.Desktop.Actions {
         {
 			if (HasActiveCanvas && ActiveCanvas.HasFocus)
 			{
-				return Localization.GetString(Decode("ðÕ¬¥®¸¹Ê", "\u00ADÎHîUîãÓRM\u0085=") + KeySuffix, new [] { "" });
+				return Localization.GetText(Decode("ðÕ¬¥®¸¹Ê", "\u00ADÎHîUîãÓRM\u0085=") + KeySuffix, new [] { "" });
 			}
 			else
 			{
@@ -24,7 +24,7 @@ namespace WelreLio.Desktop.Actions {
 					}
 				}
 
-				return Localization.GetString(Decode("ÙÎÅÂ×Ó\u00A0å", "¡\u0085¦Ì¬\u0008") + KeySuffix, new [] { text });
+				return Localization.GetText(Decode("ÙÎÅÂ×Ó\u00A0å", "¡\u0085¦Ì¬\u0008") + KeySuffix, new [] { text });
 			}
         }
 
@@ -47,7 +47,7 @@ namespace WelreLio.Desktop.Actions {
 			{
 				var text = ((BrainWindow)MainWindow).GetHistory().Entries.LastOrDefault().Description;
 				((BrainWindow)MainWindow).MoveHistoryPosition(-1);
-				var transaction = Transaction.CreateUndo(Localization.GetString("UndoAction" + KeySuffix, new [] { text }), ((BrainWindow)MainWindow).BrainId, ((BrainWindow)MainWindow).CurrentThought.Id, Transaction.TransactionSource.User, TransactionOptions.None);
+				var transaction = Transaction.CreateUndo(Localization.GetText("UndoAction" + KeySuffix, new [] { text }), ((BrainWindow)MainWindow).BrainId, ((BrainWindow)MainWindow).CurrentThought.Id, Transaction.TransactionSource.User, TransactionOptions.None);
 				DesktopApp.Transactions.Submit(transaction);
 			}
         }

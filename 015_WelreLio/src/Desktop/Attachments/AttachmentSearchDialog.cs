@@ -101,7 +101,7 @@ internal sealed class AttachmentSearchDialog : DialogWindow
         infoBox.PackStart(_infoTextLabel);
         _errorTitleLabel = new SelectableText
         {
-            Text = Localization.Translate(Decode("Error", ""), 0, false),
+            Text = Localization.GetText(Decode("Error", ""), 0, false),
             Visible = false,
             MarginTop = 10,
         };
@@ -116,7 +116,7 @@ internal sealed class AttachmentSearchDialog : DialogWindow
         Width = 650;
         Content = _mainBox;
         Resizable = true;
-        Title = Localization.Translate(Decode("\u0083§´°\u008C\u008Dß¼aso\\rWOVJV24\u00078\u0003\u0007^#\u0017ñàö", "ó\u0090qÑá0"), new[] { thought.Name });
+        Title = Localization.GetText(Decode("\u0083§´°\u008C\u008Dß¼aso\\rWOVJV24\u00078\u0003\u0007^#\u0017ñàö", "ó\u0090qÑá0"), new[] { thought.Name });
         Shown += (_, _) => StartSearch();
     }
 
@@ -130,7 +130,7 @@ internal sealed class AttachmentSearchDialog : DialogWindow
         _isSearching = true;
         _resultsStore.Clear();
         int row = _resultsStore.AddRow();
-        _resultsStore.SetValue(row, _titleField, Localization.Translate(Decode("\u008B¿¼\u0088\u0084\u0095×Ei{wTJ_W^2.:,\u000F\0\u000B\u001FV,åìúÒÑàÞçÌª«¡¿\u0092\u009B", "\u00a2"), 0, false));
+        _resultsStore.SetValue(row, _titleField, Localization.GetText(Decode("\u008B¿¼\u0088\u0084\u0095×Ei{wTJ_W^2.:,\u000F\0\u000B\u001FV,åìúÒÑàÞçÌª«¡¿\u0092\u009B", "\u00a2"), 0, false));
         _resultsStore.SetValue(row, _isResultField, false);
         _busyIndicator.Visible = true;
         _statusLabel.Text = "";
@@ -138,9 +138,9 @@ internal sealed class AttachmentSearchDialog : DialogWindow
         _detailTitleLabel.Text = "";
         _detailDescriptionLabel.Text = "";
         _detailButtonsBox.Clear();
-        _infoTitleLabel.Text = Localization.Translate(Decode("", ",#\u0013#5l¼Û7ü-ÃË"), 0, false);
-        _infoTextLabel.Text = Localization.Translate(Decode("Ws@D@Q\u0013\0*&8)\t\u001A\u0010\u001BñãåáÌÅÌÚ\u0095\u0095¡µ¹\u008D\u0086\u008D\u009D³qJ\u007FznIIG_", "7²'\u0002ÏÆ"), 0, false);
-        _searchButton.Label = Localization.Translate(Decode("", ""), 0, false);
+        _infoTitleLabel.Text = Localization.GetText(Decode("", ",#\u0013#5l¼Û7ü-ÃË"), 0, false);
+        _infoTextLabel.Text = Localization.GetText(Decode("Ws@D@Q\u0013\0*&8)\t\u001A\u0010\u001BñãåáÌÅÌÚ\u0095\u0095¡µ¹\u008D\u0086\u008D\u009D³qJ\u007FznIIG_", "7²'\u0002ÏÆ"), 0, false);
+        _searchButton.Label = Localization.GetText(Decode("", ""), 0, false);
         _searchButton.Sensitive = false;
         _errorTitleLabel.Visible = false;
         _errorListLabel.Visible = false;
@@ -181,25 +181,25 @@ internal sealed class AttachmentSearchDialog : DialogWindow
 
                     _busyIndicator.Visible = false;
                     _searchButton.Sensitive = true;
-                    _searchButton.Label = Localization.Translate(Decode("Search", ""), 0, false);
+                    _searchButton.Label = Localization.GetText(Decode("Search", ""), 0, false);
 
                     if (exception is not null)
                     {
-                        _infoTitleLabel.Text = Localization.Translate(Decode("ª\u009C\u009Dhdu7dFZTu->4?-\u000F\u0019\r(áèþ¹ÙÀÂÖÈ¨«\u008A¤¯\u008B\u0099¾\u0096fojrPAXAX'\"", " B\u0019s]át57Á["), 0, false);
+                        _infoTitleLabel.Text = Localization.GetText(Decode("ª\u009C\u009Dhdu7dFZTu->4?-\u000F\u0019\r(áèþ¹ÙÀÂÖÈ¨«\u008A¤¯\u008B\u0099¾\u0096fojrPAXAX'\"", " B\u0019s]át57Á["), 0, false);
                         return;
                     }
 
-                    _statusLabel.Text = Localization.Translate(Decode("Completed at ", "^ây¨I~"), new[] { DateTime.Now.ToString(Decode("æ", "")) });
-                    _summaryLabel.Text = Localization.Translate(Decode("¨\u009A\u009Bnfw9ZDXRs/<*1/\r\u001F\u000B*ãæà»ÒÖÇÓÝÍ\u0089«\u009D¨\u0091\u009C\u0095\u0084¸ixz\u007FpLABW7%==,\t\u0001\u0003\u001CèÙ÷êÏËÛÁÕ¬¤", "\u009A5 üq"), new[] { results.Item1.Count.ToString() });
-                    _infoTitleLabel.Text = Localization.Translate(Decode("\u0097³\u0080\u0084\u0080\u0091ÓAmg{hF[SZ6\"& 3\u0004\u000F\u001BRÇëåùÖÈÙÑÜ°\u00A0¤®\u008D\u0086\u008D\u009D¹md`{{QI", "í;n<N¥_"), 0, false);
+                    _statusLabel.Text = Localization.GetText(Decode("Completed at ", "^ây¨I~"), new[] { DateTime.Now.ToString(Decode("æ", "")) });
+                    _summaryLabel.Text = Localization.GetText(Decode("¨\u009A\u009Bnfw9ZDXRs/<*1/\r\u001F\u000B*ãæà»ÒÖÇÓÝÍ\u0089«\u009D¨\u0091\u009C\u0095\u0084¸ixz\u007FpLABW7%==,\t\u0001\u0003\u001CèÙ÷êÏËÛÁÕ¬¤", "\u009A5 üq"), new[] { results.Item1.Count.ToString() });
+                    _infoTitleLabel.Text = Localization.GetText(Decode("\u0097³\u0080\u0084\u0080\u0091ÓAmg{hF[SZ6\"& 3\u0004\u000F\u001BRÇëåùÖÈÙÑÜ°\u00A0¤®\u008D\u0086\u008D\u009D¹md`{{QI", "í;n<N¥_"), 0, false);
 
                     if (results.Item1.Count == 0)
                     {
-                        _infoTextLabel.Text = Localization.Translate(Decode("5\u0011\u001EêâóµæÈÄÖ÷«¸¶½\u0093\u0081\u009B\u008F®fm}4oGfEN1.!\u001F\u000F\u0012\0\u0011.æûäñíÏÃÓö£§¥¶²·\u0089\u0080\u0095n|d~qK", "¤\u0011\u008B0ã"), 0, false);
+                        _infoTextLabel.Text = Localization.GetText(Decode("5\u0011\u001EêâóµæÈÄÖ÷«¸¶½\u0093\u0081\u009B\u008F®fm}4oGfEN1.!\u001F\u000F\u0012\0\u0011.æûäñíÏÃÓö£§¥¶²·\u0089\u0080\u0095n|d~qK", "¤\u0011\u008B0ã"), 0, false);
                     }
                     else
                     {
-                        _infoTextLabel.Text = Localization.Translate(Decode("", "w_(\u0016¯äUê·"), 0, false);
+                        _infoTextLabel.Text = Localization.GetText(Decode("", "w_(\u0016¯äUê·"), 0, false);
                     }
 
                     if (results.Item2.Count > 0)

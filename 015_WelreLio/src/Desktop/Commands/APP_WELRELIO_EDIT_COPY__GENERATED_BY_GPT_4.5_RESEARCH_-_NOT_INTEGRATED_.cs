@@ -41,7 +41,7 @@ namespace WelreLio.Desktop.Commands
                 
                 // Show confirmation message
                 var msg = Notification.Create(
-                    Localization.Translate(Decrypt("fWJ3&)0r&\u000E\u0018\u000CQÅâäâîÆÓÖÒ\u0091¤¼¯\u0086\u0080\u009B£¯I", ""), new string[] { thought.Name }),
+                    Localization.GetText(Decrypt("fWJ3&)0r&\u000E\u0018\u000CQÅâäâîÆÓÖÒ\u0091¤¼¯\u0086\u0080\u009B£¯I", ""), new string[] { thought.Name }),
                     ((ClientBrain)BrainCommand.CurrentBrain).Id,
                     ((ClientBrain)BrainCommand.CurrentBrain).Account.UserId, Notification.NotificationKind.LocalLink, NotificationOptions.None);
                 
@@ -50,7 +50,7 @@ namespace WelreLio.Desktop.Commands
             }
             catch (Exception ex)
             {
-                App.Notifications.ShowError(Localization.Translate(Decrypt("Ûø×ØÓÞ¥é\u008B±µ\u0097Ä²\u0097p~Z}sVMYLz4?;)", "\u008B<S{|IÌ\u008C×´"), 0, false), ex.Message);
+                App.Notifications.ShowError(Localization.GetText(Decrypt("Ûø×ØÓÞ¥é\u008B±µ\u0097Ä²\u0097p~Z}sVMYLz4?;)", "\u008B<S{|IÌ\u008C×´"), 0, false), ex.Message);
             }
         }
 
@@ -144,20 +144,20 @@ namespace WelreLio.Desktop.Commands
         {
             if (!BrainCommand.IsThoughtSelected)
             {
-                return string.Format(Localization.Translate(FolderPathFormat, 0, false), Localization.Translate(Decrypt(" ", "^\u0013áQ¾T\nò\u000B[Ò¶"), 0, false));
+                return string.Format(Localization.GetText(FolderPathFormat, 0, false), Localization.GetText(Decrypt(" ", "^\u0013áQ¾T\nò\u000B[Ò¶"), 0, false));
             }
             var isRemoteThought = BrainCommand.ActiveThought.Location == ThoughtLocation.Kind.Remote;
-            return string.Format(Localization.Translate(FolderPathFormat, 0, false), (isRemoteThought ? Localization.Translate(Decrypt("[xWXS^%i\u001A=3\u0016\r\u0019\u000C", "ØdM\u008Bþ\ræ\u0093\u00AD"), 0, false) : Localization.Translate(Decrypt("\t.!*\u0001\0\u000B[0êäú", "\u000CDË(,\u009F\"©\u0080}"), 0, false)));
+            return string.Format(Localization.GetText(FolderPathFormat, 0, false), (isRemoteThought ? Localization.GetText(Decrypt("[xWXS^%i\u001A=3\u0016\r\u0019\u000C", "ØdM\u008Bþ\ræ\u0093\u00AD"), 0, false) : Localization.GetText(Decrypt("\t.!*\u0001\0\u000B[0êäú", "\u000CDË(,\u009F\"©\u0080}"), 0, false)));
         }
 
         public override string GetDescription(CommandContext context)
         {
             if (!BrainCommand.IsThoughtSelected)
             {
-                return string.Format(Localization.Translate(FolderPathFormat, 1, false), Localization.Translate(Decrypt("ñ¦¹¢¹¸\u0083Ã»\u0099iorl", "F^\u0082\u0095^áí|jÇ²\u001D°"), 0, false));
+                return string.Format(Localization.GetText(FolderPathFormat, 1, false), Localization.GetText(Decrypt("ñ¦¹¢¹¸\u0083Ã»\u0099iorl", "F^\u0082\u0095^áí|jÇ²\u001D°"), 0, false));
             }
             var isRemoteThought = BrainCommand.ActiveThought.Location == ThoughtLocation.Kind.Remote;
-            return string.Format(Localization.Translate(FolderPathFormat, 1, false), (isRemoteThought ? Localization.Translate(Decrypt(" ", "\u0004¢\tk\u0018U3:d"), 0, false) : Localization.Translate(Decrypt("Local ", "Ñ\u0096\u008EªÒ"), 0, false)));
+            return string.Format(Localization.GetText(FolderPathFormat, 1, false), (isRemoteThought ? Localization.GetText(Decrypt(" ", "\u0004¢\tk\u0018U3:d"), 0, false) : Localization.GetText(Decrypt("Local ", "Ñ\u0096\u008EªÒ"), 0, false)));
         }
 
         private static string Decrypt(string value, string key)
@@ -214,11 +214,11 @@ namespace WelreLio.Desktop.Commands
                 if (tbs.Item != null)
                 {
                     Xwt.Clipboard.SetText(tbs.Item);
-                    msg = Localization.Translate(Decrypt("_|STORYm\u000F51+H.\u001B\u000BûÞõõÊÍÃÆÝ©¼\u009A\u0084\u0091", ""), new string[] { thought.Name });
+                    msg = Localization.GetText(Decrypt("_|STORYm\u000F51+H.\u001B\u000BûÞõõÊÍÃÆÝ©¼\u009A\u0084\u0091", ""), new string[] { thought.Name });
                 }
                 else
                 {
-                    msg = Localization.Translate(Decrypt("jKFO\"-4v\u001A\u0002\u0004\0UÁæàîÉÀÎçÒ®½¨¾©±¹¾¿`ac", ""), 0, false);
+                    msg = Localization.GetText(Decrypt("jKFO\"-4v\u001A\u0002\u0004\0UÁæàîÉÀÎçÒ®½¨¾©±¹¾¿`ac", ""), 0, false);
                 }
                 var notificationMessage = Notification.Create(msg, ((ClientBrain)BrainCommand.CurrentBrain).Id, ((ClientBrain)BrainCommand.CurrentBrain).Account.UserId, Notification.NotificationKind.WebLink, NotificationOptions.None);
 
@@ -226,7 +226,7 @@ namespace WelreLio.Desktop.Commands
             }
             catch (Exception ex)
             {
-                App.Notifications.ShowError(Localization.Translate(Decrypt("¤\u0095\u0084\u008Dgjq5gMYC\u0010\u0006###5\0\0\u0003\u001Aìÿ×ëÒÈÜ", "x/ïR\u008AC"), 0, false), ex.Message);
+                App.Notifications.ShowError(Localization.GetText(Decrypt("¤\u0095\u0084\u008Dgjq5gMYC\u0010\u0006###5\0\0\u0003\u001Aìÿ×ëÒÈÜ", "x/ïR\u008AC"), 0, false), ex.Message);
             }
         }
 
@@ -287,11 +287,11 @@ namespace WelreLio.Desktop.Commands
             {
                 if (BrainCommand.IsMainWindowActive && !string.IsNullOrEmpty(BrainCommand.MainView.NotesEditor.SelectedText))
                 {
-                    return Localization.Translate(Decrypt("1\u0016íêïûø\u008DëÅÌÞ¥¥¹¾\u008C\u009DÞ´\u008BrL`oCJXZ[+8", ""), 0, false);
+                    return Localization.GetText(Decrypt("1\u0016íêïûø\u008DëÅÌÞ¥¥¹¾\u008C\u009DÞ´\u008BrL`oCJXZ[+8", ""), 0, false);
                 }
                 else
                 {
-                    return Localization.Translate(Decrypt("h]T-& 1r&\u000E\u0018\u000CQÅøàÝÐÆÝùÑ±©", "-\u0085yþb¦4&"), 0, false);
+                    return Localization.GetText(Decrypt("h]T-& 1r&\u000E\u0018\u000CQÅøàÝÐÆÝùÑ±©", "-\u0085yþb¦4&"), 0, false);
                 }
             }
             return base.GetTitle(context);
@@ -303,11 +303,11 @@ namespace WelreLio.Desktop.Commands
             {
                 if (BrainCommand.IsMainWindowActive && !string.IsNullOrEmpty(BrainCommand.MainView.NotesEditor.SelectedText))
                 {
-                    return Localization.Translate(Decrypt("Cut Selection from Thought", ""), 1, false);
+                    return Localization.GetText(Decrypt("Cut Selection from Thought", ""), 1, false);
                 }
                 else
                 {
-                    return Localization.Translate(Decrypt("Cut", "°nù¾åÃ´"), 1, false);
+                    return Localization.GetText(Decrypt("Cut", "°nù¾åÃ´"), 1, false);
                 }
             }
             return base.GetDescription(context);

@@ -74,7 +74,7 @@ namespace WelreLio.Desktop.Commands
 					}
 				}
 			}
-			return Localization.GetString(Unscramble("ëÀÛÐ¥¥¶÷", "x\u000F¼dã") + TextKeySuffix, new string[]{name});
+			return Localization.GetText(Unscramble("ëÀÛÐ¥¥¶÷", "x\u000F¼dã") + TextKeySuffix, new string[]{name});
 		}
 		
 		protected override void Execute(TheThinkEventParameters parameters)

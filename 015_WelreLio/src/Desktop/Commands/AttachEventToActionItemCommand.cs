@@ -41,7 +41,7 @@ namespace WelreLio.Desktop.Commands
 		
 		public override string GetTitle(TheThinkEventParameters parameters)
 		{
-			return Localization.GetString(Unscramble("ïÜ×¬©¡²ó", "") + TextKeySuffix, new string[]{Context.SelectedActionItem == null ? "" : Context.Brain.GetItemText(Context.SelectedActionItem).Item});
+			return Localization.GetText(Unscramble("ïÜ×¬©¡²ó", "") + TextKeySuffix, new string[]{Context.SelectedActionItem == null ? "" : Context.Brain.GetItemText(Context.SelectedActionItem).Item});
 		}
 		
 		public override string ResourceKey {

@@ -30,7 +30,7 @@ namespace WelreLio.Desktop.Commands {
                 if (AppState.Preferences.OpenAttachmentsAfterAdding) {
                     AppCommand.ActiveView.OpenAddedAttachments(result);
                 }
-            }, "", Localization.Translate(Decode("þ«¥¦¼\u008E\u0093¸\u009C\u0099s%WwTB\\x]1!57(\u0008+\u001D\u0017ççñúûõÀÒÙ¤\u00A0\u00A0º¹\u0081\u0099", "ÛÍÞ5u}\\Âìt\u001Däh"), 0, false), 145);
+            }, "", Localization.GetText(Decode("þ«¥¦¼\u008E\u0093¸\u009C\u0099s%WwTB\\x]1!57(\u0008+\u001D\u0017ççñúûõÀÒÙ¤\u00A0\u00A0º¹\u0081\u0099", "ÛÍÞ5u}\\Âìt\u001Däh"), 0, false), 145);
             Point mouseLocation = Xwt.Desktop.MouseLocation;
             mouseLocation.X -= namePrompt.Width / 2.0;
             mouseLocation.Y -= namePrompt.Height / 2.0;

@@ -11,7 +11,7 @@ namespace WelreLio.Desktop.Commands {
             return AppCommand.IsBrainEditable && AppState.AttachmentsEnabled;
         }
         protected override void OnExecute(CommandContext context) {
-            OpenFileDialog openFileDialog = new OpenFileDialog(Localization.Translate(Decode("", "\u0007-Â÷ÙÏï\u009A³NÒ"), 0, false));
+            OpenFileDialog openFileDialog = new OpenFileDialog(Localization.GetText(Decode("", "\u0007-Â÷ÙÏï\u009A³NÒ"), 0, false));
             openFileDialog.Multiselect = true;
             IAttachmentSource attachmentSource = AppCommand.ActiveAttachmentSource;
             if (openFileDialog.Run()) {

@@ -11,7 +11,7 @@ namespace WelreLio.Desktop.Commands {
             return AppCommand.IsBrainEditable && AppState.AttachmentsEnabled;
         }
         protected override void OnExecute(CommandContext context) {
-            SelectFolderDialog selectFolderDialog = new SelectFolderDialog(Localization.Translate(Decode("Èý÷ÔÂÀÁêª¯¦ö\u009E\u0082\u0089Ú·jdzLp`BX_';", "eÈ\rP×4Bç;Ç6i"), 0, false));
+            SelectFolderDialog selectFolderDialog = new SelectFolderDialog(Localization.GetText(Decode("Èý÷ÔÂÀÁêª¯¦ö\u009E\u0082\u0089Ú·jdzLp`BX_';", "eÈ\rP×4Bç;Ç6i"), 0, false));
             selectFolderDialog.Multiselect = false;
             IAttachmentSource attachmentSource = AppCommand.ActiveAttachmentSource;
             if (selectFolderDialog.Run()) {

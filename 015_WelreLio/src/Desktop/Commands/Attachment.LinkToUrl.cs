@@ -30,7 +30,7 @@ namespace WelreLio.Desktop.Commands {
                         AppCommand.ActiveView.OpenAddedAttachments(result);
                     }
                 }
-            }, "", Localization.Translate(Decode("ÊÏÒÑÛêÑÜÕËíõå®«¹¤¶˸³¾", "óî×îú\u0085ýøµ\u0097íY"), 0, false), 1024);
+            }, "", Localization.GetText(Decode("ÊÏÒÑÛêÑÜÕËíõå®«¹¤¶˸³¾", "óî×îú\u0085ýøµ\u0097íY"), 0, false), 1024);
             Point mouseLocation = Xwt.Desktop.MouseLocation;
             mouseLocation.X -= urlPrompt.Width / 2.0;
             mouseLocation.Y -= urlPrompt.Height / 2.0;

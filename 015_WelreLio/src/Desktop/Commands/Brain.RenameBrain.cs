@@ -20,8 +20,8 @@ namespace WelreLio.Desktop.Commands
         {
             Brain brain = Brain;
             string newName = null;
-            TextInputDialog dialog = new TextInputDialog(Localization.GetString(Decode("", "[¢\u0003\u0080ùÃö(5¾\u000Ef¢"), 0, false),
-                Localization.GetString(Decode("", "@\u0017\u001EPû"), 0, false), Brain.Name, 1024, (string text) =>
+            TextInputDialog dialog = new TextInputDialog(Localization.GetText(Decode("", "[¢\u0003\u0080ùÃö(5¾\u000Ef¢"), 0, false),
+                Localization.GetText(Decode("", "@\u0017\u001EPû"), 0, false), Brain.Name, 1024, (string text) =>
                 {
                     newName = text;
                 }, false);

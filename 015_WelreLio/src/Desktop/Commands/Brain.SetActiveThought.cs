@@ -8,7 +8,7 @@ namespace WelreLio.Desktop.Commands
     {
         public override string GetLocationText(CommandContext context)
         {
-            return Localization.GetString(Decode("¨\u009D\u0094liar3fYSP.i\u001D0(\"\t\u0005\u0011\tãÙüô×ÎØÃ", "ºÆ\u008EÛ¾"), 0, false);
+            return Localization.GetText(Decode("¨\u009D\u0094liar3fYSP.i\u001D0(\"\t\u0005\u0011\tãÙüô×ÎØÃ", "ºÆ\u008EÛ¾"), 0, false);
         }
 
         public override bool IsToggle

@@ -107,24 +107,24 @@ namespace WelreLio.Desktop.Commands
 			var _attachments = SelectedItems.Select(item => item.Attachment).ToList();
 			TaskLogging.EnableExceptionLogging(Task.Run(() =>
 			{
-				var _verb = Transfer == Attachments.TransferAction.CopyFileInOutBrain ?	Localization.Get(DecodeString("", ""), 0, false) :	Localization.Get(DecodeString("\u008E¸¹³\u0089\u008AÚ¶l|tWmeBDB\u0004 <2-,\u0002\u0007\u0015Ãúîÿó\u008AæÝÏ¥£", "ïtsò\u009CqA"), 0, false);
+				var _verb = Transfer == Attachments.TransferAction.CopyFileInOutBrain ?	Localization.GetText(DecodeString("", ""), 0, false) :	Localization.GetText(DecodeString("\u008E¸¹³\u0089\u008AÚ¶l|tWmeBDB\u0004 <2-,\u0002\u0007\u0015Ãúîÿó\u008AæÝÏ¥£", "ïtsò\u009CqA"), 0, false);
 				var _busyId = default(Guid);
-				_busyId = App.BusyIndicator.Begin(string.Format(Localization.Get(DecodeString("YMJ^V'i\u0003:*\u0006%\u0003;\u0010öôÒòÎÌÃþÐ±£\u0091¨\u0080\u0081\u0081Ø\u00ADwcthD[\\", "\u0087ç\t¤??éËàÏ"), 0, false), _done, _total, _verb));
+				_busyId = App.BusyIndicator.Begin(string.Format(Localization.GetText(DecodeString("YMJ^V'i\u0003:*\u0006%\u0003;\u0010öôÒòÎÌÃþÐ±£\u0091¨\u0080\u0081\u0081Ø\u00ADwcthD[\\", "\u0087ç\t¤??éËàÏ"), 0, false), _done, _total, _verb));
 				var _notifications = App.Notifications;
-				var _notification = ProgressNotification.Create(string.Format(Localization.Get(DecodeString("DnoysD\u0004|WI#\u0002&\u0018\r\u0019\t1\u0017ééàÓÏÜÀôÏ¥¢¼÷°\u0095\u0081\u0092\u008Eaxa", ">3µØ{\u0010»"), 0, false), _done, _total, _verb), ((BrainBoundService)AttachmentManager.Instance).ContextId, ((BrainBoundService)AttachmentManager.Instance).Brain.Id, ProgressNotification.Display.Running, NotificationPriority.Normal);
+				var _notification = ProgressNotification.Create(string.Format(Localization.GetText(DecodeString("DnoysD\u0004|WI#\u0002&\u0018\r\u0019\t1\u0017ééàÓÏÜÀôÏ¥¢¼÷°\u0095\u0081\u0092\u008Eaxa", ">3µØ{\u0010»"), 0, false), _done, _total, _verb), ((BrainBoundService)AttachmentManager.Instance).ContextId, ((BrainBoundService)AttachmentManager.Instance).Brain.Id, ProgressNotification.Display.Running, NotificationPriority.Normal);
 				_notifications.Show(_notification);
 				if (!string.IsNullOrEmpty(folder))
 					_outcome = AttachmentManager.Instance.TransferAllOut(_attachments, folder, Transfer, (int count) => {
 						_done = count;
 						_notification.Percent = (int)((float)_done / (float)_total * 100);
-						_notification.Text = string.Format(Localization.Get(DecodeString("0\u0012ãåÿð°èÃÅß\u008Eº\u008C¹\u00AD\u009D\u00AD\u009B\u0095d{FxiKi@X))`\u0005.\u000C\r\u0003\u001D\u000Cõ", "\u008A#oWèþÌöA³m\u009D"), 0, false), _done, _total, _verb);
+						_notification.Text = string.Format(Localization.GetText(DecodeString("0\u0012ãåÿð°èÃÅß\u008Eº\u008C¹\u00AD\u009D\u00AD\u009B\u0095d{FxiKi@X))`\u0005.\u000C\r\u0003\u001D\u000Cõ", "\u008A#oWèþÌöA³m\u009D"), 0, false), _done, _total, _verb);
 						_notifications.Show(_notification);
 					});
 				else
 					_outcome = AttachmentManager.Instance.TransferAllIn(_attachments, Transfer, (int count) => {
 						_done = count;
 						_notification.Percent = (int)((float)_done / (float)_total * 100);
-						_notification.Text = string.Format(Localization.Get(DecodeString("]IFBZ[m\u0007>.:)\u001F7\u0014òðÖþòÀßúÔµ§\u008D¤¼\u008D\u0085Ü©sghdxWX", ""), 0, false), _done, _total, _verb);
+						_notification.Text = string.Format(Localization.GetText(DecodeString("]IFBZ[m\u0007>.:)\u001F7\u0014òðÖþòÀßúÔµ§\u008D¤¼\u008D\u0085Ü©sghdxWX", ""), 0, false), _done, _total, _verb);
 						_notifications.Show(_notification);
 					});
 				_notification.DisplayMode = ProgressNotification.Display.Finished;
@@ -133,12 +133,12 @@ namespace WelreLio.Desktop.Commands
 				var _remaining = _total - _done;
 				if (_remaining > 0)
 				{
-					_message = string.Format(Localization.Get(DecodeString("\r962\n\u000B]7îþêÙïçÄÂÀ\u0086®¢°¯ª\u0084\u0085\u0097Buo|r\rbTY[#?", "ù¡¾î\u0008"), 0, false), _done, _verb) + DecodeString("ÿ", "À@\u0019Å\u0005") + string.Format(Localization.Get(DecodeString("", "pBÙfÀô"), 0, false), _remaining, _verb);
-					_notifications.ShowError(Localization.Get(DecodeString("", "ãÎ\u0016\u0007Â") + Transfer.ToString() + DecodeString("", "Ñ£^\u0008³\u0012"), 0, false), _message);
+					_message = string.Format(Localization.GetText(DecodeString("\r962\n\u000B]7îþêÙïçÄÂÀ\u0086®¢°¯ª\u0084\u0085\u0097Buo|r\rbTY[#?", "ù¡¾î\u0008"), 0, false), _done, _verb) + DecodeString("ÿ", "À@\u0019Å\u0005") + string.Format(Localization.GetText(DecodeString("", "pBÙfÀô"), 0, false), _remaining, _verb);
+					_notifications.ShowError(Localization.GetText(DecodeString("", "ãÎ\u0016\u0007Â") + Transfer.ToString() + DecodeString("", "Ñ£^\u0008³\u0012"), 0, false), _message);
 				}
 				else
 				{
-					_message = string.Format(Localization.Get(DecodeString("", ""), 0, false), _done, _verb);
+					_message = string.Format(Localization.GetText(DecodeString("", ""), 0, false), _done, _verb);
 					_notifications.Show(ProgressNotification.Create(_message, ((BrainBoundService)AttachmentManager.Instance).ContextId, ((BrainBoundService)AttachmentManager.Instance).Brain.Id, ProgressNotification.Display.Persistent, NotificationPriority.Normal));
 				}
 				App.BusyIndicator.End(_busyId);
@@ -149,7 +149,7 @@ namespace WelreLio.Desktop.Commands
 
 		string ChooseFolder()
 		{
-			var _dialog = new Xwt.SelectFolderDialog(Localization.Get(DecodeString("", "øê\u000BÞÓ[\u008F%\u001D¡") + Title, 0, false));
+			var _dialog = new Xwt.SelectFolderDialog(Localization.GetText(DecodeString("", "øê\u000BÞÓ[\u008F%\u001D¡") + Title, 0, false));
 			if (string.IsNullOrWhiteSpace(App.Settings.LastAttachmentFolder) || !System.IO.Directory.Exists(App.Settings.LastAttachmentFolder))
 				App.Settings.LastAttachmentFolder = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
 			_dialog.CurrentFolder = App.Settings.LastAttachmentFolder;

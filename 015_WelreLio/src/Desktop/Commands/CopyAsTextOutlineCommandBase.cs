@@ -48,12 +48,12 @@ public abstract class CopyAsTextOutlineCommandBase : CommandBase
 			window.Export();
 			App.ShowWaitCursor(false);
 			Clipboard.SetText(window.GetText(includeNotes));
-			var ed = Notification.Create(ids.Count.ToString() + "" + Localization.Get("", 0, false), Brain.BrainId, Brain.Properties.IsSynced, Notification.NotificationType.Success, NotificationAction.None);
+			var ed = Notification.Create(ids.Count.ToString() + "" + Localization.GetText("", 0, false), Brain.BrainId, Brain.Properties.IsSynced, Notification.NotificationType.Success, NotificationAction.None);
 			Shell.Notifications.Show(ed);
 		}
 		catch ( Exception ex )
 		{
-			Shell.Notifications.ShowError(Localization.Get("", 0, false), ex.Message);
+			Shell.Notifications.ShowError(Localization.GetText("", 0, false), ex.Message);
 		}
 	}
 	

@@ -59,27 +59,27 @@ public partial class CopyCommand : CommandBase
 					int count = ThoughtSelection.SelectedIds.Count;
 					if ( count == 0 )
 					{
-						return Localization.Get(PluralizedKey(0, ""), 0, false) + "" + ThoughtSelection.ActiveThought.Name + "";
+						return Localization.GetText(PluralizedKey(0, ""), 0, false) + "" + ThoughtSelection.ActiveThought.Name + "";
 					}
 					if ( count == 1 )
 					{
 						string name = Brain.FindThought(Enumerable.Single(ThoughtSelection.SelectedIds)).Thought.Name;
-						return Localization.Get(PluralizedKey(1, ""), 0, false) + "" + name + "";
+						return Localization.GetText(PluralizedKey(1, ""), 0, false) + "" + name + "";
 					}
-					return Localization.Get(PluralizedKey(count, ""), $"{count}");
+					return Localization.GetText(PluralizedKey(count, ""), $"{count}");
 				}
 			}
 			if ( !View.IsFilterFieldActive && ViewState.InspectorVisible && View.Inspector.TryGetAttachment(View.Inspector.SelectedAttachmentId, out _) && !ActiveNotesEditor.Selection.HasSelection )
 			{
-				return Localization.Get("", 0, false);
+				return Localization.GetText("", 0, false);
 			}
 			if ( ViewState.InspectorVisible && !View.IsFilterFieldActive )
 			{
 				if ( !string.IsNullOrEmpty(View.Inspector.SelectedText) )
 				{
-					return Localization.Get("", 0, false);
+					return Localization.GetText("", 0, false);
 				}
-				return Localization.Get("", 0, false);
+				return Localization.GetText("", 0, false);
 			}
 		}
 		return base.GetTitle(context);
@@ -93,20 +93,20 @@ public partial class CopyCommand : CommandBase
 			{
 				if ( context.Source == CommandSource.None || context.Source == CommandSource.Shortcut )
 				{
-					return Localization.Get(PluralizedKey(Enumerable.Count(App.ActiveBrain.ThoughtSelection.SelectedIds), ""), 1, false);
+					return Localization.GetText(PluralizedKey(Enumerable.Count(App.ActiveBrain.ThoughtSelection.SelectedIds), ""), 1, false);
 				}
 			}
 			if ( !View.IsFilterFieldActive && ViewState.InspectorVisible && View.Inspector.TryGetAttachment(View.Inspector.SelectedAttachmentId, out _) && !ActiveNotesEditor.Selection.HasSelection )
 			{
-				return Localization.Get("", 1, false);
+				return Localization.GetText("", 1, false);
 			}
 			if ( ViewState.InspectorVisible && !View.IsFilterFieldActive )
 			{
 				if ( !string.IsNullOrEmpty(View.Inspector.SelectedText) )
 				{
-					return Localization.Get("", 1, false);
+					return Localization.GetText("", 1, false);
 				}
-				return Localization.Get("", 1, false);
+				return Localization.GetText("", 1, false);
 			}
 		}
 		return base.GetToolTip(context);
@@ -162,13 +162,13 @@ public partial class CopyCommand : CommandBase
 					
 					Clipboard.SetData(  Shell.DatagramTransferType , bytes, true );
 					
-					var notification = Notification.Create(ids.Count.ToString() + "" + Localization.Get("", 0, false), Brain.BrainId, Brain.Properties.IsSynced, Notification.NotificationType.Success, NotificationAction.None);
+					var notification = Notification.Create(ids.Count.ToString() + "" + Localization.GetText("", 0, false), Brain.BrainId, Brain.Properties.IsSynced, Notification.NotificationType.Success, NotificationAction.None);
 					
 					Shell.Notifications.Show(notification);
 				}
 				catch ( Exception ex ) {
 					Log.Error(LogEntry.Format("", ex));
-					Shell.Notifications.ShowError(Localization.Get("", 0, false), ex.Message);
+					Shell.Notifications.ShowError(Localization.GetText("", 0, false), ex.Message);
 				}
 				return;
 			}

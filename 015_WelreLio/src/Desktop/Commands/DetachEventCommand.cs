@@ -70,7 +70,7 @@ namespace WelreLio.Desktop.Commands
 					}
 				}
 			}
-			return Localization.GetString(Unscramble("ÝúÁü÷æåéä", "7Û¶©|½ë¾Á") + TextKeySuffix, new string[]{name});
+			return Localization.GetText(Unscramble("ÝúÁü÷æåéä", "7Û¶©|½ë¾Á") + TextKeySuffix, new string[]{name});
 		}
 		
 		protected override void Execute(TheThinkEventParameters parameters)
@@ -83,7 +83,7 @@ namespace WelreLio.Desktop.Commands
 			{
 				if (calendarEvent.Summary.Trim().Length == 0)
 				{
-					summary = Localization.GetString(Unscramble("í©ª«¹µ\u008D\u008Fß\u00ADnioxyGoG]Q2", ""), 0, false);
+					summary = Localization.GetText(Unscramble("í©ª«¹µ\u008D\u008Fß\u00ADnioxyGoG]Q2", ""), 0, false);
 				}
 				else
 				{

@@ -63,10 +63,10 @@ namespace WelreLio.Desktop.Commands
     public class TableThemeImport : ExplorerTheme
     {
         public override void Implementation() {
-            var dialog = new OpenFileDialog(Localization.Get(Decode("òÔ¥§½¾Î³\u008F\u0097\u0090a_z|MB\0|Q3%#,\u000B\u0007\u000F\u0018\u001EÑýéûûãÅßß", "\u0007g\u00117ìo"), 0, false)) {
+            var dialog = new OpenFileDialog(Localization.GetText(Decode("òÔ¥§½¾Î³\u008F\u0097\u0090a_z|MB\0|Q3%#,\u000B\u0007\u000F\u0018\u001EÑýéûûãÅßß", "\u0007g\u00117ìo"), 0, false)) {
                 CurrentFolder = Environment.GetFolderPath(Environment.SpecialFolder.Desktop),
                 Filters = {
-                    new FileDialogFilter(Localization.Get(Decode("", "\u0013J¦ç\u001Då"), 0, false), FilePattern
+                    new FileDialogFilter(Localization.GetText(Decode("", "\u0013J¦ç\u001Då"), 0, false), FilePattern
                     ),
                 },
                 Multiselect = false
@@ -79,7 +79,7 @@ namespace WelreLio.Desktop.Commands
                 try {
                     xml = System.IO.File.ReadAllText(xmlFile);
                 } catch (Exception ex) {
-                    controller.ShowError(Localization.Get(Decode("", "d\u0010¤\u0015"), 0, false), Localization.Get(Decode("ÀâóõÏÀ\u0080áÝ¡¦´\u008C·\u0083\u0080\u0091ÕJgawmR}FT %5:", "è¾\u0082ZÑý"), 1, new[] { xmlFile }));
+                    controller.ShowError(Localization.GetText(Decode("", "d\u0010¤\u0015"), 0, false), Localization.GetText(Decode("ÀâóõÏÀ\u0080áÝ¡¦´\u008C·\u0083\u0080\u0091ÕJgawmR}FT %5:", "è¾\u0082ZÑý"), 1, new[] { xmlFile }));
                     logger.Error(LogMessage.Format(Decode("", "Ö¿,\t\u000C\u009E'") + xmlFile + @"
 " + $"{ex}"));
                 }
@@ -104,10 +104,10 @@ namespace WelreLio.Desktop.Commands
     public class TableThemeExport : ExplorerTheme
     {
         public override void Implementation() {
-            var dialog = new SaveFileDialog(Localization.Get(Decode("9íêþöÇ\u0089úÔÞ¯¯\u0085°º\u008B\u0088Ú¾{z~jkrLVW'\u001A$.2\0*\u001A\u0016ä", "Ê+Õ±ã£¼"), 0, false)) {
+            var dialog = new SaveFileDialog(Localization.GetText(Decode("9íêþöÇ\u0089úÔÞ¯¯\u0085°º\u008B\u0088Ú¾{z~jkrLVW'\u001A$.2\0*\u001A\u0016ä", "Ê+Õ±ã£¼"), 0, false)) {
                 CurrentFolder = Environment.GetFolderPath(Environment.SpecialFolder.Desktop),
                 Filters = {
-                    new FileDialogFilter(Localization.Get(Decode("\\vGA[\\l\u001D152\08\u001B\u001Fìí¡ÂüÆÇ×ê´¾¢°\u009A\u008A\u0086\u0094¼etmguS^XWQ", "üú9æ\u008E\u007F8L\t;"), 0, false), FilePattern
+                    new FileDialogFilter(Localization.GetText(Decode("\\vGA[\\l\u001D152\08\u001B\u001Fìí¡ÂüÆÇ×ê´¾¢°\u009A\u008A\u0086\u0094¼etmguS^XWQ", "üú9æ\u008E\u007F8L\t;"), 0, false), FilePattern
                     ),
                 },
                 Multiselect = false,

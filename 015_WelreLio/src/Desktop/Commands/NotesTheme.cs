@@ -74,10 +74,10 @@ namespace WelreLio.Desktop.Commands
     public class NotesThemeExport : NotesTheme
     {
         public override void Implementation() {
-            var dialog = new SaveFileDialog(Localization.Get(Decode(":ìíÿõÆ\u0086áÙÉ¡¸\u0086±\u0085\u008A\u008BÛ¹|{}kTiAAY0\u0019%!3\u0003+\u001D\u0017ç", ""), 0, false)) {
+            var dialog = new SaveFileDialog(Localization.GetText(Decode(":ìíÿõÆ\u0086áÙÉ¡¸\u0086±\u0085\u008A\u008BÛ¹|{}kTiAAY0\u0019%!3\u0003+\u001D\u0017ç", ""), 0, false)) {
                 CurrentFolder = Environment.GetFolderPath(Environment.SpecialFolder.Desktop),
                 Filters = {
-                    new FileDialogFilter(Localization.Get(Decode("", "Ý\u000E\tYi"), 0, false), NotesTheme.FilePattern
+                    new FileDialogFilter(Localization.GetText(Decode("", "Ý\u000E\tYi"), 0, false), NotesTheme.FilePattern
                     ),
                 },
                 Multiselect = false,
@@ -110,10 +110,10 @@ namespace WelreLio.Desktop.Commands
     public class NotesThemeImport : NotesTheme
     {
         public override void Implementation() {
-            var dialog = new OpenFileDialog(Localization.Get(Decode("¾kh|xy\u000Bb\\N$;\u001B>8\t\u000E\\7ïóëæÏ×ÓÝÝù¯¡±\u009F\u0087\u009A\u0093\u0085\u0097vy}tL", "àÌ$)útiö\u0099"), 0, false)) {
+            var dialog = new OpenFileDialog(Localization.GetText(Decode("¾kh|xy\u000Bb\\N$;\u001B>8\t\u000E\\7ïóëæÏ×ÓÝÝù¯¡±\u009F\u0087\u009A\u0093\u0085\u0097vy}tL", "àÌ$)útiö\u0099"), 0, false)) {
                 CurrentFolder = Environment.GetFolderPath(Environment.SpecialFolder.Desktop),
                 Filters = {
-                    new FileDialogFilter(Localization.Get(Decode("¾kh|xy\u000Bb\\N$;\u001B>8\t\u000E\\7ïóëæÏ×ÓÝÝù¯¡±\u009F\u0087\u009A\u0093\u0085\u0097vy}tL", "àÌ$)útiö\u0099"), 0, false), NotesTheme.FilePattern
+                    new FileDialogFilter(Localization.GetText(Decode("¾kh|xy\u000Bb\\N$;\u001B>8\t\u000E\\7ïóëæÏ×ÓÝÝù¯¡±\u009F\u0087\u009A\u0093\u0085\u0097vy}tL", "àÌ$)útiö\u0099"), 0, false), NotesTheme.FilePattern
                     ),
                 },
                 Multiselect = false
@@ -126,7 +126,7 @@ namespace WelreLio.Desktop.Commands
                 try {
                     xml = System.IO.File.ReadAllText(xmlFile);
                 } catch (Exception ex) {
-                    controller.ShowError(Localization.Get(Decode("", ""), 0, false), Localization.Get(Decode("", "ï\u009AlÈ{z\u0018n"), 1, new[] { xmlFile }));
+                    controller.ShowError(Localization.GetText(Decode("", ""), 0, false), Localization.GetText(Decode("", "ï\u009AlÈ{z\u0018n"), 1, new[] { xmlFile }));
                     NotesTheme.logger.Error(LogMessage.Format(Decode("gDGU$g :(C\u0018\u0014\u0019\u001B¦ÇÇÔì\u0089ÖÅÑ¨ì£»\u0095\u0080ÏÑ", "\u0088\u001Bù\u0086Mí£¤") + xmlFile + Decode("hv;\u0016\u0004\u001FYäîýþ¼ÔÂÔÖ\u009F²¿\u00AD²\u008C\u008EÐ\u0083\u0091&dykM[D\u0017P*86)A\u001B\u001B\u000F\u0011á«ôðÌÂ\u0094¿", "}\u0007;\u008FÈ·e") + $"{ex}"));
                 }
 

@@ -71,10 +71,10 @@ namespace WelreLio.Desktop.Components
                     if (_xxx_x__xx_xx_x_xxxxx__x._Date.HasValue)
                     {
                         JournalFilterEntity day = _xxxxxxxx__x__xx__xx_x_.GetJournalFilter(_xxx_x__xx_xx_x_xxxxx__x._Date.Value);
-                        string sCaption = Localization.GetString(SafeString("ÛÏÌØÔ¥ç\u0094²²\u0080\u0098\u0096»v}qtvHI]No\u001C&\"1\u0001", "ÂXO5+bµ~K\u0001:\u0087\\\u000B"), 0, false);
-                        string sMessage = Localization.GetString(SafeString("J|}OEV\u0016{#!1/\u0007(\u0004\u0003\u001FæäþÿÏÜ\u0081ûØ·¸³¾\u0085", "³Öl\u0017^X\u0084\u00AD"), new string[] { day.NameForSearch });
-                        string sOk = Localization.GetString(SafeString("ñÏµ¼\u00A0¸ó«\u00A0", "gðY\u0002\u0013"), 0, false);
-                        if (MessageDialog.Ask(sCaption, sMessage, new string[] { sOk, Localization.GetString(SafeString("", "%\u0017ÑÍhÙ \r/"), 0, false) }) == sOk)
+                        string sCaption = Localization.GetText(SafeString("ÛÏÌØÔ¥ç\u0094²²\u0080\u0098\u0096»v}qtvHI]No\u001C&\"1\u0001", "ÂXO5+bµ~K\u0001:\u0087\\\u000B"), 0, false);
+                        string sMessage = Localization.GetText(SafeString("J|}OEV\u0016{#!1/\u0007(\u0004\u0003\u001FæäþÿÏÜ\u0081ûØ·¸³¾\u0085", "³Öl\u0017^X\u0084\u00AD"), new string[] { day.NameForSearch });
+                        string sOk = Localization.GetText(SafeString("ñÏµ¼\u00A0¸ó«\u00A0", "gðY\u0002\u0013"), 0, false);
+                        if (MessageDialog.Ask(sCaption, sMessage, new string[] { sOk, Localization.GetText(SafeString("", "%\u0017ÑÍhÙ \r/"), 0, false) }) == sOk)
                         {
                             Shell.GetEvent<Events.RemoveJournalEntryEvent>().Publish(new EventOrigin(EventSources.NotesView));
                             return;
@@ -85,10 +85,10 @@ namespace WelreLio.Desktop.Components
                     if (_xxx_x__xx_xx_x_xxxxx__x._DateAndId.HasValue)
                     {
                         CalendarEventEntity eEvent = _xxxxxxxx__x__xx__xx_x_.GetAnniversary(_xxx_x__xx_xx_x_xxxxx__x._DateAndId.Value).CalendarEvent;
-                        string sCaption = Localization.GetString(SafeString("", "o\u008Ah5àÜ\u0007Ú+"), 0, false);
-                        string sMessage = Localization.GetString(SafeString("", "ô`¶Ç\u0083¨"), new string[] { eEvent.NameForSearch });
-                        string sOk = Localization.GetString(SafeString("\u0003=;\"2\nE=2", ""), 0, false);
-                        if (MessageDialog.Ask(sCaption, sMessage, new string[] { sOk, Localization.GetString(SafeString("ÍãéÐÄÜ\u0097\u0083¦\u00A0¶¹\u008F", "$¿\u0002©"), 0, false) }) == sOk)
+                        string sCaption = Localization.GetText(SafeString("", "o\u008Ah5àÜ\u0007Ú+"), 0, false);
+                        string sMessage = Localization.GetText(SafeString("", "ô`¶Ç\u0083¨"), new string[] { eEvent.NameForSearch });
+                        string sOk = Localization.GetText(SafeString("\u0003=;\"2\nE=2", ""), 0, false);
+                        if (MessageDialog.Ask(sCaption, sMessage, new string[] { sOk, Localization.GetText(SafeString("ÍãéÐÄÜ\u0097\u0083¦\u00A0¶¹\u008F", "$¿\u0002©"), 0, false) }) == sOk)
                         {
                             NavigationMenuCategoryHandle._PinnedDateAndId = _xxx_x__xx_xx_x_xxxxx__x._DateAndId;
                             Shell.GetEvent<Events.RemoveAnniversaryEvent>().Publish(new EventOrigin(EventSources.NotesView));

@@ -384,19 +384,19 @@ namespace WelreLio.Desktop.Controls
                     var assistantMode = AssistantSettings.GetMode();
                     if (assistantMode == AssistantMode.Off)
                     {
-                        item.Text = Localization.Translate(Unscramble("UhuiAAbRM0 't\"\u001A\n\u0017\táÄàéÈÆÀ", ""), 0, false);
+                        item.Text = Localization.GetText(Unscramble("UhuiAAbRM0 't\"\u001A\n\u0017\táÄàéÈÆÀ", ""), 0, false);
                     }
                     else if (assistantMode == AssistantMode.Search)
                     {
-                        item.Text = Localization.Translate(Unscramble("÷ÎÓË£¯\u009C°¯\u0096\u0086\u0085ÖCukthFzPJZ(9", "³¹\u0080¶\u000BP"), 0, false);
+                        item.Text = Localization.GetText(Unscramble("÷ÎÓË£¯\u009C°¯\u0096\u0086\u0085ÖCukthFzPJZ(9", "³¹\u0080¶\u000BP"), 0, false);
                     }
                     else if (assistantMode == AssistantMode.Write)
                     {
-                        item.Text = Localization.Translate(Unscramble("", ""), 0, false);
+                        item.Text = Localization.GetText(Unscramble("", ""), 0, false);
                     }
                     else if (assistantMode == AssistantMode.Chat)
                     {
-                        item.Text = Localization.Translate(UiPlatform.IsMac ? Unscramble("§\u009EbxrpMC^AW6g\u0013%;\u0004\u0018\u00169éáãòÊÍÅÖÖ·´", "m\t¥ØÕ\u001C") : Unscramble("", "Á\u0094\u0006cØÙ&}¼&=U-"), 0, false);
+                        item.Text = Localization.GetText(UiPlatform.IsMac ? Unscramble("§\u009EbxrpMC^AW6g\u0013%;\u0004\u0018\u00169éáãòÊÍÅÖÖ·´", "m\t¥ØÕ\u001C") : Unscramble("", "Á\u0094\u0006cØÙ&}¼&=U-"), 0, false);
                     }
                     else
                     {
@@ -485,11 +485,11 @@ namespace WelreLio.Desktop.Controls
                     try
                     {
                         Brain.Navigate(target);
-                        DesktopServices.Notifier.Show(BrainMessage.Compose(Localization.Translate(Unscramble("ê¥¦¼¶´±\u008F\u0082\u008Dls T\u007FWCGYK#)\u0016\"+\r", "°ÃúJ\r¾;ç"), 0, false), Brain.Name, BrainMessageStyle.WithBrainName, BrainMessagePriority.Information));
+                        DesktopServices.Notifier.Show(BrainMessage.Compose(Localization.GetText(Unscramble("ê¥¦¼¶´±\u008F\u0082\u008Dls T\u007FWCGYK#)\u0016\"+\r", "°ÃúJ\r¾;ç"), 0, false), Brain.Name, BrainMessageStyle.WithBrainName, BrainMessagePriority.Information));
                     }
                     catch (NavigationException)
                     {
-                        DesktopServices.Notifier.Show(BrainMessage.Compose(Localization.Translate(Unscramble("±\u008C\u0091\u0085\u009Dn_qhWED\u0019n7%%;\u0015\r;\u001E\u0012ñìúíÓïÇÑØ¦¤", "J¦E¬ëÇF*"), 0, false), Brain.Name, BrainMessageStyle.WithBrainName, BrainMessagePriority.Information));
+                        DesktopServices.Notifier.Show(BrainMessage.Compose(Localization.GetText(Unscramble("±\u008C\u0091\u0085\u009Dn_qhWED\u0019n7%%;\u0015\r;\u001E\u0012ñìúíÓïÇÑØ¦¤", "J¦E¬ëÇF*"), 0, false), Brain.Name, BrainMessageStyle.WithBrainName, BrainMessagePriority.Information));
                     }
 
                     ResetAfterNavigation();
@@ -497,7 +497,7 @@ namespace WelreLio.Desktop.Controls
                     return null;
                 }
 
-                DesktopServices.Notifier.Show(BrainMessage.Compose(Localization.Translate(Unscramble("\u0016)2(\u0002\0=\u0013\u000Eñçæ·éÃàÚÈ\u0085¥¤¶»", "l\u001AZdî\u009B_"), 0, false), Brain.Name, BrainMessageStyle.WithBrainName, BrainMessagePriority.Information));
+                DesktopServices.Notifier.Show(BrainMessage.Compose(Localization.GetText(Unscramble("\u0016)2(\u0002\0=\u0013\u000Eñçæ·éÃàÚÈ\u0085¥¤¶»", "l\u001AZdî\u009B_"), 0, false), Brain.Name, BrainMessageStyle.WithBrainName, BrainMessagePriority.Information));
             }
 
             return text;
@@ -571,20 +571,20 @@ namespace WelreLio.Desktop.Controls
                     var commandHeader = new ResultItem(ResultSection.Search, ResultItemKind.Header, ResultItemStyle.Header, MatchType.None);
                     if (_thoughtResultCount == 1)
                     {
-                        thoughtHeader.Caption = Localization.Translate(Unscramble("", "]x¤î\\\u0081üûô"), 0, false);
+                        thoughtHeader.Caption = Localization.GetText(Unscramble("", "]x¤î\\\u0081üûô"), 0, false);
                     }
                     else
                     {
-                        thoughtHeader.Caption = Localization.Translate(Unscramble("©ghbtvwI@O-<a\u00152\t\u0006\u0013\u0017äÊïáÿËÏÂ", "í¯\u0097Åü~/í"), new[] { _thoughtResultCount.ToString(Unscramble("\u0082Ã", "\u001C>HJÄGñb>¤")) });
+                        thoughtHeader.Caption = Localization.GetText(Unscramble("©ghbtvwI@O-<a\u00152\t\u0006\u0013\u0017äÊïáÿËÏÂ", "í¯\u0097Åü~/í"), new[] { _thoughtResultCount.ToString(Unscramble("\u0082Ã", "\u001C>HJÄGñb>¤")) });
                     }
 
                     if (_commandResultCount == 1)
                     {
-                        commandHeader.Caption = Localization.Translate(Unscramble("ÏÆËÃÛ×\u0094¨§®\u008E\u009DÞ¸\u0090c]f~DLBRP&)\u001E;\u0015\u000B\u0007", "oPfvqF\u0093~Ò"), 0, false);
+                        commandHeader.Caption = Localization.GetText(Unscramble("ÏÆËÃÛ×\u0094¨§®\u008E\u009DÞ¸\u0090c]f~DLBRP&)\u001E;\u0015\u000B\u0007", "oPfvqF\u0093~Ò"), 0, false);
                     }
                     else
                     {
-                        commandHeader.Caption = Localization.Translate(Unscramble("ÇþÃÛÓßì\u00A0¿¦¶\u0095Æ¿\u0084\u0098cia\u007FOKJ{\\0(:<\u0013", ""), new[] { _commandResultCount.ToString(Unscramble("\u0010µ", "")) });
+                        commandHeader.Caption = Localization.GetText(Unscramble("ÇþÃÛÓßì\u00A0¿¦¶\u0095Æ¿\u0084\u0098cia\u007FOKJ{\\0(:<\u0013", ""), new[] { _commandResultCount.ToString(Unscramble("\u0010µ", "")) });
                     }
 
                     items.Insert(0, thoughtHeader);
@@ -621,7 +621,7 @@ namespace WelreLio.Desktop.Controls
                 if (_showCommandHint && isCommand)
                 {
                     var hint = new ResultItem(ResultSection.Search, ResultItemKind.Notice, ResultItemStyle.Notice, MatchType.None);
-                    hint.Caption = Localization.Translate(Unscramble("", ""), new[] { request.Query });
+                    hint.Caption = Localization.GetText(Unscramble("", ""), new[] { request.Query });
                     items.Insert(0, hint);
                     ShowResults(items, false);
                     resultsShown = true;
@@ -731,7 +731,7 @@ namespace WelreLio.Desktop.Controls
                 if (_showProgressItem && !resultsShown)
                 {
                     var progressItem = new ResultItem(ResultSection.Search, ResultItemKind.Notice, ResultItemStyle.Progress, MatchType.None);
-                    progressItem.Caption = Localization.Translate(UiPlatform.IsMac ? Unscramble("", "F¬ùÙ\u0004mk,") : Unscramble("ÔëôîÀÂãÝÌ³¡\u00A0õ¡\u009B\u0095\u0096\u008AcN|rNM}V]\n\u001F", "<ÛÑ\u009Dï\r0¦1\":ÓR"), 0, false);
+                    progressItem.Caption = Localization.GetText(UiPlatform.IsMac ? Unscramble("", "F¬ùÙ\u0004mk,") : Unscramble("ÔëôîÀÂãÝÌ³¡\u00A0õ¡\u009B\u0095\u0096\u008AcN|rNM}V]\n\u001F", "<ÛÑ\u009Dï\r0¦1\":ÓR"), 0, false);
                     ShowResults(new List<ResultItem> { progressItem }, false);
                     resultsShown = true;
                 }
@@ -764,7 +764,7 @@ namespace WelreLio.Desktop.Controls
                                 if (Mode == SearchEntryMode.AllBrains && items.Count > 0 && !localHeaderAdded)
                                 {
                                     var header = new ResultItem(ResultSection.Search, ResultItemKind.Header, ResultItemStyle.Header, MatchType.None);
-                                    header.Caption = Localization.Translate(Unscramble("%\u0018åùññòÂÝÀÐ·ä\u0085°°\u0093\u008A\u009C\u008FpK\u007F|SOC_H", ""), 0, false);
+                                    header.Caption = Localization.GetText(Unscramble("%\u0018åùññòÂÝÀÐ·ä\u0085°°\u0093\u008A\u009C\u008FpK\u007F|SOC_H", ""), 0, false);
                                     items.Insert(0, header);
                                     localHeaderAdded = true;
                                 }
@@ -778,7 +778,7 @@ namespace WelreLio.Desktop.Controls
                                     }
                                     else
                                     {
-                                        var index = _popup?.IndexOfHeader(Localization.Translate(Unscramble("qLQE]-\u001E6)\u0014\u0004\u001BX3ëÿ÷êáÓÚÔß«§´¶«\u0095¬\u009A\u009FF|tvkU", ""), 0, false)) ?? -1;
+                                        var index = _popup?.IndexOfHeader(Localization.GetText(Unscramble("qLQE]-\u001E6)\u0014\u0004\u001BX3ëÿ÷êáÓÚÔß«§´¶«\u0095¬\u009A\u009FF|tvkU", ""), 0, false)) ?? -1;
                                         InsertResults(items, index);
                                     }
 
@@ -806,7 +806,7 @@ namespace WelreLio.Desktop.Controls
                                 if (items.Count > 0 && !moreHeaderAdded)
                                 {
                                     var header = new ResultItem(ResultSection.Search, ResultItemKind.Header, ResultItemStyle.Header, MatchType.None);
-                                    header.Caption = Localization.Translate(Unscramble("", "\u00070ÙÔù²±"), 0, false);
+                                    header.Caption = Localization.GetText(Unscramble("", "\u00070ÙÔù²±"), 0, false);
                                     items.Insert(0, header);
                                     moreHeaderAdded = true;
                                 }
@@ -869,7 +869,7 @@ namespace WelreLio.Desktop.Controls
                                 if (items.Count > 0 && !bestHeaderAdded)
                                 {
                                     var header = new ResultItem(ResultSection.Search, ResultItemKind.Header, ResultItemStyle.Header, MatchType.None);
-                                    header.Caption = Localization.Translate(Unscramble("", "\u001FÃj\u001B"), 0, false);
+                                    header.Caption = Localization.GetText(Unscramble("", "\u001FÃj\u001B"), 0, false);
                                     items.Insert(0, header);
                                     bestHeaderAdded = true;
                                 }
@@ -883,7 +883,7 @@ namespace WelreLio.Desktop.Controls
                                     }
                                     else
                                     {
-                                        var index = _popup?.IndexOfHeader(Localization.Translate(Unscramble("ÆùÂØÒÐí£¾¡·\u0096Çµ\u008F\u008Ac\u007FzzNg_C[6\r'.\0\u000B\u0007\u001B\u0018êÿáØÎÃëÃÙ\u00AD¾¢", ""), 0, false)) ?? -1;
+                                        var index = _popup?.IndexOfHeader(Localization.GetText(Unscramble("ÆùÂØÒÐí£¾¡·\u0096Çµ\u008F\u008Ac\u007FzzNg_C[6\r'.\0\u000B\u0007\u001B\u0018êÿáØÎÃëÃÙ\u00AD¾¢", ""), 0, false)) ?? -1;
                                         InsertResults(items, index);
                                     }
 
@@ -911,7 +911,7 @@ namespace WelreLio.Desktop.Controls
                                 if (items.Count > 0 && !moreHeaderAdded)
                                 {
                                     var header = new ResultItem(ResultSection.Search, ResultItemKind.Header, ResultItemStyle.Header, MatchType.None);
-                                    header.Caption = Localization.Translate(Unscramble("\t\u0004\t\u001D\u0015\u0015ÖîáìÌÓ\u0080ðÄ·¯£¶¾\u008A£\u009B\u008FfyPlkGN\\V''$$\u001F\u000B\u00086\u000Cäæûå", "ç\u0088õóA\rBê½"), 0, false);
+                                    header.Caption = Localization.GetText(Unscramble("\t\u0004\t\u001D\u0015\u0015ÖîáìÌÓ\u0080ðÄ·¯£¶¾\u008A£\u009B\u008FfyPlkGN\\V''$$\u001F\u000B\u00086\u000Cäæûå", "ç\u0088õóA\rBê½"), 0, false);
                                     items.Insert(0, header);
                                     moreHeaderAdded = true;
                                 }
@@ -1104,12 +1104,12 @@ namespace WelreLio.Desktop.Controls
                         break;
                 }
 
-                var categoryText = Localization.Translate(Unscramble("¥\u0081\u008E\u009A\u0092b\"ChDNJDX*(7*N", "¨¾ªÏBÍ\u0087¦xp") + category, 0, false);
+                var categoryText = Localization.GetText(Unscramble("¥\u0081\u008E\u009A\u0092b\"ChDNJDX*(7*N", "¨¾ªÏBÍ\u0087¦xp") + category, 0, false);
                 item.Name = categoryText
                             + Unscramble("ª¯¸", "`2E²A\u0017m:\u001A§")
-                            + Localization.Translate(Unscramble("", "t5U¹Z¨\u001C\u00198|\n~´") + command.Name, 0, false)
+                            + Localization.GetText(Unscramble("", "t5U¹Z¨\u001C\u00198|\n~´") + command.Name, 0, false)
                             + Unscramble("§°µ", "ðÎ\u001DªJÜï\u001A")
-                            + Localization.Translate(Unscramble("", "q¼Ë ¬Lë«") + command.Description, 0, false);
+                            + Localization.GetText(Unscramble("", "q¼Ë ¬Lë«") + command.Description, 0, false);
                 item.Command = command;
                 items.Add(item);
             }
@@ -1174,9 +1174,9 @@ namespace WelreLio.Desktop.Controls
 
                         if (_showFilterOptions)
                         {
-                            _selectionCheckBox = new ThemedCheckBox(Localization.Translate(Unscramble("j%&<641\u000F\u0002\r\u0013ò£ÇþÎÌÓÃ×ª¢\u009C´\u008D\u0091", "\u009AôºîWuñ\u00AD"), 0, false))
+                            _selectionCheckBox = new ThemedCheckBox(Localization.GetText(Unscramble("j%&<641\u000F\u0002\r\u0013ò£ÇþÎÌÓÃ×ª¢\u009C´\u008D\u0091", "\u009AôºîWuñ\u00AD"), 0, false))
                             {
-                                TooltipText = Localization.Translate(Unscramble("FyBXRPm#>!7\u0016G#\u0012\u0012àïçóÎÆàØÑ½", ""), 1, false),
+                                TooltipText = Localization.GetText(Unscramble("FyBXRPm#>!7\u0016G#\u0012\u0012àïçóÎÆàØÑ½", ""), 1, false),
                                 State = _limitToSelection ? CheckBoxState.On : CheckBoxState.Off,
                                 CanGetFocus = false
                             };
@@ -1185,9 +1185,9 @@ namespace WelreLio.Desktop.Controls
                                 var isOn = _selectionCheckBox.State == CheckBoxState.On;
                                 SetLimits(_limitToNearby && !isOn, isOn);
                             };
-                            _nearbyCheckBox = new ThemedCheckBox(Localization.Translate(Unscramble("sBOG_+\u00184+*\n\u0019Z8êàüóéÄÞ×õ¯¤¶", ""), 0, false))
+                            _nearbyCheckBox = new ThemedCheckBox(Localization.GetText(Unscramble("sBOG_+\u00184+*\n\u0019Z8êàüóéÄÞ×õ¯¤¶", ""), 0, false))
                             {
-                                TooltipText = Localization.Translate(Unscramble("¯aj`zHuKFI/>\u007F\u001B7\u000F\u0001\u0010\u000CãûôØðÉÕ", "@\t¡\u0012éÓ\u00029û^ì"), 1, false),
+                                TooltipText = Localization.GetText(Unscramble("¯aj`zHuKFI/>\u007F\u001B7\u000F\u0001\u0010\u000CãûôØðÉÕ", "@\t¡\u0012éÓ\u00029û^ì"), 1, false),
                                 State = _limitToNearby ? CheckBoxState.On : CheckBoxState.Off,
                                 CanGetFocus = false
                             };
@@ -1284,23 +1284,23 @@ namespace WelreLio.Desktop.Controls
                 ActivateHighlighted();
             }
 
-            var suffix = status == SearchStatus.Complete ? "" : Unscramble("N", "»õÅöûo©ÂÛ\u0001S") + Localization.Translate(Unscramble("", ""), 0, false) + Unscramble("~yp", "{\u00863\u001B\u0096)cÊ");
+            var suffix = status == SearchStatus.Complete ? "" : Unscramble("N", "»õÅöûo©ÂÛ\u0001S") + Localization.GetText(Unscramble("", ""), 0, false) + Unscramble("~yp", "{\u00863\u001B\u0096)cÊ");
             if (_statusLabel != null)
             {
                 if (status == SearchStatus.Searching)
                 {
-                    _statusLabel.Text = Localization.Translate(Unscramble("", "NéAìÎ0"), 0, false);
+                    _statusLabel.Text = Localization.GetText(Unscramble("", "NéAìÎ0"), 0, false);
                     return;
                 }
 
                 string text;
                 if (_resultCount == 1)
                 {
-                    text = Localization.Translate(Unscramble("", "LÍ)¤%\u0089^ZÕ"), 0, false) + suffix;
+                    text = Localization.GetText(Unscramble("", "LÍ)¤%\u0089^ZÕ"), 0, false) + suffix;
                 }
                 else
                 {
-                    text = Localization.Translate(Unscramble("", "`ª¯\u0097ÈÉ\u009BßÆ×÷"), new[] { _resultCount.ToString(Unscramble("\u00924", "")) }) + suffix;
+                    text = Localization.GetText(Unscramble("", "`ª¯\u0097ÈÉ\u009BßÆ×÷"), new[] { _resultCount.ToString(Unscramble("\u00924", "")) }) + suffix;
                 }
 
                 _statusLabel.Text = text;
@@ -1513,7 +1513,7 @@ namespace WelreLio.Desktop.Controls
                 spinner.HeightRequest = 20;
                 spinner.WidthRequest = 20;
                 content.PackStart(spinner);
-                content.PackStart(new ThemedLabel(Localization.Translate(Unscramble("«ef|vtqOBMS2c\u0007>\u0003\u001B\u0013\u001F\u0017ëë", "ùdÄÕ\\\u000E1W\u001C"), 0, false)));
+                content.PackStart(new ThemedLabel(Localization.GetText(Unscramble("«ef|vtqOBMS2c\u0007>\u0003\u001B\u0013\u001F\u0017ëë", "ùdÄÕ\\\u000E1W\u001C"), 0, false)));
                 _progressWindow.Content = content;
                 var location = DesktopServices.Screen.GetScreenLocation(this);
                 _progressWindow.ScreenBounds = new Rectangle(location.X, location.Y + ScreenBounds.Height, ScreenBounds.Width, 20);

@@ -101,7 +101,7 @@ namespace WelreLio.Desktop.Controls
                 mainBox.Spacing = 3;
             }
             _typeEntry = new ThemedTextEntry();
-            _typeEntry.PlaceholderText = Localization.Translate(Decode("", "ÆFò¬\u0096a\u009D8;"), 0, false);
+            _typeEntry.PlaceholderText = Localization.GetText(Decode("", "ÆFò¬\u0096a\u009D8;"), 0, false);
             _typeEntry.MarginLeft = 8;
             _typeEntry.WidthRequest = Width - 16;
             VBox entryBox = new VBox();

@@ -29,17 +29,17 @@ namespace WelreLio.Desktop.Login
             this.userNameEntry = new StyledTextEntry();
             userNameEntry.HeightRequest = 28;
             userNameEntry.Text = userName;
-            userNameEntry.PlaceholderText = Localization.GetString(Unscramble("eeff4f5ff7a0c4451c5b9b353bbac70e", "½qB\u0008ð7\t\t"), 0, false);
+            userNameEntry.PlaceholderText = Localization.GetText(Unscramble("eeff4f5ff7a0c4451c5b9b353bbac70e", "½qB\u0008ð7\t\t"), 0, false);
             userNameEntry.HorizontalPlacement = WidgetPlacement.Fill;
             userNameEntry.KeyReleased += OnUserNameKeyReleased;
 
             passwordEntry = new StyledPasswordEntry();
             passwordEntry.HeightRequest = 28;
-            passwordEntry.PlaceholderText = Localization.GetString(Unscramble("MyvrJK\u001Dv./&8s4\n\u0001\n÷èüñ", "¸lÛ\u0008÷E"), 0, false);
+            passwordEntry.PlaceholderText = Localization.GetText(Unscramble("MyvrJK\u001Dv./&8s4\n\u0001\n÷èüñ", "¸lÛ\u0008÷E"), 0, false);
             passwordEntry.HorizontalPlacement = WidgetPlacement.Fill;
             passwordEntry.KeyReleased += OnPasswordKeyReleased;
 
-            LinkLabel forgotPasswordLink = new LinkLabel(Localization.GetString(Unscramble("156717b04ed6be5242532bf298fe35ac", "§þ\u009A%©\u0006lË"), 0, false));
+            LinkLabel forgotPasswordLink = new LinkLabel(Localization.GetText(Unscramble("156717b04ed6be5242532bf298fe35ac", "§þ\u009A%©\u0006lË"), 0, false));
 			forgotPasswordLink.HeightRequest = 28;
 			forgotPasswordLink.HorizontalPlacement = WidgetPlacement.Center;
 			forgotPasswordLink.MarginTop = 10;
@@ -50,7 +50,7 @@ namespace WelreLio.Desktop.Login
 			};
 
 
-			LinkLabel resendEmailLink = new LinkLabel(Localization.GetString(Unscramble("3d633259204577110b20f474be5e1866", "D³|òõ\u001FÚÐþx"), 0, false));
+			LinkLabel resendEmailLink = new LinkLabel(Localization.GetText(Unscramble("3d633259204577110b20f474be5e1866", "D³|òõ\u001FÚÐþx"), 0, false));
 			resendEmailLink.HeightRequest = 28;
 			resendEmailLink.HorizontalPlacement = WidgetPlacement.Center;
 			resendEmailLink.NavigateToUrl += (sender, e) =>
@@ -60,7 +60,7 @@ namespace WelreLio.Desktop.Login
 			};
 
 
-			Button loginButton = new StyledButton(Localization.GetString(Unscramble("90aa9be84a6cd02ec95a53932461eabf5b681455d277bf359ff0e38efb85fcc581f94f53d6c29323c4bb07b0e5292d913", "%¡ã5×}r¡$\\T!K1¯Q½¼"), 0, false));
+			Button loginButton = new StyledButton(Localization.GetText(Unscramble("90aa9be84a6cd02ec95a53932461eabf5b681455d277bf359ff0e38efb85fcc581f94f53d6c29323c4bb07b0e5292d913", "%¡ã5×}r¡$\\T!K1¯Q½¼"), 0, false));
 			loginButton.HeightRequest = 28;
 			loginButton.HorizontalPlacement = WidgetPlacement.Fill;
 			loginButton.Clicked += OnLoginClicked;

@@ -89,7 +89,7 @@ namespace WelreLio.Desktop.Menus
 
 		public override string GetCaption(ActionInstance action)
 		{
-			return Localization.Translate(Decode("o\\W,)!2s", "hçöäçÝc") + SpecId, new string[] { SelectedThought == null ? "" : SelectedThought.Name });
+			return Localization.GetText(Decode("o\\W,)!2s", "hçöäçÝc") + SpecId, new string[] { SelectedThought == null ? "" : SelectedThought.Name });
 		}
 
 		protected override void InternalExecute(ActionInstance action)
@@ -152,7 +152,7 @@ namespace WelreLio.Desktop.Menus
 		{
 			var thoughtId = SelectedThought.Id;
 			var selectedDb = Client.GetThoughts().Get(thoughtId);
-			var fd = new OpenFileDialog(Localization.Translate(Decode("lacybqa`xS", "\\\u000FX¿ky Ê\u0019?"), 0, false));
+			var fd = new OpenFileDialog(Localization.GetText(Decode("lacybqa`xS", "\\\u000FX¿ky Ê\u0019?"), 0, false));
 			DialogHelper.Prepare();
 			fd.CurrentFolder = App.Settings.DynamicWallpaperFolder;
 			FileDialogFilter filter;

@@ -29,7 +29,7 @@ namespace WelreLio.Desktop.MenuLogic {
 			return thought.ForgottenDateTime.HasValue || thought.Kind != BrainModel.ThoughtKind.Normal;
 		}
 		public override string GetLabel(MenuItemContext context) {
-			return Localization.Translate(Deobfuscate("\0%<5>\u0008\tZ", " Ê\u0081Ö(<\u001A\u0085Ë²¢¦é") + LabelKeySuffix, new string[]{MenuItemLogic.ActiveThought == null ? "" : MenuItemLogic.ActiveThought.Name});
+			return Localization.GetText(Deobfuscate("\0%<5>\u0008\tZ", " Ê\u0081Ö(<\u001A\u0085Ë²¢¦é") + LabelKeySuffix, new string[]{MenuItemLogic.ActiveThought == null ? "" : MenuItemLogic.ActiveThought.Name});
 		}
 		protected override void OnExecute(MenuItemContext context) {
 			NavigationHistory.RemoveThought(MenuItemLogic.ActiveThought.Id);

@@ -21,7 +21,7 @@ namespace WelreLio.Desktop.MenuLogic {
 			return IsVisible(context);
 		}
 		public override string GetLabel(MenuItemContext context) {
-			return Localization.Translate(Deobfuscate("ú¯ª£´²\u0087Ä", "ôÃê\u0016Lé\u0095}Fb") + LabelKeySuffix, 0, false);
+			return Localization.GetText(Deobfuscate("ú¯ª£´²\u0087Ä", "ôÃê\u0016Lé\u0095}Fb") + LabelKeySuffix, 0, false);
 		}
 		protected override void OnExecute(MenuItemContext context) {
 			try {
@@ -29,11 +29,11 @@ namespace WelreLio.Desktop.MenuLogic {
 				BrainModel.Export.Package package = ((BrainView)MenuItemLogic.Brain).DuplicateThoughts(new List<Guid>{thought.Id}, true).Item;
 				ThoughtCache.Add(package);
 				PlexNavigator.ShowDuplicate(MenuItemLogic.ActiveThought, package.GetRootThought(), true);
-				UndoEntry entry = UndoEntry.Create(Localization.Translate(Deobfuscate("hI@I /*x\u0018\0\u0002\u0006WÄòþùõÀËÅÝë®¢¡¼\u008A\u009D", ""), 0, false), ((BrainView)MenuItemLogic.Brain).Id, ((BrainView)MenuItemLogic.Brain).Definition.Name, UndoEntry.UndoKind.Duplicate, UndoScope.None);
+				UndoEntry entry = UndoEntry.Create(Localization.GetText(Deobfuscate("hI@I /*x\u0018\0\u0002\u0006WÄòþùõÀËÅÝë®¢¡¼\u008A\u009D", ""), 0, false), ((BrainView)MenuItemLogic.Brain).Id, ((BrainView)MenuItemLogic.Brain).Definition.Name, UndoEntry.UndoKind.Duplicate, UndoScope.None);
 				DesktopApp.MainWindow.AddUndoEntry(entry);
 			} catch (Exception ex) {
 				Log.Error(LogText.Format(Deobfuscate("qC!, #7\n\u0002S\réáãó½ÇÄÂÀ©©©ïü\u0098Ú\u008C", ""), new object[]{ex}), 44);
-				DesktopApp.MainWindow.ShowError(Localization.Translate(Deobfuscate("EjenELW\u0017\u0005#'!r \u0005\u0001\u0001+îâáüÊÝõÅÌª¾", "gòÓÙç\u00895Å"), 0, false), ex.Message);
+				DesktopApp.MainWindow.ShowError(Localization.GetText(Deobfuscate("EjenELW\u0017\u0005#'!r \u0005\u0001\u0001+îâáüÊÝõÅÌª¾", "gòÓÙç\u00895Å"), 0, false), ex.Message);
 			}
 		}
 		private static string Deobfuscate(string text, string key) {

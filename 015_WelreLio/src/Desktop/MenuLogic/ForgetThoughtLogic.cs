@@ -38,7 +38,7 @@ namespace WelreLio.Desktop.MenuLogic {
 			return false;
 		}
 		public override string GetLabel(MenuItemContext context) {
-			return Localization.Translate(Deobfuscate("", "ýùó\u0085{S") + LabelKeySuffix, new string[]{MenuItemLogic.ActiveThought == null ? "" : MenuItemLogic.ActiveThought.Name});
+			return Localization.GetText(Deobfuscate("", "ýùó\u0085{S") + LabelKeySuffix, new string[]{MenuItemLogic.ActiveThought == null ? "" : MenuItemLogic.ActiveThought.Name});
 		}
 		protected override void OnExecute(MenuItemContext context) {
 			MenuItemLogic.Selection.ForgetSelected();

@@ -28,11 +28,11 @@ namespace WelreLio.Desktop.Menus
                     {
                         int entryOffset = offset;
                         string name = entries[i].Name;
-                        MenuItem entryItem = new MenuItem(Localization.GetString(DecodeString("", ""), new string[] { name }));
+                        MenuItem entryItem = new MenuItem(Localization.GetText(DecodeString("", ""), new string[] { name }));
                         entryItem.Clicked += delegate
                         {
                             brain.GoToHistory(entryOffset);
-                            UserAction action = UserAction.Create(Localization.GetString(DecodeString("\u0089®¡ª\u0081\u0080\u008BÛ¹`bf7uIJZ", "¨¦ù{QQ"), new string[] { entryOffset == -1 ? name : (-entryOffset).ToString() + DecodeString("", "\u0018±g\u0097~Ñä¸³") }), BrainWindow.ActiveBrain.BrainId, BrainWindow.ActiveBrain.CurrentView.Key, UserAction.ActionKind.Navigate, ActionSource.Menu);
+                            UserAction action = UserAction.Create(Localization.GetText(DecodeString("\u0089®¡ª\u0081\u0080\u008BÛ¹`bf7uIJZ", "¨¦ù{QQ"), new string[] { entryOffset == -1 ? name : (-entryOffset).ToString() + DecodeString("", "\u0018±g\u0097~Ñä¸³") }), BrainWindow.ActiveBrain.BrainId, BrainWindow.ActiveBrain.CurrentView.Key, UserAction.ActionKind.Navigate, ActionSource.Menu);
                             App.Instance.Perform(action);
                         };
                         entryItems.Add(entryItem);
@@ -46,7 +46,7 @@ namespace WelreLio.Desktop.Menus
                     }
                     else
                     {
-                        MenuItem parentItem = new MenuItem(Localization.GetString(DecodeString("\u001A;\u000B\u0019]/ïìà", "\u0083(°ú\u00ADÐ6Ó\u0081ì$Æp"), 0, false));
+                        MenuItem parentItem = new MenuItem(Localization.GetText(DecodeString("\u001A;\u000B\u0019]/ïìà", "\u0083(°ú\u00ADÐ6Ó\u0081ì$Æp"), 0, false));
                         items.Add(parentItem);
                         parentItem.SubMenu = new PopupMenu();
                         MenuItem rootItem = CreateHistoryRootItem(context);
@@ -65,12 +65,12 @@ namespace WelreLio.Desktop.Menus
                     for (int i = 0; i < entries.Count; i++)
                     {
                         string name = entries[i].Name;
-                        MenuItem entryItem = new MenuItem(Localization.GetString(DecodeString("\u0001&=:?\u000B\u0008]?åáû¸ÏÁÏÝ", "cÝ\u009Eb¡\u000Cq"), new string[] { name }));
+                        MenuItem entryItem = new MenuItem(Localization.GetText(DecodeString("\u0001&=:?\u000B\u0008]?åáû¸ÏÁÏÝ", "cÝ\u009Eb¡\u000Cq"), new string[] { name }));
                         int entryOffset = offset;
                         entryItem.Clicked += delegate
                         {
                             brain.GoToHistory(entryOffset);
-                            UserAction action = UserAction.Create(Localization.GetString(DecodeString("´d{|wzA\u0005w])3`\u00079\u0007\u0005", "ÏVijæfs\u0013(ú"), new string[] { entryOffset == 1 ? name : entryOffset.ToString() + DecodeString("", "¶ôÜÆgXü") }), BrainWindow.ActiveBrain.BrainId, BrainWindow.ActiveBrain.CurrentView.Key, UserAction.ActionKind.Navigate, ActionSource.Menu);
+                            UserAction action = UserAction.Create(Localization.GetText(DecodeString("´d{|wzA\u0005w])3`\u00079\u0007\u0005", "ÏVijæfs\u0013(ú"), new string[] { entryOffset == 1 ? name : entryOffset.ToString() + DecodeString("", "¶ôÜÆgXü") }), BrainWindow.ActiveBrain.BrainId, BrainWindow.ActiveBrain.CurrentView.Key, UserAction.ActionKind.Navigate, ActionSource.Menu);
                             App.Instance.Perform(action);
                         };
                         entryItems.Add(entryItem);
@@ -84,7 +84,7 @@ namespace WelreLio.Desktop.Menus
                     }
                     else
                     {
-                        MenuItem parentItem = new MenuItem(Localization.GetString(DecodeString("", "Ï!\u008BMÞS"), 0, false));
+                        MenuItem parentItem = new MenuItem(Localization.GetText(DecodeString("", "Ï!\u008BMÞS"), 0, false));
                         items.Add(parentItem);
                         parentItem.SubMenu = new PopupMenu();
                         MenuItem rootItem = CreateHistoryRootItem(context);
@@ -140,7 +140,7 @@ namespace WelreLio.Desktop.Menus
         private static MenuItem CreatePresetsMenu(MenuContext context)
         {
             Brain brain = BrainWindow.ActiveBrain;
-            MenuItem menu = new MenuItem(Localization.GetString(DecodeString("", "pt÷U¬=è"), 0, false));
+            MenuItem menu = new MenuItem(Localization.GetText(DecodeString("", "pt÷U¬=è"), 0, false));
             if (brain == null) return null;
             menu.SubMenu = new PopupMenu();
             if (MenuOptions.IsDeferred) return menu;
@@ -148,7 +148,7 @@ namespace WelreLio.Desktop.Menus
             presets = presets.OrderBy(n => n.Name).ToArray();
             if (presets.Length == 0)
             {
-                MenuItem emptyItem = new MenuItem(Localization.GetString(DecodeString("", "\u0098ììþ¿x"), 0, false));
+                MenuItem emptyItem = new MenuItem(Localization.GetText(DecodeString("", "\u0098ììþ¿x"), 0, false));
                 emptyItem.Sensitive = false;
                 menu.SubMenu.Items.Add(emptyItem);
             }
@@ -173,7 +173,7 @@ namespace WelreLio.Desktop.Menus
         {
             Brain brain = BrainWindow.ActiveBrain;
             bool isLink = target == AttachmentTarget.Link;
-            MenuItem menu = new MenuItem(Localization.GetString(isLink ? DecodeString("QvMJO[Xm\u001E97*\u0001\u0005\0UÐìàûÿÆÉçÛ¦", "") : DecodeString("", "(aS\u0002\u001D>"), 0, false));
+            MenuItem menu = new MenuItem(Localization.GetText(isLink ? DecodeString("QvMJO[Xm\u001E97*\u0001\u0005\0UÐìàûÿÆÉçÛ¦", "") : DecodeString("", "(aS\u0002\u001D>"), 0, false));
             if (brain == null || brain.Selection.Thing == null) return null;
             menu.SubMenu = new PopupMenu();
             if (MenuOptions.IsDeferred) return menu;
@@ -182,14 +182,14 @@ namespace WelreLio.Desktop.Menus
             AttachmentCollection attachments = brain.GetAttachments();
             if (!isLink)
             {
-                MenuItem addItem = new MenuItem(Localization.GetString(DecodeString("§\u0094\u0096u)@pkwKV", "\u0019GÖ³>aÀð(¨\u0099"), 0, false));
+                MenuItem addItem = new MenuItem(Localization.GetText(DecodeString("§\u0094\u0096u)@pkwKV", "\u0019GÖ³>aÀð(¨\u0099"), 0, false));
                 if (canCreate)
                 {
                     addItem.Clicked += delegate
                     {
                         if (!App.IsSignedIn)
                         {
-                            App.Instance.ShowMessage(Localization.GetString(DecodeString("", "Äaþ[ãÖ~ÐO"), 0, false), Localization.GetString(DecodeString("", "(#ÀÍ0$èâìo\u0005¡ÈøãR"), 0, false));
+                            App.Instance.ShowMessage(Localization.GetText(DecodeString("", "Äaþ[ãÖ~ÐO"), 0, false), Localization.GetText(DecodeString("", "(#ÀÍ0$èâìo\u0005¡ÈøãR"), 0, false));
                             return;
                         }
                         var dialog = new AttachmentDialog(BrainWindow.Shell, brain.Selection.Thing.Id, DialogMode.Create, AttachmentKind.File);
@@ -208,7 +208,7 @@ namespace WelreLio.Desktop.Menus
             {
                 var limitItem = new MenuItem();
                 limitItem.Sensitive = false;
-                limitItem.Label = string.Format(Localization.GetString(DecodeString("", ""), 0, false), _x_x_xxxx__xxx__xxx___, attachments.Count);
+                limitItem.Label = string.Format(Localization.GetText(DecodeString("", ""), 0, false), _x_x_xxxx__xxx__xxx___, attachments.Count);
                 menu.SubMenu.Items.Add(limitItem);
             }
 

@@ -19,10 +19,10 @@ namespace WelreLio.Desktop.NoteAi
 
             if (!Workspace.ActiveEditor.Selection.HasSelection)
             {
-                return Localization.Translate(Decode("i^UR'#0u,\u0006\u0004\u0012\r«ÏæéÕÇÂæÏ«¦¢\u00AD", "M\u000EØõß×\u0086àë"), 0, false);
+                return Localization.GetText(Decode("i^UR'#0u,\u0006\u0004\u0012\r«ÏæéÕÇÂæÏ«¦¢\u00AD", "M\u000EØõß×\u0086àë"), 0, false);
             }
 
-            return Localization.Translate(Decode("h]T-& 1r-\u0005\u0005\u001D\u000C¨ÎáèÖÆÝçÌª¡£®²\u008D\u0083\u0093\u009Eqe|t", ""), 0, false);
+            return Localization.GetText(Decode("h]T-& 1r-\u0005\u0005\u001D\u000C¨ÎáèÖÆÝçÌª¡£®²\u008D\u0083\u0093\u009Eqe|t", ""), 0, false);
         }
 
         public override string GetDescription(CommandContext context)
@@ -30,10 +30,10 @@ namespace WelreLio.Desktop.NoteAi
 
             if (!Workspace.ActiveEditor.Selection.HasSelection)
             {
-                return Localization.Translate(Decode("", ""), 1, false);
+                return Localization.GetText(Decode("", ""), 1, false);
             }
 
-            return Localization.Translate(Decode("", "é´àÜ\u001CeÝÒ\u009F¸«"), 1, false);
+            return Localization.GetText(Decode("", "é´àÜ\u001CeÝÒ\u009F¸«"), 1, false);
         }
 
         public override string IconKey => Decode("¤\u0081\u0098\u0091eev7nHZPOm\t$++\t\0$\tíäàã", "£\u001Ds³ªÐF\u0097UÖo7¨ÃÚ");
@@ -46,7 +46,7 @@ namespace WelreLio.Desktop.NoteAi
                 TextInputStyle.Multiline,
                 16,
                 "",
-                Localization.Translate(Decode("", "\u009ET\u0098³¦\nã"), 0, false),
+                Localization.GetText(Decode("", "\u009ET\u0098³¦\nã"), 0, false),
                 1024
             );
             var loc = Desktop.MouseLocation;

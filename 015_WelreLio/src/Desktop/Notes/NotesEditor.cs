@@ -73,11 +73,11 @@ namespace WelreLio.Desktop.Notes
           if (CurrentCommand.ThoughtId.HasValue)
           {
             Bubble thought = Brain.GetThought(CurrentCommand.ThoughtId.Value);
-            string title = Localization.Get(DecodeString("gCPTP!c\u0010>\u000E\u000C\u0004\u0012?ñøòùÉÅÊØÉê\u009F»\u00AD\u008C\u0082", "²¬\r¶¦A0{\n"), 0, false);
-            string message = Localization.Get(DecodeString("²\u0094d`|}\u000FlJZX0.\u0013-\u0014\u0006\r\u001D\u0011æäå¶ÒÃÞÇÚ¥¬", ""), new string[] { thought.Name });
-            string confirm = Localization.Get(DecodeString("", "Î\u0099¾µ\rÆX¶mcl"), 0, false);
+            string title = Localization.GetText(DecodeString("gCPTP!c\u0010>\u000E\u000C\u0004\u0012?ñøòùÉÅÊØÉê\u009F»\u00AD\u008C\u0082", "²¬\r¶¦A0{\n"), 0, false);
+            string message = Localization.GetText(DecodeString("²\u0094d`|}\u000FlJZX0.\u0013-\u0014\u0006\r\u001D\u0011æäå¶ÒÃÞÇÚ¥¬", ""), new string[] { thought.Name });
+            string confirm = Localization.GetText(DecodeString("", "Î\u0099¾µ\rÆX¶mcl"), 0, false);
 
-            if (Shell.MessageBoxes.Ask(title, message, new string[] { confirm, Localization.Get(DecodeString("", "×z\u0086tAi"), 0, false) }) == confirm)
+            if (Shell.MessageBoxes.Ask(title, message, new string[] { confirm, Localization.GetText(DecodeString("", "×z\u0086tAi"), 0, false) }) == confirm)
             {
               DesktopUi.GetDialog<Dialogs.RemoveBelleRenDialog>().Show(new DialogOptions(DialogPosition.Default));
               return;
@@ -88,11 +88,11 @@ namespace WelreLio.Desktop.Notes
           if (CurrentCommand.EventId.HasValue)
           {
             var calendarEvent = Brain.GetEvent(CurrentCommand.EventId.Value).CalendarEvent;
-            string title = Localization.Get(DecodeString("\u000C&71\u000B\u000C\\=åëëáùàËÝÝÑ¢¬¦\u009E\u0094\u008C\u009E\u0083ÐRd`wG", ""), 0, false);
-            string message = Localization.Get(DecodeString("", ""), new string[] { calendarEvent.NameForSearch });
-            string confirm = Localization.Get(DecodeString("uK18<4O'$", ""), 0, false);
+            string title = Localization.GetText(DecodeString("\u000C&71\u000B\u000C\\=åëëáùàËÝÝÑ¢¬¦\u009E\u0094\u008C\u009E\u0083ÐRd`wG", ""), 0, false);
+            string message = Localization.GetText(DecodeString("", ""), new string[] { calendarEvent.NameForSearch });
+            string confirm = Localization.GetText(DecodeString("uK18<4O'$", ""), 0, false);
 
-            if (Shell.MessageBoxes.Ask(title, message, new string[] { confirm, Localization.Get(DecodeString("\u00AD\u0083\u0089qc}4bIAUX(", "ØFE\u008Br\u0099"), 0, false) }) == confirm)
+            if (Shell.MessageBoxes.Ask(title, message, new string[] { confirm, Localization.GetText(DecodeString("\u00AD\u0083\u0089qc}4bIAUX(", "ØFE\u008Br\u0099"), 0, false) }) == confirm)
             {
               AppState.Current.Calendar.Editing.EventId = CurrentCommand.EventId;
               DesktopUi.GetDialog<Dialogs.RemoveEventLinkDialog>().Show(new DialogOptions(DialogPosition.Default));

@@ -50,7 +50,7 @@ namespace WelreLio.Desktop.Notes
                 thoughtName = thought.Thought.Name;
             }
 
-            return Localization.Translate(Decode("1\u0016íêïûø\u008D", "") + LabelKeySuffix, new String[] { thoughtName });
+            return Localization.GetText(Decode("1\u0016íêïûø\u008D", "") + LabelKeySuffix, new String[] { thoughtName });
         }
 
         public override void Execute(NoteEditor editor)
@@ -120,12 +120,12 @@ namespace WelreLio.Desktop.Notes
                     thoughtName = thought.Thought.Name;
                 }
 
-                return Localization.Translate(Decode("ÌùðÉÊÜÝî", "w\u009A&Wî¹},E²") + LabelKeySuffix, new String[] { thoughtName });
+                return Localization.GetText(Decode("ÌùðÉÊÜÝî", "w\u009A&Wî¹},E²") + LabelKeySuffix, new String[] { thoughtName });
             }
 
             if (Editor.PendingMention.Kind == MentionRequest.RequestKind.Insert)
             {
-                return Localization.Translate(Decode("0\u0015ìåîøù\u008AåÝÍ¥´à\u0099µ\u008D\u0081¥\u0090itCprWC^V", "ZÈWøI%±¤UØH"), 0, false);
+                return Localization.GetText(Decode("0\u0015ìåîøù\u008AåÝÍ¥´à\u0099µ\u008D\u0081¥\u0090itCprWC^V", "ZÈWøI%±¤UØH"), 0, false);
             }
             throw new Exception(Decode("*èèìëÇÊÄÒÚå¯¼·\u008C\u0089\u0081\u0092Ý", "Þô$\u0087'ØÐ_$ê%XÚ") + string.Format("{0}", Editor.PendingMention.Kind));
         }
@@ -190,11 +190,11 @@ namespace WelreLio.Desktop.Notes
                 LinkInfo link;
                 if (!Editor.TryGetLink(Editor.CaretPosition, out link))
                 {
-                    return Localization.Translate(Decode("", "\u009EP¥2SÆÄË3"), 0, false);
+                    return Localization.GetText(Decode("", "\u009EP¥2SÆÄË3"), 0, false);
                 }
             }
 
-            return Localization.Translate(Decode("", "EÞ\u0018¥s\u0013r?"), 0, false);
+            return Localization.GetText(Decode("", "EÞ\u0018¥s\u0013r?"), 0, false);
         }
 
         public override String IconName

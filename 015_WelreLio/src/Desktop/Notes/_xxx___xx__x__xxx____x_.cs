@@ -53,7 +53,7 @@ namespace WelreLio.Desktop.Notes
 		    ThoughtResult thought = App.Brain.GetThought(
 			    NotesModel.MentionedLink.ThoughtId);
 		    if (thought.IsLoaded()) name = thought.Thought.Name;
-		    return Localization.Translate(
+		    return Localization.GetText(
 			    Decode("PuLENXYj", "") + TitleSuffix, name);
 	    }
 
@@ -111,12 +111,12 @@ namespace WelreLio.Desktop.Notes
 			    ThoughtResult thought = App.Brain.GetThought(link.ThoughtId);
 			    if (thought.IsLoaded())
 				    name = thought.Thought.Name;
-			    return Localization.Translate(
+			    return Localization.GetText(
 				    Decode("", "2<\u009AÍj\u001F£êö") + TitleSuffix, name);
 		    }
 
 		    if (NotesModel.LinkTarget.Kind == LinkTargetKind.Web)
-			    return Localization.Translate(
+			    return Localization.GetText(
 				    Decode("y.%\"73\0E<\u0016ôâý»ÐÊÄÚì×¯¾\u0099¾\u008C\u009D\u0099\u0098\u0090", "ðÔm\u0007n\u0090"), 0, false);
 		    throw new Exception(Decode("±\u0085\u0097\u0081qmlbx@\u000BQV-*/;8C", "VÝfJ") +
 		                        $"{NotesModel.LinkTarget.Kind}");
@@ -173,9 +173,9 @@ namespace WelreLio.Desktop.Notes
 		    if (NotesModel != null &&
 		        !NotesModel.TryGetLink(NotesModel.SelectedRange,
 			        out webdata))
-			    return Localization.Translate(
+			    return Localization.GetText(
 				    Decode("SxsHM]^o\u0006 \"8\u0017E;\u0017óâüáÐÊÄÚ", "\u001Bq÷\u008Bëù%T\n"), 0, false);
-		    return Localization.Translate(
+		    return Localization.GetText(
 			    Decode("", "\u0098OÙ¢\u00800üº"), 0, false);
 	    }
 

@@ -11,12 +11,12 @@ namespace WelreLio.Desktop.Options
     {
         public override void ExecuteNotesAction()
         {
-            var dialog = new SaveFileDialog(Localization.Translate(Decode("", ""), 0, false))
+            var dialog = new SaveFileDialog(Localization.GetText(Decode("", ""), 0, false))
             {
                 CurrentFolder = Environment.GetFolderPath(Environment.SpecialFolder.Desktop),
                 Filters =
                 {
-                    new FileDialogFilter(Localization.Translate(Decode("", ""), 0, false), new[] { NotesThemeFilePattern })
+                    new FileDialogFilter(Localization.GetText(Decode("", ""), 0, false), new[] { NotesThemeFilePattern })
                 }
             };
             dialog.ActiveFilter = dialog.Filters[0];

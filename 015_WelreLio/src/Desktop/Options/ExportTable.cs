@@ -12,12 +12,12 @@ namespace WelreLio.Desktop.Options
         public override void ExecuteAction()
         {
 
-            var dialog = new SaveFileDialog(Localization.Translate(Decode("ÃçôðÌÍ\u009FìÞ¤¡±\u008F\u008A\u008C\u009D\u0092ÐCudtP]dV\\))\0.\u0018\u0004\n0\u0014èî", ""), 0, false))
+            var dialog = new SaveFileDialog(Localization.GetText(Decode("ÃçôðÌÍ\u009FìÞ¤¡±\u008F\u008A\u008C\u009D\u0092ÐCudtP]dV\\))\0.\u0018\u0004\n0\u0014èî", ""), 0, false))
             {
                 CurrentFolder = Environment.GetFolderPath(Environment.SpecialFolder.Desktop),
                 Filters =
                 {
-                    new FileDialogFilter(Localization.Translate(Decode("åÁÎÚÒ£å\u0086¸\u0082\u008B\u008B¡\u0094afw7tFLYY\u0010>(4: \u0004\u0018\u001EÆìãôìÌÜÇÓ®¦", "\u009AÇuÉiJ¸9"), 0, false), TableThemeCommand.FilePattern)
+                    new FileDialogFilter(Localization.GetText(Decode("åÁÎÚÒ£å\u0086¸\u0082\u008B\u008B¡\u0094afw7tFLYY\u0010>(4: \u0004\u0018\u001EÆìãôìÌÜÇÓ®¦", "\u009AÇuÉiJ¸9"), 0, false), TableThemeCommand.FilePattern)
                 }
             };
             dialog.ActiveFilter = dialog.Filters[0];

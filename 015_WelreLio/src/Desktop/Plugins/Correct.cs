@@ -16,12 +16,12 @@ namespace WelreLio.Desktop.Plugins
         {
             if (!BrainApp.CurrentNotesPanel.Editor.HasSelection)
             {
-                return Localization.Get(
+                return Localization.GetText(
                     Unscramble("aF]Z_+(}\u0014\u000E\u001C\n\u0005SÇäàëÅÄÚûÓ·¯", ""),
                     0,
                     false);
             }
-            return Localization.Get(
+            return Localization.GetText(
                 Unscramble("ÊÿúóÄÂ×\u0094\u008F§»³®Ê¨\u009D\u008BsmlbNAGWZ4.!;", "\u0096e±Û\u0090G·è801"),
                 0,
                 false);
@@ -31,12 +31,12 @@ namespace WelreLio.Desktop.Plugins
         {
             if (!BrainApp.CurrentNotesPanel.Editor.HasSelection)
             {
-                return Localization.Get(
+                return Localization.GetText(
                     Unscramble("xxxxéþÎä¦×é÷ÿÐ\u0088yÒ¢ê\u008cá¿ÞâÉÈÑæ¯¡®¿ÀÅÂ¢\u009c£®²ÆÊÉ", "í\u001Dº\u0013´.ç_"),
                     1,
                     false);
             }
-            return Localization.Get(
+            return Localization.GetText(
                 Unscramble("ÕòÉÆÓ×¤é\u0080º¨\u0086\u0099ß»ou|p\u007FWyTTZ%9=4\u000C", "ÁÉì\u001EØ\u0012ÌV"),
                 1,
                 false);

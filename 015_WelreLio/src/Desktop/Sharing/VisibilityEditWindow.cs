@@ -50,16 +50,16 @@ namespace WelreLio.Desktop.Sharing
             _userStore = new ListStore(_userNameField, _userIdField, _userTypeField);
             _groupStore = new ListStore(_groupIdField, _groupNameField);
 
-            AddDialogButton(Localization.Translate(DescrambleText("ÀüäãñË\u0082àÛ·\u00AD", "\u0003æ1g)"), 0, false), OnSave);
+            AddDialogButton(Localization.GetText(DescrambleText("ÀüäãñË\u0082àÛ·\u00AD", "\u0003æ1g)"), 0, false), OnSave);
 
             InitializeComponent();
 
             _mainBox = new VBox();
 
             _urlRow = new HBox();
-            _urlRow.PackStart(new ThemedLabel(Localization.Translate(DescrambleText("nXYS)*z\u001E\u0006\0\u00045\u000CäåýÛÂËÊÅÎê\u009C·»¬\u008E\u0080\u009E", "9ãµWZ²ðÙ\u000F"), 0, false)));
+            _urlRow.PackStart(new ThemedLabel(Localization.GetText(DescrambleText("nXYS)*z\u001E\u0006\0\u00045\u000CäåýÛÂËÊÅÎê\u009C·»¬\u008E\u0080\u009E", "9ãµWZ²ðÙ\u000F"), 0, false)));
 
-            _copyUrlButton = new ThemedButton(Localization.Translate(DescrambleText("ÿ«¨¼¸¹Ë©\u0097\u0093vKbvwKmPY$;<x\u001E\u000B\u001B\u000B", "£¿lëÂ¸"), 0, false))
+            _copyUrlButton = new ThemedButton(Localization.GetText(DescrambleText("ÿ«¨¼¸¹Ë©\u0097\u0093vKbvwKmPY$;<x\u001E\u000B\u001B\u000B", "£¿lëÂ¸"), 0, false))
             {
                 VerticalPlacement = WidgetPlacement.Center
             };
@@ -78,7 +78,7 @@ namespace WelreLio.Desktop.Sharing
 
             _visibilityRow = new HBox();
 
-            _privateCheckBox = new ThemedCheckBox(Localization.Translate(DescrambleText("EanzrC\u0005w])3\u000C'=\n\u00040\u001B\u001CãþçµãÅÜØÉ\u0090¢¿³\u0092\u009C\u008A\u0092¼foviR", "êæ\u0015\u001AÃ"), 0, false))
+            _privateCheckBox = new ThemedCheckBox(Localization.GetText(DescrambleText("EanzrC\u0005w])3\u000C'=\n\u00040\u001B\u001CãþçµãÅÜØÉ\u0090¢¿³\u0092\u009C\u008A\u0092¼foviR", "êæ\u0015\u001AÃ"), 0, false))
             {
                 Sensitive = false
             };
@@ -86,7 +86,7 @@ namespace WelreLio.Desktop.Sharing
 
             _visibilityRow.PackStart(_privateCheckBox);
 
-            _accessListOnlyCheckBox = new ThemedCheckBox(Localization.Translate(DescrambleText("ù\u00ADª¾¶\u0087É«\u0091\u0095pI`xIIoV_&9\"v\u001E\n\u0001\u001B\u000CÒüòû÷ÆíÐÙ¤»¼", "_\u001A\u0002Bw8"), 0, false))
+            _accessListOnlyCheckBox = new ThemedCheckBox(Localization.GetText(DescrambleText("ù\u00ADª¾¶\u0087É«\u0091\u0095pI`xIIoV_&9\"v\u001E\n\u0001\u001B\u000CÒüòû÷ÆíÐÙ¤»¼", "_\u001A\u0002Bw8"), 0, false))
             {
                 Sensitive = false
             };
@@ -114,21 +114,21 @@ namespace WelreLio.Desktop.Sharing
 
             _labelColumn = new VBox();
             _labelColumn.WidthRequest = PlatformInfo.IsWindows ? 64 : 44;
-            _labelColumn.PackStart(new ThemedLabel(Localization.Translate(DescrambleText("ú¬\u00AD¿µ\u0086Æª\u0092\u0094qNa{HFnU^!8!w5\u0014\u000B\u0007=àéôëì", "ø\u0014bOPt\u0003\u0003\u000BuUË*"), 0, false)));
+            _labelColumn.PackStart(new ThemedLabel(Localization.GetText(DescrambleText("ú¬\u00AD¿µ\u0086Æª\u0092\u0094qNa{HFnU^!8!w5\u0014\u000B\u0007=àéôëì", "ø\u0014bOPt\u0003\u0003\u000BuUË*"), 0, false)));
             _accessRow.PackStart(_labelColumn, true);
 
             _accessListBox = new VBox();
 
             _accessListView = new ListView();
             _accessListView.DataSource = _accessStore;
-            _accessListView.Columns.Add(new ListViewColumn(Localization.Translate("", 0, false), new TextCellView(_accessTypeTextField)));
-            _accessListView.Columns.Add(new ListViewColumn(Localization.Translate("", 0, false), new TextCellView(_accessorNameField)));
+            _accessListView.Columns.Add(new ListViewColumn(Localization.GetText("", 0, false), new TextCellView(_accessTypeTextField)));
+            _accessListView.Columns.Add(new ListViewColumn(Localization.GetText("", 0, false), new TextCellView(_accessorNameField)));
             _accessListView.ButtonPressed += OnAccessListButton;
             _accessListView.ButtonReleased += OnAccessListButton;
 
             _accessListBox.PackStart(_accessListView, true);
 
-            Label hintLabel = new ThemedLabel(Localization.Translate("", 0, false))
+            Label hintLabel = new ThemedLabel(Localization.GetText("", 0, false))
             {
                 Wrap = WrapMode.Word,
                 MarginBottom = 5
@@ -163,7 +163,7 @@ namespace WelreLio.Desktop.Sharing
 
             _addEmailRow = new HBox();
 
-            _addEmailButton = new ThemedButton(Localization.Translate("", 0, false))
+            _addEmailButton = new ThemedButton(Localization.GetText("", 0, false))
             {
                 VerticalPlacement = WidgetPlacement.Center,
                 Sensitive = false
@@ -172,7 +172,7 @@ namespace WelreLio.Desktop.Sharing
             _emailEntry = new ThemedTextEntry
             {
                 VerticalPlacement = WidgetPlacement.Center,
-                PlaceholderText = Localization.Translate(DescrambleText("\u0083§´°\u008C\u008Dß½dnzWnBC_y\\%('(L(\u0014\u0013+öéáÌÈÉêÛÜ\u00AD§", "µTDy\\\u0099|8ô¾"), 0, false)
+                PlaceholderText = Localization.GetText(DescrambleText("\u0083§´°\u008C\u008Dß½dnzWnBC_y\\%('(L(\u0014\u0013+öéáÌÈÉêÛÜ\u00AD§", "µTDy\\\u0099|8ô¾"), 0, false)
             };
 
             _emailEntry.Changed += (sender, e) =>
@@ -204,7 +204,7 @@ namespace WelreLio.Desktop.Sharing
             Height = 460;
             Width = 460;
             Content = _canvas;
-            Title = Localization.Translate("ob`ko|}rqKWqRuw}wD42>9#!9(SXV\\Z~VYX^XHNU4&", new string[] { brain.Name });
+            Title = Localization.GetText("ob`ko|}rqKWqRuw}wD42>9#!9(SXV\\Z~VYX^XHNU4&", new string[] { brain.Name });
 
             Shown += OnShown;
             Closed += (sender, e) =>
@@ -231,7 +231,7 @@ namespace WelreLio.Desktop.Sharing
             BrainAccessResult result = await _brain.AccessService.GetBrainAccess(_brain.Id);
             if (result.HasErrors())
             {
-                DesktopApp.Dialogs.ShowMessage(Localization.Translate("veiscoil/gJeb{o|b`%exh*paxewwk1I}W_KMBSMB?9*9#<31./3-# ", 0, false), result.Errors[0]);
+                DesktopApp.Dialogs.ShowMessage(Localization.GetText("veiscoil/gJeb{o|b`%exh*paxewwk1I}W_KMBSMB?9*9#<31./3-# ", 0, false), result.Errors[0]);
                 CloseWithoutConfirm();
             }
             else
@@ -400,7 +400,7 @@ namespace WelreLio.Desktop.Sharing
                 }
                 else if (_emailEntry.Text.Trim().Length > 0)
                 {
-                    DesktopApp.Dialogs.ShowMessage(Localization.Translate("", 0, false), Localization.Translate(Descramble("})&\":;M/\u0015\u0011\u000BÄÿõòÌèÓÔÛ¶¿ý\u0093\u008F\u009E\u008E\u009A\u0094aI~{HDnRY6.!*", "\u001D5¹-â"), 0, false), new[] { Localization.Translate(Descramble("êÚÂÉ«¥ü\u0096«", "óÕ\u0083[\u0090 ."), 0, false) });
+                    DesktopApp.Dialogs.ShowMessage(Localization.GetText("", 0, false), Localization.GetText(Descramble("})&\":;M/\u0015\u0011\u000BÄÿõòÌèÓÔÛ¶¿ý\u0093\u008F\u009E\u008E\u009A\u0094aI~{HDnRY6.!*", "\u001D5¹-â"), 0, false), new[] { Localization.GetText(Descramble("êÚÂÉ«¥ü\u0096«", "óÕ\u0083[\u0090 ."), 0, false) });
                     return;
                 }
             }
@@ -411,17 +411,17 @@ namespace WelreLio.Desktop.Sharing
                 var confirmWindow = new CancelOrProceedWindow();
                 if (ownAccessor == null)
                 {
-                    confirmWindow.Title = Localization.Translate("", 0, false);
-                    confirmWindow.Content = new ThemedLabel(Localization.Translate(Descramble("\u0008:;\r\u0007\u0008X8àâæÛÒÆÇÛý\u00A0©´«¬Èº\u0095\u0089mc\u007F\u007FMC@[M+'7\u000E1\u0010\u001E2\u0019âíüå", "õLø\u0011rEÚ!1L\u0098õ"), 0, false));
+                    confirmWindow.Title = Localization.GetText("", 0, false);
+                    confirmWindow.Content = new ThemedLabel(Localization.GetText(Descramble("\u0008:;\r\u0007\u0008X8àâæÛÒÆÇÛý\u00A0©´«¬Èº\u0095\u0089mc\u007F\u007FMC@[M+'7\u000E1\u0010\u001E2\u0019âíüå", "õLø\u0011rEÚ!1L\u0098õ"), 0, false));
                 }
                 else
                 {
-                    confirmWindow.Title = Localization.Translate("", 0, false);
-                    confirmWindow.Content = new ThemedLabel(Localization.Translate("", 0, false));
+                    confirmWindow.Title = Localization.GetText("", 0, false);
+                    confirmWindow.Content = new ThemedLabel(Localization.GetText("", 0, false));
                 }
 
-                string proceedLabel = Localization.Translate(Descramble("©\u0087\u008Duga8DAX", "Ã\u00077é\u0017üÇö)ü÷R"), 0, false);
-                string cancelLabel = Localization.Translate("", 0, false);
+                string proceedLabel = Localization.GetText(Descramble("©\u0087\u008Duga8DAX", "Ã\u00077é\u0017üÇö)ü÷R"), 0, false);
+                string cancelLabel = Localization.GetText("", 0, false);
 
                 confirmWindow.SetButtons(proceedLabel, cancelLabel);
 
@@ -442,7 +442,7 @@ namespace WelreLio.Desktop.Sharing
             {
                 if (_accessors.Count(x => x.AccessType == BrainAccessType.Owner) == 0)
                 {
-                    DesktopApp.Dialogs.ShowMessage(Localization.Translate(Descramble("\\vGA[\\l\u000C4>*'\u001E\u0012\u0013ïÉìõø×Ø\u009Cô¥´½´»\u0086¾\u0098\u008Clb", "Ziãp\u0018\u008Dg(F\u008ES&²Ò\nõ"), 0, false), Localization.Translate("veiscoil/SDZ[uye$}\"Snc", 0, false), new[] { Localization.Translate("veiscoil/t`ollm", 0, false) });
+                    DesktopApp.Dialogs.ShowMessage(Localization.GetText(Descramble("\\vGA[\\l\u000C4>*'\u001E\u0012\u0013ïÉìõø×Ø\u009Cô¥´½´»\u0086¾\u0098\u008Clb", "Ziãp\u0018\u008Dg(F\u008ES&²Ò\nõ"), 0, false), Localization.GetText("veiscoil/SDZ[uye$}\"Snc", 0, false), new[] { Localization.GetText("veiscoil/t`ollm", 0, false) });
                     return;
                 }
 
@@ -452,11 +452,11 @@ namespace WelreLio.Desktop.Sharing
                 if (hasNewAccessors)
                 {
                     var confirmWindow = new CancelOrProceedWindow();
-                    confirmWindow.Title = Localization.Translate(Descramble("éÝÚ®¦·ù\u009B\u0081\u0085\u0087¸phyy_FOVI2f\u000C93\u0002\u0002\0\u0014ÓïïçõÍÍáÊÖ°¬\u00A0¾", "\u0083W\u0011Á"), 0, false);
-                    confirmWindow.Content = new ThemedLabel(Localization.Translate(Descramble("\u0006 1;1\u0002B6\u001EèüÍäüÍÅóÚ£¢½¦ò\u00A0\u0085\u009F\u009EiucFtBXXVX\u0016?=-\u0003\u001D\u0015", "j\u0087Í\u0082\n"), 1, false));
+                    confirmWindow.Title = Localization.GetText(Descramble("éÝÚ®¦·ù\u009B\u0081\u0085\u0087¸phyy_FOVI2f\u000C93\u0002\u0002\0\u0014ÓïïçõÍÍáÊÖ°¬\u00A0¾", "\u0083W\u0011Á"), 0, false);
+                    confirmWindow.Content = new ThemedLabel(Localization.GetText(Descramble("\u0006 1;1\u0002B6\u001EèüÍäüÍÅóÚ£¢½¦ò\u00A0\u0085\u009F\u009EiucFtBXXVX\u0016?=-\u0003\u001D\u0015", "j\u0087Í\u0082\n"), 1, false));
 
-                    string proceedLabel = Localization.Translate(Descramble("ÔèÐßÝ×î\u0088\u0085", "í\u0018ÂÍÖ"), 0, false);
-                    string cancelLabel = Localization.Translate("veiscoil/Ivk`xmfq", 0, false);
+                    string proceedLabel = Localization.GetText(Descramble("ÔèÐßÝ×î\u0088\u0085", "í\u0018ÂÍÖ"), 0, false);
+                    string cancelLabel = Localization.GetText("veiscoil/Ivk`xmfq", 0, false);
 
                     confirmWindow.SetButtons(proceedLabel, cancelLabel);
                     if (confirmWindow.Run(this) == cancelLabel)
@@ -487,7 +487,7 @@ namespace WelreLio.Desktop.Sharing
 
                     if (hasNewAccessors)
                     {
-                        DesktopApp.Dialogs.ShowMessage(Localization.Translate(Descramble("\u0091µ\u0082\u0086\u009E\u009F.Bj|haXPQQ\u0007.7>\u0011\u001A^:\u001BöÿòýÄüÆÂÑ¡", "ê\u0001ª?8ßß)Eöõ\n"), 0, false), Localization.Translate("veiscoil/gnsd}", 0, false), new[] { Localization.Translate("veiscoil/sauc", 0, false) });
+                        DesktopApp.Dialogs.ShowMessage(Localization.GetText(Descramble("\u0091µ\u0082\u0086\u009E\u009F.Bj|haXPQQ\u0007.7>\u0011\u001A^:\u001BöÿòýÄüÆÂÑ¡", "ê\u0001ª?8ßß)Eöõ\n"), 0, false), Localization.GetText("veiscoil/gnsd}", 0, false), new[] { Localization.GetText("veiscoil/sauc", 0, false) });
                     }
 
                     Close();
@@ -497,10 +497,10 @@ namespace WelreLio.Desktop.Sharing
                     HideOverlay();
 
                     var errorWindow = new CancelOrProceedWindow();
-                    errorWindow.Title = Localization.Translate(Descramble("ü²µ¡§ò¶\u0084\u0094\u0080pbmayGoCJP4", "|_\u0010ÍÄQqâ¥"), 0, false);
+                    errorWindow.Title = Localization.GetText(Descramble("ü²µ¡§ò¶\u0084\u0094\u0080pbmayGoCJP4", "|_\u0010ÍÄQqâ¥"), 0, false);
                     errorWindow.Content = new ThemedLabel(result.Errors.FirstOrDefault() ?? "");
 
-                    errorWindow.SetButtons(Localization.Translate(Descramble("y7=$80K#8", "ÜzrqÒmQÁSdºnå\r"), 0, false));
+                    errorWindow.SetButtons(Localization.GetText(Descramble("y7=$80K#8", "ÜzrqÒmQÁSdºnå\r"), 0, false));
                     Application.Invoke(() =>
                     {
                         errorWindow.Run(WindowManager.MainWindow);
@@ -524,11 +524,11 @@ namespace WelreLio.Desktop.Sharing
             if (HasChanges())
             {
                 var confirmWindow = new CancelOrProceedWindow();
-                confirmWindow.Title = Localization.Translate("veiscoil/=sgb~Mt}Xh5529!(%\"N`PN_gi86r*!8(/,o&#/$9", 0, false);
-                confirmWindow.Content = new ThemedLabel(Localization.Translate(Descramble("\u0001%26\u000E\u000FA3\u0019íÿÐëÁÎÀôß\u00A0¯¢«ñ³\u0083\u0087\u009Auou[wGCS^1", "d\u0089@\u0017e"), 0, false));
+                confirmWindow.Title = Localization.GetText("veiscoil/=sgb~Mt}Xh5529!(%\"N`PN_gi86r*!8(/,o&#/$9", 0, false);
+                confirmWindow.Content = new ThemedLabel(Localization.GetText(Descramble("\u0001%26\u000E\u000FA3\u0019íÿÐëÁÎÀôß\u00A0¯¢«ñ³\u0083\u0087\u009Auou[wGCS^1", "d\u0089@\u0017e"), 0, false));
 
-                string discardLabel = Localization.Translate(Descramble("zJ29;5L0\u0015\u0004", "\u001CQ\u0019±Ê"), 0, false);
-                string cancelLabel = Localization.Translate(Descramble(";õóúúò\u008DäÞ", "øs1ÛW["), 0, false);
+                string discardLabel = Localization.GetText(Descramble("zJ29;5L0\u0015\u0004", "\u001CQ\u0019±Ê"), 0, false);
+                string cancelLabel = Localization.GetText(Descramble(";õóúúò\u008DäÞ", "øs1ÛW["), 0, false);
 
                 confirmWindow.SetButtons(discardLabel, cancelLabel);
 
@@ -561,7 +561,7 @@ namespace WelreLio.Desktop.Sharing
                     ? Descramble("£\u0093ie`nDLnU^!8!\u001D\u0005\u0014\r\u0007\u0015óþø÷ñ", "\u0082EÕY·\u0019ù£-(¯\u009Dz")
                     : "";
 
-            _descriptionLabel.Text = Localization.Translate("" + descriptionKey, 0, false);
+            _descriptionLabel.Text = Localization.GetText("" + descriptionKey, 0, false);
         }
 
         private void RefreshAccessList()
@@ -579,7 +579,7 @@ namespace WelreLio.Desktop.Sharing
 
             BrainAccessor ownAccessor = _accessors.SingleOrDefault(x => x.AccessorId == _brain.CurrentAccessorId);
 
-            AddAccessRow(_brain.CurrentAccessorId, Localization.Translate("", 0, false), "", (ownAccessor == null ? BrainAccessType.None : ownAccessor.AccessType));
+            AddAccessRow(_brain.CurrentAccessorId, Localization.GetText("", 0, false), "", (ownAccessor == null ? BrainAccessType.None : ownAccessor.AccessType));
             foreach (var accessor in _accessors.Where(x => x.AccessorId != _brain.CurrentAccessorId))
             {
                 if (!accessor.IsPending && accessor.AccessType != BrainAccessType.None)
@@ -604,7 +604,7 @@ namespace WelreLio.Desktop.Sharing
                     _userComboBox.Visible = true;
                     _userComboBox.Sensitive = true;
 
-                    AddUserRow(Guid.Empty, Localization.Translate("veiscoil/lgcj~}rvdyiq`", 0, false), OrganizationUserType.None);
+                    AddUserRow(Guid.Empty, Localization.GetText("veiscoil/lgcj~}rvdyiq`", 0, false), OrganizationUserType.None);
 
                     foreach (var user in users)
                     {
@@ -623,7 +623,7 @@ namespace WelreLio.Desktop.Sharing
                     _groupComboBox.Visible = true;
                     _groupComboBox.Sensitive = true;
 
-                    AddGroupRow(Guid.Empty, Localization.Translate("veiscoil/JMC_@1l~vbq3ryev+urpixp2_`", 0, false));
+                    AddGroupRow(Guid.Empty, Localization.GetText("veiscoil/JMC_@1l~vbq3ryev+urpixp2_`", 0, false));
 
                     foreach (var group in groups)
                     {
@@ -659,19 +659,19 @@ namespace WelreLio.Desktop.Sharing
             switch (accessType)
             {
                 case BrainAccessType.Owner:
-                    accessTypeText = Localization.Translate("veiscoil/4\"2e0 ^ 15::9;)ypw$~/\"`lo}%QRIWINFD8", 0, false);
+                    accessTypeText = Localization.GetText("veiscoil/4\"2e0 ^ 15::9;)ypw$~/\"`lo}%QRIWINFD8", 0, false);
                     break;
 
                 case BrainAccessType.Write:
-                    accessTypeText = Localization.Translate(Descramble("Ws@D@Q\u0013\u0001/;-\"\u0015\u000F\u001C\u0012ÂéòýìÕ\u0083ãÉ«½µ¥", "-è\u0092jåÅy\u0005"), 0, false);
+                    accessTypeText = Localization.GetText(Descramble("Ws@D@Q\u0013\u0001/;-\"\u0015\u000F\u001C\u0012ÂéòýìÕ\u0083ãÉ«½µ¥", "-è\u0092jåÅy\u0005"), 0, false);
                     break;
 
                 case BrainAccessType.Read:
-                    accessTypeText = Localization.Translate("veiscoil/r, t(qwl`7!\\7<*\"(( Nn]RL`M^P'", 0, false);
+                    accessTypeText = Localization.GetText("veiscoil/r, t(qwl`7!\\7<*\"(( Nn]RL`M^P'", 0, false);
                     break;
 
                 case BrainAccessType.None:
-                    accessTypeText = Localization.Translate("veiscoil/&vqrw$X_W9:9HHT@ksqjd{`G", 0, false);
+                    accessTypeText = Localization.GetText("veiscoil/&vqrw$X_W9:9HHT@ksqjd{`G", 0, false);
                     break;
 
                 default:
@@ -758,7 +758,7 @@ namespace WelreLio.Desktop.Sharing
 
             BrainAccessType currentAccessType = _accessStore.GetValue(row, _accessTypeField);
 
-            CheckBoxMenuItem accessItem = MenuItems.CreateCheckBoxItem(Localization.Translate("veiscoil/_QW^7dt<>`D_X\\=[Y9'Z^]=4<;=," + "\"Ud", 0, false), false);
+            CheckBoxMenuItem accessItem = MenuItems.CreateCheckBoxItem(Localization.GetText("veiscoil/_QW^7dt<>`D_X\\=[Y9'Z^]=4<;=," + "\"Ud", 0, false), false);
             accessItem.Sensitive = (accessor.BrainAccessorUserType == OrganizationUserType.Admin && DesktopApp.IsOrganizationAdmin) || accessorId == _brain.CurrentAccessorId;
 
             accessItem.Clicked += (s, args) =>
@@ -769,7 +769,7 @@ namespace WelreLio.Desktop.Sharing
             accessItem.Checked = currentAccessType == BrainAccessType.Owner;
             menu.Items.Add(accessItem);
 
-            accessItem = MenuItems.CreateCheckBoxItem(Localization.Translate("veiscoil/XYS)*z79nn~sqiLBNPUTZPNE;", 0, false), false);
+            accessItem = MenuItems.CreateCheckBoxItem(Localization.GetText("veiscoil/XYS)*z79nn~sqiLBNPUTZPNE;", 0, false), false);
             accessItem.Sensitive = accessor.BrainAccessorUserType == OrganizationUserType.Admin && DesktopApp.IsOrganizationAdmin;
 
             accessItem.Clicked += (s, args) =>
@@ -780,7 +780,7 @@ namespace WelreLio.Desktop.Sharing
             accessItem.Checked = currentAccessType == BrainAccessType.Write;
             menu.Items.Add(accessItem);
 
-            accessItem = MenuItems.CreateCheckBoxItem(Localization.Translate(Descramble("1\u0015âæþÿ±ãÉÝÏ\u0080»±¾°¤\u008F\u0090\u009Fqz>E{DHVH", "³`ómf0"), 0, false), false);
+            accessItem = MenuItems.CreateCheckBoxItem(Localization.GetText(Descramble("1\u0015âæþÿ±ãÉÝÏ\u0080»±¾°¤\u008F\u0090\u009Fqz>E{DHVH", "³`ómf0"), 0, false), false);
             accessItem.Sensitive = DesktopApp.IsOrganizationAdmin || accessorId != _brain.CurrentAccessorId;
 
             accessItem.Clicked += (s, args) =>
@@ -792,7 +792,7 @@ namespace WelreLio.Desktop.Sharing
             menu.Items.Add(accessItem);
 
             menu.Items.Add(new SeparatorMenuItem());
-            var removeItem = new MenuItem(Localization.Translate("veiscoil/0z~%rbls||2&ssZXht#P", 0, false))
+            var removeItem = new MenuItem(Localization.GetText("veiscoil/0z~%rbls||2&ssZXht#P", 0, false))
             {
                 Sensitive = DesktopApp.IsOrganizationAdmin || accessorId != _brain.CurrentAccessorId
             };

@@ -52,7 +52,7 @@ namespace WelreLio.Desktop.ThoughtBoxItems
 		public override string GetConfirmationMessage(CommandContext context)
 		{
 
-			return Localization.GetString(DecodeString("", "\u0006s\u0085Jéú$\u0015É ß¦>£«") +
+			return Localization.GetText(DecodeString("", "\u0006s\u0085Jéú$\u0015É ß¦>£«") +
 			                                               TextKeySuffix, BrainCommand.ActiveThought == null ? "" : BrainCommand.ActiveThought.Name);
 		}
 

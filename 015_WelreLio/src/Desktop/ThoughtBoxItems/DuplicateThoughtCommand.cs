@@ -28,7 +28,7 @@ namespace WelreLio.Desktop.ThoughtBoxItems
 
 		public override string GetConfirmationMessage(CommandContext context)
 		{
-			return Localization.GetString(DecodeString("þ«¦¿¸\u008E\u0083À", "Ö\u00885)òB\rÖ\u008Bì") +
+			return Localization.GetText(DecodeString("þ«¦¿¸\u008E\u0083À", "Ö\u00885)òB\rÖ\u008Bì") +
 			                    TextKeySuffix, 0, false);
 		}
 		
@@ -56,13 +56,13 @@ namespace WelreLio.Desktop.ThoughtBoxItems
 				
 				ThoughtTreeUtils.PrepareForCopy(thoughtTreeModel);
 				ThoughtPaster.Paste(BrainCommand.ActiveThought, thoughtTreeModel.GetRoots(), true);
-				var thoughtBoxItemModel = ThoughtBoxItemModel.Create(Localization.GetString(DecodeString("#\u0010\u000Fðëöý±ãÉÝÏì\u008D¥§²\u008C\u008F\u0092\u008Eg]xxkBDG", "]å)\u0002f"), 0, false), ((BrainWindow)BrainCommand.CurrentView).UserId, ((BrainWindow)BrainCommand.CurrentView).Brain.Id, ThoughtBoxItemModel.Placement.Undetermined,  ItemPriority.Normal);
+				var thoughtBoxItemModel = ThoughtBoxItemModel.Create(Localization.GetText(DecodeString("#\u0010\u000Fðëöý±ãÉÝÏì\u008D¥§²\u008C\u008F\u0092\u008Eg]xxkBDG", "]å)\u0002f"), 0, false), ((BrainWindow)BrainCommand.CurrentView).UserId, ((BrainWindow)BrainCommand.CurrentView).Brain.Id, ThoughtBoxItemModel.Placement.Undetermined,  ItemPriority.Normal);
 				Notifier.Current.Show(thoughtBoxItemModel);
 			}
 			catch (Exception e)
 			{
 				Logger.Error(LogFormat.Format(DecodeString("\u001F\u0019\u000B\n\u0006\tíäü¹×ÏÇÙÙã©¾¨¦\u008F\u0083\u0093Á#q!e", ""), e), 45);
-				Notifier.Current.ShowError(Localization.GetString(DecodeString("æ×Ê³¦©°ò¦\u008E\u0098\u008C.DaeewB^MX.9\u0011)\u0010\u0006\u0002", "mÉÉªè\u009F\u0087Ì@"), 0, false), e.Message);
+				Notifier.Current.ShowError(Localization.GetText(DecodeString("æ×Ê³¦©°ò¦\u008E\u0098\u008C.DaeewB^MX.9\u0011)\u0010\u0006\u0002", "mÉÉªè\u009F\u0087Ì@"), 0, false), e.Message);
 			}
 		}
 

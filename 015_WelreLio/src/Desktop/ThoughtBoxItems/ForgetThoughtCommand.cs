@@ -55,7 +55,7 @@ namespace WelreLio.Desktop.ThoughtBoxItems
 
 		public override string GetConfirmationMessage(CommandContext context)
 		{
-			return Localization.GetString(DecodeString("pU,%.89J", "î6\u0008\u0006¹\u001B") +
+			return Localization.GetText(DecodeString("pU,%.89J", "î6\u0008\u0006¹\u001B") +
 			                                               TextKeySuffix, BrainCommand.ActiveThought == null ? "" : BrainCommand.ActiveThought.Name);
 		}
 

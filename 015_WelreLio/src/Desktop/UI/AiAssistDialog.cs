@@ -211,7 +211,7 @@ public class AiAssistDialog : BrainDialog, CancellableDialog
 			MinWidth = 24.0,
 			MinHeight = 24.0,
 			Flat = true,
-			TooltipText = Localization.GetString(DecodeText("", "BÜ{¶Ò"), 0, false)
+			TooltipText = Localization.GetText(DecodeText("", "BÜ{¶Ò"), 0, false)
 		};
 		menuButton.ButtonClicked += delegate
 		{
@@ -233,12 +233,12 @@ public class AiAssistDialog : BrainDialog, CancellableDialog
 	{
 		Menu menu = Shell.CreateMenu();
 		MenuItem clearItem = new MenuItem();
-		clearItem.Label = Localization.GetString(DecodeText("EanzrC\u0005sP\u0014/! ;\u000B\u001E6\u001D\u0011ãÿõïËÆÞó×¤\u00A0¼½Ï«\u0083\u0093\u009CwO|tUMWBi,$'>\u0008\u0013", "#ó\u0012×J-à+\n\u000Bà"), 0, false);
+		clearItem.Label = Localization.GetText(DecodeText("EanzrC\u0005sP\u0014/! ;\u000B\u001E6\u001D\u0011ãÿõïËÆÞó×¤\u00A0¼½Ï«\u0083\u0093\u009CwO|tUMWBi,$'>\u0008\u0013", "#ó\u0012×J-à+\n\u000Bà"), 0, false);
 		clearItem.Sensitive = selectedThought != null;
 		clearItem.Clicked += delegate
 		{
 			selectedThought = null;
-			pickThoughtButton.Label = Localization.GetString(DecodeText("PrCE_P\u0010\u0004%\u00072\u000E\u001D\u0008\u001E\tÃîüüÒÆÚÜÓ\u00AD\u008E¸¹³\u0089\u008AÚ¨f~RwqRHLO\u0016!?\"9\r\u0018", ""), 0, false);
+			pickThoughtButton.Label = Localization.GetText(DecodeText("PrCE_P\u0010\u0004%\u00072\u000E\u001D\u0008\u001E\tÃîüüÒÆÚÜÓ\u00AD\u008E¸¹³\u0089\u008AÚ¨f~RwqRHLO\u0016!?\"9\r\u0018", ""), 0, false);
 			ClosePicker();
 			pickThoughtButton.Sensitive = includeChildrenCheckBox.State == CheckBoxState.Off;
 			includeChildrenCheckBox.Sensitive = selectedThought == null;
@@ -273,7 +273,7 @@ public class AiAssistDialog : BrainDialog, CancellableDialog
 			creativitySlider.Value = rounded;
 		}
 		creativity = (float)creativitySlider.Value;
-		creativityLabel.Text = $"{Localization.GetString(DecodeText("hZ[-'(x\u001C\r?\u001A\u0016õàæáÛÆÄÔÊÞ²¤»µ¦\u0080\u0091\u009B\u0091a#WiGHD^H,8*", "\u0005Ê\tSpÚz\u0013K"), 0, false)}{DecodeText("=.", "!u«Ä]")}{creativity}{DecodeText("§", "\u0081ÉsÃ#jáó\t\u00ADºµ")}";
+		creativityLabel.Text = $"{Localization.GetText(DecodeText("hZ[-'(x\u001C\r?\u001A\u0016õàæáÛÆÄÔÊÞ²¤»µ¦\u0080\u0091\u009B\u0091a#WiGHD^H,8*", "\u0005Ê\tSpÚz\u0013K"), 0, false)}{DecodeText("=.", "!u«Ä]")}{creativity}{DecodeText("§", "\u0081ÉsÃ#jáó\t\u00ADºµ")}";
 	}
 
 	private void OnStyleChanged(object sender, EventArgs e)
@@ -334,7 +334,7 @@ public class AiAssistDialog : BrainDialog, CancellableDialog
 			Log.Debug(LogMessage.Format(DecodeText("ZjemKEA\\`!<:1C%\u0001\u001D\u0011ÇÄ®»", "å\u0011FÊüC\u000B\u0095") + response, new object[0]), 281);
 			cancellation.Token.ThrowIfCancellationRequested();
 			progressCancellation.Cancel();
-			notification = UpdateNotification(notification, Localization.GetString(DecodeText("\u0001%26\u000E\u000FA7\u0014ÐãýìÇÏÚòÙ\u00AD¯£¹«\u008F\u0082\u009A¿jk}wx\u0008k]U+:8>0\u0002/\u001C\u0014÷íýåôËÅ", ")\u0006TÁo"), 0, false), 90);
+			notification = UpdateNotification(notification, Localization.GetText(DecodeText("\u0001%26\u000E\u000FA7\u0014ÐãýìÇÏÚòÙ\u00AD¯£¹«\u008F\u0082\u009A¿jk}wx\u0008k]U+:8>0\u0002/\u001C\u0014÷íýåôËÅ", ")\u0006TÁo"), 0, false), 90);
 			bool isDefaultPrompt = mode == GenerationMode.Outline && promptText == thought.Name;
 			cancellation.Token.ThrowIfCancellationRequested();
 			await ApplyResultAsync(response, thought.Id, generationMode, isDefaultPrompt);
@@ -357,7 +357,7 @@ public class AiAssistDialog : BrainDialog, CancellableDialog
 
 	private Notification CreateProgressNotification(GenerationMode mode)
 	{
-		Notification notification = Notification.Create((mode == GenerationMode.Outline) ? (Localization.GetString(DecodeText("\u0080¢³µ\u008F\u0080À´\u0095Pc}lGOZrY-/#9+\u000F\u0002\u001A?ëèüøù\u008BëÖÔ¤º®¢´\u008A\u008C¦\u0091n}h~iw_@L#3;'9", "GÝ¥ùL¨57p"), 0, false) + DecodeText("U^", "¢Õ\u0091k") + thought.Name + DecodeText("\u0019lg~", "I»åPøY\u0085¹Ð")) : (Localization.GetString(DecodeText("~()#9:J*\u001B-èèûòô×íÔÖÚ´¬\u00A0²\u008D\u0087´\u009E\u009Fjbs5eL^RL$8:4\u0006+\u0007\u001F\u0011àßúöÕÀÆÁÏ", "å\u0086¤)"), 0, false) + DecodeText("\u009Fä", "\u0090òVåO\u000BÓ") + thought.Name + DecodeText("qtOF", "")), Notification.Kind.Progress, NotificationLevel.Important);
+		Notification notification = Notification.Create((mode == GenerationMode.Outline) ? (Localization.GetText(DecodeText("\u0080¢³µ\u008F\u0080À´\u0095Pc}lGOZrY-/#9+\u000F\u0002\u001A?ëèüøù\u008BëÖÔ¤º®¢´\u008A\u008C¦\u0091n}h~iw_@L#3;'9", "GÝ¥ùL¨57p"), 0, false) + DecodeText("U^", "¢Õ\u0091k") + thought.Name + DecodeText("\u0019lg~", "I»åPøY\u0085¹Ð")) : (Localization.GetText(DecodeText("~()#9:J*\u001B-èèûòô×íÔÖÚ´¬\u00A0²\u008D\u0087´\u009E\u009Fjbs5eL^RL$8:4\u0006+\u0007\u001F\u0011àßúöÕÀÆÁÏ", "å\u0086¤)"), 0, false) + DecodeText("\u009Fä", "\u0090òVåO\u000BÓ") + thought.Name + DecodeText("qtOF", "")), Notification.Kind.Progress, NotificationLevel.Important);
 		notification.Progress = 1;
 		notification.Level = NotificationLevel.Pinned;
 		App.Notifications.Publish(notification);
@@ -384,7 +384,7 @@ public class AiAssistDialog : BrainDialog, CancellableDialog
 
 	private void ShowCompleted(GenerationMode mode, Notification notification)
 	{
-		string text = ((mode == GenerationMode.Outline) ? (Localization.GetString(DecodeText(",\u0006\u0017\u0011ëì¼ØÉóÆÚÉ¤¢¥\u009Fº\u0088\u0088\u0086\u009Awc~v[OLXT%g\u001480\0+\u0016\u0014äúîâôÊÌæÑ¯²©½¨°\u009E\u0083\u008Dcs{gy", "QfjFaWãv\u0006ý"), 0, false) + DecodeText("OT", "âùX:O¬\u009F") + thought.Name + DecodeText("\u0096\u0095", "\u00049ýyC8÷")) : (Localization.GetString(DecodeText("åÁÎÚÒ£å\u0093°´\u008F\u0081\u0080\u009Bl\u007FU|NB\\TH*%?\u001C6\u0007\u0001\u001B\u001C¬ÍÿùûâÉÝß³©»¿³\u0083¨\u009A\u0090ml[~rQLZM3", "äcM\u000C8¶øn\u0085Ê"), 0, false) + DecodeText("\u0015\u001E", "") + thought.Name + DecodeText("zq", "")));
+		string text = ((mode == GenerationMode.Outline) ? (Localization.GetText(DecodeText(",\u0006\u0017\u0011ëì¼ØÉóÆÚÉ¤¢¥\u009Fº\u0088\u0088\u0086\u009Awc~v[OLXT%g\u001480\0+\u0016\u0014äúîâôÊÌæÑ¯²©½¨°\u009E\u0083\u008Dcs{gy", "QfjFaWãv\u0006ý"), 0, false) + DecodeText("OT", "âùX:O¬\u009F") + thought.Name + DecodeText("\u0096\u0095", "\u00049ýyC8÷")) : (Localization.GetText(DecodeText("åÁÎÚÒ£å\u0093°´\u008F\u0081\u0080\u009Bl\u007FU|NB\\TH*%?\u001C6\u0007\u0001\u001B\u001C¬ÍÿùûâÉÝß³©»¿³\u0083¨\u009A\u0090ml[~rQLZM3", "äcM\u000C8¶øn\u0085Ê"), 0, false) + DecodeText("\u0015\u001E", "") + thought.Name + DecodeText("zq", "")));
 		UpdateNotification(notification, null, 100, Notification.Kind.Completed);
 		Notification completedNotification = Notification.Create(text, Notification.Kind.Info, NotificationLevel.Normal);
 		App.Notifications.Publish(completedNotification);
@@ -396,12 +396,12 @@ public class AiAssistDialog : BrainDialog, CancellableDialog
 		if (exception is TaskCanceledException)
 		{
 			UpdateNotification(notification, null, null, Notification.Kind.Completed);
-			Notification cancelledNotification = Notification.Create(Localization.GetString(DecodeText("", "oNGË\u0095Cµ»§"), 0, false), Notification.Kind.Info, NotificationLevel.Normal);
+			Notification cancelledNotification = Notification.Create(Localization.GetText(DecodeText("", "oNGË\u0095Cµ»§"), 0, false), Notification.Kind.Info, NotificationLevel.Normal);
 			App.Notifications.Publish(cancelledNotification);
 			return;
 		}
 		UpdateNotification(notification, null, null, Notification.Kind.Completed);
-		Notification failedNotification = Notification.Create(Localization.GetString(DecodeText("]IFBZ[m\u000B8\u000C7\t\u0018\u0013\u0013öÎõùû×ÍÇÓ®¦\u008B¿¼\u0088\u0084\u0095×Gifzx@", ""), 0, false) + DecodeText("\u00118", "_\u0087\"\"i~") + exception.Message, Notification.Kind.Info, NotificationLevel.Normal);
+		Notification failedNotification = Notification.Create(Localization.GetText(DecodeText("]IFBZ[m\u000B8\u000C7\t\u0018\u0013\u0013öÎõùû×ÍÇÓ®¦\u008B¿¼\u0088\u0084\u0095×Gifzx@", ""), 0, false) + DecodeText("\u00118", "_\u0087\"\"i~") + exception.Message, Notification.Kind.Info, NotificationLevel.Normal);
 		App.Notifications.Publish(failedNotification);
 	}
 
@@ -558,14 +558,14 @@ public class AiAssistDialog : BrainDialog, CancellableDialog
 	{
 		promptEntry.Text = promptText;
 		promptEntry.SelectAll();
-		pickThoughtButton.Label = (selectedThought != null) ? selectedThought.Name : Localization.GetString(DecodeText("})&\":;M+\u0018,\u0017éøóóÖîÕÙÛ·\u00AD§³\u008E\u0086«\u009F\u009Cict4rM[uR*?7!\u00143\u0006\u001A\täâå", ""), 0, false);
+		pickThoughtButton.Label = (selectedThought != null) ? selectedThought.Name : Localization.GetText(DecodeText("})&\":;M+\u0018,\u0017éøóóÖîÕÙÛ·\u00AD§³\u008E\u0086«\u009F\u009Cict4rM[uR*?7!\u00143\u0006\u001A\täâå", ""), 0, false);
 		includeChildrenCheckBox.State = includeChildren ? CheckBoxState.On : CheckBoxState.Off;
-		creativityLabel.Text = $"{Localization.GetString(DecodeText("", "(òjÉ4fßy"), 0, false)}{DecodeText("E¦", "ûâh8lV¦P½")}{(int)creativity}{DecodeText("r", "\nDï\u0019\u0096ÚEµ\u0092u¬§=2°\u0095v,")}";
+		creativityLabel.Text = $"{Localization.GetText(DecodeText("", "(òjÉ4fßy"), 0, false)}{DecodeText("E¦", "ûâh8lV¦P½")}{(int)creativity}{DecodeText("r", "\nDï\u0019\u0096ÚEµ\u0092u¬§=2°\u0095v,")}";
 		creativitySlider.Value = creativity;
 		if (styleComboBox.Items.Count == 0)
 		{
-			styleComboBox.Items.Add(Localization.GetString(DecodeText("æÀÑÛÑ¢â\u0092³µ\u0080\u0080\u0083\u009AmxT\u007FOM]WI-$<\u001D\t\u0006\u0002\u001A\u001B\u00ADÉðìúÁÂÆÒ§º", "¾²%\u000CsÞû"), 0, false));
-			styleComboBox.Items.Add(Localization.GetString(DecodeText("6\u0010áëáò²âÃåÐÐ³ª¼¯¥\u008C\u009E\u0092\u008Cgy}tLmYVR*+}\u0016\u0008\u001B\u001B", "\u0098Ô¸L/«ÑÍ"), 0, false));
+			styleComboBox.Items.Add(Localization.GetText(DecodeText("æÀÑÛÑ¢â\u0092³µ\u0080\u0080\u0083\u009AmxT\u007FOM]WI-$<\u001D\t\u0006\u0002\u001A\u001B\u00ADÉðìúÁÂÆÒ§º", "¾²%\u000CsÞû"), 0, false));
+			styleComboBox.Items.Add(Localization.GetText(DecodeText("6\u0010áëáò²âÃåÐÐ³ª¼¯¥\u008C\u009E\u0092\u008Cgy}tLmYVR*+}\u0016\u0008\u001B\u001B", "\u0098Ô¸L/«ÑÍ"), 0, false));
 		}
 		styleComboBox.SelectedIndex = (responseStyle != ResponseStyle.Standard) ? 1 : 0;
 	}
@@ -623,7 +623,7 @@ public class AiAssistDialog : BrainDialog, CancellableDialog
 			Margin = new WidgetSpacing(20.0, 20.0, 20.0, 20.0),
 			Spacing = Platform.IsMac ? 15 : 13
 		};
-		BrainLabel titleLabel = new BrainLabel(Localization.GetString(DecodeLayoutText("i]Z.&7y\u001F\u000C8\u001B\u0015ôïçâÚÁÅ×Ë¡³§º²§\u0083\u0090\u0094o` AsSCRv^+(", "U[û\u0080×ü\u0003ð³{"), 0, false) + DecodeLayoutText("5", "Ui\u0082Í¾"))
+		BrainLabel titleLabel = new BrainLabel(Localization.GetText(DecodeLayoutText("i]Z.&7y\u001F\u000C8\u001B\u0015ôïçâÚÁÅ×Ë¡³§º²§\u0083\u0090\u0094o` AsSCRv^+(", "U[û\u0080×ü\u0003ð³{"), 0, false) + DecodeLayoutText("5", "Ui\u0082Í¾"))
 		{
 			TextAlignment = Alignment.Center
 		};
@@ -633,26 +633,26 @@ public class AiAssistDialog : BrainDialog, CancellableDialog
 		content.PackStart(titleRow);
 		promptEntry = new PromptEntry(EditorMode.MultiLine, true, !CanGenerate, true);
 		promptEntry.Editor.Wrapping = TextWrapping.WordAndCharacter;
-		promptEntry.PlaceholderText = Localization.GetString(DecodeLayoutText("íÙÖÒª«ý\u009B\u0088¼\u0087\u0099\u0088bdg]DFJD\\0\"=7$\u000E\u000F\u0019\u0013ä¤Å÷ïÏÎúÚ¯¬\u0080»¿\u0086\u0089\u009B\u0095nmueJ@TG", "ò-P9ç`lÑV\u0018"), 0, false);
-		promptEntry.TooltipText = Localization.GetString(DecodeLayoutText("ª\u009C\u009Dhdu7aNz]S6-9,\u0018\u0003\u0003\u0011\tãýùøðáÅÒÖ®¯á\u0082²\u0094\u0082\u0091·`ejBrKGFP0", ""), 0, false);
+		promptEntry.PlaceholderText = Localization.GetText(DecodeLayoutText("íÙÖÒª«ý\u009B\u0088¼\u0087\u0099\u0088bdg]DFJD\\0\"=7$\u000E\u000F\u0019\u0013ä¤Å÷ïÏÎúÚ¯¬\u0080»¿\u0086\u0089\u009B\u0095nmueJ@TG", "ò-P9ç`lÑV\u0018"), 0, false);
+		promptEntry.TooltipText = Localization.GetText(DecodeLayoutText("ª\u009C\u009Dhdu7aNz]S6-9,\u0018\u0003\u0003\u0011\tãýùøðáÅÒÖ®¯á\u0082²\u0094\u0082\u0091·`ejBrKGFP0", ""), 0, false);
 		promptEntry.PromptChanged += OnPromptChanged;
 		fontSize = Math.Max(14f, fontSize);
 		Font font = Font.FromName(fontName).WithSize(fontSize);
 		promptEntry.Font = font;
 		content.PackStart(promptEntry);
-		pickThoughtButton = new BrainButton(Localization.GetString(DecodeLayoutText("õÑÞª¢³õ£\u0080¤\u009F\u0091sj|oeL^RL$8:5\u000F,\u0006\u0017\u0011ëì¼ÊÅÓíÚÒ·¯©¬\u008B\u008E\u0082\u0081\u009Ck~", ""), 0, false))
+		pickThoughtButton = new BrainButton(Localization.GetText(DecodeLayoutText("õÑÞª¢³õ£\u0080¤\u009F\u0091sj|oeL^RL$8:5\u000F,\u0006\u0017\u0011ëì¼ÊÅÓíÚÒ·¯©¬\u008B\u008E\u0082\u0081\u009Ck~", ""), 0, false))
 		{
 			HeightRequest = 30.0,
 			WidthRequest = 200.0
 		};
-		pickThoughtButton.TooltipText = Localization.GetString(DecodeLayoutText("ÔþÿÉÃÔ\u0094\u0080¡\u009B¾²\u0091\u008C\u009A\u008DFmasoE_[V.\u0003'40\u000C\r_+\u001AòÎûõÖÌÈÃê\u00AD£¦½\u0089\u009C»\u0099\u0092ixzj", "=\u0097¼þ"), 0, false);
+		pickThoughtButton.TooltipText = Localization.GetText(DecodeLayoutText("ÔþÿÉÃÔ\u0094\u0080¡\u009B¾²\u0091\u008C\u009A\u008DFmasoE_[V.\u0003'40\u000C\r_+\u001AòÎûõÖÌÈÃê\u00AD£¦½\u0089\u009C»\u0099\u0092ixzj", "=\u0097¼þ"), 0, false);
 		pickThoughtButton.Clicked += OnPickThoughtClicked;
 		pickThoughtRow = new HBox();
 		pickThoughtRow.HorizontalPlacement = WidgetPlacement.Center;
 		pickThoughtRow.PackStart(pickThoughtButton, false);
 		content.PackStart(pickThoughtRow, false);
-		includeChildrenCheckBox = new BrainCheckBox(Localization.GetString(DecodeLayoutText("})&\":;M+\u0018,\u0017éøóóÖîÕÙÛ·\u00AD§³\u008E\u0086«\u009F\u009Cict4t[JuU-'6+\u0005\t(\u001A\u000EÀåÿìúÞÙ", "Ý2o¹\u000C4\u0080Ö"), 0, false));
-		includeChildrenCheckBox.TooltipText = Localization.GetString(DecodeLayoutText("", ""), 0, false);
+		includeChildrenCheckBox = new BrainCheckBox(Localization.GetText(DecodeLayoutText("})&\":;M+\u0018,\u0017éøóóÖîÕÙÛ·\u00AD§³\u008E\u0086«\u009F\u009Cict4t[JuU-'6+\u0005\t(\u001A\u000EÀåÿìúÞÙ", "Ý2o¹\u000C4\u0080Ö"), 0, false));
+		includeChildrenCheckBox.TooltipText = Localization.GetText(DecodeLayoutText("", ""), 0, false);
 		includeChildrenCheckBox.Clicked += OnIncludeChildrenClicked;
 		HBox checkBoxRow = new HBox();
 		Widget leftSpacer = new Label("")
@@ -671,7 +671,7 @@ public class AiAssistDialog : BrainDialog, CancellableDialog
 		{
 			Spacing = 5.0
 		};
-		creativityLabel = new BrainLabel($"{Localization.GetString(DecodeLayoutText("7\u0013àäàñ³åÂæÑ¯²©½¨¤\u008F\u009F\u009Drfz|sMnXYS)*z\u0018\u0010\u000C\u0011\u0003\u0017óåçã", "*m¡:\u008A"), 0, false)}{DecodeLayoutText("þë", "\u0001>\u009Eæºª")}{creativity}{DecodeLayoutText("x", "")}")
+		creativityLabel = new BrainLabel($"{Localization.GetText(DecodeLayoutText("7\u0013àäàñ³åÂæÑ¯²©½¨¤\u008F\u009F\u009Drfz|sMnXYS)*z\u0018\u0010\u000C\u0011\u0003\u0017óåçã", "*m¡:\u008A"), 0, false)}{DecodeLayoutText("þë", "\u0001>\u009Eæºª")}{creativity}{DecodeLayoutText("x", "")}")
 		{
 			TextAlignment = Alignment.Center
 		};
@@ -687,7 +687,7 @@ public class AiAssistDialog : BrainDialog, CancellableDialog
 			MaximumValue = 100.0,
 			WidthRequest = 200.0
 		};
-		creativitySlider.TooltipText = Localization.GetString(DecodeLayoutText("¾kh|xy\u000BmZn)':15\u0010,\u0017\u0017åõïáõÌÄõÑÞª¢³õ¡\u009B\u0095\u0096\u008Ao{}o[}_XR1%#", ""), 0, false);
+		creativitySlider.TooltipText = Localization.GetText(DecodeLayoutText("¾kh|xy\u000BmZn)':15\u0010,\u0017\u0017åõïáõÌÄõÑÞª¢³õ¡\u009B\u0095\u0096\u008Ao{}o[}_XR1%#", ""), 0, false);
 		creativitySlider.ValueChanged += OnCreativityChanged;
 		HBox sliderRow = new HBox();
 		sliderRow.HorizontalPlacement = WidgetPlacement.Center;
@@ -698,14 +698,14 @@ public class AiAssistDialog : BrainDialog, CancellableDialog
 		{
 			HorizontalPlacement = WidgetPlacement.Center
 		};
-		BrainLabel styleLabel = new BrainLabel(Localization.GetString(DecodeLayoutText("", ""), 0, false) + DecodeLayoutText("\u007F", "?û:Ï4X"));
+		BrainLabel styleLabel = new BrainLabel(Localization.GetText(DecodeLayoutText("", ""), 0, false) + DecodeLayoutText("\u007F", "?û:Ï4X"));
 		styleLabel.MarginBottom = Platform.IsMac ? 0 : 5;
 		styleRow.PackStart(styleLabel, false);
 		styleComboBox = new BrainComboBox
 		{
 			WidthRequest = 100.0
 		};
-		styleComboBox.TooltipText = Localization.GetString(DecodeLayoutText("\u008C¦·±\u008B\u008CÜ¸h\\gyhCCF~%)+'=\u0017\u0003\u001E\u0016;ïìøôÅ\u0087óÖÊ\u00A0«¼¨\u0088\u008D\u009Cº\u0094vxGuND[_M", "íÅ!óNe\u007F\u00A0\u008FÁ\u000C"), 0, false);
+		styleComboBox.TooltipText = Localization.GetText(DecodeLayoutText("\u008C¦·±\u008B\u008CÜ¸h\\gyhCCF~%)+'=\u0017\u0003\u001E\u0016;ïìøôÅ\u0087óÖÊ\u00A0«¼¨\u0088\u008D\u009Cº\u0094vxGuND[_M", "íÅ!óNe\u007F\u00A0\u008FÁ\u000C"), 0, false);
 		styleComboBox.SelectionChanged += OnStyleChanged;
 		if (!Platform.IsMac)
 		{
@@ -729,23 +729,23 @@ public class AiAssistDialog : BrainDialog, CancellableDialog
 		languageComboBox.SelectionChanged += OnLanguageChanged;
 		languageRow.PackStart(languageComboBox);
 		content.PackStart(languageRow, false);
-		generateOutlineButton = new BrainButton(Localization.GetString(DecodeLayoutText("1\u0015âæþÿ±çÄàÓ\u00AD¼·¿ª¢\u0089\u009D\u009Fphd~qKhZ[-'(x\u001A\u0001\u0005\u0017\u000BáóëÁôÌßÖÐË\u0095¹¦®\u0081\u009D\u0085\u0085\u009B", "Ñ¦õ\u0007´fNU\u0092E"), 0, false))
+		generateOutlineButton = new BrainButton(Localization.GetText(DecodeLayoutText("1\u0015âæþÿ±çÄàÓ\u00AD¼·¿ª¢\u0089\u009D\u009Fphd~qKhZ[-'(x\u001A\u0001\u0005\u0017\u000BáóëÁôÌßÖÐË\u0095¹¦®\u0081\u009D\u0085\u0085\u009B", "Ñ¦õ\u0007´fNU\u0092E"), 0, false))
 		{
 			HeightRequest = 30.0,
 			WidthRequest = 300.0
 		};
-		generateOutlineButton.TooltipText = Localization.GetString(DecodeLayoutText("", "hçIFù\r("), 0, false);
+		generateOutlineButton.TooltipText = Localization.GetText(DecodeLayoutText("", "hçIFù\r("), 0, false);
 		generateOutlineButton.Clicked += OnGenerateOutlineClicked;
 		HBox outlineRow = new HBox();
 		outlineRow.HorizontalPlacement = WidgetPlacement.Center;
 		outlineRow.PackStart(generateOutlineButton, false);
 		content.PackStart(outlineRow, false);
-		generateChildrenButton = new BrainButton(Localization.GetString(DecodeLayoutText("BduwMN\u001EvW\u0011$</\u0006\0\u001B1\u0018êîàøÔÎÁÛøª«½·¸Èª\u0091\u0095fxplzeE]W&\u001D88+\u0002\u0004\u0007\t", "jÀM\u008DBûBì\u009E"), 0, false))
+		generateChildrenButton = new BrainButton(Localization.GetText(DecodeLayoutText("BduwMN\u001EvW\u0011$</\u0006\0\u001B1\u0018êîàøÔÎÁÛøª«½·¸Èª\u0091\u0095fxplzeE]W&\u001D88+\u0002\u0004\u0007\t", "jÀM\u008DBûBì\u009E"), 0, false))
 		{
 			HeightRequest = 30.0,
 			WidthRequest = 300.0
 		};
-		generateChildrenButton.TooltipText = Localization.GetString(DecodeLayoutText("", ""), 0, false);
+		generateChildrenButton.TooltipText = Localization.GetText(DecodeLayoutText("", ""), 0, false);
 		generateChildrenButton.Clicked += OnGenerateChildrenClicked;
 		HBox childrenRow = new HBox();
 		childrenRow.HorizontalPlacement = WidgetPlacement.Center;
@@ -755,7 +755,7 @@ public class AiAssistDialog : BrainDialog, CancellableDialog
 		canvas = new Canvas();
 		canvas.AddChild(rootBox, new Rectangle(0.0, 0.0, Width, Height));
 		BrainButton helpButton = new BrainButton(DecodeLayoutText("", "¡\u000EO©¹i\t×"));
-		helpButton.TooltipText = Localization.GetString(DecodeLayoutText("ÈúûÍÇÈ\u0098ü\u00AD\u009Fº¶\u0095\u0080\u0086\u0081»aewkASGZR\u0007#040\u0001C<\u001Eîù", ""), 0, false);
+		helpButton.TooltipText = Localization.GetText(DecodeLayoutText("ÈúûÍÇÈ\u0098ü\u00AD\u009Fº¶\u0095\u0080\u0086\u0081»aewkASGZR\u0007#040\u0001C<\u001Eîù", ""), 0, false);
 		helpButton.Clicked += OnHelpClicked;
 		double helpButtonX = Platform.IsMac ? (Width - 30.0) : (Width - 50.0);
 		canvas.AddChild(helpButton, helpButtonX, 8.0);

@@ -134,7 +134,7 @@ namespace WelreLio.Desktop.UI
                 MinWidth = 24,
                 MinHeight = 24,
                 IsFlat = true,
-                TooltipText = Localization.GetString(DecodeString("4\u001E\u001Féãô´àÁûÞÒ±¬º\u00AD§\u0082\u0080\u0090\u008Ee\u007F{vNcGTP,-\u007F\u00150\u0014\u00085\u0018öàÿùíñÃÜÖµ¡¿", "\t±2\u00838,ã"), 0, false)
+                TooltipText = Localization.GetText(DecodeString("4\u001E\u001Féãô´àÁûÞÒ±¬º\u00AD§\u0082\u0080\u0090\u008Ee\u007F{vNcGTP,-\u007F\u00150\u0014\u00085\u0018öàÿùíñÃÜÖµ¡¿", "\t±2\u00838,ã"), 0, false)
             };
             
             menuButton.Pressed += (pressedSender, pressedArgs) =>
@@ -154,12 +154,12 @@ namespace WelreLio.Desktop.UI
         {
             var menu = DesktopApp.CreatePopupMenu();
             var clearItem = new MenuItem();
-            clearItem.Label = Localization.GetString(DecodeString("", ""), 0, false);
+            clearItem.Label = Localization.GetText(DecodeString("", ""), 0, false);
             clearItem.Sensitive = _typeThought != null;
             clearItem.Clicked += (clickedSender, clickedArgs) =>
             {
                 _typeThought = null;
-                _typeButton.Label = Localization.GetString(DecodeString("", "ÎÇÖtF"), 0, false);
+                _typeButton.Label = Localization.GetText(DecodeString("", "ÎÇÖtF"), 0, false);
                 ClosePicker();
                 _typeButton.Sensitive = _includeChildrenCheckBox.State == CheckBoxState.Off;
                 _includeChildrenCheckBox.Sensitive = _typeThought == null;
@@ -195,7 +195,7 @@ namespace WelreLio.Desktop.UI
                 _creativitySlider.Value = rounded;
                 _creativity = (float)_creativitySlider.Value;
             }
-            _creativityLabel.Text = string.Concat(Localization.GetString(DecodeString("k_\\($5w!\u000E:\u001D\u0013öíùìØÃÃÑÉ£½¹¸°¡\u0085\u0092\u0096mn>Tl@MGS7!;/", "¤\u008Aã\u001CD®"), 0, false), DecodeString("[H", ""), $"{_creativity}", DecodeString("Ë",
+            _creativityLabel.Text = string.Concat(Localization.GetText(DecodeString("k_\\($5w!\u000E:\u001D\u0013öíùìØÃÃÑÉ£½¹¸°¡\u0085\u0092\u0096mn>Tl@MGS7!;/", "¤\u008Aã\u001CD®"), 0, false), DecodeString("[H", ""), $"{_creativity}", DecodeString("Ë",
                     "\u0012îD©µä¹\u0081öÔ"));
         }
 
@@ -208,7 +208,7 @@ namespace WelreLio.Desktop.UI
                 _lengthSlider.Value = rounded;
                 _length = (float)_lengthSlider.Value;
             }
-            _lengthLabel.Text = string.Concat(Localization.GetString(DecodeString("", "\u001EX_\n\u0091"), 0, false), DecodeString("ìý",
+            _lengthLabel.Text = string.Concat(Localization.GetText(DecodeString("", "\u001EX_\n\u0091"), 0, false), DecodeString("ìý",
                 "õ8é¾b\u000Chr\\øú4"), $"{_length}");
         }
 
@@ -289,10 +289,10 @@ namespace WelreLio.Desktop.UI
             _promptEntry.SelectAll();
             _typeButton.Label = _typeThought != null
                 ? _typeThought.Name
-                : _typeButton.Label = Localization.GetString(DecodeString("j\\]/%6v\u001E\u000F9\u001C\u0014÷îøãÙÀÂÖÈ\u00A0¼¦¹³\u00A0\u0082\u0093\u0095no!ExPh]W4\"6!\u0008\u000B\u0005\u0004\u001F\u0017ò", "2¶uÏ^\u0098Ò«¾\u008E°"), 0, false);
+                : _typeButton.Label = Localization.GetText(DecodeString("j\\]/%6v\u001E\u000F9\u001C\u0014÷îøãÙÀÂÖÈ\u00A0¼¦¹³\u00A0\u0082\u0093\u0095no!ExPh]W4\"6!\u0008\u000B\u0005\u0004\u001F\u0017ò", "2¶uÏ^\u0098Ò«¾\u008E°"), 0, false);
             _includeChildrenCheckBox.State =
                 _includeChildren ? CheckBoxState.On : CheckBoxState.Off;
-            _creativityLabel.Text = string.Concat(Localization.GetString(DecodeString("Ó÷ÄÀÜÝï\u0089¦\u0082µ\u008B\u009E\u0095\u0091uOjxxVJFP/)\n<=\u000F\u0005\u0016V<ôèõïËßÙÃÇ", "ý¤Á3C\u001AærE$BÑ"), 0, false),
+            _creativityLabel.Text = string.Concat(Localization.GetText(DecodeString("Ó÷ÄÀÜÝï\u0089¦\u0082µ\u008B\u009E\u0095\u0091uOjxxVJFP/)\n<=\u000F\u0005\u0016V<ôèõïËßÙÃÇ", "ý¤Á3C\u001AærE$BÑ"), 0, false),
                 DecodeString("\u001F\u000C", "\\ /yàÝ\u001Be"), $"{(int)_creativity}",
                 DecodeString("\u0010",
                     "\u0010îOæE¾îÜ"));
@@ -367,7 +367,7 @@ namespace WelreLio.Desktop.UI
                     : 13
             };
 
-            var titleLabel = new DialogLabel(Localization.GetString(DecodeText("¸mj~vG\to\\r,>4\u001F:\u0008\u0008\u0006\u001AöàÿùÚÌÍßÕ¦æ\u009B¹\u00AD\u008D\u0088¼\u0098lm", ""), 0, false) + DecodeText("q",
+            var titleLabel = new DialogLabel(Localization.GetText(DecodeText("¸mj~vG\to\\r,>4\u001F:\u0008\u0008\u0006\u001AöàÿùÚÌÍßÕ¦æ\u009B¹\u00AD\u008D\u0088¼\u0098lm", ""), 0, false) + DecodeText("q",
                                    "ó·ÙÅ\u0014¢\u008Dã"))
             {
                 TextAlignment = Alignment.Center
@@ -383,8 +383,8 @@ namespace WelreLio.Desktop.UI
             _promptEntry = new ThoughtNameEntry(EntryKind.MultiLine,
                 true, !CanEdit, true);
             _promptEntry.Options.WrapMode = TextWrapMode.Word;
-            _promptEntry.PlaceholderText = Localization.GetString(DecodeText("¸mj~vG\to\\r,>4\u001F:\u0008\u0008\u0006\u001AöàÿùÚÌÍßÕ¦æ\u009B¹\u00AD\u008D\u0088¼\u0098lm_z|GNZV,#+'\u0008\u0006\u0012\u0005", ""), 0, false);
-            _promptEntry.TooltipText = Localization.GetString(DecodeText("", "I2`\u0007v\t¢"), 0, false);
+            _promptEntry.PlaceholderText = Localization.GetText(DecodeText("¸mj~vG\to\\r,>4\u001F:\u0008\u0008\u0006\u001AöàÿùÚÌÍßÕ¦æ\u009B¹\u00AD\u008D\u0088¼\u0098lm_z|GNZV,#+'\u0008\u0006\u0012\u0005", ""), 0, false);
+            _promptEntry.TooltipText = Localization.GetText(DecodeText("", "I2`\u0007v\t¢"), 0, false);
             _promptEntry.TextChanged += OnPromptChanged;
             _fontSize = (float)Math.Max(14, _fontSize);
             var font = Xwt.Drawing.Font.FromName(_fontName).WithSize(_fontSize);
@@ -393,10 +393,10 @@ namespace WelreLio.Desktop.UI
 
             content.PackStart(_promptEntry);
 
-            _typeButton = new DialogButton(Localization.GetString(DecodeText("", "¨!p\u009E27Hqã\u0091ß"), 0, false)) {
+            _typeButton = new DialogButton(Localization.GetText(DecodeText("", "¨!p\u009E27Hqã\u0091ß"), 0, false)) {
                 HeightRequest = 30,
                 WidthRequest = 200,
-                TooltipText = Localization.GetString(DecodeText("BduwMN\u001EvW\u000B#'?&\r\u0001\u0013\u000FåÿûöÎãÇÔÐ¬\u00ADÿ\u008Bº\u0092®\u009B\u0095woilKNBA\\*=\u000481\t\u0018\u001A\n",
+                TooltipText = Localization.GetText(DecodeText("BduwMN\u001EvW\u000B#'?&\r\u0001\u0013\u000FåÿûöÎãÇÔÐ¬\u00ADÿ\u008Bº\u0092®\u009B\u0095woilKNBA\\*=\u000481\t\u0018\u001A\n",
                 ""), 0, false)
             };
             
@@ -406,8 +406,8 @@ namespace WelreLio.Desktop.UI
 
             content.PackStart(_typeButtonBox, false);
 
-            _includeChildrenCheckBox = new DialogCheckBox(Localization.GetString(DecodeText("\u008E¸¹³\u0089\u008AÚºjD~lzaHZ^0($>1\u000B(\u001A\u001Bíçè¸È×ÎñÑ©«ª§¹\u008D¬\u009E\u008ACh`ay[^", ""), 0, false)) {
-                TooltipText = Localization.GetString(DecodeText("uQ^*\"3u#\0>\u0018\nàËöôÄÚÎÂÔ«¥\u0096°\u0081\u008B\u0081\u0092ÒQxwZHNBQN&$\u00177-%\u0002\u001A\u000FçñäÃñÊÀÇÓ±", "áÆu\u00137Ð"), 0, false)
+            _includeChildrenCheckBox = new DialogCheckBox(Localization.GetText(DecodeText("\u008E¸¹³\u0089\u008AÚºjD~lzaHZ^0($>1\u000B(\u001A\u001Bíçè¸È×ÎñÑ©«ª§¹\u008D¬\u009E\u008ACh`ay[^", ""), 0, false)) {
+                TooltipText = Localization.GetText(DecodeText("uQ^*\"3u#\0>\u0018\nàËöôÄÚÎÂÔ«¥\u0096°\u0081\u008B\u0081\u0092ÒQxwZHNBQN&$\u00177-%\u0002\u001A\u000FçñäÃñÊÀÇÓ±", "áÆu\u00137Ð"), 0, false)
             };
             _includeChildrenCheckBox.Clicked += OnIncludeChildrenClicked;
             var checkBoxRow = new HBox();
@@ -420,7 +420,7 @@ namespace WelreLio.Desktop.UI
             content.PackStart(checkBoxRow);
 
             var creativitySection = new VBox { Spacing = 5 };
-            _creativityLabel = new DialogLabel(Localization.GetString(DecodeText("ãÇÔÐ¬\u00ADÿ\u0099¶¨\u0082\u0080\u009EDo\u007F}mGY]T,\r962\n\u000B]9óíîâôÒÂÆÀ", ""), 0, false) + DecodeText("qr",
+            _creativityLabel = new DialogLabel(Localization.GetText(DecodeText("ãÇÔÐ¬\u00ADÿ\u0099¶¨\u0082\u0080\u009EDo\u007F}mGY]T,\r962\n\u000B]9óíîâôÒÂÆÀ", ""), 0, false) + DecodeText("qr",
                            "") + $"{_creativity}" + DecodeText("\n", "")) {
                 TextAlignment = Alignment.Center
             };
@@ -431,7 +431,7 @@ namespace WelreLio.Desktop.UI
 
             creativitySection.PackStart(creativityLabelBox, true);
             _creativitySlider = new DialogSlider { MinimumValue = 0, MaximumValue = 100, Value = _creativity, WidthRequest = 200 };
-            _creativitySlider.TooltipText = Localization.GetString(DecodeText("", ""), 0, false);
+            _creativitySlider.TooltipText = Localization.GetText(DecodeText("", ""), 0, false);
             _creativitySlider.ValueChanged += OnCreativityChanged;
             var creativitySliderBox = new HBox { HorizontalPlacement = WidgetPlacement.Center };
             creativitySliderBox.PackStart(_creativitySlider);
@@ -441,7 +441,7 @@ namespace WelreLio.Desktop.UI
             content.PackStart(creativitySection);
 
             var lengthSection = new VBox { Spacing = 5 };
-            _lengthLabel = new DialogLabel(string.Concat(Localization.GetString(DecodeText("", "jûËS\t\n£\u0099QÂ"), 0, false), DecodeText("45", "¦\u009F6\u0091oL)"),
+            _lengthLabel = new DialogLabel(string.Concat(Localization.GetText(DecodeText("", "jûËS\t\n£\u0099QÂ"), 0, false), DecodeText("45", "¦\u009F6\u0091oL)"),
                            $"{_length}")) {
                 TextAlignment = Alignment.Center
             };
@@ -453,7 +453,7 @@ namespace WelreLio.Desktop.UI
             lengthSection.PackStart(lengthLabelBox, true);
 
             _lengthSlider = new DialogSlider { MinimumValue = 50, MaximumValue = 1000, Value = _length, WidthRequest = 200 };
-            _lengthSlider.TooltipText = Localization.GetString(DecodeText("", "Ñ\u0089h\u001FM8"), 0, false);
+            _lengthSlider.TooltipText = Localization.GetText(DecodeText("", "Ñ\u0089h\u001FM8"), 0, false);
             _lengthSlider.ValueChanged += OnLengthChanged;
             var lengthSliderBox = new HBox { HorizontalPlacement = WidgetPlacement.Center };
             lengthSliderBox.PackStart(_lengthSlider, false);
@@ -481,10 +481,10 @@ namespace WelreLio.Desktop.UI
 
             content.PackStart(languageBox);
 
-            _generateButton = new DialogButton(Localization.GetString(DecodeText("ôÞß©£´ô\u00A0\u0081¡\u0099\u0089`KvtDZNBT+%\u00160\u0001\u000B\u0001\u0012RÄïÿýíÇÙÑ", ",ÐðÂî*H"), 0, false)) { 
+            _generateButton = new DialogButton(Localization.GetText(DecodeText("ôÞß©£´ô\u00A0\u0081¡\u0099\u0089`KvtDZNBT+%\u00160\u0001\u000B\u0001\u0012RÄïÿýíÇÙÑ", ",ÐðÂî*H"), 0, false)) { 
                 HeightRequest = 30, 
                 WidthRequest = 300, 
-                TooltipText = Localization.GetString(DecodeText("\u0081¥²¶\u008E\u008FÁ·\u0094Kcg\u007FfMASO%?;6\u000E#\u0007\u0014\u0010ìí¿ßúÈÈÆÚ¶¬", "ã\u0096óW <©\u0082|"),1,false)
+                TooltipText = Localization.GetText(DecodeText("\u0081¥²¶\u008E\u008FÁ·\u0094Kcg\u007FfMASO%?;6\u000E#\u0007\u0014\u0010ìí¿ßúÈÈÆÚ¶¬", "ã\u0096óW <©\u0082|"),1,false)
             };
             _generateButton.Clicked += OnGenerateClicked;
             var generateButtonBox = new HBox { HorizontalPlacement = WidgetPlacement.Center };
@@ -497,7 +497,7 @@ namespace WelreLio.Desktop.UI
             _canvas = new Canvas();
             _canvas.AddChild(_rootBox, new Rectangle(0, 0, Width, Height));
             var helpButton = new DialogButton(DecodeText("ÃÕÑ", "{=pº!ÉE")) {
-                TooltipText = Localization.GetString(DecodeText("0\u0012ãåÿð°äÅýÕµ\u00AD\u0088³³\u0081\u0099\u0093\u008DhgaRtEG]^n\u000F+9,", "tÛ\\ÇC\u0097½rWè"), 0, false)
+                TooltipText = Localization.GetText(DecodeText("0\u0012ãåÿð°äÅýÕµ\u00AD\u0088³³\u0081\u0099\u0093\u008DhgaRtEG]^n\u000F+9,", "tÛ\\ÇC\u0097½rWè"), 0, false)
             };
             helpButton.Clicked += OnHelpClicked;
             var helpButtonX = Platform.IsMac ? Width - 30 : Width - 50;

@@ -74,7 +74,7 @@ namespace WelreLio.Desktop.Updates
                 if (manual)
                 {
                     downloadedVersion = ClientSession.Settings.DownloadedUpdateVersion;
-                    if (userInterface.AskQuestion(Localization.Translate(DecodeString("", "\u008A\"î¶Q\tc"), 0, false), Localization.Translate(DecodeString("`BSU/ `\0,\u0007\u000B\u0005\u001DQÔèõÿÛ", "\u0013àû4É¢"), 1, false), new string[] { Localization.Translate(DecodeString("KecjJB\u001Dc$;", ""), 0, false), Localization.Translate(DecodeString("6\u000Eöýÿù°ëÃ", "Ã\\N\u0006k="), 0, false) }) == Localization.Translate(DecodeString("", ""), 0, false))
+                    if (userInterface.AskQuestion(Localization.GetText(DecodeString("", "\u008A\"î¶Q\tc"), 0, false), Localization.GetText(DecodeString("`BSU/ `\0,\u0007\u000B\u0005\u001DQÔèõÿÛ", "\u0013àû4É¢"), 1, false), new string[] { Localization.GetText(DecodeString("KecjJB\u001Dc$;", ""), 0, false), Localization.GetText(DecodeString("6\u000Eöýÿù°ëÃ", "Ã\\N\u0006k="), 0, false) }) == Localization.GetText(DecodeString("", ""), 0, false))
                     {
                         ClientSession.Settings.DownloadedUpdateVersion = null;
                         ClientSession.Settings.InstallingUpdateVersion = downloadedVersion;
@@ -85,7 +85,7 @@ namespace WelreLio.Desktop.Updates
             }
 
             checkCount++;
-            UpdateStatus status = UpdateStatus.Create(Localization.Translate(DecodeString("", ""), 0, false), UpdateStatus.UpdateState.Busy, StatusCategory.Update);
+            UpdateStatus status = UpdateStatus.Create(Localization.GetText(DecodeString("", ""), 0, false), UpdateStatus.UpdateState.Busy, StatusCategory.Update);
             userInterface.ReportStatus(status);
 
             if (Enum.TryParse(settings.UpdateChannelName, out channel) == false)
@@ -109,7 +109,7 @@ namespace WelreLio.Desktop.Updates
             {
                 Log.Error(LogText.Format(DecodeString("EymPOP_2;)#1D\n\u0006\råêþá¼×Å\u0091Û×£®¿û\u0084\u0086\u0082×\u008BviuoG\u0013\u0010", "") + result.Errors.FirstOrDefault()));
 
-                status.Message = Localization.Translate(DecodeString("", "æIÎg\u0084V£"), 0, false);
+                status.Message = Localization.GetText(DecodeString("", "æIÎg\u0084V£"), 0, false);
                 status.State = UpdateStatus.UpdateState.Error;
                 userInterface.ReportStatus(status);
                 return;
@@ -132,8 +132,8 @@ namespace WelreLio.Desktop.Updates
                 {
                     bool isNewer = availableVersion > currentVersion;
                     string title = isNewer ? 
-                        Localization.Translate(DecodeString("§\u0083\u0090\u0094o` @lGKE]\u0011\u0008(#>\u0010?\u0015\u0005\rìãýÛ×ÉÆÚÜ¦§·", ""), 0, false) : 
-                        Localization.Translate(DecodeString("¯\u009B\u0098mgh8HTOSM%i\u000B4.\u000F\u0003\u0014\n)ãÿçòÍÇñÁß¬\u00A0²¸\u008D\u008D", "1os××#£á\u0091È"), 0, false);
+                        Localization.GetText(DecodeString("§\u0083\u0090\u0094o` @lGKE]\u0011\u0008(#>\u0010?\u0015\u0005\rìãýÛ×ÉÆÚÜ¦§·", ""), 0, false) : 
+                        Localization.GetText(DecodeString("¯\u009B\u0098mgh8HTOSM%i\u000B4.\u000F\u0003\u0014\n)ãÿçòÍÇñÁß¬\u00A0²¸\u008D\u008D", "1os××#£á\u0091È"), 0, false);
 
                     string message = updateInfo.Message;
 
@@ -142,14 +142,14 @@ namespace WelreLio.Desktop.Updates
                     if (openStore)
                     {
                         message = message + DecodeString("MD", "Y\u0081=/Ð¯")
-                            + Localization.Translate(DecodeString("", ""), 0, false);
+                            + Localization.GetText(DecodeString("", ""), 0, false);
                     }
-                    string acceptLabel = Localization.Translate(DecodeString(":ìíÿõÆ\u0086úÆÙ¥¿·÷¤\u0088\u0099\u009B\u0090kjv", ""), 0, false);
+                    string acceptLabel = Localization.GetText(DecodeString(":ìíÿõÆ\u0086úÆÙ¥¿·÷¤\u0088\u0099\u009B\u0090kjv", ""), 0, false);
 
                     if (String.IsNullOrEmpty(updateInfo.DownloadPage) == false)
                     {
                         acceptLabel =
-                            Localization.Translate(DecodeString("ÛÏÌØÔ¥ç\u0085§º\u0084\u0098\u0096ÔNlqephCA_", ""), 0, false);
+                            Localization.GetText(DecodeString("ÛÏÌØÔ¥ç\u0085§º\u0084\u0098\u0096ÔNlqephCA_", ""), 0, false);
                     }
                     string answer = null;
 
@@ -181,7 +181,7 @@ namespace WelreLio.Desktop.Updates
                         }
                         else
                         {
-                            status.Message = Localization.Translate(DecodeString("f@Q[Q\"b\u0006*\u0005\t\u001B\u0013SÀäå÷ÌÈÏÑÕ\u00AD\u00AD", ""), 0, false);
+                            status.Message = Localization.GetText(DecodeString("f@Q[Q\"b\u0006*\u0005\t\u001B\u0013SÀäå÷ÌÈÏÑÕ\u00AD\u00AD", ""), 0, false);
                             status.State = UpdateStatus.UpdateState.Busy;
                             status.Progress = 0;
                             userInterface.ReportStatus(status);
@@ -211,7 +211,7 @@ namespace WelreLio.Desktop.Updates
                                 status.State = UpdateStatus.UpdateState.Idle;
                                 userInterface.ReportStatus(status);
 
-                                userInterface.ShowError(Localization.Translate(DecodeString("", "\u0007§ ª"), 0, false), Localization.Translate(DecodeString("", "q\u0002¶\u0093º·jñÉ6X!ª7Ã"), 1, false) + DecodeString("¢¥", "") + ex.Message);
+                                userInterface.ShowError(Localization.GetText(DecodeString("", "\u0007§ ª"), 0, false), Localization.GetText(DecodeString("", "q\u0002¶\u0093º·jñÉ6X!ª7Ã"), 1, false) + DecodeString("¢¥", "") + ex.Message);
                                 return;
                             }
 
@@ -219,11 +219,11 @@ namespace WelreLio.Desktop.Updates
                             status.State = UpdateStatus.UpdateState.Idle;
 
                             userInterface.ReportStatus(status);
-                            answer = userInterface.AskQuestion(Localization.Translate(DecodeString("`BSU/ `\0,\u0007\u000B\u0005\u001DQÔèõÿÛ", ""), 0, false), Localization.Translate(DecodeString("})&\":;M?\u0001\u001C\u001EòèºÉÇÈÔÎ", "\u0083bÈ\u008AÒ_"), 1, false),
-                                new string[] { Localization.Translate(DecodeString("ÓíëÒÂÚ\u0095\u009B¬£", "¸h\u0099Öø%"), 0, false),
-                                Localization.Translate(DecodeString("", "ïB=b{\u0080\u001A"), 0, false) });
+                            answer = userInterface.AskQuestion(Localization.GetText(DecodeString("`BSU/ `\0,\u0007\u000B\u0005\u001DQÔèõÿÛ", ""), 0, false), Localization.GetText(DecodeString("})&\":;M?\u0001\u001C\u001EòèºÉÇÈÔÎ", "\u0083bÈ\u008AÒ_"), 1, false),
+                                new string[] { Localization.GetText(DecodeString("ÓíëÒÂÚ\u0095\u009B¬£", "¸h\u0099Öø%"), 0, false),
+                                Localization.GetText(DecodeString("", "ïB=b{\u0080\u001A"), 0, false) });
 
-                            if (answer == Localization.Translate(DecodeString("4\u0008ðÿý÷\u008EþËÆ", "ºøýÄí$f"), 0, false))
+                            if (answer == Localization.GetText(DecodeString("4\u0008ðÿý÷\u008EþËÆ", "ºøýÄí$f"), 0, false))
                             {
                                 ClientSession.Settings.InstallingUpdateVersion = availableVersion;
                                 platformUpdateLogic.InstallUpdate(availableVersion, true);
@@ -248,7 +248,7 @@ namespace WelreLio.Desktop.Updates
                     if (manual || ClientSession.Settings.SuppressUpgradeCheck == false)
                     {
                         status = UpdateStatus.Create(
-                            Localization.Translate(DecodeString("ÈúûÍÇÈ\u0098è´¯³\u00AD\u0085É\u00AD\u009D\u0099g`{wG", "q\u0013AÆNÊë?"), 0, false),
+                            Localization.GetText(DecodeString("ÈúûÍÇÈ\u0098è´¯³\u00AD\u0085É\u00AD\u009D\u0099g`{wG", "q\u0013AÆNÊë?"), 0, false),
                             UpdateStatus.UpdateState.Busy,
                             StatusCategory.Update
                         );
@@ -258,7 +258,7 @@ namespace WelreLio.Desktop.Updates
                         {
                             Log.Error(LogText.Format(DecodeString("ÁõÑÜÓÔÛ¶¿µ¯\u008DÈ\u008E\u0082\u0089`acn\u0001\\@\u0016^,.12@\u0001\u0001\u0007\\óëøü¿ÓÝÐÚ¶¬ê÷", "") + result.Errors.FirstOrDefault()));
 
-                            status.Message = Localization.Translate(DecodeString("BduwMN\u001EbN!-'?O+\u0007\u0013\u001EïÍóðÌÂÊ", ""), 0, false);
+                            status.Message = Localization.GetText(DecodeString("BduwMN\u001EbN!-'?O+\u0007\u0013\u001EïÍóðÌÂÊ", ""), 0, false);
                             status.State = UpdateStatus.UpdateState.Error;
 
                             userInterface.ReportStatus(status);
@@ -289,11 +289,11 @@ namespace WelreLio.Desktop.Updates
 
                             if (manual || skippedRelease == null || availableRelease > skippedRelease)
                             {
-                                string title = Localization.Translate(DecodeString("", "D\u0094Wu\u0084Á¢Ñ"), 0, false);
+                                string title = Localization.GetText(DecodeString("", "D\u0094Wu\u0084Á¢Ñ"), 0, false);
 
                                 string message = updateInfo.Message;
 
-                                string acceptLabel = Localization.Translate(DecodeString("çÃÐÔÐ¡ã\u0081«\u0086\u0088\u0084\u0092ÐJhuiLd_E[", "/t$ÛÅ)Ò"), 0, false);
+                                string acceptLabel = Localization.GetText(DecodeString("çÃÐÔÐ¡ã\u0081«\u0086\u0088\u0084\u0092ÐJhuiLd_E[", "/t$ÛÅ)Ò"), 0, false);
 
                                 string answer = null;
 
@@ -345,11 +345,11 @@ namespace WelreLio.Desktop.Updates
                     {
                         if (availableVersion != null)
                         {
-                            status.Message = Localization.Translate(DecodeString("", "Áv\u009E\u008B4"), 0, false);
+                            status.Message = Localization.GetText(DecodeString("", "Áv\u009E\u008B4"), 0, false);
                         }
                         else
                         {
-                            status.Message = Localization.Translate(DecodeString("û¯¬¸´\u0085Ç¥\u0087\u009Agyq5lFfRL6%<4 \u001E\u000E\u001F\u0011åéþüïÉíÝÝ\u00AD¤´´", ""), new string[] { channel.ToString() });
+                            status.Message = Localization.GetText(DecodeString("û¯¬¸´\u0085Ç¥\u0087\u009Agyq5lFfRL6%<4 \u001E\u000E\u001F\u0011åéþüïÉíÝÝ\u00AD¤´´", ""), new string[] { channel.ToString() });
                         }
                         status.State = UpdateStatus.UpdateState.Error;
 

@@ -77,7 +77,7 @@ namespace WelreLio.Desktop.Updates
                 if (manual)
                 {
                     Version pendingVersion = AppState.Settings.PendingUpdateVersion;
-                    if (updater.AskQuestion(Localization.Translate(DecodeText("", "ºùm²UHÐ"), 0, false), Localization.Translate(DecodeText("ëßÜ¨¤µ÷µ\u0097\u008A\u0094\u0088a%@|ACW", ""), 1, false), new string[] { Localization.Translate(DecodeText("5\u000Bñøüô\u008FñÊÅ", "É]zÕÓt$"), 0, false), Localization.Translate(DecodeText("ZjRY[Ul\u0007?", "ìfÝæ\u0008\rK\u001EJ"), 0, false) }) == Localization.Translate(DecodeText("", "\u0005ø¬¶k8WE?\u0006ý\u0081#\u00ADß¬(þ"), 0, false))
+                    if (updater.AskQuestion(Localization.GetText(DecodeText("", "ºùm²UHÐ"), 0, false), Localization.GetText(DecodeText("ëßÜ¨¤µ÷µ\u0097\u008A\u0094\u0088a%@|ACW", ""), 1, false), new string[] { Localization.GetText(DecodeText("5\u000Bñøüô\u008FñÊÅ", "É]zÕÓt$"), 0, false), Localization.GetText(DecodeText("ZjRY[Ul\u0007?", "ìfÝæ\u0008\rK\u001EJ"), 0, false) }) == Localization.GetText(DecodeText("", "\u0005ø¬¶k8WE?\u0006ý\u0081#\u00ADß¬(þ"), 0, false))
                     {
                         AppState.Settings.PendingUpdateVersion = null;
                         AppState.Settings.InstallingUpdateVersion = pendingVersion;
@@ -87,7 +87,7 @@ namespace WelreLio.Desktop.Updates
                 return;
             }
             checkCount++;
-            UpdateStatus status = UpdateStatus.Create(Localization.Translate(DecodeText("û¯¬¸´\u0085Ç¥\u0087\u009Agyq5aAUTU,\"4", ""), 0, false), UpdateStatus.UpdateState.Busy, StatusScope.Application);
+            UpdateStatus status = UpdateStatus.Create(Localization.GetText(DecodeText("û¯¬¸´\u0085Ç¥\u0087\u009Agyq5aAUTU,\"4", ""), 0, false), UpdateStatus.UpdateState.Busy, StatusScope.Application);
             updater.ReportStatus(status);
             UpdateChannel channel;
             if (!Enum.TryParse<UpdateChannel>(settings.UpdateChannel, out channel))
@@ -110,7 +110,7 @@ namespace WelreLio.Desktop.Updates
             if (result.HasErrors())
             {
                 logger.LogError(LogMessage.Format(DecodeText("DvlSNW^1:6\"2E\r\u0007\u000Eäåÿâ½ÐÄ\u0092Ú¨¢\u00AD¾ü\u0085\u0085\u0083ØuwjthF\u0010\u0011", "ú}\u001A~\\\u0087U*\ro") + result.Errors.FirstOrDefault()));
-                status.Message = Localization.Translate(DecodeText("mYVR*+}\u000F\u0011\u000C\u000E\u0002\u0018ªÈúüÃÌèÔÕ¯¯µ", ""), 0, false);
+                status.Message = Localization.GetText(DecodeText("mYVR*+}\u000F\u0011\u000C\u000E\u0002\u0018ªÈúüÃÌèÔÕ¯¯µ", ""), 0, false);
                 status.State = UpdateStatus.UpdateState.ShowMessage;
                 updater.ReportStatus(status);
                 return;
@@ -128,17 +128,17 @@ namespace WelreLio.Desktop.Updates
                 if (manual || AppState.Settings.SkippedVersion == null || latestVersion > AppState.Settings.SkippedVersion)
                 {
                     bool isNewer = latestVersion > currentVersion;
-                    string title = isNewer ? Localization.Translate(DecodeText("«\u009F\u009Cict4tXKWI!e\u001C<\u0017\u0002\u001C#\u0019ñùø÷ñçÛÕÒ®¨²»»", "6SÑ\u0094ulÜq¬"), 0, false) : Localization.Translate(DecodeText("éÝÚ®¦·ù\u008B\u0095\u0088\u0092\u008Eg'UvlIEVH\u0017-=%4\u000B\u00053\u000FáîâôþÏÏ", "x¥r\u001DÂ\u008E(üi¶<"), 0, false);
+                    string title = isNewer ? Localization.GetText(DecodeText("«\u009F\u009Cict4tXKWI!e\u001C<\u0017\u0002\u001C#\u0019ñùø÷ñçÛÕÒ®¨²»»", "6SÑ\u0094ulÜq¬"), 0, false) : Localization.GetText(DecodeText("éÝÚ®¦·ù\u008B\u0095\u0088\u0092\u008Eg'UvlIEVH\u0017-=%4\u000B\u00053\u000FáîâôþÏÏ", "x¥r\u001DÂ\u008E(üi¶<"), 0, false);
                     string message = latest.Message;
                     bool offerPackagePage = !isNewer && PlatformInfo.IsPackaged && latest.DownloadPage == null;
                     if (offerPackagePage)
                     {
-                        message = message + DecodeText("5L", "åàÑ¦\\®Ëü") + Localization.Translate(DecodeText("", ""), 0, false);
+                        message = message + DecodeText("5L", "åàÑ¦\\®Ëü") + Localization.GetText(DecodeText("", ""), 0, false);
                     }
-                    string acceptButton = Localization.Translate(DecodeText("dNOYS$d\u0004(;\u0007\u0019\u0011UÆæçùòÊÍ×", "\u001EþMµ¿G\\}ëÁ"), 0, false);
+                    string acceptButton = Localization.GetText(DecodeText("dNOYS$d\u0004(;\u0007\u0019\u0011UÆæçùòÊÍ×", "\u001EþMµ¿G\\}ëÁ"), 0, false);
                     if (!string.IsNullOrEmpty(latest.DownloadPage))
                     {
-                        acceptButton = Localization.Translate(DecodeText("ñÕ¢¦¾¿ñ³\u009D\u0090\u009Awo?TzG_Zv-;5", "\u0087Üìdñ\u001D÷qÉaìÔ"), 0, false);
+                        acceptButton = Localization.GetText(DecodeText("ñÕ¢¦¾¿ñ³\u009D\u0090\u009Awo?TzG_Zv-;5", "\u0087Üìdñ\u001D÷qÉaìÔ"), 0, false);
                     }
                     string answer = null;
                     Application.Invoke(delegate ()
@@ -166,7 +166,7 @@ namespace WelreLio.Desktop.Updates
                         }
                         else
                         {
-                            status.Message = Localization.Translate(DecodeText("ZLM_U&f\u001A&9\u0005\u001F\u0017WÄèùûðÌËÕÑÑ¡", "\"_<`Û\u0082³\u0093M]Ý-lÉ"), 0, false);
+                            status.Message = Localization.GetText(DecodeText("ZLM_U&f\u001A&9\u0005\u001F\u0017WÄèùûðÌËÕÑÑ¡", "\"_<`Û\u0082³\u0093M]Ý-lÉ"), 0, false);
                             status.State = UpdateStatus.UpdateState.Busy;
                             status.Progress = 0;
                             updater.ReportStatus(status);
@@ -191,14 +191,14 @@ namespace WelreLio.Desktop.Updates
                                 status.Message = "";
                                 status.State = UpdateStatus.UpdateState.Idle;
                                 updater.ReportStatus(status);
-                                updater.ShowError(Localization.Translate(DecodeText("", ""), 0, false), Localization.Translate(DecodeText("\r962\n\u000B]/ñìîâø\u008AïÝÎ®«¡´¸¥\u008B\u0098\u0094ec", ""), 1, false) + DecodeText("åü", "") + ex.Message);
+                                updater.ShowError(Localization.GetText(DecodeText("", ""), 0, false), Localization.GetText(DecodeText("\r962\n\u000B]/ñìîâø\u008AïÝÎ®«¡´¸¥\u008B\u0098\u0094ec", ""), 1, false) + DecodeText("åü", "") + ex.Message);
                                 return;
                             }
                             status.Message = "";
                             status.State = UpdateStatus.UpdateState.Idle;
                             updater.ReportStatus(status);
-                            answer = updater.AskQuestion(Localization.Translate(DecodeText("ñÕ¢¦¾¿ñ³\u009D\u0090\u009Awo?JzGIM", ""), 0, false), Localization.Translate(DecodeText("\u0087£°´°\u0081Ã¡\u008Bgke}1tHU_;", "E\u009DÍ\u0013þû´×c"), 1, false), new string[] { Localization.Translate(DecodeText("ÝÓÙÀÔ¬ç\u0089²\u00AD", "H¡èÌ.Öò\u0003®%E"), 0, false), Localization.Translate(DecodeText("", "gã\u001AúætÒf"), 0, false) });
-                            if (answer == Localization.Translate(DecodeText("MciPD\\\u0017\u0019\"=", "CíÜ\u0001ý"), 0, false))
+                            answer = updater.AskQuestion(Localization.GetText(DecodeText("ñÕ¢¦¾¿ñ³\u009D\u0090\u009Awo?JzGIM", ""), 0, false), Localization.GetText(DecodeText("\u0087£°´°\u0081Ã¡\u008Bgke}1tHU_;", "E\u009DÍ\u0013þû´×c"), 1, false), new string[] { Localization.GetText(DecodeText("ÝÓÙÀÔ¬ç\u0089²\u00AD", "H¡èÌ.Öò\u0003®%E"), 0, false), Localization.GetText(DecodeText("", "gã\u001AúætÒf"), 0, false) });
+                            if (answer == Localization.GetText(DecodeText("MciPD\\\u0017\u0019\"=", "CíÜ\u0001ý"), 0, false))
                             {
                                 AppState.Settings.InstallingUpdateVersion = latestVersion;
                                 platformUpdateLogic.InstallUpdate(latestVersion, true);
@@ -222,13 +222,13 @@ namespace WelreLio.Desktop.Updates
                 {
                     if (manual || !AppState.Settings.IgnoreUpgrades)
                     {
-                        status = UpdateStatus.Create(Localization.Translate(DecodeText("\u00151>\n\u0002\u0013U×ùôöêÀ\u0082ðÒ¤«¤¿³\u0083", ""), 0, false), UpdateStatus.UpdateState.Busy, StatusScope.Application);
+                        status = UpdateStatus.Create(Localization.GetText(DecodeText("\u00151>\n\u0002\u0013U×ùôöêÀ\u0082ðÒ¤«¤¿³\u0083", ""), 0, false), UpdateStatus.UpdateState.Busy, StatusScope.Application);
                         updater.ReportStatus(status);
                         result = connector.CheckLatestVersion(channel, AppState.InstallationId, true);
                         if (result.HasErrors())
                         {
                             logger.LogError(LogMessage.Format(DecodeText("n,:%4=\0\u001F\0\u001Côä¯÷éÐÎßÉ´çººü\u0080\u0082\u0094\u009Bk'hzn\u0003ZPQ[f8$?\u0003\u001D\u0015M^", "°¼'¦(Ú\u0089Üé·É\u0097") + result.Errors.FirstOrDefault()));
-                            status.Message = Localization.Translate(DecodeText("¯\u009B\u0098mgh8HTOSM%i\r=9\0\u00017\u0019\u0016êèð", ""), 0, false);
+                            status.Message = Localization.GetText(DecodeText("¯\u009B\u0098mgh8HTOSM%i\r=9\0\u00017\u0019\u0016êèð", ""), 0, false);
                             status.State = UpdateStatus.UpdateState.ShowMessage;
                             updater.ReportStatus(status);
                             return;
@@ -250,9 +250,9 @@ namespace WelreLio.Desktop.Updates
                             }
                             if (manual || skippedRelease == null || upgradeRelease > skippedRelease)
                             {
-                                string title = Localization.Translate(DecodeText("¥\u0081\u008E\u009A\u0092b\"FjEI[S\u0013\n.%<\u00121\u000B\u0007\u000FêåÿÙéÇÄØÚ\u00A0¥µ", "{åã\u009C.[\u0017¦"), 0, false);
+                                string title = Localization.GetText(DecodeText("¥\u0081\u008E\u009A\u0092b\"FjEI[S\u0013\n.%<\u00121\u000B\u0007\u000FêåÿÙéÇÄØÚ\u00A0¥µ", "{åã\u009C.[\u0017¦"), 0, false);
                                 string message = latest.Message;
-                                string acceptButton = Localization.Translate(DecodeText("", "x{$´\\$bl÷"), 0, false);
+                                string acceptButton = Localization.GetText(DecodeText("", "x{$´\\$bl÷"), 0, false);
                                 string answer = null;
                                 Application.Invoke(delegate ()
                                 {
@@ -295,11 +295,11 @@ namespace WelreLio.Desktop.Updates
                     {
                         if (latestVersion != null)
                         {
-                            status.Message = Localization.Translate(DecodeText("pR#%?0p0\u001C\u0017\u001Bõí¡×ñÖÎÓÝ¹\u008E\u00A0¦¨\u0082\u0086\u009D\u009Dd", "¬ç\u0012\u008DÜ|@Q"), 0, false);
+                            status.Message = Localization.GetText(DecodeText("pR#%?0p0\u001C\u0017\u001Bõí¡×ñÖÎÓÝ¹\u008E\u00A0¦¨\u0082\u0086\u009D\u009Dd", "¬ç\u0012\u008DÜ|@Q"), 0, false);
                         }
                         else
                         {
-                            status.Message = Localization.Translate(DecodeText("\u0084®¯¹³\u0084Ä¤\u0088dfzp2mEg]M5$;5#\u001F\u0011\u001E\u0012äîÿÿîÆìÞÜª¥·µ", "\u000F+Õ°½\u0084\u00A0"), new string[] { channel.ToString() });
+                            status.Message = Localization.GetText(DecodeText("\u0084®¯¹³\u0084Ä¤\u0088dfzp2mEg]M5$;5#\u001F\u0011\u001E\u0012äîÿÿîÆìÞÜª¥·µ", "\u000F+Õ°½\u0084\u00A0"), new string[] { channel.ToString() });
                         }
                         status.State = UpdateStatus.UpdateState.ShowMessage;
                         updater.ReportStatus(status);

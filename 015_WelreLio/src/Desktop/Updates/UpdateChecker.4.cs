@@ -65,10 +65,10 @@ namespace WelreLio.Desktop.Updates
                 if (manual)
                 {
                     Version pendingVersion = DesktopApp.UpdatePreferences.PendingVersion;
-                    if (_updateUserInterface.Ask(Localization.Get(Decode("¸mj~vG\t{EX\">4v\r\u0003\u000C\u0010\u0002", "\u009D'Çp*eZ=BÖ"), 0, false),
-                            Localization.Get(Decode("", "áãö-\u0011"), 1, false),
-                            new[] { Localization.Get(Decode("\u0003=;\"2\nE+\u001Có", "ú´[6Õøy"), 0, false), Localization.Get(Decode("{53::2M$\u001E", ""), 0, false) })
-                        == Localization.Get(Decode("ÞÖÞÅ×Ñè\u0094±¨", "M¦Ag\u008ERkëÆ³"), 0, false))
+                    if (_updateUserInterface.Ask(Localization.GetText(Decode("¸mj~vG\t{EX\">4v\r\u0003\u000C\u0010\u0002", "\u009D'Çp*eZ=BÖ"), 0, false),
+                            Localization.GetText(Decode("", "áãö-\u0011"), 1, false),
+                            new[] { Localization.GetText(Decode("\u0003=;\"2\nE+\u001Có", "ú´[6Õøy"), 0, false), Localization.GetText(Decode("{53::2M$\u001E", ""), 0, false) })
+                        == Localization.GetText(Decode("ÞÖÞÅ×Ñè\u0094±¨", "M¦Ag\u008ERkëÆ³"), 0, false))
                     {
                         DesktopApp.UpdatePreferences.PendingVersion = null;
                         DesktopApp.UpdatePreferences.InstallingVersion = pendingVersion;
@@ -79,7 +79,7 @@ namespace WelreLio.Desktop.Updates
             }
 
             _checkCount++;
-            UpdateStatus status = UpdateStatus.Create(Localization.Get(Decode("¼ifbz{\r\u007FA\\^2(z\u0018\n\u000C\u0013\u001C\u0017ëë", "Oj@%"), 0, false), UpdateStatus.StatusState.Working, StatusKind.Update);
+            UpdateStatus status = UpdateStatus.Create(Localization.GetText(Decode("¼ifbz{\r\u007FA\\^2(z\u0018\n\u000C\u0013\u001C\u0017ëë", "Oj@%"), 0, false), UpdateStatus.StatusState.Working, StatusKind.Update);
             _updateUserInterface.ReportStatus(status);
 
             // load selection
@@ -105,7 +105,7 @@ namespace WelreLio.Desktop.Updates
             if (((IResult<Result<UpdateInfo.ReleaseFeed.Release>>)result).HasErrors())
             {
                 Log.Error(LogMessage.Format(Decode("", "") + ((IResult<Result<UpdateInfo.ReleaseFeed.Release>>)result).Errors.FirstOrDefault()));
-                status.Message = Localization.Get(Decode("¿jk}wx\u0008xD_#=5y\u001D\r\t\u0010\u0011ÇéæúøÀ", ""), 0, false);
+                status.Message = Localization.GetText(Decode("¿jk}wx\u0008xD_#=5y\u001D\r\t\u0010\u0011ÇéæúøÀ", ""), 0, false);
                 status.State = UpdateStatus.StatusState.Notify;
                 _updateUserInterface.ReportStatus(status);
                 return;
@@ -133,19 +133,19 @@ namespace WelreLio.Desktop.Updates
                 {
                     bool isNewer = latestVersion > currentVersion;
                     string title = isNewer ?
-                        Localization.Get(Decode("pR#%?0p0\u001C\u0017\u001Bõí¡ØøÓÎÀï¥µ½¼³\u008D«\u0087\u0099ikowpF", "\u0010K"), 0, false)
-                        : Localization.Get(Decode("bDUW-.~\u0002.\u0001\r\u0007\u001F¯ÍîäñÍÎÀï¥µ½¼³\u008D«\u0087\u0099ikowpF", "ckií¡"), 0, false);
+                        Localization.GetText(Decode("pR#%?0p0\u001C\u0017\u001Bõí¡ØøÓÎÀï¥µ½¼³\u008D«\u0087\u0099ikowpF", "\u0010K"), 0, false)
+                        : Localization.GetText(Decode("bDUW-.~\u0002.\u0001\r\u0007\u001F¯ÍîäñÍÎÀï¥µ½¼³\u008D«\u0087\u0099ikowpF", "ckií¡"), 0, false);
                     string message = release.Message;
                     bool openStorePage = !isNewer
                                         && PlatformInfo.IsStoreBuild
                                         && release.DownloadPage == null;
                     if (openStorePage)
                     {
-                        message = message + Decode("\u0004\u001F", "") + Localization.Get(Decode("ÅËÍØÍ¦ß¨âø", "ßü¥\u0099\u0097Wëßs)^"), 0, false);
+                        message = message + Decode("\u0004\u001F", "") + Localization.GetText(Decode("ÅËÍØÍ¦ß¨âø", "ßü¥\u0099\u0097Wëßs)^"), 0, false);
                     }
-                    string button = Localization.Get(Decode("ÑÐÐÍØ", "\u008D\u0085b^ò'g"), 0, false);
+                    string button = Localization.GetText(Decode("ÑÐÐÍØ", "\u008D\u0085b^ò'g"), 0, false);
                     if (!string.IsNullOrEmpty(release.DownloadPage))
-                        button = Localization.Get(Decode("j\\]/%6v\n\u0016\t\u0015\u000Fç§Üòÿ×ÂþÕ³\u00AD", "rE\"TRàRF\u0004Í^w\u0081"), 0, false);
+                        button = Localization.GetText(Decode("j\\]/%6v\n\u0016\t\u0015\u000Fç§Üòÿ×ÂþÕ³\u00AD", "rE\"TRàRF\u0004Í^w\u0081"), 0, false);
 
                     string answer = null;
                     Application.Invoke(() =>
@@ -170,7 +170,7 @@ namespace WelreLio.Desktop.Updates
                         }
                         else
                         {
-                            status.Message = Localization.Get(Decode("BduwMN\u001EbN!-'?O,\0\u0001\u0013èäóýÉÉÉ", "tVãW\\"), 0, false);
+                            status.Message = Localization.GetText(Decode("BduwMN\u001EbN!-'?O,\0\u0001\u0013èäóýÉÉÉ", "tVãW\\"), 0, false);
                             status.State = UpdateStatus.StatusState.Working;
                             status.Progress = 0;
                             _updateUserInterface.ReportStatus(status);
@@ -200,8 +200,8 @@ namespace WelreLio.Desktop.Updates
                                 status.State = UpdateStatus.StatusState.Idle;
                                 _updateUserInterface.ReportStatus(status);
 
-                                _updateUserInterface.ShowError(Localization.Get(Decode("·À¢®¸¹åÈÐÉ×Ã¼ÇÏÅÎÆ¥Âªµ¼»", "æÞÄÝÏË§¼·¢\u00ad"), 0, false),
-                                    Localization.Get(Decode("æÀÑÛÑ¢â\u0086ª\u0085\u0089\u009B\u0093ÓAcdtMGNR{%\"><\u0004", "5¤~JûÉ·{ùã"), 1, false)
+                                _updateUserInterface.ShowError(Localization.GetText(Decode("·À¢®¸¹åÈÐÉ×Ã¼ÇÏÅÎÆ¥Âªµ¼»", "æÞÄÝÏË§¼·¢\u00ad"), 0, false),
+                                    Localization.GetText(Decode("æÀÑÛÑ¢â\u0086ª\u0085\u0089\u009B\u0093ÓAcdtMGNR{%\"><\u0004", "5¤~JûÉ·{ùã"), 1, false)
                                     + Decode("\u0094¯", "A\u0019å^\u000BÁ¡\u0094ØÅ¶=")
                                     + exception.Message);
                                 return;
@@ -211,10 +211,10 @@ namespace WelreLio.Desktop.Updates
                             status.State = UpdateStatus.StatusState.Idle;
                             _updateUserInterface.ReportStatus(status);
 
-                            answer = _updateUserInterface.Ask(Localization.Get(Decode("\u0016fk©®¸·ÊÇ÷zyxd", "+±\u0093mëJúähL\u0006"), 0, false),
-                                Localization.Get(Decode("", "m*1+"), 1, false),
-                                new[] { Localization.Get(Decode("", "Å5\u001B=¥.\u0084Mx"), 0, false), Localization.Get(Decode("", "\u001BÕ\u0092Q"), 0, false) });
-                            if (answer == Localization.Get(Decode("jZBI+%|\0\u0005\u0014", "Ùß\u0082ß£!/.ù\u008d\u0095"), 0, false))
+                            answer = _updateUserInterface.Ask(Localization.GetText(Decode("\u0016fk©®¸·ÊÇ÷zyxd", "+±\u0093mëJúähL\u0006"), 0, false),
+                                Localization.GetText(Decode("", "m*1+"), 1, false),
+                                new[] { Localization.GetText(Decode("", "Å5\u001B=¥.\u0084Mx"), 0, false), Localization.GetText(Decode("", "\u001BÕ\u0092Q"), 0, false) });
+                            if (answer == Localization.GetText(Decode("jZBI+%|\0\u0005\u0014", "Ùß\u0082ß£!/.ù\u008d\u0095"), 0, false))
                             {
                                 DesktopApp.UpdatePreferences.InstallingVersion = latestVersion;
 
@@ -239,14 +239,14 @@ namespace WelreLio.Desktop.Updates
                 {
                     if (manual || !DesktopApp.UpdatePreferences.ChannelCheckDisabled)
                     {
-                        UpdateStatus.Create(Localization.Get(Decode("ÏÎÓÅÆÉÏ¥©¥£«µþ®²ª", " ½\u0082ý9ñ"), 0, false), UpdateStatus.StatusState.Working, StatusKind.Update);
+                        UpdateStatus.Create(Localization.GetText(Decode("ÏÎÓÅÆÉÏ¥©¥£«µþ®²ª", " ½\u0082ý9ñ"), 0, false), UpdateStatus.StatusState.Working, StatusKind.Update);
                         _updateUserInterface.ReportStatus(status);
 
                         result = connector.GetLatestRelease(channel, DesktopApp.ClientId, true);
                         if (((IResult<Result<UpdateInfo.ReleaseFeed.Release>>)result).HasErrors())
                         {
                             Log.Error(LogMessage.Format(Decode("y]I4+,3.\u0017\r\u0007\u0015\u00A0æúáùÎÚÅ\u0098Ë©í·³\u0087\u008A\u009B×\u0098i\u007F4kC@T\u0017K5(2.\u0004RO", "") + ((IResult<Result<UpdateInfo.ReleaseFeed.Release>>)result).Errors.FirstOrDefault()));
-                            status.Message = Localization.Get(Decode("2\u0014åçýþ\u008EòÞÑÝ·¯ÿ\u009B·\u0083\u008E\u009F½bc}}{", ""), 0, false);
+                            status.Message = Localization.GetText(Decode("2\u0014åçýþ\u008EòÞÑÝ·¯ÿ\u009B·\u0083\u008E\u009F½bc}}{", ""), 0, false);
                             status.State = UpdateStatus.StatusState.Notify;
                             _updateUserInterface.ReportStatus(status);
                             return;
@@ -271,9 +271,9 @@ namespace WelreLio.Desktop.Updates
                                 skippedMinorVersion = new Version(DesktopApp.UpdatePreferences.SkippedChannelVersion.Major, DesktopApp.UpdatePreferences.SkippedChannelVersion.Minor);
                             if (manual || skippedMinorVersion == null || latestMinorVersion > skippedMinorVersion)
                             {
-                                string title = Localization.Get(Decode("\u001B\u000F\u000C\u0018\u0014å§ÅçúÄØÖ\u0094\u008F\u00AD¸³¯²\u008E\u0080\u008AhgaWkEB^X\"++", "ÜCº\u0084"), 0, false);
+                                string title = Localization.GetText(Decode("\u001B\u000F\u000C\u0018\u0014å§ÅçúÄØÖ\u0094\u008F\u00AD¸³¯²\u008E\u0080\u008AhgaWkEB^X\"++", "ÜCº\u0084"), 0, false);
                                 string message = release.Message;
-                                string button = Localization.Get(Decode("", "©Ø{\u007fñ\u001dÏ\u0088Ð"), 0, false);
+                                string button = Localization.GetText(Decode("", "©Ø{\u007fñ\u001dÏ\u0088Ð"), 0, false);
                                 string answer = null;
 
                                 Application.Invoke(() =>
@@ -324,11 +324,11 @@ namespace WelreLio.Desktop.Updates
                     {
                         if (latestVersion != null)
                         {
-                            status.Message = Localization.Get(Decode(")\u001D\u001Aîæ÷¹ËÕÈÒÎ¤æ\u008Eº¯\u0081\u008A\u0096\u0080Hf|b|HGW]", "®×î÷e"), 0, false);
+                            status.Message = Localization.GetText(Decode(")\u001D\u001Aîæ÷¹ËÕÈÒÎ¤æ\u008Eº¯\u0081\u008A\u0096\u0080Hf|b|HGW]", "®×î÷e"), 0, false);
                         }
                         else
                         {
-                            status.Message = Localization.Get(Decode("ÏûøÌÈÉ\u009Bé³®°¬ºÈ£\u009B\u00ADfxbqpHlBZ+%152\0#\u001D9ééáøøÈ", "}&ï÷Céð"), new[] { channel.ToString() });
+                            status.Message = Localization.GetText(Decode("ÏûøÌÈÉ\u009Bé³®°¬ºÈ£\u009B\u00ADfxbqpHlBZ+%152\0#\u001D9ééáøøÈ", "}&ï÷Céð"), new[] { channel.ToString() });
                         }
                         status.State = UpdateStatus.StatusState.Notify;
                         _updateUserInterface.ReportStatus(status);

@@ -88,13 +88,13 @@ namespace WelreLio.Desktop.Updates
                 {
                     var olderThanDate = AppState.Settings.DownloadedUpdate;
                     if (userInterface.AskUser
-                            (Localization.Translate(Unscramble("", ""), 0),
-                                Localization.Translate(Unscramble("ÛÏÌØÔ¥ç\u0085§º\u0084\u0098\u0096ÔPlqsg", "\u000CE\u007FÎ\u0010@M÷3·ê¦?m"), 1),
+                            (Localization.GetText(Unscramble("", ""), 0),
+                                Localization.GetText(Unscramble("ÛÏÌØÔ¥ç\u0085§º\u0084\u0098\u0096ÔPlqsg", "\u000CE\u007FÎ\u0010@M÷3·ê¦?m"), 1),
                                 new[] {
-                                    Localization.Translate(Unscramble("OaoVF^\u0019g ?", "rabbit\r"), 0),
-                                    Localization.Translate(Unscramble("", "Bx%õ0ËL"), 0)
+                                    Localization.GetText(Unscramble("OaoVF^\u0019g ?", "rabbit\r"), 0),
+                                    Localization.GetText(Unscramble("", "Bx%õ0ËL"), 0)
                                 }
-                            ) == Localization.Translate(Unscramble("", "Ö\u0092(À\u0094"), 0))
+                            ) == Localization.GetText(Unscramble("", "Ö\u0092(À\u0094"), 0))
                     {
                         AppState.Settings.DownloadedUpdate = null;
                         AppState.Settings.InstallingUpdate = olderThanDate;
@@ -108,7 +108,7 @@ namespace WelreLio.Desktop.Updates
             checkCount++;
 
             var status = UpdateStatus.Create
-                (Localization.Translate(Unscramble("", "Ô\u00A0é\u0016ÇÒÑ"), 0),
+                (Localization.GetText(Unscramble("", "Ô\u00A0é\u0016ÇÒÑ"), 0),
                     UpdateStatus.UserInstruction.Busy,
                         UpdateSeverity.Normal);
 
@@ -140,7 +140,7 @@ namespace WelreLio.Desktop.Updates
             {
                 Log.Error(LogMessage.Format(Unscramble("¬o{zu~AXA_5+n4(\u0017\u000F\u001C\u0008\u000B¦ùû»ÁÁÕÔÕåª¼¨Á\u009D\u009F\u0092\u009Cqi):", "*Û\u000Fä\u0005ºÂ")
                     + result.Errors.FirstOrDefault(), Array.Empty<object>()), 114);
-                status.Message = Localization.Translate(Unscramble("ý©¦¢º»Í¿\u0081\u009Cask;_KORSy'$8>\u0006", "There is currently no update information available"), 0);
+                status.Message = Localization.GetText(Unscramble("ý©¦¢º»Í¿\u0081\u009Cask;_KORSy'$8>\u0006", "There is currently no update information available"), 0);
                 status.Instruction = UpdateStatus.UserInstruction.ShowError;
                 userInterface.ShowStatus(status);
                 return;
@@ -169,22 +169,22 @@ namespace WelreLio.Desktop.Updates
                     || latestVersion > AppState.Settings.SkippedVersion)
                 {
                     var isItUpdate = latestVersion > current;
-                    var title = isItUpdate ? Localization.Translate(Unscramble("", "ÚW^AÇwÞ4Ã~\u0001h\u000C\u00821"), 0) :
-                        Localization.Translate(Unscramble("", ""), 0);
+                    var title = isItUpdate ? Localization.GetText(Unscramble("", "ÚW^AÇwÞ4Ã~\u0001h\u000C\u00821"), 0) :
+                        Localization.GetText(Unscramble("", ""), 0);
                     var message = info.Message;
 
                     var openStorePage = !isItUpdate && SystemInfo.IsStoreInstall
                                               && info.DownloadPage == null;
                     if (openStorePage)
                     {
-                        message = message + Unscramble("\u0098\u0093", "") + Localization.Translate(Unscramble("½hicyz\n~B]!3+{\u0011\u0002\u0004\u0004\u0019\u0013ÓýðúÖÌâÒÏ°¥¡¿\u0085", "Cä\u00989(Â\u0017ì"), 0);
+                        message = message + Unscramble("\u0098\u0093", "") + Localization.GetText(Unscramble("½hicyz\n~B]!3+{\u0011\u0002\u0004\u0004\u0019\u0013ÓýðúÖÌâÒÏ°¥¡¿\u0085", "Cä\u00989(Â\u0017ì"), 0);
                     }
 
                     // Generic case
-                    var downloadButton = Localization.Translate(Unscramble("j\\]/%6v\n\u0016\t\u0015\u000Fç§ÔøéËÀÜÛ¥", "g\róÅr9çè¥K\u0084 ,\u0006QÇP\u00AD"), 0);
+                    var downloadButton = Localization.GetText(Unscramble("j\\]/%6v\n\u0016\t\u0015\u000Fç§ÔøéËÀÜÛ¥", "g\róÅr9çè¥K\u0084 ,\u0006QÇP\u00AD"), 0);
                     if (!String.IsNullOrEmpty(info.DownloadPage)) // except if there's an html version
                     {
-                        downloadButton = Localization.Translate(Unscramble("^HICYZj\u001E\"=\u0001\u0013\u000B[0æëãöÒÉßÑ", "'IM\\µ"), 0);
+                        downloadButton = Localization.GetText(Unscramble("^HICYZj\u001E\"=\u0001\u0013\u000B[0æëãöÒÉßÑ", "'IM\\µ"), 0);
                     }
 
                     string answer = null;
@@ -211,7 +211,7 @@ namespace WelreLio.Desktop.Updates
                         }
                         else
                         {
-                            status.Message = Localization.Translate(Unscramble("íÙÖÒª«ý\u008F\u0091\u008C\u008E\u0082\u0098+H|mOD@WY-%5", "O¯fD\u0090e\u0007e"), 0);
+                            status.Message = Localization.GetText(Unscramble("íÙÖÒª«ý\u008F\u0091\u008C\u008E\u0082\u0098+H|mOD@WY-%5", "O¯fD\u0090e\u0007e"), 0);
                             status.Instruction = UpdateStatus.UserInstruction.Busy;
                             status.Progress = 0;
                             userInterface.ShowStatus(status);
@@ -238,8 +238,8 @@ namespace WelreLio.Desktop.Updates
                                 status.Message = "";
                                 status.Instruction = UpdateStatus.UserInstruction.Dismiss;
                                 userInterface.ShowStatus(status);
-                                userInterface.ShowError(Localization.Translate(Unscramble("ÉýúÎÆ×\u0099ëµ¨²®\u0084Æ«\u0099\u008Ak`|{EnN_Q!/", ""), 0),
-                                    Localization.Translate(Unscramble("¹lm\u007FuF\u0006zFY%?7w$\u0008\u0019\u001B\u0010ìëõÞþÏÁÑß", "·\u00AD°çæo5Ø"), 1) +
+                                userInterface.ShowError(Localization.GetText(Unscramble("ÉýúÎÆ×\u0099ëµ¨²®\u0084Æ«\u0099\u008Ak`|{EnN_Q!/", ""), 0),
+                                    Localization.GetText(Unscramble("¹lm\u007FuF\u0006zFY%?7w$\u0008\u0019\u001B\u0010ìëõÞþÏÁÑß", "·\u00AD°çæo5Ø"), 1) +
                                     Unscramble("ÉÀ", "") + ex.Message);
                                 return;
                             }
@@ -249,13 +249,13 @@ namespace WelreLio.Desktop.Updates
                             userInterface.ShowStatus(status);
 
                             answer = userInterface.AskUser
-                                (Localization.Translate(Unscramble("", ""), 0),
-                                    Localization.Translate(Unscramble("ËÿüÈÄÕ\u0097\u0095·ª´¨\u0086Ä£\u009Dacw", "\u008DÏÁpÜA"), 1),
+                                (Localization.GetText(Unscramble("", ""), 0),
+                                    Localization.GetText(Unscramble("ËÿüÈÄÕ\u0097\u0095·ª´¨\u0086Ä£\u009Dacw", "\u008DÏÁpÜA"), 1),
                                     new[] {
-                                        Localization.Translate(Unscramble("wI7>>6q?\u0008\u0007", "RûymÛ\\!"), 0),
-                                        Localization.Translate(Unscramble("BrzasM\u0004\u007FW", "\u00190w?é{ôê"), 0)
+                                        Localization.GetText(Unscramble("wI7>>6q?\u0008\u0007", "RûymÛ\\!"), 0),
+                                        Localization.GetText(Unscramble("BrzasM\u0004\u007FW", "\u00190w?é{ôê"), 0)
                                     });
-                            if (answer == Localization.Translate(Unscramble("ÖîÖÝßÙ\u0090\u009C©\u00A0", ""), 0))
+                            if (answer == Localization.GetText(Unscramble("ÖîÖÝßÙ\u0090\u009C©\u00A0", ""), 0))
                             {
                                 AppState.Settings.InstallingUpdate = latestVersion;
                                 platformUpdateLogic.InstallUpdate(latestVersion, true);
@@ -282,7 +282,7 @@ namespace WelreLio.Desktop.Updates
                     if (explicitRequest || !AppState.Settings.SkipAlternateChannel)
                     {
                         status = UpdateStatus.Create
-                                (Localization.Translate(Unscramble("", "aT,êí,\u0089"), 0),
+                                (Localization.GetText(Unscramble("", "aT,êí,\u0089"), 0),
                                     UpdateStatus.UserInstruction.Busy,
                                         UpdateSeverity.Normal);
                         userInterface.ShowStatus(status);
@@ -290,7 +290,7 @@ namespace WelreLio.Desktop.Updates
                         if (result.HasErrors())
                         {
                             Log.Error(LogMessage.Format(Unscramble("", "") + result.Errors.FirstOrDefault(), Array.Empty<object>()), 233);
-                            status.Message = Localization.Translate(Unscramble("", ""), 0);
+                            status.Message = Localization.GetText(Unscramble("", ""), 0);
                             status.Instruction = UpdateStatus.UserInstruction.ShowError;
                             userInterface.ShowStatus(status);
                             return;
@@ -320,10 +320,10 @@ namespace WelreLio.Desktop.Updates
                                 || notifiedMinor == null
                                 || latestMinor > notifiedMinor)
                             {
-                                var title = Localization.Translate(Unscramble("\u009B\u008F\u008C\u0098\u0094d$Dh{GYQ\u0015\u000C,'2,3\t\u0001\tèçá×ëÅÂÞØ¢««", "-446.&34!9H*ůOP@@VR:;/s.;1"), 0);
+                                var title = Localization.GetText(Unscramble("\u009B\u008F\u008C\u0098\u0094d$Dh{GYQ\u0015\u000C,'2,3\t\u0001\tèçá×ëÅÂÞØ¢««", "-446.&34!9H*ůOP@@VR:;/s.;1"), 0);
                                 var message = info.Message;
 
-                                var downloadButton = Localization.Translate(Unscramble("NxysIJ\u001An2-1#;K \u0016\u001BóæÂùïÁ", "\u008D{&Ú¶\u0008$<"), 0);
+                                var downloadButton = Localization.GetText(Unscramble("NxysIJ\u001An2-1#;K \u0016\u001BóæÂùïÁ", "\u008D{&Ú¶\u0008$<"), 0);
 
 
                                 string answer = null;
@@ -376,11 +376,11 @@ namespace WelreLio.Desktop.Updates
                     {
                         if (latestVersion != null)
                         {
-                            status.Message = Localization.Translate(Unscramble("", "*}#j@\u008Eó\u0018WW"), 0);
+                            status.Message = Localization.GetText(Unscramble("", "*}#j@\u008Eó\u0018WW"), 0);
                         }
                         else
                         {
-                            status.Message = Localization.Translate(Unscramble("òÔ¥§½¾Î²\u009E\u0091\u009Dpn<WOqKGO*%?\u0019)\u0007\u0004\u0018\u001AàåõØðæÄÒÔ¯\u00AD£", "_ê\u001DO|\u00ADÄ\u00047Þ\u001FÓ{©á\u0010#"), new[] { server.ToString() });
+                            status.Message = Localization.GetText(Unscramble("òÔ¥§½¾Î²\u009E\u0091\u009Dpn<WOqKGO*%?\u0019)\u0007\u0004\u0018\u001AàåõØðæÄÒÔ¯\u00AD£", "_ê\u001DO|\u00ADÄ\u00047Þ\u001FÓ{©á\u0010#"), new[] { server.ToString() });
                         }
                         status.Instruction = UpdateStatus.UserInstruction.ShowError;
                         userInterface.ShowStatus(status);

@@ -89,10 +89,10 @@ namespace WelreLio.Desktop.Updates
                 {
                     pendingVersion = App.Preferences.DownloadedUpdateVersion;
                     if (userInteraction.AskUser(
-                            Localization.Translate(Decode("", "]\u00AD2$C8"), 0, false),
-                            Localization.Translate(Decode("", "÷ÏÉÜ\u008C1á²+¼\u008C[ÊÖ`"), 1, false),
-                            new string[] { Localization.Translate(Decode("ßÑßÆÖ®é\u0097°¯", "<¼v.\u0087\u0082\u000C"), 0, false), Localization.Translate(Decode("", "`EnÂ'¨Ë\u009E"), 0, false) })
-                        == Localization.Translate(Decode("¾q\u007FfvN\twPO", ""), 0, false))
+                            Localization.GetText(Decode("", "]\u00AD2$C8"), 0, false),
+                            Localization.GetText(Decode("", "÷ÏÉÜ\u008C1á²+¼\u008C[ÊÖ`"), 1, false),
+                            new string[] { Localization.GetText(Decode("ßÑßÆÖ®é\u0097°¯", "<¼v.\u0087\u0082\u000C"), 0, false), Localization.GetText(Decode("", "`EnÂ'¨Ë\u009E"), 0, false) })
+                        == Localization.GetText(Decode("¾q\u007FfvN\twPO", ""), 0, false))
                     {
                         App.Preferences.DownloadedUpdateVersion = null;
                         App.Preferences.InstallingVersion = pendingVersion;
@@ -104,7 +104,7 @@ namespace WelreLio.Desktop.Updates
 
             checkCount++;
 
-            var status = UpdateProgress.Create(Localization.Translate(Decode("ÐòÃÅßÐ\u0090\u0090¼·»\u0095\u008DÁµ\u0095`oxsOO", "\u008AÂ¬\u009AÄÔm\u0098ÉÇÎÙ¾º"), 0, false), UpdateProgress.Phase.Working, ProgressStyle.Marquee);
+            var status = UpdateProgress.Create(Localization.GetText(Decode("ÐòÃÅßÐ\u0090\u0090¼·»\u0095\u008DÁµ\u0095`oxsOO", "\u008AÂ¬\u009AÄÔm\u0098ÉÇÎÙ¾º"), 0, false), UpdateProgress.Phase.Working, ProgressStyle.Marquee);
             userInteraction.ShowProgress(status);
             if (!Enum.TryParse(updateSettings.InstallerKind, out installerKind))
                 installerKind = DefaultInstallerKind;
@@ -126,7 +126,7 @@ namespace WelreLio.Desktop.Updates
             {
                 Log.Error(Invariant(Decode("{[O6)2=,\u0015\u000B\u0001\u0017¢èäãûÈÜÇ\u009Aµ§ïµµ\u0081\u0088\u0099Ùgg}6hTOSM%}n", "") + result.Errors.FirstOrDefault()));
 
-                status.Message = Localization.Translate(Decode("", "\u009E\u0087Ôo"), 0, false);
+                status.Message = Localization.GetText(Decode("", "\u009E\u0087Ôo"), 0, false);
                 status.State = UpdateProgress.Phase.Finished;
                 userInteraction.ShowProgress(status);
                 return;
@@ -151,21 +151,21 @@ namespace WelreLio.Desktop.Updates
                 {
                     bool isNewer = (serverVersion > currentVersion);
 
-                    var title = isNewer ? Localization.Translate(Decode("1\u0015âæþÿ±óÝÐÚ¶¬þ\u0099»\u0092\u0089\u0081¬g{c~qKmE[($.41\u0001", "'Y,È<¡k"), 0, false) : Localization.Translate(Decode("\\vGA[\\l\u001C 3?\u0011\t]?àúãÿøÖý×Ë³®¡»\u009D\u0095\u008B\u0098\u0094aebp", ""), 0, false);
+                    var title = isNewer ? Localization.GetText(Decode("1\u0015âæþÿ±óÝÐÚ¶¬þ\u0099»\u0092\u0089\u0081¬g{c~qKmE[($.41\u0001", "'Y,È<¡k"), 0, false) : Localization.GetText(Decode("\\vGA[\\l\u001C 3?\u0011\t]?àúãÿøÖý×Ë³®¡»\u009D\u0095\u008B\u0098\u0094aebp", ""), 0, false);
 
                     string message = details.Message;
 
                     bool canContinueToWork = !isNewer && PlatformInfo.IsPackaged && details.DownloadPage == null;
                     if (canContinueToWork)
                     {
-                        message = message + Decode("ëâ", "\u001ECÁ¾.]$<D\u0016") + Localization.Translate(Decode("£\u0087\u0094\u0090kl<LPCOAYm\u000706*\u0007\u0001!\u000BæèäòÌÀÝÆÓ³\u00AD«", "¾®Á¸úäbµ("), 0, false);
+                        message = message + Decode("ëâ", "\u001ECÁ¾.]$<D\u0016") + Localization.GetText(Decode("£\u0087\u0094\u0090kl<LPCOAYm\u000706*\u0007\u0001!\u000BæèäòÌÀÝÆÓ³\u00AD«", "¾®Á¸úäbµ("), 0, false);
                     }
 
-                    string acceptButton = Localization.Translate(Decode("Ìæ÷ñËÌ\u009Cì°£¯¡¹Í®\u009E\u008Fnkatx", "¦\\J;GÈ\u0087¬=5ç"), 0, false);
+                    string acceptButton = Localization.GetText(Decode("Ìæ÷ñËÌ\u009Cì°£¯¡¹Í®\u009E\u008Fnkatx", "¦\\J;GÈ\u0087¬=5ç"), 0, false);
 
                     if (!string.IsNullOrEmpty(details.DownloadPage))
                     {
-                        acceptButton = Localization.Translate(Decode("ÝÉÆÂÚÛí\u009F¡¼¾\u0092\u0088Ú·fkcvRI_Q", "±\u009DyÐ¼ùÀNL!\u0095i"), 0, false);
+                        acceptButton = Localization.GetText(Decode("ÝÉÆÂÚÛí\u009F¡¼¾\u0092\u0088Ú·fkcvRI_Q", "±\u009DyÐ¼ùÀNL!\u0095i"), 0, false);
                     }
 
                     string choice = null;
@@ -188,7 +188,7 @@ namespace WelreLio.Desktop.Updates
                         }
                         else
                         {
-                            status.Message = Localization.Translate(Decode("", "j¡\u008E×J´@ê"), 0, false);
+                            status.Message = Localization.GetText(Decode("", "j¡\u008E×J´@ê"), 0, false);
                             status.State = UpdateProgress.Phase.Working;
                             status.Percent = 0;
                             userInteraction.ShowProgress(status);
@@ -212,7 +212,7 @@ namespace WelreLio.Desktop.Updates
                                 status.Message = "";
                                 status.State = UpdateProgress.Phase.Hidden;
                                 userInteraction.ShowProgress(status);
-                                userInteraction.ShowError(Localization.Translate(Decode("", "¤»,ìJ\u0085BØ\u0018ô5.$"), 0, false), Localization.Translate(Decode("", ""), 1, false) + Decode("úý", "") + ex.Message);
+                                userInteraction.ShowError(Localization.GetText(Decode("", "¤»,ìJ\u0085BØ\u0018ô5.$"), 0, false), Localization.GetText(Decode("", ""), 1, false) + Decode("úý", "") + ex.Message);
                                 return;
                             }
 
@@ -221,11 +221,11 @@ namespace WelreLio.Desktop.Updates
                             userInteraction.ShowProgress(status);
 
                             choice = userInteraction.AskUser(
-                                Localization.Translate(Decode("", ""), 0, false),
-                                Localization.Translate(Decode("ÏûøÌÈÉ\u009Bé³®°¬ºÈ¿\u0091\u009Ags", "Bô¸\u009BM6\u0003|"), 1, false),
-                                new string[] { Localization.Translate(Decode(":\nòùûõ\u008CðÕÄ", ""), 0, false), Localization.Translate(Decode("", "¿ò¥ýQo\u000E"), 0, false) });
+                                Localization.GetText(Decode("", ""), 0, false),
+                                Localization.GetText(Decode("ÏûøÌÈÉ\u009Bé³®°¬ºÈ¿\u0091\u009Ags", "Bô¸\u009BM6\u0003|"), 1, false),
+                                new string[] { Localization.GetText(Decode(":\nòùûõ\u008CðÕÄ", ""), 0, false), Localization.GetText(Decode("", "¿ò¥ýQo\u000E"), 0, false) });
 
-                            if (choice == Localization.Translate(Decode("rBJ1#=t8\r\u001C", ""), 0, false))
+                            if (choice == Localization.GetText(Decode("rBJ1#=t8\r\u001C", ""), 0, false))
                             {
                                 App.Preferences.InstallingVersion = serverVersion;
                                 platformUpdateLogic.InstallUpdate(serverVersion, true);
@@ -251,14 +251,14 @@ namespace WelreLio.Desktop.Updates
                 {
                     if (interactive || !App.Preferences.SuppressUpdateCheck)
                     {
-                        UpdateProgress.Create(Localization.Translate(Decode("})&\":;M?\u0001\u001C\u001EòèºØÊÌÓÜ×««", "¿Jý1xÒN\u001C"), 0, false), UpdateProgress.Phase.Working, ProgressStyle.Marquee);
+                        UpdateProgress.Create(Localization.GetText(Decode("})&\":;M?\u0001\u001C\u001EòèºØÊÌÓÜ×««", "¿Jý1xÒN\u001C"), 0, false), UpdateProgress.Phase.Working, ProgressStyle.Marquee);
                         userInteraction.ShowProgress(status);
                         result = connector.CheckForUpdate(installerKind, App.Edition, true);
 
                         if (result.HasErrors())
                         {
                             Log.Error(Invariant(Decode("QealCDKFO%?=x>\u0012\u0019\u0011\u0016òý°ãñ\u0085ÏÛß¢£ï°²\u0096Ë\u0082\u0098hl/cm@JF\\zg", " ¼´re\u009C\"»\u000Cgù\u001D") + result.Errors.FirstOrDefault()));
-                            status.Message = Localization.Translate(Decode("", "\u0088\u001DvC·\n®\u0007J\u000B<Mk"), 0, false);
+                            status.Message = Localization.GetText(Decode("", "\u0088\u001DvC·\n®\u0007J\u000B<Mk"), 0, false);
                             status.State = UpdateProgress.Phase.Finished;
                             userInteraction.ShowProgress(status);
                             return;
@@ -282,10 +282,10 @@ namespace WelreLio.Desktop.Updates
 
                             if (interactive || notifiedMinorVersion == null || newMinorVersion > notifiedMinorVersion)
                             {
-                                var title = Localization.Translate(Decode("ú¬\u00AD¿µ\u0086Æº\u0086\u0099dxv4oMXSO\u0012. *\t\u0008\04\nâãýùýÊÈ", "E°1\u00973¥"), 0, false);
+                                var title = Localization.GetText(Decode("ú¬\u00AD¿µ\u0086Æº\u0086\u0099dxv4oMXSO\u0012. *\t\u0008\04\nâãýùýÊÈ", "E°1\u00973¥"), 0, false);
                                 var message = details.Message;
 
-                                var acceptButton = Localization.Translate(Decode("(\u001A\u001Bíçè¸ÈÔÏÓÍ¥é\u0082°½\u0091\u0084¼\u0097rb", ";¤6VX¢;ÐQ"), 0, false);
+                                var acceptButton = Localization.GetText(Decode("(\u001A\u001Bíçè¸ÈÔÏÓÍ¥é\u0082°½\u0091\u0084¼\u0097rb", ";¤6VX¢;ÐQ"), 0, false);
 
                                 string choice = null;
 
@@ -330,9 +330,9 @@ namespace WelreLio.Desktop.Updates
                     if (interactive)
                     {
                         if (serverVersion != null)
-                            status.Message = Localization.Translate(Decode("", ""), 0, false);
+                            status.Message = Localization.GetText(Decode("", ""), 0, false);
                         else
-                            status.Message = Localization.Translate(Decode("ÏûøÌÈÉ\u009Bé³®°¬ºÈ£\u009B\u00ADfxbqpHlBZ+%152\0#\u001D9ééáøøÈ", "R\u000FÜM´u\u0088"), new string[] { installerKind.ToString() });
+                            status.Message = Localization.GetText(Decode("ÏûøÌÈÉ\u009Bé³®°¬ºÈ£\u009B\u00ADfxbqpHlBZ+%152\0#\u001D9ééáøøÈ", "R\u000FÜM´u\u0088"), new string[] { installerKind.ToString() });
 
                         status.State = UpdateProgress.Phase.Finished;
                         userInteraction.ShowProgress(status);

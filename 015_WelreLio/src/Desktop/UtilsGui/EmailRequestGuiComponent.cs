@@ -19,14 +19,14 @@ namespace WelreLio.Desktop.UtilsGui
 			base.WidthRequest = 260.0;
 			_emailEntry = new StyledTextEntry();
 			_emailEntry.HeightRequest = 28.0;
-			_emailEntry.PlaceholderText = Localization.Translate(Decode(",ôW!(\u0095¦\u001b", "j\u008FIg\u0089\t"), 0, false);
+			_emailEntry.PlaceholderText = Localization.GetText(Decode(",ôW!(\u0095¦\u001b", "j\u008FIg\u0089\t"), 0, false);
 			_emailEntry.HorizontalPlacement = WidgetPlacement.Fill;
 			_emailEntry.KeyReleased += OnEmailKeyReleased;
-			Button button = new StyledButton(Localization.Translate(Decode(")nA ß\u001eîR_", "(\u0019\"Ò¼\u00abáé+a"), 0, false));
+			Button button = new StyledButton(Localization.GetText(Decode(")nA ß\u001eîR_", "(\u0019\"Ò¼\u00abáé+a"), 0, false));
 			button.HeightRequest = 28.0;
 			button.HorizontalPlacement = WidgetPlacement.Fill;
 			button.Clicked += OnSubmitClicked;
-			LinkLabel linkLabel = new LinkLabel(Localization.Translate(Decode("Ó÷ÄÀÜÝï\u0084\u00A0±´\u008AÅ¾\u0096faa", "Ôò\u009B4QÏü"), 0, false));
+			LinkLabel linkLabel = new LinkLabel(Localization.GetText(Decode("Ó÷ÄÀÜÝï\u0084\u00A0±´\u008AÅ¾\u0096faa", "Ôò\u009B4QÏü"), 0, false));
 			linkLabel.HorizontalPlacement = WidgetPlacement.Center;
 			linkLabel.MarginTop = 10.0;
 			linkLabel.NavigateToUrl += delegate

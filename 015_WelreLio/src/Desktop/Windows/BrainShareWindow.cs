@@ -84,14 +84,14 @@ namespace WelreLio.Desktop.Windows
             _userStore = new ListStore(_userNameField, _userIdField, _userTypeField);
             _groupStore = new ListStore(_groupIdField, _groupNameField);
 
-            AddActionButton(Localization.Translate(DecodeLayout("", "v\u008B\u000Cª\u0017Å"), 0, false), OnSaveRequested);
+            AddActionButton(Localization.GetText(DecodeLayout("", "v\u008B\u000Cª\u0017Å"), 0, false), OnSaveRequested);
             AddCancelButton();
 
             _mainBox = new VBox();
 
             _publicUrlRow = new HBox();
-            _publicUrlRow.PackStart(new TextLabel(Localization.Translate(DecodeLayout("4\u001E\u001Féãô´äÌÆÂÿ¶ª»·¡\u0084\u008D\u0090\u008Fw%E|BkG[W", ""), 0, false)));
-            _copyButton = new FlatButton(Localization.Translate(DecodeLayout("ÍùöòÊË\u009Dÿ¥¡»\u0094¯\u0085\u0082\u009C¸bkjen\nh]I9", "Yl\u0082AÙ|àô"), 0, false))
+            _publicUrlRow.PackStart(new TextLabel(Localization.GetText(DecodeLayout("4\u001E\u001Féãô´äÌÆÂÿ¶ª»·¡\u0084\u008D\u0090\u008Fw%E|BkG[W", ""), 0, false)));
+            _copyButton = new FlatButton(Localization.GetText(DecodeLayout("ÍùöòÊË\u009Dÿ¥¡»\u0094¯\u0085\u0082\u009C¸bkjen\nh]I9", "Yl\u0082AÙ|àô"), 0, false))
             {
                 VerticalPlacement = WidgetPlacement.Center
             };
@@ -106,7 +106,7 @@ namespace WelreLio.Desktop.Windows
             _mainBox.PackStart(_publicUrlRow);
 
             _shareCheckBoxRow = new HBox();
-            _shareCheckBox = new StyledCheckBox(Localization.Translate(DecodeLayout("Ìæ÷ñËÌ\u009Cü¤®º\u0097®\u0082\u0083\u009F¹cdkfo\rk]TP1\u001D!9\u000E\0\u00136\u001Dæéàé", "\"u+Å"), 0, false))
+            _shareCheckBox = new StyledCheckBox(Localization.GetText(DecodeLayout("Ìæ÷ñËÌ\u009Cü¤®º\u0097®\u0082\u0083\u009F¹cdkfo\rk]TP1\u001D!9\u000E\0\u00136\u001Dæéàé", "\"u+Å"), 0, false))
             {
                 Sensitive = false
             };
@@ -129,19 +129,19 @@ namespace WelreLio.Desktop.Windows
             _accessRow = new HBox();
             _accessLabelBox = new VBox();
             _accessLabelBox.WidthRequest = Platform.IsMac ? 64 : 44;
-            _accessLabelBox.PackStart(new TextLabel(Localization.Translate(DecodeLayout("ÍùöòÊË\u009Dÿ¥¡»\u0094¯\u0085\u0082\u009C¸bkjen\n~A\\2\u0006-69\u0010\u0019", ""), 0, false)));
+            _accessLabelBox.PackStart(new TextLabel(Localization.GetText(DecodeLayout("ÍùöòÊË\u009Dÿ¥¡»\u0094¯\u0085\u0082\u009C¸bkjen\n~A\\2\u0006-69\u0010\u0019", ""), 0, false)));
             _accessRow.PackStart(_accessLabelBox, true);
 
             _accessBox = new VBox();
             _accessorListView = new ListView();
             _accessorListView.DataSource = _accessorStore;
-            _accessorListView.Columns.Add(new ListViewColumn(Localization.Translate(DecodeLayout("EanzrC\u0005w])3\u000C'=\n\u00040\u001B\u001CãþçµáÆÜÂÓ«\u008D°¹\u0084\u009B\u009Cº\u0098si\u007F", ""), 0, false), new TextCellView(_accessTypeTextField)));
-            _accessorListView.Columns.Add(new ListViewColumn(Localization.Translate(DecodeLayout("\u0014>?\t\u0003\u0014TÄìæâßÖÊÛ×\u0081¤\u00AD°¯\u0090Ä²\u0097lrc{[QEDHj5(&", "\tLb\u0098¨\u00ADú½Íè\u0080"), 0, false), new TextCellView(_accessorNameField)));
+            _accessorListView.Columns.Add(new ListViewColumn(Localization.GetText(DecodeLayout("EanzrC\u0005w])3\u000C'=\n\u00040\u001B\u001CãþçµáÆÜÂÓ«\u008D°¹\u0084\u009B\u009Cº\u0098si\u007F", ""), 0, false), new TextCellView(_accessTypeTextField)));
+            _accessorListView.Columns.Add(new ListViewColumn(Localization.GetText(DecodeLayout("\u0014>?\t\u0003\u0014TÄìæâßÖÊÛ×\u0081¤\u00AD°¯\u0090Ä²\u0097lrc{[QEDHj5(&", "\tLb\u0098¨\u00ADú½Íè\u0080"), 0, false), new TextCellView(_accessorNameField)));
             _accessorListView.ButtonPressed += OnAccessorListButton;
             _accessorListView.ButtonReleased += OnAccessorListButton;
             _accessBox.PackStart(_accessorListView, true);
 
-            Label hintLabel = new TextLabel(Localization.Translate(DecodeLayout("x*+=78H(\u0010\u0012öËâö÷ËíÐÙ¤»¼ø\u0088\u0097\u008E\u0080°on`", ":æ^¼Ã¤\u0010Îy1OR"), 0, false))
+            Label hintLabel = new TextLabel(Localization.GetText(DecodeLayout("x*+=78H(\u0010\u0012öËâö÷ËíÐÙ¤»¼ø\u0088\u0097\u008E\u0080°on`", ":æ^¼Ã¤\u0010Îy1OR"), 0, false))
             {
                 Wrap = WrapMode.Word,
                 MarginBottom = 5
@@ -171,7 +171,7 @@ namespace WelreLio.Desktop.Windows
             _accessBox.PackStart(_groupComboBox);
 
             _addEmailRow = new HBox();
-            _addButton = new FlatButton(Localization.Translate(DecodeLayout("", "-\u000Fã\u000B2¥çVU\u0081"), 0, false))
+            _addButton = new FlatButton(Localization.GetText(DecodeLayout("", "-\u000Fã\u000B2¥çVU\u0081"), 0, false))
             {
                 VerticalPlacement = WidgetPlacement.Center,
                 Sensitive = false
@@ -179,7 +179,7 @@ namespace WelreLio.Desktop.Windows
             _emailEntry = new StyledTextEntry
             {
                 VerticalPlacement = WidgetPlacement.Center,
-                PlaceholderText = Localization.Translate(DecodeLayout("µ\u0091akar2fNXL}4,=5#\n\u0013\u0012\rö¢ÒþÅýÜÓÏ\u0092¢³\u009C\u008D\u0086\u0087\u0099", "î\n\u0089o"), 0, false)
+                PlaceholderText = Localization.GetText(DecodeLayout("µ\u0091akar2fNXL}4,=5#\n\u0013\u0012\rö¢ÒþÅýÜÓÏ\u0092¢³\u009C\u008D\u0086\u0087\u0099", "î\n\u0089o"), 0, false)
             };
             _emailEntry.Changed += (sender, e) =>
                 {
@@ -208,7 +208,7 @@ namespace WelreLio.Desktop.Windows
             Height = 460;
             Width = 460;
             Content = _canvas;
-            Title = Localization.Translate(DecodeLayout("", ".4\u0005^SÒ\u009D6ÅÒ"), new[] { brain.Name });
+            Title = Localization.GetText(DecodeLayout("", ".4\u0005^SÒ\u009D6ÅÒ"), new[] { brain.Name });
             Shown += OnShown;
             Closed += (sender, e) =>
                 {
@@ -232,7 +232,7 @@ namespace WelreLio.Desktop.Windows
 
             if (share.HasErrors())
             {
-                App.Notifications.ShowMessage(Localization.Translate(Decode("\u0015%,\n\u001E])äúùóïöÎÃÌ¥´º\u0093½\u008A\u0086\u0094\u009CTnzyy", ""), 0, false), share.Errors[0]);
+                App.Notifications.ShowMessage(Localization.GetText(Decode("\u0015%,\n\u001E])äúùóïöÎÃÌ¥´º\u0093½\u008A\u0086\u0094\u009CTnzyy", ""), 0, false), share.Errors[0]);
                 CloseWithoutConfirmation();
                 return;
             }
@@ -348,7 +348,7 @@ namespace WelreLio.Desktop.Windows
 
         private void UpdateShareDescription()
         {
-            _shareDescriptionLabel.Text = Localization.Translate(Decode("ÝÉÆÂÚÛí\u008Fµ±«¤\u009F\u0095\u0092mKr{zU^\u001Ak7+<>=$\u000F\u0010\u001FòûÆøûË", "."), _shareCheckBox.State == CheckBoxState.On ? 0 : 1, false);
+            _shareDescriptionLabel.Text = Localization.GetText(Decode("ÝÉÆÂÚÛí\u008Fµ±«¤\u009F\u0095\u0092mKr{zU^\u001Ak7+<>=$\u000F\u0010\u001FòûÆøûË", "."), _shareCheckBox.State == CheckBoxState.On ? 0 : 1, false);
         }
 
         private void CloseWithoutConfirmation()
@@ -377,7 +377,7 @@ namespace WelreLio.Desktop.Windows
 
             //add the definition in the list for the current brain
             AddAccessorRow(_brain.CurrentAccessorId,
-                           Localization.Translate(Decode("jx}!\u00003\u001582", "m\u0081»»\u0010NC"), 0, false), string.Empty,
+                           Localization.GetText(Decode("jx}!\u00003\u001582", "m\u0081»»\u0010NC"), 0, false), string.Empty,
                            currentSelectedBrain == null ? BrainAccessType.None : currentSelectedBrain.AccessType);
 
             //add all the other brain, they go in the Users / request access list depending on their type.
@@ -406,7 +406,7 @@ namespace WelreLio.Desktop.Windows
                 {
                     _userComboBox.Visible = true;
                     _userComboBox.Sensitive = true;
-                    AddUserRow(Guid.Empty, Localization.Translate(Decode("ÇãðôðÁ\u0083ñß«½\u0092¥¿\u008C\u0082²\u0099alcd0dHWo2-=", "\u000B\u0011[\u000C^ï®Áù\u000F44"), 0, false), BrainAccessorUserType.None);
+                    AddUserRow(Guid.Empty, Localization.GetText(Decode("ÇãðôðÁ\u0083ñß«½\u0092¥¿\u008C\u0082²\u0099alcd0dHWo2-=", "\u000B\u0011[\u000C^ï®Áù\u000F44"), 0, false), BrainAccessorUserType.None);
                     foreach (BrainAccessor user in users)
                     {
                         AddUserRow(user.AccessorId, user.Name, user.BrainAccessorUserType);
@@ -428,7 +428,7 @@ namespace WelreLio.Desktop.Windows
                     _groupComboBox.Visible = true;
                     _groupComboBox.Sensitive = true;
 
-                    AddGroupRow(Guid.Empty, Localization.Translate(Decode("SwD@\\]o\r+?)&\u0019\u0013\u0010îÆíöùÐÙ\u009FùÛ¢\u008A¦´\u0097\u0099", "ÇPô\n\u008A\u0010:±HJa.îj"), 0, false));
+                    AddGroupRow(Guid.Empty, Localization.GetText(Decode("SwD@\\]o\r+?)&\u0019\u0013\u0010îÆíöùÐÙ\u009FùÛ¢\u008A¦´\u0097\u0099", "ÇPô\n\u008A\u0010:±HJa.îj"), 0, false));
                     foreach (BrainAccessor group in groups)
                     {
                         AddGroupRow(group.AccessorId, group.Name);
@@ -471,16 +471,16 @@ namespace WelreLio.Desktop.Windows
             switch (accessType)
             {
                 case BrainAccessType.Creator:
-                    convertedAccessType = Localization.Translate(Decode("ӜФճߏӪ", "jB"), 0, false);
+                    convertedAccessType = Localization.GetText(Decode("ӜФճߏӪ", "jB"), 0, false);
                     break;
                 case BrainAccessType.Contributor:
-                    convertedAccessType = Localization.Translate(Decode("3݆ױ׾ڈ", "8®\u008A¹\u0017"), 0, false);
+                    convertedAccessType = Localization.GetText(Decode("3݆ױ׾ڈ", "8®\u008A¹\u0017"), 0, false);
                     break;
                 case BrainAccessType.Reader:
-                    convertedAccessType = Localization.Translate(Decode("7YUԣٯɽ", "\u0018UÅ\r\u009D·t"), 0, false);
+                    convertedAccessType = Localization.GetText(Decode("7YUԣٯɽ", "\u0018UÅ\r\u009D·t"), 0, false);
                     break;
                 case BrainAccessType.None:
-                    convertedAccessType = Localization.Translate(Decode("³\u0097ga{|\u000ClT^J\u0007>23\u000F)\u000C\u0015\u0018÷ø¼×ÏæÍÖÙ°¹", "¥o\u0002ày\t\r¿g~\\ý@Ü"), 0, false);
+                    convertedAccessType = Localization.GetText(Decode("³\u0097ga{|\u000ClT^J\u0007>23\u000F)\u000C\u0015\u0018÷ø¼×ÏæÍÖÙ°¹", "¥o\u0002ày\t\r¿g~\\ý@Ü"), 0, false);
                     break;
                 default:
                     convertedAccessType = accessType.ToString();
@@ -560,7 +560,7 @@ namespace WelreLio.Desktop.Windows
             //We first decide what is the type of access to display, according to what is currently defined.
             BrainAccessType currentAccessType = _accessorStore.GetValue(row, _accessTypeField);
 
-            CheckBoxMenuItem accessItem = MenuItemFactory.CreateCheckBoxItem(Localization.Translate(Decode("ó×¤\u00A0¼½Ï\u00AD\u008B\u009F\u0089G~rsOiLUX78|\u0018\u0004\n\u0007\u001B\u0015ðþãùëÉß", "¡¨I$»\u0093ò"), 0, false), false);
+            CheckBoxMenuItem accessItem = MenuItemFactory.CreateCheckBoxItem(Localization.GetText(Decode("ó×¤\u00A0¼½Ï\u00AD\u008B\u009F\u0089G~rsOiLUX78|\u0018\u0004\n\u0007\u001B\u0015ðþãùëÉß", "¡¨I$»\u0093ò"), 0, false), false);
             accessItem.Sensitive = (accessor.BrainAccessorUserType == BrainAccessorUserType.Licensed && App.IsOrganizationAdmin) || accessorId == _brain.CurrentAccessorId;
             accessItem.Clicked += (sender, e) =>
                 {
@@ -569,7 +569,7 @@ namespace WelreLio.Desktop.Windows
             accessItem.Checked = currentAccessType == BrainAccessType.Creator;
             menu.Items.Add(accessItem);
 
-            accessItem = MenuItemFactory.CreateCheckBoxItem(Localization.Translate(Decode("RtEG]^n\u0002*<(!\u0018\u0010\u0011\u0011Çî÷þÑÚ\u009EàÌ¬¸¶¨", "«eË9"), 0, false), false);
+            accessItem = MenuItemFactory.CreateCheckBoxItem(Localization.GetText(Decode("RtEG]^n\u0002*<(!\u0018\u0010\u0011\u0011Çî÷þÑÚ\u009EàÌ¬¸¶¨", "«eË9"), 0, false), false);
             accessItem.Sensitive = accessor.BrainAccessorUserType == BrainAccessorUserType.Licensed && App.IsOrganizationAdmin;
             accessItem.Clicked += (sender, e) =>
                 {
@@ -578,7 +578,7 @@ namespace WelreLio.Desktop.Windows
             accessItem.Checked = currentAccessType == BrainAccessType.Contributor;
             menu.Items.Add(accessItem);
 
-            accessItem = MenuItemFactory.CreateCheckBoxItem(Localization.Translate(Decode("©\u009D\u009Aoev6ZBD@y0(99\u001F\u0006\u000F\u0016\tò¦ÝóüÀÎÀ", "Ò\u0003^¹#;\u00ADý@P"), 0, false), false);
+            accessItem = MenuItemFactory.CreateCheckBoxItem(Localization.GetText(Decode("©\u009D\u009Aoev6ZBD@y0(99\u001F\u0006\u000F\u0016\tò¦ÝóüÀÎÀ", "Ò\u0003^¹#;\u00ADý@P"), 0, false), false);
             accessItem.Sensitive = App.IsOrganizationAdmin || accessorId != _brain.CurrentAccessorId;
             accessItem.Clicked += (sender, e) =>
                 {
@@ -589,7 +589,7 @@ namespace WelreLio.Desktop.Windows
 
             menu.Items.Add(new SeparatorMenuItem());
 
-            MenuItem removeItem = new MenuItem(Localization.Translate(Decode("ÙÍÊÞÖ§é\u008B±µ\u0097¨\u0083\u0099iiOv\u007FFYB\u0016m# ;-\u0007", ""), 0, false))
+            MenuItem removeItem = new MenuItem(Localization.GetText(Decode("ÙÍÊÞÖ§é\u008B±µ\u0097¨\u0083\u0099iiOv\u007FFYB\u0016m# ;-\u0007", ""), 0, false))
                                       {
                                           Sensitive = App.IsOrganizationAdmin || accessorId != _brain.CurrentAccessorId
                                       };
@@ -694,9 +694,9 @@ namespace WelreLio.Desktop.Windows
                 else if (_emailEntry.Text.Trim().Length > 0)
                 {
                     App.Notifications.ShowMessage(
-                        Localization.Translate(Decode("²\u0094d`|}\u000FmK_I\u0006930\u000E&\r\u0016\u0019ðù¿ÕúÕÞÕÜ§\u009D¹£²\u0080", "*K'Z\u001A²Í`"), 0, false),
-                        Localization.Translate(Decode("ãÇÔÐ¬\u00ADÿ\u009D»\u008F\u0099¶\u0089bc\u007FY|EHGHl\0>!?\t\u0005\u0017?ìéæúÜÀÏÀÜ³´", "\u0001¥±OÔ\u0007"), 0, false),
-                        new[] { Localization.Translate(Decode("³\u008Dtsa{2la", "XvhK]Djj"), 0, false) });
+                        Localization.GetText(Decode("²\u0094d`|}\u000FmK_I\u0006930\u000E&\r\u0016\u0019ðù¿ÕúÕÞÕÜ§\u009D¹£²\u0080", "*K'Z\u001A²Í`"), 0, false),
+                        Localization.GetText(Decode("ãÇÔÐ¬\u00ADÿ\u009D»\u008F\u0099¶\u0089bc\u007FY|EHGHl\0>!?\t\u0005\u0017?ìéæúÜÀÏÀÜ³´", "\u0001¥±OÔ\u0007"), 0, false),
+                        new[] { Localization.GetText(Decode("³\u008Dtsa{2la", "XvhK]Djj"), 0, false) });
                     return;
                 }
             }
@@ -708,17 +708,17 @@ namespace WelreLio.Desktop.Windows
                 ConfirmDialog confirmDialog = new ConfirmDialog();
                 if (brainAccess == null)
                 {
-                    confirmDialog.Title = Localization.Translate(Decode("", "<\u001BAó_¹R¢ »"), 0, false);
-                    confirmDialog.Content = new TextLabel(Localization.Translate(Decode("", "\u0091¨Ë¦-O"), 0, false));
+                    confirmDialog.Title = Localization.GetText(Decode("", "<\u001BAó_¹R¢ »"), 0, false);
+                    confirmDialog.Content = new TextLabel(Localization.GetText(Decode("", "\u0091¨Ë¦-O"), 0, false));
                 }
                 else
                 {
-                    confirmDialog.Title = Localization.Translate(Decode("\u0001%26\u000E\u000FA3\u0019íÿÐëÁÎÀôß\u00A0¯¢«ñ«\u0088\u0087\u0088bmtLvRAQ", "ä\rN\u0005óüíã\u00A0"), 0, false);
-                    confirmDialog.Content = new TextLabel(Localization.Translate(Decode("۩۝ܭؿչɹڔےӓ߱҃ҵָ֋Ӽڸৈ‧਱բڿԨ׽ٿ", "\u0091E\n£$él"), 0, false));
+                    confirmDialog.Title = Localization.GetText(Decode("\u0001%26\u000E\u000FA3\u0019íÿÐëÁÎÀôß\u00A0¯¢«ñ«\u0088\u0087\u0088bmtLvRAQ", "ä\rN\u0005óüíã\u00A0"), 0, false);
+                    confirmDialog.Content = new TextLabel(Localization.GetText(Decode("۩۝ܭؿչɹڔےӓ߱҃ҵָ֋Ӽڸৈ‧਱բڿԨ׽ٿ", "\u0091E\n£$él"), 0, false));
                 }
 
-                string okayButton = Localization.Translate(Decode("VnV]_Y\u0010\u001C) ", "i@e\u0005F^&"), 0, false);
-                string cancelButton = Localization.Translate(Decode("۲܉ۊߔп׸Ә׷", "Ӱ࡙"), 0, false);
+                string okayButton = Localization.GetText(Decode("VnV]_Y\u0010\u001C) ", "i@e\u0005F^&"), 0, false);
+                string cancelButton = Localization.GetText(Decode("۲܉ۊߔп׸Ә׷", "Ӱ࡙"), 0, false);
 
                 confirmDialog.SetButtons(okayButton, new[] { cancelButton });
 
@@ -781,9 +781,9 @@ namespace WelreLio.Desktop.Windows
                 if (_currentAccessors.Count(item => item.AccessType == BrainAccessType.Creator) == 0)
                 {
                     App.Notifications.ShowMessage(
-                        Localization.Translate(Decode("ñÕ¢¦¾¿ñ£\u0089\u009D\u008FAxpqqgNW^1:~\u001A;\u0016\u001F\u0012\u001DäÜæâñÁ", "\u0007¤Ò7S\u009C¨"), 0, false),
-                        Localization.Translate(Decode("¡\u0085\u0092\u0096mn>RzLXqH !!\u0017>\u0007\u000E\u0001\n®ÉáÔøÎÃßËú¾¤§¯", "çM¥\u000BnQc\u001Fî×"), 0, false),
-                        new[] { Localization.Translate(Decode("\u00AD\u0083\u0089qc}4nc", "[Y(\u0013ä\u000C[¡&«"), 0, false) });
+                        Localization.GetText(Decode("ñÕ¢¦¾¿ñ£\u0089\u009D\u008FAxpqqgNW^1:~\u001A;\u0016\u001F\u0012\u001DäÜæâñÁ", "\u0007¤Ò7S\u009C¨"), 0, false),
+                        Localization.GetText(Decode("¡\u0085\u0092\u0096mn>RzLXqH !!\u0017>\u0007\u000E\u0001\n®ÉáÔøÎÃßËú¾¤§¯", "çM¥\u000BnQc\u001Fî×"), 0, false),
+                        new[] { Localization.GetText(Decode("\u00AD\u0083\u0089qc}4nc", "[Y(\u0013ä\u000C[¡&«"), 0, false) });
                     return;
                 }
 
@@ -792,10 +792,10 @@ namespace WelreLio.Desktop.Windows
                 if (hasNewAccessors)
                 {
                     ConfirmDialog invitationDialog = new ConfirmDialog();
-                    invitationDialog.Title = Localization.Translate(Decode("8êëý÷ø\u0088èÐÒ¶\u008B¢¶·\u008B\u00AD\u0090\u0099gzc9]JBUS3%\u001C><\u0016\u0002\u001C\u001EÐõçãý×Ï", "³´\u001Eõ\u0087"), 0, false);
-                    invitationDialog.Content = new TextLabel(Localization.Translate(Decode("ÚÌÍßÕ¦æ\u008A²´\u0090©\u0080\u0098hfNu~AXA\u0017\u0003( 35\u0011\u0007\"\u0010\u001EôäúüòÛÙÁß±©", "Ë;BU5Mxàð#"), 1, false));
-                    string okayButton = Localization.Translate(Decode("mCI0$<w/,", ""), 0, false);
-                    string cancelButton = Localization.Translate(Decode("*\u001A\u0002\tëå¼ÚÁÉÍÐÐ", "77Ë.«µ1õ"), 0, false);
+                    invitationDialog.Title = Localization.GetText(Decode("8êëý÷ø\u0088èÐÒ¶\u008B¢¶·\u008B\u00AD\u0090\u0099gzc9]JBUS3%\u001C><\u0016\u0002\u001C\u001EÐõçãý×Ï", "³´\u001Eõ\u0087"), 0, false);
+                    invitationDialog.Content = new TextLabel(Localization.GetText(Decode("ÚÌÍßÕ¦æ\u008A²´\u0090©\u0080\u0098hfNu~AXA\u0017\u0003( 35\u0011\u0007\"\u0010\u001EôäúüòÛÙÁß±©", "Ë;BU5Mxàð#"), 1, false));
+                    string okayButton = Localization.GetText(Decode("mCI0$<w/,", ""), 0, false);
+                    string cancelButton = Localization.GetText(Decode("*\u001A\u0002\tëå¼ÚÁÉÍÐÐ", "77Ë.«µ1õ"), 0, false);
 
                     invitationDialog.SetButtons(okayButton, new[] { cancelButton });
                     if (invitationDialog.Run(this) == cancelButton)
@@ -836,9 +836,9 @@ namespace WelreLio.Desktop.Windows
                     if (hasNewAccessors)
                     {
                         App.Notifications.ShowMessage(
-                            Localization.Translate(Decode("¸mj~vG\tkQU7\u0008#96\u0008,\u0017\u0018çúã¹ÓÀßÀÛ¦\u00AD\u009B¿©\u0088\u008E", "Рߞֹ𖃋¿ḥῧ&"), 0, false),
-                            Localization.Translate(Decode("ÈúûÍÇÈ\u0098ø\u00A0¢¦\u009B\u0092\u0086\u0087\u009B½ghwjS\tkX]*&\"\u0019-\u0003/\u0011\u0012ìîÃòðÑ", "Á$u11\u00809\u001Dn"), 0, false),
-                            new[] { Localization.Translate(Decode("¶\u008Ew~~v1if", "n䢊AIO"), 0, false) });
+                            Localization.GetText(Decode("¸mj~vG\tkQU7\u0008#96\u0008,\u0017\u0018çúã¹ÓÀßÀÛ¦\u00AD\u009B¿©\u0088\u008E", "Рߞֹ𖃋¿ḥῧ&"), 0, false),
+                            Localization.GetText(Decode("ÈúûÍÇÈ\u0098ø\u00A0¢¦\u009B\u0092\u0086\u0087\u009B½ghwjS\tkX]*&\"\u0019-\u0003/\u0011\u0012ìîÃòðÑ", "Á$u11\u00809\u001Dn"), 0, false),
+                            new[] { Localization.GetText(Decode("¶\u008Ew~~v1if", "n䢊AIO"), 0, false) });
                     }
 
                     Close();
@@ -848,9 +848,9 @@ namespace WelreLio.Desktop.Windows
                     HideLoading();
 
                     ConfirmDialog errorDialog = new ConfirmDialog();
-                    errorDialog.Title = Localization.Translate(Decode("M}drV\u0005gW%?>0?\u0017\u000F\u0015=\rôâæ", "ӤɷνˣΐϸͤᩆŻǿ҈Ʋʴ˿"), 0, false);
+                    errorDialog.Title = Localization.GetText(Decode("M}drV\u0005gW%?>0?\u0017\u000F\u0015=\rôâæ", "ӤɷνˣΐϸͤᩆŻǿ҈Ʋʴ˿"), 0, false);
                     errorDialog.Content = new TextLabel(result.Errors.FirstOrDefault() ?? "");
-                    errorDialog.SetButtons(Localization.Translate(Decode("rBJ1#=t.#", "'÷\u0002\u000F×§"), 0, false), Array.Empty<string>());
+                    errorDialog.SetButtons(Localization.GetText(Decode("rBJ1#=t.#", "'÷\u0002\u000F×§"), 0, false), Array.Empty<string>());
 
                     Application.Invoke(() =>
                         {
@@ -878,11 +878,11 @@ namespace WelreLio.Desktop.Windows
             if (HasChanges())
             {
                 ConfirmDialog bxErrorCloseBrainsharing = new ConfirmDialog();
-                bxErrorCloseBrainsharing.Title = Localization.Translate(Decode("øª«½·¸È¨\u0090\u0092wHcyvHlWX':#y\u0013\0\u001F\0\u001BæíÛÿéÈÎ", "ßõ1µ\u0003õ/.Þý\u0002"), 0, false);
-                bxErrorCloseBrainsharing.Content = new TextLabel(Localization.Translate(Decode("\u0001%26\u000E\u000FA3\u0019íÿÐëÁÎÀôß\u00A0¯¢«ñ³\u0083\u0087\u009Auou[wGCS^1", "cX\n\u007Fv\u0083P3Ã"), 0, false));
+                bxErrorCloseBrainsharing.Title = Localization.GetText(Decode("øª«½·¸È¨\u0090\u0092wHcyvHlWX':#y\u0013\0\u001F\0\u001BæíÛÿéÈÎ", "ßõ1µ\u0003õ/.Þý\u0002"), 0, false);
+                bxErrorCloseBrainsharing.Content = new TextLabel(Localization.GetText(Decode("\u0001%26\u000E\u000FA3\u0019íÿÐëÁÎÀôß\u00A0¯¢«ñ³\u0083\u0087\u009Auou[wGCS^1", "cX\n\u007Fv\u0083P3Ã"), 0, false));
 
-                string closeButton = Localization.Translate(Decode("0\u000Côóáû²úÏÂ", "XRäâ¸"), 0, false);
-                string otherButton = Localization.Translate(Decode("Dx`oMG\u001EyQ", ""), 0, false);
+                string closeButton = Localization.GetText(Decode("0\u000Côóáû²úÏÂ", "XRäâ¸"), 0, false);
+                string otherButton = Localization.GetText(Decode("Dx`oMG\u001EyQ", ""), 0, false);
                 bxErrorCloseBrainsharing.SetButtons(closeButton, new string[]
                         {
                             otherButton

@@ -88,7 +88,7 @@ namespace WelreLio.Desktop.Windows {
         protected override void DoExecute(CommandContext context) {
             ActivePlex.SetViewMode(ViewMode.Outline);
             if (!Sys.ViewOutline) {
-                TabTasks.RunDelayed(MainWindow.ActiveContent.ActiveTab, Localization.Get(DecodeText("", ""), 0, false), 15, () => {
+                TabTasks.RunDelayed(MainWindow.ActiveContent.ActiveTab, Localization.GetText(DecodeText("", ""), 0, false), 15, () => {
                     ActivePlex.SetViewMode(ViewMode.Normal);
                 });
             }

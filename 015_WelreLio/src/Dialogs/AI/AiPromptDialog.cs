@@ -154,7 +154,7 @@ public class AiPromptDialog : PopupDialog, CancellableDialog {
             MinWidth = 24,
             MinHeight = 24,
             Flat = true,
-            TooltipText = Localization.GetString(Unscramble("", "\u001BS\u0083±LÓUq\u001E"))
+            TooltipText = Localization.GetText(Unscramble("", "\u001BS\u0083±LÓUq\u001E"))
         };
 
         menuButton.MenuRequested += (requestSender, requestArgs) => {
@@ -172,13 +172,13 @@ public class AiPromptDialog : PopupDialog, CancellableDialog {
         Menu menu = UiHelper.CreateMenu();
 
         MenuItem clearItem = new MenuItem {
-            Label = Localization.GetString(Unscramble("1\u0015âæþÿ±çÄàÓ\u00AD¼·¿ª¢\u0089\u009D\u009Fphd~qKhZ[-'(x\u001E\u0008\u000E\u0013\u000BÃèàáùÛÞåÐÐ³ª¼¯", "ßÆàíû\u009C\u008CW¹t")),
+            Label = Localization.GetText(Unscramble("1\u0015âæþÿ±çÄàÓ\u00AD¼·¿ª¢\u0089\u009D\u009Fphd~qKhZ[-'(x\u001E\u0008\u000E\u0013\u000BÃèàáùÛÞåÐÐ³ª¼¯", "ßÆàíû\u009C\u008CW¹t")),
             Sensitive = targetThought is not null
         };
 
         clearItem.Clicked += (clickSender, clickArgs) => {
             targetThought = null;
-            targetButton.Label = Localization.GetString(Unscramble(">èéãùú\u008AêÛí¨¨»²´\u0097\u00AD\u0094\u0096euoauLDuQ^*\"3u1\u000C\u00044\u0011ëøöâÕüÇÙÈ££¦", "öé\\=F\u0001úc§è¸Ú\u0018f"));
+            targetButton.Label = Localization.GetText(Unscramble(">èéãùú\u008AêÛí¨¨»²´\u0097\u00AD\u0094\u0096euoauLDuQ^*\"3u1\u000C\u00044\u0011ëøöâÕüÇÙÈ££¦", "öé\\=F\u0001úc§è¸Ú\u0018f"));
             ClosePicker();
 
             targetButton.Sensitive = includeChildrenCheckBox.State == CheckBoxState.Off;
@@ -210,7 +210,7 @@ public class AiPromptDialog : PopupDialog, CancellableDialog {
             relevanceSlider.Value = rounded;
         }
         relevance = (float)relevanceSlider.Value;
-        relevanceLabel.Text = Localization.GetString(Unscramble("ËÿüÈÄÕ\u0097\u0081®\u009A½³\u0096\u008D\u0099\u008CGb`pnB^XWQ\u0002$57\r\u000E^4\u000Càíçó×ÁÛÏ", "\u0014ÀäÕô\t"))
+        relevanceLabel.Text = Localization.GetText(Unscramble("ËÿüÈÄÕ\u0097\u0081®\u009A½³\u0096\u008D\u0099\u008CGb`pnB^XWQ\u0002$57\r\u000E^4\u000Càíçó×ÁÛÏ", "\u0014ÀäÕô\t"))
             + Unscramble(",=", "z¨6¼\u0004\u00ADµ\u001B \u001B\u0092")
             + $"{relevance}" + Unscramble("F", "«<\u0097ã°kòÓ\u0087");
     }
@@ -272,7 +272,7 @@ public class AiPromptDialog : PopupDialog, CancellableDialog {
             cancellation.Token.ThrowIfCancellationRequested();
             progressCancellation.Cancel();
 
-            notification = UpdateNotification(notification, Localization.GetString(Unscramble("ÎøùóÉÊ\u009Aú«\u009D¸¸«\u0082\u0084\u0087½ggue\u007FQE\\T\u0005!.:2\u0003E4\u0010îîýýõÍÍò×Ñ°¨¦¨\u008B\u0086\u009E", "ªø;«¾\u0095îì3?")), 90);
+            notification = UpdateNotification(notification, Localization.GetText(Unscramble("ÎøùóÉÊ\u009Aú«\u009D¸¸«\u0082\u0084\u0087½ggue\u007FQE\\T\u0005!.:2\u0003E4\u0010îîýýõÍÍò×Ñ°¨¦¨\u008B\u0086\u009E", "ªø;«¾\u0095îì3?")), 90);
             var isThoughtPrompt = requestedAction == AiAction.Generate && prompt == thought.Name;
             cancellation.Token.ThrowIfCancellationRequested();
             await ApplyResponseAsync(response, thought.Id, action, isThoughtPrompt);
@@ -294,11 +294,11 @@ public class AiPromptDialog : PopupDialog, CancellableDialog {
 
     private Notification CreateProgressNotification(AiAction requestedAction) {
         var notification = Notification.Create(requestedAction == AiAction.Generate
-                ? Localization.GetString(Unscramble("", "]«\u0085ÝÚPaY\u001E\ti"))
+                ? Localization.GetText(Unscramble("", "]«\u0085ÝÚPaY\u001E\ti"))
                     + Unscramble("\u0087\u008C", "W-½ey")
                     + thought.Name
                     + Unscramble("éü÷Î", "\u0008òêåë5Þy>ßd<~«2æ")
-                : Localization.GetString(Unscramble("", ""))
+                : Localization.GetText(Unscramble("", ""))
                     + Unscramble("öÿ", "\u009BX¥=Q<\u008B")
                     + thought.Name
                     + Unscramble("I\\W®", "\u008EöÓ\u0012$÷"),
@@ -325,11 +325,11 @@ public class AiPromptDialog : PopupDialog, CancellableDialog {
 
     private void NotifyCompleted(AiAction requestedAction, Notification notification) {
         string message = requestedAction == AiAction.Generate
-            ? Localization.GetString(Unscramble("F`q{qB\u0002rS\u0015  #:\u000C\u001F5\u001CîâüôèÊÅßüÖ§¡»¼Ì\u00AD\u009F\u0099\u009BAhz~PHD^P\"\u0018;5\u0014\u000F\u0007\u0002.ðùçúÔÒÜÐ", "\u0007fK[ti_\u0002\u0012{"))
+            ? Localization.GetText(Unscramble("F`q{qB\u0002rS\u0015  #:\u000C\u001F5\u001CîâüôèÊÅßüÖ§¡»¼Ì\u00AD\u009F\u0099\u009BAhz~PHD^P\"\u0018;5\u0014\u000F\u0007\u0002.ðùçúÔÒÜÐ", "\u0007fK[ti_\u0002\u0012{"))
                 + Unscramble("êó", "uä\nf\u0096Î")
                 + thought.Name
                 + Unscramble("º±", "\u009DqBG®")
-            : Localization.GetString(Unscramble("", "FVD®å\u0016æ#÷\u009A¡"))
+            : Localization.GetText(Unscramble("", "FVD®å\u0016æ#÷\u009A¡"))
                 + Unscramble("ÁÊ", "p\u008F¸)¤Ú")
                 + thought.Name
                 + Unscramble("N]", "\u008E¹´oÜ");
@@ -343,13 +343,13 @@ public class AiPromptDialog : PopupDialog, CancellableDialog {
         if (exception is TaskCanceledException) {
             UpdateNotification(notification, null, null, Notification.Kinds.Finished);
 
-            var cancelled = Notification.Create(Localization.GetString(Unscramble("i]Z.&7y\u001F\u000C8\u001B\u0015ôïçâÚÁÅ×Ë¡³§º²§\u0083\u0090\u0094o` V}MITTS#)", "")), Notification.Kinds.Toast, NotificationState.None);
+            var cancelled = Notification.Create(Localization.GetText(Unscramble("i]Z.&7y\u001F\u000C8\u001B\u0015ôïçâÚÁÅ×Ë¡³§º²§\u0083\u0090\u0094o` V}MITTS#)", "")), Notification.Kinds.Toast, NotificationState.None);
             App.Notifications.Post(cancelled);
             return;
         }
 
         UpdateNotification(notification, null, null, Notification.Kinds.Finished);
-        var failed = Notification.Create(Localization.GetString(Unscramble("ÁÌÍ²½ÈÀÑÆÊ\u0086ôÓÉ­«·Á\u0083È¤¡À\u008b" +
+        var failed = Notification.Create(Localization.GetText(Unscramble("ÁÌÍ²½ÈÀÑÆÊ\u0086ôÓÉ­«·Á\u0083È¤¡À\u008b" +
 "šW)Wf\\^xgQEVVN$'2µ×ÀÅÏÅÀ\u009Dû¨", "Mé[Ut°"))
             + Unscramble("Re", "f)se}ñ÷o")
             + exception.Message, Notification.Kinds.Toast, NotificationState.None);
@@ -490,16 +490,16 @@ public class AiPromptDialog : PopupDialog, CancellableDialog {
         promptEditor.SelectAll();
         targetButton.Label = targetThought is not null
             ? targetThought.Name
-            : Localization.GetString(Unscramble("", "jY¨m\u001DÀ"));
+            : Localization.GetText(Unscramble("", "jY¨m\u001DÀ"));
         includeChildrenCheckBox.State = includeChildren ? CheckBoxState.On : CheckBoxState.Off;
-        relevanceLabel.Text = Localization.GetString(Unscramble("÷Ó\u00A0¤\u00A0±ó¥\u0082¦\u0091n}h~icN\\\\2&:<3\r.\u0018\u0019\u0013éêºØÐÌÑÃ×³¥§£", ""))
+        relevanceLabel.Text = Localization.GetText(Unscramble("÷Ó\u00A0¤\u00A0±ó¥\u0082¦\u0091n}h~icN\\\\2&:<3\r.\u0018\u0019\u0013éêºØÐÌÑÃ×³¥§£", ""))
             + Unscramble("\\M", "")
             + $"{(int)relevance}"
             + Unscramble("?", "²$Èz£®h");
         relevanceSlider.Value = relevance;
         if (modeComboBox.Items.Count == 0) {
-            modeComboBox.Items.Add(Localization.GetString(Unscramble("mYVR*+}\u001B\u0008<\u0007\u0019\u0008ããæÞÅÉËÇÝ·£¾¶\u009B\u008F\u008C\u0098\u0094d$RykCJ[I+,#", "÷Ë\u0099Ë×4hÝº¨")));
-            modeComboBox.Items.Add(Localization.GetString(Unscramble("", "À|¥«PØ\u0001¿\u0018\r5")));
+            modeComboBox.Items.Add(Localization.GetText(Unscramble("mYVR*+}\u001B\u0008<\u0007\u0019\u0008ããæÞÅÉËÇÝ·£¾¶\u009B\u008F\u008C\u0098\u0094d$RykCJ[I+,#", "÷Ë\u0099Ë×4hÝº¨")));
+            modeComboBox.Items.Add(Localization.GetText(Unscramble("", "À|¥«PØ\u0001¿\u0018\r5")));
         }
         modeComboBox.SelectedIndex = mode != AiMode.Standard ? 1 : 0;
     }
@@ -545,7 +545,7 @@ public class AiPromptDialog : PopupDialog, CancellableDialog {
         contentBox = new VBox() { Margin = new WidgetSpacing(0, 0, 0, 0), Spacing = 0 };
         VBox mainBox = new VBox() { Margin = new WidgetSpacing(20, 20, 20, 20), Spacing = AppPlatform.IsMacOS ? 15 : 13 };
 
-        AppLabel titleLabel = new AppLabel(Localization.GetString(UnscrambleUi("ÍùöòÊË\u009Dû¨\u009C§¹¨\u0083\u0083\u0086¾dfjd|PB]W\u0004./93\u0004D%\u0017\u000FïîÚúÏÌ", "\u0004é#x²")) + UnscrambleUi("ñ", "Ýîc\u009B")) { TextAlignment = Alignment.Center };
+        AppLabel titleLabel = new AppLabel(Localization.GetText(UnscrambleUi("ÍùöòÊË\u009Dû¨\u009C§¹¨\u0083\u0083\u0086¾dfjd|PB]W\u0004./93\u0004D%\u0017\u000FïîÚúÏÌ", "\u0004é#x²")) + UnscrambleUi("ñ", "Ýîc\u009B")) { TextAlignment = Alignment.Center };
         titleLabel.Font = titleLabel.Font.WithSize(18).WithWeight(FontWeight.Medium);
         HBox titleRow = new HBox();
         titleRow.PackStart(titleLabel, true);
@@ -553,24 +553,24 @@ public class AiPromptDialog : PopupDialog, CancellableDialog {
 
         promptEditor = new PromptInput.TextArea(TextBoxKind.Multiline, true, !CanEdit, true);
         promptEditor.Appearance.Border = BorderKind.Rounded;
-        promptEditor.Placeholder = Localization.GetString(UnscrambleUi("", "ÍkÐH2/"));
-        promptEditor.TooltipText = Localization.GetString(UnscrambleUi("lFWQ+,|\u0018\t3\u0006\u001A\täâåßúÈÈÆÚ¶\u00A0¿¹\u009A\u008C\u008D\u009F\u0095e'DxnLO}[,-\u001B92\u0008\u001F\u001B\t", "\u0017\u000B0ÕR\u0015Ä"));
+        promptEditor.Placeholder = Localization.GetText(UnscrambleUi("", "ÍkÐH2/"));
+        promptEditor.TooltipText = Localization.GetText(UnscrambleUi("lFWQ+,|\u0018\t3\u0006\u001A\täâåßúÈÈÆÚ¶\u00A0¿¹\u009A\u008C\u008D\u009F\u0095e'DxnLO}[,-\u001B92\u0008\u001F\u001B\t", "\u0017\u000B0ÕR\u0015Ä"));
         promptEditor.TextEdited += OnPromptChanged;
         fontSize = Math.Max(14f, fontSize);
         Xwt.Drawing.Font editorFont = Xwt.Drawing.Font.FromName(fontName).WithSize(fontSize);
         promptEditor.Font = editorFont;
         mainBox.PackStart(promptEditor);
 
-        targetButton = new AppButton(Localization.GetString(UnscrambleUi("lFWQ+,|\u0018\t3\u0006\u001A\täâåßúÈÈÆÚ¶\u00A0¿¹\u009A\u008C\u008D\u009F\u0095e'CrjfC]N$0;\u00025\u000B\u001E\u0015\u0011ô", ""))) { HeightRequest = 30, WidthRequest = 200 };
-        targetButton.TooltipText = Localization.GetString(UnscrambleUi("MyvrJK\u001D{(\u001C'9(\u0003\u0003\u0006>åéëçý×ÃÞÖû¯¬¸´\u0085Ç£\u0092\u008AEbzoGQDcV*942\u0015<\0\u0019\u0011ðââ", "\u0086ÑàÏÕÄAbv"));
+        targetButton = new AppButton(Localization.GetText(UnscrambleUi("lFWQ+,|\u0018\t3\u0006\u001A\täâåßúÈÈÆÚ¶\u00A0¿¹\u009A\u008C\u008D\u009F\u0095e'CrjfC]N$0;\u00025\u000B\u001E\u0015\u0011ô", ""))) { HeightRequest = 30, WidthRequest = 200 };
+        targetButton.TooltipText = Localization.GetText(UnscrambleUi("MyvrJK\u001D{(\u001C'9(\u0003\u0003\u0006>åéëçý×ÃÞÖû¯¬¸´\u0085Ç£\u0092\u008AEbzoGQDcV*942\u0015<\0\u0019\u0011ðââ", "\u0086ÑàÏÕÄAbv"));
         targetButton.Clicked += OnTargetClicked;
         targetRow = new HBox();
         targetRow.HorizontalPlacement = WidgetPlacement.Center;
         targetRow.PackStart(targetButton, false);
         mainBox.PackStart(targetRow, false);
 
-        includeChildrenCheckBox = new AppCheckBox(Localization.GetString(UnscrambleUi("", "NÀ\u000Cò(")));
-        includeChildrenCheckBox.TooltipText = Localization.GetString(UnscrambleUi("äÎÏÙÓ¤ä\u0090±\u008B\u008E\u0082\u0081\u009Ck~V}qC_UO+&>\u00137\u0004\0\u001C\u001D¯ÝüóÞÌÂÞÝ²¢\u00A0\u0093³\u0091©\u009E\u0096tbvaHLE]LV6", ""));
+        includeChildrenCheckBox = new AppCheckBox(Localization.GetText(UnscrambleUi("", "NÀ\u000Cò(")));
+        includeChildrenCheckBox.TooltipText = Localization.GetText(UnscrambleUi("äÎÏÙÓ¤ä\u0090±\u008B\u008E\u0082\u0081\u009Ck~V}qC_UO+&>\u00137\u0004\0\u001C\u001D¯ÝüóÞÌÂÞÝ²¢\u00A0\u0093³\u0091©\u009E\u0096tbvaHLE]LV6", ""));
         includeChildrenCheckBox.Clicked += OnIncludeChildrenClicked;
         HBox checkRow = new HBox();
         Widget leftSpacer = new Label("") { WidthRequest = 10 };
@@ -581,7 +581,7 @@ public class AiPromptDialog : PopupDialog, CancellableDialog {
         mainBox.PackStart(checkRow);
 
         VBox relevanceBox = new VBox() { Spacing = 5 };
-        relevanceLabel = new AppLabel(Localization.GetString(UnscrambleUi("I}zNFW\u0019\u007F,\u0018;5\u0014\u000F\u0007\u0002:áå÷ëÁÓÇÚÒ\u0087£°´°\u0081Ã·\u0089fkeqiOYM", "\u0010©8\u001Bï:"))
+        relevanceLabel = new AppLabel(Localization.GetText(UnscrambleUi("I}zNFW\u0019\u007F,\u0018;5\u0014\u000F\u0007\u0002:áå÷ëÁÓÇÚÒ\u0087£°´°\u0081Ã·\u0089fkeqiOYM", "\u0010©8\u001Bï:"))
             + UnscrambleUi("\u0007d", "2`õ´ó")
             + $"{relevance}"
             + UnscrambleUi(")", "")) { TextAlignment = Alignment.Center };
@@ -596,7 +596,7 @@ public class AiPromptDialog : PopupDialog, CancellableDialog {
             MaximumValue = 100,
             WidthRequest = 200
         };
-        relevanceSlider.TooltipText = Localization.GetString(UnscrambleUi("û¯¬¸´\u0085Ç±\u009Eªnba|J]wRP >2.\u0008\u0007\u00012\u0014åçýþ\u008EäÜÐÝ·£§±«\u009F¹\u009B\u0094o~xh", "\u0011 EIû"));
+        relevanceSlider.TooltipText = Localization.GetText(UnscrambleUi("û¯¬¸´\u0085Ç±\u009Eªnba|J]wRP >2.\u0008\u0007\u00012\u0014åçýþ\u008EäÜÐÝ·£§±«\u009F¹\u009B\u0094o~xh", "\u0011 EIû"));
         relevanceSlider.ValueChanged += OnRelevanceChanged;
         HBox sliderRow = new HBox();
         sliderRow.HorizontalPlacement = WidgetPlacement.Center;
@@ -605,11 +605,11 @@ public class AiPromptDialog : PopupDialog, CancellableDialog {
         mainBox.PackStart(relevanceBox, false);
 
         HBox modeRow = new HBox() { HorizontalPlacement = WidgetPlacement.Center };
-        AppLabel modeLabel = new AppLabel(Localization.GetString(UnscrambleUi("µ\u0091akar2bCePP3*</%\u000C\u001E\u0012\u000CäøúõÏìÆ×Ñ«¬ü\u0094\u008F\u0083\u008B", "î\u0003Í2\u000BQ¦rß")) + UnscrambleUi("Ë", ""));
+        AppLabel modeLabel = new AppLabel(Localization.GetText(UnscrambleUi("µ\u0091akar2bCePP3*</%\u000C\u001E\u0012\u000CäøúõÏìÆ×Ñ«¬ü\u0094\u008F\u0083\u008B", "î\u0003Í2\u000BQ¦rß")) + UnscrambleUi("Ë", ""));
         modeLabel.MarginBottom = AppPlatform.IsMacOS ? 0 : 5;
         modeRow.PackStart(modeLabel, false);
         modeComboBox = new AppComboBox() { WidthRequest = 100 };
-        modeComboBox.TooltipText = Localization.GetString(UnscrambleUi("J|}OEV\u0016~/\u0019<4\u0017\u000E\u0018\u00039àâöèÀÜÆÙÓ\u0080¢³µ\u008F\u0080À¶\u009DpnuvRNKFp*9%\u000C0\t\u0001\0\u0012ò", "*¸{¯ßíÃcæ%õbã"));
+        modeComboBox.TooltipText = Localization.GetText(UnscrambleUi("J|}OEV\u0016~/\u0019<4\u0017\u000E\u0018\u00039àâöèÀÜÆÙÓ\u0080¢³µ\u008F\u0080À¶\u009DpnuvRNKFp*9%\u000C0\t\u0001\0\u0012ò", "*¸{¯ßíÃcæ%õbã"));
         modeComboBox.SelectionChanged += OnModeChanged;
         if (!AppPlatform.IsMacOS) {
             modeComboBox.WidthRequest = 120;
@@ -630,16 +630,16 @@ public class AiPromptDialog : PopupDialog, CancellableDialog {
         languageRow.PackStart(languageComboBox);
         mainBox.PackStart(languageRow, false);
 
-        generateButton = new AppButton(Localization.GetString(UnscrambleUi("^HICYZj\n;\r\u0008\u0008\u001B\u0012\u0014÷ÍôöúÔÌÀÒ\u00AD§\u0094¾¿\u0089\u0083\u0094ÔEl~rlDXVn)':15\u00108\u0006\u000BõäúàîÆ", "\u00044°1mè1\u000C"))) { HeightRequest = 30, WidthRequest = 300 };
-        generateButton.TooltipText = Localization.GetString(UnscrambleUi("ÖðÁËÁÒ\u0092\u0082£\u0085°°\u0093\u008A\u009C\u008FDo\u007F}mGY]T,\r962\n\u000B]=äæêäüÐÎæÑ¯²©½¨°\u009E\u0083\u008Dcs{gywE^TK/=", ""));
+        generateButton = new AppButton(Localization.GetText(UnscrambleUi("^HICYZj\n;\r\u0008\u0008\u001B\u0012\u0014÷ÍôöúÔÌÀÒ\u00AD§\u0094¾¿\u0089\u0083\u0094ÔEl~rlDXVn)':15\u00108\u0006\u000BõäúàîÆ", "\u00044°1mè1\u000C"))) { HeightRequest = 30, WidthRequest = 300 };
+        generateButton.TooltipText = Localization.GetText(UnscrambleUi("ÖðÁËÁÒ\u0092\u0082£\u0085°°\u0093\u008A\u009C\u008FDo\u007F}mGY]T,\r962\n\u000B]=äæêäüÐÎæÑ¯²©½¨°\u009E\u0083\u008Dcs{gywE^TK/=", ""));
         generateButton.Clicked += OnGenerateClicked;
         HBox generateRow = new HBox();
         generateRow.HorizontalPlacement = WidgetPlacement.Center;
         generateRow.PackStart(generateButton, false);
         mainBox.PackStart(generateRow, false);
 
-        expandButton = new AppButton(Localization.GetString(UnscrambleUi("\n<=\u000F\u0005\u0016V>ïÙüô×ÎØÃù\u00A0¢¶¨\u0080\u009C\u0086\u0099\u0093AervNO\u0001qX*. 8\u0014\u0002-\u001D\u0015ïîÅððÓÊÜÏ±", ""))) { HeightRequest = 30, WidthRequest = 300 };
-        expandButton.TooltipText = Localization.GetString(UnscrambleUi("\u0002$57\r\u000E^6\u0017ÑäüïÆÀÛñØª®\u00A0¸\u0094\u008E\u0081\u009B¸mj~vG\tiPR&80,:%\u0005\u001D\u0017æÝøøëÂÄÇÉ\u0095§\u00A0º©\u008D\u009B", "\u009D\u0007°ðo4Ê±ï¸¢m"));
+        expandButton = new AppButton(Localization.GetText(UnscrambleUi("\n<=\u000F\u0005\u0016V>ïÙüô×ÎØÃù\u00A0¢¶¨\u0080\u009C\u0086\u0099\u0093AervNO\u0001qX*. 8\u0014\u0002-\u001D\u0015ïîÅððÓÊÜÏ±", ""))) { HeightRequest = 30, WidthRequest = 300 };
+        expandButton.TooltipText = Localization.GetText(UnscrambleUi("\u0002$57\r\u000E^6\u0017ÑäüïÆÀÛñØª®\u00A0¸\u0094\u008E\u0081\u009B¸mj~vG\tiPR&80,:%\u0005\u001D\u0017æÝøøëÂÄÇÉ\u0095§\u00A0º©\u008D\u009B", "\u009D\u0007°ðo4Ê±ï¸¢m"));
         expandButton.Clicked += OnExpandClicked;
         HBox expandRow = new HBox();
         expandRow.HorizontalPlacement = WidgetPlacement.Center;
@@ -651,7 +651,7 @@ public class AiPromptDialog : PopupDialog, CancellableDialog {
         canvas.AddChild(contentBox, new Rectangle(0, 0, Width, Height));
 
         AppButton helpButton = new AppButton(UnscrambleUi("&24", "ì9\u0014Ë+9ÜÕb{\u0082¸\u0086"));
-        helpButton.TooltipText = Localization.GetString(UnscrambleUi("", "RR\u001F\u0017b02"));
+        helpButton.TooltipText = Localization.GetText(UnscrambleUi("", "RR\u001F\u0017b02"));
         helpButton.Clicked += OnHelpClicked;
         double helpX = AppPlatform.IsMacOS ? Width - 30 : Width - 50;
         canvas.AddChild(helpButton, helpX, 8);

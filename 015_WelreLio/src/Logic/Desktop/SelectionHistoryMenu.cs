@@ -17,7 +17,7 @@ namespace WelreLio.Logic.Desktop {
             BuildEntries();
             ItemActivated += (sender, e) => {
                 if (e.Item is TextMenuEntry) {
-                    if (e.Item.Text == Localization.GetString(DecodeText("", "y.\u00FA\u0097hb"), 0, false)) {
+                    if (e.Item.Text == Localization.GetText(DecodeText("", "y.\u00FA\u0097hb"), 0, false)) {
                         HashSet<Guid> others = new HashSet<Guid>();
                         others.UnionWith(Configuration.Selection.SelectedIds);
                         others.ExceptWith(PageIds);
@@ -52,16 +52,16 @@ namespace WelreLio.Logic.Desktop {
             List<ThoughtInfo> thoughts = Configuration.SortThoughts(null, loaded.Thoughts);
             List<MenuEntry> entries = new List<MenuEntry>();
             MenuEntry entry = new MenuEntry(MenuEntryKind.Label, MenuEntryAlignment.Left, MenuEntryIcon.None, MenuEntryStyle.Flags.None);
-            entry.Text = Localization.GetString(DecodeText("\u0082\u00A7\u00A2\u00BB\u00B2\u008A\u00A8\u009A\u0090ml}ss\nh]T-( \u00164\n\u0006\u0015,\u0017\u00E9\u00F8\u00F3\u00F3\u00D6\u00DA", "\u00DE\u00D6x\u0093\u00F4@"), new string[] { thoughts.Count.ToString(DecodeText("+\\", "")) });
+            entry.Text = Localization.GetText(DecodeText("\u0082\u00A7\u00A2\u00BB\u00B2\u008A\u00A8\u009A\u0090ml}ss\nh]T-( \u00164\n\u0006\u0015,\u0017\u00E9\u00F8\u00F3\u00F3\u00D6\u00DA", "\u00DE\u00D6x\u0093\u00F4@"), new string[] { thoughts.Count.ToString(DecodeText("+\\", "")) });
             entries.Add(entry);
             if (thoughts.Count > 0) {
                 entries.AddRange(CreateThoughtEntries(thoughts, Configuration));
                 entry = new MenuEntry(MenuEntryKind.Label, MenuEntryAlignment.Left, MenuEntryIcon.None, MenuEntryStyle.Flags.None);
-                entry.Text = Localization.GetString(DecodeText("\u00B2\u0097mja{_KC]\\M##z\t\u0007\u0019\u001C\u0016\u001D\u00E0\u00DF\u00F6\u00F6\u00C4\u00CB\u00DB\u00DF\u00D2\u00AA", "R\u00BD]\u0084~\u001D"), 0, false);
+                entry.Text = Localization.GetText(DecodeText("\u00B2\u0097mja{_KC]\\M##z\t\u0007\u0019\u001C\u0016\u001D\u00E0\u00DF\u00F6\u00F6\u00C4\u00CB\u00DB\u00DF\u00D2\u00AA", "R\u00BD]\u0084~\u001D"), 0, false);
                 entries.Add(entry);
             }
             entry = new MenuEntry(MenuEntryKind.Label, MenuEntryAlignment.Left, MenuEntryIcon.None, MenuEntryStyle.Flags.None);
-            NextPageLabel = Localization.GetString(DecodeText("", ""), new string[] { Page.ToString(DecodeText("x\r", "cR\u00A5\u00DA\u009D\u00D1")), (Page + 1).ToString(DecodeText("\u00D0\u0095", "v!l\u009A\u00F2")) });
+            NextPageLabel = Localization.GetText(DecodeText("", ""), new string[] { Page.ToString(DecodeText("x\r", "cR\u00A5\u00DA\u009D\u00D1")), (Page + 1).ToString(DecodeText("\u00D0\u0095", "v!l\u009A\u00F2")) });
             entry.Text = NextPageLabel;
             entries.Add(entry);
             SetEntries(entries);

@@ -23,7 +23,7 @@ namespace WelreLio.Notes.TextNoteActions
       {
         thoughtName = thought.Thought.Name;
       }
-      return Localization.Translate("" + MENTIONED_THOUGHTS, new string[] { thoughtName });
+      return Localization.GetText("" + MENTIONED_THOUGHTS, new string[] { thoughtName });
     }
 
     public override void doAction(INoteEditControllerAccess notesController)

@@ -30,9 +30,9 @@ namespace WelreLio.Notes.TextNoteActions
     {
       if (CurrentNote != null && !CurrentNote.HasCurrentWordInANoteLink(CurrentNote.CaretPosition, out TextModel.TextPosition linkPosition))
       {
-        return Localization.Translate(NOTE_LINK, 0, false);
+        return Localization.GetText(NOTE_LINK, 0, false);
       }
-      return Localization.Translate(ACTIVATE_AND_OR_CREATE_LINK, 0, false);
+      return Localization.GetText(ACTIVATE_AND_OR_CREATE_LINK, 0, false);
     }
 
     public override string displayName => base.displayName + PRESS_ENTER_TO_ACTIVATE;

@@ -43,11 +43,11 @@ namespace WelreLio.Notes.TextNoteActions
         {
           thoughtName = mentionedThought.Thought.Name;
         }
-        return Localization.Translate(NOTE_LINK_TITLE_TEMPLATE + MENTIONED_THOUGHTS, new string[] { thoughtName });
+        return Localization.GetText(NOTE_LINK_TITLE_TEMPLATE + MENTIONED_THOUGHTS, new string[] { thoughtName });
       }
       if (CurrentNote.Thought.Kind == Thoughts.ThoughtKind.RegularThought)
       {
-        return Localization.Translate(NOTE_LINK_HINT, 0, false);
+        return Localization.GetText(NOTE_LINK_HINT, 0, false);
       }
       throw new Exception(TEXT_THIS_ACTION_CAN_BE_PERFORMED_ON_REGULAR_NOTES + $"{CurrentNote.Thought.Kind}");
     }

@@ -192,19 +192,19 @@ namespace WelreLio.Plugins.Handlers
 		{
 			if (!HasActiveThought)
 			{
-				return string.Format(Localization.GetString(TextKey, 0, false), Localization.GetString(Decode("", "dl¡W"), 0, false));
+				return string.Format(Localization.GetText(TextKey, 0, false), Localization.GetText(Decode("", "dl¡W"), 0, false));
 			}
 			bool flag = ActiveThought.Kind == EntityKind.Thought;
-			return string.Format(Localization.GetString(TextKey, 1, false), flag ? Localization.GetString(Decode("&\u0017\nóæéð²÷ÂÞÍØ®¹", "\u0096ò±0\u008A×Ñ"), 0, false) : Localization.GetString(Decode("xY090?:H!\u001D\u0015é", ""), 0, false));
+			return string.Format(Localization.GetText(TextKey, 1, false), flag ? Localization.GetText(Decode("&\u0017\nóæéð²÷ÂÞÍØ®¹", "\u0096ò±0\u008A×Ñ"), 0, false) : Localization.GetText(Decode("xY090?:H!\u001D\u0015é", ""), 0, false));
 		}
 		public override string GetToolTip(CommandContext context)
 		{
 			if (!HasActiveThought)
 			{
-				return string.Format(Localization.GetString(TextKey, 2, false), Localization.GetString(Decode("\u000B('(\u0003\u000E\u0015Y1çæöùÕ", "Ê\u0017A#Üëzuú¾I"), 0, false));
+				return string.Format(Localization.GetText(TextKey, 2, false), Localization.GetText(Decode("\u000B('(\u0003\u000E\u0015Y1çæöùÕ", "Ê\u0017A#Üëzuú¾I"), 0, false));
 			}
 			bool flag = ActiveThought.Kind == EntityKind.Thought;
-			return string.Format(Localization.GetString(TextKey, 2, false), flag ? Localization.GetString(Decode("", ""), 0, false) : Localization.GetString(Decode("^\u007FR[NQXj\u0007;7\u000B", ""), 0, false));
+			return string.Format(Localization.GetText(TextKey, 2, false), flag ? Localization.GetText(Decode("", ""), 0, false) : Localization.GetText(Decode("^\u007FR[NQXj\u0007;7\u000B", ""), 0, false));
 		}
 		public override string ImageName => base.ImageName + Decode("pP.#';;", "Ùõ\u008BÖÁøTkýÑ");
 		public static void OpenItemFolder(Brain brain, Guid id)

@@ -16,10 +16,10 @@ namespace WelreLio.Toolbar.AttachmentActions
 			AppServices.Clipboard.CopyAttachments(this.Attachments);
 			if (this.Attachments.Count == 1)
 			{
-				Brain.Ui.Notifications.Show(Notification.Create(Localization.Translate(CopyAttachmentAction.DecodeString("Æ¢", ""), 0, false), Notification.Style.Success, NotificationPlacement.Default));
+				Brain.Ui.Notifications.Show(Notification.Create(Localization.GetText(CopyAttachmentAction.DecodeString("Æ¢", ""), 0, false), Notification.Style.Success, NotificationPlacement.Default));
 				return;
 			}
-			Brain.Ui.Notifications.Show(Notification.Create(Localization.Translate(CopyAttachmentAction.DecodeString("´d{|wzA\u0005sM4&-=1\u0006\u0004\u0005\u000BQÅáýëÀÆÑÅÚ", ""), new string[]
+			Brain.Ui.Notifications.Show(Notification.Create(Localization.GetText(CopyAttachmentAction.DecodeString("´d{|wzA\u0005sM4&-=1\u0006\u0004\u0005\u000BQÅáýëÀÆÑÅÚ", ""), new string[]
 			{
 				this.Attachments.Count.ToString()
 			}), Notification.Style.Success, NotificationPlacement.Default));

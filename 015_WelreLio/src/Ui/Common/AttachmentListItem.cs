@@ -167,9 +167,9 @@ namespace WelreLio.UI.Common
         if (!System.IO.File.Exists(attachment.Location))
         {
           if (this._showFileDetails)
-            this._sizeText = Localization.GetString(DecodeString("", ""), 0, false);
+            this._sizeText = Localization.GetText(DecodeString("", ""), 0, false);
           else
-            this._detailText = Localization.GetString(DecodeString("ÊëæïÂÍÔ\u0096þ²¹µ¸\u008A\u0084\u0095\u0099\u008A(K}wGg_Cx*9=>", "#\u0016. ¥ò-óõ"), 0, false);
+            this._detailText = Localization.GetText(DecodeString("ÊëæïÂÍÔ\u0096þ²¹µ¸\u008A\u0084\u0095\u0099\u008A(K}wGg_Cx*9=>", "#\u0016. ¥ò-óõ"), 0, false);
         }
         else if (this._showFileDetails)
         {
@@ -182,7 +182,7 @@ namespace WelreLio.UI.Common
       }
       if (attachment.Type == AttachmentConstants.AttachmentType.InternalFile || attachment.Type == AttachmentConstants.AttachmentType.InternalFolder)
       {
-        this._detailText = Localization.GetString(DecodeString("ãÇÔÐ¬\u00ADÿ\u0099«\u0092\u008C\u0097\u0093no\u007Fl1oC@^0'1;", "/X{¤QèE1àB\u00ADÄ"), 0, false);
+        this._detailText = Localization.GetText(DecodeString("ãÇÔÐ¬\u00ADÿ\u0099«\u0092\u008C\u0097\u0093no\u007Fl1oC@^0'1;", "/X{¤QèE1àB\u00ADÄ"), 0, false);
         if (this.HasActionContext)
         {
           this._detailText = this._sizeText;

@@ -25,7 +25,7 @@ namespace WelreLio.UI.Components
                 {
                     if (RelatedTags.Count > MaxItems)
                     {
-                        string moreText = string.Format(Localization.GetString(Decode("<\u001D\u000Cõìóþ\u008CíÙÄÎ©\u00ADª³\u008F\u008F¢\u0097\u0085Da|oO\\`Pi%,!", "¬#¯ñ"), 0, false), MaxItems, RelatedTags.Count);
+                        string moreText = string.Format(Localization.GetText(Decode("<\u001D\u000Cõìóþ\u008CíÙÄÎ©\u00ADª³\u008F\u008F¢\u0097\u0085Da|oO\\`Pi%,!", "¬#¯ñ"), 0, false), MaxItems, RelatedTags.Count);
                         var moreItem = new TagItem(new Tag(), TagItem.State.Normal, 0, moreText);
                         moreItem.Sensitive = false;
                         moreItem.BackgroundColor = Palette.InfoBackground;
@@ -64,7 +64,7 @@ namespace WelreLio.UI.Components
                     return;
                 }
 
-                contentBox.PackStart(new ThemedLabel(Localization.GetString(Decode("\u001C=,\u0015\u000C\u0013\u001E¬ÇÿÃÿÂßöÂ¨»»", ""), 0, false)) { TextColor = Palette.HintText });
+                contentBox.PackStart(new ThemedLabel(Localization.GetText(Decode("\u001C=,\u0015\u000C\u0013\u001E¬ÇÿÃÿÂßöÂ¨»»", ""), 0, false)) { TextColor = Palette.HintText });
             }
 
             private void AppendChildWidgets(List<TreeNode<Tag>>  tags, int level, List<Guid> ignoreTagIds,
@@ -159,7 +159,7 @@ namespace WelreLio.UI.Components
                 PackStart(btn);
 
                 if (_tag == null && more == null)
-                    this.tag.Text = Localization.GetString(Decode("¼\u0090\u008Ckyf7uIZT[$/5", "16ø\u008E´Jæo½"), 0, false);
+                    this.tag.Text = Localization.GetText(Decode("¼\u0090\u008Ckyf7uIZT[$/5", "16ø\u008E´Jæo½"), 0, false);
                 else if (more != null)
                     this.tag.Text = more; 
                 else

@@ -106,22 +106,22 @@ namespace WelreLio.ValviDex.MainSearch
                     IndexStatus status = SearchIndexState.GetStatus();
                     if (status == IndexStatus.Idle)
                     {
-                        actionRow.Text = Localization.GetString(DecryptString("¾\u0091\u009AqiyJzUXXOl\n\"2?\u0011\t<\u0008ñàîø", "F\u00AD\u0080y¦"), 0, false);
+                        actionRow.Text = Localization.GetText(DecryptString("¾\u0091\u009AqiyJzUXXOl\n\"2?\u0011\t<\u0008ñàîø", "F\u00AD\u0080y¦"), 0, false);
                         return;
                     }
                     if (status == IndexStatus.Updating)
                     {
-                        actionRow.Text = Localization.GetString(DecryptString("ÚõöìÆÄáß²½£¢ó§\u0099\u0097\u0098um_woAEF", "puÃß}(~èë\u000B"), 0, false);
+                        actionRow.Text = Localization.GetText(DecryptString("ÚõöìÆÄáß²½£¢ó§\u0099\u0097\u0098um_woAEF", "puÃß}(~èë\u000B"), 0, false);
                         return;
                     }
                     if (status == IndexStatus.Unavailable)
                     {
-                        actionRow.Text = Localization.GetString(DecryptString("", "f»±#³\u0091|Ê®`\u00AD½(¢\u0011ú"), 0, false);
+                        actionRow.Text = Localization.GetText(DecryptString("", "f»±#³\u0091|Ê®`\u00AD½(¢\u0011ú"), 0, false);
                         return;
                     }
                     if (status == IndexStatus.Building)
                     {
-                        actionRow.Text = Localization.GetString(PlatformInfo.IsMac ? DecryptString("FyBXRPm#>!7\u0016G3\u0005\u001BäøöÙÉÁÃÒê\u00AD¥¶¶\u0097\u0094", "\u0095X¯wê\u001F¡") : DecryptString("", "D¬Y\u000FÛæ_"), 0, false);
+                        actionRow.Text = Localization.GetText(PlatformInfo.IsMac ? DecryptString("FyBXRPm#>!7\u0016G3\u0005\u001BäøöÙÉÁÃÒê\u00AD¥¶¶\u0097\u0094", "\u0095X¯wê\u001F¡") : DecryptString("", "D¬Y\u000FÛæ_"), 0, false);
                         return;
                     }
                     throw new Exception(string.Concat(DecryptString("ñÅ×Á°¢\u00AD¡¹\u0087Ê\u009D\u0091nl\\ppB^XWQf", ""), $"{status}"));
@@ -451,16 +451,16 @@ namespace WelreLio.ValviDex.MainSearch
                     try
                     {
                         ((Brain)_applicationInstanceRef.Brain).Activate(target);
-                        DesktopServices.Notifications.Show(Notification.Create(Localization.GetString(DecryptString("", ""), 0, false), ((Brain)_applicationInstanceRef.Brain).Name, Notification.Style.Toast, NotificationOptions.None));
+                        DesktopServices.Notifications.Show(Notification.Create(Localization.GetText(DecryptString("", ""), 0, false), ((Brain)_applicationInstanceRef.Brain).Name, Notification.Style.Toast, NotificationOptions.None));
                     }
                     catch (BrainException)
                     {
-                        DesktopServices.Notifications.Show(Notification.Create(Localization.GetString(DecryptString("", ")J\u00905Û\u008C"), 0, false), ((Brain)_applicationInstanceRef.Brain).Name, Notification.Style.Toast, NotificationOptions.None));
+                        DesktopServices.Notifications.Show(Notification.Create(Localization.GetText(DecryptString("", ")J\u00905Û\u008C"), 0, false), ((Brain)_applicationInstanceRef.Brain).Name, Notification.Style.Toast, NotificationOptions.None));
                     }
                     ClearEntry();
                     return null;
                 }
-                DesktopServices.Notifications.Show(Notification.Create(Localization.GetString(DecryptString("", "UÌ\u0013\u00AD.Þ\u000Fï÷e"), 0, false), ((Brain)_applicationInstanceRef.Brain).Name, Notification.Style.Toast, NotificationOptions.None));
+                DesktopServices.Notifications.Show(Notification.Create(Localization.GetText(DecryptString("", "UÌ\u0013\u00AD.Þ\u000Fï÷e"), 0, false), ((Brain)_applicationInstanceRef.Brain).Name, Notification.Style.Toast, NotificationOptions.None));
             }
             return text;
         }
@@ -529,19 +529,19 @@ namespace WelreLio.ValviDex.MainSearch
                     MainSearchResultItem commandsHeader = new MainSearchResultItem(ResultSource.MainSearch, ResultCategory.Header, ResultIcon.SectionHeader, SearchResultKind.None);
                     if (_searchResultsCountThoughts == 1)
                     {
-                        resultsHeader.Caption = Localization.GetString(DecryptString("", "\u0014ðÑ\u000C{\u007Fl\u00A0"), 0, false);
+                        resultsHeader.Caption = Localization.GetText(DecryptString("", "\u0014ðÑ\u000C{\u007Fl\u00A0"), 0, false);
                     }
                     else
                     {
-                        resultsHeader.Caption = Localization.GetString(DecryptString("ÞñúÐÊØåÛ¶¹¿®Ï«\u0080\u009B\u0090dbwW@\\L^X7", "â\u000BVI ïPM¯·Ä"), new string[] { _searchResultsCountThoughts.ToString(DecryptString("\u0087À", "\u008AÎî¡^")) });
+                        resultsHeader.Caption = Localization.GetText(DecryptString("ÞñúÐÊØåÛ¶¹¿®Ï«\u0080\u009B\u0090dbwW@\\L^X7", "â\u000BVI ïPM¯·Ä"), new string[] { _searchResultsCountThoughts.ToString(DecryptString("\u0087À", "\u008AÎî¡^")) });
                     }
                     if (_searchResultsCountNotes == 1)
                     {
-                        commandsHeader.Caption = Localization.GetString(DecryptString("ÜóüÖÈÚë¥´»¹¨Í¥\u009F\u009DPuksyQO_[Z\u000B, 8\n", "ËÒº6K´h"), 0, false);
+                        commandsHeader.Caption = Localization.GetText(DecryptString("ÜóüÖÈÚë¥´»¹¨Í¥\u009F\u009DPuksyQO_[Z\u000B, 8\n", "ËÒº6K´h"), 0, false);
                     }
                     else
                     {
-                        commandsHeader.Caption = Localization.GetString(DecryptString("¥\u0098d~prsM\\CQ0e\u0002+\u0005\u0001\u000B\u0007\u0019íéôÕþÒÎÜÞ±", ""), new string[] { _searchResultsCountNotes.ToString(DecryptString("¾ç", "5þì¯\u0005Ló³qíÛ[¶\u00A0Ì")) });
+                        commandsHeader.Caption = Localization.GetText(DecryptString("¥\u0098d~prsM\\CQ0e\u0002+\u0005\u0001\u000B\u0007\u0019íéôÕþÒÎÜÞ±", ""), new string[] { _searchResultsCountNotes.ToString(DecryptString("¾ç", "5þì¯\u0005Ló³qíÛ[¶\u00A0Ì")) });
                     }
                     items.Insert(0, resultsHeader);
                     items.AddRange(resultItems);
@@ -574,7 +574,7 @@ namespace WelreLio.ValviDex.MainSearch
                 if (_detectUrls & isUrl)
                 {
                     MainSearchResultItem urlItem = new MainSearchResultItem(ResultSource.MainSearch, ResultCategory.Message, ResultIcon.WebLink, SearchResultKind.None);
-                    urlItem.Caption = Localization.GetString(DecryptString("òÍÎÄÞ¬\u0099·ª\u0095\u008B\u009AÛµjxwkTr\\Y", "Aéê\u008BÖ\u00AD\u0006"), new string[] { request.Text });
+                    urlItem.Caption = Localization.GetText(DecryptString("òÍÎÄÞ¬\u0099·ª\u0095\u008B\u009AÛµjxwkTr\\Y", "Aéê\u008BÖ\u00AD\u0006"), new string[] { request.Text });
                     items.Insert(0, urlItem);
                     ShowResults(items, false);
                     resultsShown = true;
@@ -687,7 +687,7 @@ namespace WelreLio.ValviDex.MainSearch
                 if (_showSearchingItem && !resultsShown)
                 {
                     MainSearchResultItem searchingItem = new MainSearchResultItem(ResultSource.MainSearch, ResultCategory.Message, ResultIcon.Searching, SearchResultKind.None);
-                    searchingItem.Caption = Localization.GetString(PlatformInfo.IsMac ? DecryptString("=\u0010\u001DñéùÊúÕØØÏì\u008A¢²¿\u0091\u0089°\u0092ket@wKH\\M2", "ôÐ\u0087!ú") : DecryptString("?\u0016\u001BóëçÄø×ÞÞÍî\u0084¼°½\u0097\u008F²\u0090ikjX}@eb", "\u0011#ÝZ,'"), 0, false);
+                    searchingItem.Caption = Localization.GetText(PlatformInfo.IsMac ? DecryptString("=\u0010\u001DñéùÊúÕØØÏì\u008A¢²¿\u0091\u0089°\u0092ket@wKH\\M2", "ôÐ\u0087!ú") : DecryptString("?\u0016\u001BóëçÄø×ÞÞÍî\u0084¼°½\u0097\u008F²\u0090ikjX}@eb", "\u0011#ÝZ,'"), 0, false);
                     ShowResults(new List<MainSearchResultItem> { searchingItem }, false);
                     resultsShown = true;
                 }
@@ -716,7 +716,7 @@ namespace WelreLio.ValviDex.MainSearch
                                 if (Mode == SearchMode.Full && filtered.Count > 0 && !thoughtsHeaderAdded)
                                 {
                                     MainSearchResultItem header = new MainSearchResultItem(ResultSource.MainSearch, ResultCategory.Header, ResultIcon.SectionHeader, SearchResultKind.None);
-                                    header.Caption = Localization.GetString(DecryptString("öÉÒÈ¢\u00A0\u009D³®\u0091\u0087\u0086×U``czL_Ax.#\u0002<2\u0008\u0019", "uÕ\u0019A\u0090Ïîè"), 0, false);
+                                    header.Caption = Localization.GetText(DecryptString("öÉÒÈ¢\u00A0\u009D³®\u0091\u0087\u0086×U``czL_Ax.#\u0002<2\u0008\u0019", "uÕ\u0019A\u0090Ïîè"), 0, false);
                                     filtered.Insert(0, header);
                                     thoughtsHeaderAdded = true;
                                 }
@@ -729,7 +729,7 @@ namespace WelreLio.ValviDex.MainSearch
                                     }
                                     else
                                     {
-                                        int index = _mainSearchResultsWindow?.IndexOfHeader(Localization.GetString(DecryptString("xWX2$&\u00079\u0010\u001F\u001D\u000CQÈâàþÑèÄÃß¦¤¾¿\u008F\u009C\u009C·\u0093aIe\u007FO\\\\", "°Ñ¢\u0006"), 0, false)) ?? -1;
+                                        int index = _mainSearchResultsWindow?.IndexOfHeader(Localization.GetText(DecryptString("xWX2$&\u00079\u0010\u001F\u001D\u000CQÈâàþÑèÄÃß¦¤¾¿\u008F\u009C\u009C·\u0093aIe\u007FO\\\\", "°Ñ¢\u0006"), 0, false)) ?? -1;
                                         AddResults(filtered, index);
                                     }
                                     SelectFirstResultIfNeeded(1);
@@ -749,7 +749,7 @@ namespace WelreLio.ValviDex.MainSearch
                                 if (filtered.Count > 0 && !notesHeaderAdded)
                                 {
                                     MainSearchResultItem header = new MainSearchResultItem(ResultSource.MainSearch, ResultCategory.Header, ResultIcon.SectionHeader, SearchResultKind.None);
-                                    header.Caption = Localization.GetString(DecryptString("", "óö\u0089\u0081e\nÚy.NX5ÕãA¦"), 0, false);
+                                    header.Caption = Localization.GetText(DecryptString("", "óö\u0089\u0081e\nÚy.NX5ÕãA¦"), 0, false);
                                     filtered.Insert(0, header);
                                     notesHeaderAdded = true;
                                 }
@@ -800,7 +800,7 @@ namespace WelreLio.ValviDex.MainSearch
                                 if (filtered.Count > 0 && !thoughtsHeaderAdded)
                                 {
                                     MainSearchResultItem header = new MainSearchResultItem(ResultSource.MainSearch, ResultCategory.Header, ResultIcon.SectionHeader, SearchResultKind.None);
-                                    header.Caption = Localization.GetString(DecryptString("ï¦«£»·´\u0088\u0087\u008Eo~?]gRHFU#%\u0004?1\u0010\u000B\u001B\u000EòÉáòÑÍÅÙÊ", "Éï\u0097k:É"), 0, false);
+                                    header.Caption = Localization.GetText(DecryptString("ï¦«£»·´\u0088\u0087\u008Eo~?]gRHFU#%\u0004?1\u0010\u000B\u001B\u000EòÉáòÑÍÅÙÊ", "Éï\u0097k:É"), 0, false);
                                     filtered.Insert(0, header);
                                     thoughtsHeaderAdded = true;
                                 }
@@ -813,7 +813,7 @@ namespace WelreLio.ValviDex.MainSearch
                                     }
                                     else
                                     {
-                                        int index = _mainSearchResultsWindow?.IndexOfHeader(Localization.GetString(DecryptString("ñÌÑÅÝ\u00AD\u009E¶©\u0094\u0084\u009BØ¸}xvhOICxR0.!\u0018\u0014\u0013\u000F\u0016\u0014îïÿììçÃÐþ´¬¾£\u00AD", "rëzÉT)³Å0i"), 0, false)) ?? -1;
+                                        int index = _mainSearchResultsWindow?.IndexOfHeader(Localization.GetText(DecryptString("ñÌÑÅÝ\u00AD\u009E¶©\u0094\u0084\u009BØ¸}xvhOICxR0.!\u0018\u0014\u0013\u000F\u0016\u0014îïÿììçÃÐþ´¬¾£\u00AD", "rëzÉT)³Å0i"), 0, false)) ?? -1;
                                         AddResults(filtered, index);
                                     }
                                     SelectFirstResultIfNeeded(3);
@@ -833,7 +833,7 @@ namespace WelreLio.ValviDex.MainSearch
                                 if (filtered.Count > 0 && !notesHeaderAdded)
                                 {
                                     MainSearchResultItem header = new MainSearchResultItem(ResultSource.MainSearch, ResultCategory.Header, ResultIcon.SectionHeader, SearchResultKind.None);
-                                    header.Caption = Localization.GetString(DecryptString("eX%9112\u0002\u001D\0\u0010÷¤ÔàëÃßÚÚ®\u0087¿£»\u0096\u00AD\u0087\u008Ecjxz{KX@{/,\n 8\n\u001F\u0001", "çÍÚ¥R×Ï}ì"), 0, false);
+                                    header.Caption = Localization.GetText(DecryptString("eX%9112\u0002\u001D\0\u0010÷¤ÔàëÃßÚÚ®\u0087¿£»\u0096\u00AD\u0087\u008Ecjxz{KX@{/,\n 8\n\u001F\u0001", "çÍÚ¥R×Ï}ì"), 0, false);
                                     filtered.Insert(0, header);
                                     notesHeaderAdded = true;
                                 }
@@ -1023,8 +1023,8 @@ namespace WelreLio.ValviDex.MainSearch
                         groupKey = DecryptString("", "");
                         break;
                 }
-                groupName = Localization.GetString(DecryptString("¤\u008E\u008F\u0099\u0093c%BkEAKGY-)4+q", "") + groupKey, 0, false);
-                item.Name = groupName + DecryptString("ùÞÇ", "Ãôí3pËâtð\u008A") + Localization.GetString(DecryptString("\u00160\u0001\u000B\u0001\u0012RÓøôþúÔÈÚØ§ºþ", "") + command.Name, 0, false) + DecryptString("ðéþ", "") + Localization.GetString(DecryptString("", "Á\t 0îá\u0088\u0095C") + command.Shortcut, 0, false);
+                groupName = Localization.GetText(DecryptString("¤\u008E\u008F\u0099\u0093c%BkEAKGY-)4+q", "") + groupKey, 0, false);
+                item.Name = groupName + DecryptString("ùÞÇ", "Ãôí3pËâtð\u008A") + Localization.GetText(DecryptString("\u00160\u0001\u000B\u0001\u0012RÓøôþúÔÈÚØ§ºþ", "") + command.Name, 0, false) + DecryptString("ðéþ", "") + Localization.GetText(DecryptString("", "Á\t 0îá\u0088\u0095C") + command.Shortcut, 0, false);
                 item.Command = command;
                 items.Add(item);
             }
@@ -1089,9 +1089,9 @@ namespace WelreLio.ValviDex.MainSearch
 
                         if (_showScopeOptions)
                         {
-                            _searchInSelectionCheckBox = new OptionCheckBox(Localization.GetString(DecryptString("ê¥¦¼¶´±\u008F\u0082\u008Dls FyOORLV)#\u001B5\u000E\u0010", "+41)"), 0, false))
+                            _searchInSelectionCheckBox = new OptionCheckBox(Localization.GetText(DecryptString("ê¥¦¼¶´±\u008F\u0082\u008Dls FyOORLV)#\u001B5\u000E\u0010", "+41)"), 0, false))
                             {
-                                TooltipText = Localization.GetString(DecryptString("eX%9112\u0002\u001D\0\u0010÷¤ÂýóÃÎÀÒ\u00AD§\u009F¹²\u009C", "Ëý\u0008dÁ\u0099gi4æ\r"), 1, false),
+                                TooltipText = Localization.GetText(DecryptString("eX%9112\u0002\u001D\0\u0010÷¤ÂýóÃÎÀÒ\u00AD§\u009F¹²\u009C", "Ëý\u0008dÁ\u0099gi4æ\r"), 1, false),
                                 State = _searchInSelection ? CheckBoxState.On : CheckBoxState.Off,
                                 CanGetFocus = false
                             };
@@ -1102,9 +1102,9 @@ namespace WelreLio.ValviDex.MainSearch
                                 SetSearchScope(_searchNearActiveThought && !isOn, isOn);
                             };
 
-                            _searchNearActiveThoughtCheckBox = new OptionCheckBox(Localization.GetString(DecryptString("ÞñúÐÊØåÛ¶¹¿®Ï«\u0087\u009F\u0091a{rhEgAZD", "ÒWúhÐ"), 0, false))
+                            _searchNearActiveThoughtCheckBox = new OptionCheckBox(Localization.GetText(DecryptString("ÞñúÐÊØåÛ¶¹¿®Ï«\u0087\u009F\u0091a{rhEgAZD", "ÒWúhÐ"), 0, false))
                             {
-                                TooltipText = Localization.GetString(DecryptString("©ghbtvwI@O-<a\u00155\r\u0007\u0016\u000EáõêÚòÏÓ", ""), 1, false),
+                                TooltipText = Localization.GetText(DecryptString("©ghbtvwI@O-<a\u00155\r\u0007\u0016\u000EáõêÚòÏÓ", ""), 1, false),
                                 State = _searchNearActiveThought ? CheckBoxState.On : CheckBoxState.Off,
                                 CanGetFocus = false
                             };
@@ -1200,22 +1200,22 @@ namespace WelreLio.ValviDex.MainSearch
                 PendingActivation = false;
                 ActivateSelection();
             }
-            string suffix = state == SearchState.Completed ? "" : DecryptString("¢", ",\u001DÛ]\"") + Localization.GetString(DecryptString("", "ÒÃðOQPÇ\u001C\u0095"), 0, false) + DecryptString("×/&", "M~jÃÇ\n×,}'×)c");
+            string suffix = state == SearchState.Completed ? "" : DecryptString("¢", ",\u001DÛ]\"") + Localization.GetText(DecryptString("", "ÒÃðOQPÇ\u001C\u0095"), 0, false) + DecryptString("×/&", "M~jÃÇ\n×,}'×)c");
             if (_resultsSummaryLabel != null)
             {
                 if (state == SearchState.Searching)
                 {
-                    _resultsSummaryLabel.Text = Localization.GetString(DecryptString("\u0090¯°ª¼\u008E¿\u0091\u0088vfe6LCLFX* >0", "iFÍFH(Ï¤ó\u0010k¡\r"), 0, false);
+                    _resultsSummaryLabel.Text = Localization.GetText(DecryptString("\u0090¯°ª¼\u008E¿\u0091\u0088vfe6LCLFX* >0", "iFÍFH(Ï¤ó\u0010k¡\r"), 0, false);
                     return;
                 }
                 string summaryText;
                 if (_searchResultsCount == 1)
                 {
-                    summaryText = Localization.GetString(DecryptString("", ""), 0, false) + suffix;
+                    summaryText = Localization.GetText(DecryptString("", ""), 0, false) + suffix;
                 }
                 else
                 {
-                    summaryText = Localization.GetString(DecryptString("ÀÿÀÚÌÞï¡¸§µ\u0094É£\u0094\u0088gcwj", ""), new string[] { _searchResultsCount.ToString(DecryptString("\u00ADú", "\u0011C;4e6")) }) + suffix;
+                    summaryText = Localization.GetText(DecryptString("ÀÿÀÚÌÞï¡¸§µ\u0094É£\u0094\u0088gcwj", ""), new string[] { _searchResultsCount.ToString(DecryptString("\u00ADú", "\u0011C;4e6")) }) + suffix;
                 }
                 _resultsSummaryLabel.Text = summaryText;
             }
@@ -1409,7 +1409,7 @@ namespace WelreLio.ValviDex.MainSearch
                 spinner.HeightRequest = 20d;
                 spinner.WidthRequest = 20d;
                 box.PackStart(spinner);
-                box.PackStart(new SmallLabel(Localization.GetString(DecryptString("\\s|VHZk%4;9(M9\u0014\u0019\rååýõÅ", "G\u001Bð»mnâ¡rè\u009AÀX\u0098ôÄP"), 0, false)));
+                box.PackStart(new SmallLabel(Localization.GetText(DecryptString("\\s|VHZk%4;9(M9\u0014\u0019\rååýõÅ", "G\u001Bð»mnâ¡rè\u009AÀX\u0098ôÄP"), 0, false)));
                 _searchingIndicatorWindow.Content = box;
                 Point location = DesktopServices.WidgetGeometry.GetScreenLocation(this);
                 _searchingIndicatorWindow.ScreenBounds = new Rectangle(location.X, location.Y + ScreenBounds.Height, ScreenBounds.Width, 20d);

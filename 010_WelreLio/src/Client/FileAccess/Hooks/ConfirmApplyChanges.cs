@@ -92,8 +92,8 @@ namespace WelreLio.Client.FileAccess.Hooks
           List<ChangeConfirmation> confirmations = context.Confirmations;
           ChangeConfirmation confirmation = new ChangeConfirmation
           {
-            Title = Localization.GetString(DecodeString("ÝÁÓÏüÒ·¯¶ª¶\u0092\u0094Ú²oft\u007F~Jn\\Z0(3#;\u0017\u001F:\u0014Àüû÷þÌÆ××´\u0094¦º®\u0097", ""), new string[] { item.Name }),
-            Message = Localization.GetString(DecodeString("", "s)Ê[ø\u001E\u0007"), new string[] { item.Name, newPath }),
+            Title = Localization.GetText(DecodeString("ÝÁÓÏüÒ·¯¶ª¶\u0092\u0094Ú²oft\u007F~Jn\\Z0(3#;\u0017\u001F:\u0014Àüû÷þÌÆ××´\u0094¦º®\u0097", ""), new string[] { item.Name }),
+            Message = Localization.GetText(DecodeString("", "s)Ê[ø\u001E\u0007"), new string[] { item.Name, newPath }),
             Item = item,
             PrimaryAction = new RenameFileAction(_jobAccess, _dependencyResolver, context.FileStorage, ((IEntity)item).Id, ""),
             SecondaryAction = new RenameFileAction(_jobAccess, _dependencyResolver, context.FileStorage, ((IEntity)item).Id, newPath)
@@ -158,11 +158,11 @@ namespace WelreLio.Client.FileAccess.Hooks
           string result;
           if (flag)
           {
-            result = Localization.GetString(DecodeActionString("ÔöêÄåÝÎ¤¯½¿©\u009DÅ¶\u009Cmm{s", "Z\u0017r¬·\u00AD\u009A"), 0, false);
+            result = Localization.GetText(DecodeActionString("ÔöêÄåÝÎ¤¯½¿©\u009DÅ¶\u009Cmm{s", "Z\u0017r¬·\u00AD\u009A"), 0, false);
           }
           else
           {
-            result = Localization.GetString(DecodeActionString("eI[Wt*?7>\u0012\u000E\u001A\u000CRÑïÿùòÃ", "\u0094\u0088Ì7.:Ð®"), 0, false);
+            result = Localization.GetText(DecodeActionString("eI[Wt*?7>\u0012\u000E\u001A\u000CRÑïÿùòÃ", "\u0094\u0088Ì7.:Ð®"), 0, false);
           }
 
           return result;
@@ -190,13 +190,13 @@ namespace WelreLio.Client.FileAccess.Hooks
         {
           syncOperationAccess.AcceptIncomingName(_itemId, true);
           syncOperationAccess.Commit(true);
-          _jobAccess.ShowNotification(Localization.GetString(DecodeActionString("Bl`zkGDRY7%'#O)\u001B\u0002\u001CçãÿüÎÓêÐÐ¦¾´¼", "\"Ô~\u0090\\7"), 0, false), Localization.GetString(DecodeActionString("Hrn@aABX#9;-\u0019I/\u0001\u0008âéùõúÈÙðÞ®¬¤²º¡\u0089\u0080\u0099p``cwJB", "vF'(óÖ7ÓÑä1-Pl"), 0, false));
+          _jobAccess.ShowNotification(Localization.GetText(DecodeActionString("Bl`zkGDRY7%'#O)\u001B\u0002\u001CçãÿüÎÓêÐÐ¦¾´¼", "\"Ô~\u0090\\7"), 0, false), Localization.GetText(DecodeActionString("Hrn@aABX#9;-\u0019I/\u0001\u0008âéùõúÈÙðÞ®¬¤²º¡\u0089\u0080\u0099p``cwJB", "vF'(óÖ7ÓÑä1-Pl"), 0, false));
         }
         else
         {
           syncOperationAccess.RenameItem(_newName, _itemId);
           syncOperationAccess.Commit(true);
-          _jobAccess.ShowNotification(Localization.GetString(DecodeActionString("´\u0096\u008AgDzoGNB^J<b\u0012.\u0015\t\u000C\u001E\u0010áåæËÅÉÏØÙ§", "\u0010/þ²\u008DCÜÂß"), 1, false), Localization.GetString(DecodeActionString("@jfxiIZP[1#%!q'\u0019\0\u001AááýòðÑþÖÔ\u00A0¥ª²\u0099\u0081\u0098\u0091\u008Bhx{\u007FrJ", ""), 0, false));
+          _jobAccess.ShowNotification(Localization.GetText(DecodeActionString("´\u0096\u008AgDzoGNB^J<b\u0012.\u0015\t\u000C\u001E\u0010áåæËÅÉÏØÙ§", "\u0010/þ²\u008DCÜÂß"), 1, false), Localization.GetText(DecodeActionString("@jfxiIZP[1#%!q'\u0019\0\u001AááýòðÑþÖÔ\u00A0¥ª²\u0099\u0081\u0098\u0091\u008Bhx{\u007FrJ", ""), 0, false));
         }
       }
 
@@ -232,8 +232,8 @@ namespace WelreLio.Client.FileAccess.Hooks
           List<ChangeConfirmation> confirmations = context.Confirmations;
           ChangeConfirmation item = new ChangeConfirmation
           {
-            Title = Localization.GetString(DecodeString("5\u0019\u000BçÄúïÇÎÂÞÊ¼â\u009A´\u0097\u0089\u0083\u009F\u0099Qc~xR\\@XX\u0017#=+\u0014#\u000B\u0006\u001FñãáìöÉÃ", "[Ë\u0081ÈåDKÙáÔ\""), new string[] { typeof(T).Name, GetItemDescription(context, entity) }),
-            Message = Localization.GetString(DecodeString("ÁíçûèÆÛÓÚ¶¢¦\u00A0Î®\u0080\u0083\u009DhbvMOJLFH,$4\u00140\u0008\n0\u001EñêâþîÑÅÜÔ", ""), new string[] { typeof(T).Name }),
+            Title = Localization.GetText(DecodeString("5\u0019\u000BçÄúïÇÎÂÞÊ¼â\u009A´\u0097\u0089\u0083\u009F\u0099Qc~xR\\@XX\u0017#=+\u0014#\u000B\u0006\u001FñãáìöÉÃ", "[Ë\u0081ÈåDKÙáÔ\""), new string[] { typeof(T).Name, GetItemDescription(context, entity) }),
+            Message = Localization.GetText(DecodeString("ÁíçûèÆÛÓÚ¶¢¦\u00A0Î®\u0080\u0083\u009DhbvMOJLFH,$4\u00140\u0008\n0\u001EñêâþîÑÅÜÔ", ""), new string[] { typeof(T).Name }),
             Item = entity
           };
           confirmations.Add(item);

@@ -34,8 +34,8 @@ namespace WelreLio.Client.Integrity.Checks
             {
                 List<IntegrityIssue> issues=context.Issues;
                 IntegrityIssue issue=new IntegrityIssue();
-                issue.Description=Localization.Get(LinkNameLengthCheck.Decode("","ì\u001CäQHHµùH"),0,false);
-                issue.Resolution=Localization.Get(LinkNameLengthCheck.Decode("?ãýñÞðÑÉÔÈ¨¼¶ø\u0089\u0096\u0082\u009F\u0094dlC\u007FsOeST%\u000B!;;'\u000F\u0002\u001B\rïýàòÍÇ",""),new string[]
+                issue.Description=Localization.GetText(LinkNameLengthCheck.Decode("","ì\u001CäQHHµùH"),0,false);
+                issue.Resolution=Localization.GetText(LinkNameLengthCheck.Decode("?ãýñÞðÑÉÔÈ¨¼¶ø\u0089\u0096\u0082\u009F\u0094dlC\u007FsOeST%\u000B!;;'\u000F\u0002\u001B\rïýàòÍÇ",""),new string[]
                 {
                     (originalName.Length-1024).ToString()
                 });

@@ -98,7 +98,7 @@ namespace WelreLio.Client.Integrity.Checks
                     thought.Id
                 });
                 context.ChangeTracker.Flush();
-                context.Messages.Add(Localization.Get(ThoughtTypeCheck.Decode("","$±(´W\u009A"),0,false));
+                context.Messages.Add(Localization.GetText(ThoughtTypeCheck.Decode("","$±(´W\u009A"),0,false));
             }
         }
     }

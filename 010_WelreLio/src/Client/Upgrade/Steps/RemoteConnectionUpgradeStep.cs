@@ -40,15 +40,15 @@ namespace WelreLio.Client.Upgrade.Steps
 
             context.Operations.Add(new UpgradeOperation
             {
-                Title = Localization.Translate(Decode("¹dxrSO\\JQO-?+w-\u000E\u001D\u0006\u0015ííÙ÷òÃùÜÔ·®¸£\u008D\u008D\u0083\u0081\u008EFlctlL\\GS.&", "\u008475\r\u009E5-¬Ð®!¶"), 0, false),
-                Description = Localization.Translate(Decode("ÝÁÓÏüÒ·¯¶ª¶\u0092\u0094Ú¶jybqqAe[V'\u001D88+\u0002\u0004\u00076îæèÒø×ÈÀÐ°³§º²", "\u0010ù¾Ððí\u0017ÐÛ»[\u0094Ó"), 0, false),
+                Title = Localization.GetText(Decode("¹dxrSO\\JQO-?+w-\u000E\u001D\u0006\u0015ííÙ÷òÃùÜÔ·®¸£\u008D\u008D\u0083\u0081\u008EFlctlL\\GS.&", "\u008475\r\u009E5-¬Ð®!¶"), 0, false),
+                Description = Localization.GetText(Decode("ÝÁÓÏüÒ·¯¶ª¶\u0092\u0094Ú¶jybqqAe[V'\u001D88+\u0002\u0004\u00076îæèÒø×ÈÀÐ°³§º²", "\u0010ù¾Ððí\u0017ÐÛ»[\u0094Ó"), 0, false),
                 Task = new RemoteConnectionUpgradeTask(_uiContext, _connectionManager, context.Brain)
             });
         }
 
         private sealed class RemoteConnectionUpgradeTask : UpgradeTask
         {
-            public override string Name => Localization.Translate(Decode("Amg{hF[SZ6\"& N*\u0007\u0006\u000FêäöÐðËÈàÓ\u00AD¼·¿ª¤\u008F\u0087\u0093mgD~jII", ""), 0, false);
+            public override string Name => Localization.GetText(Decode("Amg{hF[SZ6\"& N*\u0007\u0006\u000FêäöÐðËÈàÓ\u00AD¼·¿ª¤\u008F\u0087\u0093mgD~jII", ""), 0, false);
             private readonly UiContext _uiContext;
             private readonly IBrainDataConnectionManager _connectionManager;
             private readonly BrainInfo _brain;
@@ -91,7 +91,7 @@ namespace WelreLio.Client.Upgrade.Steps
 
                     CacheManager.Reset();
 
-                    _uiContext.ShowNotification(Localization.Translate(Decode("£\u008F\u0081\u009DMef|GUGAEm\u00078+,\u000F\u0003\u00133íäõÃöÊÙÔÒµ\u0089¬¢´\u008B\u0085±\u0096lxcsiAOfP4++", "f¦\u00A0:ªKC?\u007FjU"), 0, false), Localization.Translate(Decode("§Åm{ueL", "n]\u0003ê¡V)\u00154\u001F×ã`R"), new string[] { connectionSetting.Value }));
+                    _uiContext.ShowNotification(Localization.GetText(Decode("£\u008F\u0081\u009DMef|GUGAEm\u00078+,\u000F\u0003\u00133íäõÃöÊÙÔÒµ\u0089¬¢´\u008B\u0085±\u0096lxcsiAOfP4++", "f¦\u00A0:ªKC?\u007FjU"), 0, false), Localization.GetText(Decode("§Åm{ueL", "n]\u0003ê¡V)\u00154\u001F×ã`R"), new string[] { connectionSetting.Value }));
 
                     connection.Commit();
                 }

@@ -19,15 +19,15 @@ namespace WelreLio.Desktop.Commands.AI
 		public override string GetHint(CommandContext context)
 		{
 			return !App.Desktop.Selection.IsNoteActive
-				? Localization.Translate(Decode("×ôÏÄÑÙÚë\u0082¼®\u0084\u009BÁµ\u0092h|\u007F\u007FUMaYI!", "«\u000B\u009CAc\u008AõM+úÇ)"), 0, false)
-				: Localization.Translate("Going for the note?\nHold down the CTRL button when clicking to anchor the Plugin box so it doesn't close", 0, false);
+				? Localization.GetText(Decode("×ôÏÄÑÙÚë\u0082¼®\u0084\u009BÁµ\u0092h|\u007F\u007FUMaYI!", "«\u000B\u009CAc\u008AõM+úÇ)"), 0, false)
+				: Localization.GetText("Going for the note?\nHold down the CTRL button when clicking to anchor the Plugin box so it doesn't close", 0, false);
 		}
 
 		public override string GetProgressText(CommandContext context)
 		{
 			return !App.Desktop.Selection.IsNoteActive
-				? Localization.Translate(Decode("¯\u009C\u0097oh~s0kCG_2f\u000C90\u0014\u0007\u0017\råÉááù", "S2¹\u00AD\u001B7\u0086\u0010X"), 1, false)
-				: Localization.Translate(Decode("LypIJ\\]n\t!!9\u0010D2\u0017\u0012öáñïÇúÕÛÛ¦¸ºµ\u008F", "yyÝ>íX\u0006:i×"), 1, false);
+				? Localization.GetText(Decode("¯\u009C\u0097oh~s0kCG_2f\u000C90\u0014\u0007\u0017\råÉááù", "S2¹\u00AD\u001B7\u0086\u0010X"), 1, false)
+				: Localization.GetText(Decode("LypIJ\\]n\t!!9\u0010D2\u0017\u0012öáñïÇúÕÛÛ¦¸ºµ\u008F", "yyÝ>íX\u0006:i×"), 1, false);
 		}
 
 		public override string Title

@@ -155,10 +155,10 @@ namespace WelreLio.Desktop.Commands.Attachments {
             List<AttachmentInfo> attachments = (from item in SelectedAttachments
                                                 select item.Attachment).ToList();
             TaskExtensions.EnableExceptionLogging(Task.Run(delegate {
-                string text = ((transferMode == TransferMode.Copy) ? Localization.Get(Decode("\n<=\u000F\u0005\u0016V2éûñÔÐêßÇÇ\u0083¥¿¿\u0092¡\u0081\u0082\u0092G~rsO\u0006lYM-.6", "Ì¦\u0093G°f9*"), 0, false) : Localization.Get(Decode("", "H×\u0097©;\u0007"), 0, false));
-                Guid guid = App.Tasks.Start(string.Format(Localization.Get(Decode("", "¤\u0087gb\u009A|"), 0, false), processed, total, text));
+                string text = ((transferMode == TransferMode.Copy) ? Localization.GetText(Decode("\n<=\u000F\u0005\u0016V2éûñÔÐêßÇÇ\u0083¥¿¿\u0092¡\u0081\u0082\u0092G~rsO\u0006lYM-.6", "Ì¦\u0093G°f9*"), 0, false) : Localization.GetText(Decode("", "H×\u0097©;\u0007"), 0, false));
+                Guid guid = App.Tasks.Start(string.Format(Localization.GetText(Decode("", "¤\u0087gb\u009A|"), 0, false), processed, total, text));
                 StatusBar statusBar = App.StatusBar;
-                StatusMessage message = StatusMessage.Create(string.Format(Localization.Get(Decode("SwD@\\]o\u0005  8+\u00191\u0016ðþÈüðÆÙøÖË©\u008F¦º\u008B\u0087Þ§\u008Cijf~QZ", ""), 0, false), processed, total, text), ((AttachmentService)AppServices.Attachments).Source, ((AttachmentService)AppServices.Attachments).CurrentBrain.Id, StatusMessage.MessageState.Loading, StatusKind.Progress);
+                StatusMessage message = StatusMessage.Create(string.Format(Localization.GetText(Decode("SwD@\\]o\u0005  8+\u00191\u0016ðþÈüðÆÙøÖË©\u008F¦º\u008B\u0087Þ§\u008Cijf~QZ", ""), 0, false), processed, total, text), ((AttachmentService)AppServices.Attachments).Source, ((AttachmentService)AppServices.Attachments).CurrentBrain.Id, StatusMessage.MessageState.Loading, StatusKind.Progress);
                 statusBar.Post(message);
                 if (!string.IsNullOrEmpty(targetFolder))
                 {
@@ -166,7 +166,7 @@ namespace WelreLio.Desktop.Commands.Attachments {
                     {
                         processed = count;
                         message.Progress = (int)((float)processed / (float)total * 100f);
-                        message.Text = string.Format(Localization.Get(Decode("", "Ô\u0007\u00ADW\u001AÛ"), 0, false), processed, total, text);
+                        message.Text = string.Format(Localization.GetText(Decode("", "Ô\u0007\u00ADW\u001AÛ"), 0, false), processed, total, text);
                         statusBar.Post(message);
                     });
                 }
@@ -176,7 +176,7 @@ namespace WelreLio.Desktop.Commands.Attachments {
                     {
                         processed = count;
                         message.Progress = (int)((float)processed / (float)total * 100f);
-                        message.Text = string.Format(Localization.Get(Decode("", "¦\u0014\u000C\u0093â"), 0, false), processed, total, text);
+                        message.Text = string.Format(Localization.GetText(Decode("", "¦\u0014\u000C\u0093â"), 0, false), processed, total, text);
                         statusBar.Post(message);
                     });
                 }
@@ -187,12 +187,12 @@ namespace WelreLio.Desktop.Commands.Attachments {
                 int num = total - processed;
                 if (num > 0)
                 {
-                    text2 = string.Format(Localization.Get(Decode("", ""), 0, false), processed, text) + Decode("9", "") + string.Format(Localization.Get(Decode("", ""), 0, false), num, text);
-                    statusBar.ShowAlert(Localization.Get(Decode("=éæâúû\u008DçÞÎÚ\u0089¿\u0097´\u0092\u0090¶\u009E\u0092c~]uVFrE_,\"}", "") + transferMode.ToString() + Decode("!\u0015÷æô", "\u0092ú¶1"), 0, false), text2);
+                    text2 = string.Format(Localization.GetText(Decode("", ""), 0, false), processed, text) + Decode("9", "") + string.Format(Localization.GetText(Decode("", ""), 0, false), num, text);
+                    statusBar.ShowAlert(Localization.GetText(Decode("=éæâúû\u008DçÞÎÚ\u0089¿\u0097´\u0092\u0090¶\u009E\u0092c~]uVFrE_,\"}", "") + transferMode.ToString() + Decode("!\u0015÷æô", "\u0092ú¶1"), 0, false), text2);
                 }
                 else
                 {
-                    text2 = string.Format(Localization.Get(Decode("BduwMN\u001EzQ3)\u001C(\"\u0007\u001F\u000F;íç÷êéÉÚÚþ±«¸¶ñ®\u0088\u0095\u009Ffx", ":GN6à÷Ø;"), 0, false), processed, text);
+                    text2 = string.Format(Localization.GetText(Decode("BduwMN\u001EzQ3)\u001C(\"\u0007\u001F\u000F;íç÷êéÉÚÚþ±«¸¶ñ®\u0088\u0095\u009Ffx", ":GN6à÷Ø;"), 0, false), processed, text);
                     statusBar.Post(StatusMessage.Create(text2, ((AttachmentService)AppServices.Attachments).Source, ((AttachmentService)AppServices.Attachments).CurrentBrain.Id, StatusMessage.MessageState.Finished, StatusKind.Progress));
                 }
 
@@ -201,7 +201,7 @@ namespace WelreLio.Desktop.Commands.Attachments {
         }
 
         private string SelectTargetFolder() {
-            SelectFolderDialog selectFolderDialog = new SelectFolderDialog(Localization.Get(Decode("\r\"=&=\u0004\u000F_", "") + CommandToken, 0, false));
+            SelectFolderDialog selectFolderDialog = new SelectFolderDialog(Localization.GetText(Decode("\r\"=&=\u0004\u000F_", "") + CommandToken, 0, false));
             if (string.IsNullOrEmpty(App.Settings.LastFolder) || !Directory.Exists(App.Settings.LastFolder))
             {
                 App.Settings.LastFolder = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);

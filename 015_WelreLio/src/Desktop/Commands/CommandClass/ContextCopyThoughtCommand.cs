@@ -21,7 +21,7 @@ namespace WelreLio.Desktop.Commands.CommandClass
         public override string GetShortcutDescription(CommandArgumentZoneArray sourceArguments)
         {
             string s = LastDetectedNotable == null ? "" : LastDetectedNotable.DisplayName;
-            return Localization.GetString(Decrypt("h]T-& 1r", "\u000B8Ý\nÛQ©Æµ") + KeySuffix, new string[] { s });
+            return Localization.GetText(Decrypt("h]T-& 1r", "\u000B8Ý\nÛQ©Æµ") + KeySuffix, new string[] { s });
         }
 
         public override bool OverrideDefaultEvaluator(CommandArgumentZoneArray se)
@@ -42,7 +42,7 @@ namespace WelreLio.Desktop.Commands.CommandClass
                         new List<Guid> { LastDetectedNotable.Id }, false).Item;
                     FsTriggerHelper.VersionizeIfNeeded(fileIdentifier);
                     Clipboard.SetData(BrainGlobal.SourceItemTransferType, fileIdentifier.SerializeToJson(), true);
-                    var change = ChangeTransaction.CreateChange(Localization.GetString("{0}",
+                    var change = ChangeTransaction.CreateChange(Localization.GetText("{0}",
                                     new string[] { ((ClipboardItemSources)(object)LastDetectedNotable).Name }),
                         ((Brain)CurrentBrain).BrainId, ((Brain)CurrentBrain).Info.ServerId,
                         ChangeTransaction.OperationType.CREATE, ChangeScope.Default);
@@ -53,7 +53,7 @@ namespace WelreLio.Desktop.Commands.CommandClass
                     logger.LogError(LogFormat.Format(
                         Decrypt("QcAL@CW*\"s-\t\u0001\u0003\u0013]çäâàÉÉÉ\u008F\u009C¸ú¬", "E\u00A0PÝsÈ¯óÀ\u0006*\u0007ô"), new object[] { ex }), 43
                     );
-                    BrainGlobal.Services.ShowError(Localization.GetString("PR.MRd[11PnZ" + "G_:s-' !8 bc", 0, false), ex.Message);
+                    BrainGlobal.Services.ShowError(Localization.GetText("PR.MRd[11PnZ" + "G_:s-' !8 bc", 0, false), ex.Message);
                 }
         }
 

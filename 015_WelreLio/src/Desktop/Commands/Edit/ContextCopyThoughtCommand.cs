@@ -16,7 +16,7 @@ namespace WelreLio.Desktop.Commands.Edit
         public override string GetText(CommandInfo info)
         {
             var value = DashboardItem == null ? "" : DashboardItem.Title;
-            return Localization.GetString(Decode("G½]FÿDÁ¸ê", "ÊÛö8¹þ\u0092Ã\u0017mWFíV") + CommandName, new[] { value });
+            return Localization.GetText(Decode("G½]FÿDÁ¸ê", "ÊÛö8¹þ\u0092Ã\u0017mWFíV") + CommandName, new[] { value });
         }
         protected override void Run(CommandInfo info)
         {
@@ -28,13 +28,13 @@ namespace WelreLio.Desktop.Commands.Edit
                     PluginsManager.BeforeNewThoughtAdded(copiedTrace);
                     Clipboard.SetData(App.ContextCopyThoughtDataType, copiedTrace.ToDataString(), true);
 
-                    var notication = Notification.Create(Localization.GetString(Decode("4\u000f À l»¼®ÿ7m**y2i#\t!9, /gv{ár5!7-)%tf*(3", "/\u00A0hrh+.\u0010"), new[] { ((ThoughtModel.Thought)DashboardItem).Name }), ((BrainView)ActiveView).BrainId, ((BrainView)ActiveView).Brain.AccountId, Notification.Kind.Toast, NotificationAction.None);
+                    var notication = Notification.Create(Localization.GetText(Decode("4\u000f À l»¼®ÿ7m**y2i#\t!9, /gv{ár5!7-)%tf*(3", "/\u00A0hrh+.\u0010"), new[] { ((ThoughtModel.Thought)DashboardItem).Name }), ((BrainView)ActiveView).BrainId, ((BrainView)ActiveView).Brain.AccountId, Notification.Kind.Toast, NotificationAction.None);
                     App.Dialogs.ShowNotification(notication);
                 }
                 catch (Exception ex)
                 {
                     Log.Error(WelreLio.Infrastructure.LogFormatter.Format(Decode("½xdkehJE_\u0018H.$8>B\n\u001F\u0007\u0007ìâô\u00A0\u0081Ó\u009FË", "W\u000B:\\\u008BÖ9Lè"), new object[] { ex }), 42);
-                    App.Dialogs.ShowAlert(Localization.GetString(Decode("[xWXS^%i\u000B15\u0017D2\u0017\u000FÿÙüô×ÎØÃû·¾¼¨", "Gw\u0094Â°òF"), 0, false), ex.Message);
+                    App.Dialogs.ShowAlert(Localization.GetText(Decode("[xWXS^%i\u000B15\u0017D2\u0017\u000FÿÙüô×ÎØÃû·¾¼¨", "Gw\u0094Â°òF"), 0, false), ex.Message);
                 }
             }
         }

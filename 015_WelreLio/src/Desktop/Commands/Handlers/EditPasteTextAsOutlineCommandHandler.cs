@@ -43,7 +43,7 @@ public class EditPasteTextAsOutlineCommandHandler : AICommandHandlerBase
                     });
                 if (((Results.Outcome<Results.Response<OutlineResult>>)response).IsFailure())
                 {
-                    notification.Message = Localization.GetString(DecodeString("o@DT0=~\u0007?\u0016\u0018\u00165ñíý÷éÍÄÜÿ¡®¢°¸", ":mp\u000Eà³S_!nA¥l"), 0, false);
+                    notification.Message = Localization.GetText(DecodeString("o@DT0=~\u0007?\u0016\u0018\u00165ñíý÷éÍÄÜÿ¡®¢°¸", ":mp\u000Eà³S_!nA¥l"), 0, false);
                     App.Notifications.Show(notification);
                     return;
                 }
@@ -57,18 +57,18 @@ public class EditPasteTextAsOutlineCommandHandler : AICommandHandlerBase
                         {
                             if (((Results.Outcome<Results.Response<Transfer.TransferFormat.Package>>)((BrainUI)CommandHandlerBase.CurrentBrain).PasteOutline(response.Item.Outline, dialog.SelectedOutline, true)).IsFailure())
                             {
-                                notification.Message = Localization.GetString(DecodeString("àÝÇÑ·¸ý\u008A\u0080\u009B\u009B\u0093²uia{UA@X{%\"><\u0004", "Ô-q6h\\¾j"), 0, false);
+                                notification.Message = Localization.GetText(DecodeString("àÝÇÑ·¸ý\u008A\u0080\u009B\u009B\u0093²uia{UA@X{%\"><\u0004", "Ô-q6h\\¾j"), 0, false);
                                 App.Notifications.Show(notification);
                                 return;
                             }
-                            notification.Message = Localization.GetString(DecodeString("»\u0094qg}b3tJAM%\u0008>0.\u0002\u001E\u0018\u0017\u0011Õø÷øÇÌÔÒÚ", "µìñ^¶ù\u007FÓ\u000FvÖÑ"), 0, false);
+                            notification.Message = Localization.GetText(DecodeString("»\u0094qg}b3tJAM%\u0008>0.\u0002\u001E\u0018\u0017\u0011Õø÷øÇÌÔÒÚ", "µìñ^¶ù\u007FÓ\u000FvÖÑ"), 0, false);
                             App.Notifications.Show(notification);
                         }
                     }, true);
                 }
                 else
                 {
-                    notification.Message = Localization.GetString(DecodeString("üÑ³¥£¬ñ¶\u008C\u0087\u008FfEa}mGY]T,\u001A%4=\0\t\u0017\u001Få", "PfØ&þ\u0099"), 0, false);
+                    notification.Message = Localization.GetText(DecodeString("üÑ³¥£¬ñ¶\u008C\u0087\u008FfEa}mGY]T,\u001A%4=\0\t\u0017\u001Få", "PfØ&þ\u0099"), 0, false);
                     App.Notifications.Show(notification);
                 }
             }));

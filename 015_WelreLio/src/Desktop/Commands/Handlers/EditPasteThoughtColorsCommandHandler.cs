@@ -24,12 +24,12 @@ public class EditPasteThoughtColorsCommandHandler : ThoughtClipboardCommandHandl
 
     public override string GetLabel(CommandContext context)
     {
-        return Localization.GetString(DecodeString("Generated_Prefix", "Generated_Prefix") + LabelSuffix, 0, false);
+        return Localization.GetText(DecodeString("Generated_Prefix", "Generated_Prefix") + LabelSuffix, 0, false);
     }
 
     public override string GetToolTip(CommandContext context)
     {
-        return Localization.GetString(DecodeString("öÓ®§°¶»È¨\u0090\u0092w$AylRH`S-<7?*&\u0003\u001F\u0015óû", "Generated_Subject_Prompt_JSONKeys"), 1, false);
+        return Localization.GetText(DecodeString("öÓ®§°¶»È¨\u0090\u0092w$AylRH`S-<7?*&\u0003\u001F\u0015óû", "Generated_Subject_Prompt_JSONKeys"), 1, false);
     }
 
     protected override void OnExecute(CommandContext context)
@@ -49,7 +49,7 @@ public class EditPasteThoughtColorsCommandHandler : ThoughtClipboardCommandHandl
             list.Add(CommandHandlerBase.ActiveThought.Id);
         }
         brain.SetThoughtColors(brain.BrainId, list, source.BackgroundColor, source.ForegroundColor);
-        Notification notification = Notification.CreateForBrain(Localization.GetString(DecodeString("µet}t{F\u0004t\\V2c\u0004:\u0011\u001D\u0015#\u0016êùôòÕëÀÚÒ¶¸", "-O5GBzïüý*ó\u0088Ã)\u001A\u008D"), 0, false), ((BrainUI)CommandHandlerBase.CurrentBrain).BrainId, ((BrainUI)CommandHandlerBase.CurrentBrain).Info.Name, Notification.NotificationKind.Information, NotificationPriority.Normal);
+        Notification notification = Notification.CreateForBrain(Localization.GetText(DecodeString("µet}t{F\u0004t\\V2c\u0004:\u0011\u001D\u0015#\u0016êùôòÕëÀÚÒ¶¸", "-O5GBzïüý*ó\u0088Ã)\u001A\u008D"), 0, false), ((BrainUI)CommandHandlerBase.CurrentBrain).BrainId, ((BrainUI)CommandHandlerBase.CurrentBrain).Info.Name, Notification.NotificationKind.Information, NotificationPriority.Normal);
         App.Notifications.Show(notification);
     }
 

@@ -27,7 +27,7 @@ public class EditPasteWallpaperCommandHandler : CommandHandlerBase
         {
             return action.Label;
         }
-        return Localization.GetString(DecodeString("PasteImages", "\u009D[;\u0097ÄÀ") + LabelSuffix, 0, false);
+        return Localization.GetText(DecodeString("PasteImages", "\u009D[;\u0097ÄÀ") + LabelSuffix, 0, false);
     }
 
     protected override void OnExecute(CommandContext context)
@@ -60,7 +60,7 @@ public class EditPasteWallpaperCommandHandler : CommandHandlerBase
         EditPasteWallpaperCommandHandler.PasteAction result = null;
         if (Clipboard.ContainsData(TransferDataType.Image))
         {
-            result = new EditPasteWallpaperCommandHandler.PasteAction(Localization.GetString(DecodeString("y^,<~\u0007?\u0016\u0018\u0016-àäãæüÔÎÀ", "U»ÌV$õÉv³1"), 0, false), delegate
+            result = new EditPasteWallpaperCommandHandler.PasteAction(Localization.GetText(DecodeString("y^,<~\u0007?\u0016\u0018\u0016-àäãæüÔÎÀ", "U»ÌV$õÉv³1"), 0, false), delegate
             {
                 Image image = Clipboard.GetImage();
                 string fileName = DecodeString("BrainWallpaperPasteFile", "É[Ò¨\u0094\t·\u0082-u-");
@@ -82,7 +82,7 @@ public class EditPasteWallpaperCommandHandler : CommandHandlerBase
                 string[] paths = App.ClipboardFiles.GetPaths();
                 if (ClipboardHelper.IsImageFile(paths[0]))
                 {
-                    result = new EditPasteWallpaperCommandHandler.PasteAction(Localization.GetString(DecodeString("PasteWallpaper", "ó¤¨âVxÀ{\r\\=Ç"), 0, false), delegate
+                    result = new EditPasteWallpaperCommandHandler.PasteAction(Localization.GetText(DecodeString("PasteWallpaper", "ó¤¨âVxÀ{\r\\=Ç"), 0, false), delegate
                     {
                         ((BrainUI)brain).SetWallpaper(paths[0]);
                         foreach (BrainUI view in App.Views.ForBrain(((BrainUI)brain).Document.Id))

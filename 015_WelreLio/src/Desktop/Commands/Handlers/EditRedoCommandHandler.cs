@@ -12,7 +12,7 @@ public class EditRedoCommandHandler : CommandHandlerBase
     {
         if (CommandHandlerBase.HasBrainWindow && CommandHandlerBase.NotesEditor.HasFocus)
         {
-            return Localization.GetString(DecodeString("ÜÉÀÙÚ¬\u00ADþ", "EditRedo") + LabelSuffix, new string[1] { "" });
+            return Localization.GetText(DecodeString("ÜÉÀÙÚ¬\u00ADþ", "EditRedo") + LabelSuffix, new string[1] { "" });
         }
         string args = "";
         if (CommandHandlerBase.HasBrain)
@@ -23,7 +23,7 @@ public class EditRedoCommandHandler : CommandHandlerBase
                 args = entry.Description;
             }
         }
-        return Localization.GetString(DecodeString("ÍúñÎËßÜ\u0091", "AÀ\u0091úº\u0006øi\u00AD") + LabelSuffix, new string[1] { args });
+        return Localization.GetText(DecodeString("ÍúñÎËßÜ\u0091", "AÀ\u0091úº\u0006øi\u00AD") + LabelSuffix, new string[1] { args });
     }
 
     public override bool CanExecute(CommandContext context)
@@ -48,7 +48,7 @@ public class EditRedoCommandHandler : CommandHandlerBase
         }
         string description = ((BrainUI)CommandHandlerBase.CurrentBrain).GetUndoStack().RedoItems.FirstOrDefault().Description;
         ((BrainUI)CommandHandlerBase.CurrentBrain).Redo(1);
-        var notification = Notification.CreateForBrain(Localization.GetString(DecodeString("æ×Ê³¦©°ò", "DIö'aã\u0013<") + LabelSuffix, new string[1] { description }), ((BrainUI)CommandHandlerBase.CurrentBrain).BrainId, ((BrainUI)CommandHandlerBase.CurrentBrain).Info.Name, Notification.NotificationKind.Information, NotificationPriority.Normal);
+        var notification = Notification.CreateForBrain(Localization.GetText(DecodeString("æ×Ê³¦©°ò", "DIö'aã\u0013<") + LabelSuffix, new string[1] { description }), ((BrainUI)CommandHandlerBase.CurrentBrain).BrainId, ((BrainUI)CommandHandlerBase.CurrentBrain).Info.Name, Notification.NotificationKind.Information, NotificationPriority.Normal);
         App.Notifications.Show(notification);
     }
 

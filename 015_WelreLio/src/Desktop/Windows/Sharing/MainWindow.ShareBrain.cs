@@ -64,14 +64,14 @@ namespace WelreLio.Desktop.Windows.Sharing
 			m_userManagedStore = new ListStore(_nameCol2, _accessorIdCol2, _userTypeCol2);
 			m_organizationManagedStore = new ListStore(_accessorIdCol3, _nameCol3);
 
-			InitStringsHelper(Localization.Get(BrainResource.ShareBrain, 0, false), OnShareClicked);
+			InitStringsHelper(Localization.GetText(BrainResource.ShareBrain, 0, false), OnShareClicked);
 			InitializeViewSetup();
 
 			_mainContainer = new VBox();
 
 			HBox urlHBox = new HBox();
-			urlHBox.PackStart(new _Label(Localization.Get(BrainResource.Url, 0, false)));
-			_copyButton = new _Button(Localization.Get(BrainResource.CopyLink, 0, false)) { VerticalPlacement = WidgetPlacement.Center };
+			urlHBox.PackStart(new _Label(Localization.GetText(BrainResource.Url, 0, false)));
+			_copyButton = new _Button(Localization.GetText(BrainResource.CopyLink, 0, false)) { VerticalPlacement = WidgetPlacement.Center };
 			_urlEntry = new _EntryBis
 			{
 				ReadOnly = true,
@@ -85,7 +85,7 @@ namespace WelreLio.Desktop.Windows.Sharing
 
 			HBox publicHBox = new HBox();
 
-			_publicCheckbox = new _CheckBox(Localization.Get(BrainResource.Public, 0, false))
+			_publicCheckbox = new _CheckBox(Localization.GetText(BrainResource.Public, 0, false))
 			{
 				Sensitive = false
 			};
@@ -109,19 +109,19 @@ namespace WelreLio.Desktop.Windows.Sharing
 
 			VBox shareLabelContainer = new VBox();
 			shareLabelContainer.WidthRequest = (App.IsMacOS ? 64 : 44);
-			shareLabelContainer.PackStart(new _Label(Localization.Get(BrainResource.ShareWithPeople, 0, false)));
+			shareLabelContainer.PackStart(new _Label(Localization.GetText(BrainResource.ShareWithPeople, 0, false)));
 			shareHBox.PackStart(shareLabelContainer, true);
 
 			VBox accessTableVBox = new VBox();
 			m_accessorTable = new ListView();
 			m_accessorTable.DataSource = m_store;
-			m_accessorTable.Columns.Add(new ListViewColumn(Localization.Get(BrainResource.Access, 0, false), new TextCellView(_modeLabelCol)));
-			m_accessorTable.Columns.Add(new ListViewColumn(Localization.Get(BrainResource.Name, 0, false), new TextCellView(_nameCol)));
+			m_accessorTable.Columns.Add(new ListViewColumn(Localization.GetText(BrainResource.Access, 0, false), new TextCellView(_modeLabelCol)));
+			m_accessorTable.Columns.Add(new ListViewColumn(Localization.GetText(BrainResource.Name, 0, false), new TextCellView(_nameCol)));
 			m_accessorTable.ButtonPressed += cntxtMenu;
 			m_accessorTable.ButtonReleased += cntxtMenu;
 			accessTableVBox.PackStart(m_accessorTable, true);
 
-			Label organisationLabel = new _Label(Localization.Get(BrainResource.Organizations, 0, false))
+			Label organisationLabel = new _Label(Localization.GetText(BrainResource.Organizations, 0, false))
 			{
 				Wrap = WrapMode.Word,
 				MarginBottom = 5d
@@ -149,11 +149,11 @@ namespace WelreLio.Desktop.Windows.Sharing
 
 			accessTableVBox.PackStart(_organizationalUnitCombo);
 			_enterEmailHBox = new HBox();
-			_addButton = new _Button(Localization.Get(BrainResource.Add, 0, false)) { VerticalPlacement = WidgetPlacement.Center, Sensitive = false };
+			_addButton = new _Button(Localization.GetText(BrainResource.Add, 0, false)) { VerticalPlacement = WidgetPlacement.Center, Sensitive = false };
 			_newEntry = new _EntryBis
 			{
 				VerticalPlacement = WidgetPlacement.Center,
-				PlaceholderText = Localization.Get(BrainResource.EnterEmailAddresses, 0, false)
+				PlaceholderText = Localization.GetText(BrainResource.EnterEmailAddresses, 0, false)
 			};
 			_newEntry.Changed += (_, e) =>
 			{
@@ -179,7 +179,7 @@ namespace WelreLio.Desktop.Windows.Sharing
 
 			Height = Width = 460;
 			Content = _canvas;
-			Title = Localization.Get(BrainResource.ShareBrainTitle, new string[] { apiManager.BrainName });
+			Title = Localization.GetText(BrainResource.ShareBrainTitle, new string[] { apiManager.BrainName });
 
 			Shown += ShareBrainWindow_Shown;
 			Closed += delegate { _closed = true; };
@@ -200,7 +200,7 @@ namespace WelreLio.Desktop.Windows.Sharing
 			var resp = await _apiManager.Client.GetBrainShare(_apiManager.BrainId);
 			if (resp.HasErrors())
 			{
-				AppServices.Alerts.ShowPopup(Localization.Get(BrainResource.LoadShareInformationError, 0, false), resp.Errors[0]);
+				AppServices.Alerts.ShowPopup(Localization.GetText(BrainResource.LoadShareInformationError, 0, false), resp.Errors[0]);
 				CloseWithoutPrompt();
 				return;
 			}
@@ -288,7 +288,7 @@ namespace WelreLio.Desktop.Windows.Sharing
 		}
 		private void shareUpdateLabel()
 		{
-			_publicInfoLabel.Text = Localization.Get(BrainResource.ShareMessage, _publicCheckbox.State == CheckBoxState.On ? 0 : 1, false);
+			_publicInfoLabel.Text = Localization.GetText(BrainResource.ShareMessage, _publicCheckbox.State == CheckBoxState.On ? 0 : 1, false);
 		}
 		private void CloseWithoutPrompt()
 		{
@@ -310,7 +310,7 @@ namespace WelreLio.Desktop.Windows.Sharing
 				}
 				else if (_newEntry.Text.Trim().Length > 0)
 				{
-					AppServices.Alerts.ShowPopup(Localization.Get(BrainResource.InvalidFormatTitle, 0, false), Localization.Get(BrainResource.InvalidFormat, 0, false), new[] { Localization.Get(BrainResource.Ok, 0, false) });
+					AppServices.Alerts.ShowPopup(Localization.GetText(BrainResource.InvalidFormatTitle, 0, false), Localization.GetText(BrainResource.InvalidFormat, 0, false), new[] { Localization.GetText(BrainResource.Ok, 0, false) });
 
 					return;
 				}
@@ -323,17 +323,17 @@ namespace WelreLio.Desktop.Windows.Sharing
 
 				if (entryExist == null)
 				{
-					window.Title = Localization.Get(BrainResource.ShareWith, 0, false);
-					window.Content = new _Label(Localization.Get(BrainResource.ShareTrial, 0, false));
+					window.Title = Localization.GetText(BrainResource.ShareWith, 0, false);
+					window.Content = new _Label(Localization.GetText(BrainResource.ShareTrial, 0, false));
 				}
 				else
 				{
-					window.Title = Localization.Get(BrainResource.ShareOwner, 0, false);
-					window.Content = new _Label(Localization.Get(BrainResource.ShareOwnerTrial, 0, false));
+					window.Title = Localization.GetText(BrainResource.ShareOwner, 0, false);
+					window.Content = new _Label(Localization.GetText(BrainResource.ShareOwnerTrial, 0, false));
 				}
 
-				string share = Localization.Get(BrainResource.ShareBtn, 0, false);
-				string cancel = Localization.Get(BrainResource.CancelBtn, 0, false);
+				string share = Localization.GetText(BrainResource.ShareBtn, 0, false);
+				string cancel = Localization.GetText(BrainResource.CancelBtn, 0, false);
 				window.InitCustomButtons(share, new string[] { cancel });
 
 				if (window.ShowPopup(this) == share)
@@ -348,17 +348,17 @@ namespace WelreLio.Desktop.Windows.Sharing
 			{
 				if (_brainAccessors.Count(x => x.AccessType == BrainAccessorType.Owner) == 0)
 				{
-					AppServices.Alerts.ShowPopup(Localization.Get(BrainResource.Alert, 0, false), Localization.Get(BrainResource.BrainConversionErrorMessage, 0, false), new[] { Localization.Get(BrainResource.Ok, 0, false) });
+					AppServices.Alerts.ShowPopup(Localization.GetText(BrainResource.Alert, 0, false), Localization.GetText(BrainResource.BrainConversionErrorMessage, 0, false), new[] { Localization.GetText(BrainResource.Ok, 0, false) });
 					return;
 				}
 				bool hasNewEntries = checkNewEntryDirty();
 				if (hasNewEntries)
 				{
 					CustomAlertWindow warningWindow = new CustomAlertWindow();
-					warningWindow.Title = Localization.Get(BrainResource.BrainConversion, 0, false);
-					warningWindow.Content = new _Label(Localization.Get(BrainResource.BrainConversionMessage, 1, false));
-					string yes = Localization.Get(BrainResource.Yes, 0, false);
-					string no = Localization.Get(BrainResource.No, 0, false);
+					warningWindow.Title = Localization.GetText(BrainResource.BrainConversion, 0, false);
+					warningWindow.Content = new _Label(Localization.GetText(BrainResource.BrainConversionMessage, 1, false));
+					string yes = Localization.GetText(BrainResource.Yes, 0, false);
+					string no = Localization.GetText(BrainResource.No, 0, false);
 
 					warningWindow.InitCustomButtons(yes, new string[] { no });
 
@@ -391,7 +391,7 @@ namespace WelreLio.Desktop.Windows.Sharing
 					_ok = false;
 					if (hasNewEntries)
 					{
-						AppServices.Alerts.ShowPopup(Localization.Get(BrainResource.BrainConversionTitle, 0, false), Localization.Get(BrainResource.BrainConversionSuccessfull, 0, false), new[] { Localization.Get(BrainResource.Ok, 0, false) });
+						AppServices.Alerts.ShowPopup(Localization.GetText(BrainResource.BrainConversionTitle, 0, false), Localization.GetText(BrainResource.BrainConversionSuccessfull, 0, false), new[] { Localization.GetText(BrainResource.Ok, 0, false) });
 					}
 					base.Close();
 				}
@@ -399,9 +399,9 @@ namespace WelreLio.Desktop.Windows.Sharing
 				{
 					HideOverlay();
 					CustomAlertWindow errorWindow = new CustomAlertWindow();
-					errorWindow.Title = Localization.Get(BrainResource.ShareBrainError, 0, false);
+					errorWindow.Title = Localization.GetText(BrainResource.ShareBrainError, 0, false);
 					errorWindow.Content = new _Label(response.Errors.FirstOrDefault() ?? "");
-					errorWindow.InitCustomButtons(Localization.Get(BrainResource.Ok, 0, false), Array.Empty<string>());
+					errorWindow.InitCustomButtons(Localization.GetText(BrainResource.Ok, 0, false), Array.Empty<string>());
 					Xwt.Application.Invoke(() => errorWindow.ShowPopup(MainWindow.Current), true);
 				}
 			}
@@ -461,7 +461,7 @@ namespace WelreLio.Desktop.Windows.Sharing
 
 			BrainAccessorType entrytype = m_store.GetValue(row, _modeCol);
 
-			CheckBoxMenuItem checkItem = MenuItemHelper.CreateCheckBoxItem(Localization.Get(BrainResource.Owner, 0, false), false);
+			CheckBoxMenuItem checkItem = MenuItemHelper.CreateCheckBoxItem(Localization.GetText(BrainResource.Owner, 0, false), false);
 			checkItem.Sensitive = brainAccessor.BrainAccessorUserType == BrainAccessorUserType.Organisation && AppServices.IsProUser || accesorId == _apiManager.UserId;
 
 			checkItem.Clicked += (o, e) =>
@@ -471,7 +471,7 @@ namespace WelreLio.Desktop.Windows.Sharing
 			checkItem.Checked = entrytype == BrainAccessorType.Owner;
 			context.Items.Add(checkItem);
 
-			checkItem = MenuItemHelper.CreateCheckBoxItem(Localization.Get(BrainResource.Write, 0, false), false);
+			checkItem = MenuItemHelper.CreateCheckBoxItem(Localization.GetText(BrainResource.Write, 0, false), false);
 			checkItem.Sensitive = brainAccessor.BrainAccessorUserType == BrainAccessorUserType.Organisation && AppServices.IsProUser;
 			checkItem.Clicked += (o, e) =>
 				{
@@ -480,7 +480,7 @@ namespace WelreLio.Desktop.Windows.Sharing
 			checkItem.Checked = entrytype == BrainAccessorType.Write;
 			context.Items.Add(checkItem);
 
-			checkItem = MenuItemHelper.CreateCheckBoxItem(Localization.Get(BrainResource.Read, 0, false), false);
+			checkItem = MenuItemHelper.CreateCheckBoxItem(Localization.GetText(BrainResource.Read, 0, false), false);
 			checkItem.Sensitive = AppServices.IsProUser || accesorId != _apiManager.UserId;
 			checkItem.Clicked += (o, e) =>
 				{
@@ -491,7 +491,7 @@ namespace WelreLio.Desktop.Windows.Sharing
 
 			context.Items.Add(new Xwt.SeparatorMenuItem());
 
-			MenuItem item = new MenuItem(Localization.Get(BrainResource.Delete, 0, false)) { Sensitive = AppServices.IsProUser || accesorId != _apiManager.UserId };
+			MenuItem item = new MenuItem(Localization.GetText(BrainResource.Delete, 0, false)) { Sensitive = AppServices.IsProUser || accesorId != _apiManager.UserId };
 			item.Clicked += (o, e) =>
 				{
 					DefineMode(accesorId, BrainAccessorType.Denied);
@@ -514,7 +514,7 @@ namespace WelreLio.Desktop.Windows.Sharing
 			_brainAccessors.Sort((first, second) => first.Name.CompareTo(second.Name));
 
 			var selfEntry = _brainAccessors.SingleOrDefault(x => x.AccessorId == _apiManager.UserId);
-			AddDataRow(_apiManager.UserId, Localization.Get(BrainResource.Me, 0, false), "", selfEntry == null ? BrainAccessorType.Denied : selfEntry.AccessType);
+			AddDataRow(_apiManager.UserId, Localization.GetText(BrainResource.Me, 0, false), "", selfEntry == null ? BrainAccessorType.Denied : selfEntry.AccessType);
 			foreach (var accessor in _brainAccessors.Where(x => x.AccessorId != _apiManager.UserId))
 			{
 				if (!accessor.IsPending && accessor.AccessType != BrainAccessorType.Denied)
@@ -535,7 +535,7 @@ namespace WelreLio.Desktop.Windows.Sharing
 				{
 					_organizationCombo.Visible = true;
 					_organizationCombo.Sensitive = true;
-					AddUserManagedRow(Guid.Empty, Localization.Get(BrainResource.AddOrganizationUser, 0, false), BrainAccessorUserType.None);
+					AddUserManagedRow(Guid.Empty, Localization.GetText(BrainResource.AddOrganizationUser, 0, false), BrainAccessorUserType.None);
 					foreach (var user in users)
 					{
 						AddUserManagedRow(user.AccessorId, user.Name, user.BrainAccessorUserType);
@@ -552,7 +552,7 @@ namespace WelreLio.Desktop.Windows.Sharing
 				{
 					_organizationalUnitCombo.Visible = true;
 					_organizationalUnitCombo.Sensitive = true;
-					AddOrganizationManagedRow(Guid.Empty, Localization.Get(BrainResource.AddOrganizationGroup, 0, false));
+					AddOrganizationManagedRow(Guid.Empty, Localization.GetText(BrainResource.AddOrganizationGroup, 0, false));
 					foreach (var group in groups)
 					{
 						AddOrganizationManagedRow(group.AccessorId, group.Name);
@@ -583,16 +583,16 @@ namespace WelreLio.Desktop.Windows.Sharing
 			switch (mode)
 			{
 				case BrainAccessorType.Owner:
-					modeLabel = Localization.Get(BrainResource.OwnerAccess, 0, false);
+					modeLabel = Localization.GetText(BrainResource.OwnerAccess, 0, false);
 					break;
 				case BrainAccessorType.Write:
-					modeLabel = Localization.Get(BrainResource.WriteAccess, 0, false);
+					modeLabel = Localization.GetText(BrainResource.WriteAccess, 0, false);
 					break;
 				case BrainAccessorType.Read:
-					modeLabel = Localization.Get(BrainResource.ReadAccess, 0, false);
+					modeLabel = Localization.GetText(BrainResource.ReadAccess, 0, false);
 					break;
 				case BrainAccessorType.Denied:
-					modeLabel = Localization.Get(BrainResource.NoAccess, 0, false);
+					modeLabel = Localization.GetText(BrainResource.NoAccess, 0, false);
 					break;
 				default:
 					modeLabel = mode.ToString();
@@ -691,10 +691,10 @@ namespace WelreLio.Desktop.Windows.Sharing
 			if (isDirty())
 			{
 				CustomAlertWindow question = new CustomAlertWindow();
-				question.Title = Localization.Get(BrainResource.CloseTitle, 0, false);
-				question.Content = new _Label(Localization.Get(BrainResource.CloseContentButton, 0, false));
-				string noSave = Localization.Get(BrainResource.ClosingWindowA, 0, false);
-				string cancel = Localization.Get(BrainResource.ClosingWindowB, 0, false);
+				question.Title = Localization.GetText(BrainResource.CloseTitle, 0, false);
+				question.Content = new _Label(Localization.GetText(BrainResource.CloseContentButton, 0, false));
+				string noSave = Localization.GetText(BrainResource.ClosingWindowA, 0, false);
+				string cancel = Localization.GetText(BrainResource.ClosingWindowB, 0, false);
 
 				question.InitCustomButtons(noSave, new string[] { cancel });
 

@@ -107,7 +107,7 @@ namespace WelreLio.Desktop.Workbench.Timeline
         protected override void OnRun(CmdCtx ctx)
         {
             var start = DateTime.Now.Date + TimeSpan.FromHours(DateTime.Now.Hour + 1);
-            var evtId = _timelineView.AddEvent(Localization.Get(DecodeString("Wc|}sOCQ\u0015\u000C,'\u0012(\0\u0002\u0007", ""), 0, false), null, start, start + TimeSpan.FromHours(1), false);
+            var evtId = _timelineView.AddEvent(Localization.GetText(DecodeString("Wc|}sOCQ\u0015\u000C,'\u0012(\0\u0002\u0007", ""), 0, false), null, start, start + TimeSpan.FromHours(1), false);
             _timelineView.CurrentCreatedEventId = evtId;
             var dlg = new CalendarEventWindow(_chain, _chainClient, _chain.Desktop, evtId);
             dlg.BindActionItem(ActiveThought.Id, ActiveThought.Name);
@@ -298,15 +298,15 @@ namespace WelreLio.Desktop.Workbench.Timeline
         protected override void OnRun(CmdCtx ctx)
         {
             DesktopUi.Messages.Show(
-                Localization.Get(DecodeString("\u008E¸¹³\u0089\u008AÚ¼levtzeLX^,-1%\r\0\u0018\u0007\u0013ïïü¸ÉÍßÞÜ", "¿k´ê¿\u000E6©o0"), 0, false),
-                Localization.Get(DecodeString("\u0085¡®º²\u0083Åµ\u0096nocs^EGWW$&<\u00069\u0017\u001E\u0018\u0016\u0018õ£ÐþÒÛÕÔß±©·", "縅迱糙糋氕公幧幁彅彘\u0939\u0957\u0950\u095f\u0955\u0959\u094a\u093f\u0950\u0951℗℉ⅇ⅖⅔⅚↗↜∹∖⊿①①①①①①①①①①①①①①①"), 0, false),
-                new string[] { Localization.Get(DecodeString("ÊúâéËÅ\u009Cö\u008B", "\u001Dn.Î¾\u0012"), 0, false) });
+                Localization.GetText(DecodeString("\u008E¸¹³\u0089\u008AÚ¼levtzeLX^,-1%\r\0\u0018\u0007\u0013ïïü¸ÉÍßÞÜ", "¿k´ê¿\u000E6©o0"), 0, false),
+                Localization.GetText(DecodeString("\u0085¡®º²\u0083Åµ\u0096nocs^EGWW$&<\u00069\u0017\u001E\u0018\u0016\u0018õ£ÐþÒÛÕÔß±©·", "縅迱糙糋氕公幧幁彅彘\u0939\u0957\u0950\u095f\u0955\u0959\u094a\u093f\u0950\u0951℗℉ⅇ⅖⅔⅚↗↜∹∖⊿①①①①①①①①①①①①①①①"), 0, false),
+                new string[] { Localization.GetText(DecodeString("ÊúâéËÅ\u009Cö\u008B", "\u001Dn.Î¾\u0012"), 0, false) });
             if (((BrainClient)_chainClient).GoogleCalendar.State != GoogleSyncState.Connected)
             {
                 DesktopUi.Messages.Show(
-                    Localization.Get(DecodeString("!\u0005\u0012\u0016îï¡ÑòËÌÞÜ\u0083¦¢°²\u0087\u008B\u0083«esz|rDY\u001FlV2!1", "Â5'FEþ!Õ¯g"), 0, false),
-                    Localization.Get(DecodeString(" \x0019*<:*<;.$/4039&$1,*&!K\x001F\x0001\x0011\x0018\x0013\x0019\x001B\x0001B\x0001\t\x0002\t\x0001\x0003", "\nKq¿\u0090ôe0\u0094k"), 0, false),
-                    new string[] { Localization.Get(DecodeString("âÒÚÁÓ\u00ADä\u009E\u0093", "Kè:2\rJ~"), 0, false) });
+                    Localization.GetText(DecodeString("!\u0005\u0012\u0016îï¡ÑòËÌÞÜ\u0083¦¢°²\u0087\u008B\u0083«esz|rDY\u001FlV2!1", "Â5'FEþ!Õ¯g"), 0, false),
+                    Localization.GetText(DecodeString(" \x0019*<:*<;.$/4039&$1,*&!K\x001F\x0001\x0011\x0018\x0013\x0019\x001B\x0001B\x0001\t\x0002\t\x0001\x0003", "\nKq¿\u0090ôe0\u0094k"), 0, false),
+                    new string[] { Localization.GetText(DecodeString("âÒÚÁÓ\u00ADä\u009E\u0093", "Kè:2\rJ~"), 0, false) });
                 return;
             }
             var dialog = new CalendarGoogleSyncSettingsDialog(((BrainClient)_chainClient).GoogleCalendar);

@@ -43,9 +43,9 @@ namespace WelreLio.Desktop.ValviDex.Logic.EventHandlers.Scripting.PropertyContex
         {
             TaskExtensions.EnableExceptionLogging(Task.Run(() => {
                 var thoughts = ((EntityCollection<Thought>)CurrentBrain.GetThoughts()).GetAll();
-                var busyId = Settings.BusyIndicator.Begin(Localization.Translate(Decode("Ëâö÷Ë\u0082ðÒ\u00A0¦¨¿³\u0083½\u009B\u008AhjcsJLN\\i!5+;(", "ö§Í\u001D-D¶&\u008C*"), 0, false));
+                var busyId = Settings.BusyIndicator.Begin(Localization.GetText(Decode("Ëâö÷Ë\u0082ðÒ\u00A0¦¨¿³\u0083½\u009B\u008AhjcsJLN\\i!5+;(", "ö§Í\u001D-D¶&\u008C*"), 0, false));
                 var client = Settings.TheCentralClient;
-                var toBeEdited = EditManager.Create(Localization.Translate(Decode("\u0090«\u0081\u008E\u0080Û¿lj|~IIIcU0#34:1\u0005\u0011\u0015ÒèâòðÑ", @"Iinsteq\av~\177"), 0, false),
+                var toBeEdited = EditManager.Create(Localization.GetText(Decode("\u0090«\u0081\u008E\u0080Û¿lj|~IIIcU0#34:1\u0005\u0011\u0015ÒèâòðÑ", @"Iinsteq\av~\177"), 0, false),
                     CurrentBrain.BrainId, CurrentBrain.Account.UserId, EditManager.StatusValues.InProgress, EditManagerDisplay.ShowProgress);
                 client.EditManagerInfo(toBeEdited);
                 int i = 0;
@@ -59,8 +59,8 @@ namespace WelreLio.Desktop.ValviDex.Logic.EventHandlers.Scripting.PropertyContex
                 toBeEdited.Status = EditManager.StatusValues.Complete;
                 client.EditManagerInfo(toBeEdited);
                 var message = action == ActionTypes.SetVisible ?
-                     Localization.Translate(Decode("ø³©¦¸ó§\u0083\u0093\u0097fmk@tWBPU%\u0010&023\u000B\u0003\u001D\u0011ò", "ý[(9\u0088øI®Iz#T,\u0098"), 0, false) :
-                     Localization.Translate(Decode("\u0091¨\u0080\u0081\u0081Ø¾mm}}DLy_N-)><7\u000F\u000B\u001B,âøôöë", "¯/W\u009D}ó*\u0006"), 1, false);
+                     Localization.GetText(Decode("ø³©¦¸ó§\u0083\u0093\u0097fmk@tWBPU%\u0010&023\u000B\u0003\u001D\u0011ò", "ý[(9\u0088øI®Iz#T,\u0098"), 0, false) :
+                     Localization.GetText(Decode("\u0091¨\u0080\u0081\u0081Ø¾mm}}DLy_N-)><7\u000F\u000B\u001B,âøôöë", "¯/W\u009D}ó*\u0006"), 1, false);
                 Settings.TheCentralClient.EditManagerInfo(EditManager.Create(message, CurrentBrain.BrainId, CurrentBrain.Account.UserId,
                     EditManager.StatusValues.Information, EditManagerDisplay.HideProgress));
                 Settings.BusyIndicator.End(busyId);
