@@ -197,8 +197,8 @@ namespace WelreLio {
 					FileInfo fileInfo = new FileInfo(path);
 					if (fileInfo.IsReadOnly) {
 						DesktopApp.Dialogs.ShowWarning(
-							Localizer.Translate(DecodeString("\u0085µ¼º®Í¯\u0083\u008AouZ|hOO", ""), 0, false),
-							Localizer.Translate(DecodeString("bGABX*?\u00040\u0005\u0010@'\u0019âîÞöóßëÝ×§", "\u0088#;:ÈK"), new string[] { Path.GetFileName(path) }));
+							Localizer.GetText(DecodeString("\u0085µ¼º®Í¯\u0083\u008AouZ|hOO", ""), 0, false),
+							Localizer.GetText(DecodeString("bGABX*?\u00040\u0005\u0010@'\u0019âîÞöóßëÝ×§", "\u0088#;:ÈK"), new string[] { Path.GetFileName(path) }));
 						return;
 					}
 				} catch (Exception ex) {

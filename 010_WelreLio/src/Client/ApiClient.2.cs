@@ -239,7 +239,7 @@ namespace WelreLio.Client
             {
                 var requestUri = new Uri(request.Url);
                 T failed = new T();
-                failed.Errors.Add(Localizer.Get(DecodeString("VGZCVY b\u00105\u0014\u0004\u000B8\u0012ðÈý÷ÎÂÍÁ", "¦z@¹yÖ{oÉ"), requestUri.Host));
+                failed.Errors.Add(Localizer.GetText(DecodeString("VGZCVY b\u00105\u0014\u0004\u000B8\u0012ðÈý÷ÎÂÍÁ", "¦z@¹yÖ{oÉ"), requestUri.Host));
                 failed.HasError = true;
                 return failed;
             }
@@ -307,12 +307,12 @@ namespace WelreLio.Client
                     result.Errors = LoginPaths.Contains(uri.AbsolutePath) ?
                         new List<string>
                         {
-                            Localizer.Get(DecodeString("\u009B¶¸¾Ê®\u0080\u008Bnz!BtINvP&!+'9\r\t\u0014", 
+                            Localizer.GetText(DecodeString("\u009B¶¸¾Ê®\u0080\u008Bnz!BtINvP&!+'9\r\t\u0014", 
                             "Ê#\u001B¿Þpv\u0093÷&["), 0, false)
                         }
                         : new List<string>
                         {
-                            Localizer.Get(DecodeString("`C/+a\u0013/\u0016\u0004\0WÔîãðØÊÌ×ÝÍ££·¾±\u0081\u009F\u0085\u008A", "iZB-\u0017´ô\u009Eâr"), 0, false)
+                            Localizer.GetText(DecodeString("`C/+a\u0013/\u0016\u0004\0WÔîãðØÊÌ×ÝÍ££·¾±\u0081\u009F\u0085\u008A", "iZB-\u0017´ô\u009Eâr"), 0, false)
                         };
                     break;
                 default:

@@ -84,7 +84,7 @@ namespace WelreLio.Client
 		{
 			if (!CanEdit(EntityKind.Thought, thoughtId))
 			{
-				_x_xx_x___x_x_xx_x_x_x.ShowMessage(Localizer.Translate(L("ÀâóõÏÀ\u0080ôß\u00A0¯¢«\u009B\u0083\u0083\u009D\u009Eg$EqkJH", ""), 0, false), Localizer.Translate(L("\u0019\r\n\u001E\u0016ç©ÏöÿÆÙÂüÚ¨¤±¿Ìª\u0085\u0085\u008Ccc`OJFEPV1", ""), 0, false));
+				_x_xx_x___x_x_xx_x_x_x.ShowMessage(Localizer.GetText(L("ÀâóõÏÀ\u0080ôß\u00A0¯¢«\u009B\u0083\u0083\u009D\u009Eg$EqkJH", ""), 0, false), Localizer.GetText(L("\u0019\r\n\u001E\u0016ç©ÏöÿÆÙÂüÚ¨¤±¿Ìª\u0085\u0085\u008Ccc`OJFEPV1", ""), 0, false));
 				return false;
 			}
 			return true;
@@ -108,17 +108,17 @@ namespace WelreLio.Client
 				}
 				if (list.Count < Selection.SelectedThoughtIds.Count)
 				{
-					if (_x_xx_x___x_x_xx_x_x_x.Ask(Localizer.Translate(L("ÖðÁËÁÒ\u0092\u0082©²½¬\u0095©\u0091\u0095jou6KOYX^", "\u0010ÒËã2]tû^"), 0, false), Localizer.Translate(L("ÄîïùóÄ\u0084ðÛÜ£¾§\u009F\u0087\u0087\u0099\u0092\u009A(^{vGzU[[&86>5\0\0\u0003\u001Aìÿá", "<7\u000Eþ\u0086·aüÑìæû\u0002"), 0, false), new string[2]
+					if (_x_xx_x___x_x_xx_x_x_x.Ask(Localizer.GetText(L("ÖðÁËÁÒ\u0092\u0082©²½¬\u0095©\u0091\u0095jou6KOYX^", "\u0010ÒËã2]tû^"), 0, false), Localizer.GetText(L("ÄîïùóÄ\u0084ðÛÜ£¾§\u009F\u0087\u0087\u0099\u0092\u009A(^{vGzU[[&86>5\0\0\u0003\u001Aìÿá", "<7\u000Eþ\u0086·aüÑìæû\u0002"), 0, false), new string[2]
 					{
-						Localizer.Translate(L("ëÅÃÊª¢ý\u0095ª", ""), 0, false),
-						Localizer.Translate(L("ÛÕÓÚÚÒí\u0089°¶¼\u0083\u0081", "iËópV¬"), 0, false)
-					}) == Localizer.Translate(L("HdlkIC\u001At\t", "zc\u0011\u001B\u000CÀÀ\u00108*'âiª3ß"), 0, false))
+						Localizer.GetText(L("ëÅÃÊª¢ý\u0095ª", ""), 0, false),
+						Localizer.GetText(L("ÛÕÓÚÚÒí\u0089°¶¼\u0083\u0081", "iËópV¬"), 0, false)
+					}) == Localizer.GetText(L("HdlkIC\u001At\t", "zc\u0011\u001B\u000CÀÀ\u00108*'âiª3ß"), 0, false))
 					{
 						Selection.Unselect(list, true, true);
 					}
 					return false;
 				}
-				_x_xx_x___x_x_xx_x_x_x.ShowMessage(Localizer.Translate(L("\r962\n\u000B];âëêåîàÎÜÐ¥£à\u0081µ\u0097\u0086\u0094", "\u0011ª\u009CðätôÁ´Á"), 0, false), Localizer.Translate(L("mYVR*+}\u001B\u0002\u000B\n\u0005\u000EÀîüðÅÃ\u0080ôÐ¯\u0099´´º\u0085\u0099\u0091\u009FWb~mxNYG", "ïq\u0008¿¸\u009A)©=éC"), 0, false));
+				_x_xx_x___x_x_xx_x_x_x.ShowMessage(Localizer.GetText(L("\r962\n\u000B];âëêåîàÎÜÐ¥£à\u0081µ\u0097\u0086\u0094", "\u0011ª\u009CðätôÁ´Á"), 0, false), Localizer.GetText(L("mYVR*+}\u001B\u0002\u000B\n\u0005\u000EÀîüðÅÃ\u0080ôÐ¯\u0099´´º\u0085\u0099\u0091\u009FWb~mxNYG", "ïq\u0008¿¸\u009A)©=éC"), 0, false));
 				return false;
 			}
 			if (list.Count == 0)

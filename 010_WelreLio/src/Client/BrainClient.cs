@@ -248,9 +248,9 @@ namespace WelreLio.Client
                 catch (IOException)
                 {
                     Host.ShowMessage(
-                        Localizer.Translate(Unscramble("ø¶¹½«Î¢\u009C\u0087\u0093vJqzET]\\R$\u000C84:", "\u000C\u0014LQ¯:Ã"), 0, false),
-                        Localizer.Translate(Unscramble("^P[_E\u0010\0>!5\u0013)\u000C\u0015\u0018÷øû÷ÇáÇÙÙ", ""), 1, false),
-                        Localizer.Translate(Unscramble("ÅûáèÌÄ\u009F÷ô", "\\+Jµ}\u0005"), 0, false));
+                        Localizer.GetText(Unscramble("ø¶¹½«Î¢\u009C\u0087\u0093vJqzET]\\R$\u000C84:", "\u000C\u0014LQ¯:Ã"), 0, false),
+                        Localizer.GetText(Unscramble("^P[_E\u0010\0>!5\u0013)\u000C\u0015\u0018÷øû÷ÇáÇÙÙ", ""), 1, false),
+                        Localizer.GetText(Unscramble("ÅûáèÌÄ\u009F÷ô", "\\+Jµ}\u0005"), 0, false));
                     Log.Warn(LogText.Format(Unscramble("²L*T`|C]@R-'p 6\u000C\0\u0016ZõúöÿóÃ\u008BÆÖàµ«´¸Ã\u008C\u0083\u0097m'", "²4\u0094\u0080äo+<¬u´&") + entry.FullPath));
                     return Result<AttachmentsResult>.Fail(Unscramble("QP\u0006hLX'9$>1\u000BL\u0004\u0012èäê¶éÖÒÛ×§çººü\u0091\u008F\u0090\u009C a|zq\u0003", "äj¨ \u0002") + entry.FullPath);
                 }
@@ -264,13 +264,13 @@ namespace WelreLio.Client
                     if (!request.CanProceed)
                     {
                         Host.ShowMessage(
-                            Localizer.Translate(Unscramble("(\u0006\tíû¾Òì×ÃÁî¨¼£³", "ß½\u0082M~Ò\u001BÎD3]\u0097\rle"), 0, false),
-                            Localizer.Translate(Unscramble("", "Ü5×ÉhÉ"), 0, false));
+                            Localizer.GetText(Unscramble("(\u0006\tíû¾Òì×ÃÁî¨¼£³", "ß½\u0082M~Ò\u001BÎD3]\u0097\rle"), 0, false),
+                            Localizer.GetText(Unscramble("", "Ü5×ÉhÉ"), 0, false));
                     }
                     else
                     {
                         Notification notification = Notification.Create(
-                            Localizer.Translate(Unscramble("9ñøþê±óßØþºªµ²º\u0080\u0088¾\u009BzEuyyQD", "\u008FÏ!û\u0014èqjLîÙ"), 0, false),
+                            Localizer.GetText(Unscramble("9ñøþê±óßØþºªµ²º\u0080\u0088¾\u009BzEuyyQD", "\u008FÏ!û\u0014èqjLîÙ"), 0, false),
                             ClientId, Notification.Category.Subscription, NotificationPriority.Normal);
                         Host.ShowNotification(notification);
                     }
@@ -279,8 +279,8 @@ namespace WelreLio.Client
                 if (request.Warnings.Contains(AttachmentWarning.TooManyFiles))
                 {
                     Host.ShowMessage(
-                        Localizer.Translate(Unscramble("ú´¿»©Ì¬\u0082\u0085\u0091tLwxGZC^P\"\n:6\u0004", "|óÂ\u008C1/Nõ[¾\u00AD,ð"), 0, false),
-                        Localizer.Translate(Unscramble("", ""), 1, false));
+                        Localizer.GetText(Unscramble("ú´¿»©Ì¬\u0082\u0085\u0091tLwxGZC^P\"\n:6\u0004", "|óÂ\u008C1/Nõ[¾\u00AD,ð"), 0, false),
+                        Localizer.GetText(Unscramble("", ""), 1, false));
                 }
 
                 if (request.Warnings.Contains(AttachmentWarning.FilesTooLarge))
@@ -295,8 +295,8 @@ namespace WelreLio.Client
                     }
 
                     Host.ShowMessage(
-                        Localizer.Translate(Unscramble("", ""), 0, false),
-                        Localizer.Translate(Unscramble("`^AU3f\t?1\u0001-\u001D\u0015äâüÛýÎÏÂýÇ¥¨±¿¯\u0088\u0088", "Ü\u000F1\u0008¸"), 0, new[] { 150.ToString() }) +
+                        Localizer.GetText(Unscramble("", ""), 0, false),
+                        Localizer.GetText(Unscramble("`^AU3f\t?1\u0001-\u001D\u0015äâüÛýÎÏÂýÇ¥¨±¿¯\u0088\u0088", "Ü\u000F1\u0008¸"), 0, new[] { 150.ToString() }) +
                         Unscramble("®¡", "\u0080\u0005ÔJåí>") + skipped.ToString());
                 }
 
@@ -368,11 +368,11 @@ namespace WelreLio.Client
                             ConflictAction action = request.ConflictAction;
                             if (action == ConflictAction.Ask)
                             {
-                                string title = Localizer.Translate(Unscramble("\u00173\0\u0004\0\u0011SÂâþüåßÇÆÈ\u0080¥¿¾³\u008F\u008E\u0080ÕWcetz", "³°\u0005éªÏÙJ"), 0, false);
-                                string message = Localizer.Translate(Unscramble("üÖ§¡»¼Ì¯\u0099\u009B\u009BCu}hVj_YX)%0.O<\n\u000E\t", ""), new[] { entry.DisplayName });
-                                string replaceOption = Localizer.Translate(Unscramble("", "È;\u000BÏk7\u0014]\u0016"), 0, false);
-                                string skipOption = Localizer.Translate(Unscramble("QuBF^_\u0011\0$8>'\u0011\u0019\u0004\nÆãýüÍÁÌÂ\u0093\u0097¿½©", ""), 0, false);
-                                string keepBothOption = Localizer.Translate(Unscramble("¡\u0085\u0092\u0096mn>QwIIvB(;;\u00152\n\r\u001E\u0010ãó\u00A0ÞùÆÚó×Ë®", ""), 0, false);
+                                string title = Localizer.GetText(Unscramble("\u00173\0\u0004\0\u0011SÂâþüåßÇÆÈ\u0080¥¿¾³\u008F\u008E\u0080ÕWcetz", "³°\u0005éªÏÙJ"), 0, false);
+                                string message = Localizer.GetText(Unscramble("üÖ§¡»¼Ì¯\u0099\u009B\u009BCu}hVj_YX)%0.O<\n\u000E\t", ""), new[] { entry.DisplayName });
+                                string replaceOption = Localizer.GetText(Unscramble("", "È;\u000BÏk7\u0014]\u0016"), 0, false);
+                                string skipOption = Localizer.GetText(Unscramble("QuBF^_\u0011\0$8>'\u0011\u0019\u0004\nÆãýüÍÁÌÂ\u0093\u0097¿½©", ""), 0, false);
+                                string keepBothOption = Localizer.GetText(Unscramble("¡\u0085\u0092\u0096mn>QwIIvB(;;\u00152\n\r\u001E\u0010ãó\u00A0ÞùÆÚó×Ë®", ""), 0, false);
                                 string answer = Host.Ask(title, message, new[] { skipOption, keepBothOption, replaceOption });
                                 if (answer == replaceOption)
                                 {

@@ -25,7 +25,7 @@ namespace WelreLio.Client
             Regex invalidPattern = new Regex(DecryptString("¸¶µÖYW+DC\u0002", "E\u0096ÉA®³ 0ÌµÒ>à"));
             if (invalidPattern.IsMatch(location))
             {
-                Dialogs.ShowMessage(Localizer.Translate(DecryptString("", ""), 0, false), Localizer.Translate(DecryptString("", "á\u0083Ùw_ð\u0099S¥×9]"), 1, false), new string[] { Localizer.Translate(DecryptString(";õóúúò\u008Dåú", "OL5¨'å\r³\u000CdPPÀ"), 0, false) });
+                Dialogs.ShowMessage(Localizer.GetText(DecryptString("", ""), 0, false), Localizer.GetText(DecryptString("", "á\u0083Ùw_ð\u0099S¥×9]"), 1, false), new string[] { Localizer.GetText(DecryptString(";õóúúò\u008Dåú", "OL5¨'å\r³\u000CdPPÀ"), 0, false) });
                 return Result<AttachResult>.Failure(new string[] { DecryptString("", "\n³9Ê½üñ?5¨") });
             }
             CheckResult check = Attacher.Check(
@@ -49,15 +49,15 @@ namespace WelreLio.Client
             {
                 if (attachmentType == AttachmentType.File)
                 {
-                    Dialogs.ShowMessage(Localizer.Translate(DecryptString("OiqlRDZ\\\u0003=$6=\r\u0001\u0016\u0014õ¦ÉÿñÁêÆÍ¡¤¦°¸·\u0085¥\u0090ori}h", "Þå_å°m5F\u001B"), 0, false), Localizer.Translate(DecryptString("Z^DGO+'7\u0016*\u0011\r\u0010\u0012ìíáâ³âÂÞÜ\u0081³º´¿\u008B\u008F\u0095¬oSfziDBE", "¢ÏÂéJ"), 1, new string[] { name }), new string[] { Localizer.Translate(DecryptString("ÿ±¿¦¶\u008EÉ¡¾", "\u0089c@\u0090w9ì¡i"), 0, false) });
+                    Dialogs.ShowMessage(Localizer.GetText(DecryptString("OiqlRDZ\\\u0003=$6=\r\u0001\u0016\u0014õ¦ÉÿñÁêÆÍ¡¤¦°¸·\u0085¥\u0090ori}h", "Þå_å°m5F\u001B"), 0, false), Localizer.GetText(DecryptString("Z^DGO+'7\u0016*\u0011\r\u0010\u0012ìíáâ³âÂÞÜ\u0081³º´¿\u008B\u008F\u0095¬oSfziDBE", "¢ÏÂéJ"), 1, new string[] { name }), new string[] { Localizer.GetText(DecryptString("ÿ±¿¦¶\u008EÉ¡¾", "\u0089c@\u0090w9ì¡i"), 0, false) });
                 }
                 else if (attachmentType == AttachmentType.Folder)
                 {
-                    Dialogs.ShowMessage(Localizer.Translate(DecryptString("", "\u001F¡ì¥$zT\u0096Îgo¨Wö"), 0, false), Localizer.Translate(DecryptString("", "\u0008Âél¿c+Z1Æa"), 1, new string[] { name }), new string[] { Localizer.Translate(DecryptString("SmkRBZ\u0015\r\u0002", "ZIí\u007FAR?v\u009BÄ"), 0, false) });
+                    Dialogs.ShowMessage(Localizer.GetText(DecryptString("", "\u001F¡ì¥$zT\u0096Îgo¨Wö"), 0, false), Localizer.GetText(DecryptString("", "\u0008Âél¿c+Z1Æa"), 1, new string[] { name }), new string[] { Localizer.GetText(DecryptString("SmkRBZ\u0015\r\u0002", "ZIí\u007FAR?v\u009BÄ"), 0, false) });
                 }
                 else
                 {
-                    Dialogs.ShowMessage(Localizer.Translate(DecryptString("", "6s\u0007%pÂ²òÑØ±ÆÐ"), 0, false), Localizer.Translate(DecryptString("+\r\u0015ðþøöøçÙÀÚ¡¡½²°\u0091Â¦\u0088nHdc\u007FFDV^\u0015'\u001B>2\u0011\u000C\u001A\r", "ó\"4$\u0099£"), 1, new string[] { location }), new string[] { Localizer.Translate(DecryptString("¾q\u007FfvN\ta~", ""), 0, false) });
+                    Dialogs.ShowMessage(Localizer.GetText(DecryptString("", "6s\u0007%pÂ²òÑØ±ÆÐ"), 0, false), Localizer.GetText(DecryptString("+\r\u0015ðþøöøçÙÀÚ¡¡½²°\u0091Â¦\u0088nHdc\u007FFDV^\u0015'\u001B>2\u0011\u000C\u001A\r", "ó\"4$\u0099£"), 1, new string[] { location }), new string[] { Localizer.GetText(DecryptString("¾q\u007FfvN\ta~", ""), 0, false) });
                 }
                 return Result<AttachResult>.Failure(new string[] { DecryptString("", "") });
             }
@@ -66,24 +66,24 @@ namespace WelreLio.Client
                 string answer;
                 if (attachmentType == AttachmentType.File)
                 {
-                    answer = Dialogs.Ask(Localizer.Translate(DecryptString("", "F¡[y\u0019Ü"), 0, false), Localizer.Translate(DecryptString("}G/> 2\u000C\u000E1\u0003\näïû÷ÄÆÛ\u0098û\u00AD§·\u0098\u0094\u0093\u008F\u0096\u0094aoFvbUO\\R", "\u00ADkq\u00ADÏm\u0096ÊeÇ_ëï"), 1, new string[] { name }), new string[] { Localizer.Translate(DecryptString("", ",4téEô\\4\u0093é\u007FñIM"), 0, false), Localizer.Translate(DecryptString("WaITZ\\R$\u000B%,>\u0005\u0005\u0019\u001Eìý¾ÖúÁ", "ØÖ^\u0004\u0097\\.K"), 0, false), Localizer.Translate(DecryptString("ñÃ«º¤¾°\u0082\u00AD\u0087\u008Ecjxz{KX\u001Dt >&1<\u0010\u000E", ""), 0, false), Localizer.Translate(DecryptString("í×ßÎ°¢¼¾¡\u0093\u009A\u0094\u009FlfwwT\t|PL/+2=", ""), 0, false) });
+                    answer = Dialogs.Ask(Localizer.GetText(DecryptString("", "F¡[y\u0019Ü"), 0, false), Localizer.GetText(DecryptString("}G/> 2\u000C\u000E1\u0003\näïû÷ÄÆÛ\u0098û\u00AD§·\u0098\u0094\u0093\u008F\u0096\u0094aoFvbUO\\R", "\u00ADkq\u00ADÏm\u0096ÊeÇ_ëï"), 1, new string[] { name }), new string[] { Localizer.GetText(DecryptString("", ",4téEô\\4\u0093é\u007FñIM"), 0, false), Localizer.GetText(DecryptString("WaITZ\\R$\u000B%,>\u0005\u0005\u0019\u001Eìý¾ÖúÁ", "ØÖ^\u0004\u0097\\.K"), 0, false), Localizer.GetText(DecryptString("ñÃ«º¤¾°\u0082\u00AD\u0087\u008Ecjxz{KX\u001Dt >&1<\u0010\u000E", ""), 0, false), Localizer.GetText(DecryptString("í×ßÎ°¢¼¾¡\u0093\u009A\u0094\u009FlfwwT\t|PL/+2=", ""), 0, false) });
                 }
                 else if (attachmentType == AttachmentType.Folder)
                 {
-                    answer = Dialogs.Ask(Localizer.Translate(DecryptString("", "òÒºj~SGY?u¢m"), 0, false), Localizer.Translate(DecryptString("Õï÷ÖØÚÔ¦\u0089»¢¼\u0087\u0083\u009F\u009Co|!PrHOWK\u00013:4?\u000B\u000F\u0015,\u0010ÄÿõòÌ", "\"ÞºÔ¬ð"), 1, new string[] { name }), new string[] { Localizer.Translate(DecryptString("ÛÕÓÚÚÒí\u0089°¶¼\u0083\u0081", "ñÝj_3ýëZ¸\u0015¼"), 0, false), Localizer.Translate(DecryptString("ìÈÞÍ±¥½½\u00A0\u009C\u009B\u0097\u009EmavtU\u0006nRY", "³Ät¼²\"\u0018\u0012"), 0, false), Localizer.Translate(DecryptString("e_GFH*$6\u0019+\u0012\u000C\u0017\u0013ïìþã°ëÍÅÓ¦©»³", ""), 0, false), Localizer.Translate(DecryptString("y;#\",6\u0008\n5\u000FöèóÿóÀÂÇ\u0094\u0093\u00AD¿º¼\u0087\u008E", ""), 0, false) });
+                    answer = Dialogs.Ask(Localizer.GetText(DecryptString("", "òÒºj~SGY?u¢m"), 0, false), Localizer.GetText(DecryptString("Õï÷ÖØÚÔ¦\u0089»¢¼\u0087\u0083\u009F\u009Co|!PrHOWK\u00013:4?\u000B\u000F\u0015,\u0010ÄÿõòÌ", "\"ÞºÔ¬ð"), 1, new string[] { name }), new string[] { Localizer.GetText(DecryptString("ÛÕÓÚÚÒí\u0089°¶¼\u0083\u0081", "ñÝj_3ýëZ¸\u0015¼"), 0, false), Localizer.GetText(DecryptString("ìÈÞÍ±¥½½\u00A0\u009C\u009B\u0097\u009EmavtU\u0006nRY", "³Ät¼²\"\u0018\u0012"), 0, false), Localizer.GetText(DecryptString("e_GFH*$6\u0019+\u0012\u000C\u0017\u0013ïìþã°ëÍÅÓ¦©»³", ""), 0, false), Localizer.GetText(DecryptString("y;#\",6\u0008\n5\u000FöèóÿóÀÂÇ\u0094\u0093\u00AD¿º¼\u0087\u008E", ""), 0, false) });
                 }
                 else
                 {
-                    answer = Dialogs.Ask(Localizer.Translate(DecryptString("", "öàþPn\u0091Æ"), 0, false), Localizer.Translate(DecryptString("\u009E\u009A\u0080\u0083\u0083\u0097hjUoVHS_S \"'t4\u001A\u00037\tðêññÅÃúÚþ±«¸¶", "xÜv\u0010ïÓL\u0086^i}à\u0013Ü-"), 1, new string[] { location }), new string[] { Localizer.Translate(DecryptString("", ""), 0, false), Localizer.Translate(DecryptString("¿z`ccwKKrN5),>0\u0001\u0005\u0006WÁãê", "(Ùí\u000BVF\u0097_"), 0, false), Localizer.Translate(DecryptString("", ""), 0, false), Localizer.Translate(DecryptString("", ""), 0, false) });
+                    answer = Dialogs.Ask(Localizer.GetText(DecryptString("", "öàþPn\u0091Æ"), 0, false), Localizer.GetText(DecryptString("\u009E\u009A\u0080\u0083\u0083\u0097hjUoVHS_S \"'t4\u001A\u00037\tðêññÅÃúÚþ±«¸¶", "xÜv\u0010ïÓL\u0086^i}à\u0013Ü-"), 1, new string[] { location }), new string[] { Localizer.GetText(DecryptString("", ""), 0, false), Localizer.GetText(DecryptString("¿z`ccwKKrN5),>0\u0001\u0005\u0006WÁãê", "(Ùí\u000BVF\u0097_"), 0, false), Localizer.GetText(DecryptString("", ""), 0, false), Localizer.GetText(DecryptString("", ""), 0, false) });
                 }
-                if (answer == Localizer.Translate(DecryptString("", "Y¹`L"), 0, false))
+                if (answer == Localizer.GetText(DecryptString("", "Y¹`L"), 0, false))
                 {
                     AttachResult result = Attacher.Execute(Brain, check.Data.Request);
                     if (result.IsSuccess() && Settings.NavigateToAttachment)
                         NavigateTo(result.Data.Attachments.FirstOrDefault().SourceId, true, null);
                     return result;
                 }
-                if (answer == Localizer.Translate(DecryptString("ÇñùäêÌÂÔûµ¼®µµ\u0089\u008E\u009C\u008D/Fn`tCJF\\", "9\u0018oÁb¯\u001EÍÚÙ´["), 0, false))
+                if (answer == Localizer.GetText(DecryptString("ÇñùäêÌÂÔûµ¼®µµ\u0089\u008E\u009C\u008D/Fn`tCJF\\", "9\u0018oÁb¯\u001EÍÚÙ´["), 0, false))
                 {
                     if (check.Data.DuplicateSourceType == Attachment.SourceType.Thought)
                     {
@@ -101,7 +101,7 @@ namespace WelreLio.Client
                     failure.Data.DidNavigate = true;
                     return failure;
                 }
-                if (answer == Localizer.Translate(DecryptString("`TZI5!!1\u001C\u0010\u001F\u0013\u001Aèêëûè\u008DøÔÈÓ§®±", "\r5\u0085]\u008Bå½5"), 0, false))
+                if (answer == Localizer.GetText(DecryptString("`TZI5!!1\u001C\u0010\u001F\u0013\u001Aèêëûè\u008DøÔÈÓ§®±", "\r5\u0085]\u008Bå½5"), 0, false))
                 {
                     RemoveExisting(check, location, sourceType);
                     AttachResult replaced = Attacher.Execute(Brain, check.Data.Request);

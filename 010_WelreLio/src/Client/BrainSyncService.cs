@@ -138,7 +138,7 @@ public class BrainSyncService
 							var thoughtId = result.ChangedThoughtIds[i];
 							if (i % 100 == 0)
 							{
-								var message = Localizer.Get(Decode("+\u0004\0\u0018\u000Cñ¢ÆêÅÉÛÓÙ\u008D¨½·\u0093", "\u000Eªl=\u001D#"),
+								var message = Localizer.GetText(Decode("+\u0004\0\u0018\u000Cñ¢ÆêÅÉÛÓÙ\u008D¨½·\u0093", "\u000Eªl=\u001D#"),
 								                            new[]
 								                            {
 									                            i.ToString(Decode("\u000Ew", "")),
@@ -190,8 +190,8 @@ public class BrainSyncService
 			Logger.Info(LogFormat.Format($"finished syncing{DateTime.Now - start}", Array.Empty<object>()), 172);
 
 			if (newItemCount > 0)
-				notifier.ShowMessage(Localizer.Get(Decode(")]²ßôÙÙÙÞÒº½Û¨²¼«¸", ""), 0, false),
-				                     string.Format(Localizer.Get(Decode("´h||hU\u0006f[M+9&\u0011\u0001\u0003!\u0007\u000CëëÿýûçÙÀÚ¡¡½²°\u0091\u009F", "x\u0096G§¯Â¦}Èq"), 1, false),
+				notifier.ShowMessage(Localizer.GetText(Decode(")]²ßôÙÙÙÞÒº½Û¨²¼«¸", ""), 0, false),
+				                     string.Format(Localizer.GetText(Decode("´h||hU\u0006f[M+9&\u0011\u0001\u0003!\u0007\u000CëëÿýûçÙÀÚ¡¡½²°\u0091\u009F", "x\u0096G§¯Â¦}Èq"), 1, false),
 				                                   newItemCount));
 
 			return Result<List<SyncRecord>>.Success(records);
@@ -202,8 +202,8 @@ public class BrainSyncService
 			{
 				Logger.Error(LogFormat.Format(Decode("wA#\">!5\u000C\u0004Q\u0003Oû", "ä\u008Bâîÿüø«\u0090é¨ñúÿÓ\u009FÓ½½«Ô¥\u0095¢xyÒé×ìåÖéò\u0082¦ÌÕ¨½Ï»·¿©ÅÑé×ÑÈ²í¯©¦®å{ýæÄæìúÓÐÔÓ¹ùð¹\u008Cë®®¯¤óîüèåþË"),
 				                              new object[] { e }), 182);
-				notifier.ShowMessage(Localizer.Get(Decode("îÃÅÓ±¾ÿ\u009D\u00AD\u0094\u0082\u0086¿jk}wxrD@W'", "0Ø¸åèYßýT"), 0, false),
-				                     string.Concat(Localizer.Get(Decode("×ÈÜÜÈµæ\u008A¤¯\u008B\u0099§\u0097dp\u007Fs~PNV", "GÎ:N\u0001\u001DqfàY"), 0, false),
+				notifier.ShowMessage(Localizer.GetText(Decode("îÃÅÓ±¾ÿ\u009D\u00AD\u0094\u0082\u0086¿jk}wxrD@W'", "0Ø¸åèYßýT"), 0, false),
+				                     string.Concat(Localizer.GetText(Decode("×ÈÜÜÈµæ\u008A¤¯\u008B\u0099§\u0097dp\u007Fs~PNV", "GÎ:N\u0001\u001DqfàY"), 0, false),
 				                                   Decode("\u001F\u0016", ""), e.Message));
 			}
 
@@ -224,7 +224,7 @@ public class BrainSyncService
 	                        UserOperation operation)
 	{
 		if (operation == null)
-			operation = UserOperation.CreateForBrain(Localizer.Get(Decode(")]²ßôÙÙÙÞÒº½Û¨²¼«¸", "\u00ADïüùó_\u0088\u0083 "), 0, false),
+			operation = UserOperation.CreateForBrain(Localizer.GetText(Decode(")]²ßôÙÙÙÞÒº½Û¨²¼«¸", "\u00ADïüùó_\u0088\u0083 "), 0, false),
 			                                         identity.BrainId,
 			                                         identity.UserId, UserOperation.OperationStatus.Running,
 			                                         ProgressMode.Determinate);
@@ -253,7 +253,7 @@ public class BrainSyncService
 			              notifier.UpdateOperation(operation);
 		              });
 
-		operation.Message = Localizer.Get(Decode("rF5#!.O+\u0003\u0013\u001Cêâüþõ×", "²ÖÓÐÙ¹¸®×­·¿\u0094\u0085Ãõÿý"), 0, false);
+		operation.Message = Localizer.GetText(Decode("rF5#!.O+\u0003\u0013\u001Cêâüþõ×", "²ÖÓÐÙ¹¸®×­·¿\u0094\u0085Ãõÿý"), 0, false);
 		operation.Progress = 95;
 		notifier.UpdateOperation(operation);
 
@@ -263,7 +263,7 @@ public class BrainSyncService
 		syncDataStore.SaveTo(package.JobId, SyncDataKind.ExportArchive, PathKind.Absolute, filePath);
 
 		syncDataStore.Cleanup(package.JobId);
-		operation.Message = Localizer.Get(Decode("ñÃ²¦¢£ð£\u0085\u009D\u0093qaus", "_ÌÌº"), 0, false);
+		operation.Message = Localizer.GetText(Decode("ñÃ²¦¢£ð£\u0085\u009D\u0093qaus", "_ÌÌº"), 0, false);
 		operation.Progress = 100;
 
 		operation.Status = UserOperation.OperationStatus.Completed;

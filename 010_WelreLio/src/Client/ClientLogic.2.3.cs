@@ -329,8 +329,8 @@ namespace WelreLio.Client {
         {
             if (!System.IO.File.Exists(attachment.Location) && !System.IO.Directory.Exists(attachment.Location))
             {
-                UserInterface.ShowMessage(Localizer.Translate(DecodeString("\u0085ª¥®\u0085\u008C\u0097×@|{w~LFWW4i\u0008<0\u0006$\u001E\u000C9éøúÿ", ",Z\u0003?¡"), 0, false), Localizer.Translate(DecodeString("Olcd\u007FBI\u001D{5<.55\t\u000E\u001C\r®ÄïûòÌÞþÈÚ¨\u0080½¨\u0091\u0080\u009E\u0090¸oaq", "p±D\u009BÝúU"), 1, false));
-                return ResultBase<Result<string>>.Failure(new string[] { Localizer.Translate(DecodeString("\u008A¤¯\u008B\u0099Ü¿hdjXrPm]L.#", "à\råû\u0014J\u0019±"), 0, false) });
+                UserInterface.ShowMessage(Localizer.GetText(DecodeString("\u0085ª¥®\u0085\u008C\u0097×@|{w~LFWW4i\u0008<0\u0006$\u001E\u000C9éøúÿ", ",Z\u0003?¡"), 0, false), Localizer.GetText(DecodeString("Olcd\u007FBI\u001D{5<.55\t\u000E\u001C\r®ÄïûòÌÞþÈÚ¨\u0080½¨\u0091\u0080\u009E\u0090¸oaq", "p±D\u009BÝúU"), 1, false));
+                return ResultBase<Result<string>>.Failure(new string[] { Localizer.GetText(DecodeString("\u008A¤¯\u008B\u0099Ü¿hdjXrPm]L.#", "à\råû\u0014J\u0019±"), 0, false) });
             }
             string destinationContainerPath;
             Result<System.Collections.Generic.List<DataAttachment>> alikeAlreadyExists;
@@ -360,11 +360,11 @@ namespace WelreLio.Client {
             maybeAttachment = ToAttachments(alikeAlreadyExists.Item).SingleOrDefault((Attachment existing) => (existing.Type == AttachmentType.File || existing.Type == AttachmentType.Folder) && existing.Name.ToLower() == attachment.Name.ToLower());
             if (maybeAttachment is not null)
             {
-                string title = Localizer.Translate(DecodeString("QuBF^_\u0011\0$8>'\u0011\u0019\u0004\nÆãýüÍÁÌÂ\u0093\u0090¢¦µ\u0085", ""), 0, false);
-                string message = Localizer.Translate(DecodeString("BduwMN\u001EqW))\u0016\"\u0008\u001B\u001B5\u0012êíþðÃÓ\u0080áÙ»¾", "P7»Âãè-"), new string[] { attachment.Name });
-                string replaceOption = Localizer.Translate(DecodeString("", ""), 0, false);
-                string cancelOption = Localizer.Translate(DecodeString("]IFBZ[m\u000C84:#\u0015\u001D\u0008öÊÿùøÉÅÐÎï\u009B»¹\u00AD", "¯;\u009E\u008F:"), 0, false);
-                string keepBothOption = Localizer.Translate(DecodeString("\u0001%26\u000E\u000FA0\u0014èî×áÉÔÚöÓ\u00AD¬½±¼\u0092Ã¿\u009EfzSwkN", "ð¾Ü¸àÍà"), 0, false);
+                string title = Localizer.GetText(DecodeString("QuBF^_\u0011\0$8>'\u0011\u0019\u0004\nÆãýüÍÁÌÂ\u0093\u0090¢¦µ\u0085", ""), 0, false);
+                string message = Localizer.GetText(DecodeString("BduwMN\u001EqW))\u0016\"\u0008\u001B\u001B5\u0012êíþðÃÓ\u0080áÙ»¾", "P7»Âãè-"), new string[] { attachment.Name });
+                string replaceOption = Localizer.GetText(DecodeString("", ""), 0, false);
+                string cancelOption = Localizer.GetText(DecodeString("]IFBZ[m\u000C84:#\u0015\u001D\u0008öÊÿùøÉÅÐÎï\u009B»¹\u00AD", "¯;\u009E\u008F:"), 0, false);
+                string keepBothOption = Localizer.GetText(DecodeString("\u0001%26\u000E\u000FA0\u0014èî×áÉÔÚöÓ\u00AD¬½±¼\u0092Ã¿\u009EfzSwkN", "ð¾Ü¸àÍà"), 0, false);
                 string selectedOption = UserInterface.Ask(title, message, new string[] { cancelOption, keepBothOption, replaceOption });
                 if (selectedOption == replaceOption)
                 {
@@ -400,8 +400,8 @@ namespace WelreLio.Client {
                     }
                     else if (attachmentUploadResult.HasErrors())
                     {
-                        UserInterface.ShowMessage(Localizer.Translate(DecodeString("`^AU3f\u001A88\u001C\u001B\u0017\u001AôâêÐîÑÅÃ", "TBì¡.ç"), 0, false), attachmentUploadResult.Errors[0], new string[] {
-                                Localizer.Translate(DecodeString("´\u0088qx|t\u000Fgd", "\u000C\nóìIÆ\u007FÞ\u008D<ÏúE"), 0, false) });
+                        UserInterface.ShowMessage(Localizer.GetText(DecodeString("`^AU3f\u001A88\u001C\u001B\u0017\u001AôâêÐîÑÅÃ", "TBì¡.ç"), 0, false), attachmentUploadResult.Errors[0], new string[] {
+                                Localizer.GetText(DecodeString("´\u0088qx|t\u000Fgd", "\u000C\nóìIÆ\u007FÞ\u008D<ÏúE"), 0, false) });
                     }
                 }
                 else
@@ -424,7 +424,7 @@ namespace WelreLio.Client {
                 bool canRetry = true;
                 if (!System.IO.File.Exists(attachment.Location) && !System.IO.Directory.Exists(attachment.Location))
                 {
-                    result.Errors.AddRange(ResultBase<Result<int>>.Failure(new string[] { Localizer.Translate(DecodeString("áÙÀÖ²é\u0088¼°\u0086¤\u009E\u008CFh{{x", "q+Ë<9sü'"), 0, false) }).Errors);
+                    result.Errors.AddRange(ResultBase<Result<int>>.Failure(new string[] { Localizer.GetText(DecodeString("áÙÀÖ²é\u0088¼°\u0086¤\u009E\u008CFh{{x", "q+Ë<9sü'"), 0, false) }).Errors);
                     canRetry = false;
                 }
                 if (transferMode == TransferMode.MainData)
@@ -467,7 +467,7 @@ namespace WelreLio.Client {
                 ContainerResult attachmentsUploadResult = DataStore.TransferAttachments(BrainId, updatedEntriesIds, updatedEntries, updatedEntriesPaths, transferMode, false, progress);
                 if (attachmentsUploadResult.HasErrors())
                 {
-                    result.Errors.AddRange(ResultBase<Result<int>>.Failure(new string[] { string.Format(Localizer.Translate(DecodeString("²\u008Ctbf5wGUON /'?\u0005-\u001D\u0004\u0012ö", ""), 0, false), attachmentsUploadResult.Errors[0]) }).Errors);
+                    result.Errors.AddRange(ResultBase<Result<int>>.Failure(new string[] { string.Format(Localizer.GetText(DecodeString("²\u008Ctbf5wGUON /'?\u0005-\u001D\u0004\u0012ö", ""), 0, false), attachmentsUploadResult.Errors[0]) }).Errors);
                 }
             }
             return result;
@@ -487,11 +487,11 @@ namespace WelreLio.Client {
                 }
                 if (System.IO.File.Exists(destinationPath) || System.IO.Directory.Exists(destinationPath))
                 {
-                    string title = Localizer.Translate(DecodeString("", "ài]\u0002"), 0, false);
-                    string message = Localizer.Translate(DecodeString("1\u0015âæþÿ±àÄØÞ\u0087±¹¤ª¦\u0083\u009D\u009Cn`sc0qIKN", "4gßù\u001C¥\u008B"), new string[] { attachment.Name });
-                    string overwriteOption = Localizer.Translate(DecodeString("¾kh|xy\u000BjZV$\r7?.\u0010(\u001D\u0017æëçöè\u008DøÔÈÓ§®±", ""), 0, false);
-                    string cancelOption = Localizer.Translate(DecodeString("ãÇÔÐ¬\u00ADÿ\u009E¶\u008A\u0088±\u0083jye[pHKXR!=~\u0004*\n\u001C", "%4ëbÚ["), 0, false);
-                    string keepBothOption = Localizer.Translate(DecodeString("", "Ù\u009D)´P¹L\u0019ûûOp"), 0, false);
+                    string title = Localizer.GetText(DecodeString("", "ài]\u0002"), 0, false);
+                    string message = Localizer.GetText(DecodeString("1\u0015âæþÿ±àÄØÞ\u0087±¹¤ª¦\u0083\u009D\u009Cn`sc0qIKN", "4gßù\u001C¥\u008B"), new string[] { attachment.Name });
+                    string overwriteOption = Localizer.GetText(DecodeString("¾kh|xy\u000BjZV$\r7?.\u0010(\u001D\u0017æëçöè\u008DøÔÈÓ§®±", ""), 0, false);
+                    string cancelOption = Localizer.GetText(DecodeString("ãÇÔÐ¬\u00ADÿ\u009E¶\u008A\u0088±\u0083jye[pHKXR!=~\u0004*\n\u001C", "%4ëbÚ["), 0, false);
+                    string keepBothOption = Localizer.GetText(DecodeString("", "Ù\u009D)´P¹L\u0019ûûOp"), 0, false);
                     string selectedOption = UserInterface.Ask(title, message, new string[] { cancelOption, keepBothOption, overwriteOption });
                     if (selectedOption == overwriteOption)
                     {
@@ -549,11 +549,11 @@ namespace WelreLio.Client {
                 }
                 if (System.IO.File.Exists(destinationContainerPath) || System.IO.Directory.Exists(destinationContainerPath))
                 {
-                    string title = Localizer.Translate(DecodeString("\u00151>\n\u0002\u0013UÄàüòÛÝÅÀÎ\u0082§¡°±\u008D\u0088\u0086×Ua{zx", "y¡5\u0001äC$¢"), 0, false);
-                    string message = Localizer.Translate(DecodeString("LfwqKL\u001C\u007F)++\u0010$\n\u0019\u0005;\u0010èëøòÁÝ\u009EãÛ½¸", "ú\nu\u008Dø(ØýáWIË"), new string[] { attachment.Name });
-                    string overwriteOption = Localizer.Translate(DecodeString("})&\":;M,\u0018\u0014\u001AÃõýèÖêßÙØ©¥°®Ïº\u008A\u0086\u0091dov", "OÁ3ôçHè\u009B"), 0, false);
-                    string skipOption = Localizer.Translate(DecodeString("", "\u000B\u0099\u0093q/GZ"), 0, false);
-                    string keepBothOption = Localizer.Translate(DecodeString("[OLXT%g\u0016>2\0)\u000B\u0013òüÌùóÂÇÛÚ´é\u0085°¹\u0093¨\u009E\u008Ch", ""), 0, false);
+                    string title = Localizer.GetText(DecodeString("\u00151>\n\u0002\u0013UÄàüòÛÝÅÀÎ\u0082§¡°±\u008D\u0088\u0086×Ua{zx", "y¡5\u0001äC$¢"), 0, false);
+                    string message = Localizer.GetText(DecodeString("LfwqKL\u001C\u007F)++\u0010$\n\u0019\u0005;\u0010èëøòÁÝ\u009EãÛ½¸", "ú\nu\u008Dø(ØýáWIË"), new string[] { attachment.Name });
+                    string overwriteOption = Localizer.GetText(DecodeString("})&\":;M,\u0018\u0014\u001AÃõýèÖêßÙØ©¥°®Ïº\u008A\u0086\u0091dov", "OÁ3ôçHè\u009B"), 0, false);
+                    string skipOption = Localizer.GetText(DecodeString("", "\u000B\u0099\u0093q/GZ"), 0, false);
+                    string keepBothOption = Localizer.GetText(DecodeString("[OLXT%g\u0016>2\0)\u000B\u0013òüÌùóÂÇÛÚ´é\u0085°¹\u0093¨\u009E\u008Ch", ""), 0, false);
                     string selectedOption = UserInterface.Ask(title, message, new string[] { skipOption, keepBothOption, overwriteOption });
                     if (selectedOption == overwriteOption)
                     {
@@ -588,7 +588,7 @@ namespace WelreLio.Client {
                 ContainerResult attachmentsUploadResult = DataStore.TransferAttachments(BrainId, updatedEntriesIds, updatedEntries, updatedEntriesPaths, transferMode, true, progress);
                 if (attachmentsUploadResult.HasErrors())
                 {
-                    result.Errors.AddRange(ResultBase<Result<string>>.Failure(new string[] { string.Format(Localizer.Translate(DecodeString("", "$-(ðõ¿÷z\u009AÅúôyA\u0094\u0005"), 0, false), attachmentsUploadResult.Errors[0]) }).Errors);
+                    result.Errors.AddRange(ResultBase<Result<string>>.Failure(new string[] { string.Format(Localizer.GetText(DecodeString("", "$-(ðõ¿÷z\u009AÅúôyA\u0094\u0005"), 0, false), attachmentsUploadResult.Errors[0]) }).Errors);
                 }
                 foreach (DataAttachment attachment in attachments)
                 {
@@ -698,7 +698,7 @@ namespace WelreLio.Client {
                 }
                 catch (System.IO.IOException)
                 {
-                    UserInterface.ShowMessage(Localizer.Translate(DecodeString("»t\u007F{i\u000ClBEQ7\r09\u0004\u001B\u001C\u001F\u0013ãÍûõÅ", "\ra\u009AõÃêàrf¸"), 0, false), Localizer.Translate(DecodeString("", "#ìW`ÈÝ"), 1, false), new string[] { Localizer.Translate(DecodeString("", ""), 0, false) });
+                    UserInterface.ShowMessage(Localizer.GetText(DecodeString("»t\u007F{i\u000ClBEQ7\r09\u0004\u001B\u001C\u001F\u0013ãÍûõÅ", "\ra\u009AõÃêàrf¸"), 0, false), Localizer.GetText(DecodeString("", "#ìW`ÈÝ"), 1, false), new string[] { Localizer.GetText(DecodeString("", ""), 0, false) });
                     Log.Warning(LogEntry.Create(DecodeString("ºµ\"Lht{UXZU/h8>4\u0008\u000ER\ròþçûû\u0083ÞÞ\u0098Í£¬°û\u0084\u009B\u009F\u009AÞ", "IÊüâºÒâ¸wS") + fileItem.Path, System.Array.Empty<object>()), 713);
                     return ResultBase<ContainerResult>.Failure(new string[] { DecodeString("~qe\t+9\u0004\u0018\u001B\u001F\u0012ê«åñÉËË\u0095È±³¸¶¸Æ\u0099\u009BÛqop|?@_[Vb", "p\u0087Sëûuä\u001F") + fileItem.Path });
                 }
@@ -710,17 +710,17 @@ namespace WelreLio.Client {
                 {
                     if (!request.CanContinue)
                     {
-                        UserInterface.ShowMessage(Localizer.Translate(DecodeString("", ""), 0, false), Localizer.Translate(DecodeString("¸w~|h\u000FnFZX\u000131<\u0005\u0003\u000B\u00111âòÝýñÁÙÜ", ""), 0, false));
+                        UserInterface.ShowMessage(Localizer.GetText(DecodeString("", ""), 0, false), Localizer.GetText(DecodeString("¸w~|h\u000FnFZX\u000131<\u0005\u0003\u000B\u00111âòÝýñÁÙÜ", ""), 0, false));
                     }
                     else
                     {
-                        Notification notification = Notification.Create(Localizer.Translate(DecodeString("", "³rOOý\u0096k¦é"), 0, false), ApplicationName, Notification.NotificationKind.Warning, NotificationPriority.Normal);
+                        Notification notification = Notification.Create(Localizer.GetText(DecodeString("", "³rOOý\u0096k¦é"), 0, false), ApplicationName, Notification.NotificationKind.Warning, NotificationPriority.Normal);
                         UserInterface.ShowNotification(notification);
                     }
                 }
                 if (request.Issues.Contains(UploadIssue.Unsupported))
                 {
-                    UserInterface.ShowMessage(Localizer.Translate(DecodeString("ëÇÎ¬¸ÿ\u009D\u00AD\u0094\u0082\u0086º`itklOCS}+%5", "Q\u0007\u009Bºu{Ô"), 0, false), Localizer.Translate(DecodeString("", "~elK7}\u0098J\u008F£"), 1, false));
+                    UserInterface.ShowMessage(Localizer.GetText(DecodeString("ëÇÎ¬¸ÿ\u009D\u00AD\u0094\u0082\u0086º`itklOCS}+%5", "Q\u0007\u009Bºu{Ô"), 0, false), Localizer.GetText(DecodeString("", "~elK7}\u0098J\u008F£"), 1, false));
                 }
                 if (request.Issues.Contains(UploadIssue.PathTooLong))
                 {
@@ -732,10 +732,10 @@ namespace WelreLio.Client {
                             invalidPaths.Append(invalidItem.RelativePath + DecodeString("\u0083", "ô8/-SH"));
                         }
                     }
-                    string title = Localizer.Translate(DecodeString("±\u0089qec6ZT_[I\u0016 $;;", "ó?\u008A7ä'\u0011à"), 0, false);
+                    string title = Localizer.GetText(DecodeString("±\u0089qec6ZT_[I\u0016 $;;", "ó?\u008A7ä'\u0011à"), 0, false);
                     string messageFormat = DecodeString("", "3ßLPC");
                     int maxPathLength = 150;
-                    UserInterface.ShowMessage(title, Localizer.Translate(messageFormat, 0, new string[] { maxPathLength.ToString() }) + DecodeString("¯¦", "lâ)-ã\u0086") + invalidPaths.ToString());
+                    UserInterface.ShowMessage(title, Localizer.GetText(messageFormat, 0, new string[] { maxPathLength.ToString() }) + DecodeString("¯¦", "lâ)-ã\u0086") + invalidPaths.ToString());
                 }
                 if (!request.CanContinue)
                 {
@@ -812,11 +812,11 @@ namespace WelreLio.Client {
                                 ConflictMode conflictMode = request.ConflictMode;
                                 if (conflictMode == ConflictMode.Ask)
                                 {
-                                    string title = Localizer.Translate(DecodeString("ÙÍÊÞÖ§é\u0088¼°\u0086¯\u0089\u0091ssMzrEFX[Kh\u0019=/\u000E\u000C", ""), 0, false);
-                                    string message = Localizer.Translate(DecodeString("?ëèüøù\u008BêÚÖ¤\u008D·¿®\u0090¨\u009D\u0097gdfui\n\u007FWA4", "Ö\u009D5ÑHÃD/ ½r"), new string[] { item.DisplayName });
-                                    string replaceOption = Localizer.Translate(DecodeString("", "ÁÍ\u0097¼\u0086ÄÕ."), 0, false);
-                                    string skipOption = Localizer.Translate(DecodeString("_KH\\XYk\n:6\u0004-\u0017\u001F\u000EðÈý÷ÆËÇÖÈí\u0099¥·¯", ""), 0, false);
-                                    string keepBothOption = Localizer.Translate(DecodeString("\t=:\u000E\u0006\u0017Y8ìàößÙÁÜÂþ«¥´µ\u0089\u0084\u009AÛ·anb[OSF", ""), 0, false);
+                                    string title = Localizer.GetText(DecodeString("ÙÍÊÞÖ§é\u0088¼°\u0086¯\u0089\u0091ssMzrEFX[Kh\u0019=/\u000E\u000C", ""), 0, false);
+                                    string message = Localizer.GetText(DecodeString("?ëèüøù\u008BêÚÖ¤\u008D·¿®\u0090¨\u009D\u0097gdfui\n\u007FWA4", "Ö\u009D5ÑHÃD/ ½r"), new string[] { item.DisplayName });
+                                    string replaceOption = Localizer.GetText(DecodeString("", "ÁÍ\u0097¼\u0086ÄÕ."), 0, false);
+                                    string skipOption = Localizer.GetText(DecodeString("_KH\\XYk\n:6\u0004-\u0017\u001F\u000EðÈý÷ÆËÇÖÈí\u0099¥·¯", ""), 0, false);
+                                    string keepBothOption = Localizer.GetText(DecodeString("\t=:\u000E\u0006\u0017Y8ìàößÙÁÜÂþ«¥´µ\u0089\u0084\u009AÛ·anb[OSF", ""), 0, false);
                                     string selectedOption = UserInterface.Ask(title, message, new string[] { skipOption, keepBothOption, replaceOption });
                                     if (selectedOption == replaceOption)
                                     {
@@ -902,7 +902,7 @@ namespace WelreLio.Client {
                                 {
                                     if (System.IO.File.Exists(item.Path))
                                     {
-                                        UserInterface.ShowMessage(Localizer.Translate(DecodeString("´\u008Arh|;KBX_QQ!\u0019=/\u000E\u000C", ""), 0, false), Localizer.Translate(DecodeString("", "Úå]º0£ç"), 0, false));
+                                        UserInterface.ShowMessage(Localizer.GetText(DecodeString("´\u008Arh|;KBX_QQ!\u0019=/\u000E\u000C", ""), 0, false), Localizer.GetText(DecodeString("", "Úå]º0£ç"), 0, false));
                                     }
                                     Log.Error(LogEntry.Create(string.Concat(DecodeString("", "%×ïè\u001C\u00938Ç4Æ"), item.Path, DecodeString("ðñ", "&\u00A0AÂ^ÌT&¤Ô^æ"), $"{exc}"), System.Array.Empty<object>()), 909);
                                 }

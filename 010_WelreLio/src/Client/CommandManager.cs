@@ -107,7 +107,7 @@ namespace WelreLio.Client
 		{
 			if (!EntityExists(EntityKind.Thought, thoughtId))
 			{
-				_xx__xx__xxxxx__xxxxx_xx.ShowMessage(Localizer.Translate(DecryptString("¢\u0084\u0095\u0097lm?Y|EHGH\u0006,>>;\u0001B'\u0013õäê", "\u00A0ËÅ´ªk\u0018"), 0, false), Localizer.Translate(DecryptString("", "^¢§d«!"), 0, false));
+				_xx__xx__xxxxx__xxxxx_xx.ShowMessage(Localizer.GetText(DecryptString("¢\u0084\u0095\u0097lm?Y|EHGH\u0006,>>;\u0001B'\u0013õäê", "\u00A0ËÅ´ªk\u0018"), 0, false), Localizer.GetText(DecryptString("", "^¢§d«!"), 0, false));
 				return false;
 			}
 			return true;
@@ -132,16 +132,16 @@ namespace WelreLio.Client
 				}
 				if (invalidIds.Count < _pendingChanges.ThoughtIds.Count)
 				{
-					if (_xx__xx__xxxxx__xxxxx_xx.AskChoice(Localizer.Translate(DecryptString("pR#%?0p$\u000F\u0010\u001FòûËóóÍÎÖ\u0097\u0094®º¹¹", "ÙZC¼Ô\u0005OÁ"), 0, false),
-						Localizer.Translate(DecryptString("VpAKAR\u0012\u0002)2=,\u0015)\u0011\u0015ëìô¹ÍÊÁÖé¤¤ªµ©\u0081\u008F¦\u0091n}h~iW", ".\u009CÛkE\u0013¥<ÃÂ¶ð"), 0, false),
-						new string[] { Localizer.Translate(DecryptString("ôÈ°¿½·Î¨¥", ""), 0, false), Localizer.Translate(DecryptString("`\\DCQ+b\u0010;\u000F\u000B\n\u001A", "qSöf\r["), 0, false) })
-						== Localizer.Translate(DecryptString("°\u008Cu|`x3k`", "\u0095'*\u000C"), 0, false))
+					if (_xx__xx__xxxxx__xxxxx_xx.AskChoice(Localizer.GetText(DecryptString("pR#%?0p$\u000F\u0010\u001FòûËóóÍÎÖ\u0097\u0094®º¹¹", "ÙZC¼Ô\u0005OÁ"), 0, false),
+						Localizer.GetText(DecryptString("VpAKAR\u0012\u0002)2=,\u0015)\u0011\u0015ëìô¹ÍÊÁÖé¤¤ªµ©\u0081\u008F¦\u0091n}h~iW", ".\u009CÛkE\u0013¥<ÃÂ¶ð"), 0, false),
+						new string[] { Localizer.GetText(DecryptString("ôÈ°¿½·Î¨¥", ""), 0, false), Localizer.GetText(DecryptString("`\\DCQ+b\u0010;\u000F\u000B\n\u001A", "qSöf\r["), 0, false) })
+						== Localizer.GetText(DecryptString("°\u008Cu|`x3k`", "\u0095'*\u000C"), 0, false))
 					{
 						_pendingChanges.Discard(invalidIds, true, true);
 					}
 					return false;
 				}
-				_xx__xx__xxxxx__xxxxx_xx.ShowMessage(Localizer.Translate(DecryptString("]IFBZ[m\u000B2;:\u0015\u001E0\u001Eìàõó°ñÅÇÖ¤", "Ñ~¶\u0012ôk\u0084"), 0, false), Localizer.Translate(DecryptString("\u0084®¯¹³\u0084Ä°\u009Bcb}fXFDX][h\u000C871\u000C\u001C\u0012\u001Dñé÷ÎÉÇÚÑÕ°¸", ""), 0, false));
+				_xx__xx__xxxxx__xxxxx_xx.ShowMessage(Localizer.GetText(DecryptString("]IFBZ[m\u000B2;:\u0015\u001E0\u001Eìàõó°ñÅÇÖ¤", "Ñ~¶\u0012ôk\u0084"), 0, false), Localizer.GetText(DecryptString("\u0084®¯¹³\u0084Ä°\u009Bcb}fXFDX][h\u000C871\u000C\u001C\u0012\u001Dñé÷ÎÉÇÚÑÕ°¸", ""), 0, false));
 				return false;
 			}
 

@@ -140,7 +140,7 @@ namespace WelreLio.Client
 						StringBuilder stringBuilder = new StringBuilder();
 						string value = this._appPaths.GetDataFolder();
 						int num = 0;
-						string text = Localizer.Get(ServerPathManager.DecodeString("QiPFB\u0019|7-:4*\r\u00165\u0012êíþðÃÓÝ", "Ô½\u0099ç\u001D"), 1, false);
+						string text = Localizer.GetText(ServerPathManager.DecodeString("QiPFB\u0019|7-:4*\r\u00165\u0012êíþðÃÓÝ", "Ô½\u0099ç\u001D"), 1, false);
 						foreach (Tuple<int, int> tuple in folderMismatch.Folders)
 						{
 							int target = folderMismatch.Targets[num];
@@ -150,7 +150,7 @@ namespace WelreLio.Client
 							stringBuilder.Append(path + ServerPathManager.DecodeString("\u000F", "") + text + ServerPathManager.DecodeString("Þ", "") + path2 + ServerPathManager.DecodeString("\u0006", "J#z$\u0091þ\u0005ßW*C"));
 						}
 						ServerPathManager.__x_xxx_xxx_x___x__xx_x_.Error(LogText.Format(ServerPathManager.DecodeString("8óéæøÖÁÒñÖ®¡¢¼¿\u0097¯\u0089\u009Bewz|sM\u0004\u0011", "È5{\u0001\u009FT¥\u001B¡") + string.Format("{0}", stringBuilder), Array.Empty<object>()));
-						this._userNotifier.Warn(Localizer.Get(ServerPathManager.DecodeString("", "<üj\u0011\u009B"), 0, false), Localizer.Get(ServerPathManager.DecodeString("", ">ìkf\u0088É\u009C@¸¦\u0005·?"), new string[]
+						this._userNotifier.Warn(Localizer.GetText(ServerPathManager.DecodeString("", "<üj\u0011\u009B"), 0, false), Localizer.GetText(ServerPathManager.DecodeString("", ">ìkf\u0088É\u009C@¸¦\u0005·?"), new string[]
 						{
 							stringBuilder.ToString()
 						}));
@@ -159,7 +159,7 @@ namespace WelreLio.Client
 					catch (Exception ex)
 					{
 						ServerPathManager.__x_xxx_xxx_x___x__xx_x_.Error(LogText.Format(ServerPathManager.DecodeString("Ìú»ÇÑÓÒÎ±¥¼´Á\u009F\u008E\u0085Ýfmf}I\\\u000FAU-'7y\u0014\u0015\u0017\u001C\u0012äªå÷¿ÔÈÇÏ\u00AD»µ÷³\u0080\u0098\u0092Úfhdv0\u0005", "»E8TU") + string.Format("{0}", ex), Array.Empty<object>()));
-						this._userNotifier.Warn(Localizer.Get(ServerPathManager.DecodeString("PnQEC\u0016z4?;)6\0\u0004\u001B\u001B", "{ÒnXwp\u008A\u0081mD"), 0, false), Localizer.Get(ServerPathManager.DecodeString("ïÃÊÐ´ã\u0091©\u0090\u0086\u0082£\u008C\u007Fdz|vFbRM1#!?,\r\u001B\u00179åÿó", "\u008B\u0081k2V,'Ç7["), new string[]
+						this._userNotifier.Warn(Localizer.GetText(ServerPathManager.DecodeString("PnQEC\u0016z4?;)6\0\u0004\u001B\u001B", "{ÒnXwp\u008A\u0081mD"), 0, false), Localizer.GetText(ServerPathManager.DecodeString("ïÃÊÐ´ã\u0091©\u0090\u0086\u0082£\u008C\u007Fdz|vFbRM1#!?,\r\u001B\u00179åÿó", "\u008B\u0081k2V,'Ç7["), new string[]
 						{
 							ex.Message
 						}));

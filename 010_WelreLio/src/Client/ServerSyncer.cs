@@ -154,7 +154,7 @@ public class ServerSyncer
 
                             if (index % 100 == 0)
                             {
-                                var message = Localizer.Get(Unscramble("", "\u0012_ËU\u000C\u0093\\ø¦v¦xÒ\u008A"),
+                                var message = Localizer.GetText(Unscramble("", "\u0012_ËU\u000C\u0093\\ø¦v¦xÒ\u008A"),
                                                             new[]
                                                             {
                                                                 index.ToString(Unscramble("Ü©", "")),
@@ -205,9 +205,9 @@ public class ServerSyncer
 
             if (newEntryCount > 0)
                 _statusReporter.ShowNotification(
-                                                 Localizer.Get(Unscramble("+\u0004\0\u0018\u000Cñ¢Ú÷ÑÇÝÂõ¥¯\u009D«\u0090\u008F\u008F\u009B\u0099`JfmADFXY->\"", "{6«\u0005<\u008C\""), 0, false),
+                                                 Localizer.GetText(Unscramble("+\u0004\0\u0018\u000Cñ¢Ú÷ÑÇÝÂõ¥¯\u009D«\u0090\u008F\u008F\u009B\u0099`JfmADFXY->\"", "{6«\u0005<\u008C\""), 0, false),
                                                  string.Format(
-                                                               Localizer.Get(Unscramble("w(<<(\u0015F&\u001B\rëùæÑÁÃáÇÌ««¿½»§\u0099\u0080\u009A`b|}qR^", "Ê(\u008D½d\u008D"), 1, false),
+                                                               Localizer.GetText(Unscramble("w(<<(\u0015F&\u001B\rëùæÑÁÃáÇÌ««¿½»§\u0099\u0080\u009A`b|}qR^", "Ê(\u008D½d\u008D"), 1, false),
                                                                newEntryCount));
 
             return Result<List<SyncedEntry>>.Success(pulledEntries);
@@ -218,8 +218,8 @@ public class ServerSyncer
             {
                 Logger.Error(LogFormat.Format(Unscramble("", "\u0094;>ª"), new object[] { exception }), 182);
 
-                _statusReporter.ShowNotification(Localizer.Get(Unscramble("", "fÙôTã\u008A¼â\u0080\n"), 0, false),
-                                                 string.Concat(Localizer.Get(Unscramble("", "o¡\u0085ÖÑÆ\u0086W½µ·\\F\u0017=¬"), 0, false),
+                _statusReporter.ShowNotification(Localizer.GetText(Unscramble("", "fÙôTã\u008A¼â\u0080\n"), 0, false),
+                                                 string.Concat(Localizer.GetText(Unscramble("", "o¡\u0085ÖÑÆ\u0086W½µ·\\F\u0017=¬"), 0, false),
                                                                Unscramble("èã", "9Ô+©¿Â\u00A02"),
                                                                exception.Message));
             }
@@ -240,7 +240,7 @@ public class ServerSyncer
     public void ExportBrain(BrainAccess access, string targetPath, bool withoutAccessors, ProgressArguments progress)
     {
         if (progress is null)
-            progress = ProgressArguments.ForBrain(Localizer.Get(Unscramble(",\u0008\u0007\u0011÷ø½ßÙØÀÄÉ\u00AD¥µ", "'åÊ\u0091½\"\u009B\u001B"), 0, false),
+            progress = ProgressArguments.ForBrain(Localizer.GetText(Unscramble(",\u0008\u0007\u0011÷ø½ßÙØÀÄÉ\u00AD¥µ", "'åÊ\u0091½\"\u009B\u001B"), 0, false),
                                                   access.BrainId,
                                                   access.AccessorId,
                                                   ProgressArguments.ProgressStatus.Active,
@@ -271,7 +271,7 @@ public class ServerSyncer
             _statusReporter.Report(progress);
         });
 
-        progress.Message = Localizer.Get(Unscramble("Æòá÷íÒ\u0083÷×§¨¾¾°\u0082¹\u0083", "¢a\u000Eq"), 0, false);
+        progress.Message = Localizer.GetText(Unscramble("Æòá÷íÒ\u0083÷×§¨¾¾°\u0082¹\u0083", "¢a\u000Eq"), 0, false);
         progress.Percent = 95;
 
         _statusReporter.Report(progress);
@@ -282,7 +282,7 @@ public class ServerSyncer
 
         _syncDataStore.Clear(exportData.SyncDataId);
 
-        progress.Message = Localizer.Get(Unscramble("", "\u0092\u00ADú\u0096úýeÖ´|N\u0011\r"), 0, false);
+        progress.Message = Localizer.GetText(Unscramble("", "\u0092\u00ADú\u0096úýeÖ´|N\u0011\r"), 0, false);
         progress.Percent = 100;
         progress.Status  = ProgressArguments.ProgressStatus.Completed;
 

@@ -98,8 +98,8 @@ namespace WelreLio.Client
             if (!CanEdit(EnEntryType.Thought, thoughtId))
             {
                 ___xx_xx_xxxxxxxx_x_____.ShowMessage(
-                    Localizer.Translate(ProtectedText("ÀâóõÏÀ\u0080ôß\u00A0¯¢«\u009B\u0083\u0083\u009D\u009Eg$EqkJH", ""), 0, false),
-                    Localizer.Translate(ProtectedText(",\u0006\u0017\u0011ëì¼ØÃÄËÆÏ\u0087¯¿±º\u0082Ã·\u008EqxtvkrE[N%!$", "Mó³s §(\u00890É¾\u000Fñ[Ë\r"), 0, false));
+                    Localizer.GetText(ProtectedText("ÀâóõÏÀ\u0080ôß\u00A0¯¢«\u009B\u0083\u0083\u009D\u009Eg$EqkJH", ""), 0, false),
+                    Localizer.GetText(ProtectedText(",\u0006\u0017\u0011ëì¼ØÃÄËÆÏ\u0087¯¿±º\u0082Ã·\u008EqxtvkrE[N%!$", "Mó³s §(\u00890É¾\u000Fñ[Ë\r"), 0, false));
                 return false;
             }
 
@@ -130,13 +130,13 @@ namespace WelreLio.Client
                 else if (notEditable.Count < Selection.SelectedIds.Count)
                 {
                     if (___xx_xx_xxxxxxxx_x_____.AskQuestion(
-                        Localizer.Translate(ProtectedText("ÉýúÎÆ×\u0099ÿ¦¯¶©\u0092¬\u008A\u0098\u0094`h=NH\\CS", "¦s`\u0013ÞU+/³³O"), 0, false),
-                        Localizer.Translate(ProtectedText("{/,84\u0005G1\u0014\u001DàÿàÞÄÆÆÓÙê\u0098½´\u0085´\u008B\u0099\u0099g\u007Fw}tOA@[+>\"", "Ço\u001Cë\\¼ò\u009A"), 0, false),
+                        Localizer.GetText(ProtectedText("ÉýúÎÆ×\u0099ÿ¦¯¶©\u0092¬\u008A\u0098\u0094`h=NH\\CS", "¦s`\u0013ÞU+/³³O"), 0, false),
+                        Localizer.GetText(ProtectedText("{/,84\u0005G1\u0014\u001DàÿàÞÄÆÆÓÙê\u0098½´\u0085´\u008B\u0099\u0099g\u007Fw}tOA@[+>\"", "Ço\u001Cë\\¼ò\u009A"), 0, false),
                         new string[]
                         {
-                            Localizer.Translate(ProtectedText("{53::2M%:", "LBWS#"), 0, false),
-                            Localizer.Translate(ProtectedText("y7=$80K/\u0012\u0014âíã", ""), 0, false)
-                        }) == Localizer.Translate(ProtectedText("©\u0087\u008Duga8Ro", ""), 0, false))
+                            Localizer.GetText(ProtectedText("{53::2M%:", "LBWS#"), 0, false),
+                            Localizer.GetText(ProtectedText("y7=$80K/\u0012\u0014âíã", ""), 0, false)
+                        }) == Localizer.GetText(ProtectedText("©\u0087\u008Duga8Ro", ""), 0, false))
                     {
                         Selection.Deselect(notEditable, true, true);
                     }
@@ -146,8 +146,8 @@ namespace WelreLio.Client
                 else
                 {
                     ___xx_xx_xxxxxxxx_x_____.ShowMessage(
-                        Localizer.Translate(ProtectedText("ìÆ×Ñ«¬ü\u0098\u0083\u0084\u008B\u0086\u008F@n|pEC\0aU7&4", "Íyrîåg(\u0085f"), 0, false),
-                        Localizer.Translate(ProtectedText("ÙÍÊÞÖ§é\u008F¶¿\u0086\u0099\u0082¼eigpx\rk]Tl#!18\u0016\u000C\u0014#\u0016êùôòÕÛ", "T\u0002ÝiCúßT±±"), 0, false));
+                        Localizer.GetText(ProtectedText("ìÆ×Ñ«¬ü\u0098\u0083\u0084\u008B\u0086\u008F@n|pEC\0aU7&4", "Íyrîåg(\u0085f"), 0, false),
+                        Localizer.GetText(ProtectedText("ÙÍÊÞÖ§é\u008F¶¿\u0086\u0099\u0082¼eigpx\rk]Tl#!18\u0016\u000C\u0014#\u0016êùôòÕÛ", "T\u0002ÝiCúßT±±"), 0, false));
                     return false;
                 }
             }

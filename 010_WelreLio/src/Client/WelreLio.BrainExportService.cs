@@ -140,7 +140,7 @@ namespace WelreLio.Client
                                 var entityId = exportResult.ChangedEntityIds[i];
                                 if (i % 100 == 0)
                                 {
-                                    string message = Localizer.Translate(Unscramble("", ">½º?"), new string[]
+                                    string message = Localizer.GetText(Unscramble("", ">½º?"), new string[]
                                     {
                                         i.ToString(Unscramble("\u0084á", "\u0008é\u0082VÁeÎ¨")),
                                         exportResult.ChangedEntityIds.Count.ToString(Unscramble("\u0089þ", "¶µëo\u000F%"))
@@ -191,8 +191,8 @@ namespace WelreLio.Client
                 if (recordCount > 0)
                 {
                     _progressPublisher.Notify(
-                        Localizer.Translate(Unscramble("Kd`xlQ\u0002zW1'=\"\u0015\u0005\u000F=\u000BðïïûùÇëÅÌÞ¥¥¹¾\u008C\u009D\u0083", "#ìL¥\u0001\u0092*RlÑ¹?5\u001DÙ"), 0, false),
-                        string.Format(Localizer.Translate(Unscramble("C|hpTY\u001Ar/9?%*-\r\u00175óøç÷óÁÏóÍ´¦\u00AD½±\u0086\u0084\u0085\u008B", ""), 1, false), recordCount));
+                        Localizer.GetText(Unscramble("Kd`xlQ\u0002zW1'=\"\u0015\u0005\u000F=\u000BðïïûùÇëÅÌÞ¥¥¹¾\u008C\u009D\u0083", "#ìL¥\u0001\u0092*RlÑ¹?5\u001DÙ"), 0, false),
+                        string.Format(Localizer.GetText(Unscramble("C|hpTY\u001Ar/9?%*-\r\u00175óøç÷óÁÏóÍ´¦\u00AD½±\u0086\u0084\u0085\u008B", ""), 1, false), recordCount));
                 }
 
                 return Result<List<ExportedEntity>>.Success(exportedEntities);
@@ -203,8 +203,8 @@ namespace WelreLio.Client
                 {
                     Log.Error(LogMessage.Create(Unscramble("ßÙËÊÆÉ\u00AD¤¼ù\u009B×\u0093", "PøânN]q\u0089ä\n>µ~ÜfÜ"), new object[] { e }), 180);
                     _progressPublisher.Notify(
-                        Localizer.Translate(Unscramble("îÃÅÓ±¾ÿ\u009D\u00AD\u0094\u0082\u0086¿jk}wxrD@W'", ""), 0, false),
-                        string.Concat(Localizer.Translate(Unscramble("", ""), 0, false), Unscramble("Z]", ""), e.Message));
+                        Localizer.GetText(Unscramble("îÃÅÓ±¾ÿ\u009D\u00AD\u0094\u0082\u0086¿jk}wxrD@W'", ""), 0, false),
+                        string.Concat(Localizer.GetText(Unscramble("", ""), 0, false), Unscramble("Z]", ""), e.Message));
                 }
 
                 return ResultFactory<Result<List<ExportedEntity>>>.Failure((List<string>)null);
@@ -228,7 +228,7 @@ namespace WelreLio.Client
         {
             if (progress == null)
             {
-                progress = ProgressInfo.CreateForBrain(Localizer.Translate(Unscramble("\t+*\u000E\u001A\u001BX8üûýëÔÎÀÒ", ""), 0, false), connection.AccessorId, connection.BrainId, ProgressInfo.ProgressState.Running, ProgressKind.Detail);
+                progress = ProgressInfo.CreateForBrain(Localizer.GetText(Unscramble("\t+*\u000E\u001A\u001BX8üûýëÔÎÀÒ", ""), 0, false), connection.AccessorId, connection.BrainId, ProgressInfo.ProgressState.Running, ProgressKind.Detail);
             }
 
             _progressPublisher.Publish(progress);
@@ -263,7 +263,7 @@ namespace WelreLio.Client
                 _progressPublisher.Publish(progress);
             });
 
-            progress.Message = Localizer.Translate(Unscramble("", "µÍüX\u0011©"), 0, false);
+            progress.Message = Localizer.GetText(Unscramble("", "µÍüX\u0011©"), 0, false);
             progress.Percent = 95;
             _progressPublisher.Publish(progress);
 
@@ -274,7 +274,7 @@ namespace WelreLio.Client
             File.Move(databasePath, outputPath);
             ConnectionPool.Release(_storage.GetConnectionString(job.TargetBrainId), true);
 
-            progress.Message = Localizer.Translate(Unscramble("", "\u000B,K\u009F\t"), 0, false);
+            progress.Message = Localizer.GetText(Unscramble("", "\u000B,K\u009F\t"), 0, false);
             progress.Percent = 100;
             progress.State = ProgressInfo.ProgressState.Completed;
             _progressPublisher.Publish(progress);

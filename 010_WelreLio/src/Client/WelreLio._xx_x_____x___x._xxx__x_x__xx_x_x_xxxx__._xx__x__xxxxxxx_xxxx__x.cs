@@ -54,13 +54,13 @@ namespace WelreLio.Client
                 case ClientRequestKind.CreateCriterion:
                 case ClientRequestKind.CreateAspect:
                     this._host.PostNotification(ClientNotification.Create(
-                        Localizer.Translate(Decode("ÍâýæýÄÏ\u009FýÇ²¨¦µ\u0083\u0085±\u0083\u008Agn|vGGDtR,/8?\u0005", "¦·\u0007\u001B[:çÐÏ2Ö\u0080£\u009Cé"), 0, false),
+                        Localizer.GetText(Decode("ÍâýæýÄÏ\u009FýÇ²¨¦µ\u0083\u0085±\u0083\u008Agn|vGGDtR,/8?\u0005", "¦·\u0007\u001B[:çÐÏ2Ö\u0080£\u009Cé"), 0, false),
                         ClientNotification.NotificationStatus.Info,
                         NotificationStyle.Banner));
                     break;
                 case ClientRequestKind.CreateCriterionResult:
                     this._host.PostNotification(ClientNotification.Create(
-                        Localizer.Translate(Decode("\u0087´«¬\u0087\u008A\u0091ÕJde}mHLX\u007F+;54*\n\u001E\n;õüîõõÉÎÜÍ\u0083«§¶·\u0086\u008E",
+                        Localizer.GetText(Decode("\u0087´«¬\u0087\u008A\u0091ÕJde}mHLX\u007F+;54*\n\u001E\n;õüîõõÉÎÜÍ\u0083«§¶·\u0086\u008E",
                             "=q¹bÏ\u0015s½£"), 0, false),
                         ClientNotification.NotificationStatus.Info,
                         NotificationStyle.Banner));
@@ -77,7 +77,7 @@ namespace WelreLio.Client
 
         private async Task OpenBrainAsync(ClientRequest request)
         {
-            string noButton = Localizer.Translate(Decode("\u00AD\u0083\u0089qc}4nXJX",
+            string noButton = Localizer.GetText(Decode("\u00AD\u0083\u0089qc}4nXJX",
                 "\u0087\u00A0ÉýQÊFÈ"), 0, false);
             ClientNotification notification = null;
             try
@@ -100,7 +100,7 @@ namespace WelreLio.Client
                     if (versionTask != await Task.WhenAny(versionTask, delay))
                     {
                         notification = ClientNotification.Create(
-                            Localizer.Translate(Decode("", "å\tSy=X§½\u0085"), 0, false),
+                            Localizer.GetText(Decode("", "å\tSy=X§½\u0085"), 0, false),
                             ClientNotification.NotificationStatus.Active,
                             NotificationStyle.Progress);
                         this._host.PostNotification(notification);
@@ -121,12 +121,12 @@ namespace WelreLio.Client
                         {
                             if (noButton ==
                                 await this.ShowMessageAsync(
-                                    Localizer.Translate(Decode("3êîúöÄéÛÂÜ§£¿¼\u008E\u0093¦\u0090\u0090tn`7hBOQO\u0016:",
+                                    Localizer.GetText(Decode("3êîúöÄéÛÂÜ§£¿¼\u008E\u0093¦\u0090\u0090tn`7hBOQO\u0016:",
                                         "\u000EqS«Wxsß"), 0, false),
-                                    Localizer.Translate(Decode("zQ'%?? \u001C\u001B\u0017\u001Eìæ÷÷ÔïËÙÌ¦¸ÿ\u009D\u00AD\u0094\u0082\u0086¸korsvHJ",
+                                    Localizer.GetText(Decode("zQ'%?? \u001C\u001B\u0017\u001Eìæ÷÷ÔïËÙÌ¦¸ÿ\u009D\u00AD\u0094\u0082\u0086¸korsvHJ",
                                         ""), 0, false),
                                     noButton,
-                                    Localizer.Translate(Decode("ÏáïÖÆÞ\u0099ý¤¢°¿\u008D",
+                                    Localizer.GetText(Decode("ÏáïÖÆÞ\u0099ý¤¢°¿\u008D",
                                         "X\u0083Æê\u001Bû\tÂ6+"), 0, false)))
                             {
                                 this._openBrain(request.FilePath);
@@ -135,10 +135,10 @@ namespace WelreLio.Client
                         }
                         else
                         {
-                            this._host.ShowError(Localizer.Translate(Decode(
+                            this._host.ShowError(Localizer.GetText(Decode(
                                     "JawuOOpLK'.<6\u0007\u0007\u0004?\u001Béüöè\u008FàÊ×Ù·\u009E¢",
                                     "{x\nX\u009Eò£"), 0, false),
-                                Localizer.Translate(Decode(
+                                Localizer.GetText(Decode(
                                     "w.*&:8%\u001F\u0006\u0018ãïãðò×âÔÔÏ£¿ú\u0098\u008D\u009C\u009C\u0093°iyPtUG\\X_!",
                                     "\u007FI\u0016[Å»"), 0, false));
                         }
@@ -169,7 +169,7 @@ namespace WelreLio.Client
                                 }
 
                                 notification.Message =
-                                    Localizer.Translate(Decode("ùÔíÞØÚøÈÌ¨ä», ", "*7Rîw"), 0, false);
+                                    Localizer.GetText(Decode("ùÔíÞØÚøÈÌ¨ä», ", "*7Rîw"), 0, false);
                                 this._host.PostNotification(notification);
                             }
 
@@ -189,11 +189,11 @@ namespace WelreLio.Client
                                 {
                                     if (noButton ==
                                         await this.ShowMessageAsync(
-                                            Localizer.Translate(Decode("\u008A¡·µ\u008F\u008F°\u008Ctfm}qFDEpZ*=1)L!\u0015\u0016\u001AöÙã",
+                                            Localizer.GetText(Decode("\u008A¡·µ\u008F\u008F°\u008Ctfm}qFDEpZ*=1)L!\u0015\u0016\u001AöÙã",
                                                 "\u009Bò¤\u0094·¼Ôñ'"), 0, false),
-                                            Localizer.Translate(Decode("®¡¡®¨¬«", "HUhé¥\n`è¥¯\u0082\u0084F"), 0, false),
+                                            Localizer.GetText(Decode("®¡¡®¨¬«", "HUhé¥\n`è¥¯\u0082\u0084F"), 0, false),
                                             noButton,
-                                            Localizer.Translate(Decode("ãáéãåÙ×Øî²·¿¿ºô¦¨¨ndsgK\\_[WY[j", "£²Æ¿ÊÔµþÙÄÑ"), 0, false)))
+                                            Localizer.GetText(Decode("ãáéãåÙ×Øî²·¿¿ºô¦¨¨ndsgK\\_[WY[j", "£²Æ¿ÊÔµþÙÄÑ"), 0, false)))
                                     {
                                         this._openBrain(request.FilePath);
                                         return;
@@ -201,10 +201,10 @@ namespace WelreLio.Client
                                 }
                                 else
                                 {
-                                    this._host.ShowError(Localizer.Translate(Decode(
+                                    this._host.ShowError(Localizer.GetText(Decode(
                                             ":\u0011çåÿÿàÜÛ×Þ¬¦··\u0094¯\u008B\u0099\u008Cay<QEFJFi3",
                                             "\u009Cß³Ò\u008E¿ÊµÈ"), 0, false),
-                                        Localizer.Translate(Decode(
+                                        Localizer.GetText(Decode(
                                             "\u008F¦²¾²\u0080\u00AD\u0087\u008Ecjxz{KX{_-8*$s'\u0004\u0007\u0015äÉááØÌÝßÔÐ§©",
                                             "\u0090\u0003}±fÎ"), 0, false));
                                 }
@@ -244,10 +244,10 @@ namespace WelreLio.Client
                     notification = null;
                 }
 
-                this._host.ShowError(Localizer.Translate(Decode("øÂÎ³·¾¹½ÄÓÛÔ \u001E\u001C\u0010##pug|", "l »ÒlJ\u00814sf "), 0, false),
-                    Localizer.Translate(Decode("\u0001<8\u0008\u0004\n7\tðêññÍÂÀÁô¦¦¡½\u00ADÈ¸\u009A\u009E{zt{kCIqI0&\"",
+                this._host.ShowError(Localizer.GetText(Decode("øÂÎ³·¾¹½ÄÓÛÔ \u001E\u001C\u0010##pug|", "l »ÒlJ\u00814sf "), 0, false),
+                    Localizer.GetText(Decode("\u0001<8\u0008\u0004\n7\tðêññÍÂÀÁô¦¦¡½\u00ADÈ¸\u009A\u009E{zt{kCIqI0&\"",
                         "¯,\"N|ðû<§*ä\u0090q"), 0, false),
-                    Localizer.Translate(Decode("æÞÆÍ¯©à\u009A\u0097",
+                    Localizer.GetText(Decode("æÞÆÍ¯©à\u009A\u0097",
                         "]q\u0010ÅâÓ\u0012m"), 0, false));
                 return;
             }

@@ -147,40 +147,40 @@ namespace WelreLio.Client {
                 var fileName = System.IO.Path.GetFileName(path);
                 if (detailed) {
                     if (status == LoadStatus.FileNotFound) {
-                        __xxxx_x__xx_x__xx__x___.ShowError(Localizer.Translate(
+                        __xxxx_x__xx_x__xx__x___.ShowError(Localizer.GetText(
                                 DecodeString("\u008F¬£¤¿\u0082\u0089Ý»v}qtvHI]No\u0005  8\"\u0002\u001E\u001CÉéÁàèáØÐÑÑ", "ç\\Y%\\ä\u009EO\u009Ac+Ã"), 1, false),
-                            string.Format(Localizer.Translate(
+                            string.Format(Localizer.GetText(
                                 DecodeString("O|tUMABk-.%w&\u000E\u0002\u00100ìéúýû", "Â\u000BìQ%\u0011ñi\u008D\u000B±\u0005\r"), 0, false),
                                 fileName));
                     } else if (status == LoadStatus.OutOfMemory) {
-                        __xxxx_x__xx_x__xx__x___.ShowError(Localizer.Translate(
+                        __xxxx_x__xx_x__xx__x___.ShowError(Localizer.GetText(
                                 DecodeString("", "\u0090N%~ï"), 1, false),
-                            string.Format(Localizer.Translate(
+                            string.Format(Localizer.GetText(
                                 DecodeString("", "!\u0093è°:\u0001á"), 0, false),
                                 fileName));
                     } else {
-                        __xxxx_x__xx_x__xx__x___.ShowError(Localizer.Translate(
+                        __xxxx_x__xx_x__xx__x___.ShowError(Localizer.GetText(
                                 DecodeString("ò£¾§º\u0085\u008CÞ¶\u008ArlwsOL^C\u0010\u0008#%?'\u0001\u0003\u00134êÄçíâÕÏÜÒ", ""), 1, false),
-                            string.Format(Localizer.Translate(
+                            string.Format(Localizer.GetText(
                                 DecodeString("J\u007Fyj@BGl(-8x\u0008\n\0\u001C\u0016÷éÈüðÆùÅÙË£", "@â\u009BJ3\u0008"), 0, false),
                                 fileName));
                     }
                 } else if (status == LoadStatus.FileNotFound) {
-                    __xxxx_x__xx_x__xx__x___.ShowError(Localizer.Translate(
+                    __xxxx_x__xx_x__xx__x___.ShowError(Localizer.GetText(
                             DecodeString("ôÑ«¸¶´\u0095¾\u0086\u0093\u008A+HvvD\\J", "\r\u0083í9\rûV\u0081'"), 1, false),
-                        string.Format(Localizer.Translate(
+                        string.Format(Localizer.GetText(
                             DecodeString("ÿ¬¤¥½±\u0092»\u009D\u009Et$WqsCa[X),4", "\u000F,â\u009EñÅ"), 0, false),
                             fileName));
                 } else if (status == LoadStatus.OutOfMemory) {
-                    __xxxx_x__xx_x__xx__x___.ShowError(Localizer.Translate(
+                    __xxxx_x__xx_x__xx__x___.ShowError(Localizer.GetText(
                             DecodeString("h]W4\" !\n\n\u000F\u0006V;ãáñïÇ", "Lë¢Pó¯PÆ"), 1, false),
-                        string.Format(Localizer.Translate(
+                        string.Format(Localizer.GetText(
                             DecodeString("ò×Ñ²¨º¯´\u0080\u0095\u0080ÐThu\u007FmG\\Nx, 6", "7^\u0003\u0019ó÷r"), 0, false),
                             fileName));
                 } else {
-                    __xxxx_x__xx_x__xx__x___.ShowError(Localizer.Translate(
+                    __xxxx_x__xx_x__xx__x___.ShowError(Localizer.GetText(
                             DecodeString("(\u001D\u0017ôâàáÊÊÏÆ\u0096û£¡±¯\u0087", "¢ßÉ\u001FÀÊÑl\u0096è\u009C^Ü"), 1, false),
-                        string.Format(Localizer.Translate(
+                        string.Format(Localizer.GetText(
                             DecodeString("I~vkCC@m+,'y\u000B\u000B\u0007\u001D\u0015öæÉÿñÁøÆØ´¢", "å\u0003³möÍi\u009AÏ¯"), 0, false),
                             fileName));
                 }

@@ -144,7 +144,7 @@ public class ThirdPartyConflictSyncService
               Guid id = resolution.ChangedIds[i];
               if (i % 100 == 0)
               {
-                string message = Localizer.Translate(Decode(
+                string message = Localizer.GetText(Decode(
                 "",
                 ""
                 ), new string[]
@@ -191,8 +191,8 @@ public class ThirdPartyConflictSyncService
       if (conflictCount > 0)
       {
         _taskStateService.ShowMessage(
-        Localizer.Translate(Decode("4éûýëÔ\u0089çØÌ¬¸¥\u0090¾\u0082¢\u0086\u008Bkk\u007F}{gY@Z!!=20\u0011\u001F", ""), 0, false),
-        string.Format(Localizer.Translate(Decode("\u009D¶\u0092\u0086\u0082\u0083ÐO`dtP]xVZ\n>#2\0\u0006\n\u0012<ðÿóúÈÊËÛÈ°", ""), 1, false), conflictCount));
+        Localizer.GetText(Decode("4éûýëÔ\u0089çØÌ¬¸¥\u0090¾\u0082¢\u0086\u008Bkk\u007F}{gY@Z!!=20\u0011\u001F", ""), 0, false),
+        string.Format(Localizer.GetText(Decode("\u009D¶\u0092\u0086\u0082\u0083ÐO`dtP]xVZ\n>#2\0\u0006\n\u0012<ðÿóúÈÊËÛÈ°", ""), 1, false), conflictCount));
       }
       return OperationResult<List<ThirdPartyConflictResolutionExecution>>.Success(executions);
     }
@@ -202,8 +202,8 @@ public class ThirdPartyConflictSyncService
       {
         Log.Error(LogFormatter.Format(Decode("ßÙËÊÆÉ\u00AD¤¼ù\u009B×\u0093", "¸È\u001EúÖõ¥*oªv\u001C"), ex));
         _taskStateService.ShowMessage(
-        Localizer.Translate(Decode("èÅßÙÏ°å\u0097«\u0092\u0088\u009C±\u0095eg}~tNZYY", "þ\u009CM¸\u001D\u000B"), 0, false),
-        Localizer.Translate(Decode("\u0016\u000B\u001D\u001B\tö§ÕåìÊÞæÔ¤°¿³¾\u0090\u008E\u0096", ""), 0, false) + Decode(
+        Localizer.GetText(Decode("èÅßÙÏ°å\u0097«\u0092\u0088\u009C±\u0095eg}~tNZYY", "þ\u009CM¸\u001D\u000B"), 0, false),
+        Localizer.GetText(Decode("\u0016\u000B\u001D\u001B\tö§ÕåìÊÞæÔ¤°¿³¾\u0090\u008E\u0096", ""), 0, false) + Decode(
           "s\u008A",
           "ê\u007F^°î"
           ) + ex.Message);
@@ -222,7 +222,7 @@ public class ThirdPartyConflictSyncService
   public void ExportBrain(BrainAccess access, string archivePath, bool skipAccessControls, TaskState state)
   {
     if (state is null)
-      state = TaskState.CreateForBrain(Localizer.Translate(Decode(
+      state = TaskState.CreateForBrain(Localizer.GetText(Decode(
       "\u0087±\u00A0¸¬\u0091Â¶\u0082rfbcwKK",
       ""
       ), 0, false), access.AccessorId, access.BrainId, TaskState.Phase.Active, TaskProgressKind.Percentage);
@@ -243,7 +243,7 @@ public class ThirdPartyConflictSyncService
       state.Progress = (int)progress;
       _taskStateService.UpdateTaskState(state);
     });
-    state.Message = Localizer.Translate(Decode(
+    state.Message = Localizer.GetText(Decode(
     "",
     "ìw\u0086ðÇÍ\u00ADô\u008E"
     ), 0, false);
@@ -252,7 +252,7 @@ public class ThirdPartyConflictSyncService
     if (File.Exists(archivePath)) File.Delete(archivePath);
     _syncDataStore.Compress(source.FolderPath, SyncArchiveKind.ExportArchive, CompressionSettings.Level, archivePath);
     _syncDataStore.Delete(source.FolderPath);
-    state.Message = Localizer.Translate(Decode(
+    state.Message = Localizer.GetText(Decode(
     "Dp\u007FyoP\u0005tP..==9\u0007",
     "ÓGh}\u009E"
     ), 0, false);

@@ -227,7 +227,7 @@ namespace WelreLio.Export
 
 			progress.OverallState = ProgressState.Running;
 			progress.StepState = ProgressState.Idle;
-			progress.Message = Localizer.Translate(Unscramble("\u008A®\u00AD\u008B\u0099\u0086½hicyz\nh@\\!3';;%\u0005\u001D\u001C\u001AôþÕõÆïÙÛÛ¶", "\u0091NÍ\"é<\u001F.|ç'NNõ°Ãã8"), 0, false);
+			progress.Message = Localizer.GetText(Unscramble("\u008A®\u00AD\u008B\u0099\u0086½hicyz\nh@\\!3';;%\u0005\u001D\u001C\u001AôþÕõÆïÙÛÛ¶", "\u0091NÍ\"é<\u001F.|ç'NNõ°Ãã8"), 0, false);
 			progress.Percent = 5;
 
 			reporter.Report(progress);
@@ -272,7 +272,7 @@ namespace WelreLio.Export
 				}
 			}
 
-			progress.Message = Localizer.Translate(Unscramble("", "æ\u0015µ\u0094aãc>Aññ+"), 0, false);
+			progress.Message = Localizer.GetText(Unscramble("", "æ\u0015µ\u0094aãc>Aññ+"), 0, false);
 			progress.Percent = 98;
 			progress.StepState = ProgressState.Finished;
 

@@ -617,7 +617,7 @@ namespace WelreLio.FileMan
 
             progress.State = ProgressState.Running;
             progress.SubState = ProgressState.None;
-            progress.Message = Localizer.Translate(Decrypt("'\u0011\0\u0018\u000CñÈúûÍÇÈ\u0098þ¶®³\u00AD\u0089\u0089\u0089³\u0093howkSf@Qz*&4+", ""), 0, false);
+            progress.Message = Localizer.GetText(Decrypt("'\u0011\0\u0018\u000CñÈúûÍÇÈ\u0098þ¶®³\u00AD\u0089\u0089\u0089³\u0093howkSf@Qz*&4+", ""), 0, false);
             progress.Percent = 5;
             progressReporter.Report(progress);
 
@@ -661,7 +661,7 @@ namespace WelreLio.FileMan
                 }
             }
 
-            progress.Message = Localizer.Translate(Decrypt("}G6\"&/&\0\u0011\u001B\u0011â¢ÐèÄÉÛßÓ£\u008D½µ\u0084\u0082\u009C¹\u0095j`a", "C\u001E\u0008Î¸à\n"), 0, false);
+            progress.Message = Localizer.GetText(Decrypt("}G6\"&/&\0\u0011\u001B\u0011â¢ÐèÄÉÛßÓ£\u008D½µ\u0084\u0082\u009C¹\u0095j`a", "C\u001E\u0008Î¸à\n"), 0, false);
             progress.Percent = 98;
             progress.SubState = ProgressState.Finishing;
             progressReporter.Report(progress);

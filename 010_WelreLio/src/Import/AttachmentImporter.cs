@@ -27,7 +27,7 @@ namespace WelreLio.Import
                 {
                     if (request.Items.Where(x => x.Kind == ItemKind.File || x.Kind == ItemKind.Folder).Count() > 0)
                     {
-                        UserInterface.ShowMessage(Localizer.Translate("Удаление элементов синхронизации", 0, false), Localizer.Translate(DecodeText("\u008C£½º£\u0089\u009D\u008Fje\u007F6YOAQz6=146\u0008\t\u001D\u000EòÌæåüÆÇ×Ý", ""), 0, false));
+                        UserInterface.ShowMessage(Localizer.GetText("Удаление элементов синхронизации", 0, false), Localizer.GetText(DecodeText("\u008C£½º£\u0089\u009D\u008Fje\u007F6YOAQz6=146\u0008\t\u001D\u000EòÌæåüÆÇ×Ý", ""), 0, false));
                         return Result<ImportResult>.Fail(new string[] { DecodeText("Gacs=E_FX#/#02\u0017\u0019Q\u0019\rã\u00ADðòÑÈÒÛÛ¡", "") });
                     }
                 }
@@ -44,7 +44,7 @@ namespace WelreLio.Import
                 }
                 catch (System.IO.IOException)
                 {
-                    UserInterface.ShowMessage(Localizer.Translate(DecodeText("vH3'=x\u0018\u0016\u0019\u001D\u000BÁäíðïÐÃßßù¯¡±", "õêO\u0003\u00AD°øï¶Å"), 0, false), Localizer.Translate("Элемент открыт в другой программе. Закройте программу и снова выполните синхронизацию", 1, false), new string[] { Localizer.Translate("Закрыть", 0, false) });
+                    UserInterface.ShowMessage(Localizer.GetText(DecodeText("vH3'=x\u0018\u0016\u0019\u001D\u000BÁäíðïÐÃßßù¯¡±", "õêO\u0003\u00AD°øï¶Å"), 0, false), Localizer.GetText("Элемент открыт в другой программе. Закройте программу и снова выполните синхронизацию", 1, false), new string[] { Localizer.GetText("Закрыть", 0, false) });
                     Log.Warning(LogText.Format(DecodeText("¦¹Ý@tp\u007FQ\\FYSd<:0\u000C\u0002N\u0001\u000Eúãÿÿ¿ÒÂ\u0094É§¨´÷¸\u0097\u0083\u009EÚ", "²\u000E|²\u000C-c\u0088áíNu") + item.FullPath, System.Array.Empty<object>()), 2807);
                     return Result<ImportResult>.Fail(new string[] { DecodeText("", "Lø?:±F") + item.FullPath });
                 }
@@ -58,17 +58,17 @@ namespace WelreLio.Import
                 {
                     if (!request.CanProceed)
                     {
-                        UserInterface.ShowMessage(Localizer.Translate(DecodeText("6\u0008óçý¸ØÖÙÝË\u0094®º¹¹", "\u009F=»ÚýxH\\"), 0, false), Localizer.Translate(DecodeText("OcjpT\u0003rR.,\u0015/=\0\t\u0017\u001FåÅîîÑÁÅÕÍ¨", "\u0094nLº«¼ê"), 0, false));
+                        UserInterface.ShowMessage(Localizer.GetText(DecodeText("6\u0008óçý¸ØÖÙÝË\u0094®º¹¹", "\u009F=»ÚýxH\\"), 0, false), Localizer.GetText(DecodeText("OcjpT\u0003rR.,\u0015/=\0\t\u0017\u001FåÅîîÑÁÅÕÍ¨", "\u0094nLº«¼ê"), 0, false));
                     }
                     else
                     {
-                        Report conflictReport = Report.Create(Localizer.Translate(DecodeText("B|gsQ\u0004dJS\u000357>\u0007\r\u0015\u00133äôßÿÏÏÛÞ", "øW¡\u0015+Ð\u0019V:Æã|Q¬"), 0, false), ReportSettings, Report.PaperSize.A4, PageOrientation.Landscape);
+                        Report conflictReport = Report.Create(Localizer.GetText(DecodeText("B|gsQ\u0004dJS\u000357>\u0007\r\u0015\u00133äôßÿÏÏÛÞ", "øW¡\u0015+Ð\u0019V:Æã|Q¬"), 0, false), ReportSettings, Report.PaperSize.A4, PageOrientation.Landscape);
                         UserInterface.ShowReport(conflictReport);
                     }
                 }
                 if (request.Problems.Contains(ImportProblem.TooManyItems))
                 {
-                    UserInterface.ShowMessage(Localizer.Translate("Слишком много элементов для изменения", 0, false), Localizer.Translate(DecodeText("èÆÉ\u00AD»þ\u0092¬\u0097\u0083\u0081»ajudmLBT|($*", "¸´ëT\u008A"), 1, false));
+                    UserInterface.ShowMessage(Localizer.GetText("Слишком много элементов для изменения", 0, false), Localizer.GetText(DecodeText("èÆÉ\u00AD»þ\u0092¬\u0097\u0083\u0081»ajudmLBT|($*", "¸´ëT\u008A"), 1, false));
                 }
                 if (request.Problems.Contains(ImportProblem.NoConflictFolder))
                 {
@@ -84,10 +84,10 @@ namespace WelreLio.Import
 
                     IUserInterface ui = UserInterface;
 
-                    string title = Localizer.Translate("Невозможно автоматически разрешить конфликт. Отключите синхронизацию для папки, содержащей конфликтный элемент, и разрешите конфликт вручную.", 0, false);
+                    string title = Localizer.GetText("Невозможно автоматически разрешить конфликт. Отключите синхронизацию для папки, содержащей конфликтный элемент, и разрешите конфликт вручную.", 0, false);
                     string messageFormat = DecodeText("HfiM[\u001EqW))\u00155\r\u000C\n\u00043åæ÷êåßÍÐÙ§\u0087°\u00A0", "");
 
-                    ui.ShowMessage(title, Localizer.Translate(messageFormat, 0, new string[] { 150.ToString() }) + DecodeText(" ;", "\u000FrL\\C#") + expaddMessage.ToString());
+                    ui.ShowMessage(title, Localizer.GetText(messageFormat, 0, new string[] { 150.ToString() }) + DecodeText(" ;", "\u000FrL\\C#") + expaddMessage.ToString());
                 }
                 if (!request.CanProceed)
                 {
@@ -148,11 +148,11 @@ namespace WelreLio.Import
                                     ConflictPolicy policy = request.ConflictPolicy;
                                     if (policy == ConflictPolicy.Ask)
                                     {
-                                        string question = Localizer.Translate(DecodeText("éÝÚ®¦·ù\u0098\u008C\u0080\u0096¿z`cc]JBUV(+;x\t\r\u001F\u001E\u001C", "pM¾1iïy´\u0007QCW\u008BO"), 0, false);
-                                        string details = Localizer.Translate(DecodeText("wS $ 1s\"\u0002\u001E\u001CÅÿçæèàÅßÞÓ¯®\u00A0õ¶\u008C\u0088\u0083", "«\u0005F<Ê"), new string[] { item.Name });
-                                        string replaceOption = Localizer.Translate(DecodeText("\u0003'40\u000C\r_>\u0016êèÑãËÚÄôÑ«ª¿³\u0082\u009CÁ¤\u0098u`ryD", ""), 0, false);
-                                        string skipOption = Localizer.Translate(DecodeText("«\u009F\u009Cict4gACSx<\"!-#\u0008\0\u0013\u0010êéå¶ÌÒÂÄ", ""), 0, false);
-                                        string mergeOption = Localizer.Translate(DecodeText("´\u009E\u009Fjbs5d@\\R{=% .\"\u0007\u0001\u0010\u0011íèæ·ëÂËÅþ¬¾¹", "\u0013\u0098÷M¨i"), 0, false);
+                                        string question = Localizer.GetText(DecodeText("éÝÚ®¦·ù\u0098\u008C\u0080\u0096¿z`cc]JBUV(+;x\t\r\u001F\u001E\u001C", "pM¾1iïy´\u0007QCW\u008BO"), 0, false);
+                                        string details = Localizer.GetText(DecodeText("wS $ 1s\"\u0002\u001E\u001CÅÿçæèàÅßÞÓ¯®\u00A0õ¶\u008C\u0088\u0083", "«\u0005F<Ê"), new string[] { item.Name });
+                                        string replaceOption = Localizer.GetText(DecodeText("\u0003'40\u000C\r_>\u0016êèÑãËÚÄôÑ«ª¿³\u0082\u009CÁ¤\u0098u`ryD", ""), 0, false);
+                                        string skipOption = Localizer.GetText(DecodeText("«\u009F\u009Cict4gACSx<\"!-#\u0008\0\u0013\u0010êéå¶ÌÒÂÄ", ""), 0, false);
+                                        string mergeOption = Localizer.GetText(DecodeText("´\u009E\u009Fjbs5d@\\R{=% .\"\u0007\u0001\u0010\u0011íèæ·ëÂËÅþ¬¾¹", "\u0013\u0098÷M¨i"), 0, false);
                                         string choice = UserInterface.AskChoice(question, details, new string[] { skipOption, mergeOption, replaceOption });
                                         if (choice == replaceOption)
                                         {
@@ -251,7 +251,7 @@ namespace WelreLio.Import
                                     {
                                         if (System.IO.File.Exists(item.FullPath))
                                         {
-                                            UserInterface.ShowMessage(Localizer.Translate(DecodeText("\u0004:=9/J<\u0013\u000BîîàòÈÊÞÝÝ", ""), 0, false), Localizer.Translate(DecodeText("\u008D½¤²\u0096Å±\u0096qajrTJXF\\!#\u00013\u0011\u000C\u001C\u0014\u001C9ïáñÖÃÐÒÒòª¯¸¿\u0085", ""), 0, false));
+                                            UserInterface.ShowMessage(Localizer.GetText(DecodeText("\u0004:=9/J<\u0013\u000BîîàòÈÊÞÝÝ", ""), 0, false), Localizer.GetText(DecodeText("\u008D½¤²\u0096Å±\u0096qajrTJXF\\!#\u00013\u0011\u000C\u001C\u0014\u001C9ïáñÖÃÐÒÒòª¯¸¿\u0085", ""), 0, false));
                                         }
                                         Log.Error(LogText.Format(DecodeText("", "ÍÞ\u0090\u0094\nQ") + item.FullPath + DecodeText("ñò", "ºq¼â") + string.Format("{0}", exception), System.Array.Empty<object>()), 3005);
                                     }

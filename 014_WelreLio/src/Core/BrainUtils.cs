@@ -14,23 +14,23 @@ public static class BrainUtils
     {
         if (count < 1000)
         {
-            var unit = Localizer.GetString(Unscramble(".öàüä°öØÁÓ¯¯á\u0094¤\u0090\u008E\u0081", "îµ2¤Kå"), 0, false);
+            var unit = Localizer.GetText(Unscramble(".öàüä°öØÁÓ¯¯á\u0094¤\u0090\u008E\u0081", "îµ2¤Kå"), 0, false);
             return string.Format(Unscramble("¤Ö\u0090Ô", "Lz$ZB")+ unit, count);
         }
 
         if (count < 1000000)
         {
-            var unit = Localizer.GetString(Unscramble("Usgyo\ryEJV(*z\u0010 ", "¨ä§ÊFëCY)e®eº"), 0, false);
+            var unit = Localizer.GetText(Unscramble("Usgyo\ryEJV(*z\u0010 ", "¨ä§ÊFëCY)e®eº"), 0, false);
             return string.Format(Unscramble("<d", "¤X,\u0088\u001CpÞ,\"l")+ unit, count / 1000.0);
         }
 
         if (count < 1000000000)
         {
-            var unit = Localizer.GetString(Unscramble("'\réëý»Ï×ØØÖØè\u0080\u0096", "·e\u0004QQNþ\u0004Îô-"), 0, false);
+            var unit = Localizer.GetText(Unscramble("'\réëý»Ï×ØØÖØè\u0080\u0096", "·e\u0004QQNþ\u0004Îô-"), 0, false);
             return string.Format(Unscramble("ú¸µØ¬Ù\u008B", "i!\u008Di\u0085)D")+ unit, count / 1000000.0);
         }
 
-        var billionUnit = Localizer.GetString(Unscramble("|qy<ywYC_Ojo<I<6D", "³\u0087\u001Bö1ÜÛ*«ð\u001DÊâ\u0012\u000C"), 0, false);
+        var billionUnit = Localizer.GetText(Unscramble("|qy<ywYC_Ojo<I<6D", "³\u0087\u001Bö1ÜÛ*«ð\u001DÊâ\u0012\u000C"), 0, false);
         return string.Format(Unscramble("9yj\u0019l\u0018L",
             "ö")
                          + billionUnit,
@@ -42,7 +42,7 @@ public static class BrainUtils
         if (bytes < 1024) //under 1KB?
         {
             var unit =
-                Localizer.GetString(Unscramble("\u009D»¿±\u0097Å¡\u008Dsaaq3fRF\\3", "Êì7Ùø9 µ¥7"),
+                Localizer.GetText(Unscramble("\u009D»¿±\u0097Å¡\u008Dsaaq3fRF\\3", "Êì7Ùø9 µ¥7"),
                     0, false);
             return string.Format(Unscramble("Í\u008D¹ë",
                     "»\u0003Ï(î")
@@ -53,7 +53,7 @@ public static class BrainUtils
         if (bytes < 1048576) //under 1MB?
         {
             var unit =
-                Localizer.GetString(Unscramble("AAbgiL", "x}ÂøÜØL\u0006igÏ"),
+                Localizer.GetText(Unscramble("AAbgiL", "x}ÂøÜØL\u0006igÏ"),
                     0, false);
             return string.Format(Unscramble("\u0096ÄÁMw1", "°")
                                  + unit,
@@ -63,7 +63,7 @@ public static class BrainUtils
         if (bytes < 1073741824) //under 1GB?
         {
             var unit =
-                Localizer.GetString(Unscramble("pRy.:U6@7NR@9", ""),
+                Localizer.GetText(Unscramble("pRy.:U6@7NR@9", ""),
                     0, false);
             return string.Format(Unscramble("\u008656]+\\\u0008"
                                                                   ,
@@ -73,7 +73,7 @@ public static class BrainUtils
         }
 
         var gigabyteUnit =
-            Localizer.GetString(Unscramble("»\u0081\u0095hx<JTUG[[m\r8\u001A", "p«@\u0092\u0002, -±H03\u007F"),
+            Localizer.GetText(Unscramble("»\u0081\u0095hx<JTUG[[m\r8\u001A", "p«@\u0092\u0002, -±H03\u007F"),
                 0, false);
         return string.Format(Unscramble("Dvw\u001Ai\u001FI", "̉Þm")
                              + gigabyteUnit,
@@ -94,21 +94,21 @@ public static class BrainUtils
             TimeSpan.FromDays(1)
             && date < today + TimeSpan.FromDays(2))
         {
-            return Localizer.GetString(Unscramble("", "P|v\r7XX>"), 0, false);
+            return Localizer.GetText(Unscramble("", "P|v\r7XX>"), 0, false);
         }
 
         if (date > today
             && date < today +
             TimeSpan.FromDays(1))
         {
-            return Localizer.GetString(Unscramble("GtklGJQ\u0015\u0016&46'", ""), 0, false);
+            return Localizer.GetText(Unscramble("GtklGJQ\u0015\u0016&46'", ""), 0, false);
         }
 
         if (date > today -
             TimeSpan.FromDays(1)
             && date < today)
         {
-            return Localizer.GetString(Unscramble("s ? ;\u0006\rA/\u0018÷ÿ÷ëÄÆ×", "©\u0016\u0086÷x0\\"), 0, false);
+            return Localizer.GetText(Unscramble("s ? ;\u0006\rA/\u0018÷ÿ÷ëÄÆ×", "©\u0016\u0086÷x0\\"), 0, false);
         }
 
         if (showTime)
@@ -284,7 +284,7 @@ public static class BrainUtils
 
     public static ThoughtType CreateDefaultType(Guid brainId)
     {
-        var type = ThoughtType.Create(Localizer.GetString(
+        var type = ThoughtType.Create(Localizer.GetText(
             Unscramble("\u0085¾ª\u008E\u009A\u009BØ²w|{{OMKwI0*11\r\u0002\0\u0001\u000F×âþíøÎÙúÚ¯¬", "\u00A0\u001B\u0090\u0080¿LâB"), 0, false));
         type.Id = GetDefaultTypeId(brainId);
         type.BrainId = brainId;

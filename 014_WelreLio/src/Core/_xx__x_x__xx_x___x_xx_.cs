@@ -13,25 +13,25 @@ public static class Utils
 		string result;
 		if (byteCount < 1000)
 		{
-			var a = Localizer.Translate(Unscramble("T|fzn\nxFK))){\u001E\u001A\u001E\u0014\u000B", "½m\u009F6\u0006;"),
+			var a = Localizer.GetText(Unscramble("T|fzn\nxFK))){\u001E\u001A\u001E\u0014\u000B", "½m\u009F6\u0006;"),
 				0, false);
 			result = string.Format(Unscramble("¯ë\u009FÉ", "j0\n0YjË\u0080(") + a, byteCount);
 		}
 		else if (byteCount < 1000000)
 		{
-			var text = Localizer.Translate(Unscramble("ÇíÉËÝ\u009Bï·¸¸¶¸È¦¶", "\u0019\u008AF¨ uÙ-çZT"),
+			var text = Localizer.GetText(Unscramble("ÇíÉËÝ\u009Bï·¸¸¶¸È¦¶", "\u0019\u008AF¨ uÙ-çZT"),
 				0, false);
 			result = string.Format(Unscramble("\u009AØÕ¸\u0080%", "ÇÈP\u0001ð¦R+") + text, byteCount / 1000.0);
 		}
 		else if (byteCount < 1000000000)
 		{
-			var a2 = Localizer.Translate(Unscramble("\u001C$>2\u0016B \u000Eóááñ³éé", ""),
+			var a2 = Localizer.GetText(Unscramble("\u001C$>2\u0016B \u000Eóááñ³éé", ""),
 				0, false);
 			result = string.Format(Unscramble(":xu\u0018l\u0019K", "") + a2, byteCount / 1000000.0);
 		}
 		else
 		{
-			var a3 = Localizer.Translate(Unscramble("GB", "åëÑºÖ´á|% "),
+			var a3 = Localizer.GetText(Unscramble("GB", "åëÑºÖ´á|% "),
 				0, false);
 			result = string.Format(Unscramble("h*\u001Bf\u001DK\u001D", "^´i\u0096èî\u0015íÏÒ") + a3, byteCount / 1000000000.0);
 		}
@@ -44,25 +44,25 @@ public static class Utils
 		string result;
 		if (byteCount < 1024)
 		{
-			var a = Localizer.Translate(Unscramble("Bytes", "s|Ú3´h\u0014°"),
+			var a = Localizer.GetText(Unscramble("Bytes", "s|Ú3´h\u0014°"),
 				0, false);
 			result = string.Format(Unscramble("¡Ñ\u0095Ï", "NÇ\u0095/ø\u0005%ák") + a, byteCount);
 		}
 		else if (byteCount < 1048576)
 		{
-			var text = Localizer.Translate(Unscramble("¤\u008Cik};OWXXVXh\u0006=\u0019", ""),
+			var text = Localizer.GetText(Unscramble("¤\u008Cik};OWXXVXh\u0006=\u0019", ""),
 				0, false);
 			result = string.Format(Unscramble("¼þï\u0092\u009EÊ", "çIî§\u00ADä\n") + text, byteCount / 1024.0);
 		}
 		else if (byteCount < 1073741824)
 		{
-			var a2 = Localizer.Translate(Unscramble("MiB", "y¸=Ôc\u001D\"Ú"),
+			var a2 = Localizer.GetText(Unscramble("MiB", "y¸=Ôc\u001D\"Ú"),
 				0, false);
 			result = string.Format(Unscramble("\u00A0ÒÓ¾Æ\u0083&", "RQ6\u0002r") + a2, byteCount / 1048576.0);
 		}
 		else
 		{
-			var a3 = Localizer.Translate(Unscramble("\u009A¢´\u0088\u0098Üªuzfxz\nl[{", "väÐ£m\u009Eî\u0083Ü"),
+			var a3 = Localizer.GetText(Unscramble("\u009A¢´\u0088\u0098Üªuzfxz\nl[{", "väÐ£m\u009Eî\u0083Ü"),
 				0, false);
 			result = string.Format(Unscramble("\u008EÌ>E d\0", "4ÃÝ ê\u001D=ÐÈ¸ÓÉ\u0083L") + a3, byteCount / 1073741824.0);
 		}
@@ -76,17 +76,17 @@ public static class Utils
 		string result;
 		if (date > dateTime.AddDays(1.0) && date < dateTime.AddDays(2.0))
 		{
-			result = Localizer.Translate(Unscramble("Demain", ""),
+			result = Localizer.GetText(Unscramble("Demain", ""),
 				0, false);
 		}
 		else if (date > dateTime && date < dateTime.AddDays(1.0))
 		{
-			result = Localizer.Translate(Unscramble("InajA@K\u001Bh,.0!", ""),
+			result = Localizer.GetText(Unscramble("InajA@K\u001Bh,.0!", ""),
 				0, false);
 		}
 		else if (date > dateTime.AddDays(-1.0) && date < dateTime)
 		{
-			result = Localizer.Translate(Unscramble("7äûü÷úÁ\u0085ëÜ³³«§¸\u0082\u0093", "ÎÜ%©W·]Q¥6¸"),
+			result = Localizer.GetText(Unscramble("7äûü÷úÁ\u0085ëÜ³³«§¸\u0082\u0093", "ÎÜ%©W·]Q¥6¸"),
 				0, false);
 		}
 		else if (longFormat)
@@ -303,7 +303,7 @@ public static class Utils
 	{
 		WelreLio.Core.Model.Node
 			self = WelreLio.Core.Model.Node
-				.Create(Localizer.Translate(
+				.Create(Localizer.GetText(
 					Unscramble("O`dtP]\u001ExL5$24\u0004\u000C.\u0002\tåèúôÅÉÚÆè«¥¤¿·\u0092£\u0095\u0096f", "¶ëÝ\r"), 0, false));
 		self.Id = GetEmptyRootId(brainId);
 		self.BrainId = brainId;

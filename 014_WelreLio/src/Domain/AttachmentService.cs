@@ -45,7 +45,7 @@ namespace WelreLio.Domain
                         catch (IOException exCopy)
                         {
                             __x_xx_x____x__xxxxx_xxx.Warning(LogText.Format(DecodeString("", "7d¯\u001D¢°Ô0Oüºô") + $"{exCopy}", Array.Empty<object>()), 3755);
-                            return ResultFactory<OperationResult>.Failure(new[] { Localizer.Translate(DecodeString("1\tðæâ¹ÝÊÜÊü\u00A0¡£³¹¢\u0082\u009E\u009CLivtxhDQR%#", "Å¨ù\u000Cü/\u007F"), 0, false) });
+                            return ResultFactory<OperationResult>.Failure(new[] { Localizer.GetText(DecodeString("1\tðæâ¹ÝÊÜÊü\u00A0¡£³¹¢\u0082\u009E\u009CLivtxhDQR%#", "Å¨ù\u000Cü/\u007F"), 0, false) });
                         }
 
                         return OperationResult.Success(new List<Attachment> { file });
@@ -62,7 +62,7 @@ namespace WelreLio.Domain
                     catch (IOException ex)
                     {
                         __x_xx_x____x__xxxxx_xxx.Warning(LogText.Format(DecodeString("", "") + $"{ex}", Array.Empty<object>()), 3766);
-                        return ResultFactory<OperationResult>.Failure(new[] { Localizer.Translate(DecodeString("\u0007;\"8,K!\u001C\u000CäÎîÿñÁÏôÐ¬¢\u0083´¥\u0081\u008F½\u0097clkq", "Îö\roéÔ#¿Fßk"), 0, false) });
+                        return ResultFactory<OperationResult>.Failure(new[] { Localizer.GetText(DecodeString("\u0007;\"8,K!\u001C\u000CäÎîÿñÁÏôÐ¬¢\u0083´¥\u0081\u008F½\u0097clkq", "Îö\roéÔ#¿Fßk"), 0, false) });
                     }
                 }
                 else
@@ -75,7 +75,7 @@ namespace WelreLio.Domain
                     catch (IOException ex)
                     {
                         __x_xx_x____x__xxxxx_xxx.Warning(LogText.Format(DecodeString("", "Q²çì4>ý{") + $"{ex}", Array.Empty<object>()), 3775);
-                        return ResultFactory<OperationResult>.Failure(new[] { Localizer.Translate(DecodeString("tJM)?z\u0018\r\u0019\t1\u001FìàöþçÁÃÓð¥²°¼¬\u0088\u008D\u009E\u0099`", "m[\u007Fè&ïÜ!ðð.\u009ED<"), 0, false) });
+                        return ResultFactory<OperationResult>.Failure(new[] { Localizer.GetText(DecodeString("tJM)?z\u0018\r\u0019\t1\u001FìàöþçÁÃÓð¥²°¼¬\u0088\u008D\u009E\u0099`", "m[\u007Fè&ïÜ!ðð.\u009ED<"), 0, false) });
                     }
                 }
 

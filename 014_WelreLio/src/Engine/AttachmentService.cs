@@ -37,7 +37,7 @@ public partial class AttachmentService
                     catch (IOException e)
                     {
                         _xx_____x__x_x____x_x_.Warning(LogText.Format(Decrypt("ÒúËÅÕÓ\u009E±£ó\u0099\u008E\u0098\u0096Ö\u009Bl`v:DPLSM0\"=7ZG", "5Ô\r}gëÎ") + e, Array.Empty<object>()), 3748);
-                        return ResultFactory<OperationResult>.Failed(new[] { Localizer.Translate(Decrypt("ÏãêðÔ\u0083÷Ô²°\u0096¶·\u0089\u0089\u0097¼keuZ\u007F\\NVv.+$39", "C\u0018äJÎr\"*\u009C´"), 0, false) });
+                        return ResultFactory<OperationResult>.Failed(new[] { Localizer.GetText(Decrypt("ÏãêðÔ\u0083÷Ô²°\u0096¶·\u0089\u0089\u0097¼keuZ\u007F\\NVv.+$39", "C\u0018äJÎr\"*\u009C´"), 0, false) });
                     }
 
                     return OperationResult.Succeeded(new List<Attachment> { attachment });
@@ -55,7 +55,7 @@ public partial class AttachmentService
                 catch (IOException e)
                 {
                     _xx_____x__x_x____x_x_.Warning(LogText.Format(Decrypt("dk\u0005y-*<\u00044^K4H@JFBBOMk%)*(%-+$", "lkîj\u009B\u0084VûP\r4&") + e, Array.Empty<object>()), 3759);
-                    return ResultFactory<OperationResult>.Failed(new[] { Localizer.Translate(Decrypt("", "\u0008'Î£¾&q½\u0083"), 0, false) });
+                    return ResultFactory<OperationResult>.Failed(new[] { Localizer.GetText(Decrypt("", "\u0008'Î£¾&q½\u0083"), 0, false) });
                 }
             }
             else
@@ -69,7 +69,7 @@ public partial class AttachmentService
                 catch (IOException e)
                 {
                     _xx_____x__x_x____x_x_.Warning(LogText.Format(Decrypt("³\u009Dmgw}\0SA\u0015_,:(x9\u000F\u0001\u0011[çñóòîÑÅÜÔûè", "I5Ó£áí×\u0005Ç\u0099") + e, Array.Empty<object>()), 3768);
-                    return ResultFactory<OperationResult>.Failed(new[] { Localizer.Translate(Decrypt("y18>*q%\u0002\u0004\u0002ÄèùûûÁêÚÖ¤\u0085®¯¿\u0081§\u009D\u009Ajmk", "\u009B|ô/\u001C\"z\u00A0É"), 0, false) });
+                    return ResultFactory<OperationResult>.Failed(new[] { Localizer.GetText(Decrypt("y18>*q%\u0002\u0004\u0002ÄèùûûÁêÚÖ¤\u0085®¯¿\u0081§\u009D\u009Ajmk", "\u009B|ô/\u001C\"z\u00A0É"), 0, false) });
                 }
             }
 

@@ -19,20 +19,20 @@ public sealed class ForgotPasswordView : VBox
         _emailEntry = new ThemedTextEntry
         {
             HeightRequest = 28,
-            PlaceholderText = Localizer.Translate(Unscramble("", ""), 0, false),
+            PlaceholderText = Localizer.GetText(Unscramble("", ""), 0, false),
             HorizontalPlacement = WidgetPlacement.Fill
         };
         _emailEntry.KeyReleased += async (sender, e) =>
         {
             if (e.Key == Key.Return || e.Key == Key.NumPadEnter) await RequestPasswordReset();
         };
-        var bnt = new ThemedButton(Localizer.Translate(Unscramble("", "ÐG\\Þ\u008A,È"), 0, false))
+        var bnt = new ThemedButton(Localizer.GetText(Unscramble("", "ÐG\\Þ\u008A,È"), 0, false))
         {
             HeightRequest = 28,
             HorizontalPlacement = WidgetPlacement.Fill
         };
         bnt.Clicked += async (sender, e) => await RequestPasswordReset();
-        var link = new LinkLabel(Localizer.Translate(Unscramble("", "aSÝï¯\u0098"), 0, false))
+        var link = new LinkLabel(Localizer.GetText(Unscramble("", "aSÝï¯\u0098"), 0, false))
         {
             HorizontalPlacement = WidgetPlacement.Center,
             MarginTop = 10

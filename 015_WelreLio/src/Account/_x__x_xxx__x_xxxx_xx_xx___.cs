@@ -24,54 +24,54 @@ public class RegistrationPage : VBox // Регистрация
         firstNameEntry = new StyledTextEntry
         {
             HeightRequest = 28,
-            PlaceholderText = Localizer.Translate(DecodeText("/&,º¶±0iO9mZt==GLkj}¶ÁÂ", "®Õ|L9Gö"), 0, false),
+            PlaceholderText = Localizer.GetText(DecodeText("/&,º¶±0iO9mZt==GLkj}¶ÁÂ", "®Õ|L9Gö"), 0, false),
             HorizontalPlacement = WidgetPlacement.Fill
         };
         lastNameEntry = new StyledTextEntry
         {
             HeightRequest = 28,
-            PlaceholderText = Localizer.Translate(DecodeText("nXYS)*z\u0017\r\u000E\u0019\u0019PÉíàîïÉÂÓ", "7Eu8~"), 0, false),
+            PlaceholderText = Localizer.GetText(DecodeText("nXYS)*z\u0017\r\u000E\u0019\u0019PÉíàîïÉÂÓ", "7Eu8~"), 0, false),
             HorizontalPlacement = WidgetPlacement.Fill
         };
         emailEntry = new StyledTextEntry // Почта
         {
             HeightRequest = 28,
-            PlaceholderText = Localizer.Translate(DecodeText("ÈúûÍÇÈ\u0098ñ«¬»·Î¢\u0083\u0094\u0095h", ""), 0, false),
+            PlaceholderText = Localizer.GetText(DecodeText("ÈúûÍÇÈ\u0098ñ«¬»·Î¢\u0083\u0094\u0095h", ""), 0, false),
             HorizontalPlacement = WidgetPlacement.Fill
         };
         phoneEntry = new StyledTextEntry
         {
             HeightRequest = 28,
-            PlaceholderText = Localizer.Translate(DecodeText("})&\":;M&\u001E\u001F\u0016è£ÁèÇÛÞÖÓ\u00A0", "çA\u0002\u000EPj"), 0, false),
+            PlaceholderText = Localizer.GetText(DecodeText("})&\":;M&\u001E\u001F\u0016è£ÁèÇÛÞÖÓ\u00A0", "çA\u0002\u000EPj"), 0, false),
             HorizontalPlacement = WidgetPlacement.Fill
         };
         passwordEntry = new StyledPasswordEntry// Пароль
         {
             HeightRequest = 28,
-            PlaceholderText = Localizer.Translate(DecodeText("\u0014>?\t\u0003\u0014TÍçèÿó\u008AûÓÊ³°¡§¸", "S·\u0098¬"), 0, false),
+            PlaceholderText = Localizer.GetText(DecodeText("\u0014>?\t\u0003\u0014TÍçèÿó\u008AûÓÊ³°¡§¸", "S·\u0098¬"), 0, false),
             HorizontalPlacement = WidgetPlacement.Fill
         };
         confirmPasswordEntry = new StyledPasswordEntry// Повтор
         {
             HeightRequest = 28,
-            PlaceholderText = Localizer.Translate(DecodeText("AervNO\u0001zR#\"<w#\u0008\0\u0013\u0015ñçÁùìÕÚÛÉ¦", "\u008BõH;§f\u0010¿J] "), 0, false),
+            PlaceholderText = Localizer.GetText(DecodeText("AervNO\u0001zR#\"<w#\u0008\0\u0013\u0015ñçÁùìÕÚÛÉ¦", "\u008BõH;§f\u0010¿J] "), 0, false),
             HorizontalPlacement = WidgetPlacement.Fill
         };
 
 
-        this.newsletterCheckBox = new StyledCheckBox(Localizer.Translate(DecodeText("¢Ñùû", "¾ÛØ÷¢ôB#[àö+"), 0, false))
+        this.newsletterCheckBox = new StyledCheckBox(Localizer.GetText(DecodeText("¢Ñùû", "¾ÛØ÷¢ôB#[àö+"), 0, false))
         { State = CheckBoxState.On, VerticalPlacement = WidgetPlacement.Start };
-        this.offersCheckBox = new StyledCheckBox(Localizer.Translate(DecodeText("})&\":;M&\u001E\u001F\u0016è£ÝõÖÌÂÒÍ±©·\u0093\u008F¼\u008A\u0097\u0090G~rsO", "\u000F «^NôÝ0LAh"), 0, false))
+        this.offersCheckBox = new StyledCheckBox(Localizer.GetText(DecodeText("})&\":;M&\u001E\u001F\u0016è£ÝõÖÌÂÒÍ±©·\u0093\u008F¼\u008A\u0097\u0090G~rsO", "\u000F «^NôÝ0LAh"), 0, false))
         { State = CheckBoxState.Off, VerticalPlacement = WidgetPlacement.Start };
 
-        var registerButton = new StyledButton(Localizer.Translate(DecodeText("ÿ«¨¼¸¹Ë\u00A0\u009C\u009Dkg>Tl@MG_\0+,9(\n\u001F", ""), 0, false))
+        var registerButton = new StyledButton(Localizer.GetText(DecodeText("ÿ«¨¼¸¹Ë\u00A0\u009C\u009Dkg>Tl@MG_\0+,9(\n\u001F", ""), 0, false))
         {
             HeightRequest = 28,
             HorizontalPlacement = WidgetPlacement.Fill
         };
         registerButton.Clicked += OnRegisterClicked;
 
-        var loginLink = new LinkLabel(Localizer.Translate(DecodeText("0\u0012ãåÿð°éÃÔÓ¯æ\u0083¹º\u008D\u0085", ""), 0, false))
+        var loginLink = new LinkLabel(Localizer.GetText(DecodeText("0\u0012ãåÿð°éÃÔÓ¯æ\u0083¹º\u008D\u0085", ""), 0, false))
         {
             HeightRequest = 28,
             HorizontalPlacement = WidgetPlacement.Center,
@@ -170,37 +170,37 @@ public class RegistrationPage : VBox // Регистрация
     {
         if (String.IsNullOrWhiteSpace(firstNameEntry.Text))
         {
-            host.ErrorMessage = Localizer.Translate(DecodeText("9íêþöÇ\u0089âÚÛª¤ÿ\u0095¶\u0095\u009E\u009D\u0095dLxjlRcUV'", ""), 0, false);
+            host.ErrorMessage = Localizer.GetText(DecodeText("9íêþöÇ\u0089âÚÛª¤ÿ\u0095¶\u0095\u009E\u009D\u0095dLxjlRcUV'", ""), 0, false);
             return false;
         }
         if (String.IsNullOrWhiteSpace(lastNameEntry.Text))
         {
-            host.ErrorMessage = Localizer.Translate(DecodeText("þ¨©£¹ºÊ§\u009D\u009Ehf![tWX[W'\u000B/&(-\u000B\u001C\u001D", "¯\u001Eùòd=Dá²à"), 0, false);
+            host.ErrorMessage = Localizer.GetText(DecodeText("þ¨©£¹ºÊ§\u009D\u009Ehf![tWX[W'\u000B/&(-\u000B\u001C\u001D", "¯\u001Eùòd=Dá²à"), 0, false);
             return false;
         }
         if (String.IsNullOrWhiteSpace(emailEntry.Text))
         {
-            host.ErrorMessage = Localizer.Translate(DecodeText("1\u0015âæþÿ±êÂÓÒ¬ç\u009D¾\u00AD\u0096\u0085\u009D\u009DGdq~r", "¬Ú\"Ë³ü°)\\"), 0, false);
+            host.ErrorMessage = Localizer.GetText(DecodeText("1\u0015âæþÿ±êÂÓÒ¬ç\u009D¾\u00AD\u0096\u0085\u009D\u009DGdq~r", "¬Ú\"Ë³ü°)\\"), 0, false);
             return false;
         }
         if (!StringExtensions.IsValidEmail(emailEntry.Text))
         {
-            host.ErrorMessage = Localizer.Translate(DecodeText("\r962\n\u000B]6îïæø³íÅÄØ¬®ª\u0090±\u0082\u0083\u009D", "\u008EýXdº\u0088ã"), 0, false);
+            host.ErrorMessage = Localizer.GetText(DecodeText("\r962\n\u000B]6îïæø³íÅÄØ¬®ª\u0090±\u0082\u0083\u009D", "\u008EýXdº\u0088ã"), 0, false);
             return false;
         }
         if (String.IsNullOrWhiteSpace(phoneEntry.Text))
         {
-            host.ErrorMessage = Localizer.Translate(DecodeText("¬\u0086\u0097\u0091jk=VNOFX\u0013\t\"!*\t\t\t \u000FæøÿùòÃ", "ô\u000FÂ\"=î\u0003ø"), 0, false);
+            host.ErrorMessage = Localizer.GetText(DecodeText("¬\u0086\u0097\u0091jk=VNOFX\u0013\t\"!*\t\t\t \u000FæøÿùòÃ", "ô\u000FÂ\"=î\u0003ø"), 0, false);
             return false;
         }
         if (String.IsNullOrWhiteSpace(passwordEntry.Password) || passwordEntry.Password.Length < 8)
         {
-            host.ErrorMessage = Localizer.Translate(DecodeText("ÀÑËÁÊ«¼½½ì®²ÚÛâÝÝÖÐÓá\x15\x0e\x11Æââ", ""), 0, false);
+            host.ErrorMessage = Localizer.GetText(DecodeText("ÀÑËÁÊ«¼½½ì®²ÚÛâÝÝÖÐÓá\x15\x0e\x11Æââ", ""), 0, false);
             return false;
         }
         if (!passwordEntry.Password.Equals(confirmPasswordEntry.Password))
         {
-            host.ErrorMessage = Localizer.Translate(DecodeText("çÃÐÔÐ¡ã\u0098´\u0085\u0080\u009EÙ®g~glM[TDz*\u0002<.,\t\u001B\u0015\u0015", "8ñ0IUõØ"), 0, false);
+            host.ErrorMessage = Localizer.GetText(DecodeText("çÃÐÔÐ¡ã\u0098´\u0085\u0080\u009EÙ®g~glM[TDz*\u0002<.,\t\u001B\u0015\u0015", "8ñ0IUõØ"), 0, false);
             return false;
         }
         return true;
@@ -220,20 +220,20 @@ public sealed class PasswordResetRequestPage : VBox
         emailEntry = new StyledTextEntry
         {
             HeightRequest = 28,
-            PlaceholderText = Localizer.Translate(DecodeText("Ì½ÐÒ\x1Awxzu", "jàõõÒÕvÒ\u007FK)ÇR«sè"), 0, false),
+            PlaceholderText = Localizer.GetText(DecodeText("Ì½ÐÒ\x1Awxzu", "jàõõÒÕvÒ\u007FK)ÇR«sè"), 0, false),
             HorizontalPlacement = WidgetPlacement.Fill
         };
         // Enter
         emailEntry.KeyReleased += OnEmailKeyReleased;
 
-        var sendButton = new StyledButton(Localizer.Translate(DecodeText("âÄÕ×\u00AD®þ\u009B±\u0082\u0085\u009DÔQl~s[HMZV", "Ï+p;lÄl\u0018{^"), 0, false))
+        var sendButton = new StyledButton(Localizer.GetText(DecodeText("âÄÕ×\u00AD®þ\u009B±\u0082\u0085\u009DÔQl~s[HMZV", "Ï+p;lÄl\u0018{^"), 0, false))
         {
             HeightRequest = 28,
             HorizontalPlacement = WidgetPlacement.Fill
         };
         sendButton.Clicked += OnSendClicked;
 
-        var loginLink = new LinkLabel(Localizer.Translate(DecodeText("©ÕÛÜÁêð¬¯ÊÉÁ¯¨À°¿°ÆÀ¾üÇÒÇ³£¯»", "\u0093|ê_\u008FÚõ¾.Ê\tB"), 0, false))
+        var loginLink = new LinkLabel(Localizer.GetText(DecodeText("©ÕÛÜÁêð¬¯ÊÉÁ¯¨À°¿°ÆÀ¾üÇÒÇ³£¯»", "\u0093|ê_\u008FÚõ¾.Ê\tB"), 0, false))
         {
             HorizontalPlacement = WidgetPlacement.Center,
             MarginTop = 10

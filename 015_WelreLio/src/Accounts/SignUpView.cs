@@ -31,60 +31,60 @@ namespace WelreLio.Accounts
 			firstNameEntry = new StyledTextEntry()
 			{
 				HeightRequest = 28d,
-				PlaceholderText = Localizer.Get(Unscramble("\u0008:;\r\u0007\u0008X1ëìû÷\u008EáÇÇÏ·\u0084°µº", "Gq&oO}"), 0, false),
+				PlaceholderText = Localizer.GetText(Unscramble("\u0008:;\r\u0007\u0008X1ëìû÷\u008EáÇÇÏ·\u0084°µº", "Gq&oO}"), 0, false),
 				HorizontalPlacement = WidgetPlacement.Fill
 			};
 
 			lastNameEntry = new StyledTextEntry()
 			{
 				HeightRequest = 28d,
-				PlaceholderText = Localizer.Get(Unscramble("\x1Cã0-ÿó5sfawE", "`ãâ?¿Ä_\u001A\\Pgn"), 0, false),
+				PlaceholderText = Localizer.GetText(Unscramble("\x1Cã0-ÿó5sfawE", "`ãâ?¿Ä_\u001A\\Pgn"), 0, false),
 				HorizontalPlacement = WidgetPlacement.Fill
 			};
 
 			emailEntry = new StyledTextEntry()
 			{
 				HeightRequest = 28d,
-				PlaceholderText = Localizer.Get(Unscramble("\x14ü7s}b", "zâ(ñ"), 0, false),
+				PlaceholderText = Localizer.GetText(Unscramble("\x14ü7s}b", "zâ(ñ"), 0, false),
 				HorizontalPlacement = WidgetPlacement.Fill
 			};
 
 			organizationEntry = new StyledTextEntry()
 			{
 				HeightRequest = 28d,
-				PlaceholderText = Localizer.Get(Unscramble("Ëª¦²¨äàÀãÆÇ", "²Uþm\u0099\u008EÔ?"), 0, false),
+				PlaceholderText = Localizer.GetText(Unscramble("Ëª¦²¨äàÀãÆÇ", "²Uþm\u0099\u008EÔ?"), 0, false),
 				HorizontalPlacement = WidgetPlacement.Fill
 			};
 
             passwordEntry = new StyledPasswordEntry()
 			{
 				HeightRequest = 28d,
-				PlaceholderText = Localizer.Get(Unscramble("NxysIJ\u001Aw-.99p5\r\0\töçýò", "\u000E\u0092´´xs"), 0, false),
+				PlaceholderText = Localizer.GetText(Unscramble("NxysIJ\u001Aw-.99p5\r\0\töçýò", "\u000E\u0092´´xs"), 0, false),
 				HorizontalPlacement = WidgetPlacement.Fill
 			};
 
 			confirmPasswordEntry = new StyledPasswordEntry()
 			{
 				HeightRequest = 28d,
-				PlaceholderText = Localizer.Get(Unscramble("", "#\u008C[5qP^ª¢ËWÜ\u001FÕ\u0014"), 0, false),
+				PlaceholderText = Localizer.GetText(Unscramble("", "#\u008C[5qP^ª¢ËWÜ\u001FÕ\u0014"), 0, false),
 				HorizontalPlacement = WidgetPlacement.Fill
 			};
 
-			primaryOptionCheckBox = new StyledCheckBox(Localizer.Get(Unscramble("üÖ§¡»¼Ì¥\u009F\u0090\u0097h#Z~UZ\\RJ1)!", "Ty®<\u0006|"), 0, false))
+			primaryOptionCheckBox = new StyledCheckBox(Localizer.GetText(Unscramble("üÖ§¡»¼Ì¥\u009F\u0090\u0097h#Z~UZ\\RJ1)!", "Ty®<\u0006|"), 0, false))
 			{
 				State = CheckBoxState.On,
 				VerticalPlacement = WidgetPlacement.Center,
 				MarginTop = MarginBottom = 3d
 			};
 
-			secondaryOptionCheckBox = new StyledCheckBox(Localizer.Get(Unscramble("¨\u009A\u009Bnfw9RJKZTo\u0001!\"8\u0016\u000E\u0001\råãÇûÈÆËÜúÍ§¤º", "þC\t¡Áwz\u0008»d\u00A0Â\u0004"), 0, false))
+			secondaryOptionCheckBox = new StyledCheckBox(Localizer.GetText(Unscramble("¨\u009A\u009Bnfw9RJKZTo\u0001!\"8\u0016\u000E\u0001\råãÇûÈÆËÜúÍ§¤º", "þC\t¡Áwz\u0008»d\u00A0Â\u0004"), 0, false))
 			{
 				State = CheckBoxState.Off,
 				VerticalPlacement = WidgetPlacement.Center,
 				MarginTop = MarginBottom = 3d
 			};
 
-			Button signUpButton = new StyledButton(Localizer.Get(Unscramble("ª\u009C\u009Dhdu7lHI\\Rm\t#=>\u0012\u00085\u0018áæåùê", "\u00AD\r¦\u008D"), 0, false))
+			Button signUpButton = new StyledButton(Localizer.GetText(Unscramble("ª\u009C\u009Dhdu7lHI\\Rm\t#=>\u0012\u00085\u0018áæåùê", "\u00AD\r¦\u008D"), 0, false))
 			{
 				HeightRequest = 28d,
 				HorizontalPlacement = WidgetPlacement.Fill
@@ -92,7 +92,7 @@ namespace WelreLio.Accounts
 
 			signUpButton.Clicked += OnSignUpClicked;
 
-			LinkLabel signInLink = new LinkLabel(Localizer.Get(Unscramble("\u008D¹¶²\u008A\u008BÝ¶mnyy0iCTS/", "ÿíÏªÚÝìêëÔà¹³"), 0, false)) {
+			LinkLabel signInLink = new LinkLabel(Localizer.GetText(Unscramble("\u008D¹¶²\u008A\u008BÝ¶mnyy0iCTS/", "ÿíÏªÚÝìêëÔà¹³"), 0, false)) {
 				HorizontalPlacement = WidgetPlacement.Center, HeightRequest = 28d, MarginTop = 10d
 			};
 			signInLink.NavigateToUrl += (sender, e) =>
@@ -178,43 +178,43 @@ namespace WelreLio.Accounts
 		{
 			if (string.IsNullOrWhiteSpace(firstNameEntry.Text))
 			{
-				window.ErrorMessage = Localizer.Get(Unscramble("ÆàñûñÂ\u0082ÿÕ¦¡¡ø\u0090\u008D\u0098\u0081\u0090ooI\u007FoW_|X-\"", "jI4\u009Arb"), 0, false);
+				window.ErrorMessage = Localizer.GetText(Unscramble("ÆàñûñÂ\u0082ÿÕ¦¡¡ø\u0090\u008D\u0098\u0081\u0090ooI\u007FoW_|X-\"", "jI4\u009Arb"), 0, false);
 				return false;
 			}
 
 			if (string.IsNullOrWhiteSpace(lastNameEntry.Text))
 			{
-				window.ErrorMessage = Localizer.Get(Unscramble("ù\u00ADª¾¶\u0087É¢\u009A\u009Bme<TIT]\\R$\u00060++(\u000C\u0019\u001E", "ç¬êÎë¬ÔôÕÜ©Õú"), 0, false);
+				window.ErrorMessage = Localizer.GetText(Unscramble("ù\u00ADª¾¶\u0087É¢\u009A\u009Bme<TIT]\\R$\u00060++(\u000C\u0019\u001E", "ç¬êÎë¬ÔôÕÜ©Õú"), 0, false);
 				return false;
 			}
 
 			if (string.IsNullOrWhiteSpace(emailEntry.Text))
 			{
-                window.ErrorMessage = Localizer.Get(Unscramble("àpùsþ·º\x1D»Ù¿¿À\x18ß¦ß¤³·¤", "YÑ6ó5÷w"), 0, false);
+                window.ErrorMessage = Localizer.GetText(Unscramble("àpùsþ·º\x1D»Ù¿¿À\x18ß¦ß¤³·¤", "YÑ6ó5÷w"), 0, false);
 				return false;
 			}
 
 			if (!EmailValidator.IsValid(emailEntry.Text))
 			{
-				window.ErrorMessage = Localizer.Get(Unscramble("Âäõ÷ÍÎ\u009EûÑ¢¥½ô¨\u0086\u0099\u0097\u0091lhVw@AC", "á\u000Fé«¾,\u00A0'ÒPR"), 0, false);
+				window.ErrorMessage = Localizer.GetText(Unscramble("Âäõ÷ÍÎ\u009EûÑ¢¥½ô¨\u0086\u0099\u0097\u0091lhVw@AC", "á\u000Fé«¾,\u00A0'ÒPR"), 0, false);
 				return false;
 			}
 
 			if (string.IsNullOrWhiteSpace(organizationEntry.Text))
 			{
-                window.ErrorMessage = Localizer.Get(Unscramble("ÈèÌø ð\x04ÓÉðñùî", "¬¢Ì·×Ú¿¶µÂÉî"), 0, false);
+                window.ErrorMessage = Localizer.GetText(Unscramble("ÈèÌø ð\x04ÓÉðñùî", "¬¢Ì·×Ú¿¶µÂÉî"), 0, false);
 				return false;
 			}
 
 			if (string.IsNullOrWhiteSpace(passwordEntry.Password) || passwordEntry.Password.Length < 8)
 			{
-				window.ErrorMessage = Localizer.Get(Unscramble("ÔþÿÉÃÔ\u0094\u008D§¨¿³Ê¢\u009C\u008F`dfrMEXAN/5*", "³:x*ð³MN\u0004&ì\u0001"), 0, false);
+				window.ErrorMessage = Localizer.GetText(Unscramble("ÔþÿÉÃÔ\u0094\u008D§¨¿³Ê¢\u009C\u008F`dfrMEXAN/5*", "³:x*ð³MN\u0004&ì\u0001"), 0, false);
 				return false;
 			}
 
 			if (!passwordEntry.Password.Equals(confirmPasswordEntry.Password))
 			{
-                window.ErrorMessage = Localizer.Get(Unscramble("·\u0093ce\u007Fp0iCTS/f\u001F7.\u0017\u001C\u001D\u000BäôÊúÒÌÞüÙË¥¥", "¦ã§£¼¸šøñë¥ëë«®"), 0, false);
+                window.ErrorMessage = Localizer.GetText(Unscramble("·\u0093ce\u007Fp0iCTS/f\u001F7.\u0017\u001C\u001D\u000BäôÊúÒÌÞüÙË¥¥", "¦ã§£¼¸šøñë¥ëë«®"), 0, false);
 				return false;
 			}
 			

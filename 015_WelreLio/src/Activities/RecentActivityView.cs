@@ -120,7 +120,7 @@ namespace WelreLio.Activities
 					ctx.LineTo(ContentPadding+width+5,i+0.5);
 					ctx.Stroke();
 					ctx.SetColor(Theme.TextColor);
-					layout.Text=Localizer.GetString(DecodeString("","r'"),0,false);
+					layout.Text=Localizer.GetText(DecodeString("","r'"),0,false);
 					double messageWidth=layout.GetSize().Width;
 					ctx.DrawTextLayout(layout,(base.WidthRequest-messageWidth)/2,i+textmargin);
 					i+=RowHeight;
@@ -326,23 +326,23 @@ namespace WelreLio.Activities
 			{
 				if(modification.ModType==ModificationType.Added)
 				{
-					return Localizer.GetString(DecodeString("àÛß«¯¹´¿\u0091\u0085\u009C\u0094,Eyyu@H",""),0,false);
+					return Localizer.GetText(DecodeString("àÛß«¯¹´¿\u0091\u0085\u009C\u0094,Eyyu@H",""),0,false);
 				}
 				if(modification.ModType==ModificationType.Removed)
 				{
-					return Localizer.GetString(DecodeString("×ÎÌÆÐÔ§ª¦°\u008F\u0089À\u00A0\u0092hb|rEC","î(~\u0005NK\u0005A^"),0,false);
+					return Localizer.GetText(DecodeString("×ÎÌÆÐÔ§ª¦°\u008F\u0089À\u00A0\u0092hb|rEC","î(~\u0005NK\u0005A^"),0,false);
 				}
 				if(modification.ModType==ModificationType.Changed)
 				{
 					if(string.IsNullOrEmpty(modification.NewValue))
 					{
-						return Localizer.GetString(DecodeString("ÎåõñùÏÎÕÏ«¦¾ù\u008C\u0080\u0081\u009C\u008Cgm\\~pN`RX$$","\u008A¹zÄ\u0008PQ"),0,false);
+						return Localizer.GetText(DecodeString("ÎåõñùÏÎÕÏ«¦¾ù\u008C\u0080\u0081\u009C\u008Cgm\\~pN`RX$$","\u008A¹zÄ\u0008PQ"),0,false);
 					}
 					if(string.IsNullOrEmpty(modification.OldValue))
 					{
-						return Localizer.GetString(DecodeString("ô¯£§³µ\u0080\u008B\u0085\u0091oi TxGOUtV(&\u0018:\0\u000C\u001C","-þºÒ\u0008rÀ"),0,false);
+						return Localizer.GetText(DecodeString("ô¯£§³µ\u0080\u008B\u0085\u0091oi TxGOUtV(&\u0018:\0\u000C\u001C","-þºÒ\u0008rÀ"),0,false);
 					}
-					return Localizer.GetString(DecodeString("6ííùñ÷ÆÍÇÓ®¦á\u0095µ\u0085\u0085\u0095\u009CeDfxvhJP\\,",""),0,false);
+					return Localizer.GetText(DecodeString("6ííùñ÷ÆÍÇÓ®¦á\u0095µ\u0085\u0085\u0095\u009CeDfxvhJP\\,",""),0,false);
 				}
 			}
 			if(_sourceType==EntityType.SnapShot||_sourceType==EntityType.Link)
@@ -351,19 +351,19 @@ namespace WelreLio.Activities
 				{
 					if(modification.ModType==ModificationType.Added)
 					{
-						return Localizer.GetString(DecodeString("JaquECRYK/\":u#\r\u0014\u0012\u001AÄøçûÂÀÂÓÓ°",""),0,false);
+						return Localizer.GetText(DecodeString("JaquECRYK/\":u#\r\u0014\u0012\u001AÄøçûÂÀÂÓÓ°",""),0,false);
 					}
 					if(modification.ModType==ModificationType.Removed)
 					{
-						return Localizer.GetString(DecodeString("ØóÇÃ×ÑÜ§¹½´\u008CÇ¢\u0092\u0093i{q\u007Fc]DV]-!64\u0015","Æp\u009CÁ\n³s»\u009A"),0,false);
+						return Localizer.GetText(DecodeString("ØóÇÃ×ÑÜ§¹½´\u008CÇ¢\u0092\u0093i{q\u007Fc]DV]-!64\u0015","Æp\u009CÁ\n³s»\u009A"),0,false);
 					}
 					if(modification.ModType==ModificationType.Changed)
 					{
-						return Localizer.GetString(DecodeString("",""),0,false);
+						return Localizer.GetText(DecodeString("",""),0,false);
 					}
 					if(modification.ModType==ModificationType.DataEdited)
 					{
-						return Localizer.GetString(DecodeString("PKO[_)$/!5\u000C\u0004_5\u0010âäòòÇÍñÃÊ¤¯»·\u0084\u0086\u009B",""),0,false);
+						return Localizer.GetText(DecodeString("PKO[_)$/!5\u000C\u0004_5\u0010âäòòÇÍñÃÊ¤¯»·\u0084\u0086\u009B",""),0,false);
 					}
 				}
 			}
@@ -401,7 +401,7 @@ namespace WelreLio.Activities
 					}
 					else
 					{
-						otherName=DecodeString("\"","")+Localizer.GetString(DecodeString("ÚñÁÅÕÓ¢©»¿²\u008AÅ¶\u009Cmm{sypC]L'/:\u001B=\u000E\u000F","ÍXò~AÕ"),0,false)+DecodeString(">","d\u000BR¡F4\u008Cù«è");
+						otherName=DecodeString("\"","")+Localizer.GetText(DecodeString("ÚñÁÅÕÓ¢©»¿²\u008AÅ¶\u009Cmm{sypC]L'/:\u001B=\u000E\u000F","ÍXò~AÕ"),0,false)+DecodeString(">","d\u000BR¡F4\u008Cù«è");
 					}
 				}
 				otherName=TextHelper.Clean(otherName);

@@ -65,7 +65,7 @@ namespace WelreLio.Attachments
 				if (attachment.Type == AttachmentType.InternalFile
 					|| attachment.Type == AttachmentType.InternalFolder)
 				{
-					_lines.Add(Localizer.Translate(Decode("sW$ <=O)\u001B\u0002\u001CçãÿüÎÓ\u0080üÒ·¯£¶¾\u008A", "µÞPR\u0014"), 0, false));
+					_lines.Add(Localizer.GetText(Decode("sW$ <=O)\u001B\u0002\u001CçãÿüÎÓ\u0080üÒ·¯£¶¾\u008A", "µÞPR\u0014"), 0, false));
 				}
 				else
 				{
@@ -92,15 +92,15 @@ namespace WelreLio.Attachments
 					var sizeText = ServiceLocator.Get<INativeClientUtilities>().FormatFileSize(fileLength);
 
 					_lines.Add(sizeText);
-					_lines.Add(Localizer.Translate(Decode("[ù©û»î", "ª\u001A3Y"), 0, false) + Decode("\u0011\u0012", "¾Â¨Ö­\u0003Õ") + DateFormatter.Format(fileInfo.LastWriteTime, true));
+					_lines.Add(Localizer.GetText(Decode("[ù©û»î", "ª\u001A3Y"), 0, false) + Decode("\u0011\u0012", "¾Â¨Ö­\u0003Õ") + DateFormatter.Format(fileInfo.LastWriteTime, true));
 					
-					_lines.Add(Localizer.Translate(Decode("BsnWJU\\n\u0006:!=\0\u0002\u001C\u001D\u0011ò£×éÇÈÄÒÚ", "ÐÅ>:ãÚ\u0013ÃYø"), 0, false) + Decode("ùê", "Ë£À£Ë£À") + DateFormatter.Format(fileInfo.CreationTime, true));
+					_lines.Add(Localizer.GetText(Decode("BsnWJU\\n\u0006:!=\0\u0002\u001C\u001D\u0011ò£×éÇÈÄÒÚ", "ÐÅ>:ãÚ\u0013ÃYø"), 0, false) + Decode("ùê", "Ë£À£Ë£À") + DateFormatter.Format(fileInfo.CreationTime, true));
 				}
 				else
 				{
 					if (!Directory.Exists(attachment.FullPath))
 					{
-						_lines.Add(Localizer.Translate(Decode("", "¢·¤¦Ñ¯³²"), 0, false));
+						_lines.Add(Localizer.GetText(Decode("", "¢·¤¦Ñ¯³²"), 0, false));
 					}
 				}
 			}

@@ -258,15 +258,15 @@ namespace WelreLio.Calendar
       CalendarEvent a = brain.GetCalendarEvent(eventId).CalendarEvent;
       if (recurrence.IsUnsupported)
       {
-        string @as = Localizer.Translate(DecodeString("ÁÿåìðÈ\u0083úÔ", "\u008FIo;9ø\t\ní"), 0, false);
+        string @as = Localizer.GetText(DecodeString("ÁÿåìðÈ\u0083úÔ", "\u008FIo;9ø\t\ní"), 0, false);
         suppressClose = true;
         string @do = DesktopUi.Dialogs.Ask(
-          Localizer.Translate(DecodeString("aU./=11\u0003C&\u001Eáüâå÷ËËöÌ¤¦»", "t\u0019¯÷\u00849ì"), 0, false),
-          Localizer.Translate(DecodeString("õÁÂÓÑ\u00AD¥·÷²\u0082\u008D\u0080\u008Evn|zEb\\GS1", "êþ?x"), 0, false),
+          Localizer.GetText(DecodeString("aU./=11\u0003C&\u001Eáüâå÷ËËöÌ¤¦»", "t\u0019¯÷\u00849ì"), 0, false),
+          Localizer.GetText(DecodeString("õÁÂÓÑ\u00AD¥·÷²\u0082\u008D\u0080\u008Evn|zEb\\GS1", "êþ?x"), 0, false),
           new string[2]
           {
             @as,
-            Localizer.Translate(DecodeString("ÇùçîÎÆ\u0081ïØ·", ""), 0, false)
+            Localizer.GetText(DecodeString("ÇùçîÎÆ\u0081ïØ·", ""), 0, false)
           });
         suppressClose = false;
         if (@do == @as) return;
@@ -276,15 +276,15 @@ namespace WelreLio.Calendar
       {
         if (a.GetOccurrenceIndex(brain.GetSeriesMaster(a)) > 0)
         {
-          string by = Localizer.Translate(DecodeString("ÏáïÖÆÞ\u0099ý¤¢°¿\u008D", ""), 0, false);
+          string by = Localizer.GetText(DecodeString("ÏáïÖÆÞ\u0099ý¤¢°¿\u008D", ""), 0, false);
           suppressClose = true;
           string id = DesktopUi.Dialogs.Ask(
-            Localizer.Translate(DecodeString("", ""), 0, false),
-            Localizer.Translate(DecodeString("", "IÔüô}J"), 0, false),
+            Localizer.GetText(DecodeString("", ""), 0, false),
+            Localizer.GetText(DecodeString("", "IÔüô}J"), 0, false),
             new string[2]
             {
               by,
-              Localizer.Translate(DecodeString("", "Iú§d´*0"), 0, false)
+              Localizer.GetText(DecodeString("", "Iú§d´*0"), 0, false)
             });
           suppressClose = false;
           if (id == by) return;
@@ -435,7 +435,7 @@ namespace WelreLio.Calendar
         WidthRequest = FieldWidth
       };
       @as.PackStart(startTimePicker);
-      @as.PackStart(new BrainLabel(Localizer.Translate(DecodeString("UabsqMEW\u0017\u0014(", "@bX\u0006\u009BZÉ©\u000B"), 0, false)));
+      @as.PackStart(new BrainLabel(Localizer.GetText(DecodeString("UabsqMEW\u0017\u0014(", "@bX\u0006\u009BZÉ©\u000B"), 0, false)));
       endDatePicker = new DatePicker()
       {
         WidthRequest = FieldWidth,
@@ -465,9 +465,9 @@ namespace WelreLio.Calendar
       };
       by.PackStart(@do);
 
-      allDayCheckBox = new BrainCheckBox(Localizer.Translate(DecodeString("±\u0085\u009E\u009Fn`~r0d@_~ 1", "\u0013\u000C\u0097/ÔÈÙ"), 0, false));
+      allDayCheckBox = new BrainCheckBox(Localizer.GetText(DecodeString("±\u0085\u009E\u009Fn`~r0d@_~ 1", "\u0013\u000C\u0097/ÔÈÙ"), 0, false));
       @do.PackStart(allDayCheckBox);
-      reminderCheckBox = new BrainCheckBox(Localizer.Translate(DecodeString("KO@QW+'5y\u000C\0\u0001\u001A\u0014åíý", ""), 0, false));
+      reminderCheckBox = new BrainCheckBox(Localizer.GetText(DecodeString("KO@QW+'5y\u000C\0\u0001\u001A\u0014åíý", ""), 0, false));
       @do.PackStart(reminderCheckBox);
 
       reminderComboBox = new BrainComboBox()
@@ -490,7 +490,7 @@ namespace WelreLio.Calendar
           MarginTop = 5.0
         };
         int occurrenceNumber = calendarEvent.GetOccurrenceIndex(brain.GetSeriesMaster(calendarEvent)) + 1;
-        occurrenceLabel = new BrainLabel(Localizer.Translate(
+        occurrenceLabel = new BrainLabel(Localizer.GetText(
           DecodeString("ÓçøùÏÃßÝ\u0091\u0092¥½¨«\u009A¢\u0092\u009Ds\u007FfrLNuA[+8", "©{±°ãÓ\u001C\u0088"),
           new string[1] { occurrenceNumber.ToString() }));
         occurrenceLabel.TextColor = Colors.MediumBlue;
@@ -504,7 +504,7 @@ namespace WelreLio.Calendar
         MarginRight = 10.0,
         MarginTop = 5.0
       };
-      recurrenceButton = new BrainButton(Localizer.Translate(DecodeString("", "Ú\u0007ÂóÐ²"), 0, false))
+      recurrenceButton = new BrainButton(Localizer.GetText(DecodeString("", "Ú\u0007ÂóÐ²"), 0, false))
       {
         Sensitive = brain.CanEdit()
       };
@@ -518,7 +518,7 @@ namespace WelreLio.Calendar
       themedWidgets.Add(recurrenceRow);
       summaryBox = new ExpandingTextBox(TextLineMode.SingleLine, true, false, true)
       {
-        PlaceholderText = Localizer.Translate(DecodeString("\u0014.#00\n\u0004\u0014V:ðèúïñÜÝÚß·µ", "N©Öq"), 0, false),
+        PlaceholderText = Localizer.GetText(DecodeString("\u0014.#00\n\u0004\u0014V:ðèúïñÜÝÚß·µ", "N©Öq"), 0, false),
         MarginLeft = 10.0,
         MarginRight = 10.0,
         MarginTop = 5.0
@@ -533,7 +533,7 @@ namespace WelreLio.Calendar
 
       location = new ExpandingTextBox(TextLineMode.SingleLine, true, false, true)
       {
-        PlaceholderText = Localizer.Translate(DecodeString("\u0094®£°°\u008A\u0084\u0094ÖLhmthJE_", ""), 0, false),
+        PlaceholderText = Localizer.GetText(DecodeString("\u0094®£°°\u008A\u0084\u0094ÖLhmthJE_", ""), 0, false),
         MarginLeft = 10.0,
         MarginRight = 10.0,
         MarginBottom = 5.0
@@ -548,7 +548,7 @@ namespace WelreLio.Calendar
 
       descriptionBox = new ExpandingTextBox(TextLineMode.MultiLine, false, false, true)
       {
-        PlaceholderText = Localizer.Translate(DecodeString("", "1ÏýÖr\u000BÁÒ"), 0, false) + DecodeString("çæ", "Q¤ïák2´w") + Localizer.Translate(DecodeString("", "ß\nU.u\u00ADnø$D"), 0, false) + DecodeString("a", ""),
+        PlaceholderText = Localizer.GetText(DecodeString("", "1ÏýÖr\u000BÁÒ"), 0, false) + DecodeString("çæ", "Q¤ïák2´w") + Localizer.GetText(DecodeString("", "ß\nU.u\u00ADnø$D"), 0, false) + DecodeString("a", ""),
         MarginLeft = 10.0,
         MarginRight = 10.0
       };
@@ -818,24 +818,24 @@ namespace WelreLio.Calendar
       }
       else if (a.IsRecurringInstance)
       {
-        string thisOccurrence = Localizer.Translate(DecodeString("CwHI_S/-a\u00155\u0005\u0005\u0015\u001CÏéâìÈËÃÂýÉ££\u00A0", "Û\u0091_Jà\u001A"), 0, false);
-        string allOccurrences = Localizer.Translate(DecodeString("øÚ×¤¤¦¸¸Ê¨\u009A\u0098oojWqHm]U,(9<2\u0004/\u0007\u001D\u0011òþ", ""), 0, false);
-        string followingOccurrences = Localizer.Translate(DecodeString("§\u0093ol|~p@\u0002pR &(3\u001C\u0008\u0007&\u0011åÂøðò×Ù", "Á$ í\u0019iVf¡Ës\u009D"), 0, false);
-        string cancel = Localizer.Translate(DecodeString("²\u0082\u008Arbz5aH^T[)", "³\u0094Dd"), 0, false);
-        string update = Localizer.Translate(DecodeString("5\u000Bñøüô\u008Fçä", "l\u0014D²\u000BPk²Ì"), 0, false);
+        string thisOccurrence = Localizer.GetText(DecodeString("CwHI_S/-a\u00155\u0005\u0005\u0015\u001CÏéâìÈËÃÂýÉ££\u00A0", "Û\u0091_Jà\u001A"), 0, false);
+        string allOccurrences = Localizer.GetText(DecodeString("øÚ×¤¤¦¸¸Ê¨\u009A\u0098oojWqHm]U,(9<2\u0004/\u0007\u001D\u0011òþ", ""), 0, false);
+        string followingOccurrences = Localizer.GetText(DecodeString("§\u0093ol|~p@\u0002pR &(3\u001C\u0008\u0007&\u0011åÂøðò×Ù", "Á$ í\u0019iVf¡Ës\u009D"), 0, false);
+        string cancel = Localizer.GetText(DecodeString("²\u0082\u008Arbz5aH^T[)", "³\u0094Dd"), 0, false);
+        string update = Localizer.GetText(DecodeString("5\u000Bñøüô\u008Fçä", "l\u0014D²\u000BPk²Ì"), 0, false);
         string answer;
         if (dataChanges.HasTimingChanges)
         {
           answer = DesktopUi.Dialogs.Ask(
-            Localizer.Translate(DecodeString("", "}\u00A0$¡\u008A;¤Æ¥|)4y"), 0, false),
-            Localizer.Translate(DecodeString("óÇØÙ¯£¿½ñ£\u0089\u009D\u008FjdvJzEXFI+'7\u001E0\u0016\u0018\u0012\u0014âíË÷éÁèÚØ®\u00A0«", ""), 0, false),
+            Localizer.GetText(DecodeString("", "}\u00A0$¡\u008A;¤Æ¥|)4y"), 0, false),
+            Localizer.GetText(DecodeString("óÇØÙ¯£¿½ñ£\u0089\u009D\u008FjdvJzEXFI+'7\u001E0\u0016\u0018\u0012\u0014âíË÷éÁèÚØ®\u00A0«", ""), 0, false),
             new string[] { update, cancel });
         }
         else
         {
           answer = DesktopUi.Dialogs.Ask(
-            Localizer.Translate(DecodeString("", ""), 0, false),
-            Localizer.Translate(DecodeString("m)*+95\r\u000F_=\u001BïùýõÅûÕÔË·¾º´\u0086¡\u0081\u0085\u0089dbp\u007F", "\u0090÷¸÷é\u008D"), 0, false),
+            Localizer.GetText(DecodeString("", ""), 0, false),
+            Localizer.GetText(DecodeString("m)*+95\r\u000F_=\u001BïùýõÅûÕÔË·¾º´\u0086¡\u0081\u0085\u0089dbp\u007F", "\u0090÷¸÷é\u008D"), 0, false),
             new string[] { cancel, thisOccurrence, allOccurrences, followingOccurrences });
         }
         if (answer == cancel)

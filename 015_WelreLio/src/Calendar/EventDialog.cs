@@ -194,12 +194,12 @@ namespace WelreLio.Calendar
 			CalendarEvent calendarEvent = this.brain.FindCalendarEvent(this.eventId).CalendarEvent;
 			if (this.recurrence.IsReadOnly)
 			{
-				string cancel = Localizer.Translate(EventDialog.Decode("OaoVF^\u0019p*", "\u008DYÜIÍ£èø"), 0, false);
+				string cancel = Localizer.GetText(EventDialog.Decode("OaoVF^\u0019p*", "\u008DYÜIÍ£èø"), 0, false);
 				this.isBusy = true;
-				string answer = Ui.Dialogs.Choose(Localizer.Translate(EventDialog.Decode("OKDU[W+)}\u0008\u0004\u000B\u001A\u0004\u000FíåõÜÖÂÀÁ", "T\u0006ùÆ¶\u0083ZeeW"), 0, false), Localizer.Translate(EventDialog.Decode("", "CØ¶zâÞj1"), 0, false), new string[]
+				string answer = Ui.Dialogs.Choose(Localizer.GetText(EventDialog.Decode("OKDU[W+)}\u0008\u0004\u000B\u001A\u0004\u000FíåõÜÖÂÀÁ", "T\u0006ùÆ¶\u0083ZeeW"), 0, false), Localizer.GetText(EventDialog.Decode("", "CØ¶zâÞj1"), 0, false), new string[]
 				{
 					cancel,
-					Localizer.Translate(EventDialog.Decode("þ¶¾¥·±È´\u0091\u0088", "s\u000C×eÉÊØ!\u001DGÄâ"), 0, false)
+					Localizer.GetText(EventDialog.Decode("þ¶¾¥·±È´\u0091\u0088", "s\u000C×eÉÊØ!\u001DGÄâ"), 0, false)
 				});
 				this.isBusy = false;
 				if (answer == cancel)
@@ -212,12 +212,12 @@ namespace WelreLio.Calendar
 			{
 				if (calendarEvent.GetOccurrenceIndex(this.brain.GetSeriesMaster(calendarEvent)) > 0)
 				{
-					string cancel = Localizer.Translate(EventDialog.Decode("", ""), 0, false);
+					string cancel = Localizer.GetText(EventDialog.Decode("", ""), 0, false);
 					this.isBusy = true;
-					string answer = Ui.Dialogs.Choose(Localizer.Translate(EventDialog.Decode("", ""), 0, false), Localizer.Translate(EventDialog.Decode("cW()?3\u000F\rA#\ràêæüòÂÍÀÎ±¯¿»º¯\u0083½\u0095p~pv|C", "\u0093Âáþ¸uN\u009D"), 0, false), new string[]
+					string answer = Ui.Dialogs.Choose(Localizer.GetText(EventDialog.Decode("", ""), 0, false), Localizer.GetText(EventDialog.Decode("cW()?3\u000F\rA#\ràêæüòÂÍÀÎ±¯¿»º¯\u0083½\u0095p~pv|C", "\u0093Âáþ¸uN\u009D"), 0, false), new string[]
 					{
 						cancel,
-						Localizer.Translate(EventDialog.Decode("¶\u008Ew~~v1if", "U§\u0014ã\t\u0008üáÒEö"), 0, false)
+						Localizer.GetText(EventDialog.Decode("¶\u008Ew~~v1if", "U§\u0014ã\t\u0008üáÒEö"), 0, false)
 					});
 					this.isBusy = false;
 					if (answer == cancel)
@@ -324,7 +324,7 @@ namespace WelreLio.Calendar
 				WidthRequest = EventDialog.PickerWidth
 			};
 			dateRow.PackStart(this.startTimePicker);
-			dateRow.PackStart(new PlainLabel(Localizer.Translate(EventDialog.Decode("", "Br\u0082¸U¯tc\u0017·"), 0, false)));
+			dateRow.PackStart(new PlainLabel(Localizer.GetText(EventDialog.Decode("", "Br\u0082¸U¯tc\u0017·"), 0, false)));
 			this.endDatePicker = new DatePicker
 			{
 				WidthRequest = EventDialog.PickerWidth,
@@ -352,9 +352,9 @@ namespace WelreLio.Calendar
 				MarginBottom = 4.0
 			};
 			optionsRow.PackStart(checkRow);
-			this.allDayCheckBox = new StyledCheckBox(Localizer.Translate(EventDialog.Decode("*ìáööÈÆÊ\u0098ü¨§\u0096¸\u0099", "%>GÓÅ"), 0, false));
+			this.allDayCheckBox = new StyledCheckBox(Localizer.GetText(EventDialog.Decode("*ìáööÈÆÊ\u0098ü¨§\u0096¸\u0099", "%>GÓÅ"), 0, false));
 			checkRow.PackStart(this.allDayCheckBox);
-			this.reminderCheckBox = new StyledCheckBox(Localizer.Translate(EventDialog.Decode("âÔ©®¾°\u008E\u0082À§\u0099ib|}EU", ""), 0, false));
+			this.reminderCheckBox = new StyledCheckBox(Localizer.GetText(EventDialog.Decode("âÔ©®¾°\u008E\u0082À§\u0099ib|}EU", ""), 0, false));
 			checkRow.PackStart(this.reminderCheckBox);
 			this.reminderCombo = new DropDownBox
 			{
@@ -377,7 +377,7 @@ namespace WelreLio.Calendar
 					MarginTop = 5.0
 				};
 				int occurrence = calendarEvent.GetOccurrenceIndex(this.brain.GetSeriesMaster(calendarEvent)) + 1;
-				this.occurrenceLabel = new PlainLabel(Localizer.Translate(EventDialog.Decode("ÚüñÆÆØÖÚè\u0099¼²\u0091\u00A0\u0083¥\u009BexfiKGWrH \"'", "\nÔ\u008B$õu\u0099Þ"), new string[]
+				this.occurrenceLabel = new PlainLabel(Localizer.GetText(EventDialog.Decode("ÚüñÆÆØÖÚè\u0099¼²\u0091\u00A0\u0083¥\u009BexfiKGWrH \"'", "\nÔ\u008B$õu\u0099Þ"), new string[]
 				{
 					occurrence.ToString()
 				}));
@@ -392,7 +392,7 @@ namespace WelreLio.Calendar
 				MarginRight = 10.0,
 				MarginTop = 5.0
 			};
-			this.recurrenceButton = new LinkButton(Localizer.Translate(EventDialog.Decode("", ""), 0, false));
+			this.recurrenceButton = new LinkButton(Localizer.GetText(EventDialog.Decode("", ""), 0, false));
 			this.recurrenceButton.Sensitive = this.brain.CanEdit();
 			this.recurrenceButton.Clicked += this.OnRecurrenceButtonClicked;
 			recurrenceRow.PackStart(this.recurrenceButton);
@@ -404,7 +404,7 @@ namespace WelreLio.Calendar
 
 			this.summaryField = new TextField(TextMode.SingleLine, true, false, true)
 			{
-				Placeholder = Localizer.Translate(EventDialog.Decode("HJGTTV((z\u001E\u0014\u000C\u001E\u0003-ðáþûÓÑ", "\nÔfÖ\u0081"), 0, false),
+				Placeholder = Localizer.GetText(EventDialog.Decode("HJGTTV((z\u001E\u0014\u000C\u001E\u0003-ðáþûÓÑ", "\nÔfÖ\u0081"), 0, false),
 				MarginLeft = 10.0,
 				MarginRight = 10.0,
 				MarginTop = 5.0
@@ -419,7 +419,7 @@ namespace WelreLio.Calendar
 
 			this.location = new TextField(TextMode.SingleLine, true, false, true)
 			{
-				Placeholder = Localizer.Translate(EventDialog.Decode("é\u00AD¦·µ\u0089\u0089\u008BÛ°khsmIH@", ""), 0, false),
+				Placeholder = Localizer.GetText(EventDialog.Decode("é\u00AD¦·µ\u0089\u0089\u008BÛ°khsmIH@", ""), 0, false),
 				MarginLeft = 10.0,
 				MarginRight = 10.0,
 				MarginBottom = 5.0
@@ -434,7 +434,7 @@ namespace WelreLio.Calendar
 
 			this.descriptionField = new TextField(TextMode.MultiLine, false, false, true)
 			{
-				Placeholder = Localizer.Translate(EventDialog.Decode("", "\u001FíÀÀm"), 0, false) + EventDialog.Decode("rq", "7î?ì/Ü") + Localizer.Translate(EventDialog.Decode("", ""), 0, false) + EventDialog.Decode("*", ""),
+				Placeholder = Localizer.GetText(EventDialog.Decode("", "\u001FíÀÀm"), 0, false) + EventDialog.Decode("rq", "7î?ì/Ü") + Localizer.GetText(EventDialog.Decode("", ""), 0, false) + EventDialog.Decode("*", ""),
 				MarginLeft = 10.0,
 				MarginRight = 10.0
 			};
@@ -757,15 +757,15 @@ namespace WelreLio.Calendar
 				}
 				else if (existingEvent.IsRecurringInstance)
 				{
-					string onlyThis = Localizer.Translate(EventDialog.Decode("ê¬¡¶¶\u0088\u0086\u008AØ¾mm}}DgAZD\u0010#;*%\u0011\u000B\u001B\u0008", ""), 0, false);
-					string allOccurrences = Localizer.Translate(EventDialog.Decode(";\u001F\u0010áçû÷Å\u0089íÝÝ\u00AD\u00AD´\u0099³\u008A«\u009B\u0097oefqqAhB^,=#", ""), 0, false);
-					string thisAndFollowing = Localizer.Translate(EventDialog.Decode("ñÅÞß\u00AD¡¡³ó§\u0083\u0093\u0097fmNzqpCW|6\" !/", "Ü¦*÷ôÚ\u008BÑdA"), 0, false);
-					string cancel = Localizer.Translate(EventDialog.Decode("", ""), 0, false);
-					string ok = Localizer.Translate(EventDialog.Decode("<ðøçõÏ\u0086àý", "\u0007z¸DáªÁÀzWù\u009FðÊ"), 0, false);
+					string onlyThis = Localizer.GetText(EventDialog.Decode("ê¬¡¶¶\u0088\u0086\u008AØ¾mm}}DgAZD\u0010#;*%\u0011\u000B\u001B\u0008", ""), 0, false);
+					string allOccurrences = Localizer.GetText(EventDialog.Decode(";\u001F\u0010áçû÷Å\u0089íÝÝ\u00AD\u00AD´\u0099³\u008A«\u009B\u0097oefqqAhB^,=#", ""), 0, false);
+					string thisAndFollowing = Localizer.GetText(EventDialog.Decode("ñÅÞß\u00AD¡¡³ó§\u0083\u0093\u0097fmNzqpCW|6\" !/", "Ü¦*÷ôÚ\u008BÑdA"), 0, false);
+					string cancel = Localizer.GetText(EventDialog.Decode("", ""), 0, false);
+					string ok = Localizer.GetText(EventDialog.Decode("<ðøçõÏ\u0086àý", "\u0007z¸DáªÁÀzWù\u009FðÊ"), 0, false);
 					string answer = cancel;
 					if (changes.AffectsRecurrence)
 					{
-						answer = Ui.Dialogs.Choose(Localizer.Translate(EventDialog.Decode("ÞøõúÊÄÚÞì\u009Bµ´«\u0097\u009E\u009A\u0094eLfrpQ", "\u000C;¾\u0084gÒZ$"), 0, false), Localizer.Translate(EventDialog.Decode("", "ÅÆ,0 ¶S\u0096\u0096"), 0, false), new string[]
+						answer = Ui.Dialogs.Choose(Localizer.GetText(EventDialog.Decode("ÞøõúÊÄÚÞì\u009Bµ´«\u0097\u009E\u009A\u0094eLfrpQ", "\u000C;¾\u0084gÒZ$"), 0, false), Localizer.GetText(EventDialog.Decode("", "ÅÆ,0 ¶S\u0096\u0096"), 0, false), new string[]
 						{
 							ok,
 							cancel
@@ -773,7 +773,7 @@ namespace WelreLio.Calendar
 					}
 					else
 					{
-						answer = Ui.Dialogs.Choose(Localizer.Translate(EventDialog.Decode("|F[X(\"<<N5\u000B\u0016\tñøøöøãÛÑÕ¶", ""), 0, false), Localizer.Translate(EventDialog.Decode("", "ç\u008D!{"), 0, false), new string[]
+						answer = Ui.Dialogs.Choose(Localizer.GetText(EventDialog.Decode("|F[X(\"<<N5\u000B\u0016\tñøøöøãÛÑÕ¶", ""), 0, false), Localizer.GetText(EventDialog.Decode("", "ç\u008D!{"), 0, false), new string[]
 						{
 							cancel,
 							onlyThis,

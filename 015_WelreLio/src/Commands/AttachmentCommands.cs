@@ -98,7 +98,7 @@ namespace WelreLio.Commands
                             string legalName = FileNameRules.IllegalCharsToLegalChars(newName, false, true);
                             if (newName != legalName)
                             {
-                                App.Dialogs.ShowMessage(Localizer.Translate(Unscramble("¶\u0098uiFxiAL@P4>`\02\u0010\u000B\u0017\u001D<îìæúÁÝÕÅÍ\u0092\u00AD¡´\u0088\u0086\u0088", ""), 0, false), Localizer.Translate(Unscramble(">àüîßóÐÎÕË©³·û\u0089\u008D\u0099\u0090\u009EeDftnBIE]M5\u001A5)\u000C\0\u001E\u0010", "\"gòýØ¦$ß"), 1, false));
+                                App.Dialogs.ShowMessage(Localizer.GetText(Unscramble("¶\u0098uiFxiAL@P4>`\02\u0010\u000B\u0017\u001D<îìæúÁÝÕÅÍ\u0092\u00AD¡´\u0088\u0086\u0088", ""), 0, false), Localizer.GetText(Unscramble(">àüîßóÐÎÕË©³·û\u0089\u008D\u0099\u0090\u009EeDftnBIE]M5\u001A5)\u000C\0\u001E\u0010", "\"gòýØ¦$ß"), 1, false));
                                 return;
                             }
                         }
@@ -108,8 +108,8 @@ namespace WelreLio.Commands
                             string extension = System.IO.Path.GetExtension(attachment.FileName);
                             if (!string.IsNullOrEmpty(extension) && string.IsNullOrEmpty(System.IO.Path.GetExtension(newName)))
                             {
-                                string keepExtension = Localizer.Translate(Unscramble("ÊòôÐêÆÍ¡¤¦¸¹\u008D\u009Eµ\u0091akar2hOTHz>915\u0011\0\u001F\u0019", ""), 0, false);
-                                if (App.Dialogs.AskQuestion(Localizer.Translate(Unscramble("\u0081¯»\u00AD¡\u0093\u009A\u0094\u009FlfwwTcGTP,-\u007F\n:\u0008\u000C\u0019\u001EÃýäöýÍÁÖÔµ", "m^\u007Fy!ç;0,Å"), 0, false), string.Format(Localizer.Translate(Unscramble(":âäàÚÖÝÑÔÖ¨©½®¥\u0081\u008E\u009A\u0092b\"X\u007FDXjNI!%!0\u000F\t>\u0007\u0013îúå", ""), 0, false), extension), new string[] { keepExtension, Localizer.Translate(Unscramble("", "Æ\rL\u0018Aç"), 0, false) }) == keepExtension)
+                                string keepExtension = Localizer.GetText(Unscramble("ÊòôÐêÆÍ¡¤¦¸¹\u008D\u009Eµ\u0091akar2hOTHz>915\u0011\0\u001F\u0019", ""), 0, false);
+                                if (App.Dialogs.AskQuestion(Localizer.GetText(Unscramble("\u0081¯»\u00AD¡\u0093\u009A\u0094\u009FlfwwTcGTP,-\u007F\n:\u0008\u000C\u0019\u001EÃýäöýÍÁÖÔµ", "m^\u007Fy!ç;0,Å"), 0, false), string.Format(Localizer.GetText(Unscramble(":âäàÚÖÝÑÔÖ¨©½®¥\u0081\u008E\u009A\u0092b\"X\u007FDXjNI!%!0\u000F\t>\u0007\u0013îúå", ""), 0, false), extension), new string[] { keepExtension, Localizer.GetText(Unscramble("", "Æ\rL\u0018Aç"), 0, false) }) == keepExtension)
                                 {
                                     newName += extension;
                                 }
@@ -135,7 +135,7 @@ namespace WelreLio.Commands
 
                         if (((Result<AttachmentRenameResult>)result).HasErrors())
                         {
-                            App.Dialogs.ShowMessage(Localizer.Translate(Unscramble("¯\u0083\u008Aou PnQEClV2!1", "aÙ©\u0006b\nÒ-ê"), 0, false), ((Result<AttachmentRenameResult>)result).Errors[0]);
+                            App.Dialogs.ShowMessage(Localizer.GetText(Unscramble("¯\u0083\u008Aou PnQEClV2!1", "aÙ©\u0006b\nÒ-ê"), 0, false), ((Result<AttachmentRenameResult>)result).Errors[0]);
                             foreach (var watcher in watchers)
                             {
                                 watcher.Restore(attachment.FullPath);
@@ -255,7 +255,7 @@ namespace WelreLio.Commands
             }
             else
             {
-                App.Dialogs.ShowMessage(Localizer.Translate(Unscramble("Ûø×ØÓÞ¥é\u008F¡¨\u0082\u0089\u0099\u0095eiz;ZJFTvP2\u000B;.\u000C\r", "\u00A0ZSHn\u0089)iÜ"), 0, false), Localizer.Translate(Unscramble("", "?\u001D{?\u009Eôq"), 1, false));
+                App.Dialogs.ShowMessage(Localizer.GetText(Unscramble("Ûø×ØÓÞ¥é\u008F¡¨\u0082\u0089\u0099\u0095eiz;ZJFTvP2\u000B;.\u000C\r", "\u00A0ZSHn\u0089)iÜ"), 0, false), Localizer.GetText(Unscramble("", "?\u001D{?\u009Eôq"), 1, false));
             }
         }
 

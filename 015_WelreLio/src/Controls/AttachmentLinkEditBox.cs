@@ -40,7 +40,7 @@ public class AttachmentLinkEditBox : Canvas
 	{
 		return new CommandButton(svg, null)
 		{
-			TooltipText = Localizer.Translate(tooltip, 0, false),
+			TooltipText = Localizer.GetText(tooltip, 0, false),
 			WidthRequest = 24,
 			HeightRequest = 24,
 			VerticalPlacement = WidgetPlacement.Center

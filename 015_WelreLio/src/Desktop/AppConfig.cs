@@ -286,7 +286,7 @@ namespace WelreLio.Desktop
         {
             Xwt.Application.Invoke(() =>
             {
-                if (args.Title == Localizer.Get(Unscramble("", "8¿\u0085B¸0×êwG"), 0, false))
+                if (args.Title == Localizer.GetText(Unscramble("", "8¿\u0085B¸0×êwG"), 0, false))
                 {
                     ShowAccountWindow(args.Message, false);
                     return;
@@ -355,9 +355,9 @@ namespace WelreLio.Desktop
         {
             if (_BackgroundWork.IsBusy())
             {
-                string quit = Localizer.Get(Unscramble("", ""), 0, false);
+                string quit = Localizer.GetText(Unscramble("", ""), 0, false);
                 string description = _BackgroundWork.GetDescription();
-                if (_Dialogs.Ask(Localizer.Get(Unscramble("", "çD:}\u0093"), 0, false), string.Format(Localizer.Get(Unscramble("\u0090²\u0083\u0085\u009F\u0090ÐV\u007F{xGZC{W#)4/\0\u001A\u000BX-öäÿéÔ", "{g'Ê8ù"), 0, false), description), new string[] { quit, Localizer.Get(Unscramble("", "f¥9\u0081¾t\u0019"), 0, false) }) != quit)
+                if (_Dialogs.Ask(Localizer.GetText(Unscramble("", "çD:}\u0093"), 0, false), string.Format(Localizer.GetText(Unscramble("\u0090²\u0083\u0085\u009F\u0090ÐV\u007F{xGZC{W#)4/\0\u001A\u000BX-öäÿéÔ", "{g'Ê8ù"), 0, false), description), new string[] { quit, Localizer.GetText(Unscramble("", "f¥9\u0081¾t\u0019"), 0, false) }) != quit)
                 {
                     return false;
                 }
@@ -478,7 +478,7 @@ namespace WelreLio.Desktop
                 if (requiredVersion != null && requiredVersion > currentVersion && !IsDevelopmentBuild)
                 {
                     _logger.LogError(LogMessage.Format(Unscramble("", "çw\u008Cí>\u000EAæ¢p1¦òÕ") + string.Format("{0}", requiredVersion) + Unscramble("¡¶ËÁÙÁÐ¯©î", "") + string.Format("{0}", currentVersion)));
-                    _Dialogs.Ask(Localizer.Get(Unscramble("WkRH\\\u001Bq*$85*\u000B;\u0011\tñàÿùÌÀÝÆÓ³\u00AD«", "Õd)®\u0012÷¿¾"), new string[] { requiredVersion.ToString() }), Localizer.Get(Unscramble("ÃÿæôÐ\u0087ýÞÐ¬¡¦··\u008D\u009D\u0085\u0094jbA\u007FP]FDX ", "\u001C^ß,{\u001A¤¼,"), 1, new string[] { currentVersion.ToString(), requiredVersion.ToString() }), new string[] { Localizer.Get(Unscramble("l@H7%?v\u0010-", "H\u0014\u0003Î«ðuRsJ"), 0, false) });
+                    _Dialogs.Ask(Localizer.GetText(Unscramble("WkRH\\\u001Bq*$85*\u000B;\u0011\tñàÿùÌÀÝÆÓ³\u00AD«", "Õd)®\u0012÷¿¾"), new string[] { requiredVersion.ToString() }), Localizer.GetText(Unscramble("ÃÿæôÐ\u0087ýÞÐ¬¡¦··\u008D\u009D\u0085\u0094jbA\u007FP]FDX ", "\u001C^ß,{\u001A¤¼,"), 1, new string[] { currentVersion.ToString(), requiredVersion.ToString() }), new string[] { Localizer.GetText(Unscramble("l@H7%?v\u0010-", "H\u0014\u0003Î«ðuRsJ"), 0, false) });
                     Exit(false, true, false, false, false);
                     return;
                 }
@@ -489,8 +489,8 @@ namespace WelreLio.Desktop
                 if (expectedVersion != null && expectedVersion != currentVersion)
                 {
                     _logger.LogError(LogMessage.Format(Unscramble("\u0090¨¯\u008A\u0084\u0097\u009Awc~v?QLG\u001B(<##~\u0010\u001C\u0017\u001Bõíë¶ÿÑß\u0092Ý©¡¨°®\u0086\u0084\u0085Øvb|fuLD\u0011\\Z2(7/\u0007\rP\u0002\u000Eêâ³èÄÛÛ×Ï°åò\u0095\u0081\u0094\u009AÕ\u008AayapOI\u000E@L'+%=;F\u0019\u001BA¢", "\u0092æÌ\u008BQ¦³UÕ\u0016\u000Bã½") + string.Format("{0}", expectedVersion) + Unscramble("6?eXFI''$w(\0\u001E\0\u0013îæµ¶", "") + string.Format("{0}", currentVersion)));
-                    string download = Localizer.Get(Unscramble("", "æ\u0090jáë\u0084¾"), 0, false);
-                    if (_Dialogs.Ask(Localizer.Get(Unscramble("", "J\u000Cg\u0004^y!Ý¥"), 0, false), Localizer.Get(Unscramble("\u001B\u0017\u001E\u001C\u0008¯ÎîÿñÁÏæÖ\u0095·ª´¨\u0086¾\u009E¶epXpnPC^V", "3VL\u0088&Óõ\u0087"), 1, false), new string[] { download, Localizer.Get(Unscramble("", "ò3Òd\u0099¤\u0008y"), 0, false) }) == download)
+                    string download = Localizer.GetText(Unscramble("", "æ\u0090jáë\u0084¾"), 0, false);
+                    if (_Dialogs.Ask(Localizer.GetText(Unscramble("", "J\u000Cg\u0004^y!Ý¥"), 0, false), Localizer.GetText(Unscramble("\u001B\u0017\u001E\u001C\u0008¯ÎîÿñÁÏæÖ\u0095·ª´¨\u0086¾\u009E¶epXpnPC^V", "3VL\u0088&Óõ\u0087"), 1, false), new string[] { download, Localizer.GetText(Unscramble("", "ò3Òd\u0099¤\u0008y"), 0, false) }) == download)
                     {
                         Xwt.Application.ExecuteOnApplicationThread(() =>
                         {
@@ -515,7 +515,7 @@ namespace WelreLio.Desktop
                 _logger.LogInfo(LogMessage.Format(Unscramble("", "ÚF9\u0088À") + string.Format("{0}", _Settings.UseSoftwareRendering)));
                 if (_AppInfo.IsUnsupportedOs)
                 {
-                    _Dialogs.ShowMessage(Localizer.Get(Unscramble("3\u000Föäà·õÉÝÀÌ³¥£¬º\u0082¢\u0084\u009EqkeqqA~MH6,=", "\u009EÚ\u001FÝ|"), 0, false), Localizer.Get(Unscramble("\u0089¡¨\u008E\u009AÁ£\u0093vycjNZ[SY\u000B;7+\u0001\u0013\u0007\u001B\u001BÐóâìúË", "Á2V\u0082¨EJ)ÝÃ"), 1, new string[] { AppUtils.OsVersion }));
+                    _Dialogs.ShowMessage(Localizer.GetText(Unscramble("3\u000Föäà·õÉÝÀÌ³¥£¬º\u0082¢\u0084\u009EqkeqqA~MH6,=", "\u009EÚ\u001FÝ|"), 0, false), Localizer.GetText(Unscramble("\u0089¡¨\u008E\u009AÁ£\u0093vycjNZ[SY\u000B;7+\u0001\u0013\u0007\u001B\u001BÐóâìúË", "Á2V\u0082¨EJ)ÝÃ"), 1, new string[] { AppUtils.OsVersion }));
                     _logger.LogWarning(LogMessage.Format(Unscramble("|w®¡¸³\u008A\u008D\u0084\u009F\u0096éàûòõÌÇÞÑ) ;25\u000C\u0007\u001E\u0011hcz}tOFYP«\u0082ÚØÎñûâö\u0092\u0093\u008B\u0091ü¬º´ªASG[[\u0003yhkk\u0003\0t\u001F'=54*ÀÈ\u0099", "\u0005oS®\u0019æò") + AppUtils.OsVersion + Unscramble("ßöÉÀÛÒ*-$?6\t\0\u001B\u0012\u0015lg~qHCZ]T¯¦¹°\u008B\u0082\u0085\u009C\u0097îáøóê", "")));
                 }
                 if (AppInfo.IsWindows && _NativeUtilities.IsRunningUnderEmulation())
@@ -553,7 +553,7 @@ namespace WelreLio.Desktop
                 _logger.LogInfo(LogMessage.Format(Unscramble("", "v)\u009Bæx")));
 
                 bool signedIn = resolver.Resolve<CloudService>().IsSignedIn();
-                string status = signedIn ? Localizer.Get(Unscramble("ÞÿÒÛÎÑØê\u0099§·\u008E\u008E\u0080\u0092±ml`xTNA[", ""), 0, false) : Localizer.Get(Unscramble("(\u001A\u001Bíçè¸ÜÆÄÇÍî\u008E\u00A0¼¨\u008A\u008B\u009D\u0091zn`r", "\u007FÜü\u0013áõ¯\u0002CD<¹ûüáË"), 0, false);
+                string status = signedIn ? Localizer.GetText(Unscramble("ÞÿÒÛÎÑØê\u0099§·\u008E\u008E\u0080\u0092±ml`xTNA[", ""), 0, false) : Localizer.GetText(Unscramble("(\u001A\u001Bíçè¸ÜÆÄÇÍî\u008E\u00A0¼¨\u008A\u008B\u009D\u0091zn`r", "\u007FÜü\u0013áõ¯\u0002CD<¹ûüáË"), 0, false);
                 splash = new SplashWindow(_taggedServiceExpirationInfo, _Settings.AccountMessage, true, status, !signedIn);
                 splash.Show();
                 _logger.LogInfo(LogMessage.Format(Unscramble("^`zP]YYYe\u0001:=\u0013\t\u001B\u0013-åùæ¨", "4Â$ñ\u008Fæ·j")));
@@ -593,15 +593,15 @@ namespace WelreLio.Desktop
                     if (missing.Count == _BrainManager.LocalBrains.Count)
                     {
                         _logger.LogError(LogMessage.Format(Unscramble("wxa.&:8\u0017K\u0011\u0011åäåµïÖÇÜÙÍ¿÷ô\u0098\u008D\u009C\u009C\u0093\u0090!y4}KGT\u0017_+5s,\0\u0004\u0006\u0012]æùóðÎ\u008AÊ×\u009C¥£½½ÿ\u008F\u0083Ô\u00803w?8^UF]U%i$?;E\u0019\0\u001Fó¨ûù½×ÎÞÜ£³î¡´\u0086Ê³\u008Aan`f<OERYK/\":uLG", ""), GetDataFolder()));
-                        string choice = _Dialogs.Ask(Localizer.Get(Unscramble("lG]*$\"\u001E0\n\t\u0011\tÁáõôõ\u008BøÚÎ\u00AD\u00AD", "3¢\u0010H\\î:åK"), 0, false), Localizer.Get(Unscramble("\u001B\u0012\u0006\u0007\u001B\u000FÅåýüúÔîÜÞ¡¢þ\u0092°\u0091\u0085\u0081\u009FDf|s{WaZI2!!1", "¬À\u0094WØ¥¶è"), new string[] { GetDataFolder() }), new string[] { Localizer.Get(Unscramble("", "[ÚP;,"), 0, false), Localizer.Get(Unscramble("", "\u0010×\u000C¸¨G\u001FÍ"), 0, false) });
-                        if (choice == Localizer.Get(Unscramble("\u0008#96\u0008\u001E2\u0014îíõåÝÍÉÐÑï\u009Bªº¸\u0087\u009F°\u008B`aae[KGV\\2", ""), 0, false))
+                        string choice = _Dialogs.Ask(Localizer.GetText(Unscramble("lG]*$\"\u001E0\n\t\u0011\tÁáõôõ\u008BøÚÎ\u00AD\u00AD", "3¢\u0010H\\î:åK"), 0, false), Localizer.GetText(Unscramble("\u001B\u0012\u0006\u0007\u001B\u000FÅåýüúÔîÜÞ¡¢þ\u0092°\u0091\u0085\u0081\u009FDf|s{WaZI2!!1", "¬À\u0094WØ¥¶è"), new string[] { GetDataFolder() }), new string[] { Localizer.GetText(Unscramble("", "[ÚP;,"), 0, false), Localizer.GetText(Unscramble("", "\u0010×\u000C¸¨G\u001FÍ"), 0, false) });
+                        if (choice == Localizer.GetText(Unscramble("\u0008#96\u0008\u001E2\u0014îíõåÝÍÉÐÑï\u009Bªº¸\u0087\u009F°\u008B`aae[KGV\\2", ""), 0, false))
                         {
-                            SelectFolderDialog dialog = new SelectFolderDialog(Localizer.Get(Unscramble("ÈúûÍÇÈ\u0098í¶®´¼\u0092\u0082\u0080\u0096\u0099w%A|LBMA~1+86, \u0002\u0018\u001FçûÔþÿÉÃÔî¨¼£³", "\u0007ÆõÈ?T\u001AÀÔ"), 0, false));
+                            SelectFolderDialog dialog = new SelectFolderDialog(Localizer.GetText(Unscramble("ÈúûÍÇÈ\u0098í¶®´¼\u0092\u0082\u0080\u0096\u0099w%A|LBMA~1+86, \u0002\u0018\u001FçûÔþÿÉÃÔî¨¼£³", "\u0007ÆõÈ?T\u001AÀÔ"), 0, false));
                             if (!dialog.Run(BrainWindow.ActiveWindow))
                                 return;
                             await MoveDataFolder(dialog.Folder, true);
                         }
-                        else if (choice == Localizer.Get(Unscramble("", ""), 0, false))
+                        else if (choice == Localizer.GetText(Unscramble("", ""), 0, false))
                         {
                             Exit(true, true, true, true, false);
                         }
@@ -609,7 +609,7 @@ namespace WelreLio.Desktop
                     else
                     {
                         _logger.LogError(LogMessage.Format(Unscramble(")6[äàüòí\u0085ÏÛß¢£ï¥¨\u0089\u0086\u0093\u008Bx2/m-Y\u000B]L4g!3|\u0018[\u000CX\u001Dôìýõ\u0082ÍÒ\u0097Ø¬\u00A0¶©Á\u0089\u009D\u0093Ýhe`iHFH\u0016R6k<6\u0014G\u0018\u0014\u0010êî¿", "\u009CN×ª\u0098ø"), missing.Count, _BrainManager.LocalBrains.Count));
-                        _Dialogs.ShowMessage(Localizer.Get(Unscramble("¶\u0089bc\u007FkYIAP^0\n82=\u000EB'\u0013õäê", "âºvàì\u007F\u0090³\u00A0Z\u0012b)óËø"), 0, false), Localizer.Get(Unscramble("ÂõïüòÐìÞÔÛ£¿\u0097³\u0087\u008A\u009BÙ½ixx\u007FL]v^P!\u00082.\0.\0\u001A\u0019áùá", "\u001B¢\u0017«Ð\u0093"), new string[] { string.Join(Unscramble("v®ª", "IâaîOÍ"), missing) }), new string[] { Localizer.Get(Unscramble("", "êIf<·_\u0083÷N\u008Fp"), 0, false) });
+                        _Dialogs.ShowMessage(Localizer.GetText(Unscramble("¶\u0089bc\u007FkYIAP^0\n82=\u000EB'\u0013õäê", "âºvàì\u007F\u0090³\u00A0Z\u0012b)óËø"), 0, false), Localizer.GetText(Unscramble("ÂõïüòÐìÞÔÛ£¿\u0097³\u0087\u008A\u009BÙ½ixx\u007FL]v^P!\u00082.\0.\0\u001A\u0019áùá", "\u001B¢\u0017«Ð\u0093"), new string[] { string.Join(Unscramble("v®ª", "IâaîOÍ"), missing) }), new string[] { Localizer.GetText(Unscramble("", "êIf<·_\u0083÷N\u008Fp"), 0, false) });
                     }
                 }
 
@@ -667,8 +667,8 @@ namespace WelreLio.Desktop
                     bool apply = true;
                     if (!excluded)
                     {
-                        string yes = Localizer.Get(Unscramble("\u001B\u000B\r\u0011\u0016äÌæåüÆÇ×ê¥¦¼¶´Í¯\u009F\u0099bkkFyBXRP", ""), 0, false);
-                        apply = _Dialogs.Ask(Localizer.Get(Unscramble("ÏÿùýÊÈðÒ±¨²»»¶\u0089\u0092\u0088aa>CwQ@V", "k\u00973TùÄ7>"), 0, false), Localizer.Get(Unscramble("\u001B\u000B\r\u0011\u0016äÌæåüÆÇ×ê¥¦¼¶´Í§\u0094\u008Bsfip", "_\u0003î\ri¯Ïe\u0090cU"), 0, false), new string[] { Localizer.Get(Unscramble("\u00AD\u0081\u0097\u009FiiWsRIMZX\u0017.3+\u0003\u000F@1\u0015ðëóôúõÈÕÉ¡¡", "¼Ü4\u001B!"), 0, false), yes }) == yes;
+                        string yes = Localizer.GetText(Unscramble("\u001B\u000B\r\u0011\u0016äÌæåüÆÇ×ê¥¦¼¶´Í¯\u009F\u0099bkkFyBXRP", ""), 0, false);
+                        apply = _Dialogs.Ask(Localizer.GetText(Unscramble("ÏÿùýÊÈðÒ±¨²»»¶\u0089\u0092\u0088aa>CwQ@V", "k\u00973TùÄ7>"), 0, false), Localizer.GetText(Unscramble("\u001B\u000B\r\u0011\u0016äÌæåüÆÇ×ê¥¦¼¶´Í§\u0094\u008Bsfip", "_\u0003î\ri¯Ïe\u0090cU"), 0, false), new string[] { Localizer.GetText(Unscramble("\u00AD\u0081\u0097\u009FiiWsRIMZX\u0017.3+\u0003\u000F@1\u0015ðëóôúõÈÕÉ¡¡", "¼Ü4\u001B!"), 0, false), yes }) == yes;
                     }
                     if (apply)
                     {
@@ -699,7 +699,7 @@ namespace WelreLio.Desktop
                     splash.Dismiss();
                     if (Expired)
                     {
-                        _Dialogs.ShowMessage(Localizer.Get(Unscramble("ÔÅÔÝÔÛ¦ä\u0093½«\u0087¨\u008C\u008Bjxt|", ""), 0, false), Localizer.Get(Unscramble("àÑÈ±¨·²ð§\u0089\u0087\u009BGq`~l@H", "ö\u001D¯é\"¤"), 1, false), new string[] { Localizer.Get(Unscramble("XT\\[YSj\u0004\u0019", ""), 0, false) });
+                        _Dialogs.ShowMessage(Localizer.GetText(Unscramble("ÔÅÔÝÔÛ¦ä\u0093½«\u0087¨\u008C\u008Bjxt|", ""), 0, false), Localizer.GetText(Unscramble("àÑÈ±¨·²ð§\u0089\u0087\u009BGq`~l@H", "ö\u001D¯é\"¤"), 1, false), new string[] { Localizer.GetText(Unscramble("XT\\[YSj\u0004\u0019", ""), 0, false) });
                         AppUtils.OpenUrl(Unscramble("", "årãÇU\u00A0"), true);
                         Exit(false, true, false, true, false);
                     }
@@ -721,7 +721,7 @@ namespace WelreLio.Desktop
                 {
                     _logger.LogError(LogMessage.Format(Unscramble("õÛ¨¤ª²ý\u0090\u0084Ò\u0098bkjen\u0004", "\u0010=#C") + GetDataFolder() + Unscramble("\u000E\u0007kM_&:%10\u0008WT", "#&åðn") + string.Format("{0}", ex)));
                     string messageKey = AppInfo.IsMac ? Unscramble("\u0082¼§³\u0091Ä·\u0099ikkqHLkR[Z5>\u0016)\u0003\0\u001E\u00048êà÷ÿÓåÎÕ", "") : Unscramble("", "NK\u0007´q5=");
-                    _Dialogs.ShowMessage(Localizer.Get(Unscramble("x69=+N\"\u001C\u0007\u0013ñÞøìóÃ", "#àPèÚ\u0006Åvøe"), 0, false), Localizer.Get(messageKey, new string[] { GetDataFolder() }));
+                    _Dialogs.ShowMessage(Localizer.GetText(Unscramble("x69=+N\"\u001C\u0007\u0013ñÞøìóÃ", "#àPèÚ\u0006Åvøe"), 0, false), Localizer.GetText(messageKey, new string[] { GetDataFolder() }));
                     Xwt.Application.Exit();
                     return;
                 }
@@ -978,7 +978,7 @@ namespace WelreLio.Desktop
                 showingBrainChooser = true;
                 new BrainChooserWindow(_BrainManager.GetAccounts().First(x => x.EntityId == brain.AccountId), brain.Name)
                 {
-                    Prompt = Localizer.Get(Unscramble("^HICYZj\u0007=>\t\t@9\u0013äãÿÊú×ØÝÉ§\u00AD", "éÔtæOC."), 0, false)
+                    Prompt = Localizer.GetText(Unscramble("^HICYZj\u0007=>\t\t@9\u0013äãÿÊú×ØÝÉ§\u00AD", "éÔtæOC."), 0, false)
                 }.RunModal(BrainWindow.ActiveWindow);
                 showingBrainChooser = false;
             }
@@ -993,16 +993,16 @@ namespace WelreLio.Desktop
             if (newFolder.Length > MaxDataFolderLength)
             {
                 _logger.LogWarning(LogMessage.Format(string.Concat(Unscramble("QxNIAA\u001C \"068\u0003M6\tãàþä¾áÅÁß¢¼\u00A0¤¤ÊËÕ", "éÞÛm\u0081\u000Fv£à"), newFolder, Unscramble("ÌÒ\u0090r({yr\u0004G]W'i", "FëmL\u0014Å*\u008E)Ü\u0093ÃS"))));
-                _Dialogs.ShowMessage(Localizer.Get(Unscramble("", ""), 0, false), Localizer.Get(Unscramble("", "rLÌM÷%×b2yç"), new string[] { MaxDataFolderLength.ToString() }), new string[] { Localizer.Get(Unscramble("", "g!}\u008AO8Õ\u0004"), 0, false) });
+                _Dialogs.ShowMessage(Localizer.GetText(Unscramble("", ""), 0, false), Localizer.GetText(Unscramble("", "rLÌM÷%×b2yç"), new string[] { MaxDataFolderLength.ToString() }), new string[] { Localizer.GetText(Unscramble("", "g!}\u008AO8Õ\u0004"), 0, false) });
                 return;
             }
             if (_Container.Get<INativeClientUtilities>().IsInCloudSyncFolder(newFolder))
             {
                 _logger.LogWarning(LogMessage.Format(string.Concat(Unscramble("&\u000Bùîàò¼×Å\u0091Û×§£³¾Â«\u0082\u0096\u0097h~4_K[UTJ*>*tAO", "þVÃYó&üèªÇ¸@"), newFolder, Unscramble("«³éÄÍÂÅ\u009D°¤ò»\u0085Ç\u008FÕ\u0092a\u007FevRL\u000EYS +%10\u0008C", "T´G<â8!Q(>Î"))));
-                if (_Dialogs.Ask(Localizer.Get(Unscramble("«\u0088\u0087\u0088bmt6\\GCZT6\n860\u0002\t1\u0008àááåÙÍÙ×Ú´¨¼¬", "ì¶\u008E´\u009A\u00AD"), 0, false), Localizer.Get(Unscramble("", "÷¨\u0092 Öw¨"), 0, false), new string[] { Localizer.Get(Unscramble("3\r\u000BòâúµáÈÞÔÛ©", ""), 0, false), Localizer.Get(Unscramble("", "\u0011Ð[\u008F¬ªbF½\t¿ûî["), 0, false) }) == Localizer.Get(Unscramble("pL43!;r \u000B\u001F\u001B\u001Aê", ""), 0, false))
+                if (_Dialogs.Ask(Localizer.GetText(Unscramble("«\u0088\u0087\u0088bmt6\\GCZT6\n860\u0002\t1\u0008àááåÙÍÙ×Ú´¨¼¬", "ì¶\u008E´\u009A\u00AD"), 0, false), Localizer.GetText(Unscramble("", "÷¨\u0092 Öw¨"), 0, false), new string[] { Localizer.GetText(Unscramble("3\r\u000BòâúµáÈÞÔÛ©", ""), 0, false), Localizer.GetText(Unscramble("", "\u0011Ð[\u008F¬ªbF½\t¿ûî["), 0, false) }) == Localizer.GetText(Unscramble("pL43!;r \u000B\u001F\u001B\u001Aê", ""), 0, false))
                     return;
                 CloudFolderWarningDialog warning = new CloudFolderWarningDialog();
-                if (warning.RunModal(BrainWindow.ActiveWindow) != Localizer.Get(Unscramble("\u000C (\u0017\u0005\u001FV0ðèæéËÍÕ", "ü:AÕs\u0014"), 0, false))
+                if (warning.RunModal(BrainWindow.ActiveWindow) != Localizer.GetText(Unscramble("\u000C (\u0017\u0005\u001FV0ðèæéËÍÕ", "ü:AÕs\u0014"), 0, false))
                     return;
                 _logger.LogWarning(LogMessage.Format(string.Concat(Unscramble("\u009D¯\u0085\u0095\u009C\u009A\u0098a+`|CHCXY-.0,6\t\u0003T\u0015íý°ãñ\u0085ÜÁÕ¢\u00ADª²ý\u0085\u0085\u0096Ùh{/eiEYF\u00194(n /\u0006JV", "\u0097\nZÖÀ"), newFolder, Unscramble("¶¸ûÃÞÄÒ¶¬ð¾ªÅ\u008E\u0096\u0093ln0v>KIGM.:$v1\u000B\u0008\u0013\réèà»", ""))));
             }
@@ -1019,7 +1019,7 @@ namespace WelreLio.Desktop
                     if (!fromStartup && _BrainManager.LocalBrains.Count > 0)
                     {
                         _logger.LogWarning(LogMessage.Format(Unscramble("\u0097º\u008C\u0087\u009F\u0083ÞeeuuEL\u0010uL$%=)A,\u0006\u0004\u0018çÿýëÙ\u0089\u008EáÔ¦¸´ø¾\u0094\u0088Ô¹qkxvl\u0006O[O*i99~\u0011\u0004\u0016Zîäë¶ûËÇÖÜ²ç¯»¸Ã\u009E\u0099\u009D ikb<EE]\\Z4ct\u000C\u0007I\u0013\u0016\u0010ëãçºÌÍÝÑØä¿º¼\u0093\u0082Î\u0081\u008Bk+vpRBMAS1#4+q", "\u000C\\J\"")));
-                        _Dialogs.ShowMessage(Localizer.Get(Unscramble("", "UHÔ'Åè\u0080û¤"), 0, false), Localizer.Get(Unscramble("InajA@K\u001B\u007F\"$?7+/\0\u0004\u0014ðýÇþêÍàÜÙ\u00A0¤\u008D¤¼\u008D\u0085\u0081", "\u008Aäj*="), 0, false), new string[] { Localizer.Get(Unscramble("_Q_FV.i\u0001\u001E", "ÕL!Ùw\u0084®UÐWö\r"), 0, false) });
+                        _Dialogs.ShowMessage(Localizer.GetText(Unscramble("", "UHÔ'Åè\u0080û¤"), 0, false), Localizer.GetText(Unscramble("InajA@K\u001B\u007F\"$?7+/\0\u0004\u0014ðýÇþêÍàÜÙ\u00A0¤\u008D¤¼\u008D\u0085\u0081", "\u008Aäj*="), 0, false), new string[] { Localizer.GetText(Unscramble("_Q_FV.i\u0001\u001E", "ÕL!Ùw\u0084®UÐWö\r"), 0, false) });
                         return;
                     }
                     _logger.LogInfo(LogMessage.Format(Unscramble("ÿÚÜà¨¼¼»\u008A\u0084\u0090\u0094 E|tuMY\u0011^P*)1)B\0\u0003W\u001Bèüçã\u008F\u0088ûÞØä¥·®À\u0094\u008B\u0099\u0099g\u007Fw}\0e\\TU-9q>0\n\t\u0011\t¢àã·öÄß\u0093É®¥ªö\u009F\u0096\u008A\u009B\u0097!aaprVJ_M)( u(\u000B\u000B\u0005X\u0008ïáø»ÀÌ\u0090ÂÍ\u00A0¨ý", "\u00922çþõ\u0080ñ\t¶uÓ")));
@@ -1030,31 +1030,31 @@ namespace WelreLio.Desktop
                     _logger.LogWarning(LogMessage.Format(string.Concat(Unscramble("", ""), newFolder, Unscramble("", "{\u00ADê\u009B\txÅ0°\u0085d"))));
                     if (_BrainManager.LocalBrains.Count > 0)
                     {
-                        _Dialogs.ShowMessage(Localizer.Get(Unscramble("øÙ°¹°¿ºÈ®\u0095\u0095mee[wGCS^\0;1>0\u0016(\u001A\u0008äëûùïÝ", "k»¿Î"), 0, false), Localizer.Get(Unscramble("t%4=4;\u0006D<\u0017\tïãóÞÚÀÃÃ×««\u0091¨\u0080\u0081\u0081\u0085¯`}fsSM\\sP4?+\u001D\t\u0015\u000B\u0016\u0008ìøè", "~Irþy\u0016[e$h"), 0, false), new string[] { Localizer.Get(Unscramble("ÜÐØÇÕ¯æ\u0080\u009D", "\u0018@\u0082Ã*4¬ºiÏaf"), 0, false) });
+                        _Dialogs.ShowMessage(Localizer.GetText(Unscramble("øÙ°¹°¿ºÈ®\u0095\u0095mee[wGCS^\0;1>0\u0016(\u001A\u0008äëûùïÝ", "k»¿Î"), 0, false), Localizer.GetText(Unscramble("t%4=4;\u0006D<\u0017\tïãóÞÚÀÃÃ×««\u0091¨\u0080\u0081\u0081\u0085¯`}fsSM\\sP4?+\u001D\t\u0015\u000B\u0016\u0008ìøè", "~Irþy\u0016[e$h"), 0, false), new string[] { Localizer.GetText(Unscramble("ÜÐØÇÕ¯æ\u0080\u009D", "\u0018@\u0082Ã*4¬ºiÏaf"), 0, false) });
                         return;
                     }
-                    _Dialogs.ShowMessage(Localizer.Get(Unscramble("", "Úº\u009Fr\ngÑ"), 0, false), Localizer.Get(Unscramble("íÂÝÆÝ¤¯ÿ\u009D§\u008F\u009E\u0080\u0092mmWqsC}F^4,>#7\u000B\u000B0\u0012àæèó", "!\u0003H4\r¿Wê"), 0, false), new string[] { Localizer.Get(Unscramble("", "×Î·ý\u008BÜv/5U´"), 0, false) });
+                    _Dialogs.ShowMessage(Localizer.GetText(Unscramble("", "Úº\u009Fr\ngÑ"), 0, false), Localizer.GetText(Unscramble("íÂÝÆÝ¤¯ÿ\u009D§\u008F\u009E\u0080\u0092mmWqsC}F^4,>#7\u000B\u000B0\u0012àæèó", "!\u0003H4\r¿Wê"), 0, false), new string[] { Localizer.GetText(Unscramble("", "×Î·ý\u008BÜv/5U´"), 0, false) });
                     return;
                 }
             }
 
-            string title = Localizer.Get(Unscramble("", "Iæ\u009BË·hh\u0097"), 0, false);
-            string details = Localizer.Get(Unscramble("èÚÛ\u00AD§¨ø\u009E\u008C\u008A\u009C\u009EdJ}wtJXvP2\"-!3\u0011\u0013_?\u001AèèæúÎàÞÑÑ", ":bÐ?ÒÏ¤$9\u0003\u0092\u008Bº"), new string[] { GetDataFolder(), newFolder });
-            string moveText = Localizer.Get(Unscramble("{/,84\u0005G3\u001F\u001FëëöØÓÉÆØÎ\u0080¢\u00A0¼\u0083\u0093\u0081\u0087\u0085*F}oIII|R%%", ""), 0, false);
-            string switchText = Localizer.Get(Unscramble("", "x\"Ý`¶"), 0, false);
+            string title = Localizer.GetText(Unscramble("", "Iæ\u009BË·hh\u0097"), 0, false);
+            string details = Localizer.GetText(Unscramble("èÚÛ\u00AD§¨ø\u009E\u008C\u008A\u009C\u009EdJ}wtJXvP2\"-!3\u0011\u0013_?\u001AèèæúÎàÞÑÑ", ":bÐ?ÒÏ¤$9\u0003\u0092\u008Bº"), new string[] { GetDataFolder(), newFolder });
+            string moveText = Localizer.GetText(Unscramble("{/,84\u0005G3\u001F\u001FëëöØÓÉÆØÎ\u0080¢\u00A0¼\u0083\u0093\u0081\u0087\u0085*F}oIII|R%%", ""), 0, false);
+            string switchText = Localizer.GetText(Unscramble("", "x\"Ý`¶"), 0, false);
             string message;
             string confirm;
             if (moveData)
             {
                 message = string.Concat(moveText, Unscramble("=4", ""), details);
-                confirm = Localizer.Get(Unscramble("z,-?5\u0006F,\u001E\u001Cêì÷ÛÒÆÇÛÏ\u0087££½¼\u0092\u0082\u0086\u0082-G~nz", "3Ä¥\u00A0?@»s"), 0, false);
+                confirm = Localizer.GetText(Unscramble("z,-?5\u0006F,\u001E\u001Cêì÷ÛÒÆÇÛÏ\u0087££½¼\u0092\u0082\u0086\u0082-G~nz", "3Ä¥\u00A0?@»s"), 0, false);
             }
             else
             {
                 message = string.Concat(switchText, Unscramble("=4", "Ì¡xP4úÖ\u001DðÇ"), details);
-                confirm = Localizer.Get(Unscramble("", ""), 0, false);
+                confirm = Localizer.GetText(Unscramble("", ""), 0, false);
             }
-            if (_Dialogs.Ask(title, message, new string[] { confirm, Localizer.Get(Unscramble("\u0001?%,0\u0008C7\u001Aìêõû", ""), 0, false) }) != confirm)
+            if (_Dialogs.Ask(title, message, new string[] { confirm, Localizer.GetText(Unscramble("\u0001?%,0\u0008C7\u001Aìêõû", ""), 0, false) }) != confirm)
                 return;
 
             IEnumerable<string> entries = Directory.EnumerateFileSystemEntries(oldFolder, Unscramble("~", "öWj\u009Bc\u008F3¦Ê"), SearchOption.TopDirectoryOnly).Where(entry =>
@@ -1070,7 +1070,7 @@ namespace WelreLio.Desktop
             {
                 Directory.Delete(newFolder);
                 BrainWindow.CloseAll(true);
-                DataMoveWindow progress = new DataMoveWindow(Localizer.Get(Unscramble("\u008D¹¶²\u008A\u008BÝ·m\u007Fyyyg^RS/\u000E&:8\u0017E?\u001Cóôïòù", "93Ì\u0090\"Y"), 0, false));
+                DataMoveWindow progress = new DataMoveWindow(Localizer.GetText(Unscramble("\u008D¹¶²\u008A\u008BÝ·m\u007Fyyyg^RS/\u000E&:8\u0017E?\u001Cóôïòù", "93Ì\u0090\"Y"), 0, false));
                 progress.Display(null);
                 Task delay = Task.Delay(1000);
                 Task<bool> move = Task.Run(() =>
@@ -1106,16 +1106,16 @@ namespace WelreLio.Desktop
                         }
                         if (!restored)
                         {
-                            _Dialogs.ShowMessage(Localizer.Get(Unscramble("TET]T[&d\u001291\u0008\u0002\08êèþðûçÞÒÓ¯»\u008B¿¯\u0081\u0088\u0086\u0096sq", "ÀÜV%ö\u0091\u0085?,K"), 0, false), string.Concat(Localizer.Get(Unscramble("îÏÂËÞ¡¨ú\u008B\u008E\u008C\u0091\u0084\u009BKbb~oH^B_) *", "ÍZw\u0004¾ogU¶Õ"), 0, false), Environment.NewLine, Environment.NewLine, Localizer.Get(Unscramble("KhghCNU\u0019x, 6\u0017\u000E\u001E\n3\u000FöäàÚÏÊÃÚÒ\u0080«¤«º\u0095", ""), 0, false)), new string[] { Localizer.Get(Unscramble("", "Î'²?ö©Íù\u0004*\u009Dð\u009A"), 0, false) });
+                            _Dialogs.ShowMessage(Localizer.GetText(Unscramble("TET]T[&d\u001291\u0008\u0002\08êèþðûçÞÒÓ¯»\u008B¿¯\u0081\u0088\u0086\u0096sq", "ÀÜV%ö\u0091\u0085?,K"), 0, false), string.Concat(Localizer.GetText(Unscramble("îÏÂËÞ¡¨ú\u008B\u008E\u008C\u0091\u0084\u009BKbb~oH^B_) *", "ÍZw\u0004¾ogU¶Õ"), 0, false), Environment.NewLine, Environment.NewLine, Localizer.GetText(Unscramble("KhghCNU\u0019x, 6\u0017\u000E\u001E\n3\u000FöäàÚÏÊÃÚÒ\u0080«¤«º\u0095", ""), 0, false)), new string[] { Localizer.GetText(Unscramble("", "Î'²?ö©Íù\u0004*\u009Dð\u009A"), 0, false) });
                         }
                         else
                         {
-                            _Dialogs.ShowMessage(Localizer.Get(Unscramble("¢\u0093\u008Evmt\u007F\u000FkNXS+?\u00111\u0001\t\t\u0010>ñëøöìâÄÆÞ¡½¿¥§", ""), 0, false), string.Concat(Localizer.Get(Unscramble("ÏìãäÿÂÉ\u009Dé®¥ª¢µ\u008D\u0085\u0095©smyssPB\\^\r(80", "À\u0093ÂkÓ\u009B\u001B"), 0, false), Environment.NewLine, Environment.NewLine, Localizer.Get(Unscramble("ô¥´½´»\u0086Ä·\u0091lbCzjFoCJP4\u000E;6\u000F\u0006\u001E4\u001Fðÿöé", "}Û/1\u0001"), 0, false)), new string[] { Localizer.Get(Unscramble("UkQX\\To\u0007\u0004", ":8\u001F\u00859ZSC"), 0, false) });
+                            _Dialogs.ShowMessage(Localizer.GetText(Unscramble("¢\u0093\u008Evmt\u007F\u000FkNXS+?\u00111\u0001\t\t\u0010>ñëøöìâÄÆÞ¡½¿¥§", ""), 0, false), string.Concat(Localizer.GetText(Unscramble("ÏìãäÿÂÉ\u009Dé®¥ª¢µ\u008D\u0085\u0095©smyssPB\\^\r(80", "À\u0093ÂkÓ\u009B\u001B"), 0, false), Environment.NewLine, Environment.NewLine, Localizer.GetText(Unscramble("ô¥´½´»\u0086Ä·\u0091lbCzjFoCJP4\u000E;6\u000F\u0006\u001E4\u001Fðÿöé", "}Û/1\u0001"), 0, false)), new string[] { Localizer.GetText(Unscramble("UkQX\\To\u0007\u0004", ":8\u001F\u00859ZSC"), 0, false) });
                         }
                     }
                     else
                     {
-                        _Dialogs.ShowMessage(Localizer.Get(Unscramble("!\u0016\tòéèó³çÊÜ×¯³\u008D½½\u008D\u008D\u0094ºrfg{ogCC]\\2\"&\"", ""), 0, false), string.Concat(Localizer.Get(Unscramble("", ""), 0, false), Environment.NewLine, Environment.NewLine, Localizer.Get(Unscramble("üÝÌµ¬³¾Ì¯\u0099\u009B\u009BKbb~g[BXL\u0006#>7\u000E\u0006,\u0017\u0008÷îá", ""), 0, false)), new string[] { Localizer.Get(Unscramble("dX@O-'~\u0018\u0015", "\u0016Ð\u0018'¸é"), 0, false) });
+                        _Dialogs.ShowMessage(Localizer.GetText(Unscramble("!\u0016\tòéèó³çÊÜ×¯³\u008D½½\u008D\u008D\u0094ºrfg{ogCC]\\2\"&\"", ""), 0, false), string.Concat(Localizer.GetText(Unscramble("", ""), 0, false), Environment.NewLine, Environment.NewLine, Localizer.GetText(Unscramble("üÝÌµ¬³¾Ì¯\u0099\u009B\u009BKbb~g[BXL\u0006#>7\u000E\u0006,\u0017\u0008÷îá", ""), 0, false)), new string[] { Localizer.GetText(Unscramble("dX@O-'~\u0018\u0015", "\u0016Ð\u0018'¸é"), 0, false) });
                     }
                     _logger.LogWarning(LogMessage.Format(Unscramble("\u000C'9?3\u0003K0\u000Báîàæ¼ÇÃÃÝÜ²¢¦¢Â\u008F\u0091\u009E\u0092ci:", "!\u0012é$fÆ")));
                     progress.Close();

@@ -48,11 +48,11 @@ namespace WelreLio.Desktop
 				{
 					App.Accounts.SaveAccountInfo(accountInfo, accountId);
 				}
-				if ((!wasLicensed && App.IsLicensed && App.IsUiReady) & offerRestart && App.Dialogs.Ask(Localizer.Translate(Decrypt("áÜÐÙ\u0086®¸¬¶\u0089\u0083Ú®smcy{CiQO'*$2:", "\u00A0íì,Z\täæ^"), 0, false), Localizer.Translate(Decrypt("Ql@Iv^(<&93J>\u0002\u001EòæêðØÆÞÔÛË£©", "4Â±nJO\u0098ð{ÑIf"), 1, false), new string[2]
+				if ((!wasLicensed && App.IsLicensed && App.IsUiReady) & offerRestart && App.Dialogs.Ask(Localizer.GetText(Decrypt("áÜÐÙ\u0086®¸¬¶\u0089\u0083Ú®smcy{CiQO'*$2:", "\u00A0íì,Z\täæ^"), 0, false), Localizer.GetText(Decrypt("Ql@Iv^(<&93J>\u0002\u001EòæêðØÆÞÔÛË£©", "4Â±nJO\u0098ð{ÑIf"), 1, false), new string[2]
 				{
-					Localizer.Translate(Decrypt("_Q_FV.i\u0001\u001E", "/}Ù\u0096\u000EHA\"<"), 0, false),
-					Localizer.Translate(Decrypt("\0<$#1\u000BB0\u001Bïëêú", ""), 0, false)
-				}) == Localizer.Translate(Decrypt("OaoVF^\u0019q\u000E", "àd%¢\u001E\u000B¼\u009ESþÑ"), 0, false))
+					Localizer.GetText(Decrypt("_Q_FV.i\u0001\u001E", "/}Ù\u0096\u000EHA\"<"), 0, false),
+					Localizer.GetText(Decrypt("\0<$#1\u000BB0\u001Bïëêú", ""), 0, false)
+				}) == Localizer.GetText(Decrypt("OaoVF^\u0019q\u000E", "àd%¢\u001E\u000B¼\u009ESþÑ"), 0, false))
 				{
 					TaskHelper.EnableExceptionLogging(Task.Run(delegate
 					{

@@ -106,12 +106,12 @@ namespace WelreLio.Desktop
 	{
 		public override string GetLabel(BrainActionWhere where)
 		{
-			return Localizer.GetString(GetLabelKey(Attachments.Count, null), new string[] { Thought.Name });
+			return Localizer.GetText(GetLabelKey(Attachments.Count, null), new string[] { Thought.Name });
 		}
 
 		public override string ComputeToolbarItemLabel(BrainActionWhere where)
 		{
-			return Localizer.GetString(GetLabelKey(Attachments.Count, null), 1, false);
+			return Localizer.GetText(GetLabelKey(Attachments.Count, null), 1, false);
 		}
 
 		public override bool IsVisible(BrainActionWhere where)
@@ -162,12 +162,12 @@ namespace WelreLio.Desktop
 	{
 		public override string GetLabel(BrainActionWhere where)
 		{
-			return Localizer.GetString(GetLabelKey(Attachments.Count, null), 0, false);
+			return Localizer.GetText(GetLabelKey(Attachments.Count, null), 0, false);
 		}
 
 		public override string ComputeToolbarItemLabel(BrainActionWhere where)
 		{
-			return Localizer.GetString(GetLabelKey(Attachments.Count, null), 1, false);
+			return Localizer.GetText(GetLabelKey(Attachments.Count, null), 1, false);
 		}
 
 		public override bool IsVisible(BrainActionWhere where)
@@ -242,10 +242,10 @@ namespace WelreLio.Desktop
 			SystemServices.Clipboard.SetAttachments(Attachments);
 			if (Attachments.Count == 1)
 			{
-				MainWindow.ActiveBrain.ModifManager.History.Add(BrainModifDescription.Create(Localizer.GetString(Decrypt("èÉÀÉ\u00A0¯ªø\u009C\u0090\u009F\u0093\u009Aiejxi\nh^P0%!4.\u0007", "&&É\u008F\u008CÖ"), 0, false), BrainModifDescription.ItemType.Thought, BrainModifModification.Updated));
+				MainWindow.ActiveBrain.ModifManager.History.Add(BrainModifDescription.Create(Localizer.GetText(Decrypt("èÉÀÉ\u00A0¯ªø\u009C\u0090\u009F\u0093\u009Aiejxi\nh^P0%!4.\u0007", "&&É\u008F\u008CÖ"), 0, false), BrainModifDescription.ItemType.Thought, BrainModifModification.Updated));
 				return;
 			}
-			MainWindow.ActiveBrain.ModifManager.History.Add(BrainModifDescription.Create(Localizer.GetString(Decrypt("\"\u0013\u000E÷êõü\u008EæÚÁÝ\u00A0¢¼½±\u0092\u009EÚ¸ocazpG_P", "ü\u0098\tÐ©\u0096y4"), new string[] { Attachments.Count.ToString() }), BrainModifDescription.ItemType.Thought, BrainModifModification.Updated));
+			MainWindow.ActiveBrain.ModifManager.History.Add(BrainModifDescription.Create(Localizer.GetText(Decrypt("\"\u0013\u000E÷êõü\u008EæÚÁÝ\u00A0¢¼½±\u0092\u009EÚ¸ocazpG_P", "ü\u0098\tÐ©\u0096y4"), new string[] { Attachments.Count.ToString() }), BrainModifDescription.ItemType.Thought, BrainModifModification.Updated));
 		}
 
 		private static string Decrypt(string text, string keySource)

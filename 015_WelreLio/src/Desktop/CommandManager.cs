@@ -16,7 +16,7 @@ namespace WelreLio.Desktop
         private static Xwt.MenuItem CreateTypeMenu(BrainView view)
         {
             BrainSession brain = App.ActiveBrain;
-            var item = new Xwt.MenuItem(Localizer.Translate(DecodeString("\\022a(s%P2", "\u009BM\u0019Kùõ\r¸"), 0, false));
+            var item = new Xwt.MenuItem(Localizer.GetText(DecodeString("\\022a(s%P2", "\u009BM\u0019Kùõ\r¸"), 0, false));
 
             if (brain.Selection.ActiveThought == null)
                 return item;
@@ -26,7 +26,7 @@ namespace WelreLio.Desktop
             var parentTypeId = (brain.Selection.ActiveThought.TypeId.HasValue ? brain.Selection.ActiveThought.TypeId.Value : Guid.Empty);
             Xwt.MenuItem tmpItem;
 
-            string itemText = Localizer.Translate(DecodeString("wS $ 1s0\u0003\u001D\u000CçïúÅîÌÚÔÊË¯¨§õ·\u0087\u0084\u008E\u008Eci", ""), 0, false);
+            string itemText = Localizer.GetText(DecodeString("wS $ 1s0\u0003\u001D\u000CçïúÅîÌÚÔÊË¯¨§õ·\u0087\u0084\u008E\u008Eci", ""), 0, false);
             bool tmpIsComplete = brain.HasPermission(Permission.Modify, brain.Selection.ActiveThought.Id);
 
             if (parentTypeId == Guid.Empty)
@@ -64,7 +64,7 @@ namespace WelreLio.Desktop
             StyleMenuItem(tmpItem);
             item.SubMenu.Items.Add(tmpItem);
 
-            tmpItem = new Xwt.MenuItem(Localizer.Translate(DecodeString("<\u001D\u0011ó£ÚþÕýÉÇÛ", "·\u0001\u008B-ù}Ê\u009A9ø¹b<j"), 0, false));
+            tmpItem = new Xwt.MenuItem(Localizer.GetText(DecodeString("<\u001D\u0011ó£ÚþÕýÉÇÛ", "·\u0001\u008B-ù}Ê\u009A9ø¹b<j"), 0, false));
 
             if (tmpIsComplete)
             {
@@ -72,7 +72,7 @@ namespace WelreLio.Desktop
                 {
                     if (!AppState.CanEditTypes)
                     {
-                        AppState.Dialogs.ShowError(Localizer.Translate(DecodeString("", ""), 0, false), Localizer.Translate(DecodeString("", "ÈE\u000C7\u0003¥\r«"), 0, false));
+                        AppState.Dialogs.ShowError(Localizer.GetText(DecodeString("", ""), 0, false), Localizer.GetText(DecodeString("", "ÈE\u000C7\u0003¥\r«"), 0, false));
                         return;
                     }
 
@@ -152,7 +152,7 @@ namespace WelreLio.Desktop
 
         private static Xwt.MenuItem CreateTagMenu(BrainView view)
         {
-            var item = new Xwt.MenuItem(Localizer.Translate(DecodeString("¯\u008C\u009E\u0082ÐUhx~A]YXP\u00115#?", "Éû'õ84"), 0, false));
+            var item = new Xwt.MenuItem(Localizer.GetText(DecodeString("¯\u008C\u009E\u0082ÐUhx~A]YXP\u00115#?", "Éû'õ84"), 0, false));
             item.SubMenu = new ThemedMenu();
 
             BrainSession brain = App.ActiveBrain;
@@ -217,7 +217,7 @@ namespace WelreLio.Desktop
             StyleMenuItem(tmpItem);
             item.SubMenu.Items.Add(tmpItem);
 
-            tmpItem = new Xwt.MenuItem(Localizer.Translate(DecodeString("1{{d|xhq-~k~Uhqr", "Þ\u008324êä¿\u001B¬Þ"), 0, false));
+            tmpItem = new Xwt.MenuItem(Localizer.GetText(DecodeString("1{{d|xhq-~k~Uhqr", "Þ\u008324êä¿\u001B¬Þ"), 0, false));
 
             if (!brain.CanEdit(true))
             {
@@ -252,10 +252,10 @@ namespace WelreLio.Desktop
 
         private static Xwt.MenuItem CreateMarkMenu(BrainView view)
         {
-            var item = new Xwt.MenuItem(Localizer.Translate(DecodeString("j`chff9Iohd`opj", ""), 0, false)) { SubMenu = new ThemedMenu() };
+            var item = new Xwt.MenuItem(Localizer.GetText(DecodeString("j`chff9Iohd`opj", ""), 0, false)) { SubMenu = new ThemedMenu() };
             BrainSession brain = App.ActiveBrain;
 
-            var tmpItem = new Xwt.MenuItem(Localizer.Translate(DecodeString(">NPH\fZ1(tLIncrhA", "î<`\u0008@Ð"), 0, false));
+            var tmpItem = new Xwt.MenuItem(Localizer.GetText(DecodeString(">NPH\fZ1(tLIncrhA", "î<`\u0008@Ð"), 0, false));
 
             if (!brain.CanEdit(true))
             {
@@ -273,7 +273,7 @@ namespace WelreLio.Desktop
             StyleMenuItem(tmpItem);
             item.SubMenu.Items.Add(tmpItem);
 
-            tmpItem = new Xwt.MenuItem(Localizer.Translate(DecodeString("ihLDGUlXpnuUl`fkX(h", ""), 0, false));
+            tmpItem = new Xwt.MenuItem(Localizer.GetText(DecodeString("ihLDGUlXpnuUl`fkX(h", ""), 0, false));
             if (!brain.CanEdit(true))
             {
                 tmpItem.Sensitive = false;

@@ -32,19 +32,19 @@ namespace WelreLio.Desktop
         private Image collapsedImage;
         public ConflictResolutionResult Result { get; private set; }
         private int ScrollBarColumnWidth => PlatformInfo.IsMac ? 1 : 18;
-        private string windowTitle = Localizer.Translate(Decode("", "HÃä£æ\u0099|N¹LÃ\u0013sò?á'"), 0, false);
-        private string introText = Localizer.Translate(Decode("", "\u009B\t±YfÊ^ñ\u0010&¶6"), 0, false);
-        private string itemConflictsTitle = Localizer.Translate(Decode("ÀâóõÏÀ\u0080åÝ°¾´\u009B°\u0088\u008B\u0098\u0092`~?LwIXSS6:", "¸úÅ\u000Bª5!\u008F9"), 0, false);
-        private string linkConflictsTitle = Localizer.Translate(Decode("|V'!;<L9\u0011\u0004\nàÏüôÇÄÆÕÉê\u009F«©\u0085\u0094", "'Â?\u000F|hìäÞô\u000F"), 0, false);
-        private string contentConflictsTitle = Localizer.Translate(Decode("", ""), 0, false);
-        private string typeConflictsTitle = Localizer.Translate(Decode("RtEG]^n\u0017/&(\u0006)\u001E\u0016\u0019êä÷ï\u008CåÙÙÕ¶", ""), 0, false);
-        private string tagConflictsTitle = Localizer.Translate(Decode("\t=:\u000E\u0006\u0017Y.äÿçÿâÇÁÐÑ\u00AD¨¦÷¬\u008E\u0080\u009E¨}{wj", ""), 0, false);
-        private string noteConflictsTitle = Localizer.Translate(Decode("O{xLHI\u001Bl\"9%=\u001C\t\u0003\u0012\u0017ëêä¹ØÊÞÔÕµ¼ª¸\u0089\u008C\u0084\u0087\u009Ei||", "_|\u0008'áç°ó?"), 0, false);
-        private string otherConflictsTitle = Localizer.Translate(Decode("", "AÙ; OñJ\u001BÎé"), 0, false);
-        private string headerTitle = Localizer.Translate(Decode("", "ÙÙ\u000B8gQ#\u0099µá"), 0, false);
-        private string firstChoiceHeader = Localizer.Translate(Decode("AervNO\u0001f\\7?7\u001A\u000F\t\u0008\u0019\u0015àþ¿ÊúÖÁÕØ§", "\u0089ä¤ñ¬)ük.xE\u001E\u0089"), 0, false);
-        private string secondChoiceHeader = Localizer.Translate(Decode("\u0086\u00A0±»±\u0082Â£\u009Bq}uTqKJ_S\"<a\u00152\u0014\u0012", ""), 0, false);
-        private string thirdChoiceHeader = Localizer.Translate(Decode("ÔþÿÉÃÔ\u0094\u0091©¼¢¸§\u0084\u009C\u009Fmalb3w@[I", "J×þo0\u0081\u009Fh\u000C,³!\u008CÐ"), 0, false);
+        private string windowTitle = Localizer.GetText(Decode("", "HÃä£æ\u0099|N¹LÃ\u0013sò?á'"), 0, false);
+        private string introText = Localizer.GetText(Decode("", "\u009B\t±YfÊ^ñ\u0010&¶6"), 0, false);
+        private string itemConflictsTitle = Localizer.GetText(Decode("ÀâóõÏÀ\u0080åÝ°¾´\u009B°\u0088\u008B\u0098\u0092`~?LwIXSS6:", "¸úÅ\u000Bª5!\u008F9"), 0, false);
+        private string linkConflictsTitle = Localizer.GetText(Decode("|V'!;<L9\u0011\u0004\nàÏüôÇÄÆÕÉê\u009F«©\u0085\u0094", "'Â?\u000F|hìäÞô\u000F"), 0, false);
+        private string contentConflictsTitle = Localizer.GetText(Decode("", ""), 0, false);
+        private string typeConflictsTitle = Localizer.GetText(Decode("RtEG]^n\u0017/&(\u0006)\u001E\u0016\u0019êä÷ï\u008CåÙÙÕ¶", ""), 0, false);
+        private string tagConflictsTitle = Localizer.GetText(Decode("\t=:\u000E\u0006\u0017Y.äÿçÿâÇÁÐÑ\u00AD¨¦÷¬\u008E\u0080\u009E¨}{wj", ""), 0, false);
+        private string noteConflictsTitle = Localizer.GetText(Decode("O{xLHI\u001Bl\"9%=\u001C\t\u0003\u0012\u0017ëêä¹ØÊÞÔÕµ¼ª¸\u0089\u008C\u0084\u0087\u009Ei||", "_|\u0008'áç°ó?"), 0, false);
+        private string otherConflictsTitle = Localizer.GetText(Decode("", "AÙ; OñJ\u001BÎé"), 0, false);
+        private string headerTitle = Localizer.GetText(Decode("", "ÙÙ\u000B8gQ#\u0099µá"), 0, false);
+        private string firstChoiceHeader = Localizer.GetText(Decode("AervNO\u0001f\\7?7\u001A\u000F\t\u0008\u0019\u0015àþ¿ÊúÖÁÕØ§", "\u0089ä¤ñ¬)ük.xE\u001E\u0089"), 0, false);
+        private string secondChoiceHeader = Localizer.GetText(Decode("\u0086\u00A0±»±\u0082Â£\u009Bq}uTqKJ_S\"<a\u00152\u0014\u0012", ""), 0, false);
+        private string thirdChoiceHeader = Localizer.GetText(Decode("ÔþÿÉÃÔ\u0094\u0091©¼¢¸§\u0084\u009C\u009Fmalb3w@[I", "J×þo0\u0081\u009Fh\u000C,³!\u008CÐ"), 0, false);
         private Table headerTable = new Table();
         private Table rowsTable = new Table();
         public ConflictResolutionDialog(ImportConflicts conflicts)

@@ -130,7 +130,7 @@ namespace WelreLio.Desktop
 			{
 				BrowserLauncher.Open(errorActionUrl, true);
 			};
-			resendLink = new LinkLabel(Localizer.Get(DecodeString("", "njrËmàe"), 0, false));
+			resendLink = new LinkLabel(Localizer.GetText(DecodeString("", "njrËmàe"), 0, false));
 			resendLink.Visible = false;
 			resendLink.HorizontalPlacement = WidgetPlacement.Center;
 			resendLink.NavigateToUrl += delegate
@@ -166,7 +166,7 @@ namespace WelreLio.Desktop
 		private async Task ResendConfirmationAsync()
 		{
 			ResendResult result = await ServerConnector.ResendConfirmationAsync(pendingAccountId);
-			ErrorMessage = ((!result.IsSuccess()) ? (Enumerable.FirstOrDefault(result.Errors) ?? "") : Localizer.Get(DecodeString("2\u0014åçýþ\u008EæÛÁÔ¦¤¥±¼\u0087\u0099\u009D\u0094m$P{kO[UO+&>\u00123\u0004\u0005\u001F)äæû", ""), 0, false));
+			ErrorMessage = ((!result.IsSuccess()) ? (Enumerable.FirstOrDefault(result.Errors) ?? "") : Localizer.GetText(DecodeString("2\u0014åçýþ\u008EæÛÁÔ¦¤¥±¼\u0087\u0099\u009D\u0094m$P{kO[UO+&>\u00123\u0004\u0005\u001F)äæû", ""), 0, false));
 		}
 
 		protected override void Dispose(bool disposing)
@@ -337,11 +337,11 @@ namespace WelreLio.Desktop
 
 		protected override bool OnCloseRequested()
 		{
-			if (ConfirmOnClose && DesktopApp.MessageBoxes.Ask(Localizer.Get(DecodeString("ôË¥¢\u008B±µ\u0097\u0083\u009E\u0096.A|pywXXYS\u0014(%.\u000B\u001B\u0015\u00042êëúô", "¤\u00081Ô·\"·\u008F÷1;\u001A¢É"), 0, false), Localizer.Get(DecodeString("vE[ \t73\u0015\u0001\0\u0018SÂù÷üôÕÇÔÐ\u0091¯\u00A0\u00AD¶\u0094\u0088\u0087·lmxv", "\u0006Åå~^"), 1, false), new string[2]
+			if (ConfirmOnClose && DesktopApp.MessageBoxes.Ask(Localizer.GetText(DecodeString("ôË¥¢\u008B±µ\u0097\u0083\u009E\u0096.A|pywXXYS\u0014(%.\u000B\u001B\u0015\u00042êëúô", "¤\u00081Ô·\"·\u008F÷1;\u001A¢É"), 0, false), Localizer.GetText(DecodeString("vE[ \t73\u0015\u0001\0\u0018SÂù÷üôÕÇÔÐ\u0091¯\u00A0\u00AD¶\u0094\u0088\u0087·lmxv", "\u0006Åå~^"), 1, false), new string[2]
 			{
-				Localizer.Get(DecodeString("ÑìÀÉöÞ¨¼¦¹³Ê§\u009D\u009Ehf", "Ø>\u00ADÒ¬\u0097\u000B"), 0, false),
-				Localizer.Get(DecodeString("Byw|eCGAU,$\u007F\u000B4\u000F\u001D \tëèü", "ßÁ±°`\u0006ÎÌ"), 0, false)
-			}) == Localizer.Get(DecodeString("", ""), 0, false))
+				Localizer.GetText(DecodeString("ÑìÀÉöÞ¨¼¦¹³Ê§\u009D\u009Ehf", "Ø>\u00ADÒ¬\u0097\u000B"), 0, false),
+				Localizer.GetText(DecodeString("Byw|eCGAU,$\u007F\u000B4\u000F\u001D \tëèü", "ßÁ±°`\u0006ÎÌ"), 0, false)
+			}) == Localizer.GetText(DecodeString("", ""), 0, false))
 			{
 				return false;
 			}

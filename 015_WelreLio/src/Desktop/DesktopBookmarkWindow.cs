@@ -120,7 +120,7 @@ namespace WelreLio.Desktop
 
         private void Initialize()
         {
-            Title = Localizer.Translate(Decode("0\u0012ãåÿð°çÙÀÃï\u009B¶¸¾«\u0085³\u0089qdfu|PB]W\u0005?'!", ""), 0, false);
+            Title = Localizer.GetText(Decode("0\u0012ãåÿð°çÙÀÃï\u009B¶¸¾«\u0085³\u0089qdfu|PB]W\u0005?'!", ""), 0, false);
             m_StatusLabel = new DesktopLabel
             {
                 Margin = 10,
@@ -156,7 +156,7 @@ namespace WelreLio.Desktop
         {
             if (resumed)
             {
-                m_StatusLabel.Text = Localizer.Translate(Decode("", ""), 0, false);
+                m_StatusLabel.Text = Localizer.GetText(Decode("", ""), 0, false);
                 return;
             }
 
@@ -165,7 +165,7 @@ namespace WelreLio.Desktop
                 string countdownText = Decode("BduwMN\u001EuK65}\t\u0018\u0006\u000C9\u0013ÅûâõÉÄÏÁÕ¬¤\u0094\u00A0¶\u0092®\u009B\u0095morlvICqI0&\"", "");
                 TimeSpan remaining = PostponeTimeout.Value - DateTime.Now;
                 int seconds = (int)(remaining.TotalSeconds + 0.5);
-                m_StatusLabel.Text = Localizer.Translate(countdownText, new string[] { seconds.ToString() });
+                m_StatusLabel.Text = Localizer.GetText(countdownText, new string[] { seconds.ToString() });
                 return;
             }
 
@@ -181,7 +181,7 @@ namespace WelreLio.Desktop
             args[0] = description.Name;
             args[1] = (m_UnprocessedDescriptions.Count + 1).ToString();
             args[2] = m_Descriptions.Count.ToString();
-            m_StatusLabel.Text = Localizer.Translate(statusText, args);
+            m_StatusLabel.Text = Localizer.GetText(statusText, args);
 
             if (m_PreviewModel != null)
                 m_PreviewModel.Close(false);

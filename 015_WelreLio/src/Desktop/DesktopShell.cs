@@ -15,7 +15,7 @@ namespace WelreLio.Desktop
         private static MenuItem BuildThoughtTypeMenu(MenuContext context)
         {
             Brain brain = App.CurrentBrain;
-            MenuItem typeMenu = new MenuItem((Localizer.Translate(Unscramble("ZIZ^YR", "Ü©Às'ãI"), 0, false)));
+            MenuItem typeMenu = new MenuItem((Localizer.GetText(Unscramble("ZIZ^YR", "Ü©Às'ãI"), 0, false)));
             if (brain.State.ActiveThought == null)
             {
                 return typeMenu;
@@ -24,7 +24,7 @@ namespace WelreLio.Desktop
             typeMenu.SubMenu = subMenu;
             Guid typeId = ((brain.State.ActiveThought.TypeId != null) ? (brain.State.ActiveThought.TypeId.Value) : (Guid.Empty));
             MenuItem noTypeItem;
-            string noTypeText = Localizer.Translate(Unscramble("gh7839inj", ""), 0, false);
+            string noTypeText = Localizer.GetText(Unscramble("gh7839inj", ""), 0, false);
             bool flag = brain.HasPermission(Permission.Edit, (brain.State.ActiveThought).Id);
             if (typeId == Guid.Empty)
             {
@@ -57,14 +57,14 @@ namespace WelreLio.Desktop
             }
             StyleMenuItem(noTypeItem);
             typeMenu.SubMenu.Items.Add(noTypeItem);
-            MenuItem createTypeItem = new MenuItem((Localizer.Translate(Unscramble("1æää¶ÑÃÚàÂ²¬", "i¢Ë¤\u0018ÆÉ"), 0, false)));
+            MenuItem createTypeItem = new MenuItem((Localizer.GetText(Unscramble("1æää¶ÑÃÚàÂ²¬", "i¢Ë¤\u0018ÆÉ"), 0, false)));
             if (flag)
             {
                 createTypeItem.Clicked += delegate
                 {
                     if (!AppEnvironment.IsFullVersion)
                     {
-                        AppEnvironment.Notifier.ShowMessage(Localizer.Translate(Unscramble("LKM", "UON"), 0, false), Localizer.Translate(Unscramble("TQPZ_LPV_\\QNWOT", "¾õNÇû±Á"), 0, false));
+                        AppEnvironment.Notifier.ShowMessage(Localizer.GetText(Unscramble("LKM", "UON"), 0, false), Localizer.GetText(Unscramble("TQPZ_LPV_\\QNWOT", "¾õNÇû±Á"), 0, false));
                     }
                     else
                     {
@@ -131,7 +131,7 @@ namespace WelreLio.Desktop
 
         private static MenuItem BuildTagMenu(MenuContext context)
         {
-            MenuItem mi = new MenuItem((Localizer.Translate(Unscramble("", ""), 0, false)));
+            MenuItem mi = new MenuItem((Localizer.GetText(Unscramble("", ""), 0, false)));
             mi.SubMenu = new ThemedMenu();
             Brain brain = App.CurrentBrain;
             Guid commonTypeId = Guid.Empty;
@@ -185,7 +185,7 @@ namespace WelreLio.Desktop
             };
             StyleMenuItem(mi2);
             mi.SubMenu.Items.Add(mi2);
-            MenuItem mi3 = new MenuItem((Localizer.Translate(Unscramble("TQPZNTRZ[YOT", ""), 0, false)));
+            MenuItem mi3 = new MenuItem((Localizer.GetText(Unscramble("TQPZNTRZ[YOT", ""), 0, false)));
             if (!brain.CanEdit(true))
             {
                 mi3.Sensitive = false;
@@ -212,12 +212,12 @@ namespace WelreLio.Desktop
         }
         private static MenuItem BuildVisibilityMenu(MenuContext context)
         {
-            MenuItem visibilityMenu = new MenuItem((Localizer.Translate(Unscramble("¿\u009Co}!ExHNQM)( \u0005.\n\u001C\u0010\u001B\u0006", "»\u0016DÜ,\u008DnÕ\u0004ß4ó/"), 0, false)))
+            MenuItem visibilityMenu = new MenuItem((Localizer.GetText(Unscramble("¿\u009Co}!ExHNQM)( \u0005.\n\u001C\u0010\u001B\u0006", "»\u0016DÜ,\u008DnÕ\u0004ß4ó/"), 0, false)))
             {
                 SubMenu = new ThemedMenu()
             };
             Brain brain = App.CurrentBrain;
-            MenuItem onItem = new MenuItem((Localizer.Translate(Unscramble("\u0005*8(J&\u0013\u0012å×üüêÂÞÔ", "Ü-\u000F/(zy"), 0, false)));
+            MenuItem onItem = new MenuItem((Localizer.GetText(Unscramble("\u0005*8(J&\u0013\u0012å×üüêÂÞÔ", "Ü-\u000F/(zy"), 0, false)));
             if (!brain.CanEdit(true))
             {
                 onItem.Sensitive = false;
@@ -231,7 +231,7 @@ namespace WelreLio.Desktop
             };
             StyleMenuItem(onItem);
             visibilityMenu.SubMenu.Items.Add(onItem);
-            MenuItem offItem = new MenuItem((Localizer.Translate(Unscramble("tqnkoZ\nUSG", "]J¿;=°Í?´"), 0, false)));
+            MenuItem offItem = new MenuItem((Localizer.GetText(Unscramble("tqnkoZ\nUSG", "]J¿;=°Í?´"), 0, false)));
             if (!brain.CanEdit(true))
             {
                 offItem.Sensitive = false;

@@ -32,16 +32,16 @@ namespace WelreLio.Desktop
 
             _passwordEntry = new PasswordInput
             {
-                PlaceholderText = Localizer.Translate(Decode("\u0002$57\r\u000E^2\u0010æþêêÕ\u0086ÿ×Î·¼½«\u0084", ""), 0, false)
+                PlaceholderText = Localizer.GetText(Decode("\u0002$57\r\u000E^2\u0010æþêêÕ\u0086ÿ×Î·¼½«\u0084", ""), 0, false)
             };
             _passwordEntry.KeyReleased += OnPasswordKeyReleased;
             AddChild(_passwordEntry);
 
-            _unlockButton = new ThemedButton(Localizer.Translate(Decode("", "²\n¼dó²"), 0, false));
+            _unlockButton = new ThemedButton(Localizer.GetText(Decode("", "²\n¼dó²"), 0, false));
             _unlockButton.Clicked += OnUnlockClicked;
             AddChild(_unlockButton);
 
-            _messageLabel = new ThemedLabel(Localizer.Translate(Decode("I}zNFW\u0019{+/!#\u0011\u001CA2\u0018çùëéÔðÏÇÒª¤¶", ""), 0, false));
+            _messageLabel = new ThemedLabel(Localizer.GetText(Decode("I}zNFW\u0019{+/!#\u0011\u001CA2\u0018çùëéÔðÏÇÒª¤¶", ""), 0, false));
             _messageLabel.TextAlignment = Alignment.Center;
             _messageLabel.TextColor = ColorHelper.Foreground;
             AddChild(_messageLabel);
@@ -77,24 +77,24 @@ namespace WelreLio.Desktop
 
             if (result == EncryptedFile.DecryptResult.Success)
             {
-                _passwordEntry.PlaceholderText = Localizer.Translate(Decode("½hicyz\nn\\Z2>>!r0\u001F\u0012\u001B\u001Aõþ", "2Å\u0098iÅÖ¤"), 0, false);
+                _passwordEntry.PlaceholderText = Localizer.GetText(Decode("½hicyz\nn\\Z2>>!r0\u001F\u0012\u001B\u001Aõþ", "2Å\u0098iÅÖ¤"), 0, false);
                 Unlocked?.Invoke(this, EventArgs.Empty);
                 return;
             }
 
             if (result == EncryptedFile.DecryptResult.WrongPassword)
             {
-                _passwordEntry.PlaceholderText = Localizer.Translate(Decode("ÇãðôðÁ\u0083ñÕ¡»©§ªË¹\u009D\u0089wy`xlQIW\u007F/+=/-\u0010\u0002\u001D\u0017ÖâüæõÌÄ", "\"Ø\u001ClQEK5Çl´j"), 0, false);
+                _passwordEntry.PlaceholderText = Localizer.GetText(Decode("ÇãðôðÁ\u0083ñÕ¡»©§ªË¹\u009D\u0089wy`xlQIW\u007F/+=/-\u0010\u0002\u001D\u0017ÖâüæõÌÄ", "\"Ø\u001ClQEK5Çl´j"), 0, false);
                 return;
             }
 
             if (result == EncryptedFile.DecryptResult.InvalidFile)
             {
-                _passwordEntry.PlaceholderText = Localizer.Translate(Decode("", "\rû\u0086ÒáN%Ò"), 0, false);
+                _passwordEntry.PlaceholderText = Localizer.GetText(Decode("", "\rû\u0086ÒáN%Ò"), 0, false);
                 return;
             }
 
-            _passwordEntry.PlaceholderText = Localizer.Translate(Decode("çÃÐÔÐ¡ã\u0091µ\u0081\u009B\u0089\u0087\u008A(XzpLFGY{7><(", ""), 0, false);
+            _passwordEntry.PlaceholderText = Localizer.GetText(Decode("çÃÐÔÐ¡ã\u0091µ\u0081\u009B\u0089\u0087\u008A(XzpLFGY{7><(", ""), 0, false);
         }
 
         public void FocusPassword()
@@ -150,7 +150,7 @@ namespace WelreLio.Desktop
                 _hintFrame.Visible = false;
             }
 
-            _passwordEntry.PlaceholderText = Localizer.Translate(Decode("øª«½·¸È¨\u009A\u0098qsal1vLGH5&\"3", ""), 0, false);
+            _passwordEntry.PlaceholderText = Localizer.GetText(Decode("øª«½·¸È¨\u009A\u0098qsal1vLGH5&\"3", ""), 0, false);
         }
 
         public void ReleaseResources()

@@ -43,19 +43,19 @@ namespace WelreLio.Desktop
         Xwt.Drawing.Image expandedImage;
         Xwt.Drawing.Image collapsedImage;
 
-        private string titleText = Localizer.Translate(Decode("\u0019\r\n\u001E\u0016ç©Þôï×Ïò×Ñ\u00A0¡½¸\u0096Ç¤\u009E\u008Ajh", ""), 0, false);
-        private string descriptionText = Localizer.Translate(Decode("\u00A0\u0082\u0093\u0095no!F|W_Wz/)(95\0\u001E_0\u001Açéñé", ""), 0, false);
-        private string section1Title = Localizer.Translate(Decode("\u0095±¾\u008A\u0082\u0093ÕSkblzeBZ]. 3#p1\u0004\u001C\u000Fæàûå", "°VÞës\u0080"), 0, false);
-        private string section2Title = Localizer.Translate(Decode("", "\u0091É\u0098yÂóaÀ"), 0, false);
-        private string section3Title = Localizer.Translate(Decode("û¯¬¸´\u0085Ç\u00A0\u0096\u008DrhWtLO\\^]1b\u0007;\u0006\u001B", ""), 0, false);
-        private string section4Title = Localizer.Translate(Decode("", "!ÛlâVø"), 0, false);
-        private string section5Title = Localizer.Translate(Decode("|V'!;<L9\u0011\u0004\nàÏüôÇÄÆÕÉê\u0087»·\u008B³\u0097\u0085\u0099w", ""), 0, false);
-        private string section6Title = Localizer.Translate(Decode("", "¨8\u00023«buöëH"), 0, false);
-        private string section7Title = Localizer.Translate(Decode("åÁÎÚÒ£å\u0082¸\u0093\u0093\u008B¶\u0093jm~pCS\0sS1->,+\u0003\u00038\u0012ìâã", "ñ\u008F·h0cÎ'\u0086"), 0, false);
-        private string nameHeaderText = Localizer.Translate(Decode("", ""), 0, false);
-        private string column1HeaderText = Localizer.Translate(Decode("¯\u009B\u0098mgh8MEXF\\\u0003( 30\n\t\u0005V-ãýøúÁÌ", "°\nñ?\u001F¥ãK«\u0004ýX"), 0, false);
-        private string column2HeaderText = Localizer.Translate(Decode("nXYS)*z\u000B\u0003\u001A\u0004\u0012=êâõöÈËÛ\u0098þ«»«", "ÔMAÆ"), 0, false);
-        private string column3HeaderText = Localizer.Translate(Decode("", "\r\u0017\\.sÂõ=äÓÍ"), 0, false);
+        private string titleText = Localizer.GetText(Decode("\u0019\r\n\u001E\u0016ç©Þôï×Ïò×Ñ\u00A0¡½¸\u0096Ç¤\u009E\u008Ajh", ""), 0, false);
+        private string descriptionText = Localizer.GetText(Decode("\u00A0\u0082\u0093\u0095no!F|W_Wz/)(95\0\u001E_0\u001Açéñé", ""), 0, false);
+        private string section1Title = Localizer.GetText(Decode("\u0095±¾\u008A\u0082\u0093ÕSkblzeBZ]. 3#p1\u0004\u001C\u000Fæàûå", "°VÞës\u0080"), 0, false);
+        private string section2Title = Localizer.GetText(Decode("", "\u0091É\u0098yÂóaÀ"), 0, false);
+        private string section3Title = Localizer.GetText(Decode("û¯¬¸´\u0085Ç\u00A0\u0096\u008DrhWtLO\\^]1b\u0007;\u0006\u001B", ""), 0, false);
+        private string section4Title = Localizer.GetText(Decode("", "!ÛlâVø"), 0, false);
+        private string section5Title = Localizer.GetText(Decode("|V'!;<L9\u0011\u0004\nàÏüôÇÄÆÕÉê\u0087»·\u008B³\u0097\u0085\u0099w", ""), 0, false);
+        private string section6Title = Localizer.GetText(Decode("", "¨8\u00023«buöëH"), 0, false);
+        private string section7Title = Localizer.GetText(Decode("åÁÎÚÒ£å\u0082¸\u0093\u0093\u008B¶\u0093jm~pCS\0sS1->,+\u0003\u00038\u0012ìâã", "ñ\u008F·h0cÎ'\u0086"), 0, false);
+        private string nameHeaderText = Localizer.GetText(Decode("", ""), 0, false);
+        private string column1HeaderText = Localizer.GetText(Decode("¯\u009B\u0098mgh8MEXF\\\u0003( 30\n\t\u0005V-ãýøúÁÌ", "°\nñ?\u001F¥ãK«\u0004ýX"), 0, false);
+        private string column2HeaderText = Localizer.GetText(Decode("nXYS)*z\u000B\u0003\u001A\u0004\u0012=êâõöÈËÛ\u0098þ«»«", "ÔMAÆ"), 0, false);
+        private string column3HeaderText = Localizer.GetText(Decode("", "\r\u0017\\.sÂõ=äÓÍ"), 0, false);
 
         Xwt.Table headerTable = new Xwt.Table();
         Xwt.Table listTable = new Xwt.Table();

@@ -33,16 +33,16 @@ namespace WelreLio.Desktop
 
 		void BuildUi()
 		{
-			Title = useAlternateText ? Localizer.Translate(Decode("LtwJ@M(ct(`mu`uvgx²ñÄºêÒÔ³®Ï©¼¦¹ÈöååÙÖ·¸±°¬¾", "\u0018J"), new string[] { itemName }) : Localizer.Translate(Decode("=éæâúû\u008DîÔÔÚ²¨\u0096©\u0083\u0080\u009EÙªoyx~", "\tÆð¸:\u0099Fé¶¼ç"), new string[] { itemName });
+			Title = useAlternateText ? Localizer.GetText(Decode("LtwJ@M(ct(`mu`uvgx²ñÄºêÒÔ³®Ï©¼¦¹ÈöååÙÖ·¸±°¬¾", "\u0018J"), new string[] { itemName }) : Localizer.GetText(Decode("=éæâúû\u008DîÔÔÚ²¨\u0096©\u0083\u0080\u009EÙªoyx~", "\tÆð¸:\u0099Fé¶¼ç"), new string[] { itemName });
 
 			Width = 350;
 
-			SetupButtons(Localizer.Translate(Decode("]SY@T,g\u001422\0\u0018\u0016", "\u009Eø5Rh\u0084"), 0, false), new string[] { Localizer.Translate(Decode("\u0082²º¡³\u008DÄ²\u0099ndky", "GXV\u000BÜç"), 0, false) });
+			SetupButtons(Localizer.GetText(Decode("]SY@T,g\u001422\0\u0018\u0016", "\u009Eø5Rh\u0084"), 0, false), new string[] { Localizer.GetText(Decode("\u0082²º¡³\u008DÄ²\u0099ndky", "GXV\u000BÜç"), 0, false) });
 
 			var box = new VBox();
 			Content = box;
 
-			var headerLabel = new WelreLio.Widgets.AppLabel(useAlternateText ? Localizer.Translate(Decode("2ö÷íïºîÖÒÓ¦®¦¼Ú -&.0757", "´\u0082ò\u009FÌªÙÇ%WQ\u0080iåX"), new string[] { itemName }) : Localizer.Translate(Decode(":ìíÿõÆ\u0086ëÓÑ¡¿·\u009B\u0092\u0086\u0087\u009BÒSj`wIII", "È%3]è\u009AyH\u001B"), new string[] { itemName }))
+			var headerLabel = new WelreLio.Widgets.AppLabel(useAlternateText ? Localizer.GetText(Decode("2ö÷íïºîÖÒÓ¦®¦¼Ú -&.0757", "´\u0082ò\u009FÌªÙÇ%WQ\u0080iåX"), new string[] { itemName }) : Localizer.GetText(Decode(":ìíÿõÆ\u0086ëÓÑ¡¿·\u009B\u0092\u0086\u0087\u009BÒSj`wIII", "È%3]è\u009AyH\u001B"), new string[] { itemName }))
 			{ 
 				Margin = 10,
 				WidthRequest = 330,
@@ -52,15 +52,15 @@ namespace WelreLio.Desktop
 			headerLabel.Font = headerLabel.Font.WithSize(14).WithWeight(FontWeight.Bold);
 			headerLabel.TextColor = AppColors.Warning;
 
-			var descriptionLabel = new WelreLio.Widgets.AppLabel(useAlternateText ? Localizer.Translate(Decode("Ë¥èì\u008FÆöÀ¼áØÒ÷ìöÈÌÆ¬²¦²¶­¬«­®ÓÓÕÏÛÂ", "=\u00AD$çþ¹®NîTU\u009E=êò¼"), 0, false) : Localizer.Translate(Decode("O{xLHI\u001Bx&&4,:$\u001F\u0015\u0012ì§ÓøðÃÅÁ×\u00A0¼¦¹³´\u0099\u009D\u0094q|", "tjRÙAÒ1"), 0, false))
+			var descriptionLabel = new WelreLio.Widgets.AppLabel(useAlternateText ? Localizer.GetText(Decode("Ë¥èì\u008FÆöÀ¼áØÒ÷ìöÈÌÆ¬²¦²¶­¬«­®ÓÓÕÏÛÂ", "=\u00AD$çþ¹®NîTU\u009E=êò¼"), 0, false) : Localizer.GetText(Decode("O{xLHI\u001Bx&&4,:$\u001F\u0015\u0012ì§ÓøðÃÅÁ×\u00A0¼¦¹³´\u0099\u009D\u0094q|", "tjRÙAÒ1"), 0, false))
 			{ 
 				MarginBottom = 10,
 				WidthRequest = 330,
 				Wrap = WrapMode.Word
 			};
 
-			firstConfirmCheckBox = new WelreLio.Widgets.AppCheckBox(Localizer.Translate(Decode("ÏûøÌÈÉ\u009Bø¦¦´¬º¤\u009F\u0095\u0092m$U}sCYQz.%\u001998\n\u001E\u001E\u001Bõáàø", "\u001BJ»jîê"), 0, false)) { MarginLeft = 20 };
-			secondConfirmCheckBox = new WelreLio.Widgets.AppCheckBox(Localizer.Translate(Decode("#\u0007\u0014\u0010ìí¿ÜúÊÈÀÞ\u0080»±¾°Ë¸\u009B\u0093qJqypJXq_\u0014&+93\u0001", "\u007F9û²J\t"), 0, false)) { MarginLeft = 20 };
+			firstConfirmCheckBox = new WelreLio.Widgets.AppCheckBox(Localizer.GetText(Decode("ÏûøÌÈÉ\u009Bø¦¦´¬º¤\u009F\u0095\u0092m$U}sCYQz.%\u001998\n\u001E\u001E\u001Bõáàø", "\u001BJ»jîê"), 0, false)) { MarginLeft = 20 };
+			secondConfirmCheckBox = new WelreLio.Widgets.AppCheckBox(Localizer.GetText(Decode("#\u0007\u0014\u0010ìí¿ÜúÊÈÀÞ\u0080»±¾°Ë¸\u009B\u0093qJqypJXq_\u0014&+93\u0001", "\u007F9û²J\t"), 0, false)) { MarginLeft = 20 };
 
 			box.PackStart(headerLabel);
 			box.PackStart(descriptionLabel);

@@ -102,14 +102,14 @@ namespace WelreLio.Desktop
             base.AddChild((Widget)_hintFrame);
             _passwordField = new ThemedPasswordEntry()
             {
-                PlaceholderText = Localizer.Translate(Decode("Âäõ÷ÍÎ\u009EòÐ¦¾ªª\u0095Æ¿\u0097\u008Ev{|hE", "R-\u009Alà&Üz\u0012\u0099Htò\t"), 0, false)
+                PlaceholderText = Localizer.GetText(Decode("Âäõ÷ÍÎ\u009EòÐ¦¾ªª\u0095Æ¿\u0097\u008Ev{|hE", "R-\u009Alà&Üz\u0012\u0099Htò\t"), 0, false)
             };
             _passwordField.KeyReleased += OnPasswordKeyReleased;
             base.AddChild((Widget)_passwordField);
-            _unlockButton = new ThemedButton(Localizer.Translate(Decode("", "í´Mp2%\u0011"), 0, false));
+            _unlockButton = new ThemedButton(Localizer.GetText(Decode("", "í´Mp2%\u0011"), 0, false));
             _unlockButton.Clicked += OnUnlockClicked;
             base.AddChild((Widget)_unlockButton);
-            _statusLabel = new ThemedLabel(Localizer.Translate(Decode("9íêþöÇ\u0089ëÛß±³¡¬ñ¢\u0088\u0097\u0089zzeO~TC]U%", "ÏjÛg\u000E\u0087¾Ø"), 0, false))
+            _statusLabel = new ThemedLabel(Localizer.GetText(Decode("9íêþöÇ\u0089ëÛß±³¡¬ñ¢\u0088\u0097\u0089zzeO~TC]U%", "ÏjÛg\u000E\u0087¾Ø"), 0, false))
             {
                 TextAlignment = Alignment.Center,
                 TextColor = ThemeColors.LabelText
@@ -150,17 +150,17 @@ namespace WelreLio.Desktop
             switch (result)
             {
                 case EncryptedFiles.DecryptResult.Success:
-                    _passwordField.PlaceholderText = Localizer.Translate(Decode("ÅáîúòÃ\u0085÷×£µ·¥¨Í¹\u0084\u009Bcb}f", "`\u000F/â&\u0098ûo"), 0, false);
+                    _passwordField.PlaceholderText = Localizer.GetText(Decode("ÅáîúòÃ\u0085÷×£µ·¥¨Í¹\u0084\u009Bcb}f", "`\u000F/â&\u0098ûo"), 0, false);
                     Unlocked?.Invoke(this, EventArgs.Empty);
                     break;
                 case EncryptedFiles.DecryptResult.Failed:
-                    _passwordField.PlaceholderText = Localizer.Translate(Decode("ÍùöòÊË\u009Dÿ¯«½¯\u00AD\u0090Å§\u0097r}\u007FfrV_W]\u0005)-'%\u0013\u001E\u0018\u0017\u0011ÐèæèËÆÞ", "\u0002)\u00AD°ïDÐ¦\u008FhØz*ÉM\u008F"), 0, false);
+                    _passwordField.PlaceholderText = Localizer.GetText(Decode("ÍùöòÊË\u009Dÿ¯«½¯\u00AD\u0090Å§\u0097r}\u007FfrV_W]\u0005)-'%\u0013\u001E\u0018\u0017\u0011ÐèæèËÆÞ", "\u0002)\u00AD°ïDÐ¦\u008FhØz*ÉM\u008F"), 0, false);
                     break;
                 case EncryptedFiles.DecryptResult.WrongPassword:
-                    _passwordField.PlaceholderText = Localizer.Translate(Decode("", "mZê\\Y\u0085ïË"), 0, false);
+                    _passwordField.PlaceholderText = Localizer.GetText(Decode("", "mZê\\Y\u0085ïË"), 0, false);
                     break;
                 default:
-                    _passwordField.PlaceholderText = Localizer.Translate(Decode("", "\u0099ÖqØ½E¹"), 0, false);
+                    _passwordField.PlaceholderText = Localizer.GetText(Decode("", "\u0099ÖqØ½E¹"), 0, false);
                     break;
             }
         }
@@ -210,7 +210,7 @@ namespace WelreLio.Desktop
                 ((Widget)_hintFrame).Visible = false;
             }
 
-            _passwordField.PlaceholderText = Localizer.Translate(Decode("òÔ¥§½¾Î¢\u0080\u0096\u008E}{f7pF]FK,85", "è¿t\u0099´³¾³"), 0, false);
+            _passwordField.PlaceholderText = Localizer.GetText(Decode("òÔ¥§½¾Î¢\u0080\u0096\u008E}{f7pF]FK,85", "è¿t\u0099´³¾³"), 0, false);
         }
 
         public void Cleanup()
@@ -333,11 +333,11 @@ namespace WelreLio.Desktop
                     }
                     if (exists)
                     {
-                        _statusLabel.Text = Localizer.Translate(Decode("Òì×ÃÁ\u0094\u0091º\u00A0´±\u0081\u0086¾\u0096`lfxziNVP!", "~½\u0004WýáÞ×4"), new string[] { ex.Message });
+                        _statusLabel.Text = Localizer.GetText(Decode("Òì×ÃÁ\u0094\u0091º\u00A0´±\u0081\u0086¾\u0096`lfxziNVP!", "~½\u0004WýáÞ×4"), new string[] { ex.Message });
                     }
                     else
                     {
-                        _statusLabel.Text = Localizer.Translate(Decode("PnQEC\u0016y'$8>\u0006=\u001F3\u0011òâÿõÀÌâÓÙ\u00ADª", "ÁÄFH\u0019\u0093¥"), 0, false);
+                        _statusLabel.Text = Localizer.GetText(Decode("PnQEC\u0016y'$8>\u0006=\u001F3\u0011òâÿõÀÌâÓÙ\u00ADª", "ÁÄFH\u0019\u0093¥"), 0, false);
                     }
                     Log.Error(LogText.Format(string.Concat(Decode("x<(7)\u0014\u000E\u0001\u001B\\ôâøôú\u0086ÁÛÚ¦\u00A0¾°þ\u0081\u0083\u0084\u0094nfqs{A\u000C^_%!.v;\r\u0007\u0017Y", ""), url, Decode("Â ", "\u0006ÏCß\u009F©èU"), string.Format("{0}", ex)), Array.Empty<object>()), 106);
                 }

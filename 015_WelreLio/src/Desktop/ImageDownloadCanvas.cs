@@ -166,13 +166,13 @@ namespace WelreLio.Desktop
 
                         if (exists)
                         {
-                            _statusLabel.Text = Localizer.Translate(
+                            _statusLabel.Text = Localizer.GetText(
                                 Decode("·\u008Bsg}8MVDPU%*\u0002:=\u0007\u0003\u001F\u001F2ãéýú", "¡\t>\nçÕVÀâw³"),
                                 new string[] { e.Message });
                         }
                         else
                         {
-                            _statusLabel.Text = Localizer.Translate(
+                            _statusLabel.Text = Localizer.GetText(
                                 Decode("Fxcwm\u0008kUR.,4\u00031!\u0003\u0004\u0014íçîòÐÁÏÛØ", ""), 0, false);
                         }
 

@@ -132,10 +132,10 @@ namespace WelreLio.Desktop
 
                 if (importFormats[formatsBox.SelectedRow] is FolderImportFormat)
                 {
-                    browseButton.Label = Localizer.Get(Decode("", "Lç1ñ\nî"), 0, false);
+                    browseButton.Label = Localizer.GetText(Decode("", "Lç1ñ\nî"), 0, false);
                     return;
                 }
-                browseButton.Label = Localizer.Get(Decode("", ""), 0, false);
+                browseButton.Label = Localizer.GetText(Decode("", ""), 0, false);
             }
         }
 
@@ -143,21 +143,21 @@ namespace WelreLio.Desktop
         {
             if (importIntoCurrentBrain)
             {
-                string cancel = Localizer.Get(Decode("ºuszzr\riPV\\#!", "Câem\u0092i4'"), 0, false);
+                string cancel = Localizer.GetText(Decode("ºuszzr\riPV\\#!", "Câem\u0092i4'"), 0, false);
                 string answer;
                 if (Platform.IsMac)
                 {
                     answer = AppServices.Ui.Ask(
-                        Localizer.Get(Decode("¤\u0099\u008Blxe\\vGA[\\l\u001D9#2\0", "û}E/>¹J2¨\u0006U»9Ì"), 0, false),
-                        Localizer.Get(Decode("YznJ^G~()#9:J<\u0013\u000BîîàòÕÎÚÞÊË¯£³\u008F\u008D¬\u0088\u009E\u008Drdz|`[Q^P", "ÂðM\u000F\u0008´Î²w"), new string[] { Path.GetFileName(inputFile), ((BrainSession)session).Brain.Name }),
-                        new string[] { Localizer.Get(Decode("nCES1>\u00151>\n\u0002\u0013UËäàøìÑîÆÎµ§¡", "ëàI\u0011hùÄ§"), 0, false), cancel });
+                        Localizer.GetText(Decode("¤\u0099\u008Blxe\\vGA[\\l\u001D9#2\0", "û}E/>¹J2¨\u0006U»9Ì"), 0, false),
+                        Localizer.GetText(Decode("YznJ^G~()#9:J<\u0013\u000BîîàòÕÎÚÞÊË¯£³\u008F\u008D¬\u0088\u009E\u008Drdz|`[Q^P", "ÂðM\u000F\u0008´Î²w"), new string[] { Path.GetFileName(inputFile), ((BrainSession)session).Brain.Name }),
+                        new string[] { Localizer.GetText(Decode("nCES1>\u00151>\n\u0002\u0013UËäàøìÑîÆÎµ§¡", "ëàI\u0011hùÄ§"), 0, false), cancel });
                 }
                 else
                 {
                     answer = AppServices.Ui.Ask(
-                        Localizer.Get(Decode("", ""), 0, false),
-                        Localizer.Get(Decode("", ""), new string[] { Path.GetFileName(inputFile), ((BrainSession)session).Brain.Name }),
-                        new string[] { cancel, Localizer.Get(Decode("", "\t\u0083\u001C!Âß¨)"), 0, false) });
+                        Localizer.GetText(Decode("", ""), 0, false),
+                        Localizer.GetText(Decode("", ""), new string[] { Path.GetFileName(inputFile), ((BrainSession)session).Brain.Name }),
+                        new string[] { cancel, Localizer.GetText(Decode("", "\t\u0083\u001C!Âß¨)"), 0, false) });
                 }
                 if (answer == null || answer == cancel)
                 {
@@ -168,7 +168,7 @@ namespace WelreLio.Desktop
             importButton.Sensitive = false;
             createNewBrainRadioButton.Sensitive = false;
             currentBrainRadioButton.Sensitive = false;
-            UpdateStatus(Localizer.Get(Decode("", ""), 0, false), 0);
+            UpdateStatus(Localizer.GetText(Decode("", ""), 0, false), 0);
 
             if (importIntoCurrentBrain && selectedFormat is LinkedBrainImportFormat)
             {
@@ -186,7 +186,7 @@ namespace WelreLio.Desktop
                 var result = ((BrainSession)session).AddThought(((IEntity)((BrainSession)session).ActiveThought).Id, template, true, false);
                 if (result.HasFailed())
                 {
-                    UpdateStatus(Localizer.Get(Decode("", "µ\u0001oD"), 0, false), 0);
+                    UpdateStatus(Localizer.GetText(Decode("", "µ\u0001oD"), 0, false), 0);
                     return;
                 }
 
@@ -200,17 +200,17 @@ namespace WelreLio.Desktop
                         {
                             if (((BrainSession)session).SetThoughtType(result.Item.Id, dialog.SelectedType, true).HasFailed())
                             {
-                                UpdateStatus(Localizer.Get(Decode("t);=+\u0014I;\u001B\u0019ûúôûëÃÉòÚ«¥¥¥»", "\u001A4¤J\u00ADéxÄú$"), 0, false), 0);
+                                UpdateStatus(Localizer.GetText(Decode("t);=+\u0014I;\u001B\u0019ûúôûëÃÉòÚ«¥¥¥»", "\u001A4¤J\u00ADéxÄú$"), 0, false), 0);
                             }
                             else
                             {
-                                UpdateStatus(Localizer.Get(Decode("QrVBFOl\n?:.\t\t\u0007\u001F", ""), 0, false), 0);
+                                UpdateStatus(Localizer.GetText(Decode("QrVBFOl\n?:.\t\t\u0007\u001F", ""), 0, false), 0);
                             }
                         }
                     }
                     else
                     {
-                        UpdateStatus(Localizer.Get(Decode("", "þ-ã\u001D^\u0090\u00ADÂ@"), 0, false), 0);
+                        UpdateStatus(Localizer.GetText(Decode("", "þ-ã\u001D^\u0090\u00ADÂ@"), 0, false), 0);
                     }
                     Close();
                 }, true);
@@ -234,7 +234,7 @@ namespace WelreLio.Desktop
                     return;
                 }
 
-                UpdateStatus(Localizer.Get(Decode("%\u001E\nîúû¸ÞËÆÂÕ¥³«", ""), 0, false), 0);
+                UpdateStatus(Localizer.GetText(Decode("%\u001E\nîúû¸ÞËÆÂÕ¥³«", ""), 0, false), 0);
                 if (result.Item.Count > 0)
                 {
                     WriteFailedItemsLog(result.Item, inputFile);
@@ -250,17 +250,17 @@ namespace WelreLio.Desktop
                     if (failedItems.Count > 0)
                     {
                         AppServices.Ui.ShowMessage(
-                            Localizer.Get(Decode("", "¦\u0081üÈÃEwjU"), 0, false),
-                            Localizer.Get(Decode("c\\HP49\u00102\u0003\u0005\u001F\u0010PÀþáõÓÛëÓÉ¡¨¦¼\u0084£\u009B\u0087\u0095jl[tPH\\A", "`_f\u0004"), 1, new string[] { failedItems.Count.ToString(Decode("\u000Fx", "íoQ\u0092\u009CSi")) }));
+                            Localizer.GetText(Decode("", "¦\u0081üÈÃEwjU"), 0, false),
+                            Localizer.GetText(Decode("c\\HP49\u00102\u0003\u0005\u001F\u0010PÀþáõÓÛëÓÉ¡¨¦¼\u0084£\u009B\u0087\u0095jl[tPH\\A", "`_f\u0004"), 1, new string[] { failedItems.Count.ToString(Decode("\u000Fx", "íoQ\u0092\u009CSi")) }));
                     }
 
                     if (!importIntoCurrentBrain)
                     {
-                        string open = Localizer.Get(Decode("", "³çÕ\\5Ô"), 0, false);
-                        string notNow = Localizer.Get(Decode("", "\"·\u001EXÊæË\\/ý¶\u000Cq"), 0, false);
+                        string open = Localizer.GetText(Decode("", "³çÕ\\5Ô"), 0, false);
+                        string notNow = Localizer.GetText(Decode("", "\"·\u001EXÊæË\\/ý¶\u000Cq"), 0, false);
                         if (AppServices.Ui.Ask(
-                                Localizer.Get(Decode("", "2q=|ëç\u0005%"), 0, false),
-                                Localizer.Get(Decode("ÛôÐÈÜÁøª«½·¸È©\u009B¢l\u007FFyqRy[t2,>\u0015,\u0004\u0005\u001D", ""), 0, false),
+                                Localizer.GetText(Decode("", "2q=|ëç\u0005%"), 0, false),
+                                Localizer.GetText(Decode("ÛôÐÈÜÁøª«½·¸È©\u009B¢l\u007FFyqRy[t2,>\u0015,\u0004\u0005\u001D", ""), 0, false),
                                 new string[] { open, notNow }) == open)
                         {
                             BrainListEntry brain = AppServices.Accounts.GetBrains(owner, true, true, false).Find(entry => entry.Id == brainId);
@@ -338,7 +338,7 @@ namespace WelreLio.Desktop
             inputFile = "";
             if (selectedFormat is FolderImportFormat)
             {
-                var folderDialog = new SelectFolderDialog(Localizer.Get(Decode("E~jNZ[rT%'=>N4\u000B\u0019\u0019àþ×÷óÂÈÆÿ«¨¼¸¹±\u0085\u0087\u0096g", "UÆ\u0006é\u0080ÁÝ§YC"), 0, false));
+                var folderDialog = new SelectFolderDialog(Localizer.GetText(Decode("E~jNZ[rT%'=>N4\u000B\u0019\u0019àþ×÷óÂÈÆÿ«¨¼¸¹±\u0085\u0087\u0096g", "UÆ\u0006é\u0080ÁÝ§YC"), 0, false));
                 folderDialog.Multiselect = false;
                 if (!folderDialog.Run(Workbench.MainWindow))
                 {
@@ -348,7 +348,7 @@ namespace WelreLio.Desktop
             }
             else
             {
-                var fileDialog = new OpenFileDialog(Localizer.Get(Decode("/\0\u0004\u0014ðýÔþÿÉÃÔ\u0094\u0092\u00AD£³¾\u0090\u00AD\u009B\u0095dLfwqKLfP4++", "ô\u0004>/ÖÛ\nª"), 0, false));
+                var fileDialog = new OpenFileDialog(Localizer.GetText(Decode("/\0\u0004\u0014ðýÔþÿÉÃÔ\u0094\u0092\u00AD£³¾\u0090\u00AD\u009B\u0095dLfwqKLfP4++", "ô\u0004>/ÖÛ\nª"), 0, false));
                 fileDialog.Filters.Add(new FileDialogFilter(Decode("KbvwK_", "ì\u008FÌ¿!¨²ÀÉ"), patterns.ToArray()));
                 fileDialog.ActiveFilter = fileDialog.Filters[0];
                 fileDialog.Multiselect = false;
@@ -398,7 +398,7 @@ namespace WelreLio.Desktop
                 catch (Exception ex)
                 {
                     logger.Error(LogText.Format(string.Concat(Decode("\u001C>2&\u0015\t\u0010\u000Eäì¯ðüÍÇÇË¥çª\u00A0®\u008A\u0084\u0096Øij~znW\nRWQ0(&(\u000B\u0006\u001EM^", ""), $"{ex}"), Array.Empty<object>()), 375);
-                    UpdateStatus(Localizer.Get(Decode("µi{}kT\t{[Y;:4;+\u0003\t2\u001Aëåååû", "Ù¡\rt'IAYd\u0088×"), 0, false) + Environment.NewLine + ex.Message, -1);
+                    UpdateStatus(Localizer.GetText(Decode("µi{}kT\t{[Y;:4;+\u0003\t2\u001Aëåååû", "Ù¡\rt'IAYd\u0088×"), 0, false) + Environment.NewLine + ex.Message, -1);
                 }
 
                 stage = analysis?.CanImport ?? false ? StepStage.ReadyToImport : StepStage.NothingToImport;
@@ -448,7 +448,7 @@ namespace WelreLio.Desktop
 
         void BuildLayout ()
         {
-            Title = Localizer.Get(DecodeLayoutText("MfbvRSj\\]/%6v\u000B\u000F\u0019\u0018\u001E", "\u0093v£Vb²\u008CLª£ð"), 0, false);
+            Title = Localizer.GetText(DecodeLayoutText("MfbvRSj\\]/%6v\u000B\u000F\u0019\u0018\u001E", "\u0093v£Vb²\u008CLª£ð"), 0, false);
             Width = 550;
             Padding = 0;
 
@@ -460,19 +460,19 @@ namespace WelreLio.Desktop
             targetBox.MarginBottom = 0;
             mainBox.PackStart(targetBox);
 
-            createNewBrainRadioButton = new DialogRadioButton(Localizer.Get(DecodeLayoutText("", ""), 0, false));
-            string currentBrainText = Localizer.Get(DecodeLayoutText("", ""), 0, false);
+            createNewBrainRadioButton = new DialogRadioButton(Localizer.GetText(DecodeLayoutText("", ""), 0, false));
+            string currentBrainText = Localizer.GetText(DecodeLayoutText("", ""), 0, false);
             bool canUseCurrentBrain = session != null
                 && ((BrainSession)session).Brain != null
                 && ((BrainSession)session).ActiveThought != null
                 && AppServices.MergeImportAllowed;
             if (canUseCurrentBrain)
             {
-                currentBrainText = Localizer.Get(DecodeLayoutText("", "\u0081\u000C¥§\u0010V|Å"), new string[] { ((BrainSession)session).Brain.Name, ((BrainSession)session).ActiveThought.Name });
+                currentBrainText = Localizer.GetText(DecodeLayoutText("", "\u0081\u000C¥§\u0010V|Å"), new string[] { ((BrainSession)session).Brain.Name, ((BrainSession)session).ActiveThought.Name });
             }
             if (!AppServices.MergeImportAllowed)
             {
-                currentBrainText = currentBrainText + DecodeLayoutText("\u000F", "Ð`]\u00A0\r?uWö\u0013") + Localizer.Get(DecodeLayoutText("-\0\u001CåÂêüèÊÅß\u0096ð¨¡\u00AD\u0092\u008C½\u0098\u0092¼tl}ur[_", "_Q1\u0089Ç"), 0, false);
+                currentBrainText = currentBrainText + DecodeLayoutText("\u000F", "Ð`]\u00A0\r?uWö\u0013") + Localizer.GetText(DecodeLayoutText("-\0\u001CåÂêüèÊÅß\u0096ð¨¡\u00AD\u0092\u008C½\u0098\u0092¼tl}ur[_", "_Q1\u0089Ç"), 0, false);
             }
 
             createNewBrainRadioButton.Active = true;
@@ -541,7 +541,7 @@ namespace WelreLio.Desktop
             fileHBox = new HBox();
             rightBox.PackStart(fileHBox);
 
-            var fileLabel = new DialogLabel(Localizer.Get(DecodeLayoutText("ÛôÐÈÜÁøª«½·¸È¾\u009B\u008Eqit", "lµÅª\u009D"), 0, false));
+            var fileLabel = new DialogLabel(Localizer.GetText(DecodeLayoutText("ÛôÐÈÜÁøª«½·¸È¾\u009B\u008Eqit", "lµÅª\u009D"), 0, false));
             fileHBox.PackStart(fileLabel);
 
             fileEntryControl = new DialogTextEntry();
@@ -562,9 +562,9 @@ namespace WelreLio.Desktop
             var buttonBox = new HBox { MarginRight = 15, MarginBottom = 15 };
             mainBox.PackStart(buttonBox);
 
-            cancelButton = new DialogButton(Localizer.Get(DecodeLayoutText("öÎ¶½¿¹ð¦\u008D\u009D\u0099ge", "³!¯0dò3ìx"), 0, false));
-            importButton = new DialogButton(Localizer.Get(DecodeLayoutText("Ij~znWnXYS)*z\u0012\u000F\u0019\u001F\u0005\nÇùçîÎÆ", ",¥Iä´O9\u0089t"), 0, false));
-            browseButton = new DialogButton(Localizer.Get(DecodeLayoutText("", ""), 0, false));
+            cancelButton = new DialogButton(Localizer.GetText(DecodeLayoutText("öÎ¶½¿¹ð¦\u008D\u009D\u0099ge", "³!¯0dò3ìx"), 0, false));
+            importButton = new DialogButton(Localizer.GetText(DecodeLayoutText("Ij~znWnXYS)*z\u0012\u000F\u0019\u001F\u0005\nÇùçîÎÆ", ",¥Iä´O9\u0089t"), 0, false));
+            browseButton = new DialogButton(Localizer.GetText(DecodeLayoutText("", ""), 0, false));
             DialogWindow.EqualizeWidths(new Widget[] { cancelButton, importButton, browseButton });
 
             if (Platform.IsMac)

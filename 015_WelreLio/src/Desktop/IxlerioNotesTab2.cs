@@ -383,7 +383,7 @@ namespace WelreLio.Desktop
                         return;
                     }
                 default:
-                    UserMessage message = UserMessage.Create(Localizer.Get(DecodeString("", "\u0015æ\u009BR/yp"), 0, false), ((BrainView)___xx_______xx___xx_x_).MessageOwner, UserMessage.Kind.Warning, MessageButtons.Ok);
+                    UserMessage message = UserMessage.Create(Localizer.GetText(DecodeString("", "\u0015æ\u009BR/yp"), 0, false), ((BrainView)___xx_______xx___xx_x_).MessageOwner, UserMessage.Kind.Warning, MessageButtons.Ok);
                     DesktopApp.Messages.Show(message);
                     break;
             }

@@ -44,7 +44,7 @@ namespace WelreLio.Desktop
         private static IconButton CreateIconButton(string icon, string tooltip)
         {
             return new IconButton(icon, (string)null) {
-                TooltipText = Localizer.Translate(tooltip, 0, false), 
+                TooltipText = Localizer.GetText(tooltip, 0, false), 
                 WidthRequest = 24, 
                 HeightRequest = 24
             };
@@ -61,10 +61,10 @@ namespace WelreLio.Desktop
         private IconButton arrowButton = CreateIconButton(Decode("ªnhViC@^\u0019z ?8.\u000E\u0018A?\u0010åì÷ê\u008EåÛÁÈ¬¤¢ö³\u008F\u0083\u009F¾r\u007Fpt1VCS", "\u008DÙÄÒ´\u00A0"), Decode("qU\"&>?q*\u0004\u001A\u0010Òûÿçû×ØÚß²æ\u008C¾¼\u008A\u008C\u0097½hzjuiMD\\", "ÍÊ\u00A0\u009C«¿³Ö"));
         private IconButton commandButton = CreateIconButton(Decode("", "÷\u0099©©²£\u008E¦²³Ï\u00A0\u0012è\u0019¥\u001BÚ­³·Á"), Decode("«\u009F\u009Cict4u@@CZ,?\u0002+\u000F\u0017\u000B\u0007\u0008êïâ¶×ÏÞÀÔ°°", "\u00AD÷ÚåÂí¦§"));
         private double rowSpacing = OsInfo.IsMac ? 6 : 3;
-        private string noTypeText = Localizer.Translate(Decode(":ìíÿõÆ\u0086ûÞÒ±¬º\u00AD°\u0095\u0081\u0085\u0099v\u007F{|S\tzLL&", "2H=Æ@ò<\u00A0¡"), 0, false);
+        private string noTypeText = Localizer.GetText(Decode(":ìíÿõÆ\u0086ûÞÒ±¬º\u00AD°\u0095\u0081\u0085\u0099v\u007F{|S\tzLL&", "2H=Æ@ò<\u00A0¡"), 0, false);
         private string lastName = "";
         private IconButton editTypeButton = CreateIconButton(Decode("", "°\u0092ÄÖ\n\u0094"), Decode("+\u001F\u001Cèäõ·ìÎÀÞì±¥¡½\u00AD\u0092\u0084\u0091\u0088-OuqkrTD^", "ÅÈ\u0081_íhG"));
-        private string defaultThicknessText = Localizer.Translate(Decode("\u0095±¾\u008A\u0082\u0093ÕOc\u007FsOTBD^0=92-K(\u0016\u001Càýãâ", "l2\u009B\u0097m:d"), 0, false);
+        private string defaultThicknessText = Localizer.GetText(Decode("\u0095±¾\u008A\u0082\u0093ÕOc\u007FsOTBD^0=92-K(\u0016\u001Càýãâ", "l2\u009B\u0097m:d"), 0, false);
         private List<Widget> styledWidgets = new List<Widget>();
         public LinkPropertiesPopover(Widget owner, Brain brain, Action onClosed, Link link = null, bool editsLinkType = false, LinkPropertiesPopover parentPopover = null) : base(owner)
         {
@@ -119,7 +119,7 @@ namespace WelreLio.Desktop
                     nameEntry.Text = DesktopUtils.CleanName(nameEntry.Text);
                 }
             };
-            nameEntry.PlaceholderText = Localizer.Translate(Decode("", "Äÿ7Õ\u0082³Ð\u0005æ\rÍÒóÍ&¡àòþÉó«¾\u0005"), 0, false);
+            nameEntry.PlaceholderText = Localizer.GetText(Decode("", "Äÿ7Õ\u0082³Ð\u0005æ\rÍÒóÍ&¡àòþÉó«¾\u0005"), 0, false);
             nameColumn.PackStart(nameEntry);
             styledWidgets.Add(nameEntry);
             colorSwatch = new DrawingCanvas(DrawColorSwatch);
@@ -142,7 +142,7 @@ namespace WelreLio.Desktop
             arrowButton.VerticalPlacement = WidgetPlacement.Center;
             styleRow.PackStart(arrowButton);
             oneWayCheckBox = new BrainCheckBox();
-            oneWayCheckBox.Label = Localizer.Translate(Decode("", "¬éÃ-4è×Ù\u008CÝ,Qc\",0"), 0, false);
+            oneWayCheckBox.Label = Localizer.GetText(Decode("", "¬éÃ-4è×Ù\u008CÝ,Qc\",0"), 0, false);
             oneWayCheckBox.VerticalPlacement = WidgetPlacement.Center;
             styleRow.PackStart(oneWayCheckBox);
             var typeRow = new HBox();
@@ -175,7 +175,7 @@ namespace WelreLio.Desktop
             {
                 typeButton.Visible = false;
                 editTypeButton.Visible = false;
-                typeRow.PackStart(new BrainLabel(Localizer.Translate(Decode("°\u008F`iV~H\\FYSj\u0007;7\u000B3\u0017\u0005\u0019ðÃÿÈíÉ", "WiXÝ"), 0, false))
+                typeRow.PackStart(new BrainLabel(Localizer.GetText(Decode("°\u008F`iV~H\\FYSj\u0007;7\u000B3\u0017\u0005\u0019ðÃÿÈíÉ", "WiXÝ"), 0, false))
                 {
                     MarginBottom = 6, 
                     MarginRight = 5
@@ -564,7 +564,7 @@ namespace WelreLio.Desktop
                 thicknessItems = new List<LookUpData>();
                 thicknessItems.Add(new LookUpData(LookUpKind.Item, LookUpIcon.None, LookUpAction.Select, EntityKind.None)
                 {
-                    Label = Localizer.Translate(Decode("«\u009F\u009Cict4mAA]m6$\"<\u0012\u0013\u0007\u0010\u000F\u00ADÎôþþÓÁÀ", "\u00AD÷ÚåÂí¦§"), 1, false), 
+                    Label = Localizer.GetText(Decode("«\u009F\u009Cict4mAA]m6$\"<\u0012\u0013\u0007\u0010\u000F\u00ADÎôþþÓÁÀ", "\u00AD÷ÚåÂí¦§"), 1, false), 
                     Value = -1, 
                     Color = SwatchColor
                 });

@@ -162,27 +162,27 @@ namespace WelreLio.Desktop
         {
             if (OrganizerWrapper.GetWordCount(_notesPane.CurrentThought) != 1)
             {
-                return Localizer.Translate(Decode("", "¢ë¼\u0088û"), 1, new[] { OrganizerWrapper.GetWordCount(_notesPane.CurrentThought).ToString(Decode("f\u001F", "Ð\u009F`WÂmrøfõ&ç")) });
+                return Localizer.GetText(Decode("", "¢ë¼\u0088û"), 1, new[] { OrganizerWrapper.GetWordCount(_notesPane.CurrentThought).ToString(Decode("f\u001F", "Ð\u009F`WÂmrøfõ&ç")) });
             }
-            return Localizer.Translate(Decode("ÜöÔÂÝðØª¾¾ªñ±\u0082\u0086\u009FTec|l", "\u0088eYK¤¢¡"), 0, false);
+            return Localizer.GetText(Decode("ÜöÔÂÝðØª¾¾ªñ±\u0082\u0086\u009FTec|l", "\u0088eYK¤¢¡"), 0, false);
         }
 
         private string GetCharacterCountText()
         {
             if (OrganizerWrapper.GetCharacterCount(_notesPane.CurrentThought) != 1)
             {
-                return Localizer.Translate(Decode("´m}ud[AEGU3f\u000C><\u0016\n\u0011\råõÍýýÑËÒÌÚ´¾", "ê(É\u001E°'aë"), 1, new[] { OrganizerWrapper.GetCharacterCount(_notesPane.CurrentThought).ToString(Decode("n\u0017", "")) });
+                return Localizer.GetText(Decode("´m}ud[AEGU3f\u000C><\u0016\n\u0011\råõÍýýÑËÒÌÚ´¾", "ê(É\u001E°'aë"), 1, new[] { OrganizerWrapper.GetCharacterCount(_notesPane.CurrentThought).ToString(Decode("n\u0017", "")) });
             }
-            return Localizer.Translate(Decode("", "\u008F°IÈ@K8³"), 0, false);
+            return Localizer.GetText(Decode("", "\u008F°IÈ@K8³"), 0, false);
         }
 
         private string GetSelectedWordCountText()
         {
             if (Organizer.SelectedWordCount != 1)
             {
-                return Localizer.Translate(Decode("", "»°±±]L\u0095¬"), 1, new[] { Organizer.SelectedWordCount.ToString(Decode("X-", "µ2QÜÒ\u0099ùb9")) });
+                return Localizer.GetText(Decode("", "»°±±]L\u0095¬"), 1, new[] { Organizer.SelectedWordCount.ToString(Decode("X-", "µ2QÜÒ\u0099ùb9")) });
             }
-            return Localizer.Translate(Decode("", "Ì%ÖüSê4\u007F"), 0, false);
+            return Localizer.GetText(Decode("", "Ì%ÖüSê4\u007F"), 0, false);
         }
 
         private void SetActive(ToolbarButton button, bool value)
@@ -359,7 +359,7 @@ namespace WelreLio.Desktop
                         else
                         {
                             var tooltip = string.Format(Decode("¬hbLg}JD\u001F|Z5& 4\u0012G9\u001A\u001Fâéà´ïÇÛÓÎê°â¤Î\u0097\u0080\u0092", "Ä\u009AÉÏ\u00101"), item.Parameter);
-                            styleDropDown = new ToolbarDropDownButton(Localizer.Translate(Decode("Chcx}MN\u001F", "ð?òÜ?") + item.Parameter, 0, false), tooltip, 24, true)
+                            styleDropDown = new ToolbarDropDownButton(Localizer.GetText(Decode("Chcx}MN\u001F", "ð?òÜ?") + item.Parameter, 0, false), tooltip, 24, true)
                             {
                                 WidthRequest = 150,
                                 MarginTop = Platform.IsMacOS ? 6 : 2,
@@ -388,7 +388,7 @@ namespace WelreLio.Desktop
                         else
                         {
                             var tooltip = string.Format(Decode("", "ü\u000C\"\u00ADð"));
-                            MoreButton = new ToolbarDropDownButton(Localizer.Translate(Decode("ËàûðÅÅÖ\u0097", "®5ÐÓcc\u0090£çd") + item.Parameter, 0, false), tooltip, 24, true)
+                            MoreButton = new ToolbarDropDownButton(Localizer.GetText(Decode("ËàûðÅÅÖ\u0097", "®5ÐÓcc\u0090£çd") + item.Parameter, 0, false), tooltip, 24, true)
                             {
                                 WidthRequest = 70,
                                 MarginTop = Platform.IsMacOS ? 5 : 2,
@@ -398,7 +398,7 @@ namespace WelreLio.Desktop
                             _mapTagNameWidgets[item.Command.Name] = MoreButton;
                             if (item.SubItems != null)
                             {
-                                var menuTooltip = Localizer.Translate(Decode("", ""), 1, false);
+                                var menuTooltip = Localizer.GetText(Decode("", ""), 1, false);
                                 AttachItemsMenu(MoreButton, item.SubItems, menuTooltip);
                             }
                         }
@@ -419,7 +419,7 @@ namespace WelreLio.Desktop
                         else
                         {
                             var tooltip = string.Format(Decode("", ""));
-                            InsertButton = new ToolbarDropDownButton(Localizer.Translate(Decode("ü©\u00A0¹º\u008C\u008DÞ", "©ÆjäBt\u008B") + item.Parameter, 0, false), tooltip, 24, true)
+                            InsertButton = new ToolbarDropDownButton(Localizer.GetText(Decode("ü©\u00A0¹º\u008C\u008DÞ", "©ÆjäBt\u008B") + item.Parameter, 0, false), tooltip, 24, true)
                             {
                                 WidthRequest = 65,
                                 MarginTop = Platform.IsMacOS ? 5 : 2,
@@ -429,7 +429,7 @@ namespace WelreLio.Desktop
                             _mapTagNameWidgets[item.Command.Name] = InsertButton;
                             if (item.SubItems != null)
                             {
-                                var menuTooltip = Localizer.Translate(Decode("", "\"×ü\u0081w"), 1, false);
+                                var menuTooltip = Localizer.GetText(Decode("", "\"×ü\u0081w"), 1, false);
                                 AttachItemsMenu(InsertButton, item.SubItems, menuTooltip);
                             }
                         }
@@ -472,7 +472,7 @@ namespace WelreLio.Desktop
                 MarginBottom = Platform.IsMacOS ? 2 : 0,
                 MarginLeft = 5,
                 MarginRight = 2,
-                PlaceholderText = Localizer.Translate(Decode("ÞøêÀßöÞ¨¼\u00A0¤ó¢\u0082\u009C\u009D", "ë\u0081ä>ÌÐD`»Û7ä¡:s"), 0, false)
+                PlaceholderText = Localizer.GetText(Decode("ÞøêÀßöÞ¨¼\u00A0¤ó¢\u0082\u009C\u009D", "ë\u0081ä>ÌÐD`»Û7ä¡:s"), 0, false)
             };
             _findNextButton = new ToolbarButton(Decode("ùÜÞ\u0080»±¾°Ë¨\u0096\u0089i}\u007Fg0lAR]$;a\u00182\u0010\u000E\u0001WÎèúðï\u008DäÔÀËè½º¼", "´ª\u0011=\u0081ÓS"), Decode("e]M%4\u000B15\u0017\u0005\u0003V1ãõà", "ü\u0089k9B¢"))
             {
@@ -500,9 +500,9 @@ namespace WelreLio.Desktop
                 MarginLeft = 5,
                 MarginRight = 2
             };
-            _replaceEntry.PlaceholderText = Localizer.Translate(Decode("ÀúèÆÙôÜÖ²¢¦õ°\u008C\u0080\u009B\u009Feh", "T±~\nXÑ¡\u00A0È¤É"), 0, false);
-            _replaceButton = CreateTextButton(Localizer.Translate(Decode("aYI!8\u0017=\t\u0013\u0001\u0007RÑïáôþÅÈ", "ÙxL\u0090Ú\u0016Qvê"), 0, false));
-            _replaceAllButton = CreateTextButton(Localizer.Translate(Decode("", "½ÀË\u0093¤\u009C°>ïð"), 0, false));
+            _replaceEntry.PlaceholderText = Localizer.GetText(Decode("ÀúèÆÙôÜÖ²¢¦õ°\u008C\u0080\u009B\u009Feh", "T±~\nXÑ¡\u00A0È¤É"), 0, false);
+            _replaceButton = CreateTextButton(Localizer.GetText(Decode("aYI!8\u0017=\t\u0013\u0001\u0007RÑïáôþÅÈ", "ÙxL\u0090Ú\u0016Qvê"), 0, false));
+            _replaceAllButton = CreateTextButton(Localizer.GetText(Decode("", "½ÀË\u0093¤\u009C°>ïð"), 0, false));
             _replacePanel.PackStart(_replaceEntry, true);
             _replacePanel.PackStart(_replaceButton);
             _replacePanel.PackStart(_replaceAllButton);
@@ -583,7 +583,7 @@ namespace WelreLio.Desktop
                 HorizontalPlacement = WidgetPlacement.Center,
                 ExpandHorizontal = true
             };
-            var confirmationLabel = new ToolbarLabel(Localizer.Translate(Decode("\u000B#'?\u0012F.\u001F)ìäçþÈÓéÐÒ¦¸°¬¶\u0089\u0083·\u0094mlxjrbDUW-.~\u00017\0\u001B", "íÖ\u0098ç¥K¾\u0017Ü"), 0, false) + Decode("H", ""));
+            var confirmationLabel = new ToolbarLabel(Localizer.GetText(Decode("\u000B#'?\u0012F.\u001F)ìäçþÈÓéÐÒ¦¸°¬¶\u0089\u0083·\u0094mlxjrbDUW-.~\u00017\0\u001B", "íÖ\u0098ç¥K¾\u0017Ü"), 0, false) + Decode("H", ""));
             confirmationLabel.MarginBottom = Platform.IsWindows ? 0 : 5;
             var versionComboBox = new ToolbarComboBox
             {
@@ -595,9 +595,9 @@ namespace WelreLio.Desktop
                 HorizontalPlacement = WidgetPlacement.Center
             };
 
-            versionComboBox.Items.Add(Localizer.Translate(Decode("!\u0019\táø¼ØÉóÆÚÉ¤¢¥\u009Fº\u0088\u0088\u0086\u009Awc~v\\ICRR0$\u0014>?\t\u0003\u0014TÎúæñôÊÊÞ", ""), 0, false));
-            versionComboBox.Items.Add(Localizer.Translate(Decode("ÞøêÀß\u009Dû¨\u009C§¹¨\u0083\u0083\u0086¾dfjd|PB]W\u0003( 35\u0011\u00075\u0011\u001EêâóµìÌÇ", ""), 0, false));
-            versionComboBox.Items.Add(Localizer.Translate(Decode("", ""), 0, false));
+            versionComboBox.Items.Add(Localizer.GetText(Decode("!\u0019\táø¼ØÉóÆÚÉ¤¢¥\u009Fº\u0088\u0088\u0086\u009Awc~v\\ICRR0$\u0014>?\t\u0003\u0014TÎúæñôÊÊÞ", ""), 0, false));
+            versionComboBox.Items.Add(Localizer.GetText(Decode("ÞøêÀß\u009Dû¨\u009C§¹¨\u0083\u0083\u0086¾dfjd|PB]W\u0003( 35\u0011\u00075\u0011\u001EêâóµìÌÇ", ""), 0, false));
+            versionComboBox.Items.Add(Localizer.GetText(Decode("", ""), 0, false));
             versionComboBox.SelectedIndex = 1;
 
             versionComboBox.SelectionChanged += (sender, e) =>
@@ -632,7 +632,7 @@ namespace WelreLio.Desktop
                 UpdateGenerationButton();
             };
 
-            _acceptButton = new ToolbarTextButton(Localizer.Translate(Decode("", "\u0018®§ºûC¤j"), 0, false))
+            _acceptButton = new ToolbarTextButton(Localizer.GetText(Decode("", "\u0018®§ºûC¤j"), 0, false))
             {
                 MarginTop = 5,
                 MarginBottom = 5,
@@ -655,7 +655,7 @@ namespace WelreLio.Desktop
                 versionComboBox.SelectedIndex = 1;
             };
 
-            _rejectButton = new ToolbarTextButton(Localizer.Translate(Decode("", "0Ø;N\u0085dþ\u009D=TÊé"), 0, false))
+            _rejectButton = new ToolbarTextButton(Localizer.GetText(Decode("", "0Ø;N\u0085dþ\u009D=TÊé"), 0, false))
             {
                 MarginTop = 5,
                 MarginBottom = 5,
@@ -681,7 +681,7 @@ namespace WelreLio.Desktop
                 versionComboBox.SelectedIndex = 1;
             };
 
-            _cancelButton = new ToolbarTextButton(Localizer.Translate(Decode("", "æ.§×g\t\u009F"), 0, false))
+            _cancelButton = new ToolbarTextButton(Localizer.GetText(Decode("", "æ.§×g\t\u009F"), 0, false))
             {
                 MarginTop = 5,
                 MarginBottom = 5,
@@ -718,7 +718,7 @@ namespace WelreLio.Desktop
 
             // Table panel
             _tablePanel = new HBox { Spacing = 1, HeightRequest = 30, Visible = false, MarginLeft = 5, MarginRight = 2 };
-            var tableLabel = new ToolbarLabel(Localizer.Translate(Decode("VpRHG~& $8,K8\u0012\u0018íí", ""), 0, false) + Decode("\u0086", "¾àTÈdË?+6"));
+            var tableLabel = new ToolbarLabel(Localizer.GetText(Decode("VpRHG~& $8,K8\u0012\u0018íí", ""), 0, false) + Decode("\u0086", "¾àTÈdË?+6"));
             _tableToolButton = new ToolbarIconButton(ToolbarLayouts.GetIcon<DesktopUi.TableIcon>(), Decode("|GS\u007F6*;7N#\u000B\u0006\u0017÷åá¶ÖËÌÓÞ±ç\u009E¸ª\u0080\u009FÝ´m}ud0qMQV$\u001C'30\u0001E\u0002\u0017ç", "»oÒ*Ð/3Rï"), Decode("", ""))
             {
                 MarginTop = 2,
@@ -1163,7 +1163,7 @@ namespace WelreLio.Desktop
         internal static bool EditSettingText()
         {
             ActiveTextDialog = new SettingTextDialog(DesktopUi.App.Current.GetDialogParent());
-            if (ActiveTextDialog.Run(MainWindow.Instance) == Localizer.Translate(Decode("", "jR\u0010pLýµ-ûø\u0088C\u0089"), 0, false))
+            if (ActiveTextDialog.Run(MainWindow.Instance) == Localizer.GetText(Decode("", "jR\u0010pLýµ-ûø\u0088C\u0089"), 0, false))
             {
                 var client = (BrainClient)MainWindow.Instance.Session.Client;
                 NotesPane.CloseAll();
@@ -1182,7 +1182,7 @@ namespace WelreLio.Desktop
         {
             remember = false;
             ActiveChoiceDialog = new InsertChoiceDialog(DesktopUi.App.Current.GetDialogParent());
-            if (ActiveChoiceDialog.Run(MainWindow.Instance) == Localizer.Translate(Decode("?ñÿæöÎ\u0089ïÅÌ¯³", "ÊïRpÖ"), 0, false))
+            if (ActiveChoiceDialog.Run(MainWindow.Instance) == Localizer.GetText(Decode("?ñÿæöÎ\u0089ïÅÌ¯³", "ÊïRpÖ"), 0, false))
             {
                 if (ActiveChoiceDialog.RememberChoice)
                 {
@@ -1337,7 +1337,7 @@ namespace WelreLio.Desktop
 
         public static void AttachStyleMenu(Widget widget, List<ToolbarItem> items)
         {
-            widget.TooltipText = Localizer.Translate(Decode("¤\u0081\u0098\u0091eev7nHZPOm\u000B!(3\u001F>\0\u0002îì", "UlÃb©\u000Bößü"), 1, false);
+            widget.TooltipText = Localizer.GetText(Decode("¤\u0081\u0098\u0091eev7nHZPOm\u000B!(3\u001F>\0\u0002îì", "UlÃb©\u000Bößü"), 1, false);
             if (_styleMenuEntries == null)
             {
                 _styleMenuEntries = new List<MenuEntry>();
@@ -1510,7 +1510,7 @@ namespace WelreLio.Desktop
                     var icon = UiHelper.LoadImage(string.Format(Decode("", "\u0011Í2=ê"), styleCommand), true);
                     dropDown.Sensitive = true;
                     dropDown.Icon = icon;
-                    dropDown.Label = Localizer.Translate(Decode("ÕòÉÆÓ×¤é", "Tu\nÂ\u001D'åPú\u001D\u009F¼¨V") + styleCommand, 0, false);
+                    dropDown.Label = Localizer.GetText(Decode("ÕòÉÆÓ×¤é", "Tu\nÂ\u001D'åPú\u001D\u009F¼¨V") + styleCommand, 0, false);
                 }
                 else
                 {
@@ -1526,7 +1526,7 @@ namespace WelreLio.Desktop
                     }
                     var icon = UiHelper.LoadImage(string.Format(Decode("", ""), styleCommand), true);
                     dropDown.Icon = icon;
-                    dropDown.Label = Localizer.Translate(Decode("", "ÔÇZè¥ÄÄüU®õ»\n") + styleCommand, 0, false);
+                    dropDown.Label = Localizer.GetText(Decode("", "ÔÇZè¥ÄÄüU®õ»\n") + styleCommand, 0, false);
                 }
             }
 

@@ -13,7 +13,7 @@ namespace WelreLio.Desktop
     {
         private static Xwt.MenuItem CreateDisplayStyleMenu(MenuContext context, ThoughtReference reference, bool forActiveView)
         {
-            Xwt.MenuItem menuItem = new Xwt.MenuItem(Localizer.Translate(forActiveView ? DecryptString("¶fdd6\\S^@T/\u001D15\u001D\n\0\u001C\u0008ò", "Ó]M}\u008B©RÛ\u001C8íýg\u0089") : DecryptString("³cca5a\\CCQ(\u000E!;\u0008\u0006,\u0019\u0011ëùá", "$(ìÅ\u0098\u0090ìp9·|."), 0, false));
+            Xwt.MenuItem menuItem = new Xwt.MenuItem(Localizer.GetText(forActiveView ? DecryptString("¶fdd6\\S^@T/\u001D15\u001D\n\0\u001C\u0008ò", "Ó]M}\u008B©RÛ\u001C8íýg\u0089") : DecryptString("³cca5a\\CCQ(\u000E!;\u0008\u0006,\u0019\u0011ëùá", "$(ìÅ\u0098\u0090ìp9·|."), 0, false));
             menuItem.SubMenu = new PopupMenu();
             ViewSettingsStore.Entry settings = AppServices.ViewSettings.Get(reference.BrainId, reference.ThoughtId);
             if (settings == null)
@@ -25,7 +25,7 @@ namespace WelreLio.Desktop
             if (forActiveView)
             {
                 activeView = BrainWindow.Current.Host.ActiveView;
-                Xwt.CheckBoxMenuItem defaultItem = new Xwt.CheckBoxMenuItem(Localizer.Translate(DecryptString("y^,<~\u0002-\0.\u0001\u001BèæÌùñËÙ", "Üä99\u0095\""), 0, false));
+                Xwt.CheckBoxMenuItem defaultItem = new Xwt.CheckBoxMenuItem(Localizer.GetText(DecryptString("y^,<~\u0002-\0.\u0001\u001BèæÌùñËÙ", "Üä99\u0095\""), 0, false));
                 useDefault = !activeView.StyleOverride.HasValue;
                 defaultItem.Checked = useDefault;
                 menuItem.SubMenu.Items.Add(defaultItem);
@@ -44,7 +44,7 @@ namespace WelreLio.Desktop
             {
                 Xwt.MenuItem styleItem = new Xwt.MenuItem();
                 DisplayStyle style = DisplayStyles.FromIndex(i);
-                string label = Localizer.Translate(DecryptString("DaysQdPUZ5c", "z½\u008BCG\u0012OÎ\u000C`((") + DisplayStyles.GetKey(i), 0, false);
+                string label = Localizer.GetText(DecryptString("DaysQdPUZ5c", "z½\u008BCG\u0012OÎ\u000C`((") + DisplayStyles.GetKey(i), 0, false);
                 DisplayStyle currentStyle = settings.DisplayStyle ?? DisplayStyle.Default;
                 bool selected = forActiveView ? !useDefault && activeView.StyleOverride == style : currentStyle == style;
                 IconLabelImage image = new IconLabelImage(label, DisplayStyleIcons.Get(style), selected, 0, 16);
@@ -94,7 +94,7 @@ namespace WelreLio.Desktop
             {
                 return null;
             }
-            Xwt.MenuItem menuItem = new Xwt.MenuItem(Localizer.Translate(DecryptString("ãÐÒ¶ä\u0085¡¯\u0083", "Å@eCª;¦ß"), 0, false));
+            Xwt.MenuItem menuItem = new Xwt.MenuItem(Localizer.GetText(DecryptString("ãÐÒ¶ä\u0085¡¯\u0083", "Å@eCª;¦ß"), 0, false));
             if (controller.Selection.ActiveThought == null || controller.Selection.ActiveItem.Category == SelectableItem.ItemCategory.Thought && controller.Selection.ActiveThought.Kind == ThoughtKind.Tag)
             {
                 return null;
@@ -102,7 +102,7 @@ namespace WelreLio.Desktop
             menuItem.SubMenu = new PopupMenu();
             Guid typeId = controller.Selection.ActiveThought.TypeId ?? Guid.Empty;
             Xwt.MenuItem noneItem;
-            string noneLabel = Localizer.Translate(DecryptString("rT%'=>N3\u0006\u001A\täâåÈíÉÝÑÉ¶\u00A0µ¤ð°\u0082\u0087\u0083rlt", "ðÃL5M§I>"), 0, false);
+            string noneLabel = Localizer.GetText(DecryptString("rT%'=>N3\u0006\u001A\täâåÈíÉÝÑÉ¶\u00A0µ¤ð°\u0082\u0087\u0083rlt", "ðÃL5M§I>"), 0, false);
             bool canEdit = controller.CanEdit(EditTarget.Thought, controller.Selection.ActiveThought.Id);
             if (typeId == Guid.Empty)
             {
@@ -129,14 +129,14 @@ namespace WelreLio.Desktop
             }
             StyleMenuItem(noneItem);
             menuItem.SubMenu.Items.Add(noneItem);
-            Xwt.MenuItem newTypeItem = new Xwt.MenuItem(Localizer.Translate(DecryptString("", "\u0005\\½À\u001C³\u00ADPî"), 0, false));
+            Xwt.MenuItem newTypeItem = new Xwt.MenuItem(Localizer.GetText(DecryptString("", "\u0005\\½À\u001C³\u00ADPî"), 0, false));
             if (canEdit)
             {
                 newTypeItem.Clicked += (sender, e) =>
                 {
                     if (!AppServices.IsSignedIn)
                     {
-                        AppServices.Dialogs.ShowMessage(Localizer.Translate(DecryptString("êÁß¤\u008D«¿©\u008D\u0084\u009C×Txhd|@NfV\u00105!", ""), 0, false), Localizer.Translate(DecryptString("¬\u0083\u009DeBj|hJE_\u0016k?=1(#\u0007\u0014#\u001FâÿÚôñÚÀ", "Q[º\u0083\u0096Þêo"), 0, false));
+                        AppServices.Dialogs.ShowMessage(Localizer.GetText(DecryptString("êÁß¤\u008D«¿©\u008D\u0084\u009C×Txhd|@NfV\u00105!", ""), 0, false), Localizer.GetText(DecryptString("¬\u0083\u009DeBj|hJE_\u0016k?=1(#\u0007\u0014#\u001FâÿÚôñÚÀ", "Q[º\u0083\u0096Þêo"), 0, false));
                         return;
                     }
                     NewThoughtDialog dialog = new NewThoughtDialog(BrainWindow.Primary, controller.Selection.ActiveThought.Id, ThoughtRelation.Type, ThoughtKind.Type);

@@ -16,7 +16,7 @@ public partial class Menus
 	private static MenuItem getLinkTypeMenuItem(MenuContext context)
 	{
 		BrainView brainView = App.ActiveBrainView;
-		MenuItem TYPES = new MenuItem(Localizer.Translate(DecryptString("T_emplates", "T_emplates"), 0, false));
+		MenuItem TYPES = new MenuItem(Localizer.GetText(DecryptString("T_emplates", "T_emplates"), 0, false));
 
 		if (brainView.State.ActiveLink == null)
 		{
@@ -28,7 +28,7 @@ public partial class Menus
 		Guid currentTypeId = brainView.State.ActiveLink.TypeId.HasValue ? brainView.State.ActiveLink.TypeId.Value : Guid.Empty;
 
 		MenuItem noType;
-		string noTypeText = Localizer.Translate(DecryptString("\u0004./93\u0004D%\u0010\u0010óêüïòÛßÇÛ·¸º¿\u0092Æº\u0098\u0089||v~", "¡!3J]ûï"), 0, false);
+		string noTypeText = Localizer.GetText(DecryptString("\u0004./93\u0004D%\u0010\u0010óêüïòÛßÇÛ·¸º¿\u0092Æº\u0098\u0089||v~", "¡!3J]ûï"), 0, false);
 		bool canEdit = brainView.HasPermission(Permission.Edit, brainView.State.ActiveLink.Id);
 
 		if (currentTypeId == Guid.Empty)
@@ -59,7 +59,7 @@ public partial class Menus
 		styleMenuItem(noType);
 		TYPES.SubMenu.Items.Add(noType);
 
-		MenuItem editTypes = new MenuItem(Localizer.Translate(DecryptString("Edit Field", "¥â\u0089¤\u0085"), 0, false));
+		MenuItem editTypes = new MenuItem(Localizer.GetText(DecryptString("Edit Field", "¥â\u0089¤\u0085"), 0, false));
 
 		if (canEdit)
 		{
@@ -69,8 +69,8 @@ public partial class Menus
 					if (!UiServices.IsFullEdition)
 					{
 						UiServices.Dialogs.ShowMessage(
-							Localizer.Translate(DecryptString("Ql@Iv^(<&93J>\u0002\u001EòæêðÈÌúÃ×", "`7)V"), 0, false),
-							Localizer.Translate(DecryptString("n]SX\u0001/;-\t\u0008\0[(úúôëÞÈÉàÚ¥º\u0099¹\u008E\u0097\u0083", "ï\u009Dó¦Å£ê]="), 0, false));
+							Localizer.GetText(DecryptString("Ql@Iv^(<&93J>\u0002\u001EòæêðÈÌúÃ×", "`7)V"), 0, false),
+							Localizer.GetText(DecryptString("n]SX\u0001/;-\t\u0008\0[(úúôëÞÈÉàÚ¥º\u0099¹\u008E\u0097\u0083", "ï\u009Dó¦Å£ê]="), 0, false));
 						return;
 					}
 
@@ -141,7 +141,7 @@ public partial class Menus
 
 	private static MenuItem getThoughtTypeMenuItem(MenuContext context)
 	{
-		MenuItem typeMenu = new MenuItem(Localizer.Translate(DecryptString("\u0096\u0087\u0087\u0085Ù\u00ADcaqxV@_Yj<<6", "ÃHÐþüô©¡îÂ"), 0, false));
+		MenuItem typeMenu = new MenuItem(Localizer.GetText(DecryptString("\u0096\u0087\u0087\u0085Ù\u00ADcaqxV@_Yj<<6", "ÃHÐþüô©¡îÂ"), 0, false));
 		typeMenu.SubMenu = new StyledMenu();
 
 		BrainView brainView = App.ActiveBrainView;
@@ -203,7 +203,7 @@ public partial class Menus
 		styleMenuItem(clearType);
 		typeMenu.SubMenu.Items.Add(clearType);
 
-		MenuItem chooseType = new MenuItem(Localizer.Translate(DecryptString("6ççå¹ÐÀÛçÃ±\u00AD", ""), 0, false));
+		MenuItem chooseType = new MenuItem(Localizer.GetText(DecryptString("6ççå¹ÐÀÛçÃ±\u00AD", ""), 0, false));
 
 		if (!brainView.CanEdit(true))
 		{
@@ -238,10 +238,10 @@ public partial class Menus
 
 	private static MenuItem getStateMenuItem(MenuContext context)
 	{
-		MenuItem stateMenu = new MenuItem(Localizer.Translate(DecryptString("\u0005*8(J8\u0017\u0015åäúüóÍúÃÑÉ§®\u00AD", "x\u0014\u008D.Ç"), 0, false)) { SubMenu = new StyledMenu() };
+		MenuItem stateMenu = new MenuItem(Localizer.GetText(DecryptString("\u0005*8(J8\u0017\u0015åäúüóÍúÃÑÉ§®\u00AD", "x\u0014\u008D.Ç"), 0, false)) { SubMenu = new StyledMenu() };
 		BrainView brainView = App.ActiveBrainView;
 
-		MenuItem setState = new MenuItem(Localizer.Translate(DecryptString("Next", "\u0019+\u0014Â"), 0, false));
+		MenuItem setState = new MenuItem(Localizer.GetText(DecryptString("Next", "\u0019+\u0014Â"), 0, false));
 		if (!brainView.CanEdit(true))
 		{
 			setState.Sensitive = false;
@@ -256,7 +256,7 @@ public partial class Menus
 		styleMenuItem(setState);
 		stateMenu.SubMenu.Items.Add(setState);
 
-		MenuItem resetState = new MenuItem(Localizer.Translate(DecryptString("3àâæ´ìÉÄÓí±©¾°\u0083", "|\rq\u0083øÅ\u00A0\u0094ô"), 0, false));
+		MenuItem resetState = new MenuItem(Localizer.GetText(DecryptString("3àâæ´ìÉÄÓí±©¾°\u0083", "|\rq\u0083øÅ\u00A0\u0094ô"), 0, false));
 		if (!brainView.CanEdit(true))
 		{
 			resetState.Sensitive = false;

@@ -134,13 +134,13 @@ namespace WelreLio.Desktop
             {
                 entries.Insert(0,
                     new FileTypeEntry(null,
-                        Localizer.Translate(Unscramble("XMD]VP!b\u0012.\u0015\t\u000C\u001E\u0010áåæ·ôÂÃÅÐ¢¾´\u008D¬\u0083\u009F", "\u0014\"ª:é\u0007_l"), 0, false), null,
+                        Localizer.GetText(Unscramble("XMD]VP!b\u0012.\u0015\t\u000C\u001E\u0010áåæ·ôÂÃÅÐ¢¾´\u008D¬\u0083\u009F", "\u0014\"ª:é\u0007_l"), 0, false), null,
                         null));
                 entries.Add(new FileTypeEntry(null, null, null, null));
             }
 
             entries.Add(new FileTypeEntry(null,
-                Localizer.Translate(Unscramble("b+b\u0017^&F&bcdcc", "ç£¯\u009E©y]q-!"), 0, false), null, null));
+                Localizer.GetText(Unscramble("b+b\u0017^&F&bcdcc", "ç£¯\u009E©y]q-!"), 0, false), null, null));
             foreach (FileTypeEntry fileType in fileTypes.GetFileTypes())
             {
                 entries.Add(fileType);
@@ -284,13 +284,13 @@ namespace WelreLio.Desktop
                         _serverFolderBrowser = new FolderBrowser(-1, true, true, folderId);
                         serverSection =
                             _sectionPanel.AddSection(
-                                Localizer.Translate(Unscramble("ÁæþãûËØåÓ¤¿á\u0097¹\u0080Å»\u0097cgw", "Ü·\u0087fº\u000F"), 0, false),
+                                Localizer.GetText(Unscramble("ÁæþãûËØåÓ¤¿á\u0097¹\u0080Å»\u0097cgw", "Ü·\u0087fº\u000F"), 0, false),
                                 _serverFolderBrowser);
                     }
                 }
 
                 _templateList = new ListView();
-                PanelSection templateSection = _sectionPanel.AddSection(Localizer.Translate(Unscramble("áÆÞÃÛ«¸\u0085³\u0084\u009FÁ·\u0099a\"PhDI[S{-'7\u001F\u0012\u0008\u0003!\u0019îúýùëÃ", "j`ÏEXX"), 0, false), _templateList);
+                PanelSection templateSection = _sectionPanel.AddSection(Localizer.GetText(Unscramble("áÆÞÃÛ«¸\u0085³\u0084\u009FÁ·\u0099a\"PhDI[S{-'7\u001F\u0012\u0008\u0003!\u0019îúýùëÃ", "j`ÏEXX"), 0, false), _templateList);
                 _templateList.HeadersVisible = false;
                 _templateList.DataSource = Store;
                 _templateList.Columns.Add(string.Empty, IconField, NameField);
@@ -311,12 +311,12 @@ namespace WelreLio.Desktop
                         false).Item.Count() > 0)
                 {
                     message =
-                        Localizer.Translate(Unscramble("ÔëÅÂëÑÕ·£¾¶ñ³\u0083\u0098\u0092nce}{gY@Z!!=20\u0011\u001F:\u0014Ñúà", "r\u0011\u0018öËx"), 0, false);
+                        Localizer.GetText(Unscramble("ÔëÅÂëÑÕ·£¾¶ñ³\u0083\u0098\u0092nce}{gY@Z!!=20\u0011\u001F:\u0014Ñúà", "r\u0011\u0018öËx"), 0, false);
                 }
                 else
                 {
                     message =
-                        Localizer.Translate(Unscramble("", "/\u001F;Üí\u0005"), 0, false);
+                        Localizer.GetText(Unscramble("", "/\u001F;Üí\u0005"), 0, false);
                 }
 
                 Label messageLabel = new WrappingLabel(message)
@@ -353,7 +353,7 @@ namespace WelreLio.Desktop
         {
             string fileName =
                 DesktopUtil.MakeValidFileName(_attachmentSource.Name,
-                    Localizer.Translate(Unscramble("RwqRHZO\u0014 5 p$\u0008\u0017TÅíé÷èÈßüÜ·\u0086º¡½\u0080\u0082\u009C\u009DnsH|pFdPUZ", "\u000B\u0098é\u0083^X"), 0, false)) + extension;
+                    Localizer.GetText(Unscramble("RwqRHZO\u0014 5 p$\u0008\u0017TÅíé÷èÈßüÜ·\u0086º¡½\u0080\u0082\u009C\u009DnsH|pFdPUZ", "\u000B\u0098é\u0083^X"), 0, false)) + extension;
             string folder = Path.Combine(DesktopApp.TempFiles.GetRootPath(),
                 Guid.NewGuid().ToString());
             Directory.CreateDirectory(folder);
@@ -425,8 +425,8 @@ namespace WelreLio.Desktop
 
         private static bool IsHeaderRow(string name)
         {
-            return name == Localizer.Translate(Unscramble("ýª¡¾»\u008F\u008CÁ·\u0089qmprLMAB\u0013\u0010.?)\u000C\u0006\u001A\u0010/úùåýò", "8`k$ZOe"), 0, false)
-                   || name == Localizer.Translate(Unscramble("x-$=60\u0001B2\u000EõéìþðÁÅÆ\u0097\u0094¢£¥°\u0082\u009E\u0094\u00ADsb|", "´ª>\u009D~Iéò\u0005e"), 0, false)
+            return name == Localizer.GetText(Unscramble("ýª¡¾»\u008F\u008CÁ·\u0089qmprLMAB\u0013\u0010.?)\u000C\u0006\u001A\u0010/úùåýò", "8`k$ZOe"), 0, false)
+                   || name == Localizer.GetText(Unscramble("x-$=60\u0001B2\u000EõéìþðÁÅÆ\u0097\u0094¢£¥°\u0082\u009E\u0094\u00ADsb|", "´ª>\u009D~Iéò\u0005e"), 0, false)
                    || name == null;
         }
 

@@ -47,9 +47,9 @@ namespace WelreLio.Desktop
 
         private ThoughtKind _kind = ThoughtKind.Normal;
 
-        private string _typeButtonText = Localizer.GetString(Decode("\u0008:;\r\u0007\u0008X)ìäçþÈÓþÇÓ³¯£¬¶\u0083\u009EÚ¯zzt", ""), 0, false);
+        private string _typeButtonText = Localizer.GetText(Decode("\u0008:;\r\u0007\u0008X)ìäçþÈÓþÇÓ³¯£¬¶\u0083\u009EÚ¯zzt", ""), 0, false);
 
-        private string _tagsButtonText = Localizer.GetString(Decode("`BSU/ `\u00014\u000C\u001F\u0016\u0010\u000BÖÿûëÇÛÄÞÛ¶â\u0087»\u0086\u009B", ""), 0, false);
+        private string _tagsButtonText = Localizer.GetText(Decode("`BSU/ `\u00014\u000C\u001F\u0016\u0010\u000BÖÿûëÇÛÄÞÛ¶â\u0087»\u0086\u009B", ""), 0, false);
 
         private int _popupOffset = Platform.IsMac ? 6 : 0;
 
@@ -146,7 +146,7 @@ namespace WelreLio.Desktop
             location.Width = 300;
             location.Top += _popupOffset;
             _typePicker = new TypePickerPopup(Content, location, ((Widget) _typeButton).ParentWindow, Brain,
-                _selectedTypeId, true, true, Localizer.GetString(Decode("\u0096°\u0081\u008B\u0081\u0092ÒPc}lGOZeN,:4*+\u000F\u0008\u0007UÃúãþùËøÊÊ¤", ""), 0, false));
+                _selectedTypeId, true, true, Localizer.GetText(Decode("\u0096°\u0081\u008B\u0081\u0092ÒPc}lGOZeN,:4*+\u000F\u0008\u0007UÃúãþùËøÊÊ¤", ""), 0, false));
             _typePicker.ItemActivated += (sender, e) =>
             {
                 if (e.ClickCount > 0)
@@ -195,7 +195,7 @@ namespace WelreLio.Desktop
                 if (popup.SearchText.Trim().Length == 0)
                 {
                     ok = false;
-                    popup.ShowMessage(Localizer.GetString(Decode("fWJ3&)0r&\u0004\u0005\u001D\rÇÃõöÇ", "Ø|¾\u0017É\u0007KI\u000Brî"), 0, false), true);
+                    popup.ShowMessage(Localizer.GetText(Decode("fWJ3&)0r&\u0004\u0005\u001D\rÇÃõöÇ", "Ø|¾\u0017É\u0007KI\u000Brî"), 0, false), true);
                 }
                 else
                 {
@@ -280,7 +280,7 @@ namespace WelreLio.Desktop
             location.Width = 300;
             location.Top += _popupOffset;
             _tagPicker = new TagPickerPopup(Content, location, ((Widget) _tagsButton).ParentWindow, Brain,
-                GetSelectedTagIds(), true, true, Localizer.GetString(Decode("", ""), 0, false));
+                GetSelectedTagIds(), true, true, Localizer.GetText(Decode("", ""), 0, false));
             _tagPicker.ItemActivated += (sender, e) =>
             {
                 if (e.ClickCount > 0)
@@ -360,7 +360,7 @@ namespace WelreLio.Desktop
                 if (popup.SearchText.Trim().Length == 0)
                 {
                     popup.ShowMessage(
-                        Localizer.GetString(Decode("t%4=4;\u0006D4\u0016\u000BãÿÕÕÃÄÕ", "LÚí$'(\u0001';["), 0, false), true);
+                        Localizer.GetText(Decode("t%4=4;\u0006D4\u0016\u000BãÿÕÕÃÄÕ", "LÚí$'(\u0001';["), 0, false), true);
                     return;
                 }
 
@@ -715,10 +715,10 @@ namespace WelreLio.Desktop
             {
                 if (_kind == ThoughtKind.Type)
                     Entry.Placeholder =
-                        Localizer.GetString(DecodeResource("uQ^*\"3u!\u001B\u0015\u0016\nàØûõÔÏÇÂ\u0093\u0090£½¬\u0087\u008F\u009A¡\u0085tn\\xMB", "ïíùY¢¶"), 0, false);
+                        Localizer.GetText(DecodeResource("uQ^*\"3u!\u001B\u0015\u0016\nàØûõÔÏÇÂ\u0093\u0090£½¬\u0087\u008F\u009A¡\u0085tn\\xMB", "ïíùY¢¶"), 0, false);
                 else if (_kind == ThoughtKind.Tag)
                     Entry.Placeholder =
-                        Localizer.GetString(DecodeResource("aERV./a\u0015/\u0001\n\u0006\u001CÔïáàûËÞ\u009Fì×©¸³³\u0096½\u0091\u0090°g`q", "X$ú\u00ADN¡Ãþl"), 0, false);
+                        Localizer.GetText(DecodeResource("aERV./a\u0015/\u0001\n\u0006\u001CÔïáàûËÞ\u009Fì×©¸³³\u0096½\u0091\u0090°g`q", "X$ú\u00ADN¡Ãþl"), 0, false);
 
                 return false;
             });
@@ -777,7 +777,7 @@ namespace WelreLio.Desktop
                 _tagsButton.Visible = false;
                 _typeButton.Visible = false;
                 _optionsBox.PackStart(new HintLabel(
-                    Localizer.GetString(DecodeResource("¬\u0083\u009DeBj|hJE_\u0016k?=1(#\u0007\u0014#\u001FâÿÚôñÚÀ", "lÓGc%ïvî]ï\u0004\u0007^ð\u001C.\u001C"), 0, false))
+                    Localizer.GetText(DecodeResource("¬\u0083\u009DeBj|hJE_\u0016k?=1(#\u0007\u0014#\u001FâÿÚôñÚÀ", "lÓGc%ïvî]ï\u0004\u0007^ð\u001C.\u001C"), 0, false))
                 {
                     MarginBottom = 2,
                     MarginLeft = 5,
@@ -856,22 +856,22 @@ namespace WelreLio.Desktop
             {
                 case ThoughtKind.Tag:
                     placeholder =
-                        Localizer.GetString(DecodeResource("", "Z@\u0086]\u001AaE"), 0, false);
+                        Localizer.GetText(DecodeResource("", "Z@\u0086]\u001AaE"), 0, false);
                     break;
                 case ThoughtKind.Type:
                     placeholder =
-                        Localizer.GetString(DecodeResource("~()#9:J(\0\u001CáóëÁôÌßÖÐËè\u0099¼´\u0097\u008E\u0098\u0083ª\u007F}qUCDU", "\u0092\u001AÕ·»Þ°eDA\u001C1Ú"), 0, false);
+                        Localizer.GetText(DecodeResource("~()#9:J(\0\u001CáóëÁôÌßÖÐËè\u0099¼´\u0097\u008E\u0098\u0083ª\u007F}qUCDU", "\u0092\u001AÕ·»Þ°eDA\u001C1Ú"), 0, false);
                     break;
                 case ThoughtKind.Normal:
                 default:
                     placeholder =
-                        Localizer.GetString(DecodeResource("0\u0012ãåÿð°æÞÖÛµ\u00AD\u009B¾²\u0091\u008C\u009A\u008D/\\gyhCCFw!*+", "HõÛZ±Lc\u0006"), 0, false);
+                        Localizer.GetText(DecodeResource("0\u0012ãåÿð°æÞÖÛµ\u00AD\u009B¾²\u0091\u008C\u009A\u008D/\\gyhCCFw!*+", "HõÛZ±Lc\u0006"), 0, false);
                     break;
             }
 
             if (optionsVisible)
                 placeholder = placeholder + DecodeResource("°ë¾", "") +
-                              Localizer.GetString(DecodeResource("", ""), 0, false);
+                              Localizer.GetText(DecodeResource("", ""), 0, false);
 
             XwtUtil.Delay(PlaceholderDelay, () =>
             {

@@ -16,7 +16,7 @@ namespace WelreLio.Desktop
     {
         void BuildContent(PreferencesPage initialPage = PreferencesPage.General, string initialSection = null)
         {
-            this.Title = Localizer.Translate(DecodeText("ÙÍÊÞÖ§é\u009E§¹\u0085\u008F\u0083\u009Dndkf2wCETZ", "4+vÇ\u0088è\u0019\u00A0º"), 0, false);
+            this.Title = Localizer.GetText(DecodeText("ÙÍÊÞÖ§é\u009E§¹\u0085\u008F\u0083\u009Dndkf2wCETZ", "4+vÇ\u0088è\u0019\u00A0º"), 0, false);
             this.Width = 600;
             this.Height = 650;
             this.Padding = 0;
@@ -35,7 +35,7 @@ namespace WelreLio.Desktop
                 Spacing = 0
             };
             generalBox.Margin = 15;
-            TabPage generalTab = tabs.AddPage(Localizer.Translate(DecodeText("ïÛØ¬¨©û\u008C\u0091\u008F\u0097\u009Drb`vyP\u0004}WP-\u000C:?$\u000C\u0015\u001B", ""), 0, false), generalBox);
+            TabPage generalTab = tabs.AddPage(Localizer.GetText(DecodeText("ïÛØ¬¨©û\u008C\u0091\u008F\u0097\u009Drb`vyP\u0004}WP-\u000C:?$\u000C\u0015\u001B", ""), 0, false), generalBox);
             VBox box = generalBox;
             AddHeading(box, DecodeText("", "Û\u0012hõ¦Ý"), true);
 
@@ -60,10 +60,10 @@ namespace WelreLio.Desktop
             opacityCombo = CreateComboBox();
             if (App.Desktop.IsLinux())
             {
-                opacityCombo.Items.Add(Localizer.Translate(DecodeText("²\u0094d`|}\u000Fx]S[!977\u0003\u0002\u001D[=öþþ", "G¶6Â¼\u0086\u008A~©´ûTO·"), 0, false));
+                opacityCombo.Items.Add(Localizer.GetText(DecodeText("²\u0094d`|}\u000Fx]S[!977\u0003\u0002\u001D[=öþþ", "G¶6Â¼\u0086\u008A~©´ûTO·"), 0, false));
             }
-            opacityCombo.Items.Add(Localizer.Translate(DecodeText("", "\u0097µâ¯÷"), 0, false));
-            opacityCombo.Items.Add(Localizer.Translate(DecodeText("", "¸F,±¥;yA\u0092e\u0099"), 0, false));
+            opacityCombo.Items.Add(Localizer.GetText(DecodeText("", "\u0097µâ¯÷"), 0, false));
+            opacityCombo.Items.Add(Localizer.GetText(DecodeText("", "¸F,±¥;yA\u0092e\u0099"), 0, false));
             AddComboRow(generalTopLeft, opacityCombo, PreferencesPage.General, DecodeText("", "v£ËcS\u0091\u001C.6{"), DecodeText("\n\r\t\u001E\u001F", ""), generalLabels, 20);
 
             previewCheckBox = CreateCheckBox(PreferencesPage.General, DecodeText("", ""), DecodeText("o\\W1),\"\n\r\u0005\u0016\u0016÷ÓçáðÆ", ">Nþ\u00A0 \u0084\u009D"), 0);
@@ -75,10 +75,10 @@ namespace WelreLio.Desktop
             AddHeading(box, DecodeText("o[X,(){\u000C\u0011\u000F\u0017\u001D\rãã÷þÑ\u0087àÛÛ½", ""), false);
 
             behaviourCombo = CreateComboBox();
-            behaviourCombo.Items.Add(Localizer.Translate(DecodeText("\0\"35\u000F\0@%\u000EæìôêúÈÎÑÈì\u0087¿¥³\u0084\u0080", ""), 0, false));
-            behaviourCombo.Items.Add(Localizer.Translate(DecodeText("ÛÏÌØÔ¥ç\u0080¥»\u0083\u0089\u0081\u009Fljud0jYGV(&*", ""), 0, false));
-            behaviourCombo.Items.Add(Localizer.Translate(DecodeText("", ""), 0, false));
-            behaviourCombo.Items.Add(Localizer.Translate(DecodeText("8êëý÷ø\u0088ýÆÞ¤¬¢²°\u0086\u0089\u0080ÔLfbz\u007FI|_O2\u0007!3", "\u0005@àV\r\u001A´"), 0, false));
+            behaviourCombo.Items.Add(Localizer.GetText(DecodeText("\0\"35\u000F\0@%\u000EæìôêúÈÎÑÈì\u0087¿¥³\u0084\u0080", ""), 0, false));
+            behaviourCombo.Items.Add(Localizer.GetText(DecodeText("ÛÏÌØÔ¥ç\u0080¥»\u0083\u0089\u0081\u009Fljud0jYGV(&*", ""), 0, false));
+            behaviourCombo.Items.Add(Localizer.GetText(DecodeText("", ""), 0, false));
+            behaviourCombo.Items.Add(Localizer.GetText(DecodeText("8êëý÷ø\u0088ýÆÞ¤¬¢²°\u0086\u0089\u0080ÔLfbz\u007FI|_O2\u0007!3", "\u0005@àV\r\u001A´"), 0, false));
             AddComboRow(box, behaviourCombo, PreferencesPage.General, DecodeText("\u0010++-", "Oõ\u008El"), DecodeText("-\u0015\u0011\u001FðàçÖÀÑÀÃÉ", ""), generalLabels, 20);
 
             animationSlider = new SettingsSlider
@@ -124,7 +124,7 @@ namespace WelreLio.Desktop
             {
                 WidthRequest = 140
             };
-            limitLabel.Text = string.Concat(Localizer.Translate(DecodeText("\u0093·\u0084\u0080\u009C\u009D,Ybrx@^VT\"-<x\t\u000C\u0004\u0007\u001EèóÍúðÖÇßïÖ¢¹¼", ""), 0, false), DecodeText("JW", ""), $"{FormatLimit(App.Limits.DefaultLimit)}", DecodeText("\u0015", "±}|\u0084©7Ébx7"));
+            limitLabel.Text = string.Concat(Localizer.GetText(DecodeText("\u0093·\u0084\u0080\u009C\u009D,Ybrx@^VT\"-<x\t\u000C\u0004\u0007\u001EèóÍúðÖÇßïÖ¢¹¼", ""), 0, false), DecodeText("JW", ""), $"{FormatLimit(App.Limits.DefaultLimit)}", DecodeText("\u0015", "±}|\u0084©7Ébx7"));
             AddSliderRow(box, limitSlider, PreferencesPage.General, DecodeText("ÞÈÄÙÚ¶\u00A0¿¹", "bß./Ï\u0098r"), DecodeText("ôÏÁÀÛ«¾\u0092·³\u0093\u0080\u009A¬jnep", "»Ê^»yleÜ6\u0084\u0088Àß"), limitLabel);
 
             speedSlider = new SettingsSlider
@@ -136,15 +136,15 @@ namespace WelreLio.Desktop
             AddSliderRow(box, speedSlider, PreferencesPage.General, DecodeText("ÝøøëÂÄÇÉ", "\u0092\u000CwsC¿×t9vt)"), DecodeText("", "_LaÁhÖÊã")).MarginBottom = 6;
 
             advancedResultsLimitingComboBox = CreateComboBox();
-            advancedResultsLimitingComboBox.Items.Add(Localizer.Translate(DecodeText("", ""), 1, false));
-            advancedResultsLimitingComboBox.Items.Add(Localizer.Translate(DecodeText("", "êæ\u000B5áj"), 2, false));
-            advancedResultsLimitingComboBox.Items.Add(Localizer.Translate(DecodeText("ðÒ£¥¿°ðµ\u009E\u0096\u009Cg{uy}@_\u001Dn /\u001F$8\u0017\u000E\u001C\ráóçúò", "\u007F\u001Da¶+a"), 3, false));
+            advancedResultsLimitingComboBox.Items.Add(Localizer.GetText(DecodeText("", ""), 1, false));
+            advancedResultsLimitingComboBox.Items.Add(Localizer.GetText(DecodeText("", "êæ\u000B5áj"), 2, false));
+            advancedResultsLimitingComboBox.Items.Add(Localizer.GetText(DecodeText("ðÒ£¥¿°ðµ\u009E\u0096\u009Cg{uy}@_\u001Dn /\u001F$8\u0017\u000E\u001C\ráóçúò", "\u007F\u001Da¶+a"), 3, false));
             AddComboRow(box, advancedResultsLimitingComboBox, PreferencesPage.General, DecodeText("Re{nEADD", "ÍáÞwºÅ\u0087\u0018²¡X®"), DecodeText("#\u001FâÜáÿÒÍÁÂÜ°¢½·", ""), generalLabels, 20);
 
             confidentialLimitResultsComboBox = CreateComboBox();
-            confidentialLimitResultsComboBox.Items.Add(Localizer.Translate(DecodeText("\n<=\u000F\u0005\u0016V/ôèòþÐÌÞÔÛ¶â\u0087»\u0086¡\u008C\u0099\u0093U~viDF[WI-$<", ""), 1, false));
-            confidentialLimitResultsComboBox.Items.Add(Localizer.Translate(DecodeText("pR#%?0p5\u001E\u0016\u001CäúêøþÁØ\u009Cí¡\u00A0\u0087¶³\u008Dº\u0083\u009Dsb`a}WC^V", "\u000EªÚ\u00A0KÑB\u009D[x3"), 2, false));
-            confidentialLimitResultsComboBox.Items.Add(Localizer.Translate(DecodeText("", "eñ\u000E>"), 3, false));
+            confidentialLimitResultsComboBox.Items.Add(Localizer.GetText(DecodeText("\n<=\u000F\u0005\u0016V/ôèòþÐÌÞÔÛ¶â\u0087»\u0086¡\u008C\u0099\u0093U~viDF[WI-$<", ""), 1, false));
+            confidentialLimitResultsComboBox.Items.Add(Localizer.GetText(DecodeText("pR#%?0p5\u001E\u0016\u001CäúêøþÁØ\u009Cí¡\u00A0\u0087¶³\u008Dº\u0083\u009Dsb`a}WC^V", "\u000EªÚ\u00A0KÑB\u009D[x3"), 2, false));
+            confidentialLimitResultsComboBox.Items.Add(Localizer.GetText(DecodeText("", "eñ\u000E>"), 3, false));
             AddComboRow(box, confidentialLimitResultsComboBox, PreferencesPage.General, DecodeText("Wb~mxNYG", "\u001D¥ß`ó\u0008.á"), DecodeText("æØ§\u008E\u00ADº²³\u0098\u0094\u008BeizthJE_", "ïöWtm\u000Cb;"), generalLabels, 20);
 
             var generalColumns = new HBox
@@ -198,13 +198,13 @@ namespace WelreLio.Desktop
                 Spacing = 0
             };
             behaviorBox.Margin = 15;
-            TabPage behaviorTab = tabs.AddPage(Localizer.Translate(DecodeText("ßËÈÜØÙë\u009C¡¿\u0087\u008D\u009D\u0093\u0093fi`4cMGWK-$ ", "4¡\u0018\u00AD]b"), 0, false), behaviorBox);
+            TabPage behaviorTab = tabs.AddPage(Localizer.GetText(DecodeText("ßËÈÜØÙë\u009C¡¿\u0087\u008D\u009D\u0093\u0093fi`4cMGWK-$ ", "4¡\u0018\u00AD]b"), 0, false), behaviorBox);
             box = behaviorBox;
             AddHeading(box, DecodeText("", "Ç\u009Aç\nx+\u0085\u00A0ôW'"), true);
 
             behaviorModeCombo = CreateComboBox();
-            behaviorModeFirstText = Localizer.Translate(DecodeText("ÿ«¨¼¸¹Ë¼\u0081\u009FdlbrpFI@\u0014\u000E&\u000C:4\u0007\03\u001AôîøðÈËÅÄß×²", "×ûå\u0002h"), 1, false);
-            behaviorModeSecondText = Localizer.Translate(DecodeText("", "\u007FüÇÒ"), 2, false);
+            behaviorModeFirstText = Localizer.GetText(DecodeText("ÿ«¨¼¸¹Ë¼\u0081\u009FdlbrpFI@\u0014\u000E&\u000C:4\u0007\03\u001AôîøðÈËÅÄß×²", "×ûå\u0002h"), 1, false);
+            behaviorModeSecondText = Localizer.GetText(DecodeText("", "\u007FüÇÒ"), 2, false);
             behaviorModeCombo.Items.Add(behaviorModeFirstText);
             behaviorModeCombo.Items.Add(behaviorModeSecondText);
             AddComboRow(box, behaviorModeCombo, PreferencesPage.Behavior, DecodeText("FqORI]H0", ""), DecodeText("RJh^P#,\u000F6(\n\u001C\u0014,\u0017éøóóÖ", "\u0012µÆ\u008E,ñ"), behaviorLabels, 20);
@@ -216,7 +216,7 @@ namespace WelreLio.Desktop
             behaviorOption1 = CreateCheckBox(PreferencesPage.Behavior, DecodeText("÷ÂÞÍØ®¹§", "û·O\u00A0x_\u0012ü\u0096}ø"), DecodeText("½s~`tO}XXK\"$'\u0019\u000E\u0006\u001B\u0013\u0005ðÆ÷÷Õ", "´\u0017þ4]»a\u009C"), 0);
             behaviorOption1.WidthRequest = 200;
             behaviorOptionRow.PackStart(behaviorOption1);
-            behaviorOptionButton = new SettingsButton(Localizer.Translate(DecodeText("})&\":;M:\u0003\u001D\u0019ãÿñõÁÌÃ\u0099êª«´¶\u0084«\u0080\u009B\u0090dbwi", ""), 0, false));
+            behaviorOptionButton = new SettingsButton(Localizer.GetText(DecodeText("})&\":;M:\u0003\u001D\u0019ãÿñõÁÌÃ\u0099êª«´¶\u0084«\u0080\u009B\u0090dbwi", ""), 0, false));
             behaviorOptionRow.PackStart(behaviorOptionButton);
             box.PackStart(behaviorOptionRow);
 
@@ -229,9 +229,9 @@ namespace WelreLio.Desktop
 
             AddHeading(box, DecodeText("õÑÞª¢³õ²\u009B\u0095\u0091\u009BthzxGZ\u001EtQ+864\u0015", "7ùÕªd\u008F Gø}\u0002G"), false);
             behaviorActionCombo = CreateComboBox();
-            behaviorActionFirstText = Localizer.Translate(DecodeText("ÕñþÊÂÓ\u0095\u0092»µ±»\u0097\u0089\u009D\u0099gz>Xpa^R]\0&+\u0012/\u000B\u001B4\u0010ìâý", "ï2Ã«~0ÁM[ò\u0081"), 1, false);
-            behaviorActionSecondText = Localizer.Translate(DecodeText("\u009A\u008C\u008D\u009F\u0095e'@e{CIA_/+*%s+\u00056\u000BáàÏûøçØÞÈù¯¡±¨", ""), 2, false);
-            behaviorActionThirdText = Localizer.Translate(DecodeText("vP!+!2r3\u0018\u0014\u001E\u001AôèúøÇÚ\u009EøÐ\u0081¾²½\u00A0\u0086\u008B²\u008Fj|UsMM\\", "·¿HrsO@\"x³\u0006ñ"), 3, false);
+            behaviorActionFirstText = Localizer.GetText(DecodeText("ÕñþÊÂÓ\u0095\u0092»µ±»\u0097\u0089\u009D\u0099gz>Xpa^R]\0&+\u0012/\u000B\u001B4\u0010ìâý", "ï2Ã«~0ÁM[ò\u0081"), 1, false);
+            behaviorActionSecondText = Localizer.GetText(DecodeText("\u009A\u008C\u008D\u009F\u0095e'@e{CIA_/+*%s+\u00056\u000BáàÏûøçØÞÈù¯¡±¨", ""), 2, false);
+            behaviorActionThirdText = Localizer.GetText(DecodeText("vP!+!2r3\u0018\u0014\u001E\u001AôèúøÇÚ\u009EøÐ\u0081¾²½\u00A0\u0086\u008B²\u008Fj|UsMM\\", "·¿HrsO@\"x³\u0006ñ"), 3, false);
             behaviorActionCombo.Items.Add(behaviorActionFirstText);
             behaviorActionCombo.Items.Add(behaviorActionSecondText);
             behaviorActionCombo.Items.Add(behaviorActionThirdText);
@@ -252,8 +252,8 @@ namespace WelreLio.Desktop
             AddHeading(box, DecodeText("ñÕ¢¦¾¿ñ¶\u009F\u0091\u009Dfxtv|C^\u001Ax-'$20\u0011<\u0001\u001F÷áêáî", ""), false);
 
             dockLocationCombo = CreateComboBox();
-            dockLocationFirstText = Localizer.Translate(DecodeText("=éæâúû\u008DúÃÝÙ£¿±µ\u0081\u008C\u0083Ù\u00ADnbcKPLF^[2", "\u001CLñ\u001Fëº"), 0, false);
-            dockLocationSecondText = Localizer.Translate(DecodeText("`BSU/ `\u0005.\u0006\u000C\u0014\n\u001Aèîñè\u008CæÀÒÐ", ""), 0, false);
+            dockLocationFirstText = Localizer.GetText(DecodeText("=éæâúû\u008DúÃÝÙ£¿±µ\u0081\u008C\u0083Ù\u00ADnbcKPLF^[2", "\u001CLñ\u001Fëº"), 0, false);
+            dockLocationSecondText = Localizer.GetText(DecodeText("`BSU/ `\u0005.\u0006\u000C\u0014\n\u001Aèîñè\u008CæÀÒÐ", ""), 0, false);
             dockLocationCombo.Items.Add(dockLocationFirstText);
             dockLocationCombo.Items.Add(dockLocationSecondText);
             AddComboRow(box, dockLocationCombo, PreferencesPage.Behavior, DecodeText("uR*?77\u00147\u001C\u0010\nêïæë", ""), DecodeText("*\u00020\u0016èëä×éÐÊÑÑ\u00AD¢\u00A0¡", "\u009FöïÞ*¢*³"), behaviorLabels, 20);
@@ -310,7 +310,7 @@ namespace WelreLio.Desktop
 
                 advancedFontReplicateLink = new LinkLabel
                 {
-                    Text = Localizer.Translate(DecodeText("\u0003'40\u000C\r_(\rãëñéÇÇÓÒÍë\u0098¼¯\u0082\u0080\u008A\u0085¼vA|oRMj@X*?!", ""), 1, false),
+                    Text = Localizer.GetText(DecodeText("\u0003'40\u000C\r_(\rãëñéÇÇÓÒÍë\u0098¼¯\u0082\u0080\u008A\u0085¼vA|oRMj@X*?!", ""), 1, false),
                     VerticalPlacement = WidgetPlacement.Center,
                     MarginLeft = 5,
                     Visible = true
@@ -331,7 +331,7 @@ namespace WelreLio.Desktop
                 Spacing = 0
             };
             appearanceBox.Margin = 15;
-            TabPage appearanceTab = tabs.AddPage(Localizer.Translate(DecodeText("\u0014>?\t\u0003\u0014TÑúêðøÖÎÜÚ¥´à\u009B³\u0097\u008F\u0082½dnzzn", ""), 0, false), appearanceBox);
+            TabPage appearanceTab = tabs.AddPage(Localizer.GetText(DecodeText("\u0014>?\t\u0003\u0014TÑúêðøÖÎÜÚ¥´à\u009B³\u0097\u008F\u0082½dnzzn", ""), 0, false), appearanceBox);
             box = appearanceBox;
             var appearanceColumns = new HBox
             {
@@ -355,8 +355,8 @@ namespace WelreLio.Desktop
             AddHeading(box, DecodeText("#\u0007\u0014\u0010ìí¿ÈíÃËÑÉ§§³²\u00ADË«\u0096\u0094g{q{", "\u008Eî;®fÁ"), true);
 
             linkStyleCombo = CreateComboBox();
-            linkStyleCombo.Items.Add(Ixlerio.LinkStyle.Straight, Localizer.Translate(DecodeText("", "23\u00AD¶:ÀO\u0094û\u0008ü¹\\âõ"), 0, false));
-            linkStyleCombo.Items.Add(Ixlerio.LinkStyle.Curved, Localizer.Translate(DecodeText("0\u0012ãåÿð°õÞÖÜ¤ºª¸¾\u0081\u0098Ü´td{\u007F^KGGT.", "gsªîûG/"), 0, false));
+            linkStyleCombo.Items.Add(Ixlerio.LinkStyle.Straight, Localizer.GetText(DecodeText("", "23\u00AD¶:ÀO\u0094û\u0008ü¹\\âõ"), 0, false));
+            linkStyleCombo.Items.Add(Ixlerio.LinkStyle.Curved, Localizer.GetText(DecodeText("0\u0012ãåÿð°õÞÖÜ¤ºª¸¾\u0081\u0098Ü´td{\u007F^KGGT.", "gsªîûG/"), 0, false));
             AddComboRow(box, linkStyleCombo, PreferencesPage.Appearance, DecodeText("Wrp@^RV", "JÑ\u000FäZîgn\u0082?"), DecodeText("]yfIX@", ""), appearanceLabels, 20);
 
             lineSpacingCombo = CreateComboBox();
@@ -368,22 +368,22 @@ namespace WelreLio.Desktop
             AddComboRow(box, lineSpacingCombo, PreferencesPage.Appearance, DecodeText("", "å\u0096Ì\t"), DecodeText(" \u001A\u0014äÛÿ÷þÍÅÕ", "\u008DÂ¥vêy(Ò"), appearanceLabels, 20);
 
             textWrappingCombo = CreateComboBox();
-            textWrappingCombo.Items.Add(TextWrapping.None, Localizer.Translate(DecodeText("Uq~JBS\u0015\u0012;51;\u0017\t\u001D\u0019äû¡ÞôÀÎ", "ê/Ù\u001D\u0011"), 0, false));
-            textWrappingCombo.Items.Add(TextWrapping.Narrow, Localizer.Translate(DecodeText("pR#%?0p5\u001E\u0016\u001CäúêøþÁØ\u009Cø¢¨¸°", "\r¡j\u001B~â¦\u008C\u0012¯"), 0, false));
-            textWrappingCombo.Items.Add(TextWrapping.Medium, Localizer.Translate(DecodeText("eANZR#e\u0002+\u0005\u0001\u000B\u0007\u0019íéôë±äÈØÔµ", "%1@\u008Al´"), 0, false));
-            textWrappingCombo.Items.Add(TextWrapping.Wide, Localizer.Translate(DecodeText("", ""), 0, false));
+            textWrappingCombo.Items.Add(TextWrapping.None, Localizer.GetText(DecodeText("Uq~JBS\u0015\u0012;51;\u0017\t\u001D\u0019äû¡ÞôÀÎ", "ê/Ù\u001D\u0011"), 0, false));
+            textWrappingCombo.Items.Add(TextWrapping.Narrow, Localizer.GetText(DecodeText("pR#%?0p5\u001E\u0016\u001CäúêøþÁØ\u009Cø¢¨¸°", "\r¡j\u001B~â¦\u008C\u0012¯"), 0, false));
+            textWrappingCombo.Items.Add(TextWrapping.Medium, Localizer.GetText(DecodeText("eANZR#e\u0002+\u0005\u0001\u000B\u0007\u0019íéôë±äÈØÔµ", "%1@\u008Al´"), 0, false));
+            textWrappingCombo.Items.Add(TextWrapping.Wide, Localizer.GetText(DecodeText("", ""), 0, false));
             AddComboRow(box, textWrappingCombo, PreferencesPage.Appearance, DecodeText(":áå÷ëÁË", "h¢µ¼\u0089"), DecodeText("U``czL_{Z/)", ""), appearanceLabels, 20);
 
             scaleCombo = CreateComboBox();
-            scaleCombo.Items.Add(1f, Localizer.Translate(DecodeText("", "\u009AW(Á\rAþ¹QëL\u0091"), 0, false));
-            scaleCombo.Items.Add(1.3f, Localizer.Translate(DecodeText("ÞÈÉÃÙÚê\u009B\u00A0¼\u0086\u0082\u009C\u0090\u0092gna7mBJ\\I.", "\u0098®\\ö8>\u008Bh©Y"), 0, false));
-            scaleCombo.Items.Add(1.6f, Localizer.Translate(DecodeText("¼ifbz{\rzC]Y#?15\u0001\u000C\u0003Y2äþôÿ", "öd_>+.\u0094coÁ"), 0, false));
+            scaleCombo.Items.Add(1f, Localizer.GetText(DecodeText("", "\u009AW(Á\rAþ¹QëL\u0091"), 0, false));
+            scaleCombo.Items.Add(1.3f, Localizer.GetText(DecodeText("ÞÈÉÃÙÚê\u009B\u00A0¼\u0086\u0082\u009C\u0090\u0092gna7mBJ\\I.", "\u0098®\\ö8>\u008Bh©Y"), 0, false));
+            scaleCombo.Items.Add(1.6f, Localizer.GetText(DecodeText("¼ifbz{\rzC]Y#?15\u0001\u000C\u0003Y2äþôÿ", "öd_>+.\u0094coÁ"), 0, false));
             AddComboRow(box, scaleCombo, PreferencesPage.Appearance, DecodeText("", "9~í \u0096+¥\r=/öW"), DecodeText("l]XT,\u001F: \u0004", "¯¦Ç\u000B"), appearanceLabels, 20);
 
             fontSizeCombo = CreateComboBox();
-            fontSizeCombo.Items.Add(defaultFontPercent, Localizer.Translate(DecodeText("", ""), 1, false));
-            fontSizeCombo.Items.Add(100, Localizer.Translate(DecodeText("", "f\u0083Ë%ÀkMò"), 2, false));
-            fontSizeCombo.Items.Add(120, Localizer.Translate(DecodeText("\u0019\r\n\u001E\u0016ç©ÞçùÅÏÃÝÑ¥¨§õ£\u009D\u0084\u0096\u009Dn`quVZvXP1\u001F: \u0004", "¦V\u008BÔÜí\u0099"), 3, false));
+            fontSizeCombo.Items.Add(defaultFontPercent, Localizer.GetText(DecodeText("", ""), 1, false));
+            fontSizeCombo.Items.Add(100, Localizer.GetText(DecodeText("", "f\u0083Ë%ÀkMò"), 2, false));
+            fontSizeCombo.Items.Add(120, Localizer.GetText(DecodeText("\u0019\r\n\u001E\u0016ç©ÞçùÅÏÃÝÑ¥¨§õ£\u009D\u0084\u0096\u009Dn`quVZvXP1\u001F: \u0004", "¦V\u008BÔÜí\u0099"), 3, false));
             AddComboRow(box, fontSizeCombo, PreferencesPage.Appearance, DecodeText("", "¸Fgø²\u0090"), DecodeText("", "]\u0013½¢ÕÏ"), appearanceLabels, 20);
 
             var customBackgroundRow = new HBox
@@ -395,7 +395,7 @@ namespace WelreLio.Desktop
             box.PackStart(customBackgroundRow);
             customBackgroundLink = new LinkLabel
             {
-                Text = Localizer.Translate(DecodeText("", "PêpÚnõ,\u007F"), 1, false),
+                Text = Localizer.GetText(DecodeText("", "PêpÚnõ,\u007F"), 1, false),
                 VerticalPlacement = WidgetPlacement.Center,
                 MarginLeft = 5,
                 MarginTop = 2
@@ -491,9 +491,9 @@ namespace WelreLio.Desktop
 
             symlinkTargetDisplayCombo = CreateComboBox();
             symlinkTargetDisplayCombo.MarginLeft = 20;
-            symlinkTargetDisplayCombo.Items.Add(Localizer.Translate(DecodeText("ÍùöòÊË\u009Dê³\u00AD©³¯\u0081\u0085\u0091\u009Cr&BssPB]W%#\u001A=3\u0016\r\u0019\u000C1çàñè", "1vC\u009E¥*K\u008D"), 1, false));
-            symlinkTargetDisplayCombo.Items.Add(Localizer.Translate(DecodeText("DnoysD\u0004aJZ (&>\u000C\n\u0015\u0004PÈéýîÈÇÁÓÙ\u0090£½¬\u0087\u008F\u009A»\u009Dina", "Ôd\u00924°5j"), 2, false));
-            symlinkTargetDisplayCombo.Items.Add(Localizer.Translate(DecodeText("", ""), 3, false));
+            symlinkTargetDisplayCombo.Items.Add(Localizer.GetText(DecodeText("ÍùöòÊË\u009Dê³\u00AD©³¯\u0081\u0085\u0091\u009Cr&BssPB]W%#\u001A=3\u0016\r\u0019\u000C1çàñè", "1vC\u009E¥*K\u008D"), 1, false));
+            symlinkTargetDisplayCombo.Items.Add(Localizer.GetText(DecodeText("DnoysD\u0004aJZ (&>\u000C\n\u0015\u0004PÈéýîÈÇÁÓÙ\u0090£½¬\u0087\u008F\u009A»\u009Dina", "Ôd\u00924°5j"), 2, false));
+            symlinkTargetDisplayCombo.Items.Add(Localizer.GetText(DecodeText("", ""), 3, false));
             AddRow(box, symlinkTargetDisplayCombo, true);
 
             Label extendedFileAttributeDisplayLabel = CreateLabel(PreferencesPage.Appearance, DecodeText("FiDZfXI!948\u0003\u0002", ""), DecodeText("", ",L(ßèÀ÷"), advancedLabels);
@@ -503,8 +503,8 @@ namespace WelreLio.Desktop
 
             extendedFileAttributeDisplayCombo = CreateComboBox();
             extendedFileAttributeDisplayCombo.MarginLeft = 20;
-            extendedFileAttributeDisplayCombo.Items.Add(Localizer.Translate(DecodeText("ôÞß©£´ô±\u009A\u008A\u0090\u0098wi}yD[\u0001uQ-(90\u000E\0\"\u001C\u0012èùØöÑÉÙÑÈ", "\u0097\u00A0m\u000BRñ\u001E"), 1, false));
-            extendedFileAttributeDisplayCombo.Items.Add(Localizer.Translate(DecodeText("", "Ìn§óED¡b\u0083ç\u0006ó\u001AÞ\""), 2, false));
+            extendedFileAttributeDisplayCombo.Items.Add(Localizer.GetText(DecodeText("ôÞß©£´ô±\u009A\u008A\u0090\u0098wi}yD[\u0001uQ-(90\u000E\0\"\u001C\u0012èùØöÑÉÙÑÈ", "\u0097\u00A0m\u000BRñ\u001E"), 1, false));
+            extendedFileAttributeDisplayCombo.Items.Add(Localizer.GetText(DecodeText("", "Ìn§óED¡b\u0083ç\u0006ó\u001AÞ\""), 2, false));
             AddRow(box, extendedFileAttributeDisplayCombo, true);
 
             AddHeading(box, DecodeText("", ")^\t2RIW\u0084\u001Bêë´²"), false);
@@ -517,8 +517,8 @@ namespace WelreLio.Desktop
             AddComboRow(box, fontFamilyCombo, PreferencesPage.Appearance, DecodeText("ÝæòÌÝÙÙÙ", "E}H\u0082f²"), DecodeText("", ""), secondaryLabels, 20);
 
             fontRenderingCombo = CreateComboBox();
-            fontRenderingCombo.Items.Add(Localizer.Translate(DecodeText("ÉýúÎÆ×\u0099î·©µ¿\u0093\u008D\u0081\u0095\u0098v\"CuS\\]WT0", "\u0006'\u0091Î3+ÛI"), 0, false));
-            fontRenderingCombo.Items.Add(Localizer.Translate(DecodeText("3\u0017äàüý\u008FøÝÓÛ¡¹··\u0083\u0082\u009DÛ°eevjCF^P", ""), 0, false));
+            fontRenderingCombo.Items.Add(Localizer.GetText(DecodeText("ÉýúÎÆ×\u0099î·©µ¿\u0093\u008D\u0081\u0095\u0098v\"CuS\\]WT0", "\u0006'\u0091Î3+ÛI"), 0, false));
+            fontRenderingCombo.Items.Add(Localizer.GetText(DecodeText("3\u0017äàüý\u008FøÝÓÛ¡¹··\u0083\u0082\u009DÛ°eevjCF^P", ""), 0, false));
             AddComboRow(box, fontRenderingCombo, PreferencesPage.Appearance, DecodeText("<\u0001\u0013ïüæøú", "7£;VíG\u001DHú2"), DecodeText("\u00A0\u0096\u0099cBfrGGDVJ,#=", "=\u000B¿è"), secondaryLabels, 20);
 
             appearanceOption16 = CreateCheckBox(PreferencesPage.Appearance, DecodeText("æÏ\u00AD¥¦°\u008E\u0080", ":w\tûxD\u0095\u008A½¶"), DecodeText("", "Ó9~Ë\u009Eñè"), 0);
@@ -547,14 +547,14 @@ namespace WelreLio.Desktop
                 Spacing = 0
             };
             advancedBox.Margin = 15;
-            TabPage advancedTab = tabs.AddPage(Localizer.Translate(DecodeText("", "\u0019uÌ\u0082ü_ÚµË]\u008FÉµz"), 0, false), advancedBox);
+            TabPage advancedTab = tabs.AddPage(Localizer.GetText(DecodeText("", "\u0019uÌ\u0082ü_ÚµË]\u008FÉµz"), 0, false), advancedBox);
             box = advancedBox;
             AddHeading(box, DecodeText("?ëèüøù\u008BüÁß§\u00AD½³³\u0087\u008E\u0081×TxkwiAX", "4Û\u0008c\u0008T\u00ADÍ\u000B*"), true);
 
             startupCombo = CreateComboBox();
-            startupCombo.Items.Add(Localizer.Translate(DecodeText("ÚÌÍßÕ¦æ\u009F¤¸\u0082\u008E\u0080\u009Cokje3eGEX94", ""), 0, false));
-            startupCombo.Items.Add(Localizer.Translate(DecodeText("8êëý÷ø\u0088ýÆÞ¤¬¢²°\u0086\u0089\u0080ÔMg|nXWIVo1,.\"8\u0017", ""), 0, false));
-            startupCombo.Items.Add(Localizer.Translate(DecodeText("dNOYS$d\u0001*:\0\u0008\u0006\u001Eìêõä°ëÉÅß³", "L\u000FuON\u008B|³"), 0, false));
+            startupCombo.Items.Add(Localizer.GetText(DecodeText("ÚÌÍßÕ¦æ\u009F¤¸\u0082\u008E\u0080\u009Cokje3eGEX94", ""), 0, false));
+            startupCombo.Items.Add(Localizer.GetText(DecodeText("8êëý÷ø\u0088ýÆÞ¤¬¢²°\u0086\u0089\u0080ÔMg|nXWIVo1,.\"8\u0017", ""), 0, false));
+            startupCombo.Items.Add(Localizer.GetText(DecodeText("dNOYS$d\u0001*:\0\u0008\u0006\u001Eìêõä°ëÉÅß³", "L\u000FuON\u008B|³"), 0, false));
             AddComboRow(box, startupCombo, PreferencesPage.Advanced, DecodeText("HTOSM%4", "úö%\u0006>_"), DecodeText("=íéðñçÇÝãÍ\u00A0ª¦¼\u0093¨\u0080¦\u0088eyflP", "±Ò\u008BnÃþ¹º"), advancedLabels, 20);
 
             serviceTierCombo = CreateComboBox();
@@ -582,14 +582,14 @@ namespace WelreLio.Desktop
             interfaceLanguageCombo = CreateComboBox();
             foreach (string culture in Localizer.SupportedCultures)
             {
-                interfaceLanguageCombo.Items.Add(culture == Localizer.DefaultCulture ? Localizer.Translate(DecodeText("", "þ\u00ADòs\u0013dþY") + Localizer.DefaultCulture, 0, false) : new CultureInfo(culture).EnglishName);
+                interfaceLanguageCombo.Items.Add(culture == Localizer.DefaultCulture ? Localizer.GetText(DecodeText("", "þ\u00ADòs\u0013dþY") + Localizer.DefaultCulture, 0, false) : new CultureInfo(culture).EnglishName);
             }
             AddComboRow(box, interfaceLanguageCombo, PreferencesPage.Advanced, DecodeText("", "Í¨è\u0005¬!!U\u008B|"), DecodeText("5íþôêùÇÎÑ÷£§·¢¿\u0082\u0089", "PìoÏÇ'\u009Agwtáò\u007F"), advancedLabels, 20);
 
             spellingLanguageCombo = CreateComboBox();
             foreach (string language in Ixlerio.SpellCheck.AvailableLanguages)
             {
-                spellingLanguageCombo.Items.Add(language == Localizer.DefaultCulture ? Localizer.Translate(DecodeText("\u000E893\t\nZ+ðìöòìÀÂÐß²æ", "æÐ\u009Bö@Qè") + Localizer.DefaultCulture, 0, false) : new CultureInfo(language).EnglishName);
+                spellingLanguageCombo.Items.Add(language == Localizer.DefaultCulture ? Localizer.GetText(DecodeText("\u000E893\t\nZ+ðìöòìÀÂÐß²æ", "æÐ\u009Bö@Qè") + Localizer.DefaultCulture, 0, false) : new CultureInfo(language).EnglishName);
             }
             AddComboRow(box, spellingLanguageCombo, PreferencesPage.Advanced, DecodeText("mGLWQ-13-\t\u0008\0", ""), DecodeText("", ""), advancedLabels, 20);
             if (HostPlatform.IsMac)
@@ -614,7 +614,7 @@ namespace WelreLio.Desktop
             }
             dataFolderEntry.ReadOnly = true;
             dataFolderRow.PackStart(dataFolderEntry);
-            dataFolderButton = new SettingsButton(Localizer.Translate(DecodeText("", ""), 0, false));
+            dataFolderButton = new SettingsButton(Localizer.GetText(DecodeText("", ""), 0, false));
             dataFolderRow.PackStart(dataFolderButton);
             advancedBox.PackStart(dataFolderRow);
 
@@ -640,7 +640,7 @@ namespace WelreLio.Desktop
             }
             backupFolderEntry.ReadOnly = true;
             backupFolderRow.PackStart(backupFolderEntry);
-            backupFolderButton = new SettingsButton(Localizer.Translate(DecodeText("", ""), 0, false));
+            backupFolderButton = new SettingsButton(Localizer.GetText(DecodeText("", ""), 0, false));
             backupFolderRow.PackStart(backupFolderButton);
             advancedBox.PackStart(backupFolderRow);
 
@@ -659,14 +659,14 @@ namespace WelreLio.Desktop
             {
                 MarginLeft = 40
             };
-            proxyHostLabel = new SettingsLabel(Localizer.Translate(DecodeText("\u0008:;\r\u0007\u0008X-öîôüÒÂÀÖÙ°ä\u0081ª°\u009E\u0094µ\u009Fgxtkl", "°Æ\u0096>]aü\u0010BÚ"), 0, false));
+            proxyHostLabel = new SettingsLabel(Localizer.GetText(DecodeText("\u0008:;\r\u0007\u0008X-öîôüÒÂÀÖÙ°ä\u0081ª°\u009E\u0094µ\u009Fgxtkl", "°Æ\u0096>]aü\u0010BÚ"), 0, false));
             proxyServerRow.PackStart(proxyHostLabel);
             proxyHostEntry = new SettingsTextEntry
             {
                 WidthRequest = 300
             };
             proxyServerRow.PackStart(proxyHostEntry);
-            proxyPortLabel = new SettingsLabel(Localizer.Translate(DecodeText("", ""), 0, false));
+            proxyPortLabel = new SettingsLabel(Localizer.GetText(DecodeText("", ""), 0, false));
             proxyServerRow.PackStart(proxyPortLabel);
             proxyPortEntry = new SettingsTextEntry
             {
@@ -688,14 +688,14 @@ namespace WelreLio.Desktop
             {
                 MarginLeft = 40
             };
-            proxyUserLabel = new SettingsLabel(Localizer.Translate(DecodeText("", "\u0082(h\u0019°Î"), 0, false));
+            proxyUserLabel = new SettingsLabel(Localizer.GetText(DecodeText("", "\u0082(h\u0019°Î"), 0, false));
             proxyCredentialsRow.PackStart(proxyUserLabel);
             proxyUserEntry = new SettingsTextEntry
             {
                 WidthRequest = 180
             };
             proxyCredentialsRow.PackStart(proxyUserEntry);
-            proxyPasswordLabel = new SettingsLabel(Localizer.Translate(DecodeText("\0\"35\u000F\0@%\u000EæìôêúÈÎÑÈì\u0099¢¸¦\u009C¼\u0092\u0089q~\u007Fez", "£c$\u0019²\u00A0Ü"), 0, false));
+            proxyPasswordLabel = new SettingsLabel(Localizer.GetText(DecodeText("\0\"35\u000F\0@%\u000EæìôêúÈÎÑÈì\u0099¢¸¦\u009C¼\u0092\u0089q~\u007Fez", "£c$\u0019²\u00A0Ü"), 0, false));
             proxyCredentialsRow.PackStart(proxyPasswordLabel);
             proxyPasswordEntry = new SettingsPasswordEntry
             {
@@ -705,7 +705,7 @@ namespace WelreLio.Desktop
             advancedBox.PackStart(proxyCredentialsRow);
 
             extensionsPanel = new ExtensionsPanel(this);
-            TabPage extensionsTab = tabs.AddPage(Localizer.Translate(DecodeText("", "è\u0018öZ\u001Dª"), 0, false), extensionsPanel);
+            TabPage extensionsTab = tabs.AddPage(Localizer.GetText(DecodeText("", "è\u0018öZ\u001Dª"), 0, false), extensionsPanel);
             extensionsTab.Selected += (sender, e) =>
             {
                 extensionsPanel.Reload();
@@ -716,7 +716,7 @@ namespace WelreLio.Desktop
                 Spacing = 0
             };
             assistantBox.Margin = 15;
-            TabPage assistantTab = tabs.AddPage(Localizer.Translate(DecodeText("", "NÐñ´1×b.&|\u009A®"), 0, false), assistantBox);
+            TabPage assistantTab = tabs.AddPage(Localizer.GetText(DecodeText("", "NÐñ´1×b.&|\u009A®"), 0, false), assistantBox);
             box = assistantBox;
             AddHeading(box, DecodeText("÷Ó\u00A0¤\u00A0±ó´\u0099\u0097\u009Fdzjx~AX\u001Cv6\"<#5\u0006\u001D", ""), true);
             AddNote(box, DecodeText("dNOYS$d\u0001*:\0\u0008\u0006\u001Eìêõä°àÔÃß³¡¢³³\u0090\u008A\u009E¼yxcwtJNV", "°IÐU¢¸Ê¤ø\u0008;\u0005\u00A0ùW\u009F"));
@@ -736,7 +736,7 @@ namespace WelreLio.Desktop
             assistantEnabledRow.PackStart(assistantEnabledCheckBox);
             var assistantLink = new LinkLabel
             {
-                Text = Localizer.Translate(DecodeText("x*+=78H=\u0006\u001EäìâòðÆÉÀ\u0094\u0094»ª\u0095¨\u0097\u009F\u009D\u0094Nxjx\\M`W@", " >no¹\u009Df}}2f"), 1, false),
+                Text = Localizer.GetText(DecodeText("x*+=78H=\u0006\u001EäìâòðÆÉÀ\u0094\u0094»ª\u0095¨\u0097\u009F\u009D\u0094Nxjx\\M`W@", " >no¹\u009Df}}2f"), 1, false),
                 VerticalPlacement = WidgetPlacement.Center,
                 MarginLeft = 5,
                 Visible = true
@@ -753,7 +753,7 @@ namespace WelreLio.Desktop
             {
                 MarginLeft = 40
             };
-            apiKeyLabel = new SettingsLabel(Localizer.Translate(DecodeText("rT%'=>N7\u001C\u0010\u001AæøôöüÃÞ\u009Aô²¬¾\u0096·¤\u009C\u009A±gp", "kM?>4â\u0005îÕ"), 0, false));
+            apiKeyLabel = new SettingsLabel(Localizer.GetText(DecodeText("rT%'=>N7\u001C\u0010\u001AæøôöüÃÞ\u009Aô²¬¾\u0096·¤\u009C\u009A±gp", "kM?>4â\u0005îÕ"), 0, false));
             apiKeyRow.PackStart(apiKeyLabel);
             apiKeyEntry = new SettingsTextEntry
             {

@@ -74,7 +74,7 @@ namespace WelreLio.Desktop {
             Content = canvas;
             if (message == null)
             {
-                message = Localizer.Translate(Unscramble("", ""), 0, false);
+                message = Localizer.GetText(Unscramble("", ""), 0, false);
             }
             var messageLabel     = new ThemedLabel(message) {
                 HorizontalPlacement = Xwt.WidgetPlacement.Center,
@@ -86,7 +86,7 @@ namespace WelreLio.Desktop {
 
             canvas.AddChild(messageLabel, new Xwt.Rectangle(15, 20, 380, 40));
 
-            var buyButton      = new ColoredButton(Localizer.Translate(Unscramble("pO!.\u0017=\t\u0013\u0007\u001A\u0012\u00ADßáÿíÇÉÑõ\u00AD¾", ""), 0, false), ForegroundColor, BackgroundColor);
+            var buyButton      = new ColoredButton(Localizer.GetText(Unscramble("pO!.\u0017=\t\u0013\u0007\u001A\u0012\u00ADßáÿíÇÉÑõ\u00AD¾", ""), 0, false), ForegroundColor, BackgroundColor);
             var   buttonWidth = 140.0;
             var buttonHeight = 24.0; 
 
@@ -99,7 +99,7 @@ namespace WelreLio.Desktop {
                 CloseDialog();
             };
 
-            var continueButton      = new ColoredButton(Localizer.Translate(Unscramble("FukpYGCEQP(c\u0019:\u001B\u000B\u0015;\u001Fñéá", ""), 0, false), ForegroundColor, BackgroundColor);
+            var continueButton      = new ColoredButton(Localizer.GetText(Unscramble("FukpYGCEQP(c\u0019:\u001B\u000B\u0015;\u001Fñéá", ""), 0, false), ForegroundColor, BackgroundColor);
             
             canvas.AddChild(continueButton, new Xwt.Rectangle(215, 126, buttonWidth, buttonHeight));
             continueButton.Clicked += delegate (object sender, EventArgs e)
@@ -127,14 +127,14 @@ namespace WelreLio.Desktop {
                 _canClose = false;
 
                 int secondsLeft = 5;
-                continueButton.Label = Localizer.Translate(Unscramble("Ø×ÉÖÿ¥¡»¿²\u008AÅ¿\u0098xjjZ|PN@", "ì\u0097MÌ§$ÇÃg"), 0, false) + Unscramble("Ù)", "m\u0001U6o") + $"{secondsLeft}" +
+                continueButton.Label = Localizer.GetText(Unscramble("Ø×ÉÖÿ¥¡»¿²\u008AÅ¿\u0098xjjZ|PN@", "ì\u0097MÌ§$ÇÃg"), 0, false) + Unscramble("Ù)", "m\u0001U6o") + $"{secondsLeft}" +
                                                 Unscramble("°", "");
 
                 UiHelper.StartTimer(1000, () =>
                 {
                     --secondsLeft;
 
-                    continueButton.Label = Localizer.Translate(Unscramble("", ""), 0, false) +
+                    continueButton.Label = Localizer.GetText(Unscramble("", ""), 0, false) +
                                                     (secondsLeft > 0 ? Unscramble("\u0015\u0014", "è´,kÅ\tÑDRñ") + $"{secondsLeft}" + Unscramble("x", "") : "");
 
                     if (secondsLeft == 0) {
@@ -247,7 +247,7 @@ namespace WelreLio.Desktop {
                     box.PackStart(_countdownLabel);
                 }
 
-                _countdownLabel.Text = Localizer.Translate(Unscramble("2\tçìÕó÷ÑÅÜÔï\u009Aª\u00A0¸\u0096\u009F\u009B\u0097fAaUrQEF]/0 ", "¹®³Xê\u0085`{\u009FyÅì"), new string[] { seconds.ToString(Unscramble("pu", "")) });
+                _countdownLabel.Text = Localizer.GetText(Unscramble("2\tçìÕó÷ÑÅÜÔï\u009Aª\u00A0¸\u0096\u009F\u009B\u0097fAaUrQEF]/0 ", "¹®³Xê\u0085`{\u009FyÅì"), new string[] { seconds.ToString(Unscramble("pu", "")) });
 
                 _window.Content = box;
 
@@ -269,7 +269,7 @@ namespace WelreLio.Desktop {
 
                     _secondsLeft--;
 
-                    _countdownLabel.Text = Localizer.Translate(Unscramble(".\u001D\u0013\u0018ÁïûíÉÈÀ\u009Bî¦¼´ª«\u008F\u0083\u0093²mI~mqRI[L,", "BÝÐwC¾\u00824S\u008D~E"), new string[] { _secondsLeft.ToString(Unscramble("g\0", "\u001A}6[«\u0083")) });
+                    _countdownLabel.Text = Localizer.GetText(Unscramble(".\u001D\u0013\u0018ÁïûíÉÈÀ\u009Bî¦¼´ª«\u008F\u0083\u0093²mI~mqRI[L,", "BÝÐwC¾\u00824S\u008D~E"), new string[] { _secondsLeft.ToString(Unscramble("g\0", "\u001A}6[«\u0083")) });
 
                     if (_secondsLeft == 0) 
                     {

@@ -9,9 +9,9 @@ namespace WelreLio.Desktop
 {
 	public class RecentlyClosedOptionsDialog : NotificationPanel
 	{
-		public RecentlyClosedOptionsDialog(Action<string> onClosed) : base(Localizer.Translate(Decode("\0\"35\u000F\0@6\u000EæëåýÝÔÌÝÕì\u009D¹£²\u0080", ""), 0, false), Localizer.Translate(Decode("", ""), 0, false), null, 140, onClosed, false)
+		public RecentlyClosedOptionsDialog(Action<string> onClosed) : base(Localizer.GetText(Decode("\0\"35\u000F\0@6\u000EæëåýÝÔÌÝÕì\u009D¹£²\u0080", ""), 0, false), Localizer.GetText(Decode("", ""), 0, false), null, 140, onClosed, false)
 		{
-			AddButton(Localizer.Translate(Decode("t^_)#4t\"\u001A\n\u0017\táÉàøÉÉ\u0080üÑ³¥£¬", "BòN¬\u000E¬x¾×"), 0, false), () =>
+			AddButton(Localizer.GetText(Decode("t^_)#4t\"\u001A\n\u0017\táÉàøÉÉ\u0080üÑ³¥£¬", "BòN¬\u000E¬x¾×"), 0, false), () =>
 			{
 				Close();
 				ServiceLocator.Get<WelreLio.Desktop.Events.EventAggregator>().Publish(new ShowSettingsEvent(SettingsPage.RecentlyClosed));

@@ -16,7 +16,7 @@ namespace WelreLio.Desktop {
 
 		private int 										_dialogWidth = 300;
 
-		private string  									_title = Localizer.Translate(Unscramble("f@Q[Q\"b\u0004?\u0003;\n\u0017\u000FçãÖðÁËÁÒ\u0092\u0097£¥´º", ""), 0, false);
+		private string  									_title = Localizer.GetText(Unscramble("f@Q[Q\"b\u0004?\u0003;\n\u0017\u000FçãÖðÁËÁÒ\u0092\u0097£¥´º", ""), 0, false);
 
 		public SearchWebDialog (string searchText) 
         {	
@@ -37,17 +37,17 @@ namespace WelreLio.Desktop {
 			}
 
 			{
-				AddOkButton(Localizer.Translate(Unscramble("ÒôÅÇÝÞî\u0090«·\u008F\u0086\u008B\u0083\u009BhCgtpLM\u001FkZ'?73", "\u0013êæ±5"), 0, false), Search);
+				AddOkButton(Localizer.GetText(Unscramble("ÒôÅÇÝÞî\u0090«·\u008F\u0086\u008B\u0083\u009BhCgtpLM\u001FkZ'?73", "\u0013êæ±5"), 0, false), Search);
 			}
 
 			{
-				AddCancelButton(Localizer.Translate(Unscramble("", ""), 0, false), () => {
+				AddCancelButton(Localizer.GetText(Unscramble("", ""), 0, false), () => {
 					Close();
 				});
 			}
 
 			{
-				_editEnginesButton = new ThemedButton(Localizer.Translate(Unscramble("ÃçôðÌÍ\u009FïÚ¤\u009E±º\u0090\u008A\u0098³\u0097ga{|\u000ClT^J", "\u0089JÁñ£2"), 0, false));
+				_editEnginesButton = new ThemedButton(Localizer.GetText(Unscramble("ÃçôðÌÍ\u009FïÚ¤\u009E±º\u0090\u008A\u0098³\u0097ga{|\u000ClT^J", "\u0089JÁñ£2"), 0, false));
 
 				if (WelreLio.Core.Platform.IsMac) {
 					AdjustButtonWidth(_editEnginesButton);
@@ -61,7 +61,7 @@ namespace WelreLio.Desktop {
 			_engineRow = new Xwt.HBox();
 
 			{
-				_engineLabel = new ThemedLabel(Localizer.Translate(Unscramble("hZ[-'(x\n\u0001\t!\u001CáõíýØÊËÝ×Øè\u009E±º\u0090\u008A\u0098²\u0090adz~", "àËÇ·ãÍkïy~"), 0, false));
+				_engineLabel = new ThemedLabel(Localizer.GetText(Unscramble("hZ[-'(x\n\u0001\t!\u001CáõíýØÊËÝ×Øè\u009E±º\u0090\u008A\u0098²\u0090adz~", "àËÇ·ãÍkïy~"), 0, false));
 				_engineRow.PackStart(_engineLabel); 
 			}
 

@@ -173,7 +173,7 @@ namespace WelreLio.Desktop
                 if (File.Exists(path))
                 {
                     App.Shell.ImportModelFile(path);
-                    LlmModel model = LlmModel.Load(Localizer.Translate(Decode("ÈúûÍÇÈ\u0098ÿ¶ª»·´\u008F\u008B\u0098\u0099*\\suLWOEY1\t>(6\u0003\t", "\u0007T»ÔÉé"), 0, false),
+                    LlmModel model = LlmModel.Load(Localizer.GetText(Decode("ÈúûÍÇÈ\u0098ÿ¶ª»·´\u008F\u008B\u0098\u0099*\\suLWOEY1\t>(6\u0003\t", "\u0007T»ÔÉé"), 0, false),
                                                    ((LocalBrain)brain).ModelOptions,
                                                    ((LocalBrain)brain).Runtime.Device,
                                                    LlmModel.HandlerKind.Named,
@@ -492,10 +492,10 @@ namespace WelreLio.Desktop
         {
             if (modifiedModel != null)
             {
-                string text = Localizer.Translate(Decode("°\u0092bf~\u007F1d_UR,\u001D823\0B \u001B÷íÎåÓÁÜðÌ´³¡»", "Äá¹ÓñÁÿ\u007F"), 0, false);
-                string answer = App.Dialogs.Ask(Localizer.Translate(Decode("ÒôÅÇÝÞî\u0085¼´µ\u008D¾\u0099\u009Dmb GySFP[Z\u00035=(\u0016\0\u001E\u0010:ìíÿõÆüÆÂÑ¡", "_\u0019ÌQÜIpÉJÀ{\u0099"), 0, false),
-                                                string.Format(Localizer.Translate(Decode("", ""), 0, false), modifiedModel.Name),
-                                                new string[] { text, Localizer.Translate(Decode("GcptpA\u0003vI# >\u00036\0\u0001\u0016TÎþêäêÖÂÆÜ\u0082²º¡³\u008D", "½\u008AåÔ¼ñ@"), 0, false) });
+                string text = Localizer.GetText(Decode("°\u0092bf~\u007F1d_UR,\u001D823\0B \u001B÷íÎåÓÁÜðÌ´³¡»", "Äá¹ÓñÁÿ\u007F"), 0, false);
+                string answer = App.Dialogs.Ask(Localizer.GetText(Decode("ÒôÅÇÝÞî\u0085¼´µ\u008D¾\u0099\u009Dmb GySFP[Z\u00035=(\u0016\0\u001E\u0010:ìíÿõÆüÆÂÑ¡", "_\u0019ÌQÜIpÉJÀ{\u0099"), 0, false),
+                                                string.Format(Localizer.GetText(Decode("", ""), 0, false), modifiedModel.Name),
+                                                new string[] { text, Localizer.GetText(Decode("GcptpA\u0003vI# >\u00036\0\u0001\u0016TÎþêäêÖÂÆÜ\u0082²º¡³\u008D", "½\u008AåÔ¼ñ@"), 0, false) });
                 if (answer == null)
                 {
                     return;
@@ -507,17 +507,17 @@ namespace WelreLio.Desktop
                     return;
                 }
             }
-            TextInputDialog dialog = new TextInputDialog(Localizer.Translate(Decode("çÃÐÔÐ¡ã\u0096©\u0083\u0080\u009E£\u0096c`q5qHFRj-)>? \u001B;\u001F\tèî", "Î\u009C\u000804ÓS"), 0, false),
-                                                         Localizer.Translate(Decode("sW$ <=O*\u001D\u0017\u0014êßúüÍÂ\u0080áÔ¦§´\u0096¾\u008B\u0088¤\u0097bitppJIQI", "\\\u0080òg"), 0, false),
+            TextInputDialog dialog = new TextInputDialog(Localizer.GetText(Decode("çÃÐÔÐ¡ã\u0096©\u0083\u0080\u009E£\u0096c`q5qHFRj-)>? \u001B;\u001F\tèî", "Î\u009C\u000804ÓS"), 0, false),
+                                                         Localizer.GetText(Decode("sW$ <=O*\u001D\u0017\u0014êßúüÍÂ\u0080áÔ¦§´\u0096¾\u008B\u0088¤\u0097bitppJIQI", "\\\u0080òg"), 0, false),
                                                          "", 40, delegate (string name)
             {
                 SavedModel created;
                 if (SavedModel.GetAll(null).Any((SavedModel existing) => existing.Name == name))
                 {
-                    string retry = Localizer.Translate(Decode("", "\u000BÝ\u0012Ù0g\u0085"), 0, false);
-                    if (App.Dialogs.Ask(Localizer.Translate(Decode("¿jk}wx\u0008oFZ+'\u0004?;\u0008\t])àþêÂõÁÆ×ø³\u0093§¡°\u0086", ""), 0, false),
-                                        string.Format(Localizer.Translate(Decode("ÈúûÍÇÈ\u0098ÿ¶ª»·´\u008F\u008B\u0098\u0099*_z|MBoYN&+5!\u001A\u001E\u0004\u0007\u000FñÍùöòÊËãÈ®¥¿¢", ""), 0, false), name),
-                                        new string[] { retry, Localizer.Translate(Decode("", "ë!Õ=(¯"), 0, false) }) != retry)
+                    string retry = Localizer.GetText(Decode("", "\u000BÝ\u0012Ù0g\u0085"), 0, false);
+                    if (App.Dialogs.Ask(Localizer.GetText(Decode("¿jk}wx\u0008oFZ+'\u0004?;\u0008\t])àþêÂõÁÆ×ø³\u0093§¡°\u0086", ""), 0, false),
+                                        string.Format(Localizer.GetText(Decode("ÈúûÍÇÈ\u0098ÿ¶ª»·´\u008F\u008B\u0098\u0099*_z|MBoYN&+5!\u001A\u001E\u0004\u0007\u000FñÍùöòÊËãÈ®¥¿¢", ""), 0, false), name),
+                                        new string[] { retry, Localizer.GetText(Decode("", "ë!Õ=(¯"), 0, false) }) != retry)
                     {
                         return;
                     }
@@ -530,10 +530,10 @@ namespace WelreLio.Desktop
 
         private void OnDeleteClicked(object sender, EventArgs e)
         {
-            string confirm = Localizer.Translate(Decode("F~fmOI\0qY//%=", "¿\u0090{8¨"), 0, false);
-            if (App.Dialogs.Ask(Localizer.Translate(Decode("", ""), 0, false),
-                                Localizer.Translate(Decode("¨\u009A\u009Bnfw9\\WMZT\u0015 *;8J/\u0017\u0015åóëÑõÂÆÞßï´¢¹«\u0096", "[;zÛ\u008F{Þ\t"), 0, false),
-                                new string[] { confirm, Localizer.Translate(Decode("ÈäìëÉÃ\u009Aø£§³²²", "\u009F±|¼$\u0006¹"), 0, false) }) == confirm)
+            string confirm = Localizer.GetText(Decode("F~fmOI\0qY//%=", "¿\u0090{8¨"), 0, false);
+            if (App.Dialogs.Ask(Localizer.GetText(Decode("", ""), 0, false),
+                                Localizer.GetText(Decode("¨\u009A\u009Bnfw9\\WMZT\u0015 *;8J/\u0017\u0015åóëÑõÂÆÞßï´¢¹«\u0096", "[;zÛ\u008F{Þ\t"), 0, false),
+                                new string[] { confirm, Localizer.GetText(Decode("ÈäìëÉÃ\u009Aø£§³²²", "\u009F±|¼$\u0006¹"), 0, false) }) == confirm)
             {
                 SavedModel model = (SavedModel)modelList.Items[modelList.SelectedRow];
                 model.Delete();
@@ -547,7 +547,7 @@ namespace WelreLio.Desktop
 
         private void OnImportClicked(object sender, EventArgs e)
         {
-            OpenFileDialog openFileDialog = new OpenFileDialog(Localizer.Translate(Decode("", "ûS¼ÒþZ"), 0, false));
+            OpenFileDialog openFileDialog = new OpenFileDialog(Localizer.GetText(Decode("", "ûS¼ÒþZ"), 0, false));
             string pattern = OsInfo.IsMac ? ModelFile.Extension.Substring(1) : Decode("ð", "") + ModelFile.Extension;
             openFileDialog.Filters.Add(new FileDialogFilter(Decode("", "C»\u001A¹\nL\u0016?"), pattern));
             openFileDialog.ActiveFilter = openFileDialog.Filters[0];
@@ -559,8 +559,8 @@ namespace WelreLio.Desktop
             SavedModel model = SavedModel.Import(openFileDialog.FileName);
             if (model == null)
             {
-                App.Dialogs.ShowMessage(Localizer.Translate(Decode("", "&ßlv\u000F*A2ä"), 0, false),
-                                        Localizer.Translate(Decode("¸mj~vG\tlG]*$\u00050:\u000B\u0008Z2ìÿñû÷ÁîÁÛ¨¦\u009B¾¸\u0089\u008E´\u0090mm", "\u000B\u008C\u0011TiÏ\u00AD±"), 0, false));
+                App.Dialogs.ShowMessage(Localizer.GetText(Decode("", "&ßlv\u000F*A2ä"), 0, false),
+                                        Localizer.GetText(Decode("¸mj~vG\tlG]*$\u00050:\u000B\u0008Z2ìÿñû÷ÁîÁÛ¨¦\u009B¾¸\u0089\u008E´\u0090mm", "\u000B\u008C\u0011TiÏ\u00AD±"), 0, false));
             }
             else
             {
@@ -590,23 +590,23 @@ namespace WelreLio.Desktop
                 fileName = fileName.Substring(0, fileName.Length - Path.GetExtension(fileName).Length) + ModelFile.Extension;
             }
             File.Copy(sourcePath, fileName, true);
-            App.Dialogs.ShowMessage(Localizer.Translate(Decode("", "*ï^Vþ¤\u00991Î@"), 0, false),
-                                    Localizer.Translate(Decode("", "9\rÈ{\u0080Ó\u0086¥"), 0, false),
-                                    Localizer.Translate(Decode("", "ÉÓG\u008AÆ¯ê"), 0, false));
+            App.Dialogs.ShowMessage(Localizer.GetText(Decode("", "*ï^Vþ¤\u00991Î@"), 0, false),
+                                    Localizer.GetText(Decode("", "9\rÈ{\u0080Ó\u0086¥"), 0, false),
+                                    Localizer.GetText(Decode("", "ÉÓG\u008AÆ¯ê"), 0, false));
         }
 
         private void OnRenameClicked(object sender, EventArgs e)
         {
             SavedModel selected = (SavedModel)modelList.Items[modelList.SelectedRow];
-            TextInputDialog dialog = new TextInputDialog(Localizer.Translate(Decode("y-*>6\u0007I,\u0007\u001DêäÅðúËÈ\u009Aé§§±º»±\u0085\u0087\u0096g", "Ó\u0006Ó\u008F×¥."), 0, false),
+            TextInputDialog dialog = new TextInputDialog(Localizer.GetText(Decode("y-*>6\u0007I,\u0007\u001DêäÅðúËÈ\u009Aé§§±º»±\u0085\u0087\u0096g", "Ó\u0006Ó\u008F×¥."), 0, false),
                                                          selected.Name, selected.Name, 40, delegate (string name)
             {
                 if (SavedModel.GetAll(null).Any((SavedModel existing) => existing.Name == name))
                 {
-                    string retry = Localizer.Translate(Decode("\u007F+(<89K.\u0001\u001BèæÛþøÉÎ\u009Cö¶¢¼¢®\u008A\u009E\u0094ºuszzr", "¤Ò\u0015®ÔIX÷\u0093Á¿"), 0, false);
-                    if (App.Dialogs.Ask(Localizer.Translate(Decode("\u00AD\u0099\u0096\u0092ij:YPHYYj-)>?O;\u000E\0\u0018Ðã÷ôÅæÝáÕ·¦´", "úSs(Êû·]\u0096("), 0, false),
-                                        string.Format(Localizer.Translate(Decode("Ìæ÷ñËÌ\u009Cû²¦§»\u0088\u008B\u008F\u009C\u009D.SfpqFk]JZ')-\u001E\u001A\0\u0003\u0003\rÁåòöÎÏÿÄÒ©»¦", "\u000C$}Ú\u0007qnÛ"), 0, false), name),
-                                        new string[] { retry, Localizer.Translate(Decode("`\\DCQ+b\u0010;\u000F\u000B\n\u001A", "¢\u0082\u0088¥£ªÚ"), 0, false) }) != retry)
+                    string retry = Localizer.GetText(Decode("\u007F+(<89K.\u0001\u001BèæÛþøÉÎ\u009Cö¶¢¼¢®\u008A\u009E\u0094ºuszzr", "¤Ò\u0015®ÔIX÷\u0093Á¿"), 0, false);
+                    if (App.Dialogs.Ask(Localizer.GetText(Decode("\u00AD\u0099\u0096\u0092ij:YPHYYj-)>?O;\u000E\0\u0018Ðã÷ôÅæÝáÕ·¦´", "úSs(Êû·]\u0096("), 0, false),
+                                        string.Format(Localizer.GetText(Decode("Ìæ÷ñËÌ\u009Cû²¦§»\u0088\u008B\u008F\u009C\u009D.SfpqFk]JZ')-\u001E\u001A\0\u0003\u0003\rÁåòöÎÏÿÄÒ©»¦", "\u000C$}Ú\u0007qnÛ"), 0, false), name),
+                                        new string[] { retry, Localizer.GetText(Decode("`\\DCQ+b\u0010;\u000F\u000B\n\u001A", "¢\u0082\u0088¥£ªÚ"), 0, false) }) != retry)
                     {
                         return;
                     }
@@ -637,7 +637,7 @@ namespace WelreLio.Desktop
 
         private bool PickCustomModel()
         {
-            OpenFileDialog openFileDialog = new OpenFileDialog(Localizer.Translate(Decode("", "woUßnJû´\u001FËîYìë"), 0, false));
+            OpenFileDialog openFileDialog = new OpenFileDialog(Localizer.GetText(Decode("", "woUßnJû´\u001FËîYìë"), 0, false));
             openFileDialog.Multiselect = false;
             EnsureModelFolder();
             openFileDialog.CurrentFolder = App.Preferences.LastModelFolder;
@@ -683,7 +683,7 @@ namespace WelreLio.Desktop
 
         private void BuildLayout()
         {
-            base.Title = Localizer.Translate(DecodeText("o[X,(){\u001E\u0011\u000B\u0018\u0016+îèùþ\u008CýÙÃÒ\u00A0", "\u000Bq&\u0088+9ë"), 0, false);
+            base.Title = Localizer.GetText(DecodeText("o[X,(){\u001E\u0011\u000B\u0018\u0016+îèùþ\u008CýÙÃÒ\u00A0", "\u000Bq&\u0088+9ë"), 0, false);
             base.Width = ((mode == SettingsMode.ModelsOnly) ? 200 : 520);
             base.Height = ((mode == SettingsMode.ModelsOnly) ? 225 : 340);
             base.Padding = 0.0;
@@ -700,8 +700,8 @@ namespace WelreLio.Desktop
             vBox2.HeightRequest = ((mode == SettingsMode.ModelsOnly) ? (OsInfo.IsMac ? 220 : 190) : 270);
             hBox.PackStart(vBox2);
             Label label = new TextLabel((mode == SettingsMode.ModelsOnly)
-                ? Localizer.Translate(DecodeText("", "àuÅ$\u009D-Y"), 0, false)
-                : Localizer.Translate(DecodeText("", "7 p\u008Cf]æ\u009B"), 0, false));
+                ? Localizer.GetText(DecodeText("", "àuÅ$\u009D-Y"), 0, false)
+                : Localizer.GetText(DecodeText("", "7 p\u008Cf]æ\u009B"), 0, false));
             vBox2.PackStart(label);
             modelList = new ModelListBox();
             modelList.HorizontalScrollPolicy = ScrollPolicy.Never;
@@ -723,11 +723,11 @@ namespace WelreLio.Desktop
             {
                 hBox2.Margin = 15.0;
             }
-            newButton = new TextButton(Localizer.Translate(DecodeText("0\u0012ãåÿð°çÞÒÓ¯\u009C§³°\u0081Å¡\u0098wmMciPD\\", "¿}\u0098ÇÙ\u0083¦"), 0, false));
-            renameButton = new TextButton(Localizer.Translate(DecodeText("þ¨©£¹ºÊ©\u0080\u0098hf[~xIN\u001Ck%)/89!\u001F\u0005\u000C\u0010è", "\u001D\u008Eà.pOæÓÌz"), 0, false));
-            deleteButton = new TextButton(Localizer.Translate(DecodeText("þ¶¾¥·±È©\u0091\u0097f~t", "ØÇ±©ß¼\"Ó"), 0, false));
-            exportButton = new TextButton(Localizer.Translate(DecodeText("ÿ±¿¦¶\u008EÉ«\u008D\u008Ckyf", "û\u0088ÎjJ\u009F}"), 0, false));
-            importButton = new TextButton(Localizer.Translate(DecodeText("ÅûáèÌÄ\u009FñÒ¶¢¦¯", "\u009A2JpÍ~\u008Ag"), 0, false));
+            newButton = new TextButton(Localizer.GetText(DecodeText("0\u0012ãåÿð°çÞÒÓ¯\u009C§³°\u0081Å¡\u0098wmMciPD\\", "¿}\u0098ÇÙ\u0083¦"), 0, false));
+            renameButton = new TextButton(Localizer.GetText(DecodeText("þ¨©£¹ºÊ©\u0080\u0098hf[~xIN\u001Ck%)/89!\u001F\u0005\u000C\u0010è", "\u001D\u008Eà.pOæÓÌz"), 0, false));
+            deleteButton = new TextButton(Localizer.GetText(DecodeText("þ¶¾¥·±È©\u0091\u0097f~t", "ØÇ±©ß¼\"Ó"), 0, false));
+            exportButton = new TextButton(Localizer.GetText(DecodeText("ÿ±¿¦¶\u008EÉ«\u008D\u008Ckyf", "û\u0088ÎjJ\u009F}"), 0, false));
+            importButton = new TextButton(Localizer.GetText(DecodeText("ÅûáèÌÄ\u009FñÒ¶¢¦¯", "\u009A2JpÍ~\u008Ag"), 0, false));
             hBox2.PackStart(newButton);
             hBox2.PackStart(renameButton);
             hBox2.PackStart(deleteButton);
@@ -773,7 +773,7 @@ namespace WelreLio.Desktop
                 BackgroundColor = Theme.BorderColor
             };
             vBox4.PackStart(scrollView, expand: true, fill: true);
-            choicesTab = tabs.AddTab(Localizer.Translate(DecodeText("~()#9:J)\0\u0018ééÚýùÎÏ\u009FûÐª¢¦¨", "\u008Dt;üéi¸åí"), 0, false), vBox4);
+            choicesTab = tabs.AddTab(Localizer.GetText(DecodeText("~()#9:J)\0\u0018ééÚýùÎÏ\u009FûÐª¢¦¨", "\u008Dt;üéi¸åí"), 0, false), vBox4);
             VBox vBox5 = new VBox
             {
                 BackgroundColor = Theme.PanelBackground,
@@ -788,8 +788,8 @@ namespace WelreLio.Desktop
                 WidthRequest = 240.0
             };
             vBox4.PackStart(vBox5, expand: true, fill: true);
-            advancedTab = tabs.AddTab(Localizer.Translate(DecodeText("", "îÿíµÚ\u0091\u009A¯¥¸«¼"), 0, false), vBox4);
-            Label label2 = new TextLabel(Localizer.Translate(DecodeText("ËÿüÈÄÕ\u0097\u0082µ¯¼²·\u0082\u0094\u0095e)^yy[", "«\u0003xh<,"), 0, false))
+            advancedTab = tabs.AddTab(Localizer.GetText(DecodeText("", "îÿíµÚ\u0091\u009A¯¥¸«¼"), 0, false), vBox4);
+            Label label2 = new TextLabel(Localizer.GetText(DecodeText("ËÿüÈÄÕ\u0097\u0082µ¯¼²·\u0082\u0094\u0095e)^yy[", "«\u0003xh<,"), 0, false))
             {
                 MarginTop = 10.0,
                 MarginLeft = 10.0
@@ -808,27 +808,27 @@ namespace WelreLio.Desktop
                 MarginRight = 10.0,
                 WidthRequest = 100.0
             };
-            customModelCheckBox.Label = Localizer.Translate(DecodeText("ñÕ¢¦¾¿ñ¤\u009F\u0095\u0092m^y}rC\u0003cZ.% 6.\0\u001E", "Ù0ÏÛ\u0004ð\u0006;¸"), 0, false);
+            customModelCheckBox.Label = Localizer.GetText(DecodeText("ñÕ¢¦¾¿ñ¤\u009F\u0095\u0092m^y}rC\u0003cZ.% 6.\0\u001E", "Ù0ÏÛ\u0004ð\u0006;¸"), 0, false);
             vBox6.PackStart(customModelCheckBox);
-            browseModelButton = new TextButton(Localizer.Translate(DecodeText("", "ØüÃ3Ì8\u0011¡ÌHf"), 1, false));
+            browseModelButton = new TextButton(Localizer.GetText(DecodeText("", "ØüÃ3Ì8\u0011¡ÌHf"), 1, false));
             hBox3.PackStart(browseModelButton);
             customModelBox = new VBox();
             vBox5.PackStart(customModelBox);
-            reloadModelButton = new TextButton(Localizer.Translate(DecodeText("", "Òß»KÿÒQ\u00A8ùåS"), 0, false))
+            reloadModelButton = new TextButton(Localizer.GetText(DecodeText("", "Òß»KÿÒQ\u00A8ùåS"), 0, false))
             {
                 MarginRight = 90.0,
                 MarginLeft = 30.0
             };
             customModelBox.PackStart(reloadModelButton);
             AddComboRow(DecodeText("ÅáîúòÃ\u0085ðË¡®\u00A0\u0081´\u0086\u0087\u0094ÖHh||fLDEYS", "\u0082\u000C\u009DUæ²nQª"), 100, 100, out var row, out firstLevelCombo);
-            firstLevelCombo.Items.Add(Localizer.Translate(DecodeText(";ïìøôÅ\u0087òÅß¬¢\u0087²\u0084\u0085\u008AØ±`jg", "\u0081ª\\öùBN"), 0, false));
-            firstLevelCombo.Items.Add(Localizer.Translate(DecodeText("\u0003'40\u000C\r_:\rçäúÏÊÌÝÒ\u0090\u0086©½®\u0084\u009A", "äZ çÅ"), 0, false));
-            firstLevelCombo.Items.Add(Localizer.Translate(DecodeText("@bsuO@\0wN\"#?\u000C7\u0003\0\u0011UÐà÷ÿê", "Y\u0092®ip"), 0, false));
+            firstLevelCombo.Items.Add(Localizer.GetText(DecodeText(";ïìøôÅ\u0087òÅß¬¢\u0087²\u0084\u0085\u008AØ±`jg", "\u0081ª\\öùBN"), 0, false));
+            firstLevelCombo.Items.Add(Localizer.GetText(DecodeText("\u0003'40\u000C\r_:\rçäúÏÊÌÝÒ\u0090\u0086©½®\u0084\u009A", "äZ çÅ"), 0, false));
+            firstLevelCombo.Items.Add(Localizer.GetText(DecodeText("@bsuO@\0wN\"#?\u000C7\u0003\0\u0011UÐà÷ÿê", "Y\u0092®ip"), 0, false));
             customModelBox.PackStart(row);
             AddComboRow(DecodeText("éÝÚ®¦·ù\u009C\u0097\u008D\u009A\u0094Vauz{\u000BzVH5!,71", "Ûû+ª:\u0098ÔÎÄt¨2Q«"), 100, 100, out row, out secondLevelCombo);
-            secondLevelCombo.Items.Add(Localizer.Translate(DecodeText("", "´¡Ã^t¹MX"), 0, false));
-            secondLevelCombo.Items.Add(Localizer.Translate(DecodeText("", "×\u001Añm\u0003@"), 0, false));
-            secondLevelCombo.Items.Add(Localizer.Translate(DecodeText("i]Z.&7y\u001C\u0017\r\u001A\u0014Õàêûø\u008AéÝÍ´¨£", "ë#ô)¿\u0014{A\\IÙ"), 0, false));
+            secondLevelCombo.Items.Add(Localizer.GetText(DecodeText("", "´¡Ã^t¹MX"), 0, false));
+            secondLevelCombo.Items.Add(Localizer.GetText(DecodeText("", "×\u001Añm\u0003@"), 0, false));
+            secondLevelCombo.Items.Add(Localizer.GetText(DecodeText("i]Z.&7y\u001C\u0017\r\u001A\u0014Õàêûø\u008AéÝÍ´¨£", "ë#ô)¿\u0014{A\\IÙ"), 0, false));
             customModelBox.PackStart(row);
             BuildChoiceRows();
             AddComboRow(DecodeText("\u0086\u00A0±»±\u0082Â±\u0088c`~Cv@AV\u0014\u0007'!\"", "\u0013e{Î%YY"), 50, 200, out row, out customLlmCombo);
@@ -841,14 +841,14 @@ namespace WelreLio.Desktop
                 }
             }
             vBox5.PackStart(row);
-            Label label3 = new TextLabel(Localizer.Translate(DecodeText("", "Î¬³.8\u001A\u00979\u0012Ï\u00ADÅ%A«"), 0, false))
+            Label label3 = new TextLabel(Localizer.GetText(DecodeText("", "Î¬³.8\u001A\u00979\u0012Ï\u00ADÅ%A«"), 0, false))
             {
                 MarginTop = 10.0,
                 MarginLeft = 10.0
             };
             label3.Font = label3.Font.WithWeight(FontWeight.Bold);
             vBox5.PackStart(label3);
-            TextButton createLlmButton = new TextButton(Localizer.Translate(DecodeText("^HICYZj\t 8\t\t:\u001D\u0019îï¿ÝûÏÙúÔ¶¬£\u0084ª\u009C\u0080\u0096", "¾×\u001Cg´äÚKnÙ"), 0, false))
+            TextButton createLlmButton = new TextButton(Localizer.GetText(DecodeText("^HICYZj\t 8\t\t:\u001D\u0019îï¿ÝûÏÙúÔ¶¬£\u0084ª\u009C\u0080\u0096", "¾×\u001Cg´äÚKnÙ"), 0, false))
             {
                 MarginLeft = 30.0,
                 MarginRight = 100.0
@@ -881,7 +881,7 @@ namespace WelreLio.Desktop
             {
                 MarginLeft = 30.0
             };
-            row.PackStart(new TextLabel(Localizer.Translate(labelText, 0, false))
+            row.PackStart(new TextLabel(Localizer.GetText(labelText, 0, false))
             {
                 WidthRequest = labelWidth
             });
@@ -938,7 +938,7 @@ namespace WelreLio.Desktop
                 {
                     BackgroundColor = ((num % 2 == 0) ? Theme.RowBackground : Theme.AlternateRowBackground)
                 };
-                Label label = new TextLabel(Localizer.Translate(DecodeText("f@Q[Q\"b\u00105\r\u0007\u001DX", "Íþ,)ä") + key.ToString(), 0, false))
+                Label label = new TextLabel(Localizer.GetText(DecodeText("f@Q[Q\"b\u00105\r\u0007\u001DX", "Íþ,)ä") + key.ToString(), 0, false))
                 {
                     WidthRequest = 255.0,
                     MarginLeft = 5.0

@@ -10,7 +10,7 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
 {
     void BuildLayout(SettingsTab selectedTab = SettingsTab.Appearance, string focus = null)
     {
-        Title = Localizer.Translate(Decode("", "pÆR$n}Ò½×\u0087©Dà,"), 0, false);
+        Title = Localizer.GetText(Decode("", "pÆR$n}Ò½×\u0087©Dà,"), 0, false);
         Width = 600.0;
         Height = 650.0;
         Padding = 0;
@@ -26,7 +26,7 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         initialFocus = focus;
         VBox appearanceBox = new VBox { Spacing = 0 };
         appearanceBox.Margin = 15;
-        TabPage appearanceTab = tabPanel.AddTab(Localizer.Translate(Decode("\u001A\u000C\r\u001F\u0015æ¦ßäøÂÎÀÜ®¤«¦ò¯\u0085\u009E\u0093AijSyFF", "\u008A'\r\u009FÇmÏ»·"), 0, false), appearanceBox);
+        TabPage appearanceTab = tabPanel.AddTab(Localizer.GetText(Decode("\u001A\u000C\r\u001F\u0015æ¦ßäøÂÎÀÜ®¤«¦ò¯\u0085\u009E\u0093AijSyFF", "\u008A'\r\u009FÇmÏ»·"), 0, false), appearanceBox);
         VBox box = appearanceBox;
         AddHeading(box, Decode("Uq~JBS\u0015\u0012;51;\u0017\t\u001D\u0019äû¡ÁôÊÏÝÎ", "[ß\u008BJ"), true);
         HBox columns = new HBox { Spacing = 0 };
@@ -38,10 +38,10 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         themeCombo = CreateComboBox();
         if (App.SystemInfo.SupportsSystemTheme())
         {
-            themeCombo.Items.Add(Localizer.Translate(Decode("ZLM_U&f\u001F$8\u0002\u000E\0\u001Cîäëæ²âßÅ×", "$E;yR\u0084ÄUb"), 0, false));
+            themeCombo.Items.Add(Localizer.GetText(Decode("ZLM_U&f\u001F$8\u0002\u000E\0\u001Cîäëæ²âßÅ×", "$E;yR\u0084ÄUb"), 0, false));
         }
-        themeCombo.Items.Add(Localizer.Translate(Decode("^HICYZj\u001B <\u0006\u0002\u001C\u0010\u0012àïâ¶ÓÏÊÜÏ", "\\\\\u009CÄJ\u0088W¸f7"), 0, false));
-        themeCombo.Items.Add(Localizer.Translate(Decode("", ""), 0, false));
+        themeCombo.Items.Add(Localizer.GetText(Decode("^HICYZj\u001B <\u0006\u0002\u001C\u0010\u0012àïâ¶ÓÏÊÜÏ", "\\\\\u009CÄJ\u0088W¸f7"), 0, false));
+        themeCombo.Items.Add(Localizer.GetText(Decode("", ""), 0, false));
         AddCombo(leftColumn, themeCombo, SettingsTab.Appearance, Decode("?\u0002\u001D\rÏãàþÐÏÑÔÛ", ""), Decode("\u00A0\u0093fgt", "ÓÛ\u0098¬«Òú\u0083\u009Bê}k8\n"), LabelWidthAppearance, 20);
         trayIconCheck = CreateCheckBox(SettingsTab.Appearance, Decode("\u001F\"=-/\u0003\0\u001Eðïñôû", "½¢;®§JqE\u009E\u0004"), Decode("ËàûíÅÈÆî©©ªº«·\u0083\u0085\u0094e", "Áà-¸üdBÔ\u0015"), 0);
         trayIconCheck.MarginBottom = 5;
@@ -50,10 +50,10 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         AddWidget(rightColumn, launchAtStartupCheck, true);
         AddHeading(box, Decode("¡\u0085\u0092\u0096mn>Gl@JVH$&,3.J;\u001E\u001Cø", "ôÍâ@\u0007Êd.àE\u0012"), false);
         densityCombo = CreateComboBox();
-        densityCombo.Items.Add(Localizer.Translate(Decode("µ\u0091akar2sXT^Z4(:8\u0007\u001A^9\u0011÷áòö", "±(ä3\tJ\u0096*°®"), 0, false));
-        densityCombo.Items.Add(Localizer.Translate(Decode("4\u001E\u001Féãô´ñÚÊÐØ¶®¼º\u0085\u0094Àº\u0089pg{wE", ""), 0, false));
-        densityCombo.Items.Add(Localizer.Translate(Decode("GcptpA\u0003dI'/5%;\u000B\u000F\u0016\t¯ÅæøùéÊÂ", "_\"ó\u008D¾;o"), 0, false));
-        densityCombo.Items.Add(Localizer.Translate(Decode("ú¬\u00AD¿µ\u0086Æ¿\u0084\u0098cia\u007FOKJE\u0013\n$ 4\u0001\u000B>\u0019\tðÅÿý", "\u00ADù ötjËh\u0080\u0001Ír"), 0, false));
+        densityCombo.Items.Add(Localizer.GetText(Decode("µ\u0091akar2sXT^Z4(:8\u0007\u001A^9\u0011÷áòö", "±(ä3\tJ\u0096*°®"), 0, false));
+        densityCombo.Items.Add(Localizer.GetText(Decode("4\u001E\u001Féãô´ñÚÊÐØ¶®¼º\u0085\u0094Àº\u0089pg{wE", ""), 0, false));
+        densityCombo.Items.Add(Localizer.GetText(Decode("GcptpA\u0003dI'/5%;\u000B\u000F\u0016\t¯ÅæøùéÊÂ", "_\"ó\u008D¾;o"), 0, false));
+        densityCombo.Items.Add(Localizer.GetText(Decode("ú¬\u00AD¿µ\u0086Æ¿\u0084\u0098cia\u007FOKJE\u0013\n$ 4\u0001\u000B>\u0019\tðÅÿý", "\u00ADù ötjËh\u0080\u0001Ír"), 0, false));
         AddCombo(box, densityCombo, SettingsTab.Appearance, Decode("xCSE", "Å§=}\u008F¿7ø%§"), Decode("·\u009Fdhe{jiMJU4<", ""), LabelWidthAppearance, 20);
         zoomSlider = new SettingsSlider { MinimumValue = 0, MaximumValue = 10, MarginTop = 8 };
         AddSliderRow(box, zoomSlider, SettingsTab.Appearance, Decode("", "É´\u0090Ô¬\u0018"), Decode("", ""));
@@ -73,20 +73,20 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
             };
         scrollSpeedLabel = new SettingsLabel { WidthRequest = 140 };
         scrollSpeedLabel.Text =
-            Localizer.Translate(Decode("GcptpA\u0003dI'/5%;\u000B\u000F\u0016\t¯ÜçùèÃÃÆú¯«»¸²´\u0083\u0095\u008Ch", "J³¸L¨\u0086¶óO"), 0, false) +
+            Localizer.GetText(Decode("GcptpA\u0003dI'/5%;\u000B\u000F\u0016\t¯ÜçùèÃÃÆú¯«»¸²´\u0083\u0095\u008Ch", "J³¸L¨\u0086¶óO"), 0, false) +
             Decode("±²", "SXez2âÏÁ") + $"{FormatNumber(App.Preferences.ScrollSpeed)}" + Decode("\u0086", "\u0016ñø¢\u0005#ãË");
         AddSliderRow(box, scrollSpeedSlider, SettingsTab.Appearance, Decode("", "rx\u0099]*"), Decode("\u00014\u000C\u001F\u0016\u0010\u000BÅâøîÏÇçÞÚ±¤", "á\u00151-àV\u0080+Ð"), scrollSpeedLabel);
         contrastSlider = new SettingsSlider { MinimumValue = 0, MaximumValue = 10, MarginTop = 8 };
         AddSliderRow(box, contrastSlider, SettingsTab.Appearance, Decode("Qd|oF@[E", ""), Decode("2\u0005\u001B\u000EåáäÄîÄÏÚÔ¦", "+øÕlë×\u001A¦\n")).MarginBottom = 6;
         backgroundCombo = CreateComboBox();
-        backgroundCombo.Items.Add(Localizer.Translate(Decode("O{xLHI\u001Bl1/7=-\u0003\u0003\u0017\u001Eñ§ÄöùõÞÖÉ¤¦»·©\u008D\u0084\u009C", "K\u000E?r3sq"), 1, false));
-        backgroundCombo.Items.Add(Localizer.Translate(Decode("AervNO\u0001fO!-7+\u0005\t\r\u0010\u000F\u00ADÞðÿÏÔÈÇÞ¬½±£·\u008A\u0082", "¦\u009D1\u008FíÎ7¡¡ûÂ"), 2, false));
-        backgroundCombo.Items.Add(Localizer.Translate(Decode("\t=:\u000E\u0006\u0017Y.÷éõÿÓÍÁÕØ·å\u0086¸\u0087·\u009C\u0090\u008FaefxTNA[", "ùÈÐ¹"), 3, false));
+        backgroundCombo.Items.Add(Localizer.GetText(Decode("O{xLHI\u001Bl1/7=-\u0003\u0003\u0017\u001Eñ§ÄöùõÞÖÉ¤¦»·©\u008D\u0084\u009C", "K\u000E?r3sq"), 1, false));
+        backgroundCombo.Items.Add(Localizer.GetText(Decode("AervNO\u0001fO!-7+\u0005\t\r\u0010\u000F\u00ADÞðÿÏÔÈÇÞ¬½±£·\u008A\u0082", "¦\u009D1\u008FíÎ7¡¡ûÂ"), 2, false));
+        backgroundCombo.Items.Add(Localizer.GetText(Decode("\t=:\u000E\u0006\u0017Y.÷éõÿÓÍÁÕØ·å\u0086¸\u0087·\u009C\u0090\u008FaefxTNA[", "ùÈÐ¹"), 3, false));
         AddCombo(box, backgroundCombo, SettingsTab.Appearance, Decode("", ""), Decode("", ""), LabelWidthAppearance, 20);
         iconSizeCombo = CreateComboBox();
-        iconSizeCombo.Items.Add(Localizer.Translate(Decode("\u001E\u0008\t\u0003\u0019\u001AªÛàüÆÂÜÐÒ\u00A0¯¢ö\u008B\u0087\u008A½\u0098ldAjzUHZO#=980", "áñL:i¡\u0092Ï\u000C\t"), 1, false));
-        iconSizeCombo.Items.Add(Localizer.Translate(Decode("½hicyz\n{@\\&\"<02\0\u000F\u0002V+çêÝøÍÇàÅÛ¶©½®\u0080\u009C\u0086\u0099\u0093", "GÆU\u0096"), 2, false));
-        iconSizeCombo.Items.Add(Localizer.Translate(Decode("\u008C¦·±\u008B\u008CÜ©smisoAEQ\\3i\u001A4;*\t\u001E\u0016/ôèçþÌÝÑÃ×ª¢", "\u0008þ\u000B¶"), 3, false));
+        iconSizeCombo.Items.Add(Localizer.GetText(Decode("\u001E\u0008\t\u0003\u0019\u001AªÛàüÆÂÜÐÒ\u00A0¯¢ö\u008B\u0087\u008A½\u0098ldAjzUHZO#=980", "áñL:i¡\u0092Ï\u000C\t"), 1, false));
+        iconSizeCombo.Items.Add(Localizer.GetText(Decode("½hicyz\n{@\\&\"<02\0\u000F\u0002V+çêÝøÍÇàÅÛ¶©½®\u0080\u009C\u0086\u0099\u0093", "GÆU\u0096"), 2, false));
+        iconSizeCombo.Items.Add(Localizer.GetText(Decode("\u008C¦·±\u008B\u008CÜ©smisoAEQ\\3i\u001A4;*\t\u001E\u0016/ôèçþÌÝÑÃ×ª¢", "\u0008þ\u000B¶"), 3, false));
         AddCombo(box, iconSizeCombo, SettingsTab.Appearance, Decode("\u0016!?\"9\r\u0018\0", "¢23:Ú%\u0007Ú.«"), Decode("", "/\u00106¸Øw"), LabelWidthAppearance, 20);
         HBox optionColumns = new HBox { Spacing = 0, MarginTop = 5 };
         box.PackStart(optionColumns);
@@ -121,12 +121,12 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
 
         VBox behaviorBox = new VBox { Spacing = 0 };
         behaviorBox.Margin = 15;
-        TabPage behaviorTab = tabPanel.AddTab(Localizer.Translate(Decode("", "¿<[Ö\u000E\u000B¢"), 0, false), behaviorBox);
+        TabPage behaviorTab = tabPanel.AddTab(Localizer.GetText(Decode("", "¿<[Ö\u000E\u000B¢"), 0, false), behaviorBox);
         box = behaviorBox;
         AddHeading(box, Decode("o[X,(){\u000C\u0011\u000F\u0017\u001D\rãã÷þÑ\u0087äßÑ°«»®\u0092", "®ôc$\u0014ß1\n7"), true);
         clickModeCombo = CreateComboBox();
-        singleClickText = Localizer.Translate(Decode("ÙÍÊÞÖ§é\u009E§¹\u0085\u008F\u0083\u009Dndkf2lDrTV%&\u00158\u0016\0\u0006\u0012*íãæýÉÜ", ""), 1, false);
-        doubleClickText = Localizer.Translate(Decode("°\u0092bf~\u007F1v_Q]';59=\0\u001F]5ïËãÿþÏêÑÍ©±«\u0081´\u008C\u009F\u0096\u0090t", "yÙò®²$"), 2, false);
+        singleClickText = Localizer.GetText(Decode("ÙÍÊÞÖ§é\u009E§¹\u0085\u008F\u0083\u009Dndkf2lDrTV%&\u00158\u0016\0\u0006\u0012*íãæýÉÜ", ""), 1, false);
+        doubleClickText = Localizer.GetText(Decode("°\u0092bf~\u007F1v_Q]';59=\0\u001F]5ïËãÿþÏêÑÍ©±«\u0081´\u008C\u009F\u0096\u0090t", "yÙò®²$"), 2, false);
         clickModeCombo.Items.Add(singleClickText);
         clickModeCombo.Items.Add(doubleClickText);
         AddCombo(box, clickModeCombo, SettingsTab.Behavior, Decode("Toa`{K^B", ""), Decode("\u000C$\u001246\u0005\u00065\u0018öàæòÊÍÃÆÝ©¼", "¹²¬*!¡S2\u000E\u0084"), LabelWidthBehavior, 20);
@@ -134,7 +134,7 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         autoSaveCheck = CreateCheckBox(SettingsTab.Behavior, Decode("÷ÂÞÍØ®¹§", "ÑPß¡WVy1,¿Ûx"), Decode("", "\u0094GR°ynA"), 0);
         autoSaveCheck.WidthRequest = 200;
         autoSaveRow.PackStart(autoSaveCheck);
-        autoSaveButton = new SettingsButton(Localizer.Translate(Decode("ÊüýÏÅÖ\u0096ï´¨²¾\u0090\u008C\u009E\u0094\u009Bu#@tEN\\R}*!>;\u000F\u000C\u001C", ""), 0, false));
+        autoSaveButton = new SettingsButton(Localizer.GetText(Decode("ÊüýÏÅÖ\u0096ï´¨²¾\u0090\u008C\u009E\u0094\u009Bu#@tEN\\R}*!>;\u000F\u000C\u001C", ""), 0, false));
         autoSaveRow.PackStart(autoSaveButton);
         box.PackStart(autoSaveRow);
         confirmDeleteCheck = CreateCheckBox(SettingsTab.Behavior, Decode("!\u0014ìÿöðëÕ", "ñQÕ\\ê`"), Decode("rO5'\"7)\r\u0008\u0013\u0015ìþÍôìÊÞÐÔÖ¼¨", "®*ý\\Ö'\u000BfHã\u0015"), 0);
@@ -145,9 +145,9 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         AddWidget(box, confirmForgetCheck, true);
         AddHeading(box, Decode("", "5\r>]9\u0010\u0089^Ã¼"), false);
         pasteModeCombo = CreateComboBox();
-        pasteAsChildText = Localizer.Translate(Decode("aERV./a\u0006/\u0001\r\u0017\u000Båéíðï\u008DåßüÍ§ª\u0095µ\u0086\u00AD\u0082\u0098\u008E@dx~Q", "\u0099%F ¡ö\u009B\r9z="), 1, false);
-        pasteAsParentText = Localizer.Translate(Decode("<\u0016çáûü\u008CùÂÒØ\u00A0¾¶´\u0082\u008D\u009CØ²kHa{FiARy6$\"\u001F\t\u000B\u000B\u0006", ""), 2, false);
-        pasteAsJumpText = Localizer.Translate(Decode("9íêþöÇ\u0089þÇÙ¥¯£½±\u0085\u0088\u0087ÕLdUj~AlZ_\u0006;?'\u0018\u000C\0\u0016\t", "\u001Eæ#U\u009Eæ"), 3, false);
+        pasteAsChildText = Localizer.GetText(Decode("aERV./a\u0006/\u0001\r\u0017\u000Båéíðï\u008DåßüÍ§ª\u0095µ\u0086\u00AD\u0082\u0098\u008E@dx~Q", "\u0099%F ¡ö\u009B\r9z="), 1, false);
+        pasteAsParentText = Localizer.GetText(Decode("<\u0016çáûü\u008CùÂÒØ\u00A0¾¶´\u0082\u008D\u009CØ²kHa{FiARy6$\"\u001F\t\u000B\u000B\u0006", ""), 2, false);
+        pasteAsJumpText = Localizer.GetText(Decode("9íêþöÇ\u0089þÇÙ¥¯£½±\u0085\u0088\u0087ÕLdUj~AlZ_\u0006;?'\u0018\u000C\0\u0016\t", "\u001Eæ#U\u009Eæ"), 3, false);
         pasteModeCombo.Items.Add(pasteAsChildText);
         pasteModeCombo.Items.Add(pasteAsParentText);
         pasteModeCombo.Items.Add(pasteAsJumpText);
@@ -165,8 +165,8 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         AddWidget(box, expandNotesAlwaysCheck, true);
         AddHeading(box, Decode("", ""), false);
         searchScopeCombo = CreateComboBox();
-        searchAllText = Localizer.Translate(Decode("", ""), 0, false);
-        searchCurrentText = Localizer.Translate(Decode("ÎøùóÉÊ\u009Aë°¬¶²¬\u0080\u0082\u0090\u009Fq'_g{K", "zE\u0089A!¯\u009E¯·"), 0, false);
+        searchAllText = Localizer.GetText(Decode("", ""), 0, false);
+        searchCurrentText = Localizer.GetText(Decode("ÎøùóÉÊ\u009Aë°¬¶²¬\u0080\u0082\u0090\u009Fq'_g{K", "zE\u0089A!¯\u009E¯·"), 0, false);
         searchScopeCombo.Items.Add(searchAllText);
         searchScopeCombo.Items.Add(searchCurrentText);
         AddCombo(box, searchScopeCombo, SettingsTab.Behavior, Decode("", ""), Decode("\n\"\u00106\u0008\u000B\u00047\tðêññÍÂÀÁ", "R\u0083e\nG¹Ð&"), LabelWidthBehavior, 20);
@@ -205,7 +205,7 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
             accelerationRow.PackStart(hardwareAccelerationCheck);
             hardwareAccelerationLink = new LinkLabel
             {
-                Text = Localizer.Translate(Decode("³\u0097ga{|\u000CyBRX >64\u0002\r\u001CX)ëþññÅÔïÆñ¬¿¢½\u009A\u0090\u0088\u009A\u008Fp", ";g\u0004QJK¡k9"), 1, false),
+                Text = Localizer.GetText(Decode("³\u0097ga{|\u000CyBRX >64\u0002\r\u001CX)ëþññÅÔïÆñ¬¿¢½\u009A\u0090\u0088\u009A\u008Fp", ";g\u0004QJK¡k9"), 1, false),
                 VerticalPlacement = WidgetPlacement.Center,
                 MarginLeft = 5,
                 Visible = true
@@ -222,7 +222,7 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
 
         VBox viewBox = new VBox { Spacing = 0 };
         viewBox.Margin = 15;
-        TabPage viewTab = tabPanel.AddTab(Localizer.Translate(Decode("¬\u0086\u0097\u0091jk=JSMISO!%1<\u0013I \u001A\u0008æùÔüöÒÂÆ", "\u0083áºÈ!C\u0017"), 0, false), viewBox);
+        TabPage viewTab = tabPanel.AddTab(Localizer.GetText(Decode("¬\u0086\u0097\u0091jk=JSMISO!%1<\u0013I \u001A\u0008æùÔüöÒÂÆ", "\u0083áºÈ!C\u0017"), 0, false), viewBox);
         HBox viewColumns = new HBox { Spacing = 0 };
         viewBox.PackStart(viewColumns);
         VBox viewLeft = new VBox { Spacing = 0, WidthRequest = 280 };
@@ -232,8 +232,8 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         box = viewLeft;
         AddHeading(box, Decode("", "§á\u0002DHmB0.\u0086EO\u009F"), true);
         linkStyleCombo = CreateComboBox();
-        linkStyleCombo.Items.Add(Ixlerio.LinkStyle.Curved, Localizer.Translate(Decode("«\u009F\u009Cict4qZJPX6.<:\u0005\u0014@&\u0015îúýý", ""), 0, false));
-        linkStyleCombo.Items.Add(Ixlerio.LinkStyle.Straight, Localizer.Translate(Decode("~()#9:J;\0\u001CæâüðòÀÏÂ\u0096ò³¡\u00A0²¡\u0086\u009C\u0082\u0093h", ""), 0, false));
+        linkStyleCombo.Items.Add(Ixlerio.LinkStyle.Curved, Localizer.GetText(Decode("«\u009F\u009Cict4qZJPX6.<:\u0005\u0014@&\u0015îúýý", ""), 0, false));
+        linkStyleCombo.Items.Add(Ixlerio.LinkStyle.Straight, Localizer.GetText(Decode("~()#9:J;\0\u001CæâüðòÀÏÂ\u0096ò³¡\u00A0²¡\u0086\u009C\u0082\u0093h", ""), 0, false));
         AddCombo(box, linkStyleCombo, SettingsTab.View, Decode("(\u0013\u0013áùóõ", "\u0086Äs°½§\u0001à\r"), Decode("\u000B/,3\u0016\u001E", "TÎz©"), LabelWidthView, 20);
         lineWidthCombo = CreateComboBox();
         lineWidthCombo.Items.Add(1.2.ToString(Decode("èñÖ", "¯KñëQÙ'¼¹\u0088#ä")));
@@ -243,20 +243,20 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         lineWidthCombo.Items.Add(2.ToString(Decode("Y^G", "")));
         AddCombo(box, lineWidthCombo, SettingsTab.View, Decode("²\u0099jn`xL", ""), Decode("@ztD{_W^-%5", "\n\u0089/Iç"), LabelWidthView, 20);
         layoutCombo = CreateComboBox();
-        layoutCombo.Items.Add(LayoutMode.Normal, Localizer.Translate(Decode("µ\u0091akar2sXT^Z4(:8\u0007\u001A^?\u0017áé", "O\u0083ï/\u000CJ\u0095"), 0, false));
-        layoutCombo.Items.Add(LayoutMode.Wide, Localizer.Translate(Decode("", ""), 0, false));
-        layoutCombo.Items.Add(LayoutMode.Tall, Localizer.Translate(Decode("üÖ§¡»¼Ì¹\u0082\u0092\u0098c\u007FquALC\u0019|  <-", "D+YïDDå"), 0, false));
-        layoutCombo.Items.Add(LayoutMode.Outline, Localizer.Translate(Decode("", "lVÌÌFtú§n#Ö\u0019Eæ"), 0, false));
+        layoutCombo.Items.Add(LayoutMode.Normal, Localizer.GetText(Decode("µ\u0091akar2sXT^Z4(:8\u0007\u001A^?\u0017áé", "O\u0083ï/\u000CJ\u0095"), 0, false));
+        layoutCombo.Items.Add(LayoutMode.Wide, Localizer.GetText(Decode("", ""), 0, false));
+        layoutCombo.Items.Add(LayoutMode.Tall, Localizer.GetText(Decode("üÖ§¡»¼Ì¹\u0082\u0092\u0098c\u007FquALC\u0019|  <-", "D+YïDDå"), 0, false));
+        layoutCombo.Items.Add(LayoutMode.Outline, Localizer.GetText(Decode("", "lVÌÌFtú§n#Ö\u0019Eæ"), 0, false));
         AddCombo(box, layoutCombo, SettingsTab.View, Decode("ÝÄÆÊÄÜ¨", ""), Decode("#\u0016êùôòÕáÌÙÓ", "\u0010ºÜÏ±ºÍß"), LabelWidthView, 20);
         textScaleCombo = CreateComboBox();
-        textScaleCombo.Items.Add(1f, Localizer.Translate(Decode("\u0081¥²¶\u008E\u008FÁ¦\u008F`jvhDFLSNj\u0018?8\u000C\u000B", ""), 0, false));
-        textScaleCombo.Items.Add(1.3f, Localizer.Translate(Decode("qU\"&>?q6\u001F\u0011\u001DçûõùýÀß\u009D÷¤¬¦£°", ""), 0, false));
-        textScaleCombo.Items.Add(1.6f, Localizer.Translate(Decode("@bsuO@\0eN&,4*:\u0008\u000E\u0011\u0008¬ÅñåùÀ", ""), 0, false));
+        textScaleCombo.Items.Add(1f, Localizer.GetText(Decode("\u0081¥²¶\u008E\u008FÁ¦\u008F`jvhDFLSNj\u0018?8\u000C\u000B", ""), 0, false));
+        textScaleCombo.Items.Add(1.3f, Localizer.GetText(Decode("qU\"&>?q6\u001F\u0011\u001DçûõùýÀß\u009D÷¤¬¦£°", ""), 0, false));
+        textScaleCombo.Items.Add(1.6f, Localizer.GetText(Decode("@bsuO@\0eN&,4*:\u0008\u000E\u0011\u0008¬ÅñåùÀ", ""), 0, false));
         AddCombo(box, textScaleCombo, SettingsTab.View, Decode("", "Üfë«ð\u0097ëçm-\\G"), Decode("¸hcysrAUS", "½îÂ\u008EAÝ_"), LabelWidthView, 20);
         thoughtWidthCombo = CreateComboBox();
-        thoughtWidthCombo.Items.Add(AutomaticWidth, Localizer.Translate(Decode("", "\u0098y×ïö\u008BV,,\u0095Õ²·"), 1, false));
-        thoughtWidthCombo.Items.Add(100, Localizer.Translate(Decode("?ëèüøù\u008BüÁß§\u00AD½³³\u0087\u008E\u0081×@|{w~LFWW44\u0008:2\u00179\u0018\u0002\u001A", "\u0014¡«\u001ADÎô>\\?"), 2, false));
-        thoughtWidthCombo.Items.Add(120, Localizer.Translate(Decode("\u0082¤µ·\u008D\u008EÞ§\u008CckqiGGSRMk\r'.\0\u000B\u0007\u001B\u0018êÿáßÏÉÚæÕ¹¯", "§¡s\n£V%\u008EM"), 3, false));
+        thoughtWidthCombo.Items.Add(AutomaticWidth, Localizer.GetText(Decode("", "\u0098y×ïö\u008BV,,\u0095Õ²·"), 1, false));
+        thoughtWidthCombo.Items.Add(100, Localizer.GetText(Decode("?ëèüøù\u008BüÁß§\u00AD½³³\u0087\u008E\u0081×@|{w~LFWW44\u0008:2\u00179\u0018\u0002\u001A", "\u0014¡«\u001ADÎô>\\?"), 2, false));
+        thoughtWidthCombo.Items.Add(120, Localizer.GetText(Decode("\u0082¤µ·\u008D\u008EÞ§\u008CckqiGGSRMk\r'.\0\u000B\u0007\u001B\u0018êÿáßÏÉÚæÕ¹¯", "§¡s\n£V%\u008EM"), 3, false));
         AddCombo(box, thoughtWidthCombo, SettingsTab.View, Decode("oJXX6*>", "@ç_\u00A0^tÐ"), Decode("Fza}@B\\]Q2>\u00124\u000C\u001D#\u001E\u0004à", "¤Rm¢\u00830mI#âe¡/Ö\u0080"), LabelWidthView, 20);
         HBox customFontRow = new HBox { MarginLeft = 20 };
         customFontCheck = CreateCheckBox(SettingsTab.View, Decode("", ""), Decode("\u008D\u00A0¯\u0097\u0085\u009C¼askSsQGPLq)91(", "\u001Av³\u008Aækô"), 0);
@@ -264,7 +264,7 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         box.PackStart(customFontRow);
         customFontLink = new LinkLabel
         {
-            Text = Localizer.Translate(Decode("", "Æ«¦Q\u0013î\u0098ïð¯¬R½"), 1, false),
+            Text = Localizer.GetText(Decode("", "Æ«¦Q\u0013î\u0098ïð¯¬R½"), 1, false),
             VerticalPlacement = WidgetPlacement.Center,
             MarginLeft = 5,
             MarginTop = 2
@@ -340,17 +340,17 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         AddWidget(box, dateFormatLabel, true);
         dateFormatCombo = CreateComboBox();
         dateFormatCombo.MarginLeft = 20;
-        dateFormatCombo.Items.Add(Localizer.Translate(Decode("wS $ 1s4\u0019\u0017\u001FåõëûÿÆÙ\u009FõÚ¨¹½´\u008C\u008C\u0094£\u0096ixssVgQZ[6", "M«kÎço)\u009E"), 1, false));
-        dateFormatCombo.Items.Add(Localizer.Translate(Decode("©\u009D\u009Aoev6OTHR^0,>4;\u0016B>\u001FïüæùóÁÏæÑ¯²©½¨\u00AD\u008B\u009C\u009Ds", "qr(á7\u0016wz"), 2, false));
-        dateFormatCombo.Items.Add(Localizer.Translate(Decode("ª\u009C\u009Dhdu7pUKSY1/?;:\u0015C9\u001EìýùøðÀÈçÒ®½¨¾©ª\u008A\u009F\u009Cr", ""), 3, false));
+        dateFormatCombo.Items.Add(Localizer.GetText(Decode("wS $ 1s4\u0019\u0017\u001FåõëûÿÆÙ\u009FõÚ¨¹½´\u008C\u008C\u0094£\u0096ixssVgQZ[6", "M«kÎço)\u009E"), 1, false));
+        dateFormatCombo.Items.Add(Localizer.GetText(Decode("©\u009D\u009Aoev6OTHR^0,>4;\u0016B>\u001FïüæùóÁÏæÑ¯²©½¨\u00AD\u008B\u009C\u009Ds", "qr(á7\u0016wz"), 2, false));
+        dateFormatCombo.Items.Add(Localizer.GetText(Decode("ª\u009C\u009Dhdu7pUKSY1/?;:\u0015C9\u001EìýùøðÀÈçÒ®½¨¾©ª\u008A\u009F\u009Cr", ""), 3, false));
         AddWidget(box, dateFormatCombo, true);
         Label timeFormatLabel = CreateLabel(SettingsTab.View, Decode("\\crllBG_3..58", ""), Decode("", "GÌ$2¾"), LabelWidthLanguage);
         timeFormatLabel.MarginTop = timeFormatLabel.MarginBottom = 3;
         AddWidget(box, timeFormatLabel, true);
         timeFormatCombo = CreateComboBox();
         timeFormatCombo.MarginLeft = 20;
-        timeFormatCombo.Items.Add(Localizer.Translate(Decode("\\vGA[\\l\u0019\"28\0\u001E\u0016\u0014âíü¸ÞÈÂÑÒ©©©\u0099µ\u008D\u0081\u0082±nIaayP", "hEe\u0005xé\u009D±¼õÁþ"), 1, false));
-        timeFormatCombo.Items.Add(Localizer.Translate(Decode("öÐ¡«¡²ò³\u0098\u0094\u009Eeuk{\u007FFY\u001F{S/.?2\u000C\u000E<\u001E\u0010îÿÚôïÇÛÓÎ", "Ê5Ëæø\u0008¦¤e"), 2, false));
+        timeFormatCombo.Items.Add(Localizer.GetText(Decode("\\vGA[\\l\u0019\"28\0\u001E\u0016\u0014âíü¸ÞÈÂÑÒ©©©\u0099µ\u008D\u0081\u0082±nIaayP", "hEe\u0005xé\u009D±¼õÁþ"), 1, false));
+        timeFormatCombo.Items.Add(Localizer.GetText(Decode("öÐ¡«¡²ò³\u0098\u0094\u009Eeuk{\u007FFY\u001F{S/.?2\u000C\u000E<\u001E\u0010îÿÚôïÇÛÓÎ", "Ê5Ëæø\u0008¦¤e"), 2, false));
         AddWidget(box, timeFormatCombo, true);
         AddHeading(box, Decode("", "\u0082l\u001EÏåÓ4sk4ì"), false);
         fontFamilyCombo = CreateComboBox();
@@ -360,8 +360,8 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         }
         AddCombo(box, fontFamilyCombo, SettingsTab.View, Decode("", "A[\u000F+\u000C¾\u0099o"), Decode("-åì÷ÊÉÝË", "ö+Ì\u008Eì(\u0094Ê`N"), LabelWidthCompact, 20);
         fontStyleCombo = CreateComboBox();
-        fontStyleCombo.Items.Add(Localizer.Translate(Decode("_KH\\XYk\u001C!?\u0007\r\u001D\u0013\u0013çîá·ðÈÜÁÎ¢£¥", ""), 0, false));
-        fontStyleCombo.Items.Add(Localizer.Translate(Decode("", "F\u009BèÖ\u001BU\u000Eú"), 0, false));
+        fontStyleCombo.Items.Add(Localizer.GetText(Decode("_KH\\XYk\u001C!?\u0007\r\u001D\u0013\u0013çîá·ðÈÜÁÎ¢£¥", ""), 0, false));
+        fontStyleCombo.Items.Add(Localizer.GetText(Decode("", "F\u009BèÖ\u001BU\u000Eú"), 0, false));
         AddCombo(box, fontStyleCombo, SettingsTab.View, Decode("", "í\u0012§¸~ÀÚ\u001D?"), Decode("", " ûFÅ"), LabelWidthCompact, 20);
         boldTitlesCheck = CreateCheckBox(SettingsTab.View, Decode("", "\u000FÕ\tï²"), Decode("6èîøîÆÌäÞÊ©©", "ÈeJ\u0007+»\u0087Ó"), 0);
         AddWidget(box, boldTitlesCheck, true);
@@ -385,13 +385,13 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
 
         VBox languageBox = new VBox { Spacing = 0 };
         languageBox.Margin = 15;
-        TabPage languageTab = tabPanel.AddTab(Localizer.Translate(Decode("ñÕ¢¦¾¿ñ¶\u009F\u0091\u009Dfxtv|C^\u001Ah;:$23", "FKò1\u0084£¾Éê\"W"), 0, false), languageBox);
+        TabPage languageTab = tabPanel.AddTab(Localizer.GetText(Decode("ñÕ¢¦¾¿ñ¶\u009F\u0091\u009Dfxtv|C^\u001Ah;:$23", "FKò1\u0084£¾Éê\"W"), 0, false), languageBox);
         box = languageBox;
         AddHeading(box, Decode("", ""), true);
         spellingModeCombo = CreateComboBox();
-        spellingModeCombo.Items.Add(Localizer.Translate(Decode("SwD@\\]o\u0018=3;\u0001\u0019\u0017\u0017ãâý»ÝÏÝÐÁÌ", "%\u0086ï{\u000C"), 0, false));
-        spellingModeCombo.Items.Add(Localizer.Translate(Decode("", "ÇÚF\u001F\u009E3ÍþÓe¯"), 0, false));
-        spellingModeCombo.Items.Add(Localizer.Translate(Decode("aERV./a\u0006/\u0001\r\u0017\u000Båéíðï\u008DäÔÎÚ´", "ø08Ã\u0080¯z2T"), 0, false));
+        spellingModeCombo.Items.Add(Localizer.GetText(Decode("SwD@\\]o\u0018=3;\u0001\u0019\u0017\u0017ãâý»ÝÏÝÐÁÌ", "%\u0086ï{\u000C"), 0, false));
+        spellingModeCombo.Items.Add(Localizer.GetText(Decode("", "ÇÚF\u001F\u009E3ÍþÓe¯"), 0, false));
+        spellingModeCombo.Items.Add(Localizer.GetText(Decode("aERV./a\u0006/\u0001\r\u0017\u000Båéíðï\u008DäÔÎÚ´", "ø08Ã\u0080¯z2T"), 0, false));
         AddCombo(box, spellingModeCombo, SettingsTab.Language, Decode(",ðãïáùÐ", "<\u0081\u0098#-"), Decode("S\u007F{FGuU3\u001D?2<\u0010\u000E\u00016îÔúôî×ßÁ", "\u0091\u009F=¡ê!"), LabelWidthLanguage, 20);
         dictionaryScopeCombo = CreateComboBox();
         dictionaryScopeCombo.Items.Add(Options.DictionaryScope.Personal.ToString());
@@ -417,7 +417,7 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         foreach (string code in Localizer.AvailableLanguages)
         {
             interfaceLanguageCombo.Items.Add(code == Localizer.SystemLanguage
-                ? Localizer.Translate(Decode("\u00173\0\u0004\0\u0011SÔù÷ÿÅÕËÛß¦¹ÿ", "µ¯£J¤ç ") + Localizer.SystemLanguage, 0, false)
+                ? Localizer.GetText(Decode("\u00173\0\u0004\0\u0011SÔù÷ÿÅÕËÛß¦¹ÿ", "µ¯£J¤ç ") + Localizer.SystemLanguage, 0, false)
                 : new CultureInfo(code).EnglishName);
         }
         AddCombo(box, interfaceLanguageCombo, SettingsTab.Language, Decode("", "AîAY;Ô\u0012º>_Ö\u0003"), Decode("", "c~È\u0017\u001E;"), LabelWidthLanguage, 20);
@@ -425,7 +425,7 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         foreach (string code in Ixlerio.SpellChecker.AvailableLanguages)
         {
             spellingLanguageCombo.Items.Add(code == Localizer.SystemLanguage
-                ? Localizer.Translate(Decode("", "O\u0008ç\u0094Ú5sw") + Localizer.SystemLanguage, 0, false)
+                ? Localizer.GetText(Decode("", "O\u0008ç\u0094Ú5sw") + Localizer.SystemLanguage, 0, false)
                 : new CultureInfo(code).EnglishName);
         }
         AddCombo(box, spellingLanguageCombo, SettingsTab.Language, Decode("ÃùþÅÇÛÃ¡³§º²", "\u00998\u0019¤w4¦±,T¢"), Decode("úÀÒÒ©¯»¿\u0082\u0083£\u0097\u0093byr}D", "ãðikÙe\u001FÂÊ~\u001Eh"), LabelWidthLanguage, 20);
@@ -446,7 +446,7 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         }
         dataFolderEntry.ReadOnly = true;
         dataFolderRow.PackStart(dataFolderEntry);
-        dataFolderButton = new SettingsButton(Localizer.Translate(Decode("", "&ÊL]!\u0006xX\u009C«{¬\u0011"), 0, false));
+        dataFolderButton = new SettingsButton(Localizer.GetText(Decode("", "&ÊL]!\u0006xX\u009C«{¬\u0011"), 0, false));
         dataFolderRow.PackStart(dataFolderButton);
         languageBox.PackStart(dataFolderRow);
         HBox backupRow = new HBox { MarginLeft = 20 };
@@ -464,7 +464,7 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         }
         backupFolderEntry.ReadOnly = true;
         backupFolderRow.PackStart(backupFolderEntry);
-        backupFolderButton = new SettingsButton(Localizer.Translate(Decode("\u009B\u008F\u008C\u0098\u0094d$Ajz@HF^,*5$p6\t\u001F\u001FâüÉùñÀÎÀ", "Ð´\u0094ÅÐ\u008A¤"), 0, false));
+        backupFolderButton = new SettingsButton(Localizer.GetText(Decode("\u009B\u008F\u008C\u0098\u0094d$Ajz@HF^,*5$p6\t\u001F\u001FâüÉùñÀÎÀ", "Ð´\u0094ÅÐ\u008A¤"), 0, false));
         backupFolderRow.PackStart(backupFolderButton);
         languageBox.PackStart(backupFolderRow);
         AddHeading(box, Decode("", "ÇQû\u0007ÙÐ²"), false);
@@ -474,11 +474,11 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         languageBox.PackStart(proxyRow);
         proxyRow.MarginBottom = Platform.IsWindows ? 5 : 0;
         HBox proxyServerRow = new HBox { MarginLeft = 40 };
-        proxyHostLabel = new SettingsLabel(Localizer.Translate(Decode("", "üª¤\u008D6×\u0094"), 0, false));
+        proxyHostLabel = new SettingsLabel(Localizer.GetText(Decode("", "üª¤\u008D6×\u0094"), 0, false));
         proxyServerRow.PackStart(proxyHostLabel);
         proxyHostEntry = new SettingsTextEntry { WidthRequest = 300 };
         proxyServerRow.PackStart(proxyHostEntry);
-        proxyPortLabel = new SettingsLabel(Localizer.Translate(Decode("ÙÍÊÞÖ§é\u009E§¹\u0085\u008F\u0083\u009Dndkf2sX^@F\u0016\"&/", "\u0082\u0004AÕÌ"), 0, false));
+        proxyPortLabel = new SettingsLabel(Localizer.GetText(Decode("ÙÍÊÞÖ§é\u009E§¹\u0085\u008F\u0083\u009Dndkf2sX^@F\u0016\"&/", "\u0082\u0004AÕÌ"), 0, false));
         proxyServerRow.PackStart(proxyPortLabel);
         proxyPortEntry = new SettingsTextEntry { WidthRequest = 45 };
         proxyServerRow.PackStart(proxyPortEntry);
@@ -489,18 +489,18 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         languageBox.PackStart(proxyAuthRow);
         proxyAuthRow.MarginBottom = Platform.IsWindows ? 5 : 0;
         HBox proxyCredentialsRow = new HBox { MarginLeft = 40 };
-        proxyUserLabel = new SettingsLabel(Localizer.Translate(Decode("", "\u001DtÄ\u00808ÉÉ*]d"), 0, false));
+        proxyUserLabel = new SettingsLabel(Localizer.GetText(Decode("", "\u001DtÄ\u00808ÉÉ*]d"), 0, false));
         proxyCredentialsRow.PackStart(proxyUserLabel);
         proxyUserEntry = new SettingsTextEntry { WidthRequest = 180 };
         proxyCredentialsRow.PackStart(proxyUserEntry);
-        proxyPasswordLabel = new SettingsLabel(Localizer.Translate(Decode("", "êº\u0002p¦\u001B¾"), 0, false));
+        proxyPasswordLabel = new SettingsLabel(Localizer.GetText(Decode("", "êº\u0002p¦\u001B¾"), 0, false));
         proxyCredentialsRow.PackStart(proxyPasswordLabel);
         proxyPasswordEntry = new SettingsPasswordEntry { WidthRequest = 180 };
         proxyCredentialsRow.PackStart(proxyPasswordEntry);
         languageBox.PackStart(proxyCredentialsRow);
 
         shortcutsPanel = new ShortcutsPanel(this);
-        TabPage shortcutsTab = tabPanel.AddTab(Localizer.Translate(Decode("", ""), 0, false), shortcutsPanel);
+        TabPage shortcutsTab = tabPanel.AddTab(Localizer.GetText(Decode("", ""), 0, false), shortcutsPanel);
         shortcutsTab.Activated += (sender, e) =>
         {
             shortcutsPanel.Reload();
@@ -508,7 +508,7 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
 
         VBox advancedBox = new VBox { Spacing = 0 };
         advancedBox.Margin = 15;
-        TabPage advancedTab = tabPanel.AddTab(Localizer.Translate(Decode("ÏûøÌÈÉ\u009Bì±¯·½\u00AD\u0083\u0083\u0097\u009Ep$T`oC_]V''$62", "$¡£\"\u009B\u009FyÒ"), 0, false), advancedBox);
+        TabPage advancedTab = tabPanel.AddTab(Localizer.GetText(Decode("ÏûøÌÈÉ\u009Bì±¯·½\u00AD\u0083\u0083\u0097\u009Ep$T`oC_]V''$62", "$¡£\"\u009B\u009FyÒ"), 0, false), advancedBox);
         box = advancedBox;
         AddHeading(box, Decode("¿jk}wx\u0008}F^$,\"20\u0006\t\0TÎþêäëÍÎÅ", "Í9\u009CX¬Hý"), true);
         AddNote(box, Decode("", "XÉ¢\u0012BÝ}.V¶\u0088iÜ¡"));
@@ -523,7 +523,7 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         integrationRow.PackStart(integrationCheck);
         LinkLabel integrationLink = new LinkLabel
         {
-            Text = Localizer.Translate(Decode("", "r\u0082\u0088\\£j"), 1, false),
+            Text = Localizer.GetText(Decode("", "r\u0082\u0088\\£j"), 1, false),
             VerticalPlacement = WidgetPlacement.Center,
             MarginLeft = 5,
             Visible = true
@@ -536,7 +536,7 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         box.PackStart(integrationRow);
         integrationRow.MarginBottom = Platform.IsWindows ? 5 : 0;
         HBox integrationKeyRow = new HBox { MarginLeft = 40 };
-        integrationLabel = new SettingsLabel(Localizer.Translate(Decode("rT%'=>N7\u001C\u0010\u001AæøôöüÃÞ\u009Aô²¬¾\u0096·¤\u009C\u009A±gp", ""), 0, false));
+        integrationLabel = new SettingsLabel(Localizer.GetText(Decode("rT%'=>N7\u001C\u0010\u001AæøôöüÃÞ\u009Aô²¬¾\u0096·¤\u009C\u009A±gp", ""), 0, false));
         integrationKeyRow.PackStart(integrationLabel);
         integrationEntry = new SettingsTextEntry { WidthRequest = 300 };
         integrationKeyRow.PackStart(integrationEntry);

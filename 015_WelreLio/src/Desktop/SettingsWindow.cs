@@ -12,7 +12,7 @@ namespace WelreLio.Desktop
     {
         private void BuildPages(SettingsTab initialTab = SettingsTab.General, string focusKey = null)
         {
-            base.Title = Localizer.Get(Decode("\u00AD\u0099\u0096\u0092ij:KPLVRL \"0?\u0012F;\u001F\tèî", "Z\u0080ì\"þIph"), 0, false);
+            base.Title = Localizer.GetText(Decode("\u00AD\u0099\u0096\u0092ij:KPLVRL \"0?\u0012F;\u001F\tèî", "Z\u0080ì\"þIph"), 0, false);
             base.Width = 600;
             base.Height = 650;
             base.Padding = 0;
@@ -31,7 +31,7 @@ namespace WelreLio.Desktop
 
             var generalBox = new VBox { Spacing = 0 };
             generalBox.Margin = 15;
-            SettingsTabItem generalPage = tabView.AddPage(Localizer.Get(Decode("", ""), 0, false), generalBox);
+            SettingsTabItem generalPage = tabView.AddPage(Localizer.GetText(Decode("", ""), 0, false), generalBox);
             VBox box = generalBox;
             AddSectionTitle(box, Decode("&\0\u0011\u001B\u0011â¢ÃèÄÎÊÄØª¨·ªÎ°\u0087\u009B\u0098k|", "qü\u0091b?E"), true);
 
@@ -45,10 +45,10 @@ namespace WelreLio.Desktop
             generalCombo1 = CreateComboBox();
             if (AppSession.License.IsActive())
             {
-                generalCombo1.Items.Add(Localizer.Get(Decode("", "5sÕ\u0007[\\gY´\u0083"), 0, false));
+                generalCombo1.Items.Add(Localizer.GetText(Decode("", "5sÕ\u0007[\\gY´\u0083"), 0, false));
             }
-            generalCombo1.Items.Add(Localizer.Get(Decode("", ""), 0, false));
-            generalCombo1.Items.Add(Localizer.Get(Decode("", "R¥\u0015Iç"), 0, false));
+            generalCombo1.Items.Add(Localizer.GetText(Decode("", ""), 0, false));
+            generalCombo1.Items.Add(Localizer.GetText(Decode("", "R¥\u0015Iç"), 0, false));
             AddComboRow(generalTopLeft, generalCombo1, SettingsTab.General, Decode("Y`\u007FSaABX6-3:\u0005", ""), Decode("î©\u00AD¢³", "È@>søýÜ\u000Cîº="), OnGeneralSettingChanged, 20);
 
             generalCheck1 = CreateCheckBox(SettingsTab.General, Decode("", "-kg¥\u001B"), Decode("", ""), 0);
@@ -60,10 +60,10 @@ namespace WelreLio.Desktop
 
             AddSectionTitle(box, Decode("ÆàñûñÂ\u0082ãÈ¤®ª¤¸\u008A\u0088\u0097\u008A/Xcse", "wVw="), false);
             generalCombo2 = CreateComboBox();
-            generalCombo2.Items.Add(Localizer.Get(Decode("ÈúûÍÇÈ\u0098í¶®´¼\u0092\u0082\u0080\u0096\u0099w%\\vRJOY", "Ê¤@Ü\u008Eý"), 0, false));
-            generalCombo2.Items.Add(Localizer.Get(Decode("", "»ã\u0092ª\u0093ü"), 0, false));
-            generalCombo2.Items.Add(Localizer.Get(Decode("i]Z.&7y\u000E\u0017\t\u0015\u001Fóíáõø×\u0085ÿÐ®£\u0083´¬", "Ø+ø0Jç;/'¶r"), 0, false));
-            generalCombo2.Items.Add(Localizer.Get(Decode("", ""), 0, false));
+            generalCombo2.Items.Add(Localizer.GetText(Decode("ÈúûÍÇÈ\u0098í¶®´¼\u0092\u0082\u0080\u0096\u0099w%\\vRJOY", "Ê¤@Ü\u008Eý"), 0, false));
+            generalCombo2.Items.Add(Localizer.GetText(Decode("", "»ã\u0092ª\u0093ü"), 0, false));
+            generalCombo2.Items.Add(Localizer.GetText(Decode("i]Z.&7y\u000E\u0017\t\u0015\u001Fóíáõø×\u0085ÿÐ®£\u0083´¬", "Ø+ø0Jç;/'¶r"), 0, false));
+            generalCombo2.Items.Add(Localizer.GetText(Decode("", ""), 0, false));
             AddComboRow(box, generalCombo2, SettingsTab.General, Decode("?\u001A\u0018ü", ""), Decode("p^$(%;*)\r\n\u0015ôü", ""), OnGeneralSettingChanged, 20);
 
             animationSlider = new SettingsSlider
@@ -97,7 +97,7 @@ namespace WelreLio.Desktop
             historySlider.ValueChanged += (sender, e) => UpdateHistoryLabel();
             historyLabel = new InfoLabel { WidthRequest = 140 };
             historyLabel.Text = string.Concat(
-                Localizer.Get(Decode("t^_)#4t1\u001A\n\u0010\u0018öîüúÅÔ\u0080áÔ¬¿¶°«¥\u0082\u0098\u008EndFq{RE", "ü»·¿\u0094Vª"), 0, false),
+                Localizer.GetText(Decode("t^_)#4t1\u001A\n\u0010\u0018öîüúÅÔ\u0080áÔ¬¿¶°«¥\u0082\u0098\u008EndFq{RE", "ü»·¿\u0094Vª"), 0, false),
                 Decode("\u0017\u0014", "ó¨\u0091þaÄ\u001D\\"),
                 $"{FormatPath(AppSession.Paths.DataFolder)}",
                 Decode("®", ""));
@@ -112,15 +112,15 @@ namespace WelreLio.Desktop
             AddSliderRow(box, scrollSlider, SettingsTab.General, Decode("\u0016!?\"9\r\u0018\0", "ø\u0088.\u0092 ¬"), Decode("", "")).MarginBottom = 6;
 
             generalCombo3 = CreateComboBox();
-            generalCombo3.Items.Add(Localizer.Get(Decode("\u000C&71\u000B\u000C\\)òâèðîÆÄÒÝÌè\u0099µ¼²\u009B\u0095\u0084\u009BhyuoKF^", "\u0099pZã\u0087\u000B"), 1, false));
-            generalCombo3.Items.Add(Localizer.Get(Decode("MyvrJK\u001Dj3-)3/\u0001\u0005\u0011\u001Có©ÚôûóØÔËÚ¨¹µ¯\u008B\u0086\u009E", "¨Ë©êËÐi\u001D"), 2, false));
-            generalCombo3.Items.Add(Localizer.Get(Decode("&\0\u0011\u001B\u0011â¢ÃèÄÎÊÄØª¨·ªÎ³\u008F\u0092¬vna|NSOAU,$", "<kvDü,Â\u0088"), 3, false));
+            generalCombo3.Items.Add(Localizer.GetText(Decode("\u000C&71\u000B\u000C\\)òâèðîÆÄÒÝÌè\u0099µ¼²\u009B\u0095\u0084\u009BhyuoKF^", "\u0099pZã\u0087\u000B"), 1, false));
+            generalCombo3.Items.Add(Localizer.GetText(Decode("MyvrJK\u001Dj3-)3/\u0001\u0005\u0011\u001Có©ÚôûóØÔËÚ¨¹µ¯\u008B\u0086\u009E", "¨Ë©êËÐi\u001D"), 2, false));
+            generalCombo3.Items.Add(Localizer.GetText(Decode("&\0\u0011\u001B\u0011â¢ÃèÄÎÊÄØª¨·ªÎ³\u008F\u0092¬vna|NSOAU,$", "<kvDü,Â\u0088"), 3, false));
             AddComboRow(box, generalCombo3, SettingsTab.General, Decode("h+%$?7\u0012\u001E", "çR\u0099h!"), Decode("´\u0086\u0089¥\u008EaxwwTFZ\\S-", "1VO\nf¾é¥^"), OnGeneralSettingChanged, 20);
 
             generalCombo4 = CreateComboBox();
-            generalCombo4.Items.Add(Localizer.Get(Decode("|V'!;<L9\u0002\u0012\u0018àþöôÂÍÜ\u0098é¥¬\u009Bº\u008F\u0089¾\u0087\u0099wn|mASGZR", "é\u00A0¾îÇ"), 1, false));
-            generalCombo4.Items.Add(Localizer.Get(Decode("¯\u009B\u0098mgh8MVNT\\2\" 69\u0010D%\u0019\u0018ÏîûõòÛÕÄÛ«¸²®\u0088\u0087\u0081", "\u0003â\u0012óA1"), 2, false));
-            generalCombo4.Items.Add(Localizer.Get(Decode("\u0003'40\u000C\r_(\rãëñéÇÇÓÒÍë\u0098²½¨\u008B\u0080\u0098\u00ADwi`\u007FO\\NBT+%", "pøG\u00963"), 3, false));
+            generalCombo4.Items.Add(Localizer.GetText(Decode("|V'!;<L9\u0002\u0012\u0018àþöôÂÍÜ\u0098é¥¬\u009Bº\u008F\u0089¾\u0087\u0099wn|mASGZR", "é\u00A0¾îÇ"), 1, false));
+            generalCombo4.Items.Add(Localizer.GetText(Decode("¯\u009B\u0098mgh8MVNT\\2\" 69\u0010D%\u0019\u0018ÏîûõòÛÕÄÛ«¸²®\u0088\u0087\u0081", "\u0003â\u0012óA1"), 2, false));
+            generalCombo4.Items.Add(Localizer.GetText(Decode("\u0003'40\u000C\r_(\rãëñéÇÇÓÒÍë\u0098²½¨\u008B\u0080\u0098\u00ADwi`\u007FO\\NBT+%", "pøG\u00963"), 3, false));
             AddComboRow(box, generalCombo4, SettingsTab.General, Decode("z]S6-9,,", "*\u00ADÎ\u0087Ôã<z\u000C"), Decode("", ""), OnGeneralSettingChanged, 20);
 
             var generalOptionsRow = new HBox { Spacing = 0, MarginTop = 5 };
@@ -164,13 +164,13 @@ namespace WelreLio.Desktop
 
             var editingBox = new VBox { Spacing = 0 };
             editingBox.Margin = 15;
-            SettingsTabItem editingPage = tabView.AddPage(Localizer.Get(Decode("", "(\u000F8O;\u009A"), 0, false), editingBox);
+            SettingsTabItem editingPage = tabView.AddPage(Localizer.GetText(Decode("", "(\u000F8O;\u009A"), 0, false), editingBox);
             box = editingBox;
             AddSectionTitle(box, Decode("\\vGA[\\l\u0019\"28\0\u001E\u0016\u0014âíü¸ÉÌÄÇÞ¨³½", "Ü\u0089ø¸äÇ\u0083aR\u0015²çe"), true);
 
             editingCombo1 = CreateComboBox();
-            editingOption1 = Localizer.Get(Decode("", ""), 1, false);
-            editingOption2 = Localizer.Get(Decode("t^_)#4t1\u001A\n\u0010\u0018öîüúÅÔ\u0080úÒ\u0080¦¸»´§\u008E\u0080\u0092uoEppSJ\\O", "\u0002dÌüÝy¢"), 2, false);
+            editingOption1 = Localizer.GetText(Decode("", ""), 1, false);
+            editingOption2 = Localizer.GetText(Decode("t^_)#4t1\u001A\n\u0010\u0018öîüúÅÔ\u0080úÒ\u0080¦¸»´§\u008E\u0080\u0092uoEppSJ\\O", "\u0002dÌüÝy¢"), 2, false);
             editingCombo1.Items.Add(editingOption1);
             editingCombo1.Items.Add(editingOption2);
             AddComboRow(box, editingCombo1, SettingsTab.Editing, Decode("", "îe§Ç"), Decode("", ")bºp"), OnEditingSettingChanged, 20);
@@ -179,7 +179,7 @@ namespace WelreLio.Desktop
             editingCheck1 = CreateCheckBox(SettingsTab.Editing, Decode("|GYH##&*", "\u0018dö´GÊÍtÅ"), Decode("YT[[YP\u0010#=,\u0007\u000F\u001A6\u0013íþôàëëÈÚÎ", "%eQ>ÏÒ"), 0);
             editingCheck1.WidthRequest = 200;
             editingButtonRow.PackStart(editingCheck1);
-            editingButton = new SettingsButton(Localizer.Get(Decode("$\u000E\u000F\u0019\u0013ä¤ÁêúÀÈÆÞ¬ªµ¤ð±\u0083\u0094\u009DnlSxsHM]^2", "!\u0002\u001C!º¼"), 0, false));
+            editingButton = new SettingsButton(Localizer.GetText(Decode("$\u000E\u000F\u0019\u0013ä¤ÁêúÀÈÆÞ¬ªµ¤ð±\u0083\u0094\u009DnlSxsHM]^2", "!\u0002\u001C!º¼"), 0, false));
             editingButtonRow.PackStart(editingButton);
             box.PackStart(editingButtonRow);
 
@@ -192,9 +192,9 @@ namespace WelreLio.Desktop
 
             AddSectionTitle(box, Decode("", "hG\u0012\u000BúáêÒg)s"), false);
             editingCombo2 = CreateComboBox();
-            editingOption3 = Localizer.Get(Decode("ÆàñûñÂ\u0082ãÈ¤®ª¤¸\u008A\u0088\u0097\u008A/GaRoELsW$\u0003<:,%\u0003\u001D\u001D\u000C", "iÒÑtÇß\u0084@d8\u0092\u0006,"), 1, false);
-            editingOption4 = Localizer.Get(Decode("@bsuO@\0eN&,4*:\u0008\u000E\u0011\u0008¬ÆþÓìÄËòÔ¥\u008C½¹\u00AD¢\u0082\u009E\u009Cr", "!$Ey\u008E\u0002þº"), 2, false);
-            editingOption5 = Localizer.Get(Decode("\u0018\n\u000B\u001D\u0017\u0018¨ÝæþÄÌÂÒÐ¦©\u00A0ô®\u0086«\u0084\u009CbM}~eZ@F{-'7*", "Ôèx&ê1iQ\u0011"), 3, false);
+            editingOption3 = Localizer.GetText(Decode("ÆàñûñÂ\u0082ãÈ¤®ª¤¸\u008A\u0088\u0097\u008A/GaRoELsW$\u0003<:,%\u0003\u001D\u001D\u000C", "iÒÑtÇß\u0084@d8\u0092\u0006,"), 1, false);
+            editingOption4 = Localizer.GetText(Decode("@bsuO@\0eN&,4*:\u0008\u000E\u0011\u0008¬ÆþÓìÄËòÔ¥\u008C½¹\u00AD¢\u0082\u009E\u009Cr", "!$Ey\u008E\u0002þº"), 2, false);
+            editingOption5 = Localizer.GetText(Decode("\u0018\n\u000B\u001D\u0017\u0018¨ÝæþÄÌÂÒÐ¦©\u00A0ô®\u0086«\u0084\u009CbM}~eZ@F{-'7*", "Ôèx&ê1iQ\u0011"), 3, false);
             editingCombo2.Items.Add(editingOption3);
             editingCombo2.Items.Add(editingOption4);
             editingCombo2.Items.Add(editingOption5);
@@ -214,8 +214,8 @@ namespace WelreLio.Desktop
 
             AddSectionTitle(box, Decode("qU\"&>?q6\u001F\u0011\u001DçûõùýÀß\u009Dù®¦»³³\u0090»\u0080\u009Cwajan", "ÊKð.ÚÆ\u008B\u009C"), false);
             editingCombo3 = CreateComboBox();
-            editingOption6 = Localizer.Get(Decode("ÒôÅÇÝÞî\u0097¼°º\u0086\u0098\u0094\u0096cb};OKEFhM#;=>\u0015", "ó.Ö\u009DØzhy"), 0, false);
-            editingOption7 = Localizer.Get(Decode("", "ÅJÕü\u0015M&R"), 0, false);
+            editingOption6 = Localizer.GetText(Decode("ÒôÅÇÝÞî\u0097¼°º\u0086\u0098\u0094\u0096cb};OKEFhM#;=>\u0015", "ó.Ö\u009DØzhy"), 0, false);
+            editingOption7 = Localizer.GetText(Decode("", "ÅJÕü\u0015M&R"), 0, false);
             editingCombo3.Items.Add(editingOption6);
             editingCombo3.Items.Add(editingOption7);
             AddComboRow(box, editingCombo3, SettingsTab.Editing, Decode("@e\u007FlzHYdI'?92)\u0016", "DÕ\u0090XÊ-7üi"), Decode("", "·LI\u008D¦\nÞYo.$"), OnEditingSettingChanged, 20);
@@ -258,7 +258,7 @@ namespace WelreLio.Desktop
                 editingLinkRow.PackStart(editingCheck19);
                 editingLink = new LinkLabel
                 {
-                    Text = Localizer.Get(Decode("\u000F;8\u000C\u0008\t[,ñï÷ýíÃÃ×Þ±ç\u0084¸«\u0086\u0084\u0096\u0089Cz]xkVIvL$&;%", "qj×\u0097n"), 1, false),
+                    Text = Localizer.GetText(Decode("\u000F;8\u000C\u0008\t[,ñï÷ýíÃÃ×Þ±ç\u0084¸«\u0086\u0084\u0096\u0089Cz]xkVIvL$&;%", "qj×\u0097n"), 1, false),
                     VerticalPlacement = WidgetPlacement.Center,
                     MarginLeft = 5,
                     Visible = true,
@@ -279,7 +279,7 @@ namespace WelreLio.Desktop
 
             var displayBox = new VBox { Spacing = 0 };
             displayBox.Margin = 15;
-            SettingsTabItem displayPage = tabView.AddPage(Localizer.Get(Decode("", "$¯|\u008A"), 0, false), displayBox);
+            SettingsTabItem displayPage = tabView.AddPage(Localizer.GetText(Decode("", "$¯|\u008A"), 0, false), displayBox);
             box = displayBox;
 
             var displayRow = new HBox { Spacing = 0 };
@@ -293,8 +293,8 @@ namespace WelreLio.Desktop
             AddSectionTitle(box, Decode("", "\u0080º\u0017\\cÌå"), true);
 
             smoothingCombo = CreateComboBox();
-            smoothingCombo.Items.Add(Ixlerio.TextSmoothing.Default, Localizer.Get(Decode("ÃçôðÌÍ\u009FèÍ£«±©\u0087\u0087\u0093\u0092\u008D(^}vREU", ""), 0, false));
-            smoothingCombo.Items.Add(Ixlerio.TextSmoothing.Subpixel, Localizer.Get(Decode("", "k*ìºWU\u0007R\u009BéF\u0013$x:q"), 0, false));
+            smoothingCombo.Items.Add(Ixlerio.TextSmoothing.Default, Localizer.GetText(Decode("ÃçôðÌÍ\u009FèÍ£«±©\u0087\u0087\u0093\u0092\u008D(^}vREU", ""), 0, false));
+            smoothingCombo.Items.Add(Ixlerio.TextSmoothing.Subpixel, Localizer.GetText(Decode("", "k*ìºWU\u0007R\u009BéF\u0013$x:q"), 0, false));
             AddComboRow(box, smoothingCombo, SettingsTab.Display, Decode("ÓþÌÌÂÖÒ", "\r\u001B\u0008d¶fÈ("), Decode("êÌÍÔ·½", ""), OnDisplaySettingChanged, 20);
 
             spacingCombo = CreateComboBox();
@@ -306,22 +306,22 @@ namespace WelreLio.Desktop
             AddComboRow(box, spacingCombo, SettingsTab.Display, Decode("Ì÷÷ÅÕÏÙ", ""), Decode("¸\u0092moBh~EDZ\\", "ÉJ¬4\tZÂÀõ3"), OnDisplaySettingChanged, 20);
 
             linkShapeCombo = CreateComboBox();
-            linkShapeCombo.Items.Add(LinkShape.Straight, Localizer.Get(Decode("ÎøùóÉÊ\u009Aë°¬¶²¬\u0080\u0082\u0090\u009Fq'X~z@", ""), 0, false));
-            linkShapeCombo.Items.Add(LinkShape.Curved, Localizer.Get(Decode("\u00A0\u0082\u0093\u0095no!FoAMWK%)-0/M+\u0013\u0017\tã", "\u0018>Û²Xkë\u009D="), 0, false));
-            linkShapeCombo.Items.Add(LinkShape.Angled, Localizer.Get(Decode("÷Ó\u00A0¤\u00A0±ó´\u0099\u0097\u009Fdzjx~AX\u001C{%+!\"", "ìÇ¶HV¶["), 0, false));
-            linkShapeCombo.Items.Add(LinkShape.Rounded, Localizer.Get(Decode("ª\u009C\u009Dhdu7pUKSY1/?;:\u0015C=\u0015îàþò", "Í\u0087£õÍGy]"), 0, false));
+            linkShapeCombo.Items.Add(LinkShape.Straight, Localizer.GetText(Decode("ÎøùóÉÊ\u009Aë°¬¶²¬\u0080\u0082\u0090\u009Fq'X~z@", ""), 0, false));
+            linkShapeCombo.Items.Add(LinkShape.Curved, Localizer.GetText(Decode("\u00A0\u0082\u0093\u0095no!FoAMWK%)-0/M+\u0013\u0017\tã", "\u0018>Û²Xkë\u009D="), 0, false));
+            linkShapeCombo.Items.Add(LinkShape.Angled, Localizer.GetText(Decode("÷Ó\u00A0¤\u00A0±ó´\u0099\u0097\u009Fdzjx~AX\u001C{%+!\"", "ìÇ¶HV¶["), 0, false));
+            linkShapeCombo.Items.Add(LinkShape.Rounded, Localizer.GetText(Decode("ª\u009C\u009Dhdu7pUKSY1/?;:\u0015C=\u0015îàþò", "Í\u0087£õÍGy]"), 0, false));
             AddComboRow(box, linkShapeCombo, SettingsTab.Display, Decode("àËÛÙ±«½", "Ý¿\u0018ñSaå]ÉµQ2"), Decode("?\u001A\u0016õàæáÕÀÅß", "\u0092z¯®ä¶ÇÉ"), OnDisplaySettingChanged, 20);
 
             scaleCombo = CreateComboBox();
-            scaleCombo.Items.Add(1f, Localizer.Get(Decode("", "\u001E¹¢ãvWH\u0007;"), 0, false));
-            scaleCombo.Items.Add(1.3f, Localizer.Get(Decode("BduwMN\u001EgL *6(\u0004\u0006\u000C\u0013\u000EªÆ÷ýÉÒÃ", "Ç\téKõ\u0012¡"), 0, false));
-            scaleCombo.Items.Add(1.6f, Localizer.Get(Decode("", "îÈ$\u0003)¡\u009B®½Ïñ[s"), 0, false));
+            scaleCombo.Items.Add(1f, Localizer.GetText(Decode("", "\u001E¹¢ãvWH\u0007;"), 0, false));
+            scaleCombo.Items.Add(1.3f, Localizer.GetText(Decode("BduwMN\u001EgL *6(\u0004\u0006\u000C\u0013\u000EªÆ÷ýÉÒÃ", "Ç\téKõ\u0012¡"), 0, false));
+            scaleCombo.Items.Add(1.6f, Localizer.GetText(Decode("", "îÈ$\u0003)¡\u009B®½Ïñ[s"), 0, false));
             AddComboRow(box, scaleCombo, SettingsTab.Display, Decode("5\u001Cîâüôð", "¢Gú\u008D\u001Bþ"), Decode("", ""), OnDisplaySettingChanged, 20);
 
             zoomCombo = CreateComboBox();
-            zoomCombo.Items.Add(defaultZoom, Localizer.Get(Decode("®\u0098\u0099lhi;LQOW]M##7>\u0011G1\u0003\näïû÷ÄÆÛÅû«¥¦\u008A\u0089\u009D\u008B", "¹!¿Py["), 1, false));
-            zoomCombo.Items.Add(100, Localizer.Get(Decode("x*+=78H=\u0006\u001EäìâòðÆÉÀ\u0094\u0080¼»·¾\u008C\u0086\u0097\u0097u{IysPx[C%", "\\w¡Æ\u0094\u000B~\u0003"), 2, false));
-            zoomCombo.Items.Add(120, Localizer.Get(Decode("sW$ <=O8\u001D\u0013\u001Báù÷÷ÃÂÝ\u009Bý·¾°»·\u008B\u0088\u009A\u008FpL~vkuDN^", "7j`5S*\\«º\u0014Ó¨kØ\u008Cï"), 3, false));
+            zoomCombo.Items.Add(defaultZoom, Localizer.GetText(Decode("®\u0098\u0099lhi;LQOW]M##7>\u0011G1\u0003\näïû÷ÄÆÛÅû«¥¦\u008A\u0089\u009D\u008B", "¹!¿Py["), 1, false));
+            zoomCombo.Items.Add(100, Localizer.GetText(Decode("x*+=78H=\u0006\u001EäìâòðÆÉÀ\u0094\u0080¼»·¾\u008C\u0086\u0097\u0097u{IysPx[C%", "\\w¡Æ\u0094\u000B~\u0003"), 2, false));
+            zoomCombo.Items.Add(120, Localizer.GetText(Decode("sW$ <=O8\u001D\u0013\u001Báù÷÷ÃÂÝ\u009Bý·¾°»·\u008B\u0088\u009A\u008FpL~vkuDN^", "7j`5S*\\«º\u0014Ó¨kØ\u008Cï"), 3, false));
             AddComboRow(box, zoomCombo, SettingsTab.Display, Decode("3\u001Eììâöò", "k~°Ùµ\tZÁ,¾"), Decode("", "$aD\u0095\n"), OnDisplaySettingChanged, 20);
 
             var displayLinkRow = new HBox { MarginLeft = 20 };
@@ -330,7 +330,7 @@ namespace WelreLio.Desktop
             box.PackStart(displayLinkRow);
             displayLink = new LinkLabel
             {
-                Text = Localizer.Get(Decode("²\u0094d`|}\u000Fx]S[!977\u0003\u0002\u001D[?öùå÷òâÌÀÞ\u0084¦¢º¿\u0091¢\u009C\u008Egz", ""), 1, false),
+                Text = Localizer.GetText(Decode("²\u0094d`|}\u000Fx]S[!977\u0003\u0002\u001D[?öùå÷òâÌÀÞ\u0084¦¢º¿\u0091¢\u009C\u008Egz", ""), 1, false),
                 VerticalPlacement = WidgetPlacement.Center,
                 MarginLeft = 5,
                 MarginTop = 2,
@@ -421,9 +421,9 @@ namespace WelreLio.Desktop
             AddRow(box, firstCaption, true);
             displayCombo1 = CreateComboBox();
             displayCombo1.MarginLeft = 20;
-            displayCombo1.Items.Add(Localizer.Get(Decode("êÜÝ¯¥¶ö\u008F\u0094\u0088\u0092\u009Eqo\u007F{zU\u0003y^,=980\0\u0008'\u0012îýèþéêÊßÜ³", ""), 1, false));
-            displayCombo1.Items.Add(Localizer.Get(Decode("", ""), 2, false));
-            displayCombo1.Items.Add(Localizer.Get(Decode("pR#%?0p5\u001E\u0016\u001CäúêøþÁØ\u009Cô¥©º¼³\u008D\u008F\u0095¬hh{rtWdPUZ5", "ë_\u0091WÙ²l-\\\t¶"), 3, false));
+            displayCombo1.Items.Add(Localizer.GetText(Decode("êÜÝ¯¥¶ö\u008F\u0094\u0088\u0092\u009Eqo\u007F{zU\u0003y^,=980\0\u0008'\u0012îýèþéêÊßÜ³", ""), 1, false));
+            displayCombo1.Items.Add(Localizer.GetText(Decode("", ""), 2, false));
+            displayCombo1.Items.Add(Localizer.GetText(Decode("pR#%?0p5\u001E\u0016\u001CäúêøþÁØ\u009Cô¥©º¼³\u008D\u008F\u0095¬hh{rtWdPUZ5", "ë_\u0091WÙ²l-\\\t¶"), 3, false));
             AddRow(box, displayCombo1, true);
 
             Label secondCaption = CreateCaption(SettingsTab.Display, Decode("9\0\u001FóÁáâøÖÍÓÚ¥", "\u0081\u007Flþ{^"), Decode("ÏÿóÂÃÆØÚ\u0088¢¼²\u0093®\u0080»\u0093pna", "\u00197Uæ\u001DÏÎ\u0092ë;úïÞL"), OnOptionChanged);
@@ -432,8 +432,8 @@ namespace WelreLio.Desktop
             AddRow(box, secondCaption, true);
             displayCombo2 = CreateComboBox();
             displayCombo2.MarginLeft = 20;
-            displayCombo2.Items.Add(Localizer.Get(Decode("", ":\u0085]\u008C"), 1, false));
-            displayCombo2.Items.Add(Localizer.Get(Decode("ù\u00ADª¾¶\u0087É¾\u0087\u0099bn`|NDKF\u0012\0&8;4\u000F\u0003\u00137ëçûä×ËâÜÎ¤»", ""), 2, false));
+            displayCombo2.Items.Add(Localizer.GetText(Decode("", ":\u0085]\u008C"), 1, false));
+            displayCombo2.Items.Add(Localizer.GetText(Decode("ù\u00ADª¾¶\u0087É¾\u0087\u0099bn`|NDKF\u0012\0&8;4\u000F\u0003\u00137ëçûä×ËâÜÎ¤»", ""), 2, false));
             AddRow(box, displayCombo2, true);
 
             AddSectionTitle(box, Decode("", "O03(¬c\u00858"), false);
@@ -445,8 +445,8 @@ namespace WelreLio.Desktop
             AddComboRow(box, fontCombo, SettingsTab.Display, Decode("fO-%&0\u000E\0", "\u0086·J\u00AD9¦\u0094"), Decode("", "ðL\u0083\u0093`ÝÌ\u000C½'"), OnViewSettingChanged, 20);
 
             displayCombo3 = CreateComboBox();
-            displayCombo3.Items.Add(Localizer.Get(Decode("ÎøùóÉÊ\u009Aë°¬¶²¬\u0080\u0082\u0090\u009Fq'@xlQ^RS5", ""), 0, false));
-            displayCombo3.Items.Add(Localizer.Get(Decode("¼ifbz{\rzC]Y#?15\u0001\u000C\u0003Y2äâ÷éÂÉßÓ", "\"\u0093éYMÒà\u0004"), 0, false));
+            displayCombo3.Items.Add(Localizer.GetText(Decode("ÎøùóÉÊ\u009Aë°¬¶²¬\u0080\u0082\u0090\u009Fq'@xlQ^RS5", ""), 0, false));
+            displayCombo3.Items.Add(Localizer.GetText(Decode("¼ifbz{\rzC]Y#?15\u0001\u000C\u0003Y2äâ÷éÂÉßÓ", "\"\u0093éYMÒà\u0004"), 0, false));
             AddComboRow(box, displayCombo3, SettingsTab.Display, Decode("%\u000EêäåññÁ", "Â X:"), Decode("·\u008F\u0092\u0099Ky{|NSOAU,$", ""), OnViewSettingChanged, 20);
 
             displayCheck24 = CreateCheckBox(SettingsTab.Display, Decode("ÊÓÁÁÂÔª¬", "\u0095]¬úp$ð"), Decode("", ""), 0);
@@ -476,14 +476,14 @@ namespace WelreLio.Desktop
 
             var advancedBox = new VBox { Spacing = 0 };
             advancedBox.Margin = 15;
-            SettingsTabItem advancedPage = tabView.AddPage(Localizer.Get(Decode("})&\":;M:\u0003\u001D\u0019ãÿñõÁÌÃ\u0099í¼¿§¿\u008C", "~&Ú¹F0\u0012Ö*S}"), 0, false), advancedBox);
+            SettingsTabItem advancedPage = tabView.AddPage(Localizer.GetText(Decode("})&\":;M:\u0003\u001D\u0019ãÿñõÁÌÃ\u0099í¼¿§¿\u008C", "~&Ú¹F0\u0012Ö*S}"), 0, false), advancedBox);
             box = advancedBox;
             AddSectionTitle(box, Decode("", ""), true);
 
             advancedCombo = CreateComboBox();
-            advancedCombo.Items.Add(Localizer.Get(Decode("CgtpLM\u001FhM#+1)\u0007\u0007\u0013\u0012\r«ÍÿíÀÑÜ", "I¤#õØ"), 0, false));
-            advancedCombo.Items.Add(Localizer.Get(Decode("\u008B¿¼\u0088\u0084\u0095×QzjpxVN\\Z%4`\u001A2\u000F\u00137\n\u001AãØäÿÃÝÕÄ", "x[>½f\u009Eòß"), 0, false));
-            advancedCombo.Items.Add(Localizer.Get(Decode("", ""), 0, false));
+            advancedCombo.Items.Add(Localizer.GetText(Decode("CgtpLM\u001FhM#+1)\u0007\u0007\u0013\u0012\r«ÍÿíÀÑÜ", "I¤#õØ"), 0, false));
+            advancedCombo.Items.Add(Localizer.GetText(Decode("\u008B¿¼\u0088\u0084\u0095×QzjpxVN\\Z%4`\u001A2\u000F\u00137\n\u001AãØäÿÃÝÕÄ", "x[>½f\u009Eòß"), 0, false));
+            advancedCombo.Items.Add(Localizer.GetText(Decode("", ""), 0, false));
             AddComboRow(box, advancedCombo, SettingsTab.Advanced, Decode("ÝÿòüÐÎÁ", "ä0F-\u008C\u0089C·Â"), Decode(">ìîñòæÈÜàÌ§«¥½¬©\u0083§\u008Fbxemo", "Ó\u000Câº"), OnOptionChanged, 20);
 
             channelCombo = CreateComboBox();
@@ -512,7 +512,7 @@ namespace WelreLio.Desktop
             foreach (string code in Localizer.SupportedLanguages)
             {
                 languageCombo.Items.Add(code == Localizer.DefaultLanguage
-                    ? Localizer.Get(Decode("", "õ\u0013VFâà¼\u001EmñQ<ø") + Localizer.DefaultLanguage, 0, false)
+                    ? Localizer.GetText(Decode("", "õ\u0013VFâà¼\u001EmñQ<ø") + Localizer.DefaultLanguage, 0, false)
                     : new CultureInfo(code).EnglishName);
             }
             AddComboRow(box, languageCombo, SettingsTab.Advanced, Decode("", "8\u00914Â"), Decode("", "µ\u0088ßó\u000E"), OnOptionChanged, 20);
@@ -521,7 +521,7 @@ namespace WelreLio.Desktop
             foreach (string code in Ixlerio.SpellChecker.Languages)
             {
                 spellingCombo.Items.Add(code == Localizer.DefaultLanguage
-                    ? Localizer.Get(Decode("\u0001%26\u000E\u000FA&\u000Fáí÷ëÅÉÍÐÏí", "\nùÉwME¹\u0097\u000C=O¾") + Localizer.DefaultLanguage, 0, false)
+                    ? Localizer.GetText(Decode("\u0001%26\u000E\u000FA&\u000Fáí÷ëÅÉÍÐÏí", "\nùÉwME¹\u0097\u000C=O¾") + Localizer.DefaultLanguage, 0, false)
                     : new CultureInfo(code).EnglishName);
             }
             AddComboRow(box, spellingCombo, SettingsTab.Advanced, Decode("", ""), Decode("+\u000FãáøøÊÌÓÜò¤¢´¯\u0080\u008F\u008A", ""), OnOptionChanged, 20);
@@ -544,7 +544,7 @@ namespace WelreLio.Desktop
             }
             dataFolderEntry.ReadOnly = true;
             dataFolderRow.PackStart(dataFolderEntry);
-            dataFolderButton = new SettingsButton(Localizer.Get(Decode("\u0019\r\n\u001E\u0016ç©ÞçùÅÏÃÝÑ¥¨§õ±\u008C\u009C\u0092\u009DrK{wFLB", "Ùí\u009EöfÚ\u0018{"), 0, false));
+            dataFolderButton = new SettingsButton(Localizer.GetText(Decode("\u0019\r\n\u001E\u0016ç©ÞçùÅÏÃÝÑ¥¨§õ±\u008C\u009C\u0092\u009DrK{wFLB", "Ùí\u009EöfÚ\u0018{"), 0, false));
             dataFolderRow.PackStart(dataFolderButton);
             advancedBox.PackStart(dataFolderRow);
 
@@ -564,7 +564,7 @@ namespace WelreLio.Desktop
             }
             backupFolderEntry.ReadOnly = true;
             backupFolderRow.PackStart(backupFolderEntry);
-            backupFolderButton = new SettingsButton(Localizer.Get(Decode("", ""), 0, false));
+            backupFolderButton = new SettingsButton(Localizer.GetText(Decode("", ""), 0, false));
             backupFolderRow.PackStart(backupFolderButton);
             advancedBox.PackStart(backupFolderRow);
 
@@ -576,11 +576,11 @@ namespace WelreLio.Desktop
             proxyRow.MarginBottom = OsInfo.IsWindows ? 5 : 0;
 
             var proxyAddressRow = new HBox { MarginLeft = 40 };
-            proxyHostLabel = new InfoLabel(Localizer.Get(Decode("", "ÄÙÊÎp»}4ñ"), 0, false));
+            proxyHostLabel = new InfoLabel(Localizer.GetText(Decode("", "ÄÙÊÎp»}4ñ"), 0, false));
             proxyAddressRow.PackStart(proxyHostLabel);
             proxyHostEntry = new SettingsEntry { WidthRequest = 300 };
             proxyAddressRow.PackStart(proxyHostEntry);
-            proxyPortLabel = new InfoLabel(Localizer.Get(Decode("7\u0013àäàñ³ôÙ×ß¥µ«»¿\u0086\u0099ß¨rhvlLLXE", "»,0[,Ëö\r"), 0, false));
+            proxyPortLabel = new InfoLabel(Localizer.GetText(Decode("7\u0013àäàñ³ôÙ×ß¥µ«»¿\u0086\u0099ß¨rhvlLLXE", "»,0[,Ëö\r"), 0, false));
             proxyAddressRow.PackStart(proxyPortLabel);
             proxyPortEntry = new SettingsEntry { WidthRequest = 45 };
             proxyAddressRow.PackStart(proxyPortEntry);
@@ -593,11 +593,11 @@ namespace WelreLio.Desktop
             proxyAuthRow.MarginBottom = OsInfo.IsWindows ? 5 : 0;
 
             var proxyCredentialsRow = new HBox { MarginLeft = 40 };
-            proxyUserLabel = new InfoLabel(Localizer.Get(Decode("J|}OEV\u0016o4(2>\u0010\u000C\u001E\u0014\u001Bö¢ÃèÎÐÖãÎ¡¹¼¸\u008D\u0082", ""), 0, false));
+            proxyUserLabel = new InfoLabel(Localizer.GetText(Decode("J|}OEV\u0016o4(2>\u0010\u000C\u001E\u0014\u001Bö¢ÃèÎÐÖãÎ¡¹¼¸\u008D\u0082", ""), 0, false));
             proxyCredentialsRow.PackStart(proxyUserLabel);
             proxyUserEntry = new SettingsEntry { WidthRequest = 180 };
             proxyCredentialsRow.PackStart(proxyUserEntry);
-            proxyPasswordLabel = new InfoLabel(Localizer.Get(Decode("", ""), 0, false));
+            proxyPasswordLabel = new InfoLabel(Localizer.GetText(Decode("", ""), 0, false));
             proxyCredentialsRow.PackStart(proxyPasswordLabel);
             proxyPasswordEntry = new PasswordEntry { WidthRequest = 180 };
             proxyCredentialsRow.PackStart(proxyPasswordEntry);
@@ -608,7 +608,7 @@ namespace WelreLio.Desktop
             #region Extensions
 
             extensionsPanel = new ExtensionsPanel(this);
-            SettingsTabItem extensionsPage = tabView.AddPage(Localizer.Get(Decode("i]Z.&7y\u000E\u0017\t\u0015\u001Fóíáõø×\u0085ùÜ¹¥¡´®\u0087", ""), 0, false), extensionsPanel);
+            SettingsTabItem extensionsPage = tabView.AddPage(Localizer.GetText(Decode("i]Z.&7y\u000E\u0017\t\u0015\u001Fóíáõø×\u0085ùÜ¹¥¡´®\u0087", ""), 0, false), extensionsPanel);
             extensionsPage.Selected += (sender, e) =>
             {
                 extensionsPanel.Refresh();
@@ -620,7 +620,7 @@ namespace WelreLio.Desktop
 
             var assistantBox = new VBox { Spacing = 0 };
             assistantBox.Margin = 15;
-            SettingsTabItem assistantPage = tabView.AddPage(Localizer.Get(Decode("", ""), 0, false), assistantBox);
+            SettingsTabItem assistantPage = tabView.AddPage(Localizer.GetText(Decode("", ""), 0, false), assistantBox);
             box = assistantBox;
             AddSectionTitle(box, Decode("ºolxtE\u0007`E[#)!?\u000F\u000B\n\u0005SËý÷ëÖÎËÂ", ""), true);
             AddHint(box, Decode("åÁÎÚÒ£å\u0082«\u0085\u0081\u008B\u0087\u0099jhwj\u000EbVEY1#<=1\u0012\u000C\u0018>úùüö÷ËÉ×", "\u001B,dõ^©\u009FH\u0094°¬"));
@@ -637,7 +637,7 @@ namespace WelreLio.Desktop
             assistantLinkRow.PackStart(assistantCheck1);
             var assistantLink = new LinkLabel
             {
-                Text = Localizer.Get(Decode("", "º7õ\u0016\u0003"), 1, false),
+                Text = Localizer.GetText(Decode("", "º7õ\u0016\u0003"), 1, false),
                 VerticalPlacement = WidgetPlacement.Center,
                 MarginLeft = 5,
                 Visible = true,
@@ -651,7 +651,7 @@ namespace WelreLio.Desktop
             assistantLinkRow.MarginBottom = OsInfo.IsWindows ? 5 : 0;
 
             var apiKeyRow = new HBox { MarginLeft = 40 };
-            apiKeyLabel = new InfoLabel(Localizer.Get(Decode("9íêþöÇ\u0089þÇÙ¥¯£½±\u0085\u0088\u0087ÕLztv^OlDR\t,)", "\u000F1ûAb¼"), 0, false));
+            apiKeyLabel = new InfoLabel(Localizer.GetText(Decode("9íêþöÇ\u0089þÇÙ¥¯£½±\u0085\u0088\u0087ÕLztv^OlDR\t,)", "\u000F1ûAb¼"), 0, false));
             apiKeyRow.PackStart(apiKeyLabel);
             apiKeyEntry = new SettingsEntry { WidthRequest = 300 };
             apiKeyRow.PackStart(apiKeyEntry);

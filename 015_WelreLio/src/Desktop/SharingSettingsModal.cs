@@ -74,7 +74,7 @@ namespace WelreLio.Desktop
             ShareBrainResponse response = await _brain.SharingClient.GetSharingAsync(_brain.Id);
             if (response.HasErrors())
             {
-                DesktopApp.Dialogs.ShowMessage(Localizer.Get(Unscramble("", "O&O\u008Eç²Ö\u007Fw\u001C$£6"), 0, false), response.Errors[0]);
+                DesktopApp.Dialogs.ShowMessage(Localizer.GetText(Unscramble("", "O&O\u008Eç²Ö\u007Fw\u001C$£6"), 0, false), response.Errors[0]);
                 CloseWithoutConfirm();
                 return;
             }
@@ -184,7 +184,7 @@ namespace WelreLio.Desktop
                 : _publicCheckBox.State == CheckBoxState.On
                     ? Unscramble("{[P*9%=;'\u000E\u0017\u001EñúÔòíÆÞÚÊµ¡\u00A0¸", "")
                     : Unscramble("ÂüÊÔÊÃßÞ\u0085¨±¼\u0093\u0094ª\u0090\u008Fgy{iTNA[", "3\u001FÇrG\u0099¥L!o¢q");
-            _visibilityLabel.Text = Localizer.Get(Unscramble("", "\\\u0099V\u0098§àÖ") + key, 0, false);
+            _visibilityLabel.Text = Localizer.GetText(Unscramble("", "\\\u0099V\u0098§àÖ") + key, 0, false);
         }
 
         private void CloseWithoutConfirm()
@@ -204,7 +204,7 @@ namespace WelreLio.Desktop
             int oldGroupRows = _groupStore.RowCount;
             _accessors.Sort((x, y) => x.Name.CompareTo(y.Name));
             BrainAccessor self = _accessors.SingleOrDefault(x => x.AccessorId == _brain.UserId);
-            AddAccessRow(_brain.UserId, Localizer.Get(Unscramble("", "¯¨\u009F\u0017Ð"), 0, false), "", self is null ? BrainAccessType.None : self.AccessType);
+            AddAccessRow(_brain.UserId, Localizer.GetText(Unscramble("", "¯¨\u009F\u0017Ð"), 0, false), "", self is null ? BrainAccessType.None : self.AccessType);
             foreach (BrainAccessor accessor in _accessors.Where(x => x.AccessorId != _brain.UserId))
             {
                 if (!accessor.IsPending && accessor.AccessType != BrainAccessType.None)
@@ -224,7 +224,7 @@ namespace WelreLio.Desktop
                 {
                     _userCombo.Visible = true;
                     _userCombo.Sensitive = true;
-                    AddUserRow(Guid.Empty, Localizer.Get(Unscramble("\u008F»¸\u008C\u0088\u0089Û¹`bf[RFG[} )4+,H,\u0010\u001F×úõå", "ô²\u0097\u008C5¸¯&"), 0, false), BrainAccessorUserType.None);
+                    AddUserRow(Guid.Empty, Localizer.GetText(Unscramble("\u008F»¸\u008C\u0088\u0089Û¹`bf[RFG[} )4+,H,\u0010\u001F×úõå", "ô²\u0097\u008C5¸¯&"), 0, false), BrainAccessorUserType.None);
                     foreach (BrainAccessor user in users)
                     {
                         AddUserRow(user.AccessorId, user.Name, user.BrainAccessorUserType);
@@ -240,7 +240,7 @@ namespace WelreLio.Desktop
                 {
                     _groupCombo.Visible = true;
                     _groupCombo.Sensitive = true;
-                    AddGroupRow(Guid.Empty, Localizer.Get(Unscramble("ÇãðôðÁ\u0083ñß«½\u0092¥¿\u008C\u0082²\u0099alcd0dHW}3':&", "\u0010r÷\tâ\u0091p\t"), 0, false));
+                    AddGroupRow(Guid.Empty, Localizer.GetText(Unscramble("ÇãðôðÁ\u0083ñß«½\u0092¥¿\u008C\u0082²\u0099alcd0dHW}3':&", "\u0010r÷\tâ\u0091p\t"), 0, false));
                     foreach (BrainAccessor group in groups)
                     {
                         AddGroupRow(group.AccessorId, group.Name);
@@ -271,16 +271,16 @@ namespace WelreLio.Desktop
             switch (accessType)
             {
                 case BrainAccessType.Owner:
-                    accessText = Localizer.Get(Unscramble("\t=:\u000E\u0006\u0017Y;áåçØÓÉÆØü§¨·ª\u0093É¯\u0091\u0091me{jTUOAS1", "í²\u0085'é&\u001Cð¬6o"), 0, false);
+                    accessText = Localizer.GetText(Unscramble("\t=:\u000E\u0006\u0017Y;áåçØÓÉÆØü§¨·ª\u0093É¯\u0091\u0091me{jTUOAS1", "í²\u0085'é&\u001Cð¬6o"), 0, false);
                     break;
                 case BrainAccessType.ReadWrite:
-                    accessText = Localizer.Get(Unscramble("\u00160\u0001\u000B\u0001\u0012RÆîøìÝÔÌÝÕ\u0083ª³²\u00AD\u0096Â¤\u0088k}ue", ""), 0, false);
+                    accessText = Localizer.GetText(Unscramble("\u00160\u0001\u000B\u0001\u0012RÆîøìÝÔÌÝÕ\u0083ª³²\u00AD\u0096Â¤\u0088k}ue", ""), 0, false);
                     break;
                 case BrainAccessType.ReadOnly:
-                    accessText = Localizer.Get(Unscramble("ãÇÔÐ¬\u00ADÿ\u009D»\u008F\u0099¶\u0089bc\u007FY|EHGHl\u001B56:\0\u001E", ""), 0, false);
+                    accessText = Localizer.GetText(Unscramble("ãÇÔÐ¬\u00ADÿ\u009D»\u008F\u0099¶\u0089bc\u007FY|EHGHl\u001B56:\0\u001E", ""), 0, false);
                     break;
                 case BrainAccessType.None:
-                    accessText = Localizer.Get(Unscramble("GcptpA\u0003q_+=\u0012%?\u000C\u00022\u0019âíüå³êÄóÚ£¢½¦", ""), 0, false);
+                    accessText = Localizer.GetText(Unscramble("GcptpA\u0003q_+=\u0012%?\u000C\u00022\u0019âíüå³êÄóÚ£¢½¦", ""), 0, false);
                     break;
                 default:
                     accessText = accessType.ToString();
@@ -334,23 +334,23 @@ namespace WelreLio.Desktop
             MenuItem emailItem = new MenuItem(accessor.EmailAddress) { Sensitive = false };
             menu.Items.Add(emailItem);
             BrainAccessType currentType = _accessStore.GetValue(row, _accessTypeField);
-            CheckBoxMenuItem item = CheckMenuItemFactory.Create(Localizer.Get(Unscramble("", ""), 0, false), false);
+            CheckBoxMenuItem item = CheckMenuItemFactory.Create(Localizer.GetText(Unscramble("", ""), 0, false), false);
             item.Sensitive = accessor.BrainAccessorUserType == BrainAccessorUserType.Member && DesktopApp.IsOrganizationAdmin || accessorId == _brain.UserId;
             item.Clicked += (sender, e) => SetAccessType(accessorId, BrainAccessType.Owner);
             item.Checked = currentType == BrainAccessType.Owner;
             menu.Items.Add(item);
-            item = CheckMenuItemFactory.Create(Localizer.Get(Unscramble("\u000E893\t\nZ>æàäÕìÄÅÝû¢«ª¥®Ê¼\u0080\u0090um}", ""), 0, false), false);
+            item = CheckMenuItemFactory.Create(Localizer.GetText(Unscramble("\u000E893\t\nZ>æàäÕìÄÅÝû¢«ª¥®Ê¼\u0080\u0090um}", ""), 0, false), false);
             item.Sensitive = accessor.BrainAccessorUserType == BrainAccessorUserType.Member && DesktopApp.IsOrganizationAdmin;
             item.Clicked += (sender, e) => SetAccessType(accessorId, BrainAccessType.ReadWrite);
             item.Checked = currentType == BrainAccessType.ReadWrite;
             menu.Items.Add(item);
-            item = CheckMenuItemFactory.Create(Localizer.Get(Unscramble("\u0084®¯¹³\u0084Ä´\u009CisLg}JDp[\\#>'u0\u000C\u0011\u0013\u001B÷", ""), 0, false), false);
+            item = CheckMenuItemFactory.Create(Localizer.GetText(Unscramble("\u0084®¯¹³\u0084Ä´\u009CisLg}JDp[\\#>'u0\u000C\u0011\u0013\u001B÷", ""), 0, false), false);
             item.Sensitive = DesktopApp.IsOrganizationAdmin || accessorId != _brain.UserId;
             item.Clicked += (sender, e) => SetAccessType(accessorId, BrainAccessType.ReadOnly);
             item.Checked = currentType == BrainAccessType.ReadOnly;
             menu.Items.Add(item);
             menu.Items.Add(new SeparatorMenuItem());
-            MenuItem removeItem = new MenuItem(Localizer.Get(Unscramble("²\u0094d`|}\u000FmK_I\u0006930\u000E&\r\u0016\u0019ðù¿ÊúËÂÂÞ", "õB\u00877:U`Â"), 0, false))
+            MenuItem removeItem = new MenuItem(Localizer.GetText(Unscramble("²\u0094d`|}\u000FmK_I\u0006930\u000E&\r\u0016\u0019ðù¿ÊúËÂÂÞ", "õB\u00877:U`Â"), 0, false))
             {
                 Sensitive = DesktopApp.IsOrganizationAdmin || accessorId != _brain.UserId
             };
@@ -441,9 +441,9 @@ namespace WelreLio.Desktop
                 else if (_inviteEntry.Text.Trim().Length > 0)
                 {
                     DesktopApp.Dialogs.ShowMessage(
-                        Localizer.Get(Unscramble("\u0083§´°\u008C\u008Dß½dnzWnBC_y\\%('(L$\u0015\u0004\räëöÎÈÜÃÓ", ""), 0, false),
-                        Localizer.Get(Unscramble("", "ìÌ*±¿\u0090Õ"), 0, false),
-                        new string[] { Localizer.Get(Unscramble("úÊ²¹»µÌ¦»", "\u0086G;¯µã\u000C[´Q/Ó<"), 0, false) });
+                        Localizer.GetText(Unscramble("\u0083§´°\u008C\u008Dß½dnzWnBC_y\\%('(L$\u0015\u0004\räëöÎÈÜÃÓ", ""), 0, false),
+                        Localizer.GetText(Unscramble("", "ìÌ*±¿\u0090Õ"), 0, false),
+                        new string[] { Localizer.GetText(Unscramble("úÊ²¹»µÌ¦»", "\u0086G;¯µã\u000C[´Q/Ó<"), 0, false) });
                     return;
                 }
             }
@@ -453,16 +453,16 @@ namespace WelreLio.Desktop
                 ConfirmDialog dialog = new ConfirmDialog();
                 if (self is null)
                 {
-                    dialog.Title = Localizer.Get(Unscramble("\u00151>\n\u0002\u0013UÇíùãÜ×ÍÚÔ\u0080«¬³®\u0097Å¿\u009Cr{nqxpBFU%", "»ÃÀ\u0011e"), 0, false);
-                    dialog.Content = new TextLabel(Localizer.Get(Unscramble("\u001D\t\u0006\u0002\u001A\u001B\u00ADÏõñëäßÕÒ¬\u0088³´»\u0096\u009FÝ\u00ADc{~~pB~VW.>&8:=\u0004\u0007\u000BÁäíðïÐ", "Ì:Ñ\u0080\u001Bm7E"), 0, false));
+                    dialog.Title = Localizer.GetText(Unscramble("\u00151>\n\u0002\u0013UÇíùãÜ×ÍÚÔ\u0080«¬³®\u0097Å¿\u009Cr{nqxpBFU%", "»ÃÀ\u0011e"), 0, false);
+                    dialog.Content = new TextLabel(Localizer.GetText(Unscramble("\u001D\t\u0006\u0002\u001A\u001B\u00ADÏõñëäßÕÒ¬\u0088³´»\u0096\u009FÝ\u00ADc{~~pB~VW.>&8:=\u0004\u0007\u000BÁäíðïÐ", "Ì:Ñ\u0080\u001Bm7E"), 0, false));
                 }
                 else
                 {
-                    dialog.Title = Localizer.Get(Unscramble("", "´\"cU<"), 0, false);
-                    dialog.Content = new TextLabel(Localizer.Get(Unscramble("nXYS)*z\u001E\u0006\0\u00045\u000CäåýÛÂËÊÅÎê\u009C³«\u008E\u008E\u0080\u0092®af}oIIIlS68\u0010<2\u000F\u00035\u0018áìãä", "ÐVË7?\u009B«ô"), 0, false));
+                    dialog.Title = Localizer.GetText(Unscramble("", "´\"cU<"), 0, false);
+                    dialog.Content = new TextLabel(Localizer.GetText(Unscramble("nXYS)*z\u001E\u0006\0\u00045\u000CäåýÛÂËÊÅÎê\u009C³«\u008E\u008E\u0080\u0092®af}oIIIlS68\u0010<2\u000F\u00035\u0018áìãä", "ÐVË7?\u009B«ô"), 0, false));
                 }
-                string confirm = Localizer.Get(Unscramble("ÆþæíÏÉ\u0080ìÙ°", "\u0007¾¨\u0016"), 0, false);
-                string cancel = Localizer.Get(Unscramble("@|dcqK\u0002}U", ""), 0, false);
+                string confirm = Localizer.GetText(Unscramble("ÆþæíÏÉ\u0080ìÙ°", "\u0007¾¨\u0016"), 0, false);
+                string cancel = Localizer.GetText(Unscramble("@|dcqK\u0002}U", ""), 0, false);
                 dialog.SetButtons(confirm, new string[] { cancel });
                 if (dialog.Run(this) == confirm)
                 {
@@ -508,9 +508,9 @@ namespace WelreLio.Desktop
                 if (_accessors.Count(x => x.AccessType == BrainAccessType.Owner) == 0)
                 {
                     DesktopApp.Dialogs.ShowMessage(
-                        Localizer.Get(Unscramble("\u0001%26\u000E\u000FA3\u0019íÿÐëÁÎÀôß\u00A0¯¢«ñ«\u0088\u0087\u0088bmtLvRAQ", ""), 0, false),
-                        Localizer.Get(Unscramble("Hz{MGH\u0018x \"&\u001B\u0012\u0006\u0007\u001B=àéôëì\u0088ãÛú¦¤¹¹\u00AD\u00A0\u0094\u009A\u0089v", ""), 0, false),
-                        new string[] { Localizer.Get(Unscramble("ÉçíÔÈÀ\u009Bó\u0088", "9\tè`\u0019ú2¢Uøz\u0096M"), 0, false) });
+                        Localizer.GetText(Unscramble("\u0001%26\u000E\u000FA3\u0019íÿÐëÁÎÀôß\u00A0¯¢«ñ«\u0088\u0087\u0088bmtLvRAQ", ""), 0, false),
+                        Localizer.GetText(Unscramble("Hz{MGH\u0018x \"&\u001B\u0012\u0006\u0007\u001B=àéôëì\u0088ãÛú¦¤¹¹\u00AD\u00A0\u0094\u009A\u0089v", ""), 0, false),
+                        new string[] { Localizer.GetText(Unscramble("ÉçíÔÈÀ\u009Bó\u0088", "9\tè`\u0019ú2¢Uøz\u0096M"), 0, false) });
                     return;
                 }
                 bool hasNewAccessors = HasNewAccessors();
@@ -518,10 +518,10 @@ namespace WelreLio.Desktop
                 if (hasNewAccessors)
                 {
                     ConfirmDialog dialog = new ConfirmDialog();
-                    dialog.Title = Localizer.Get(Unscramble("ÈúûÍÇÈ\u0098ø\u00A0¢¦\u009B\u0092\u0086\u0087\u009B½ghwjS\tmZR%##5\u000C\u000E\u000C\u0006\u0012ìîÀå÷ÓÍÇß", ""), 0, false);
-                    dialog.Content = new TextLabel(Localizer.Get(Unscramble("&\0\u0011\u001B\u0011â¢ÖþÈÜíÄÜ\u00AD¥\u0093º\u0083\u0082\u009D\u0086ÒGd|\u007FIUCfT\"88686\u001F\u001D\rãýõ", "\u0017;\u000B\u0005ëB4"), 1, false));
-                    string confirm = Localizer.Get(Unscramble("ñÏµ¼\u00A0¸ó«\u00A0", "(ùIHøY\r\u000B[Í$Â"), 0, false);
-                    string cancel = Localizer.Get(Unscramble("", "Ú\u0012|ì \u0080"), 0, false);
+                    dialog.Title = Localizer.GetText(Unscramble("ÈúûÍÇÈ\u0098ø\u00A0¢¦\u009B\u0092\u0086\u0087\u009B½ghwjS\tmZR%##5\u000C\u000E\u000C\u0006\u0012ìîÀå÷ÓÍÇß", ""), 0, false);
+                    dialog.Content = new TextLabel(Localizer.GetText(Unscramble("&\0\u0011\u001B\u0011â¢ÖþÈÜíÄÜ\u00AD¥\u0093º\u0083\u0082\u009D\u0086ÒGd|\u007FIUCfT\"88686\u001F\u001D\rãýõ", "\u0017;\u000B\u0005ëB4"), 1, false));
+                    string confirm = Localizer.GetText(Unscramble("ñÏµ¼\u00A0¸ó«\u00A0", "(ùIHøY\r\u000B[Í$Â"), 0, false);
+                    string cancel = Localizer.GetText(Unscramble("", "Ú\u0012|ì \u0080"), 0, false);
                     dialog.SetButtons(confirm, new string[] { cancel });
                     if (dialog.Run(this) == cancel)
                     {
@@ -546,9 +546,9 @@ namespace WelreLio.Desktop
                     if (hasNewAccessors)
                     {
                         DesktopApp.Dialogs.ShowMessage(
-                            Localizer.Get(Unscramble("", "Â9Ý´Æo\u008Ej\u0003éWf\u008F\u00AD"), 0, false),
-                            Localizer.Get(Unscramble("RtEG]^n\u0002*<(!\u0018\u0010\u0011\u0011Çî÷þÑÚ\u009EòÓ¤¥¿©\u00A0\u009A\u008A´\u0098lbtIDF[", "±\u0090Ùùk\u0097"), 0, false),
-                            new string[] { Localizer.Get(Unscramble("ÔèÐßÝ×î\u0088\u0085", ""), 0, false) });
+                            Localizer.GetText(Unscramble("", "Â9Ý´Æo\u008Ej\u0003éWf\u008F\u00AD"), 0, false),
+                            Localizer.GetText(Unscramble("RtEG]^n\u0002*<(!\u0018\u0010\u0011\u0011Çî÷þÑÚ\u009EòÓ¤¥¿©\u00A0\u009A\u008A´\u0098lbtIDF[", "±\u0090Ùùk\u0097"), 0, false),
+                            new string[] { Localizer.GetText(Unscramble("ÔèÐßÝ×î\u0088\u0085", ""), 0, false) });
                     }
                     Close();
                 }
@@ -556,9 +556,9 @@ namespace WelreLio.Desktop
                 {
                     HideBusy();
                     ConfirmDialog errorDialog = new ConfirmDialog();
-                    errorDialog.Title = Localizer.Get(Unscramble("", "äcHÛbO\u0002\u0089f'`T"), 0, false);
+                    errorDialog.Title = Localizer.GetText(Unscramble("", "äcHÛbO\u0002\u0089f'`T"), 0, false);
                     errorDialog.Content = new TextLabel(result.Errors.FirstOrDefault() ?? "");
-                    errorDialog.SetButtons(Localizer.Get(Unscramble("", ""), 0, false), Array.Empty<string>());
+                    errorDialog.SetButtons(Localizer.GetText(Unscramble("", ""), 0, false), Array.Empty<string>());
                     Application.Invoke(() => errorDialog.Run(AppWindows.Main), true);
                 }
             }
@@ -578,10 +578,10 @@ namespace WelreLio.Desktop
             if (HasChanges())
             {
                 ConfirmDialog dialog = new ConfirmDialog();
-                dialog.Title = Localizer.Get(Unscramble("ÎøùóÉÊ\u009Aþ¦\u00A0¤\u0095¬\u0084\u0085\u009D»ajudm\u000BaVI2)(3\t\r\u001F\u001E\u001C", "\u0083öÓ<äWIp"), 0, false);
-                dialog.Content = new TextLabel(Localizer.Get(Unscramble("\u0097³\u0080\u0084\u0080\u0091Ó@hzncZN_S\u0005(1<\u0013\u0014@ \u0012ðëçýûåÅÕÕ¥¬£", "Â¨\u0006br"), 0, false));
-                string discard = Localizer.Get(Unscramble("ÓíëÒÂÚ\u0095\u009B¬£", "PöðY_¼ì:Å7\u0093Ü"), 0, false);
-                string keep = Localizer.Get(Unscramble("", "{ÍÜ¦=\u001E("), 0, false);
+                dialog.Title = Localizer.GetText(Unscramble("ÎøùóÉÊ\u009Aþ¦\u00A0¤\u0095¬\u0084\u0085\u009D»ajudm\u000BaVI2)(3\t\r\u001F\u001E\u001C", "\u0083öÓ<äWIp"), 0, false);
+                dialog.Content = new TextLabel(Localizer.GetText(Unscramble("\u0097³\u0080\u0084\u0080\u0091Ó@hzncZN_S\u0005(1<\u0013\u0014@ \u0012ðëçýûåÅÕÕ¥¬£", "Â¨\u0006br"), 0, false));
+                string discard = Localizer.GetText(Unscramble("ÓíëÒÂÚ\u0095\u009B¬£", "PöðY_¼ì:Å7\u0093Ü"), 0, false);
+                string keep = Localizer.GetText(Unscramble("", "{ÍÜ¦=\u001E("), 0, false);
                 dialog.SetButtons(discard, new string[] { keep });
                 if (dialog.Run(this) == discard)
                 {
@@ -628,12 +628,12 @@ namespace WelreLio.Desktop
             _accessStore = new ListStore(_accessIdField, _accessNameField, _accessEmailField, _accessTypeField, _accessTypeTextField);
             _userStore = new ListStore(_userNameField, _userIdField, _userTypeField);
             _groupStore = new ListStore(_groupIdField, _groupNameField);
-            AddActionButton(Localizer.Get(UnscrambleLabel("", "³³ïùÊ©\nBé"), 0, false), OnOk);
+            AddActionButton(Localizer.GetText(UnscrambleLabel("", "³³ïùÊ©\nBé"), 0, false), OnOk);
             AddCancelButton();
             _mainBox = new VBox();
             _urlRow = new HBox();
-            _urlRow.PackStart(new TextLabel(Localizer.Get(UnscrambleLabel("", "Å'o\u0085"), 0, false)));
-            _copyButton = new StyledButton(Localizer.Get(UnscrambleLabel("øª«½·¸È¨\u0090\u0092wHcyvHlWX':#y\u001D\n\u001C\n", "#\u0012Ó³Å?1"), 0, false))
+            _urlRow.PackStart(new TextLabel(Localizer.GetText(UnscrambleLabel("", "Å'o\u0085"), 0, false)));
+            _copyButton = new StyledButton(Localizer.GetText(UnscrambleLabel("øª«½·¸È¨\u0090\u0092wHcyvHlWX':#y\u001D\n\u001C\n", "#\u0012Ó³Å?1"), 0, false))
             {
                 VerticalPlacement = WidgetPlacement.Center
             };
@@ -647,13 +647,13 @@ namespace WelreLio.Desktop
             _urlRow.PackStart(_copyButton);
             _mainBox.PackStart(_urlRow);
             _visibilityRow = new HBox();
-            _publicCheckBox = new StyledCheckBox(Localizer.Get(UnscrambleLabel("", "Ô\u008B\u0007~|ß"), 0, false))
+            _publicCheckBox = new StyledCheckBox(Localizer.GetText(UnscrambleLabel("", "Ô\u008B\u0007~|ß"), 0, false))
             {
                 Sensitive = false
             };
             _publicCheckBox.MarginLeft = PlatformInfo.IsMac ? 80 : 70;
             _visibilityRow.PackStart(_publicCheckBox);
-            _organizationCheckBox = new StyledCheckBox(Localizer.Get(UnscrambleLabel("ïÛØ¬¨©û\u0099\u0087\u0083\u0085ºrfg{]@ITKLh\u000C87\r\u001E \u0002\u001CéåðÛÂËÊÅÎ", ""), 0, false))
+            _organizationCheckBox = new StyledCheckBox(Localizer.GetText(UnscrambleLabel("ïÛØ¬¨©û\u0099\u0087\u0083\u0085ºrfg{]@ITKLh\u000C87\r\u001E \u0002\u001CéåðÛÂËÊÅÎ", ""), 0, false))
             {
                 Sensitive = false
             };
@@ -674,17 +674,17 @@ namespace WelreLio.Desktop
             _accessRow = new HBox();
             _accessLabelBox = new VBox();
             _accessLabelBox.WidthRequest = PlatformInfo.IsMac ? 64 : 44;
-            _accessLabelBox.PackStart(new TextLabel(Localizer.Get(UnscrambleLabel("GcptpA\u0003q_+=\u0012%?\u000C\u00022\u0019âíüå³ñØ×Ë\u0081¤\u00AD°¯\u0090", "ù\u00A0kü\u0098èpðÐ0cr"), 0, false)));
+            _accessLabelBox.PackStart(new TextLabel(Localizer.GetText(UnscrambleLabel("GcptpA\u0003q_+=\u0012%?\u000C\u00022\u0019âíüå³ñØ×Ë\u0081¤\u00AD°¯\u0090", "ù\u00A0kü\u0098èpðÐ0cr"), 0, false)));
             _accessRow.PackStart(_accessLabelBox, true);
             _accessBox = new VBox();
             _accessList = new ListView();
             _accessList.DataSource = _accessStore;
-            _accessList.Columns.Add(new ListViewColumn(Localizer.Get(UnscrambleLabel("F`q{qB\u0002v^(<\r$<\r\u00053\u001Aãâýæ²àÅÝÍÒ¨\u008C·¸\u0087\u009A\u0083»\u009Bphx", "@eÃ\u0098w9gåG"), 0, false), new TextCellView(_accessTypeTextField)));
-            _accessList.Columns.Add(new ListViewColumn(Localizer.Get(UnscrambleLabel("", "t@þÂ\u0085rú"), 0, false), new TextCellView(_accessNameField)));
+            _accessList.Columns.Add(new ListViewColumn(Localizer.GetText(UnscrambleLabel("F`q{qB\u0002v^(<\r$<\r\u00053\u001Aãâýæ²àÅÝÍÒ¨\u008C·¸\u0087\u009A\u0083»\u009Bphx", "@eÃ\u0098w9gåG"), 0, false), new TextCellView(_accessTypeTextField)));
+            _accessList.Columns.Add(new ListViewColumn(Localizer.GetText(UnscrambleLabel("", "t@þÂ\u0085rú"), 0, false), new TextCellView(_accessNameField)));
             _accessList.ButtonPressed += OnAccessListButton;
             _accessList.ButtonReleased += OnAccessListButton;
             _accessBox.PackStart(_accessList, true);
-            Label accessHint = new TextLabel(Localizer.Get(UnscrambleLabel("", "l\tEX]1"), 0, false))
+            Label accessHint = new TextLabel(Localizer.GetText(UnscrambleLabel("", "l\tEX]1"), 0, false))
             {
                 Wrap = WrapMode.Word,
                 MarginBottom = 5
@@ -711,7 +711,7 @@ namespace WelreLio.Desktop
             _groupCombo.SelectionChanged += OnGroupSelected;
             _accessBox.PackStart(_groupCombo);
             _inviteRow = new HBox();
-            _inviteButton = new StyledButton(Localizer.Get(UnscrambleLabel("\u0005!.:2\u0003E7\u001DéóÌçýÊÄðÛÜ£¾§õ«\u0087\u0086\u009E\u008Ac", "oÊ,ÚBî3óÆ\u0006ï\n"), 0, false))
+            _inviteButton = new StyledButton(Localizer.GetText(UnscrambleLabel("\u0005!.:2\u0003E7\u001DéóÌçýÊÄðÛÜ£¾§õ«\u0087\u0086\u009E\u008Ac", "oÊ,ÚBî3óÆ\u0006ï\n"), 0, false))
             {
                 VerticalPlacement = WidgetPlacement.Center,
                 Sensitive = false
@@ -719,7 +719,7 @@ namespace WelreLio.Desktop
             _inviteEntry = new StyledTextEntry
             {
                 VerticalPlacement = WidgetPlacement.Center,
-                PlaceholderText = Localizer.Get(UnscrambleLabel("", ""), 0, false)
+                PlaceholderText = Localizer.GetText(UnscrambleLabel("", ""), 0, false)
             };
             _inviteEntry.Changed += (sender, e) => _inviteButton.Sensitive = EmailValidator.IsValid(_inviteEntry.Text);
             _inviteEntry.MarginLeft = PlatformInfo.IsMac ? 2 : 0;
@@ -740,7 +740,7 @@ namespace WelreLio.Desktop
             Height = 460;
             Width = 460;
             Content = _canvas;
-            Title = Localizer.Get(UnscrambleLabel("«\u009F\u009Cict4dLFB\u007F6*;7!\u0004\r\u0010\u000Fð¤ÅñëÊÈ", "*\u0096\u008A¤:"), new string[] { brain.Name });
+            Title = Localizer.GetText(UnscrambleLabel("«\u009F\u009Cict4dLFB\u007F6*;7!\u0004\r\u0010\u000Fð¤ÅñëÊÈ", "*\u0096\u008A¤:"), new string[] { brain.Name });
             Shown += OnShown;
             Closed += (sender, e) => _closed = true;
             InitializeSharingControls();

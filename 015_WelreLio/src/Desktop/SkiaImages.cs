@@ -144,12 +144,12 @@ namespace WelreLio.Desktop
 			}
 			if (!wasLicensed && App.IsLicensed && App.CanRestart && showPrompt
 				&& App.Dialogs.Ask(
-					Localizer.Translate(Unscramble("ÕèÄÍêÒÔ°¢½·Î²\u009E\u0092\u008Eeow]ESKVH&.", "éb¶\u0090XÃ"), 0, false),
-					Localizer.Translate(Unscramble("`_Q^\u0007-9#7\n\u0002]/ñïý÷ùÁï×Í¥¤º°¸", "FhÈ®g¢\u0015rs"), 1, false),
+					Localizer.GetText(Unscramble("ÕèÄÍêÒÔ°¢½·Î²\u009E\u0092\u008Eeow]ESKVH&.", "éb¶\u0090XÃ"), 0, false),
+					Localizer.GetText(Unscramble("`_Q^\u0007-9#7\n\u0002]/ñïý÷ùÁï×Í¥¤º°¸", "FhÈ®g¢\u0015rs"), 1, false),
 					new string[] {
-						Localizer.Translate(Unscramble("", "¼È;\u00A0[\u0001t@"), 0, false),
-						Localizer.Translate(Unscramble("", ""), 0, false)
-					}) == Localizer.Translate(Unscramble("WiW^^V\u0011\t\u0006", ""), 0, false)) {
+						Localizer.GetText(Unscramble("", "¼È;\u00A0[\u0001t@"), 0, false),
+						Localizer.GetText(Unscramble("", ""), 0, false)
+					}) == Localizer.GetText(Unscramble("WiW^^V\u0011\t\u0006", ""), 0, false)) {
 				TaskHelper.EnableExceptionLogging(Task.Run(() => {
 					Thread.Sleep(1000);
 					App.Desktop.Restart(true);

@@ -66,7 +66,7 @@ namespace WelreLio.Desktop {
         (String)null
       ) {
         TooltipText =
-          Localizer.Get(tooltip, 0, false),
+          Localizer.GetText(tooltip, 0, false),
 
         WidthRequest = 24,
         HeightRequest = 24,
@@ -90,18 +90,18 @@ namespace WelreLio.Desktop {
 
       previewView.Navigating += OnPreviewNavigating;
 
-      Title = Localizer.Get(
+      Title = Localizer.GetText(
           DecodeString(
             "YMJ^V'i\0:(\u0006\u0019%\u0010\u001AëèºÏËÝÜÒ",
             "\u0012\\fHÓ§"
           ), 0, false);
 
-      SetHeaderText(Localizer.Get(
+      SetHeaderText(Localizer.GetText(
         DecodeString(
           "ÊúâéËÅ\u009Cø°·¢¬",
           "\u00A0Ý\u007F\u008A"
         ), 0, false), new String[] {
-        Localizer.Get(
+        Localizer.GetText(
           DecodeString(
             "",
             "»\u0007Ä'\u0084Îår-òüc{\u007F"
@@ -130,7 +130,7 @@ namespace WelreLio.Desktop {
 
       leftBox.PackStart(
         new UiLabel(
-          Localizer.Get(
+          Localizer.GetText(
             DecodeString(
               "",
               ""
@@ -140,7 +140,7 @@ namespace WelreLio.Desktop {
 
       var colorsHeading =
         new UiLabel(
-          Localizer.Get(
+          Localizer.GetText(
             DecodeString(
               "ßËÈÜØÙë\u0082¼®\u0084\u009B»\u009E\u0098hi=YND@DN",
               "û{ÌWßZ&®|Æ"
@@ -200,7 +200,7 @@ namespace WelreLio.Desktop {
 
       var zoomHeading =
         new UiLabel(
-          Localizer.Get(
+          Localizer.GetText(
             DecodeString(
               "]IFBZ[m\u0004>,:\u00159\u001C\u001Eïì¾ßûÄÈÚÔ¦\u009B¦¬¸\u0097",
               ""
@@ -226,7 +226,7 @@ namespace WelreLio.Desktop {
 
       zoomList.Items.Insert(0,
         NoteStyle.ZoomLevels[2],
-        Localizer.Get(
+        Localizer.GetText(
           DecodeString(
             "",
             ""
@@ -235,7 +235,7 @@ namespace WelreLio.Desktop {
       );
       zoomList.Items.Insert(0,
         NoteStyle.ZoomLevels[1],
-        Localizer.Get(
+        Localizer.GetText(
           DecodeString(
             "ÝÉÆÂÚÛí\u0084¾¬º\u0095¹\u009C\u009Eno?Kv\\Hy^& %:",
             ""
@@ -244,7 +244,7 @@ namespace WelreLio.Desktop {
       );
       zoomList.Items.Insert(0,
         NoteStyle.ZoomLevels[0],
-        Localizer.Get(
+        Localizer.GetText(
           DecodeString(
             "!\u0005\u0012\u0016îï¡ØòÐÎÁí¨¢£°ò°\u0083\u008B\u009DSjoyp",
             "*Bv\u0082²)\u008DR\u0087\nMh/M"
@@ -263,7 +263,7 @@ namespace WelreLio.Desktop {
 
       var presetHeading =
         new UiLabel(
-          Localizer.Get(
+          Localizer.GetText(
             DecodeString(
                 "{/,84\u0005G>\u0018\nàÿÇòÄÅÊ\u0098í¶®°¬\u0089\u008B\u009A¡\u0094afwj",
                 ""
@@ -429,7 +429,7 @@ namespace WelreLio.Desktop {
       switch (setting) {
         case ColorSetting.Background:
           labelText =
-            Localizer.Get(
+            Localizer.GetText(
                 DecodeString(
                   "o[X,(){\u0012\u000C\u001E\u0014\u000B+îèùþ\u008CùÑÐÛ",
                   "»Á\u000C¡"), 0, false);
@@ -437,7 +437,7 @@ namespace WelreLio.Desktop {
 
         case ColorSetting.Text:
           labelText =
-            Localizer.Get(
+            Localizer.GetText(
                 DecodeString(
                   "ÀâóõÏÀ\u0080ûÓ·¯¢\u008C·\u0083\u0080\u0091ÕWoil",
                   ""
@@ -446,7 +446,7 @@ namespace WelreLio.Desktop {
 
         case ColorSetting.Link:
           labelText =
-            Localizer.Get(
+            Localizer.GetText(
                 DecodeString(
                   "ôÞß©£´ô¯\u0087\u009B\u0093\u008EQdvwD\u0006c_S/",
                   "6\\Þ? °¡"), 0, false);
@@ -454,7 +454,7 @@ namespace WelreLio.Desktop {
 
         case ColorSetting.Highlight:
           labelText =
-            Localizer.Get(
+            Localizer.GetText(
                 DecodeString(
                   "i]Z.&7y\u0010\n\u0018\u0016\tÕàêûø\u008AèÇË³¨¼",
                   ""
@@ -463,7 +463,7 @@ namespace WelreLio.Desktop {
 
         case ColorSetting.Accent:
           labelText =
-            Localizer.Get(
+            Localizer.GetText(
                 DecodeString(
                   "¢\u0084\u0095\u0097lm?VpRHGo*,=2p!\t\0\u0011õçÿ",
                   ""
@@ -472,7 +472,7 @@ namespace WelreLio.Desktop {
 
         case ColorSetting.Border:
           labelText =
-            Localizer.Get(
+            Localizer.GetText(
                 DecodeString(
                   "",
                   "Eo¢y\u009Bvs"
@@ -718,7 +718,7 @@ namespace WelreLio.Desktop {
           }) {
 
         var categoryTitle =
-          Localizer.Get(
+          Localizer.GetText(
           DecodeString(
             "ÅáîúòÃ\u0085üÖ´¢½\u0081´\u0086\u0087\u0094ÖGua`l",
             "Wë\u0097¦Þµ÷"
@@ -758,7 +758,7 @@ namespace WelreLio.Desktop {
       if (isUnsaved) {
 
         Style.Name =
-          Localizer.Get(
+          Localizer.GetText(
           DecodeString(
             "SwD@\\]o\u0006 \"8\u0017?\u001A\u001Cíâ\u00A0ÖéÐÞÞÕ",
             "çùÒbÓ\u001C\u000E"
@@ -818,25 +818,25 @@ namespace WelreLio.Desktop {
 
       switch (kind) {
         case ParagraphKind.Body:
-          title = Localizer.Get(DecodeString("o[X,(){\u0012\u000C\u001E\u0014\u000B+îèùþ\u008CçßÅÓ¤\u00A0", "\u00ADï¹Ó\u000C¦©"), 0, false);
+          title = Localizer.GetText(DecodeString("o[X,(){\u0012\u000C\u001E\u0014\u000B+îèùþ\u008CçßÅÓ¤\u00A0", "\u00ADï¹Ó\u000C¦©"), 0, false);
           break;
         case ParagraphKind.Heading1:
-          title = Localizer.Get(DecodeString("", ""), 0, false);
+          title = Localizer.GetText(DecodeString("", ""), 0, false);
           break;
         case ParagraphKind.Heading2:
-          title = Localizer.Get(DecodeString("ÑõÂÆÞß\u0091\u0088¢\u00A0¾\u0091½\u0098\u0092\u0093c#Gn@]YCR ", ""), 0, false);
+          title = Localizer.GetText(DecodeString("ÑõÂÆÞß\u0091\u0088¢\u00A0¾\u0091½\u0098\u0092\u0093c#Gn@]YCR ", ""), 0, false);
           break;
         case ParagraphKind.Heading3:
-          title = Localizer.Get(DecodeString("¬\u0086\u0097\u0091jk=TN\\JEi,.?<N/\u000B\u0014\u0018êäö©", ""), 0, false);
+          title = Localizer.GetText(DecodeString("¬\u0086\u0097\u0091jk=TN\\JEi,.?<N/\u000B\u0014\u0018êäö©", ""), 0, false);
           break;
         case ParagraphKind.Heading4:
-          title = Localizer.Get(DecodeString("!\u0005\u0012\u0016îï¡ØòÐÎÁí¨¢£°ò«\u008F\u0090\u009Ciii'", ""), 0, false);
+          title = Localizer.GetText(DecodeString("!\u0005\u0012\u0016îï¡ØòÐÎÁí¨¢£°ò«\u008F\u0090\u009Ciii'", ""), 0, false);
           break;
         case ParagraphKind.Heading5:
-          title = Localizer.Get(DecodeString("LfwqKL\u001Cw/3+&\u0008\u000B\u000F\u001C\u001DQÎèõÿËÇ×\u0084", ""), 0, false);
+          title = Localizer.GetText(DecodeString("LfwqKL\u001Cw/3+&\u0008\u000B\u000F\u001C\u001DQÎèõÿËÇ×\u0084", ""), 0, false);
           break;
         case ParagraphKind.Heading6:
-          title = Localizer.Get(DecodeString("", "¿\u001C8q!«e\u0096\"²â2b"), 0, false);
+          title = Localizer.GetText(DecodeString("", "¿\u001C8q!«e\u0096\"²â2b"), 0, false);
           break;
       }
 
@@ -848,7 +848,7 @@ namespace WelreLio.Desktop {
       //// Font ////
 
       item = new MenuItem(String.Concat(
-        Localizer.Get(DecodeString("\u008D¹¶²\u008A\u008BÝ´m}udJMI^_o\u000E 8)", "×\u0086º°Õ¤\u0080"), 0, false),
+        Localizer.GetText(DecodeString("\u008D¹¶²\u008A\u008BÝ´m}udJMI^_o\u000E 8)", "×\u0086º°Õ¤\u0080"), 0, false),
         DecodeString("[H", ""),
         Style.GetFontFamily(kind)));
       item.Clicked += (itemSender, itemArgs) => {
@@ -867,7 +867,7 @@ namespace WelreLio.Desktop {
 
       //// Weight ////
 
-      item = new MenuItem(Localizer.Get(DecodeString("\u008E¸¹³\u0089\u008AÚµl~tkKNHY^l\u001E5>9\r\u0018", "OCRå\u0083<Û\u008D\u008DE7¢!G¸"), 0, false));
+      item = new MenuItem(Localizer.GetText(DecodeString("\u008E¸¹³\u0089\u008AÚµl~tkKNHY^l\u001E5>9\r\u0018", "OCRå\u0083<Û\u008D\u008DE7¢!G¸"), 0, false));
       item.SubMenu = new StyledMenu();
       menu.Items.Add(item);
       var weightItems = item.SubMenu.Items;
@@ -887,12 +887,12 @@ namespace WelreLio.Desktop {
 
         //// Color ////
 
-        item = new MenuItem(Localizer.Get(DecodeString("gCPTP!c\u001A4\u0016\u000C\u0003#\u0016àáö´âÇÃÙÏ", ""), 0, false));
+        item = new MenuItem(Localizer.GetText(DecodeString("gCPTP!c\u001A4\u0016\u000C\u0003#\u0016àáö´âÇÃÙÏ", ""), 0, false));
         item.SubMenu = new StyledMenu();
         menu.Items.Add(item);
         var colorItems = item.SubMenu.Items;
 
-        var defaultColorItem = StyledCheckMenuItem.Create(Localizer.Get(DecodeString("", "3¶\u008ELÚ"), 0, false), false);
+        var defaultColorItem = StyledCheckMenuItem.Create(Localizer.GetText(DecodeString("", "3¶\u008ELÚ"), 0, false), false);
         defaultColorItem.Clicked += (itemSender, itemArgs) => {
           Style.SetColor(kind, default(SKColor?));
           RefreshPreview();
@@ -901,7 +901,7 @@ namespace WelreLio.Desktop {
         defaultColorItem.Checked = usesDefaultColor;
         colorItems.Add(defaultColorItem);
 
-        var customColorItem = StyledCheckMenuItem.Create(Localizer.Get(DecodeString("ÔþÿÉÃÔ\u0094\u008F§»³®°\u0083\u0097\u0094d&LcnPD_z/+!'", "ºa\u008Dæ5sÕù6"), 0, false), false);
+        var customColorItem = StyledCheckMenuItem.Create(Localizer.GetText(DecodeString("ÔþÿÉÃÔ\u0094\u008F§»³®°\u0083\u0097\u0094d&LcnPD_z/+!'", "ºa\u008Dæ5sÕù6"), 0, false), false);
         customColorItem.Clicked += (itemSender, itemArgs) => {
           ShowParagraphColorPicker(kind);
         };
@@ -911,8 +911,8 @@ namespace WelreLio.Desktop {
 
         //// Spacing ////
 
-        item = new MenuItem(Localizer.Get(DecodeString("F`q{qB\u0002}U5-<\u00025\u0001\u0006\u0017WÌâúáùÑùÁÙÜ¯£³", ""), 0, false));
-        var defaultText = Localizer.Get(DecodeString("÷Ó\u00A0¤\u00A0±óª\u0084\u0086\u009Cr\\gspA\u0005v\\&&;9(", "á[\"Tò^û^\u0098|l5"), 0, false);
+        item = new MenuItem(Localizer.GetText(DecodeString("F`q{qB\u0002}U5-<\u00025\u0001\u0006\u0017WÌâúáùÑùÁÙÜ¯£³", ""), 0, false));
+        var defaultText = Localizer.GetText(DecodeString("÷Ó\u00A0¤\u00A0±óª\u0084\u0086\u009Cr\\gspA\u0005v\\&&;9(", "á[\"Tò^û^\u0098|l5"), 0, false);
         item.SubMenu = new StyledMenu();
         menu.Items.Add(item);
         var spacingItems = item.SubMenu.Items;
@@ -931,7 +931,7 @@ namespace WelreLio.Desktop {
         }
         UiHelper.ApplyMenuStyle(item.SubMenu);
 
-        var italicItem = StyledCheckMenuItem.Create(Localizer.Get(DecodeString("\u008E¸¹³\u0089\u008AÚµl~tkKNHY^l\0$62\u000C\u000F", "CV7ùLî\u000Eök¦.£"), 0, false), false);
+        var italicItem = StyledCheckMenuItem.Create(Localizer.GetText(DecodeString("\u008E¸¹³\u0089\u008AÚµl~tkKNHY^l\0$62\u000C\u000F", "CV7ùLî\u000Eök¦.£"), 0, false), false);
         italicItem.Checked = Style.IsItalic(kind);
         italicItem.Clicked += (itemSender, itemArgs) => {
           Style.SetItalic(kind, !Style.IsItalic(kind));
@@ -939,7 +939,7 @@ namespace WelreLio.Desktop {
         };
         menu.Items.Add(italicItem);
 
-        var underlineItem = StyledCheckMenuItem.Create(Localizer.Get(DecodeString("ÞÈÉÃÙÚê\u0085½\u00AD\u0085\u0094º\u009D\u0099in<XLKmTL0", "9]\u0085~E=9&\u001B©\u0096o#$ÜQÅ"), 0, false), false);
+        var underlineItem = StyledCheckMenuItem.Create(Localizer.GetText(DecodeString("ÞÈÉÃÙÚê\u0085½\u00AD\u0085\u0094º\u009D\u0099in<XLKmTL0", "9]\u0085~E=9&\u001B©\u0096o#$ÜQÅ"), 0, false), false);
         underlineItem.Checked = Style.IsUnderlined(kind);
         underlineItem.Clicked += (itemSender, itemArgs) => {
           Style.SetUnderlined(kind, !Style.IsUnderlined(kind));
@@ -953,7 +953,7 @@ namespace WelreLio.Desktop {
 
         //// Alignment ////
 
-        var checkItem = StyledCheckMenuItem.Create(Localizer.Get(DecodeString("gCPTP!c\u001A4\u0016\u000C\u0003#\u0016àáö´íÍÉÂ÷±¸¦°\u0086\u009E", "\u0083Piå]6\u009C|*÷l"), 0, false), false);
+        var checkItem = StyledCheckMenuItem.Create(Localizer.GetText(DecodeString("gCPTP!c\u001A4\u0016\u000C\u0003#\u0016àáö´íÍÉÂ÷±¸¦°\u0086\u009E", "\u0083Piå]6\u009C|*÷l"), 0, false), false);
         checkItem.Clicked += (itemSender, itemArgs) => {
           Style.SetAlignment(kind, ParagraphAlignment.Left);
           RefreshPreview();
@@ -961,7 +961,7 @@ namespace WelreLio.Desktop {
         checkItem.Checked = Style.GetAlignment(kind) == ParagraphAlignment.Left;
         menu.Items.Add(checkItem);
 
-        checkItem = StyledCheckMenuItem.Create(Localizer.Get(DecodeString("(\u001A\u001Bíçè¸ÓËß×Ê\u0094¯«¸¹Í©\u0094\u0096tb|_iP^X^F", ""), 0, false), false);
+        checkItem = StyledCheckMenuItem.Create(Localizer.GetText(DecodeString("(\u001A\u001Bíçè¸ÓËß×Ê\u0094¯«¸¹Í©\u0094\u0096tb|_iP^X^F", ""), 0, false), false);
         checkItem.Clicked += (itemSender, itemArgs) => {
           Style.SetAlignment(kind, ParagraphAlignment.Center);
           RefreshPreview();
@@ -969,7 +969,7 @@ namespace WelreLio.Desktop {
         checkItem.Checked = Style.GetAlignment(kind) == ParagraphAlignment.Center;
         menu.Items.Add(checkItem);
 
-        checkItem = StyledCheckMenuItem.Create(Localizer.Get(DecodeString("", "\\F¢\u00971\u001B\u001B8ö5ÚÒTöäîlú"), 0, false), false);
+        checkItem = StyledCheckMenuItem.Create(Localizer.GetText(DecodeString("", "\\F¢\u00971\u001B\u001B8ö5ÚÒTöäîlú"), 0, false), false);
         checkItem.Clicked += (itemSender, itemArgs) => {
           Style.SetAlignment(kind, ParagraphAlignment.Right);
           RefreshPreview();
@@ -981,7 +981,7 @@ namespace WelreLio.Desktop {
 
         //// Rule lines ////
 
-        checkItem = StyledCheckMenuItem.Create(Localizer.Get(DecodeString("ÚÌÍßÕ¦æ\u0081¹©\u0081\u0098¦\u0091dej8QMEWx\"(80", "ê\u0015ç¶oÐ"), 0, false), false);
+        checkItem = StyledCheckMenuItem.Create(Localizer.GetText(DecodeString("ÚÌÍßÕ¦æ\u0081¹©\u0081\u0098¦\u0091dej8QMEWx\"(80", "ê\u0015ç¶oÐ"), 0, false), false);
         checkItem.Clicked += (itemSender, itemArgs) => {
           var rules = Style.GetRules(kind);
           if (rules == ParagraphRules.Both) {
@@ -1001,7 +1001,7 @@ namespace WelreLio.Desktop {
           Style.GetRules(kind) == ParagraphRules.Both;
         menu.Items.Add(checkItem);
 
-        checkItem = StyledCheckMenuItem.Create(Localizer.Get(DecodeString("Hz{MGH\u0018s+?7*4\u000F\u000B\u0018\u0019\u00ADÆøöúäÈØÔµ", "]P·¦"), 0, false), false);
+        checkItem = StyledCheckMenuItem.Create(Localizer.GetText(DecodeString("Hz{MGH\u0018s+?7*4\u000F\u000B\u0018\u0019\u00ADÆøöúäÈØÔµ", "]P·¦"), 0, false), false);
         checkItem.Clicked += (itemSender, itemArgs) => {
           var rules = Style.GetRules(kind);
           if (rules == ParagraphRules.Both) {
@@ -1173,8 +1173,8 @@ namespace WelreLio.Desktop {
               json);
       } catch (Exception ex) {
         messageDialogs.ShowError(
-            Localizer.Get(DecodeString("", ".={ñ³\u0088."), 0, false),
-            Localizer.Get(
+            Localizer.GetText(DecodeString("", ".={ñ³\u0088."), 0, false),
+            Localizer.GetText(
               DecodeString(
                 "¶\u0090`d`q3jDF\\3\u0013&01\u0006D8\u0015\u000FéÿàËÃÛÃÒî·£±¶\u0084\u0085",
                 "sÆKm\u008AE\u0097M"), 1, false)

@@ -10,10 +10,10 @@ namespace WelreLio.Desktop {
 			public TimeRangePopup(Xwt.Widget parent, Xwt.Button button, DateTime fromDate, DateTime toDate, TimelineSettings.TimeRange range) : base(parent, false) {
 				_x_xxxxx__x_xx_xx_x_x = button;
 
-				var allHistoryButton = new StyledRadioButton(Localizer.GetString(DecodeText("öÎÂÖ²³à\u0094°\u008F", "\u008Aks;\u009AsEL"), 0, false));
-				var customButton = new StyledRadioButton(Localizer.GetString(DecodeText("", ""), 0, false));
-				var lastDayButton = new StyledRadioButton(Localizer.GetString(DecodeText("", "ß]·OýÕ4¢$Ó"), 0, false));
-				var lastYearButton = new StyledRadioButton(Localizer.GetString(DecodeText("¥\u009Bvbfo\u000ClFRP1", ""), 0, false));
+				var allHistoryButton = new StyledRadioButton(Localizer.GetText(DecodeText("öÎÂÖ²³à\u0094°\u008F", "\u008Aks;\u009AsEL"), 0, false));
+				var customButton = new StyledRadioButton(Localizer.GetText(DecodeText("", ""), 0, false));
+				var lastDayButton = new StyledRadioButton(Localizer.GetText(DecodeText("", "ß]·OýÕ4¢$Ó"), 0, false));
+				var lastYearButton = new StyledRadioButton(Localizer.GetText(DecodeText("¥\u009Bvbfo\u000ClFRP1", ""), 0, false));
 				customButton.Group = lastDayButton.Group = lastYearButton.Group = allHistoryButton.Group;
 				ContentBox.PackStart(allHistoryButton);
 				var menuButton = new ToolbarButton(DecodeText("", ""), null);
@@ -29,7 +29,7 @@ namespace WelreLio.Desktop {
 				_xxx________________x_x_.Date = today.AddMonths(-1);
 				var dateBox = new Xwt.HBox() { MarginLeft = 20, MarginRight = 5, MarginBottom = 5 };
 				dateBox.PackStart(_xxx________________x_x_);
-				dateBox.PackStart(new TextLabel(Localizer.GetString(DecodeText("", "6íÒdNìiÕ"), 0, false)));
+				dateBox.PackStart(new TextLabel(Localizer.GetText(DecodeText("", "6íÒdNìiÕ"), 0, false)));
 				__xx__x_xxx_x__x____xx = new DatePicker() { WidthRequest = 75 };
 				__xx__x_xxx_x__x____xx.Date = today + TimeSpan.FromDays(1);
 				dateBox.PackStart(__xx__x_xxx_x__x____xx);

@@ -55,10 +55,10 @@ namespace WelreLio.Desktop
 
         private ThoughtKind kind = ThoughtKind.Normal;
 
-        private string typeButtonText = Localizer.Translate(
+        private string typeButtonText = Localizer.GetText(
             Decode("]IFBZ[m\u001E97*\u0001\u0005\0+ðæàòìÑÅÖÉï\u009C¶¦¸", ")´û?0/\u00AD"), 0, false);
 
-        private string tagsButtonText = Localizer.Translate(
+        private string tagsButtonText = Localizer.GetText(
             Decode("öÐ¡«¡²ò·\u0082\u009E\u008DgozEnLZTJK/('u6\u0008\u0017\u0004", "qäDýáªåù"), 0, false);
 
         private int popupTopOffset = OS.IsMac ? 6 : 0;
@@ -248,7 +248,7 @@ namespace WelreLio.Desktop
 
             typePicker = new TypePickerPopup(Content, bounds, typeButton.ParentWindow, Controller, selectedTypeId,
                 true, true,
-                Localizer.Translate(Decode("\u007F+(<89K8\u001B\u0015ôïçâÍÖÄÂÜ²³§°¯Í«\u0082\u008Bi``AeSO", "·Ò×8àß²i|"), 0, false));
+                Localizer.GetText(Decode("\u007F+(<89K8\u001B\u0015ôïçâÍÖÄÂÜ²³§°¯Í«\u0082\u008Bi``AeSO", "·Ò×8àß²i|"), 0, false));
             typePicker.Picked += (sender, e) =>
             {
                 if (e.Count > 0)
@@ -294,7 +294,7 @@ namespace WelreLio.Desktop
                 if (picker.SearchText.Trim().Length == 0)
                 {
                     close = false;
-                    picker.ShowError(Localizer.Translate(Decode(",\r\u001C\u0005\u001Cãî¼ÜÎÓËÇý\u008D«¼½", "ÑJ\u0080Ä"), 0, false), true);
+                    picker.ShowError(Localizer.GetText(Decode(",\r\u001C\u0005\u001Cãî¼ÜÎÓËÇý\u008D«¼½", "ÑJ\u0080Ä"), 0, false), true);
                 }
                 else
                 {
@@ -377,7 +377,7 @@ namespace WelreLio.Desktop
             bounds.Top += popupTopOffset;
 
             tagPicker = new TagPickerPopup(Content, bounds, tagsButton.ParentWindow, Controller, GetTagIds(),
-                true, true, Localizer.Translate("", 0, false));
+                true, true, Localizer.GetText("", 0, false));
             tagPicker.Picked += (sender, e) =>
             {
                 if (e.Count > 0)
@@ -443,7 +443,7 @@ namespace WelreLio.Desktop
             {
                 if (picker.SearchText.Trim().Length == 0)
                 {
-                    picker.ShowError(Localizer.Translate(Decode("", "Þê]gSôÉ\u001D\u0080Pá"), 0, false), true);
+                    picker.ShowError(Localizer.GetText(Decode("", "Þê]gSôÉ\u001D\u0080Pá"), 0, false), true);
                     return;
                 }
 
@@ -732,12 +732,12 @@ namespace WelreLio.Desktop
             {
                 if (kind == ThoughtKind.Type)
                 {
-                    Entry.PlaceholderText = Localizer.Translate(
+                    Entry.PlaceholderText = Localizer.GetText(
                         DecodeUi("ÒôÅÇÝÞî\u0084¼°½\u0097\u008F¥\u0090ori}h\r~YWJ!% \u000F\u001B\u0019\u00159\u001Fèé", "×Ðòǯ¯º¾ùÙÁǂ¤"), 0, false);
                 }
                 else if (kind == ThoughtKind.Tag)
                 {
-                    Entry.PlaceholderText = Localizer.Translate(
+                    Entry.PlaceholderText = Localizer.GetText(
                         DecodeUi("\u00AD\u0099\u0096\u0092ij:XPLQC[\u0011$</\u0006\0\u001BX)ìäçþÈÓúÔÛ\u008D«¼½", "ú\"Ñú,QkE\u0086~"), 0, false);
                 }
 
@@ -783,7 +783,7 @@ namespace WelreLio.Desktop
                 tagsButton.Visible = false;
                 typeButton.Visible = false;
 
-                optionsBox.PackStart(new WrappedLabel(Localizer.Translate(
+                optionsBox.PackStart(new WrappedLabel(Localizer.GetText(
                     DecodeUi("D{ur[AEGS.&a\u0002$\u0014\u000E\u00018îãÚôûÐãßèÍ©", "'\u0094\u0008>iÊ"), 0, false))
                 { MarginBottom = 2, MarginLeft = 5 });
                 var upgradeLink = new TextLinkButton(App.Markup.ToLink(
@@ -866,11 +866,11 @@ namespace WelreLio.Desktop
             switch (kind)
             {
                 case ThoughtKind.Tag:
-                    placeholderText = Localizer.Translate(
+                    placeholderText = Localizer.GetText(
                         DecodeUi("õÑÞª¢³õ¡\u009B\u0095\u0096\u008AcY|tWNXC\u0010\u0011$</\u0006\0\u001B\"\u001CãÅóôÅ", "\\ÐÇ¼¦\u000CuÞÝì"), 0, false);
                     break;
                 case ThoughtKind.Type:
-                    placeholderText = Localizer.Translate(
+                    placeholderText = Localizer.GetText(
                         DecodeUi("\0\"35\u000F\0@6\u000EæëåýËÎÂÁÜª½þ\u0083¶\u008A\u0099\u0094\u0092v]ig{kM^_", "Hþ\u0016æp\u0087"), 0, false);
                     break;
                 case ThoughtKind.Normal:
@@ -883,7 +883,7 @@ namespace WelreLio.Desktop
             {
                 placeholderText = placeholderText +
                     DecodeUi("&q4", " ¨Äx\u0099{\u009Cíå²ÑÛ") +
-                    Localizer.Translate(
+                    Localizer.GetText(
                         DecodeUi("²\u0094d`|}\u000Fk]S\\0.\u00061\u000F\u0012\t\u001D\u0008\u00ADÏéìíÇåÝÕ¶º", "ô\u008C\u0098Ü9¿Ê"), 0, false);
             }
 

@@ -73,8 +73,8 @@ namespace WelreLio.DesktopCommon
                     searcher.Configure(searchConfiguration);
                     if (await searcher.NeedsRecoveryAsync())
                     {
-                        var restoreButton = Localizer.Get(Decrypt("ÎæîÕÇÁ\u0098ï¡¨½¯\u0085\u0095", ""), 0, false);
-                        if (dialogService.AskQuestion(Localizer.Get(Decrypt("", "ÏSÂÅn\u0007³'à\u0011)"), 0, false), Localizer.Get(Decrypt("tJM)?z\u0018\r\u001B\u0002\u0002\u000EñÅýþÄÐ", "{r¦\u009CA/ÝJ\u0004\u0083ÓfO"), 1, false), new[] { restoreButton, Localizer.Get(Decrypt("", "\u008A¡ô´¬'MúH:ø\u001D"), 0, false) }) == restoreButton)
+                        var restoreButton = Localizer.GetText(Decrypt("ÎæîÕÇÁ\u0098ï¡¨½¯\u0085\u0095", ""), 0, false);
+                        if (dialogService.AskQuestion(Localizer.GetText(Decrypt("", "ÏSÂÅn\u0007³'à\u0011)"), 0, false), Localizer.GetText(Decrypt("tJM)?z\u0018\r\u001B\u0002\u0002\u000EñÅýþÄÐ", "{r¦\u009CA/ÝJ\u0004\u0083ÓfO"), 1, false), new[] { restoreButton, Localizer.GetText(Decrypt("", "\u008A¡ô´¬'MúH:ø\u001D"), 0, false) }) == restoreButton)
                         {
                             var backupPaths = await searcher.GetBackupPathsAsync(true);
                             var restoredBackup = "";
@@ -90,12 +90,12 @@ namespace WelreLio.DesktopCommon
                             if (!string.IsNullOrEmpty(restoredBackup))
                             {
                                 var backupDate = DateTime.ParseExact(Path.GetFileName(restoredBackup), Decrypt("", " 2f*¢ÇCìGá\u001DÄÊ\u008B"), CultureInfo.InvariantCulture);
-                                dialogService.ShowMessage(Localizer.Get(Decrypt("KhghCNU\u0019w+(6\"3\r\u000C\u0019\u000Báù÷ý", "'\u0095Øp¦&L[Õ"), 0, false), string.Format(Localizer.Get(Decrypt("\n+&/\u0002\r\u0014V6èéñãðÌÓØÈ\u00A0¾¶¾", "ûõ!4»:¢\u0016l"), 1, false), backupDate));
+                                dialogService.ShowMessage(Localizer.GetText(Decrypt("KhghCNU\u0019w+(6\"3\r\u000C\u0019\u000Báù÷ý", "'\u0095Øp¦&L[Õ"), 0, false), string.Format(Localizer.GetText(Decrypt("\n+&/\u0002\r\u0014V6èéñãðÌÓØÈ\u00A0¾¶¾", "ûõ!4»:¢\u0016l"), 1, false), backupDate));
                             }
                             else
                             {
-                                var deleteButton = Localizer.Get(Decrypt("", "\u0097< ¦ùC\u0003\tÞ¶"), 0, false);
-                                if (dialogService.AskQuestion(Localizer.Get(Decrypt("¥\u0095\u009C\u009A\u008E*B|}E_|P_,<4*& \u000C\u001D\u0017çí", "G=xãÄñ\u0083"), 0, false), Localizer.Get(Decrypt("Û×ÞÜÈï\u0081¡²¸\u009C¹\u0097\u009An~jddbJ[U%#", ""), 1, false), new[] { deleteButton, Localizer.Get(Decrypt("", "6\u0091 skÔ"), 0, false) }) == deleteButton)
+                                var deleteButton = Localizer.GetText(Decrypt("", "\u0097< ¦ùC\u0003\tÞ¶"), 0, false);
+                                if (dialogService.AskQuestion(Localizer.GetText(Decrypt("¥\u0095\u009C\u009A\u008E*B|}E_|P_,<4*& \u000C\u001D\u0017çí", "G=xãÄñ\u0083"), 0, false), Localizer.GetText(Decrypt("Û×ÞÜÈï\u0081¡²¸\u009C¹\u0097\u009An~jddbJ[U%#", ""), 1, false), new[] { deleteButton, Localizer.GetText(Decrypt("", "6\u0091 skÔ"), 0, false) }) == deleteButton)
                                 {
                                     var indexDirectory = await searcher.GetIndexDirectoryAsync();
                                     if (Directory.Exists(indexDirectory))
@@ -112,7 +112,7 @@ namespace WelreLio.DesktopCommon
                 catch (Exception ex)
                 {
                     AppLog.Error(StringFormatter.Format(string.Concat(Decrypt("vVW))7z\u0015\u0007O\u001F\u0013íÿûøÌÎÔÐ\u009C°¯°ª¼\u008EÃÔ¾{ithkOBZ\u0001b", "Dü`\u008E2ãmâ\u0098ú+û"), $"{ex}"), Array.Empty<object>()), 708);
-                    dialogService.ShowMessage(Localizer.Get(Decrypt("ª\u0084\u008Fj~=\\@ACSY\u0010$\u001B7\t\u0013\u0007\u0014\u0010êðôÑñÂÈÌÞ°", "Ðpõ¸|\rÇÕÂäÕ\u0099õP\n¾I"), 0, false), Localizer.Get(Decrypt("", ""), 1, false));
+                    dialogService.ShowMessage(Localizer.GetText(Decrypt("ª\u0084\u008Fj~=\\@ACSY\u0010$\u001B7\t\u0013\u0007\u0014\u0010êðôÑñÂÈÌÞ°", "Ðpõ¸|\rÇÕÂäÕ\u0099õP\n¾I"), 0, false), Localizer.GetText(Decrypt("", ""), 1, false));
                     ExitApp(false, true, false, false, false);
                     return;
                 }
@@ -122,7 +122,7 @@ namespace WelreLio.DesktopCommon
                 if (lastRunVersion != null && lastRunVersion > currentVersion)
                 {
                     AppLog.Error(StringFormatter.Format(string.Concat(Decrypt("F~epJIPLV)#t2\u0011I\u001E\u0018\n¥ÿçûÓÜÆØÚêë\u009F°\u008EÇ\u0098\u0090\u008Ewb}w\0A\\ZQc'4,>F\t\u0015\u000Fãëñäû\u009F\u008C", "Q@Þ\u0096(Võ\u0085i1¿zv\u009A"), $"{lastRunVersion}", Decrypt("¬©ÆòìÖÅÜÔá", "ÑùãÒÁ\u009A\u0002"), $"{currentVersion}"), Array.Empty<object>()), 717);
-                    dialogService.AskQuestion(Localizer.Get(Decrypt("", ""), new[] { lastRunVersion.ToString() }), Localizer.Get(Decrypt("´\u008Arh|;QJDXUJ+\u001B1)\u0011\0\u001F\u0019,àýæóÓÍË", "\u0004×½X¾´^\nF\u0015@\u0082\u0094ÒÁÈæ="), 1, new[] { currentVersion.ToString(), lastRunVersion.ToString() }), new[] { Localizer.Get(Decrypt("åÛÁÈ¬¤ÿ\u0097\u0094", ""), 0, false) });
+                    dialogService.AskQuestion(Localizer.GetText(Decrypt("", ""), new[] { lastRunVersion.ToString() }), Localizer.GetText(Decrypt("´\u008Arh|;QJDXUJ+\u001B1)\u0011\0\u001F\u0019,àýæóÓÍË", "\u0004×½X¾´^\nF\u0015@\u0082\u0094ÒÁÈæ="), 1, new[] { currentVersion.ToString(), lastRunVersion.ToString() }), new[] { Localizer.GetText(Decrypt("åÛÁÈ¬¤ÿ\u0097\u0094", ""), 0, false) });
                     ExitApp(false, true, false, false, false);
                     return;
                 }
@@ -133,8 +133,8 @@ namespace WelreLio.DesktopCommon
                 if (pendingUpdateVersion != null && pendingUpdateVersion != currentVersion)
                 {
                     AppLog.Error(StringFormatter.Format(string.Concat(Decrypt("cY@[W&-'3\u000E\u0006O\u0001\u001C÷«øìÓÓ\u008EÀÌ§«¥½»Æ\u008F\u0081\u008F#nx~yC_QU6i&2,\u0016\u0005\u001C\u0014¡ìêâøÇß×Ýà²¾º²Ã\u0098\u0094\u008Btf|a2\u0003fPKKf;1)\u0011\0\u001F\u0019^ðü÷ûÕÍË\u0096É«ñò", "R0¨öì\u0019û$\u0006kHE\u0019ü"), $"{pendingUpdateVersion}", Decrypt("qF.\u0001\tðìþã¾ÓÉÁÉ¨§¡ìý", "\u008C§/û\u009D"), $"{currentVersion}"), Array.Empty<object>()), 728);
-                    var downloadButton = Localizer.Get(Decrypt("\u0095¥¬\u008A\u009EÝ¹mgd~pPI", "£\u0002\u00AD}µ/"), 0, false);
-                    if (dialogService.AskQuestion(Localizer.Get(Decrypt("®\u0080\u008Bnz!P|MGW]\u0014(\u001B%8\u0002\u001E\u0014,\u0010ÈèãÍÇÛÃÞÑ«", "\u0006ÛFÃ5\u009B:"), 0, false), Localizer.Get(Decrypt("ÀþáõÓ\u0086é×Ô¨®¶\u008D\u008F²\u009E\u0091\u009DpnFvnBYcY19871", "SA\u0099W"), 1, false), new[] { downloadButton, Localizer.Get(Decrypt("", "\u001C}ý/õß"), 0, false) }) == downloadButton)
+                    var downloadButton = Localizer.GetText(Decrypt("\u0095¥¬\u008A\u009EÝ¹mgd~pPI", "£\u0002\u00AD}µ/"), 0, false);
+                    if (dialogService.AskQuestion(Localizer.GetText(Decrypt("®\u0080\u008Bnz!P|MGW]\u0014(\u001B%8\u0002\u001E\u0014,\u0010ÈèãÍÇÛÃÞÑ«", "\u0006ÛFÃ5\u009B:"), 0, false), Localizer.GetText(Decrypt("ÀþáõÓ\u0086é×Ô¨®¶\u008D\u008F²\u009E\u0091\u009DpnFvnBYcY19871", "SA\u0099W"), 1, false), new[] { downloadButton, Localizer.GetText(Decrypt("", "\u001C}ý/õß"), 0, false) }) == downloadButton)
                     {
                         Xwt.Application.ExecuteOnApplicationThread(() =>
                         {
@@ -165,7 +165,7 @@ namespace WelreLio.DesktopCommon
                 AppLog.Info(StringFormatter.Format(string.Concat(Decrypt("", "Ûè|)®"), $"{settings.DeveloperMode}"), Array.Empty<object>()), 753);
                 if (platformInfo.HasCompatibilityWarning)
                 {
-                    dialogService.ShowMessage(Localizer.Get(Decrypt("", "¼fQ\u009E_"), 0, false), Localizer.Get(Decrypt("", "·\u0080PQEÍ/Â"), 1, new[] { DesktopApp.OsVersion }));
+                    dialogService.ShowMessage(Localizer.GetText(Decrypt("", "¼fQ\u009E_"), 0, false), Localizer.GetText(Decrypt("", "·\u0080PQEÍ/Â"), 1, new[] { DesktopApp.OsVersion }));
                     AppLog.Warning(StringFormatter.Format(Decrypt("be\\W®¡¸³\u008A\u008D\u0084\u009F\u0096éàûòõÌÇÞÑ) ;25\u000C\u0007\u001E\u0011hcz}tOFYpÔÆÜÃÍôäàí\u0085\u0083î\u009A\u008C¦¸°¬III5Ozye}rf\t\u0011\u000F'*$2:\u008F", "") + DesktopApp.OsVersion + Decrypt("", ""), Array.Empty<object>()), 757);
                 }
 
@@ -208,7 +208,7 @@ namespace WelreLio.DesktopCommon
                 settings.LastStartupCompleted = false;
                 AppLog.Info(StringFormatter.Format(Decrypt("OwsV^uQ^*\"3", "\u0013|r\u000CNQú"), Array.Empty<object>()), 796);
                 var upgradeRequired = resolver.Resolve<DatabaseMaintenance>().IsUpgradeRequired();
-                var splashTitle = upgradeRequired ? Localizer.Get(Decrypt("", "ö¬\u0080è\u0011j"), 0, false) : Localizer.Get(Decrypt("VpAKAR\u0012\u0002(>-+H$\u001A\u0012öàñû÷ßÅÝÝ", "\u0010Ëû:\u0095Ì^"), 0, false);
+                var splashTitle = upgradeRequired ? Localizer.GetText(Decrypt("", "ö¬\u0080è\u0011j"), 0, false) : Localizer.GetText(Decrypt("VpAKAR\u0012\u0002(>-+H$\u001A\u0012öàñû÷ßÅÝÝ", "\u0010Ëû:\u0095Ì^"), 0, false);
                 splashWindow = new SplashWindow(SplashImage, settings.SplashBounds, true, splashTitle, !upgradeRequired);
                 splashWindow.Show();
                 AppLog.Info(StringFormatter.Format(Decrypt("×ÿóëÔÎÀÒ\u009C\u008E£¶ª¾\u0092\u0088¤\u009Aq~ ", "ó¸æðG>?4"), Array.Empty<object>()), 805);
@@ -248,10 +248,10 @@ namespace WelreLio.DesktopCommon
                     if (missingBrainPaths.Count == clientLogic.KnownBrainPaths.Count)
                     {
                         AppLog.Error(StringFormatter.Format(Decrypt("\u000F\u0010y\u0006\u000E\u0002\u0010\u000F£éùýüÍ\u008DÇÎ¯¤±¥§ßÌ°\u0095wety9Q\u000CUS/,o73\u001DK\u0004\u0018ìîêµþÑËØÖ\u0092¢¯ô½\u008B\u0085\u0095×\u0097h-o+_\u0007\u0010vM.%==A\u001C\u0007\u0013]ñø÷ë\u0080ÓÁ\u0095Ï¦¦´»«Æ\u0099\u009C\u009E#HcyvH^\u0014W-*1#7\n\u0002]T¯", "\u0087Íz{¥d\u0091¤#´"), new object[] { GetDataDirectory() }), 851);
-                        var answer = dialogService.AskQuestion(Localizer.Get(Decrypt("àÛÑÞÐ¶\u008A¼¶\u0085\u008D\u009Dµ\u0095`ox4uA[ZX", "1ÐD\\k\u009A\u0019÷Ê¾{G"), 0, false), Localizer.Get(Decrypt("9ðèùùíãÃßÞ¤º\u008C¾¸\u0087\u0080Ü¼o|fdxbD^]%5\u0003</\u0010\u0003\u001F\u001F", "ò\u0087ú\u0006ÙÖE"), new[] { GetDataDirectory() }), new[] { Localizer.Get(Decrypt("", "\u0093â\rÓKút\r\u009B"), 0, false), Localizer.Get(Decrypt("", "ñ\u0001×dvr+\u00AD"), 0, false) });
-                        if (answer == Localizer.Get(Decrypt("ÏæúËÇÃñÑ©¨¶¨¢\u0080\u008A\u0095\u0096+_vvDK[tO%\"<*&\u0008\u0002\u0011\u0019ñ", "ÕÈ×\u0017ìÀ\u007F¦Øº"), 0, false))
+                        var answer = dialogService.AskQuestion(Localizer.GetText(Decrypt("àÛÑÞÐ¶\u008A¼¶\u0085\u008D\u009Dµ\u0095`ox4uA[ZX", "1ÐD\\k\u009A\u0019÷Ê¾{G"), 0, false), Localizer.GetText(Decrypt("9ðèùùíãÃßÞ¤º\u008C¾¸\u0087\u0080Ü¼o|fdxbD^]%5\u0003</\u0010\u0003\u001F\u001F", "ò\u0087ú\u0006ÙÖE"), new[] { GetDataDirectory() }), new[] { Localizer.GetText(Decrypt("", "\u0093â\rÓKút\r\u009B"), 0, false), Localizer.GetText(Decrypt("", "ñ\u0001×dvr+\u00AD"), 0, false) });
+                        if (answer == Localizer.GetText(Decrypt("ÏæúËÇÃñÑ©¨¶¨¢\u0080\u008A\u0095\u0096+_vvDK[tO%\"<*&\u0008\u0002\u0011\u0019ñ", "ÕÈ×\u0017ìÀ\u007F¦Øº"), 0, false))
                         {
-                            var folderDialog = new Xwt.SelectFolderDialog(Localizer.Get(Decrypt("rT%'=>N7\u001C\u0010\u001AæøôöüÃÞ\u009Aè§¥µ´ª§\u009E\u0092\u0093lzVxrAIA~()#9:0\u0002\u0006\u0015å", ""), 0, false));
+                            var folderDialog = new Xwt.SelectFolderDialog(Localizer.GetText(Decrypt("rT%'=>N7\u001C\u0010\u001AæøôöüÃÞ\u009Aè§¥µ´ª§\u009E\u0092\u0093lzVxrAIA~()#9:0\u0002\u0006\u0015å", ""), 0, false));
                             if (!folderDialog.Run(BrainWindows.MainWindow))
                             {
                                 return;
@@ -259,7 +259,7 @@ namespace WelreLio.DesktopCommon
 
                             await ChangeDataDirectoryAsync(folderDialog.Folder, true);
                         }
-                        else if (answer == Localizer.Get(Decrypt("lYP)*<=N&\u001E\u0005\u0010êéðìöÉÃ\u009Aê·\u00A0¤", "H\u0008\u0007×T\\"), 0, false))
+                        else if (answer == Localizer.GetText(Decrypt("lYP)*<=N&\u001E\u0005\u0010êéðìöÉÃ\u009Aê·\u00A0¤", "H\u0008\u0007×T\\"), 0, false))
                         {
                             ExitApp(true, true, true, true, false);
                         }
@@ -267,7 +267,7 @@ namespace WelreLio.DesktopCommon
                     else
                     {
                         AppLog.Error(StringFormatter.Format(Decrypt("lm\u0016[-'7*@\u0004\u0006\u0010\u001FèªâíòËÌÆÂøé«ç£Å\u0083\u0086\u008E\"fv7e\u0014Q\u0013X3)&8}\0\tR\u001Féëëæ¼ÂØÔ\u0098Ò¯¾§²\u008C\u008EÐ\u0098\u008C&c{o\u0002_Q[W!b", ""), new object[] { missingBrainPaths.Count, clientLogic.KnownBrainPaths.Count }), 865);
-                        dialogService.ShowMessage(Localizer.Get(Decrypt("", "\u0094\u008D\u0082$~jÐqòãÜ¼Sí"), 0, false), Localizer.Get(Decrypt("", ""), new[] { string.Join(Decrypt("\u0017\t\u000B", "âa\"¶aå\tÄ-ñë·\u000B"), missingBrainPaths) }), new[] { Localizer.Get(Decrypt("²\u008Ctbf5aF^CW+96", "Sñ-\u0085É^\u0095\u001Bý"), 0, false) });
+                        dialogService.ShowMessage(Localizer.GetText(Decrypt("", "\u0094\u008D\u0082$~jÐqòãÜ¼Sí"), 0, false), Localizer.GetText(Decrypt("", ""), new[] { string.Join(Decrypt("\u0017\t\u000B", "âa\"¶aå\tÄ-ñë·\u000B"), missingBrainPaths) }), new[] { Localizer.GetText(Decrypt("²\u008Ctbf5aF^CW+96", "Sñ-\u0085É^\u0095\u001Bý"), 0, false) });
                     }
                 }
 
@@ -321,7 +321,7 @@ namespace WelreLio.DesktopCommon
                     splashWindow.Dismiss();
                     if (anotherInstanceRunning)
                     {
-                        dialogService.ShowMessage(Localizer.Get(Decrypt("t%4=4;\u0006D3\u001D\u000BçÈìëËÛÕÓ", "tá¹)1®(ÆFY"), 0, false), Localizer.Get(Decrypt("|]L5,3>L+\u0015\u0003\u001FÀôãóÓÍË", "ì¶k\"ñÔiÎ"), 1, false), new[] { Localizer.Get(Decrypt("ÂòúáóÍ\u0084þó", ""), 0, false) });
+                        dialogService.ShowMessage(Localizer.GetText(Decrypt("t%4=4;\u0006D3\u001D\u000BçÈìëËÛÕÓ", "tá¹)1®(ÆFY"), 0, false), Localizer.GetText(Decrypt("|]L5,3>L+\u0015\u0003\u001FÀôãóÓÍË", "ì¶k\"ñÔiÎ"), 1, false), new[] { Localizer.GetText(Decrypt("ÂòúáóÍ\u0084þó", ""), 0, false) });
                         DesktopApp.OpenUrl(string.Concat(Decrypt("", "\u0003Æþ1\u0088G"), $"{currentVersion.Major}"), true);
                         ExitApp(false, true, false, true, false);
                     }
@@ -343,7 +343,7 @@ namespace WelreLio.DesktopCommon
                 {
                     AppLog.Error(StringFormatter.Format(string.Concat(Decrypt("", ""), GetDataDirectory(), Decrypt("", "\u0097\u000E\n*\t"), $"{ex}"), Array.Empty<object>()), 937);
                     var noAccessMessage = PlatformInfo.IsMac ? Decrypt("\u0015%,\n\u001E]<àáãóùðÄóÚ£¢½¦\u009E\u0091\u008B\u0098\u0096sAayxFX|Y\\", "ÇÑðÅð\u000E") : Decrypt("", "\u0089×Á¾¯q¥Ø");
-                    dialogService.ShowMessage(Localizer.Get(Decrypt("»t\u007F{i\u000ClBEQ7\u0018:.\r\r", "\u0089çHE¿Í\u0090D|<"), 0, false), Localizer.Get(noAccessMessage, new[] { GetDataDirectory() }));
+                    dialogService.ShowMessage(Localizer.GetText(Decrypt("»t\u007F{i\u000ClBEQ7\u0018:.\r\r", "\u0089çHE¿Í\u0090D|<"), 0, false), Localizer.GetText(noAccessMessage, new[] { GetDataDirectory() }));
                     Xwt.Application.Exit();
                     return;
                 }

@@ -134,12 +134,12 @@ namespace WelreLio.DesktopUi
 			if (entries.Any())
 			{
 				// add divider to parent pages
-				templates.Insert(0, new TemplateItem(null, Localizer.Get(DecodeString("ü©\u00A0¹º\u008C\u008DÞ¶\u008ArlwsOL^C\u0010\u0011)>*\r\t\u001B\u0013(÷îà", "T[m¢\u0008ò\u0087&qàJ"), 0, false), null, null));
+				templates.Insert(0, new TemplateItem(null, Localizer.GetText(DecodeString("ü©\u00A0¹º\u008C\u008DÞ¶\u008ArlwsOL^C\u0010\u0011)>*\r\t\u001B\u0013(÷îà", "T[m¢\u0008ò\u0087&qàJ"), 0, false), null, null));
 
 				templates.Add(new TemplateItem(null, null, null, null));
 			}
 
-			templates.Add(new TemplateItem(null, Localizer.Get(DecodeString("\u0080¥¼µ¾\u0088\u0089Úºw~p{wKHZOl\u001D5:.\t\r\u0007\u001FÒñüâøÉ", "ÑB<s\u001B)_p¸\u0099\u0003y"), 0, false), null, null));
+			templates.Add(new TemplateItem(null, Localizer.GetText(DecodeString("\u0080¥¼µ¾\u0088\u0089Úºw~p{wKHZOl\u001D5:.\t\r\u0007\u001FÒñüâøÉ", "ÑB<s\u001B)_p¸\u0099\u0003y"), 0, false), null, null));
 
 			var defaultTemplates = fileTypeAccessor.GetDefaultTemplates();
 			foreach (var template in defaultTemplates)
@@ -289,7 +289,7 @@ namespace WelreLio.DesktopUi
 					{
 						_thoughtView = new ThoughtSelectorView(-1, true, true, brainId.Value);
 						thoughtTab = _tabView.AddTab(
-							Localizer.Get(DecodeString("Ò÷ñÒÈÚÏ\u0094\u00A0µ\u00A0ð¤\u0088\u0097ÔKgrxf", "¦®\u008B°¡3"), 0, false),
+							Localizer.GetText(DecodeString("Ò÷ñÒÈÚÏ\u0094\u00A0µ\u00A0ð¤\u0088\u0097ÔKgrxf", "¦®\u008B°¡3"), 0, false),
 							_thoughtView);
 					}
 				}
@@ -297,7 +297,7 @@ namespace WelreLio.DesktopUi
 
 				_listView = new ListView();
 				var templatesTab = _tabView.AddTab(
-					Localizer.Get(DecodeString("", "f[û#ïZÓ\u0017\u0018RåoC"), 0, false), _listView);
+					Localizer.GetText(DecodeString("", "f[û#ïZÓ\u0017\u0018RåoC"), 0, false), _listView);
 
 				_listView.HeadersVisible = false;
 				_listView.DataSource = _store;
@@ -322,8 +322,8 @@ namespace WelreLio.DesktopUi
 				var linkCount = _client.GetLinks(source.Id, source.EntityKind, false, false).Item.Count();
 
 				var headerText = linkCount > 0
-					? Localizer.Get(DecodeString("\u0089¤¸\u0081®\u0096\u0090ua`x3qE^P-.:08\"\u001E\u0005\u0019\u001CîàñõÖÚùÙî·£", ":\u0089Ñ:ê_\u000C\u009FÚÎ"), 0, false)
-					: Localizer.Get(DecodeString("", ""), 0, false);
+					? Localizer.GetText(DecodeString("\u0089¤¸\u0081®\u0096\u0090ua`x3qE^P-.:08\"\u001E\u0005\u0019\u001CîàñõÖÚùÙî·£", ":\u0089Ñ:ê_\u000C\u009FÚÎ"), 0, false)
+					: Localizer.GetText(DecodeString("", ""), 0, false);
 
 				var headerLabel = new HeaderLabel(headerText) { MarginBottom = 2 };
 
@@ -363,7 +363,7 @@ namespace WelreLio.DesktopUi
 		private void CreateAttachmentFromTemplate(string templatePath, string extension)
 		{
 			string fileName = DesktopUtil.GetAttachmentFileName(_attachmentSource.Name,
-				Localizer.Get(DecodeString("êßÙÊ\u00A0¢§\u008C\u0088\u008D\u0098Ø¼ah=^DNNCQ0\u00057.!\u0013\u001A\u0014\u001FëçôöëàÄØÞ\u008C¨½²", "áÖ\\\u0094I"), 0, false)) + extension;
+				Localizer.GetText(DecodeString("êßÙÊ\u00A0¢§\u008C\u0088\u008D\u0098Ø¼ah=^DNNCQ0\u00057.!\u0013\u001A\u0014\u001FëçôöëàÄØÞ\u008C¨½²", "áÖ\\\u0094I"), 0, false)) + extension;
 
 			var tempFolder = Path.Combine(DesktopApp.TempFiles.GetTempFolder(), Guid.NewGuid().ToString());
 
@@ -444,7 +444,7 @@ namespace WelreLio.DesktopUi
 
 		private static bool IsHeaderOrSeparator(string name)
 		{
-			return name == Localizer.Get(DecodeString("\n?:3\u0004\u0002\u0017TÀüû÷þÌÆ××´é\u009A°±\u0093\u0086\u0090\u008CeTwfhFG", ""), 0, false) || name == Localizer.Get(DecodeString("", "í\u0007òêhzÉ"), 0, false) || name == null;
+			return name == Localizer.GetText(DecodeString("\n?:3\u0004\u0002\u0017TÀüû÷þÌÆ××´é\u009A°±\u0093\u0086\u0090\u008CeTwfhFG", ""), 0, false) || name == Localizer.GetText(DecodeString("", "í\u0007òêhzÉ"), 0, false) || name == null;
 		}
 
 		private void OnListButton(object sender, ButtonEventArgs args)

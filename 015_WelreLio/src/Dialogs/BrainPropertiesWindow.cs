@@ -37,14 +37,14 @@ namespace WelreLio.Dialogs
 			session = brainSession;
 			brain = brainSession.Brain;
 			statistics = brainSession.Brain.Statistics;
-			loadingText = Localizer.Translate(DecryptString("ÉúîçÚÕâý×Ò÷", "WÑ\u0007u¼Gt"), 0, false);
+			loadingText = Localizer.GetText(DecryptString("ÉúîçÚÕâý×Ò÷", "WÑ\u0007u¼Gt"), 0, false);
 
 			BuildContent();
 		}
 
 		void BuildContent()
 		{
-			Title = Localizer.Translate(DecryptString("", ""), 0, false);
+			Title = Localizer.GetText(DecryptString("", ""), 0, false);
 			Width = 500;
 			Height = 320;
 			Padding = 0;
@@ -80,7 +80,7 @@ namespace WelreLio.Dialogs
 			}
 			else
 			{
-				lastSyncText = Localizer.Translate(DecryptString("ÅÂÆÊÓ", "¥¢¦¥®²£²¦±¡©"), 0, false);
+				lastSyncText = Localizer.GetText(DecryptString("ÅÂÆÊÓ", "¥¢¦¥®²£²¦±¡©"), 0, false);
 			}
 			AddRow(DecryptString("Úü×ßáÀ®¤\u008A´¨\u0086", "~\n{\u0092öý®§\u001C"), lastSyncText, true);
 			AddSectionHeader(DecryptString("¤±¬¦¯¬¡²ª", "9*\u001E×yI\u000BT¹\n¶Ö¬)\u001D"), false);
@@ -119,7 +119,7 @@ namespace WelreLio.Dialogs
 
 		void AddSectionHeader(string key, bool large = false)
 		{
-			AddHeader(Localizer.Translate(DecryptString("ÍÐÌÅÆÂÔÏÆ", "") + key, 0, false), large);
+			AddHeader(Localizer.GetText(DecryptString("ÍÐÌÅÆÂÔÏÆ", "") + key, 0, false), large);
 		}
 
 		void AddHeader(string text, bool large)
@@ -202,7 +202,7 @@ namespace WelreLio.Dialogs
 				valueLabel.TextAlignment = Alignment.End;
 				rowBox.PackStart(valueLabel);
 			}
-			var caption = Localizer.Translate(DecryptString("¦\u0080\u0091\u009B\u0091a#GoC]YDJ,/ t", "") + key, 0, false);
+			var caption = Localizer.GetText(DecryptString("¦\u0080\u0091\u009B\u0091a#GoC]YDJ,/ t", "") + key, 0, false);
 			if (captionFirst)
 			{
 				caption += DecryptString("¾", "p\u001B»=\u00A0½ãì´T\u0014K\u008AÂ1¿Á&ñ");

@@ -141,7 +141,7 @@ namespace WelreLio.Dialogs
                 {
                     App.Platform.OpenFile(path);
                     Notification notification = Notification.Create(
-                        Localizer.Get(DecodeString("3\u0017äàüý\u008FêÝ×Ôª\u009Fº¼\u008D\u0082À¢\u009DhgbxPB\\vS3#4<", "à¥¦J\u0086Û"), 0, false),
+                        Localizer.GetText(DecodeString("3\u0017äàüý\u008FêÝ×Ôª\u009Fº¼\u008D\u0082À¢\u009DhgbxPB\\vS3#4<", "à¥¦J\u0086Û"), 0, false),
                         ((Brain)_brain).Id,
                         ((Brain)_brain).Account.UserId,
                         Notification.Kind.SettingsFile,
@@ -474,11 +474,11 @@ namespace WelreLio.Dialogs
         {
             if (_previousBrain != null)
             {
-                string createAnswer = Localizer.Get(DecodeString("", "]\u009Fn3x"), 0, false);
+                string createAnswer = Localizer.GetText(DecodeString("", "]\u009Fn3x"), 0, false);
                 string answer = App.Dialogs.Ask(
-                    Localizer.Get(DecodeString("", ""), 0, false),
-                    string.Format(Localizer.Get(DecodeString("ù\u00ADª¾¶\u0087É¬\u0087\u009DmeFqEJK\u001Bn&:=9<\u0003(\u000C\u0012ñýùùùáÅÒÖ®¯\u009F¤²\u0089\u009B\u0086", "\u0017¾)¾¹&\u0016¢EØ"), 0, false), _previousBrain.Name),
-                    new[] { createAnswer, Localizer.Get(DecodeString("çÃÐÔÐ¡ã\u0096©\u0083\u0080\u009E£\u0096c`q5m_UEI7%'?#\u001D\u001B\u0002\u0012ê", ">\u001D@\u0008®\tGx"), 0, false) });
+                    Localizer.GetText(DecodeString("", ""), 0, false),
+                    string.Format(Localizer.GetText(DecodeString("ù\u00ADª¾¶\u0087É¬\u0087\u009DmeFqEJK\u001Bn&:=9<\u0003(\u000C\u0012ñýùùùáÅÒÖ®¯\u009F¤²\u0089\u009B\u0086", "\u0017¾)¾¹&\u0016¢EØ"), 0, false), _previousBrain.Name),
+                    new[] { createAnswer, Localizer.GetText(DecodeString("çÃÐÔÐ¡ã\u0096©\u0083\u0080\u009E£\u0096c`q5m_UEI7%'?#\u001D\u001B\u0002\u0012ê", ">\u001D@\u0008®\tGx"), 0, false) });
                 if (answer == null)
                 {
                     return;
@@ -493,19 +493,19 @@ namespace WelreLio.Dialogs
             }
 
             var dialog = new TextInputDialog(
-                Localizer.Get(DecodeString("BduwMN\u001EuL$%=\u000E\t\r\u0002\u0013S×êäüôÏËØÙ\u0082¹\u0085±«\u008A\u0088", "e®\u000Bæ¹(ûv\u0013"), 0, false),
-                Localizer.Get(DecodeString("&\0\u0011\u001B\u0011â¢ÑèÀÁÁâÕ¡¦·÷´\u008F\u008B\u0098\u0099Jj\u007F|pKOVY+%=<:\u0014", "~È\u000C\u000FxH.RH"), 0, false),
+                Localizer.GetText(DecodeString("BduwMN\u001EuL$%=\u000E\t\r\u0002\u0013S×êäüôÏËØÙ\u0082¹\u0085±«\u008A\u0088", "e®\u000Bæ¹(ûv\u0013"), 0, false),
+                Localizer.GetText(DecodeString("&\0\u0011\u001B\u0011â¢ÑèÀÁÁâÕ¡¦·÷´\u008F\u008B\u0098\u0099Jj\u007F|pKOVY+%=<:\u0014", "~È\u000C\u000FxH.RH"), 0, false),
                 "",
                 40,
                 name =>
                 {
                     if (BrainEntry.GetAll(null).Any(existing => existing.Name == name))
                     {
-                        string overwriteAnswer = Localizer.Get(DecodeString("ÅáîúòÃ\u0085ðË¡®\u00A0\u0081´\u0086\u0087\u0094ÖOqkgkQCE]}39 4\u000C", "z1ìèó\u00177°"), 0, false);
+                        string overwriteAnswer = Localizer.GetText(DecodeString("ÅáîúòÃ\u0085ðË¡®\u00A0\u0081´\u0086\u0087\u0094ÖOqkgkQCE]}39 4\u000C", "z1ìèó\u00177°"), 0, false);
                         if (App.Dialogs.Ask(
-                                Localizer.Get(DecodeString("©\u009D\u009Aoev6]TL]U\u0016!5:;K?\u0012\u000CäÜçóðÁêÁí©³¢°", ""), 0, false),
-                                string.Format(Localizer.Get(DecodeString("\\vGA[\\l\u000B\"67\u000B8\u001B\u001Fìí¡ÂõÁÆ×ø¬µ«´¸\u009A¯\u0089\u0091ss}QuBF^_o4\"9+\u0016", "Oüëß£ÀÑ\u008B5ó\u0017"), 0, false), name),
-                                new[] { overwriteAnswer, Localizer.Get(DecodeString("\u008Aº¢©\u008B\u0085Üº`flsq", "¶²¨¶t¨Â\u001EJÁ"), 0, false) }) != overwriteAnswer)
+                                Localizer.GetText(DecodeString("©\u009D\u009Aoev6]TL]U\u0016!5:;K?\u0012\u000CäÜçóðÁêÁí©³¢°", ""), 0, false),
+                                string.Format(Localizer.GetText(DecodeString("\\vGA[\\l\u000B\"67\u000B8\u001B\u001Fìí¡ÂõÁÆ×ø¬µ«´¸\u009A¯\u0089\u0091ss}QuBF^_o4\"9+\u0016", "Oüëß£ÀÑ\u008B5ó\u0017"), 0, false), name),
+                                new[] { overwriteAnswer, Localizer.GetText(DecodeString("\u008Aº¢©\u008B\u0085Üº`flsq", "¶²¨¶t¨Â\u001EJÁ"), 0, false) }) != overwriteAnswer)
                         {
                             return;
                         }
@@ -520,12 +520,12 @@ namespace WelreLio.Dialogs
 
         private void OnDeleteClicked(object sender, EventArgs e)
         {
-            string deleteAnswer = Localizer.Get(DecodeString("¹v~ewq\u0008iQW'=5", "§3{¥§\u0019l"), 0, false);
+            string deleteAnswer = Localizer.GetText(DecodeString("¹v~ewq\u0008iQW'=5", "§3{¥§\u0019l"), 0, false);
 
             if (App.Dialogs.Ask(
-                    Localizer.Get(DecodeString("", ""), 0, false),
-                    Localizer.Get(DecodeString("", ""), 0, false),
-                    new[] { deleteAnswer, Localizer.Get(DecodeString("mCI0$<w#\u0006\0\u0016\u0019ï", "åA¢e\u0091\t"), 0, false) }) == deleteAnswer)
+                    Localizer.GetText(DecodeString("", ""), 0, false),
+                    Localizer.GetText(DecodeString("", ""), 0, false),
+                    new[] { deleteAnswer, Localizer.GetText(DecodeString("mCI0$<w#\u0006\0\u0016\u0019ï", "åA¢e\u0091\t"), 0, false) }) == deleteAnswer)
             {
                 ((BrainEntry)_brainList.Items[_brainList.SelectedRow]).Remove();
                 if (_brainList.Items.Count == 1)
@@ -539,7 +539,7 @@ namespace WelreLio.Dialogs
 
         private void OnImportClicked(object sender, EventArgs e)
         {
-            var open = new OpenFileDialog(Localizer.Get(DecodeString("qR6\"&/&\0\u0011\u001B\u0011â¢ÀÿÍÍÌÂû\u00AD§·\u009D\u0089\u0086\u0082\u009A\u009BPbfuE", ""), 0, false));
+            var open = new OpenFileDialog(Localizer.GetText(DecodeString("qR6\"&/&\0\u0011\u001B\u0011â¢ÀÿÍÍÌÂû\u00AD§·\u009D\u0089\u0086\u0082\u009A\u009BPbfuE", ""), 0, false));
             string pattern = OS.IsMac ? FileFormats.BrainFile.Extension.Substring(1) : DecodeString("í", "") + FileFormats.BrainFile.Extension;
             open.Filters.Add(new FileDialogFilter(DecodeString("Ðã÷ôÅÔ", "ìÒ6\u008EF>\u00AD£3j\u007F\u000Fçó"), new[] { pattern }));
             open.ActiveFilter = open.Filters[0];
@@ -551,8 +551,8 @@ namespace WelreLio.Dialogs
             if (imported == null)
             {
                 App.Dialogs.Inform(
-                    Localizer.Get(DecodeString("\u0095±¾\u008A\u0082\u0093ÕAxpqqrEQV'g\u0004>*\t\t", "*Ò£1o\u0082\u0010"), 0, false),
-                    Localizer.Get(DecodeString("mYVR*+}\u0018\u0013\t\u0006\u0018)ìîÿü\u008EîÀÃÝ¯£µ\u009A\u00AD\u0087\u0084\u009A¯ko|}YOAQ", "ûspIï(\u0090"), 0, false));
+                    Localizer.GetText(DecodeString("\u0095±¾\u008A\u0082\u0093ÕAxpqqrEQV'g\u0004>*\t\t", "*Ò£1o\u0082\u0010"), 0, false),
+                    Localizer.GetText(DecodeString("mYVR*+}\u0018\u0013\t\u0006\u0018)ìîÿü\u008EîÀÃÝ¯£µ\u009A\u00AD\u0087\u0084\u009A¯ko|}YOAQ", "ûspIï(\u0090"), 0, false));
                 return;
             }
 
@@ -584,9 +584,9 @@ namespace WelreLio.Dialogs
                 File.Copy(oldPath, newPath, true);
 
                 App.Dialogs.Inform(
-                    Localizer.Get(DecodeString("Ìàè×Åß\u0096ú¾½»©\u0096", "7öP\u0010\u00ADÔsSê\u0008\u000C"), 0, false),
-                    Localizer.Get(DecodeString("", ""), 0, false),
-                    new[] { Localizer.Get(DecodeString("æÞÆÍ¯©à\u009A\u0097", "¾ýÉ\u001E"), 0, false) });
+                    Localizer.GetText(DecodeString("Ìàè×Åß\u0096ú¾½»©\u0096", "7öP\u0010\u00ADÔsSê\u0008\u000C"), 0, false),
+                    Localizer.GetText(DecodeString("", ""), 0, false),
+                    new[] { Localizer.GetText(DecodeString("æÞÆÍ¯©à\u009A\u0097", "¾ýÉ\u001E"), 0, false) });
             }
         }
 
@@ -594,7 +594,7 @@ namespace WelreLio.Dialogs
         {
             var selected = (BrainEntry)_brainList.Items[_brainList.SelectedRow];
             var dialog = new TextInputDialog(
-                Localizer.Get(DecodeString("ÜöÇÁÛÜì\u008B¢¶·\u008B¸\u009B\u009Fol>E{KM^_\u0015!;:8", "ûn\u008C¡[\u0092Â"), 0, false),
+                Localizer.GetText(DecodeString("ÜöÇÁÛÜì\u008B¢¶·\u008B¸\u009B\u009Fol>E{KM^_\u0015!;:8", "ûn\u008C¡[\u0092Â"), 0, false),
                 selected.Name,
                 selected.Name,
                 40,
@@ -602,11 +602,11 @@ namespace WelreLio.Dialogs
                 {
                     if (BrainEntry.GetAll(null).Any(existing => existing.Name == newName))
                     {
-                        string overwriteAnswer = Localizer.Get(DecodeString("û¯¬¸´\u0085Ç²\u0085\u009Foc@sGDU\u0019q3)!-\u0013\u0001\u001B\u0013?ñÿæöÎ", "~X½+\u0098\u0082O"), 0, false);
+                        string overwriteAnswer = Localizer.GetText(DecodeString("û¯¬¸´\u0085Ç²\u0085\u009Foc@sGDU\u0019q3)!-\u0013\u0001\u001B\u0013?ñÿæöÎ", "~X½+\u0098\u0082O"), 0, false);
                         if (App.Dialogs.Ask(
-                                Localizer.Get(DecodeString("\u0091µ\u0082\u0086\u009E\u009F.E|tuM~Y]R#c\u0007:\u0014\u000C$\u001F\u001BèéÒéõÁÛÚØ", "If¯vé´¤×q\u0083\u0085"), 0, false),
-                                string.Format(Localizer.Get(DecodeString("4\u001E\u001Féãô´ãÚÎßÓ\u0090£·´\u0085Éº\u009D\u0099inSuRBOQE\u000628++\u0015)\u001D\u001Aîæ÷ÇìÊÁÃÎ", ""), 0, false), newName),
-                                new[] { overwriteAnswer, Localizer.Get(DecodeString("a_ELP(c\u0017:\u000C\n\u0015\u001B", "ýiZa\u0099"), 0, false) }) != overwriteAnswer)
+                                Localizer.GetText(DecodeString("\u0091µ\u0082\u0086\u009E\u009F.E|tuM~Y]R#c\u0007:\u0014\u000C$\u001F\u001BèéÒéõÁÛÚØ", "If¯vé´¤×q\u0083\u0085"), 0, false),
+                                string.Format(Localizer.GetText(DecodeString("4\u001E\u001Féãô´ãÚÎßÓ\u0090£·´\u0085Éº\u009D\u0099inSuRBOQE\u000628++\u0015)\u001D\u001Aîæ÷ÇìÊÁÃÎ", ""), 0, false), newName),
+                                new[] { overwriteAnswer, Localizer.GetText(DecodeString("a_ELP(c\u0017:\u000C\n\u0015\u001B", "ýiZa\u0099"), 0, false) }) != overwriteAnswer)
                         {
                             return;
                         }
@@ -640,7 +640,7 @@ namespace WelreLio.Dialogs
 
         private bool ChooseExternalSettingsFile()
         {
-            var fileDialog = new OpenFileDialog(Localizer.Get(DecodeString("", "â8\u0012x¡Ôòî6"), 0, false));
+            var fileDialog = new OpenFileDialog(Localizer.GetText(DecodeString("", "â8\u0012x¡Ôòî6"), 0, false));
             fileDialog.Multiselect = false;
             EnsureSettingsFolder();
             fileDialog.CurrentFolder = App.Preferences.LastSettingsFolder;
@@ -681,7 +681,7 @@ namespace WelreLio.Dialogs
 
         private void BuildLayout()
         {
-            Title = Localizer.Get(DecodeLayoutString("ý©¦¢º»Í¨\u0083\u0099iiZ}yNO\u001FlV2!1", "àµ³o\u001FP"), 0, false);
+            Title = Localizer.GetText(DecodeLayoutString("ý©¦¢º»Í¨\u0083\u0099iiZ}yNO\u001FlV2!1", "àµ³o\u001FP"), 0, false);
             Width = _mode == DialogMode.ListOnly ? 200 : 520;
             Height = _mode == DialogMode.ListOnly ? 225 : 340;
             Padding = 0;
@@ -701,8 +701,8 @@ namespace WelreLio.Dialogs
             topRow.PackStart(listColumn);
 
             Label listTitle = new ThemedLabel(_mode == DialogMode.ListOnly
-                ? Localizer.Get(DecodeLayoutString("áÅÒÖ®¯á\u0094¯\u0085\u0082\u009C\u00ADimbs3wN^\\#3\u001A=9\u000E\u000F", ""), 0, false)
-                : Localizer.Get(DecodeLayoutString("", "è6Ôpyü"), 0, false));
+                ? Localizer.GetText(DecodeLayoutString("áÅÒÖ®¯á\u0094¯\u0085\u0082\u009C\u00ADimbs3wN^\\#3\u001A=9\u000E\u000F", ""), 0, false)
+                : Localizer.GetText(DecodeLayoutString("", "è6Ôpyü"), 0, false));
             listColumn.PackStart(listTitle);
 
             _brainList = new BrainListBox();
@@ -728,11 +728,11 @@ namespace WelreLio.Dialogs
                 buttonRow.Margin = 15;
             }
 
-            _newButton = new ThemedButton(Localizer.Get(DecodeLayoutString("ÆàñûñÂ\u0082ñÈ\u00A0¡¡\u0082µ\u0081\u0086\u0097×Riys_Q_FV.", ""), 0, false));
-            _renameButton = new ThemedButton(Localizer.Get(DecodeLayoutString("", "\u0093+\u008CÝä"), 0, false));
-            _deleteButton = new ThemedButton(Localizer.Get(DecodeLayoutString("¬\u0080\u0088pd|7dBBPH&", "Íq¶ø\u000B\u008D\t"), 0, false));
-            _exportButton = new ThemedButton(Localizer.Get(DecodeLayoutString("", "B\u0080;ßÜïG\u00ADrÜ"), 0, false));
-            _importButton = new ThemedButton(Localizer.Get(DecodeLayoutString("", ""), 0, false));
+            _newButton = new ThemedButton(Localizer.GetText(DecodeLayoutString("ÆàñûñÂ\u0082ñÈ\u00A0¡¡\u0082µ\u0081\u0086\u0097×Riys_Q_FV.", ""), 0, false));
+            _renameButton = new ThemedButton(Localizer.GetText(DecodeLayoutString("", "\u0093+\u008CÝä"), 0, false));
+            _deleteButton = new ThemedButton(Localizer.GetText(DecodeLayoutString("¬\u0080\u0088pd|7dBBPH&", "Íq¶ø\u000B\u008D\t"), 0, false));
+            _exportButton = new ThemedButton(Localizer.GetText(DecodeLayoutString("", "B\u0080;ßÜïG\u00ADrÜ"), 0, false));
+            _importButton = new ThemedButton(Localizer.GetText(DecodeLayoutString("", ""), 0, false));
             buttonRow.PackStart(_newButton, false);
             buttonRow.PackStart(_renameButton, false);
             buttonRow.PackStart(_deleteButton, false);
@@ -774,7 +774,7 @@ namespace WelreLio.Dialogs
             colorScroll.Content = _colorRows;
             var tabContent = new VBox { BackgroundColor = ThemeColors.Border };
             tabContent.PackStart(colorScroll, true, true);
-            _colorsTab = _tabs.AddTab(Localizer.Get(DecodeLayoutString("ßËÈÜØÙë\u008E¡»\u0088\u0086»\u009E\u0098hi=YND@DN", "\u009CX¶ï"), 0, false), tabContent);
+            _colorsTab = _tabs.AddTab(Localizer.GetText(DecodeLayoutString("ßËÈÜØÙë\u008E¡»\u0088\u0086»\u009E\u0098hi=YND@DN", "\u009CX¶ï"), 0, false), tabContent);
 
             HBox comboRow;
             var optionsBox = new VBox
@@ -787,9 +787,9 @@ namespace WelreLio.Dialogs
             };
             tabContent = new VBox { BackgroundColor = ThemeColors.Border, WidthRequest = 240 };
             tabContent.PackStart(optionsBox, true, true);
-            _optionsTab = _tabs.AddTab(Localizer.Get(DecodeLayoutString("qU\"&>?q$\u001F\u0015\u0012ìÝøòóÀ\u0082üÊµ¡\u00A0¸®", "\nÝº\u0092=ÕRî|w"), 0, false), tabContent);
+            _optionsTab = _tabs.AddTab(Localizer.GetText(DecodeLayoutString("qU\"&>?q$\u001F\u0015\u0012ìÝøòóÀ\u0082üÊµ¡\u00A0¸®", "\nÝº\u0092=ÕRî|w"), 0, false), tabContent);
 
-            Label externalTitle = new ThemedLabel(Localizer.Get(DecodeLayoutString("", "\n\nt>Í§ÝóýH"), 0, false)) { MarginTop = 10, MarginLeft = 10 };
+            Label externalTitle = new ThemedLabel(Localizer.GetText(DecodeLayoutString("", "\n\nt>Í§ÝóýH"), 0, false)) { MarginTop = 10, MarginLeft = 10 };
             externalTitle.Font = externalTitle.Font.WithWeight(FontWeight.Bold);
             optionsBox.PackStart(externalTitle);
             var externalRow = new HBox();
@@ -797,25 +797,25 @@ namespace WelreLio.Dialogs
             var checkColumn = new VBox();
             externalRow.PackStart(checkColumn);
             _externalSettingsCheck = new ThemedCheckBox { MarginLeft = 30, MarginTop = 4, MarginBottom = 4, MarginRight = 10, WidthRequest = 100 };
-            _externalSettingsCheck.Label = Localizer.Get(DecodeLayoutString("¦\u0080\u0091\u009B\u0091a#ViC@^cV !6t6\t\u0003\u001A\råû÷ë", ""), 0, false);
+            _externalSettingsCheck.Label = Localizer.GetText(DecodeLayoutString("¦\u0080\u0091\u009B\u0091a#ViC@^cV !6t6\t\u0003\u001A\råû÷ë", ""), 0, false);
             checkColumn.PackStart(_externalSettingsCheck);
-            _chooseExternalButton = new ThemedButton(Localizer.Get(DecodeLayoutString("~()#9:J)\0\u0018ééÚýùÎÏ\u009FïÞª¡¤º\u0092\u008C\u0082", " ¿ :NÇ\rçî<v-"), 1, false));
+            _chooseExternalButton = new ThemedButton(Localizer.GetText(DecodeLayoutString("~()#9:J)\0\u0018ééÚýùÎÏ\u009FïÞª¡¤º\u0092\u008C\u0082", " ¿ :NÇ\rçî<v-"), 1, false));
             externalRow.PackStart(_chooseExternalButton);
             _externalSettingsBox = new VBox();
             optionsBox.PackStart(_externalSettingsBox);
-            _editExternalButton = new ThemedButton(Localizer.Get(DecodeLayoutString("", "àI\\P\u0002l"), 0, false)) { MarginRight = 90, MarginLeft = 30 };
+            _editExternalButton = new ThemedButton(Localizer.GetText(DecodeLayoutString("", "àI\\P\u0002l"), 0, false)) { MarginRight = 90, MarginLeft = 30 };
             _externalSettingsBox.PackStart(_editExternalButton);
 
             AddComboRow(DecodeLayoutString("", "ï`o£\u000E\u00AD\u0015?N\u0094?ñ%û"), 100, 100, out comboRow, out _horizontalAlignmentCombo);
-            _horizontalAlignmentCombo.Items.Add(Localizer.Get(DecodeLayoutString("gCPTP!c\u0016)\u0003\0\u001E#\u0016àáö´íÍÉÂ", ""), 0, false));
-            _horizontalAlignmentCombo.Items.Add(Localizer.Get(DecodeLayoutString("", "×µàõÎn\u0005"), 0, false));
-            _horizontalAlignmentCombo.Items.Add(Localizer.Get(DecodeLayoutString("", "°?ß\n\u0012ÂQ\u007F¹¯"), 0, false));
+            _horizontalAlignmentCombo.Items.Add(Localizer.GetText(DecodeLayoutString("gCPTP!c\u0016)\u0003\0\u001E#\u0016àáö´íÍÉÂ", ""), 0, false));
+            _horizontalAlignmentCombo.Items.Add(Localizer.GetText(DecodeLayoutString("", "×µàõÎn\u0005"), 0, false));
+            _horizontalAlignmentCombo.Items.Add(Localizer.GetText(DecodeLayoutString("", "°?ß\n\u0012ÂQ\u007F¹¯"), 0, false));
             _externalSettingsBox.PackStart(comboRow);
 
             AddComboRow(DecodeLayoutString("+\u001F\u001Cèäõ·âÕÏÜÒ\u0097¢´µºÈ»\u0091\u0089wcrys", "ùo0ÕW<\u00ADE÷\u001F"), 100, 100, out comboRow, out _verticalAlignmentCombo);
-            _verticalAlignmentCombo.Items.Add(Localizer.Get(DecodeLayoutString("õÑÞª¢³õ\u00A0\u009B\u0091\u009E\u0090ReqvG\u0007dXN", "«@J{}7"), 0, false));
-            _verticalAlignmentCombo.Items.Add(Localizer.Get(DecodeLayoutString("", "®®¿[©x²"), 0, false));
-            _verticalAlignmentCombo.Items.Add(Localizer.Get(DecodeLayoutString("gCPTP!c\u0016)\u0003\0\u001E#\u0016àáö´ãÇÛÂÒ©", "z¢£b\u0008R÷`6`\u0082¬ÔE±"), 0, false));
+            _verticalAlignmentCombo.Items.Add(Localizer.GetText(DecodeLayoutString("õÑÞª¢³õ\u00A0\u009B\u0091\u009E\u0090ReqvG\u0007dXN", "«@J{}7"), 0, false));
+            _verticalAlignmentCombo.Items.Add(Localizer.GetText(DecodeLayoutString("", "®®¿[©x²"), 0, false));
+            _verticalAlignmentCombo.Items.Add(Localizer.GetText(DecodeLayoutString("gCPTP!c\u0016)\u0003\0\u001E#\u0016àáö´ãÇÛÂÒ©", "z¢£b\u0008R÷`6`\u0082¬ÔE±"), 0, false));
             _externalSettingsBox.PackStart(comboRow);
 
             BuildColorRows();
@@ -832,11 +832,11 @@ namespace WelreLio.Dialogs
 
             optionsBox.PackStart(comboRow);
 
-            Label themeTitle = new ThemedLabel(Localizer.Get(DecodeLayoutString("", ""), 0, false)) { MarginTop = 10, MarginLeft = 10 };
+            Label themeTitle = new ThemedLabel(Localizer.GetText(DecodeLayoutString("", ""), 0, false)) { MarginTop = 10, MarginLeft = 10 };
             themeTitle.Font = themeTitle.Font.WithWeight(FontWeight.Bold);
             optionsBox.PackStart(themeTitle);
 
-            var themeButton = new ThemedButton(Localizer.Get(DecodeLayoutString("¤\u008E\u008F\u0099\u0093c%PkAN@aT&'4v\u001A\u0002\u0004\05íýõäÍÑÕßß", "¸\u0016ü\u0015õC"), 0, false)) { MarginLeft = 30, MarginRight = 100 };
+            var themeButton = new ThemedButton(Localizer.GetText(DecodeLayoutString("¤\u008E\u008F\u0099\u0093c%PkAN@aT&'4v\u001A\u0002\u0004\05íýõäÍÑÕßß", "¸\u0016ü\u0015õC"), 0, false)) { MarginLeft = 30, MarginRight = 100 };
             optionsBox.PackStart(themeButton);
             themeButton.Clicked += (sender, e) =>
             {
@@ -852,7 +852,7 @@ namespace WelreLio.Dialogs
         private void AddComboRow(string labelKey, int labelWidth, int comboWidth, out HBox row, out ComboBox combo)
         {
             row = new HBox { MarginLeft = 30 };
-            row.PackStart(new ThemedLabel(Localizer.Get(labelKey, 0, false)) { WidthRequest = labelWidth });
+            row.PackStart(new ThemedLabel(Localizer.GetText(labelKey, 0, false)) { WidthRequest = labelWidth });
             combo = new ThemedComboBox { WidthRequest = comboWidth };
             row.PackStart(combo);
         }
@@ -915,7 +915,7 @@ namespace WelreLio.Dialogs
             foreach (BrainSettingKey key in BrainSettings.ColorKeys)
             {
                 var row = new HBox { BackgroundColor = index % 2 == 0 ? ThemeColors.RowBackground : ThemeColors.AlternateRowBackground };
-                Label label = new ThemedLabel(Localizer.Get(DecodeLayoutString("|V'!;<L*\u001F\u001B\u0011÷¢", "") + key.ToString(), 0, false)) { WidthRequest = 255, MarginLeft = 5 };
+                Label label = new ThemedLabel(Localizer.GetText(DecodeLayoutString("|V'!;<L*\u001F\u001B\u0011÷¢", "") + key.ToString(), 0, false)) { WidthRequest = 255, MarginLeft = 5 };
                 row.PackStart(label);
                 var swatch = new ColorSwatch(UiUtil.ToXwtColor(_settings.Colors.GetColor(key)), 6, 6, 8);
                 swatch.HeightRequest = 14;

@@ -46,7 +46,7 @@ namespace WelreLio.Dialogs
 
         private void BuildUi()
         {
-            Title = Localizer.Translate(Decode("'!", "íOd\u009E°$»"), 0, false);
+            Title = Localizer.GetText(Decode("'!", "íOd\u009E°$»"), 0, false);
             Padding = 0;
 
             var vBox = new VBox();
@@ -58,7 +58,7 @@ namespace WelreLio.Dialogs
             };
             vBox.PackStart(textVBox);
 
-            _statusLabel = new DialogLabel(Localizer.Translate(Decode("eANZR#e\u001F8\u000E\u0006\t\u00109ûþôêñÇÁõØ¡¦¥¹ª\u0096Â¿\u0095cmyyy", "4o\u001Bbî"), 0, false))
+            _statusLabel = new DialogLabel(Localizer.GetText(Decode("eANZR#e\u001F8\u000E\u0006\t\u00109ûþôêñÇÁõØ¡¦¥¹ª\u0096Â¿\u0095cmyyy", "4o\u001Bbî"), 0, false))
             {
                 Wrap = WrapMode.Word,
             };
@@ -82,11 +82,11 @@ namespace WelreLio.Dialogs
 
             var hBox = new HBox();
 
-            var okButton = new DialogButton(Localizer.Translate(Decode("\u000E893\t\nZ6ãçñðûàÔÇß³¦®º\u009C\u0087\u0088\u009D\u008Co||8^KE\\\\#3\t:3\u0004\u0006\u00149\u001CåâáõÖ", "èFs§j!\u0080\u008D"), 0, false));
+            var okButton = new DialogButton(Localizer.GetText(Decode("\u000E893\t\nZ6ãçñðûàÔÇß³¦®º\u009C\u0087\u0088\u009D\u008Co||8^KE\\\\#3\t:3\u0004\u0006\u00149\u001CåâáõÖ", "èFs§j!\u0080\u008D"), 0, false));
             hBox.PackStart(okButton);
             okButton.Clicked += OnOpenWebsiteClicked;
 
-            _importButton = new DialogButton(Localizer.Translate(Decode("\u0014>?\t\u0003\u0014TÌéá÷úÁîÊÍ¥µ\u00A0´°¢\u0089\u0092\u0097uizf2gCB[P(#18\u0016(\u0013\u0014\u0011ðâç", "ȷїĦŤώϽ¼͗֏ʗĈ"), 0, false));
+            _importButton = new DialogButton(Localizer.GetText(Decode("\u0014>?\t\u0003\u0014TÌéá÷úÁîÊÍ¥µ\u00A0´°¢\u0089\u0092\u0097uizf2gCB[P(#18\u0016(\u0013\u0014\u0011ðâç", "ȷїĦŤώϽ¼͗֏ʗĈ"), 0, false));
             hBox.PackStart(_importButton);
             _importButton.Sensitive = false;
             _importButton.Clicked += OnImportClicked;
@@ -130,7 +130,7 @@ namespace WelreLio.Dialogs
                 var cloudTestLists = task.Result;
                 if (cloudTestLists == null)
                 {
-                    _statusLabel.Text = Localizer.Translate(Decode("", "~3}Å\tÚ=§"), 0, false);
+                    _statusLabel.Text = Localizer.GetText(Decode("", "~3}Å\tÚ=§"), 0, false);
                     return;
                 }
 
@@ -141,7 +141,7 @@ namespace WelreLio.Dialogs
                     _listStore.SetValue(row, _idField, item.Id);
                 }
 
-                _statusLabel.Text = Localizer.Translate(Decode("", ""), 0, false);
+                _statusLabel.Text = Localizer.GetText(Decode("", ""), 0, false);
             }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 

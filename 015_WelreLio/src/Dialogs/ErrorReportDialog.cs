@@ -32,7 +32,7 @@ namespace WelreLio.Dialogs
             _introLabel = new DialogLabel
             {
                 Wrap = WrapMode.Word,
-                Text = Localizer.Translate(
+                Text = Localizer.GetText(
                     Decode(
                         "/\u0003\n\u0010ô£ÆþÒÆÂÃî·©£»\u0093\u008D\u008B¡\u0092p`wVHCJbR\u0017#3+\u0005",
                         ":ðÂ|â^Åº\u0097"), 0, false),
@@ -43,7 +43,7 @@ namespace WelreLio.Dialogs
                 State = AppSettings.ReportingDisabled
                     ? CheckBoxState.Off
                     : CheckBoxState.On,
-                Label = Localizer.Translate(Decode(
+                Label = Localizer.GetText(Decode(
                     "!\u0019\0\u0016ò©×ðïêýÞÍÓ¢\u0081½°\u0087½\u009F¤\u009Bhi",
                     "º´¨L\u0016"), 0, false),
                 MarginBottom = 10
@@ -51,7 +51,7 @@ namespace WelreLio.Dialogs
 
             _commentLabel = new DialogLabel
             {
-                Text = Localizer.Translate(
+                Text = Localizer.GetText(
                     Decode("\u0000", ""), 0, false),
                 MarginLeft = 20,
                 MarginBottom = 5
@@ -67,7 +67,7 @@ namespace WelreLio.Dialogs
             _privacyLabel = new DialogLabel
             {
                 Wrap = WrapMode.Word,
-                Text = Localizer.Translate(
+                Text = Localizer.GetText(
                     Decode("°\u008Evd`7sR^ES1>\u001869\t",
                         "\u0011R¥ì´Ô\u0081¹h"), 0, false),
                 MarginLeft = 20
@@ -77,14 +77,14 @@ namespace WelreLio.Dialogs
 
             _idCaptionLabel = new DialogLabel
             {
-                Text = Localizer.Translate(
+                Text = Localizer.GetText(
                     Decode("9ñøþê±ôÈÄÔ°½\u0099³", ""), 0, false)
             };
 
             _idLabel = new DialogLabel(reportId.ToString());
 
             _copyButton = new DialogButton(
-                Localizer.Translate(
+                Localizer.GetText(
                     Decode("·\u008Bsg}8^K[K", "íó\u0082\u008E¶/rÔ"), 0, false)
             )
             {
@@ -107,21 +107,21 @@ namespace WelreLio.Dialogs
             _sendCheckBox.Toggled += OnSendToggled;
             OnSendToggled(null, null);
 
-            Title = Localizer.Translate(
+            Title = Localizer.GetText(
                 Decode(
                     ".\0\u000Bïõ\u00A0ÀòÆÒÁÝÜ²¨°\u009E\u0090\u009B\u009F\u0085",
                     ""), 0, false);
 
             if (closeOnly)
             {
-                SetButtons(Localizer.Translate(
+                SetButtons(Localizer.GetText(
                     Decode("UelJ^\u001Dh$;;7/\u0010", "QI³Áª\u008C\u0096Ì¢X"), 0, false));
             }
             else
             {
-                SetButtons(Localizer.Translate(
+                SetButtons(Localizer.GetText(
                     Decode("ÉáèÎÚ\u0081õÒª¿»·\u0095\u0082", "oJoc¡å\u0092ö"), 0, false),
-                    Localizer.Translate(
+                    Localizer.GetText(
                         Decode("|25!'r1\u000F\u0002\u000C\u001Eôù", "ÁßSD\u001E¾rÀ¢¨è¨=\u0092ò"), 0, false));
             }
 

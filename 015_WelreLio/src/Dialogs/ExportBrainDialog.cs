@@ -94,7 +94,7 @@ namespace WelreLio.Dialogs
 
 		void BuildUi()
 		{
-			Title = Localizer.Translate(
+			Title = Localizer.GetText(
 				UnscrambleText("Âwò\u0096é®Ð°ÿÁ\u0086\u0081", "²¹Îè¼®ÁÏî"), 0, false);
 			Width = 600;
 			Height = 300;
@@ -104,14 +104,14 @@ namespace WelreLio.Dialogs
 			Content = w;
 
 			var l1 = new DialogLabel(
-				 Localizer.Translate(
+				 Localizer.GetText(
 				 	UnscrambleText("BduwMN\u001ErF5#!.O \n\u001A\rÐîêí", "Õ'a§¦A\u0095oÈ¬"), 0, false)) {
  				Wrap = WrapMode.Word
  			};
 			w.PackStart(l1);
 
 			var l = new DialogLabel(
-				 Localizer.Translate(
+				 Localizer.GetText(
 				 	UnscrambleText("", ""), 0, false))
 				{ MarginTop = 15 };
 			l.Font = l.Font.WithWeight(FontWeight.Bold);
@@ -123,10 +123,10 @@ namespace WelreLio.Dialogs
 			w.PackStart(thin__Opts);
 
 			var r_ATT = new DialogRadioButton(
-				 Localizer.Translate(
+				 Localizer.GetText(
 				 	UnscrambleText("2\u0014åçýþ\u008EâÖÅÓ±¾ÿ\u0097±\u008A\u0094¤\u009EqgxlkCIaH';#", "ì\u0010B7ùØg¾u\u009Ap"), 0, false));
 			var r_SEPARATE = new DialogRadioButton(
-				 Localizer.Translate(
+				 Localizer.GetText(
 				 	UnscrambleText("aERV./a\u0013%\u0014\u0004\0\r®ÆàìÉÐÏÃ", "\u0082é®©ê¿²ÏÏîçÁ"), 0, false)) {
  				Group = r_ATT.Group
  			};
@@ -137,7 +137,7 @@ namespace WelreLio.Dialogs
  				=> separateAttachments = r_ATT.Group.ActiveRadioButton == r_SEPARATE;
 
 			var l2 = new DialogLabel(
-				 Localizer.Translate(
+				 Localizer.GetText(
 				 	UnscrambleText("ëßÜ¨¤µ÷¥\u009F\u009E\u009A\u008Ep%^vCFZ\\S-", "®Àå¯\u0082º¤¨ÃÀ¸"), 0, false)) {
 				MarginTop = 15
 			};
@@ -158,7 +158,7 @@ namespace WelreLio.Dialogs
 			thin__File.PackStart(pathEntry, true);
 
 			browseButton = new DialogButton(
-				 Localizer.Translate(
+				 Localizer.GetText(
 				 	UnscrambleText("", "`ì¶\u000C±?Ô\u0082kn¶Øwä"), 0, false));
 			browseButton.Clicked += OnBrowseClicked;
 			if (Platform.IsMac)
@@ -169,10 +169,10 @@ namespace WelreLio.Dialogs
 			w.PackEnd(pnl__SAVE);
 
 			var cancelButton = new DialogButton(
-				 Localizer.Translate(
+				 Localizer.GetText(
 				 	UnscrambleText("ÇùçîÎÆ\u0081õÜª¨·µ", "£Ú½Ï£¯ñÔ÷Üô"), 0, false));
 			exportButton = new DialogButton(
-				 Localizer.Translate(
+				 Localizer.GetText(
 				 	UnscrambleText("", ""), 0, false));
 
 			if (Platform.IsMac) {

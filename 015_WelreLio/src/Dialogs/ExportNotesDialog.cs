@@ -40,7 +40,7 @@ namespace WelreLio.Dialogs {
         return _documentView.View.Editor;
       }
     }
-    private string _title = Localizer.GetString(DecodeString("åÁÎÚÒ£å\u0091«\u0085\u0086\u009A\u0090¸khgtEIZ\u001Bh*>==", ""), 0, false);
+    private string _title = Localizer.GetText(DecodeString("åÁÎÚÒ£å\u0091«\u0085\u0086\u009A\u0090¸khgtEIZ\u001Bh*>==", ""), 0, false);
     private List<Widget> _pdfWidgets = new List<Widget>();
     private List<Widget> _markdownWidgets = new List<Widget>();
     #region "Constructor"
@@ -54,13 +54,13 @@ namespace WelreLio.Dialogs {
     #region "Common Code"
     private static ImageButton CreateImageButton(string imageName, string tooltipKey) {
       return new ImageButton(imageName, (string)null) {
-        TooltipText = Localizer.GetString(tooltipKey, 0, false),
+        TooltipText = Localizer.GetText(tooltipKey, 0, false),
         WidthRequest = 24,
         HeightRequest = 24
       };
     }
     private static string DecodeString(string value, string key) { char seed = (char)(key[0x0] + key[0x1] + key[0x2] + key[0x3]); char[] chars = value.ToCharArray(); for (int i = 0x0; i < chars.Length; i++) { chars[i] = (char)(chars[i] ^ (seed + i * 0x7) % 0xff); } return new string(chars); }
-    private string ZoomText => Localizer.GetString(DecodeString("", ""), 0, false) + DecodeString("$\u0005", "") + _documentView.View.Zoom.ToString() + DecodeString("\u0012", "");
+    private string ZoomText => Localizer.GetText(DecodeString("", ""), 0, false) + DecodeString("$\u0005", "") + _documentView.View.Zoom.ToString() + DecodeString("\u0012", "");
     private void ApplyPageSize() {
       PageSize pageSize = PageSizes.Find(App.Settings.ExportPageSize, App.Settings.ExportLandscape);
       _documentView.View.SetPageMargins(pageSize.Margin, pageSize.Margin, pageSize.Margin, pageSize.Margin);
@@ -79,27 +79,27 @@ namespace WelreLio.Dialogs {
       mainBox.PackStart(previewBox);
       #region "Content Options"
       if (_thoughtIds.Count > 0x1) {
-        var multipleLabel = new ThemedLabel(Localizer.GetString(DecodeString("", ""), 0, false)) { MarginBottom = 0x14 };
+        var multipleLabel = new ThemedLabel(Localizer.GetText(DecodeString("", ""), 0, false)) { MarginBottom = 0x14 };
         optionsBox.PackStart(multipleLabel);
       }
-      var contentLabel = new ThemedLabel(Localizer.GetString(DecodeString("", ""), 0, false));
+      var contentLabel = new ThemedLabel(Localizer.GetText(DecodeString("", ""), 0, false));
       contentLabel.Font = contentLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
       optionsBox.PackStart(contentLabel);
-      CheckBox includeNameCheckBox = new ThemedCheckBox(Localizer.GetString(DecodeString("´\u009E\u009Fjbs5a[UVJ \u0008<9\u0014\u0005\n\u0018\tªßúöÕÀÆÁèª¾½½¬", "·7\u008CuõIÐ¡"), 0, false));
+      CheckBox includeNameCheckBox = new ThemedCheckBox(Localizer.GetText(DecodeString("´\u009E\u009Fjbs5a[UVJ \u0008<9\u0014\u0005\n\u0018\tªßúöÕÀÆÁèª¾½½¬", "·7\u008CuõIÐ¡"), 0, false));
       optionsBox.PackStart(includeNameCheckBox);
       includeNameCheckBox.State = App.Settings.ExportIncludeName ? CheckBoxState.On : CheckBoxState.Off;
       includeNameCheckBox.Toggled += new EventHandler((sender, e) => {
         App.Settings.ExportIncludeName = includeNameCheckBox.State == CheckBoxState.On;
         UpdatePreviewAsync();
       });
-      CheckBox includeLabelCheckBox = new ThemedCheckBox(Localizer.GetString(DecodeString("wS $ 1s'\u0019\u0017\u0018ôâÊúÿÖÇÔÖËè\u0099¼´\u0097\u008E\u0098\u0083²goqwQ", "2ö¶Sµ"), 0, false));
+      CheckBox includeLabelCheckBox = new ThemedCheckBox(Localizer.GetText(DecodeString("wS $ 1s'\u0019\u0017\u0018ôâÊúÿÖÇÔÖËè\u0099¼´\u0097\u008E\u0098\u0083²goqwQ", "2ö¶Sµ"), 0, false));
       optionsBox.PackStart(includeLabelCheckBox);
       includeLabelCheckBox.State = App.Settings.ExportIncludeLabel ? CheckBoxState.On : CheckBoxState.Off;
       includeLabelCheckBox.Toggled += new EventHandler((sender, e) => {
         App.Settings.ExportIncludeLabel = includeLabelCheckBox.State == CheckBoxState.On;
         UpdatePreviewAsync();
       });
-      _includeImagesCheckBox = new ThemedCheckBox(Localizer.GetString(DecodeString("åÁÎÚÒ£å\u0091«\u0085\u0086\u009A\u0090¸khgtEIZ\u001Bp*$:+\u001E\u0008\t9\u001EìýùøðÖ", ""), 0, false));
+      _includeImagesCheckBox = new ThemedCheckBox(Localizer.GetText(DecodeString("åÁÎÚÒ£å\u0091«\u0085\u0086\u009A\u0090¸khgtEIZ\u001Bp*$:+\u001E\u0008\t9\u001EìýùøðÖ", ""), 0, false));
       optionsBox.PackStart(_includeImagesCheckBox);
       _includeImagesCheckBox.State = App.Settings.ExportIncludeImages ? CheckBoxState.On : CheckBoxState.Off;
       _includeImagesCheckBox.Toggled += new EventHandler((sender, e) => {
@@ -107,7 +107,7 @@ namespace WelreLio.Dialogs {
         UpdatePreviewAsync();
       });
       if (_thoughtIds.Count > 0x1) {
-        _separatorCheckBox = new ThemedCheckBox(Localizer.GetString(DecodeString("\u0089½º\u008E\u0086\u0097Ù½thuoGm_TK()=.O \0\u0004\u0014þäüíÁËüÀÐ¦¹", "\u00155;H:ÖJz"), 0, false));
+        _separatorCheckBox = new ThemedCheckBox(Localizer.GetText(DecodeString("\u0089½º\u008E\u0086\u0097Ù½thuoGm_TK()=.O \0\u0004\u0014þäüíÁËüÀÐ¦¹", "\u00155;H:ÖJz"), 0, false));
         optionsBox.PackStart(_separatorCheckBox);
         _separatorCheckBox.State = App.Settings.ExportAddSeparators ? CheckBoxState.On : CheckBoxState.Off;
         _separatorCheckBox.Toggled += new EventHandler((sender, e) => {
@@ -115,13 +115,13 @@ namespace WelreLio.Dialogs {
           UpdatePreviewAsync();
         });
       }
-      CheckBox replaceLinksCheckBox = new ThemedCheckBox(Localizer.GetString(DecodeString("'\u0003\u0010\u0014\u0010á£×éÇÈÄÒúª¯¦·\u0084\u0086\u009BØ¨viD\u007FC|GYH##&\u000C2+\u001D", ""), 0, false));
+      CheckBox replaceLinksCheckBox = new ThemedCheckBox(Localizer.GetText(DecodeString("'\u0003\u0010\u0014\u0010á£×éÇÈÄÒúª¯¦·\u0084\u0086\u009BØ¨viD\u007FC|GYH##&\u000C2+\u001D", ""), 0, false));
       optionsBox.PackStart(replaceLinksCheckBox);
       replaceLinksCheckBox.State = App.Settings.ExportReplaceLinks ? CheckBoxState.On : CheckBoxState.Off;
       replaceLinksCheckBox.Toggled += new EventHandler((sender, e) => {
         App.Settings.ExportReplaceLinks = replaceLinksCheckBox.State == CheckBoxState.On;
       });
-      CheckBox useThemeCheckBox = new ThemedCheckBox(Localizer.GetString(DecodeString("\n<=\u000F\u0005\u0016V<ôèõïÇíßÔË¨©½®Ï¿\u0087\u009F\u0089`\\r}D", "\u0011g0¥îH\u0092"), 0, false));
+      CheckBox useThemeCheckBox = new ThemedCheckBox(Localizer.GetText(DecodeString("\n<=\u000F\u0005\u0016V<ôèõïÇíßÔË¨©½®Ï¿\u0087\u009F\u0089`\\r}D", "\u0011g0¥îH\u0092"), 0, false));
       optionsBox.PackStart(useThemeCheckBox);
       useThemeCheckBox.State = App.Settings.ExportUseTheme ? CheckBoxState.On : CheckBoxState.Off;
       useThemeCheckBox.Toggled += new EventHandler((sender, e) => {
@@ -132,7 +132,7 @@ namespace WelreLio.Dialogs {
         _textBox.BackgroundColor = XwtColors.FromColor(_textView.View.Style.BackgroundColor);
       });
       if (_thoughtIds.Count > 0x1) {
-        CheckBox combineCheckBox = new ThemedCheckBox(Localizer.GetString(DecodeString("\u000C&71\u000B\u000C\\:òâïáùçÅÒÍÒ££\u00A0õ¯\u009C\u009C\u0083\u0097Re{nEADc_' 6\u0015\u0007+\0\u0018\táåæê", "\u0086\u0089Eò¨Tcø"), 0, false));
+        CheckBox combineCheckBox = new ThemedCheckBox(Localizer.GetText(DecodeString("\u000C&71\u000B\u000C\\:òâïáùçÅÒÍÒ££\u00A0õ¯\u009C\u009C\u0083\u0097Re{nEADc_' 6\u0015\u0007+\0\u0018\táåæê", "\u0086\u0089Eò¨Tcø"), 0, false));
         optionsBox.PackStart(combineCheckBox);
         combineCheckBox.State = App.Settings.ExportCombineThoughts ? CheckBoxState.On : CheckBoxState.Off;
         combineCheckBox.Toggled += new EventHandler((sender, e) => {
@@ -142,7 +142,7 @@ namespace WelreLio.Dialogs {
       }
       #endregion
       #region "File Format"
-      var formatLabel = new ThemedLabel(Localizer.GetString(DecodeString("", ""), 0, false)) { MarginTop = 0x14 };
+      var formatLabel = new ThemedLabel(Localizer.GetText(DecodeString("", ""), 0, false)) { MarginTop = 0x14 };
       formatLabel.Font = formatLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
       optionsBox.PackStart(formatLabel);
       _formatList = new ThemedListBox();
@@ -151,20 +151,20 @@ namespace WelreLio.Dialogs {
       if (!SystemInfo.IsMac) {
         _formatList.HeightRequest = 108;
       }
-      _formatList.Items.Add(ExportFormat.Pdf, Localizer.GetString(DecodeString("f@Q[Q\"b\u0010(\u0004\t\u001B\u00139ëèçôÅÉÚ\u009Bì\u0087\u008C", "\u008A³Ä\u001FÚ"), 0, false));
-      _formatList.Items.Add(ExportFormat.Html, Localizer.GetString(DecodeString("ù\u00ADª¾¶\u0087É\u00AD\u0087\u0099e\u007Fw]OD[XY->\u007F\u0010\u000B+!", ""), 0, false));
-      _formatList.Items.Add(ExportFormat.Markdown, Localizer.GetString(DecodeString("\u000E893\t\nZ8ðìñãûáÃÐÏ¬\u00AD¡¢ó©\u008A\u0080\u0092egxx", ""), 0, false));
-      _formatList.Items.Add(ExportFormat.Text, Localizer.GetString(DecodeString("]IFBZ[m\t#=>\u0012\u00080\u0014áüýòðÑ\u0082çß¹¼", "Ó\u0093%\u008C×ñ¤9\t§"), 0, false));
+      _formatList.Items.Add(ExportFormat.Pdf, Localizer.GetText(DecodeString("f@Q[Q\"b\u0010(\u0004\t\u001B\u00139ëèçôÅÉÚ\u009Bì\u0087\u008C", "\u008A³Ä\u001FÚ"), 0, false));
+      _formatList.Items.Add(ExportFormat.Html, Localizer.GetText(DecodeString("ù\u00ADª¾¶\u0087É\u00AD\u0087\u0099e\u007Fw]OD[XY->\u007F\u0010\u000B+!", ""), 0, false));
+      _formatList.Items.Add(ExportFormat.Markdown, Localizer.GetText(DecodeString("\u000E893\t\nZ8ðìñãûáÃÐÏ¬\u00AD¡¢ó©\u008A\u0080\u0092egxx", ""), 0, false));
+      _formatList.Items.Add(ExportFormat.Text, Localizer.GetText(DecodeString("]IFBZ[m\t#=>\u0012\u00080\u0014áüýòðÑ\u0082çß¹¼", "Ó\u0093%\u008C×ñ¤9\t§"), 0, false));
       _formatList.SelectedItem = App.Settings.ExportNotesFormat;
       _formatList.SelectionChanged += new EventHandler(OnFormatSelectionChanged);
       optionsBox.PackStart(_formatList);
       #endregion
       #region "PDF Options"
-      var pageLabel = new ThemedLabel(Localizer.GetString(DecodeString("", ""), 0, false)) { MarginTop = 0x1E };
+      var pageLabel = new ThemedLabel(Localizer.GetText(DecodeString("", ""), 0, false)) { MarginTop = 0x1E };
       pageLabel.Font = pageLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
       optionsBox.PackStart(pageLabel);
       var pageSizeRow = new HBox();
-      Label pageSizeLabel = new ThemedLabel(Localizer.GetString(DecodeString("sW$ <=O8\u001D\u0013\u001Báù÷÷ÃÂÝ\u009Bì¢\u00AD´\u008B¶\u009C\u0088", "¾\u007FO©\u008E;"), 0, false) + DecodeString("ê", "³Y\u008A9¥u\u008FÔ³w"));
+      Label pageSizeLabel = new ThemedLabel(Localizer.GetText(DecodeString("sW$ <=O8\u001D\u0013\u001Báù÷÷ÃÂÝ\u009Bì¢\u00AD´\u008B¶\u009C\u0088", "¾\u007FO©\u008E;"), 0, false) + DecodeString("ê", "³Y\u008A9¥u\u008FÔ³w"));
       pageSizeRow.PackStart(pageSizeLabel);
       _pageSizeComboBox = new ThemedComboBox();
       foreach (string pageSizeName in PageSizes.All.Select((PageSize pageSize) => { return pageSize.Name; })) {
@@ -178,14 +178,14 @@ namespace WelreLio.Dialogs {
       pageSizeRow.PackStart(_pageSizeComboBox);
       optionsBox.PackStart(pageSizeRow);
       var orientationRow = new HBox();
-      Label orientationLabel = new ThemedLabel(Localizer.GetString(DecodeString("\u001C6\u0007\u0001\u001B\u001C¬ÙâòøÀÞÖÔ¢\u00AD¼ø\u008D\u0085\u008C\u0097¶sajxiE_[V.", "{>þ\u009F\u0011Üò"), 0, false) + DecodeString("~", "wtW\u0001ì\u0002øF,Ü"));
+      Label orientationLabel = new ThemedLabel(Localizer.GetText(DecodeString("\u001C6\u0007\u0001\u001B\u001C¬ÙâòøÀÞÖÔ¢\u00AD¼ø\u008D\u0085\u008C\u0097¶sajxiE_[V.", "{>þ\u009F\u0011Üò"), 0, false) + DecodeString("~", "wtW\u0001ì\u0002øF,Ü"));
       orientationRow.PackStart(orientationLabel);
       _orientationComboBox = new ThemedComboBox();
-      _orientationComboBox.Items.Add(Localizer.GetString(DecodeString("YMJ^V'i\u001E'9\u0005\u000F\u0003\u001D\u0011åèçµòÆÂÃÌ¤¥§", ""), 0, false));
-      _orientationComboBox.Items.Add(Localizer.GetString(DecodeString("f@Q[Q\"b\u0003(\u0004\u000E\n\u0004\u0018êè÷ê\u008EëÏÛØ°©°¨º", ""), 0, false));
-      _orientationComboBox.SelectedItem = App.Settings.ExportLandscape ? Localizer.GetString(DecodeString("BduwMN\u001EgL *6(\u0004\u0006\u000C\u0013\u000EªÇó÷ÄÔÍÔÌ¦", "\u00178X^å\u001E¾å"), 0, false) : Localizer.GetString(DecodeString("ÚÌÍßÕ¦æ\u009F¤¸\u0082\u008E\u0080\u009Cokje3tD@M2&'!", ""), 0, false);
+      _orientationComboBox.Items.Add(Localizer.GetText(DecodeString("YMJ^V'i\u001E'9\u0005\u000F\u0003\u001D\u0011åèçµòÆÂÃÌ¤¥§", ""), 0, false));
+      _orientationComboBox.Items.Add(Localizer.GetText(DecodeString("f@Q[Q\"b\u0003(\u0004\u000E\n\u0004\u0018êè÷ê\u008EëÏÛØ°©°¨º", ""), 0, false));
+      _orientationComboBox.SelectedItem = App.Settings.ExportLandscape ? Localizer.GetText(DecodeString("BduwMN\u001EgL *6(\u0004\u0006\u000C\u0013\u000EªÇó÷ÄÔÍÔÌ¦", "\u00178X^å\u001E¾å"), 0, false) : Localizer.GetText(DecodeString("ÚÌÍßÕ¦æ\u009F¤¸\u0082\u008E\u0080\u009Cokje3tD@M2&'!", ""), 0, false);
       _orientationComboBox.SelectionChanged += new EventHandler((sender, e) => {
-        App.Settings.ExportLandscape = _orientationComboBox.SelectedText == Localizer.GetString(DecodeString("", ""), 0, false);
+        App.Settings.ExportLandscape = _orientationComboBox.SelectedText == Localizer.GetText(DecodeString("", ""), 0, false);
         OnPageLayoutChanged();
       });
       orientationRow.PackStart(_orientationComboBox);
@@ -203,7 +203,7 @@ namespace WelreLio.Dialogs {
       _pdfWidgets.Add(orientationRow);
       _pdfWidgets.Add(zoomRow);
       if (_thoughtIds.Count > 0x1) {
-        CheckBox pageBreakCheckBox = new ThemedCheckBox(Localizer.GetString(DecodeString("'\u0003\u0010\u0014\u0010á£×éÇÈÄÒúª¯¦·\u0084\u0086\u009BØ\u00ADdkvXSMN]N", "[æì4ÀMj]\u008CjH\u0082å^<<"), 0, false));
+        CheckBox pageBreakCheckBox = new ThemedCheckBox(Localizer.GetText(DecodeString("'\u0003\u0010\u0014\u0010á£×éÇÈÄÒúª¯¦·\u0084\u0086\u009BØ\u00ADdkvXSMN]N", "[æì4ÀMj]\u008CjH\u0082å^<<"), 0, false));
         optionsBox.PackStart(pageBreakCheckBox);
         _pdfWidgets.Add(pageBreakCheckBox);
         pageBreakCheckBox.State = App.Settings.ExportPageBreaks ? CheckBoxState.On : CheckBoxState.Off;
@@ -213,7 +213,7 @@ namespace WelreLio.Dialogs {
           UpdatePreviewAsync();
         });
       }
-      CheckBox pdfOutlineCheckBox = new ThemedCheckBox(Localizer.GetString(DecodeString("\u009B\u008F\u008C\u0098\u0094d$RjzGYQ\u007F-*%:;\u000B\u0018]*àïêØèÉÉ×Ë\u0086¨¡¡¹\u0091", "\u0083wøë}\\\u0006ùÜ¢å"), 0, false));
+      CheckBox pdfOutlineCheckBox = new ThemedCheckBox(Localizer.GetText(DecodeString("\u009B\u008F\u008C\u0098\u0094d$RjzGYQ\u007F-*%:;\u000B\u0018]*àïêØèÉÉ×Ë\u0086¨¡¡¹\u0091", "\u0083wøë}\\\u0006ùÜ¢å"), 0, false));
       optionsBox.PackStart(pdfOutlineCheckBox);
       _pdfWidgets.Add(pdfOutlineCheckBox);
       pdfOutlineCheckBox.State = App.Settings.ExportPdfOutline ? CheckBoxState.On : CheckBoxState.Off;
@@ -222,10 +222,10 @@ namespace WelreLio.Dialogs {
       });
       #endregion
       #region "Markdown Options"
-      var markdownLabel = new ThemedLabel(Localizer.GetString(DecodeString("ØÊËÝ×Øè\u008E¦¾\u0083\u009D\u0095³\u0091exy~L]\u001Ez_7'75\u0016\u0006 \u0006\tíäüê", "1û\u0007hÄNßÛ°\u001FCoý"), 0, false)) { MarginTop = 0x1E };
+      var markdownLabel = new ThemedLabel(Localizer.GetText(DecodeString("ØÊËÝ×Øè\u008E¦¾\u0083\u009D\u0095³\u0091exy~L]\u001Ez_7'75\u0016\u0006 \u0006\tíäüê", "1û\u0007hÄNßÛ°\u001FCoý"), 0, false)) { MarginTop = 0x1E };
       markdownLabel.Font = markdownLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
       optionsBox.PackStart(markdownLabel);
-      CheckBox standardMarkdownCheckBox = new ThemedCheckBox(Localizer.GetString(DecodeString("¥\u0081\u008E\u009A\u0092b\"PhDI[Sy+('4\u0005\t\u001A[?ìäçýíÒùÛø\u00AD¤½¸°¨\u008D\u0081\u0091", ""), 0, false));
+      CheckBox standardMarkdownCheckBox = new ThemedCheckBox(Localizer.GetText(DecodeString("¥\u0081\u008E\u009A\u0092b\"PhDI[Sy+('4\u0005\t\u001A[?ìäçýíÒùÛø\u00AD¤½¸°¨\u008D\u0081\u0091", ""), 0, false));
       optionsBox.PackStart(standardMarkdownCheckBox);
       standardMarkdownCheckBox.State = App.Settings.ExportStandardMarkdown ? CheckBoxState.On : CheckBoxState.Off;
       standardMarkdownCheckBox.Toggled += new EventHandler((sender, e) => {
@@ -275,8 +275,8 @@ namespace WelreLio.Dialogs {
       };
       previewBox.PackStart(_textFrame, true, true);
       #endregion
-      AddDefaultButton(Localizer.GetString(DecodeString("", "Ôõ\u009E»\u0008\u00A0\u000BÙc²Ã"), 0, false), new Action(OnSaveClicked));
-      AddCancelButton(Localizer.GetString(DecodeString("\t'-\u0014\u0008\0[?ïåâý", "÷©.{Z\u008E\u0085º÷×Ú´À"), 0, false), new Action(() => { Close(); }));
+      AddDefaultButton(Localizer.GetText(DecodeString("", "Ôõ\u009E»\u0008\u00A0\u000BÙc²Ã"), 0, false), new Action(OnSaveClicked));
+      AddCancelButton(Localizer.GetText(DecodeString("\t'-\u0014\u0008\0[?ïåâý", "÷©.{Z\u008E\u0085º÷×Ú´À"), 0, false), new Action(() => { Close(); }));
       UpdateFormatOptions();
       Shown += new EventHandler(OnShown);
     }
@@ -474,8 +474,8 @@ namespace WelreLio.Dialogs {
             break;
         }
       }
-      SaveFileDialog dialog = new SaveFileDialog(Localizer.GetString(DecodeString("$\u0010\u001F\u0019\u000FðÏûøÌÈÉ\u009Bï¦¦´»«\u00A0\u0084\u0098\u009EGcptpAy]O.,", ""), 0, false));
-      string fileName = Localizer.GetString(DecodeString("ÿ«¨¼¸¹Ë¯\u0081\u009Fc}uSqFY^_/<a\u00033\u0010\u0002\u0006\u0015åã", ""), 0, false);
+      SaveFileDialog dialog = new SaveFileDialog(Localizer.GetText(DecodeString("$\u0010\u001F\u0019\u000FðÏûøÌÈÉ\u009Bï¦¦´»«\u00A0\u0084\u0098\u009EGcptpAy]O.,", ""), 0, false));
+      string fileName = Localizer.GetText(DecodeString("ÿ«¨¼¸¹Ë¯\u0081\u009Fc}uSqFY^_/<a\u00033\u0010\u0002\u0006\u0015åã", ""), 0, false);
       if (_thoughtIds.Count == 1) {
         fileName = ((Brain)_brain).GetThoughtEntry(_thoughtIds[0]).Thought.Name;
       }
@@ -489,7 +489,7 @@ namespace WelreLio.Dialogs {
           path += extension;
         }
         if (System.IO.File.Exists(path) && Utility.GetFileLockState(path) != FileLockState.Unlocked) {
-          App.Notifications.ShowMessage(Localizer.GetString(DecodeString("", "Qù2I¾\u0002Âæ²õ"), 0, false), Localizer.GetString(DecodeString("ÏüôÕÍÁÂë\u00AD®¥÷¦\u008E\u0082\u0090°khy|D", "\u0094\u009CùaÙ%"), new string[] { path }));
+          App.Notifications.ShowMessage(Localizer.GetText(DecodeString("", "Qù2I¾\u0002Âæ²õ"), 0, false), Localizer.GetText(DecodeString("ÏüôÕÍÁÂë\u00AD®¥÷¦\u008E\u0082\u0090°khy|D", "\u0094\u009CùaÙ%"), new string[] { path }));
         } else {
           string title = System.IO.Path.GetFileNameWithoutExtension(path);
           ExportAsync(_formatList.SelectedItem, path, title);
@@ -531,8 +531,8 @@ namespace WelreLio.Dialogs {
       }
       #endregion
       if (failedLinks > 0) {
-        App.Notifications.ShowMessage(Localizer.GetString(DecodeString("\u008A¼½\u008F\u0085\u0096ÖCukthFn^[J+(:/L/\u0011\u001E\u0012àèÇõæÍÛâÕ«¾µ±\u0094°\u008B\u0097©vga", "¸,úîë²\n"), 0, false),
-                                      Localizer.GetString(DecodeString("8êëý÷ø\u0088îÆÞ£½µ\u0093±\u0086\u0099\u009E\u009Fl}>Q\u007FL@V^\u0015'\u00083)0\u0003\u001D\u000CçïúÂùÁÿÃÔÌ", "\u0080TbE\u0004Ù{;"), 1, new string[] { failedLinks.ToString(DecodeString("\u0003d", "X\u0015.±°ü©")), failedLinks.ToString(DecodeString("J;", "Ã/AÏÂõW")) }));
+        App.Notifications.ShowMessage(Localizer.GetText(DecodeString("\u008A¼½\u008F\u0085\u0096ÖCukthFn^[J+(:/L/\u0011\u001E\u0012àèÇõæÍÛâÕ«¾µ±\u0094°\u008B\u0097©vga", "¸,úîë²\n"), 0, false),
+                                      Localizer.GetText(DecodeString("8êëý÷ø\u0088îÆÞ£½µ\u0093±\u0086\u0099\u009E\u009Fl}>Q\u007FL@V^\u0015'\u00083)0\u0003\u001D\u000CçïúÂùÁÿÃÔÌ", "\u0080TbE\u0004Ù{;"), 1, new string[] { failedLinks.ToString(DecodeString("\u0003d", "X\u0015.±°ü©")), failedLinks.ToString(DecodeString("J;", "Ã/AÏÂõW")) }));
       }
       #region "Save"
       if (format is ExportFormat) {
@@ -559,7 +559,7 @@ namespace WelreLio.Dialogs {
       PdfExporter exporter = PdfExporter.Create(Editor);
       exporter.PageSettings = _documentView.View.PageSettings;
       exporter.ApplyTheme(_theme, App.Settings.ExportUseTheme);
-      BackgroundOperation operation = BackgroundOperation.Create(Localizer.GetString(DecodeString("iAAY0\u000F51+\t\u001FZ>úùÿåêÌÂÔê¥®", "¯Yæ7\u0012\u00A0\u008B£A@"), 0, false), ((Brain)_brain).Name, BackgroundOperation.OperationState.Running, OperationPriority.Normal);
+      BackgroundOperation operation = BackgroundOperation.Create(Localizer.GetText(DecodeString("iAAY0\u000F51+\t\u001FZ>úùÿåêÌÂÔê¥®", "¯Yæ7\u0012\u00A0\u008B£A@"), 0, false), ((Brain)_brain).Name, BackgroundOperation.OperationState.Running, OperationPriority.Normal);
       App.Notifications.ReportProgress(operation);
       PageSize pageSize = PageSizes.Find(App.Settings.ExportPageSize, App.Settings.ExportLandscape);
       exporter.Export(path, title, PdfOptions.Standard, pageSize, _documentView.View.Zoom, App.Settings.ExportPdfOutline, (int page, float progress) => {

@@ -33,16 +33,16 @@ public class FileReportDialog : BaseDialog
 	private void InitializeDialog()
 	{
 		string fileName = Path.GetFileName(filePath);
-		base.Title = Localizer.Translate(Decode("ÁåòöÎÏ\u0081óÓ§¹«©\u0094Éº\u009C\u0088hn", "fïêD\u0089¢çc\u0083Ú"), fileName);
-		AddDefaultButton(Localizer.Translate(Decode("z,-?5\u0006F*\u0018\u001Eöòâí\u008EâÀÖÎºº¥", "LáÉF\u0004Á,]yy"), 0, false), Submit);
+		base.Title = Localizer.GetText(Decode("ÁåòöÎÏ\u0081óÓ§¹«©\u0094Éº\u009C\u0088hn", "fïêD\u0089¢çc\u0083Ú"), fileName);
+		AddDefaultButton(Localizer.GetText(Decode("z,-?5\u0006F*\u0018\u001Eöòâí\u008EâÀÖÎºº¥", "LáÉF\u0004Á,]yy"), 0, false), Submit);
 		DefaultButton.Sensitive = false;
-		AddButton(Localizer.Translate(Decode("", "\u0082¼\u0011Lñ~ÜÖù"), 0, false), delegate
+		AddButton(Localizer.GetText(Decode("", "\u0082¼\u0011Lñ~ÜÖù"), 0, false), delegate
 		{
 			Close();
 		});
 		VBox vBox = new VBox();
 		HBox hBox = new HBox();
-		Label label = new StyledLabel(Localizer.Translate(Decode("_KH\\XYk\t=9\u0013\u0011\u001F\u0002SÔùýôÐÓ", ""), 0, false) + Decode("\u0002", "pÃî\u0015J\\"))
+		Label label = new StyledLabel(Localizer.GetText(Decode("_KH\\XYk\t=9\u0013\u0011\u001F\u0002SÔùýôÐÓ", ""), 0, false) + Decode("\u0002", "pÃî\u0015J\\"))
 		{
 			WidthRequest = 80.0
 		};
@@ -53,7 +53,7 @@ public class FileReportDialog : BaseDialog
 			HeightRequest = 200.0
 		};
 		descriptionArea.Editor.SetMargins(20, 20, 5, 200);
-		descriptionArea.PlaceholderText = Localizer.Translate(Decode("\u00151>\n\u0002\u0013UÇçóåçÕØ\u009Dê³§¢¦©´\u0087\u0093\u009Ad``zyAY", "íRã-"), 0, false);
+		descriptionArea.PlaceholderText = Localizer.GetText(Decode("\u00151>\n\u0002\u0013UÇçóåçÕØ\u009Dê³§¢¦©´\u0087\u0093\u009Ad``zyAY", "íRã-"), 0, false);
 		descriptionArea.Editor.AutoGrow = false;
 		FrameBox frameBox = new FrameBox(descriptionArea)
 		{
@@ -63,7 +63,7 @@ public class FileReportDialog : BaseDialog
 		hBox.PackStart(frameBox);
 		vBox.PackStart(hBox);
 		hBox = new HBox();
-		label = new StyledLabel(Localizer.Translate(Decode("\u0080¢³µ\u008F\u0080À°\u0092gykiT\t~TO0=>*;", "ßê\u009FZ\u0003ô?y4r"), 0, false) + Decode("£", "TN>¸z\u0090\u001D©"))
+		label = new StyledLabel(Localizer.GetText(Decode("\u0080¢³µ\u008F\u0080À°\u0092gykiT\t~TO0=>*;", "ßê\u009FZ\u0003ô?y4r"), 0, false) + Decode("£", "TN>¸z\u0090\u001D©"))
 		{
 			WidthRequest = 80.0
 		};
@@ -74,7 +74,7 @@ public class FileReportDialog : BaseDialog
 		};
 		hBox.PackStart(emailEntry);
 		vBox.PackStart(hBox);
-		consentCheckBox = new StyledCheckBox(Localizer.Translate(Decode("j\\]/%6v\u001A\u0008\u000E\u0006\u0002òý¾ÔñËÊÚÈ¬©»¿²\u008A", "ú'ä'}â\nqÇ"), 0, false))
+		consentCheckBox = new StyledCheckBox(Localizer.GetText(Decode("j\\]/%6v\u001A\u0008\u000E\u0006\u0002òý¾ÔñËÊÚÈ¬©»¿²\u008A", "ú'ä'}â\nqÇ"), 0, false))
 		{
 			MarginLeft = 80.0
 		};

@@ -40,11 +40,11 @@ namespace WelreLio.Dialogs
         private void BuildContent()
         {
             Title = 
-                Localizer.Translate(Decode("", "ëÊ»ðý\u009Fb[\u001DQ"), 0, false);
+                Localizer.GetText(Decode("", "ëÊ»ðý\u009Fb[\u001DQ"), 0, false);
             Width = 350;
             SetButtons(
-                Localizer.Translate(Decode("", "6H\u0099¶Ä\u000B8ª¼ï+â¿R"), 0, false),
-                Localizer.Translate(Decode("", ""), 0, false));
+                Localizer.GetText(Decode("", "6H\u0099¶Ä\u000B8ª¼ï+â¿R"), 0, false),
+                Localizer.GetText(Decode("", ""), 0, false));
 
             _nameEntry = new DialogTextEntry {WidthRequest = 300};
 
@@ -53,7 +53,7 @@ namespace WelreLio.Dialogs
             var table = new Table();
 
             table.Add(new DialogLabel(
-                Localizer.Translate(Decode("(\u001A\u001Bíçè¸ÐÅÅÓÞ¥\u0082\u00A0±¬\u008C\u0083\u009F\u008Cs)@tqF", "h ¦=g\u00A0Õû\u000B0Ì3"), 0, false) + Decode("6", "")
+                Localizer.GetText(Decode("(\u001A\u001Bíçè¸ÐÅÅÓÞ¥\u0082\u00A0±¬\u008C\u0083\u009F\u008Cs)@tqF", "h ¦=g\u00A0Õû\u000B0Ì3"), 0, false) + Decode("6", "")
             ), 0, 0);
 
             table.Add(
@@ -61,7 +61,7 @@ namespace WelreLio.Dialogs
             );
             
             table.Add(new DialogLabel(
-                Localizer.Translate(Decode("\0\"35\u000F\0@8\u001DíëöýÚÈÉÄÔ«§¤¤ð¤\u0088\u0097\u0088gzc", "~³\u001BöP`~»\u008FàÊ\u0005"), 0, false) + Decode("v", "(c¬\u0014§*3~\u000E")
+                Localizer.GetText(Decode("\0\"35\u000F\0@8\u001DíëöýÚÈÉÄÔ«§¤¤ð¤\u0088\u0097\u0088gzc", "~³\u001BöP`~»\u008FàÊ\u0005"), 0, false) + Decode("v", "(c¬\u0014§*3~\u000E")
             ), 0, 2);
 
             table.Add(_urlEntry, 1, 2);

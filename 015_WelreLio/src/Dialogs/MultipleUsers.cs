@@ -13,13 +13,13 @@ namespace WelreLio.Dialogs
         public MultipleUsers(Guid objectId)
         {
             {
-                Title = Localizer.Translate(Decode("\u0084®¯¹³\u0084Ä²\u0090oh}p]@I^MQ2c\02\u0016\u0005\u0015", ""), 0, false);
+                Title = Localizer.GetText(Decode("\u0084®¯¹³\u0084Ä²\u0090oh}p]@I^MQ2c\02\u0016\u0005\u0015", ""), 0, false);
                 Width = 400;
                 VBox mainBox = new VBox();
                 mainBox.Margin = (WidgetSpacing)10;
                 Content = mainBox;
 
-                mainBox.PackStart(new TextBox(Localizer.Translate(Decode("ó×¤\u00A0¼½Ï«\u0087\u0099\u0092viRyBGZXIj\u001875\u0005\u0004\u001A4\u001FàåäöëòÂçÂ¬ª\u0084¸", ""), 0, false)));
+                mainBox.PackStart(new TextBox(Localizer.GetText(Decode("ó×¤\u00A0¼½Ï«\u0087\u0099\u0092viRyBGZXIj\u001875\u0005\u0004\u001A4\u001FàåäöëòÂçÂ¬ª\u0084¸", ""), 0, false)));
                 ComboBox userCombo = new ThemedComboBox();
                 mainBox.PackStart(userCombo);
 
@@ -27,7 +27,7 @@ namespace WelreLio.Dialogs
                 var identities = Session.Current.GetIdentities();
                 if (lockingUserIds.Count > 0)
                 {
-                    var text = Localizer.Translate(Decode("", ""), 0, false) + Environment.NewLine;
+                    var text = Localizer.GetText(Decode("", ""), 0, false) + Environment.NewLine;
                     foreach (var userId in lockingUserIds)
                     {
                         var user = Session.Current.Users.Single(candidate => candidate.Id == userId);
@@ -49,7 +49,7 @@ namespace WelreLio.Dialogs
 
                 if (availableUsers.Count == 0)
                 {
-                    userCombo.Items.Add(Localizer.Translate(Decode("¹lm\u007FuF\u0006l^R+87\u0018\u0003\u0004\u0001\0\u0012÷¤ß÷ÞÂÉÝÏ«¦¾¶²¤\u008F\u0090\u0095wgdd", "\u007F&)/bñ¬r"), 0, false));
+                    userCombo.Items.Add(Localizer.GetText(Decode("¹lm\u007FuF\u0006l^R+87\u0018\u0003\u0004\u0001\0\u0012÷¤ß÷ÞÂÉÝÏ«¦¾¶²¤\u008F\u0090\u0095wgdd", "\u007F&)/bñ¬r"), 0, false));
                     userCombo.Sensitive = false;
                 }
                 userCombo.SelectedIndex = 0;
@@ -63,7 +63,7 @@ namespace WelreLio.Dialogs
                     });
                 }
                 else
-                    AddOkButton(Localizer.Translate(Decode("\u0001?%,0\u0008C7\u001Aìêõû", "V\u0007?¦É¹üÚí1"), 0, false), () => Close());
+                    AddOkButton(Localizer.GetText(Decode("\u0001?%,0\u0008C7\u001Aìêõû", "V\u0007?¦É¹üÚí1"), 0, false), () => Close());
             }
         }
 

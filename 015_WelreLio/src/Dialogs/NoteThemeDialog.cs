@@ -76,7 +76,7 @@ namespace WelreLio.Dialogs
 
         static IconButton CreateIconButton(string iconName, string tooltipKey)
         {
-            return new IconButton(iconName, null) { TooltipText = Localizer.Get(tooltipKey, 0, false), WidthRequest = 24, HeightRequest = 24 };
+            return new IconButton(iconName, null) { TooltipText = Localizer.GetText(tooltipKey, 0, false), WidthRequest = 24, HeightRequest = 24 };
         }
 
         void BuildLayout()
@@ -87,8 +87,8 @@ namespace WelreLio.Dialogs
             view.Clicked = (ClickHandler)Delegate.Combine(view.Clicked, new ClickHandler(OnEditorClick));
             previewView.LinkClicking += new EventHandler<LinkClickEventArgs>(OnLinkClicking);
             previewView.Editor.LeftMargin = 140;
-            Title = Localizer.Get(Unscramble("ÛÏÌØÔ¥ç\u0084¶¼\u0089\u0089§\u0092gdu9JLX__", ""), 0, false);
-            SetHelpTopic(Localizer.Get(Unscramble("sMK2\":u#\u0019\0\u001B\u0007", "Ú×V(Ùc@©¿\u0015"), 0, false), new string[] { Localizer.Get(Unscramble("", "\u0087ßK\u001D"), 0, false) });
+            Title = Localizer.GetText(Unscramble("ÛÏÌØÔ¥ç\u0084¶¼\u0089\u0089§\u0092gdu9JLX__", ""), 0, false);
+            SetHelpTopic(Localizer.GetText(Unscramble("sMK2\":u#\u0019\0\u001B\u0007", "Ú×V(Ùc@©¿\u0015"), 0, false), new string[] { Localizer.GetText(Unscramble("", "\u0087ßK\u001D"), 0, false) });
             var mainBox = new HBox();
             Content = mainBox;
 
@@ -98,7 +98,7 @@ namespace WelreLio.Dialogs
             var rightColumn = new VBox();
             mainBox.PackStart(rightColumn);
 
-            var titleLabel = new DialogLabel(Localizer.Get(Unscramble("ëßÜ¨¤µ÷´\u0086\u008C\u0099\u0099PcwtE\tmZP,8\"", "ÌeW&U\u0001Ïm"), 0, false));
+            var titleLabel = new DialogLabel(Localizer.GetText(Unscramble("ëßÜ¨¤µ÷´\u0086\u008C\u0099\u0099PcwtE\tmZP,8\"", "ÌeW&U\u0001Ïm"), 0, false));
             titleLabel.Font = titleLabel.Font.WithWeight(FontWeight.Bold);
             titleLabel.MarginTop = 20;
             leftColumn.PackStart(titleLabel);
@@ -117,7 +117,7 @@ namespace WelreLio.Dialogs
             AddColorRow(ColorSlot.Emphasis, colorRows);
             AddColorRow(ColorSlot.ListMarker, colorRows);
 
-            var themesLabel = new DialogLabel(Localizer.Get(Unscramble("", "Çw}Ö¦Þ "), 0, false));
+            var themesLabel = new DialogLabel(Localizer.GetText(Unscramble("", "Çw}Ö¦Þ "), 0, false));
             themesLabel.Font = titleLabel.Font.WithWeight(FontWeight.Bold);
             var themesHeader = new HBox() { MarginTop = 10 };
             themesHeader.PackStart(themesLabel);
@@ -193,34 +193,34 @@ namespace WelreLio.Dialogs
             switch (slot)
             {
                 case NoteThemeDialog.ColorSlot.Text:
-                    caption = Localizer.Get(Unscramble("Ó÷ÄÀÜÝï\u009C®´±\u0081¿\u009A\u009Clm!PrVNUK/2 1\u001F\u000C\u0006\u001E\n", "/«\u001B¡µ\u0099["), 0, false);
+                    caption = Localizer.GetText(Unscramble("Ó÷ÄÀÜÝï\u009C®´±\u0081¿\u009A\u009Clm!PrVNUK/2 1\u001F\u000C\u0006\u001E\n", "/«\u001B¡µ\u0099["), 0, false);
                     break;
                 case NoteThemeDialog.ColorSlot.Heading:
-                    caption = Localizer.Get(Unscramble("ZLM_U&f\u001B7?\u0008\u000E&\u0011åêë»ÞÂÉÚßÍ©¸º¿¡\u0086\u009C\u0098\u008C", "6Y\u0098õ\u008F"), 0, false);
+                    caption = Localizer.GetText(Unscramble("ZLM_U&f\u001B7?\u0008\u000E&\u0011åêë»ÞÂÉÚßÍ©¸º¿¡\u0086\u009C\u0098\u008C", "6Y\u0098õ\u008F"), 0, false);
                     break;
                 case NoteThemeDialog.ColorSlot.Background:
-                    caption = Localizer.Get(Unscramble("", "XÛßyqyÎÖUup1\u0080"), 0, false);
+                    caption = Localizer.GetText(Unscramble("", "XÛßyqyÎÖUup1\u0080"), 0, false);
                     break;
                 case NoteThemeDialog.ColorSlot.Secondary:
-                    caption = Localizer.Get(Unscramble("0\u0012ãåÿð°ñÍÑÖ¤\u009C§³°\u0081Å¾\u0090omLyqKY", ""), 0, false);
+                    caption = Localizer.GetText(Unscramble("0\u0012ãåÿð°ñÍÑÖ¤\u009C§³°\u0081Å¾\u0090omLyqKY", ""), 0, false);
                     break;
                 case NoteThemeDialog.ColorSlot.Link:
-                    caption = Localizer.Get(Unscramble("(\u001A\u001Bíçè¸ÉÅÉÞÜ\u0094¯«¸¹Í¬\u0098\u008Ass\\zkeEC]X4\"!5\u0006*\u001F\u001B\u0011÷", "À9Ï¢wY*"), 0, false);
+                    caption = Localizer.GetText(Unscramble("(\u001A\u001Bíçè¸ÉÅÉÞÜ\u0094¯«¸¹Í¬\u0098\u008Ass\\zkeEC]X4\"!5\u0006*\u001F\u001B\u0011÷", "À9Ï¢wY*"), 0, false);
                     break;
                 case NoteThemeDialog.ColorSlot.Highlight:
-                    caption = Localizer.Get(Unscramble("#\u0007\u0014\u0010ìí¿ÌþÄÁÑïª¬½²ð£\u0085\u0081\u0089v[\u007F`\\DOX]3':89'\u0004\u001E\u0016ò", "l`TFîé\"¯\u0008\u0011Õ¸\u00A0"), 0, false);
+                    caption = Localizer.GetText(Unscramble("#\u0007\u0014\u0010ìí¿ÌþÄÁÑïª¬½²ð£\u0085\u0081\u0089v[\u007F`\\DOX]3':89'\u0004\u001E\u0016ò", "l`TFîé\"¯\u0008\u0011Õ¸\u00A0"), 0, false);
                     break;
                 case NoteThemeDialog.ColorSlot.Code:
-                    caption = Localizer.Get(Unscramble("\u0003'40\u000C\r_,\u001EäáñÏÊÌÝÒ\u0090\u0083¥¡©\u0095º\u0080\u0081±lbvYND@D", ".uï³Ú3Øå"), 0, false);
+                    caption = Localizer.GetText(Unscramble("\u0003'40\u000C\r_,\u001EäáñÏÊÌÝÒ\u0090\u0083¥¡©\u0095º\u0080\u0081±lbvYND@D", ".uï³Ú3Øå"), 0, false);
                     break;
                 case NoteThemeDialog.ColorSlot.Quote:
-                    caption = Localizer.Get(Unscramble("CgtpLM\u001Fl^$!1\u000F\n\u000C\u001D\u0012PÃåáéÕëÀÚÈ©¥\u0094¶\u0092\u0082\u0089\u0087\u0093qevZOKAG", "Íj'§8øÙÔ¬ÞTëÌK\u000F"), 0, false);
+                    caption = Localizer.GetText(Unscramble("CgtpLM\u001Fl^$!1\u000F\n\u000C\u001D\u0012PÃåáéÕëÀÚÈ©¥\u0094¶\u0092\u0082\u0089\u0087\u0093qevZOKAG", "Íj'§8øÙÔ¬ÞTëÌK\u000F"), 0, false);
                     break;
                 case NoteThemeDialog.ColorSlot.Emphasis:
-                    caption = Localizer.Get(Unscramble("«\u009F\u009Cict4uIMZX\u0010#74\u0005I(\u001C\u000EðþÒ÷óÓÀÚù£ª»°¬\u008A\u0099\u009D\u009EAf|xl", ""), 0, false);
+                    caption = Localizer.GetText(Unscramble("«\u009F\u009Cict4uIMZX\u0010#74\u0005I(\u001C\u000EðþÒ÷óÓÀÚù£ª»°¬\u008A\u0099\u009D\u009EAf|xl", ""), 0, false);
                     break;
                 case NoteThemeDialog.ColorSlot.ListMarker:
-                    caption = Localizer.Get(Unscramble("£\u0087\u0094\u0090kl<MAEBPh+/<=q \u0004\u0006\u0008öÊÿûëÈÂÿÓ¯\u00AD\u008C¹±\u008B\u0099", "ù\u0087º«£"), 0, false);
+                    caption = Localizer.GetText(Unscramble("£\u0087\u0094\u0090kl<MAEBPh+/<=q \u0004\u0006\u0008öÊÿûëÈÂÿÓ¯\u00AD\u008C¹±\u008B\u0099", "ù\u0087º«£"), 0, false);
                     break;
                 default:
                     break;
@@ -558,7 +558,7 @@ namespace WelreLio.Dialogs
             foreach (var category in new string[] { Unscramble("", "\u0017Ë1ES\u0091}Ö«°àâ»"), Unscramble("\u00146,\u000E", "ï`G¸"), Unscramble("¦\u0092\u0080", "Ô\u008BÉ¶\u0091") })
             {
 
-                var categoryTitle = Localizer.Get(Unscramble("", "¸\u0092©\u001B\u008C") + category, 0, false);
+                var categoryTitle = Localizer.GetText(Unscramble("", "¸\u0092©\u001B\u008C") + category, 0, false);
                 themeList.Items.Add(null, categoryTitle);
 
                 foreach (var themeName in themeNames)
@@ -579,7 +579,7 @@ namespace WelreLio.Dialogs
 
             if (isCustom)
             {
-                CurrentTheme.Name = Localizer.Get(Unscramble("", "\u0085ùß\u000B¤¯\u008B"), 0, false);
+                CurrentTheme.Name = Localizer.GetText(Unscramble("", "\u0085ùß\u000B¤¯\u008B"), 0, false);
                 themeList.Items.Insert(0, CurrentTheme, CurrentTheme.Name);
             }   
 
@@ -751,7 +751,7 @@ namespace WelreLio.Dialogs
             }
             catch (Exception ex)
             {
-                messages.ShowError(Localizer.Get(Unscramble("\u000F;8\u000C\u0008\t[(âèýýËÎÈÙÞì\u0080½§±\u0097\u0098£\u009BpzuGlJN__,", "êm\u009AXÕ½ß`|vý\u0096"), 0, false), Localizer.Get(Unscramble("", ""), 1, false));
+                messages.ShowError(Localizer.GetText(Unscramble("\u000F;8\u000C\u0008\t[(âèýýËÎÈÙÞì\u0080½§±\u0097\u0098£\u009BpzuGlJN__,", "êm\u009AXÕ½ß`|vý\u0096"), 0, false), Localizer.GetText(Unscramble("", ""), 1, false));
                 Log.Error(LogFormat.Format(Unscramble("\"\u0007\u001A\u001A\u0019¤åýí\u0080×ÏÇÏ¦ê¿·«\u0083\u009EÔ\u0088ws}}?@DX^lC", "") + $"{ex}{Unscramble("", "åÊC6\u0099\u008F?/¥ä#[ì^")}{text}", new object[] { }), 686);
 
             }

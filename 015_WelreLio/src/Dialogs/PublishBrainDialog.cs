@@ -120,13 +120,13 @@ public class PublishBrainDialog : BalloonWindow
         mainvbox.PackStart(hBox_4);
 
         _nameEntry = new IxlerioWidgets.TextField(TextModel.FieldKind.SingleLine, true, false, true) { WidthRequest = 150 };
-        _nameEntry.PlaceholderText = Localizer.Translate(S("ÍùöòÊË\u009Dü®¦»\u0085¸\u0088\u008E\u0091\u008Dnz!ExEYQQ\u0006( !/", "wbmB\n59~/\u001BH"), 0, false);
+        _nameEntry.PlaceholderText = Localizer.GetText(S("ÍùöòÊË\u009Dü®¦»\u0085¸\u0088\u008E\u0091\u008Dnz!ExEYQQ\u0006( !/", "wbmB\n59~/\u001BH"), 0, false);
         _nameEntry.TextChanged += _checkbox_b_TitleEditBoxChanged;
         _nameEntry.DefaultRemoved = true;
         hBox_4.PackStart(_nameEntry);
 
         hBox_4.PackStart(new TopMargin4Label(
-            Localizer.Translate(S("`BSU/ `\u00133\r\u001E\"\u001D\u0013ãîàôÐ\u0087ãØÌ±", "ÜmÕ\u0004FÏÁi\u0084"), 0, false)
+            Localizer.GetText(S("`BSU/ `\u00133\r\u001E\"\u001D\u0013ãîàôÐ\u0087ãØÌ±", "ÜmÕ\u0004FÏÁi\u0084"), 0, false)
             + S("\u0019\n", ":¹gÇG\u001AmöÖa\u0002")
             ));
 
@@ -143,13 +143,13 @@ public class PublishBrainDialog : BalloonWindow
         _sensitivityCombobox.SelectionChanged += RenderingCombobox_SelectionChanged;
         hBox_4.PackStart(_sensitivityCombobox);
 
-        _titlesOnlyCheckbox = new FlatCheckBox(Localizer.Translate(S("\u0083§´°\u008C\u008Dß¾oizFyOORLP4c\u001B5\u000E\u0010\"\u0012\u001DàâçÜÎÆÛÅ", "Ë®¾Ü½ándVf\u007F"), 0, false)
+        _titlesOnlyCheckbox = new FlatCheckBox(Localizer.GetText(S("\u0083§´°\u008C\u008Dß¾oizFyOORLP4c\u001B5\u000E\u0010\"\u0012\u001DàâçÜÎÆÛÅ", "Ë®¾Ü½ándVf\u007F"), 0, false)
         )
         {
             MarginTop = 4,
             MarginBottom = 4,
         };
-        _titlesOnlyCheckbox.TooltipText = Localizer.Translate(S("y-*>6\u0007I(\u001A\u0012÷ÙôôúÅÙÛÉì\u0086¾»§·\u0089\u0090\u009Fl}VxpQ_", "aar\u0008Ñ¦O"), 1, false);
+        _titlesOnlyCheckbox.TooltipText = Localizer.GetText(S("y-*>6\u0007I(\u001A\u0012÷ÙôôúÅÙÛÉì\u0086¾»§·\u0089\u0090\u009Fl}VxpQ_", "aar\u0008Ñ¦O"), 1, false);
         _titlesOnlyCheckbox.Toggled += _checkbox_b_titlesOnly_Toggled;
         hBox_4.PackStart(_titlesOnlyCheckbox);
 
@@ -177,9 +177,9 @@ public class PublishBrainDialog : BalloonWindow
         _pageLabel = new TopMargin4Label();
         hBox_1.PackStart(_pageLabel);
 
-        _buttonBack = new FlatButton(Localizer.Translate(
+        _buttonBack = new FlatButton(Localizer.GetText(
             S("\u0085¡®º²\u0083Å´\u0096o|\\sqAHFV2i\u001E'9\u0015", "Ü¨þ=ë\tvZ´Ì"), 0, false));
-        _buttonNext = new FlatButton(Localizer.Translate(
+        _buttonNext = new FlatButton(Localizer.GetText(
             S("GcptpA\u0003rT,=\u000322\0\u000F\u0007\u0015ó¦ÁóåÐ", "ñkÛÉ|"), 0, false));
         // Next page...
         _buttonNext.Clicked += delegate (object sender, EventArgs e) {
@@ -204,15 +204,15 @@ public class PublishBrainDialog : BalloonWindow
         switch (sensitivity)
         {
             case SearchSensitivity.Exact:
-                return Localizer.Translate(S("", "«]?AGÛÁö"), 0, false);
+                return Localizer.GetText(S("", "«]?AGÛÁö"), 0, false);
             case SearchSensitivity.Broad:
-                return Localizer.Translate(S("^HICYZj\r=7\u00144\u000B\u0019\u0019àþþê±èÈÃÞ±½\u0096¾¬\u0096\u0098", "ËR£X\u0097-°"), 0, false);
+                return Localizer.GetText(S("^HICYZj\r=7\u00144\u000B\u0019\u0019àþþê±èÈÃÞ±½\u0096¾¬\u0096\u0098", "ËR£X\u0097-°"), 0, false);
             case SearchSensitivity.Normal:
-                return Localizer.Translate(S("8êëý÷ø\u0088ëÛÕ¶\u009Aµ»»\u0086\u0098\u009C\u0088,Y\u007FgkIMAS51", ""), 0, false);
+                return Localizer.GetText(S("8êëý÷ø\u0088ëÛÕ¶\u009Aµ»»\u0086\u0098\u009C\u0088,Y\u007FgkIMAS51", ""), 0, false);
             case SearchSensitivity.Loose:
-                return Localizer.Translate(S("", ""), 0, false);
+                return Localizer.GetText(S("", ""), 0, false);
             case SearchSensitivity.Any:
-                return Localizer.Translate(S("", "XHìA¦sS/§\u0091\u000B"), 0, false);
+                return Localizer.GetText(S("", "XHìA¦sS/§\u0091\u000B"), 0, false);
             default:
                 return null;
         }
@@ -283,7 +283,7 @@ public class PublishBrainDialog : BalloonWindow
         _response = await SearchEngine.SearchAsync((SearchSensitivity)_sensitivityCombobox.SelectedItem, _nameEntry.Text, _titlesOnlyCheckbox.State == CheckBoxState.On, _name, _linkType, _currentPage);
         _wrapperView.View.Document.ReplaceContent(_wrapperView.View.Document.Root, _response.Html);
 
-        _pageLabel.Text = Localizer.Translate(
+        _pageLabel.Text = Localizer.GetText(
             S("j\\]/%6v\u0019\t\u0003\0(çåõôêÊÞ\u009D÷\u00A0¼¬¾¸\u0097¸\u009A\u0096vf", "\u00A05\u0003U\u0085·NÙH$w%7\u009Cyfê"),
             new[]
             {

@@ -92,23 +92,23 @@ namespace WelreLio.Dialogs
             mainBox.PackStart(layoutTable);
             Content = mainBox;
 
-            frequencyLabel = new ThemedLabel(Localizer.Translate(Decode("", ""), 0, false) + Decode("A", "r\u001F\u0007âZmAXO°g"));
+            frequencyLabel = new ThemedLabel(Localizer.GetText(Decode("", ""), 0, false) + Decode("A", "r\u001F\u0007âZmAXO°g"));
             frequencyLabel.Font = frequencyLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
 
             frequencyCombo = new ThemedComboBox()
             {
                 Items =
                 {
-                    {RepeatFrequency.None, Localizer.Translate(Decode("äÞÓ\u00A0\u00A0º´\u0084Æ½\u0093\u009Ep~a\u007FOKJ\u0018s!=7+", ""), 0, false) },
-                    {RepeatFrequency.Daily, Localizer.Translate(Decode("ÛÿðÁÇÛ×¥é\u009C°¿\u0096\u0098\u0083\u009Dndk;XBC]A", "\u0001o9åaÞ"), 0, false) },
-                    {RepeatFrequency.Weekly, Localizer.Translate(Decode("", ""), 0, false) },
-                    {RepeatFrequency.Monthly, Localizer.Translate(Decode("ÁõÎÏÝÑÑ£ã\u0086¾\u0081\u009C\u0082\u0085\u009Bhnq5oF^CV)5", "è\u000Ff7ß"), 0, false) },
-                    {RepeatFrequency.Yearly, Localizer.Translate(Decode("", ""), 0, false) }
+                    {RepeatFrequency.None, Localizer.GetText(Decode("äÞÓ\u00A0\u00A0º´\u0084Æ½\u0093\u009Ep~a\u007FOKJ\u0018s!=7+", ""), 0, false) },
+                    {RepeatFrequency.Daily, Localizer.GetText(Decode("ÛÿðÁÇÛ×¥é\u009C°¿\u0096\u0098\u0083\u009Dndk;XBC]A", "\u0001o9åaÞ"), 0, false) },
+                    {RepeatFrequency.Weekly, Localizer.GetText(Decode("", ""), 0, false) },
+                    {RepeatFrequency.Monthly, Localizer.GetText(Decode("ÁõÎÏÝÑÑ£ã\u0086¾\u0081\u009C\u0082\u0085\u009Bhnq5oF^CV)5", "è\u000Ff7ß"), 0, false) },
+                    {RepeatFrequency.Yearly, Localizer.GetText(Decode("", ""), 0, false) }
                 }
             };
             frequencyCombo.SelectionChanged += OnFrequencyChanged;
 
-            intervalLabel = new ThemedLabel(Localizer.Translate(Decode("ÄþóÀÀÚÔ¤æ\u009D³¾\u0091\u0099\u0080\u009Cokj8OA[WX4\u000280.\u001A", ",\u008AÞúçuqÚ\u009E"), 0, false) + Decode("$", "d\\G\u0016«$¹T²"));
+            intervalLabel = new ThemedLabel(Localizer.GetText(Decode("ÄþóÀÀÚÔ¤æ\u009D³¾\u0091\u0099\u0080\u009Cokj8OA[WX4\u000280.\u001A", ",\u008AÞúçuqÚ\u009E"), 0, false) + Decode("$", "d\\G\u0016«$¹T²"));
             intervalLabel.Font = intervalLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
             intervalCombo = new ThemedComboBox();
             intervalCombo.SelectionChanged += OnValueChanged;
@@ -122,27 +122,27 @@ namespace WelreLio.Dialogs
             intervalBox.PackStart(intervalCombo);
             intervalBox.PackStart(intervalUnitLabel);
 
-            weekDaysLabel = new ThemedLabel(Localizer.Translate(Decode("pB_\\,. 0r1\u000F\u0012\r\rôèúøÇ\u0087âÒÎ\u00A0\u00AD§\u0095\u008F", "lø,\u0092fæ\u0007"), 0, false) + Decode("}", ""));
+            weekDaysLabel = new ThemedLabel(Localizer.GetText(Decode("pB_\\,. 0r1\u000F\u0012\r\rôèúøÇ\u0087âÒÎ\u00A0\u00AD§\u0095\u008F", "lø,\u0092fæ\u0007"), 0, false) + Decode("}", ""));
             weekDaysLabel.Font = weekDaysLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
-            var sundayCheckBox = new ThemedCheckBox(Localizer.Translate(Decode("¸\u009A\u0097geyy{\u000B~VY4:=33\u0007\u000E\\?éõýáÐÆÞÅÝÍ\u0095¸º¿\u0083\u0090", ""), 0, false));
+            var sundayCheckBox = new ThemedCheckBox(Localizer.GetText(Decode("¸\u009A\u0097geyy{\u000B~VY4:=33\u0007\u000E\\?éõýáÐÆÞÅÝÍ\u0095¸º¿\u0083\u0090", ""), 0, false));
             sundayCheckBox.Toggled += OnDayToggled;
             dayCheckBoxes.Add(DayOfWeek.Sunday, sundayCheckBox);
-            var mondayCheckBox = new ThemedCheckBox(Localizer.Translate(Decode("", "\u0015·+\u0017Þ|B"), 0, false));
+            var mondayCheckBox = new ThemedCheckBox(Localizer.GetText(Decode("", "\u0015·+\u0017Þ|B"), 0, false));
             mondayCheckBox.Toggled += OnDayToggled;
             dayCheckBoxes.Add(DayOfWeek.Monday, mondayCheckBox);
-            var tuesdayCheckBox = new ThemedCheckBox(Localizer.Translate(Decode("úÜÑ¦¦¸¶ºÈ¿\u0091\u0098vxc}qEH\u001A}+;##\u0012\0\u0018\u0007\u001FóÜúóîÀÊË", ""), 0, false));
+            var tuesdayCheckBox = new ThemedCheckBox(Localizer.GetText(Decode("úÜÑ¦¦¸¶ºÈ¿\u0091\u0098vxc}qEH\u001A}+;##\u0012\0\u0018\u0007\u001FóÜúóîÀÊË", ""), 0, false));
             tuesdayCheckBox.Toggled += OnDayToggled;
             dayCheckBoxes.Add(DayOfWeek.Tuesday, tuesdayCheckBox);
-            var wednesdayCheckBox = new ThemedCheckBox(Localizer.Translate(Decode("òÄÙÞ®\u00A0¾²ð·\u0089\u0090\u008Fp{uy}@\u0002uS3;;\u001A8\u0010\u001F\u0017\u000B×âêûùÐÎÐÁ", ""), 0, false));
+            var wednesdayCheckBox = new ThemedCheckBox(Localizer.GetText(Decode("òÄÙÞ®\u00A0¾²ð·\u0089\u0090\u008Fp{uy}@\u0002uS3;;\u001A8\u0010\u001F\u0017\u000B×âêûùÐÎÐÁ", ""), 0, false));
             wednesdayCheckBox.Toggled += OnDayToggled;
             dayCheckBoxes.Add(DayOfWeek.Wednesday, wednesdayCheckBox);
-            var thursdayCheckBox = new ThemedCheckBox(Localizer.Translate(Decode("1\u0005\u001E\u001Fíááó³öÎÑÌ²µ«»¿\u0086Ä·\u0091rtzYyW^TJk.8&(\u0006\u0008\t", "`¹\u00AD\u009D\u0089"), 0, false));
+            var thursdayCheckBox = new ThemedCheckBox(Localizer.GetText(Decode("1\u0005\u001E\u001Fíááó³öÎÑÌ²µ«»¿\u0086Ä·\u0091rtzYyW^TJk.8&(\u0006\u0008\t", "`¹\u00AD\u009D\u0089"), 0, false));
             thursdayCheckBox.Toggled += OnDayToggled;
             dayCheckBoxes.Add(DayOfWeek.Thursday, thursdayCheckBox);
-            var fridayCheckBox = new ThemedCheckBox(Localizer.Translate(Decode("", ""), 0, false));
+            var fridayCheckBox = new ThemedCheckBox(Localizer.GetText(Decode("", ""), 0, false));
             fridayCheckBox.Toggled += OnDayToggled;
             dayCheckBoxes.Add(DayOfWeek.Friday, fridayCheckBox);
-            var saturdayCheckBox = new ThemedCheckBox(Localizer.Translate(Decode("ÅñòÃÁÝÕ§ç\u0082²½\u0090\u009E\u0081\u009Flju9XL^@N\r-;\"8\u00168\u0013\rõõêôå", "&~9³U"), 0, false));
+            var saturdayCheckBox = new ThemedCheckBox(Localizer.GetText(Decode("ÅñòÃÁÝÕ§ç\u0082²½\u0090\u009E\u0081\u009Flju9XL^@N\r-;\"8\u00168\u0013\rõõêôå", "&~9³U"), 0, false));
             saturdayCheckBox.Toggled += OnDayToggled;
             dayCheckBoxes.Add(DayOfWeek.Saturday, saturdayCheckBox);
 
@@ -155,20 +155,20 @@ namespace WelreLio.Dialogs
             weekDaysBox.PackStart(fridayCheckBox);
             weekDaysBox.PackStart(saturdayCheckBox);
 
-            monthlyLabel = new ThemedLabel(Localizer.Translate(Decode("cW()?3\u000F\rA$\u0018çþàëÅÉÍÐ\u0092\u0091¯¡½¾\u0092¯\u008D", "<q/ZÓ»F"), 0, false) + Decode("¾", "ê¤[\u0099C§t\u009E"));
+            monthlyLabel = new ThemedLabel(Localizer.GetText(Decode("cW()?3\u000F\rA$\u0018çþàëÅÉÍÐ\u0092\u0091¯¡½¾\u0092¯\u008D", "<q/ZÓ»F"), 0, false) + Decode("¾", "ê¤[\u0099C§t\u009E"));
             monthlyLabel.Font = monthlyLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
 
             monthlyGroup = new Xwt.RadioButtonGroup();
             monthlyGroup.ActiveRadioButtonChanged += OnValueChanged;
             dayOfMonthRadio = new ThemedRadioButton()
             {
-                Label = Localizer.Translate(Decode("Z|qFFXVZh\u001F18\u0017\u001B\u0002\u0012\u0010æé½ÞÀÑàÐð«¥¦±", ""), 0, false),
+                Label = Localizer.GetText(Decode("Z|qFFXVZh\u001F18\u0017\u001B\u0002\u0012\u0010æé½ÞÀÑàÐð«¥¦±", ""), 0, false),
                 Group = monthlyGroup,
                 Tag = MonthlyRepeat.ByDayOfMonth,
             };
             dayOfWeekRadio = new ThemedRadioButton()
             {
-                Label = Localizer.Translate(Decode("\u0082´\u0089\u008E\u009E\u0090om!DxG^@K%)-0r'\u000B\u00087\u0019Ñèñð", "\r?k\u001Fþ#"), 0, false),
+                Label = Localizer.GetText(Decode("\u0082´\u0089\u008E\u009E\u0090om!DxG^@K%)-0r'\u000B\u00087\u0019Ñèñð", "\r?k\u001Fþ#"), 0, false),
                 Group = monthlyGroup,
                 Tag = MonthlyRepeat.ByDayOfWeek,
             };
@@ -176,7 +176,7 @@ namespace WelreLio.Dialogs
             monthlyBox.PackStart(dayOfMonthRadio);
             monthlyBox.PackStart(dayOfWeekRadio);
 
-            startLabel = new ThemedLabel(Localizer.Translate(Decode("", "ºÂä\\\u0080ÝÝY"), 0, false) + Decode("µ", ""));
+            startLabel = new ThemedLabel(Localizer.GetText(Decode("", "ºÂä\\\u0080ÝÝY"), 0, false) + Decode("µ", ""));
             startLabel.Font = startLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
             startDatePicker = new ThemedDatePicker()
             {
@@ -185,26 +185,26 @@ namespace WelreLio.Dialogs
             startDatePicker.WidthRequest = 100;
             startDatePicker.DateChanged += OnValueChanged;
 
-            endLabel = new ThemedLabel(Localizer.Translate(Decode("j,!66\u0008\u0006\nX/áèçëÒÂÀÖÙí\u008F¿¼¬", "§7À\u009E \""), 0, false) + Decode("\u00AD", ""));
+            endLabel = new ThemedLabel(Localizer.GetText(Decode("j,!66\u0008\u0006\nX/áèçëÒÂÀÖÙí\u008F¿¼¬", "§7À\u009E \""), 0, false) + Decode("\u00AD", ""));
             endLabel.Font = endLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
 
             endGroup = new Xwt.RadioButtonGroup();
             endGroup.ActiveRadioButtonChanged += OnFrequencyChanged;
             neverRadio = new ThemedRadioButton()
             {
-                Label = Localizer.Translate(Decode("Qe~\u007FMAAS\u0013\u0016.1,\u0012\u0015\u000B\u001B\u001Fæ¤ßýéÃß", "G|\r4AX\u007Fe"), 0, false),
+                Label = Localizer.GetText(Decode("Qe~\u007FMAAS\u0013\u0016.1,\u0012\u0015\u000B\u001B\u001Fæ¤ßýéÃß", "G|\r4AX\u007Fe"), 0, false),
                 Group = endGroup,
                 Tag = RepeatEnd.Never,
             };
             afterRadio = new ThemedRadioButton()
             {
-                Label = Localizer.Translate(Decode("¾\u0098\u0095ekg{y\rxT[J4?15\u0001\u000C^6\u0018ñéá", "\u0018_\u001BXj9gi\u0097Ð-"), 0, false),
+                Label = Localizer.GetText(Decode("¾\u0098\u0095ekg{y\rxT[J4?15\u0001\u000C^6\u0018ñéá", "\u0018_\u001BXj9gi\u0097Ð-"), 0, false),
                 Group = endGroup,
                 Tag = RepeatEnd.AfterOccurrences,
             };
             onDateRadio = new ThemedRadioButton()
             {
-                Label = Localizer.Translate(Decode("6\0\u001D\u0012\u0012ìâö´óÍÌÃÏ¶®¼º\u0085É¡\u009B¾q\u007FfvN", "âbê2\u001E-Á×K"), 0, false),
+                Label = Localizer.GetText(Decode("6\0\u001D\u0012\u0012ìâö´óÍÌÃÏ¶®¼º\u0085É¡\u009B¾q\u007FfvN", "âbê2\u001E-Á×K"), 0, false),
                 Group = endGroup,
                 Tag = RepeatEnd.OnDate,
             };
@@ -224,14 +224,14 @@ namespace WelreLio.Dialogs
             var onDateBox = new Xwt.HBox();
             afterBox.PackStart(afterRadio);
             afterBox.PackStart(occurrencesEntry);
-            afterBox.PackStart(new ThemedLabel(Localizer.Translate(Decode("", "SIçÐ>"), 0, false)));
+            afterBox.PackStart(new ThemedLabel(Localizer.GetText(Decode("", "SIçÐ>"), 0, false)));
             onDateBox.PackStart(onDateRadio);
             onDateBox.PackStart(endDatePicker);
             endBox.PackStart(neverRadio);
             endBox.PackStart(afterBox);
             endBox.PackStart(onDateBox);
 
-            summaryLabel = new ThemedLabel(Localizer.Translate(Decode("'\u0013ìíãÿóÁ\u0085àÜ£²¼§¹\u008D\u0089\u0094ÖSrcx}QS", "\\\u000E\u000Bý¢u«"), 0, false) + Decode("²", "£6¨\u0006d"));
+            summaryLabel = new ThemedLabel(Localizer.GetText(Decode("'\u0013ìíãÿóÁ\u0085àÜ£²¼§¹\u008D\u0089\u0094ÖSrcx}QS", "\\\u000E\u000Bý¢u«"), 0, false) + Decode("²", "£6¨\u0006d"));
             summaryLabel.Font = summaryLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
             summaryText = new ThemedLabel()
             {
@@ -322,11 +322,11 @@ namespace WelreLio.Dialogs
                 layoutTable.Add(intervalBox, 1, row, 1, 1, false, false, WidgetPlacement.Center, WidgetPlacement.Center);
                 if (schedule.Frequency == RepeatFrequency.Daily)
                 {
-                    intervalUnitLabel.Text = Localizer.Translate(Decode("¡\u0095in~pNB\0gY ?#*:\u0008\u000E\u0011UÆèéä", ""), 0, false);
+                    intervalUnitLabel.Text = Localizer.GetText(Decode("¡\u0095in~pNB\0gY ?#*:\u0008\u000E\u0011UÆèéä", ""), 0, false);
                 }
                 else if (schedule.Frequency == RepeatFrequency.Weekly)
                 {
-                    intervalUnitLabel.Text = Localizer.Translate(Decode("8\u001A\u0017ääæøø\u008Aù×Úµµ¼°²\u0080\u008Fß¯ebef", "@[®\"\u000BÜ\u0014%·\u0096e"), 0, false);
+                    intervalUnitLabel.Text = Localizer.GetText(Decode("8\u001A\u0017ääæøø\u008Aù×Úµµ¼°²\u0080\u008Fß¯ebef", "@[®\"\u000BÜ\u0014%·\u0096e"), 0, false);
                     row++;
                     layoutTable.Add(weekDaysLabel, 0, row, 1, 1, false, false, WidgetPlacement.End, WidgetPlacement.Center);
                     layoutTable.Add(weekDaysBox, 1, row, 1, 1, false, false, WidgetPlacement.Center, WidgetPlacement.Center);
@@ -334,7 +334,7 @@ namespace WelreLio.Dialogs
                 }
                 else if (schedule.Frequency == RepeatFrequency.Monthly)
                 {
-                    intervalUnitLabel.Text = Localizer.Translate(Decode("ë¯\u00A0±·\u008B\u0087\u0095Ù¬cnaiPL^T[k\u0001<4\u0015\0\u001C", "|9Ð9B\u001CÏü£¶LOr1\u008B"), 0, false);
+                    intervalUnitLabel.Text = Localizer.GetText(Decode("ë¯\u00A0±·\u008B\u0087\u0095Ù¬cnaiPL^T[k\u0001<4\u0015\0\u001C", "|9Ð9B\u001CÏü£¶LOr1\u008B"), 0, false);
                     row++;
                     layoutTable.Add(monthlyLabel, 0, row, 1, 1, false, false, WidgetPlacement.End, WidgetPlacement.Center);
                     layoutTable.Add(monthlyBox, 1, row, 1, 1, false, false, WidgetPlacement.Center, WidgetPlacement.Center);
@@ -342,7 +342,7 @@ namespace WelreLio.Dialogs
                 }
                 else if (schedule.Frequency == RepeatFrequency.Yearly)
                 {
-                    intervalUnitLabel.Text = Localizer.Translate(Decode("LvKHXR,,~\u0005;\u0006\u0019\u0001\u0008äæìó³ýÎÓË³", "Oô\u0091BË"), 0, false);
+                    intervalUnitLabel.Text = Localizer.GetText(Decode("LvKHXR,,~\u0005;\u0006\u0019\u0001\u0008äæìó³ýÎÓË³", "Oô\u0091BË"), 0, false);
                 }
                 row++;
                 layoutTable.Add(startLabel, 0, row, 1, 1, false, false, WidgetPlacement.End, WidgetPlacement.Center);

@@ -145,7 +145,7 @@ namespace WelreLio.Dialogs
 
             var menuButton = new IconButton(Decode("\u0004?;'\u001E\u0012\u0013ï¦ËóîÏßÝÉî\u008E£´»\u0086\u0099ß»ojctrGhDLK)#z:\u0001\u001D\u0019\u0018\u0010ö¢ãôÆ",
                                                    "ý£@në"), null)
-                             {MinWidth = 24, MinHeight = 24, IsFlat = true, TooltipText = Localizer.Translate(Decode("+\u001F\u001Cèäõ·áÎúÝÓ¶\u00AD¹¬\u0098\u0083\u0083\u0091\u0089b~xwqbDUW-.~\u001A1\u0017\t2\u0019õáàøîðÄÝÕ´®¾", ""), 0, false)};
+                             {MinWidth = 24, MinHeight = 24, IsFlat = true, TooltipText = Localizer.GetText(Decode("+\u001F\u001Cèäõ·áÎúÝÓ¶\u00AD¹¬\u0098\u0083\u0083\u0091\u0089b~xwqbDUW-.~\u001A1\u0017\t2\u0019õáàøîðÄÝÕ´®¾", ""), 0, false)};
 
             menuButton.MenuRequested += delegate
                                         {
@@ -181,7 +181,7 @@ namespace WelreLio.Dialogs
             var menu = ThoughtCommands.CreateMenu();
 
             var clearItem = new MenuItem();
-            clearItem.Label = Localizer.Translate(Decode("ó×¤\u00A0¼½Ï©\u0086¢\u0095jytrUoJXX6*&0\u000F\t*\u001C\u001Dïåö¶ÜÊÈÕÉ\u0081¦¾£»\u009D\u0098§\u0092m|w\u007Fj",
+            clearItem.Label = Localizer.GetText(Decode("ó×¤\u00A0¼½Ï©\u0086¢\u0095jytrUoJXX6*&0\u000F\t*\u001C\u001Dïåö¶ÜÊÈÕÉ\u0081¦¾£»\u009D\u0098§\u0092m|w\u007Fj",
                                                          "=\u0002ö\u0081³ú¡"),
                                                   0, false);
 
@@ -190,7 +190,7 @@ namespace WelreLio.Dialogs
             clearItem.Clicked += delegate
                                  {
                                      scopeThought = null;
-                                     scopeButton.Label = Localizer.Translate(Decode("", "®vÔ¢Ê\u0085"),
+                                     scopeButton.Label = Localizer.GetText(Decode("", "®vÔ¢Ê\u0085"),
                                                                              0,
                                                                              false);
                                      ClosePicker();
@@ -234,7 +234,7 @@ namespace WelreLio.Dialogs
             }
 
             weightLabel.Text = string.Concat(
-                Localizer.Translate(Decode("o[X,(){\u001D\n>\u0019\u0017\náåàÜÇÇÕÅß±¥¼´¥\u0081\u008E\u009A\u0092b\"PhDI[_K-?+",
+                Localizer.GetText(Decode("o[X,(){\u001D\n>\u0019\u0017\náåàÜÇÇÕÅß±¥¼´¥\u0081\u008E\u009A\u0092b\"PhDI[_K-?+",
                                            "ÕJ\u009Dm\u001DÞt}"), 0, false),
                 Decode("\u0007d", ""),
                 $"{weight}",
@@ -252,7 +252,7 @@ namespace WelreLio.Dialogs
             }
 
             countLabel.Text = string.Concat(
-                Localizer.Translate(Decode("", "¿5[0f"), 0, false),
+                Localizer.GetText(Decode("", "¿5[0f"), 0, false),
                 Decode("\u008A\u0097", ""),
                 $"{resultCount}");
         }
@@ -374,7 +374,7 @@ namespace WelreLio.Dialogs
             }
             else
             {
-                label = scopeButton.Label = Localizer.Translate(Decode("CgtpLM\u001FyV\u0012%;.\u0005\u0001\u00040\u001BëéáûÕÁÀØù\u00ADª¾¶\u0087É½\u0090\u0088Gd|mE_ZaT,?60+",
+                label = scopeButton.Label = Localizer.GetText(Decode("CgtpLM\u001FyV\u0012%;.\u0005\u0001\u00040\u001BëéáûÕÁÀØù\u00ADª¾¶\u0087É½\u0090\u0088Gd|mE_ZaT,?60+",
                                                                        ""),
                                                                 0, false);
             }
@@ -383,7 +383,7 @@ namespace WelreLio.Dialogs
             similarCheck.State = useSimilar ? CheckBoxState.On : CheckBoxState.Off;
 
             weightLabel.Text = string.Concat(
-                Localizer.Translate(Decode("_KH\\XYk\r:\u000E\t\u0007\u001A\u0011\u0015ðÌ÷÷ÅÕÏÁÕ¬¤\u0095±¾\u008A\u0082\u0093Õ@xtykO[]O;",
+                Localizer.GetText(Decode("_KH\\XYk\r:\u000E\t\u0007\u001A\u0011\u0015ðÌ÷÷ÅÕÏÁÕ¬¤\u0095±¾\u008A\u0082\u0093Õ@xtykO[]O;",
                                            ""), 0, false),
                 Decode("«¸", ""),
                 $"{(int) weight}",
@@ -457,7 +457,7 @@ namespace WelreLio.Dialogs
 
             var title =
                 new PopLabel(
-                    Localizer.Translate(DecodeLayout("", ""), 0, false) +
+                    Localizer.GetText(DecodeLayout("", ""), 0, false) +
                     DecodeLayout("\u008D", "\u0007²b\u009BëQr"))
                     {TextAlignment = Alignment.Center};
             title.Font = title.Font.WithSize(18).WithWeight(FontWeight.Medium);
@@ -468,10 +468,10 @@ namespace WelreLio.Dialogs
 
             queryEditor = new AutocompleteTextEditor(SuggestionSource.Thoughts, true, !IsIndexedLocally, true);
             queryEditor.Options.Mapping = MappingKind.FirstOnly;
-            queryEditor.PlaceholderText = Localizer.Translate(DecodeLayout("\u0086\u00A0±»±\u0082Â²\u0093LfdrY@BVH <&93 \u0002\u0013\u0015ïà\u00A0ÁóÓÃÒöÞ«¨\u0084·\u0083\u008A\u0095\u009F\u0091jiqivLHC",
+            queryEditor.PlaceholderText = Localizer.GetText(DecodeLayout("\u0086\u00A0±»±\u0082Â²\u0093LfdrY@BVH <&93 \u0002\u0013\u0015ïà\u00A0ÁóÓÃÒöÞ«¨\u0084·\u0083\u008A\u0095\u009F\u0091jiqivLHC",
                                                                            "^[i\u009F;3"),
                                                               0, false);
-            queryEditor.TooltipText = Localizer.Translate(DecodeLayout("EanzrC\u0005sP\u000E(:0\u001B\u0006\u0004\u0014\n\u001EòäûõæÀÑÛÑ¢â\u0087µ\u0091\u0081\u008C¸\u009ChiGuND[_M",
+            queryEditor.TooltipText = Localizer.GetText(DecodeLayout("EanzrC\u0005sP\u000E(:0\u001B\u0006\u0004\u0014\n\u001EòäûõæÀÑÛÑ¢â\u0087µ\u0091\u0081\u008C¸\u009ChiGuND[_M",
                                                                        "É!]¸þ6¾³Þ7"),
                                                           0, false);
 
@@ -483,8 +483,8 @@ namespace WelreLio.Dialogs
 
             content.PackStart(queryEditor);
 
-            scopeButton = new SearchButton(Localizer.Translate(DecodeLayout("", "\t\u0092Grë.º\u0014¢%¦À"), 0, false)) {HeightRequest = 30, WidthRequest = 200};
-            scopeButton.TooltipText = Localizer.Translate(DecodeLayout("òÔ¥§½¾Î¦\u0087»\u0093pnU|NB\\TH*%?\u001C6\u0007\u0001\u001B\u001C¬ÚõãÝÊÂÇß¹¼\u009B¾²\u0091\u008C\u009A\u008DUg`ziM[", ""),
+            scopeButton = new SearchButton(Localizer.GetText(DecodeLayout("", "\t\u0092Grë.º\u0014¢%¦À"), 0, false)) {HeightRequest = 30, WidthRequest = 200};
+            scopeButton.TooltipText = Localizer.GetText(DecodeLayout("òÔ¥§½¾Î¦\u0087»\u0093pnU|NB\\TH*%?\u001C6\u0007\u0001\u001B\u001C¬ÚõãÝÊÂÇß¹¼\u009B¾²\u0091\u008C\u009A\u008DUg`ziM[", ""),
                                                           0, false);
             scopeButton.Clicked += OnScopeButtonClicked;
 
@@ -494,11 +494,11 @@ namespace WelreLio.Dialogs
 
             content.PackStart(scopeBox, false);
 
-            similarCheck = new WikiButton(Localizer.Translate(DecodeLayout("t^_)#4t \u0001!\u0019\táÌ÷÷ÅÕÏÁÕ¬¤\u0095±¾\u008A\u0082\u0093ÕVyt[wOAPI''\u00168,&\u0003\u001D\u000Eäðû",
+            similarCheck = new WikiButton(Localizer.GetText(DecodeLayout("t^_)#4t \u0001!\u0019\táÌ÷÷ÅÕÏÁÕ¬¤\u0095±¾\u008A\u0082\u0093ÕVyt[wOAPI''\u00168,&\u0003\u001D\u000Eäðû",
                                                                            "ph\u008DÉOÚ"),
                                                               0, false));
 
-            similarCheck.TooltipText = Localizer.Translate(DecodeLayout("", ""), 0, false);
+            similarCheck.TooltipText = Localizer.GetText(DecodeLayout("", ""), 0, false);
             similarCheck.Clicked += OnSimilarClicked;
 
             var similarRow = new HBox();
@@ -515,7 +515,7 @@ namespace WelreLio.Dialogs
 
             weightLabel = new PopLabel(
                 string.Concat(
-                    Localizer.Translate(DecodeLayout("", ""), 0, false),
+                    Localizer.GetText(DecodeLayout("", ""), 0, false),
                     DecodeLayout("\u0005f", "M}²ÁzÝ\u0096\u000E"), $"{weight}",
                     DecodeLayout("í",
                                  "\tÅ\u0080y÷1Gâ?ÈjýÑ")))
@@ -536,7 +536,7 @@ namespace WelreLio.Dialogs
                                Value = weight,
                                WidthRequest = 200
                            };
-            weightSlider.TooltipText = Localizer.Translate(DecodeLayout("ÈúûÍÇÈ\u0098ü\u00AD\u0085½\u00AD\u0085\u00A0\u008B\u009B\u0099vjfpOIj\\]/%6v\u001C\u0014\u0008\u0015\u000FëÿùãçñÃÜÖµ¡¿",
+            weightSlider.TooltipText = Localizer.GetText(DecodeLayout("ÈúûÍÇÈ\u0098ü\u00AD\u0085½\u00AD\u0085\u00A0\u008B\u009B\u0099vjfpOIj\\]/%6v\u001C\u0014\u0008\u0015\u000FëÿùãçñÃÜÖµ¡¿",
                                                                         "\u0087m¤òßR\u0098\u000BI"),
                                                            0, false);
             weightSlider.ValueChanged += OnWeightChanged;
@@ -552,7 +552,7 @@ namespace WelreLio.Dialogs
             var countBox = new VBox {Spacing = 5};
             countLabel = new PopLabel(
                 string.Concat(
-                    Localizer.Translate(DecodeLayout("êÜÝ¯¥¶ö\u009E\u008F£\u009B\u008FfMtvzTL@R-'\u0014>?\t\u0003\u0014TÖçýòÞËÞÜÍ", ""),
+                    Localizer.GetText(DecodeLayout("êÜÝ¯¥¶ö\u009E\u008F£\u009B\u008FfMtvzTL@R-'\u0014>?\t\u0003\u0014TÖçýòÞËÞÜÍ", ""),
                                         0, false),
                     DecodeLayout("ÖÓ", "\u0090#\u0014%w®½"), $"{resultCount}"))
                 {TextAlignment = Alignment.Center};
@@ -572,7 +572,7 @@ namespace WelreLio.Dialogs
                               WidthRequest = 200
                           };
 
-            countSlider.TooltipText = Localizer.Translate(DecodeLayout("", ""), 0, false);
+            countSlider.TooltipText = Localizer.GetText(DecodeLayout("", ""), 0, false);
             countSlider.ValueChanged += OnCountChanged;
 
             var countSliderRow = new HBox();
@@ -606,10 +606,10 @@ namespace WelreLio.Dialogs
             languageRow.PackStart(languageCombo);
             content.PackStart(languageRow, false);
 
-            startButton = new SearchButton(Localizer.Translate(DecodeLayout("", ">Þb\u007FÐ8òDþÕÐäK°"),
+            startButton = new SearchButton(Localizer.GetText(DecodeLayout("", ">Þb\u007FÐ8òDþÕÐäK°"),
                                                                0, false))
                           {HeightRequest = 30, WidthRequest = 300};
-            startButton.TooltipText = Localizer.Translate(DecodeLayout("", ""), 1, false);
+            startButton.TooltipText = Localizer.GetText(DecodeLayout("", ""), 1, false);
             startButton.Clicked += OnStartClicked;
 
             var startRow = new HBox();
@@ -624,7 +624,7 @@ namespace WelreLio.Dialogs
             canvas.AddChild(rootBox, new Rectangle(0, 0, Width, Height));
 
             var helpButton = new SearchButton(DecodeLayout("", "Òßz\u0083p\u000CËZÃªgö×S0â"));
-            helpButton.TooltipText = Localizer.Translate(DecodeLayout("¸mj~vG\to\\r,>4\u001F:\u0008\u0008\u0006\u001AöàÿùÚÌÍßÕ¦æ\u0087³±\u0094",
+            helpButton.TooltipText = Localizer.GetText(DecodeLayout("¸mj~vG\to\\r,>4\u001F:\u0008\u0008\u0006\u001AöàÿùÚÌÍßÕ¦æ\u0087³±\u0094",
                                                                       "UX\u0093»å1À5"),
                                                          0, false);
             helpButton.Clicked += OnHelpClicked;

@@ -22,11 +22,11 @@ namespace WelreLio.Dialogs
 
         public SelectUserDialog(Guid brainId)
         {
-            Title = Localizer.Translate(Decode("ÑõÂÆÞß\u0091\u0085¥»´\u0091\u008C±\u0094\u009Dixzo\u000C}YCR ", "«ÚÄJela>?"), 0, false);
+            Title = Localizer.GetText(Decode("ÑõÂÆÞß\u0091\u0085¥»´\u0091\u008C±\u0094\u009Dixzo\u000C}YCR ", "«ÚÄJela>?"), 0, false);
             Width = 400;
             VBox box = new VBox() { Margin = 10 };
             Content = box;
-            box.PackStart(new TextLabel(Localizer.Translate(Decode("\u000B?<\u0008\u0004\u0015WÃïáúïÆëÒÛÐ³£\u00A0õ±\u008C\u009C\u0092\u009DrLwxM\\^Cj*\u001F*4\u0002<\0", ""), 0, false)));
+            box.PackStart(new TextLabel(Localizer.GetText(Decode("\u000B?<\u0008\u0004\u0015WÃïáúïÆëÒÛÐ³£\u00A0õ±\u008C\u009C\u0092\u009DrLwxM\\^Cj*\u001F*4\u0002<\0", ""), 0, false)));
 
             ComboBox userCombo = new DropDownBox();
             box.PackStart(userCombo);
@@ -36,7 +36,7 @@ namespace WelreLio.Dialogs
             List<Account> accounts = Workspace.Current.GetAccounts();
             if (memberIds.Count > 0)
             {
-                string text = Localizer.Translate(Decode("êÜÝ¯¥¶ö\u009C\u008E\u0082\u009B\u0088fKr{pSC@\u0015\u0016!5\u00111\t\0\u001C\rèæè×þÇÄÇ×´´", ""), 0, false) + Environment.NewLine;
+                string text = Localizer.GetText(Decode("êÜÝ¯¥¶ö\u009C\u008E\u0082\u009B\u0088fKr{pSC@\u0015\u0016!5\u00111\t\0\u001C\rèæè×þÇÄÇ×´´", ""), 0, false) + Environment.NewLine;
                 foreach (Guid userId in memberIds)
                 {
                     User user = Workspace.Current.Users.Single(candidateUser => candidateUser.Id == userId);
@@ -58,7 +58,7 @@ namespace WelreLio.Dialogs
 
             if (availableUsers.Count == 0)
             {
-                userCombo.Items.Add(Localizer.Translate(Decode("ÇãðôðÁ\u0083÷Ó\u00AD¦£²\u009F\u0086\u008F\u009C\u008Fl}>YqdHWS5! 8<\u0008*\u0011\u001Aïòàáï", "0Zc\u0095"), 0, false));
+                userCombo.Items.Add(Localizer.GetText(Decode("ÇãðôðÁ\u0083÷Ó\u00AD¦£²\u009F\u0086\u008F\u009C\u008Fl}>YqdHWS5! 8<\u0008*\u0011\u001Aïòàáï", "0Zc\u0095"), 0, false));
                 userCombo.Sensitive = false;
             }
 
@@ -75,7 +75,7 @@ namespace WelreLio.Dialogs
             }
             else
             {
-                AddOkButton(Localizer.Translate(Decode("\u00048 /\r\u0007^4\u001Fëïöö", "\u0016ÊH\u001D"), 0, false), () =>
+                AddOkButton(Localizer.GetText(Decode("\u00048 /\r\u0007^4\u001Fëïöö", "\u0016ÊH\u001D"), 0, false), () =>
                 {
                     Close();
                 });

@@ -14,7 +14,7 @@ namespace WelreLio.Dialogs
         RadioButtonGroup typeGroup;
         RadioButton dislikesRadio, likesRadio, otherSubjectRadio;
         const int DialogWidth = 400;
-        string title = Localizer.Translate(Decode("4\u001E\u001Féãô´âÀÎØÚ¡\u0080»·\u0084£\u0087\u0094\u0090kl<MISBP", ""), 0, false);
+        string title = Localizer.GetText(Decode("4\u001E\u001Féãô´âÀÎØÚ¡\u0080»·\u0084£\u0087\u0094\u0090kl<MISBP", ""), 0, false);
 
         GameTypes SelectedType
         {
@@ -44,7 +44,7 @@ namespace WelreLio.Dialogs
         void SetRating(GameRating newRating)
         {
             rating = newRating;
-            nameLabel.Text = Localizer.Translate(Decode("", "Úc¾XÑ¸\u0017Ó×"), rating.Name);
+            nameLabel.Text = Localizer.GetText(Decode("", "Úc¾XÑ¸\u0017Ó×"), rating.Name);
             if (rating.Kind == GameTypes.Dislikes)
             {
                 dislikesRadio.Visible = false;
@@ -83,9 +83,9 @@ namespace WelreLio.Dialogs
             Width = DialogWidth;
             nameLabel = new TextBox();
             typeGroup = new RadioButtonGroup();
-            dislikesRadio = new ThemedRadioButton(Localizer.Translate(Decode("T~\u007FICT\u0014\u0002 .8:\u0001 \u001B\u0017äÃçôðÌÍ\u009FöÐ´\u00A0µ·", ""), 0, false)) {Group = typeGroup, MarginLeft = 20 };
-            likesRadio = new ThemedRadioButton(Localizer.Translate(Decode("òÔ¥§½¾Î¤\u0086\u0094\u0092cnYpNCj\\]/%6v\u000B\u001F\u001D\u0011", ""), 0, false)) {Group = typeGroup, MarginLeft =  20 };
-            otherSubjectRadio = new ThemedRadioButton(Localizer.Translate(Decode("çÃÐÔÐ¡ã\u0097³\u0083\u0087\u0097\u0092µocp_KH\\XYk\u00182=", "5Ý\u000B\u0085Äç\u0003_Â"), 0, false)) {Group = typeGroup };
+            dislikesRadio = new ThemedRadioButton(Localizer.GetText(Decode("T~\u007FICT\u0014\u0002 .8:\u0001 \u001B\u0017äÃçôðÌÍ\u009FöÐ´\u00A0µ·", ""), 0, false)) {Group = typeGroup, MarginLeft = 20 };
+            likesRadio = new ThemedRadioButton(Localizer.GetText(Decode("òÔ¥§½¾Î¤\u0086\u0094\u0092cnYpNCj\\]/%6v\u000B\u001F\u001D\u0011", ""), 0, false)) {Group = typeGroup, MarginLeft =  20 };
+            otherSubjectRadio = new ThemedRadioButton(Localizer.GetText(Decode("çÃÐÔÐ¡ã\u0097³\u0083\u0087\u0097\u0092µocp_KH\\XYk\u00182=", "5Ý\u000B\u0085Äç\u0003_Â"), 0, false)) {Group = typeGroup };
             descriptionLabel = new TextBox { Wrap = WrapMode.Word, MarginLeft = 20, MarginRight = 20, WidthRequest = DialogWidth - 100 };
             var mainBox = new VBox();
             var radioBox = new HBox { MarginBottom = 20 };
@@ -106,11 +106,11 @@ namespace WelreLio.Dialogs
         void UpdateDescription()
         {
             if (SelectedType == GameTypes.Likes)
-                descriptionLabel.Text = Localizer.Translate(Decode("", "z!\u0084Ã;'\u0001"), 0, false);
+                descriptionLabel.Text = Localizer.GetText(Decode("", "z!\u0084Ã;'\u0001"), 0, false);
             else if (SelectedType == GameTypes.OtherSubject)
-                descriptionLabel.Text = Localizer.Translate(Decode("", ""), 0, false);
+                descriptionLabel.Text = Localizer.GetText(Decode("", ""), 0, false);
             else
-                descriptionLabel.Text = Localizer.Translate(Decode("\u008D¹¶²\u008A\u008BÝ¹jh~p{nE]^\u0005!.:2\u0003E<\u0016òêïùØÆÙÒÊÖ¶¹½´\u008C", "'9G\"¼´)(\u001E"), 0, false);
+                descriptionLabel.Text = Localizer.GetText(Decode("\u008D¹¶²\u008A\u008BÝ¹jh~p{nE]^\u0005!.:2\u0003E<\u0016òêïùØÆÙÒÊÖ¶¹½´\u008C", "'9G\"¼´)(\u001E"), 0, false);
         }
     }
 }

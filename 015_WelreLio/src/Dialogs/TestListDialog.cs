@@ -18,7 +18,7 @@ namespace WelreLio.Dialogs
         private DataField<string> _nameField = new DataField<string>();
         private DataField<string> _descriptionField = new DataField<string>();
 
-        private static readonly string OkResult = Localizer.Translate(Decode("\u0006\u0002\0\u000bA\0@", "uÎ:(V5"), 0, false);
+        private static readonly string OkResult = Localizer.GetText(Decode("\u0006\u0002\0\u000bA\0@", "uÎ:(V5"), 0, false);
 
         public TestListDialog()
         {
@@ -28,7 +28,7 @@ namespace WelreLio.Dialogs
 
         private void BuildUi()
         {
-            Title = Localizer.Translate(Decode("ew", "e\u0087¯Ñµ$±ØÂoÃúe"), 0, false);
+            Title = Localizer.GetText(Decode("ew", "e\u0087¯Ñµ$±ØÂoÃúe"), 0, false);
             Width = 400;
             Height = 220;
 
@@ -39,17 +39,17 @@ namespace WelreLio.Dialogs
 
             _listStore = new ListStore(_idField, _nameField, _descriptionField);
             _listView.DataSource = _listStore;
-            _listView.Columns.Add(new ListViewColumn(Localizer.Translate(Decode("\0\"35\u000F\0@8\u001DíëöýÚÈÉÄÔ«§¤¤ð«\u008D\u009E\u009F", "ËôÒ°¶\u000Cý£×\u009E"), 0, false), new TextCellView {TextField = _nameField}));
-            _listView.Columns.Add(new ListViewColumn(Localizer.Translate(Decode("aERV./a\u001B<\n\n\u0015\u001CÅéêåóÊÄÅË\u0091\u0087©°©\u0087\u009A\u0083", "\u008f8p"), 0, false), new TextCellView {TextField = _descriptionField}));
+            _listView.Columns.Add(new ListViewColumn(Localizer.GetText(Decode("\0\"35\u000F\0@8\u001DíëöýÚÈÉÄÔ«§¤¤ð«\u008D\u009E\u009F", "ËôÒ°¶\u000Cý£×\u009E"), 0, false), new TextCellView {TextField = _nameField}));
+            _listView.Columns.Add(new ListViewColumn(Localizer.GetText(Decode("aERV./a\u001B<\n\n\u0015\u001CÅéêåóÊÄÅË\u0091\u0087©°©\u0087\u009A\u0083", "\u008f8p"), 0, false), new TextCellView {TextField = _descriptionField}));
             vBox.PackStart(_listView, true);
 
             var hBox = new HBox();
-            var likeButtonX = new DialogButton(Localizer.Translate(Decode("\u001D\t\u0006\u0002\u001A\u001B\u00ADÇðöþÁÈñÕ¦¹¿¾°\u0091\u009FÝ»fm", "ð·Gi"), 0, false));
+            var likeButtonX = new DialogButton(Localizer.GetText(Decode("\u001D\t\u0006\u0002\u001A\u001B\u00ADÇðöþÁÈñÕ¦¹¿¾°\u0091\u009FÝ»fm", "ð·Gi"), 0, false));
             likeButtonX.Clicked += OnAddClicked;
-            _editButton = new DialogButton(Localizer.Translate(Decode("", "\u008E_<A"), 0, false));
+            _editButton = new DialogButton(Localizer.GetText(Decode("", "\u008E_<A"), 0, false));
             _editButton.Sensitive = false;
             _editButton.Clicked += OnEditClicked;
-            _deleteButton = new DialogButton(Localizer.Translate(Decode("£\u0087\u0094\u0090kl<TAIORY\u0006$5(0\u000F\u0003\0\u0008¬ÛõúñÓÉ", "\u0089Åì«tG"), 0, false));
+            _deleteButton = new DialogButton(Localizer.GetText(Decode("£\u0087\u0094\u0090kl<TAIORY\u0006$5(0\u000F\u0003\0\u0008¬ÛõúñÓÉ", "\u0089Åì«tG"), 0, false));
             _deleteButton.Sensitive = false;
             _deleteButton.Clicked += OnDeleteClicked;
             hBox.PackStart(likeButtonX, true);
@@ -111,7 +111,7 @@ namespace WelreLio.Dialogs
 
         private void OnDeleteClicked(object sender, EventArgs e)
         {
-            if (MessageDialog.Confirm(Localizer.Translate(Decode("", "\u0080Î\u009A:CäÓ¹¶½y\u000E=&¥"), 0, false), Command.Ok))
+            if (MessageDialog.Confirm(Localizer.GetText(Decode("", "\u0080Î\u009A:CäÓ¹¶½y\u000E=&¥"), 0, false), Command.Ok))
             {
                 var testList = _testLists[_listStore.GetValue(_listView.SelectedRow, _idField)];
 

@@ -51,9 +51,9 @@ namespace WelreLio.Dialogs
 
         private ThoughtKind kind = ThoughtKind.Normal;
 
-        private string typeButtonLabel = Localizer.Translate(Decode("ÃçôðÌÍ\u009Fì×©¸³³\u0096¹\u0082\u0098\u008Ec\u007F`rGZ\u001EcG5)", "Õ\u001C:[\u008AyJ¤¬£#"), 0, false);
+        private string typeButtonLabel = Localizer.GetText(Decode("ÃçôðÌÍ\u009Fì×©¸³³\u0096¹\u0082\u0098\u008Ec\u007F`rGZ\u001EcG5)", "Õ\u001C:[\u008AyJ¤¬£#"), 0, false);
 
-        private string tagsButtonLabel = Localizer.Translate(Decode("àÂÓÕ¯\u00A0à\u0081´\u008C\u009F\u0096\u0090tW|zlFXEQZ5c\0:\u0005\u001A", "W{çéË"), 0, false);
+        private string tagsButtonLabel = Localizer.GetText(Decode("àÂÓÕ¯\u00A0à\u0081´\u008C\u009F\u0096\u0090tW|zlFXEQZ5c\0:\u0005\u001A", "W{çéË"), 0, false);
 
         private int pickerOffset = PlatformInfo.IsMac ? 6 : 0;
 
@@ -213,7 +213,7 @@ namespace WelreLio.Dialogs
             bounds.Top += pickerOffset;
 
             typePicker = new TypePicker(Content, bounds, typeButton.ParentWindow, Brain, selectedTypeId, true, true,
-                Localizer.Translate(Decode("", ""), 0, false));
+                Localizer.GetText(Decode("", ""), 0, false));
             typePicker.ItemChosen += (sender, args) => {
                 if (args.Clicks > 0)
                 {
@@ -249,7 +249,7 @@ namespace WelreLio.Dialogs
                 if (picker.SearchText.Trim().Length == 0)
                 {
                     handled = false;
-                    picker.ShowMessage(Localizer.Translate(Decode("¾\u009Fqzqp{\u000Bi]N$:\u000E\u0018<\t\u000E", "Ux1ôeQ\u0097\u00ADm"), 0, false), true);
+                    picker.ShowMessage(Localizer.GetText(Decode("¾\u009Fqzqp{\u000Bi]N$:\u000E\u0018<\t\u000E", "Ux1ôeQ\u0097\u00ADm"), 0, false), true);
                 }
                 else
                 {
@@ -320,7 +320,7 @@ namespace WelreLio.Dialogs
             bounds.Top += pickerOffset;
 
             tagPicker = new TagPicker(Content, bounds, tagsButton.ParentWindow, Brain, GetSelectedTagIds(), true, true,
-                Localizer.Translate(Decode("\u0090²\u0083\u0085\u009F\u0090ÐRe{nEADgL*<6(\u0015\u0001\n\u0005SÅøáðÇÉúÔÛ°", "ñ¾;è¦áÂ"), 0, false));
+                Localizer.GetText(Decode("\u0090²\u0083\u0085\u009F\u0090ÐRe{nEADgL*<6(\u0015\u0001\n\u0005SÅøáðÇÉúÔÛ°", "ñ¾;è¦áÂ"), 0, false));
             tagPicker.ItemChosen += (sender, args) => {
                 if (args.Clicks > 0)
                 {
@@ -375,7 +375,7 @@ namespace WelreLio.Dialogs
             {
                 if (picker.SearchText.Trim().Length == 0)
                 {
-                    picker.ShowMessage(Localizer.Translate(Decode("\u008E¯¢«¾\u0081\u0088Ú¾m~tj^hLY^", "\tÍà\u000CY\u0011"), 0, false), true);
+                    picker.ShowMessage(Localizer.GetText(Decode("\u008E¯¢«¾\u0081\u0088Ú¾m~tj^hLY^", "\tÍà\u000CY\u0011"), 0, false), true);
                     return;
                 }
 
@@ -612,9 +612,9 @@ namespace WelreLio.Dialogs
             Editor.TextOffset = -8;
             UiHelper.RunLater(PlaceholderDelay, () => {
                 if (kind == ThoughtKind.Type)
-                    Editor.Placeholder = Localizer.Translate(DecodeText("t^_)#4t\"\u001A\n\u0017\táßúöÕÀÆÁ\u0092\u0097¢¾\u00AD¸\u008E\u0099\u00A0\u0082so_yrC", ""), 0, false);
+                    Editor.Placeholder = Localizer.GetText(DecodeText("t^_)#4t\"\u001A\n\u0017\táßúöÕÀÆÁ\u0092\u0097¢¾\u00AD¸\u008E\u0099\u00A0\u0082so_yrC", ""), 0, false);
                 else if (kind == ThoughtKind.Tag)
-                    Editor.Placeholder = Localizer.Translate(DecodeText("", "óþy\u0016fÕ0\u0003Ï°¾M"), 0, false);
+                    Editor.Placeholder = Localizer.GetText(DecodeText("", "óþy\u0016fÕ0\u0003Ï°¾M"), 0, false);
                 return false;
             });
             Editor.WidthRequest = Width - 16;
@@ -664,7 +664,7 @@ namespace WelreLio.Dialogs
             {
                 tagsButton.Visible = false;
                 typeButton.Visible = false;
-                optionsRow.PackStart(new InfoLabel(Localizer.Translate(DecodeText("¦\u0095\u008B\u0090¹`bfpOI\0aE3/\"\u00191\u00029\u0015\u001CñÀþÇìÊ", "\u00871ÜK³G\u0013"), 0, false))
+                optionsRow.PackStart(new InfoLabel(Localizer.GetText(DecodeText("¦\u0095\u008B\u0090¹`bfpOI\0aE3/\"\u00191\u00029\u0015\u001CñÀþÇìÊ", "\u00871ÜK³G\u0013"), 0, false))
                 {
                     MarginBottom = 2.0,
                     MarginLeft = 5.0,
@@ -744,20 +744,20 @@ namespace WelreLio.Dialogs
             switch (kind)
             {
             case ThoughtKind.Tag:
-                title = Localizer.Translate(DecodeText("", "\u00AD\u0008ìàî+Ò"), 0, false);
+                title = Localizer.GetText(DecodeText("", "\u00AD\u0008ìàî+Ò"), 0, false);
                 break;
             case ThoughtKind.Type:
-                title = Localizer.Translate(DecodeText(",\u0006\u0017\u0011ëì¼ÚÒÂÏÁÙ\u0097¢¾\u00AD¸\u008E\u0099Ú¯ked\u007FwRyMK'\u00071:;", "^sò£²Æ×\u001DP-É"), 0, false);
+                title = Localizer.GetText(DecodeText(",\u0006\u0017\u0011ëì¼ÚÒÂÏÁÙ\u0097¢¾\u00AD¸\u008E\u0099Ú¯ked\u007FwRyMK'\u00071:;", "^sò£²Æ×\u001DP-É"), 0, false);
                 break;
             case ThoughtKind.Normal:
             default:
-                title = Localizer.Translate(DecodeText("\u001D\t\u0006\u0002\u001A\u001B\u00ADÉãýþÒÈàÓ\u00AD¼·¿ªË¸\u009B\u0095wnxcPDAV", "ÇÁË\u0004n?,\u009CDóo5\u0016"), 0, false);
+                title = Localizer.GetText(DecodeText("\u001D\t\u0006\u0002\u001A\u001B\u00ADÉãýþÒÈàÓ\u00AD¼·¿ªË¸\u009B\u0095wnxcPDAV", "ÇÁË\u0004n?,\u009CDóo5\u0016"), 0, false);
                 break;
             }
 
             if (expanded)
             {
-                title = title + DecodeText("·â\u0085", "¶Ì±b\\\u0019Ó7") + Localizer.Translate(DecodeText("", "3\u008Cû\u00AD¯\u0089"), 0, false);
+                title = title + DecodeText("·â\u0085", "¶Ì±b\\\u0019Ó7") + Localizer.GetText(DecodeText("", "3\u008Cû\u00AD¯\u0089"), 0, false);
             }
 
             UiHelper.RunLater(PlaceholderDelay, () => {

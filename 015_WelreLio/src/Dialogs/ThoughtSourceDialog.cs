@@ -45,17 +45,17 @@ namespace WelreLio.Dialogs
                 new List<string>();
 
             var typeText =
-                Localizer.Translate(
+                Localizer.GetText(
                     DecodeString("÷Ó\u00A0¤\u00A0±ó©\u008E\u0080\u009Ed[jzxG_[V.\u0004!;:\u000F\u0003\u0012\u000CQÒôäþ", "wßÜ\u007F§_Ùç"),
                     0, false);
 
             var referenceText =
-                Localizer.Translate(
+                Localizer.GetText(
                    DecodeString("½hicyz\nfWK'\"\u001D00\u0006\t\u0005\u0011\u0010èÎûõÄÅÙÔÊë\u0085°µ\u008F", ""),
                    0, false);
 
             var colorText =
-                Localizer.Translate(
+                Localizer.GetText(
                     DecodeString("", "Eó(\u00AD\u0004w0ïhûï¥Í\u0090>³QÁ"),
                     0, false);
 
@@ -93,7 +93,7 @@ namespace WelreLio.Dialogs
             if (properties.Count == 2)
             {
                 id =
-                    Localizer.Translate(
+                    Localizer.GetText(
                         DecodeString("lFWQ+,|\u0014\u0005\u0015\t\u0010/ææôûëÏÂÚø\u00AD§¶»·\u0086\u0098Ý®ufSxpC@ZY5\t;\"/\r\t\u0007\råôÃðïÐËÖÝ", ""),
                         new[] {
                         properties.ElementAt(0),
@@ -103,13 +103,13 @@ namespace WelreLio.Dialogs
             else if (properties.Count == 3)
             {
                 id =
-                    Localizer.Translate(
+                    Localizer.GetText(
                         DecodeString("", "2\nR\u009C\u000C\u0085§vÂjÕ¼\u0090¤"),
                         0, false);
             }
             else
                 id =
-                    Localizer.Translate(
+                    Localizer.GetText(
                         DecodeString(" \u0002\u0013\u0015ïà\u00A0ØùÑÍÔëÚª¨·¯\u008B\u0086\u009E´\u0091hkxrA]\u001Ez[6?2=\u0004", "h(²!êÎûóQ!F"),
                         new[] { properties.ElementAt(0) });
 
@@ -133,7 +133,7 @@ namespace WelreLio.Dialogs
                 new HBox() { MarginLeft = 10 };
             var pickerLabel =
                 new DialogLabel(
-                    Localizer.Translate(
+                    Localizer.GetText(
                         DecodeString("", "¾ëXDÊæ\u0091dª"),
                         0, false) +
                     DecodeString("4", "\u0007ÄJ÷UºtiiÞ")
@@ -142,7 +142,7 @@ namespace WelreLio.Dialogs
                 new ThoughtPickerButton(
                     this.brainView,
                     null,
-                    Localizer.Translate(
+                    Localizer.GetText(
                         DecodeString("ÙÍÊÞÖ§é\u0083°®\u0084\u008F¢\u009DlbmauLDrWQ !=8\u0016G#\u0012\u0012àïçÎÉÇÚÑÕ°", "\u0096\u001FÅ\"îTÏ"),
                         0, false))
                 {
@@ -174,12 +174,12 @@ namespace WelreLio.Dialogs
             Height = 180;
             Width = 525;
             Content = canvas;
-            Title = Localizer.Translate(
+            Title = Localizer.GetText(
                 DecodeString("", "¤\u0090eñYt\u0019"),
                 0, false);
 
             SetOkButton(
-                Localizer.Translate(DecodeString("", ""), 0, false),
+                Localizer.GetText(DecodeString("", ""), 0, false),
                 () => OnOk());
 
             BuildButtons();

@@ -42,7 +42,7 @@ namespace WelreLio.Export
 		private IxlerioDocument ActiveDocument {
 			get { return _previewView.Wrapper.Document; }
 		}
-		private string _title = Localizer.Get(Unscramble("\u0087£°´°\u0081Ã·\u0089fke}[INAV''$y\n\u000C\u0018\u001F\u001F", "¶mc<Ì\u0005ýÝ"), 0, false);
+		private string _title = Localizer.GetText(Unscramble("\u0087£°´°\u0081Ã·\u0089fke}[INAV''$y\n\u000C\u0018\u001F\u001F", "¶mc<Ì\u0005ýÝ"), 0, false);
 		private System.Collections.Generic.List<Xwt.Widget> _pdfOnlyWidgets = new System.Collections.Generic.List<Xwt.Widget>();
 		private System.Collections.Generic.List<Xwt.Widget> _markdownOnlyWidgets = new System.Collections.Generic.List<Xwt.Widget>();
 		#pragma warning disable CS8618 // Non-nullable field must contain a non-null value when exiting constructor. Consider declaring as nullable.
@@ -58,14 +58,14 @@ namespace WelreLio.Export
 		private static IconButton CreateIconButton(string icon, string tooltip)
 		{
 			var button = new IconButton(icon, (string)null);
-			button.TooltipText = Localizer.Get(tooltip, 0, false);
+			button.TooltipText = Localizer.GetText(tooltip, 0, false);
 			button.WidthRequest = 24d;
 			button.HeightRequest = 24d;
 			return button;
 		}
 
 		private string ZoomText { get {
-			return Localizer.Get(Unscramble("\u0098\u008A\u008B\u009D\u0097g)MgyB^T|P%89>\u000C\u001D^#\u001BýøÀóÛÍ", "༻ཀྀྉ՟ܶܝ"), 0, false) + Unscramble("l}", "?®ç\u0080\u001D]\u000CÜqØ³") + _previewView.Wrapper.ZoomPercent.ToString() + Unscramble("¾", "\u008C>oaÜ´");
+			return Localizer.GetText(Unscramble("\u0098\u008A\u008B\u009D\u0097g)MgyB^T|P%89>\u000C\u001D^#\u001BýøÀóÛÍ", "༻ཀྀྉ՟ܶܝ"), 0, false) + Unscramble("l}", "?®ç\u0080\u001D]\u000CÜqØ³") + _previewView.Wrapper.ZoomPercent.ToString() + Unscramble("¾", "\u008C>oaÜ´");
 		} }
 
 		private void ApplyFonts()
@@ -91,14 +91,14 @@ namespace WelreLio.Export
 			root.PackStart(previewColumn);
 			if (_thoughtIds.Count > 1)
 			{
-				var countLabel = new StyledLabel(Localizer.Get(Unscramble("", "$s\u001Aù´\u0086"), 0, false));
+				var countLabel = new StyledLabel(Localizer.GetText(Unscramble("", "$s\u001Aù´\u0086"), 0, false));
 				countLabel.MarginBottom = 20;
 				optionsBox.PackStart(countLabel);
 			}
-			var contentHeading = new StyledLabel(Localizer.Get(Unscramble("±\u0095eg}~\u000Ed\\P]7/\u00157<\u0013\0\u0011\u0015ö§ßçêÌÃÝÉ", "S.U\u001FÉU×\u0015ú"), 0, false));
+			var contentHeading = new StyledLabel(Localizer.GetText(Unscramble("±\u0095eg}~\u000Ed\\P]7/\u00157<\u0013\0\u0011\u0015ö§ßçêÌÃÝÉ", "S.U\u001FÉU×\u0015ú"), 0, false));
 			contentHeading.Font = contentHeading.Font.WithWeight(FontWeight.Bold);
 			optionsBox.PackStart(contentHeading);
-			CheckBox nameCheckBox = new StyledCheckBox(Localizer.Get(Unscramble("", "ÅÌv\u008Ci:"), 0, false));
+			CheckBox nameCheckBox = new StyledCheckBox(Localizer.GetText(Unscramble("", "ÅÌv\u008Ci:"), 0, false));
 			optionsBox.PackStart(nameCheckBox);
 			nameCheckBox.State = AppServices.ExportSettings.IncludeThoughtName ? CheckBoxState.On : CheckBoxState.Off;
 			nameCheckBox.Toggled += (sender, args) =>
@@ -106,7 +106,7 @@ namespace WelreLio.Export
 				AppServices.ExportSettings.IncludeThoughtName = nameCheckBox.State == CheckBoxState.On;
 				RefreshPreviewAsync();
 			};
-			CheckBox labelCheckBox = new StyledCheckBox(Localizer.Get(Unscramble("{/,84\u0005G3\u0005\u001BäøöÞÎËÚÛØª¿ü\u008D\u0088\u0088\u009B\u0092\u0094pGs{EK]", "9\\=l@"), 0, false));
+			CheckBox labelCheckBox = new StyledCheckBox(Localizer.GetText(Unscramble("{/,84\u0005G3\u0005\u001BäøöÞÎËÚÛØª¿ü\u008D\u0088\u0088\u009B\u0092\u0094pGs{EK]", "9\\=l@"), 0, false));
 			optionsBox.PackStart(labelCheckBox);
 			labelCheckBox.State = AppServices.ExportSettings.IncludeThoughtLabel ? CheckBoxState.On : CheckBoxState.Off;
 			labelCheckBox.Toggled += (sender, args) =>
@@ -114,7 +114,7 @@ namespace WelreLio.Export
 				AppServices.ExportSettings.IncludeThoughtLabel = labelCheckBox.State == CheckBoxState.On;
 				RefreshPreviewAsync();
 			};
-			_includePropertiesCheckBox = new StyledCheckBox(Localizer.Get(Unscramble("|V'!;<L*\u0002\u0012\u001Fñé×õÂÝÂÓÓ°å\u009E°\u008E\u008C\u009D´\u0092`FwwTNA[O", ""), 0, false));
+			_includePropertiesCheckBox = new StyledCheckBox(Localizer.GetText(Unscramble("|V'!;<L*\u0002\u0012\u001Fñé×õÂÝÂÓÓ°å\u009E°\u008E\u008C\u009D´\u0092`FwwTNA[O", ""), 0, false));
 			optionsBox.PackStart(_includePropertiesCheckBox);
 			_includePropertiesCheckBox.State = AppServices.ExportSettings.IncludeProperties ? CheckBoxState.On : CheckBoxState.Off;
 			_includePropertiesCheckBox.Toggled += (sender, args) =>
@@ -124,7 +124,7 @@ namespace WelreLio.Export
 			};
 			if (_thoughtIds.Count > 1)
 			{
-				_separatorCheckBox = new StyledCheckBox(Localizer.Get(Unscramble("_KH\\XYk\u000F!?\0\u001C\n2\u0012çþÿüÎÓ\u0080ýÓ±£«·±\u0092\u008C\u0098©vftk", "RÅ\u0019éÚþu\u009A»é"), 0, false));
+				_separatorCheckBox = new StyledCheckBox(Localizer.GetText(Unscramble("_KH\\XYk\u000F!?\0\u001C\n2\u0012çþÿüÎÓ\u0080ýÓ±£«·±\u0092\u008C\u0098©vftk", "RÅ\u0019éÚþu\u009A»é"), 0, false));
 				optionsBox.PackStart(_separatorCheckBox);
 				_separatorCheckBox.State = AppServices.ExportSettings.InsertSeparators ? CheckBoxState.On : CheckBoxState.Off;
 				_separatorCheckBox.Toggled += (sender, args) =>
@@ -133,14 +133,14 @@ namespace WelreLio.Export
 					RefreshPreviewAsync();
 				};
 			}
-			CheckBox resolveLinksCheckBox = new StyledCheckBox(Localizer.Get(Unscramble("[OLXT%g\u0013%;\u0004\u0018\u0016>îëúûøÊß\u009Cì³¢\u0099°¾·\u0082\u009E\u008Dgoz@NoY", ""), 0, false));
+			CheckBox resolveLinksCheckBox = new StyledCheckBox(Localizer.GetText(Unscramble("[OLXT%g\u0013%;\u0004\u0018\u0016>îëúûøÊß\u009Cì³¢\u0099°¾·\u0082\u009E\u008Dgoz@NoY", ""), 0, false));
 			optionsBox.PackStart(resolveLinksCheckBox);
 			resolveLinksCheckBox.State = AppServices.ExportSettings.ResolveBelleRens ? CheckBoxState.On : CheckBoxState.Off;
 			resolveLinksCheckBox.Toggled += (sender, args) =>
 			{
 				AppServices.ExportSettings.ResolveBelleRens = resolveLinksCheckBox.State == CheckBoxState.On;
 			};
-			CheckBox darkModeCheckBox = new StyledCheckBox(Localizer.Get(Unscramble("\u0085¡®º²\u0083Å±\u008Bdi{sYKHGT%):{\u000B\u000B\u0003\u0005\u001D/çêñ", "ÖBAgiç$½n"), 0, false));
+			CheckBox darkModeCheckBox = new StyledCheckBox(Localizer.GetText(Unscramble("\u0085¡®º²\u0083Å±\u008Bdi{sYKHGT%):{\u000B\u000B\u0003\u0005\u001D/çêñ", "ÖBAgiç$½n"), 0, false));
 			optionsBox.PackStart(darkModeCheckBox);
 			darkModeCheckBox.State = AppServices.ExportSettings.DarkMode ? CheckBoxState.On : CheckBoxState.Off;
 			darkModeCheckBox.Toggled += (sender, args) =>
@@ -153,7 +153,7 @@ namespace WelreLio.Export
 			};
 			if (_thoughtIds.Count > 1)
 			{
-				CheckBox singleDocumentCheckBox = new StyledCheckBox(Localizer.Get(Unscramble("", "ý\u0005^XúÈ"), 0, false));
+				CheckBox singleDocumentCheckBox = new StyledCheckBox(Localizer.GetText(Unscramble("", "ý\u0005^XúÈ"), 0, false));
 				optionsBox.PackStart(singleDocumentCheckBox);
 				singleDocumentCheckBox.State = AppServices.ExportSettings.SingleDocument ? CheckBoxState.On : CheckBoxState.Off;
 				singleDocumentCheckBox.Toggled += (sender, args) =>
@@ -163,7 +163,7 @@ namespace WelreLio.Export
 				};
 			}
 
-			var formatHeading = new StyledLabel(Localizer.Get(Unscramble("¾kh|xy\u000BoA_ <*\u00122\u0007\u001E\u001F\u001Cîó\u00A0ÓóÑÇÐÌ", "EZzà\u0088rûÊ"), 0, false));
+			var formatHeading = new StyledLabel(Localizer.GetText(Unscramble("¾kh|xy\u000BoA_ <*\u00122\u0007\u001E\u001F\u001Cîó\u00A0ÓóÑÇÐÌ", "EZzà\u0088rûÊ"), 0, false));
 			formatHeading.MarginTop = 20;
 			formatHeading.Font = formatHeading.Font.WithWeight(FontWeight.Bold);
 			optionsBox.PackStart(formatHeading);
@@ -175,23 +175,23 @@ namespace WelreLio.Export
 			{
 				_formatList.HeightRequest = 80 + 28;
 			}
-			_formatList.Items.Add(Ixlerio.ExportFormat.Pdf, Localizer.Get(Unscramble("", "6\u009DTêjô2"), 0, false));
-			_formatList.Items.Add(Ixlerio.ExportFormat.Html, Localizer.Get(Unscramble("", ""), 0, false));
-			_formatList.Items.Add(Ixlerio.ExportFormat.Markdown, Localizer.Get(Unscramble("¢\u0084\u0095\u0097lm?[mCL@^\u0006&3\"3\0\u0002\u0007TÌéýýùËÜÜ", ""), 0, false));
-			_formatList.Items.Add(Ixlerio.ExportFormat.PlainText, Localizer.Get(Unscramble("\u0098\u008A\u008B\u009D\u0097g)MgyB^T|P%89>\u000C\u001D^#\u001Býø", "7³\u0007ê!\u009AÞÅ7iÏ%M\u0098N%¡\u0019sä¾"), 0, false));
+			_formatList.Items.Add(Ixlerio.ExportFormat.Pdf, Localizer.GetText(Unscramble("", "6\u009DTêjô2"), 0, false));
+			_formatList.Items.Add(Ixlerio.ExportFormat.Html, Localizer.GetText(Unscramble("", ""), 0, false));
+			_formatList.Items.Add(Ixlerio.ExportFormat.Markdown, Localizer.GetText(Unscramble("¢\u0084\u0095\u0097lm?[mCL@^\u0006&3\"3\0\u0002\u0007TÌéýýùËÜÜ", ""), 0, false));
+			_formatList.Items.Add(Ixlerio.ExportFormat.PlainText, Localizer.GetText(Unscramble("\u0098\u008A\u008B\u009D\u0097g)MgyB^T|P%89>\u000C\u001D^#\u001Býø", "7³\u0007ê!\u009AÞÅ7iÏ%M\u0098N%¡\u0019sä¾"), 0, false));
 
 			_formatList.SelectedItem = AppServices.ExportSettings.Format;
 			_formatList.SelectionChanged += OnFormatSelectionChanged;
 
 			optionsBox.PackStart(_formatList);
 
-			var styleHeading = new StyledLabel(Localizer.Get(Unscramble("", "\u000C`Ì½(æÐ"), 0, false));
+			var styleHeading = new StyledLabel(Localizer.GetText(Unscramble("", "\u000C`Ì½(æÐ"), 0, false));
 			styleHeading.MarginTop = 30;
 			styleHeading.Font = styleHeading.Font.WithWeight(FontWeight.Bold);
 			optionsBox.PackStart(styleHeading);
 
 			var fontRow = new HBox();
-			Label fontLabel = new StyledLabel(Localizer.Get(Unscramble("ÜöÇÁÛÜì\u0099¢²¸\u0080\u009E\u0096\u0094alc9NDKVi(2*", "\u0008~¬eY"), 0, false) + Unscramble("F", "x÷JÁÕjR"));
+			Label fontLabel = new StyledLabel(Localizer.GetText(Unscramble("ÜöÇÁÛÜì\u0099¢²¸\u0080\u009E\u0096\u0094alc9NDKVi(2*", "\u0008~¬eY"), 0, false) + Unscramble("F", "x÷JÁÕjR"));
 			fontRow.PackStart(fontLabel);
 			_fontCombo = new StyledComboBox();
 			foreach (var fontName in FontPresets.All.Select(preset => preset.Name))
@@ -208,15 +208,15 @@ namespace WelreLio.Export
 			optionsBox.PackStart(fontRow);
 
 			var styleRow = new HBox();
-			Label styleLabel = new StyledLabel(Localizer.Get(Unscramble("¤\u008E\u008F\u0099\u0093c%BkEAKGY-)4+q6\u000C\u0013\u001EÍûùòðÑÍÇÓ®¦", ""), 0, false) + Unscramble("Ñ", "ëBðÌÄ¾ó"));
+			Label styleLabel = new StyledLabel(Localizer.GetText(Unscramble("¤\u008E\u008F\u0099\u0093c%BkEAKGY-)4+q6\u000C\u0013\u001EÍûùòðÑÍÇÓ®¦", ""), 0, false) + Unscramble("Ñ", "ëBðÌÄ¾ó"));
 			styleRow.PackStart(styleLabel);
 			_styleCombo = new StyledComboBox();
-			_styleCombo.Items.Add(Localizer.Get(Unscramble("´\u009E\u009Fjbs5r[UQ[7)=9\u0004\u001BA&\u0012öÿàøÉÓ", "!£ÜO¸\u0008Bäª{\u009By\"O\u0091¢"), 0, false));
-			_styleCombo.Items.Add(Localizer.Get(Unscramble("I}zNFW\u0019n7)5?\u0013\r\u0001\u0015\u0018÷¥ÞøÎÃÝÖÝ³¯", "Ë\u0001[ä³(ÌI\u0099"), 0, false));
-			_styleCombo.SelectedItem = AppServices.ExportSettings.CompactStyle ? Localizer.Get(Unscramble("", "ØÃ\u0092¬J\u0001úæ½\u0099¸Y\"¯CNÑ>"), 0, false) : Localizer.Get(Unscramble("", ""), 0, false);
+			_styleCombo.Items.Add(Localizer.GetText(Unscramble("´\u009E\u009Fjbs5r[UQ[7)=9\u0004\u001BA&\u0012öÿàøÉÓ", "!£ÜO¸\u0008Bäª{\u009By\"O\u0091¢"), 0, false));
+			_styleCombo.Items.Add(Localizer.GetText(Unscramble("I}zNFW\u0019n7)5?\u0013\r\u0001\u0015\u0018÷¥ÞøÎÃÝÖÝ³¯", "Ë\u0001[ä³(ÌI\u0099"), 0, false));
+			_styleCombo.SelectedItem = AppServices.ExportSettings.CompactStyle ? Localizer.GetText(Unscramble("", "ØÃ\u0092¬J\u0001úæ½\u0099¸Y\"¯CNÑ>"), 0, false) : Localizer.GetText(Unscramble("", ""), 0, false);
 			_styleCombo.SelectionChanged += (sender, args) =>
 			{
-				AppServices.ExportSettings.CompactStyle = _styleCombo.SelectedText == Localizer.Get(Unscramble("±\u0095eg}~\u000Ew\\PZ&846<\u0003\u001EZ7ãçôäýÄÜÖ", ""), 0, false);
+				AppServices.ExportSettings.CompactStyle = _styleCombo.SelectedText == Localizer.GetText(Unscramble("±\u0095eg}~\u000Ew\\PZ&846<\u0003\u001EZ7ãçôäýÄÜÖ", ""), 0, false);
 				OnStyleChanged();
 			};
 			styleRow.PackStart(_styleCombo);
@@ -238,7 +238,7 @@ namespace WelreLio.Export
 
 			if (_thoughtIds.Count > 1)
 			{
-				CheckBox pageBreakCheckBox = new StyledCheckBox(Localizer.Get(Unscramble("\\vGA[\\l\n\"2?\u0011\t7\u0015âýâóóÐ\u0085âØ§¢\u008C§¹\u0082\u0081\u0082", ")Y\u008D\u0008"), 0, false));
+				CheckBox pageBreakCheckBox = new StyledCheckBox(Localizer.GetText(Unscramble("\\vGA[\\l\n\"2?\u0011\t7\u0015âýâóóÐ\u0085âØ§¢\u008C§¹\u0082\u0081\u0082", ")Y\u008D\u0008"), 0, false));
 				optionsBox.PackStart(pageBreakCheckBox);
 				_pdfOnlyWidgets.Add(pageBreakCheckBox);
 				pageBreakCheckBox.State = AppServices.ExportSettings.PageBreakBetweenThoughts ? CheckBoxState.On : CheckBoxState.Off;
@@ -249,7 +249,7 @@ namespace WelreLio.Export
 					RefreshPreviewAsync();
 				};
 			}
-			CheckBox pageNumbersCheckBox = new StyledCheckBox(Localizer.Get(Unscramble("", "a?\u0017Å¡¬ ö\u0006s\u001DEK"), 0, false));
+			CheckBox pageNumbersCheckBox = new StyledCheckBox(Localizer.GetText(Unscramble("", "a?\u0017Å¡¬ ö\u0006s\u001DEK"), 0, false));
 			optionsBox.PackStart(pageNumbersCheckBox);
 			_pdfOnlyWidgets.Add(pageNumbersCheckBox);
 			pageNumbersCheckBox.State = AppServices.ExportSettings.ShowPageNumbers ? CheckBoxState.On : CheckBoxState.Off;
@@ -258,12 +258,12 @@ namespace WelreLio.Export
 				AppServices.ExportSettings.ShowPageNumbers = pageNumbersCheckBox.State == CheckBoxState.On;
 			};
 
-			var markdownHeading = new StyledLabel(Localizer.Get(Unscramble("]IFBZ[m\t#=>\u0012\u00080\u0014áüýòðÑ\u0082þÛ³£«¹ª\u008A¤\u0082\u008Dhgae", "10\u00861ï\u001E"), 0, false));
+			var markdownHeading = new StyledLabel(Localizer.GetText(Unscramble("]IFBZ[m\t#=>\u0012\u00080\u0014áüýòðÑ\u0082þÛ³£«¹ª\u008A¤\u0082\u008Dhgae", "10\u00861ï\u001E"), 0, false));
 			markdownHeading.MarginTop = 30;
 			markdownHeading.Font = markdownHeading.Font.WithWeight(FontWeight.Bold);
 			optionsBox.PackStart(markdownHeading);
 
-			CheckBox frontMatterCheckBox = new StyledCheckBox(Localizer.Get(Unscramble("O{xLHI\u001B\u007F1/0,:\"\u0002\u0017\u000Eïìþã°æÃÝÌ¤º»\u0082²§\u0084\u009F\u0094nfBwoO", ""), 0, false));
+			CheckBox frontMatterCheckBox = new StyledCheckBox(Localizer.GetText(Unscramble("O{xLHI\u001B\u007F1/0,:\"\u0002\u0017\u000Eïìþã°æÃÝÌ¤º»\u0082²§\u0084\u009F\u0094nfBwoO", ""), 0, false));
 			optionsBox.PackStart(frontMatterCheckBox);
 			frontMatterCheckBox.State = AppServices.ExportSettings.MarkdownFrontMatter ? CheckBoxState.On : CheckBoxState.Off;
 			frontMatterCheckBox.Toggled += (sender, args) =>
@@ -312,9 +312,9 @@ namespace WelreLio.Export
 			_textPreviewFrame = new FrameBox(_textPreviewBox) { BorderWidth = 1, BorderColor = Palette.Border };
 			previewColumn.PackStart(_textPreviewFrame, true, true);
 
-			AddActionButton(Localizer.Get(Unscramble("&\u001E\u0006\rïé\u00A0ÆýÕÏ", "ï\u000F\u0008]§¼º°é"), 0, false),
+			AddActionButton(Localizer.GetText(Unscramble("&\u001E\u0006\rïé\u00A0ÆýÕÏ", "ï\u000F\u0008]§¼º°é"), 0, false),
 				OnExportClicked);
-			AddCancelButton(Localizer.Get(Unscramble("", "1ëMòÕ±\u008Eé"), 0, false),
+			AddCancelButton(Localizer.GetText(Unscramble("", "1ëMòÕ±\u008Eé"), 0, false),
 				new System.Action(() =>
 				{
 					Close();
@@ -563,8 +563,8 @@ namespace WelreLio.Export
 					filterName = Unscramble("", "\"^ÚõæÒ¨`®_:");
 					break;
 			}
-			var dialog = new Xwt.SaveFileDialog(Localizer.Get(Unscramble("¦\u0092\u0081\u0097rsJ|}OEV\u0016l#!18\u0016/\u0019\u001B\u001BÁåòöÎÏûßÉ¨®", ""), 0, false));
-			var defaultName = Localizer.Get(Unscramble("\u000B?<\u0008\u0004\u0015WÃõëôèÆîÞÛÊ«¨º¯Ì¼\u009E\u0083\u0097raq\u007F", ""), 0, false);
+			var dialog = new Xwt.SaveFileDialog(Localizer.GetText(Unscramble("¦\u0092\u0081\u0097rsJ|}OEV\u0016l#!18\u0016/\u0019\u001B\u001BÁåòöÎÏûßÉ¨®", ""), 0, false));
+			var defaultName = Localizer.GetText(Unscramble("\u000B?<\u0008\u0004\u0015WÃõëôèÆîÞÛÊ«¨º¯Ì¼\u009E\u0083\u0097raq\u007F", ""), 0, false);
 			if (_thoughtIds.Count == 1)
 			{
 				defaultName = ((Brain)_brain).GetThoughtInfo(_thoughtIds[0]).Thought.Name;
@@ -583,7 +583,7 @@ namespace WelreLio.Export
 				}
 				if (File.Exists(fileName) && FileHelper.GetAccessState(fileName) != FileAccessState.Writable)
 				{
-					AppServices.Notifications.ShowError(Localizer.Get(Unscramble("", "\u000B\u0015qwOßj"), 0, false), Localizer.Get(Unscramble("\u0086£½®\u0084\u0086\u009B\u00A0\u0094`{=\\HDJzR' 7=", "lÎÃÆÒÆ\u0004¬\u0093Á¯"), new string[] { fileName }));
+					AppServices.Notifications.ShowError(Localizer.GetText(Unscramble("", "\u000B\u0015qwOßj"), 0, false), Localizer.GetText(Unscramble("\u0086£½®\u0084\u0086\u009B\u00A0\u0094`{=\\HDJzR' 7=", "lÎÃÆÒÆ\u0004¬\u0093Á¯"), new string[] { fileName }));
 				}
 				else
 				{
@@ -640,7 +640,7 @@ namespace WelreLio.Export
 
 			if (unresolvedCount > 0)
 			{
-				AppServices.Notifications.ShowError(Localizer.Get(Unscramble("", ""), 0, false), Localizer.Get(Unscramble("«\u009F\u009Cict4bZJWI!\u000F=:\u0015\n\u000B\u001B\u0008\u00ADÌðñóÃÉàÔ\u0085¬¤\u0083¶\u008A\u0099\u0094\u0092v^uuKW@@", "ý\u0001É'á\u001AMñw+"), 1, new string[] { unresolvedCount.ToString(Unscramble("ø\u008D", "ô°ä,\u009A#\u0097G")), unresolvedCount.ToString(Unscramble("pu", "çË¿Ê\u0012aó\u009AÎè")) }));
+				AppServices.Notifications.ShowError(Localizer.GetText(Unscramble("", ""), 0, false), Localizer.GetText(Unscramble("«\u009F\u009Cict4bZJWI!\u000F=:\u0015\n\u000B\u001B\u0008\u00ADÌðñóÃÉàÔ\u0085¬¤\u0083¶\u008A\u0099\u0094\u0092v^uuKW@@", "ý\u0001É'á\u001AMñw+"), 1, new string[] { unresolvedCount.ToString(Unscramble("ø\u008D", "ô°ä,\u009A#\u0097G")), unresolvedCount.ToString(Unscramble("pu", "çË¿Ê\u0012aó\u009AÎè")) }));
 			}
 
 			if (format is Ixlerio.ExportFormat)
@@ -668,7 +668,7 @@ namespace WelreLio.Export
 			var exporter = PdfExporter.Create(ActiveDocument);
 			((DocumentRenderer)exporter).Layout = _previewView.Wrapper.Layout;
 			((DocumentRenderer)exporter).ApplyColorScheme(_colorScheme, AppServices.ExportSettings.DarkMode);
-			var task = BackgroundTask.Create(Localizer.Get(Unscramble("", "ÜSË\u0083m\u008C"), 0, false), ((Brain)_brain).Id, BackgroundTask.TaskStatus.Running, TaskKind.Export);
+			var task = BackgroundTask.Create(Localizer.GetText(Unscramble("", "ÜSË\u0083m\u008C"), 0, false), ((Brain)_brain).Id, BackgroundTask.TaskStatus.Running, TaskKind.Export);
 			AppServices.Notifications.ReportTask(task);
 			var fontPreset = FontPresets.GetPreset(AppServices.ExportSettings.FontName, AppServices.ExportSettings.CompactStyle);
 			exporter.Export(path, name, PaperFormat.Standard, fontPreset, _previewView.Wrapper.ZoomPercent, AppServices.ExportSettings.ShowPageNumbers, (int page, float progress) =>

@@ -165,7 +165,7 @@ namespace WelreLio.Forms
                 if (System.IO.File.Exists(brain.GetFailOverPath(false)))
                 {
                     DesktopApp.Platform.OpenFile(brain.GetFailOverPath(false));
-                    BrainEvent brainEvent = BrainEvent.Create(Localizer.Translate(DecodeString("ÄîïùóÄ\u0084óÊÞ¯£\u0080³\u0087\u0084\u0095Ù©gaxkCYUE}*<:?\u0005", "¨´\u0001\"µçF\u0088M"), 0, false), brain.Id, brain.Account.UserId, BrainEvent.EventKind.FailOver, EventScope.Include);
+                    BrainEvent brainEvent = BrainEvent.Create(Localizer.GetText(DecodeString("ÄîïùóÄ\u0084óÊÞ¯£\u0080³\u0087\u0084\u0095Ù©gaxkCYUE}*<:?\u0005", "¨´\u0001\"µçF\u0088M"), 0, false), brain.Id, brain.Account.UserId, BrainEvent.EventKind.FailOver, EventScope.Include);
                     brain.Services.EventLog.Add(brainEvent);
                 }
             });
@@ -517,11 +517,11 @@ namespace WelreLio.Forms
         {
             if (pendingEntry != null)
             {
-                string keepChoice = Localizer.Translate(DecodeString("¶\u0090`d`q3fYSP.\u0013&01\u0006D\"\u0019\tãÌçÕÇÞòÂÊ±£½", ""), 0, false);
-                string answer = DesktopApp.Dialogs.Ask(Localizer.Translate(DecodeString("", ""), 0, false), string.Format(Localizer.Translate(DecodeString(">èéãùú\u008AéÀØ©©\u009A½¹\u008E\u008Fßªewbt\u007FFoIQL2$:<&\0\u0011\u001B\u0011âÜáõÌØÛ", "´ðH\u008C"), 0, false), pendingEntry.Name), new string[]
+                string keepChoice = Localizer.GetText(DecodeString("¶\u0090`d`q3fYSP.\u0013&01\u0006D\"\u0019\tãÌçÕÇÞòÂÊ±£½", ""), 0, false);
+                string answer = DesktopApp.Dialogs.Ask(Localizer.GetText(DecodeString("", ""), 0, false), string.Format(Localizer.GetText(DecodeString(">èéãùú\u008AéÀØ©©\u009A½¹\u008E\u008Fßªewbt\u007FFoIQL2$:<&\0\u0011\u001B\u0011âÜáõÌØÛ", "´ðH\u008C"), 0, false), pendingEntry.Name), new string[]
 				{
                     keepChoice,
-                    Localizer.Translate(DecodeString("ÆàñûñÂ\u0082ñÈ\u00A0¡¡\u0082µ\u0081\u0086\u0097×N~jdjVBF\\\u00022:!3\r", "u\u001DÉ&e"), 0, false)
+                    Localizer.GetText(DecodeString("ÆàñûñÂ\u0082ñÈ\u00A0¡¡\u0082µ\u0081\u0086\u0097×N~jdjVBF\\\u00022:!3\r", "u\u001DÉ&e"), 0, false)
                 });
                 if (answer == null)
                 {
@@ -536,15 +536,15 @@ namespace WelreLio.Forms
                 }
             }
 
-            TextInputDialog dialog = new TextInputDialog(Localizer.Translate(DecodeString("¬\u0086\u0097\u0091jk=XSIFXi,.?<N4\u000F\u0003\u0019×âôõúçÞàÒ¶¥µ", "É\u009D-T]$mØ"), 0, false), Localizer.Translate(DecodeString("", ""), 0, false), "", 40, delegate (string name)
+            TextInputDialog dialog = new TextInputDialog(Localizer.GetText(DecodeString("¬\u0086\u0097\u0091jk=XSIFXi,.?<N4\u000F\u0003\u0019×âôõúçÞàÒ¶¥µ", "É\u009D-T]$mØ"), 0, false), Localizer.GetText(DecodeString("", ""), 0, false), "", 40, delegate (string name)
             {
                 if (System.Linq.Enumerable.Any(BrainEntry.GetAll(null), (BrainEntry existing) => existing.Name == name))
                 {
-                    string overwriteChoice = Localizer.Translate(DecodeString("ãÇÔÐ¬\u00ADÿ\u009A\u00AD\u0087\u0084\u009A¯ko|}1i[QI5;9#;'\u0019\u0007\u000Eîæ", "\u009DYå9c1¨"), 0, false);
-                    if (DesktopApp.Dialogs.Ask(Localizer.Translate(DecodeString("ÞÈÉÃÙÚê\u0089\u00A0¸\u0089\u0089º\u009D\u0099in<JAQKaT&'4\u0019,2\u0004\0\u0017ç", "\u0008¬\u000BßlâkPü"), 0, false), string.Format(Localizer.Translate(DecodeString("@bsuO@\0wN\"#?\u000C7\u0003\0\u0011UÖáõúûäÀÁß\u00A0¬¶\u0093¥\u008D\u0098\u0086\u008AEanzrC{@V-7:", "\u0003\u0005\tòÒZ"), 0, false), name), new string[]
+                    string overwriteChoice = Localizer.GetText(DecodeString("ãÇÔÐ¬\u00ADÿ\u009A\u00AD\u0087\u0084\u009A¯ko|}1i[QI5;9#;'\u0019\u0007\u000Eîæ", "\u009DYå9c1¨"), 0, false);
+                    if (DesktopApp.Dialogs.Ask(Localizer.GetText(DecodeString("ÞÈÉÃÙÚê\u0089\u00A0¸\u0089\u0089º\u009D\u0099in<JAQKaT&'4\u0019,2\u0004\0\u0017ç", "\u0008¬\u000BßlâkPü"), 0, false), string.Format(Localizer.GetText(DecodeString("@bsuO@\0wN\"#?\u000C7\u0003\0\u0011UÖáõúûäÀÁß\u00A0¬¶\u0093¥\u008D\u0098\u0086\u008AEanzrC{@V-7:", "\u0003\u0005\tòÒZ"), 0, false), name), new string[]
 				{
                     overwriteChoice,
-                    Localizer.Translate(DecodeString("ª\u009A\u0082\u0089jb=Y@FLSQ", "³æc¨¢!¹!3ÁÃ_"), 0, false)
+                    Localizer.GetText(DecodeString("ª\u009A\u0082\u0089jb=Y@FLSQ", "³æc¨¢!¹!3ÁÃ_"), 0, false)
                 }) != overwriteChoice)
                     {
                         return;
@@ -559,11 +559,11 @@ namespace WelreLio.Forms
 
         private void OnDeleteBrainClicked(object sender, EventArgs e)
         {
-            string deleteChoice = Localizer.Translate(DecodeString("¯\u0081\u008Fwe\u007F6[CAQO'", ""), 0, false);
-            if (DesktopApp.Dialogs.Ask(Localizer.Translate(DecodeString("\0\"35\u000F\0@7\u000EâãÿÌ÷ÃÀÑ\u0095\u0086¬¼²ª\u0080¨\u009A\u009BnfwCwQ@V", "]\r¹ Æß["), 0, false), Localizer.Translate(DecodeString("®\u0098\u0099lhi;^QKXVk.(9>L-\u0015\u001B\u001Bñé×óÀÄÀÑí¶¤¿©\u0094", "¡^ùðuÈP\u0006z2¯"), 0, false), new string[]
+            string deleteChoice = Localizer.GetText(DecodeString("¯\u0081\u008Fwe\u007F6[CAQO'", ""), 0, false);
+            if (DesktopApp.Dialogs.Ask(Localizer.GetText(DecodeString("\0\"35\u000F\0@7\u000EâãÿÌ÷ÃÀÑ\u0095\u0086¬¼²ª\u0080¨\u009A\u009BnfwCwQ@V", "]\r¹ Æß["), 0, false), Localizer.GetText(DecodeString("®\u0098\u0099lhi;^QKXVk.(9>L-\u0015\u001B\u001Bñé×óÀÄÀÑí¶¤¿©\u0094", "¡^ùðuÈP\u0006z2¯"), 0, false), new string[]
 				{
                     deleteChoice,
-                    Localizer.Translate(DecodeString("1\u000Fõüàø³çÊÜÚ¥«", "y\u00AD&&ÀÍ3\u0098\u0010ê\r¦k\"]¨"), 0, false)
+                    Localizer.GetText(DecodeString("1\u000Fõüàø³çÊÜÚ¥«", "y\u00AD&&ÀÍ3\u0098\u0010ê\r¦k\"]¨"), 0, false)
                 }) == deleteChoice)
             {
                 ((BrainEntry)brainListBox.Items[brainListBox.SelectedRow]).Delete();
@@ -577,7 +577,7 @@ namespace WelreLio.Forms
         }
         private void OnImportBrainClicked(object sender, EventArgs e)
         {
-            Xwt.OpenFileDialog dialog = new Xwt.OpenFileDialog(Localizer.Translate(DecodeString("\u000C!#5\u0013\u001C+\u001F\u001Cèäõ·óÂÂÐß·\u008C¸´º¢\u0084\u0095\u0097lmEqkJH", "^\u0004¢@\u009AËóýMy"), 0, false));
+            Xwt.OpenFileDialog dialog = new Xwt.OpenFileDialog(Localizer.GetText(DecodeString("\u000C!#5\u0013\u001C+\u001F\u001Cèäõ·óÂÂÐß·\u008C¸´º¢\u0084\u0095\u0097lmEqkJH", "^\u0004¢@\u009AËóýMy"), 0, false));
             string text = OsInfo.IsMac ? FileTypes.BrainArchive.Extension.Substring(1) : DecodeString("F", "") + FileTypes.BrainArchive.Extension;
             dialog.Filters.Add(new Xwt.FileDialogFilter(DecodeString("^y}rC^", "È´Ó¸þÜ·Ø8\u0081\u0003o\u0003"), new string[]
 				{
@@ -593,7 +593,7 @@ namespace WelreLio.Forms
             BrainEntry importedEntry = BrainEntry.Import(dialog.FileName);
             if (importedEntry == null)
             {
-                DesktopApp.Dialogs.ShowMessage(Localizer.Translate(DecodeString("\u0008:;\r\u0007\u0008X?öêû÷ôÏËØÙí\u009E¸¬³\u0083", "^\u0089ví:\u009C'PQe-íeØ"), 0, false), Localizer.Translate(DecodeString("½hicyz\ni@X))\u001A=9\u000E\u000F_1\u0011ðìøòÆëÂÖ×«\u0098»¿\u008C\u008D©\u009F\u0091`", ""), 0, false));
+                DesktopApp.Dialogs.ShowMessage(Localizer.GetText(DecodeString("\u0008:;\r\u0007\u0008X?öêû÷ôÏËØÙí\u009E¸¬³\u0083", "^\u0089ví:\u009C'PQe-íeØ"), 0, false), Localizer.GetText(DecodeString("½hicyz\ni@X))\u001A=9\u000E\u000F_1\u0011ðìøòÆëÂÖ×«\u0098»¿\u008C\u008D©\u009F\u0091`", ""), 0, false));
             }
             else
             {
@@ -623,9 +623,9 @@ namespace WelreLio.Forms
                 }
 
                 System.IO.File.Copy(sourcePath, fileName, true);
-                DesktopApp.Dialogs.ShowMessage(Localizer.Translate(DecodeString("\u0082²º¡³\u008DÄ´\u0080ph|a", " ¯Þ\u00124ImR®UOò"), 0, false), Localizer.Translate(DecodeString("4\u001E\u001Féãô´ãÚÎßÓ\u0090£·´\u0085Éº\u009D\u0099inExSbVES1>4<", "à·\u0095Bn"), 0, false), new string[]
+                DesktopApp.Dialogs.ShowMessage(Localizer.GetText(DecodeString("\u0082²º¡³\u008DÄ´\u0080ph|a", " ¯Þ\u00124ImR®UOò"), 0, false), Localizer.GetText(DecodeString("4\u001E\u001Féãô´ãÚÎßÓ\u0090£·´\u0085Éº\u009D\u0099inExSbVES1>4<", "à·\u0095Bn"), 0, false), new string[]
 				{
-                    Localizer.Translate(DecodeString("³\u008Dtsa{2la", "k\\ÐY\u0016:ï£Q/ËÐ"), 0, false)
+                    Localizer.GetText(DecodeString("³\u008Dtsa{2la", "k\\ÐY\u0016:ï£Q/ËÐ"), 0, false)
                 });
             }
         }
@@ -633,15 +633,15 @@ namespace WelreLio.Forms
         private void OnRenameBrainClicked(object sender, EventArgs e)
         {
             BrainEntry entry = (BrainEntry)brainListBox.Items[brainListBox.SelectedRow];
-            TextInputDialog dialog = new TextInputDialog(Localizer.Translate(DecodeString("ÈúûÍÇÈ\u0098ÿ¶ª»·´\u008F\u008B\u0098\u0099*YwwAJKaU7&4", "\u0015¸éÔÊðáP"), 0, false), entry.Name, entry.Name, 40, delegate (string name)
+            TextInputDialog dialog = new TextInputDialog(Localizer.GetText(DecodeString("ÈúûÍÇÈ\u0098ÿ¶ª»·´\u008F\u008B\u0098\u0099*YwwAJKaU7&4", "\u0015¸éÔÊðáP"), 0, false), entry.Name, entry.Name, 40, delegate (string name)
             {
                 if (System.Linq.Enumerable.Any(BrainEntry.GetAll(null), (BrainEntry existing) => existing.Name == name))
                 {
-                    string overwriteChoice = Localizer.Translate(DecodeString("ãÇÔÐ¬\u00ADÿ\u009A\u00AD\u0087\u0084\u009A¯ko|}1i[QI5;9#;'\u0019\u0007\u000Eîæ", ":\u0005Ç\u00A0(\u007F"), 0, false);
-                    if (DesktopApp.Dialogs.Ask(Localizer.Translate(DecodeString("ÛÏÌØÔ¥ç\u0092¥¿\u008C\u0082§\u0092gdu9MDZVn)-\"3\u001C\u0017?\u001B\rìâ", "\u0008¬\u000BßlâkPü"), 0, false), string.Format(Localizer.Translate(DecodeString("&\0\u0011\u001B\u0011â¢ÑèÀÁÁâÕ¡¦·÷´\u008F\u008B\u0098\u0099Eg`|ACWpD*9%+\u001B\u000F\u000C\u0018\u0014åÙâøóÕØ", "½\u0096¦gYË\u0094Îz"), 0, false), name), new string[]
+                    string overwriteChoice = Localizer.GetText(DecodeString("ãÇÔÐ¬\u00ADÿ\u009A\u00AD\u0087\u0084\u009A¯ko|}1i[QI5;9#;'\u0019\u0007\u000Eîæ", ":\u0005Ç\u00A0(\u007F"), 0, false);
+                    if (DesktopApp.Dialogs.Ask(Localizer.GetText(DecodeString("ÛÏÌØÔ¥ç\u0092¥¿\u008C\u0082§\u0092gdu9MDZVn)-\"3\u001C\u0017?\u001B\rìâ", "\u0008¬\u000BßlâkPü"), 0, false), string.Format(Localizer.GetText(DecodeString("&\0\u0011\u001B\u0011â¢ÑèÀÁÁâÕ¡¦·÷´\u008F\u008B\u0098\u0099Eg`|ACWpD*9%+\u001B\u000F\u000C\u0018\u0014åÙâøóÕØ", "½\u0096¦gYË\u0094Îz"), 0, false), name), new string[]
 				{
                     overwriteChoice,
-                    Localizer.Translate(DecodeString("ª\u009A\u0082\u0089jb=Y@FLSQ", "<½¯?\u008Eº"), 0, false)
+                    Localizer.GetText(DecodeString("ª\u009A\u0082\u0089jb=Y@FLSQ", "<½¯?\u008Eº"), 0, false)
                 }) != overwriteChoice)
                     {
                         return;
@@ -674,7 +674,7 @@ namespace WelreLio.Forms
 
         private bool ChooseFailOverFile()
         {
-            Xwt.OpenFileDialog openFileDialog = new Xwt.OpenFileDialog(Localizer.Translate(DecodeString("", ""), 0, false));
+            Xwt.OpenFileDialog openFileDialog = new Xwt.OpenFileDialog(Localizer.GetText(DecodeString("", ""), 0, false));
             openFileDialog.Multiselect = false;
             EnsureFailOverFolder();
             openFileDialog.CurrentFolder = DesktopApp.Preferences.FailOverFolder;
@@ -727,7 +727,7 @@ namespace WelreLio.Forms
 
         private void BuildLayout()
         {
-            base.Title = Localizer.Translate(DecodeUiString("îØÙÓ©ªú\u0099\u0090\u0088\u0099\u0099ªnhy~\u000C}YCR ", "\u008FÃ3$Âñ"), 0, false);
+            base.Title = Localizer.GetText(DecodeUiString("îØÙÓ©ªú\u0099\u0090\u0088\u0099\u0099ªnhy~\u000C}YCR ", "\u008FÃ3$Âñ"), 0, false);
             base.Width = (double)((displayMode == DisplayMode.ListOnly) ? 200 : 520);
             base.Height = (double)((displayMode == DisplayMode.ListOnly) ? 225 : 340);
             base.Padding = 0;
@@ -743,7 +743,7 @@ namespace WelreLio.Forms
             vBox2.MarginRight = 0.0;
             vBox2.HeightRequest = ((displayMode == DisplayMode.ListOnly) ? (OsInfo.IsMac ? 220 : 190) : 270);
             hBox.PackStart(vBox2);
-            Label widget = new ThemedLabel((displayMode == DisplayMode.ListOnly) ? Localizer.Translate(DecodeUiString("\u007F+(<89K.\u0001\u001BèæÛþøÉÎ\u009Cê¥««¶¨·\u0082\u0094\u0095e", "¯\u0015\u0080õ®"), 0, false) : Localizer.Translate(DecodeUiString("¿jk}wx\u0008oFZ+'\u0004?;\u0008\t].éíâóî", "ãµ±°\u000BøñK\u0095·k"), 0, false));
+            Label widget = new ThemedLabel((displayMode == DisplayMode.ListOnly) ? Localizer.GetText(DecodeUiString("\u007F+(<89K.\u0001\u001BèæÛþøÉÎ\u009Cê¥««¶¨·\u0082\u0094\u0095e", "¯\u0015\u0080õ®"), 0, false) : Localizer.GetText(DecodeUiString("¿jk}wx\u0008oFZ+'\u0004?;\u0008\t].éíâóî", "ãµ±°\u000BøñK\u0095·k"), 0, false));
             vBox2.PackStart(widget);
             brainListBox = new ThemedListBox();
             brainListBox.HorizontalScrollPolicy = ScrollPolicy.Never;
@@ -767,11 +767,11 @@ namespace WelreLio.Forms
                 hBox2.Margin = 15d;
             }
 
-            newBrainButton = new ThemedButton(Localizer.Translate(DecodeUiString("", ""), 0, false));
-            renameBrainButton = new ThemedButton(Localizer.Translate(DecodeUiString("Uq~JBS\u0015\0;1>01\u0004\u0016\u0017ä¦ÝóóÅÆ×ûµ³ºº²", "-0ü¶¯¡\u0018Ç8Þ"), 0, false));
-            deleteBrainButton = new ThemedButton(Localizer.Translate(DecodeUiString("VnV]_Y\u0010\u0001)??\u0015\r", "*\u0090\u009F¹(â9ã}»"), 0, false));
-            exportBrainButton = new ThemedButton(Localizer.Translate(DecodeUiString("2\u0002\nñãý´äÐßÙÏ°", ""), 0, false));
-            importBrainButton = new ThemedButton(Localizer.Translate(DecodeUiString("y7=$80K%\u001E\nîúû", ""), 0, false));
+            newBrainButton = new ThemedButton(Localizer.GetText(DecodeUiString("", ""), 0, false));
+            renameBrainButton = new ThemedButton(Localizer.GetText(DecodeUiString("Uq~JBS\u0015\0;1>01\u0004\u0016\u0017ä¦ÝóóÅÆ×ûµ³ºº²", "-0ü¶¯¡\u0018Ç8Þ"), 0, false));
+            deleteBrainButton = new ThemedButton(Localizer.GetText(DecodeUiString("VnV]_Y\u0010\u0001)??\u0015\r", "*\u0090\u009F¹(â9ã}»"), 0, false));
+            exportBrainButton = new ThemedButton(Localizer.GetText(DecodeUiString("2\u0002\nñãý´äÐßÙÏ°", ""), 0, false));
+            importBrainButton = new ThemedButton(Localizer.GetText(DecodeUiString("y7=$80K%\u001E\nîúû", ""), 0, false));
             hBox2.PackStart(newBrainButton);
             hBox2.PackStart(renameBrainButton);
             hBox2.PackStart(deleteBrainButton);
@@ -817,7 +817,7 @@ namespace WelreLio.Forms
                     BackgroundColor = ThemeColors.PanelBackground
                 };
             vBox4.PackStart(child, true, true);
-            settingsTab = tabView.AddTab(Localizer.Translate(DecodeUiString("", "\u008D7E|=\u0092}:$H\u001Bº"), 0, false), vBox4);
+            settingsTab = tabView.AddTab(Localizer.GetText(DecodeUiString("", "\u008D7E|=\u0092}:$H\u001Bº"), 0, false), vBox4);
             VBox vBox5 = new VBox
                 {
                     BackgroundColor = ThemeColors.ContentBackground, 
@@ -832,8 +832,8 @@ namespace WelreLio.Forms
                     WidthRequest = 240.0
                 };
             vBox4.PackStart(vBox5, true, true);
-            databaseTab = tabView.AddTab(Localizer.Translate(DecodeUiString("", ""), 0, false), vBox4);
-            Label widget2 = new ThemedLabel(Localizer.Translate(DecodeUiString("ó×¤\u00A0¼½Ïª\u009D\u0097\u0094kX{\u007FLM\u0001fQ!3", ""), 0, false))
+            databaseTab = tabView.AddTab(Localizer.GetText(DecodeUiString("", ""), 0, false), vBox4);
+            Label widget2 = new ThemedLabel(Localizer.GetText(DecodeUiString("ó×¤\u00A0¼½Ïª\u009D\u0097\u0094kX{\u007FLM\u0001fQ!3", ""), 0, false))
                 {
                     MarginTop = 10d, 
                     MarginLeft = 10d
@@ -846,7 +846,7 @@ namespace WelreLio.Forms
             hBox4.PackStart(vBox6);
             failOverCheckBox = new ThemedCheckBox
                 {
-                    Label = Localizer.Translate(DecodeUiString("", ""), 0, false), 
+                    Label = Localizer.GetText(DecodeUiString("", ""), 0, false), 
                     MarginLeft = 30d, 
                     MarginTop = 4d, 
                     MarginBottom = 4d, 
@@ -854,11 +854,11 @@ namespace WelreLio.Forms
                     WidthRequest = 100d
                 };
             vBox6.PackStart(failOverCheckBox);
-            chooseFailOverButton = new ThemedButton(Localizer.Translate(DecodeUiString("1\u0015âæþÿ±äßÕÒ¬\u009D¸²³\u0080Â¤\u009Bne`vn@^", "WàðLå«Ê®"), 1, false));
+            chooseFailOverButton = new ThemedButton(Localizer.GetText(DecodeUiString("1\u0015âæþÿ±äßÕÒ¬\u009D¸²³\u0080Â¤\u009Bne`vn@^", "WàðLå«Ê®"), 1, false));
             hBox4.PackStart(chooseFailOverButton);
             failOverOptionsBox = new VBox();
             vBox5.PackStart(failOverOptionsBox);
-            openFailOverButton = new ThemedButton(Localizer.Translate(DecodeUiString("Hz{MGH\u0018\u007F6*;74\u000F\u000B\u0018\u0019\u00ADÉþèæñÌØ×²¨\u00A0²¬", "\u0092¢\u009E8õN¿"), 0, false))
+            openFailOverButton = new ThemedButton(Localizer.GetText(DecodeUiString("Hz{MGH\u0018\u007F6*;74\u000F\u000B\u0018\u0019\u00ADÉþèæñÌØ×²¨\u00A0²¬", "\u0092¢\u009E8õN¿"), 0, false))
                 {
                     MarginRight = 90d, 
                     MarginLeft = 30d
@@ -868,15 +868,15 @@ namespace WelreLio.Forms
             HBox hBox5;
             AddComboRow(DecodeUiString("", "\u0014\u001Dæ-è"), 100, 100, out hBox5, out combo);
             blockModeComboBox = combo;
-            combo.Items.Add(Localizer.Translate(DecodeUiString("ÒôÅÇÝÞî\u0085¼´µ\u008D¾\u0099\u009Dmb YyE^", "óõTX\u0097s+²zR"), 0, false));
-            combo.Items.Add(Localizer.Translate(DecodeUiString("ðÒ£¥¿°ð§\u009E\u0092\u0093l]xrs@\u0002p_/<*$", "0ÆRk:÷"), 0, false));
-            combo.Items.Add(Localizer.Translate(DecodeUiString("2\u0014åçýþ\u008EåÜÔÕ\u00AD\u009E¹½²\u0083Ã¦\u0092dbe", "OTêçæ£}'"), 0, false));
+            combo.Items.Add(Localizer.GetText(DecodeUiString("ÒôÅÇÝÞî\u0085¼´µ\u008D¾\u0099\u009Dmb YyE^", "óõTX\u0097s+²zR"), 0, false));
+            combo.Items.Add(Localizer.GetText(DecodeUiString("ðÒ£¥¿°ð§\u009E\u0092\u0093l]xrs@\u0002p_/<*$", "0ÆRk:÷"), 0, false));
+            combo.Items.Add(Localizer.GetText(DecodeUiString("2\u0014åçýþ\u008EåÜÔÕ\u00AD\u009E¹½²\u0083Ã¦\u0092dbe", "OTêçæ£}'"), 0, false));
             failOverOptionsBox.PackStart(hBox5);
             AddComboRow(DecodeUiString("vP!+!2r!\u0018\u0010\u0011\u0011ÒåñöÇ\u0087æÒÌ±¥°»\u008D", ""), 100, 100, out hBox5, out combo);
             blockLevelComboBox = combo;
-            combo.Items.Add(Localizer.Translate(DecodeUiString("¯\u009B\u0098mgh8_VJ[W\u0014/+89M>\u001E\u0008", "\r\u008Aô_*,^\t"), 0, false));
-            combo.Items.Add(Localizer.Translate(DecodeUiString("§\u0083\u0090\u0094o` WnBC_lW# 1u!\u000C\u001E\u0003\u001B÷", ""), 0, false));
-            combo.Items.Add(Localizer.Translate(DecodeUiString("j\\]/%6v\u001D\u0014\u000C\u001D\u0015Öáõúû\u008BîÜÎµ§¢", ""), 0, false));
+            combo.Items.Add(Localizer.GetText(DecodeUiString("¯\u009B\u0098mgh8_VJ[W\u0014/+89M>\u001E\u0008", "\r\u008Aô_*,^\t"), 0, false));
+            combo.Items.Add(Localizer.GetText(DecodeUiString("§\u0083\u0090\u0094o` WnBC_lW# 1u!\u000C\u001E\u0003\u001B÷", ""), 0, false));
+            combo.Items.Add(Localizer.GetText(DecodeUiString("j\\]/%6v\u001D\u0014\u000C\u001D\u0015Öáõúû\u008BîÜÎµ§¢", ""), 0, false));
             failOverOptionsBox.PackStart(hBox5);
             BuildSettingRows();
             AddComboRow(DecodeUiString("", ""), 50, 200, out hBox5, out indexLanguageComboBox);
@@ -890,14 +890,14 @@ namespace WelreLio.Forms
             }
 
             vBox5.PackStart(hBox5);
-            Label widget3 = new ThemedLabel(Localizer.Translate(DecodeUiString("³\u0097ga{|\u000CkBVW+\u0018;?\u000C\rA8\u0012ðîá", ""), 0, false))
+            Label widget3 = new ThemedLabel(Localizer.GetText(DecodeUiString("³\u0097ga{|\u000CkBVW+\u0018;?\u000C\rA8\u0012ðîá", ""), 0, false))
                 {
                     MarginTop = 10d, 
                     MarginLeft = 10d
                 };
             widget3.Font = widget3.Font.WithWeight(FontWeight.Bold);
             vBox5.PackStart(widget3);
-            ThemedButton snapshotButton = new ThemedButton(Localizer.Translate(DecodeUiString("7\u0013àäàñ³æÙÓÐ®\u0093¦°±\u0086Ä´\u009Cis@zhFYbLF*(", "Æ2F4'Æ\u001A`"), 0, false))
+            ThemedButton snapshotButton = new ThemedButton(Localizer.GetText(DecodeUiString("7\u0013àäàñ³æÙÓÐ®\u0093¦°±\u0086Ä´\u009Cis@zhFYbLF*(", "Æ2F4'Æ\u001A`"), 0, false))
                 {
                     MarginLeft = 30d, 
                     MarginRight = 100d
@@ -916,7 +916,7 @@ namespace WelreLio.Forms
         private void AddComboRow(string label, int labelWidth, int comboWidth, out HBox row, out ComboBox comboBox)
         {
             row = new HBox { MarginLeft = 30d };
-            row.PackStart(new ThemedLabel(Localizer.Translate(label, 0, false))
+            row.PackStart(new ThemedLabel(Localizer.GetText(label, 0, false))
                                           {
                                               WidthRequest = (double) labelWidth
                                           });
@@ -980,7 +980,7 @@ namespace WelreLio.Forms
                     hBox.BackgroundColor = ThemeColors.AlternateRowBackground;
                 }
 
-                Label widget = new ThemedLabel(Localizer.Translate(DecodeUiString("°\u0092bf~\u007F1eBXT0g", "") + key.ToString(), 0, false));
+                Label widget = new ThemedLabel(Localizer.GetText(DecodeUiString("°\u0092bf~\u007F1eBXT0g", "") + key.ToString(), 0, false));
                 widget.WidthRequest = 255d;
                 widget.MarginLeft = 5d;
                 hBox.PackStart(widget);

@@ -100,34 +100,34 @@ namespace WelreLio.Gallery
 			if (style.Kind == CanvasKnownStyle.Paint)
 			{
 				kindIcon.Image = Image.FromResource(Unscramble("¯koSj~OC\u001A\u007F':;#1\u0015B:\u0017àïêå³æÙÓÐ®\u0094º´¨\u0096\u0099ßªejaay\rZ__", ""));
-				kindIcon.TooltipText = Localizer.Translate(Unscramble("", ""), 0, false);
+				kindIcon.TooltipText = Localizer.GetText(Unscramble("", ""), 0, false);
 			}
 			else if (style.Kind == CanvasKnownStyle.Rendering)
 			{
 				kindIcon.Image = Image.FromResource(Unscramble("WbtZmGDZ\u0015\u0006,#<*\n\u001C]3ìéèóî\u008AéÀØ©©\u009D¡½\u0097\u009F\u0082ÖS~`vyG\u0004AVX", "Fk\u001F2B\u0081xpd"));
 
-				kindIcon.TooltipText = Localizer.Translate(Unscramble("\u0093\u0080\u009F\u0080\u009Bel>UlDE]i5);#.J8\u000B\u0017ãâê", "æþÓ%µ.\u0098"), 0, false);
+				kindIcon.TooltipText = Localizer.GetText(Unscramble("\u0093\u0080\u009F\u0080\u009Bel>UlDE]i5);#.J8\u000B\u0017ãâê", "æþÓ%µ.\u0098"), 0, false);
 			}
 			else if (style.Kind == CanvasKnownStyle.Original)
 			{
 				kindIcon.Image = Image.FromResource(Unscramble("ßúüâÕÏÜÒí\u008E´«´\u0092\u0082\u0084ÕJgp\u007FzU\u0003vI# >\u0004*\u0004\u0018\u0006\t¯ÄàõüÈ\u0085Â×§", "¿µn§Ò3\u009Cº\u00809¨:ý>\u000B"));
-				kindIcon.TooltipText = Localizer.Translate(Unscramble("ÄõäíÄËÖ\u0094\u0083º®¿³·\u009F\u0093\u008Dt{!ZrGJ^", ""), 0, false);
+				kindIcon.TooltipText = Localizer.GetText(Unscramble("ÄõäíÄËÖ\u0094\u0083º®¿³·\u009F\u0093\u008Dt{!ZrGJ^", ""), 0, false);
 			}
 
 			if (style.Version == StyleRelease.CanvasStyleVersion.Development || style.Version == StyleRelease.CanvasStyleVersion.Preview)
 			{
 				versionIcon.Image = Image.FromResource(Unscramble("¾\u0099\u009DBuo|r\rnTKT2\"$u+\u0004\u0011\u0010\u001Bö¢ÑèÀÁÁåÉ¥¿§ªÎ²\u0080\u0099\u0095w\u007Fw}\u000EW@R", "1bÑ\u0085ÆõuõVÙ°\u0090ø\u0010"));
-				versionIcon.TooltipText = Localizer.Translate(Unscramble("t%4=4;\u0006D3\n\u001EïãÂòÑÀÒÞÒ¬¸ªô´\u0086\u0083\u009F\u008Eqiw", ""), 0, false);
+				versionIcon.TooltipText = Localizer.GetText(Unscramble("t%4=4;\u0006D3\n\u001EïãÂòÑÀÒÞÒ¬¸ªô´\u0086\u0083\u009F\u008Eqiw", ""), 0, false);
 			}
 			else if (style.Version == StyleRelease.CanvasStyleVersion.Release)
 			{
 				versionIcon.Image = Image.FromResource(Unscramble("", "\u00A0AÎ\u0015\u0083¶¶&E"));
-				versionIcon.TooltipText = Localizer.Translate(Unscramble("\u000F,#$?\u0002\t]8óéæøËÍØÛÛ©«§¡¥Íº\u0084\u009Alnm", ""), 0, false);
+				versionIcon.TooltipText = Localizer.GetText(Unscramble("\u000F,#$?\u0002\t]8óéæøËÍØÛÛ©«§¡¥Íº\u0084\u009Alnm", ""), 0, false);
 			}
 			else if (style.Version == StyleRelease.CanvasStyleVersion.Stable)
 			{
 				versionIcon.Visible = false;
-				versionIcon.TooltipText = Localizer.Translate(Unscramble("\t.!*\u0001\0\u000B[>ñëøöÉÏÞÝÙ«¥¹£§Ë¼\u0081\u0093thdr", "Ó\n\u0094Ñ"), 0, false);
+				versionIcon.TooltipText = Localizer.GetText(Unscramble("\t.!*\u0001\0\u000B[>ñëøöÉÏÞÝÙ«¥¹£§Ë¼\u0081\u0093thdr", "Ó\n\u0094Ñ"), 0, false);
 			}
 
 			SetPosition(Desktop.StyleStore.GetPosition(style.Id, style.BrainId));
@@ -248,7 +248,7 @@ namespace WelreLio.Gallery
 				WidthRequest = HeightRequest = ThumbnailSize;
 				var rect = new Rectangle(0d, 0d, ThumbnailSize, ThumbnailSize);
 
-				titleLabel = new WrapLabel($"{title}{Unscramble("\u0011\n", "")}{Localizer.Translate(Unscramble("0áøáøÇÂ\u0080ùÓ¢®¸¶¸²\u0085\u0081\u0096adpqs", ""), 0, false)}{Unscramble("\u008C", "Z\\\u0016Øµ\u0014")}")
+				titleLabel = new WrapLabel($"{title}{Unscramble("\u0011\n", "")}{Localizer.GetText(Unscramble("0áøáøÇÂ\u0080ùÓ¢®¸¶¸²\u0085\u0081\u0096adpqs", ""), 0, false)}{Unscramble("\u008C", "Z\\\u0016Øµ\u0014")}")
 				{
 					Wrap = WrapMode.WordAndCharacter,
 					TextAlignment = Alignment.Center,

@@ -129,7 +129,7 @@ namespace WelreLio.Hud {
 				MarginRight = ContentMargin
 			};
 
-			_expandAllButton = new HudButton(Localizer.Translate(DecodeString("", "hì·¾_ÜE;Éj"), 0, false)) {
+			_expandAllButton = new HudButton(Localizer.GetText(DecodeString("", "hì·¾_ÜE;Éj"), 0, false)) {
 				VerticalPlacement = WidgetPlacement.Center
 			};
 			_expandAllButton.Clicked += (sender, e) => {
@@ -138,7 +138,7 @@ namespace WelreLio.Hud {
 				return;
 			};
 
-			_collapseAllButton = new HudButton(Localizer.Translate(DecodeString("ßËÈÜØÙë\u009C¡¿\u0087\u008D\u009D\u0093\u0093fi`4bGCZ\\487\u0018\u000C\u000B", "ýÔ¬\u001CmÈ\u001Agöoò"), 0, false)) {
+			_collapseAllButton = new HudButton(Localizer.GetText(DecodeString("ßËÈÜØÙë\u009C¡¿\u0087\u008D\u009D\u0093\u0093fi`4bGCZ\\487\u0018\u000C\u000B", "ýÔ¬\u001CmÈ\u001Agöoò"), 0, false)) {
 				VerticalPlacement = WidgetPlacement.Center
 			};
 			_collapseAllButton.Clicked += (sender, e) => {
@@ -151,7 +151,7 @@ namespace WelreLio.Hud {
 			_searchField = new WelreLio.Hud.Controls.SearchField(FieldStyle.Normal, true, false, true) {
 				WidthRequest = 200,
 				VerticalPlacement = WidgetPlacement.Center,
-				PlaceholderText = Localizer.Translate(DecodeString("\u000B?<\u0008\u0004\u0015WÐõëóùÑÏßÛÚµã\u0087¾\u0083\u009B\u0093\u009F½i`yzLMC", "\u008D]Ù\u008AdA"), 0, false), MarginRight = ContentMargin
+				PlaceholderText = Localizer.GetText(DecodeString("\u000B?<\u0008\u0004\u0015WÐõëóùÑÏßÛÚµã\u0087¾\u0083\u009B\u0093\u009F½i`yzLMC", "\u008D]Ù\u008AdA"), 0, false), MarginRight = ContentMargin
 			};
 			_searchField.FieldClicked += (sender, e) => {
 				CancelRecording();
@@ -203,7 +203,7 @@ namespace WelreLio.Hud {
 			};
 			
 			// Subtitle
-			_subtitleLabel = new HudLabel(Localizer.Translate(DecodeString("$\u000E\u000F\u0019\u0013ä¤ÁêúÀÈÆÞ¬ªµ¤ð®\u0089\u008A\u0098mhbsNWC^J5", "O3\u0099D\u009FÊ"), 1, false)) {
+			_subtitleLabel = new HudLabel(Localizer.GetText(DecodeString("$\u000E\u000F\u0019\u0013ä¤ÁêúÀÈÆÞ¬ªµ¤ð®\u0089\u008A\u0098mhbsNWC^J5", "O3\u0099D\u009FÊ"), 1, false)) {
 				TextColor = HudColors.Muted,
 				TextAlignment = Alignment.Center,
 				MarginLeft = ContentMargin,
@@ -289,7 +289,7 @@ namespace WelreLio.Hud {
 			}
 
 			if(groupCount == 0) {
-				var message = Localizer.Translate(DecodeString("bDUW-.~\u0007,\0\n\u0016\u0008äæìóî\u008AåÝú¯ª£´²\u0087\u0099·\u0097uijVsM^PQQ/#3", ""), 0, false);
+				var message = Localizer.GetText(DecodeString("bDUW-.~\u0007,\0\n\u0016\u0008äæìóî\u008AåÝú¯ª£´²\u0087\u0099·\u0097uijVsM^PQQ/#3", ""), 0, false);
 				message = string.Format(message, query);
 				var messageItem = new PaletteItem(this, _itemsArea, message, null);
 				_itemsArea.AddItem(messageItem);
@@ -319,9 +319,9 @@ namespace WelreLio.Hud {
 
 				_searchField.IsCapturingKeys = true;
 				if(_recordingItem.Action.IsCustomizable)
-					_promptLabel.Text = Localizer.Translate(DecodeString("ÕñþÊÂÓ\u0095\u0092»µ±»\u0097\u0089\u009D\u0099gz>\\{\\N\\[3,\u001F$2\t\u001B\u0006", "NF)Ó4"), 0, false);
+					_promptLabel.Text = Localizer.GetText(DecodeString("ÕñþÊÂÓ\u0095\u0092»µ±»\u0097\u0089\u009D\u0099gz>\\{\\N\\[3,\u001F$2\t\u001B\u0006", "NF)Ó4"), 0, false);
 				else
-					_promptLabel.Text = Localizer.Translate(DecodeString("7\u0013àäàñ³ôÙ×ß¥µ«»¿\u0086\u0099ß³e~lz}QNbPP497.\u0016*\u0011\u0019\u0010êøÑÿâÀÎØÚ¡¯", "Éi8\u0008\u00991UÊ\u0092b÷<ê"), 0, false);
+					_promptLabel.Text = Localizer.GetText(DecodeString("7\u0013àäàñ³ôÙ×ß¥µ«»¿\u0086\u0099ß³e~lz}QNbPP497.\u0016*\u0011\u0019\u0010êøÑÿâÀÎØÚ¡¯", "Éi8\u0008\u00991UÊ\u0092b÷<ê"), 0, false);
 				_promptLabel.Opacity = 1;
 
 				_subtitleLabel.Opacity = 1;
@@ -345,7 +345,7 @@ namespace WelreLio.Hud {
 				return;
 			}
 			if(!_recordingItem.Action.IsCustomizable) {
-				ShowMessage(Localizer.Translate(DecodeString("Âäõ÷ÍÎ\u009EçÌ\u00A0ª¶¨\u0084\u0086\u008C\u0093\u008E+GvcCGNDY\u0017#=+\u0014\u0004\u001B\u0001?âäÿ÷ëäÈ÷Ó£§·²º", ""), 0, false));
+				ShowMessage(Localizer.GetText(DecodeString("Âäõ÷ÍÎ\u009EçÌ\u00A0ª¶¨\u0084\u0086\u008C\u0093\u008E+GvcCGNDY\u0017#=+\u0014\u0004\u001B\u0001?âäÿ÷ëäÈ÷Ó£§·²º", ""), 0, false));
 				e.Handled = true;
 				return;
 			}
@@ -379,12 +379,12 @@ namespace WelreLio.Hud {
 		private string CheckShortcut(KeyBinding binding) {
 			if(binding.Modifiers == KeyboardKeyModifiers.None) {
 				if(!IsFunctionKey(binding.Key)) {
-					return Localizer.Translate(DecodeString("", "üé£Ù\u009D"), 0, false);
+					return Localizer.GetText(DecodeString("", "üé£Ù\u009D"), 0, false);
 				}
 			}
 			if(char.IsLetterOrDigit(binding.Key.ConfigurationString[0]) &&
 				binding.Key.ConfigurationString.Length == 1 && binding.Modifiers == KeyboardKeyModifiers.Shift)
-				return Localizer.Translate(DecodeString("", "\u0010Y¯\u0001#FaÍFe\ró)£"), 0, false);//If its a character and we're just adding Shift - we know it's not a shortcut.
+				return Localizer.GetText(DecodeString("", "\u0010Y¯\u0001#FaÍFe\ró)£"), 0, false);//If its a character and we're just adding Shift - we know it's not a shortcut.
 			
 			foreach(var action in ActionManager.Actions) {
 				foreach(var inputBinding in action.Bindings) {
@@ -392,15 +392,15 @@ namespace WelreLio.Hud {
 					if(keyBinding != null && keyBinding.Key == binding.Key &&
 						keyBinding.Modifiers == binding.Modifiers && action.Id != GetRecordingAction().Id) {
 						if(action.IsCustomizable) {
-							if(MessageDialogs.Current.Ask(Localizer.Translate(DecodeString("µ\u0091akar2hOHZP'?0\u0019\u000B\u0007\u0014\u001E\u0010âÿ½ÎÈÜÃÓ", "óoW7âµ\u00121\u009CT\u0089\u000BF\u00ADIì\u009C"), 0, false), Localizer.Translate(DecodeString("¥\u0081\u008E\u009A\u0092b\"ChDNJDX*(7*N,\u000B\u000C\u001EìëãüÝÏÃÐÒ¬®\u0099¹\u008B\u0096\u0089¤\u009Bpgyyy", "N[Öa\u0090®É"), new string[] {
+							if(MessageDialogs.Current.Ask(Localizer.GetText(DecodeString("µ\u0091akar2hOHZP'?0\u0019\u000B\u0007\u0014\u001E\u0010âÿ½ÎÈÜÃÓ", "óoW7âµ\u00121\u009CT\u0089\u000BF\u00ADIì\u009C"), 0, false), Localizer.GetText(DecodeString("¥\u0081\u008E\u009A\u0092b\"ChDNJDX*(7*N,\u000B\u000C\u001EìëãüÝÏÃÐÒ¬®\u0099¹\u008B\u0096\u0089¤\u009Bpgyyy", "N[Öa\u0090®É"), new string[] {
 								GetGroupName(action) + DecodeString("ùÞÇ", "å\u0088±¹sx\u0010") + GetTitle(action)
-							}), new string[] { Localizer.Translate(DecodeString("", "]\u001AðãÌãw"), 0, false), Localizer.Translate(DecodeString("PlTSA[\u0012\0+?;:\n", "5÷A£"), 0, false)}) == DecodeString("\u0017)#6\0\u000B\n", "")) {
+							}), new string[] { Localizer.GetText(DecodeString("", "]\u001AðãÌãw"), 0, false), Localizer.GetText(DecodeString("PlTSA[\u0012\0+?;:\n", "5÷A£"), 0, false)}) == DecodeString("\u0017)#6\0\u000B\n", "")) {
 								RemoveShortcuts(action, true);
 								return _okResult;
 							}
 						}
 						else {
-							MessageDialogs.Current.ShowInfo(Localizer.Translate(DecodeString("", "\u00169;ÉÛõ&qx\u0086O\u00906À%"), 0, false), Localizer.Translate(DecodeString("", ""), new string[] {
+							MessageDialogs.Current.ShowInfo(Localizer.GetText(DecodeString("", "\u00169;ÉÛõ&qx\u0086O\u00906À%"), 0, false), Localizer.GetText(DecodeString("", ""), new string[] {
 								GetGroupName(action) + DecodeString("5\"\u0003", "±Ä\u008C\u0012q<ãë") + GetTitle(action)
 							}));
 						}
@@ -512,20 +512,20 @@ namespace WelreLio.Hud {
 		/// </summary>
 		public static string GetGroupName(HudAction action) {
 			var parts = action.Id.Split('.', 2);
-			return Localizer.Translate(DecodeString("", "dõ´¾Ä\u0092ªSb") + parts[0], 0, false);
+			return Localizer.GetText(DecodeString("", "dõ´¾Ä\u0092ªSb") + parts[0], 0, false);
 		}
 		/// <summary>
 		/// Gets the localized title of the action, without its markup.
 		/// </summary>
 		/// <param name="action">The command</param>
 		public static string GetTitle(HudAction action) {
-			return Localizer.Translate(action.NameKey, 0, false).Replace(DecodeString("ÉÒ\u008CÎ{/4", ""), "").Replace(DecodeString("}\u001F[\u000FY", "ð÷å\u008EàÅ8"), "").Replace(DecodeString("Ü&p\"d\u0002", "åûù!æûñË\u000B\u009D[\u001F¥.ãÐ"), "").Replace(DecodeString("êªè¢", "öC·Øúö"), "").Replace(DecodeString("(j(b\u0004\r", "¯{V\u0088\u001Ba.É \u0006"), "").Replace(DecodeString("\u00A0Ò\u0094Ð", "ÉÇóV\u007F\u00A0C>>Ä"), "");
+			return Localizer.GetText(action.NameKey, 0, false).Replace(DecodeString("ÉÒ\u008CÎ{/4", ""), "").Replace(DecodeString("}\u001F[\u000FY", "ð÷å\u008EàÅ8"), "").Replace(DecodeString("Ü&p\"d\u0002", "åûù!æûñË\u000B\u009D[\u001F¥.ãÐ"), "").Replace(DecodeString("êªè¢", "öC·Øúö"), "").Replace(DecodeString("(j(b\u0004\r", "¯{V\u0088\u001Ba.É \u0006"), "").Replace(DecodeString("\u00A0Ò\u0094Ð", "ÉÇóV\u007F\u00A0C>>Ä"), "");
 		}
 		/// <summary>
 		/// Gets the sentence containing the path.
 		/// </summary>
 		public static string GetPath(HudAction action) {
-			return Localizer.Translate(action.NameKey, 1, false).Replace(DecodeString("", "ã\\Q\tð\u0014m"), "").Replace(DecodeString(";Y\u0019M\u0017", "éowJa"), "").Replace(DecodeString("ÓØy9m5", "ù½\u000C0p&h4à"), "").Replace(DecodeString("/m-Y", "Jà\u0015Îë ³º%\u0008Ì+"), "").Replace(DecodeString("ò¬î\u0098ÎÓ", "p\"º\u0083®>\u0087"), "").Replace(DecodeString("æ\u0094Ö\u0092", "½i[\u001B¿\u0080\u001A>J"), "");
+			return Localizer.GetText(action.NameKey, 1, false).Replace(DecodeString("", "ã\\Q\tð\u0014m"), "").Replace(DecodeString(";Y\u0019M\u0017", "éowJa"), "").Replace(DecodeString("ÓØy9m5", "ù½\u000C0p&h4à"), "").Replace(DecodeString("/m-Y", "Jà\u0015Îë ³º%\u0008Ì+"), "").Replace(DecodeString("ò¬î\u0098ÎÓ", "p\"º\u0083®>\u0087"), "").Replace(DecodeString("æ\u0094Ö\u0092", "½i[\u001B¿\u0080\u001A>J"), "");
 		}
 		/// <summary>
 		/// Determines if the key you've pressed is a function key.

@@ -62,10 +62,10 @@ namespace WelreLio.Linking
 
 		void BuildLayout()
 		{
-            Title = Localizer.Translate(Unscramble("z,-?5\u0006F\"\u0017\u0013åì÷ÜÎÃÞÚÕ\u00AD¾¢ö\u009A\u0088\u0089\u0084\u0094jdeHmI]QI6 5$", "áx\u009DFýKù"), 0, false);
+            Title = Localizer.GetText(Unscramble("z,-?5\u0006F\"\u0017\u0013åì÷ÜÎÃÞÚÕ\u00AD¾¢ö\u009A\u0088\u0089\u0084\u0094jdeHmI]QI6 5$", "áx\u009DFýKù"), 0, false);
 			Width = 350;
 
-            AddButtons(Localizer.Translate(Unscramble("_Q_FV.i\u001D4*\u0006", ""), 0, false), new string[] { Localizer.Translate(Unscramble("wôÂÅõÝÌÆÒÔÊÀ×ÛÍ¼", "ü¡§Á"), 0, false) });
+            AddButtons(Localizer.GetText(Unscramble("_Q_FV.i\u001D4*\u0006", ""), 0, false), new string[] { Localizer.GetText(Unscramble("wôÂÅõÝÌÆÒÔÊÀ×ÛÍ¼", "ü¡§Á"), 0, false) });
 
 			var table = new Table();
 
@@ -76,11 +76,11 @@ namespace WelreLio.Linking
             addressEntry = new ThemedTextEntry() {
 				WidthRequest = 300
 			};
-			table.Add(new ThemedLabel(Localizer.Translate(Unscramble("", ""), 0, false) + Unscramble("ñ", ""))
+			table.Add(new ThemedLabel(Localizer.GetText(Unscramble("", ""), 0, false) + Unscramble("ñ", ""))
 				, 0, 0);
             table.Add(nameEntry, 1, 0);
 
-            table.Add(new ThemedLabel(Localizer.Translate(Unscramble("ÄîïùóÄ\u0084üÙÑ§ª±\u009E\u008C\u008D\u0080\u0098\u0097hyg5cMTE[6?", "±ñ¡Ö"), 0, false) + Unscramble("z", "")), 0, 2);
+            table.Add(new ThemedLabel(Localizer.GetText(Unscramble("ÄîïùóÄ\u0084üÙÑ§ª±\u009E\u008C\u008D\u0080\u0098\u0097hyg5cMTE[6?", "±ñ¡Ö"), 0, false) + Unscramble("z", "")), 0, 2);
 
             table.Add(addressEntry, 1, 2);
 

@@ -24,14 +24,14 @@ public class LoginPanel : VBox
         {
             HeightRequest = 28,
             Text = email,
-            PlaceholderText = Localizer.Translate(Decode("¼ifbz{\rf^_V(c\u0001(\u0007\u001B\u001E\u0016\u0013àÃáßÌÉÆÚ", "8°\u008B\u0084;ÀöU"), 0, false),
+            PlaceholderText = Localizer.GetText(Decode("¼ifbz{\rf^_V(c\u0001(\u0007\u001B\u001E\u0016\u0013àÃáßÌÉÆÚ", "8°\u008B\u0084;ÀöU"), 0, false),
             HorizontalPlacement = WidgetPlacement.Fill
         };
         _emailEntry.KeyReleased += OnEmailKeyReleased;
         _passwordEntry = new FlatPasswordEntry()
         {
             HeightRequest = 28,
-            PlaceholderText = Localizer.Translate(Decode("¼ifbz{\rf^_V(c\u0004:\u0011\u001A\u0007\u0018\u000Cá", ""), 0, false),
+            PlaceholderText = Localizer.GetText(Decode("¼ifbz{\rf^_V(c\u0004:\u0011\u001A\u0007\u0018\u000Cá", ""), 0, false),
             HorizontalPlacement = WidgetPlacement.Fill
         };
         _passwordEntry.KeyReleased += OnPasswordKeyReleased;

@@ -73,16 +73,16 @@ namespace WelreLio.ManageSettingsViews
             userStore = new ListStore(userNameField, userIdField, userTypeField);
             groupStore = new ListStore(groupIdField, groupNameField);
 
-            AddActionButton(Localizer.Translate(DecodeLayoutString("", "·n\u0085;*"), 0, false), OnSaveRequested);
+            AddActionButton(Localizer.GetText(DecodeLayoutString("", "·n\u0085;*"), 0, false), OnSaveRequested);
 
             BuildButtonRow();
 
             mainBox = new VBox();
 
             urlRow = new HBox();
-            urlRow.PackStart(new AppLabel(Localizer.Translate(DecodeLayoutString("f\u00929·Òk@ö0\u0001±", "ë?\u0002´¡ðä¡«p"), 0, false)));
+            urlRow.PackStart(new AppLabel(Localizer.GetText(DecodeLayoutString("f\u00929·Òk@ö0\u0001±", "ë?\u0002´¡ðä¡«p"), 0, false)));
 
-            copyButton = new AppButton(Localizer.Translate(DecodeLayoutString("ÔÁÑÑ´ïßזШ©½ÅС", "Þ\u001AL\u00A0ªöBÒ\u0090\u00A0"), 0, false))
+            copyButton = new AppButton(Localizer.GetText(DecodeLayoutString("ÔÁÑÑ´ïßזШ©½ÅС", "Þ\u001AL\u00A0ªöBÒ\u0090\u00A0"), 0, false))
             {
                 VerticalPlacement = WidgetPlacement.Center
             };
@@ -102,7 +102,7 @@ namespace WelreLio.ManageSettingsViews
 
             publicRow = new HBox();
 
-            publicCheckBox = new AppCheckBox(Localizer.Translate(DecodeLayoutString("ÁÀ\u008F¥\u0010·¦m,\u00A5£\u001CB~{xt", "¸J\\\u000CÛé`\u0080 \u0083\u0088ú<Û"), 0, false))
+            publicCheckBox = new AppCheckBox(Localizer.GetText(DecodeLayoutString("ÁÀ\u008F¥\u0010·¦m,\u00A5£\u001CB~{xt", "¸J\\\u000CÛé`\u0080 \u0083\u0088ú<Û"), 0, false))
             {
                 Sensitive = false
             };
@@ -132,7 +132,7 @@ namespace WelreLio.ManageSettingsViews
 
             accessLabelColumn = new VBox();
             accessLabelColumn.WidthRequest = Platform.IsMac ? 64 : 44;
-            accessLabelColumn.PackStart(new AppLabel(Localizer.Translate(DecodeLayoutString("Àß¾ûóÎùÜ£îãÒàÀô", ":\u0006Ýg¥¢×]«MeBþ\u0002"), 0, false)));
+            accessLabelColumn.PackStart(new AppLabel(Localizer.GetText(DecodeLayoutString("Àß¾ûóÎùÜ£îãÒàÀô", ":\u0006Ýg¥¢×]«MeBþ\u0002"), 0, false)));
 
             accessRow.PackStart(accessLabelColumn, true);
 
@@ -142,13 +142,13 @@ namespace WelreLio.ManageSettingsViews
             accessorListView = new ListView();
             accessorListView.DataSource = accessorStore;
 
-            accessorListView.Columns.Add(new ListViewColumn(Localizer.Translate(DecodeLayoutString("]IFBZ[m\u000F51+$\u001F\u0015\u0012ìÈóôûÖß\u009Dù®¤º»³¥\u0088\u0091\u009Cr{CskAG", "\u0092ík-;¶÷P\u000Bð;"), 0, false), new TextCellView(accessTypeTextField)));
-            accessorListView.Columns.Add(new ListViewColumn(Localizer.Translate(DecodeLayoutString("5\u0011\u001EêâóµçÍÙÃü·\u00ADº´\u00A0\u008B\u008C\u0093\u008Ev\"PuM]BXz6$')5\u0014\u000B\u0007", "æñ\"v·¥î¾\u0083"), 0, false), new TextCellView(accessorNameField)));
+            accessorListView.Columns.Add(new ListViewColumn(Localizer.GetText(DecodeLayoutString("]IFBZ[m\u000F51+$\u001F\u0015\u0012ìÈóôûÖß\u009Dù®¤º»³¥\u0088\u0091\u009Cr{CskAG", "\u0092ík-;¶÷P\u000Bð;"), 0, false), new TextCellView(accessTypeTextField)));
+            accessorListView.Columns.Add(new ListViewColumn(Localizer.GetText(DecodeLayoutString("5\u0011\u001EêâóµçÍÙÃü·\u00ADº´\u00A0\u008B\u008C\u0093\u008Ev\"PuM]BXz6$')5\u0014\u000B\u0007", "æñ\"v·¥î¾\u0083"), 0, false), new TextCellView(accessorNameField)));
             accessorListView.ButtonPressed += OnAccessorListButton;
             accessorListView.ButtonReleased += OnAccessorListButton;
             accessColumn.PackStart(accessorListView, true);
 
-            var hintLabel = new AppLabel(Localizer.Translate(DecodeLayoutString("Jùÿïø²Ðýï­þä»´ªàÜÿ", "Sï\u008DS\u001E"), 0, false))
+            var hintLabel = new AppLabel(Localizer.GetText(DecodeLayoutString("Jùÿïø²Ðýï­þä»´ªàÜÿ", "Sï\u008DS\u001E"), 0, false))
             {
                 Wrap = WrapMode.Word,
                 MarginBottom = 5,
@@ -184,7 +184,7 @@ namespace WelreLio.ManageSettingsViews
 
             inviteRow = new HBox();
 
-            inviteButton = new AppButton(Localizer.Translate(DecodeLayoutString("Ë*?9¾ÿÈÔ¼ë", "\u009DOöð\u009E"), 0, false))
+            inviteButton = new AppButton(Localizer.GetText(DecodeLayoutString("Ë*?9¾ÿÈÔ¼ë", "\u009DOöð\u009E"), 0, false))
             {
                 VerticalPlacement = WidgetPlacement.Center,
                 Sensitive = false,
@@ -193,7 +193,7 @@ namespace WelreLio.ManageSettingsViews
             inviteEmailEntry = new AppTextEntry()
             {
                 VerticalPlacement = WidgetPlacement.Center,
-                PlaceholderText = Localizer.Translate(DecodeLayoutString("âÄÕ×\u00AD®þ\u0092º\u008C\u0098±\u0088c`~V}FI@Io\t+2\u0008\u0017\u000E\0/éæËøýÊÆ", "§ù¥Ä¾Ñ\u0080ÍÐÕþ"), 0, false),
+                PlaceholderText = Localizer.GetText(DecodeLayoutString("âÄÕ×\u00AD®þ\u0092º\u008C\u0098±\u0088c`~V}FI@Io\t+2\u0008\u0017\u000E\0/éæËøýÊÆ", "§ù¥Ä¾Ñ\u0080ÍÐÕþ"), 0, false),
             };
             inviteEmailEntry.Changed += delegate {
                 inviteButton.Sensitive = EmailValidator.IsValidEmail(inviteEmailEntry.Text);
@@ -230,7 +230,7 @@ namespace WelreLio.ManageSettingsViews
             Width = 460;
             Content = rootCanvas;
 
-            Title = Localizer.Translate(DecodeLayoutString("SwD@\\]o\r+?)&\u0019\u0013\u0010îÆíöùÐÙ\u009FìÖ²¡±", "¿¼õÓ¿×\u00B5á°"), new string[] { brain.Name });
+            Title = Localizer.GetText(DecodeLayoutString("SwD@\\]o\r+?)&\u0019\u0013\u0010îÆíöùÐÙ\u009FìÖ²¡±", "¿¼õÓ¿×\u00B5á°"), new string[] { brain.Name });
 
             Shown += OnShown;
             Closed += (sender, args) => { isClosed = true; };
@@ -252,7 +252,7 @@ namespace WelreLio.ManageSettingsViews
             var result = await brain.Client.GetBrainAccessorsAsync(brain.Id);
             if(result.HasErrors())
             {
-                App.Dialogs.ShowMessage(Localizer.Translate(DecodeString("½î£¯ìð÷ Ó¨ãÞÙÀÔãÉ«®ÑµºµÏÙ´±°ÍÖùáü³çíè÷@", "Ö­ÁÌÈí"), 0, false), result.Errors[0]);
+                App.Dialogs.ShowMessage(Localizer.GetText(DecodeString("½î£¯ìð÷ Ó¨ãÞÙÀÔãÉ«®ÑµºµÏÙ´±°ÍÖùáü³çíè÷@", "Ö­ÁÌÈí"), 0, false), result.Errors[0]);
                 CloseWithoutPrompt();
 
                 return;
@@ -356,7 +356,7 @@ namespace WelreLio.ManageSettingsViews
 
         private void UpdatePublicDescription()
         {
-            publicDescriptionLabel.Text = Localizer.Translate(DecodeString("¬fÿdÿÚþVêÜÇ´= Rðí½¥6¬WÍÍÕÔÎÒ×ÀàÌ\u008C­\u0089\u0099£xl[:", "½zBè=¾\u001D¼s\u000B\u0097\n\u0094ë"), publicCheckBox.State == CheckBoxState.On ? 0 : 1, false);
+            publicDescriptionLabel.Text = Localizer.GetText(DecodeString("¬fÿdÿÚþVêÜÇ´= Rðí½¥6¬WÍÍÕÔÎÒ×ÀàÌ\u008C­\u0089\u0099£xl[:", "½zBè=¾\u001D¼s\u000B\u0097\n\u0094ë"), publicCheckBox.State == CheckBoxState.On ? 0 : 1, false);
         }
 
         private void CloseWithoutPrompt()
@@ -380,7 +380,7 @@ namespace WelreLio.ManageSettingsViews
             accessors.Sort((first, second) => first.Name.CompareTo(second.Name));
 
             var self = accessors.SingleOrDefault(accessor => accessor.AccessorId == brain.AccessorId);
-            AddAccessorRow(brain.AccessorId, Localizer.Translate(DecodeString("", ""), 0, false), "", self == null ? AccessType.None : self.AccessType);
+            AddAccessorRow(brain.AccessorId, Localizer.GetText(DecodeString("", ""), 0, false), "", self == null ? AccessType.None : self.AccessType);
 
             foreach (var accessor in accessors.Where(item => item.AccessorId != brain.AccessorId))
             {
@@ -403,7 +403,7 @@ namespace WelreLio.ManageSettingsViews
                 {
                     userComboBox.Visible = true;
                     userComboBox.Sensitive = true;
-                    AddUserRow(Guid.Empty, Localizer.Translate(DecodeString("3\u0017äàüý\u008FíËßÉ\u0086¹³°\u008E¦\u008D\u0096\u0099wx<XDC{FY1", ""), 0, false), AccessorUserType.None);
+                    AddUserRow(Guid.Empty, Localizer.GetText(DecodeString("3\u0017äàüý\u008FíËßÉ\u0086¹³°\u008E¦\u008D\u0096\u0099wx<XDC{FY1", ""), 0, false), AccessorUserType.None);
                     foreach (var user in availableUsers)
                     {
                         AddUserRow(user.AccessorId, user.Name, user.BrainAccessorUserType);
@@ -424,7 +424,7 @@ namespace WelreLio.ManageSettingsViews
                 {
                     groupComboBox.Visible = true;
                     groupComboBox.Sensitive = true;
-                    AddGroupRow(Guid.Empty, Localizer.Translate(DecodeString("", ""), 0, false));
+                    AddGroupRow(Guid.Empty, Localizer.GetText(DecodeString("", ""), 0, false));
                     foreach (var group in availableGroups)
                     {
                         AddGroupRow(group.AccessorId, group.Name);
@@ -459,16 +459,16 @@ namespace WelreLio.ManageSettingsViews
             switch (accessType)
             {
                 case AccessType.Admin:
-                    accessText = Localizer.Translate(DecodeString("", "f\u0089F¤vs¸\u0010Üé"), 0, false);
+                    accessText = Localizer.GetText(DecodeString("", "f\u0089F¤vs¸\u0010Üé"), 0, false);
                     break;
                 case AccessType.Edit:
-                    accessText = Localizer.Translate(DecodeString("dNOYS$d\u0014<6\u0012/\u0006\u001AëçÑôýÀßÀ\u0094\u0096º¦¢¸\u0096", ""), 0, false);
+                    accessText = Localizer.GetText(DecodeString("dNOYS$d\u0014<6\u0012/\u0006\u001AëçÑôýÀßÀ\u0094\u0096º¦¢¸\u0096", ""), 0, false);
                     break;
                 case AccessType.Read:
-                    accessText = Localizer.Translate(DecodeString("j\\]/%6v\u001A\u0002\u0004\09ðèùùßÆÏÖÉ²æ\u009D³¼\u0080\u008E\u0080", "v$\u0002\u0091ÆD0&"), 0, false);
+                    accessText = Localizer.GetText(DecodeString("j\\]/%6v\u001A\u0002\u0004\09ðèùùßÆÏÖÉ²æ\u009D³¼\u0080\u008E\u0080", "v$\u0002\u0091ÆD0&"), 0, false);
                     break;
                 case AccessType.None:
-                    accessText = Localizer.Translate(DecodeString("", "çÊ0¾³Ò`ÃÅ\u00979¸"), 0, false);
+                    accessText = Localizer.GetText(DecodeString("", "çÊ0¾³Ò`ÃÅ\u00979¸"), 0, false);
                     break;
                 default:
                     accessText = accessType.ToString();
@@ -530,19 +530,19 @@ namespace WelreLio.ManageSettingsViews
 
             AccessType currentAccess = accessorStore.GetValue(row, accessTypeField);
 
-            CheckBoxMenuItem accessItem = MenuItemHelper.CreateCheckItem(Localizer.Translate(DecodeString("", "\u0019\u0006ªÈ"), 0, false), false);
+            CheckBoxMenuItem accessItem = MenuItemHelper.CreateCheckItem(Localizer.GetText(DecodeString("", "\u0019\u0006ªÈ"), 0, false), false);
             accessItem.Sensitive = (accessor.BrainAccessorUserType == AccessorUserType.Licensed && App.CanManageAccess) || accessorId == brain.AccessorId;
             accessItem.Clicked += (sender, args) => { SetAccessType(accessorId, AccessType.Admin); };
             accessItem.Checked = currentAccess == AccessType.Admin;
             menu.Items.Add(accessItem);
 
-            accessItem = MenuItemHelper.CreateCheckItem(Localizer.Translate(DecodeString("", "\u0002öÖÔ\u0015D£ëþAÓ"), 0, false), false);
+            accessItem = MenuItemHelper.CreateCheckItem(Localizer.GetText(DecodeString("", "\u0002öÖÔ\u0015D£ëþAÓ"), 0, false), false);
             accessItem.Sensitive = accessor.BrainAccessorUserType == AccessorUserType.Licensed && App.CanManageAccess;
             accessItem.Clicked += (sender, args) => { SetAccessType(accessorId, AccessType.Edit); };
             accessItem.Checked = currentAccess == AccessType.Edit;
             menu.Items.Add(accessItem);
 
-            accessItem = MenuItemHelper.CreateCheckItem(Localizer.Translate(DecodeString("ÑõÂÆÞß\u0091\u0083©½¯\u00A0\u009B\u0091\u009E\u0090Gnw~QZ\u001Ee[$(6(", ""), 0, false), false);
+            accessItem = MenuItemHelper.CreateCheckItem(Localizer.GetText(DecodeString("ÑõÂÆÞß\u0091\u0083©½¯\u00A0\u009B\u0091\u009E\u0090Gnw~QZ\u001Ee[$(6(", ""), 0, false), false);
             accessItem.Sensitive = App.CanManageAccess || accessorId != brain.AccessorId;
             accessItem.Clicked += (sender, args) => { SetAccessType(accessorId, AccessType.Read); };
             accessItem.Checked = currentAccess == AccessType.Read;
@@ -550,7 +550,7 @@ namespace WelreLio.ManageSettingsViews
 
             menu.Items.Add(new SeparatorMenuItem());
 
-            var removeItem = new MenuItem(Localizer.Translate(DecodeString("ù\u00ADª¾¶\u0087É«\u0091\u0095pI`xIIoV_&9\"v\r\u0003\0\u001B\rç", ""), 0, false))
+            var removeItem = new MenuItem(Localizer.GetText(DecodeString("ù\u00ADª¾¶\u0087É«\u0091\u0095pI`xIIoV_&9\"v\r\u0003\0\u001B\rç", ""), 0, false))
             {
                 Sensitive = App.CanManageAccess || accessorId != brain.AccessorId
             };
@@ -649,9 +649,9 @@ namespace WelreLio.ManageSettingsViews
                 else if (inviteEmailEntry.Text.Trim().Length > 0)
                 {
                     App.Dialogs.ShowMessage(
-                        Localizer.Translate(DecodeString("\u0014>?\t\u0003\u0014TÄìæâßÖÊÛ×\u0081¤\u00AD°¯\u0090Ä¼\u009DstorywCETZ", "?\u009A÷~>º<"), 0, false),
-                        Localizer.Translate(DecodeString("ëßÜ¨¤µ÷¥\u0083\u0087\u0081¾vj{waDMPO0d\u00186)\u0007\u0001\u001D\u001FÇäñþòäÈ×È¤»¼", "t¡IP®\u0003©£8\u008B\u0094gÃ"), 0, false),
-                        new string[] { Localizer.Translate(DecodeString("", "©¬®è\u00A09Ä×"), 0, false) });
+                        Localizer.GetText(DecodeString("\u0014>?\t\u0003\u0014TÄìæâßÖÊÛ×\u0081¤\u00AD°¯\u0090Ä¼\u009DstorywCETZ", "?\u009A÷~>º<"), 0, false),
+                        Localizer.GetText(DecodeString("ëßÜ¨¤µ÷¥\u0083\u0087\u0081¾vj{waDMPO0d\u00186)\u0007\u0001\u001D\u001FÇäñþòäÈ×È¤»¼", "t¡IP®\u0003©£8\u008B\u0094gÃ"), 0, false),
+                        new string[] { Localizer.GetText(DecodeString("", "©¬®è\u00A09Ä×"), 0, false) });
                     return;
                 }
             }
@@ -662,17 +662,17 @@ namespace WelreLio.ManageSettingsViews
                 var dialog = new MessageDialog();
                 if (self == null)
                 {
-                    dialog.Title = Localizer.Translate(DecodeString("", ""), 0, false);
-                    dialog.Content = new AppLabel(Localizer.Translate(DecodeString("", "k\u009D ±\u009EÈv"), 0, false));
+                    dialog.Title = Localizer.GetText(DecodeString("", ""), 0, false);
+                    dialog.Content = new AppLabel(Localizer.GetText(DecodeString("", "k\u009D ±\u009EÈv"), 0, false));
                 }
                 else
                 {
-                    dialog.Title = Localizer.Translate(DecodeString("F`q{qB\u0002v^(<\r$<\r\u00053\u001Aãâýæ²îÏÂËÞ¡¨\u0080²\u0096\u0085\u0095", "xT#\u0012"), 0, false);
-                    dialog.Content = new AppLabel(Localizer.Translate(DecodeString("©\u009D\u009Aoev6ZBD@y0(99\u001F\u0006\u000F\u0016\tò¦Ø÷ïÊÂÜÞ\u0092¢£ºª\u008A\u0084\u0096¡or|TxNC_y\\%('(", "\u0010|³\u00ADÐo"), 0, false));
+                    dialog.Title = Localizer.GetText(DecodeString("F`q{qB\u0002v^(<\r$<\r\u00053\u001Aãâýæ²îÏÂËÞ¡¨\u0080²\u0096\u0085\u0095", "xT#\u0012"), 0, false);
+                    dialog.Content = new AppLabel(Localizer.GetText(DecodeString("©\u009D\u009Aoev6ZBD@y0(99\u001F\u0006\u000F\u0016\tò¦Ø÷ïÊÂÜÞ\u0092¢£ºª\u008A\u0084\u0096¡or|TxNC_y\\%('(", "\u0010|³\u00ADÐo"), 0, false));
                 }
 
-                string continueButton = Localizer.Translate(DecodeString("ÖîÖÝßÙ\u0090\u009C©\u00A0", ""), 0, false);
-                string cancelButton = Localizer.Translate(DecodeString("ÂòúáóÍ\u0084ÿ×", "ù¨ýßT6¹¼,"), 0, false);
+                string continueButton = Localizer.GetText(DecodeString("ÖîÖÝßÙ\u0090\u009C©\u00A0", ""), 0, false);
+                string cancelButton = Localizer.GetText(DecodeString("ÂòúáóÍ\u0084ÿ×", "ù¨ýßT6¹¼,"), 0, false);
 
                 dialog.SetButtons(continueButton, new string[] { cancelButton });
                 if (dialog.Run(this) == continueButton)
@@ -729,9 +729,9 @@ namespace WelreLio.ManageSettingsViews
             if (accessors.Count(item => item.AccessType == AccessType.Admin) == 0)
             {
                 App.Dialogs.ShowMessage(
-                    Localizer.Translate(DecodeString("|V'!;<L,\u0014\u001E\nÇþòóÏéÌÕØ·¸ü\u0094\u0085\u0094\u009D\u0094\u009Ba_{mLB", ""), 0, false),
-                    Localizer.Translate(DecodeString("", "Á@2Õá\u00834!"), 0, false),
-                    new string[] { Localizer.Translate(DecodeString("rBJ1#=t.#", "\u0093U¢¤\u008D"), 0, false) });
+                    Localizer.GetText(DecodeString("|V'!;<L,\u0014\u001E\nÇþòóÏéÌÕØ·¸ü\u0094\u0085\u0094\u009D\u0094\u009Ba_{mLB", ""), 0, false),
+                    Localizer.GetText(DecodeString("", "Á@2Õá\u00834!"), 0, false),
+                    new string[] { Localizer.GetText(DecodeString("rBJ1#=t.#", "\u0093U¢¤\u008D"), 0, false) });
                 return;
             }
 
@@ -739,11 +739,11 @@ namespace WelreLio.ManageSettingsViews
             if (hasInvitations)
             {
                 var dialog = new MessageDialog();
-                dialog.Title = Localizer.Translate(DecodeString("ÚÌÍßÕ¦æ\u008A²´\u0090©\u0080\u0098hfNu~AXA\u0017\u0003( 35\u0011\u0007\"\u0010\u001EôäúüòÛÙÁß±©", "\u0082Ã¡¶võ´©§ßY"), 0, false);
-                dialog.Content = new AppLabel(Localizer.Translate(DecodeString("", "\u0012`%ÌÒ¦ÄäF²\u001Dd"), 1, false));
+                dialog.Title = Localizer.GetText(DecodeString("ÚÌÍßÕ¦æ\u008A²´\u0090©\u0080\u0098hfNu~AXA\u0017\u0003( 35\u0011\u0007\"\u0010\u001EôäúüòÛÙÁß±©", "\u0082Ã¡¶võ´©§ßY"), 0, false);
+                dialog.Content = new AppLabel(Localizer.GetText(DecodeString("", "\u0012`%ÌÒ¦ÄäF²\u001Dd"), 1, false));
 
-                string sendButton = Localizer.Translate(DecodeString("", "ãÄÓqcR\u0085"), 0, false);
-                string cancelButton = Localizer.Translate(DecodeString("", "[SK'q7Y8="), 0, false);
+                string sendButton = Localizer.GetText(DecodeString("", "ãÄÓqcR\u0085"), 0, false);
+                string cancelButton = Localizer.GetText(DecodeString("", "[SK'q7Y8="), 0, false);
 
                 dialog.SetButtons(sendButton, new string[] { cancelButton });
                 if (dialog.Run(this) == cancelButton)
@@ -775,9 +775,9 @@ namespace WelreLio.ManageSettingsViews
                 if (hasInvitations)
                 {
                     App.Dialogs.ShowMessage(
-                        Localizer.Translate(DecodeString("", ""), 0, false),
-                        Localizer.Translate(DecodeString("`BSU/ `\u00108\n\u001E3\n\u001EïãÕøÁÌÃÄ\u0090\u0080¡²³\u008D\u009B®\u0084\u0098GiztF{JXI", "p\u0092r®bB\u0017"), 0, false),
-                        new string[] { Localizer.Translate(DecodeString("éÇÍ´¨\u00A0û\u0093¨", "Ç\u009DîW:"), 0, false) });
+                        Localizer.GetText(DecodeString("", ""), 0, false),
+                        Localizer.GetText(DecodeString("`BSU/ `\u00108\n\u001E3\n\u001EïãÕøÁÌÃÄ\u0090\u0080¡²³\u008D\u009B®\u0084\u0098GiztF{JXI", "p\u0092r®bB\u0017"), 0, false),
+                        new string[] { Localizer.GetText(DecodeString("éÇÍ´¨\u00A0û\u0093¨", "Ç\u009DîW:"), 0, false) });
                 }
 
                 base.Close();
@@ -787,9 +787,9 @@ namespace WelreLio.ManageSettingsViews
                 HideLoader();
 
                 var errorDialog = new MessageDialog();
-                errorDialog.Title = Localizer.Translate(DecodeString("\u000E +\u000F\u0015@ \u0012æòáýüÒÈÐþ°»¿¥", ""), 0, false);
+                errorDialog.Title = Localizer.GetText(DecodeString("\u000E +\u000F\u0015@ \u0012æòáýüÒÈÐþ°»¿¥", ""), 0, false);
                 errorDialog.Content = new AppLabel(result.Errors.FirstOrDefault() ?? "");
-                errorDialog.SetButtons(Localizer.Translate(DecodeString("VnV]_Y\u0010\n\u0007", "âà¼\u0093\u0007Ø"), 0, false), Array.Empty<string>());
+                errorDialog.SetButtons(Localizer.GetText(DecodeString("VnV]_Y\u0010\n\u0007", "âà¼\u0093\u0007Ø"), 0, false), Array.Empty<string>());
 
                 Application.Invoke(() => { errorDialog.Run(MainWindow.Current); }, true);
             }
@@ -805,11 +805,11 @@ namespace WelreLio.ManageSettingsViews
             if (HasChanges())
             {
                 var dialog = new MessageDialog();
-                dialog.Title = Localizer.Translate(DecodeString("û³¡£±½¸±ã­Õ´¿¹¾ÌÌÜÉ£­¨ª¯¬¡è¤Æè¬´ÖÖÞÑ§¤à½®¥¦ÃÒ¦¤ÇÕ¨±°©²¸´²¥¦§é¤Ü÷ýö±Û¯ÏàÁññ", "ûÇ¼Ó6Oæ¤\u0090ñ\u0099.\u001A\"¥"), 0, false);
-                dialog.Content = new AppLabel(Localizer.Translate(DecodeString("³\u0097ga{|\u000ClT^J\u0007>23\u000F)\u000C\u0015\u0018÷ø¼ÌÎÔÏÃÙ§\u0089¹¹±\u0081\u0088\u0087", "½j(§\u001BÑ.\u0083/Þ^!ë"), 0, false));
+                dialog.Title = Localizer.GetText(DecodeString("û³¡£±½¸±ã­Õ´¿¹¾ÌÌÜÉ£­¨ª¯¬¡è¤Æè¬´ÖÖÞÑ§¤à½®¥¦ÃÒ¦¤ÇÕ¨±°©²¸´²¥¦§é¤Ü÷ýö±Û¯ÏàÁññ", "ûÇ¼Ó6Oæ¤\u0090ñ\u0099.\u001A\"¥"), 0, false);
+                dialog.Content = new AppLabel(Localizer.GetText(DecodeString("³\u0097ga{|\u000ClT^J\u0007>23\u000F)\u000C\u0015\u0018÷ø¼ÌÎÔÏÃÙ§\u0089¹¹±\u0081\u0088\u0087", "½j(§\u001BÑ.\u0083/Þ^!ë"), 0, false));
 
-                string discardButton = Localizer.Translate(DecodeString("çÙÇÎ®¦á\u008F¸\u0097", "\u0089Ädò¯ñ\r+"), 0, false);
-                string cancelButton = Localizer.Translate(DecodeString("3\r\u000BòâúµìÆ", "¨<\u0015w\u0081e"), 0, false);
+                string discardButton = Localizer.GetText(DecodeString("çÙÇÎ®¦á\u008F¸\u0097", "\u0089Ädò¯ñ\r+"), 0, false);
+                string cancelButton = Localizer.GetText(DecodeString("3\r\u000BòâúµìÆ", "¨<\u0015w\u0081e"), 0, false);
 
                 dialog.SetButtons(discardButton, new string[] { cancelButton });
                 if (dialog.Run(this) == discardButton)

@@ -116,7 +116,7 @@ namespace WelreLio.Menus
         /// </summary>
         private static MenuItem CreateTagsMenu(MenuContext context)
         {
-            var tagsItem = new MenuItem(Localizer.Translate(DecodeString("(\t\u001D\u000F¯ÛêúøÇßÛÖ®\u0093¯²¯", ""), 0, false))
+            var tagsItem = new MenuItem(Localizer.GetText(DecodeString("(\t\u001D\u000F¯ÛêúøÇßÛÖ®\u0093¯²¯", ""), 0, false))
             {
                 SubMenu = new ThemedMenu()
             };
@@ -163,7 +163,7 @@ namespace WelreLio.Menus
                 }
             }
 
-            editItem = new MenuItem(Localizer.Translate(DecodeString("_|NR\0{Y4\u001E0?", "YH*Fë\u001EK|;9pk"), 0, false));
+            editItem = new MenuItem(Localizer.GetText(DecodeString("_|NR\0{Y4\u001E0?", "YH*Fë\u001EK|;9pk"), 0, false));
             if (brain.CanEditSelection(true) == false)
                 editItem.Sensitive = false;
             editItem.Clicked += (sender, e) =>
@@ -182,7 +182,7 @@ namespace WelreLio.Menus
                 {
                     var limitItem = new MenuItem();
                     limitItem.Sensitive = false;
-                    limitItem.Label = string.Format(Localizer.Translate(DecodeString("xY090?:H)\u001D\u0008òåñî÷ËËþÛ¹\u0089¢¹¨\u008A\u009F½\u009FUihe", "\u0083#Ð½ùð"), 0, false), _____x____xxxxx_xx_x_xx, tagTree.Count);
+                    limitItem.Label = string.Format(Localizer.GetText(DecodeString("xY090?:H)\u001D\u0008òåñî÷ËËþÛ¹\u0089¢¹¨\u008A\u009F½\u009FUihe", "\u0083#Ð½ùð"), 0, false), _____x____xxxxx_xx_x_xx, tagTree.Count);
                     tagsItem.SubMenu.Items.Add(limitItem);
                 }
 

@@ -192,7 +192,7 @@ public class MessageWindow : DisposingBase
     {
         WidgetHelper.ClearChildren(_drawingArea);
 
-        string prefix = Localizer.Translate(Decode("", ""), 0, false);
+        string prefix = Localizer.GetText(Decode("", ""), 0, false);
 
         int yFromTop  = (int)(MessageTheme.TitleTop * _scale);
         int xFromLeft = (int)(MessageTheme.TitleLeft * _scale);
@@ -211,7 +211,7 @@ public class MessageWindow : DisposingBase
         if (App.CurrentIssueIndex != -1)
         {
             Label push = new
-                    MessageLabel(prefix + Decode("±\u0086", "#òDE\u000C¨êå¹") + string.Format(Localizer.Translate(Decode("EanzrC\u0005s[/2:{\u0019\u001B\u001A\u0018\n\u001AõÉõïÇ", ""), 0, false), Localizer.FormatNumber(App.SearchIssueTotal, true, true, false, false)))
+                    MessageLabel(prefix + Decode("±\u0086", "#òDE\u000C¨êå¹") + string.Format(Localizer.GetText(Decode("EanzrC\u0005s[/2:{\u0019\u001B\u001A\u0018\n\u001AõÉõïÇ", ""), 0, false), Localizer.FormatNumber(App.SearchIssueTotal, true, true, false, false)))
                         {
                             TextColor = MessageTheme.TextColor
                         };
@@ -259,11 +259,11 @@ public class MessageWindow : DisposingBase
             {
                 if (App.State == WorkStatus.Phase.Busy)
                 {
-                    str = Localizer.Translate(Decode("ú¬\u00AD¿µ\u0086Æ®\u0094\u0092px=JSG{DT%'", "=|\u0097m\u001AJ¬¥\r½\u000Cl"), 0, false);
+                    str = Localizer.GetText(Decode("ú¬\u00AD¿µ\u0086Æ®\u0094\u0092px=JSG{DT%'", "=|\u0097m\u001AJ¬¥\r½\u000Cl"), 0, false);
                 }
                 else
                 {
-                    str = Localizer.Translate(Decode("", "V®\u0008S\u0089C÷n,"), 0, false);
+                    str = Localizer.GetText(Decode("", "V®\u0008S\u0089C÷n,"), 0, false);
                 }
             }
             else
@@ -271,13 +271,13 @@ public class MessageWindow : DisposingBase
                 str = prefix;
             }
 
-            string and = total == 1 ? Localizer.Translate(Decode("", "³)©]!:æø\u0016U]g"), 0, false) : string.Format(Localizer.Translate(Decode("ÈúûÍÇÈ\u0098ü¦¤§\u00ADÎ¢\u0096\u0085\u0095vnaPNcOLO", "\u0006þ/X ³ñ}8\u0015þ"), 0, false), total);
+            string and = total == 1 ? Localizer.GetText(Decode("", "³)©]!:æø\u0016U]g"), 0, false) : string.Format(Localizer.GetText(Decode("ÈúûÍÇÈ\u0098ü¦¤§\u00ADÎ¢\u0096\u0085\u0095vnaPNcOLO", "\u0006þ/X ³ñ}8\u0015þ"), 0, false), total);
 
             and = str + Decode("L", "!\nßa\u0099¹pù") + and;
 
             if (App.HasMultipleIssues)
             {
-                and = prefix + Decode("L", "") + Localizer.Translate(Decode("", " \u0093±ì×¥"), 0, false);
+                and = prefix + Decode("L", "") + Localizer.GetText(Decode("", " \u0093±ì×¥"), 0, false);
             }
 
             Label ddp = new MessageLabel(and)
@@ -329,7 +329,7 @@ public class MessageWindow : DisposingBase
         }
         else if (App.State == WorkStatus.Phase.Busy && !App.IsIssueOpenForEdit || !App.IsReady)
         {
-            Button buttonResume = new IconButton(Localizer.Translate(Decode("ìÃÝÚ\u0083©½¯\u008B\u0086\u009EÙ«vjfzFL~XI", " ¨X\u0089]Ùù\u001B"), 0, false), ResumeCommand.Icon, ResumeCommand.IconSize);
+            Button buttonResume = new IconButton(Localizer.GetText(Decode("ìÃÝÚ\u0083©½¯\u008B\u0086\u009EÙ«vjfzFL~XI", " ¨X\u0089]Ùù\u001B"), 0, false), ResumeCommand.Icon, ResumeCommand.IconSize);
             double buttonWidth  = 140 * _scale;
             double buttonHeight = 24 * _scale;
             _drawingArea.AddChild(buttonResume, new Rectangle(margin, yFromTop + (int)(5 * _scale), buttonWidth, buttonHeight));

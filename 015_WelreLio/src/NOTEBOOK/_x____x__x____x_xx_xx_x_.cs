@@ -126,13 +126,13 @@ namespace WelreLio.NOTEBOOK
                         }
                         catch (ThoughtNotFoundException)
                         {
-                            Notification notification = Notification.Create(Localizer.GetString(DecryptString("¡\u0096\u0089qhwr0qD\\O& ;\u001F.4\u0019\u001B\u000Fáóë", "õ\u0011÷íøU1Ò\u0096ë."), 0, false), brain.Window, Notification.Severity.Warning, NotificationOptions.None);
+                            Notification notification = Notification.Create(Localizer.GetText(DecryptString("¡\u0096\u0089qhwr0qD\\O& ;\u001F.4\u0019\u001B\u000Fáóë", "õ\u0011÷íøU1Ò\u0096ë."), 0, false), brain.Window, Notification.Severity.Warning, NotificationOptions.None);
                             App.Notifications.Show(notification);
                         }
                     }
                     else
                     {
-                        Notification notification = Notification.Create(Localizer.GetString(DecryptString("©fz~jk\u0008y\\T7.8#\u0010\n \u001C\u0014æíý×ëÅÂÞØ¢««", "ë\u0094±É\u001Dxö3"), 0, false), brain.Window, Notification.Severity.Warning, NotificationOptions.None);
+                        Notification notification = Notification.Create(Localizer.GetText(DecryptString("©fz~jk\u0008y\\T7.8#\u0010\n \u001C\u0014æíý×ëÅÂÞØ¢««", "ë\u0094±É\u001Dxö3"), 0, false), brain.Window, Notification.Severity.Warning, NotificationOptions.None);
                         App.Notifications.Show(notification);
                     }
                 };
@@ -176,15 +176,15 @@ namespace WelreLio.NOTEBOOK
                         ids.Remove(thought.Id);
                 }
 
-                string title = Localizer.GetString(DecryptString("\u0082¤µ·\u008D\u008EÞ³\u009Bjh`~pL@XL1)7t6\t\u001D\u0018\u0014êì", "\"¤C¼\u0082\u000FR"), 0, false);
-                string message = Localizer.GetString(DecryptString("½hicyz\noWU%3+\u00079\u0013\u0005\u0003\u000C\u001Aâ£×ôÌÏÙÅÓ¤¸ºµ\u008F¸\u009D\u0099\u0090ux", "\u009E\rº\u0093à`2ª"), new string[] { ids.Count.ToString(DecryptString("n\u0017", "!ÄÒgJ{4ØCÚw§E\"#")) });
+                string title = Localizer.GetText(DecryptString("\u0082¤µ·\u008D\u008EÞ³\u009Bjh`~pL@XL1)7t6\t\u001D\u0018\u0014êì", "\"¤C¼\u0082\u000FR"), 0, false);
+                string message = Localizer.GetText(DecryptString("½hicyz\noWU%3+\u00079\u0013\u0005\u0003\u000C\u001Aâ£×ôÌÏÙÅÓ¤¸ºµ\u008F¸\u009D\u0099\u0090ux", "\u009E\rº\u0093à`2ª"), new string[] { ids.Count.ToString(DecryptString("n\u0017", "!ÄÒgJ{4ØCÚw§E\"#")) });
                 string[] buttons = new string[]
                 {
-                    Localizer.GetString(DecryptString("\t'-\u0014\u0008\0[3È", "c¡¾\u0087\u008A\"y"), 0, false),
-                    Localizer.GetString(DecryptString("þ¶¾¥·±È®\u0095\u0095`o}", ""), 0, false)
+                    Localizer.GetText(DecryptString("\t'-\u0014\u0008\0[3È", "c¡¾\u0087\u008A\"y"), 0, false),
+                    Localizer.GetText(DecryptString("þ¶¾¥·±È®\u0095\u0095`o}", ""), 0, false)
                 };
 
-                if (App.Notifications.Ask(title, message, buttons) == Localizer.GetString(DecryptString("", ""), 0, false))
+                if (App.Notifications.Ask(title, message, buttons) == Localizer.GetText(DecryptString("", ""), 0, false))
                 {
                     brain.DeleteThoughts(ids);
                     OnRefresh(null, null);

@@ -37,7 +37,7 @@ namespace WelreLio.NexusLocalGraph {
         private const int PreviewHeight = 600;
         private IconButton _zoomButton;
         private CheckBox _separatorCheck;
-        private string _title = Localizer.Translate(Decode("", ""), 0, false);
+        private string _title = Localizer.GetText(Decode("", ""), 0, false);
         private ThemedLabel _zoomLabel;
         private List<Widget> _pdfWidgets = new List<Widget>();
         private List<Widget> _markdownWidgets = new List<Widget>();
@@ -53,11 +53,11 @@ namespace WelreLio.NexusLocalGraph {
             BuildUi();
         }
         private static IconButton CreateIconButton(string icon, string tooltip) {
-            return new IconButton(icon, null){ TooltipText = Localizer.Translate(tooltip, 0, false), WidthRequest = 24, HeightRequest = 24 };
+            return new IconButton(icon, null){ TooltipText = Localizer.GetText(tooltip, 0, false), WidthRequest = 24, HeightRequest = 24 };
         }
         private string ZoomText {
             get {
-                return Localizer.Translate(Decode("7\u0013àäàñ³çÙ×Ø´¢\u008Aº¿\u0096\u0087\u0094\u0096t)ZpdWyXBZ", ""), 0, false) + Decode("\u0084å", "öÀà&ã") + _htmlView.Editor.Zoom.ToString() + Decode("º", "");
+                return Localizer.GetText(Decode("7\u0013àäàñ³çÙ×Ø´¢\u008Aº¿\u0096\u0087\u0094\u0096t)ZpdWyXBZ", ""), 0, false) + Decode("\u0084å", "öÀà&ã") + _htmlView.Editor.Zoom.ToString() + Decode("º", "");
             }
         }
         private void ApplyFont() {
@@ -76,29 +76,29 @@ namespace WelreLio.NexusLocalGraph {
             VBox previews = new(){ Spacing = 0 };
             root.PackStart(previews);
             if (_thoughtIds.Count > 1) {
-                ThemedLabel multipleLabel = new(Localizer.Translate(Decode("½hicyz\nh@\\!3+\u00113\0\u001F\u001C\u001D\u0011ò£ÝõÑÝÂÂÝ±¥¼´\u0092", "Í\u0018Ø;*ðÙ«A"), 0, false)) {
+                ThemedLabel multipleLabel = new(Localizer.GetText(Decode("½hicyz\nh@\\!3+\u00113\0\u001F\u001C\u001D\u0011ò£ÝõÑÝÂÂÝ±¥¼´\u0092", "Í\u0018Ø;*ðÙ«A"), 0, false)) {
                     MarginBottom = 20
                 };
                 options.PackStart(multipleLabel);
             }
-            ThemedLabel contentLabel = new(Localizer.Translate(Decode("\u0008:;\r\u0007\u0008X>öîóíÅãÁÖÉ®¯¿¬ñ©\u009D\u0080\u0092ldb", ""), 0, false));
+            ThemedLabel contentLabel = new(Localizer.GetText(Decode("\u0008:;\r\u0007\u0008X>öîóíÅãÁÖÉ®¯¿¬ñ©\u009D\u0080\u0092ldb", ""), 0, false));
             contentLabel.Font = contentLabel.Font.WithWeight(FontWeight.Bold);
             options.PackStart(contentLabel);
-            CheckBox titleCheck = new ThemedCheckBox(Localizer.Translate(Decode("SwD@\\]o\u000B=3<\u0010\u000E6\u0016ãòãðò×\u0084åÐÐ³ª¼¯¶\u0080\u0084\u009B\u009Bu", "M¼Í?\u001BÃçB"), 0, false));
+            CheckBox titleCheck = new ThemedCheckBox(Localizer.GetText(Decode("SwD@\\]o\u000B=3<\u0010\u000E6\u0016ãòãðò×\u0084åÐÐ³ª¼¯¶\u0080\u0084\u009B\u009Bu", "M¼Í?\u001BÃçB"), 0, false));
             options.PackStart(titleCheck);
             titleCheck.State = App.ExportSettings.IncludeTitle ? CheckBoxState.On : CheckBoxState.Off;
             titleCheck.Toggled += (sender, e) => {
                 App.ExportSettings.IncludeTitle = titleCheck.State == CheckBoxState.On;
                 RefreshPreviewAsync();
             };
-            CheckBox labelCheck = new ThemedCheckBox(Localizer.Translate(Decode("", "$b êgÅz\u009F"), 0, false));
+            CheckBox labelCheck = new ThemedCheckBox(Localizer.GetText(Decode("", "$b êgÅz\u009F"), 0, false));
             options.PackStart(labelCheck);
             labelCheck.State = App.ExportSettings.IncludeLabel ? CheckBoxState.On : CheckBoxState.Off;
             labelCheck.Toggled += (sender, e) => {
                 App.ExportSettings.IncludeLabel = labelCheck.State == CheckBoxState.On;
                 RefreshPreviewAsync();
             };
-            _attachmentsCheck = new ThemedCheckBox(Localizer.Translate(Decode("\u0096°\u0081\u008B\u0081\u0092ÒGywxTBjZ_6'46+H!\u001D\u0015éúÑùúèÉÝÎ¨§¡¥", "Ï\u0088È±ê"), 0, false));
+            _attachmentsCheck = new ThemedCheckBox(Localizer.GetText(Decode("\u0096°\u0081\u008B\u0081\u0092ÒGywxTBjZ_6'46+H!\u001D\u0015éúÑùúèÉÝÎ¨§¡¥", "Ï\u0088È±ê"), 0, false));
             options.PackStart(_attachmentsCheck);
             _attachmentsCheck.State = App.ExportSettings.IncludeAttachments ? CheckBoxState.On : CheckBoxState.Off;
             _attachmentsCheck.Toggled += (sender, e) => {
@@ -106,7 +106,7 @@ namespace WelreLio.NexusLocalGraph {
                 RefreshPreviewAsync();
             };
             if (_thoughtIds.Count > 1) {
-                _separatorCheck = new ThemedCheckBox(Localizer.Translate(Decode("û¯¬¸´\u0085Ç³\u0085\u009Bgyq_MJEZ[+8}\u0012\u000E\u001A\u0006\u000C\u0012êÿóõòÒÂÐÏ", "{DÊ5ôåÇä2¥Òd"), 0, false));
+                _separatorCheck = new ThemedCheckBox(Localizer.GetText(Decode("û¯¬¸´\u0085Ç³\u0085\u009Bgyq_MJEZ[+8}\u0012\u000E\u001A\u0006\u000C\u0012êÿóõòÒÂÐÏ", "{DÊ5ôåÇä2¥Òd"), 0, false));
                 options.PackStart(_separatorCheck);
                 _separatorCheck.State = App.ExportSettings.SectionSeparators ? CheckBoxState.On : CheckBoxState.Off;
                 _separatorCheck.Toggled += (sender, e) => {
@@ -114,13 +114,13 @@ namespace WelreLio.NexusLocalGraph {
                     RefreshPreviewAsync();
                 };
             }
-            CheckBox resolveLinksCheck = new ThemedCheckBox(Localizer.Translate(Decode(",\u0006\u0017\u0011ëì¼ÚÒÂÏÁÙ\u0087¥²\u00AD²\u0083\u0083\u0080ÕVytOzDy\\T7.8#\u000B7 \0", "©@Ý\u00A0}Þ\u0089¿y"), 0, false));
+            CheckBox resolveLinksCheck = new ThemedCheckBox(Localizer.GetText(Decode(",\u0006\u0017\u0011ëì¼ÚÒÂÏÁÙ\u0087¥²\u00AD²\u0083\u0083\u0080ÕVytOzDy\\T7.8#\u000B7 \0", "©@Ý\u00A0}Þ\u0089¿y"), 0, false));
             options.PackStart(resolveLinksCheck);
             resolveLinksCheck.State = App.ExportSettings.ResolveBelleRens ? CheckBoxState.On : CheckBoxState.Off;
             resolveLinksCheck.Toggled += (sender, e) => {
                 App.ExportSettings.ResolveBelleRens = resolveLinksCheck.State == CheckBoxState.On;
             };
-            CheckBox themeCheck = new ThemedCheckBox(Localizer.Translate(Decode("1\u0015âæþÿ±åßÑÚ¶¬\u0094¸½\u0090\u0081\u0096\u0094v'G\u007FwQIc[&-", ""), 0, false));
+            CheckBox themeCheck = new ThemedCheckBox(Localizer.GetText(Decode("1\u0015âæþÿ±åßÑÚ¶¬\u0094¸½\u0090\u0081\u0096\u0094v'G\u007FwQIc[&-", ""), 0, false));
             options.PackStart(themeCheck);
             themeCheck.State = App.ExportSettings.UseBrainTheme ? CheckBoxState.On : CheckBoxState.Off;
             themeCheck.Toggled += (sender, e) => {
@@ -131,7 +131,7 @@ namespace WelreLio.NexusLocalGraph {
                 _textPreviewBox.BackgroundColor = ColorUtil.ToXwt(_textView.Editor.Style.BackgroundColor);
             };
             if (_thoughtIds.Count > 1) {
-                CheckBox combineCheck = new ThemedCheckBox(Localizer.Translate(Decode("ÁåòöÎÏ\u0081õÏ¡ª¦¼¤\u0088\u008D\u0080\u0091aef7mRBAU\u0017\">-8\u000E\u0019 \u001AàåõØøæÃÝÎ¤¦»¥", "4Y¡Vð¿kÄWØË"), 0, false));
+                CheckBox combineCheck = new ThemedCheckBox(Localizer.GetText(Decode("ÁåòöÎÏ\u0081õÏ¡ª¦¼¤\u0088\u008D\u0080\u0091aef7mRBAU\u0017\">-8\u000E\u0019 \u001AàåõØøæÃÝÎ¤¦»¥", "4Y¡Vð¿kÄWØË"), 0, false));
                 options.PackStart(combineCheck);
                 combineCheck.State = App.ExportSettings.CombineSections ? CheckBoxState.On : CheckBoxState.Off;
                 combineCheck.Toggled += (sender, e) => {
@@ -139,7 +139,7 @@ namespace WelreLio.NexusLocalGraph {
                     RefreshPreviewAsync();
                 };
             }
-            ThemedLabel formatLabel = new(Localizer.Translate(Decode("ÈúûÍÇÈ\u0098þ¶®³\u00AD\u0085£\u0081\u0096\u0089in|m\u000EaAGQ\">", "\u0017\u00AD(\u009F?"), 0, false)) {
+            ThemedLabel formatLabel = new(Localizer.GetText(Decode("ÈúûÍÇÈ\u0098þ¶®³\u00AD\u0085£\u0081\u0096\u0089in|m\u000EaAGQ\">", "\u0017\u00AD(\u009F?"), 0, false)) {
                 MarginTop = 20
             };
             formatLabel.Font = formatLabel.Font.WithWeight(FontWeight.Bold);
@@ -150,20 +150,20 @@ namespace WelreLio.NexusLocalGraph {
             if (!Platform.IsMac) {
                 _formatList.HeightRequest = 108;
             }
-            _formatList.Items.Add(ExportFormat.Pdf, Localizer.Translate(Decode("¿jk}wx\u0008nF^#=5\u00131\u0006\u0019\u001E\u001Fïü¡ÆÙâ", "`\u0019R0´\u008A£¯×ô\u000B¯s"), 0, false));
-            _formatList.Items.Add(ExportFormat.Html, Localizer.Translate(Decode("\u0004./93\u0004D2\n\u001AçùñßÍÊÅÚÛ«¸ý\u0092µ¥£", ""), 0, false));
-            _formatList.Items.Add(ExportFormat.Markdown, Localizer.Translate(Decode("(\u001A\u001Bíçè¸ÞÖÎÓÍ¥\u0083¡¶©\u008E\u008F\u009F\u008C.JogwGEFV", ""), 0, false));
-            _formatList.Items.Add(ExportFormat.Text, Localizer.Translate(Decode("ý©¦¢º»Í©\u0083\u009DaskQs@_\\]Q2c\0>\u001A\u001D", "Æöy\u0082\r>Èoã;»!ÃWm"), 0, false));
+            _formatList.Items.Add(ExportFormat.Pdf, Localizer.GetText(Decode("¿jk}wx\u0008nF^#=5\u00131\u0006\u0019\u001E\u001Fïü¡ÆÙâ", "`\u0019R0´\u008A£¯×ô\u000B¯s"), 0, false));
+            _formatList.Items.Add(ExportFormat.Html, Localizer.GetText(Decode("\u0004./93\u0004D2\n\u001AçùñßÍÊÅÚÛ«¸ý\u0092µ¥£", ""), 0, false));
+            _formatList.Items.Add(ExportFormat.Markdown, Localizer.GetText(Decode("(\u001A\u001Bíçè¸ÞÖÎÓÍ¥\u0083¡¶©\u008E\u008F\u009F\u008C.JogwGEFV", ""), 0, false));
+            _formatList.Items.Add(ExportFormat.Text, Localizer.GetText(Decode("ý©¦¢º»Í©\u0083\u009DaskQs@_\\]Q2c\0>\u001A\u001D", "Æöy\u0082\r>Èoã;»!ÃWm"), 0, false));
             _formatList.SelectedItem = App.ExportSettings.Format;
             _formatList.SelectionChanged += OnFormatSelectionChanged;
             options.PackStart(_formatList);
-            ThemedLabel fontHeading = new(Localizer.Translate(Decode("\u001B\u000F\u000C\u0018\u0014å§ÓåûÄØÖþ®«º»¸\u008A\u009FÜ©EN@fiMD\\J", "\u001B[\u0019ÏÐ#\u0003"), 0, false)) {
+            ThemedLabel fontHeading = new(Localizer.GetText(Decode("\u001B\u000F\u000C\u0018\u0014å§ÓåûÄØÖþ®«º»¸\u008A\u009FÜ©EN@fiMD\\J", "\u001B[\u0019ÏÐ#\u0003"), 0, false)) {
                 MarginTop = 30
             };
             fontHeading.Font = fontHeading.Font.WithWeight(FontWeight.Bold);
             options.PackStart(fontHeading);
             HBox fontRow = new();
-            ThemedLabel fontLabel = new(Localizer.Translate(Decode("+\u001F\u001Cèäõ·ðÕËÓÙ±¯¿»º\u0095Ã¤\u009AdoBqeC", "v\u0004\u0081s&"), 0, false) + Decode("ø", ""));
+            ThemedLabel fontLabel = new(Localizer.GetText(Decode("+\u001F\u001Cèäõ·ðÕËÓÙ±¯¿»º\u0095Ã¤\u009AdoBqeC", "v\u0004\u0081s&"), 0, false) + Decode("ø", ""));
             fontRow.PackStart(fontLabel);
             _fontCombo = new ThemedComboBox();
             foreach (string fontName in FontCatalog.All.Select(font => font.DisplayName)) {
@@ -177,14 +177,14 @@ namespace WelreLio.NexusLocalGraph {
             fontRow.PackStart(_fontCombo);
             options.PackStart(fontRow);
             HBox fontVariantRow = new();
-            ThemedLabel fontVariantLabel = new(Localizer.Translate(Decode("(\u001A\u001BíçèÍÖÎÔÜ²¢\u00A0¶¹\u0090Ä¡\u0099gbAguFDEYK/\":", "Òí¨\u0003ê¥"), 0, false) + Decode("¡", ""));
+            ThemedLabel fontVariantLabel = new(Localizer.GetText(Decode("(\u001A\u001BíçèÍÖÎÔÜ²¢\u00A0¶¹\u0090Ä¡\u0099gbAguFDEYK/\":", "Òí¨\u0003ê¥"), 0, false) + Decode("¡", ""));
             fontVariantRow.PackStart(fontVariantLabel);
             _fontVariantCombo = new ThemedComboBox();
-            _fontVariantCombo.Items.Add(Localizer.Translate(Decode("#\u0007\u0014\u0010ìí¿ÈíÃËÑÉ§§³²\u00ADË¼\u009C\u0088v{q~j", "×\u0096`\u0098Þ¯1/"), 0, false));
-            _fontVariantCombo.Items.Add(Localizer.Translate(Decode("", "W=øLYà\u001Fêà"), 0, false));
-            _fontVariantCombo.SelectedItem = App.ExportSettings.UseAlternateFont ? Localizer.Translate(Decode("¦äîìË×Â\u008F¯¯¦¬\u008A¡²§«¬¼©\u00AD«º±¡¿÷·ÆÆÉÊÌ¸ïñôø", "Z\u001F#-*î\u000ENe\u00AD"), 0, false) : Localizer.Translate(Decode("ÃçôðÌÍ\u009FèÍ£«±©\u0087\u0087\u0093\u0092\u008D(]{iV[Q^J", ""), 0, false);
+            _fontVariantCombo.Items.Add(Localizer.GetText(Decode("#\u0007\u0014\u0010ìí¿ÈíÃËÑÉ§§³²\u00ADË¼\u009C\u0088v{q~j", "×\u0096`\u0098Þ¯1/"), 0, false));
+            _fontVariantCombo.Items.Add(Localizer.GetText(Decode("", "W=øLYà\u001Fêà"), 0, false));
+            _fontVariantCombo.SelectedItem = App.ExportSettings.UseAlternateFont ? Localizer.GetText(Decode("¦äîìË×Â\u008F¯¯¦¬\u008A¡²§«¬¼©\u00AD«º±¡¿÷·ÆÆÉÊÌ¸ïñôø", "Z\u001F#-*î\u000ENe\u00AD"), 0, false) : Localizer.GetText(Decode("ÃçôðÌÍ\u009FèÍ£«±©\u0087\u0087\u0093\u0092\u008D(]{iV[Q^J", ""), 0, false);
             _fontVariantCombo.SelectionChanged += (sender, e) => {
-                App.ExportSettings.UseAlternateFont = _fontVariantCombo.SelectedText == Localizer.Translate(Decode("R\u0016¯zÁ¹«Û7SC`ÛãÊÿÓÖìÀåßíÌßÝðÍß", "Ñ\u0001\u0096i"), 0, false);
+                App.ExportSettings.UseAlternateFont = _fontVariantCombo.SelectedText == Localizer.GetText(Decode("R\u0016¯zÁ¹«Û7SC`ÛãÊÿÓÖìÀåßíÌßÝðÍß", "Ñ\u0001\u0096i"), 0, false);
                 OnFontChanged();
             };
             fontVariantRow.PackStart(_fontVariantCombo);
@@ -202,7 +202,7 @@ namespace WelreLio.NexusLocalGraph {
             _pdfWidgets.Add(fontVariantRow);
             _pdfWidgets.Add(zoomRow);
             if (_thoughtIds.Count > 1) {
-                CheckBox numberCheck = new ThemedCheckBox(Localizer.Translate(Decode("", ""), 0, false));
+                CheckBox numberCheck = new ThemedCheckBox(Localizer.GetText(Decode("", ""), 0, false));
                 options.PackStart(numberCheck);
                 _pdfWidgets.Add(numberCheck);
                 numberCheck.State = App.ExportSettings.NumberSections ? CheckBoxState.On : CheckBoxState.Off;
@@ -212,19 +212,19 @@ namespace WelreLio.NexusLocalGraph {
                     RefreshPreviewAsync();
                 };
             }
-            CheckBox pageNumbersCheck = new ThemedCheckBox(Localizer.Translate(Decode("", ""), 0, false));
+            CheckBox pageNumbersCheck = new ThemedCheckBox(Localizer.GetText(Decode("", ""), 0, false));
             options.PackStart(pageNumbersCheck);
             _pdfWidgets.Add(pageNumbersCheck);
             pageNumbersCheck.State = App.ExportSettings.ShowPageNumbers ? CheckBoxState.On : CheckBoxState.Off;
             pageNumbersCheck.Toggled += (sender, e) => {
                 App.ExportSettings.ShowPageNumbers = pageNumbersCheck.State == CheckBoxState.On;
             };
-            ThemedLabel markdownHeading = new(Localizer.Translate(Decode("Ò²³¿³ÀÀå>Jp,$Ô", "ÝÐ£;óH"), 0, false)) {
+            ThemedLabel markdownHeading = new(Localizer.GetText(Decode("Ò²³¿³ÀÀå>Jp,$Ô", "ÝÐ£;óH"), 0, false)) {
                 MarginTop = 30
             };
             markdownHeading.Font = markdownHeading.Font.WithWeight(FontWeight.Bold);
             options.PackStart(markdownHeading);
-            CheckBox selectionCheck = new ThemedCheckBox(Localizer.Translate(Decode("(\u001A\u001Bíçè¸ÞÖÎÓÍ¥\u0083¡¶©\u008E\u008F\u009F\u008C.Da{jFXElP\u0005\"96\r\u0007=\u0016\u000Cî", "õyr\u008A¦NNþP«ç\u0010"), 0, false));
+            CheckBox selectionCheck = new ThemedCheckBox(Localizer.GetText(Decode("(\u001A\u001Bíçè¸ÞÖÎÓÍ¥\u0083¡¶©\u008E\u008F\u009F\u008C.Da{jFXElP\u0005\"96\r\u0007=\u0016\u000Cî", "õyr\u008A¦NNþP«ç\u0010"), 0, false));
             options.PackStart(selectionCheck);
             selectionCheck.State = App.ExportSettings.UseSelection ? CheckBoxState.On : CheckBoxState.Off;
             selectionCheck.Toggled += (sender, e) => {
@@ -263,8 +263,8 @@ namespace WelreLio.NexusLocalGraph {
             _textPreviewBox.PackStart(_textPreviewWidget);
             _textPreviewFrame = new(_textPreviewBox) { BorderWidth = 1, BorderColor = UiColors.Border };
             previews.PackStart(_textPreviewFrame, true, true);
-            AddDefaultButton(Localizer.Translate(Decode("WiW^^V\u0011\u0015,\">", "\u00AD|~lº\u0082Ó"), 0, false), OnExport);
-            AddCancelButton(Localizer.Translate(Decode("°24¼»«º¸¤é¶§ö", "¦07D\u001B"), 0, false), () => {
+            AddDefaultButton(Localizer.GetText(Decode("WiW^^V\u0011\u0015,\">", "\u00AD|~lº\u0082Ó"), 0, false), OnExport);
+            AddCancelButton(Localizer.GetText(Decode("°24¼»«º¸¤é¶§ö", "¦07D\u001B"), 0, false), () => {
                 Close();
             });
             UpdateFormatView();
@@ -501,8 +501,8 @@ namespace WelreLio.NexusLocalGraph {
                     break;
             }
 
-            SaveFileDialog saveDialog = new(Localizer.Translate(Decode("mWFR6?\u00160\u0001\u000B\u0001\u0012RÐïýýüÒëÝ×§\u008D¹¶²\u008A\u008B§\u0093veu", "\u0005'Á:\n\u0013ôYv"), 0, false));
-            string initialName = Localizer.Translate(Decode("9íêþöÇ\u0089íÇÙ¢¾´\u009C°\u0085\u0098\u0099\u009Em~?MqRD@W'-", "qé3î£\u0083"), 0, false);
+            SaveFileDialog saveDialog = new(Localizer.GetText(Decode("mWFR6?\u00160\u0001\u000B\u0001\u0012RÐïýýüÒëÝ×§\u008D¹¶²\u008A\u008B§\u0093veu", "\u0005'Á:\n\u0013ôYv"), 0, false));
+            string initialName = Localizer.GetText(Decode("9íêþöÇ\u0089íÇÙ¢¾´\u009C°\u0085\u0098\u0099\u009Em~?MqRD@W'-", "qé3î£\u0083"), 0, false);
             if (_thoughtIds.Count == 1)
             {
                 initialName = ((IBrain)_brain).GetThoughtEntry(_thoughtIds[0]).Thought.Name;
@@ -520,7 +520,7 @@ namespace WelreLio.NexusLocalGraph {
                 }
                 if (File.Exists(filename) && CoreUtil.GetPathStatus(filename) != PathStatus.Writable)
                 {
-                    App.Messages.ShowError(Localizer.Translate(Decode("¨\u0086\u0089lx?]mTBFo+=<2", "\u00130ÑØ(ö\u0083"), 0, false), Localizer.Translate(Decode("`E_LZ(9\u00022\u0007\u001E^1\u0017ééßõÂÃÊÒ", "i\u0083¸}\u008AÖ,"), new string[]{ filename }));
+                    App.Messages.ShowError(Localizer.GetText(Decode("¨\u0086\u0089lx?]mTBFo+=<2", "\u00130ÑØ(ö\u0083"), 0, false), Localizer.GetText(Decode("`E_LZ(9\u00022\u0007\u001E^1\u0017ééßõÂÃÊÒ", "i\u0083¸}\u008AÖ,"), new string[]{ filename }));
                 }
                 else
                 {
@@ -576,7 +576,7 @@ namespace WelreLio.NexusLocalGraph {
             }
             if (cptlabel > 0)
             {
-                App.Messages.ShowError(Localizer.Translate(Decode("ð±¾Ä", "ößÙ"), 0, false), Localizer.Translate(Decode("\u008C¦·±\u008B\u008CÜºsmnbx`DQL-\" !r%\u000B\u0018\u0014\u001AâÙûÜÇÝäßÑ°«»®¶\u008D\u008D£\u008Fi\u007F", "Ï¿þ:´C\u0019"), 1, new string[]{ cptlabel.ToString(Decode("?H", "Ü1¼¦§mìF")), cptlabel.ToString(Decode("«Ü", "\n#ßØ:x§\"")) }));
+                App.Messages.ShowError(Localizer.GetText(Decode("ð±¾Ä", "ößÙ"), 0, false), Localizer.GetText(Decode("\u008C¦·±\u008B\u008CÜºsmnbx`DQL-\" !r%\u000B\u0018\u0014\u001AâÙûÜÇÝäßÑ°«»®¶\u008D\u008D£\u008Fi\u007F", "Ï¿þ:´C\u0019"), 1, new string[]{ cptlabel.ToString(Decode("?H", "Ü1¼¦§mìF")), cptlabel.ToString(Decode("«Ü", "\n#ßØ:x§\"")) }));
             }
 
             if (format is ExportFormat)
@@ -604,7 +604,7 @@ namespace WelreLio.NexusLocalGraph {
             PdfExporter pdfExporter = PdfExporter.Create(Document);
             ((IPdfExporter)pdfExporter).IndividualPdf = _htmlView.Editor.IndividualPdf;
             ((IPdfExporter)pdfExporter).ApplyTheme(_theme, App.ExportSettings.UseBrainTheme);
-            ProgressNotification notification = ProgressNotification.Create(Localizer.Translate(Decode("", ""), 0, false), ((IBrain)_brain).Id, ProgressNotification.ProgressState.Running, NotificationKind.Export);
+            ProgressNotification notification = ProgressNotification.Create(Localizer.GetText(Decode("", ""), 0, false), ((IBrain)_brain).Id, ProgressNotification.ProgressState.Running, NotificationKind.Export);
             App.Messages.ShowNotification(notification);
             FontInfo font = FontCatalog.Get(App.ExportSettings.FontName, App.ExportSettings.UseAlternateFont);
             pdfExporter.Export(fileName, fileLabel, PageSettings.Current, font, _htmlView.Editor.Zoom, App.ExportSettings.ShowPageNumbers, new Action<int, float>((page, progress) =>

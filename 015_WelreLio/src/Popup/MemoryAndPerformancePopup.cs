@@ -35,13 +35,13 @@ namespace WelreLio.Popup
             brainView = view;
             brain = view.Brain;
             statistics = view.Brain.Statistics;
-            placeholderText = Localizer.Translate(Decrypt("#\u0010\u000Fðëöý±åÌØØ·¥±£·\u008B\u008B", "®ò£×¼±W½³»ø"), 0, false);
+            placeholderText = Localizer.GetText(Decrypt("#\u0010\u000Fðëöý±åÌØØ·¥±£·\u008B\u008B", "®ò£×¼±W½³»ø"), 0, false);
             BuildContent();
         }
 
         void BuildContent()
         {
-            Title = Localizer.Translate(Decrypt("ôÞß©£´ô²\u009C\u008E\u0082\u0094vxzyR\u0006{_I(.", "ƒ‚n"), 0, false);
+            Title = Localizer.GetText(Decrypt("ôÞß©£´ô²\u009C\u008E\u0082\u0094vxzyR\u0006{_I(.", "ƒ‚n"), 0, false);
             Width = 500;
             Height = 320;
 
@@ -81,7 +81,7 @@ namespace WelreLio.Popup
             if(entry.LastAccessed != DateTime.MinValue)
                 lastAccess = DateFormatter.Format(entry.LastAccessed.ToLocalTime(), true);
             else
-                lastAccess = Localizer.Translate(Decrypt("\u000B?<\u0008\u0004\u0015WÓþàö²íÏÇÝÍ", "T\u0013\u000CÛ÷\tÞv"), 0, false);
+                lastAccess = Localizer.GetText(Decrypt("\u000B?<\u0008\u0004\u0015WÓþàö²íÏÇÝÍ", "T\u0013\u000CÛ÷\tÞv"), 0, false);
             AddRow(Decrypt("", "jôç^8P.Õ\u008C¼!ã"), lastAccess);
 
             AddSectionHeader(Decrypt("è«¥¤¿·\u0092\u009Eµ\u0095gFxvtU", "ýNU\u001B"), false);
@@ -113,7 +113,7 @@ namespace WelreLio.Popup
 
         void AddSectionHeader(String section, Boolean large = false)
         {
-            AddHeader(Localizer.Translate(Decrypt("\u008B¿¼\u0088\u0084\u0095×R|nbtW_[Z3i", "Õ‘Š£öÙì³") + section, 0, false), large);
+            AddHeader(Localizer.GetText(Decrypt("\u008B¿¼\u0088\u0084\u0095×R|nbtW_[Z3i", "Õ‘Š£öÙì³") + section, 0, false), large);
         }
 
         void AddHeader(String text, Boolean large)
@@ -206,7 +206,7 @@ namespace WelreLio.Popup
                 valueLabel.TextAlignment = Alignment.End;
                 row.PackStart(valueLabel);
             }
-            String caption = Localizer.Translate(Decrypt("8êëý÷ø\u0088þÀÚ¶\u00A0££·\u0086\u009FÝ", "Õ\u000C¢÷Öqï\u008A\u009E7o") + key, 0, false);
+            String caption = Localizer.GetText(Decrypt("8êëý÷ø\u0088þÀÚ¶\u00A0££·\u0086\u009FÝ", "Õ\u000C¢÷Öqï\u008A\u009E7o") + key, 0, false);
             if(captionFirst)
                 caption+=Decrypt("_", "óÑ‹ÐàÜ");
             row.PackStart(new SelectableLabel(caption){WidthRequest=(Double)(captionFirst?120:300)});

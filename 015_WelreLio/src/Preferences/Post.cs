@@ -59,7 +59,7 @@ namespace WelreLio.Preferences
 
         static IconButton CreateIconButton(string icon, string tooltip)
         {
-            return new IconButton(icon, (string)null) { TooltipText = Localizer.Translate(tooltip, 0, false), WidthRequest = 24, HeightRequest = 24 };
+            return new IconButton(icon, (string)null) { TooltipText = Localizer.GetText(tooltip, 0, false), WidthRequest = 24, HeightRequest = 24 };
         }
 
         private void BuildContent()
@@ -68,8 +68,8 @@ namespace WelreLio.Preferences
             _mView.Renderer.ApplyStyle(NoteTypeInfo, false);
             _mView.ClickCallback = new ClickHandler(OnViewClick);
             _mView.MouseDown += OnViewMouseDown;
-            Title = Localizer.Translate(Decode("{/,84\u0005G>\u0018\nàÿÇòÄÅÊ\u0098é\u00AD¿¾¼", ""), 0, false);
-            SetHelp(Localizer.Translate(Decode("bRZAS-d\u0010(/\n\u0014", "Draw Thoughts"), 0, false), new string[] { Localizer.Translate(Decode("", ";ÚuÄ"), 0, false) });
+            Title = Localizer.GetText(Decode("{/,84\u0005G>\u0018\nàÿÇòÄÅÊ\u0098é\u00AD¿¾¼", ""), 0, false);
+            SetHelp(Localizer.GetText(Decode("bRZAS-d\u0010(/\n\u0014", "Draw Thoughts"), 0, false), new string[] { Localizer.GetText(Decode("", ";ÚuÄ"), 0, false) });
             var hstack = new HBox();
             Content = hstack;
 
@@ -78,8 +78,8 @@ namespace WelreLio.Preferences
             var right = new VBox();
             hstack.PackStart(right);
 
-            left.PackStart(new TextLabel(Localizer.Translate(Decode("Color", "Draw Thoughts"), 0, false)));
-            var cr = new TextLabel(Localizer.Translate(Decode("", "7y\u0090 /ëÀ\u0011"), 0, false));
+            left.PackStart(new TextLabel(Localizer.GetText(Decode("Color", "Draw Thoughts"), 0, false)));
+            var cr = new TextLabel(Localizer.GetText(Decode("", "7y\u0090 /ëÀ\u0011"), 0, false));
             cr.Font = cr.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
             cr.MarginTop = 20;
             left.PackStart(cr);
@@ -94,18 +94,18 @@ namespace WelreLio.Preferences
             AddColorRow(NoteColorType.SlaveLink, vb);
             UpdateColorButtons();
 
-            var t = new TextLabel(Localizer.Translate(Decode("\u008E¸¹³\u0089\u008AÚµl~tkKNHY^l\u000156:\u000C\u0002\u0014)èòêå", "å÷·5½;S"), 0, false)) { MarginTop = 20 };
+            var t = new TextLabel(Localizer.GetText(Decode("\u008E¸¹³\u0089\u008AÚµl~tkKNHY^l\u000156:\u000C\u0002\u0014)èòêå", "å÷·5½;S"), 0, false)) { MarginTop = 20 };
             t.Font = cr.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
             left.PackStart(t);
             _mNoteType = new ThemedListBox { WidthRequest = 150, HeightRequest = PlatformInfo.IsMac ? 74 : 77 };
-            _mNoteType.Items.Insert(0, NoteInfo.Options[2], Localizer.Translate(Decode("", "w¥½\u0006\u0011×"), 0, false));
-            _mNoteType.Items.Insert(0, NoteInfo.Options[1], Localizer.Translate(Decode("àÂÓÕ¯\u00A0à\u009B³\u0097\u008F\u0082¬hbcp2pCK]r#)=.\u000F", "ëïüö±ÝÌÍÎÏ\u0098"), 0, false));
-            _mNoteType.Items.Insert(0, NoteInfo.Options[0], Localizer.Translate(Decode("", "q½W\"v0\u007F$\u0001ÕkÕ<"), 0, false));
+            _mNoteType.Items.Insert(0, NoteInfo.Options[2], Localizer.GetText(Decode("", "w¥½\u0006\u0011×"), 0, false));
+            _mNoteType.Items.Insert(0, NoteInfo.Options[1], Localizer.GetText(Decode("àÂÓÕ¯\u00A0à\u009B³\u0097\u008F\u0082¬hbcp2pCK]r#)=.\u000F", "ëïüö±ÝÌÍÎÏ\u0098"), 0, false));
+            _mNoteType.Items.Insert(0, NoteInfo.Options[0], Localizer.GetText(Decode("", "q½W\"v0\u007F$\u0001ÕkÕ<"), 0, false));
             SelectScaleItem();
             _mNoteType.SelectionChanged += OnScaleChanged;
             left.PackStart(_mNoteType);
 
-            var f = new TextLabel(Localizer.Translate(Decode("Ð", "åé3«õâ\tå\u000B¨"), 0, false));
+            var f = new TextLabel(Localizer.GetText(Decode("Ð", "åé3«õâ\tå\u000B¨"), 0, false));
             f.Font = cr.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
             var mt = new HBox { MarginTop = 30 };
             mt.PackStart(f);
@@ -176,22 +176,22 @@ namespace WelreLio.Preferences
             switch (type)
             {
                 case NoteColorType.Child:
-                    text = Localizer.Translate(Decode("lFWQ+,|\u0017\u000F\u0013\u000B\u0006(ëïüý±öÌÓÞ", "Ùß\u0096×»a"), 0, false);
+                    text = Localizer.GetText(Decode("lFWQ+,|\u0017\u000F\u0013\u000B\u0006(ëïüý±öÌÓÞ", "Ùß\u0096×»a"), 0, false);
                     break;
                 case NoteColorType.Link:
-                    text = Localizer.Translate(Decode("", "ìI\u0007ÒFõEÚ\u0087"), 0, false);
+                    text = Localizer.GetText(Decode("", "ìI\u0007ÒFõEÚ\u0087"), 0, false);
                     break;
                 case NoteColorType.Thought:
-                    text = Localizer.Translate(Decode("\u000E893\t\nZ5íýõäÊÍÉÞßï\u0084¦¸¶", ""), 0, false);
+                    text = Localizer.GetText(Decode("\u000E893\t\nZ5íýõäÊÍÉÞßï\u0084¦¸¶", ""), 0, false);
                     break;
                 case NoteColorType.Parent:
-                    text = Localizer.Translate(Decode("9íêþöÇ\u0089àÚÈ¦¹\u0085°º\u008B\u0088Ú¸vxbwm", "ù\u0084Ü\"\u008BdLÑ~È"), 0, false);
+                    text = Localizer.GetText(Decode("9íêþöÇ\u0089àÚÈ¦¹\u0085°º\u008B\u0088Ú¸vxbwm", "ù\u0084Ü\"\u008BdLÑ~È"), 0, false);
                     break;
                 case NoteColorType.SlaveLink:
-                    text = Localizer.Translate(Decode("\u00A0\u0082\u0093\u0095no!XrPNAm(\"#0r'\u000F\u0002\u0013\u000Béý", "\u0095m+¶µý\u0018"), 0, false);
+                    text = Localizer.GetText(Decode("\u00A0\u0082\u0093\u0095no!XrPNAm(\"#0r'\u000F\u0002\u0013\u000Béý", "\u0095m+¶µý\u0018"), 0, false);
                     break;
                 case NoteColorType.SlaveUpDown:
-                    text = Localizer.Translate(Decode("", ""), 0, false);
+                    text = Localizer.GetText(Decode("", ""), 0, false);
                     break;
             }
             var label = new TextLabel(text) { WidthRequest = 90 };
@@ -311,7 +311,7 @@ namespace WelreLio.Preferences
             var notFound = true;
             var keys = _mPresets.GetKeys();
             foreach (string category in new string[] { Decode("ÃÿúÌß", ""), Decode("/\u0013\u000Bë", "\u0091ªÆh"), Decode("Oey", "b\u0018®ßþìòé") }) {
-                var group = Localizer.Translate(Decode("\u00012ÞåêíÜßéëålVJAQLIÀÈÊßæÆæ¡¾´»¾äîðïá¿", "N\u0014ãOí\u00ADoM\u009B»5l1") + category, 0, false);
+                var group = Localizer.GetText(Decode("\u00012ÞåêíÜßéëålVJAQLIÀÈÊßæÆæ¡¾´»¾äîðïá¿", "N\u0014ãOí\u00ADoM\u009B»5l1") + category, 0, false);
                 _mFeatured.Items.Add(null, group);
                 foreach (string key in keys) {
                     var info = _mPresets.Get(key);
@@ -328,7 +328,7 @@ namespace WelreLio.Preferences
             }
             if (notFound)
             {
-                NoteTypeInfo.Name = Localizer.Translate(Decode("1Ô·ë²\u0081b5\u007f[]Ù", ")`ôIJ~Þ"), 0, false);
+                NoteTypeInfo.Name = Localizer.GetText(Decode("1Ô·ë²\u0081b5\u007f[]Ù", ")`ôIJ~Þ"), 0, false);
                 _mFeatured.Items.Insert(0, NoteTypeInfo, NoteTypeInfo.Name);
             }
             SelectPreset();
@@ -366,25 +366,25 @@ namespace WelreLio.Preferences
             switch(t)
             {
                 case LinkKind.General:
-                    title = Localizer.Translate(Decode("¨Ý©¯«³\u00ad§ÔÚÚ¦Ç¢\u0082ßÒÑàá", "t¶ÎÍ\nª?ó]Ë\u001D"), 0, false);
+                    title = Localizer.GetText(Decode("¨Ý©¯«³\u00ad§ÔÚÚ¦Ç¢\u0082ßÒÑàá", "t¶ÎÍ\nª?ó]Ë\u001D"), 0, false);
                     break;
                 case LinkKind.Link:
-                    title = Localizer.Translate(Decode("", "ýù\u0086 ßNÇv"), 0, false);
+                    title = Localizer.GetText(Decode("", "ýù\u0086 ßNÇv"), 0, false);
                     break;
                 case LinkKind.Relationship:
-                    title = Localizer.Translate(Decode("êÜÝ¯¥¶ö\u0091\u0089\u0099\u0091\u0088Wbtuz\u0008~AY6 $;;", "©«S\u0006ø¦¹Ù\r\u0002"), 0, false);
+                    title = Localizer.GetText(Decode("êÜÝ¯¥¶ö\u0091\u0089\u0099\u0091\u0088Wbtuz\u0008~AY6 $;;", "©«S\u0006ø¦¹Ù\r\u0002"), 0, false);
                     break;
                 case LinkKind.Note:
-                    title = Localizer.Translate(Decode("ËÿüÈÄÕ\u0097\u008E¨º°¯·\u0082\u0094\u0095e)Fp}GC__\u000E", "`ÓÊ\u0090ý\u009A=\u0010$?·L°"), 0, false);
+                    title = Localizer.GetText(Decode("ËÿüÈÄÕ\u0097\u008E¨º°¯·\u0082\u0094\u0095e)Fp}GC__\u000E", "`ÓÊ\u0090ý\u009A=\u0010$?·L°"), 0, false);
                     break;
                 case LinkKind.ParentLink:
-                    title = Localizer.Translate(Decode("¶\u0090`d`q3jDF\\3\u0013&01\u0006D9\u001D\u001Eâäúü\u0090", "\u0010£Ã{Ù\u00A0eB\u0011^q"), 0, false);
+                    title = Localizer.GetText(Decode("¶\u0090`d`q3jDF\\3\u0013&01\u0006D9\u001D\u001Eâäúü\u0090", "\u0010£Ã{Ù\u00A0eB\u0011^q"), 0, false);
                     break;
                 case LinkKind.SlaveUpDownLink:
-                    title = Localizer.Translate(Decode("EanzrC\u0005|V4\"=\u00014\u0006\u0007\u0014V7ãìðòÌÎ\u0083", "Á¢/mjÃ5L'úPX"), 0, false);
+                    title = Localizer.GetText(Decode("EanzrC\u0005|V4\"=\u00014\u0006\u0007\u0014V7ãìðòÌÎ\u0083", "Á¢/mjÃ5L'úPX"), 0, false);
                     break;
                 case LinkKind.SlaveLink:
-                    title = Localizer.Translate(Decode("âÄÕ×\u00AD®þ\u0099±\u0091\u0089\u0080®jl}r0mIR^(&(b", "ÞÝÎ\u001BSk\u009Cíß"), 0, false);
+                    title = Localizer.GetText(Decode("âÄÕ×\u00AD®þ\u0099±\u0091\u0089\u0080®jl}r0mIR^(&(b", "ÞÝÎ\u001BSk\u009Cíß"), 0, false);
                     break;
             }
 
@@ -393,7 +393,7 @@ namespace WelreLio.Preferences
             menu.Items.Add(header);
             menu.Items.Add(Menus.Separator());
 
-            var changeFont = new MenuItem(string.Concat(Localizer.Translate(Decode("", ""), 0, false), Decode("iz", "¸òù\u00AD!é\u0015Ë'k"), NoteTypeInfo.GetFont(t)));
+            var changeFont = new MenuItem(string.Concat(Localizer.GetText(Decode("", ""), 0, false), Decode("iz", "¸òù\u00AD!é\u0015Ë'k"), NoteTypeInfo.GetFont(t)));
             changeFont.Clicked += (s, a) =>
             {
                 var fd = new FontPickerDialog(_mMainNoteView, NoteTypeInfo.GetFont(t), null, new Xwt.Point(e.X, e.Y));
@@ -406,7 +406,7 @@ namespace WelreLio.Preferences
             };
             menu.Items.Add(changeFont);
 
-            var sm = new MenuItem(Localizer.Translate(Decode("\u0084®¯¹³\u0084Ä¿\u0097tb}AtFGT\u0016h#$33\u0016", "¸å¯ãï²"), 0, false));
+            var sm = new MenuItem(Localizer.GetText(Decode("\u0084®¯¹³\u0084Ä¿\u0097tb}AtFGT\u0016h#$33\u0016", "¸å¯ãï²"), 0, false));
             sm.SubMenu = new ThemedMenu();
             menu.Items.Add(sm);
             var items = sm.SubMenu.Items;
@@ -428,11 +428,11 @@ namespace WelreLio.Preferences
 
             if (t >= LinkKind.Link && t <= LinkKind.SlaveLink)
             {
-                sm = new MenuItem(Localizer.Translate(Decode("7\u0013àäàñ³êÄÆÜ³\u0093¦°±\u0086Ä²\u0097lh|", "N!3Ð\u009E+Ô;´1\u0082E"), 0, false));
+                sm = new MenuItem(Localizer.GetText(Decode("7\u0013àäàñ³êÄÆÜ³\u0093¦°±\u0086Ä²\u0097lh|", "N!3Ð\u009E+Ô;´1\u0082E"), 0, false));
                 sm.SubMenu = new ThemedMenu();
                 menu.Items.Add(sm);
                 var colorItems = sm.SubMenu.Items;
-                var defaultColorItem = CheckItem.Create(Localizer.Translate(Decode("", ""), 0, false), false);
+                var defaultColorItem = CheckItem.Create(Localizer.GetText(Decode("", ""), 0, false), false);
                 defaultColorItem.Clicked += (s, ea) =>
                 {
                     NoteTypeInfo.SetTextColor(t, null);
@@ -441,7 +441,7 @@ namespace WelreLio.Preferences
                 var isDefaultColor = !NoteTypeInfo.GetTextColor(t).HasValue;
                 defaultColorItem.Checked = isDefaultColor;
                 colorItems.Add(defaultColorItem);
-                var customColorItem = CheckItem.Create(Localizer.Translate(Decode("_KH\\XYk\u0002<.\u0004\u001B;\u001E\u0018éî¼ÚÕÔÚÚÑ\u0080¥½·\u00AD", "Êù¿\u0096"), 0, false), false);
+                var customColorItem = CheckItem.Create(Localizer.GetText(Decode("_KH\\XYk\u0002<.\u0004\u001B;\u001E\u0018éî¼ÚÕÔÚÚÑ\u0080¥½·\u00AD", "Êù¿\u0096"), 0, false), false);
                 customColorItem.Clicked += (s, ea) =>
                 {
                     ShowTextColorDialog(t);
@@ -450,8 +450,8 @@ namespace WelreLio.Preferences
                 colorItems.Add(customColorItem);
                 XwtUtil.AdjustMenu(sm.SubMenu);
 
-                sm = new MenuItem(Localizer.Translate(Decode("", ""), 0, false));
-                var defaultText = Localizer.Translate(Decode("êÜÝ¯¥¶ö\u0091\u0089\u0099\u0091\u0088Wbtuz\u0008iQ]#<<#", ""), 0, false);
+                sm = new MenuItem(Localizer.GetText(Decode("", ""), 0, false));
+                var defaultText = Localizer.GetText(Decode("êÜÝ¯¥¶ö\u0091\u0089\u0099\u0091\u0088Wbtuz\u0008iQ]#<<#", ""), 0, false);
                 sm.SubMenu = new ThemedMenu();
                 menu.Items.Add(sm);
                 var _items = sm.SubMenu.Items;
@@ -472,7 +472,7 @@ namespace WelreLio.Preferences
 
                 XwtUtil.AdjustMenu(sm.SubMenu);
 
-                underlineItem = CheckItem.Create(Localizer.Translate(Decode("", "é$Vj*"), 0, false), false);
+                underlineItem = CheckItem.Create(Localizer.GetText(Decode("", "é$Vj*"), 0, false), false);
                 underlineItem.Checked = NoteTypeInfo.HasUnderline(t);
                 underlineItem.Clicked += (x, ea) =>
                 {
@@ -481,7 +481,7 @@ namespace WelreLio.Preferences
                 };
                 menu.Items.Add(underlineItem);
 
-                shadowItem = CheckItem.Create(Localizer.Translate(Decode("", ";\u008Fè%Y´]g"), 0, false), false);
+                shadowItem = CheckItem.Create(Localizer.GetText(Decode("", ";\u008Fè%Y´]g"), 0, false), false);
                 shadowItem.Checked = NoteTypeInfo.HasShadow(t);
                 shadowItem.Clicked += (x, ea) =>
                 {
@@ -494,7 +494,7 @@ namespace WelreLio.Preferences
             if (t != LinkKind.General)
             {
                 menu.Items.Add(Menus.Separator());
-                CheckBoxMenuItem alignItem = CheckItem.Create(Localizer.Translate(Decode("ÛýèÓóÉ¾ïçõæîÆËÙÐÞ×ñâÞûæñ¿", "\u00999\u0007["), 0, false), false);
+                CheckBoxMenuItem alignItem = CheckItem.Create(Localizer.GetText(Decode("ÛýèÓóÉ¾ïçõæîÆËÙÐÞ×ñâÞûæñ¿", "\u00999\u0007["), 0, false), false);
                 alignItem.Clicked += (x, ea) =>
                 {
                     NoteTypeInfo.SetAlignment(t, LabelAlignment.Left);
@@ -503,7 +503,7 @@ namespace WelreLio.Preferences
                 alignItem.Checked = NoteTypeInfo.GetAlignment(t) == LabelAlignment.Left;
                 menu.Items.Add(alignItem);
 
-                alignItem = CheckItem.Create(Localizer.Translate(Decode("ñÕçéÕ³âîÊÌÖÕ×ÐÞºþP:ZWQkNZP", "bGl7\u001FÁ-"), 0, false), false);
+                alignItem = CheckItem.Create(Localizer.GetText(Decode("ñÕçéÕ³âîÊÌÖÕ×ÐÞºþP:ZWQkNZP", "bGl7\u001FÁ-"), 0, false), false);
                 alignItem.Clicked += (x, ea) =>
                 {
                     NoteTypeInfo.SetAlignment(t, LabelAlignment.Center);
@@ -512,7 +512,7 @@ namespace WelreLio.Preferences
                 alignItem.Checked = NoteTypeInfo.GetAlignment(t) == LabelAlignment.Center;
                 menu.Items.Add(alignItem);
 
-                alignItem = CheckItem.Create(Localizer.Translate(Decode("àÂÓÕ¯\u00A0à\u009B³\u0097\u008F\u0082¬hbcp2qCVPK\u000C8'/\u000B\u000F\t", "É¢ôCòP"), 0, false), false);
+                alignItem = CheckItem.Create(Localizer.GetText(Decode("àÂÓÕ¯\u00A0à\u009B³\u0097\u008F\u0082¬hbcp2qCVPK\u000C8'/\u000B\u000F\t", "É¢ôCòP"), 0, false), false);
                 alignItem.Clicked += (x, ea) =>
                 {
                     NoteTypeInfo.SetAlignment(t, LabelAlignment.Right);
@@ -522,7 +522,7 @@ namespace WelreLio.Preferences
                 menu.Items.Add(alignItem);
                 menu.Items.Add(Menus.Separator());
 
-                alignItem = CheckItem.Create(Localizer.Translate(Decode("=éæâúû\u008DäÞÌÚµ\u0099¼¾\u008F\u008CÞ»\u0097hhUyM_U", "a\u0019©U\u0086V"), 0, false), false);
+                alignItem = CheckItem.Create(Localizer.GetText(Decode("=éæâúû\u008DäÞÌÚµ\u0099¼¾\u008F\u008CÞ»\u0097hhUyM_U", "a\u0019©U\u0086V"), 0, false), false);
                 alignItem.Clicked += (x, ea) =>
                 {
                     var style = NoteTypeInfo.GetFontStyle(t);
@@ -540,7 +540,7 @@ namespace WelreLio.Preferences
                 alignItem.Checked = NoteTypeInfo.GetFontStyle(t) == LabelFontStyle.Bold || NoteTypeInfo.GetFontStyle(t) == LabelFontStyle.BoldItalic;
                 menu.Items.Add(alignItem);
 
-                alignItem = CheckItem.Create(Localizer.Translate(Decode("J|}OEV\u0016q)91(6\u0001\u0015\u001A\u001B«ÀúôÄêÊÚÒ³", "\u008B÷1YQ"), 0, false), false);
+                alignItem = CheckItem.Create(Localizer.GetText(Decode("J|}OEV\u0016q)91(6\u0001\u0015\u001A\u001B«ÀúôÄêÊÚÒ³", "\u008B÷1YQ"), 0, false), false);
                 alignItem.Clicked += (x, ea) =>
                 {
                     var style = NoteTypeInfo.GetFontStyle(t);
@@ -665,8 +665,8 @@ namespace WelreLio.Preferences
             }
             catch (Exception ex)
             {
-                _mMessages.ShowError(Localizer.Translate(Decode("", ""), 0, false),
-                Localizer.Translate(Decode("\u008E¸¹³\u0089\u008AÚµl~tkKNHY^l\0='1\u0017\u0018#\u001BóûêÆïËÉÞÜ\u00AD", ""), 1, false));
+                _mMessages.ShowError(Localizer.GetText(Decode("", ""), 0, false),
+                Localizer.GetText(Decode("\u008E¸¹³\u0089\u008AÚµl~tkKNHY^l\0='1\u0017\u0018#\u001BóûêÆïËÉÞÜ\u00AD", ""), 1, false));
                 _m_logger.Error(WelreLio.Core.Logging.LogMessage.Format(Decode("", "\u0085E\"6ÂÞÅ¢â") + string.Format("{0}", ex) + Decode("", "")
                 + c, Array.Empty<object>()), 669);
             }

@@ -11,7 +11,7 @@ namespace WelreLio.Preferences
         private void BuildLayout(PreferencesTab initialTab = PreferencesTab.General,
             string initialSection = null)
         {
-            Title = Localizer.Translate(DecodeText("", "Ú_ÒxëÂ\u001F;ç`"), 0, false);
+            Title = Localizer.GetText(DecodeText("", "Ú_ÒxëÂ\u001F;ç`"), 0, false);
             Width = 600;
             Height = 650;
             Padding = 0;
@@ -32,7 +32,7 @@ namespace WelreLio.Preferences
                 Margin = 15
             };
             var generalTab = _tabView.AddTab(
-                Localizer.Translate(DecodeText("", "ÒI,\u0096M\\is"), 0, false),
+                Localizer.GetText(DecodeText("", "ÒI,\u0096M\\is"), 0, false),
                 generalPage);
             VBox container = generalPage;
             AddHeading(container,
@@ -54,11 +54,11 @@ namespace WelreLio.Preferences
             generalColumns.PackStart(generalRight, true);
             _startupCombo = CreateComboBox();
             if (_session.License.IsProfessional())
-                _startupCombo.Items.Add(Localizer.Translate(
+                _startupCombo.Items.Add(Localizer.GetText(
                     DecodeText("ÆàñûñÂ\u0082ãÈ¤®ª¤¸\u008A\u0088\u0097\u008A/Izbr", "b\t&ð\u0094ËÝÏ«ºBÃ\u008E"), 0, false));
-            _startupCombo.Items.Add(Localizer.Translate(
+            _startupCombo.Items.Add(Localizer.GetText(
                 DecodeText("", "¤äÊ©¹q©\u0015ô-Æ³y£"), 0, false));
-            _startupCombo.Items.Add(Localizer.Translate(
+            _startupCombo.Items.Add(Localizer.GetText(
                 DecodeText("vP!+!2r3\u0018\u0014\u001E\u001AôèúøÇÚ\u009Eóß·§", "!àeÊî\u0012Bttï8"), 0, false));
             AddComboSetting(generalLeft, _startupCombo, PreferencesTab.General,
                 DecodeText("·\u009A\u0095\u0085·hyqiDHSR", "º\u008Dô¥À\u0011"),
@@ -76,13 +76,13 @@ namespace WelreLio.Preferences
                 DecodeText("aERV./a\u0006/\u0001\r\u0017\u000Båéíðï\u008DúÝÝÇ", "Úq\u009A>\u00A0Ï¼8.ñ´"),
                 false);
             _generalCombo2 = CreateComboBox();
-            _generalCombo2.Items.Add(Localizer.Translate(
+            _generalCombo2.Items.Add(Localizer.GetText(
                 DecodeText("", "\u0087v7\u001FX"), 0, false));
-            _generalCombo2.Items.Add(Localizer.Translate(
+            _generalCombo2.Items.Add(Localizer.GetText(
                 DecodeText("VpAKAR\u0012\u001384>:\u0014\u0008\u001A\u0018çú¾ØëÑÀÚÔ¤", ""), 0, false));
-            _generalCombo2.Items.Add(Localizer.Translate(
+            _generalCombo2.Items.Add(Localizer.GetText(
                 DecodeText("\u000C&71\u000B\u000C\\)òâèðîÆÄÒÝÌè\u0080½µ\u0086¤\u0091\u0087", "\u0015Y5¤màÉ³=¦\u000B\u000Bê\u0095"), 0, false));
-            _generalCombo2.Items.Add(Localizer.Translate(
+            _generalCombo2.Items.Add(Localizer.GetText(
                 DecodeText("", "û¨\u001Dì"), 0, false));
             AddComboSetting(container, _generalCombo2, PreferencesTab.General,
                 DecodeText("", "\u0088æ¥A_Zà"),
@@ -133,7 +133,7 @@ namespace WelreLio.Preferences
             {
                 WidthRequest = 140
             };
-            _percentLabel.Text = Localizer.Translate(
+            _percentLabel.Text = Localizer.GetText(
                                      DecodeText("?ëèüøù\u008BüÁß§\u00AD½³³\u0087\u008E\u0081×U``czL_qV,2#;\u000B\n\u000E\u0005\u0010", "ÎËygª\u0093ön\u001A£"), 0, false) +
                                  DecodeText("¢¿", "ºÉã0#\u0084") +
                                  FormatSize(_session.Storage.UsedBytes) +
@@ -152,21 +152,21 @@ namespace WelreLio.Preferences
                 DecodeText("®jfepvQ_", "\u008E¨õÍ"),
                 DecodeText("", "[§n¿IU\u008Dz")).MarginBottom = 6;
             _generalCombo3 = CreateComboBox();
-            _generalCombo3.Items.Add(Localizer.Translate(
+            _generalCombo3.Items.Add(Localizer.GetText(
                 DecodeText("", "Ñqûs\u008C,á"), 1, false));
-            _generalCombo3.Items.Add(Localizer.Translate(
+            _generalCombo3.Items.Add(Localizer.GetText(
                 DecodeText("®\u0098\u0099lhi;LQOW]M##7>\u0011G$\u0016\u0019ÕþöéÄÆÛ×É\u00AD¤¼", ""), 2, false));
-            _generalCombo3.Items.Add(Localizer.Translate(
+            _generalCombo3.Items.Add(Localizer.GetText(
                 DecodeText("", "ßb=\u00935.E\u0087O+Â"), 3, false));
             AddComboSetting(container, _generalCombo3, PreferencesTab.General,
                 DecodeText("j-#&=\t\u001C\u001C", ""), DecodeText("", ""),
                 OnGeneralSettingChanged, 20);
             _generalCombo4 = CreateComboBox();
-            _generalCombo4.Items.Add(Localizer.Translate(
+            _generalCombo4.Items.Add(Localizer.GetText(
                 DecodeText("\u009F\u008B\u0088\u009C\u0098\u0099(]f~DLBRP&) t5\t\u0008?\u001EëåÂëÅÔËÛÈ¢¾¸·±", "D¯\u009CKàý)ü\u0005"), 1, false));
-            _generalCombo4.Items.Add(Localizer.Translate(
+            _generalCombo4.Items.Add(Localizer.GetText(
                 DecodeText("éÝÚ®¦·ù\u008E\u0097\u0089\u0095\u009Fpl~t{V\u0002g[&\u0001,934\u0019\u0017\nåéúôèÊÅß", ""), 2, false));
-            _generalCombo4.Items.Add(Localizer.Translate(
+            _generalCombo4.Items.Add(Localizer.GetText(
                 DecodeText("", ""), 3, false));
             AddComboSetting(container, _generalCombo4, PreferencesTab.General,
                 DecodeText("\u0016!?\"9\r\u0018\0", ""),
@@ -236,14 +236,14 @@ namespace WelreLio.Preferences
                 Margin = 15
             };
             var brainTab = _tabView.AddTab(
-                Localizer.Translate(DecodeText("", "sÚ1^¨Hy\u00A0M¶oª5ª1Z"), 0, false),
+                Localizer.GetText(DecodeText("", "sÚ1^¨Hy\u00A0M¶oª5ª1Z"), 0, false),
                 brainPage);
             container = brainPage;
             AddHeading(container, DecodeText("", "r\u0003'¶r\u001BÔ\u0002"), true);
             _brainCombo1 = CreateComboBox();
-            _brainOption1Text = Localizer.Translate(
+            _brainOption1Text = Localizer.GetText(
                 DecodeText("nXYS)*z\u000B\u0010\u000C\u0016\u0012\u000CàâðÿÒ\u0086àØþ¨¢±²¡\u0084\u009A\u009C\u008Aa_zvU@FA", "loTù-kZ×\u000F"), 1, false);
-            _brainOption2Text = Localizer.Translate(
+            _brainOption2Text = Localizer.GetText(
                 DecodeText("|V'!;<L9\u0002\u0012\u0018àþöôÂÍÜ\u0098òª\u0088¾°\u0083\u008C¯\u0096\u0088m}wMHH[RT7", "D\u000Ei|U\\¼%"), 2, false);
             _brainCombo1.Items.Add(_brainOption1Text);
             _brainCombo1.Items.Add(_brainOption2Text);
@@ -257,7 +257,7 @@ namespace WelreLio.Preferences
                 DecodeText("PoR\\@[i,$'>\u0008\u0013-\u001A\u0012÷ïéìÒÃÃÁ", ":;{\"¿"), 0);
             _brainCheck1.WidthRequest = 200;
             brainCheckRow.PackStart(_brainCheck1);
-            _brainButton1 = new SettingButton(Localizer.Translate(
+            _brainButton1 = new SettingButton(Localizer.GetText(
                 DecodeText("ÇãðôðÁ\u0083äÉ§¯µ¥»\u008B\u008F\u0096\u0089,]\u007FpyIIpU,%.89\u0017", "ôNgØùk\u009F+"), 0, false));
             brainCheckRow.PackStart(_brainButton1);
             container.PackStart(brainCheckRow);
@@ -275,11 +275,11 @@ namespace WelreLio.Preferences
             AddWidget(container, _brainCheck4, true);
             AddHeading(container, DecodeText("", "dø\u0088÷"), false);
             _brainCombo2 = CreateComboBox();
-            _brainCombo2Text1 = Localizer.Translate(
+            _brainCombo2Text1 = Localizer.GetText(
                 DecodeText("", "Ó°¥{Y"), 1, false);
-            _brainCombo2Text2 = Localizer.Translate(
+            _brainCombo2Text2 = Localizer.GetText(
                 DecodeText("k_\\($5w0\u0015\u000B\u0013\u0019ñïÿûúÕ\u0083ûÕ\u0086»±°\u009F\u008B\u0088·\u0088myV~r@_", "¿Ø(n"), 2, false);
-            _brainCombo2Text3 = Localizer.Translate(
+            _brainCombo2Text3 = Localizer.GetText(
                 DecodeText("", "\u009F\u0094«¯Ë«]\u0094?K\u00AD\u000Bd"), 3, false);
             _brainCombo2.Items.Add(_brainCombo2Text1);
             _brainCombo2.Items.Add(_brainCombo2Text2);
@@ -311,9 +311,9 @@ namespace WelreLio.Preferences
             AddWidget(container, _brainCheck9, true);
             AddHeading(container, DecodeText("", "\u0080yfwÙ\n"), false);
             _brainCombo3 = CreateComboBox();
-            _brainCombo3Text1 = Localizer.Translate(
+            _brainCombo3Text1 = Localizer.GetText(
                 DecodeText("", ""), 0, false);
-            _brainCombo3Text2 = Localizer.Translate(
+            _brainCombo3Text2 = Localizer.GetText(
                 DecodeText("cGTP,-\u007F\u0008-\u0003\u000B\u0011\tççóòí\u008BãÃß¯", ""), 0, false);
             _brainCombo3.Items.Add(_brainCombo3Text1);
             _brainCombo3.Items.Add(_brainCombo3Text2);
@@ -380,7 +380,7 @@ namespace WelreLio.Preferences
                 brainMacRow.PackStart(_brainCheck19);
                 _brainHelpLink = new LinkLabel
                 {
-                    Text = Localizer.Translate(DecodeText("", "\u001C\u001D®t\u00A0!_û¥"), 1, false),
+                    Text = Localizer.GetText(DecodeText("", "\u001C\u001D®t\u00A0!_û¥"), 1, false),
                     VerticalPlacement = WidgetPlacement.Center,
                     MarginLeft = 5,
                     Visible = true
@@ -405,7 +405,7 @@ namespace WelreLio.Preferences
                 Margin = 15
             };
             var appearanceTab = _tabView.AddTab(
-                Localizer.Translate(
+                Localizer.GetText(
                     DecodeText("§\u0083\u0090\u0094o` EnFLTJZ(.1(L'\u001F\u0003\u001BöÉ÷óÕÇÝ", "Èª\u001ER?ÃbO3ks\u008Bm\u00A0"), 0, false),
                 appearancePage);
             container = appearancePage;
@@ -428,9 +428,9 @@ namespace WelreLio.Preferences
                 DecodeText("ÇãðôðÁ\u0083äÉ§¯µ¥»\u008B\u008F\u0096\u0089,Nuy{WM_", "`\u0014EÉÖ"), true);
             _appearanceCombo1 = CreateComboBox();
             _appearanceCombo1.Items.Add(Ixlerio.NodeShape.Default,
-                Localizer.Translate(DecodeText("", ""), 0, false));
+                Localizer.GetText(DecodeText("", ""), 0, false));
             _appearanceCombo1.Items.Add(Ixlerio.NodeShape.Rounded,
-                Localizer.Translate(
+                Localizer.GetText(
                     DecodeText("(\u001A\u001Bíçè¸ÍÖÎÔÜ²¢\u00A0¶¹\u0090Ä¼\u008DlsgVsO_\\V", ""), 0, false));
             AddComboSetting(container, _appearanceCombo1, PreferencesTab.Appearance,
                 DecodeText("0\u001BëéáûÍ", ""), DecodeText("", "þU.×ñ´\u008B¼¢Ê?"),
@@ -446,27 +446,27 @@ namespace WelreLio.Preferences
                 OnAppearanceSettingChanged, 20);
             _appearanceCombo3 = CreateComboBox();
             _appearanceCombo3.Items.Add(LinkStyle.Straight,
-                Localizer.Translate(
+                Localizer.GetText(
                     DecodeText("dNOYS$d\u0001*:\0\u0008\u0006\u001Eìêõä°íÅ×ß", ""), 0, false));
             _appearanceCombo3.Items.Add(LinkStyle.Curved,
-                Localizer.Translate(
+                Localizer.GetText(
                     DecodeText("Uq~JBS\u0015\u0012;51;\u0017\t\u001D\u0019äû¡×ÿËÝ×", "F\u000CgW^p¹µL"), 0, false));
             _appearanceCombo3.Items.Add(LinkStyle.Orthogonal,
-                Localizer.Translate(
+                Localizer.GetText(
                     DecodeText("&\0\u0011\u001B\u0011â¢ÃèÄÎÊÄØª¨·ªÎ¥\u008B\u0099\u0093s", "A»\u0085ßôy\u007Fuð#J<ã[c\u00167\u0086"), 0, false));
             _appearanceCombo3.Items.Add(LinkStyle.Hidden,
-                Localizer.Translate(
+                Localizer.GetText(
                     DecodeText("", "S[i¶¢«K\u0004|µ%¬æ\u0016w"), 0, false));
             AddComboSetting(container, _appearanceCombo3, PreferencesTab.Appearance,
                 DecodeText("iPR&804", "ésC\u008D\"Dl·"), DecodeText("¨ldg~HSgVS-", "×¸(D·ÃÍg\u008B"),
                 OnAppearanceSettingChanged, 20);
             _appearanceCombo4 = CreateComboBox();
             _appearanceCombo4.Items.Add(1f,
-                Localizer.Translate(DecodeText("", "®7r\u0008a$\u0094"), 0, false));
+                Localizer.GetText(DecodeText("", "®7r\u0008a$\u0094"), 0, false));
             _appearanceCombo4.Items.Add(1.3f,
-                Localizer.Translate(DecodeText("", "ý\u009FWÑ0 ì\u008En"), 0, false));
+                Localizer.GetText(DecodeText("", "ý\u009FWÑ0 ì\u008En"), 0, false));
             _appearanceCombo4.Items.Add(1.6f,
-                Localizer.Translate(
+                Localizer.GetText(
                     DecodeText("k_\\($5w0\u0015\u000B\u0013\u0019ñïÿûúÕ\u0083øÚ°®µ", "CÐÙA\u001Fvkx)\u000E"), 0, false));
             AddComboSetting(container, _appearanceCombo4, PreferencesTab.Appearance,
                 DecodeText("oJXX6*>", "K\u0005%²ãøÙ¾§ü\u001C4L"),
@@ -474,13 +474,13 @@ namespace WelreLio.Preferences
                 OnAppearanceSettingChanged, 20);
             _appearanceCombo5 = CreateComboBox();
             _appearanceCombo5.Items.Add(DefaultZoomPercent,
-                Localizer.Translate(
+                Localizer.GetText(
                     DecodeText("ÞÈÉÃÙÚê\u009B\u00A0¼\u0086\u0082\u009C\u0090\u0092gna7aSZT_+'46+\u0015+\u001B\u0015öÚùíû", ""), 1, false));
             _appearanceCombo5.Items.Add(100,
-                Localizer.Translate(
+                Localizer.GetText(
                     DecodeText("\u000B?<\u0008\u0004\u0015WÐõëóùÑÏßÛÚµã\u0095¯\u0096\u0088\u0093\u009F\u0093cc`hdF^Cm,66", ""), 2, false));
             _appearanceCombo5.Items.Add(120,
-                Localizer.Translate(
+                Localizer.GetText(
                     DecodeText("¢\u0084\u0095\u0097lm?HmCKQI''32-K-\u0007\u000EàëçûøÊßÁÿ¯©º\u0086µ\u0099\u008F", ""), 3, false));
             AddComboSetting(container, _appearanceCombo5, PreferencesTab.Appearance,
                 DecodeText("Cn||RFB", "x·\u0081RgÂBq\u000F"),
@@ -494,7 +494,7 @@ namespace WelreLio.Preferences
             container.PackStart(appearanceCheckRow);
             _appearanceHelpLink = new LinkLabel
             {
-                Text = Localizer.Translate(
+                Text = Localizer.GetText(
                     DecodeText("ÿ«¨¼¸¹Ë¼\u0081\u009FdlbrpFI@\u0014\u0002=<\"2\t/\u0013\råÁáçñÂÞÿ×Ë£¾", "âî\u000BÞ$F\u0006"), 1, false),
                 VerticalPlacement = WidgetPlacement.Center,
                 MarginLeft = 5,
@@ -626,11 +626,11 @@ namespace WelreLio.Preferences
             AddWidget(container, firstOptionLabel, true);
             _appearanceCombo6 = CreateComboBox();
             _appearanceCombo6.MarginLeft = 20;
-            _appearanceCombo6.Items.Add(Localizer.Translate(
+            _appearanceCombo6.Items.Add(Localizer.GetText(
                 DecodeText("ÄîïùóÄ\u0084áÊÚ\u00A0¨¦¾\u008C\u008A\u0095\u0084ÐKhzoKF^RZ\u0011$</\u0006\0\u001B8\u001Céîá", ""), 1, false));
-            _appearanceCombo6.Items.Add(Localizer.Translate(
+            _appearanceCombo6.Items.Add(Localizer.GetText(
                 DecodeText("AervNO\u0001fO!-7+\u0005\t\r\u0010\u000F\u00ADÇôöëÏÂÚÞ¦\u009D¸¸«\u0082\u0084\u0087´cdud", "õÊ,\u0018=,\\Ä"), 2, false));
-            _appearanceCombo6.Items.Add(Localizer.Translate(
+            _appearanceCombo6.Items.Add(Localizer.GetText(
                 DecodeText("", "Æ¦MØ$\u009AdûKÂ"), 3, false));
             AddWidget(container, _appearanceCombo6, true);
             var secondOptionLabel = CreateSettingLabel(PreferencesTab.Appearance,
@@ -642,9 +642,9 @@ namespace WelreLio.Preferences
             AddWidget(container, secondOptionLabel, true);
             _appearanceCombo7 = CreateComboBox();
             _appearanceCombo7.MarginLeft = 20;
-            _appearanceCombo7.Items.Add(Localizer.Translate(
+            _appearanceCombo7.Items.Add(Localizer.GetText(
                 DecodeText("\u0008:;\r\u0007\u0008X-öîôüÒÂÀÖÙ°ä\u0092´¶\u0085\u0086\u009D\u0095dFxvtUdZu-=5$", "´¢g\u008DÂ\u0016o"), 1, false));
-            _appearanceCombo7.Items.Add(Localizer.Translate(
+            _appearanceCombo7.Items.Add(Localizer.GetText(
                 DecodeText("", ""), 2, false));
             AddWidget(container, _appearanceCombo7, true);
             AddHeading(container, DecodeText("", "â?w&\u0010\u0097ÄÔ"), false);
@@ -658,9 +658,9 @@ namespace WelreLio.Preferences
                 DecodeText("áÊÖ¨¹½µ\u0085", ""), DecodeText("¢\u0098fm\\\u007FgA", "E\u0011HTWj"),
                 OnSelectionSettingChanged, 20);
             _appearanceCombo8 = CreateComboBox();
-            _appearanceCombo8.Items.Add(Localizer.Translate(
+            _appearanceCombo8.Items.Add(Localizer.GetText(
                 DecodeText("¶\u0090`d`q3tYW_%5+;?\u0006\u0019_(\u0010ôùæúËÝ", "Ï3@¯ÀIX"), 0, false));
-            _appearanceCombo8.Items.Add(Localizer.Translate(
+            _appearanceCombo8.Items.Add(Localizer.GetText(
                 DecodeText("¶\u0090`d`q3tYW_%5+;?\u0006\u0019_4\u001EèéçøÃÙÕ", "1Ã\u009E_"), 0, false));
             AddComboSetting(container, _appearanceCombo8, PreferencesTab.Appearance,
                 DecodeText("", "O\u0082\u0007üÄ\u008B8ã_Å0¦²\u008B\nzjÛ"),
@@ -704,17 +704,17 @@ namespace WelreLio.Preferences
                 Margin = 15
             };
             var accountTab = _tabView.AddTab(
-                Localizer.Translate(DecodeText("", "îÀ\u0092\u0013^ï"), 0, false),
+                Localizer.GetText(DecodeText("", "îÀ\u0092\u0013^ï"), 0, false),
                 accountPage);
             container = accountPage;
             AddHeading(container,
                 DecodeText("¬\u0086\u0097\u0091jk=JSMISO!%1<\u0013I;\u0005\u0018âþôë", "@\u007FaÇRRR\u008F4»"), true);
             _accountCombo1 = CreateComboBox();
-            _accountCombo1.Items.Add(Localizer.Translate(
+            _accountCombo1.Items.Add(Localizer.GetText(
                 DecodeText("", ""), 0, false));
-            _accountCombo1.Items.Add(Localizer.Translate(
+            _accountCombo1.Items.Add(Localizer.GetText(
                 DecodeText("òÔ¥§½¾Î·\u009C\u0090\u009AaywwCB]\u001Bs-&(\u001E-\u0003\u0008!\u000Bæèäòí", "NÖ\u0095ûVí,\u001E"), 0, false));
-            _accountCombo1.Items.Add(Localizer.Translate(
+            _accountCombo1.Items.Add(Localizer.GetText(
                 DecodeText("", ""), 0, false));
             AddComboSetting(container, _accountCombo1, PreferencesTab.Account,
                 DecodeText("", ""), DecodeText("", "\u008EñÁ\u000F8¨"),
@@ -751,7 +751,7 @@ namespace WelreLio.Preferences
             foreach (var language in Localizer.SupportedLanguages)
             {
                 _languageCombo.Items.Add(language == Localizer.DefaultLanguage
-                    ? Localizer.Translate(
+                    ? Localizer.GetText(
                         DecodeText("¢\u0084\u0095\u0097lm?HmCKQI''32-K", "\u0089kxyÓ+Üèö") +
                         Localizer.DefaultLanguage, 0, false)
                     : new CultureInfo(language).EnglishName);
@@ -764,7 +764,7 @@ namespace WelreLio.Preferences
             foreach (var language in Ixlerio.SpellChecker.Languages)
             {
                 _spellingLanguageCombo.Items.Add(language == Localizer.DefaultLanguage
-                    ? Localizer.Translate(
+                    ? Localizer.GetText(
                         DecodeText("", "AÆØ¹/|î") +
                         Localizer.DefaultLanguage, 0, false)
                     : new CultureInfo(language).EnglishName);
@@ -794,7 +794,7 @@ namespace WelreLio.Preferences
 
             _accountEntry1.ReadOnly = true;
             accountEntryRow1.PackStart(_accountEntry1);
-            _accountButton1 = new SettingButton(Localizer.Translate(
+            _accountButton1 = new SettingButton(Localizer.GetText(
                 DecodeText("", "ÒV\u0001ë¤ÓL\u0019"), 0, false));
             accountEntryRow1.PackStart(_accountButton1);
             accountPage.PackStart(accountEntryRow1);
@@ -815,7 +815,7 @@ namespace WelreLio.Preferences
 
             _accountEntry2.ReadOnly = true;
             accountEntryRow2.PackStart(_accountEntry2);
-            _accountButton2 = new SettingButton(Localizer.Translate(
+            _accountButton2 = new SettingButton(Localizer.GetText(
                 DecodeText("", "gÄ\u008C\u001E »®"), 0, false));
             accountEntryRow2.PackStart(_accountButton2);
             accountPage.PackStart(accountEntryRow2);
@@ -828,12 +828,12 @@ namespace WelreLio.Preferences
             accountPage.PackStart(proxyRow);
             proxyRow.MarginBottom = Platform.IsMac ? 5 : 0;
             var proxyAddressRow = new HBox { MarginLeft = 40 };
-            _proxyHostLabel = new SettingLabel(Localizer.Translate(
+            _proxyHostLabel = new SettingLabel(Localizer.GetText(
                 DecodeText("", ""), 0, false));
             proxyAddressRow.PackStart(_proxyHostLabel);
             _proxyHostEntry = new SettingTextEntry { WidthRequest = 300 };
             proxyAddressRow.PackStart(_proxyHostEntry);
-            _proxyPortLabel = new SettingLabel(Localizer.Translate(
+            _proxyPortLabel = new SettingLabel(Localizer.GetText(
                 DecodeText("\u000E893\t\nZ+ðìöòìÀÂÐß²æ\u009F¤²\u009C\u0092¢\u0096s|", "YG.{\u0019\u009C"), 0, false));
             proxyAddressRow.PackStart(_proxyPortLabel);
             _proxyPortEntry = new SettingTextEntry { WidthRequest = 45 };
@@ -846,12 +846,12 @@ namespace WelreLio.Preferences
             accountPage.PackStart(proxyAuthRow);
             proxyAuthRow.MarginBottom = Platform.IsMac ? 5 : 0;
             var proxyCredentialsRow = new HBox { MarginLeft = 40 };
-            _proxyUserLabel = new SettingLabel(Localizer.Translate(
+            _proxyUserLabel = new SettingLabel(Localizer.GetText(
                 DecodeText("\u0084®¯¹³\u0084Ä¡\u008AeakgyMITK\u0011\u0016?;#\u001B<\u0003\u0012\u000Cëíþÿ", ""), 0, false));
             proxyCredentialsRow.PackStart(_proxyUserLabel);
             _proxyUserEntry = new SettingTextEntry { WidthRequest = 180 };
             proxyCredentialsRow.PackStart(_proxyUserEntry);
-            _proxyPasswordLabel = new SettingLabel(Localizer.Translate(
+            _proxyPasswordLabel = new SettingLabel(Localizer.GetText(
                 DecodeText("0\u0012ãåÿð°õÞÖÜ¤ºª¸¾\u0081\u0098Ü©sgwoMEXAN/5*", ""), 0, false));
             proxyCredentialsRow.PackStart(_proxyPasswordLabel);
             _proxyPasswordEntry = new SettingPasswordEntry { WidthRequest = 180 };
@@ -860,7 +860,7 @@ namespace WelreLio.Preferences
 
             _extensionsPanel = new ExtensionsPanel(this);
             var extensionsTab = _tabView.AddTab(
-                Localizer.Translate(
+                Localizer.GetText(
                     DecodeText("\u000C&71\u000B\u000C\\)òâèðîÆÄÒÝÌè\u0086±¢\u0080\u0086\u0091\u0085\u009A", "\u0087nP\u0002y(*:"), 0, false),
                 _extensionsPanel);
             extensionsTab.Activated += (sender, args) =>
@@ -874,7 +874,7 @@ namespace WelreLio.Preferences
                 Margin = 15
             };
             var assistantTab = _tabView.AddTab(
-                Localizer.Translate(
+                Localizer.GetText(
                     DecodeText("1\u0015âæþÿ±ößÑÝ§»µ¹½\u0080\u009FÝ¿zyuewHI]N $", "Ü;T\t\u000C\u001EÉÍ¬\u008F"), 0, false),
                 assistantPage);
             container = assistantPage;
@@ -899,7 +899,7 @@ namespace WelreLio.Preferences
             assistantCheckRow.PackStart(_assistantCheck1);
             var assistantHelpLink = new LinkLabel
             {
-                Text = Localizer.Translate(
+                Text = Localizer.GetText(
                     DecodeText("^HICYZj\u001B <\u0006\u0002\u001C\u0010\u0012àïâ¶ÊÕÈ÷Î±½¿º\u0091\u0095\u0089\u009D»kBun", "\"8\u0083<Îy\u0095aJó"), 1, false),
                 VerticalPlacement = WidgetPlacement.Center,
                 MarginLeft = 5,
@@ -915,7 +915,7 @@ namespace WelreLio.Preferences
             container.PackStart(assistantCheckRow);
             assistantCheckRow.MarginBottom = Platform.IsMac ? 5 : 0;
             var apiKeyRow = new HBox { MarginLeft = 40 };
-            _apiKeyLabel = new SettingLabel(Localizer.Translate(
+            _apiKeyLabel = new SettingLabel(Localizer.GetText(
                 DecodeText("", "u¦\u009F\u0014/u"), 0, false));
             apiKeyRow.PackStart(_apiKeyLabel);
             _apiKeyEntry = new SettingTextEntry { WidthRequest = 300 };

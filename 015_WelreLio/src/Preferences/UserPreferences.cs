@@ -279,8 +279,8 @@ public class UserPreferences : SettingsObject {
     set {
       if (value == SyncEnabled) return;
       if (!App.IsSyncAvailable && value) {
-        App.Dialogs.ShowMessage(Localizer.Translate(DecodeKey("", "£\u0019\u0092¢ÙJ¨\u001B"), 0, false),
-          Localizer.Translate(DecodeKey("|3-*\u00139\r\u001F\u001B\u0016î©ÝåùÏÆÒÐÚ¥¦½µ\u0085\u00A0\u009E§\u008Ci", "z*\u0085\u0010\t"), 0, false));
+        App.Dialogs.ShowMessage(Localizer.GetText(DecodeKey("", "£\u0019\u0092¢ÙJ¨\u001B"), 0, false),
+          Localizer.GetText(DecodeKey("|3-*\u00139\r\u001F\u001B\u0016î©ÝåùÏÆÒÐÚ¥¦½µ\u0085\u00A0\u009E§\u008Ci", "z*\u0085\u0010\t"), 0, false));
         return;
       }
       SetValue(SyncEnabledKey, value);

@@ -214,8 +214,8 @@ namespace WelreLio.Reports
 			string reportName = null;
 
 			var dialog = new TextInputDialog(
-				Localizer.Translate(Decode("", ""), 0, false),
-				Localizer.Translate(Decode("ÌÀÜÜÈµæ\u009D³\u00AD\u008B\u0099\u0086·`ej", "\tô\u0013\u008D³f"), 0, false),
+				Localizer.GetText(Decode("", ""), 0, false),
+				Localizer.GetText(Decode("ÌÀÜÜÈµæ\u009D³\u00AD\u008B\u0099\u0086·`ej", "\tô\u0013\u008D³f"), 0, false),
 				null, 40, name => { reportName = name; }, false);
 			dialog.Run(MainWindow.Instance);
 
@@ -228,11 +228,11 @@ namespace WelreLio.Reports
 				{
 					if (CurrentReport == null || existing.Id != CurrentReport.Id)
 					{
-						string overwrite = Localizer.Translate(Decode("", ";ûfpsT\u0087n"), 0, false);
+						string overwrite = Localizer.GetText(Decode("", ";ûfpsT\u0087n"), 0, false);
 
-						if (App.Dialogs.Ask(Localizer.Translate(Decode("", ""), 0, false),
-							Localizer.Translate(Decode("áß±§½¢ó«\u009D\u0097\u008BvzfbxgD\\_)5#4(\n\u0005\u001F", ")ÉÑî%jÃÅ}\u0080oí"), new string[] { existing.Name }),
-							new string[] { overwrite, Localizer.Translate(Decode("ZjRY[Ul\n19=\0\0", "Ñ-i¯mÞqß»\næ"), 0, false) }) != overwrite)
+						if (App.Dialogs.Ask(Localizer.GetText(Decode("", ""), 0, false),
+							Localizer.GetText(Decode("áß±§½¢ó«\u009D\u0097\u008BvzfbxgD\\_)5#4(\n\u0005\u001F", ")ÉÑî%jÃÅ}\u0080oí"), new string[] { existing.Name }),
+							new string[] { overwrite, Localizer.GetText(Decode("ZjRY[Ul\n19=\0\0", "Ñ-i¯mÞqß»\næ"), 0, false) }) != overwrite)
 							return;
 					}
 
@@ -327,11 +327,11 @@ namespace WelreLio.Reports
 		{
 			if (confirm)
 			{
-				string delete = Localizer.Translate(Decode("ÚêÒÙÛÕì\u008Dµ»»\u0091\u0089", "§³)\u0014"), 0, false);
+				string delete = Localizer.GetText(Decode("ÚêÒÙÛÕì\u008Dµ»»\u0091\u0089", "§³)\u0014"), 0, false);
 
-				if (App.Dialogs.Ask(Localizer.Translate(Decode("wI7>>6q\"\u0008\u0018\u001Eöì", "\u00A0ô¦ø^\u0098ë\u00A0\u0004"), 0, false),
-					Localizer.Translate(Decode("", ""), new string[] { report.Name }),
-					new string[] { delete, Localizer.Translate(Decode("", ""), 0, false) }) != delete)
+				if (App.Dialogs.Ask(Localizer.GetText(Decode("wI7>>6q\"\u0008\u0018\u001Eöì", "\u00A0ô¦ø^\u0098ë\u00A0\u0004"), 0, false),
+					Localizer.GetText(Decode("", ""), new string[] { report.Name }),
+					new string[] { delete, Localizer.GetText(Decode("", ""), 0, false) }) != delete)
 					return;
 			}
 

@@ -225,7 +225,7 @@ namespace WelreLio.SearchPopups
             {
                if (e.SingleSelected is SearchResultLinkPostLink)
                 {
-                    if (e.SingleSelected.Text == Localizer.Get(Unscramble("@e|upHn\\R.-\"20K>\u0016\níéìóÎÁÇ×Ú´®¡»", "\u00A0\u0082Ý\u0002O="), 0, false))
+                    if (e.SingleSelected.Text == Localizer.GetText(Unscramble("@e|upHn\\R.-\"20K>\u0016\níéìóÎÁÇ×Ú´®¡»", "\u00A0\u0082Ý\u0002O="), 0, false))
                     {
                         HashSet<Guid> moreSearchResults = new HashSet<Guid>();
                         moreSearchResults.UnionWith(brain.SearchCategories.ThoughtIds);
@@ -269,19 +269,19 @@ namespace WelreLio.SearchPopups
 
             List<AnySearchResult> sectionSearchResults = new List<AnySearchResult>();
             AnySearchResult displayMe = new AnySearchResult(SectionColors.Background, SectionFonts.Header, SectionMargins.Default, SearchProcessor.ParentPolarity.None);
-            displayMe.Header = Localizer.Get(Unscramble("", "tÏ\u0085\u0014\u008FîmÒ0ÃW~ò\\"), new string[] { prunedThoughts.Count.ToString(Unscramble("\u0093Ô", "àf»ÚAÇÄKÑ\u0086")) });
+            displayMe.Header = Localizer.GetText(Unscramble("", "tÏ\u0085\u0014\u008FîmÒ0ÃW~ò\\"), new string[] { prunedThoughts.Count.ToString(Unscramble("\u0093Ô", "àf»ÚAÇÄKÑ\u0086")) });
             sectionSearchResults.Add(displayMe);
 
             if (prunedThoughts.Count > 0)
             {
                 sectionSearchResults.AddRange(ThoughtsToSearchResultsHelper(prunedThoughts, brain));
                 displayMe = new AnySearchResult(SectionColors.Background, SectionFonts.Header, SectionMargins.Default, SearchProcessor.ParentPolarity.None);
-                displayMe.Header = Localizer.Get("", 0, false);
+                displayMe.Header = Localizer.GetText("", 0, false);
                 sectionSearchResults.Add(displayMe);
             }
             displayMe = new AnySearchResult(SectionColors.Background, SectionFonts.Header, SectionMargins.Default, SearchProcessor.ParentPolarity.None);
 
-            moreCategoriesText = Localizer.Get(Unscramble("ChcxsMiYQS\"?15L,\u0008\u0007\u001Fëè×óÒÜÎØÞ¡", "è³fü\u0018KJ\u0085Ó@¹Ò\u0081"), new string[] { Iteration.ToString(Unscramble("ðõ", "æ¼%õó.\u0086q$Ïµ")), (Iteration + 1).ToString(Unscramble("óô", "rê\u00A0¿)\nX`¢u}")) });
+            moreCategoriesText = Localizer.GetText(Unscramble("ChcxsMiYQS\"?15L,\u0008\u0007\u001Fëè×óÒÜÎØÞ¡", "è³fü\u0018KJ\u0085Ó@¹Ò\u0081"), new string[] { Iteration.ToString(Unscramble("ðõ", "æ¼%õó.\u0086q$Ïµ")), (Iteration + 1).ToString(Unscramble("óô", "rê\u00A0¿)\nX`¢u}")) });
             displayMe.Header = moreCategoriesText;
             sectionSearchResults.Add(displayMe);
 

@@ -86,7 +86,7 @@ namespace WelreLio.Settings
 
         private void BuildUi()
         {
-            Title = Localizer.Translate(Unscramble("XJK]WXh\n;4\u0005\u0005\u00154\u001FééýþÀÚüÓÉ°¢¼¾\u0093Éº\u009C\u0088hn", ""));
+            Title = Localizer.GetText(Unscramble("XJK]WXh\n;4\u0005\u0005\u00154\u001FééýþÀÚüÓÉ°¢¼¾\u0093Éº\u009C\u0088hn", ""));
 
             Padding = 0;
 
@@ -101,7 +101,7 @@ namespace WelreLio.Settings
             };
             vbox.PackStart(vbox2);
 
-            infoLabel = new TextLabel(Localizer.Translate(Unscramble("\u0084®¯¹³\u0084Ä¶\u0097o`bp_BFTV['?\u0007>\u0016\u001D\u0019\u0019\u0019ö¢ßõÀÌÆØÚ", "TË\u0015\u008B")))
+            infoLabel = new TextLabel(Localizer.GetText(Unscramble("\u0084®¯¹³\u0084Ä¶\u0097o`bp_BFTV['?\u0007>\u0016\u001D\u0019\u0019\u0019ö¢ßõÀÌÆØÚ", "TË\u0015\u008B")))
             {
             };
             infoLabel.Wrap = WrapMode.Word;
@@ -121,7 +121,7 @@ namespace WelreLio.Settings
             vbox2.PackStart(calendarListView, true);
             calendarListView.SetFocus();
 
-            addAccountButton = new TextButton(Localizer.Translate(Unscramble(">èéãùú\u008AìÝÖ§««\u0096½\u008F\u008F\u009F\u009Cau]phWC__Lh\055\u0003\u000E\u00152\u0006ñéáôÀÄîÕÞ«¾¼\u00AD\u0093", "sáDàðMû¡2")))
+            addAccountButton = new TextButton(Localizer.GetText(Unscramble(">èéãùú\u008AìÝÖ§««\u0096½\u008F\u008F\u009F\u009Cau]phWC__Lh\055\u0003\u000E\u00152\u0006ñéáôÀÄîÕÞ«¾¼\u00AD\u0093", "sáDàðMû¡2")))
             {
             };
             vbox2.PackStart(addAccountButton);
@@ -143,8 +143,8 @@ namespace WelreLio.Settings
                 {
                     if (profiles.HasErrors())
                     {
-                        Platform.Dialogs.ShowMessage(Localizer.Translate(Unscramble("2\u0014åçýþ\u008EàÁÚÛ¯¯\u0092¹³\u0083\u0083\u0090\u009AqYtlkOCSHl\u001D9#2\0", "")), Localizer.Translate(Unscramble("", "\t\u0003Iõ)q\u0089")),
-                            new string[] { Localizer.Translate(Unscramble("", "ôï·KÌ=\u0080è")) });
+                        Platform.Dialogs.ShowMessage(Localizer.GetText(Unscramble("2\u0014åçýþ\u008EàÁÚÛ¯¯\u0092¹³\u0083\u0083\u0090\u009AqYtlkOCSHl\u001D9#2\0", "")), Localizer.GetText(Unscramble("", "\t\u0003Iõ)q\u0089")),
+                            new string[] { Localizer.GetText(Unscramble("", "ôï·KÌ=\u0080è")) });
                         Log.Error(LogMessage.Format(Unscramble("mZI/.?\u007F+F\n\u0011\u000F¢êñûûËÈÒÈ²è£¿®\u0090ÅÒ«di|ys\u001E\u000B", "Ñgï\u0005\u0092L") + profiles.Errors[0]));
                         return;
                     }
@@ -153,7 +153,7 @@ namespace WelreLio.Settings
                     rowChoices.Clear();
                     var foundProfile = false;
 
-                    calendarStore.SetValue(calendarStore.AddRow(), nameField, Localizer.Translate(Unscramble("ÉýúÎÆ×\u0099ùª£´¶\u0084«\u008E\u009A\u0098khrhrM[BT*,!w.\u0008=\u000C\u0012àâã÷ñÏ×ÕÏ«¦¾", "U\u0099ø¥`ìçb")));
+                    calendarStore.SetValue(calendarStore.AddRow(), nameField, Localizer.GetText(Unscramble("ÉýúÎÆ×\u0099ùª£´¶\u0084«\u008E\u009A\u0098khrhrM[BT*,!w.\u0008=\u000C\u0012àâã÷ñÏ×ÕÏ«¦¾", "U\u0099ø¥`ìçb")));
                     selectedRow = 0;
                     foreach (var profile in profiles.Item)
                     {
@@ -177,11 +177,11 @@ namespace WelreLio.Settings
                     calendarListView.SelectRow(selectedRow);
                     if (foundProfile)
                     {
-                        infoLabel.Text = Localizer.Translate(Unscramble("", ""));
+                        infoLabel.Text = Localizer.GetText(Unscramble("", ""));
                     }
                     else
                     {
-                        infoLabel.Text = Localizer.Translate(Unscramble("]IFBZ[m\r>78\n\u00087\u001Aîìþóÿ×ÿÖÎµ¡¡±®Ê£\u0097\u0095q\\jnijDqX,\" 1=\u0011\u0019", "ÓlüÛÒ]nÁ"));
+                        infoLabel.Text = Localizer.GetText(Unscramble("]IFBZ[m\r>78\n\u00087\u001Aîìþóÿ×ÿÖÎµ¡¡±®Ê£\u0097\u0095q\\jnijDqX,\" 1=\u0011\u0019", "ÓlüÛÒ]nÁ"));
                     }
                 }, true);
             }));
@@ -209,23 +209,23 @@ namespace WelreLio.Settings
             string profileText;
             if (selectedRow == 0)
             {
-                profileText = Localizer.Translate(Unscramble("", "\u0099.®îM6"));
+                profileText = Localizer.GetText(Unscramble("", "\u0099.®îM6"));
             }
             else if (calendarListView.SelectedRow == 0)
             {
-                profileText = Localizer.Translate(Unscramble("\u0014>?\t\u0003\u0014TÆçàññÁèÓÕ¥©ª´®°\u008F\u0085\u008Ciiif2gCB[P(#18\u0016\0\u001E\u0010=äàöôÅÉÝáÜ¶¥»·\u0087", ""));
+                profileText = Localizer.GetText(Unscramble("\u0014>?\t\u0003\u0014TÆçàññÁèÓÕ¥©ª´®°\u008F\u0085\u008Ciiif2gCB[P(#18\u0016\0\u001E\u0010=äàöôÅÉÝáÜ¶¥»·\u0087", ""));
                 isClearSelection = true;
             }
             else
             {
-                profileText = Localizer.Translate(Unscramble("", "ÀÉH¾l"));
+                profileText = Localizer.GetText(Unscramble("", "ÀÉH¾l"));
             }
 
-            var cancelText = Localizer.Translate(Unscramble("ÎæîÕÇÁ\u0098þ¥¥±¼\u008C", "[ïòN$Kj\u0086l\u000B"));
+            var cancelText = Localizer.GetText(Unscramble("ÎæîÕÇÁ\u0098þ¥¥±¼\u008C", "[ïòN$Kj\u0086l\u000B"));
             if (Platform.Dialogs.Ask(
-                        Localizer.Translate(Unscramble("\u0095±¾\u008A\u0082\u0093ÕDe~\u007FsCnUW''46,6\t\u0007\u000Eèæèå³ðÂÆÕ¥", "±\u00030ìË]")),
+                        Localizer.GetText(Unscramble("\u0095±¾\u008A\u0082\u0093ÕDe~\u007FsCnUW''46,6\t\u0007\u000Eèæèå³ðÂÆÕ¥", "±\u00030ìË]")),
                         profileText,
-                        new[] { cancelText, Localizer.Translate(Unscramble("", "_!vòè\u0005\u0012ZB")) }
+                        new[] { cancelText, Localizer.GetText(Unscramble("", "_!vòè\u0005\u0012ZB")) }
                 ) == cancelText
             )
             {
@@ -253,8 +253,8 @@ namespace WelreLio.Settings
 
                 if (task.Result.HasErrors())
                 {
-                    Platform.Dialogs.ShowMessage(Localizer.Translate(Unscramble("¢\u0084\u0095\u0097lm?_pIJX^\u0001(<20\u0001\r\u0001)äüûÿóÃØ\u009Cí©³¢°", "ÃêÑfÕS=\u0007yLé\u001C")), Localizer.Translate(Unscramble("5\u0005\u000Cêþ½ÝÄÆÊÄÔ§\u008E\u00A0«\u008F\u0095ª\u0090\u0088eb~jlHIRY'", ",ÝX\u000EkâÌ®P²\u001CÙU")),
-                        new string[] { Localizer.Translate(Unscramble("[USZZRm\t=7,\u0003", "\u0014òÐA\u009AjÝÜÆó")) });
+                    Platform.Dialogs.ShowMessage(Localizer.GetText(Unscramble("¢\u0084\u0095\u0097lm?_pIJX^\u0001(<20\u0001\r\u0001)äüûÿóÃØ\u009Cí©³¢°", "ÃêÑfÕS=\u0007yLé\u001C")), Localizer.GetText(Unscramble("5\u0005\u000Cêþ½ÝÄÆÊÄÔ§\u008E\u00A0«\u008F\u0095ª\u0090\u0088eb~jlHIRY'", ",ÝX\u000EkâÌ®P²\u001CÙU")),
+                        new string[] { Localizer.GetText(Unscramble("[USZZRm\t=7,\u0003", "\u0014òÐA\u009AjÝÜÆó")) });
                     Log.Error(LogMessage.Format(Unscramble("\u009C\u0089\u0098\u0098\u009Fm-e8xCY\u0014X#%59:\u0004\u001E\0Zíáüâ³\u0084ù×Ø³¨\u00A0ïü", "") + task.Result.Errors[0]));
                     calendarListView.SelectRow(selectedRow);
 

@@ -285,7 +285,7 @@ namespace WelreLio.Splash
         {
             WidgetHelper.RemoveAllChildren(_imageCanvas);
             Color textColor = new Color(1.0, 1.0, 1.0, 0.7);
-            string trialText = Localizer.Translate(DecodeString("", "O¿\u009CÒm\u0007ÞY"), 0, false);
+            string trialText = Localizer.GetText(DecodeString("", "O¿\u009CÒm\u0007ÞY"), 0, false);
 
             int top = (int) (SplashLayout.
                              VersionTop*

@@ -96,7 +96,7 @@ namespace WelreLio.TheSearcher
         }
         private CheckBoxMenuItem CreateDaysMenuItem(int days)
         {
-            CheckBoxMenuItem item = BrainCheckBoxMenuItem.Create(Localizer.Translate(Decrypt("", "øò\nzüÂ\u0005u"), new string[] { days.ToString(Decrypt("Õ\u0092", "I\u0006·\u0094\u00A0!}ªã÷")) }), false);
+            CheckBoxMenuItem item = BrainCheckBoxMenuItem.Create(Localizer.GetText(Decrypt("", "øò\nzüÂ\u0005u"), new string[] { days.ToString(Decrypt("Õ\u0092", "I\u0006·\u0094\u00A0!}ªã÷")) }), false);
             item.Clicked += (sender, e) =>
                                                 {
                                                     _days = days;
@@ -115,7 +115,7 @@ namespace WelreLio.TheSearcher
                                                 _selectedUser = user;
                                                 Refresh();
                                             };
-            item.TooltipText = Localizer.Translate(Decrypt("«dkjxigCSW'\"={\u0010\n\u0007\u0018\u000C-ãþá÷ÖÚäØë¶©¡", "\u0004*ýÍÔ+\u0005\u00A0£ÚË\u000B"), new string[] { name });
+            item.TooltipText = Localizer.GetText(Decrypt("«dkjxigCSW'\"={\u0010\n\u0007\u0018\u000C-ãþá÷ÖÚäØë¶©¡", "\u0004*ýÍÔ+\u0005\u00A0£ÚË\u000B"), new string[] { name });
             item.Checked = _selectedUser is not null && _selectedUser.Id == user.Id;
             return item;
         }
@@ -138,7 +138,7 @@ namespace WelreLio.TheSearcher
                 menu.Items.Add(daysItem);
             }
             menu.Items.Add(new SeparatorMenuItem());
-            CheckBoxMenuItem item = BrainCheckBoxMenuItem.Create(Localizer.Translate(Decrypt("", ""), 0, false), false);
+            CheckBoxMenuItem item = BrainCheckBoxMenuItem.Create(Localizer.GetText(Decrypt("", ""), 0, false), false);
             item.Clicked += (sender, e) =>
                                         {
                                             _includeAllUsers = false;
@@ -147,7 +147,7 @@ namespace WelreLio.TheSearcher
                                         };
             item.Checked = !_includeAllUsers && _selectedUser is null;
             menu.Items.Add(item);
-            item = BrainCheckBoxMenuItem.Create(Localizer.Translate(Decrypt("¢\u0092\u009Dcc`XJH^P[6b\u00126\r=\u001C\u0013\u000F÷ÎêúÅ×ÚøÙ", ""), 0, false), false);
+            item = BrainCheckBoxMenuItem.Create(Localizer.GetText(Decrypt("¢\u0092\u009Dcc`XJH^P[6b\u00126\r=\u001C\u0013\u000F÷ÎêúÅ×ÚøÙ", ""), 0, false), false);
             item.Clicked += (sender, e) =>
                                         {
                                             _includeAllUsers = true;
@@ -186,13 +186,13 @@ namespace WelreLio.TheSearcher
             _fastTagSelector.LoadRecentTags(DateTime.UtcNow - TimeSpan.FromDays(_days), DateTime.UtcNow, _includeAllUsers, _selectedUser is null ? Guid.Empty : _selectedUser.UserId, MaxResults, out int count);
             if (count == MaxResults)
             {
-                _countLabel.Text = Localizer.Translate(Decrypt("", "Ë\u0002-2ã4ij\n"), new string[] { MaxResults.ToString(Decrypt("Ê»", "mS\u009D&")), _days.ToString(Decrypt("½Ê", "")) });
-                _countLabel.TooltipText = Localizer.Translate(Decrypt("HDKJXI\u0007#37\u0007\u0002\u001D[2ìþÐôóåÅÕÕ¥¬£\u0096¬\u0080¨\u009A\u0089reqn{A", "ã\u0091E_\u0007ÖæÆ\rºZ%QV"), new string[] { MaxResults.ToString(Decrypt("v\u000F", "\u0091\u00A0EÀ<")) });
+                _countLabel.Text = Localizer.GetText(Decrypt("", "Ë\u0002-2ã4ij\n"), new string[] { MaxResults.ToString(Decrypt("Ê»", "mS\u009D&")), _days.ToString(Decrypt("½Ê", "")) });
+                _countLabel.TooltipText = Localizer.GetText(Decrypt("HDKJXI\u0007#37\u0007\u0002\u001D[2ìþÐôóåÅÕÕ¥¬£\u0096¬\u0080¨\u009A\u0089reqn{A", "ã\u0091E_\u0007ÖæÆ\rºZ%QV"), new string[] { MaxResults.ToString(Decrypt("v\u000F", "\u0091\u00A0EÀ<")) });
                 _countLabel.TextColor = ThemeColors.WarningText;
             }
             else
             {
-                _countLabel.Text = Localizer.Translate(Decrypt("", "ùÉ\u001BuÃp\u0092m\u001D5Ï"), new string[] { count.ToString(Decrypt("^'", "ç\u0013NÆ¥\u000FÞÞÖ¿Y\u001FQ\\T¬")), _days.ToString(Decrypt("+\\", "ºVaòn¥k\u0011v£\u009A&")) });
+                _countLabel.Text = Localizer.GetText(Decrypt("", "ùÉ\u001BuÃp\u0092m\u001D5Ï"), new string[] { count.ToString(Decrypt("^'", "ç\u0013NÆ¥\u000FÞÞÖ¿Y\u001FQ\\T¬")), _days.ToString(Decrypt("+\\", "ºVaòn¥k\u0011v£\u009A&")) });
                 _countLabel.TooltipText = "";
                 _countLabel.TextColor = ThemeColors.NormalText;
             }
@@ -201,10 +201,10 @@ namespace WelreLio.TheSearcher
             {
                 if (_includeAllUsers)
                 {
-                    _userLabel.Text = Localizer.Translate(Decrypt("", "`rà\u008AL\u0006T"), 0, false);
+                    _userLabel.Text = Localizer.GetText(Decrypt("", "`rà\u008AL\u0006T"), 0, false);
                     return;
                 }
-                _userLabel.Text = Localizer.Translate(Decrypt("", "¾VDüâ9-"), 0, false);
+                _userLabel.Text = Localizer.GetText(Decrypt("", "¾VDüâ9-"), 0, false);
                 return;
             }
 
@@ -214,7 +214,7 @@ namespace WelreLio.TheSearcher
                 name = name.Substring(0, 25).Trim() + Decrypt("ÎÉÀ", "");
             }
 
-            _userLabel.Text = Localizer.Translate(Decrypt("ÚêõøÊßñÑ¡©©°¯Í¥\u009F\u0094yR}pn", ""), new string[] { name });
+            _userLabel.Text = Localizer.GetText(Decrypt("ÚêõøÊßñÑ¡©©°¯Í¥\u009F\u0094yR}pn", ""), new string[] { name });
         }
 
         private void OnSelectorDisposed(object sender, EventArgs e) => _fastTagSelector = null;

@@ -74,7 +74,7 @@ namespace WelreLio.ThemeEditor
         {
             return new ToolButton(o_sResourceName, null)
             {
-                TooltipText = Localizer.Translate(o_sToolTipText, 0, false),
+                TooltipText = Localizer.GetText(o_sToolTipText, 0, false),
                 WidthRequest = 24,
                 HeightRequest = 24,
             };
@@ -88,10 +88,10 @@ namespace WelreLio.ThemeEditor
             wrapperView.TextChanging += OnTextChanging;
             wrapperView.Editor.ZoomLevel = 140;
 
-            Title = Localizer.Translate(StrDec("7\u0013àäàñ³ðÊÐÕ¥\u0093¦°±\u0086Ä¥\u0091tkk", "%ÂÚ°o\u008B4Ïæ8o\u00A0vx "), 0, false);
+            Title = Localizer.GetText(StrDec("7\u0013àäàñ³ðÊÐÕ¥\u0093¦°±\u0086Ä¥\u0091tkk", "%ÂÚ°o\u008B4Ïæ8o\u00A0vx "), 0, false);
 
-            SetCaption(Localizer.Translate(StrDec("7\t÷þþö±çÝÄ×»", "\u0002\u0096èógª"), 0, false),
-                       new string[] { Localizer.Translate(StrDec("/\u0001\u000Föæþ¹ÝÄÂÐß\u00AD", "þøÓ¡Í·§z"), 0, false) });
+            SetCaption(Localizer.GetText(StrDec("7\t÷þþö±çÝÄ×»", "\u0002\u0096èógª"), 0, false),
+                       new string[] { Localizer.GetText(StrDec("/\u0001\u000Föæþ¹ÝÄÂÐß\u00AD", "þøÓ¡Í·§z"), 0, false) });
 
             HBox packHBox = new HBox();
             Content = packHBox;
@@ -102,7 +102,7 @@ namespace WelreLio.ThemeEditor
             VBox rightBox = new VBox();
             packHBox.PackStart(rightBox);
 
-            var labelWidget = new TextLabel(Localizer.Translate(StrDec("ÆàñûñÂ\u0082çÛ£¤ª\u0082µ\u0081\u0086\u0097×BgcyoW", "\u0017\u008E®.ÏJá"), 0, false));
+            var labelWidget = new TextLabel(Localizer.GetText(StrDec("ÆàñûñÂ\u0082çÛ£¤ª\u0082µ\u0081\u0086\u0097×BgcyoW", "\u0017\u008E®.ÏJá"), 0, false));
             labelWidget.Font = labelWidget.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
             labelWidget.MarginTop = 20;
             leftBox.PackStart(labelWidget);
@@ -125,7 +125,7 @@ namespace WelreLio.ThemeEditor
             AddColorRow(ColorSlot.Color9, colorRows);
             AddColorRow(ColorSlot.Color10, colorRows);
 
-            var themesLabel = new TextLabel(Localizer.Translate(StrDec("ÈúûÍÇÈ\u0098é¥©¾¼´\u008F\u008B\u0098\u0099*[`|BRGYH\u0017\"45:\u0015", "¬\u0086&3"), 0, false));
+            var themesLabel = new TextLabel(Localizer.GetText(StrDec("ÈúûÍÇÈ\u0098é¥©¾¼´\u008F\u008B\u0098\u0099*[`|BRGYH\u0017\"45:\u0015", "¬\u0086&3"), 0, false));
             themesLabel.Font = labelWidget.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
 
             HBox themesHeader = new HBox()
@@ -217,43 +217,43 @@ namespace WelreLio.ThemeEditor
             switch (slot)
             {
                 case ColorSlot.Color1:
-                    labelText = Localizer.Translate(StrDec("âÄÕ×\u00AD®þ\u0083¿\u0087\u0080\u0096®jl}r0cCA_&: #3\0(\u001D\u0015ïõ", "b·{\u0011{ñ\u0005+<"), 0, false);
+                    labelText = Localizer.GetText(StrDec("âÄÕ×\u00AD®þ\u0083¿\u0087\u0080\u0096®jl}r0cCA_&: #3\0(\u001D\u0015ïõ", "b·{\u0011{ñ\u0005+<"), 0, false);
                     break;
 
                 case ColorSlot.Color2:
-                    labelText = Localizer.Translate(StrDec("Ó÷ÄÀÜÝï\u009C®´±\u0081¿\u009A\u009Clm!T|G@UK/2 1\u001F\u000C\u0006\u001E\n", "¬i\u0082þ¬\u008DU1ëº&>\u0090"), 0, false);
+                    labelText = Localizer.GetText(StrDec("Ó÷ÄÀÜÝï\u009C®´±\u0081¿\u009A\u009Clm!T|G@UK/2 1\u001F\u000C\u0006\u001E\n", "¬i\u0082þ¬\u008DU1ëº&>\u0090"), 0, false);
                     break;
 
                 case ColorSlot.Color3:
-                    labelText = Localizer.Translate(StrDec("\u0086\u00A0±»±\u0082Â§\u009B`euCv@AV\u0014\0$;\u0014<\u0007\0\u0015\u000BïòàñßÌÆÞÊ", ""), 0, false);
+                    labelText = Localizer.GetText(StrDec("\u0086\u00A0±»±\u0082Â§\u009B`euCv@AV\u0014\0$;\u0014<\u0007\0\u0015\u000BïòàñßÌÆÞÊ", ""), 0, false);
                     break;
 
                 case ColorSlot.Color4:
-                    labelText = Localizer.Translate(StrDec("ÃçôðÌÍ\u009FìÞ¤¡±\u008F\u008A\u008C\u009D\u0092ÐJdz~aF\\XL", ""), 0, false);
+                    labelText = Localizer.GetText(StrDec("ÃçôðÌÍ\u009FìÞ¤¡±\u008F\u008A\u008C\u009D\u0092ÐJdz~aF\\XL", ""), 0, false);
                     break;
 
                 case ColorSlot.Color5:
-                    labelText = Localizer.Translate(StrDec("\u008E¸¹³\u0089\u008AÚ¯bh}}KNHY^l\u000F9%-\u0011>\u001C\rÇçýóúÖÄÇ×¤\u0084¡¹³\u0091", ""), 0, false);
+                    labelText = Localizer.GetText(StrDec("\u008E¸¹³\u0089\u008AÚ¯bh}}KNHY^l\u000F9%-\u0011>\u001C\rÇçýóúÖÄÇ×¤\u0084¡¹³\u0091", ""), 0, false);
                     break;
 
                 case ColorSlot.Color6:
-                    labelText = Localizer.Translate(StrDec("})&\":;M>\u0010\u001A\u0013ãÙüþÏÌ\u009Eñ×·¿§\u0088\u008E\u009F\u00AD\u0097\u009EnkauTFKuR($ ", ""), 0, false);
+                    labelText = Localizer.GetText(StrDec("})&\":;M>\u0010\u001A\u0013ãÙüþÏÌ\u009Eñ×·¿§\u0088\u008E\u009F\u00AD\u0097\u009EnkauTFKuR($ ", ""), 0, false);
                     break;
 
                 case ColorSlot.Color7:
-                    labelText = Localizer.Translate(StrDec("", "\u001B«\nM)"), 0, false);
+                    labelText = Localizer.GetText(StrDec("", "\u001B«\nM)"), 0, false);
                     break;
 
                 case ColorSlot.Color8:
-                    labelText = Localizer.Translate(StrDec("-\u0019\u0016\u0012êë½ÎÀÊÃÓé¬®¿¼Î¡\u0087\u0087\u008FpH}uUJ@sS1/6*0\u0013\u0003\u00108íåÿå", "h\u000B\u0085pÕÕÃ!\rkS"), 0, false);
+                    labelText = Localizer.GetText(StrDec("-\u0019\u0016\u0012êë½ÎÀÊÃÓé¬®¿¼Î¡\u0087\u0087\u008FpH}uUJ@sS1/6*0\u0013\u0003\u00108íåÿå", "h\u000B\u0085pÕÕÃ!\rkS"), 0, false);
                     break;
 
                 case ColorSlot.Color9:
-                    labelText = Localizer.Translate(StrDec("®\u0098\u0099lhi;HBH]]k.(9>L/\u0019\u0005\rñÏüöÔÅÁôÜ§\u00A0µ«\u008F\u0092\u0080\u0091¿kg}k", "æW¢\n/4´\u00AD"), 0, false);
+                    labelText = Localizer.GetText(StrDec("®\u0098\u0099lhi;HBH]]k.(9>L/\u0019\u0005\rñÏüöÔÅÁôÜ§\u00A0µ«\u008F\u0092\u0080\u0091¿kg}k", "æW¢\n/4´\u00AD"), 0, false);
                     break;
 
                 case ColorSlot.Color10:
-                    labelText = Localizer.Translate(StrDec("", "ÙßìØîP"), 0, false);
+                    labelText = Localizer.GetText(StrDec("", "ÙßìØîP"), 0, false);
                     break;
             }
 
@@ -502,7 +502,7 @@ namespace WelreLio.ThemeEditor
 
             foreach (var group in new string[] { StrDec("Æøÿ÷Ò", "ÈlÒ\u0082"), StrDec("]AUE", "ZÉ\u009DW¨3\u0083N"), StrDec("³\u0089j", "ìs\r\u0088±p") })
             {
-                string title = Localizer.Translate(StrDec("", "Î;\u0088\u0003F1") + group, 0, false);
+                string title = Localizer.GetText(StrDec("", "Î;\u0088\u0003F1") + group, 0, false);
 
                 ssListBox.Items.Add(null, title);
 
@@ -525,7 +525,7 @@ namespace WelreLio.ThemeEditor
 
             if (modelIsEmpty)
             {
-                CurrentTheme.Name = Localizer.Translate(StrDec("ïÛØ¬¨©û\u0088\u0082\u0088\u009D\u009DTokxy\riDKK) ", "2\u009CàûWá,Ú"), 0, false);
+                CurrentTheme.Name = Localizer.GetText(StrDec("ïÛØ¬¨©û\u0088\u0082\u0088\u009D\u009DTokxy\riDKK) ", "2\u009CàûWá,Ú"), 0, false);
                 ssListBox.Items.Insert(0, CurrentTheme, CurrentTheme.Name);
             }
 
@@ -688,8 +688,8 @@ namespace WelreLio.ThemeEditor
             }
             catch (Exception ex)
             {
-                messages.ShowError(Localizer.Translate(StrDec("\u0085¡®º²\u0083Å¦\u0098cdjBuAFW\u0017\t*>:.\u0017:\u0010\n\u000CãÝæôÀÅÕÚ", "\u0096\u001FP»O~¼Ø"), 0, false),
-                                   Localizer.Translate(StrDec("#\u0007\u0014\u0010ìí¿ÌþÄÁÑïª¬½²ð¬\u0081\u0083\u0095p}@vlVIcH.*#30", "ZÓYßïð\u001Bû$é"), 1, false));
+                messages.ShowError(Localizer.GetText(StrDec("\u0085¡®º²\u0083Å¦\u0098cdjBuAFW\u0017\t*>:.\u0017:\u0010\n\u000CãÝæôÀÅÕÚ", "\u0096\u001FP»O~¼Ø"), 0, false),
+                                   Localizer.GetText(StrDec("#\u0007\u0014\u0010ìí¿ÌþÄÁÑïª¬½²ð¬\u0081\u0083\u0095p}@vlVIcH.*#30", "ZÓYßïð\u001Bû$é"), 1, false));
                 logger.LogError(LogFormatter.Format(string.Concat(StrDec("Àåäôû\u0086ÃÛÏâ¹±¥\u00AD\u0080Ì\u009D\u0095vlc7mQU__a.&:8Ja", "\u0081lIL\"e_P»ã"), $"{ex}", StrDec("2\u0012k`^", "nN;@&\u0011\u001FmÂØÖè"), themeText), Array.Empty<object>()), 677);
             }
 

@@ -19,10 +19,10 @@ namespace WelreLio.TimelineWidget
 			public RadioGroupFilter(Widget parent, Button closeButton, DateTime initstart, DateTime initend, SplitPeriod initSplit) : base(parent, false)
 			{
 				CloseButton = closeButton;
-				var RadioAll = new DailyGoalRadioButton(Localizer.GetString(Decode("óÍßÙÏ°å\u0093µ\u008C", "²LÞÃ6/h¢î"), 0, false));
-				var RadioHours = new DailyGoalRadioButton(Localizer.GetString(Decode("bRN*>'t,\u0007\u000B\u001F\u001Bíîö", "f¬Æ·X&\n6÷6¦Ìu89U%Ñ8`®Ü"), 0, false));
-				var RadioDays = new DailyGoalRadioButton(Localizer.GetString(Decode("¨gy\u007Fej\u000BoA_ <*2", "Cz4Id;óM#O´Ì­7î"), 0, false));
-				var RadioMonth = new DailyGoalRadioButton(Localizer.GetString(Decode("ËÅ×ÁÇÈí\u008F§½±\u0092", "=¯Eð’tÆ³7n3Ðô¨Ô÷¤¢íÎã˜ç£°Û1B×n9EÙƒ"), 0, false));
+				var RadioAll = new DailyGoalRadioButton(Localizer.GetText(Decode("óÍßÙÏ°å\u0093µ\u008C", "²LÞÃ6/h¢î"), 0, false));
+				var RadioHours = new DailyGoalRadioButton(Localizer.GetText(Decode("bRN*>'t,\u0007\u000B\u001F\u001Bíîö", "f¬Æ·X&\n6÷6¦Ìu89U%Ñ8`®Ü"), 0, false));
+				var RadioDays = new DailyGoalRadioButton(Localizer.GetText(Decode("¨gy\u007Fej\u000BoA_ <*2", "Cz4Id;óM#O´Ì­7î"), 0, false));
+				var RadioMonth = new DailyGoalRadioButton(Localizer.GetText(Decode("ËÅ×ÁÇÈí\u008F§½±\u0092", "=¯Eð’tÆ³7n3Ðô¨Ô÷¤¢íÎã˜ç£°Û1B×n9EÙƒ"), 0, false));
 
 				RadioButtonGroup group;
 				RadioHours.Group = group = RadioDays.Group = RadioMonth.Group;
@@ -43,7 +43,7 @@ namespace WelreLio.TimelineWidget
 
 				var PickersContainer = new HBox() {MarginLeft = 5.0 * 4, MarginRight = 5.0, MarginBottom = 5.0};
 				PickersContainer.PackStart(StartTimePicker);
-				PickersContainer.PackStart(new ThemedLabel(Localizer.GetString(Decode("", "\u0003nvy\u0014"), 0, false)));
+				PickersContainer.PackStart(new ThemedLabel(Localizer.GetText(Decode("", "\u0003nvy\u0014"), 0, false)));
 				EndTimePicker = new DateTimeControl() { WidthRequest = 75 };
 				EndTimePicker.Value = today + TimeSpan.FromDays(1);
 

@@ -47,14 +47,14 @@ namespace WelreLio.UILib
     private CButton _directionButton = CreateButton(DecodeString("ñÄÖø³©¦¸ó\u00A0\u008E\u0081\u0092ug\u007F8TIJU\\3i\u000C (\u0017\u0005\u001F\u000BQêäúðçØÅÖÒë¼½½", ""), DecodeString("6\u0010áëáò²ïÃßÓï´¢¤¾\u0090\u009D\u0099\u0092\u008D(N|zLNUsW7)0.\u0008\u0007\u0001", "¯Et\tñm\u0098\u000B:L^ü£"));
     private CButton _addTypeButton = CreateButton(DecodeString("×âôÚíÇÄÚ\u0095\u0086¬£¼ª\u008A\u009CÝ³ohwrm\u000BnFN5'!%s,\u0002\u0001\rïõ÷»ìÍÍ", ""), DecodeString("", "cSROï\u0083S'úÅ±"));
     private double _spacing = Platform.IsMac ? 6.0 : 3.0;
-    private string _noTypeText = Localizer.Get(DecodeString("", "]Þ¼ï\u00187bÁ&-U"), 0, false);
+    private string _noTypeText = Localizer.GetText(DecodeString("", "]Þ¼ï\u00187bÁ&-U"), 0, false);
     private string _originalName = "";
     private CButton _editTypeButton = CreateButton(DecodeString("VauUlDE]\u0014\u0005-<=)\u000B\u001B\\0íæéðï\u008DèÄÌË©£§õ§\u008D\u0099\u0083Ðvcs", "7Õå\u000F1z~ýÆ\u0082"), DecodeString("\0\"35\u000F\0@9\u0015íáÁêðÖÈÆÏ«¬£ù\u009B\u0081\u0085\u0087®{yu", "Rc8Væª\u0096¸äô"));
-    private string _defaultThicknessText = Localizer.Get(DecodeString("", ""), 0, false);
+    private string _defaultThicknessText = Localizer.GetText(DecodeString("", ""), 0, false);
 
     private static CButton CreateButton(string text, string tooltipKey)
     {
-      return new CButton(text, (string) null) { TooltipText = Localizer.Get(tooltipKey, 0, false), WidthRequest = 24.0, HeightRequest = 24.0 };
+      return new CButton(text, (string) null) { TooltipText = Localizer.GetText(tooltipKey, 0, false), WidthRequest = 24.0, HeightRequest = 24.0 };
     }
 
     private void DrawSwatch(Context context, Rectangle dirtyRect, Rectangle bounds)
@@ -113,7 +113,7 @@ namespace WelreLio.UILib
           return;
         this._nameEntry.Text = UIUtil.StripLineBreaks(this._nameEntry.Text);
       });
-      this._nameEntry.PlaceholderText = Localizer.Get(DecodeString("$L=u'}.\\\u000E+8mî÷ëÞ¼ÙÖÜÛ¥®³£ý", "\u0098Üg{\u0017kG£"), 0, false);
+      this._nameEntry.PlaceholderText = Localizer.GetText(DecodeString("$L=u'}.\\\u000E+8mî÷ëÞ¼ÙÖÜÛ¥®³£ý", "\u0098Üg{\u0017kG£"), 0, false);
       vbox.PackStart((Widget) this._nameEntry);
       this._focusWidgets.Add((Widget) this._nameEntry);
       this._colorSwatch = new GrippyDragSpinner(new GrippyDragSpinner.DrawRoutine(this.DrawSwatch));
@@ -134,7 +134,7 @@ namespace WelreLio.UILib
       this._directionButton.VerticalPlacement = WidgetPlacement.Center;
       hbox2.PackStart((Widget) this._directionButton);
       this._oneWayCheckBox = new BrainCheckBox();
-      this._oneWayCheckBox.Label = Localizer.Get(DecodeString("k_\\($5w,\u000E\0\u001E,ñåáýíÒÄÑÈì\u0086¾²\u0089\u0084\u0095", ""), 0, false);
+      this._oneWayCheckBox.Label = Localizer.GetText(DecodeString("k_\\($5w,\u000E\0\u001E,ñåáýíÒÄÑÈì\u0086¾²\u0089\u0084\u0095", ""), 0, false);
       this._oneWayCheckBox.VerticalPlacement = WidgetPlacement.Center;
       hbox2.PackStart((Widget) this._oneWayCheckBox);
       HBox hbox3 = new HBox();
@@ -165,7 +165,7 @@ namespace WelreLio.UILib
       {
         this._linkTypeButton.Visible = false;
         this._editTypeButton.Visible = false;
-        hbox3.PackStart((Widget) new BaseLabel(Localizer.Get(DecodeString("ÀÿñþçÍÙÃ×ª¢ý\u0096\u0088\u0086\u0084¢\u0084ui`SOx]Y", "\u00AD*\u009B\u0013"), 0, false))
+        hbox3.PackStart((Widget) new BaseLabel(Localizer.GetText(DecodeString("ÀÿñþçÍÙÃ×ª¢ý\u0096\u0088\u0086\u0084¢\u0084ui`SOx]Y", "\u00AD*\u009B\u0013"), 0, false))
         {
           MarginBottom = 6.0,
           MarginRight = 5.0
@@ -552,7 +552,7 @@ namespace WelreLio.UILib
         this._thicknessItems = new List<PickerItem>();
         this._thicknessItems.Add(new PickerItem(PickerItemStyle.Plain, ItemImages.Blank, PickerAction.Select, ItemFlags.None)
         {
-          Text = Localizer.Get(DecodeString("\u008C¦·±\u008B\u008CÜµhfdFoK[WK4.+&r'\u000F\u0017\u0019\nêù", "PÏm;rôË(c("), 1, false),
+          Text = Localizer.GetText(DecodeString("\u008C¦·±\u008B\u008CÜµhfdFoK[WK4.+&r'\u000F\u0017\u0019\nêù", "PÏm;rôË(c("), 1, false),
           Value = -1,
           Color = new Color?(this.LinkColor)
         });

@@ -33,7 +33,7 @@ public class AboutForm : DialogWindow
 
    private void _initializeComponent()
    {
-      Title = Localizer.Translate(_decode(
+      Title = Localizer.GetText(_decode(
          "¤\u008E\u008F\u0099\u0093c%_xNFIPy;>4*1\u0007\u00015\u0018áæåùêÖ\u0082çÓµ¤ª", "\u008A\u000C£¦Â5*\u0089\"P"), 0, false);
       Padding = 0;
       var vBox = new VBox();
@@ -41,7 +41,7 @@ public class AboutForm : DialogWindow
       var parentSp = new VBox();
       parentSp.Margin = 15;
       vBox.PackStart(parentSp);
-      _label = new StyledLabel(Localizer.Translate(_decode(
+      _label = new StyledLabel(Localizer.GetText(_decode(
          "¨\u009A\u009Bnfw9SDBR]$\r7\"8\u0016\u0005\u0013\u0015ÁäíúéÍÞÂ\u0096ó©¬°²\u008C\u008E", ""),
          0, false));
       _label.Wrap = WrapMode.Word;
@@ -59,11 +59,11 @@ public class AboutForm : DialogWindow
       };
       parentSp.PackStart(_listView, true);
       var hBox = new HBox();
-      var copyButton = new StyledButton(Localizer.Translate(_decode("4\u001E\u001Féãô´ìÉÁ×Ú¡\u008Eª\u00AD\u0085\u0095\u0080\u0094\u0090EhqvUIZF\u0012\0%?6:\u0005\u00193\u0014íîüòßÆÏÜÏ¯¼",
+      var copyButton = new StyledButton(Localizer.GetText(_decode("4\u001E\u001Féãô´ìÉÁ×Ú¡\u008Eª\u00AD\u0085\u0095\u0080\u0094\u0090EhqvUIZF\u0012\0%?6:\u0005\u00193\u0014íîüòßÆÏÜÏ¯¼",
          "©ë£7CªÁì,\u0093wE²"), 0, false));
       hBox.PackStart(copyButton);
       copyButton.Clicked += _handleCopyClick;
-      _removeButton = new StyledButton(Localizer.Translate(_decode(
+      _removeButton = new StyledButton(Localizer.GetText(_decode(
          "ÉýúÎÆ×\u0099ó¤¢²½\u0084\u00AD\u0097\u0082\u0098wbrv`KLYH*?!w$\u000E\u001D\u0016\u0013íäôûëçÎ×Ô·§¤",
          "´%Éé×Ä·³ "), 0, false));
       hBox.PackStart(_removeButton);
@@ -107,13 +107,13 @@ public class AboutForm : DialogWindow
                   _listStore.SetValue(rowIndex, _entryIdField, entry.Id);
                }
 
-               _label.Text = Localizer.Translate(_decode(
+               _label.Text = Localizer.GetText(_decode(
                   "üÖ¤¡»¼Ì¤\u0091\u0099\u009FahQcVLBY_)\r09\u000E\u001D\u0001\u0002\u000EªÃ÷õÐóËÍÈ",
                   "\u0017£M°§"), 0, false);
                return;
             }
 
-            _label.Text = Localizer.Translate(_decode(
+            _label.Text = Localizer.GetText(_decode(
                "\u0093·\u0084\u0080\u009C\u009D,HstqPBG\u0014\u0002'::9*\u0004\u0006:ïéàðÿ×þÞëÚ´»±©",
                ""), 0, false);
          }, TaskScheduler.FromCurrentSynchronizationContext());

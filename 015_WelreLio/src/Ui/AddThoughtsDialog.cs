@@ -62,8 +62,8 @@ namespace WelreLio.Ui
 
         private ThoughtKind _kind = ThoughtKind.Normal;
 
-        private string _typeButtonText = Localizer.Get(Decode("~()#9:J?\u001A\u0016õàæáÌÑÅÁÝÍ²¤±¨Ì½\u0089\u0087\u009B", "¼¤ñæß¦"));
-        private string _tagsButtonText = Localizer.Get(Decode("MyvrJK\u001Dn)':15\u0010;\0\u0016ðâüáõÆÙ\u009FìÞ¡¾", ""));
+        private string _typeButtonText = Localizer.GetText(Decode("~()#9:J?\u001A\u0016õàæáÌÑÅÁÝÍ²¤±¨Ì½\u0089\u0087\u009B", "¼¤ñæß¦"));
+        private string _tagsButtonText = Localizer.GetText(Decode("MyvrJK\u001Dn)':15\u0010;\0\u0016ðâüáõÆÙ\u009FìÞ¡¾", ""));
 
         private ImageButton _expandButton =
             new ImageButton(Unscramble("(ëïÓêþÏÃ\u009Aÿ§º»£±\u0095Âº\u0097cnud0gYGN.&<x\u001C\u0016\u0019\u001D\u000EÄèùû²ÓÄÖ", ""), ButtonStyle.AlwaysBorderless);
@@ -200,7 +200,7 @@ namespace WelreLio.Ui
             rect.Top += _popupOffset;
 
             _typePopup = new TypePopup(Content, rect, _typeButton.ParentWindow, Brain, _selectedTypeId, true, true,
-                                       Localizer.Get(Decode("", "")));
+                                       Localizer.GetText(Decode("", "")));
 
             _typePopup.ItemActivated += (sender, e_) =>
             {
@@ -248,7 +248,7 @@ namespace WelreLio.Ui
                 {
                     close = false;
 
-                    popup.ShowMessage(Localizer.Get(Decode("", "û_DãíÚ")), true);
+                    popup.ShowMessage(Localizer.GetText(Decode("", "û_DãíÚ")), true);
                 }
                 else
                 {
@@ -334,7 +334,7 @@ namespace WelreLio.Ui
             rect.Top += _popupOffset;
 
             _tagsPopup = new TagsPopup(Content, rect, _tagsButton.ParentWindow, Brain, GetSelectedTagIds(), true, true,
-                                       Localizer.Get(Decode("DnoysD\u0004ePP3*</2\u001B\u001F\u0007\u001B÷øúÿÒ\u0086îÅÎ\u00AD¬¼\u008D\u0081\u0080\u009D", "ïHÎøñÉÚ\u009E&")));
+                                       Localizer.GetText(Decode("DnoysD\u0004ePP3*</2\u001B\u001F\u0007\u001B÷øúÿÒ\u0086îÅÎ\u00AD¬¼\u008D\u0081\u0080\u009D", "ïHÎøñÉÚ\u009E&")));
 
             _tagsPopup.ItemActivated += (sender_, e_) =>
             {
@@ -411,7 +411,7 @@ namespace WelreLio.Ui
             {
                 if (popup.SearchText.Trim().Length == 0)
                 {
-                    popup.ShowMessage(Localizer.Get(Decode("þß²»®±¸Ê®\u009C\u008DdzNX|IN", "\u00038½ºÓ\u0097")),
+                    popup.ShowMessage(Localizer.GetText(Decode("þß²»®±¸Ê®\u009C\u008DdzNX|IN", "\u00038½ºÓ\u0097")),
                                       true);
                     return;
                 }
@@ -770,12 +770,12 @@ namespace WelreLio.Ui
                     if (_kind == ThoughtKind.Type)
                     {
                         Editor.Placeholder =
-                            Localizer.Get(Unscramble("(\u001A\u001Bíçè¸ÞÖÎÓÍ¥\u0093¦º©\u0084\u0082\u0085ÖToa`{K^eAO#\u000356\u0007", "~M¹æ\u00AD=\"ñBkq"));
+                            Localizer.GetText(Unscramble("(\u001A\u001Bíçè¸ÞÖÎÓÍ¥\u0093¦º©\u0084\u0082\u0085ÖToa`{K^eAO#\u000356\u0007", "~M¹æ\u00AD=\"ñBkq"));
                     }
                     else if (_kind == ThoughtKind.Tag)
                     {
                         Editor.Placeholder =
-                            Localizer.Get(Unscramble("", "âÈì~ÑCZt"));
+                            Localizer.GetText(Unscramble("", "âÈì~ÑCZt"));
                     }
                     return false;
                 });
@@ -842,7 +842,7 @@ namespace WelreLio.Ui
                 _typeButton.Visible = false;
 
                 _optionsBox.PackStart(new NoticeLabel(
-                                                      Localizer.Get(Unscramble("", "²V\u00154âÙï")))
+                                                      Localizer.GetText(Unscramble("", "²V\u00154âÙï")))
                                                       {
                                                           MarginBottom = 2,
                                                           MarginLeft = 5
@@ -922,20 +922,20 @@ namespace WelreLio.Ui
             switch (_kind)
             {
             case ThoughtKind.Tag:
-                msg = Localizer.Get(Unscramble("·\u0093ce\u007Fp0f^V[5-\u001B>2\u0011\u000C\u001A\r®ÓæúéÄÂÅìÞ¡\u0083µ¶\u0087", "bÁõÙ\u0083¨¯J\u009A"));
+                msg = Localizer.GetText(Unscramble("·\u0093ce\u007Fp0f^V[5-\u001B>2\u0011\u000C\u001A\r®ÓæúéÄÂÅìÞ¡\u0083µ¶\u0087", "bÁõÙ\u0083¨¯J\u009A"));
                 break;
             case ThoughtKind.Type:
-                msg = Localizer.Get(Unscramble("})&\":;M)\u0003\u001D\u001EòèÀóÍÜ×ßÊë\u0098»µ\u0094\u008F\u0087\u0082©||vT@EJ", "~Þ*±=\u0014\u0083g8"));
+                msg = Localizer.GetText(Unscramble("})&\":;M)\u0003\u001D\u001EòèÀóÍÜ×ßÊë\u0098»µ\u0094\u008F\u0087\u0082©||vT@EJ", "~Þ*±=\u0014\u0083g8"));
                 break;
             default:
             case ThoughtKind.Normal:
-                msg = Localizer.Get(Unscramble("cGTP,-\u007F\u001B-\u0003\u000C\0\u001EÖáÿâùÍØ\u009Dî©§º±µ\u0090¥\u0093\u0094d", "Oæ$Ìf\u001A¯#"));
+                msg = Localizer.GetText(Unscramble("cGTP,-\u007F\u001B-\u0003\u000C\0\u001EÖáÿâùÍØ\u009Dî©§º±µ\u0090¥\u0093\u0094d", "Oæ$Ìf\u001A¯#"));
                 break;
             }
 
             if (expanded == true)
             {
-                msg = msg + Unscramble("\u0005P\u0013", "á»¦àR¤QìÐ") + Localizer.Get(Unscramble("²\u0094d`|}\u000Fk]S\\0.\u00061\u000F\u0012\t\u001D\u0008\u00ADÏéìíÇåÝÕ¶º", "R\u0097Ô8èæLcÂ4\u0084Ð"));
+                msg = msg + Unscramble("\u0005P\u0013", "á»¦àR¤QìÐ") + Localizer.GetText(Unscramble("²\u0094d`|}\u000Fk]S\\0.\u00061\u000F\u0012\t\u001D\u0008\u00ADÏéìíÇåÝÕ¶º", "R\u0097Ô8èæLcÂ4\u0084Ð"));
             }
 
             UiHelper.RunAfter(FocusDelay, () =>

@@ -9,7 +9,7 @@ namespace WelreLio.UI;
 
 public class SourceSelectionForm : DialogWindow
 {
-   private static readonly string _okResult = Localizer.Translate(_decode("KecjJB\u001Di >*", "éÉT\u0001\u00ADm}óV"), 0, false);
+   private static readonly string _okResult = Localizer.GetText(_decode("KecjJB\u001Di >*", "éÉT\u0001\u00ADm}óV"), 0, false);
    private readonly Dictionary<Guid, SiteInfo> _sites = new Dictionary<Guid, SiteInfo>();
    private ListView _listView;
    private ListStore _listStore;
@@ -27,7 +27,7 @@ public class SourceSelectionForm : DialogWindow
 
    private void _initializeComponent()
    {
-      Title = Localizer.Translate(_decode("¢\u0084\u0095\u0097lm?U~HLS^\u0007'4'1\u000C\u0002\u0007\t¯ÜæâñÁ", "´~äÎ\u0001ù»"), 0, false);
+      Title = Localizer.GetText(_decode("¢\u0084\u0095\u0097lm?U~HLS^\u0007'4'1\u000C\u0002\u0007\t¯ÜæâñÁ", "´~äÎ\u0001ù»"), 0, false);
       Width = 400;
       Height = 220;
       var vBox = new VBox();
@@ -37,21 +37,21 @@ public class SourceSelectionForm : DialogWindow
       _listView.DataSource = _listStore;
       _listView.Columns.Add(
          new ListViewColumn(
-            Localizer.Translate(_decode("¶\u0090`d`q3iJ\\X'\"\u000B;8\u0013\u0005\u0018\u0016\u000Bõ£ÚúÏÌ",
+            Localizer.GetText(_decode("¶\u0090`d`q3iJ\\X'\"\u000B;8\u0013\u0005\u0018\u0016\u000Bõ£ÚúÏÌ",
                "X\u000f"), 0, false), new TextCellView() { TextField = _nameField }));
       _listView.Columns.Add(
-         new ListViewColumn(Localizer.Translate(_decode("", ""), 0, false),
+         new ListViewColumn(Localizer.GetText(_decode("", ""), 0, false),
             new TextCellView { TextField = _pathField }));
       vBox.PackStart(_listView, true);
       var hBox = new HBox();
-      var addButton = new StyledButton(Localizer.Translate(_decode("", "OJeÖ<\u0092ÛIË¡Ëñ%×¹"), 0, false));
+      var addButton = new StyledButton(Localizer.GetText(_decode("", "OJeÖ<\u0092ÛIË¡Ëñ%×¹"), 0, false));
       addButton.Clicked += _handleAddClick;
-      _editButton = new StyledButton(Localizer.Translate(_decode("ÛÏÌØÔ¥ç\u009D¶°\u0084\u008B\u0096¿lm`xwKX@\u0014\u0004,&\"", "±¸Lèå\u0081ówîfñsÚ("), 0, false))
+      _editButton = new StyledButton(Localizer.GetText(_decode("ÛÏÌØÔ¥ç\u009D¶°\u0084\u008B\u0096¿lm`xwKX@\u0014\u0004,&\"", "±¸Lèå\u0081ówîfñsÚ("), 0, false))
       {
          Sensitive = false
       };
       _editButton.Clicked += _handleEditClick;
-      _deleteButton = new StyledButton(Localizer.Translate(_decode("\u0087£°´°\u0081Ã¹\u009Amkv}ZHIDT+'$$p7\t\u001E\u0015÷í", "á\u000Cäðy²"), 0, false))
+      _deleteButton = new StyledButton(Localizer.GetText(_decode("\u0087£°´°\u0081Ã¹\u009Amkv}ZHIDT+'$$p7\t\u001E\u0015÷í", "á\u000Cäðy²"), 0, false))
       {
          Sensitive = false
       };
@@ -116,7 +116,7 @@ public class SourceSelectionForm : DialogWindow
 
    private void _handleDeleteClick(object sender, EventArgs e)
    {
-      if (MessageDialog.Confirm(Localizer.Translate(_decode("NxysIJ\u001Av#'10; \u0002\u0017\nîááâî\u008AèÝ×¦®¼¸\u0098\u0086\u0086\u0094\u008CeTkyy@^T\\z()$4\u000B\u0007\u0004", "Âq@\u0095©ÀT"), 0, false), Command.Ok))
+      if (MessageDialog.Confirm(Localizer.GetText(_decode("NxysIJ\u001Av#'10; \u0002\u0017\nîááâî\u008AèÝ×¦®¼¸\u0098\u0086\u0086\u0094\u008CeTkyy@^T\\z()$4\u000B\u0007\u0004", "Âq@\u0095©ÀT"), 0, false), Command.Ok))
       {
          var site = _sites[_listStore.GetValue(_listView.SelectedRow, _idField)];
          SiteManager.Instance.RemoveSite(site.Id);

@@ -22,10 +22,10 @@ namespace WelreLio.UserInterface
         private Xwt.HBox buttonLine;
         private Xwt.VBox mainBox;
         private string deleteIconName = Decode("\u000C7\u0003/\u0006\u001Aëç¾ÓûÖÇÇÕ±æ\u0086»¼\u0083\u008E\u0081×Bd`expJP\u00170))", "¼\u0014Q6ðàpT\u001D×þè");
-        private string exportPathLabelText = Localizer.GetString(Decode("sW$ <=O?\n\u0014.áêàúÈãÇÔÐ¬\u00ADÿ\u0096¾\u008B\u0088", "ÓÇ {Ö\u0081v\u0017Ë3Ý;\u009Aá"), 0, false);
-        private string exportPathValueText = Localizer.GetString(Decode("", "\u0099(\u001B½ê\u009DªÞ\u000F(aHl"), 0, false);
-        private string addLineButtonText = Localizer.GetString(Decode("", "\u000Fu]zE\u0098H\u000C½Û"), 0, false);
-        private string restoreDefaultsButtonText = Localizer.GetString(Decode("F`q{qB\u0002d_#\u001B*7/\u0007\u00036\u0010áëáò²ñÏÂÝË", "\u0012½GêÅ"), 0, false);
+        private string exportPathLabelText = Localizer.GetText(Decode("sW$ <=O?\n\u0014.áêàúÈãÇÔÐ¬\u00ADÿ\u0096¾\u008B\u0088", "ÓÇ {Ö\u0081v\u0017Ë3Ý;\u009Aá"), 0, false);
+        private string exportPathValueText = Localizer.GetText(Decode("", "\u0099(\u001B½ê\u009DªÞ\u000F(aHl"), 0, false);
+        private string addLineButtonText = Localizer.GetText(Decode("", "\u000Fu]zE\u0098H\u000C½Û"), 0, false);
+        private string restoreDefaultsButtonText = Localizer.GetText(Decode("F`q{qB\u0002d_#\u001B*7/\u0007\u00036\u0010áëáò²ñÏÂÝË", "\u0012½GêÅ"), 0, false);
 
         public ExportDialog(ExportSettings settings, ExportController controller)
         {
@@ -47,7 +47,7 @@ namespace WelreLio.UserInterface
 
         private void InitializeComponents()
         {
-            Title = Localizer.GetString(Decode("û¯¬¸´\u0085Ç§\u0092\u009CUhuiAAt^_)#4t5\u0001\u001B\u001A\u0018", "ó\nwJD(\u0097D"), 0, false);
+            Title = Localizer.GetText(Decode("û¯¬¸´\u0085Ç§\u0092\u009CUhuiAAt^_)#4t5\u0001\u001B\u001A\u0018", "ó\nwJD(\u0097D"), 0, false);
             nameEntry = new StyledTextEntry();
             nameEntry.Text = exportSettings.Brain.Name;
             
@@ -147,7 +147,7 @@ namespace WelreLio.UserInterface
             bool nothingIsSelected = true;
             if (referencesUsed.Count > 0)
             {
-                string message = Localizer.GetString(Decode("", "\u000Cø\u0088iü"), 0, false) + Decode("+", "yÎ\u009D%ÜAö©'¾Ø");
+                string message = Localizer.GetText(Decode("", "\u000Cø\u0088iü"), 0, false) + Decode("+", "yÎ\u009D%ÜAö©'¾Ø");
                                  
                 for (int i = 0; i < referencesUsed.Count; i++)
                 {
@@ -158,7 +158,7 @@ namespace WelreLio.UserInterface
                     message += referencesUsed[i];
                 }
 
-                DesktopServices.MessageBoxes.ShowMessage(Localizer.GetString(Decode("uQ^*\"3u5\u000C\u0012$\u001BäþðòåÁÎÚÒ£å\u009F°\u0093\u0094\u0087\u009B\u009BPj`~ESz\\H//", "¥Zñ?ë\u001Bo¡"), 0, false), message);
+                DesktopServices.MessageBoxes.ShowMessage(Localizer.GetText(Decode("uQ^*\"3u5\u000C\u0012$\u001BäþðòåÁÎÚÒ£å\u009F°\u0093\u0094\u0087\u009B\u009BPj`~ESz\\H//", "¥Zñ?ë\u001Bo¡"), 0, false), message);
                 nothingIsSelected = false;
             }
 

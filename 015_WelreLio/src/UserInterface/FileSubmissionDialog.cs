@@ -31,10 +31,10 @@ namespace WelreLio.UserInterface
         private void InitializeComponents()
         {
             string fileName = System.IO.Path.GetFileName(filePath);
-            Title = Localizer.GetString(Decode("@bsuO@\0pR 8((+H9\u001D\u000Fîì", "\\Æpp\u0083"), new string[] { fileName });
-            AddOkButton(Localizer.GetString(Decode("~()#9:J.\u001C\u001Aòþþá²æÄÒÊÆ¶¹", "¯\u009FÑ\u0019\t5O"), 0, false), ConfirmChoice);
+            Title = Localizer.GetText(Decode("@bsuO@\0pR 8((+H9\u001D\u000Fîì", "\\Æpp\u0083"), new string[] { fileName });
+            AddOkButton(Localizer.GetText(Decode("~()#9:J.\u001C\u001Aòþþá²æÄÒÊÆ¶¹", "¯\u009FÑ\u0019\t5O"), 0, false), ConfirmChoice);
             OkButton.Sensitive = false;
-            AddCancelButton(Localizer.GetString(Decode("ÇùçîÎÆ\u0081õÜª¨·µ", "L\u001Cû!*9sL"), 0, false), () =>
+            AddCancelButton(Localizer.GetText(Decode("ÇùçîÎÆ\u0081õÜª¨·µ", "L\u001Cû!*9sL"), 0, false), () =>
             {
                 Close();
             });
@@ -42,7 +42,7 @@ namespace WelreLio.UserInterface
             Xwt.VBox mainBox = new Xwt.VBox();
             Xwt.Label label;
             Xwt.HBox line = new Xwt.HBox();
-            label = new StyledLabel(Localizer.GetString(Decode("ÙÍÊÞÖ§é\u008B»¿\u0091\u0093\u0081\u008C.W|zqS^", "ÚÉ'Ñî~µÒ\u001C\u0091"), 0, false) + Decode("½", "MhT}\u009Fy"))
+            label = new StyledLabel(Localizer.GetText(Decode("ÙÍÊÞÖ§é\u008B»¿\u0091\u0093\u0081\u008C.W|zqS^", "ÚÉ'Ñî~µÒ\u001C\u0091"), 0, false) + Decode("½", "MhT}\u009Fy"))
             {
                 WidthRequest = 80
             };
@@ -53,7 +53,7 @@ namespace WelreLio.UserInterface
                 HeightRequest = 200
             };
             messageEditor.Editor.SetPadding(20, 20, 5, 200);
-            messageEditor.PlaceholderText = Localizer.GetString(Decode("¥\u0081\u008E\u009A\u0092b\"VtBZVFIj\u001B 6\r\u0017\u001A%\u0010âéôððÊÉÑÉ", ":¿¨?Ñu"), 0, false);
+            messageEditor.PlaceholderText = Localizer.GetText(Decode("¥\u0081\u008E\u009A\u0092b\"VtBZVFIj\u001B 6\r\u0017\u001A%\u0010âéôððÊÉÑÉ", ":¿¨?Ñu"), 0, false);
             messageEditor.Editor.IsToolbarVisible = false;
             Xwt.FrameBox editorFrame = new Xwt.FrameBox(messageEditor)
             {
@@ -64,7 +64,7 @@ namespace WelreLio.UserInterface
             mainBox.PackStart(line);
 
             line = new Xwt.HBox();
-            label = new StyledLabel(Localizer.GetString(Decode("\u0080¢³µ\u008F\u0080À°\u0092gykiT\t~TO0=>*;", ""), 0, false) + Decode("±", "q¤L)¢Íé"))
+            label = new StyledLabel(Localizer.GetText(Decode("\u0080¢³µ\u008F\u0080À°\u0092gykiT\t~TO0=>*;", ""), 0, false) + Decode("±", "q¤L)¢Íé"))
             {
                 WidthRequest = 80
             };
@@ -76,7 +76,7 @@ namespace WelreLio.UserInterface
             line.PackStart(entry);
             mainBox.PackStart(line);
 
-            confirmationCheckBox = new StyledCheckBox(Localizer.GetString(Decode("¯\u009B\u0098mgh8XJH@@03`\u00163\r\u000C\u0018\n\u0012çùýôÌ", "bPïI"), 0, false))
+            confirmationCheckBox = new StyledCheckBox(Localizer.GetText(Decode("¯\u009B\u0098mgh8XJH@@03`\u00163\r\u000C\u0018\n\u0012çùýôÌ", "bPïI"), 0, false))
             {
                 MarginLeft = 80
             };

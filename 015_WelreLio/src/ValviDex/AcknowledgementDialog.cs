@@ -29,25 +29,25 @@ namespace WelreLio.ValviDex
 
 		void BuildContent()
 		{
-			this.Title = Localizer.Translate(Decode("¿jk}wx\u0008n\\Z,.5\u0015,\u0004\u0005\u001D\tÅáýóþÐÄÀÀ\u008F±«§®\u008A\u008E\u0094ªedaxqFDUYK/\":u6\0\u0004\u001B\u001B", "\u009CÀB\\óRC"), 0, false);
+			this.Title = Localizer.GetText(Decode("¿jk}wx\u0008n\\Z,.5\u0015,\u0004\u0005\u001D\tÅáýóþÐÄÀÀ\u008F±«§®\u008A\u008E\u0094ªedaxqFDUYK/\":u6\0\u0004\u001B\u001B", "\u009CÀB\\óRC"), 0, false);
 			this.Width = 350;
-			this.SetButtons(Localizer.Translate(Decode("", "Ì»ÝÂ\u000B\u0098ew\u0090v!"), 0, false), new string[]
+			this.SetButtons(Localizer.GetText(Decode("", "Ì»ÝÂ\u000B\u0098ew\u0090v!"), 0, false), new string[]
 			{
-				Localizer.Translate(Decode("", ""), 0, false)
+				Localizer.GetText(Decode("", ""), 0, false)
 			});
 			var box = new VBox();
 			this.Content = box;
-			var messageLabel = new DialogLabel(Localizer.Translate(Decode("_KH\\XYk\u000F;;\u000F\u000F\n4\u000FåâüêäÎÜÐß·¥£¡\u0090\u0090\u0088\u0086\u0089jntJzEBYV''46*\u000C\u0003\u001DTÖéýøôÊÌ", "\u001AIÐæË³\u008CO}l="), 0, false))
+			var messageLabel = new DialogLabel(Localizer.GetText(Decode("_KH\\XYk\u000F;;\u000F\u000F\n4\u000FåâüêäÎÜÐß·¥£¡\u0090\u0090\u0088\u0086\u0089jntJzEBYV''46*\u000C\u0003\u001DTÖéýøôÊÌ", "\u001AIÐæË³\u008CO}l="), 0, false))
 			{
 				MarginBottom = 10,
 				WidthRequest = 330,
 				Wrap = WrapMode.Word
 			};
-			_firstCheckBox = new DialogCheckBox(Localizer.Translate(Decode("", "\u000C\u0099\u00ADô\u0011"), 0, false))
+			_firstCheckBox = new DialogCheckBox(Localizer.GetText(Decode("", "\u000C\u0099\u00ADô\u0011"), 0, false))
 			{
 				MarginLeft = 20
 			};
-			_secondCheckBox = new DialogCheckBox(Localizer.Translate(Decode("ÀâóõÏÀ\u0080öÔ¢¤¶½\u009D\u0094\u008C\u009D\u0095pNxjzEY[I;\u0006&2,\u0017\u0005\u0017\u001FÓíìùðÉÎÜÝ¡³§º²Íº\u009E\u008Bsnlyy`ECJJ69=4\u000C", ""), 0, false))
+			_secondCheckBox = new DialogCheckBox(Localizer.GetText(Decode("ÀâóõÏÀ\u0080öÔ¢¤¶½\u009D\u0094\u008C\u009D\u0095pNxjzEY[I;\u0006&2,\u0017\u0005\u0017\u001FÓíìùðÉÎÜÝ¡³§º²Íº\u009E\u008Bsnlyy`ECJJ69=4\u000C", ""), 0, false))
 			{
 				MarginLeft = 20
 			};

@@ -35,13 +35,13 @@ namespace WelreLio.ValviDex
 		{
 			this.Title = _title;
 			this.Width = 350;
-			this.SetButtons(Localizer.Translate(Decode("SwD@\\]o\t<%4\u0003\u00050\u000BáîàÒéÊÎ\u009FùÌµ¤³µ", "½\u008d«I¡¹ñ"), 0, false), new string[]
+			this.SetButtons(Localizer.GetText(Decode("SwD@\\]o\t<%4\u0003\u00050\u000BáîàÒéÊÎ\u009FùÌµ¤³µ", "½\u008d«I¡¹ñ"), 0, false), new string[]
 			{
-				Localizer.Translate(Decode("IgmTH@\u001B\u007F\"$2=3", "\u0098^á2ê©JÏ¼\u0015\u0011¿þ"), 0, false)
+				Localizer.GetText(Decode("IgmTH@\u001B\u007F\"$2=3", "\u0098^á2ê©JÏ¼\u0015\u0011¿þ"), 0, false)
 			});
 			var box = new VBox();
 			this.Content = box;
-			var messageLabel = new DialogLabel(Localizer.Translate(Decode("\u000E893\t\nZ:ñúùððçÞÒÓ¯\u008Fº¿¹Ê¦\u0097\u008Arihs", "¾£ÙÂåÓ²"), 0, false))
+			var messageLabel = new DialogLabel(Localizer.GetText(Decode("\u000E893\t\nZ:ñúùððçÞÒÓ¯\u008Fº¿¹Ê¦\u0097\u008Arihs", "¾£ÙÂåÓ²"), 0, false))
 			{
 				MarginBottom = 10,
 				WidthRequest = 330,
@@ -50,18 +50,18 @@ namespace WelreLio.ValviDex
 			Label noteLabel = null;
 			if (_showNote)
 			{
-				noteLabel = new DialogLabel(Localizer.Translate(Decode("", "¿÷\u0095\u0013"), 0, false))
+				noteLabel = new DialogLabel(Localizer.GetText(Decode("", "¿÷\u0095\u0013"), 0, false))
 				{
 					MarginBottom = 10,
 					WidthRequest = 330,
 					Wrap = WrapMode.Word
 				};
 			}
-			_firstCheckBox = new DialogCheckBox(Localizer.Translate(Decode("", ""), 0, false))
+			_firstCheckBox = new DialogCheckBox(Localizer.GetText(Decode("", ""), 0, false))
 			{
 				MarginLeft = 20
 			};
-			_secondCheckBox = new DialogCheckBox(Localizer.Translate(Decode("i]Z.&7y\u001A\0\0\u0016\u000EäÊý÷ôÊ\u0085æÑ©´\u008D´²\u008D\u0085\u0085ºeR`qsMO", "\u001D\u0013ºBH"), 0, false))
+			_secondCheckBox = new DialogCheckBox(Localizer.GetText(Decode("i]Z.&7y\u001A\0\0\u0016\u000EäÊý÷ôÊ\u0085æÑ©´\u008D´²\u008D\u0085\u0085ºeR`qsMO", "\u001D\u0013ºBH"), 0, false))
 			{
 				MarginLeft = 20
 			};

@@ -7,9 +7,9 @@ namespace WelreLio.ValviDex
 	public class DualChoiceDialog : ChoiceDialogBase
 	{
 		public DualChoiceDialog(Action<string> onChoice)
-			: base(Localizer.Translate(Decode("Uq~JBS\u0015\u0001;56*\0.\u0001\u001Bèæ¡ÂôÐÇ×", ""), 0, false), Localizer.Translate(Decode("Âäõ÷ÍÎ\u009EôÌ\u00A0\u00AD§¿£\u009A\u008E\u009F\u0093+Na{HFaWP!", "j\u001B1Ï+B\u0089Ão"), 0, false), null, 140, onChoice, false)
+			: base(Localizer.GetText(Decode("Uq~JBS\u0015\u0001;56*\0.\u0001\u001Bèæ¡ÂôÐÇ×", ""), 0, false), Localizer.GetText(Decode("Âäõ÷ÍÎ\u009EôÌ\u00A0\u00AD§¿£\u009A\u008E\u009F\u0093+Na{HFaWP!", "j\u001B1Ï+B\u0089Ão"), 0, false), null, 140, onChoice, false)
 		{
-			AddChoice(Localizer.Translate(Decode("$= QÆ¤¶§Éª²®", "§{z8\u0014("), 0, false), delegate {
+			AddChoice(Localizer.GetText(Decode("$= QÆ¤¶§Éª²®", "§{z8\u0014("), 0, false), delegate {
 				Close();
 				ServiceLocator.Resolve<CommandService.ICommandExecutor>().Execute(new CommandRequest(CommandIds.Continue));
 			});

@@ -79,10 +79,10 @@ namespace WelreLio.Views
             }
             if (entries.Any())
             {
-                items.Insert(0, new FileTypeItem(null, Localizer.Translate(Unscramble("", "Íà\\1d\u0013a]\u0014"), 0, false), null, null));
+                items.Insert(0, new FileTypeItem(null, Localizer.GetText(Unscramble("", "Íà\\1d\u0013a]\u0014"), 0, false), null, null));
                 items.Add(new FileTypeItem(null, null, null, null));
             }
-            items.Add(new FileTypeItem(null, Localizer.Translate(Unscramble("+\0\u001B\u0010ååö·áÓÚÔß«§´¶«È¹\u0091\u0096sfplzuTGO'$", "Lk\u000B¥-¸"), 0, false), null, null));
+            items.Add(new FileTypeItem(null, Localizer.GetText(Unscramble("+\0\u001B\u0010ååö·áÓÚÔß«§´¶«È¹\u0091\u0096sfplzuTGO'$", "Lk\u000B¥-¸"), 0, false), null, null));
             foreach (FileTypeItem fileType in fileTypes.GetFileTypes())
             {
                 items.Add(fileType);
@@ -201,11 +201,11 @@ namespace WelreLio.Views
                         cloudId = ActiveBrain.Current.CloudId;
                         Guid brainId = ((Guid)cloudId);
                         _fileBrowser = new Views.CloudViews.FileBrowser(-1, true, true, brainId);
-                        browserTab = _tabView.AddTab(Localizer.Translate(Unscramble("{P(915\u0016?\u0019\u0012\t«Í÷þ\u008FáÁÔÒ¼", "\"xk2\u00A0ëú"), 0, false), _fileBrowser);
+                        browserTab = _tabView.AddTab(Localizer.GetText(Unscramble("{P(915\u0016?\u0019\u0012\t«Í÷þ\u008FáÁÔÒ¼", "\"xk2\u00A0ëú"), 0, false), _fileBrowser);
                     }
                 }
                 AttachmentView._listView = new ListView();
-                TabItem templatesTab = _tabView.AddTab(Localizer.Translate(Unscramble("ÎûõÖÌÞÃè¬©¤ô\u00A0\u008C\u008BØ¾wirnDnFZX\u00029=44\u0002\u0003\u0005\u0010âþô", "F\u009DAhïÞçèLÛÂ"), 0, false), AttachmentView._listView);
+                TabItem templatesTab = _tabView.AddTab(Localizer.GetText(Unscramble("ÎûõÖÌÞÃè¬©¤ô\u00A0\u008C\u008BØ¾wirnDnFZX\u00029=44\u0002\u0003\u0005\u0010âþô", "F\u009DAhïÞçèLÛÂ"), 0, false), AttachmentView._listView);
                 AttachmentView._listView.HeadersVisible = false;
                 AttachmentView._listView.DataSource = AttachmentView._store;
                 AttachmentView._listView.Columns.Add("", AttachmentView.IconField, AttachmentView.NameField);
@@ -219,9 +219,9 @@ namespace WelreLio.Views
                 CanvasLayout.Clear(_upgradePanel);
                 string message;
                 if (((BrainDataManager)_dataManager).GetAttachments(source.Id, source.SourceType, false).Item.Count() > 0)
-                    message = Localizer.Translate(Unscramble("\0?1>'\r\u0019\u0003\u0017êâ½ÏÏÄÆÛÔ°®¶\u0098\u0094\u0093\u008F\u0096\u0094in|mSn@eN,", ""), 0, false);
+                    message = Localizer.GetText(Unscramble("\0?1>'\r\u0019\u0003\u0017êâ½ÏÏÄÆÛÔ°®¶\u0098\u0094\u0093\u008F\u0096\u0094in|mSn@eN,", ""), 0, false);
                 else
-                    message = Localizer.Translate(Unscramble("", "3<0Mö"), 0, false);
+                    message = Localizer.GetText(Unscramble("", "3<0Mö"), 0, false);
                 Xwt.Label messageLabel = new InfoLabel(message) {MarginBottom = 2};
                 _upgradePanel.PackStart(messageLabel);
                 BigButton upgradeButton = new BigButton(DesktopApp.Icons.Load(Unscramble("³\u0086\u0090¾vj{w\u000EcKFW7%!v\u0016\u000B\u000C\u0013\u001Eñ§Àåñ\u008BÜÝÝ", "H`ýA]Û\u000E¡G]Ú\u0088")), ButtonStyle.Flat)
@@ -254,7 +254,7 @@ namespace WelreLio.Views
         }
         private void CreateAttachment(string templatePath, string extension)
         {
-            string fileName = FileHelper.MakeSafeFileName(_attachmentSource.Name, Localizer.Translate(Unscramble("", ""), 0, false)) + extension;
+            string fileName = FileHelper.MakeSafeFileName(_attachmentSource.Name, Localizer.GetText(Unscramble("", ""), 0, false)) + extension;
             string folder = Path.Combine(DesktopApp.TempFiles.GetTempFolder(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(folder);
             string target = Path.Combine(folder, fileName);
@@ -311,7 +311,7 @@ namespace WelreLio.Views
         }
         private static bool IsHeader(string name)
         {
-            return name == Localizer.Translate(Unscramble("sXS(-=>O)\u001B\u0002\u001CçãÿüÎÓ\u0080áÙ®º½¹«\u0083¾\u008D\u0088wo|", "wºü\u0001\u0098ëù"), 0, false) || name == Localizer.Translate(Unscramble("¾ja~{OL\u0001wI0*11\r\u0002\0\u0001R×ïüèóÇÙÑî±¬¢", ""), 0, false) || name == null;
+            return name == Localizer.GetText(Unscramble("sXS(-=>O)\u001B\u0002\u001CçãÿüÎÓ\u0080áÙ®º½¹«\u0083¾\u008D\u0088wo|", "wºü\u0001\u0098ëù"), 0, false) || name == Localizer.GetText(Unscramble("¾ja~{OL\u0001wI0*11\r\u0002\0\u0001R×ïüèóÇÙÑî±¬¢", ""), 0, false) || name == null;
         }
         private void OnListButton(object sender, ButtonEventArgs args)
         {

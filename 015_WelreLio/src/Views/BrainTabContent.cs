@@ -124,8 +124,8 @@ public class BrainTabContent:Widget
                         App.BrainSessions.IsOpenElsewhere(selectedBrain))
                     {
                         App.Notifications.ShowMessage(
-                            Localizer.Translate(Decode("", ""), 0, false),
-                            Localizer.Translate(Decode("XyPYP_Zh\u000F&:\u000B\u00079\u0004<àåýýóÍÛÄÔ¡½·½", ""), 1, false));
+                            Localizer.GetText(Decode("", ""), 0, false),
+                            Localizer.GetText(Decode("XyPYP_Zh\u000F&:\u000B\u00079\u0004<àåýýóÍÛÄÔ¡½·½", ""), 1, false));
                     }
                     else
                     {
@@ -156,7 +156,7 @@ public class BrainTabContent:Widget
 
         Application.Invoke(() => {
             ((BrainTabPage)Parent).Label.Title =
-                Localizer.Translate(Decode(":\rçäú×ËÚÄ\u0099ü·\u00ADº´\u0092", "\u0090ä8Ê&³'\u008Dª"), 0, false);
+                Localizer.GetText(Decode(":\rçäú×ËÚÄ\u0099ü·\u00ADº´\u0092", "\u0090ä8Ê&³'\u008Dª"), 0, false);
         }, true);
         SetTabBrain(null);
     }
@@ -266,7 +266,7 @@ public class BrainTabContent:Widget
             var notification =
                 Notification.Create(
                     string.Format(
-                        Localizer.Translate(Decode("»sifxNAJ@Z(\"<{\u001E\u0011\u000B\u0018\u00166èéñãËÇ×", "_&ò\u0081O_/"), 0, false),
+                        Localizer.GetText(Decode("»sifxNAJ@Z(\"<{\u001E\u0011\u000B\u0018\u00166èéñãËÇ×", "_&ò\u0081O_/"), 0, false),
                         brainName),
                     brainId,
                     accountId,
@@ -288,7 +288,7 @@ public class BrainTabContent:Widget
                         notification);
 
                     var summary = string.Format(
-                        Localizer.Translate(Decode("", ""), 0, false),
+                        Localizer.GetText(Decode("", ""), 0, false),
                         first,
                         second,
                         third);
@@ -335,7 +335,7 @@ public class BrainTabContent:Widget
                         191);
 
                     var message = string.Format(
-                        Localizer.Translate(Decode("ÙÐÈÙÙí\u00A0\u00AD¡¹\u0089\u008D\u009DØ¿wmzthFKSE\r%16\r\u0017\u0002\u0010\u0008æ", "QÏ[\u001Fµ1Ü\u0092ã7Fí4KA"), 0, false),
+                        Localizer.GetText(Decode("ÙÐÈÙÙí\u00A0\u00AD¡¹\u0089\u008D\u009DØ¿wmzthFKSE\r%16\r\u0017\u0002\u0010\u0008æ", "QÏ[\u001Fµ1Ü\u0092ã7Fí4KA"), 0, false),
                         brainName);
                     App.Notifications.Post(
                         Notification.Create(

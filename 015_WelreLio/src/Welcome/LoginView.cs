@@ -17,13 +17,13 @@ namespace WelreLio.Welcome
             HeightRequest = 110;
             WidthRequest = 260;
 
-            _emailEntry = new StyledTextEntry { HeightRequest = 28, PlaceholderText = Localizer.Translate(LoginView.DecodeString("", "\t¨\u00832êp\u0087[&\u0080ÂV'+ì\u0014Ô"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
+            _emailEntry = new StyledTextEntry { HeightRequest = 28, PlaceholderText = Localizer.GetText(LoginView.DecodeString("", "\t¨\u00832êp\u0087[&\u0080ÂV'+ì\u0014Ô"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
             _emailEntry.KeyReleased += OnEmailKeyReleased;
 
-            var button = new StyledButton(Localizer.Translate(LoginView.DecodeString("þ¨©£¹ºÊ§\u009D\u009Ehf!ExJOwT!.\"", "ÁO\u0003¦$C¸!¹æ½H"), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Fill };
+            var button = new StyledButton(Localizer.GetText(LoginView.DecodeString("þ¨©£¹ºÊ§\u009D\u009Ehf!ExJOwT!.\"", "ÁO\u0003¦$C¸!¹æ½H"), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Fill };
             button.Clicked += OnLoginClicked;
 
-            var link = new LinkLabel(Localizer.Translate(LoginView.DecodeString("", "<²6®ÙÁ"), 0, false)) { HorizontalPlacement = WidgetPlacement.Center, MarginTop = 10 };
+            var link = new LinkLabel(Localizer.GetText(LoginView.DecodeString("", "<²6®ÙÁ"), 0, false)) { HorizontalPlacement = WidgetPlacement.Center, MarginTop = 10 };
             link.NavigateToUrl += (sender, e) =>
             {
                 page.ShowView<StartView>(ViewTransition.Back);

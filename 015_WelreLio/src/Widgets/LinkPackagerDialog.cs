@@ -38,11 +38,11 @@ namespace WelreLio.Widgets
         private CheckBox _sourcesCheck;
         private ListStore _resultsStore;
 
-		private string _notesItem = Localizer.Translate(Unscramble("¤\u0080\u009E\u0093¿hiF~REQT[\u0001%26\u000E\u000FA\"\u0015ëþõñÔéÏØÙ°", "\u008B1ÌYÈLn\u0098ã"), 0, false);
-		private string _youTubeItem = Localizer.Translate(Unscramble("ÖþðÁíÝÞ\u0093\u00AD¿º¼\u0087\u008E¶\u0090`d`q3pC]L'/:\u0019=\u0001\u000F\u001D\u000B", "\u001Do\u0091rö@¨7h"), 0, false);
-		private string _linksItem = Localizer.Translate(Unscramble("ÔÓáé(3;2D98", "\u001E%2Í"), 0, false);
-		private string _mapsItem = Localizer.Translate(Unscramble("òÒ¬\u00AD\u0091¹º·\u0089\u0083\u0096cjuSwD@\\]o\r7\"8\u0016\u0005\u0013\u0015ÌèíôèÊÅßË", "\\é¿®dyºº"), 0, false);
-		private string _urlFilesItem = Localizer.Translate(Unscramble("K}uFh^Sl <?;\u0002\r+\u001F\u001Cèäõ·áÓÚÔß«¯µ\u008D\u00AD\u008A\u009E", ""), 0, false);
+		private string _notesItem = Localizer.GetText(Unscramble("¤\u0080\u009E\u0093¿hiF~REQT[\u0001%26\u000E\u000FA\"\u0015ëþõñÔéÏØÙ°", "\u008B1ÌYÈLn\u0098ã"), 0, false);
+		private string _youTubeItem = Localizer.GetText(Unscramble("ÖþðÁíÝÞ\u0093\u00AD¿º¼\u0087\u008E¶\u0090`d`q3pC]L'/:\u0019=\u0001\u000F\u001D\u000B", "\u001Do\u0091rö@¨7h"), 0, false);
+		private string _linksItem = Localizer.GetText(Unscramble("ÔÓáé(3;2D98", "\u001E%2Í"), 0, false);
+		private string _mapsItem = Localizer.GetText(Unscramble("òÒ¬\u00AD\u0091¹º·\u0089\u0083\u0096cjuSwD@\\]o\r7\"8\u0016\u0005\u0013\u0015ÌèíôèÊÅßË", "\\é¿®dyºº"), 0, false);
+		private string _urlFilesItem = Localizer.GetText(Unscramble("K}uFh^Sl <?;\u0002\r+\u001F\u001Cèäõ·áÓÚÔß«¯µ\u008D\u00AD\u008A\u009E", ""), 0, false);
 		private string _lastSearchKey = "";
 
         private bool _canClose = true;
@@ -115,7 +115,7 @@ namespace WelreLio.Widgets
             _formPanel.Visible = false;
             _progressPanel.Visible = true;
 
-            BackgroundActivity activity = BackgroundActivity.Create(Localizer.Translate(Unscramble("Î\u00B2¯Ñ×·ÌÅü", "oã\u0016W±\u009Cmu"), 0, false), _facade.Session, _facade.Workspace.Activities, BackgroundActivity.ActivityState.Running, ActivityKind.Search);
+            BackgroundActivity activity = BackgroundActivity.Create(Localizer.GetText(Unscramble("Î\u00B2¯Ñ×·ÌÅü", "oã\u0016W±\u009Cmu"), 0, false), _facade.Session, _facade.Workspace.Activities, BackgroundActivity.ActivityState.Running, ActivityKind.Search);
             DesktopApp.Host.UpdateActivity(activity);
 
             string searchText = _searchEntry.Text;
@@ -162,10 +162,10 @@ namespace WelreLio.Widgets
                     bool hasNonAttachments = firstFifty.Count() > 0;
                     if (hasNonAttachments) {
                         results = firstFifty;
-                        _resultsLabel.Text = Localizer.Translate(Unscramble("ðèð\u00A2¯å²¹¬«u^b`Rc", "tÍtÀÏ?}«\u0011K"), 0, false) + Unscramble("Ä", "©âÅ¬áLÃ°*¿l9");
+                        _resultsLabel.Text = Localizer.GetText(Unscramble("ðèð\u00A2¯å²¹¬«u^b`Rc", "tÍtÀÏ?}«\u0011K"), 0, false) + Unscramble("Ä", "©âÅ¬áLÃ°*¿l9");
                     } else {
                         results = _foundLinks;
-                        _resultsLabel.Text = Localizer.Translate(Unscramble("ØÚ×òÓççÖݪùÇîòïé\u0089~ÞPË&){tÑÌÇÕÇÊÇÏ¤@^Õ", "\u009DèÆìwc\u0088"), 0, false) + Unscramble("å", "f×\u00ADóHÂ\u0012¦9N@Óú");
+                        _resultsLabel.Text = Localizer.GetText(Unscramble("ØÚ×òÓççÖݪùÇîòïé\u0089~ÞPË&){tÑÌÇÕÇÊÇÏ¤@^Õ", "\u009DèÆìwc\u0088"), 0, false) + Unscramble("å", "f×\u00ADóHÂ\u0012¦9N@Óú");
                     }
 
                     int resultCount = results.Count;
@@ -183,18 +183,18 @@ namespace WelreLio.Widgets
                     }
 
                     if (!hasNonAttachments && !failedLinks) {
-                        stuff = Localizer.Translate(Unscramble("ÖíØÛ²\u009BâÑÆ¯®³´¬û^pb|Fj\u007fu7cu.)\u001D<BH~KKKKKcchg`((33\0", ""), new string[] { totalFoundCount.ToString(Unscramble("\u0012S", "Ê¿ìäÌR\u0012\n*S")) ?? "" });
+                        stuff = Localizer.GetText(Unscramble("ÖíØÛ²\u009BâÑÆ¯®³´¬û^pb|Fj\u007fu7cu.)\u001D<BH~KKKKKcchg`((33\0", ""), new string[] { totalFoundCount.ToString(Unscramble("\u0012S", "Ê¿ìäÌR\u0012\n*S")) ?? "" });
                     } else if (failedLinks) {
-                        stuff = Localizer.Translate(Unscramble("(\u001C\u0012çËÿüÍÃÝØÚ¡¬\u0094¾¿\u0089\u0083\u0094ÔGqsrnQE\\T\u0002):15\u0010", "\u00A0{»\u0096\\à³,\u008Eâ"), 0, false);
+                        stuff = Localizer.GetText(Unscramble("(\u001C\u0012çËÿüÍÃÝØÚ¡¬\u0094¾¿\u0089\u0083\u0094ÔGqsrnQE\\T\u0002):15\u0010", "\u00A0{»\u0096\\à³,\u008Eâ"), 0, false);
                     } else {
-                        stuff = Localizer.Translate(Unscramble(">\u0016èéÕõÆûÕÇÒ¤¯¶\u009E\u0088\u0089\u0083\u0099\u009A+IahNZ\\pR1%6", "¥Ò\u008Cs¢P2M"), new string[] {
+                        stuff = Localizer.GetText(Unscramble(">\u0016èéÕõÆûÕÇÒ¤¯¶\u009E\u0088\u0089\u0083\u0099\u009A+IahNZ\\pR1%6", "¥Ò\u008Cs¢P2M"), new string[] {
                             resultCount.ToString(Unscramble("5²", "æÌ\u008E§ßò\u0081§ìí")) ?? "",
                             totalFoundCount.ToString(Unscramble("Q\u0016", "Òýßn\u0092=ù\u001D")) ?? "" });
                     }
 
                     if (resultCount > MaxListedLinks)
                         stuff = stuff + Unscramble("Å", "") +
-                            Localizer.Translate(Unscramble("©\u00B1ã\u009E¡ðÎÒÏ»²ÈÔ×êàøÿ±¯´°Éý°ÖíológøüÎÚ×É´²¯âÞê¦´±¶Ì\u008Fö", "_\u008BXgÔu8\u0085C"), new string[] { MaxListedLinks.ToString(Unscramble("\u0005b", "Ì¤¹ >ªìÙ3")) ?? "" });
+                            Localizer.GetText(Unscramble("©\u00B1ã\u009E¡ðÎÒÏ»²ÈÔ×êàøÿ±¯´°Éý°ÖíológøüÎÚ×É´²¯âÞê¦´±¶Ì\u008Fö", "_\u008BXgÔu8\u0085C"), new string[] { MaxListedLinks.ToString(Unscramble("\u0005b", "Ì¤¹ >ªìÙ3")) ?? "" });
 
                     _statusLabel.Text = stuff;
 
@@ -217,7 +217,7 @@ namespace WelreLio.Widgets
             _progressPanel.Visible = true;
             _canClose = false;
 
-            BackgroundActivity activity = BackgroundActivity.Create(Localizer.Translate(Unscramble("<èæë×óÀù×É¬¦\u00AD°\u0098\u008A\u008B\u009D\u0097g)\\plOKRQQ!", "·W\\\u000Fì)<"), 0, false), _facade.Session, _facade.Workspace.Activities, BackgroundActivity.ActivityState.Running, ActivityKind.Export);
+            BackgroundActivity activity = BackgroundActivity.Create(Localizer.GetText(Unscramble("<èæë×óÀù×É¬¦\u00AD°\u0098\u008A\u008B\u009D\u0097g)\\plOKRQQ!", "·W\\\u000Fì)<"), 0, false), _facade.Session, _facade.Workspace.Activities, BackgroundActivity.ActivityState.Running, ActivityKind.Export);
 			DesktopApp.Host.UpdateActivity(activity);
 
             Task.Run(delegate
@@ -244,7 +244,7 @@ namespace WelreLio.Widgets
                     Close();
 
                     if (failedLinks) {
-                        DesktopApp.Host.ShowError(Localizer.Translate(Unscramble("\u0086¸£·\u00ADÈ¨\u0086\u0089lxEqkJH", "~\u009B\u000B\u009Eä¤Vkª"), 0, false), Localizer.Translate(Unscramble("\u0094°\u008E\u0083¯\u009B\u0098VnbuADKqU\"&>?q#\u0015\u0017\u001EòýùøðæÍÆÝ©¼", "Â¸¡Ç"), 0, false));
+                        DesktopApp.Host.ShowError(Localizer.GetText(Unscramble("\u0086¸£·\u00ADÈ¨\u0086\u0089lxEqkJH", "~\u009B\u000B\u009Eä¤Vkª"), 0, false), Localizer.GetText(Unscramble("\u0094°\u008E\u0083¯\u009B\u0098VnbuADKqU\"&>?q#\u0015\u0017\u001EòýùøðæÍÆÝ©¼", "Â¸¡Ç"), 0, false));
                     }
                 }, true);
 
@@ -273,7 +273,7 @@ namespace WelreLio.Widgets
 
         void BuildDialog()
         {
-            Title = Localizer.Translate(Unscramble("ã¦z%|I?:/\"&v%|M\u00849\u009A®¨º½8É`\u0005u+yQ0\u009B\u00E7½º2ÉÊ¿\tÖät\u00023", "ZÎË\u0007;`XÃØ"), 0, false);
+            Title = Localizer.GetText(Unscramble("ã¦z%|I?:/\"&v%|M\u00849\u009A®¨º½8É`\u0005u+yQ0\u009B\u00E7½º2ÉÊ¿\tÖät\u00023", "ZÎË\u0007;`XÃØ"), 0, false);
 
             Table form = new Table();
             _formPanel = form;
@@ -292,13 +292,13 @@ namespace WelreLio.Widgets
             by.PackStart(_formPanel);
             by.PackStart(_progressPanel);
 
-            form.Add(new AppLabel(Localizer.Translate(Unscramble("8ìâ÷ÛÏÌýÓÍ¨ª±¼¤\u008E\u008F\u0099\u0093c%TpNC", "\u0007IÔYs"), 0, false) + Unscramble("\u0098", "\u0082#Æ6R")), 0, 0, 1, 1, false, false, WidgetPlacement.Start, WidgetPlacement.Start);
+            form.Add(new AppLabel(Localizer.GetText(Unscramble("8ìâ÷ÛÏÌýÓÍ¨ª±¼¤\u008E\u008F\u0099\u0093c%TpNC", "\u0007IÔYs"), 0, false) + Unscramble("\u0098", "\u0082#Æ6R")), 0, 0, 1, 1, false, false, WidgetPlacement.Start, WidgetPlacement.Start);
             _searchEntry = new AppTextEntry() { WidthRequest = 300 };
             form.Add(_searchEntry, 1, 0, 1, 1, false, false, WidgetPlacement.Start, WidgetPlacement.Center);
-            form.Add(new AppLabel(Localizer.Translate(Unscramble("ÔýáÿÉ²Í²öÐ\u0083ŒƒqpÂñ\u00A6OÆu=rù* «é¶÷ñî<9}yrpKMTpÆÆ½Æ¬±º¨Í¿±¸«/£ñ¢åõü\n\"\u00101$S7.Z&\u001C\u0014\u0017\u0091", "7j5\u008E²"), 0, false) + Unscramble("h", "¤R\u008DÍG{>")), 0, 1, 1, 1, false, false, WidgetPlacement.Start, WidgetPlacement.Start);
+            form.Add(new AppLabel(Localizer.GetText(Unscramble("ÔýáÿÉ²Í²öÐ\u0083ŒƒqpÂñ\u00A6OÆu=rù* «é¶÷ñî<9}yrpKMTpÆÆ½Æ¬±º¨Í¿±¸«/£ñ¢åõü\n\"\u00101$S7.Z&\u001C\u0014\u0017\u0091", "7j5\u008E²"), 0, false) + Unscramble("h", "¤R\u008DÍG{>")), 0, 1, 1, 1, false, false, WidgetPlacement.Start, WidgetPlacement.Start);
 			_pathEntry = new AppTextEntry();
             form.Add(_pathEntry, 1, 1, 1, 1, false, false, WidgetPlacement.Start, WidgetPlacement.Start);
-            form.Add(new AppLabel(Localizer.Translate(Unscramble("ÑäÓÒ? ûù÷åìéÕæÖdboã\u001E·\"E:\"-ÊúÍ\u0013N@öùÊÞØ÷ú(z{ª±¬ºÏÌ¸µõØéøáñ¬ÒÓá¹", "«H\u0085Í¯.d"), 0, false) + Unscramble("Û", "Ä£U$\u009A\u000F")), 2, 0, 1, 1, false, false, WidgetPlacement.Start, WidgetPlacement.Start);
+            form.Add(new AppLabel(Localizer.GetText(Unscramble("ÑäÓÒ? ûù÷åìéÕæÖdboã\u001E·\"E:\"-ÊúÍ\u0013N@öùÊÞØ÷ú(z{ª±¬ºÏÌ¸µõØéøáñ¬ÒÓá¹", "«H\u0085Í¯.d"), 0, false) + Unscramble("Û", "Ä£U$\u009A\u000F")), 2, 0, 1, 1, false, false, WidgetPlacement.Start, WidgetPlacement.Start);
             _typeCombo = new AppComboBox() { WidthRequest = 300 };
             _typeCombo.Items.Add(_notesItem);
             _typeCombo.Items.Add(_youTubeItem);
@@ -310,9 +310,9 @@ namespace WelreLio.Widgets
 
             var layout = new HBox();
 
-            _firstOptionCheck = new AppCheckBox(Localizer.Translate(Unscramble("Ec\u007F|^HIf^2%14;!\u0005\u0012\u0016îï¡ßúÊÄÀÜ\u0083¦½°", "\u0087\u0081í\u0081\u00AAÛ\u0085Ç"), 0, false));
+            _firstOptionCheck = new AppCheckBox(Localizer.GetText(Unscramble("Ec\u007F|^HIf^2%14;!\u0005\u0012\u0016îï¡ßúÊÄÀÜ\u0083¦½°", "\u0087\u0081í\u0081\u00AAÛ\u0085Ç"), 0, false));
             _firstOptionCheck.State = CheckBoxState.Off;
-            _secondOptionCheck = new AppCheckBox(Localizer.Translate(Unscramble("}+'4\u00160\u0001>\u0016\níéìóÙÍÊÞÖ§é\u009C°»\u0086\u0092", "®ª×êÃ\u008Bý\u0096É\u001F"), 0, false));
+            _secondOptionCheck = new AppCheckBox(Localizer.GetText(Unscramble("}+'4\u00160\u0001>\u0016\níéìóÙÍÊÞÖ§é\u009C°»\u0086\u0092", "®ª×êÃ\u008Bý\u0096É\u001F"), 0, false));
             _secondOptionCheck.State = CheckBoxState.Off;
 
             layout.PackStart(_firstOptionCheck);
@@ -322,7 +322,7 @@ namespace WelreLio.Widgets
 
             var FrmLayout = new HBox();
 
-            _sourcesCheck = new AppCheckBox(Localizer.Translate(Unscramble(",\u0018\u0016\u001BÇãðÉÇÙÜÖÝ\u00A0\u0088º»\u008D\u0087\u0088Ø²k`jIDDJUI-$<", "âò4¾ŰÁŒš"), 0, false));
+            _sourcesCheck = new AppCheckBox(Localizer.GetText(Unscramble(",\u0018\u0016\u001BÇãðÉÇÙÜÖÝ\u00A0\u0088º»\u008D\u0087\u0088Ø²k`jIDDJUI-$<", "âò4¾ŰÁŒš"), 0, false));
             _sourcesCheck.Sensitive = _facade.Sources.Count > 0;
             _sourcesCheck.State = CheckBoxState.Off;
 
@@ -332,7 +332,7 @@ namespace WelreLio.Widgets
 
             var HBox = new HBox();
 
-            _searchButton = new AppButton(Localizer.Translate(Unscramble("ÂÔÑÒtßöôöÍÓ¹ÑÏ\u008DÛ\u009e´ÌmŇfŽøæĚÅÈ×ÀæĆàŃ³ÖwÄ%:tø3ÔiċìĤ)^©", "A*µ\u00863\u0015\\rÖ¼"), 0, false)) { Sensitive = false };
+            _searchButton = new AppButton(Localizer.GetText(Unscramble("ÂÔÑÒtßöôöÍÓ¹ÑÏ\u008DÛ\u009e´ÌmŇfŽøæĚÅÈ×ÀæĆàŃ³ÖwÄ%:tø3ÔiċìĤ)^©", "A*µ\u00863\u0015\\rÖ¼"), 0, false)) { Sensitive = false };
             _statusLabel = new AppLabel();
 
             HBox.PackStart(_searchButton);
@@ -340,7 +340,7 @@ namespace WelreLio.Widgets
 
             form.Add(HBox, 1, 2, 1, 2, false, false, WidgetPlacement.End, WidgetPlacement.Center);
 
-            _resultsLabel = new AppLabel(Localizer.Translate(Unscramble("kÆÉÊÈ³º¸Á¿¡ï\u00AD¢Â|æÀÒËÑüõÇÓè\u0099ìÖÌã\u00950.=?>LN뜨à\u0013ûúë@!*ç\u0081»~ed.ÇÑáÚIOIV&tssÒ", "1FåMC¦M\u001F\u001D0\u00933mý"), 0, false) + Unscramble("ä", "\u0099Qµ>_\u0005"));
+            _resultsLabel = new AppLabel(Localizer.GetText(Unscramble("kÆÉÊÈ³º¸Á¿¡ï\u00AD¢Â|æÀÒËÑüõÇÓè\u0099ìÖÌã\u00950.=?>LN뜨à\u0013ûúë@!*ç\u0081»~ed.ÇÑáÚIOIV&tssÒ", "1FåMC¦M\u001F\u001D0\u00933mý"), 0, false) + Unscramble("ä", "\u0099Qµ>_\u0005"));
             form.Add(_resultsLabel, 0, 3, 1, 1, false, false, WidgetPlacement.Start, WidgetPlacement.Start);
 
             _resultsList = new ListView() { HeightRequest = 180 };
@@ -349,16 +349,16 @@ namespace WelreLio.Widgets
 
             _resultsStore = new ListStore(_nameField, _locationField);
             _resultsList.DataSource = _resultsStore;
-            _resultsList.Columns.Add(new ListViewColumn(Localizer.Translate(Unscramble("ý«§´\u0096°\u0081¾\u0096\u008AnhsrZLM_U&f\r3;\u000B\u0019\u0017", "/Y"), 0, false), new TextCellView(_nameField)));
-            _resultsList.Columns.Add(new ListViewColumn(Localizer.Translate(Unscramble("4\u0010îãÏûøñÏÁÔÞ¥¨\u0090²\u0083\u0085\u009F\u0090ÐGk`~P", "Áü\u009Fã÷Å"), 0, false), new TextCellView(_locationField)));
+            _resultsList.Columns.Add(new ListViewColumn(Localizer.GetText(Unscramble("ý«§´\u0096°\u0081¾\u0096\u008AnhsrZLM_U&f\r3;\u000B\u0019\u0017", "/Y"), 0, false), new TextCellView(_nameField)));
+            _resultsList.Columns.Add(new ListViewColumn(Localizer.GetText(Unscramble("4\u0010îãÏûøñÏÁÔÞ¥¨\u0090²\u0083\u0085\u009F\u0090ÐGk`~P", "Áü\u009Fã÷Å"), 0, false), new TextCellView(_locationField)));
 
             _resultsLabel.Visible = false;
             _resultsList.Visible = false;
 
-            Label infoLabel = new AppLabel(Localizer.Translate(Unscramble("Ec\u007F|^HIf^2%14;!\u0005\u0012\u0016îï¡ÁüÖÅÛ×§", "#\tº\u001C\u008DT`\"%}æª)"), 0, false)) { Wrap = WrapMode.Word };
+            Label infoLabel = new AppLabel(Localizer.GetText(Unscramble("Ec\u007F|^HIf^2%14;!\u0005\u0012\u0016îï¡ÁüÖÅÛ×§", "#\tº\u001C\u008DT`\"%}æª)"), 0, false)) { Wrap = WrapMode.Word };
             form.Add(infoLabel, 1, 4, 1, 3, false, false, WidgetPlacement.Start, WidgetPlacement.Start);
 
-            AddFooterButton(Localizer.Translate(Unscramble("ÓõÍÎðÖÛ\u0094¨¤·\u0083\u008A\u0095³\u0097ga{|\u000C{UGR$/6", "\u0008ø\t\u008B"), 0, false), delegate {
+            AddFooterButton(Localizer.GetText(Unscramble("ÓõÍÎðÖÛ\u0094¨¤·\u0083\u008A\u0095³\u0097ga{|\u000C{UGR$/6", "\u0008ø\t\u008B"), 0, false), delegate {
                 Package();
             });
 

@@ -91,7 +91,7 @@ namespace WelreLio.Windows
                 __xx____xxxxx__xx__x__xx.Text = DateTime.Now.ToString(DateFormat.ToDotNetFormat(_____xxxxx__x_x_x_____xx.Text));
                 return;
             }
-            __xx____xxxxx__xx__x__xx.Text = DecodeString("D", "ù\u000B÷oòÌ") + Localizer.Get(DecodeString("", "wlIug!Ë¿²"), 2, false) + DecodeString("ç", "c%& Ã\u0098ñÚPË[è\u00A0´");
+            __xx____xxxxx__xx__x__xx.Text = DecodeString("D", "ù\u000B÷oòÌ") + Localizer.GetText(DecodeString("", "wlIug!Ë¿²"), 2, false) + DecodeString("ç", "c%& Ã\u0098ñÚPË[è\u00A0´");
         }
 
         private void RedrawAllViews()
@@ -222,7 +222,7 @@ namespace WelreLio.Windows
             Regex regex = new Regex(_x_______x_x_x_x___x_x__ + Regex.Escape(query ?? string.Empty), RegexOptions.IgnoreCase | RegexOptions.Compiled);
             foreach (SearchEntry entry in _xx_xx_x_x____x_xxxxx_xx)
             {
-                string text = Localizer.Get(DecodeText("\u00AD\u0099\u0096\u0092ij:KPLVRL \"0?\u0012F", "ù·UâÂ\u0098v\u000Fm¼\u001Bé(\u0013ßÂJ") + entry.Key, 0, false);
+                string text = Localizer.GetText(DecodeText("\u00AD\u0099\u0096\u0092ij:KPLVRL \"0?\u0012F", "ù·UâÂ\u0098v\u000Fm¼\u001Bé(\u0013ßÂJ") + entry.Key, 0, false);
                 if (regex.IsMatch(text))
                 {
                     results.Add(entry);
@@ -256,7 +256,7 @@ namespace WelreLio.Windows
             {
                 _xx_xx_x_x____x_xxxxx_xx.Add(new SearchEntry(tab, group, key));
             }
-            SettingsCheckBox checkBox = new SettingsCheckBox { Label = Localizer.Get(DecodeText("wS $ 1s4\u0019\u0017\u001FåõëûÿÆÙ\u009F", "\u0082\u008DHÚá9»") + key, 0, false), MarginTop = 4d, MarginLeft = indent };
+            SettingsCheckBox checkBox = new SettingsCheckBox { Label = Localizer.GetText(DecodeText("wS $ 1s4\u0019\u0017\u001FåõëûÿÆÙ\u009F", "\u0082\u008DHÚá9»") + key, 0, false), MarginTop = 4d, MarginLeft = indent };
             if (key == __xxx_xx__x_xx_x__x)
             {
                 ___x_xxx__x_x_xxxx_x_x = checkBox;
@@ -276,7 +276,7 @@ namespace WelreLio.Windows
 
         private Label CreateSettingLabel(PreferencesTab tab, string group, string key, int width = 250)
         {
-            string text = Localizer.Get(DecodeText("(\u001A\u001Bíçè¸ÍÖÎÔÜ²¢\u00A0¶¹\u0090Ä", "ûÀcLox/\u001FÝ(") + key, 0, false);
+            string text = Localizer.GetText(DecodeText("(\u001A\u001Bíçè¸ÍÖÎÔÜ²¢\u00A0¶¹\u0090Ä", "ûÀcLox/\u001FÝ(") + key, 0, false);
             if (!text.EndsWith(DecodeText(",", "")))
             {
                 text += DecodeText("\u001C", "");
@@ -295,7 +295,7 @@ namespace WelreLio.Windows
 
         private Label CreateHeader(string key, bool noTopMargin = false)
         {
-            Label label = new SettingsLabel(Localizer.Get(key, 0, false));
+            Label label = new SettingsLabel(Localizer.GetText(key, 0, false));
             if (!noTopMargin)
             {
                 label.MarginTop = 15d;
@@ -306,13 +306,13 @@ namespace WelreLio.Windows
 
         private void UpdateIntervalLabel()
         {
-            _xx____x_____xx_x_xxx__.Text = string.Concat(Localizer.Get(DecodeText("", "LGvÌ:)"), 0, false), DecodeText("Á#\"", ""), $"{(int)_x__x___x___x__x__x_x__.Value / 1000}", DecodeText("Oj", "?\u0011÷óàgýë¸"));
+            _xx____x_____xx_x_xxx__.Text = string.Concat(Localizer.GetText(DecodeText("", "LGvÌ:)"), 0, false), DecodeText("Á#\"", ""), $"{(int)_x__x___x___x__x__x_x__.Value / 1000}", DecodeText("Oj", "?\u0011÷óàgýë¸"));
         }
 
         private void UpdatePercentLabel()
         {
             int value = (int)(Math.Round(__xx_x_xxxxx__x_x___xxx_.Value / 5d) * 5d);
-            _x_xx_xx_xx___xxx_x__xxx.Text = string.Concat(Localizer.Get(DecodeText("¦\u0080\u0091\u009B\u0091a#DiGOUE[+/6)O<\u0007\u0019\u0008ããæÚÏËÛØÒ\u0094£µ¬·", "|'øF²Ä\u0016+Çå\u009C>¦"), 0, false), DecodeText("\u001F\u000C", ""), $"{value}", DecodeText("ô", ""));
+            _x_xx_xx_xx___xxx_x__xxx.Text = string.Concat(Localizer.GetText(DecodeText("¦\u0080\u0091\u009B\u0091a#DiGOUE[+/6)O<\u0007\u0019\u0008ããæÚÏËÛØÒ\u0094£µ¬·", "|'øF²Ä\u0016+Çå\u009C>¦"), 0, false), DecodeText("\u001F\u000C", ""), $"{value}", DecodeText("ô", ""));
         }
 
         private double SliderToLogValue(double position)

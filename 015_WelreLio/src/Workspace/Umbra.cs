@@ -426,20 +426,20 @@ public partial class Umbra
             }
             else
             {
-                MenuItem noSuggestionsItem = new MenuItem(Localizer.GetString(Unscramble("»\u0093pna\\DNZZNm\u0019!=3\n\u000E\u001C\u001Eáâ¾ÙñöÙÔÝ¤»»¿²\u008A\u0098", "\u000B!Þê"), 0, false));
+                MenuItem noSuggestionsItem = new MenuItem(Localizer.GetText(Unscramble("»\u0093pna\\DNZZNm\u0019!=3\n\u000E\u001C\u001Eáâ¾ÙñöÙÔÝ¤»»¿²\u008A\u0098", "\u000B!Þê"), 0, false));
                 // The "no suggestions" entry is shown but cannot be clicked, so the list always
                 // has at least one entry before Add and Ignore.
                 noSuggestionsItem.Sensitive = false;
                 items.Add(noSuggestionsItem);
             }
-            MenuItem addWordItem = new MenuItem(Localizer.GetString(Unscramble("®\u0088\u009A\u0090\u008FAo{mOU\0fL&&=;7\u0003\u000E\u001FUËîþøìÀíßÖ", "{\u0080>¦oÎw\u0097=äø"), 0, false));
+            MenuItem addWordItem = new MenuItem(Localizer.GetText(Unscramble("®\u0088\u009A\u0090\u008FAo{mOU\0fL&&=;7\u0003\u000E\u001FUËîþøìÀíßÖ", "{\u0080>¦oÎw\u0097=äø"), 0, false));
 
             addWordItem.Clicked += (object sender, System.EventArgs e) => {
                 organizer.SpellChecker.AddWord(word);
                 // Only the cursor's block is refreshed for spelling, so marks elsewhere in the
                 // document keep their old state until they are refreshed.
                 organizer.TextView.Refresh(cursor.Block, RefreshKind.Spelling, organizer.Document);};
-            MenuItem ignoreWordItem = new MenuItem(Localizer.GetString(Unscramble("\u008E¨º°¯¦\u008E\u0098\u008Cou FlFF][W#.?u#\r\u0014#\u0011ÁåðîÈÇÁ×Ï½", "¤\t»WÞ°"), 0, false));
+            MenuItem ignoreWordItem = new MenuItem(Localizer.GetText(Unscramble("\u008E¨º°¯¦\u008E\u0098\u008Cou FlFF][W#.?u#\r\u0014#\u0011ÁåðîÈÇÁ×Ï½", "¤\t»WÞ°"), 0, false));
             ignoreWordItem.Clicked += (object sender, System.EventArgs e) => {
                 organizer.SpellChecker.IgnoreWord(word);
                 organizer.TextView.Refresh(cursor.Block, RefreshKind.Spelling, organizer.Document);};

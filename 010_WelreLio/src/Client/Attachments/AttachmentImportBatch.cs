@@ -73,8 +73,8 @@ namespace WelreLio.Client.Attachments
                         continue;
 
                     notifier.ShowWarning(
-                        Localizer.Translate(Decode("", ""), 0, false),
-                        Localizer.Translate(Decode("Äúýùï\u008AèÝÉ©¢ª\u009C²\u0090\u009E\u0094\u0099dHhXsUOU~V*(\u0019:\u001B\u000B\u0015;\u0011æçöþ", ""), 0, false));
+                        Localizer.GetText(Decode("", ""), 0, false),
+                        Localizer.GetText(Decode("Äúýùï\u008AèÝÉ©¢ª\u009C²\u0090\u009E\u0094\u0099dHhXsUOU~V*(\u0019:\u001B\u000B\u0015;\u0011æçöþ", ""), 0, false));
                     JunctionPolicies[junctionPoint] = JunctionPolicy.Copy;
                     Logger.Warn(
                         LogText.Format(string.Concat(
@@ -89,8 +89,8 @@ namespace WelreLio.Client.Attachments
                 if (Directory.Exists(junctionPoint) && JunctionResolver.ResolveDirectoryJunction(junctionPoint, ref resolvedPath) != LinkResolveResult.Success)
                 {
                     notifier.ShowWarning(
-                        Localizer.Translate(Decode("\u0018\u0016\u0019\u001D\u000B®ÐïçòÊÄÖìÖ²¡±", ""), 0, false),
-                        Localizer.Translate(Decode("C\u007FftP\u0007sXN,)7\u0013\u000F\u001B\u001B\u0013\u001CàÄôÔÏÑËÑúª¦´\u0095¾\u009F\u008F\u0091·liz}{", "2¼{\u009Bè¿aÜ´7"), 0, false));
+                        Localizer.GetText(Decode("\u0018\u0016\u0019\u001D\u000B®ÐïçòÊÄÖìÖ²¡±", ""), 0, false),
+                        Localizer.GetText(Decode("C\u007FftP\u0007sXN,)7\u0013\u000F\u001B\u001B\u0013\u001CàÄôÔÏÑËÑúª¦´\u0095¾\u009F\u008F\u0091·liz}{", "2¼{\u009Bè¿aÜ´7"), 0, false));
                     JunctionPolicies[junctionPoint] = JunctionPolicy.Copy;
                     Logger.Warn(
                         LogText.Format(string.Concat(

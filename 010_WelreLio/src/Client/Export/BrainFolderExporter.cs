@@ -204,7 +204,7 @@ public class BrainFolderExporter
         progress.Phase =
             ProgressPhase.Thoughts;
         progress.Message =
-            Localizer.Translate(Unscramble("NjiOUZqU\"&>?q%\u001F\u0011\u001AöàþðØÊÀ×ß³»\u008E¸¹¢\u0082\u009E\u009Cr", "\u0096bËF>"),
+            Localizer.GetText(Unscramble("NjiOUZqU\"&>?q%\u001F\u0011\u001AöàþðØÊÀ×ß³»\u008E¸¹¢\u0082\u009E\u009Cr", "\u0096bËF>"),
                 0,
                 false
             );
@@ -253,7 +253,7 @@ public class BrainFolderExporter
         }
 
         progress.Message =
-            Localizer.Translate(Unscramble("WaPH\\Ax*+=78H.\u0006\u001EãýùùùãÃßÞ¤º\u0083¿³\u008F\u0098", "ÕyÉø\u0088"),
+            Localizer.GetText(Unscramble("WaPH\\Ax*+=78H.\u0006\u001EãýùùùãÃßÞ¤º\u0083¿³\u008F\u0098", "ÕyÉø\u0088"),
                 0,
                 false
             );

@@ -250,7 +250,7 @@ namespace WelreLio.Client.Ixlerio
                     return;
                 }
                 this.Document.SetSectionPlaceholder(this.TitleSectionId, name);
-                this.Document.SetSectionPlaceholder(this.LinkSectionId, Localizer.Translate(DecodeString("mEE]L\u0003)=/\r\u001B^2\u0010ñéáÖÀÊÊÚí¨ª±¼\u0088\u0088\u0082\u0091\u0099v", "×\nÞb\u00186%17\u0002"), 0, false));
+                this.Document.SetSectionPlaceholder(this.LinkSectionId, Localizer.GetText(DecodeString("mEE]L\u0003)=/\r\u001B^2\u0010ñéáÖÀÊÊÚí¨ª±¼\u0088\u0088\u0082\u0091\u0099v", "×\nÞb\u00186%17\u0002"), 0, false));
                 return;
             }
             this.Document.SetSectionText(this.LinkSectionId, this.EmptyMarkString);
@@ -327,7 +327,7 @@ namespace WelreLio.Client.Ixlerio
                     }
                     else
                     {
-                        label = Localizer.Translate(DecodeString("", "Ux\u0097¾Á\u009F"), 0, false);
+                        label = Localizer.GetText(DecodeString("", "Ux\u0097¾Á\u009F"), 0, false);
                     }
                     style = string.Concat(new string[] { DecodeString("ns\u0011\u001D\t\u001B\u001B¸®ðõÍÇÝ\u008C", ""), ColorExtensions.ToHtml(textColor), DecodeString("o9\u0003\n\u001B\u0010\u000Cêùýþ\u008CËÀÚÒ¶ñ", "\u0096\u0003@zS"), ColorExtensions.ToHtml(fillColor), DecodeString("!#+", "eøÞÅÁúÒ\u0019`(¸á") });
                     label += style;
@@ -441,7 +441,7 @@ namespace WelreLio.Client.Ixlerio
             if (!attachments.IsSuccess())
             {
                 Log.LogError(LogMessage.Create(DecodeString("", "h'âô´") + string.Join(DecodeString("pC", ""), attachments.Errors), Array.Empty<object>()));
-                this.Document.SetSectionText(this.AttachmentsSectionId, Localizer.Translate(DecodeString("ÌæäòíàÈÚÎ®ºá\u0085¸\u0087\u009F\u009B\u0096o\\jniaY@V2", "\u0097¶gÌ-ÔêÅ\u0082x¼*2\u008D[ó"), new string[] { this.EOLString }));
+                this.Document.SetSectionText(this.AttachmentsSectionId, Localizer.GetText(DecodeString("ÌæäòíàÈÚÎ®ºá\u0085¸\u0087\u009F\u009B\u0096o\\jniaY@V2", "\u0097¶gÌ-ÔêÅ\u0082x¼*2\u008D[ó"), new string[] { this.EOLString }));
                 return;
             }
             if (attachments.Item.Count == 0)
@@ -486,11 +486,11 @@ namespace WelreLio.Client.Ixlerio
                 calendarIcon = "";
                 if (this.NotesEditor.ShowAttachmentDates)
                 {
-                    html.Append(DecodeString("\u0094", "\u00135LT\u0083¾") + Localizer.Translate(DecodeString("ëÃÇß²\u008D«¿©\u008B\u0099Ü¸u|nuuIN\\M\u000E&#0", "CcDº\u00AD\u0016\u0098GÑN"), 0, false) + DecodeString("Z\0\u0019\u0001b", "") + Localizer.Translate(DecodeString("\n$&<\u0013\"\n\u001C\u0008ìø¿ÙëÒÌ×Ó¯¬¾£\u009A\u0084\u0098\u0096·mmyqw@H", ""), 0, false) + DecodeString("Ò\u0098\u0091ùê", "~í¡\u00A0ñ \u0002^¡Á") + Localizer.Translate(DecodeString("¶oskfYGCEWMh\u000C /\u0003\n\u0018\u001A\u001BëøÀóÛÍ", "`Ë\u00948q\u000Fô"), 0, false) + DecodeString("æ", "") + string.Format("{0}{1}", this.EOLString, UnicodeEmptyGlyphChar));
+                    html.Append(DecodeString("\u0094", "\u00135LT\u0083¾") + Localizer.GetText(DecodeString("ëÃÇß²\u008D«¿©\u008B\u0099Ü¸u|nuuIN\\M\u000E&#0", "CcDº\u00AD\u0016\u0098GÑN"), 0, false) + DecodeString("Z\0\u0019\u0001b", "") + Localizer.GetText(DecodeString("\n$&<\u0013\"\n\u001C\u0008ìø¿ÙëÒÌ×Ó¯¬¾£\u009A\u0084\u0098\u0096·mmyqw@H", ""), 0, false) + DecodeString("Ò\u0098\u0091ùê", "~í¡\u00A0ñ \u0002^¡Á") + Localizer.GetText(DecodeString("¶oskfYGCEWMh\u000C /\u0003\n\u0018\u001A\u001BëøÀóÛÍ", "`Ë\u00948q\u000Fô"), 0, false) + DecodeString("æ", "") + string.Format("{0}{1}", this.EOLString, UnicodeEmptyGlyphChar));
                 }
                 else
                 {
-                    html.Append(DecodeString("e", "\u0007±ýbÚµ2{") + Localizer.Translate(DecodeString("", "6ÀÓu\u009EÍÂHg\u0085"), 0, false) + DecodeString("R\u0018\u0011yj", "âÌm\u0011«") + Localizer.Translate(DecodeString("\u0080º¨\u0086\u0099´\u009Cisag2b^EY\\. 15\u0016:\u0019\r\u001B", "$\u0005¿å6´\u0083"), 0, false) + DecodeString("f", "4\u000B0ª\u008DÛ:¦p") + string.Format("{0}{1}", this.EOLString, UnicodeEmptyGlyphChar));
+                    html.Append(DecodeString("e", "\u0007±ýbÚµ2{") + Localizer.GetText(DecodeString("", "6ÀÓu\u009EÍÂHg\u0085"), 0, false) + DecodeString("R\u0018\u0011yj", "âÌm\u0011«") + Localizer.GetText(DecodeString("\u0080º¨\u0086\u0099´\u009Cisag2b^EY\\. 15\u0016:\u0019\r\u001B", "$\u0005¿å6´\u0083"), 0, false) + DecodeString("f", "4\u000B0ª\u008DÛ:¦p") + string.Format("{0}{1}", this.EOLString, UnicodeEmptyGlyphChar));
                 }
             }
             else
@@ -517,7 +517,7 @@ namespace WelreLio.Client.Ixlerio
                         int totalCount = this.AppCore.GetCalendarInfo(pThoughtId).CalendarEvents.Count;
                         int shownCount = item.CalendarEvents.Count;
                         string countStyle = DecodeString("", "Dã\u001D\u0087Ü") + string.Format("{0}", IxlerioColors.Blend(this.Organizer.Theme.TextColor, this.Organizer.Theme.BackgroundColor, 0.4)) + DecodeString("", "");
-                        html.Append(DecodeString("wø", "èpt¯#°p") + string.Format(Localizer.Translate(DecodeString("\u0006 \"8\u0017.\u0016\u0010ôèü»ÐÊÇØÌú°¨º¯\u0091\u00AD\u0099\u0084\u008Ejlm~F`^yQ1)", ""), 0, false), shownCount, totalCount) + countStyle + DecodeString("\u0003", "µ+n0Øv>6") + this.EOLString);
+                        html.Append(DecodeString("wø", "èpt¯#°p") + string.Format(Localizer.GetText(DecodeString("\u0006 \"8\u0017.\u0016\u0010ôèü»ÐÊÇØÌú°¨º¯\u0091\u00AD\u0099\u0084\u008Ejlm~F`^yQ1)", ""), 0, false), shownCount, totalCount) + countStyle + DecodeString("\u0003", "µ+n0Øv>6") + this.EOLString);
                     }
                     foreach (CalendarEvent calendarEvent in events)
                     {
@@ -649,7 +649,7 @@ namespace WelreLio.Client.Ixlerio
                 this.SortThoughts(neighbors.Children, this.NotesEditor.SortOrder);
                 this.SortThoughts(neighbors.Jumps, this.NotesEditor.SortOrder);
                 int count = neighbors.Parents.Count + neighbors.Jumps.Count + neighbors.Siblings.Count + neighbors.Children.Count;
-                related.Append(DecodeString("£¤\u00AD¶¼", "") + count.ToString(DecodeString("\u009Fè", "\u000F:¢å#)\t")) + DecodeString("\u009A", "") + Localizer.Translate(DecodeString("", "\u0091çhrÉ**\u00075Ô"), 0, false) + this.EOLString);
+                related.Append(DecodeString("£¤\u00AD¶¼", "") + count.ToString(DecodeString("\u009Fè", "\u000F:¢å#)\t")) + DecodeString("\u009A", "") + Localizer.GetText(DecodeString("", "\u0091çhrÉ**\u00075Ô"), 0, false) + this.EOLString);
                 Task notesLinksTask;
                 if (count != 0)
                 {
@@ -678,7 +678,7 @@ namespace WelreLio.Client.Ixlerio
                             }
                             else
                             {
-                                related.Append(DecodeString("\u009Bê", ";\u0089\u009FW") + string.Format("{0}", linkedChildCount) + DecodeString("Î", "¤l\u0085XÝæð*ï") + Localizer.Translate(DecodeString("f@BX7\u000E60\u0014\u0008\u001C[/êèýññÁÞ", "\u0005Û¨\u009E¿"), 0, false) + DecodeString("-", "p\u0002ÃÍDñ}\u009FÕ|Á\u0084¶t"));
+                                related.Append(DecodeString("\u009Bê", ";\u0089\u009FW") + string.Format("{0}", linkedChildCount) + DecodeString("Î", "¤l\u0085XÝæð*ï") + Localizer.GetText(DecodeString("f@BX7\u000E60\u0014\u0008\u001C[/êèýññÁÞ", "\u0005Û¨\u009E¿"), 0, false) + DecodeString("-", "p\u0002ÃÍDñ}\u009FÕ|Á\u0084¶t"));
                             }
                         }
                         needsSeparator = true;
@@ -869,7 +869,7 @@ namespace WelreLio.Client.Ixlerio
                             }
                         }
                     }
-                    html.Insert(0, DecodeString("ÓÔÝ%-", "'DÖ®\u000Eþ\u008E") + lineCount.ToString(DecodeString("E\"", "")) + DecodeString("\\", "kÒ´\u0089\u008C\u000Cd0.)") + Localizer.Translate(DecodeString("E}mETkQU7%#v\u001D\u0007\u000E\u001F\u0017ëçûä", "#\u0080-:ÖÇO6 "), 0, false) + this.EOLString);
+                    html.Insert(0, DecodeString("ÓÔÝ%-", "'DÖ®\u000Eþ\u008E") + lineCount.ToString(DecodeString("E\"", "")) + DecodeString("\\", "kÒ´\u0089\u008C\u000Cd0.)") + Localizer.GetText(DecodeString("E}mETkQU7%#v\u001D\u0007\u000E\u001F\u0017ëçûä", "#\u0080-:ÖÇO6 "), 0, false) + this.EOLString);
                 }
                 catch (Exception ex)
                 {
@@ -1078,7 +1078,7 @@ namespace WelreLio.Client.Ixlerio
                             }
                         }
                     }
-                    html.Insert(0, DecodeString("", "ûö@{±ä\u0013þ") + mentionCount.ToString(DecodeString("(]", "\u001A\u0003#&ºVß")) + DecodeString("u", "Ä[\u008F¥\u0095Í^") + Localizer.Translate(DecodeString("äÞÌÚµ\u0088°²\u0096\u0086\u0082Ù«ha}uILTz[+8:5\u000F\u001B", "\u000CÕ\u0080Húáæ"), 0, false) + this.EOLString);
+                    html.Insert(0, DecodeString("", "ûö@{±ä\u0013þ") + mentionCount.ToString(DecodeString("(]", "\u001A\u0003#&ºVß")) + DecodeString("u", "Ä[\u008F¥\u0095Í^") + Localizer.GetText(DecodeString("äÞÌÚµ\u0088°²\u0096\u0086\u0082Ù«ha}uILTz[+8:5\u000F\u001B", "\u000CÕ\u0080Húáæ"), 0, false) + this.EOLString);
                 }
                 catch (Exception ex)
                 {

@@ -236,7 +236,7 @@ namespace WelreLio.Client.Notes
 					return;
 				}
 				Document.SetBaseline(TitleSection, name);
-				Document.SetBaseline(NotesSection, Localizer.Get(Unscramble("", "|w®\u0094¬K\u0090j"), 0, false));
+				Document.SetBaseline(NotesSection, Localizer.GetText(Unscramble("", "|w®\u0094¬K\u0090j"), 0, false));
 				return;
 			}
 			Document.SetSectionText(NotesSection, _emptySection);
@@ -315,7 +315,7 @@ namespace WelreLio.Client.Notes
 					}
 					else
 					{
-						label = Localizer.Get(Unscramble("³c~gzEL\u001Es[68:4\0\u001C\u0006\u0019\u0013ÐãýìÇÏÚûÓ·\u008C¾\u00AD±\u0082", ""), 0, false);
+						label = Localizer.GetText(Unscramble("³c~gzEL\u001Es[68:4\0\u001C\u0006\u0019\u0013ÐãýìÇÏÚûÓ·\u008C¾\u00AD±\u0082", ""), 0, false);
 					}
 					style = string.Concat(new string[] { Unscramble("×Ü\u0088ws}}\"\u0004N[W-;j", ""), WelreLio.SkiaCommon.SkiaColors.ToHtml(foreground), Unscramble("ã½\u0087\u008E\u009F\u009Cqedv{\u000BN[W-;j", "¹Û;\u0008\u0084¬"), WelreLio.SkiaCommon.SkiaColors.ToHtml(background), Unscramble("íÿç", "\u0081Ù³Àg") });
 					label += style;
@@ -435,7 +435,7 @@ namespace WelreLio.Client.Notes
 			if (!result.IsSuccess())
 			{
 				Logger.Warning(LogText.Format(Unscramble("", "£ùñ·Q\u0096") + string.Join(Unscramble("\u009A\u009D", "\u0094aXh7ÞÐØ\u0091"), result.Errors), Array.Empty<object>()), 369);
-				Document.SetSectionText(AttachmentsSection, Localizer.Get(Unscramble("ÞøêÀßöÞ¨¼\u00A0¤ó·\u008E\u0091\u008DhgaBx\\_wK2(<", "#7ÞW4½w\u0095"), new string[] { _paragraphBreak }));
+				Document.SetSectionText(AttachmentsSection, Localizer.GetText(Unscramble("ÞøêÀßöÞ¨¼\u00A0¤ó·\u008E\u0091\u008DhgaBx\\_wK2(<", "#7ÞW4½w\u0095"), new string[] { _paragraphBreak }));
 				return;
 			}
 			Attachment calendar = _store.GetCalendarAttachment(entryId);
@@ -497,11 +497,11 @@ namespace WelreLio.Client.Notes
 					sb.Append(string.Concat(new string[]
 					{
 						Unscramble("\u0018", ""),
-						Localizer.Get(Unscramble("©\u0081\u0081\u0099wNvpTH\\\u001B}7>0;7\u000B\u0008\u001A\u000FÌèýò", ""), 0, false),
+						Localizer.GetText(Unscramble("©\u0081\u0081\u0099wNvpTH\\\u001B}7>0;7\u000B\u0008\u001A\u000FÌèýò", ""), 0, false),
 						Unscramble("»ãøæÃ", "zdä\u0004ïº\u0006"),
-						Localizer.Get(Unscramble("", ""), 0, false),
+						Localizer.GetText(Unscramble("", ""), 0, false),
 						Unscramble("/wLRO", "¥é\u0017¬\u0092Ê BL"),
-						Localizer.Get(Unscramble("ÇÿãûÖé×Óµ§½ø\u009C\u0090\u009F\u0093\u009AiejxiwBH\\", ""), 0, false),
+						Localizer.GetText(Unscramble("ÇÿãûÖé×Óµ§½ø\u009C\u0090\u009F\u0093\u009AiejxiwBH\\", ""), 0, false),
 						Unscramble("º", ""),
 						$"{_paragraphBreak}\uF403"
 					}));
@@ -511,9 +511,9 @@ namespace WelreLio.Client.Notes
 					sb.Append(string.Concat(new string[]
 					{
 						Unscramble("\u0006", "\u0004\"H\u000C_W¯»J\u000E¹¬2\u0091"),
-						Localizer.Get(Unscramble("", "Z3Ey¿"), 0, false),
+						Localizer.GetText(Unscramble("", "Z3Ey¿"), 0, false),
 						Unscramble("3{p^K", ""),
-						Localizer.Get(Unscramble("", ""), 0, false),
+						Localizer.GetText(Unscramble("", ""), 0, false),
 						Unscramble("Ï", "'%\u009CÊã\u008EüVLÐO"),
 						$"{_paragraphBreak}\uF403"
 					}));
@@ -542,7 +542,7 @@ namespace WelreLio.Client.Notes
 						int total = _store.GetCalendar(entryId).CalendarEvents.Count;
 						int shown = attachment.CalendarEvents.Count;
 						string colorStyle = string.Concat(Unscramble("", "m\u0011¡\u009FZi)c"), $"{ColorUtil.Blend(Organizer.Theme.TextColor, Organizer.Theme.BackgroundColor, 0.4)}", Unscramble("\u009DËÛÕ¶ä£¾¤\u0080ÖËÊ'+9-", "\u009F\u008DC6ÀÖÕ"));
-						sb.Append(Unscramble("Ã¬", "") + string.Format(Localizer.Get(Unscramble("E}mETkQU7%#v\u0013\u000F\0\u001D\u000FÇÿõùêÖèÚÉ±¤®¯¸\u0080¢\u009C·n|j", ""), 0, false), shown, total) + colorStyle + Unscramble("\u000B", "^î^Ëcüah«Á\u0098") + _paragraphBreak);
+						sb.Append(Unscramble("Ã¬", "") + string.Format(Localizer.GetText(Unscramble("E}mETkQU7%#v\u0013\u000F\0\u001D\u000FÇÿõùêÖèÚÉ±¤®¯¸\u0080¢\u009C·n|j", ""), 0, false), shown, total) + colorStyle + Unscramble("\u000B", "^î^Ëcüah«Á\u0098") + _paragraphBreak);
 					}
 					foreach (CalendarEvent calendarEvent in events)
 					{
@@ -672,7 +672,7 @@ namespace WelreLio.Client.Notes
 				SortThoughts(graph.Children, _editor.SortOrder);
 				SortThoughts(graph.Siblings, _editor.SortOrder);
 				int total = graphResult.Data.Parents.Count + graphResult.Data.Siblings.Count + graphResult.Data.Jumps.Count + graphResult.Data.Children.Count;
-				linksText.Append(Unscramble("IR[\\¦", "ó¨(¥Ç\u000Es|¦") + total.ToString(Unscramble("ú\u008B", "ß£âNz+\\")) + Unscramble("\u0010", "ßEÑ9\u0012%S¢í") + Localizer.Get(Unscramble("7ïóëæÙÇÃÅ×Íè\u0080µ«\u0092\u008C\u0094»\u0097hfg", "d\u0080¥îb"), 0, false) + _paragraphBreak);
+				linksText.Append(Unscramble("IR[\\¦", "ó¨(¥Ç\u000Es|¦") + total.ToString(Unscramble("ú\u008B", "ß£âNz+\\")) + Unscramble("\u0010", "ßEÑ9\u0012%S¢í") + Localizer.GetText(Unscramble("7ïóëæÙÇÃÅ×Íè\u0080µ«\u0092\u008C\u0094»\u0097hfg", "d\u0080¥îb"), 0, false) + _paragraphBreak);
 				if (total != 0)
 				{
 					bool needsSeparator = true;
@@ -700,7 +700,7 @@ namespace WelreLio.Client.Notes
 							}
 							else
 							{
-								linksText.Append(string.Concat(new string[] { Unscramble("\u001Fn", ""), $"{linkedCount}", Unscramble("Ý", "¿Û´\u00ADhR\n\u001F\u008F%"), Localizer.Get(Unscramble("", "\u0007Ê?Ç\u000FåÆ6"), 0, false), Unscramble("\u001A", "") }));
+								linksText.Append(string.Concat(new string[] { Unscramble("\u001Fn", ""), $"{linkedCount}", Unscramble("Ý", "¿Û´\u00ADhR\n\u001F\u008F%"), Localizer.GetText(Unscramble("", "\u0007Ê?Ç\u000FåÆ6"), 0, false), Unscramble("\u001A", "") }));
 							}
 						}
 						needsSeparator = true;
@@ -887,7 +887,7 @@ namespace WelreLio.Client.Notes
 							}
 						}
 					}
-					mentionsText.Insert(0, Unscramble("ÏÐÙ!)", "\u00A0bÜ\rÞV¨.Ì") + count.ToString(Unscramble("\u001Fh", "Ó\u008B-ÄbU¹\u0010P")) + Unscramble("\u0015", "") + Localizer.Get(Unscramble("", "\u00A0Ñ°F±1vcÖ¸"), 0, false) + _paragraphBreak);
+					mentionsText.Insert(0, Unscramble("ÏÐÙ!)", "\u00A0bÜ\rÞV¨.Ì") + count.ToString(Unscramble("\u001Fh", "Ó\u008B-ÄbU¹\u0010P")) + Unscramble("\u0015", "") + Localizer.GetText(Unscramble("", "\u00A0Ñ°F±1vcÖ¸"), 0, false) + _paragraphBreak);
 				}
 				catch (Exception ex)
 				{
@@ -1101,7 +1101,7 @@ namespace WelreLio.Client.Notes
 							}
 						}
 					}
-					unlinkedText.Insert(0, Unscramble("T]¦¯³", "") + count.ToString(Unscramble("¨Ý", "(\u0094ÖSÇNÇÄÀ  v~")) + Unscramble("b", "Lx`\u001DZ\u008C") + Localizer.Get(Unscramble("", ""), 0, false) + _paragraphBreak);
+					unlinkedText.Insert(0, Unscramble("T]¦¯³", "") + count.ToString(Unscramble("¨Ý", "(\u0094ÖSÇNÇÄÀ  v~")) + Unscramble("b", "Lx`\u001DZ\u008C") + Localizer.GetText(Unscramble("", ""), 0, false) + _paragraphBreak);
 				}
 				catch (Exception ex)
 				{

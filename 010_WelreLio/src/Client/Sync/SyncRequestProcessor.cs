@@ -111,39 +111,39 @@ namespace WelreLio.Client.Sync
                 switch (check.FailReason)
                 {
                     case UpdateFailReasons.CLIENT_HAS_PROCESS_LOCK:
-                        response.ErrorMessage = Localizer.GetString(DecryptString("", "í/¤(ã9=þ\u0095)8KÓ\u0007\u0080§\u001F^"), 0, false);
+                        response.ErrorMessage = Localizer.GetText(DecryptString("", "í/¤(ã9=þ\u0095)8KÓ\u0007\u0080§\u001F^"), 0, false);
                         break;
                     case UpdateFailReasons.CLIENT_IS_IN_SELECT_FILES_WINDOW:
-                        response.ErrorMessage = Localizer.GetString(DecryptString("H[GS\u0019{7><(O=\u0001\u0017\u0008ðãýëÉÝËÑ", ""), 0, false);
+                        response.ErrorMessage = Localizer.GetText(DecryptString("H[GS\u0019{7><(O=\u0001\u0017\u0008ðãýëÉÝËÑ", ""), 0, false);
                         break;
                     case UpdateFailReasons.CLIENT_MISSING_REGISTRATION:
-                        response.ErrorMessage = Localizer.GetString(DecryptString("", "\u0084\u001B|\u001BüÝ"), 0, false);
+                        response.ErrorMessage = Localizer.GetText(DecryptString("", "\u0084\u001B|\u001BüÝ"), 0, false);
                         break;
                     case UpdateFailReasons.CLIENT_NOT_APPROVED_FOR_THIS_BRAIN:
-                        response.ErrorMessage = Localizer.GetString(DecryptString("uTZXl\u000C\"%1\u0017B1\u0008àááßîåØÁÐ§©§»»\u00AD\u008F\u0086¿UNJ", "Ìd\u009CX`\u0084(Rç¦"), 0, false);
+                        response.ErrorMessage = Localizer.GetText(DecryptString("uTZXl\u000C\"%1\u0017B1\u0008àááßîåØÁÐ§©§»»\u00AD\u008F\u0086¿UNJ", "Ìd\u009CX`\u0084(Rç¦"), 0, false);
                         break;
                     case UpdateFailReasons.CLIENT_SYNC_DISABLED:
-                        response.ErrorMessage = Localizer.GetString(DecryptString("", "Zc¦Vä7\u00AD"), 0, false);
+                        response.ErrorMessage = Localizer.GetText(DecryptString("", "Zc¦Vä7\u00AD"), 0, false);
                         break;
                     case UpdateFailReasons.NO_SELECTED_FILES:
                     case UpdateFailReasons.SELECTED_FILES_CHANGED:
-                        response.ErrorMessage = Localizer.GetString(DecryptString("\u009B¶¸¾Ê¸\u0097\u008Bwm}_ntYWI!5';;", ""), 0, false);
+                        response.ErrorMessage = Localizer.GetText(DecryptString("\u009B¶¸¾Ê¸\u0097\u008Bwm}_ntYWI!5';;", ""), 0, false);
                         break;
                     case UpdateFailReasons.NO_BRAIN_FOLDERS_EXIST:
-                        response.ErrorMessage = Localizer.GetString(DecryptString("ýÌÒ\u00A0ä\u0094ª\u00AD\u0089\u009FÚ¯fk|ZmGDZh';&>=\0\u001F!\u001FðýæäøÀ", "\u0019A_ôPñ\u0019!"), 0, false);
+                        response.ErrorMessage = Localizer.GetText(DecryptString("ýÌÒ\u00A0ä\u0094ª\u00AD\u0089\u009FÚ¯fk|ZmGDZh';&>=\0\u001F!\u001FðýæäøÀ", "\u0019A_ôPñ\u0019!"), 0, false);
                         break;
                     case UpdateFailReasons.BRAIN_LOCKED:
-                        response.ErrorMessage = Localizer.GetString(DecryptString("", "\u000FªIsA-Þ"), 0, false);
+                        response.ErrorMessage = Localizer.GetText(DecryptString("", "\u000FªIsA-Þ"), 0, false);
                         break;
                     case UpdateFailReasons.BRAIN_SCHEMA_MISMATCH:
-                        response.ErrorMessage = Localizer.GetString(DecryptString("¦\u0085jh<\\RUAG\u0012\u00103?;\r\u0003\u001E\0\tëêäþñË", "\u00A0Ö¤ÙpÐ\u001C3²"), 0, false);
+                        response.ErrorMessage = Localizer.GetText(DecryptString("¦\u0085jh<\\RUAG\u0012\u00103?;\r\u0003\u001E\0\tëêäþñË", "\u00A0Ö¤ÙpÐ\u001C3²"), 0, false);
                         break;
                     case UpdateFailReasons.BRAIN_RELEASE_IN_PROGRESS:
-                        response.ErrorMessage = Localizer.GetString(DecryptString("\u00165=9O-\u001D\u0004\u0012ö¥ÁàÎÄýÐÎµ£²½¬³\u0083\u0095\u008Dbc}y}JH", "Éy¹H"), 0, false);
+                        response.ErrorMessage = Localizer.GetText(DecryptString("\u00165=9O-\u001D\u0004\u0012ö¥ÁàÎÄýÐÎµ£²½¬³\u0083\u0095\u008Dbc}y}JH", "Éy¹H"), 0, false);
                         response.ShowWarning = false;
                         break;
                     default:
-                        response.ErrorMessage = Localizer.GetString(DecryptString("\u0002!1\u0005C1\tðæâ¹ËËÇÝÕ¶¦\u008D¤¼\u008D\u0085¡\u008D`|j", "îã{\u0003w\u009EÈ"), 0, false);
+                        response.ErrorMessage = Localizer.GetText(DecryptString("\u0002!1\u0005C1\tðæâ¹ËËÇÝÕ¶¦\u008D¤¼\u008D\u0085¡\u008D`|j", "îã{\u0003w\u009EÈ"), 0, false);
                         break;
                 }
                 return CacheFilter<SearchFiles_Response>.FromItem(response);
@@ -185,7 +185,7 @@ namespace WelreLio.Client.Sync
                             return change.IsBlocking();
                         }))
                         {
-                            return CacheFilter<SearchFiles_Response>.FromItem(new SearchFiles_Response(){IsReady = false, ErrorMessage = Localizer.GetString(DecryptString("", "\u0082\u0092·»Ê+xe/"), 0, false), ShowWarning = true});
+                            return CacheFilter<SearchFiles_Response>.FromItem(new SearchFiles_Response(){IsReady = false, ErrorMessage = Localizer.GetText(DecryptString("", "\u0082\u0092·»Ê+xe/"), 0, false), ShowWarning = true});
                         }
                     }
                 }
@@ -236,7 +236,7 @@ namespace WelreLio.Client.Sync
                 idsResult = clientSyncManager.GetSyncPointIds(brain.BrainId, offset);
                 if (!idsResult.Succeeded())
                 {
-                    return ResultBase<CacheFilter<SyncPoints>>.FromErrors(new string[] { Localizer.GetString(DecryptString("ÌßÃ×\u0095\u0087»¢¸¬Ëª\u0092\u0093nltCqwIGH(-93\u000E\u001D\u0005\u0011)ïîàáï", "AÞõ\u0089uéB~ä-"), new string[] { idsResult.Errors.FirstOrDefault() }) });
+                    return ResultBase<CacheFilter<SyncPoints>>.FromErrors(new string[] { Localizer.GetText(DecryptString("ÌßÃ×\u0095\u0087»¢¸¬Ëª\u0092\u0093nltCqwIGH(-93\u000E\u001D\u0005\u0011)ïîàáï", "AÞõ\u0089uéB~ä-"), new string[] { idsResult.Errors.FirstOrDefault() }) });
                 }
                 var ids = idsResult.Item;
                 if (ids.Count == 0)
@@ -278,7 +278,7 @@ namespace WelreLio.Client.Sync
             }
             if (!windowOpen.HasValue)
             {
-                return ResultBase<CacheFilter<SyncPoints>>.FromErrors(new string[] { Localizer.GetString(DecryptString("yHV\\h\u0008&)\r\u001B^9\u0011Æãþ÷ÎÆüÏÓ§\u009B½°\u008E\u0093", "¥óó\u009C\u0007Ü9da×7©\u009C"), 0, false) });
+                return ResultBase<CacheFilter<SyncPoints>>.FromErrors(new string[] { Localizer.GetText(DecryptString("yHV\\h\u0008&)\r\u001B^9\u0011Æãþ÷ÎÆüÏÓ§\u009B½°\u008E\u0093", "¥óó\u009C\u0007Ü9da×7©\u009C"), 0, false) });
             }
             syncPoints.WindowOpenDateTime = windowOpen.Value;
             return CacheFilter<SyncPoints>.FromItem(syncPoints);

@@ -175,18 +175,18 @@ namespace WelreLio.Client.SyncPoints
                 info.Message =
                         checkResult.FailReason switch
                         {
-                            SyncPointsCheckFailReason.AlreadyOpened => Localizer.Translate(Decode("DgKO\u001D\u007F3: $s0\u0002\u001F\u001CÄîèóùÑÏßÛÚ", "î°9>¢ôí¹\u0097"), 0, false),
-                            SyncPointsCheckFailReason.AlreadyOpenedByOtherComputer => Localizer.Translate(Decode("KfHN\u001A~0;?%p0\u0002\u0012\u000FõààäôÞÎÖ", ""), 0, false),
-                            SyncPointsCheckFailReason.OpenInOtherSession => Localizer.Translate(Decode("", "u\u008Fñ=K\u0093"), 0, false),
-                            SyncPointsCheckFailReason.AlreadyClosed => Localizer.Translate(Decode("ÊÙÉÍ\u009Bù±¸¾ªñ¤\u009F\u0095\u0092mCbYlUDSU+'7\u0019;\u0012+&3Å", "\t/\u009BÅ~'Þ"), 0, false),
-                            SyncPointsCheckFailReason.ForbiddenByCloud => Localizer.Translate(Decode("\u0019(6<H(\u0006\tíû¾ÕìÄÅÝó²\u008A®µ¶\u008D\u0085\u0095¬q", "ß\u0081\u00A0HsÐÕÚ÷RX\u008F«v"), 0, false),
+                            SyncPointsCheckFailReason.AlreadyOpened => Localizer.GetText(Decode("DgKO\u001D\u007F3: $s0\u0002\u001F\u001CÄîèóùÑÏßÛÚ", "î°9>¢ôí¹\u0097"), 0, false),
+                            SyncPointsCheckFailReason.AlreadyOpenedByOtherComputer => Localizer.GetText(Decode("KfHN\u001A~0;?%p0\u0002\u0012\u000FõààäôÞÎÖ", ""), 0, false),
+                            SyncPointsCheckFailReason.OpenInOtherSession => Localizer.GetText(Decode("", "u\u008Fñ=K\u0093"), 0, false),
+                            SyncPointsCheckFailReason.AlreadyClosed => Localizer.GetText(Decode("ÊÙÉÍ\u009Bù±¸¾ªñ¤\u009F\u0095\u0092mCbYlUDSU+'7\u0019;\u0012+&3Å", "\t/\u009BÅ~'Þ"), 0, false),
+                            SyncPointsCheckFailReason.ForbiddenByCloud => Localizer.GetText(Decode("\u0019(6<H(\u0006\tíû¾ÕìÄÅÝó²\u008A®µ¶\u008D\u0085\u0095¬q", "ß\u0081\u00A0HsÐÕÚ÷RX\u008F«v"), 0, false),
                             SyncPointsCheckFailReason.СуществующаяТочкаРелевантна or
-                                SyncPointsCheckFailReason.СуществующаяТочкаПолучена => Localizer.Translate(Decode("", "°häs¡èq\u0013îk\u000Bèë"), 0, false),
-                            SyncPointsCheckFailReason.ЭтойВерсииБольшеНеСуществует => Localizer.Translate(Decode("\u008A\u0099\u0089\u008DÛ¹vy}k\u000EsKTQ\u000180115\u0008\u0006\rëêõäÌÀÝÆÓ³\u00AD«", "rÂOU2Ø\u0085b\u0085"), 0, false),
-                            SyncPointsCheckFailReason.ПодключениеЭтойСессиейВРеальнозначномВремени => Localizer.Translate(Decode("}LR d\u0014*-\t\u001FZ+ðæÃòìÓÅÐß²\u009Aª§¨\u008D\u0099\u0097\u009D", ",Â\u001F %\u0019"), 0, false),
-                            SyncPointsCheckFailReason.ПодключениеЭтимКаталогомВРеальнозначномВремени => Localizer.Translate(Decode("bAQ%c\u0011)\u0010\u0006\u0002Y-üâðÈÄÛÛÄÔ§¿»¶\u008E", "\u008CåïÎ\u0088ZE"), 0, false),
-                            SyncPointsCheckFailReason.НажимаетеОбновить => Localizer.Translate(Decode("s^@V\u0012\u00068#7-H>\r\u0015áÚõåèÌÏÖÉ\u0094¦®\u00A0¼\u008D\u0087\u0093\u009Bmm", "\u0080ë\u0086-m"), 0, false),
-                            _ => Localizer.Translate(Decode("", "t\u0014\u0004Âí"), 0, false)
+                                SyncPointsCheckFailReason.СуществующаяТочкаПолучена => Localizer.GetText(Decode("", "°häs¡èq\u0013îk\u000Bèë"), 0, false),
+                            SyncPointsCheckFailReason.ЭтойВерсииБольшеНеСуществует => Localizer.GetText(Decode("\u008A\u0099\u0089\u008DÛ¹vy}k\u000EsKTQ\u000180115\u0008\u0006\rëêõäÌÀÝÆÓ³\u00AD«", "rÂOU2Ø\u0085b\u0085"), 0, false),
+                            SyncPointsCheckFailReason.ПодключениеЭтойСессиейВРеальнозначномВремени => Localizer.GetText(Decode("}LR d\u0014*-\t\u001FZ+ðæÃòìÓÅÐß²\u009Aª§¨\u008D\u0099\u0097\u009D", ",Â\u001F %\u0019"), 0, false),
+                            SyncPointsCheckFailReason.ПодключениеЭтимКаталогомВРеальнозначномВремени => Localizer.GetText(Decode("bAQ%c\u0011)\u0010\u0006\u0002Y-üâðÈÄÛÛÄÔ§¿»¶\u008E", "\u008CåïÎ\u0088ZE"), 0, false),
+                            SyncPointsCheckFailReason.НажимаетеОбновить => Localizer.GetText(Decode("s^@V\u0012\u00068#7-H>\r\u0015áÚõåèÌÏÖÉ\u0094¦®\u00A0¼\u008D\u0087\u0093\u009Bmm", "\u0080ë\u0086-m"), 0, false),
+                            _ => Localizer.GetText(Decode("", "t\u0014\u0004Âí"), 0, false)
                         };
 
                 return Result<SyncStartInfo>.Success(info);
@@ -239,7 +239,7 @@ namespace WelreLio.Client.SyncPoints
                             return Result<SyncStartInfo>.Success(new SyncStartInfo
                             {
                                 CanStart = false,
-                                Message = Localizer.Translate(Decode("\u009A©¹½Ë©\u0081\u0088m{>^pSM_S%\u0018.\"5\u0017", "2_æQ"), 0, false),
+                                Message = Localizer.GetText(Decode("\u009A©¹½Ë©\u0081\u0088m{>^pSM_S%\u0018.\"5\u0017", "2_æQ"), 0, false),
                                 IsError = true
                             });
                         }
@@ -313,7 +313,7 @@ namespace WelreLio.Client.SyncPoints
                 {
                     return Result<BrainSyncPoint>.Fail(new[]
                     {
-                        Localizer.Translate(
+                        Localizer.GetText(
                             Decode("\u008C\u009F\u0083\u0097ÕFxcwm\u0008kUR.,4\u000317\t\u0007\u0008èíùóÎÝÅÑé¯®\u00A0¡¯", ""),
                             new[] { idsResult.Errors.FirstOrDefault() })
                     });
@@ -365,7 +365,7 @@ namespace WelreLio.Client.SyncPoints
             {
                 return Result<BrainSyncPoint>.Fail(new[]
                 {
-                    Localizer.Translate(Decode("ÇâÌÊ\u009EòÌ·£¡ô¯\u0087¬\u0099\u0090hc}IXFLfR-%&", "h\u0011%õh\t¤"), 0, false)
+                    Localizer.GetText(Decode("ÇâÌÊ\u009EòÌ·£¡ô¯\u0087¬\u0099\u0090hc}IXFLfR-%&", "h\u0011%õh\t¤"), 0, false)
                 });
             }
 

@@ -492,12 +492,12 @@ public class ToDoListController
 
   private void UpdateStatus(string value)
   {
-    int count = OpenItemCount; string prefix = Unscramble("ÈÑÚ\"(", "&Wµ¸z\u0092ªò\u0014G"); string countText = count.ToString(Unscramble("\u0006\u007F", "")); string suffix = Unscramble("0", ""); string text = prefix + countText + suffix + $"{(count == 1 ? Localizer.Translate(Unscramble("KIi[w+:$y\n\n(\u001C*äæëÿóÃ", ""), 0, false) : Localizer.Translate(Unscramble("\u0011#\u00175-\u0001\u001C\u0002SÐäÖöÓ÷ËÛØª¤¶", "\u000E÷ñM\u009CÚ=.d"), 0, false))}{'\uF401'}";
+    int count = OpenItemCount; string prefix = Unscramble("ÈÑÚ\"(", "&Wµ¸z\u0092ªò\u0014G"); string countText = count.ToString(Unscramble("\u0006\u007F", "")); string suffix = Unscramble("0", ""); string text = prefix + countText + suffix + $"{(count == 1 ? Localizer.GetText(Unscramble("KIi[w+:$y\n\n(\u001C*äæëÿóÃ", ""), 0, false) : Localizer.GetText(Unscramble("\u0011#\u00175-\u0001\u001C\u0002SÐäÖöÓ÷ËÛØª¤¶", "\u000E÷ñM\u009CÚ=.d"), 0, false))}{'\uF401'}";
     if (_isLoading)
     {
-      text += Unscramble("£", "³òW\u0085\u007F¿mRå") + Localizer.Translate(Unscramble("", "¸\u000C@>e8\nÍ\u0082"), 0, false); if (count == 0)
+      text += Unscramble("£", "³òW\u0085\u007F¿mRå") + Localizer.GetText(Unscramble("", "¸\u000C@>e8\nÍ\u0082"), 0, false); if (count == 0)
       {
-        text += Unscramble("O", "ÍSCà>\u0004\u001D=|§f¹¨]\\") + Localizer.Translate(Unscramble("_}]OkGFHm\u0004>,7\u000F\u0003\u0013=íüþóÇÀØ", ""), 0, false) + "\uF401";
+        text += Unscramble("O", "ÍSCà>\u0004\u001D=|§f¹¨]\\") + Localizer.GetText(Unscramble("_}]OkGFHm\u0004>,7\u000F\u0003\u0013=íüþóÇÀØ", ""), 0, false) + "\uF401";
       }
     }
     else
@@ -506,14 +506,14 @@ public class ToDoListController
       {
         if (!TypeFilter.HasValue && ParentFilter.Count == 0)
         {
-          text += Unscramble("ñ", "]¢`\u009B(\u009B") + Localizer.Translate(Unscramble("", ""), 0, false) + "\uF401";
+          text += Unscramble("ñ", "]¢`\u009B(\u009B") + Localizer.GetText(Unscramble("", ""), 0, false) + "\uF401";
         }
         else
         {
-          text += Unscramble("T", "ÂlnÀµdOÎ") + Localizer.Translate(Unscramble("", "ö»\u000Fs+àr"), 0, false) + "\uF401";
+          text += Unscramble("T", "ÂlnÀµdOÎ") + Localizer.GetText(Unscramble("", "ö»\u000Fs+àr"), 0, false) + "\uF401";
         }
       }
-      if (_remainingThoughtIds.Count > 0) { text += Unscramble("3", "") + Localizer.Translate(Unscramble("", ""), new string[] { _maxItems.ToString(Unscramble("\u0081æ", "¸öc¼)")) }) + Unscramble("", "ýì\t>\u0005H") + $"{'\uF401'}"; }
+      if (_remainingThoughtIds.Count > 0) { text += Unscramble("3", "") + Localizer.GetText(Unscramble("", ""), new string[] { _maxItems.ToString(Unscramble("\u0081æ", "¸öc¼)")) }) + Unscramble("", "ýì\t>\u0005H") + $"{'\uF401'}"; }
     }
     try
     {

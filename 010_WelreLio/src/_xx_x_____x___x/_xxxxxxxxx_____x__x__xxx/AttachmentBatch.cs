@@ -49,7 +49,7 @@ namespace WelreLio._xx_x_____x___x._xxxxxxxxx_____x__x__xxx
 						continue;
 					}
 
-					messageService.ShowWarning(Localizer.GetString(DecodeString("", "¼\u0099Vì\u001A9\u001B"), 0, false), Localizer.GetString(DecodeString("", "Aº*4XIEª\u0001\u0082"), 0, false));
+					messageService.ShowWarning(Localizer.GetText(DecodeString("", "¼\u0099Vì\u001A9\u001B"), 0, false), Localizer.GetText(DecodeString("", "Aº*4XIEª\u0001\u0082"), 0, false));
 					this.TransferModes[path] = AttachmentTransferMode.Copy;
 					Log.Warn(LogMessage.Format(DecodeString("", "") + path + DecodeString("", "¨HYÝâ¡1YÒ\u0012")));
 					break;
@@ -57,7 +57,7 @@ namespace WelreLio._xx_x_____x___x._xxxxxxxxx_____x__x__xxx
 
 				if (Directory.Exists(path) && FileAccessChecker.CheckFolder(path, ref blockingFile) != AccessCheckResult.Allowed)
 				{
-					messageService.ShowWarning(Localizer.GetString(DecodeString("\u0003?&4\u0010G'\u0016\u000CëåýýõÁÛÚØ", ""), 0, false), Localizer.GetString(DecodeString("\u008F£ª°\u0094Ã·\u0094sct|VH^@^#-\u001F1\u0013\n\u001A\u0016\u001EÇáãóÐÅÒÐÜ\u008C¨\u00AD¾¹\u0087", ""), 0, false));
+					messageService.ShowWarning(Localizer.GetText(DecodeString("\u0003?&4\u0010G'\u0016\u000CëåýýõÁÛÚØ", ""), 0, false), Localizer.GetText(DecodeString("\u008F£ª°\u0094Ã·\u0094sct|VH^@^#-\u001F1\u0013\n\u001A\u0016\u001EÇáãóÐÅÒÐÜ\u008C¨\u00AD¾¹\u0087", ""), 0, false));
 					this.TransferModes[path] = AttachmentTransferMode.Copy;
 					Log.Warn(LogMessage.Format(DecodeString("9\u001D\u001FùøêõéÁÏ\u0092Ü¸¤«¥¨\u008A\u0085\u009FØwogyy\u0003NTTZ2$:<B", "\u008EV\u0018oÈ-Ií.A") + blockingFile + DecodeString("", "")));
 					break;

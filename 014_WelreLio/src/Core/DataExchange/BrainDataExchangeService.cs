@@ -117,7 +117,7 @@ namespace WelreLio.Core.DataExchange
 				{
 					if (count % 10 == 0)
 					{
-						progress(Localizer.Translate(DecodeString("ÚÞÝÛÉ¶ç\u0095¯®\u008A\u009E\u0087\u009Ff]xxkBDGI", ""), new string[]
+						progress(Localizer.GetText(DecodeString("ÚÞÝÛÉ¶ç\u0095¯®\u008A\u009E\u0087\u009Ff]xxkBDGI", ""), new string[]
 						{
 						count.ToString(DecodeString("X-", "ÄÑt\u000B×µ\u0097È"))
 						}), 10.0);
@@ -126,7 +126,7 @@ namespace WelreLio.Core.DataExchange
 			}
 			this.VerifyRecordCount<DataExchangeThought>(job, written);
 			this._logger.Log(DataExchangeLogLevel.Info, job, DecodeString("", "") + $"{written.Count:#,0}" + DecodeString("", ""));
-			progress(Localizer.Translate(DecodeString("rF5#!.O-\u0017\u0006\u0012öÿ÷ýôÏÁÀÛ«¾¢", "\u00837;ATpxIë\u0004bï"), new string[]
+			progress(Localizer.GetText(DecodeString("rF5#!.O-\u0017\u0006\u0012öÿ÷ýôÏÁÀÛ«¾¢", "\u00837;ATpxIë\u0004bï"), new string[]
 			{
 			written.Count.ToString(DecodeString("â\u0083", ""))
 			}), 10.0);
@@ -140,7 +140,7 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Translate(DecodeString("¿zy\u007Fej\u000BiKJ.:;39(\u0002\u001C\u0012ó", "#\u0090<\u000B "), new string[]
+							progress(Localizer.GetText(DecodeString("¿zy\u007Fej\u000BiKJ.:;39(\u0002\u001C\u0012ó", "#\u0090<\u000B "), new string[]
 							{
 							count.ToString(DecodeString("J;", "X1ê\u008F¢1Ã\u0002"))
 							}), 20.0);
@@ -150,7 +150,7 @@ namespace WelreLio.Core.DataExchange
 			}
 			this.VerifyRecordCount<DataExchangeLink>(job, written);
 			this._logger.Log(DataExchangeLogLevel.Info, job, DecodeString("ÊîíËÙÆÜ¤ç", "0?þ!") + $"{written.Count:#,0}" + DecodeString("'B|rHY", "«\u0012Ký3"));
-			progress(Localizer.Translate(DecodeString("", "R«8v\u001CãÞ\u0089U"), new string[]
+			progress(Localizer.GetText(DecodeString("", "R«8v\u001CãÞ\u0089U"), new string[]
 			{
 			written.Count.ToString(DecodeString("4±", "¯¿%åÏÀV\u008A®´¹"))
 			}), 20.0);
@@ -164,7 +164,7 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Translate(DecodeString("[]\\\\H5f\n.-\u000B\u0019\u0006\u001CäÔëáèÊÄÖË", ""), new string[]
+							progress(Localizer.GetText(DecodeString("[]\\\\H5f\n.-\u000B\u0019\u0006\u001CäÔëáèÊÄÖË", ""), new string[]
 							{
 							count.ToString(DecodeString("Ø\u00AD", "MS³B\u0019\u0084"))
 							}), 25.0);
@@ -174,7 +174,7 @@ namespace WelreLio.Core.DataExchange
 			}
 			this.VerifyRecordCount<DataExchangeAssociation>(job, written);
 			this._logger.Log(DataExchangeLogLevel.Info, job, DecodeString("", "íÙñ\u00A0¦¬]7¾\u009E") + $"{written.Count:#,0}" + DecodeString("T(çýäþðÂß", "\u0084A@nç\u0019"));
-			progress(Localizer.Translate(DecodeString("\u0008,+\r\u001B\u0004Y;ýüüèÕÍËåØ°¿»·\u0087\u0094", ")_\"¢´Â¾¤9*a¤\u0094"), new string[]
+			progress(Localizer.GetText(DecodeString("\u0008,+\r\u001B\u0004Y;ýüüèÕÍËåØ°¿»·\u0087\u0094", ")_\"¢´Â¾¤9*a¤\u0094"), new string[]
 			{
 			written.Count.ToString(DecodeString("\u0094Ñ", ""))
 			}), 25.0);
@@ -228,7 +228,7 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Translate(DecodeString("QcRFBC\u0010\04#5\u0013\u001C\n\u0012<ðÿóúÈÊËÛÈ°", "U¤MÌÂswSýTKX ¦"), new string[]
+							progress(Localizer.GetText(DecodeString("QcRFBC\u0010\04#5\u0013\u001C\n\u0012<ðÿóúÈÊËÛÈ°", "U¤MÌÂswSýTKX ¦"), new string[]
 							{
 							count.ToString(DecodeString("â\u0083", ""))
 							}), 34.0);
@@ -257,7 +257,7 @@ namespace WelreLio.Core.DataExchange
 			}
 			this.VerifyRecordCount<DataExchangeAttachment>(job, written);
 			this._logger.Log(DataExchangeLogLevel.Info, job, DecodeString("", "") + $"{written.Count:#,0}" + DecodeString("", "´Øû\u0018³ØÒ\u0080"));
-			progress(Localizer.Translate(DecodeString("©\u008B\u008Am{d9[]\\\\H5-+\u0017)\u0010\n\u0011\u0011íâàáï", "$¢GÞb÷¶\u00945"), new string[]
+			progress(Localizer.GetText(DecodeString("©\u008B\u008Am{d9[]\\\\H5-+\u0017)\u0010\n\u0011\u0011íâàáï", "$¢GÞb÷¶\u00945"), new string[]
 			{
 			written.Count.ToString(DecodeString("³5", "ÞîØWO±"))
 			}), 34.0);
@@ -271,7 +271,7 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Translate(DecodeString("«\u008D\u008Ckyf7e_^ZN7/5\u00150\u0002\u0004\u0012\u0012áèäþñËàÜÝ²", "8á\u000EÆR\tgÛ0GÃZ\u007Fo"), new string[]
+							progress(Localizer.GetText(DecodeString("«\u008D\u008Ckyf7e_^ZN7/5\u00150\u0002\u0004\u0012\u0012áèäþñËàÜÝ²", "8á\u000EÆR\tgÛ0GÃZ\u007Fo"), new string[]
 							{
 							count.ToString(DecodeString("v\u000F", "®ÌuG\u009EïÉ1Û\u0014"))
 							}), 36.0);
@@ -281,7 +281,7 @@ namespace WelreLio.Core.DataExchange
 			}
 			this.VerifyRecordCount<DataExchangeEncryptionParameters>(job, written);
 			this._logger.Log(DataExchangeLogLevel.Info, job, DecodeString("JnmKYF\\$g", "Uå\u009E5)<\u0002ã5Ú²") + $"{written.Count:#,0}" + DecodeString("©ÝøúÌÊÚÙ\u00A0¼¦¹³¨\u0084\u0095\u008A", ""));
-			progress(Localizer.Translate(DecodeString("âÖÅÓ±¾ÿ\u009D§\u0096\u0082\u0086\u008Ffn\\w{OK]X#=980)\u0003\u0014\t", "Ê\u009D\u0085¹]3A"), new string[]
+			progress(Localizer.GetText(DecodeString("âÖÅÓ±¾ÿ\u009D§\u0096\u0082\u0086\u008Ffn\\w{OK]X#=980)\u0003\u0014\t", "Ê\u009D\u0085¹]3A"), new string[]
 			{
 			written.Count.ToString(DecodeString("v\u000F", "æBÖ8yóh"))
 			}), 36.0);
@@ -295,7 +295,7 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Translate(DecodeString("\u000C('1\u0017\u0018]?ùøàäéÁÏðË¡®\u00A0\u0080¯\u0086\u0098\u0082", ""), new string[]
+							progress(Localizer.GetText(DecodeString("\u000C('1\u0017\u0018]?ùøàäéÁÏðË¡®\u00A0\u0080¯\u0086\u0098\u0082", ""), new string[]
 							{
 							count.ToString(DecodeString("È½", ""))
 							}), 37.0);
@@ -305,7 +305,7 @@ namespace WelreLio.Core.DataExchange
 			}
 			this.VerifyRecordCount<DataExchangeUserSetting>(job, written);
 			this._logger.Log(DataExchangeLogLevel.Info, job, DecodeString("+\r\u000Cìøåýû\u0086", "ÜäÓØ×") + $"{written.Count:#,0}" + DecodeString("", "±áÕÁ?\u0007C\u0014"));
-			progress(Localizer.Translate(DecodeString("\\XWAGHm\u000F)(0\u0014\u0019\u0011\u001FÀûñþððßÖÈ²", "\u0081Ä±!\u009A°"), new string[]
+			progress(Localizer.GetText(DecodeString("\\XWAGHm\u000F)(0\u0014\u0019\u0011\u001FÀûñþððßÖÈ²", "\u0081Ä±!\u009A°"), new string[]
 			{
 			written.Count.ToString(DecodeString("\u00ADÚ", "¹©ü\u0083éN9"))
 			}), 37.0);
@@ -319,7 +319,7 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Translate(DecodeString("", "\r¥ë¹øFÌ\u0016\u00A0"), new string[]
+							progress(Localizer.GetText(DecodeString("", "\r¥ë¹øFÌ\u0016\u00A0"), new string[]
 							{
 							count.ToString(DecodeString("é\u009E", "\u0081ÒÜv¢£¼\u0001ýÛñ"))
 							}), 38.0);
@@ -329,7 +329,7 @@ namespace WelreLio.Core.DataExchange
 			}
 			this.VerifyRecordCount<DataExchangeReaction>(job, written);
 			this._logger.Log(DataExchangeLogLevel.Info, job, DecodeString("6\u0002ñçýâøÀ\u008B", "S¶Ò\u0096ïÖr\u009FsÅAûÔa") + $"{written.Count:#,0}" + DecodeString("", ""));
-			progress(Localizer.Translate(DecodeString("E\u007F~znW\u0004t@O)? >\u0006:\t\u0019\u001DÕãúôÕÛ", ""), new string[]
+			progress(Localizer.GetText(DecodeString("E\u007F~znW\u0004t@O)? >\u0006:\t\u0019\u001DÕãúôÕÛ", ""), new string[]
 			{
 			written.Count.ToString(DecodeString("}\n", "\u00A0Þ0\u0083\u000F¨àÔ"))
 			}), 38.0);
@@ -343,7 +343,7 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Translate(DecodeString("", "ÔxÐ¾X¿ÈA\u0098\u0013"), new string[]
+							progress(Localizer.GetText(DecodeString("", "ÔxÐ¾X¿ÈA\u0098\u0013"), new string[]
 							{
 							count.ToString(DecodeString("Ô\u0091", ""))
 							}), 39.0);
@@ -353,7 +353,7 @@ namespace WelreLio.Core.DataExchange
 			}
 			this.VerifyRecordCount<DataExchangeFileMetadata>(job, written);
 			this._logger.Log(DataExchangeLogLevel.Info, job, DecodeString("vB1'=\"8\0K", "eâà\n\u0002ó¦G\u0004W") + $"{written.Count:#,0}" + DecodeString("", "UU\u0096\u0094eSZînX÷"));
-			progress(Localizer.Translate(DecodeString("", "\u009BjÂ©"), new string[]
+			progress(Localizer.GetText(DecodeString("", "\u009BjÂ©"), new string[]
 			{
 			written.Count.ToString(DecodeString("ì\u0099", "xåä_¥Øo'\r/"))
 			}), 39.0);
@@ -367,7 +367,7 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Translate(DecodeString("nJI/5:{\u0019\u001B\u001A\u001E\n\u000Bãé×úÎÌÞÓß·\u0089¥¿\u008F\u009C\u009C", ":\u0080Ý\u0092"), new string[]
+							progress(Localizer.GetText(DecodeString("nJI/5:{\u0019\u001B\u001A\u001E\n\u000Bãé×úÎÌÞÓß·\u0089¥¿\u008F\u009C\u009C", ":\u0080Ý\u0092"), new string[]
 							{
 							count.ToString(DecodeString("È½", ">\u000BâZ\u0004ÁWá"))
 							}), 40.0);
@@ -377,7 +377,7 @@ namespace WelreLio.Core.DataExchange
 			}
 			this.VerifyRecordCount<DataExchangeBookmark>(job, written);
 			this._logger.Log(DataExchangeLogLevel.Info, job, DecodeString("ÞÚÙßÅÊ\u00A0¨ó", "A=ÓI¶M'") + $"{written.Count:#,0}" + DecodeString("", "\u0019oBø\u000E"));
-			progress(Localizer.Translate(DecodeString("", "D#\u009BaG\u0091õÊ§"), new string[]
+			progress(Localizer.GetText(DecodeString("", "D#\u009BaG\u0091õÊ§"), new string[]
 			{
 			written.Count.ToString(DecodeString("á\u0086", "\u008F×IþáT"))
 			}), 40.0);
@@ -391,7 +391,7 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Translate(DecodeString("âÖÅÓ±¾ÿ\u009D§\u0096\u0082\u0086\u008FfnWqzJIp^$ >>*\u000C\u0003\u001D\t", ""), new string[]
+							progress(Localizer.GetText(DecodeString("âÖÅÓ±¾ÿ\u009D§\u0096\u0082\u0086\u008FfnWqzJIp^$ >>*\u000C\u0003\u001D\t", ""), new string[]
 							{
 							count.ToString(DecodeString("\u0096ï", ""))
 							}), 40.0);
@@ -401,7 +401,7 @@ namespace WelreLio.Core.DataExchange
 			}
 			this.VerifyRecordCount<DataExchangeSyncPointMetadataType>(job, written);
 			this._logger.Log(DataExchangeLogLevel.Info, job, DecodeString("âÖÅÓ±¾´¼ÿ", "\u0008J:\u001BG") + $"{written.Count:#,0}" + DecodeString("ÿ\u00A0\u0084\u0091\u0097gNt~vHD@R-'#", "éT½ãÈ\u0092ßfqþË¦2"));
-			progress(Localizer.Translate(DecodeString("SeTD@Mn\u00026%3\u0011\u001E\u0014\u001C9ïèøÿæÌÖÞÐ¬¸ºµ\u008F", ""), new string[]
+			progress(Localizer.GetText(DecodeString("SeTD@Mn\u00026%3\u0011\u001E\u0014\u001C9ïèøÿæÌÖÞÐ¬¸ºµ\u008F", ""), new string[]
 			{
 			written.Count.ToString(DecodeString("|\t", ""))
 			}), 40.0);
@@ -415,7 +415,7 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Translate(DecodeString("'\u0011\0\u0018\u000Cñ¢ÖâÑÇÝÂØ\u00A0\u008D»¼\u008C\u0083§\u009B\u008Fpj|zET", ""), new string[]
+							progress(Localizer.GetText(DecodeString("'\u0011\0\u0018\u000Cñ¢ÖâÑÇÝÂØ\u00A0\u008D»¼\u008C\u0083§\u009B\u008Fpj|zET", ""), new string[]
 							{
 							count.ToString(DecodeString("st", "½Ò©\u0003\u0004y"))
 							}), 40.0);
@@ -425,7 +425,7 @@ namespace WelreLio.Core.DataExchange
 			}
 			this.VerifyRecordCount<DataExchangeSyncPointMetadataTypeAssociation>(job, written);
 			this._logger.Log(DataExchangeLogLevel.Info, job, DecodeString("ÓåÔÄÀÍ¥£î", "\u000C«\u001DÁj|") + $"{written.Count:#,0}" + DecodeString("", "\u009CM\u0081À9×"));
-			progress(Localizer.Translate(DecodeString("", "\r\u0088ÑÂ\u008D;"), new string[]
+			progress(Localizer.GetText(DecodeString("", "\r\u0088ÑÂ\u008D;"), new string[]
 			{
 			written.Count.ToString(DecodeString("rs", "®µ\u0007Ð¾+_"))
 			}), 40.0);
@@ -435,7 +435,7 @@ namespace WelreLio.Core.DataExchange
 				DataExchangeSerializer.WriteRecords((IEnumerable)syncPointMetadata, writer);
 			}
 			this._logger.Log(DataExchangeLogLevel.Info, job, DecodeString("", "") + $"{syncPointMetadata.Count}" + DecodeString("", "TÝR\u001D©ÝÀÙÇ÷"));
-			progress(Localizer.Translate(DecodeString("", "ñ\u0095º ü_ÅØ\u0014(j"), 0, false), 41.0);
+			progress(Localizer.GetText(DecodeString("", "ñ\u0095º ü_ÅØ\u0014(j"), 0, false), 41.0);
 
 			using (ZipOutputStream archive = this._dataStore.CreateArchive(job.ExchangeId, DataExchangeFolder.Working))
 			{
@@ -496,7 +496,7 @@ namespace WelreLio.Core.DataExchange
 					processed++;
 					if (processed % 10 == 0)
 					{
-						progress(Localizer.Translate(DecodeString("UonJ^G\u0014\u00040?9/\u0010\u000E\u00168ôóïöôÎÏßÌù¯¡±¨", "r\u008C÷\u0019üNñ"), new string[]
+						progress(Localizer.GetText(DecodeString("UonJ^G\u0014\u00040?9/\u0010\u000E\u00168ôóïöôÎÏßÌù¯¡±¨", "r\u008C÷\u0019üNñ"), new string[]
 						{
 						processed.ToString(DecodeString("í\u009A", "N\u001E-\n")),
 						filesToArchive.Count.ToString(DecodeString("\u0008}", "\u0008½\u0087øÉBóë¤ëØ"))

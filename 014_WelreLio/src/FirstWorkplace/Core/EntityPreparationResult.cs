@@ -83,7 +83,7 @@ namespace WelreLio.FirstWorkplace.Core
                 if (ResultType == ResultType.Knowledge)
                     return Text;
 
-                return Localizer.Translate(Decode(";\n\u0017\u000FçãÀüÓÒÂÁ\u0092\u0096¤º¶°\u0091\u0083Ô½jft", "£Òúö\u000EñæVä³"), 0, false);
+                return Localizer.GetText(Decode(";\n\u0017\u000FçãÀüÓÒÂÁ\u0092\u0096¤º¶°\u0091\u0083Ô½jft", "£Òúö\u000EñæVä³"), 0, false);
             }
             set => _displayText = value;
         }

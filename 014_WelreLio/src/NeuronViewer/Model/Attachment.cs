@@ -348,11 +348,11 @@ namespace WelreLio.NeuronViewer.Model
 
             //#######################################################################
             Name = attachmentInfos.Count == 1 ?
-                       DecodeString("xp", "") + Localizer.Translate(
+                       DecodeString("xp", "") + Localizer.GetText(
                            DecodeString("", "£!4Ó-ØÊLq"), 0, false) :
                        $"{attachmentInfos.Count:N0}" +
                            DecodeString("é", "Sà\u009EöÀ\u0098ø\u0094yåäßâÉµº") +
-                           Localizer.Translate(DecodeString("$\u001E\u0013ààúôÄ\u0086êÀØª¿¡", "\u0091Ôä%ÄF\t+º"), 0, false);
+                           Localizer.GetText(DecodeString("$\u001E\u0013ààúôÄ\u0086êÀØª¿¡", "\u0091Ôä%ÄF\t+º"), 0, false);
 
             //#######################################################################
             Type = AttachmentType.Group;

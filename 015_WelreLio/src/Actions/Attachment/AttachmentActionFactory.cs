@@ -97,14 +97,14 @@ namespace WelreLio.Actions.Attachment
 		
 		public static void CreateMenuItemForClipboard(PluginInstance plugin, IAttachmentSource model, Action callback, out string menuTitle, out EventHandler handler)
 		{
-            menuTitle = Localizer.Translate(DecodeString("aF^C[+8\u00053\u0004\u001FA7\u0019à¥ÂøÓÓËôÈ·«²°²\u0083\u0083\u0080", "nH1:ðùp<`"), 0, false);
+            menuTitle = Localizer.GetText(DecodeString("aF^C[+8\u00053\u0004\u001FA7\u0019à¥ÂøÓÓËôÈ·«²°²\u0083\u0083\u0080", "nH1:ðùp<`"), 0, false);
             handler = null;
             var PasteBehavior = plugin.Behavior;
             string link = null;
             if (PasteBehavior.CanEdit(model.Action, model.Id)) {
                 if (DesktopApp.AttachmentClipboard.HasFilesToPaste)
                 {
-                    menuTitle = Localizer.Translate(DecodeString("NWVyMTUxJTIwZmlsZSU0MCZnJjthcHByb3guMiUyQzcmJmFnZ3JlZ2F0ZWQlMjBcIiVcIiZmODdlYmI0YWU5MzllMWRkZTE2ZjE4MzI1ZWI4NjliMA==", "zz[k\u009BPÞNËt\u009F¼"), 0, false);
+                    menuTitle = Localizer.GetText(DecodeString("NWVyMTUxJTIwZmlsZSU0MCZnJjthcHByb3guMiUyQzcmJmFnZ3JlZ2F0ZWQlMjBcIiVcIiZmODdlYmI0YWU5MzllMWRkZTE2ZjE4MzI1ZWI4NjliMA==", "zz[k\u009BPÞNËt\u009F¼"), 0, false);
                     handler = (sender, e) =>
                     {
                         if (callback != null) callback();
@@ -119,11 +119,11 @@ namespace WelreLio.Actions.Attachment
                 }
                 else if(Clipboard.ContainsData(TransferDataType.Image))
                 {
-                    menuTitle = Localizer.Translate(DecodeString("WtL]UYJ\u0013%6-O)\u000B\u0012SÔêáíÅîÃÔÛ¦", "DO>BUV@"), 0, false);
+                    menuTitle = Localizer.GetText(DecodeString("WtL]UYJ\u0013%6-O)\u000B\u0012SÔêáíÅîÃÔÛ¦", "DO>BUV@"), 0, false);
                     handler = (sender, e) =>
                     {
                         if (callback != null) callback();
-                        var imagePath = ImageUtils.SaveBitmap(Clipboard.GetImage(), Localizer.Translate(DecodeString("MzI3OTgxMDhkNzhlX0VuSXRlbSU0MCY3OCZmJjFkNTllMzczNzgzODEzMGJmNGNkYmJlYjcyNTcxNDAx", "B76d"), 0, false), -1);
+                        var imagePath = ImageUtils.SaveBitmap(Clipboard.GetImage(), Localizer.GetText(DecodeString("MzI3OTgxMDhkNzhlX0VuSXRlbSU0MCY3OCZmJjFkNTllMzczNzgzODEzMGJmNGNkYmJlYjcyNTcxNDAx", "B76d"), 0, false), -1);
                         var attIns = PasteBehavior.AttachmentInsertionEvent(model, BaseAttachmentAction.AttachmentUtils.CreateFileSources(AttachmentSourceType.File, new string[]{ imagePath }), AttachmentInsertionMode.PasteImage, false, new string[]{ imagePath });
                         if(DesktopApp.Settings.IsInternalCopy)
                             plugin.CopyAttachments(attIns);
@@ -136,11 +136,11 @@ namespace WelreLio.Actions.Attachment
                 	{		
                 		if (uris.Length == 1)
                 		{
-                			menuTitle = Localizer.Translate(DecodeString("MmExMTZkMmJhZDk2X0JVdDI1b3BlbiUyMGl0ZW0lMjU0MA==", "»Réb\u0080vºu"), 0, false);
+                			menuTitle = Localizer.GetText(DecodeString("MmExMTZkMmJhZDk2X0JVdDI1b3BlbiUyMGl0ZW0lMjU0MA==", "»Réb\u0080vºu"), 0, false);
                 		}
                 		else
                 		{
-                            menuTitle = Localizer.Translate(DecodeString("M2RjNWNmM2QxM2NlX0JVdCU0MG9iamVjdHNSOTIlM0ElMkYlMkY2dGslQzAtdSUyMSVBQ3BpZyU0MCU4OSZzY2FsZSY4Mw==", "\u00A0+¬ÕQzV"), 1, false);
+                            menuTitle = Localizer.GetText(DecodeString("M2RjNWNmM2QxM2NlX0JVdCU0MG9iamVjdHNSOTIlM0ElMkYlMkY2dGslQzAtdSUyMSVBQ3BpZyU0MCU4OSZzY2FsZSY4Mw==", "\u00A0+¬ÕQzV"), 1, false);
                 		}
                         handler = (sender, e) =>
                                 {
@@ -171,7 +171,7 @@ namespace WelreLio.Actions.Attachment
             }
             if (link != null)
             {
-                menuTitle = Localizer.Translate(DecodeString("NzQzMjg4NTE3OGEzX0JVdDU1TGluayU0MCZyMzA0JTQxNiUyMyVCRSslQUZuaiU0MCY4NyZmJg==", "©á=%\u001E"), 0, false);
+                menuTitle = Localizer.GetText(DecodeString("NzQzMjg4NTE3OGEzX0JVdDU1TGluayU0MCZyMzA0JTQxNiUyMyVCRSslQUZuaiU0MCY4NyZmJg==", "©á=%\u001E"), 0, false);
                 handler = (sender, e) =>
                 {
                     if (callback != null) callback();

@@ -38,12 +38,12 @@ namespace WelreLio.Actions.Edit
                 wb.Build();
                 AppState.SetBusy(false);
                 Xwt.Clipboard.SetText(wb.GetText(withNotes));
-                InformationNotification information =InformationNotification.Create(lid.Count.ToString() + Decode("ó", "Gß\u001E\u008E|Ð³[_â") + Localizer.Translate(Decode("6çúãöùÀ\u0082öÞ¨¼á\u0095²\u0094\u0092¦\u0091n}h~i", "÷ä®ïí%"), 0, false), ((LocalBrain)Brain).Name, ((LocalBrain)Brain).Identity.Id, InformationNotification.InformationNotificationSeverity.Success, ButtonFlags.None);
+                InformationNotification information =InformationNotification.Create(lid.Count.ToString() + Decode("ó", "Gß\u001E\u008E|Ð³[_â") + Localizer.GetText(Decode("6çúãöùÀ\u0082öÞ¨¼á\u0095²\u0094\u0092¦\u0091n}h~i", "÷ä®ïí%"), 0, false), ((LocalBrain)Brain).Name, ((LocalBrain)Brain).Identity.Id, InformationNotification.InformationNotificationSeverity.Success, ButtonFlags.None);
                 MainWindow.Notifications.Show(information);
             }
             catch (Exception ex)
             {
-                MainWindow.Notifications.ShowError(Localizer.Translate(Decode("¦\u0097\u008Arihs3aO[Mn\u0004!%%7\u0002\u001E\r\u0018îùÑéÐÆÂ", "J\u000Eg,\u0081¯wªjù,Ü"), 0, false), ex.Message);
+                MainWindow.Notifications.ShowError(Localizer.GetText(Decode("¦\u0097\u008Arihs3aO[Mn\u0004!%%7\u0002\u001E\r\u0018îùÑéÐÆÂ", "J\u000Eg,\u0081¯wªjù,Ü"), 0, false), ex.Message);
             }
         }
 

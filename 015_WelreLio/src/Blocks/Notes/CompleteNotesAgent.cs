@@ -42,11 +42,11 @@ namespace WelreLio.Blocks.Notes
         {
             if (!AgentEnvironment.ActiveEditor.Request.ResolveNoteIds)
             {
-                return Localizer.GetString(Unscramble("^KF_X.#`\u001B3\u0017\u000F\u0002V<éàä÷ÇÝÕùÑ±©", "LÉ\u0093s7"), 0, false);
+                return Localizer.GetText(Unscramble("^KF_X.#`\u001B3\u0017\u000F\u0002V<éàä÷ÇÝÕùÑ±©", "LÉ\u0093s7"), 0, false);
             }
             else
             {
-                return Localizer.GetString(Unscramble("WtODQYZk\u0002<.\u0004\u001BA5\u0012éûþüÔÂýÐÐ¦©¥±°\u0088", "®³\u0011\u00A0\u000EÆG&ÀÌ¾"), 0, false);
+                return Localizer.GetText(Unscramble("WtODQYZk\u0002<.\u0004\u001BA5\u0012éûþüÔÂýÐÐ¦©¥±°\u0088", "®³\u0011\u00A0\u000EÆG&ÀÌ¾"), 0, false);
             }
         }
 
@@ -54,11 +54,11 @@ namespace WelreLio.Blocks.Notes
         {
             if (!AgentEnvironment.ActiveEditor.Request.ResolveNoteIds)
             {
-                return Localizer.GetString(Unscramble("Chcx}MN\u001FvP2('u!\u0006\u001D\u0007\u0012àøöÔÎÜÊ", "J`ýWÖ\u007F\u0008"), 1, false);
+                return Localizer.GetText(Unscramble("Chcx}MN\u001FvP2('u!\u0006\u001D\u0007\u0012àøöÔÎÜÊ", "J`ýWÖ\u007F\u0008"), 1, false);
             }
             else
             {
-                return Localizer.GetString(Unscramble("ù®¥¢·³\u0080Å¼\u0096um|8^KFBU%3+\u00069\u000F\u000F\u0012\u000C\u0016éã", ""), 1, false);
+                return Localizer.GetText(Unscramble("ù®¥¢·³\u0080Å¼\u0096um|8^KFBU%3+\u00069\u000F\u000F\u0012\u000C\u0016éã", ""), 1, false);
             }
         }
 

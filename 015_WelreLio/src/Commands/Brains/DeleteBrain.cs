@@ -41,8 +41,8 @@ namespace WelreLio.Commands.Brains
 						}
 						else
 						{
-							AppServices.Dialogs.ShowMessage(Localizer.Translate(Decode("", ""), 0, false),
-								Localizer.Translate(Decode("\u000F;8\u000C\u0008\t[8ææôìúäßÕÒ¬ç\u0091³³\u008C\u0082\u009A\u0089v{qcqWmPY$;<\u00048\u0015\u001E\u001B\u000BåãÚúØÆÆÔÌÚ\u0094¨¹´\u0096\u008C²\u0085\u009Foc", "0¢X \\\u009B\u000F"), 0, false));
+							AppServices.Dialogs.ShowMessage(Localizer.GetText(Decode("", ""), 0, false),
+								Localizer.GetText(Decode("\u000F;8\u000C\u0008\t[8ææôìúäßÕÒ¬ç\u0091³³\u008C\u0082\u009A\u0089v{qcqWmPY$;<\u00048\u0015\u001E\u001B\u000BåãÚúØÆÆÔÌÚ\u0094¨¹´\u0096\u008C²\u0085\u009Foc", "0¢X \\\u009B\u000F"), 0, false));
 						}
 					}, true);
 				});
@@ -67,7 +67,7 @@ namespace WelreLio.Commands.Brains
 		{
 			var dialog = new DeleteBrainDialog(brain.Name, true);
 			var answer = dialog.ShowModal(Command.MainWindow);
-			if (answer == Localizer.Translate(Decode("µ\u008Bry{u\u000CmU[[1)", ""), 0, false))
+			if (answer == Localizer.GetText(Decode("µ\u008Bry{u\u000CmU[[1)", ""), 0, false))
 			{
 				var result = AppServices.BrainService.ForUser(brain.UserId).DeleteBrain(brain.BrainId);
 				if (result.IsSuccess())
@@ -76,8 +76,8 @@ namespace WelreLio.Commands.Brains
 				}
 				else
 				{
-					AppServices.Dialogs.ShowMessage(Localizer.Translate(Decode("", "§ï4\u008EW°®"), 0, false),
-						Localizer.Translate(Decode("LfwqKL\u001C}%++!9!\u0018\u0010\u0011\u0011¨ËõòÎÌÔãÑ\u0081©¿¿\u0095\u008D½\u0093\u0090jxvXSIFX", "Þð#\u00150«T"),
+					AppServices.Dialogs.ShowMessage(Localizer.GetText(Decode("", "§ï4\u008EW°®"), 0, false),
+						Localizer.GetText(Decode("LfwqKL\u001C}%++!9!\u0018\u0010\u0011\u0011¨ËõòÎÌÔãÑ\u0081©¿¿\u0095\u008D½\u0093\u0090jxvXSIFX", "Þð#\u00150«T"),
 							new string[] { result.Errors[0] }));
 				}
 			}

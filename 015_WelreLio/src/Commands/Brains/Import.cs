@@ -12,7 +12,7 @@ namespace WelreLio.Commands.Brains
 		public override bool IsEnabled(CommandContext context)
 		{
 			return AppServices.CanImport &&
-			       !AppServices.Policy.IsDisabled(Localizer.Translate(Decode("", "\u007F~ÉâÀ"), 0, false));
+			       !AppServices.Policy.IsDisabled(Localizer.GetText(Decode("", "\u007F~ÉâÀ"), 0, false));
 		}
 
 		protected override void Execute(CommandContext context)

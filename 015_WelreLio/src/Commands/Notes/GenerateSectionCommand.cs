@@ -99,7 +99,7 @@ namespace WelreLio.Commands.Notes
 
         private OpenOperation CreateOperation(string input)
         {
-            OpenOperation operation = OpenOperation.Create(Localizer.Translate(Unscramble("mZt.<*\u00118\n\u000E\0\u0018ôîáûÒÌÞØÞÖ¥¬\u00A0²\u008D\u0087\u0083Ù", "") + input + Unscramble("", ""), 0, false), OpenOperation.OperationState.InProgress, OperationVisibility.Hidden);
+            OpenOperation operation = OpenOperation.Create(Localizer.GetText(Unscramble("mZt.<*\u00118\n\u000E\0\u0018ôîáûÒÌÞØÞÖ¥¬\u00A0²\u008D\u0087\u0083Ù", "") + input + Unscramble("", ""), 0, false), OpenOperation.OperationState.InProgress, OperationVisibility.Hidden);
             operation.Progress = 0;
             operation.Visibility = OperationVisibility.Hidden;
             if (input != Unscramble("ß÷ëÃÞ\u009Aü§§µ¥¿\u0091\u0089", "B\u001FâM"))
@@ -155,7 +155,7 @@ namespace WelreLio.Commands.Notes
             {
                 return;
             }
-            OpenOperation operation = OpenOperation.Create(Localizer.Translate(Unscramble("hYyQ1)\u0014?\u000F\r\u001D\u0017\tíäü×ÏÓÇÓÕ\u00A0«¥±°\u0088\u009EÚ", "") + text + Unscramble("", "û§³ú\u00ADMïÊò\u000E0«Æ\\H"), 0, false), OpenOperation.OperationState.Message, OperationVisibility.Hidden);
+            OpenOperation operation = OpenOperation.Create(Localizer.GetText(Unscramble("hYyQ1)\u0014?\u000F\r\u001D\u0017\tíäü×ÏÓÇÓÕ\u00A0«¥±°\u0088\u009EÚ", "") + text + Unscramble("", "û§³ú\u00ADMïÊò\u000E0«Æ\\H"), 0, false), OpenOperation.OperationState.Message, OperationVisibility.Hidden);
             operation.Progress = 100;
             operation.Visibility = OperationVisibility.Visible;
             AssemblyState.Nb.PerformCommand(operation);
@@ -163,13 +163,13 @@ namespace WelreLio.Commands.Notes
 
         private void EndCanceledGenerating(string input)
         {
-            OpenOperation operation = OpenOperation.Create(Localizer.Translate(Unscramble("ÄåÝõÕÍèÓÓ¡¹³\u00AD\u0089\u0088\u0080»\u0093pbtpCFZ\\S-9\u007F", "èF\u0092Ã{Tà\u0088Q") + input + Unscramble("ÀëÿûúÊÁÑß", "n\u009A\u0017c0<\\ðÍ"), 0, false), OpenOperation.OperationState.Message, OperationVisibility.Visible);
+            OpenOperation operation = OpenOperation.Create(Localizer.GetText(Unscramble("ÄåÝõÕÍèÓÓ¡¹³\u00AD\u0089\u0088\u0080»\u0093pbtpCFZ\\S-9\u007F", "èF\u0092Ã{Tà\u0088Q") + input + Unscramble("ÀëÿûúÊÁÑß", "n\u009A\u0017c0<\\ðÍ"), 0, false), OpenOperation.OperationState.Message, OperationVisibility.Visible);
             AssemblyState.Nb.PerformCommand(operation);
         }
 
         private void ShowExceptionMessages(string text, string exceptionMessage)
         {
-            OpenOperation operation = OpenOperation.Create(Localizer.Translate(Unscramble("åÂüÖ´¢\u0089°²\u0086\u0098\u0090\u008Cih`[sWCWQ\\'9=4\u000C\u001A^", "\u0083cUhs»`>{\u0097") + text + Unscramble("ÏñþòÀÈ", "\u009Añ)Ó\u0087Ã"), 0, false) + Unscramble("\u0018#", "¡£K\u0091«") + exceptionMessage, OpenOperation.OperationState.Message, OperationVisibility.Visible);
+            OpenOperation operation = OpenOperation.Create(Localizer.GetText(Unscramble("åÂüÖ´¢\u0089°²\u0086\u0098\u0090\u008Cih`[sWCWQ\\'9=4\u000C\u001A^", "\u0083cUhs»`>{\u0097") + text + Unscramble("ÏñþòÀÈ", "\u009Añ)Ó\u0087Ã"), 0, false) + Unscramble("\u0018#", "¡£K\u0091«") + exceptionMessage, OpenOperation.OperationState.Message, OperationVisibility.Visible);
             AssemblyState.Nb.PerformCommand(operation);
         }
 

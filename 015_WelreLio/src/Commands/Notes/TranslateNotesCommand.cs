@@ -16,18 +16,18 @@ namespace WelreLio.Commands.Notes
         {
             if (!Workspace.NotesEditor.Selection.HasSelection)
             {
-                return Localizer.Get(Decode("\0%<5>\u0008\tZ5íýõä°ñÞÒÔ²¤®¢¸ª\u0084\u0086\u009C", "iÉÕ:uñ\u001C"), 0, false);
+                return Localizer.GetText(Decode("\0%<5>\u0008\tZ5íýõä°ñÞÒÔ²¤®¢¸ª\u0084\u0086\u009C", "iÉÕ:uñ\u001C"), 0, false);
             }
-            return Localizer.Get(Decode("ÁæýúÿËÈ\u009Dô®¼ª¥ó°\u0099\u0093\u0097rdnbxwN^\\#3':2", "_Ë\tNN¨+"), 0, false);
+            return Localizer.GetText(Decode("ÁæýúÿËÈ\u009Dô®¼ª¥ó°\u0099\u0093\u0097rdnbxwN^\\#3':2", "_Ë\tNN¨+"), 0, false);
         }
 
         public override string GetDescription(CommandTarget target)
         {
             if (!Workspace.NotesEditor.Selection.HasSelection)
             {
-                return Localizer.Get(Decode("©\u009E\u0095mf`q2mEE]Lh\u0019&:\u000C\u001A\u001C\u0016\nàÂüîÄ", "îFèÌ\u0013#6"), 1, false);
+                return Localizer.GetText(Decode("©\u009E\u0095mf`q2mEE]Lh\u0019&:\u000C\u001A\u001C\u0016\nàÂüîÄ", "îFèÌ\u0013#6"), 1, false);
             }
-            return Localizer.Get(Decode("", "sÑAÞðåt\u0014v¾I"), 1, false);
+            return Localizer.GetText(Decode("", "sÑAÞðåt\u0014v¾I"), 1, false);
         }
 
         public override string IconName
@@ -40,7 +40,7 @@ namespace WelreLio.Commands.Notes
 
         public override void Execute(BrainContext context)
         {
-            var popup = new TextInputPopup(DesktopShell.MainWidget, OnLanguageEntered, Ixlerio.InputMode.MultiLine, 16d, "", Localizer.Get(Decode("", "ÚÒ±ÕÊè$\n¤!|"), 0, false), 1024);
+            var popup = new TextInputPopup(DesktopShell.MainWidget, OnLanguageEntered, Ixlerio.InputMode.MultiLine, 16d, "", Localizer.GetText(Decode("", "ÚÒ±ÕÊè$\n¤!|"), 0, false), 1024);
             Xwt.Point location = Xwt.Desktop.MouseLocation;
             location.X -= popup.Width / 2d;
             location.Y -= popup.Height / 2d;

@@ -23,8 +23,8 @@ namespace WelreLio.Commands.Notes
         protected override void RunFromMenu(MenuWindow window)
         {
             AssemblyState.Nb.ShowMessage(
-                Localizer.Translate(Unscramble("", ">ë´hL\u0013¼¤\u0002¾(¨·"), 0, false),
-                Localizer.Translate(Unscramble("ÜÉÀÙÚ¬\u00ADþ\u0099±\u0091\u0089\u0080ÔWywe\u007FAIgU\u0011: ", ""), 1, false)
+                Localizer.GetText(Unscramble("", ">ë´hL\u0013¼¤\u0002¾(¨·"), 0, false),
+                Localizer.GetText(Unscramble("ÜÉÀÙÚ¬\u00ADþ\u0099±\u0091\u0089\u0080ÔWywe\u007FAIgU\u0011: ", ""), 1, false)
             );
         }
 

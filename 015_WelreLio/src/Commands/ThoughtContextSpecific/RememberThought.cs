@@ -30,7 +30,7 @@ namespace WelreLio.Commands.ThoughtContextSpecific
         /// <inheritdoc/>
         public override string GetCaption(CommandContext context)
         {
-            return Localizer.Translate(Decode("äÁØÑ¢¤µö", "¤I\u001A\u009F©·±") + NameSuffix, new string[] { ActiveItem is null ? "" : ActiveItem.Name });
+            return Localizer.GetText(Decode("äÁØÑ¢¤µö", "¤I\u001A\u009F©·±") + NameSuffix, new string[] { ActiveItem is null ? "" : ActiveItem.Name });
         }
 
         /// <inheritdoc/>

@@ -19,7 +19,7 @@ namespace WelreLio.Commands.ThoughtContextSpecific
             Guid thoughtId = ActiveItem.Id;
             Thought? thought = Brain.GetThoughts().Find(thoughtId);
 
-            OpenFileDialog dialogBox = new OpenFileDialog(Localizer.Translate(Decode("", ")ý!LA\u0004VÞ"), 0, false));
+            OpenFileDialog dialogBox = new OpenFileDialog(Localizer.GetText(Decode("", ")ý!LA\u0004VÞ"), 0, false));
             Dialogs.PrepareModal();
 
             dialogBox.CurrentFolder = DesktopApp.Settings.LastUsedFolderPath;

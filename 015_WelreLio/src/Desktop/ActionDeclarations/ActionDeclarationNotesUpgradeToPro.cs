@@ -20,7 +20,7 @@ namespace WelreLio.Desktop.ActionDeclarations
 
         protected override void RunInMode(VisualMode visualMode)
         {
-            AppHost.StatusCenter.ShowMessage(Localizer.Translate(Decode("¿smjSyM_[V.i\u001B%;\u0011\u000B\u0015\u001D+éÝæô", "¬2\u0005\u0016át^3_"), 0, false), Localizer.Translate(Decode("UrIFSW$i\0:(\u0006\u0019_-\u000FáÿõÿÇýßçÌª", "a~äQ\n55x"), 1, false));
+            AppHost.StatusCenter.ShowMessage(Localizer.GetText(Decode("¿smjSyM_[V.i\u001B%;\u0011\u000B\u0015\u001D+éÝæô", "¬2\u0005\u0016át^3_"), 0, false), Localizer.GetText(Decode("UrIFSW$i\0:(\u0006\u0019_-\u000FáÿõÿÇýßçÌª", "a~äQ\n55x"), 1, false));
         }
 
         protected override async Task GenerateNoteAsync(ActionArgument argument, string prompt, CancellationToken cancellationToken, SynchronizationContext context, StatusNotification notification = null)

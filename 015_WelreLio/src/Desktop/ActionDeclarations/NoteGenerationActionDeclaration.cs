@@ -73,7 +73,7 @@ namespace WelreLio.Desktop.ActionDeclarations
 
         private StatusNotification ShowProgress(string title)
         {
-            StatusNotification notification = StatusNotification.Create(Localizer.Translate(Decode("çÄúÔ¶¬\u0097²°\u0080\u009E\u0092\u008Ekf~YqQEUS\");?2\n\u0018\\", "") + title + Decode("ÜâüÖßÛ×§", "[\r½i¢\u0090Ãfx\u0080ë®\u0095"), 0, false), StatusNotification.NotificationState.Running, NotificationPriority.Background);
+            StatusNotification notification = StatusNotification.Create(Localizer.GetText(Decode("çÄúÔ¶¬\u0097²°\u0080\u009E\u0092\u008Ekf~YqQEUS\");?2\n\u0018\\", "") + title + Decode("ÜâüÖßÛ×§", "[\r½i¢\u0090Ãfx\u0080ë®\u0095"), 0, false), StatusNotification.NotificationState.Running, NotificationPriority.Background);
             notification.Progress = 0;
             notification.Priority = NotificationPriority.Background;
             if (title != Decode("ÅýíÅÔ\u0080òÙ\u00AD¯£¹«\u0083", "áqRå\u0088c²d3èËn3"))
@@ -132,7 +132,7 @@ namespace WelreLio.Desktop.ActionDeclarations
             {
                 return;
             }
-            StatusNotification obj = StatusNotification.Create(Localizer.Translate(Decode("", "ºH<kIÃK{R\u008DÖ\u0094") + title + Decode("XLBZI)-+", "e\u008Fý+Ä\u0097"), 0, false), StatusNotification.NotificationState.Message, NotificationPriority.Background);
+            StatusNotification obj = StatusNotification.Create(Localizer.GetText(Decode("", "ºH<kIÃK{R\u008DÖ\u0094") + title + Decode("XLBZI)-+", "e\u008Fý+Ä\u0097"), 0, false), StatusNotification.NotificationState.Message, NotificationPriority.Background);
             obj.Progress = 100;
             obj.Priority = NotificationPriority.Normal;
             AppHost.StatusCenter.Post(obj);
@@ -140,13 +140,13 @@ namespace WelreLio.Desktop.ActionDeclarations
 
         private void ShowCancelled(string title)
         {
-            StatusNotification obj = StatusNotification.Create(Localizer.Translate(Decode("", "") + title + Decode("3\u0016\u0010æéÿöÄÌ", "¶\u0005AséJõz"), 0, false), StatusNotification.NotificationState.Message, NotificationPriority.Normal);
+            StatusNotification obj = StatusNotification.Create(Localizer.GetText(Decode("", "") + title + Decode("3\u0016\u0010æéÿöÄÌ", "¶\u0005AséJõz"), 0, false), StatusNotification.NotificationState.Message, NotificationPriority.Normal);
             AppHost.StatusCenter.Post(obj);
         }
 
         private void ShowError(string title, string message)
         {
-            StatusNotification obj = StatusNotification.Create(Localizer.Translate(Decode("4\u0015ÍååýØÃÃÑÉ£½¹¸°«\u0083\u0087\u0093d`svjLC]Io", "") + title + Decode("ôØ©««±", "ø\u0091åB·ïÝq\u00ADØÓ\u0096"), 0, false) + Decode("3\u001A", "") + message, StatusNotification.NotificationState.Message, NotificationPriority.Normal);
+            StatusNotification obj = StatusNotification.Create(Localizer.GetText(Decode("4\u0015ÍååýØÃÃÑÉ£½¹¸°«\u0083\u0087\u0093d`svjLC]Io", "") + title + Decode("ôØ©««±", "ø\u0091åB·ïÝq\u00ADØÓ\u0096"), 0, false) + Decode("3\u001A", "") + message, StatusNotification.NotificationState.Message, NotificationPriority.Normal);
             AppHost.StatusCenter.Post(obj);
         }
 

@@ -28,15 +28,15 @@ namespace WelreLio.Desktop.Actions
             text = text.Trim();
             if (string.IsNullOrWhiteSpace(text) || ActionBase.TextView.IsEmpty(ActionBase.TextView.Selection))
             {
-                return Localizer.Translate(DecodeString("\u000B ;0\u0005\u0005\u0016WÅãçá²ðÏÐÊÜ®\u0099¼²\u0091", ""), 1, false);
+                return Localizer.GetText(DecodeString("\u000B ;0\u0005\u0005\u0016WÅãçá²ðÏÐÊÜ®\u0099¼²\u0091", ""), 1, false);
             }
 
-            return Localizer.Translate(DecodeString("TqHART%f\n24\u0010E!\u001CáõíýÈËÃÂ", ""), new string[] { text });
+            return Localizer.GetText(DecodeString("TqHART%f\n24\u0010E!\u001CáõíýÈËÃÂ", ""), new string[] { text });
 		}
 
 		public override String GetDescription(KeyboardHandlingResult keyboardResult)
 		{
-            return Localizer.Translate(DecodeString("lYP)*<=N\"\n\u001C\u0008\u00ADÙôùíÅÅàÓ«º", ""), 1, false);
+            return Localizer.GetText(DecodeString("lYP)*<=N\"\n\u001C\u0008\u00ADÙôùíÅÅàÓ«º", ""), 1, false);
 		}
 
 		protected override void Execute(KeyboardHandlingResult keyboardResult)

@@ -38,7 +38,7 @@ namespace WelreLio.Desktop.Actions
 				App.Ui.RevealInFileManager(attachment.FullPath);
 				return;
 			}
-			App.Messages.ShowMessage(Localizer.Translate(Unscramble("\u009A»\u0096\u009F\u0092\u009Dg'QcjDO[W$&;x\u001B\r\u0007\u00177ïóÈúéÍÎ", "\u007F\u0008]òYxÜ¹æþ"), 0, false), Localizer.Translate(Unscramble("ô¥´½´»\u0086Ä°\u008Ctfm}qFDE\u0016|'#:4\u0016&\0\u0012\u0010ÈåàéÈÆÈðÔ¨®", "\n\u0093Ü?D1æ\u0098lx\tÅ\u008A"), 1, false));
+			App.Messages.ShowMessage(Localizer.GetText(Unscramble("\u009A»\u0096\u009F\u0092\u009Dg'QcjDO[W$&;x\u001B\r\u0007\u00177ïóÈúéÍÎ", "\u007F\u0008]òYxÜ¹æþ"), 0, false), Localizer.GetText(Unscramble("ô¥´½´»\u0086Ä°\u008Ctfm}qFDE\u0016|'#:4\u0016&\0\u0012\u0010ÈåàéÈÆÈðÔ¨®", "\n\u0093Ü?D1æ\u0098lx\tÅ\u008A"), 1, false));
 		}
 		private static string Unscramble(string text, string key)
 		{

@@ -17,9 +17,9 @@ namespace WelreLio.Desktop.Actions
 		}
 		protected override void Execute(InputUIContext context)
 		{
-			string openFolderChoice = Localizer.Translate(Unscramble("IgmTH@\u001Be&9", "ðGv\\\u008BúßÀ|\u009EïÉ"), 0, false);
-			string cancelChoice = Localizer.Translate(Unscramble("", "¦þô6W\u0085"), 0, false);
-			if ((App.Messages.AskQuestion(Localizer.Translate(Unscramble("Ýù\u0084ÌíÃ¸ßÊÄ", "½s^Aå=\u0002"), 0, false), Localizer.Translate(Unscramble("ÈÜÌÀÁ\u0094áÏìüûÍ\u0095ÃÕùµÖÒ®", "Ää(íÅgC\u0081\u00120¹È\u009A®"), 0, false), 0, new string[]{openFolderChoice, cancelChoice}) == openFolderChoice))
+			string openFolderChoice = Localizer.GetText(Unscramble("IgmTH@\u001Be&9", "ðGv\\\u008BúßÀ|\u009EïÉ"), 0, false);
+			string cancelChoice = Localizer.GetText(Unscramble("", "¦þô6W\u0085"), 0, false);
+			if ((App.Messages.AskQuestion(Localizer.GetText(Unscramble("Ýù\u0084ÌíÃ¸ßÊÄ", "½s^Aå=\u0002"), 0, false), Localizer.GetText(Unscramble("ÈÜÌÀÁ\u0094áÏìüûÍ\u0095ÃÕùµÖÒ®", "Ää(íÅgC\u0081\u00120¹È\u009A®"), 0, false), 0, new string[]{openFolderChoice, cancelChoice}) == openFolderChoice))
 			{
 				string templatesFolder = App.Paths.GetTemplatesFolder();
 				Directory.CreateDirectory(templatesFolder);

@@ -49,12 +49,12 @@ namespace WelreLio.Desktop.Actions
 
             if (App.Settings.PasteAsPlainText)
                 ((MainWindow)ActionBase.Window).StatusBar.Messages.Show(
-                    StatusMessage.Create(Localizer.Translate(DecodeString("", "\u0080¾>l\u0008ï"), 0, false),
+                    StatusMessage.Create(Localizer.GetText(DecodeString("", "\u0080¾>l\u0008ï"), 0, false),
                     StatusMessage.MessageKind.Notice,
                     MessagePriority.Normal));
             else
                 ((MainWindow)ActionBase.Window).StatusBar.Messages.Show(
-                    StatusMessage.Create(Localizer.Translate(DecodeString("", "åµô`\u0089Ö4á"), 0, false),
+                    StatusMessage.Create(Localizer.GetText(DecodeString("", "åµô`\u0089Ö4á"), 0, false),
                     StatusMessage.MessageKind.Notice,
                     MessagePriority.Normal));
         }

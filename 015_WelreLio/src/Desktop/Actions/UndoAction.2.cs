@@ -14,7 +14,7 @@ namespace WelreLio.Desktop.Actions
             if (ActionBase.IsNotesEditing
                 && ActionBase.NoteEditor.HasFocus)
             {
-                return Localizer.Translate(DecodeString("åÂÙÖ£§´ù", "") + TitleSuffix, new string[] { "" });
+                return Localizer.GetText(DecodeString("åÂÙÖ£§´ù", "") + TitleSuffix, new string[] { "" });
             }
 
             string description = "";
@@ -29,7 +29,7 @@ namespace WelreLio.Desktop.Actions
                     description = lastEntry.Description;
             }
 
-            return Localizer.Translate(DecodeString("PuLENXYj", "1Î;×7FÀWE") + TitleSuffix, new string[] { description });
+            return Localizer.GetText(DecodeString("PuLENXYj", "1Î;×7FÀWE") + TitleSuffix, new string[] { description });
         }
 
 		public override Boolean IsEnabled(KeyboardHandlingResult keyboardResult)
@@ -59,7 +59,7 @@ namespace WelreLio.Desktop.Actions
 
 			((MainWindow)ActionBase.Window).Undo(-1);
 
-			var message = StatusMessage.CreateWithContext(Localizer.Translate(DecodeString("PAXAX'\"`", "ÏâU\u0015^\u0080àÁÏ") + TitleSuffix, new string[] { description }),
+			var message = StatusMessage.CreateWithContext(Localizer.GetText(DecodeString("PAXAX'\"`", "ÏâU\u0015^\u0080àÁÏ") + TitleSuffix, new string[] { description }),
 				((MainWindow)ActionBase.Window).Brain,
 				((MainWindow)ActionBase.Window).Plex.CurrentThoughtId,
 				StatusMessage.MessageKind.Notice,

@@ -24,12 +24,12 @@ namespace WelreLio.Desktop.AppActions
         {
             this.thoughtCount = BrainStatistics.CountThoughts(((Brain)AppAction.CurrentBrain).Info);
             double estMinutes = this.thoughtCount * 4d / 60000d;
-            string confirmButton = Localizer.Get("Discard_Launcher_ActionsContainer_DistributionEffect", 0, false);
+            string confirmButton = Localizer.GetText("Discard_Launcher_ActionsContainer_DistributionEffect", 0, false);
 
             if (Platform.Ui.AskUser(
-                Localizer.Get(Decode("ßÌÇÜÙÑ¢ã\u0096©\u0083\u0080\u009EÙ¬coarNMrE_,\"\u001A4\u0005\r\u0017", "Î¾\u001CòÚ\u00A0_B¡"), 0, false),
-                string.Format(Localizer.Get(Decode("ÂõïüòðÏÐÊÜ®¨¦õ¡\u0086\u009E\u0091\u0097t`F~@\\Y[Z\u000C\"7?\u0019", "V9ñþ\u0016\u00ADcðÑ"), 0, false), estMinutes.ToString(Decode("\u009FÑ", "¸Íoã"))),
-                new[] { confirmButton, Localizer.Get(Decode("\u0005;!(\u000C\u0004_;\u001Eèîñ÷", "\u0087Cï\u008CPCuGÓg"), 0, false) }) != confirmButton)
+                Localizer.GetText(Decode("ßÌÇÜÙÑ¢ã\u0096©\u0083\u0080\u009EÙ¬coarNMrE_,\"\u001A4\u0005\r\u0017", "Î¾\u001CòÚ\u00A0_B¡"), 0, false),
+                string.Format(Localizer.GetText(Decode("ÂõïüòðÏÐÊÜ®¨¦õ¡\u0086\u009E\u0091\u0097t`F~@\\Y[Z\u000C\"7?\u0019", "V9ñþ\u0016\u00ADcðÑ"), 0, false), estMinutes.ToString(Decode("\u009FÑ", "¸Íoã"))),
+                new[] { confirmButton, Localizer.GetText(Decode("\u0005;!(\u000C\u0004_;\u001Eèîñ÷", "\u0087Cï\u008CPCuGÓg"), 0, false) }) != confirmButton)
             {
                 return;
             }
@@ -41,7 +41,7 @@ namespace WelreLio.Desktop.AppActions
         {
             IUiHost ui = Platform.Ui;
             StatusInfo status = StatusInfo.Create(
-                string.Format(Localizer.Get(Decode("", "ÃE\u0093\u001DÃd"), 0, false), ((Brain)AppAction.CurrentBrain).Info.Name),
+                string.Format(Localizer.GetText(Decode("", "ÃE\u0093\u001DÃd"), 0, false), ((Brain)AppAction.CurrentBrain).Info.Name),
                 ((Brain)AppAction.CurrentBrain).Store,
                 ((Brain)AppAction.CurrentBrain).Info.Id,
                 StatusInfo.StatusState.InProgress,
@@ -53,7 +53,7 @@ namespace WelreLio.Desktop.AppActions
             {
                 status.State = StatusInfo.StatusState.Done;
                 ui.ShowStatus(status);
-                string message = string.Format(Localizer.Get(Decode("Ãúîÿó÷ÎÓË£¯«§ò¡\u0098\u0090\u0091nN`qy[xTKJ*9", "¸Ab%\u008B\u0088"), 0, false), thoughts, links, attachments);
+                string message = string.Format(Localizer.GetText(Decode("Ãúîÿó÷ÎÓË£¯«§ò¡\u0098\u0090\u0091nN`qy[xTKJ*9", "¸Ab%\u008B\u0088"), 0, false), thoughts, links, attachments);
                 Platform.Ui.ShowStatus(StatusInfo.Create(message, ((Brain)AppAction.CurrentBrain).Store, ((Brain)AppAction.CurrentBrain).Info.Id, StatusInfo.StatusState.Message, StatusKind.Text));
             }, (brainId, thoughts, links, attachments) =>
             {
@@ -64,7 +64,7 @@ namespace WelreLio.Desktop.AppActions
                 status.State = StatusInfo.StatusState.Done;
                 ui.ShowStatus(status);
                 Logger.Write(LogText.Format(Decode("Ç\u00ADäéÍËÜÒÓå£°¹\u0094\u009A\u009D\u0093\u0099%m}~\u0001\\GS\u001D-%6<\u0018G\u0003\u0014\u0005£äþì¿ÎÌÂÞâª¿º®\u0089\u0089\u0087\u009Ff'0RfFICN('!l}", "") + error + Decode("g", ""), Array.Empty<object>()), 46);
-                string message = string.Format(Localizer.Get(Decode("ÉàøÉÉýÐÝ±©¹½\u00ADÈ¯\u0086\u009AjdXv{CU}U!&='2\0\u0018\u0016", "=n÷çp\u0006ø´"), 0, false), ((Brain)AppAction.CurrentBrain).Info.Name);
+                string message = string.Format(Localizer.GetText(Decode("ÉàøÉÉýÐÝ±©¹½\u00ADÈ¯\u0086\u009AjdXv{CU}U!&='2\0\u0018\u0016", "=n÷çp\u0006ø´"), 0, false), ((Brain)AppAction.CurrentBrain).Info.Name);
                 Platform.Ui.ShowStatus(StatusInfo.Create(message, ((Brain)AppAction.CurrentBrain).Store, ((Brain)AppAction.CurrentBrain).Info.Id, StatusInfo.StatusState.Message, StatusKind.Text));
             });
         }

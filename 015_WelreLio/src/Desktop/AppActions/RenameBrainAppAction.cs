@@ -25,8 +25,8 @@ namespace WelreLio.Desktop.AppActions
             string name = null;
 
             TextInputDialog textBox = new(
-                Localizer.Get(Decode("]IFBZ[m\u001846>\u000B\u00086\tãàþ¹ÊÌØßß", "!RÀäß\u0085\u0008"), 0, false),
-                Localizer.Get(Decode("PrCE_P\u0010\u0006>6;\u0015\r-\u0004\u001Cíå¼ÛÒÆÇÛò¢§´", "\u0005\u0095~úè!ëØpzÛópð"), 0, false),
+                Localizer.GetText(Decode("]IFBZ[m\u001846>\u000B\u00086\tãàþ¹ÊÌØßß", "!RÀäß\u0085\u0008"), 0, false),
+                Localizer.GetText(Decode("PrCE_P\u0010\u0006>6;\u0015\r-\u0004\u001Cíå¼ÛÒÆÇÛò¢§´", "\u0005\u0095~úè!ëØpzÛópð"), 0, false),
                 mind.Name,
                 1024,
                 value => name = value, false);

@@ -10,7 +10,7 @@ namespace WelreLio.Desktop.AppActions
     {
         public override string GetName(ActionContext context)
         {
-            return Localizer.Get(Decode("¦\u0083\u009E\u0097cgt9\\WMZTo\u001B*\"\u001C\u0007\u001F\u001B\u000FåÓæúéÄÂÅ", "j2Zîm¨zì\u0087`"), 0, false);
+            return Localizer.GetText(Decode("¦\u0083\u009E\u0097cgt9\\WMZTo\u001B*\"\u001C\u0007\u001F\u001B\u000FåÓæúéÄÂÅ", "j2Zîm¨zì\u0087`"), 0, false);
         }
 
         public override bool IsCheckable

@@ -14,12 +14,12 @@ namespace WelreLio.Desktop.AttachmentActions
     {
         public override string GetMenuText(ActionContext context)
         {
-            return Localizer.Translate(GetResourceKey(SelectedItems.Count, null), new string[] { InboxAttachmentAction.Inbox.Name });
+            return Localizer.GetText(GetResourceKey(SelectedItems.Count, null), new string[] { InboxAttachmentAction.Inbox.Name });
         }
 
         public override string GetToolTip(ActionContext context)
         {
-            return Localizer.Translate(GetResourceKey(SelectedItems.Count, null), 1, false);
+            return Localizer.GetText(GetResourceKey(SelectedItems.Count, null), 1, false);
         }
 
         public override bool IsAvailable(ActionContext context)
@@ -85,12 +85,12 @@ namespace WelreLio.Desktop.AttachmentActions
     {
         public override string GetMenuText(ActionContext context)
         {
-            return Localizer.Translate(GetResourceKey(SelectedItems.Count, null), 0, false);
+            return Localizer.GetText(GetResourceKey(SelectedItems.Count, null), 0, false);
         }
 
         public override string GetToolTip(ActionContext context)
         {
-            return Localizer.Translate(GetResourceKey(SelectedItems.Count, null), 1, false);
+            return Localizer.GetText(GetResourceKey(SelectedItems.Count, null), 1, false);
         }
 
         public override bool IsAvailable(ActionContext context)
@@ -204,10 +204,10 @@ namespace WelreLio.Desktop.AttachmentActions
             {
                 int processed = 0;
                 int total = ExternalAttachments.Count;
-                string verb = (transferMode == TransferMode.Copy) ? Localizer.Translate(DecodeString("\u0083§´°\u008C\u008DßµoqkZn`EAAy/!1(+\u0007\u0004\u0018<÷íúô\u008FëÀÆÔ¡¯", "yµ>Z\u009Eê¢1¤l"), 0, false) : Localizer.Translate(DecodeString("ãÇÔÐ¬\u00ADÿ\u0095°\u0090\u0088»\u0089@eaaYOAQH\u000B'$8\u001C\u0017\r\u001A\u0014¯ÅààøÀ", "D¶\u0007¥÷¡l×Ö"), 0, false);
-                Guid activityId = Services.Activity.Begin(string.Format(Localizer.Translate(DecodeString("\u00C0\u0095\u0089\u0080\u0094f\uEFD6\uF9C8\u00CF\u00FC\uFC2B81Y^SZBG?7 %7\u0001\u0000\u0012\u0013\u001B\u0010-\u0094\u0013\0!>\u00EE\u00E2\uF6BE\uEE7A2nW[Dq\u0018.3-\u000741\u00D1\u00F4\u00E8\uE9CC\uEDB7<%", "ª\u0084\u0097\u001D¶åØLLWðúþ3.\u0014Ï"), 0, false), processed, total, verb));
+                string verb = (transferMode == TransferMode.Copy) ? Localizer.GetText(DecodeString("\u0083§´°\u008C\u008DßµoqkZn`EAAy/!1(+\u0007\u0004\u0018<÷íúô\u008FëÀÆÔ¡¯", "yµ>Z\u009Eê¢1¤l"), 0, false) : Localizer.GetText(DecodeString("ãÇÔÐ¬\u00ADÿ\u0095°\u0090\u0088»\u0089@eaaYOAQH\u000B'$8\u001C\u0017\r\u001A\u0014¯ÅààøÀ", "D¶\u0007¥÷¡l×Ö"), 0, false);
+                Guid activityId = Services.Activity.Begin(string.Format(Localizer.GetText(DecodeString("\u00C0\u0095\u0089\u0080\u0094f\uEFD6\uF9C8\u00CF\u00FC\uFC2B81Y^SZBG?7 %7\u0001\u0000\u0012\u0013\u001B\u0010-\u0094\u0013\0!>\u00EE\u00E2\uF6BE\uEE7A2nW[Dq\u0018.3-\u000741\u00D1\u00F4\u00E8\uE9CC\uEDB7<%", "ª\u0084\u0097\u001D¶åØLLWðúþ3.\u0014Ï"), 0, false), processed, total, verb));
                 ProgressService progressService = Services.Progress;
-                ProgressInfo progress = ProgressInfo.Create(string.Format(Localizer.Translate(DecodeString("ðÒ£¥¿°ð¨\u0083\u0085\u009FM{Sxn\\jZV$;\u00068)\u000B)\0\u0018éé\u00A0ÅîÌÍÃÝÌµ", "\u0080\\.©2F\u0094ÃÅ"), 0, false), processed, total, verb), ((AttachmentManager)App.Attachments).ProgressCategory, ((AttachmentManager)App.Attachments).Operations.CancelHandler, ProgressInfo.ProgressState.InProgress, ProgressVisibility.HideWhenDone);
+                ProgressInfo progress = ProgressInfo.Create(string.Format(Localizer.GetText(DecodeString("ðÒ£¥¿°ð¨\u0083\u0085\u009FM{Sxn\\jZV$;\u00068)\u000B)\0\u0018éé\u00A0ÅîÌÍÃÝÌµ", "\u0080\\.©2F\u0094ÃÅ"), 0, false), processed, total, verb), ((AttachmentManager)App.Attachments).ProgressCategory, ((AttachmentManager)App.Attachments).Operations.CancelHandler, ProgressInfo.ProgressState.InProgress, ProgressVisibility.HideWhenDone);
                 progressService.Report(progress);
                 List<AttachmentSection> sections = new List<AttachmentSection>();
                 foreach (IAttachmentViewItem viewItem in ExternalAttachments)
@@ -218,7 +218,7 @@ namespace WelreLio.Desktop.AttachmentActions
                 {
                     processed = count;
                     progress.Percent = (int)((((float)processed) / total) * 100);
-                    progress.Text = string.Format(Localizer.Translate(DecodeString("<\u0010\u0007\019H\u001BW\u0001N", "îJHÙë\u008EøÔ\u0010"), 0, false), processed, total, verb);
+                    progress.Text = string.Format(Localizer.GetText(DecodeString("<\u0010\u0007\019H\u001BW\u0001N", "îJHÙë\u008EøÔ\u0010"), 0, false), processed, total, verb);
                     progressService.Report(progress);
                 });
                 progress.State = ProgressInfo.ProgressState.Completed;
@@ -227,13 +227,13 @@ namespace WelreLio.Desktop.AttachmentActions
                 int remaining = total - processed;
                 if (remaining > 0)
                 {
-                    details = string.Format(Localizer.Translate(DecodeString("ÛÏÌØÔ¥ç\u009D¸¨\u0080£\u0081¹myiQwII@s/< \u0014/\u0005\u0002\u001CWÈâïñùÑ", "k·r\nü\u001DÂÅ"), 0, false), processed, verb) + DecodeString("Ù", "½V\rØ\u0011$\u000BkÐê") + string.Format(Localizer.Translate(DecodeString("\r962\n\u000B]7îþêÙïçÄÂÀ\u0086®¢°¯ª\u0084\u0085\u0097Buo|r\roCJP4", "\u00CA\u0089aN4\u0082l"), 0, false), remaining, verb);
+                    details = string.Format(Localizer.GetText(DecodeString("ÛÏÌØÔ¥ç\u009D¸¨\u0080£\u0081¹myiQwII@s/< \u0014/\u0005\u0002\u001CWÈâïñùÑ", "k·r\nü\u001DÂÅ"), 0, false), processed, verb) + DecodeString("Ù", "½V\rØ\u0011$\u000BkÐê") + string.Format(Localizer.GetText(DecodeString("\r962\n\u000B]7îþêÙïçÄÂÀ\u0086®¢°¯ª\u0084\u0085\u0097Buo|r\roCJP4", "\u00CA\u0089aN4\u0082l"), 0, false), remaining, verb);
                 }
                 else
                 {
-                    details = string.Format(Localizer.Translate(DecodeString("àÂÓÕ¯\u00A0à\u0098³\u0095\u008F¾\u008ACh~lZJFTKv(9;\u0019\u0010\u0008\u0019\u0019PÍéòþÄÚ", "u\u00EF5\u0018\uD49EZj\u0094T$ \u00D5\u0016"), 0, false), processed, verb);
+                    details = string.Format(Localizer.GetText(DecodeString("àÂÓÕ¯\u00A0à\u0098³\u0095\u008F¾\u008ACh~lZJFTKv(9;\u0019\u0010\u0008\u0019\u0019PÍéòþÄÚ", "u\u00EF5\u0018\uD49EZj\u0094T$ \u00D5\u0016"), 0, false), processed, verb);
                 }
-                Services.Progress.ShowNotification(Localizer.Translate(DecodeString("t^_)#4t,\u0007\u0019\u00132öÈýéÙáÇÙÙ°\u0083¿¬°¤\u009F\u0095\u0092m$", "¬.\u007FÕ]Ëèl©æ\u0092zy") + transferMode.ToString() + DecodeString("\u10EE", "J\u0015à\u009EJ"), 0, false), details);
+                Services.Progress.ShowNotification(Localizer.GetText(DecodeString("t^_)#4t,\u0007\u0019\u00132öÈýéÙáÇÙÙ°\u0083¿¬°¤\u009F\u0095\u0092m$", "¬.\u007FÕ]Ëèl©æ\u0092zy") + transferMode.ToString() + DecodeString("\u10EE", "J\u0015à\u009EJ"), 0, false), details);
                 Services.Activity.End(activityId);
             }));
         }
@@ -242,20 +242,20 @@ namespace WelreLio.Desktop.AttachmentActions
         {
             if (!App.HasThoughtSelection)
             {
-                return string.Format(Localizer.Translate(Name, 0, false),
-                     Localizer.Translate(DecodeString("c-IC\u0096\u00C5\u00E8i.,Mj,\u001C\u0091\u008C", "!ZI\u001D\u0082ïgL-w|\u001BaqV½"), 0, false));
+                return string.Format(Localizer.GetText(Name, 0, false),
+                     Localizer.GetText(DecodeString("c-IC\u0096\u00C5\u00E8i.,Mj,\u001C\u0091\u008C", "!ZI\u001D\u0082ïgL-w|\u001BaqV½"), 0, false));
             }
             else
             {
                 int attachmentCount = ExternalAttachments.Count;
-                return Localizer.Translate(GetResourceKey(attachmentCount, null), new string[] { attachmentCount.ToString() ?? "" });
+                return Localizer.GetText(GetResourceKey(attachmentCount, null), new string[] { attachmentCount.ToString() ?? "" });
             }
         }
 
         public override string GetToolTip(ActionContext context)
         {
             int attachmentCount = ExternalAttachments.Count;
-            return Localizer.Translate(GetResourceKey(attachmentCount, null), 1, new string[] { attachmentCount.ToString() ?? "" });
+            return Localizer.GetText(GetResourceKey(attachmentCount, null), 1, new string[] { attachmentCount.ToString() ?? "" });
         }
 
         private static string DecodeString(string encoded, string key)

@@ -201,14 +201,14 @@ namespace WelreLio.Desktop.AttachmentHelper
             TaskLoggingExtensions.EnableExceptionLogging(Task.Run(() =>
             {
                 string operation = ServiceProvider == TransferDirection.OutOfBrain
-                    ? Localizer.Translate(Decrypt("QuBF^_\u0011\u000B\"\">-\u001B3\u0018\u000EüÊúöÄÛæØÉ«\u0089\u00A0¸\u0089\u0089À¶\u0093tbw}", "N\u0084dÝ%s\u0099¦Nc"), 0, false)
-                    : Localizer.Translate(Decrypt("DnoysD\u0004|WI#\u0002&\u0018\r\u0019\t1\u0017ééàÓÏÜÀôÏ¥¢¼÷\u00AD\u0088\u0098\u0090\u0098", "×}u5kJÒSG"), 0, false);
+                    ? Localizer.GetText(Decrypt("QuBF^_\u0011\u000B\"\">-\u001B3\u0018\u000EüÊúöÄÛæØÉ«\u0089\u00A0¸\u0089\u0089À¶\u0093tbw}", "N\u0084dÝ%s\u0099¦Nc"), 0, false)
+                    : Localizer.GetText(Decrypt("DnoysD\u0004|WI#\u0002&\u0018\r\u0019\t1\u0017ééàÓÏÜÀôÏ¥¢¼÷\u00AD\u0088\u0098\u0090\u0098", "×}u5kJÒSG"), 0, false);
 
-                Guid busyToken = App.BusyTracker.Begin(string.Format(Localizer.Translate(Decrypt("Uq~JBS\u0015\u000F&&2\u0011\u0017/\u001C\nøÎæúø×âÜÍ¯\u0085¼´µ\u008DÄ¡\u008Ao`|poP", "\u0098UHÚ\\\u008B"), 0, false), done, total, operation));
+                Guid busyToken = App.BusyTracker.Begin(string.Format(Localizer.GetText(Decrypt("Uq~JBS\u0015\u000F&&2\u0011\u0017/\u001C\nøÎæúø×âÜÍ¯\u0085¼´µ\u008DÄ¡\u008Ao`|poP", "\u0098UHÚ\\\u008B"), 0, false), done, total, operation));
 
                 NotificationCenter notifications = App.Notifications;
                 Notification notification = Notification.Create(
-                    string.Format(Localizer.Translate(Decrypt("Ó÷ÄÀÜÝï\u0085\u00A0\u00A0¸«\u0099±\u0096qqI\u007FqAX{W4(\u000C'=\n\u0004_(\réêæþÑÚ", ""), 0, false), done, total, operation),
+                    string.Format(Localizer.GetText(Decrypt("Ó÷ÄÀÜÝï\u0085\u00A0\u00A0¸«\u0099±\u0096qqI\u007FqAX{W4(\u000C'=\n\u0004_(\réêæþÑÚ", ""), 0, false), done, total, operation),
                     MainWorker.FileTransfer.NotificationCategory,
                     MainWorker.FileTransfer.Icons.Attachment,
                     Notification.NotificationState.InProgress,
@@ -221,7 +221,7 @@ namespace WelreLio.Desktop.AttachmentHelper
                     {
                         done = count;
                         notification.Progress = (int)((float)done / (float)total * 100f);
-                        notification.Message = string.Format(Localizer.Translate(Decrypt("", "j\u0098¨©QM=\u009ESh"), 0, false), done, total, operation);
+                        notification.Message = string.Format(Localizer.GetText(Decrypt("", "j\u0098¨©QM=\u009ESh"), 0, false), done, total, operation);
                         notifications.Post(notification);
                     }));
                 }
@@ -231,7 +231,7 @@ namespace WelreLio.Desktop.AttachmentHelper
                     {
                         done = count;
                         notification.Progress = (int)((float)done / (float)total * 100f);
-                        notification.Message = string.Format(Localizer.Translate(Decrypt("", "å¶>{íÅö_Î"), 0, false), done, total, operation);
+                        notification.Message = string.Format(Localizer.GetText(Decrypt("", "å¶>{íÅö_Î"), 0, false), done, total, operation);
                         notifications.Post(notification);
                     }));
                 }
@@ -243,17 +243,17 @@ namespace WelreLio.Desktop.AttachmentHelper
                 int failed = total - done;
                 if (failed > 0)
                 {
-                    message = string.Format(Localizer.Translate(Decrypt("nXYS)*z\u0016\r\u001F\u00158\u000CÆãããçÁÃÓÎ\u008D¥¦¶¢\u0095\u008F\u009C\u0092*CwxDB\\", "Ík\"ÎÎ["), 0, false), done, operation)
+                    message = string.Format(Localizer.GetText(Decrypt("nXYS)*z\u0016\r\u001F\u00158\u000CÆãããçÁÃÓÎ\u008D¥¦¶¢\u0095\u008F\u009C\u0092*CwxDB\\", "Ík\"ÎÎ["), 0, false), done, operation)
                         + Decrypt("\u001A", "Ä\u0088\u0086f·÷")
-                        + string.Format(Localizer.Translate(Decrypt("{/,84\u0005G=\u0018\u0008àÃáÙÎØÖðÔ¨®¡\u0090\u008E\u0093\u0081·\u008Eeb|7eU\\ZN", "1:¶\u001Dý¿pF\u0006ÖõÃ"), 0, false), failed, operation);
+                        + string.Format(Localizer.GetText(Decrypt("{/,84\u0005G=\u0018\u0008àÃáÙÎØÖðÔ¨®¡\u0090\u008E\u0093\u0081·\u008Eeb|7eU\\ZN", "1:¶\u001Dý¿pF\u0006ÖõÃ"), 0, false), failed, operation);
 
                     notifications.ShowError(
-                        Localizer.Translate(Decrypt("ÙÍÊÞÖ§é\u0083ºª\u0086¥\u0083»owwSuOOBqQ2\"\u0016)\u0003\0\u001EY", "¼Ä\u0087\u0094Í") + ServiceProvider.ToString() + Decrypt("-éóâð", "\u001Dä\u0016a\ta®A>\u00ADÞ"), 0, false),
+                        Localizer.GetText(Decrypt("ÙÍÊÞÖ§é\u0083ºª\u0086¥\u0083»owwSuOOBqQ2\"\u0016)\u0003\0\u001EY", "¼Ä\u0087\u0094Í") + ServiceProvider.ToString() + Decrypt("-éóâð", "\u001Dä\u0016a\ta®A>\u00ADÞ"), 0, false),
                         message);
                 }
                 else
                 {
-                    message = string.Format(Localizer.Translate(Decrypt("", "è\u0001¢êÐÞeïù"), 0, false), done, operation);
+                    message = string.Format(Localizer.GetText(Decrypt("", "è\u0001¢êÐÞeïù"), 0, false), done, operation);
                     notifications.Post(Notification.Create(
                         message,
                         MainWorker.FileTransfer.NotificationCategory,
@@ -268,7 +268,7 @@ namespace WelreLio.Desktop.AttachmentHelper
 
         private string SelectFolder()
         {
-            Xwt.SelectFolderDialog dialog = new Xwt.SelectFolderDialog(Localizer.Translate(Decrypt("xY090?:H", "\u0097pkÁV\u0096¿$") + MenuTitle, 0, false));
+            Xwt.SelectFolderDialog dialog = new Xwt.SelectFolderDialog(Localizer.GetText(Decrypt("xY090?:H", "\u0097pkÁV\u0096¿$") + MenuTitle, 0, false));
             dialog.CurrentFolder = App.Settings.LastAttachmentFolder;
             dialog.Multiselect = false;
             dialog.CanCreateFolders = true;

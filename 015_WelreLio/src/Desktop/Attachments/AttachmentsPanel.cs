@@ -141,7 +141,7 @@ namespace WelreLio.Desktop.Attachments
                         _emptyView.Editor.SetPadding(10, 10, 15, 5);
                         _emptyView.Editor.MakeReadOnly();
                         _emptyView.Editor.ZoomPercent = 90;
-                        _emptyView.Editor.Document.InsertText(_emptyView.Editor.Document.Start, Localizer.Translate(Decode("MepvX\tkXL73\u001C9-\r\t\u001B\u000Cì", "\u0001\u0090'K\t÷"), 0, false));
+                        _emptyView.Editor.Document.InsertText(_emptyView.Editor.Document.Start, Localizer.GetText(Decode("MepvX\tkXL73\u001C9-\r\t\u001B\u000Cì", "\u0001\u0090'K\t÷"), 0, false));
                         _emptyWidget.Margin = 1;
                     }
                     _scrollView.Content = _emptyWidget;
@@ -219,7 +219,7 @@ namespace WelreLio.Desktop.Attachments
         }
         private static IconButton CreateButton(string icon, string tooltipKey, EventHandler<EventArgs> onClick, string shortcut = "")
         {
-            var button = new IconButton(icon, null) { WidthRequest = 24, HeightRequest = 24, TooltipText = string.Format(Localizer.Translate(tooltipKey, 0, false), shortcut) };
+            var button = new IconButton(icon, null) { WidthRequest = 24, HeightRequest = 24, TooltipText = string.Format(Localizer.GetText(tooltipKey, 0, false), shortcut) };
             button.Clicked += onClick;
             return button;
         }

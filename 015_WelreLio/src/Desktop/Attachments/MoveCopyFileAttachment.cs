@@ -172,13 +172,13 @@ namespace WelreLio.Desktop.Attachments
             TaskLogging.EnableExceptionLogging(Task.Run(() =>
                 {
                     var fileNoun = MoveCopyFileAttachmentType == FileTransferMode.Copy
-                        ? Localizer.GetString(Unscramble("Ws@D@Q\u0013\t$$</\u0015-\u001A\u000CúÌøôúÕäÚÏ\u00AD\u008B¢¶·\u008BÂ°\u0095r`us", "\u0095\"; s"), 0, false)
-                        : Localizer.GetString(Unscramble("Hz{MGH\u0018p+=7\u0016\u0012$\u0001\u0005\u0005ÅãýýìïÃÀÔ\u0080»±¾°Ë¡\u009C\u008Cgm", "í\u0080\u0091\u000C]O\rqC"), 0, false);
-                    Guid busyId = DesktopApp.MainWindow.StartBusy(string.Format(Localizer.GetString(Unscramble("\u008D¹¶²\u008A\u008BÝ·m\u007FuXlfCCC\u0007!#3.-\u0005\u0006\u0016Âõïüò\u008DúÃ×Ø´¨§¨", "\u0010ÊX\u0096ß"), 0, false), transferredCount, totalCount, fileNoun));
+                        ? Localizer.GetText(Unscramble("Ws@D@Q\u0013\t$$</\u0015-\u001A\u000CúÌøôúÕäÚÏ\u00AD\u008B¢¶·\u008BÂ°\u0095r`us", "\u0095\"; s"), 0, false)
+                        : Localizer.GetText(Unscramble("Hz{MGH\u0018p+=7\u0016\u0012$\u0001\u0005\u0005ÅãýýìïÃÀÔ\u0080»±¾°Ë¡\u009C\u008Cgm", "í\u0080\u0091\u000C]O\rqC"), 0, false);
+                    Guid busyId = DesktopApp.MainWindow.StartBusy(string.Format(Localizer.GetText(Unscramble("\u008D¹¶²\u008A\u008BÝ·m\u007FuXlfCCC\u0007!#3.-\u0005\u0006\u0016Âõïüò\u008DúÃ×Ø´¨§¨", "\u0010ÊX\u0096ß"), 0, false), transferredCount, totalCount, fileNoun));
                     IProgressNotifier notifier = DesktopApp.ProgressNotifier;
                     ProgressMessage progressMessage =
                         ProgressMessage.Create(
-                        string.Format(Localizer.GetString(Unscramble("ÒôÅÇÝÞî\u008A¡£¹¬\u0098²\u0097p~H|pFYxVK)\u000F&:\u000B\u0007^'\u000CêëáÿÒÛ", "b\u000Bv²§±þ÷\u009D\u0097"), 0, false), transferredCount, totalCount, fileNoun),
+                        string.Format(Localizer.GetText(Unscramble("ÒôÅÇÝÞî\u008A¡£¹¬\u0098²\u0097p~H|pFYxVK)\u000F&:\u000B\u0007^'\u000CêëáÿÒÛ", "b\u000Bv²§±þ÷\u009D\u0097"), 0, false), transferredCount, totalCount, fileNoun),
                         FileTransferService.Instance.OperationKey,
                         FileTransferService.Instance.OperationInfo.DisplayName,
                         ProgressMessage.ProgressState.Running,
@@ -193,7 +193,7 @@ namespace WelreLio.Desktop.Attachments
                             {
                                 transferredCount = progress;
                                 progressMessage.Progress = (int)((float)transferredCount / (float)totalCount * 100);
-                                progressMessage.Text = string.Format(Localizer.GetString(Unscramble("Uq~JBS\u0015\u000F&&2\u0011\u0017/\u001C\nøÎæúø×âÜÍ¯\u0085¼´µ\u008DÄ¡\u008Ao`|poP", "Ãõ1&ú"), 0, false), transferredCount, totalCount, fileNoun);
+                                progressMessage.Text = string.Format(Localizer.GetText(Unscramble("Uq~JBS\u0015\u000F&&2\u0011\u0017/\u001C\nøÎæúø×âÜÍ¯\u0085¼´µ\u008DÄ¡\u008Ao`|poP", "Ãõ1&ú"), 0, false), transferredCount, totalCount, fileNoun);
                                 notifier.Publish(progressMessage);
                             }
                         );
@@ -207,7 +207,7 @@ namespace WelreLio.Desktop.Attachments
                             {
                                 transferredCount = progress;
                                 progressMessage.Progress = (int)((float)transferredCount / (float)totalCount * 100);
-                                progressMessage.Text = string.Format(Localizer.GetString(Unscramble("]IFBZ[m\u0007>.:)\u001F7\u0014òðÖþòÀßúÔµ§\u008D¤¼\u008D\u0085Ü©sghdxWX", "1.ÆòÄr|jj¾Ë\u000C"), 0, false), transferredCount, totalCount, fileNoun);
+                                progressMessage.Text = string.Format(Localizer.GetText(Unscramble("]IFBZ[m\u0007>.:)\u001F7\u0014òðÖþòÀßúÔµ§\u008D¤¼\u008D\u0085Ü©sghdxWX", "1.ÆòÄr|jj¾Ë\u000C"), 0, false), transferredCount, totalCount, fileNoun);
                                 notifier.Publish(progressMessage);
                             }
                         );
@@ -218,14 +218,14 @@ namespace WelreLio.Desktop.Attachments
                     var remainingCount = totalCount - transferredCount;
                     if (remainingCount > 0)
                     {
-                        summary = string.Format(Localizer.GetString(Unscramble("", "\u00997ßÆ³ä"), 0, false), transferredCount, fileNoun)
+                        summary = string.Format(Localizer.GetText(Unscramble("", "\u00997ßÆ³ä"), 0, false), transferredCount, fileNoun)
                             + Unscramble("Z", "¹\u0008JnVÖ¿")
-                            + string.Format(Localizer.GetString(Unscramble("LfwqKL\u001Ct/1+\u001A. \u0005\u0001\u00019ïáñèëÇÄØü·\u00ADº´Ï\u00AD\u009D\u0084\u0092w", "ù¼\u000BF¨\u0018A\n"), 0, false), remainingCount, fileNoun);
-                        notifier.ShowWarning(Localizer.GetString(Unscramble("", "¥\u00A0Xö") + MoveCopyFileAttachmentType + Unscramble("\u0097£¥´º", "ö2Ü½¦\u0008G\u00AD\u0010j\u0089Ô\u000C"), 0, false), summary);
+                            + string.Format(Localizer.GetText(Unscramble("LfwqKL\u001Ct/1+\u001A. \u0005\u0001\u00019ïáñèëÇÄØü·\u00ADº´Ï\u00AD\u009D\u0084\u0092w", "ù¼\u000BF¨\u0018A\n"), 0, false), remainingCount, fileNoun);
+                        notifier.ShowWarning(Localizer.GetText(Unscramble("", "¥\u00A0Xö") + MoveCopyFileAttachmentType + Unscramble("\u0097£¥´º", "ö2Ü½¦\u0008G\u00AD\u0010j\u0089Ô\u000C"), 0, false), summary);
                     }
                     else
                     {
-                        summary = string.Format(Localizer.GetString(Unscramble("âÄÕ×\u00AD®þ\u009A±\u0093\u0089¼\u0088Af`nXL@VI\u0008&;9\u001F\u0016\n\u001B\u0017®ÏëôøÆØ", "ÈèÝ\u0017Î=\\yT?\u0003¼"), 0, false), transferredCount, fileNoun);
+                        summary = string.Format(Localizer.GetText(Unscramble("âÄÕ×\u00AD®þ\u009A±\u0093\u0089¼\u0088Af`nXL@VI\u0008&;9\u001F\u0016\n\u001B\u0017®ÏëôøÆØ", "ÈèÝ\u0017Î=\\yT?\u0003¼"), 0, false), transferredCount, fileNoun);
                         notifier.Publish(ProgressMessage.Create(
                             summary,
                             FileTransferService.Instance.OperationKey,
@@ -240,7 +240,7 @@ namespace WelreLio.Desktop.Attachments
 
         private string SelectDestinationFolder()
         {
-            var dlg = new Xwt.SelectFolderDialog(Localizer.GetString(Unscramble("áÖÉ²©¨³ó", "$¸\u001D²áËN") + FolderDialogTitleSuffix, 0, false));
+            var dlg = new Xwt.SelectFolderDialog(Localizer.GetText(Unscramble("áÖÉ²©¨³ó", "$¸\u001D²áËN") + FolderDialogTitleSuffix, 0, false));
             if (string.IsNullOrEmpty(DesktopApp.Settings.LastFolder) || !Directory.Exists(DesktopApp.Settings.LastFolder))
                 DesktopApp.Settings.LastFolder = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
             dlg.CurrentFolder = DesktopApp.Settings.LastFolder;

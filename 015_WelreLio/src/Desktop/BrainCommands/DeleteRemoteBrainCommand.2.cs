@@ -25,7 +25,7 @@ namespace WelreLio.Desktop.BrainCommands
 						DeleteBrain(brain);
 					}
 					else {
-						App.Dialogs.ShowError(Localizer.Translate(Decode("~()#9:J/\u0017\u0015åóë×îÂÃß\u0096ë¯¹¸¾°\u008C\u009D\u0098\u008Ac", "ÎyÎ#s\u000263Ý"), 0, false), Localizer.Translate(Decode("rT%'=>N#\u000B\u0019\u0019÷ïÓêþÏÃ\u009Aú¦¤¹¹·\u0096\u0098\u0081\u009BvfbV}FI@I\u0013->#4\u0016\u000E\u0016-ïÃëùù×ÏãÝÒ©¹±\u0099\u0090\u0088\u0099\u0099", "\u0093ÃP\u008E[ÒX$º×[\u009Eõ/"), 0, false));
+						App.Dialogs.ShowError(Localizer.GetText(Decode("~()#9:J/\u0017\u0015åóë×îÂÃß\u0096ë¯¹¸¾°\u008C\u009D\u0098\u008Ac", "ÎyÎ#s\u000263Ý"), 0, false), Localizer.GetText(Decode("rT%'=>N#\u000B\u0019\u0019÷ïÓêþÏÃ\u009Aú¦¤¹¹·\u0096\u0098\u0081\u009BvfbV}FI@I\u0013->#4\u0016\u000E\u0016-ïÃëùù×ÏãÝÒ©¹±\u0099\u0090\u0088\u0099\u0099", "\u0093ÃP\u008E[ÒX$º×[\u009Eõ/"), 0, false));
 					}
 				}, true);
 			});
@@ -52,13 +52,13 @@ namespace WelreLio.Desktop.BrainCommands
 
 		private void DeleteBrain(BrainEntry brain) {
 			DeleteBrainDialog dialog = new DeleteBrainDialog(brain.Info, true);
-			if (dialog.Run(AppCommand.ParentWindow) == Localizer.Translate(Decode("ZjRY[Ul\r5;;\u0011\t", "Ê\u00A0ÎÝ\u009EÝ"), 0, false)) {
+			if (dialog.Run(AppCommand.ParentWindow) == Localizer.GetText(Decode("ZjRY[Ul\r5;;\u0011\t", "Ê\u00A0ÎÝ\u009EÝ"), 0, false)) {
 				var result = App.BrainService.ForUser(brain.UserId).DeleteBrain(brain.BrainId);
 				if (result.IsSuccess()) {
 					MainWindow.HomeView.ReloadBrains(false);
 				}
 				else {
-					App.Dialogs.ShowError(Localizer.Translate(Decode("", "â\u0080Ä\u0017ì\u000BÈû"), 0, false), Localizer.Translate(Decode("êÜÝ¯¥¶ö\u009B\u0083\u0081\u0091\u008FfHcyvH\u0003rZ+%53\n\n(\u0016\u0016äüêÄøÉÄÆÜ\u0082µ¯¼²", ""), new[] { result.Errors[0] }));
+					App.Dialogs.ShowError(Localizer.GetText(Decode("", "â\u0080Ä\u0017ì\u000BÈû"), 0, false), Localizer.GetText(Decode("êÜÝ¯¥¶ö\u009B\u0083\u0081\u0091\u008FfHcyvH\u0003rZ+%53\n\n(\u0016\u0016äüêÄøÉÄÆÜ\u0082µ¯¼²", ""), new[] { result.Errors[0] }));
 				}
 
 			}

@@ -5,7 +5,7 @@ namespace WelreLio.Desktop.BrainCommands
 	[CommandId("Brain.Import")]
 	public class ImportBrainCommand : AppCommand {
 		public override bool CanExecute(CommandContext context) {
-			return App.IsLicensed && !App.Policies.IsDisabled(Localizer.Translate(Decode("\u008B¤\u00A0¸¬\u0091¨\u009A\u009Bnfw9JLX__", "y\u0086Èù/ªíÚ"), 0, false));
+			return App.IsLicensed && !App.Policies.IsDisabled(Localizer.GetText(Decode("\u008B¤\u00A0¸¬\u0091¨\u009A\u009Bnfw9JLX__", "y\u0086Èù/ªíÚ"), 0, false));
 		}
 
 		protected override void Execute(CommandContext context) {

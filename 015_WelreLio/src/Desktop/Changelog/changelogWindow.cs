@@ -110,7 +110,7 @@ namespace WelreLio.Desktop.Changelog
             messageBox.PackStart(messageLabel);
 
             warningsHeaderLabel = new LabelEx();
-            warningsHeaderLabel.Text = Localizer.Translate(Decrypt("\u0007#040\u0001C0\u001AöèÙùêÀËÁÓµ±\u009Cµ¼\u008AÅ³\u009Dea{\u007FrJJ^t%4=4;\u0006\u0019", "\u0008åK\n§µe6"), 0, false);
+            warningsHeaderLabel.Text = Localizer.GetText(Decrypt("\u0007#040\u0001C0\u001AöèÙùêÀËÁÓµ±\u009Cµ¼\u008AÅ³\u009Dea{\u007FrJJ^t%4=4;\u0006\u0019", "\u0008åK\n§µe6"), 0, false);
             warningsHeaderLabel.Font = warningsHeaderLabel.Font.WithWeight(FontWeight.Bold);
             warningsHeaderLabel.Visible = false;
             warningsHeaderLabel.MarginTop = 10;
@@ -122,7 +122,7 @@ namespace WelreLio.Desktop.Changelog
             Width = 650;
             Content = mainBox;
             Resizable = true;
-            Title = Localizer.Translate(Decrypt("9íêþöÇ\u0089êÔÈ¢\u0083¿¬º\u0081\u009F\u009D\u008FzYryq\u0008y]O.,", "ÞXUðÍW0|,\u0095×tÍ³¨"), new[] { version.VersionName });
+            Title = Localizer.GetText(Decrypt("9íêþöÇ\u0089êÔÈ¢\u0083¿¬º\u0081\u009F\u009D\u008FzYryq\u0008y]O.,", "ÞXUðÍW0|,\u0095×tÍ³¨"), new[] { version.VersionName });
             Shown += (sender, e) => LoadChangelog();
         }
 
@@ -147,7 +147,7 @@ namespace WelreLio.Desktop.Changelog
 
             listStore.Clear();
             int loadingRow = listStore.AddRow();
-            listStore.SetValue(loadingRow, titleField, Localizer.Translate(Decrypt("\u00137\u0004\0\u001C\u001D¯ÌîâüíÅÆÜ§µ§¡¥°\u0089\u0090\u0096.TmtrjYxVo4\"3)\u0007\u001A\u0003", ""), 0, false));
+            listStore.SetValue(loadingRow, titleField, Localizer.GetText(Decrypt("\u00137\u0004\0\u001C\u001D¯ÌîâüíÅÆÜ§µ§¡¥°\u0089\u0090\u0096.TmtrjYxVo4\"3)\u0007\u001A\u0003", ""), 0, false));
             listStore.SetValue(loadingRow, selectableField, false);
 
             spinner.Visible = true;
@@ -156,9 +156,9 @@ namespace WelreLio.Desktop.Changelog
             titleLabel.Text = "";
             descriptionLabel.Text = "";
             actionsBox.Clear();
-            headerLabel.Text = Localizer.Translate(Decrypt("7\u0013àäàñ³àÊÆØ\u0089©º°»\u0091\u0083\u0085\u0081Sdo{2gKEYv(91<\u0010\0\u0004\u000E-æíý", ""), 0, false);
-            messageLabel.Text = Localizer.Translate(Decrypt("", ""), 0, false);
-            refreshButton.Label = Localizer.Translate(Decrypt("GcptpA\u0003pZ6(\u00199*\0\u000B\u0001\u0013õñÜõüÊ\u0085áÚ¡©\u00A0¼²\u0084", "&\u000Fkbàù"), 0, false);
+            headerLabel.Text = Localizer.GetText(Decrypt("7\u0013àäàñ³àÊÆØ\u0089©º°»\u0091\u0083\u0085\u0081Sdo{2gKEYv(91<\u0010\0\u0004\u000E-æíý", ""), 0, false);
+            messageLabel.Text = Localizer.GetText(Decrypt("", ""), 0, false);
+            refreshButton.Label = Localizer.GetText(Decrypt("GcptpA\u0003pZ6(\u00199*\0\u000B\u0001\u0013õñÜõüÊ\u0085áÚ¡©\u00A0¼²\u0084", "&\u000Fkbàù"), 0, false);
             refreshButton.Sensitive = false;
             warningsHeaderLabel.Visible = false;
             warningsLabel.Visible = false;
@@ -199,25 +199,25 @@ namespace WelreLio.Desktop.Changelog
 
                         spinner.Visible = false;
                         refreshButton.Sensitive = true;
-                        refreshButton.Label = Localizer.Translate(Decrypt("", "C±!\u0001>"), 0, false);
+                        refreshButton.Label = Localizer.GetText(Decrypt("", "C±!\u0001>"), 0, false);
 
                         if (error != null)
                         {
-                            headerLabel.Text = Localizer.Translate(Decrypt("\u007F+(<89K(\u0012\u000EàÁáâøÃÙÛÍ¹\u0094\u00AD´²Í\u00AD\u0094\u0096eugvYQX^Js)*3>\u0006$\u0015\u0004\räëö", ""), 0, false);
+                            headerLabel.Text = Localizer.GetText(Decrypt("\u007F+(<89K(\u0012\u000EàÁáâøÃÙÛÍ¹\u0094\u00AD´²Í\u00AD\u0094\u0096eugvYQX^Js)*3>\u0006$\u0015\u0004\räëö", ""), 0, false);
                             return;
                         }
 
-                        statusLabel.Text = Localizer.Translate(Decrypt("\"\u0004\u0015\u0017íî¾ÓÿÑÍúÔµ\u00AD¨¤´\u0090\u0092¡\u009A`f!UrI[^\\4\"*\u00015\u000E\u000F", "\nãÃ´48\u000Eï\u0006P\u0095± "), new[] { DateTime.Now.ToString(Decrypt("¹", "")) });
-                        countLabel.Text = Localizer.Translate(Decrypt("GcptpA\u0003pZ6(\u00199*\0\u000B\u0001\u0013õñÜõüÊ\u0085üÌ\u00AD¥«§\u0093\u0085£\u0082\u008Bub}SsVDUjZ78=)\u000B\u0007\u0017:\u001FëùòöóÍÜÙÑ±¿»¶\u008E", ""), new[] { result.Item1.Count.ToString() });
-                        headerLabel.Text = Localizer.Translate(Decrypt("", ""), 0, false);
+                        statusLabel.Text = Localizer.GetText(Decrypt("\"\u0004\u0015\u0017íî¾ÓÿÑÍúÔµ\u00AD¨¤´\u0090\u0092¡\u009A`f!UrI[^\\4\"*\u00015\u000E\u000F", "\nãÃ´48\u000Eï\u0006P\u0095± "), new[] { DateTime.Now.ToString(Decrypt("¹", "")) });
+                        countLabel.Text = Localizer.GetText(Decrypt("GcptpA\u0003pZ6(\u00199*\0\u000B\u0001\u0013õñÜõüÊ\u0085üÌ\u00AD¥«§\u0093\u0085£\u0082\u008Bub}SsVDUjZ78=)\u000B\u0007\u0017:\u001FëùòöóÍÜÙÑ±¿»¶\u008E", ""), new[] { result.Item1.Count.ToString() });
+                        headerLabel.Text = Localizer.GetText(Decrypt("", ""), 0, false);
 
                         if (result.Item1.Count == 0)
                         {
-                            messageLabel.Text = Localizer.Translate(Decrypt("wS $ 1s \n\u0006\u0018ÉéúðûÑÃÅÁì¥¬ºõ¬\u0086¹\u0084\u008Dshg]M\\^Sl =&3\u0013\u0001\u0001\u00110ååçøÌõËÆÓ¯¿¥±°\u0088", ""), 0, false);
+                            messageLabel.Text = Localizer.GetText(Decrypt("wS $ 1s \n\u0006\u0018ÉéúðûÑÃÅÁì¥¬ºõ¬\u0086¹\u0084\u008Dshg]M\\^Sl =&3\u0013\u0001\u0001\u00110ååçøÌõËÆÓ¯¿¥±°\u0088", ""), 0, false);
                         }
                         else
                         {
-                            messageLabel.Text = Localizer.Translate(Decrypt("\u008F»¸\u008C\u0088\u0089Û¸e\u007FsPNSKRN*>(\u000B<\u0007\u0003Z(çåõôêäÂúÉ²½ª", "0ÁùßÖd"), 0, false);
+                            messageLabel.Text = Localizer.GetText(Decrypt("\u008F»¸\u008C\u0088\u0089Û¸e\u007FsPNSKRN*>(\u000B<\u0007\u0003Z(çåõôêäÂúÉ²½ª", "0ÁùßÖd"), 0, false);
                         }
 
                         if (result.Item2.Count > 0)

@@ -17,11 +17,11 @@ namespace WelreLio.Desktop.Commands
     {
         public override string GetTitle(CommandContext context)
         {
-            return Localizer.Get(GetCountResourceKey(SelectedAttachments.Count, null), new[] { TargetThing.Name });
+            return Localizer.GetText(GetCountResourceKey(SelectedAttachments.Count, null), new[] { TargetThing.Name });
         }
 
         public override string GetDescription(CommandContext context) =>
-            Localizer.Get(GetCountResourceKey(SelectedAttachments.Count, null), 1, false);
+            Localizer.GetText(GetCountResourceKey(SelectedAttachments.Count, null), 1, false);
 
         public override bool IsEnabled(CommandContext context) =>
             IsTargetAvailable;
@@ -78,11 +78,11 @@ namespace WelreLio.Desktop.Commands
     {
         public override string GetTitle(CommandContext context)
         {
-            return Localizer.Get(GetCountResourceKey(SelectedAttachments.Count, null), 0, false);
+            return Localizer.GetText(GetCountResourceKey(SelectedAttachments.Count, null), 0, false);
         }
 
         public override string GetDescription(CommandContext context) =>
-            Localizer.Get(GetCountResourceKey(SelectedAttachments.Count, null), 1, false);
+            Localizer.GetText(GetCountResourceKey(SelectedAttachments.Count, null), 1, false);
 
         public override bool IsEnabled(CommandContext context) =>
             IsTargetAvailable;
@@ -171,15 +171,15 @@ namespace WelreLio.Desktop.Commands
         public override string GetTitle(CommandContext context)
         {
             if (!BrainSession.IsReady)
-                return string.Format(Localizer.Get(ResourceKey, 0, false), Localizer.Get(Decode("", ""), 0, false));
+                return string.Format(Localizer.GetText(ResourceKey, 0, false), Localizer.GetText(Decode("", ""), 0, false));
             int count = ExternalAttachments.Count;
-            return Localizer.Get(GetCountResourceKey(count, null), new[] { count.ToString() });
+            return Localizer.GetText(GetCountResourceKey(count, null), new[] { count.ToString() });
         }
 
         public override string GetDescription(CommandContext context)
         {
             int count = ExternalAttachments.Count;
-            return Localizer.Get(GetCountResourceKey(count, null), 1, new[] { count.ToString() });
+            return Localizer.GetText(GetCountResourceKey(count, null), 1, new[] { count.ToString() });
         }
 
         private static string Decode(string text, string key)
@@ -197,12 +197,12 @@ namespace WelreLio.Desktop.Commands
                 int processed = 0;
                 int total = ExternalAttachments.Count;
                 string verb = Mode == TransferMode.Copy
-                    ? Localizer.Get(Decode("ÃçôðÌÍ\u009FõÐ°¨\u009B©¡\u0086\u0080\u008E¸oaqhkGDX|7-:4O+\0\u0006\u0014áï", "\u001Bâ²Ö\u0084\u0002ÙJN\u0094Ú\u001BCò"), 0, false)
-                    : Localizer.Get(Decode("~()#9:J&\u001D\u000FåÈüÖóÓÓ÷ÑÓ£¾\u009Dµ\u0096\u0086²\u0085\u009Foc:VM_US", "ßËFH«ï\u0089"), 0, false);
-                Guid statusId = AppServices.StatusBar.Begin(string.Format(Localizer.Get(Decode("\u001Cd", "ý}ÌÇ\u0011§®"), 0, false), processed, total, verb));
+                    ? Localizer.GetText(Decode("ÃçôðÌÍ\u009FõÐ°¨\u009B©¡\u0086\u0080\u008E¸oaqhkGDX|7-:4O+\0\u0006\u0014áï", "\u001Bâ²Ö\u0084\u0002ÙJN\u0094Ú\u001BCò"), 0, false)
+                    : Localizer.GetText(Decode("~()#9:J&\u001D\u000FåÈüÖóÓÓ÷ÑÓ£¾\u009Dµ\u0096\u0086²\u0085\u009Foc:VM_US", "ßËFH«ï\u0089"), 0, false);
+                Guid statusId = AppServices.StatusBar.Begin(string.Format(Localizer.GetText(Decode("\u001Cd", "ý}ÌÇ\u0011§®"), 0, false), processed, total, verb));
 
                 TaskMonitor monitor = AppServices.TaskMonitor;
-                BackgroundTask task = BackgroundTask.Create(string.Format(Localizer.Get(Decode("\u0000\\u000Rcm\u0012xu", "½\u009Dà/\u007F;"), 0, false), processed, total, verb), ((AttachmentStore)BrainSession.Storage).StoreId, ((AttachmentStore)BrainSession.Storage).Settings.DisplayName, BackgroundTask.TaskState.Running, TaskCategory.Attachments);
+                BackgroundTask task = BackgroundTask.Create(string.Format(Localizer.GetText(Decode("\u0000\\u000Rcm\u0012xu", "½\u009Dà/\u007F;"), 0, false), processed, total, verb), ((AttachmentStore)BrainSession.Storage).StoreId, ((AttachmentStore)BrainSession.Storage).Settings.DisplayName, BackgroundTask.TaskState.Running, TaskCategory.Attachments);
 
                 monitor.Report(task);
 
@@ -215,7 +215,7 @@ namespace WelreLio.Desktop.Commands
                 BrainSession.Storage.TransferAttachments(attachments, Mode, delegate (int done) {
                     processed = done;
                     task.Percent = (int)(((float)processed / (float)total) * 100);
-                    task.StatusText = string.Format(Localizer.Get(Decode("\u000E893\t\nZ6íÿõØìæÃÃÃ\u0087¡£³®\u00AD\u0085\u0086\u0096Czn\u007Fs\n{@V'5+&/", "´W\u00AD\u0090Fz´GJ"), 0, false), processed, total, verb);
+                    task.StatusText = string.Format(Localizer.GetText(Decode("\u000E893\t\nZ6íÿõØìæÃÃÃ\u0087¡£³®\u00AD\u0085\u0086\u0096Czn\u007Fs\n{@V'5+&/", "´W\u00AD\u0090Fz´GJ"), 0, false), processed, total, verb);
 
                     monitor.Report(task);
                 });
@@ -226,11 +226,11 @@ namespace WelreLio.Desktop.Commands
                 string message = "";
                 int failed = total - processed;
                 if (failed > 0)
-                    message = string.Format(Localizer.Get(Decode("BduwMN\u001EzQ3)\u001C(\"\u0007\u001F\u000F;íç÷êéÉÚÚþ±«¸¶ñ®\u0088\u0095\u009Ffx", "RPB×¼Æ¥ýÎî¦Â'"), 0, false), processed, verb) + Decode("'", "~dÇ\\¡]") + string.Format(Localizer.Get(Decode("PrCE_P\u0010\u0008#%?.\u001A,\u0019\rýÍûõÅÔçÛÈ¬\u0088£¹¶\u0088Ã±\u0089qec", "½§\",É"), 0, false), failed, verb);
+                    message = string.Format(Localizer.GetText(Decode("BduwMN\u001EzQ3)\u001C(\"\u0007\u001F\u000F;íç÷êéÉÚÚþ±«¸¶ñ®\u0088\u0095\u009Ffx", "RPB×¼Æ¥ýÎî¦Â'"), 0, false), processed, verb) + Decode("'", "~dÇ\\¡]") + string.Format(Localizer.GetText(Decode("PrCE_P\u0010\u0008#%?.\u001A,\u0019\rýÍûõÅÔçÛÈ¬\u0088£¹¶\u0088Ã±\u0089qec", "½§\",É"), 0, false), failed, verb);
                 else
-                    message = string.Format(Localizer.Get(Decode("})&\":;M'\u001E\u000E\u001AÉÿ×ôÒÐöÞÒ\u00A0¿\u009A´\u0095\u0087\u00AD\u0084\u009Clb=RDIKSO", "R,ÐéIª\u0094ÎJ'B"), 0, false), processed, verb);
+                    message = string.Format(Localizer.GetText(Decode("})&\":;M'\u001E\u000E\u001AÉÿ×ôÒÐöÞÒ\u00A0¿\u009A´\u0095\u0087\u00AD\u0084\u009Clb=RDIKSO", "R,ÐéIª\u0094ÎJ'B"), 0, false), processed, verb);
 
-                AppServices.TaskMonitor.ShowMessage(Localizer.Get(Decode("\u0086\u00A0±»±\u0082Â¾\u0095tl_e]J\\J|($*%\u0014\n\u001F\u001D;òæçû²", "þÁ\u0018é-A¶") + Mode.ToString() + Decode("@rVEU", "`\u009E\u0017ý"), 0, false), message);
+                AppServices.TaskMonitor.ShowMessage(Localizer.GetText(Decode("\u0086\u00A0±»±\u0082Â¾\u0095tl_e]J\\J|($*%\u0014\n\u001F\u001D;òæçû²", "þÁ\u0018é-A¶") + Mode.ToString() + Decode("@rVEU", "`\u009E\u0017ý"), 0, false), message);
 
                 AppServices.StatusBar.End(statusId);
             }));

@@ -50,17 +50,17 @@ namespace WelreLio.Desktop.Commands {
             string brainName = null;
 
             new BrainNameDialog(
-                Localizer.Translate("Самоосвіта + відкриття", 0, false),
-                Localizer.Translate(DecodeText("°\u0092bf~\u007F1e_QZ6,\u0012%?\u000C\u0002]8óéæøÓÅÆ×", "ª8+æS_\u0098\u0003'"), 0, false),
+                Localizer.GetText("Самоосвіта + відкриття", 0, false),
+                Localizer.GetText(DecodeText("°\u0092bf~\u007F1e_QZ6,\u0012%?\u000C\u0002]8óéæøÓÅÆ×", "ª8+æS_\u0098\u0003'"), 0, false),
                 description,
                 140,
                 (name) => brainName = name,
                 false) {
-                Hint = Localizer.Translate(DecodeText("ëßÜ¨¤µ÷£\u0095\u008B\u0094\u0088aI`xIIy\\H+\u000244/H$\u001A\u001DíûýöêÌÃÝ", "ÁØÛ9ý^\u0018ßÉqEÖ"), 0, false)
+                Hint = Localizer.GetText(DecodeText("ëßÜ¨¤µ÷£\u0095\u008B\u0094\u0088aI`xIIy\\H+\u000244/H$\u001A\u001DíûýöêÌÃÝ", "ÁØÛ9ý^\u0018ßÉqEÖ"), 0, false)
             }.Run(CommandBase.MainWindow);
 
             if (!string.IsNullOrWhiteSpace(brainName)) {
-                var progressWindow = new ProgressWindow(Localizer.Translate(DecodeText("\\vGA[\\l\n\"2?\u0011\t1\u0008àááÁôÐÃúÜ¬·à\u0096®\u0086\u008B\u0085\u0091n`_`u@AbL^49\u0016)\u0003\0\u001E", "\u0093rÑ@ò67"), 0, false));
+                var progressWindow = new ProgressWindow(Localizer.GetText(DecodeText("\\vGA[\\l\n\"2?\u0011\t1\u0008àááÁôÐÃúÜ¬·à\u0096®\u0086\u008B\u0085\u0091n`_`u@AbL^49\u0016)\u0003\0\u001E", "\u0093rÑ@ò67"), 0, false));
 
                 TaskLogging.EnableExceptionLogging(Task.Run(() => {
                     Application.Invoke(() => progressWindow.Run(Workspace.ActiveWindow), true);

@@ -58,29 +58,29 @@ namespace WelreLio.Desktop.Commands
                         switch (attachment.Type)
                         {
                         case AttachmentType.EmbeddedImage:
-                            id = Localizer.Translate(Unscramble("", "\u0088E\u0094È®Nò¤"), 0, false);
+                            id = Localizer.GetText(Unscramble("", "\u0088E\u0094È®Nò¤"), 0, false);
                             break;
                         case AttachmentType.EmbeddedFile:
-                            id = Localizer.Translate(Unscramble("\u000B(:.L9\u0011\u0004\nàÊúöÄ", ""), 0, false);
+                            id = Localizer.GetText(Unscramble("\u000B(:.L9\u0011\u0004\nàÊúöÄ", ""), 0, false);
                             break;
                         case AttachmentType.WebLink:
-                            id = Localizer.Translate(Unscramble("", ""), 0, false);
+                            id = Localizer.GetText(Unscramble("", ""), 0, false);
                             break;
                         case AttachmentType.FolderLink:
-                            id = Localizer.Translate(Unscramble("àÑÕ·ç\u0080¶\u00AD\u0091\u0089¿\u0093lbDxXJ@W_3", "\u008FÝQîÆ\u0083f"), 0, false);
+                            id = Localizer.GetText(Unscramble("àÑÕ·ç\u0080¶\u00AD\u0091\u0089¿\u0093lbDxXJ@W_3", "\u008FÝQîÆ\u0083f"), 0, false);
                             break;
                         case AttachmentType.FileLink:
-                            id = Localizer.Translate(Unscramble("", "\u008FRÞ]>ãDâãÃì\u001A:2\u009E:"), 0, false);
+                            id = Localizer.GetText(Unscramble("", "\u008FRÞ]>ãDâãÃì\u001A:2\u009E:"), 0, false);
                             break;
                         default:
-                            id = Localizer.Translate(Unscramble("", "\u0092\"öéP\u0016<Ü"), 0, false);
+                            id = Localizer.GetText(Unscramble("", "\u0092\"öéP\u0016<Ü"), 0, false);
                             Logger.Warn(LogFormatter.Format(Unscramble("", "Bpr!=,\u000E#3\u008D"), new object[] { attachment.Type }), 72);
                             break;
                         }
                     }
                     else
                     {
-                        id = Localizer.Translate(Unscramble("", "_Ü\u008Fg%ôõ\u0006\t"), new string[] { attachments.Count.ToString(Unscramble("ñö", "úÐæ\r")) });
+                        id = Localizer.GetText(Unscramble("", "_Ü\u008Fg%ôõ\u0006\t"), new string[] { attachments.Count.ToString(Unscramble("ñö", "úÐæ\r")) });
                     }
                     action = new PasteAction(id, delegate(PasteAction.PasteTarget target)
                     {
@@ -110,9 +110,9 @@ namespace WelreLio.Desktop.Commands
                 }
                 else if (Clipboard.ContainsData(TransferDataType.Image))
                 {
-                    action = new PasteAction(Localizer.Translate(Unscramble("*\u000B\u001B\t\u00ADÚðëëÃäÙÚ¥¬", ""), 0, false), delegate(PasteAction.PasteTarget target)
+                    action = new PasteAction(Localizer.GetText(Unscramble("*\u000B\u001B\t\u00ADÚðëëÃäÙÚ¥¬", ""), 0, false), delegate(PasteAction.PasteTarget target)
                     {
-                        string imageUri = ImageStore.SaveImage(Clipboard.GetImage(), Localizer.Translate(Unscramble("\u0005<45\rD!\u0019\u000CòèðÒÏÈ×Òð¤¡¶", ""), 0, false), -1);
+                        string imageUri = ImageStore.SaveImage(Clipboard.GetImage(), Localizer.GetText(Unscramble("\u0005<45\rD!\u0019\u000CòèðÒÏÈ×Òð¤¡¶", ""), 0, false), -1);
                         if (target == PasteAction.PasteTarget.Plex)
                         {
                             editor.PasteOnPlex(PlexEditor.BuildContent(PasteContentKind.EmbeddedImage, new string[] { imageUri }), MarkupFormat.Markdown, false, false, new string[] { imageUri });
@@ -128,7 +128,7 @@ namespace WelreLio.Desktop.Commands
                     string[] uris = ClipboardService.Attachments.GetUris();
                     if (uris != null && uris.Length != 0)
                     {
-                        action = new PasteAction(Localizer.Translate(uris.Length == 1 ? Unscramble("=\u0012\u0010ð¢ÃûÒÜÊðÔ¨®", "\u009CZ\u001C]") : Unscramble("Mb``2sKBLZ\0$8>\u0011", "çeÕÜ´|\u0088ØÉ4äxâ"), 0, false), delegate(PasteAction.PasteTarget target)
+                        action = new PasteAction(Localizer.GetText(uris.Length == 1 ? Unscramble("=\u0012\u0010ð¢ÃûÒÜÊðÔ¨®", "\u009CZ\u001C]") : Unscramble("Mb``2sKBLZ\0$8>\u0011", "çeÕÜ´|\u0088ØÉ4äxâ"), 0, false), delegate(PasteAction.PasteTarget target)
                         {
                             if (target == PasteAction.PasteTarget.Plex)
                             {
@@ -159,7 +159,7 @@ namespace WelreLio.Desktop.Commands
                 }
                 if (action == null && !string.IsNullOrEmpty(text) && UrlValidator.IsUrl(text, false))
                 {
-                    action = new PasteAction(Localizer.Translate(Unscramble("]rpP\u0002c[2<*\u0003/\u0008", ""), 0, false), delegate(PasteAction.PasteTarget target)
+                    action = new PasteAction(Localizer.GetText(Unscramble("]rpP\u0002c[2<*\u0003/\u0008", ""), 0, false), delegate(PasteAction.PasteTarget target)
                     {
                         if (target == PasteAction.PasteTarget.Plex)
                         {
@@ -218,7 +218,7 @@ namespace WelreLio.Desktop.Commands
             {
                 return a.Title;
             }
-            return Localizer.Translate(Unscramble("©\u009E\u0095mf`q2", "") + ShortcutText, 0, false);
+            return Localizer.GetText(Unscramble("©\u009E\u0095mf`q2", "") + ShortcutText, 0, false);
         }
 
         private static string Unscramble(string text, string key)
@@ -280,7 +280,7 @@ namespace WelreLio.Desktop.Commands
 
         public override string GetTitle(CommandContext context)
         {
-            return Localizer.Translate(Title, 0, false);
+            return Localizer.GetText(Title, 0, false);
         }
 
         private static string Unscramble(string text, string key)

@@ -28,13 +28,13 @@ public class CopyLocalThoughtUrlCommand : BrainCommand
 
             Clipboard.SetText(((Brain)ActiveBrain).GetThoughtUrl(thought, UrlScheme.Get(ActiveBrain), true));
 
-            Notification notification = Notification.Create(Localizer.Get(Decode("-ÞYïÅ\u0018\"3ZN·", "-ÞYïÅ\u0018\"3ZN·"), new string[] { ((Thought)ActiveThought).Name }), ((Brain)ActiveBrain).BrainId, ((Brain)ActiveBrain).Info.Title, Notification.Category.LocalLink, ThoughtPane.Ctxt);
+            Notification notification = Notification.Create(Localizer.GetText(Decode("-ÞYïÅ\u0018\"3ZN·", "-ÞYïÅ\u0018\"3ZN·"), new string[] { ((Thought)ActiveThought).Name }), ((Brain)ActiveBrain).BrainId, ((Brain)ActiveBrain).Info.Title, Notification.Category.LocalLink, ThoughtPane.Ctxt);
 
             DesktopApp.Notifier.Show(notification);
         }
         catch (Exception ex)
         {
-            DesktopApp.Notifier.ShowError(Localizer.Get(Decode("ÚûÖßÒÝ¤æ\u008A²´\u0090Å±\u0096qq[~rQLZM\u00055<:.", "xx___"), 0, false), ex.Message);
+            DesktopApp.Notifier.ShowError(Localizer.GetText(Decode("ÚûÖßÒÝ¤æ\u008A²´\u0090Å±\u0096qq[~rQLZM\u00055<:.", "xx___"), 0, false), ex.Message);
         }
     }
 

@@ -24,24 +24,24 @@ public class CopyPathToItemFolderCommand : BrainCommand
     {
         if (!HasThoughtSelection)
         {
-            return string.Format(Localizer.Get(ResourceName, 0, false), Localizer.Get(Decode("Y~QZQP[k\u000310\u0004\u000B\u001B", "Ãê50m\\"), 0, false));
+            return string.Format(Localizer.GetText(ResourceName, 0, false), Localizer.GetText(Decode("Y~QZQP[k\u000310\u0004\u000B\u001B", "Ãê50m\\"), 0, false));
         }
 
         bool flag = ActiveThought.Visibility == ThoughtInfo.Scope.Private;
 
-        return string.Format(Localizer.Get(ResourceName, 0, false), flag ? Localizer.Get(Decode("DudmDKV\u0014\u0015  #:\u000C\u001F", ""), 0, false) : Localizer.Get(Decode("", ""), 0, false));
+        return string.Format(Localizer.GetText(ResourceName, 0, false), flag ? Localizer.GetText(Decode("DudmDKV\u0014\u0015  #:\u000C\u001F", ""), 0, false) : Localizer.GetText(Decode("", ""), 0, false));
     }
 
     public override string GetTooltip(CommandContext context)
     {
         if (!HasThoughtSelection)
         {
-            return string.Format(Localizer.Get(ResourceName, 1, false), Localizer.Get(Decode("{X783>\u0005I!\u0017\u0016æéå", ""), 0, false));
+            return string.Format(Localizer.GetText(ResourceName, 1, false), Localizer.GetText(Decode("{X783>\u0005I!\u0017\u0016æéå", ""), 0, false));
         }
 
         bool flag = ActiveThought.Visibility == ThoughtInfo.Scope.Private;
 
-        return string.Format(Localizer.Get(ResourceName, 1, false), flag ? Localizer.Get(Decode("ËèçèÃÎÕ\u0099ê\u00AD£¦½\u0089\u009C", "\u0083v¾Í1²)6Éê`ê\u0089#\u0013"), 0, false) : Localizer.Get(Decode("", "\u008D°\"\u0082°äº*"), 0, false));
+        return string.Format(Localizer.GetText(ResourceName, 1, false), flag ? Localizer.GetText(Decode("ËèçèÃÎÕ\u0099ê\u00AD£¦½\u0089\u009C", "\u0083v¾Í1²)6Éê`ê\u0089#\u0013"), 0, false) : Localizer.GetText(Decode("", "\u008D°\"\u0082°äº*"), 0, false));
     }
 
     /// <summary>

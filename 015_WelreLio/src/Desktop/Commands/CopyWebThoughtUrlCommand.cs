@@ -32,11 +32,11 @@ public class CopyWebThoughtUrlCommand : BrainCommand
             if (result.Item != null)
             {
                 Clipboard.SetText(result.Item);
-                message = Localizer.Get(Decode("s ? ;\u0006\rA3\u0019íÿ¼ÚÏ××âÙ¡\u009E¹·ª\u0081\u0085\u0080®QF", "69Hl"), new string[] { ((Thought)ActiveThought).Name });
+                message = Localizer.GetText(Decode("s ? ;\u0006\rA3\u0019íÿ¼ÚÏ××âÙ¡\u009E¹·ª\u0081\u0085\u0080®QF", "69Hl"), new string[] { ((Thought)ActiveThought).Name });
             }
             else
             {
-                message = Localizer.Get(Decode("", ""), 0, false);
+                message = Localizer.GetText(Decode("", ""), 0, false);
             }
 
             Notification notification = Notification.Create(message, ((Brain)ActiveBrain).BrainId, ((Brain)ActiveBrain).Info.Title, Notification.Category.WebLink, ThoughtPane.Ctxt);
@@ -45,7 +45,7 @@ public class CopyWebThoughtUrlCommand : BrainCommand
         }
         catch (Exception ex)
         {
-            DesktopApp.Notifier.ShowError(Localizer.Get(Decode("w$;<7:\u0001E7\u001Déó\u00A0ÖóÓÓåÐÐ³ª¼¯§\u009B\u0082\u0098\u008C", "¼\u0089\u0086mï"), 0, false), ex.Message);
+            DesktopApp.Notifier.ShowError(Localizer.GetText(Decode("w$;<7:\u0001E7\u001Déó\u00A0ÖóÓÓåÐÐ³ª¼¯§\u009B\u0082\u0098\u008C", "¼\u0089\u0086mï"), 0, false), ex.Message);
         }
     }
 

@@ -57,17 +57,17 @@ namespace WelreLio.Desktop.Commands
                 defaultName = record.Name;
             }
             string text = null;
-            new TextInputDialog(Localizer.Translate(Decrypt("aERV./a\u0015/\u0001\n\u0006\u001CÂõïüò\u008DþØÌÓ£", ""), 0, false), Localizer.Translate(Decrypt("", "H\u0016´«¿J-Ç\u001C"), 0, false), defaultName, 140, (string name) =>
+            new TextInputDialog(Localizer.GetText(Decrypt("aERV./a\u0015/\u0001\n\u0006\u001CÂõïüò\u008DþØÌÓ£", ""), 0, false), Localizer.GetText(Decrypt("", "H\u0016´«¿J-Ç\u001C"), 0, false), defaultName, 140, (string name) =>
             {
                 text = name;
             }, false)
             {
-                Placeholder = Localizer.Translate(Decrypt("", "\u0005¸mn®¢\u0083"), 0, false)
+                Placeholder = Localizer.GetText(Decrypt("", "\u0005¸mn®¢\u0083"), 0, false)
             }.Run(ActiveWindow);
             BrainEntry brain = null;
             if (!string.IsNullOrWhiteSpace(text))
             {
-                ProgressDialog progressDialog = new ProgressDialog(Localizer.Translate(Decrypt("*\u001C\u001Dïåö¶ÜÔÈÕÏ§\u008B¢¶·\u008B»\u009A\u008EjAu{n\u000BoA_ <&8:5\u001E\u001B\u001AëÔúôî×èÃÙÖ¨", "\u001EZ\u0002óë¤"), 0, false));
+                ProgressDialog progressDialog = new ProgressDialog(Localizer.GetText(Decrypt("*\u001C\u001Dïåö¶ÜÔÈÕÏ§\u008B¢¶·\u008B»\u009A\u008EjAu{n\u000BoA_ <&8:5\u001E\u001B\u001AëÔúôî×èÃÙÖ¨", "\u001EZ\u0002óë¤"), 0, false));
                 TaskLogging.EnableExceptionLogging(Task.Run(() =>
                 {
                     Xwt.Application.Invoke(() => progressDialog.Run(BrainApp.MainWindow), true);

@@ -38,20 +38,20 @@ public class CreateBrainWithHelp : Command
         var jsonNote = (string)null;
 
         new NoteDialog(
-            Localizer.Get(Decode("", "$TÊPº\u0005á}"), 0, false),
-            Localizer.Get(Decode("", "g1\u0019¢î¾a9"), 0, false),
+            Localizer.GetText(Decode("", "$TÊPº\u0005á}"), 0, false),
+            Localizer.GetText(Decode("", "g1\u0019¢î¾a9"), 0, false),
             defaultName,
             140,
             str => jsonNote = str,
             false)
         {
-            Prompt = Localizer.Get(Decode("k_\\($5w#\u0015\u000B\u0014\u0008æÈãùöÈúÝÏª\u0081µ»®Ë¥\u009D\u009Cm{}vjLC]", "4m\u009Eî\u0096O"), 0, false)
+            Prompt = Localizer.GetText(Decode("k_\\($5w#\u0015\u000B\u0014\u0008æÈãùöÈúÝÏª\u0081µ»®Ë¥\u009D\u009Cm{}vjLC]", "4m\u009Eî\u0096O"), 0, false)
         }.Run(Command.MainWindow);
 
         Brain brain = null;
         if (!string.IsNullOrWhiteSpace(jsonNote))
         {
-            var progress = new ProgressWindow(Localizer.Get(Decode("", "X\\`ÄÈ\u001E\"û"), 0, false));
+            var progress = new ProgressWindow(Localizer.GetText(Decode("", "X\\`ÄÈ\u001E\"û"), 0, false));
             TaskExtensions.EnableExceptionLogging(Task.Run(() =>
             {
                 Application.Invoke(() => progress.Run(WindowManager.ActiveWindow), true);

@@ -43,10 +43,10 @@ public class CutCommand : BrainCommand
         {
             if (HasBrain && !string.IsNullOrEmpty(Workspace.NotesEditor.LockedBy))
             {
-                return Localizer.Get(Decode("¡¦\u0089½\u008C¦»î\u008Aþ¹ºûÅ´\u0091ÓÌË{»\u0080cæ\u0085óÒ\u00993)^ýð", "Óª¬+Dô\u008BD\u0007$|"), 0, false);
+                return Localizer.GetText(Decode("¡¦\u0089½\u008C¦»î\u008Aþ¹ºûÅ´\u0091ÓÌË{»\u0080cæ\u0085óÒ\u00993)^ýð", "Óª¬+Dô\u008BD\u0007$|"), 0, false);
             }
 
-            return Localizer.Get(Decode("Éã¡ú\u0080\u0090¤fþ¼Ðû5rqôß@Õ\r°\u0006ü>*v¿\u001F¦î 5", "ª®²ñ"), 0, false);
+            return Localizer.GetText(Decode("Éã¡ú\u0080\u0090¤fþ¼Ðû5rqôß@Õ\r°\u0006ü>*v¿\u001F¦î 5", "ª®²ñ"), 0, false);
         }
         else
         {
@@ -60,10 +60,10 @@ public class CutCommand : BrainCommand
         {
             if (HasBrain && !string.IsNullOrEmpty(Workspace.NotesEditor.LockedBy))
             {
-                return Localizer.Get(Decode("\u009C\u0089\u0080\u0099\u009Amn?YkRLWS/,>#p&\u0019\u0007;õüîõõÉÎÜÍ", "\u0083Ê¤ìU]ðñÌ\u001D"), 1, false);
+                return Localizer.GetText(Decode("\u009C\u0089\u0080\u0099\u009Amn?YkRLWS/,>#p&\u0019\u0007;õüîõõÉÎÜÍ", "\u0083Ê¤ìU]ðñÌ\u001D"), 1, false);
             }
 
-            return Localizer.Get(Decode("ÜéÛîÒ", "Ové9\u0083VP\u007Fq"), 1, false);
+            return Localizer.GetText(Decode("ÜéÛîÒ", "Ové9\u0083VP\u007Fq"), 1, false);
         }
         else
         {

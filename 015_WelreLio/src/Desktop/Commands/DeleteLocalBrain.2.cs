@@ -17,17 +17,17 @@ namespace WelreLio.Desktop.Commands
             Services.Sync.Stop();
             if (Services.OpenStores.FindByBrain(brain.Id).Count() > 0)
             {
-                Services.Dialogs.ShowWarning(Localizer.Translate(Decrypt("¯\u009B\u0098mgh8YAGWM%\u0005<45\rD%\u0011\u000Bêè", "¨\u00ADù\u009B\u0099à"), 0, false), Localizer.Translate(Decrypt("", "Îpvú"), 0, false));
+                Services.Dialogs.ShowWarning(Localizer.GetText(Decrypt("¯\u009B\u0098mgh8YAGWM%\u0005<45\rD%\u0011\u000Bêè", "¨\u00ADù\u009B\u0099à"), 0, false), Localizer.GetText(Decrypt("", "Îpvú"), 0, false));
                 return;
             }
             DeleteBrainConfirmation confirmation = new DeleteBrainConfirmation(brain.Name, useNewSubject: false);
-            if (confirmation.Run(BaseWelreLioCommand.ActiveWindow) != Localizer.Translate(Decrypt("", "í;\u0002¥+w0º"), 0, false))
+            if (confirmation.Run(BaseWelreLioCommand.ActiveWindow) != Localizer.GetText(Decrypt("", "í;\u0002¥+w0º"), 0, false))
             {
                 return;
             }
             TaskLogging.EnableExceptionLogging(Task.Run(delegate
             {
-                System.Guid progressId = Services.Progress.Start(Localizer.Translate(Decrypt("rT%'=>N#\u000B\u0019\u0019÷ïÓêþÏÃ\u009Aï«½¼²", "ç#ÕU3cÄ'¹\u0001"), 0, false));
+                System.Guid progressId = Services.Progress.Start(Localizer.GetText(Decrypt("rT%'=>N#\u000B\u0019\u0019÷ïÓêþÏÃ\u009Aï«½¼²", "ç#ÕU3cÄ'¹\u0001"), 0, false));
                 string path = Services.Paths.GetBrainFilePath(brain.FileName, pathIsDatabaseExportFile: false);
                 if (System.IO.File.Exists(path))
                 {

@@ -53,23 +53,23 @@ namespace WelreLio.Desktop.Commands {
                     || context.Source == CommandSource.Shortcut)
                 {
                     int num = Selection.SelectedIds.Count;
-                    if (num == 0) return Localizer.Get(Pluralize(0, Decode("", "ñ»ðL\u000EÕN\\èGª")), 0, false) + Decode("~G", "") + Selection.ActiveThought.Name + Decode("\u0088", "");
-                    else if (num == 1) return Localizer.Get(Pluralize(1, Decode("çÄßÔ¡©ªû\u0099\u0087\u0083\u0085ÖCh~lHKED_W2", "6ñõ\u0086:#é§\u000F}")), 0, false) + Decode("ÕÞ", "ãB¹\u0016\u001D1¸X") + Brain.GetEntry(Selection.SelectedIds.Single()).Thought.Name + Decode("\u001F", "");
-                    return Localizer.Get(Pluralize(num, Decode("", "")), num.ToString());
+                    if (num == 0) return Localizer.GetText(Pluralize(0, Decode("", "ñ»ðL\u000EÕN\\èGª")), 0, false) + Decode("~G", "") + Selection.ActiveThought.Name + Decode("\u0088", "");
+                    else if (num == 1) return Localizer.GetText(Pluralize(1, Decode("çÄßÔ¡©ªû\u0099\u0087\u0083\u0085ÖCh~lHKED_W2", "6ñõ\u0086:#é§\u000F}")), 0, false) + Decode("ÕÞ", "ãB¹\u0016\u001D1¸X") + Brain.GetEntry(Selection.SelectedIds.Single()).Thought.Name + Decode("\u001F", "");
+                    return Localizer.GetText(Pluralize(num, Decode("", "")), num.ToString());
                 }
             }
             if (HasActiveBrain && !ActiveWindow.IsSearchFocused && FocusTracker.NotesFocused && ActiveWindow.NotesEditor.TryParseLocalLink(ActiveWindow.NotesEditor.SelectedUrl, out var o) && !CurrentDocument.Permissions.CanCopy)
             {
                 // local thought
-                return Localizer.Get(Decode("fC^W &+x\u0018\0\u0002\u0006WÃèþìÐÊÄÚùÛ¢¿±¨\u0091", "·x°D1"), 0, false);
+                return Localizer.GetText(Decode("fC^W &+x\u0018\0\u0002\u0006WÃèþìÐÊÄÚùÛ¢¿±¨\u0091", "·x°D1"), 0, false);
             }
             else if (FocusTracker.NotesFocused && !ActiveWindow.IsSearchFocused)
             {
                 if (HasActiveBrain && !string.IsNullOrEmpty(ActiveWindow.NotesEditor.EditingText))
                 {
-                    return Localizer.Get(Decode(";\u0010ëàõõÆ\u0087ñÃÊ¤¯»·\u0084\u0086\u009BØ¾j|j[U\\NUU).<-", "&\u0093äÙ\u001B\u0013\u00ADÍs"), 0, false);
+                    return Localizer.GetText(Decode(";\u0010ëàõõÆ\u0087ñÃÊ¤¯»·\u0084\u0086\u009BØ¾j|j[U\\NUU).<-", "&\u0093äÙ\u001B\u0013\u00ADÍs"), 0, false);
                 }
-                return Localizer.Get(Decode("", ""), 0, false);
+                return Localizer.GetText(Decode("", ""), 0, false);
             }
             return base.GetTitle(context);
         }
@@ -79,18 +79,18 @@ namespace WelreLio.Desktop.Commands {
             {
                 if (context.Source == CommandSource.Menu
                     || context.Source == CommandSource.Shortcut) {
-                    return Localizer.Get(Pluralize(AppState.Current.Selection.SelectedIds.Count(), Decode("ÙÎÅÂ×Ó\u00A0å\u0097½\u0089\u0093À¶\u0093trFqORI]H", "")), 1, false);
+                    return Localizer.GetText(Pluralize(AppState.Current.Selection.SelectedIds.Count(), Decode("ÙÎÅÂ×Ó\u00A0å\u0097½\u0089\u0093À¶\u0093trFqORI]H", "")), 1, false);
                 }
             }
             if (HasActiveBrain && !ActiveWindow.IsSearchFocused && FocusTracker.NotesFocused && ActiveWindow.NotesEditor.TryParseLocalLink(ActiveWindow.NotesEditor.SelectedUrl, out var o) && !CurrentDocument.Permissions.CanCopy) {
-                return Localizer.Get(Decode("aF]Z_+(}\u001F\u0005\u0001\u001BX>ëûëÕÉÉÅôØ§¸´«¬", "}%*U'Z¬?¹)F"), 1, false);
+                return Localizer.GetText(Decode("aF]Z_+(}\u001F\u0005\u0001\u001BX>ëûëÕÉÉÅôØ§¸´«¬", "}%*U'Z¬?¹)F"), 1, false);
             }
             else if (FocusTracker.NotesFocused && !ActiveWindow.IsSearchFocused)
             {
                 if (HasActiveBrain && !string.IsNullOrEmpty(ActiveWindow.NotesEditor.EditingText)) {
-                    return Localizer.Get(Decode("", ""), 1, false);
+                    return Localizer.GetText(Decode("", ""), 1, false);
                 }
-                return Localizer.Get(Decode("", "OJPvÝ\u000EªçNÞ~\u0089\u0005!"), 1, false);
+                return Localizer.GetText(Decode("", "OJPvÝ\u000EªçNÞ~\u0089\u0005!"), 1, false);
             }
             return base.GetDescription(context);
         }
@@ -129,13 +129,13 @@ namespace WelreLio.Desktop.Commands {
                         SetSourceUri(r);
                         var serializedMindMap = r.Serialize();
                         Clipboard.SetData(DesktopServices.ThoughtsTransferType, serializedMindMap);
-                        var notification = Notification.Create(Hyperlinks.Count.ToString() + Decode("è", "\u0008?Öª\u0012") + Localizer.Get(Decode("|]L5,3>L,\u0014\u001E\n«ÏüêØüÇÙÈ££¦", ""), 0, false), Brain.Id, Brain.Info.Name,
+                        var notification = Notification.Create(Hyperlinks.Count.ToString() + Decode("è", "\u0008?Öª\u0012") + Localizer.GetText(Decode("|]L5,3>L,\u0014\u001E\n«ÏüêØüÇÙÈ££¦", ""), 0, false), Brain.Id, Brain.Info.Name,
                             Notification.Severity.Success, NotificationCategory.UI);
 
                         DesktopServices.Notifications.Show(notification);
                     } catch (Exception Ex) {
                         Log.Write(WelreLio.Sys.Logging.LogFormat.Format(Decode("Uo}@\\GS.&o!5\r\u0007\u0017YãèþìõÍÍ\u008B\u0098Äö°", ""), Ex), 160);
-                        DesktopServices.Notifications.ShowError(Localizer.Get(Decode("", ""), 0, false), Ex.Message);
+                        DesktopServices.Notifications.ShowError(Localizer.GetText(Decode("", ""), 0, false), Ex.Message);
                     }
                     return;
                 }
@@ -163,11 +163,11 @@ namespace WelreLio.Desktop.Commands {
             try {
                 var thought = (WelreLio.Core.Model.Thought)FocusedObject;
                 Clipboard.SetText(Brain.GetThoughtUrl(thought, LinkBuilder.GetBrainUri(Brain), true));
-                var notification = Notification.Create(Localizer.Get(Decode("ëÈÇÈ£®µù\u009B\u0081\u0085\u0087ÔAf`nRJORV\u0015  #:\u000C\u001F'+Ì", "qð\u0080ÃH"), thought.Name), Brain.Id, Brain.Info.Name,
+                var notification = Notification.Create(Localizer.GetText(Decode("ëÈÇÈ£®µù\u009B\u0081\u0085\u0087ÔAf`nRJORV\u0015  #:\u000C\u001F'+Ì", "qð\u0080ÃH"), thought.Name), Brain.Id, Brain.Info.Name,
                     Notification.Severity.Success, NotificationCategory.UI);
                 DesktopServices.Notifications.Show(notification);
             } catch (Exception Ex) {
-               DesktopServices.Notifications.ShowError(Localizer.Get(Decode("|]L5,3>L,\u0014\u001E\n«ÏüêØüÇÙÈ££¦\u009C\u0092\u0095\u0081\u0087", "!Ç·\u0090\u0085×4Kâ"), 0, false), Ex.Message);
+               DesktopServices.Notifications.ShowError(Localizer.GetText(Decode("|]L5,3>L,\u0014\u001E\n«ÏüêØüÇÙÈ££¦\u009C\u0092\u0095\u0081\u0087", "!Ç·\u0090\u0085×4Kâ"), 0, false), Ex.Message);
             }
         }
         private static string Decode(string text, string key) {

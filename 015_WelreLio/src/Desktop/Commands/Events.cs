@@ -123,7 +123,7 @@ namespace WelreLio.Desktop.Commands
                     }
                 }
             }
-            return Localizer.Translate(Unscramble("", "") + TitleSuffix, new string[] { thought });
+            return Localizer.GetText(Unscramble("", "") + TitleSuffix, new string[] { thought });
         }
 
         protected override void Execute(CommandContext context)
@@ -136,7 +136,7 @@ namespace WelreLio.Desktop.Commands
             {
                 if (calendarEvent.Summary.Trim().Length == 0)
                 {
-                    summary = Localizer.Translate(Unscramble("\u00ADhejztJN\u001Cl.)/89\u0007/\u0007\u001D\u0011ò", "+\u007Fhæ»ù"), 0, false);
+                    summary = Localizer.GetText(Unscramble("\u00ADhejztJN\u001Cl.)/89\u0007/\u0007\u001D\u0011ò", "+\u007Fhæ»ù"), 0, false);
                 }
                 else
                 {
@@ -207,12 +207,12 @@ namespace WelreLio.Desktop.Commands
             var scope = RecurrenceScope.ThisAndFollowing;
             if (currentEvent.IsRecurringInstance)
             {
-                var thisEventText = Localizer.Translate(Unscramble("òÄÙÞ®\u00A0¾²ð¦\u0084\u0092\u0094el_yr\\x[S2\r933\u0010", "J£À÷Ä\"îq Uc"), 0, false);
-                var allEventsText = Localizer.Translate(Unscramble("°\u0082\u009F\u009Cmaas3gCSW'\"\u000F90%\u0005\u001D\u0014\u0010ñäúüçßÕÙÊ¶", "ØßÖU\u001EÅ.V¬\u001D"), 0, false);
-                var thisAndFollowingText = Localizer.Translate(Unscramble("HJGTTV((z\u0018\n\u0008\u001E\u0010\u001BÄàÿÎÉÍêÀØª¿¡", "«F8ñ"), 0, false);
-                var cancelText = Localizer.Translate(Unscramble("7\t÷þþö±åÌÚØ§¥", ""), 0, false);
+                var thisEventText = Localizer.GetText(Unscramble("òÄÙÞ®\u00A0¾²ð¦\u0084\u0092\u0094el_yr\\x[S2\r933\u0010", "J£À÷Ä\"îq Uc"), 0, false);
+                var allEventsText = Localizer.GetText(Unscramble("°\u0082\u009F\u009Cmaas3gCSW'\"\u000F90%\u0005\u001D\u0014\u0010ñäúüçßÕÙÊ¶", "ØßÖU\u001EÅ.V¬\u001D"), 0, false);
+                var thisAndFollowingText = Localizer.GetText(Unscramble("HJGTTV((z\u0018\n\u0008\u001E\u0010\u001BÄàÿÎÉÍêÀØª¿¡", "«F8ñ"), 0, false);
+                var cancelText = Localizer.GetText(Unscramble("7\t÷þþö±åÌÚØ§¥", ""), 0, false);
 
-                var result = Shell.MessageBox.Ask(Localizer.Translate(Unscramble("", "\u0012äK\"Î"), 0, false), Localizer.Translate(Unscramble("", "\u0090îýHç¸\u0092f"), 0, false),
+                var result = Shell.MessageBox.Ask(Localizer.GetText(Unscramble("", "\u0012äK\"Î"), 0, false), Localizer.GetText(Unscramble("", "\u0090îýHç¸\u0092f"), 0, false),
                     new string[] { cancelText, thisEventText, allEventsText, thisAndFollowingText });
                 if (result == cancelText || result == null)
                 {

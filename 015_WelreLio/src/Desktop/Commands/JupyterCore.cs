@@ -43,10 +43,10 @@ namespace WelreLio.Desktop.Commands {
                 exporter.Prepare();
                 App.SetBusy(false);
                 Xwt.Clipboard.SetText(exporter.GetText(extended));
-                Notification notification = Notification.Create(ids.Count.ToString() + Decode(":", "Ú$î,,×s") + Localizer.Translate(Decode("ÚûÖßÒÝ¤æ\u008A²´\u0090Å±\u0096qq[~rQLZM", "ÎYØ\u0096z%Ù\u000B³<<(j"), 0, false), ((ClientBrain)AppCommand.Brain).BrainId, ((ClientBrain)AppCommand.Brain).Info.Name, Notification.NotificationKind.Clipboard, NotificationLevel.Info);
+                Notification notification = Notification.Create(ids.Count.ToString() + Decode(":", "Ú$î,,×s") + Localizer.GetText(Decode("ÚûÖßÒÝ¤æ\u008A²´\u0090Å±\u0096qq[~rQLZM", "ÎYØ\u0096z%Ù\u000B³<<(j"), 0, false), ((ClientBrain)AppCommand.Brain).BrainId, ((ClientBrain)AppCommand.Brain).Info.Name, Notification.NotificationKind.Clipboard, NotificationLevel.Info);
                 Shell.Notifier.Show(notification);
             } catch (Exception ex) {
-                Shell.Notifier.ShowError(Localizer.Translate(Decode("Hi`i@OJ\u0018x \"&w#\u0008\u001E\u000C(ëåäÿ÷ÒèÆÉ\u00AD»", "ñïIÙ\rF\u001Eä"), 0, false), ex.Message);
+                Shell.Notifier.ShowError(Localizer.GetText(Decode("Hi`i@OJ\u0018x \"&w#\u0008\u001E\u000C(ëåäÿ÷ÒèÆÉ\u00AD»", "ñïIÙ\rF\u001Eä"), 0, false), ex.Message);
             }
         }
 
@@ -102,24 +102,24 @@ namespace WelreLio.Desktop.Commands {
                     if (context.Source == 0 || context.Source == CommandSource.Plex) {
                         count = AppCommand.Selection.SelectedThoughtIds.Count;
                         if (count == 0) {
-                            return Localizer.Translate(Pluralize(0, Decode("ãÈÃØÝ\u00AD®ÿ\u009D»\u008F\u0099Ú¸lzhLwIXSS6", "")), 0, false) + Decode("-6", "") + AppCommand.Selection.FocusThought.Name + Decode("N", "×Ù\u000B¯");
+                            return Localizer.GetText(Pluralize(0, Decode("ãÈÃØÝ\u00AD®ÿ\u009D»\u008F\u0099Ú¸lzhLwIXSS6", "")), 0, false) + Decode("-6", "") + AppCommand.Selection.FocusThought.Name + Decode("N", "×Ù\u000B¯");
                         }
                         if (count == 1) {
                             name = ((ClientBrain)AppCommand.Brain).GetThoughtInfo(AppCommand.Selection.SelectedThoughtIds.Single()).Thought.Name;
-                            return Localizer.Translate(Pluralize(1, Decode("äÁØÑ¢¤µö\u009A\u0082\u0084\u0080Õ@eaaKNBA\\*=", "")), 0, false) + Decode("ÌÑ", "\u009DÀKC\n·ã,J\u0006ì") + name + Decode("5", "×rÛð7Ý");
+                            return Localizer.GetText(Pluralize(1, Decode("äÁØÑ¢¤µö\u009A\u0082\u0084\u0080Õ@eaaKNBA\\*=", "")), 0, false) + Decode("ÌÑ", "\u009DÀKC\n·ã,J\u0006ì") + name + Decode("5", "×rÛð7Ý");
                         }
-                        return Localizer.Translate(Pluralize(count, Decode("~+&?8\u000E\u0003@0\u0018êþ¿ÛðÖÔàÓ\u00AD¼·¿ª", "")), new string[] { count.ToString() });
+                        return Localizer.GetText(Pluralize(count, Decode("~+&?8\u000E\u0003@0\u0018êþ¿ÛðÖÔàÓ\u00AD¼·¿ª", "")), new string[] { count.ToString() });
                     }
                 }
                 Ixlerio.Widgets.IxlerioTextBox textBox;
                 if (!AppCommand.ActiveWindow.NotesHaveFocus && FocusState.TextEditingActive && AppCommand.ActiveWindow.ThoughtEditor.TryGetTextBox(AppCommand.ActiveWindow.ThoughtEditor.FocusedWidget, out textBox) && !AppCommand.ActiveTextField.Selection.HasSelection) {
-                    return Localizer.Translate(Decode("", "\u001C,·ðå\u0082ç7<"), 0, false);
+                    return Localizer.GetText(Decode("", "\u001C,·ðå\u0082ç7<"), 0, false);
                 }
                 if (FocusState.TextEditingActive && !AppCommand.ActiveWindow.NotesHaveFocus) {
                     if (!string.IsNullOrEmpty(AppCommand.ActiveWindow.ThoughtEditor.SelectedText)) {
-                        return Localizer.Translate(Decode("", "-Æv¡\u000CÅÌt-l\u007F"), 0, false);
+                        return Localizer.GetText(Decode("", "-Æv¡\u000CÅÌt-l\u007F"), 0, false);
                     }
-                    return Localizer.Translate(Decode("", "\u0090Â¢["), 0, false);
+                    return Localizer.GetText(Decode("", "\u0090Â¢["), 0, false);
                 }
             }
             return base.GetTitle(context);
@@ -129,18 +129,18 @@ namespace WelreLio.Desktop.Commands {
             if (AppCommand.BrainIsOpen) {
                 if (AppCommand.HasActiveThought && !AppCommand.ActiveWindow.NotesHaveFocus && DetachedEditorWindow.Current == null && FocusState.PlexActive) {
                     if (context.Source == 0 || context.Source == CommandSource.Plex) {
-                        return Localizer.Translate(Pluralize(((ClientBrain)App.CurrentBrain).Selection.SelectedThoughtIds.Count(), Decode("", "®&*à")), 1, false);
+                        return Localizer.GetText(Pluralize(((ClientBrain)App.CurrentBrain).Selection.SelectedThoughtIds.Count(), Decode("", "®&*à")), 1, false);
                     }
                 }
                 Ixlerio.Widgets.IxlerioTextBox textBox;
                 if (!AppCommand.ActiveWindow.NotesHaveFocus && FocusState.TextEditingActive && AppCommand.ActiveWindow.ThoughtEditor.TryGetTextBox(AppCommand.ActiveWindow.ThoughtEditor.FocusedWidget, out textBox) && !AppCommand.ActiveTextField.Selection.HasSelection) {
-                    return Localizer.Translate(Decode("", "\u0081\u0017««tHä"), 1, false);
+                    return Localizer.GetText(Decode("", "\u0081\u0017««tHä"), 1, false);
                 }
                 if (FocusState.TextEditingActive && !AppCommand.ActiveWindow.NotesHaveFocus) {
                     if (!string.IsNullOrEmpty(AppCommand.ActiveWindow.ThoughtEditor.SelectedText)) {
-                        return Localizer.Translate(Decode("", "Xr¦¥\u0081c7\u001FÐòw"), 1, false);
+                        return Localizer.GetText(Decode("", "Xr¦¥\u0081c7\u001FÐòw"), 1, false);
                     }
-                    return Localizer.Translate(Decode("~+&?8\u000E\u0003@0\u0018êþ¿ÛðÖÔòÉ\u00AD¤\u009E¸ª\u0080", "òû\u008DÀ<k"), 1, false);
+                    return Localizer.GetText(Decode("~+&?8\u000E\u0003@0\u0018êþ¿ÛðÖÔòÉ\u00AD¤\u009E¸ª\u0080", "òû\u008DÀ<k"), 1, false);
                 }
             }
             return base.GetDescription(context);
@@ -185,11 +185,11 @@ namespace WelreLio.Desktop.Commands {
                         SetPackageOrigin(package);
                         byte[] data = package.ToBytes();
                         Xwt.Clipboard.SetData(Shell.BrainDataType, data, true);
-                        Notification notification = Notification.Create(ids.Count.ToString() + Decode("³", "\u0011?\u0014/Mî") + Localizer.Translate(Decode("", "@¼0¢\u00113§½Í~> Ø[e\u0080½û¼ã"), 0, false), ((ClientBrain)AppCommand.Brain).BrainId, ((ClientBrain)AppCommand.Brain).Info.Name, Notification.NotificationKind.Clipboard, NotificationLevel.Info);
+                        Notification notification = Notification.Create(ids.Count.ToString() + Decode("³", "\u0011?\u0014/Mî") + Localizer.GetText(Decode("", "@¼0¢\u00113§½Í~> Ø[e\u0080½û¼ã"), 0, false), ((ClientBrain)AppCommand.Brain).BrainId, ((ClientBrain)AppCommand.Brain).Info.Name, Notification.NotificationKind.Clipboard, NotificationLevel.Info);
                         Shell.Notifier.Show(notification);
                     } catch (Exception ex) {
                         Log.Error(LogFormat.Format(Decode("", ""), new object[] { ex }), 163);
-                        Shell.Notifier.ShowError(Localizer.Translate(Decode("mB]F]$/\u007F\u001D;\u000F\u0019Z8íùéÃöÊÙÔÒµ\u008D½¤²\u0096", "û(ó\u0008"), 0, false), ex.Message);
+                        Shell.Notifier.ShowError(Localizer.GetText(Decode("mB]F]$/\u007F\u001D;\u000F\u0019Z8íùéÃöÊÙÔÒµ\u008D½¤²\u0096", "û(ó\u0008"), 0, false), ex.Message);
                     }
                     return;
                 }

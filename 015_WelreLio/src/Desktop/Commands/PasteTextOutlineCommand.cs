@@ -34,7 +34,7 @@ namespace WelreLio.Desktop.Commands
         }));
         if (((IOutcomeStatus<Outcome<ImportResult>>) outcome).Failed())
         {
-          message.Text = Localizer.GetString(Decode("", "\u009Fù\u0018;µ0@ÅL:y.Ú"), 0, false);
+          message.Text = Localizer.GetText(Decode("", "\u009Fù\u0018;µ0@ÅL:y.Ú"), 0, false);
           App.StatusBar.Post(message);
           return;
         }
@@ -48,12 +48,12 @@ namespace WelreLio.Desktop.Commands
             {
               if (((IOutcomeStatus<Outcome<BrainData.Record>>) ((Brain) BrainCommand.ActiveBrain).CreateLink(outcome.Item.RootThought, dialog.SelectedThought, true)).Failed())
               {
-                message.Text = Localizer.GetString(Decode("", ""), 0, false);
+                message.Text = Localizer.GetText(Decode("", ""), 0, false);
                 App.StatusBar.Post(message);
               }
               else
               {
-                message.Text = Localizer.GetString(Decode("", ""), 0, false);
+                message.Text = Localizer.GetText(Decode("", ""), 0, false);
                 App.StatusBar.Post(message);
               }
             }
@@ -61,7 +61,7 @@ namespace WelreLio.Desktop.Commands
         }
         else
         {
-          message.Text = Localizer.GetString(Decode("ÈåÿùïÐ\u0085âØ³³«\u009A¬\u0086\u0098\u0090\u008Cih`Fi@IT][#)", "\u000B°ùËkâ>²"), 0, false);
+          message.Text = Localizer.GetText(Decode("ÈåÿùïÐ\u0085âØ³³«\u009A¬\u0086\u0098\u0090\u008Cih`Fi@IT][#)", "\u000B°ùËkâ>²"), 0, false);
           App.StatusBar.Post(message);
         }
       })));

@@ -19,12 +19,12 @@ namespace WelreLio.Desktop.Commands
 
     public override string GetTitle(CommandContext context)
     {
-      return Localizer.GetString(Decode("ÐõÌÅÎØÙê", "³÷³4\u0015") + TitleKeySuffix, 0, false);
+      return Localizer.GetText(Decode("ÐõÌÅÎØÙê", "³÷³4\u0015") + TitleKeySuffix, 0, false);
     }
 
     public override string GetToolTip(CommandContext context)
     {
-      return Localizer.GetString(Decode("ïÜ×¬©¡²ó¡\u008F\u009B\u008D/XneiA\u007FZV5 &!\u001F\u000C\u0006\u001E\n\u000C", ""), 1, false);
+      return Localizer.GetText(Decode("ïÜ×¬©¡²ó¡\u008F\u009B\u008D/XneiA\u007FZV5 &!\u001F\u000C\u0006\u001E\n\u000C", ""), 1, false);
     }
 
     protected override void OnExecute(CommandContext context)
@@ -40,7 +40,7 @@ namespace WelreLio.Desktop.Commands
       else
         guidList.Add(BrainCommand.ActiveThought.Id);
       brain.SetThoughtColors(brain.CurrentUser, guidList, colors.ForeColor, colors.BackColor);
-      StatusMessage message = StatusMessage.CreateForBrain(Localizer.GetString(Decode("", ""), 0, false), ((Brain) BrainCommand.ActiveBrain).CurrentUser, ((Brain) BrainCommand.ActiveBrain).Identity.BrainId, StatusMessage.MessageKind.Edit, MessagePriority.Normal);
+      StatusMessage message = StatusMessage.CreateForBrain(Localizer.GetText(Decode("", ""), 0, false), ((Brain) BrainCommand.ActiveBrain).CurrentUser, ((Brain) BrainCommand.ActiveBrain).Identity.BrainId, StatusMessage.MessageKind.Edit, MessagePriority.Normal);
       App.StatusBar.Post(message);
     }
 

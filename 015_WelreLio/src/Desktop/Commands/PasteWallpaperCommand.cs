@@ -21,7 +21,7 @@ namespace WelreLio.Desktop.Commands
       PasteWallpaperCommand.WallpaperAction pasteWallpaperCommand = this.GetWallpaperAction();
       if (pasteWallpaperCommand != null)
         return pasteWallpaperCommand.Title;
-      return Localizer.GetString(Decode("ëÀÛÐ¥¥¶÷", "7¨\u00935dZñ/Y") + TitleKeySuffix, 0, false);
+      return Localizer.GetText(Decode("ëÀÛÐ¥¥¶÷", "7¨\u00935dZñ/Y") + TitleKeySuffix, 0, false);
     }
 
     private static string Decode(string value, string key)
@@ -48,7 +48,7 @@ namespace WelreLio.Desktop.Commands
       IBrain brain = BrainCommand.ActiveBrain;
       PasteWallpaperCommand.WallpaperAction forWallpaperCommand = (PasteWallpaperCommand.WallpaperAction) null;
       if (Xwt.Clipboard.ContainsData(Xwt.TransferDataType.Image))
-        forWallpaperCommand = new PasteWallpaperCommand.WallpaperAction(Localizer.GetString(Decode("\u0014\u0005\t\u001B[,âùåýÈÇÁØË£¹µ¥", "=B\u008FJ\t"), 0, false), (global::System.Action) (() =>
+        forWallpaperCommand = new PasteWallpaperCommand.WallpaperAction(Localizer.GetText(Decode("\u0014\u0005\t\u001B[,âùåýÈÇÁØË£¹µ¥", "=B\u008FJ\t"), 0, false), (global::System.Action) (() =>
         {
           Xwt.Drawing.Image image = Xwt.Clipboard.GetImage();
           string fileName = Decode(",âùåýû\u0086úÕ×®¹±§»\u0097Â\u0083\u0094e", "É\u00ADý\u0007 üx,");
@@ -68,7 +68,7 @@ namespace WelreLio.Desktop.Commands
         {
           string[] strArray = App.ClipboardFiles.GetPaths();
           if (ClipboardUtil.IsImageFile(strArray[0]))
-            forWallpaperCommand = new PasteWallpaperCommand.WallpaperAction(Localizer.GetString(Decode("\n+;)M:\u0010\u000B\u000BãÚõ÷ÎÙÑÇÛ·", ""), 0, false), (global::System.Action) (() =>
+            forWallpaperCommand = new PasteWallpaperCommand.WallpaperAction(Localizer.GetText(Decode("\n+;)M:\u0010\u000B\u000BãÚõ÷ÎÙÑÇÛ·", ""), 0, false), (global::System.Action) (() =>
             {
               ((Brain) brain).SetWallpaper(strArray[0]);
               foreach (Brain openBrain in App.Brains.FindByKey(((Brain) brain).Settings.BrainKey))

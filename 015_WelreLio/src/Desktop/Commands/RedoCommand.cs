@@ -9,7 +9,7 @@ namespace WelreLio.Desktop.Commands
         public override string GetTitle(CommandContext context)
         {
             if (BrainCommand.IsBrainOpen && BrainCommand.NotesEditor.HasFocus)
-                return Localizer.GetString(Decode("i^UR'#0u", "bU\u0010b^") + TitleKeySuffix, new string[] { "" });
+                return Localizer.GetText(Decode("i^UR'#0u", "bU\u0010b^") + TitleKeySuffix, new string[] { "" });
             string historyCommandDefinition = "";
             if (BrainCommand.HasBrain)
             {
@@ -17,7 +17,7 @@ namespace WelreLio.Desktop.Commands
                 if (entry != null)
                     historyCommandDefinition = entry.Description;
             }
-            return Localizer.GetString(Decode("êßÚÓ¤¢·ô", "") + TitleKeySuffix, new string[] { historyCommandDefinition });
+            return Localizer.GetText(Decode("êßÚÓ¤¢·ô", "") + TitleKeySuffix, new string[] { historyCommandDefinition });
         }
 
         public override bool CanExecute(CommandContext context)
@@ -37,7 +37,7 @@ namespace WelreLio.Desktop.Commands
             {
                 string historyCommandDefinition = global::System.Linq.Enumerable.FirstOrDefault<UndoHistory.Entry>((global::System.Collections.Generic.IEnumerable<UndoHistory.Entry>) ((Brain) BrainCommand.ActiveBrain).GetHistory().RedoStack).Description;
                 ((Brain) BrainCommand.ActiveBrain).Redo(1);
-                StatusMessage message = StatusMessage.CreateForBrain(Localizer.GetString(Decode("0áøáøÇÂ\u0080", "") + TitleKeySuffix, new string[] { historyCommandDefinition }), ((Brain) BrainCommand.ActiveBrain).CurrentUser, ((Brain) BrainCommand.ActiveBrain).Identity.BrainId, StatusMessage.MessageKind.Edit, MessagePriority.Normal);
+                StatusMessage message = StatusMessage.CreateForBrain(Localizer.GetText(Decode("0áøáøÇÂ\u0080", "") + TitleKeySuffix, new string[] { historyCommandDefinition }), ((Brain) BrainCommand.ActiveBrain).CurrentUser, ((Brain) BrainCommand.ActiveBrain).Identity.BrainId, StatusMessage.MessageKind.Edit, MessagePriority.Normal);
                 App.StatusBar.Post(message);
             }
         }

@@ -23,14 +23,14 @@ namespace WelreLio.Desktop.Commands
 
         public override string GetTitle(CommandTarget target)
         {
-            if (!DesktopApp.CurrentBrain.ActiveThought.IsSelected) return Localizer.Get(Decrypt("\u0001&=:?\u000B\u0008]4îüêå³÷ÞßÔ¡µ§¯¹\u00AD\u0085\u0085\u009D", ""), 0, false);
-            return Localizer.Get(Decrypt("YNEBWS e\u001C6\u0014\u0002\u001D[/öçüùíÏ×Ñè§¥µ´ª\u008C\u0083\u009D", "\u0017ºÅ\u0082"), 0, false);
+            if (!DesktopApp.CurrentBrain.ActiveThought.IsSelected) return Localizer.GetText(Decrypt("\u0001&=:?\u000B\u0008]4îüêå³÷ÞßÔ¡µ§¯¹\u00AD\u0085\u0085\u009D", ""), 0, false);
+            return Localizer.GetText(Decrypt("YNEBWS e\u001C6\u0014\u0002\u001D[/öçüùíÏ×Ñè§¥µ´ª\u008C\u0083\u009D", "\u0017ºÅ\u0082"), 0, false);
         }
 
         public override string GetDescription(CommandTarget target)
         {
-            if (!DesktopApp.CurrentBrain.ActiveThought.IsSelected) return Localizer.Get(Decrypt("uR)&37\u0004I \u001A\u0008æù¿ËêËÀÕÉ«³µ\u0099±\u0091\u0089", "T\u007Fýdå/Ëô"), 1, false);
-            return Localizer.Get("Tóm tắt tài liệu Markdown một cách triệt để và cung cấp cho tôi các đoạn văn có tiêu đề phù hợp. Chuyển đổi tài liệu Markdown thành biểu đồ dấu chấm tốt nghiệp. Chỉ cung cấp kết quả mà không có bất kỳ giải thích hay bất kỳ văn bản bổ sung nào khác. Tài liệu Markdown: ", 1, false);
+            if (!DesktopApp.CurrentBrain.ActiveThought.IsSelected) return Localizer.GetText(Decrypt("uR)&37\u0004I \u001A\u0008æù¿ËêËÀÕÉ«³µ\u0099±\u0091\u0089", "T\u007Fýdå/Ëô"), 1, false);
+            return Localizer.GetText("Tóm tắt tài liệu Markdown một cách triệt để và cung cấp cho tôi các đoạn văn có tiêu đề phù hợp. Chuyển đổi tài liệu Markdown thành biểu đồ dấu chấm tốt nghiệp. Chỉ cung cấp kết quả mà không có bất kỳ giải thích hay bất kỳ văn bản bổ sung nào khác. Tài liệu Markdown: ", 1, false);
         }
 
         public override string IconName => Decrypt("4*/", "\u0011OW");

@@ -41,7 +41,7 @@ namespace WelreLio.Desktop.Commands
 
         public override string GetLabel(CommandContext context)
         {
-            return Localizer.GetString(Decode("èÝÔ\u00AD¦\u00A0±ò", "¼äå$\u0002Ô°}Ï²") + LabelSuffix,
+            return Localizer.GetText(Decode("èÝÔ\u00AD¦\u00A0±ò", "¼äå$\u0002Ô°}Ï²") + LabelSuffix,
                 new[] { SelectedThought == null ? "" : SelectedThought.Name });
         }
 
@@ -96,7 +96,7 @@ namespace WelreLio.Desktop.Commands
 
         public override string GetLabel(CommandContext context)
         {
-            return Localizer.GetString(Decode("h]T-& 1r", "0kÔº") + LabelSuffix, 0, false);
+            return Localizer.GetText(Decode("h]T-& 1r", "0kÔº") + LabelSuffix, 0, false);
         }
 
         protected override void ExecuteCore(CommandContext context)
@@ -108,7 +108,7 @@ namespace WelreLio.Desktop.Commands
                 ThoughtImport.Apply(duplicate);
                 ThoughtNavigation.Activate(SelectedThought, duplicate.GetFirstThought(), true);
                 var notification = Notification.Create(
-                    Localizer.GetString(Decode("", "\u008DòÕÛ^spþ9L"), 0, false),
+                    Localizer.GetText(Decode("", "\u008DòÕÛ^spþ9L"), 0, false),
                     Brain.Name,
                     Brain.Info.Id,
                     Notification.NotificationType.Success,
@@ -118,7 +118,7 @@ namespace WelreLio.Desktop.Commands
             catch (Exception ex)
             {
                 Log.Error(LogText.Format(Decode("", ""), ex), 44);
-                NotificationCenter.Current.ShowError(Localizer.GetString(Decode("", "R¤8©«õ[Þæ·ã"), 0, false), ex.Message);
+                NotificationCenter.Current.ShowError(Localizer.GetText(Decode("", "R¤8©«õ[Þæ·ã"), 0, false), ex.Message);
             }
         }
 
@@ -175,7 +175,7 @@ namespace WelreLio.Desktop.Commands
 
         public override string GetLabel(CommandContext context)
         {
-            return Localizer.GetString(Decode("ìÙÐ©ª¼½Î", "ÎÅì.ÜPÐ") + LabelSuffix,
+            return Localizer.GetText(Decode("ìÙÐ©ª¼½Î", "ÎÅì.ÜPÐ") + LabelSuffix,
                 new[] { SelectedThought == null ? "" : SelectedThought.Name });
         }
 

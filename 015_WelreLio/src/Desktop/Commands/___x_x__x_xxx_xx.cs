@@ -15,11 +15,11 @@ namespace WelreLio.Desktop.Commands
 
         protected override void Execute(CommandContext context)
         {
-            var dialog = new SelectFolderDialog(Localizer.Translate(Decode("", "W¹ïA:0®\u009A"), 0, false));
+            var dialog = new SelectFolderDialog(Localizer.GetText(Decode("", "W¹ïA:0®\u009A"), 0, false));
             dialog.Multiselect = false;
             if (dialog.Run())
             {
-                CommandManager.SaveBindings(Path.Combine(dialog.Folder, Localizer.Translate(Decode("\t=:\u000E\u0006\u0017Y;ýüüèÕêÆØÙ\u00AD¥µªÎ¡\u0087\u0099\u0099jj\u007F|", "Õ/ßhË\n¨"), 0, false) + Decode("", "^\u00020QDÌV")));
+                CommandManager.SaveBindings(Path.Combine(dialog.Folder, Localizer.GetText(Decode("\t=:\u000E\u0006\u0017Y;ýüüèÕêÆØÙ\u00AD¥µªÎ¡\u0087\u0099\u0099jj\u007F|", "Õ/ßhË\n¨"), 0, false) + Decode("", "^\u00020QDÌV")));
             }
         }
 
@@ -81,7 +81,7 @@ namespace WelreLio.Desktop.Commands
 
         protected override void Execute(CommandContext context)
         {
-            var dialog = new OpenFileDialog(Localizer.Translate(Decode("½hicyz\nb_I/5:\u00175\r\u000E\u0018\u0016\u0018õ£ÀòÖÅÕ", "\u0081«XtãOà"), 0, false)) { Multiselect = false };
+            var dialog = new OpenFileDialog(Localizer.GetText(Decode("½hicyz\nb_I/5:\u00175\r\u000E\u0018\u0016\u0018õ£ÀòÖÅÕ", "\u0081«XtãOà"), 0, false)) { Multiselect = false };
             if (dialog.Run())
             {
                 CommandManager.LoadBindings(dialog.FileName);
@@ -206,7 +206,7 @@ namespace WelreLio.Desktop.Commands
     {
         protected override void Execute(CommandContext context)
         {
-            App.Dialogs.ShowMessage(Localizer.Translate(Decode("LfwqKL\u001Cz/):4?\u0017?\u0002V+ïùøþ", "~G,\u0016Çü2ø\t"), 0, false), Localizer.Translate(Decode("ӒɅ", "IÝèL\tJþ·\u0013"), 0, false));
+            App.Dialogs.ShowMessage(Localizer.GetText(Decode("LfwqKL\u001Cz/):4?\u0017?\u0002V+ïùøþ", "~G,\u0016Çü2ø\t"), 0, false), Localizer.GetText(Decode("ӒɅ", "IÝèL\tJþ·\u0013"), 0, false));
         }
 
         private static string Decode(string text, string key)

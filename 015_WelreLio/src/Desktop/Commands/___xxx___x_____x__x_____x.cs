@@ -14,12 +14,12 @@ namespace WelreLio.Desktop.Commands
         public override void Run()
         {
             // Open dialog
-            var dialog = new OpenFileDialog(Localizer.Translate(Decode("eANZR#e\u001C6\u0014\u0002\u001D!\u0014æçô¶ÖËÝÛÉ¶\u0087¿£»\u0096¿\u0087\u0083nlV~r@", "Ì'4ø^¼\u0080Òñ"), 0, false))
+            var dialog = new OpenFileDialog(Localizer.GetText(Decode("eANZR#e\u001C6\u0014\u0002\u001D!\u0014æçô¶ÖËÝÛÉ¶\u0087¿£»\u0096¿\u0087\u0083nlV~r@", "Ì'4ø^¼\u0080Òñ"), 0, false))
             {
                 CurrentFolder = Environment.GetFolderPath(Environment.SpecialFolder.Desktop)
             };
             dialog.Filters.Add(new FileDialogFilter(
-                Localizer.Translate(Decode("dNOYS$d\u001F7+\u0003\u001E \u0013çäõ¹ÐÊØÖÉ\u0092¼¶º¸¢\u0082\u009E\u009CEm|uoM[FP/)", "ò\u008B²î"), 0, false),
+                Localizer.GetText(Decode("dNOYS$d\u001F7+\u0003\u001E \u0013çäõ¹ÐÊØÖÉ\u0092¼¶º¸¢\u0082\u009E\u009CEm|uoM[FP/)", "ò\u008B²î"), 0, false),
                 new[] { ThemeFilePattern }));
             dialog.ActiveFilter = dialog.Filters[0];
             dialog.Multiselect = false;
@@ -35,8 +35,8 @@ namespace WelreLio.Desktop.Commands
                 catch (Exception e)
                 {
                     MessageDialog.ShowError(
-                        Localizer.Translate(Decode("_KH\\XYk\u0002<.\u0004\u001B;\u001E\u0018éî¼ÐÍ×ÁÇÈ\u0093¸¾º³\u0083\u0080", "Çr¾\"\u000F¾"), 0, false),
-                        Localizer.Translate(Decode("", ""), 1, new[] { path }));
+                        Localizer.GetText(Decode("_KH\\XYk\u0002<.\u0004\u001B;\u001E\u0018éî¼ÐÍ×ÁÇÈ\u0093¸¾º³\u0083\u0080", "Çr¾\"\u000F¾"), 0, false),
+                        Localizer.GetText(Decode("", ""), 1, new[] { path }));
                     Logger.Log(
                         WelreLio.Diagnostics.LogFormatter.Invariant.Format(
                             string.Concat(
@@ -174,7 +174,7 @@ namespace WelreLio.Desktop.Commands
             EventBus.Publish(new PinsChangedEvent(PinStore.For(ActiveView.Brain).GetPinnedIds()));
 
             Notice notice = Notice.CreateForWindow(
-                Localizer.Translate(Decode("", "XÃ\u008E&´ñÍ"), 0, false),
+                Localizer.GetText(Decode("", "XÃ\u008E&´ñÍ"), 0, false),
                 ActiveView.Window,
                 Notice.Level.Info,
                 NoticeFlags.None);
@@ -208,11 +208,11 @@ namespace WelreLio.Desktop.Commands
             SearchPanel.SearchEntry.ToggleChildwardOnly();
 
             var output = SearchPanel.SearchEntry.ChildwardOnly
-                ? Localizer.Translate(Decode("", ""), 1, false)
-                : Localizer.Translate(Decode("ùÞ±º±°»Ë¸\u009C\u009DeeuTvL@WM :+\u00058\u0005\u0019\u0011\u0011", "¿®3\u0013ª$wi\u0004SC"), 2, false);
+                ? Localizer.GetText(Decode("", ""), 1, false)
+                : Localizer.GetText(Decode("ùÞ±º±°»Ë¸\u009C\u009DeeuTvL@WM :+\u00058\u0005\u0019\u0011\u0011", "¿®3\u0013ª$wi\u0004SC"), 2, false);
 
             var notice = Notice.CreateForBrain(
-                Localizer.Translate(Decode("", "\u0091I\u001BxPªr\u0083ÔÛ\u0019bCU"), 0, false) + Decode("¦", "\u0005àt,[¯|³¨°") + output,
+                Localizer.GetText(Decode("", "\u0091I\u001BxPªr\u0083ÔÛ\u0019bCU"), 0, false) + Decode("¦", "\u0005àt,[¯|³¨°") + output,
                 ActiveView.Brain,
                 ActiveView.Session.UserId,
                 Notice.Level.Info,

@@ -27,7 +27,7 @@ namespace WelreLio.Desktop.Commands
         public override string GetLabel(CommandContext context)
         {
             string thoughtName = ActiveThought == null ? "" : ActiveThought.DisplayName;
-            return Localizer.Translate(Decode("", "8ú¯ë^UQæ2«") + Caption, new[] { thoughtName });
+            return Localizer.GetText(Decode("", "8ú¯ë^UQæ2«") + Caption, new[] { thoughtName });
         }
 
         protected override void Execute(CommandContext context)
@@ -46,14 +46,14 @@ namespace WelreLio.Desktop.Commands
                     Clipboard.SetData(App.ThoughtsDataType, copy.Serialize(), true);
 
                     Notification notification = Notification.Create(
-                        Localizer.Translate(Decode("XyPYP_Zh\u000802\u0016G3\u0018\u0010ñéëîâÇßÏé¬¤§¾\u0088\u0093", "DÂ¿N]\u0001I\u0007«7R¬<"), new[] { ((Thought)ActiveThought).Name })
+                        Localizer.GetText(Decode("XyPYP_Zh\u000802\u0016G3\u0018\u0010ñéëîâÇßÏé¬¤§¾\u0088\u0093", "DÂ¿N]\u0001I\u0007«7R¬<"), new[] { ((Thought)ActiveThought).Name })
                         , ((ClientBrain)ActiveBrain).BrainId, ((ClientBrain)ActiveBrain).Info.Title, Notification.NotificationKind.Success, NotificationPriority.Normal);
                     App.Notifications.Show(notification);
                 }
                 catch (Exception exc)
                 {
                     Logger.Error(LogFormatter.Format(Decode("äÐÌÓÍ°¢½·À\u0090\u0086\u009C\u0090a+qvP^G[[yj*h\"", ""), new object[] { exc }), 42);
-                    App.Notifications.ShowError(Localizer.Translate(Decode("", "P9zÑÉ"), 0, false), exc.Message);
+                    App.Notifications.ShowError(Localizer.GetText(Decode("", "P9zÑÉ"), 0, false), exc.Message);
                 }
             }
         }
@@ -152,14 +152,14 @@ namespace WelreLio.Desktop.Commands
                 Xwt.Clipboard.SetText(outlineBuilder.GetText(includeNotes));
 
                 Notification notification = Notification.Create(
-                            (thoughtIds.Count).ToString() + Decode("ã", "") + Localizer.Translate(Decode("ÿÜ³´¯²¹Í¯\u0095\u0091t)MzlZ~YWJ!% ", "*\u0004Í¶·°ü\u008F="), 0, false)
+                            (thoughtIds.Count).ToString() + Decode("ã", "") + Localizer.GetText(Decode("ÿÜ³´¯²¹Í¯\u0095\u0091t)MzlZ~YWJ!% ", "*\u0004Í¶·°ü\u008F="), 0, false)
                             , ((ClientBrain)ActiveBrain).BrainId, ((ClientBrain)ActiveBrain).Info.Title, Notification.NotificationKind.Success, NotificationPriority.Normal);
 
                 App.Notifications.Show(notification);
             }
             catch (Exception exc)
             {
-                App.Notifications.ShowError(Localizer.Translate(Decode("", "*\u0013-ç\u0084è"), 0, false), exc.Message);
+                App.Notifications.ShowError(Localizer.GetText(Decode("", "*\u0013-ç\u0084è"), 0, false), exc.Message);
             }
         }
 

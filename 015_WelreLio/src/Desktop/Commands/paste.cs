@@ -73,22 +73,22 @@ namespace WelreLio.Desktop.Commands
                         switch (item.Type)
                         {
                             case AttachmentType.OpenFile:
-                                id = Localizer.Translate(DecodeString("9\u001Eìü¾ÇÿÖØÖï³¤", ""), 0, false);
+                                id = Localizer.GetText(DecodeString("9\u001Eìü¾ÇÿÖØÖï³¤", ""), 0, false);
                                 break;
                             case AttachmentType.OpenUrl:
-                                id = Localizer.Translate(DecodeString("", "íûqRÔ"), 0, false);
+                                id = Localizer.GetText(DecodeString("", "íûqRÔ"), 0, false);
                                 break;
                             case AttachmentType.OpenFtp:
-                                id = Localizer.Translate(DecodeString("", ""), 0, false);
+                                id = Localizer.GetText(DecodeString("", ""), 0, false);
                                 break;
                             case AttachmentType.OpenEmail:
-                                id = Localizer.Translate(DecodeString("", "\u009E¸9K\u001D"), 0, false);
+                                id = Localizer.GetText(DecodeString("", "\u009E¸9K\u001D"), 0, false);
                                 break;
                             case AttachmentType.OpenFolder:
-                                id = Localizer.Translate(DecodeString("-\u0002\0\0RÓëâìúàÂØß§»", ""), 0, false);
+                                id = Localizer.GetText(DecodeString("-\u0002\0\0RÓëâìúàÂØß§»", ""), 0, false);
                                 break;
                             default:
-                                id = Localizer.Translate(DecodeString("bSS1e\u00028\u0013\u0013\u000B4\u0008÷ëòðòÃÃÀ", "@Ú\u001Bø]Sª\u00A0e"), 0, false);
+                                id = Localizer.GetText(DecodeString("bSS1e\u00028\u0013\u0013\u000B4\u0008÷ëòðòÃÃÀ", "@Ú\u001Bø]Sª\u00A0e"), 0, false);
                                 Logger.Warn(LogFormat.Format(DecodeString("", "Ûµ\u0096Ëñ§!"), new object[]
                                 {
                         item.Type
@@ -98,7 +98,7 @@ namespace WelreLio.Desktop.Commands
                     }
                     else
                     {
-                        id = Localizer.Translate(DecodeString("½\u0092\u0090s#DzQ]UzK)8:*\r\r.\u0002\tåèúôÅÉÚÆ", ""), new string[]
+                        id = Localizer.GetText(DecodeString("½\u0092\u0090s#DzQ]UzK)8:*\r\r.\u0002\tåèúôÅÉÚÆ", ""), new string[]
                         {
                             items.Count.ToString(DecodeString(":K", "L\u0013\u0008\r¬Î"))
                         });
@@ -131,9 +131,9 @@ namespace WelreLio.Desktop.Commands
                 }
                 else if (Clipboard.ContainsData(TransferDataType.Image))
                 {
-                    pasteAction = new PasteAction(Localizer.Translate(DecodeString("", "czïè¨8ªû"), 0, false), delegate (PasteAction.PasteTarget target)
+                    pasteAction = new PasteAction(Localizer.GetText(DecodeString("", "czïè¨8ªû"), 0, false), delegate (PasteAction.PasteTarget target)
                     {
-                        string text = ImageFileHelper.SaveToTempFile(Clipboard.GetImage(), Localizer.Translate(DecodeString("èÃÙÖ¨ã\u0084º\u0091\u009D\u0095\u0093·kls~lH]R", ""), 0, false), -1);
+                        string text = ImageFileHelper.SaveToTempFile(Clipboard.GetImage(), Localizer.GetText(DecodeString("èÃÙÖ¨ã\u0084º\u0091\u009D\u0095\u0093·kls~lH]R", ""), 0, false), -1);
                         if (target == PasteAction.PasteTarget.Plex)
                         {
                             importer.CreateThoughts(AttachmentImporter.Describe(AttachmentKind.Image, new string[]
@@ -159,7 +159,7 @@ namespace WelreLio.Desktop.Commands
                     string[] urls = AttachmentClipboard.Current.GetUrls();
                     if (urls != null && urls.Length != 0)
                     {
-                        pasteAction = new PasteAction(Localizer.Translate(urls.Length == 1 ? DecodeString(")S+->\u000F%C98=3l#\u000B \u0003)<0d&\u0019Z\u0005+?! *p$(xwz1*4çéÛãÏØì×àà\u009Fû\u0083©¼¯° ²Ë²\u0091ÎÆÁ¸ß\u00A6¶ÊõÚïä\u0097àçÖ\u0081ñ\0\u00010\u0080ÒðÙýÛì\0\u0013õØî\u008B\u0096\u009Aáí_\u001D^\u0013@V", "") : DecodeString(" :$7*8R:2\b\u0007y!\u0010 &(3?(8q\u001A\u0010-;cx.,!xwz1%8,\fi)?& ùûJ¶Ø_\u0007Qïèâóìêý×\u00996\u0002\u0002X», 'w&nlie©\u001C3â\u0082½à\u00843l &, 7'uóþõ", "TÌ\u0011õ±\u008B"), 0, false), new Action<PasteAction.PasteTarget>(delegate (PasteAction.PasteTarget target)
+                        pasteAction = new PasteAction(Localizer.GetText(urls.Length == 1 ? DecodeString(")S+->\u000F%C98=3l#\u000B \u0003)<0d&\u0019Z\u0005+?! *p$(xwz1*4çéÛãÏØì×àà\u009Fû\u0083©¼¯° ²Ë²\u0091ÎÆÁ¸ß\u00A6¶ÊõÚïä\u0097àçÖ\u0081ñ\0\u00010\u0080ÒðÙýÛì\0\u0013õØî\u008B\u0096\u009Aáí_\u001D^\u0013@V", "") : DecodeString(" :$7*8R:2\b\u0007y!\u0010 &(3?(8q\u001A\u0010-;cx.,!xwz1%8,\fi)?& ùûJ¶Ø_\u0007Qïèâóìêý×\u00996\u0002\u0002X», 'w&nlie©\u001C3â\u0082½à\u00843l &, 7'uóþõ", "TÌ\u0011õ±\u008B"), 0, false), new Action<PasteAction.PasteTarget>(delegate (PasteAction.PasteTarget target)
                         {
                             if (target == PasteAction.PasteTarget.Plex)
                             {
@@ -188,7 +188,7 @@ namespace WelreLio.Desktop.Commands
                 }
                 if (pasteAction == null && !string.IsNullOrEmpty(clipboardText) && PathUtils.IsFilePath(clipboardText, false))
                 {
-                    pasteAction = new PasteAction(Localizer.Translate(DecodeString("", "Îít¬\u0099´+ßÂ\u0099ÕHÛ\u00A0"), 0, false), delegate (PasteAction.PasteTarget target)
+                    pasteAction = new PasteAction(Localizer.GetText(DecodeString("", "Îít¬\u0099´+ßÂ\u0099ÕHÛ\u00A0"), 0, false), delegate (PasteAction.PasteTarget target)
                     {
                         if (target == PasteAction.PasteTarget.Plex)
                         {
@@ -251,7 +251,7 @@ namespace WelreLio.Desktop.Commands
             {
                 return pasteAction.Label;
             }
-            return Localizer.Translate(DecodeString("vS.'06;H", "¤+ôp\u00856\u000C") + CommandId, 0, false);
+            return Localizer.GetText(DecodeString("vS.'06;H", "¤+ôp\u00856\u000C") + CommandId, 0, false);
         }
 
         protected override void Execute(CommandContext context)
@@ -307,7 +307,7 @@ namespace WelreLio.Desktop.Commands
 
         public override string GetLabel(CommandContext context)
         {
-            return Localizer.Translate(LabelKey, 0, false);
+            return Localizer.GetText(LabelKey, 0, false);
         }
 
         public override bool ShowInMenu

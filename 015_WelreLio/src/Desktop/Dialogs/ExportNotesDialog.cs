@@ -68,7 +68,7 @@ namespace WelreLio.Desktop.Dialogs
 			}
 		}
 
-		private string dialogTitle = Localizer.Translate(DecodeString("", "}Ó\u001Ar\u0093\u000B0tü"), 0, false);
+		private string dialogTitle = Localizer.GetText(DecodeString("", "}Ó\u001Ar\u0093\u000B0tü"), 0, false);
 
 		private List<Widget> pdfOptionWidgets = new List<Widget>();
 
@@ -86,7 +86,7 @@ namespace WelreLio.Desktop.Dialogs
 		{
 			return new IconButton(icon, null)
 			{
-				TooltipText = Localizer.Translate(tooltip, 0, false),
+				TooltipText = Localizer.GetText(tooltip, 0, false),
 				WidthRequest = 24.0,
 				HeightRequest = 24.0
 			};
@@ -103,7 +103,7 @@ namespace WelreLio.Desktop.Dialogs
 			return new string(chars);
 		}
 
-		private string FontSizeText => Localizer.Translate(DecodeString("\u00AD\u0099\u0096\u0092ij:XPLQC[\u0001#0/\u000C\r\u0001\u0002SÐîêíóÎÔÐ", ""), 0, false) + DecodeString("äÅ", "T\u0085Ñ3á5\u009EÎwãèoÐ") + previewView.Wrapper.FontSizePercent.ToString() + DecodeString("+", "íJ\u008BJ«]<\n");
+		private string FontSizeText => Localizer.GetText(DecodeString("\u00AD\u0099\u0096\u0092ij:XPLQC[\u0001#0/\u000C\r\u0001\u0002SÐîêíóÎÔÐ", ""), 0, false) + DecodeString("äÅ", "T\u0085Ñ3á5\u009EÎwãèoÐ") + previewView.Wrapper.FontSizePercent.ToString() + DecodeString("+", "íJ\u008BJ«]<\n");
 
 		private void ApplyStyle()
 		{
@@ -130,16 +130,16 @@ namespace WelreLio.Desktop.Dialogs
 			root.PackStart(previewsBox);
 			if (thoughtIds.Count > 1)
 			{
-				TextLabel introLabel = new TextLabel(Localizer.Translate(DecodeString("ÿ«¨¼¸¹Ë¯\u0081\u009Fc}uSqFY^_/<a\u001F3\u0017\u001F\0\u000CãóçúòÐ", ""), 0, false))
+				TextLabel introLabel = new TextLabel(Localizer.GetText(DecodeString("ÿ«¨¼¸¹Ë¯\u0081\u009Fc}uSqFY^_/<a\u001F3\u0017\u001F\0\u000CãóçúòÐ", ""), 0, false))
 				{
 					MarginBottom = 20.0
 				};
 				optionsBox.PackStart(introLabel);
 			}
-			TextLabel optionsHeader = new TextLabel(Localizer.Translate(DecodeString("ôÞß©£´ô¢\u009A\u008A\u0097\u0089`H|yTEJXIj\u0004\"-\t\u0008\0\u0006", "\u001Dúd4¿É\u008D"), 0, false));
+			TextLabel optionsHeader = new TextLabel(Localizer.GetText(DecodeString("ôÞß©£´ô¢\u009A\u008A\u0097\u0089`H|yTEJXIj\u0004\"-\t\u0008\0\u0006", "\u001Dúd4¿É\u008D"), 0, false));
 			optionsHeader.Font = optionsHeader.Font.WithWeight(FontWeight.Bold);
 			optionsBox.PackStart(optionsHeader);
-			CheckBox includeTitleCheck = new TextCheckBox(Localizer.Translate(DecodeString("\\vGA[\\l\n\"2?\u0011\t7\u0015âýâóóÐ\u0085æÑ¯²©½¨·\u0083\u0085\u0094et", ""), 0, false));
+			CheckBox includeTitleCheck = new TextCheckBox(Localizer.GetText(DecodeString("\\vGA[\\l\n\"2?\u0011\t7\u0015âýâóóÐ\u0085æÑ¯²©½¨·\u0083\u0085\u0094et", ""), 0, false));
 			optionsBox.PackStart(includeTitleCheck);
 			includeTitleCheck.State = (App.Settings.ExportIncludeTitle ? CheckBoxState.On : CheckBoxState.Off);
 			includeTitleCheck.Toggled += delegate
@@ -147,7 +147,7 @@ namespace WelreLio.Desktop.Dialogs
 				App.Settings.ExportIncludeTitle = (includeTitleCheck.State == CheckBoxState.On);
 				RefreshPreviewAsync();
 			};
-			CheckBox includeLabelCheck = new TextCheckBox(Localizer.Translate(DecodeString("ÙÍÊÞÖ§é\u008D§¹\u0082\u009E\u0094¼od{xyM^\u001FlW)833\u0016%\u0011\u0015\u001Béÿ", "kØ\rL\u0099\u0086ôIè,\u0018À\u001B"), 0, false));
+			CheckBox includeLabelCheck = new TextCheckBox(Localizer.GetText(DecodeString("ÙÍÊÞÖ§é\u008D§¹\u0082\u009E\u0094¼od{xyM^\u001FlW)833\u0016%\u0011\u0015\u001Béÿ", "kØ\rL\u0099\u0086ôIè,\u0018À\u001B"), 0, false));
 			optionsBox.PackStart(includeLabelCheck);
 			includeLabelCheck.State = (App.Settings.ExportIncludeLabel ? CheckBoxState.On : CheckBoxState.Off);
 			includeLabelCheck.Toggled += delegate
@@ -155,7 +155,7 @@ namespace WelreLio.Desktop.Dialogs
 				App.Settings.ExportIncludeLabel = (includeLabelCheck.State == CheckBoxState.On);
 				RefreshPreviewAsync();
 			};
-			includeAttachmentsCheck = new TextCheckBox(Localizer.Translate(DecodeString("", ""), 0, false));
+			includeAttachmentsCheck = new TextCheckBox(Localizer.GetText(DecodeString("", ""), 0, false));
 			optionsBox.PackStart(includeAttachmentsCheck);
 			includeAttachmentsCheck.State = (App.Settings.ExportIncludeAttachments ? CheckBoxState.On : CheckBoxState.Off);
 			includeAttachmentsCheck.Toggled += delegate
@@ -165,7 +165,7 @@ namespace WelreLio.Desktop.Dialogs
 			};
 			if (thoughtIds.Count > 1)
 			{
-				separatorCheck = new TextCheckBox(Localizer.Translate(DecodeString("òÔ¥§½¾Î¤\u009C\u0090\u009DpnVvCRCPR7d\u00197-\u000F\u0017\u001B\u0015öèüÅëÉÉÀ", "¸).¦eI$"), 0, false));
+				separatorCheck = new TextCheckBox(Localizer.GetText(DecodeString("òÔ¥§½¾Î¤\u009C\u0090\u009DpnVvCRCPR7d\u00197-\u000F\u0017\u001B\u0015öèüÅëÉÉÀ", "¸).¦eI$"), 0, false));
 				optionsBox.PackStart(separatorCheck);
 				separatorCheck.State = (App.Settings.ExportAddSeparators ? CheckBoxState.On : CheckBoxState.Off);
 				separatorCheck.Toggled += delegate
@@ -174,14 +174,14 @@ namespace WelreLio.Desktop.Dialogs
 					RefreshPreviewAsync();
 				};
 			}
-			CheckBox resolveLinksCheck = new TextCheckBox(Localizer.Translate(DecodeString("", "\u0083,hû²ùWgë"), 0, false));
+			CheckBox resolveLinksCheck = new TextCheckBox(Localizer.GetText(DecodeString("", "\u0083,hû²ùWgë"), 0, false));
 			optionsBox.PackStart(resolveLinksCheck);
 			resolveLinksCheck.State = (App.Settings.ExportResolveLinks ? CheckBoxState.On : CheckBoxState.Off);
 			resolveLinksCheck.Toggled += delegate
 			{
 				App.Settings.ExportResolveLinks = (resolveLinksCheck.State == CheckBoxState.On);
 			};
-			CheckBox themeColorsCheck = new TextCheckBox(Localizer.Translate(DecodeString("", "µdIÄí·H\u000C½\u0017æ´"), 0, false));
+			CheckBox themeColorsCheck = new TextCheckBox(Localizer.GetText(DecodeString("", "µdIÄí·H\u000C½\u0017æ´"), 0, false));
 			optionsBox.PackStart(themeColorsCheck);
 			themeColorsCheck.State = (App.Settings.ExportUseThemeColors ? CheckBoxState.On : CheckBoxState.Off);
 			themeColorsCheck.Toggled += delegate
@@ -194,7 +194,7 @@ namespace WelreLio.Desktop.Dialogs
 			};
 			if (thoughtIds.Count > 1)
 			{
-				CheckBox combineCheck = new TextCheckBox(Localizer.Translate(DecodeString("±\u0095eg}~\u000Ed\\P]7/\u00157<\u0013\0\u0011\u0015ö§ÝâòÑÅçÒ®½¨¾©°\u008A\u0090\u0095dGiUrJ_WW44", "Í)|\u0082\u009DPÐ§è\u00AD"), 0, false));
+				CheckBox combineCheck = new TextCheckBox(Localizer.GetText(DecodeString("±\u0095eg}~\u000Ed\\P]7/\u00157<\u0013\0\u0011\u0015ö§ÝâòÑÅçÒ®½¨¾©°\u008A\u0090\u0095dGiUrJ_WW44", "Í)|\u0082\u009DPÐ§è\u00AD"), 0, false));
 				optionsBox.PackStart(combineCheck);
 				combineCheck.State = (App.Settings.ExportCombineThoughts ? CheckBoxState.On : CheckBoxState.Off);
 				combineCheck.Toggled += delegate
@@ -203,7 +203,7 @@ namespace WelreLio.Desktop.Dialogs
 					RefreshPreviewAsync();
 				};
 			}
-			TextLabel formatHeader = new TextLabel(Localizer.Translate(DecodeString("", ""), 0, false))
+			TextLabel formatHeader = new TextLabel(Localizer.GetText(DecodeString("", ""), 0, false))
 			{
 				MarginTop = 20.0
 			};
@@ -216,21 +216,21 @@ namespace WelreLio.Desktop.Dialogs
 			{
 				formatList.HeightRequest = 108.0;
 			}
-			formatList.Items.Add(ExportFormat.Pdf, Localizer.Translate(DecodeString("Âäõ÷ÍÎ\u009EôÌ\u00A0\u00AD§¿¥\u0087\u008C\u0083\u0090`bg4qli", "\u0012öv\u0007\r5"), 0, false));
-			formatList.Items.Add(ExportFormat.Word, Localizer.Translate(DecodeString("\u00102\u0003\u0005\u001F\u0010PÆþöûÕÍëÙÞ±¦··\u0094É¦¡±H", "o¾ù,X\u0019"), 0, false));
-			formatList.Items.Add(ExportFormat.Markdown, Localizer.Translate(DecodeString("± ­»¨¯«IÂ¶T»¼Öºá²\u0086\u0090¶¿a`getpdba3X(9\u00136\u000E\u00120\u001C", "®ÌRÔ\u0019 \u001D\u0016BA7©Uõ"), 0, false));
-			formatList.Items.Add(ExportFormat.PlainText, Localizer.Translate(DecodeString("\u0086\u009D¥©\u0083<\u007FçS\u0088SÀÍÎoÑÖff³³ÏÔ±³\u009BT7ì", "I£¥Co%'\u0018\u001Bñ_\u009A\u0096Ø"), 0, false));
+			formatList.Items.Add(ExportFormat.Pdf, Localizer.GetText(DecodeString("Âäõ÷ÍÎ\u009EôÌ\u00A0\u00AD§¿¥\u0087\u008C\u0083\u0090`bg4qli", "\u0012öv\u0007\r5"), 0, false));
+			formatList.Items.Add(ExportFormat.Word, Localizer.GetText(DecodeString("\u00102\u0003\u0005\u001F\u0010PÆþöûÕÍëÙÞ±¦··\u0094É¦¡±H", "o¾ù,X\u0019"), 0, false));
+			formatList.Items.Add(ExportFormat.Markdown, Localizer.GetText(DecodeString("± ­»¨¯«IÂ¶T»¼Öºá²\u0086\u0090¶¿a`getpdba3X(9\u00136\u000E\u00120\u001C", "®ÌRÔ\u0019 \u001D\u0016BA7©Uõ"), 0, false));
+			formatList.Items.Add(ExportFormat.PlainText, Localizer.GetText(DecodeString("\u0086\u009D¥©\u0083<\u007FçS\u0088SÀÍÎoÑÖff³³ÏÔ±³\u009BT7ì", "I£¥Co%'\u0018\u001Bñ_\u009A\u0096Ø"), 0, false));
 			formatList.SelectedItem = App.Settings.ExportFormat;
 			formatList.SelectionChanged += OnFormatSelectionChanged;
 			optionsBox.PackStart(formatList);
-			TextLabel styleHeader = new TextLabel(Localizer.Translate(DecodeString("", "\u009Cwô5âµ³ò"), 0, false))
+			TextLabel styleHeader = new TextLabel(Localizer.GetText(DecodeString("", "\u009Cwô5âµ³ò"), 0, false))
 			{
 				MarginTop = 30.0
 			};
 			styleHeader.Font = styleHeader.Font.WithWeight(FontWeight.Bold);
 			optionsBox.PackStart(styleHeader);
 			HBox styleRow = new HBox();
-			Label styleLabel = new TextLabel(Localizer.Translate(DecodeString("GcptpA\u0003dI'/5%;\u000B\u000F\u0016\t¯Øîñø÷ÂÈÜ", "²\u008BéÚù\u0081"), 0, false) + DecodeString("\u0082", "!??\u0019L)\u008A\t"));
+			Label styleLabel = new TextLabel(Localizer.GetText(DecodeString("GcptpA\u0003dI'/5%;\u000B\u000F\u0016\t¯Øîñø÷ÂÈÜ", "²\u008BéÚù\u0081"), 0, false) + DecodeString("\u0082", "!??\u0019L)\u008A\t"));
 			styleRow.PackStart(styleLabel);
 			styleCombo = new ChoiceComboBox();
 			foreach (string styleName in DocumentStyles.All.Select(style => style.Name))
@@ -246,15 +246,15 @@ namespace WelreLio.Desktop.Dialogs
 			styleRow.PackStart(styleCombo);
 			optionsBox.PackStart(styleRow);
 			HBox colorModeRow = new HBox();
-			Label colorModeLabel = new TextLabel(Localizer.Translate(DecodeString("~()#9:J;\0\u001CæâüðòÀÏÂ\u0096ï§ª±\u0094\u0090\u0080\u0095\u0099\u008Agy}tL", "\nË\u0097Ì5\t¼\u0094÷2"), 0, false) + DecodeString("Í", "Ë;è\u0008\u000Bòl¬~"));
+			Label colorModeLabel = new TextLabel(Localizer.GetText(DecodeString("~()#9:J;\0\u001CæâüðòÀÏÂ\u0096ï§ª±\u0094\u0090\u0080\u0095\u0099\u008Agy}tL", "\nË\u0097Ì5\t¼\u0094÷2"), 0, false) + DecodeString("Í", "Ë;è\u0008\u000Bòl¬~"));
 			colorModeRow.PackStart(colorModeLabel);
 			colorModeCombo = new ChoiceComboBox();
-			colorModeCombo.Items.Add(Localizer.Translate(DecodeString("", "íBõ¬\u00137Å`ö"), 0, false));
-			colorModeCombo.Items.Add(Localizer.Translate(DecodeString("ÜöÇÁÛÜì\u0099¢²¸\u0080\u009E\u0096\u0094alc9RDBWI\")?3", "Ø\u008Eu»\u0093q"), 0, false));
-			colorModeCombo.SelectedItem = (App.Settings.ExportDarkStyle ? Localizer.Translate(DecodeString("XJK]WXh\u001D&>\u0004\u000C\u0002\u0012\u0010æéà´íÉÁÒÎ§ª¢¼", "\u00964A\u0010¨ú"), 0, false) : Localizer.Translate(DecodeString("ÙÍÊÞÖ§é\u009E§¹\u0085\u008F\u0083\u009Dndkf2sECLM'$ ", ""), 0, false));
+			colorModeCombo.Items.Add(Localizer.GetText(DecodeString("", "íBõ¬\u00137Å`ö"), 0, false));
+			colorModeCombo.Items.Add(Localizer.GetText(DecodeString("ÜöÇÁÛÜì\u0099¢²¸\u0080\u009E\u0096\u0094alc9RDBWI\")?3", "Ø\u008Eu»\u0093q"), 0, false));
+			colorModeCombo.SelectedItem = (App.Settings.ExportDarkStyle ? Localizer.GetText(DecodeString("XJK]WXh\u001D&>\u0004\u000C\u0002\u0012\u0010æéà´íÉÁÒÎ§ª¢¼", "\u00964A\u0010¨ú"), 0, false) : Localizer.GetText(DecodeString("ÙÍÊÞÖ§é\u009E§¹\u0085\u008F\u0083\u009Dndkf2sECLM'$ ", ""), 0, false));
 			colorModeCombo.SelectionChanged += delegate
 			{
-				App.Settings.ExportDarkStyle = (colorModeCombo.SelectedText == Localizer.Translate(DecodeString("ÝÉÆÂÚÛí\u009A£½¹\u0083\u009F\u0091\u0095`ob6SGCPH!( 2", "\u000CbDæìÕçõï"), 0, false));
+				App.Settings.ExportDarkStyle = (colorModeCombo.SelectedText == Localizer.GetText(DecodeString("ÝÉÆÂÚÛí\u009A£½¹\u0083\u009F\u0091\u0095`ob6SGCPH!( 2", "\u000CbDæìÕçõï"), 0, false));
 				OnStyleChanged();
 			};
 			colorModeRow.PackStart(colorModeCombo);
@@ -273,7 +273,7 @@ namespace WelreLio.Desktop.Dialogs
 			pdfOptionWidgets.Add(fontSizeRow);
 			if (thoughtIds.Count > 1)
 			{
-				CheckBox pageBreaksCheck = new TextCheckBox(Localizer.Translate(DecodeString("", "Ã`\u009CNßÃ"), 0, false));
+				CheckBox pageBreaksCheck = new TextCheckBox(Localizer.GetText(DecodeString("", "Ã`\u009CNßÃ"), 0, false));
 				optionsBox.PackStart(pageBreaksCheck);
 				pdfOptionWidgets.Add(pageBreaksCheck);
 				pageBreaksCheck.State = (App.Settings.ExportPageBreaks ? CheckBoxState.On : CheckBoxState.Off);
@@ -284,7 +284,7 @@ namespace WelreLio.Desktop.Dialogs
 					RefreshPreviewAsync();
 				};
 			}
-			CheckBox printBackgroundsCheck = new TextCheckBox(Localizer.Translate(DecodeString("\u0087£°´°\u0081Ã·\u0089fke}[INAV''$y\u000E\u0004\u000B\u00164ôåíóïâÄÝÍ¥µ", "¿\u000C\u0099^vºM8â9ø¸\"\u009A1"), 0, false));
+			CheckBox printBackgroundsCheck = new TextCheckBox(Localizer.GetText(DecodeString("\u0087£°´°\u0081Ã·\u0089fke}[INAV''$y\u000E\u0004\u000B\u00164ôåíóïâÄÝÍ¥µ", "¿\u000C\u0099^vºM8â9ø¸\"\u009A1"), 0, false));
 			optionsBox.PackStart(printBackgroundsCheck);
 			pdfOptionWidgets.Add(printBackgroundsCheck);
 			printBackgroundsCheck.State = (App.Settings.ExportPrintBackgrounds ? CheckBoxState.On : CheckBoxState.Off);
@@ -292,13 +292,13 @@ namespace WelreLio.Desktop.Dialogs
 			{
 				App.Settings.ExportPrintBackgrounds = (printBackgroundsCheck.State == CheckBoxState.On);
 			};
-			TextLabel markdownHeader = new TextLabel(Localizer.Translate(DecodeString("ÚÌÍßÕ¦æ\u008C¤¸\u0085\u009F\u0097½nkz{xJ_\u001Ct!5%13\u0014\u0004>\u0008\u000Bïâúè", "¸$Ëõ°Ü\u0018í\u009DöÖ"), 0, false))
+			TextLabel markdownHeader = new TextLabel(Localizer.GetText(DecodeString("ÚÌÍßÕ¦æ\u008C¤¸\u0085\u009F\u0097½nkz{xJ_\u001Ct!5%13\u0014\u0004>\u0008\u000Bïâúè", "¸$Ëõ°Ü\u0018í\u009DöÖ"), 0, false))
 			{
 				MarginTop = 30.0
 			};
 			markdownHeader.Font = markdownHeader.Font.WithWeight(FontWeight.Bold);
 			optionsBox.PackStart(markdownHeader);
-			CheckBox markdownCombinedCheck = new TextCheckBox(Localizer.Translate(DecodeString("äÎÏÙÓ¤ä\u0092ªº\u0087\u0099\u0091¿liduzHY\u001Ax-'&2,\u00118\u001C9îåâùóéÊÀÒ", "ä,\u0018wW°\u0013sê"), 0, false));
+			CheckBox markdownCombinedCheck = new TextCheckBox(Localizer.GetText(DecodeString("äÎÏÙÓ¤ä\u0092ªº\u0087\u0099\u0091¿liduzHY\u001Ax-'&2,\u00118\u001C9îåâùóéÊÀÒ", "ä,\u0018wW°\u0013sê"), 0, false));
 			optionsBox.PackStart(markdownCombinedCheck);
 			markdownCombinedCheck.State = (App.Settings.ExportMarkdownCombined ? CheckBoxState.On : CheckBoxState.Off);
 			markdownCombinedCheck.Toggled += delegate
@@ -352,8 +352,8 @@ namespace WelreLio.Desktop.Dialogs
 				BorderColor = UiColors.Border
 			};
 			previewsBox.PackStart(sourceFrame, true, true);
-			AddDefaultButton(Localizer.Translate(DecodeString("", "3M(\u0081=ô\u001DC"), 0, false), new Action(OnExportClicked));
-			AddCancelButton(Localizer.Translate(DecodeString("®\u0086\u008Evf~9]IC@_", "À5\"Ô\u008D©Î.h\u008F\u00ADü@X"), 0, false), new Action(delegate
+			AddDefaultButton(Localizer.GetText(DecodeString("", "3M(\u0081=ô\u001DC"), 0, false), new Action(OnExportClicked));
+			AddCancelButton(Localizer.GetText(DecodeString("®\u0086\u008Evf~9]IC@_", "À5\"Ô\u008D©Î.h\u008F\u00ADü@X"), 0, false), new Action(delegate
 			{
 				Close();
 			}));
@@ -578,8 +578,8 @@ namespace WelreLio.Desktop.Dialogs
 					break;
 				}
 			}
-			SaveFileDialog saveFileDialog = new SaveFileDialog(Localizer.Translate(DecodeString("\u000C('1\u0017\u00187\u0013àäàñ³÷ÎÞÜ£³\u0088¼°\u0086®\u0098\u0099lhiAuWFT", ""), 0, false));
-			string initialName = Localizer.Translate(DecodeString(" \u0002\u0013\u0015ïà\u00A0ÖîÆËÅÝû©®¡¶\u0087\u0087\u0084Ù«hy}oNLT", "G f\u0096&Xò\u0018¿"), 0, false);
+			SaveFileDialog saveFileDialog = new SaveFileDialog(Localizer.GetText(DecodeString("\u000C('1\u0017\u00187\u0013àäàñ³÷ÎÞÜ£³\u0088¼°\u0086®\u0098\u0099lhiAuWFT", ""), 0, false));
+			string initialName = Localizer.GetText(DecodeString(" \u0002\u0013\u0015ïà\u00A0ÖîÆËÅÝû©®¡¶\u0087\u0087\u0084Ù«hy}oNLT", "G f\u0096&Xò\u0018¿"), 0, false);
 			if (thoughtIds.Count == 1)
 			{
 				initialName = brain.GetThoughtInfo(thoughtIds[0]).Thought.Name;
@@ -597,7 +597,7 @@ namespace WelreLio.Desktop.Dialogs
 				}
 				if (File.Exists(path) && FileHelper.CheckWriteAccess(path) != FileWriteStatus.Writable)
 				{
-					App.Notifier.ShowMessage(Localizer.Translate(DecodeString("", "\r?\u0013Íº¢^"), 0, false), Localizer.Translate(DecodeString("", "z\u009CÒo·%"), new string[] { path }));
+					App.Notifier.ShowMessage(Localizer.GetText(DecodeString("", "\r?\u0013Íº¢^"), 0, false), Localizer.GetText(DecodeString("", "z\u009CÒo·%"), new string[] { path }));
 				}
 				else
 				{
@@ -651,7 +651,7 @@ namespace WelreLio.Desktop.Dialogs
 			}
 			if (unresolvedLinks > 0)
 			{
-				App.Notifier.ShowMessage(Localizer.Translate(DecodeString("åÁÎÚÒ£å\u0091«\u0085\u0086\u009A\u0090¸khgtEIZ\u001Bz\"#==;2\u00023\u001EöÝøøëÂÄÇí¤ª\u009A¤±\u0097", "\u0081\u0016Ú/\"`P"), 0, false), Localizer.Translate(DecodeString("ÎøùóÉÊ\u009Aø°¬±£»¡\u0083\u0090\u008Fol~c0cMZV$,\u001B9\u001A\u0001\u001F&\u0011ïòéýèôÏÓíÍª¾", "ûY¿u\u0001õè>ò~"), 1, new string[] { unresolvedLinks.ToString(DecodeString("\u007F\u0008", "Z}zÞ")), unresolvedLinks.ToString(DecodeString("ê\u009B", "")) }));
+				App.Notifier.ShowMessage(Localizer.GetText(DecodeString("åÁÎÚÒ£å\u0091«\u0085\u0086\u009A\u0090¸khgtEIZ\u001Bz\"#==;2\u00023\u001EöÝøøëÂÄÇí¤ª\u009A¤±\u0097", "\u0081\u0016Ú/\"`P"), 0, false), Localizer.GetText(DecodeString("ÎøùóÉÊ\u009Aø°¬±£»¡\u0083\u0090\u008Fol~c0cMZV$,\u001B9\u001A\u0001\u001F&\u0011ïòéýèôÏÓíÍª¾", "ûY¿u\u0001õè>ò~"), 1, new string[] { unresolvedLinks.ToString(DecodeString("\u007F\u0008", "Z}zÞ")), unresolvedLinks.ToString(DecodeString("ê\u009B", "")) }));
 			}
 			if (!(format is ExportFormat))
 			{
@@ -679,7 +679,7 @@ namespace WelreLio.Desktop.Dialogs
 			PdfPrinter printer = PdfPrinter.FromEditor(PreviewEditor);
 			printer.RenderSettings = previewView.Wrapper.RenderSettings;
 			printer.SetTheme(theme, App.Settings.ExportUseThemeColors);
-			ProgressItem progress = ProgressItem.Create(Localizer.Translate(DecodeString("", "ÁÉ7©Õ\u0001uS"), 0, false), brain.Name, ProgressItem.ProgressState.Running, ProgressKind.Export);
+			ProgressItem progress = ProgressItem.Create(Localizer.GetText(DecodeString("", "ÁÉ7©Õ\u0001uS"), 0, false), brain.Name, ProgressItem.ProgressState.Running, ProgressKind.Export);
 			App.Notifier.UpdateProgress(progress);
 			DocumentStyle style = DocumentStyles.Get(App.Settings.ExportStyleName, App.Settings.ExportDarkStyle);
 			printer.PrintToPdf(path, exportName, PageSizes.Default, style, previewView.Wrapper.FontSizePercent, App.Settings.ExportPrintBackgrounds, delegate(int page, float fraction)

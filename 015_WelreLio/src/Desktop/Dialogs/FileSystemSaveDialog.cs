@@ -9,7 +9,7 @@ namespace WelreLio.Desktop.Dialogs;
 public class FileSystemSaveDialog : ButtonDialog
 {
     private int _dialogWidth = 400;
-    private string _dialogTitle = Localizer.Translate(Decode("\u0007#040\u0001C7\u0013ãç÷òÕÌÂ×þ¨©£¹ºÊ¿\u009B\u008Dmm", "ôÅ\u000Ez{\u009EÄ"), 0, false);
+    private string _dialogTitle = Localizer.GetText(Decode("\u0007#040\u0001C7\u0013ãç÷òÕÌÂ×þ¨©£¹ºÊ¿\u009B\u008Dmm", "ôÅ\u000Ez{\u009EÄ"), 0, false);
     private StorageService _storageService;
     private StorageItem _item;
     private Label _headerLabel;
@@ -54,7 +54,7 @@ public class FileSystemSaveDialog : ButtonDialog
     private void SetItem(StorageItem item)
     {
         _item = item;
-        _headerLabel.Text = Localizer.Translate(Decode("\u008F»¸\u008C\u0088\u0089Û¿lj|~ElG[X\u0007#040\u0001C \u0013íü÷ÿêìÂÕÕ", "¦J\u0010Ê_ÝeÓ%å¨óù\u0001"), new string[]{_item.Name});
+        _headerLabel.Text = Localizer.GetText(Decode("\u008F»¸\u008C\u0088\u0089Û¿lj|~ElG[X\u0007#040\u0001C \u0013íü÷ÿêìÂÕÕ", "¦J\u0010Ê_ÝeÓ%å¨óù\u0001"), new string[]{_item.Name});
         if(_item.Kind == StorageKind.File)
         {
             _fileRadio.Visible = false;
@@ -85,19 +85,19 @@ public class FileSystemSaveDialog : ButtonDialog
         _headerLabel = new TextLabel();
 
         _kindGroup = new RadioButtonGroup();
-        _fileRadio = new DialogRadioButton(Localizer.Translate(Decode("", "¶{ODð\u0091¥"), 0, false))
+        _fileRadio = new DialogRadioButton(Localizer.GetText(Decode("", "¶{ODð\u0091¥"), 0, false))
         {
             Group = _kindGroup,
             MarginLeft = 20
         };
         
-        _folderRadio = new DialogRadioButton(Localizer.Translate(Decode("{/,84\u0005G3\u001F\u001FëëöÑÈÆËòÔ¥§½¾Î³\u0097\u0085\u0099", "c}3+ÐQ\u009D"), 0, false))
+        _folderRadio = new DialogRadioButton(Localizer.GetText(Decode("{/,84\u0005G3\u001F\u001FëëöÑÈÆËòÔ¥§½¾Î³\u0097\u0085\u0099", "c}3+ÐQ\u009D"), 0, false))
         {
             Group = _kindGroup,
             MarginLeft = 20
         };
         
-        _anyRadio = new DialogRadioButton(Localizer.Translate(Decode("ºolxtE\u0007s__++6\u0011\u0008\u0006\u000B2\u0014åçýþ\u008EóÏÒ", "~?õK4ëê"), 0, false))
+        _anyRadio = new DialogRadioButton(Localizer.GetText(Decode("ºolxtE\u0007s__++6\u0011\u0008\u0006\u000B2\u0014åçýþ\u008EóÏÒ", "~?õK4ëê"), 0, false))
         {
             Group = _kindGroup
         };
@@ -140,15 +140,15 @@ public class FileSystemSaveDialog : ButtonDialog
     {
         if (SelectedKind == StorageKind.Any)
         {
-            _descriptionLabel.Text = Localizer.Translate(Decode("\u0083§´°\u008C\u008Dß»hf`ryhC_\\{/,84\u0005G$\u0016\u0019ÁéàùÓÁßÂÔ«¥", "\t·ë\u001Bqþ¶þ"), 0, false);
+            _descriptionLabel.Text = Localizer.GetText(Decode("\u0083§´°\u008C\u008Dß»hf`ryhC_\\{/,84\u0005G$\u0016\u0019ÁéàùÓÁßÂÔ«¥", "\t·ë\u001Bqþ¶þ"), 0, false);
         }
         else if (SelectedKind == StorageKind.Folder)
         {
-            _descriptionLabel.Text = Localizer.Translate(Decode("āĻāįĻķæģāŽāāāßāŪãĐÛáãåãßäââāââ­âĻ", "j*\u0090k(wU"), 0, false);
+            _descriptionLabel.Text = Localizer.GetText(Decode("āĻāįĻķæģāŽāāāßāŪãĐÛáãåãßäââāââ­âĻ", "j*\u0090k(wU"), 0, false);
         }
         else
         {
-            _descriptionLabel.Text = Localizer.Translate(Decode("\u007F+(<89K/\u001B\u001BïïêÝôÊÏöÐ¡«¡²ò\u00AD\u0085\u0083\u0095akJpo@XXHK/\":", "\u0014+7Ä"), 0, false);
+            _descriptionLabel.Text = Localizer.GetText(Decode("\u007F+(<89K/\u001B\u001BïïêÝôÊÏöÐ¡«¡²ò\u00AD\u0085\u0083\u0095akJpo@XXHK/\":", "\u0014+7Ä"), 0, false);
         }
     }
 

@@ -14,7 +14,7 @@ public class SimpleListBoxDialog : ButtonDialog
         Guid brainId
     )
     {
-        Title = Localizer.Translate(
+        Title = Localizer.GetText(
             Decode(
                 "Y[n`OMN==t!vsy+\x17n",
                 "\tªRË¤tÁ§ë\n"
@@ -35,7 +35,7 @@ public class SimpleListBoxDialog : ButtonDialog
         l_Container.PackStart(
             new TextLabel
             (
-                Localizer.Translate(
+                Localizer.GetText(
                     Decode(
                         "\u0002$57\r\u000E^4\u0016êãàÿàËÌÙÈª¿ü\u008A\u0085\u008B\u008B\u0096\u0088EhqvUIZaS\u00103?;\u000B\t",
                         "÷ÎâˆËÆÃąųŖāū"
@@ -62,7 +62,7 @@ public class SimpleListBoxDialog : ButtonDialog
 
         if (l_HasUserIds)
         {
-            l_Help = Localizer.Translate(
+            l_Help = Localizer.GetText(
                 Decode(
                     "\u0014>?\t\u0003\u0014TÂààùîÁêÑÚ¯²\u00A0¡ò·\u0082\u0094¾okbzkJDVy\\%\"!5\u0016\u001A",
                     "½2~á)²\u008DõÏ"
@@ -135,7 +135,7 @@ public class SimpleListBoxDialog : ButtonDialog
 
         if (l_ComboItems.Count == 0)
         {
-            l_ListControl.Items.Add(Localizer.Translate(
+            l_ListControl.Items.Add(Localizer.GetText(
                 Decode(
                 ">èéãùú\u008AèÚÖ¯´«\u0094¿\u0080\u0085\u0084\u0096t)@z]GNXLV)#57#\n\u0013\u0018\u000Bëøà",
                 "Æí\u0011´¶kã\u0094õ`"
@@ -163,7 +163,7 @@ public class SimpleListBoxDialog : ButtonDialog
         else
         {
             AddDefaultButton(
-                Localizer.Translate(
+                Localizer.GetText(
                     Decode(
                         "¦\u009E\u0086\u008Dnf!U|JHWU",
                         "æÎŨÞŦáŪę"

@@ -34,15 +34,15 @@ namespace WelreLio.Desktop.EditActions
 
             if (string.IsNullOrWhiteSpace(selectedText) || TextEditor.IsLocked)
             {
-                return Localizer.Translate(Decode("õÒ©¦³·\u0084É«\u0091\u0095p%A|AUM]h+#\"", ""), 1, false);
+                return Localizer.GetText(Decode("õÒ©¦³·\u0084É«\u0091\u0095p%A|AUM]h+#\"", ""), 1, false);
             }
 
-            return Localizer.Translate(Decode("²\u0097mjo{x\roUQKh\u001E1:\u0010\n\u0018#\u0016ìÿ", ""), new string[]{selectedText});
+            return Localizer.GetText(Decode("²\u0097mjo{x\roUQKh\u001E1:\u0010\n\u0018#\u0016ìÿ", ""), new string[]{selectedText});
         }
 
         public override string GetTooltip(ActionContext context)
         {
-            return Localizer.Translate(Decode("", "?\u00045o\u0002Ë"), 1, false);
+            return Localizer.GetText(Decode("", "?\u00045o\u0002Ë"), 1, false);
         }
         #endregion
 

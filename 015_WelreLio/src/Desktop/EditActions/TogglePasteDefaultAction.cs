@@ -70,11 +70,11 @@ namespace WelreLio.Desktop.EditActions
             DesktopApp.Settings.PastePlainTextByDefault = !DesktopApp.Settings.PastePlainTextByDefault;
             if (DesktopApp.Settings.PastePlainTextByDefault)
             {
-                Brain.Window.StatusBar.Show(Notification.Create(Localizer.Translate(Decode("'\u0014\u000B\u000CçêñµçÍÙÃ\u0090\u0095\u00AD\u00A0®\u0084¿\u0086\u0082\u0095jyg\\NZBWI0\"<>$\u0002\u0008\u0014\tïþ", ""), 0, false), Notification.Kind.Info, NotificationPriority.Normal));
+                Brain.Window.StatusBar.Show(Notification.Create(Localizer.GetText(Decode("'\u0014\u000B\u000CçêñµçÍÙÃ\u0090\u0095\u00AD\u00A0®\u0084¿\u0086\u0082\u0095jyg\\NZBWI0\"<>$\u0002\u0008\u0014\tïþ", ""), 0, false), Notification.Kind.Info, NotificationPriority.Normal));
             }
             else
             {
-                Brain.Window.StatusBar.Show(Notification.Create(Localizer.Translate(Decode("PAXAX'\"`\u00108\n\u001E_(\u001EõùñÌËÝØñÑ·¡²®\u0095\u0081\u0081\u0091¹`jroM\\", "\u0088QzÈAéùðõE7j"), 0, false), Notification.Kind.Info, NotificationPriority.Normal));
+                Brain.Window.StatusBar.Show(Notification.Create(Localizer.GetText(Decode("PAXAX'\"`\u00108\n\u001E_(\u001EõùñÌËÝØñÑ·¡²®\u0095\u0081\u0081\u0091¹`jroM\\", "\u0088QzÈAéùðõE7j"), 0, false), Notification.Kind.Info, NotificationPriority.Normal));
             }
         }
         #endregion

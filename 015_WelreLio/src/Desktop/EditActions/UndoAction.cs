@@ -18,7 +18,7 @@ namespace WelreLio.Desktop.EditActions
         {
             if (IsBrainOpen && NotesPanel.HasFocus)
             {
-                return Localizer.Translate(Decode("", "\u001E\u001BOO") + KeySuffix, new string[] { "" });
+                return Localizer.GetText(Decode("", "\u001E\u001BOO") + KeySuffix, new string[] { "" });
             }
 
             string toReuseStackDescription = "";
@@ -31,7 +31,7 @@ namespace WelreLio.Desktop.EditActions
                 }
             }
 
-            return Localizer.Translate(Decode("LypIJ\\]n", "") + KeySuffix, new string[] { toReuseStackDescription });
+            return Localizer.GetText(Decode("LypIJ\\]n", "") + KeySuffix, new string[] { toReuseStackDescription });
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace WelreLio.Desktop.EditActions
 
             string toReuseStackDescription = Brain.GetUndoStack().Entries.LastOrDefault().Description;
             Brain.StepHistory(-1);
-            Notification notification = Notification.ForBrain(Localizer.Translate(Decode("", "") + KeySuffix, new string[] { toReuseStackDescription }), Brain.Id, Brain.Info.Name, Notification.Kind.Info, NotificationPriority.Normal);
+            Notification notification = Notification.ForBrain(Localizer.GetText(Decode("", "") + KeySuffix, new string[] { toReuseStackDescription }), Brain.Id, Brain.Info.Name, Notification.Kind.Info, NotificationPriority.Normal);
             DesktopApp.Notifications.Show(notification);
         }
 

@@ -94,7 +94,7 @@ namespace WelreLio.Desktop.HealthCheck {
       statusBox.PackStart(statusTitleLabel);
       statusBox.PackStart(statusTextLabel);
       warningsTitleLabel = new AppLabel();
-      warningsTitleLabel.Text = Localizer.Translate(DecryptString("\ud55b\udfbe\ue8cd\uf1a6\ubb47\uae2d\u01d1\u21b1\u2c34\u245e\u9e61\u9bbf\u8f95\u9013\u6fdf\u7efa\u8d63\u86d1\uedcc\ue3f9\uf09b\ubd3e\ubcce\u72ef\u6fcf\u7ac8\u7aea\u89a8\u806d\u6bad\u674a\uf106\uf6d4\uf184\uf4a7\ue449\ue8e6\ufd38\uf1e0\u02d6\u34e9\uf339\uf134\uf676\ufc37\uf09c\u9818\u9311\u95f1\u8114\u8d33\uec4e\u6a38\u7301\u0176\uf385\uf67a\uf182\uf02e\u9c19\ue35b\uf8ed\uff29\ufe5d\u52d2\u874f\u76db\u7e51\ue1b6\uef47\uf6ef\u218a\u7e2e\u6988\u6bd7\u62d8\u64c0\u568d\u7e79\u624d\u7d72\u7d69\u440f\u03fc\u44d8\ue6fa\ubb4a\ubdcb\ua3ac\u07c3\u007f\uf8bd\u446a\ub384\udfef\u9f2a\u5702\u1866\ube19\ub8d4\ue6f9\u213d\u4c84", "~+íÅ?ð,\u0088.@"), 0, false);
+      warningsTitleLabel.Text = Localizer.GetText(DecryptString("\ud55b\udfbe\ue8cd\uf1a6\ubb47\uae2d\u01d1\u21b1\u2c34\u245e\u9e61\u9bbf\u8f95\u9013\u6fdf\u7efa\u8d63\u86d1\uedcc\ue3f9\uf09b\ubd3e\ubcce\u72ef\u6fcf\u7ac8\u7aea\u89a8\u806d\u6bad\u674a\uf106\uf6d4\uf184\uf4a7\ue449\ue8e6\ufd38\uf1e0\u02d6\u34e9\uf339\uf134\uf676\ufc37\uf09c\u9818\u9311\u95f1\u8114\u8d33\uec4e\u6a38\u7301\u0176\uf385\uf67a\uf182\uf02e\u9c19\ue35b\uf8ed\uff29\ufe5d\u52d2\u874f\u76db\u7e51\ue1b6\uef47\uf6ef\u218a\u7e2e\u6988\u6bd7\u62d8\u64c0\u568d\u7e79\u624d\u7d72\u7d69\u440f\u03fc\u44d8\ue6fa\ubb4a\ubdcb\ua3ac\u07c3\u007f\uf8bd\u446a\ub384\udfef\u9f2a\u5702\u1866\ube19\ub8d4\ue6f9\u213d\u4c84", "~+íÅ?ð,\u0088.@"), 0, false);
       warningsTitleLabel.Font = warningsTitleLabel.Font.WithWeight(FontWeight.Bold);
       warningsTitleLabel.Visible = false;
       warningsTitleLabel.MarginTop = 10d;
@@ -105,7 +105,7 @@ namespace WelreLio.Desktop.HealthCheck {
       Width = 650d;
       Content = mainBox;
       Resizable = true;
-      Title = Localizer.Translate(DecryptString("üÖ§¡»¼Ì\u00AD\u0091\u0083\u009FOc`~E[YCG\u0016/24O<\u0006\u0002\u0011á", "8:*-\a\"+8\"l\u0003\u003a\u0001h*;5=5?>\u0014\u002b\u002b"), new string[] { brain.Name });
+      Title = Localizer.GetText(DecryptString("üÖ§¡»¼Ì\u00AD\u0091\u0083\u009FOc`~E[YCG\u0016/24O<\u0006\u0002\u0011á", "8:*-\a\"+8\"l\u0003\u003a\u0001h*;5=5?>\u0014\u002b\u002b"), new string[] { brain.Name });
       Shown += delegate (object sender, EventArgs e) {
         RunCheck();
         return;
@@ -114,7 +114,7 @@ namespace WelreLio.Desktop.HealthCheck {
     private void RunCheck() {
       issueStore.Clear();
       int row = issueStore.AddRow();
-      issueStore.SetValue(row, titleField, Localizer.Translate(DecryptString("o[X,(){\u0018\u0002\u001E\u00101\u0011òèóéËÝÉäÝ¤¢ý\u0089\u0082\u0089\u0081¿\u008ELbChNO]SN7", "l9(]\u0005zÍí\u0088bë"), 0, false));
+      issueStore.SetValue(row, titleField, Localizer.GetText(DecryptString("o[X,(){\u0018\u0002\u001E\u00101\u0011òèóéËÝÉäÝ¤¢ý\u0089\u0082\u0089\u0081¿\u008ELbChNO]SN7", "l9(]\u0005zÍí\u0088bë"), 0, false));
       issueStore.SetValue(row, selectableField, false);
       progressIndicator.Visible = true;
       lastCheckLabel.Text = "";
@@ -122,9 +122,9 @@ namespace WelreLio.Desktop.HealthCheck {
       issueTitleLabel.Text = "";
       issueDescriptionLabel.Text = "";
       issueActionsBox.Clear();
-      statusTitleLabel.Text = Localizer.Translate(DecryptString("\ud55b\udfbe\ue8cd\uf1a6\ubb47\uae09\u02cd\u25ac\u279b\u207f\u245e\u9e58\u9710\u95c6\u8032\u8b5e\u8864\ud5ca\ud2fd\ud6e4\udc1a\u8e95\u8b52\u8e20\u889a\u0571\u0339\u0857\u0200\u3d2d\u4a09\u41c1\u454b\u9c24\u9903\u9355\u9535\u2011\u297f\u294c\u2168\u855a\u8507\u87ed\u85b1\u6308\u75d2\u75eb\u2310\u751f\u76fa\u7705\u3c16\ue6e8\uf2f6\ue6b2\uea08\u39e9\u349a\u3c8a\u30ec\u80c5\u8767\u87a1\u8094\u6ebe\u75da\u74f5\u720b\u5ce1\u6252\u6143\u6224\u4215\ud3cd\udc76\ud0f7\uc7d6\u3b2e\ud656\udf58\uc7dd\ue951\udec1\udb5f\ue574\ue22f\ud8c0\udd93\u0771\u8392\u8303\u82e5\u6ffc\u76b0\u8c12\u833f\u2a0a\u30e8\u2ed6\u27a9\u7225\u49dd\u37d5\u431d\u1450\u3360\u3655\u35c8\u3659\u8052\ue6d7\ue5f3\ueb1d\uf488\ud921", "\u0086ö¬ÎJX\u009FO\u00ADÒ{"), 0, false);
-      statusTextLabel.Text = Localizer.Translate(DecryptString("\u0007#040\u0001C0\u001AöèÙùêÀËÁÓµ±\u009Cµ¼\u008AÅ¥\u0091df\\u|JbAz/*>99\u0017\u000F", "¯+Û\u008C¨#\u0017§Ë¸"), 0, false);
-      checkButton.Label = Localizer.Translate(DecryptString("\u0003'40\u000C\r_<\u001EòìÝõÖÌ×Å×±µ\u0080¹\u0080\u0086Á¥\u009Edb}sOO", "ÞÍ«î\u0012x$"), 0, false);
+      statusTitleLabel.Text = Localizer.GetText(DecryptString("\ud55b\udfbe\ue8cd\uf1a6\ubb47\uae09\u02cd\u25ac\u279b\u207f\u245e\u9e58\u9710\u95c6\u8032\u8b5e\u8864\ud5ca\ud2fd\ud6e4\udc1a\u8e95\u8b52\u8e20\u889a\u0571\u0339\u0857\u0200\u3d2d\u4a09\u41c1\u454b\u9c24\u9903\u9355\u9535\u2011\u297f\u294c\u2168\u855a\u8507\u87ed\u85b1\u6308\u75d2\u75eb\u2310\u751f\u76fa\u7705\u3c16\ue6e8\uf2f6\ue6b2\uea08\u39e9\u349a\u3c8a\u30ec\u80c5\u8767\u87a1\u8094\u6ebe\u75da\u74f5\u720b\u5ce1\u6252\u6143\u6224\u4215\ud3cd\udc76\ud0f7\uc7d6\u3b2e\ud656\udf58\uc7dd\ue951\udec1\udb5f\ue574\ue22f\ud8c0\udd93\u0771\u8392\u8303\u82e5\u6ffc\u76b0\u8c12\u833f\u2a0a\u30e8\u2ed6\u27a9\u7225\u49dd\u37d5\u431d\u1450\u3360\u3655\u35c8\u3659\u8052\ue6d7\ue5f3\ueb1d\uf488\ud921", "\u0086ö¬ÎJX\u009FO\u00ADÒ{"), 0, false);
+      statusTextLabel.Text = Localizer.GetText(DecryptString("\u0007#040\u0001C0\u001AöèÙùêÀËÁÓµ±\u009Cµ¼\u008AÅ¥\u0091df\\u|JbAz/*>99\u0017\u000F", "¯+Û\u008C¨#\u0017§Ë¸"), 0, false);
+      checkButton.Label = Localizer.GetText(DecryptString("\u0003'40\u000C\r_<\u001EòìÝõÖÌ×Å×±µ\u0080¹\u0080\u0086Á¥\u009Edb}sOO", "ÞÍ«î\u0012x$"), 0, false);
       checkButton.Sensitive = false;
       warningsTitleLabel.Visible = false;
       warningsLabel.Visible = false;
@@ -154,17 +154,17 @@ namespace WelreLio.Desktop.HealthCheck {
             }
             progressIndicator.Visible = false;
             checkButton.Sensitive = true;
-            checkButton.Label = Localizer.Translate(DecryptString("\ud55b\udfbe\ue8cd\uf1a6\ubb47\uae09\u02cd\u25ac\u2790\u2164\u20e8\u91bd\u990b\u9220\u80a1\u8bb1\u8ff7\ud4e4\ud45e\ud7e1\udcc4\u8fe6\u8935\u89ae\u8956\u040a\u00ab\u0bef\u02fc\u3d17\u4ad5\u41bb\u446d\u9c04\u9862\u9355\u94ec\u2030\u2910\u298e\u21bb\u85fc\u8594\u876b\u858b\u62c8\u7475\u75ff\u23a6\u74e7\u76af\u775c\u3ddb\ue74b\uf21c\ue6d5\ueb9d\u39a5\u34f5\u3cc1\u303c\u8039\u84dc\u8656\u80f0\u6e8c\u75df\u75dd\u72cf\u5cc3\u6236\u6163\u6201\u4e3c\ud3c4\udc7c\ud0e2\uc788\u3b5c\ud686\udf68\uc788\ue95c\udea4\udbbd\ue519\ue2da\ud8d2\udd8f\u071d\u832a\u8345\u8208\u6f40\u75ea\u8ceb\u8305\u2a0f\u306c", "\u0083ý\t|\u0088Ú"), 0, false);
+            checkButton.Label = Localizer.GetText(DecryptString("\ud55b\udfbe\ue8cd\uf1a6\ubb47\uae09\u02cd\u25ac\u2790\u2164\u20e8\u91bd\u990b\u9220\u80a1\u8bb1\u8ff7\ud4e4\ud45e\ud7e1\udcc4\u8fe6\u8935\u89ae\u8956\u040a\u00ab\u0bef\u02fc\u3d17\u4ad5\u41bb\u446d\u9c04\u9862\u9355\u94ec\u2030\u2910\u298e\u21bb\u85fc\u8594\u876b\u858b\u62c8\u7475\u75ff\u23a6\u74e7\u76af\u775c\u3ddb\ue74b\uf21c\ue6d5\ueb9d\u39a5\u34f5\u3cc1\u303c\u8039\u84dc\u8656\u80f0\u6e8c\u75df\u75dd\u72cf\u5cc3\u6236\u6163\u6201\u4e3c\ud3c4\udc7c\ud0e2\uc788\u3b5c\ud686\udf68\uc788\ue95c\udea4\udbbd\ue519\ue2da\ud8d2\udd8f\u071d\u832a\u8345\u8208\u6f40\u75ea\u8ceb\u8305\u2a0f\u306c", "\u0083ý\t|\u0088Ú"), 0, false);
             if (error != null) {
-              statusTitleLabel.Text = Localizer.Translate(DecryptString("ãÇÔÐ¬\u00ADÿ\u009C¾\u0092\u008C½\u0095wovjvRTgX#'~\u0010;\u000B\t\u0001\u0013âÍýäòÖçÝÞ§¢ª\u0098¹\u0090\u0099\u0090\u009Fe", "FyP\u00972"), 0, false);
+              statusTitleLabel.Text = Localizer.GetText(DecryptString("ãÇÔÐ¬\u00ADÿ\u009C¾\u0092\u008C½\u0095wovjvRTgX#'~\u0010;\u000B\t\u0001\u0013âÍýäòÖçÝÞ§¢ª\u0098¹\u0090\u0099\u0090\u009Fe", "FyP\u00972"), 0, false);
             } else {
-              lastCheckLabel.Text = Localizer.Translate(DecryptString("ª\u009C\u009Dhdu7dFZTu->4?-\u000F\u0019\r(áèþ¹ÝÊÁÃÖ¤¼ª²\u0089\u008D\u0086\u0097", "\u0091¹j9ÈÄ\u0086ójhtÒ"), new string[] { DateTime.Now.ToString(DecryptString("{", "ù>\u000BÙ\u0093")) });
-              summaryLabel.Text = Localizer.Translate(DecryptString("/\u001B\u0018ìèé»ØÂÞÐñÑ²¨³©\u008B\u009D\u0089¤\u009Dgc:UWDRRL\n*\u001A)\u0012\u001D\n\u0005;ëþüýòÂßÀÕ±£¿¿\u0092\u0087\u0083\u0081\u009AoXtkpJX@R-'", "¿ô¬Ü"), new string[] { result.Item1.Count.ToString() });
-              statusTitleLabel.Text = Localizer.Translate(DecryptString(" \u0002\u0013\u0015ïà\u00A0Ñý×ËøÖË£ª¦²\u0096\u0090£\u0094\u009Fh#PzVHyYJ +!3\u0015\u0011<\u0015\u001CêÈýôÐËËÁÙ", "\u0094S¬ÏYÕþg\u0018"), 0, false);
+              lastCheckLabel.Text = Localizer.GetText(DecryptString("ª\u009C\u009Dhdu7dFZTu->4?-\u000F\u0019\r(áèþ¹ÝÊÁÃÖ¤¼ª²\u0089\u008D\u0086\u0097", "\u0091¹j9ÈÄ\u0086ójhtÒ"), new string[] { DateTime.Now.ToString(DecryptString("{", "ù>\u000BÙ\u0093")) });
+              summaryLabel.Text = Localizer.GetText(DecryptString("/\u001B\u0018ìèé»ØÂÞÐñÑ²¨³©\u008B\u009D\u0089¤\u009Dgc:UWDRRL\n*\u001A)\u0012\u001D\n\u0005;ëþüýòÂßÀÕ±£¿¿\u0092\u0087\u0083\u0081\u009AoXtkpJX@R-'", "¿ô¬Ü"), new string[] { result.Item1.Count.ToString() });
+              statusTitleLabel.Text = Localizer.GetText(DecryptString(" \u0002\u0013\u0015ïà\u00A0Ñý×ËøÖË£ª¦²\u0096\u0090£\u0094\u009Fh#PzVHyYJ +!3\u0015\u0011<\u0015\u001CêÈýôÐËËÁÙ", "\u0094S¬ÏYÕþg\u0018"), 0, false);
               if (result.Item1.Count == 0) {
-                statusTextLabel.Text = Localizer.Translate(DecryptString("O{xLHI\u001Bx\">0\u00111\u0012\u0008\u0013\tëýéÄýÄÂ\u009Dô®\u0081¼¥¨\u0081\u0098´\u0096tfkDxU^[K)))\u0018=\r\u001F\u0010\u0014-ãþû÷×ÝÙØÐ", "Æ7\u0097u¯\u008C¿"), 0, false);
+                statusTextLabel.Text = Localizer.GetText(DecryptString("O{xLHI\u001Bx\">0\u00111\u0012\u0008\u0013\tëýéÄýÄÂ\u009Dô®\u0081¼¥¨\u0081\u0098´\u0096tfkDxU^[K)))\u0018=\r\u001F\u0010\u0014-ãþû÷×ÝÙØÐ", "Æ7\u0097u¯\u008C¿"), 0, false);
               } else {
-                statusTextLabel.Text = Localizer.Translate(DecryptString("©\u009D\u009Aoev6[GYUr,=50,\u000C\u0018\n)âéá¸ÎÁÇ×Ú´\u0086\u00A0\u009C¯\u0090\u009F\u0094", "[c2ü.®"), 0, false);
+                statusTextLabel.Text = Localizer.GetText(DecryptString("©\u009D\u009Aoev6[GYUr,=50,\u000C\u0018\n)âéá¸ÎÁÇ×Ú´\u0086\u00A0\u009C¯\u0090\u009F\u0094", "[c2ü.®"), 0, false);
               }
               if (result.Item2.Count > 0) {
                 warningsTitleLabel.Visible = true;

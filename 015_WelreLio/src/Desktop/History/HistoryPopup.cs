@@ -57,7 +57,7 @@ namespace WelreLio.Desktop.History {
 		}
 
 		private CheckBoxMenuItem CreateDaysItem(int days) {
-			CheckBoxMenuItem item = CheckMenuItems.Create(Localizer.Translate(Decode("àÜ£¢\u00A0¡\u009F\u008B\u008B\u009F\u009Fet Y}P^uYF5", "º\u00059¹^IÈ\u0087BL®#r\u0010"), new[] { days.ToString(Decode("ä\u0081", "\u0086\u0004>át")) }), false);
+			CheckBoxMenuItem item = CheckMenuItems.Create(Localizer.GetText(Decode("àÜ£¢\u00A0¡\u009F\u008B\u008B\u009F\u009Fet Y}P^uYF5", "º\u00059¹^IÈ\u0087BL®#r\u0010"), new[] { days.ToString(Decode("ä\u0081", "\u0086\u0004>át")) }), false);
 			item.Clicked +=(Object sender, EventArgs e) => {
 				_days = days;
 				RefreshHistory();
@@ -74,7 +74,7 @@ namespace WelreLio.Desktop.History {
 				_selectedUser = user;
 				RefreshHistory();
 			};
-			item.TooltipText = Localizer.Translate(Decode("", ""), new[] { name });
+			item.TooltipText = Localizer.GetText(Decode("", ""), new[] { name });
 			item.Checked = _selectedUser != null && _selectedUser.Id == user.Id;
 			return item;
 		}
@@ -87,7 +87,7 @@ namespace WelreLio.Desktop.History {
 			}
 
 			menu.Items.Add(new SeparatorMenuItem());
-			CheckBoxMenuItem item = CheckMenuItems.Create(Localizer.Translate(Decode("", "f\u001E \u0005åE"), 0, false), false);
+			CheckBoxMenuItem item = CheckMenuItems.Create(Localizer.GetText(Decode("", "f\u001E \u0005åE"), 0, false), false);
 			item.Clicked +=(Object sender, EventArgs e) => {
 				_onlyMine = false;
 				_selectedUser = null;
@@ -95,7 +95,7 @@ namespace WelreLio.Desktop.History {
 			};
 			item.Checked = (_onlyMine == false) && (_selectedUser == null);
 			menu.Items.Add(item);
-			item = CheckMenuItems.Create(Localizer.Translate(Decode("æÞ¡¬¾£\u009D\u008D\u008D\u009D\u009Dgz>VrIy@_3;\n.>\u0001\u001B\u00064å", "\u0011\t²çX.øïp"), 0, false), false);
+			item = CheckMenuItems.Create(Localizer.GetText(Decode("æÞ¡¬¾£\u009D\u008D\u008D\u009D\u009Dgz>VrIy@_3;\n.>\u0001\u001B\u00064å", "\u0011\t²çX.øïp"), 0, false), false);
 			item.Clicked +=(Object sender, EventArgs e) => {
 				_onlyMine = true;
 				_selectedUser = null;
@@ -126,28 +126,28 @@ namespace WelreLio.Desktop.History {
 		private void RefreshHistory() {
 			_panel.LoadHistory(DateTime.UtcNow - TimeSpan.FromDays(_days), DateTime.UtcNow, _onlyMine, _selectedUser == null ? Guid.Empty : _selectedUser.UserId, MaxEntries, out Int32 count);
 			if (count == MaxEntries) {
-				_countLabel.Text = Localizer.Translate(Decode("", ""), new[] { count.ToString(Decode("\u000Fx", "")), _days.ToString(Decode(":K", "ô\u009Cäý\u0001=Úc?üC^")) });
-				_countLabel.TooltipText = Localizer.Translate(Decode("¿\u0091\u0098fde[wGCS^1g\u001E8*$\0\u001F9ééáñø×êÀÜ\u0084®½¥°\u0082\u0093\u0094\u009C", "{NXË¾LtÁvEÈ×"), new[] { count.ToString(Decode("è\u009D", "É\u0016@\u0086²Cö")) });
+				_countLabel.Text = Localizer.GetText(Decode("", ""), new[] { count.ToString(Decode("\u000Fx", "")), _days.ToString(Decode(":K", "ô\u009Cäý\u0001=Úc?üC^")) });
+				_countLabel.TooltipText = Localizer.GetText(Decode("¿\u0091\u0098fde[wGCS^1g\u001E8*$\0\u001F9ééáñø×êÀÜ\u0084®½¥°\u0082\u0093\u0094\u009C", "{NXË¾LtÁvEÈ×"), new[] { count.ToString(Decode("è\u009D", "É\u0016@\u0086²Cö")) });
 				_countLabel.TextColor = ThemeColors.WarningText;
 			}
 			else {
-				_countLabel.Text = Localizer.Translate(Decode("\0<\u0003\u0002\0\u0001?ëëÿÿúÕ\u0083÷Ó£§·²\u00AD¬\u0082", "\t\u001FáHµ"), new[] { count.ToString(Decode("^'", "")), _days.ToString(Decode("\u0097Ð", "Ô`){\u008D-ÙX")) });
+				_countLabel.Text = Localizer.GetText(Decode("\0<\u0003\u0002\0\u0001?ëëÿÿúÕ\u0083÷Ó£§·²\u00AD¬\u0082", "\t\u001FáHµ"), new[] { count.ToString(Decode("^'", "")), _days.ToString(Decode("\u0097Ð", "Ô`){\u008D-ÙX")) });
 				_countLabel.TooltipText = "";
 				_countLabel.TextColor = ThemeColors.DefaultText;
 			}
 
 			if (_selectedUser == null) {
 				if (_onlyMine)
-					_filterLabel.Text = Localizer.Translate(Decode("", "\u0005\"¥\u009DíÔ»"), 0, false);
+					_filterLabel.Text = Localizer.GetText(Decode("", "\u0005\"¥\u009DíÔ»"), 0, false);
 				else
-					_filterLabel.Text = Localizer.Translate(Decode("", ""), 0, false);
+					_filterLabel.Text = Localizer.GetText(Decode("", ""), 0, false);
 			}
 			else {
 				String userName = _selectedUser.Name;
 				if (userName.Length > 25)
 					userName = userName.Substring(0, 25).Trim() + Decode("äÿö", "bEu\u00AD×\u000E«ÖßÀ");
 
-				_filterLabel.Text = Localizer.Translate(Decode("", "l\u0094lYXÜ"), new[] { userName });
+				_filterLabel.Text = Localizer.GetText(Decode("", "l\u0094lYXÜ"), new[] { userName });
 			}
 		}
 

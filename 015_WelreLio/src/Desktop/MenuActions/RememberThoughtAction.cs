@@ -21,7 +21,7 @@ namespace WelreLio.Desktop.MenuActions
         }
 
         public override string GetTitle(ActionContext context) =>
-            Localizer.Translate(Decode("5\u0012éæó÷Ä\u0089", "") + TitleKeySuffix,
+            Localizer.GetText(Decode("5\u0012éæó÷Ä\u0089", "") + TitleKeySuffix,
                 new[] { MenuAction.SelectedThought == null ? "" : MenuAction.SelectedThought.Name });
 
         protected override void Execute(ActionContext context)

@@ -14,7 +14,7 @@ namespace WelreLio.Desktop.MenuActions
             var id = MenuAction.SelectedThought.Id;
             var thought = ((LocalBrain)MenuAction.Brain).GetThoughts().Find(id);
 
-            var dialog = new OpenFileDialog(Localizer.Translate(Decode("Re", ""), 0, false));
+            var dialog = new OpenFileDialog(Localizer.GetText(Decode("Re", ""), 0, false));
             DialogHelper.PrepareModal();
             dialog.CurrentFolder = DesktopApp.Settings.LastWallpaperFolder;
 

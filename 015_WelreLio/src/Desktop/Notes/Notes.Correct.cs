@@ -21,11 +21,11 @@ public class CorrectNotePlugin : NotePlugin
     {
         if (!App.NotesEditor.Selection.HasSelection)
         {
-            return Localizer.GetString(
+            return Localizer.GetText(
                 Decode("\u001B0\u000B\0\u0015\u0015æ§ÞøêÀß\u009Dù®º½³¾\u0090¥\u009D\u008Dd", "* ÃJ.\u0018\u0008Ö"), 0, false);
         }
 
-        return Localizer.GetString(
+        return Localizer.GetText(
             Decode("gD_T!)*{\u0012\u000C\u001E\u0014\u000BQÅâæéÇÊÄäÛ©©°®\u0088\u0087\u0081", "å!FÖ¬Ëã^"), 0, false);
     }
 
@@ -33,11 +33,11 @@ public class CorrectNotePlugin : NotePlugin
     {
         if (!App.NotesEditor.Selection.HasSelection)
         {
-            return Localizer.GetString(
+            return Localizer.GetText(
                 Decode("ø\u00AD¤½¶°\u0081Â½\u0095vlc9]J^A_\"<\u00019)\u0001", ""), 1, false);
         }
 
-        return Localizer.GetString(
+        return Localizer.GetText(
             Decode("o\\W,)!2s*\u0004\u0006\u001Có©ÍúîÑÏÒÌì£¡±¸\u0096\u0080\u009F\u0099", "\u0099np³\u001BÃ^#Xz"), 1, false);
     }
 

@@ -48,15 +48,15 @@ namespace WelreLio.Desktop.Plugins
             }
 
             string brainName = null;
-            new TextInputDialog(Localizer.GetString(DecodeString("z,-?5\u0006F,\u0004\u0018åÿ÷ÛÒÆÇÛ\u0092\u0097£¥´º", "ÇÀY\\þ\u000F\u001B\u00A0a§"), 0, false),
-                Localizer.GetString(DecodeString("ÒôÅÇÝÞî\u0084¼°½\u0097\u008F³\u008Aan`;^QKXVq' 1", "C°\u0013\u008F"), 0, false), defaultName, 140, value => brainName = value, false)
+            new TextInputDialog(Localizer.GetText(DecodeString("z,-?5\u0006F,\u0004\u0018åÿ÷ÛÒÆÇÛ\u0092\u0097£¥´º", "ÇÀY\\þ\u000F\u001B\u00A0a§"), 0, false),
+                Localizer.GetText(DecodeString("ÒôÅÇÝÞî\u0084¼°½\u0097\u008F³\u008Aan`;^QKXVq' 1", "C°\u0013\u008F"), 0, false), defaultName, 140, value => brainName = value, false)
             {
-                Placeholder = Localizer.GetString(DecodeString("", "ÉÞýîb\u001C]"), 0, false)
+                Placeholder = Localizer.GetText(DecodeString("", "ÉÞýîb\u001C]"), 0, false)
             }.Run(DesktopPlugin.OwnerWindow);
             BrainInfo createdBrain = null;
             if (!string.IsNullOrWhiteSpace(brainName))
             {
-                ProgressWindow progress = new ProgressWindow(Localizer.GetString(DecodeString("\u001D\t\u0006\u0002\u001A\u001B\u00ADÉãýþÒÈöÉ£\u00A0¾\u0080·\u0091\u0084»\u009Fny>Tl@MGS//\u001E#4\u0007\0!\ráõú×îÂÃß", "e+G\u0081\"\u008B¤Ì"), 0, false));
+                ProgressWindow progress = new ProgressWindow(Localizer.GetText(DecodeString("\u001D\t\u0006\u0002\u001A\u001B\u00ADÉãýþÒÈöÉ£\u00A0¾\u0080·\u0091\u0084»\u009Fny>Tl@MGS//\u001E#4\u0007\0!\ráõú×îÂÃß", "e+G\u0081\"\u008B¤Ì"), 0, false));
                 TaskLoggingExtensions.EnableExceptionLogging(Task.Run(() =>
                 {
                     Application.Invoke(() => progress.Run(App.MainWindow), true);

@@ -15,16 +15,16 @@ namespace WelreLio.Desktop.Plugins
             BrainInfo brain = SelectedBrain;
             if (BrainApp.OpenBrains.GetContexts(brain.Id).Count() > 0)
             {
-                BrainApp.Messages.Show(Localizer.GetString(DecodeString("ÕñþÊÂÓ\u0095\u0086¬¼²ª\u0080®\u0081\u009Bkg>CwQ@V", ""), 0, false), Localizer.GetString(DecodeString("'\u0003\u0010\u0014\u0010á£ÐþÎÌÄÒü·\u00ADº´Ïª\u009D\u0097\u0094kE}ORM", ""), 0, false));
+                BrainApp.Messages.Show(Localizer.GetText(DecodeString("ÕñþÊÂÓ\u0095\u0086¬¼²ª\u0080®\u0081\u009Bkg>CwQ@V", ""), 0, false), Localizer.GetText(DecodeString("'\u0003\u0010\u0014\u0010á£ÐþÎÌÄÒü·\u00ADº´Ïª\u009D\u0097\u0094kE}ORM", ""), 0, false));
             }
             else
             {
                 ConfirmDeleteDialog dialog = new ConfirmDeleteDialog(brain.Name, false);
-                if (dialog.Run(DesktopPlugin.OwnerWindow) == Localizer.GetString(DecodeString("ËåãêÊÂ\u009Dþ¤¤ª¢¸", "\u0002r\u0017ýG\t"), 0, false))
+                if (dialog.Run(DesktopPlugin.OwnerWindow) == Localizer.GetText(DecodeString("ËåãêÊÂ\u009Dþ¤¤ª¢¸", "\u0002r\u0017ýG\t"), 0, false))
                 {
                     TaskLoggingExtensions.EnableExceptionLogging(System.Threading.Tasks.Task.Run(() =>
                     {
-                        Guid activityId = BrainApp.Activity.Begin(Localizer.GetString(DecodeString("", "åÛ!y4"), 0, false));
+                        Guid activityId = BrainApp.Activity.Begin(Localizer.GetText(DecodeString("", "åÛ!y4"), 0, false));
                         string filePath = BrainApp.Paths.GetBrainFilePath(brain.FileName);
                         if (File.Exists(filePath))
                         {

@@ -137,8 +137,8 @@ public partial class ReportWidget : Xwt.VBox
     public void SavePresetAs()
     {
 		string presetName = null;
-	            var                       ss =  new TextInputDialog(Localizer.Get(Decrypt("",   "Þ#{uû)\u00850wh"), 0, false),
-                                      Localizer.Get(Decrypt("", "ø\u0012t\u0094iQ"), 0, false),
+	            var                       ss =  new TextInputDialog(Localizer.GetText(Decrypt("",   "Þ#{uû)\u00850wh"), 0, false),
+                                      Localizer.GetText(Decrypt("", "ø\u0012t\u0094iQ"), 0, false),
                                             null,
                                             40,
                                             (v) =>                                          
@@ -161,8 +161,8 @@ public partial class ReportWidget : Xwt.VBox
                         {
                     if (CurrentPreset == null || existing.Id != CurrentPreset.Id)
                             {
-                        var replaceAnswer = Localizer.Get(Decrypt("", "\u0091_\u0007·Ï¨Ab\r§"), 0, false);
-                            if (DesktopApp.Dialogs.Ask(Localizer.Get(Decrypt("", "ÏßÍÖ\u00A0ïé![H°+ö"), 0, false), Localizer.Get(Decrypt("sM_YO0e\u001D/\u0005\u0015\u0019\u0007\u0015÷ïÒ÷ñÀÄÆÖ£½¹¸°", "Û\u007F¤!M²¾EË"), new string[] { existing.Name }), new string[] { replaceAnswer, Localizer.Get(Decrypt("", ""), 0, false) }) != replaceAnswer)
+                        var replaceAnswer = Localizer.GetText(Decrypt("", "\u0091_\u0007·Ï¨Ab\r§"), 0, false);
+                            if (DesktopApp.Dialogs.Ask(Localizer.GetText(Decrypt("", "ÏßÍÖ\u00A0ïé![H°+ö"), 0, false), Localizer.GetText(Decrypt("sM_YO0e\u001D/\u0005\u0015\u0019\u0007\u0015÷ïÒ÷ñÀÄÆÖ£½¹¸°", "Û\u007F¤!M²¾EË"), new string[] { existing.Name }), new string[] { replaceAnswer, Localizer.GetText(Decrypt("", ""), 0, false) }) != replaceAnswer)
                                 {
                                     return;
                                 }
@@ -260,8 +260,8 @@ public partial class ReportWidget : Xwt.VBox
     public void DeletePreset(Thought           preset, bool confirm)
     {
         
-			      if (confirm) { var deleteAnswer = Localizer.Get(Decrypt("", "YæT\u0094\u008DÞ#"), 0, false);
-			          if (  DesktopApp.Dialogs.Ask(Localizer.Get(Decrypt("", "\u0082uiÆÀ«\\GÕôÅv½ÝÑi"), 0, false), Localizer.Get(Decrypt("jZ6\"&/L-\u0015\u001B\u001BñéÐõÏÎÆÄÐ¥¿»¶\u008E", "\u008FI~à¿\u0019"), new string[] { preset.Name }), new string[] { deleteAnswer, Localizer.Get(Decrypt("\u0081¿¥¬°\u0088Ã·\u009Amitt", "¿\u0019\u0007ã#ó®"), 0, false) }) != deleteAnswer)         {return;}         };
+			      if (confirm) { var deleteAnswer = Localizer.GetText(Decrypt("", "YæT\u0094\u008DÞ#"), 0, false);
+			          if (  DesktopApp.Dialogs.Ask(Localizer.GetText(Decrypt("", "\u0082uiÆÀ«\\GÕôÅv½ÝÑi"), 0, false), Localizer.GetText(Decrypt("jZ6\"&/L-\u0015\u001B\u001BñéÐõÏÎÆÄÐ¥¿»¶\u008E", "\u008FI~à¿\u0019"), new string[] { preset.Name }), new string[] { deleteAnswer, Localizer.GetText(Decrypt("\u0081¿¥¬°\u0088Ã·\u009Amitt", "¿\u0019\u0007ã#ó®"), 0, false) }) != deleteAnswer)         {return;}         };
 
             			       ((LocalBrain)brain)
             .    DeleteReportPreset(preset.       Id, true);

@@ -258,16 +258,16 @@ namespace WelreLio.Desktop.Search {
                     CreationMode creationMode = CreationModeSettings.Current();
                     switch (creationMode) {
                         case CreationMode.Child:
-                            inputItem.Prompt = Localizer.Get(Decode("m -!9\t:\n\u0005\u0008èÿ¼ÚÒÂÏÁÙ\u008C¸¡°¾\u0088", ":ÄÏo{cÒÐ}½©ÖæwyÉ"), 0, false);
+                            inputItem.Prompt = Localizer.GetText(Decode("m -!9\t:\n\u0005\u0008èÿ¼ÚÒÂÏÁÙ\u008C¸¡°¾\u0088", ":ÄÏo{cÒÐ}½©ÖæwyÉ"), 0, false);
                             break;
                         case CreationMode.Jump:
-                            inputItem.Prompt = Localizer.Get(Decode("", "'C|é\u0003sS\u0096"), 0, false);
+                            inputItem.Prompt = Localizer.GetText(Decode("", "'C|é\u0003sS\u0096"), 0, false);
                             break;
                         case CreationMode.Sibling:
-                            inputItem.Prompt = Localizer.Get(Decode("¤\u009Bg\u007FwspLCBR1b\u0010(\u0004\t\u001B\u00137ñæâ", "ñí\u0095\u0082}"), 0, false);
+                            inputItem.Prompt = Localizer.GetText(Decode("¤\u009Bg\u007FwspLCBR1b\u0010(\u0004\t\u001B\u00137ñæâ", "ñí\u0095\u0082}"), 0, false);
                             break;
                         case CreationMode.Parent:
-                            inputItem.Prompt = Localizer.Get(Platform.IsMac ? Decode("", "") : Decode("\u0011,1%=\r>\u0016\tôäû¸ÞÖÎÓÍ¥\u0084¦¼°\u0087§\u0090\u009BOT", "¡\u0010Ô»\u008F7øsNF"), 0, false);
+                            inputItem.Prompt = Localizer.GetText(Platform.IsMac ? Decode("", "") : Decode("\u0011,1%=\r>\u0016\tôäû¸ÞÖÎÓÍ¥\u0084¦¼°\u0087§\u0090\u009BOT", "¡\u0010Ô»\u008F7øsNF"), 0, false);
                             break;
                         default:
                             throw new Exception(Decode("¯llhg{FXV^a$&866\u000E\u001E\u0018ôîáû¼", "³Wæ\tË\u0082·\u0087") + string.Format("{0}", creationMode));
@@ -324,15 +324,15 @@ namespace WelreLio.Desktop.Search {
                 if (target != null) {
                     try {
                         _host.Brain.Activate(target);
-                        AppServices.Notifier.Show(Notification.Create(Localizer.Get(Decode("", "æ\u009FópQQE½&À´"), 0, false), _host.Brain.Title, Notification.Level.Info, NotificationFlags.None));
+                        AppServices.Notifier.Show(Notification.Create(Localizer.GetText(Decode("", "æ\u009FópQQE½&À´"), 0, false), _host.Brain.Title, Notification.Level.Info, NotificationFlags.None));
                     }
                     catch (NotPermittedException) {
-                        AppServices.Notifier.Show(Notification.Create(Localizer.Get(Decode("", "6¯\u0001pb´Ó¯:"), 0, false), _host.Brain.Title, Notification.Level.Info, NotificationFlags.None));
+                        AppServices.Notifier.Show(Notification.Create(Localizer.GetText(Decode("", "6¯\u0001pb´Ó¯:"), 0, false), _host.Brain.Title, Notification.Level.Info, NotificationFlags.None));
                     }
                     ClearText();
                     return null;
                 }
-                AppServices.Notifier.Show(Notification.Create(Localizer.Get(Decode("", "Éì\u0092\u0082YJ\u001B"), 0, false), _host.Brain.Title, Notification.Level.Info, NotificationFlags.None));
+                AppServices.Notifier.Show(Notification.Create(Localizer.GetText(Decode("", "Éì\u0092\u0082YJ\u001B"), 0, false), _host.Brain.Title, Notification.Level.Info, NotificationFlags.None));
             }
             return text;
         }
@@ -388,16 +388,16 @@ namespace WelreLio.Desktop.Search {
                     var thoughtHeader = new ResultItem(ItemStyle.Default, ResultCategory.Header, ItemRole.Header, EntityIcon.None);
                     var commandHeader = new ResultItem(ItemStyle.Default, ResultCategory.Header, ItemRole.Header, EntityIcon.None);
                     if (_thoughtMatchCount == 1) {
-                        thoughtHeader.Caption = Localizer.Get(Decode("Cr\u007FWO[h$;::)J$\u001C\u001CÃèãøýÍÎüÙË¥¥", "Íc{c?×\u00A0"), 0, false);
+                        thoughtHeader.Caption = Localizer.GetText(Decode("Cr\u007FWO[h$;::)J$\u001C\u001CÃèãøýÍÎüÙË¥¥", "Íc{c?×\u00A0"), 0, false);
                     }
                     else {
-                        thoughtHeader.Caption = Localizer.Get(Decode("", "\u009B(*íx{Åºå×ý\u009D"), new string[] { _thoughtMatchCount.ToString(Decode("§à", "©ø&\u0001¨Æ\u0014¾\u009F²âÊD")) });
+                        thoughtHeader.Caption = Localizer.GetText(Decode("", "\u009B(*íx{Åºå×ý\u009D"), new string[] { _thoughtMatchCount.ToString(Decode("§à", "©ø&\u0001¨Æ\u0014¾\u009F²âÊD")) });
                     }
                     if (_commandMatchCount == 1) {
-                        commandHeader.Caption = Localizer.Get(Decode("+\u001Açÿ÷óðÌÃÂÒ±â\u009C´\u0084¸\u009D\u0093\u009B`~vtBMbWI'#", ""), 0, false);
+                        commandHeader.Caption = Localizer.GetText(Decode("+\u001Açÿ÷óðÌÃÂÒ±â\u009C´\u0084¸\u009D\u0093\u009B`~vtBMbWI'#", ""), 0, false);
                     }
                     else {
-                        commandHeader.Caption = Localizer.Get(Decode("", "`MR«\u0093\u0004"), new string[] { _commandMatchCount.ToString(Decode("\u00971", "")) });
+                        commandHeader.Caption = Localizer.GetText(Decode("", "`MR«\u0093\u0004"), new string[] { _commandMatchCount.ToString(Decode("\u00971", "")) });
                     }
                     items.Insert(0, thoughtHeader);
                     items.AddRange(thoughtItems);
@@ -426,7 +426,7 @@ namespace WelreLio.Desktop.Search {
                 bool leadItemShown = false;
                 if (_offerQueryItem & isSpecialQuery) {
                     var queryItem = new ResultItem(ItemStyle.Default, ResultCategory.Action, ItemRole.Action, EntityIcon.None);
-                    queryItem.Caption = Localizer.Get(Decode("", ""), new string[] { request.Text });
+                    queryItem.Caption = Localizer.GetText(Decode("", ""), new string[] { request.Text });
                     items.Insert(0, queryItem);
                     ShowResults(items, false);
                     leadItemShown = true;
@@ -447,7 +447,7 @@ namespace WelreLio.Desktop.Search {
                 }
                 if (_offerCreateItem && !leadItemShown) {
                     var createItem = new ResultItem(ItemStyle.Default, ResultCategory.Action, ItemRole.Input, EntityIcon.None);
-                    createItem.Caption = Localizer.Get(Platform.IsMac ? Decode("^qzPJXe[69?.O+\u001D\u0013\u001CðîÑñÉËÊâÕ\u00AD®¾¯¬", "µÞk\rµ¼\n9[u\u0013«yq\u00AD") : Decode("", "5E\u001F»º\u0096K³§¢"), 0, false);
+                    createItem.Caption = Localizer.GetText(Platform.IsMac ? Decode("^qzPJXe[69?.O+\u001D\u0013\u001CðîÑñÉËÊâÕ\u00AD®¾¯¬", "µÞk\rµ¼\n9[u\u0013«yq\u00AD") : Decode("", "5E\u001F»º\u0096K³§¢"), 0, false);
                     items.Insert(0, createItem);
                     ShowResults(items, false);
                     leadItemShown = true;
@@ -457,7 +457,7 @@ namespace WelreLio.Desktop.Search {
                 RememberResults(items);
                 if (Mode == SearchMode.Full && items.Count > 0) {
                     var localHeader = new ResultItem(ItemStyle.Default, ResultCategory.Header, ItemRole.Header, EntityIcon.None);
-                    localHeader.Caption = Localizer.Get(Decode("\u0016)2(\u0002\0=\u0013\u000Eñçæ·ôÏÁÀÛ«¾¢\u0094¶\u0088\u0086\u0087ºmnTnzHYG", "ÒT<áS§Î\\¦éH"), 0, false);
+                    localHeader.Caption = Localizer.GetText(Decode("\u0016)2(\u0002\0=\u0013\u000Eñçæ·ôÏÁÀÛ«¾¢\u0094¶\u0088\u0086\u0087ºmnTnzHYG", "ÒT<áS§Î\\¦éH"), 0, false);
                     items.Insert(0, localHeader);
                 }
                 if (!leadItemShown) {
@@ -492,7 +492,7 @@ namespace WelreLio.Desktop.Search {
                 RememberResults(items);
                 if (items.Count > 0) {
                     var serverHeader = new ResultItem(ItemStyle.Default, ResultCategory.Header, ItemRole.Header, EntityIcon.None);
-                    serverHeader.Caption = Localizer.Get(Decode("", "\u0098\u0088RÒUÌ"), 0, false);
+                    serverHeader.Caption = Localizer.GetText(Decode("", "\u0098\u0088RÒUÌ"), 0, false);
                     items.Insert(0, serverHeader);
                 }
                 AppendResults(items, -1);
@@ -519,7 +519,7 @@ namespace WelreLio.Desktop.Search {
                 RememberResults(items);
                 if (items.Count > 0) {
                     var archiveHeader = new ResultItem(ItemStyle.Default, ResultCategory.Header, ItemRole.Header, EntityIcon.None);
-                    archiveHeader.Caption = Localizer.Get(Decode("", "ÝQ%pÏ[\u001B"), 0, false);
+                    archiveHeader.Caption = Localizer.GetText(Decode("", "ÝQ%pÏ[\u001B"), 0, false);
                     items.Insert(0, archiveHeader);
                 }
                 AppendResults(items, -1);
@@ -718,8 +718,8 @@ namespace WelreLio.Desktop.Search {
                         groupKey = Decode("", "ù`\u000Bf¥}");
                         break;
                 }
-                string groupName = Localizer.Get(Decode("\u0019\r\n\u001E\u0016ç©ÞçùÅÏÃÝÑ¥¨§õ", "ÑÞ,\u0080\u0099") + groupKey, 0, false);
-                item.Text = groupName + Decode("³¤\u0081", "") + Localizer.Get(Decode("\n<=\u000F\u0005\u0016V/ôèòþÐÌÞÔÛ¶â", "") + entry.Name, 0, false) + Decode("", "µ\u0002\u009DÐáàÄ?IÆ") + Localizer.Get(Decode("", "Þ\u0005÷âáÖ\u001Aå") + entry.Hint, 0, false);
+                string groupName = Localizer.GetText(Decode("\u0019\r\n\u001E\u0016ç©ÞçùÅÏÃÝÑ¥¨§õ", "ÑÞ,\u0080\u0099") + groupKey, 0, false);
+                item.Text = groupName + Decode("³¤\u0081", "") + Localizer.GetText(Decode("\n<=\u000F\u0005\u0016V/ôèòþÐÌÞÔÛ¶â", "") + entry.Name, 0, false) + Decode("", "µ\u0002\u009DÐáàÄ?IÆ") + Localizer.GetText(Decode("", "Þ\u0005÷âáÖ\u001Aå") + entry.Hint, 0, false);
                 item.Command = entry;
                 items.Add(item);
             }
@@ -755,8 +755,8 @@ namespace WelreLio.Desktop.Search {
                             _toolbar.PackStart(_statusLabel);
                         }
                         if (_showScopeOptions) {
-                            _selectionOnlyCheckBox = new CompactCheckBox(Localizer.Get(Decode("m -!9\t:\n\u0005\u0008èÿ¼ÊÅËËÖÈª¥¿\u0097±\u008A\u0094", ""), 0, false)) {
-                                TooltipText = Localizer.Get(Decode("qLQE]-\u001E6)\u0014\u0004\u001BX.áç÷úÔÎÁÛó\u00AD¦¨", ""), 1, false),
+                            _selectionOnlyCheckBox = new CompactCheckBox(Localizer.GetText(Decode("m -!9\t:\n\u0005\u0008èÿ¼ÊÅËËÖÈª¥¿\u0097±\u008A\u0094", ""), 0, false)) {
+                                TooltipText = Localizer.GetText(Decode("qLQE]-\u001E6)\u0014\u0004\u001BX.áç÷úÔÎÁÛó\u00AD¦¨", ""), 1, false),
                                 State = _limitToSelection ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off,
                                 CanGetFocus = false
                             };
@@ -764,8 +764,8 @@ namespace WelreLio.Desktop.Search {
                                 bool selectionOnly = _selectionOnlyCheckBox.State == Xwt.CheckBoxState.On;
                                 SetScope(_limitToActive && !selectionOnly, selectionOnly);
                             };
-                            _activeOnlyCheckBox = new CompactCheckBox(Localizer.Get(Decode("", ""), 0, false)) {
-                                TooltipText = Localizer.Get(Decode("", "Æ±\u009AN|\u0086`ä8"), 1, false),
+                            _activeOnlyCheckBox = new CompactCheckBox(Localizer.GetText(Decode("", ""), 0, false)) {
+                                TooltipText = Localizer.GetText(Decode("", "Æ±\u009AN|\u0086`ä8"), 1, false),
                                 State = _limitToActive ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off,
                                 CanGetFocus = false
                             };
@@ -834,14 +834,14 @@ namespace WelreLio.Desktop.Search {
                 _commitPending = false;
                 Commit();
             }
-            string suffix = phase == SearchPhase.Done ? "" : Decode("Ù", "¨\u008F£\u001E") + Localizer.Get(Decode("ÂýþÔÎÜé§º¥»ªËª\u009C\u008FlmCxXD^", "\u008F0£.Á\u0088"), 0, false) + Decode("éàû", "ÉT|-=qµç\u009E");
+            string suffix = phase == SearchPhase.Done ? "" : Decode("Ù", "¨\u008F£\u001E") + Localizer.GetText(Decode("ÂýþÔÎÜé§º¥»ªËª\u009C\u008FlmCxXD^", "\u008F0£.Á\u0088"), 0, false) + Decode("éàû", "ÉT|-=qµç\u009E");
             if (_statusLabel != null) {
                 string status;
                 if (_resultCount == 1) {
-                    status = Localizer.Get(Decode("@\u007F@ZL^o!8'5\u0014I!\u001B\u0019Îëåû÷", "Î\u009AÍÛ"), 0, false) + suffix;
+                    status = Localizer.GetText(Decode("@\u007F@ZL^o!8'5\u0014I!\u001B\u0019Îëåû÷", "Î\u009AÍÛ"), 0, false) + suffix;
                 }
                 else {
-                    status = Localizer.Get(Decode("ßöûÓËÇäØ·¾¾\u00ADÎª\u008F\u0081\u009Flna", "\u009FÊ(ùUa\u009D'0ñ"), new string[] { _resultCount.ToString(Decode("\u0012³", "æ£Ï\"\u0017\u0005h)ó9D*")) }) + suffix;
+                    status = Localizer.GetText(Decode("ßöûÓËÇäØ·¾¾\u00ADÎª\u008F\u0081\u009Flna", "\u009FÊ(ùUa\u009D'0ñ"), new string[] { _resultCount.ToString(Decode("\u0012³", "æ£Ï\"\u0017\u0005h)ó9D*")) }) + suffix;
                 }
                 _statusLabel.Text = status;
             }
@@ -981,7 +981,7 @@ namespace WelreLio.Desktop.Search {
                 spinner.HeightRequest = 20;
                 spinner.WidthRequest = 20;
                 content.PackStart(spinner);
-                content.PackStart(new SmallLabel(Localizer.Get(Decode("", "\u008Aã\u001BLÍ\u0019 Å\u000Bµóö"), 0, false)));
+                content.PackStart(new SmallLabel(Localizer.GetText(Decode("", "\u008Aã\u001BLÍ\u0019 Å\u000Bµóö"), 0, false)));
                 _busyWindow.Content = content;
                 Xwt.Point location = AppServices.Screen.GetScreenLocation(this);
                 _busyWindow.ScreenBounds = new Xwt.Rectangle(location.X, location.Y + ScreenBounds.Height, ScreenBounds.Width, 20);

@@ -47,7 +47,7 @@ namespace WelreLio.Desktop.SelectionCommands
             bool proceed = true;
             if (centralSelected)
             {
-                Shell.Dialogs.ShowMessage(Localizer.Get(Unscramble("!\u0005\u0012\u0016îï¡ÛøÖÌ×ê¥««¶¨\u008A\u0085\u009F½ruag2wCETZ", ""), 0, false), Localizer.Get(Unscramble("", "í£Ý\u008B"), 0, false));
+                Shell.Dialogs.ShowMessage(Localizer.GetText(Unscramble("!\u0005\u0012\u0016îï¡ÛøÖÌ×ê¥««¶¨\u008A\u0085\u009F½ruag2wCETZ", ""), 0, false), Localizer.GetText(Unscramble("", "í£Ý\u008B"), 0, false));
                 return;
             }
             Thought target = null;
@@ -101,7 +101,7 @@ namespace WelreLio.Desktop.SelectionCommands
             if (noteIds.Count > 0)
             {
                 AppCommand.Selection.Remove(noteIds, false);
-                Notification notification = Notification.Create(Localizer.Get(Unscramble("})&\":;M'\u0014\n\u0018ãÞñ÷ÇÊÄÞÑ«\u0089¡¨\u008E\u009AÁ¢\u009CbXjjDf@BT\"\"18\u0014\u000E\u0001\u001B", "ßF0â\u0084ô,7K"), 0, false), AppCommand.Brain.BrainId, AppCommand.Brain.State.SessionId, Notification.Level.Warning, NotificationActions.None);
+                Notification notification = Notification.Create(Localizer.GetText(Unscramble("})&\":;M'\u0014\n\u0018ãÞñ÷ÇÊÄÞÑ«\u0089¡¨\u008E\u009AÁ¢\u009CbXjjDf@BT\"\"18\u0014\u000E\u0001\u001B", "ßF0â\u0084ô,7K"), 0, false), AppCommand.Brain.BrainId, AppCommand.Brain.State.SessionId, Notification.Level.Warning, NotificationActions.None);
                 Shell.Dialogs.ShowNotification(notification);
             }
             foreach (Guid thoughtId in linkTypes.Keys)
@@ -162,9 +162,9 @@ namespace WelreLio.Desktop.SelectionCommands
             if (num <= 1)
             {
                 string name = AppCommand.Brain.Store.LoadThoughts(AppCommand.Selection.SelectedIds.ToList(), true).ElementAt(0).Name;
-                return Localizer.Get(TextKey, new string[] { name });
+                return Localizer.GetText(TextKey, new string[] { name });
             }
-            return Localizer.Get(GetPluralTextKey(num, null), new string[] { num.ToString() });
+            return Localizer.GetText(GetPluralTextKey(num, null), new string[] { num.ToString() });
         }
 
         public override string GetTooltip(CommandContext context)
@@ -172,9 +172,9 @@ namespace WelreLio.Desktop.SelectionCommands
             int num = AppCommand.Selection.SelectedIds.Count;
             if (num <= 1)
             {
-                return Localizer.Get(TextKey, 1, false);
+                return Localizer.GetText(TextKey, 1, false);
             }
-            return Localizer.Get(GetPluralTextKey(num, null), 1, new string[] { num.ToString() });
+            return Localizer.GetText(GetPluralTextKey(num, null), 1, new string[] { num.ToString() });
         }
 
         private static string Unscramble(string text, string key)

@@ -64,7 +64,7 @@ public class ShareBrainWindow : DialogWindowBase
         SharingInfoResult result = await _brain.SharingService.GetSharingInfoAsync(_brain.Id);
         if (result.HasErrors())
         {
-            App.Messages.Show(Localizer.Get(Decode("åÕÜÚÎí\u0099´ª©\u0083\u009F¦\u009Er\u007Ftkk`L]W'-\u0004>*\t\t", "x©²Ë\u000E"), 0, false), result.Errors[0]);
+            App.Messages.Show(Localizer.GetText(Decode("åÕÜÚÎí\u0099´ª©\u0083\u009F¦\u009Er\u007Ftkk`L]W'-\u0004>*\t\t", "x©²Ë\u000E"), 0, false), result.Errors[0]);
             CloseWithoutPrompt();
             return;
         }
@@ -187,7 +187,7 @@ public class ShareBrainWindow : DialogWindowBase
     private void UpdateVisibilityDescription()
     {
         string description = _organizationCheckBox.State == CheckBoxState.On ? Decode("", "") : _publicCheckBox.State == CheckBoxState.On ? Decode("", "îm\u009CàPÃ\u0094;") : Decode("øÒ\u0094¾°µ\u0089\u0084¯\u0096\u009Faxa]ETMGU3>871", "");
-        _visibilityDescriptionLabel.Text = Localizer.Get(Decode("\u0081¥²¶\u008E\u008FÁ³\u0099lxQh@AAw^'.!*N", ";}GÅ\u0085nÝ\u0007") + description, 0, false);
+        _visibilityDescriptionLabel.Text = Localizer.GetText(Decode("\u0081¥²¶\u008E\u008FÁ³\u0099lxQh@AAw^'.!*N", ";}GÅ\u0085nÝ\u0007") + description, 0, false);
     }
 
     private void CloseWithoutPrompt()
@@ -207,7 +207,7 @@ public class ShareBrainWindow : DialogWindowBase
         int oldGroupRowCount = _groupStore.RowCount;
         _accessors.Sort((first, second) => first.Name.CompareTo(second.Name));
         BrainAccessor currentUser = _accessors.SingleOrDefault(accessor => accessor.AccessorId == _brain.CurrentAccessorId);
-        AddAccessorRow(_brain.CurrentAccessorId, Localizer.Get(Decode("îØÙÓ©ªú\u009E\u0086\u0080\u0084µ\u008CgdzZAJUDMk\u00016", "sâA\u0013ûÌ[¹ñ\u0005"), 0, false), "", currentUser == null ? AccessType.None : currentUser.AccessType);
+        AddAccessorRow(_brain.CurrentAccessorId, Localizer.GetText(Decode("îØÙÓ©ªú\u009E\u0086\u0080\u0084µ\u008CgdzZAJUDMk\u00016", "sâA\u0013ûÌ[¹ñ\u0005"), 0, false), "", currentUser == null ? AccessType.None : currentUser.AccessType);
         foreach (BrainAccessor accessor in _accessors.Where(item => item.AccessorId != _brain.CurrentAccessorId))
         {
             if (!accessor.IsPending && accessor.AccessType != AccessType.None)
@@ -227,7 +227,7 @@ public class ShareBrainWindow : DialogWindowBase
             {
                 _userCombo.Visible = true;
                 _userCombo.Sensitive = true;
-                AddUserRow(Guid.Empty, Localizer.Get(Decode("F`q{qB\u0002v^(<\r$<\r\u00053\u001Aãâýæ²âÎÕíÌ£¿", "ó\u0004ÄEÙZ>ÉfË!"), 0, false), BrainAccessorUserType.None);
+                AddUserRow(Guid.Empty, Localizer.GetText(Decode("F`q{qB\u0002v^(<\r$<\r\u00053\u001Aãâýæ²âÎÕíÌ£¿", "ó\u0004ÄEÙZ>ÉfË!"), 0, false), BrainAccessorUserType.None);
                 foreach (BrainAccessor user in users)
                 {
                     AddUserRow(user.AccessorId, user.Name, user.BrainAccessorUserType);
@@ -243,7 +243,7 @@ public class ShareBrainWindow : DialogWindowBase
             {
                 _groupCombo.Visible = true;
                 _groupCombo.Sensitive = true;
-                AddGroupRow(Guid.Empty, Localizer.Get(Decode("", ""), 0, false));
+                AddGroupRow(Guid.Empty, Localizer.GetText(Decode("", ""), 0, false));
                 foreach (BrainAccessor group in groups)
                 {
                     AddGroupRow(group.AccessorId, group.Name);
@@ -274,16 +274,16 @@ public class ShareBrainWindow : DialogWindowBase
         switch (accessType)
         {
             case AccessType.Owner:
-                accessTypeText = Localizer.Get(Decode("", "ØÄ~ù£çãøk"), 0, false);
+                accessTypeText = Localizer.GetText(Decode("", "ØÄ~ù£çãøk"), 0, false);
                 break;
             case AccessType.Editor:
-                accessTypeText = Localizer.Get(Decode("+\u001F\u001Cèäõ·åÃÇÁþ±«¸¶\u009E\u0085\u008E\u0091\u0088p$FjvRHF", "ù\u0085\u001FÐÓc"), 0, false);
+                accessTypeText = Localizer.GetText(Decode("+\u001F\u001Cèäõ·åÃÇÁþ±«¸¶\u009E\u0085\u008E\u0091\u0088p$FjvRHF", "ù\u0085\u001FÐÓc"), 0, false);
                 break;
             case AccessType.Viewer:
-                accessTypeText = Localizer.Get(Decode("\u008A¼½\u008F\u0085\u0096ÖEcga^QKXV~%.1(\u0011G\"\u0012\u001Fáéá", ""), 0, false);
+                accessTypeText = Localizer.GetText(Decode("\u008A¼½\u008F\u0085\u0096ÖEcga^QKXV~%.1(\u0011G\"\u0012\u001Fáéá", ""), 0, false);
                 break;
             case AccessType.None:
-                accessTypeText = Localizer.Get(Decode("§\u0083\u0090\u0094o` PxJ^sJ^/#\u00158\u0001\u000C\u0003\u0004PËãÒùÂÍÜÅ", ""), 0, false);
+                accessTypeText = Localizer.GetText(Decode("§\u0083\u0090\u0094o` PxJ^sJ^/#\u00158\u0001\u000C\u0003\u0004PËãÒùÂÍÜÅ", ""), 0, false);
                 break;
             default:
                 accessTypeText = accessType.ToString();
@@ -337,7 +337,7 @@ public class ShareBrainWindow : DialogWindowBase
         MenuItem emailItem = new MenuItem(accessor.EmailAddress) { Sensitive = false };
         menu.Items.Add(emailItem);
         AccessType accessType = _accessorStore.GetValue(row, _accessTypeField);
-        CheckBoxMenuItem item = MenuItemFactory.CreateCheckBoxItem(Localizer.Get(Decode("", "!7\u0088£b"), 0, false), false);
+        CheckBoxMenuItem item = MenuItemFactory.CreateCheckBoxItem(Localizer.GetText(Decode("", "!7\u0088£b"), 0, false), false);
         item.Sensitive = accessor.BrainAccessorUserType == BrainAccessorUserType.Licensed && App.IsOrganizationAdmin || accessorId == _brain.CurrentAccessorId;
         item.Clicked += (sender, e) =>
         {
@@ -345,7 +345,7 @@ public class ShareBrainWindow : DialogWindowBase
         };
         item.Checked = accessType == AccessType.Owner;
         menu.Items.Add(item);
-        item = MenuItemFactory.CreateCheckBoxItem(Localizer.Get(Decode("âÄÕ×\u00AD®þ\u0092º\u008C\u0098±\u0088c`~V}FI@Io\u001F=?)\u0001\u0019", ""), 0, false), false);
+        item = MenuItemFactory.CreateCheckBoxItem(Localizer.GetText(Decode("âÄÕ×\u00AD®þ\u0092º\u008C\u0098±\u0088c`~V}FI@Io\u001F=?)\u0001\u0019", ""), 0, false), false);
         item.Sensitive = accessor.BrainAccessorUserType == BrainAccessorUserType.Licensed && App.IsOrganizationAdmin;
         item.Clicked += (sender, e) =>
         {
@@ -353,7 +353,7 @@ public class ShareBrainWindow : DialogWindowBase
         };
         item.Checked = accessType == AccessType.Editor;
         menu.Items.Add(item);
-        item = MenuItemFactory.CreateCheckBoxItem(Localizer.Get(Decode("\u001B\u000F\u000C\u0018\u0014å§Õó÷ÑîÁÛ¨¦\u008Eµ¾\u0081\u0098\u0081×SmnrxV", "\u0010´\u009Dü!`ô@6fâÕ"), 0, false), false);
+        item = MenuItemFactory.CreateCheckBoxItem(Localizer.GetText(Decode("\u001B\u000F\u000C\u0018\u0014å§Õó÷ÑîÁÛ¨¦\u008Eµ¾\u0081\u0098\u0081×SmnrxV", "\u0010´\u009Dü!`ô@6fâÕ"), 0, false), false);
         item.Sensitive = App.IsOrganizationAdmin || accessorId != _brain.CurrentAccessorId;
         item.Clicked += (sender, e) =>
         {
@@ -362,7 +362,7 @@ public class ShareBrainWindow : DialogWindowBase
         item.Checked = accessType == AccessType.Viewer;
         menu.Items.Add(item);
         menu.Items.Add(new SeparatorMenuItem());
-        MenuItem removeItem = new MenuItem(Localizer.Get(Decode("ëßÜ¨¤µ÷¥\u0083\u0087\u0081¾vj{waDMPO0d\u0003=2\t\u001B\u0011", ""), 0, false)) { Sensitive = App.IsOrganizationAdmin || accessorId != _brain.CurrentAccessorId };
+        MenuItem removeItem = new MenuItem(Localizer.GetText(Decode("ëßÜ¨¤µ÷¥\u0083\u0087\u0081¾vj{waDMPO0d\u0003=2\t\u001B\u0011", ""), 0, false)) { Sensitive = App.IsOrganizationAdmin || accessorId != _brain.CurrentAccessorId };
         removeItem.Clicked += (sender, e) =>
         {
             SetAccessType(accessorId, AccessType.None);
@@ -452,7 +452,7 @@ public class ShareBrainWindow : DialogWindowBase
             }
             else if (_inviteEntry.Text.Trim().Length > 0)
             {
-                App.Messages.Show(Localizer.Get(Decode("\u0083§´°\u008C\u008Dß½dnzWnBC_y\\%('(L$\u0015\u0004\räëöÎÈÜÃÓ", "=\u0001T5\u001E½´"), 0, false), Localizer.Get(Decode("\u0094¾¿\u0089\u0083\u0094ÔGmyc\\WMZT\0+,3.\u0017E;\u0017öæâüøæÇÐÑÓ\u0087©°©\u0087\u009A\u0083", "½\u0095 ]\u009B´½"), 0, false), new string[] { Localizer.Get(Decode("÷É·¾¾¶ñ©¦", "nêåv\u001C¡\u001E"), 0, false) });
+                App.Messages.Show(Localizer.GetText(Decode("\u0083§´°\u008C\u008Dß½dnzWnBC_y\\%('(L$\u0015\u0004\räëöÎÈÜÃÓ", "=\u0001T5\u001E½´"), 0, false), Localizer.GetText(Decode("\u0094¾¿\u0089\u0083\u0094ÔGmyc\\WMZT\0+,3.\u0017E;\u0017öæâüøæÇÐÑÓ\u0087©°©\u0087\u009A\u0083", "½\u0095 ]\u009B´½"), 0, false), new string[] { Localizer.GetText(Decode("÷É·¾¾¶ñ©¦", "nêåv\u001C¡\u001E"), 0, false) });
                 return;
             }
         }
@@ -462,16 +462,16 @@ public class ShareBrainWindow : DialogWindowBase
             ConfirmDialog dialog = new ConfirmDialog();
             if (currentUser == null)
             {
-                dialog.Title = Localizer.Get(Decode("", "\u0098Ã¸n¸\u0017q"), 0, false);
-                dialog.Content = new TextLabel(Localizer.Get(Decode("", ""), 0, false));
+                dialog.Title = Localizer.GetText(Decode("", "\u0098Ã¸n¸\u0017q"), 0, false);
+                dialog.Content = new TextLabel(Localizer.GetText(Decode("", ""), 0, false));
             }
             else
             {
-                dialog.Title = Localizer.Get(Decode("ÜöÇÁÛÜì\u008C´¾ª§\u009E\u0092\u0093lHst{V_\u001Dw$;<7:\u0001?\u001B\rìâ", "ï'K6jc°_\u0015\u0019"), 0, false);
-                dialog.Content = new TextLabel(Localizer.Get(Decode("DnoysD\u0004t\\V2\u000F&:\u000B\u00071\u0014\u001Dàÿà´öÉÝØÔª¬\u0080¼\u008D\u0088\u0098\u009C\u0092cR}lRfJXU-\u000B2;:\u0015\u001E", "¦\r\u000C@øn"), 0, false));
+                dialog.Title = Localizer.GetText(Decode("ÜöÇÁÛÜì\u008C´¾ª§\u009E\u0092\u0093lHst{V_\u001Dw$;<7:\u0001?\u001B\rìâ", "ï'K6jc°_\u0015\u0019"), 0, false);
+                dialog.Content = new TextLabel(Localizer.GetText(Decode("DnoysD\u0004t\\V2\u000F&:\u000B\u00071\u0014\u001Dàÿà´öÉÝØÔª¬\u0080¼\u008D\u0088\u0098\u009C\u0092cR}lRfJXU-\u000B2;:\u0015\u001E", "¦\r\u000C@øn"), 0, false));
             }
-            string confirmButton = Localizer.Get(Decode("", ""), 0, false);
-            string cancelButton = Localizer.Get(Decode("", "NºÕpK×U\u0007"), 0, false);
+            string confirmButton = Localizer.GetText(Decode("", ""), 0, false);
+            string cancelButton = Localizer.GetText(Decode("", "NºÕpK×U\u0007"), 0, false);
             dialog.SetButtons(confirmButton, new string[] { cancelButton });
             if (dialog.Run(this) == confirmButton)
             {
@@ -516,7 +516,7 @@ public class ShareBrainWindow : DialogWindowBase
         {
             if (_accessors.Count(accessor => accessor.AccessType == AccessType.Owner) == 0)
             {
-                App.Messages.Show(Localizer.Get(Decode("\u0019\r\n\u001E\u0016ç©Ëñõ×èÃÙÖ¨\u008C·¸\u0087\u009A\u0083Ù³c~gzELd^J))", ""), 0, false), Localizer.Get(Decode("\u00151>\n\u0002\u0013UÇíùãÜ×ÍÚÔ\u0080«¬³®\u0097Å¼\u0096@lb\u007FsWnJP33", "z\u0098f×í\u0015«¸"), 0, false), new string[] { Localizer.Get(Decode("vN6=?9p*'", "qDÃºW)Ô\u0092"), 0, false) });
+                App.Messages.Show(Localizer.GetText(Decode("\u0019\r\n\u001E\u0016ç©Ëñõ×èÃÙÖ¨\u008C·¸\u0087\u009A\u0083Ù³c~gzELd^J))", ""), 0, false), Localizer.GetText(Decode("\u00151>\n\u0002\u0013UÇíùãÜ×ÍÚÔ\u0080«¬³®\u0097Å¼\u0096@lb\u007FsWnJP33", "z\u0098f×í\u0015«¸"), 0, false), new string[] { Localizer.GetText(Decode("vN6=?9p*'", "qDÃºW)Ô\u0092"), 0, false) });
                 return;
             }
             bool hasNewAccessors = HasNewAccessors();
@@ -524,10 +524,10 @@ public class ShareBrainWindow : DialogWindowBase
             if (hasNewAccessors)
             {
                 ConfirmDialog dialog = new ConfirmDialog();
-                dialog.Title = Localizer.Get(Decode("", "Z¿zF23âzS"), 0, false);
-                dialog.Content = new TextLabel(Localizer.Get(Decode("", "\n¥ï(\u0084+¤"), 1, false));
-                string sendButton = Localizer.Get(Decode("öÎ¶½¿¹ðª§", ""), 0, false);
-                string cancelButton = Localizer.Get(Decode("ÇùçîÎÆ\u0081õÜª¨·µ", " \u0095[tG^IÉ\u001Aûf\u0003¸C"), 0, false);
+                dialog.Title = Localizer.GetText(Decode("", "Z¿zF23âzS"), 0, false);
+                dialog.Content = new TextLabel(Localizer.GetText(Decode("", "\n¥ï(\u0084+¤"), 1, false));
+                string sendButton = Localizer.GetText(Decode("öÎ¶½¿¹ðª§", ""), 0, false);
+                string cancelButton = Localizer.GetText(Decode("ÇùçîÎÆ\u0081õÜª¨·µ", " \u0095[tG^IÉ\u001Aûf\u0003¸C"), 0, false);
                 dialog.SetButtons(sendButton, new string[] { cancelButton });
                 if (dialog.Run(this) == cancelButton)
                 {
@@ -551,7 +551,7 @@ public class ShareBrainWindow : DialogWindowBase
                 _confirmOnClose = false;
                 if (hasNewAccessors)
                 {
-                    App.Messages.Show(Localizer.Get(Decode("SwD@\\]o\r+?)&\u0019\u0013\u0010îÆíöùÐÙ\u009FõÚµ¾µ¼\u0087½\u0099\u0083\u0092c", "\u0001\u001E'Ð?èàa¬*ðÇ"), 0, false), Localizer.Get(Decode("lFWQ+,|\u001C\u0004\u000E\u001A7\u000EâãÿÙüÅÈÇÈì\u008C½¶·\u0089\u009F²\u0088gKu~pB\u007FVT5", "\u0008\t\u001Eø]¹>"), 0, false), new string[] { Localizer.Get(Decode("ØÔÜÛÙÓê\u0084\u0099", "\u000E|Ó<ðû\u0003"), 0, false) });
+                    App.Messages.Show(Localizer.GetText(Decode("SwD@\\]o\r+?)&\u0019\u0013\u0010îÆíöùÐÙ\u009FõÚµ¾µ¼\u0087½\u0099\u0083\u0092c", "\u0001\u001E'Ð?èàa¬*ðÇ"), 0, false), Localizer.GetText(Decode("lFWQ+,|\u001C\u0004\u000E\u001A7\u000EâãÿÙüÅÈÇÈì\u008C½¶·\u0089\u009F²\u0088gKu~pB\u007FVT5", "\u0008\t\u001Eø]¹>"), 0, false), new string[] { Localizer.GetText(Decode("ØÔÜÛÙÓê\u0084\u0099", "\u000E|Ó<ðû\u0003"), 0, false) });
                 }
                 base.Close();
             }
@@ -559,9 +559,9 @@ public class ShareBrainWindow : DialogWindowBase
             {
                 HideBusyOverlay();
                 ConfirmDialog errorDialog = new ConfirmDialog();
-                errorDialog.Title = Localizer.Get(Decode("Æøã÷í\u0088øÚÞº¹µ´ª\u0080\u0088¶\u0088pfb", "u\u009CÈ¨<{??+\u008C"), 0, false);
+                errorDialog.Title = Localizer.GetText(Decode("Æøã÷í\u0088øÚÞº¹µ´ª\u0080\u0088¶\u0088pfb", "u\u009CÈ¨<{??+\u008C"), 0, false);
                 errorDialog.Content = new TextLabel(result.Errors.FirstOrDefault() ?? "");
-                errorDialog.SetButtons(Localizer.Get(Decode("hDLK)#z\u0014)", "o\u0091þ*ò\u0005"), 0, false), Array.Empty<string>());
+                errorDialog.SetButtons(Localizer.GetText(Decode("hDLK)#z\u0014)", "o\u0091þ*ò\u0005"), 0, false), Array.Empty<string>());
                 Application.Invoke(() =>
                 {
                     errorDialog.Run(MainWindow.Instance);
@@ -584,10 +584,10 @@ public class ShareBrainWindow : DialogWindowBase
         if (HasChanges())
         {
             ConfirmDialog dialog = new ConfirmDialog();
-            dialog.Title = Localizer.Get(Decode("\u001B\u000F\u000C\u0018\u0014å§Õó÷ÑîÁÛ¨¦\u008Eµ¾\u0081\u0098\u0081×Lm|e|CNfP4++", "Ñ)Ä\u009F\u0098²]º´"), 0, false);
-            dialog.Content = new TextLabel(Localizer.Get(Decode("9íêþöÇ\u0089ëÑÕ·\u0088£¹¶\u0088¬\u0097\u0098fyb6JH^UM'-\u0013??\u000B\u000B\u0016\t", "¿\u009D/ðÆVþxÜ~"), 0, false));
-            string discardButton = Localizer.Get(Decode("", ""), 0, false);
-            string cancelButton = Localizer.Get(Decode("", "\u00012c¶oº"), 0, false);
+            dialog.Title = Localizer.GetText(Decode("\u001B\u000F\u000C\u0018\u0014å§Õó÷ÑîÁÛ¨¦\u008Eµ¾\u0081\u0098\u0081×Lm|e|CNfP4++", "Ñ)Ä\u009F\u0098²]º´"), 0, false);
+            dialog.Content = new TextLabel(Localizer.GetText(Decode("9íêþöÇ\u0089ëÑÕ·\u0088£¹¶\u0088¬\u0097\u0098fyb6JH^UM'-\u0013??\u000B\u000B\u0016\t", "¿\u009D/ðÆVþxÜ~"), 0, false));
+            string discardButton = Localizer.GetText(Decode("", ""), 0, false);
+            string cancelButton = Localizer.GetText(Decode("", "\u00012c¶oº"), 0, false);
             dialog.SetButtons(discardButton, new string[] { cancelButton });
             if (dialog.Run(this) == discardButton)
             {
@@ -634,22 +634,22 @@ public class ShareBrainWindow : DialogWindowBase
         _accessorStore = new ListStore(new IDataField[] { _accessorIdField, _accessorNameField, _accessorEmailField, _accessTypeField, _accessTypeTextField });
         _userStore = new ListStore(new IDataField[] { _userNameField, _userIdField, _userTypeField });
         _groupStore = new ListStore(new IDataField[] { _groupIdField, _groupNameField });
-        AddDefaultButton(Localizer.Get(DecodeText("", "¤þz'\u0086xê"), 0, false), OnOkClicked);
+        AddDefaultButton(Localizer.GetText(DecodeText("", "¤þz'\u0086xê"), 0, false), OnOkClicked);
         AddCancelButton();
         _mainBox = new VBox();
         _urlRow = new HBox();
-        _urlRow.PackStart(new TextLabel(Localizer.Get(DecodeText("\u0084®¯¹³\u0084Ä´\u009CisLg}JDp[\\#>'u5\u000C\u0012;\u0017ëç", "\u009F!Uª(¤_2é"), 0, false)));
-        _copyButton = new StyledButton(Localizer.Get(DecodeText("", "ÆI¬\u001EPyû~\u007FÔ2"), 0, false)) { VerticalPlacement = WidgetPlacement.Center };
+        _urlRow.PackStart(new TextLabel(Localizer.GetText(DecodeText("\u0084®¯¹³\u0084Ä´\u009CisLg}JDp[\\#>'u5\u000C\u0012;\u0017ëç", "\u009F!Uª(¤_2é"), 0, false)));
+        _copyButton = new StyledButton(Localizer.GetText(DecodeText("", "ÆI¬\u001EPyû~\u007FÔ2"), 0, false)) { VerticalPlacement = WidgetPlacement.Center };
         _urlEntry = new StyledTextEntry { ReadOnly = true, VerticalPlacement = WidgetPlacement.Center };
         _urlEntry.MarginLeft = PlatformInfo.IsMac ? 16 : 14;
         _urlRow.PackStart(_urlEntry, true);
         _urlRow.PackStart(_copyButton);
         _mainBox.PackStart(_urlRow);
         _visibilityRow = new HBox();
-        _publicCheckBox = new StyledCheckBox(Localizer.Get(DecodeText("aERV./a\u00139\r\u001F0\u000BáîàÔÿÀÏÂË\u0091\u0087¡¸´\u0095¼\u009E\u009B\u0097uyq\u007FcJSRM6", ""), 0, false)) { Sensitive = false };
+        _publicCheckBox = new StyledCheckBox(Localizer.GetText(DecodeText("aERV./a\u00139\r\u001F0\u000BáîàÔÿÀÏÂË\u0091\u0087¡¸´\u0095¼\u009E\u009B\u0097uyq\u007FcJSRM6", ""), 0, false)) { Sensitive = false };
         _publicCheckBox.MarginLeft = PlatformInfo.IsMac ? 80 : 70;
         _visibilityRow.PackStart(_publicCheckBox);
-        _organizationCheckBox = new StyledCheckBox(Localizer.Get(DecodeText("ÜöÇÁÛÜì\u008C´¾ª§\u009E\u0092\u0093lHst{V_\u001D{-$ !\r\u0011\t\u001E\u0010ãÆíöùÐÙ", "ö\u00921Ý\u0012T¸"), 0, false)) { Sensitive = false };
+        _organizationCheckBox = new StyledCheckBox(Localizer.GetText(DecodeText("ÜöÇÁÛÜì\u008C´¾ª§\u009E\u0092\u0093lHst{V_\u001D{-$ !\r\u0011\t\u001E\u0010ãÆíöùÐÙ", "ö\u00921Ý\u0012T¸"), 0, false)) { Sensitive = false };
         _organizationCheckBox.MarginLeft = PlatformInfo.IsMac ? 80 : 70;
         _visibilityRow.PackStart(_organizationCheckBox);
         _mainBox.PackStart(_visibilityRow);
@@ -662,17 +662,17 @@ public class ShareBrainWindow : DialogWindowBase
         _accessorsRow = new HBox();
         _accessorsLabelBox = new VBox();
         _accessorsLabelBox.WidthRequest = PlatformInfo.IsMac ? 64 : 44;
-        _accessorsLabelBox.PackStart(new TextLabel(Localizer.Get(DecodeText("", " .Éø\u0098tÁ;ò"), 0, false)));
+        _accessorsLabelBox.PackStart(new TextLabel(Localizer.GetText(DecodeText("", " .Éø\u0098tÁ;ò"), 0, false)));
         _accessorsRow.PackStart(_accessorsLabelBox, true);
         _accessorsBox = new VBox();
         _accessorListView = new ListView();
         _accessorListView.DataSource = _accessorStore;
-        _accessorListView.Columns.Add(new ListViewColumn(Localizer.Get(DecodeText("", "Ó(p§"), 0, false), new TextCellView(_accessTypeTextField)));
-        _accessorListView.Columns.Add(new ListViewColumn(Localizer.Get(DecodeText("4\u001E\u001Féãô´äÌÆÂÿ¶ª»·¡\u0084\u008D\u0090\u008Fw%QvLRC[{1%$(\n\u0015\u0008\u0006", ""), 0, false), new TextCellView(_accessorNameField)));
+        _accessorListView.Columns.Add(new ListViewColumn(Localizer.GetText(DecodeText("", "Ó(p§"), 0, false), new TextCellView(_accessTypeTextField)));
+        _accessorListView.Columns.Add(new ListViewColumn(Localizer.GetText(DecodeText("4\u001E\u001Féãô´äÌÆÂÿ¶ª»·¡\u0084\u008D\u0090\u008Fw%QvLRC[{1%$(\n\u0015\u0008\u0006", ""), 0, false), new TextCellView(_accessorNameField)));
         _accessorListView.ButtonPressed += OnAccessorListButtonEvent;
         _accessorListView.ButtonReleased += OnAccessorListButtonEvent;
         _accessorsBox.PackStart(_accessorListView, true);
-        Label hintLabel = new TextLabel(Localizer.Get(DecodeText("\u00160\u0001\u000B\u0001\u0012RÆîøìÝÔÌÝÕ\u0083ª³²\u00AD\u0096Â¦\u0089g{YyxJ", "ò¹ø¬`í\u0011ÈQj\u0019"), 0, false)) { Wrap = WrapMode.Word, MarginBottom = 5 };
+        Label hintLabel = new TextLabel(Localizer.GetText(DecodeText("\u00160\u0001\u000B\u0001\u0012RÆîøìÝÔÌÝÕ\u0083ª³²\u00AD\u0096Â¦\u0089g{YyxJ", "ò¹ø¬`í\u0011ÈQj\u0019"), 0, false)) { Wrap = WrapMode.Word, MarginBottom = 5 };
         hintLabel.WidthRequest = 345;
         _accessorsBox.PackStart(hintLabel);
         _userComboRow = new HBox();
@@ -687,8 +687,8 @@ public class ShareBrainWindow : DialogWindowBase
         _groupCombo.SelectionChanged += OnGroupComboSelectionChanged;
         _accessorsBox.PackStart(_groupCombo);
         _inviteRow = new HBox();
-        _inviteButton = new StyledButton(Localizer.Get(DecodeText("]IFBZ[m\u000F51+$\u001F\u0015\u0012ìÈóôûÖß\u009Dó¯¾¦¢¸", "\u0081}OÊcP\u0007ô"), 0, false)) { VerticalPlacement = WidgetPlacement.Center, Sensitive = false };
-        _inviteEntry = new StyledTextEntry { VerticalPlacement = WidgetPlacement.Center, PlaceholderText = Localizer.Get(DecodeText("", "OÄY0üÒ\u009E"), 0, false) };
+        _inviteButton = new StyledButton(Localizer.GetText(DecodeText("]IFBZ[m\u000F51+$\u001F\u0015\u0012ìÈóôûÖß\u009Dó¯¾¦¢¸", "\u0081}OÊcP\u0007ô"), 0, false)) { VerticalPlacement = WidgetPlacement.Center, Sensitive = false };
+        _inviteEntry = new StyledTextEntry { VerticalPlacement = WidgetPlacement.Center, PlaceholderText = Localizer.GetText(DecodeText("", "OÄY0üÒ\u009E"), 0, false) };
         _inviteEntry.Changed += (sender, e) =>
         {
             _inviteButton.Sensitive = EmailValidator.IsValid(_inviteEntry.Text);
@@ -711,7 +711,7 @@ public class ShareBrainWindow : DialogWindowBase
         base.Height = 460;
         base.Width = 460;
         Content = _canvas;
-        base.Title = Localizer.Get(DecodeText("øª«½·¸È¨\u0090\u0092wHcyvHlWX':#y\n\u000C\u0018\u001F\u001F", ""), new string[] { brain.Name });
+        base.Title = Localizer.GetText(DecodeText("øª«½·¸È¨\u0090\u0092wHcyvHlWX':#y\n\u000C\u0018\u001F\u001F", ""), new string[] { brain.Name });
         base.Shown += OnShown;
         base.Closed += (sender, e) =>
         {

@@ -131,7 +131,7 @@ namespace WelreLio.Desktop.TargetedActions
         public override string GetTitle(
             ActionContext context )
         {
-            return Localizer.Translate(
+            return Localizer.GetText(
                 Decode( "¸lg|yqB\u0003", "Ú\u00904\\ZW9" ) + TitleKeySuffix,
                 new String[]
                 {
@@ -230,7 +230,7 @@ namespace WelreLio.Desktop.TargetedActions
 
             Xwt.OpenFileDialog dialog = new Xwt.OpenFileDialog(
 
-                 Localizer.Translate(
+                 Localizer.GetText(
                     Decode(
                         "\x420\x430\x431\x43e\x447\x438\x439" +
                           "\x441\x442\x43e\x43b\x204\x444\x430\x439\x43b",

@@ -65,7 +65,7 @@ namespace WelreLio.Desktop.UI
 
 		private Xwt.CheckBoxMenuItem GetTimeMenuItem(int days)
 		{
-			var menuItem = ThemedCheckBoxMenuItem.Create(Localizer.Get(Unscramble("ÏÁÈ××´\u0084¦´²\u0084\u008F\u0082ÖLf}aXBSB", ""), new[] { days.ToString(Unscramble("Ì¹", "")) }), false);
+			var menuItem = ThemedCheckBoxMenuItem.Create(Localizer.GetText(Unscramble("ÏÁÈ××´\u0084¦´²\u0084\u008F\u0082ÖLf}aXBSB", ""), new[] { days.ToString(Unscramble("Ì¹", "")) }), false);
 			menuItem.Clicked += (sender, e) => 
 			{
 				_days = days;
@@ -85,7 +85,7 @@ namespace WelreLio.Desktop.UI
 				_selectedDb = userDb;
 				HandleChanged();
 			};
-			dbMenuItem.TooltipText = Localizer.Get(Unscramble("×éðÿÏÜìÞÜª¬·ªÎ«\u0087\u0098\u0095pYwjUKZFh,\u001F\"=-", "\u000E\u000B&Fkþe¯\u0017qV"), new[] { name });
+			dbMenuItem.TooltipText = Localizer.GetText(Unscramble("×éðÿÏÜìÞÜª¬·ªÎ«\u0087\u0098\u0095pYwjUKZFh,\u001F\"=-", "\u000E\u000B&Fkþe¯\u0017qV"), new[] { name });
 			dbMenuItem.Checked = _selectedDb != null && _selectedDb.Id == userDb.Id;
 			return dbMenuItem;
 		}
@@ -99,7 +99,7 @@ namespace WelreLio.Desktop.UI
 				menu.Items.Add(menuItem);
 			}
 			menu.Items.Add(new Xwt.SeparatorMenuItem());
-			var closedMenuItem = ThemedCheckBoxMenuItem.Create(Localizer.Get(Unscramble("", "R\u0015%Ç\u0094Àh"), 0, false), false);
+			var closedMenuItem = ThemedCheckBoxMenuItem.Create(Localizer.GetText(Unscramble("", "R\u0015%Ç\u0094Àh"), 0, false), false);
 			closedMenuItem.Clicked += (sender, e) => 
 			{
 				_showOpenTrades = false;
@@ -108,7 +108,7 @@ namespace WelreLio.Desktop.UI
 			};
 			closedMenuItem.Checked = !_showOpenTrades && _selectedDb == null;
 			menu.Items.Add(closedMenuItem);
-			var openMenuItem = ThemedCheckBoxMenuItem.Create(Localizer.Get(Unscramble("_F65fox0h__x_ocyps_2xg_yguarvizwxyxogTx9w___fb9WsOXk__0898___ 4u", "òê×§\u0098\u0090\\"), 0, false), false);
+			var openMenuItem = ThemedCheckBoxMenuItem.Create(Localizer.GetText(Unscramble("_F65fox0h__x_ocyps_2xg_yguarvizwxyxogTx9w___fb9WsOXk__0898___ 4u", "òê×§\u0098\u0090\\"), 0, false), false);
 			openMenuItem.Clicked += (sender, e) => 
 			{
 				_showOpenTrades = true;
@@ -156,13 +156,13 @@ namespace WelreLio.Desktop.UI
 			_popup.LoadTrades(DateTime.UtcNow - TimeSpan.FromDays(_days), DateTime.UtcNow, _showOpenTrades, _selectedDb == null ? Guid.Empty : _selectedDb.UserId, MaxTrades, out count);
 			if (count == MaxTrades)
 			{
-				_numberOfTradesSummaryLabel.Text = Localizer.Get(Unscramble("_qxGGDtV$\"4?\u0012F#\u0017\táøæÚÈÆÀÒÙ°\u0083¿", ";#s;v\u0089$"), new[] { MaxTrades.ToString(Unscramble("\u008E÷", "\u0002\u001Fn1àrAJ")), _days.ToString(Unscramble("\u0018m", "d\u009E<\u0017\t=´M½£gF\nÇ3ZÕ")) });
-				_numberOfTradesSummaryLabel.TooltipText = Localizer.Get(Unscramble("A\u007FBMAB~,*<>\u0005\u0014@;\u0013÷ËýôÜÎÌÚÜ§º\u0091¥»¡\u0085\u0080\u008Anhirz", ""), new[] { MaxTrades.ToString(Unscramble("\u008Bü", "ëªr¼Q\u0012\u0017l")) });
+				_numberOfTradesSummaryLabel.Text = Localizer.GetText(Unscramble("_qxGGDtV$\"4?\u0012F#\u0017\táøæÚÈÆÀÒÙ°\u0083¿", ";#s;v\u0089$"), new[] { MaxTrades.ToString(Unscramble("\u008E÷", "\u0002\u001Fn1àrAJ")), _days.ToString(Unscramble("\u0018m", "d\u009E<\u0017\t=´M½£gF\nÇ3ZÕ")) });
+				_numberOfTradesSummaryLabel.TooltipText = Localizer.GetText(Unscramble("A\u007FBMAB~,*<>\u0005\u0014@;\u0013÷ËýôÜÎÌÚÜ§º\u0091¥»¡\u0085\u0080\u008Anhirz", ""), new[] { MaxTrades.ToString(Unscramble("\u008Bü", "ëªr¼Q\u0012\u0017l")) });
 				_numberOfTradesSummaryLabel.TextColor = ThemeColors.WarningText;
 			}
 			else
 			{
-				_numberOfTradesSummaryLabel.Text = Localizer.Get(Unscramble("HDKJXI\u0007#37\u0007\u0002\u001D[?ëëÿÿúÕäÚ", ""), new[] { count.ToString(Unscramble("*[", "")), _days.ToString(Unscramble("æ\u009F", "BÓ/cð°|á5^")) });
+				_numberOfTradesSummaryLabel.Text = Localizer.GetText(Unscramble("HDKJXI\u0007#37\u0007\u0002\u001D[?ëëÿÿúÕäÚ", ""), new[] { count.ToString(Unscramble("*[", "")), _days.ToString(Unscramble("æ\u009F", "BÓ/cð°|á5^")) });
 				_numberOfTradesSummaryLabel.TooltipText = "";
 				_numberOfTradesSummaryLabel.TextColor = ThemeColors.NormalText;
 			}
@@ -170,16 +170,16 @@ namespace WelreLio.Desktop.UI
 			{
 				if (_showOpenTrades)
 				{
-					_totalNumberOfClosedTradesLabel.Text = Localizer.Get(Unscramble("UkvyM^rP^(*1(L(\u001C\u001B+öéáéäÐÌÓÍ°\u0086·", "ùÚµ|TÑS\"y²¹Á\u008C"), 0, false);
+					_totalNumberOfClosedTradesLabel.Text = Localizer.GetText(Unscramble("UkvyM^rP^(*1(L(\u001C\u001B+öéáéäÐÌÓÍ°\u0086·", "ùÚµ|TÑS\"y²¹Á\u008C"), 0, false);
 					return;
 				}
-				_totalNumberOfClosedTradesLabel.Text = Localizer.Get(Unscramble("òÂÍÐÒ·\u0089¹¹±\u0081\u0088\u0087ÕBf}MlC_G", "(9£\u009Bé\u000C»\u0016ðf¤3YÅ¶"), 0, false);
+				_totalNumberOfClosedTradesLabel.Text = Localizer.GetText(Unscramble("òÂÍÐÒ·\u0089¹¹±\u0081\u0088\u0087ÕBf}MlC_G", "(9£\u009Bé\u000C»\u0016ðf¤3YÅ¶"), 0, false);
 				return;
 			}
 			string name = _selectedDb.Name;
 			if (name.Length > 25)
 				name = name.Substring(0, 25).Trim() + Unscramble("_VQ", "#áä\u0087Û\u0089Úbgv½J1zÐ");
-			_totalNumberOfClosedTradesLabel.Text = Localizer.Get(Unscramble("fj0u4___mk4__sw_e_____4_9_094_90_2_2dl0___d_id0_dd__2_6a1c", "rMíÀnc%\"Áæ"), new[] { name });
+			_totalNumberOfClosedTradesLabel.Text = Localizer.GetText(Unscramble("fj0u4___mk4__sw_e_____4_9_094_90_2_2dl0___d_id0_dd__2_6a1c", "rMíÀnc%\"Áæ"), new[] { name });
 		}
 
 		private void OnPopupDisposed(object sender, EventArgs e)

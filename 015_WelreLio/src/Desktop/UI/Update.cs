@@ -90,13 +90,13 @@ namespace WelreLio.Desktop.UI
                 {
                     Version pendingVersion = Config.ApplicationData.PendingUpdateVersion;
                     if (_userInterface.ShowQuestion(
-                            Localizer.Translate(DecodeString("¨\u009A\u009Bnfw9KUHRN$f\u001D3<\0\u0012", "¹\u001BHÏ1Ò\u00815¡veÑªX"), 0, false),
-                            Localizer.Translate(DecodeString("x*+=78H8\u0004\u001Fãýõ¹ÌÀÍ×Ã", "ªýARVºQ"), 1, false),
+                            Localizer.GetText(DecodeString("¨\u009A\u009Bnfw9KUHRN$f\u001D3<\0\u0012", "¹\u001BHÏ1Ò\u00815¡veÑªX"), 0, false),
+                            Localizer.GetText(DecodeString("x*+=78H8\u0004\u001Fãýõ¹ÌÀÍ×Ã", "ªýARVºQ"), 1, false),
                             new string[]
                             {
-                                Localizer.Translate(DecodeString("ÍãéÐÄÜ\u0097\u0099¢½", "¼7OLÆ}M[Ó\u001D"), 0, false),
-                                Localizer.Translate(DecodeString("íÃÉ°¤¼÷®\u0088", "¡÷\t\r}!PI\u0097N.\"\u008Fá"), 0, false)
-                            }) == Localizer.Translate(DecodeString("RbjQC]\u0014\u0018-<", "}Ç]m°%"), 0, false))
+                                Localizer.GetText(DecodeString("ÍãéÐÄÜ\u0097\u0099¢½", "¼7OLÆ}M[Ó\u001D"), 0, false),
+                                Localizer.GetText(DecodeString("íÃÉ°¤¼÷®\u0088", "¡÷\t\r}!PI\u0097N.\"\u008Fá"), 0, false)
+                            }) == Localizer.GetText(DecodeString("RbjQC]\u0014\u0018-<", "}Ç]m°%"), 0, false))
                     {
                         Config.ApplicationData.PendingUpdateVersion = null;
                         Config.ApplicationData.LastInstalledVersion = pendingVersion;
@@ -107,7 +107,7 @@ namespace WelreLio.Desktop.UI
             }
 
             _executeSilentUpdateTryCount++;
-            UpdateStatusInfo updateInformation = UpdateStatusInfo.Create(Localizer.Translate(DecodeString("\u0080¢³µ\u008F\u0080À\u00A0\u008C`jf|\u000EdFP_(#??", ""), 0, false), UpdateStatusInfo.UpdateState.Working, StatusLevel.Info);
+            UpdateStatusInfo updateInformation = UpdateStatusInfo.Create(Localizer.GetText(DecodeString("\u0080¢³µ\u008F\u0080À\u00A0\u008C`jf|\u000EdFP_(#??", ""), 0, false), UpdateStatusInfo.UpdateState.Working, StatusLevel.Info);
             _userInterface.ShowUpdateStatus(updateInformation);
 
             if (!Enum.TryParse<UpdateChannel>(_applicationData.UpdateChannelName, out updateChannel))
@@ -130,7 +130,7 @@ namespace WelreLio.Desktop.UI
             if (updateResult.HasErrors())
             {
                 Logger.Error(LogFormatter.Format(DecodeString("¸\u009A\u0088vir}lUKAWb($#;\u0008\u001C\u0007Zõç¯õõÁÈÙ\u0099¦¨¼õ©\u0093\u008E\u0090\u008Ce=.", "Ï2¥F\u008Bí§0T4") + updateResult.Errors.FirstOrDefault()));
-                updateInformation.Message = Localizer.Translate(DecodeString("7\u0013àäàñ³ñÛÖØ´¢à\u0096´\u0086\u0089\u009A¾anbpx", "R)y~\u0092#-"), 0, false);
+                updateInformation.Message = Localizer.GetText(DecodeString("7\u0013àäàñ³ñÛÖØ´¢à\u0096´\u0086\u0089\u009A¾anbpx", "R)y~\u0092#-"), 0, false);
                 updateInformation.State = UpdateStatusInfo.UpdateState.Failed;
                 _userInterface.ShowUpdateStatus(updateInformation);
                 return;
@@ -152,19 +152,19 @@ namespace WelreLio.Desktop.UI
                 {
                     bool newIsHigher = newVersion > currentVersion;
                     string title = newIsHigher
-                        ? Localizer.Translate(DecodeString("", "\u0091\u001F*Ï1ëTtC\u000CÐ"), 0, false)
-                        : Localizer.Translate(DecodeString("äÎÏÙÓ¤ä\u0084¨»\u0087\u0099\u0091ÕFkctvC_b^0:980$\u001A\u0012\u0013íéíúø", "CÛ\u008Eò\u00057^´®×"), 0, false);
+                        ? Localizer.GetText(DecodeString("", "\u0091\u001F*Ï1ëTtC\u000CÐ"), 0, false)
+                        : Localizer.GetText(DecodeString("äÎÏÙÓ¤ä\u0084¨»\u0087\u0099\u0091ÕFkctvC_b^0:980$\u001A\u0012\u0013íéíúø", "CÛ\u008Eò\u00057^´®×"), 0, false);
                     string message = updateInfo.Message;
                     bool openFixedDownloadPage = !newIsHigher && PlatformInfo.IsLinux && updateInfo.DownloadPage == null;
                     if (openFixedDownloadPage)
                     {
-                        message = message + DecodeString("~q", "\u008CKâ¹\u008F®iÂÜ\u007Fê5w") + Localizer.Translate(DecodeString("", "òôÁ'*VÈGjÊ\u000BÍ\u000F"), 0, false);
+                        message = message + DecodeString("~q", "\u008CKâ¹\u008F®iÂÜ\u007Fê5w") + Localizer.GetText(DecodeString("", "òôÁ'*VÈGjÊ\u000BÍ\u000F"), 0, false);
                     }
 
-                    string okButton = Localizer.Translate(DecodeString("\u000C&71\u000B\u000C\\,ðãïáù\u008DîÞÏÑª¢µ¿", "¹÷¨íhèáÍQ"), 0, false);
+                    string okButton = Localizer.GetText(DecodeString("\u000C&71\u000B\u000C\\,ðãïáù\u008DîÞÏÑª¢µ¿", "¹÷¨íhèáÍQ"), 0, false);
                     if (!string.IsNullOrEmpty(updateInfo.DownloadPage))
                     {
-                        okButton = Localizer.Translate(DecodeString("rT%'=>N2\u001E\u0011\u001D÷ï¿ÔúÇßÚö\u00AD»µ", ""), 0, false);
+                        okButton = Localizer.GetText(DecodeString("rT%'=>N2\u001E\u0011\u001D÷ï¿ÔúÇßÚö\u00AD»µ", ""), 0, false);
                     }
 
                     string dialogResult = null;
@@ -194,7 +194,7 @@ namespace WelreLio.Desktop.UI
                         }
                         else
                         {
-                            updateInformation.Message = Localizer.Translate(DecodeString("Hz{MGH\u0018h4/3-\u0005I*\u001A\u000BíæþùûÏÃÓ", "å6&Éf\u0093V\u000Ct"), 0, false);
+                            updateInformation.Message = Localizer.GetText(DecodeString("Hz{MGH\u0018h4/3-\u0005I*\u001A\u000BíæþùûÏÃÓ", "å6&Éf\u0093V\u000Ct"), 0, false);
                             updateInformation.State = UpdateStatusInfo.UpdateState.Working;
                             updateInformation.Progress = 0;
                             _userInterface.ShowUpdateStatus(updateInformation);
@@ -221,8 +221,8 @@ namespace WelreLio.Desktop.UI
                                 updateInformation.State = UpdateStatusInfo.UpdateState.Finished;
                                 _userInterface.ShowUpdateStatus(updateInformation);
                                 _userInterface.ShowError(
-                                    Localizer.Translate(DecodeString("", ""), 0, false),
-                                    Localizer.Translate(DecodeString("eANZR#e\u0007)\u0004\u0006\u001A\u0010RÇåæöóÉÌÐý£\u00A0¼²º", ""), 1, false) + DecodeString("[R", "Ü*C\u0007oä\\\u0097'´:¡") + ex.Message);
+                                    Localizer.GetText(DecodeString("", ""), 0, false),
+                                    Localizer.GetText(DecodeString("eANZR#e\u0007)\u0004\u0006\u001A\u0010RÇåæöóÉÌÐý£\u00A0¼²º", ""), 1, false) + DecodeString("[R", "Ü*C\u0007oä\\\u0097'´:¡") + ex.Message);
                                 return;
                             }
 
@@ -231,14 +231,14 @@ namespace WelreLio.Desktop.UI
                             _userInterface.ShowUpdateStatus(updateInformation);
 
                             dialogResult = _userInterface.ShowQuestion(
-                                Localizer.Translate(DecodeString("uQ^*\"3u7\u0019\u0014\u0016\nà¢ÁÿÀÌÖ", "l\u0010cQ\u0017®(Ú¢\u000BV\"c"), 0, false),
-                                Localizer.Translate(DecodeString("ËÿüÈÄÕ\u0097\u0095·ª´¨\u0086Ä£\u009Dacw", "\u000Bªte"), 1, false),
+                                Localizer.GetText(DecodeString("uQ^*\"3u7\u0019\u0014\u0016\nà¢ÁÿÀÌÖ", "l\u0010cQ\u0017®(Ú¢\u000BV\"c"), 0, false),
+                                Localizer.GetText(DecodeString("ËÿüÈÄÕ\u0097\u0095·ª´¨\u0086Ä£\u009Dacw", "\u000Bªte"), 1, false),
                                 new string[]
                                 {
-                                    Localizer.Translate(DecodeString("", ""), 0, false),
-                                    Localizer.Translate(DecodeString("®\u0086\u008Evf~9PJ", "|ïa\u001F½D\u0002"), 0, false)
+                                    Localizer.GetText(DecodeString("", ""), 0, false),
+                                    Localizer.GetText(DecodeString("®\u0086\u008Evf~9PJ", "|ïa\u001F½D\u0002"), 0, false)
                                 });
-                            if (dialogResult == Localizer.Translate(DecodeString("/\u0001\u000Föæþ¹ÇÀß", "ÔV¸\u0089ü\u0085¼#aÍ¼ÓÃ"), 0, false))
+                            if (dialogResult == Localizer.GetText(DecodeString("/\u0001\u000Föæþ¹ÇÀß", "ÔV¸\u0089ü\u0085¼#aÍ¼ÓÃ"), 0, false))
                             {
                                 Config.ApplicationData.LastInstalledVersion = newVersion;
                                 _platformUpdateLogic.InstallPlatformLibraries(newVersion, true);
@@ -262,13 +262,13 @@ namespace WelreLio.Desktop.UI
                 {
                     if (adminlessUpdate || !Config.ApplicationData.UpgradeNotificationsDisabled)
                     {
-                        updateInformation = UpdateStatusInfo.Create(Localizer.Translate(DecodeString("\u0002$57\r\u000E^\"\u000Eáíçÿ\u008FëÇÓÞ¯¢¼¾", "\u0094*Ó³\u0013"), 0, false), UpdateStatusInfo.UpdateState.Working, StatusLevel.Info);
+                        updateInformation = UpdateStatusInfo.Create(Localizer.GetText(DecodeString("\u0002$57\r\u000E^\"\u000Eáíçÿ\u008FëÇÓÞ¯¢¼¾", "\u0094*Ó³\u0013"), 0, false), UpdateStatusInfo.UpdateState.Working, StatusLevel.Info);
                         _userInterface.ShowUpdateStatus(updateInformation);
                         updateResult = connector.CheckForUpdate(updateChannel, Config.InstallationId, true);
                         if (updateResult.HasErrors())
                         {
                             Logger.Error(LogFormatter.Format(DecodeString("*èþáøÁÌÃÄØ°\u00A0ó»\u0095\u009C\u008A\u009B\u008Dq,gu\u0001KGS^/k46\u0012G\u001E\u0014\u0015çªäèûÇÙÑ\u0081â", "éIÛp|±=\u00ADJÐê¯n@\u0018É") + updateResult.Errors.FirstOrDefault()));
-                            updateInformation.Message = Localizer.Translate(DecodeString("", "H0ßü´ò!öCg"), 0, false);
+                            updateInformation.Message = Localizer.GetText(DecodeString("", "H0ßü´ò!öCg"), 0, false);
                             updateInformation.State = UpdateStatusInfo.UpdateState.Failed;
                             _userInterface.ShowUpdateStatus(updateInformation);
                             return;
@@ -294,9 +294,9 @@ namespace WelreLio.Desktop.UI
 
                             if (adminlessUpdate || lastNotifiedMinorVersion == null || newMinorVersion > lastNotifiedMinorVersion)
                             {
-                                string title = Localizer.Translate(DecodeString("äÎÏÙÓ¤ä\u0084¨»\u0087\u0099\u0091ÕMof}mpHFH+&>\u0016(\u0004\u0005\u001F\u001Bãäê", "ñ½o\u0081\u0019,)Ù"), 0, false);
+                                string title = Localizer.GetText(DecodeString("äÎÏÙÓ¤ä\u0084¨»\u0087\u0099\u0091ÕMof}mpHFH+&>\u0016(\u0004\u0005\u001F\u001Bãäê", "ñ½o\u0081\u0019,)Ù"), 0, false);
                                 string message = updateInfo.Message;
-                                string okButton = Localizer.Translate(DecodeString("\u007F+(<89K9\u0003\u001Eàüê¸ÑÁÊÀ×\u008D¨¼°", "+\u0081,b\u0013®"), 0, false);
+                                string okButton = Localizer.GetText(DecodeString("\u007F+(<89K9\u0003\u001Eàüê¸ÑÁÊÀ×\u008D¨¼°", "+\u0081,b\u0013®"), 0, false);
                                 string dialogResult = null;
                                 Application.Invoke(() =>
                                 {
@@ -341,11 +341,11 @@ namespace WelreLio.Desktop.UI
                     {
                         if (newVersion != null)
                         {
-                            updateInformation.Message = Localizer.Translate(DecodeString("", "y¨æ«2Æë\u000B\u0081û¾"), 0, false);
+                            updateInformation.Message = Localizer.GetText(DecodeString("", "y¨æ«2Æë\u000B\u0081û¾"), 0, false);
                         }
                         else
                         {
-                            updateInformation.Message = Localizer.Translate(DecodeString("", "\u008BfÒ)ÑÐ5"), new string[] { updateChannel.ToString() });
+                            updateInformation.Message = Localizer.GetText(DecodeString("", "\u008BfÒ)ÑÐ5"), new string[] { updateChannel.ToString() });
                         }
                         updateInformation.State = UpdateStatusInfo.UpdateState.Failed;
                         _userInterface.ShowUpdateStatus(updateInformation);

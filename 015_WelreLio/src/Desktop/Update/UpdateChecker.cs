@@ -87,11 +87,11 @@ namespace WelreLio.Desktop.Update
 					if (manual)
 					{
 						Version downloadedVersion = AppState.Settings.DownloadedVersion;
-						if (this._notifier.Ask(Localizer.Translate(Unscramble("RtEG]^n\u0012>1=\u0017\u000F_*\u001Açéí", "å\u009B]7\u009F®"), 0, false), Localizer.Translate(Unscramble("ú¬\u00AD¿µ\u0086Æº\u0086\u0099dxv4sMNRD", "~'*îä\u0091ÞÓ÷¢-\u0014\u0092ñ\u0014¥:"), 1, false), new string[]
+						if (this._notifier.Ask(Localizer.GetText(Unscramble("RtEG]^n\u0012>1=\u0017\u000F_*\u001Açéí", "å\u009B]7\u009F®"), 0, false), Localizer.GetText(Unscramble("ú¬\u00AD¿µ\u0086Æº\u0086\u0099dxv4sMNRD", "~'*îä\u0091ÞÓ÷¢-\u0014\u0092ñ\u0014¥:"), 1, false), new string[]
 						{
-							Localizer.Translate(Unscramble("", ""), 0, false),
-							Localizer.Translate(Unscramble("", "1¦K·îÍCI¶[Gì¬"), 0, false)
-						}) == Localizer.Translate(Unscramble("", "qêâ\u0019Í\u000FlÄæ§"), 0, false))
+							Localizer.GetText(Unscramble("", ""), 0, false),
+							Localizer.GetText(Unscramble("", "1¦K·îÍCI¶[Gì¬"), 0, false)
+						}) == Localizer.GetText(Unscramble("", "qêâ\u0019Í\u000FlÄæ§"), 0, false))
 						{
 							AppState.Settings.DownloadedVersion = null;
 							AppState.Settings.InstallingVersion = downloadedVersion;
@@ -102,7 +102,7 @@ namespace WelreLio.Desktop.Update
 				else
 				{
 					this._checkCount++;
-					UpdateStatus status = UpdateStatus.Create(Localizer.Translate(Unscramble("", ""), 0, false), UpdateStatus.UpdateState.InProgress, StatusArea.Updates);
+					UpdateStatus status = UpdateStatus.Create(Localizer.GetText(Unscramble("", ""), 0, false), UpdateStatus.UpdateState.InProgress, StatusArea.Updates);
 					this._notifier.ReportStatus(status);
 					if (!Enum.TryParse<UpdateChannel>(this._settings.Channel, out channel))
 					{
@@ -125,7 +125,7 @@ namespace WelreLio.Desktop.Update
 					if (updateResult.IsFailed())
 					{
 						Log.Error(LogText.Format(Unscramble("", "\u008EÊk\u001AÁ?¾") + updateResult.Errors.FirstOrDefault<string>(), Array.Empty<object>()), 114);
-						status.Message = Localizer.Translate(Unscramble("qU\"&>?q3\u001D\u0010\u001Aöì¾ÔöÀÏØü\u00A0¡£³¹", ""), 0, false);
+						status.Message = Localizer.GetText(Unscramble("qU\"&>?q3\u001D\u0010\u001Aöì¾ÔöÀÏØü\u00A0¡£³¹", ""), 0, false);
 						status.State = UpdateStatus.UpdateState.Notice;
 						this._notifier.ReportStatus(status);
 					}
@@ -148,17 +148,17 @@ namespace WelreLio.Desktop.Update
 							if (manual || AppState.Settings.LastNotifiedVersion == null || latestVersion > AppState.Settings.LastNotifiedVersion)
 							{
 								bool isNewer = latestVersion > currentVersion;
-								string title = isNewer ? Localizer.Translate(Unscramble("ÅáîúòÃ\u0085çÉ¤¦º°ò\u00AD\u008F\u0086\u009DrQkgoJE_yI'$8:\0\u0005\u0015", "±ºÀT#ZÂà¡hÊÀ"), 0, false) : Localizer.Translate(Unscramble("@bsuO@\0`L'+%=q#\u000C\u0006\u0017ëìâÁû×ßÚÕ¯\u0089¹·´\u0088\u008A\u0090\u0095d", ""), 0, false);
+								string title = isNewer ? Localizer.GetText(Unscramble("ÅáîúòÃ\u0085çÉ¤¦º°ò\u00AD\u008F\u0086\u009DrQkgoJE_yI'$8:\0\u0005\u0015", "±ºÀT#ZÂà¡hÊÀ"), 0, false) : Localizer.GetText(Unscramble("@bsuO@\0`L'+%=q#\u000C\u0006\u0017ëìâÁû×ßÚÕ¯\u0089¹·´\u0088\u008A\u0090\u0095d", ""), 0, false);
 								string message = updateInfo.Message;
 								bool openStorePage = !isNewer && BuildInfo.IsStoreBuild && updateInfo.DownloadPage == null;
 								if (openStorePage)
 								{
-									message = message + Unscramble("£º", "") + Localizer.Translate(Unscramble("", "\u0098VÓ\u001BFÒi\u0084"), 0, false);
+									message = message + Unscramble("£º", "") + Localizer.GetText(Unscramble("", "\u0098VÓ\u001BFÒi\u0084"), 0, false);
 								}
-								string acceptLabel = Localizer.Translate(Unscramble("", ""), 0, false);
+								string acceptLabel = Localizer.GetText(Unscramble("", ""), 0, false);
 								if (!string.IsNullOrEmpty(updateInfo.DownloadPage))
 								{
-									acceptLabel = Localizer.Translate(Unscramble("", "\u009DIHÉh4>[P¸"), 0, false);
+									acceptLabel = Localizer.GetText(Unscramble("", "\u009DIHÉh4>[P¸"), 0, false);
 								}
 								string choice = null;
 								Application.Invoke(delegate()
@@ -186,7 +186,7 @@ namespace WelreLio.Desktop.Update
 									}
 									else
 									{
-										status.Message = Localizer.Translate(Unscramble("", " üëÓå(Ó,+ù"), 0, false);
+										status.Message = Localizer.GetText(Unscramble("", " üëÓå(Ó,+ù"), 0, false);
 										status.State = UpdateStatus.UpdateState.InProgress;
 										status.Progress = 0;
 										this._notifier.ReportStatus(status);
@@ -218,18 +218,18 @@ namespace WelreLio.Desktop.Update
 											status.Message = "";
 											status.State = UpdateStatus.UpdateState.Idle;
 											this._notifier.ReportStatus(status);
-											this._notifier.ShowError(Localizer.Translate(Unscramble("", "Fe`)ö\"E¿\u0012®"), 0, false), Localizer.Translate(Unscramble("ÿ«¨¼¸¹Ë¹\u0083\u009Ec}u9ZJ[]V.)+\u0010<\r\u0007\u0017\u001D", "Ëïw\u0088\u0086!Û>t¸,}"), 1, false) + Unscramble("Vi", "PS\u0008°\\ïç") + ex.Message);
+											this._notifier.ShowError(Localizer.GetText(Unscramble("", "Fe`)ö\"E¿\u0012®"), 0, false), Localizer.GetText(Unscramble("ÿ«¨¼¸¹Ë¹\u0083\u009Ec}u9ZJ[]V.)+\u0010<\r\u0007\u0017\u001D", "Ëïw\u0088\u0086!Û>t¸,}"), 1, false) + Unscramble("Vi", "PS\u0008°\\ïç") + ex.Message);
 											return;
 										}
 										status.Message = "";
 										status.State = UpdateStatus.UpdateState.Idle;
 										this._notifier.ReportStatus(status);
-										choice = this._notifier.Ask(Localizer.Translate(Unscramble("øª«½·¸È¸\u0084\u009Fb~t6MCLPB", ""), 0, false), Localizer.Translate(Unscramble("ÝÉÆÂÚÛí\u009F¡¼¾\u0092\u0088Ú©fkua", ""), 1, false), new string[]
+										choice = this._notifier.Ask(Localizer.GetText(Unscramble("øª«½·¸È¸\u0084\u009Fb~t6MCLPB", ""), 0, false), Localizer.GetText(Unscramble("ÝÉÆÂÚÛí\u009F¡¼¾\u0092\u0088Ú©fkua", ""), 1, false), new string[]
 										{
-											Localizer.Translate(Unscramble("c][BR*e\u000B<\u0013", "NÆ±Z\u0019`¥\u00A0â¸2x\u0098"), 0, false),
-											Localizer.Translate(Unscramble("6\u000Eöýÿù°ëÃ", "NÓ\u001B7M\u001B1H"), 0, false)
+											Localizer.GetText(Unscramble("c][BR*e\u000B<\u0013", "NÆ±Z\u0019`¥\u00A0â¸2x\u0098"), 0, false),
+											Localizer.GetText(Unscramble("6\u000Eöýÿù°ëÃ", "NÓ\u001B7M\u001B1H"), 0, false)
 										});
-										if (choice == Localizer.Translate(Unscramble("<ðøçõÏ\u0086öÓÎ", ",X\u00A0YbÔ\u0017`ûù"), 0, false))
+										if (choice == Localizer.GetText(Unscramble("<ðøçõÏ\u0086öÓÎ", ",X\u00A0YbÔ\u0017`ûù"), 0, false))
 										{
 											AppState.Settings.InstallingVersion = latestVersion;
 											this._platformUpdateLogic.InstallUpdate(latestVersion, true);
@@ -253,13 +253,13 @@ namespace WelreLio.Desktop.Update
 							{
 								if (manual || !AppState.Settings.IgnoreMajorUpgrades)
 								{
-									status = UpdateStatus.Create(Localizer.Translate(Unscramble("ÝÉÆÂÚÛí\u009F¡¼¾\u0092\u0088Ú¸korsvHJ", "¸µt¶úb"), 0, false), UpdateStatus.UpdateState.InProgress, StatusArea.Updates);
+									status = UpdateStatus.Create(Localizer.GetText(Unscramble("ÝÉÆÂÚÛí\u009F¡¼¾\u0092\u0088Ú¸korsvHJ", "¸µt¶úb"), 0, false), UpdateStatus.UpdateState.InProgress, StatusArea.Updates);
 									this._notifier.ReportStatus(status);
 									updateResult = connector.CheckForUpdate(channel, AppState.ClientVersion, true);
 									if (updateResult.IsFailed())
 									{
 										Log.Error(LogText.Format(Unscramble("2\0\u0006\tàéôëìÀØØ\u009B£½¤²³\u0095\u0098Ó\u008Em)s\u007F{FG\u0013\\.:o&<\r\u000FR\u000Cðãïáù\u0099\u008A", "h4Ûîñæ-§y#") + updateResult.Errors.FirstOrDefault<string>(), Array.Empty<object>()), 233);
-										status.Message = Localizer.Translate(Unscramble("ÉýúÎÆ×\u0099ëµ¨²®\u0084Æ¬\u009E\u0098fgU{HDJR", ""), 0, false);
+										status.Message = Localizer.GetText(Unscramble("ÉýúÎÆ×\u0099ëµ¨²®\u0084Æ¬\u009E\u0098fgU{HDJR", ""), 0, false);
 										status.State = UpdateStatus.UpdateState.Notice;
 										this._notifier.ReportStatus(status);
 										return;
@@ -285,9 +285,9 @@ namespace WelreLio.Desktop.Update
 										}
 										if (manual || notifiedMajor == null || latestMajor > notifiedMajor)
 										{
-											string title = Localizer.Translate(Unscramble("?ëèüøù\u008BùÃÞ\u00A0¼ªø\u0093\u0081\u009C\u0097\u008BWm}etKEsO!.\"4>\u000F\u000F", "\u0089ÆÊ`\rÎ©3²"), 0, false);
+											string title = Localizer.GetText(Unscramble("?ëèüøù\u008BùÃÞ\u00A0¼ªø\u0093\u0081\u009C\u0097\u008BWm}etKEsO!.\"4>\u000F\u000F", "\u0089ÆÊ`\rÎ©3²"), 0, false);
 											string message = updateInfo.Message;
-											string acceptLabel = Localizer.Translate(Unscramble("(\u001A\u001Bíçè¸ÈÔÏÓÍ¥é\u0082°½\u0091\u0084¼\u0097rb", "ú¸\u0095#"), 0, false);
+											string acceptLabel = Localizer.GetText(Unscramble("(\u001A\u001Bíçè¸ÈÔÏÓÍ¥é\u0082°½\u0091\u0084¼\u0097rb", "ú¸\u0095#"), 0, false);
 											string choice = null;
 											Application.Invoke(delegate()
 											{
@@ -330,11 +330,11 @@ namespace WelreLio.Desktop.Update
 								{
 									if (latestVersion != null)
 									{
-										status.Message = Localizer.Translate(Unscramble("", "fGn»ïÒF\u007F¯·\u001FÉý"), 0, false);
+										status.Message = Localizer.GetText(Unscramble("", "fGn»ïÒF\u007F¯·\u001FÉý"), 0, false);
 									}
 									else
 									{
-										status.Message = Localizer.Translate(Unscramble("üÖ¤¡»¼Ì¼\u0080\u0093\u009Frh:UM\u007FUEM,#=\u001B\u0017\t\u0006\u001A\u001Cæç÷ÖÎäÆÔÒ\u00AD¯½", ""), new string[]
+										status.Message = Localizer.GetText(Unscramble("üÖ¤¡»¼Ì¼\u0080\u0093\u009Frh:UM\u007FUEM,#=\u001B\u0017\t\u0006\u001A\u001Cæç÷ÖÎäÆÔÒ\u00AD¯½", ""), new string[]
 										{
 											channel.ToString()
 										});

@@ -92,9 +92,9 @@ Version latestServerVersion;
 if (AppState.Preferences.PendingVersion != null) {
 if (userInitiated) {
 latestServerVersion = AppState.Preferences.PendingVersion;
-if (_userInterface.AskQuestion (Localizer.Translate(Decode ("ÖðÁËÁÒ\u0092\u0096ºµ¹«\u0083Ã¦\u009Ebnh", "§þ©B\u0019»÷\u001E"), 0, false), Localizer.Translate(Decode ("Ó÷ÄÀÜÝï\u009D¿²¼\u0090\u008EÜ«diko", ""), 1, false), new string[] {
-Localizer.Translate(Decode ("", ""), 0, false),
-Localizer.Translate(Decode ("a_ELP(c\u001A4", ""), 0, false)})==Localizer.Translate(Decode("ÏáïÖÆÞ\u0099ç\u00A0¿", "Í+\u0002\u0092ÁÝ:Ò\\$"), 0, false)) {
+if (_userInterface.AskQuestion (Localizer.GetText(Decode ("ÖðÁËÁÒ\u0092\u0096ºµ¹«\u0083Ã¦\u009Ebnh", "§þ©B\u0019»÷\u001E"), 0, false), Localizer.GetText(Decode ("Ó÷ÄÀÜÝï\u009D¿²¼\u0090\u008EÜ«diko", ""), 1, false), new string[] {
+Localizer.GetText(Decode ("", ""), 0, false),
+Localizer.GetText(Decode ("a_ELP(c\u001A4", ""), 0, false)})==Localizer.GetText(Decode("ÏáïÖÆÞ\u0099ç\u00A0¿", "Í+\u0002\u0092ÁÝ:Ò\\$"), 0, false)) {
 AppState.Preferences.PendingVersion = null;
 AppState.Preferences.InstallingVersion = latestServerVersion;
 _platformUpdateLogic.InstallUpdate (latestServerVersion, true);
@@ -103,7 +103,7 @@ _platformUpdateLogic.InstallUpdate (latestServerVersion, true);
 return;
 }
 ++_checkCount;
-UpdateStatus connectionStatus = UpdateStatus.Create(Localizer.Translate(Decode ("\u0007\u0023\u0030\u0034\u0030\u0001C\u0021\u000B\u00E6\u00E8\u00E4\u00F2\u00B0\u00E6\u00C4\u00D6\u00D9\u00AA\u00A1\u00A1\u00B1", "©\u0087Z·PJM\u0006V"), 0, false), UpdateStatus.Phase.InProgress, UpdateScope.Client);
+UpdateStatus connectionStatus = UpdateStatus.Create(Localizer.GetText(Decode ("\u0007\u0023\u0030\u0034\u0030\u0001C\u0021\u000B\u00E6\u00E8\u00E4\u00F2\u00B0\u00E6\u00C4\u00D6\u00D9\u00AA\u00A1\u00A1\u00B1", "©\u0087Z·PJM\u0006V"), 0, false), UpdateStatus.Phase.InProgress, UpdateScope.Client);
 _userInterface.ReportStatus(connectionStatus);
 if (!Enum.TryParse(_settings.UpdateChannel, out channel)) {
 channel = DefaultChannel;
@@ -118,7 +118,7 @@ result = connector.GetClientUpdateFromServer (channel);
 }
 if (result.HasErrors()) {
 Log.Error (LogMessage.Format (Decode ("ÏÏÛÚÕÞ¡¸¡¿\u0095\u008BÎ\u0094\u0088pn\u007FiT\u0007ZZ\u001C \"4;4F\u000B\u001B\t¢üàóÿÑÉ\u0089\u009A", "") + result.Errors.FirstOrDefault()));
-connectionStatus.Message = Localizer.Translate(Decode ("BduwMN\u001EbN!-'?O+\u0007\u0013\u001EïÍóðÌÂÊ", "Ø\u0010?ÝÓU"), 0, false);
+connectionStatus.Message = Localizer.GetText(Decode ("BduwMN\u001EbN!-'?O+\u0007\u0013\u001EïÍóðÌÂÊ", "Ø\u0010?ÝÓU"), 0, false);
 connectionStatus.CurrentPhase = UpdateStatus.Phase.Completed;
 _userInterface.ReportStatus(connectionStatus);
 return;
@@ -134,15 +134,15 @@ connectionStatus.CurrentPhase = UpdateStatus.Phase.Idle;
 _userInterface.ReportStatus(connectionStatus);
 if (userInitiated || AppState.Preferences.LastNotifiedVersion == null || newVersionOfClientAvailableOnSmallUpdaterServer > AppState.Preferences.LastNotifiedVersion) {
 bool newIsBiggerVersion = newVersionOfClientAvailableOnSmallUpdaterServer > clientExeVersionNumber;
-string newVersionHeading = newIsBiggerVersion ? Localizer.Translate(Decode ("\u00A0\u0082\u0093\u0095no!Cm@JF\\n\t+\"9\u0011<\u0014\n\u000CïâúÚÔÈÙÛß§\u00A0¶", "QÍåß~\u0080\u0085ë%Oç\\´\u0086}"), 0, false) : Localizer.Translate(Decode ("«\u009F\u009Cict4tXKWI!e\u00178\u0012\u000B\u0007\u0010\u000EÕïãëöÉÃõÍ£\u00A0¼¶¼\u0089\u0089", ""), 0, false);
+string newVersionHeading = newIsBiggerVersion ? Localizer.GetText(Decode ("\u00A0\u0082\u0093\u0095no!Cm@JF\\n\t+\"9\u0011<\u0014\n\u000CïâúÚÔÈÙÛß§\u00A0¶", "QÍåß~\u0080\u0085ë%Oç\\´\u0086}"), 0, false) : Localizer.GetText(Decode ("«\u009F\u009Cict4tXKWI!e\u00178\u0012\u000B\u0007\u0010\u000EÕïãëöÉÃõÍ£\u00A0¼¶¼\u0089\u0089", ""), 0, false);
 string newVersionMessage = firstUpdateOrNull.Message;
 bool requiresSecondUpdater = !newIsBiggerVersion && UpdaterEnvironment.SecondUpdaterAvailable && firstUpdateOrNull.DownloadPage == null;
 if (requiresSecondUpdater) {
-newVersionMessage = newVersionMessage + Decode ("ÁØ", "¹a`PÕ\u0092sTïÔ\u008Cù\u009F") + Localizer.Translate(Decode ("*\u001C\u001Dïåö¶ÊÖÉÕÏ§ç\u009D¶°\u0090\u008D\u009F¯rmqc{wIBO(:*2", "Hê\u008E¬ó"), 0, false);
+newVersionMessage = newVersionMessage + Decode ("ÁØ", "¹a`PÕ\u0092sTïÔ\u008Cù\u009F") + Localizer.GetText(Decode ("*\u001C\u001Dïåö¶ÊÖÉÕÏ§ç\u009D¶°\u0090\u008D\u009F¯rmqc{wIBO(:*2", "Hê\u008E¬ó"), 0, false);
 }
-string downloads_page_url_with_err = Localizer.Translate(Decode ("LfwqKL\u001Cl0#/!9M.\u001E\u000F\u0011êâõÿ", ""), 0, false);
+string downloads_page_url_with_err = Localizer.GetText(Decode ("LfwqKL\u001Cl0#/!9M.\u001E\u000F\u0011êâõÿ", ""), 0, false);
 if(!string.IsNullOrEmpty(firstUpdateOrNull.DownloadPage)) {
-downloads_page_url_with_err = Localizer.Translate(Decode ("üÖ¤¡»¼Ì¼\u0080\u0093\u009Frh:WGHBYs*>6", "vªKL¯\u0088Fô"), 0, false);
+downloads_page_url_with_err = Localizer.GetText(Decode ("üÖ¤¡»¼Ì¼\u0080\u0093\u009Frh:WGHBYs*>6", "vªKL¯\u0088Fô"), 0, false);
 }
 string userSelection = null;
 Application.Invoke(delegate {
@@ -180,13 +180,13 @@ Log.Error (LogMessage.Format (Decode ("8\u007A\u002C", "\u0027\u0055\u000E¸¨\u
 connectionStatus.Message = "";
 connectionStatus.CurrentPhase = UpdateStatus.Phase.Idle;
 _userInterface.ReportStatus(connectionStatus);
-_userInterface.ShowError(Localizer.Translate(Decode ("", "³½½>"), 0, false), Localizer.Translate (Decode ("ÊüýÏÅÖ\u0096ê¶©µ¯\u0087Ç´\u0098\u0089ha{zFoQ^R (", "!\u0019gì¤"), 1, false) + Decode ("CZ", "\u0095|\u0013$OÍ±ª§\u003B\rri\u0092") + ex.Message);
+_userInterface.ShowError(Localizer.GetText(Decode ("", "³½½>"), 0, false), Localizer.Translate (Decode ("ÊüýÏÅÖ\u0096ê¶©µ¯\u0087Ç´\u0098\u0089ha{zFoQ^R (", "!\u0019gì¤"), 1, false) + Decode ("CZ", "\u0095|\u0013$OÍ±ª§\u003B\rri\u0092") + ex.Message);
 return;
 }
 connectionStatus.Message = "";
 connectionStatus.CurrentPhase = UpdateStatus.Phase.Idle;
 _userInterface.ReportStatus(connectionStatus);
-userSelection = _userInterface.AskQuestion (Localizer.Translate(Decode ("", ""), 0, false), Localizer.Translate(Decode ("¨\u0011/9215\u003A2W²\u00CF\u00A1\u00C5\u00C8\u0094²\u00A0¿¼Â¦¯µ«á¤\u008A¤\u008E\u008A", "\u0004\u009Eñòw"), 1, false), new string[]{Localizer.Translate(Decode ("0\u000Côóáû²úÏÂ", ""), 0, false), Localizer.Translate(Decode ("e[AH,$\u007F\u00160", "zx\u009D\u0096=å¥ó^(ÞÉÚ"), 0, false) });
+userSelection = _userInterface.AskQuestion (Localizer.GetText(Decode ("", ""), 0, false), Localizer.GetText(Decode ("¨\u0011/9215\u003A2W²\u00CF\u00A1\u00C5\u00C8\u0094²\u00A0¿¼Â¦¯µ«á¤\u008A¤\u008E\u008A", "\u0004\u009Eñòw"), 1, false), new string[]{Localizer.GetText(Decode ("0\u000Côóáû²úÏÂ", ""), 0, false), Localizer.GetText(Decode ("e[AH,$\u007F\u00160", "zx\u009D\u0096=å¥ó^(ÞÉÚ"), 0, false) });
 if (userSelection == Localizer.Translate (Decode ("ê\u000By\nûóô", "\u0085æ¯\u0012"), 0, false)) {
 AppState.Preferences.InstallingVersion = newVersionOfClientAvailableOnSmallUpdaterServer;
 _platformUpdateLogic.InstallUpdate (newVersionOfClientAvailableOnSmallUpdaterServer, true);
@@ -202,12 +202,12 @@ Log.Info (LogMessage.Format (Decode ("¤\u0093\u0095lxxvx\u0006XD_#=5w3\u0000\u0
 bool add_to_list = false;
 if (!AppState.IsServerUpdateCheckDisabled) {
 if (userInitiated || !AppState.Preferences.IgnoreServerUpdates) {
-UpdateStatus.Create(Localizer.Translate(Decode("", "\u00FE\u00CC\u00A1\u000C\u00A6\u0026"), 0, false), UpdateStatus.Phase.InProgress, UpdateScope.Client);
+UpdateStatus.Create(Localizer.GetText(Decode("", "\u00FE\u00CC\u00A1\u000C\u00A6\u0026"), 0, false), UpdateStatus.Phase.InProgress, UpdateScope.Client);
 _userInterface.ReportStatus(connectionStatus);
 result = connector.CheckClientUpdate(channel, AppState.ClientVersion, true);
 if (result.HasErrors()) {
 Log.Error (LogMessage.Format (Decode ("8\u001A\u0008÷êóòíÖÊÆÖá©»¢¸\u0089\u009B\u0086Ùug/uuAHY\u0019&(<u,\u0002\u0003\u0015X\nöéõïÇ\u0093\u0090", "É\u009B\u001BìH\u00A0¨¡Ú") + result.Errors.FirstOrDefault()));
-connectionStatus.Message = Localizer.Translate(Decode ("ÛÏÌØÔ¥ç\u0085§º\u0084\u0098\u0096ÔAautucMZV$,", "\u0082\u007F^?¯"), 0, false);
+connectionStatus.Message = Localizer.GetText(Decode ("ÛÏÌØÔ¥ç\u0085§º\u0084\u0098\u0096ÔAautucMZV$,", "\u0082\u007F^?¯"), 0, false);
 connectionStatus.CurrentPhase = UpdateStatus.Phase.Completed;
 _userInterface.ReportStatus(connectionStatus);
 return;
@@ -262,7 +262,7 @@ if (userInitiated) {
 if (newVersionOfClientAvailableOnSmallUpdaterServer != null)
 connectionStatus.Message = Localizer.Translate (Decode ("ô\u008CôÞð×\u008F÷÷»¼¿®­±\u009C\u00A8©é¹ß\u0080ä\u009Fdü\u0099û\u0092¿¼¾ÅÅÇÏÍÝÃåÛßÙ¸ìÔÓ\u00A0èä®\u009B\u008B¢¤\u0086\u008E\u0088tbV__ZãéØñóãéë\u009B²´¤\u00A4\u0093×\u00C8", "L\u0087*rïi\u0017"), 0, false);
 else
-connectionStatus.Message = Localizer.Translate(Decode ("°\u0092bf~\u007F1s]PZ6,~\u001913\t\u0001\tèçá×ëÅÂÞØ¢««\u009A²\u00A0\u0082\u0090\u0096nbb", ""), new string[] { channel.ToString () });
+connectionStatus.Message = Localizer.GetText(Decode ("°\u0092bf~\u007F1s]PZ6,~\u001913\t\u0001\tèçá×ëÅÂÞØ¢««\u009A²\u00A0\u0082\u0090\u0096nbb", ""), new string[] { channel.ToString () });
 connectionStatus.CurrentPhase = UpdateStatus.Phase.Completed;
 _userInterface.ReportStatus(connectionStatus);
 } else {

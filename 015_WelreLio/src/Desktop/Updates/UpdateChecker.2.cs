@@ -74,7 +74,7 @@ namespace WelreLio.Desktop.Updates
 				if (manual)
 				{
 					Version downloadedVersion = AppState.Settings.DownloadedUpdateVersion;
-					if (_view.Ask(Localizer.Get(Unscramble("ÁåòöÎÏ\u0081ãÍ\u00A0ª¦¼Îµ\u008B\u0094\u0098}", "æ#\u000Bpþ\u0018"), 0, false), Localizer.Get(Unscramble("", "\u00ADù\u0014\u0017PãÓ:æýû¤ù.\u0006\u0011Z"), 1, false), new string[] { Localizer.Get(Unscramble("", "\u00ADë,\u009B\u0092û"), 0, false), Localizer.Get(Unscramble("jZBI+%|\u0017\u000F", "S8`<|sÆ:è"), 0, false) }) == Localizer.Get(Unscramble("öÎ¶½¿¹ð¼\u0089\u0080", ""), 0, false))
+					if (_view.Ask(Localizer.GetText(Unscramble("ÁåòöÎÏ\u0081ãÍ\u00A0ª¦¼Îµ\u008B\u0094\u0098}", "æ#\u000Bpþ\u0018"), 0, false), Localizer.GetText(Unscramble("", "\u00ADù\u0014\u0017PãÓ:æýû¤ù.\u0006\u0011Z"), 1, false), new string[] { Localizer.GetText(Unscramble("", "\u00ADë,\u009B\u0092û"), 0, false), Localizer.GetText(Unscramble("jZBI+%|\u0017\u000F", "S8`<|sÆ:è"), 0, false) }) == Localizer.GetText(Unscramble("öÎ¶½¿¹ð¼\u0089\u0080", ""), 0, false))
 					{
 						AppState.Settings.DownloadedUpdateVersion = null;
 						AppState.Settings.InstallingVersion = downloadedVersion;
@@ -85,7 +85,7 @@ namespace WelreLio.Desktop.Updates
 			}
 
 			_checkCount++;
-			UpdateStatus status = UpdateStatus.Create(Localizer.Get(Unscramble("j\\]/%6v\n\u0016\t\u0015\u000Fç§ÓÿûÆÇÚÔ¦", "Ne\u000BoE\u0018À\u009CGð\u0085Yyw"), 0, false), UpdateStatus.StatusKind.Busy, ProgressStyle.Indeterminate);
+			UpdateStatus status = UpdateStatus.Create(Localizer.GetText(Unscramble("j\\]/%6v\n\u0016\t\u0015\u000Fç§ÓÿûÆÇÚÔ¦", "Ne\u000BoE\u0018À\u009CGð\u0085Yyw"), 0, false), UpdateStatus.StatusKind.Busy, ProgressStyle.Indeterminate);
 			_view.ShowStatus(status);
 
 			if (!Enum.TryParse<UpdatePlatform>(_settings.PlatformName, out UpdatePlatform platform))
@@ -110,7 +110,7 @@ namespace WelreLio.Desktop.Updates
 			if (((IResultBase<Result<UpdateInfo>>)result).HasErrors())
 			{
 				Log.Error(LogFormat.Format(Unscramble("", "") + ((IResultBase<Result<UpdateInfo>>)result).Errors.FirstOrDefault(), Array.Empty<object>()), 114);
-				status.Message = Localizer.Get(Unscramble("", "ôò\u0016g"), 0, false);
+				status.Message = Localizer.GetText(Unscramble("", "ôò\u0016g"), 0, false);
 				status.Kind = UpdateStatus.StatusKind.Notice;
 				_view.ShowStatus(status);
 				return;
@@ -132,17 +132,17 @@ namespace WelreLio.Desktop.Updates
 				if (manual || AppState.Settings.LastNotifiedVersion == null || latestVersion > AppState.Settings.LastNotifiedVersion)
 				{
 					bool isNewer = latestVersion > currentVersion;
-					string title = isNewer ? Localizer.Get(Unscramble("", "\u0011NH'\"íEÄ\u0098\u0085ëxj"), 0, false) : Localizer.Get(Unscramble("ÛÏÌØÔ¥ç\u0085§º\u0084\u0098\u0096ÔGhb{w@^e_3;&93%\u001D\u0013\u0010ìæìùù", "ÈBa3\u009FºfÀ\u008C5"), 0, false);
+					string title = isNewer ? Localizer.GetText(Unscramble("", "\u0011NH'\"íEÄ\u0098\u0085ëxj"), 0, false) : Localizer.GetText(Unscramble("ÛÏÌØÔ¥ç\u0085§º\u0084\u0098\u0096ÔGhb{w@^e_3;&93%\u001D\u0013\u0010ìæìùù", "ÈBa3\u009FºfÀ\u008C5"), 0, false);
 					string message = updateInfo.Message;
 					bool redirectToStore = !isNewer && AppEnvironment.IsStoreBuild && updateInfo.DownloadPage == null;
 					if (redirectToStore)
 					{
-						message = message + Unscramble("s\u008A", "") + Localizer.Get(Unscramble("nXYS)*z\u000E\u0012\r\u0011\u0003\u001B«ÁòôÔÉÃãÍ\u00A0ª¦¼²\u0082\u009F\u0080\u0095vnv", ""), 0, false);
+						message = message + Unscramble("s\u008A", "") + Localizer.GetText(Unscramble("nXYS)*z\u000E\u0012\r\u0011\u0003\u001B«ÁòôÔÉÃãÍ\u00A0ª¦¼²\u0082\u009F\u0080\u0095vnv", ""), 0, false);
 					}
-					string acceptText = Localizer.Get(Unscramble("ßËÈÜØÙë\u0099£¾\u0080\u009C\u008AØ¹j{}vNIK", "á\u00AD\u0006\u0006ð_6WRðªqÞgÃI"), 0, false);
+					string acceptText = Localizer.GetText(Unscramble("ßËÈÜØÙë\u0099£¾\u0080\u009C\u008AØ¹j{}vNIK", "á\u00AD\u0006\u0006ð_6WRðªqÞgÃI"), 0, false);
 					if (!string.IsNullOrEmpty(updateInfo.DownloadPage))
 					{
-						acceptText = Localizer.Get(Unscramble("", "ç\\ï,Ä\u001C\u000BýjÞ"), 0, false);
+						acceptText = Localizer.GetText(Unscramble("", "ç\\ï,Ä\u001C\u000BýjÞ"), 0, false);
 					}
 
 					string answer = null;
@@ -172,7 +172,7 @@ namespace WelreLio.Desktop.Updates
 						}
 						else
 						{
-							status.Message = Localizer.Get(Unscramble("ÞÈÉÃÙÚê\u009E¢½\u0081\u0093\u008BÛ¸k||uOFJ\\R$", "\u0092\u008FV\"Å¡"), 0, false);
+							status.Message = Localizer.GetText(Unscramble("ÞÈÉÃÙÚê\u009E¢½\u0081\u0093\u008BÛ¸k||uOFJ\\R$", "\u0092\u008FV\"Å¡"), 0, false);
 							status.Kind = UpdateStatus.StatusKind.Busy;
 							status.Progress = 0;
 							_view.ShowStatus(status);
@@ -199,7 +199,7 @@ namespace WelreLio.Desktop.Updates
 								status.Message = "";
 								status.Kind = UpdateStatus.StatusKind.Idle;
 								_view.ShowStatus(status);
-								_view.ShowError(Localizer.Get(Unscramble("\u000E893\t\nZ.òíñãû\u008BèÜÍ¯¤\u00A0·¹¢\u008A\u009B\u0095dl", ""), 0, false), Localizer.Get(Unscramble("0\u0012ãåÿð°ðÜ×Ûµ\u00ADá\u0092²\u0093\u0085\u009E\u0096`lIwtHNV", "¨-\u007F\u001Fß+\u00A0ó1îq9"), 1, false) + Unscramble("½´", "ñÓ¨Ir>ù({®") + ex.Message);
+								_view.ShowError(Localizer.GetText(Unscramble("\u000E893\t\nZ.òíñãû\u008BèÜÍ¯¤\u00A0·¹¢\u008A\u009B\u0095dl", ""), 0, false), Localizer.GetText(Unscramble("0\u0012ãåÿð°ðÜ×Ûµ\u00ADá\u0092²\u0093\u0085\u009E\u0096`lIwtHNV", "¨-\u007F\u001Fß+\u00A0ó1îq9"), 1, false) + Unscramble("½´", "ñÓ¨Ir>ù({®") + ex.Message);
 								return;
 							}
 
@@ -207,8 +207,8 @@ namespace WelreLio.Desktop.Updates
 							status.Kind = UpdateStatus.StatusKind.Idle;
 							_view.ShowStatus(status);
 
-							answer = _view.Ask(Localizer.Get(Unscramble("k_\\($5w5\u0017\n\u0014\u0008æ¤ÃýþÂÔ", "µgÅL\u001272¥"), 0, false), Localizer.Get(Unscramble("", ":\u0082ZÉ"), 1, false), new string[] { Localizer.Get(Unscramble("/\u0001\u000Föæþ¹ÇÀß", "J?ª9Ã"), 0, false), Localizer.Get(Unscramble("RbjQC]\u0014\u000F'", "\u0088Q\u008E§ò"), 0, false) });
-							if (answer == Localizer.Get(Unscramble("", ""), 0, false))
+							answer = _view.Ask(Localizer.GetText(Unscramble("k_\\($5w5\u0017\n\u0014\u0008æ¤ÃýþÂÔ", "µgÅL\u001272¥"), 0, false), Localizer.GetText(Unscramble("", ":\u0082ZÉ"), 1, false), new string[] { Localizer.GetText(Unscramble("/\u0001\u000Föæþ¹ÇÀß", "J?ª9Ã"), 0, false), Localizer.GetText(Unscramble("RbjQC]\u0014\u000F'", "\u0088Q\u008E§ò"), 0, false) });
+							if (answer == Localizer.GetText(Unscramble("", ""), 0, false))
 							{
 								AppState.Settings.InstallingVersion = latestVersion;
 								_platformUpdateLogic.InstallUpdate(latestVersion, true);
@@ -232,13 +232,13 @@ namespace WelreLio.Desktop.Updates
 				{
 					if (manual || !AppState.Settings.IgnoreMajorUpdates)
 					{
-						status = UpdateStatus.Create(Localizer.Get(Unscramble("", ""), 0, false), UpdateStatus.StatusKind.Busy, ProgressStyle.Indeterminate);
+						status = UpdateStatus.Create(Localizer.GetText(Unscramble("", ""), 0, false), UpdateStatus.StatusKind.Busy, ProgressStyle.Indeterminate);
 						_view.ShowStatus(status);
 						result = updateService.GetLatestUpdate(platform, AppState.UpdateChannel, true);
 						if (((IResultBase<Result<UpdateInfo>>)result).HasErrors())
 						{
 							Log.Error(LogFormat.Format(Unscramble("", "»E\u008BÃSÂ.") + ((IResultBase<Result<UpdateInfo>>)result).Errors.FirstOrDefault(), Array.Empty<object>()), 233);
-							status.Message = Localizer.Get(Unscramble("", "¡ÞkìØ4\u0083öÎ\u007FÙ9»ë$"), 0, false);
+							status.Message = Localizer.GetText(Unscramble("", "¡ÞkìØ4\u0083öÎ\u007FÙ9»ë$"), 0, false);
 							status.Kind = UpdateStatus.StatusKind.Notice;
 							_view.ShowStatus(status);
 							return;
@@ -264,9 +264,9 @@ namespace WelreLio.Desktop.Updates
 
 							if (manual || lastNotifiedMajorVersion == null || latestMajorVersion > lastNotifiedMajorVersion)
 							{
-								string title = Localizer.Get(Unscramble("f@Q[Q\"b\u0006*\u0005\t\u001B\u0013SÊîåüÒñËÇÏª¥¿\u0099©\u0087\u0084\u0098\u009Aaft", ""), 0, false);
+								string title = Localizer.GetText(Unscramble("f@Q[Q\"b\u0006*\u0005\t\u001B\u0013SÊîåüÒñËÇÏª¥¿\u0099©\u0087\u0084\u0098\u009Aaft", ""), 0, false);
 								string message = updateInfo.Message;
-								string acceptText = Localizer.Get(Unscramble("ÚÌÍßÕ¦æ\u009A¦¹\u0085\u009F\u0097×MmndsiD@\\", "\u0092\u0019Î$Ê·Q\"+Û\u00A0E£"), 0, false);
+								string acceptText = Localizer.GetText(Unscramble("ÚÌÍßÕ¦æ\u009A¦¹\u0085\u009F\u0097×MmndsiD@\\", "\u0092\u0019Î$Ê·Q\"+Û\u00A0E£"), 0, false);
 								string answer = null;
 								Xwt.Application.Invoke(() =>
 								{
@@ -311,11 +311,11 @@ namespace WelreLio.Desktop.Updates
 					{
 						if (latestVersion != null)
 						{
-							status.Message = Localizer.Get(Unscramble("", "DXT]É\u0003>ãî"), 0, false);
+							status.Message = Localizer.GetText(Unscramble("", "DXT]É\u0003>ãî"), 0, false);
 						}
 						else
 						{
-							status.Message = Localizer.Get(Unscramble("ÍùöòÊË\u009Dï±¬®¢¸Ê¥\u009D¯dz|\u007FrJjDX)+/70\u0006%\u001F;\u0017çãúþÎ", "±gô{ÍVæ\u001F"), new string[] { platform.ToString() });
+							status.Message = Localizer.GetText(Unscramble("ÍùöòÊË\u009Dï±¬®¢¸Ê¥\u009D¯dz|\u007FrJjDX)+/70\u0006%\u001F;\u0017çãúþÎ", "±gô{ÍVæ\u001F"), new string[] { platform.ToString() });
 						}
 						status.Kind = UpdateStatus.StatusKind.Notice;
 						_view.ShowStatus(status);

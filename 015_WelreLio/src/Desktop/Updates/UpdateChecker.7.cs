@@ -84,14 +84,14 @@ namespace WelreLio.Desktop.Updates
                 {
                     Version pendingVersion = AppState.Settings.PendingUpdateVersion;
                     string answer = _userInterface.AskQuestion(
-                        Localizer.Translate(Decode("})&\":;M?\u0001\u001C\u001EòèºÉÇÈÔÎ", "K\u001C¤-\u0012"), 0, false),
-                        Localizer.Translate(Decode("", "É¹æDJ\u001A"), 1, false),
+                        Localizer.GetText(Decode("})&\":;M?\u0001\u001C\u001EòèºÉÇÈÔÎ", "K\u001C¤-\u0012"), 0, false),
+                        Localizer.GetText(Decode("", "É¹æDJ\u001A"), 1, false),
                         new string[]
                         {
-                            Localizer.Translate(Decode("¾q\u007FfvN\twPO", "¤Ô-V©æpùpÊ"), 0, false),
-                            Localizer.Translate(Decode("ÕëÑØÜÔï\u0086\u00A0", "Hªf>bøn®Ï"), 0, false)
+                            Localizer.GetText(Decode("¾q\u007FfvN\twPO", "¤Ô-V©æpùpÊ"), 0, false),
+                            Localizer.GetText(Decode("ÕëÑØÜÔï\u0086\u00A0", "Hªf>bøn®Ï"), 0, false)
                         });
-                    if (answer == Localizer.Translate(Decode("", ""), 0, false))
+                    if (answer == Localizer.GetText(Decode("", ""), 0, false))
                     {
                         AppState.Settings.PendingUpdateVersion = null;
                         AppState.Settings.InstallingVersion = pendingVersion;
@@ -102,7 +102,7 @@ namespace WelreLio.Desktop.Updates
             }
 
             _checkCount++;
-            StatusItem status = StatusItem.Create(Localizer.Translate(Decode("", ""), 0, false), StatusItem.StatusState.InProgress, StatusPriority.Normal);
+            StatusItem status = StatusItem.Create(Localizer.GetText(Decode("", ""), 0, false), StatusItem.StatusState.InProgress, StatusPriority.Normal);
             _userInterface.UpdateStatus(status);
 
             UpdateChannel channel;
@@ -128,7 +128,7 @@ namespace WelreLio.Desktop.Updates
             if (result.HasErrors())
             {
                 Log.Error(LogMessage.Format(Decode("", "") + result.Errors.FirstOrDefault(), Array.Empty<object>()));
-                status.Text = Localizer.Translate(Decode("ôÞß©£´ô´\u0098\u008B\u0097\u0089`\"PrDKDp\\-'7=", ""), 0, false);
+                status.Text = Localizer.GetText(Decode("ôÞß©£´ô´\u0098\u008B\u0097\u0089`\"PrDKDp\\-'7=", ""), 0, false);
                 status.State = StatusItem.StatusState.Failed;
                 _userInterface.UpdateStatus(status);
                 return;
@@ -150,18 +150,18 @@ namespace WelreLio.Desktop.Updates
                 {
                     bool isNewer = latestVersion > currentVersion;
                     string title = isNewer
-                        ? Localizer.Translate(Decode("¢\u0084\u0095\u0097lm?MoBL@^l\u00075 ;\u0017:\u0016\u0008òáàøÜÒÊÛÕ¡¥¢°", "\u009Eä]\u0006H£ÒÆ"), 0, false)
-                        : Localizer.Translate(Decode("ÝÉÆÂÚÛí\u009F¡¼¾\u0092\u0088Ú¾bx}qzT{QI1 ?9\u001F\u0013\r\u001A\u0016àêãó", "ÓÈH´\u0085Ñi4"), 0, false);
+                        ? Localizer.GetText(Decode("¢\u0084\u0095\u0097lm?MoBL@^l\u00075 ;\u0017:\u0016\u0008òáàøÜÒÊÛÕ¡¥¢°", "\u009Eä]\u0006H£ÒÆ"), 0, false)
+                        : Localizer.GetText(Decode("ÝÉÆÂÚÛí\u009F¡¼¾\u0092\u0088Ú¾bx}qzT{QI1 ?9\u001F\u0013\r\u001A\u0016àêãó", "ÓÈH´\u0085Ñi4"), 0, false);
                     string message = info.Message;
                     bool needsManualInstall = !isNewer && PlatformInfo.IsSandboxed && info.DownloadPage == null;
                     if (needsManualInstall)
                     {
-                        message = message + Decode("îá", " ±t\u009E³&û!´á\u0092") + Localizer.Translate(Decode("", "\u008A+G«?{,"), 0, false);
+                        message = message + Decode("îá", " ±t\u009E³&û!´á\u0092") + Localizer.GetText(Decode("", "\u008A+G«?{,"), 0, false);
                     }
-                    string acceptLabel = Localizer.Translate(Decode("gCPTP!c\u0001+\u0006\u0008\u0004\u0012PÁãäôÍÇÎÒ", "I\u008D\u000BA¥\u009Aèt¶\u009Fë0ÂD"), 0, false);
+                    string acceptLabel = Localizer.GetText(Decode("gCPTP!c\u0001+\u0006\u0008\u0004\u0012PÁãäôÍÇÎÒ", "I\u008D\u000BA¥\u009Aèt¶\u009Fë0ÂD"), 0, false);
                     if (!string.IsNullOrEmpty(info.DownloadPage))
                     {
-                        acceptLabel = Localizer.Translate(Decode("", "Ç\u001CK-J"), 0, false);
+                        acceptLabel = Localizer.GetText(Decode("", "Ç\u001CK-J"), 0, false);
                     }
 
                     string choice = null;
@@ -191,7 +191,7 @@ namespace WelreLio.Desktop.Updates
                         }
                         else
                         {
-                            status.Text = Localizer.Translate(Decode("îØÙÓ©ªú\u008E\u0092\u008D\u0091\u0083\u009B(I{lLE_VZ,\"4", "°nî\u009C»O7Ç½"), 0, false);
+                            status.Text = Localizer.GetText(Decode("îØÙÓ©ªú\u008E\u0092\u008D\u0091\u0083\u009B(I{lLE_VZ,\"4", "°nî\u009C»O7Ç½"), 0, false);
                             status.State = StatusItem.StatusState.InProgress;
                             status.Progress = 0;
                             _userInterface.UpdateStatus(status);
@@ -219,8 +219,8 @@ namespace WelreLio.Desktop.Updates
                                 status.State = StatusItem.StatusState.Completed;
                                 _userInterface.UpdateStatus(status);
                                 _userInterface.ShowError(
-                                    Localizer.Translate(Decode("ÀâóõÏÀ\u0080àÌ§«¥½ñ¢\u0082\u0083\u0095oep|YGDX^&", ""), 0, false),
-                                    Localizer.Translate(Decode("Ws@D@Q\u0013\u0011;68\u0014\u0002@1\u0013ôäý÷þÂëÕÒ®¬´", "¼küíw\u000BM"), 1, false) + Decode("ÀÛ", "") + ex.Message);
+                                    Localizer.GetText(Decode("ÀâóõÏÀ\u0080àÌ§«¥½ñ¢\u0082\u0083\u0095oep|YGDX^&", ""), 0, false),
+                                    Localizer.GetText(Decode("Ws@D@Q\u0013\u0011;68\u0014\u0002@1\u0013ôäý÷þÂëÕÒ®¬´", "¼küíw\u000BM"), 1, false) + Decode("ÀÛ", "") + ex.Message);
                                 return;
                             }
 
@@ -229,14 +229,14 @@ namespace WelreLio.Desktop.Updates
                             _userInterface.UpdateStatus(status);
 
                             choice = _userInterface.AskQuestion(
-                                Localizer.Translate(Decode("", "\u0015â£àÞ?\u008BÆ¾jÄ¤\u0091"), 0, false),
-                                Localizer.Translate(Decode("", ""), 1, false),
+                                Localizer.GetText(Decode("", "\u0015â£àÞ?\u008BÆ¾jÄ¤\u0091"), 0, false),
+                                Localizer.GetText(Decode("", ""), 1, false),
                                 new string[]
                                 {
-                                    Localizer.Translate(Decode("A\u007FelpH\u0003m^1", "\u0018+ç×ùV"), 0, false),
-                                    Localizer.Translate(Decode("", ""), 0, false)
+                                    Localizer.GetText(Decode("A\u007FelpH\u0003m^1", "\u0018+ç×ùV"), 0, false),
+                                    Localizer.GetText(Decode("", ""), 0, false)
                                 });
-                            if (choice == Localizer.Translate(Decode("", ""), 0, false))
+                            if (choice == Localizer.GetText(Decode("", ""), 0, false))
                             {
                                 AppState.Settings.InstallingVersion = latestVersion;
                                 _platformUpdateLogic.InstallUpdate(latestVersion, true);
@@ -260,14 +260,14 @@ namespace WelreLio.Desktop.Updates
                 {
                     if (userInitiated || !AppState.Settings.IgnoreServerUpdates)
                     {
-                        StatusItem.Create(Localizer.Translate(Decode("LfwqKL\u001Cl0#/!9M)\u0019\u001D\u001Cíäúü", "^G\u0006\\Òº"), 0, false), StatusItem.StatusState.InProgress, StatusPriority.Normal);
+                        StatusItem.Create(Localizer.GetText(Decode("LfwqKL\u001Cl0#/!9M)\u0019\u001D\u001Cíäúü", "^G\u0006\\Òº"), 0, false), StatusItem.StatusState.InProgress, StatusPriority.Normal);
                         _userInterface.UpdateStatus(status);
 
                         result = connector.GetLatestVersion(channel, AppState.ClientInfo, true);
                         if (result.HasErrors())
                         {
                             Log.Error(LogMessage.Format(Decode("", "ûË\u001EæñxÜA2") + result.Errors.FirstOrDefault(), Array.Empty<object>()));
-                            status.Text = Localizer.Translate(Decode("", ""), 0, false);
+                            status.Text = Localizer.GetText(Decode("", ""), 0, false);
                             status.State = StatusItem.StatusState.Failed;
                             _userInterface.UpdateStatus(status);
                             return;
@@ -293,9 +293,9 @@ namespace WelreLio.Desktop.Updates
 
                             if (userInitiated || notifiedMinorVersion == null || latestMinorVersion > notifiedMinorVersion)
                             {
-                                string title = Localizer.Translate(Decode("8êëý÷ø\u0088øÄß£½µù\u0090\u0080\u009B\u0096\u0088TlbdwJBrL !#7?\u0008\u000E", "É`ô]÷¼%\u0006\u000C\u008Fr"), 0, false);
+                                string title = Localizer.GetText(Decode("8êëý÷ø\u0088øÄß£½µù\u0090\u0080\u009B\u0096\u0088TlbdwJBrL !#7?\u0008\u000E", "É`ô]÷¼%\u0006\u000C\u008Fr"), 0, false);
                                 string message = info.Message;
-                                string acceptLabel = Localizer.Translate(Decode("", ""), 0, false);
+                                string acceptLabel = Localizer.GetText(Decode("", ""), 0, false);
                                 string choice = null;
                                 Xwt.Application.Invoke(new Action(() =>
                                 {
@@ -340,11 +340,11 @@ namespace WelreLio.Desktop.Updates
                     {
                         if (latestVersion != null)
                         {
-                            status.Text = Localizer.Translate(Decode("ÐòÃÅßÐ\u0090\u0090¼·»\u0095\u008DÁ·\u0091wir~XaAEI%'><\u0004", "W§n'Q3î]\r!Ä{\u0014"), 0, false);
+                            status.Text = Localizer.GetText(Decode("ÐòÃÅßÐ\u0090\u0090¼·»\u0095\u008DÁ·\u0091wir~XaAEI%'><\u0004", "W§n'Q3î]\r!Ä{\u0014"), 0, false);
                         }
                         else
                         {
-                            status.Text = Localizer.Translate(Decode("", "\u0089\u0018½wæ"), new string[] { channel.ToString() });
+                            status.Text = Localizer.GetText(Decode("", "\u0089\u0018½wæ"), new string[] { channel.ToString() });
                         }
                         status.State = StatusItem.StatusState.Failed;
                         _userInterface.UpdateStatus(status);

@@ -121,7 +121,7 @@ namespace WelreLio.Desktop.Views
 					ctx.LineTo(ContentMargin + width + 5.0, y + 0.5);
 					ctx.Stroke();
 					ctx.SetColor(ThemeColors.Text);
-					textLayout.Text = Localizer.Translate(DecodeString("", "Q¦QÝûm"), 0, false);
+					textLayout.Text = Localizer.GetText(DecodeString("", "Q¦QÝûm"), 0, false);
 					double emptyTextWidth = textLayout.GetSize().Width;
 					ctx.DrawTextLayout(textLayout, (base.WidthRequest - emptyTextWidth) / 2.0, y + textOffset);
 					y += RowHeight;
@@ -319,23 +319,23 @@ namespace WelreLio.Desktop.Views
 			{
 				if (log.ModType == ModificationLog.ModificationKind.Created)
 				{
-					return Localizer.Translate(DecodeString("\u001B2\0\u0002\u0014\u0010ãæúüóÍ\u0084ýÑÑ\u00AD¨°", ""), 0, false);
+					return Localizer.GetText(DecodeString("\u001B2\0\u0002\u0014\u0010ãæúüóÍ\u0084ýÑÑ\u00AD¨°", ""), 0, false);
 				}
 				if (log.ModType == ModificationLog.ModificationKind.Deleted)
 				{
-					return Localizer.Translate(DecodeString("@{\u007FKOYT_1%<4O=\u0001\u001A\u0014êà÷ý", ""), 0, false);
+					return Localizer.GetText(DecodeString("@{\u007FKOYT_1%<4O=\u0001\u001A\u0014êà÷ý", ""), 0, false);
 				}
 				if (log.ModType == ModificationLog.ModificationKind.NameChanged)
 				{
 					if (string.IsNullOrEmpty(log.NewValue))
 					{
-						return Localizer.Translate(DecodeString("", "ñÛ¥Êø²wH\u0084"), 0, false);
+						return Localizer.GetText(DecodeString("", "ñÛ¥Êø²wH\u0084"), 0, false);
 					}
 					if (string.IsNullOrEmpty(log.OldValue))
 					{
-						return Localizer.Translate(DecodeString("WNLFPT'*&0\u000F\t@4\u0018çïõÔöÈÆøÚ\u00A0¬¼", "9\u001BùË¨\u008B\u009A}ò"), 0, false);
+						return Localizer.GetText(DecodeString("WNLFPT'*&0\u000F\t@4\u0018çïõÔöÈÆøÚ\u00A0¬¼", "9\u001BùË¨\u008B\u009A}ò"), 0, false);
 					}
-					return Localizer.Translate(DecodeString("", ""), 0, false);
+					return Localizer.GetText(DecodeString("", ""), 0, false);
 				}
 			}
 			if (_sourceType == SourceType.Thought || _sourceType == SourceType.Link)
@@ -344,19 +344,19 @@ namespace WelreLio.Desktop.Views
 				{
 					if (log.ModType == ModificationLog.ModificationKind.Created)
 					{
-						return Localizer.Translate(DecodeString("", ";8!3,Ú\u0083"), 0, false);
+						return Localizer.GetText(DecodeString("", ";8!3,Ú\u0083"), 0, false);
 					}
 					if (log.ModType == ModificationLog.ModificationKind.Deleted)
 					{
-						return Localizer.Translate(DecodeString("", "\u0003Uø\u0019X´"), 0, false);
+						return Localizer.GetText(DecodeString("", "\u0003Uø\u0019X´"), 0, false);
 					}
 					if (log.ModType == ModificationLog.ModificationKind.NameChanged)
 					{
-						return Localizer.Translate(DecodeString("", "¾xv\u000C¨\u000E"), 0, false);
+						return Localizer.GetText(DecodeString("", "¾xv\u000C¨\u000E"), 0, false);
 					}
 					if (log.ModType == ModificationLog.ModificationKind.AttachmentAdded)
 					{
-						return Localizer.Translate(DecodeString("", "ñoíý¥"), 0, false);
+						return Localizer.GetText(DecodeString("", "ñoíý¥"), 0, false);
 					}
 				}
 			}
@@ -394,7 +394,7 @@ namespace WelreLio.Desktop.Views
 					}
 					else
 					{
-						otherName = DecodeString("\u008F", "") + Localizer.Translate(DecodeString("\"\u0019\u0019ííûúÁÓÇÚÒí\u008E´´º\u0092\u0088\u0090¯ked\u007FwRcUV'", ""), 0, false) + DecodeString("\u000F", ".RüÔº6,\u000Cï");
+						otherName = DecodeString("\u008F", "") + Localizer.GetText(DecodeString("\"\u0019\u0019ííûúÁÓÇÚÒí\u008E´´º\u0092\u0088\u0090¯ked\u007FwRcUV'", ""), 0, false) + DecodeString("\u000F", ".RüÔº6,\u000Cï");
 					}
 				}
 				otherName = StringHelper.ToSingleLine(otherName);

@@ -151,7 +151,7 @@ namespace WelreLio.Desktop.Windows
                 if (File.Exists(file))
                 {
                     DesktopApp.Platform.OpenFile(file);
-                    ActivityEntry entry = ActivityEntry.Create(Localizer.Translate(DecodeString("ÀâóõÏÀ\u0080÷Î¢£¿\u008C·\u0083\u0080\u0091ÕTk}toG]QI\u0001& >;\u0001", "Ñù\u0098¨Ú3ó\u007F\\i"), 0, false), desktopSettings.BrainId, desktopSettings.CurrentUser.Id, ActivityEntry.ActivityType.FileOpened, ActivityVisibility.Private);
+                    ActivityEntry entry = ActivityEntry.Create(Localizer.GetText(DecodeString("ÀâóõÏÀ\u0080÷Î¢£¿\u008C·\u0083\u0080\u0091ÕTk}toG]QI\u0001& >;\u0001", "Ñù\u0098¨Ú3ó\u007F\\i"), 0, false), desktopSettings.BrainId, desktopSettings.CurrentUser.Id, ActivityEntry.ActivityType.FileOpened, ActivityVisibility.Private);
                     desktopSettings.Session.Activities.Add(entry);
                 }
             };
@@ -466,8 +466,8 @@ namespace WelreLio.Desktop.Windows
         {
             if (_baseProfile != null)
             {
-                string saveAsNew = Localizer.Translate(DecodeString("\u0004./93\u0004D3\n\u001EïãÀóÇÄÕ\u0099í¤º¶\u009B\u0092¦\u008A\u0081¿pxguO", "(ÐO÷ÚyGÛ0û`"), 0, false);
-                string answer = DesktopApp.Dialogs.Ask(Localizer.Translate(DecodeString("", "o¨³\u0019øB'õÓÑÊnkÈ"), 0, false), string.Format(Localizer.Translate(DecodeString("QuBF^_\u0011\u0004?52\u000C=\u0018\u0012\u0013à¢ÁÿÑÄÎÕØ\u0081³»ª\u0094\u008E\u0080\u0092¸mj~vGw\\ZQ3>", ""), 0, false), _baseProfile.Name), new string[] { saveAsNew, Localizer.Translate(DecodeString("1\u0015âæþÿ±äßÕÒ¬\u009D¸²³\u0080Â¼\u008Cg{gewQIqO5< 8", "Û\r\u009FìcñZ¥\u008A"), 0, false) });
+                string saveAsNew = Localizer.GetText(DecodeString("\u0004./93\u0004D3\n\u001EïãÀóÇÄÕ\u0099í¤º¶\u009B\u0092¦\u008A\u0081¿pxguO", "(ÐO÷ÚyGÛ0û`"), 0, false);
+                string answer = DesktopApp.Dialogs.Ask(Localizer.GetText(DecodeString("", "o¨³\u0019øB'õÓÑÊnkÈ"), 0, false), string.Format(Localizer.GetText(DecodeString("QuBF^_\u0011\u0004?52\u000C=\u0018\u0012\u0013à¢ÁÿÑÄÎÕØ\u0081³»ª\u0094\u008E\u0080\u0092¸mj~vGw\\ZQ3>", ""), 0, false), _baseProfile.Name), new string[] { saveAsNew, Localizer.GetText(DecodeString("1\u0015âæþÿ±äßÕÒ¬\u009D¸²³\u0080Â¼\u008Cg{gewQIqO5< 8", "Û\r\u009FìcñZ¥\u008A"), 0, false) });
                 if (answer == null)
                 {
                     return;
@@ -480,12 +480,12 @@ namespace WelreLio.Desktop.Windows
                 }
             }
 
-            TextInputDialog dialog = new TextInputDialog(Localizer.Translate(DecodeString("XJK]WXh\u000F&:\u000B\u0007$\u001F\u001Bèé½ÉÀÞÊâÕ¡¦·\u0098\u0093³\u0087\u0081\u0090a", "Dº\u009A\u0082\r"), 0, false), Localizer.Translate(DecodeString("¥\u0081\u008E\u009A\u0092b\"Qh@AAbU!&7w4\u000F\u000B\u0018\u0019ÍëüýÏÊÌ×Þª¦¼³»\u0097", "UTy¾7¨BwÊ|"), 0, false), "", 40, name =>
+            TextInputDialog dialog = new TextInputDialog(Localizer.GetText(DecodeString("XJK]WXh\u000F&:\u000B\u0007$\u001F\u001Bèé½ÉÀÞÊâÕ¡¦·\u0098\u0093³\u0087\u0081\u0090a", "Dº\u009A\u0082\r"), 0, false), Localizer.GetText(DecodeString("¥\u0081\u008E\u009A\u0092b\"Qh@AAbU!&7w4\u000F\u000B\u0018\u0019ÍëüýÏÊÌ×Þª¦¼³»\u0097", "UTy¾7¨BwÊ|"), 0, false), "", 40, name =>
             {
                 if (SettingsProfile.GetAll(null).Any(p => p.Name == name))
                 {
-                    string overwrite = Localizer.Translate(DecodeString("\u0014>?\t\u0003\u0014TÃúîÿóðÃ×Ô¥é\u0081£¹\u0091\u009D\u0083\u0091tbL`hWE_", "&97¹X\u009Cåñ¡\u00ADÊ"), 0, false);
-                    if (DesktopApp.Dialogs.Ask(Localizer.Translate(DecodeString("", "E×ªÈ6\u001B"), 0, false), string.Format(Localizer.Translate(DecodeString("eANZR#e\u0010+\u0001\u000E\0!\u0014æçô¶ËÎÈÙÞ\u0083¥¢²¿\u0081\u0095¶\u0082kzddZLM_U&\u0018=90\u0014\u001F", ""), 0, false), name), new string[] { overwrite, Localizer.Translate(DecodeString("a_ELP(c\u0017:\u000C\n\u0015\u001B", "¢éX>³t×"), 0, false) }) != overwrite)
+                    string overwrite = Localizer.GetText(DecodeString("\u0014>?\t\u0003\u0014TÃúîÿóðÃ×Ô¥é\u0081£¹\u0091\u009D\u0083\u0091tbL`hWE_", "&97¹X\u009Cåñ¡\u00ADÊ"), 0, false);
+                    if (DesktopApp.Dialogs.Ask(Localizer.GetText(DecodeString("", "E×ªÈ6\u001B"), 0, false), string.Format(Localizer.GetText(DecodeString("eANZR#e\u0010+\u0001\u000E\0!\u0014æçô¶ËÎÈÙÞ\u0083¥¢²¿\u0081\u0095¶\u0082kzddZLM_U&\u0018=90\u0014\u001F", ""), 0, false), name), new string[] { overwrite, Localizer.GetText(DecodeString("a_ELP(c\u0017:\u000C\n\u0015\u001B", "¢éX>³t×"), 0, false) }) != overwrite)
                     {
                         return;
                     }
@@ -498,8 +498,8 @@ namespace WelreLio.Desktop.Windows
 
         private void OnDeleteClicked(object sender, EventArgs e)
         {
-            string delete = Localizer.Translate(DecodeString("", ";ýZ:ñ\"¶"), 0, false);
-            if (DesktopApp.Dialogs.Ask(Localizer.Translate(DecodeString("", "t,\u000C\u0005è"), 0, false), Localizer.Translate(DecodeString("?ëèüøù\u008BîÁÛ¨¦\u009B¾¸\u0089\u008EÜ½ddjbx`BSU/ \u001E'3\u000E\u001A\u0005", "8ïª¨í@=7~\u0005"), 0, false), new string[] { delete, Localizer.Translate(DecodeString("<ðøçõÏ\u0086ì×Ó§®¾", "£³p¶ÑB"), 0, false) }) == delete)
+            string delete = Localizer.GetText(DecodeString("", ";ýZ:ñ\"¶"), 0, false);
+            if (DesktopApp.Dialogs.Ask(Localizer.GetText(DecodeString("", "t,\u000C\u0005è"), 0, false), Localizer.GetText(DecodeString("?ëèüøù\u008BîÁÛ¨¦\u009B¾¸\u0089\u008EÜ½ddjbx`BSU/ \u001E'3\u000E\u001A\u0005", "8ïª¨í@=7~\u0005"), 0, false), new string[] { delete, Localizer.GetText(DecodeString("<ðøçõÏ\u0086ì×Ó§®¾", "£³p¶ÑB"), 0, false) }) == delete)
             {
                 ((SettingsProfile)_profileList.Items[_profileList.SelectedRow]).Delete();
                 if (_profileList.Items.Count == 1)
@@ -512,7 +512,7 @@ namespace WelreLio.Desktop.Windows
 
         private void OnImportClicked(object sender, EventArgs e)
         {
-            OpenFileDialog dialog = new OpenFileDialog(Localizer.Translate(DecodeString("", ""), 0, false));
+            OpenFileDialog dialog = new OpenFileDialog(Localizer.GetText(DecodeString("", ""), 0, false));
             string pattern = PlatformInfo.IsMac ? FileTypes.Profile.Extension.Substring(1) : DecodeString("f", "be\u001Ch\u00A0m(5~ÀÑ") + FileTypes.Profile.Extension;
             dialog.Filters.Add(new FileDialogFilter(DecodeString("sFPQ&9", "¬Õ[I7Èó\""), new string[] { pattern }));
             dialog.ActiveFilter = dialog.Filters[0];
@@ -524,7 +524,7 @@ namespace WelreLio.Desktop.Windows
             SettingsProfile imported = SettingsProfile.Import(dialog.FileName);
             if (imported == null)
             {
-                DesktopApp.Dialogs.Show(Localizer.Translate(DecodeString("", ""), 0, false), Localizer.Translate(DecodeString("\u0007#040\u0001C6\tãàþÃöÀÁÖ\u0094\u0088¦¹·±\u008D\u008F°\u008B`aaBuAFW\u007F)++", "®^§\u008E`Õ-\u0090ñ¦ÌåÝ"), 0, false));
+                DesktopApp.Dialogs.Show(Localizer.GetText(DecodeString("", ""), 0, false), Localizer.GetText(DecodeString("\u0007#040\u0001C6\tãàþÃöÀÁÖ\u0094\u0088¦¹·±\u008D\u008F°\u008B`aaBuAFW\u007F)++", "®^§\u008E`Õ-\u0090ñ¦ÌåÝ"), 0, false));
                 return;
             }
             ReloadProfiles(imported);
@@ -550,19 +550,19 @@ namespace WelreLio.Desktop.Windows
                     target = target.Substring(0, target.Length - Path.GetExtension(target).Length) + FileTypes.Profile.Extension;
                 }
                 File.Copy(source, target, true);
-                DesktopApp.Dialogs.Show(Localizer.Translate(DecodeString("", "\u001E7_«}Y"), 0, false), Localizer.Translate(DecodeString("", ""), 0, false), new string[] { Localizer.Translate(DecodeString("9÷ýäøð\u008Bãø", "üÔ\u000B\u009EY\r6"), 0, false) });
+                DesktopApp.Dialogs.Show(Localizer.GetText(DecodeString("", "\u001E7_«}Y"), 0, false), Localizer.GetText(DecodeString("", ""), 0, false), new string[] { Localizer.GetText(DecodeString("9÷ýäøð\u008Bãø", "üÔ\u000B\u009EY\r6"), 0, false) });
             }
         }
 
         private void OnRenameClicked(object sender, EventArgs e)
         {
             SettingsProfile profile = (SettingsProfile)_profileList.Items[_profileList.SelectedRow];
-            TextInputDialog dialog = new TextInputDialog(Localizer.Translate(DecodeString("", "ü2z7Ã\u008F"), 0, false), profile.Name, profile.Name, 40, name =>
+            TextInputDialog dialog = new TextInputDialog(Localizer.GetText(DecodeString("", "ü2z7Ã\u008F"), 0, false), profile.Name, profile.Name, 40, name =>
             {
                 if (SettingsProfile.GetAll(null).Any(p => p.Name == name))
                 {
-                    string overwrite = Localizer.Translate(DecodeString("¹lm\u007FuF\u0006mD\\-%\u00061\u0005\n\u000B[3õïãïíÏÙÑù·½¤¸°", ""), 0, false);
-                    if (DesktopApp.Dialogs.Ask(Localizer.Translate(DecodeString("", "/ºJüïm"), 0, false), string.Format(Localizer.Translate(DecodeString("ÀâóõÏÀ\u0080÷Î¢£¿\u008C·\u0083\u0080\u0091ÕWbtuzgAF^#-)\u0012&\u000C\u001F\u0007\tÅáîúòÃûÀÖ\u00AD·º", ""), 0, false), name), new string[] { overwrite, Localizer.Translate(DecodeString("ÐìÔÓÁÛ\u0092\u0080«¿»º\u008A", "Î\u009A¾jþ\u0008ýÐ"), 0, false) }) != overwrite)
+                    string overwrite = Localizer.GetText(DecodeString("¹lm\u007FuF\u0006mD\\-%\u00061\u0005\n\u000B[3õïãïíÏÙÑù·½¤¸°", ""), 0, false);
+                    if (DesktopApp.Dialogs.Ask(Localizer.GetText(DecodeString("", "/ºJüïm"), 0, false), string.Format(Localizer.GetText(DecodeString("ÀâóõÏÀ\u0080÷Î¢£¿\u008C·\u0083\u0080\u0091ÕWbtuzgAF^#-)\u0012&\u000C\u001F\u0007\tÅáîúòÃûÀÖ\u00AD·º", ""), 0, false), name), new string[] { overwrite, Localizer.GetText(DecodeString("ÐìÔÓÁÛ\u0092\u0080«¿»º\u008A", "Î\u009A¾jþ\u0008ýÐ"), 0, false) }) != overwrite)
                     {
                         return;
                     }
@@ -593,7 +593,7 @@ namespace WelreLio.Desktop.Windows
 
         private bool ChooseBackgroundImage()
         {
-            OpenFileDialog dialog = new OpenFileDialog(Localizer.Translate(DecodeString("", "\u0007Ä\u0084ôùSæ)"), 0, false));
+            OpenFileDialog dialog = new OpenFileDialog(Localizer.GetText(DecodeString("", "\u0007Ä\u0084ôùSæ)"), 0, false));
             dialog.Multiselect = false;
             EnsureImageFolder();
             dialog.CurrentFolder = DesktopApp.Preferences.LastImageFolder;
@@ -633,7 +633,7 @@ namespace WelreLio.Desktop.Windows
 
         private void InitializeComponent()
         {
-            Title = Localizer.Translate(DecodeLayoutString("\u0006 1;1\u0002B1\u0008àááÂõÁÆ×\u0097\u0094®º¹¹", ",û%ôÞ9JÏ×\\\\y{"), 0, false);
+            Title = Localizer.GetText(DecodeLayoutString("\u0006 1;1\u0002B1\u0008àááÂõÁÆ×\u0097\u0094®º¹¹", ",û%ôÞ9JÏ×\\\\y{"), 0, false);
             Width = _mode == DialogMode.ProfilesOnly ? 200 : 520;
             Height = _mode == DialogMode.ProfilesOnly ? 225 : 340;
             Padding = 0;
@@ -653,7 +653,7 @@ namespace WelreLio.Desktop.Windows
             vbox.HeightRequest = _mode == DialogMode.ProfilesOnly ? PlatformInfo.IsMac ? 220 : 190 : 270;
             hb.PackStart(vbox);
 
-            Label lblLabel = new StyledLabel(_mode == DialogMode.ProfilesOnly ? Localizer.Translate(DecodeLayoutString("µ\u0091akar2aXPQQ\u0012%16\u0007G#\u0012\u0012àïçÎÉÍÂÓ", "}%F\tirüìÝ"), 0, false) : Localizer.Translate(DecodeLayoutString("1\u0015âæþÿ±äßÕÒ¬\u009D¸²³\u0080Â§\u0092gdud", "\u009ET"), 0, false));
+            Label lblLabel = new StyledLabel(_mode == DialogMode.ProfilesOnly ? Localizer.GetText(DecodeLayoutString("µ\u0091akar2aXPQQ\u0012%16\u0007G#\u0012\u0012àïçÎÉÍÂÓ", "}%F\tirüìÝ"), 0, false) : Localizer.GetText(DecodeLayoutString("1\u0015âæþÿ±äßÕÒ¬\u009D¸²³\u0080Â§\u0092gdud", "\u009ET"), 0, false));
             vbox.PackStart(lblLabel);
 
             _profileList = new ProfileListBox();
@@ -678,11 +678,11 @@ namespace WelreLio.Desktop.Windows
             {
                 buttonBar.Margin = 15;
             }
-            _newButton = new StyledButton(Localizer.Translate(DecodeLayoutString("ú÷âéäîòÜçè×¤ßÿÑÛÓÆÀÒŒÏæåÞÖÏÙÑ", "¼¸³Âº¾ÓµÆÕˆÅÇ´ºÃÏŸÐÛÈÐâÂÃÃ×"), 0, false));
-            _renameButton = new StyledButton(Localizer.Translate(DecodeLayoutString("ºolxtE\u0007rE_,\"\u00072\u0004\u0005\nX/áåóôÅåÛÁÈ¬¤", "ðÁ\u00157\u00ADá¯ñè\u0011Ü´"), 0, false));
-            _deleteButton = new StyledButton(Localizer.Translate(DecodeLayoutString("·¶»¼¶­¶«¼¶­¶«¼¶­¶«¼¶­¶«¼¶­¶«¼¶­¶«¼¶­¶«¼¶­¶«ÊÜÔßÐÖØÛÑŒÊßÉßÅÔÐÊš¬¶¬\u00AD\u008D¬¬ú¶­ µ­¶«¼¶­¶«¼¶­¶«¼¶­¶«¼¶­", "§Ë½Ï¹¾Êºµ¹ÈªÏÑ¿ÅÍÏ¥ÝÝÒË×ÕÖ÷ÜÎÐÚÙ"), 0, false));
-            _exportButton = new StyledButton(Localizer.Translate(DecodeLayoutString("_Q_FV.i\u000B-,\u000C\u0018\u0005", "ä²·Ó·ãÕ‘üðõä³ÚÙÚÞÜ"), 0, false));
-            _importButton = new StyledButton(Localizer.Translate(DecodeLayoutString("l@H7%?v\u0016\u000B\u001D\u001B\tö", ""), 0, false));
+            _newButton = new StyledButton(Localizer.GetText(DecodeLayoutString("ú÷âéäîòÜçè×¤ßÿÑÛÓÆÀÒŒÏæåÞÖÏÙÑ", "¼¸³Âº¾ÓµÆÕˆÅÇ´ºÃÏŸÐÛÈÐâÂÃÃ×"), 0, false));
+            _renameButton = new StyledButton(Localizer.GetText(DecodeLayoutString("ºolxtE\u0007rE_,\"\u00072\u0004\u0005\nX/áåóôÅåÛÁÈ¬¤", "ðÁ\u00157\u00ADá¯ñè\u0011Ü´"), 0, false));
+            _deleteButton = new StyledButton(Localizer.GetText(DecodeLayoutString("·¶»¼¶­¶«¼¶­¶«¼¶­¶«¼¶­¶«¼¶­¶«¼¶­¶«¼¶­¶«¼¶­¶«ÊÜÔßÐÖØÛÑŒÊßÉßÅÔÐÊš¬¶¬\u00AD\u008D¬¬ú¶­ µ­¶«¼¶­¶«¼¶­¶«¼¶­¶«¼¶­", "§Ë½Ï¹¾Êºµ¹ÈªÏÑ¿ÅÍÏ¥ÝÝÒË×ÕÖ÷ÜÎÐÚÙ"), 0, false));
+            _exportButton = new StyledButton(Localizer.GetText(DecodeLayoutString("_Q_FV.i\u000B-,\u000C\u0018\u0005", "ä²·Ó·ãÕ‘üðõä³ÚÙÚÞÜ"), 0, false));
+            _importButton = new StyledButton(Localizer.GetText(DecodeLayoutString("l@H7%?v\u0016\u000B\u001D\u001B\tö", ""), 0, false));
             buttonBar.PackStart(_newButton, false);
             buttonBar.PackStart(_renameButton, false);
             buttonBar.PackStart(_deleteButton, false);
@@ -732,7 +732,7 @@ namespace WelreLio.Desktop.Windows
             };
             vb.PackStart(scroll, true, true);
 
-            _colorsTab = _tabs.AddTab(Localizer.Translate(DecodeLayoutString("Ó÷ÄÀÜÝï\u008A½·´\u008A¿\u009A\u009Clm!UrHD@J", "\u0012OsÂ»ì"), 0, false), vb);
+            _colorsTab = _tabs.AddTab(Localizer.GetText(DecodeLayoutString("Ó÷ÄÀÜÝï\u008A½·´\u008A¿\u009A\u009Clm!UrHD@J", "\u0012OsÂ»ì"), 0, false), vb);
 
             Xwt.HBox hlom;
             Xwt.VBox vb2 = new Xwt.VBox()
@@ -750,9 +750,9 @@ namespace WelreLio.Desktop.Windows
             };
             vb.PackStart(vb2, true, true);
 
-            _appearanceTab = _tabs.AddTab(Localizer.Translate(DecodeLayoutString("ä¢˜á®·µžá«‰º­Ì˜••¤Í˜—Ï™Ê˜½Î˜¢ÖÐ£", "\u009E:B+¾P\u0098æ\u008C¾\u00AD+:¿"), 0, false), vb);
+            _appearanceTab = _tabs.AddTab(Localizer.GetText(DecodeLayoutString("ä¢˜á®·µžá«‰º­Ì˜••¤Í˜—Ï™Ê˜½Î˜¢ÖÐ£", "\u009E:B+¾P\u0098æ\u008C¾\u00AD+:¿"), 0, false), vb);
 
-            Xwt.Label omt = new StyledLabel(Localizer.Translate(DecodeLayoutString("ÐÔÔÑû¬¡ÚØÕÜÓÝ", "Ø\u000C\u0087bä^\u0002×="), 0, false)) { MarginTop = 10, MarginLeft = 10 };
+            Xwt.Label omt = new StyledLabel(Localizer.GetText(DecodeLayoutString("ÐÔÔÑû¬¡ÚØÕÜÓÝ", "Ø\u000C\u0087bä^\u0002×="), 0, false)) { MarginTop = 10, MarginLeft = 10 };
             omt.Font = omt.Font.WithWeight(FontWeight.Bold);
             vb2.PackStart(omt);
 
@@ -768,28 +768,28 @@ namespace WelreLio.Desktop.Windows
                 MarginRight = 10,
                 WidthRequest = 100
             };
-            _backgroundImageCheck.Label = Localizer.Translate(DecodeLayoutString("^HICYZj\t 8\t\t:\u001D\u0019îï¿ÏþÊÁÄÚ²¬¢", "ÖÜÄÅËÈÆÌÇŽÒÖÛÓÜÕŽÂÎÚØÂÝÈÃÎÚÅÄÖŸíÑë¬é´¤"), 0, false);
+            _backgroundImageCheck.Label = Localizer.GetText(DecodeLayoutString("^HICYZj\t 8\t\t:\u001D\u0019îï¿ÏþÊÁÄÚ²¬¢", "ÖÜÄÅËÈÆÌÇŽÒÖÛÓÜÕŽÂÎÚØÂÝÈÃÎÚÅÄÖŸíÑë¬é´¤"), 0, false);
             vmomt.PackStart(_backgroundImageCheck);
 
-            _chooseImageButton = new StyledButton(Localizer.Translate(DecodeLayoutString("ØÁ§½ÿ¢­¿¢½­÷ï¤´éÂÉÅèý¥ì¤¥óâïÜ²°ÏãÞ²", "\u008A·°ÝO\u009B"), 1, false));
+            _chooseImageButton = new StyledButton(Localizer.GetText(DecodeLayoutString("ØÁ§½ÿ¢­¿¢½­÷ï¤´éÂÉÅèý¥ì¤¥óâïÜ²°ÏãÞ²", "\u008A·°ÝO\u009B"), 1, false));
             hbti.PackStart(_chooseImageButton);
 
             _imageOptionsBox = new Xwt.VBox();
             vb2.PackStart(_imageOptionsBox);
 
-            _openImageButton = new StyledButton(Localizer.Translate(DecodeLayoutString("oicqhhYq5/Á²Á·²²¶±²´¼ª²¼¼Á²¼´²²²Ñ”", "\u009B¹µG½,By"), 0, false)) { MarginRight = 90, MarginLeft = 30 };
+            _openImageButton = new StyledButton(Localizer.GetText(DecodeLayoutString("oicqhhYq5/Á²Á·²²¶±²´¼ª²¼¼Á²¼´²²²Ñ”", "\u009B¹µG½,By"), 0, false)) { MarginRight = 90, MarginLeft = 30 };
             _imageOptionsBox.PackStart(_openImageButton);
 
             CreateComboRow(DecodeLayoutString("lomo_size", ""), 100, 100, out hlom, out _horizontalAlignmentCombo);
-            _horizontalAlignmentCombo.Items.Add(Localizer.Translate(DecodeLayoutString("¼ifbz{\rhCYV(\u0019<>\u000F\u000C^;\u001Bãø", "Ü:\u0088Y*õ\u007F:"), 0, false));
-            _horizontalAlignmentCombo.Items.Add(Localizer.Translate(DecodeLayoutString("EanzrC\u0005pK!. \u00014\u0006\u0007\u0014V<ããàþÐ", ")\u000F¤$~Õ9"), 0, false));
-            _horizontalAlignmentCombo.Items.Add(Localizer.Translate(DecodeLayoutString("x»ÿìÐØ¡‘âÙ¿½¨µ", ""), 0, false));
+            _horizontalAlignmentCombo.Items.Add(Localizer.GetText(DecodeLayoutString("¼ifbz{\rhCYV(\u0019<>\u000F\u000C^;\u001Bãø", "Ü:\u0088Y*õ\u007F:"), 0, false));
+            _horizontalAlignmentCombo.Items.Add(Localizer.GetText(DecodeLayoutString("EanzrC\u0005pK!. \u00014\u0006\u0007\u0014V<ããàþÐ", ")\u000F¤$~Õ9"), 0, false));
+            _horizontalAlignmentCombo.Items.Add(Localizer.GetText(DecodeLayoutString("x»ÿìÐØ¡‘âÙ¿½¨µ", ""), 0, false));
             _imageOptionsBox.PackStart(hlom);
 
             CreateComboRow(DecodeLayoutString("", "Ñ\tZ\u001E;\u0091"), 100, 100, out hlom, out _verticalAlignmentCombo);
-            _verticalAlignmentCombo.Items.Add(Localizer.Translate(DecodeLayoutString("ðÒ£¥¿°ð§\u009E\u0092\u0093l]xrs@\u0002gU1", ""), 0, false));
-            _verticalAlignmentCombo.Items.Add(Localizer.Translate(DecodeLayoutString("", "\u0018l²AVùÊ¹}H¥"), 0, false));
-            _verticalAlignmentCombo.Items.Add(Localizer.Translate(DecodeLayoutString("\u00AD\u0099\u0096\u0092ij:YPHYYj-)>?O*\0\u0002\tëæ", "\u007FW\"ðØ»Äì\u0085ky\u00A0\u0006<"), 0, false));
+            _verticalAlignmentCombo.Items.Add(Localizer.GetText(DecodeLayoutString("ðÒ£¥¿°ð§\u009E\u0092\u0093l]xrs@\u0002gU1", ""), 0, false));
+            _verticalAlignmentCombo.Items.Add(Localizer.GetText(DecodeLayoutString("", "\u0018l²AVùÊ¹}H¥"), 0, false));
+            _verticalAlignmentCombo.Items.Add(Localizer.GetText(DecodeLayoutString("\u00AD\u0099\u0096\u0092ij:YPHYYj-)>?O*\0\u0002\tëæ", "\u007FW\"ðØ»Äì\u0085ky\u00A0\u0006<"), 0, false));
             _imageOptionsBox.PackStart(hlom);
 
             BuildColorRows();
@@ -807,11 +807,11 @@ namespace WelreLio.Desktop.Windows
 
             vb2.PackStart(hlom);
 
-            Xwt.Label lbl2 = new StyledLabel(Localizer.Translate(DecodeLayoutString(">èéãùú\u008AéÀØ©©\u009A½¹\u008E\u008Fß¶oskf", "N´¼ºÚ\u000CõÉ*/E"), 0, false)) { MarginTop = 10, MarginLeft = 10 };
+            Xwt.Label lbl2 = new StyledLabel(Localizer.GetText(DecodeLayoutString(">èéãùú\u008AéÀØ©©\u009A½¹\u008E\u008Fß¶oskf", "N´¼ºÚ\u000CõÉ*/E"), 0, false)) { MarginTop = 10, MarginLeft = 10 };
             lbl2.Font = lbl2.Font.WithWeight(FontWeight.Bold);
             vb2.PackStart(lbl2);
 
-            StyledButton resetButton = new StyledButton(Localizer.Translate(DecodeLayoutString("ùîïéžšÏ–ò¶ÞÍ˜±™‹ÊßÌÏ‘½˜‘§Íœ›Ý´ÎÃÄ‘½ò®©ã˜‹˜‘ßÏÐÂ±™˜ž•è˜ÒÎš–", ""), 0, false))
+            StyledButton resetButton = new StyledButton(Localizer.GetText(DecodeLayoutString("ùîïéžšÏ–ò¶ÞÍ˜±™‹ÊßÌÏ‘½˜‘§Íœ›Ý´ÎÃÄ‘½ò®©ã˜‹˜‘ßÏÐÂ±™˜ž•è˜ÒÎš–", ""), 0, false))
             {
                 MarginLeft = 30,
                 MarginRight = 100,
@@ -845,7 +845,7 @@ namespace WelreLio.Desktop.Windows
             {
                 MarginLeft = 30
             };
-            row.PackStart(new StyledLabel(Localizer.Translate(label, 0, false)) { WidthRequest = labelWidth });
+            row.PackStart(new StyledLabel(Localizer.GetText(label, 0, false)) { WidthRequest = labelWidth });
 
             combo = new StyledComboBox() { WidthRequest = comboWidth };
             row.PackStart(combo);
@@ -901,7 +901,7 @@ namespace WelreLio.Desktop.Windows
                     BackgroundColor = i % 2 == 0 ? UiColors.RowBackground : UiColors.RowAlternate
                 };
 
-                var lbl = new StyledLabel(Localizer.Translate(DecodeLayoutString("hZ[-'(x\u001E\u000B\u0007\u001D\u000B®", "øm\u00932K") + s.ToString(), 0, false)) { WidthRequest = 255, MarginLeft = 5 };
+                var lbl = new StyledLabel(Localizer.GetText(DecodeLayoutString("hZ[-'(x\u001E\u000B\u0007\u001D\u000B®", "øm\u00932K") + s.ToString(), 0, false)) { WidthRequest = 255, MarginLeft = 5 };
                 hb.PackStart(lbl);
 
                 ColorSwatch sw = new ColorSwatch(XwtHelper.ToXwtColor(_brainSettings.Colors.GetColor(s)), 6, 6, 8);

@@ -153,7 +153,7 @@ namespace WelreLio.Desktop.Windows
 		void BuildContent()
 		{
 			WidgetHelper.ClearChildren((Canvas)_contentCanvas);
-			string expiresText = Localizer.Translate(Decrypt("", ""), 0, false);
+			string expiresText = Localizer.GetText(Decrypt("", ""), 0, false);
 			int top = (int)(SplashTheme.VersionTop * _scale);
 			int versionLeft = (int)(SplashTheme.VersionLeft * _scale);
 			var versionLabel = new SplashLabel(SplashTheme.VersionPrefix + Assembly.GetEntryAssembly().GetName().Version?.ToString()) { TextColor = SplashTheme.VersionColor };
@@ -163,7 +163,7 @@ namespace WelreLio.Desktop.Windows
 			double fontSize = SplashTheme.TextFontSize * _scale;
 			if (App.LicenseDaysRemaining != -1)
 			{
-				var expirationLabel = new SplashLabel(expiresText + Decrypt(">7", "") + string.Format(Localizer.Translate(Decrypt("äÎÏÙÓ¤ä\u0090º°\u0093\u0099Ú¾{zxjzUiUO'", "Ø\u0080Â\u0084Æ"), 0, false), Localizer.FormatDate(App.ExpirationDate, true, true, false, false))) { TextColor = SplashTheme.TextColor };
+				var expirationLabel = new SplashLabel(expiresText + Decrypt(">7", "") + string.Format(Localizer.GetText(Decrypt("äÎÏÙÓ¤ä\u0090º°\u0093\u0099Ú¾{zxjzUiUO'", "Ø\u0080Â\u0084Æ"), 0, false), Localizer.FormatDate(App.ExpirationDate, true, true, false, false))) { TextColor = SplashTheme.TextColor };
 				expirationLabel.Font = expirationLabel.Font.WithSize(fontSize);
 				expirationLabel.WidthRequest = expirationLabel.MinWidth = 250;
 				_contentCanvas.AddChild(expirationLabel, versionLeft, top);
@@ -191,16 +191,16 @@ namespace WelreLio.Desktop.Windows
 				if (daysRemaining == App.TrialDaysRemaining)
 				{
 					if (App.LicenseKind == LicenseDetails.LicenseKind.Trial) {
-						prefix = Localizer.Translate(Decrypt("YIEB", "åñ\u00ADßr'õ`"), 0, false);
+						prefix = Localizer.GetText(Decrypt("YIEB", "åñ\u00ADßr'õ`"), 0, false);
 					}
-					else { prefix = Localizer.Translate(Decrypt("qc×}wV¢«Ç}l`y", "Ó1\u00A0ÈGå\\¤µ\u00A0\\2Y"), 0, false); }
+					else { prefix = Localizer.GetText(Decrypt("qc×}wV¢«Ç}l`y", "Ó1\u00A0ÈGå\\¤µ\u00A0\\2Y"), 0, false); }
 				}
 				else { prefix = expiresText; }
-				var warningText = daysRemaining == 1 ? Localizer.Translate(Decrypt("*", "¹,G«òsV}"), 0, false) : string.Format(Localizer.Translate(Decrypt("]IFBZ[m\u000B37*\u0012C1\u0003òàâòíìÂ÷Û¸»", "/\u000CÍ\u0010Pãþ"), 0, false), daysRemaining);
+				var warningText = daysRemaining == 1 ? Localizer.GetText(Decrypt("*", "¹,G«òsV}"), 0, false) : string.Format(Localizer.GetText(Decrypt("]IFBZ[m\u000B37*\u0012C1\u0003òàâòíìÂ÷Û¸»", "/\u000CÍ\u0010Pãþ"), 0, false), daysRemaining);
 				warningText = prefix + Decrypt("\u0092", "³{-Ve\u0080¥µÜºÝ\u0011") + warningText;
 				if (App.IsExpired)
 				{
-					warningText = expiresText + Decrypt("Ö", "") + Localizer.Translate(Decrypt("/÷Â³°LLJì£tjTèõÂíß<OIQ@=<BoLIVjbSjWiHèø©\u0081°´¼fLnrG:ú×Ó¼ÊÚT(RKKHSMU'±ððÐ.", ";êæì\u0016U±\u008C*o,d"), 0, false);
+					warningText = expiresText + Decrypt("Ö", "") + Localizer.GetText(Decrypt("/÷Â³°LLJì£tjTèõÂíß<OIQ@=<BoLIVjbSjWiHèø©\u0081°´¼fLnrG:ú×Ó¼ÊÚT(RKKHSMU'±ððÐ.", ";êæì\u0016U±\u008C*o,d"), 0, false);
 				}
 				var warningLabel = new SplashLabel(warningText) { TextColor = Palette.WarningColor };
 				warningLabel.Font = warningLabel.Font.WithWeight(FontWeight.Bold).WithSize(fontSize);
@@ -252,7 +252,7 @@ namespace WelreLio.Desktop.Windows
 			{
 				if (App.LicenseKind == LicenseDetails.LicenseKind.Trial && !App.IsPurchased || !App.IsRegistered)
 				{
-					var buyButton = new ImageButton(Localizer.Translate(Decrypt(">¹AÍ\u0092y`", "2ÜK\u00974\u000C\u00A0\u0090"), 0, false), StoreHelper.ButtonImage, StoreHelper.ButtonHoverImage);
+					var buyButton = new ImageButton(Localizer.GetText(Decrypt(">¹AÍ\u0092y`", "2ÜK\u00974\u000C\u00A0\u0090"), 0, false), StoreHelper.ButtonImage, StoreHelper.ButtonHoverImage);
 					double buttonWidth = 140 * _scale, buttonHeight = 24 * _scale;
 					_contentCanvas.AddChild(buyButton, new Rectangle(LeftMargin, top + (int)(5 * _scale), buttonWidth, buttonHeight));
 					buyButton.Clicked += (sender, e) =>

@@ -157,7 +157,7 @@ namespace WelreLio.DesktopUI.Commands
 
         protected override void Execute(CommandContext context)
         {
-            Xwt.OpenFileDialog dialog = new Xwt.OpenFileDialog(Localizer.Translate(Decode("", ""), 0, false));
+            Xwt.OpenFileDialog dialog = new Xwt.OpenFileDialog(Localizer.GetText(Decode("", ""), 0, false));
             dialog.Multiselect = true;
             IAttachmentSource source = AppCommand.ActiveThought;
             if (dialog.Run())
@@ -186,7 +186,7 @@ namespace WelreLio.DesktopUI.Commands
 
         protected override void Execute(CommandContext context)
         {
-            Xwt.SelectFolderDialog dialog = new Xwt.SelectFolderDialog(Localizer.Translate(Decode("Ò÷ñÒÈÚÏ\u0094\u00A0µ\u00A0ð¤\u0088\u0097ÔN`~|JJj\\V%-=", "\u009DS°ïàçö"), 0, false));
+            Xwt.SelectFolderDialog dialog = new Xwt.SelectFolderDialog(Localizer.GetText(Decode("Ò÷ñÒÈÚÏ\u0094\u00A0µ\u00A0ð¤\u0088\u0097ÔN`~|JJj\\V%-=", "\u009DS°ïàçö"), 0, false));
             dialog.Multiselect = false;
             IAttachmentSource source = AppCommand.ActiveThought;
             if (dialog.Run())
@@ -229,7 +229,7 @@ namespace WelreLio.DesktopUI.Commands
                 IAttachmentSource source = currentThought == null ? AppCommand.ActiveThought : currentThought;
                 Attachment attachment = AppCommand.Brain.AddAttachments(source, AppCommand.Brain.CreateAttachmentEntries(AttachmentKind.External, new string[] { url }), ImportMode.Link, false, new string[] { url });
                 if (AppEnvironment.Preferences.OpenAttachmentAfterAdding) AppCommand.AttachmentHandler.Open(attachment);
-            }, "", Localizer.Translate(Decode("", "\u001F0\u00A0æß\u0011\rÙ"), 0, false), 1024);
+            }, "", Localizer.GetText(Decode("", "\u001F0\u00A0æß\u0011\rÙ"), 0, false), 1024);
             Xwt.Point location = Desktop.MouseLocation;
             location.X -= window.Width / 2d;
             location.Y -= window.Height / 2d;
@@ -270,7 +270,7 @@ namespace WelreLio.DesktopUI.Commands
                 IAttachmentSource source = currentThought == null ? AppCommand.ActiveThought : currentThought;
                 Attachment attachment = AppCommand.Brain.AddAttachments(source, AppCommand.Brain.CreateAttachmentEntries(AttachmentKind.InternalFile, new string[] { path }), ImportMode.Copy, false, new string[] { path });
                 if (AppEnvironment.Preferences.OpenAttachmentAfterAdding) AppCommand.AttachmentHandler.Open(attachment);
-            }, "", Localizer.Translate(Decode("", "Öìw¢@ÜôÕ§"), 0, false), 145);
+            }, "", Localizer.GetText(Decode("", "Öìw¢@ÜôÕ§"), 0, false), 145);
             Xwt.Point location = Desktop.MouseLocation;
             location.X -= window.Width / 2d;
             location.Y -= window.Height / 2d;

@@ -55,22 +55,22 @@ namespace WelreLio.Editing.Paste
                         switch (dataId.Kind)
                         {
                             case DataKind.Placex:
-                                text = Localizer.Translate(SR.Strings.Placex.Caption, 0, false);
+                                text = Localizer.GetText(SR.Strings.Placex.Caption, 0, false);
                                 break;
                             case DataKind.Entry:
-                                text = Localizer.Translate(SR.Strings.Entry.Caption, 0, false);
+                                text = Localizer.GetText(SR.Strings.Entry.Caption, 0, false);
                                 break;
                             case DataKind.Link:
-                                text = Localizer.Translate(SR.Strings.Link.Caption, 0, false);
+                                text = Localizer.GetText(SR.Strings.Link.Caption, 0, false);
                                 break;
                             case DataKind.Attachment:
-                                text = Localizer.Translate(SR.Strings.Attachment_Caption, 0, false);
+                                text = Localizer.GetText(SR.Strings.Attachment_Caption, 0, false);
                                 break;
                             case DataKind.Tag:
-                                text = Localizer.Translate(SR.Strings.Tag.Caption, 0, false);
+                                text = Localizer.GetText(SR.Strings.Tag.Caption, 0, false);
                                 break;
                             default:
-                                text = Localizer.Translate(SR.Strings.PasteCmd_TitleWithTypeName, 0, false);
+                                text = Localizer.GetText(SR.Strings.PasteCmd_TitleWithTypeName, 0, false);
                                 log.Error(LogFormatter.Format(SR.Strings.PasteCmdType, new object[]
                                 {
                                     dataId.Kind
@@ -80,7 +80,7 @@ namespace WelreLio.Editing.Paste
                     }
                     else
                     {
-                        text = Localizer.Translate(SR.Strings.PasteCmd_TitleWithObjNumber, new string[]
+                        text = Localizer.GetText(SR.Strings.PasteCmd_TitleWithObjNumber, new string[]
                         {
                             embedded.Count.ToString(SR.Strings.CountFormat)
                         });
@@ -113,9 +113,9 @@ namespace WelreLio.Editing.Paste
                 }
                 else if (Clipboard.ContainsData(TransferDataType.Image))
                 {
-                    result = new ClipboardInfo(Localizer.Translate(SR.Strings.Img_PasteClipCmdCaption, 0, false), delegate (ClipboardInfo.PasteType pasteType)
+                    result = new ClipboardInfo(Localizer.GetText(SR.Strings.Img_PasteClipCmdCaption, 0, false), delegate (ClipboardInfo.PasteType pasteType)
                     {
-                        string text = ImageHelper.GetImageFileName(Clipboard.GetImage(), Localizer.Translate(SR.Strings.Img_EmbedClipBoardImageName, 0, false), -1);
+                        string text = ImageHelper.GetImageFileName(Clipboard.GetImage(), Localizer.GetText(SR.Strings.Img_EmbedClipBoardImageName, 0, false), -1);
                         if (pasteType == ClipboardInfo.PasteType.OnPlex)
                         {
                             session.PasteAttachments(Session.GetPasteTooltip(AttachmentAction.LastTempFile, new string[]
@@ -141,7 +141,7 @@ namespace WelreLio.Editing.Paste
                     string[] fileNamesInClipboard = WelreLioParentUICommands.CopyBuffer.GetFileNamesInClipboard();
                     if (fileNamesInClipboard != null && fileNamesInClipboard.Length > 0)
                     {
-                        result = new ClipboardInfo(Localizer.Translate(fileNamesInClipboard.Length == 1 ? SR.Strings.File_Caption : SR.Strings.Files_Caption, 0, false), delegate (ClipboardInfo.PasteType pasteType)
+                        result = new ClipboardInfo(Localizer.GetText(fileNamesInClipboard.Length == 1 ? SR.Strings.File_Caption : SR.Strings.Files_Caption, 0, false), delegate (ClipboardInfo.PasteType pasteType)
                         {
                             if (pasteType == ClipboardInfo.PasteType.OnPlex)
                             {
@@ -170,7 +170,7 @@ namespace WelreLio.Editing.Paste
                 }
                 if (result == null && !string.IsNullOrEmpty(singleTextUrl) && UrlHelper.IsUrl(singleTextUrl, false))
                 {
-                    result = new ClipboardInfo(Localizer.Translate(SR.Strings.WebLink_Caption, 0, false), delegate (ClipboardInfo.PasteType pasteType)
+                    result = new ClipboardInfo(Localizer.GetText(SR.Strings.WebLink_Caption, 0, false), delegate (ClipboardInfo.PasteType pasteType)
                     {
                         if (pasteType == ClipboardInfo.PasteType.OnPlex)
                         {
@@ -228,7 +228,7 @@ namespace WelreLio.Editing.Paste
             {
                 return clipboardInfo.Tooltip;
             }
-            return Localizer.Translate(SR.Strings.ViewCmd_Preferences + LabelSuffix, 0, false);
+            return Localizer.GetText(SR.Strings.ViewCmd_Preferences + LabelSuffix, 0, false);
         }
 
         protected override void OnPerformUICommand(InitialContextEntity targetEntity)
@@ -273,7 +273,7 @@ namespace WelreLio.Editing.Paste
 
         public override string GetLabel(InitialContextEntity targetEntity)
         {
-            return Localizer.Translate(LabelKey, 0, false);
+            return Localizer.GetText(LabelKey, 0, false);
         }
 
         public override bool ConsiderEnabled

@@ -13,12 +13,12 @@ namespace WelreLio.Gui.Actions
 	{
 		public override string GetTitle(CommandContext context)
 		{
-			return Localizer.Translate(GetDeleteLabel(SelectedAttachments.Count, null), 0, false);
+			return Localizer.GetText(GetDeleteLabel(SelectedAttachments.Count, null), 0, false);
 		}
 
 		public override string GetMenuTitle(CommandContext context)
 		{
-			return Localizer.Translate(GetDeleteLabel(SelectedAttachments.Count, null), 1, false);
+			return Localizer.GetText(GetDeleteLabel(SelectedAttachments.Count, null), 1, false);
 		}
 
 		public override bool IsEnabled(CommandContext context)
@@ -64,7 +64,7 @@ namespace WelreLio.Gui.Actions
 				OperationResult result = brain.DeleteAttachment(attachments[0].Id, true);
 				if (result.IsFailure())
 				{
-					AppServices.Notifications.ShowError(Localizer.Translate(DecodeText("(\u001D\u0017ôâàáÊÊÏÆ\u0096û£¡±¯\u0087", "\u00A0DµÐPÇçh\t\u0085\""), 1, false), result.Errors == null || result.Errors.Count == 0 ? Localizer.Translate(DecodeText("ÝÊÂÇß¯¼\u0099¿¸\u0093Å¶\u009Cmm{s", ")éàªKOû$\u001F"), 1, false) : result.Errors[0]);
+					AppServices.Notifications.ShowError(Localizer.GetText(DecodeText("(\u001D\u0017ôâàáÊÊÏÆ\u0096û£¡±¯\u0087", "\u00A0DµÐPÇçh\t\u0085\""), 1, false), result.Errors == null || result.Errors.Count == 0 ? Localizer.GetText(DecodeText("ÝÊÂÇß¯¼\u0099¿¸\u0093Å¶\u009Cmm{s", ")éàªKOû$\u001F"), 1, false) : result.Errors[0]);
 					foreach (AttachmentViewer viewer in viewers)
 					{
 						viewer.Reopen(attachments[0].Path);
@@ -79,9 +79,9 @@ namespace WelreLio.Gui.Actions
 
 			TaskLogging.EnableExceptionLogging(Task.Run(() =>
 			{
-				Guid activityId = AppServices.Activity.Begin(Localizer.Translate(DecodeText("ÐìëÇÎÜÖ§§¤ù\u009A\u0080\u0080\u0096\u008EkgwVjQMPR,-!\".", "À\u0001*¥&"), 0, false));
+				Guid activityId = AppServices.Activity.Begin(Localizer.GetText(DecodeText("ÐìëÇÎÜÖ§§¤ù\u009A\u0080\u0080\u0096\u008EkgwVjQMPR,-!\".", "À\u0001*¥&"), 0, false));
 				NotificationCenter notifications = AppServices.Notifications;
-				ProgressNotification progress = ProgressNotification.Create(Localizer.Translate(DecodeText("", "Jíï(\u0092Ï"), 0, false), brain.Id, brain.Info.Name, ProgressNotification.ProgressState.Running, NotificationKind.Progress);
+				ProgressNotification progress = ProgressNotification.Create(Localizer.GetText(DecodeText("", "Jíï(\u0092Ï"), 0, false), brain.Id, brain.Info.Name, ProgressNotification.ProgressState.Running, NotificationKind.Progress);
 				notifications.Post(progress);
 				List<Guid> ids = new List<Guid>();
 				foreach (Attachment attachment in attachments)
@@ -95,7 +95,7 @@ namespace WelreLio.Gui.Actions
 				});
 				progress.State = ProgressNotification.ProgressState.Finished;
 				notifications.Post(progress);
-				string message = Localizer.Translate(DecodeText("\u008B¥¬¾\u0085\u0085\u0099\u009Em~?YkRLWS/,>#-!\t\u001F\u001Fõíë", "\u008D6Ô2I\u001C"), 0, false);
+				string message = Localizer.GetText(DecodeText("\u008B¥¬¾\u0085\u0085\u0099\u009Em~?YkRLWS/,>#-!\t\u001F\u001Fõíë", "\u008D6Ô2I\u001C"), 0, false);
 				AppServices.Notifications.Post(ProgressNotification.Create(message, brain.Id, brain.Info.Name, ProgressNotification.ProgressState.Done, NotificationKind.Message));
 				AppServices.Activity.End(activityId);
 			}));

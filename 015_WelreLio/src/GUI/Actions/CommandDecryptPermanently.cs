@@ -27,7 +27,7 @@ namespace WelreLio.Gui.Actions
 					string targetPath = attachment.StoragePath.Remove(attachment.StoragePath.Length - FileEncryption.EncryptedExtension.Length);
 					if (File.Exists(targetPath))
 					{
-						AppServices.Notifications.ShowError(Localizer.Translate(DecodeText("t%4=4;\u0006D5\u001D\u001CôôäïÇÍöÞÒ\u00A0\u008D¿¨\u0084\u0089\u008B\u008F¸}e`nR", ""), 0, false), Localizer.Translate(DecodeText("\u0092\u0083\u009E\u0087\u009Ado?\\zE_MK6,4\u00117\t\t2\u0016óíîòäáÓÛÊ´´", ""), 1, false));
+						AppServices.Notifications.ShowError(Localizer.GetText(DecodeText("t%4=4;\u0006D5\u001D\u001CôôäïÇÍöÞÒ\u00A0\u008D¿¨\u0084\u0089\u008B\u008F¸}e`nR", ""), 0, false), Localizer.GetText(DecodeText("\u0092\u0083\u009E\u0087\u009Ado?\\zE_MK6,4\u00117\t\t2\u0016óíîòäáÓÛÊ´´", ""), 1, false));
 					}
 					else
 					{

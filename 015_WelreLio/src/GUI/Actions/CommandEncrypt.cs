@@ -41,7 +41,7 @@ namespace WelreLio.Gui.Actions
 			foreach (Attachment attachment in SelectedAttachments)
 			{
 				EncryptDialog dialog = new EncryptDialog(attachment.Path);
-				if (dialog.Run(App.MainFrame) == Localizer.Translate(DecodeText("\u008E¸¹³\u0089\u008AÚ¾micaoR\u0003qU!;)'*", "x\u0012VéÖ<obX³Í\u0094¢ZDÞ\u0014"), 0, false))
+				if (dialog.Run(App.MainFrame) == Localizer.GetText(DecodeText("\u008E¸¹³\u0089\u008AÚ¾micaoR\u0003qU!;)'*", "x\u0012VéÖ<obX³Í\u0094¢ZDÞ\u0014"), 0, false))
 				{
 					App.MainWindow.SaveChanges();
 					string encryptedPath = attachment.Path + FileEncryption.EncryptedExtension;

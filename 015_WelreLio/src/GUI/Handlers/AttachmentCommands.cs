@@ -14,12 +14,12 @@ namespace WelreLio.GUI.Handlers
     {
         public override string GetLabel(CommandContext context) 
         {
-            return Localizer.Translate( GetLabelKey( SelectedAttachments.Count, null ), new string[] { InboxAttachmentHandler.InboxThought.Name } );
+            return Localizer.GetText( GetLabelKey( SelectedAttachments.Count, null ), new string[] { InboxAttachmentHandler.InboxThought.Name } );
         }
 
         public override string GetTooltip(CommandContext context) 
         {
-            return Localizer.Translate( GetLabelKey( SelectedAttachments.Count, null ), 1, false );
+            return Localizer.GetText( GetLabelKey( SelectedAttachments.Count, null ), 1, false );
         }
 
         public override bool IsEnabled(CommandContext context) 
@@ -94,12 +94,12 @@ namespace WelreLio.GUI.Handlers
     {
         public override string GetLabel(CommandContext context) 
         {
-            return Localizer.Translate( GetLabelKey( SelectedAttachments.Count, null ), 0, false );
+            return Localizer.GetText( GetLabelKey( SelectedAttachments.Count, null ), 0, false );
         }
 
         public override string GetTooltip(CommandContext context) 
         {
-            return Localizer.Translate( GetLabelKey( SelectedAttachments.Count, null ), 1, false );
+            return Localizer.GetText( GetLabelKey( SelectedAttachments.Count, null ), 1, false );
         }
 
         public override bool IsEnabled(CommandContext context) 
@@ -224,13 +224,13 @@ namespace WelreLio.GUI.Handlers
             {
                 int done = 0;
                 int total = ExternalAttachments.Count;
-                string target = Mode == Attachments.TransferMode.Copy ? Localizer.Translate( Decode( "", "" ), 0, false ) : Localizer.Translate( Decode( "ëßÜ¨¤µ÷\u00AD\u0088\u0098\u0090³vH}iYaGYY0\u0003?,0$\u001F\u0015\u0012ì§ÝøèÀÈ", "\u0094d÷¾æý{mVÏ\u0091" ), 0, false );
+                string target = Mode == Attachments.TransferMode.Copy ? Localizer.GetText( Decode( "", "" ), 0, false ) : Localizer.GetText( Decode( "ëßÜ¨¤µ÷\u00AD\u0088\u0098\u0090³vH}iYaGYY0\u0003?,0$\u001F\u0015\u0012ì§ÝøèÀÈ", "\u0094d÷¾æý{mVÏ\u0091" ), 0, false );
 
-                var operationId = Desktop.Operations.Begin( string.Format( Localizer.Translate( Decode( "", "" ), 0, false ), done, total, target ) );
+                var operationId = Desktop.Operations.Begin( string.Format( Localizer.GetText( Decode( "", "" ), 0, false ), done, total, target ) );
 
                 // Track the progress of this operation in the activity feed.
                 var activity = Desktop.Activity;
-                var history = ActivityEntry.Create( string.Format( Localizer.Translate( Decode( "\u008C¦·±\u008B\u008CÜ´n~jYogDB@\u0006.\"0/*\u0004\u0005\u0017=ôìýõ\u008CùÂØÙ·©\u00A0©", "\u000CÚluaAÏ~¾\u001F" ), 0, false ), done, total, target ), ((IBrainStore)Session.Brain).BrainId, ((IBrainStore)Session.Brain).Inbox.ThoughtId, ActivityEntry.Status.InProgress, EntryVisibility.Public );
+                var history = ActivityEntry.Create( string.Format( Localizer.GetText( Decode( "\u008C¦·±\u008B\u008CÜ´n~jYogDB@\u0006.\"0/*\u0004\u0005\u0017=ôìýõ\u008CùÂØÙ·©\u00A0©", "\u000CÚluaAÏ~¾\u001F" ), 0, false ), done, total, target ), ((IBrainStore)Session.Brain).BrainId, ((IBrainStore)Session.Brain).Inbox.ThoughtId, ActivityEntry.Status.InProgress, EntryVisibility.Public );
                 activity.Update( history );
 
                 var ids = new List<Attachments.ItemId>();
@@ -245,7 +245,7 @@ namespace WelreLio.GUI.Handlers
 
                     // Update the progress in % and message.
                     history.Progress = (int)( ( (float)( done ) / total ) * 100 );
-                    history.Message = string.Format( Localizer.Translate( Decode("nXYS)*z\u0016\r\u001F\u00158\u000CÆãããçÁÃÓÎ\u008D¥¦¶¢\u0095\u008F\u009C\u0092*[`vGUKFO", "\u0008ÕVõ"), 0, false ), done, total, target );
+                    history.Message = string.Format( Localizer.GetText( Decode("nXYS)*z\u0016\r\u001F\u00158\u000CÆãããçÁÃÓÎ\u008D¥¦¶¢\u0095\u008F\u009C\u0092*[`vGUKFO", "\u0008ÕVõ"), 0, false ), done, total, target );
                     activity.Update( history );
                 } );
 
@@ -256,10 +256,10 @@ namespace WelreLio.GUI.Handlers
                 var progressMessage = "";
                 var rest = total - done;
                 if ( rest > 0 )
-                    progressMessage = string.Format( Localizer.Translate( Decode("¥\u0081\u008E\u009A\u0092b\"^uWM`D~+;+\u001F\t\u000B\u000B\u00065íþþÚíÇÄÚ\u0095\u008A¬±³»\u0097", "·4E°\u008E_\u0083\u000C"), 0, false ), done, target ) + Decode("¾", "$ø¥Û") + string.Format( Localizer.Translate( Decode( "", "CÍ\\\u000B2LN\u0084\u001D\\" ), 0, false ), rest, target );
+                    progressMessage = string.Format( Localizer.GetText( Decode("¥\u0081\u008E\u009A\u0092b\"^uWM`D~+;+\u001F\t\u000B\u000B\u00065íþþÚíÇÄÚ\u0095\u008A¬±³»\u0097", "·4E°\u008E_\u0083\u000C"), 0, false ), done, target ) + Decode("¾", "$ø¥Û") + string.Format( Localizer.GetText( Decode( "", "CÍ\\\u000B2LN\u0084\u001D\\" ), 0, false ), rest, target );
                 else
-                    progressMessage = string.Format( Localizer.Translate( Decode("\u00151>\n\u0002\u0013UÏææòÑ×ïÜÊ¸\u008E¦º¸\u0097¢\u009C\u008DnJ}wtJ\u0005z\\!#+'", "" ), 0, false ), done, target );
-                Desktop.Activity.Notify( Localizer.Translate( Decode( "", "" ) + Mode.ToString() + Decode("þØÌÓ£", "Y~°\"ÓüÓo¯"), 0, false ), progressMessage );
+                    progressMessage = string.Format( Localizer.GetText( Decode("\u00151>\n\u0002\u0013UÏææòÑ×ïÜÊ¸\u008E¦º¸\u0097¢\u009C\u008DnJ}wtJ\u0005z\\!#+'", "" ), 0, false ), done, target );
+                Desktop.Activity.Notify( Localizer.GetText( Decode( "", "" ) + Mode.ToString() + Decode("þØÌÓ£", "Y~°\"ÓüÓo¯"), 0, false ), progressMessage );
 
                 Desktop.Operations.End( operationId );
             } ) );
@@ -269,18 +269,18 @@ namespace WelreLio.GUI.Handlers
         {
             if( !Session.IsTransferAvailable )
             {
-                return string.Format( Localizer.Translate( TitleKey, 0, false ), Localizer.Translate( Decode( "", "" ), 0, false ) );
+                return string.Format( Localizer.GetText( TitleKey, 0, false ), Localizer.GetText( Decode( "", "" ), 0, false ) );
             }
 
             var count = ExternalAttachments.Count;
 
-            return Localizer.Translate( GetLabelKey( count, null ), new string[] { count.ToString() } );
+            return Localizer.GetText( GetLabelKey( count, null ), new string[] { count.ToString() } );
         }
 
         public override string GetTooltip(CommandContext context) 
         {
             var count = ExternalAttachments.Count;
-            return Localizer.Translate( GetLabelKey( count, null ), 1, new string[] { count.ToString() } );
+            return Localizer.GetText( GetLabelKey( count, null ), 1, new string[] { count.ToString() } );
         }
 
         private static string Decode(string text, string key) 

@@ -107,10 +107,10 @@ namespace WelreLio.Models.Bricks
 
             TaskHelper.EnableExceptionLogging(Task.Run(() => {
                 string operation = transferMode == TransferMode.Copy
-                    ? Localizer.Get(Unscramble("êÜÝ¯¥¶ö\u0092\u0089\u009B\u0091´qI~hf`DX^1\0>#1'\u001E\u0012\u0013ï¦ÌùíÍÎÖ", "ð\u008CbÎ\u009DÅTúµ;ó>\u009F"), 0, false)
-                    : Localizer.Get(Unscramble("ôÞß©£´ô¬\u0087\u0099\u0093²wO|jXnFZX7\u0002<-\u000F%\u001C\u0014\u0015í¤Ü÷éÃÉ", "\u0005J<%Ð:"), 0, false);
+                    ? Localizer.GetText(Unscramble("êÜÝ¯¥¶ö\u0092\u0089\u009B\u0091´qI~hf`DX^1\0>#1'\u001E\u0012\u0013ï¦ÌùíÍÎÖ", "ð\u008CbÎ\u009DÅTúµ;ó>\u009F"), 0, false)
+                    : Localizer.GetText(Unscramble("ôÞß©£´ô¬\u0087\u0099\u0093²wO|jXnFZX7\u0002<-\u000F%\u001C\u0014\u0015í¤Ü÷éÃÉ", "\u0005J<%Ð:"), 0, false);
                 Guid busyId = AppServices.BusyTracker.Begin(string.Format(
-                    Localizer.Get(
+                    Localizer.GetText(
                         Unscramble("ÆàñûñÂ\u0082þÕ·\u00AD\u0080¤\u009E\u008B\u009B\u008B¿hdjeTJ_]{2&';r3\u0018\u001E\u001F\rãþç", ""), 0, false),
                     done,
                     total,
@@ -120,7 +120,7 @@ namespace WelreLio.Models.Bricks
 
                 Notification notification = Notification.Create(
                     string.Format(
-                        Localizer.Get(Unscramble("8êëý÷ø\u0088àÛÍ§\u0086¢\u0094±\u0095\u0095µ\u0093nlc^pQCqH !!x\r\u0016\u0004\u0015\u000Båôý", "£ëË!\u0015t_}ôí\u0018"), 0, false),
+                        Localizer.GetText(Unscramble("8êëý÷ø\u0088àÛÍ§\u0086¢\u0094±\u0095\u0095µ\u0093nlc^pQCqH !!x\r\u0016\u0004\u0015\u000Båôý", "£ëË!\u0015t_}ôí\u0018"), 0, false),
                         done,
                         total,
                         operation),
@@ -137,7 +137,7 @@ namespace WelreLio.Models.Bricks
                             done = count;
                             notification.Progress = (int) ((float) done / total * 100f);
                             notification.Text = string.Format(
-                                Localizer.Get(Unscramble("", "´!Ó-y X"), 0, false),
+                                Localizer.GetText(Unscramble("", "´!Ó-y X"), 0, false),
                                 done,
                                 total,
                                 operation);
@@ -150,7 +150,7 @@ namespace WelreLio.Models.Bricks
                             done = count;
                             notification.Progress = (int) ((float) done / total * 100f);
                             notification.Text = string.Format(
-                                Localizer.Get(Unscramble("_KH\\XYk\u0001<,\u0004'\u001D5\u0012ôòÔðÌÂÝüÒ·¥\u0093ª¾\u008F\u0083Ú«qevjzU^", ""), 0, false),
+                                Localizer.GetText(Unscramble("_KH\\XYk\u0001<,\u0004'\u001D5\u0012ôòÔðÌÂÝüÒ·¥\u0093ª¾\u008F\u0083Ú«qevjzU^", ""), 0, false),
                                 done,
                                 total,
                                 operation);
@@ -165,20 +165,20 @@ namespace WelreLio.Models.Bricks
 
                 if (noOk > 0) {
                     strfail = string.Format(
-                        Localizer.Get(Unscramble("ÕñþÊÂÓ\u0095\u008F¦¦²\u0091\u0097¯\u009C\u008A{Oy{{Ve]N.\n=74\nE:\u001Cáãëç", "Ä¦\u007F¦õë¼"), 0, false),
+                        Localizer.GetText(Unscramble("ÕñþÊÂÓ\u0095\u008F¦¦²\u0091\u0097¯\u009C\u008A{Oy{{Ve]N.\n=74\nE:\u001Cáãëç", "Ä¦\u007F¦õë¼"), 0, false),
                         done,
                         operation) + Unscramble("À", "ÕKd[)\u0087°") + string.Format(
-                        Localizer.Get(Unscramble("", "5Z]\u0093Éë\u0091{à]üA"), 0, false),
+                        Localizer.GetText(Unscramble("", "5Z]\u0093Éë\u0091{à]üA"), 0, false),
                         noOk,
                         operation);
 
                     notifications.ShowError(
-                        Localizer.Get(Unscramble("O{xLHI\u001Bq,<4\u0017-%\u0002\u0004\u0002ÄàüòíìÂÇÕ\u0083º®¿³Ê", "_IA!±cb\u001D") +
+                        Localizer.GetText(Unscramble("O{xLHI\u001Bq,<4\u0017-%\u0002\u0004\u0002ÄàüòíìÂÇÕ\u0083º®¿³Ê", "_IA!±cb\u001D") +
                         transferMode.ToString() +
                         Unscramble("\u001F;-\u000C\u0002", "céÐ-ÈÇïç"), 0, false), strfail);
                 } else {
                     strfail = string.Format(
-                        Localizer.Get(Unscramble("¢\u0084\u0095\u0097lm?UpPH{I\u0001& .\u0018\u000C\0\u0016\tÈæûùßÖÊÛ×î\u008F«´¸\u0086\u0098", ""), 0, false),
+                        Localizer.GetText(Unscramble("¢\u0084\u0095\u0097lm?UpPH{I\u0001& .\u0018\u000C\0\u0016\tÈæûùßÖÊÛ×î\u008F«´¸\u0086\u0098", ""), 0, false),
                         done,
                         operation);
                     notifications.Post(Notification.Create(strfail, AttachmentTransferService.Source, AttachmentTransferService.Channels.Attachments, Notification.NotificationState.Info, NotificationKind.File));
@@ -189,7 +189,7 @@ namespace WelreLio.Models.Bricks
             }));
         }
         string SelectFolder() {
-            SelectFolderDialog dialog = new SelectFolderDialog(Localizer.Get(Unscramble("jKFO\"-4v", "") + Caption, 0, false));
+            SelectFolderDialog dialog = new SelectFolderDialog(Localizer.GetText(Unscramble("jKFO\"-4v", "") + Caption, 0, false));
             dialog.CurrentFolder = AppServices.Settings.AttachmentFolder;
             dialog.Multiselect = false;
             dialog.CanCreateFolders = true;

@@ -171,7 +171,7 @@ namespace WelreLio.Notes.Commands
 				thoughtName = result.Thought.Name;
 			}
 
-			return Localizer.Get(
+			return Localizer.GetText(
 				Decode("I~urGCP\u0015", "Þñ'\u0012ð") + LabelKeySuffix,
 				new[] { thoughtName }
 			);
@@ -290,7 +290,7 @@ namespace WelreLio.Notes.Commands
 					thoughtName = result.Thought.Name;
 				}
 
-				return Localizer.Get(
+				return Localizer.GetText(
 					Decode("¶\u0093ifswD\t", "£]{ì")
 					+ LabelKeySuffix,
 					new[] { thoughtName }
@@ -298,7 +298,7 @@ namespace WelreLio.Notes.Commands
 			}
 			else if (NoteView.SelectedElement.Kind == NoteElement.ElementKind.Image)
 			{
-				return Localizer.Get(
+				return Localizer.GetText(
 					Decode("y.%\"73\0E<\u0016ôâý»ÐÊÄÚì×¯¾\u0099¾\u008C\u009D\u0099\u0098\u0090", "+\u00A0\u001DQAÃ·ãéã"),
 					0, false
 				);
@@ -371,13 +371,13 @@ namespace WelreLio.Notes.Commands
 					out linkPosition)
 				)
 			{
-				return Localizer.Get(
+				return Localizer.GetText(
 					Decode(
 						"",
 						"ÛKJt\u0094ë\u0008Â"), 0, false);
 			}
 
-			return Localizer.Get(
+			return Localizer.GetText(
 				Decode(
 					"ÔñÈÁÒÔ¥æ\u0081¹©\u0081\u0098Ü¼ea{ZtJ@",
 					""), 0, false);

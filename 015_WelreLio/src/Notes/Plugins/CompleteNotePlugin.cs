@@ -13,9 +13,9 @@ namespace WelreLio.Notes.Plugins
     {
         public override bool IsEnabled(PluginContext context) => base.IsEnabled(context) && !string.IsNullOrWhiteSpace(SecureStore.Instance.GetValue(App.SettingKeys.OpenAiApiKey));
 
-        public override string GetTitle(PluginContext context) => !App.ActiveEditor.Selection.HasSelection ? Localizer.Translate(DecodeString("èÝÔ\u00AD¦\u00A0±ò\u00AD\u0085\u0085\u009Ds)MzqSFTLZ\u0008\" >", ""), 0, false) : Localizer.Translate(DecodeString("", "ÚÈ)^ù\u008D\\"), 0, false);
+        public override string GetTitle(PluginContext context) => !App.ActiveEditor.Selection.HasSelection ? Localizer.GetText(DecodeString("èÝÔ\u00AD¦\u00A0±ò\u00AD\u0085\u0085\u009Ds)MzqSFTLZ\u0008\" >", ""), 0, false) : Localizer.GetText(DecodeString("", "ÚÈ)^ù\u008D\\"), 0, false);
 
-        public override string GetDescription(PluginContext context) => !App.ActiveEditor.Selection.HasSelection ? Localizer.Translate(DecodeString("", "§Äõs$ùX\u008F\r"), 1, false) : Localizer.Translate(DecodeString("O|wLIAR\u0013\n$&<\u0013I-\u001A\u0011óæôìúõÈØÞ¡½¹¸°", ""), 1, false);
+        public override string GetDescription(PluginContext context) => !App.ActiveEditor.Selection.HasSelection ? Localizer.GetText(DecodeString("", "§Äõs$ùX\u008F\r"), 1, false) : Localizer.GetText(DecodeString("O|wLIAR\u0013\n$&<\u0013I-\u001A\u0011óæôìúõÈØÞ¡½¹¸°", ""), 1, false);
 
         public override string IconName
         {

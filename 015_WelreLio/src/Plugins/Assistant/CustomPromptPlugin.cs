@@ -24,18 +24,18 @@ namespace WelreLio.Plugins.Assistant
 		{
 			if (!NotesEditor.Current.Selection.HasText)
 			{
-				return Localizer.Translate(Unscramble("", "ê©ÎõóÍÜ\u007FUKiúä"), 0, false);
+				return Localizer.GetText(Unscramble("", "ê©ÎõóÍÜ\u007FUKiúä"), 0, false);
 			}
-			return Localizer.Translate(Unscramble("", "è\u0089cû~äþ"), 0, false);
+			return Localizer.GetText(Unscramble("", "è\u0089cû~äþ"), 0, false);
 		}
 
 		public override string GetDescription(MenuContext menuContext)
 		{
 			if (!NotesEditor.Current.Selection.HasText)
 			{
-				return Localizer.Translate(Unscramble("K`{pEEV\u0017\u000E(:0/M)\u0004\u000B\u000BéàÄéÍÄÀÃ", "S£ÈH6A\u0090æ\u009D\u0011rëí5"), 1, false);
+				return Localizer.GetText(Unscramble("K`{pEEV\u0017\u000E(:0/M)\u0004\u000B\u000BéàÄéÍÄÀÃ", "S£ÈH6A\u0090æ\u009D\u0011rëí5"), 1, false);
 			}
-			return Localizer.Translate(Unscramble("", "CÃ¤\u001BÐß"), 1, false);
+			return Localizer.GetText(Unscramble("", "CÃ¤\u001BÐß"), 1, false);
 		}
 
 		public override string IconName
@@ -48,7 +48,7 @@ namespace WelreLio.Plugins.Assistant
 
 		public override void Execute(PluginContext pluginContext)
 		{
-			PromptDialog dialog = new PromptDialog(AppWindow.ContentWidget, new Action<string>(OnPromptEntered), TextInputMode.MultiLine, 16, "", Localizer.Translate(Unscramble("ÍùöòÊË\u009Dù´»»¹°´\u0099\u009D\u0094q|!FqEHWQ/+*0.", "Aâ\u00A0Äº\u0016ê="), 0, false), 1024);
+			PromptDialog dialog = new PromptDialog(AppWindow.ContentWidget, new Action<string>(OnPromptEntered), TextInputMode.MultiLine, 16, "", Localizer.GetText(Unscramble("ÍùöòÊË\u009Dù´»»¹°´\u0099\u009D\u0094q|!FqEHWQ/+*0.", "Aâ\u00A0Äº\u0016ê="), 0, false), 1024);
 			Point location = Desktop.MouseLocation;
 			location.X -= dialog.Width / 2;
 			location.Y -= dialog.Height / 2;

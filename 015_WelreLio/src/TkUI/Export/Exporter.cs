@@ -84,7 +84,7 @@ namespace WelreLio.TkUI.Export
                 if (cancellationToken.IsCancellationRequested)
                 {
                     return ExportResult.Failure(
-                        Localizer.Translate(Decode(
+                        Localizer.GetText(Decode(
                                 "Gq`xlQhZ[-'(x\u001E\u0005\u0005\u0011\u001Cìëëñ", "x£¹,\t\u000F-\u0098"), 0, false));
                 }
                 
@@ -102,7 +102,7 @@ namespace WelreLio.TkUI.Export
                 if (cancellationToken.IsCancellationRequested)
                 {
                     return ExportResult.Failure(
-                        Localizer.Translate(Decode(
+                        Localizer.GetText(Decode(
                                 "RfUCAN\u0005!.:2\u0003E1\u0018îäëùðÆÎ", "°Bf½"), 0, false));
                 }
 
@@ -192,7 +192,7 @@ namespace WelreLio.TkUI.Export
                 {
                     Directory.Delete(path, true);
                     return ExportResult.Failure(
-                        Localizer.Translate(
+                        Localizer.GetText(
                             Decode(
                                 "Z^][I6\r962\n\u000B]9àæìóñÈÎÖ", "\u001CKiNH[t"), 0, false));
                 }
@@ -203,7 +203,7 @@ namespace WelreLio.TkUI.Export
             {
                 Logger.Error(LogMessage.Format(Decode("", "\r\u001D_I¦º.\u0018") + ex, System.Array.Empty<object>()), 118);
                 return ExportResult.Failure(
-                    Localizer.Translate(Decode(
+                    Localizer.GetText(Decode(
                         "'\u0011\0\u0018\u000CñÈúûÍÇÈ\u0098ø¶¹½«¤\u0092\u009C\u009C\u0092cNjiOUZ", "7\u0008Aáçc8²\u0092"), 0, false)
                         + Decode("\u001F", "ÏPzz")
                         + ex.Message);
@@ -337,19 +337,19 @@ namespace WelreLio.TkUI.Export
                 progress.State = ProgressState.Running;
                 progress.Percent = 20;
                 progress.FinalState = ProgressState.Finished;
-                progress.Message = Localizer.Translate(
+                progress.Message = Localizer.GetText(
                         Decode("z>=;)\u0016-\u0019\u0016\u0012êë½ÊÓÍß×Ï\u00AD¥µ", "ÞÎ\u000F\u0082"), 0, false);
                 BrainApp.ProgressReporter.Report(progress);
                 BrainTypes.ThoughtLookup.ThoughtSet 
                     thoughts = brain.GetThoughts(selectedIds, false).Item;
                 progress.Percent = 50;
-                progress.Message = Localizer.Translate(
+                progress.Message = Localizer.GetText(
                         Decode("\u00062!7-\u0012)\u001D\u001Aîæ÷¹ÝÄÀÐÏ\u00AD©»¿³\u0083£\u009B\u009Csi}uu]", "a5\u0008¤="), 0, false);
                 BrainApp.ProgressReporter.Report(progress);
                 if(cancellationToken.IsCancellationRequested) 
                 {
                     return ExportResult.Failure(
-                      Localizer.Translate(
+                      Localizer.GetText(
                                 Decode(
                                     "ÓåÔÄÀÍ\u0084®¯¹³\u0084Ä²\u0099ndkypFN", "´\u008C\u001A;ô§Q%"), 0, false));
                 }
@@ -363,13 +363,13 @@ namespace WelreLio.TkUI.Export
 
                 progress.Percent = 80;
                 progress.Message
-                     = Localizer.Translate(
+                     = Localizer.GetText(
                             Decode("", "\u0012Ùâ\u00999§\t"), 0, false);
                 BrainApp.ProgressReporter.Report(progress);
                 if(cancellationToken.IsCancellationRequested) 
                 {
                     return ExportResult.Failure(
-                          Localizer.Translate(
+                          Localizer.GetText(
                               Decode(
                               "ü¸·¡§¨§\u0083\u0090\u0094o` V}MITTS#)", "@¶ËöØ0Q§\u0083"), 0, false));
                 }
@@ -383,7 +383,7 @@ namespace WelreLio.TkUI.Export
             {
                 Logger.Error(LogMessage.Format(Decode("", "") + ex, System.Array.Empty<object>()), 81);
                 return ExportResult.Failure(
-                    Localizer.Translate(Decode(
+                    Localizer.GetText(Decode(
                         "RfUCAN\u0005!.:2\u0003E7\u000BòèüÑéÑÃßßú¾½»©\u0096", "±´ÛÔ{µc"), 0, false)
                         + Decode("Á", "îµ\u000B\u001C*R]õjÙ_")
                         + ex.Message);

@@ -21,7 +21,7 @@ namespace WelreLio.UI.Menus
         }
 
         public override string GetLabel(CommandContext context) {
-            return Localizer.GetString(Decode("ü©\u00A0¹º\u008C\u008DÞ", "Ù\u0013G\u008B`òV5") + KeySuffix, 0, false);
+            return Localizer.GetText(Decode("ü©\u00A0¹º\u008C\u008DÞ", "Ù\u0013G\u008B`òV5") + KeySuffix, 0, false);
         }
 
         protected override void Execute(CommandContext context) {
@@ -34,7 +34,7 @@ namespace WelreLio.UI.Menus
                 EntityTracker.Track(duplicateThoughtNode);
                 EntityEvents.RaiseDuplicated(SelectedEntity, duplicateThoughtNode.AsEntity(), true);
                 var sourceInfo = ActivitySource.Create(
-                    Localizer.GetString(Decode("", "n0£v\t¦\u0005\u001A"), 0, false),
+                    Localizer.GetText(Decode("", "n0£v\t¦\u0005\u001A"), 0, false),
                     CurrentBrain.Id,
                     CurrentBrain.Info.Name,
                     ActivitySource.SourceKind.Command,
@@ -45,7 +45,7 @@ namespace WelreLio.UI.Menus
             catch (Exception e)
             {
                 Log.Error(LogFormatter.Format(Decode("1\u0003áìàã÷ÊÂ\u0093Í©¡£³ý\u0087\u0084\u0082\u0080hfh,=_\u001BO", "VCqi¤²l\u0018µ"), new object[] { e }), 44);
-                AppServices.Current.ShowError(Localizer.GetString(Decode("AviRIHS\u0013\u0001/;-N$\u0001\u0005\u0005×âþíøÎÙñÉ°¦¢", "´\"©\u008B9÷VQ\u0006)"), 0, false), e.Message);
+                AppServices.Current.ShowError(Localizer.GetText(Decode("AviRIHS\u0013\u0001/;-N$\u0001\u0005\u0005×âþíøÎÙñÉ°¦¢", "´\"©\u008B9÷VQ\u0006)"), 0, false), e.Message);
             }
         }
 

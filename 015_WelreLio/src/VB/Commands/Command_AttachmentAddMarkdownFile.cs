@@ -42,7 +42,7 @@ public class Command_AttachmentAddMarkdownFile: AttachmentAddToCommand
                     BrainController.ExecuteBrainCommand(c);
                 }
             }
-        }, "", Localizer.Translate(Decode("8íçäòðÑúÚß¶æ\u008A¸©\u0081\u0099¿\u0098sckyjJm[U%)/893\u0006\u0010\u001B\u001AîâøÿÇÛ", "w(E\u0096è\u0011h"), 0, false), 145);
+        }, "", Localizer.GetText(Decode("8íçäòðÑúÚß¶æ\u008A¸©\u0081\u0099¿\u0098sckyjJm[U%)/893\u0006\u0010\u001B\u001AîâøÿÇÛ", "w(E\u0096è\u0011h"), 0, false), 145);
         Point mouseLocation = Desktop.MouseLocation;
         mouseLocation.X -= val.Width / 2.0;
         mouseLocation.Y -= val.Height / 2.0;

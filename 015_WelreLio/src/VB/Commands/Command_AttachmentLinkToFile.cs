@@ -21,7 +21,7 @@ public class Command_AttachmentLinkToFile: AttachmentAddToCommand
 
     protected override void Execute(ICommandContext context)
     {
-        OpenFileDialog val = new OpenFileDialog(Localizer.Translate(Decode("óØÐ±©½®·\u0081\u008A\u0081ÓDhw4mAA]i+\r=5\u0004\u0002\u001Cb", ""), 0, false));
+        OpenFileDialog val = new OpenFileDialog(Localizer.GetText(Decode("óØÐ±©½®·\u0081\u008A\u0081ÓDhw4mAA]i+\r=5\u0004\u0002\u001Cb", ""), 0, false));
         val.Multiselect = true;
         IAttachmentSource item = AttachmentSource;
         if (val.Run())

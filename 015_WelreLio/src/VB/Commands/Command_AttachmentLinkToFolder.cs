@@ -21,7 +21,7 @@ public class Command_AttachmentLinkToFolder: AttachmentAddToCommand
 
     protected override void Execute(ICommandContext context)
     {
-        SelectFolderDialog obj = new SelectFolderDialog(Localizer.Translate(Decode("óØÐ±©½®·\u0081\u008A\u0081ÓDhw4mAA]i+\r=5\u0004\u0002\u001C", ""), 0, false));
+        SelectFolderDialog obj = new SelectFolderDialog(Localizer.GetText(Decode("óØÐ±©½®·\u0081\u008A\u0081ÓDhw4mAA]i+\r=5\u0004\u0002\u001C", ""), 0, false));
         obj.Multiselect = false;
         IAttachmentSource item = AttachmentSource;
         if (obj.Run())

@@ -45,7 +45,7 @@ public class Command_AttachmentLinkToUrl: AttachmentAddToCommand
                     }
                 }
             }
-        }, "", Localizer.Translate(Decode("", "çÕX\u009D\u001C´#j\u0085UEþÄ"), 0, false), 1024);
+        }, "", Localizer.GetText(Decode("", "çÕX\u009D\u001C´#j\u0085UEþÄ"), 0, false), 1024);
         Point mouseLocation = Desktop.MouseLocation;
         mouseLocation.X -= val.Width / 2.0;
         mouseLocation.Y -= val.Height / 2.0;

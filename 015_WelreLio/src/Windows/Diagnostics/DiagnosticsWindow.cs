@@ -117,7 +117,7 @@ internal sealed class DiagnosticsWindow : WindowBase
         stack.PackStart(_statusLabel);
         
         _feedbackTitleLabel = new TextLabel{
-            Text = Localizer.Get(
+            Text = Localizer.GetText(
                 Unscramble("uQ^*\"3u&\u0008\u0004\u00167ëøöýÓÁÛÏî§ª¼÷¡\u0083\u008A\u009C\u0088md|xLjKFO\"-4+", "hêÞþáòÈ>O²\u000FÉâ"), 0, false)
         };
         _feedbackTitleLabel.Font = _feedbackTitleLabel.Font.WithWeight(FontWeight.Bold);
@@ -131,7 +131,7 @@ internal sealed class DiagnosticsWindow : WindowBase
         Width = 650;
         Content = _contentBox;
         Resizable = true;
-        Title = Localizer.Get(
+        Title = Localizer.GetText(
             Unscramble("\u0082¤µ·\u008D\u008EÞ³\u009Frl]uVLWEW15\09\0\u0006A\"\u0014ðç÷", ""),
             new[] { _parent.DisplayName });
         Shown += (_, _) => LoadReports();
@@ -146,7 +146,7 @@ internal sealed class DiagnosticsWindow : WindowBase
         
         var switchRow = _dataSource.AddRow();
         _dataSource.SetValue(switchRow, _titleField, 
-                             Localizer.Get(
+                             Localizer.GetText(
             Unscramble("", ""), 0, false));
         _dataSource.SetValue(switchRow, _selectableField, false);
         _spinner.Visible = true;
@@ -155,15 +155,15 @@ internal sealed class DiagnosticsWindow : WindowBase
         _reportTitleLabel.Text  = "";
         _reportDescriptionLabel.Text  = "";
         _actionsBox.Clear();
-        _statusTitleLabel.Text = Localizer.Get(
+        _statusTitleLabel.Text = Localizer.GetText(
             Unscramble("ßËÈÜØÙë\u0088²®\u0080¡\u0081\u0082\u0098b~znX{LWSj\u000F3-\u0001.\0\u0001\u0019äøøìæõÎÕÕ", "£Ìó7j\u0015¼I[kõÊG\u0005\u0097àI"),
             0, false);
         
-        _statusLabel.Text = Localizer.Get(
+        _statusLabel.Text = Localizer.GetText(
             Unscramble("ZLM_U&f\u000B7)\u0005\"\u001C\råàüüèÚùÒÙÑè\u009A¼¾\u008Cº\u0093\u0096\u0090O~WtOY\\RJ ", "l©\tþÎ\u0092Òô\u001D"),
             0, false);
         
-        _refreshButton.Label = Localizer.Get(
+        _refreshButton.Label = Localizer.GetText(
             Unscramble("\u0004./93\u0004D5\u0019\u000BçÄúïÇÎÂÞÊ¼\u009F°»\u008FÆ¼\u0095\u009CkbztF", "s§(ü²Ù"),
             0, false);
         _refreshButton.Sensitive = false;
@@ -206,34 +206,34 @@ internal sealed class DiagnosticsWindow : WindowBase
                     _spinner.Visible = false;
                     _refreshButton.Sensitive = true;
 
-                    _refreshButton.Label = Localizer.Get(
+                    _refreshButton.Label = Localizer.GetText(
                         Unscramble("", "Ï0\u0091æ³Ëîþð\u0087|$®"), 0, false);
 
                     if (ex != null)
                     {
-                        _statusTitleLabel.Text = Localizer.Get(
+                        _statusTitleLabel.Text = Localizer.GetText(
                             Unscramble("\u0081¥²¶\u008E\u008FÁ²\u009CqmZtUMHDT02\u0001:\u0001\t@2\u0019íïãñüãßÆÔ°\u0085¿°¹\u0080\u0088¾\u009Fqzqp{", ""), 0, false);
                         return;
                     }
 
-                    _lastUpdatedLabel.Text = Localizer.Get(
+                    _lastUpdatedLabel.Text = Localizer.GetText(
                         Unscramble("", "[\u0016<µ\u009F[ª,BßË"), new[] { DateTime.Now.ToString(Unscramble("R", "l\u0096>ò}à")) });
                     
-                    _summaryLabel.Text = Localizer.Get(
+                    _summaryLabel.Text = Localizer.GetText(
                         Unscramble("\u008D¹¶²\u008A\u008BÝ¾c}q^pQITH(<6\u0005>\u0005\u0005\\7õêìðîìÌøËÌ³¨§\u009D\u008D\u009C\u009E\u0093¬c|arP@^Ps$\"&;\r:\n\u0005\u0012èþæðÏÉ", ""), 
                         new[] { data.Item1.Count.ToString() });
                     
-                    _statusTitleLabel.Text = Localizer.Get(
+                    _statusTitleLabel.Text = Localizer.GetText(
                         Unscramble("\u0008:;\r\u0007\u0008X9åÿóÐÎÓËÒÎª¾¨\u008B¼\u0087\u0083Ú¿b~pQqRHSI+=)\u0004=\u0004\u00020\u0015ìøãóéÁ", "l vI\u008E"), 0, false);
                     
                     if (data.Item1.Count == 0)
                     {
-                        _statusLabel.Text = Localizer.Get(
+                        _statusLabel.Text = Localizer.GetText(
                             Unscramble("\u00173\0\u0004\0\u0011SÀêæøéÉÚÐÛ±£¥¡\u008C\u0085\u008C\u009AÕMeXklSHG}-<>3\u000C\0\u001D\u0006\u0013óááñÐÅÅÇØ¬\u0095«¦³\u008F\u009F\u0085\u0091oi", "CéâCÑ\u009A³\u0089"), 0, false);
                     }
                     else
                     {
-                        _statusLabel.Text = Localizer.Get(
+                        _statusLabel.Text = Localizer.GetText(
                             Unscramble("i]Z.&7y\u001A\u0004\u0018\u00123ïüêñïÍßËê£¦\u00A0û\u008F\u0086\u0086\u0094\u009BtF`\\oP_T", ""), 0, false);
                     }
 

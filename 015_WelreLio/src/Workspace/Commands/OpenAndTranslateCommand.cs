@@ -21,9 +21,9 @@ namespace WelreLio.Workspace.Commands
         {
             if (!App.Editor.CurrentNote.IsActive)
             {
-                return Localizer.Get(Decrypt("`E\\U^()z\u0015\r\u001D\u0015\u0004PÑþòôÒÄÎÂØ\u008A¤¦¼", "JF²ßNÊ\u001D"), 0, false);
+                return Localizer.GetText(Decrypt("`E\\U^()z\u0015\r\u001D\u0015\u0004PÑþòôÒÄÎÂØ\u008A¤¦¼", "JF²ßNÊ\u001D"), 0, false);
             }
-            return Localizer.Get(Decrypt("DaxqBDU\u0016q)91(L=\u0002\u0016\u0010öàòîÄûÊÚØ§¿»¶\u008E", "¢<h¿\u008Dée"), 0, false);
+            return Localizer.GetText(Decrypt("DaxqBDU\u0016q)91(L=\u0002\u0016\u0010öàòîÄûÊÚØ§¿»¶\u008E", "¢<h¿\u008Dée"), 0, false);
         }
 
         private static string Decrypt(string text, string key)
@@ -39,9 +39,9 @@ namespace WelreLio.Workspace.Commands
         {
             if (!App.Editor.CurrentNote.IsActive)
             {
-                return Localizer.Get(Decrypt("ÌùðÉÊÜÝî\u0089¡¡¹\u0090Ä¥\u008Aai}y}WO\u007FWK#", ""), 1, false);
+                return Localizer.GetText(Decrypt("ÌùðÉÊÜÝî\u0089¡¡¹\u0090Ä¥\u008Aai}y}WO\u007FWK#", ""), 1, false);
             }
-            return Localizer.Get(Decrypt("^KF_X.#`\u001B3\u0017\u000F\u0002V+ôìúèÎÈÄÒí\u00A0\u00A0¶¹\u0095\u0081\u0080\u0098", "Ûò¿\u008E\u0096"), 1, false);
+            return Localizer.GetText(Decrypt("^KF_X.#`\u001B3\u0017\u000F\u0002V+ôìúèÎÈÄÒí\u00A0\u00A0¶¹\u0095\u0081\u0080\u0098", "Ûò¿\u008E\u0096"), 1, false);
         }
 
         public override string IconName => Decrypt("translate", "\nÙ]\ti\u009F\u0006");
@@ -49,7 +49,7 @@ namespace WelreLio.Workspace.Commands
         public override void Execute(BrainView view)
         {
             var popup = new PromptPopup(AppWindow.Canvas, OnPromptEntered, PopupAnchor.Top, 16.0, string.Empty,
-                Localizer.Get(Decrypt("´\u009E\u009Fjbs5v[QYM)-'?/\u0007\u001B\u0013SÔçóúÅÏÁÙØ¦¸", "\u0005szýu®ò\u0019öÃ"), 0, false), 1024);
+                Localizer.GetText(Decrypt("´\u009E\u009Fjbs5v[QYM)-'?/\u0007\u001B\u0013SÔçóúÅÏÁÙØ¦¸", "\u0005szýu®ò\u0019öÃ"), 0, false), 1024);
 
             var mouseLocation = Desktop.MouseLocation;
             mouseLocation.X -= popup.Width / 2.0;

@@ -77,7 +77,7 @@ public class ChangeCalendarUserControl : BaseWindow
 
     private void BuildUi()
     {
-        Title = Localizer.Translate(
+        Title = Localizer.GetText(
             Decrypt("ôÞß©£´ô¦\u0087\u0080\u0091\u0091`OrvDFKWO\u0017.&-\t\t\t\u0006R×ãåôú",
                 "Øð¤Ë¿T))#/(\"<=ñïëèû:=\"\r\u001A@78&4 <VhwpªÃÍÝÌ×ÐÂ½ÏæÏ"), 0, false);
         Padding = 0;
@@ -87,7 +87,7 @@ public class ChangeCalendarUserControl : BaseWindow
         contentVBox.Margin = 15;
         mainVBox.PackStart(contentVBox);
         _descriptionLabel = new TextLabel(
-            Localizer.Translate(
+            Localizer.GetText(
                 Decrypt("\u0099\u008D\u008A\u009E\u0096f&HyrCGWz!++;8\u0002\u0018\"\u001D\u000BòäúüÑ\u0087üØß¡¥½½",
                     "ÉëîÌ®\u0098ÐìëÏ÷å´Ïç²"), 0, false));
         _descriptionLabel.Wrap = WrapMode.Word;
@@ -105,7 +105,7 @@ public class ChangeCalendarUserControl : BaseWindow
         contentVBox.PackStart(_calendarList, true);
         _calendarList.SetFocus();
         _addAccountButton =
-            new ActionButton(Localizer.Translate(
+            new ActionButton(Localizer.GetText(
                 Decrypt("", ""), 0, false));
         contentVBox.PackStart(_addAccountButton);
         _addAccountButton.Clicked += (sender, args) =>
@@ -133,14 +133,14 @@ public class ChangeCalendarUserControl : BaseWindow
                 if (((IServiceResult<ServiceResult<List<GoogleCalendarAccount>>>)accounts).HasErrors())
                 {
                     AppServices.Dialogs.ShowMessage(
-                        Localizer.Translate(
+                        Localizer.GetText(
                             Decrypt("",
                                 "3\u0096PÆ"), 0, false),
-                        Localizer.Translate(
+                        Localizer.GetText(
                             Decrypt(
                                 "\u0093ü\u0080äÈÎýÙýÃ¥úþ\u0019pog\u007fO43!\u001C3G%0$4", "\u009BÒú°\u00AD¤¸\u000F"), 0, false),
                         new[]
-                            { Localizer.Translate(
+                            { Localizer.GetText(
                                 Decrypt(
                                     "²Áýû\u0096ÆÅ\u009B\t", "3Ü·göú´ºØ8$a"), 0, false) });
                     Logger.Error(
@@ -158,7 +158,7 @@ public class ChangeCalendarUserControl : BaseWindow
                 bool hasCalendars = false;
                 _calendarStore.SetValue(_calendarStore.AddRow(),
                     _nameField,
-                    Localizer.Translate(
+                    Localizer.GetText(
                         Decrypt(
                             "]IFBZ[m\r>78\n\u00087\u001Aîìþóÿ×ÿÖÎµ¡¡±®Ê¥\u009Dªxfl~oKE[C!3':2",
                             "+\u0080ß\u008D"), 0,
@@ -192,7 +192,7 @@ public class ChangeCalendarUserControl : BaseWindow
                 if (hasCalendars)
                 {
                     _descriptionLabel.Text =
-                        Localizer.Translate(
+                        Localizer.GetText(
                             Decrypt(
                                 "j\\]/%6v\u0018\t\u0002\u0013\u0017çÊñûûËÈÒÈ\u0092\u00AD»¢´\u008A\u008C\u0081×ImcfIASF",
                                 "ërÑýJ"), 0, false);
@@ -200,7 +200,7 @@ public class ChangeCalendarUserControl : BaseWindow
                 else
                 {
                     _descriptionLabel.Text =
-                        Localizer.Translate(
+                        Localizer.GetText(
                             Decrypt(
                                 "uA03$'#),\"':.72sx{", "ß\u0012)\u00180Ó"), 0, false);
                 }
@@ -230,36 +230,36 @@ public class ChangeCalendarUserControl : BaseWindow
         string message;
         if (_selectedRow == 0)
         {
-            message = Localizer.Translate(
+            message = Localizer.GetText(
                 Decrypt(
                     "i]Z.&7y\u0019\n\u0003\u0014\u0016äËîúøÊÏÓË\u0093¢º¡µ\u008D\u008D\u0082ÖFn|fh`E_VZ%91?!\u0008\u001C\u0012\u0010áíáÍÀÚÁßÓ£",
                     "Lª´\u0081Ùjâ"), 0, false);
         }
         else if (_calendarList.SelectedRow == 0)
         {
-            message = Localizer.Translate(
+            message = Localizer.GetText(
                 Decrypt("",
                     "@¼8\u00A0\u0016Ûj"), 0, false);
             unlink = true;
         }
         else
         {
-            message = Localizer.Translate(
+            message = Localizer.GetText(
                 Decrypt(
                     "/\u001B\u0018ìèé»ÛÌÅÖÔÚ\u0085¬¸¾\u008C\u008D\u0091\u0085\u00ADcy`rLNC\u0019}--==\u0008\u0006\u00085\u001CèîüýÁÕùÔÎ\u00AD£¿¿",
                     "\u0090ØT\u00AD|'\r"), 0, false);
         }
 
-        string cancelText = Localizer.Translate(
+        string cancelText = Localizer.GetText(
             Decrypt("", "²\u008bã¨t"), 0, false);
         if (AppServices.Dialogs.Ask(
-                Localizer.Translate(
+                Localizer.GetText(
                     Decrypt("MyvrJK\u001D}.'(:8'\n\u001E\u001CîãïçÏÆÞÅÑÑ¡¾ú\u008F\u008B\u009D\u009C\u0092",
                         "\u000C*\u0092@W½\u0011QÊÏTð"), 0, false), message,
                 new[]
                 {
                     cancelText,
-                    Localizer.Translate(
+                    Localizer.GetText(
                         Decrypt(
                             "VnV]_Y\u0010\n\u0007",
                             "}³\u0087[µ÷\u008C»gRq"), 0, false)
@@ -292,15 +292,15 @@ public class ChangeCalendarUserControl : BaseWindow
 
             if (((IServiceResult<OperationResult>)task.Result).HasErrors())
             {
-                AppServices.Dialogs.ShowMessage(Localizer.Translate(
+                AppServices.Dialogs.ShowMessage(Localizer.GetText(
                         Decrypt("", "ïÅÂp>\u00ADÕ\u0013^Rw9À"),
                         0, false),
-                    Localizer.Translate(
+                    Localizer.GetText(
                         Decrypt(
                             "°\u008Evd`7gB@PN*)\u0014*-\t\u001F0\u001EöèùûíéÃÔÝ¤¬",
                             "z\u0011øñ~TØÀ[ì·\u0016"), 0, false),
                     new[]
-                        { Localizer.Translate(
+                        { Localizer.GetText(
                             Decrypt(
                                 "ÓíëÒÂÚ\u0095\u0081¥¿¤»", "IQÖ 8"), 0, false) });
                 Logger.Error(

@@ -40,8 +40,8 @@ namespace WelreLio.BrainPack.Migration.Steps
 				}
 				context.Tasks.Add(new MigrationTask
 				{
-					Title = Localizer.Get(Unmask("R|PJ{W4\")'5\u0017\u0013_5\u0016õþýõÅáßÚÛ\u0091¤¼¯\u0086\u0080\u009B¥\u0095j~g^D[LDT4?;6\u000E", ""), 0, false),
-					Description = Localizer.Get(Unmask("¸e\u007FsPNSKRN*>(v\u0012\u000F\u001E\u0007\u0012ìîØøóÀøÛÕ´¯§¢\u0091\u008B\u0085\u0095½d{ldtT_[V.", "êØHð\u0084D\u001Bt%ª"), 0, false),
+					Title = Localizer.GetText(Unmask("R|PJ{W4\")'5\u0017\u0013_5\u0016õþýõÅáßÚÛ\u0091¤¼¯\u0086\u0080\u009B¥\u0095j~g^D[LDT4?;6\u000E", ""), 0, false),
+					Description = Localizer.GetText(Unmask("¸e\u007FsPNSKRN*>(v\u0012\u000F\u001E\u0007\u0012ìîØøóÀøÛÕ´¯§¢\u0091\u008B\u0085\u0095½d{ldtT_[V.", "êØHð\u0084D\u001Bt%ª"), 0, false),
 					Action = new InstanceMigrationAction(_packService, _connectionManager, context.Brain)
 				});
 			}

@@ -20,7 +20,7 @@ namespace WelreLio.BrainPack.Migration.Steps
 			{
 				get
 				{
-					return Localizer.Get(Unmask("", "\u009Aú¼viV\u0099õ"), 0, false);
+					return Localizer.GetText(Unmask("", "\u009Aú¼viV\u0099õ"), 0, false);
 				}
 			}
 
@@ -56,7 +56,7 @@ namespace WelreLio.BrainPack.Migration.Steps
 						connection.Insert(brainSetting2);
 					}
 					DataCache.Clear();
-					_packService.Notify(Localizer.Get(Unmask("", "á\u009F¢\u0004ª?1"), 0, false), Localizer.Get(Unmask("ÀêæøéÉÚÐÛ±£¥¡ñ«\u0084\u0087\u0088jdvPpKH`S-<7?*$\u000F\u0007\u0013îæÌùðÔÇ×Í¥£\u008A°¯\u0080\u0098\u0098\u0088tna{", ""), new string[] { brainSetting.Value }));
+					_packService.Notify(Localizer.GetText(Unmask("", "á\u009F¢\u0004ª?1"), 0, false), Localizer.GetText(Unmask("ÀêæøéÉÚÐÛ±£¥¡ñ«\u0084\u0087\u0088jdvPpKH`S-<7?*$\u000F\u0007\u0013îæÌùðÔÇ×Í¥£\u008A°¯\u0080\u0098\u0098\u0088tna{", ""), new string[] { brainSetting.Value }));
 					connection.Commit();
 				}
 			}

@@ -41,8 +41,8 @@ namespace WelreLio.Client.Integrity.Checks
                     List<IntegrityIssue> issues = context.Issues;
                     IntegrityIssue issue = new()
                     {
-                        Title = Localizer.GetString(Decode("nPL^\u000F# >\u0005\u001B\u0019\u0003\u0007«ÅÿöÄÏÎÚþ¬ª\u00A0¸\u0083\u0093\u008B\u0087\u008FMeSmTFM]Q&$%\u000B7\t\u001F\0", ")sp\u001D\u0019Å"), attachment.Name),
-                        Description = Localizer.GetString(Decode("×ûÕÉæØÉ¡¬\u00A0°\u0094\u009EÀ¼\u0090hnuxLdFTN\")%=-\u0015$\u001A:öýñôöÈÉÝÎ\u008D§¡±", ""), attachment.Name, sanitizedPath),
+                        Title = Localizer.GetText(Decode("nPL^\u000F# >\u0005\u001B\u0019\u0003\u0007«ÅÿöÄÏÎÚþ¬ª\u00A0¸\u0083\u0093\u008B\u0087\u008FMeSmTFM]Q&$%\u000B7\t\u001F\0", ")sp\u001D\u0019Å"), attachment.Name),
+                        Description = Localizer.GetText(Decode("×ûÕÉæØÉ¡¬\u00A0°\u0094\u009EÀ¼\u0090hnuxLdFTN\")%=-\u0015$\u001A:öýñôöÈÉÝÎ\u008D§¡±", ""), attachment.Name, sanitizedPath),
                         Entity = attachment,
                         PrimaryFix = new AttachmentNameCheck.AttachmentFix(_notifier, _dependencyResolver, context.Modificator, ((EntityBase)attachment).Id, ""),
                         SecondaryFix = new AttachmentNameCheck.AttachmentFix(_notifier, _dependencyResolver, context.Modificator, ((EntityBase)attachment).Id, sanitizedPath)
@@ -81,7 +81,7 @@ namespace WelreLio.Client.Integrity.Checks
             private readonly BrainModificator _modificator;
             private readonly Guid _attachmentId;
 
-            public override string Caption { get => string.IsNullOrEmpty(_newName) ? Localizer.GetString(Decode("DfztUM^T_M/9-u&\u000C\u001C\u0012\nà", "z!è{MU"), 0, false) : Localizer.GetString(Decode("ZDXRs/<*1/\r\u001F\u000BWÒâàôñÆ", ""), 0, false); }
+            public override string Caption { get => string.IsNullOrEmpty(_newName) ? Localizer.GetText(Decode("DfztUM^T_M/9-u&\u000C\u001C\u0012\nà", "z!è{MU"), 0, false) : Localizer.GetText(Decode("ZDXRs/<*1/\r\u001F\u000BWÒâàôñÆ", ""), 0, false); }
 
             private readonly string _newName = "";
 
@@ -102,12 +102,12 @@ namespace WelreLio.Client.Integrity.Checks
                 {
                     remote.DeleteAttachment(_attachmentId, true);
                     remote.Commit(true);
-                    _notifier.ShowMessage(Localizer.GetString(Decode("\u008C®¢¼\u00AD\u0085\u0086\u009Cfzfbd\njFM!$&89\r\u001E5\u001D\u0013ãùñÿ", "\u0098·Ï¨nÐ\u00AD"), 0, false), Localizer.GetString(Decode("", "¼0\u0006\u0003~"), 0, false));
+                    _notifier.ShowMessage(Localizer.GetText(Decode("\u008C®¢¼\u00AD\u0085\u0086\u009Cfzfbd\njFM!$&89\r\u001E5\u001D\u0013ãùñÿ", "\u0098·Ï¨nÐ\u00AD"), 0, false), Localizer.GetText(Decode("", "¼0\u0006\u0003~"), 0, false));
                     return;
                 }
                 remote.RenameAttachment(_newName, _attachmentId);
                 remote.Commit(true);
-                _notifier.ShowMessage(Localizer.GetString(Decode("", "[ò;T\u0019\u00AD"), 1, false), Localizer.GetString(Decode("pZ6(\u00199*\0\u000B\u0001\u0013õñ¡×éÐÊÑÑ\u00AD¢\u00A0¡\u008E\u0086\u0084\u0090\u0095ecJpo@XXHK/\":", "Ë±ÙÜ\"æé\u0005n\u0085²\u0014ý"), 0, false));
+                _notifier.ShowMessage(Localizer.GetText(Decode("", "[ò;T\u0019\u00AD"), 1, false), Localizer.GetText(Decode("pZ6(\u00199*\0\u000B\u0001\u0013õñ¡×éÐÊÑÑ\u00AD¢\u00A0¡\u008E\u0086\u0084\u0090\u0095ecJpo@XXHK/\":", "Ë±ÙÜ\"æé\u0005n\u0085²\u0014ý"), 0, false));
             }
 
             private static string Decode(string text, string key)
@@ -146,8 +146,8 @@ namespace WelreLio.Client.Integrity.Checks
             List<IntegrityIssue> issues = context.Issues;
             IntegrityIssue issue = new()
             {
-                Title = Localizer.GetString(RestoreDeletedEntityCheck<T>.Decode("ÝÁÓÏüÒ·¯¶ª¶\u0092\u0094Ú²m|ptvBy[V :$80\0?\u001B\u0015óüËóîÇÙÛÉ´®¡»", ""), typeof(T).Name, GetDisplayName(context, entity)),
-                Description = Localizer.GetString(RestoreDeletedEntityCheck<T>.Decode("fHDVw+86=\u0013\u0001\u001B\u000FSÍåäøÌÎÊáÓ®¨¢¬°\u0088\u0088¸\u0094mmU}lE_]K6 ?9", "#\u000B¬GK\u009CÒ\u008FZad£\u0019"), typeof(T).Name),
+                Title = Localizer.GetText(RestoreDeletedEntityCheck<T>.Decode("ÝÁÓÏüÒ·¯¶ª¶\u0092\u0094Ú²m|ptvBy[V :$80\0?\u001B\u0015óüËóîÇÙÛÉ´®¡»", ""), typeof(T).Name, GetDisplayName(context, entity)),
+                Description = Localizer.GetText(RestoreDeletedEntityCheck<T>.Decode("fHDVw+86=\u0013\u0001\u001B\u000FSÍåäøÌÎÊáÓ®¨¢¬°\u0088\u0088¸\u0094mmU}lE_]K6 ?9", "#\u000B¬GK\u009CÒ\u008FZad£\u0019"), typeof(T).Name),
                 Entity = (SyncEntity)entity
             };
             issues.Add(issue);

@@ -51,8 +51,8 @@ namespace WelreLio.Client.Maintenance.Checks
                     List<RepairAction> actions = context.PendingActions;
                     var action = new RepairAction
                     {
-                        Title = Localizer.Translate(Decode("åÉÛ×ôª¿·¾\u0092\u008E\u009A\u008CÒMg~|GFBvT\"80;+\u0003\u001F\u00072ìÈäãÿÆÄÞß¯¼\u009C¾²\u0096\u009F", "'\u0001Ò¦\\þÔ"), new string[] { attachment.Name }),
-                        Description = Localizer.Translate(Decode("aMG[\u0008&;3:\u0016\u0002\u0006\0®ÎâùùÄËÝû×§¿µ¸\u0096\u008C\u0082\u0084·hL`oCJXZ[+8\u001F5\u000F\u000F", ""), new string[] { attachment.Name, newPath }),
+                        Title = Localizer.GetText(Decode("åÉÛ×ôª¿·¾\u0092\u008E\u009A\u008CÒMg~|GFBvT\"80;+\u0003\u001F\u00072ìÈäãÿÆÄÞß¯¼\u009C¾²\u0096\u009F", "'\u0001Ò¦\\þÔ"), new string[] { attachment.Name }),
+                        Description = Localizer.GetText(Decode("aMG[\u0008&;3:\u0016\u0002\u0006\0®ÎâùùÄËÝû×§¿µ¸\u0096\u008C\u0082\u0084·hL`oCJXZ[+8\u001F5\u000F\u000F", ""), new string[] { attachment.Name, newPath }),
                         Item = attachment,
                         Fix = new TrimAttachmentNameFix(dialogService, dependencyResolver, context.BrainInfo, attachment.Id, newPath)
                     };
@@ -70,7 +70,7 @@ namespace WelreLio.Client.Maintenance.Checks
 
             public override string Name
             {
-                get { return Localizer.Translate(Decode("ÙÅßÓð®³«²®\u008A\u009E\u0088ÖRb`tqF", "¼?\u0083\u001EQ?³+p\ré"), 0, false); }
+                get { return Localizer.GetText(Decode("ÙÅßÓð®³«²®\u008A\u009E\u0088ÖRb`tqF", "¼?\u0083\u001EQ?³+p\ré"), 0, false); }
             }
             private readonly string newPath = "";
 
@@ -93,8 +93,8 @@ namespace WelreLio.Client.Maintenance.Checks
                 command.Execute(true);
 
                 dialogService.ShowInformation(
-                    Localizer.Translate(Decode("S\u007FQMzT5-($4\u0010\u0012\\8ôóïöôÎÏßÌí££µ¶\u0087\u008D", "àqh\\_IÜà\u009AÏOd"), 0, false), 
-                    Localizer.Translate(Decode("=áóïÜò×ÏÖÊÖ²´ú\u009A\u0096\u009D\u0091\u0094\u0096khzopL^VS (\u0017?\u0012\u000B\u001D\u001F\rðâý÷", ""), 0, false));
+                    Localizer.GetText(Decode("S\u007FQMzT5-($4\u0010\u0012\\8ôóïöôÎÏßÌí££µ¶\u0087\u008D", "àqh\\_IÜà\u009AÏOd"), 0, false), 
+                    Localizer.GetText(Decode("=áóïÜò×ÏÖÊÖ²´ú\u009A\u0096\u009D\u0091\u0094\u0096khzopL^VS (\u0017?\u0012\u000B\u001D\u001F\rðâý÷", ""), 0, false));
             }
 
             private static string Decode(string value, string key)

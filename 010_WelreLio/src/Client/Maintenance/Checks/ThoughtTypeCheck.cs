@@ -68,7 +68,7 @@ namespace WelreLio.Client.Maintenance.Checks
 
                 context.ChangeTracker.MarkChanged(new[] { original.Id });
                 context.ChangeTracker.Flush();
-                context.Messages.Add(Localizer.Translate(Decode("OsmAn@AY$88,&H$\u001A\rãåùóÊÍÃÆÝ©¼\u009B¯\u00AD\u0081", ""), 0, false));
+                context.Messages.Add(Localizer.GetText(Decode("OsmAn@AY$88,&H$\u001A\rãåùóÊÍÃÆÝ©¼\u009B¯\u00AD\u0081", ""), 0, false));
             }
         }
 

@@ -53,8 +53,8 @@ namespace WelreLio.Client.Maintenance.Validators
         string newPath = PathHelper.Combine(Path.GetDirectoryName(this._pathResolverFactory.Create(context.BrainLocation).GetFilePath(attachment)), trimmedName);
         List<ValidationIssue> issues = context.Issues;
         ValidationIssue issue = new ValidationIssue();
-        issue.Description = Localizer.Translate(Reveal("¸e\u007FsPNSKRN*>(v\u0016\n\u0001\u0011\u001CãåÓÿÿ×ÍÐÎ¤º¼\u009F³¥\u009F\u0086\u0098b`bssPxZV23", "Ýûü&\u0083Ä.A\t\u0082I"), new string[1] { attachment.Name });
-        issue.Details = Localizer.Translate(Reveal("8âþðÑñÒÈÓÉ«½©ù\u0097\u0089\u0080\u0096\u009DceS\u007F\u007FWMPN$:<\u001F3%\u001F\u0006\u0018ãïãðò×æÞÖØ", "\u001BF¿[\u0014]\u0091÷"), new string[2] { attachment.Name, newPath });
+        issue.Description = Localizer.GetText(Reveal("¸e\u007FsPNSKRN*>(v\u0016\n\u0001\u0011\u001CãåÓÿÿ×ÍÐÎ¤º¼\u009F³¥\u009F\u0086\u0098b`bssPxZV23", "Ýûü&\u0083Ä.A\t\u0082I"), new string[1] { attachment.Name });
+        issue.Details = Localizer.GetText(Reveal("8âþðÑñÒÈÓÉ«½©ù\u0097\u0089\u0080\u0096\u009DceS\u007F\u007FWMPN$:<\u001F3%\u001F\u0006\u0018ãïãðò×æÞÖØ", "\u001BF¿[\u0014]\u0091÷"), new string[2] { attachment.Name, newPath });
         issue.Entity = attachment;
         issue.Fix = new RenameFileFix(this._notifier, this._resolver, context.Brain, attachment.Id, newPath);
         issues.Add(issue);
@@ -75,7 +75,7 @@ namespace WelreLio.Client.Maintenance.Validators
       {
         get
         {
-          return Localizer.Translate(Reveal("", "XÁ\u0015¨\u0098§\ròîê"), 0, false);
+          return Localizer.GetText(Reveal("", "XÁ\u0015¨\u0098§\ròîê"), 0, false);
         }
       }
 
@@ -100,7 +100,7 @@ namespace WelreLio.Client.Maintenance.Validators
         store.Open(this._brain, null, false);
         store.RenameFile(this._newPath, this._attachmentId);
         store.Close(true);
-        this._notifier.ShowMessage(Localizer.Translate(Reveal("ÃïáýêÄÅÝØ´¤\u00A0¢Ì¨\u0084\u0083\u009Feey~L]bRP$!6>", "ÃU%Id\u0082\nOOj\u008D~"), 0, false), Localizer.Translate(Reveal("~ <.\u001F3\u0010\u000E\u0015\u000Béó÷»Ý×ÞÐÛ×«¨º¯°\u008C\u009E\u0096\u0093ciP~QJB^N1%<4", "[ÕÂF\u0080\u0017b"), 0, false));
+        this._notifier.ShowMessage(Localizer.GetText(Reveal("ÃïáýêÄÅÝØ´¤\u00A0¢Ì¨\u0084\u0083\u009Feey~L]bRP$!6>", "ÃU%Id\u0082\nOOj\u008D~"), 0, false), Localizer.GetText(Reveal("~ <.\u001F3\u0010\u000E\u0015\u000Béó÷»Ý×ÞÐÛ×«¨º¯°\u008C\u009E\u0096\u0093ciP~QJB^N1%<4", "[ÕÂF\u0080\u0017b"), 0, false));
       }
 
       private static string Reveal(string text, string key)

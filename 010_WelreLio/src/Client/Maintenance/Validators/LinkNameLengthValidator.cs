@@ -35,8 +35,8 @@ namespace WelreLio.Client.Maintenance.Validators
         return;
       List<ValidationIssue> issues = context.Issues;
       ValidationIssue issue = new ValidationIssue();
-      issue.Description = Localizer.Translate(Reveal("dFZTu->4?-\u000F\u0019\rUÖûùúóÀÈÿÓ¯£\u0081·°\u0081¸\u009A\u0096s|KsnGY[I4.!;", "]kço+\u0010k§R"), 0, false);
-      issue.Details = Localizer.Translate(Reveal("èÒÎ\u00A0\u0081¡¢¸\u0083\u0099\u009B\u008Dx&[dtIFW]\u000C. >\u0012\u0002\u0007\u00144\u0010èêÐþÑÊÂÞÎ±¥¼´", ""), new string[1] { (name.Length - 1024).ToString() });
+      issue.Description = Localizer.GetText(Reveal("dFZTu->4?-\u000F\u0019\rUÖûùúóÀÈÿÓ¯£\u0081·°\u0081¸\u009A\u0096s|KsnGY[I4.!;", "]kço+\u0010k§R"), 0, false);
+      issue.Details = Localizer.GetText(Reveal("èÒÎ\u00A0\u0081¡¢¸\u0083\u0099\u009B\u008Dx&[dtIFW]\u000C. >\u0012\u0002\u0007\u00144\u0010èêÐþÑÊÂÞÎ±¥¼´", ""), new string[1] { (name.Length - 1024).ToString() });
       issue.Entity = link;
       issues.Add(issue);
     }

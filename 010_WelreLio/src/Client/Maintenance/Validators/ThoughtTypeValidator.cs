@@ -74,7 +74,7 @@ namespace WelreLio.Client.Maintenance.Validators
         thought.Id
       });
       context.Cache.Rebuild();
-      context.Messages.Add(Localizer.Translate(Reveal("", ""), 0, false));
+      context.Messages.Add(Localizer.GetText(Reveal("", ""), 0, false));
     }
 
     private static readonly ILogger Log = LogManager.GetLogger(Reveal("ÆñÅåÜÔÕ\u00ADä\u0092·\u00AD\u0083Ã°\u009AwkXvkCJFR60~\u0003?\u0016\u0007\0TÈæù÷ñÍÏæÀ°¢\u008A´¨\u0082£\u009F\u008Ce`||hZ~PKT", "ýºîêv"));

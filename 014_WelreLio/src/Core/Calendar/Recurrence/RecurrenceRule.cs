@@ -330,7 +330,7 @@ namespace WelreLio.Core.Calendar.Recurrence
 
             if (Frequency == RecurrenceFrequency.None)
             {
-                return Localizer.GetString(DecodeString("\u008B\u008F\u0080\u0091\u0097jdt6MCNAI0,>4;K\"\u0016\u000Cäú", "@w\u001A\u000EWÉÚ¥"), 0);
+                return Localizer.GetText(DecodeString("\u008B\u008F\u0080\u0091\u0097jdt6MCNAI0,>4;K\"\u0016\u000Cäú", "@w\u001A\u000EWÉÚ¥"), 0);
             }
 
             string description = "";
@@ -338,22 +338,22 @@ namespace WelreLio.Core.Calendar.Recurrence
             {
                 if (Interval == 1)
                 {
-                    description = Localizer.GetString(DecodeString("ìÖ«¨¸²\u008C\u008CÞ¥\u009BexfiGGSR\u0010\u0001-:6\u0018", "\u008DÜ\u007FÎñ"), 0);
+                    description = Localizer.GetText(DecodeString("ìÖ«¨¸²\u008C\u008CÞ¥\u009BexfiGGSR\u0010\u0001-:6\u0018", "\u008DÜ\u007FÎñ"), 0);
                 }
                 else
                 {
-                    description = Localizer.GetString(DecodeString("þØÕÚª¤º¾Ì»\u0095\u0094\u008Bt\u007FquAL\u001Es_, *\u000E\u0008\u0005\n?\u0013ðîàïÁË", "¸^§ë\u001B"), Interval.ToString());
+                    description = Localizer.GetText(DecodeString("þØÕÚª¤º¾Ì»\u0095\u0094\u008Bt\u007FquAL\u001Es_, *\u000E\u0008\u0005\n?\u0013ðîàïÁË", "¸^§ë\u001B"), Interval.ToString());
                 }
             }
             else if (Frequency == RecurrenceFrequency.Weekly)
             {
                 if (Interval == 1)
                 {
-                    description = Localizer.GetString(DecodeString("IMFWU))+{\u000E\u0006\t\u0004\n\rãã÷þ\u008CþÕÒÕ©µ", "\u0006u2oÈ"), 0);
+                    description = Localizer.GetText(DecodeString("IMFWU))+{\u000E\u0006\t\u0004\n\rãã÷þ\u008CþÕÒÕ©µ", "\u0006u2oÈ"), 0);
                 }
                 else
                 {
-                    description = Localizer.GetString(DecodeString("", ""), Interval.ToString());
+                    description = Localizer.GetText(DecodeString("", ""), Interval.ToString());
                 }
 
                 List<string> dayNames = new ();
@@ -362,10 +362,10 @@ namespace WelreLio.Core.Calendar.Recurrence
                     dayNames.Add(day.ToString());
                 }
 
-                description += DecodeString("¿", "") + Localizer.GetString(DecodeString("", "#\u001E\u0088\rz¥,üt"), 0) + DecodeString("\u001F", "\u001F^rOs¥Ø?ÜÉ]¥¼8f");
+                description += DecodeString("¿", "") + Localizer.GetText(DecodeString("", "#\u001E\u0088\rz¥,üt"), 0) + DecodeString("\u001F", "\u001F^rOs¥Ø?ÜÉ]¥¼8f");
                 if (dayNames.Count == 7)
                 {
-                    description += Localizer.GetString(DecodeString("d^S  :4\u0004F=\u0013\u001EñùàüÎÄË\u009Bý¯¦\u0095¹¦\u0095", "Õöïs\u009BmT2"), 0);
+                    description += Localizer.GetText(DecodeString("d^S  :4\u0004F=\u0013\u001EñùàüÎÄË\u009Bý¯¦\u0095¹¦\u0095", "Õöïs\u009BmT2"), 0);
                 }
                 else
                 {
@@ -376,21 +376,21 @@ namespace WelreLio.Core.Calendar.Recurrence
             {
                 if (Interval == 1)
                 {
-                    description = Localizer.GetString(DecodeString("ÀòÏÌÜÞÐ\u00A0â\u0081¿\u0082\u009D\u009D\u0084\u0098kov4lGABU(2", ""), 0);
+                    description = Localizer.GetText(DecodeString("ÀòÏÌÜÞÐ\u00A0â\u0081¿\u0082\u009D\u009D\u0084\u0098kov4lGABU(2", ""), 0);
                 }
                 else
                 {
-                    description = Localizer.GetString(DecodeString("°\u0082\u009F\u009Cmaas3vNQL25+;?\u0006D<\u0017\u0011òåøâöÀÝÒ÷«¸¶¨\u0097\u0089\u0083", "\u009DI5È¨"), Interval.ToString());
+                    description = Localizer.GetText(DecodeString("°\u0082\u009F\u009Cmaas3vNQL25+;?\u0006D<\u0017\u0011òåøâöÀÝÒ÷«¸¶¨\u0097\u0089\u0083", "\u009DI5È¨"), Interval.ToString());
                 }
 
-                description += DecodeString("\u0097", "¾FeME*Eà") + Localizer.GetString(DecodeString("1\u0005\u001E\u001Fíááó³öÎÑÌ²µ«»¿\u0086Ä¾\u0096", ",q+\u009Cñ«?Ü\u000EøéÏ\u000C"), 0) + DecodeString("à", "");
+                description += DecodeString("\u0097", "¾FeME*Eà") + Localizer.GetText(DecodeString("1\u0005\u001E\u001Fíááó³öÎÑÌ²µ«»¿\u0086Ä¾\u0096", ",q+\u009Cñ«?Ü\u000EøéÏ\u000C"), 0) + DecodeString("à", "");
                 if (MonthlyType == MonthlyRecurrenceType.DayOfMonth)
                 {
-                    description += Localizer.GetString(DecodeString("", "ß7×íÔ1S"), 0) + DecodeString("\u008D", "¦>?\u0089àU¥ß9³$") + $"{date.Date.Day}";
+                    description += Localizer.GetText(DecodeString("", "ß7×íÔ1S"), 0) + DecodeString("\u008D", "¦>?\u0089àU¥ß9³$") + $"{date.Date.Day}";
                 }
                 else if (MonthlyType == MonthlyRecurrenceType.WeekdayOfMonth)
                 {
-                    description += Localizer.GetString(DecodeString("", ""), 0) + DecodeString("Ã", "");
+                    description += Localizer.GetText(DecodeString("", ""), 0) + DecodeString("Ã", "");
 
                     int weekOfMonth = (int)(decimal.Truncate((date.Date.Day - 1) / (decimal)7) + 1);
                     if (weekOfMonth == 5)
@@ -401,23 +401,23 @@ namespace WelreLio.Core.Calendar.Recurrence
                     switch (weekOfMonth)
                     {
                         case 1:
-                            description += Localizer.GetString(DecodeString("k/ 17\u000B\u0007\u0015Y,àïæèÓÍÁÕØê\u008D»«\u0093\u0093", ""), 0) + DecodeString("\u0004", "");
+                            description += Localizer.GetText(DecodeString("k/ 17\u000B\u0007\u0015Y,àïæèÓÍÁÕØê\u008D»«\u0093\u0093", ""), 0) + DecodeString("\u0004", "");
                             break;
 
                         case 2:
-                            description += Localizer.GetString(DecodeString("j,!66\u0008\u0006\nX/áèçëÒÂÀÖÙí\u0099´»°\u0088\u0089", ""), 0) + DecodeString("\u000F", ",=Ëù&)");
+                            description += Localizer.GetText(DecodeString("j,!66\u0008\u0006\nX/áèçëÒÂÀÖÙí\u0099´»°\u0088\u0089", ""), 0) + DecodeString("\u000F", ",=Ëù&)");
                             break;
 
                         case 3:
-                            description += Localizer.GetString(DecodeString("Rdy~N@^R\u0010\u0017)0/\u0013\u001A\n\u0018\u001Eá¥ÆñÉÕÊ", "ëÚ\u009C¢4\u0005ú¾Û(J"), 0) + DecodeString("\u009A", "%ÙÏëñ\u008Fú\n%ñ");
+                            description += Localizer.GetText(DecodeString("Rdy~N@^R\u0010\u0017)0/\u0013\u001A\n\u0018\u001Eá¥ÆñÉÕÊ", "ëÚ\u009C¢4\u0005ú¾Û(J"), 0) + DecodeString("\u009A", "%ÙÏëñ\u008Fú\n%ñ");
                             break;
 
                         case 4:
-                            description += Localizer.GetString(DecodeString("ÙýöÇÅÙÙÛë\u009E¶¹\u0094\u009A\u009D\u0093\u0093fi=\\N]]BU", "X0DÀÁ\rè¡ð9\u0011"), 0) + DecodeString("K", "");
+                            description += Localizer.GetText(DecodeString("ÙýöÇÅÙÙÛë\u009E¶¹\u0094\u009A\u009D\u0093\u0093fi=\\N]]BU", "X0DÀÁ\rè¡ð9\u0011"), 0) + DecodeString("K", "");
                             break;
 
                         case -1:
-                            description += Localizer.GetString(DecodeString("üÆÛØ¨¢¼¼Îµ\u008B\u0096\u0089vywwCB\0y]0>", "\u0097ì\u007F¤"), 0) + DecodeString("\u008F", "r>H¶ô");
+                            description += Localizer.GetText(DecodeString("üÆÛØ¨¢¼¼Îµ\u008B\u0096\u0089vywwCB\0y]0>", "\u0097ì\u007F¤"), 0) + DecodeString("\u008F", "r>H¶ô");
                             break;
                     }
 
@@ -428,23 +428,23 @@ namespace WelreLio.Core.Calendar.Recurrence
             {
                 if (Interval == 1)
                 {
-                    description = Localizer.GetString(DecodeString("¢\u0094hi\u007FsOM\u0001dX'> +\u0005\t\r\u0010RÚïðêóß", "\u0006¥\u000B@*è"), 0);
+                    description = Localizer.GetText(DecodeString("¢\u0094hi\u007FsOM\u0001dX'> +\u0005\t\r\u0010RÚïðêóß", "\u0006¥\u000B@*è"), 0);
                 }
                 else
                 {
-                    description = Localizer.GetString(DecodeString("KO@QW+'5y\u000C\0\u000F\u0006\u0008óíáõø\u008Aò×Ø²«·\u0081µ\u008E\u008F¸\u0096tb|c}O", "\u009Eý:H\u0081ÎGÖù+"), Interval.ToString());
+                    description = Localizer.GetText(DecodeString("KO@QW+'5y\u000C\0\u000F\u0006\u0008óíáõø\u008Aò×Ø²«·\u0081µ\u008E\u008F¸\u0096tb|c}O", "\u009Eý:H\u0081ÎGÖù+"), Interval.ToString());
                 }
 
-                description = description + DecodeString("Y", "w5N~d,ÄÀÑ") + Localizer.GetString(DecodeString("\n\u000C\u0001\u0016\u0016èæê¸ÏÁÈÇË²¢\u00A0¶¹Í¥\u009F", "\n\u009DLj¥1L×\u000C"), 0) + DecodeString("\u0019", "") + $"{date.Date:MMMM d}";
+                description = description + DecodeString("Y", "w5N~d,ÄÀÑ") + Localizer.GetText(DecodeString("\n\u000C\u0001\u0016\u0016èæê¸ÏÁÈÇË²¢\u00A0¶¹Í¥\u009F", "\n\u009DLj¥1L×\u000C"), 0) + DecodeString("\u0019", "") + $"{date.Date:MMMM d}";
             }
 
             if (EndType == RecurrenceEndType.Count)
             {
-                description = description + DecodeString("\u0080\u0093", "") + $"{Count}" + DecodeString("¿", "«zÏ©º\u001A<") + Localizer.GetString(DecodeString("ÅñòÃÁÝÕ§ç\u0082²½\u0090\u009E\u0081\u009Flju9JLAVI", ")\u000Fëm/0×\"£jFe"), 0);
+                description = description + DecodeString("\u0080\u0093", "") + $"{Count}" + DecodeString("¿", "«zÏ©º\u001A<") + Localizer.GetText(DecodeString("ÅñòÃÁÝÕ§ç\u0082²½\u0090\u009E\u0081\u009Flju9JLAVI", ")\u000Fëm/0×\"£jFe"), 0);
             }
             else if (EndType == RecurrenceEndType.Until)
             {
-                description = description + DecodeString("\u0006\u0011", "è\u000Fó>Z\u008E") + Localizer.GetString(DecodeString("", ""), 0) + DecodeString("Ù", "ä=¼\u001BøæÕá?G") + $"{Until.Value.ToLocalTime():MMM d, yyyy}";
+                description = description + DecodeString("\u0006\u0011", "è\u000Fó>Z\u008E") + Localizer.GetText(DecodeString("", ""), 0) + DecodeString("Ù", "ä=¼\u001BøæÕá?G") + $"{Until.Value.ToLocalTime():MMM d, yyyy}";
             }
 
             return description;

@@ -333,7 +333,7 @@ namespace WelreLio.Core.FileTypes.WelreLio
 
             if (Frequency == RecurrenceFrequency.None)
             {
-                return Localizer.Translate(Decode("§\u0093ol|~p@\u0002a_\"==$8\n\u0008\u0017WÎâøðî", ""), 0, false);
+                return Localizer.GetText(Decode("§\u0093ol|~p@\u0002a_\"==$8\n\u0008\u0017WÎâøðî", ""), 0, false);
             }
 
             var result = "";
@@ -341,22 +341,22 @@ namespace WelreLio.Core.FileTypes.WelreLio
             {
                 if (Interval == 1)
                 {
-                    result = Localizer.Translate(Decode("²\u0084\u0099\u009Eoc\u007F}1tHWN0;59=\0B7\u001Bèäö", "\u0089\u0019ÖmN\u0007àgÄr8½á4\u001B"), 0, false);
+                    result = Localizer.GetText(Decode("²\u0084\u0099\u009Eoc\u007F}1tHWN0;59=\0B7\u001Bèäö", "\u0089\u0019ÖmN\u0007àgÄr8½á4\u001B"), 0, false);
                 }
                 else
                 {
-                    result = Localizer.Translate(Decode("NHEJZT*.|\u000B\u0005\u0004\u001B\u0007\u000Eæäòý±âÌÝ×»\u009D¹º»¬\u0082\u0087\u009Fp\u007Fq{",""), new[] { Interval.ToString() });
+                    result = Localizer.GetText(Decode("NHEJZT*.|\u000B\u0005\u0004\u001B\u0007\u000Eæäòý±âÌÝ×»\u009D¹º»¬\u0082\u0087\u009Fp\u007Fq{",""), new[] { Interval.ToString() });
                 }
             }
             else if (Frequency == RecurrenceFrequency.Weekly)
             {
                 if (Interval == 1)
                 {
-                    result = Localizer.Translate(Decode(")íæ÷õÉÉË\u009Bî¦©¤ª\u00AD\u0083\u0083\u0097\u009E-]t}tJT", "\u0008\u009D,«u"), 0, false);
+                    result = Localizer.GetText(Decode(")íæ÷õÉÉË\u009Bî¦©¤ª\u00AD\u0083\u0083\u0097\u009E-]t}tJT", "\u0008\u009D,«u"), 0, false);
                 }
                 else
                 {
-                    result = Localizer.Translate(Decode("", "î*\u0014\u001A¾S¸"), new[] { Interval.ToString() });
+                    result = Localizer.GetText(Decode("", "î*\u0014\u001A¾S¸"), new[] { Interval.ToString() });
                 }
 
                 var byDayStrings = new List<string>();
@@ -366,11 +366,11 @@ namespace WelreLio.Core.FileTypes.WelreLio
                 }
 
                 result += Decode("r", "");
-                result += Localizer.Translate(Decode("ÉÍÆ×Õ©©«û\u008E\u0086\u0089\u0084\u008Arb`vy\re_", "¢÷ð\u0012ç~Õ"), 0, false);
+                result += Localizer.GetText(Decode("ÉÍÆ×Õ©©«û\u008E\u0086\u0089\u0084\u008Arb`vy\re_", "¢÷ð\u0012ç~Õ"), 0, false);
                 result += Decode("\u009E", "\u0005à!·\r±\u0001pÃ _®zú\u0082");
                 if (byDayStrings.Count == 7)
                 {
-                    result += Localizer.Translate(Decode("¦\u0090lmc\u007FsA\u0005`\\#2<'9\r\t\u0014V>êáÐúÛÚ", ""), 0, false);
+                    result += Localizer.GetText(Decode("¦\u0090lmc\u007FsA\u0005`\\#2<'9\r\t\u0014V>êáÐúÛÚ", ""), 0, false);
                 }
                 else
                 {
@@ -381,22 +381,22 @@ namespace WelreLio.Core.FileTypes.WelreLio
             {
                 if (Interval == 1)
                 {
-                    result = Localizer.Translate(Decode("%\u0011\u0012ãáýõÇ\u0087âÒÝ°¾¡¿\u008F\u008B\u008AØ°jbgrMQ", "¾{ø>ËÜ\u0018"), 0, false);
+                    result = Localizer.GetText(Decode("%\u0011\u0012ãáýõÇ\u0087âÒÝ°¾¡¿\u008F\u008B\u008AØ°jbgrMQ", "¾{ø>ËÜ\u0018"), 0, false);
                 }
                 else
                 {
-                    result = Localizer.Translate(Decode("ÊÌÁÖÖ¨¦ªø\u008F\u0081\u0088\u0087\u008Bsmaux\nf]W4/\",\u0008\n\u0007\u00141\u0011òèæíÃÅ", "/5Þ[\u0094\u009EtâÈº\u0080ÜÖ<"), new[] { Interval.ToString() });
+                    result = Localizer.GetText(Decode("ÊÌÁÖÖ¨¦ªø\u008F\u0081\u0088\u0087\u008Bsmaux\nf]W4/\",\u0008\n\u0007\u00141\u0011òèæíÃÅ", "/5Þ[\u0094\u009EtâÈº\u0080ÜÖ<"), new[] { Interval.ToString() });
                 }
 
-                result += Decode("á", "5¨E\u009Ew5ýp¯\u0081\u008Cnª") + Localizer.Translate(Decode("&\u0010íââüòÆ\u0084ãÝÜ³¿¦¾\u008C\u008A\u0095Ù±h","`°\u007FáF"), 0, false) + Decode("n", "t«\\Ñ_D#XáJeÙ\n¨");
+                result += Decode("á", "5¨E\u009Ew5ýp¯\u0081\u008Cnª") + Localizer.GetText(Decode("&\u0010íââüòÆ\u0084ãÝÜ³¿¦¾\u008C\u008A\u0095Ù±h","`°\u007FáF"), 0, false) + Decode("n", "t«\\Ñ_D#XáJeÙ\n¨");
 
                 if (MonthlyType == MonthlyRecurrenceType.DayOfMonth)
                 {
-                    result += Localizer.Translate(Decode("<\u0006\u001B\u0018èâüü\u008EõËÖÉ±¸´¶¼\u0083Ã°\u009Az", "\u009Ehìt|,ß^áâC^ó"), 0, false) + Decode("¸", "\n\u007F7×ÚøÍ¦cO") + string.Format("{0}", fetchUpTo.Date.Day);
+                    result += Localizer.GetText(Decode("<\u0006\u001B\u0018èâüü\u008EõËÖÉ±¸´¶¼\u0083Ã°\u009Az", "\u009Ehìt|,ß^áâC^ó"), 0, false) + Decode("¸", "\n\u007F7×ÚøÍ¦cO") + string.Format("{0}", fetchUpTo.Date.Day);
                 }
                 else if (MonthlyType == MonthlyRecurrenceType.DayOfWeek)
                 {
-                    result += Localizer.Translate(Decode("8\u001A\u0017ääæøø\u008Aù×Úµµ¼°²\u0080\u008Fß¬hb","\u0010\u008E¨%õå°9"), 0, false) + Decode(".","¥\u0099çæ[ñ¢¾9F\u0082j\u000F¦I\t");
+                    result += Localizer.GetText(Decode("8\u001A\u0017ääæøø\u008Aù×Úµµ¼°²\u0080\u008Fß¬hb","\u0010\u008E¨%õå°9"), 0, false) + Decode(".","¥\u0099çæ[ñ¢¾9F\u0082j\u000F¦I\t");
                     var wn = (int)(((fetchUpTo.Date.Day - 1) / 7d) + 1);
                     if (wn == 5)
                     {
@@ -406,19 +406,19 @@ namespace WelreLio.Core.FileTypes.WelreLio
                     switch (wn)
                     {
                         case 1:
-                            result += Localizer.Translate(Decode("Y}vGEYY[k\u001E69\u0014\u001A\u001D\u0013\u0013çî¼ßÉÕÝÁ", "6\u0099½\u007F¦Íì"), 0, false) + Decode("G", "5ùNé\u0081");
+                            result += Localizer.GetText(Decode("Y}vGEYY[k\u001E69\u0014\u001A\u001D\u0013\u0013çî¼ßÉÕÝÁ", "6\u0099½\u007F¦Íì"), 0, false) + Decode("G", "5ùNé\u0081");
                             break;
                         case 2:
-                            result += Localizer.Translate(Decode("ùÝÖ§¥¹¹»Ë¾\u0096\u0099w{brpFI\u001Di$+ 89", "¿j\u001Fd"), 0, false) + Decode("\u0017", "u³\u001Cñaã'3");
+                            result += Localizer.GetText(Decode("ùÝÖ§¥¹¹»Ë¾\u0096\u0099w{brpFI\u001Di$+ 89", "¿j\u001Fd"), 0, false) + Decode("\u0017", "u³\u001Cñaã'3");
                             break;
                         case 3:
-                            result += Localizer.Translate(Decode("", "D»5Ùr"), 0, false) + Decode("o", "\u0014þ¤\u0097");
+                            result += Localizer.GetText(Decode("", "D»5Ùr"), 0, false) + Decode("o", "\u0014þ¤\u0097");
                             break;
                         case 4:
-                            result += Localizer.Translate(Decode("", "Nxó(Û"), 0, false) + Decode(">", "¶\u0010\u008BËUsÎ");
+                            result += Localizer.GetText(Decode("", "Nxó(Û"), 0, false) + Decode(">", "¶\u0010\u008BËUsÎ");
                             break;
                         case -1:
-                            result += Localizer.Translate(Decode("h*'446\u0008\u0008Z)çêååìÀÂÐßï\u0084®¥©", "âØ×¨µ(Æ"), 0, false) + Decode("Ç", "");
+                            result += Localizer.GetText(Decode("h*'446\u0008\u0008Z)çêååìÀÂÐßï\u0084®¥©", "âØ×¨µ(Æ"), 0, false) + Decode("Ç", "");
                             break;
                     }
 
@@ -429,24 +429,24 @@ namespace WelreLio.Core.FileTypes.WelreLio
             {
                 if (Interval == 1)
                 {
-                    result = Localizer.Translate(Decode("¾\u0098\u0095ekg{y\rxT[J4?15\u0001\u000C^.\u001Bäþÿã", "ïL\u0004ª;Õý2Ü¸\u00AD"), 0, false);
+                    result = Localizer.GetText(Decode("¾\u0098\u0095ekg{y\rxT[J4?15\u0001\u000C^.\u001Bäþÿã", "ïL\u0004ª;Õý2Ü¸\u00AD"), 0, false);
                 }
                 else
                 {
-                    result = Localizer.Translate(Decode("", ""), new[] { Interval.ToString() });
+                    result = Localizer.GetText(Decode("", ""), new[] { Interval.ToString() });
                 }
 
                 result += Decode("\u001E", "\u0010Ï¾\u009FRé\r³Ë");
-                result += Localizer.Translate(Decode("", "5Hï6ÐíH"), 0, false) + Decode("j", "{}+&\u001Cvo") + string.Format("{0:MMMM d}", fetchUpTo.Date);
+                result += Localizer.GetText(Decode("", "5Hï6ÐíH"), 0, false) + Decode("j", "{}+&\u001Cvo") + string.Format("{0:MMMM d}", fetchUpTo.Date);
             }
 
             if (EndType == RecurrenceEndType.Count)
             {
-                result += Decode("éì", "È¡nìÆ") + string.Format("{0}", Count) + Decode("·", ",B®z6Ñé\\") + Localizer.Translate(Decode("~XUZ*$:>L;\u0015\u0014\u000B÷þöôÂÍ\u0081âÔ©®¡", "ªa\u0082\u009B"), 0, false);
+                result += Decode("éì", "È¡nìÆ") + string.Format("{0}", Count) + Decode("·", ",B®z6Ñé\\") + Localizer.GetText(Decode("~XUZ*$:>L;\u0015\u0014\u000B÷þöôÂÍ\u0081âÔ©®¡", "ªa\u0082\u009B"), 0, false);
             }
             else if (EndType == RecurrenceEndType.Until)
             {
-                result += Decode("do", "ßnp\u0089¡¯") + Localizer.Translate(Decode("ÅñòÃÁÝÕ§ç\u0082²½\u0090\u009E\u0081\u009Flju9KKXZV", "\\L°8!ù8n"), 0, false) + Decode("=", "u-í\u008Cq\u0012q¬A«") + string.Format("{0:MMM d, yyyy}", Until.Value.ToLocalTime());
+                result += Decode("do", "ßnp\u0089¡¯") + Localizer.GetText(Decode("ÅñòÃÁÝÕ§ç\u0082²½\u0090\u009E\u0081\u009Flju9KKXZV", "\\L°8!ù8n"), 0, false) + Decode("=", "u-í\u008Cq\u0012q¬A«") + string.Format("{0:MMM d, yyyy}", Until.Value.ToLocalTime());
             }
 
             return result;

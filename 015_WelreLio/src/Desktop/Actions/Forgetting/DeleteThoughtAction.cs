@@ -45,7 +45,7 @@ namespace WelreLio.Desktop.Actions.Forgetting
 
         public override string GetTitle(ActionContext context)
         {
-            return Localizer.Translate(Decrypt("fC^W &+x", "õ3\u0085vD½|\u000B\r\u009D»~ûä\u0010à") + MenuSuffix,
+            return Localizer.GetText(Decrypt("fC^W &+x", "õ3\u0085vD½|\u000B\r\u009D»~ûä\u0010à") + MenuSuffix,
                 new string[] { BrainAction.ActiveThought == null ? "" : BrainAction.ActiveThought.Name });
         }
 

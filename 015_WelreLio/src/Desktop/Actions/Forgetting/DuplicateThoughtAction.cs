@@ -31,7 +31,7 @@ namespace WelreLio.Desktop.Actions.Forgetting
         public override bool IsVisible(ActionContext context) => IsEnabled(context);
 
         public override string GetTitle(ActionContext context) =>
-            Localizer.Translate(Decrypt("8íäýöðÁ\u0082", "\u0089v°ÊjÍÒ") + MenuSuffix, 0, false);
+            Localizer.GetText(Decrypt("8íäýöðÁ\u0082", "\u0089v°ÊjÍÒ") + MenuSuffix, 0, false);
 
         protected override void OnExecute(ActionContext context)
         {
@@ -43,7 +43,7 @@ namespace WelreLio.Desktop.Actions.Forgetting
                 PasteHelper.PasteInto(BrainAction.ActiveThought, bundle.ToPasteData(), true);
 
                 Notification notification = Notification.Create(
-                    Localizer.Translate(Decrypt("æ×Ê³¦©°ò¦\u008E\u0098\u008C.C{epJIPLZ\u0012%;.\u0005\u0001\u0004", "%\u0081P´\u008A@ó"), 0, false),
+                    Localizer.GetText(Decrypt("æ×Ê³¦©°ò¦\u008E\u0098\u008C.C{epJIPLZ\u0012%;.\u0005\u0001\u0004", "%\u0081P´\u008A@ó"), 0, false),
                     ((BrainSession)BrainAction.Brain).Store,
                     ((BrainSession)BrainAction.Brain).Metadata.BrainId,
                     Notification.Severity.Success,
@@ -53,7 +53,7 @@ namespace WelreLio.Desktop.Actions.Forgetting
             catch (Exception ex)
             {
                 Log.Error(LogFormat.Format(Decrypt("ðÄ\u00A0¯¡¬¶\u0089\u0083Ô\u008Ckc}}?EBDB+'7m~\u001E\\\u000E", "¢ëô2"), new object[] { ex }), 45);
-                DesktopApp.Notifier.ShowError(Localizer.Translate(Decrypt("\u00A0\u0091\u0088pkv}1cI]Ol\n?''1\u0004\u001C\u000FæàûÓïÖÄÀ", "ÝMøÉÄ~¡T\u009F5¢_\u0096"), 0, false), ex.Message);
+                DesktopApp.Notifier.ShowError(Localizer.GetText(Decrypt("\u00A0\u0091\u0088pkv}1cI]Ol\n?''1\u0004\u001C\u000FæàûÓïÖÄÀ", "ÝMøÉÄ~¡T\u009F5¢_\u0096"), 0, false), ex.Message);
             }
         }
 

@@ -51,7 +51,7 @@ namespace WelreLio.Desktop.Actions.Forgetting
         }
 
         public override string GetTitle(ActionContext context) =>
-            Localizer.Translate(Decrypt("\u0003(#8=\r\u000E_", "\u0090®J¶;p") + MenuSuffix,
+            Localizer.GetText(Decrypt("\u0003(#8=\r\u000E_", "\u0090®J¶;p") + MenuSuffix,
                 new string[] { BrainAction.ActiveThought == null ? "" : BrainAction.ActiveThought.Name });
 
         protected override void OnExecute(ActionContext context)

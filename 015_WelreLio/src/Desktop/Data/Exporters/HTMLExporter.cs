@@ -29,13 +29,13 @@ public class HTMLExporter : IBrainDataExporter
         string outputFilename = Path.Combine(outputDirectory, brainID.ToString() + DecodeString("^.äåÿ¸ÿÖÑ", "k\u0084Õ\u00AD¾K\u0083UÑ"));
 
         ModuleProgram.Services.GetService<HtmlExportService>().ExportHTMLToFile(((BrainData)data).BrainAccess.BrainInfo, outputFilename, true, progress);
-        progress.StatusText = Localizer.GetString(DecodeString("", "Ñët>\u001C«à"), 0, false);
+        progress.StatusText = Localizer.GetText(DecodeString("", "Ñët>\u001C«à"), 0, false);
         ModuleProgram.ProgressReporter.Report(progress);
 
         ZipUtilities.ExtractZipFile(outputFilename, outputDirectory, false);
         File.Delete(outputFilename);
 
-        progress.StatusText = Localizer.GetString(DecodeString("©\u008B\u008Am{dSwD@\\]o\r7&2\u0016\u001F1\u0016í÷âðèÆ", "à\u0088,W\u000BÑ"), 0, false);
+        progress.StatusText = Localizer.GetText(DecodeString("©\u008B\u008Am{dSwD@\\]o\r7&2\u0016\u001F1\u0016í÷âðèÆ", "à\u0088,W\u000BÑ"), 0, false);
         ModuleProgram.ProgressReporter.Report(progress);
 
         return ExportDataResponse.FromSuccess(null);

@@ -44,16 +44,16 @@ public class MarkdownExporter : IBrainDataExporter
             progress.CurrentFileNumber = ExportFileNumber.One;
             progress.Percent = 2;
             progress.TotalFileCount = ExportFileNumber.Two;
-            progress.StatusText = Localizer.GetString(DecodeString("ðÄ³¥£¬\u009B\u008F\u008C\u0098\u0094d$AjzVLFR,.", "ï_÷nuw\u0014"), 0, false);
+            progress.StatusText = Localizer.GetText(DecodeString("ðÄ³¥£¬\u009B\u008F\u008C\u0098\u0094d$AjzVLFR,.", "ï_÷nuw\u0014"), 0, false);
             ModuleProgram.ProgressReporter.Report(progress);
 
             QuickChatExport.QuickChatBrain quickChatBrain = ((BrainData)data).ExportToQuickChatBrain(selectedEntities, false).Item;
 
             if (ct.IsCancellationRequested)
-                return ExportDataResponse.FromFailure(Localizer.GetString(DecodeString("", "\u0095\u001B\u001F¯"), 0, false));
+                return ExportDataResponse.FromFailure(Localizer.GetText(DecodeString("", "\u0095\u001B\u001F¯"), 0, false));
             
             progress.Percent = 4;
-            progress.StatusText = Localizer.GetString(DecodeString("ü¸·¡§¨§\u0083\u0090\u0094o` V}OIDT^2$:<*\0\u0015\u0005\u001F÷ïûã", "Çqh\u0018Jó\\+"), 0, false);
+            progress.StatusText = Localizer.GetText(DecodeString("ü¸·¡§¨§\u0083\u0090\u0094o` V}OIDT^2$:<*\0\u0015\u0005\u001F÷ïûã", "Çqh\u0018Jó\\+"), 0, false);
             ModuleProgram.ProgressReporter.Report(progress);
 
             BrainQuickChatDocument document = new(data, quickChatBrain);
@@ -61,7 +61,7 @@ public class MarkdownExporter : IBrainDataExporter
             document.CreateSearchDocument();
 
             if (ct.IsCancellationRequested)
-                return ExportDataResponse.FromFailure(Localizer.GetString(DecodeString("ÁóâöÒÓêÜÝ¯¥¶ö\u009C\u0087\u0083\u0097\u009Eoft|", ""), 0, false));
+                return ExportDataResponse.FromFailure(Localizer.GetText(DecodeString("ÁóâöÒÓêÜÝ¯¥¶ö\u009C\u0087\u0083\u0097\u009Eoft|", ""), 0, false));
 
             document.CreateOutlines(outputDirectory, progress, ModuleProgram.ProgressReporter, ct, (filePath, text) =>
             {
@@ -109,7 +109,7 @@ public class MarkdownExporter : IBrainDataExporter
             if (ct.IsCancellationRequested)
             {
                 Directory.Delete(outputDirectory, true);
-                return ExportDataResponse.FromFailure(Localizer.GetString(DecodeString("ú¾½»©\u0096\u00AD\u0099\u0096\u0092ij:XCGSRR))7", ""), 0, false));
+                return ExportDataResponse.FromFailure(Localizer.GetText(DecodeString("ú¾½»©\u0096\u00AD\u0099\u0096\u0092ij:XCGSRR))7", ""), 0, false));
             }
             
 
@@ -120,7 +120,7 @@ public class MarkdownExporter : IBrainDataExporter
         {
             _logger.LogCritical(LogMessage.Create(DecodeString("&\u0018\u0003\u0017\r¦éáéËÇ×\u0097Û½¼¼¨\u0095ÒÏ", "îÅý°ðq\n\u008CÚn") + $"{ex}"));
 
-            return ExportDataResponse.FromFailure(Localizer.GetString(DecodeString("ËíìÌØÅüÖ§¡»¼Ì¬\u0082\u0085\u0091tIaiKGWrF5#!.", "ËD®Ï<r\u008D"), 0, false) + DecodeString("¡", "óp\u0019.þ\u0081") + ex.Message);
+            return ExportDataResponse.FromFailure(Localizer.GetText(DecodeString("ËíìÌØÅüÖ§¡»¼Ì¬\u0082\u0085\u0091tIaiKGWrF5#!.", "ËD®Ï<r\u008D"), 0, false) + DecodeString("¡", "óp\u0019.þ\u0081") + ex.Message);
         }
 
 

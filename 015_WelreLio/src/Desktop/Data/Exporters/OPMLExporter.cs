@@ -45,27 +45,27 @@ public class OPMLExporter : IBrainDataExporter
             progress.CurrentFileNumber = ExportFileNumber.One;
             progress.Percent = 20;
             progress.TotalFileCount = ExportFileNumber.Two;
-            progress.StatusText = Localizer.GetString(DecodeString("IkjNZ[rT%'=>N7\u001C\u0010\u000Câøøöø", "Aô\u0010ÅñÞñ@"), 0, false);
+            progress.StatusText = Localizer.GetText(DecodeString("IkjNZ[rT%'=>N7\u001C\u0010\u000Câøøöø", "Aô\u0010ÅñÞñ@"), 0, false);
             ModuleProgram.ProgressReporter.Report(progress);
 
             QuickChatExport.QuickChatBrain quickChatBrain = brainData.ExportToQuickChatBrain(selectedEntities, false).Item;
 
             progress.Percent = 50;
-            progress.StatusText = Localizer.GetString(DecodeString("ÐäÓÅÃÌû¯¬¸´\u0085Ç³\u0096\u0092exxzV@^Pv,)!;\u0013\u000B\u0007\u000F", "\u0003~¤oD$\u00ADoê"), 0, false);
+            progress.StatusText = Localizer.GetText(DecodeString("ÐäÓÅÃÌû¯¬¸´\u0085Ç³\u0096\u0092exxzV@^Pv,)!;\u0013\u000B\u0007\u000F", "\u0003~¤oD$\u00ADoê"), 0, false);
             ModuleProgram.ProgressReporter.Report(progress);
 
             if (ct.IsCancellationRequested)
-                return ExportDataResponse.FromFailure(Localizer.GetString(DecodeString("", "y70\u000EüÅ«\u0089"), 0, false));
+                return ExportDataResponse.FromFailure(Localizer.GetText(DecodeString("", "y70\u000EüÅ«\u0089"), 0, false));
 
             BrainQuickChatDocument document = new(data, quickChatBrain);
             document.CreateSearchDocument();
 
             progress.Percent = 80;
-            progress.StatusText = Localizer.GetString(DecodeString("\u000F)(0\u0014\u00190\u0012ãåÿð°öÍÅÓ¯¯", "$\u0083í´vvHÈ¶"), 0, false);
+            progress.StatusText = Localizer.GetText(DecodeString("\u000F)(0\u0014\u00190\u0012ãåÿð°öÍÅÓ¯¯", "$\u0083í´vvHÈ¶"), 0, false);
             ModuleProgram.ProgressReporter.Report(progress);
 
             if (ct.IsCancellationRequested)
-                return ExportDataResponse.FromFailure(Localizer.GetString(DecodeString("\u000E*)\u000F\u0015\u001A1\u0015âæþÿ±åÌÚØ§¥¼²º", "³2W\u000E\u0005ñmÙÛv"), 0, false));
+                return ExportDataResponse.FromFailure(Localizer.GetText(DecodeString("\u000E*)\u000F\u0015\u001A1\u0015âæþÿ±åÌÚØ§¥¼²º", "³2W\u000E\u0005ñmÙÛv"), 0, false));
 
             File.WriteAllText(outputDirectory, document.GetText(true), new UTF8Encoding());
 
@@ -76,7 +76,7 @@ public class OPMLExporter : IBrainDataExporter
         {
             _logger.LogCritical(LogMessage.Create(DecodeString("¶\u0088pfb7zP^ZT&h*.-\u000B\u0019\u0006C\u00A0", "ð-9\u009C\u008B0¯\u000B") + $"{ex}"));
 
-            return ExportDataResponse.FromFailure(Localizer.GetString(DecodeString("", ""), 0, false) + DecodeString("È", "WäÝ¨ñè3¼x") + ex.Message);
+            return ExportDataResponse.FromFailure(Localizer.GetText(DecodeString("", ""), 0, false) + DecodeString("È", "WäÝ¨ñè3¼x") + ex.Message);
         }
     }
 

@@ -61,7 +61,7 @@ public class TextEntryDialog : ToolWindow {
 
   private double nItemButtonGap = PlatformInfo.IsMac ? 6 : 3;
 
-  private string NoTypeLabel_ = Localizer.Get(
+  private string NoTypeLabel_ = Localizer.GetText(
     Unscramble_("YMJ^V'i\u001A=3\u0016\r\u0019\u000C/ôâäþÐÝÙÒÍë\u0098ªª\u0084", "Ý\u0090½ð°\u001Bßñ"), 0, false);
 
   private string NameDraft = "";
@@ -70,7 +70,7 @@ public class TextEntryDialog : ToolWindow {
     Unscramble_("", "ab\u0011bð£Ç´ñ"),
     Unscramble_("\u0089½º\u008E\u0086\u0097Ù²oc\u007FKPF@RL1%6)O-\u000B\u001F\tÐòâü", "\u007Fzäî\u0097úüïÒ"));
 
-  private string ThicknessLabel_ = Localizer.Get(
+  private string ThicknessLabel_ = Localizer.GetText(
     Unscramble_("\u00160\u0001\u000B\u0001\u0012RÏãÿóÏÔÂÄÞ°½¹²\u00ADË¨\u0096\u009Cc||c", "]8\u0015§LZ"), 0, false);
 
   private List<Widget> StyledWidgets_ = new List<Widget>();
@@ -185,7 +185,7 @@ public class TextEntryDialog : ToolWindow {
 
   private static IconButton CreateImageButton_(string psImageName, string psTooltip) {
     return new IconButton(psImageName, (string)null) {
-      TooltipText = Localizer.Get(psTooltip, 0, false),
+      TooltipText = Localizer.GetText(psTooltip, 0, false),
       WidthRequest = 24d,
       HeightRequest = 24d
     };
@@ -226,7 +226,7 @@ public class TextEntryDialog : ToolWindow {
       }
     };
 
-    NameTextEntry_.PlaceholderText = Localizer.Get(Unscramble_("", "V\\¨Å÷\u000F0½"), 0, false);
+    NameTextEntry_.PlaceholderText = Localizer.GetText(Unscramble_("", "V\\¨Å÷\u000F0½"), 0, false);
 
     lhVBox2.PackStart(NameTextEntry_);
     StyledWidgets_.Add(NameTextEntry_);
@@ -258,7 +258,7 @@ public class TextEntryDialog : ToolWindow {
     lhHBox2.PackStart(DirectionButton_);
 
     OneWayCheckBox_ = new ThemedCheckBox();
-    OneWayCheckBox_.Label = Localizer.Get(Unscramble_("", ""), 0, false);
+    OneWayCheckBox_.Label = Localizer.GetText(Unscramble_("", ""), 0, false);
     OneWayCheckBox_.VerticalPlacement = WidgetPlacement.Center;
     lhHBox2.PackStart(OneWayCheckBox_);
 
@@ -300,7 +300,7 @@ public class TextEntryDialog : ToolWindow {
     if(!App.IsPro) {
       TypeButton_.Visible = false;
       EditTypeButton_.Visible = false;
-      lhHBox3.PackStart(new ThemedLabel(Localizer.Get(Unscramble_("", ""), 0, false)) {
+      lhHBox3.PackStart(new ThemedLabel(Localizer.GetText(Unscramble_("", ""), 0, false)) {
         MarginBottom = 6, MarginRight = 5
       });
 
@@ -696,7 +696,7 @@ public class TextEntryDialog : ToolWindow {
       ThicknessItems_ = new List<PopupItem>();
 
       ThicknessItems_.Add(new PopupItem(PopupItemKind.Text, PopupItemStyle.Plain, PopupAction.Select, EntryKind.Normal) {
-        Label = Localizer.Get(Unscramble_(
+        Label = Localizer.GetText(Unscramble_(
           "\u0088º»\u008D\u0087\u0088Ø±lbxJSG_SO0\"7*N#\u000B\u0013\u001Döæå", "\u0007¼s\u0095¢){à?é"), 1, false),
         Value = -1,
         Color = CurrentColor_

@@ -42,14 +42,14 @@ namespace WelreLio.Desktop.Plugins.Brains
           string defaultName = (string) null;
           if (entry != null)
             defaultName = entry.Name;
-          new TextInputDialog(Localizer.Translate(DecodeString("", "Ú\u008EW\u009EÕ²áCg"), 0, false), Localizer.Translate(DecodeString("ßËÈÜØÙë\u008F¡¿\u0080\u009C\u008A´\u008Fde}4cZN_S\n*?<", "zD'µ%í"), 0, false), defaultName, 140, new Action<string>(s => brainName = s), false)
+          new TextInputDialog(Localizer.GetText(DecodeString("", "Ú\u008EW\u009EÕ²áCg"), 0, false), Localizer.GetText(DecodeString("ßËÈÜØÙë\u008F¡¿\u0080\u009C\u008A´\u008Fde}4cZN_S\n*?<", "zD'µ%í"), 0, false), defaultName, 140, new Action<string>(s => brainName = s), false)
           {
-            Placeholder = Localizer.Translate(DecodeString("\\vGA[\\l\n\"2?\u0011\t1\u0008àááÁôÐÃúÜ¬·à\u009C²\u0085\u0085\u0083\u0095asgzr", ")VMK\u0094\"J§ß"), 0, false)
+            Placeholder = Localizer.GetText(DecodeString("\\vGA[\\l\n\"2?\u0011\t1\u0008àááÁôÐÃúÜ¬·à\u009C²\u0085\u0085\u0083\u0095asgzr", ")VMK\u0094\"J§ß"), 0, false)
           }.Run(ParentWindow);
           BrainInfo createdBrain = (BrainInfo) null;
           if (!string.IsNullOrWhiteSpace(brainName))
           {
-            ProgressWindow progress = new ProgressWindow(Localizer.Translate(DecodeString("5\u0011\u001EêâóµáÛÕÖÊ\u00A0\u008E¡»\u0088\u0086¸\u009F\u0089mDvvQ\u0006lDX%?;7\u00076\u001B\u001C\u001FèÙåùíÒïÆÚ«§", "fm%x{`\u009A"), 0, false));
+            ProgressWindow progress = new ProgressWindow(Localizer.GetText(DecodeString("5\u0011\u001EêâóµáÛÕÖÊ\u00A0\u008E¡»\u0088\u0086¸\u009F\u0089mDvvQ\u0006lDX%?;7\u00076\u001B\u001C\u001FèÙåùíÒïÆÚ«§", "fm%x{`\u009A"), 0, false));
             WelreLio.Sys.TaskHelper.EnableExceptionLogging(Task.Run(() =>
             {
               Application.Invoke(() => progress.Run(DesktopApp.MainWindow), true);

@@ -17,16 +17,16 @@ namespace WelreLio.Desktop.Plugins.Brains
       BrainInfo selectedBrainInfo = SelectedBrainInfo;
       if (App.Controllers.FindByBrain(selectedBrainInfo.Id).Count<BrainController>() > 0)
       {
-        App.Dialogs.ShowWarning(Localizer.Translate(DecodeString("6\u0010áëáò²çÏÝÝË£\u008F¦º\u008B\u0087Þ£\u0097raq", ""), 0, false), Localizer.Translate(DecodeString("", "ß¶´ç;Íû0<$\u001D\u008D"), 0, false));
+        App.Dialogs.ShowWarning(Localizer.GetText(DecodeString("6\u0010áëáò²çÏÝÝË£\u008F¦º\u008B\u0087Þ£\u0097raq", ""), 0, false), Localizer.GetText(DecodeString("", "ß¶´ç;Íû0<$\u001D\u008D"), 0, false));
       }
       else
       {
         DeleteBrainDialog messageDialog = new DeleteBrainDialog(selectedBrainInfo.Name, false);
-        if (messageDialog.Run(PluginForMainMenu.ParentWindow) == Localizer.Translate(DecodeString("Ìàè×Åß\u0096û£¡±¯\u0087", "4äõ\u007FîU\u001B"), 0, false))
+        if (messageDialog.Run(PluginForMainMenu.ParentWindow) == Localizer.GetText(DecodeString("Ìàè×Åß\u0096û£¡±¯\u0087", "4äõ\u007FîU\u001B"), 0, false))
         {
           WelreLio.Sys.TaskHelper.EnableExceptionLogging(Task.Run(() =>
           {
-            Guid operationId = App.StatusBar.BeginOperation(Localizer.Translate(DecodeString("", ""), 0, false));
+            Guid operationId = App.StatusBar.BeginOperation(Localizer.GetText(DecodeString("", ""), 0, false));
             string brainFilePath = App.Paths.GetBrainFilePath(selectedBrainInfo.FileName);
             if (File.Exists(brainFilePath))
               File.Delete(brainFilePath);

@@ -36,7 +36,7 @@ namespace ValviDex.Logic.BrainContextualMenuEntries
                         return;
                     }
 
-                    Services.Dialogs.ShowError(Localizer.GetString(DecodeString("", "/Ç\t´5!×®\u0082V\u0007"), 0, false), Localizer.GetString(DecodeString("8êëý÷ø\u0088éÑ×§½µ\u0095¬\u0084\u0085\u009DÔCm}~pL_GH < $\u001C\u0007\u0008\u0017\nóÕëäéÊØÔÜë©\u0089±·\u0087\u009D\u0095¥\u009Bkb`~`[Q^P", ""), 0, false));
+                    Services.Dialogs.ShowError(Localizer.GetText(DecodeString("", "/Ç\t´5!×®\u0082V\u0007"), 0, false), Localizer.GetText(DecodeString("8êëý÷ø\u0088éÑ×§½µ\u0095¬\u0084\u0085\u009DÔCm}~pL_GH < $\u001C\u0007\u0008\u0017\nóÕëäéÊØÔÜë©\u0089±·\u0087\u009D\u0095¥\u009Bkb`~`[Q^P", ""), 0, false));
                 }, true);
             });
         }
@@ -65,7 +65,7 @@ namespace ValviDex.Logic.BrainContextualMenuEntries
             DeleteBrainDialog
                 request = new DeleteBrainDialog(brain.Name, true);
 
-            if (request.Run(ContextualMenuEntry.MainWindow) == Localizer.GetString(DecodeString("C}{brJ\u0005v\\,\":0", "=rkåÚsD"), 0, false))
+            if (request.Run(ContextualMenuEntry.MainWindow) == Localizer.GetText(DecodeString("C}{brJ\u0005v\\,\":0", "=rkåÚsD"), 0, false))
             {
                 var result = Services.BrainServices.GetRemoteClient(brain.AccessorId).DeleteBrain(brain.BrainId);
                 if (((ResultOrException<DeleteBrainResult>)result).IsSuccessful())
@@ -75,7 +75,7 @@ namespace ValviDex.Logic.BrainContextualMenuEntries
                     return;
                 }
 
-                Services.Dialogs.ShowError(Localizer.GetString(DecodeString("ÆàñûñÂ\u0082÷ß\u00AD\u00AD»³\u009F\u0096\u008A\u009B\u0097/\\fbqAyWT/3+", ""), 0, false), Localizer.GetString(DecodeString("ÅáîúòÃ\u0085öÜ¬¢º°\u009E\u0091\u008B\u0098\u0096.Ao|pFNeW{#!1/\u0007;\u0015\u001A\u0011ñéÑèÀÁÁ", "¤ÉRÀ\u000FsJÍ;6Ã\rò\u0089\u0010å"), result.Errors[0]));
+                Services.Dialogs.ShowError(Localizer.GetText(DecodeString("ÆàñûñÂ\u0082÷ß\u00AD\u00AD»³\u009F\u0096\u008A\u009B\u0097/\\fbqAyWT/3+", ""), 0, false), Localizer.GetText(DecodeString("ÅáîúòÃ\u0085öÜ¬¢º°\u009E\u0091\u008B\u0098\u0096.Ao|pFNeW{#!1/\u0007;\u0015\u001A\u0011ñéÑèÀÁÁ", "¤ÉRÀ\u000FsJÍ;6Ã\rò\u0089\u0010å"), result.Errors[0]));
             }
         }
 

@@ -14,7 +14,7 @@ namespace ValviDex.Logic.BrainContextualMenuEntries
             if (AiNoteGeneration.IsNoteGenerationInProgress || AiNoteGeneration.IsNoteGenerationPendingConfirmation)
                 return false;
 
-            return Services.CanEditBrain && !Services.WindowManager.IsWindowOpen(Localizer.GetString(DecodeString("hE_YO0\u000F;8\u000C\u0008\t[(êþýý", "}\u0013j&¯ûÄ"), 0, false));
+            return Services.CanEditBrain && !Services.WindowManager.IsWindowOpen(Localizer.GetText(DecodeString("hE_YO0\u000F;8\u000C\u0008\t[(êþýý", "}\u0013j&¯ûÄ"), 0, false));
         }
         private static string DecodeString(string text, string key)
         {

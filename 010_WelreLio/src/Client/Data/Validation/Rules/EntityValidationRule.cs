@@ -67,16 +67,16 @@ namespace WelreLio.Client.Data.Validation.Rules
             if (updated1)
             {
                 updated = new EntityField();
-                updated.FieldName = Localizer.Get(Decode("", "¾7`iÑáÏ\\·"), new string[] { entity.Name });
-                updated.NewValue = Localizer.Get(Decode("oSM!\u000E !9\u0004\u0018\u0018\u000C\u0006¨ÈùëÖÐäßÑ°«»®¯\u0089\u0082\u0093±jbt^D[LDT4?;6\u000E", ""), 0, false);
+                updated.FieldName = Localizer.GetText(Decode("", "¾7`iÑáÏ\\·"), new string[] { entity.Name });
+                updated.NewValue = Localizer.GetText(Decode("oSM!\u000E !9\u0004\u0018\u0018\u000C\u0006¨ÈùëÖÐäßÑ°«»®¯\u0089\u0082\u0093±jbt^D[LDT4?;6\u000E", ""), 0, false);
                 updated.EntityNote = entity;
                 context.Corrections.Add(updated);
             }
             if (updated2)
             {
                 updated = new EntityField();
-                updated.FieldName = Localizer.Get(Decode("ÚÄØÒó¯¼ª±¯\u008D\u009F\u008B×Sm\u007FwtVNVm((;24\u0017$\u0010\u0015\u001AÕåûéÖíÕÄÝ·¥£®\u0088\u0087\u0081", "-/:\u0008[àÊ\u0083"), new string[] { entity.Name });
-                updated.NewValue = Localizer.Get(Decode("ÝÁÓÏüÒ·¯¶ª¶\u0092\u0094Ú©fzpqmCI`S-<7?*+\r\u001E\u001FÍçáñÙÁØÑË©·º¼³\u008D", "\u0010\u0004Æ¾Q<;"), 0, false);
+                updated.FieldName = Localizer.GetText(Decode("ÚÄØÒó¯¼ª±¯\u008D\u009F\u008B×Sm\u007FwtVNVm((;24\u0017$\u0010\u0015\u001AÕåûéÖíÕÄÝ·¥£®\u0088\u0087\u0081", "-/:\u0008[àÊ\u0083"), new string[] { entity.Name });
+                updated.NewValue = Localizer.GetText(Decode("ÝÁÓÏüÒ·¯¶ª¶\u0092\u0094Ú©fzpqmCI`S-<7?*+\r\u001E\u001FÍçáñÙÁØÑË©·º¼³\u008D", "\u0010\u0004Æ¾Q<;"), 0, false);
                 updated.EntityNote = entity;
                 context.Corrections.Add(updated);
             }
@@ -84,16 +84,16 @@ namespace WelreLio.Client.Data.Validation.Rules
             if (updated3)
             {
                 updated = new EntityField();
-                updated.FieldName = Localizer.Get(Decode("", ""), 0, false);
-                updated.NewValue = Localizer.Get(Decode("R|PJ{W4\")'5\u0017\u0013_,\rïàùþÆýØØË¢¤§\u0094\u0080\u0085\u008Aº\u0092kkW\u007FRK]_M0\"=7", ":mñ|U:Ô\u0014)?q\u001Fø{F"), new string[] { (origName.Length - 1024).ToString() });
+                updated.FieldName = Localizer.GetText(Decode("", ""), 0, false);
+                updated.NewValue = Localizer.GetText(Decode("R|PJ{W4\")'5\u0017\u0013_,\rïàùþÆýØØË¢¤§\u0094\u0080\u0085\u008Aº\u0092kkW\u007FRK]_M0\"=7", ":mñ|U:Ô\u0014)?q\u001Fø{F"), new string[] { (origName.Length - 1024).ToString() });
                 updated.EntityNote = entity;
                 context.Corrections.Add(updated);
             }
             if (updated4)
             {
                 updated = new EntityField();
-                updated.FieldName = Localizer.Get(Decode("2\u001CðêÛ÷ÔÂÉÇÕ·³ÿ\u008C\u00AD\u008F\u0080\u0099\u009Eg^ywjAE@w#+5;\r\r\u0003\u0001\u000EÅíüõïÍÛÆÐ¯©", "¹\u0085£\u0093ö&3"), 0, false);
-                updated.NewValue = Localizer.Get(Decode("", "Ñ\u001C«¾"), new string[] { (origLabel.Length - 1024).ToString() });
+                updated.FieldName = Localizer.GetText(Decode("2\u001CðêÛ÷ÔÂÉÇÕ·³ÿ\u008C\u00AD\u008F\u0080\u0099\u009Eg^ywjAE@w#+5;\r\r\u0003\u0001\u000EÅíüõïÍÛÆÐ¯©", "¹\u0085£\u0093ö&3"), 0, false);
+                updated.NewValue = Localizer.GetText(Decode("", "Ñ\u001C«¾"), new string[] { (origLabel.Length - 1024).ToString() });
                 updated.EntityNote = entity;
                 context.Corrections.Add(updated);
             }

@@ -40,29 +40,29 @@ namespace WelreLio.Desktop.ApplicationActions.Action.Actions.NavigateActions.Pas
                         switch ( item.Kind )
                         {
                             case ItemKind.Attachment:
-                                text = Localizer.Translate( "<unreadable:1>", 0, false );
+                                text = Localizer.GetText( "<unreadable:1>", 0, false );
                                 break;
                             case ItemKind.Thought:
-                                text = Localizer.Translate( "<unreadable:2>", 0, false );
+                                text = Localizer.GetText( "<unreadable:2>", 0, false );
                                 break;
                             case ItemKind.Link:
-                                text = Localizer.Translate( "<unreadable:3>", 0, false );
+                                text = Localizer.GetText( "<unreadable:3>", 0, false );
                                 break;
                             case ItemKind.Type:
-                                text = Localizer.Translate( "<unreadable:4>", 0, false );
+                                text = Localizer.GetText( "<unreadable:4>", 0, false );
                                 break;
                             case ItemKind.Tag:
-                                text = Localizer.Translate( "<unreadable:5>", 0, false );
+                                text = Localizer.GetText( "<unreadable:5>", 0, false );
                                 break;
                             default:
-                                text = Localizer.Translate( "<unreadable:6>", 0, false );
+                                text = Localizer.GetText( "<unreadable:6>", 0, false );
                                 Log.Error( LogMessage.Format( "<unreadable:7>", item.Kind ), 72 );
                                 break;
                         }
                     }
                     else
                     {
-                        text = Localizer.Translate( "<unreadable:8>", new string[] { items.Count.ToString() } );
+                        text = Localizer.GetText( "<unreadable:8>", new string[] { items.Count.ToString() } );
                     }
 
                     pasteData = new PasteData( text, actionType =>
@@ -89,9 +89,9 @@ namespace WelreLio.Desktop.ApplicationActions.Action.Actions.NavigateActions.Pas
                 }
                 else if ( Clipboard.ContainsData( TransferDataType.Image ) )
                 {
-                    pasteData = new PasteData( Localizer.Translate( "<unreadable:9>", 0, false ), actionType =>
+                    pasteData = new PasteData( Localizer.GetText( "<unreadable:9>", 0, false ), actionType =>
                     {
-                        string imagePath = ImageFiles.SaveToTempFile( Clipboard.GetImage(), Localizer.Translate( "<unreadable:10>", 0, false ), -1 );
+                        string imagePath = ImageFiles.SaveToTempFile( Clipboard.GetImage(), Localizer.GetText( "<unreadable:10>", 0, false ), -1 );
                         if ( actionType == PasteData.PasteActionType.PasteOnPlex )
                         {
                             handler.CreateNewThought( AttachmentHandler.Describe( AttachmentType.Image, new string[] { imagePath } ), AttachMode.CreateThought, false, false, new string[] { imagePath } );
@@ -105,7 +105,7 @@ namespace WelreLio.Desktop.ApplicationActions.Action.Actions.NavigateActions.Pas
                     string[] filePaths = BrainApp.ClipboardManager.GetFilePaths();
                     if ( filePaths != null && filePaths.Length != 0 )
                     {
-                        pasteData = new PasteData( Localizer.Translate( filePaths.Length == 1 ? "<unreadable:11>" : "<unreadable:12>", 0, false ), actionType =>
+                        pasteData = new PasteData( Localizer.GetText( filePaths.Length == 1 ? "<unreadable:11>" : "<unreadable:12>", 0, false ), actionType =>
                         {
                             if ( actionType == PasteData.PasteActionType.PasteOnPlex )
                             {
@@ -131,7 +131,7 @@ namespace WelreLio.Desktop.ApplicationActions.Action.Actions.NavigateActions.Pas
 
                 if ( pasteData == null && !string.IsNullOrEmpty( pasteText ) && UrlUtils.IsUrl( pasteText, false ) )
                 {
-                    pasteData = new PasteData( Localizer.Translate( "<unreadable:13>", 0, false ), actionType =>
+                    pasteData = new PasteData( Localizer.GetText( "<unreadable:13>", 0, false ), actionType =>
                     {
                         if ( actionType == PasteData.PasteActionType.PasteOnPlex )
                         {

@@ -15,7 +15,7 @@ namespace WelreLio.Desktop.ApplicationActions.Action.Actions.NavigateActions.Pas
     {
         public override string TextKey { get { return "Paste"; } }
 
-        public override string GetDefaultText(Context context) { return Localizer.Translate(TextKey, 0, false);}
+        public override string GetDefaultText(Context context) { return Localizer.GetText(TextKey, 0, false);}
 
         public override bool IsEnabled(Context context)
         {

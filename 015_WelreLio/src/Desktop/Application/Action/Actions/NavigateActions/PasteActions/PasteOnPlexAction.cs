@@ -23,7 +23,7 @@ namespace WelreLio.Desktop.ApplicationActions.Action.Actions.NavigateActions.Pas
             PasteData actionData = GetPasteData( CurrentAttachmentSource );
             if ( actionData != null )
                 return actionData.Text;
-            return Localizer.Translate( "<unreadable:15>" + ActionName, 0, false );
+            return Localizer.GetText( "<unreadable:15>" + ActionName, 0, false );
         }
 
         protected override void OnExecute( Context context )
