@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using WelreLio.Common;
-using WelreLio.Utilities.Logging;
+using WelreLio.Sys.Logging;
 using Xwt;
 namespace WelreLio.Dialogs
 {
