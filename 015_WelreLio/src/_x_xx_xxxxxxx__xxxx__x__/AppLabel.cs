@@ -21,7 +21,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         #region Methods
         private void Initialize()
         {
-            TextColor = _xxxxx_x_x_xx___xxxx._____x_xx_xx__xxx__x___;
+            TextColor = global::Styling.UiColors.Text;
         }
         #endregion
     }

@@ -18,7 +18,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
 
         void ApplyStyle()
         {
-            TextColor = _x_xx____xxxxxxxx_xx__._xx_xx_x_xxxxxx_xxxxx_xx;
+            TextColor = global::Styling.UiColors.Text;
         }
     }
 }
