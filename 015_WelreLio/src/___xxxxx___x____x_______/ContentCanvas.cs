@@ -45,7 +45,7 @@ namespace WelreLio.___xxxxx___x____x_______
 		{
 			if (_content != null && Children.Contains(_content))
 			{
-				__xx____x___xxx____x_xx._xx_xx___xxxxx_xx_x____(this, _content, Bounds);
+				CanvasLayout.PlaceChild(this, _content, Bounds);
 			}
 		}
 		

@@ -48,7 +48,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         {
             if (content != null && Children.Contains(content))
             {
-                ________xxxxx_x__xx__xx.___xxxxx__x__x_xxxx(this, content, Bounds);
+                CanvasLayout.PlaceChild(this, content, Bounds);
             }
         }
 

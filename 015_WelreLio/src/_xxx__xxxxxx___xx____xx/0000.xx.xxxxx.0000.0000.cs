@@ -30,7 +30,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 
 		void LayoutContent () {
 			if (content != null && Children.Contains (content))
-				__x__x___x_xx_x__xxx__x_.__xx__x_x_xxx_xxxx_x (this, content, Bounds);
+				CanvasLayout.PlaceChild (this, content, Bounds);
 		}
 
 		public ContentCanvas(DrawRoutine routine) {

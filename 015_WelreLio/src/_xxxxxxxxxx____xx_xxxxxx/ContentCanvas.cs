@@ -54,7 +54,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         {
             if (null != _content && Children.Contains(_content))
             {
-                _x__x_x______xx__xxx__x._xx___x_x_x__xx__x____xx(this, _content, Bounds);
+                CanvasLayout.PlaceChild(this, _content, Bounds);
             }
         }
 
