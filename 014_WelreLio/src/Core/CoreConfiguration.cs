@@ -7,6 +7,7 @@ namespace WelreLio.Core
     {
         public string DataDirectory { get; set; }
         public string ApplicationDataDirectory { get; set; }
+        public string BrainDataDirectory { get; set; }
         public string DatabaseName { get; set; }
         public string ConnectionString { get; set; }
         public string LogDirectory { get; set; }
