@@ -5,7 +5,7 @@ namespace WelreLio.Client
     /// <summary>
     /// Platform-specific helpers that the native client supplies.
     /// </summary>
-    public interface INativeClientUtilities
+    public partial interface INativeClientUtilities
     {
         List<string> FileSearch(string searchPath, string query, bool searchInternal, bool searchExternal);
         string GetDefaultFont();

@@ -5,7 +5,7 @@ namespace WelreLio.Client
     /// <summary>
     /// Interface for native client utility methods.
     /// </summary>
-    public interface INativeClientUtilities
+    public partial interface INativeClientUtilities
     {
         /// <summary>
         /// Copies a string to the clipboard.
