@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Microsoft.Data.Sqlite;
 using WelreLio.Client;
 using WelreLio.Client.Data;
@@ -58,19 +59,27 @@ namespace WelreLio.Tests
             Assert.Equal(chosen, resolver.ResolveBrainsRoot());
         }
 
-        // A theme is packed as a .BrainTheme file in the themes folder; its working files are kept apart, under the
-        // temp root, one folder per theme.
+        // What was dropped into the old mobile inbox comes in as attachments: a .url file by its title and address (an
+        // empty title gives the address), any other file by its name; brain zips are not listed.
         [Fact]
-        public void ThemePaths_KeepThePackedThemeApartFromItsWorkingFiles()
+        public void OldMobileInbox_ListsUrlsAndFiles_ButNotBrainZips()
         {
             var resolver = CreateResolver(out _);
-            Assert.Equal(Path.Combine(directory, "Themes", "Dark.BrainTheme"), resolver.ResolveThemeZipPath("Dark"));
+            var inbox = resolver.ResolveOldMobileInboxRoot();
+            Directory.CreateDirectory(inbox);
+            File.WriteAllText(Path.Combine(inbox, "site.url"), "Example" + Environment.NewLine + "https://example.test/");
+            File.WriteAllText(Path.Combine(inbox, "untitled.url"), Environment.NewLine + "https://untitled.test/");
+            File.WriteAllText(Path.Combine(inbox, "photo.jpg"), "jpg");
+            File.WriteAllText(Path.Combine(inbox, "backup.brz"), "zip");
 
-            var data = resolver.ResolveThemeDataFilePath("Dark");
-            Assert.Equal("data.json", Path.GetFileName(data));
-            Assert.True(Directory.Exists(Path.GetDirectoryName(data)));
-            Assert.False(data.StartsWith(directory));
-            Assert.Equal(Path.GetDirectoryName(data), Path.GetDirectoryName(resolver.ResolveThemeWallpaperPath("Dark")));
+            var files = InboxFile.GetOldMobileInboxFilesStatic(inbox).ToDictionary(f => f.Name);
+
+            Assert.Equal(3, files.Count);
+            Assert.True(files["Example"].IsUrl());
+            Assert.Equal("https://example.test/", files["Example"].Path);
+            Assert.Equal("https://untitled.test/", files["https://untitled.test/"].Path);
+            Assert.True(files["photo.jpg"].IsFile());
+            Assert.Equal(Path.Combine(inbox, "photo.jpg"), files["photo.jpg"].Path);
         }
     }
 }
