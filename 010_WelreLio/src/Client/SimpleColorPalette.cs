@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using WelreLio.Graphics;
+using Color = WelreLio.Graphics.Color;
 
 namespace WelreLio.Client
 {
