@@ -3,3 +3,5 @@
 namespace WelreLio.Logic.xxx__x_________xxxx_xxxxx__.xx_xx____x___xxx__ { }
 namespace WelreLio._xx_____x_xxx___x_xxxxx_xx_._xx__x____xx_xx_x_x____ { }
 namespace WelreLio.xx_x_____xxxxx_xx_x___.x_x__xx_x___x_x________ { }
+namespace WelreLio.Core.Serialization { }
+namespace WelreLio._xxxxx_xx____x__xx_x_x_._xx_x___x__x_x___xxxx_ { }
