@@ -17,9 +17,8 @@ namespace WelreLio.Core.FileSystem
 
         public string ResolveTempRoot()
         {
-            string tempRoot = Path.Combine(Path.GetTempPath(), coreConfiguration.ApplicationName ?? nameof(WelreLio));
-            Directory.CreateDirectory(tempRoot);
-            return tempRoot;
+            // The callers create the folders they need below it.
+            return Path.Combine(Path.GetTempPath(), coreConfiguration.ApplicationName ?? nameof(WelreLio));
         }
     }
 }
