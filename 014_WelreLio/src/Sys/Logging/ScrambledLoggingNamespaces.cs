@@ -357,6 +357,7 @@ namespace WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x
     {
         void __x___x_xxxxx_xxx___xx__(string message, int line = 0) => Error(message, line);
         void __x_x_x___x_x____x__x___(string message, int line = 0) => Info(message, line);
+        void ___xx__xx__xx__xx_x_x___(string message, int line = 0) => Warn(message, line);
     }
 
     public static class ___x__xxxxxx_x_x_xx_xx
@@ -421,6 +422,7 @@ namespace WelreLio._xxx______xxxxx_xx__xxx_.___xx_x_xx__x_x_xx__x___
         void _x_______x_xx__x_xxx____(string message, int line = 0) => Error(message, line);
         void _xx_xx___x__xx_x_xx_xx__(string message, int line = 0) => Debug(message, line);
         void _xxx__x__x____xxx__x__(string message, int line = 0) => Info(message, line);
+        void __x_xxxx__xxx___x__x____(string message, int line = 0) => Warn(message, line);
     }
 
     public static class _xx_x_xxx_xxxx__x_xx_
