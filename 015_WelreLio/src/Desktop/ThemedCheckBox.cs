@@ -28,7 +28,7 @@ namespace WelreLio.Desktop
 				DesktopPlatform.Native.SetWidgetStyle(this, DesktopPlatform.IsDarkTheme ? Decode("", "\u0090Û\"bkÖu") : Decode("", "Wc\u00A0\u0085ë"), null );
 			}
 			
-			this.TextColor = ThemeColors.ControlText;
+			this.TextColor = ThemeColors.Foreground;
 		}
 
 		static string Decode(string data, string key)

@@ -18,7 +18,7 @@ namespace WelreLio.Desktop
 		
 		void ApplyStyle()
 		{
-			this.TextColor = ThemeColors.ControlText;
+			this.TextColor = ThemeColors.Foreground;
 		}
 	}
 }

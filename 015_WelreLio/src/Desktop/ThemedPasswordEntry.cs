@@ -6,7 +6,7 @@ namespace WelreLio.Desktop
 		public ThemedPasswordEntry()
 		{
 			 BackgroundColor = ThemeColors.ControlBackground;
-			 this.TextColor = ThemeColors.ControlText;
+			 this.TextColor = ThemeColors.Foreground;
 
 			if ( WelreLio.Sys.Platform.IsMac && DesktopPlatform.IsDarkTheme )
 			{

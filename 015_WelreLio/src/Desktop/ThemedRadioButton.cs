@@ -24,7 +24,7 @@ namespace WelreLio.Desktop
 		
 		void ApplyStyle()
 		{
-			this.TextColor = ThemeColors.ControlText;
+			this.TextColor = ThemeColors.Foreground;
 		}
 
 		static string Decode(string data, string key)
