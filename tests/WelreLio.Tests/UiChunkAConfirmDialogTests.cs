@@ -4,6 +4,7 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
+    [Collection("Xwt application")] // they share the Xwt stand-in's one application loop
     public class UiChunkAConfirmDialogTests
     {
         // The sharing window asks with a ConfirmDialog: Run shows it modally and answers the label of the

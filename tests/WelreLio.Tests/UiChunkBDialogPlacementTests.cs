@@ -2,6 +2,7 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
+    [Collection("Xwt application")] // they share the Xwt stand-in's one application loop
     public class UiChunkBDialogPlacementTests
     {
         // A dialog shown beside its window is centred on that window, by the larger of its own and its

@@ -2,6 +2,7 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
+    [Collection("Xwt application")] // they share the Xwt stand-in's one application loop
     public class UiChunkBTests
     {
         // The dialogs give all their buttons one width: the widest button's, and at least 75.

@@ -2,6 +2,7 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
+    [Collection("Xwt application")] // they share the Xwt stand-in's one application loop
     public class UiChunkNearDialogTests
     {
         // A dialog of the program's own kind: its buttons set the answer and close it.
