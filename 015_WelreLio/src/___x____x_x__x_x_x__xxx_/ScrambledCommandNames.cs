@@ -3,3 +3,6 @@
 // Desktop/Commands/UndoCommand.cs) name them Command and CommandContext, which stand in the core (014_WelreLio/src/Commands).
 global using _xx__xxx______x_____x_xx = WelreLio.CommandAttribute;
 global using ___________x_xxxxx_xx_x = WelreLio.CommandContext;
+// The command base of chunks C and D: its overrides and statics line up with AppCommand's (DesktopXwt/CrossPlatform/Edit.Undo.cs
+// against Desktop/Commands/UndoCommand.cs: CanExecute, OnExecute, GetTitle, RecordsUndo).
+global using ____xx___x__x__xxxxxxx__ = WelreLio.Desktop.Commands.AppCommand;

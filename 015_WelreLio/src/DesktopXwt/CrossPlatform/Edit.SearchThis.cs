@@ -9,7 +9,7 @@ namespace WelreLio.DesktopXwt.CrossPlatform
     [_xx__xxx______x_____x_xx("Edit.SearchThis")]
     public class EditSearchThisCommand : ____xx___x__x__xxxxxxx__
     {
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             if (____xx___x__x__xxxxxxx__._x___xxxx_x_x_xxx____ &&
                  ____xx___x__x__xxxxxxx__._xx_xx_x___x__x_x__xx != null &&
@@ -21,7 +21,7 @@ namespace WelreLio.DesktopXwt.CrossPlatform
             }
             return false;
         }
-        public override string __xx_xx__x_____x___x_x(___________x_xxxxx_xx_x context)
+        public override string GetTitle(___________x_xxxxx_xx_x context)
         {
             string str = ____xx___x__x__xxxxxxx__._xxxx_xx____xxx_x_xxxx__._xx_____x__x___xx_xx_.__x_x__x__x__x__xxxx____(____xx___x__x__xxxxxxx__._xxxx_xx____xxx_x_xxxx__.__xxx___x___xx_x___xxx_, false);
             str = str.Trim();
@@ -31,22 +31,22 @@ namespace WelreLio.DesktopXwt.CrossPlatform
             }
             return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("|) 9:\u000C\r^2\u001Aìø½ÉÄÉÝÕÕ\u0090£»ª", "ǷέӻͥΘ"), new string[]{str});
         }
-        public override string _xxxx____xxxxxxxx__x_x_(___________x_xxxxx_xx_x context)
+        public override string GetToolTip(___________x_xxxxx_xx_x context)
         {
             return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString(".\u001B\u0016ïèþó°àÈÚÎï\u009Bª·¯\u0087\u0083¦\u0091h{", "8ã£\u00AD\u0016X¼"), 1, false);
         }
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             string s = ____xx___x__x__xxxxxxx__._xxxx_xx____xxx_x_xxxx__._xx_____x__x___xx_xx_.__x_x__x__x__x__xxxx____(____xx___x__x__xxxxxxx__._xxxx_xx____xxx_x_xxxx__.__xxx___x___xx_x___xxx_, false);
             s = s.Trim();
             ____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_.__xx_xxx____x_xx_x_x__x_.SetFocus();
             ____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_.__xx_xxx____x_xx_x_x__x_.___xx_____xxxxxxx_xx_xx = s;
         }
-        public override string _xx_xxx_xxxxxx_x__x___xx
+        public override string Key
         {
             get
             {
-                return base._xx_xxx_xxxxxx_x__x___xx + DecodeString("", "÷\u0094\u0006Cþ\u0082gU¯nÆÎ(.?");
+                return base.Key + DecodeString("", "÷\u0094\u0006Cþ\u0082gU¯nÆÎ(.?");
             }
         }
         private static string DecodeString(string encoded, string key)

@@ -8,11 +8,11 @@ namespace WelreLio.DesktopXwt.CrossPlatform
     [_xx__xxx______x_____x_xx("Edit.SelectAll")]
     public class EditSelectAllCommand : ____xx___x__x__xxxxxxx__
     {
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             return true;
         }
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             var window = ____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_;
             if (window != null && window.__xxxxxxx__x_xx_xxxx &&

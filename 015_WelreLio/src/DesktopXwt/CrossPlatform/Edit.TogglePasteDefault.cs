@@ -8,7 +8,7 @@ namespace WelreLio.DesktopXwt.CrossPlatform
     [_xx__xxx______x_____x_xx("Edit.TogglePasteDefault")]
     public class EditTogglePasteDefaultCommand : ____xx___x__x__xxxxxxx__
     {
-        public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x context)
+        public override bool IsVisible(___________x_xxxxx_xx_x context)
         {
 			if (____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_ == null)
 			{
@@ -18,17 +18,17 @@ namespace WelreLio.DesktopXwt.CrossPlatform
 			return ____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_.__xxxxxxx__x_xx_xxxx;
 		}
 
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
-            return __xx_x__x_xxx___xx__x_(context) && ____xx___x__x__xxxxxxx__._xxxx__x_x__x_xx_xx__xx_;
+            return IsVisible(context) && ____xx___x__x__xxxxxxx__._xxxx__x_x__x_xx_xx__xx_;
         }
 
-        public override string _xx_xxx_xxxxxx_x__x___xx { get { return DecodeString("èÝÔ\u00AD¦\u00A0±ò¦\u008E\u0098\u008C.Sar{OOaYL2(\u0010>\u0004\u0008\u0005\u001B\n", ""); } }
+        public override string Key { get { return DecodeString("èÝÔ\u00AD¦\u00A0±ò¦\u008E\u0098\u008C.Sar{OOaYL2(\u0010>\u0004\u0008\u0005\u001B\n", ""); } }
 
-        public override string __xxx____xx_____xxxxxx__ { get { return _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x_xxx_x__xxxxxx___xxx_ ? DecodeString("%4-:-\'*>=&*!*&)\n", "") : DecodeString("¤\u0081\u0098\u0091eev7eCGA\u0012\u0013+\",:1\u0004\0\u0013íüäÑñ×ÁÒÎµ¡¡±", ""); 
+        public override string ModeText { get { return _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x_xxx_x__xxxxxx___xxx_ ? DecodeString("%4-:-\'*>=&*!*&)\n", "") : DecodeString("¤\u0081\u0098\u0091eev7eCGA\u0012\u0013+\",:1\u0004\0\u0013íüäÑñ×ÁÒÎµ¡¡±", ""); 
 	} }
 		
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
 			_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x_xxx_x__xxxxxx___xxx_ = !_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x_xxx_x__xxxxxx___xxx_;
 

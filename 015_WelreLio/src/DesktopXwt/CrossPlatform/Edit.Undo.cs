@@ -8,7 +8,7 @@ namespace WelreLio.DesktopXwt.CrossPlatform
     [_xx__xxx______x_____x_xx("Edit.Undo")]
     public class EditUndoCommand : ____xx___x__x__xxxxxxx__
     {
-        public override string __xx_xx__x_____x___x_x(___________x_xxxxx_xx_x context)
+        public override string GetTitle(___________x_xxxxx_xx_x context)
         {
             if (____xx___x__x__xxxxxxx__._x___xxxx_x_x_xxx____ && ____xx___x__x__xxxxxxx__._xx_xx_x___x__x_x__xx.HasFocus)
             {
@@ -27,7 +27,7 @@ namespace WelreLio.DesktopXwt.CrossPlatform
             return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("ÎûöÏÈÞÓ\u0090", "ãÁ\u0099NË") + ____xx___x__x__xxxxxxx__._x__xx_____x_____xx_x_x, new string[] { description });
         }
 
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             if (____xx___x__x__xxxxxxx__._x___xxxx_x_x_xxx____ && ____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_.__xxxxxxx__x_xx_xxxx)
             {
@@ -37,7 +37,7 @@ namespace WelreLio.DesktopXwt.CrossPlatform
             return ____xx___x__x__xxxxxxx__._x__xxxxx_x____x_x_x_x && ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx._xx_x___x___xxx__x_xx__()._xxx_x_____x__x_x____x_.Count > 0;
         }
 
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             if (____xx___x__x__xxxxxxx__._x___xxxx_x_x_xxx____ && ____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_.__xxxxxxx__x_xx_xxxx)
             {
@@ -54,7 +54,7 @@ namespace WelreLio.DesktopXwt.CrossPlatform
 
 			_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(status);
         }
-        public override bool __x_x_xx______x__xxx_ { get { return false; } }
+        public override bool RecordsUndo { get { return false; } }
 
         private static string DecodeString(string encoded, string key)
         {

@@ -9,11 +9,11 @@ namespace WelreLio.DesktopXwt.CrossPlatform
     [_xx__xxx______x_____x_xx("Notes.ToggleNotesLayout")]
     public class NotesToggleNotesLayoutCommand : ____xx___x__x__xxxxxxx__
     {
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             return ____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_ != null;
         }
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____xxx_xxxxxxx_xxx__x_x =  
                 _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____xxx_xxxxxxx_xxx__x_x == Ixlerio.__xx__xxxx_x_____xxxxxx.__x_xx____x_xx____x_x_x ? 

@@ -9,12 +9,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
     [_xx__xxx______x_____x_xx("Window.ContentTab.AttachmentsAsList")]
     public class AttachmentsAsListCommand : ____xx___x__x__xxxxxxx__
     {
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             return ____xx___x__x__xxxxxxx__._x___xxxx_x_x_xxx____;
         }
  
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             // Toggles the stored setting, then has the active window rebuild so the chosen view
             // applies now.
@@ -26,12 +26,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// The checked state mirrors the stored setting, so the menu tick stays in step after each
         /// toggle.
         /// </summary>
-        public override bool __x_x_____xxxxxx__xxxx__(___________x_xxxxx_xx_x context)
+        public override bool IsChecked(___________x_xxxxx_xx_x context)
         {
             return _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx___xx__x__x_x_______x;
         }
  
-        public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x context)
+        public override bool IsVisible(___________x_xxxxx_xx_x context)
         {
             return _x_x_xx_xxxx__x___xx_xx_._x_x____x____xxxx_x_xx;
         }

@@ -12,7 +12,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// <summary>
         /// Enabled when at least one window lacks the flag. An empty window list gives false.
         /// </summary>
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             foreach (__xx_x__xx____x___x_____ current in __xx_x__xx____x___x_____._xx_____x__xxxx__xxxx___)
             {
@@ -24,7 +24,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             return false;
         }
  
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             __xx_x__xx____x___x_____ mainWindow = __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x;
             foreach (__xx_x__xx____x___x_____ current in __xx_x__xx____x___x_____._xx_____x__xxxx__xxxx___)

@@ -9,15 +9,15 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
     [_xx__xxx______x_____x_xx("Window.CloseOtherTabs")]
     public class CloseOtherTabsCommand : ____xx___x__x__xxxxxxx__
     {
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             // Needs more than one tab, since with a single tab there is nothing else to close.
-            return ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx != null && ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx > 1;
+            return ____xx___x__x__xxxxxxx__.TargetWindow != null && ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx > 1;
         }
  
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
-            ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx._x_x___x_xxxx__xx_x_x();
+            ____xx___x__x__xxxxxxx__.TargetWindow._x_x___x_xxxx__xx_x_x();
         }
     }
 }

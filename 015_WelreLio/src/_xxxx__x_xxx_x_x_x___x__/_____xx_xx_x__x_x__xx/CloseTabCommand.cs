@@ -12,12 +12,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// <summary>
         /// Enabled with no active window too, as long as the static flag checked here is set.
         /// </summary>
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
-            return ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx != null || __xxx__x_xx___x__x__xxx_.__xxx_x_x_xxxx___xx__xx_;
+            return ____xx___x__x__xxxxxxx__.TargetWindow != null || __xxx__x_xx___x__x__xxx_.__xxx_x_x_xxxx___xx__xx_;
         }
  
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             // While that flag is set, its own handler runs instead and the active window's tab
             // stays open.
@@ -26,7 +26,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                 __xxx__x_xx___x__x__xxx_.__x_x_x_x_x_____x_xx__x();
                 return;
             }
-            ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx._____x_x___x__xx_x_x__x();
+            ____xx___x__x__xxxxxxx__.TargetWindow._____x_x___x__xx_x_x__x();
         }
     }
 }

@@ -11,20 +11,20 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// <summary>
         /// The negation of the same flag that ShowSystemMenuCommand uses as its visibility test.
         /// </summary>
-        public override bool __x_x_xx______x__xxx_
+        public override bool RecordsUndo
         {
             get { return !____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_; }
         }
  
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             // Only available while an active window exists.
-            return ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx != null;
+            return ____xx___x__x__xxxxxxx__.TargetWindow != null;
         }
  
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
-            ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.Close();
+            ____xx___x__x__xxxxxxx__.TargetWindow.Close();
         }
     }
 }

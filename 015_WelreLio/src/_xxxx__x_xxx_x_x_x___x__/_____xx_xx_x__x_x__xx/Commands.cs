@@ -16,10 +16,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// <summary>
         /// Shown whenever this flag is set, with or without a current report.
         /// </summary>
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
             => __xx___xx________xx_xxx;
 
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
             => __xxxx__xxx__xx_xxx_x_x_._xx__xxxx___xx_x__xxxx__(false);
     }
 
@@ -30,31 +30,31 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// Enabled only when a current report exists, because the name text below reads from it
         /// with no null check.
         /// </summary>
-        public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x context)
+        public override bool IsVisible(___________x_xxxxx_xx_x context)
             => __xx___xx________xx_xxx && __xxxx__xxx__xx_xxx_x_x_.__x___xxx_xx__xx_x___x__ != null;
 
         /// <summary>
         /// Always hidden; the class only supplies the current report name as its text.
         /// </summary>
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
             => false;
 
-        public override string __xx_xx__x_____x___x_x(___________x_xxxxx_xx_x context)
+        public override string GetTitle(___________x_xxxxx_xx_x context)
             => __xxxx__xxx__xx_xxx_x_x_.__x___xxx_xx__xx_x___x__._x_xx_x_x___x_xxx;
 
         /// <summary>
         /// Runs nothing; the command exists only to show the name.
         /// </summary>
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context) { }
+        protected override void OnExecute(___________x_xxxxx_xx_x context) { }
     }
 
     [_xx__xxx______x_____x_xx("Report.SaveAs")]
     public class _x___x___xx_xxx__x_x__x : __x_xx_xxxxxx_xx___x_x
     {
-        public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x context)
+        public override bool IsVisible(___________x_xxxxx_xx_x context)
             => __xx___xx________xx_xxx;
 
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
             => __xxxx__xxx__xx_xxx_x_x_._x__x_xx_xx_x__xx_xx__x();
     }
 
@@ -65,12 +65,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// Save needs a current report and this flag to be true, so a report with nothing to save
         /// leaves the command disabled.
         /// </summary>
-        public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x context)
+        public override bool IsVisible(___________x_xxxxx_xx_x context)
             => __xx___xx________xx_xxx
                 && __xxxx__xxx__xx_xxx_x_x_.__x___xxx_xx__xx_x___x__ != null
                 && __xxxx__xxx__xx_xxx_x_x_.____xx_xx__xxx___xx_x___;
 
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
             => __xxxx__xxx__xx_xxx_x_x_._xx_xx____xxxx_x___x(
                 __xxxx__xxx__xx_xxx_x_x_.__x___xxx_xx__xx_x___x__._x_xx_x_x___x_xxx, true);
     }
@@ -81,12 +81,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// <summary>
         /// Discard uses the same conditions as save, so the two are enabled together.
         /// </summary>
-        public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x context)
+        public override bool IsVisible(___________x_xxxxx_xx_x context)
             => __xx___xx________xx_xxx
                 && __xxxx__xxx__xx_xxx_x_x_.__x___xxx_xx__xx_x___x__ != null
                 && __xxxx__xxx__xx_xxx_x_x_.____xx_xx__xxx___xx_x___;
 
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
             => __xxxx__xxx__xx_xxx_x_x_.__xxx_xx_xxxxxx_x_xx_xx_(
                 __xxxx__xxx__xx_xxx_x_x_.__x___xxx_xx__xx_x___x__);
     }
@@ -97,10 +97,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// <summary>
         /// Delete needs a current report; the report is passed with true.
         /// </summary>
-        public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x context)
+        public override bool IsVisible(___________x_xxxxx_xx_x context)
             => __xx___xx________xx_xxx && __xxxx__xxx__xx_xxx_x_x_.__x___xxx_xx__xx_x___x__ != null;
 
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
             => __xxxx__xxx__xx_xxx_x_x_._x____x_xx___xxxx___x__(
                 __xxxx__xxx__xx_xxx_x_x_.__x___xxx_xx__xx_x___x__, true);
     }
@@ -120,42 +120,42 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// Every to-do command shares this visibility, so the whole group appears or hides
         /// together.
         /// </summary>
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
             => IsToDoListAvailable;
     }
 
     [_xx__xxx______x_____x_xx("Report.AddToDoListToSelection")]
     public class ___xx__x_xxxx_x___x__xx_ : ____x_x____x__x_x_xx_x_x
     {
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
             => ToDoList.____xxx____xx___x_xxx_(true);
     }
 
     [_xx__xxx______x_____x_xx("Report.RemoveToDoListFromSelection")]
     public class _xx_x____xx______xx__x_ : ____x_x____x__x_x_xx_x_x
     {
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
             => ToDoList.____xxx____xx___x_xxx_(false);
     }
 
     [_xx__xxx______x_____x_xx("Report.PrintToDoList")]
     public class _x__x__xxxx__x__xx_x : ____x_x____x__x_x_xx_x_x
     {
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
             => ToDoList._xxx__x__xx__x____xxx___();
     }
 
     [_xx__xxx______x_____x_xx("Report.CollapseAllToDoList")]
     public class _xx_____xx___xx_xx_xxx : ____x_x____x__x_x_xx_x_x
     {
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
             => ToDoList._xxx_______xxxx_x_xxx_();
     }
 
     [_xx__xxx______x_____x_xx("Report.ExpandAllToDoList")]
     public class __x__x_xxx__x_xxx__x_xxx : ____x_x____x__x_x_xx_x_x
     {
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
             => ToDoList.__x___xxxx___xxxxx_();
     }
 
@@ -167,11 +167,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// <summary>
         /// Hidden when nothing is selected, so clearing an empty selection never runs.
         /// </summary>
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
             => ____xx___x__x__xxxxxxx__._____x__xxxxxxx_x____x
             && ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_._x____xxxxxx_xxxx_x_xxx.Count > 0;
 
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
             => ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_._xxxxx___xx_x_xx__x_x_x();
     }
 
@@ -181,11 +181,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// <summary>
         /// Same rule as clear selection: a document is never built from an empty selection.
         /// </summary>
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
             => ____xx___x__x__xxxxxxx__._____x__xxxxxxx_x____x
             && ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_._x____xxxxxx_xxxx_x_xxx.Count > 0;
 
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             // The document is built from the current brain, the selected ids and the result of
             // this call, then receives the value passed in the next step.
@@ -194,14 +194,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                 ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_._x____xxxxxx_xxxx_x_xxx,
                 ____xx___x__x__xxxxxxx__._xx_xx_x___x__x_x__xx._x______x_x_xxxx_xx__x());
             document._x__xxxxx_xx_xxxx___(
-                ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx);
+                ____xx___x__x__xxxxxxx__.TargetWindow);
         }
     }
 
     [_xx__xxx______x_____x_xx("Selection.DeleteSelection")]
     public class _xx_xx_xx_____x_xx____xx : ____xx___x__x__xxxxxxx__
     {
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             var thoughts = ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx
                 ._xxxxx__xxx_xx_xx__xx_xx(____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
@@ -219,7 +219,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             return true;
         }
 
-        public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x context)
+        public override bool IsVisible(___________x_xxxxx_xx_x context)
         {
             if (!____xx___x__x__xxxxxxx__._x__xxxxx_x____x_x_x_x) return false;
             // The Shift or Alt shortcut (depending on which flag is set) always enables delete,
@@ -249,7 +249,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 
         public override bool _x_xxx___x_x_xxxx___x__x => true;
 
-        public override string __xx_xx__x_____x___x_x(___________x_xxxxx_xx_x context)
+        public override string GetTitle(___________x_xxxxx_xx_x context)
         {
             var count = ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
                 ._x____xxxxxx_xxxx_x_xxx.Count;
@@ -261,27 +261,27 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                 var name = ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx.__x____x__xxx__xx_x__x_
                     ._x_x_xxxxx_xxxx_x__xx__(____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
                     ._x____xxxxxx_xxxx_x_xxx.ToList(), true).ElementAt(0).Name;
-                return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xxx____xx_____xxxxxx__, name);
+                return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(ModeText, name);
             }
             return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
                 _xx__xxx__x___xx___xx_x(count, null),
                 count.ToString());
         }
 
-        public override string _xxxx____xxxxxxxx__x_x_(___________x_xxxxx_xx_x context)
+        public override string GetToolTip(___________x_xxxxx_xx_x context)
         {
             var count = ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
                 ._x____xxxxxx_xxxx_x_xxx.Count;
             // Counts of 0 and 1 both use the singular form with 1.
             if (count <= 1)
-                return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xxx____xx_____xxxxxx__, 1, false);
+                return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(ModeText, 1, false);
             return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
                 _xx__xxx__x___xx___xx_x(count, null),
                 1,
                 count.ToString());
         }
 
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             // The selection is cleared only when both the call with false and the result of
             // removing the selected ids report success; on failure the selection is left as it
@@ -303,7 +303,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
     [_xx__xxx______x_____x_xx("Selection.ForgetSelection")]
     public class _x__x___x_xx______xxxx : ____xx___x__x__xxxxxxx__
     {
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             var thoughts = ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx
                 ._xxxxx__xxx_xx_xx__xx_xx(____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
@@ -319,7 +319,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 
         public override bool _x_xxx___x_x_xxxx___x__x => true;
 
-        public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x context)
+        public override bool IsVisible(___________x_xxxxx_xx_x context)
         {
             if (!____xx___x__x__xxxxxxx__._x__xxxxx_x____x_x_x_x) return false;
             // Mirror of the delete rule: the same Shift or Alt shortcut that forces delete on
@@ -340,7 +340,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                 WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__xxx_xx_x______x____x__._xx___x_x_xx).ToList().Count == thoughts.Count;
         }
 
-        public override string __xx_xx__x_____x___x_x(___________x_xxxxx_xx_x context)
+        public override string GetTitle(___________x_xxxxx_xx_x context)
         {
             var count = ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
                 ._x____xxxxxx_xxxx_x_xxx.Count;
@@ -352,26 +352,26 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                 var thoughtName = ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx
                     .__xxx_x______xxx_x_x_x_x(____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
                     ._x____xxxxxx_xxxx_x_xxx.First()).Thought.Name;
-                return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xxx____xx_____xxxxxx__, thoughtName);
+                return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(ModeText, thoughtName);
             }
             return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
                 _xx__xxx__x___xx___xx_x(count, null),
                 count.ToString());
         }
 
-        public override string _xxxx____xxxxxxxx__x_x_(___________x_xxxxx_xx_x context)
+        public override string GetToolTip(___________x_xxxxx_xx_x context)
         {
             var count = ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
                 ._x____xxxxxx_xxxx_x_xxx.Count;
             if (count <= 1)
-                return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xxx____xx_____xxxxxx__, 1, false);
+                return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(ModeText, 1, false);
             return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
                 _xx__xxx__x___xx___xx_x(count, null),
                 1,
                 count.ToString());
         }
 
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             var brain = ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx;
             // The same call with false acts as a guard; nothing is forgotten unless it returns

@@ -5,7 +5,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
     [_xx__xxx______x_____x_xx("Icon.DeleteIcon")]
     public class DeleteIconCommand : ____xx___x__x__xxxxxxx__
     {
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x parameter)
+        public override bool CanExecute(___________x_xxxxx_xx_x parameter)
         {
             if (__x_xx_xx_x____x___x__x._x_xx_xxx__xxx_x__x_x_ != null)
             {
@@ -22,7 +22,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                    ____xx___x__x__xxxxxxx__.__x__x_xx_x_x_xx__x__xx;
         }
 
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x parameter)
+        protected override void OnExecute(___________x_xxxxx_xx_x parameter)
         {
             var thought = __x_xx_xx_x____x___x__x._x_xx_xxx__xxx_x__x_x_ != null
                               ? __x_xx_xx_x____x___x__x._x_xx_xxx__xxx_x__x_x_._x__xx______xx___x_x_xx

@@ -9,13 +9,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
     [_xx__xxx______x_____x_xx("Window.DuplicateTab")]
     public class DuplicateTabCommand : ____xx___x__x__xxxxxxx__
     {
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             // Requires at least one tab to copy from.
-            return ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx != null && ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx > 0;
+            return ____xx___x__x__xxxxxxx__.TargetWindow != null && ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx > 0;
         }
  
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             _x____x__xxxxxxx_xx__ tab;
             _x___xxx_xxx_x_xx_x___xx view;
@@ -24,19 +24,19 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             // type.
             if (__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx)
             {
-                tab = ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_;
-                view = (____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___)._xxx________x__x_xx__x;
+                tab = ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_;
+                view = (____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___)._xxx________x__x_xx__x;
             }
             else
             {
-                tab = ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
-                view = ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.___xxxx__xx____x____xxx;
+                tab = ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
+                view = ____xx___x__x__xxxxxxx__.TargetWindow.___xxxx__xx____x____xxx;
             }
             // The new tab is built by a static helper from the chosen tab. View state is carried
             // over only when a view exists; otherwise it is null.
             __xx___xx_xxxxx_xx___xx newTab = new __xx___xx_xxxxx_xx___xx(____xxx__x_xx_x__x__x___.___x_xxx_x_xxx_xxx_x_xx(tab));
             newTab.____x_xx_xxxx__x_x_____x = view == null ? null : view.__xx__xxxx__x_x_x__x__._xx_x_xx___xx____xxxxx;
-            ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.___x__xxx__x__x_x_xx__x_(newTab);
+            ____xx___x__x__xxxxxxx__.TargetWindow.___x__xxx__x__x_x_xx__x_(newTab);
         }
     }
 }

@@ -9,12 +9,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 	[_xx__xxx______x_____x_xx("View.ExpandAll")]
 	public class ExpandAllCommand : ____xx___x__x__xxxxxxx__
 	{
-		public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+		public override bool CanExecute(___________x_xxxxx_xx_x context)
 		{
 			return ____xx___x__x__xxxxxxx__._____x__xxxxxxx_x____x && !(____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_.__xx_xxxx_x___xxx_xxx_xx.ViewMode ==
 			       WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx._xx__xxx__x_xx_xxxxx___.____x__x_xx____x__x_xx);
 		}
-		protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
 			____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_.__x___x_xxxx__x__x_x_x_x();
 			if (!_x_xx__xx__x_xxx___x_xx_._x_x____xxx_xxxx___x__ && ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_.__xx_xxxx_x___xxx_xxx_xx.ViewMode ==

@@ -10,22 +10,22 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 	[_xx__xxx______x_____x_xx("View.Expanded")]
 	public class ExpandedViewCommand : ____xx___x__x__xxxxxxx__
 	{
-		public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+		public override bool CanExecute(___________x_xxxxx_xx_x context)
 		{
 			return _x_xx__xx__x_xxx___x_xx_.______xx__x__x___x__x___ && ____xx___x__x__xxxxxxx__._____x__xxxxxxx_x____x;
 		}
-		public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x context)
+		public override bool IsVisible(___________x_xxxxx_xx_x context)
 		{
 			return _x_xx__xx__x_xxx___x_xx_.______xx__x__x___x__x___;
 		}
 		public override bool _____x_x_____x_x____xx__ => _x_xx__xx__x_xxx___x_xx_.______xx__x__x___x__x___;
 		public override bool _xxxxxx_____x____x_x_x_x => _x_xx__xx__x_xxx___x_xx_.______xx__x__x___x__x___;
-		public override bool __x_x_____xxxxxx__xxxx__(___________x_xxxxx_xx_x context)
+		public override bool IsChecked(___________x_xxxxx_xx_x context)
 		{
 			return ____xx___x__x__xxxxxxx__._____x__xxxxxxx_x____x && ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_.__xx_xxxx_x___xxx_xxx_xx.ViewMode ==
 			       WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx._xx__xxx__x_xx_xxxxx___._______xx____xx____x_xxx_;
 		}
-		protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
 			____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_._xx_xx_xx____xx__xxx_x_x(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx._xx__xxx__x_xx_xxxxx___._______xx____xx____x_xxx_);
 			if (!_x_xx__xx__x_xxx___x_xx_._x_x____xxx_xxxx___x__)

@@ -10,14 +10,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 	[_xx__xxx______x_____x_xx("View.FullScreen")]
 	public class FullScreenCommand : ____xx___x__x__xxxxxxx__
 	{
-		public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+		public override bool CanExecute(___________x_xxxxx_xx_x context)
 		{
 			return WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx;
 		}
 		public override bool _____x_x_____x_x____xx__ => WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx;
 		public override bool _xxxxxx_____x____x_x_x_x => WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx;
-		public override bool __x_x_____xxxxxx__xxxx__(___________x_xxxxx_xx_x context) => ((WindowFrame) __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x).WindowState == WindowState.FullScreen;
-		protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+		public override bool IsChecked(___________x_xxxxx_xx_x context) => ((WindowFrame) __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x).WindowState == WindowState.FullScreen;
+		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
 			_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.___xxxx_xx__x_xx______x(__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x);
 		}

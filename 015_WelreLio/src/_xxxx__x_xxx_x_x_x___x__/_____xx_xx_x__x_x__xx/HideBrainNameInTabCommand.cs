@@ -8,12 +8,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
     [_xx__xxx______x_____x_xx("Window.HideBrainNameInTab")]
     public class HideBrainNameInTabCommand : ____xx___x__x__xxxxxxx__
     {
-        public override bool __x_x_____xxxxxx__xxxx__(___________x_xxxxx_xx_x context)
+        public override bool IsChecked(___________x_xxxxx_xx_x context)
         {
             return _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxxxxx_____xx___xxxx__;
         }
 
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             // Toggles the setting, then walks every tab of every window so all tab titles update,
             // not only the active one.

@@ -9,13 +9,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
     [_xx__xxx______x_____x_xx("Window.MergeAll")]
     public class MergeAllWindowsCommand : ____xx___x__x__xxxxxxx__
     {
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             // Needs an active window without the flag checked here, and more than one window.
-            return ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx != null && !____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.___x__xxx___xxx_x__xx___ && __xx_x__xx____x___x_____._xxx____xx_x___x_xxxxx_x > 1;
+            return ____xx___x__x__xxxxxxx__.TargetWindow != null && !____xx___x__x__xxxxxxx__.TargetWindow.___x__xxx___xxx_x__xx___ && __xx_x__xx____x___x_____._xxx____xx_x___x_xxxxx_x > 1;
         }
  
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             // Both loops run over copies because moving tabs changes the window and tab
             // collections during enumeration. The active window is skipped as the target.
@@ -29,7 +29,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                         // that goes to the active window.
                         _x____x__xxxxxxx_xx__ id = tab.__xx__x_x__xx____x_xx__();
                         current.____x__xx_x__x__x__x__xx.____xx___x_x__xx_x__xxxx(tab, true);
-                        ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.___x__x____xx______x___(id);
+                        ____xx___x__x__xxxxxxx__.TargetWindow.___x__x____xx______x___(id);
                     }
                 }
             }

@@ -9,32 +9,32 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
     [_xx__xxx______x_____x_xx("Window.MoveTabToNewWindow")]
     public class MoveTabToNewWindowCommand : ____xx___x__x__xxxxxxx__
     {
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             // Needs more than one tab so the source window keeps at least one.
-            return ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx != null && ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx > 1;
+            return ____xx___x__x__xxxxxxx__.TargetWindow != null && ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx > 1;
         }
  
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             _x____x__xxxxxxx_xx__ tab = __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx
-                    ? ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_
-                    : ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
+                    ? ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_
+                    : ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
  
             // The copy is taken before the tab is closed, and the new window is built from the
             // copy.
             _x____x__xxxxxxx_xx__ tabCopy = tab.__xx__x_x__xx____x_xx__();
  
             // close the front Tab in this window
-            ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.____x__xx_x__x__x__x__xx.____xx___x_x__xx_x__xxxx(tab, true);
+            ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.____xx___x_x__xx_x__xxxx(tab, true);
  
             __xx_x__xx____x___x_____ window = __xx_x__xx____x___x_____.___x_x__x_x_xxx_xx__x_x(tabCopy);
             // The new window takes the source's size.
-            window.Width = ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.Width;
-            window.Height = ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.Height;
+            window.Width = ____xx___x__x__xxxxxxx__.TargetWindow.Width;
+            window.Height = ____xx___x__x__xxxxxxx__.TargetWindow.Height;
             // Offsets the new window by 20 on each axis so it does not cover the source exactly. A
             // source at (100, 50) gives (120, 70).
-            window.Location = new Point(____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.X + 20, ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.Y + 20);
+            window.Location = new Point(____xx___x__x__xxxxxxx__.TargetWindow.X + 20, ____xx___x__x__xxxxxxx__.TargetWindow.Y + 20);
             window.Show();
  
             // This extra step runs only when the static flag is set, and only after Show.

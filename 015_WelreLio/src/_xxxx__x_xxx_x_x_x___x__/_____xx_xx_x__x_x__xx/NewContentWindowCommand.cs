@@ -13,17 +13,17 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 	{
 		private static readonly bool IsDevelopmentBuild =
 			Assembly.GetEntryAssembly().GetName().Version.Major == 0;
-		public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+		public override bool CanExecute(___________x_xxxxx_xx_x context)
 		{
 			return IsDevelopmentBuild;
 		}
-		public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x context)
+		public override bool IsVisible(___________x_xxxxx_xx_x context)
 		{
 			return IsDevelopmentBuild;
 		}
 		public override bool _xxxxxx_____x____x_x_x_x => IsDevelopmentBuild;
 		public override bool _____x_x_____x_x____xx__ => IsDevelopmentBuild;
-		protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
 			((WindowFrame) new _xxxxxxxx_x_x___x_xx_xx_(__xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx._xx_x_xx___xx____xxxxx, __xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx._x__xx__x__x__x_xxxx___._x__xxxx_x_xx___xxx_x_)).Show();
 		}

@@ -9,17 +9,17 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
     [_xx__xxx______x_____x_xx("Window.NewTab")]
     public class NewTabCommand : ____xx___x__x__xxxxxxx__
     {
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             // With no active window, a new window is created from a null Guid and shown, so the
             // command works with nothing open.
-            if (____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx == null)
+            if (____xx___x__x__xxxxxxx__.TargetWindow == null)
             {
                 __xx_x__xx____x___x_____.___x__x__x_x__x_x__xx___((Guid?)null).Show();
             }
             else
             {
-                ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.__x__xx_x_xx_xxxxxx_xxx(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x, false);
+                ____xx___x__x__xxxxxxx__.TargetWindow.__x__xx_x_xx_xxxxxx_xxx(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x, false);
             }
         }
     }

@@ -8,7 +8,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
     [_xx__xxx______x_____x_xx("Window.NewWindow")]
     public class NewWindowCommand : ____xx___x__x__xxxxxxx__
     {
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             // The explicit Guid? cast on null selects that overload.
             __xx_x__xx____x___x_____.___x__x__x_x__x_x__xx___((Guid?)null).Show();

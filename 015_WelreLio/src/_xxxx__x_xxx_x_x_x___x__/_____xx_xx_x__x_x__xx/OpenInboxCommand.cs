@@ -11,10 +11,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 	[_xx__xxx______x_____x_xx("View.OpenInbox")]
 	public class OpenInboxCommand : ____xx___x__x__xxxxxxx__
 	{
-		public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+		public override bool CanExecute(___________x_xxxxx_xx_x context)
 			=> __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x?._xxxx_x_x_xx_xx__x__xx.HasValue == true
 			   && __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x?._xxxx_x_x_xx_xx__x__xx != WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_;
-		protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
 			__xxx__x_xx___x__x__xxx_.___xx_xxxx___x__xxxx_x_();
 			var frame = __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x._xxx_____xxxx__xx_xx__;

@@ -91,7 +91,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             return new string(chars);
         }
 
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x parameter)
+        protected override void OnExecute(___________x_xxxxx_xx_x parameter)
         {
             var text = Clipboard.GetText();
             text = text.Trim();
@@ -99,9 +99,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                 ____xx___x__x__xxxxxxx__.__xx_x__x____xxxxx___x__.Id, text);
         }
 
-        public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x parameter)
+        public override bool IsVisible(___________x_xxxxx_xx_x parameter)
         {
-            return _xxx____xxx__x_xxx_xxxx_(parameter);
+            return CanExecute(parameter);
         }
 
         public override bool ___xxxxxxx__x__xxxx__xxx => WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx;
@@ -110,7 +110,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 
         public override bool _xxxxxx_____x____x_x_x_x => WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx;
 
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x parameter)
+        public override bool CanExecute(___________x_xxxxx_xx_x parameter)
         {
             if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
             {

@@ -16,7 +16,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             __xxxx___x_xx___x_xx_xx_.__xxx_xx_x______x____x__._xxx_x__xxx_xx____x__
         };
 
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x parameter)
+        public override bool CanExecute(___________x_xxxxx_xx_x parameter)
         {
             if (!____xx___x__x__xxxxxxx__.__x_xxx____xxxx_xx_xxx || !SupportedKinds.Contains(((__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__)____xx___x__x__xxxxxxx__.__xx_x__x____xxxxx___x__).Kind) ||
                 !____xx___x__x__xxxxxxx__.__x__x_xx_x_x_xx__x__xx)
@@ -37,14 +37,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             return filePath != null && currentPath != filePath;
         }
 
-        public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x parameter)
+        public override bool IsVisible(___________x_xxxxx_xx_x parameter)
         {
-            return _xxx____xxx__x_xxx_xxxx_(parameter);
+            return CanExecute(parameter);
         }
 
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x parameter)
+        protected override void OnExecute(___________x_xxxxx_xx_x parameter)
         {
-            if (!_xxx____xxx__x_xxx_xxxx_(parameter))
+            if (!CanExecute(parameter))
             {
                 return;
             }

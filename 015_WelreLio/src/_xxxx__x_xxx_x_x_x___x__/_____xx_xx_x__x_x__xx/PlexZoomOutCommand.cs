@@ -10,11 +10,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 	[_xx__xxx______x_____x_xx("View.PlexZoomOut")]
 	public class PlexZoomOutCommand : ____xx___x__x__xxxxxxx__
 	{
-		public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+		public override bool CanExecute(___________x_xxxxx_xx_x context)
 		{
 			return ____xx___x__x__xxxxxxx__.___xxxxxx____xx_x___xx_ || ____xx___x__x__xxxxxxx__.__x_xx_xx_x_xx_xxx___xx;
 		}
-		protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
 			if (____xx___x__x__xxxxxxx__.___xxxxxx____xx_x___xx_)
 			{

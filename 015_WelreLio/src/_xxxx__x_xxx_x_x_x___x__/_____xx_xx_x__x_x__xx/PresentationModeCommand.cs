@@ -10,13 +10,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 	[_xx__xxx______x_____x_xx("View.PresenationMode")]
 	public class PresentationModeCommand : ____xx___x__x__xxxxxxx__
 	{
-		public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+		public override bool CanExecute(___________x_xxxxx_xx_x context)
 			=> __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x != null;
-		public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x context)
+		public override bool IsVisible(___________x_xxxxx_xx_x context)
 			=> __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x != null;
-		public override bool __x_x_____xxxxxx__xxxx__(___________x_xxxxx_xx_x context)
+		public override bool IsChecked(___________x_xxxxx_xx_x context)
 			=> __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x != null && __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x._x___xx_x_xx_x__xxxx__x;
-		protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
 			__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x._x___xx_x_xx_x__xxxx__x = !__xx_x__xx____x___x_____
 				._x_xxxx_x__xxxxx__x_x_x._x___xx_x_xx_x__xxxx__x;

@@ -9,12 +9,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
     [_xx__xxx______x_____x_xx("Window.ResetWindow")]
     public class ResetWindowCommand : ____xx___x__x__xxxxxxx__
     {
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             return ____xx___x__x__xxxxxxx__._x___xxxx_x_x_xxx____;
         }
  
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             // 0.5 puts the splitter at the midpoint.
             ____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_.__xx_xx_xxxx__xx___xxx__._xx_xxxxx_xx_x_xx__x__ = 0.5;

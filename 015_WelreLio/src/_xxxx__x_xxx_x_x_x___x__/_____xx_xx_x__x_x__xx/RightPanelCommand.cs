@@ -9,15 +9,15 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 	[_xx__xxx______x_____x_xx("View.RightPanel")]
 	public class RightPanelCommand : ____xx___x__x__xxxxxxx__
 	{
-		public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+		public override bool CanExecute(___________x_xxxxx_xx_x context)
 		{
-			return _x___xxxx_x_x_xxx____ && __xx_x__x_xxx___xx__x_(context);
+			return _x___xxxx_x_x_xxx____ && IsVisible(context);
 		}
-		public override bool __x_x_____xxxxxx__xxxx__(___________x_xxxxx_xx_x context)
+		public override bool IsChecked(___________x_xxxxx_xx_x context)
 		{
 			return _x___xxxx_x_x_xxx____ && ________x_x_xxx_x_x__x_._x__x____x_xxx___xxxxxx_;
 		}
-		protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
 			________x_x_xxx_x_x__x_._x__x____x_xxx___xxxxxx_ = !________x_x_xxx_x_x__x_._x__x____x_xxx___xxxxxx_;
 		}

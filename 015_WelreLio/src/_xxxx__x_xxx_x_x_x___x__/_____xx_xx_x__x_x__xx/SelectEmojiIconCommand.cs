@@ -7,9 +7,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
     {
         private bool _messageShown;
 
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x parameter)
+        public override bool CanExecute(___________x_xxxxx_xx_x parameter)
         {
-            return __xx_x__x_xxx___xx__x_(parameter) && ____xx___x__x__xxxxxxx__.
+            return IsVisible(parameter) && ____xx___x__x__xxxxxxx__.
                                                           __x__x_xx_x_x_xx__x__xx;
         }
 
@@ -30,7 +30,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             return new string(chars);
         }
 
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x parameter)
+        protected override void OnExecute(___________x_xxxxx_xx_x parameter)
         {
             _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.___x_x_x__x_x_x__x_xx_xx();
             if (_messageShown)
@@ -51,7 +51,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             _messageShown = true;
         }
 
-        public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x parameter)
+        public override bool IsVisible(___________x_xxxxx_xx_x parameter)
         {
             if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
             {

@@ -13,24 +13,24 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// Shown only when the static flag is set. The other property is always false here, unlike
         /// CloseWindowCommand, where it is the negated flag.
         /// </summary>
-        public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x context)
+        public override bool IsVisible(___________x_xxxxx_xx_x context)
         {
             return ____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_;
         }
  
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
-            return ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx != null;
+            return ____xx___x__x__xxxxxxx__.TargetWindow != null;
         }
  
-        public override bool __x_x_xx______x__xxx_
+        public override bool RecordsUndo
         {
             get { return false; }
         }
  
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
-            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xx_x__xxx___xx_xxxx___(____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx);
+            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xx_x__xxx___xx_xxxx___(____xx___x__x__xxxxxxx__.TargetWindow);
         }
     }
 }

@@ -9,14 +9,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
     [_xx__xxx______x_____x_xx("Window.SplitterRotate")]
     public class SplitterRotateCommand : ____xx___x__x__xxxxxxx__
     {
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             // Only offered while the layout mode equals the value compared here, the same one
             // Reset sets.
             return ____xx___x__x__xxxxxxx__._x___xxxx_x_x_xxx____ && (____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_.__xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.__xx____x_xxxxxxxx__x_x_);
         }
  
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             // Any orientation other than the first value becomes the first, and the first becomes
             // the second. Repeated use alternates between these two.

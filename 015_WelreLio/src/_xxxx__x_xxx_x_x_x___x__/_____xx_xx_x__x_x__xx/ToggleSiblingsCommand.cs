@@ -10,7 +10,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
     [_xx__xxx______x_____x_xx("View.ToggleSiblings")]
     public class ToggleSiblingsCommand : ____xx___x__x__xxxxxxx__
     {
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             return ____xx___x__x__xxxxxxx__._____x__xxxxxxx_x____x;
         }
@@ -19,7 +19,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// Flips the stored setting, then refreshes every open view so the change shows at once.
         /// Enablement comes from a static property rather than from the context.
         /// </summary>
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxx___x___xx_____x_xxxx)
             {

@@ -8,16 +8,16 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
     [_xx__xxx______x_____x_xx("Window.Zoom")]
     public class ZoomWindowCommand : ____xx___x__x__xxxxxxx__
     {
-        public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x context)
+        public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             // Disabled with no active window or while the flag checked here is set, the same rule
             // Minimize uses.
-            return ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx != null && !____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.___x__xxx___xxx_x__xx___;
+            return ____xx___x__x__xxxxxxx__.TargetWindow != null && !____xx___x__x__xxxxxxx__.TargetWindow.___x__xxx___xxx_x__xx___;
         }
  
-        protected override void _xxx_xx________x_xx___x_(___________x_xxxxx_xx_x context)
+        protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
-            ____xx___x__x__xxxxxxx__._x_xxxxx_xx___x_x__x_xx.__x__x_xx__xxx_xx__x_xxx();
+            ____xx___x__x__xxxxxxx__.TargetWindow.__x__x_xx__xxx_xx__x_xxx();
         }
     }
 }
