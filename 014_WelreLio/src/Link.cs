@@ -7,12 +7,11 @@ using WelreLio.Collections;
 using WelreLio.Core.Attributes;
 using Color = WelreLio.Drawing.Color;
 
-namespace WelreLio.Core.
-    ThoughtInfra
+namespace WelreLio.Core.Model
 {
     [DataContract]
     [Table("Links")]
-    public class Link : BrainEntity, IKeyedItem<Guid>, IAttachmentSource, ITypedEntity, ISearchableEntity
+    public class Link : SyncEntityBase, IKeyedItem<Guid>, IAttachmentSource, ITypedEntity, ISearchableEntity
     {
         public const int MaxThickness = 100;
         public const float DefaultThicknessScale = 1.5f;
@@ -24,7 +23,7 @@ namespace WelreLio.Core.
 
             // The shared BrainEntity columns are configured first, and the link-specific
             // conversions are added on the same builder.
-            BrainEntity.ConfigureModel(useStringGuids, o);
+            SyncEntityBase.Configure(useStringGuids, o);
 
             // When string GUIDs are used, both thought ids are stored as text so they match the
             // key format set by the base configuration.

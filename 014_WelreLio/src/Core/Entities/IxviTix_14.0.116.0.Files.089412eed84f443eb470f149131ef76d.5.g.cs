@@ -36,13 +36,13 @@ using System.Runtime.Serialization;
 // ReSharper disable once CheckNamespace
 // ReSharper disable InconsistentNaming
 // ReSharper disable NotAccessedField.Local
-namespace WelreLio.Core.Entities
+namespace WelreLio.Core.Model
 {
-    [System.Runtime.Serialization.DataContract, System.ComponentModel.DataAnnotations.Schema.Table("SyncPoints")] public sealed class SyncPoint : EntityBase
+    [System.Runtime.Serialization.DataContract, System.ComponentModel.DataAnnotations.Schema.Table("SyncPoints")] public sealed class SyncPoint : SyncEntityBase
     {
         new public static void ConfigureModel(bool convertDates, Microsoft.EntityFrameworkCore.ModelBuilder modelBuilder)
         {
-            var entity = modelBuilder.Entity<SyncPoint>(); EntityBase.ConfigureModel(convertDates, entity);
+            var entity = modelBuilder.Entity<SyncPoint>(); SyncEntityBase.Configure(convertDates, entity);
             if (convertDates)
             {
                 entity.Property(syncPoint => syncPoint.NullableSyncPointDateTime).HasConversion(new Microsoft.EntityFrameworkCore.Storage.ValueConversion.DateTimeToTicksConverter());
@@ -61,13 +61,13 @@ namespace WelreLio.Core.Entities
         [System.Runtime.Serialization.DataMember(Name = "MarkdownNotesStyle")] public string MarkdownNotesStyle = "";
         public DisplaySettings() { ColorDict = new Dictionary<BrainSettingKey, Visuals.ColorValue>(); }
     }
-    [System.Runtime.Serialization.DataContract, System.ComponentModel.DataAnnotations.Schema.Table("Thoughts"), System.Diagnostics.DebuggerDisplay("Name = {Name}")] public class Thought : EntityBase, WelreLio.Helpers.IKeyedItem<Guid>, IAttachmentSource, ITypedEntity, ISearchableEntity
+    [System.Runtime.Serialization.DataContract, System.ComponentModel.DataAnnotations.Schema.Table("Thoughts"), System.Diagnostics.DebuggerDisplay("Name = {Name}")] public class Thought : SyncEntityBase, WelreLio.Helpers.IKeyedItem<Guid>, IAttachmentSource, ITypedEntity, ISearchableEntity
     {
         private ThoughtImage image;
         public const int NoIndex = -1337;
         new public static void ConfigureModel(bool convertDates, Microsoft.EntityFrameworkCore.ModelBuilder modelBuilder)
         {
-            var entity = modelBuilder.Entity<Thought>(); EntityBase.ConfigureModel(convertDates, entity);
+            var entity = modelBuilder.Entity<Thought>(); SyncEntityBase.Configure(convertDates, entity);
             if (convertDates)
             {
                 entity.Property(thought => thought.TypeId).HasConversion<string>();
@@ -208,12 +208,12 @@ namespace WelreLio.Core.Entities
         [System.ComponentModel.DataAnnotations.Schema.NotMapped] public string NameForSearchSort => Name;
         public readonly static CoreFx.System.Drawing.SizeF DefaultImageSize = new CoreFx.System.Drawing.SizeF(100F, 100F);
     }
-    [System.Runtime.Serialization.DataContract, System.ComponentModel.DataAnnotations.Schema.Table("Tombstones")] public class Tombstone : EntityBase
+    [System.Runtime.Serialization.DataContract, System.ComponentModel.DataAnnotations.Schema.Table("Tombstones")] public class Tombstone : SyncEntityBase
     {
         private static Dictionary<Type, EntityType> typeMap;
         new public static void ConfigureModel(bool convertDates, Microsoft.EntityFrameworkCore.ModelBuilder modelBuilder)
         {
-            var entity = modelBuilder.Entity<Tombstone>(); EntityBase.ConfigureModel(convertDates, entity);
+            var entity = modelBuilder.Entity<Tombstone>(); SyncEntityBase.Configure(convertDates, entity);
         }
         [System.ComponentModel.DataAnnotations.Schema.Column("Type"), System.Runtime.Serialization.DataMember(Name = "Type")] public EntityType Type { get; set; }
         public enum EntityType : int { 
@@ -223,7 +223,7 @@ namespace WelreLio.Core.Entities
             Annotation = 8, 
             Entry = 9
         }
-        public static Tombstone Create(EntityBase entity) => new Tombstone() { BrainId = entity.BrainId, Id = entity.Id, Type = typeMap[entity.GetType()], CreationDateTime = DateTime.UtcNow, ModificationDateTime = DateTime.UtcNow };
+        public static Tombstone Create(SyncEntityBase entity) => new Tombstone() { BrainId = entity.BrainId, Id = entity.Id, Type = typeMap[entity.GetType()], CreationDateTime = DateTime.UtcNow, ModificationDateTime = DateTime.UtcNow };
         public Tombstone() { }
         static Tombstone()
         {

@@ -9,12 +9,13 @@ using System.Text;
 using WelreLio.Core.Attributes;
 using WelreLio.Core.Notes;
 using WelreLio.Utilities;
+using NoteType = WelreLio.Core.Model.NoteFormat; // NoteType is declared nowhere; NoteFormat holds the same values
 
-namespace WelreLio.Core.Models
+namespace WelreLio.Core.Model
 {
 	[DataContract]
 	[Table("Attachments")]
-	public class Attachment : EntityBase
+	public class Attachment : SyncEntityBase
 	{
 
 		public static readonly string ReservedLocation = Decode("",
@@ -35,7 +36,7 @@ namespace WelreLio.Core.Models
 		{
 			EntityTypeBuilder<Attachment> entityBuilder =
 				modelBuilder.Entity<Attachment>();
-			EntityBase.Configure<Attachment>(applyConversions,
+			SyncEntityBase.Configure<Attachment>(applyConversions,
 				entityBuilder);
 			if (applyConversions)
 			{
@@ -92,7 +93,7 @@ namespace WelreLio.Core.Models
 			{
 				if (Type == AttachmentType.Video)
 				{
-					return VideoEmbedHelper.GetEmbedHtml(Location);
+					return FileTypeHelper.GetEmbedHtml(Location);
 				}
 
 				return null;

@@ -6,12 +6,12 @@ using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using System.Linq.Expressions;
 
-namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
+namespace WelreLio.Core.Model
 {
 
-	public abstract class _xxx_x____xxxx_xxxxxxxx : _x___x___xx_xxxxx__x__x_
+	public abstract class SyncEntityBase : WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.EntityBase
     {
-        protected static void _xx___x__x______xxx_xxxx<T>(bool legacySchema, EntityTypeBuilder<T> entityBuilder) where T : _xxx_x____xxxx_xxxxxxxx
+        protected static void Configure<T>(bool legacySchema, EntityTypeBuilder<T> entityBuilder) where T : SyncEntityBase
         {
             if (legacySchema)
             {
@@ -54,12 +54,12 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
 
 	[DataContract]
 	[Table("SyncPoints")]
-	public sealed class _xx__xxxx___xxxxx_____x : _xxx_x____xxxx_xxxxxxxx
+	public sealed class _xx__xxxx___xxxxx_____x : SyncEntityBase
 	{
 		public static void _xx___x__x______xxx_xxxx(bool legacySchema, ModelBuilder modelBuilder)
         {
             var entity = modelBuilder.Entity<_xx__xxxx___xxxxx_____x>();
-            _xxx_x____xxxx_xxxxxxxx._xx___x__x______xxx_xxxx<_xx__xxxx___xxxxx_____x>(legacySchema, entity);
+            SyncEntityBase.Configure<_xx__xxxx___xxxxx_____x>(legacySchema, entity);
 
             if (legacySchema)
             {
