@@ -9,7 +9,7 @@ using WelreLio.Core;
 using WelreLio.Core.Data;
 using WelreLio.Core.FileSystem;
 using WelreLio.Core.Model;
-using AccessType = WelreLio.Client.BrainAccessLevel;
+using AccessType = WelreLio.Core.Model.AccessType;
 using WelreLio.Core.Model.Transient;
 using WelreLio.Core.Response;
 using WelreLio.Sys;

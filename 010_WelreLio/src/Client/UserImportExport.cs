@@ -10,7 +10,7 @@ using WelreLio.Core;
 using WelreLio.Core.DataExchange;
 using WelreLio.Core.FileSystem;
 using WelreLio.Core.Model;
-using AccessType = WelreLio.Client.BrainAccessLevel;
+using AccessType = WelreLio.Core.Model.AccessType;
 using WelreLio.Core.Response;
 using WelreLio.Sys.Logging;
 

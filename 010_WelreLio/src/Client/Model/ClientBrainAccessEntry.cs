@@ -6,7 +6,7 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using WelreLio.Core.Data;
 using IndexAttribute = WelreLio.Data.Storage.IndexAttribute;
 using WelreLio.Core.Model;
-using AccessType = WelreLio.Client.BrainAccessLevel;
+using AccessType = WelreLio.Core.Model.AccessType;
 
 namespace WelreLio.Client.Model
 {

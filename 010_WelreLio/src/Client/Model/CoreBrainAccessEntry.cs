@@ -13,6 +13,6 @@ namespace WelreLio.Client
 
         public Guid AccessorId { get; set; }
 
-        public BrainAccessLevel AccessType { get; set; }
+        public WelreLio.Core.Model.AccessType AccessType { get; set; }
     }
 }

@@ -1,6 +1,6 @@
 using WelreLio.Umbra;
 
-namespace WelreLio.Core.Enums
+namespace WelreLio.Core.Model
 {
     /// <summary>
     /// Unknown is -1, not 0, so default(EntityType) is 0 and matches no member. Values 2, 3 and 4

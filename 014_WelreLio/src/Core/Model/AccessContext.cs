@@ -1,0 +1,30 @@
+using System;
+
+namespace WelreLio.Core.Model
+{
+    // Declared nowhere in the first commit: who opens which brain, with which keys and access.
+    public class AccessContext
+    {
+        public AccessContext(Guid userId, string accountKey, Guid brainId, string brainKey, AccessType accessType, bool allowPro)
+        {
+            UserId = userId;
+            AccountKey = accountKey;
+            BrainId = brainId;
+            BrainKey = brainKey;
+            AccessType = accessType;
+            AllowPro = allowPro;
+        }
+
+        public Guid UserId { get; }
+
+        public string AccountKey { get; }
+
+        public Guid BrainId { get; }
+
+        public string BrainKey { get; }
+
+        public AccessType AccessType { get; }
+
+        public bool AllowPro { get; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace WelreLio.Core.Model
+{
+    // Declared nowhere in the first commit: how a link relates its two thoughts (Link.GetReverseRelation).
+    public enum LinkRelation
+    {
+        None = 0,
+        Child = 1,
+        Parent = 2,
+        Jump = 3,
+        Sibling = 4,
+    }
+}
