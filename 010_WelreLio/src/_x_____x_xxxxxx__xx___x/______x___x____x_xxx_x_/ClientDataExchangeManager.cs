@@ -322,7 +322,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
                 {
                     foreach (var record in syncPoints)
                     {
-                        var item = db.___x__xxxx___xxx_x_xxx<WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._xx__xxxx___xxxxx_____x>(record);
+                        var item = db.___x__xxxx___xxx_x_xxx<WelreLio.Core.Model._xx__xxxx___xxxxx_____x>(record);
                         if (item != null)
                         {
                             if (openDate.HasValue == false)

@@ -349,7 +349,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__xx__xxxxxx_x_xx_xxx__x
                 else
                 {
                     var totalSyncPoints = WelreLio._xxx______xxxxx_xx__xxx_._x_x___xxx____xx____x_x_._xxx_xx____xxx__x____xx_('\n', path);
-                    this.ImportFile<WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._xx__xxxx___xxxxx_____x>(job, path, null, connection, default(System.Nullable<CancellationToken>), onEntityFailed, syncPoint =>
+                    this.ImportFile<WelreLio.Core.Model._xx__xxxx___xxxxx_____x>(job, path, null, connection, default(System.Nullable<CancellationToken>), onEntityFailed, syncPoint =>
                     {
                         syncPointCount++;
                         reportProgress(job._xxxx____xxxxx_xxxx__xx_, WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.___xxx_xxxxx_xx__x__xx.InsertingSyncPoints, totalSyncPoints, syncPointCount);
