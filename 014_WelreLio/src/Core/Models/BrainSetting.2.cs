@@ -6,18 +6,18 @@ using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using WelreLio.Utilities;
 
-namespace WelreLio.Core.Models
+namespace WelreLio.Core.Model
 {
 	[DataContract]
 	[Table("BrainSettings")]
-	public class BrainSetting : EntityBase
+	public class BrainSetting : SyncEntityBase
 	{
 		public static void Configure(bool applyConversions,
 			ModelBuilder modelBuilder)
 		{
 			EntityTypeBuilder<BrainSetting> entityBuilder =
 				modelBuilder.Entity<BrainSetting>();
-			EntityBase.Configure<BrainSetting>(applyConversions,
+			SyncEntityBase.Configure<BrainSetting>(applyConversions,
 				entityBuilder);
 		}
 

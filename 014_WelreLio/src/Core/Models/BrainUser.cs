@@ -5,17 +5,17 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 
-namespace WelreLio.Core.Models
+namespace WelreLio.Core.Model
 {
 	[Table("BrainUsers")]
-	public class BrainUser : EntityBase
+	public class BrainUser : SyncEntityBase
 	{
 		public static void Configure(bool applyConversions,
 			ModelBuilder modelBuilder)
 		{
 			EntityTypeBuilder<BrainUser> entityBuilder =
 				modelBuilder.Entity<BrainUser>();
-			EntityBase.Configure<BrainUser>(applyConversions,
+			SyncEntityBase.Configure<BrainUser>(applyConversions,
 				entityBuilder);
 			if (applyConversions)
 			{
