@@ -34,7 +34,7 @@ namespace WelreLio
             if (ItemType == MenuItemType.Command)
                 rv = Command.GetTitle(commandContext);
             else if (ItemType == MenuItemType.Resource)
-                rv = WelreLio.Common.Localizer.GetString("\t.<,N" + ResourceKey, 0, false);
+                rv = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("\t.<,N" + ResourceKey, 0, false);
             else rv = "";
             if (rv.Length > 40)
                 if (Options.Contains("æ"))

@@ -42,7 +42,7 @@ namespace WelreLio
                             });
                     if (result.Failed())
                     {
-                        operation.Message = WelreLio.Core.Localization.Translate(
+                        operation.Message = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Decode("±mwagh\rzPKK#\u0002$>\u0010\u0008\u0004\u001E\u0011ëÊòóÍÍË",
                                 "D\u009Dk«°\"¹=\u008D"), 0, false);
                         DesktopApp.Notifications.Post(
@@ -62,11 +62,11 @@ namespace WelreLio
                                     AppCommand.ActiveBrain.AttachImportedThoughts(result.Item.ImportedThoughts,
                                         dialog.SelectedParent, true).Failed())
                                     operation.Message =
-                                        WelreLio.Core.Localization.Translate(
+                                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                             Decode("", "{|5°"), 0, false);
                                 else
                                     operation.Message =
-                                        WelreLio.Core.Localization.Translate(
+                                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                             Decode(
                                                 "WH\\\\H5f\u001F7.\u0010\u000E=\tåõïáõÌÄâÍÜ¥¨±¿\u0087\u008D",
                                                 "_7`'nLÌ¯Ù"), 0, false);
@@ -78,7 +78,7 @@ namespace WelreLio
                     else
                     {
                         operation.Message =
-                            WelreLio.Core.Localization.Translate(
+                            global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                 Decode("}V2&\"#p5\r\0\u000EäÇÿóïÅßÛÖ®\u0094»¶¿\u0086\u008F\u0095\u009Dd",
                                     "ìÆ/Q\u0002[e)"), 0, false);
                         DesktopApp.Notifications.Post(
@@ -117,13 +117,13 @@ namespace WelreLio
 
             public override string GetLabel(CommandContext context)
             {
-                return WelreLio.Core.Localization.Translate(
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Decode("", "") + Ellipsis, 0, false);
             }
 
             public override string GetToolTip(CommandContext context)
             {
-                return WelreLio.Core.Localization.Translate(
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Decode("LypIJ\\]n\u0002*<(M:\u0010\u000B\u000BãÙüô×ÎØÃýª\u00A0¼¨\u0092", ""),
                     1, false);
             }
@@ -145,7 +145,7 @@ namespace WelreLio
                 brain.SetThoughtColors(brain.Id,
                     thoughtIds, colors.ForegroundColor, colors.BackgroundColor);
                 var operation = WelreLio.Core.Operation.CreateForBrain(
-                    WelreLio.Core.Localization.Translate(
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         Decode("ÿÜ³´¯²¹Í¯\u0095\u0091t)^toWOePP3*</!\u0006\u001C\u0018\u000Cö", ""),
                         0, false), AppCommand.ActiveBrain.Id,
                     AppCommand.ActiveBrain.Settings.Name, WelreLio.Core.Operation.OperationKind.Edit,
@@ -182,7 +182,7 @@ namespace WelreLio
             {
                 var source = GetWallpaperSource();
                 if (null != source) return source.Label;
-                return WelreLio.Core.Localization.Translate(
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Decode("VsNGPV[h", "üm\u0005¥)MíØ1\u008D") + Ellipsis, 0, false);
             }
 
@@ -211,7 +211,7 @@ namespace WelreLio
                 WallpaperSource source = null;
                 if (Clipboard.ContainsData(TransferDataType.Image))
                     source = new WallpaperSource(
-                        WelreLio.Core.Localization.Translate(
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Decode("", "\u0010\u000BOÀ\u009Ax£À"), 0, false), () =>
                         {
                             var image = Clipboard.GetImage();
@@ -238,7 +238,7 @@ namespace WelreLio
                         var paths = DesktopApp.ClipboardFiles.GetPaths();
                         if (DesktopUtils.IsImageFile(paths[0]))
                             source = new WallpaperSource(
-                                WelreLio.Core.Localization.Translate(
+                                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                     Decode("", "uérÝÒ×\u0080fpæ"), 0, false), () =>
                                 {
                                     brain.SetWallpaper(paths[0]);
@@ -278,7 +278,7 @@ namespace WelreLio
             {
                 if (AppCommand.HasPlex &&
                     AppCommand.NotesEditor.HasFocus)
-                    return WelreLio.Core.Localization.Translate(
+                    return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         Decode("ÛðËÀÕÕ¦ç", "") + Ellipsis, new[] {""});
                 string description = "";
                 if (AppCommand.HasBrain)
@@ -289,7 +289,7 @@ namespace WelreLio
                             .RedoEntries.FirstOrDefault();
                     if (null != entry) description = entry.Description;
                 }
-                return WelreLio.Core.Localization.Translate(
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Decode("¾ja~{OL\u0001", "2\u0008Íõ7VE=Iá") + Ellipsis,
                     new[] {description});
             }
@@ -320,7 +320,7 @@ namespace WelreLio
                             .RedoEntries.FirstOrDefault().Description;
                     AppCommand.ActiveBrain.Redo(1);
                     var s = WelreLio.Core.Operation.CreateForBrain(
-                        WelreLio.Core.Localization.Translate(
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Decode("", "]ú°ÓÔËg\u008D") + Ellipsis,
                             new[] {description}),
                         AppCommand.ActiveBrain.Id,

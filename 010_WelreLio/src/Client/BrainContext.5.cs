@@ -353,15 +353,15 @@ namespace WelreLio.Client
 			{
 				if (basicAttachmentType == BasicAttachmentType.File)
 				{
-					notificationManager.RaiseAlert(WelreLio.Core.Localization.GetText("ExistingAttachment.FileAttachedToThought", 0, false), WelreLio.Core.Localization.GetText("ExistingAttachment.FileAttachedToThought", 1, new string[] { name }), WelreLio.Core.Localization.GetText("Button.OK", 0, false));
+					notificationManager.RaiseAlert(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.FileAttachedToThought", 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.FileAttachedToThought", 1, new string[] { name }), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("Button.OK", 0, false));
 				}
 				else if (basicAttachmentType == BasicAttachmentType.Folder)
 				{
-					notificationManager.RaiseAlert(WelreLio.Core.Localization.GetText("ExistingAttachment.FolderAttachedToThought", 0, false), WelreLio.Core.Localization.GetText("ExistingAttachment.FolderAttachedToThought", 1, new string[] { name }), WelreLio.Core.Localization.GetText("Button.OK", 0, false));
+					notificationManager.RaiseAlert(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.FolderAttachedToThought", 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.FolderAttachedToThought", 1, new string[] { name }), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("Button.OK", 0, false));
 				}
 				else
 				{
-					notificationManager.RaiseAlert(WelreLio.Core.Localization.GetText("ExistingAttachment.UrlAttachedToThought", 0, false), WelreLio.Core.Localization.GetText("ExistingAttachment.UrlAttachedToThought", 1, false), WelreLio.Core.Localization.GetText("Button.OK", 0, false));
+					notificationManager.RaiseAlert(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.UrlAttachedToThought", 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.UrlAttachedToThought", 1, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("Button.OK", 0, false));
 				}
 				return AttachmentsResponse.CreateError("URL already exists on source");
 			}
@@ -371,35 +371,35 @@ namespace WelreLio.Client
 				if (basicAttachmentType == BasicAttachmentType.File)
 				{
 					result = notificationManager.RaiseAlertForResult(
-						WelreLio.Core.Localization.GetText("ExistingAttachment.FileAttachedToBrain", 0, false),
-						WelreLio.Core.Localization.GetText("ExistingAttachment.FileAttachedToBrain", 1, false),
-						WelreLio.Core.Localization.GetText("Button.Cancel", 0, false), WelreLio.Core.Localization.GetText("ExistingAttachment.Add", 0, false), WelreLio.Core.Localization.GetText("ExistingAttachment.Navigate", 0, false), WelreLio.Core.Localization.GetText("ExistingAttachment.Replace", 0, false));
+						global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.FileAttachedToBrain", 0, false),
+						global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.FileAttachedToBrain", 1, false),
+						global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("Button.Cancel", 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.Add", 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.Navigate", 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.Replace", 0, false));
 				}
 				else if (basicAttachmentType == BasicAttachmentType.Folder)
 				{
 					result = notificationManager.RaiseAlertForResult(
-						WelreLio.Core.Localization.GetText("ExistingAttachment.FolderAttachedToBrain", 0, false),
-						WelreLio.Core.Localization.GetText("ExistingAttachment.FolderAttachedToBrain", 1, false),
-						WelreLio.Core.Localization.GetText("Button.Cancel", 0, false), WelreLio.Core.Localization.GetText("ExistingAttachment.Add", 0, false), WelreLio.Core.Localization.GetText("ExistingAttachment.Navigate", 0, false), WelreLio.Core.Localization.GetText("ExistingAttachment.Replace", 0, false));
+						global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.FolderAttachedToBrain", 0, false),
+						global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.FolderAttachedToBrain", 1, false),
+						global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("Button.Cancel", 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.Add", 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.Navigate", 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.Replace", 0, false));
 				}
 				else
 				{
 					result = notificationManager.RaiseAlertForResult(
-						WelreLio.Core.Localization.GetText("ExistingAttachment.UrlAttachedToBrain", 0, false),
-						WelreLio.Core.Localization.GetText("ExistingAttachment.UrlAttachedToBrain", 1, false), 
-						WelreLio.Core.Localization.GetText("Button.Cancel", 0, false), WelreLio.Core.Localization.GetText("ExistingAttachment.Add", 0, false), WelreLio.Core.Localization.GetText("ExistingAttachment.Navigate", 0, false), WelreLio.Core.Localization.GetText("ExistingAttachment.Replace", 0, false));
+						global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.UrlAttachedToBrain", 0, false),
+						global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.UrlAttachedToBrain", 1, false), 
+						global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("Button.Cancel", 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.Add", 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.Navigate", 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.Replace", 0, false));
 				}
 
 				// The dialog returns the chosen button's text, so choices are matched against the
 				// same localized strings shown on the buttons.
-				if (result == WelreLio.Core.Localization.GetText("ExistingAttachment.Add", 0, false))
+				if (result == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.Add", 0, false))
 				{
 					var doubleResp = BrainLogicConnector.ResolveAttachPathConflicts(BrainId, resp.Data.OperationId);
 					if (doubleResp.IsSuccess() && coreSettings.ActivateLastCreatedThought)
 						ActivateThought(doubleResp.Data.Attachments.FirstOrDefault().SourceId, true, null);
 					return doubleResp;
 				}
-				else if (result == WelreLio.Core.Localization.GetText("ExistingAttachment.Navigate", 0, false))
+				else if (result == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.Navigate", 0, false))
 				{
 					if (resp.Data.ConflictingAttachmentEntityType == Attachment.EntityType.Thought)
 					{
@@ -418,7 +418,7 @@ namespace WelreLio.Client
 					doubleResp.Data.DidNavigate = true;
 					return doubleResp;
 				}
-				else if (result == WelreLio.Core.Localization.GetText("ExistingAttachment.Replace", 0, false))
+				else if (result == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.Replace", 0, false))
 				{
 					// Removes only the first attachment whose location equals path ignoring case,
 					// then asks the connector to finish the pending operation by OperationId.
@@ -460,7 +460,7 @@ namespace WelreLio.Client
 			// attachment blocks adding more.
 			if (!(Brain.AccessContext.AllowPro || GetAttachments(destinationEntity.Id, destinationEntity.SourceType).Item.Count() == 0))
 			{
-				notificationManager.RaiseAlert(WelreLio.Core.Localization.GetText("FreeEdition.UpgradeToPro", 0, false), WelreLio.Core.Localization.GetText("FreeEdition.MultipleAttachmentsInPro", 0, false));
+				notificationManager.RaiseAlert(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("FreeEdition.UpgradeToPro", 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("FreeEdition.MultipleAttachmentsInPro", 0, false));
 				return WelreLio.Core.Response.AttachmentsResponse.CreateError("File attachments are disabled");
 			}
 			List<string> realFilePaths = new List<string>();

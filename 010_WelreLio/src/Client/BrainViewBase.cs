@@ -117,7 +117,7 @@ namespace WelreLio.Client
 			// again.
 			if (this._hidePrivate)
 			{
-				WelreLio.Core.Notification notification = WelreLio.Core.Notification.Create(WelreLio.Core.Localization.Translate(this.Unscramble("\u0084µ¤\u00AD\u0084\u008B\u0096ÔR{ya\u007FQIgR.=(>)\u0017#\u001B\u001Däâà", "QEfÌ\u0002ùÆ"), 0, false), this._notificationTarget, WelreLio.Core.Notification.NotificationStyle.Information, WelreLio.Core.NotificationPriority.Normal);
+				WelreLio.Core.Notification notification = WelreLio.Core.Notification.Create(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(this.Unscramble("\u0084µ¤\u00AD\u0084\u008B\u0096ÔR{ya\u007FQIgR.=(>)\u0017#\u001B\u001Däâà", "QEfÌ\u0002ùÆ"), 0, false), this._notificationTarget, WelreLio.Core.Notification.NotificationStyle.Information, WelreLio.Core.NotificationPriority.Normal);
 				this.__xxxx_x__xx_x__xx__x___.Show(notification);
 			}
 		}

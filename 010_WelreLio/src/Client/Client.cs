@@ -189,7 +189,7 @@ namespace WelreLio.Client
             {
                 var serverInfo1 = new Uri(request.Url);
                 T errorAnswer = new T();
-                errorAnswer.Errors.Add(WelreLio.Common.Localization.Translate(Decode("\u0097²¡\u0085²ÕcK7\u001eK 6+P7OE", "\u0012Ìò\u00A0Ûnø\u008C±Ds"), new[] { serverInfo1.Host }));
+                errorAnswer.Errors.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0097²¡\u0085²ÕcK7\u001eK 6+P7OE", "\u0012Ìò\u00A0Ûnø\u008C±Ds"), new[] { serverInfo1.Host }));
                 errorAnswer._hasServerError = true;
 
                 return errorAnswer;
@@ -251,11 +251,11 @@ namespace WelreLio.Client
                 Logger.LogError(LogMessage.Format(Decode("ùÝÖ§é¤¸±Å\u0088\u009A\u009CdlbrpQ", "µLJaXd\"\u0016ø[7m8bA")), 290);
                 if (_pathsWithoutCredentials.Contains(serverInfo.AbsolutePath))
                 {
-                    answer.Errors = new System.Collections.Generic.List<string> { WelreLio.Common.Localization.Translate(Decode("r¤è9ÑÕÉ¿¡¹!Ä`qk1\u0019V&", "È\u008C÷!ÎËÑ"), 0, false) };
+                    answer.Errors = new System.Collections.Generic.List<string> { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("r¤è9ÑÕÉ¿¡¹!Ä`qk1\u0019V&", "È\u008C÷!ÎËÑ"), 0, false) };
                 }
                 else
                 {
-                    answer.Errors = new System.Collections.Generic.List<string> { WelreLio.Common.Localization.Translate(Decode("\u0086¥\u008D\u0089ß½ruag2wC\\]{/+2>\u0010\u000C\u001E\u0014\u001BÖäüèÕ", "ê\u009CqÜEÙÝ\u0094"), 0, false) };
+                    answer.Errors = new System.Collections.Generic.List<string> { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0086¥\u008D\u0089ß½ruag2wC\\]{/+2>\u0010\u000C\u001E\u0014\u001BÖäüèÕ", "ê\u009CqÜEÙÝ\u0094"), 0, false) };
                 }
             }
             else if (answer.hasServerError())

@@ -246,7 +246,7 @@ namespace WelreLio.Client
 			{
 				var uri = new Uri(request.Url);
 				var errorResponse = new T();
-				errorResponse.Errors.Add(Core.Localization.GetText("Message.CouldNotConnect", uri.Host));
+				errorResponse.Errors.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("Message.CouldNotConnect", uri.Host));
 				errorResponse.Failed = true;
 				return errorResponse;
 			}
@@ -310,11 +310,11 @@ namespace WelreLio.Client
 				// paths get the short one.
 				if (VERBOSE_TIME_ERROR_PATHS.Contains(uriRequestUrl.AbsolutePath))
 				{
-					responseObject.Errors = new List<string> {Core.Localization.GetText("Sync.Error.TimeDifference")};
+					responseObject.Errors = new List<string> {global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("Sync.Error.TimeDifference")};
 				}
 				else
 				{
-					responseObject.Errors = new List<string> {Core.Localization.GetText("Sync.Error.TimeDifferenceShort")};
+					responseObject.Errors = new List<string> {global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("Sync.Error.TimeDifferenceShort")};
 				}
 			}
 			else if (responseObject.HasErrors())

@@ -32,7 +32,7 @@ namespace WelreLio.Client
                 {
                     if (batch.Items.Where((x) => x.Kind == WelreLio.Core.Model.SourceKind.File || x.Kind == WelreLio.Core.Model.SourceKind.Folder).Count() > 0)
                     {
-                        Ui.ShowMessage(WelreLio.Core.Localizer.Get(DecodeString("", "£.\u0016oõ$"), 0, false), WelreLio.Core.Localizer.Get(DecodeString("áÜÐÙ\u0086®¸¬¶\u0089\u0083Ú½jftYkRLWS/,>#-!\u0005\0\u001Bãäêò", "«f\u009Cø;b4"), 0, false));
+                        Ui.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "£.\u0016oõ$"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("áÜÐÙ\u0086®¸¬¶\u0089\u0083Ú½jftYkRLWS/,>#-!\u0005\0\u001Bãäêò", "«f\u009Cø;b4"), 0, false));
                         return WelreLio.Core.Api.FileResponse.Fail(new string[] { DecodeString("", "\u0092?±D§Ö\u008A;") });
                     }
                 }
@@ -48,7 +48,7 @@ namespace WelreLio.Client
                 }
                 catch (IOException)
                 {
-                    Ui.ShowMessage(WelreLio.Core.Localizer.Get(DecodeString("ø¶¹½«Î¢\u009C\u0087\u0093vJqzET]\\R$\u000C84:", "ò\u000CÁü+"), 0, false), WelreLio.Core.Localizer.Get(DecodeString("", "Í\u0095EUá'Öm"), 1, false), new string[] { WelreLio.Core.Localizer.Get(DecodeString("ÅûáèÌÄ\u009F÷ô", "Á\u001EH_ã=Òv"), 0, false) });
+                    Ui.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ø¶¹½«Î¢\u009C\u0087\u0093vJqzET]\\R$\u000C84:", "ò\u000CÁü+"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "Í\u0095EUá'Öm"), 1, false), new string[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÅûáèÌÄ\u009F÷ô", "Á\u001EH_ã=Òv"), 0, false) });
                     Log.Warning(WelreLio.Sys.Text.Formatter.Format(DecodeString("¤»ÛFrr}oRD[Ub>8>2\0L\u0007\u0008øááñ½ÐÄ\u0092Ë¥¦ªõº\u0091\u0085\u009CØ", "") + item.Path, Array.Empty<object>()), 2807);
                     return WelreLio.Core.Api.FileResponse.Fail(new string[] { DecodeString("Wj\u000CvB\"-?\"4\u000B\u0005R\u000Eèîâð¼×ØÈÑÑ¡í\u00A0´Â\u009B\u0095\u0096\u009A&kftO\t", "") + item.Path });
                 }
@@ -60,17 +60,17 @@ namespace WelreLio.Client
                 {
                     if (!batch.CanProceed)
                     {
-                        Ui.ShowMessage(WelreLio.Core.Localizer.Get(DecodeString(">ðûÿå°àÞÁÕ³\u009C¦¢±\u0081", ""), 0, false), WelreLio.Core.Localizer.Get(DecodeString("", "X\u0014\u0016¹"), 0, false));
+                        Ui.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString(">ðûÿå°àÞÁÕ³\u009C¦¢±\u0081", ""), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "X\u0014\u0016¹"), 0, false));
                     }
                     else
                     {
-                        var mergeAsk = WelreLio.Core.Notification.Create(WelreLio.Core.Localizer.Get(DecodeString("", "ñ\u0015bð;Í¸IÓ;¡"), 0, false), MergeHandler, WelreLio.Core.Notification.Severity.Danger, WelreLio.Core.NotificationButtons.Default);
+                        var mergeAsk = WelreLio.Core.Notification.Create(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "ñ\u0015bð;Í¸IÓ;¡"), 0, false), MergeHandler, WelreLio.Core.Notification.Severity.Danger, WelreLio.Core.NotificationButtons.Default);
                         Ui.ShowNotification(mergeAsk);
                     }
                 }
                 if (batch.Issues.Contains(TransferIssue.Blocked))
                 {
-                    Ui.ShowMessage(WelreLio.Core.Localizer.Get(DecodeString("", "\u00177BæMâ"), 0, false), WelreLio.Core.Localizer.Get(DecodeString("\u000F#*0\u0014C1\tðæâÖýÆÉÀÉ¨¦¨\u0090´\u0088\u008E", "\u008Açpg>QK"), 1, false));
+                    Ui.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "\u00177BæMâ"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u000F#*0\u0014C1\tðæâÖýÆÉÀÉ¨¦¨\u0090´\u0088\u008E", "\u008Açpg>QK"), 1, false));
                 }
                 if (batch.Issues.Contains(TransferIssue.MissingFiles))
                 {
@@ -82,7 +82,7 @@ namespace WelreLio.Client
                             missingFilesString.Append(missing.RelativePath + DecodeString("Ã", "&P\u0093¿³íÝ"));
                         }
                     }
-                    Ui.ShowMessage(WelreLio.Core.Localizer.Get(DecodeString("", "%\u0089F\u0012iL"), 0, false), WelreLio.Core.Localizer.Get(DecodeString(" \u001E\u0001\u0015ó¦ÉÿñÁíÝÕ¤¢¼\u009B½\u008E\u008F\u0082½xdkpxnKI", "q\u00044»¿ïW\u000BÄö"), 0, new string[] { 150.ToString() }) + DecodeString("ÅÜ", "¼Ä\u0089ÄÔr") + missingFilesString.ToString());
+                    Ui.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "%\u0089F\u0012iL"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString(" \u001E\u0001\u0015ó¦ÉÿñÁíÝÕ¤¢¼\u009B½\u008E\u008F\u0082½xdkpxnKI", "q\u00044»¿ïW\u000BÄö"), 0, new string[] { 150.ToString() }) + DecodeString("ÅÜ", "¼Ä\u0089ÄÔr") + missingFilesString.ToString());
                 }
                 if (!batch.CanProceed)
                 {
@@ -141,11 +141,11 @@ namespace WelreLio.Client
                                         DuplicateAction duplicateAction = batch.OnDuplicate;
                                         if (duplicateAction == DuplicateAction.Ask)
                                         {
-                                            string title = WelreLio.Core.Localizer.Get(DecodeString("\u0084®¯¹³\u0084Ä·\u0091lbKmuP^rWQ !=8\u0016G$\u001E\néé", ""), 0, false);
-                                            string question = WelreLio.Core.Localizer.Get(DecodeString("[OLXT%g\u0016>2\0)\u000B\u0013òüÌùóÂÇÛÚ´é\u009A°¤\u0097", ""), new string[] { current.Title });
-                                            string skip = WelreLio.Core.Localizer.Get(DecodeString("þ¨©£¹ºÊ\u00AD\u009B\u0095dMw\u007FnPh]W&+'6(M9\u0005\u0017\u000F", "\u0087:\u0013å."), 0, false);
-                                            string renameNew = WelreLio.Core.Localizer.Get(DecodeString("´\u009E\u009Fjbs5d@\\R{=% .\"\u0007\u0001\u0010\u0011íèæ·ëÂËÅþ¬¾¹", "\u0086}ä\u0008¶"), 0, false);
-                                            string renameExisting = WelreLio.Core.Localizer.Get(DecodeString("9íêþöÇ\u0089èÜÐ¦\u008F©±¬\u0092®\u009B\u0095efx{k\u0008\u007FQK.(32", "\u00895Rl¬[®J"), 0, false);
+                                            string title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0084®¯¹³\u0084Ä·\u0091lbKmuP^rWQ !=8\u0016G$\u001E\néé", ""), 0, false);
+                                            string question = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("[OLXT%g\u0016>2\0)\u000B\u0013òüÌùóÂÇÛÚ´é\u009A°¤\u0097", ""), new string[] { current.Title });
+                                            string skip = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("þ¨©£¹ºÊ\u00AD\u009B\u0095dMw\u007FnPh]W&+'6(M9\u0005\u0017\u000F", "\u0087:\u0013å."), 0, false);
+                                            string renameNew = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("´\u009E\u009Fjbs5d@\\R{=% .\"\u0007\u0001\u0010\u0011íèæ·ëÂËÅþ¬¾¹", "\u0086}ä\u0008¶"), 0, false);
+                                            string renameExisting = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("9íêþöÇ\u0089èÜÐ¦\u008F©±¬\u0092®\u009B\u0095efx{k\u0008\u007FQK.(32", "\u00895Rl¬[®J"), 0, false);
                                             string dialogChoice = Ui.Ask(title, question, new[] { skip, renameNew, renameExisting });
                                             if (dialogChoice == renameExisting)
                                             {
@@ -242,7 +242,7 @@ namespace WelreLio.Client
                                         {
                                             if (File.Exists(current.Path))
                                             {
-                                                Ui.ShowMessage(WelreLio.Core.Localizer.Get(DecodeString("ü²µ¡§ò´\u008B\u0083\u0096iiiAuWFT", "aa\u008Fgdì"), 0, false), WelreLio.Core.Localizer.Get(DecodeString("ÁùàöÒ\u0089íÚÌª¯µ\u0091±\u0095\u0099\u0091\u009AgEwUpPHP}+%5\u001A?\u001C\u000E\u00166îëäóù", "µe-<òä\u00131"), 0, false));
+                                                Ui.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ü²µ¡§ò´\u008B\u0083\u0096iiiAuWFT", "aa\u008Fgdì"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÁùàöÒ\u0089íÚÌª¯µ\u0091±\u0095\u0099\u0091\u009AgEwUpPHP}+%5\u001A?\u001C\u000E\u00166îëäóù", "µe-<òä\u00131"), 0, false));
                                             }
                                             Log.Error(WelreLio.Sys.Text.Formatter.Format(DecodeString("3\u0003\u0011\u0003òìóãûÁ\u008CÖÂ¢\u00AD¿¢´\u008B\u0085Ò\u008Eiacs=@N^\\4. 2|", "") + current.Path + DecodeString("D¥", "$úT\u000Brç|") + string.Format("{0}", ex), Array.Empty<object>()), 3005);
                                         }

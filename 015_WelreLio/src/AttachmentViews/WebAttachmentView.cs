@@ -23,7 +23,7 @@ namespace WelreLio.AttachmentViews {
 		private static ImageButton CreateButton(string image, string tooltipKey) {
 			return new ImageButton(image, null)
 			{
-				TooltipText = WelreLio.Core.Localization.Translate(tooltipKey, 0, false),
+				TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(tooltipKey, 0, false),
 				WidthRequest = 24,
 				HeightRequest = 24,
 				VerticalPlacement = WidgetPlacement.Center

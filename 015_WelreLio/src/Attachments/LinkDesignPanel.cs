@@ -246,7 +246,7 @@ namespace WelreLio.Attachments
         {
             return new ToolbarButton(image, (String)null)
             {
-                TooltipText = WelreLio.Core.Localizer.GetText(tooltipKey, 0, false),
+                TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(tooltipKey, 0, false),
                 WidthRequest = 24,
                 HeightRequest = 24,
                 VerticalPlacement = WidgetPlacement.Center,

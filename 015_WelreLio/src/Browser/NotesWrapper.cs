@@ -405,7 +405,7 @@ namespace WelreLio.Browser
 				}
 			default: {
 					// Positions holding plain text only show a centred warning.
-					var notification = Common.Notification.Create(Common.Localization.GetString(DecodeString("\\vTB]pX*>>*q(\u00025\u0018öàÿùÎÊßÀÓ£¤ª", "\u0005H`dUÓ®ÀØ\u008BO@A"), 0, false),
+					var notification = Common.Notification.Create(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\\vTB]pX*>>*q(\u00025\u0018öàÿùÎÊßÀÓ£¤ª", "\u0005H`dUÓ®ÀØ\u008BO@A"), 0, false),
 					                                              __xxx_xxxxxx_x__x_xxxx_x.OwnerWindow,
 					                                              Common.Notification.Kind.Warning,
 					                                              Common.NotificationPlacement.Center);

@@ -41,26 +41,26 @@ namespace WelreLio.CarefulCopyToolDesktop
 
         private ListStore _resultsStore;
 
-        private string _queryTypeText1 = WelreLio.Common.Localization.Translate(Decode(
+        private string _queryTypeText1 = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(
             "\u008C¸¶»§\u0083\u0090©fz}y|Ci]Z.&7y\n\r\u0003\u0006\u001DéüÁ÷ðÁØ",
             "f\u000CM\u000B©e¼\u0084RÎ/\u0080o"
         ), 0, false);
 		
-		private string _queryTypeText2 = WelreLio.Common.Localization.Translate(Decode(
+		private string _queryTypeText2 = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(
             "sU-.\u00106;4\u0008\u0004\u0017ãêõÓ÷ÄÀÜÝï\u009C§¹¨\u0083\u0083\u0086µ`jjzn",
             "®äE\\T\u008C"
         ), 0, false);
 		
-		private string _queryTypeText3 = WelreLio.Common.Localization.Translate(Decode(
+		private string _queryTypeText3 = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(
             "¶\u009E\u0090bLz\u007FpL@[_&)\u00173\0\u0004\0\u0011SÈâüòìÆÌÐÐ°",
             "æ\u0013½9ñ\u008C\u0087ÃGÎ¹'S\u0085z=\u0083ÕEVË"
         ), 0, false);
 		
-		private string _queryTypeText4 = WelreLio.Common.Localization.Translate(Decode(
+		private string _queryTypeText4 = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(
             "", "Iá5\u0094ªç.uiP"
         ), 0, false);
 		
-		private string _queryTypeText5 = WelreLio.Common.Localization.Translate(Decode(
+		private string _queryTypeText5 = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(
             "\n:4\u0005)\u0001\u0012/áûþøÃÂêÜÝ¯¥¶ö\u009E\u0092\u0099\u0095\u0098kouMmJ^",
             "v\u009AâXO¦¤"
         ), 0, false);
@@ -144,7 +144,7 @@ namespace WelreLio.CarefulCopyToolDesktop
 			_formPanel.Visible = false;
 			_progressPanel.Visible = true;
 
-            ProgressInfo queryProgress = ProgressInfo.Create(WelreLio.Common.Localization.Translate(Decode("", "S%\u0086±"), 0, false), _tool.Session, _tool.Target.Id, ProgressInfo.ProgressState.Running, ProgressKind.Query);
+            ProgressInfo queryProgress = ProgressInfo.Create(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "S%\u0086±"), 0, false), _tool.Session, _tool.Target.Id, ProgressInfo.ProgressState.Running, ProgressKind.Query);
 
 			ProgressCenter.Instance.Report(queryProgress);
 
@@ -186,12 +186,12 @@ namespace WelreLio.CarefulCopyToolDesktop
 							if (hasProblems)
 							{
 								shown = problems;
-								_resultsLabel.Text = WelreLio.Common.Localization.Translate(Decode("", ""), 0, false) + Decode("o", "Á}W¾\u0090+ÇU");
+								_resultsLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false) + Decode("o", "Á}W¾\u0090+ÇU");
 							}
 							else
 							{
 								shown = _results;
-								_resultsLabel.Text = WelreLio.Common.Localization.Translate(Decode("ÚÊÄÕùÑ¢\u009F±«\u008E\u0088\u0093\u0092ºolxtE\u0007bRM0 ')", "¼V\u00ADÛòç}"), 0, false) + Decode(";", "uý\u0080\râî§");
+								_resultsLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÚÊÄÕùÑ¢\u009F±«\u008E\u0088\u0093\u0092ºolxtE\u0007bRM0 ')", "¼V\u00ADÛòç}"), 0, false) + Decode(";", "uý\u0080\râî§");
 							}
 
 							int shownCount = shown.Count;
@@ -211,20 +211,20 @@ namespace WelreLio.CarefulCopyToolDesktop
 
 							if (!hasProblems && !failed)
 							{
-								summary = WelreLio.Common.Localization.Translate(Decode("\u00140\u000E\u0003/\u001B\u0018ÑïáôþÅÈðÒ£¥¿°ð¨\u008D\u0087\u0099jlcQqPBW", ""), new string[] { a.ToString(Decode("Y.", "qbsÏ´\t\u000F")) ?? "" });
+								summary = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u00140\u000E\u0003/\u001B\u0018ÑïáôþÅÈðÒ£¥¿°ð¨\u008D\u0087\u0099jlcQqPBW", ""), new string[] { a.ToString(Decode("Y.", "qbsÏ´\t\u000F")) ?? "" });
 							}
 							else if (failed)
 							{
-								summary = WelreLio.Common.Localization.Translate(Decode("ÒòÌÍñÙÚ\u0097©£¶\u0080\u008B\u008A²\u0094d`|}\u000FmWUX4?;6\u000E$\u000F\0\u001Bëþ", "Xû>\u0002]Ó"), 0, false);
+								summary = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÒòÌÍñÙÚ\u0097©£¶\u0080\u008B\u008A²\u0094d`|}\u000FmWUX4?;6\u000E$\u000F\0\u001Bëþ", "Xû>\u0002]Ó"), 0, false);
 							}
 							else
 							{
-								summary = WelreLio.Common.Localization.Translate(Decode("6\u001E\u0010áÍýþóÍßÚÜ§®\u0096°\u0081\u008B\u0081\u0092ÒAy`vRThZI-.", ""), new string[] { shownCount.ToString(Decode("L9", "¶áF#\u001E\u0088")) ?? "", a.ToString(Decode("-Z", "")) ?? "" });
+								summary = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("6\u001E\u0010áÍýþóÍßÚÜ§®\u0096°\u0081\u008B\u0081\u0092ÒAy`vRThZI-.", ""), new string[] { shownCount.ToString(Decode("L9", "¶áF#\u001E\u0088")) ?? "", a.ToString(Decode("-Z", "")) ?? "" });
 							}
 
 							if (shownCount > MaxListedResults)
 							{
-								summary = summary + Decode("7", "aÛX\u0081s[i':[\u0005") + WelreLio.Common.Localization.Translate(Decode("¿hfkWs@yWI,&-0\u0018\n\u000B\u001D\u0017\u0018¨ËýéÑÝýÖÆ\u0096¤¼\u00AD\u008F", "\u0097\u0010tÝÄ¶\r«Eê1á\u009C"), new string[] { MaxListedResults.ToString(Decode("]*", "$Ú\u000C\u0008ØÂd\u009Fë")) ?? "" });
+								summary = summary + Decode("7", "aÛX\u0081s[i':[\u0005") + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¿hfkWs@yWI,&-0\u0018\n\u000B\u001D\u0017\u0018¨ËýéÑÝýÖÆ\u0096¤¼\u00AD\u008F", "\u0097\u0010tÝÄ¶\r«Eê1á\u009C"), new string[] { MaxListedResults.ToString(Decode("]*", "$Ú\u000C\u0008ØÂd\u009Fë")) ?? "" });
 							}
 
 							_summaryLabel.Text = summary;
@@ -247,7 +247,7 @@ namespace WelreLio.CarefulCopyToolDesktop
 
             _canClose = false;
 
-            ProgressInfo copyProgress = ProgressInfo.Create(WelreLio.Common.Localization.Translate(Decode("ÄàþóßËÈáß±¤®µ¸\u00A0\u0082\u0093\u0095no!DxTGSZ)))", "V¥\u0082\u0004¬m"), 0, false), _tool.Session, _tool.Target.Id, ProgressInfo.ProgressState.Running, ProgressKind.Copy);
+            ProgressInfo copyProgress = ProgressInfo.Create(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÄàþóßËÈáß±¤®µ¸\u00A0\u0082\u0093\u0095no!DxTGSZ)))", "V¥\u0082\u0004¬m"), 0, false), _tool.Session, _tool.Target.Id, ProgressInfo.ProgressState.Running, ProgressKind.Copy);
 
 			ProgressCenter.Instance.Report(copyProgress);
 
@@ -279,8 +279,8 @@ namespace WelreLio.CarefulCopyToolDesktop
 							if (failed)
 							{
 								ProgressCenter.Instance.ShowError(
-									WelreLio.Common.Localization.Translate(Decode("", "F~{ì)Ð\u007FK\u008B"), 0, false),
-									WelreLio.Common.Localization.Translate(Decode("\u000F99:$\u0002\u0017(äøã÷þÁïÛØ¬¨©û\u0099\u009B\u0089\u0094\u0088tna{_B_VPK", "S\u0018Í\u0010\ríÔK\"Í"), 0, false));
+									global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "F~{ì)Ð\u007FK\u008B"), 0, false),
+									global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u000F99:$\u0002\u0017(äøã÷þÁïÛØ¬¨©û\u0099\u009B\u0089\u0094\u0088tna{_B_VPK", "S\u0018Í\u0010\ríÔK\"Í"), 0, false));
 							}
 						}, true);
 				});
@@ -310,7 +310,7 @@ namespace WelreLio.CarefulCopyToolDesktop
 
         void BuildUi()
 		{
-			Title = WelreLio.Common.Localization.Translate(Decode(
+			Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(
 				"¨\u001CX|4.6\u000E\u0001\u001F;/.9EQ@8\u001FøÚßáïàõÝÔÔ®¤¬¼¼oor~xblRuT6",
 				"\u0094iIý\u000F6B!/"), 0, false);
 
@@ -330,21 +330,21 @@ namespace WelreLio.CarefulCopyToolDesktop
 			vbox1.PackStart(_formPanel);
 			vbox1.PackStart(_progressPanel);
 
-			b.Add(new ContainerLabel(WelreLio.Common.Localization.Translate(Decode(
+			b.Add(new ContainerLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(
                                      "¶\u009E\u0090bLz\u007FpL@[_&)\u00173\0\u0004\0\u0011SÂâüý",
                                      "¥c\u0099N°\u0085£ì«îÔ"), 0, false) + Decode("v","")), 0, 0, 1, 1);
 
             _queryEntry = new ContainerTextEntry() { WidthRequest = 300 };
 			b.Add(_queryEntry, 1, 0, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Center);
 
-			b.Add(new ContainerLabel(WelreLio.Common.Localization.Translate(Decode(
+			b.Add(new ContainerLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(
                                      "", 
                                      "ø`é\u0002ê\u009Bd"), 0, false) + Decode("Ä", "Ý¹\u0019NÅîÂ@")), 0, 1, 1, 1);
 
             _secondQueryEntry = new ContainerTextEntry();
 			b.Add(_secondQueryEntry, 1, 1, 1, 1);
 
-			b.Add(new ContainerLabel(WelreLio.Common.Localization.Translate(Decode(
+			b.Add(new ContainerLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(
                                      "!\u0007\u001B\u0018ÂäõÊúÖÁÕØ§\u008D¹¶²\u008A\u008BÝ³l", 
 				"Ì@µ¤ou\u000E[\u0013¦¾WtÎ"), 0, false) + Decode( "\u0001","¶8\u008AÁ\u000E¶\nÆe\u001B")), 2, 0, 1, 1);
 
@@ -359,11 +359,11 @@ namespace WelreLio.CarefulCopyToolDesktop
 
 			var hboxt1 = new HBox();
 			
-			_firstOptionCheck = new ContainerCheckBox(WelreLio.Common.Localization.Translate(
+			_firstOptionCheck = new ContainerCheckBox(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                                                 Decode("", "XQ\u00A0úB9\u0011\u0016c"), 0, false));
 			_firstOptionCheck.State = CheckBoxState.Off;
 
-			_secondOptionCheck = new ContainerCheckBox(WelreLio.Common.Localization.Translate(
+			_secondOptionCheck = new ContainerCheckBox(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                                                        Decode(
                                                                            "rR,-\u00119:7\t\u0003\u0016àëêÒôÅÇÝÞî\u0095«²¹\u009B",
                                                                            ""), 0, false));
@@ -376,7 +376,7 @@ namespace WelreLio.CarefulCopyToolDesktop
 
 			var hboxt = new HBox();
 
-            _queryButton = new ContainerButton(WelreLio.Common.Localization.Translate(
+            _queryButton = new ContainerButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                                                        Decode(
                                                                            "¨\u009C\u0092`J|}rB^Y] /\u00151>\n\u0002\u0013UÒûõá÷ÀÛ",
                                                                            "iÜ\n\u009EÌ\u0013`¡"), 0, false)) { Sensitive = false };
@@ -388,7 +388,7 @@ namespace WelreLio.CarefulCopyToolDesktop
 
 			b.Add(hboxt, 1, 2, 1, 3, false, false, WidgetPlacement.Start, WidgetPlacement.Center);
 
-            _resultsLabel = new ContainerLabel(WelreLio.Common.Localization.Translate(
+            _resultsLabel = new ContainerLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 				Decode("", "Xf%ÀåK2\u008A_"), 0, false) + Decode("#", "[0@M"));
 
             b.Add(_resultsLabel, 0, 3, 1, 1);
@@ -400,12 +400,12 @@ namespace WelreLio.CarefulCopyToolDesktop
             _resultsList.DataSource = _resultsStore;
 
             _resultsList.Columns.Add(new ListViewColumn(
-                WelreLio.Common.Localization.Translate(
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 				Decode("Lxv{gCPi'9<6=\0(\u001A\u001Bíçè¸ßÁÍÝË¥", "Øb7\u0097"), 0, false),
                 new TextCellView(_nameField)));
 
 			_resultsList.Columns.Add(new ListViewColumn(
-                WelreLio.Common.Localization.Translate(
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Decode(
                         "¤\u0080\u009E\u0093¿hiF~REQT[\u0001%26\u000E\u000FA7\u001Bðîà",
                         "(.´×ê%«\u0082Z\u009F"), 0, false),
@@ -414,7 +414,7 @@ namespace WelreLio.CarefulCopyToolDesktop
 			_resultsLabel.Visible = false;
 			_resultsList.Visible = false;
 
-            var hintLabel = new ContainerLabel(WelreLio.Common.Localization.Translate(
+            var hintLabel = new ContainerLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                                                            Decode(
                                                                                "",
                                                                                ""), 0, false))
@@ -422,7 +422,7 @@ namespace WelreLio.CarefulCopyToolDesktop
 
             b.Add(hintLabel, 1, 4, 1, 3);
 
-            AddActionButton(WelreLio.Common.Localization.Translate(
+            AddActionButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 				Decode(
                     "",
                     ";ÕfPfù\u001FNÐ¨¾/'ä"), 0, false), () =>

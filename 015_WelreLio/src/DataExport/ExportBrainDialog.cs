@@ -66,7 +66,7 @@ namespace WelreLio.DataExport
 
         private void BuildLayout()
         {
-            this.Title = WelreLio.Common.Localization.Translate(Unscramble("ÀôãõÓÜëßÜ¨¤µ÷´\u008E\u009A\u0099\u0099", "\u0097ÎÕIÄS"), 0, false);
+            this.Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÀôãõÓÜëßÜ¨¤µ÷´\u008E\u009A\u0099\u0099", "\u0097ÎÕIÄS"), 0, false);
             base.Width = 550;
             base.Padding = 0;
             VBox content = new VBox();
@@ -84,7 +84,7 @@ namespace WelreLio.DataExport
             for (int i = 0; i < exporters.Count; i++)
             {
                 string text = ((exporters[i].FileExtension != null) ? (Unscramble("Õ+", "\u001C»¼iL6\u001B") + exporters[i].FileExtension + Unscramble("\u0002", "fS\u0085ë·îß")) : "");
-                string text2 = WelreLio.Common.Localization.Translate(exporters[i].DisplayName, 0, false) + Unscramble("\u007F", "4eãá\nØ\u0086â#\u0097\u0098Pó¶Rh") + text;
+                string text2 = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(exporters[i].DisplayName, 0, false) + Unscramble("\u007F", "4eãá\nØ\u0086â#\u0097\u0098Pó¶Rh") + text;
                 formatList.Items.Add(text2);
             }
             vBox.PackStart(formatList, true);
@@ -132,9 +132,9 @@ namespace WelreLio.DataExport
                 MarginBottom = 15.0
             };
             content.PackStart(hBox2);
-            cancelButton = new DialogButton(WelreLio.Common.Localization.Translate(Unscramble("_Q_FV.i\r42\0\u000F\u001D", "Ã_ë\u000E0Ü¦\u0090ü_aò"), 0, false));
-            exportButton = new DialogButton(WelreLio.Common.Localization.Translate(Unscramble("Ìèçñ×Ø÷Ó\u00A0¤\u00A0±ó¡\u0093\u0082\u0096s|MciPD\\", "ï¤¹;\u0090@V\u0089:©"), 0, false));
-            openButton = new DialogButton(WelreLio.Common.Localization.Translate(Unscramble("]gVBFO\u0006 1;1\u0002B \u0012îÿÝóîÑÇÆûµ³ºº²", ""), 0, false));
+            cancelButton = new DialogButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("_Q_FV.i\r42\0\u000F\u001D", "Ã_ë\u000E0Ü¦\u0090ü_aò"), 0, false));
+            exportButton = new DialogButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("Ìèçñ×Ø÷Ó\u00A0¤\u00A0±ó¡\u0093\u0082\u0096s|MciPD\\", "ï¤¹;\u0090@V\u0089:©"), 0, false));
+            openButton = new DialogButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("]gVBFO\u0006 1;1\u0002B \u0012îÿÝóîÑÇÆûµ³ºº²", ""), 0, false));
             DialogWindow.EqualizeButtonWidths(new Widget[] { cancelButton, exportButton, openButton });
             if (WelreLio.Common.Platform.IsMac)
             {
@@ -151,7 +151,7 @@ namespace WelreLio.DataExport
             cancelButton.Clicked += OnCancelClicked;
             exportButton.Clicked += OnExportClicked;
             openButton.Clicked += OnOpenClicked;
-            selectedOnlyCheckBox = (new ThemedCheckBox(WelreLio.Common.Localization.Translate(Unscramble("", "ü$R¾¼ì/8"), 0, false)));
+            selectedOnlyCheckBox = (new ThemedCheckBox(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "ü$R¾¼ì/8"), 0, false)));
             hBox2.PackStart(selectedOnlyCheckBox);
             OnFormatSelectionChanged(this, EventArgs.Empty);
         }
@@ -162,7 +162,7 @@ namespace WelreLio.DataExport
             {
                 exportButton.Sensitive = true;
                 BrainDataExporters.IBrainDataExporter brainDataExporter = exporters[formatList.SelectedRow];
-                string text = WelreLio.Common.Localization.Translate(brainDataExporter.DisplayName, 0, false);
+                string text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(brainDataExporter.DisplayName, 0, false);
                 string content = GetDescription(text);
                 descriptionView.Viewer.Document.SetText(descriptionView.Viewer.Document.DefaultFormat, content);
                 if (brainDataExporter.DisablesSelectionOption)
@@ -177,7 +177,7 @@ namespace WelreLio.DataExport
             }
             else
             {
-                string content2 = GetDescription(WelreLio.Common.Localization.Translate(Unscramble("", ""), 0, false));
+                string content2 = GetDescription(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false));
                 descriptionView.Viewer.Document.SetText(descriptionView.Viewer.Document.DefaultFormat, content2);
                 exportButton.Sensitive = false;
             }
@@ -203,7 +203,7 @@ namespace WelreLio.DataExport
 
         private void UpdateState()
         {
-            cancelButton.Label = WelreLio.Common.Localization.Translate((state != ExportState.Completed) ? Unscramble("E{ahLD\u001F{^(.17", "m(\u0094ÜAM8)") : Unscramble("\u00c2" + "ۋ𠠎ُ т̐Ϗя", "Õ`\u009AO"), 0, false);
+            cancelButton.Label = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText((state != ExportState.Completed) ? Unscramble("E{ahLD\u001F{^(.17", "m(\u0094ÜAM8)") : Unscramble("\u00c2" + "ۋ𠠎ُ т̐Ϗя", "Õ`\u009AO"), 0, false);
             switch (state)
             {
                 default:
@@ -263,7 +263,7 @@ namespace WelreLio.DataExport
             exportPath = "";
             if (!selectedExporter.ExportsToSingleFile)
             {
-                Xwt.SelectFolderDialog selectFolderDialog = new Xwt.SelectFolderDialog(WelreLio.Common.Localization.Translate(Unscramble("\r7&2\u0016\u001F6\u0010áëáò²ðÏÝÝÜ²\u008B»·\u0086\u008C\u0082³\u0097ga{|v@D[[", ""), 0, false))
+                Xwt.SelectFolderDialog selectFolderDialog = new Xwt.SelectFolderDialog(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\r7&2\u0016\u001F6\u0010áëáò²ðÏÝÝÜ²\u008B»·\u0086\u008C\u0082³\u0097ga{|v@D[[", ""), 0, false))
                 {
                     Multiselect = false,
                     CanCreateFolders = true
@@ -275,7 +275,7 @@ namespace WelreLio.DataExport
 
                 if (Directory.Exists(selectFolderDialog.Folder) && !DirectoryHelper.IsEmpty(selectFolderDialog.Folder))
                 {
-                    DesktopPlatform.UiServices.ShowError(WelreLio.Common.Localization.Translate(Unscramble("HlkM[DsW$ <=O<\u0006\u0002\u0011á", ""), 0, false), WelreLio.Common.Localization.Translate(Unscramble("⅛⅟Ⅻ⅜⅘⅚⅒⅕Ⅿⅉ↑…‼⁑܀܇܋܂ܛܚܖܲͤ͘", "ÜC[\u0008äb\no\u0088\u0082Ñ&(}Ut"), 0, false));
+                    DesktopPlatform.UiServices.ShowError(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("HlkM[DsW$ <=O<\u0006\u0002\u0011á", ""), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("⅛⅟Ⅻ⅜⅘⅚⅒⅕Ⅿⅉ↑…‼⁑܀܇܋܂ܛܚܖܲͤ͘", "ÜC[\u0008äb\no\u0088\u0082Ñ&(}Ut"), 0, false));
                     return;
                 }
 
@@ -283,7 +283,7 @@ namespace WelreLio.DataExport
             }
             else
             {
-                Xwt.SaveFileDialog saveFileDialog = new Xwt.SaveFileDialog(WelreLio.Common.Localization.Translate(Unscramble("Ť", "\u001B¥R\u009F"), 0, false))
+                Xwt.SaveFileDialog saveFileDialog = new Xwt.SaveFileDialog(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("Ť", "\u001B¥R\u009F"), 0, false))
                 {
                     InitialFileName = Unscramble("ïÉÈÐ´¹ô", "") + DateTime.Now.ToString(Unscramble("SHAFk\0\u0019v\u0006\r", "")) + Unscramble("ë", "ÆU|-\u0008fñ") + selectedExporter.FileExtension
                 };
@@ -317,7 +317,7 @@ namespace WelreLio.DataExport
                     progressItem.OperationId = operationId;
                     progressItem.Category = ProgressCategory.Export;
                     progressItem.State = ProgressItem.ProgressState.Active;
-                    ReportProgress(WelreLio.Common.Localization.Translate(Unscramble("dP_YO0\u000F;8\u000C\u0008\t[/÷ëãìöÈÊñÃ²¦¢£", ""), 0, false), 0);
+                    ReportProgress(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("dP_YO0\u000F;8\u000C\u0008\t[/÷ëãìöÈÊñÃ²¦¢£", ""), 0, false), 0);
                     exportResult = selectedExporter.Export(brainView, operationId, exportPath, selectedOnly, cancellationSource.Token, progressItem);
                     if (!string.IsNullOrEmpty(exportResult.ErrorMessage))
                     {
@@ -325,13 +325,13 @@ namespace WelreLio.DataExport
                     }
                     else
                     {
-                        ReportProgress(WelreLio.Common.Localization.Translate(Unscramble("ɕˏʏɑʙˋŞɛʚЍ", "ÒX\u000C¬Xqýjn±"), 0, false), -1);
+                        ReportProgress(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ɕˏʏɑʙˋŞɛʚЍ", "ÒX\u000C¬Xqýjn±"), 0, false), -1);
                     }
                 }
                 catch (Exception exception)
                 {
                     Log.Error(LogText.Format(Unscramble("é\u00AD¯©¨º\u0085\u0099\u0091\u009F#lpqsS_Q\u001B&<\">0\u0002L\u0016\u0002ñçýâ§\u0084", "") + exception, Array.Empty<object>()), 343);
-                    ReportProgress(WelreLio.Common.Localization.Translate(Unscramble("", "g\u0086\u0094Q"), 0, false) + Environment.NewLine + exception.Message, -1);
+                    ReportProgress(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "g\u0086\u0094Q"), 0, false) + Environment.NewLine + exception.Message, -1);
                 }
 
                 state = (exportResult?.Succeeded ?? false) ? ExportState.Completed : ExportState.Failed;

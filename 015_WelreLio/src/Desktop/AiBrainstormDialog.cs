@@ -236,7 +236,7 @@ namespace WelreLio.Desktop
 				MinWidth = 24,
 				MinHeight = 24,
 				IsFlat = true,
-				TooltipText = WelreLio.Core.Localization.GetString(
+				TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 					Unscramble("", "\u001C®Þñè¨«"), 0, false),
 			};
 
@@ -281,7 +281,7 @@ namespace WelreLio.Desktop
 			var menu = PlexCommands.CreateMenu();
 
 			var clearItem = new Xwt.MenuItem();
-			clearItem.Label = WelreLio.Core.Localization.GetString(
+			clearItem.Label = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 				Unscramble("rT%'=>N&\u0007!\u0014ìÿöðëáÈÚÞ°¨¤¾±\u008B¨\u009A\u009Bnfw9]IIRH\u0002'!\"8\u001C\u001F&\u0011ïòéýè", "Þ;YÂè\u009F\u008D\rF"), 0, false);
 			clearItem.Sensitive = _contextThought != null;
 
@@ -289,7 +289,7 @@ namespace WelreLio.Desktop
 			clearItem.Clicked += (s, e) =>
 			{
 				_contextThought = null;
-				_contextButton.Label = WelreLio.Core.Localization.GetString(
+				_contextButton.Label = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 				Unscramble("rT%'=>N&\u0007!\u0014ìÿöðëáÈÚÞ°¨¤¾±\u008B¨\u009A\u009Bnfw9M@XpU/<*.)0\u0003\u001D\u000Cçïú", "pÒD®\u0080|í`\u000B"), 0, false);
 				CloseSelector();
 				_contextButton.Sensitive = _useChildrenCheckBox.State == Xwt.CheckBoxState.Off;
@@ -344,7 +344,7 @@ namespace WelreLio.Desktop
 			}
 			_creativity = (float)_creativitySlider.Value;
 
-			_creativityLabel.Text = $"{WelreLio.Core.Localization.GetString(Unscramble("µ\u0091akar2bCePP3*</%\u000C\u001E\u0012\u000CäøúõÏìÆ×Ñ«¬ü\u009A\u0092\u0082\u008F\u0081\u0095rbf`", ""), 0, false)}{Unscramble("~k", "")}{_creativity}{Unscramble("à", "ezØ\r¸ÞâÇT^ø")}";
+			_creativityLabel.Text = $"{global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("µ\u0091akar2bCePP3*</%\u000C\u001E\u0012\u000CäøúõÏìÆ×Ñ«¬ü\u009A\u0092\u0082\u008F\u0081\u0095rbf`", ""), 0, false)}{Unscramble("~k", "")}{_creativity}{Unscramble("à", "ezØ\r¸ÞâÇT^ø")}";
 		}
 
 		/// <summary>
@@ -456,7 +456,7 @@ namespace WelreLio.Desktop
 
 				// Make the add call.
 				progressCancellation.Cancel();
-				progress = UpdateProgress(progress, WelreLio.Core.Localization.GetString(
+				progress = UpdateProgress(progress, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 									Unscramble("\u008C¦·±\u008B\u008CÜ¸h\\gyhCCF~%)+'=\u0017\u0003\u001E\u0016;ïìøôÅ\u0087öÞÐ¬¿»³\u008F\u008F¬\u0099\u0093siaiHGA", "wgË\u001EÙ°u8ã\u0085Ä:"), 0, false), count: 90);
 				var isNameOnly = action == WelreLio.Core.Model.AiAction.Start &&
 					_prompt == _parentThought.Name;
@@ -497,8 +497,8 @@ namespace WelreLio.Desktop
 		{
 			var progress = WelreLio.Core.WorkInProgress.Create(
 				action == WelreLio.Core.Model.AiAction.Start ?
-					WelreLio.Core.Localization.GetString(Unscramble("ôÞß©£´ô\u00A0\u0081»\u009E\u0092pk{nfMASO%?;6\u000E#\u0007\u0014\u0010ìí¿ßúÈÈÆÚ¶\u00A0¾°\u008A\u008D\u0083\u0086\u009Dj}CclPOGO3-", "\u000BÆ±-XM\u008C~çv"), 0, false) + Unscramble("\u0085\u008E", "`0X¼ÓLùæ\u0082\u0017A\u0011b¸¿") + _parentThought.Name + Unscramble("", "l}é×*·\u000CÚeèÄ.\u008F")
-						: WelreLio.Core.Localization.GetString(Unscramble("", ""), 0, false) + Unscramble("#(", "YC Fí¢ù$ø\"k") + _parentThought.Name + Unscramble("¬»²\u008D", "}\u00AD\u001DFÌ}i1\u007FÉ"),
+					global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ôÞß©£´ô\u00A0\u0081»\u009E\u0092pk{nfMASO%?;6\u000E#\u0007\u0014\u0010ìí¿ßúÈÈÆÚ¶\u00A0¾°\u008A\u008D\u0083\u0086\u009Dj}CclPOGO3-", "\u000BÆ±-XM\u008C~çv"), 0, false) + Unscramble("\u0085\u008E", "`0X¼ÓLùæ\u0082\u0017A\u0011b¸¿") + _parentThought.Name + Unscramble("", "l}é×*·\u000CÚeèÄ.\u008F")
+						: global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false) + Unscramble("#(", "YC Fí¢ù$ø\"k") + _parentThought.Name + Unscramble("¬»²\u008D", "}\u00AD\u001DFÌ}i1\u007FÉ"),
 				WelreLio.Core.WorkInProgress.WorkIcon.Hourglass,
 				WelreLio.Core.ProgressStyle.Start);
 			progress.Progress = 1;
@@ -551,8 +551,8 @@ namespace WelreLio.Desktop
 			WelreLio.Core.WorkInProgress progress)
 		{
 			var text = action == WelreLio.Core.Model.AiAction.Start
-				? WelreLio.Core.Localization.GetString(Unscramble("§\u0083\u0090\u0094o` TuwB^MX.9\u0013>\u000C\u000C\u0002\u0016\nìãýÞÈÉÃÙÚê\u008F½·\u0085\u00A0\u008B\u009B\u0099vjfpN@z]S6-9,\u000C\u0012\u001F\u0001\u0018öüâò", "ß\u0008¼?ð.Ìùw7V"), 0, false) + Unscramble("8=", "·\u0084\u00A0;Ú)ßBÉú\u0087l3nØ") + _parentThought.Name + Unscramble("cf", "\u009EtRÛT¾¨Ñ\u0014ª!5Û")
-				: WelreLio.Core.Localization.GetString(Unscramble("", "<È\nV\u0019îmGdeå*B"), 0, false) + Unscramble("ÌÑ", "\u009CÞº¶¶zV") + _parentThought.Name + Unscramble("qt", "");
+				? global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("§\u0083\u0090\u0094o` TuwB^MX.9\u0013>\u000C\u000C\u0002\u0016\nìãýÞÈÉÃÙÚê\u008F½·\u0085\u00A0\u008B\u009B\u0099vjfpN@z]S6-9,\u000C\u0012\u001F\u0001\u0018öüâò", "ß\u0008¼?ð.Ìùw7V"), 0, false) + Unscramble("8=", "·\u0084\u00A0;Ú)ßBÉú\u0087l3nØ") + _parentThought.Name + Unscramble("cf", "\u009EtRÛT¾¨Ñ\u0014ª!5Û")
+				: global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "<È\nV\u0019îmGdeå*B"), 0, false) + Unscramble("ÌÑ", "\u009CÞº¶¶zV") + _parentThought.Name + Unscramble("qt", "");
 			UpdateProgress(progress, null, 100,
 				 WelreLio.Core.WorkInProgress.WorkIcon.Check);
 			var notice =
@@ -578,7 +578,7 @@ namespace WelreLio.Desktop
 			{
 				UpdateProgress(progress,
 					icon: WelreLio.Core.WorkInProgress.WorkIcon.Check);
-				var cancelledNotice = WelreLio.Core.WorkInProgress.Create(WelreLio.Core.Localization.GetString(
+				var cancelledNotice = WelreLio.Core.WorkInProgress.Create(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 					Unscramble("VpAKAR\u0012\u0002#\u000500\u0013\n\u001C\u000FÅìþòìÄØÚÕ¯\u008C¦·±\u008B\u008CÜº`flsqHNV", "v\u000Fç¤"), 0, false),
 					WelreLio.Core.WorkInProgress.WorkIcon.Message,
 					WelreLio.Core.ProgressStyle.None);
@@ -588,7 +588,7 @@ namespace WelreLio.Desktop
 			{
 				UpdateProgress(progress,
 					icon: WelreLio.Core.WorkInProgress.WorkIcon.Check);
-				var errorNotice = WelreLio.Core.WorkInProgress.Create(WelreLio.Core.Localization.GetString(
+				var errorNotice = WelreLio.Core.WorkInProgress.Create(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
 				   Unscramble("Âäõ÷ÍÎ\u009Eö×\u0091¤¼¯\u0086\u0080\u009B±\u0098kia{UA@Xy-*>6\u0007I(\u0014\u0015ïïõ", "_ýIßo"), 0, false) + Unscramble("Øã", "") + exception.Message,
 					WelreLio.Core.WorkInProgress.WorkIcon.Message,
 					WelreLio.Core.ProgressStyle.None);
@@ -833,14 +833,14 @@ namespace WelreLio.Desktop
 		{
 			_promptInput.Text = _prompt;
 			_promptInput.Refresh();
-			_contextButton.Label = _contextThought != null ? _contextThought.Name : _contextButton.Label = WelreLio.Core.Localization.GetString(Unscramble("", ""), 0, false);
+			_contextButton.Label = _contextThought != null ? _contextThought.Name : _contextButton.Label = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false);
 			_useChildrenCheckBox.State = _useChildren ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off;
-			_creativityLabel.Text = $"{(WelreLio.Core.Localization.GetString(Unscramble("i]Z.&7y\u001F\u000C8\u001B\u0015ôïçâÚÁÅ×Ë¡³§º²§\u0083\u0090\u0094o` VnFKEQI/9-", "o\u0003\u0016¤*\n"), 0, false))}{Unscramble("´µ", "©2bPý$")}{(int)_creativity}{Unscramble("ó", "")}";
+			_creativityLabel.Text = $"{(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("i]Z.&7y\u001F\u000C8\u001B\u0015ôïçâÚÁÅ×Ë¡³§º²§\u0083\u0090\u0094o` VnFKEQI/9-", "o\u0003\u0016¤*\n"), 0, false))}{Unscramble("´µ", "©2bPý$")}{(int)_creativity}{Unscramble("ó", "")}";
 			_creativitySlider.Value = _creativity;
 			if (_styleComboBox.Items.Count == 0)
 			{
-				_styleComboBox.Items.Add(WelreLio.Core.Localization.GetString(Unscramble("?ëèüøù\u008BíÚî©§º±µ\u0090¬\u0097\u0097dznbtKEvP!+!2r \u000B\u0005\u001D\u0018éÿýþÑ", "W\u001BÚ."), 0, false));
-				_styleComboBox.Items.Add(WelreLio.Core.Localization.GetString(Unscramble("·\u0093ce\u007Fp0dEgR.=(>)#\u000E\u001C\u001CòæúüóÍîØÙÓ©ªú\u0097\u008B\u009A\u0084", "c\u0002¡ì\nT*"), 0, false));
+				_styleComboBox.Items.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("?ëèüøù\u008BíÚî©§º±µ\u0090¬\u0097\u0097dznbtKEvP!+!2r \u000B\u0005\u001D\u0018éÿýþÑ", "W\u001BÚ."), 0, false));
+				_styleComboBox.Items.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("·\u0093ce\u007Fp0dEgR.=(>)#\u000E\u001C\u001CòæúüóÍîØÙÓ©ªú\u0097\u008B\u009A\u0084", "c\u0002¡ì\nT*"), 0, false));
 			}
 			_styleComboBox.SelectedIndex = _thoughtStyle == WelreLio.Core.Model.ThoughtStyle.Fuzzy ?
 				0 : 1;
@@ -930,7 +930,7 @@ namespace WelreLio.Desktop
 			};
 
 			var titleLabel = new DialogLabel(
-				WelreLio.Core.Localization.GetString(UnscrambleText("³\u0097ga{|\u000ChYcV*942\u0015/\n\u0018\u0018öêæðÏÉêÜÝ¯¥¶ö\u008B\u0089\u009D\u009D\u0098Mk|}", "á±Ú\u0089v\u001E{`"), 0, false) + UnscrambleText("+", "6\u000FtWJå\u000F7"))
+				global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(UnscrambleText("³\u0097ga{|\u000ChYcV*942\u0015/\n\u0018\u0018öêæðÏÉêÜÝ¯¥¶ö\u008B\u0089\u009D\u009D\u0098Mk|}", "á±Ú\u0089v\u001E{`"), 0, false) + UnscrambleText("+", "6\u000FtWJå\u000F7"))
 			{
 				TextAlignment = Xwt.Alignment.Center,
 			};
@@ -944,8 +944,8 @@ namespace WelreLio.Desktop
 				Ixlerio.Text.TextMode.MultiLine, true, !CanEdit, true)
 			{
 				Scroller = { Mode = Ixlerio.ScrollMode.Automatic },
-				Placeholder = WelreLio.Core.Localization.GetString(UnscrambleText("", "Ù«)\u00AD\u00ADóG\u0099¾"), 0, false),
-				TooltipText = WelreLio.Core.Localization.GetString(UnscrambleText("", "àèèò"), 0, false),
+				Placeholder = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(UnscrambleText("", "Ù«)\u00AD\u00ADóG\u0099¾"), 0, false),
+				TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(UnscrambleText("", "àèèò"), 0, false),
 			};
 			_promptInput.TextChanged += OnPromptChanged;
 			_fontSize = (float)System.Math.Max(14f, _fontSize);
@@ -956,11 +956,11 @@ namespace WelreLio.Desktop
 			contentBox.PackStart(_promptInput);
 
 			_contextButton = new DialogButton(
-				WelreLio.Core.Localization.GetString(UnscrambleText("\u00151>\n\u0002\u0013UÃàÄÿñÐËÛÎ\u0086\u00AD¡³¯\u0085\u009F\u009B\u0096oLfwqKL\u001Cj%3\r:2\u0017\u000F\t\u000C+îâáüÊÝ", ""), 0, false))
+				global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(UnscrambleText("\u00151>\n\u0002\u0013UÃàÄÿñÐËÛÎ\u0086\u00AD¡³¯\u0085\u009F\u009B\u0096oLfwqKL\u001Cj%3\r:2\u0017\u000F\t\u000C+îâáüÊÝ", ""), 0, false))
 			{
 				HeightRequest = 30,
 				WidthRequest = 200,
-				TooltipText = WelreLio.Core.Localization.GetString(UnscrambleText("Âäõ÷ÍÎ\u009Eö×\u0091¤¼¯\u0086\u0080\u009B±\u0098kia{UA@Xy-*>6\u0007I=\u0010\u0008ÀåÿìúÞÙàÓ\u00AD¼·¿ª±\u0083\u009C\u0096v``", "<\u0088\u0087:ÖRÚ&¢\u000BA"), 0, false),
+				TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(UnscrambleText("Âäõ÷ÍÎ\u009Eö×\u0091¤¼¯\u0086\u0080\u009B±\u0098kia{UA@Xy-*>6\u0007I=\u0010\u0008ÀåÿìúÞÙàÓ\u00AD¼·¿ª±\u0083\u009C\u0096v``", "<\u0088\u0087:ÖRÚ&¢\u000BA"), 0, false),
 			};
 			_contextButton.Clicked += OnContextButtonClicked;
 
@@ -971,9 +971,9 @@ namespace WelreLio.Desktop
 			contentBox.PackStart(_contextButtonBox, false);
 
 			_useChildrenCheckBox = new DialogCheckBox(
-				WelreLio.Core.Localization.GetString(UnscrambleText("", "æ\u000F\u0002^Ï¹yT"), 0, false))
+				global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(UnscrambleText("", "æ\u000F\u0002^Ï¹yT"), 0, false))
 			{
-				TooltipText = WelreLio.Core.Localization.GetString(UnscrambleText("½hicyz\nj[m((;24\u0017-\u0014\u0016\u001AôìàòÍÇôÞß©£´ô´\u009B\u008Aµ\u0095l`whDFiYO\u0007$<-\u0005\u001F\u001A!\u0013ìæåñï", "\u001Bé\u0016Þ"), 0, false),
+				TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(UnscrambleText("½hicyz\nj[m((;24\u0017-\u0014\u0016\u001AôìàòÍÇôÞß©£´ô´\u009B\u008Aµ\u0095l`whDFiYO\u0007$<-\u0005\u001F\u001A!\u0013ìæåñï", "\u001Bé\u0016Þ"), 0, false),
 			};
 
 			_useChildrenCheckBox.Clicked += OnUseChildrenClicked;
@@ -988,7 +988,7 @@ namespace WelreLio.Desktop
 
 			var creativityBox = new Xwt.VBox { Spacing = 5 };
 			_creativityLabel = new DialogLabel(
-				WelreLio.Core.Localization.GetString(UnscrambleText("\u000E893\t\nZ:ëÝøøëÂÄÇý¤¦ª¤¼\u0090\u0082\u009D\u0097EanzrC\u0005qK%&:<*\n\u001E\u0008", ""), 0, false) + UnscrambleText("Á#", "\u008FkÜ$*") + $"{_creativity}" + UnscrambleText("¯", "öH;\u0010\u0081¼ümòk\u00150M"))
+				global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(UnscrambleText("\u000E893\t\nZ:ëÝøøëÂÄÇý¤¦ª¤¼\u0090\u0082\u009D\u0097EanzrC\u0005qK%&:<*\n\u001E\u0008", ""), 0, false) + UnscrambleText("Á#", "\u008FkÜ$*") + $"{_creativity}" + UnscrambleText("¯", "öH;\u0010\u0081¼ümòk\u00150M"))
 			{
 				TextAlignment = Xwt.Alignment.Center,
 			};
@@ -1007,7 +1007,7 @@ namespace WelreLio.Desktop
 				WidthRequest = 200,
 			};
 
-			_creativitySlider.TooltipText = WelreLio.Core.Localization.GetString(UnscrambleText(",\u0006\u0017\u0011ëì¼ØÉóÆÚÉ¤¢¥\u009Fº\u0088\u0088\u0086\u009Awc~v[OLXT%g\u0013%;\u0004\u0018\u001A\u000CèüöÂòËÇÆÐ°", ")o\u000BÄ71kë"), 0, false);
+			_creativitySlider.TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(UnscrambleText(",\u0006\u0017\u0011ëì¼ØÉóÆÚÉ¤¢¥\u009Fº\u0088\u0088\u0086\u009Awc~v[OLXT%g\u0013%;\u0004\u0018\u001A\u000CèüöÂòËÇÆÐ°", ")o\u000BÄ71kë"), 0, false);
 			_creativitySlider.ValueChanged += OnCreativityChanged;
 
 			var sliderRow = new Xwt.HBox();
@@ -1020,7 +1020,7 @@ namespace WelreLio.Desktop
 			var styleRow = new Xwt.HBox {HorizontalPlacement = Xwt.WidgetPlacement.Center};
 
 			DialogLabel styleLabel = new DialogLabel(
-				WelreLio.Core.Localization.GetString(UnscrambleText("^HICYZj\n;\r\u0008\u0008\u001B\u0012\u0014÷ÍôöúÔÌÀÒ\u00AD§\u0094¾¿\u0089\u0083\u0094ÔOftr", "e\tõµé:C\u0099\u009B±>"), 0, false) + UnscrambleText("\u0081", "Ö3;v'E\u000C·³Ë\u0089\u0001"))
+				global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(UnscrambleText("^HICYZj\n;\r\u0008\u0008\u001B\u0012\u0014÷ÍôöúÔÌÀÒ\u00AD§\u0094¾¿\u0089\u0083\u0094ÔOftr", "e\tõµé:C\u0099\u009B±>"), 0, false) + UnscrambleText("\u0081", "Ö3;v'E\u000C·³Ë\u0089\u0001"))
 			{
 				MarginBottom = WelreLio.Core.PlatformInfo.IsMac ? 0 : 5,
 			};
@@ -1029,7 +1029,7 @@ namespace WelreLio.Desktop
 			_styleComboBox = new DialogComboBox
 			{
 				WidthRequest = 100,
-				TooltipText = WelreLio.Core.Localization.GetString(UnscrambleText("\u0089½º\u008E\u0086\u0097Ù¿oY|tWNXCy \"6(\0\u001C\u0006\u0019\u0013ÀâóõÏÀ\u0080öÝ·¯¶·\u00AD\u008F\u0088\u0087·jyeLpIA@R2", "û<o&á\u001CSú¸5"), 0, false),
+				TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(UnscrambleText("\u0089½º\u008E\u0086\u0097Ù¿oY|tWNXCy \"6(\0\u001C\u0006\u0019\u0013ÀâóõÏÀ\u0080öÝ·¯¶·\u00AD\u008F\u0088\u0087·jyeLpIA@R2", "û<o&á\u001CSú¸5"), 0, false),
 			};
 			_styleComboBox.SelectionChanged += OnStyleChanged;
 			if (!WelreLio.Core.PlatformInfo.IsMac)
@@ -1060,11 +1060,11 @@ namespace WelreLio.Desktop
 			contentBox.PackStart(languageRow, false);
 
 			_startButton = new DialogButton(
-				WelreLio.Core.Localization.GetString(UnscrambleText("CgtpLM\u001FyV\u0012%;.\u0005\u0001\u00040\u001BëéáûÕÁÀØù\u00ADª¾¶\u0087É©\u0090\u0092aysmEsFZI$\"%\u000B+\u0014\u0018\u0017\u000F÷ûõ", "þB\u009B*éãJÃ\u0083"), 0, false))
+				global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(UnscrambleText("CgtpLM\u001FyV\u0012%;.\u0005\u0001\u00040\u001BëéáûÕÁÀØù\u00ADª¾¶\u0087É©\u0090\u0092aysmEsFZI$\"%\u000B+\u0014\u0018\u0017\u000F÷ûõ", "þB\u009B*éãJÃ\u0083"), 0, false))
 			{
 				HeightRequest = 30,
 				WidthRequest = 300,
-				TooltipText = WelreLio.Core.Localization.GetString(UnscrambleText("", "6´P\u008Eä\u001D"), 0, false),
+				TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(UnscrambleText("", "6´P\u008Eä\u001D"), 0, false),
 			};
 			_startButton.Clicked += OnStartClicked;
 
@@ -1074,12 +1074,12 @@ namespace WelreLio.Desktop
 			contentBox.PackStart(startRow, false);
 
 			_regenerateButton = new DialogButton(
-				WelreLio.Core.Localization.GetString(UnscrambleText("GcptpA\u0003uR\u0016!?\"9\r\u00184\u001Fïíý÷éÍÄÜý©¦¢º»Í\u00AD\u0094\u0096euoay`BXT[\u0012%;.\u0005\u0001\u0004\u0004", "ª®\u0008¡a\u0010H"), 0, false))
+				global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(UnscrambleText("GcptpA\u0003uR\u0016!?\"9\r\u00184\u001Fïíý÷éÍÄÜý©¦¢º»Í\u00AD\u0094\u0096euoay`BXT[\u0012%;.\u0005\u0001\u0004\u0004", "ª®\u0008¡a\u0010H"), 0, false))
 			{
 				HeightRequest = 30,
 				WidthRequest = 300
 			};
-			_regenerateButton.TooltipText = WelreLio.Core.Localization.GetString(UnscrambleText("\0\"35\u000F\0@4\u0015×âþíøÎÙóÞ¬¬¢¶ª\u008C\u0083\u009D¾kh|xy\u000BkVT$:.\"8'\u0003\u001B\u0015äÓæúéÄÂÅËë©¢¸¯\u008B\u0099", "VÖk«¥<Õ^º\u009D\u0090·"), 0, false);
+			_regenerateButton.TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(UnscrambleText("\0\"35\u000F\0@4\u0015×âþíøÎÙóÞ¬¬¢¶ª\u008C\u0083\u009D¾kh|xy\u000BkVT$:.\"8'\u0003\u001B\u0015äÓæúéÄÂÅËë©¢¸¯\u008B\u0099", "VÖk«¥<Õ^º\u009D\u0090·"), 0, false);
 			_regenerateButton.Clicked += OnRegenerateClicked;
 
 			var regenerateRow = new Xwt.HBox();
@@ -1095,7 +1095,7 @@ namespace WelreLio.Desktop
 			// Action buttons:
 			// Escape.
 			var closeButton = new DialogButton(UnscrambleText("5#\u0003", ""));
-			closeButton.TooltipText = WelreLio.Core.Localization.GetString(UnscrambleText("i]Z.&7y\u001F\u000C8\u001B\u0015ôïçâÚÁÅ×Ë¡³§º²§\u0083\u0090\u0094o` ]yOZ", "\t)¢XÙç¥\u0095"), 0, false);
+			closeButton.TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(UnscrambleText("i]Z.&7y\u001F\u000C8\u001B\u0015ôïçâÚÁÅ×Ë¡³§º²§\u0083\u0090\u0094o` ]yOZ", "\t)¢XÙç¥\u0095"), 0, false);
 			closeButton.Clicked += OnCancelClicked;
 			var closeButtonX = WelreLio.Core.PlatformInfo.IsMac ? base.Width - 30 : base.Width - 50;
 			_canvas.AddChild(closeButton, closeButtonX, 8d);

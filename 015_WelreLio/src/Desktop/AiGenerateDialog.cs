@@ -154,7 +154,7 @@ namespace WelreLio.Desktop
 				MinWidth = 24d,
 				MinHeight = 24d,
 				ShowsMenuIndicator = true,
-				TooltipText = WelreLio.Core.Localization.GetString(Decode("\u0080¢³µ\u008F\u0080À´\u0095Pc}lGOZrY-/#9+\u000F\u0002\u001A?ëèüøù\u008BáÜÈ¤\u0089¬¢´\u008B\u0085\u0081\u00ADngcbtT", "AáIX{Ù³"), 0, false)
+				TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0080¢³µ\u008F\u0080À´\u0095Pc}lGOZrY-/#9+\u000F\u0002\u001A?ëèüøù\u008BáÜÈ¤\u0089¬¢´\u008B\u0085\u0081\u00ADngcbtT", "AáIX{Ù³"), 0, false)
 			};
 			menuButton.MenuRequested += new System.EventHandler<System.EventArgs>((object menuSender, System.EventArgs menuArgs) =>
 			{
@@ -177,12 +177,12 @@ namespace WelreLio.Desktop
 		{
 			Xwt.Menu menu = DesktopUi.CreateMenu();
 			Xwt.MenuItem clearItem = new Xwt.MenuItem();
-			clearItem.Label = WelreLio.Core.Localization.GetString(Decode("", "j6ÜP¤\u0006ñÃ÷"), 0, false);
+			clearItem.Label = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "j6ÜP¤\u0006ñÃ÷"), 0, false);
 			clearItem.Sensitive = _contextThought != null;
 			clearItem.Clicked += new System.EventHandler((object clickSender, System.EventArgs clickArgs) =>
 			{
 				_contextThought = null;
-				_contextButton.Label = WelreLio.Core.Localization.GetString(Decode("!\u0005\u0012\u0016îï¡×ôðÃÝÌ§¯º\u0092¹\u008D\u008F\u0083\u0099tna{XJK]WXh\u001E1/!\u0006\u001E\u0003\u001BýøÇòÎÝÈÞÉ", "ëÃSbpönÅ\u008Ff"), 0, false);
+				_contextButton.Label = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("!\u0005\u0012\u0016îï¡×ôðÃÝÌ§¯º\u0092¹\u008D\u008F\u0083\u0099tna{XJK]WXh\u001E1/!\u0006\u001E\u0003\u001BýøÇòÎÝÈÞÉ", "ëÃSbpönÅ\u008Ff"), 0, false);
 				ClosePicker();
 				((Xwt.Widget)_contextButton).Sensitive = _includeChildrenCheckBox.State == Xwt.CheckBoxState.Off;
 				((Xwt.Widget)_includeChildrenCheckBox).Sensitive = _contextThought == null;
@@ -215,7 +215,7 @@ namespace WelreLio.Desktop
 				((Xwt.Slider) _creativitySlider).Value = rounded;
 			}
 			_creativity = (float) ((Xwt.Slider) _creativitySlider).Value;
-			_creativityLabel.Text = WelreLio.Core.Localization.GetString(Decode("", ""), 0, false) + Decode("12", "") + $"{_creativity}" + Decode("|", "ORqF³\u00ADê.ø\u0083k");
+			_creativityLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false) + Decode("12", "") + $"{_creativity}" + Decode("|", "ORqF³\u00ADê.ø\u0083k");
 		}
 		private void OnStyleChanged(object sender, System.EventArgs e)
 		{
@@ -278,7 +278,7 @@ namespace WelreLio.Desktop
 				}), 281);
 				cancellation.Token.ThrowIfCancellationRequested();
 				progressCancellation.Cancel();
-				progress = UpdateProgress(progress, WelreLio.Core.Localization.GetString(Decode("õÑÞª¢³õ£\u0080¤\u009F\u0091sj|oeL^RL$8:5\u000F,\u0006\u0017\u0011ëì¼ßÉÉÇÆÔª¤¶\u009B°\u0088\u009B\u0091\u0089pc~v", ""), 0, false), 90, default(WelreLio.Core.ProgressItem.ProgressState?));
+				progress = UpdateProgress(progress, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("õÑÞª¢³õ£\u0080¤\u009F\u0091sj|oeL^RL$8:5\u000F,\u0006\u0017\u0011ëì¼ßÉÉÇÆÔª¤¶\u009B°\u0088\u009B\u0091\u0089pc~v", ""), 0, false), 90, default(WelreLio.Core.ProgressItem.ProgressState?));
 				bool stripRoot = (mode == WelreLio.Core.Model.AiGenerationMode.Outline) && (_topic == _thought.Name);
 				cancellation.Token.ThrowIfCancellationRequested();
 				await ImportResponseAsync(response, _thought.Id, _mode, stripRoot);
@@ -300,7 +300,7 @@ namespace WelreLio.Desktop
 		}
 		private WelreLio.Core.ProgressItem StartProgress(WelreLio.Core.Model.AiGenerationMode mode)
 		{
-			WelreLio.Core.ProgressItem progress = WelreLio.Core.ProgressItem.Create(mode == WelreLio.Core.Model.AiGenerationMode.Outline ? WelreLio.Core.Localization.GetString(Decode("]IFBZ[m\u000B8\u000C7\t\u0018\u0013\u0013öÎõùû×ÍÇÓ®¦\u008B¿¼\u0088\u0084\u0095×FmasoE_[W'\u0013&:)\u0004\u0002\u0005+\u000Bôø÷ï×ÛÕ", "\u0012\"\u008CX ¼ô¹\u008CÂXýN"), 0, false) + Decode("¬±", "\u0016rÏ4LÏRÄ{Ç") + _thought.Name + Decode("", "\u008FNih»A×9Åø¡") : WelreLio.Core.Localization.GetString(Decode("rT%'=>N&\u0007!\u0014ìÿöðëáÈÚÞ°¨¤¾±\u008B¨\u009A\u009Bnfw9Y@BVH <&8:'\u0003\u001B\u0015äÓæúéÄÂÅË", "b×J±p\u0092íÀ"), 0, false) + Decode("\"+", "Kõ¢\u001Em\u0091ã¼") + _thought.Name + Decode("öõÌÇ", "Kï¤ô<®:\u0095¢½F"), WelreLio.Core.ProgressItem.ProgressState.Running, WelreLio.Core.ProgressKind.Indeterminate);
+			WelreLio.Core.ProgressItem progress = WelreLio.Core.ProgressItem.Create(mode == WelreLio.Core.Model.AiGenerationMode.Outline ? global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("]IFBZ[m\u000B8\u000C7\t\u0018\u0013\u0013öÎõùû×ÍÇÓ®¦\u008B¿¼\u0088\u0084\u0095×FmasoE_[W'\u0013&:)\u0004\u0002\u0005+\u000Bôø÷ï×ÛÕ", "\u0012\"\u008CX ¼ô¹\u008CÂXýN"), 0, false) + Decode("¬±", "\u0016rÏ4LÏRÄ{Ç") + _thought.Name + Decode("", "\u008FNih»A×9Åø¡") : global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("rT%'=>N&\u0007!\u0014ìÿöðëáÈÚÞ°¨¤¾±\u008B¨\u009A\u009Bnfw9Y@BVH <&8:'\u0003\u001B\u0015äÓæúéÄÂÅË", "b×J±p\u0092íÀ"), 0, false) + Decode("\"+", "Kõ¢\u001Em\u0091ã¼") + _thought.Name + Decode("öõÌÇ", "Kï¤ô<®:\u0095¢½F"), WelreLio.Core.ProgressItem.ProgressState.Running, WelreLio.Core.ProgressKind.Indeterminate);
 			progress.Percent = 1;
 			progress.Kind = WelreLio.Core.ProgressKind.Determinate;
 			App.Progress.Report(progress);
@@ -325,7 +325,7 @@ namespace WelreLio.Desktop
 		}
 		private void CompleteProgress(WelreLio.Core.Model.AiGenerationMode mode, WelreLio.Core.ProgressItem progress)
 		{
-			string message = (mode == WelreLio.Core.Model.AiGenerationMode.Outline) ? WelreLio.Core.Localization.GetString(Decode("âÄÕ×\u00AD®þ\u0096·±\u0084\u009C\u008FeadP{KIA[5! 8\u0019\r\n\u001E\u0016ç©ÊúòÆíÔÖÚ´¬\u00A0²\u008C\u008E¤\u009F\u0091sj|oq]BB]19!?", "Î:Ý¿õ°²\u00A0I\u007Ft(kÊ÷Û"), 0, false) + Decode("¸½", "gö\u00073þ´«\u0084CW") + _thought.Name + Decode("Þ*", "k[çNëÚëð\u0014·Y") : WelreLio.Core.Localization.GetString(Decode("ïÛØ¬¨©û\u009D\u008A¾\u0099\u0097u`fa[FDTJ^2$;5&\0\u0011\u001B\u0011â¢×õÏÍèÓÓ¡¹³\u00AD\u0089\u0089\u0089¶\u0094mgvMHH[RT79", "ûy\u00024/ÏÃC\u0091»"), 0, false) + Decode(":\u0003", "") + _thought.Name + Decode("\u0091\u0094", "Zy÷çQv\u0098ª");
+			string message = (mode == WelreLio.Core.Model.AiGenerationMode.Outline) ? global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("âÄÕ×\u00AD®þ\u0096·±\u0084\u009C\u008FeadP{KIA[5! 8\u0019\r\n\u001E\u0016ç©ÊúòÆíÔÖÚ´¬\u00A0²\u008C\u008E¤\u009F\u0091sj|oq]BB]19!?", "Î:Ý¿õ°²\u00A0I\u007Ft(kÊ÷Û"), 0, false) + Decode("¸½", "gö\u00073þ´«\u0084CW") + _thought.Name + Decode("Þ*", "k[çNëÚëð\u0014·Y") : global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ïÛØ¬¨©û\u009D\u008A¾\u0099\u0097u`fa[FDTJ^2$;5&\0\u0011\u001B\u0011â¢×õÏÍèÓÓ¡¹³\u00AD\u0089\u0089\u0089¶\u0094mgvMHH[RT79", "ûy\u00024/ÏÃC\u0091»"), 0, false) + Decode(":\u0003", "") + _thought.Name + Decode("\u0091\u0094", "Zy÷çQv\u0098ª");
 			UpdateProgress(progress, null, 100, (WelreLio.Core.ProgressItem.ProgressState?) WelreLio.Core.ProgressItem.ProgressState.Finished);
 			WelreLio.Core.ProgressItem notice = WelreLio.Core.ProgressItem.Create(message, WelreLio.Core.ProgressItem.ProgressState.Notice, WelreLio.Core.ProgressKind.None);
 			App.Progress.Report(notice);
@@ -340,14 +340,14 @@ namespace WelreLio.Desktop
 				WelreLio.Core.ProgressItem cancelledProgress = progress;
 				state = (WelreLio.Core.ProgressItem.ProgressState ?) WelreLio.Core.ProgressItem.ProgressState.Finished;
 				UpdateProgress(cancelledProgress, null, null, (WelreLio.Core.ProgressItem.ProgressState?) state);
-				notice = WelreLio.Core.ProgressItem.Create(WelreLio.Core.Localization.GetString(Decode("`BSU/ `\u001457\u0002\u001E\r\u0018îùÓþÌÌÂÖÊ¬£½\u009E\u0088\u0089\u0083\u0099\u009A+OrtBMCZX ", "d\u008AFî'qF\u00A0À5\r"), 0, false), WelreLio.Core.ProgressItem.ProgressState.Notice, WelreLio.Core.ProgressKind.None);
+				notice = WelreLio.Core.ProgressItem.Create(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("`BSU/ `\u001457\u0002\u001E\r\u0018îùÓþÌÌÂÖÊ¬£½\u009E\u0088\u0089\u0083\u0099\u009A+OrtBMCZX ", "d\u008AFî'qF\u00A0À5\r"), 0, false), WelreLio.Core.ProgressItem.ProgressState.Notice, WelreLio.Core.ProgressKind.None);
 				App.Progress.Report(notice);
 				return;
 			}
 			WelreLio.Core.ProgressItem failedProgress = progress;
 			state = (WelreLio.Core.ProgressItem.ProgressState ?) WelreLio.Core.ProgressItem.ProgressState.Finished;
 			UpdateProgress(failedProgress, null, null, (WelreLio.Core.ProgressItem.ProgressState?) state);
-			WelreLio.Core.ProgressItem errorNotice = WelreLio.Core.ProgressItem.Create(WelreLio.Core.Localization.GetString(Decode("", "ÌÏ\u0013¥µ\u0097"), 0, false) + Decode("[b", "'hðà\u0092\u0082\tè") + ex.Message, WelreLio.Core.ProgressItem.ProgressState.Notice, WelreLio.Core.ProgressKind.None);
+			WelreLio.Core.ProgressItem errorNotice = WelreLio.Core.ProgressItem.Create(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "ÌÏ\u0013¥µ\u0097"), 0, false) + Decode("[b", "'hðà\u0092\u0082\tè") + ex.Message, WelreLio.Core.ProgressItem.ProgressState.Notice, WelreLio.Core.ProgressKind.None);
 			App.Progress.Report(errorNotice);
 		}
 		private async System.Threading.Tasks.Task AdvanceProgressAsync(WelreLio.Core.ProgressItem progress, System.Threading.CancellationToken stopToken, System.Threading.CancellationToken cancelToken, double startPercent, double endPercent, System.TimeSpan duration)
@@ -524,15 +524,15 @@ namespace WelreLio.Desktop
 			_topicEditor.Text = _topic;
 			_topicEditor.MoveCaretToEnd();
 			FlatButton contextButton = _contextButton;
-			string label = _contextThought == null ? (_contextButton.Label = WelreLio.Core.Localization.GetString(Decode("T~\u007FICT\u0014\0!\u001B>2\u0011\u000C\u001A\rÇâàðîÂÞØ×Ñ\u0082¤µ·\u008D\u008EÞ¤\u009BrN{uVLHCj-#&=\t\u001C", "ô>jr\n'Ã"), 0, false)) : _contextThought.Name;
+			string label = _contextThought == null ? (_contextButton.Label = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("T~\u007FICT\u0014\0!\u001B>2\u0011\u000C\u001A\rÇâàðîÂÞØ×Ñ\u0082¤µ·\u008D\u008EÞ¤\u009BrN{uVLHCj-#&=\t\u001C", "ô>jr\n'Ã"), 0, false)) : _contextThought.Name;
 			contextButton.Label = label;
 			_includeChildrenCheckBox.State = _includeChildren ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off;
-			_creativityLabel.Text = WelreLio.Core.Localization.GetString(Decode("rT%'=>N&\u0007!\u0014ìÿöðëáÈÚÞ°¨¤¾±\u008B¨\u009A\u009Bnfw9]WIRN(>&\"$", "\u0004Ï\u0015Mäõ¯Î"), 0, false) + Decode("\u0088\u0099", "`¤P]Áþ") + $"{(int)_creativity}" + Decode("M", "");
+			_creativityLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("rT%'=>N&\u0007!\u0014ìÿöðëáÈÚÞ°¨¤¾±\u008B¨\u009A\u009Bnfw9]WIRN(>&\"$", "\u0004Ï\u0015Mäõ¯Î"), 0, false) + Decode("\u0088\u0099", "`¤P]Áþ") + $"{(int)_creativity}" + Decode("M", "");
 			((Xwt.Slider) _creativitySlider).Value = _creativity;
 			if ((((System.Collections.ObjectModel.Collection<object>) _styleComboBox.Items).Count == 0))
 			{
-				((System.Collections.ObjectModel.Collection<object>) _styleComboBox.Items).Add(WelreLio.Core.Localization.GetString(Decode("ý©¦¢º»Í«\u0098¬hh{rtWmTVZ4, 2\r\u00074\u001E\u001Féãô´âÉÛÓÚ«¹»¼\u0093", "*$\u0097ÓÂõÐ±\u009D\u0022wz;"), 0, false));
-				((System.Collections.ObjectModel.Collection<object>) _styleComboBox.Items).Add(WelreLio.Core.Localization.GetString(Decode("\u008D¹¶²\u008A\u008BÝ»k]xxkBDG}$&*$<\u0010\u0002\u001D\u0017ÄîïùóÄ\u0084ýÑÌ²", "Î~â\u0099kqÆ"), 0, false));
+				((System.Collections.ObjectModel.Collection<object>) _styleComboBox.Items).Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ý©¦¢º»Í«\u0098¬hh{rtWmTVZ4, 2\r\u00074\u001E\u001Féãô´âÉÛÓÚ«¹»¼\u0093", "*$\u0097ÓÂõÐ±\u009D\u0022wz;"), 0, false));
+				((System.Collections.ObjectModel.Collection<object>) _styleComboBox.Items).Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u008D¹¶²\u008A\u008BÝ»k]xxkBDG}$&*$<\u0010\u0002\u001D\u0017ÄîïùóÄ\u0084ýÑÌ²", "Î~â\u0099kqÆ"), 0, false));
 			}
 			_styleComboBox.SelectedIndex = _responseStyle != WelreLio.Core.Model.AiResponseStyle.Concise ? 1 : 0;
 		}
@@ -587,33 +587,33 @@ namespace WelreLio.Desktop
 				Margin = new Xwt.WidgetSpacing(20d, 20d, 20d, 20d),
 				Spacing = (double)(WelreLio.Core.Platform.IsMac ? 15 : 13)
 			};
-			StyledLabel titleLabel = new StyledLabel(WelreLio.Core.Localization.GetString(DecodeText("t^_)#4t \u0001;\u001E\u0012ñìúíçÂÀÐÎ¢¾¸·±¢\u0084\u0095\u0097lm?LpVDWu#$5", "\u000EÊø^±©\u009DÌIÞ"), 0, false) + DecodeText("\u008A", "vM{q\u0087£´45")){TextAlignment = Xwt.Alignment.Center};
+			StyledLabel titleLabel = new StyledLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("t^_)#4t \u0001;\u001E\u0012ñìúíçÂÀÐÎ¢¾¸·±¢\u0084\u0095\u0097lm?LpVDWu#$5", "\u000EÊø^±©\u009DÌIÞ"), 0, false) + DecodeText("\u008A", "vM{q\u0087£´45")){TextAlignment = Xwt.Alignment.Center};
 			((Xwt.Widget) titleLabel).Font = ((Xwt.Widget) titleLabel).Font.WithSize(18d).WithWeight(Xwt.Drawing.FontWeight.Medium);
 			Xwt.HBox titleBox = new Xwt.HBox();
 			((Xwt.Box) titleBox).PackStart((Xwt.Widget) titleLabel, true);
 			((Xwt.Box) body).PackStart((Xwt.Widget) titleBox);
 			_topicEditor = new WelreLio.Desktop.Controls.PromptTextEditor(Ixlerio.Widgets.EditorAlignment.Start, true, (!(CanEditThought)), true);
 			_topicEditor.Style.Size = Ixlerio.ControlSize.ExtraLarge;
-			_topicEditor.Placeholder = WelreLio.Core.Localization.GetString(DecodeText("ª\u009C\u009Dhdu7aNz]S6-9,\u0018\u0003\u0003\u0011\tãýùøðáÅÒÖ®¯á\u0082²\u0094\u0082\u0091·`ejFqEHWQ/+*0.7\u000F\t\u000C", ""), 0, false);
-			((Xwt.Widget) _topicEditor).TooltipText = WelreLio.Core.Localization.GetString(DecodeText("\u0002$57\r\u000E^6\u0017ÑäüïÆÀÛñØª®\u00A0¸\u0094\u008E\u0081\u009B¸mj~vG\tzZL*)\u001F92\u00039\u001B\u0014îýùç", "Ðà\u009BøTn\u001FøU¯Kº\u0005eÛ"), 0, false);
+			_topicEditor.Placeholder = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("ª\u009C\u009Dhdu7aNz]S6-9,\u0018\u0003\u0003\u0011\tãýùøðáÅÒÖ®¯á\u0082²\u0094\u0082\u0091·`ejFqEHWQ/+*0.7\u000F\t\u000C", ""), 0, false);
+			((Xwt.Widget) _topicEditor).TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("\u0002$57\r\u000E^6\u0017ÑäüïÆÀÛñØª®\u00A0¸\u0094\u008E\u0081\u009B¸mj~vG\tzZL*)\u001F92\u00039\u001B\u0014îýùç", "Ðà\u009BøTn\u001FøU¯Kº\u0005eÛ"), 0, false);
 			_topicEditor.TextChanged += new System.EventHandler<Ixlerio.Widgets.TextChangedEventArgs>(OnTopicChanged);
 			_fontSize = System.Math.Max(14f, _fontSize);
 			Xwt.Drawing.Font editorFont = Xwt.Drawing.Font.FromName(_fontName).WithSize(_fontSize);
 			_topicEditor.Font = editorFont;
 			((Xwt.Box) body).PackStart((Xwt.Widget) _topicEditor);
-			_contextButton = new FlatButton(WelreLio.Core.Localization.GetString(DecodeText("þ¨©£¹ºÊª\u009B\u00ADigzquPlWW%5/!5\u000C\u00045\u0011\u001EêâóµñÌÄôÑ«¸¶¢\u0095¼\u0087\u0099\u0088bdg", "C>Iï²\\Õ/2"), 0, false))
+			_contextButton = new FlatButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("þ¨©£¹ºÊª\u009B\u00ADigzquPlWW%5/!5\u000C\u00045\u0011\u001EêâóµñÌÄôÑ«¸¶¢\u0095¼\u0087\u0099\u0088bdg", "C>Iï²\\Õ/2"), 0, false))
 			{
 				HeightRequest = 30d,
 				WidthRequest = 200d
 			};
-			((Xwt.Widget) _contextButton).TooltipText = WelreLio.Core.Localization.GetString(DecodeText("\u0086\u00A0±»±\u0082Â²\u0093Va\u007FbyMXt_/-=7)\r\u0004\u001C=éæâúû\u008DùÔÌü©£\u00A0¾\u009A\u009D¤\u009F\u0091sj|ovF_[J,<", "¦nlAW¸^"), 0, false);
+			((Xwt.Widget) _contextButton).TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("\u0086\u00A0±»±\u0082Â²\u0093Va\u007FbyMXt_/-=7)\r\u0004\u001C=éæâúû\u008DùÔÌü©£\u00A0¾\u009A\u009D¤\u009F\u0091sj|ovF_[J,<", "¦nlAW¸^"), 0, false);
 			_contextButton.Clicked += new System.EventHandler(OnContextButtonClicked);
 			_contextButtonBox = new Xwt.HBox();
 			((Xwt.Widget) _contextButtonBox).HorizontalPlacement = Xwt.WidgetPlacement.Center;
 			((Xwt.Box) _contextButtonBox).PackStart((Xwt.Widget) _contextButton, false);
 			((Xwt.Box) body).PackStart((Xwt.Widget) _contextButtonBox, false);
-			_includeChildrenCheckBox = new StyledCheckBox(WelreLio.Core.Localization.GetString(DecodeText("\0\"35\u000F\0@4\u0015×âþíøÎÙóÞ¬¬¢¶ª\u008C\u0083\u009D¾kh|xy\u000By@_\u0002 &:9\u0016\u000E\u001C?ïõÍúò×ÏÉÌ", "\u0006v·\u0010xÓÖh"), 0, false));
-			((Xwt.Widget) _includeChildrenCheckBox).TooltipText = WelreLio.Core.Localization.GetString(DecodeText("\0\"35\u000F\0@4\u0015×âþíøÎÙóÞ¬¬¢¶ª\u008C\u0083\u009D¾kh|xy\u000By@_\u0002 &:9\u0016\u000E\u001C?ïõÍúò×ÏÉÌë©¢¸¯\u008B\u0099", "\u008AzcÛ0\u000Bðñ\u0002"), 0, false);
+			_includeChildrenCheckBox = new StyledCheckBox(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("\0\"35\u000F\0@4\u0015×âþíøÎÙóÞ¬¬¢¶ª\u008C\u0083\u009D¾kh|xy\u000By@_\u0002 &:9\u0016\u000E\u001C?ïõÍúò×ÏÉÌ", "\u0006v·\u0010xÓÖh"), 0, false));
+			((Xwt.Widget) _includeChildrenCheckBox).TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("\0\"35\u000F\0@4\u0015×âþíøÎÙóÞ¬¬¢¶ª\u008C\u0083\u009D¾kh|xy\u000By@_\u0002 &:9\u0016\u000E\u001C?ïõÍúò×ÏÉÌë©¢¸¯\u008B\u0099", "\u008AzcÛ0\u000Bðñ\u0002"), 0, false);
 			_includeChildrenCheckBox.Clicked += new System.EventHandler(OnIncludeChildrenClicked);
 			Xwt.HBox checkBoxRow = new Xwt.HBox();
 			Xwt.Widget leftSpacer = new Xwt.Label(""){WidthRequest = 10d};
@@ -626,7 +626,7 @@ namespace WelreLio.Desktop
 			{
 				Spacing = 5d
 			};
-			_creativityLabel = new StyledLabel(WelreLio.Core.Localization.GetString(DecodeText("", ""), 0, false) + DecodeText("ÓÐ", "") + $"{_creativity}" + DecodeText("Þ", ""))
+			_creativityLabel = new StyledLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("", ""), 0, false) + DecodeText("ÓÐ", "") + $"{_creativity}" + DecodeText("Þ", ""))
 			{TextAlignment = Xwt.Alignment.Center};
 			((Xwt.Widget) _creativityLabel).Font = ((Xwt.Widget) _creativityLabel).Font.WithSize(14d);
 			Xwt.HBox creativityLabelRow = new Xwt.HBox();
@@ -640,7 +640,7 @@ namespace WelreLio.Desktop
 			((Xwt.Slider) slider).MaximumValue = 100d;
 			((Xwt.Widget) slider).WidthRequest = 200d;
 			dialog._creativitySlider = slider;
-			((Xwt.Widget) _creativitySlider).TooltipText = WelreLio.Core.Localization.GetString(DecodeText("÷Ó\u00A0¤\u00A0±ó¥\u0082¦\u0091n}h~icN\\\\2&:<3\r.\u0018\u0019\u0013éêºØÐÌÑÃ×³¥§£µ\u0087\u0080\u009A\u0089l|", ""), 0, false);
+			((Xwt.Widget) _creativitySlider).TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("÷Ó\u00A0¤\u00A0±ó¥\u0082¦\u0091n}h~icN\\\\2&:<3\r.\u0018\u0019\u0013éêºØÐÌÑÃ×³¥§£µ\u0087\u0080\u009A\u0089l|", ""), 0, false);
 			((Xwt.Slider) _creativitySlider).ValueChanged += new System.EventHandler(OnCreativityChanged);
 			Xwt.HBox sliderRow = new Xwt.HBox();
 			((Xwt.Widget) sliderRow).HorizontalPlacement = Xwt.WidgetPlacement.Center;
@@ -651,11 +651,11 @@ namespace WelreLio.Desktop
 			{
 				HorizontalPlacement = Xwt.WidgetPlacement.Center
 			};
-			StyledLabel styleLabel = new StyledLabel(WelreLio.Core.Localization.GetString(DecodeText("+\u001F\u001Cèäõ·áÎúÝÓ¶\u00AD¹¬\u0098\u0083\u0083\u0091\u0089b~xwqbDUW-.~\u001A1\u0001\t", "\u0082\u0093{ÝØ"), 0, false) + DecodeText("<", "Âþ¨\u009B"));
+			StyledLabel styleLabel = new StyledLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("+\u001F\u001Cèäõ·áÎúÝÓ¶\u00AD¹¬\u0098\u0083\u0083\u0091\u0089b~xwqbDUW-.~\u001A1\u0001\t", "\u0082\u0093{ÝØ"), 0, false) + DecodeText("<", "Âþ¨\u009B"));
 			((Xwt.Widget) styleLabel).MarginBottom = (WelreLio.Core.Platform.IsMac ? 0 : 5);
 			((Xwt.Box) styleRow).PackStart((Xwt.Widget) styleLabel, false);
 			_styleComboBox = new StyledComboBox(){WidthRequest = 100d};
-			((Xwt.Widget) _styleComboBox).TooltipText = WelreLio.Core.Localization.GetString(DecodeText("Uq~JBS\u0015\u0003 \u0004?1\u0010\u000B\u001B\u000EÆíáóïÅßÛÖ®\u0083§´°\u008C\u008Dß»askrsQCTKs/> \u000F\r\u0006\u001C\u0003\u0017õ", "=\ncf\t@&Ý\u0087ín\u0085\u0005"), 0, false);
+			((Xwt.Widget) _styleComboBox).TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("Uq~JBS\u0015\u0003 \u0004?1\u0010\u000B\u001B\u000EÆíáóïÅßÛÖ®\u0083§´°\u008C\u008Dß»askrsQCTKs/> \u000F\r\u0006\u001C\u0003\u0017õ", "=\ncf\t@&Ý\u0087ín\u0085\u0005"), 0, false);
 			_styleComboBox.SelectionChanged += new System.EventHandler(OnStyleChanged);
 			if ((!(WelreLio.Core.Platform.IsMac)))
 			{
@@ -685,23 +685,23 @@ namespace WelreLio.Desktop
 			_languageComboBox.SelectionChanged += new System.EventHandler(OnLanguageChanged);
 			((Xwt.Box) languageRow).PackStart((Xwt.Widget) _languageComboBox);
 			((Xwt.Box) body).PackStart((Xwt.Widget) languageRow, false);
-			_generateOutlineButton = new FlatButton(WelreLio.Core.Localization.GetString(DecodeText("§\u0083\u0090\u0094o` TuwB^MX.9\u0013>\u000C\u000C\u0002\u0016\nìãýÞÈÉÃÙÚê\u008C··\u0085\u0095\u008F\u0081\u0099Pc}lGOZfH1?2,*\u0014\u0008", ""), 0, false))
+			_generateOutlineButton = new FlatButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("§\u0083\u0090\u0094o` TuwB^MX.9\u0013>\u000C\u000C\u0002\u0016\nìãýÞÈÉÃÙÚê\u008C··\u0085\u0095\u008F\u0081\u0099Pc}lGOZfH1?2,*\u0014\u0008", ""), 0, false))
 			{
 				HeightRequest = 30d,
 				WidthRequest = 300d
 			};
-			((Xwt.Widget) _generateOutlineButton).TooltipText = WelreLio.Core.Localization.GetString(DecodeText("bDUW-.~\u001671\u0004\u001C\u000FæàûÑøÊÎÀØ´®¡»\u0098\u008A\u008B\u009D\u0097g)IprFXPLZ\u0012%;.\u0005\u0001\u0004$\n÷ùðîÔÚÊâÒ«§¦°\u0090", "$^ÓÏïj"), 0, false);
+			((Xwt.Widget) _generateOutlineButton).TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("bDUW-.~\u001671\u0004\u001C\u000FæàûÑøÊÎÀØ´®¡»\u0098\u008A\u008B\u009D\u0097g)IprFXPLZ\u0012%;.\u0005\u0001\u0004$\n÷ùðîÔÚÊâÒ«§¦°\u0090", "$^ÓÏïj"), 0, false);
 			_generateOutlineButton.Clicked += new System.EventHandler(OnGenerateOutlineClicked);
 			outlineRow = new Xwt.HBox();
 			((Xwt.Widget) outlineRow).HorizontalPlacement = Xwt.WidgetPlacement.Center;
 			((Xwt.Box) outlineRow).PackStart((Xwt.Widget) _generateOutlineButton, false);
 			((Xwt.Box) body).PackStart((Xwt.Widget) outlineRow, false);
-			_generateChildrenButton = new FlatButton(WelreLio.Core.Localization.GetString(DecodeText("nXYS)*z\u001A\u000B=\u0018\u0018\u000BâäçÝÄÆÊÄÜ°¢½·¤\u008E\u008F\u0099\u0093c%U|NB\\TH&\t913\u00029\u001C\u0014÷îøãí", ""), 0, false))
+			_generateChildrenButton = new FlatButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("nXYS)*z\u001A\u000B=\u0018\u0018\u000BâäçÝÄÆÊÄÜ°¢½·¤\u008E\u008F\u0099\u0093c%U|NB\\TH&\t913\u00029\u001C\u0014÷îøãí", ""), 0, false))
 			{
 				HeightRequest = 30d,
 				WidthRequest = 300d
 			};
-			((Xwt.Widget) _generateChildrenButton).TooltipText = WelreLio.Core.Localization.GetString(DecodeText("\u0007#040\u0001C5\u0012ÖáÿâùÍØôß¯\u00AD½·©\u008D\u0084\u009C½hicyz\nlWW%5/!9 \u0002\u0018\u0014\u001BÒåûîÅÁÄÄêª£¿®\u0088\u0098", "qíG\u009CU"), 0, false);
+			((Xwt.Widget) _generateChildrenButton).TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("\u0007#040\u0001C5\u0012ÖáÿâùÍØôß¯\u00AD½·©\u008D\u0084\u009C½hicyz\nlWW%5/!9 \u0002\u0018\u0014\u001BÒåûîÅÁÄÄêª£¿®\u0088\u0098", "qíG\u009CU"), 0, false);
 			_generateChildrenButton.Clicked += new System.EventHandler(OnGenerateChildrenClicked);
 			childrenRow = new Xwt.HBox();
 			((Xwt.Widget) childrenRow).HorizontalPlacement = Xwt.WidgetPlacement.Center;
@@ -711,7 +711,7 @@ namespace WelreLio.Desktop
 			_canvas = new Xwt.Canvas();
 			_canvas.AddChild(_contentBox, new Xwt.Rectangle(0d, 0d, base.Width, base.Height));
 			helpButton = new FlatButton(DecodeText("ÑÇ ", "~IÂgéâ¦"));
-			((Xwt.Widget) helpButton).TooltipText = WelreLio.Core.Localization.GetString(DecodeText("üÖ§¡»¼Ì¨\u0099£\u0096ixssVnUY[7-'3\u000E\u0006+\u001F\u001Cèäõ·èÂÂÅ", "÷4ç¤fí¤I\u0019\u008Câ"), 0, false);
+			((Xwt.Widget) helpButton).TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("üÖ§¡»¼Ì¨\u0099£\u0096ixssVnUY[7-'3\u000E\u0006+\u001F\u001Cèäõ·èÂÂÅ", "÷4ç¤fí¤I\u0019\u008Câ"), 0, false);
 			helpButton.Clicked += new System.EventHandler(OnHelpClicked);
 			helpButtonX = (WelreLio.Core.Platform.IsMac) ? base.Width - 30d : base.Width - 50d;
 			_canvas.AddChild(helpButton, helpButtonX, 8d);

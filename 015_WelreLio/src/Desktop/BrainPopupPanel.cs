@@ -65,7 +65,7 @@ namespace WelreLio.Desktop
 
 			var textAlignment = Alignment.Start;
 
-			_titleLabel = new ThemedLabel(WelreLio.Common.Localization.Get(Unscramble("=éæâúû\u008DëÒÛÐ³£\u00A0õ®\u0086\u0093\u0096\u0092Icxb", ""), 0, false))
+			_titleLabel = new ThemedLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("=éæâúû\u008DëÒÛÐ³£\u00A0õ®\u0086\u0093\u0096\u0092Icxb", ""), 0, false))
 			{
 				TextAlignment = Alignment.Center,
 				Margin = 5,
@@ -130,7 +130,7 @@ namespace WelreLio.Desktop
 
 				var account = FindAccount(_brain.AccountId);
 
-				var accountLabel = new ThemedLabel(WelreLio.Common.Localization.Get(Unscramble("", "ë6vN4·D¾PRâû\u0011\u0092\u0008"), new string[]
+				var accountLabel = new ThemedLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "ë6vN4·D¾PRâû\u0011\u0092\u0008"), new string[]
 				{
 					account.DisplayName,
 					account.Email,
@@ -146,7 +146,7 @@ namespace WelreLio.Desktop
 
 				var detailsLink = new LinkLabel
 				{
-					Text = WelreLio.Common.Localization.Get(Unscramble("", ""), 0, false),
+					Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false),
 					MarginLeft = 5,
 				};
 				detailsLink.NavigateToUrl += (sender, e) =>
@@ -170,7 +170,7 @@ namespace WelreLio.Desktop
 					Spacing = 0,
 				};
 
-				Button syncButton = new ThemedButton(WelreLio.Common.Localization.Get(Unscramble("ãÇÔÐ¬\u00ADÿ\u0099¼\u0085\u0082\u0081\u0095w$]wxIX@", ""), 0, false))
+				Button syncButton = new ThemedButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ãÇÔÐ¬\u00ADÿ\u0099¼\u0085\u0082\u0081\u0095w$]wxIX@", ""), 0, false))
 				{
 					MarginRight = ButtonRightMargin,
 					MarginLeft = 5,
@@ -209,7 +209,7 @@ namespace WelreLio.Desktop
 
 			if (localBrains.Count > 0)
 			{
-				var localHeader = CreateSectionHeader(WelreLio.Common.Localization.Get(Unscramble("\u0086\u00A0±»±\u0082Â²\u0099afeyj\u000BmFN)-!\"4\u0007\n\u0006\u001CäÆíöóÖÄÅË", "*\u0006³Þ\u0013`"), 0, false));
+				var localHeader = CreateSectionHeader(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u0086\u00A0±»±\u0082Â²\u0099afeyj\u000BmFN)-!\"4\u0007\n\u0006\u001CäÆíöóÖÄÅË", "*\u0006³Þ\u0013`"), 0, false));
 				_contentBox.PackStart(localHeader);
 
 				var localBrainsBox = new VBox
@@ -230,7 +230,7 @@ namespace WelreLio.Desktop
 
 
 			{
-				var cloudHeader = CreateSectionHeader(WelreLio.Common.Localization.Get(Unscramble("", "k4i6¿ìN\u008FZ8\u0010"), 0, false));
+				var cloudHeader = CreateSectionHeader(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "k4i6¿ìN\u008FZ8\u0010"), 0, false));
 				_contentBox.PackStart(cloudHeader);
 
 
@@ -265,7 +265,7 @@ namespace WelreLio.Desktop
 
 					accountRow.PackStart(accountButton);
 
-					var accountLabel = new ThemedLabel(WelreLio.Common.Localization.Get(Unscramble("dNOYS$d\u0010;<\t\u0018\u001A\u000F¬Åÿð÷ËøÜ", "\u0018lm.¶\u0018f_"), 0, false) + Unscramble("\u009F", "×\u0089§¶enú¼úX=¹\u001CJ¥U\u0005") + account.DisplayName);
+					var accountLabel = new ThemedLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("dNOYS$d\u0010;<\t\u0018\u001A\u000F¬Åÿð÷ËøÜ", "\u0018lm.¶\u0018f_"), 0, false) + Unscramble("\u009F", "×\u0089§¶enú¼úX=¹\u001CJ¥U\u0005") + account.DisplayName);
 
 					accountRow.PackStart(accountLabel);
 
@@ -414,7 +414,7 @@ namespace WelreLio.Desktop
 				_titleLabel.Text = _brain.Title + Unscramble("J", "õÊÜÌ\u0096÷Ä") + _brain.Detail + Unscramble("õô", "") + _brain.Status + Unscramble("\u008F", "~O(°\u001F¤~Æýk¸\u0018j¢");
 				_nameLabel.Text = _brain.Name;
 
-				_statusLabel.Text = WelreLio.Common.Localization.Get(Unscramble("", ""), 0, false);
+				_statusLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false);
 
 				var refreshTask = Task.Run(() => ClientState.Brains.GetBrainClient(_brainId).GetSyncInfo().Data)
 												 .ContinueWith(task =>
@@ -435,7 +435,7 @@ namespace WelreLio.Desktop
 														 {
 															 _infoBox.PackStart(new ThemedLabel
 															 {
-																 Text = WelreLio.Common.Localization.Get(Unscramble("", ""), 0, false) + Unscramble("\u0088", "h¯\u001D}hF\u0080¤$x]"),
+																 Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false) + Unscramble("\u0088", "h¯\u001D}hF\u0080¤$x]"),
 																 MarginLeft = 5,
 															 });
 
@@ -451,7 +451,7 @@ namespace WelreLio.Desktop
 													 }
 													 else
 													 {
-														 _statusLabel.Text = WelreLio.Common.Localization.Get(Unscramble("", "\u000Fã~8â\u009D"), 0, false);
+														 _statusLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "\u000Fã~8â\u009D"), 0, false);
 													 }
 													 return;
 												 }, TaskScheduler.FromCurrentSynchronizationContext());

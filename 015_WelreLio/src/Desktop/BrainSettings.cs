@@ -392,9 +392,9 @@ namespace WelreLio.Desktop
                 if (!App.HasPremiumLicense & value)
                 {
                     App.Dialogs.ShowMessage(
-                        WelreLio.Common.Localization.GetText(
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Decode("ºvnw\\DNZ\\S-d\u0004(8\u0014\u000C\u0010\u001EÖæÀåñ", ""), 0, false),
-                        WelreLio.Common.Localization.GetText(
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Decode("¡\u009C\u0090\u0099Ao{mIH@\u001Bo3/=4<\u000E\u0008\u0017\u0010ëç÷ÞðõÞÜ",
                                 "b¦rlþN\u0018#E\u001Bº"), 0, false));
                     return;

@@ -46,7 +46,7 @@ namespace WelreLio.Desktop
                 BackgroundColor = Theme.PopupBorderColor
             };
             Alignment textAlignment = Alignment.Start;
-            titleLabel = new ThemedLabel(WelreLio.Common.Localizer.Translate(Unscramble("", "î\u0083\u0001_ÈÛ7bË"), 0, false))
+            titleLabel = new ThemedLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "î\u0083\u0001_ÈÛ7bË"), 0, false))
             {
                 TextAlignment = Alignment.Center,
                 Margin = 5
@@ -96,7 +96,7 @@ namespace WelreLio.Desktop
                 };
                 infoBox.PackStart(syncStatusLabel);
                 WelreLio.Core.Model.Account brainAccount = FindAccount(currentBrain.AccountId);
-                Label accountLabel = new ThemedLabel(WelreLio.Common.Localizer.Translate(Unscramble("ÖðÁËÁÒ\u0092\u0082©²·ª\u0088\u0099Ú¨fxg}m", "ñªl\u0089\u001A"), new string[] { brainAccount.DisplayName, brainAccount.Email }))
+                Label accountLabel = new ThemedLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÖðÁËÁÒ\u0092\u0082©²·ª\u0088\u0099Ú¨fxg}m", "ñªl\u0089\u001A"), new string[] { brainAccount.DisplayName, brainAccount.Email }))
                 {
                     TextAlignment = textAlignment,
                     MarginLeft = 5
@@ -105,7 +105,7 @@ namespace WelreLio.Desktop
                 contentBox.PackStart(infoBox);
                 LinkLabel link = new LinkLabel
                 {
-                    Text = WelreLio.Common.Localizer.Translate(Unscramble("", "\u00A0Cú\u0017I"), 0, false),
+                    Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "\u00A0Cú\u0017I"), 0, false),
                     MarginLeft = 5
                 };
                 link.NavigateToUrl += delegate
@@ -119,7 +119,7 @@ namespace WelreLio.Desktop
                 {
                     Spacing = 0
                 };
-                Button shareButton = new ThemedButton(WelreLio.Common.Localizer.Translate(Unscramble("", "\t\nã±Ï)\u0005èî-\u0090¨qv\u00168Ê"), 0, false))
+                Button shareButton = new ThemedButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "\t\nã±Ï)\u0005èî-\u0090¨qv\u00168Ê"), 0, false))
                 {
                     MarginRight = ShareButtonMarginRight
                 };
@@ -148,7 +148,7 @@ namespace WelreLio.Desktop
             brainLabels = new Dictionary<WelreLio.Core.Model.BrainInfo, Label>();
             if (localBrains.Count > 0)
             {
-                Widget widget = CreateSectionHeader(WelreLio.Common.Localizer.Translate(Unscramble(")\u001D\u001Aîæ÷¹ßÆÏÜÏ¯¼á\u0097¨\u0090\u0083\u0097\u0097ualwiAOsZ#(;;(\u0010", "ºç`j`"), 0, false));
+                Widget widget = CreateSectionHeader(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(")\u001D\u001Aîæ÷¹ßÆÏÜÏ¯¼á\u0097¨\u0090\u0083\u0097\u0097ualwiAOsZ#(;;(\u0010", "ºç`j`"), 0, false));
                 contentBox.PackStart(widget);
                 VBox vBox3 = new VBox
                 {
@@ -162,7 +162,7 @@ namespace WelreLio.Desktop
                     vBox3.PackStart(widget2);
                 }
             }
-            Widget widget3 = CreateSectionHeader(WelreLio.Common.Localizer.Translate(Unscramble("", "%åM\u000Cá"), 0, false));
+            Widget widget3 = CreateSectionHeader(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "%åM\u000Cá"), 0, false));
             contentBox.PackStart(widget3);
             VBox vBox4 = new VBox
             {
@@ -188,7 +188,7 @@ namespace WelreLio.Desktop
                 };
                 addButton.MarginLeft = (addButton.MarginRight = (LayoutConstants.BrainIconSize - addImage.Width) * 0.5);
                 hBox.PackStart(addButton);
-                Label accountLabel = new ThemedLabel(WelreLio.Common.Localizer.Translate(Unscramble("êÜÝ¯¥¶ö\u009E\u0085\u008E\u009B\u008Em~?TpADZo-", "ðÇ«J\u001AdÁÀÅwò"), 0, false) + Unscramble("º", "") + account.DisplayName);
+                Label accountLabel = new ThemedLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("êÜÝ¯¥¶ö\u009E\u0085\u008E\u009B\u008Em~?TpADZo-", "ðÇ«J\u001AdÁÀÅwò"), 0, false) + Unscramble("º", "") + account.DisplayName);
                 hBox.PackStart(accountLabel);
                 accountLabel.ButtonPressed += delegate (object sender, ButtonEventArgs e)
                 {
@@ -335,7 +335,7 @@ namespace WelreLio.Desktop
             {
                 titleLabel.Text = currentBrain.OwnerFirstName + Unscramble("¬", "Cs\tÌjX\t\u0085\u0005\u0006D\u000C)") + currentBrain.OwnerLastName + Unscramble("l{", "\u0001®n.P\u008EÄ¤\u008Fê9©S\\") + currentBrain.OwnerEmail + Unscramble("ô", "\u008E³GöM\u009E§Í");
                 brainNameLabel.Text = currentBrain.Name;
-                syncStatusLabel.Text = WelreLio.Common.Localizer.Translate(Unscramble("", "É\u0080\u0011ökhFyN\u0081%ÄÃ"), 0, false);
+                syncStatusLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "É\u0080\u0011ökhFyN\u0081%ÄÃ"), 0, false);
                 Task.Run(() => BrainApp.BrainManager.GetBrainClient(currentBrainId).GetSyncStatus().Data).ContinueWith(delegate (Task<WelreLio.Common.ServiceModels.BrainSyncStatus> statusTask)
                 {
                     if (statusTask.IsFaulted)
@@ -353,7 +353,7 @@ namespace WelreLio.Desktop
                             {
                                 infoBox.PackStart(new ThemedLabel
                                 {
-                                    Text = WelreLio.Common.Localizer.Translate(Unscramble("", ""), 0, false) + Unscramble("h", ""),
+                                    Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false) + Unscramble("h", ""),
                                     MarginLeft = 5
                                 });
                                 foreach (var detail in result.Details)
@@ -370,7 +370,7 @@ namespace WelreLio.Desktop
                         }
                         else
                         {
-                            syncStatusLabel.Text = WelreLio.Common.Localizer.Translate(Unscramble("ËÿüÈÄÕ\u0097\u0081¤\u00ADº©\u008D\u009Eß»orbqRL^rWQ((7/6\u0006#\u0012\u000Cóéá", "/~\u001DÄ_¶ð¿Ã×\u000E"), 0, false);
+                            syncStatusLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ËÿüÈÄÕ\u0097\u0081¤\u00ADº©\u008D\u009Eß»orbqRL^rWQ((7/6\u0006#\u0012\u000Cóéá", "/~\u001DÄ_¶ð¿Ã×\u000E"), 0, false);
                         }
                     }
 

@@ -85,7 +85,7 @@ namespace WelreLio.Desktop
 		{
 			ToolbarButton button = new ToolbarButton(icon, null)
 			{
-				TooltipText = WelreLio.Common.Localization.Translate(tooltip, 0, false),
+				TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(tooltip, 0, false),
 				VerticalPlacement = Xwt.WidgetPlacement.Center
 			};
 			Xwt.Widget widget = button;
@@ -198,7 +198,7 @@ namespace WelreLio.Desktop
 					end = start;
 					start = swap;
 				}
-				thoughtId = timeline.CreateEvent(WelreLio.Common.Localization.Translate(Decode("XzwDDFXXj\u00057.%\u0011\u000B\u001B\u0008", ""), 0, false), null, start, end.Value, allDay);
+				thoughtId = timeline.CreateEvent(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("XzwDDFXXj\u00057.%\u0011\u000B\u001B\u0008", ""), 0, false), null, start, end.Value, allDay);
 				timeline.SelectedThoughtId = thoughtId;
 				created = true;
 			}

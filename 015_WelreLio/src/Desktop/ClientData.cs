@@ -476,7 +476,7 @@ namespace WelreLio.Desktop {
                     return;
                 }
                 if ((!DesktopApp.IsSyncAvailable && value)) {
-                    DesktopApp.Dialogs.ShowMessage(WelreLio.Common.Localization.GetString(DecodeKey("", ""), 0, false), WelreLio.Common.Localization.GetString(DecodeKey("ú±¯´\u009D»\u008F\u0099\u009D\u0094m$BhzJAWS'*;>0\u0002%\u001D*óç", "Nåû\u008Cëð®\u0014"), 0, false));
+                    DesktopApp.Dialogs.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeKey("", ""), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeKey("ú±¯´\u009D»\u008F\u0099\u009D\u0094m$BhzJAWS'*;>0\u0002%\u001D*óç", "Nåû\u008Cëð®\u0014"), 0, false));
                     return;
                 }
                 this.SetRawValue(WelreLio.Data.ADataObject.SyncEnabledPropertyInfo, value);

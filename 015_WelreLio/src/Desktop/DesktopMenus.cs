@@ -127,7 +127,7 @@ namespace WelreLio.Desktop
 
         private static MenuItem CreateTagsMenu(MenuContext context)
         {
-            MenuItem tagsItem = new MenuItem(WelreLio.Core.Localization.Translate(DecodeString("[xJ^\u001Cj%++6(\n\u0005\u001F,\u001Eáþ", ""), 0, false));
+            MenuItem tagsItem = new MenuItem(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("[xJ^\u001Cj%++6(\n\u0005\u001F,\u001Eáþ", ""), 0, false));
             tagsItem.SubMenu = new ThemedMenu();
             BrainClient brain = App.CurrentBrain;
             List<Guid> commonTagIds = new List<Guid>();
@@ -168,7 +168,7 @@ namespace WelreLio.Desktop
                 }
             }
 
-            MenuItem addItem = new MenuItem(WelreLio.Core.Localization.Translate(DecodeString("ÚûËÙ\u009Dô¤¿\u009B·º", "+AjÀnz¾i±L"), 0, false));
+            MenuItem addItem = new MenuItem(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÚûËÙ\u009Dô¤¿\u009B·º", "+AjÀnz¾i±L"), 0, false));
             if (!brain.CanEdit(true))
             {
                 addItem.Sensitive = false;
@@ -189,7 +189,7 @@ namespace WelreLio.Desktop
                 {
                     MenuItem limitItem = new MenuItem();
                     limitItem.Sensitive = false;
-                    limitItem.Label = string.Format(WelreLio.Core.Localization.Translate(DecodeString("", "Ôô\u001Eµú\u0083~k>\u0013/)\n"), 0, false), MaxMenuItems, tagTree.Count);
+                    limitItem.Label = string.Format(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "Ôô\u001Eµú\u0083~k>\u0013/)\n"), 0, false), MaxMenuItems, tagTree.Count);
                     tagsItem.SubMenu.Items.Add(limitItem);
                 }
                 AddTagMenuItems(tagsItem, tagTree.Root.Children, 0, commonTagIds, null, null, true);

@@ -183,22 +183,22 @@ namespace WelreLio.Desktop
 		{
 			if (_openfilemethod == OpenFileMethod.EditAsNN)
 			{
-				App.Dialogs.ShowMessage(WelreLio.Common.Localization.Translate(Decrypt("Mb}f}DO\u001FyK2,73\u000F\u000C\u001E\u0003PÆíýôÎÜàÆØª\u0086»ª\u0093\u008E\u0080\u0092ºmgw", "ð'»,)_h0T"), 0, false), WelreLio.Common.Localization.Translate(Decrypt("\u0095 ñ½nü}", "À¬¨Ò»\u001Fä\u000F \u0087Df"), 1, false));
+				App.Dialogs.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("Mb}f}DO\u001FyK2,73\u000F\u000C\u001E\u0003PÆíýôÎÜàÆØª\u0086»ª\u0093\u008E\u0080\u0092ºmgw", "ð'»,)_h0T"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("\u0095 ñ½nü}", "À¬¨Ò»\u001Fä\u000F \u0087Df"), 1, false));
 				return;
 			}
 			else if (_openfilemethod == OpenFileMethod.ParseAsNN)
 			{
-				App.Dialogs.ShowMessage(WelreLio.Common.Localization.Translate(Decrypt("ÐÁØÁØ§¢à\u0094¨\u0097\u008B\u0092\u0090mb`a2mEpHO*$7:\u0016\0\u001F\u0019?öÿüùÈÉÛÓÙ", "ªµ\u0091«\u0086"), 0, false), WelreLio.Common.Localization.Translate(Decrypt("z[6?2=\u0004F.\u0002\tåèúôÅÉÚ\u009Bò¬\u008B¡¨³\u008F\u008E\u0095\u008Fje\u007FYlUBWR#=53", "9\u0015$Äa\\ñ"), 1, false));
+				App.Dialogs.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("ÐÁØÁØ§¢à\u0094¨\u0097\u008B\u0092\u0090mb`a2mEpHO*$7:\u0016\0\u001F\u0019?öÿüùÈÉÛÓÙ", "ªµ\u0091«\u0086"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("z[6?2=\u0004F.\u0002\tåèúôÅÉÚ\u009Bò¬\u008B¡¨³\u008F\u008E\u0095\u008Fje\u007FYlUBWR#=53", "9\u0015$Äa\\ñ"), 1, false));
 				return;
 			}
 			else if (_openfilemethod == OpenFileMethod.GuessFormat)
 			{
-				App.Dialogs.ShowMessage(WelreLio.Common.Localization.Translate(Decrypt("×ÄÛÜ×Ú¡å\u0093\u00AD\u0094\u0086\u008D\u009D\u0091aef7uIE[S4$\u0014*-\t\u001F;\u000Bççùùù", "RÍÁ\u0080yn\u0086¸Ì\t"), 0, false), WelreLio.Common.Localization.Translate(Decrypt("aVI2)(3s%\u001F\u0006\u0018ãïãðò×\u0084äÖÔ¨¢£µ§\u009B\u0082\u0098\u008CI}quKGW", "~`´\u0098ajU"), 1, false));
+				App.Dialogs.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("×ÄÛÜ×Ú¡å\u0093\u00AD\u0094\u0086\u008D\u009D\u0091aef7uIE[S4$\u0014*-\t\u001F;\u000Bççùùù", "RÍÁ\u0080yn\u0086¸Ì\t"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("aVI2)(3s%\u001F\u0006\u0018ãïãðò×\u0084äÖÔ¨¢£µ§\u009B\u0082\u0098\u008CI}quKGW", "~`´\u0098ajU"), 1, false));
 				return;
 			}
 			else if (_openfilemethod == OpenFileMethod.EagerAsString)
 			{
-				App.Dialogs.ShowMessage(WelreLio.Common.Localization.Translate(Decrypt(";\u0018÷øóþÅ\u0089ïÁÈ¢©¹µº\u0088\u0099Ú¾micaoRHP}+%5", "\u0004O½e\u0007"), 0, false), WelreLio.Common.Localization.Translate(Decrypt("°®Ðó¨«\u008Aô", "Ú¤×±\u0082Ü¡¬"), 1, false));
+				App.Dialogs.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt(";\u0018÷øóþÅ\u0089ïÁÈ¢©¹µº\u0088\u0099Ú¾micaoRHP}+%5", "\u0004O½e\u0007"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("°®Ðó¨«\u008Aô", "Ú¤×±\u0082Ü¡¬"), 1, false));
 				return;
 			}
 		}
@@ -224,7 +224,7 @@ namespace WelreLio.Desktop
 
 					var showlogwin_result = lw.ShowLogWin(BrainApp.MainWindow);
 
-					tcs.SetResult(new Tuple<bool, string, bool>(lw.SendToAssistant, lw.Subject_txt, showlogwin_result == WelreLio.Common.Localization.Translate(Decrypt("?óúàä³öÎÁÍ¡µº", "~º\u001B&\u0010)úíc\""), 0, false)));
+					tcs.SetResult(new Tuple<bool, string, bool>(lw.SendToAssistant, lw.Subject_txt, showlogwin_result == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("?óúàä³öÎÁÍ¡µº", "~º\u001B&\u0010)úíc\""), 0, false)));
 				}, true);
 
 				result = tcs.Task.Result;
@@ -349,9 +349,9 @@ namespace WelreLio.Desktop
 				if (WelreLio.Infrastructure.ErrorFilter.IsKnownError(exception))
 				{
 					App.Dialogs.ShowMessage(
-						WelreLio.Common.Localization.Translate(Decrypt(".\0\u000Bïõ\u00A0ÆíÏÃÅÝû¤\u0081»¸\u0089\u008C\u0094", ""), 0, false),
-						WelreLio.Common.Localization.Translate(Decrypt("", "E\u0096ÅGÑú¥³í"), 1, new string[] { App.Storage.GetSupportFolder() }),
-						new string[] { WelreLio.Common.Localization.Translate(Decrypt("\u0086¸£·\u00ADÈ¿\u0091\u0088wkcl", "\u0098½\u0004i0\"ä0öØàqp\u008F("), 0, false) });
+						global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt(".\0\u000Bïõ\u00A0ÆíÏÃÅÝû¤\u0081»¸\u0089\u008C\u0094", ""), 0, false),
+						global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("", "E\u0096ÅGÑú¥³í"), 1, new string[] { App.Storage.GetSupportFolder() }),
+						new string[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("\u0086¸£·\u00ADÈ¿\u0091\u0088wkcl", "\u0098½\u0004i0\"ä0öØàqp\u008F("), 0, false) });
 
 					if (!App.Platform.IsDebug(false))
 					{
@@ -384,7 +384,7 @@ namespace WelreLio.Desktop
 			{
 				var crash_window_result = new CrashWindow(shouldCrashApp, logfilename, logFilenameStandardOutput).ShowLogWin(BrainApp.MainWindow);
 
-				if (shouldCrashApp || crash_window_result == WelreLio.Common.Localization.Translate(Decrypt("Ä×Ëö", "Öóq¥ñ&"), 0, false))
+				if (shouldCrashApp || crash_window_result == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("Ä×Ëö", "Öóq¥ñ&"), 0, false))
 				{
 					if (!App.Platform.IsDebug(false))
 					{

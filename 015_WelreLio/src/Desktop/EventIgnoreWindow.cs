@@ -28,21 +28,21 @@ namespace WelreLio.Desktop {
         }
 
         private void BuildContent() {
-            base.Title = WelreLio.Common.Localization.Translate(DecodeString("RC^GZ%,~\u0019;\u0012:\u0016\u0008òáàøÏÁÈÝÔ\u00AD¢\u00A0±¹\u0087", ""), 0, false);
+            base.Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("RC^GZ%,~\u0019;\u0012:\u0016\u0008òáàøÏÁÈÝÔ\u00AD¢\u00A0±¹\u0087", ""), 0, false);
             base.Width = 350d;
-            SetButtons(WelreLio.Common.Localization.Translate(DecodeString("~6>%71H\"?", "/ýa\u00AD\u0018\u009CE¨R"), 0, false), new string[] {
-                WelreLio.Common.Localization.Translate(DecodeString("", "ÞH4GF"), 0, false)
+            SetButtons(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("~6>%71H\"?", "/ýa\u00AD\u0018\u009CE¨R"), 0, false), new string[] {
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "ÞH4GF"), 0, false)
             });
             Xwt.VBox box = new Xwt.VBox();
             Content = box;
-            Xwt.Label messageLabel = new ThemedLabel(WelreLio.Common.Localization.Translate(DecodeString("ÈéàéÀÏÊ\u0098ó¡¼\u0084¼\u0092\u0094\u0087\u009A\u0092VnqvMJK[X&.", ""), 1, new string[] {
+            Xwt.Label messageLabel = new ThemedLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÈéàéÀÏÊ\u0098ó¡¼\u0084¼\u0092\u0094\u0087\u009A\u0092VnqvMJK[X&.", ""), 1, new string[] {
                 eventName
             })) {
                 MarginBottom = 10d,
                 WidthRequest = 400d,
                 Wrap = WrapMode.Word
             };
-            dontShowAgainCheckBox = new ThemedCheckBox(WelreLio.Common.Localization.Translate(DecodeString("", "W)¿WsL+\u008A£î"), 0, false)) {
+            dontShowAgainCheckBox = new ThemedCheckBox(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "W)¿WsL+\u008A£î"), 0, false)) {
                 MarginLeft = 20d
             };
             box.PackStart(messageLabel);
@@ -114,7 +114,7 @@ namespace WelreLio.Desktop {
                 MarginTop = 10d
             };
             draggableWidgets.Add(headerBox);
-            Xwt.Label headerLabel = new ThemedLabel(brainView.Session.Brain.Name + DecodeString("ð", "") + WelreLio.Common.Localization.Translate(DecodeString("", ""), 0, false));
+            Xwt.Label headerLabel = new ThemedLabel(brainView.Session.Brain.Name + DecodeString("ð", "") + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false));
             draggableWidgets.Add(headerLabel);
             headerLabel.Font = headerLabel.Font.WithWeight(FontWeight.Bold);
             headerBox.PackStart(headerLabel);
@@ -139,7 +139,7 @@ namespace WelreLio.Desktop {
                 MarginBottom = 5d
             };
             draggableWidgets.Add(snoozeBox);
-            Xwt.Label snoozeLabel = new ThemedLabel(WelreLio.Common.Localization.Translate(DecodeString("\u0004>3\0\0\u001A\u0014ä¦ÜøòËÑ×ø\u00AD¨»»¨", "Òy@Ã!£\u0098ö\u008A"), 0, false)) {
+            Xwt.Label snoozeLabel = new ThemedLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0004>3\0\0\u001A\u0014ä¦ÜøòËÑ×ø\u00AD¨»»¨", "Òy@Ã!£\u0098ö\u008A"), 0, false)) {
                 TextAlignment = Alignment.End
             };
             draggableWidgets.Add(snoozeLabel);
@@ -157,7 +157,7 @@ namespace WelreLio.Desktop {
                 }
             }
             snoozeBox.PackStart(snoozeComboBox);
-            snoozeButton = new ThemedButton(WelreLio.Common.Localization.Translate(DecodeString("", ""), 0, false));
+            snoozeButton = new ThemedButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false));
             snoozeBox.PackStart(snoozeButton);
             mainBox.PackStart(snoozeBox);
             draggableWidgets.Add(mainBox);

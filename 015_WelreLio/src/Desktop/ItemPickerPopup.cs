@@ -61,15 +61,15 @@ public class ItemPickerPopup : BalloonWindow
         switch (scope)
         {
             case SearchScope.All:
-                return Common.Localization.GetString(Unscramble("$\u000E\u000F\u0019\u0013ä¤×÷ñÒþÑ×§ª¤¸¬Ë\u00AD\u009F\u008AjhrrjLORV-1", "~\u0014Ä\t\u00AD\u008E¤"), 0, false);
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("$\u000E\u000F\u0019\u0013ä¤×÷ñÒþÑ×§ª¤¸¬Ë\u00AD\u009F\u008AjhrrjLORV-1", "~\u0014Ä\t\u00AD\u008E¤"), 0, false);
             case SearchScope.Titles:
-                return Common.Localization.GetString(Unscramble("¡¤üäñÄÉÎÕÚåà¾Â¾½¶¨»ã«¿¢", ""), 0, false);
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("¡¤üäñÄÉÎÕÚåà¾Â¾½¶¨»ã«¿¢", ""), 0, false);
             case SearchScope.Recent:
-                return Common.Localization.GetString(Unscramble("ÚÌÍßÕ¦æ\u0089¹³\u0090¸\u0097\u0095dk{yo\n{]I5+/'5\u0017\u0013", ""), 0, false);
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÚÌÍßÕ¦æ\u0089¹³\u0090¸\u0097\u0095dk{yo\n{]I5+/'5\u0017\u0013", ""), 0, false);
             case SearchScope.Content:
-                return Common.Localization.GetString(Unscramble("\0\"35\u000F\0@3\u0013íþÂýóÃÎÀÔ°ç\u009E¢³\u0087\u0089\u0081µdZdnr@_", "`]\t}À_+ß\t"), 0, false);
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\0\"35\u000F\0@3\u0013íþÂýóÃÎÀÔ°ç\u009E¢³\u0087\u0089\u0081µdZdnr@_", "`]\t}À_+ß\t"), 0, false);
             case SearchScope.Attachments:
-                return Common.Localization.GetString(Unscramble("¡\u0085\u0092\u0096mn>QqKX`_--,\"2\u0016E&\u000BåéêüòÄ", ""), 0, false);
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("¡\u0085\u0092\u0096mn>QqKX`_--,\"2\u0016E&\u000BåéêüòÄ", ""), 0, false);
             default:
                 return null;
         }
@@ -157,7 +157,7 @@ public class ItemPickerPopup : BalloonWindow
             WidthRequest = 150
         };
 
-        _searchEntry.PlaceholderText = Common.Localization.GetString(Unscramble(" \u0002\u0013\u0015ïà\u00A0ÓóÍÞâÝÓ£®\u00A0´\u0090Ç£\u0092\u009Ftn|]MGDD", ""), 0, false);
+        _searchEntry.PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(" \u0002\u0013\u0015ïà\u00A0ÓóÍÞâÝÓ£®\u00A0´\u0090Ç£\u0092\u009Ftn|]MGDD", ""), 0, false);
 
         _searchEntry.TextChanged += OnSearchTextChanged;
 
@@ -165,7 +165,7 @@ public class ItemPickerPopup : BalloonWindow
 
         searchRow.PackStart(_searchEntry);
 
-        searchRow.PackStart(new StyledLabel(Common.Localization.GetString(Unscramble("`aji_\0c`~px", ""), 0, false) + Unscramble("²¯", "äl_×\u00A0\u0098ÝÕÍû")));
+        searchRow.PackStart(new StyledLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("`aji_\0c`~px", ""), 0, false) + Unscramble("²¯", "äl_×\u00A0\u0098ÝÕÍû")));
 
         _scopeComboBox = new StyledComboBox();
 
@@ -186,14 +186,14 @@ public class ItemPickerPopup : BalloonWindow
         _scopeComboBox.SelectionChanged += OnScopeChanged;
         searchRow.PackStart(_scopeComboBox);
 
-        _optionCheckBox = new StyledCheckBox(Common.Localization.GetString(Unscramble("ndwkRzzxI19'/?8D>)-.5", ""),
+        _optionCheckBox = new StyledCheckBox(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ndwkRzzxI19'/?8D>)-.5", ""),
                                              0, false))
         {
             MarginTop = 4,
             MarginBottom = 4
         };
 
-        _optionCheckBox.TooltipText = Common.Localization.GetString(Unscramble("\u0091µ\u0082\u0086\u009E\u009F.Aa{hpO]]\\2\"&u-\u0007\u001C\u000E,àïöôÕîÀØÉ·", "O$$>qq"), 1, false);
+        _optionCheckBox.TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u0091µ\u0082\u0086\u009E\u009F.Aa{hpO]]\\2\"&u-\u0007\u001C\u000E,àïöôÕîÀØÉ·", "O$$>qq"), 1, false);
 
         _optionCheckBox.Toggled += OnOptionToggled;
         searchRow.PackStart(_optionCheckBox);
@@ -229,9 +229,9 @@ public class ItemPickerPopup : BalloonWindow
         _pageLabel = new StyledLabel();
         footer.PackStart(_pageLabel);
         
-        _previousButton = new IconButton(Common.Localization.GetString(Unscramble("XJK]WXh\u000B;5\u0016:\u0015\u001B\u001Bæøüè\u008FøÝÓË", ""), 0, false));
+        _previousButton = new IconButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("XJK]WXh\u000B;5\u0016:\u0015\u001B\u001Bæøüè\u008FøÝÓË", ""), 0, false));
         
-        _nextButton = new IconButton(Common.Localization.GetString(Unscramble("t^_)#4t'\u0007\u0001\u0002.áç÷úÔÈÜ\u009Bò¦²¥", ""), 0, false));
+        _nextButton = new IconButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("t^_)#4t'\u0007\u0001\u0002.áç÷úÔÈÜ\u009Bò¦²¥", ""), 0, false));
         
         _nextButton.Clicked += (sender, e) =>
         {
@@ -329,7 +329,7 @@ public class ItemPickerPopup : BalloonWindow
         _resultsView.View.Model.SetItems(_resultsView.View.Model.Root, _searchResult
             .Items);
         
-        _pageLabel.Text = Common.Localization.GetString(Unscramble("'\u0003\u0010\u0014\u0010á£ÒôÌÝãÒÒ\u00A0¯§µ\u0093Æ¢\u0097\u0089fdvir@@AS", "©s]èÐ"), (1 + _pageOffset).ToString(), (_searchResult
+        _pageLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("'\u0003\u0010\u0014\u0010á£ÒôÌÝãÒÒ\u00A0¯§µ\u0093Æ¢\u0097\u0089fdvir@@AS", "©s]èÐ"), (1 + _pageOffset).ToString(), (_searchResult
             .Count + _pageOffset).ToString(), _searchResult
             .TotalCount.ToString());
 

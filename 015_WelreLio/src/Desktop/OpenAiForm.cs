@@ -29,20 +29,20 @@ public class OpenAiForm : BaseDialog
     private void BuildUi()
     {
         string fileName = System.IO.Path.GetFileName(_filePath);
-        base.Title = WelreLio.Common.Localization.Translate(
+        base.Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
             Decode("ì×²\u0081¸ý\u0001\b=5114²!\u0011yÜ\u00827#3:8?", ""),
             new string[] { fileName });
-        AddOkButton(WelreLio.Common.Localization.Translate(
+        AddOkButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
             Decode("?95>8HW$\u0016", "\u0015÷×¼\u0085"), 0, false), OnOk);
         ((Xwt.Widget)OkButton).Sensitive = false;
         AddButton(
-            WelreLio.Common.Localization.Translate(
+            global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 Decode("¨\u0084\u008Cth`;_BDR]S", "\u008Bl«Gø\u0099à\u009F!¸áÆ\u00A0!_"), 0, false),
             () => base.Close());
         Xwt.VBox mainBox = new Xwt.VBox();
         Xwt.HBox row;
         Xwt.Label label = new FormLabel(
-            WelreLio.Common.Localization.Translate(
+            global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 Decode("ÚÌÍßÕ¦æ\u008A¸¾\u0096\u0092\u0082\u008D/X}ypT_", "lt*\u0093Wê"), 0, false) +
             Decode(
                 "à",
@@ -55,7 +55,7 @@ public class OpenAiForm : BaseDialog
         _promptEditor.HeightRequest = 200.0;
         _promptEditor.Editor.SetPadding(20, 20, 5,
             200);
-        _promptEditor.Placeholder = WelreLio.Common.Localization.Translate(
+        _promptEditor.Placeholder = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
             Decode("", "6\u008FG¢%E©\u0088"), 0, false);
         _promptEditor.Editor.ShowLineNumbers = false;
         Xwt.FrameBox frame = new Xwt.FrameBox((Xwt.Widget)_promptEditor);
@@ -65,7 +65,7 @@ public class OpenAiForm : BaseDialog
         ((Xwt.Box)mainBox).PackStart((Xwt.Widget)row);
         ((Xwt.Box)(row = new Xwt.HBox())).PackStart((Xwt.Widget)(label =
             new FormLabel(
-                WelreLio.Common.Localization.Translate(
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Decode("", "\u007F\u0003§<Ùµ\u0002Î0¼û³c"), 0, false) +
                 Decode("ì", "\u0084Õ´Çñ>I\u0011")){
                 WidthRequest = 80.0
@@ -74,7 +74,7 @@ public class OpenAiForm : BaseDialog
             WidthRequest = 400.0
         }));
         ((Xwt.Box)mainBox).PackStart((Xwt.Widget)row);
-        (_confirmCheckBox = new StyledCheckBox(WelreLio.Common.Localization.Translate(
+        (_confirmCheckBox = new StyledCheckBox(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
             Decode("ÞÈÉÃÙÚê\u008E¼º\u0092\u009E\u009E\u0081ÒGd|\u007FIUCTH*%?", "z\u0091\u0019uU+<ê"), 0, false))
         {
             MarginLeft = 80.0

@@ -52,7 +52,7 @@ public partial class Program : WelreLio.Core.IAllowProProvider
     {
         Xwt.Application.Invoke(() =>
         {
-            if (request.Title == WelreLio.Core.Localizer.Translate(Unscramble("", ""), 0, false))
+            if (request.Title == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false))
             {
                 ShowNotice(request.Text, false);
                 return;
@@ -131,10 +131,10 @@ public partial class Program : WelreLio.Core.IAllowProProvider
     {
         if (BuildInfo.IsTagged())
         {
-            var expected = WelreLio.Core.Localizer.Translate(Unscramble("", "\ta?Öñ¡"), 0, false);
+            var expected = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "\ta?Öñ¡"), 0, false);
             var tag = BuildInfo.GetTag();
 
-            if (IntegrityCheck.Resolve(WelreLio.Core.Localizer.Translate(Unscramble("", "\t\u00A0=|kZ¡\u008C\tjsG\u0099\u009Eh6:"), 0, false), string.Format(WelreLio.Core.Localizer.Translate(Unscramble("", "ÙÀ3þ \u009D\u009B¹½m"), 0, false), tag), new string[] { expected, WelreLio.Core.Localizer.Translate(Unscramble("", "\u0007>¦ÒÎï"), 0, false) }) != expected)
+            if (IntegrityCheck.Resolve(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "\t\u00A0=|kZ¡\u008C\tjsG\u0099\u009Eh6:"), 0, false), string.Format(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "ÙÀ3þ \u009D\u009B¹½m"), 0, false), tag), new string[] { expected, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "\u0007>¦ÒÎï"), 0, false) }) != expected)
                 return false;
         }
 

@@ -32,18 +32,18 @@ public class SearchLinksForm : BaseDialog
         "",
         "*ø\u0085b\u007F¯Ý=");
 
-    private string _nameHeaderText = WelreLio.Common.Localization.Translate(
+    private string _nameHeaderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
         Decode(
             "",
             "RL5\u0086Âu"), 0, false);
 
-    private string _urlHeaderText = WelreLio.Common.Localization.Translate(Decode("", ""), 0, false);
+    private string _urlHeaderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false);
 
-    private string _addRowText = WelreLio.Common.Localization.Translate(Decode(
+    private string _addRowText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(
         "ëßÜ¨¤µ÷·\u0082\u008C¦\u0099eyqqdNOYS$d\u0010<;(\u0008\u0003",
         "²ª\u001B7Ùô\u0087F"), 0, false);
 
-    private string _resetText = WelreLio.Common.Localization.Translate(Decode("", ""), 0, false);
+    private string _resetText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false);
 
     public SearchLinksForm(Brain brain,
         BrainWindow brainWindow)
@@ -55,7 +55,7 @@ public class SearchLinksForm : BaseDialog
 
     private void BuildUi()
     {
-        base.Title = WelreLio.Common.Localization.Translate(Decode(
+        base.Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(
             "\u00173\0\u0004\0\u0011SÓîðÊÅÆÜÖÔ\u0087£°´°\u0081Ã\u00A0\u0092wft",
             ""), 0, false);
         _nameEntry = new StyledTextEntry();
@@ -140,7 +140,7 @@ public class SearchLinksForm : BaseDialog
         isValid = true;
         if (invalidNames.Count > 0)
         {
-            string message = WelreLio.Common.Localization.Translate(
+            string message = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 Decode(
                     "pR#%?0p2\t\u0011)äéýõõàÂÓÕ¯\u00A0à\u0098µ\u0090\u0099\u0098\u0096gSog{F^aJP+= ",
                     "¾ªèá»I)8·Ù\\"),
@@ -157,7 +157,7 @@ public class SearchLinksForm : BaseDialog
             }
 
             App.Dialogs.ShowError(
-                WelreLio.Common.Localization.Translate(Decode(
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(
                     "",
                     ""), 0, false), message);
             isValid = false;

@@ -219,9 +219,9 @@ namespace WelreLio.Desktop
             var messages = new List<string>();
 
 
-            var cra = WelreLio.Core.Localization.GetString(X_DECODER("_i[\t", "o_°WôÈÊ\u009BhÞÄ\u0089."), 0, false);
-            var kindMessage = WelreLio.Core.Localization.GetString(X_DECODER("ñÕ¢¦¾¿ñ«\u0088\u0086\u009CfYttzEY]T,\n?98\t\u0005\u0010\u000E¯Áìùó", ""), 0, false);
-            var colorMessage = WelreLio.Core.Localization.GetString(X_DECODER("ïÛØ¬¨©û\u0091\u0086\u0098\u0096\u009DSbbp\u007FWC^V|)#27\u000B\n\u0004Y=êàüè", ""), 0, false);
+            var cra = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(X_DECODER("_i[\t", "o_°WôÈÊ\u009BhÞÄ\u0089."), 0, false);
+            var kindMessage = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(X_DECODER("ñÕ¢¦¾¿ñ«\u0088\u0086\u009CfYttzEY]T,\n?98\t\u0005\u0010\u000E¯Áìùó", ""), 0, false);
+            var colorMessage = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(X_DECODER("ïÛØ¬¨©û\u0091\u0086\u0098\u0096\u009DSbbp\u007FWC^V|)#27\u000B\n\u0004Y=êàüè", ""), 0, false);
 
             if (selectedThoughts.Any(se => se.TypeId != null))
                 messages.Add(cra);
@@ -233,11 +233,11 @@ namespace WelreLio.Desktop
 
             string message;
             if (messages.Count == 2)
-                message = WelreLio.Core.Localization.GetString(X_DECODER("dNOYS$d\u001C=-\u0001\u0008'\u001Eîìóã÷ÊÂðÕ¯®£¿¾\u0090Å¦\u008EnK`x{HBQM\u00013:'5\u0001\u001F\u0005\u001D\u000CËèçèÃÎÕ", ""), new[] { messages.ElementAt(0), messages.ElementAt(1) });
+                message = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(X_DECODER("dNOYS$d\u001C=-\u0001\u0008'\u001Eîìóã÷ÊÂðÕ¯®£¿¾\u0090Å¦\u008EnK`x{HBQM\u00013:'5\u0001\u001F\u0005\u001D\u000CËèçèÃÎÕ", ""), new[] { messages.ElementAt(0), messages.ElementAt(1) });
             else if (messages.Count == 3)
-                message = WelreLio.Core.Localization.GetString(X_DECODER("\u0014>?\t\u0003\u0014TÌíýñø÷ÎÞÜ£³§º²\u00A0\u0085\u009F\u009Elnma2wBC]Z\u0005\":=\u000E\0\u0013\u0003?ñøáóÃÝÛÓÎ\u0089®¡ª\u0081\u0080\u008B", "\u008FÀ-Ò$x:"), 0, false);
+                message = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(X_DECODER("\u0014>?\t\u0003\u0014TÌíýñø÷ÎÞÜ£³§º²\u00A0\u0085\u009F\u009Elnma2wBC]Z\u0005\":=\u000E\0\u0013\u0003?ñøáóÃÝÛÓÎ\u0089®¡ª\u0081\u0080\u008B", "\u008FÀ-Ò$x:"), 0, false);
             else
-                message = WelreLio.Core.Localization.GetString(X_DECODER("åÁÎÚÒ£å\u009F¼\u0092\u0080\u008B¦\u0099hnqmIH@vS-,=1<\u0012C9\u001Eñúñðû", ""), new[] { messages.ElementAt(0) });
+                message = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(X_DECODER("åÁÎÚÒ£å\u009F¼\u0092\u0080\u008B¦\u0099hnqmIH@vS-,=1<\u0012C9\u001Eñúñðû", ""), new[] { messages.ElementAt(0) });
 
             var xzc = new ThemedLabel(message);
             xzc.MarginTop = 10;
@@ -251,8 +251,8 @@ namespace WelreLio.Desktop
 
             var hbox = new HBox() { MarginLeft = 10 };
 
-            var xzc2 = new ThemedLabel(WelreLio.Core.Localization.GetString(X_DECODER("¾kh|xy\u000BaVH&-\u001C31\u0001\u0008\u0006\u0010ïéÍúòÅÆØÛËè\u009D¦²\u008F\u0088\u0082\u008Eªnba|J]", "Þ)«G¨úëì\u001B"), 0, false) + X_DECODER("-", "DDÇÆ¹\u0096mor"));
-            thoughtPicker = new ThoughtPicker(brain, null, WelreLio.Core.Localization.GetString(X_DECODER("sW$ <=O%\n\u0004\u001AáØ÷õÅÄÚÜÓ\u00AD\u0089¾¶¹\u008A\u0084\u0097\u008F-YttzEY`S-<7?*", "6X\u0002¦¹®ë"), 0, false))
+            var xzc2 = new ThemedLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(X_DECODER("¾kh|xy\u000BaVH&-\u001C31\u0001\u0008\u0006\u0010ïéÍúòÅÆØÛËè\u009D¦²\u008F\u0088\u0082\u008Eªnba|J]", "Þ)«G¨úëì\u001B"), 0, false) + X_DECODER("-", "DDÇÆ¹\u0096mor"));
+            thoughtPicker = new ThoughtPicker(brain, null, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(X_DECODER("sW$ <=O%\n\u0004\u001AáØ÷õÅÄÚÜÓ\u00AD\u0089¾¶¹\u008A\u0084\u0097\u008F-YttzEY`S-<7?*", "6X\u0002¦¹®ë"), 0, false))
             {
                 WidthRequest = 180,
                 HeightRequest = 30,
@@ -276,9 +276,9 @@ namespace WelreLio.Desktop
 
 
             Content = rootCanvas;
-            Title = WelreLio.Core.Localization.GetString(X_DECODER("\u0097³\u0080\u0084\u0080\u0091ÓHia}D{JZX'?;6\u000E$\u0001\u001B\u001Aïãòì±òÄÀ×§", "Dª\r×\u0094J.2Å"), 0, false);
+            Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(X_DECODER("\u0097³\u0080\u0084\u0080\u0091ÓHia}D{JZX'?;6\u000E$\u0001\u001B\u001Aïãòì±òÄÀ×§", "Dª\r×\u0094J.2Å"), 0, false);
 
-            AddButton(WelreLio.Core.Localization.GetString(X_DECODER("bRZAS-d\u001E\u0013", "ÌÂ\u0091þ\u0085'R"), 0, false), () => { OnCloseClicked(); });
+            AddButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(X_DECODER("bRZAS-d\u001E\u0013", "ÌÂ\u0091þ\u0085'R"), 0, false), () => { OnCloseClicked(); });
 
             PackButtons();
             UpdateSelection();

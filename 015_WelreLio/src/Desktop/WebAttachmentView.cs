@@ -28,7 +28,7 @@ namespace WelreLio.Desktop
 		{
 			return new ToolbarButton(imageResource, null)
 			{
-				TooltipText = Core.Localizer.GetString(tooltipKey, 0, false),
+				TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(tooltipKey, 0, false),
 				WidthRequest = 24.0,
 				HeightRequest = 24.0,
 				VerticalPlacement = WidgetPlacement.Center

@@ -15,7 +15,7 @@ namespace WelreLio.Desktop
     {
         static MenuItem CreateTabColorMenu(MenuContext context, WelreLio.Workspace.ThoughtRef thought, bool forCurrentTab)
         {
-            var colorMenu = new MenuItem(WelreLio.Core.Localizer.Translate(forCurrentTab ? Decrypt("Lmac3g^AM/*\u001a4>" + " " + "\u0005\u001d\u0017\r\u00f5", "Nt\u0011-") : Decrypt("ÖÇÇÅ\u0099ý°¿§µ\u008Cª\u009D\u0097\u0094kO|vNZ\\", "gîuÏÊð\u008C´"), 0, false));
+            var colorMenu = new MenuItem(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(forCurrentTab ? Decrypt("Lmac3g^AM/*\u001a4>" + " " + "\u0005\u001d\u0017\r\u00f5", "Nt\u0011-") : Decrypt("ÖÇÇÅ\u0099ý°¿§µ\u008Cª\u009D\u0097\u0094kO|vNZ\\", "gîuÏÊð\u008C´"), 0, false));
             colorMenu.SubMenu = new ThemedMenu();
 
             WelreLio.Workspace.ThoughtSettings.Appearance appearance = App.AppearanceStore.Load(thought.BrainId, thought.Id);
@@ -32,7 +32,7 @@ namespace WelreLio.Desktop
             {
                 currentTab = BrainWindow.Active.TabView.CurrentTab;
 
-                var defaultItem = new CheckBoxMenuItem(WelreLio.Core.Localizer.Translate(Decrypt("¶fdd6JUHvI# >\u00141\t\u0003\u0001", ""), 0, false));
+                var defaultItem = new CheckBoxMenuItem(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("¶fdd6JUHvI# >\u00141\t\u0003\u0001", ""), 0, false));
 
                 defaultItem.Checked = useDefaultColor = currentTab.Color == null;
 
@@ -59,7 +59,7 @@ namespace WelreLio.Desktop
 
                 var color = WelreLio.Workspace.TabColors.ColorAt(index);
 
-                var colorText = WelreLio.Core.Localizer.Translate(Decrypt("6\u0013ïåãÖþËÈÇ\u0095", "") + WelreLio.Workspace.TabColors.NameAt(index), 0, false);
+                var colorText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("6\u0013ïåãÖþËÈÇ\u0095", "") + WelreLio.Workspace.TabColors.NameAt(index), 0, false);
 
                 WelreLio.Drawing.TabColor savedColor = appearance.Color ?? WelreLio.Drawing.TabColor.Default;
 
@@ -136,7 +136,7 @@ namespace WelreLio.Desktop
                 return null;
             }
 
-            var typeMenu = new MenuItem(WelreLio.Core.Localizer.Translate(Decrypt("àÑÕ·ç\u0084®®\u0080", ""), 0, false));
+            var typeMenu = new MenuItem(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("àÑÕ·ç\u0084®®\u0080", ""), 0, false));
 
             if (brain.Selection.ActiveThought == null || brain.Selection.ActiveItem.EntityKind == WelreLio.Core.Model.Entity.EntityKinds.Thought && brain.Selection.ActiveThought.Kind == WelreLio.Core.Model.ThoughtKind.Tag)
             {
@@ -148,7 +148,7 @@ namespace WelreLio.Desktop
             Guid typeId = brain.Selection.ActiveThought.TypeId != null ? brain.Selection.ActiveThought.TypeId.Value : Guid.Empty;
             MenuItem noTypeItem;
 
-            string noTypeText = WelreLio.Core.Localizer.Translate(Decrypt("\n<=\u000F\u0005\u0016V+îâáüÊÝàÅÑµ©¡®\u0088\u008D\u009CØ¨kxjjDL", "Vgb.câg×3n=\u0007í"), 0, false);
+            string noTypeText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("\n<=\u000F\u0005\u0016V+îâáüÊÝàÅÑµ©¡®\u0088\u008D\u009CØ¨kxjjDL", "Vgb.câg×3n=\u0007í"), 0, false);
 
             var canModify = brain.CanModify(WelreLio.Core.Model.ObjectKind.Thought, brain.Selection.ActiveThought.Id);
 
@@ -188,7 +188,7 @@ namespace WelreLio.Desktop
 
             typeMenu.SubMenu.Items.Add(noTypeItem);
 
-            var newTypeItem = new MenuItem(WelreLio.Core.Localizer.Translate(Decrypt("y^,<~\u0019;\u00128\n\nä", ""), 0, false));
+            var newTypeItem = new MenuItem(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("y^,<~\u0019;\u00128\n\nä", ""), 0, false));
 
             if (canModify)
             {
@@ -196,7 +196,7 @@ namespace WelreLio.Desktop
                 {
                     if (App.IsSignedIn == false)
                     {
-                        App.Dialogs.ShowMessage(WelreLio.Core.Localizer.Translate(Decrypt("", "\u001E÷¼\u0011Áp£I"), 0, false), WelreLio.Core.Localizer.Translate(Decrypt(":ñïôÝûÏÙÝÔ¬ç\u0084®®\u0080\u009F²\u0094f]qpmlBcH.", "\u0088g-_Õz~Ê"), 0, false));
+                        App.Dialogs.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("", "\u001E÷¼\u0011Áp£I"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt(":ñïôÝûÏÙÝÔ¬ç\u0084®®\u0080\u009F²\u0094f]qpmlBcH.", "\u0088g-_Õz~Ê"), 0, false));
 
                         return;
                     }

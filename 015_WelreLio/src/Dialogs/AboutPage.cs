@@ -42,7 +42,7 @@ public class AboutPage : DialogBase
 		context = brainContext;
 		brain = brainContext.Brain;
 		statistics = brainContext.Brain.Statistics;
-		loadingText = Common.Localizer.Translate(DecodeString("", ""), 0, false);
+		loadingText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false);
 		BuildContent();
 	}
 
@@ -59,7 +59,7 @@ public class AboutPage : DialogBase
 
 	private void BuildContent()
 	{
-		base.Title = Common.Localizer.Translate(DecodeString("XJK]WXh\u001E :\u0016\0\u0003\u0003\u0017æÿ½ÎÈÜÃÓ", "a°õ\u0014\u0008\u001B+ý"), 0, false);
+		base.Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("XJK]WXh\u001E :\u0016\0\u0003\u0003\u0017æÿ½ÎÈÜÃÓ", "a°õ\u0014\u0008\u001B+ý"), 0, false);
 		base.Width = 500.0;
 		base.Height = 320.0;
 		base.Padding = 0.0;
@@ -88,7 +88,7 @@ public class AboutPage : DialogBase
 		};
 		AddRow(DecodeString("", "øMK:\u0082ìZ`"), Platform.BrainManager.GetUserName(brain.Account.UserId) + DecodeString("Â", "Ñ$Ü\u001BÂiqb´\u008C\r\\©3\u0012\u000B0Vv") + Platform.BrainManager.GetBrainPath(brain.Account.UserId, brain.Id), true);
 		Core.Sync.BrainEntry entry = Platform.BrainManager.Brains.Single((Core.Sync.BrainEntry candidate) => candidate.ServerId == brain.Account.ServerId && candidate.UserId == brain.Account.UserId);
-		string text = ((!(entry.LastSyncTime != DateTime.MinValue)) ? Common.Localizer.Translate(DecodeString("¬\u0086\u0097\u0091jk=IXFL\u0018s!=7+", "î]²é"), 0, false) : Common.TimeFormatting.Format(entry.LastSyncTime.ToLocalTime(), true));
+		string text = ((!(entry.LastSyncTime != DateTime.MinValue)) ? global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("¬\u0086\u0097\u0091jk=IXFL\u0018s!=7+", "î]²é"), 0, false) : Common.TimeFormatting.Format(entry.LastSyncTime.ToLocalTime(), true));
 		AddRow(DecodeString("", "\"Ë2«\u0002þ"), text, true);
 		AddSection(DecodeString("æÑ¯²©½¨\u0090«\u009F\u009CLn`~o", ""), false);
 		AddRow(DecodeString("+îâáüÊÝÃ", ">ekp<"), new System.Func<object>(() => statistics.GetThoughtCount(BrainId)), new NumToStringConverter(delegate(long value)
@@ -135,7 +135,7 @@ public class AboutPage : DialogBase
 
 	private void AddSection(string key, bool header = false)
 	{
-		AddHeading(Common.Localizer.Translate(DecodeString("", "\u0013þ¹çHZWí\u009D§") + key, 0, false), header);
+		AddHeading(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "\u0013þ¹çHZWí\u009D§") + key, 0, false), header);
 	}
 
 	private void AddHeading(string text, bool header)
@@ -228,7 +228,7 @@ public class AboutPage : DialogBase
 			valueLabel.TextAlignment = Alignment.End;
 			row.PackStart(valueLabel);
 		}
-		string text = Common.Localizer.Translate(DecodeString("û¯¬¸´\u0085Ç£\u0083\u009FrdgoKJC\u0019", "") + key, 0, false);
+		string text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("û¯¬¸´\u0085Ç£\u0083\u009FrdgoKJC\u0019", "") + key, 0, false);
 		if (labelFirst)
 		{
 			text += DecodeString("\u0010", "ãÇ÷\u0086\"°ñ");

@@ -112,7 +112,7 @@ namespace WelreLio.Dialogs
 				row.Spacing = 3.0;
 			}
 			_textEntry = new CustomTextEntry();
-			_textEntry.PlaceholderText = WelreLio.Core.Localizer.GetString(Decode("\u0086\u00A0±»±\u0082Â°\u0088ghdrRLBX\u0014\r!!=\t\u001D\u001B\u00177áêë", "\u0010\u0013\"\u0011\u001A"), 0, false);
+			_textEntry.PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0086\u00A0±»±\u0082Â°\u0088ghdrRLBX\u0014\r!!=\t\u001D\u001B\u00177áêë", "\u0010\u0013\"\u0011\u001A"), 0, false);
 			_textEntry.MarginLeft = 8.0;
 			_textEntry.WidthRequest = base.Width - 16.0;
 			VBox column = new VBox();

@@ -8,7 +8,7 @@ namespace WelreLio.Dialogs
 
         public void SetOkButton(System.Action onOk)
         {
-            SetOkButton(WelreLio.Core.Localization.Translate(Decrypt("6\u000Eöýÿù°êç", "\u001DÀAU¸\u000B*"), 0, false), onOk);
+            SetOkButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("6\u000Eöýÿù°êç", "\u001DÀAU¸\u000B*"), 0, false), onOk);
         }
 
         public void SetOkButton(string text, System.Action onOk)
@@ -27,7 +27,7 @@ namespace WelreLio.Dialogs
 
         public void AddCancelButton()
         {
-            CancelButton = new DialogButton(WelreLio.Core.Localization.Translate(Decrypt("", ""), 0, false));
+            CancelButton = new DialogButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("", ""), 0, false));
             CancelButton.Clicked += (object sender, System.EventArgs e) =>
             {
                 CancelAction.Invoke();

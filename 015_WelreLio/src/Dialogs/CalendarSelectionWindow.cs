@@ -71,7 +71,7 @@ namespace WelreLio.Dialogs
 
         private void InitializeComponent()
         {
-            this.Title = WelreLio.Core.Localizer.Translate(Unscramble("MyvrJK\u001D}.'(:8'\n\u001E\u001CîãïçÏÆÞÅÑÑ¡¾ú\u008F\u008B\u009D\u009C\u0092", ""), 0, false);
+            this.Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("MyvrJK\u001D}.'(:8'\n\u001E\u001CîãïçÏÆÞÅÑÑ¡¾ú\u008F\u008B\u009D\u009C\u0092", ""), 0, false);
 
             this.Padding = 0;
 
@@ -79,7 +79,7 @@ namespace WelreLio.Dialogs
             Content = root = new VBox();
             VBox panel;
             root.PackStart(panel = new VBox() { Margin = 15 }, false);
-            panel.PackStart(infoLabel = new AppLabel(WelreLio.Core.Localizer.Translate(Unscramble("\u0018\n\u000B\u001D\u0017\u0018¨ÊûôÅÅÕôß©©½¾\u0080\u009A¼\u0093\u0089qe}}R\u0006cY\\ \"<>", "\u001A ¨y+^;ng\u0010>ý É"), 0, false))
+            panel.PackStart(infoLabel = new AppLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u0018\n\u000B\u001D\u0017\u0018¨ÊûôÅÅÕôß©©½¾\u0080\u009A¼\u0093\u0089qe}}R\u0006cY\\ \"<>", "\u001A ¨y+^;ng\u0010>ý É"), 0, false))
             {
                 Wrap = WrapMode.Word
             }, false);
@@ -97,7 +97,7 @@ namespace WelreLio.Dialogs
             calendarListView.HeadersVisible = false;
             calendarListView.SetFocus();
 
-            panel.PackStart(addAccountButton = new AppButton(WelreLio.Core.Localizer.Translate(Unscramble("7e\x03^@d~(9\0=EkRFZU^\x003.%0+,", "³âÍ8\u0083"), 0, false)), false);
+            panel.PackStart(addAccountButton = new AppButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("7e\x03^@d~(9\0=EkRFZU^\x003.%0+,", "³âÍ8\u0083"), 0, false)), false);
 
             addAccountButton.Clicked += delegate (object sender, System.EventArgs e)
             {
@@ -121,7 +121,7 @@ namespace WelreLio.Dialogs
                 {
                     if (accounts.HasErrors())
                     {
-                        DesktopApp.MessageBoxes.ShowMessage(WelreLio.Core.Localizer.Translate(Unscramble("ÍùöòÊË\u009Dý®§¨º¸§\u008A\u009E\u009ColndNA_FP. ={\u0008\n\u001E\u001D\u001D", "\u0015Í?grAª"), 0, false), WelreLio.Core.Localizer.Translate(Unscramble("ù±¸¾ªñ¡\u0088\u009A\u009Eqcr]mTBF\u007F'=1>2\u0016 \u001C\u001Dæíë", "§á\u00012iÁÆ\u0012"), 0, false), new string[1] { WelreLio.Core.Localizer.Translate(Unscramble("\x01\x01", "@$\u0093î#l3½Q\u0015ÍM\u0097"), 0, false) });
+                        DesktopApp.MessageBoxes.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÍùöòÊË\u009Dý®§¨º¸§\u008A\u009E\u009ColndNA_FP. ={\u0008\n\u001E\u001D\u001D", "\u0015Í?grAª"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ù±¸¾ªñ¡\u0088\u009A\u009Eqcr]mTBF\u007F'=1>2\u0016 \u001C\u001Dæíë", "§á\u00012iÁÆ\u0012"), 0, false), new string[1] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\x01\x01", "@$\u0093î#l3½Q\u0015ÍM\u0097"), 0, false) });
 
                         Logger.Log(WelreLio.Common.Logging.LogMessage.Format(Unscramble("&B\x02),*80\x0F\x02\x04\x0B;<\x0C\x0A P9>\x0E\x14\x06\x09<\0\x05\x17J?\a(i`i\nhHq", "") + accounts.Errors[0]), 110);
 
@@ -134,7 +134,7 @@ namespace WelreLio.Dialogs
 
                     bool hasCalendars = false;
 
-                    calendarStore.SetValue(calendarStore.AddRow(), nameField, WelreLio.Core.Localizer.Translate(Unscramble("U:<C/edT`/0-csUkfYYc68", ""), 0, false));
+                    calendarStore.SetValue(calendarStore.AddRow(), nameField, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("U:<C/edT`/0-csUkfYYc68", ""), 0, false));
                     
                     selectedRow = 0;
 
@@ -167,10 +167,10 @@ namespace WelreLio.Dialogs
 
                     if (hasCalendars)
                     {
-                        infoLabel.Text = WelreLio.Core.Localizer.Translate(Unscramble("äÎÏÙÓ¤ä\u0096·°\u0081\u0081\u0091¸bftv{G_g^6=999\u0016B;\u001FíøÛóåÐ", ",þÌ¨\u009D"), 0, false);
+                        infoLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("äÎÏÙÓ¤ä\u0096·°\u0081\u0081\u0091¸bftv{G_g^6=999\u0016B;\u001FíøÛóåÐ", ",þÌ¨\u009D"), 0, false);
                     } else
                     {
-                        infoLabel.Text = WelreLio.Core.Localizer.Translate(Unscramble("8êëý÷ø\u0088êÛÔ¥¥µ\u0094¿\u0089\u0089\u009D\u009Ec{CrjQE]]2f\u000731\u0014?\u0017\u0001ôÉáÖýÏÏßÜÞ´¾", ""), 0, false);
+                        infoLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("8êëý÷ø\u0088êÛÔ¥¥µ\u0094¿\u0089\u0089\u009D\u009Ec{CrjQE]]2f\u000731\u0014?\u0017\u0001ôÉáÖýÏÏßÜÞ´¾", ""), 0, false);
                     }
 
                     return;
@@ -204,28 +204,28 @@ namespace WelreLio.Dialogs
 
             if (selectedRow == 0)
             {
-                message = WelreLio.Core.Localizer.Translate(Unscramble("\x01$\x01$", "\u0093JI¾Â\u0004Ú"), 0, false);
+                message = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\x01$\x01$", "\u0093JI¾Â\u0004Ú"), 0, false);
             }
             else
             {
                 if (calendarListView.SelectedRow == 0)
                 {
-                    message = WelreLio.Core.Localizer.Translate(Unscramble("\x01%", "]\u001CÍ¹%\u0001"), 0, false);
+                    message = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\x01%", "]\u001CÍ¹%\u0001"), 0, false);
 
                     clearCalendar = true;
                 }
                 else
                 {
-                    message = WelreLio.Core.Localizer.Translate(Unscramble("·\u0093ce\u007Fp0bC\\]--\u000C71\u0001\u0005\u0016\u0018òÔëáèÊÄÖË\u0091\u0085¥µµ\u0085\u0080\u009E\u0090½gaquFHB`_7\":4\u0006", "b@îb&§\u008A"), 0, false);
+                    message = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("·\u0093ce\u007Fp0bC\\]--\u000C71\u0001\u0005\u0016\u0018òÔëáèÊÄÖË\u0091\u0085¥µµ\u0085\u0080\u009E\u0090½gaquFHB`_7\":4\u0006", "b@îb&§\u008A"), 0, false);
                 }
             }
 
-            var cancel = WelreLio.Core.Localizer.Translate(Unscramble("©\u0087\u008Duga8^EEQ\\,", "\u0015Ée§7\rU"), 0, false);
+            var cancel = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("©\u0087\u008Duga8^EEQ\\,", "\u0015Ée§7\rU"), 0, false);
 
-            if (DesktopApp.MessageBoxes.AskQuestion(WelreLio.Core.Localizer.Translate(Unscramble("5/)9-(=\x02l\x01. 1*\x06?\x0B\x01", "W¥A=ü\u0081\u0015"), 0, false), message, new string[2]
+            if (DesktopApp.MessageBoxes.AskQuestion(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("5/)9-(=\x02l\x01. 1*\x06?\x0B\x01", "W¥A=ü\u0081\u0015"), 0, false), message, new string[2]
             {
                 cancel,
-                WelreLio.Core.Localizer.Translate(Unscramble("{53::2M%:", "«5È\u008F®©VÛõ"), 0, false)
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("{53::2M%:", "«5È\u008F®©VÛõ"), 0, false)
             }) == cancel)
             {
                 calendarListView.SelectRow(selectedRow);
@@ -258,7 +258,7 @@ namespace WelreLio.Dialogs
 
                 if (result.HasErrors())
                 {
-                    DesktopApp.MessageBoxes.ShowMessage(WelreLio.Core.Localizer.Translate(Unscramble("sW$ <=O/\0\u0019\u001AèîÑøÌÂÀÑÝ±\u0099´¬«\u008F\u0083\u0093\u0088-^xlsC", "²s\r\u0004\u0007M"), 0, false), WelreLio.Core.Localizer.Translate(Unscramble("Ü×Ļŉőġ", ""), 0, false), new string[1] { WelreLio.Core.Localizer.Translate(Unscramble("\r", "}\u0096³õ·h"), 0, false) });
+                    DesktopApp.MessageBoxes.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("sW$ <=O/\0\u0019\u001AèîÑøÌÂÀÑÝ±\u0099´¬«\u008F\u0083\u0093\u0088-^xlsC", "²s\r\u0004\u0007M"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("Ü×Ļŉőġ", ""), 0, false), new string[1] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\r", "}\u0096³õ·h"), 0, false) });
 
                     Logger.Log(WelreLio.Common.Logging.LogMessage.Format(Unscramble("^K^^].`:u;\u0006\u001EQ\u001B\u001EêèúÿÃÛÃ\u0097Ò¬¿§ôÁº\u008A\u0097\u008Ejb):", "«þF,HïÅ;Á«t\u0005¥") + result.Errors[0]), 197);
 

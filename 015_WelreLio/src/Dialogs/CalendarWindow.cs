@@ -14,7 +14,7 @@ namespace WelreLio.Dialogs
 		}
 
 		public void SetOkButton(Action onClick) {
-			SetOkButton(WelreLio.Common.Localizer.GetString(DecodeString("¾q\u007FfvN\ta~", ""), 0, false), onClick);
+			SetOkButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("¾q\u007FfvN\ta~", ""), 0, false), onClick);
 		}
 		
 		public void SetOkButton(string text, Action onClick) {
@@ -29,7 +29,7 @@ namespace WelreLio.Dialogs
 		}
 
 		public void AddCancelButton() {
-			cancelButton = new DialogButton(WelreLio.Common.Localizer.GetString(DecodeString("", ""), 0, false));
+			cancelButton = new DialogButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false));
 			cancelButton.Clicked += delegate {
 				cancelAction();
 			};
@@ -81,11 +81,11 @@ namespace WelreLio.Dialogs
 		public CalendarWindow () {
 			AddCancelButton ();
 
-			SetOkButton (WelreLio.Common.Localizer.GetString(DecodeString("%\u001B\u0001\u0008ìä¿ÜúÊÈÀÞ", "\u001E\u009C>n|¿)©2¤"), 0, false), OnImportClicked);
+			SetOkButton (global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("%\u001B\u0001\u0008ìä¿ÜúÊÈÀÞ", "\u001E\u009C>n|¿)©2¤"), 0, false), OnImportClicked);
 
 			mainBox = new Xwt.VBox ();
 
-			var headerLabel = new TextLabel (WelreLio.Common.Localizer.GetString(DecodeString("", "áð\u0081ú»"), 0, false));
+			var headerLabel = new TextLabel (global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "áð\u0081ú»"), 0, false));
 			headerLabel.MarginTop = 10;
 			headerLabel.MarginLeft = 10;
 			mainBox.PackStart (headerLabel);
@@ -103,7 +103,7 @@ namespace WelreLio.Dialogs
 					};
 			endDateBox.Changed += OnDateChanged;
 			dateRow.PackStart (startDateBox);
-			dateRow.PackStart (new TextLabel (WelreLio.Common.Localizer.GetString(DecodeString("õËÅÓ±¾ÿ\u0099±\u0082", "óPK\u0018r\u0018Ø\u00A0TçN»Sèw"), 0, false)));
+			dateRow.PackStart (new TextLabel (global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("õËÅÓ±¾ÿ\u0099±\u0082", "óPK\u0018r\u0018Ø\u00A0TçN»Sèw"), 0, false)));
 			dateRow.PackStart (endDateBox);
 			dateRow.MarginLeft = 20;
 			dateRow.MarginTop = 10;
@@ -120,7 +120,7 @@ namespace WelreLio.Dialogs
 			Height = 170;
 			Width = 300;
 			Content = canvas;
-			Title = WelreLio.Common.Localizer.GetString(DecodeString("", "X;ÝX>G½"), 0, false);
+			Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "X;ÝX>G½"), 0, false);
 			OnDateChanged ();
 		}
 		

@@ -30,19 +30,19 @@ namespace WelreLio.Dialogs
         private void BuildUi()
         {
             string fileName = Path.GetFileName(filePath);
-            base.Title = WelreLio.Common.Localizer.Get(Decode("ºolxtE\u0007uY]75#.O<\u0006\u0002\u0011á"), fileName);
-            AddOkButton(WelreLio.Common.Localizer.Get(Decode("YMJ^V'i\u000B;?\u0011\u0013\u0001\u000CQÃã÷éÛÙÄ", "ùq\u0016\u009Bà"), 0, false), delegate
+            base.Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ºolxtE\u0007uY]75#.O<\u0006\u0002\u0011á"), fileName);
+            AddOkButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("YMJ^V'i\u000B;?\u0011\u0013\u0001\u000CQÃã÷éÛÙÄ", "ùq\u0016\u009Bà"), 0, false), delegate
             {
                 OnOk();
             });
             ((Widget)OkButton).Sensitive = false;
-            AddCancelButton(WelreLio.Common.Localizer.Get(Decode("", "î³äUN\u0088"), 0, false), delegate
+            AddCancelButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "î³äUN\u0088"), 0, false), delegate
             {
                 Close();
             });
             VBox vBox = new VBox();
             HBox hBox = new HBox();
-            Label label = new DialogLabel(WelreLio.Common.Localizer.Get(Decode("\u0014>?\t\u0003\u0014TÄæìääÔß\u009cé²¨£¥¨"), 0, false) + Decode("\n", "f4\u0082\u00132m¹µ\u008F¯\\*¶ü"))
+            Label label = new DialogLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0014>?\t\u0003\u0014TÄæìääÔß\u009cé²¨£¥¨"), 0, false) + Decode("\n", "f4\u0082\u00132m¹µ\u008F¯\\*¶ü"))
             {
                 WidthRequest = 80.0
             };
@@ -53,7 +53,7 @@ namespace WelreLio.Dialogs
                 HeightRequest = 200.0
             };
             detailsEditor.TextView.SetMargins(20, 20, 5, 200);
-            detailsEditor.PlaceholderText = WelreLio.Common.Localizer.Get(Decode(";ïìøôÅ\u0087õÙÝ·µ£®Ï¸\u009d\u0099\u0090uxCv@KJ^R(/7+", "\u0013><ñ~H}sÈz"), 0, false);
+            detailsEditor.PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(";ïìøôÅ\u0087õÙÝ·µ£®Ï¸\u009d\u0099\u0090uxCv@KJ^R(/7+", "\u0013><ñ~H}sÈz"), 0, false);
             detailsEditor.TextView.ShowBorder = false;
             FrameBox frameBox = new FrameBox(detailsEditor)
             {
@@ -63,7 +63,7 @@ namespace WelreLio.Dialogs
             hBox.PackStart(frameBox);
             vBox.PackStart(hBox);
             hBox = new HBox();
-            label = new DialogLabel(WelreLio.Common.Localizer.Get(Decode("", "ãiÌÇñC"), 0, false) + Decode("§", "!X°sÚ5\u009E¿_=\u0092"))
+            label = new DialogLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "ãiÌÇñC"), 0, false) + Decode("§", "!X°sÚ5\u009E¿_=\u0092"))
             {
                 WidthRequest = 80.0
             };
@@ -74,7 +74,7 @@ namespace WelreLio.Dialogs
             };
             hBox.PackStart(summaryEntry);
             vBox.PackStart(hBox);
-            confirmCheckBox = new DialogCheckBox(WelreLio.Common.Localizer.Get(Decode(""), 0, false))
+            confirmCheckBox = new DialogCheckBox(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(""), 0, false))
             {
                 MarginLeft = 80.0
             };

@@ -14,7 +14,7 @@ namespace WelreLio.Dialogs
 
         private void BuildContent()
         {
-            Title = Common.Localization.Translate(Unscramble("³\u0082\u0082\u0090\u009FpYwuASKQx*+=78H9\u001D\u000Fîì", "\u008FËv\u000F.l"), 0, false);
+            Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("³\u0082\u0082\u0090\u009FpYwuASKQx*+=78H9\u001D\u000Fîì", "\u008FËv\u000F.l"), 0, false);
             Width = 280;
 
             var layout = new VBox();
@@ -23,13 +23,13 @@ namespace WelreLio.Dialogs
             layout.PackStart(CreateHeader(Unscramble("A|LBMAn&&0,:\u0002)\u001D\u001Aîæ÷¹ÌÀÀÒÎ¤¬\u009B¾²\u0091\u008C\u009A\u008Dr", "ýUÉôX\u0017¹\u009E"), true));
 
             var choiceComboBox = new ThemedComboBox();
-            choiceComboBox.Items.Add(Common.Localization.Translate(Unscramble(")ääêõéöÎÞØ´¢ª\u0091µ\u0082\u0086\u009E\u009F.FjqHLyTTZ%9=4\u000C", "\u0098à¯Q`ØCD¼"), 0, false));
-            choiceComboBox.Items.Add(Common.Localization.Translate(Unscramble("Sbbp\u007FWxTT^2(0\u001F\u000B\u0008\u001C\u0018\u0019«ÈúèÄËÛßÒª", "ðMì´B\\«}a¥"), 0, false));
+            choiceComboBox.Items.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(")ääêõéöÎÞØ´¢ª\u0091µ\u0082\u0086\u009E\u009F.FjqHLyTTZ%9=4\u000C", "\u0098à¯Q`ØCD¼"), 0, false));
+            choiceComboBox.Items.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("Sbbp\u007FWxTT^2(0\u001F\u000B\u0008\u001C\u0018\u0019«ÈúèÄËÛßÒª", "ðMì´B\\«}a¥"), 0, false));
             choiceComboBox.SelectedIndex = FirstChoiceSelected ? 0 : 1;
             layout.PackStart(choiceComboBox);
 
             var countRow = new HBox();
-            countRow.PackStart(new ThemedLabel(Common.Localization.Translate(Unscramble("", "\rj=\u0006°1ì"), 0, false)));
+            countRow.PackStart(new ThemedLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "\rj=\u0006°1ì"), 0, false)));
 
             var countComboBox = new ThemedComboBox();
             for (int number = 1; number < 21; number++)
@@ -38,7 +38,7 @@ namespace WelreLio.Dialogs
             }
             countComboBox.SelectedIndex = Count - 1;
             countRow.PackStart(countComboBox);
-            countRow.PackStart(new ThemedLabel(Common.Localization.Translate(Unscramble("½\u0090\u0090ahfKEKOAY'\u000E893\t\nZ.òÝÿÄëÃÊÚÂ", "e·3\u009E1%åÙÎ\u008E"), 0, false)));
+            countRow.PackStart(new ThemedLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("½\u0090\u0090ahfKEKOAY'\u000E893\t\nZ.òÝÿÄëÃÊÚÂ", "e·3\u009E1%åÙÎ\u008E"), 0, false)));
 
             layout.PackStart(countRow);
 
@@ -103,7 +103,7 @@ namespace WelreLio.Dialogs
 
         private Label CreateHeader(string text, bool isFirst = false)
         {
-            var label = new ThemedLabel(Common.Localization.Translate(text, 0, false));
+            var label = new ThemedLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(text, 0, false));
             if (!isFirst)
             {
                 label.MarginTop = 15;
@@ -114,7 +114,7 @@ namespace WelreLio.Dialogs
 
         private CheckBox CreateCheckBox(string text, bool isChecked)
         {
-            return new ThemedCheckBox(Common.Localization.Translate(text, 0, false)) { State = isChecked ? CheckBoxState.On : CheckBoxState.Off, MarginLeft = 20 };
+            return new ThemedCheckBox(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(text, 0, false)) { State = isChecked ? CheckBoxState.On : CheckBoxState.Off, MarginLeft = 20 };
         }
 
         private static string Unscramble(string data, string key)

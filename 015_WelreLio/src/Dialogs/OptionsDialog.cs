@@ -16,19 +16,19 @@ namespace WelreLio.Dialogs
 
 		void InitializeComponent()
 		{
-			Title = WelreLio.Common.Localizer.Translate(DecodeString("\t\u0004\u0004\n\u0015\tÖîþøÔÂÊñÕ¢¦¾¿ñ²\u0084\u0080\u0097f", "\u000E\u009FO]3F"), 0, false);
+			Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\t\u0004\u0004\n\u0015\tÖîþøÔÂÊñÕ¢¦¾¿ñ²\u0084\u0080\u0097f", "\u000E\u009FO]3F"), 0, false);
 			Width = 280;
 			var vbox = new Xwt.VBox();
 			Content = vbox;
 			vbox.PackStart(CreateHeader(DecodeString("ÂýóÃÎÀé§¥±£»\u0081¨\u009A\u009Bnfw9L@@RN$,\u001B>2\u0011\u000C\u001A\ró", ",\"bà\u009Bö"), true));
 			Xwt.ComboBox maxSteps = new DialogComboBox();
-			maxSteps.Items.Add(WelreLio.Common.Localizer.Translate(DecodeString("6\t\u001F\u001FâüÝóñÅß×Ý\u0084®¯¹³\u0084Ä°\u009CdSaFyOORLV)#", "\u009Bñ\u0011Æ³û|êÊtj[ß|"), 0, false));
-			maxSteps.Items.Add(WelreLio.Common.Localizer.Translate(DecodeString("60", "醫\u1506"), 0, false));
+			maxSteps.Items.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("6\t\u001F\u001FâüÝóñÅß×Ý\u0084®¯¹³\u0084Ä°\u009CdSaFyOORLV)#", "\u009Bñ\u0011Æ³û|êÊtj[ß|"), 0, false));
+			maxSteps.Items.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("60", "醫\u1506"), 0, false));
 			maxSteps.SelectedIndex = !maxSteps_value ? 1 : 0;
 			vbox.PackStart(maxSteps);
 
 			Xwt.HBox hbox = new Xwt.HBox();
-			hbox.PackStart(new DialogLabel(WelreLio.Common.Localizer.Translate(DecodeString("4Q", "¾QMá¥áP"), 0, false)));
+			hbox.PackStart(new DialogLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("4Q", "¾QMá¥áP"), 0, false)));
 			Xwt.ComboBox number = new DialogComboBox();
 			for (int i = 1; i < 21; i++)
 			{
@@ -36,7 +36,7 @@ namespace WelreLio.Dialogs
 			}
 			number.SelectedIndex = number_picked - 1;
 			hbox.PackStart(number);
-			hbox.PackStart(new DialogLabel(WelreLio.Common.Localizer.Translate(DecodeString("/-\u0007\u0019\u0004\u0019", "zE\u0012}UT"), 0, false)));
+			hbox.PackStart(new DialogLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("/-\u0007\u0019\u0004\u0019", "zE\u0012}UT"), 0, false)));
 			vbox.PackStart(hbox);
 
 			vbox.PackStart(CreateHeader(DecodeString("<0\b\u0004\u0004\n\u0015\tÖîþøÔÂÊñÕ¢¦¾¿ñ²\u0084\u0080\u0097f", "뾍ൢ僒勃ﶡ"), false));
@@ -109,7 +109,7 @@ namespace WelreLio.Dialogs
 
 		Xwt.Label CreateHeader(string text, bool noTopMargin = false)
 		{
-			Xwt.Label label = new DialogLabel(WelreLio.Common.Localizer.Translate(text, 0, false));
+			Xwt.Label label = new DialogLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(text, 0, false));
 			if (!noTopMargin)
 			{
 				label.MarginTop = 15;
@@ -120,7 +120,7 @@ namespace WelreLio.Dialogs
 
 		Xwt.CheckBox CreateCheckBox(string text, bool isChecked)
 		{
-			return new DialogCheckBox(WelreLio.Common.Localizer.Translate(text, 0, false))
+			return new DialogCheckBox(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(text, 0, false))
 			{
 				State = isChecked ? CheckBoxState.On : CheckBoxState.Off,
 				MarginLeft = 20

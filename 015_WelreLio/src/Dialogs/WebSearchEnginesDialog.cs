@@ -28,13 +28,13 @@ namespace WelreLio.Dialogs
 
         private string removeIconName = Decode("\u00achbLg}JD\u001F|Z5& 4\u0012G9\u001A\u001fâéà´âÄÀÅØ\u0090ª°÷\u0090\u0089\u0089");
 
-        private string nameHeaderText = WelreLio.Common.Localizer.Get(Decode("\u0082¤µ·\u008d\u008eÞ\u00a0\u009bd^qzPJXsW$ <=O&\u000E\u001B\u0018", "ÀW¼ñ\u0001û4"), 0, false);
+        private string nameHeaderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0082¤µ·\u008d\u008eÞ\u00a0\u009bd^qzPJXsW$ <=O&\u000E\u001B\u0018", "ÀW¼ñ\u0001û4"), 0, false);
 
-        private string urlHeaderText = WelreLio.Common.Localizer.Get(Decode("\u008e¸¹³\u0089\u008aÚ¬fhB}~TN\\\u007f+(<89K9\u0001\u0016ÒüýÿóÃ"), 0, false);
+        private string urlHeaderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u008e¸¹³\u0089\u008aÚ¬fhB}~TN\\\u007f+(<89K9\u0001\u0016ÒüýÿóÃ"), 0, false);
 
-        private string addButtonText = WelreLio.Common.Localizer.Get(Decode("2\u0014åçýþ\u008eðË×ï¦«£»·¢\u0084\u0095\u0097lm?Y{BcQL", "õgCÕï\u000C6"), 0, false);
+        private string addButtonText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("2\u0014åçýþ\u008eðË×ï¦«£»·¢\u0084\u0095\u0097lm?Y{BcQL", "õgCÕï\u000C6"), 0, false);
 
-        private string resetButtonText = WelreLio.Common.Localizer.Get(Decode(""), 0, false);
+        private string resetButtonText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(""), 0, false);
 
         public WebSearchEnginesDialog(WelreLio.Brains.Brain brain, BrainWindow brainWindow)
         {
@@ -45,7 +45,7 @@ namespace WelreLio.Dialogs
 
         private void BuildUi()
         {
-            base.Title = WelreLio.Common.Localizer.Get(Decode("\u00d9ÍÊÞÖ§é\u0099°¾°\u008f\u0090\u008acoJ|}OEV\u0016k/98>"), 0, false);
+            base.Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u00d9ÍÊÞÖ§é\u0099°¾°\u008f\u0090\u008acoJ|}OEV\u0016k/98>"), 0, false);
             brainNameEntry = new DialogTextEntry();
             brainNameEntry.Text = brain.Info.Name;
             AddOkButton(delegate
@@ -142,7 +142,7 @@ namespace WelreLio.Dialogs
             bool flag = true;
             if (list2.Count > 0)
             {
-                string text2 = WelreLio.Common.Localizer.Get(Decode("¨\u009a\u009bnfw9I@N`_ :,>\u0019\r\n\u001e\u0016ç©ÃüïÐÃßßë§¿³¾\u0096¹\u0082\u0098\u0093vy", "~\u001B\u007FÓf8\u0098æ\nî3Ïú~I\u000E\u000C\u0012õ"), 0, false) + Decode("â");
+                string text2 = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¨\u009a\u009bnfw9I@N`_ :,>\u0019\r\n\u001e\u0016ç©ÃüïÐÃßßë§¿³¾\u0096¹\u0082\u0098\u0093vy", "~\u001B\u007FÓf8\u0098æ\nî3Ïú~I\u000E\u000C\u0012õ"), 0, false) + Decode("â");
                 for (int j = 0; j < list2.Count; j++)
                 {
                     if (j != 0)
@@ -153,7 +153,7 @@ namespace WelreLio.Dialogs
                     text2 += list2[j];
                 }
 
-                App.Dialogs.ShowError(WelreLio.Common.Localizer.Get(Decode("sW$ <=O?\n\u0014.áêàúÈãÇÔÐ¬\u00adÿ\u0095¶\u0095\u009e\u009d\u0095d^pjxCY`R6%5", "@\u001FûÛ\u0003î]¸\u0003DCQX"), 0, false), text2);
+                App.Dialogs.ShowError(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("sW$ <=O?\n\u0014.áêàúÈãÇÔÐ¬\u00adÿ\u0095¶\u0095\u009e\u009d\u0095d^pjxCY`R6%5", "@\u001FûÛ\u0003î]¸\u0003DCQX"), 0, false), text2);
                 flag = false;
             }
 

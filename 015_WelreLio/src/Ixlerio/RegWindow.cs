@@ -115,14 +115,14 @@ namespace WelreLio.IxlerioApp
 
                 if (!oldPro && HConfig.IsPro &&
                     HConfig.Dialogs.AskQuestion(
-                        WelreLio.Common.Localizer.Get(Decode("vE[ \t73\u0015\u0001\0\u0018SÑûõëÁÃËñÙ·¯²¬º\u0082", ""), 0, false),
-                        WelreLio.Common.Localizer.Get(Decode(";öî÷ÜÄÎÚÜÓ\u00ADä\u0084¨¸\u0094\u008C\u0090\u009EGoe}|RHP", ""), 1, false),
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("vE[ \t73\u0015\u0001\0\u0018SÑûõëÁÃËñÙ·¯²¬º\u0082", ""), 0, false),
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(";öî÷ÜÄÎÚÜÓ\u00ADä\u0084¨¸\u0094\u008C\u0090\u009EGoe}|RHP", ""), 1, false),
                         new string[]
                         {
-                            WelreLio.Common.Localizer.Get(Decode("ÞÖÞÅ×Ñè\u0082\u009F", "G\u0005íb\u009EbÏåRQ±W7ô4{\u000E\u0090"), 0, false),
-                            WelreLio.Common.Localizer.Get(Decode("", "ò]èìÝ\u0010¨§·q)"), 0, false)
+                            global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÞÖÞÅ×Ñè\u0082\u009F", "G\u0005íb\u009EbÏåRQ±W7ô4{\u000E\u0090"), 0, false),
+                            global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "ò]èìÝ\u0010¨§·q)"), 0, false)
                         }) ==
-                    WelreLio.Common.Localizer.Get(Decode("", ""), 0, false))
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false))
                 {
                     HConfig.App.Restart(true);
                 }
@@ -133,8 +133,8 @@ namespace WelreLio.IxlerioApp
             {
                 if (showErrors)
                     HConfig.Dialogs.ShowError(
-                        WelreLio.Common.Localizer.Get(Decode("\u0082¼§³\u0091Ä´\u008Arh|AuWFT", "\u0085\u0092P_EÕÀÁ"), 0, false),
-                        WelreLio.Common.Localizer.Get(Decode("ÐÑÏÀÌÄ\u0083\u0099»·\u00989ûùñÅÏÙÅÒïúÖøö÷üÖÂÍÓÅ×ïÌãÛÕÅ×ýùßï~EG§û", "ÍÌÊ¾KÒ\u0007Á\u009Dë"), 0, false));
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0082¼§³\u0091Ä´\u008Arh|AuWFT", "\u0085\u0092P_EÕÀÁ"), 0, false),
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÐÑÏÀÌÄ\u0083\u0099»·\u00989ûùñÅÏÙÅÒïúÖøö÷üÖÂÍÓÅ×ïÌãÛÕÅ×ýùßï~EG§û", "ÍÌÊ¾KÒ\u0007Á\u009Dë"), 0, false));
             }
         }
 

@@ -17,17 +17,17 @@ namespace WelreLio.Licensing {
             base.Height = 170d;
             base.Padding = 30d;
             base.Resizable = false;
-            base.Title = WelreLio.Core.Localizer.GetString(DecodeString("ò×Ò«¬º¿Ì¨\u0080\u0087\u0092onuoKF^\u0019\u007F&8:,\0\u001C\n9\u001Bâçû÷Å", "n\u009E]G9¡P\u0082´n"), 0, false);
+            base.Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ò×Ò«¬º¿Ì¨\u0080\u0087\u0092onuoKF^\u0019\u007F&8:,\0\u001C\n9\u001Bâçû÷Å", "n\u009E]G9¡P\u0082´n"), 0, false);
             Xwt.VBox layout = new Xwt.VBox();
             Content = layout;
-            Xwt.Label introLabel = new DialogLabel(WelreLio.Core.Localizer.GetString(DecodeString("\u0095±¾\u008A\u0082\u0093ÕBieqiGYQt$/<>0\0B&\næúîòøñÙÞþ¥©«§½\u0097\u008F\u0095", "\u0004ÈN¶X\rì"), 0, false)){Wrap = Xwt.WrapMode.Word};
+            Xwt.Label introLabel = new DialogLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0095±¾\u008A\u0082\u0093ÕBieqiGYQt$/<>0\0B&\næúîòøñÙÞþ¥©«§½\u0097\u008F\u0095", "\u0004ÈN¶X\rì"), 0, false)){Wrap = Xwt.WrapMode.Word};
             Xwt.TextEntry activationUrlEntry = new DialogTextEntry();
             activationUrlEntry.Text = WelreLio.Net.ServerSettings.Current.WebBaseUrl + DecodeString(",kr{pSC@\u0004-/6;7\u000B\t2\u0019õáù÷éÍÄÜò¥¾ó", "Ì\u0095¥ú\u00AD*\u008A") + App.MachineInfo.MachineId;
-            Xwt.Label fileLabel = new DialogLabel(WelreLio.Core.Localizer.GetString(DecodeString("ËÿüÈÄÕ\u0097\u0081¤º¼ª\u0082\u009E\u0094·fab|rF\u0004pTM#,0\"*\u0008\u0006\u00122ìïöôÒÍéßÑ¡", "\u0085ÝOÜ\u0085ó¸ñý»"), 0, false)){MarginTop = 30d};
-            Xwt.Button loadFileButton = new DialogButton(WelreLio.Core.Localizer.GetString(DecodeString("\u0003'40\u000C\r_9\u001CòäâúÖÌÿÑØ©¥½¿Ïª\u009D\u0099\u008AviUuSdFUX*87\u001F\t\u000B\u000B", "\u001AÆ\u0001e]r-"), 0, false));
+            Xwt.Label fileLabel = new DialogLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ËÿüÈÄÕ\u0097\u0081¤º¼ª\u0082\u009E\u0094·fab|rF\u0004pTM#,0\"*\u0008\u0006\u00122ìïöôÒÍéßÑ¡", "\u0085ÝOÜ\u0085ó¸ñý»"), 0, false)){MarginTop = 30d};
+            Xwt.Button loadFileButton = new DialogButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0003'40\u000C\r_9\u001CòäâúÖÌÿÑØ©¥½¿Ïª\u009D\u0099\u008AviUuSdFUX*87\u001F\t\u000B\u000B", "\u001AÆ\u0001e]r-"), 0, false));
             loadFileButton.Clicked += new System.EventHandler(OnLoadLicenseFileClicked);
-            Xwt.Label orLabel = new DialogLabel(WelreLio.Core.Localizer.GetString(DecodeString("(\u001A\u001Bíçè¸ÜÇßÛÏ¡³«\u009Aº\u0085\u0086\u0098\u0096e)Ag", "û\u000Eº§û5Ï\u009B"), 0, false)){TextAlignment = Xwt.Alignment.Center};
-            Xwt.Label keyLabel = new DialogLabel(WelreLio.Core.Localizer.GetString(DecodeString("", "\u008B·i´«Ê5v\u000E"), 0, false));
+            Xwt.Label orLabel = new DialogLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("(\u001A\u001Bíçè¸ÜÇßÛÏ¡³«\u009Aº\u0085\u0086\u0098\u0096e)Ag", "û\u000Eº§û5Ï\u009B"), 0, false)){TextAlignment = Xwt.Alignment.Center};
+            Xwt.Label keyLabel = new DialogLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "\u008B·i´«Ê5v\u000E"), 0, false));
             licenseKeyEntry = new DialogTextEntry();
             licenseKeyEntry.KeyPressed += new System.EventHandler<Xwt.KeyEventArgs>((object sender, Xwt.KeyEventArgs e) => {
                 if (e.Key == Xwt.Key.Return || e.Key == Xwt.Key.NumPadEnter) {
@@ -63,18 +63,18 @@ namespace WelreLio.Licensing {
                 App.Settings.LicenseValidUntil = license.LVUntil;
                 App.Settings.LicenseHostCheck = license.LHCheck;
                 App.Settings.LicenseCode = license.LicenseCode;
-                if (!wasLicensed && App.IsLicensed && App.MessageService.AskQuestion(WelreLio.Core.Localizer.GetString(DecodeString("fUKPy'#%10\u0008C!\u000BåûñóûáÉÇß¢¼ª²", ""), 0, false), WelreLio.Core.Localizer.GetString(DecodeString("iDX!\u000E60\u0014\u000E\u0001\u001BRÖúöêþÂÈðÞ¶¬³£»\u0081", ""), 1, false), new string[]{WelreLio.Core.Localizer.GetString(DecodeString(".\u0006\u000Eõçá¸Òï", ""), 0, false), WelreLio.Core.Localizer.GetString(DecodeString("_Q_FV.i\r42\0\u000F\u001D", ""), 0, false)}) == WelreLio.Core.Localizer.GetString(DecodeString("ZjRY[Ul\u0006\u001B", ""), 0, false)) {
+                if (!wasLicensed && App.IsLicensed && App.MessageService.AskQuestion(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("fUKPy'#%10\u0008C!\u000BåûñóûáÉÇß¢¼ª²", ""), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("iDX!\u000E60\u0014\u000E\u0001\u001BRÖúöêþÂÈðÞ¶¬³£»\u0081", ""), 1, false), new string[]{global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString(".\u0006\u000Eõçá¸Òï", ""), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("_Q_FV.i\r42\0\u000F\u001D", ""), 0, false)}) == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ZjRY[Ul\u0006\u001B", ""), 0, false)) {
                     App.Launcher.Restart(true);
                 }
                 Close();
                 return;
             }
             if (showErrors) {
-                App.MessageService.ShowError(WelreLio.Core.Localizer.GetString(DecodeString(")\u0001\u0008îú¡ÓïÖÄÀí©³¢°", "\u001F&ßG®\u001Dð"), 0, false), WelreLio.Core.Localizer.GetString(DecodeString("", ""), 0, false));
+                App.MessageService.ShowError(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString(")\u0001\u0008îú¡ÓïÖÄÀí©³¢°", "\u001F&ßG®\u001Dð"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false));
             }
         }
         private void OnLoadLicenseFileClicked(object sender, System.EventArgs e) {
-            Xwt.OpenFileDialog dialog = new Xwt.OpenFileDialog(WelreLio.Core.Localizer.GetString(DecodeString("", "Åè!\u0010\u0011&0"), 0, false));
+            Xwt.OpenFileDialog dialog = new Xwt.OpenFileDialog(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "Åè!\u0010\u0011&0"), 0, false));
             dialog.Multiselect = false;
             if (dialog.Run()) {
                 using (System.IO.StreamReader reader = new System.IO.StreamReader(dialog.FileName)) {

@@ -14,7 +14,7 @@ namespace WelreLio.Nodes
 		#region methods
 			static MenuItem CreateTagsMenu( ThoughtNode node )
 			{
-				var tagsItem = new MenuItem( WelreLio.Core.Localization.GetString( DecodeString( "9\u001Eìü¾ÄûÉÉÐÎ¨§¡\u0082¼\u0083\u0098", "\u00A0Ëà'K)}ÂÀ" ), 0 ) );
+				var tagsItem = new MenuItem( global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "9\u001Eìü¾ÄûÉÉÐÎ¨§¡\u0082¼\u0083\u0098", "\u00A0Ëà'K)}ÂÀ" ), 0 ) );
 				tagsItem.SubMenu = new PopupMenu();
 				var brain = Workspace.ActiveBrain;
 				
@@ -58,7 +58,7 @@ namespace WelreLio.Nodes
 					}
 				}
 				
-				var editTagsItem = new MenuItem( WelreLio.Core.Localization.GetString( DecodeString( "Ëèúî\u008CçÕÀê¤«", "W]æêØ" ), 0 ) );
+				var editTagsItem = new MenuItem( global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "Ëèúî\u008CçÕÀê¤«", "W]æêØ" ), 0 ) );
 				if ( !brain.CanEditSelectedThoughts( true ) )
 				{
 					editTagsItem.Sensitive = false;
@@ -78,7 +78,7 @@ namespace WelreLio.Nodes
 					{
 						MenuItem limitItem = new MenuItem();
 						limitItem.Sensitive = false;
-						limitItem.Label = string.Format( WelreLio.Core.Localization.GetString( DecodeString( "jKFO\"-4v\u001B\u000F\u001E\u0004\u0017ãðùùùèÍËû¬§º¸©«\u008D¦\u0098f{", "\u0095¶mm¤¸:" ), 0 ), _xxx___x_xxx_x_xx_xxx_x, tagTree.Count );
+						limitItem.Label = string.Format( global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "jKFO\"-4v\u001B\u000F\u001E\u0004\u0017ãðùùùèÍËû¬§º¸©«\u008D¦\u0098f{", "\u0095¶mm¤¸:" ), 0 ), _xxx___x_xxx_x_xx_xxx_x, tagTree.Count );
 						tagsItem.SubMenu.Items.Add( limitItem );
 					}
 					AddTagItems( tagsItem, tagTree.Root.Children, 0, tagIds, null, null, true );
@@ -101,13 +101,13 @@ namespace WelreLio.Nodes
 				{
 					return null;
 				}
-				var typeMenu = new MenuItem( WelreLio.Core.Localization.GetString( DecodeString( "", "3rÓV\u0091?Ãèî\u0007Ü" ), 0 ) );
+				var typeMenu = new MenuItem( global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "", "3rÓV\u0091?Ãèî\u0007Ü" ), 0 ) );
 				if ( brain.State.ActiveThought != null && ( brain.State.ActiveEntity.Kind != EntityRef.EntityKind.Thought || brain.State.ActiveThought.Kind != ThoughtKind.Tag ) )
 				{
 					typeMenu.SubMenu = new PopupMenu();
 					Guid typeId = brain.State.ActiveThought.TypeId ?? Guid.Empty;
 					MenuItem noneItem = null;
-					var noneLabel = WelreLio.Core.Localization.GetString( DecodeString( "", "" ), 0 );
+					var noneLabel = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "", "" ), 0 );
 					var canEdit = brain.CanEdit( EntityType.Thought, brain.State.ActiveThought.Id );
 					if ( typeId == Guid.Empty )
 					{
@@ -136,7 +136,7 @@ namespace WelreLio.Nodes
 					ApplyAutomationId( noneItem );
 					typeMenu.SubMenu.Items.Add( noneItem );
 					
-					var editTypesLabel = WelreLio.Core.Localization.GetString( DecodeString( "\n+;)M$\u0014\u000F+ÿýñ", "pS\u0004\u007FT²Ê.â" ), 0 );
+					var editTypesLabel = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "\n+;)M$\u0014\u000F+ÿýñ", "pS\u0004\u007FT²Ê.â" ), 0 );
 					var editTypesItem = new MenuItem( editTypesLabel );
 					if ( canEdit )
 					{
@@ -144,7 +144,7 @@ namespace WelreLio.Nodes
 						{
 							if ( !App.HasFullVersion )
 							{
-								App.Dialogs.ShowMessage( WelreLio.Core.Localization.GetString( DecodeString( "", "" ), 0 ), WelreLio.Core.Localization.GetString( DecodeString( "", "wú^~à´Ë" ), 0 ) );
+								App.Dialogs.ShowMessage( global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "", "" ), 0 ), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "", "wú^~à´Ë" ), 0 ) );
 								return;
 							}
 							var dialog = new ThoughtKindDialog( Workspace.MainWindow, brain.State.ActiveThought.Id, EditorMode.Assign, ThoughtKind.Type );

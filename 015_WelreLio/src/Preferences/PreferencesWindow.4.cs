@@ -362,11 +362,11 @@ namespace WelreLio.Preferences
 			App.Settings.AutoSaveInterval = (int)_autoSaveSlider.Value;
 			if (_initialUseHardwareAcceleration != App.Settings.UseHardwareAcceleration || _initialUseNativeMenus != App.Settings.UseNativeMenus || _initialUseSystemTitleBar != App.Settings.UseSystemTitleBar || _initialLanguage != App.Settings.Language || _initialUiFontFamily != App.Settings.UiFontFamily || _initialHighDpiScaling != App.Settings.HighDpiScaling || (Common.Platform.IsWindows && _initialUseDirectWrite != App.Settings.UseDirectWrite || _initialDataDirectory != App.DataDirectory))
 			{
-				if (App.Dialogs.AskQuestion(Common.Localizer.GetText(DecodeString("", "îndè\u009F\u0081×Üè"), 0, deleteRemovesMatches: false), Common.Localizer.GetText(DecodeString("", "½A!|ÐÔ\u009DA"), 1, deleteRemovesMatches: false), new string[2]
+				if (App.Dialogs.AskQuestion(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "îndè\u009F\u0081×Üè"), 0, deleteRemovesMatches: false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "½A!|ÐÔ\u009DA"), 1, deleteRemovesMatches: false), new string[2]
 				{
-					Common.Localizer.GetText(DecodeString("ßÑßÆÖ®é\u0097°¯", "%Ï0xÙ9"), 0, deleteRemovesMatches: false),
-					Common.Localizer.GetText(DecodeString("ôÈ°¿½·Î©\u0081", "\u000B\n4m\t\u000F"), 0, deleteRemovesMatches: false)
-				}) == Common.Localizer.GetText(DecodeString(";õóúúò\u008DóÔË", "F²j\u0016E~hÚ+"), 0, deleteRemovesMatches: false))
+					global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ßÑßÆÖ®é\u0097°¯", "%Ï0xÙ9"), 0, deleteRemovesMatches: false),
+					global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ôÈ°¿½·Î©\u0081", "\u000B\n4m\t\u000F"), 0, deleteRemovesMatches: false)
+				}) == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString(";õóúúò\u008DóÔË", "F²j\u0016E~hÚ+"), 0, deleteRemovesMatches: false))
 				{
 					UiTimer.Schedule(100, () =>
 					{

@@ -111,7 +111,7 @@ namespace WelreLio.Presentation
 
         void BuildUi()
         {
-            Title = Core.Localizer.Translate(DecodeLabelText("", "F~LSp§R"), 0, false);
+            Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeLabelText("", "F~LSp§R"), 0, false);
             Width = 600;
             Height = 300;
             Padding = 0;
@@ -119,19 +119,19 @@ namespace WelreLio.Presentation
             VBox mainBox = new VBox {Margin = 15};
             Content = mainBox;
 
-            var descriptionLabel = new ThemedLabel(Core.Localizer.Translate(DecodeLabelText("k_\\($5w%\u001F\u001E\u001A\u000E÷¤ÙýóÖùÑÃ¶", "bd\u000FYD¦Yë"), 0, false));
+            var descriptionLabel = new ThemedLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeLabelText("k_\\($5w%\u001F\u001E\u001A\u000E÷¤ÙýóÖùÑÃ¶", "bd\u000FYD¦Yë"), 0, false));
             descriptionLabel.Wrap = WrapMode.Word;
             mainBox.PackStart(descriptionLabel);
 
-            var optionsLabel = new ThemedLabel(Core.Localizer.Translate(DecodeLabelText("", "ÃRy?éiÄo\u008B"), 0, false)) {MarginTop = 15};
+            var optionsLabel = new ThemedLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeLabelText("", "ÃRy?éiÄo\u008B"), 0, false)) {MarginTop = 15};
             optionsLabel.Font = optionsLabel.Font.WithWeight(FontWeight.Bold);
             mainBox.PackStart(optionsLabel);
 
             var optionsBox = new VBox {Margin = 20, MarginTop = 13, MarginBottom = 0};
             mainBox.PackStart(optionsBox);
 
-            var firstOption = new ThemedRadioButton(Core.Localizer.Translate(DecodeLabelText("VpAKAR\u0012\u00062!7-\u0012C;\u0015îðÀòìÈÅÇÎ¤¬\u009A¥¸\u0096\u0098", "Ýk0\u0098¯\u0016WÖD"), 0, false));
-            var secondOption = new ThemedRadioButton(Core.Localizer.Translate(DecodeLabelText("", "Òð\u0091\u000E«BªH\u00ADíÓoÁ"), 0, false));
+            var firstOption = new ThemedRadioButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeLabelText("VpAKAR\u0012\u00062!7-\u0012C;\u0015îðÀòìÈÅÇÎ¤¬\u009A¥¸\u0096\u0098", "Ýk0\u0098¯\u0016WÖD"), 0, false));
+            var secondOption = new ThemedRadioButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeLabelText("", "Òð\u0091\u000E«BªH\u00ADíÓoÁ"), 0, false));
 
             secondOption.Group = firstOption.Group;
             optionsBox.PackStart(firstOption);
@@ -139,7 +139,7 @@ namespace WelreLio.Presentation
 
             firstOption.Group.ActiveRadioButtonChanged += (sender, e) => { _alternateOptionSelected = firstOption.Group.ActiveRadioButton == secondOption; };
 
-            var locationLabel = new ThemedLabel(Core.Localizer.Translate(DecodeLabelText("\u0004./93\u0004D4\0\u000FéÿàµîÆÓÖÊ¬£½", ""), 0, false)) {MarginTop = 15};
+            var locationLabel = new ThemedLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeLabelText("\u0004./93\u0004D4\0\u000FéÿàµîÆÓÖÊ¬£½", ""), 0, false)) {MarginTop = 15};
             locationLabel.Font = locationLabel.Font.WithWeight(FontWeight.Bold);
             mainBox.PackStart(locationLabel);
 
@@ -161,7 +161,7 @@ namespace WelreLio.Presentation
             _pathEntry.ReadOnly = true;
             locationBox.PackStart(_pathEntry, true);
 
-            _browseButton = new ThemedButton(Core.Localizer.Translate(DecodeLabelText("", "%\u0095m.î"), 0, false));
+            _browseButton = new ThemedButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeLabelText("", "%\u0095m.î"), 0, false));
             _browseButton.Clicked += OnBrowseClicked;
 
             if (Core.Platform.IsMac)
@@ -173,8 +173,8 @@ namespace WelreLio.Presentation
             var buttonBox = new HBox();
             mainBox.PackEnd(buttonBox);
 
-            var cancelButton = new ThemedButton(Core.Localizer.Translate(DecodeLabelText("", ""), 0, false));
-            _exportButton = new ThemedButton(Core.Localizer.Translate(DecodeLabelText("", ""), 0, false));
+            var cancelButton = new ThemedButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeLabelText("", ""), 0, false));
+            _exportButton = new ThemedButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeLabelText("", ""), 0, false));
 
             if (Core.Platform.IsMac)
             {

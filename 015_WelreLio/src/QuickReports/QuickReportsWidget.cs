@@ -236,8 +236,8 @@ namespace WelreLio.QuickReports
         {
             string newName = null; // here I will save the new name
             ComboEntryDialog id = new ComboEntryDialog(
-                    WelreLio.Core.Localization.Translate(DecryptString("\u0017)#5\u0013\u001CA3\u0013ðîàËÅ×ÁÇÈ\u008D«¼½", "\u0007e ¸Öü7"), 0, false),
-                    WelreLio.Core.Localization.Translate(DecryptString("MC][I6g\u00022.\n\u001E\u00074àåê", "ä±<LhûRKRv"), 0, false),
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString("\u0017)#5\u0013\u001CA3\u0013ðîàËÅ×ÁÇÈ\u008D«¼½", "\u0007e ¸Öü7"), 0, false),
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString("MC][I6g\u00022.\n\u001E\u00074àåê", "ä±<LhûRKRv"), 0, false),
                     null,
                     40,
                     new System.Action<string>((sss) => newName = sss), false);
@@ -253,11 +253,11 @@ namespace WelreLio.QuickReports
                 // Warn if we are going to overwrite currently selected query
                 if (CurrentQuery == null || existing.Id != CurrentQuery.Id)
                 {
-                    string overwrite = WelreLio.Core.Localization.Translate(DecryptString("A\u007FelpH\u0003{M';'%7\u0011\t", "\u000F\u008Eé{£¬'"), 0, false);
+                    string overwrite = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString("A\u007FelpH\u0003{M';'%7\u0011\t", "\u000F\u008Eé{£¬'"), 0, false);
                     if (DesktopApp.Dialogs.AskQuestion(
-                            WelreLio.Core.Localization.Translate(DecryptString("¬\u0080\u0088pd|7oQKGK1#%=", "à\u009A\u008Fã*dâ«["), 0, false),
-                            WelreLio.Core.Localization.Translate(DecryptString("h$8 $)J$\u0004\u001CòðüüèÆéÞÖÙ¯¿¹º\u0096\u0080\u009F\u0099", "-'\u0011Ô«ç1"), new string[] { existing.Name }),
-                            new string[] { overwrite, WelreLio.Core.Localization.Translate(DecryptString("¬\u0080\u0088pd|7cF@VY/", ""), 0, false) }) != overwrite) return;
+                            global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString("¬\u0080\u0088pd|7oQKGK1#%=", "à\u009A\u008Fã*dâ«["), 0, false),
+                            global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString("h$8 $)J$\u0004\u001CòðüüèÆéÞÖÙ¯¿¹º\u0096\u0080\u009F\u0099", "-'\u0011Ô«ç1"), new string[] { existing.Name }),
+                            new string[] { overwrite, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString("¬\u0080\u0088pd|7cF@VY/", ""), 0, false) }) != overwrite) return;
                 }
 
                 DeleteQuery(existing, false);
@@ -346,11 +346,11 @@ namespace WelreLio.QuickReports
         {
             if (confirm)
             {
-                string delete = WelreLio.Core.Localization.Translate(DecryptString("", "\u001F\u001B±ïêñâIÃ!`\u00803 "), 0, false);
+                string delete = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString("", "\u001F\u001B±ïêñâIÃ!`\u00803 "), 0, false);
                 if (DesktopApp.Dialogs.AskQuestion(
-                        WelreLio.Core.Localization.Translate(DecryptString("¨\u0084\u008Cth`;XFFTLZ", "Ì¶¢Ä÷6\u0089ÑÃ«"), 0, false),
-                        WelreLio.Core.Localization.Translate(DecryptString("", ""), new string[] { query.Name }),
-                        new string[] { delete, WelreLio.Core.Localization.Translate(DecryptString("", ",i»\rÓ=RÓ\u009E"), 0, false) }) != delete) return;
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString("¨\u0084\u008Cth`;XFFTLZ", "Ì¶¢Ä÷6\u0089ÑÃ«"), 0, false),
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString("", ""), new string[] { query.Name }),
+                        new string[] { delete, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString("", ",i»\rÓ=RÓ\u009E"), 0, false) }) != delete) return;
             }
 
             ((WelreLio.Data.BrainDatabase)dataSource).

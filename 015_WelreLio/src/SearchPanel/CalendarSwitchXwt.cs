@@ -52,7 +52,7 @@ public class CalendarSwitchXwt : BaseWindow {
     }
 
     private void BuildUi() {
-        Title = Common.Localizer.Translate(DecodeString("", "T`ÓQ?"), 0);
+        Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "T`ÓQ?"), 0);
         Padding = 0;
         VBox mainBox = new VBox();
         Content = mainBox;
@@ -60,7 +60,7 @@ public class CalendarSwitchXwt : BaseWindow {
             Margin = 15,
         };
         mainBox.PackStart(contentBox);
-        _infoLabel = new ThemedLabel(Common.Localizer.Translate(DecodeString("ìÆ×Ñ«¬ü\u009E\u008F\u0088\u0089\u0099\u0099Gj~|NCOGo&>%11\u0001\u001EZ7íèôþðÂ", "\u009CèAáük\u0005"), 0)) {
+        _infoLabel = new ThemedLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ìÆ×Ñ«¬ü\u009E\u008F\u0088\u0089\u0099\u0099Gj~|NCOGo&>%11\u0001\u001EZ7íèôþðÂ", "\u009CèAáük\u0005"), 0)) {
             Wrap = WrapMode.Word
         };
         contentBox.PackStart(_infoLabel);
@@ -76,7 +76,7 @@ public class CalendarSwitchXwt : BaseWindow {
         contentBox.PackStart(_calendarList, expand: true);
         _calendarList.SetFocus();
 
-        _addAccountButton = new ThemedButton(Common.Localizer.Translate("", 0));
+        _addAccountButton = new ThemedButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 0));
         contentBox.PackStart(_addAccountButton);
         _addAccountButton.Clicked += delegate {
             AccountConnector connector = new AccountConnector(_session.Client);
@@ -91,8 +91,8 @@ public class CalendarSwitchXwt : BaseWindow {
             string currentCalendarId = _calendarService.GetCalendarSettings(_session.BrainId).CalendarId;
             Application.Invoke(delegate {
                 if (accountsResult.HasErrors()) {
-                    DesktopApp.Dialogs.ShowMessage(Common.Localizer.Translate(DecodeString("z,-?5\u0006F(\u0019\u0012ãç÷ÚÁËËÛØ¢¸\u0082½«\u0092\u0084\u009A\u009Cp$EqkJH", ""), 0), Common.Localizer.Translate(DecodeString("KgnLX\u001F\u007FZ((&2\u0001,\u0002\u0005\u0011÷ÈöîÀÁÃÅñ«¬µ¼\u0084", ""), 0), new string[1] {
-                        Common.Localizer.Translate(DecodeString("ÓíëÒÂÚ\u0095\u0081¥¿¤»", "³\u0012·\u0014é@@«µ"), 0)
+                    DesktopApp.Dialogs.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("z,-?5\u0006F(\u0019\u0012ãç÷ÚÁËËÛØ¢¸\u0082½«\u0092\u0084\u009A\u009Cp$EqkJH", ""), 0), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("KgnLX\u001F\u007FZ((&2\u0001,\u0002\u0005\u0011÷ÈöîÀÁÃÅñ«¬µ¼\u0084", ""), 0), new string[1] {
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÓíëÒÂÚ\u0095\u0081¥¿¤»", "³\u0012·\u0014é@@«µ"), 0)
                     });
                     Log.Error(Core.Logging.LogMessage.Create(DecodeString("pU4$+8z\u0010K\u0015\u001Cô§íôðÆÄÕÙÍµí¸²\u0091\u009DÞ×¬clgtL\u0013\u0010", "") + accountsResult.Errors[0]));
                 }
@@ -100,7 +100,7 @@ public class CalendarSwitchXwt : BaseWindow {
                     _calendarStore.Clear();
                     _rowSelections.Clear();
                     bool flag = false;
-                    _calendarStore.SetValue(_calendarStore.AddRow(), _labelField, Common.Localizer.Translate(DecodeString("\u0096°\u0081\u008B\u0081\u0092ÒCd}~LBmTP&$59-5\u0008\0\u000Fëç÷ä°ëÃàÃ¯«§¤²\u008A\u0082\u0088\u0098ua`x", "ñËÊJw\rä_\u009Aáu"), 0));
+                    _calendarStore.SetValue(_calendarStore.AddRow(), _labelField, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0096°\u0081\u008B\u0081\u0092ÒCd}~LBmTP&$59-5\u0008\0\u000Fëç÷ä°ëÃàÃ¯«§¤²\u008A\u0082\u0088\u0098ua`x", "ñËÊJw\rä_\u009Aáu"), 0));
                     _selectedRow = 0;
                     foreach (Common.Calendars.CalendarAccount account in accountsResult.Item) {
                         string email = account.EmailAddress;
@@ -120,10 +120,10 @@ public class CalendarSwitchXwt : BaseWindow {
                     }
                     _calendarList.SelectRow(_selectedRow);
                     if (flag) {
-                        _infoLabel.Text = Common.Localizer.Translate(DecodeString("wS $ 1s#\u0004\u001D\u001EìâÍôðÆÄÕÙÍ\u0095¨\u00A0¯\u008B\u0087\u0097\u0084ÐNhxkvLHC", "üÌÖ\u0092l"), 0);
+                        _infoLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("wS $ 1s#\u0004\u001D\u001EìâÍôðÆÄÕÙÍ\u0095¨\u00A0¯\u008B\u0087\u0097\u0084ÐNhxkvLHC", "üÌÖ\u0092l"), 0);
                         return;
                     }
-                    _infoLabel.Text = Common.Localizer.Translate("", 0);
+                    _infoLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 0);
                 }
             });
         }));
@@ -140,16 +140,16 @@ public class CalendarSwitchXwt : BaseWindow {
         bool isDefaultAccount = false;
         string question;
         if (_selectedRow == 0) {
-            question = Common.Localizer.Translate(DecodeString("YMJ^V'i\t:3\u0004\u0006\u0014;\u001EêèúÿÃÛãÒÊ±¥½½\u0092Æ©\u009F\u008FvxPuOFJUI!/\u00118\u000C\u0002\0\u0011\u001DñÝðêñÏÃÓ", "{e\u0092©"), 0);
+            question = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("YMJ^V'i\t:3\u0004\u0006\u0014;\u001EêèúÿÃÛãÒÊ±¥½½\u0092Æ©\u009F\u008FvxPuOFJUI!/\u00118\u000C\u0002\0\u0011\u001DñÝðêñÏÃÓ", "{e\u0092©"), 0);
         }
         else if (_calendarList.SelectedRow == 0) {
-            question = Common.Localizer.Translate(DecodeString("ÔþÿÉÃÔ\u0094\u0086§\u00A0±±\u0081¨\u0093\u0095dfkwowNFM)))&r'\u0003\u0002\u001B\u0010èãñøÖÀÞÐý¤\u00A0¶´\u0085\u0089\u009D¡\u009CwbztF", ""), 0);
+            question = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÔþÿÉÃÔ\u0094\u0086§\u00A0±±\u0081¨\u0093\u0095dfkwowNFM)))&r'\u0003\u0002\u001B\u0010èãñøÖÀÞÐý¤\u00A0¶´\u0085\u0089\u009D¡\u009CwbztF", ""), 0);
             isDefaultAccount = true;
         }
-        else question = Common.Localizer.Translate(DecodeString("öÐ¡«¡²ò¤\u0085\u009E\u009FlbMtpFDUYM\u0015( /\u000B\u0007\u0017\u0004PÆäòôÆÁÁÑþ¥§··\u0084\u0086\u009C¢\u009Dve{wG", "*\u007F&âb¤Ww®"), 0);
+        else question = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("öÐ¡«¡²ò¤\u0085\u009E\u009FlbMtpFDUYM\u0015( /\u000B\u0007\u0017\u0004PÆäòôÆÁÁÑþ¥§··\u0084\u0086\u009C¢\u009Dve{wG", "*\u007F&âb¤Ww®"), 0);
 
-        string cancel = Common.Localizer.Translate("", 0);
-        string selectedAccount = DesktopApp.Dialogs.Ask(Common.Localizer.Translate(DecodeString("\u008E¸¹³\u0089\u008AÚ¼levtzeLX^,-1%\r\0\u0018\u0007\u0013ïïü¸ÉÍßÞÜ", "Ä\u0082W,4Ô"), 0), question, cancel, Common.Localizer.Translate(DecodeString("ÊúâéËÅ\u009Cö\u008B", "°\u0090¢¤2*zRk¢"), 0));
+        string cancel = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 0);
+        string selectedAccount = DesktopApp.Dialogs.Ask(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u008E¸¹³\u0089\u008AÚ¼levtzeLX^,-1%\r\0\u0018\u0007\u0013ïïü¸ÉÍßÞÜ", "Ä\u0082W,4Ô"), 0), question, cancel, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÊúâéËÅ\u009Cö\u008B", "°\u0090¢¤2*zRk¢"), 0));
         if (selectedAccount == cancel) {
             _calendarList.SelectRow(_selectedRow);
             return;
@@ -166,8 +166,8 @@ public class CalendarSwitchXwt : BaseWindow {
                 Log.Error(Core.Logging.LogMessage.Create(t.Exception.ToString()));
             }
             if (t.Result.HasErrors()) {
-                DesktopApp.Dialogs.ShowMessage(Common.Localizer.Translate(DecodeString("", "\u0008#íæ\u001A Îyc"), 0), Common.Localizer.Translate(DecodeString("\u0081¹\u00A0¶\u0092É©\u0090\u0092ay{zeU\\ZN\u0007/%96\n\u001E8\u0014åîõó", "\t`Q\nÛÐ"), 0), new string[1] {
-                    Common.Localizer.Translate(DecodeString("", "ÃFLÊMo"), 0)
+                DesktopApp.Dialogs.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "\u0008#íæ\u001A Îyc"), 0), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0081¹\u00A0¶\u0092É©\u0090\u0092ay{zeU\\ZN\u0007/%96\n\u001E8\u0014åîõó", "\t`Q\nÛÐ"), 0), new string[1] {
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "ÃFLÊMo"), 0)
                 });
                 Log.Error(Core.Logging.LogMessage.Create(DecodeString("\u008C¹¨\u0088\u008F\u009CÞu(hsi\u0004HSU%)*4.\u0010J\u001D\u0011\u000Cò£´ÉÇÈÃØÐÿì", "m\u009E\u0089:æÀÓ?»Àem\u0085J") + t.Result.Errors[0]));
                 _calendarList.SelectRow(_selectedRow);

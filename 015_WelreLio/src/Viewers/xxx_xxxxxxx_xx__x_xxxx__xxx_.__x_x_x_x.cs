@@ -101,20 +101,20 @@ namespace WelreLio.Viewers
 
 			passwordEntry = new ThemedPasswordEntry
 			{
-				PlaceholderText = WelreLio.Core.Localization.Translate(Decode("", "÷Æµ\\$"), 0, false)
+				PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "÷Æµ\\$"), 0, false)
 			};
 			{
 				passwordEntry.KeyReleased += OnPasswordKeyReleased;
 			}
 			AddChild(passwordEntry);
 
-			unlockButton = new ThemedButton(WelreLio.Core.Localization.Translate(Decode("", "!¦é´Ká"), 0, false));
+			unlockButton = new ThemedButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "!¦é´Ká"), 0, false));
 			{
 				unlockButton.Clicked += OnUnlockClicked;
 			}
 			AddChild(unlockButton);
 
-			messageLabel = new ThemedLabel(WelreLio.Core.Localization.Translate(Decode("\u009A\u008C\u008D\u009F\u0095e'Uy}WUCNo\u000C*5/\u001D\u001B\u0006.áõàüòÄ", "wt½5×b"), 0, false))
+			messageLabel = new ThemedLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u009A\u008C\u008D\u009F\u0095e'Uy}WUCNo\u000C*5/\u001D\u001B\u0006.áõàüòÄ", "wt½5×b"), 0, false))
 			{
 				TextAlignment = Alignment.Center,
 				TextColor = ThemeColors.SecondaryText
@@ -148,20 +148,20 @@ namespace WelreLio.Viewers
 			passwordEntry.Password = "";
 			if (result == WelreLio.Core.BrainEncryption.DecryptResult.Success)
 			{
-				passwordEntry.PlaceholderText = WelreLio.Core.Localization.Translate(Decode("Ìæ÷ñËÌ\u009Cü®¤¼¬¬\u0097Ä¢\u008Dcdkfo", "\u0013¤É\u0007"), 0, false);
+				passwordEntry.PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("Ìæ÷ñËÌ\u009Cü®¤¼¬¬\u0097Ä¢\u008Dcdkfo", "\u0013¤É\u0007"), 0, false);
 				Unlocked?.Invoke(this, EventArgs.Empty);
 			}
 			else if (result == WelreLio.Core.BrainEncryption.DecryptResult.Failed)
 			{
-				passwordEntry.PlaceholderText = WelreLio.Core.Localization.Translate(Decode("", "\u00A0pxÜ"), 0, false);
+				passwordEntry.PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "\u00A0pxÜ"), 0, false);
 			}
 			else if (result == WelreLio.Core.BrainEncryption.DecryptResult.WrongPassword)
 			{
-				passwordEntry.PlaceholderText = WelreLio.Core.Localization.Translate(Decode("¾kh|xy\u000Bi]Y31?\"s-\u0005\u0011\u0016òõëöèóËÂËÈ©¿°", ""), 0, false);
+				passwordEntry.PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¾kh|xy\u000Bi]Y31?\"s-\u0005\u0011\u0016òõëöèóËÂËÈ©¿°", ""), 0, false);
 			}
 			else
 			{
-				passwordEntry.PlaceholderText = WelreLio.Core.Localization.Translate(Decode("", ""), 0, false);
+				passwordEntry.PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false);
 			}
 		}
 		public void FocusPassword()
@@ -218,7 +218,7 @@ namespace WelreLio.Viewers
 			{
 				hintFrame.Visible = false;
 			}
-			passwordEntry.PlaceholderText = WelreLio.Core.Localization.Translate(Decode("", "TÇÁ\u0004úQOi"), 0, false);
+			passwordEntry.PlaceholderText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "TÇÁ\u0004úQOi"), 0, false);
 		}
 		public void Cleanup()
 		{
@@ -438,11 +438,11 @@ namespace WelreLio.Viewers
 					if (flag)
 					{
 						this.Owner.statusLabel.Text
-							= WelreLio.Core.Localization.Translate(ImageDownloadView.Decode("", "Ó \u0090Ô\u0008M¶Ò"), new string[] { ex.Message });
+							= global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(ImageDownloadView.Decode("", "Ó \u0090Ô\u0008M¶Ò"), new string[] { ex.Message });
 					}
 					else
 					{
-						this.Owner.statusLabel.Text = WelreLio.Core.Localization.Translate(ImageDownloadView.Decode("", "Lj\u000B\u0017ô_6+FH"), 0, false);
+						this.Owner.statusLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(ImageDownloadView.Decode("", "Lj\u000B\u0017ô_6+FH"), 0, false);
 					}
 					ImageDownloadView.logger.Error(Diagnostics.Logging.LogMessage.Format(string.Concat(new string[]
 					{

@@ -129,7 +129,7 @@ namespace WelreLio.Views
                     // 如果是在 公开大脑 就显示登录，否则直接定位
                     if (selectedBrain.Status == BrainStatus.NotAvailable && App.Brains.IsPublicBrain(selectedBrain))
                     {
-                        App.Dialogs.ShowMessage(WelreLio.Common.Localizer.GetString(DecodeString("", "F\u0085ÉD"), 0, false), WelreLio.Common.Localizer.GetString(DecodeString("RC^GZ%,~\u0015,\u0004\u0005\u001D3òÊêÿóÃù×Í²®«£¹\u0087", "VPÆ±]\\Ó\u00106â]\u0088T("), 1, false));
+                        App.Dialogs.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "F\u0085ÉD"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("RC^GZ%,~\u0015,\u0004\u0005\u001D3òÊêÿóÃù×Í²®«£¹\u0087", "VPÆ±]\\Ó\u00106â]\u0088T("), 1, false));
                         return;
                     }
                     CommandContext.TargetBrain = selectedBrain;
@@ -152,7 +152,7 @@ namespace WelreLio.Views
 
             Application.Invoke(delegate
             {
-                ((BrainTabPage)Parent).Tab.Title = WelreLio.Common.Localizer.GetString(DecodeString("", "\u008A\u0090{=©Ü<-G"), 0, false);
+                ((BrainTabPage)Parent).Tab.Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "\u008A\u0090{=©Ü<-G"), 0, false);
             }, true);
             // 设置Tab栏脑状态为 ”大脑打开完成“
             UpdateTabStatus(BrainStatus.Opened);
@@ -229,8 +229,8 @@ namespace WelreLio.Views
                 Scheduler.Delay(100, delegate
                 {
                     var progressWindow = new ProgressWindow();
-                    progressWindow.Title = WelreLio.Common.Localizer.GetString(DecodeString("J|}OEV\u0016}3>-u$\0\u0002\u0004\nÐÿöÊÓÍß×Ï¥¿»¶\u008E", "*üT\u0092ßI"), 0, false);
-                    var label = new WrappedLabel(WelreLio.Common.Localizer.GetString(DecodeString("", "£\u0010~¨\u00121î"), 0, false))
+                    progressWindow.Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("J|}OEV\u0016}3>-u$\0\u0002\u0004\nÐÿöÊÓÍß×Ï¥¿»¶\u008E", "*üT\u0092ßI"), 0, false);
+                    var label = new WrappedLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "£\u0010~¨\u00121î"), 0, false))
                     { Margin = 10, Wrap = WrapMode.Word, WidthRequest = 300, TextAlignment = Alignment.Center };
                     progressWindow.Content = label;
                     WelreLio.Diagnostics.TaskExtensions.EnableExceptionLogging(System.Threading.Tasks.Task.Run(delegate
@@ -248,7 +248,7 @@ namespace WelreLio.Views
                                 }
                                 else
                                 {
-                                    label.Text = WelreLio.Common.Localizer.GetString(DecodeString("\u007F+(<89K.\u0006\tø¦ßäòÃÙ×Ê³\u008E\u00A0³³", ""), new string[] { progress.ToString(DecodeString("G ", "Ã}YnS")), total.ToString(DecodeString("\n{", "Ð\u000F\u0092Ñ:SÊB")), WelreLio.Common.Localizer.GetString(DecodeString("I}zNFW\u0019|0?*t", "6\tÝï){E") + message, 0, false) });
+                                    label.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u007F+(<89K.\u0006\tø¦ßäòÃÙ×Ê³\u008E\u00A0³³", ""), new string[] { progress.ToString(DecodeString("G ", "Ã}YnS")), total.ToString(DecodeString("\n{", "Ð\u000F\u0092Ñ:SÊB")), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("I}zNFW\u0019|0?*t", "6\tÝï){E") + message, 0, false) });
                                 }
                             }, true);
                         });

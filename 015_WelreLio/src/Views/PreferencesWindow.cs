@@ -318,10 +318,10 @@ namespace WelreLio.Views
             {
                 App.Settings.DateFormat = dateFormatCombo.SelectedText;
             };
-            clockFormatCombo.SelectedItem = App.Settings.Use24HourClock ? Common.Localizer.Translate(Unscramble("", ""), 0, false) : Common.Localizer.Translate(Unscramble("CgtpLM\u001FhM#+1)\u0007\u0007\u0013\u0012\r«ÜüèÕÚÎßÉ", "\u0017þS\u009Dò"), 0, false);
+            clockFormatCombo.SelectedItem = App.Settings.Use24HourClock ? global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false) : global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("CgtpLM\u001FhM#+1)\u0007\u0007\u0013\u0012\r«ÜüèÕÚÎßÉ", "\u0017þS\u009Dò"), 0, false);
             clockFormatCombo.SelectionChanged += delegate (object? sender, EventArgs e)
             {
-                App.Settings.Use24HourClock = clockFormatCombo.SelectedText == Common.Localizer.Translate(Unscramble("áÅÒÖ®¯á\u0086¯\u0081\u008D\u0097\u008Bdflsn\ngSW$4-4,\u0006", ""), 0, false);
+                App.Settings.Use24HourClock = clockFormatCombo.SelectedText == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("áÅÒÖ®¯á\u0086¯\u0081\u008D\u0097\u008Bdflsn\ngSW$4-4,\u0006", ""), 0, false);
             };
             nativeMenusCheck.State = App.Settings.NativeMenus ? CheckBoxState.On : CheckBoxState.Off;
             nativeMenusCheck.Toggled += delegate (object? sender, EventArgs e)
@@ -396,9 +396,9 @@ namespace WelreLio.Views
                 App.Settings.UseImageBackground = backgroundCombo.SelectedItem.Equals(imageBackgroundItem);
             };
             {
-                string full = Common.Localizer.Translate(Unscramble("", "C<ô\u00AD«§\u0082"), 0, false);
-                string readOnly = Common.Localizer.Translate(Unscramble(">èéãùú\u008AûÀÜ¦¢¼°²\u0080\u008F\u0082ÖAkyteP", "\u0082¤ðbuT«Pþ"), 0, false);
-                string noSynchro = Common.Localizer.Translate(Unscramble("\u0084®¯¹³\u0084Ä¡\u008AeakgyMITK\u0011\t#8\"$\u001B\u0015\u0012+õèòîÄÛ", "#YÛh¢q\u001F¨ÆqÞ\u0085ðã"), 0, false);
+                string full = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "C<ô\u00AD«§\u0082"), 0, false);
+                string readOnly = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(">èéãùú\u008AûÀÜ¦¢¼°²\u0080\u008F\u0082ÖAkyteP", "\u0082¤ðbuT«Pþ"), 0, false);
+                string noSynchro = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u0084®¯¹³\u0084Ä¡\u008AeakgyMITK\u0011\t#8\"$\u001B\u0015\u0012+õèòîÄÛ", "#YÛh¢q\u001F¨ÆqÞ\u0085ðã"), 0, false);
                 if (!App.Settings.CloudRestricted)
                 {
                     cloudModeCombo.SelectedItem = full;
@@ -491,9 +491,9 @@ namespace WelreLio.Views
             dataFolderLabel.Text = App.GetDataFolder();
             changeDataFolderButton.Clicked += delegate (object? sender, EventArgs e)
             {
-                if (App.Dialogs.Ask(Common.Localizer.Translate(Unscramble("PrCE_P\u0010\u0015>6<\u0004\u001A\n\u0018\u001Eáø¼ÚÈÆÀÒÙ\u0090¾¾ª¾\u0081\u0088¸\u0094`keqpHzUI, >0", ""), 0, false), Common.Localizer.Translate(Unscramble("\u00AD\u0099\u0096\u0092ij:KPLVRL \"0?\u0012F,\u001E\u001Cêì÷ÊÔÈÜÔÛ¦\u0086¾»¾\u0092\u0084\u009B\u0095TkcvvHJ", ""), 1, false), new string[] { Common.Localizer.Translate(Unscramble("/\u0001\u000Föæþ¹ÝÄÂÐß\u00AD", "¹Ì\"ÄÍà¤O\u0005"), 0, false), Common.Localizer.Translate(Unscramble("ÜÐØÇÕ¯æ\u0080\u009D", ""), 0, false) }) == Common.Localizer.Translate(Unscramble("", "Ûét\u0013ýüô"), 0, false))
+                if (App.Dialogs.Ask(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("PrCE_P\u0010\u0015>6<\u0004\u001A\n\u0018\u001Eáø¼ÚÈÆÀÒÙ\u0090¾¾ª¾\u0081\u0088¸\u0094`keqpHzUI, >0", ""), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u00AD\u0099\u0096\u0092ij:KPLVRL \"0?\u0012F,\u001E\u001Cêì÷ÊÔÈÜÔÛ¦\u0086¾»¾\u0092\u0084\u009B\u0095TkcvvHJ", ""), 1, false), new string[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("/\u0001\u000Föæþ¹ÝÄÂÐß\u00AD", "¹Ì\"ÄÍà¤O\u0005"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÜÐØÇÕ¯æ\u0080\u009D", ""), 0, false) }) == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "Ûét\u0013ýüô"), 0, false))
                 {
-                    SelectFolderDialog openFolderDialog = new(Common.Localizer.Translate(Unscramble("", "\u0091AU+§g&wºE"), 0, false));
+                    SelectFolderDialog openFolderDialog = new(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "\u0091AU+§g&wºE"), 0, false));
                     if (!openFolderDialog.Run(Shell.MainWindow))
                     {
                         return;
@@ -505,7 +505,7 @@ namespace WelreLio.Views
             backupFolderEntry.Text = App.Locations.BackupFolder;
             chooseBackupFolderButton.Clicked += delegate (object? sender, EventArgs e)
             {
-                SelectFolderDialog openFolderDialog = new(Common.Localizer.Translate(Unscramble("", "\u0096ÖÀþ"), 0, false));
+                SelectFolderDialog openFolderDialog = new(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "\u0096ÖÀþ"), 0, false));
                 if (!openFolderDialog.Run(Shell.MainWindow))
                 {
                     return;
@@ -522,7 +522,7 @@ namespace WelreLio.Views
                 {
                     App.Settings.BackupFolder = null;
                 }
-                else if (defaultBackupFolderCheck.State == CheckBoxState.Off && App.Dialogs.Ask(Common.Localizer.Translate(Unscramble("ßËÈÜØÙë\u009C¡¿\u0087\u008D\u009D\u0093\u0093fi`4b@NXZ!\u001C=+\u000B\u000E\0\u00128êøôûëÉßÍì£»¾¾°\u0082", ""), 0, false), Common.Localizer.Translate(Unscramble("&\0\u0011\u001B\u0011â¢ÃèÄÎÊÄØª¨·ªÎ¤\u0086\u0094\u0092cnEvRLG[[\u0007##=<\u0012\u0002\u0006\u0002Õèâù÷ËË", "^ÎÍg>í\u0096\u001Fmý"), 1, false), new string[] { Common.Localizer.Translate(Unscramble("·\u0089p\u007F}w\u000EdO[_&&", "÷Ù;èlë"), 0, false), Common.Localizer.Translate(Unscramble("", ""), 0, false) }) == Common.Localizer.Translate(Unscramble("", "Û÷7:«¦É\u001E"), 0, false))
+                else if (defaultBackupFolderCheck.State == CheckBoxState.Off && App.Dialogs.Ask(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ßËÈÜØÙë\u009C¡¿\u0087\u008D\u009D\u0093\u0093fi`4b@NXZ!\u001C=+\u000B\u000E\0\u00128êøôûëÉßÍì£»¾¾°\u0082", ""), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("&\0\u0011\u001B\u0011â¢ÃèÄÎÊÄØª¨·ªÎ¤\u0086\u0094\u0092cnEvRLG[[\u0007##=<\u0012\u0002\u0006\u0002Õèâù÷ËË", "^ÎÍg>í\u0096\u001Fmý"), 1, false), new string[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("·\u0089p\u007F}w\u000EdO[_&&", "÷Ù;èlë"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false) }) == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "Û÷7:«¦É\u001E"), 0, false))
                 {
                     defaultBackupFolderCheck.State = CheckBoxState.On;
                 }

@@ -80,8 +80,8 @@ namespace WelreLio.Views
                         AppServices.Licensing.RequiresUpgrade(brain))
                     {
                         AppServices.Dialogs.ShowMessage(
-                            WelreLio.Common.Localization.Get(Decode("\u00a0\u0091\u0088pkv}1d_UR,\u0000#\u0015;\f\u0002\u0014(äüýÿøÒÎÖ", "ýÕÒG\u0081\u008d,"), 0, false),
-                            WelreLio.Common.Localization.Get(Decode("÷¤»¼·º\u0081Å°\u008B`aa_nfN[W'\u0015+!.\n\u000F\u0007\u001D\u001B", "\u00ad\u000e\u0091mÊë"), 1, false)
+                            global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u00a0\u0091\u0088pkv}1d_UR,\u0000#\u0015;\f\u0002\u0014(äüýÿøÒÎÖ", "ýÕÒG\u0081\u008d,"), 0, false),
+                            global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("÷¤»¼·º\u0081Å°\u008B`aa_nfN[W'\u0015+!.\n\u000F\u0007\u001D\u001B", "\u00ad\u000e\u0091mÊë"), 1, false)
                         );
                         return;
                     }
@@ -105,7 +105,7 @@ namespace WelreLio.Views
             Application.Invoke(() =>
             {
                 var b = ((BrainTab)Parent);
-                b.Header.Title = WelreLio.Common.Localization.Get(Decode("", ">\u0017T¨.~þ«\tIfv"), 0, false);
+                b.Header.Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ">\u0017T¨.~þ«\tIfv"), 0, false);
             }, true);
             UpdateBrainStatus(WelreLio.Model.BrainStatus.None);
         }
@@ -157,8 +157,8 @@ namespace WelreLio.Views
                 UiTimer.Delay(100, () =>
                 {
                     var dialog = new ProgressDialog();
-                    dialog.Title = WelreLio.Common.Localization.Get(Decode("", "%\u008dåA\u009a¹Wå[·"), 0, false);
-                    Label label = new WrappingLabel(WelreLio.Common.Localization.Get(Decode("²\u0094d`|}\u000fjZEDj\t'0\f\u0003\u0007\u001B\u001BÐïðêüÎäÚß§±", "où÷\u0095e\u001c"), 0, false))
+                    dialog.Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "%\u008dåA\u009a¹Wå[·"), 0, false);
+                    Label label = new WrappingLabel(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("²\u0094d`|}\u000fjZEDj\t'0\f\u0003\u0007\u001B\u001BÐïðêüÎäÚß§±", "où÷\u0095e\u001c"), 0, false))
                     {
                         Margin = 10,
                         Wrap = WrapMode.Word,
@@ -181,11 +181,11 @@ namespace WelreLio.Views
                                 }
                                 else
                                 {
-                                    label.Text = WelreLio.Common.Localization.Get(Decode("", "Ú:ýàÝ"), new string[]
+                                    label.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "Ú:ýàÝ"), new string[]
                                     {
                                         current.ToString(Decode("¦ß", "O\u0008è¨[BènE\u0089R")),
                                         total.ToString(Decode("\u000B|", "")),
-                                        WelreLio.Common.Localization.Get(Decode("¹lm\u007FuF\u0006mCN=e", "]¹\u001DÉÀ\u008D") + message, 0, false)
+                                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¹lm\u007FuF\u0006mCN=e", "]¹\u001DÉÀ\u008D") + message, 0, false)
                                     });
                                 }
                             }, true);

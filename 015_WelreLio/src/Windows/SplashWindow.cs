@@ -184,7 +184,7 @@ namespace WelreLio.Windows
         {
             UiHelper.ClearCanvas(drawingCanvas);
 
-            string subscriptionText = WelreLio.Common.Localization.GetString(DecodeString("åÁÎÚÒ£å\u0093»\u008F\u0092\u009AÛ®agwxSB", ""));
+            string subscriptionText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("åÁÎÚÒ£å\u0093»\u008F\u0092\u009AÛ®agwxSB", ""));
             int top = (int)(SplashLayout.VersionTop * scale);
             int versionLeft = (int)(SplashLayout.VersionLeft * scale);
             
@@ -200,7 +200,7 @@ namespace WelreLio.Windows
             double fontSize = SplashLayout.TextFontSize * scale;
             if(App.SubscriptionDaysLeft != -1)
             {
-                var expiryLabel = new SplashLabel(subscriptionText + DecodeString("#4", "") + string.Format(WelreLio.Common.Localization.GetString(DecodeString("û¯¬¸´\u0085Ç±\u0095\u0091sy:^ZYYE[6\u00082.\u0004", "buI\u009Eâà"), 0), WelreLio.Common.Localization.FormatDate(App.SubscriptionEndDate, true, true)))
+                var expiryLabel = new SplashLabel(subscriptionText + DecodeString("#4", "") + string.Format(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("û¯¬¸´\u0085Ç±\u0095\u0091sy:^ZYYE[6\u00082.\u0004", "buI\u009Eâà"), 0), WelreLio.Common.Localization.FormatDate(App.SubscriptionEndDate, true, true)))
                 {
                     TextColor = SplashLayout.TextColor
                 };
@@ -248,11 +248,11 @@ namespace WelreLio.Windows
                 {
                     if(App.LicenseKind == WelreLio.Common.LicenseState.LicenseKind.Trial)
                     {
-                        prefix = WelreLio.Common.Localization.GetString(DecodeString("", "úv\u001DXy]"));
+                        prefix = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "úv\u001DXy]"));
                     }
                     else
                     {
-                        prefix = WelreLio.Common.Localization.GetString(DecodeString("dNOYS$d\u0010:0\u0013\u0019Z7ëêõùíÀ", "\u0099ÊíÍ\u0015Ù\u00A0"));
+                        prefix = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("dNOYS$d\u0010:0\u0013\u0019Z7ëêõùíÀ", "\u0099ÊíÍ\u0015Ù\u00A0"));
                     }
                 }
                 else
@@ -261,12 +261,12 @@ namespace WelreLio.Windows
                 }
                 prefix += DecodeString("³", "ðR£¬");
                 
-                string daysText = daysLeft == 1 ? WelreLio.Common.Localization.GetString(DecodeString("", "\u008Aë»\u000CäZÐ/N")) : string.Format(WelreLio.Common.Localization.GetString(DecodeString("]IFBZ[m\u000B37*\u0012C1\u0003òàâòíìÂ÷Û¸»", "\u0005Bkf)\u008F@")), daysLeft);
+                string daysText = daysLeft == 1 ? global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "\u008Aë»\u000CäZÐ/N")) : string.Format(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("]IFBZ[m\u000B37*\u0012C1\u0003òàâòíìÂ÷Û¸»", "\u0005Bkf)\u008F@")), daysLeft);
                 daysText = prefix + daysText;
 
                 if(App.IsSubscriptionExpired)
                 {
-                    daysText = subscriptionText + DecodeString("+", "äÐWýk«\u00ADUr") + WelreLio.Common.Localization.GetString(DecodeString("", ""));
+                    daysText = subscriptionText + DecodeString("+", "äÐWýk«\u00ADUr") + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""));
                 }
                 
                 var daysLabel = new SplashLabel(daysText)
@@ -332,7 +332,7 @@ namespace WelreLio.Windows
             
             if((App.LicenseKind == WelreLio.Common.LicenseState.LicenseKind.Trial && !App.HasPurchased) || !App.IsRegistered)
             {
-                var buyButton = new StyledButton(WelreLio.Common.Localization.GetString(DecodeString("îÝÓØ\u0081¯»\u00AD\u0089\u0088\u0080Û©tl`xDB`ZK", "\u009AäÞJ´yð°^Ôyõ\t"))
+                var buyButton = new StyledButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("îÝÓØ\u0081¯»\u00AD\u0089\u0088\u0080Û©tl`xDB`ZK", "\u009AäÞJ´yð°^Ôyõ\t"))
                                       , StoreLinks.ButtonColor
                                       , StoreLinks.ButtonTextColor);
                 

@@ -18,7 +18,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                     case "Command":
                         item.Type = MenuItemType.Command;
                         item.Command = ParseCommand(valueAttribute.Value);
-                        item.Text = WelreLio.Common.Localization.GetString(DecodeString("÷Ô¯¤±¹ºË", "® \u00AD8ú©³©\u001A") + valueAttribute.Value, 0, false);
+                        item.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("÷Ô¯¤±¹ºË", "® \u00AD8ú©³©\u001A") + valueAttribute.Value, 0, false);
                         break;
                     case "Separator":
                         item.Type = MenuItemType.Separator;
@@ -50,43 +50,43 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                         break;
                     case "Tags":
                         item.Type = MenuItemType.Tags;
-                        item.Text = WelreLio.Common.Localization.GetString(DecodeString(")\u000E\u001C\u000C®Óïòï", "¬\u0095½d.$"), 1, false);
+                        item.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString(")\u000E\u001C\u000C®Óïòï", "¬\u0095½d.$"), 1, false);
                         break;
                     case "ReplaceTag":
                         item.Type = MenuItemType.ReplaceTag;
-                        item.Text = WelreLio.Common.Localization.GetString(DecodeString("\u058e\u0583\u0581\u059fҳҮҨ԰ԫԸԮ", ";&¤QrÐß\u000EÅ\u001Eiº"), 1, false);
+                        item.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u058e\u0583\u0581\u059fҳҮҨ԰ԫԸԮ", ";&¤QrÐß\u000EÅ\u001Eiº"), 1, false);
                         break;
                     case "ThoughtType":
                         item.Type = MenuItemType.ThoughtType;
-                        item.Text = WelreLio.Common.Localization.GetString(DecodeString("ݾݩݸݸݩ\u0721\u071a\u0713\u071f\u0716\u0721\u0704\u0711\u072d\u0729", "\u077fޯݿݭ\u07bd\u07b3\u07b0\u07a9\u0791\u0797\u0785"), 1, false);
+                        item.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ݾݩݸݸݩ\u0721\u071a\u0713\u071f\u0716\u0721\u0704\u0711\u072d\u0729", "\u077fޯݿݭ\u07bd\u07b3\u07b0\u07a9\u0791\u0797\u0785"), 1, false);
                         break;
                     case "SavedReports":
                         item.Type = MenuItemType.SavedReports;
-                        item.Text = WelreLio.Common.Localization.GetString(DecodeString("ݽ\u074a\u074d\u074c\u074a\u0743\u0741\u0740݌݌ݎݝݓݑݔݝݢ\u0755", "\u0086Ñ$=[\u009Aç"), 1, false);
+                        item.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ݽ\u074a\u074d\u074c\u074a\u0743\u0741\u0740݌݌ݎݝݓݑݔݝݢ\u0755", "\u0086Ñ$=[\u009Aç"), 1, false);
                         break;
                     case "LinkType":
                         item.Type = MenuItemType.LinkType;
-                        item.Text = WelreLio.Common.Localization.GetString(DecodeString("ѰѼѼѵѴ҉҉ѳҽ҅ѻ҆Ҏ҈҈", "S`µä4à)Ç\""), 1, false);
+                        item.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ѰѼѼѵѴ҉҉ѳҽ҅ѻ҆Ҏ҈҈", "S`µä4à)Ç\""), 1, false);
                         break;
                     case "SelectionTags":
                         item.Type = MenuItemType.SelectionTags;
-                        item.Text = WelreLio.Common.Localization.GetString(DecodeString("߿ѺѲѼѱԢԪԪԠԫԧԭԴԴԺԸԫԻ", "yíÇkVA"), 1, false);
+                        item.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("߿ѺѲѼѱԢԪԪԠԫԧԭԴԴԺԸԫԻ", "yíÇkVA"), 1, false);
                         break;
                     case "SelectionType":
                         item.Type = MenuItemType.SelectionType;
-                        item.Text = WelreLio.Common.Localization.GetString(DecodeString("q&$$v\u000C\u0003\u0001\u0011\u0018öàÿùÊÜÜÖ", "~¡!ú\u0080°mjw\u0093\u008AÏè\n"), 1, false);
+                        item.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("q&$$v\u000C\u0003\u0001\u0011\u0018öàÿùÊÜÜÖ", "~¡!ú\u0080°mjw\u0093\u008AÏè\n"), 1, false);
                         break;
                     case "SelectionPrivacy":
                         item.Type = MenuItemType.SelectionPrivacy;
-                        item.Text = WelreLio.Common.Localization.GetString(DecodeString("ԯԫԴԾԬԿՍՊՕտրֈֈւֆօֆքփք·ֺֻ··օֆֆԵӥӕөӥӡӓӜӦӥӅӷӠӀӀӆӋөӦӥӣӅӢӕӜӜӟӗӨӞ", "֒ԼԾԨԤԺլզժկկքդ"), 0, false);
+                        item.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ԯԫԴԾԬԿՍՊՕտրֈֈւֆօֆքփք·ֺֻ··օֆֆԵӥӕөӥӡӓӜӦӥӅӷӠӀӀӆӋөӦӥӣӅӢӕӜӜӟӗӨӞ", "֒ԼԾԨԤԺլզժկկքդ"), 0, false);
                         break;
                     case "CustomBrainColors":
                         item.Type = MenuItemType.CustomBrainColors;
-                        item.Text = WelreLio.Common.Localization.GetString(DecodeString("kHZNl\n%$*\n\u00011\u0008àááÕòÈÄÀÊ", "ݏݜݞݒݍݖݘݎޅލދގ\u074b\u0753ݱܪ"), 1, false);
+                        item.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("kHZNl\n%$*\n\u00011\u0008àááÕòÈÄÀÊ", "ݏݜݞݒݍݖݘݎޅލދގ\u074b\u0753ݱܪ"), 1, false);
                         break;
                     case "CustomTabColors":
                         item.Type = MenuItemType.CustomTabColors;
-                        item.Text = WelreLio.Common.Localization.GetString(DecodeString("@quW\u0007sBM1#>\u000E\0\n,\u0019\u0011ëùá", "؎؛؛ؙؚؐ\u0601ؙؑ\u0605آآ؞اؙ\u0605ؗآؖ؉؂"), 1, false);
+                        item.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("@quW\u0007sBM1#>\u000E\0\n,\u0019\u0011ëùá", "؎؛؛ؙؚؐ\u0601ؙؑ\u0605آآ؞اؙ\u0605ؗآؖ؉؂"), 1, false);
                         break;
                     case "WordCountLabel":
                         item.Type = MenuItemType.WordCountLabel;
@@ -132,7 +132,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                         if (optionsAttribute != null) {
                             item.Options = ParseMenuOptions(optionsAttribute.Value);
                         }
-                        item.Text = WelreLio.Common.Localization.GetString(DecodeString("Ëèúî\u008C", "²^\u0093áý") + nameAttribute.Value, 1, false);
+                        item.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("Ëèúî\u008C", "²^\u0093áý") + nameAttribute.Value, 1, false);
                         item.Parameter = nameAttribute.Value;
                         break;
                     }

@@ -2905,7 +2905,7 @@ namespace WelreLio.Client.Plex
 
 			var selectedThoughtsBounds = new RectangleF(0, 0, (int)(stage.Width * SELECTED_THOUGHTS_RATIO), stage.Height);
 			selectedThoughtsLayout = new VerticalLayout(this, selectedThoughtsBounds, stage, selectedThoughtIds,
-				WelreLio.Core.Localization.GetText("Plex.Selected"), brainSettingsCache.Colors,
+				global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("Plex.Selected"), brainSettingsCache.Colors,
 				selectedThoughtsScrollOffset,
 				thoughtIds => BrainContext.GetThoughts(thoughtIds).Thoughts);
 

@@ -9,20 +9,20 @@ namespace WelreLio.BusinessLogic.WorkflowRunners {
         {
             if (!AppState.NotesEditor.Selection.HasSelection)
             {
-                return WelreLio.Common.Localizer.Translate(Unscramble("", "HQ\u009DA\u0016 }gs,Rå\u0085m\u00944âÑ"), 0, false);
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "HQ\u009DA\u0016 }gs,Rå\u0085m\u00944âÑ"), 0, false);
             }
 
-            return WelreLio.Common.Localizer.Translate(Unscramble("", ""), 0, false);
+            return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false);
         }
 
         public override string GetDescription(WorkflowTarget target)
         {
             if (!AppState.NotesEditor.Selection.HasSelection)
             {
-                return WelreLio.Common.Localizer.Translate(Unscramble("", ""), 1, false);
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 1, false);
             }
 
-            return WelreLio.Common.Localizer.Translate(Unscramble("¡\u0086\u009D\u009A\u009Fhi:UM]UD\u0010\u0006#>*\r\r\u001B\u0013.áç÷úÔÎÁÛ", "åîºSIþ"), 1, false);
+            return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("¡\u0086\u009D\u009A\u009Fhi:UM]UD\u0010\u0006#>*\r\r\u001B\u0013.áç÷úÔÎÁÛ", "åîºSIþ"), 1, false);
         }
 
         public override string HelpText { get => Unscramble("\0%<5>\u0008\tZ5íýõä°æÃÞÊ\u00AD\u00AD»³\u0093\u008B\u009F\u0097", ""); }

@@ -48,7 +48,7 @@ namespace WelreLio.Commands.Attachments
 				string text2 = attachment.FullPath.Remove(attachment.FullPath.Length - WelreLio.Common.FileEncryption.EncryptedExtension.Length);
 				if (File.Exists(text2))
 				{
-					Services.Notifications.ShowMessage(WelreLio.Common.Localization.Get("The file already exists before decryption.", 0), WelreLio.Common.Localization.Get(DecodeString("æ×Ê³¦©°ò§\u008F\u0092\u008AywzpxeC]]~*?1:\u0006\u00105\u000F\u0017öøà", "QÖQ2v"), 1));
+					Services.Notifications.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("The file already exists before decryption.", 0), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("æ×Ê³¦©°ò§\u008F\u0092\u008AywzpxeC]]~*?1:\u0006\u00105\u000F\u0017öøà", "QÖQ2v"), 1));
 				}
 				else
 				{

@@ -12,12 +12,12 @@ namespace WelreLio.Commands.Attachments
 	{
 		public override string GetTitle(DataItem dataItem)
 		{
-			return WelreLio.Common.Localization.Get(GetLocalizationKey(SelectedAttachments.Count), 0);
+			return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(GetLocalizationKey(SelectedAttachments.Count), 0);
 		}
 
 		public override string GetTooltip(DataItem dataItem)
 		{
-			return WelreLio.Common.Localization.Get(GetLocalizationKey(SelectedAttachments.Count), 1);
+			return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(GetLocalizationKey(SelectedAttachments.Count), 1);
 		}
 
 		public override bool IsEnabled(DataItem dataItem)
@@ -62,7 +62,7 @@ namespace WelreLio.Commands.Attachments
 				WelreLio.Common.Results.DeleteResult result = brain.DeleteAttachment(attachments[0].Id, true);
 				if (result.IsSuccess())
 				{
-					Services.Notifications.ShowMessage(WelreLio.Common.Localization.Get(DecodeString("±\u0096o|jxirBWNn\u0003+99\u0017\u000F", "®ÇÊ±\u00880\n²-\u000B\u009E\u000E\u00A0"), 1), result.Errors == null || result.Errors.Count == 0 ? WelreLio.Common.Localization.Get(DecodeString("\u000B 8)\u0001\u0005\u0006/éâù»ØÆÆÔÌÚ", "Ï8\u0093¬¸ò\tGl¿\u0096"), 1) : result.Errors[0]);
+					Services.Notifications.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("±\u0096o|jxirBWNn\u0003+99\u0017\u000F", "®ÇÊ±\u00880\n²-\u000B\u009E\u000E\u00A0"), 1), result.Errors == null || result.Errors.Count == 0 ? global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u000B 8)\u0001\u0005\u0006/éâù»ØÆÆÔÌÚ", "Ï8\u0093¬¸ò\tGl¿\u0096"), 1) : result.Errors[0]);
 					foreach (FileWatcher item in list)
 					{
 						item.Unwatch(attachments[0].FilePath);
@@ -76,9 +76,9 @@ namespace WelreLio.Commands.Attachments
 			}
 			WelreLio.Diagnostics.TaskLogging.EnableExceptionLogging(System.Threading.Tasks.Task.Run(delegate
 			{
-				System.Guid guid = Services.Activities.Begin(WelreLio.Common.Localization.Get(DecodeString("¥\u009F\u0086\u0098b`bssP\u0005v\\,\":<2\u0004+\u0005\u000C\u001EååùþÌÝÃ", "B\u0081¬tRÅoÃn"), 0));
+				System.Guid guid = Services.Activities.Begin(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("¥\u009F\u0086\u0098b`bssP\u0005v\\,\":<2\u0004+\u0005\u000C\u001EååùþÌÝÃ", "B\u0081¬tRÅoÃn"), 0));
 				WelreLio.Common.NotificationCenter progress = Services.Notifications;
-				WelreLio.Common.ProgressMessage setProgressMessageWriteRequest = WelreLio.Common.ProgressMessage.Create(WelreLio.Common.Localization.Get(DecodeString("I{b|GC_\\.3`\u00119\u000F\u000F\u0005\u0011\u0011áÌàïÃÊØÚÛ«¸\u00A0", "+õ>¨\\\u0016.Ý"), 0), brain.Id, brain.Settings.Name, WelreLio.Common.ProgressMessage.MessageState.Started, WelreLio.Common.MessageStyle.Progress);
+				WelreLio.Common.ProgressMessage setProgressMessageWriteRequest = WelreLio.Common.ProgressMessage.Create(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("I{b|GC_\\.3`\u00119\u000F\u000F\u0005\u0011\u0011áÌàïÃÊØÚÛ«¸\u00A0", "+õ>¨\\\u0016.Ý"), 0), brain.Id, brain.Settings.Name, WelreLio.Common.ProgressMessage.MessageState.Started, WelreLio.Common.MessageStyle.Progress);
 				progress.Post(setProgressMessageWriteRequest);
 				System.Collections.Generic.List<System.Guid> list = new System.Collections.Generic.List<System.Guid>();
 				foreach (WelreLio.Common.AttachmentItem attachment in attachments)
@@ -92,7 +92,7 @@ namespace WelreLio.Commands.Attachments
 				});
 				setProgressMessageWriteRequest.State = WelreLio.Common.ProgressMessage.MessageState.Completed;
 				progress.Post(setProgressMessageWriteRequest);
-				string text = WelreLio.Common.Localization.Get(DecodeString("I{b|GC_\\.3`\u0014(\u0017\u000B\u0012\u0010\u0012ããàèæÌÜÒÊ\u00A0¨", "\u000BßÖF|ÅÈå"), 0);
+				string text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("I{b|GC_\\.3`\u0014(\u0017\u000B\u0012\u0010\u0012ããàèæÌÜÒÊ\u00A0¨", "\u000BßÖF|ÅÈå"), 0);
 				Services.Notifications.Post(WelreLio.Common.ProgressMessage.Create(text, brain.Id, brain.Settings.Name, WelreLio.Common.ProgressMessage.MessageState.Result, WelreLio.Common.MessageStyle.Text));
 				Services.Activities.End(guid);
 			}));

@@ -61,7 +61,7 @@ namespace WelreLio.Commands.Attachments
 			foreach (WelreLio.Common.AttachmentItem attachment in SelectedAttachments)
 			{
 				EncryptionKeyInfo encryption = new EncryptionKeyInfo(attachment.FilePath);
-				if (encryption.RequestKey(App.ActiveBrainId) == WelreLio.Common.Localization.Get(DecodeString("", "\u008A¸&@ä®Á"), 0))
+				if (encryption.RequestKey(App.ActiveBrainId) == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "\u008A¸&@ä®Á"), 0))
 				{
 					App.AttachmentViewer.Close();
 					string text = attachment.FilePath + WelreLio.Common.FileEncryption.EncryptedExtension;

@@ -120,7 +120,7 @@ public class PasteCommand : BrainCommand
                 if (count == 1)
                 {
                     return
-                        WelreLio.Core.Localization.Translate(
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Plural(1, Decode("7\u0014ïäñùú\u008Bé×Óµæ\u009F·®\u0090\u008E¦\u0091n}h~i", "")), 1,
                             false) + Decode("Z", "ËÑðë\n\u0098~") +
                         pasteInfo.Thoughts.First().Name;
@@ -128,7 +128,7 @@ public class PasteCommand : BrainCommand
                 if (count > 1)
                 {
                     return
-                        WelreLio.Core.Localization.Translate(
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Plural(count, Decode("çÄßÔ¡©ªû\u0099\u0087\u0083\u0085ÖPf}aywB^MX.9", "7á\u0091ù¥")), 1, count.ToString());
                 }
 
@@ -138,11 +138,11 @@ public class PasteCommand : BrainCommand
             {
                 if (App.ClipboardService.GetContents().Items.Count == 1)
                 {
-                    return WelreLio.Core.Localization.Translate(Decode("", "vãè."), 1, false);
+                    return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "vãè."), 1, false);
                 }
                 else
                 {
-                    return WelreLio.Core.Localization.Translate(Decode("", "s\u0080íþ$6³`=\u008C\u009CX«|AC"), 1, false);
+                    return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "s\u0080íþ$6³`=\u008C\u009CX«|AC"), 1, false);
                 }
             }
         }
@@ -358,13 +358,13 @@ public class PasteCommand : BrainCommand
         var count = pasteInfo.Thoughts.Count();
         if (count == 1)
         {
-            return WelreLio.Core.Localization.Translate(Decode("",
+            return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("",
                                                                "ßX¤ïæÙríP"), 0, false)
                    + Decode("Ç", "") + pasteInfo.Thoughts.First().Name;
         }
         else if (count > 1)
         {
-            return WelreLio.Core.Localization.Translate(Decode("ÉþõòÇÃÐ\u0095\u0087\u00AD¹£ðµ\u008D\u0080\u008Eg]xxkBDGe\u0011$:$<\u0008","ÀvVüç\u0012\u0098P}"), count.ToString());
+            return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÉþõòÇÃÐ\u0095\u0087\u00AD¹£ðµ\u008D\u0080\u008Eg]xxkBDGe\u0011$:$<\u0008","ÀvVüç\u0012\u0098P}"), count.ToString());
         }
 
         Log.Warning(WelreLio.Sys.Logging.LogFormat.Format(Decode(string.Empty,
@@ -380,11 +380,11 @@ public class PasteCommand : BrainCommand
         var count = App.ClipboardService.GetContents().Items.Count;
         if (count == 1)
         {
-            return WelreLio.Core.Localization.Translate(Decode(string.Empty,
+            return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(string.Empty,
                                                                string.Empty), 0, false);
         }
 
-        return WelreLio.Core.Localization.Translate(Decode("ó\u00A0¢¦ô±\u0089\u009C\u0082\u0098Hy\u007FnHXCS|0?3:\u0008\n\u000B\u001B\u0008ð", string.Empty), count.ToString());
+        return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ó\u00A0¢¦ô±\u0089\u009C\u0082\u0098Hy\u007FnHXCS|0?3:\u0008\n\u000B\u001B\u0008ð", string.Empty), count.ToString());
     }
 
     /// <summary>
@@ -444,10 +444,10 @@ public class PasteCommand : BrainCommand
     {
         if (!App.CanUseAttachments)
         {
-            App.Dialogs.ShowError(WelreLio.Core.Localization.Translate(Decode("",
+            App.Dialogs.ShowError(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("",
                                                                               "ô:*r¼ÑËe\u001DÜ"),
                                                                        0, false),
-                WelreLio.Core.Localization.Translate(
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Decode("¸thq^F@D^Q+b\u00105\u0011\u0011.\u0018\u0019ÔêáíÅóÆÚÉ¤¢¥«\u0096\u0088½\u0086\u0094", "\u0019VV9X#\u001C6"),
                                                      0, false));
             return;
@@ -472,7 +472,7 @@ public class PasteCommand : BrainCommand
 
         if (res.IsFailure())
         {
-            App.Dialogs.ShowError(WelreLio.Core.Localization.Translate(
+            App.Dialogs.ShowError(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                           Decode("GtklGJQ\u0015\u0007-9#p5\r\0\u000EäÜçùèÃÃÆ", "ÝÊÀ\u00A00×"), 0, false), res.Errors[0]);
             return;
         }
@@ -489,7 +489,7 @@ public class PasteCommand : BrainCommand
 
                 if (attachRes.IsFailure())
                 {
-                    App.Dialogs.ShowError(WelreLio.Core.Localization.Translate(
+                    App.Dialogs.ShowError(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                   Decode("\u000F,#$?\u0002\t]?åáû¸ÍÅØÆÜ\u0094¯¡\u00A0»\u008B\u009E","Ó\u009D¿\u0011xµîù"),0,false), attachRes.Errors[0]);
                     return;
                 }

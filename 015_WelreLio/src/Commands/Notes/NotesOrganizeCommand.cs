@@ -51,7 +51,7 @@ namespace WelreLio.Commands.Notes
                 );
             }
 
-            return WelreLio.Common.Localization.Translate(
+            return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 Unscramble(
                     "System.Security.Cryptography.Algorithms",
                     "Mªñè\u0003\u009BÝ"

@@ -201,8 +201,8 @@ namespace WelreLio.Desktop.Actions {
 
                             if (newName != validName) {
                                 App.Dialogs.ShowError(
-                                 WelreLio.Core.Localizer.Translate(Decode("öØ´¦\u0087»¨\u0086\u008D\u0083\u0091t~ @rPKW]|.,&:\u0001\u001D\u0015\u0005\rÒíáôÈÆÈ", "g®ªñ\u0016ó+"), 0, false),
-                                 WelreLio.Core.Localizer.Translate(Decode("\u00AD\u0091\u0083\u009FOc`~E[YCGk\u0019=)\0\u000E\n5\u0015åùóúÔÂÜÆë¢¸¿±±\u0081", "ñÂË¨ÍÏ"), 1, false));
+                                 global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("öØ´¦\u0087»¨\u0086\u008D\u0083\u0091t~ @rPKW]|.,&:\u0001\u001D\u0015\u0005\rÒíáôÈÆÈ", "g®ªñ\u0016ó+"), 0, false),
+                                 global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u00AD\u0091\u0083\u009FOc`~E[YCGk\u0019=)\0\u000E\n5\u0015åùóúÔÂÜÆë¢¸¿±±\u0081", "ñÂË¨ÍÏ"), 1, false));
 
                                 return;
                             }
@@ -223,7 +223,7 @@ namespace WelreLio.Desktop.Actions {
 
                         if (result.HasErrors()) {
                             App.Dialogs.ShowError(
-                                WelreLio.Core.Localizer.Translate(Decode("\u007F3: $s!\u0019\0\u0016òÓçáðÆ", "¾\u0016f[MJW"), 0, false),
+                                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u007F3: $s!\u0019\0\u0016òÓçáðÆ", "¾\u0016f[MJW"), 0, false),
                                 result.Errors[0]);
 
                             foreach (AttachmentEditor editor in releasedEditors) {
@@ -347,9 +347,9 @@ namespace WelreLio.Desktop.Actions {
             }
             else {
                 App.Dialogs.ShowError(
-                    WelreLio.Core.Localizer.Translate(Decode(
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(
                         "ò£¾§º\u0085\u008CÞ¶\u008ArlwsOL^C\u0010\u0003%??/\u0007\u001B0\u0012ñåö", ""), 0, false),
-                    WelreLio.Core.Localizer.Translate(Decode(
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(
                         "", ""), 1, false));
             }
         }
@@ -382,18 +382,18 @@ namespace WelreLio.Desktop.Actions {
                     "Ò2`lÌ0Åc£\u0016Ö"));
 
         protected override void ExecuteForSelection(ActionContext context) {
-            String restoreChoice = WelreLio.Core.Localizer.Translate(
+            String restoreChoice = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 Decode("&\u001E\u0006\rïé\u00A0ÌùÐ", "'\u0004¢\u0096Ðëøó"), 0, false);
             String manualChoice =
-                WelreLio.Core.Localizer.Translate(
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Decode("C}{brJ\u0005|V", "Ó\u0097r#jXJ"), 0,
                     false);
 
             if (App.Dialogs.Ask(
-                    WelreLio.Core.Localizer.Translate(
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         Decode("ÕòÊß××´\u0091§°«Í«\u0095\u009C.SkxlOKE]L\0\"8?\u0007\u001B9\u0019\u0018êØúîÍÍ", "ÜÞƵÒ×ÖÍѲ¤»\u0093õàçôìüÓŧٹäæü°¾»¼ò±ÌŶÆÁ´àŹ\u008Cºý\u001D-!Ç·üÏÓ«¡ù­•»\u008F\u0095®ª«ñÔú»"),
                         0, false),
-                    WelreLio.Core.Localizer.Translate(
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         Decode("Åªù­¥", "ß¥®²*"),
                         0, false),
                     new String[] { restoreChoice, manualChoice }) == restoreChoice)

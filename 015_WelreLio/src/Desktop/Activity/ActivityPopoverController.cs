@@ -71,7 +71,7 @@ namespace WelreLio.Desktop.Activity
                 menu.Items.Add(item);
             }
             menu.Items.Add(new SeparatorMenuItem());
-            var custom = ThemedCheckBoxMenuItem.Create(WelreLio.Core.Localizer.Get(Unscramble("×éðÿÏÜìÞÜª¬·ªÎ¦\u0082\u0099©wn`j", ""), 0, false), false);
+            var custom = ThemedCheckBoxMenuItem.Create(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("×éðÿÏÜìÞÜª¬·ªÎ¦\u0082\u0099©wn`j", ""), 0, false), false);
             custom.Clicked += delegate
             {
                 _othersOnly = false;
@@ -81,7 +81,7 @@ namespace WelreLio.Desktop.Activity
             custom.Checked = _othersOnly == false && _selectedUser == null;
             menu.Items.Add(custom);
 
-            var invit = ThemedCheckBoxMenuItem.Create(WelreLio.Core.Localizer.Get(Unscramble("\x00d7é\x00f0ÿ\x00cfÜ\x00ecÞ\x00dcª¬·ªÎ¦\u0082\u0099©", "Í1Ê\u0082ÕÚ\u0096"), 0, false), false);
+            var invit = ThemedCheckBoxMenuItem.Create(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\x00d7é\x00f0ÿ\x00cfÜ\x00ecÞ\x00dcª¬·ªÎ¦\u0082\u0099©", "Í1Ê\u0082ÕÚ\u0096"), 0, false), false);
             invit.Clicked += delegate
             {
                 _othersOnly = true;
@@ -109,7 +109,7 @@ namespace WelreLio.Desktop.Activity
         //
         private CheckBoxMenuItem CreateRangeItem(int days)
         {
-            var item = ThemedCheckBoxMenuItem.Create(WelreLio.Core.Localizer.Get(Unscramble("%\u001BæéýîâÀÎØÚ¡¸ü\u0095\u0081\u0094\u009A±\u009D}x", "ãÙ-\u008C:çÎ\u007F¨["), new string[]{days.ToString(Unscramble("\u008Aû", ""))}), false);
+            var item = ThemedCheckBoxMenuItem.Create(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("%\u001BæéýîâÀÎØÚ¡¸ü\u0095\u0081\u0094\u009A±\u009D}x", "ãÙ-\u008C:çÎ\u007F¨["), new string[]{days.ToString(Unscramble("\u008Aû", ""))}), false);
             item.Clicked += delegate
             {
                 _days = days;
@@ -142,7 +142,7 @@ namespace WelreLio.Desktop.Activity
                 _selectedUser = user;
                 UpdateStatus();
             };
-            item.TooltipText = WelreLio.Core.Localizer.Get(Unscramble("Qor}qRn\\Z,.5$p)\u0005\u001E\u0013õÚêåèÈßÁí¯\u0092½°®", "YÌþÝ*ìó\u008B"), new string[]{name});
+            item.TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("Qor}qRn\\Z,.5$p)\u0005\u001E\u0013õÚêåèÈßÁí¯\u0092½°®", "YÌþÝ*ìó\u008B"), new string[]{name});
             item.Checked = _selectedUser != null && ((BrainEntity)_selectedUser).Id == ((BrainEntity)user).Id;
             return item;
         }
@@ -165,13 +165,13 @@ namespace WelreLio.Desktop.Activity
             _popover.LoadChanges(DateTime.UtcNow - TimeSpan.FromDays(_days), DateTime.UtcNow, _othersOnly, _selectedUser == null ? Guid.Empty : _selectedUser.UserId, MaxResults, out count);
             if (count == MaxResults)
             {
-                _countLabel.Text = WelreLio.Core.Localizer.Get(Unscramble("", "\u0091\u0092aQLIÙ"), new string[]{MaxResults.ToString(Unscramble(")^", "")), _days.ToString(Unscramble("\u0019n", "\u000EâM\u0019YI"))});
-                _countLabel.TooltipText = WelreLio.Core.Localizer.Get(Unscramble("", "H_cÍ\u009Fæ"), new string[]{MaxResults.ToString(Unscramble("&_", "pT|'EX\u0092ýÜ"))});
+                _countLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "\u0091\u0092aQLIÙ"), new string[]{MaxResults.ToString(Unscramble(")^", "")), _days.ToString(Unscramble("\u0019n", "\u000EâM\u0019YI"))});
+                _countLabel.TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "H_cÍ\u009Fæ"), new string[]{MaxResults.ToString(Unscramble("&_", "pT|'EX\u0092ýÜ"))});
                 _countLabel.TextColor = ThemeColors.WarningText;
             }
             else
             {
-                _countLabel.Text = WelreLio.Core.Localizer.Get(Unscramble("", ""), new string[]{count.ToString(Unscramble("\0e", ";¿-&+_")), _days.ToString(Unscramble("è\u009D", ""))});
+                _countLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), new string[]{count.ToString(Unscramble("\0e", ";¿-&+_")), _days.ToString(Unscramble("è\u009D", ""))});
                 _countLabel.TooltipText = "";
                 _countLabel.TextColor = ThemeColors.NormalText;
             }
@@ -179,10 +179,10 @@ namespace WelreLio.Desktop.Activity
             {
                 if (_othersOnly)
                 {
-                    _filterLabel.Text = WelreLio.Core.Localizer.Get(Unscramble("", "iN\u008C\u009Bä"), 0, false);
+                    _filterLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "iN\u008C\u009Bä"), 0, false);
                     return;
                 }
-                _filterLabel.Text = WelreLio.Core.Localizer.Get(Unscramble("Br}@BGy))!18\u0017E3\u0015ìÒýðîÐ", ""), 0, false);
+                _filterLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("Br}@BGy))!18\u0017E3\u0015ìÒýðîÐ", ""), 0, false);
                 return;
             }
             string name = _selectedUser.Name;
@@ -190,7 +190,7 @@ namespace WelreLio.Desktop.Activity
             {
                 name = name.Substring(0, 25).Trim() + Unscramble("$?6", "");
             }
-            _filterLabel.Text = WelreLio.Core.Localizer.Get(Unscramble("_qxGGDtV$\"4?\u0012F \u0018\u0011ýÞáüÒ", ""), new string[]{name});
+            _filterLabel.Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("_qxGGDtV$\"4?\u0012F \u0018\u0011ýÞáüÒ", ""), new string[]{name});
         }
         //
         // Prepare cleanup

@@ -18,19 +18,19 @@ namespace WelreLio.Desktop.BrainCommands
             {
                 App.TaskCenter.ShowMessage(
                 brain.Name,
-                Common.Localization.Translate(Decode("ÿÜ³´¯²¹Í¨\u0083\u0099iiG{IPO", ""), 0, false));
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÿÜ³´¯²¹Í¨\u0083\u0099iiG{IPO", ""), 0, false));
                 return;
             }
             var assignGuidDialog = new AssignGuidDialog(brain.Name, brain.Location == Model.BrainLocation.Cloud);
-             if (assignGuidDialog.Run(ABrainMenuCommand.MainWindow) == Common.Localization.Translate(Decode("GcptpA\u0003uH1 79\u001C\u0017\r\u001A\u0014Æýæò³åØÁÐ§©", "[þ§\u0001-\u0007Ñ-\u000B"), 0, false))
+             if (assignGuidDialog.Run(ABrainMenuCommand.MainWindow) == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("GcptpA\u0003uH1 79\u001C\u0017\r\u001A\u0014Æýæò³åØÁÐ§©", "[þ§\u0001-\u0007Ñ-\u000B"), 0, false))
              {
             WelreLio.Diagnostics.TaskExtensions.EnableExceptionLogging(Task.Run(() => {
-                    Guid busyId = App.BusyIndicator.Begin(Common.Localization.Translate(Decode(":ìíÿõÆ\u0086îÅÎ\u00AD¬¼\u009B\u0092\u0086\u0087\u009B»qbv7aT]\\[-#??", "~rþ\u008E\të\u001AØ2"), 0, false));
+                    Guid busyId = App.BusyIndicator.Begin(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(":ìíÿõÆ\u0086îÅÎ\u00AD¬¼\u009B\u0092\u0086\u0087\u009B»qbv7aT]\\[-#??", "~rþ\u008E\të\u001AØ2"), 0, false));
                     using (App.Services.Resolve<WelreLio.Model.BrainSyncService>().Suspend(null))
                     {
                         var taskCenter = App.TaskCenter;
                         var progressTask = WelreLio.Common.ProgressTask.Create(
-                        Common.Localization.Translate(Decode("", "\n\nâæP\u0003¬º*\u0018"), new string[] { brain.Name }),
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "\n\nâæP\u0003¬º*\u0018"), new string[] { brain.Name }),
                         WelreLio.Common.ProgressTask.TaskState.Running,
                         WelreLio.Common.ProgressTask.TaskOptions.ShowProgress);
 
@@ -59,7 +59,7 @@ namespace WelreLio.Desktop.BrainCommands
                             }
                         App.TaskCenter.ShowMessage(
                         brain.Name,
-                        Common.Localization.Translate(message, 0, false));
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(message, 0, false));
                         }
                     }
                      App.BusyIndicator.End(busyId);

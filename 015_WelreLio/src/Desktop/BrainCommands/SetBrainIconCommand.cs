@@ -22,7 +22,7 @@ namespace WelreLio.Desktop.BrainCommands
         protected override void Execute(BrainMenuCommandContext context)
         {
             var brain = CurrentBrain;
-            var openFileDialog = new OpenFileDialog(WelreLio.Common.Localization.Translate(Decode("", "_uéz;~b\u0082\u0084Ø;"), 0, false));
+            var openFileDialog = new OpenFileDialog(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "_uéz;~b\u0082\u0084Ø;"), 0, false));
             openFileDialog.Multiselect = false;
             FileDialogFilter filter;
             if (WelreLio.Common.Platform.IsMac)

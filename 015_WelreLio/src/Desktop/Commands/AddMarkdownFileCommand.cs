@@ -40,7 +40,7 @@ namespace WelreLio.Desktop.Commands
 
 				if (DesktopSettings.Preferences.SyncAfterAttach)
 					CommandBase.BrainController.ApplyChanges(changes);
-			}, "", WelreLio.Core.Localizer.Translate(DecodeString("Ch`ayM^gQZ1c\u00115\u0016\u000C\u0002:\u001F÷ç÷õÖÆéßÑ¡¥³´\u0085·\u0082\u0094\u009Fac}uDB\\", "Þ©\u0010g\u009B[õ"), 0, false), 145);
+			}, "", global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("Ch`ayM^gQZ1c\u00115\u0016\u000C\u0002:\u001F÷ç÷õÖÆéßÑ¡¥³´\u0085·\u0082\u0094\u009Fac}uDB\\", "Þ©\u0010g\u009B[õ"), 0, false), 145);
 			Point mouseLocation = Xwt.Desktop.MouseLocation;
 
 			mouseLocation.X -= inputWindow.Width / 2;

@@ -44,14 +44,14 @@ public class CreateBrainWithHelpCommand : DesktopCommand
       defaultName = template.DefaultName;
     }
     string brainName = null;
-    new TextInputDialog(WelreLio.Core.Localizer.Translate(DecryptString("", "j¼ið\u000CÍ\u007FkB"), 0, false), WelreLio.Core.Localizer.Translate(DecryptString("òÔ¥§½¾Î¤\u009C\u0090\u009DpnPkAN@\u001B~1+86\u0011\u0007\0\u0011", "öãÍ\u000E\n×=\u0090$"), 0, false), defaultName, 140, new System.Action<string>(name => brainName = name), false)
+    new TextInputDialog(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString("", "j¼ið\u000CÍ\u007FkB"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString("òÔ¥§½¾Î¤\u009C\u0090\u009DpnPkAN@\u001B~1+86\u0011\u0007\0\u0011", "öãÍ\u000E\n×=\u0090$"), 0, false), defaultName, 140, new System.Action<string>(name => brainName = name), false)
     {
-      Description = WelreLio.Core.Localizer.Translate(DecryptString("äÎÏÙÓ¤ä\u0092ªº\u0087\u0099\u0091¹qkxvHOY\\s'% y\u0017\u000B\n\u001C\u0008ìéûÿòÊ", "Å\u0014çÞ¥H\u0097"), 0, false)
+      Description = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString("äÎÏÙÓ¤ä\u0092ªº\u0087\u0099\u0091¹qkxvHOY\\s'% y\u0017\u000B\n\u001C\u0008ìéûÿòÊ", "Å\u0014çÞ¥H\u0097"), 0, false)
     }.Run(DesktopCommand.ParentWindow);
     WelreLio.Client.BrainInfo createdBrain = null;
     if (!string.IsNullOrWhiteSpace(brainName))
     {
-      ProgressDialog progress = new ProgressDialog(WelreLio.Core.Localizer.Translate(DecryptString("«\u009F\u009Cict4bZJWI!\t 8\t\t9\u001C\u0008ëÂôôï\u0088îÆÞ£½¹¹¹´\u0099\u009A\u0099iZdvlQnA[(&", ""), 0, false));
+      ProgressDialog progress = new ProgressDialog(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString("«\u009F\u009Cict4bZJWI!\t 8\t\t9\u001C\u0008ëÂôôï\u0088îÆÞ£½¹¹¹´\u0099\u009A\u0099iZdvlQnA[(&", ""), 0, false));
       WelreLio.Common.TaskExtensions.EnableExceptionLogging(System.Threading.Tasks.Task.Run(new System.Action(() =>
       {
         Xwt.Application.Invoke(() => progress.Run(MainWindowController.MainWindow), true);

@@ -7,15 +7,15 @@ public class DeleteLocalBrainCommand : BrainCommand
     WelreLio.Client.BrainInfo brain = Brain;
     if (System.Linq.Enumerable.Count(App.Sessions.GetSessions(brain.LocalId)) > 0)
     {
-      App.Messages.ShowWarning(WelreLio.Core.Localizer.Translate(DecryptString("", ""), 0, false), WelreLio.Core.Localizer.Translate(DecryptString("", ""), 0, false));
+      App.Messages.ShowWarning(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString("", ""), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString("", ""), 0, false));
       return;
     }
     DeleteBrainDialog dialog = new DeleteBrainDialog(brain.Name, false);
-    if (dialog.Run(DesktopCommand.ParentWindow) == WelreLio.Core.Localizer.Translate(DecryptString("#\u001D\u001B\u0002\u0012ê¥ÖüÌÂÚÐ", "Re0y¶Æ"), 0, false))
+    if (dialog.Run(DesktopCommand.ParentWindow) == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString("#\u001D\u001B\u0002\u0012ê¥ÖüÌÂÚÐ", "Re0y¶Æ"), 0, false))
     {
       WelreLio.Common.TaskExtensions.EnableExceptionLogging(System.Threading.Tasks.Task.Run(new System.Action(() =>
       {
-        System.Guid activityId = App.Activities.Start(WelreLio.Core.Localizer.Translate(DecryptString("", "£ö÷\u0013gY\u0005Z"), 0, false));
+        System.Guid activityId = App.Activities.Start(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString("", "£ö÷\u0013gY\u0005Z"), 0, false));
         string databasePath = App.Paths.GetBrainDatabasePath(brain.DatabaseFileName);
         if (System.IO.File.Exists(databasePath))
         {

@@ -100,13 +100,13 @@ namespace WelreLio.Desktop.Commands {
             pasteHandler.Invoke(this, System.EventArgs.Empty);
         }
         public static void GetPasteAction(BrainWindow window, WelreLio.Core.Attachments.IAttachmentSource source, System.Action beforePaste, out string title, out System.EventHandler pasteHandler) {
-            title = WelreLio.Core.Localization.GetString(DecodeString("", "m\u0080Ç%êX"), 0, false);
+            title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "m\u0080Ç%êX"), 0, false);
             pasteHandler = null;
             WelreLio.Data.Brain brain = window.Brain;
             string url = null;
             if (brain.IsEditable(source.BrainId, source.Id)) {
                 if (App.BrainClipboard.ContainsAttachments) {
-                    title = WelreLio.Core.Localization.GetString(DecodeString(";\u0010èùñõÖÿÙÒÉë\u008D·¾Ï¸\u008E\u0085\u0089`Mgn@KG[X*?", ""), 0, false);
+                    title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString(";\u0010èùñõÖÿÙÒÉë\u008D·¾Ï¸\u008E\u0085\u0089`Mgn@KG[X*?", ""), 0, false);
                     pasteHandler = new System.EventHandler((object sender, System.EventArgs e) => {
                         if (beforePaste != null) {
                             beforePaste.Invoke();
@@ -121,12 +121,12 @@ namespace WelreLio.Desktop.Commands {
                         return;
                     } );
                 } else if (Xwt.Clipboard.ContainsData(Xwt.TransferDataType.Image)) {
-                    title = WelreLio.Core.Localization.GetString(DecodeString("çÄÜÍ¥©º\u0083µ\u0086\u009Dß¹dc E}P^TqR'*1", "\u008BaÁõË"), 0, false);
+                    title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("çÄÜÍ¥©º\u0083µ\u0086\u009Dß¹dc E}P^TqR'*1", "\u008BaÁõË"), 0, false);
                     pasteHandler = new System.EventHandler((object sender, System.EventArgs e) => {
                         if (beforePaste != null) {
                             beforePaste.Invoke();
                         }
-                        string imagePath = ImageFiles.SaveToTempFile(Xwt.Clipboard.GetImage(), WelreLio.Core.Localization.GetString(DecodeString("Ãúîÿó\u008AûÓÊ´¢ª\u009C±\u0082\u008D\u0094¶ajk", ""), 0, false), -1);
+                        string imagePath = ImageFiles.SaveToTempFile(Xwt.Clipboard.GetImage(), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("Ãúîÿó\u008AûÓÊ´¢ª\u009C±\u0082\u008D\u0094¶ajk", ""), 0, false), -1);
                         WelreLio.Core.Thoughts.Thought thought = brain.AddAttachments(source, WelreLio.Data.Brain.DescribeAttachments(WelreLio.Core.Attachments.AttachmentSourceType.Image, new string[]{imagePath}), WelreLio.Data.AttachmentImportMode.MoveFile, false, new string[]{imagePath});
                         if (App.Settings.ActivateAfterPaste) {
                             window.SelectThought(thought);
@@ -137,9 +137,9 @@ namespace WelreLio.Desktop.Commands {
                     string[] filePaths = App.BrainClipboard.GetFilePaths();
                     if (filePaths != null && filePaths.Length != 0) {
                         if (filePaths.Length == 1) {
-                            title = WelreLio.Core.Localization.GetString(DecodeString("", ""), 0, false);
+                            title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false);
                         } else {
-                            title = WelreLio.Core.Localization.GetString(DecodeString("", ""), 1, false);
+                            title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 1, false);
                         }
                         pasteHandler = new System.EventHandler((object sender, System.EventArgs e) => {
                             if (beforePaste != null) {
@@ -164,7 +164,7 @@ namespace WelreLio.Desktop.Commands {
                 }
             }
             if (url != null) {
-                title = WelreLio.Core.Localization.GetString(DecodeString("ÖóÍÞÔÖË\u0090¤±¬Ì¨\u0094\u0093ÐVlgoG|b{", "õ\tV@ú\u001D(7\u008FÞ"), 0, false);
+                title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÖóÍÞÔÖË\u0090¤±¬Ì¨\u0094\u0093ÐVlgoG|b{", "õ\tV@ú\u001D(7\u008FÞ"), 0, false);
                 pasteHandler = new System.EventHandler((object sender, System.EventArgs e) => {
                     if (beforePaste != null) {
                         beforePaste.Invoke();

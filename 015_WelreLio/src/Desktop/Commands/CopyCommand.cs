@@ -90,7 +90,7 @@ namespace WelreLio.Desktop.Commands
                         int count = AppCommand.CurrentSelection.ThoughtIds.Count;
                         if (count == 0)
                         {
-                            return WelreLio.Core.Localizer.Translate(
+                            return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                     Pluralize(0, Decode("J\u007FzsDBW\u0014\u0004,&\"s'\u0004\u0002\0ÔïáàûËÞ", "ük+uÔ\u0019\u0086")), 0, false) +
                                 Decode("üÁ", "H6%9Æ\tê") +
                                 AppCommand.CurrentSelection.ActiveThought.Name +
@@ -101,13 +101,13 @@ namespace WelreLio.Desktop.Commands
                             string name = AppCommand.Brain.GetThoughtInfo(
                                     Enumerable.Single<Guid>(AppCommand.CurrentSelection.ThoughtIds)
                                 ).Thought.Name;
-                            return WelreLio.Core.Localizer.Translate(
+                            return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                     Pluralize(1, Decode("ãÈÃØÝ\u00AD®ÿ\u009D»\u008F\u0099Ú¸lzhLwIXSS6", "\u0097Z\"·\u00814\u0095ÊüûßÈÖîÆ««¤Ï±ôë¯»Õþ¨ÏìÐßÐÌû÷óÇÚï ó©ù¤£¤¥§ ¥¥¡¦à¯¨«ú×Ç\u00AE³ðìïõÇÙïïÿÖÞË\u00B1àÇûîã°¦ÐÅû÷ó")), 0, false) +
                                 Decode("ÂË", "\r_\u0010fø;C") +
                                 name +
                                 Decode("Ë", "Ø\u0005¾MPÆ\u0092");
                         }
-                        return WelreLio.Core.Localizer.Translate(
+                        return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                 Pluralize(count, Decode("Gd\u007FtAIJ\u001By'#%v\u001C\t\u001D\r/êæåðöÑ", "^t\u0014U²»a\u001D#=\u009A£b")), new string[] { count.ToString() }
                         );
                     }
@@ -120,7 +120,7 @@ namespace WelreLio.Desktop.Commands
                     AppCommand.ActiveView.Editor.TryGetLinkAt(AppCommand.ActiveView.Editor.CaretPosition, out range) &&
                     !AppCommand.EditorSelection.Range.IsNonEmpty
                 )
-                    return WelreLio.Core.Localizer.Translate(Decode("W~\u007FuBCH\u0017\u0001)!%$r\u000F\f\b\n,íéìûÝÜìÜ\u009D¢\u0097\u0087çÜÚÝÞß\u008Eîøûúø\u009Cý¤§®ãâ¯µ\"", "h{6^Ã5r\u0001;?"), 0, false);
+                    return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("W~\u007FuBCH\u0017\u0001)!%$r\u000F\f\b\n,íéìûÝÜìÜ\u009D¢\u0097\u0087çÜÚÝÞß\u008Eîøûúø\u009Cý¤§®ãâ¯µ\"", "h{6^Ã5r\u0001;?"), 0, false);
 
                 // Editing text
                 if (CopyFeatures.TextCopy &&
@@ -130,10 +130,10 @@ namespace WelreLio.Desktop.Commands
                         AppCommand.ActiveView.Editor.HeaderText
                     ))
                     {
-                        return WelreLio.Core.Localizer.Translate(
+                        return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Decode("\0%<5>\u0008\tZ:öýñôöÈÉÝÎï\u008B\u00A0¦¤¥\u009F\u0086\u0098b`bssP", "æË\u007F\u0011$"), 0, false);
                     }
-                    return WelreLio.Core.Localizer.Translate(
+                    return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Decode("ÊÂÍþü¡²Ì½£»¡\u00ADò±¨\u00AB³õÐÝÙÁÉæèåµÑ®|yt\u007FuqruvxwIFFäècÁ¯»¦åÐÓì÷ÕíÅÕá", "»¤Y\rÁ_¦2Ûb"), 0, false
                             );
                 }
@@ -153,7 +153,7 @@ namespace WelreLio.Desktop.Commands
                 {
                     if (context.Source == CommandSource.Default || context.Source == CommandSource.MainMenu)
                     {
-                        return WelreLio.Core.Localizer.Translate(
+                        return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                             Pluralize(Enumerable.Count<Guid>(Workspace.Current.Selection.ThoughtIds),
                                 Decode("\u007F,'<91\u0002C1\u001Fëý¾ÔñÕÕçÒ®½¨¾©", "\u0017ìUâªø ü@")), 1, false);
                     }
@@ -164,16 +164,16 @@ namespace WelreLio.Desktop.Commands
                     CopyFeatures.TextCopy &&
                     AppCommand.ActiveView.Editor.TryGetLinkAt(AppCommand.ActiveView.Editor.CaretPosition, out range) &&
                     !AppCommand.EditorSelection.Range.IsNonEmpty)
-                    return WelreLio.Core.Localizer.Translate(Decode("", "c¾ÝÏ(¶\u0084rÖ¢Ú}*ÂÖØÁ"), 1, false);
+                    return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "c¾ÝÏ(¶\u0084rÖ¢Ú}*ÂÖØÁ"), 1, false);
 
                 if (CopyFeatures.TextCopy &&
                     !AppCommand.ActiveView.IsOutlineMode)
                 {
                     if (!string.IsNullOrEmpty(AppCommand.ActiveView.Editor.HeaderText))
-                        return WelreLio.Core.Localizer.Translate(
+                        return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                 Decode("\u0083ëûøû\u008bÃ¥£\u00AD§\u00A2\u007Fu4\u0093\u008AÄÅí»ìÅÀèÝß½×Ä¼¶ÈÔÙ²¤oqqJLUp``sc¿¹¿³úÝÉÝÕâæèäÙèã\u009Cj~`yqw\u0085v\u008A¾ÅËîâßÇÔíìç¶À¤¼Ãííäââà±Ì¿æùöûÅÑÇäÒ¥ÌÅÊÓÕÏÊôúíÆ»¿\u00B1å£\u0095\u0089\u009A\u0081\u008A\u008E~\u0089\u0080wwwrswmeep;EVH[_TeaiizC\u0010AI\u0011\u0017PD82:K:9'-iqlr\u0096²Ù\u009BºÚÅØâêÀ³±¼¹³¹¯»°¶Äk,9ÝÉÏËÖô¿\u0099ÝØÆÙãèù·¢ÁÂÂÎØÏÐÒÊ¢«¯º¾³³%)\u0016\u0004#,*l[ebea¦¨¬·tzrup  ~und rû«¯©ª¨ «¯§¨©ª¡¥¤«¿ä¶éí{fdPpjc|_rkuvUQPRI[V\u001EÁòòýøôÞÏÈìÓìñæñ\u00A0¥ºµñòíìðîîù߆^I}L]BJFsXB\u0012:8\u0011\u001B&Ë£¢¡zqtkoz{zFHPVÙÛÐÝÝÏØãýÔêåîï¢\u008CªÂÂÈǽ¯yÇÓËÖÐÚ", "øf\u00AD¶ºÉ¨\u008E"), 1, false);
 
-                    return WelreLio.Core.Localizer.Translate(
+                    return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                         Decode("rWR+,:?L,\u0014\u001E\n«ÏüêØîÝÙÐ\u008A¤¦¼", "2;%\u009E¥\u001Dáà"), 1, false
                     );
                 }
@@ -262,7 +262,7 @@ namespace WelreLio.Desktop.Commands
                         var thoughtCopiedMessage =
                             WelreLio.Core.Notification.Create(thoughtIds.Count.ToString() +
                                 Decode("\u0082", "p\u0092`?\u00947k\n0") +
-                                WelreLio.Core.Localizer.Translate(Decode("@qhQHWR\u0010\0(:.O+\0\u0006\u0004ÐãýìÇÏÚ", "uÝ\u009F\u001AS\\"), 0, false),
+                                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("@qhQHWR\u0010\0(:.O+\0\u0006\u0004ÐãýìÇÏÚ", "uÝ\u009F\u001AS\\"), 0, false),
                                 AppCommand.Brain.Id,
                                 AppCommand.Brain.Owner.UserId,
                                 WelreLio.Core.Notification.Category.ClipboardCopy,
@@ -278,7 +278,7 @@ namespace WelreLio.Desktop.Commands
                             WelreLio.Sys.Logging.LogFormatter.Format(
                                 Decode("í×ÕØ´¿»¶\u008EÇ\u0099\u009D\u0095hn2zOWW\\R$pq#o\u001B", "´¾±\u0083\u0004³Q"), new object[] { ex })
                         );
-                        DesktopApp.StatusBar.ShowError(WelreLio.Core.Localizer.Translate(Decode("£\u0090\u008Fwju|\u000EbJ\\Hm\t>(&2\u0005\u001B\u000EåáäÒì×ÃÁ", "ì\u00AD`óçÎ[\"ë\"\u0098z"), 0, false), ex.Message);
+                        DesktopApp.StatusBar.ShowError(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("£\u0090\u008Fwju|\u000EbJ\\Hm\t>(&2\u0005\u001B\u000EåáäÒì×ÃÁ", "ì\u00AD`óçÎ[\"ë\"\u0098z"), 0, false), ex.Message);
                     }
                     return;
                 }
@@ -390,7 +390,7 @@ namespace WelreLio.Desktop.Commands
 
 				Clipboard.SetText(AppCommand.Brain.GetThoughtUrl(thought, BrainLinks.GetBaseUrl(AppCommand.Brain), true));
 				WelreLio.Core.Notification notification = WelreLio.Core.Notification.Create(
-                    WelreLio.Core.Localizer.Translate(Decode("ºÛê¾ãÝÜÆÌüõÐÓâçàÕÌ×ÔåâúÊÎáßÐÍîìýãîæ÷çòùíøô¸ìÂüÁ¿¼ÀÊ¡°²À±¸»Ë¥í¥±\u009Aäåîæñ·«¦«Û¿þ÷Àâü¸Ô¨ÉÑÀ¸¼²¼®¼¾¼ÃºÛè\u001B:(ìÂÌÃ¶»¨²Ó¹ÆÒöò«¹ÜÍÐÀÍùÙñåñ,U+2.WuqoN@KJ09HB?V16]VL::[\\Y1.#rpsi¢¢±»ζ\u00A0ÅÅÇ½¾ÊèëàÒÏÉÇÑ°ÍæË@UZä×ÖÅÏ£ÏêõðÒÓÔ%+*ÎÍÀÊ¬¬ÙÜÒÓ\u0090É¡¡©¨¨¡¯±¶¼«£¢¤s00ÇÈµ·¿¬³×øõÞà×³Û¼·7JÇÈéíç¯àÓúêáä¿ñÚÂÏ·×³\u00AD¯â°ÌÉÂÙºÀÀ¡ ²ÿä×É»Ïô¿¼ÄÔÑÚÜÊÂ¼Ù©]T¯¤¸®§Ì§¹º±±©Êº¸¶±ÏÒæáìÞäïκ·////¹¹³¬¨¤¨±«¼ÔÜäÎ\u009B\u009B¼¼½·½¸¾³³¡¨¶©õß¾ÍÞòÎÛÆÝù\u0094óëÅÄªª©«çÕæãÖÓæÈÊÈìÍÉÃÒÑã¢ô¶Ù¤¤ â¤¨ ñòòØÈÐü¬ªÊ´¨·÷Ù©É³çÖÅÐ©¯º£¹êüâ¿Ð¢²¼ì¾øÐÕÜÅäéâÐ´¿è³ù«­«·¡¡ÄÛÅçåÑÁÝÕÒíìÖÙÙÆô)Ñú¼³×°Ò¶WO[r]Qpqs¼·Ä»¨¨¡¢Æý«þÒïôèÞÕíìâçÉÊÔÑõÙÓØÀÙÈÆÈ°±¿«¬û\u001BV^«¶¤©¨´ÕÃëÛÍàð\u00A0ö¶\u00ADäÄð³¥¶¦@Õè·±Ò¶æÛÚÉúò½!ÑÃÁÈÀÙ¿±Ë¥Æ\\Ybláö®äµ¾ÚÊØÕÓØÈ²§³®®Ìçù©«´¨r~~qzzo{~sy{x~ymn¤\u009E¢¤¡±ÌÙÖÙéÅò¤¤¦®¦ÐÊÉØáÙÕßÒÔ'ÆÄµÉß¶£§eÔïåÞÛýî»\u009C©ÄÅÒÔÓÔÙÓÓÜîÙÁÅ√ÅÅð´îÚÿÜù¡¨¨·¡°³±ÇÕÐÐ£ ÏÉÉÓÒÙÌÌ»³ÏÒòÈÍ¿«ÖÊÈÕÜÉÊÈÙÎ×ÒËÉÅÛîîûÓÕÐÍÆ´´ïÏÏ´Ã±¹¼RaeZlno\u0095¡\u00A0\u009Aññä¼½¿·¬¼¹¸ÛÑæèØûß×÷í¾£©ç½»±\u00A0¥¤ðòðóË®¯¹ÝÞ¥³ÿöòòÉ·ÍÑÑÊ8@;iaWQ\"?51¿º¾ÁÀÉãåçÓâËÍ¿ÊÈÌÀÌ×ÀÀ¾¿èéãåù!#¯±ëòëãéüÜáß¼Â×ÈÒµ¡³ ×ÕÎÌŪØÐÕ\u009E²¥ÖÛýãÚçÌÁ½ÅÆÆÂÄÃªÓÓÈÃÆ±¼¸¼ÁòàÝ`ÑáçäÞÇå¿³¯µ­­­¨öâÎï÷ÿø¡ÓÛÏÇÍÉÎÍÇ³ÿ÷ñîêðËÚÏËÓÇÉÈ»¸Â¾½¤ §¯ª§ÝÞá¦ÒÃ¦°¨¦¤£j%+ùðïù·¿¶stqw|xfu~tuvrrqú¹·¼°²²©§¦©ÑÏÊËâÛãÑÐÒÑÍÏÐÞÙÚáÛÕàÙãÛáÔÍÚÍÐÝÚÖÜÏóç×æÈÊρ͛²qcin¿ÀÆÈ³¬²²¼¼«¾°½Ë", "èéDm\u0081°Ñ\u0003"), new string[] { thought.Name }),
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ºÛê¾ãÝÜÆÌüõÐÓâçàÕÌ×ÔåâúÊÎáßÐÍîìýãîæ÷çòùíøô¸ìÂüÁ¿¼ÀÊ¡°²À±¸»Ë¥í¥±\u009Aäåîæñ·«¦«Û¿þ÷Àâü¸Ô¨ÉÑÀ¸¼²¼®¼¾¼ÃºÛè\u001B:(ìÂÌÃ¶»¨²Ó¹ÆÒöò«¹ÜÍÐÀÍùÙñåñ,U+2.WuqoN@KJ09HB?V16]VL::[\\Y1.#rpsi¢¢±»ζ\u00A0ÅÅÇ½¾ÊèëàÒÏÉÇÑ°ÍæË@UZä×ÖÅÏ£ÏêõðÒÓÔ%+*ÎÍÀÊ¬¬ÙÜÒÓ\u0090É¡¡©¨¨¡¯±¶¼«£¢¤s00ÇÈµ·¿¬³×øõÞà×³Û¼·7JÇÈéíç¯àÓúêáä¿ñÚÂÏ·×³\u00AD¯â°ÌÉÂÙºÀÀ¡ ²ÿä×É»Ïô¿¼ÄÔÑÚÜÊÂ¼Ù©]T¯¤¸®§Ì§¹º±±©Êº¸¶±ÏÒæáìÞäïκ·////¹¹³¬¨¤¨±«¼ÔÜäÎ\u009B\u009B¼¼½·½¸¾³³¡¨¶©õß¾ÍÞòÎÛÆÝù\u0094óëÅÄªª©«çÕæãÖÓæÈÊÈìÍÉÃÒÑã¢ô¶Ù¤¤ â¤¨ ñòòØÈÐü¬ªÊ´¨·÷Ù©É³çÖÅÐ©¯º£¹êüâ¿Ð¢²¼ì¾øÐÕÜÅäéâÐ´¿è³ù«­«·¡¡ÄÛÅçåÑÁÝÕÒíìÖÙÙÆô)Ñú¼³×°Ò¶WO[r]Qpqs¼·Ä»¨¨¡¢Æý«þÒïôèÞÕíìâçÉÊÔÑõÙÓØÀÙÈÆÈ°±¿«¬û\u001BV^«¶¤©¨´ÕÃëÛÍàð\u00A0ö¶\u00ADäÄð³¥¶¦@Õè·±Ò¶æÛÚÉúò½!ÑÃÁÈÀÙ¿±Ë¥Æ\\Ybláö®äµ¾ÚÊØÕÓØÈ²§³®®Ìçù©«´¨r~~qzzo{~sy{x~ymn¤\u009E¢¤¡±ÌÙÖÙéÅò¤¤¦®¦ÐÊÉØáÙÕßÒÔ'ÆÄµÉß¶£§eÔïåÞÛýî»\u009C©ÄÅÒÔÓÔÙÓÓÜîÙÁÅ√ÅÅð´îÚÿÜù¡¨¨·¡°³±ÇÕÐÐ£ ÏÉÉÓÒÙÌÌ»³ÏÒòÈÍ¿«ÖÊÈÕÜÉÊÈÙÎ×ÒËÉÅÛîîûÓÕÐÍÆ´´ïÏÏ´Ã±¹¼RaeZlno\u0095¡\u00A0\u009Aññä¼½¿·¬¼¹¸ÛÑæèØûß×÷í¾£©ç½»±\u00A0¥¤ðòðóË®¯¹ÝÞ¥³ÿöòòÉ·ÍÑÑÊ8@;iaWQ\"?51¿º¾ÁÀÉãåçÓâËÍ¿ÊÈÌÀÌ×ÀÀ¾¿èéãåù!#¯±ëòëãéüÜáß¼Â×ÈÒµ¡³ ×ÕÎÌŪØÐÕ\u009E²¥ÖÛýãÚçÌÁ½ÅÆÆÂÄÃªÓÓÈÃÆ±¼¸¼ÁòàÝ`ÑáçäÞÇå¿³¯µ­­­¨öâÎï÷ÿø¡ÓÛÏÇÍÉÎÍÇ³ÿ÷ñîêðËÚÏËÓÇÉÈ»¸Â¾½¤ §¯ª§ÝÞá¦ÒÃ¦°¨¦¤£j%+ùðïù·¿¶stqw|xfu~tuvrrqú¹·¼°²²©§¦©ÑÏÊËâÛãÑÐÒÑÍÏÐÞÙÚáÛÕàÙãÛáÔÍÚÍÐÝÚÖÜÏóç×æÈÊρ͛²qcin¿ÀÆÈ³¬²²¼¼«¾°½Ë", "èéDm\u0081°Ñ\u0003"), new string[] { thought.Name }),
                     AppCommand.Brain.Id,
                     AppCommand.Brain.Owner.UserId,
                     WelreLio.Core.Notification.Category.ClipboardCopy,
@@ -400,7 +400,7 @@ namespace WelreLio.Desktop.Commands
 			catch (Exception ex)
 			{
                 DesktopApp.StatusBar.ShowError(
-                    WelreLio.Core.Localizer.Translate(Decode(
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(
                         "\u008D¢½¦½\u0084\u008Fß½dnz;_LZHlW)833\u0016,\u0002\u0005\u0011÷", "\u0099Å7Éì²"), 0, false), ex.Message);
 			}
 		}

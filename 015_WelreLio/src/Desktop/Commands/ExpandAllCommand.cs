@@ -15,7 +15,7 @@ namespace WelreLio.Desktop.Commands
 			DesktopCommand.Plex.ExpandAll();
 			if (!AppState.SuppressViewModeNotice && DesktopCommand.Plex.Settings.ViewMode == WelreLio.Model.Views.ViewMode.Outline)
 			{
-				Notifications.ShowWithUndo(DesktopApp.MainWindow.NotificationArea, WelreLio.Common.Localizer.Translate(Unscramble("ÎýóøáÏÛÍ©¨\u00a0û\u009d\u0087\u009c\u0090\u0096cbjY}ZEDLL\u000f#\u0004)\r", "Æ\u0090aÏÍ"), 0, false), 15, delegate
+				Notifications.ShowWithUndo(DesktopApp.MainWindow.NotificationArea, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÎýóøáÏÛÍ©¨\u00a0û\u009d\u0087\u009c\u0090\u0096cbjY}ZEDLL\u000f#\u0004)\r", "Æ\u0090aÏÍ"), 0, false), 15, delegate
 				{
 					DesktopCommand.Plex.SetViewMode(WelreLio.Model.Views.ViewMode.Normal);
 				});

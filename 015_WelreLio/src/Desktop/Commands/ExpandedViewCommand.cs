@@ -41,7 +41,7 @@ namespace WelreLio.Desktop.Commands
 			DesktopCommand.Plex.SetViewMode(WelreLio.Model.Views.ViewMode.Expanded);
 			if (!AppState.SuppressViewModeNotice)
 			{
-				Notifications.ShowWithUndo(DesktopApp.MainWindow.NotificationArea, WelreLio.Common.Localizer.Translate(Unscramble("8÷éößÅÁÛßÒªå\u0093½\u0096\u0086\u0080\u0096\u0099`Gs`ORZFu-\u001a#7", "Jàràù¡ò¶ÆÂ+"), 0, false), 15, delegate
+				Notifications.ShowWithUndo(DesktopApp.MainWindow.NotificationArea, global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("8÷éößÅÁÛßÒªå\u0093½\u0096\u0086\u0080\u0096\u0099`Gs`ORZFu-\u001a#7", "Jàràù¡ò¶ÆÂ+"), 0, false), 15, delegate
 				{
 					DesktopCommand.Plex.SetViewMode(WelreLio.Model.Views.ViewMode.Normal);
 				});

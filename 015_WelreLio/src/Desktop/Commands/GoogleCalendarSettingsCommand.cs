@@ -21,10 +21,10 @@ namespace WelreLio.Desktop.Commands
 
 		protected override void OnExecute(CommandContext context)
 		{
-			AppState.Dialogs.ShowMessage(WelreLio.Common.Localizer.Translate(Unscramble("KyyzLBT", "\u008CàG&k@¤\u001Bãð;5"), 0, false), WelreLio.Common.Localizer.Translate(Unscramble(" Yjssk02\\qp%!#|qlmjkd\tX^\u009d\u00bbWXj{xyyzLBT", "\u000CÁÂI¾áOÎ·\u001D"), 0, false), new string[] { WelreLio.Common.Localizer.Translate(Unscramble("", ""), 0, false) });
+			AppState.Dialogs.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("KyyzLBT", "\u008CàG&k@¤\u001Bãð;5"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(" Yjssk02\\qp%!#|qlmjkd\tX^\u009d\u00bbWXj{xyyzLBT", "\u000CÁÂI¾áOÎ·\u001D"), 0, false), new string[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false) });
 			if (((WelreLio.Model.LocalBrain)DesktopCommand.CurrentBrain).Account.Plan != WelreLio.Model.AccountPlan.Pro)
 			{
-				AppState.Dialogs.ShowMessage(WelreLio.Common.Localizer.Translate(Unscramble("GoogleCalendar", "V\u000Bh\u00A0Q²»\""), 0, false), WelreLio.Common.Localizer.Translate(Unscramble("\u009F\u008B\u0088\u009C\u0098\u0099(J{tEEUt_))=>\0\u001A<\u0013\tðâüþÓ\u0089íÝÝ\u00AD\u00AD¸¶¸¥\u008C\u0098\u009EmnpjQCHPh;'3", ""), 0, false), new string[] { WelreLio.Common.Localizer.Translate(Unscramble("ÀüäãñË\u0082üñ", "öx|\u0096dá"), 0, false) });
+				AppState.Dialogs.ShowMessage(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("GoogleCalendar", "V\u000Bh\u00A0Q²»\""), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\u009F\u008B\u0088\u009C\u0098\u0099(J{tEEUt_))=>\0\u001A<\u0013\tðâüþÓ\u0089íÝÝ\u00AD\u00AD¸¶¸¥\u008C\u0098\u009EmnpjQCHPh;'3", ""), 0, false), new string[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÀüäãñË\u0082üñ", "öx|\u0096dá"), 0, false) });
 				return;
 			}
 			GoogleCalendarSettingsDialog dialog = new GoogleCalendarSettingsDialog(((WelreLio.Model.LocalBrain)DesktopCommand.CurrentBrain).Account);

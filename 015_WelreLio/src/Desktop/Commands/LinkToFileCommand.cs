@@ -13,7 +13,7 @@ namespace WelreLio.Desktop.Commands
 
 		protected override void OnExecute(CommandContext context)
 		{
-            OpenFileDialog dialog = new OpenFileDialog(WelreLio.Core.Localizer.Translate(DecodeString("", ""), 0, false));
+            OpenFileDialog dialog = new OpenFileDialog(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false));
             dialog.Multiselect = true;
             WelreLio.Core.Attachments.IAttachmentSource source = CommandBase.SelectedAttachmentSource;
 

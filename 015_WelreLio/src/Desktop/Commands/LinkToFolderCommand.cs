@@ -12,7 +12,7 @@ namespace WelreLio.Desktop.Commands
 
 		protected override void OnExecute(CommandContext context)
 		{
-            SelectFolderDialog dialog = new SelectFolderDialog(WelreLio.Core.Localizer.Translate(DecodeString("", ""), 0, false));
+            SelectFolderDialog dialog = new SelectFolderDialog(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false));
             dialog.Multiselect = false;
             WelreLio.Core.Attachments.IAttachmentSource source = CommandBase.SelectedAttachmentSource;
 

@@ -34,7 +34,7 @@ namespace WelreLio.Desktop.Commands
 
 				if (DesktopSettings.Preferences.SyncAfterAttach)
 					CommandBase.BrainController.ApplyChanges(changes);
-			}, "", WelreLio.Core.Localizer.Translate(DecodeString("", "i\u0016ôá©¼ÜLßn\u000E!\u0002"), 0, false), 1024);
+			}, "", global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "i\u0016ôá©¼ÜLßn\u000E!\u0002"), 0, false), 1024);
 			Point mouseLocation = Xwt.Desktop.MouseLocation;
 			mouseLocation.X -= inputWindow.Width / 2;
 			mouseLocation.Y -= inputWindow.Height / 2;

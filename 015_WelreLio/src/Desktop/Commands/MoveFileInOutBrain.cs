@@ -131,23 +131,23 @@ public abstract class FileInOutBrainCommand : AttachmentCommandBase {
 			return item.Attachment;
 		}));
 		WelreLio.Utilities.TaskHelper.EnableExceptionLogging(System.Threading.Tasks.Task.Run(() => {
-			string verb = TransferMode == WelreLio.Common.Attachments.FileTransferMode.Copy ? WelreLio.Common.Localization.Translate(Decode("\u0090²\u0083\u0085\u009F\u0090ÐKbb~m[sXN<\n:6\u0004\u001B&\u0018\tëÉàøÉÉ\u0080öÓ³£´¼", "\u00A04½B8kX\u000Ef"), 0, false) : WelreLio.Common.Localization.Translate(Decode("]IFBZ[m\u0007>.:)\u001F7\u0014òðÖþòÀßúÔµ§\u008D¤¼\u008D\u0085Ü´n~jr", ""), 0, false);
-			var busyId = DesktopApp.BusyTracker.Begin(System.String.Format(WelreLio.Common.Localization.Translate(Decode("", "Ät6\u001F\u0012ª"), 0, false), processed, total, verb));
+			string verb = TransferMode == WelreLio.Common.Attachments.FileTransferMode.Copy ? global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0090²\u0083\u0085\u009F\u0090ÐKbb~m[sXN<\n:6\u0004\u001B&\u0018\tëÉàøÉÉ\u0080öÓ³£´¼", "\u00A04½B8kX\u000Ef"), 0, false) : global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("]IFBZ[m\u0007>.:)\u001F7\u0014òðÖþòÀßúÔµ§\u008D¤¼\u008D\u0085Ü´n~jr", ""), 0, false);
+			var busyId = DesktopApp.BusyTracker.Begin(System.String.Format(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "Ät6\u001F\u0012ª"), 0, false), processed, total, verb));
 			var notifications = DesktopApp.Notifications;
-			var notification = WelreLio.Common.ActivityNotification.Create(System.String.Format(WelreLio.Common.Localization.Translate(Decode("ZLM_U&f\u00029+\u0001$\0:ï÷÷ÓõÏÏÂñÑ²¢\u0096©\u0083\u0080\u009EÙ®tbsiGZC", "Î¤ÕÔ'¿"), 0, false), processed, total, verb), Services.AttachmentTransfer.ActivitySource, Services.AttachmentTransfer.ActivityIcon.Files, WelreLio.Common.ActivityNotification.ActivityState.Running, WelreLio.Common.ActivityPriority.Normal);
+			var notification = WelreLio.Common.ActivityNotification.Create(System.String.Format(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ZLM_U&f\u00029+\u0001$\0:ï÷÷ÓõÏÏÂñÑ²¢\u0096©\u0083\u0080\u009EÙ®tbsiGZC", "Î¤ÕÔ'¿"), 0, false), processed, total, verb), Services.AttachmentTransfer.ActivitySource, Services.AttachmentTransfer.ActivityIcon.Files, WelreLio.Common.ActivityNotification.ActivityState.Running, WelreLio.Common.ActivityPriority.Normal);
 			notifications.Post(notification);
 			if (!System.String.IsNullOrEmpty(targetFolder)) {
 				result = Services.AttachmentTransfer.TransferOutMany(attachments, targetFolder, TransferMode, (int count) => {
 					processed = count;
 					notification.Progress = (int) (((float)processed / (float)total) * 100);
-					notification.Message = System.String.Format(WelreLio.Common.Localization.Translate(Decode("", ""), 0, false), processed, total, verb);
+					notification.Message = System.String.Format(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false), processed, total, verb);
 					notifications.Post(notification);
 				});
 			} else {
 				result = Services.AttachmentTransfer.TransferInMany(attachments, TransferMode, (int count) => {
 					processed = count;
 					notification.Progress = (int) (((float)processed / (float)total) * 100);
-					notification.Message = System.String.Format(WelreLio.Common.Localization.Translate(Decode("ÕñþÊÂÓ\u0095\u008F¦¦²\u0091\u0097¯\u009C\u008A{Oy{{Ve]N.\n=74\nE\"\u000BïàüðïÐ", "\u00AD³jÅ(_\u001Bé\u0006"), 0, false), processed, total, verb);
+					notification.Message = System.String.Format(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÕñþÊÂÓ\u0095\u008F¦¦²\u0091\u0097¯\u009C\u008A{Oy{{Ve]N.\n=74\nE\"\u000BïàüðïÐ", "\u00AD³jÅ(_\u001Bé\u0006"), 0, false), processed, total, verb);
 					notifications.Post(notification);
 				});
 			}
@@ -156,10 +156,10 @@ public abstract class FileInOutBrainCommand : AttachmentCommandBase {
 			string message = "";
 			int remaining = total - processed;
 			if (remaining > 0) {
-				message = System.String.Format(WelreLio.Common.Localization.Translate(Decode("", "\u007FµNõ|2½î\u000B·"), 0, false), processed, verb) + Decode("ë", "") + System.String.Format(WelreLio.Common.Localization.Translate(Decode("\u0008:;\r\u0007\u0008X0ëý÷ÖÒäÁÅÅ\u0085£½½¬¯\u0083\u0080\u0094Axpqq\u0008hFI-;", "\u0016,\u0099päñ"), 0, false), remaining, verb);
-				notifications.ShowWarning(WelreLio.Common.Localization.Translate(Decode("", "") + TransferMode.ToString() + Decode("V`d{{", "e5}é?7¬H"), 0, false), message);
+				message = System.String.Format(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "\u007FµNõ|2½î\u000B·"), 0, false), processed, verb) + Decode("ë", "") + System.String.Format(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0008:;\r\u0007\u0008X0ëý÷ÖÒäÁÅÅ\u0085£½½¬¯\u0083\u0080\u0094Axpqq\u0008hFI-;", "\u0016,\u0099päñ"), 0, false), remaining, verb);
+				notifications.ShowWarning(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "") + TransferMode.ToString() + Decode("V`d{{", "e5}é?7¬H"), 0, false), message);
 			} else {
-				message = System.String.Format(WelreLio.Common.Localization.Translate(Decode("", ""), 0, false), processed, verb);
+				message = System.String.Format(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false), processed, verb);
 				notifications.Post(WelreLio.Common.ActivityNotification.Create(message, Services.AttachmentTransfer.ActivitySource, Services.AttachmentTransfer.ActivityIcon.Files, WelreLio.Common.ActivityNotification.ActivityState.Succeeded, WelreLio.Common.ActivityPriority.Normal));
 			}
 			DesktopApp.BusyTracker.End(busyId);
@@ -167,7 +167,7 @@ public abstract class FileInOutBrainCommand : AttachmentCommandBase {
 	}
 
 	private string ChooseTargetFolder() {
-		var folderDialog = new Xwt.SelectFolderDialog(WelreLio.Common.Localization.Translate(Decode("¦\u0097\u008Arihs3", "") + AttachmentName, 0, false));
+		var folderDialog = new Xwt.SelectFolderDialog(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¦\u0097\u008Arihs3", "") + AttachmentName, 0, false));
 		if (System.String.IsNullOrEmpty(DesktopApp.Settings.LastAttachmentFolder) || !System.IO.Directory.Exists(DesktopApp.Settings.LastAttachmentFolder)) {
 			DesktopApp.Settings.LastAttachmentFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
 		}

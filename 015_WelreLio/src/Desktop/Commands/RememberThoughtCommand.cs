@@ -20,7 +20,7 @@ namespace WelreLio.Desktop.Commands
 
         public override string GetText(CommandContext context)
         {
-            return WelreLio.Core.Localizer.Translate(Decode("Gd\u007FtAIJ\u001B", "") + CommandName, new string[]
+            return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("Gd\u007FtAIJ\u001B", "") + CommandName, new string[]
             {
                 CommandBase.ActiveThought == null ? "" : CommandBase.ActiveThought.DisplayName
             });

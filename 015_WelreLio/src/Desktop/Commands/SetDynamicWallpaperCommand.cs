@@ -12,7 +12,7 @@ namespace WelreLio.Desktop.Commands
         {
             System.Guid id = CommandBase.ActiveThought.Id;
             WelreLio.Core.Model.Thought thought = CommandBase.Brain.GetThoughts().Find(id);
-            Xwt.OpenFileDialog dialog = new Xwt.OpenFileDialog(WelreLio.Core.Localizer.Translate(Decode("", "SÁ7C%Ïí\u0004"), 0, false));
+            Xwt.OpenFileDialog dialog = new Xwt.OpenFileDialog(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "SÁ7C%Ïí\u0004"), 0, false));
             FileDialogHelper.Prepare();
             dialog.CurrentFolder = AppSettings.Folders.LastImageFolder;
             Xwt.FileDialogFilter filter = (!WelreLio.Core.Platform.IsMacOS) ? new Xwt.FileDialogFilter(Decode("ÍæóþÅÔ", "%l\u0092`Ê~bêÖî"), new string[]

@@ -11,9 +11,9 @@ public class TogglePinCommand : BrainCommand
 	{
 		if (IsPinned)
 		{
-			return global::WelreLio.Core.Localization.GetString(DecodeString("", "ßõ\u007F\u00858|HÀïÁX"), 0, false);
+			return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "ßõ\u007F\u00858|HÀïÁX"), 0, false);
 		}
-		return global::WelreLio.Core.Localization.GetString(DecodeString("", "w;|t\u008C\u0002"), 0, false);
+		return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "w;|t\u008C\u0002"), 0, false);
 	}
 
 	protected override void ExecuteCore(CommandContext context)
@@ -34,7 +34,7 @@ public class TogglePinCommand : BrainCommand
 				AppServices.PinStore.Unpin(((LocalBrain)BrainCommand.CurrentBrain).BrainId, ((LocalBrain)BrainCommand.CurrentBrain).Info.PinsKey, BrainCommand.ActiveEntity.Id);
 				global::WelreLio.Core.MessageHub.Publish(new global::WelreLio.Core.PinsChangedMessage(global::WelreLio.Core.BrainCatalog.Find(((LocalBrain)BrainCommand.CurrentBrain).BrainId).ToReference()));
 			}
-			message = global::WelreLio.Core.Localization.GetString(DecodeString("ª\u008B\u0086\u008Felw7pN@gY.%'=;", "ÓT©\u0016ýýt\u0011"), 0, false);
+			message = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ª\u008B\u0086\u008Felw7pN@gY.%'=;", "ÓT©\u0016ýýt\u0011"), 0, false);
 		}
 		else
 		{
@@ -47,7 +47,7 @@ public class TogglePinCommand : BrainCommand
 				AppServices.PinStore.Pin(((LocalBrain)BrainCommand.CurrentBrain).BrainId, ((LocalBrain)BrainCommand.CurrentBrain).Info.PinsKey, BrainCommand.ActiveEntity.Id);
 				global::WelreLio.Core.MessageHub.Publish(new global::WelreLio.Core.PinsChangedMessage(global::WelreLio.Core.BrainCatalog.Find(((LocalBrain)BrainCommand.CurrentBrain).BrainId).ToReference()));
 			}
-			message = global::WelreLio.Core.Localization.GetString(DecodeString("\u0008) )\0\u000F\nX-íåÑëÅÆÚÐØ", ""), 0, false);
+			message = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0008) )\0\u000F\nX-íåÑëÅÆÚÐØ", ""), 0, false);
 		}
 		global::WelreLio.Core.Notification notification = global::WelreLio.Core.Notification.Create(message, ((LocalBrain)BrainCommand.CurrentBrain).DisplayName, global::WelreLio.Core.Notification.Severity.Info, global::WelreLio.Core.NotificationChannel.Clients);
 		AppServices.Notifications.Show(notification);

@@ -228,7 +228,7 @@ namespace WelreLio.Desktop.Commands
 							string validName = global::WelreLio.Utilities.FileNames.MakeValidFileName(newName, false, true);
 							if (newName != validName)
 							{
-								App.Dialogs.ShowError(global::WelreLio.Core.Localization.Translate(Unscramble("\\~RL}U6,7%7\u0011\u0015]/ïûîðøçÃÓË¡¤º°®\u0090½\u0090\u008Ann`r", ""), 0, false), global::WelreLio.Core.Localization.Translate(Unscramble("£\u008F\u0081\u009DMef|GUGAEm\u001F?+>\0\u00087\u0013ãûñôêÀÞÀí\u00A0º¡¿³\u0083", "Ó½\tMw÷\u0097"), 1, false));
+								App.Dialogs.ShowError(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("\\~RL}U6,7%7\u0011\u0015]/ïûîðøçÃÓË¡¤º°®\u0090½\u0090\u008Ann`r", ""), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("£\u008F\u0081\u009DMef|GUGAEm\u001F?+>\0\u00087\u0013ãûñôêÀÞÀí\u00A0º¡¿³\u0083", "Ó½\tMw÷\u0097"), 1, false));
 								return;
 							}
 						}
@@ -244,7 +244,7 @@ namespace WelreLio.Desktop.Commands
 						}
 						if (result.HasErrors())
 						{
-							App.Dialogs.ShowError(global::WelreLio.Core.Localization.Translate(Unscramble("", ""), 0, false), result.Errors[0]);
+							App.Dialogs.ShowError(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false), result.Errors[0]);
 							foreach (AttachmentViewer viewer in openViewers)
 							{
 								viewer.Reopen(attachment.FullPath);
@@ -367,7 +367,7 @@ namespace WelreLio.Desktop.Commands
 				App.Shell.ShowInFolder(attachment.FullPath);
 				return;
 			}
-			App.Dialogs.ShowError(global::WelreLio.Core.Localization.Translate(Unscramble("", "\u0007îeò:\u0088íõú"), 0, false), global::WelreLio.Core.Localization.Translate(Unscramble("|]L5,3>L(\u0004\u0003\u001FæäþÿÏÜ\u0081õÜª¥½\u00AD¯\u0097\u008B\u009B±mxapN@h\\P&", "Ï7¯zÞ2ï¥"), 1, false));
+			App.Dialogs.ShowError(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "\u0007îeò:\u0088íõú"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("|]L5,3>L(\u0004\u0003\u001FæäþÿÏÜ\u0081õÜª¥½\u00AD¯\u0097\u008B\u009B±mxapN@h\\P&", "Ï7¯zÞ2ï¥"), 1, false));
 		}
 
 		private static string Unscramble(string data, string key)
@@ -391,9 +391,9 @@ namespace WelreLio.Desktop.Commands
 
 		protected override void Execute(CommandContext context)
 		{
-			string confirmButton = global::WelreLio.Core.Localization.Translate(Unscramble("", "ä\u000F6£\u0086Ý4@wh¼"), 0, false);
-			string cancelButton = global::WelreLio.Core.Localization.Translate(Unscramble("7\t÷þþö±èÂ", ".à±´"), 0, false);
-			if (App.Dialogs.Ask(global::WelreLio.Core.Localization.Translate(Unscramble("SxpQI]N\u0017!*!s%\u000F\u0016WÔâãåðÂÞÔËù©¡°¾\u0090\u00A0\u009E\u0091\u0091Rd`wG", " ð\u008AtÑ\tþF\u000Bµ«"), 0, false), global::WelreLio.Core.Localization.Translate(Unscramble("²êÇñÙ|¡ÜããÂêb¶ëàð", "=\u00086U\u0084¹Í2\tt÷"), 0, false), new string[]
+			string confirmButton = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "ä\u000F6£\u0086Ý4@wh¼"), 0, false);
+			string cancelButton = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("7\t÷þþö±èÂ", ".à±´"), 0, false);
+			if (App.Dialogs.Ask(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("SxpQI]N\u0017!*!s%\u000F\u0016WÔâãåðÂÞÔËù©¡°¾\u0090\u00A0\u009E\u0091\u0091Rd`wG", " ð\u008AtÑ\tþF\u000Bµ«"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("²êÇñÙ|¡ÜããÂêb¶ëàð", "=\u00086U\u0084¹Í2\tt÷"), 0, false), new string[]
 			{
 				confirmButton,
 				cancelButton

@@ -19,18 +19,18 @@ namespace WelreLio.Desktop.Components
         {
             if (!App.ActiveEditor.Selection.HasText)
             {
-                return WelreLio.Common.Localizer.Translate(Unscramble("o\\W,)!2s*\u0004\u0006\u001Có©ËíìÂÄÕöÐ²¨", "q\u0092ÔSoÔ"), 0, false);
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("o\\W,)!2s*\u0004\u0006\u001Có©ËíìÂÄÕöÐ²¨", "q\u0092ÔSoÔ"), 0, false);
             }
-            return WelreLio.Common.Localizer.Translate(Unscramble("DaxqBDU\u0016q)91(L,\u0008\u0007\u001FëèÀÿÍÍÌÂÔ«¥", "\u009DÙ\u0091ý]L"), 0, false);
+            return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("DaxqBDU\u0016q)91(L,\u0008\u0007\u001FëèÀÿÍÍÌÂÔ«¥", "\u009DÙ\u0091ý]L"), 0, false);
         }
 
         public override string GetToolTip(CommandContext context)
         {
             if (!App.ActiveEditor.Selection.HasText)
             {
-                return WelreLio.Common.Localizer.Translate(Unscramble("ÞËÆßØ®£à\u009B³\u0097\u008F\u0082ÖE\u007F~trGd^LZ", "]/ù\u0017\u00ADI\u008C"), 1, false);
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("ÞËÆßØ®£à\u009B³\u0097\u008F\u0082ÖE\u007F~trGd^LZ", "]/ù\u0017\u00ADI\u008C"), 1, false);
             }
-            return WelreLio.Common.Localizer.Translate(Unscramble("", "Gp¥mu4±¤"), 1, false);
+            return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "Gp¥mu4±¤"), 1, false);
         }
 
         public override string IconName

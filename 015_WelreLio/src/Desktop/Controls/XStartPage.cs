@@ -11,9 +11,9 @@ namespace WelreLio.Desktop.Controls
     {
         protected BrainSession _session;
 
-        private string _allTypesPath = WelreLio.Core.Localizer.Translate(DecodeString("", "q³!\u009Eï.|\tÄ"), 0, false);
-        private string _untypedPath = WelreLio.Core.Localizer.Translate(DecodeString("Íâàà²íÏÆìÆ¶¨", ""), 0, false);
-        private string _allTypesSelection = WelreLio.Core.Localizer.Translate(DecodeString("", "ÀÏ\u00A0á//R~oí"), 0, false);
+        private string _allTypesPath = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "q³!\u009Eï.|\tÄ"), 0, false);
+        private string _untypedPath = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("Íâàà²íÏÆìÆ¶¨", ""), 0, false);
+        private string _allTypesSelection = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "ÀÏ\u00A0á//R~oí"), 0, false);
 
         public XStartPage(Widget parent, Rectangle bounds, WindowFrame frame, BrainSession session, List<TreeNode<ThoughtType>> types, ThoughtType selectedType, Color defaultColor, string selection, bool showSpecialItems) : base(parent, bounds, frame, session, null, true)
         {

@@ -28,11 +28,11 @@ namespace WelreLio.Desktop.EditCommands {
             searchText = searchText.Trim();
 
             if (string.IsNullOrWhiteSpace(searchText) || CommandBase.ActiveTextView.IsBusy) {
-                return WelreLio.Core.Localizer.Get(Decode("\u000B ;0\u0005\u0005\u0016WÅãçá²ðÏÐÊÜ®\u0099¼²\u0091", "ÕTÚC¶®Ï~Ó'.û(\u009B"), 1, false);
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u000B ;0\u0005\u0005\u0016WÅãçá²ðÏÐÊÜ®\u0099¼²\u0091", "ÕTÚC¶®Ï~Ó'.û(\u009B"), 1, false);
             }
 
 
-            return WelreLio.Core.Localizer.Get(Decode("", ""),
+            return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""),
                 new[] { searchText });
         }
 
@@ -46,7 +46,7 @@ namespace WelreLio.Desktop.EditCommands {
         }
 
         public override string GetDescription(ExecuteParameterInfo parameter) {
-            return WelreLio.Core.Localizer.Get(Decode("|) 9:\u000C\r^2\u001Aìø½ÉÄÉÝÕÕ\u0090£»ª", "]â{\u0083_ß"), 1, false);
+            return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("|) 9:\u000C\r^2\u001Aìø½ÉÄÉÝÕÕ\u0090£»ª", "]â{\u0083_ß"), 1, false);
         }
 
         protected override void ExecuteCore(ExecuteParameterInfo parameter) {
@@ -132,7 +132,7 @@ namespace WelreLio.Desktop.EditCommands {
             if (App.Settings.PastePlainTextByDefault)
             {
                 CommandBase.ActiveBrain.Window.Notifications.Post(WelreLio.Core.Notification.FromText(
-    WelreLio.Core.Localizer.Get(Decode("{X783>\u0005I+\u0011\u0015÷¤ÁùìÒÈãÒ¶¡¿¢ª£\u0083\u0081\u0097c}d~pBhV\\ =#\"", "ç\u0019çM×"), 0, false),
+    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("{X783>\u0005I+\u0011\u0015÷¤ÁùìÒÈãÒ¶¡¿¢ª£\u0083\u0081\u0097c}d~pBhV\\ =#\"", "ç\u0019çM×"), 0, false),
     WelreLio.Core.Notification.Kind.Info,
     WelreLio.Core.NotificationPriority.Normal
 ));
@@ -141,7 +141,7 @@ namespace WelreLio.Desktop.EditCommands {
             else
             {
                 CommandBase.ActiveBrain.Window.Notifications.Post(WelreLio.Core.Notification.FromText(
-    WelreLio.Core.Localizer.Get(Decode("\"71(5óðÕþ*$:ÈÏÚÌ¥®¼´ ", "Ìå½\u00845RZ\u0010H\u001B"), 0, false),
+    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\"71(5óðÕþ*$:ÈÏÚÌ¥®¼´ ", "Ìå½\u00845RZ\u0010H\u001B"), 0, false),
     WelreLio.Core.Notification.Kind.Info,
     WelreLio.Core.NotificationPriority.Normal
 ));
@@ -165,7 +165,7 @@ namespace WelreLio.Desktop.EditCommands {
     {
         public override string GetDisplayName(ExecuteParameterInfo parameter) {
             if (CommandBase.IsNotesVisible && CommandBase.NotesEditor.HasFocus) {
-                return WelreLio.Core.Localizer.Get(Decode("ôÑ¨¡²´\u0085Æ", "\u008C½|ð°\u001Bå4ñ\u0007xT") + ResourceSuffix, new string[] {""});
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ôÑ¨¡²´\u0085Æ", "\u008C½|ð°\u001Bå4ñ\u0007xT") + ResourceSuffix, new string[] {""});
             } else {
                 string description = "";
                 if (CommandBase.IsBrainActive) {
@@ -176,7 +176,7 @@ namespace WelreLio.Desktop.EditCommands {
                         description = lastEntry.Description;
                     }
                 }
-                return WelreLio.Core.Localizer.Get(Decode("íÚÑ®«¿¼ñ", "âf#B\u0013\u000C(®") + ResourceSuffix,
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("íÚÑ®«¿¼ñ", "âf#B\u0013\u000C(®") + ResourceSuffix,
                 new[] { description });
             }
         }
@@ -201,7 +201,7 @@ namespace WelreLio.Desktop.EditCommands {
                 CommandBase.ActiveBrain.Undo(-1);
 
                 WelreLio.Core.Notification notification = WelreLio.Core.Notification.ForThought(
-    WelreLio.Core.Localizer.Get(Decode("", "51Ì°=\u0012Õ\u0004Í¥") + ResourceSuffix,
+    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "51Ì°=\u0012Õ\u0004Í¥") + ResourceSuffix,
     new[] { description }),
     CommandBase.ActiveBrain.Id,
     CommandBase.ActiveBrain.ActiveThought.Id,

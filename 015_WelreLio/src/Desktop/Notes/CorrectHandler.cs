@@ -12,10 +12,10 @@ namespace WelreLio.Desktop.Notes
 		{
 			if (!Workspace.NotesPane.Selection.HasSelection)
 			{
-				return WelreLio.Common.Localizer.Translate(Decode("RwrKLZ_l\u0007?#;\u0016B0\u0015óúêõéêÄÆÜ", ""), 0, false);
+				return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("RwrKLZ_l\u0007?#;\u0016B0\u0015óúêõéêÄÆÜ", ""), 0, false);
 			}
 
-			return WelreLio.Common.Localizer.Translate(Decode("ÔñÈÁÒÔ¥æ\u0081¹©\u0081\u0098Üºnz}s~PxWU%$:<3\r", "gg\u0003Å7%ns<"), 0, false);
+			return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÔñÈÁÒÔ¥æ\u0081¹©\u0081\u0098Üºnz}s~PxWU%$:<3\r", "gg\u0003Å7%ns<"), 0, false);
 		}
 
 		private static string Decode(string text, string key)
@@ -34,10 +34,10 @@ namespace WelreLio.Desktop.Notes
 		{
 			if (!Workspace.NotesPane.Selection.HasSelection)
 			{
-				return WelreLio.Common.Localizer.Translate(Decode("", "òÌ8ä²\u008F\u0016ù÷&À$Èí$;à\u001E"), 1, false);
+				return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "òÌ8ä²\u008F\u0016ù÷&À$Èí$;à\u001E"), 1, false);
 			}
 
-			return WelreLio.Common.Localizer.Translate(Decode("ýª¡¾»\u008F\u008CÁ¸\u0092qi`4bG]DX'?\u0001<\u000C\u0002\r\u0001\u0015ìä", "%\u0099Ý\"ë\u0099ä4Éç\u009BåU\u001BÐjÒ"), 1, false);
+			return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ýª¡¾»\u008F\u008CÁ¸\u0092qi`4bG]DX'?\u0001<\u000C\u0002\r\u0001\u0015ìä", "%\u0099Ý\"ë\u0099ä4Éç\u009BåU\u001BÐjÒ"), 1, false);
 		}
 
 		public override string ButtonTextToAddOrEdit

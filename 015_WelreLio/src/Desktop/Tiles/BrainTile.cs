@@ -78,24 +78,24 @@ namespace WelreLio.Desktop.Tiles {
         void RefreshIcons() {
             if (brain.SyncState == BrainSyncState.Synced) {
                 statusIcon.Image = Image.FromResource(Decode("<\u0007\u0013?öêû÷\u008EãËÆ×·¥¡ö\u0096\u008B\u008C\u0093\u009Ep$Sj~OCgO#=%$p7\t\u001E\u0015õí¡æóÃ", "\u0008\u0086÷áU"));
-                statusIcon.TooltipText = Common.Localization.Translate(Decode("PAXAX'\"`\u0017.\u0002\u0003\u001F+\u000Bçùáè\u008CûÕÚÑ±©", "\u008BvPÊÕ~ãø"), 0, false);
+                statusIcon.TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("PAXAX'\"`\u0017.\u0002\u0003\u001F+\u000Bçùáè\u008CûÕÚÑ±©", "\u008BvPÊÕ~ãø"), 0, false);
             } else if (brain.SyncState == BrainSyncState.Syncing) {
                 statusIcon.Image = Image.FromResource(Decode("wBTzM'$:u&\u000C\u0003\u001C\nêü½ÓÌÉÈÓÎê\u0089\u00A0¸\u0089\u0089½\u0081\u009Dp~a7s^@VY'd!68", "»yzs¬¾\rÍ"));
-                statusIcon.TooltipText = Common.Localization.Translate(Decode("JLDCNNn¶ÌÌÜ¬¸ÉÏ‚„†‚›‡ïçÞñÛ¿ô´ÈÁËÌ\0", "½äÁ¯Üú¬Ø"), 0, false);
+                statusIcon.TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("JLDCNNn¶ÌÌÜ¬¸ÉÏ‚„†‚›‡ïçÞñÛ¿ô´ÈÁËÌ\0", "½äÁ¯Üú¬Ø"), 0, false);
             } else if (brain.SyncState == BrainSyncState.Failed) {
                 statusIcon.Image = Image.FromResource(Decode("gie?cNVjLB[XxfhK>C?L«·­Û­“›ŒŒÇé·»¬dus_€~]ba“”Œh~t}r4779FZZikc¾£´Ý¬¤òîû“'Itt", "CÂÊï¼ïØý½Ÿ¡œ"));
-                statusIcon.TooltipText = Common.Localization.Translate(Decode("BsnWJU\\n\u0005<45\r9\u0005\u0019\u000Bóþº×ÍÊÑÛ", "×¥¿Ñ\u000BpÒP"), 0, false);
+                statusIcon.TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("BsnWJU\\n\u0005<45\r9\u0005\u0019\u000Bóþº×ÍÊÑÛ", "×¥¿Ñ\u000BpÒP"), 0, false);
             }
             if (brain.ShareState == Common.BrainSharing.ShareState.Public ||
                 brain.ShareState == Common.BrainSharing.ShareState.SharedByMe) {
                 shareIcon.Image = Image.FromResource(Decode("LTTP\\TPXPVV[Xdc14¼¦ªÆ£Ÿ˜˜‚”˜˜íÑËÜËÒÓËÑÔ¦¦¦}rvy~$#*1'%", "¨ê\u000Bµ"));
-                shareIcon.TooltipText = Common.Localization.Translate(Decode("ÜýìÕÌÓÞì\u008B¢¶·\u008Bº\u009A\u0089kky{wQU\u001Do/$&%)\u0001\u000F", "ùsê9Kb\u0090Ù³ä\u0088¯"), 0, false);
+                shareIcon.TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÜýìÕÌÓÞì\u008B¢¶·\u008Bº\u009A\u0089kky{wQU\u001Do/$&%)\u0001\u000F", "ùsê9Kb\u0090Ù³ä\u0088¯"), 0, false);
             } else if (brain.ShareState == Common.BrainSharing.ShareState.SharedWithMe) {
                 shareIcon.Image = Image.FromResource(Decode("u@JtO%\"<w$\u0002\u001D\u001E\u0008ìú¿ÑòÇÊÑÈì\u008B¢¶·\u008B¿\u0087\u009Bv|c9NPN_S\"f?8:", "\u008DòÝÂã"));
-                shareIcon.TooltipText = Common.Localization.Translate(Decode("", "¾\"\u0013>)è"), 0, false);
+                shareIcon.TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "¾\"\u0013>)è"), 0, false);
             } else if (brain.ShareState == Common.BrainSharing.ShareState.NotShared) {
                 shareIcon.Visible = false;
-                shareIcon.TooltipText = Common.Localization.Translate(Decode("º\u009Bu~u|G\u0007rE_,\"\u00053\u0012\u0001\r\u001F\u0011íÿë·ðÕÇÃÝ·¯", "K_!,\u0095ºh"), 0, false);
+                shareIcon.TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("º\u009Bu~u|G\u0007rE_,\"\u00053\u0012\u0001\r\u001F\u0011íÿë·ðÕÇÃÝ·¯", "K_!,\u0095ºh"), 0, false);
             }
 
 

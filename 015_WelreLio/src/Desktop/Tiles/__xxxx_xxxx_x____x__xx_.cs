@@ -111,7 +111,7 @@ namespace WelreLio.Desktop.Tiles {
                 var text = string.Concat(
                     name,
                     Decode("jO", "\u0016ûédûbqg\u0003æ"),
-                    Common.Localization.Translate(Decode("lM\\E\\#.|\u0015\u000F\u0006\n\u001C\u0012äÞùíòÄÃÕÒ®", "/çÆCòbO+q"), 0, false),
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("lM\\E\\#.|\u0015\u000F\u0006\n\u001C\u0012äÞùíòÄÃÕÒ®", "/çÆCòbO+q"), 0, false),
                     Decode("Ó", ""));
 
                 nameLabel = new WrappingLabel(

@@ -37,7 +37,7 @@ public class ContextCopyThought : BrainAction
                                           ? ""
                                           : BrainAction.ActiveThought.DisplayName;
 
-        return WelreLio.Common.Localization.Translate(Decode("@e|u~HI\u001A", "±±«óçi") + displayName,
+        return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("@e|u~HI\u001A", "±±«óçi") + displayName,
             new[] { displayName });
     }
 
@@ -56,7 +56,7 @@ public class ContextCopyThought : BrainAction
                 Xwt.Clipboard.SetData(App.ThoughtsDataType,
                     package.Serialize(), true);
                 var notification = WelreLio.Common.Notification.Create(
-                    WelreLio.Common.Localization.Translate(Decode("", "ByºÕ,HG@\u009C\u0010"), 
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "ByºÕ,HG@\u009C\u0010"), 
                     new[] { BrainAction.ActiveThought.Name }),
                     ((WelreLio.Brains.Brain)BrainAction.CurrentBrain).
                     Id, ((WelreLio.Brains.Brain)BrainAction.CurrentBrain).Entry.SyncServerId,
@@ -73,7 +73,7 @@ public class ContextCopyThought : BrainAction
                         new object[] { exception }),
                     52);
                 App.Notifications.ShowError(
-                     WelreLio.Common.Localization.Translate(Decode("VGZCVY b\u0016>\u0008\u001CA5\u0012ôòÆñÏÒÉÝÈ\u0086¸£·\u00AD", "»D¯k|\u0006p^t\u0010×"), 0, false),
+                     global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("VGZCVY b\u0016>\u0008\u001CA5\u0012ôòÆñÏÒÉÝÈ\u0086¸£·\u00AD", "»D¯k|\u0006p^t\u0010×"), 0, false),
                      exception.Message);
             }
         }

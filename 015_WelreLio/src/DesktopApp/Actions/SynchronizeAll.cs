@@ -34,7 +34,7 @@ public class SynchronizeAll : BrainAction
         AppShell.DismissPopovers(false);
         if (entry.SyncState != WelreLio.Brains.BrainSyncState.NeverSynced && !App.IsAdvancedMode)
         {
-            var message = WelreLio.Common.Localization.Translate(Decode("µ\u0094\u009A\u0098-OcjpT\u0003dI-\u001A5%(\u000C\u000F\u0016\tÓíþãôÖÎÖ", "ú&{J·\u0005²O"), 0, false);
+            var message = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("µ\u0094\u009A\u0098-OcjpT\u0003dI-\u001A5%(\u000C\u000F\u0016\tÓíþãôÖÎÖ", "ú&{J·\u0005²O"), 0, false);
             var notification = WelreLio.Common.Notification.Create(
                 message,
                 entry.Id, entry.Header.ServerId,
@@ -52,16 +52,16 @@ public class SynchronizeAll : BrainAction
         else if (entry.SyncState == WelreLio.Brains.BrainSyncState.NeverSynced)
         {
             confirmed = App.Notifications.AskQuestion(
-                WelreLio.Common.Localization.Translate(Decode("hZ[-'(x\u000E\u001D\u0005\u0011WÒâãúèÆèÃÙÖ¨", ""), 0, false), 
-                WelreLio.Common.Localization.Translate(Decode("âÄÕ×\u00AD®þ\u0084§\u008B\u008FÝ¨gd\u007Fc{g^RS/", ""), 1, false), 
-                new[] { WelreLio.Common.Localization.Translate(Decode("¸w}dxp\u000Bh\\M/$ 79", "Ó@\u0002äÓ"), 0, false), WelreLio.Common.Localization.Translate(Decode("\u008B¥£ª\u008A\u0082Ý¹cgsrr", "0ÞmMlGç·"), 0, false) }) == WelreLio.Common.Localization.Translate(Decode("", "_/\u0003\u0005\"\u001Dvv]kfõ\u000B"), 0, false);
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("hZ[-'(x\u000E\u001D\u0005\u0011WÒâãúèÆèÃÙÖ¨", ""), 0, false), 
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("âÄÕ×\u00AD®þ\u0084§\u008B\u008FÝ¨gd\u007Fc{g^RS/", ""), 1, false), 
+                new[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¸w}dxp\u000Bh\\M/$ 79", "Ó@\u0002äÓ"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u008B¥£ª\u008A\u0082Ý¹cgsrr", "0ÞmMlGç·"), 0, false) }) == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "_/\u0003\u0005\"\u001Dvv]kfõ\u000B"), 0, false);
         }
         else if (entry.SyncState == WelreLio.Brains.BrainSyncState.Suspended)
         {
             confirmed = App.Notifications.AskQuestion(
-                WelreLio.Common.Localization.Translate(Decode("ÐòÃÅßÐ\u0090\u0096µ½¹Ï¤\u0080\u0095\u009CiNa{HF", "3Òñ\u009C&-þÊ"), 0, false), 
-                WelreLio.Common.Localization.Translate(Decode("", "\u008F*ó´\u0097cáäx"), 1, false), 
-                new[] { WelreLio.Common.Localization.Translate(Decode("", "\u0015á©)\u0082¾ø"), 0, false), WelreLio.Common.Localization.Translate(Decode("", "\u00016Þ¶yØ0"), 0, false) }) == WelreLio.Common.Localization.Translate(Decode("(\u0004\u000C\u000BéãºÎÒÅßÖÚ", "¯Ðyp\u0017µ\u0096Ê"), 0, false);
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÐòÃÅßÐ\u0090\u0096µ½¹Ï¤\u0080\u0095\u009CiNa{HF", "3Òñ\u009C&-þÊ"), 0, false), 
+                global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "\u008F*ó´\u0097cáäx"), 1, false), 
+                new[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "\u0015á©)\u0082¾ø"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "\u00016Þ¶yØ0"), 0, false) }) == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("(\u0004\u000C\u000BéãºÎÒÅßÖÚ", "¯Ðyp\u0017µ\u0096Ê"), 0, false);
 
         }
         else
@@ -87,7 +87,7 @@ public class SynchronizeAll : BrainAction
             return server.IsAvailable;
         }) == 0)
         {
-            App.Notifications.ShowError(WelreLio.Common.Localization.Translate(Decode("", ""), 0, false), WelreLio.Common.Localization.Translate(Decode("9íêþöÇ\u0089ýÌÒ\u00A0ä\u009F·\u009E\u0085\u008E\u009B\u008Em~Pn~OAUY.,", "#ÄºÚI\u0089?®\u008CH("), 1, false));
+            App.Notifications.ShowError(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("9íêþöÇ\u0089ýÌÒ\u00A0ä\u009F·\u009E\u0085\u008E\u009B\u008Em~Pn~OAUY.,", "#ÄºÚI\u0089?®\u008CH("), 1, false));
             return;
         }
 

@@ -17,17 +17,17 @@ namespace WelreLio.Extensions.Notes
         public override string GetTitle(FeatureContext context)
         {
             if (!App.ActiveEditor.Selection.HasContent)
-                return WelreLio.Common.Localization.GetString(Decode("", ""), 0, false);
-            return WelreLio.Common.Localization.GetString(
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false);
+            return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 Decode("EbyvCGT\u0019p*86)O-\u0017\u0002\u000FåèæØÃÓÇÚÒ\u008A¾´µ¬\u00A0\u009F\u009B\u0096Po}}|RD[U", "!\u0088öeL\"ÉÁ\u001B|\u000B"), 0, false);
         }
 
         public override string GetDescription(FeatureContext context)
         {
             if (!App.ActiveEditor.Selection.HasContent)
-                return WelreLio.Common.Localization.GetString(
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Decode("ÙÎÅÂ×Ó\u00A0å\u009C¶\u0094\u0082\u009DÛ¹|\u007F`xCSoVH*%?\u0011+\u0003\0\u0007=ðæýÙñÑÉ", "ºð²<Å2Ñ~"), 1, false);
-            return WelreLio.Common.Localization.GetString(
+            return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 Decode("ÕòÉÆÓ×¤é\u0080º¨\u0086\u0099ß½xs|t\u007FWkRLV)#\u001D/\u0007\u0004\u00031\u000CêáÀÿÍÍÌÂÔ«¥", "\u0094*\rÊ\u001C9"), 1, false);
         }
 

@@ -67,7 +67,7 @@ internal sealed class AttachmentSourceCheck : EntityCheck<WelreLio.Core.Entities
         context.SyncTracker.MarkDirty(new[] { attachment.Id });
 
         context.Repairs.Add(
-            WelreLio.Core.Localizer.Translate(
+            global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                 Decode("ÄæúôÕÍÞÔßÍ¯¹\u00ADõ¯\u0080\u0083\u0084\u0097hjWzNL^S_7\t%?\u000F\u001C<\u0019\u0008öè÷", ""),
                 0,
                 false

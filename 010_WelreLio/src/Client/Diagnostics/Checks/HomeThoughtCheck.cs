@@ -84,8 +84,8 @@ internal sealed class HomeThoughtCheck : BrainCheck
         context.Issues.Add(
             new BrainIssue()
             {
-                Title = WelreLio.Core.Localizer.Translate(Decode("", ""), 0, false),
-                Description = WelreLio.Core.Localizer.Translate(
+                Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false),
+                Description = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                     Decode("Q}WKxVK#*&2\u0016\u0010^:\u0017öÿúôÆàÀÛØ\u0090£½¬\u0087\u008F\u009A¹\u0093jlV|SD\\\\L7#>6", "\u001C»´\u0088\t"),
                     0,
                     false
@@ -105,7 +105,7 @@ internal sealed class HomeThoughtCheck : BrainCheck
         {
             get
             {
-                return WelreLio.Core.Localizer.Translate(Decode("", "ï²îµú\u0002"), 0, false);
+                return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "ï²îµú\u0002"), 0, false);
             }
         }
 

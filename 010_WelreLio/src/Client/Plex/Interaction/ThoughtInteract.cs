@@ -203,10 +203,10 @@ namespace WelreLio.Client.Plex.Interaction
                         }
 
                     factory.regimeNames = new string[]{
-                        Core.Localization.GetText("LongPress.Parent"),
-                        Core.Localization.GetText("LongPress.Jump"),
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("LongPress.Parent"),
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("LongPress.Jump"),
                         expandCollapseText,
-                        Core.Localization.GetText("LongPress.Child")};
+                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("LongPress.Child")};
 
                     //
                     // Remap the missing jump/parent gate around the pie chart according to
@@ -216,17 +216,17 @@ namespace WelreLio.Client.Plex.Interaction
                     if ((sie.CurLocation.Y - circleSize * 0.75) < 0)
                         {
                         factory.regimeGates[2] = startInteract.ParentGate;
-                        factory.regimeNames[2] = Core.Localization.GetText("LongPress.Parent");
+                        factory.regimeNames[2] = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("LongPress.Parent");
                         }
                     else if ((sie.CurLocation.Y + circleSize * 0.75) > factory.Plex.Stage.Height)
                         {
                         factory.regimeGates[2] = startInteract.ChildGate;
-                        factory.regimeNames[2] = Core.Localization.GetText("LongPress.Child");
+                        factory.regimeNames[2] = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("LongPress.Child");
                         }
                     else if ((sie.CurLocation.X + circleSize * 0.75) <= factory.Plex.Stage.Width && (sie.CurLocation.X - circleSize * 0.75) < 0)
                         {
                         factory.regimeGates[2] = startInteract.JumpGate;
-                        factory.regimeNames[2] = Core.Localization.GetText("LongPress.Jump");
+                        factory.regimeNames[2] = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("LongPress.Jump");
                         }
                     }
 
@@ -367,7 +367,7 @@ namespace WelreLio.Client.Plex.Interaction
             if (!canEditThoughtAndParent && !factory.dragNotificationSent && sie.DeltaTimeMS > NOTIFICATION_DELAY)
                 {
                 Notification note = Notification.CreateBrainContextNotification(
-                    Core.Localization.GetText("Dialog.AccessDenied.Notification"),
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("Dialog.AccessDenied.Notification"),
                     factory.Plex.BrainContext.ContextId,
                     Notification.DurationType.TIMED_INTERACTIVE,
                     Core.NotificationProgressIndicator.NONE);
@@ -605,7 +605,7 @@ namespace WelreLio.Client.Plex.Interaction
                                 if (!factory.dragNotificationSent)
                                     {
                                     Notification note = Notification.CreateBrainNotification(
-                                        Core.Localization.GetText("Dialog.AccessDenied.Notification"),
+                                        global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("Dialog.AccessDenied.Notification"),
                                         factory.Plex.BrainId,
                                         factory.Plex.BrainContext.Brain.UserId,
                                         Notification.DurationType.TIMED_INTERACTIVE,
@@ -796,8 +796,8 @@ namespace WelreLio.Client.Plex.Interaction
         public GateInteract ChildGate;
         public ThoughtInteractFactory factory;
 
-        private static readonly string COLLAPSE_STR = Core.Localization.GetText("Plex.Collapse");
-        private static readonly string EXPAND_STR = Core.Localization.GetText("Plex.Expand");
+        private static readonly string COLLAPSE_STR = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("Plex.Collapse");
+        private static readonly string EXPAND_STR = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("Plex.Expand");
 
         private const int NOTIFICATION_DELAY = 200;
 

@@ -58,7 +58,7 @@ namespace WelreLio.Desktop.DesktopCommands.ThoughtCommands
         /// <inheritdoc />
         public override string GetTitle(CommandContext context)
         {
-            return Core.Localization.GetString(DecodeString("ÕòÉÆÓ×¤é", "") + KeySuffix,
+            return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÕòÉÆÓ×¤é", "") + KeySuffix,
                 new[]
                 {
                     SelectedThought == null

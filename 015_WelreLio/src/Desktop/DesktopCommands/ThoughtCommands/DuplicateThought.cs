@@ -36,7 +36,7 @@ namespace WelreLio.Desktop.DesktopCommands.ThoughtCommands
         /// <inheritdoc />
         public override string GetTitle(CommandContext context)
         {
-            return Core.Localization.GetString(DecodeString("´\u0091k`uuF\u0007", "+á¥Eâï") + KeySuffix, 0, false);
+            return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("´\u0091k`uuF\u0007", "+á¥Eâï") + KeySuffix, 0, false);
         }
 
         private static string DecodeString(string encoded, string key)
@@ -71,7 +71,7 @@ namespace WelreLio.Desktop.DesktopCommands.ThoughtCommands
                     duplicateThought.GetId(), true);
 
                 Core.Notification notification = Core.Notification.Create(
-                    Core.Localization.GetString(DecodeString("Nobk~AH\u001A~& $y\u001A\u0010\u001C\u001F\u0013âéûóÉÌÄÇÞ¨³", "o\u0084Q½\u0005B¡Ðé"), 0, false),
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("Nobk~AH\u001A~& $y\u001A\u0010\u001C\u001F\u0013âéûóÉÌÄÇÞ¨³", "o\u0084Q½\u0005B¡Ðé"), 0, false),
                     ((BrainView)ActiveView).BrainId,
                     ((BrainView)ActiveView).Brain.Title,
                     Core.Notification.NotificationKind.Success,
@@ -82,7 +82,7 @@ namespace WelreLio.Desktop.DesktopCommands.ThoughtCommands
             {
                 Log.Error(LogFormatter.Format(DecodeString("ïÉÛÚ¶¹½´\u008CÉ\u0087\u009F\u0097jh4xMYI^P\"vs!Q\u0015", ""), new object[] {e}), 54);
                 Notifier.Instance.ShowError(
-                    Core.Localization.GetString(DecodeString("eJEN%,7w%\u0003\u0007\u0001RÀåááËÎÂÁÜª½\u0095¥¬\u008A\u009E", "àc\rÖ\u0001"),
+                    global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("eJEN%,7w%\u0003\u0007\u0001RÀåááËÎÂÁÜª½\u0095¥¬\u008A\u009E", "àc\rÖ\u0001"),
                         0, false),
                     e.Message);
             }

@@ -69,7 +69,7 @@ namespace WelreLio.Desktop.DesktopCommands.ThoughtCommands
         /// <inheritdoc />
         public override string GetTitle(CommandContext context)
         {
-            return Core.Localization.GetString(DecodeString("ÄáøñÂÄÕ\u0096", "ýc\u00ADx¯_\u0010\r{Q") + KeySuffix,
+            return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÄáøñÂÄÕ\u0096", "ýc\u00ADx¯_\u0010\r{Q") + KeySuffix,
                 new[]
                 {
                     SelectedThought == null

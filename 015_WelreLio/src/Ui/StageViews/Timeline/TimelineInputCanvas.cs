@@ -83,7 +83,7 @@ namespace WelreLio.UI.StageViews.Timeline
 		{
 			ImageButton button = new ImageButton(imageName, null)
 			{
-				TooltipText = WelreLio.Core.Localization.Get(tooltipKey, 0, false),
+				TooltipText = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(tooltipKey, 0, false),
 				VerticalPlacement = WidgetPlacement.Center
 			};
 			((Widget)button).MinWidth = ((Widget)button).MinHeight = 24;
@@ -198,7 +198,7 @@ namespace WelreLio.UI.StageViews.Timeline
 					end = start;
 					start = previousEnd;
 				}
-				eventId = _timelineView.AddCalendarEvent(WelreLio.Core.Localization.Get(Decode("?\u001B\u0014åëçûù\u008DäÔÏú°¨º¯", "H\u0015ì!ÕÃ9ïâ\u0093Ñ]"), 0, false), null, start, end.Value, allDay);
+				eventId = _timelineView.AddCalendarEvent(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("?\u001B\u0014åëçûù\u008DäÔÏú°¨º¯", "H\u0015ì!ÕÃ9ïâ\u0093Ñ]"), 0, false), null, start, end.Value, allDay);
 				_timelineView.SelectedEventId = eventId;
 				byAllDayHoverAddMode = true;
 			}
