@@ -6,7 +6,7 @@ using System.IO;
 
 namespace WelreLio.Core.FileSystem
 {
-    public class CoreFilePathResolver
+    public partial class CoreFilePathResolver
     {
         private readonly CoreConfiguration coreConfiguration;
 

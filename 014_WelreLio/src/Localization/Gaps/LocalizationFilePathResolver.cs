@@ -1,5 +1,5 @@
 // Gap: Localization.Initialize's resolver (ClientContainer hands it the CoreFilePathResolver) turns a file name into the
-// full path of the file in the program's folders; declared nowhere. The program's front ends resolve it from the container.
+// full path of the file in the program's folders; declared nowhere. WelreLio.Core.FileSystem.CoreFilePathResolver implements it.
 namespace WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x
 {
     public partial interface _x_x___x__x_xx__x__x_
