@@ -1,9 +1,11 @@
 using WelreLio.Localizations;
+using StyledCheckBox = WelreLio.Widgets.StyledCheckBox;
+using StyledLabel = WelreLio.Widgets.StyledLabel;
 using Xwt;
 
 namespace WelreLio.Desktop;
 
-public class ResetConfirmationDialog : BaseDialog
+public class ResetConfirmationDialog : DialogBase
 {
     private CheckBox confirmCheckBox;
 
@@ -56,6 +58,7 @@ public class ResetConfirmationDialog : BaseDialog
 
     private static string Decode(string text, string key)
     {
+        if (key.Length < 4) return text;
         char c = (char)(key[0] + key[1] + key[2] + key[3]);
         char[] array = text.ToCharArray();
         for (int i = 0; i < array.Length; i++)

@@ -1,10 +1,12 @@
 using WelreLio.Localizations;
+using StyledCheckBox = WelreLio.Widgets.StyledCheckBox;
+using StyledLabel = WelreLio.Widgets.StyledLabel;
 using Xwt;
 using Xwt.Drawing;
 
 namespace WelreLio.Desktop;
 
-public class SocialDataConfirmationDialog : BaseDialog
+public class SocialDataConfirmationDialog : DialogBase
 {
     private CheckBox confirmCheckBox;
 
@@ -74,6 +76,7 @@ public class SocialDataConfirmationDialog : BaseDialog
 
     private static string Decode(string text, string key)
     {
+        if (key.Length < 4) return text;
         char c = (char)(key[0] + key[1] + key[2] + key[3]);
         char[] array = text.ToCharArray();
         for (int i = 0; i < array.Length; i++)

@@ -1,5 +1,5 @@
 // Gap: the themed widgets read their colours from ThemeColors; the values are the light theme's
-// BackgroundColor and ForegroundColor of WelreLio.Desktop.Colors (Desktop/Colors.cs).
+// BackgroundColor, ForegroundColor and AlertColor of WelreLio.Desktop.Colors (Desktop/Colors.cs).
 using Xwt.Drawing;
 
 namespace WelreLio
@@ -8,5 +8,6 @@ namespace WelreLio
     {
         public static Color Background { get; } = new Color(0.9, 0.9, 0.9);
         public static Color Foreground { get; } = new Color(0.0, 0.0, 0.0);
+        public static Color Alert { get; } = new Color(1.0, 0.0, 0.0, 1.0);
     }
 }
