@@ -6,7 +6,7 @@ namespace WelreLio
     /// <summary>
     /// Handles filesystem paths.
     /// </summary>
-    public class PathHelper
+    public partial class PathHelper
     {
         private readonly IBrainLocations _locations;
         private readonly ISerializer _serializer;

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using WelreLio.Models;
+using Attachment = WelreLio.Core.AttachmentItem; // the attachment with a FilePath that GetViewerType reads
+using ModelTypes = WelreLio.Core.Model;
 
 namespace WelreLio.Utilities
 {

@@ -20,5 +20,8 @@ namespace WelreLio.Core.Model
         ExternalFolder,
         Url,
         Icon,
+        ExternalUrl,
+        NotesFile,
+        ImportedFile,
     }
 }

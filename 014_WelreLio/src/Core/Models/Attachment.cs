@@ -110,9 +110,9 @@ namespace WelreLio.Core.Model
 
 		[Column("SourceType")]
 		[DataMember(Name = "SourceType")]
-		public AttachmentSourceType SourceType { get; set; }
+		public SourceKind SourceType { get; set; }
 
-		public enum AttachmentSourceType
+		public enum SourceKind
 		{
 			Invalid = -1,
 			Brain = 1,
@@ -141,11 +141,11 @@ namespace WelreLio.Core.Model
 
 		[NotMapped]
 		[DataMember(Name = "IsBrainAttachment")]
-		public bool IsBrainAttachment => SourceType == AttachmentSourceType.Brain;
+		public bool IsBrainAttachment => SourceType == SourceKind.Brain;
 
 		[NotMapped]
 		public bool IsThoughtIcon =>
-			SourceType == AttachmentSourceType.Thought &&
+			SourceType == SourceKind.Thought &&
 			Name == NoteFileNames.ThoughtIconFileName && IsIcon;
 
 		[NotMapped]
@@ -166,7 +166,7 @@ namespace WelreLio.Core.Model
 			Type == AttachmentType.Pdf ||
 			Type == AttachmentType.Text ||
 			Type == AttachmentType.WebLink ||
-			SourceType == AttachmentSourceType.Brain;
+			SourceType == SourceKind.Brain;
 
 		public bool NeedsLocationNormalization()
 		{
@@ -196,7 +196,7 @@ namespace WelreLio.Core.Model
 		public Attachment() { }
 
 		public Attachment(Guid brainId, Guid sourceId,
-			AttachmentSourceType sourceType, string name,
+			SourceKind sourceType, string name,
 			string location, long dataLength, DateTime? fileModificationDateTime,
 			AttachmentType type, double position)
 		{
