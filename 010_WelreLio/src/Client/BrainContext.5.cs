@@ -18,7 +18,7 @@ using WelreLio.Sys;
 using WelreLio.Sys.Logging;
 using WelreLio.Core.FileSystem.AccountFolders;
 using WelreLio.Core.Model.Transient;
-using WelreLio.Core.Model.Attachment;
+using static WelreLio.Core.Model.Attachment; // its nested types
 using WelreLio.Core.Search;
 using WelreLio.Client.AttachmentCreation;
 using WelreLio.Core.Archive;

@@ -7,7 +7,7 @@ using WelreLio.Client.Notes;
 using WelreLio.Client.Plex;
 using WelreLio.Core;
 using WelreLio.Core.Model;
-using WelreLio.Core.Model.Attachment;
+using static WelreLio.Core.Model.Attachment; // its nested types
 using WelreLio.Core.Model.Stats;
 using WelreLio.Core.Model.Transient;
 using WelreLio.Core.Model.Undo;

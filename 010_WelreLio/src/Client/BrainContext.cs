@@ -7,7 +7,7 @@ using WelreLio.Core;
 using WelreLio.Core.Entities;
 using WelreLio.Core.FileSystem;
 using WelreLio.Core.Model;
-using WelreLio.Core.Model.Attachment;
+using static WelreLio.Core.Model.Attachment; // its nested types
 using WelreLio.Core.Model.Provenance;
 using WelreLio.Core.Model.Sync;
 using WelreLio.Core.Query;

@@ -1,6 +1,6 @@
 using System;
 using WelreLio.Core.Model;
-using WelreLio.Core.Model.Attachment;
+using static WelreLio.Core.Model.Attachment; // its nested types
 
 namespace WelreLio.Client.AttachmentCreation
 {

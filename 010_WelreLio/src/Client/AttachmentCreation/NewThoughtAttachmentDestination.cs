@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using WelreLio.Core.Model;
-using WelreLio.Core.Model.Attachment;
+using static WelreLio.Core.Model.Attachment; // its nested types
 using WelreLio.Core.Response;
 
 namespace WelreLio.Client.AttachmentCreation

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using WelreLio.Core;
 using WelreLio.Core.Model;
-using WelreLio.Core.Model.Attachment;
+using static WelreLio.Core.Model.Attachment; // its nested types
 using WelreLio.Core.Model.Transient;
 using WelreLio.Core.Response;
 using WelreLio.Core.Undo;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using CoreFx.System.Drawing;
 using WelreLio.Client.Plex.Interaction;
 using WelreLio.Core.Model;
-using WelreLio.Core.Model.Attachment;
+using static WelreLio.Core.Model.Attachment; // its nested types
 using System.ComponentModel.DataAnnotations.Schema;
 
 

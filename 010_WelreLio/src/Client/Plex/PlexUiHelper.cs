@@ -3,7 +3,7 @@ using WelreLio.Core.Model;
 using WelreLio.Client.Resources;
 using WelreLio.Client.Plex.Layouts;
 using SkiaSharp;
-using WelreLio.Core.Model.Attachment;
+using static WelreLio.Core.Model.Attachment; // its nested types
 
 namespace WelreLio.Client.Plex
 {

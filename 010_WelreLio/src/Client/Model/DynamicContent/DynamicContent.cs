@@ -3,7 +3,7 @@ using RegEx = System.Text.RegularExpressions.Regex;
 using WelreLio.Core.Util;
 using JSON = WelreLio.Core.Util.JSON;
 using WelreLio.Core.Model;
-using WelreLio.Core.Model.Attachment;
+using static WelreLio.Core.Model.Attachment; // its nested types
 
 namespace WelreLio.Client.Model.DynamicContent
 {
