@@ -6,6 +6,7 @@ using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using WelreLio.Collections;
 using WelreLio.Core.Attributes;
 using Color = WelreLio.Drawing.Color;
+using LinkKind = WelreLio.Core.Enums.LinkKind;
 
 namespace WelreLio.Core.Model
 {
@@ -334,7 +335,7 @@ namespace WelreLio.Core.Model
         #region Additionals
 
         [NotMapped]
-        public Attachment.SourceKind AttachmentSourceKind =>
+        public Attachment.SourceKind SourceType =>
                 Attachment.SourceKind.Link;
 
         [NotMapped]

@@ -1,5 +1,6 @@
 using System;
 using WelreLio.Sys;
+using SearchableEntityType = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType;
 
 namespace WelreLio.Core.Model {
     public interface IAttachmentSource {
@@ -9,7 +10,7 @@ namespace WelreLio.Core.Model {
 
         string Location { get; }
 
-        Attachment.AttachmentKind Kind { get; }
+        Attachment.SourceKind SourceType { get; }
 
         DateTime CreationDateTime { get; }
 

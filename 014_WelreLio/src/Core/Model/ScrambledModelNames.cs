@@ -2,3 +2,7 @@
 // joined to WelreLio.Core.Model.SyncEntityBase, the name its client callers use; the scrambled files keep
 // their name for it.
 global using _xxx_x____xxxx_xxxxxxxx = WelreLio.Core.Model.SyncEntityBase;
+
+// SearchableEntityKind is declared nowhere; the files that name it (Link ...) mean the built
+// SearchableEntityType (_x_xxx__xx_xxx___/_xxx_x_x_xxx_xxxxxxxx_x_/SearchableEntityType.cs).
+global using SearchableEntityKind = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType;
