@@ -66,5 +66,58 @@ namespace WelreLio.Tests
                 Assert.Equal(when.Ticks, stored.CreationDateTime.Ticks);
             }
         }
+            // A brain database holding only the attachments, configured by the entity itself.
+        class AttachmentDatabase : DbContext
+        {
+            readonly SqliteConnection connection;
+
+            public AttachmentDatabase(SqliteConnection connection) => this.connection = connection;
+
+            public DbSet<Attachment> Attachments => Set<Attachment>();
+
+            protected override void OnConfiguring(DbContextOptionsBuilder options) => options.UseSqlite(connection);
+
+            protected override void OnModelCreating(ModelBuilder modelBuilder) => Attachment.Configure(true, modelBuilder);
+        }
+
+        // A file attached to a thought is stored and read back: the source id as text, the file's date as
+        // ticks; an external location written with backslashes asks to be normalized.
+        [Fact]
+        public void AttachmentAddedToAThoughtIsStoredAndRead()
+        {
+            using var connection = new SqliteConnection("Data Source=:memory:");
+            connection.Open();
+            var thoughtId = Guid.NewGuid();
+            var fileDate = new DateTime(2026, 1, 2, 3, 4, 5, DateTimeKind.Utc);
+            var attachment = new Attachment(Guid.NewGuid(), thoughtId, Attachment.SourceKind.Thought, "plan.pdf",
+                @"docs\plan.pdf", 1234, fileDate, AttachmentType.ExternalFile, 1.0);
+
+            using (var db = new AttachmentDatabase(connection))
+            {
+                db.Database.EnsureCreated();
+                db.Attachments.Add(attachment);
+                db.SaveChanges();
+            }
+
+            using (var command = connection.CreateCommand())
+            {
+                command.CommandText = "SELECT typeof(SourceId), FileModificationDateTime FROM Attachments";
+                using var reader = command.ExecuteReader();
+                Assert.True(reader.Read());
+                Assert.Equal("text", reader.GetString(0));
+                Assert.Equal(fileDate.Ticks, reader.GetInt64(1));
+            }
+
+            using (var db = new AttachmentDatabase(connection))
+            {
+                var stored = db.Attachments.Single();
+                Assert.Equal(attachment.Id, stored.Id);
+                Assert.Equal(thoughtId, stored.SourceId);
+                Assert.Equal(Attachment.SourceKind.Thought, stored.SourceType);
+                Assert.True(stored.HasContent);
+                Assert.False(stored.IsBrainAttachment);
+                Assert.Equal(System.IO.Path.DirectorySeparatorChar != '\\', stored.NeedsLocationNormalization());
+            }
+        }
     }
 }
