@@ -23,7 +23,7 @@ namespace WelreLio.Core
         public string Location => attachment.Location;
         public string DisplayValue => Type == AttachmentType.Url ? Location : Data;
 
-        public Attachment.AttachmentSource SourceType => attachment.SourceType;
+        public Attachment.SourceKind SourceType => attachment.SourceType;
 
         public string Data {
             get => dataOverride ?? data;

@@ -13,7 +13,7 @@ namespace WelreLio.Core
         public string Location { get; set; }
         public string Data { get; set; }
         public ContentKind Kind { get; set; }
-        public Attachment.AttachmentSource SourceType { get; set; }
+        public Attachment.SourceKind SourceType { get; set; }
         public ContentState State { get; set; }
         public ContentFlags Flags { get; set; }
     }
