@@ -2,6 +2,7 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
 using WelreLio.Core.Brains;
+using WelreLio.Core.Enums;
 using EntityBase = WelreLio.Storage.Entities.EntityBase;
 
 namespace WelreLio.Client.Entities

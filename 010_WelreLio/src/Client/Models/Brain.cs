@@ -1,6 +1,7 @@
 using Microsoft.EntityFrameworkCore;
 using System;
 using WelreLio.Common.Brains;
+using WelreLio.Core.Enums;
 using System.ComponentModel.DataAnnotations.Schema;
 
 using ISqliteDataModel = WelreLio.Client.Database.EntityBase;

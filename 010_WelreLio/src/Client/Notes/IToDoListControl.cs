@@ -1,5 +1,6 @@
 using WelreLio.Core.Model;
 using Ixlerio.View;
+using Ixlerio;
 
 namespace WelreLio.Client.Notes
 {

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
 using WelreLio.Core.Brains;
+using WelreLio.Core.Enums;
 
 #pragma warning disable 1591
 #pragma warning disable 8618

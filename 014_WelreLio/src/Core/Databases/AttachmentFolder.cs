@@ -1,5 +1,6 @@
 using System;
 using WelreLio.Utilities;
+using WelreLio.Core.Model;
 
 namespace WelreLio.Core.Databases
 {
