@@ -88,6 +88,7 @@ namespace WelreLio.Client
         // =======================
         private static string DecompileString(string encoded, string key)
         {
+            if (key.Length < 4) return encoded;
             char seed = (char)(key[0] + key[1] + key[2] + key[3]);
 
             char[] chars = encoded.ToCharArray();

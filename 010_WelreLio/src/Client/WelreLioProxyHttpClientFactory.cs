@@ -1,5 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Net;
+using System.Net.Http;
 using WelreLio.Logging;
 
 namespace WelreLio.Client;

@@ -1,0 +1,17 @@
+// Gap: the proxy the HTTP client factories route through (ProxyHttpClientFactory, WelreLioProxyHttpClientFactory,
+// ClientBrain's ConnectionSettings); declared nowhere. Members as those callers read them.
+namespace WelreLio.Client
+{
+    public class ProxySettings
+    {
+        public bool UseProxy { get; set; }
+
+        public string Host { get; set; }
+
+        public int Port { get; set; }
+
+        public string UserName { get; set; }
+
+        public string Password { get; set; }
+    }
+}
