@@ -18,7 +18,7 @@ using ProgressReporter = WelreLio._xxxxx_xx____x__xx_x_x_._xxx____xx____x____xxx
 using ProgressStage = WelreLio._xxxxx_xx____x__xx_x_x_._xxxxx_x_xx_x__x__xx____;
 using DataEntry = WelreLio._xxxxx_xx____x__xx_x_x_._x_____x___xx___x_____xx._xxx__xx_xx_x__x____xx_;
 using Platform = WelreLio._xxxxx_xx____x__xx_x_x_.______x_xx___x__xxxxx_xx;
-using Localization = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x;
+// using Localization = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x; (joined: the global alias Localization names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using FileUtilities = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx__x___x__xx___x_x;
 using ILogger = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger;
 using LogManager = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx;
@@ -225,7 +225,7 @@ namespace WelreLio.Sync
 
             progress._xx__x____x___xx__xx_xx_ = ProgressStage.Running;
             progress._x______xxx_x_x_xx_ = ProgressStage.Starting;
-            progress.__xxx__x_xx_xx_x__xx___ = Localization._xx_xx_xxx_x___x_xxxx___(DecodeString("\u0018\u001C\u001B\u001D\u000BôÃçôðÌÍ\u009FûÍ£¬\u00A0²\u008C\u008E¶\u0098\u0092bhfhcGTqW)) ", "ᘒᘮᘰᘨﷶ﷜﷠﷤翺"), 0, false);
+            progress.__xxx__x_xx_xx_x__xx___ = Localization.GetText(DecodeString("\u0018\u001C\u001B\u001D\u000BôÃçôðÌÍ\u009FûÍ£¬\u00A0²\u008C\u008E¶\u0098\u0092bhfhcGTqW)) ", "ᘒᘮᘰᘨﷶ﷜﷠﷤翺"), 0, false);
 
             progress.__x_xxx__xxxxx_x_x_xxxx_ = 5;
             reporter._x__xx____x______x__xx__(progress);
@@ -274,7 +274,7 @@ namespace WelreLio.Sync
                 }
             }
 
-            progress.__xxx__x_xx_xx_x__xx___ = Localization._xx_xx_xxx_x___x_xxxx___(DecodeString("", "×+}Fï£Gü\u0008\u009AIkG"), 0, false);
+            progress.__xxx__x_xx_xx_x__xx___ = Localization.GetText(DecodeString("", "×+}Fï£Gü\u0008\u009AIkG"), 0, false);
             progress.__x_xxx__xxxxx_x_x_xxxx_ = 98;
             progress._x______xxx_x_x_xx_ = ProgressStage.Finishing;
             reporter._x__xx____x______x__xx__(progress);

@@ -28,7 +28,7 @@ using StringResultBase = WelreLio._x__xx_xxx___x_xxxxx__xx.___x__x__xx__xxxx_x__
 using IntResultBase = WelreLio._x__xx_xxx___x_xxxxx__xx.___x__x__xx__xxxx_x__x._xx__x__xx_xx__xxxxxx_<WelreLio._x__xx_xxx___x_xxxxx__xx.___x__x__xx__xxxx_x__x._xxxx_xx_x_x__xx_xx__x<int>>;
 using AttachmentListResult = WelreLio._x__xx_xxx___x_xxxxx__xx.___x__x__xx__xxxx_x__x._xxxx_xx_x_x__xx_xx__x<System.Collections.Generic.List<WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_x__xx____xxxx___x__x>>;
 using AttachmentWithPathListResult = WelreLio._x__xx_xxx___x_xxxxx__xx.___x__x__xx__xxxx_x__x._xxxx_xx_x_x__xx_xx__x<System.Collections.Generic.List<WelreLio._x__xx_xxx___x_xxxxx__xx._xx_x__xxx_xx_xx_xxx__>>;
-using Localizer = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____;
+// using Localizer = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____; (joined: the global alias Localizer names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using LogFormat = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_._xx____x____xxxx_xx____x;
 using PathNaming = WelreLio.__xxx__x_x_xxx__xx_xx_xx.____xxxxxx_x__xx________;
 using FileOperations = WelreLio._x__xx_xxx___x_xxxxx__xx.____x____x___xx_x_____x_._x_xxx___x____x_xxx_x_x_;
@@ -401,11 +401,11 @@ namespace WelreLio.____xxxxx_x_x__x_x___
             if (!File.Exists(attachment.Location) && !Directory.Exists(attachment.Location))
             {
                 _x_xxx_x_xx___x_x__xxxx._xxx__xxxxxx_x___xxxx_(
-                    Localizer.___xxx__xx____xx_xx_x(DecodeString("VGZCVY b\u0012.\u0015\t\u000C\u001E\u0010áåæ·æÎÂÐò¬¾\u0097·ª\u0088\u0089", "¯N®nFýaæ{s"), 0, false),
-                    Localizer.___xxx__xx____xx_xx_x(DecodeString("", "7&zTù¶³\u009BãÙÁÎî¨ºÌÜê\u0099è"), 1, false));
+                    Localizer.GetText(DecodeString("VGZCVY b\u0012.\u0015\t\u000C\u001E\u0010áåæ·æÎÂÐò¬¾\u0097·ª\u0088\u0089", "¯N®nFýaæ{s"), 0, false),
+                    Localizer.GetText(DecodeString("", "7&zTù¶³\u009BãÙÁÎî¨ºÌÜê\u0099è"), 1, false));
                 return StringResultBase._____xx_xxx_xxxxx_xxx_x(new string[]
                 {
-                    Localizer.___xxx__xx____xx_xx_x(DecodeString("%\u0015\u001C\u001A\u000E\u00ADÌøôúèÂÀý\u00AD¼¾³", "Ð¡\nãPI¯Ï\t\u008Fóx,\u007F"), 0, false)
+                    Localizer.GetText(DecodeString("%\u0015\u001C\u001A\u000E\u00ADÌøôúèÂÀý\u00AD¼¾³", "Ð¡\nãPI¯Ï\t\u008Fóx,\u007F"), 0, false)
                 });
             }
             string location, error, fileName;
@@ -442,11 +442,11 @@ namespace WelreLio.____xxxxx_x_x__x_x___
                 o._x__x_xx____x_xxxx_x__x.ToLower() == attachment.Name.ToLower());
             if (existing is not null)
             {
-                string title = Localizer.___xxx__xx____xx_xx_x(DecodeString("\u00151>\n\u0002\u0013UÄàüòÛÝÅÀÎ\u0082§¡°±\u008D\u0088\u0086×Ua{zx", "ä[d¬\u0098;÷[¼õù÷¶o1"), 0, false);
-                string message = Localizer.___xxx__xx____xx_xx_x(DecodeString("LfwqKL\u001C\u007F)++\u0010$\n\u0019\u0005;\u0010èëøòÁÝ\u009EãÛ½¸", ""), new string[] { attachment.Name });
-                string overwrite = Localizer.___xxx__xx____xx_xx_x(DecodeString(">èéãùú\u008AíÛÕ¥\u0082¶¼¯\u0097©\u009E\u0096fkgvh\rxTHS'.1", "ôOÅpC\u0092Ó"), 0, false);
-                string cancel = Localizer.___xxx__xx____xx_xx_x(DecodeString(":ìíÿõÆ\u0086éßÑ¡\u008Eª°\u0093\u0093\u00AD\u009A\u0092bg{zT\t}AS3", "\u001CÁHX§\u00900æ4ï,\""), 0, false);
-                string rename = Localizer.___xxx__xx____xx_xx_x(DecodeString("", "\u009E¬ÐE6¡cþ"), 0, false);
+                string title = Localizer.GetText(DecodeString("\u00151>\n\u0002\u0013UÄàüòÛÝÅÀÎ\u0082§¡°±\u008D\u0088\u0086×Ua{zx", "ä[d¬\u0098;÷[¼õù÷¶o1"), 0, false);
+                string message = Localizer.GetText(DecodeString("LfwqKL\u001C\u007F)++\u0010$\n\u0019\u0005;\u0010èëøòÁÝ\u009EãÛ½¸", ""), new string[] { attachment.Name });
+                string overwrite = Localizer.GetText(DecodeString(">èéãùú\u008AíÛÕ¥\u0082¶¼¯\u0097©\u009E\u0096fkgvh\rxTHS'.1", "ôOÅpC\u0092Ó"), 0, false);
+                string cancel = Localizer.GetText(DecodeString(":ìíÿõÆ\u0086éßÑ¡\u008Eª°\u0093\u0093\u00AD\u009A\u0092bg{zT\t}AS3", "\u001CÁHX§\u00900æ4ï,\""), 0, false);
+                string rename = Localizer.GetText(DecodeString("", "\u009E¬ÐE6¡cþ"), 0, false);
 
                 string choice = _x_xxx_x_xx___x_x__xxxx.____x_xx_x_x_xx_x__x__x(title, message, new string[] { cancel, rename, overwrite });
                 if (choice == overwrite)
@@ -491,9 +491,9 @@ namespace WelreLio.____xxxxx_x_x__x_x___
                     else if (moveResult.___xxx_x____xxx_xxx__xx_())
                     {
                         _x_xxx_x_xx___x_x__xxxx._xxx__xxxxxx_x___xxxx_(
-                            Localizer.___xxx__xx____xx_xx_x(DecodeString("ü²µ¡§ò¶\u0084\u0094\u0080pbmayGoCJP4", ".o\u0001\u001B"), 0, false),
+                            Localizer.GetText(DecodeString("ü²µ¡§ò¶\u0084\u0094\u0080pbmayGoCJP4", ".o\u0001\u001B"), 0, false),
                             moveResult.Errors[0],
-                            new string[] { Localizer.___xxx__xx____xx_xx_x(DecodeString("", "1B;;©ÌÉ"), 0, false) });
+                            new string[] { Localizer.GetText(DecodeString("", "1B;;©ÌÉ"), 0, false) });
                     }
                 }
                 else
@@ -521,7 +521,7 @@ namespace WelreLio.____xxxxx_x_x__x_x___
                 {
                     result.Errors.AddRange(IntResultBase._____xx_xxx_xxxxx_xxx_x(new string[]
                     {
-                        Localizer.___xxx__xx____xx_xx_x(DecodeString("óÏ¶¤\u00A0÷¦\u008E\u0082\u0090²k\u007FTvUIJ", ""), 0, false)
+                        Localizer.GetText(DecodeString("óÏ¶¤\u00A0÷¦\u008E\u0082\u0090²k\u007FTvUIJ", ""), 0, false)
                     }).Errors);
                     isValid = false;
                 }
@@ -577,7 +577,7 @@ namespace WelreLio.____xxxxx_x_x__x_x___
                 {
                     result.Errors.AddRange(IntResultBase._____xx_xxx_xxxxx_xxx_x(new string[]
                     {
-                        string.Format(Localizer.___xxx__xx____xx_xx_x(DecodeString("", ""), 0, false), copyResult.Errors[0])
+                        string.Format(Localizer.GetText(DecodeString("", ""), 0, false), copyResult.Errors[0])
                     }).Errors);
                 }
             }
@@ -600,11 +600,11 @@ namespace WelreLio.____xxxxx_x_x__x_x___
 
                 if (File.Exists(destinationPath) || Directory.Exists(destinationPath))
                 {
-                    string title = Localizer.___xxx__xx____xx_xx_x(DecodeString("éÝÚ®¦·ù\u0098\u008C\u0080\u0096¿z`cc]JBUV(+;x\t\r\u001F\u001E\u001C", ""), 0, false);
-                    string message = Localizer.___xxx__xx____xx_xx_x(DecodeString("_KH\\XYk\n:6\u0004-\u0017\u001F\u000EðÈý÷ÆËÇÖÈí\u009E´\u00A0«", "×¼¾Çïó"), new string[] { attachment.Name });
-                    string overwrite = Localizer.___xxx__xx____xx_xx_x(DecodeString("+\u001F\u001Cèäõ·æÎÂÐù»£¢¬\u009C\u0089\u0083\u0092\u0097jie6MC]XZ!,", "\u0090²fÅÇLþ=sªÌP"), 0, false);
-                    string cancel = Localizer.___xxx__xx____xx_xx_x(DecodeString("¶\u0090`d`q3bB^\\\u0005?'&( \u0005\u001F\u001E\u0013ïîàµñÝßÇ", ".å\u0081]É"), 0, false);
-                    string rename = Localizer.___xxx__xx____xx_xx_x(DecodeString("", "\u0010Ú\u0082oÝûGQ¤\u009BýiE"), 0, false);
+                    string title = Localizer.GetText(DecodeString("éÝÚ®¦·ù\u0098\u008C\u0080\u0096¿z`cc]JBUV(+;x\t\r\u001F\u001E\u001C", ""), 0, false);
+                    string message = Localizer.GetText(DecodeString("_KH\\XYk\n:6\u0004-\u0017\u001F\u000EðÈý÷ÆËÇÖÈí\u009E´\u00A0«", "×¼¾Çïó"), new string[] { attachment.Name });
+                    string overwrite = Localizer.GetText(DecodeString("+\u001F\u001Cèäõ·æÎÂÐù»£¢¬\u009C\u0089\u0083\u0092\u0097jie6MC]XZ!,", "\u0090²fÅÇLþ=sªÌP"), 0, false);
+                    string cancel = Localizer.GetText(DecodeString("¶\u0090`d`q3bB^\\\u0005?'&( \u0005\u001F\u001E\u0013ïîàµñÝßÇ", ".å\u0081]É"), 0, false);
+                    string rename = Localizer.GetText(DecodeString("", "\u0010Ú\u0082oÝûGQ¤\u009BýiE"), 0, false);
                     string choice = _x_xxx_x_xx___x_x__xxxx.____x_xx_x_x_xx_x__x__x(title, message, new string[] { cancel, rename, overwrite });
                     if (choice == overwrite)
                     {
@@ -674,11 +674,11 @@ namespace WelreLio.____xxxxx_x_x__x_x___
                 }
                 if (File.Exists(targetPath) || Directory.Exists(targetPath))
                 {
-                    string title = Localizer.___xxx__xx____xx_xx_x(DecodeString("²\u0094d`|}\u000FnFZX\u00013;*\u0014$\u0001\u001B\u001Aïãòì±òÄÀ×§", "°ämór\u0087Øs¯Ä"), 0, false);
-                    string message = Localizer.___xxx__xx____xx_xx_x(DecodeString("", "\u0085è´°3$3\u0082À¢Ý"), new string[] { attachment.Name });
-                    string overwrite = Localizer.___xxx__xx____xx_xx_x(DecodeString("\u0080¢³µ\u008F\u0080À³\u0095hnWaITZvS-,=1<\u0012C&\u001Eòåñôû", ""), 0, false);
-                    string skip = Localizer.___xxx__xx____xx_xx_x(DecodeString("", ""), 0, false);
-                    string rename = Localizer.___xxx__xx____xx_xx_x(DecodeString("\u001B\u000F\u000C\u0018\u0014å§ÖþòÀéËÓ²¼\u008C¹³\u0082\u0087\u009B\u009Au&DsxTi]M(", "3ëß`ÏiÜ(Ê"), 0, false);
+                    string title = Localizer.GetText(DecodeString("²\u0094d`|}\u000FnFZX\u00013;*\u0014$\u0001\u001B\u001Aïãòì±òÄÀ×§", "°ämór\u0087Øs¯Ä"), 0, false);
+                    string message = Localizer.GetText(DecodeString("", "\u0085è´°3$3\u0082À¢Ý"), new string[] { attachment.Name });
+                    string overwrite = Localizer.GetText(DecodeString("\u0080¢³µ\u008F\u0080À³\u0095hnWaITZvS-,=1<\u0012C&\u001Eòåñôû", ""), 0, false);
+                    string skip = Localizer.GetText(DecodeString("", ""), 0, false);
+                    string rename = Localizer.GetText(DecodeString("\u001B\u000F\u000C\u0018\u0014å§ÖþòÀéËÓ²¼\u008C¹³\u0082\u0087\u009B\u009Au&DsxTi]M(", "3ëß`ÏiÜ(Ê"), 0, false);
                     string choice = _x_xxx_x_xx___x_x__xxxx.____x_xx_x_x_xx_x__x__x(title, message, new string[] { skip, rename, overwrite });
                     if (choice == overwrite)
                     {
@@ -722,7 +722,7 @@ namespace WelreLio.____xxxxx_x_x__x_x___
                 {
                     result.Errors.AddRange(StringResultBase._____xx_xxx_xxxxx_xxx_x(new string[]
                     {
-                        string.Format(Localizer.___xxx__xx____xx_xx_x(DecodeString("", "üý§²\u0002¯à\u0082¿"), 0, false), exportResult.Errors[0])
+                        string.Format(Localizer.GetText(DecodeString("", "üý§²\u0002¯à\u0082¿"), 0, false), exportResult.Errors[0])
                     }).Errors);
                 }
                 foreach (AttachmentEntry attachment in attachments)
@@ -858,9 +858,9 @@ namespace WelreLio.____xxxxx_x_x__x_x___
                 catch (IOException)
                 {
                     _x_xxx_x_xx___x_x__xxxx._xxx__xxxxxx_x___xxxx_(
-                        Localizer.___xxx__xx____xx_xx_x(DecodeString("", "\u0007Åë+\u001DÏ£æM·è(ALyc"), 0, false),
-                        Localizer.___xxx__xx____xx_xx_x(DecodeString("", "Äµ¿¦j\u009F_\u0094"), 1, false),
-                        new string[] { Localizer.___xxx__xx____xx_xx_x(DecodeString("\u00022:!3\rD>3", "%\u0002[½÷Xà]"), 0, false) });
+                        Localizer.GetText(DecodeString("", "\u0007Åë+\u001DÏ£æM·è(ALyc"), 0, false),
+                        Localizer.GetText(DecodeString("", "Äµ¿¦j\u009F_\u0094"), 1, false),
+                        new string[] { Localizer.GetText(DecodeString("\u00022:!3\rD>3", "%\u0002[½÷Xà]"), 0, false) });
                     Log._xxxx_x_x__xx_xx_x__x_(LogFormat.___xxx___x_x__xxx____x(DecodeString("FY=aSQ\\03':2C\u001D\u0019\u0011\u0013ã\u00ADàéÛÀÞÐ\u009E±£ó¨\u0084\u0089\u008BÖ\u009Bwc~:", "(ÕHÈFfv9\u009E") + entry.___x_x_x__xxxxx_xx_x____, Array.Empty<object>()), 718);
                     return OperationResultBase._____xx_xxx_xxxxx_xxx_x(new string[] { DecodeString("ÈÇ¯ÓåÇÎÂÍ©¨\u00A0õ«\u008B\u0083\u009D\u009D s|luMM\u0011LPf?1:\u0006I\u0016\u0005\u0011è¬", "_æ\u0080ºþ¶ô\u0005") + entry.___x_x_x__xxxxx_xx_x____ });
                 }
@@ -873,13 +873,13 @@ namespace WelreLio.____xxxxx_x_x__x_x___
                     if (!request._x_x_x____x_xx_____x__x_)
                     {
                         _x_xxx_x_xx___x_x__xxxx._xxx__xxxxxx_x___xxxx_(
-                            Localizer.___xxx__xx____xx_xx_x(DecodeString("\u008D½¤²\u0096Å·\u008Bsg}BtPGW", "oÚ\u0099ä\u009D5©EÓ"), 0, false),
-                            Localizer.___xxx__xx____xx_xx_x(DecodeString(" \u001E\u0001\u0015ó¦ÉÿñÁîÊÚ¥¢ª°¸®\u008B\u0089´eiiat", "8³\\\u001D§¦\u0090Fq.¶½Î"), 0, false));
+                            Localizer.GetText(DecodeString("\u008D½¤²\u0096Å·\u008Bsg}BtPGW", "oÚ\u0099ä\u009D5©EÓ"), 0, false),
+                            Localizer.GetText(DecodeString(" \u001E\u0001\u0015ó¦ÉÿñÁîÊÚ¥¢ª°¸®\u008B\u0089´eiiat", "8³\\\u001D§¦\u0090Fq.¶½Î"), 0, false));
                     }
                     else
                     {
                         Notification notification = Notification.__x_xx_xx___x_xxx_xxx_x_(
-                            Localizer.___xxx__xx____xx_xx_x(DecodeString("Æøã÷í\u0088øÆ×\u0087±³²»\u0081\u0089\u0097·cq\\rpBX[", "ØMséJè\u0002"), 0, false),
+                            Localizer.GetText(DecodeString("Æøã÷í\u0088øÆ×\u0087±³²»\u0081\u0089\u0097·cq\\rpBX[", "ØMséJè\u0002"), 0, false),
                             ___xxxx___xxxxxx____x_xx,
                             Notification.__x_x__x_____x__xx_xxxx_.Warning,
                             WelreLio._x__xx_xxx___x_xxxxx__xx._xx_xx__xxx__xx____xxxx_.None);
@@ -889,8 +889,8 @@ namespace WelreLio.____xxxxx_x_x__x_x___
                 if (request.__xxxxx____xxxxx_xx_xxxx.Contains(_________xxxx__xxx___xx._xx_xx____x_xx____x_xxxx))
                 {
                     _x_xxx_x_xx___x_x__xxxx._xxx__xxxxxx_x___xxxx_(
-                        Localizer.___xxx__xx____xx_xx_x(DecodeString("rL7#!t$\u001A\u001D\u0019\u000FÅèñüÓÔÇÛÛ\u0085£½½", "\u0017+'Í¿\t:O\u00818þ\u009D{"), 0, false),
-                        Localizer.___xxx__xx____xx_xx_x(DecodeString("", "<¬Á4¬Ü\u0098Ùv\u007F"), 1, false));
+                        Localizer.GetText(DecodeString("rL7#!t$\u001A\u001D\u0019\u000FÅèñüÓÔÇÛÛ\u0085£½½", "\u0017+'Í¿\t:O\u00818þ\u009D{"), 0, false),
+                        Localizer.GetText(DecodeString("", "<¬Á4¬Ü\u0098Ùv\u007F"), 1, false));
                 }
                 if (request.__xxxxx____xxxxx_xx_xxxx.Contains(_________xxxx__xxx___xx._x_x_x__x___x_x__x_xx_xx))
                 {
@@ -904,8 +904,8 @@ namespace WelreLio.____xxxxx_x_x__x_x___
                         }
                     }
                     _x_xxx_x_xx___x_x__xxxx._xxx__xxxxxx_x___xxxx_(
-                        Localizer.___xxx__xx____xx_xx_x(DecodeString("", "²iò%×\t"), 0, false),
-                        Localizer.___xxx__xx____xx_xx_x(DecodeString("8öùýë\u008EáÇÙÙ\u0085¥½¼º\u0094£\u0095\u0096fyT`|CHPv#1", "\u001BøÚ\u008E0"), 0, new string[] { 150.ToString() })
+                        Localizer.GetText(DecodeString("", "²iò%×\t"), 0, false),
+                        Localizer.GetText(DecodeString("8öùýë\u008EáÇÙÙ\u0085¥½¼º\u0094£\u0095\u0096fyT`|CHPv#1", "\u001BøÚ\u008E0"), 0, new string[] { 150.ToString() })
                         + DecodeString("çþ", "\u0016áªKºÝ") + skippedNames.ToString());
                 }
                 if (!request._x_x_x____x_xx_____x__x_)
@@ -999,11 +999,11 @@ namespace WelreLio.____xxxxx_x_x__x_x___
                                 __xxx__x__xx_xxxx___xx_ resolution = request._x_xx___x__xx_xxxxxxxx_;
                                 if (resolution == __xxx__x__xx_xxxx___xx_.Ask)
                                 {
-                                    string title = Localizer.___xxx__xx____xx_xx_x(DecodeString("¢\u0084\u0095\u0097lm?^vJHqC+:$\u00141\u000B\n\u001F\u0013âü¡ÂôÐÇ×", "Æ\r¡q\u0004°c"), 0, false);
-                                    string message = Localizer.___xxx__xx____xx_xx_x(DecodeString("", "£\u001E\u0005\rÁ$åÛ"), new string[] { entry._____x_xxxxx__xxx___x_ });
-                                    string replace = Localizer.___xxx__xx____xx_xx_x(DecodeString("µ\u0091akar2eC]]z>$'/!\u0006\u001E\u0011\u0012ìïç´óÍßÚÜ§®", ""), 0, false);
-                                    string skip = Localizer.___xxx__xx____xx_xx_x(DecodeString("©\u009D\u009Aoev6YOAQ~: ##\u001D\n\u0002\u0015\u0016èëû¸ÎÐÄÂ", "îå*î"), 0, false);
-                                    string rename = Localizer.___xxx__xx____xx_xx_x(DecodeString("", "-3Æ\u0082R:OÝm)Õ"), 0, false);
+                                    string title = Localizer.GetText(DecodeString("¢\u0084\u0095\u0097lm?^vJHqC+:$\u00141\u000B\n\u001F\u0013âü¡ÂôÐÇ×", "Æ\r¡q\u0004°c"), 0, false);
+                                    string message = Localizer.GetText(DecodeString("", "£\u001E\u0005\rÁ$åÛ"), new string[] { entry._____x_xxxxx__xxx___x_ });
+                                    string replace = Localizer.GetText(DecodeString("µ\u0091akar2eC]]z>$'/!\u0006\u001E\u0011\u0012ìïç´óÍßÚÜ§®", ""), 0, false);
+                                    string skip = Localizer.GetText(DecodeString("©\u009D\u009Aoev6YOAQ~: ##\u001D\n\u0002\u0015\u0016èëû¸ÎÐÄÂ", "îå*î"), 0, false);
+                                    string rename = Localizer.GetText(DecodeString("", "-3Æ\u0082R:OÝm)Õ"), 0, false);
                                     string choice = _x_xxx_x_xx___x_x__xxxx.____x_xx_x_x_xx_x__x__x(title, message, new string[] { skip, rename, replace });
                                     if (choice == replace)
                                     {
@@ -1095,8 +1095,8 @@ namespace WelreLio.____xxxxx_x_x__x_x___
                                     if (File.Exists(entry.___x_x_x__xxxxx_xx_x____))
                                     {
                                         _x_xxx_x_xx___x_x__xxxx._xxx__xxxxxx_x___xxxx_(
-                                            Localizer.___xxx__xx____xx_xx_x(DecodeString("\u000E +\u000F\u0015@\"\u001DñäøöøòÄÀ×§", "\u009Be_êNÕý´e"), 0, false),
-                                            Localizer.___xxx__xx____xx_xx_x(DecodeString("ÕåìÊÞ\u009Dù®¸¦³¹\u00AD\u0085\u0081\u008DdikY{iDD\\$\u0001'99.\u000B\u0008\u001A\u001AÊâ÷ðÇÍ", ""), 0, false));
+                                            Localizer.GetText(DecodeString("\u000E +\u000F\u0015@\"\u001DñäøöøòÄÀ×§", "\u009Be_êNÕý´e"), 0, false),
+                                            Localizer.GetText(DecodeString("ÕåìÊÞ\u009Dù®¸¦³¹\u00AD\u0085\u0081\u008DdikY{iDD\\$\u0001'99.\u000B\u0008\u001A\u001AÊâ÷ðÇÍ", ""), 0, false));
                                     }
                                     Log.____xx____x____xx_______(LogFormat.___xxx___x_x__xxx____x(string.Concat(
                                         DecodeString("0\u0002\u0016\u0002ñíìâøÀ\u008B×Á£¢¾¡µ\u008C\u0084Ñ\u008Fhnbp<GO]]K/#3{", ""),

@@ -24,7 +24,7 @@ using AttachmentPathResolver = WelreLio._x_x___xxx_xx___xxx__x_._x__x__xx___x_xx
 using AttachmentFolders = WelreLio._x_x___xxx_xx___xxx__x_._x__x__xx___x_xx__x__._xxx__xxx_xx__xxx___xx_;
 using BrainDataConnection = WelreLio._x_x___xxx_xx___xxx__x_.___x__x_x____xxx__x___xx.______x_x_xx___xxx_____;
 using BrainTransaction = WelreLio._x_x___xxx_xx___xxx__x_._x_x___xx__xx___x_x_xx_;
-using Localizer = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__;
+// using Localizer = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__; (joined: the global alias Localizer names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using UserNotification = WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_;
 using NotificationKind = WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_;
 using NotificationOption = WelreLio._x_x___xxx_xx___xxx__x_._xxxx_xx__xx_xx__xx__xx_;
@@ -116,10 +116,10 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
 
                     if (!_reportedLongPathSources.Contains(sourceId))
                     {
-                        string title = Localizer._x_x_xxx_xx_x_x_x_x_x_x(Unscramble(">\u001Fòûîñø\u008AíÓÐ¬¢ª\u0081³¢\u008E\u0095¹tsovtNO_Lq' 1\u000F\r\u0006<\u0018\u0010â", "Ùå\u0006\u00AD\u001EââÕ9b"), 0, false);
+                        string title = Localizer.GetText(Unscramble(">\u001Fòûîñø\u008AíÓÐ¬¢ª\u0081³¢\u008E\u0095¹tsovtNO_Lq' 1\u000F\r\u0006<\u0018\u0010â", "Ùå\u0006\u00AD\u001EââÕ9b"), 0, false);
                         string message = Unscramble("æØÃ×Íè\u008B½·\u0087¯\u009F\u009B\u009Ac\u007FZzOLCrF&)6>,\t\u0017", "%dÂWi©\u0012");
                         string[] arguments = new string[] { MaxRelativePathLength.ToString(Unscramble("À¥", "")) };
-                        _userInteraction._x______xx_xxx_x__x(title, Localizer._x_x_xxx_xx_x_x_x_x_x_x(message, arguments) + Unscramble("¾", "") + directory);
+                        _userInteraction._x______xx_xxx_x__x(title, Localizer.GetText(message, arguments) + Unscramble("¾", "") + directory);
                         _reportedLongPathSources.Add(sourceId);
                     }
 
@@ -206,10 +206,10 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
             {
                 if (file.Length - sourceDirectory.Length > MaxRelativePathLength && !_reportedLongPathSources.Contains(sourceId))
                 {
-                    string title = Localizer._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("Olcd\u007FBI\u001D| !#390\u00043\u001DäÆúáýÀÂÜÝÑ²\u0083µ¶\u0087½\u009F\u0098²ics", "MäÆ\t\u001D4¿"), 0, false);
+                    string title = Localizer.GetText(Unscramble("Olcd\u007FBI\u001D| !#390\u00043\u001DäÆúáýÀÂÜÝÑ²\u0083µ¶\u0087½\u009F\u0098²ics", "MäÆ\t\u001D4¿"), 0, false);
                     string message = Unscramble("x69=+N!\u0007\u0019\u0019ÅåýüúÔãÕÖ§º\u0095¯½\u0080\u0089\u0097·cq", "Â\u0097îó}A\u009B");
                     string[] arguments = new string[] { MaxRelativePathLength.ToString(Unscramble("\"C", "³\u009DOË\n¯ÔBþÂ\u007FÔô~\u009E")) };
-                    _userInteraction._x______xx_xxx_x__x(title, Localizer._x_x_xxx_xx_x_x_x_x_x_x(message, arguments) + Unscramble("\u0089", "") + file);
+                    _userInteraction._x______xx_xxx_x__x(title, Localizer.GetText(message, arguments) + Unscramble("\u0089", "") + file);
                     _reportedLongPathSources.Add(sourceId);
                 }
 
@@ -256,7 +256,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
                     }
                     finally
                     {
-                        _userInteraction._xx_____xx__xx_xx__xxxxx(UserNotification._x_x____x_xx___x___x___x(Localizer._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("ÄæúôÕÍÞÔßÍ¯¹\u00ADõ£\u009F\u009F\u009E\u009AScgzDLs__7-0.\u0004\u001A\u001C", "\u008B \u0085OÇ²D"), new string[] { safeName }), NotificationKind.Warning, NotificationOption.None));
+                        _userInteraction._xx_____xx__xx_xx__xxxxx(UserNotification._x_x____x_xx___x___x___x(Localizer.GetText(Unscramble("ÄæúôÕÍÞÔßÍ¯¹\u00ADõ£\u009F\u009F\u009E\u009AScgzDLs__7-0.\u0004\u001A\u001C", "\u008B \u0085OÇ²D"), new string[] { safeName }), NotificationKind.Warning, NotificationOption.None));
                     }
                 }
 
@@ -353,7 +353,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
                     {
                         _clientLogic._xxx__xx__xx__x_x__xx_(brain.___xx_xxxxx__x_x__xxxx_, brain.__x_xxx__x_x_x_____x___, attachment.Id);
                         string attachmentPath = pathResolver.__xx_x__xx_____xxxx____(attachment);
-                        _userInteraction._x______xx_xxx_x__x(Localizer._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("æ×Ê³¦©°ò¶\u0084\u0090\u008DtoaguYOU~V*(\u0010>\u000E\u000C\u0004\u0012", "\u000FtÛL<Û¡"), 0, false), Localizer._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("ÃðïÐËÖÝ\u0091\u0093£µ®\u0096\u0081\u009F\u0085\u0097|hp]KEUs[))'?", ""), 1, new string[] { attachmentPath }));
+                        _userInteraction._x______xx_xxx_x__x(Localizer.GetText(Unscramble("æ×Ê³¦©°ò¶\u0084\u0090\u008DtoaguYOU~V*(\u0010>\u000E\u000C\u0004\u0012", "\u000FtÛL<Û¡"), 0, false), Localizer.GetText(Unscramble("ÃðïÐËÖÝ\u0091\u0093£µ®\u0096\u0081\u009F\u0085\u0097|hp]KEUs[))'?", ""), 1, new string[] { attachmentPath }));
                     }
                 }
 
@@ -382,7 +382,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
                         if (result._xxx_xx_xx_xx__x__xxx__())
                         {
                             string attachmentPath = pathResolver.__xx_x__xx_____xxxx____(newAttachment);
-                            _userInteraction._x______xx_xxx_x__x(Localizer._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("\u008E¯¢«¾\u0081\u0088Ú®mkdlwI_]A'-\u0016>2\0/\u001B\u001Bïïê", "ÇC^Zt¶"), 0, false), Localizer._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("", ""), 1, new string[] { attachmentPath }));
+                            _userInteraction._x______xx_xxx_x__x(Localizer.GetText(Unscramble("\u008E¯¢«¾\u0081\u0088Ú®mkdlwI_]A'-\u0016>2\0/\u001B\u001Bïïê", "ÇC^Zt¶"), 0, false), Localizer.GetText(Unscramble("", ""), 1, new string[] { attachmentPath }));
                             if (newAttachment.Type == AttachmentRecordType.InternalFile || newAttachment.Type == AttachmentRecordType.InternalSubfolderFile)
                             {
                                 MoveFileToDesktop(attachmentPath);
@@ -397,11 +397,11 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
                             string attachmentPath = pathResolver.__xx_x__xx_____xxxx____(newAttachment);
                             if (newAttachment.Name.Length > MaxRelativePathLength)
                             {
-                                string[] buttons = new string[] { Localizer._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("¨\u0084\u008Cth`;HQ__[^2(", "QYÝb§ì\u0010"), 0, false), Localizer._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("", "\u0018¡`@!\u0099>z"), 0, false) };
-                                string title = Localizer._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("¸\u0099wxs~E\thTU//5\u000C0'\t\u0010:öýñôöÈÉÝÎ\u008F©¢³\u0089\u008B\u0084¾\u0096oo", ",w¨©§\u0084\u0012®T"), 0, false);
+                                string[] buttons = new string[] { Localizer.GetText(Unscramble("¨\u0084\u008Cth`;HQ__[^2(", "QYÝb§ì\u0010"), 0, false), Localizer.GetText(Unscramble("", "\u0018¡`@!\u0099>z"), 0, false) };
+                                string title = Localizer.GetText(Unscramble("¸\u0099wxs~E\thTU//5\u000C0'\t\u0010:öýñôöÈÉÝÎ\u008F©¢³\u0089\u008B\u0084¾\u0096oo", ",w¨©§\u0084\u0012®T"), 0, false);
                                 string message = Unscramble("hI@I /*x\u001B\u0005\u0002\u001E\u001CäÓáÔøÇëÅÌÞ¥¥¹¾\u008C\u009D¾\u0096\u0093cY{tnF^P", "²s¾@o\u0094ö\u0092");
                                 string[] arguments = new string[] { newAttachment.Name, MaxRelativePathLength.ToString(Unscramble("$A", "")) };
-                                if (_userInteraction.__x_xx_x___xxx_xx_xx_xxx(title, Localizer._x_x_xxx_xx_x_x_x_x_x_x(message, 1, arguments), buttons) == buttons[0])
+                                if (_userInteraction.__x_xx_x___xxx_xx_xx_xxx(title, Localizer.GetText(message, 1, arguments), buttons) == buttons[0])
                                 {
                                     string extension = Path.GetExtension(attachmentPath);
                                     string directory = Path.GetDirectoryName(attachmentPath);
@@ -429,7 +429,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
                             else
                             {
                                 Log.________x_xxx___x__xxxxx(LogEntry._x___xx_x_x_x_xx__xxxxxx(Unscramble("ÌðñóÃÉ\u0094Ï\u00ADé±£ª\u0084\u008F\u009BÚ", "") + attachmentPath + Unscramble("6\u00068#7-\\M", "") + result.Errors[0], Array.Empty<object>()), 427);
-                                _userInteraction._x______xx_xxx_x__x(Localizer._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("ð¡¸¡¸\u0087\u0082À³\u009Dmgw}tHoQX\u0002>%9<\u000E\0\u0011\u0015ö", "ã0\u008B\u001EùA¢rW/6"), 0, false), Localizer._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("", "S/¶)ªU"), 1, new string[] { newAttachment.Name, result.Errors[0] }));
+                                _userInteraction._x______xx_xxx_x__x(Localizer.GetText(Unscramble("ð¡¸¡¸\u0087\u0082À³\u009Dmgw}tHoQX\u0002>%9<\u000E\0\u0011\u0015ö", "ã0\u008B\u001EùA¢rW/6"), 0, false), Localizer.GetText(Unscramble("", "S/¶)ªU"), 1, new string[] { newAttachment.Name, result.Errors[0] }));
                             }
                         }
                     }
@@ -457,7 +457,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
                             _brainOperations._xxx_x_xxx_x_xxxx_xxx___(transaction, attachment.Id, movedPath);
                         }
 
-                        _userInteraction._x______xx_xxx_x__x(Localizer._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("Mb}f}DO\u001FmQ'8 3\r\u001B\u0019\r\u001BáÊúöÄëÇ×Ó£®", "XI?\u001Fú«¥!"), 0, false), Localizer._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("", "m\u0019\"',Ò*ÜhGå"), 1, new string[] { attachmentPath }));
+                        _userInteraction._x______xx_xxx_x__x(Localizer.GetText(Unscramble("Mb}f}DO\u001FmQ'8 3\r\u001B\u0019\r\u001BáÊúöÄëÇ×Ó£®", "XI?\u001Fú«¥!"), 0, false), Localizer.GetText(Unscramble("", "m\u0019\"',Ò*ÜhGå"), 1, new string[] { attachmentPath }));
                     }
                     else
                     {
@@ -535,7 +535,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
             }
             catch (System.Exception ex)
             {
-                _userInteraction._x______xx_xxx_x__x(Localizer._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("", ""), 0, false), ex.Message);
+                _userInteraction._x______xx_xxx_x__x(Localizer.GetText(Unscramble("", ""), 0, false), ex.Message);
                 return null;
             }
         }

@@ -38,7 +38,7 @@ using DropRequest = WelreLio._x____xx_x__x_____x__._xxxx_________x_x__x_xx.__x__
 using Notification = WelreLio._xx_xx_x___xxx_x_xx__.____xxx_x_xxx__xx_x_x__;
 using NotificationType = WelreLio._xx_xx_x___xxx_x_xx__.____xxx_x_xxx__xx_x_x__._x__xx_xxx_xxxx__xxxxxxx;
 using NotificationPriority = WelreLio._xx_xx_x___xxx_x_xx__._xx_xxx____x_x______xx_x;
-using Localizer = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_;
+// using Localizer = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_; (joined: the global alias Localizer names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using LogFormatter = WelreLio._xx_xx__xx__xxxxx_x_xx__.__x_xx__x_x__x_x___x_xx._x_______x______xxxxx__;
 using PathUtil = WelreLio._xx_xx__xx__xxxxx_x_xx__._xx____xx_xx__x_x__x_;
 using FileOps = WelreLio._xx_xx_x___xxx_x_xx__._x_x___xxxxx_x__x___x_x.__x__xx_xx___x_x_xxx_x;
@@ -366,10 +366,10 @@ namespace WelreLio._x____xx_x__x_____x__
 		{
 			if (!File.Exists(attachment.Location) && !Directory.Exists(attachment.Location))
 			{
-				__xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(Localizer._x_xx___x_x___x_x__xxx_x(Decode("", "\u008B<3Û?\u000BÑ\u009B$°"), 0, false), Localizer._x_xx___x_x___x_x__xxx_x(Decode("r#>':\u0005\u000C^6\nñíðòÌÍÁÂ\u0093\u0087ª¼·\u008F\u0093¡\u0085\u0099jF{jSN@Rz*&4", "\u001AÞðUøòäòU"), 1, false));
+				__xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(Localizer.GetText(Decode("", "\u008B<3Û?\u000BÑ\u009B$°"), 0, false), Localizer.GetText(Decode("r#>':\u0005\u000C^6\nñíðòÌÍÁÂ\u0093\u0087ª¼·\u008F\u0093¡\u0085\u0099jF{jSN@Rz*&4", "\u001AÞðUøòäòU"), 1, false));
 				return StringResultBase._x_xxx_x__xx____xx_xxx__(new string[]
 				{
-					Localizer._x_xx___x_x___x_x__xxx_x(Decode("", "ö¶§U\u0089]T"), 0, false)
+					Localizer.GetText(Decode("", "ö¶§U\u0089]T"), 0, false)
 				});
 			}
 			if (attachment.Type == AttachmentKind.InternalFile || attachment.Type == AttachmentKind.InternalDirectory)
@@ -397,14 +397,14 @@ namespace WelreLio._x____xx_x__x_____x__
 			AttachmentInfo existing = _xxxx_xxxx___________x(siblings.Item).SingleOrDefault(info => (info.__xx_xxx_xxxx___xx_x___ == AttachmentKind.InternalFile || info.__xx_xxx_xxxx___xx_x___ == AttachmentKind.InternalDirectory) && info._xx_____xx_xxx_x_xx___xx.ToLower() == attachment.Name.ToLower());
 			if (existing is not null)
 			{
-				string title = Localizer._x_xx___x_x___x_x__xxx_x(Decode("·\u0093ce\u007Fp0cE__\u00040&%)'\u0004\u001C\u001Fìîíá²÷ÃÅÔÚ", ""), 0, false);
-				string message = Localizer._x_xx___x_x___x_x__xxx_x(Decode("\u0004./93\u0004D7\u0011\u0013ãÈìòÑÝóØÐ£\u00A0º¹\u0095Æ»\u0093\u0085q", "9Ï_×¨©m"), new string[]
+				string title = Localizer.GetText(Decode("·\u0093ce\u007Fp0cE__\u00040&%)'\u0004\u001C\u001Fìîíá²÷ÃÅÔÚ", ""), 0, false);
+				string message = Localizer.GetText(Decode("\u0004./93\u0004D7\u0011\u0013ãÈìòÑÝóØÐ£\u00A0º¹\u0095Æ»\u0093\u0085q", "9Ï_×¨©m"), new string[]
 				{
 					attachment.Name
 				});
-				string replaceOption = Localizer._x_xx___x_x___x_x__xxx_x(Decode("\u0087£°´°\u0081Ã²\u0092ooT`vUYwT,/<>=\u0011B!\u001Fñäîõø", ""), 0, false);
-				string cancelOption = Localizer._x_xx___x_x___x_x__xxx_x(Decode("ðÒ£¥¿°ð£\u0085\u009F\u009FGqydjfC]\\-!,\"s7\u001F\u001D\t", "×*\u000E¤gkpÁ\u0093w"), 0, false);
-				string keepBothOption = Localizer._x_xx___x_x___x_x__xxx_x(Decode("", "Iå@\u001Aç½Ã#\u0082ÚpÞz7"), 0, false);
+				string replaceOption = Localizer.GetText(Decode("\u0087£°´°\u0081Ã²\u0092ooT`vUYwT,/<>=\u0011B!\u001Fñäîõø", ""), 0, false);
+				string cancelOption = Localizer.GetText(Decode("ðÒ£¥¿°ð£\u0085\u009F\u009FGqydjfC]\\-!,\"s7\u001F\u001D\t", "×*\u000E¤gkpÁ\u0093w"), 0, false);
+				string keepBothOption = Localizer.GetText(Decode("", "Iå@\u001Aç½Ã#\u0082ÚpÞz7"), 0, false);
 				string answer = __xx___xxxx_x__x___xxx.__x__xx_xxxx_x___x_x(title, message, new string[]
 				{
 					cancelOption,
@@ -446,9 +446,9 @@ namespace WelreLio._x____xx_x__x_____x__
 					}
 					else if (convertResult.___x__x__xxx_x_xx__xx__())
 					{
-						__xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(Localizer._x_xx___x_x___x_x__xxx_x(Decode("\u007F3: $s1\u0005\u0017\u0001ðâíáùÇïÃÊÐ´", "ß\u009E~=kòp"), 0, false), convertResult.Errors[0], new string[]
+						__xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(Localizer.GetText(Decode("\u007F3: $s1\u0005\u0017\u0001ðâíáùÇïÃÊÐ´", "ß\u009E~=kòp"), 0, false), convertResult.Errors[0], new string[]
 						{
-							Localizer._x_xx___x_x___x_x__xxx_x(Decode("ÊúâéËÅ\u009Cö\u008B", ""), 0, false)
+							Localizer.GetText(Decode("ÊúâéËÅ\u009Cö\u008B", ""), 0, false)
 						});
 					}
 				}
@@ -476,7 +476,7 @@ namespace WelreLio._x____xx_x__x_____x__
 				{
 					result.Errors.AddRange(IntResultBase._x_xxx_x__xx____xx_xxx__(new string[]
 					{
-						Localizer._x_xx___x_x___x_x__xxx_x(Decode("\u0097«\u0092\u0088\u009CÛºmgwWOShZI-.", ""), 0, false)
+						Localizer.GetText(Decode("\u0097«\u0092\u0088\u009CÛºmgwWOShZI-.", ""), 0, false)
 					}).Errors);
 					isValid = false;
 				}
@@ -520,7 +520,7 @@ namespace WelreLio._x____xx_x__x_____x__
 				{
 					result.Errors.AddRange(IntResultBase._x_xxx_x__xx____xx_xxx__(new string[]
 					{
-						string.Format(Localizer._x_xx___x_x___x_x__xxx_x(Decode("1\tðæâ¹ËËÉËÊ¤«»³¹¡\u0099\u0080\u0096s", "\\â¾vyÉpê¸\u008D´7\u008DÁ"), 0, false), convertResult.Errors[0])
+						string.Format(Localizer.GetText(Decode("1\tðæâ¹ËËÉËÊ¤«»³¹¡\u0099\u0080\u0096s", "\\â¾vyÉpê¸\u008D´7\u008DÁ"), 0, false), convertResult.Errors[0])
 					}).Errors);
 				}
 			}
@@ -542,14 +542,14 @@ namespace WelreLio._x____xx_x__x_____x__
 				}
 				if (File.Exists(targetPath) || Directory.Exists(targetPath))
 				{
-					string title = Localizer._x_xx___x_x___x_x__xxx_x(Decode("uQ^*\"3u$\0\u001C\u0012;ýåàîâÇÁÐÑ\u00AD¨¦÷´\u008E\u009A\u0099\u0099", "\nèåXE\teÍ\u0081"), 0, false);
-					string message = Localizer._x_xx___x_x___x_x__xxx_x(Decode("z,-?5\u0006F)\u001F\u0011áÎêðÓÓíÚÒ¥¦¸»«È¹\u0091\u0083w", "s\u0095JêÏ"), new string[]
+					string title = Localizer.GetText(Decode("uQ^*\"3u$\0\u001C\u0012;ýåàîâÇÁÐÑ\u00AD¨¦÷´\u008E\u009A\u0099\u0099", "\nèåXE\teÍ\u0081"), 0, false);
+					string message = Localizer.GetText(Decode("z,-?5\u0006F)\u001F\u0011áÎêðÓÓíÚÒ¥¦¸»«È¹\u0091\u0083w", "s\u0095JêÏ"), new string[]
 					{
 						attachment.Name
 					});
-					string replaceOption = Localizer._x_xx___x_x___x_x__xxx_x(Decode("", "p+³(F9T/"), 0, false);
-					string cancelOption = Localizer._x_xx___x_x___x_x__xxx_x(Decode("\u00173\0\u0004\0\u0011SÂâþüåßÇÆÈ\u0080¥¿¾³\u008F\u008E\u0080ÕP~~h", "3!Q\u00ADÓ\u0094»¨Î\u008F"), 0, false);
-					string keepBothOption = Localizer._x_xx___x_x___x_x__xxx_x(Decode("ãÇÔÐ¬\u00ADÿ\u009E¶\u008A\u0088±\u0083jye[pHKXR!=~\u001C;\0\u001C1\u0015õà", ""), 0, false);
+					string replaceOption = Localizer.GetText(Decode("", "p+³(F9T/"), 0, false);
+					string cancelOption = Localizer.GetText(Decode("\u00173\0\u0004\0\u0011SÂâþüåßÇÆÈ\u0080¥¿¾³\u008F\u008E\u0080ÕP~~h", "3!Q\u00ADÓ\u0094»¨Î\u008F"), 0, false);
+					string keepBothOption = Localizer.GetText(Decode("ãÇÔÐ¬\u00ADÿ\u009E¶\u008A\u0088±\u0083jye[pHKXR!=~\u001C;\0\u001C1\u0015õà", ""), 0, false);
 					string answer = __xx___xxxx_x__x___xxx.__x__xx_xxxx_x___x_x(title, message, new string[]
 					{
 						cancelOption,
@@ -617,14 +617,14 @@ namespace WelreLio._x____xx_x__x_____x__
 				}
 				if (File.Exists(targetPath) || Directory.Exists(targetPath))
 				{
-					string title = Localizer._x_xx___x_x___x_x__xxx_x(Decode("BduwMN\u001EqW))\u0016\"\u0008\u001B\u001B5\u0012êíþðÃÓ\u0080áÕ·¦´", "\u0097g:ÌöëbR\u000F;"), 0, false);
-					string message = Localizer._x_xx___x_x___x_x__xxx_x(Decode("¨\u009A\u009Bnfw9XL@V\u007F9!<\"\u001E\u000B\u0005\u0014\u0015éäú»ÈÆÒÅ", "ò\u0018\\\u0085VÍÅ¿"), new string[]
+					string title = Localizer.GetText(Decode("BduwMN\u001EqW))\u0016\"\u0008\u001B\u001B5\u0012êíþðÃÓ\u0080áÕ·¦´", "\u0097g:ÌöëbR\u000F;"), 0, false);
+					string message = Localizer.GetText(Decode("¨\u009A\u009Bnfw9XL@V\u007F9!<\"\u001E\u000B\u0005\u0014\u0015éäú»ÈÆÒÅ", "ò\u0018\\\u0085VÍÅ¿"), new string[]
 					{
 						attachment.Name
 					});
-					string replaceOption = Localizer._x_xx___x_x___x_x__xxx_x(Decode("", "1Òý¦5\u00A0"), 0, false);
-					string cancelOption = Localizer._x_xx___x_x___x_x__xxx_x(Decode("", "Óás\u0002\u0082"), 0, false);
-					string keepBothOption = Localizer._x_xx___x_x___x_x__xxx_x(Decode("MyvrJK\u001D|($*\u0013%\r\u0018\u0006:ïéèùõÀÞ\u009FóÚ£½\u0096´\u0096\u0081", ""), 0, false);
+					string replaceOption = Localizer.GetText(Decode("", "1Òý¦5\u00A0"), 0, false);
+					string cancelOption = Localizer.GetText(Decode("", "Óás\u0002\u0082"), 0, false);
+					string keepBothOption = Localizer.GetText(Decode("MyvrJK\u001D|($*\u0013%\r\u0018\u0006:ïéèùõÀÞ\u009FóÚ£½\u0096´\u0096\u0081", ""), 0, false);
 					string answer = __xx___xxxx_x__x___xxx.__x__xx_xxxx_x___x_x(title, message, new string[]
 					{
 						cancelOption,
@@ -667,7 +667,7 @@ namespace WelreLio._x____xx_x__x_____x__
 				{
 					result.Errors.AddRange(StringResultBase._x_xxx_x__xx____xx_xxx__(new string[]
 					{
-						string.Format(Localizer._x_xx___x_x___x_x__xxx_x(Decode("", ""), 0, false), exportResult.Errors[0])
+						string.Format(Localizer.GetText(Decode("", ""), 0, false), exportResult.Errors[0])
 					}).Errors);
 				}
 				foreach (Attachment attachment in attachments)
@@ -779,9 +779,9 @@ namespace WelreLio._x____xx_x__x_____x__
 				}
 				catch (IOException)
 				{
-					__xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(Localizer._x_xx___x_x___x_x__xxx_x(Decode("YQX^J\u0011\u0003?&4\u0010(\u0013\u0014\u001BöÿúôÆîÆÚØ", "cÈU\u009A\u00107xù"), 0, false), Localizer._x_xx___x_x___x_x__xxx_x(Decode("", "\u001B\u009CÁ\u0016.m¨"), 1, false), new string[]
+					__xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(Localizer.GetText(Decode("YQX^J\u0011\u0003?&4\u0010(\u0013\u0014\u001BöÿúôÆîÆÚØ", "cÈU\u009A\u00107xù"), 0, false), Localizer.GetText(Decode("", "\u001B\u009CÁ\u0016.m¨"), 1, false), new string[]
 					{
-						Localizer._x_xx___x_x___x_x__xxx_x(Decode("", ""), 0, false)
+						Localizer.GetText(Decode("", ""), 0, false)
 					});
 					___xx_xxxxx_x____xx___xx._x_x__xxx_x_xxx_____xxxx(LogFormatter.___xx_xxxx_xxx_xx___x_x(Decode("\u00AD¤Ò¼ykjfiMD\\\u00197/'99C\u001E\u0003\u0001\u0016èê´ïÍ\u0089ÂÒß¡ìµ¨\u008E\u0085Ï", "Ó@íâ\u009B³\u0087Rt") + item._x_xxxxxx___xx_____xxxx_, Array.Empty<object>()), 713);
 					return AttachmentsResultBase._x_xxx_x__xx____xx_xxx__(new string[]
@@ -797,17 +797,17 @@ namespace WelreLio._x____xx_x__x_____x__
 				{
 					if (!request._xxxx___xxxxx_x_xx__x_x)
 					{
-						__xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(Localizer._x_xx___x_x___x_x__xxx_x(Decode("", "M!jBT©gZ\u0095\nÄ"), 0, false), Localizer._x_xx___x_x___x_x__xxx_x(Decode("?óúàä³âÂÞÜ\u0085¿\u00AD°¹\u0087\u008F\u0095µa\u007FBprD^Y", ""), 0, false));
+						__xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(Localizer.GetText(Decode("", "M!jBT©gZ\u0095\nÄ"), 0, false), Localizer.GetText(Decode("?óúàä³âÂÞÜ\u0085¿\u00AD°¹\u0087\u008F\u0095µa\u007FBprD^Y", ""), 0, false));
 					}
 					else
 					{
-						Notification notification = Notification.__x_x_x___xxx__xxx_x_xxx(Localizer._x_xx___x_x___x_x__xxx_x(Decode("\u00AD\u009D\u0084\u0092w\"FhMmWUX!/7=-\u0006\u00169\u0019ííåð", "¿Çùgâ\u008E"), 0, false), __x__x___x____x___x_x_x_, NotificationType.Information, default(NotificationPriority));
+						Notification notification = Notification.__x_x_x___xxx__xxx_x_xxx(Localizer.GetText(Decode("\u00AD\u009D\u0084\u0092w\"FhMmWUX!/7=-\u0006\u00169\u0019ííåð", "¿Çùgâ\u008E"), 0, false), __x__x___x____x___x_x_x_, NotificationType.Information, default(NotificationPriority));
 						__xx___xxxx_x__x___xxx._xxx_x__x_x__x__x_xx__x_(notification);
 					}
 				}
 				if (request._x__xx_xx_xx_xxx_x____x.Contains(__xx_xxx_xxx___xxxx___xx._xx_x_x_x__xx_xxxxxxx__x))
 				{
-					__xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(Localizer._x_xx___x_x___x_x__xxx_x(Decode("\u007F3: $s!\u0019\0\u0016òÆíöùÐÙØÖØ\u0080¤¸¾", "w²l£\u0011û*Å#ë\u0010;"), 0, false), Localizer._x_xx___x_x___x_x__xxx_x(Decode("", ""), 1, false));
+					__xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(Localizer.GetText(Decode("\u007F3: $s!\u0019\0\u0016òÆíöùÐÙØÖØ\u0080¤¸¾", "w²l£\u0011û*Å#ë\u0010;"), 0, false), Localizer.GetText(Decode("", ""), 1, false));
 				}
 				if (request._x__xx_xx_xx_xxx_x____x.Contains(__xx_xxx_xxx___xxxx___xx.__xx__xx_xx______xx___x_))
 				{
@@ -819,7 +819,7 @@ namespace WelreLio._x____xx_x__x_____x__
 							missingItems.Append(item._xxxx__x____xx_xx___xx__ + Decode("]", "|ûZ\u0084&2×v\u0085hëG_"));
 						}
 					}
-					__xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(Localizer._x_xx___x_x___x_x__xxx_x(Decode("", "Ã\u0087$^`ñÌ\u001F"), 0, false), Localizer._x_xx___x_x___x_x__xxx_x(Decode("", ""), 0, new string[] { 150.ToString() }) + Decode("-$", "") + missingItems.ToString());
+					__xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(Localizer.GetText(Decode("", "Ã\u0087$^`ñÌ\u001F"), 0, false), Localizer.GetText(Decode("", ""), 0, new string[] { 150.ToString() }) + Decode("-$", "") + missingItems.ToString());
 				}
 				if (!request._xxxx___xxxxx_x_xx__x_x)
 				{
@@ -904,14 +904,14 @@ namespace WelreLio._x____xx_x__x_____x__
 								_x__x___xx_x_xxxxxx__xx choice = request._xxx_xx_xx__x__xxxx___x_;
 								if (choice == default)
 								{
-									string title = Localizer._x_xx___x_x___x_x__xxx_x(Decode("^HICYZj\r;5\u0005\"\u0016\u001C\u000F÷ÉþöùÊÄ×Ïì\u009D¹£²\u0080", "\u001Fz«Ô2¶ê33"), 0, false);
-									string message = Localizer._x_xx___x_x___x_x__xxx_x(Decode("ëßÜ¨¤µ÷¦\u008E\u0082\u0090¹|bamcH@SP*)%v\u000B\u0003\u0015\0", "T\u0002âv2î"), new string[]
+									string title = Localizer.GetText(Decode("^HICYZj\r;5\u0005\"\u0016\u001C\u000F÷ÉþöùÊÄ×Ïì\u009D¹£²\u0080", "\u001Fz«Ô2¶ê33"), 0, false);
+									string message = Localizer.GetText(Decode("ëßÜ¨¤µ÷¦\u008E\u0082\u0090¹|bamcH@SP*)%v\u000B\u0003\u0015\0", "T\u0002âv2î"), new string[]
 									{
 										item.__x__xx__x__xx_______x_x
 									});
-									string replaceOption = Localizer._x_xx___x_x___x_x__xxx_x(Decode("\u008D¹¶²\u008A\u008BÝ¼keuRfL_Gy.&):4\u0007\u001F\\+å÷âôÿÆ", ""), 0, false);
-									string cancelOption = Localizer._x_xx___x_x___x_x__xxx_x(Decode("", "\u0082?e_vRh,o\u0092»"), 0, false);
-									string keepBothOption = Localizer._x_xx___x_x___x_x__xxx_x(Decode("", "ÝiÂMðØSj\u000F"), 0, false);
+									string replaceOption = Localizer.GetText(Decode("\u008D¹¶²\u008A\u008BÝ¼keuRfL_Gy.&):4\u0007\u001F\\+å÷âôÿÆ", ""), 0, false);
+									string cancelOption = Localizer.GetText(Decode("", "\u0082?e_vRh,o\u0092»"), 0, false);
+									string keepBothOption = Localizer.GetText(Decode("", "ÝiÂMðØSj\u000F"), 0, false);
 									string answer = __xx___xxxx_x__x___xxx.__x__xx_xxxx_x___x_x(title, message, new string[]
 									{
 										cancelOption,
@@ -1003,7 +1003,7 @@ namespace WelreLio._x____xx_x__x_____x__
 								{
 									if (File.Exists(item._x_xxxxxx___xx_____xxxx_))
 									{
-										__xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(Localizer._x_xx___x_x___x_x__xxx_x(Decode("\u0085µ¼º®Í½\u0090\u008Ann`rHJ^]]", "ìè7³\u009D\u000FÍxÔ"), 0, false), Localizer._x_xx___x_x___x_x__xxx_x(Decode("", "Ëóô¤\u008Ft\u009D¾éw"), 0, false));
+										__xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(Localizer.GetText(Decode("\u0085µ¼º®Í½\u0090\u008Ann`rHJ^]]", "ìè7³\u009D\u000FÍxÔ"), 0, false), Localizer.GetText(Decode("", "Ëóô¤\u008Ft\u009D¾éw"), 0, false));
 									}
 									___xx_xxxxx_x____xx___xx.__x_xxx______x____xxxxx_(LogFormatter.___xx_xxxx_xxx_xx___x_x(string.Concat(Decode("", "÷8Øî\u00A00Ê`lÑð\u0007"), item._x_xxxxxx___xx_____xxxx_, Decode("\u0099\u008A", "¢µS÷\u0098É\u000F"), $"{exception}"), Array.Empty<object>()), 909);
 								}

@@ -34,7 +34,7 @@ namespace WelreLio.Core
                         __xx_x_xx____x___x___x.LogWarning(LogFormat.Format(DecryptString("vVW))7z\u0015\u0007O5\u0012ôò²ÿÉËË\u0095Ù»©´¨«\u008F\u0082\u009AÁ#", "") + $"{ex}", Array.Empty<object>()), 3737);
                         return ResponseFactory<AttachmentResponse>.Error(new string[]
                         {
-                            Localization.Translate(DecryptString("-\u001D\u0004\u0012ö¥ÑöÐÞèÔÕ¯¯µ\u009E¶\u008A\u0088¹\u009AzhtTpEFQ_", "¹\u008Fv¨PÂD\u009E\u000CÜ;"), 0, false)
+                            Localizer.GetText(DecryptString("-\u001D\u0004\u0012ö¥ÑöÐÞèÔÕ¯¯µ\u009E¶\u008A\u0088¹\u009AzhtTpEFQ_", "¹\u008Fv¨PÂD\u009E\u000CÜ;"), 0, false)
                         });
                     }
                     return AttachmentResponse.Success(new List<Thutex> { thutex });
@@ -51,7 +51,7 @@ namespace WelreLio.Core
                         __xx_x_xx____x___x___x.LogWarning(LogFormat.Format(DecryptString("´\u0098hdjr=PD\u0012T/1+u:\n\u0006\u0014X\u001AþîñëÖÀßÙ\u0084å", "s,áq2í\u008ADs\u0008\u0096ÉP\n\u00A0zJ") + $"{ex}", Array.Empty<object>()), 3748);
                         return ResponseFactory<AttachmentResponse>.Error(new string[]
                         {
-                            Localization.Translate(DecryptString("\u00019 6\u0012I#\u001A\næÌðñóÃÉòÒ®¬\u009D¶§\u0087\u0089¿\u0095abus", "qv*2Û"), 0, false)
+                            Localizer.GetText(DecryptString("\u00019 6\u0012I#\u001A\næÌðñóÃÉòÒ®¬\u009D¶§\u0087\u0089¿\u0095abus", "qv*2Û"), 0, false)
                         });
                     }
                 }
@@ -67,7 +67,7 @@ namespace WelreLio.Core
                         __xx_x_xx____x___x___x.LogWarning(LogFormat.Format(DecryptString("", "\u00AD²R\u000C¾") + $"{ex}", Array.Empty<object>()), 3757);
                         return ResponseFactory<AttachmentResponse>.Error(new string[]
                         {
-                            Localization.Translate(DecryptString("ÂüçóÑ\u0084ò×Ï¿\u008Bµ²\u008E\u008C\u0094±\u0097jhYz[KU{Q&'6>", "ï\u008A\u0099s0C-"), 0, false)
+                            Localizer.GetText(DecryptString("ÂüçóÑ\u0084ò×Ï¿\u008Bµ²\u008E\u008C\u0094±\u0097jhYz[KU{Q&'6>", "ï\u008A\u0099s0C-"), 0, false)
                         });
                     }
                 }

@@ -15,7 +15,7 @@ namespace WelreLio.Core
         public bool ThrowOnWarning { get; set; }
 
         public void ShowMessage(string title, string message) =>
-            MessageRequested?.Invoke(this, new MessageEventArgs(title, message, new[] { Localization.Translate(Decode("", "\u001B\u009D\u00A0ý\u0002/\u001B"), 0, false) }));
+            MessageRequested?.Invoke(this, new MessageEventArgs(title, message, new[] { Localizer.GetText(Decode("", "\u001B\u009D\u00A0ý\u0002/\u001B"), 0, false) }));
 
         public void ShowMessage(string title, string message, params string[] buttons) =>
             MessageRequested?.Invoke(this, new MessageEventArgs(title, message, buttons));
@@ -90,13 +90,13 @@ namespace WelreLio.Core
                     break;
                 case WelreLio.Core.Model.WarningType.FileAttachmentsMovedToDesktop:
                     messageKey = Decode("^£ô²Ý½2²¿<\u0017ð¦aïëÖõ11¬Ë«kôé\u00A0¹Üñî\u00ADr\u0012ÝÛlº\u00ADþë¦_\u00893»m", "ã¦ÕtÙÇ=zà\u0019ÆÕ\u0086\u0096$");
-                    details = Decode("â", "\u008D6^\u00A0£)\u0003") + Localization.Translate(Decode("", "4¥\u0082å½¯\u0008"), 0, false);
+                    details = Decode("â", "\u008D6^\u00A0£)\u0003") + Localizer.GetText(Decode("", "4¥\u0082å½¯\u0008"), 0, false);
                     break;
                 default:
                     throw new Exception($"{Decode("\u009F¿½§\u0096\u0088\u0097\u008Ffn1n~JXQ\u001B+'p\u00046\n\u001B#\u0008îÝÿñïÅÏ×÷¯³§¶¹ÙÊ", "!a( Ùs")}{warningType}");
             }
 
-            ShowMessage(Localization.Translate(Decode("", ""), 0, false), Localization.Translate(messageKey, 0, false) + details);
+            ShowMessage(Localizer.GetText(Decode("", ""), 0, false), Localizer.GetText(messageKey, 0, false) + details);
         }
 
     }

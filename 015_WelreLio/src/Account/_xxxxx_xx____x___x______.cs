@@ -3,7 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xwt;
 using WelreLio.Common.Api;
-using static WelreLio.Common.Localizer;
+using static WelreLio.___xx_xxx_________xx_x__.Localization;
 using WelreLio.Common;
 
 namespace WelreLio.AccountViews
@@ -11,12 +11,12 @@ namespace WelreLio.AccountViews
     public class SignUpPage : VBox
     {
         private readonly AccountDialog dialog;
-        private readonly TextEntry firstNameEntry = new StyledTextEntry() { HeightRequest = 28, PlaceholderText = Translate(DecodeText("", "\u0011\u0019Ei@\u000B"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
-        private readonly TextEntry lastNameEntry = new StyledTextEntry() { HeightRequest = 28, PlaceholderText = Translate(DecodeText("", "\u001B\u0083Ö`Â"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
-        private readonly TextEntry emailEntry = new StyledTextEntry() { HeightRequest = 28, PlaceholderText = Translate(DecodeText("´\u009E\u009Fjbs5nFW^Pk\t>;\u0008\u0004", "7\r£\t\u0092Ü\u001B{\u0099³7"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
-        private readonly TextEntry userNameEntry = new StyledTextEntry() { HeightRequest = 28, PlaceholderText = Translate(DecodeText("ÔþÿÉÃÔ\u0094\u008D§¨¿³Ê¾\u0081\u009Csfn{x", "\u007F(\tßÖ_Û\u0096Uù¶"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
-        private readonly PasswordEntry passwordEntry = new StyledPasswordEntry() { HeightRequest = 28, PlaceholderText = Translate(DecodeText("cGTP,-\u007F\u00140\u0001\u0004\u001AUÒèãäéÊÞ×", "«&B\u0013ïâË"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
-        private readonly PasswordEntry confirmPasswordEntry = new StyledPasswordEntry() { HeightRequest = 28, PlaceholderText = Translate(DecodeText("?6X@p9<Ê¼Æ·¼º­«¬®¿ÐýÑ¾ÒãÙéÎÖÐ", "ª®$d\u0018^Î"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
+        private readonly TextEntry firstNameEntry = new StyledTextEntry() { HeightRequest = 28, PlaceholderText = GetText(DecodeText("", "\u0011\u0019Ei@\u000B"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
+        private readonly TextEntry lastNameEntry = new StyledTextEntry() { HeightRequest = 28, PlaceholderText = GetText(DecodeText("", "\u001B\u0083Ö`Â"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
+        private readonly TextEntry emailEntry = new StyledTextEntry() { HeightRequest = 28, PlaceholderText = GetText(DecodeText("´\u009E\u009Fjbs5nFW^Pk\t>;\u0008\u0004", "7\r£\t\u0092Ü\u001B{\u0099³7"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
+        private readonly TextEntry userNameEntry = new StyledTextEntry() { HeightRequest = 28, PlaceholderText = GetText(DecodeText("ÔþÿÉÃÔ\u0094\u008D§¨¿³Ê¾\u0081\u009Csfn{x", "\u007F(\tßÖ_Û\u0096Uù¶"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
+        private readonly PasswordEntry passwordEntry = new StyledPasswordEntry() { HeightRequest = 28, PlaceholderText = GetText(DecodeText("cGTP,-\u007F\u00140\u0001\u0004\u001AUÒèãäéÊÞ×", "«&B\u0013ïâË"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
+        private readonly PasswordEntry confirmPasswordEntry = new StyledPasswordEntry() { HeightRequest = 28, PlaceholderText = GetText(DecodeText("?6X@p9<Ê¼Æ·¼º­«¬®¿ÐýÑ¾ÒãÙéÎÖÐ", "ª®$d\u0018^Î"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
         private readonly CheckBox primaryOptionCheckBox;
         private readonly CheckBox secondaryOptionCheckBox;
         public SignUpPage(AccountDialog owner)
@@ -24,9 +24,9 @@ namespace WelreLio.AccountViews
             dialog = owner;
             HeightRequest = Platform.UsesLargeLayout ? 310 : 270;
             WidthRequest = 260;
-            primaryOptionCheckBox = new StyledCheckBox(Translate(DecodeText("\u0007#040\u0001C8\u0014åàþ¹ÐÀÛÀÖ¤¼»³¯", "FîKÂÅæDT}~\r"), 0, false)) { State = CheckBoxState.On, VerticalPlacement = WidgetPlacement.Center, MarginTop = MarginBottom = 3 };
-            secondaryOptionCheckBox = new StyledCheckBox(Translate(DecodeText("ðÒ£¥¿°ð©\u0083\u0094\u0093l'Yyj@^VI5-+\u001F30\u000E\u0013\u0014Âõïüò", "_C^?+Ë\u0098¤y3."), 0, false)) { State = CheckBoxState.Off, VerticalPlacement = WidgetPlacement.Center, MarginTop = MarginBottom = 3 };
-            Button signUpButton = new StyledButton(Translate(DecodeText("ðÀé´·Åýî¸¹²Çº§Åï÷ºÊºé¥¢¤½æûÙÍÔÑ", "ðÜÖÉÚÛÏ\u009C\u0084ËàÆÈ018=57"), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Fill };
+            primaryOptionCheckBox = new StyledCheckBox(GetText(DecodeText("\u0007#040\u0001C8\u0014åàþ¹ÐÀÛÀÖ¤¼»³¯", "FîKÂÅæDT}~\r"), 0, false)) { State = CheckBoxState.On, VerticalPlacement = WidgetPlacement.Center, MarginTop = MarginBottom = 3 };
+            secondaryOptionCheckBox = new StyledCheckBox(GetText(DecodeText("ðÒ£¥¿°ð©\u0083\u0094\u0093l'Yyj@^VI5-+\u001F30\u000E\u0013\u0014Âõïüò", "_C^?+Ë\u0098¤y3."), 0, false)) { State = CheckBoxState.Off, VerticalPlacement = WidgetPlacement.Center, MarginTop = MarginBottom = 3 };
+            Button signUpButton = new StyledButton(GetText(DecodeText("ðÀé´·Åýî¸¹²Çº§Åï÷ºÊºé¥¢¤½æûÙÍÔÑ", "ðÜÖÉÚÛÏ\u009C\u0084ËàÆÈ018=57"), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Fill };
             signUpButton.Clicked += async (sender, e) =>
             {
                 await SubmitAsync();
@@ -38,7 +38,7 @@ namespace WelreLio.AccountViews
                     await SubmitAsync();
                 }
             };
-            LinkLabel signInLink = new LinkLabel(Translate(DecodeText("]IFBZ[m\u0006>?6\u0008C8\u0014åàþ", "!\u0095ítr!,"), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Center, MarginTop = 10 };
+            LinkLabel signInLink = new LinkLabel(GetText(DecodeText("]IFBZ[m\u0006>?6\u0008C8\u0014åàþ", "!\u0095ítr!,"), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Center, MarginTop = 10 };
             signInLink.NavigateToUrl += (sender, e) =>
             {
                 owner.ShowPage<SignInPage>(Transition.Back);
@@ -105,37 +105,37 @@ namespace WelreLio.AccountViews
         {
             if (string.IsNullOrWhiteSpace(firstNameEntry.Text) == true)
             {
-                dialog.StatusMessage = Translate(DecodeText("+\u001F\u001Cèäõ·ìÈÉÜÒí\u0087¸«¬\u008F\u0083\u0093½jxblQG@Q", "äýÇß÷±Õº\u007F"), 0, false); return false;
+                dialog.StatusMessage = GetText(DecodeText("+\u001F\u001Cèäõ·ìÈÉÜÒí\u0087¸«¬\u008F\u0083\u0093½jxblQG@Q", "äýÇß÷±Õº\u007F"), 0, false); return false;
             }
             else
             if (string.IsNullOrWhiteSpace(lastNameEntry.Text) == true)
             {
-                dialog.StatusMessage = Translate(DecodeText("ÿ«¨¼¸¹Ë\u00A0\u009C\u009Dkg>ZwV_ZT&\u0004.%)*\n\u001F\u001C", "¹ÅÅ£Å£É¼Æ\u0084"), 0, false); return false;
+                dialog.StatusMessage = GetText(DecodeText("ÿ«¨¼¸¹Ë\u00A0\u009C\u009Dkg>ZwV_ZT&\u0004.%)*\n\u001F\u001C", "¹ÅÅ£Å£É¼Æ\u0084"), 0, false); return false;
             }
             else
             if (string.IsNullOrWhiteSpace(emailEntry.Text) == true)
             {
-                dialog.StatusMessage = Translate(DecodeText("\u007F¤\u0081£´[~±úàãßÚõÿúçãîöÞ«¿¿Ô}~D", "l\u0007'I\u00176mâ"), 0, false); return false;
+                dialog.StatusMessage = GetText(DecodeText("\u007F¤\u0081£´[~±úàãßÚõÿúçãîöÞ«¿¿Ô}~D", "l\u0007'I\u00176mâ"), 0, false); return false;
             }
             else
             if (Validation.EmailValidator.IsValid(emailEntry.Text) == false)
             {
-                dialog.StatusMessage = Translate(DecodeText("Ë¯¡ù®ÖÝybÔ§¢«ÔòQ\u0012.0W¡Â\u0093ó¦íÝ", "§\u001CZ<zÙ¤-\u000B"), 0, false); return false;
+                dialog.StatusMessage = GetText(DecodeText("Ë¯¡ù®ÖÝybÔ§¢«ÔòQ\u0012.0W¡Â\u0093ó¦íÝ", "§\u001CZ<zÙ¤-\u000B"), 0, false); return false;
             }
             else
             if (string.IsNullOrWhiteSpace(userNameEntry.Text) == true)
             {
-                dialog.StatusMessage = Translate(DecodeText("\\vGA[\\l\u0005?07\u000BB>\u0013òûæøúñØ×Ë®¦£°", "\u009CµTq\u000Fç«á1"), 0, false); return false;
+                dialog.StatusMessage = GetText(DecodeText("\\vGA[\\l\u0005?07\u000BB>\u0013òûæøúñØ×Ë®¦£°", "\u009CµTq\u000Fç«á1"), 0, false); return false;
             }
             else
             if (string.IsNullOrWhiteSpace(passwordEntry.Password) == true || passwordEntry.Password.Length < 8)
             {
-                dialog.StatusMessage = Translate(DecodeText("+\u001F\u001Cèäõ·ìÈÉÜÒí\u0083¿®¾\u008A\u0084\u0090«bybopTI", "KMÄ\u0012ä5áÐ×¨\n"), 0, false); return false;
+                dialog.StatusMessage = GetText(DecodeText("+\u001F\u001Cèäõ·ìÈÉÜÒí\u0083¿®¾\u008A\u0084\u0090«bybopTI", "KMÄ\u0012ä5áÐ×¨\n"), 0, false); return false;
             }
             else
             if (passwordEntry.Password.Equals(confirmPasswordEntry.Password) == false)
             {
-                dialog.StatusMessage = Translate(DecodeText("\u0006 1;1\u0002B?\u0015æáá¸ÍÅØÁÎ¯µª¦\u0098\u008C¤\u009E\u008CMfzvt", "jH\u0094ú\u001D\tÝ"), 0, false); return false;
+                dialog.StatusMessage = GetText(DecodeText("\u0006 1;1\u0002B?\u0015æáá¸ÍÅØÁÎ¯µª¦\u0098\u008C¤\u009E\u008CMfzvt", "jH\u0094ú\u001D\tÝ"), 0, false); return false;
             }
             return true;
         }
@@ -143,7 +143,7 @@ namespace WelreLio.AccountViews
     public sealed class ForgotPasswordPage : VBox
     {
         private readonly AccountDialog dialog;
-        private readonly TextEntry emailEntry = new StyledTextEntry() { HeightRequest = 28, PlaceholderText = Translate(DecodeText("QuBF^_\u0011\n\"32\u000CG%\u0004\u001B÷âò÷ÄçÝóÐ¥¢¾", "æ?¤J\u00A0Ç\r"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
+        private readonly TextEntry emailEntry = new StyledTextEntry() { HeightRequest = 28, PlaceholderText = GetText(DecodeText("QuBF^_\u0011\n\"32\u000CG%\u0004\u001B÷âò÷ÄçÝóÐ¥¢¾", "æ?¤J\u00A0Ç\r"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
         public ForgotPasswordPage(AccountDialog owner)
         {
             dialog = owner;
@@ -157,13 +157,13 @@ namespace WelreLio.AccountViews
                 }
             };
 
-            Button sendButton = new StyledButton(Translate(DecodeText("òÄºý¥¢\u0096iÏÏÝÐ", "Ku¼ï4rb!ë\u0087"), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Fill };
+            Button sendButton = new StyledButton(GetText(DecodeText("òÄºý¥¢\u0096iÏÏÝÐ", "Ku¼ï4rb!ë\u0087"), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Fill };
             sendButton.Clicked += async (sender, e) =>
             {
                 await SubmitAsync();
             };
 
-            LinkLabel signInLink = new LinkLabel(Translate(DecodeText("ÝÉÆÂÚÛí\u0086¾¿¶\u0088Ã¸\u0094dc\u007F", "¢èZ³£÷"), 0, false)) { HorizontalPlacement = WidgetPlacement.Center, MarginTop = 10 };
+            LinkLabel signInLink = new LinkLabel(GetText(DecodeText("ÝÉÆÂÚÛí\u0086¾¿¶\u0088Ã¸\u0094dc\u007F", "¢èZ³£÷"), 0, false)) { HorizontalPlacement = WidgetPlacement.Center, MarginTop = 10 };
             signInLink.NavigateToUrl += (sender, e) =>
             {
                 owner.ShowPage<SignInPage>(Transition.Back);

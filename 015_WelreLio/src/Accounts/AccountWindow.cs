@@ -135,7 +135,7 @@ namespace WelreLio.Accounts
                 Browser.Open(_errorActionUrl, true);
             };
 
-            _resendLink = new LinkLabel(Localizer.Localize(DecodeString("îØÙÓ©ªú\u009A\u0097\u009D\u0098\u0092\u0090rdwzV@_Y\u0010\u0017) ?\u000F\u000C.\u0015\tíýóíÉÈÀðÑ¢£½", "é³\u000B\u0002oXg·þ"), 0, false))
+            _resendLink = new LinkLabel(Localizer.GetText(DecodeString("îØÙÓ©ªú\u009A\u0097\u009D\u0098\u0092\u0090rdwzV@_Y\u0010\u0017) ?\u000F\u000C.\u0015\tíýóíÉÈÀðÑ¢£½", "é³\u000B\u0002oXg·þ"), 0, false))
             {
                 Visible = false,
                 HorizontalPlacement = WidgetPlacement.Center
@@ -188,7 +188,7 @@ namespace WelreLio.Accounts
 
             if (result.IsSuccess())
             {
-                ErrorMessage = Localizer.Localize("", 0, false);
+                ErrorMessage = Localizer.GetText("", 0, false);
             }
             else
             {
@@ -377,7 +377,7 @@ namespace WelreLio.Accounts
 
         protected override bool OnCloseRequested()
         {
-            if (RequireLogin && DesktopApp.MessageBox.Show(Localizer.Localize(DecodeString("0\u000Fáî×ýÉÓÇÚÒí\u008C£½º²\u009F\u009D\u009AoXtijO_QH\u000E&7>0", ""), 0, false), Localizer.Localize(DecodeString("", "@ûi\u001Axf"), 1, false), new string[]{Localizer.Localize(DecodeString("\0?1>'\r\u0019\u0003\u0017êâ½ÖÎÏÆØ", "ª\u0013Ô³ó½û"), 0, false), Localizer.Localize(DecodeString("ãÞÖß\u0084¬¦¢´\u008B\u0085Üªja\u007FBoMJ^", "XfûêR(.\r®"), 0, false)}) == Localizer.Localize(DecodeString("1\u000CàéÖþÈÜÆÙÓê\u0087½¾\u0089\u0089", "^jò»c\u008E*x"), 0, false))
+            if (RequireLogin && DesktopApp.MessageBox.Show(Localizer.GetText(DecodeString("0\u000Fáî×ýÉÓÇÚÒí\u008C£½º²\u009F\u009D\u009AoXtijO_QH\u000E&7>0", ""), 0, false), Localizer.GetText(DecodeString("", "@ûi\u001Axf"), 1, false), new string[]{Localizer.GetText(DecodeString("\0?1>'\r\u0019\u0003\u0017êâ½ÖÎÏÆØ", "ª\u0013Ô³ó½û"), 0, false), Localizer.GetText(DecodeString("ãÞÖß\u0084¬¦¢´\u008B\u0085Üªja\u007FBoMJ^", "XfûêR(.\r®"), 0, false)}) == Localizer.GetText(DecodeString("1\u000CàéÖþÈÜÆÙÓê\u0087½¾\u0089\u0089", "^jò»c\u008E*x"), 0, false))
             {
                 return false;
             }

@@ -18,7 +18,7 @@ namespace WelreLio.Attachments {
 
         private static WebBrowserButton CreateButton(string iconResource, string tooltip) {
             return new WebBrowserButton(iconResource, null) {
-                TooltipText = WelreLio.Sys.Localizer.GetString(tooltip, 0, false),
+                TooltipText = Localizer.GetText(tooltip, 0, false),
                 WidthRequest = 24,
                 HeightRequest = 24,
                 VerticalPlacement = WidgetPlacement.Center

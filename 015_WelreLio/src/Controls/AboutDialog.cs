@@ -32,13 +32,13 @@ namespace WelreLio.Controls {
 			session = brainSession;
 			brain = brainSession.Brain;
 			coreAccessor = brainSession.Brain.CoreAccessor;
-			loadingText = WelreLio.Sys.Localization.Get(Unscramble("[xWXS^%i\r40\0\u001F\u001D\u0019\u000Bïãó", ""));
+			loadingText = Localization.GetText(Unscramble("[xWXS^%i\r40\0\u001F\u001D\u0019\u000Bïãó", ""));
 			BuildContent();
 		}
 
 		private void BuildContent() {
 
-			Title = WelreLio.Sys.Localization.Get(Unscramble("", "\u008BBØ«)\\\r\u0096"));
+			Title = Localization.GetText(Unscramble("", "\u008BBØ«)\\\r\u0096"));
 			Width = 500;
 			Height = 320;
 			Padding = 0;
@@ -78,7 +78,7 @@ namespace WelreLio.Controls {
 			if (release.ReleaseDate != DateTime.MinValue) {
 				releaseDate = WelreLio.Sys.DateFormatter.FormatDate(release.ReleaseDate.ToLocalTime(), true);
 			} else {
-				releaseDate = WelreLio.Sys.Localization.Get(Unscramble("ù\u00ADª¾¶\u0087É½\u008C\u0092g%\\|VB\\", "4\rè\u0093«\u001B\u0002,|"));
+				releaseDate = Localization.GetText(Unscramble("ù\u00ADª¾¶\u0087É½\u008C\u0092g%\\|VB\\", "4\rè\u0093«\u001B\u0002,|"));
 			}
 
 			AddRow(Unscramble("\u000B/&(0\u0013\u001F\u001B;çùñ", ""), releaseDate, true);
@@ -127,7 +127,7 @@ namespace WelreLio.Controls {
 		}
 
 		private void AddSectionHeader(string section, bool large = false) {
-			AddHeading(WelreLio.Sys.Localization.Get(Unscramble("wS $ 1s7\u001F\u0013\réôúüÿÐ\u0084", "\u0093\u001A¹ËÅZÛÔ~") + section), large);
+			AddHeading(Localization.GetText(Unscramble("wS $ 1s7\u001F\u0013\réôúüÿÐ\u0084", "\u0093\u001A¹ËÅZÛÔ~") + section), large);
 		}
 
 		delegate string NumToStringConverter(long value);
@@ -236,7 +236,7 @@ namespace WelreLio.Controls {
 				row.PackStart(valueLabel);
 			}
 
-			var caption = WelreLio.Sys.Localization.Get(Unscramble("", "") + name);
+			var caption = Localization.GetText(Unscramble("", "") + name);
 
 			if (nameFirst) {
 				caption += Unscramble("\u0011", "");

@@ -71,7 +71,7 @@ namespace WelreLio.Desktop {
 			return new string(chars);
 		}
 		void BuildLayout () {
-			Title	= Localization.Localize(DecodeString("", ""));
+			Title	= Localization.GetText(DecodeString("", ""));
 			Width	= 550;
 			Padding	= 0;
 			var mainBox = new VBox();
@@ -100,7 +100,7 @@ namespace WelreLio.Desktop {
 				var extension = exporter.FileExtension != null
 					? DecodeString("YV", "") + exporter.FileExtension + DecodeString("\u009D", "¥*0´I_iªà")
 					: "";
-				var text = Localization.Localize(exporter.Name) + DecodeString("ï", "9Y¡\u009BûÁ\u0017\t¸/") + extension;
+				var text = Localization.GetText(exporter.Name) + DecodeString("ï", "9Y¡\u009BûÁ\u0017\t¸/") + extension;
 
 				exporterList.Items.Add(text);
 			}
@@ -152,9 +152,9 @@ namespace WelreLio.Desktop {
 				MarginBottom	= 15,
 			};
 			mainBox.PackStart(buttonBox);
-			cancelButton = new DialogButton(Localization.Localize(DecodeString("rBJ1#=t\"\t\u0001\u0015\u0018è", "T¾p¬c\u0002G")));
-			exportButton = new DialogButton(Localization.Localize(DecodeString("ÕïîÊÞÇþ¨©£¹ºÊ®\u008A\u0089nz{ThP_]W", "d\u0011¨réC¿t°JP\u0002»\u001BÈ")));
-			showButton = new DialogButton(Localization.Localize(DecodeString("ÃõäôÐÝôÞß©£´ô²\u0080\u0080\u0081¯`\u007FfvUjZBI+%", "\u0084?f\\\u000B\u007FhÎ")));
+			cancelButton = new DialogButton(Localization.GetText(DecodeString("rBJ1#=t\"\t\u0001\u0015\u0018è", "T¾p¬c\u0002G")));
+			exportButton = new DialogButton(Localization.GetText(DecodeString("ÕïîÊÞÇþ¨©£¹ºÊ®\u008A\u0089nz{ThP_]W", "d\u0011¨réC¿t°JP\u0002»\u001BÈ")));
+			showButton = new DialogButton(Localization.GetText(DecodeString("ÃõäôÐÝôÞß©£´ô²\u0080\u0080\u0081¯`\u007FfvUjZBI+%", "\u0084?f\\\u000B\u007FhÎ")));
 			BaseDialog.MatchButtonWidths(new Widget[] { cancelButton, exportButton, showButton });
 			if (PlatformInfo.IsMac) {
 				buttonBox.PackEnd(exportButton);
@@ -169,7 +169,7 @@ namespace WelreLio.Desktop {
 			cancelButton.Clicked += OnCancelClicked;
 			exportButton.Clicked += OnExportClicked;
 			showButton.Clicked += OnShowClicked;
-			selectionOnlyCheckBox = new DialogCheckBox(Localization.Localize(DecodeString("mWFR6?\u00160\u0001\u000B\u0001\u0012RÏãüñëòÂçÞ®¬³£·\u008A\u0082", "")));
+			selectionOnlyCheckBox = new DialogCheckBox(Localization.GetText(DecodeString("mWFR6?\u00160\u0001\u000B\u0001\u0012RÏãüñëòÂçÞ®¬³£·\u008A\u0082", "")));
 			buttonBox.PackStart(selectionOnlyCheckBox);
 			OnExporterSelectionChanged(this, EventArgs.Empty);
 		}
@@ -179,7 +179,7 @@ namespace WelreLio.Desktop {
 				exportButton.Sensitive	= true;
 				var exporter = exporters[exporterList.SelectedRow];
 				var name =
-					Localization.Localize( exporter.Name );
+					Localization.GetText( exporter.Name );
 				var description = GetDescription(name);
 				descriptionView.Editor.Document.
 					SetValue(descriptionView.Editor.Document.
@@ -194,7 +194,7 @@ namespace WelreLio.Desktop {
 				}
 			} else {
 				var description =
-					GetDescription(Localization.Localize(DecodeString("ÔàïÉßÀÿ«¨¼¸¹Ë¸\u009A\u008Enl", "")));
+					GetDescription(Localization.GetText(DecodeString("ÔàïÉßÀÿ«¨¼¸¹Ë¸\u009A\u008Enl", "")));
 				descriptionView.Editor.Document.
 					SetValue(descriptionView.Editor.Document.
 						ContentProperty, description);
@@ -218,7 +218,7 @@ namespace WelreLio.Desktop {
 		}
 
 		void UpdateControls () {
-			cancelButton.Label = Localization.Localize(state != BrainDataExporterView.ExportState.Succeeded
+			cancelButton.Label = Localization.GetText(state != BrainDataExporterView.ExportState.Succeeded
 				                            ? DecodeString("ÉçíÔÈÀ\u009Bÿ¢¤²½³", "Q·\u0017k(")
 				                            : DecodeString("³\u008Dtsa{2`F^KZ", "\u00871\\Ü'\u0019rh"));
 			switch (state) {
@@ -281,7 +281,7 @@ namespace WelreLio.Desktop {
 				exporters[exporterList.SelectedRow];
 			exportPath = "";
 			if (!selectedExporter.ExportsToFile) {
-				var folderDialog = new SelectFolderDialog(Localization.Localize(DecodeString("", "\t)\u0090¥|{\u0016Yýþ")))
+				var folderDialog = new SelectFolderDialog(Localization.GetText(DecodeString("", "\t)\u0090¥|{\u0016Yýþ")))
 	              {Multiselect = false, CanCreateFolders = true};
 	              if (!folderDialog.Run(MainWindow.Current))
               	{
@@ -291,15 +291,15 @@ namespace WelreLio.Desktop {
 				if (Directory.Exists(folderDialog.Folder) && !
 	               FileSystemHelper.IsDirectoryEmpty(folderDialog.Folder)) {
 					AppServices.Ui.
-						ShowAlert(Localization.Localize(
+						ShowAlert(Localization.GetText(
 							DecodeString("_YX@DI\0\"35\u000F\0@!\u0015÷æô",
-							"Ã,õ4_\u0092")), Localization.Localize(DecodeString("åßÞÚÎ·\u008E¸¹³\u0089\u008AÚ½lfu}mo^zT6\u000C='*\u001C<\u0001\u0015âíêò", "")));
+							"Ã,õ4_\u0092")), Localization.GetText(DecodeString("åßÞÚÎ·\u008E¸¹³\u0089\u008AÚ½lfu}mo^zT6\u000C='*\u001C<\u0001\u0015âíêò", "")));
 					return;
 				}
 
 				exportPath = folderDialog.Folder;
     		} else {
-				var fileDialog = new SaveFileDialog(Localization.Localize(DecodeString("þº¹¿¥ª¡\u0085\u0092\u0096mn>D{IIPN\u0007!#3\u0019\r\n\u001E\u0016çÓçáðÆ", "°²\u008DÊÝ")))
+				var fileDialog = new SaveFileDialog(Localization.GetText(DecodeString("þº¹¿¥ª¡\u0085\u0092\u0096mn>D{IIPN\u0007!#3\u0019\r\n\u001E\u0016çÓçáðÆ", "°²\u008DÊÝ")))
 	              {InitialFileName = DecodeString("bVES1>q", "") + DateTime.Now.ToString(DecodeString("ÿôíâ\u008Fäý\u009AÚ¡", "\u0008gUÁ\r´\u0090")) + DecodeString("l", "") + selectedExporter.FileExtension};
 	       		if (!fileDialog.Run(MainWindow.Current))
            	{
@@ -325,7 +325,7 @@ namespace WelreLio.Desktop {
 					notification.Id = exportId;
 					notification.Icon = IconType.Export;
 					notification.State = ProgressNotification.NotificationState.Active;
-					UpdateNotification(Localization.Localize(DecodeString("", "#b\u0005h\u0092ûº")), 0);
+					UpdateNotification(Localization.GetText(DecodeString("", "#b\u0005h\u0092ûº")), 0);
 
 					exportResult = selectedExporter.Export(brain,
 						exportId,
@@ -337,11 +337,11 @@ namespace WelreLio.Desktop {
 					if (!string.IsNullOrEmpty(exportResult.Message)) {
 						UpdateNotification(exportResult.Message, -1);
 					} else {
-						UpdateNotification(Localization.Localize(DecodeString("Dp\u007FyoPo[X,(){\u0019\u001B\u001A\u001E\n\u000BÅâùëÎÌÄÒ", "R\u0091HÔ>")), -1);
+						UpdateNotification(Localization.GetText(DecodeString("Dp\u007FyoPo[X,(){\u0019\u001B\u001A\u001E\n\u000BÅâùëÎÌÄÒ", "R\u0091HÔ>")), -1);
 					}
 				} catch (Exception exception) {
 					Log.Error(LogMessage.Format(DecodeString("ÀòÆÒÁÝÜ²¨°û\u0084\u0088\u0099\u009B\u008Bth4\u007FW[YYYe)+*\u000E\u001A\u001BL]", "") + $"{exception}"));
-					UpdateNotification(Localization.Localize(
+					UpdateNotification(Localization.GetText(
 							DecodeString("ÈìëÍÛÄó×¤\u00A0¼½Ï®\u008E\u009F\u0091`h", "")) +
 							Environment.NewLine +
 							exception.Message, -1);

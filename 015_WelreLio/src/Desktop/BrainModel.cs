@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static WelreLio.Common.Localizer;
+using static WelreLio.___xx_xxx_________xx_x__.Localization;
 
 namespace WelreLio.Desktop
 {
@@ -25,7 +25,7 @@ namespace WelreLio.Desktop
             }
             else if (Kind == BrainModelKind.SubGroup)
             {
-                title = Translate(Decode("\u000F,>\"p", "µ$N\u001AÂ{°\u007Fh") + Key, 0, false);
+                title = GetText(Decode("\u000F,>\"p", "µ$N\u001AÂ{°\u007Fh") + Key, 0, false);
             }
             else
             {

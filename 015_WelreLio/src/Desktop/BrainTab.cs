@@ -223,7 +223,7 @@ public class BrainTab : VBox
             {
                 brainName =
                     Localizer
-                        .Get(
+                        .GetText(
                             Unscramble(
                                 "\u000E/\"+>\u0001\u0008Z2ïè÷ò×ËâÜÎ¤»",
                                 "1b,\u0083"),

@@ -220,11 +220,11 @@ namespace WelreLio.Desktop
 			var ti = _welreLioViewModel.FindCalendarEvent(_eventId).CalendarEvent;
 			if (_recurrence.IsUnsupported)
 			{
-				string keepButton = Localizer.Localize(Unscramble("ÐìÔÓÁÛ\u0092\u008D¥", "üz\u001CþM.\u008F"), 0, false);
+				string keepButton = Localizer.GetText(Unscramble("ÐìÔÓÁÛ\u0092\u008D¥", "üz\u001CþM.\u008F"), 0, false);
 				_popupOpen = true;
-				string answer = MessageDialogs.AskChoice(Localizer.Localize(Unscramble("'\u0013ìíãÿóÁ\u0085àÜ£²¼§µ\u008D\u008D´\u008Eeiz", "²âS\u008AØ"), 0, false),
-					Localizer.Localize(Unscramble("£\u0097khxrLL\u001Ee[&9!(\u0004\u0006\u000C\u00138öùýë", ""), 0, false),
-					new string[] { keepButton, Localizer.Localize(Unscramble("ÅûáèÌÄ\u009FáÚµ", "Q:\u0004÷¯v£|Ìu_"), 0, false) });
+				string answer = MessageDialogs.AskChoice(Localizer.GetText(Unscramble("'\u0013ìíãÿóÁ\u0085àÜ£²¼§µ\u008D\u008D´\u008Eeiz", "²âS\u008AØ"), 0, false),
+					Localizer.GetText(Unscramble("£\u0097khxrLL\u001Ee[&9!(\u0004\u0006\u000C\u00138öùýë", ""), 0, false),
+					new string[] { keepButton, Localizer.GetText(Unscramble("ÅûáèÌÄ\u009FáÚµ", "Q:\u0004÷¯v£|Ìu_"), 0, false) });
 				_popupOpen = false;
 				if (answer == keepButton)
 					return;
@@ -234,11 +234,11 @@ namespace WelreLio.Desktop
 			{
 				if (ti.GetInstanceIndex(_welreLioViewModel.GetRecurrenceSeries(ti)) > 0)
 				{
-					string cancelButton = Localizer.Localize(Unscramble("úÊ²¹»µÌª\u0091\u0099\u009Dca", "\"\u0014Ý¤Byê¼c"), 0, false);
+					string cancelButton = Localizer.GetText(Unscramble("úÊ²¹»µÌª\u0091\u0099\u009Dca", "\"\u0014Ý¤Byê¼c"), 0, false);
 					_popupOpen = true;
-					string answer = MessageDialogs.AskChoice(Localizer.Localize(Unscramble("", "×Ó\u009B+õT"), 0, false),
-						Localizer.Localize(Unscramble("n(%*:4\n\u000E\\,ðãïáùñÏÒÍÍ´¨º¸\u0087\u00A0\u009E¾\u0090uyuuAL", "Ì0Jò\u0008A'\u0007\nY0o\u0008"), 0, false),
-						new string[] { cancelButton, Localizer.Localize(Unscramble("0\u000Côóáû²ìá", "\u0084½TÛ]®1a'"), 0, false) });
+					string answer = MessageDialogs.AskChoice(Localizer.GetText(Unscramble("", "×Ó\u009B+õT"), 0, false),
+						Localizer.GetText(Unscramble("n(%*:4\n\u000E\\,ðãïáùñÏÒÍÍ´¨º¸\u0087\u00A0\u009E¾\u0090uyuuAL", "Ì0Jò\u0008A'\u0007\nY0o\u0008"), 0, false),
+						new string[] { cancelButton, Localizer.GetText(Unscramble("0\u000Côóáû²ìá", "\u0084½TÛ]®1a'"), 0, false) });
 					_popupOpen = false;
 					if (answer == cancelButton)
 						return;
@@ -365,7 +365,7 @@ namespace WelreLio.Desktop
 			dateRow.PackStart(_startDate);
 			_startTime = new CalendarTimePicker() { WidthRequest = _reminderColWidth };
 			dateRow.PackStart(_startTime);
-			dateRow.PackStart(new ThemedLabel(Localizer.Localize(Unscramble("", ""), 0, false)));
+			dateRow.PackStart(new ThemedLabel(Localizer.GetText(Unscramble("", ""), 0, false)));
 			_endDate = new CalendarDatePicker() { WidthRequest = _reminderColWidth, DayRange = 36500 };
 			dateRow.PackStart(_endDate);
 			_endTime = new CalendarTimePicker() { WidthRequest = _reminderColWidth };
@@ -377,9 +377,9 @@ namespace WelreLio.Desktop
 			_allNonDateWidgets.Add(optionsRow);
 			var checkBoxes = new HBox() { VerticalPlacement = WidgetPlacement.Center, MarginTop = 4, MarginBottom = 4 };
 			optionsRow.PackStart(checkBoxes);
-			_allDay = new CheckBoxWrapper(Localizer.Localize(Unscramble("&\u0010íââüòÆ\u0084ðÔÓ\u0082¬\u00AD", "ã3D\u0017f"), 0, false));
+			_allDay = new CheckBoxWrapper(Localizer.GetText(Unscramble("&\u0010íââüòÆ\u0084ðÔÓ\u0082¬\u00AD", "ã3D\u0017f"), 0, false));
 			checkBoxes.PackStart(_allDay);
-			_reminder = new CheckBoxWrapper(Localizer.Localize(Unscramble("¹\u009D\u0096ffxvz\u0008\u007FQV+'42,", ""), 0, false));
+			_reminder = new CheckBoxWrapper(Localizer.GetText(Unscramble("¹\u009D\u0096ffxvz\u0008\u007FQV+'42,", ""), 0, false));
 			checkBoxes.PackStart(_reminder);
 
 			_reminderCombo = new ThemedComboBox { Visible = false };
@@ -394,7 +394,7 @@ namespace WelreLio.Desktop
 				Height += _panelGap;
 				var recurIndexRow = new HBox() { MarginLeft = _nteGap, MarginRight = _nteGap, MarginTop = 5 };
 				int instanceNumber = ti.GetInstanceIndex(_welreLioViewModel.GetRecurrenceSeries(ti)) + 1;
-				_recurrenceIndexLabel = new ThemedLabel(Localizer.Localize(Unscramble("", "¢Á×\u009F&,b%¿0òËQb°"), new string[] { instanceNumber.ToString() }));
+				_recurrenceIndexLabel = new ThemedLabel(Localizer.GetText(Unscramble("", "¢Á×\u009F&,b%¿0òËQb°"), new string[] { instanceNumber.ToString() }));
 				_recurrenceIndexLabel.TextColor = Colors.MediumBlue;
 				recurIndexRow.PackStart(_recurrenceIndexLabel);
 				vbox.PackStart(recurIndexRow);
@@ -402,7 +402,7 @@ namespace WelreLio.Desktop
 
 			// recurrence row
 			var recurrenceRow = new HBox() { MarginLeft = _nteGap - (WelreLioClient.IsCore ? 6 : 0), MarginRight = _nteGap, MarginTop = 5 };
-			_recurrenceButton = new ThemedButton(Localizer.Localize(Unscramble("¥\u0091mbb|rF\u0004c]O#, ", "Å\u0004\"\u0006U\u0093:^ø6ÒOê"), 0, false));
+			_recurrenceButton = new ThemedButton(Localizer.GetText(Unscramble("¥\u0091mbb|rF\u0004c]O#, ", "Å\u0004\"\u0006U\u0093:^ø6ÒOê"), 0, false));
 			_recurrenceButton.Sensitive = _welreLioViewModel.IsTbcLicensed();
 			_recurrenceButton.Clicked += RecurrenceButton_Clicked;
 			recurrenceRow.PackStart(_recurrenceButton);
@@ -417,7 +417,7 @@ namespace WelreLio.Desktop
 			// text fields
 			_summary = new NoteTextEditor(TextKind.SingleLine, true, false, true)
 			{
-				PlaceholderText = Localizer.Localize(Unscramble("\u0096\u00A0½²²\u008C\u0082\u0096ÔG\u007FuyjvY^W :6", ""), 0, false),
+				PlaceholderText = Localizer.GetText(Unscramble("\u0096\u00A0½²²\u008C\u0082\u0096ÔG\u007FuyjvY^W :6", ""), 0, false),
 				MarginLeft = _nteGap,
 				MarginRight = _nteGap,
 				MarginTop = 5
@@ -432,7 +432,7 @@ namespace WelreLio.Desktop
 
 			_location = new NoteTextEditor(TextKind.SingleLine, true, false, true)
 			{
-				PlaceholderText = Localizer.Localize(Unscramble("¤\u009E\u0093ca}uG\u0007|X]$8:5\u000F", "9Ö\u0006Ú@$èL\u0082"), 0, false),
+				PlaceholderText = Localizer.GetText(Unscramble("¤\u009E\u0093ca}uG\u0007|X]$8:5\u000F", "9Ö\u0006Ú@$èL\u0082"), 0, false),
 				MarginLeft = _nteGap,
 				MarginRight = _nteGap,
 				MarginBottom = 5
@@ -447,9 +447,9 @@ namespace WelreLio.Desktop
 
 			_description = new NoteTextEditor(TextKind.MultiLine, false, false, true)
 			{
-				PlaceholderText = Localizer.Localize(Unscramble("wC\\]S/#1u&\u000C\u0003\u0014\u000CìüçóÎÆ", "*t\u000FuÎ%\u0008"), 0, false)
+				PlaceholderText = Localizer.GetText(Unscramble("wC\\]S/#1u&\u000C\u0003\u0014\u000CìüçóÎÆ", "*t\u000FuÎ%\u0008"), 0, false)
 					+ Unscramble("yH", "")
-					+ Localizer.Localize(Unscramble("", "S×{½ù\u0099\u009Dö'LC¥[ü"), 0, false)
+					+ Localizer.GetText(Unscramble("", "S×{½ù\u0099\u009Dö'LC¥[ü"), 0, false)
 					+ Unscramble("T", "\u0082WªøÕz"),
 				MarginLeft = _nteGap,
 				MarginRight = _nteGap
@@ -680,22 +680,22 @@ namespace WelreLio.Desktop
 			}
 			else if (ev.IsRecurringInstance)
 			{
-				string onlyThisChoice = Localizer.Localize(Unscramble("ê¬¡¶¶\u0088\u0086\u008AØ¾mm}}DgAZD\u0010#;*%\u0011\u000B\u001B\u0008", "\u001Cå°\u000CT\u008F"), 0, false);
-				string seriesChoice = Localizer.Localize(Unscramble("=\u0019\u001A\u001Béåýÿ\u008FëÇ×Ó£®\u0093µ\u008C¡\u0081\u0099\u0090k|{wGbXPR79", "Ìýí°»"), 0, false);
-				string eventChoice = Localizer.Localize(Unscramble("ÚüñÆÆØÖÚè\u008E¼º\u008C\u008E\u0095¶\u0092jY|~g_UYJ6", ""), 0, false);
-				string cancelChoice = Localizer.Localize(Unscramble("ý³¹\u00A0´\u008CÇ³\u0096\u0090ehx", "³\u0017Ò\"\u0092°²UÐ"), 0, false);
-				string confirmChoice = Localizer.Localize(Unscramble("5\u000Bñøüô\u008Fçä", "\u008Fæ?Áå\u00ADq"), 0, false);
+				string onlyThisChoice = Localizer.GetText(Unscramble("ê¬¡¶¶\u0088\u0086\u008AØ¾mm}}DgAZD\u0010#;*%\u0011\u000B\u001B\u0008", "\u001Cå°\u000CT\u008F"), 0, false);
+				string seriesChoice = Localizer.GetText(Unscramble("=\u0019\u001A\u001Béåýÿ\u008FëÇ×Ó£®\u0093µ\u008C¡\u0081\u0099\u0090k|{wGbXPR79", "Ìýí°»"), 0, false);
+				string eventChoice = Localizer.GetText(Unscramble("ÚüñÆÆØÖÚè\u008E¼º\u008C\u008E\u0095¶\u0092jY|~g_UYJ6", ""), 0, false);
+				string cancelChoice = Localizer.GetText(Unscramble("ý³¹\u00A0´\u008CÇ³\u0096\u0090ehx", "³\u0017Ò\"\u0092°²UÐ"), 0, false);
+				string confirmChoice = Localizer.GetText(Unscramble("5\u000Bñøüô\u008Fçä", "\u008Fæ?Áå\u00ADq"), 0, false);
 				string choice = cancelChoice;
 				if (changes.RequiresSeriesUpdate)
 				{
-					choice = MessageDialogs.AskChoice(Localizer.Localize(Unscramble("\"\u0014éîþðÎÂ\u0080çÙ\u00A0¿£ª¶\u0088\u008A±\u008Dfde", ""), 0, false),
-						Localizer.Localize(Unscramble("h*'446\u0008\u0008Z>æàäþðÂþÖÙ´º½¿³\u0083¢\u009C\u008Auiaux`JF\\\u0003//;;\u0006", "\u0094Ç;¤ÌWu\u0097?\u00A0"), 0, false),
+					choice = MessageDialogs.AskChoice(Localizer.GetText(Unscramble("\"\u0014éîþðÎÂ\u0080çÙ\u00A0¿£ª¶\u0088\u008A±\u008Dfde", ""), 0, false),
+						Localizer.GetText(Unscramble("h*'446\u0008\u0008Z>æàäþðÂþÖÙ´º½¿³\u0083¢\u009C\u008Auiaux`JF\\\u0003//;;\u0006", "\u0094Ç;¤ÌWu\u0097?\u00A0"), 0, false),
 						new string[] { confirmChoice, cancelChoice });
 				}
 				else
 				{
-					choice = MessageDialogs.AskChoice(Localizer.Localize(Unscramble("", ""), 0, false),
-						Localizer.Localize(Unscramble("", "\u007FpÛNYÙ?«æ\u0010Ç"), 0, false),
+					choice = MessageDialogs.AskChoice(Localizer.GetText(Unscramble("", ""), 0, false),
+						Localizer.GetText(Unscramble("", "\u007FpÛNYÙ?«æ\u0010Ç"), 0, false),
 						new string[] { cancelChoice, onlyThisChoice, seriesChoice, eventChoice });
 				}
 				if (choice == cancelChoice)

@@ -1,5 +1,5 @@
 using System;
-using static WelreLio.Common.Localizer;
+using static WelreLio.___xx_xxx_________xx_x__.Localization;
 
 namespace WelreLio.Desktop
 {

@@ -623,7 +623,7 @@ namespace WelreLio.Desktop
 				}
 				if (!AppState.IsCloudAvailable & value)
 				{
-					AppState.Dialogs.ShowMessage(WelreLio.Sys.Localizer.Get(Decode("tK%\"\u000B15\u0017\u0003\u001E\u0016QÓýóéÃÍÕãÑ\u0095¾¼", ""), 0, false), WelreLio.Sys.Localizer.Get(Decode("ZQOT}[/9=4\u000CG#\u0007\u001BéàðòÄËÄßÓ£\u0082¼\u0089\u0092\u0088", "wc³\u008D*Ã+ü\u0013"), 0, false));
+					AppState.Dialogs.ShowMessage(Localizer.GetText(Decode("tK%\"\u000B15\u0017\u0003\u001E\u0016QÓýóéÃÍÕãÑ\u0095¾¼", ""), 0, false), Localizer.GetText(Decode("ZQOT}[/9=4\u000CG#\u0007\u001BéàðòÄËÄßÓ£\u0082¼\u0089\u0092\u0088", "wc³\u008D*Ã+ü\u0013"), 0, false));
 					return;
 				}
 				base.SetValue(WelreLio.Core.SettingsBase.CloudSyncKey, value);

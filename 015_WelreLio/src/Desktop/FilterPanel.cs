@@ -16,22 +16,22 @@ namespace WelreLio.Desktop {
                 ThoughtTypeTree thoughtTypes = AppState.Brain.GetThoughtTypes();
                 LinkTypeTree linkTypes = AppState.Brain.GetLinkTypes();
                 if (thoughtTypes.Root.Children.Count > 0) {
-                    ContentBox.PackStart(new SectionLabel(Localization.Localize(Decode("", ""), 0, false)) { BackgroundColor = ThemeColors.SectionBackground });
+                    ContentBox.PackStart(new SectionLabel(Localization.GetText(Decode("", ""), 0, false)) { BackgroundColor = ThemeColors.SectionBackground });
                     AddUntypedThoughtOption();
                     AddThoughtTypes(thoughtTypes.Root.Children, 0, false);
                 }
                 if (linkTypes.Root.Children.Count > 0) {
-                    ContentBox.PackStart(new SectionLabel(Localization.Localize(Decode("", ""), 0, false)) { BackgroundColor = ThemeColors.SectionBackground });
+                    ContentBox.PackStart(new SectionLabel(Localization.GetText(Decode("", ""), 0, false)) { BackgroundColor = ThemeColors.SectionBackground });
                     AddLinkTypes(linkTypes.Root.Children);
                 }
                 if (thoughtTypes.Root.Children.Count == 0 && linkTypes.Root.Children.Count == 0) {
-                    ContentBox.PackStart(new SectionLabel(Localization.Localize(Decode("", "`p6\u0006N«Ö(ù"), 0, false)) { TextColor = ThemeColors.HintText });
+                    ContentBox.PackStart(new SectionLabel(Localization.GetText(Decode("", "`p6\u0006N«Ö(ù"), 0, false)) { TextColor = ThemeColors.HintText });
                 }
             }
 
             private void AddUntypedThoughtOption() {
                 HBox row = new HBox();
-                CheckBox checkBox = new FilterCheckBox(Localization.Localize(Decode("\u0094¾¿\u0089\u0083\u0094ÔVa\u007FbyMXcH.8*$)\r\u000E\u0001WÕéúììÆÎ", "Ý@û¶\u0094Ï7¬ÞÄ²"), 0, false));
+                CheckBox checkBox = new FilterCheckBox(Localization.GetText(Decode("\u0094¾¿\u0089\u0083\u0094ÔVa\u007FbyMXcH.8*$)\r\u000E\u0001WÕéúììÆÎ", "Ý@û¶\u0094Ï7¬ÞÄ²"), 0, false));
                 if (_x__xx_xx_x__xxxxxx_xx.Contains(WellKnownIds.UntypedThoughtTypeId)) {
                     checkBox.State = CheckBoxState.On;
                 }

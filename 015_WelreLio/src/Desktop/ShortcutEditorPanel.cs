@@ -69,7 +69,7 @@ namespace WelreLio.Desktop
 			};
 
 			expandButton = new FlatButton (
-				Localizer.Translate (
+				Localizer.GetText (
 					Decode ("+\u001F\u001Cèäõ·ðÕËÓÙ±¯¿»º\u0095Ã±\u0083sk\u007F|^JA", "'ªºâ,"), 0, false
 				)
 			) {
@@ -82,7 +82,7 @@ namespace WelreLio.Desktop
 			};
 
 			collapseButton = new FlatButton (
-				Localizer.Translate (
+				Localizer.GetText (
 					Decode ("¡\u0085\u0092\u0096mn>Gl@JVH$&,3.J(\u001D\u0015ìæþæùâÆÝ", "AC\u007FáTÄÊ"), 0, false
 				)
 			) {
@@ -97,7 +97,7 @@ namespace WelreLio.Desktop
 			searchField = new SearchField (Ixlerio.Controls.SearchFieldStyle.Rounded, true, false, true) {
 				WidthRequest = 200,
 				VerticalPlacement = WidgetPlacement.Center,
-				PlaceholderText = Localizer.Translate (
+				PlaceholderText = Localizer.GetText (
 					Decode ("2\u0014åçýþ\u008E÷ÜÐÚ¦¸´¶¼\u0083\u009EÚ¨fkc{weBYV#'4$", "ÄIf\u0002Üó"), 0, false
 				),
 				MarginRight = EdgeMargin
@@ -152,7 +152,7 @@ namespace WelreLio.Desktop
 			};
 
 			descriptionLabel = new ThemedLabel (
-				Localizer.Translate (
+				Localizer.GetText (
 					Decode (";ïìøôÅ\u0087àÅÛ£©¡¿\u008F\u008B\u008A\u0085ÓNijxNI]Rm6$?)\u0014", "Ã/\u0013yNwh"), 1, false
 				)
 			) {
@@ -246,7 +246,7 @@ namespace WelreLio.Desktop
 			}
 
 			if (categoryCount == 0) {
-				string message = Localizer.Translate (
+				string message = Localizer.GetText (
 					Decode ("Âäõ÷ÍÎ\u009EçÌ\u00A0ª¶¨\u0084\u0086\u008C\u0093\u008E+B|YNEBWS 8\u00146\u0015\t\n6\u0013íþðññÏÃÓ", "\u00A0ë\u009E[!I\\Ìij¹\u001A"), 0, false
 				);
 				message = string.Format (message, filter);
@@ -284,9 +284,9 @@ namespace WelreLio.Desktop
 			searchField.Suspended = true;
 
 			if (selectedItem.Command.IsRebindable) {
-				promptLabel.Text = Localizer.Translate (Decode ("", "D9ä¿/»Ï$ue´¬\u0091O\u0085£+"), 0, false);
+				promptLabel.Text = Localizer.GetText (Decode ("", "D9ä¿/»Ï$ue´¬\u0091O\u0085£+"), 0, false);
 			} else {
-				promptLabel.Text = Localizer.Translate (Decode ("", "\nqÀåNU"), 0, false);
+				promptLabel.Text = Localizer.GetText (Decode ("", "\nqÀåNU"), 0, false);
 			}
 
 			promptLabel.Opacity = 1;
@@ -306,7 +306,7 @@ namespace WelreLio.Desktop
 			}
 
 			if (!selectedItem.Command.IsRebindable) {
-				ShowError (Localizer.Translate (Decode ("", ""), 0, false));
+				ShowError (Localizer.GetText (Decode ("", ""), 0, false));
 				e.Handled = true;
 				return;
 			}
@@ -338,7 +338,7 @@ namespace WelreLio.Desktop
 		string ValidateBinding (ShortcutBinding binding)
 		{
 			if (binding.Modifiers == KeyboardKeyModifiers.None && !IsFunctionKey (binding.Key)) {
-				return Localizer.Translate (
+				return Localizer.GetText (
 					Decode ("\u0008:;\r\u0007\u0008X-öîôüÒÂÀÖÙ°ä\u009A½¦\u0084\u0082\u0095\u0089gG~|v@DQI\u0015(\"97\u000B\u000B", "P+S}¶"), 0, false
 				);
 			}
@@ -346,7 +346,7 @@ namespace WelreLio.Desktop
 			if (char.IsLetterOrDigit (binding.Key.ConfigurationString, 0)
 				&& binding.Key.ConfigurationString.Length == 1
 				&& binding.Modifiers == KeyboardKeyModifiers.Shift) {
-				return Localizer.Translate (
+				return Localizer.GetText (
 					Decode ("LfwqKL\u001Ci2\"(0.\u0006\u0004\u0012\u001D\u000C¨ÆñâÀÆÑÅÚ\u0084¨·³\u0095\u0081\u0080\u0098\u009CiA|~HNFSO\u0013* 7\t\t\t", "E= e\u009F"), 0, false
 				);
 			}
@@ -362,14 +362,14 @@ namespace WelreLio.Desktop
 
 					if (command.IsRebindable) {
 						string answer = MessageDialogs.Instance.Ask (
-							Localizer.Translate (Decode ("", ""), 0, false),
-							Localizer.Translate (
+							Localizer.GetText (Decode ("", ""), 0, false),
+							Localizer.GetText (
 								Decode ("", "Çqø|+æS\u0081 iû[Än"),
 								new string[] { GetCategoryName (command) + Decode ("\u009Eûì", "Hób \u0012ÒQ") + GetCommandTitle (command) }
 							),
 							new string[] {
-								Localizer.Translate (Decode (":\nòùûõ\u008CûÕÇÒ¤¯¶", ":ã\u0082×Ûi¬G"), 0, false),
-								Localizer.Translate (Decode ("vN6=?9p&\r\u001D\u0019ää", "\u0083JT\u0012·o-µ04"), 0, false)
+								Localizer.GetText (Decode (":\nòùûõ\u008CûÕÇÒ¤¯¶", ":ã\u0082×Ûi¬G"), 0, false),
+								Localizer.GetText (Decode ("vN6=?9p&\r\u001D\u0019ää", "\u0083JT\u0012·o-µ04"), 0, false)
 							}
 						);
 
@@ -379,8 +379,8 @@ namespace WelreLio.Desktop
 						}
 					} else {
 						MessageDialogs.Instance.ShowInfo (
-							Localizer.Translate (Decode ("z,-?5\u0006F$\u0013\u0004æäóëÄåÇÛØª¤¶«ñ²\u0084\u0080\u0097f", "E\u0018ltBç>&\u001E"), 0, false),
-							Localizer.Translate (
+							Localizer.GetText (Decode ("z,-?5\u0006F$\u0013\u0004æäóëÄåÇÛØª¤¶«ñ²\u0084\u0080\u0097f", "E\u0018ltBç>&\u001E"), 0, false),
+							Localizer.GetText (
 								Decode ("", "æ,%\u0018\u00ADfÜ\u008C«"),
 								new string[] { GetCategoryName (command) + Decode ("ª¯¸", "¿Þ\ná\u001BòTM&") + GetCommandTitle (command) }
 							)
@@ -497,12 +497,12 @@ namespace WelreLio.Desktop
 		public static string GetCategoryName (AppCommand command)
 		{
 			string[] parts = command.Id.Split (new char[] { '.' }, 2);
-			return Localizer.Translate (Decode ("mZQ.+?<\u000C\u0003\u000E\0\u0012íç¾", "") + parts[0], 0, false);
+			return Localizer.GetText (Decode ("mZQ.+?<\u000C\u0003\u000E\0\u0012íç¾", "") + parts[0], 0, false);
 		}
 
 		public static string GetCommandTitle (AppCommand command)
 		{
-			return Localizer.Translate (command.TitleKey, 0, false)
+			return Localizer.GetText (command.TitleKey, 0, false)
 				.Replace (Decode ("OT\u0006´ö°¹", ""), "")
 				.Replace (Decode ("G\u0015E\u0001£", ""), "")
 				.Replace (Decode ("éò¬î\u0098Î", "Ûæ5Ñ\u001E\u0006"), "")
@@ -513,7 +513,7 @@ namespace WelreLio.Desktop
 
 		public static string GetCommandDescription (AppCommand command)
 		{
-			return Localizer.Translate (command.TitleKey, 1, false)
+			return Localizer.GetText (command.TitleKey, 1, false)
 				.Replace (Decode ("ÂË\u008BÇ\u0083$-", "k\u0085GªeR"), "")
 				.Replace (Decode ("µç\u0093×\u0091", "÷TF\u0003ÆÙöê"), "")
 				.Replace (Decode ("ÃÈ\u008AÈ}%", ""), "")

@@ -136,7 +136,7 @@ namespace WelreLio.Desktop {
 				MinWidth = 24,
 				MinHeight = 24,
 				Flat = true,
-				TooltipText = Localization.Translate (Decrypt ("", ""), 0, false),
+				TooltipText = Localization.GetText (Decrypt ("", ""), 0, false),
 			};
 			menuButton.Pressed += (sender, e) => {
 				Menu menu = CreatePickerMenu (menuButton);
@@ -155,11 +155,11 @@ namespace WelreLio.Desktop {
 		{
 			Menu menu = DesktopApp.CreateMenu ();
 			var clearItem = new MenuItem ();
-			clearItem.Label = Localization.Translate (Decrypt ("ðÒ£¥¿°ð¤\u0085§\u0092m|w\u007FjbI]_3);?2\n/\u001B\u0018ìèé»ßÏÏÐÊü©£\u00A0¾\u009A\u009D¤\u009F\u0091sj|o", ""), 0, false);
+			clearItem.Label = Localization.GetText (Decrypt ("ðÒ£¥¿°ð¤\u0085§\u0092m|w\u007FjbI]_3);?2\n/\u001B\u0018ìèé»ßÏÏÐÊü©£\u00A0¾\u009A\u009D¤\u009F\u0091sj|o", ""), 0, false);
 			clearItem.Sensitive = typeThought != null;
 			clearItem.Clicked += (sender, e) => {
 				typeThought = null;
-				typeButton.Label = Localization.Translate (Decrypt ("", "²÷_Öô¢ïV"), 0, false);
+				typeButton.Label = Localization.GetText (Decrypt ("", "²÷_Öô¢ïV"), 0, false);
 				ClosePopup ();
 				typeButton.Sensitive = typeCheckBox.State == CheckBoxState.Off;
 				typeCheckBox.Sensitive = typeThought == null;
@@ -192,7 +192,7 @@ namespace WelreLio.Desktop {
 				opacitySlider.Value = rounded;
 			}
 			opacity = (float)opacitySlider.Value;
-			opacityLabel.Text = string.Concat (Localization.Translate (Decrypt ("", "(A\u001FG\u0006L"), 0, false), Decrypt ("\u008A\u0097", "Hù?/¥¹\u000F|qþ$øØ"), $"{opacity}", Decrypt ("ö", ""));
+			opacityLabel.Text = string.Concat (Localization.GetText (Decrypt ("", "(A\u001FG\u0006L"), 0, false), Decrypt ("\u008A\u0097", "Hù?/¥¹\u000F|qþ$øØ"), $"{opacity}", Decrypt ("ö", ""));
 		}
 
 		void OnSizeChanged (object sender, EventArgs e)
@@ -203,7 +203,7 @@ namespace WelreLio.Desktop {
 				sizeSlider.Value = rounded;
 			}
 			size = (float)sizeSlider.Value;
-			sizeLabel.Text = string.Concat (Localization.Translate (Decrypt ("", ""), 0, false), Decrypt ("gD", "¬;b\u0013 \u008B5.Ö"), $"{size}");
+			sizeLabel.Text = string.Concat (Localization.GetText (Decrypt ("", ""), 0, false), Decrypt ("gD", "¬;b\u0013 \u008B5.Ö"), $"{size}");
 		}
 
 		void OnLanguageChanged (object sender, EventArgs e)
@@ -271,9 +271,9 @@ namespace WelreLio.Desktop {
 		{
 			nameEntry.Text = name;
 			nameEntry.SelectAll ();
-			typeButton.Label = typeThought != null ? typeThought.Name : Localization.Translate (Decrypt ("¹lm\u007FuF\u0006n_i,$'>\u0008\u0013)\u0010\u0012æøðìöÉÃðÒ£¥¿°ð¶\u0089\u0087¹mgdrfQx[U4/'\"", "\u000CÅ+\u0001\u009F=\""), 0, false);
+			typeButton.Label = typeThought != null ? typeThought.Name : Localization.GetText (Decrypt ("¹lm\u007FuF\u0006n_i,$'>\u0008\u0013)\u0010\u0012æøðìöÉÃðÒ£¥¿°ð¶\u0089\u0087¹mgdrfQx[U4/'\"", "\u000CÅ+\u0001\u009F=\""), 0, false);
 			typeCheckBox.State = isType ? CheckBoxState.On : CheckBoxState.Off;
-			opacityLabel.Text = string.Concat (Localization.Translate (Decrypt ("", "áèiklà¶"), 0, false), Decrypt (" \u0001", "qì®\r@\u008ALk"), $"{(int)opacity}", Decrypt ("Ä", "©?:¾¼E"));
+			opacityLabel.Text = string.Concat (Localization.GetText (Decrypt ("", "áèiklà¶"), 0, false), Decrypt (" \u0001", "qì®\r@\u008ALk"), $"{(int)opacity}", Decrypt ("Ä", "©?:¾¼E"));
 			opacitySlider.Value = opacity;
 		}
 
@@ -326,7 +326,7 @@ namespace WelreLio.Desktop {
 				Margin = new WidgetSpacing (20, 20, 20, 20),
 				Spacing = DesktopEnvironment.IsMac ? 15 : 13,
 			};
-			var title = new ThemedLabel (Localization.Translate (DecryptUi ("", "²;u\u008C«\u000Eû"), 0, false) + DecryptUi ("y", "²#\u000Bb¿¾Âèþhûg\u00159Ä»¦")) {
+			var title = new ThemedLabel (Localization.GetText (DecryptUi ("", "²;u\u008C«\u000Eû"), 0, false) + DecryptUi ("y", "²#\u000Bb¿¾Âèþhûg\u00159Ä»¦")) {
 				TextAlignment = Alignment.Center,
 			};
 			title.Font = title.Font.WithSize (18).WithWeight (FontWeight.Medium);
@@ -336,27 +336,27 @@ namespace WelreLio.Desktop {
 
 			nameEntry = new AutoSizeEntry (EntryStyle.MultiLine, true, !IsNameLocked, true);
 			nameEntry.TextView.WrapMode = WrapMode.WordAndCharacter;
-			nameEntry.Placeholder = Localization.Translate (DecryptUi ("t^_)#4t \u0001!\u0019\táÌ÷÷ÅÕÏÁÕ¬¤\u0095±¾\u008A\u0082\u0093ÕWeaq|hLY^\u0012%14;\r\u0003\u001F\u001EäúÛóåÐ", "ç\u0005Pò«Æ'ª×"), 0, false);
-			nameEntry.TooltipText = Localization.Translate (DecryptUi ("", ""), 0, false);
+			nameEntry.Placeholder = Localization.GetText (DecryptUi ("t^_)#4t \u0001!\u0019\táÌ÷÷ÅÕÏÁÕ¬¤\u0095±¾\u008A\u0082\u0093ÕWeaq|hLY^\u0012%14;\r\u0003\u001F\u001EäúÛóåÐ", "ç\u0005Pò«Æ'ª×"), 0, false);
+			nameEntry.TooltipText = Localization.GetText (DecryptUi ("", ""), 0, false);
 			nameEntry.TextChanged += OnNameChanged;
 			fontSize = Math.Max (14f, fontSize);
 			Font font = Font.FromName (fontName).WithSize (fontSize);
 			nameEntry.Font = font;
 			content.PackStart (nameEntry);
 
-			typeButton = new ThemedButton (Localization.Translate (DecryptUi ("", "±ß\u0083H\u0098"), 0, false)) {
+			typeButton = new ThemedButton (Localization.GetText (DecryptUi ("", "±ß\u0083H\u0098"), 0, false)) {
 				HeightRequest = 30,
 				WidthRequest = 200,
 			};
-			typeButton.TooltipText = Localization.Translate (DecryptUi ("})&\":;M+\u00186\u0010òèÓþÌÌÂÖÊ¬£½\u009E\u0088\u0089\u0083\u0099\u009A+_vnbGABX<?\u00061\u000F\u0012\t\u001D\u0008×åþôëÏÝ", "Ñ\"Íw\u0082"), 0, false);
+			typeButton.TooltipText = Localization.GetText (DecryptUi ("})&\":;M+\u00186\u0010òèÓþÌÌÂÖÊ¬£½\u009E\u0088\u0089\u0083\u0099\u009A+_vnbGABX<?\u00061\u000F\u0012\t\u001D\u0008×åþôëÏÝ", "Ñ\"Íw\u0082"), 0, false);
 			typeButton.Clicked += OnTypeButtonClicked;
 			typeButtonBox = new HBox ();
 			typeButtonBox.HorizontalPlacement = WidgetPlacement.Center;
 			typeButtonBox.PackStart (typeButton, false);
 			content.PackStart (typeButtonBox, false);
 
-			typeCheckBox = new ThemedCheckBox (Localization.Translate (DecryptUi ("\u001D\t\u0006\u0002\u001A\u001B\u00ADËøÖðÒÈóÞ¬¬¢¶ª\u008C\u0083\u009D¾kh|xy\u000By@_\u0002 &:9\u0016\u000E\u001C?ïõÍúò×ÏÉÌ", "62\u0085kê\tòE\u0003"), 0, false));
-			typeCheckBox.TooltipText = Localization.Translate (DecryptUi ("ÉýúÎÆ×\u0099ÿ¬\u0082¼®\u0084¯\u008A\u0098\u0098wmgsNFk_\\($5w5\u0014\u000B6\u0014êæõêúÈëÛÉ\u0081¦¾£»\u009D\u0098§\u0095med~n", ""), 0, false);
+			typeCheckBox = new ThemedCheckBox (Localization.GetText (DecryptUi ("\u001D\t\u0006\u0002\u001A\u001B\u00ADËøÖðÒÈóÞ¬¬¢¶ª\u008C\u0083\u009D¾kh|xy\u000By@_\u0002 &:9\u0016\u000E\u001C?ïõÍúò×ÏÉÌ", "62\u0085kê\tòE\u0003"), 0, false));
+			typeCheckBox.TooltipText = Localization.GetText (DecryptUi ("ÉýúÎÆ×\u0099ÿ¬\u0082¼®\u0084¯\u008A\u0098\u0098wmgsNFk_\\($5w5\u0014\u000B6\u0014êæõêúÈëÛÉ\u0081¦¾£»\u009D\u0098§\u0095med~n", ""), 0, false);
 			typeCheckBox.Clicked += OnTypeCheckBoxClicked;
 			var checkBoxRow = new HBox ();
 			Widget leftSpacer = new Label ("") { WidthRequest = 10 };
@@ -367,7 +367,7 @@ namespace WelreLio.Desktop {
 			content.PackStart (checkBoxRow);
 
 			var opacityBox = new VBox { Spacing = 5 };
-			opacityLabel = new ThemedLabel (string.Concat (Localization.Translate (DecryptUi ("", ""), 0, false), DecryptUi ("n{", "ôa\u0089tº´ïÒ¾"), $"{opacity}", DecryptUi ("=", ""))) {
+			opacityLabel = new ThemedLabel (string.Concat (Localization.GetText (DecryptUi ("", ""), 0, false), DecryptUi ("n{", "ôa\u0089tº´ïÒ¾"), $"{opacity}", DecryptUi ("=", ""))) {
 				TextAlignment = Alignment.Center,
 			};
 			opacityLabel.Font = opacityLabel.Font.WithSize (14);
@@ -381,7 +381,7 @@ namespace WelreLio.Desktop {
 				Value = opacity,
 				WidthRequest = 200,
 			};
-			opacitySlider.TooltipText = Localization.Translate (DecryptUi ("%\u0001\u000E\u001A\u0012ã¥ÓðîÈÚÐû¦¤´ª¾\u0092\u0084\u009B\u0095GcptpA\u0003wI'($>(\u000C\u0018\n.îçãâôÔ", "ÖÛÏÞn\u0016DL"), 0, false);
+			opacitySlider.TooltipText = Localization.GetText (DecryptUi ("%\u0001\u000E\u001A\u0012ã¥ÓðîÈÚÐû¦¤´ª¾\u0092\u0084\u009B\u0095GcptpA\u0003wI'($>(\u000C\u0018\n.îçãâôÔ", "ÖÛÏÞn\u0016DL"), 0, false);
 			opacitySlider.ValueChanged += OnOpacityChanged;
 			var opacitySliderRow = new HBox ();
 			opacitySliderRow.HorizontalPlacement = WidgetPlacement.Center;
@@ -390,7 +390,7 @@ namespace WelreLio.Desktop {
 			content.PackStart (opacityBox, false);
 
 			var sizeBox = new VBox { Spacing = 5 };
-			sizeLabel = new ThemedLabel (string.Concat (Localization.Translate (DecryptUi ("", "\u00AD\u00021{_"), 0, false), DecryptUi ("\u000C\u001D", ""), $"{size}")) {
+			sizeLabel = new ThemedLabel (string.Concat (Localization.GetText (DecryptUi ("", "\u00AD\u00021{_"), 0, false), DecryptUi ("\u000C\u001D", ""), $"{size}")) {
 				TextAlignment = Alignment.Center,
 			};
 			sizeLabel.Font = sizeLabel.Font.WithSize (14);
@@ -404,7 +404,7 @@ namespace WelreLio.Desktop {
 				Value = size,
 				WidthRequest = 200,
 			};
-			sizeSlider.TooltipText = Localization.Translate (DecryptUi ("k_\\($5w!\u000E \u001A\u0008æÍôöúÔÌÀÒ\u00AD§\u0094¾¿\u0089\u0083\u0094ÔUfbs]JY]N\u0015' :)\r\u001B", "Ùömð[\u001AU"), 0, false);
+			sizeSlider.TooltipText = Localization.GetText (DecryptUi ("k_\\($5w!\u000E \u001A\u0008æÍôöúÔÌÀÒ\u00AD§\u0094¾¿\u0089\u0083\u0094ÔUfbs]JY]N\u0015' :)\r\u001B", "Ùömð[\u001AU"), 0, false);
 			sizeSlider.ValueChanged += OnSizeChanged;
 			var sizeSliderRow = new HBox ();
 			sizeSliderRow.HorizontalPlacement = WidgetPlacement.Center;
@@ -426,11 +426,11 @@ namespace WelreLio.Desktop {
 			languageRow.PackStart (languageCombo);
 			content.PackStart (languageRow, false);
 
-			okButton = new ThemedButton (Localization.Translate (DecryptUi ("", "\u001Fi$æ\u009BÕàå:ÐÞÑIþ"), 0, false)) {
+			okButton = new ThemedButton (Localization.GetText (DecryptUi ("", "\u001Fi$æ\u009BÕàå:ÐÞÑIþ"), 0, false)) {
 				HeightRequest = 30,
 				WidthRequest = 300,
 			};
-			okButton.TooltipText = Localization.Translate (DecryptUi ("[OLXT%g\u0011>\u0010\n\u0018\u0016=äæêäüÐÂÝ×\u0084®¯¹³\u0084Ä¶\u009Dnb|thF", ""), 1, false);
+			okButton.TooltipText = Localization.GetText (DecryptUi ("[OLXT%g\u0011>\u0010\n\u0018\u0016=äæêäüÐÂÝ×\u0084®¯¹³\u0084Ä¶\u009Dnb|thF", ""), 1, false);
 			okButton.Clicked += OnOkClicked;
 			var okRow = new HBox ();
 			okRow.HorizontalPlacement = WidgetPlacement.Center;
@@ -441,7 +441,7 @@ namespace WelreLio.Desktop {
 			canvas = new Canvas ();
 			canvas.AddChild (mainBox, new Rectangle (0, 0, Width, Height));
 			var helpButton = new ThemedButton (DecryptUi ("ôäÂ", ""));
-			helpButton.TooltipText = Localization.Translate (DecryptUi ("çÃÐÔÐ¡ã\u0095²¬\u0086\u0084\u0092¹ccqiC]YXP\u0001%26\u000E\u000FA>\u0018èû", "\u0082EÞüv\u0086ûsk!P"), 0, false);
+			helpButton.TooltipText = Localization.GetText (DecryptUi ("çÃÐÔÐ¡ã\u0095²¬\u0086\u0084\u0092¹ccqiC]YXP\u0001%26\u000E\u000FA>\u0018èû", "\u0082EÞüv\u0086ûsk!P"), 0, false);
 			helpButton.Clicked += OnHelpClicked;
 			double helpX = DesktopEnvironment.IsMac ? Width - 30 : Width - 50;
 			canvas.AddChild (helpButton, helpX, 8);

@@ -1,4 +1,4 @@
-using static WelreLio.Common.Localizer;
+using static WelreLio.___xx_xxx_________xx_x__.Localization;
 
 namespace WelreLio.Desktop
 {

@@ -186,7 +186,7 @@ namespace WelreLio.Desktop {
         private static IconButton CreateButton (string iconName, string tooltip) {
 
             return new IconButton (iconName) {
-                TooltipText = Localizer.Translate (tooltip, 0, false),
+                TooltipText = Localizer.GetText (tooltip, 0, false),
                 WidthRequest = 24,
                 HeightRequest = 24,
                 VerticalPlacement = WidgetPlacement.Center

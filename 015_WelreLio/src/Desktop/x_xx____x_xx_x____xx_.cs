@@ -58,15 +58,15 @@ namespace WelreLio.Desktop
 		{
 			switch (kind) {
 			case GraphKind.Controller:
-				return WelreLio.Common.Localizer.Translate (Unscramble ("", "\u0084¹q¥$û"), 0, false);
+				return Localizer.GetText (Unscramble ("", "\u0084¹q¥$û"), 0, false);
 			case GraphKind.LiveMap:
-				return WelreLio.Common.Localizer.Translate (Unscramble ("QuBF^_\u0011\0\":/1\u000C\u001C\u0012\u001Dñãá´ïÍØÓÎ°\u008D»«\u0093\u0093", "A\t¸\u00125À\u009D"), 0, false);
+				return Localizer.GetText (Unscramble ("QuBF^_\u0011\0\":/1\u000C\u001C\u0012\u001Dñãá´ïÍØÓÎ°\u008D»«\u0093\u0093", "A\t¸\u00125À\u009D"), 0, false);
 			case GraphKind.ThisMap:
-				return WelreLio.Common.Localizer.Translate (Unscramble ("", "0^×mp\u009Cµ£º0`d"), 0, false);
+				return Localizer.GetText (Unscramble ("", "0^×mp\u009Cµ£º0`d"), 0, false);
 			case GraphKind.TwinThread:
-				return WelreLio.Common.Localizer.Translate (Unscramble ("¬\u0086\u0097\u0091jk=\\NF[eX(.1-\u000F\u0015@;\tîèôêÐÀþÀÂ®¬£", "\u0019Ãd§÷:"), 0, false);
+				return Localizer.GetText (Unscramble ("¬\u0086\u0097\u0091jk=\\NF[eX(.1-\u000F\u0015@;\tîèôêÐÀþÀÂ®¬£", "\u0019Ãd§÷:"), 0, false);
 			case GraphKind.GlobalThread:
-				return WelreLio.Common.Localizer.Translate (Unscramble (".\u0018\u0019\u0013éêºÝÍÇÄäÛ©©°®\u008E\u009AÁ¢\u008F`bwsOO", "¸a+%\u0084"), 0, false);
+				return Localizer.GetText (Unscramble (".\u0018\u0019\u0013éêºÝÍÇÄäÛ©©°®\u008E\u009AÁ¢\u008F`bwsOO", "¸a+%\u0084"), 0, false);
 			}
 			return null;
 		}
@@ -116,11 +116,11 @@ namespace WelreLio.Desktop
 			vbox.PackStart (chooseHbox);
 
 			searchEntry = new TextEntryView (EntryKind.Search, true, false, true) { WidthRequest = 150 };
-			searchEntry.Placeholder = WelreLio.Common.Localizer.Translate (Unscramble ("", ""), 0, false);
+			searchEntry.Placeholder = Localizer.GetText (Unscramble ("", ""), 0, false);
 			searchEntry.TextChanged += OnSearchTextChanged;
 			searchEntry.ShowClearButton = true;
 			chooseHbox.PackStart (searchEntry);
-			chooseHbox.PackStart (new Label (WelreLio.Common.Localizer.Translate (Unscramble ("", ""), 0, false) + Unscramble ("\u0016\u0013", "¥Ã´\u000E]¨\u0094¨/")));
+			chooseHbox.PackStart (new Label (Localizer.GetText (Unscramble ("", ""), 0, false) + Unscramble ("\u0016\u0013", "¥Ã´\u000E]¨\u0094¨/")));
 			graphKindCombo = new StyledComboBox ();
 			graphKindCombo.Items.Add (GraphKind.Controller, GetGraphKindName (GraphKind.Controller));
 			graphKindCombo.Items.Add (GraphKind.ThisMap, GetGraphKindName (GraphKind.ThisMap));
@@ -130,11 +130,11 @@ namespace WelreLio.Desktop
 			graphKindCombo.SelectionChanged += OnGraphKindChanged;
 			chooseHbox.PackStart (graphKindCombo);
 	
-			physicsCheckBox = new StyledCheckBox (WelreLio.Common.Localizer.Translate (Unscramble ("_KH\\XYk\n<4\u0015;\n\u001A\u0018çÿýë\u008EèÀÙÅ\u0091¯²½±\u0092«\u009B\u0095wy", "´Àù«\u0014´.ªã"), 0, false)) {
+			physicsCheckBox = new StyledCheckBox (Localizer.GetText (Unscramble ("_KH\\XYk\n<4\u0015;\n\u001A\u0018çÿýë\u008EèÀÙÅ\u0091¯²½±\u0092«\u009B\u0095wy", "´Àù«\u0014´.ªã"), 0, false)) {
 				MarginTop = 4,
 				MarginBottom = 4
 			};
-			physicsCheckBox.TooltipText = WelreLio.Common.Localizer.Translate (Unscramble (",\u0006\u0017\u0011ëì¼ßÏÉÚæÙ¯¯²¬°\u0094Ã»\u0095osC}|CC@}-'$$", ""), 1, false);
+			physicsCheckBox.TooltipText = Localizer.GetText (Unscramble (",\u0006\u0017\u0011ëì¼ßÏÉÚæÙ¯¯²¬°\u0094Ã»\u0095osC}|CC@}-'$$", ""), 1, false);
 			physicsCheckBox.Toggled += OnPhysicsToggled;
 			chooseHbox.PackStart (physicsCheckBox);
 
@@ -158,8 +158,8 @@ namespace WelreLio.Desktop
 
 			this.rangeLabel = new StyledLabel ();
 			hboxAdjustments.PackStart (rangeLabel);
-			previousButton = new StyledButton (WelreLio.Common.Localizer.Translate (Unscramble ("\u0007#040\u0001C2\u0014ìýÃòòÀÏÇÕ³æ\u009F¤¸\u0092", ""), 0, false));
-			nextButton = new StyledButton (WelreLio.Common.Localizer.Translate (Unscramble ("«\u009F\u009Cict4gGABn!'7:\u0014\u0008\u001C[2æòå", ""), 0, false));
+			previousButton = new StyledButton (Localizer.GetText (Unscramble ("\u0007#040\u0001C2\u0014ìýÃòòÀÏÇÕ³æ\u009F¤¸\u0092", ""), 0, false));
+			nextButton = new StyledButton (Localizer.GetText (Unscramble ("«\u009F\u009Cict4gGABn!'7:\u0014\u0008\u001C[2æòå", ""), 0, false));
 			nextButton.Clicked += delegate {
 				offset += 25;
 				RefreshGraph ();
@@ -240,7 +240,7 @@ namespace WelreLio.Desktop
 		{
 			graph = await GraphBuilder.BuildAsync ((GraphKind)graphKindCombo.SelectedItem, searchEntry.Text, physicsCheckBox.State == CheckBoxState.On, wantedTitle, placeText, offset);
 			graphView.IxlerioView.Canvas.ReplaceContent (graphView.IxlerioView.Canvas.RootElement, graph.Element);
-			rangeLabel.Text = WelreLio.Common.Localizer.Translate (Unscramble ("\u001A\u000C\r\u001F\u0015æ¦ÉùóÐø×Õ¥¤ºº®Í§\u0090\u008CcokfOKEFV", ""), new string[] { $"{1 + offset}", $"{graph.ShownCount + offset}", $"{graph.TotalCount}" });
+			rangeLabel.Text = Localizer.GetText (Unscramble ("\u001A\u000C\r\u001F\u0015æ¦ÉùóÐø×Õ¥¤ºº®Í§\u0090\u008CcokfOKEFV", ""), new string[] { $"{1 + offset}", $"{graph.ShownCount + offset}", $"{graph.TotalCount}" });
 			previousButton.Sensitive = offset > 0;
 			nextButton.Sensitive = graph.TotalCount > offset + graph.ShownCount;
 		}

@@ -73,7 +73,7 @@ namespace WelreLio.DeveloperTools
 
         void BuildUI()
         {
-            Title = WelreLio.Common.Localizer.Localize(Decode("\u008B\u00AD¬\u008C\u0098\u0085¼ifbz{\r~XLS#", "d\u0097.¤"), 0, false);
+            Title = Localizer.GetText(Decode("\u008B\u00AD¬\u008C\u0098\u0085¼ifbz{\r~XLS#", "d\u0097.¤"), 0, false);
             Width = 550;
             Padding = 0;
             var root = new VBox();
@@ -86,7 +86,7 @@ namespace WelreLio.DeveloperTools
             for (int i = 0; i < exporters.Count; i++)
             {
                 var extensionText = exporters[i].FileExtension != null ? Decode("ÏÀ", "") + exporters[i].FileExtension + Decode("\u0007", "\u008Ai\u007FºL") : "";
-                var itemText = WelreLio.Common.Localizer.Localize(exporters[i].Name, 0, false) + Decode("è", "÷\u0017\u008A/Öë¾UÌ³") + extensionText;
+                var itemText = Localizer.GetText(exporters[i].Name, 0, false) + Decode("è", "÷\u0017\u008A/Öë¾UÌ³") + extensionText;
                 exporterList.Items.Add(itemText);
             }
             leftColumn.PackStart(exporterList, true);
@@ -121,9 +121,9 @@ namespace WelreLio.DeveloperTools
             var buttonRow = new HBox { MarginLeft = 15, MarginRight = 15, MarginBottom = 15 };
             root.PackStart(buttonRow);
 
-            closeButton = new DialogButton(WelreLio.Common.Localizer.Localize(Decode("\u0008$,+\t\u0003Z8ãçóòò", ""), 0, false));
-            exportButton = new DialogButton(WelreLio.Common.Localizer.Localize(Decode("", "\r?¶\\\u008Cì\u0016¦hk"), 0, false));
-            openResultButton = new DialogButton(WelreLio.Common.Localizer.Localize(Decode("`TCU3<\u000B?<\u0008\u0004\u0015WÓïáâÎÆÙÄÔË\u0084¸\u00A0¯\u008D\u0087", ""), 0, false));
+            closeButton = new DialogButton(Localizer.GetText(Decode("\u0008$,+\t\u0003Z8ãçóòò", ""), 0, false));
+            exportButton = new DialogButton(Localizer.GetText(Decode("", "\r?¶\\\u008Cì\u0016¦hk"), 0, false));
+            openResultButton = new DialogButton(Localizer.GetText(Decode("`TCU3<\u000B?<\u0008\u0004\u0015WÓïáâÎÆÙÄÔË\u0084¸\u00A0¯\u008D\u0087", ""), 0, false));
             BaseDialog.MatchButtonWidths(new Widget[] { closeButton, exportButton, openResultButton });
             if (WelreLio.Common.SystemInfo.IsMac)
             {
@@ -140,7 +140,7 @@ namespace WelreLio.DeveloperTools
             closeButton.Clicked += OnCloseClicked;
             exportButton.Clicked += OnExportClicked;
             openResultButton.Clicked += OnOpenResultClicked;
-            selectedOnlyCheckBox = new StyledCheckBox(WelreLio.Common.Localizer.Localize(Decode("mWFR6?\u00160\u0001\u000B\u0001\u0012RÏãüñëòÂçÞ®¬³£·\u008A\u0082", ""), 0, false));
+            selectedOnlyCheckBox = new StyledCheckBox(Localizer.GetText(Decode("mWFR6?\u00160\u0001\u000B\u0001\u0012RÏãüñëòÂçÞ®¬³£·\u008A\u0082", ""), 0, false));
             buttonRow.PackStart(selectedOnlyCheckBox);
 
             OnExporterSelectionChanged(this, EventArgs.Empty);
@@ -151,7 +151,7 @@ namespace WelreLio.DeveloperTools
             {
                 exportButton.Sensitive = true;
                 var exporter = exporters[exporterList.SelectedRow];
-                var title = WelreLio.Common.Localizer.Localize(exporter.Name, 0, false);
+                var title = Localizer.GetText(exporter.Name, 0, false);
                 var section = GetSchemaSection(title);
                 descriptionView.Editor.Document.Replace(descriptionView.Editor.Document.FullRange, section);
                 if (exporter.ExportsWholeBrain)
@@ -166,7 +166,7 @@ namespace WelreLio.DeveloperTools
             }
             else
             {
-                var section = GetSchemaSection(WelreLio.Common.Localizer.Localize(Decode("KmlLXE|V'!;<L=\u0019\u0003\u0012à", "*ïñ\u0002[\r2|å[±"), 0, false));
+                var section = GetSchemaSection(Localizer.GetText(Decode("KmlLXE|V'!;<L=\u0019\u0003\u0012à", "*ïñ\u0002[\r2|å[±"), 0, false));
                 descriptionView.Editor.Document.Replace(descriptionView.Editor.Document.FullRange, section);
                 exportButton.Sensitive = false;
             }
@@ -185,7 +185,7 @@ namespace WelreLio.DeveloperTools
         }
         void UpdateControls()
         {
-            closeButton.Label = WelreLio.Common.Localizer.Localize(state != ExportState.Completed ? Decode(".\u0006\u000Eõçá¸ÞÅÅÑÜ¬", "Ó4B\"®\u0098^") : Decode("", "\u009F¿½\u000C+´V"), 0, false);
+            closeButton.Label = Localizer.GetText(state != ExportState.Completed ? Decode(".\u0006\u000Eõçá¸ÞÅÅÑÜ¬", "Ó4B\"®\u0098^") : Decode("", "\u009F¿½\u000C+´V"), 0, false);
             switch (state)
             {
                 default:
@@ -237,18 +237,18 @@ namespace WelreLio.DeveloperTools
             exportPath = "";
             if (!selectedExporter.WritesSingleFile)
             {
-                var folderDialog = new SelectFolderDialog(WelreLio.Common.Localizer.Localize(Decode("7\u0001ðèüáØÊËÝ×Øè\u009E±·\u0087\u008A\u0084±\u0091jiqif@Q[Q\"\u0018:.\r\r", ".\u0099m=Ñr»ì"), 0, false)) { Multiselect = false, CanCreateFolders = true };
+                var folderDialog = new SelectFolderDialog(Localizer.GetText(Decode("7\u0001ðèüáØÊËÝ×Øè\u009E±·\u0087\u008A\u0084±\u0091jiqif@Q[Q\"\u0018:.\r\r", ".\u0099m=Ñr»ì"), 0, false)) { Multiselect = false, CanCreateFolders = true };
                 if (!folderDialog.Run(AppWindows.MainWindow)) return;
                 if (System.IO.Directory.Exists(folderDialog.Folder) && !FileUtils.IsDirectoryEmpty(folderDialog.Folder))
                 {
-                    App.Services.ShowMessage(WelreLio.Common.Localizer.Localize(Decode("", "$\u001EqM°¡9"), 0, false), WelreLio.Common.Localizer.Localize(Decode("ÓåÔÄÀÍ\u0084®¯¹³\u0084Ä·\u0097lckgUPd^Lz+= \"2\u001B\u001F\u0014\u001Bàè", "0ø\u0097Õd(ë5\u00A0ü¼ý"), 0, false));
+                    App.Services.ShowMessage(Localizer.GetText(Decode("", "$\u001EqM°¡9"), 0, false), Localizer.GetText(Decode("ÓåÔÄÀÍ\u0084®¯¹³\u0084Ä·\u0097lckgUPd^Lz+= \"2\u001B\u001F\u0014\u001Bàè", "0ø\u0097Õd(ë5\u00A0ü¼ý"), 0, false));
                     return;
                 }
                 exportPath = folderDialog.Folder;
             }
             else
             {
-                var saveDialog = new SaveFileDialog(WelreLio.Common.Localizer.Localize(Decode("aSBV23\n<=\u000F\u0005\u0016V,ãáñøÖïÙÛÛ\u0081¥²¶\u008E\u008F»\u009F\u0089ii", "ø\u001A¢n5\u008D¦¢í'Þ"), 0, false)) { InitialFileName = Decode("", "§Q\u007Fê!±4#") + DateTime.Now.ToString(Decode("\u00AD¢\u009B\u0090Ýº³+ip", "")) + Decode("\u0083", "") + selectedExporter.FileExtension };
+                var saveDialog = new SaveFileDialog(Localizer.GetText(Decode("aSBV23\n<=\u000F\u0005\u0016V,ãáñøÖïÙÛÛ\u0081¥²¶\u008E\u008F»\u009F\u0089ii", "ø\u001A¢n5\u008D¦¢í'Þ"), 0, false)) { InitialFileName = Decode("", "§Q\u007Fê!±4#") + DateTime.Now.ToString(Decode("\u00AD¢\u009B\u0090Ýº³+ip", "")) + Decode("\u0083", "") + selectedExporter.FileExtension };
                 if (!saveDialog.Run(AppWindows.MainWindow)) return;
                 exportPath = saveDialog.FileName;
                 if (System.IO.File.Exists(exportPath)) System.IO.File.Delete(exportPath);
@@ -270,7 +270,7 @@ namespace WelreLio.DeveloperTools
                     operation.OperationId = exportId;
                     operation.Activity = WelreLio.Common.BrainActivity.Exporting;
                     operation.State = WelreLio.Common.BrainOperation.OperationState.Running;
-                    ReportProgress(WelreLio.Common.Localizer.Localize(Decode("", "ço\u001F:\u007F'+¶"), 0, false), 0);
+                    ReportProgress(Localizer.GetText(Decode("", "ço\u001F:\u007F'+¶"), 0, false), 0);
 
                     exportResult = selectedExporter.Export(brain, exportId, exportPath, selectedOnly,
                         cancellation.Token, operation);
@@ -279,13 +279,13 @@ namespace WelreLio.DeveloperTools
                         ReportProgress(exportResult.ErrorMessage, -1);
                     else
                     {
-                        ReportProgress(WelreLio.Common.Localizer.Localize(Decode("", "}°sÈÆºn'³þe\u0017Ç"), 0, false), -1);
+                        ReportProgress(Localizer.GetText(Decode("", "}°sÈÆºn'³þe\u0017Ç"), 0, false), -1);
                     }
                 }
                 catch (Exception ex)
                 {
                     logger.Error(WelreLio.Diagnostics.Logging.LogMessage.Format(string.Concat(Decode("k+)+*\u0004\u000B\u001B\u0013\u0019¤íóðÌÒÜÐ\u009C§¿£±±\u0081Í\u0091\u0083secl%\u0006", "\u0090ÜXx9\u00130Z_ó+Y"), $"{ex}"), System.Array.Empty<object>()), 343);
-                    ReportProgress(WelreLio.Common.Localizer.Localize(Decode("", "áXS\u001B\u0097\r"), 0, false) + Environment.NewLine + ex.Message, -1);
+                    ReportProgress(Localizer.GetText(Decode("", "áXS\u001B\u0097\r"), 0, false) + Environment.NewLine + ex.Message, -1);
                 }
                 state = (exportResult?.Succeeded ?? false) ? ExportState.Completed : ExportState.Failed;
                 Xwt.Application.Invoke(() =>

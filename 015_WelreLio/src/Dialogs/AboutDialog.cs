@@ -28,10 +28,10 @@ namespace WelreLio.Dialogs
         /// </summary>
         private void BuildLayout()
         {
-            Title = Localizer.Localize(DecodeText("{e·\u008A¢ÕÉÏÙÄõôãÐáâá\0", "êË}\u009EN"), 0, false);
+            Title = Localizer.GetText(DecodeText("{e·\u008A¢ÕÉÏÙÄõôãÐáâá\0", "êË}\u009EN"), 0, false);
             Width = 600;
 
-            var messageLabel = new TextLabel(Localizer.Localize(DecodeText("{e·\u008A¢ÕÉÏÙÄõôãÐáâá\0", "êË}\u009EN"), 0, false))
+            var messageLabel = new TextLabel(Localizer.GetText(DecodeText("{e·\u008A¢ÕÉÏÙÄõôãÐáâá\0", "êË}\u009EN"), 0, false))
                 {
                     Wrap = WrapMode.Word
                 };
@@ -57,8 +57,8 @@ namespace WelreLio.Dialogs
             versionService.GetVersion(out int major, out int minor);
             Close();
             UsageTracker.Instance.TrackEvent(
-                Localizer.Localize(DecodeText("ü\u00A0¯\u009C¶\u0094\u0082\u009D·³IO{xLHI\u001Bh*>==", ""), 0, false),
-                Localizer.Localize(DecodeText("v1.73", "\u0081_ÛáèÈ"), new string[]
+                Localizer.GetText(DecodeText("ü\u00A0¯\u009C¶\u0094\u0082\u009D·³IO{xLHI\u001Bh*>==", ""), 0, false),
+                Localizer.GetText(DecodeText("v1.73", "\u0081_ÛáèÈ"), new string[]
                 {
                     major.ToString(DecodeText("rs", "Åu¢^P\u0005\u00AD>ç")),
                     minor.ToString(DecodeText("¨Ý", "ÀõîA\"\u000E\u000BQ"))

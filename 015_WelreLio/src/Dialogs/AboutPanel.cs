@@ -18,13 +18,13 @@ namespace WelreLio.Dialogs
             HeightRequest = 170;
             WidthRequest = 400;
 
-            var descriptionLabel = new TextLabel(Localizer.Localize(DecodeText("´^\té\u0018\u0004+:\u0017#a÷", "ìÍ\u000DJ"), 0, false))
+            var descriptionLabel = new TextLabel(Localizer.GetText(DecodeText("´^\té\u0018\u0004+:\u0017#a÷", "ìÍ\u000DJ"), 0, false))
             {
                 Wrap = WrapMode.Word,
                 TextAlignment = Alignment.Center
             };
 
-            var linkLabel = new LinkLabel(Localizer.Localize(DecodeText("·\u0093ce\u007Fp0iCTS/f\u00039:\r\u0005", "o\u0087ô\u0008!³"), 0, false));
+            var linkLabel = new LinkLabel(Localizer.GetText(DecodeText("·\u0093ce\u007Fp0iCTS/f\u00039:\r\u0005", "o\u0087ô\u0008!³"), 0, false));
             linkLabel.HorizontalPlacement = WidgetPlacement.Center;
             linkLabel.MarginTop = 10;
             linkLabel.NavigateToUrl += (sender, args) =>

@@ -164,7 +164,7 @@ namespace WelreLio.Dialogs
 			var count = 0;
 			if (DesktopApp.CalendarProvider != null)
 				count = GetNumberOfEventsBetweenDates (startDateBox.SelectedDate, endDateBox.SelectedDate);
-			countLabel.Text = WelreLio.Common.Localizer.GetString (DecodeString ("", ""), new [] {
+			countLabel.Text = Localizer.GetText (DecodeString ("", ""), new [] {
 				count.ToString (DecodeString ("\u001Ci", "")) });
 		}
 		
@@ -190,10 +190,10 @@ namespace WelreLio.Dialogs
 				if (result.HasSucceeded () &&
 					result.CalendarEvents.Count > 0) {
 					WelreLio.Threading.TaskLogging.EnableExceptionLogging (Task.Run (delegate {
-						var undoGroup = AppServices.UndoManager.BeginGroup (WelreLio.Common.Localizer.GetString (DecodeString ("", ""), 0, false));
+						var undoGroup = AppServices.UndoManager.BeginGroup (Localizer.GetText (DecodeString ("", ""), 0, false));
 						var activityMonitor = AppServices.ActivityMonitor;
 
-						var activity = WelreLio.Common.BackgroundActivity.Create (WelreLio.Common.Localizer.GetString (DecodeString ("", "\u001AÇ\u0011O«¬ÔÄ\u0007±¢$¶Û"), 0, false),
+						var activity = WelreLio.Common.BackgroundActivity.Create (Localizer.GetText (DecodeString ("", "\u001AÇ\u0011O«¬ÔÄ\u0007±¢$¶Û"), 0, false),
 							provider.BrainId, provider.Target.Id,
 							WelreLio.Common.BackgroundActivity.ActivityState.Running,
 							WelreLio.Common.ActivityDisplay.Progress);
@@ -210,14 +210,14 @@ namespace WelreLio.Dialogs
 						activityMonitor.Update (activity);
 
 						if (importResult.HasFailed ()) {
-							AppServices.ActivityMonitor.ShowError (WelreLio.Common.Localizer.GetString (DecodeString ("8êëý÷ø\u0088éÑ×§½µ\u0092¨\u0080\u0082\u0087\u0089,]ycr@", "²\u009B(\u0006&"), 0, false), WelreLio.Common.Localizer.GetString (DecodeString ("", "ô·å7å\u0006»Æ©\u0080¯"), 0, false));
+							AppServices.ActivityMonitor.ShowError (Localizer.GetText (DecodeString ("8êëý÷ø\u0088éÑ×§½µ\u0092¨\u0080\u0082\u0087\u0089,]ycr@", "²\u009B(\u0006&"), 0, false), Localizer.GetText (DecodeString ("", "ô·å7å\u0006»Æ©\u0080¯"), 0, false));
 						}
 
 						importedCount = importResult.Item;
 
 						DesktopApp.MainWindow.BrainView.Calendar.Refresh ();
 
-						AppServices.ActivityMonitor.Update (WelreLio.Common.BackgroundActivity.Create (WelreLio.Common.Localizer.GetString (DecodeString ("&\0\u0011\u001B\u0011â¢×ÿÍÍÛÓø²®¼\u00AD\u0093É«\u0083\u0099j\u007Fa]EKKAY'", "aÇÐhûG="), new []{
+						AppServices.ActivityMonitor.Update (WelreLio.Common.BackgroundActivity.Create (Localizer.GetText (DecodeString ("&\0\u0011\u001B\u0011â¢×ÿÍÍÛÓø²®¼\u00AD\u0093É«\u0083\u0099j\u007Fa]EKKAY'", "aÇÐhûG="), new []{
 						importedCount.ToString (DecodeString ("\u0081æ", "6¬c\u0089"))}),
 						provider.BrainId, provider.Target.Id, WelreLio.Common.BackgroundActivity.ActivityState.Message, WelreLio.Common.ActivityDisplay.Notification));
 					

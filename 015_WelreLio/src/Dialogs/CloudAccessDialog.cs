@@ -41,7 +41,7 @@ internal sealed class CloudAccessDialog : DialogBase
 		_lMessage = new StyledLabel()
 		{
 			Wrap = WrapMode.Word,
-			Text = Translations.Get(DecodeText("5\u0005\u000Cêþ½ÈÄØÀÄÉ\u0094¹·©\u0081\u0095\u008B\u0091«k~~}lNEPh,\u001999-\u0003", ""), 0, false),
+			Text = Localization.GetText(DecodeText("5\u0005\u000Cêþ½ÈÄØÀÄÉ\u0094¹·©\u0081\u0095\u008B\u0091«k~~}lNEPh,\u001999-\u0003", ""), 0, false),
 			MarginBottom = 10e0,
 		};
 		//
@@ -52,7 +52,7 @@ internal sealed class CloudAccessDialog : DialogBase
 			State = CloudSettings.IsDisabled
 				? CheckBoxState.Off
 				: CheckBoxState.On,
-			Label = Translations.Get(DecodeText("", ""), 0, false),
+			Label = Localization.GetText(DecodeText("", ""), 0, false),
 			MarginBottom = 10e0,
 		};
 		//
@@ -60,7 +60,7 @@ internal sealed class CloudAccessDialog : DialogBase
 		//
 		_lCode = new StyledLabel()
 		{
-			Text = Translations.Get(DecodeText("", ""), 0, false),
+			Text = Localization.GetText(DecodeText("", ""), 0, false),
 			MarginLeft = 20e0,
 			MarginBottom = 5e0,
 		};
@@ -79,7 +79,7 @@ internal sealed class CloudAccessDialog : DialogBase
 		_lInfo = new StyledLabel()
 		{
 			Wrap = WrapMode.Word,
-			Text = Translations.Get(DecodeText("\u0012,\u0017\u0003\u0001TÒýÿæòÖßû×¦¨", "þa§O\u0018\u0018z|°È"), 0, false),
+			Text = Localization.GetText(DecodeText("\u0012,\u0017\u0003\u0001TÒýÿæòÖßû×¦¨", "þa§O\u0018\u0018z|°È"), 0, false),
 			MarginLeft = 20e0,
 		};
 		//
@@ -94,7 +94,7 @@ internal sealed class CloudAccessDialog : DialogBase
 		//
 		_lWithOurAccount = new StyledLabel()
 		{
-			Text = Translations.Get(DecodeText("Åõüúî\u008DøÔÈÐ´¹\u009D¿", ""), 0, false),
+			Text = Localization.GetText(DecodeText("Åõüúî\u008DøÔÈÐ´¹\u009D¿", ""), 0, false),
 		};
 		//
 		// _lWithOurAccountCode
@@ -103,7 +103,7 @@ internal sealed class CloudAccessDialog : DialogBase
 		//
 		// _btnCopy
 		//
-		_btnCopy = new StyledButton(Translations.Get(DecodeText("dZ]YOj\u0008=)\u0019", "W¦YÉÆ\u001DF"), 0, false))
+		_btnCopy = new StyledButton(Localization.GetText(DecodeText("dZ]YOj\u0008=)\u0019", "W¦YÉÆ\u001DF"), 0, false))
 		{
 			MarginTop = Platform.IsMac ? 4 : 0,
 		};
@@ -131,15 +131,15 @@ internal sealed class CloudAccessDialog : DialogBase
 		_cbRemote.Toggled += OnRemoteToggled;
 		OnRemoteToggled(null, null);
 		// Init dialog looks
-		Title = Translations.Get(DecodeText("{7><(O=\u0001\u0013\u0005ôîñíÅÃëÇÎ¬¸", ""), 0, false);
+		Title = Localization.GetText(DecodeText("{7><(O=\u0001\u0013\u0005ôîñíÅÃëÇÎ¬¸", ""), 0, false);
 
 		if(confirmOnly)
 		{
-			SetButtons(Translations.Get(DecodeText("&\u0018\u0003\u0017\r¨ßñèÖÈÂÃ", ""), 0, false), System.Array.Empty<string>());
+			SetButtons(Localization.GetText(DecodeText("&\u0018\u0003\u0017\r¨ßñèÖÈÂÃ", ""), 0, false), System.Array.Empty<string>());
 		}
 		else
 		{
-			SetButtons(Translations.Get(DecodeText("", "ô×ãj]}H\u009A"), 0, false), new[] { Translations.Get(DecodeText("", "3îaÕ{\u0087q\u0006"), 0, false) });
+			SetButtons(Localization.GetText(DecodeText("", "ô×ãj]}H\u009A"), 0, false), new[] { Localization.GetText(DecodeText("", "3îaÕ{\u0087q\u0006"), 0, false) });
 		}
 		Content = layer;
 		Width = 400;

@@ -45,12 +45,12 @@ public class LinkDialog : DialogBase
 	private void InitializeComponents()
 	{
 		// Init dialog looks
-		Title = Translations.Get(DecodeText(
+		Title = Localization.GetText(DecodeText(
                               "\u0080¢³µ\u008F\u0080À¸\u009Djju|eIJES*$%+q#\u0003\u0010\u000BíàþãÎ×ÃÃß³¼¦³®", ""), 0, false);
 		Width = 350;
 		SetButtons(
-			Translations.Get(DecodeText(
-                                                      "JzbiKE\u001Cj!1+", "\nHõ¿æ¥\u008Fû»"), 0, false), new[] { Translations.Get(DecodeText("ÈäìëÉÃ\u009Aø£§³²²", "à\u0089ÓLêp5!¤²¸\u0013\tÞ"), 0, false)});
+			Localization.GetText(DecodeText(
+                                                      "JzbiKE\u001Cj!1+", "\nHõ¿æ¥\u008Fû»"), 0, false), new[] { Localization.GetText(DecodeText("ÈäìëÉÃ\u009Aø£§³²²", "à\u0089ÓLêp5!¤²¸\u0013\tÞ"), 0, false)});
 		
 		// Edit controls
 
@@ -66,11 +66,11 @@ public class LinkDialog : DialogBase
 		
 		// Controls
 		var table = new Table();
-		table.Add(new StyledLabel(Translations.Get(DecodeText(
+		table.Add(new StyledLabel(Localization.GetText(DecodeText(
               "´\u009E\u009Fjbs5oH^VY \t=>\u0011\u0007\u0006\u0018\t÷¥ÜøÍÂ", "#±\r\u000Fw"), 0, false) + DecodeText(
               "\u0014", "\u0083ulÈXb\u000B\u0092\t")), 0, 0, 1, 1);
 		table.Add(_nameEntry, 1, 0, 1, 1);
-		table.Add(new StyledLabel(Translations.Get(DecodeText(
+		table.Add(new StyledLabel(Localization.GetText(DecodeText(
                 "\u0003'40\u000C\r_5\u001EèìóþçÇÔÇÑ¬¢§©Ï©\u008B\u0092\u008F`\u007F`", "ò÷#9á\u001AÈ"), 0, false) + DecodeText(
                 "\u0015", "Ãlê\u0014\u009A\u008CäüF]îu¸\r\u0012-R\u00894B$")), 0, 2, 1, 1);
 		table.Add(_urlEntry, 1, 2, 1, 1);

@@ -69,18 +69,18 @@ namespace WelreLio.Forms
 			content.PackStart(_table);
 			Content = content;
 
-			_repeatLabel = new PopupLabel(Localization.Localize(Unscramble("Y}vGEYY[k\u001E69\u0014\u001A\u001D\u0013\u0013çî¼ËÅ×ËÔÈ°", ""), 0, false) + Unscramble("s", "ð´Àâõ.\u0010rå\u001C·"));
+			_repeatLabel = new PopupLabel(Localization.GetText(Unscramble("Y}vGEYY[k\u001E69\u0014\u001A\u001D\u0013\u0013çî¼ËÅ×ËÔÈ°", ""), 0, false) + Unscramble("s", "ð´Àâõ.\u0010rå\u001C·"));
 			_repeatLabel.Font = _repeatLabel.Font.WithWeight (FontWeight.Bold);
 
 			_typeCombo = new PopupComboBox();
-			_typeCombo.Items.Add(RepeatType.Once, Localization.Localize(Unscramble("", "6Z¢µ\u001D{\u0084×Ê"), 0, false));
-			_typeCombo.Items.Add(RepeatType.Daily, Localization.Localize(Unscramble("ñÅÞß\u00AD¡¡³ó¶\u008E\u0091\u008Cszjx~A\u0005vX)+7", "iÚtì"), 0, false));
-			_typeCombo.Items.Add(RepeatType.Weekly, Localization.Localize(Unscramble("8\u001A\u0017ääæøø\u008Aù×Úµµ¼°²\u0080\u008Fß¯ebeye", "·ó\u0096*+\u000E©2ËX±\u001Eø"), 0, false));
-			_typeCombo.Items.Add(RepeatType.Monthly, Localization.Localize(Unscramble("z\\Q&&86:H?\u0011\u0018÷ûâòðÆÉ\u009D÷®¦»¾±\u009D", ""), 0, false));
-			_typeCombo.Items.Add(RepeatType.Yearly, Localization.Localize(Unscramble("<\u0006\u001B\u0018èâüü\u008EõËÖÉ±¸´¶¼\u0083Ã\u00AD\u009Ebx}a", ""), 0, false));
+			_typeCombo.Items.Add(RepeatType.Once, Localization.GetText(Unscramble("", "6Z¢µ\u001D{\u0084×Ê"), 0, false));
+			_typeCombo.Items.Add(RepeatType.Daily, Localization.GetText(Unscramble("ñÅÞß\u00AD¡¡³ó¶\u008E\u0091\u008Cszjx~A\u0005vX)+7", "iÚtì"), 0, false));
+			_typeCombo.Items.Add(RepeatType.Weekly, Localization.GetText(Unscramble("8\u001A\u0017ääæøø\u008Aù×Úµµ¼°²\u0080\u008Fß¯ebeye", "·ó\u0096*+\u000E©2ËX±\u001Eø"), 0, false));
+			_typeCombo.Items.Add(RepeatType.Monthly, Localization.GetText(Unscramble("z\\Q&&86:H?\u0011\u0018÷ûâòðÆÉ\u009D÷®¦»¾±\u009D", ""), 0, false));
+			_typeCombo.Items.Add(RepeatType.Yearly, Localization.GetText(Unscramble("<\u0006\u001B\u0018èâüü\u008EõËÖÉ±¸´¶¼\u0083Ã\u00AD\u009Ebx}a", ""), 0, false));
 			_typeCombo.SelectionChanged += OnLayoutChanged;
 
-			_everyLabel = new PopupLabel(Localization.Localize(Unscramble("º\u009C\u0091ag{wE\t|P_68#=1\u0005\u0008Z)çùõöêàÚÖÈ¸", "|\u00830¾"), 0, false) + Unscramble("\u0084", ""));
+			_everyLabel = new PopupLabel(Localization.GetText(Unscramble("º\u009C\u0091ag{wE\t|P_68#=1\u0005\u0008Z)çùõöêàÚÖÈ¸", "|\u00830¾"), 0, false) + Unscramble("\u0084", ""));
 			_everyLabel.Font = _everyLabel.Font.WithWeight (FontWeight.Bold);
 
 			_intervalCombo = new PopupComboBox();
@@ -94,34 +94,34 @@ namespace WelreLio.Forms
 			_intervalBox.PackStart(_intervalCombo);
 			_intervalBox.PackStart(_intervalUnitLabel);
 			// week day rows
-			_daysLabel = new PopupLabel(Localization.Localize(Unscramble("EqrCA]U'g\u00022=\u0010\u001E\u0001\u001Fïëê¸ÏÁÛ×Ø´\u0088\u00A0", ""), 0, false) + Unscramble("\u000B", ""));
+			_daysLabel = new PopupLabel(Localization.GetText(Unscramble("EqrCA]U'g\u00022=\u0010\u001E\u0001\u001Fïëê¸ÏÁÛ×Ø´\u0088\u00A0", ""), 0, false) + Unscramble("\u000B", ""));
 			_daysLabel.Font = _daysLabel.Font.WithWeight (FontWeight.Bold);
 
-			var sunday = new PopupCheckBox (Localization.Localize(Unscramble("_{tEKG[Ym\u00184;*\u0014\u001F\u0011\u0015áì¾Ñ÷×ßÇö¤¼»³¯·\u009E\u009C\u009D`q", ""), 0, false));
+			var sunday = new PopupCheckBox (Localization.GetText(Unscramble("_{tEKG[Ym\u00184;*\u0014\u001F\u0011\u0015áì¾Ñ÷×ßÇö¤¼»³¯·\u009E\u009C\u009D`q", ""), 0, false));
 			sunday.Toggled += OnDayToggled;
 			_dayCheckBoxes.Add (DayOfWeek.Sunday, sunday);
 
-			var monday = new PopupCheckBox (Localization.Localize(Unscramble("æÐ\u00AD¢¢¼²\u0086Ä£\u009Dcr|gyMIT\u0016y/?'/.\u000C\u0004\u0003\u001B÷ÁüôÅÉÖ", ""), 0, false));
+			var monday = new PopupCheckBox (Localization.GetText(Unscramble("æÐ\u00AD¢¢¼²\u0086Ä£\u009Dcr|gyMIT\u0016y/?'/.\u000C\u0004\u0003\u001B÷ÁüôÅÉÖ", ""), 0, false));
 			monday.Toggled += OnDayToggled;
 			_dayCheckBoxes.Add (DayOfWeek.Monday, monday);
 
-			var tuesday = new PopupCheckBox (Localization.Localize(Unscramble("óÇØÙ¯£¿½ñ´\u0088\u0097\u008Eqxtv|C\u0003rR0:$\u001B;\u0011\u0018\u0016\u0008ÕýêåùÅÒ", "\u0081ÅÞ\u0081ø(9d\u0015h¤Îç"), 0, false));
+			var tuesday = new PopupCheckBox (Localization.GetText(Unscramble("óÇØÙ¯£¿½ñ´\u0088\u0097\u008Eqxtv|C\u0003rR0:$\u001B;\u0011\u0018\u0016\u0008ÕýêåùÅÒ", "\u0081ÅÞ\u0081ø(9d\u0015h¤Îç"), 0, false));
 			tuesday.Toggled += OnDayToggled;
 			_dayCheckBoxes.Add (DayOfWeek.Tuesday, tuesday);
 
-			var wednesday = new PopupCheckBox (Localization.Localize(Unscramble("æÐ\u00AD¢¢¼²\u0086Ä£\u009Dcr|gyMIT\u0016y/?'/.\u000C\u0004\u0003\u001B÷ÛöþÏÍÜÒÜ½", "t]¶*Åä"), 0, false));
+			var wednesday = new PopupCheckBox (Localization.GetText(Unscramble("æÐ\u00AD¢¢¼²\u0086Ä£\u009Dcr|gyMIT\u0016y/?'/.\u000C\u0004\u0003\u001B÷ÛöþÏÍÜÒÜ½", "t]¶*Åä"), 0, false));
 			wednesday.Toggled += OnDayToggled;
 			_dayCheckBoxes.Add (DayOfWeek.Wednesday, wednesday);
 
-			var thursday = new PopupCheckBox (Localization.Localize(Unscramble("", ""), 0, false));
+			var thursday = new PopupCheckBox (Localization.GetText(Unscramble("", ""), 0, false));
 			thursday.Toggled += OnDayToggled;
 			_dayCheckBoxes.Add (DayOfWeek.Thursday, thursday);
 
-			var friday = new PopupCheckBox (Localization.Localize(Unscramble("", "Ó°\u0017µ"), 0, false));
+			var friday = new PopupCheckBox (Localization.GetText(Unscramble("", "Ó°\u0017µ"), 0, false));
 			friday.Toggled += OnDayToggled;
 			_dayCheckBoxes.Add (DayOfWeek.Friday, friday);
 
-			var saturday = new PopupCheckBox (Localization.Localize(Unscramble("", "\u009FhÖî"), 0, false));
+			var saturday = new PopupCheckBox (Localization.GetText(Unscramble("", "\u009FhÖî"), 0, false));
 			saturday.Toggled += OnDayToggled;
 			_dayCheckBoxes.Add (DayOfWeek.Saturday, saturday);
 
@@ -135,18 +135,18 @@ namespace WelreLio.Forms
 			_daysBox.PackStart(saturday);
 
 			// monthly repeat
-			_monthlyModeLabel = new PopupLabel(Localization.Localize(Unscramble("", "°¾X\u0002ôË³K"), 0, false) + Unscramble("\u0005", "7ÃÜg²Çá\u0099"));
+			_monthlyModeLabel = new PopupLabel(Localization.GetText(Unscramble("", "°¾X\u0002ôË³K"), 0, false) + Unscramble("\u0005", "7ÃÜg²Çá\u0099"));
 			_monthlyModeLabel.Font = _monthlyModeLabel.Font.WithWeight (FontWeight.Bold);
 
 			_monthlyModeGroup = new RadioButtonGroup();
 			_monthlyModeGroup.ActiveRadioButtonChanged += OnValueChanged;
 			_dayOfMonthRadio = new PopupRadioButton {
-				Label = Localization.Localize(Unscramble("IMFWU))+{\u000E\u0006\t\u0004\n\rãã÷þ\u008CíÑÎñ£\u0081¼´\u0095\u0080", "V~%#+'PÚñ;¢`Sã"), 0, false),
+				Label = Localization.GetText(Unscramble("IMFWU))+{\u000E\u0006\t\u0004\n\rãã÷þ\u008CíÑÎñ£\u0081¼´\u0095\u0080", "V~%#+'PÚñ;¢`Sã"), 0, false),
 				Group = _monthlyModeGroup,
 				Tag = MonthlyRepeatMode.DayOfMonth
 			};
 			_weekdayOfMonthRadio = new PopupRadioButton {
-				Label = Localization.Localize(Unscramble("", "äÂ\u0004\u009C²³u+Ý³"), 0, false),
+				Label = Localization.GetText(Unscramble("", "äÂ\u0004\u009C²³u+Ý³"), 0, false),
 				Group = _monthlyModeGroup,
 				Tag = MonthlyRepeatMode.WeekdayOfMonth
 			};
@@ -156,7 +156,7 @@ namespace WelreLio.Forms
 			_monthlyModeBox.PackStart(_weekdayOfMonthRadio);
 
 			// start date row
-			_startLabel = new PopupLabel(Localization.Localize(Unscramble("", "0w\u000B01\u0007"), 0, false) + Unscramble("5", "bó\n®_Á"));
+			_startLabel = new PopupLabel(Localization.GetText(Unscramble("", "0w\u000B01\u0007"), 0, false) + Unscramble("5", "bó\n®_Á"));
 			_startLabel.Font = _startLabel.Font.WithWeight (FontWeight.Bold);
 
 			_startDatePicker = new DatePicker { MaxDays = 36500 };
@@ -164,22 +164,22 @@ namespace WelreLio.Forms
 			_startDatePicker.DateChanged += OnValueChanged;
 
 			// ending rows
-			_endsLabel = new PopupLabel(Localization.Localize(Unscramble("é\u00AD¦·µ\u0089\u0089\u008BÛ®ahgkRB@VYm\u000F?<,", "îÉá#ë©\u001Bî\u008CI±VXb"), 0, false) + Unscramble("\u0089", "¨ø_²¡"));
+			_endsLabel = new PopupLabel(Localization.GetText(Unscramble("é\u00AD¦·µ\u0089\u0089\u008BÛ®ahgkRB@VYm\u000F?<,", "îÉá#ë©\u001Bî\u008CI±VXb"), 0, false) + Unscramble("\u0089", "¨ø_²¡"));
 			_endsLabel.Font = _endsLabel.Font.WithWeight (FontWeight.Bold);
 			_endingGroup = new RadioButtonGroup();
 			_endingGroup.ActiveRadioButtonChanged += OnLayoutChanged;
 			_neverEndsRadio = new PopupRadioButton {
-				Label = Localization.Localize(Unscramble("\t\r\u0006\u0017\u0015ééë»ÎÆÉÄÊÍ££·¾Ì§\u0095\u0081\u009Bt", "Ï\u0089+Øª\u007FÜ"), 0, false),
+				Label = Localization.GetText(Unscramble("\t\r\u0006\u0017\u0015ééë»ÎÆÉÄÊÍ££·¾Ì§\u0095\u0081\u009Bt", "Ï\u0089+Øª\u007FÜ"), 0, false),
 				Group = _endingGroup,
 				Tag = RepeatEnding.Never
 			};
 			_afterTimesRadio = new PopupRadioButton {
-				Label = Localization.Localize(Unscramble("ÊÌÁÖÖ¨¦ªø\u008F\u0081\u0088\u0087\u008Bsmaux\njTM%5", "åfëf(4Õ\u0010£\u0092Ñ"), 0, false),
+				Label = Localization.GetText(Unscramble("ÊÌÁÖÖ¨¦ªø\u008F\u0081\u0088\u0087\u008Bsmaux\njTM%5", "åfëf(4Õ\u0010£\u0092Ñ"), 0, false),
 				Group = _endingGroup,
 				Tag = RepeatEnding.Times
 			};
 			_untilDateRadio = new PopupRadioButton {
-				Label = Localization.Localize(Unscramble("", "í«j¯ä1"), 0, false),
+				Label = Localization.GetText(Unscramble("", "í«j¯ä1"), 0, false),
 				Group = _endingGroup,
 				Tag = RepeatEnding.OnDate
 			};
@@ -194,7 +194,7 @@ namespace WelreLio.Forms
 			var dateRow = new HBox();
 			timesRow.PackStart(_afterTimesRadio);
 			timesRow.PackStart(_timesEntry);
-			timesRow.PackStart(new PopupLabel(Localization.Localize(" days", 0, false)));
+			timesRow.PackStart(new PopupLabel(Localization.GetText(" days", 0, false)));
 			dateRow.PackStart(_untilDateRadio);
 			dateRow.PackStart(_endDatePicker);
 			_endsBox.PackStart(_neverEndsRadio);
@@ -202,7 +202,7 @@ namespace WelreLio.Forms
 			_endsBox.PackStart(dateRow);
 
 			// summary of the repeat settings
-			_summaryTitleLabel = new PopupLabel(Localization.Localize(Unscramble("\r\t\n\u000B\u0019\u0015íï¿ÊúÅØÆÉ§§³²ð¶\u0099\u009E\u0097c{i", ""), 0, false) + Unscramble("\u001E", ""));
+			_summaryTitleLabel = new PopupLabel(Localization.GetText(Unscramble("\r\t\n\u000B\u0019\u0015íï¿ÊúÅØÆÉ§§³²ð¶\u0099\u009E\u0097c{i", ""), 0, false) + Unscramble("\u001E", ""));
 			_summaryTitleLabel.Font = _summaryTitleLabel.Font.WithWeight (FontWeight.Bold);
 			_summaryLabel = new PopupLabel() { Wrap = WrapMode.Word };
 			_summaryLabel.Font = _summaryLabel.Font.WithWeight (FontWeight.Bold);
@@ -280,9 +280,9 @@ namespace WelreLio.Forms
 				_table.Add (_intervalBox, 1, y);
 
 				if (_settings.Type == RepeatType.Daily) {
-					_intervalUnitLabel.Text = Localization.Localize(Unscramble("çÓ¬\u00AD£¿³\u0081Å\u00A0\u009Cb}}dxJHW\u0017\u0004&7&", "Ø\u0091Xð¡"), 0, false);
+					_intervalUnitLabel.Text = Localization.GetText(Unscramble("çÓ¬\u00AD£¿³\u0081Å\u00A0\u009Cb}}dxJHW\u0017\u0004&7&", "Ø\u0091Xð¡"), 0, false);
 				} else if (_settings.Type == RepeatType.Weekly) {
-					_intervalUnitLabel.Text = Localization.Localize(Unscramble("ûßÐ¡§»·\u0085É¼\u0090\u009Fqy`|NDK\u001Bk&/:+", "k\u009Aªþ¸×Õ"), 0, false);
+					_intervalUnitLabel.Text = Localization.GetText(Unscramble("ûßÐ¡§»·\u0085É¼\u0090\u009Fqy`|NDK\u001Bk&/:+", "k\u009Aªþ¸×Õ"), 0, false);
 
 					y++;
 					_table.Add (_daysLabel, 0, y, 1, 1, hpos: WidgetPlacement.End);
@@ -290,7 +290,7 @@ namespace WelreLio.Forms
 
 					heightAdd += ROW_HEIGHT;
 				} else if (_settings.Type == RepeatType.Monthly) {
-					_intervalUnitLabel.Text = Localization.Localize(Unscramble("ÉÍÆ×Õ©©«û\u008E\u0086\u0089\u0084\u008Arb`vy\rg^VK.>", "4}\u000Cß_ý\u0004"), 0, false);
+					_intervalUnitLabel.Text = Localization.GetText(Unscramble("ÉÍÆ×Õ©©«û\u008E\u0086\u0089\u0084\u008Arb`vy\rg^VK.>", "4}\u000Cß_ý\u0004"), 0, false);
 
 					y++;
 					_table.Add (_monthlyModeLabel, 0, y, 1, 1, hpos: WidgetPlacement.End);
@@ -298,7 +298,7 @@ namespace WelreLio.Forms
 
 					heightAdd += ROW_HEIGHT;
 				} else if (_settings.Type == RepeatType.Yearly) {
-					_intervalUnitLabel.Text = Localization.Localize(Unscramble("3\u0007\u0018\u0019ïãÿý±ôÈ×Î°»µ¹½\u0080Âª\u009Fc{c", ""), 0, false);
+					_intervalUnitLabel.Text = Localization.GetText(Unscramble("3\u0007\u0018\u0019ïãÿý±ôÈ×Î°»µ¹½\u0080Âª\u009Fc{c", ""), 0, false);
 				}
 
 				y++;

@@ -72,7 +72,7 @@ namespace WelreLio.History
 
         private Xwt.CheckBoxMenuItem CreateDaysItem(int days)
         {
-            ThemedCheckMenuItem item = ThemedCheckMenuItem.Create(Localization.Format("R[", new[] { days.ToString("D7") }), false);
+            ThemedCheckMenuItem item = ThemedCheckMenuItem.Create(Localization.GetText("R[", new[] { days.ToString("D7") }), false);
             item.Clicked             += (object sender, EventArgs e) =>
                 {
                     selectedDays = days;
@@ -92,7 +92,7 @@ namespace WelreLio.History
                     selectedUser  = user;
                     Refresh();
                 };
-            item.TooltipText = Localization.Format(Unscramble("9\u0017\u001AåéúÖôÂÄÖÝÌè\u0081½¶\u008B\u009D¢\u0092\u008Dsa`hvFeD[7", "£4ÊÈ&\u000By\u0084Ú?·\u008C"), new string[] { name });
+            item.TooltipText = Localization.GetText(Unscramble("9\u0017\u001AåéúÖôÂÄÖÝÌè\u0081½¶\u008B\u009D¢\u0092\u008Dsa`hvFeD[7", "£4ÊÈ&\u000By\u0084Ú?·\u008C"), new string[] { name });
             item.Checked            = selectedUser != null && selectedUser.Id == user.Id;
             return item;
         }
@@ -106,7 +106,7 @@ namespace WelreLio.History
                 menu.Items.Add(daysItem);
             }
             menu.Items.Add(new Xwt.SeparatorMenuItem());
-            ThemedCheckMenuItem allUsersItem = ThemedCheckMenuItem.Create(Localization.Format("ö¢\u00925", 0, false), false);
+            ThemedCheckMenuItem allUsersItem = ThemedCheckMenuItem.Create(Localization.GetText("ö¢\u00925", 0, false), false);
             allUsersItem.Clicked += (object sender, EventArgs e) =>
                 {
                     otherUsersOnly = false;
@@ -115,7 +115,7 @@ namespace WelreLio.History
                 };
             allUsersItem.Checked = !otherUsersOnly && selectedUser == null;
             menu.Items.Add(allUsersItem);
-            ThemedCheckMenuItem otherUsersItem = ThemedCheckMenuItem.Create(Localization.Format("ΕΒΒΆΜΛΛΔΖΫΗ¯ª¦µ¹ª^bgah>QAE¡Ԭ̦", 0, false), false);
+            ThemedCheckMenuItem otherUsersItem = ThemedCheckMenuItem.Create(Localization.GetText("ΕΒΒΆΜΛΛΔΖΫΗ¯ª¦µ¹ª^bgah>QAE¡Ԭ̦", 0, false), false);
             otherUsersItem.Clicked             += (object sender, EventArgs e) =>
                 {
                     otherUsersOnly = true;
@@ -151,13 +151,13 @@ namespace WelreLio.History
             historyWindow.LoadChanges(DateTime.UtcNow - TimeSpan.FromDays(selectedDays), DateTime.UtcNow, otherUsersOnly, selectedUser == null ? Guid.Empty : selectedUser.UserId, MaxResults, out count);
             if (count == MaxResults)
             {
-                countLabel.Text     = Localization.Format(Unscramble("Xt{zHYwS#'72-K \u0012\u000EäûûÕõÅÅÕÜ³\u008E\u00A0", "³òzè/\u000B"), new[] { count.ToString("D"), selectedDays.ToString(Unscramble(" E", "»bÀ\u008Fª#}\u0089N")) });
-                countLabel.TooltipText = Localization.Format("ɣüÝÎÀíÚæ±Ã«ÜÿÍPA&$v^ÚìÈþ\u0014ÜÜÉÕóG\u0011WY¦ßÙóÚõ¹Z^Ê×OACIJK]g2(1 ", new string[] { count.ToString(Unscramble("Ú«", "qÑÁ\u008F\u0003")) });
+                countLabel.Text     = Localization.GetText(Unscramble("Xt{zHYwS#'72-K \u0012\u000EäûûÕõÅÅÕÜ³\u008E\u00A0", "³òzè/\u000B"), new[] { count.ToString("D"), selectedDays.ToString(Unscramble(" E", "»bÀ\u008Fª#}\u0089N")) });
+                countLabel.TooltipText = Localization.GetText("ɣüÝÎÀíÚæ±Ã«ÜÿÍPA&$v^ÚìÈþ\u0014ÜÜÉÕóG\u0011WY¦ßÙóÚõ¹Z^Ê×OACIJK]g2(1 ", new string[] { count.ToString(Unscramble("Ú«", "qÑÁ\u008F\u0003")) });
                 countLabel.TextColor           = ThemeColors.WarningText;
             }
             else
             {
-                countLabel.Text     = Localization.Format(":ëÙü¸¾áÅî¬ìì\u00A0\u009CÊÍQUKåýÏë", new[] { count.ToString(Unscramble("rs", "Ìñ\rpL=\u0007EÜ\u009E")), selectedDays.ToString() });
+                countLabel.Text     = Localization.GetText(":ëÙü¸¾áÅî¬ìì\u00A0\u009CÊÍQUKåýÏë", new[] { count.ToString(Unscramble("rs", "Ìñ\rpL=\u0007EÜ\u009E")), selectedDays.ToString() });
                 countLabel.TooltipText = "";
                 countLabel.TextColor           = ThemeColors.NormalText;
             }
@@ -165,11 +165,11 @@ namespace WelreLio.History
             {
                 if (otherUsersOnly)
                 {
-                    filterLabel.Text = Localization.Format("\r\u0017å×ò°°ô·¹\u008Aý¹Á\u009FïÁã\u00A9·¬¦¬UHç¸âí|xupvnpimyilp¨hfp", 0, false);
+                    filterLabel.Text = Localization.GetText("\r\u0017å×ò°°ô·¹\u008Aý¹Á\u009FïÁã\u00A9·¬¦¬UHç¸âí|xupvnpimyilp¨hfp", 0, false);
                 }
                 else
                 {
-                    filterLabel.Text = Localization.Format("F>?=>BGGQYIJMWbCvu2#®Äß^\u001CY\u001E^", 0, false);
+                    filterLabel.Text = Localization.GetText("F>?=>BGGQYIJMWbCvu2#®Äß^\u001CY\u001E^", 0, false);
                 }
             }
             else
@@ -179,7 +179,7 @@ namespace WelreLio.History
                 {
                     name = name.Substring(0, 25).Trim() + Unscramble("\\W®", "<ÅÀ¯\u0012C;kÓ");
                 }
-                filterLabel.Text = Localization.Format(Unscramble("uKVY->\u00120>\u0008\n\u0011\u0008¬ÆþûçðßÖÈ", "\u0005*\u000EéMü"), new[] { name });
+                filterLabel.Text = Localization.GetText(Unscramble("uKVY->\u00120>\u0008\n\u0011\u0008¬ÆþûçðßÖÈ", "\u0005*\u000EéMü"), new[] { name });
             }
         }
 

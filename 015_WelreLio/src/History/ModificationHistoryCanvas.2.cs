@@ -98,7 +98,7 @@ namespace WelreLio.History
 					ctx.LineTo (ContentPadding + width + LineOverhang, y + 0.5);
 					ctx.Stroke ();
 					ctx.SetColor (Theme.TextColor);
-					layout.Text = Localization.Translate (DecodeString ("ÓÊÈÚÜ¨«®¢´\u008B\u0085Ü·n@feiKYKx6&'9=\u0001\u0006\u0014", "k\u00A0QA\u0012[\u008Cyö"), 0, false);
+					layout.Text = Localization.GetText (DecodeString ("ÓÊÈÚÜ¨«®¢´\u008B\u0085Ü·n@feiKYKx6&'9=\u0001\u0006\u0014", "k\u00A0QA\u0012[\u008Cyö"), 0, false);
 					double textWidth = layout.GetSize ().Width;
 					ctx.DrawTextLayout (layout, (WidthRequest - textWidth) / 2, y + textOffset);
 
@@ -330,16 +330,16 @@ namespace WelreLio.History
 			if (entityType == EntityType.Thought &&
 			    modification.SourceType == EntityType.Link) {
 				if (modification.ModType == Modification.ModificationType.Created) {
-					return Localization.Translate (DecodeString ("ßÙâÀçÓÃÍáÕ¸", "^´3%«ö\u0094GO×"), 0, false);
+					return Localization.GetText (DecodeString ("ßÙâÀçÓÃÍáÕ¸", "^´3%«ö\u0094GO×"), 0, false);
 				} else if (modification.ModType == Modification.ModificationType.Deleted) {
-					return Localization.Translate (DecodeString ("íãèÎñÙÏå", "\u0019G\u0092ö\u000CP\u00ADd"), 0, false);
+					return Localization.GetText (DecodeString ("íãèÎñÙÏå", "\u0019G\u0092ö\u000CP\u00ADd"), 0, false);
 				} else if (modification.ModType == Modification.ModificationType.ChangedName) {
 					if (string.IsNullOrEmpty(modification.NewValue)) {
-						return Localization.Translate (DecodeString ("êÁÑÕ¥£²¹«\u008F\u0082\u009AÕQo|wiCIxR,\"\u001C6<\0\0", "Þ¦2ï\u0092Äf\u0018#Z"), 0, false);
+						return Localization.GetText (DecodeString ("êÁÑÕ¥£²¹«\u008F\u0082\u009AÕQo|wiCIxR,\"\u001C6<\0\0", "Þ¦2ï\u0092Äf\u0018#Z"), 0, false);
 					} else if (string.IsNullOrEmpty(modification.OldValue)) {
-						return Localization.Translate (DecodeString ("«§¨£¥«­®Ç¸ßÏÎÚÂÇ¬É§©", ""), 0, false);
+						return Localization.GetText (DecodeString ("«§¨£¥«­®Ç¸ßÏÎÚÂÇ¬É§©", ""), 0, false);
 					}
-					return Localization.Translate (DecodeString ("××ÓÍÓÇÍÙ©ÌÉÇÔäÒæºÃ´ÞÀ", ""), 0, false);
+					return Localization.GetText (DecodeString ("××ÓÍÓÇÍÙ©ÌÉÇÔäÒæºÃ´ÞÀ", ""), 0, false);
 				}
 			}
 
@@ -347,13 +347,13 @@ namespace WelreLio.History
 			    entityType == EntityType.Link) {
 				if (modification.SourceType == EntityType.Attachment) {
 					if (modification.ModType == Modification.ModificationType.Created) {
-						return Localization.Translate (DecodeString ("äÔèÎÞÐ¢¢¯®¤", "÷\u001ByÆ\u0086ð¤Ô,j¯\u0084"), 0, false);
+						return Localization.GetText (DecodeString ("äÔèÎÞÐ¢¢¯®¤", "÷\u001ByÆ\u0086ð¤Ô,j¯\u0084"), 0, false);
 					} else if (modification.ModType == Modification.ModificationType.Deleted) {
-						return Localization.Translate (DecodeString ("ÅÛÅÛÊÜÔãÃÙ", "Ô0Õ\u008Få9¸"), 0, false);
+						return Localization.GetText (DecodeString ("ÅÛÅÛÊÜÔãÃÙ", "Ô0Õ\u008Få9¸"), 0, false);
 					} else if (modification.ModType == Modification.ModificationType.ChangedName) {
-						return Localization.Translate (DecodeString ("´nlfptGJFP/)`\u00079\r\u000B\u001C\u001D\u001BÇùàúÁÁÝÒÐ±", "%üÜúöö\u000BT"), 0, false);
+						return Localization.GetText (DecodeString ("´nlfptGJFP/)`\u00079\r\u000B\u001C\u001D\u001BÇùàúÁÁÝÒÐ±", "%üÜúöö\u000BT"), 0, false);
 					} else if ((int)modification.ModType == 501) {
-						return Localization.Translate (DecodeString ("±§ ¯¼­ÇÔÅ´Ø¨¾§Æ¨²¡âÄÏÉÀÀ±«ÇÄÀÐÁµÍÚ", ""), 0, false);
+						return Localization.GetText (DecodeString ("±§ ¯¼­ÇÔÅ´Ø¨¾§Æ¨²¡âÄÏÉÀÀ±«ÇÄÀÐÁµÍÚ", ""), 0, false);
 					}
 				}
 			}

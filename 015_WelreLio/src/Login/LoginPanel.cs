@@ -44,7 +44,7 @@ public class LoginPanel : VBox
         };
         _codeEntry.KeyReleased += OnCodeKeyReleased;
         LinkLabel forgotPasswordLink =
-            new LinkLabel(Localizer.Translate
+            new LinkLabel(Localizer.GetText
                 (Decode("", "=êãPlð"), 0, false))
             {
                 HeightRequest = 28,
@@ -58,7 +58,7 @@ public class LoginPanel : VBox
                 (PanelTransition.SlideForward);
         };
         LinkLabel createAccountLink =
-            new LinkLabel(Localizer.Translate
+            new LinkLabel(Localizer.GetText
                 (Decode("¯\u009B\u0098mgh8QKL[Wn\u0004<0=\u0017\u000F0\u001B\u001Céøúï", "=¶?¸V\u0081K\u007Fy|îr"), 0, false))
             {
                 HeightRequest = 28,
@@ -72,7 +72,7 @@ public class LoginPanel : VBox
                     (PanelTransition.SlideForward);
             };
         Button loginButton = new
-            FlatButton(Localizer.Translate
+            FlatButton(Localizer.GetText
                 (Decode("ÏûøÌÈÉ\u009Bð¬\u00AD¸¶ñª\u0082\u0093\u0092m", "Êx\u0085ÂÆT-\u0011×ya%¢"), 0, false))
             {
                 HeightRequest = 28,
@@ -248,7 +248,7 @@ public class LoginPanel : VBox
                 {
                     _codeEntry.Visible = true;
                     errorMessage =
-                        Localizer.Translate
+                        Localizer.GetText
                             (Decode("sW$ <=O)\u000C\u0015\u0012ñåæ·ôÐÁóÝ\u00A0¾¾ª\u009E\u0093\u0099\u009C¸lntJzWX]I'-",
                                 ""), 0, false);
                     _window.StatusMessage =
@@ -261,7 +261,7 @@ public class LoginPanel : VBox
 
                 if (!_window.AccountService.IsOnline())
                 {
-                    errorMessage = Localizer.Translate
+                    errorMessage = Localizer.GetText
                         (Decode("", "ÌÒcrÀÕ\u0010e\u0092u"), 0, false);
                     _window.StatusMessage =
                         errorMessage;
@@ -275,7 +275,7 @@ public class LoginPanel : VBox
                         .VerifyTwoFactorCodeAsync(userId, _codeEntry.Text))
                     .IsSuccess())
                 {
-                    errorMessage = Localizer.Translate
+                    errorMessage = Localizer.GetText
                         (Decode("ÀâóõÏÀ\u0080ôß\u00A0¥¤¶«È¹\u0083\u0094EkrlpTlAO*\n?3;3\t\u0001\u0013çáì÷éÍÄÜÿ¡®¢°¸",
                             "Û ²Õ9ì"), 0, false);
                     _window.StatusMessage =

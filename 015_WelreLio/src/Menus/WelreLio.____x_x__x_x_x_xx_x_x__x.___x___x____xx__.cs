@@ -10,7 +10,7 @@ using WelreLio.Model.Links;
 namespace WelreLio.Menus {
 	public partial class ContextMenus {
 		private static Xwt.MenuItem CreateLineStyleMenu (MenuTarget target, LinkTypeKey linkKey, bool forCurrentView) {
-			Xwt.MenuItem result = new Xwt.MenuItem (Localization.Translate (
+			Xwt.MenuItem result = new Xwt.MenuItem (Localization.GetText (
 				forCurrentView
 					? DecryptString ("", "Çî²\u008EEìü*hÍ\u008B¥")
 					: DecryptString ("\015\u0017G3\u0002\rñãþØÓÉÆØþ«§½«\u0093", "\u2BE5"),
@@ -30,7 +30,7 @@ namespace WelreLio.Menus {
 			if (forCurrentView) {
 				activeItem = MainWindow.Active.Plex.ActiveItem;
 				Xwt.CheckBoxMenuItem defaultItem = new Xwt.CheckBoxMenuItem (
-					Localization.Translate (
+					Localization.GetText (
 						DecryptString ("", ""),
 						0,
 						false
@@ -52,7 +52,7 @@ namespace WelreLio.Menus {
 			for (int i = 0; i < styleCount; i++) {
 				Xwt.MenuItem styleItem = new Xwt.MenuItem ();
 				LineStyle lineStyle = LineStyles.Get (i);
-				string label = Localization.Translate (
+				string label = Localization.GetText (
 					DecryptString ("", "\u0091|yM³bÁ") +
 					LineStyles.GetName (i),
 					0,
@@ -114,7 +114,7 @@ namespace WelreLio.Menus {
 				return null;
 			}
 			var typeMenu = new Xwt.MenuItem (
-				Localization.Translate (
+				Localization.GetText (
 					DecryptString ("ØùÍß\u009FìÆ¶¨", "\u0085BüÐý"),
 					0,
 					false
@@ -132,7 +132,7 @@ namespace WelreLio.Menus {
 				HasValue ? brain
 					.Selection.SelectedThought.TypeId.Value : System.Guid.Empty;
 			Xwt.MenuItem noTypeItem;
-			var noTypeLabel = Localization.Translate (
+			var noTypeLabel = Localization.GetText (
 				DecryptString ("1\u0015âæþÿ±òÅÛÎ¥¡¤\u0087¬\u008A\u009C\u0096\u0088v`ud0pBGC1-+",
 					"$Ývü6\u0091ºÞÌ\u0007íf"),
 				0,
@@ -168,7 +168,7 @@ namespace WelreLio.Menus {
 			PrepareItem (noTypeItem);
 			typeMenu.SubMenu.Items.Add (noTypeItem);
 			var newTypeItem = new Xwt.MenuItem (
-				Localization.Translate (
+				Localization.GetText (
 					DecryptString ("Ïìþâ°ëÉÄî¸¸ª", "Úà·v{Û"),
 					0,
 					false
@@ -180,12 +180,12 @@ namespace WelreLio.Menus {
 					if (!Services.IsOnline)
 					{
 						Services.Dialogs.ShowMessage (
-							Localization.Translate (
+							Localization.GetText (
 								DecryptString ("ZQOT}[/9=4\u000CG%\u0007\u0019÷í÷ÿõÇÿÄÒ", "®tÏ)TàÔ!"),
 								0,
 								false
 							),
-							Localization.Translate (
+							Localization.GetText (
 								DecryptString ("ÙêæïÓýáÉäìÈî", "\n\u0095ÕDïåj"),
 								0,
 								false

@@ -329,7 +329,7 @@ namespace WelreLio.Splash
                             "Z\rh\u000C\u0095S3zg\u009DÙÙ") +
                         string.Format(
                             Localizer.
-                            Translate(
+                            GetText(
                                 DecodeString(
                                     "", "QÑ\u0087ÑÊ\u007Fs"),
                                 0,
@@ -407,7 +407,7 @@ namespace WelreLio.Splash
                     {
                         prefix =
                             Localizer.
-                                Translate(
+                                GetText(
                                     DecodeString(
                                         "y-*>6\u0007I/\u0017\u0013öþ¿ÈíÉùÆÒ£¥",
                                         "O¨óQÈ¿b,\u008F"),
@@ -418,7 +418,7 @@ namespace WelreLio.Splash
                     {
                         prefix =
                             Localizer.
-                                Translate(
+                                GetText(
                                     DecodeString(
                                         "", "ÈSB%$o\u0096C"),
                                     0,
@@ -432,12 +432,12 @@ namespace WelreLio.Splash
                 string message =
                     daysLeft == 1
                         ? Localizer.
-                            Translate(
+                            GetText(
                                 DecodeString("", "«á7\u009Eî/IUt_"), 0,
                                 false)
                         : string.
                             Format(Localizer.
-                                Translate(
+                                GetText(
                                     DecodeString(
                                         "F`q{qB\u0002rX.=;x\u0018\u001C\u001B\u001B\u000BåôÇûØÂÓÂ",
                                         ""),
@@ -457,7 +457,7 @@ namespace WelreLio.Splash
                             "]",
                             "£0l=`XP\u0085") +
                         Localizer.
-                            Translate(
+                            GetText(
                                 DecodeString(
                                     "",
                                     "<:\u001Bá\u009919©\u0088Ù[ZYå"),
@@ -550,7 +550,7 @@ namespace WelreLio.Splash
                     IsLicensed)
             {
                 var buyButton = new FlatButton(Localizer.
-                    Translate(
+                    GetText(
                         DecodeString(
                             "", ""), 0,
                         false),

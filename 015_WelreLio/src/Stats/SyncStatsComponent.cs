@@ -76,7 +76,7 @@ public class SyncStatsComponent
     private CheckBoxMenuItem CreateDaysItem(int days)
     {
         BrainCheckMenuItem item = BrainCheckMenuItem.Create(
-            Localizer.Localize(
+            Localizer.GetText(
                 Decode("x{%Syncikron}@D)69\u000f\u0010%7 {\"+\"\"%*!(\"\"\"", "¸\u008E\u001B\u0093Lh3VßÓô0"),
                 new[] { days.ToString(Decode("~\u0007", "òºó\u008Ed=ñ¨uµ\u0008Ø")) }),
             false);
@@ -101,7 +101,7 @@ public class SyncStatsComponent
             _selectedUser = user;
             Refresh();
         };
-        item.TooltipText = Localizer.Localize(
+        item.TooltipText = Localizer.GetText(
             Decode("a_\"-!\"\u001E\u000C\n\u001C\u001Eåô\u00A0ÙõÎÃÅêÚµ¸¸¯\u0091½\u009F¢\u008Dc\u007F", "\\¾\u0098\u007F5°"),
             new[] { userName });
         item.Checked = _selectedUser != null && _selectedUser.Id == user.Id;
@@ -122,7 +122,7 @@ public class SyncStatsComponent
         menu.Items.Add(new SeparatorMenuItem());
 
         CheckBoxMenuItem allUsersItem = BrainCheckMenuItem.Create(
-            Localizer.Localize(Decode("RbmprWiYYQ!('u#\u0005\u001C\"\ràþà", ""), 0, false), false);
+            Localizer.GetText(Decode("RbmprWiYYQ!('u#\u0005\u001C\"\ràþà", ""), 0, false), false);
         allUsersItem.Clicked += delegate
         {
             _altUserFilter = false;
@@ -135,7 +135,7 @@ public class SyncStatsComponent
         menu.Items.Add(allUsersItem);
 
         CheckBoxMenuItem altFilterItem = BrainCheckMenuItem.Create(
-            Localizer.Localize(
+            Localizer.GetText(
                 Decode("º\u008A\u0095\u0098kxPr@FHSNj\n>55\u0014\u000B\u0007\u000FÆòòýïÒàÑ", "\u008D\\-Ñ"), 0, false),
             false);
         altFilterItem.Clicked += delegate
@@ -189,21 +189,21 @@ public class SyncStatsComponent
             );
         if (nbTotalSync == MaxSyncs)
         {
-            _countLabel.Text = Localizer.Localize(
+            _countLabel.Text = Localizer.GetText(
                 Decode(":\n\u0015\u0018êÿÑñÁÉÉÐÏí\u0086°¬º\u0095\u0099·\u0093bdv}loC", "\u000CÙ{\u0007zÒIÃ(\u0086\txÀ\u0013"),
                 new[]
                 {
                     MaxSyncs.ToString(Decode("-Z", "")),
                     _days.ToString(Decode("<I", "\u0081\u00A0]òÀ#õ"))
                 });
-            _countLabel.TooltipText = Localizer.Localize(
+            _countLabel.TooltipText = Localizer.GetText(
                 Decode("ÜðÿÆÄÅû×§£³¾\u0091Ç¾\u0098\u008AGaxXJH^P[6\r!?%\u0001\u001C\u0006\u0011åò÷ý", ""),
                 new[] { MaxSyncs.ToString(Decode("à\u0085", "")) });
             _countLabel.TextColor = Palette.WarningText;
         }
         else
         {
-            _countLabel.Text = Localizer.Localize(
+            _countLabel.Text = Localizer.GetText(
                 Decode("\u0091¯²½±\u0092®\u009C\u009Ammtk1eEUU%,#\u001E0", "±²$;ð0ªºSÝÜ\u009Fhj\u0016ÑC"),
                 new[]
                 {
@@ -218,12 +218,12 @@ public class SyncStatsComponent
         {
             if (_altUserFilter)
             {
-                _userLabel.Text = Localizer.Localize(
+                _userLabel.Text = Localizer.GetText(
                     Decode("rBMPR7\t991\u0001\u0008\u0007UÃåüÂíÀÞÀÿ¹«ª¦©©\u008E", ""), 0, false);
             }
             else
             {
-                _userLabel.Text = Localizer.Localize(
+                _userLabel.Text = Localizer.GetText(
                     Decode("@|CB@A\u007F++??:\u0015C5\u0017îÜãòìÖ", "pv<îô§©"), 0, false);
             }
 
@@ -237,7 +237,7 @@ public class SyncStatsComponent
                        Decode("\u00A0»²", "ök¸s\u0013L`");
         }
 
-        _userLabel.Text = Localizer.Localize(
+        _userLabel.Text = Localizer.GetText(
             Decode("$\u0018çîüíãÏÏÛÛ¦¹ÿ\u0097±\u008A\u0094¡\u0088fx", "eÅÜnµu"),
             new[] { userName });
     }

@@ -32,7 +32,7 @@ namespace WelreLio.UI
                     _image = Images.FromFile(decode("\u00036\0.\u0001\u001Bèæ¡Òø×ÀÆÖ°é\u0087¸½\u0084\u008F\u0082ÖSwb|hWOC\u0016l6!=/\u0016\u000C\u00026\u000C÷ãäÈÈÏÇÂ\u0093´¥µ", "B"), true);
                 }
 
-                TooltipText = Localization.translate(enable_drag
+                TooltipText = Localization.GetText(enable_drag
                     ? decode(":ïêãôòÇ\u0084æÑÑ¢¢£õ±\u0099\u009C\u009E\u008ArhfWGZC", " ~,®\u008D")
                     : decode("õÒ©¦³·\u0084É¹\u009C\u0092`de7sWB\\H7/#\u00150\u0014\u0008", "*\u0010¶ÅÞÓ"), 0, false);
             }

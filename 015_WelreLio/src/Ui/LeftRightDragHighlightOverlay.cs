@@ -23,7 +23,7 @@ namespace WelreLio.UI
                 _image_active = Images.FromFile(decode("é¬®\u0090«\u0081\u008E\u0080Û¸axymOW\0|Q\"-4+q5\u001D\u0018\u0012öýõå°öÜßÓµ¼ª¤\u008F\u008B\u009F\u0093\u008DdZj`xVXW\u00170))", "|\"\u0002hy_X"), true);
 
 
-                TooltipText = Localization.translate(decode("ÓøóÈÍÝÞï\u009F¦¸¹\u008B\u009CÜªqdfbiAY`V4&:0", "ÀÎ\"Þã\u0087"), 0, false);
+                TooltipText = Localization.GetText(decode("ÓøóÈÍÝÞï\u009F¦¸¹\u008B\u009CÜªqdfbiAY`V4&:0", "ÀÎ\"Þã\u0087"), 0, false);
             }
 
             protected override void OnDraw(Context context, Xwt.Rectangle dirtyRect)

@@ -23,7 +23,7 @@ namespace WelreLio.UI
                 _image = Images.FromFile(decode("¯koSj}_4bf", "~;U:\u001A\u001F"), true);
                 _image_active = Images.FromFile(decode("¯koSj~OC\u001A\u007F':;#1\u0015B:\u0017àïêå³÷ÛÞÐ´³«§ò°\u009A\u009D\u0091tskgOTKAnZ4c$5\u0005", ""), true);
 
-                TooltipText = Localization.translate(decode("ÊÿúóÄÂ×\u0094\u0096¡¡²²\u0093Å¡\u0089ma{bxVxEX0", "O\u0010$\u00068Ù¶\\×%"), 0, false);
+                TooltipText = Localization.GetText(decode("ÊÿúóÄÂ×\u0094\u0096¡¡²²\u0093Å¡\u0089ma{bxVxEX0", "O\u0010$\u00068Ù¶\\×%"), 0, false);
             }
 
             protected override void OnDraw(Context context, Xwt.Rectangle dirtyRect)

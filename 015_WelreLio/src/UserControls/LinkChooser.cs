@@ -29,18 +29,18 @@ namespace WelreLio.UserControls
                 var foundLinksForDesktopResult = WelreLioInterop.Current.FoundLinksForDesktop();
                 if (foundLinksResult.Root.Children.Count > 0)
                 {
-                    ContentBox.PackStart(new HeaderLabel(Translations.Get(DecodeDebug("\n:\u0016\u0002\u0006\u000F¬ÝøøëÂÄÇî¸¸ª¥", "ö \u0018)cø\r%F\u008DZ\\Ñ"), 0, false)) { BackgroundColor = Style.HeaderBackgroundColor });
+                    ContentBox.PackStart(new HeaderLabel(Localization.GetText(DecodeDebug("\n:\u0016\u0002\u0006\u000F¬ÝøøëÂÄÇî¸¸ª¥", "ö \u0018)cø\r%F\u008DZ\\Ñ"), 0, false)) { BackgroundColor = Style.HeaderBackgroundColor });
                     addItem();
                     this.Populate(foundLinksResult.Root.Children, 0, false);
                 }
                 if (foundLinksForDesktopResult.Root.Children.Count > 0)
                 {
-                    ContentBox.PackStart(new HeaderLabel(Translations.Get(DecodeDebug("\u00A0\u009Cqg}b3hB\\R\u0014>>0/", "®\u0004üCÒ±-H"), 0, false)) { BackgroundColor = Style.HeaderBackgroundColor });
+                    ContentBox.PackStart(new HeaderLabel(Localization.GetText(DecodeDebug("\u00A0\u009Cqg}b3hB\\R\u0014>>0/", "®\u0004üCÒ±-H"), 0, false)) { BackgroundColor = Style.HeaderBackgroundColor });
                     this.PopulateResources(foundLinksForDesktopResult.Root.Children);
                 }
                 if (foundLinksResult.Root.Children.Count == 0 && foundLinksForDesktopResult.Root.Children.Count == 0)
                 {
-                    ContentBox.PackStart(new HeaderLabel(Translations.Get(DecodeDebug("", "K\u009E¸à1õé"), 0, false)) { TextColor = Style.HintTextColor });
+                    ContentBox.PackStart(new HeaderLabel(Localization.GetText(DecodeDebug("", "K\u009E¸à1õé"), 0, false)) { TextColor = Style.HintTextColor });
                 }
             }
 
@@ -58,7 +58,7 @@ namespace WelreLio.UserControls
             void addItem()
             {
                 var row = new HBox();
-                CheckBox cb = new CheckBoxWithDragDest(Translations.Get(DecodeDebug("\u0088º»\u008D\u0087\u0088Ø©mcf}I\\\u007FDR4. -\t\u0002\u001D[)íþèèúÂ", "\u00A0Á\u0001iøWañÚï\u001C"), 0, false));
+                CheckBox cb = new CheckBoxWithDragDest(Localization.GetText(DecodeDebug("\u0088º»\u008D\u0087\u0088Ø©mcf}I\\\u007FDR4. -\t\u0002\u001D[)íþèèúÂ", "\u00A0Á\u0001iøWañÚï\u001C"), 0, false));
                 if (_xx_xx_xx_x_x__xx_x_x__x.Contains(ActiveNode.ThoughtId))
                 {
                     cb.State = CheckBoxState.On;

@@ -54,7 +54,7 @@ public class PasswordPrompt : Canvas
 
 
         _unlockButton = new ActionButton(Localization
-            .Translate(Decode("", "tv\nwëÞþVSà"), 0, false));
+            .GetText(Decode("", "tv\nwëÞþVSà"), 0, false));
         _unlockButton.Clicked += OnUnlockClicked;
         AddChild(_unlockButton);
 

@@ -131,7 +131,7 @@ public class ChangeLogCanvas : Canvas
                 ctx.Stroke();
                 ctx.SetColor(ThemeColors.Text);
 
-                layout.Text = Translations.Get(DecodeString("", ""), 0, false);
+                layout.Text = Localization.GetText(DecodeString("", ""), 0, false);
                 double emptyTextWidth = layout.GetSize().Width;
                 ctx.DrawTextLayout(layout, (WidthRequest - emptyTextWidth) / 2, y + textOffset);
                 y += RowHeight;
@@ -347,27 +347,27 @@ public class ChangeLogCanvas : Canvas
         {
             if (change.ModType == ChangeType.Added)
             {
-                return Translations.Get(DecodeString("", "Û¶-\u0017´@?0lW"), 0, false);
+                return Localization.GetText(DecodeString("", "Û¶-\u0017´@?0lW"), 0, false);
             }
 
             if (change.ModType == ChangeType.Removed)
             {
-                return Translations.Get(DecodeString("", ";®î\u0010"), 0, false);
+                return Localization.GetText(DecodeString("", ";®î\u0010"), 0, false);
             }
 
             if (change.ModType == ChangeType.Modified)
             {
                 if (string.IsNullOrEmpty(change.NewValue))
                 {
-                    return Translations.Get(DecodeString("\u000C'+?;\r\u0008\u0013\réèà»ÎÆÇÞÎÚ¢\u0081½µ\u0089¥\u0091\u0095\u009Bj", ""), 0, false);
+                    return Localization.GetText(DecodeString("\u000C'+?;\r\u0008\u0013\réèà»ÎÆÇÞÎÚ¢\u0081½µ\u0089¥\u0091\u0095\u009Bj", ""), 0, false);
                 }
 
                 if (string.IsNullOrEmpty(change.OldValue))
                 {
-                    return Translations.Get(DecodeString("nEUQY/.5/\u000B\u0006\u001EY?áèöþíÁÁÝñ¥©·µ", ""), 0, false);
+                    return Localization.GetText(DecodeString("nEUQY/.5/\u000B\u0006\u001EY?áèöþíÁÁÝñ¥©·µ", ""), 0, false);
                 }
 
-                return Translations.Get(DecodeString("", "¥7Ò®²$AE·"), 0, false);
+                return Localization.GetText(DecodeString("", "¥7Ò®²$AE·"), 0, false);
             }
         }
 
@@ -378,22 +378,22 @@ public class ChangeLogCanvas : Canvas
             {
                 if (change.ModType == ChangeType.Added)
                 {
-                    return Translations.Get(DecodeString("", ""), 0, false);
+                    return Localization.GetText(DecodeString("", ""), 0, false);
                 }
 
                 if (change.ModType == ChangeType.Removed)
                 {
-                    return Translations.Get(DecodeString("?\u0016äîèüÿÂÞØ×Ñè\u009F±¶\u008D\u009F\u0095\u0093¿ryuxJDUYJ", "¹³%ß'1r×"), 0, false);
+                    return Localization.GetText(DecodeString("?\u0016äîèüÿÂÞØ×Ñè\u009F±¶\u008D\u009F\u0095\u0093¿ryuxJDUYJ", "¹³%ß'1r×"), 0, false);
                 }
 
                 if (change.ModType == ChangeType.Modified)
                 {
-                    return Translations.Get(DecodeString("ÖÍÍÙÑ×¦\u00AD§³\u008E\u0086Á¤\u0098km~\u007FEi[B\\'#?<\u000E\u0013", ""), 0, false);
+                    return Localization.GetText(DecodeString("ÖÍÍÙÑ×¦\u00AD§³\u008E\u0086Á¤\u0098km~\u007FEi[B\\'#?<\u000E\u0013", ""), 0, false);
                 }
 
                 if (change.ModType == ChangeType.LinkLabel)
                 {
-                    return Translations.Get(DecodeString("ÅàòôÂÂÑØ´®¡»ò®\u0085\u0095\u0091fnkq]W^P[W+(:/", "g\u008A{\u001B\u0083"), 0, false);
+                    return Localization.GetText(DecodeString("ÅàòôÂÂÑØ´®¡»ò®\u0085\u0095\u0091fnkq]W^P[W+(:/", "g\u008A{\u001B\u0083"), 0, false);
                 }
             }
         }
@@ -438,7 +438,7 @@ public class ChangeLogCanvas : Canvas
                 else
                 {
                     linkedName = DecodeString("\u0081", "-¸c\u0091Z\u0081I") +
-                                           Translations.Get(DecodeString("=\u0018\u001AìêúùÀÜÆÙÓê\u008F·µ\u0085\u0093\u008B\u0091¨ldg~HS`TQ&", "\u000Fwðø\u0005SÀDnh§u"), 0, false) +
+                                           Localization.GetText(DecodeString("=\u0018\u001AìêúùÀÜÆÙÓê\u008F·µ\u0085\u0093\u008B\u0091¨ldg~HS`TQ&", "\u000Fwðø\u0005SÀDnh§u"), 0, false) +
                                            DecodeString("\u001C", "");
                 }
             }

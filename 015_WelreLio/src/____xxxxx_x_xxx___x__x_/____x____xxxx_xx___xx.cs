@@ -8,7 +8,7 @@ using Xwt.Drawing;
 using Ixlerio._x__x__x_x_xx_x_xxxx___;
 using WelreLio.__x_xxxxx____xxxx_x_xx_;
 using Color = Xwt.Drawing.Color;
-using Localizer = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__;
+// using Localizer = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__; (joined: the global alias Localizer names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using PlatformInfo = WelreLio.__xx__x__x_x__xxxxxx_x_x.__x__xx____xx_xxxx__xx_x;
 using AttachmentModel = WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_;
 
@@ -182,11 +182,11 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
         {
             if (__xxxxx___xxx_x_xxxx____._xxx__xxxx_xx___x__x_xx(_owner._xx_x_xxx_x_xx____x____) != 1)
             {
-                return Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("ÇÿãûÖé×Óµ§½ø\u008A\u008B\u0099\u0096®nzke", "D\u0090\u00831b\u00A0#S#"), 1, new[] { __xxxxx___xxx_x_xxxx____._xxx__xxxx_xx___x__x_xx(_owner._xx_x_xxx_x_xx____x____).ToString(Unscramble("ý\u008A", "\u0006M8(\u0019àî")) });
+                return Localizer.GetText(Unscramble("ÇÿãûÖé×Óµ§½ø\u008A\u008B\u0099\u0096®nzke", "D\u0090\u00831b\u00A0#S#"), 1, new[] { __xxxxx___xxx_x_xxxx____._xxx__xxxx_xx___x__x_xx(_owner._xx_x_xxx_x_xx____x____).ToString(Unscramble("ý\u008A", "\u0006M8(\u0019àî")) });
             }
             else
             {
-                return Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("Mee}lcI]O-;~\01\u0017\u0008$\u0015óìü", "Ê¢å¯/Pø"), 0, false);
+                return Localizer.GetText(Unscramble("Mee}lcI]O-;~\01\u0017\u0008$\u0015óìü", "Ê¢å¯/Pø"), 0, false);
             }
         }
 
@@ -194,11 +194,11 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
         {
             if (__xxxxx___xxx_x_xxxx____._x_x__x__xx_xx_xx___xx_x(_owner._xx_x_xxx_x_xx____x____) != 1)
             {
-                return Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("", "\u001DÌíõ}"), 1, new[] { __xxxxx___xxx_x_xxxx____._x_x__x__xx_xx_xx___xx_x(_owner._xx_x_xxx_x_xx____x____).ToString(Unscramble("\u009Dê", "y\u0005±£òpÓß«")) });
+                return Localizer.GetText(Unscramble("", "\u001DÌíõ}"), 1, new[] { __xxxxx___xxx_x_xxxx____._x_x__x__xx_xx_xx___xx_x(_owner._xx_x_xxx_x_xx____x____).ToString(Unscramble("\u009Dê", "y\u0005±£òpÓß«")) });
             }
             else
             {
-                return Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("", "\u0002\u00A0®Þè\u008A\tUñÌo2\u001D"), 0, false);
+                return Localizer.GetText(Unscramble("", "\u0002\u00A0®Þè\u008A\tUñÌo2\u001D"), 0, false);
             }
         }
 
@@ -208,11 +208,11 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
         {
             if (__xx_____xxxxxxxx_x__x.____xx___x_xx____xx_x_xx != 1)
             {
-                return Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("RL^TKz\"$ 4\u0010G\"\u0012\rðàçÈÄÛÚÚÉ·", "mÒõåÃ\u000Fê¥"), 1, new[] { __xx_____xxxxxxxx_x__x.____xx___x_xx____xx_x_xx.ToString(Unscramble("µ3", "\r;ô¾\u00A0\u009D")) });
+                return Localizer.GetText(Unscramble("RL^TKz\"$ 4\u0010G\"\u0012\rðàçÈÄÛÚÚÉ·", "mÒõåÃ\u000Fê¥"), 1, new[] { __xx_____xxxxxxxx_x__x.____xx___x_xx____xx_x_xx.ToString(Unscramble("µ3", "\r;ô¾\u00A0\u009D")) });
             }
             else
             {
-                return Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("ÐÊØÖÉ\u0084¬¦¢²\u0096Å\u00A0\u009Cr}cbOAXGU44", "¯®¶\u0089æí8\u00034"), 0, false);
+                return Localizer.GetText(Unscramble("ÐÊØÖÉ\u0084¬¦¢²\u0096Å\u00A0\u009Cr}cbOAXGU44", "¯®¶\u0089æí8\u00034"), 0, false);
             }
         }
 
@@ -428,7 +428,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                         else
                         {
                             string iconName = string.Format(Unscramble("`S'\u000B\"67\u000BB7\u001Fòãûùí\u008AâßØ§¢½û\u0092\u008C\u009E\u0094\u008B.|>h2SDV", ""), row._xx_xxxx__x_xxxx_____xx_);
-                            buttonWidget = new _xx__xx_x_x_xx___xxxx_xx(Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("\u000C90\t\n\u001C\u001D®", ":<(°àjî") + row._xx_xxxx__x_xxxx_____xx_, 0, false), iconName, 24, true)
+                            buttonWidget = new _xx__xx_x_x_xx___xxxx_xx(Localizer.GetText(Unscramble("\u000C90\t\n\u001C\u001D®", ":<(°àjî") + row._xx_xxxx__x_xxxx_____xx_, 0, false), iconName, 24, true)
                             {
                                 WidthRequest = 150,
                                 MarginTop = PlatformInfo._xxxx__xx______x_xx_xxx_ ? 6 : 2,
@@ -460,7 +460,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                         else
                         {
                             string iconName = string.Format(Unscramble("ÝøòÜ×ÍÚÔï\u008Cª¥¶\u0090\u0084\u0082×HenqxW\u0005|V4\"={\u001D\u0007\u000E0\u000C\u000BçîüöÇÇÄ\u0099Î««", "ÛL5,ó"));
-                            _____x_x_xxxxx__xxxx_x_x = new _xx__xx_x_x_xx___xxxx_xx(Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("lYP)*<=N", "kùÚîì\u0003Y4O\u000BIÈ\u0007") + row._xx_xxxx__x_xxxx_____xx_, 0, false), iconName, 24, true)
+                            _____x_x_xxxxx__xxxx_x_x = new _xx__xx_x_x_xx___xxxx_xx(Localizer.GetText(Unscramble("lYP)*<=N", "kùÚîì\u0003Y4O\u000BIÈ\u0007") + row._xx_xxxx__x_xxxx_____xx_, 0, false), iconName, 24, true)
                             {
                                 WidthRequest = 70,
                                 MarginTop = PlatformInfo._xxxx__xx______x_xx_xxx_ ? 5 : 2,
@@ -471,7 +471,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
                             if (row._x_x__xx___xxx_x_x_x_x is not null)
                             {
-                                string tooltip = Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("?ìçüùñÂ\u0083õÏ¶¨³¿³\u0080\u0082\u0087ÔCmtVjQMPR,-!\"", "òaHß\"±Q\u0084\u009AÅ^\u0007,"), 1, false);
+                                string tooltip = Localizer.GetText(Unscramble("?ìçüùñÂ\u0083õÏ¶¨³¿³\u0080\u0082\u0087ÔCmtVjQMPR,-!\"", "òaHß\"±Q\u0084\u009AÅ^\u0007,"), 1, false);
                                 _x_xx____x___xxxx_x_xx__(_____x_x_xxxxx__xxxx_x_x, row._x_x__xx___xxx_x_x_x_x, tooltip);
                             }
                         }
@@ -494,7 +494,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                         else
                         {
                             string iconName = string.Format(Unscramble("±\u0084\u0096¸phyy0aI@Q5'?x\u0014\t\n\u0015\u001Có©ÀúèÆÙ\u009FñÑµ¨¦¯Ì\u0099\u009E\u0090", "0Õ7¨<\u008CLzÉÍoIiÜ"));
-                            ____x____x_x_xxxxxx_xx_x = new _xx__xx_x_x_xx___xxxx_xx(Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("", "\t\u0096`HÑö¦|\u009Cð") + row._xx_xxxx__x_xxxx_____xx_, 0, false), iconName, 24, true)
+                            ____x____x_x_xxxxxx_xx_x = new _xx__xx_x_x_xx___xxxx_xx(Localizer.GetText(Unscramble("", "\t\u0096`HÑö¦|\u009Cð") + row._xx_xxxx__x_xxxx_____xx_, 0, false), iconName, 24, true)
                             {
                                 WidthRequest = 65,
                                 MarginTop = PlatformInfo._xxxx__xx______x_xx_xxx_ ? 5 : 2,
@@ -505,7 +505,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
                             if (row._x_x__xx___xxx_x_x_x_x is not null)
                             {
-                                string tooltip = Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("ù®¥¢·³\u0080Å¼\u0096um|8TJXWK4", "e× ]úPú\u0001"), 1, false);
+                                string tooltip = Localizer.GetText(Unscramble("ù®¥¢·³\u0080Å¼\u0096um|8TJXWK4", "e× ]úPú\u0001"), 1, false);
                                 _x_xx____x___xxxx_x_xx__(____x____x_x_xxxxxx_xx_x, row._x_x__xx___xxx_x_x_x_x, tooltip);
                             }
                         }
@@ -555,7 +555,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 MarginBottom = PlatformInfo._xxxx__xx______x_xx_xxx_ ? 2 : 0,
                 MarginLeft = 5,
                 MarginRight = 2,
-                __xxxxx___x_xx_xxx___xx_ = Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("^xj@_v^(< $s\"\u0002\u001C\u001D", "\u001Dþ\u0094_.Ày?-\u008F\u000CE\tÉk"), 0, false)
+                __xxxxx___x_xx_xxx___xx_ = Localizer.GetText(Unscramble("^xj@_v^(< $s\"\u0002\u001C\u001D", "\u001Dþ\u0094_.Ày?-\u008F\u000CE\tÉk"), 0, false)
             };
 
             _findNextButton = new _xx___x__xxx_______x__(Unscramble("8\u001B\u001FÃúîÿó\u008Aï×Ê«³¡¥òª\u0087\u0090\u009Fet [sWOB\u0016q)91(L'\u0015\u000F\n«üýý", ""), Unscramble("", "n\u0089}kh\u000E<")) { MarginTop = PlatformInfo._xxxx__xx______x_xx_xxx_ ? 2 : 0 };
@@ -576,9 +576,9 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 MarginLeft = 5,
                 MarginRight = 2
             };
-            _replaceField.__xxxxx___x_xx_xxx___xx_ = Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("", "\u000CÕ>Á½9¨¬¡(\u001B"), 0, false);
-            _replaceButton = CreateButton(Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("", "Ãò.\u0098\u0089©.Á6ºÐ"), 0, false));
-            _replaceAllButton = CreateButton(Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("êÄÆÜ³\u0082ª¼¨\u008C\u0098ßªewbt\u007FFk]T", ""), 0, false));
+            _replaceField.__xxxxx___x_xx_xxx___xx_ = Localizer.GetText(Unscramble("", "\u000CÕ>Á½9¨¬¡(\u001B"), 0, false);
+            _replaceButton = CreateButton(Localizer.GetText(Unscramble("", "Ãò.\u0098\u0089©.Á6ºÐ"), 0, false));
+            _replaceAllButton = CreateButton(Localizer.GetText(Unscramble("êÄÆÜ³\u0082ª¼¨\u008C\u0098ßªewbt\u007FFk]T", ""), 0, false));
 
             _replaceBar.PackStart(_replaceField, true);
             _replaceBar.PackStart(_replaceButton);
@@ -667,12 +667,12 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 ExpandHorizontal = true
             };
 
-            __xx____x_x_xxx____x_xxx searchLabel = new(Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("&\0\u0002\u0018÷¥ÓðôÏÁÀÛ«¾\u0096½±\u0083\u009F\u0095\u008Fje\u007F[pHK]I/\r962\n\u000B],èíø", "§s\u0096¶"), 0, false) + Unscramble("ÿ", ".§µ:s¨¼C;")) { MarginBottom = PlatformInfo.______x__x_xx_x_x______ ? 0 : 5 };
+            __xx____x_x_xxx____x_xxx searchLabel = new(Localizer.GetText(Unscramble("&\0\u0002\u0018÷¥ÓðôÏÁÀÛ«¾\u0096½±\u0083\u009F\u0095\u008Fje\u007F[pHK]I/\r962\n\u000B],èíø", "§s\u0096¶"), 0, false) + Unscramble("ÿ", ".§µ:s¨¼C;")) { MarginBottom = PlatformInfo.______x__x_xx_x_x______ ? 0 : 5 };
 
             _xx__x_x_xxxxx_xxx__ searchMode = new() { MarginTop = 5, MarginBottom = 5, MarginRight = 24, WidthRequest = 92, VerticalPlacement = Xwt.WidgetPlacement.Center, HorizontalPlacement = Xwt.WidgetPlacement.Center };
-            searchMode.Items.Add(Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("", ""), 0, false));
-            searchMode.Items.Add(Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("ÊäæüÓ\u0089ïÜè«¥¤¿·\u0092ª\u0091\u0095fxplvICwT,/9%3!\u0005\u0012\u0016îï¡ØøÓ", "\u0097¾\u008C¡Qµ"), 0, false));
-            searchMode.Items.Add(Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("ÅýíÅÔ\u0080ôÕ\u0097¢¾\u00AD¸\u008E\u0099³\u009EmocykOBZx-'6>,\u0008(\u001A\u001Bíçè¸ÐÁÙÕÜ¤", "Þ+\tx\u008DJ\u0088¡s"), 0, false));
+            searchMode.Items.Add(Localizer.GetText(Unscramble("", ""), 0, false));
+            searchMode.Items.Add(Localizer.GetText(Unscramble("ÊäæüÓ\u0089ïÜè«¥¤¿·\u0092ª\u0091\u0095fxplvICwT,/9%3!\u0005\u0012\u0016îï¡ØøÓ", "\u0097¾\u008C¡Qµ"), 0, false));
+            searchMode.Items.Add(Localizer.GetText(Unscramble("ÅýíÅÔ\u0080ôÕ\u0097¢¾\u00AD¸\u008E\u0099³\u009EmocykOBZx-'6>,\u0008(\u001A\u001Bíçè¸ÐÁÙÕÜ¤", "Þ+\tx\u008DJ\u0088¡s"), 0, false));
             searchMode.SelectedIndex = 1;
             searchMode.SelectionChanged += (sender, e) =>
             {
@@ -708,7 +708,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             };
 
 
-            _searchButton1 = new(Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("", ""), 0, false)) { MarginTop = 5, MarginBottom = 5, WidthRequest = PlatformInfo.______x__x_xx_x_x______ ? 60 : 80, VerticalPlacement = Xwt.WidgetPlacement.Center, HorizontalPlacement = Xwt.WidgetPlacement.Center };
+            _searchButton1 = new(Localizer.GetText(Unscramble("", ""), 0, false)) { MarginTop = 5, MarginBottom = 5, WidthRequest = PlatformInfo.______x__x_xx_x_x______ ? 60 : 80, VerticalPlacement = Xwt.WidgetPlacement.Center, HorizontalPlacement = Xwt.WidgetPlacement.Center };
             _searchButton1.Clicked += (sender, e) =>
             {
                 // Prepare search.
@@ -730,7 +730,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             };
 
 
-            _searchButton2 = new(Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("\u000F;8\u000C\u0008\t[=êÞù÷êÁÅÀü§§µ¥¿\u0091\u0085\u009C\u0094Af~qwWAwS $ 1s6\u000E\u0016\u0016", ""), 0, false)) { MarginTop = 5, MarginBottom = 5, WidthRequest = PlatformInfo.______x__x_xx_x_x______ ? 60 : 80, VerticalPlacement = Xwt.WidgetPlacement.Center, HorizontalPlacement = Xwt.WidgetPlacement.Center };
+            _searchButton2 = new(Localizer.GetText(Unscramble("\u000F;8\u000C\u0008\t[=êÞù÷êÁÅÀü§§µ¥¿\u0091\u0085\u009C\u0094Af~qwWAwS $ 1s6\u000E\u0016\u0016", ""), 0, false)) { MarginTop = 5, MarginBottom = 5, WidthRequest = PlatformInfo.______x__x_xx_x_x______ ? 60 : 80, VerticalPlacement = Xwt.WidgetPlacement.Center, HorizontalPlacement = Xwt.WidgetPlacement.Center };
             _searchButton2.Clicked += (sender, e) =>
             {
                 // Prepare search.
@@ -757,7 +757,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             };
 
 
-            _searchButton3 = new(Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("øª«½·¸È¬\u009D¯ked\u007FwRjQU';1#7\n\u00020\u0015ïîæäðàÂÓÕ¯\u00A0à\u0091µ\u0090\u0089\u0090\u008Ad", "%\u001C [IwI¼\u000E|"), 0, false)) { MarginTop = 5, MarginBottom = 5, WidthRequest = PlatformInfo.______x__x_xx_x_x______ ? 60 : 80, VerticalPlacement = Xwt.WidgetPlacement.Center, HorizontalPlacement = Xwt.WidgetPlacement.Center };
+            _searchButton3 = new(Localizer.GetText(Unscramble("øª«½·¸È¬\u009D¯ked\u007FwRjQU';1#7\n\u00020\u0015ïîæäðàÂÓÕ¯\u00A0à\u0091µ\u0090\u0089\u0090\u008Ad", "%\u001C [IwI¼\u000E|"), 0, false)) { MarginTop = 5, MarginBottom = 5, WidthRequest = PlatformInfo.______x__x_xx_x_x______ ? 60 : 80, VerticalPlacement = Xwt.WidgetPlacement.Center, HorizontalPlacement = Xwt.WidgetPlacement.Center };
             _searchButton3.Clicked += (sender, e) =>
             {
                 // Prepare search.
@@ -796,7 +796,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             _advancedSearchSeparator = new Xwt.VBox() { BackgroundColor = ___xxxxxx____x_x__xx_xxx.___xxxxx_x_x___xx_xxxx__, HeightRequest = 1, Visible = false };
             _styleBar = new Xwt.HBox() { Spacing = 1, HeightRequest = 30, Visible = false, MarginLeft = 5, MarginRight = 2 };
 
-            __xx____x_x_xxx____x_xxx styleLabel = new(Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("", ""), 0, false) + Unscramble("û", "NÜ0fÕ%Ê"));
+            __xx____x_x_xxx____x_xxx styleLabel = new(Localizer.GetText(Unscramble("", ""), 0, false) + Unscramble("û", "NÜ0fÕ%Ê"));
 
             _styleBarFirstButton = new _xxx_xxx__x__xx__xxxx_x(__x_x____xx_x_x_____x.__x_____xx_x_x_x_xxx_x_<____x__xxx__x_x__x__._x_xxx_xx_____xx_x_x___>(), Unscramble("\u0086±\u0085¥\u009C\u0094\u0095j%V|SLZZLm\u0003<98\u0003\u001EZ5íýõä°ëÃÇß²æ\u009B·¿\u0088\u008E¦\u0091dej8mJL", "p´EhÉT§;"), Unscramble("ßÌÇÜÙÑ¢ã\u009A´\u0096\u008C\u0083£\u009Fdaq5vHR[[\u0011$67\u0004", "")) { MarginTop = 2, MarginLeft = 5, WidthRequest = ToolButtonWidth };
 
@@ -1268,7 +1268,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
         internal static bool _xx__xxx_x_xx__xxxxx_xx_()
         {
             __xxx_____xxx_xx_______x = new ____xx_xx_xx_xx_xx__xx(____x__xxx__x_x__x__._xx__x____xx____xxxxxx._x_x_xx_____xxxx_xxx__x._xxxxx_x_____x__x__());
-            if (__xxx_____xxx_xx_______x.___xx_x_x__x_x__xxxx___x(_xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__) == Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("", ""), 0, false))
+            if (__xxx_____xxx_xx_______x.___xx_x_x__x_x__xxxx___x(_xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__) == Localizer.GetText(Unscramble("", ""), 0, false))
             {
                 WelreLio._______x____xxxxx_x_xxxx._xxx_xxxxxxxx____xx___x brain = (WelreLio._______x____xxxxx_x_xxxx._xxx_xxxxxxxx____xx___x)_xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__.____xxx__xx____xx__xx._xxxxx_xxx_xx__xx__x_x_;
                 _x____xxxxx__xxx____xxx._x__x__x_x___x_xxxxxx_xx();
@@ -1288,7 +1288,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             flag = false;
 
             _x___xx__x_x_xx_______ = new _xxx_xx_xxxx__xx_xxxxx__(____x__xxx__x_x__x__._xx__x____xx____xxxxxx._x_x_xx_____xxxx_xxx__x._xxxxx_x_____x__x__());
-            if (_x___xx__x_x_xx_______.___xx_x_x__x_x__xxxx___x(_xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__) == Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("ÕëÑØÜÔï\u0089¿¦±\u009D", "0:\u0010\u001D?]"), 0, false))
+            if (_x___xx__x_x_xx_______.___xx_x_x__x_x__xxxx___x(_xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__) == Localizer.GetText(Unscramble("ÕëÑØÜÔï\u0089¿¦±\u009D", "0:\u0010\u001D?]"), 0, false))
             {
                 if (_x___xx__x_x_xx_______._xx_xx__xx__x_x__x_xx_x_)
                 {
@@ -1421,7 +1421,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
         public static void ___x_x_x_x___xxx____x_(Xwt.Widget widget, List<__xxx_x___xx___xxxxxxx__> buttons)
         {
-            widget.TooltipText = Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("ôÑ¨¡²´\u0085Æ¡\u0099\u0089`\u007F=[QXCOn02><", "¥¯E\u001D×!\u008D+×Â\u000CrNO"), 1, false);
+            widget.TooltipText = Localizer.GetText(Unscramble("ôÑ¨¡²´\u0085Æ¡\u0099\u0089`\u007F=[QXCOn02><", "¥¯E\u001D×!\u008D+×Â\u000CrNO"), 1, false);
 
             if (_styleMenuItems == null)
             {
@@ -1597,7 +1597,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     var image = _xxx_xx____xx_xxx_xxxx_._xxxx_x_xx_xxx_xxxx_xxx(string.Format(Unscramble("úÝÙ\u0081¸°±±È©\u0091\u0088h~~h1o@U\\':~\u00191\u0011\t\0Tú¸ò¸íÊÌ", "yî®\u0097B\n`\u0018"), key), true);
                     cb.Sensitive = true;
                     cb._____xx_x_xxxx___x_x_x_ = image;
-                    cb.___xx_x_xxx_xxx__xxxx_x_ = Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("", "") + key, 0, false);
+                    cb.___xx_x_xxx_xxx__xxxx_x_ = Localizer.GetText(Unscramble("", "") + key, 0, false);
                 }
                 else
                 {
@@ -1605,7 +1605,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
                     var image = _xxx_xx____xx_xxx_xxxx_._xxxx_x_xx_xxx_xxxx_xxx(string.Format(Unscramble("\n\r\t1\u0008àáá¸ÙÁØÙÍ¯·à\u009C±\u0082\u008D\u0094\u008B.IaayP\u0004J\u0008Bh=:<", ""), key), true);
                     cb._____xx_x_xxxx___x_x_x_ = image;
-                    cb.___xx_x_xxx_xxx__xxxx_x_ = Localizer.__x_x_xx__x_x_xx___xx_xx(Unscramble("", "va±G\u0090gî") + key, 0, false);
+                    cb.___xx_x_xxx_xxx__xxxx_x_ = Localizer.GetText(Unscramble("", "va±G\u0090gî") + key, 0, false);
                 }
             }
 

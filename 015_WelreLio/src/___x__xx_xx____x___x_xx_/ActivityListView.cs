@@ -11,7 +11,7 @@ using UserInfo = WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xx_x_
 using ThoughtInfo = WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_xxx_x_xxxxxx_x_x_;
 using BrainDataSource = WelreLio.___x___________xx_x_xx._x____x_xx_____xx_xx_x_;
 using SessionConstants = WelreLio.___x___________xx_x_xx._x_x__xx__xxx_____x____x.___x_x____x_x_xxxx_xx_x;
-using Localizer = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx;
+// using Localizer = WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx; (joined: the global alias Localizer names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using DateFormat = WelreLio._xx__x_x__xx_x___x_xx_.__xx__xx____xxxx_xx__x_;
 using TextSanitizer = WelreLio._x_______xxx_xxx__x_x_._xx___x__x___x__x_x___xx;
 
@@ -147,7 +147,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_ {
 						_varName = DecodeString("\u0098", "\u00A0tõ¸\u0091m+") + TextSanitizer.__x___xxx_____x___x_(entity.Name) + DecodeString("Í", "");
 					} else {
 						_varName = DecodeString("I", "\u0012:öÎb}ç\nå¼zòÙÖñ^\u0002") +
-						          Localizer._x__x_x___________x____x(DecodeString("¸\u0093`btpCFZ\\S-d\u0015=3\u0003\u0019\u0011\u001FÖáÿâùÍØýÛ¬\u00AD", ""), 0, false) +
+						          Localizer.GetText(DecodeString("¸\u0093`btpCFZ\\S-d\u0015=3\u0003\u0019\u0011\u001FÖáÿâùÍØýÛ¬\u00AD", ""), 0, false) +
 						          DecodeString("\u009A", "\u0089\"é2\u00939É±+");
 					}
 				}
@@ -169,20 +169,20 @@ namespace WelreLio.___x__xx_xx____x___x_xx_ {
 			if (sourceType == ActivitySourceType.Thought && activity.SourceType == ActivitySourceType.Link) {
 
 				if (activity.ModType == ModificationType.Created) {
-					return Localizer._x__x_x___________x____x(DecodeString("Oft~xLORN('!x\u0011\r\u0005\u0019\u001Cä", "ÃÃN,\u0098)l"), 0, false);
+					return Localizer.GetText(DecodeString("Oft~xLORN('!x\u0011\r\u0005\u0019\u001Cä", "ÃÃN,\u0098)l"), 0, false);
 				}
 				if (activity.ModType == ModificationType.Deleted) {
-					return Localizer._x__x_x___________x____x(DecodeString("éÄÖÐ¦®\u00AD´¨\u008A\u0085\u009FÖUib|rHOU", "G®ÞÏ\n9"), 0, false);
+					return Localizer.GetText(DecodeString("éÄÖÐ¦®\u00AD´¨\u008A\u0085\u009FÖUib|rHOU", "G®ÞÏ\n9"), 0, false);
 				}
 				if (activity.ModType == ModificationType.Changed) {
 					if (string.IsNullOrEmpty(activity.NewValue)) {
-						return Localizer._x__x_x___________x____x(DecodeString("ÅÃäÜ÷ßÆØçÐÊã·\u0095\u009A\u0096\u0086\u0098\u0090}hmutf", ""), 0, false);
+						return Localizer.GetText(DecodeString("ÅÃäÜ÷ßÆØçÐÊã·\u0095\u009A\u0096\u0086\u0098\u0090}hmutf", ""), 0, false);
 					}
 					if (string.IsNullOrEmpty(activity.OldValue)) {
-						return Localizer._x__x_x___________x____x(DecodeString("0ëïûÿÉÄÏÁÕ¬¤ÿ\u0099»\u0082\u0088\u0090·jdzT~DHX", "k×\u000C.¸£\u000F^É6"), 0, false);
+						return Localizer.GetText(DecodeString("0ëïûÿÉÄÏÁÕ¬¤ÿ\u0099»\u0082\u0088\u0090·jdzT~DHX", "k×\u000C.¸£\u000F^É6"), 0, false);
 					}
 
-					return Localizer._x__x_x___________x____x(DecodeString("«\u0082\u0090\u0092ecrykOBZ\u0015\u0001!199\0\u0008?\u0013ïãÃ÷ÿÁÇ", "\u0086ÚL9]\u008A&0óÄ"), 0, false);
+					return Localizer.GetText(DecodeString("«\u0082\u0090\u0092ecrykOBZ\u0015\u0001!199\0\u0008?\u0013ïãÃ÷ÿÁÇ", "\u0086ÚL9]\u008A&0óÄ"), 0, false);
 				}
 			}
 
@@ -190,16 +190,16 @@ namespace WelreLio.___x__xx_xx____x___x_xx_ {
 				if (activity.SourceType == ActivitySourceType.Attachment) {
 
 					if (activity.ModType == ModificationType.Created) {
-						return Localizer._x__x_x___________x____x(DecodeString("e@RT\"\"18\u0014\u000E\u0001\u001BRÂîõýûçÙÀÚ¡¡½²°\u0091", "\\gömÝé\u0015z"), 0, false);
+						return Localizer.GetText(DecodeString("e@RT\"\"18\u0014\u000E\u0001\u001BRÂîõýûçÙÀÚ¡¡½²°\u0091", "\\gömÝé\u0015z"), 0, false);
 					}
 					if (activity.ModType == ModificationType.Deleted) {
-						return Localizer._x__x_x___________x____x(DecodeString("ÖÌÕ¬¥±½©", ""), 0, false);
+						return Localizer.GetText(DecodeString("ÖÌÕ¬¥±½©", ""), 0, false);
 					}
 					if (activity.ModType == ModificationType.Changed) {
-						return Localizer._x__x_x___________x____x(DecodeString(">\u0015åáéÿþÅßÛÖ®é\u009C°²\u0082\u0087\u0094\u009CAszt\u007FKGTVK", "ÀÝX|,bÝD'"), 0, false);
+						return Localizer.GetText(DecodeString(">\u0015åáéÿþÅßÛÖ®é\u009C°²\u0082\u0087\u0094\u009CAszt\u007FKGTVK", "ÀÝX|,bÝD'"), 0, false);
 					}
 					if (activity.ModType == ModificationType.ChangedLocation) {
-						return Localizer._x__x_x___________x____x(DecodeString("·mmyqwFMGS.&a\u001B2\0\u0002\u0014\u0010åãÏáèÂÉÙÕÚ¨¹", "À\u009DLPë\u00A08U£*ãN²}"), 0, false);
+						return Localizer.GetText(DecodeString("·mmyqwFMGS.&a\u001B2\0\u0002\u0014\u0010åãÏáèÂÉÙÕÚ¨¹", "À\u009DLPë\u00A08U£*ãN²}"), 0, false);
 					}
 				}
 			}
@@ -268,7 +268,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_ {
 					ctx.Stroke();
 					ctx.SetColor(___xx__x_x____x___x_x__.___xx_x____x_xx__xxx_xx);
 
-					layout.Text = Localizer._x__x_x___________x____x(
+					layout.Text = Localizer.GetText(
 						DecodeString("ÆýýÉÁÇÖÝ·£¾¶ñ¨\u0082¼\u0092p~~jfg[UR.(2;;", "³\r6\u0094*âÛä"), 0, false);
 
 					var layoutsize = layout.GetSize();

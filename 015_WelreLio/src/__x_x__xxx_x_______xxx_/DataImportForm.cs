@@ -11,7 +11,7 @@ using DefaultBrainColors = WelreLio._x__x__xx_______xxxxx__x.__x_x_xxx_x_xxxx_x_
 using EnumText = WelreLio._x__x_xx___x___xxx__xxx_.____x_x_xx_xxx_x_x_xx;
 using ILogger = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger;
 using ImageAlignment = WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_._x__x_x___x_xxx_x_xxxxx;
-using Localization = WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____;
+// using Localization = WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____; (joined: the global alias Localization names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using LogManager = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx;
 using LogText = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.___x__x__xx___x_xx__xx_;
 using Notification = WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x;
@@ -199,7 +199,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                                                _x_x__x_xx_xx_xx__xx._x_xxx_x___xx_____xx_xx.___xxx__x__xxxx_xx_x____(brainWindow.___x_xxxxx__x___xx_xx_x_(false));
 
                                                Notification notification = Notification._xxx________x_x_xx_xxx(
-                                                   Localization.__x__xxx_x_xxxxxx(Encrypt("+\u001F\u001Cèäõ·âÕÏÜÒ\u0097¢´µºÈº\u0095\u0097ozphzTn[K+,4", ""), 0, false),
+                                                   Localization.GetText(Encrypt("+\u001F\u001Cèäõ·âÕÏÜÒ\u0097¢´µºÈº\u0095\u0097ozphzTn[K+,4", ""), 0, false),
                                                    brainWindow._x_xx______xx_x_x_xxxx_,
                                                    brainWindow._xxx___x__x___xxxxxxxx_x._xxxx___x__x___xx_x,
                                                    Notification.____x_x___xxxxx__xxx__x_.Info,
@@ -603,11 +603,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         {
             if (modifiedPreset != null)
             {
-                string saveAsNew = Localization.__x__xxx_x_xxxxxx(Encrypt("°\u0092bf~\u007F1d_UR,\u001D823\0B \u001B÷íÎåÓÁÜðÌ´³¡»", "Â7¹A\u0081"), 0, false);
+                string saveAsNew = Localization.GetText(Encrypt("°\u0092bf~\u007F1d_UR,\u001D823\0B \u001B÷íÎåÓÁÜðÌ´³¡»", "Â7¹A\u0081"), 0, false);
                 string answer = _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.____xx_xxx_x___x_xx_xx__(
-                    Localization.__x__xxx_x_xxxxxx(Encrypt("", ""), 0, false),
-                    string.Format(Localization.__x__xxx_x_xxxxxx(Encrypt("\u000E893\t\nZ9ðèùùÊÍÉÞßï\u009Aª¦±\u0085\u0088\u0097¼ya|btJLvP!+!2\u000C\u0011\u0005\u001C\u0008\u000B", "3\u0090Ó²DÚõªØî´\u0086Õe\u00AD"), 0, false), modifiedPreset._xxxx____x_xx__x_x__x___),
-                    new string[] { saveAsNew, Localization.__x__xxx_x_xxxxxx(Encrypt("", "\u0010D\u009C«¼øãÆp"), 0, false) });
+                    Localization.GetText(Encrypt("", ""), 0, false),
+                    string.Format(Localization.GetText(Encrypt("\u000E893\t\nZ9ðèùùÊÍÉÞßï\u009Aª¦±\u0085\u0088\u0097¼ya|btJLvP!+!2\u000C\u0011\u0005\u001C\u0008\u000B", "3\u0090Ó²DÚõªØî´\u0086Õe\u00AD"), 0, false), modifiedPreset._xxxx____x_xx__x_x__x___),
+                    new string[] { saveAsNew, Localization.GetText(Encrypt("", "\u0010D\u009C«¼øãÆp"), 0, false) });
 
                 if (answer == null)
                 {
@@ -623,19 +623,19 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             }
 
             ____x_x_x_xxxxxxx_xx__ nameDialog = new ____x_x_x_xxxxxxx_xx__(
-                Localization.__x__xxx_x_xxxxxx(Encrypt(":ìíÿõÆ\u0086íÄÜ\u00AD¥\u0086±\u0085\u008A\u008BÛ¯e}wMHBCP}0\u001E8,3\u0003", "\u00A0úÛ\u0007ê;SÀ\u0098t"), 0, false),
-                Localization.__x__xxx_x_xxxxxx(Encrypt("¥\u0081\u008E\u009A\u0092b\"Qh@AAbU!&7w4\u000F\u000B\u0018\u0019ÍëüýÏÊÌ×Þª¦¼³»\u0097", ""), 0, false),
+                Localization.GetText(Encrypt(":ìíÿõÆ\u0086íÄÜ\u00AD¥\u0086±\u0085\u008A\u008BÛ¯e}wMHBCP}0\u001E8,3\u0003", "\u00A0úÛ\u0007ê;SÀ\u0098t"), 0, false),
+                Localization.GetText(Encrypt("¥\u0081\u008E\u009A\u0092b\"Qh@AAbU!&7w4\u000F\u000B\u0018\u0019ÍëüýÏÊÌ×Þª¦¼³»\u0097", ""), 0, false),
                 "",
                 40,
                 (string presetName) =>
                 {
                     if (_xxx_xx__xxx___x_xx_xx__._xx_xx_xxx____xx_x_(null).Any(preset => preset._xxxx____x_xx__x_x__x___ == presetName))
                     {
-                        string replace = Localization.__x__xxx_x_xxxxxx(Encrypt("cGTP,-\u007F\u001A-\u0007\u0004\u001A/êìýò°êÚÖÈ¶º¦¢¸¦\u009E\u0086\u008Dnf", ""), 0, false);
+                        string replace = Localization.GetText(Encrypt("cGTP,-\u007F\u001A-\u0007\u0004\u001A/êìýò°êÚÖÈ¶º¦¢¸¦\u009E\u0086\u008Dnf", ""), 0, false);
                         if (_x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.____xx_xxx_x___x_xx_xx__(
-                                Localization.__x__xxx_x_xxxxxx(Encrypt("\r962\n\u000B]8óéæøÉÌÎßÜî\u0094¯£¹·\u0082\u0094\u0095eF}AuWFT", ""), 0, false),
-                                string.Format(Localization.__x__xxx_x_xxxxxx(Encrypt("NxysIJ\u001Ay0(99\n\r\t\u001E\u001F¯ÜçóðÁêÞË¥¦ª¬\u0099\u009B\u0083\u0082\u008CsCgtpLMaJP+= ", "n\u009BÅ:¾ùÆ\u009FùÃZR"), 0, false), presetName),
-                                new string[] { replace, Localization.__x__xxx_x_xxxxxx(Encrypt("L`hWE_\u0016|'#7>\u000E", "J@e\u001E\u000E/"), 0, false) }) != replace)
+                                Localization.GetText(Encrypt("\r962\n\u000B]8óéæøÉÌÎßÜî\u0094¯£¹·\u0082\u0094\u0095eF}AuWFT", ""), 0, false),
+                                string.Format(Localization.GetText(Encrypt("NxysIJ\u001Ay0(99\n\r\t\u001E\u001F¯ÜçóðÁêÞË¥¦ª¬\u0099\u009B\u0083\u0082\u008CsCgtpLMaJP+= ", "n\u009BÅ:¾ùÆ\u009FùÃZR"), 0, false), presetName),
+                                new string[] { replace, Localization.GetText(Encrypt("L`hWE_\u0016|'#7>\u000E", "J@e\u001E\u000E/"), 0, false) }) != replace)
                         {
                             return;
                         }
@@ -652,12 +652,12 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
         void OnDeleteClicked(object sender, EventArgs eventArgs)
         {
-            string delete = Localization.__x__xxx_x_xxxxxx(Encrypt("¹v~ewq\u0008iQW'=5", "XÃ\u0012ÍìAÇßpÒh+"), 0, false);
+            string delete = Localization.GetText(Encrypt("¹v~ewq\u0008iQW'=5", "XÃ\u0012ÍìAÇßpÒh+"), 0, false);
 
             if (_x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.____xx_xxx_x___x_xx_xx__(
-                    Localization.__x__xxx_x_xxxxxx(Encrypt("", ""), 0, false),
-                    Localization.__x__xxx_x_xxxxxx(Encrypt("\u000C&71\u000B\u000C\\;òæçûÈËÏÜÝ\u0091\u0082¨¸¾\u0096\u008C´\u009E\u009FjbsKPF]GJ", ""), 0, false),
-                    new string[] { delete, Localization.__x__xxx_x_xxxxxx(Encrypt("", ""), 0, false) }) == delete)
+                    Localization.GetText(Encrypt("", ""), 0, false),
+                    Localization.GetText(Encrypt("\u000C&71\u000B\u000C\\;òæçûÈËÏÜÝ\u0091\u0082¨¸¾\u0096\u008C´\u009E\u009FjbsKPF]GJ", ""), 0, false),
+                    new string[] { delete, Localization.GetText(Encrypt("", ""), 0, false) }) == delete)
             {
                 ((_xxx_xx__xxx___x_xx_xx__)presetList.Items[presetList.SelectedRow])._x_x_x__xxx_xxxx_xxx_x__();
 
@@ -672,7 +672,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
         void OnImportClicked(object sender, EventArgs eventArgs)
         {
-            OpenFileDialog openDialog = new OpenFileDialog(Localization.__x__xxx_x_xxxxxx(Encrypt("¸\u0095ph|aXJK]WXh\u001E17\u0007\n\u00041\u0017éé×óÀÄÀÑé\u00AD¿¾¼", "Fµ\u000Eç2¶9\u0088n"), 0, false));
+            OpenFileDialog openDialog = new OpenFileDialog(Localization.GetText(Encrypt("¸\u0095ph|aXJK]WXh\u001E17\u0007\n\u00041\u0017éé×óÀÄÀÑé\u00AD¿¾¼", "Fµ\u000Eç2¶9\u0088n"), 0, false));
 
             string pattern = Platform._xx__xx_x____x___x_xxx__
                 ? PresetFiles._x_xx_x_x_xxx__xxxxx__x_.Substring(1)
@@ -692,8 +692,8 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             if (importedPreset == null)
             {
                 _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(
-                    Localization.__x__xxx_x_xxxxxx(Encrypt("File Error", "ó!Æþ\\"), 0, false),
-                    Localization.__x__xxx_x_xxxxxx(Encrypt("An unknown file error has occured.", "ó=:v\u0018\u00998"), 0, false));
+                    Localization.GetText(Encrypt("File Error", "ó!Æþ\\"), 0, false),
+                    Localization.GetText(Encrypt("An unknown file error has occured.", "ó=:v\u0018\u00998"), 0, false));
                 return;
             }
 
@@ -727,9 +727,9 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 File.Copy(sourcePath, targetPath, true);
 
                 _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.____xx_xxx_x___x_xx_xx__(
-                    Localization.__x__xxx_x_xxxxxx(Encrypt("\u0001?%,0\u0008C1\u0003òæâã", "¾O\u00023+ä*\u0092#\u000B"), 0, false),
-                    Localization.__x__xxx_x_xxxxxx(Encrypt("3\u0017äàüý\u008FêÝ×Ôª\u009Fº¼\u008D\u0082À¡\u0094afwNATkML,8%=;", "s$±.¦wÝ\t9³ð"), 0, false),
-                    new string[] { Localization.__x__xxx_x_xxxxxx(Encrypt("-\u0003\tðäü·ïì", "MZ\\k°@\u0081µÜ±\u0097V\u0099"), 0, false) });
+                    Localization.GetText(Encrypt("\u0001?%,0\u0008C1\u0003òæâã", "¾O\u00023+ä*\u0092#\u000B"), 0, false),
+                    Localization.GetText(Encrypt("3\u0017äàüý\u008FêÝ×Ôª\u009Fº¼\u008D\u0082À¡\u0094afwNATkML,8%=;", "s$±.¦wÝ\t9³ð"), 0, false),
+                    new string[] { Localization.GetText(Encrypt("-\u0003\tðäü·ïì", "MZ\\k°@\u0081µÜ±\u0097V\u0099"), 0, false) });
             }
         }
 
@@ -738,7 +738,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             _xxx_xx__xxx___x_xx_xx__ preset = (_xxx_xx__xxx___x_xx_xx__)presetList.Items[presetList.SelectedRow];
 
             ____x_x_x_xxxxxxx_xx__ nameDialog = new ____x_x_x_xxxxxxx_xx__(
-                Localization.__x__xxx_x_xxxxxx(Encrypt("RtEG]^n\u0005<45\r>\u0019\u001D\u0012ã£ÆþÌÈÝÒê¬¸¿¿", "\u0098[t\u00AD"), 0, false),
+                Localization.GetText(Encrypt("RtEG]^n\u0005<45\r>\u0019\u001D\u0012ã£ÆþÌÈÝÒê¬¸¿¿", "\u0098[t\u00AD"), 0, false),
                 preset._xxxx____x_xx__x_x__x___,
                 preset._xxxx____x_xx__x_x__x___,
                 40,
@@ -746,11 +746,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 {
                     if (_xxx_xx__xxx___x_xx_xx__._xx_xx_xxx____xx_x_(null).Any(existing => existing._xxxx____x_xx__x_x__x___ == presetName))
                     {
-                        string replace = Localization.__x__xxx_x_xxxxxx(Encrypt("®\u0098\u0099lhi;^QKXVk.(9>L&\u0006\u0012\u000CòþúîÄêÚÂÉ«¥", "\u0015hc\n"), 0, false);
+                        string replace = Localization.GetText(Encrypt("®\u0098\u0099lhi;^QKXVk.(9>L&\u0006\u0012\u000CòþúîÄêÚÂÉ«¥", "\u0015hc\n"), 0, false);
                         if (_x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.____xx_xxx_x___x_xx_xx__(
-                                Localization.__x__xxx_x_xxxxxx(Encrypt("", ":u¨3\u001A\u00A0"), 0, false),
-                                string.Format(Localization.__x__xxx_x_xxxxxx(Encrypt("", "Èhg¶Þ+ú\u0002Ò"), 0, false), presetName),
-                                new string[] { replace, Localization.__x__xxx_x_xxxxxx(Encrypt("ÁÿåìðÈ\u0083÷Ú¬ªµ»", "P)8Ñ\u0094Gà"), 0, false) }) != replace)
+                                Localization.GetText(Encrypt("", ":u¨3\u001A\u00A0"), 0, false),
+                                string.Format(Localization.GetText(Encrypt("", "Èhg¶Þ+ú\u0002Ò"), 0, false), presetName),
+                                new string[] { replace, Localization.GetText(Encrypt("ÁÿåìðÈ\u0083÷Ú¬ªµ»", "P)8Ñ\u0094Gà"), 0, false) }) != replace)
                         {
                             return;
                         }
@@ -791,7 +791,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         /// <returns><c>true</c>, if an image was chosen, <c>false</c> otherwise.</returns>
         private bool SelectBackgroundImage()
         {
-            var openDialog = new OpenFileDialog(Localization.__x__xxx_x_xxxxxx(Encrypt("©\u009D\u009Aoev6]TL]U\u0016!5:;K?\u0016\u0016äëûÁüÈÇÂØ°¢¼", "®ÛQ\u0012ÍcZP\\_u"), 0, false));
+            var openDialog = new OpenFileDialog(Localization.GetText(Encrypt("©\u009D\u009Aoev6]TL]U\u0016!5:;K?\u0016\u0016äëûÁüÈÇÂØ°¢¼", "®ÛQ\u0012ÍcZP\\_u"), 0, false));
 
             openDialog.Multiselect = false;
 
@@ -854,7 +854,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
         private void BuildLayout()
         {
-            Title = Localization.__x__xxx_x_xxxxxx(EncryptText("åÁÎÚÒ£å\u0090«\u0081\u008E\u0080¡\u0094afw7tNZYY", "J¥îÂ\u00AD¡\u0093þ("), 0, false);
+            Title = Localization.GetText(EncryptText("åÁÎÚÒ£å\u0090«\u0081\u008E\u0080¡\u0094afw7tNZYY", "J¥îÂ\u00AD¡\u0093þ("), 0, false);
             Width = formMode == FormMode.Compact ? 200 : 520;
             Height = formMode == FormMode.Compact ? 225 : 340;
             Padding = 0;
@@ -877,8 +877,8 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             baseBox.PackStart(bl);
 
             Label blTitle = new _x_xx___xxx___xx__xx_x(formMode == FormMode.Compact
-                                                           ? Localization.__x__xxx_x_xxxxxx(EncryptText("J|}OEV\u0016}4,=56\u0001\u0015\u001A\u001B«ßööÄËÛâÕ¡¦·", "\u000C\u008Fm\u0005Õ"), 0, false)
-                                                           : Localization.__x__xxx_x_xxxxxx(EncryptText("\u000C&71\u000B\u000C\\;òæçûÈËÏÜÝ\u0091\u0092¥±¶\u0087\u009A", "²»tewÙ^ª£"), 0, false));
+                                                           ? Localization.GetText(EncryptText("J|}OEV\u0016}4,=56\u0001\u0015\u001A\u001B«ßööÄËÛâÕ¡¦·", "\u000C\u008Fm\u0005Õ"), 0, false)
+                                                           : Localization.GetText(EncryptText("\u000C&71\u000B\u000C\\;òæçûÈËÏÜÝ\u0091\u0092¥±¶\u0087\u009A", "²»tewÙ^ª£"), 0, false));
             bl.PackStart(blTitle);
 
             presetList = new _xxxx_xxx___xxxxxx__xxx_();
@@ -906,11 +906,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             {
                 buttonBox.Margin = 15;
             }
-            createButton = new ____xx_xxxxxx_____xxxxx(Localization.__x__xxx_x_xxxxxx(EncryptText("©\u009D\u009Aoev6]TL]U\u0016!5:;K?\u0012\u000CäÊúâéËÅ", "\\\u008C\u0006þs¢f"), 0, false));
-            renameButton = new ____xx_xxxxxx_____xxxxx(Localization.__x__xxx_x_xxxxxx(EncryptText("Replace...", "ï\u0016%$Ëe"), 0, false));
-            deleteButton = new ____xx_xxxxxx_____xxxxx(Localization.__x__xxx_x_xxxxxx(EncryptText("ÂòúáóÍ\u0084õÝÓ£¹±", ""), 0, false));
-            exportButton = new ____xx_xxxxxx_____xxxxx(Localization.__x__xxx_x_xxxxxx(EncryptText("ºuszzr\roIHP49", ""), 0, false));
-            importButton = new ____xx_xxxxxx_____xxxxx(Localization.__x__xxx_x_xxxxxx(EncryptText("vN6=?9p,\u0001\u0003\u0015óü", ""), 0, false));
+            createButton = new ____xx_xxxxxx_____xxxxx(Localization.GetText(EncryptText("©\u009D\u009Aoev6]TL]U\u0016!5:;K?\u0012\u000CäÊúâéËÅ", "\\\u008C\u0006þs¢f"), 0, false));
+            renameButton = new ____xx_xxxxxx_____xxxxx(Localization.GetText(EncryptText("Replace...", "ï\u0016%$Ëe"), 0, false));
+            deleteButton = new ____xx_xxxxxx_____xxxxx(Localization.GetText(EncryptText("ÂòúáóÍ\u0084õÝÓ£¹±", ""), 0, false));
+            exportButton = new ____xx_xxxxxx_____xxxxx(Localization.GetText(EncryptText("ºuszzr\roIHP49", ""), 0, false));
+            importButton = new ____xx_xxxxxx_____xxxxx(Localization.GetText(EncryptText("vN6=?9p,\u0001\u0003\u0015óü", ""), 0, false));
 
             buttonBox.PackStart(createButton, false);
             buttonBox.PackStart(renameButton, false);
@@ -969,7 +969,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             optionsFrame.PackStart(scrollView, true, true);
 
-            colorsFrame = optionsPanel.__x_x_x__x__xxxx__xxx_xx(Localization.__x__xxx_x_xxxxxx(EncryptText("ÙÍÊÞÖ§é\u008C§½\u008A\u0084¥\u0090ejk;_LF^JL", "Ñ\u0008Mv\u001F>º/"), 0, false), optionsFrame);
+            colorsFrame = optionsPanel.__x_x_x__x__xxxx__xxx_xx(Localization.GetText(EncryptText("ÙÍÊÞÖ§é\u008C§½\u008A\u0084¥\u0090ejk;_LF^JL", "Ñ\u0008Mv\u001F>º/"), 0, false), optionsFrame);
 
             HBox choiceRow;
             VBox optionsBody = new VBox()
@@ -989,9 +989,9 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             optionsFrame.PackStart(optionsBody, true, true);
 
-            backgroundFrame = optionsPanel.__x_x_x__x__xxxx__xxx_xx(Localization.__x__xxx_x_xxxxxx(EncryptText("SwD@\\]o\n=74\n?\u001A\u001Cíâ\u00A0Úì×ÃÞÖÌ", "Bt\u0083Ü\u00AD'P"), 0, false), optionsFrame);
+            backgroundFrame = optionsPanel.__x_x_x__x__xxxx__xxx_xx(Localization.GetText(EncryptText("SwD@\\]o\n=74\n?\u001A\u001Cíâ\u00A0Úì×ÃÞÖÌ", "Bt\u0083Ü\u00AD'P"), 0, false), optionsFrame);
 
-            Label optionsTitle = new _x_xx___xxx___xx__xx_x(Localization.__x__xxx_x_xxxxxx(EncryptText("\u0083§´°\u008C\u008Dßºrfg{HKO\\]\u0011\u0016!1#", ""), 0, false))
+            Label optionsTitle = new _x_xx___xxx___xx__xx_x(Localization.GetText(EncryptText("\u0083§´°\u008C\u008Dßºrfg{HKO\\]\u0011\u0016!1#", ""), 0, false))
                                  {
                                      MarginTop = 10,
                                      MarginLeft = 10
@@ -1012,16 +1012,16 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                                           MarginRight = 10,
                                           WidthRequest = 100
                                       };
-            backgroundImageCheckBox.Label = Localization.__x__xxx_x_xxxxxx(EncryptText("Brain:", "\u001B§Ë\u009B¬Yiy\u0083È¼"), 0, false);
+            backgroundImageCheckBox.Label = Localization.GetText(EncryptText("Brain:", "\u001B§Ë\u009B¬Yiy\u0083È¼"), 0, false);
             checkBoxColumn.PackStart(backgroundImageCheckBox);
 
-            chooseImageButton = new ____xx_xxxxxx_____xxxxx(Localization.__x__xxx_x_xxxxxx(EncryptText("ãÇÔÐ¬\u00ADÿ\u009A\u00AD\u0087\u0084\u009A¯ko|}1qLXW2( 2,", "Uµ²éAe\u009F"), 1, false));
+            chooseImageButton = new ____xx_xxxxxx_____xxxxx(Localization.GetText(EncryptText("ãÇÔÐ¬\u00ADÿ\u009A\u00AD\u0087\u0084\u009A¯ko|}1qLXW2( 2,", "Uµ²éAe\u009F"), 1, false));
             backgroundImageRow.PackStart(chooseImageButton);
 
             imageOptionsBox = new VBox();
             optionsBody.PackStart(imageOptionsBox);
 
-            openImageButton = new ____xx_xxxxxx_____xxxxx(Localization.__x__xxx_x_xxxxxx(EncryptText("", ""), 0, false))
+            openImageButton = new ____xx_xxxxxx_____xxxxx(Localization.GetText(EncryptText("", ""), 0, false))
                               {
                                   MarginRight = 90,
                                   MarginLeft = 30
@@ -1030,17 +1030,17 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             CreateChoiceRow(EncryptText("bDUW-.~\u0015,\u0004\u0005\u001D.éíâó³ìÄÀÐº¨\u00A0¡½\u008F", ""), 100, 100, out choiceRow, out horizontalAlignmentCombo);
 
-            horizontalAlignmentCombo.Items.Add(Localization.__x__xxx_x_xxxxxx(EncryptText("Brain Folders", "*BNM}x/e¸qóâùB¸7×j6¡"), 0, false));
-            horizontalAlignmentCombo.Items.Add(Localization.__x__xxx_x_xxxxxx(EncryptText("üÖ§¡»¼Ì«\u0082\u0096\u0097hY|~OL\u001Et[+86(", ""), 0, false));
-            horizontalAlignmentCombo.Items.Add(Localization.__x__xxx_x_xxxxxx(EncryptText("2\u0014åçýþ\u008EåÜÔÕ\u00AD\u009E¹½²\u0083Ã¦\u0092dbe", "W\u0002t¨eºFCËg&â\u0010"), 0, false));
+            horizontalAlignmentCombo.Items.Add(Localization.GetText(EncryptText("Brain Folders", "*BNM}x/e¸qóâùB¸7×j6¡"), 0, false));
+            horizontalAlignmentCombo.Items.Add(Localization.GetText(EncryptText("üÖ§¡»¼Ì«\u0082\u0096\u0097hY|~OL\u001Et[+86(", ""), 0, false));
+            horizontalAlignmentCombo.Items.Add(Localization.GetText(EncryptText("2\u0014åçýþ\u008EåÜÔÕ\u00AD\u009E¹½²\u0083Ã¦\u0092dbe", "W\u0002t¨eºFCËg&â\u0010"), 0, false));
 
             imageOptionsBox.PackStart(choiceRow);
 
             CreateChoiceRow(EncryptText("\"\u0004\u0015\u0017íî¾ÕìÄÅÝî©\u00AD¢³ó²\u008E\u0080\u008Dhknz", "c\u008D9<ÔÓb¬Í"), 100, 100, out choiceRow, out verticalAlignmentCombo);
 
-            verticalAlignmentCombo.Items.Add(Localization.__x__xxx_x_xxxxxx(EncryptText("ÊüýÏÅÖ\u0096ý´¬½µ¶\u0081\u0095\u009A\u009B(Y{k", "_Ú\u001F5ºÂOÂCË"), 0, false));
-            verticalAlignmentCombo.Items.Add(Localization.__x__xxx_x_xxxxxx(EncryptText("t^_)#4t#\u001A\u000E\u001F\u0013Ðã÷ôÅ\u0089íÐÒ·¯£", ""), 0, false));
-            verticalAlignmentCombo.Items.Add(Localization.__x__xxx_x_xxxxxx(EncryptText("\u0004./93\u0004D3\n\u001EïãÀóÇÄÕ\u0099üª¸§µ\u008C", "|)ó¦½0ã"), 0, false));
+            verticalAlignmentCombo.Items.Add(Localization.GetText(EncryptText("ÊüýÏÅÖ\u0096ý´¬½µ¶\u0081\u0095\u009A\u009B(Y{k", "_Ú\u001F5ºÂOÂCË"), 0, false));
+            verticalAlignmentCombo.Items.Add(Localization.GetText(EncryptText("t^_)#4t#\u001A\u000E\u001F\u0013Ðã÷ôÅ\u0089íÐÒ·¯£", ""), 0, false));
+            verticalAlignmentCombo.Items.Add(Localization.GetText(EncryptText("\u0004./93\u0004D3\n\u001EïãÀóÇÄÕ\u0099üª¸§µ\u008C", "|)ó¦½0ã"), 0, false));
 
             imageOptionsBox.PackStart(choiceRow);
 
@@ -1059,7 +1059,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             optionsBody.PackStart(choiceRow);
 
-            Label typeTitle = new _x_xx___xxx___xx__xx_x(Localization.__x__xxx_x_xxxxxx(EncryptText("Type:", "~\u000B\n:s"), 0, false))
+            Label typeTitle = new _x_xx___xxx___xx__xx_x(Localization.GetText(EncryptText("Type:", "~\u000B\n:s"), 0, false))
                               {
                                   MarginTop = 10,
                                   MarginLeft = 10
@@ -1069,7 +1069,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             optionsBody.PackStart(typeTitle);
 
-            ____xx_xxxxxx_____xxxxx customButton = new ____xx_xxxxxx_____xxxxx(Localization.__x__xxx_x_xxxxxx(EncryptText("LfwqKL\u001C{2&';\u0008\u000B\u000F\u001C\u001DQÃéýïìÆÄÒÍ\u0096¸ª¶\u0084", "À¾\u009Bì"), 0, false))
+            ____xx_xxxxxx_____xxxxx customButton = new ____xx_xxxxxx_____xxxxx(Localization.GetText(EncryptText("LfwqKL\u001C{2&';\u0008\u000B\u000F\u001C\u001DQÃéýïìÆÄÒÍ\u0096¸ª¶\u0084", "À¾\u009Bì"), 0, false))
                                                    {
                                                        MarginLeft = 30,
                                                        MarginRight = 100
@@ -1094,7 +1094,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                   {
                       MarginLeft = 30
                   };
-            row.PackStart(new _x_xx___xxx___xx__xx_x(Localization.__x__xxx_x_xxxxxx(title, 0, false))
+            row.PackStart(new _x_xx___xxx___xx__xx_x(Localization.GetText(title, 0, false))
                           {
                               WidthRequest = titleWidth
                           });
@@ -1186,7 +1186,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                                 };
 
                 Label keyLabel =
-                    new _x_xx___xxx___xx__xx_x(Localization.__x__xxx_x_xxxxxx(EncryptText("\u0002$57\r\u000E^4\u0011éãá´", "<7s_\u0097") + key.ToString(), 0, false))
+                    new _x_xx___xxx___xx__xx_x(Localization.GetText(EncryptText("\u0002$57\r\u000E^4\u0011éãá´", "<7s_\u0097") + key.ToString(), 0, false))
                     {
                         WidthRequest = 255,
                         MarginLeft = 5

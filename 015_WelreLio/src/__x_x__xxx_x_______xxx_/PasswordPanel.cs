@@ -3,7 +3,7 @@ using System.IO;
 using Xwt;
 using AttachmentCrypto = WelreLio._x__x__xx_______xxxxx__x.__xx__xxxxxxxxxx________;
 using EntryKind = Ixlerio._xxxxx_____x_x_x_xx_____.__x_x__x_x__xxxxx___x;
-using Localization = WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____;
+// using Localization = WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____; (joined: the global alias Localization names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using SizeChangedArgs = Ixlerio._x_xx_x____x_x_x_xx__xx._x__xxxxxxx_xxxx_x_xx_x_;
 
 namespace WelreLio.__x_x__xxx_x_______xxx_ {
@@ -36,16 +36,16 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
 
       passwordEntry = new ___x_xx________x_x_x__x_
       {
-        PlaceholderText = Localization.__x__xxx_x_xxxxxx(Decode("\"", ""), 0, false)
+        PlaceholderText = Localization.GetText(Decode("\"", ""), 0, false)
       };
       passwordEntry.KeyReleased += OnPasswordKeyReleased;
       AddChild(passwordEntry);
 
-      openButton = new ____xx_xxxxxx_____xxxxx(Localization.__x__xxx_x_xxxxxx(Decode("\u0087£°´°\u0081Ã±\u0095`xhhk\u0008iQX00 #", "\u0083/ÆJê01\u0095)à"), 0, false));
+      openButton = new ____xx_xxxxxx_____xxxxx(Localization.GetText(Decode("\u0087£°´°\u0081Ã±\u0095`xhhk\u0008iQX00 #", "\u0083/ÆJê01\u0095)à"), 0, false));
       openButton.Clicked += OnOpenClicked;
       AddChild(openButton);
 
-      hintLabel = new _x_xx___xxx___xx__xx_x(Localization.__x__xxx_x_xxxxxx(Decode("dNOYS$d\u00146<\u0014\u0014\u0004\u000F¬ÍõôìÜÜÇí\u00A0º¡¿³\u0083", "0`ü\u0092¾"), 0, false));
+      hintLabel = new _x_xx___xxx___xx__xx_x(Localization.GetText(Decode("dNOYS$d\u00146<\u0014\u0014\u0004\u000F¬ÍõôìÜÜÇí\u00A0º¡¿³\u0083", "0`ü\u0092¾"), 0, false));
       hintLabel.TextAlignment = Alignment.Center;
       hintLabel.TextColor = __xxxxxxxxxxx_x___xx.__xx_xxx___x____xx__x_x;
       AddChild(hintLabel);
@@ -84,20 +84,20 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
 
       if (result == AttachmentCrypto.__x___x_x_xx__x_____x__.Ok)
       {
-        passwordEntry.PlaceholderText = Localization.__x__xxx_x_xxxxxx(Decode("", ""), 0, false);
+        passwordEntry.PlaceholderText = Localization.GetText(Decode("", ""), 0, false);
         Decrypted?.Invoke(this, EventArgs.Empty);
       }
       else if (result == AttachmentCrypto.__x___x_x_xx__x_____x__.ErrorInternal)
       {
-        passwordEntry.PlaceholderText = Localization.__x__xxx_x_xxxxxx(Decode("QuBF^_\u0011\u0003#7)\u001B\u0019\u0004Y+ëÿæêÑÇÝÂØ\u00A0\u008E¼º\u0092\u009E\u009E\u0081\u0095keD|RTGZR", "\u009FÛ\u008F\nr"), 0, false);
+        passwordEntry.PlaceholderText = Localization.GetText(Decode("QuBF^_\u0011\u0003#7)\u001B\u0019\u0004Y+ëÿæêÑÇÝÂØ\u00A0\u008E¼º\u0092\u009E\u009E\u0081\u0095keD|RTGZR", "\u009FÛ\u008F\nr"), 0, false);
       }
       else if (result == AttachmentCrypto.__x___x_x_xx__x_____x__.ErrorWrongPassword)
       {
-        passwordEntry.PlaceholderText = Localization.__x__xxx_x_xxxxxx(Decode("ÁåòöÎÏ\u0081óÓ§¹«©\u0094É§\u009B\u009Fky`|CS~TO0=>*;", "ORï°\u0098Þ1"), 0, false);
+        passwordEntry.PlaceholderText = Localization.GetText(Decode("ÁåòöÎÏ\u0081óÓ§¹«©\u0094É§\u009B\u009Fky`|CS~TO0=>*;", "ORï°\u0098Þ1"), 0, false);
       }
       else
       {
-        passwordEntry.PlaceholderText = Localization.__x__xxx_x_xxxxxx(Decode("aERV./a\u00133\u0007\u0019\u000B\tô©Ûû÷ÍÅÆÖú´¿»©", "¡Uí@Îì"), 0, false);
+        passwordEntry.PlaceholderText = Localization.GetText(Decode("aERV./a\u00133\u0007\u0019\u000B\tô©Ûû÷ÍÅÆÖú´¿»©", "¡Uí@Îì"), 0, false);
       }
     }
 
@@ -177,7 +177,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
         fileNameFrame.Visible = false;
       }
 
-      passwordEntry.PlaceholderText = Localization.__x__xxx_x_xxxxxx(Decode("\"", "A\"\u0094kX\u0097*¬¢õ"), 0, false);
+      passwordEntry.PlaceholderText = Localization.GetText(Decode("\"", "A\"\u0094kX\u0097*¬¢õ"), 0, false);
     }
 
     public void Release()

@@ -6,7 +6,7 @@ using Xwt;
 using BrainClient = WelreLio.___x_xx_xx_xx_xx_x___x__._x_x_xx__x_____xxx_xx_;
 using Reports = WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_;
 using Results = WelreLio._xxx_____xx_x_x_xx__x.__xx___xx_x_x_x____x;
-using Localization = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx;
+// using Localization = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx; (joined: the global alias Localization names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 
 namespace WelreLio.__x_xxxx____xx_xxx_xx
 {
@@ -93,7 +93,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             _x_x_xxxxxx_xxxx_x__xx = 0;
             __xx__x_x_x_x_xxx_xxx__x = result._x_____xx_x_x______x_xx;
             _xxx___x_xx_xxx__x_xx = ((BrainClient)_x_x__xxx___xxxx___xxxx)._x____xxxxx___xxxxxxx__x(result.__xxx_x__x____x_xx_____, true).Thoughts;
-            __x_xxxx__x_xxxx__xxx.Text = __xx__x_x_x_x_xxx_xxx__x.ToString(_xx__x___x_xx_xxx__xx_("°6", "")) + _xx__x___x_xx_xxx__xx_("\u0091", "~\u0095\u000F\u008Ea®ä*\u000BQ¤Í»") + Localization.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("UkesQ^\u001FjZ6\"&/", "q1\u0010T$Mv«CÄÐ"), 0, false);
+            __x_xxxx__x_xxxx__xxx.Text = __xx__x_x_x_x_xxx_xxx__x.ToString(_xx__x___x_xx_xxx__xx_("°6", "")) + _xx__x___x_xx_xxx__xx_("\u0091", "~\u0095\u000F\u008Ea®ä*\u000BQ¤Í»") + Localization.GetText(_xx__x___x_xx_xxx__xx_("UkesQ^\u001FjZ6\"&/", "q1\u0010T$Mv«CÄÐ"), 0, false);
             __xx__x___x__xx_xxxxxx__.Content = ___xxx_x__xx____x_xxxx_x;
             ShowRange(0);
         }
@@ -105,14 +105,14 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 
             _x__x_x_xx__xxxxxx_xxx_.___x_______x___xxx____x_(___xxx_x__xx____x_xxxx_x);
 
-            var message = Localization.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("çÙ³¥£¬ñ¯\u0083¤\u0089lmc}lU", "Ø+Ù×êjAîm<"), 0, false);
+            var message = Localization.GetText(_xx__x___x_xx_xxx__xx_("çÙ³¥£¬ñ¯\u0083¤\u0089lmc}lU", "Ø+Ù×êjAîm<"), 0, false);
             if (_x__x__x____x______x__ == Reports._x__x_xxxx_____xxxxx_x_x.Search) message +=
-                _xx__x___x_xx_xxx__xx_("\u000C", "") + _xx__x___x_xx_xxx__xx_("ä", "ítY3dì") + Localization.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("", "5ÍVì~µaò»2#ª\u0015"), 0, false);
+                _xx__x___x_xx_xxx__xx_("\u000C", "") + _xx__x___x_xx_xxx__xx_("ä", "ítY3dì") + Localization.GetText(_xx__x___x_xx_xxx__xx_("", "5ÍVì~µaò»2#ª\u0015"), 0, false);
             Label messageLabel = new _x___xx__x_xx_____(message) { TextColor = _xxx_x__x__x_xx_xx_xxx_x, Margin = 10 };
             ___xxx_x__xx____x_xxxx_x.PackStart(messageLabel);
 
             // cancel button
-            Button cancelButton = new _x_xx__xxxxxx_x_x_x_xx_x(Localization.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("®\u0086\u008Evf~9]DBP_-", ""), 0, false)) { Margin = 10 };
+            Button cancelButton = new _x_xx__xxxxxx_x_x_x_xx_x(Localization.GetText(_xx__x___x_xx_xxx__xx_("®\u0086\u008Evf~9]DBP_-", ""), 0, false)) { Margin = 10 };
             var buttonBox = new HBox();
             buttonBox.PackStart(cancelButton);
             ___xxx_x__xx____x_xxxx_x.PackStart(buttonBox);

@@ -12,7 +12,7 @@ using AccountKind = WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.__
 using AccountInfo = WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x_x_xxx__xx__xxx____x_.___xxx__x_x_x_x_xx____xx;
 using FileTools = WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x.___x____xx__xx___x_xx__x;
 using ILogger = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger;
-using Localization = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___;
+// using Localization = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___; (joined: the global alias Localization names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using LogFormat = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___;
 using PlatformInfo = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x;
 using TaskLogging = WelreLio._xxx__xxx__xx__x__x_xxxx._xxxxx___x_xx__xx__x__;
@@ -258,7 +258,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         {
             Xwt.Application.Invoke(() =>
             {
-                if (args.____x__xx_____x_xxx____ == Localization._x__x_xx_xx_x___xx_(Decode("¾rbkPxJ^XWQh\u0018$<\u0010\u0008\u0014\u0012*êÜáõ", ""), 0, false))
+                if (args.____x__xx_____x_xxx____ == Localization.GetText(Decode("¾rbkPxJ^XWQh\u0018$<\u0010\u0008\u0014\u0012*êÜáõ", ""), 0, false))
                 {
                     ShowPurchaseDialog(args.___x_x_x__x____xx__x___x, false);
                     return;
@@ -321,15 +321,15 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         {
             if (StartupChecks._xx__xx_xxx__xxx__xxxxx())
             {
-                var closeButton = Localization._x__x_xx_xx_x___xx_(Decode("o\\W,)!2s%\u001B\u0002\u0015éäïáõÌÄ\u009FéÊ¯¹", "ñ\u0098î²-\u0096"), 0, false);
+                var closeButton = Localization.GetText(Decode("o\\W,)!2s%\u001B\u0002\u0015éäïáõÌÄ\u009FéÊ¯¹", "ñ\u0098î²-\u0096"), 0, false);
                 var details = StartupChecks._x_x_xxxxxx_x_x_x_xx_xx();
                 if (Dialogs._xxxx_x_x_x___xxxxxxx__(
-                        Localization._x__x_xx_xx_x___xx_(Decode("O{xLHI\u001Bl1%2=,\u0015!\u001D\u001DçîåöìÁ\u0082çÓµ¤ª", "\u0002ÀqÖ*â"), 0, false),
-                        string.Format(Localization._x__x_xx_xx_x___xx_(Decode("ïÁÁ¹ÁÁ·î¹·º´ò²º¾ª°þ²ª¶È¦²¯£»ª«ª±ºµðô¼ÖÛçëçë¥²\u0081\u0084M", "ÙÉééÙÉÉÜÙÉݨ¥ÞɤäéÈ¥ªÌÝÉɨáѨ¥èéȨ᩶Ý՝¿"), 0, false), details),
+                        Localization.GetText(Decode("O{xLHI\u001Bl1%2=,\u0015!\u001D\u001DçîåöìÁ\u0082çÓµ¤ª", "\u0002ÀqÖ*â"), 0, false),
+                        string.Format(Localization.GetText(Decode("ïÁÁ¹ÁÁ·î¹·º´ò²º¾ª°þ²ª¶È¦²¯£»ª«ª±ºµðô¼ÖÛçëçë¥²\u0081\u0084M", "ÙÉééÙÉÉÜÙÉݨ¥ÞɤäéÈ¥ªÌÝÉɨáѨ¥èéȨ᩶Ý՝¿"), 0, false), details),
                         new[]
                         {
                             closeButton,
-                            Localization._x__x_xx_xx_x___xx_(Decode("suFuvr¡yz\0VaFMEQ³­´¾½¸üàìèöíÝññ\0zwvsw~xÄÓÖÀÒ\u008Cáâßä³ÀÊ¿Ì¤ÀÇÑÊ", "\u0087åù_\u0015¸\u009CÉ`m\u0011-ä\u0015¹°\u008Eè\u0015\u009Aû"), 0, false)
+                            Localization.GetText(Decode("suFuvr¡yz\0VaFMEQ³­´¾½¸üàìèöíÝññ\0zwvsw~xÄÓÖÀÒ\u008Cáâßä³ÀÊ¿Ì¤ÀÇÑÊ", "\u0087åù_\u0015¸\u009CÉ`m\u0011-ä\u0015¹°\u008Eè\u0015\u009Aû"), 0, false)
                         }) != closeButton)
                     return false;
             }
@@ -448,9 +448,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                         appVersion, Array.Empty<object>()));
 
                     Dialogs._xxxx_x_x_x___xxxxxxx__(
-                        Localization._x__x_xx_xx_x___xx_(Decode("", "\u0086Ï¼Hµ5\u0093ðG"), new[] { serverVersion.ToString() }),
-                        Localization._x__x_xx_xx_x___xx_(Decode("ãßÆÔ°ç\u009D¾°\u008C\u0081\u0086\u0097TlbdwJBa_0=&$8\0", "¨d\u008Dãáíë\u0004\u008A;µ±®°úÝ\u000B\u0016XÕnå§öšg¡=-"), 1, new[] { appVersion.ToString(), serverVersion.ToString() }),
-                        new[] { Localization._x__x_xx_xx_x___xx_(Decode("ÃýûâòÊ\u0085ýò", "B\u0014r¸\u0099²¹,\u00A0A"), 0, false) });
+                        Localization.GetText(Decode("", "\u0086Ï¼Hµ5\u0093ðG"), new[] { serverVersion.ToString() }),
+                        Localization.GetText(Decode("ãßÆÔ°ç\u009D¾°\u008C\u0081\u0086\u0097TlbdwJBa_0=&$8\0", "¨d\u008Dãáíë\u0004\u008A;µ±®°úÝ\u000B\u0016XÕnå§öšg¡=-"), 1, new[] { appVersion.ToString(), serverVersion.ToString() }),
+                        new[] { Localization.GetText(Decode("ÃýûâòÊ\u0085ýò", "B\u0014r¸\u0099²¹,\u00A0A"), 0, false) });
                     ShutDown(false, true, false, false, false);
                     return;
                 }
@@ -461,11 +461,11 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 if (previousVersion != null && previousVersion != appVersion)
                 {
                     Log._xxxxx_xx__x_xx_xx__xxx_(LogFormat.___xxx_x_____x____x_xxx_(Decode("g]DW+*1#7\n\u0002S\ràû¯üè×ß\u0092Ì°£¯¡¹\u0087Ê\u0093\u008Dt'j|zEOC]Q2m\">\u0010\u001A\u0019\u0018\u0010¥èöîÄËÛÓÙä¾¢¶\u008EÇ\u009C\u0090\u008Fpj`m\u000E\u0007bTO7j'=-\u0015\u0004\u001B\u0015¢üàóÿÑÉ×\u009Aµ§õö", "!;G\u0082üT\u00A0gÛçX\u008Fq\u0002\u00AD\\-Ä") + previousVersion + Decode("", "") + appVersion, Array.Empty<object>()));
-                    var restartButton = Localization._x__x_xx_xx_x___xx_(Decode("", "ÀEA\u0015M"), 0, false);
+                    var restartButton = Localization.GetText(Decode("", "ÀEA\u0015M"), 0, false);
                     if (Dialogs._xxxx_x_x_x___xxxxxxx__(
-                            Localization._x__x_xx_xx_x___xx_(Decode("/\u0003\n\u0010ô£ÒúËÅÕÓêª\u0099£¾\u0080\u009C\u008A¢\u0092KidLDZ\\_R*", "ÅÒnc¿"), 0, false),
-                            Localization._x__x_xx_xx_x___xx_(Decode("´\u008Arh|;ZBC]][\u0012\"\u0001+\u0006\u0008\u0004\u0012*êÂöí÷ÍÝÅÔ«¥", "@\u0003«\u0003e~lìjI;"), 1, false),
-                            new[] { restartButton, Localization._x__x_xx_xx_x___xx_(Decode(".\u0006\u000Eõçá¸ÞÅÅÑÜ¬", "¨G=?èö¦\u008AR?\u009E"), 0, false) }) == restartButton)
+                            Localization.GetText(Decode("/\u0003\n\u0010ô£ÒúËÅÕÓêª\u0099£¾\u0080\u009C\u008A¢\u0092KidLDZ\\_R*", "ÅÒnc¿"), 0, false),
+                            Localization.GetText(Decode("´\u008Arh|;ZBC]][\u0012\"\u0001+\u0006\u0008\u0004\u0012*êÂöí÷ÍÝÅÔ«¥", "@\u0003«\u0003e~lìjI;"), 1, false),
+                            new[] { restartButton, Localization.GetText(Decode(".\u0006\u000Eõçá¸ÞÅÅÑÜ¬", "¨G=?èö¦\u008AR?\u009E"), 0, false) }) == restartButton)
                     {
                         Xwt.Application.ExecuteOnApplicationThread(() =>
                         {
@@ -498,8 +498,8 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 if (HostPlatform._xxx_x_x__x__x_xx___x___)
                 {
                     Dialogs._xx_x____xxxx_x_x____xx(
-                        Localization._x__x_xx_xx_x___xx_(Decode("x69=+N2\0\u0006\tóúþêëÃÉûË§»±£·\u008B\u008B\u00A0\u0083q}uz", "\u0083µÑýæËúõÖîã"), 0, false),
-                        Localization._x__x_xx_xx_x___xx_(Decode("", "\u0083¥Ê³\u0080Û"), 1, new[] { __x_xxx__xx__xx__x__x__._xxx_xx_x_x__x_x_x____xx }));
+                        Localization.GetText(Decode("x69=+N2\0\u0006\tóúþêëÃÉûË§»±£·\u008B\u008B\u00A0\u0083q}uz", "\u0083µÑýæËúõÖîã"), 0, false),
+                        Localization.GetText(Decode("", "\u0083¥Ê³\u0080Û"), 1, new[] { __x_xxx__xx__xx__x__x__._xxx_xx_x_x__x_x_x____xx }));
                     Log.__xx_xxxxxxxx___xxxxx_xx(LogFormat.___xxx_x_____x____x_xxx_(Decode("çþÑ) ;25\u000C\u0007\u001E\u0011hcz}tOFYP«¢¥¼·\u008E\u0081\u0098\u0093êíäÿöÉÀÛÒ\nR@FIsz~jk\u0003\tt\u00142,\"6*ÌÂÔºòñüâø\u0089ë\u0096\u009C´¢\u00AD¡¹@\u0001", "2gêi¯ $bÅ?") + __x_xxx__xx__xx__x__x__._xxx_xx_x_x__x_x_x____xx + Decode("", "½ÛzP=C"), Array.Empty<object>()));
                 }
 
@@ -537,8 +537,8 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
                 var isCoreReady = resolver.__xx_xx_xxxx___xx_x___x<WelreLio._xxxxx_____xx_xx__x_xxxx._xx_x__xx_x____xx_xx__xx._x________x__xxxxx_x_x_>().__xxx_____x_xxx__xx___();
                 var splashMessage = isCoreReady
-                    ? Localization._x__x_xx_xx_x___xx_(Decode("", ""), 0, false)
-                    : Localization._x__x_xx_xx_x___xx_(Decode("\u0001%26\u000E\u000FA7\u001Fëþæ·éÉÇÁÕ¢¦¸¢¶\u0088\u008A", "ure÷\u009C\u0088nªÓ"), 0, false);
+                    ? Localization.GetText(Decode("", ""), 0, false)
+                    : Localization.GetText(Decode("\u0001%26\u000E\u000FA7\u001Fëþæ·éÉÇÁÕ¢¦¸¢¶\u0088\u008A", "ure÷\u009C\u0088nªÓ"), 0, false);
                 splash = new _x__xx__xx__xx____x_xx_(LicenseStatusText, Settings._______x_xx_x_xx__x_x___, true, splashMessage, !isCoreReady);
                 ((Xwt.WindowFrame)splash).Show();
                 Log._x_x__xxx_xx_xx_xx__x_x(LogFormat.___xxx_x_____x____x_xxx_(Decode("¨gzdxl@aVN \u000C.\"<", "\u0084¬×ñcþ"), Array.Empty<object>()));
@@ -588,16 +588,16 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                             Decode("ý\u0082ç¨¼°\u0086\u0099Ñ\u009Bhbm~<P_\\U^44n{!\u0006\u0005\u001B\u001Aë«çºÇÁÁÒ\u009D¥¥«ù\u0096\u0086\u0082\u009C\u0098$i`xII\u0003Q^c,84:F\u0004\u001A[ù¹í¹¾äßØÓ¯¯ï¢µ\u0081Ë\u0087\u008Adz/br\u0004XWU%$:u(\u000B\u000FQ:\rçäúè\u0082ÅßÔß±¥¼´ÏÆÁ", "R÷g\u0008\r"),
                             new object[] { GetBrainsFolder() }));
                         var result = Dialogs._xxxx_x_x_x___xxxxxxx__(
-                            Localization._x__x_xx_xx_x___xx_(Decode("", "06\nð*\u0099"), 0, false),
-                            Localization._x__x_xx_xx_x___xx_(Decode("ëÂÖ×«¿\u0095µ\u008D\u008C\u008A\u0084¾mipq\u000FmABT6.\u00146\u000C\u0003\u000B\u00071êùâññÁ", ""), new[] { GetBrainsFolder() }),
+                            Localization.GetText(Decode("", "06\nð*\u0099"), 0, false),
+                            Localization.GetText(Decode("ëÂÖ×«¿\u0095µ\u008D\u008C\u008A\u0084¾mipq\u000FmABT6.\u00146\u000C\u0003\u000B\u00071êùâññÁ", ""), new[] { GetBrainsFolder() }),
                             new[]
                             {
-                                Localization._x__x_xx_xx_x___xx_(Decode("", "dïî\u000Eé=A"), 0, false),
-                                Localization._x__x_xx_xx_x___xx_(Decode("\u000B\"67\u000B\u001F5\u0015íìêäÞÌÎÑÒî\u0094«¹¹\u0080\u009E³\u008Aan`fZLFU]M", "bÕÅKO\u009Cs(rÅ,üÍ§q"), 0, false)
+                                Localization.GetText(Decode("", "dïî\u000Eé=A"), 0, false),
+                                Localization.GetText(Decode("\u000B\"67\u000B\u001F5\u0015íìêäÞÌÎÑÒî\u0094«¹¹\u0080\u009E³\u008Aan`fZLFU]M", "bÕÅKO\u009Cs(rÅ,üÍ§q"), 0, false)
                             });
-                        if (result == Localization._x__x_xx_xx_x___xx_(Decode("HcyvH^rT.-5%\u001D\r\t\u0010\u0011¯ÛêúøÇßðË¡®\u00A0¦\u009A\u008C\u0086\u0095\u009Dr", "˽ØçÀí\u0000º±º~ûÍéóîéäõïÎÏðñÁêï¿¾ëÀãÉËÌĸ̺"), 0, false))
+                        if (result == Localization.GetText(Decode("HcyvH^rT.-5%\u001D\r\t\u0010\u0011¯ÛêúøÇßðË¡®\u00A0¦\u009A\u008C\u0086\u0095\u009Dr", "˽ØçÀí\u0000º±º~ûÍéóîéäõïÎÏðñÁêï¿¾ëÀãÉËÌĸ̺"), 0, false))
                         {
-                            var folderBrowser = new Xwt.SelectFolderDialog(Localization._x__x_xx_xx_x___xx_(Decode(
+                            var folderBrowser = new Xwt.SelectFolderDialog(Localization.GetText(Decode(
                                 "¨\u009A\u009Bnfw9NWIU_3-!58\u0017E!\u001CìâíáÞÑËØÖÌ\u0080¢¸¿\u0087\u009B´\u009E\u009FjbsOK]\\R",
                                 "*TJ$øa!-\u0098"), 0, false));
                             if (!folderBrowser.Run(__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx)) return;
@@ -606,7 +606,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
                             await MoveBrainsFolderAsync(targetDir, true);
                         }
-                        else if (result == Localization._x__x_xx_xx_x___xx_(Decode("", "1R¸?¡1Ý$»ì"), 0, false))
+                        else if (result == Localization.GetText(Decode("", "1R¸?¡1Ý$»ì"), 0, false))
                             ShutDown(true, true, true, true, false);
                     }
                     else
@@ -616,9 +616,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                             new object[] { failedBrains.Count, BrainManager._x__x__xxxxxxx___x_x__xx.Count }));
 
                         Dialogs._xx_x____xxxx_x_x____xx(
-                            Localization._x__x_xx_xx_x___xx_(Decode("?öêû÷ÓáÁÙØ¦¸\u0092°º\u0085\u0086Ú¯j~}}", "ÐKF\u001B\u0087b¡Uid¼\u000C\u0008*åV×\u0088Z"), 0, false),
-                            Localization._x__x_xx_xx_x___xx_(Decode("ÉàøÉÉÝóÓ¯®´ª\u009C\u008E\u0088\u0097\u0090-I~msBC@}+'4\u0013?\u0011\r5\u0015íìêäî", "Cs£Öåişº\u0006¦×Ó\u0086ÁЦ\u007F\u0096©&h\u0012rƽåäϼۉУô"), new[] { string.Join(Decode("\u009F±\u0083", ""), failedBrains) }),
-                            new[] { Localization._x__x_xx_xx_x___xx_(Decode("", "VEX(6¼*õG"), 0, false) });
+                            Localization.GetText(Decode("?öêû÷ÓáÁÙØ¦¸\u0092°º\u0085\u0086Ú¯j~}}", "ÐKF\u001B\u0087b¡Uid¼\u000C\u0008*åV×\u0088Z"), 0, false),
+                            Localization.GetText(Decode("ÉàøÉÉÝóÓ¯®´ª\u009C\u008E\u0088\u0097\u0090-I~msBC@}+'4\u0013?\u0011\r5\u0015íìêäî", "Cs£Öåişº\u0006¦×Ó\u0086ÁЦ\u007F\u0096©&h\u0012rƽåäϼۉУô"), new[] { string.Join(Decode("\u009F±\u0083", ""), failedBrains) }),
+                            new[] { Localization.GetText(Decode("", "VEX(6¼*õG"), 0, false) });
                     }
                 }
 
@@ -680,11 +680,11 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     var sync = true;
                     if (!syncHoldEnabled)
                     {
-                        var syncButton = Localization._x__x_xx_xx_x___xx_(Decode("", "e3½Û\u00029a·S"), 0, false);
+                        var syncButton = Localization.GetText(Decode("", "e3½Û\u00029a·S"), 0, false);
                         sync = Dialogs._xxxx_x_x_x___xxxxxxx__(
-                            Localization._x__x_xx_xx_x___xx_(Decode("^LHR[[\u0001% ;\u0003\u0004\n%\u0018åùññ\u008EóÇÁÐ¦", "|8;+\u0006svàèß\u0093M"), 0, false),
-                            Localization._x__x_xx_xx_x___xx_(Decode("i][#$*\u00124\u0017\n\u0010\u0015åÔëôîÀÂ\u009FõÚµ¾µ¼\u0087", "°\u0093@§ß\u0004\u0092Õ8BgÚË"), 0, false),
-                            new[] { Localization._x__x_xx_xx_x___xx_(Decode("\\NFLYY\u0007#\"9=\n\u0008'\u001Eãûóÿ°áÅÀÛ£¤ª\u0085¸\u0085\u0099\u0091\u0091", ""), 0, false), syncButton }) == syncButton;
+                            Localization.GetText(Decode("^LHR[[\u0001% ;\u0003\u0004\n%\u0018åùññ\u008EóÇÁÐ¦", "|8;+\u0006svàèß\u0093M"), 0, false),
+                            Localization.GetText(Decode("i][#$*\u00124\u0017\n\u0010\u0015åÔëôîÀÂ\u009FõÚµ¾µ¼\u0087", "°\u0093@§ß\u0004\u0092Õ8BgÚË"), 0, false),
+                            new[] { Localization.GetText(Decode("\\NFLYY\u0007#\"9=\n\u0008'\u001Eãûóÿ°áÅÀÛ£¤ª\u0085¸\u0085\u0099\u0091\u0091", ""), 0, false), syncButton }) == syncButton;
                     }
 
                     if (sync)
@@ -720,9 +720,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     if (IsTrialExpired)
                     {
                         Dialogs._xx_x____xxxx_x_x____xx(
-                            Localization._x__x_xx_xx_x___xx_(Decode("°\u0099ê¿¯¼³\u0089Ñ\u008E±ÆÅĶÄÅ\u008DÕɺÆǹ¨", "~\u0014«ź°åƹЬÃW"), 0, false),
-                            Localization._x__x_xx_xx_x___xx_(Decode("kHGH#.5y\u001C\0\u0018\u0012?ùøæäøÀ", "`´vòý·ÆôÝîm\u0005ÿ²"), 1, false),
-                            new[] { Localization._x__x_xx_xx_x___xx_(Decode("ëÅÃÊª¢ý\u0095ª", "§×®üÓ®ý"), 0, false) });
+                            Localization.GetText(Decode("°\u0099ê¿¯¼³\u0089Ñ\u008E±ÆÅĶÄÅ\u008DÕɺÆǹ¨", "~\u0014«ź°åƹЬÃW"), 0, false),
+                            Localization.GetText(Decode("kHGH#.5y\u001C\0\u0018\u0012?ùøæäøÀ", "`´vòý·ÆôÝîm\u0005ÿ²"), 1, false),
+                            new[] { Localization.GetText(Decode("ëÅÃÊª¢ý\u0095ª", "§×®üÓ®ý"), 0, false) });
 
                         __x_xxx__xx__xx__x__x__._x____xx___xx_x___xx(Decode("", "ÞÊÈΦçÒáÜ¢ëÜ©"), true);
 
@@ -745,8 +745,8 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                         ? Decode("ÉáèÎÚ\u0081ðÜ\u00AD§·½´\u0088¯\u0096\u009Faxa[RFG[O\u0005%=<:\u0014 \u0015\u0018", "\u0005×cLáù/Üñ")
                         : Decode("", "");
                     Dialogs._xx_x____xxxx_x_x____xx(
-                        Localization._x__x_xx_xx_x___xx_(Decode("", "'S-\u00ADñ"), 0, false),
-                        Localization._x__x_xx_xx_x___xx_(messageKey, new[] { GetBrainsFolder() }));
+                        Localization.GetText(Decode("", "'S-\u00ADñ"), 0, false),
+                        Localization.GetText(messageKey, new[] { GetBrainsFolder() }));
                     Xwt.Application.Exit();
                     return;
                 }
@@ -990,7 +990,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 isOpeningBrain = true;
                 new _x___xxx___x_xx_xxxx__x_(BrainManager.__xxxx_xxxx__xx______x().First(account => account.___x_xx_xx__xxxxx_x_xxx_ == brain.___x_x___xx_xxxx__xxxx_), brain._____x_xxx__x__xx)
                 {
-                    __xx_xxxxx_xxx__xx___x_x = Localization._x__x_xx_xx_x___xx_(Decode("", "Ç\u0093\u000CéN9"), 0, false)
+                    __xx_xxxxx_xxx__xx___x_x = Localization.GetText(Decode("", "Ç\u0093\u000CéN9"), 0, false)
                 }._xxxx__x_x_xxx_xx___x(__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx);
                 isOpeningBrain = false;
             }
@@ -1009,9 +1009,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             {
                 Log.__xx_xxxxxxxx___xxxxx_xx(LogFormat.___xxx_x_____x____x_xxx_(Decode("^EE\\V4g-==\r\r\u0014X=ôìýõÑ\u0089ôÞÌ\u00A0¯§µ\u0093\u0091ÁÖÚ", "!\u00018Âí'Í") + newFolder + Decode("ÀÎ\u009C\u008F$\u007F}v\0KA[[m", ""), Array.Empty<object>()));
                 Dialogs._xx_x____xxxx_x_x____xx(
-                    Localization._x__x_xx_xx_x___xx_(Decode("1æùâùøÃ\u0083÷Ú¬§¿£\u009D\u008D\u008D\u009D\u009DgKbvwK_wS3-,\"2\u0016\u0012", "]\u00AD½³k"), 0, false),
-                    Localization._x__x_xx_xx_x___xx_(Decode("ÕúÕÞÕÜ§ç\u0084¸±©\u0083\u009D\u009DRhd\u007FNWIE_/<&8:'\u0003\u0013\u0017çâ", "\u009F±Þh÷"), new[] { MaxBrainsFolderLength.ToString() }),
-                    new[] { Localization._x__x_xx_xx_x___xx_(Decode("", "w¼5û^ð\u0080"), 0, false) });
+                    Localization.GetText(Decode("1æùâùøÃ\u0083÷Ú¬§¿£\u009D\u008D\u008D\u009D\u009DgKbvwK_wS3-,\"2\u0016\u0012", "]\u00AD½³k"), 0, false),
+                    Localization.GetText(Decode("ÕúÕÞÕÜ§ç\u0084¸±©\u0083\u009D\u009DRhd\u007FNWIE_/<&8:'\u0003\u0013\u0017çâ", "\u009F±Þh÷"), new[] { MaxBrainsFolderLength.ToString() }),
+                    new[] { Localization.GetText(Decode("", "w¼5û^ð\u0080"), 0, false) });
                 return;
             }
 
@@ -1019,17 +1019,17 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             {
                 Log.__xx_xxxxxxxx___xxxxx_xx(LogFormat.___xxx_x_____x____x_xxx_(Decode("Cl\\E]]a< v>\u000C\n\u001C\u001Eå§ÌçýÊÄÂ\u0098û¯¿±¸\u0096\u0086\u0082\u008EÐ&*", "\u00A0G?ï\u0007\u009Eà") + newFolder + Decode("", ""), Array.Empty<object>()));
                 if (Dialogs._xxxx_x_x_x___xxxxxxx__(
-                        Localization._x__x_xx_xx_x___xx_(Decode("", "ßã\u009FCÎæÅò¸1"), 0, false),
-                        Localization._x__x_xx_xx_x___xx_(Decode("", "«\u0087ktm@*ÈLè~ä¹[¯"), 0, false),
+                        Localization.GetText(Decode("", "ßã\u009FCÎæÅò¸1"), 0, false),
+                        Localization.GetText(Decode("", "«\u0087ktm@*ÈLè~ä¹[¯"), 0, false),
                         new[]
                         {
-                            Localization._x__x_xx_xx_x___xx_(Decode("¦\u009E\u0086\u008Dnf!U|JHWU", "\u0084Ò9TÚ\u001D`"), 0, false),
-                            Localization._x__x_xx_xx_x___xx_(Decode("", "\u00A0:¼Â>T"), 0, false)
-                        }) == Localization._x__x_xx_xx_x___xx_(Decode("²\u0082\u008Arbz5aH^T[)", ""), 0, false))
+                            Localization.GetText(Decode("¦\u009E\u0086\u008Dnf!U|JHWU", "\u0084Ò9TÚ\u001D`"), 0, false),
+                            Localization.GetText(Decode("", "\u00A0:¼Â>T"), 0, false)
+                        }) == Localization.GetText(Decode("²\u0082\u008Arbz5aH^T[)", ""), 0, false))
                     return;
 
                 var confirmation = new _x___x__x___xx_x_____x_x();
-                if (confirmation._xxxx__x_x_xxx_xx___x(__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx) != Localization._x__x_xx_xx_x___xx_(Decode("\u0003=;\"2\nE=\u000FåõüüøÆ", ""), 0, false))
+                if (confirmation._xxxx__x_x_xxx_xx___x(__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx) != Localization.GetText(Decode("\u0003=;\"2\nE=\u000FåõüüøÆ", ""), 0, false))
                     return;
 
                 Log.__xx_xxxxxxxx___xxxxx_xx(LogFormat.___xxx_x_____x____x_xxx_(Decode("õ·\u00AD½¤²\u0080\u008EÒ\u008Bdk`{pAEVX4.!;|\r\u0005\u0005X\u000Bé\u00ADäéÍÊÕÒÚå\u00AD½¾Á\u0081\u009CÖ\u008Eqman\u0001\\@\u0016H7.r~", "Ú|sï") + newFolder + Decode("Q]àîáéÉÓË\u0095Õ·ê³½¶\u0088\u008AÔ\u009A#dtlhI__\u001B.&36*\u000C\u0003\u001DT", "|\u0001R¦c¡\u0087÷â¿="), Array.Empty<object>()));
@@ -1044,9 +1044,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 {
                     Log.__xx_xxxxxxxx___xxxxx_xx(LogFormat.___xxx_x_____x____x_xxx_(Decode("\u0093¶°\u008B\u0083\u0087Úaaqyy@\u000CqH !!%} \u0002\0\u001Cãóáçå\u008D\u008AåÐÚ´¨ôº\u0090\u008CÐµ\u008Cgdzh\u0002K_CVe%=z\u0015\0\nV\u0012èï²ÿÏËÊÐÎã«¿¼ÿ\u0092\u0085\u0091Ûmof8yIAP^0gp\0;E\u000F\u0012\u0014ïçû¶ðÁÙÕÜà³¦°¯\u0086Ê\u0085\u008Fo'j|nFIEWM/('u", "ðDBYÕ«Ð[Â1ë*"), Array.Empty<object>()));
                     Dialogs._xx_x____xxxx_x_x____xx(
-                        Localization._x__x_xx_xx_x___xx_(Decode("", "3¬9±kNÒ¦"), 0, false),
-                        Localization._x__x_xx_xx_x___xx_(Decode("", "BAæðã"), 0, false),
-                        new[] { Localization._x__x_xx_xx_x___xx_(Decode("", "\u0018ÎM\u009B"), 0, false) });
+                        Localization.GetText(Decode("", "3¬9±kNÒ¦"), 0, false),
+                        Localization.GetText(Decode("", "BAæðã"), 0, false),
+                        new[] { Localization.GetText(Decode("", "\u0018ÎM\u009B"), 0, false) });
                     return;
                 }
                 Log._x_x__xxx_xx_xx_xx__x_x(LogFormat.___xxx_x_____x____x_xxx_(Decode("\u0099¼¾Â\u0086\u0082\u009E\u0099ocuw\u0002kBVW+?s<\u000E\u0004\u000B\u0013\u000F¤âá¹ÅÊÞÁÅíê\u0085°ºÆ\u0083\u0091\u008C#yttzEYQ_b\u000B\"67\u000B\u001FS\u001Cîäëóï\u0084ÂÁ\u0099¨¦½õ¯\u008C\u0087\u0094ØBuo|r\u0003C_^P4,9/\u000B\u0006\u001EW\nííçºÖÁÃÚ\u009D¦®ò¬\u0093\u0082\u008AÛ", "/\u0001à¨Ôöê\u0091\u0092ô±å®þx¸ÛÔ\u0015\u008C\u001Dj/\u0096ýþŸéè\"®Â¼ú"), Array.Empty<object>()));
@@ -1058,35 +1058,35 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 if (BrainManager._x__x__xxxxxxx___x_x__xx.Count > 0)
                 {
                     Dialogs._xx_x____xxxx_x_x____xx(
-                        Localization._x__x_xx_xx_x___xx_(Decode("ÞÿÒÛÎÑØê\u0088³·\u008E\u0088\u009A¶\u0094eeu|bUO\\R0\u000E8*:\u0005\u0019\u001B\tû", "ÎF$Zµáø°P"), 0, false),
-                        Localization._x__x_xx_xx_x___xx_(Decode("ËèçèÃÎÕ\u0099óªºº´\u0086\u00AD\u0097\u009F\u008Eqe}}cZN_S7\u00197(\u0015\u000E\u001C\u0010\u000FÆçáìæâÄÆÞ¡½¿¥§", "ri^LAní\u0016"), 0, false),
-                        new[] { Localization._x__x_xx_xx_x___xx_(Decode("±\u008Fv}\u007Fy0jg", "%¥äDDY³È=\u00A0"), 0, false) });
+                        Localization.GetText(Decode("ÞÿÒÛÎÑØê\u0088³·\u008E\u0088\u009A¶\u0094eeu|bUO\\R0\u000E8*:\u0005\u0019\u001B\tû", "ÎF$Zµáø°P"), 0, false),
+                        Localization.GetText(Decode("ËèçèÃÎÕ\u0099óªºº´\u0086\u00AD\u0097\u009F\u008Eqe}}cZN_S7\u00197(\u0015\u000E\u001C\u0010\u000FÆçáìæâÄÆÞ¡½¿¥§", "ri^LAní\u0016"), 0, false),
+                        new[] { Localization.GetText(Decode("±\u008Fv}\u007Fy0jg", "%¥äDDY³È=\u00A0"), 0, false) });
                     return;
                 }
                 Dialogs._xx_x____xxxx_x_x____xx(
-                    Localization._x__x_xx_xx_x___xx_(Decode("UzU^U\\'g\u001360\u000B\u0003\u00079ééáñøæÙÓÐ®´\u008A¼®\u0086\u0089\u0085\u0097r~", "Ä\u000FÝf®\r[\t"), 0, false),
-                    Localization._x__x_xx_xx_x___xx_(Decode("þß²»®±¸Ê®\u008A\u0090r|fxzbB^\\\u00105+#9\r\u001E\u0018\u0016\u0018ÅåõõÅÌ", ""), 0, false),
-                    new[] { Localization._x__x_xx_xx_x___xx_(Decode("", ""), 0, false) });
+                    Localization.GetText(Decode("UzU^U\\'g\u001360\u000B\u0003\u00079ééáñøæÙÓÐ®´\u008A¼®\u0086\u0089\u0085\u0097r~", "Ä\u000FÝf®\r[\t"), 0, false),
+                    Localization.GetText(Decode("þß²»®±¸Ê®\u008A\u0090r|fxzbB^\\\u00105+#9\r\u001E\u0018\u0016\u0018ÅåõõÅÌ", ""), 0, false),
+                    new[] { Localization.GetText(Decode("", ""), 0, false) });
                 return;
             }
 
-            var title = Localization._x__x_xx_xx_x___xx_(Decode("", "\u00A0ä\r\u0013íÈ\u0004p"), 0, false);
-            var details = Localization._x__x_xx_xx_x___xx_(Decode("\u000C&71\u000B\u000C\\:èæàòùáØÐÑÑµ\u0089½©\u0087\u008A\u0084\u0098\u008C\u007F#S~LLBVR\u000C\"55", "ÉX\u001C\nf\u0019sáhdV\u00A0"), new[] { GetBrainsFolder(), newFolder });
-            var moveText = Localization._x__x_xx_xx_x___xx_(Decode("x*+=78H.\u001C\u001AìîõÕìÄÅÝÉ\u0085¡½³¾\u0090\u0084\u0080\u0080/E``tJL{W&(", "ûÃ¢Ù».àv\u001DPs"), 0, false);
-            var useText = Localization._x__x_xx_xx_x___xx_(Decode("GcptpA\u0003wS#'72\u001C\u0017\r\u001A\u0014òÌæäøÇßÝË¹é\u009D¢µ\u0097\u0089\u0099\u0091n`G{zL", "óB!«\u0083z\tÍÝ"), 0, false);
+            var title = Localization.GetText(Decode("", "\u00A0ä\r\u0013íÈ\u0004p"), 0, false);
+            var details = Localization.GetText(Decode("\u000C&71\u000B\u000C\\:èæàòùáØÐÑÑµ\u0089½©\u0087\u008A\u0084\u0098\u008C\u007F#S~LLBVR\u000C\"55", "ÉX\u001C\nf\u0019sáhdV\u00A0"), new[] { GetBrainsFolder(), newFolder });
+            var moveText = Localization.GetText(Decode("x*+=78H.\u001C\u001AìîõÕìÄÅÝÉ\u0085¡½³¾\u0090\u0084\u0080\u0080/E``tJL{W&(", "ûÃ¢Ù».àv\u001DPs"), 0, false);
+            var useText = Localization.GetText(Decode("GcptpA\u0003wS#'72\u001C\u0017\r\u001A\u0014òÌæäøÇßÝË¹é\u009D¢µ\u0097\u0089\u0099\u0091n`G{zL", "óB!«\u0083z\tÍÝ"), 0, false);
             string question;
             string confirmButton;
             if (intoEmptyFolder)
             {
                 question = moveText + Decode("\u0004\u001F", "´ï\u0098ÐÔÉ¡+¢$µ") + details;
-                confirmButton = Localization._x__x_xx_xx_x___xx_(Decode("EanzrC\u0005qQ!))0\u001E\u0011\u000B\u0018\u0016\u000CÂäæþÁÝßÅÇë\u0081¼¬\u0084", "R9Ø\u009C´b{Keô"), 0, false);
+                confirmButton = Localization.GetText(Decode("EanzrC\u0005qQ!))0\u001E\u0011\u000B\u0018\u0016\u000CÂäæþÁÝßÅÇë\u0081¼¬\u0084", "R9Ø\u009C´b{Keô"), 0, false);
             }
             else
             {
                 question = useText + Decode("Sj", "\u00A0G®ÂVæ\u001B\u0096½µ¿Ù\u0003W") + details;
-                confirmButton = Localization._x__x_xx_xx_x___xx_(Decode("", "»ÏR¶ûÓìà4\u0003êÔ"), 0, false);
+                confirmButton = Localization.GetText(Decode("", "»ÏR¶ûÓìà4\u0003êÔ"), 0, false);
             }
-            if (Dialogs._xxxx_x_x_x___xxxxxxx__(title, question, new[] { confirmButton, Localization._x__x_xx_xx_x___xx_(Decode("", ""), 0, false) }) != confirmButton)
+            if (Dialogs._xxxx_x_x_x___xxxxxxx__(title, question, new[] { confirmButton, Localization.GetText(Decode("", ""), 0, false) }) != confirmButton)
                 return;
 
             var entries = Directory.EnumerateFileSystemEntries(oldFolder, Decode("1", ""), SearchOption.TopDirectoryOnly)
@@ -1116,7 +1116,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             {
                 Directory.Delete(newFolder);
                 __x___x_x__xxxx_xx_x___x.__xxx_x___xx_x__x_x____x(true);
-                var progress = new ____x___xx__x____xxxxxx(Localization._x__x_xx_xx_x___xx_(Decode("MyvrJK\u001Dw.>&8:&\u0019\u0013\u0010îÁçùùÐ\u0084üÝÌµ¬³¾", ""), 0, false));
+                var progress = new ____x___xx__x____xxxxxx(Localization.GetText(Decode("MyvrJK\u001Dw.>&8:&\u0019\u0013\u0010îÁçùùÐ\u0084üÝÌµ¬³¾", ""), 0, false));
                 progress._xxx_xx___x_x_xxx___xx__(null);
                 var minimumDelay = Task.Delay(1000);
                 var moveTask = Task.Run(() => MoveBrains());
@@ -1137,24 +1137,24 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                         if (!restored)
                         {
                             Dialogs._xx_x____xxxx_x_x____xx(
-                                Localization._x__x_xx_xx_x___xx_(Decode("", "Ú¬\u0005\u0013í.£[³·Ã"), 0, false),
-                                Localization._x__x_xx_xx_x___xx_(Decode("ÜýìÕÌÓÞì\u0099¼²¿\u0096\u0089¾\u0095tl]vpPM_V8", "¯½ØÈÒÐÿÃêÞ\u0013Öã\u0000©"), 0, false) + Environment.NewLine + Environment.NewLine + Localization._x__x_xx_xx_x___xx_(Decode("üÝÌµ¬³¾Ì¯\u0099\u009B\u009BKbb~g[BXL\u0006#>7\u000E\u0006,\u0017\u0008÷îá", "\u889797º_\u00AD\u0080i\u0018(\u00980'çÿpÈô"), 0, false),
-                                new[] { Localization._x__x_xx_xx_x___xx_(Decode("", "Z,;\u00195}Õ*5¥\u0091"), 0, false) });
+                                Localization.GetText(Decode("", "Ú¬\u0005\u0013í.£[³·Ã"), 0, false),
+                                Localization.GetText(Decode("ÜýìÕÌÓÞì\u0099¼²¿\u0096\u0089¾\u0095tl]vpPM_V8", "¯½ØÈÒÐÿÃêÞ\u0013Öã\u0000©"), 0, false) + Environment.NewLine + Environment.NewLine + Localization.GetText(Decode("üÝÌµ¬³¾Ì¯\u0099\u009B\u009BKbb~g[BXL\u0006#>7\u000E\u0006,\u0017\u0008÷îá", "\u889797º_\u00AD\u0080i\u0018(\u00980'çÿpÈô"), 0, false),
+                                new[] { Localization.GetText(Decode("", "Z,;\u00195}Õ*5¥\u0091"), 0, false) });
                         }
                         else
                         {
                             Dialogs._xx_x____xxxx_x_x____xx(
-                                Localization._x__x_xx_xx_x___xx_(Decode("\u0084µ¤\u00AD\u0084\u008B\u0096ÔAh~yqQo[[//*\u0014/\u0005\u0002\u001C\nÄîüðÿ×ÅÃÁ", "g0\u0017\u001BNmñ\rV\u0091ë"), 0, false),
-                                Localization._x__x_xx_xx_x___xx_(Decode("", "j#1ç4 ËÅ "), 0, false) + Environment.NewLine + Environment.NewLine + Localization._x__x_xx_xx_x___xx_(Decode("ÊëæïÂÍÔ\u0096ù¯¡±\u0096\u008D\u009F\u0095²\u008CtbfXMD]XP\u0006-&)\u0004\u001B", "s_HA½\u00A1ÅøáÌÕ\u00ADç"), 0, false),
-                                new[] { Localization._x__x_xx_xx_x___xx_(Decode("äØÀÏ\u00AD§þ\u0098\u0095", "/%B\u0010\u0014x="), 0, false) });
+                                Localization.GetText(Decode("\u0084µ¤\u00AD\u0084\u008B\u0096ÔAh~yqQo[[//*\u0014/\u0005\u0002\u001C\nÄîüðÿ×ÅÃÁ", "g0\u0017\u001BNmñ\rV\u0091ë"), 0, false),
+                                Localization.GetText(Decode("", "j#1ç4 ËÅ "), 0, false) + Environment.NewLine + Environment.NewLine + Localization.GetText(Decode("ÊëæïÂÍÔ\u0096ù¯¡±\u0096\u008D\u009F\u0095²\u008CtbfXMD]XP\u0006-&)\u0004\u001B", "s_HA½\u00A1ÅøáÌÕ\u00ADç"), 0, false),
+                                new[] { Localization.GetText(Decode("äØÀÏ\u00AD§þ\u0098\u0095", "/%B\u0010\u0014x="), 0, false) });
                         }
                     }
                     else
                     {
                         Dialogs._xx_x____xxxx_x_x____xx(
-                            Localization._x__x_xx_xx_x___xx_(Decode("¢\u0093\u008Evmt\u007F\u000FkNXS+?\u00111\u0001\t\t\u0010>ñëøöìâÄÆÞ¡½¿¥§", ""), 0, false),
-                            Localization._x__x_xx_xx_x___xx_(Decode("9\u001Eñúñðû\u008BÿÜ×¤¼§¿³\u0083»\u0080\u009CwmabtJL\u007FV6\"", "ÐJærGuÝ\u0010áh3"), 0, false) + Environment.NewLine + Environment.NewLine + Localization._x__x_xx_xx_x___xx_(Decode("§\u0094\u008Bsfip2eC]]r);1\u001E\u0010\u001B\u001F\u0005=êáþõÏëÎÃÎ¡¸", ""), 0, false),
-                            new[] { Localization._x__x_xx_xx_x___xx_(Decode("", ""), 0, false) });
+                            Localization.GetText(Decode("¢\u0093\u008Evmt\u007F\u000FkNXS+?\u00111\u0001\t\t\u0010>ñëøöìâÄÆÞ¡½¿¥§", ""), 0, false),
+                            Localization.GetText(Decode("9\u001Eñúñðû\u008BÿÜ×¤¼§¿³\u0083»\u0080\u009CwmabtJL\u007FV6\"", "ÐJærGuÝ\u0010áh3"), 0, false) + Environment.NewLine + Environment.NewLine + Localization.GetText(Decode("§\u0094\u008Bsfip2eC]]r);1\u001E\u0010\u001B\u001F\u0005=êáþõÏëÎÃÎ¡¸", ""), 0, false),
+                            new[] { Localization.GetText(Decode("", ""), 0, false) });
                     }
 
                     Log.__xx_xxxxxxxx___xxxxx_xx(LogFormat.___xxx_x_____x____x_xxx_(Decode("", ""), Array.Empty<object>()));

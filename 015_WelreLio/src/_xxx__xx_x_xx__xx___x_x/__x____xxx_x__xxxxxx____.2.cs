@@ -6,7 +6,7 @@ using WelreLio._x_xx_xx___xx_xx_xxxxx_;
 using WelreLio._x_xx_xx___xx_xx_xxxxx_._xx___xxxxx_;
 using Xwt;
 using Xwt.Drawing;
-using Localizer = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x;
+// using Localizer = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x; (joined: the global alias Localizer names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using PlatformInfo = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x;
 using ModeOption = WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.___xx___xx_xxxxx_x_xx___;
 using SkinEntry = WelreLio._x_____x_xxxxxx__xx___x.____xx_x_x_xxx_x_x______._xxxx__xxx____xx___xxx_x;
@@ -27,7 +27,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             __x__xx____x__x_x___x_x_ initialSection = __x__xx____x__x_x___x_x_.__xxxxx__xx__x___xx_xx_x,
             string initialOption = null)
         {
-            Title = Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+            Title = Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                 "\0(.\u001E\u001A-\u000B\b´¿Â³ù\u0091\u00934\u0092Ãª~wgpW\u001C\u0005n", "eHwd8Òú¶\u001E+úü¥&\u0008\u0012n"), 0, false);
             Width = 600;
             Height = 650;
@@ -53,7 +53,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             };
             generalBox.Margin = 15;
             ___x____xxxxx_xx__xxxxx generalTab = __x___xxx_xxx_xx_xx__xxx.___xxx__xxxxx_x____x__x(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "ïÛØ¬¨©û\u008C\u0091\u008F\u0097\u009Drb`vyP\u0004}WP-\u000C:?$\u000C\u0015\u001B", "Æ\u00AD÷?õ\u0017îäÜ\t\u0086\u009C`²!"), 0, false),
                 generalBox);
             page = generalBox;
@@ -70,14 +70,14 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             if (___xx__xx__xx___xxx_x_x._x___xxxxx___xx_x_xx_xxx._x_x__xx_____x__xx___xx_())
             {
                 _xxx_x__x____xx___xxxxxx.Items.Add(
-                    Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", ""), 0, false));
+                    Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", ""), 0, false));
             }
             _xxx_x__x____xx___xxxxxx.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "û¯¬¸´\u0085Ç\u00A0\u0085\u009B`hf~LJUD\u0010\t%42\u0015",
                     "ìé\u0089_¢þÓèéûH¤\u0017"), 0, false));
             _xxx_x__x____xx___xxxxxx.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", ""), 0, false));
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", ""), 0, false));
 
             __xxx__xxx_xxx__xx__xxxx(
                 page,
@@ -92,16 +92,16 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             _x_xx___xx_x______xx_xxx = _x_xx_xx_x__xxxxx___x_xx();
             _x_xx___xx_x______xx_xxx.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "àÂÓÕ¯\u00A0à\u0085®\u0086\u008C\u0094\u008Aeimpo\rd^JR'!", "ï_T\u0001BJÂ:,"), 0, false));
             _x_xx___xx_x______xx_xxx.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "ôÞß©£´ô±\u009A\u008A\u0090\u0098wi}yD[\u0001yH0';7\u0005", "\t\u0014`3åTk"), 0, false));
             _x_xx___xx_x______xx_xxx.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "!\u0005\u0012\u0016îï¡ÆïÁÍ×Ë¥©\u00AD°¯Í§\u0098\u0096dJoe", ""), 0, false));
             _x_xx___xx_x______xx_xxx.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", ""), 0, false));
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", ""), 0, false));
 
             __xxx__xxx_xxx__xx__xxxx(
                 page,
@@ -160,7 +160,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 WidthRequest = 140
             };
             _x__x_xx_xxxx___x_xx___.Text =
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "û¯¬¸´\u0085Ç\u00A0\u0085\u009B`hf~LJUD\u0010\u0011$</\u0006\0\u001B5\u0012èþÿ÷÷ÎÊÁÔ", "Ú\u001BþÊ\";Ç"), 0, false) +
                 _x_xxxxx_x_x_____x__x__x("\u008B\u0098", "") +
                 string.Format("{0}", ____x_xxx__xx_xx_xxxxxx(___xx__xx__xx___xxx_x_x._x_x_xx_x_x_xx_xx_xx_x_._xx_x_x_x____x_x____x_x_)) +
@@ -188,12 +188,12 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             _____xx_xxxx_xxxxx_x_xxx = _x_xx_xx_x__xxxxx___x_xx();
             _____xx_xxxx_xxxxx_x_xxx.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "\u009A\u008C\u008D\u009F\u0095e'@e{CIA_/+*%s0\n\u0015)òâýðò×ËÅÑÐ¨", "è\u0008G¦o%*"), 1, false));
             _____xx_xxxx_xxxxx_x_xxx.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", "\u00AD\u0082ñ\u0012&"), 2, false));
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", "\u00AD\u0082ñ\u0012&"), 2, false));
             _____xx_xxxx_xxxxx_x_xxx.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "ÀâóõÏÀ\u0080åÎ¦¬´ªº\u0088\u008E\u0091\u0088-^p\u007FOTHG^,=1#7\n\u0002", "¥\u0010Ê\u0004d"), 3, false));
             __xxx__xxx_xxx__xx__xxxx(
                 page,
@@ -205,13 +205,13 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             _x_____x______x__xxx_xx = _x_xx_xx_x__xxxxx___x_xx();
             _x_____x______x__xxx_xx.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "\u0088º»\u008D\u0087\u0088Ø\u00ADwiu\u007FSMAUX7e\u00068\u0007.\r\u001A\u0012ÓøôëúÈÙÕÏ«¦¾", ""), 1, false));
             _x_____x______x__xxx_xx.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "'\u0003\u0010\u0014\u0010á£ÄéÇÏÕÅÛ«¯¶©Ï¼\u008E\u0091´fc}JSM\\SS0*&0\u000F\t", ""), 2, false));
             _x_____x______x__xxx_xx.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "5\u0011\u001EêâóµòÛÕÑÛ·©½¹\u0084\u009BÁ¢\u009CbEpuOx]SN!%&8\u0014\u000E\u0001\u001B", "\u008EtÙ\u0094Zs<ÀmIÑ"), 3, false));
             __xxx__xxx_xxx__xx__xxxx(
                 page,
@@ -293,7 +293,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             };
             secondBox.Margin = 15;
             ___x____xxxxx_xx__xxxxx secondTab = __x___xxx_xxx_xx_xx__xxx.___xxx__xxxxx_x____x__x(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", "¦îËí\u008A'\u000B\u0099M"), 0, false),
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", "¦îËí\u008A'\u000B\u0099M"), 0, false),
                 secondBox);
             page = secondBox;
 
@@ -301,9 +301,9 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 _x_xxxxx_x_x_____x__x__x("\u001B\u000F\u000C\u0018\u0014å§ÀåûÃÉÁß¯«ª¥ó°\u0083\u009D\u008Cf`{e", ""), true);
 
             _x____x____xxx__x_x_xxx_ = _x_xx_xx_x__xxxxx___x_xx();
-            _x____x_x__xxx__xxx__xxx = Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+            _x____x_x__xxx__xxx__xxx = Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                 "-\u0019\u0016\u0012êë½ÊÓÍÉÓÏ¡¥±¼\u0093É¡\u009B¿hbqraDZ\\J&\u001E97*\u0001\u0005\0", "ã\u009D#Ä"), 1, false);
-            _x____xxxxx_x_xxx__x____ = Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+            _x____xxxxx_x_xxx__x____ = Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                 "", "'ea\u0005!×ë\u008DàK$Ó¿²"), 2, false);
             _x____x____xxx__x_x_xxx_.Items.Add(_x____x_x__xxx__xxx__xxx);
             _x____x____xxx__x_x_xxx_.Items.Add(_x____xxxxx_x_xxx__x____);
@@ -326,7 +326,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             ___x_x__xxx__x____x_x_.WidthRequest = 200;
             optionRow.PackStart(___x_x__xxx__x____x_x_);
             ___x__xx____x__x__xxx_xx = new __x_xx___xx_x___x__x_xx_(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", "X@³Qu]0\u00A0¿{¯"), 0, false));
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", "X@³Qu]0\u00A0¿{¯"), 0, false));
             optionRow.PackStart(___x__xx____x__x__xxx_xx);
             page.PackStart(optionRow);
 
@@ -352,11 +352,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 _x_xxxxx_x_x_____x__x__x(":ìíÿõÆ\u0086ÿÄØ¢®\u00A0¼\u008E\u0084\u008B\u0086ÒGd|mEIZ", "=Ú²³£\u0085÷"), false);
 
             ________x____x__x__x = _x_xx_xx_x__xxxxx___x_xx();
-            __xxx_____x_xxxxxx__ = Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+            __xxx_____x_xxxxxx__ = Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                 "\0\"35\u000F\0@%\u000EæìôêúÈÎÑÈì\u0086¾\u0093¬\u0084\u008B²\u0094fMbxncE__2", "\u008FZaø\u0090"), 1, false);
-            ____x_____xxx__xxx____x = Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+            ____x_____xxx__xxx____x = Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                 "0\u0012ãåÿð°õÞÖÜ¤ºª¸¾\u0081\u0098Ü¶oL}wzeEV}2(>\u00135\u000F\u000F\u0002", ""), 2, false);
-            __x___x____x____x_xx_x_ = Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", ""), 3, false);
+            __x___x____x____x_xx_x_ = Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", ""), 3, false);
             ________x____x__x__x.Items.Add(__xxx_____x_xxxxxx__);
             ________x____x__x__x.Items.Add(____x_____xxx__xxx____x);
             ________x____x__x__x.Items.Add(__x___x____x____x_xx_x_);
@@ -403,8 +403,8 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 _x_xxxxx_x_x_____x__x__x("\u0095±¾\u008A\u0082\u0093ÕSxt~zTHZX':~\u00141\u000B\u0018\u0016\u0014õØýóëÍÎÅÊ", ""), false);
 
             _xx_xxx_xx__x_x_____x__ = _x_xx_xx_x__xxxxx___x_xx();
-            ______xx_x_xx__xxx_x_xx = Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", ""), 0, false);
-            _xxx_x_x__x_xxx_xx_xx__ = Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", "\u001EyÒhnZN"), 0, false);
+            ______xx_x_xx__xxx_x_xx = Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", ""), 0, false);
+            _xxx_x_x__x_xxx_xx_xx__ = Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", "\u001EyÒhnZN"), 0, false);
             _xx_xxx_xx__x_x_____x__.Items.Add(______xx_x_xx__xxx_x_xx);
             _xx_xxx_xx__x_x_____x__.Items.Add(_xxx_x_x__x_xxx_xx_xx__);
             __xxx__xxx_xxx__xx__xxxx(
@@ -512,7 +512,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
                 _xxxx___x___x_x__xxxxxx = new LinkLabel
                 {
-                    Text = Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", "AEÆ¢øQar2"), 1, false),
+                    Text = Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", "AEÆ¢øQar2"), 1, false),
                     MarginLeft = 5,
                     Visible = true
                 };
@@ -536,7 +536,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             };
             thirdBox.Margin = 15;
             ___x____xxxxx_xx__xxxxx thirdTab = __x___xxx_xxx_xx_xx__xxx.___xxx__xxxxx_x____x__x(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "ÄîïùóÄ\u0084áÊÚ\u00A0¨¦¾\u008C\u008A\u0095\u0084ÐHb`~QlT^J*>", ""), 0, false),
                 thirdBox);
             page = thirdBox;
@@ -567,9 +567,9 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             ____x__xx_xxxx___x__xxx_ = _x_xx_xx_x__xxxxx___x_xx();
             ____x__xx_xxxx___x__xxx_.Items.Add((IxlerioMode) 0,
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", "ö\u0015\u00155ÒN"), 0, false));
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", "ö\u0015\u00155ÒN"), 0, false));
             ____x__xx_xxxx___x__xxx_.Items.Add((IxlerioMode) 3,
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "3\u0017äàüý\u008FøÝÓÛ¡¹··\u0083\u0082\u009DÛ±qgfpcHB@Q-", "ß\u0008`/\u0095ì"), 0, false));
             __xxx__xxx_xxx__xx__xxxx(
                 page,
@@ -595,14 +595,14 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             __x__xx_xx__xx___xx_x__ = _x_xx_xx_x__xxxxx___x_xx();
             __x__xx_xx__xx___xx_x__.Items.Add((PageLayoutOption) 0,
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "µ\u0091akar2sXT^Z4(:8\u0007\u001A^?\u0017áé", ""), 0, false));
             __x__xx_xx__xx___xx_x__.Items.Add((PageLayoutOption) 1,
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", "Hãª\u0080éQÞXâN¯ç®Y\u0015\u009C"), 0, false));
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", "Hãª\u0080éQÞXâN¯ç®Y\u0015\u009C"), 0, false));
             __x__xx_xx__xx___xx_x__.Items.Add((PageLayoutOption) 2,
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", "ý¦i\u0084ëg\u0008fäV5r"), 0, false));
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", "ý¦i\u0084ëg\u0008fäV5r"), 0, false));
             __x__xx_xx__xx___xx_x__.Items.Add((PageLayoutOption) 3,
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "üÖ§¡»¼Ì¹\u0082\u0092\u0098c\u007FquALC\u0019w+ :4\u0004", "DÒî²ÓôiW_\r\u0003\u0005°Ù"), 0, false));
             __xxx__xxx_xxx__xx__xxxx(
                 page,
@@ -614,13 +614,13 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             _xx_x___x__x______x__xx = _x_xx_xx_x__xxxxx___x_xx();
             _xx_x___x__x______x__xx.Items.Add(1f,
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "·\u0093ce\u007Fp0u^V\\$:*8>\u0001\u0018\\*íæâù", "n«åó\u0088½.ï´z&à"), 0, false));
             _xx_x___x__x______x__xx.Items.Add(1.3f,
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "\u0005!.:2\u0003E\"\u000BåáëçùÍÉÔË\u0091\u008B¨°²\u0097\u0084", "¤`Ré¹"), 0, false));
             _xx_x___x__x______x__xx.Items.Add(1.6f,
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "hZ[-'(x\r\u0016\u000E\u0014\u001CòâàöùÐ\u0084ýÙÍ¡¨", ""), 0, false));
             __xxx__xxx_xxx__xx__xxxx(
                 page,
@@ -632,12 +632,12 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             __x_______x_x__xxx_x_x = _x_xx_xx_x__xxxxx___x_xx();
             __x_______x_x__xxx_x_x.Items.Add(_x_x_xx_x_xxx_xxxxx_x_xx,
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", "<w¦-\u00A0ÆK"), 1, false));
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", "<w¦-\u00A0ÆK"), 1, false));
             __x_______x_x__xxx_x_x.Items.Add(_x_xxxx__x_xxxxxx__x,
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "¼ifbz{\rzC]Y#?15\u0001\u000C\u0003Y?ñøòùÉÅÊØÉ·\u008D½·\u0094´\u0087\u008F\u0099", ""), 2, false));
             __x_______x_x__xxx_x_x.Items.Add(120,
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "ÊüýÏÅÖ\u0096ï´¨²¾\u0090\u008C\u009E\u0094\u009Bu#UoVHS_S \"')'\u0007\u0001\u0002.íñ÷", "\u0013.wÕá¦"), 3, false));
             __xxx__xxx_xxx__xx__xxxx(
                 page,
@@ -660,7 +660,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             _x__xx____x____xxxx__x_ = new LinkLabel
             {
-                Text = Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", "ÔÈÞU\u0014Ýv"), 1, false),
+                Text = Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", "ÔÈÞU\u0014Ýv"), 1, false),
                 MarginLeft = 5,
                 MarginTop = 2
             };
@@ -853,13 +853,13 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             _xx_xxxxx_x_xx_x__xx_x_ = _x_xx_xx_x__xxxxx___x_xx();
             _xx_xxxxx_x_xx_x__xx_x_.MarginLeft = 20;
             _xx_xxxxx_x_xx_x__xx_x_.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "ÄîïùóÄ\u0084áÊÚ\u00A0¨¦¾\u008C\u008A\u0095\u0084ÐKhzoKF^RZ\u0011$</\u0006\0\u001B8\u001Céîá", "Oþ¤\u008Dw,aÑ,"), 1, false));
             _xx_xxxxx_x_xx_x__xx_x_.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "aERV./a\u0006/\u0001\r\u0017\u000Båéíðï\u008DçÔÖË¯¢º¾\u0086½\u0098\u0098\u008Bae`UCDUD", "I2TU\"\u0080`ÚÀÐ\u0098"), 2, false));
             _xx_xxxxx_x_xx_x__xx_x_.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "ú¬\u00AD¿µ\u0086Æ¿\u0084\u0098cia\u007FOKJE\u0013\t.<-\t\u0008\0\u0010\u0018×âþíøÎÙúÚ¯¬£", "çP³Ò:J?"), 3, false));
             _xxxxxxxx___xxx_xx__x___(page, _xx_xxxxx_x_xx_x__xx_x_, true);
 
@@ -875,10 +875,10 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             _xxx_x__x_x_xxx_x_x__x_x = _x_xx_xx_x__xxxxx___x_xx();
             _xxx_x__x_x_xxx_x_x__x_x.MarginLeft = 20;
             _xxx_x__x_x_xxx_x_x__x_x.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "²\u0094d`|}\u000Fx]S[!977\u0003\u0002\u001D[?ïãòóöÈÊøÒ¬¢£\u009E°«\u0083\u0087\u009Fq", "A\u0006«\u0004!«ò"), 1, false));
             _xxx_x__x_x_xxx_x_x__x_x.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "qU\"&>?q6\u001F\u0011\u001DçûõùýÀß\u009Dù\u00AD¡¬½´\u008A\u008C¾\u0090oc|_sjDF\\3", " l\u0089\u001FZÙ"), 2, false));
             _xxxxxxxx___xxx_xx__x___(page, _xxx_x__x_x_xxx_x_x__x_x, true);
 
@@ -948,7 +948,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             };
             fourthBox.Margin = 15;
             ___x____xxxxx_xx__xxxxx fourthTab = __x___xxx_xxx_xx_xx__xxx.___xxx__xxxxx_x____x__x(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", "`å}\u0092±H"), 0, false),
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", "`å}\u0092±H"), 0, false),
                 fourthBox);
             page = fourthBox;
 
@@ -957,13 +957,13 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             _x_xxxxxxxx_xx__xx_xx__ = _x_xx_xx_x__xxxxx___x_xx();
             _x_xxxxxxxx_xx__xx_xx__.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "«\u009F\u009Cict4qZJPX6.<:\u0005\u0014@4\u0010ôëèë", ""), 0, false));
             _x_xxxxxxxx_xx__xx_xx__.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "\u000C&71\u000B\u000C\\)òâèðîÆÄÒÝÌè\u0082º·\u009B¯\u0082\u0092\u009BS}pzVLC", "\u0005)ó&"), 0, false));
             _x_xxxxxxxx_xx__xx_xx__.Items.Add(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "\u0085¡®º²\u0083Å¢\u008BdnjdxJHWJn\t+#9\u0011", "\u00A0\u001E[§¥"), 0, false));
             __xxx__xxx_xxx__xx__xxxx(
                 page,
@@ -1012,7 +1012,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             foreach (string language in Localizer.__x__x_xxx_xxx____x_x__)
             {
                 _x_x___xx_xxx_xxx____xx_.Items.Add(language == Localizer._x_x___x__xx_x_x__x_x__x
-                    ? Localizer.______x____xx_x_x__xx_xx(
+                    ? Localizer.GetText(
                         _x_xxxxx_x_x_____x__x__x("", "g´%\u009A×,@N\u009AÒ") + Localizer._x_x___x__xx_x_x__x_x__x, 0, false)
                     : new CultureInfo(language).EnglishName);
             }
@@ -1028,7 +1028,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             foreach (string language in IxlerioLanguages._xxx_xxxx__xx__x_xx_x_x_)
             {
                 _____x___x__x_xx___xx__x.Items.Add(language == Localizer._x_x___x__xx_x_x__x_x__x
-                    ? Localizer.______x____xx_x_x__xx_xx(
+                    ? Localizer.GetText(
                         _x_xxxxx_x_x_____x__x__x("", "2ªyÑIPú") + Localizer._x_x___x__xx_x_x__x_x__x, 0, false)
                     : new CultureInfo(language).EnglishName);
             }
@@ -1066,7 +1066,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             _x_xx_x__xxxxxxx_x_xxxx_.ReadOnly = true;
             firstPathRow.PackStart(_x_xx_x__xxxxxxx_x_xxxx_);
             _xxxxxx_x_xx_____x_xxxx = new __x_xx___xx_x___x__x_xx_(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", ""), 0, false));
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", ""), 0, false));
             firstPathRow.PackStart(_xxxxxx_x_xx_____x_xxxx);
             fourthBox.PackStart(firstPathRow);
 
@@ -1096,7 +1096,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             ____x_xxx__xxx__x_.ReadOnly = true;
             secondPathRow.PackStart(____x_xxx__xxx__x_);
             _xx__xxxxxxx__x_x_x_____ = new __x_xx___xx_x___x__x_xx_(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "qU\"&>?q6\u001F\u0011\u001DçûõùýÀß\u009Dé¤¤ªµ©¢\u0084\u009E\u009Ddz", "|\u009DNÌ\u000BcÌ"), 0, false));
             secondPathRow.PackStart(_xx__xxxxxxx__x_x_x_____);
             fourthBox.PackStart(secondPathRow);
@@ -1121,7 +1121,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 MarginLeft = 40
             };
             _____xxxxx___xxx__xx__xx = new _x_xx__xx_x__xxx_xx_x_x(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", "»é¯Ã,\u0083"), 0, false));
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", "»é¯Ã,\u0083"), 0, false));
             firstFieldsRow.PackStart(_____xxxxx___xxx__xx__xx);
             __x_xxx___xxxxx_xx____x = new _x__x_xx_x_xx_xxxx______
             {
@@ -1129,7 +1129,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             };
             firstFieldsRow.PackStart(__x_xxx___xxxxx_xx____x);
             _xxxxx_x_xxxx_xx_x___ = new _x_xx__xx_x__xxx_xx_x_x(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "DnoysD\u0004aJZ (&>\u000C\n\u0015\u0004PÕþüâØøÀÄÉ", "¡À\u001C\u0081\u001BÝY"), 0, false));
             firstFieldsRow.PackStart(_xxxxx_x_xxxx_xx_x___);
             __xxx__xx__x____xxxx___ = new _x__x_xx_x_xx_xxxx______
@@ -1156,7 +1156,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 MarginLeft = 40
             };
             _xx____x_x__xxx_x_xx__ = new _x_xx__xx_x__xxx_xx_x_x(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", ""), 0, false));
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", ""), 0, false));
             secondFieldsRow.PackStart(_xx____x_x__xxx_x_xx__);
             ______x_xx_x_xx__x_xx__x = new _x__x_xx_x_xx_xxxx______
             {
@@ -1164,7 +1164,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             };
             secondFieldsRow.PackStart(______x_xx_x_xx__x_xx__x);
             _x_xx___xxxxx_xxx_x_xx = new _x_xx__xx_x__xxx_xx_x_x(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", ""), 0, false));
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", ""), 0, false));
             secondFieldsRow.PackStart(_x_xx___xxxxx_xxx_x_xx);
             _____x_xx_xxxx____x__xx_ = new __x_xxx_x_xx_x___xxxx__x
             {
@@ -1175,7 +1175,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             __xxxx_x_xxx_xxx_x__xx_x = new ____xxx_xx_x__x____x__xx(this);
             ___x____xxxxx_xx__xxxxx fifthTab = __x___xxx_xxx_xx_xx__xxx.___xxx__xxxxx_x____x__x(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x("", ""), 0, false),
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x("", ""), 0, false),
                 __xxxx_x_xxx_xxx_x__xx_x);
             fifthTab.__xx__x__xxxxxxxx__x__xx += (sender, e) => __xxxx_x_xxx_xxx_x__xx_x.__x_x_x___x___xxx_x__();
 
@@ -1185,7 +1185,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             };
             sixthBox.Margin = 15;
             ___x____xxxxx_xx__xxxxx sixthTab = __x___xxx_xxx_xx_xx__xxx.___xxx__xxxxx_x____x__x(
-                Localizer.______x____xx_x_x__xx_xx(_x_xxxxx_x_x_____x__x__x(
+                Localizer.GetText(_x_xxxxx_x_x_____x__x__x(
                     "EanzrC\u0005bK%!+'9\r\t\u0014\u000BQÃõäþÐÀÝÒÐ±\u00AD¿", ""), 0, false),
                 sixthBox);
             page = sixthBox;

@@ -13,7 +13,7 @@ using WelreLio._x__x__xxx__xxxx_____xxx;
 using BrainData = WelreLio.___xx__xxx____xx_xxx___._x____xx_x_xx_xx_xxx_xx_;
 using DurationFormatter = WelreLio.___xx__xxx____xx_xxx___._x_____xxxx_x__xxxxx____._xxx____xxxx_x__xx____xx;
 using AppSettings = WelreLio.garvabex._x________xxxx_x_x_x__x;
-using Localizer = WelreLio.garvabex._xx__xxx_xx_______xx__xx;
+// using Localizer = WelreLio.garvabex._xx__xxx_xx_______xx__xx; (joined: the global alias Localizer names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using BrainChange = WelreLio.garvabex.__xxx_xx_xxx___xxxxx_x__;
 using ChangedItem = WelreLio.garvabex._x__xxxx___xxx_xx__xx__x;
 using CalendarEntry = WelreLio.garvabex._x____x___x__x__xx_xx__._x_x_x_x___x_x_x__xxx_xx;
@@ -245,12 +245,12 @@ namespace WelreLio._xxx_x_x_____xx____x__x
             var calendarEvent = brain._xx__x_x_xx_x__x_x_x__xx(eventId).CalendarEvent;
             if (recurrence._xxxx__x_xx__xxx_xxxx)
             {
-                string keepText = Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("|08'5\u000FF!\u0019", ""), 0, false);
+                string keepText = Localizer.GetText(DecodeString("|08'5\u000FF!\u0019", ""), 0, false);
                 suppressClose = true;
                 string choice = __x_x_____xx___x___xx_xx.__x___xxxx_x_x_x_x_x_x_x.__x_x______xxx_xxx_xx_x_(
-                    Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("¸\u009A\u0097geyy{\u000B~VY4:=?3\u0003.\u0004\u001Cîó", ""), 0, false),
-                    Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("", "¯\u009F´u©\u0015Õñ"), 0, false),
-                    new[] { keepText, Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("", ""), 0, false) });
+                    Localizer.GetText(DecodeString("¸\u009A\u0097geyy{\u000B~VY4:=?3\u0003.\u0004\u001Cîó", ""), 0, false),
+                    Localizer.GetText(DecodeString("", "¯\u009F´u©\u0015Õñ"), 0, false),
+                    new[] { keepText, Localizer.GetText(DecodeString("", ""), 0, false) });
                 suppressClose = false;
                 if (choice == keepText)
                     return;
@@ -260,12 +260,12 @@ namespace WelreLio._xxx_x_x_____xx____x__x
             {
                 if (calendarEvent.___xxx_xxxx___xx_xxxx_xx(brain.__xxxxxx_x__x_x_x___xx_x(calendarEvent)) > 0)
                 {
-                    string cancelText = Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("", "Ü\u009A^\u0002/XÖÛdhðf"), 0, false);
+                    string cancelText = Localizer.GetText(DecodeString("", "Ü\u009A^\u0002/XÖÛdhðf"), 0, false);
                     suppressClose = true;
                     string choice = __x_x_____xx___x___xx_xx.__x___xxxx_x_x_x_x_x_x_x.__x_x______xxx_xxx_xx_x_(
-                        Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("", "t\u0012Å\u000E÷3"), 0, false),
-                        Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("", "F\u009D8õÕ\u001Bq¯t"), 0, false),
-                        new[] { cancelText, Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("òÂÊ±£½ô®£", "\u0081¯u\n6\u009E"), 0, false) });
+                        Localizer.GetText(DecodeString("", "t\u0012Å\u000E÷3"), 0, false),
+                        Localizer.GetText(DecodeString("", "F\u009D8õÕ\u001Bq¯t"), 0, false),
+                        new[] { cancelText, Localizer.GetText(DecodeString("òÂÊ±£½ô®£", "\u0081¯u\n6\u009E"), 0, false) });
                     suppressClose = false;
                     if (choice == cancelText)
                         return;
@@ -384,7 +384,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
             startTimePicker = new _x___x____x__xx_x_xxx_x_() { WidthRequest = PickerWidth };
             dateRow.PackStart(startTimePicker);
 
-            dateRow.PackStart(new __x__x______x_xxxx_(Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("öÀÝÒÒ¬¢¶ôµ\u0087", "'È\u000C¦1"), 0, false)));
+            dateRow.PackStart(new __x__x______x_xxxx_(Localizer.GetText(DecodeString("öÀÝÒÒ¬¢¶ôµ\u0087", "'È\u000C¦1"), 0, false)));
             endDatePicker = new ______x__________xxx { WidthRequest = PickerWidth, __xx__x_x_xx_x_xxxx__xx_ = 36500 };
             dateRow.PackStart(endDatePicker);
             endTimePicker = new _x___x____x__xx_x_xxx_x_() { WidthRequest = PickerWidth };
@@ -395,9 +395,9 @@ namespace WelreLio._xxx_x_x_____xx____x__x
             layoutBoxes.Add(optionsRow);
             var checkBoxRow = new HBox() { VerticalPlacement = WidgetPlacement.Center, MarginTop = 4, MarginBottom = 4 };
             optionsRow.PackStart(checkBoxRow);
-            allDayCheckBox = new __x_xx__xxxxx__x__x(Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("!\u0015îïýññÃ\u0083õ×®\u008D±®", ""), 0, false));
+            allDayCheckBox = new __x_xx__xxxxx__x__x(Localizer.GetText(DecodeString("!\u0015îïýññÃ\u0083õ×®\u008D±®", ""), 0, false));
             checkBoxRow.PackStart(allDayCheckBox);
-            reminderCheckBox = new __x_xx__xxxxx__x__x(Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("", "ýÍe\u001B\u001FáÈ\u0016{"), 0, false));
+            reminderCheckBox = new __x_xx__xxxxx__x__x(Localizer.GetText(DecodeString("", "ýÍe\u001B\u001FáÈ\u0016{"), 0, false));
             checkBoxRow.PackStart(reminderCheckBox);
 
             reminderComboBox = new __x__xxxxxxxxxx___x_x__x
@@ -419,7 +419,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
                     MarginTop = 5
                 };
                 var instanceNumber = calendarEvent.___xxx_xxxx___xx_xxxx_xx(brain.__xxxxxx_x__x_x_x___xx_x(calendarEvent)) + 1;
-                instanceLabel = new __x__x______x_xxxx_(Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("àÒ¯¬¼¾°\u0080Â§\u0092kzYdL@OFH3!!1\u0018\u0012\u000E\u001C\r", ""),
+                instanceLabel = new __x__x______x_xxxx_(Localizer.GetText(DecodeString("àÒ¯¬¼¾°\u0080Â§\u0092kzYdL@OFH3!!1\u0018\u0012\u000E\u001C\r", ""),
                     new[] { instanceNumber.ToString() }))
                 {
                     TextColor = Colors.MediumBlue
@@ -434,7 +434,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
                 MarginRight = 10,
                 MarginTop = 5
             };
-            recurrenceButton = new __xxx_____x__x_x_x___(Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("", "\u0094õQîR¹§\u0097ÓD,"), 0, false));
+            recurrenceButton = new __xxx_____x__x_x_x___(Localizer.GetText(DecodeString("", "\u0094õQîR¹§\u0097ÓD,"), 0, false));
             recurrenceButton.Sensitive = brain._xxxx_xxxxx_xx________x_();
             recurrenceButton.Clicked += OnRecurrenceButtonClicked;
             recurrenceRow.PackStart(recurrenceButton);
@@ -447,7 +447,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
 
             summaryBox = new EditBox(TextBoxMode.SingleLine, true, false, true)
             {
-                ____x_x__xxxx_xx___xx_x = Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("\u0016 =22\u000C\u0002\u0016TÄþêøé÷ÞßÔ¡µ·", "#X\u001F§\u009C"), 0, false),
+                ____x_x__xxxx_xx___xx_x = Localizer.GetText(DecodeString("\u0016 =22\u000C\u0002\u0016TÄþêøé÷ÞßÔ¡µ·", "#X\u001F§\u009C"), 0, false),
                 MarginLeft = 10,
                 MarginRight = 10,
                 MarginTop = 5
@@ -462,7 +462,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
 
             location = new EditBox(TextBoxMode.SingleLine, true, false, true)
             {
-                ____x_x__xxxx_xx___xx_x = Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("4\u000E\u0003\u0010\u0010êäô¶ÓÉÎÕÏ«¦¾", "àZ=ç"), 0, false),
+                ____x_x__xxxx_xx___xx_x = Localizer.GetText(DecodeString("4\u000E\u0003\u0010\u0010êäô¶ÓÉÎÕÏ«¦¾", "àZ=ç"), 0, false),
                 MarginLeft = 10,
                 MarginRight = 10,
                 MarginBottom = 5
@@ -477,9 +477,9 @@ namespace WelreLio._xxx_x_x_____xx____x__x
 
             descriptionBox = new EditBox(TextBoxMode.MultiLine, false, false, true)
             {
-                ____x_x__xxxx_xx___xx_x = Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("ê¬¡¶¶\u0088\u0086\u008AØ¹`\u007FphHX[_R*", "¦\u0098<CÐß«¡"), 0, false)
+                ____x_x__xxxx_xx___xx_x = Localizer.GetText(DecodeString("ê¬¡¶¶\u0088\u0086\u008AØ¹`\u007FphHX[_R*", "¦\u0098<CÐß«¡"), 0, false)
                     + DecodeString("àï", "FÖê¸I¾")
-                    + Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("", "±\u0085ì½\u0098È´"), 0, false)
+                    + Localizer.GetText(DecodeString("", "±\u0085ì½\u0098È´"), 0, false)
                     + DecodeString("£", "Oe:\u009B´6ñ/$µ\u0018"),
                 MarginLeft = 10,
                 MarginRight = 10
@@ -705,24 +705,24 @@ namespace WelreLio._xxx_x_x_____xx____x__x
             }
             else if (calendarEvent.IsRecurringInstance)
             {
-                string onlyThisText = Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("", "\u0092Ñ^~2Mä¬JçÏ"), 0, false);
-                string thisAndFollowingText = Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("+ïàñ÷ËÇÕ\u0099ý\u00AD\u00AD½½\u0084©\u0083\u009A»j`\u007FuVAAQx2.<-\u0013", ""), 0, false);
-                string allText = Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("", ""), 0, false);
-                string cancelText = Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("", "`2ö\\\u0013Éû[?Ë\u008B\u009FP"), 0, false);
-                string confirmText = Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("\u0080¼¤£±\u008BÂ¼±", "5µ\u008DJ\u0086°OÒ"), 0, false);
+                string onlyThisText = Localizer.GetText(DecodeString("", "\u0092Ñ^~2Mä¬JçÏ"), 0, false);
+                string thisAndFollowingText = Localizer.GetText(DecodeString("+ïàñ÷ËÇÕ\u0099ý\u00AD\u00AD½½\u0084©\u0083\u009A»j`\u007FuVAAQx2.<-\u0013", ""), 0, false);
+                string allText = Localizer.GetText(DecodeString("", ""), 0, false);
+                string cancelText = Localizer.GetText(DecodeString("", "`2ö\\\u0013Éû[?Ë\u008B\u009FP"), 0, false);
+                string confirmText = Localizer.GetText(DecodeString("\u0080¼¤£±\u008BÂ¼±", "5µ\u008DJ\u0086°OÒ"), 0, false);
                 string choice;
                 if (changes._xx__xxxx___xx__x___x_)
                 {
                     choice = __x_x_____xx___x___xx_xx.__x___xxxx_x_x_x_x_x_x_x.__x_x______xxx_xxx_xx_x_(
-                        Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString(" \u0012ïìüþðÀ\u0082áß¢½½¤´\u008A\u008C·\u008Fdf{", "\u008FLJN\u008B"), 0, false),
-                        Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("", ""), 0, false),
+                        Localizer.GetText(DecodeString(" \u0012ïìüþðÀ\u0082áß¢½½¤´\u008A\u008C·\u008Fdf{", "\u008FLJN\u008B"), 0, false),
+                        Localizer.GetText(DecodeString("", ""), 0, false),
                         new[] { confirmText, cancelText });
                 }
                 else
                 {
                     choice = __x_x_____xx___x___xx_xx.__x___xxxx_x_x_x_x_x_x_x.__x_x______xxx_xxx_xx_x_(
-                        Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("", ""), 0, false),
-                        Localizer._x_x_x_xx_xxxxx__x__x__x(DecodeString("", "ªÎJ\u000C\u0087!Ôì\u0014´ÖÞ\u0086"), 0, false),
+                        Localizer.GetText(DecodeString("", ""), 0, false),
+                        Localizer.GetText(DecodeString("", "ªÎJ\u000C\u0087!Ôì\u0014´ÖÞ\u0086"), 0, false),
                         new[] { cancelText, onlyThisText, thisAndFollowingText, allText });
                 }
 

@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 using Xwt;
 using Brain = WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx;
 using Report = WelreLio._____x__x__x__xxx_______._xxxx__x_x____xx_____;
-using Localizer = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x;
+// using Localizer = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x; (joined: the global alias Localizer names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using ReportSettings = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__xx_xx_xxxx_x_x_xx_xxx_;
 using ReportKind = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xx_xx_x_x_x__xx_xxx_;
 using AttachmentFilterKind = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xxx_x__x_x_xx___x_xx_xx;
@@ -159,8 +159,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
             string reportName = null;
 			__xxxxxx_xx_xx_x_x__xx_ nameDialog = new __xxxxxx_xx_xx_x_x__xx_(
-                Localizer.__x____x_x___xx___x_x_xx("", 0, false),
-                Localizer.__x____x_x___xx___x_x_xx("", 0, false),
+                Localizer.GetText("", 0, false),
+                Localizer.GetText("", 0, false),
                 null,
                 40,
                 (enteredName) =>
@@ -177,11 +177,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 {
                     if (CurrentReport == null || existingReport.__x__x_xxxxx__xx_xxxx___ != CurrentReport.__x__x_xxxxx__xx_xxxx___)
                     {
-                        string overwriteText = Localizer.__x____x_x___xx___x_x_xx("", 0, false);
+                        string overwriteText = Localizer.GetText("", 0, false);
                         if (_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xx_x_x_xx_xxxx___xxx_x(
-                                Localizer.__x____x_x___xx___x_x_xx("", 0, false),
-                                Localizer.__x____x_x___xx___x_x_xx("", new string[] { existingReport._x_xx_x_x___x_xxx }),
-                                new string[] { overwriteText, Localizer.__x____x_x___xx___x_x_xx("", 0, false) }) != overwriteText)
+                                Localizer.GetText("", 0, false),
+                                Localizer.GetText("", new string[] { existingReport._x_xx_x_x___x_xxx }),
+                                new string[] { overwriteText, Localizer.GetText("", 0, false) }) != overwriteText)
                         {
                             return;
                         }
@@ -275,11 +275,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			if (askConfirmation)
 			{
-				string deleteText = Localizer.__x____x_x___xx___x_x_xx("", 0, false);
+				string deleteText = Localizer.GetText("", 0, false);
 				if (_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xx_x_x_xx_xxxx___xxx_x(
-					    Localizer.__x____x_x___xx___x_x_xx("", 0, false),
-					    Localizer.__x____x_x___xx___x_x_xx("", new string[] { report._x_xx_x_x___x_xxx }),
-					    new string[] { deleteText, Localizer.__x____x_x___xx___x_x_xx("", 0, false) }) != deleteText)
+					    Localizer.GetText("", 0, false),
+					    Localizer.GetText("", new string[] { report._x_xx_x_x___x_xxx }),
+					    new string[] { deleteText, Localizer.GetText("", 0, false) }) != deleteText)
 				{
 					return;
 				}

@@ -7,7 +7,7 @@ using WelreLio._xxxxxx__x_xxxxx__xxx__;
 using WelreLio.___xxxx____x___x___xx_x_;
 using WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____;
 using FileUtils = WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_;
-using Localization = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__;
+// using Localization = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__; (joined: the global alias Localization names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using LogText = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_;
 
 namespace WelreLio._xxxxx_xx____x___x_____
@@ -32,9 +32,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     __x_xx_xx__x_x__x_xxx__("[~HC[Ob*860\u0002\tS8óéæøî\u0084ïÛË¥¤ºº®\u009AÄÑß", "V×\u008FZ+ETïi@\u0002;\u0082ËÀ") + path
                     + __x_xx_xx__x_x__x_xxx__("", "`\u001A\u000C&)P\"")));
                 _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(
-                    Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("", "Ë÷>Òwª2"), 0, false),
-                    Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("âÓÎ·ªµ¼Î³\u0081\u009A°keuIASFeN&<46+\u000F\u0003\u00138êèþðû", ""), new string[] { _x_xxx____x___x__x_____x._xx__x_x_xx__x_x_xx___.ToString() }),
-                    new string[] { Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("", "á¼rÏú¶\u008D\u0008Þl\u008F¼\u001B"), 0, false) });
+                    Localization.GetText(__x_xx_xx__x_x__x_xxx__("", "Ë÷>Òwª2"), 0, false),
+                    Localization.GetText(__x_xx_xx__x_x__x_xxx__("âÓÎ·ªµ¼Î³\u0081\u009A°keuIASFeN&<46+\u000F\u0003\u00138êèþðû", ""), new string[] { _x_xxx____x___x__x_____x._xx__x_x_xx__x_x_xx___.ToString() }),
+                    new string[] { Localization.GetText(__x_xx_xx__x_x__x_xxx__("", "á¼rÏú¶\u008D\u0008Þl\u008F¼\u001B"), 0, false) });
                 return;
             }
 
@@ -44,19 +44,19 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     __x_xx_xx__x_x__x_xxx__("", "ð),\u0093>ØçÄ") + path
                     + __x_xx_xx__x_x__x_xxx__("ÕÙrmj{n\u0004_]\u0019\"\"n4|\r\u000F\u0005\u000F\u0010ôæ´÷ÍÊÑÃ×ª¢ý", "")));
                 if (_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx._x___xx_xx____x____x_(
-                        Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("\u000E/\"+>\u0001\u0008Z8ãçþøêæÄÒÔ¦\u00AD\u008D¤¼\u008D\u0085\u0081½hzjuiKYK", ""), 0, false),
-                        Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("\u0008) )\0\u000F\nX/áæýíÅ÷ÏÁÔ\u0093¸´®º\u0088\u0099\u009D\u0095dIyyqAH", ""), 0, false),
+                        Localization.GetText(__x_xx_xx__x_x__x_xxx__("\u000E/\"+>\u0001\u0008Z8ãçþøêæÄÒÔ¦\u00AD\u008D¤¼\u008D\u0085\u0081½hzjuiKYK", ""), 0, false),
+                        Localization.GetText(__x_xx_xx__x_x__x_xxx__("\u0008) )\0\u000F\nX/áæýíÅ÷ÏÁÔ\u0093¸´®º\u0088\u0099\u009D\u0095dIyyqAH", ""), 0, false),
                         new string[]
                         {
-                            Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("QoU\\@X\u0013\u0007*<:\u0005\u000B", "q³ööÐ\u009C3"), 0, false),
-                            Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("SmkRBZ\u0015\r?5%,\u000C\u0008\u0016", ""), 0, false)
+                            Localization.GetText(__x_xx_xx__x_x__x_xxx__("QoU\\@X\u0013\u0007*<:\u0005\u000B", "q³ööÐ\u009C3"), 0, false),
+                            Localization.GetText(__x_xx_xx__x_x__x_xxx__("SmkRBZ\u0015\r?5%,\u000C\u0008\u0016", ""), 0, false)
                         })
-                    == Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("\u0080¼¤£±\u008BÂ°\u009Blju{", "<¢Þ\u0005"), 0, false))
+                    == Localization.GetText(__x_xx_xx__x_x__x_xxx__("\u0080¼¤£±\u008BÂ°\u009Blju{", "<¢Þ\u0005"), 0, false))
                 {
                     return;
                 }
                 __xx___xxxx______xx__x_ syncCheck = new();
-                if (syncCheck._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x) != Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("L`hWE_\u0016p0(&)\u000B\r\u0015", "\u009F3\u0082¸\n"), 0, false))
+                if (syncCheck._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x) != Localization.GetText(__x_xx_xx__x_x__x_xxx__("L`hWE_\u0016p0(&)\u000B\r\u0015", "\u009F3\u0082¸\n"), 0, false))
                 {
                     return;
                 }
@@ -76,9 +76,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     _x_xxx____x___x__x_____x._xx__x_x____xx__xx_x_._xx_x_xx____xxxxxx_x_xx_(LogText.________x___xx_____x_x_(
                         __x_xx_xx__x_x__x_xxx__("ÀëÿöðÒ\u008D×Ó£§·²þ§\u009E\u0092\u0093lz0SwWIPN.:6x}0\u0003\u0017\u000Bå§ïçù\u0083èÃÙÖ¨¾ô¹\u008D\u009D\u0098×\u0097h-`sG\t_[Ze*<6\u0005\r\u001DV\u001Cêï²íÈÂ\u008EÛÙ´ê··³\u0082\u0088\u0086Õ#]t8|GCZT6i=2,\u0002\tS\u000Eéíüó½ÐÜÝ\u0099¤®¼°¿\u0097\u0085\u0083\u0091et ", "")));
                     _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(
-                        Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("xY090?:H.\u0015\u0015ìæäÔöÄÂÔß\u0083º®¿³\u0097¯\u009B\u008Bdk{yo]", "w5õ\u0092BAêuÜ\r3"), 0, false),
-                        Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("ÿÜ³´¯²¹Í©\u0090\u0096nhz\\qSECLh/9<\u0017\r\n\u0011\u001B<÷íúôÒ", ""), 0, false),
-                        new string[] { Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("\u0003=;\"2\nE=2", "lDó\u009Cý\"gf\u009F)="), 0, false) });
+                        Localization.GetText(__x_xx_xx__x_x__x_xxx__("xY090?:H.\u0015\u0015ìæäÔöÄÂÔß\u0083º®¿³\u0097¯\u009B\u008Bdk{yo]", "w5õ\u0092BAêuÜ\r3"), 0, false),
+                        Localization.GetText(__x_xx_xx__x_x__x_xxx__("ÿÜ³´¯²¹Í©\u0090\u0096nhz\\qSECLh/9<\u0017\r\n\u0011\u001B<÷íúôÒ", ""), 0, false),
+                        new string[] { Localization.GetText(__x_xx_xx__x_x__x_xxx__("\u0003=;\"2\nE=2", "lDó\u009Cý\"gf\u009F)="), 0, false) });
                     return;
                 }
                 _x_xxx____x___x__x_____x._xx__x_x____xx__xx_x_._x__xxx___xx_xxx_x__xx_x(LogText.________x___xx_____x_x_(
@@ -93,35 +93,35 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 if (_x_xxx____x___x__x_____x._xxx___xxxx__xx_x_x_xx_x.____x_xx_x___xxx____xx__.Count > 0)
                 {
                     _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(
-                        Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("þß²»®±¸Ê¨\u0093\u0097og{UuEEU\\\u00025/<2\u0010.\u0018\n\u001AåùûéÛ", ""), 0, false),
-                        Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("XyPYP_Zh\0;-\u000B\u0007\u00172\u0006ìÿçóÏÏíÄÜ\u00AD¥¡\u008B\u0085\u0096\u009B\u009C\u008EaxWtPSWqU1/2,0\u0014\u0014", "¦\u0097«+(BÊ÷\u0011À;Ëö5\u0019"), 0, false),
-                        new string[] { Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("&\u001E\u0006\rïé\u00A0Ú×", ""), 0, false) });
+                        Localization.GetText(__x_xx_xx__x_x__x_xxx__("þß²»®±¸Ê¨\u0093\u0097og{UuEEU\\\u00025/<2\u0010.\u0018\n\u001AåùûéÛ", ""), 0, false),
+                        Localization.GetText(__x_xx_xx__x_x__x_xxx__("XyPYP_Zh\0;-\u000B\u0007\u00172\u0006ìÿçóÏÏíÄÜ\u00AD¥¡\u008B\u0085\u0096\u009B\u009C\u008EaxWtPSWqU1/2,0\u0014\u0014", "¦\u0097«+(BÊ÷\u0011À;Ëö5\u0019"), 0, false),
+                        new string[] { Localization.GetText(__x_xx_xx__x_x__x_xxx__("&\u001E\u0006\rïé\u00A0Ú×", ""), 0, false) });
                     return;
                 }
                 _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(
-                    Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("½\u0092\u008Duls~\u000CjQYP*8\u00102\0\u0006\u0008\u0013?öêû÷ÓãÇÇÙ\u00A0¾¾ª¦", ""), 0, false),
-                    Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("µet}t{F\u0004t@V59=5\u0005/\u0019\u001B\u001BÕþöìÄÆÛßÓ£\u0088º¸\u008E\u0080\u008B", "ó¹Ôvs ¹\u000F\u0097Y\r"), 0, false),
-                    new string[] { Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("", "Ìâ\u0096L0¥"), 0, false) });
+                    Localization.GetText(__x_xx_xx__x_x__x_xxx__("½\u0092\u008Duls~\u000CjQYP*8\u00102\0\u0006\u0008\u0013?öêû÷ÓãÇÇÙ\u00A0¾¾ª¦", ""), 0, false),
+                    Localization.GetText(__x_xx_xx__x_x__x_xxx__("µet}t{F\u0004t@V59=5\u0005/\u0019\u001B\u001BÕþöìÄÆÛßÓ£\u0088º¸\u008E\u0080\u008B", "ó¹Ôvs ¹\u000F\u0097Y\r"), 0, false),
+                    new string[] { Localization.GetText(__x_xx_xx__x_x__x_xxx__("", "Ìâ\u0096L0¥"), 0, false) });
                 return;
             }
 
-            string title = Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("", "S\u001CÐ\r§mJÌ"), 0, false);
-            string details = Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("ÐòÃÅßÐ\u0090\u0086¤²´\u0086\u008D\u00AD\u0084\u009Clb`^HZJUI+9+w'\u0002\0\u0010\u000EâæØöùÉ", ""), new string[] { _x_xxx____x___x__x_____x._xx__x_xxxxxx___xx_xxx_x(), path });
-            string migrateText = Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("eANZR#e\u00111\u0001\t\t\u0010>ñëøöìâÄÆÞ¡½¿¥§Ë¡\u009C\u008Ckgw^pCC", ""), 0, false);
-            string openText = Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("YMJ^V'i\r==\r\r\u0014:\rçäúèæÀÂÒÝ±£¡£Ï»\u0098\u009F\u0089fdztFaAPR", ""), 0, false);
+            string title = Localization.GetText(__x_xx_xx__x_x__x_xxx__("", "S\u001CÐ\r§mJÌ"), 0, false);
+            string details = Localization.GetText(__x_xx_xx__x_x__x_xxx__("ÐòÃÅßÐ\u0090\u0086¤²´\u0086\u008D\u00AD\u0084\u009Clb`^HZJUI+9+w'\u0002\0\u0010\u000EâæØöùÉ", ""), new string[] { _x_xxx____x___x__x_____x._xx__x_xxxxxx___xx_xxx_x(), path });
+            string migrateText = Localization.GetText(__x_xx_xx__x_x__x_xxx__("eANZR#e\u00111\u0001\t\t\u0010>ñëøöìâÄÆÞ¡½¿¥§Ë¡\u009C\u008Ckgw^pCC", ""), 0, false);
+            string openText = Localization.GetText(__x_xx_xx__x_x__x_xxx__("YMJ^V'i\r==\r\r\u0014:\rçäúèæÀÂÒÝ±£¡£Ï»\u0098\u009F\u0089fdztFaAPR", ""), 0, false);
             string message;
             string confirmButton;
             if (isMigration)
             {
                 message = migrateText + __x_xx_xx__x_x__x_xxx__("Vi", "\rOî\u0011Ó\u0019") + details;
-                confirmButton = Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__(" \u0002\u0013\u0015ïà\u00A0ÖôÂÄÖÝý´¬½µ\u0091\u00AD\u0099\u0085\u009Bey{i[\u0007}XH ", "Wé¨zá"), 0, false);
+                confirmButton = Localization.GetText(__x_xx_xx__x_x__x_xxx__(" \u0002\u0013\u0015ïà\u00A0ÖôÂÄÖÝý´¬½µ\u0091\u00AD\u0099\u0085\u009Bey{i[\u0007}XH ", "Wé¨zá"), 0, false);
             }
             else
             {
                 message = openText + __x_xx_xx__x_x__x_xxx__("XS", "") + details;
-                confirmButton = Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("|V'!;<L*\u0018\u0016\u0010âéÑèÀÁÁÅù\u00AD¹·º\u0094\u0088\u009C\u008CÒW|{mCO", ""), 0, false);
+                confirmButton = Localization.GetText(__x_xx_xx__x_x__x_xxx__("|V'!;<L*\u0018\u0016\u0010âéÑèÀÁÁÅù\u00AD¹·º\u0094\u0088\u009C\u008CÒW|{mCO", ""), 0, false);
             }
-            if (_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx._x___xx_xx____x____x_(title, message, new string[] { confirmButton, Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("", ""), 0, false) }) != confirmButton)
+            if (_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx._x___xx_xx____x____x_(title, message, new string[] { confirmButton, Localization.GetText(__x_xx_xx__x_x__x_xxx__("", ""), 0, false) }) != confirmButton)
             {
                 return;
             }
@@ -139,7 +139,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             {
                 Directory.Delete(path);
                 _xx_x___xxx__x_x_x_xx_x_.__xxx__xx___x_x____x___x(true);
-                _x____xxxx_x__xxxxx____x progressWindow = new _x____xxxx_x__xxxxx____x(Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("¢\u0084\u0095\u0097lm?UpPDZ\\\0;1>0#\u0005\u001F\u001Fò¦Âóî×ÊÕÜ", ""), 0, false));
+                _x____xxxx_x__xxxxx____x progressWindow = new _x____xxxx_x__xxxxx____x(Localization.GetText(__x_xx_xx__x_x__x_xxx__("¢\u0084\u0095\u0097lm?UpPDZ\\\0;1>0#\u0005\u001F\u001Fò¦Âóî×ÊÕÜ", ""), 0, false));
                 progressWindow.__xxxx_xx___x_x_xxxxx_x_(null);
                 Task delay = Task.Delay(1000);
                 Task<bool> migration = Task.Run(() => _x_xxx____x___x__x_____x._x_xxxxxxx_xx_x____xx_xx_xxx_x(path, directory, hasUnknownEntries));
@@ -161,30 +161,30 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         if (!allMoved)
                         {
                             _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(
-                                Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("eJEN%,7w#\u0006\0\u001B\u0013÷ÉùùñÁÈöÉ£\u00A0¾¤\u009A\u008C\u009E\u0096\u0099vfbn", ""), 0, false),
-                                Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("ÇôëìÇÊÑ\u0095\u0092¥µ¶\u00AD\u0080¡\u009C\u008CgDqykD@_C", "c@owXé\u0007~ïõ\u0081"), 0, false)
+                                Localization.GetText(__x_xx_xx__x_x__x_xxx__("eJEN%,7w#\u0006\0\u001B\u0013÷ÉùùñÁÈöÉ£\u00A0¾¤\u009A\u008C\u009E\u0096\u0099vfbn", ""), 0, false),
+                                Localization.GetText(__x_xx_xx__x_x__x_xxx__("ÇôëìÇÊÑ\u0095\u0092¥µ¶\u00AD\u0080¡\u009C\u008CgDqykD@_C", "c@owXé\u0007~ïõ\u0081"), 0, false)
                                     + Environment.NewLine + Environment.NewLine
-                                    + Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("@qhQHWR\u0010\u0003%??,\u0007\u0019\u00138öùýëãÈÃØÓ\u00AD\u0089°\u00AD¬\u0083\u009E", "Í!À]\u008AEi\u0004>Ãq"), 0, false),
-                                new string[] { Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("=óùàôÌ\u0087ÿü", ""), 0, false) });
+                                    + Localization.GetText(__x_xx_xx__x_x__x_xxx__("@qhQHWR\u0010\u0003%??,\u0007\u0019\u00138öùýëãÈÃØÓ\u00AD\u0089°\u00AD¬\u0083\u009E", "Í!À]\u008AEi\u0004>Ãq"), 0, false),
+                                new string[] { Localization.GetText(__x_xx_xx__x_x__x_xxx__("=óùàôÌ\u0087ÿü", ""), 0, false) });
                         }
                         else
                         {
                             _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(
-                                Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("åÊÅÎ¥¬·÷£\u0086\u0080\u009B\u0093pHzxN@KwN\"#?+\u001B\u000F\u001F\u0011\u0018öæâî", "\\·~\u0016\u0093tþ2I#\u00A0"), 0, false),
-                                Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("KhghCNU\u0019m*!6.\t\u0001\u0001\u0011-öîäüÎÓÇÛÛ\u008E¥§½", ""), 0, false)
+                                Localization.GetText(__x_xx_xx__x_x__x_xxx__("åÊÅÎ¥¬·÷£\u0086\u0080\u009B\u0093pHzxN@KwN\"#?+\u001B\u000F\u001F\u0011\u0018öæâî", "\\·~\u0016\u0093tþ2I#\u00A0"), 0, false),
+                                Localization.GetText(__x_xx_xx__x_x__x_xxx__("KhghCNU\u0019m*!6.\t\u0001\u0001\u0011-öîäüÎÓÇÛÛ\u008E¥§½", ""), 0, false)
                                     + Environment.NewLine + Environment.NewLine
-                                    + Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("GtklGJQ\u0015\u0004 <2\u0013\n\u001A\u0016?óúàäÞËÆßÖ®\u0084¯\u00A0¯\u0086\u0099", "ÆÙ\r\\üsÐê\u00A0¾\u0090Ù"), 0, false),
-                                new string[] { Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__(":\nòùûõ\u008Cæû", "ØÞ\u00A0 ¼Ä¢\u0005²\u009D¾ã"), 0, false) });
+                                    + Localization.GetText(__x_xx_xx__x_x__x_xxx__("GtklGJQ\u0015\u0004 <2\u0013\n\u001A\u0016?óúàäÞËÆßÖ®\u0084¯\u00A0¯\u0086\u0099", "ÆÙ\r\\üsÐê\u00A0¾\u0090Ù"), 0, false),
+                                new string[] { Localization.GetText(__x_xx_xx__x_x__x_xxx__(":\nòùûõ\u008Cæû", "ØÞ\u00A0 ¼Ä¢\u0005²\u009D¾ã"), 0, false) });
                         }
                     }
                     else
                     {
                         _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(
-                            Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("Hi`i@OJ\u0018~%%<6\u0014$\u0006\u0014\u0012äïÓêþÏÃÇÿ«»µ´ª\u008A\u009E\u008A", ""), 0, false),
-                            Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("3àÿàûÆÍ\u0081åÒ©®¦±\u0089\u0089\u0089¥\u008Ea}wwTN@Rq,<4", "\u008D¬{ÈÜïx"), 0, false)
+                            Localization.GetText(__x_xx_xx__x_x__x_xxx__("Hi`i@OJ\u0018~%%<6\u0014$\u0006\u0014\u0012äïÓêþÏÃÇÿ«»µ´ª\u008A\u009E\u008A", ""), 0, false),
+                            Localization.GetText(__x_xx_xx__x_x__x_xxx__("3àÿàûÆÍ\u0081åÒ©®¦±\u0089\u0089\u0089¥\u008Ea}wwTN@Rq,<4", "\u008D¬{ÈÜïx"), 0, false)
                                 + Environment.NewLine + Environment.NewLine
-                                + Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("", "°Æ\u00A0Â%ø"), 0, false),
-                            new string[] { Localization.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__(";õóúúò\u008Dåú", "\u0006»òÄ)\u000F¹çï%¹"), 0, false) });
+                                + Localization.GetText(__x_xx_xx__x_x__x_xxx__("", "°Æ\u00A0Â%ø"), 0, false),
+                            new string[] { Localization.GetText(__x_xx_xx__x_x__x_xxx__(";õóúúò\u008Dåú", "\u0006»òÄ)\u000F¹çï%¹"), 0, false) });
                     }
                     _x_xxx____x___x__x_____x._xx__x_x____xx__xx_x_._xx_x_xx____xxxxxx_x_xx_(LogText.________x___xx_____x_x_(
                         __x_xx_xx__x_x__x_xxx__("\u0006=/\t\t\tU>ñëøöì\u0086ÉÝÉ§ª¤¸¬\u009CÌ\u0095\u009Bkeus0", "ïv\u001BÉ\tS\u00074\u0082Âã")));

@@ -6,7 +6,7 @@ using Xwt.Drawing;
 using Ixlerio._xxxxxx_xxxxx_xx_xx;
 using Attachments = WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_;
 using FormatColor = WelreLio._x__xx___x_xx___xx_x____._xxx__x___xxxx__xxxxx_x_;
-using Localizer = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____;
+// using Localizer = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____; (joined: the global alias Localizer names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using PlatformInfo = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_;
 
 namespace WelreLio._xxxxxx_x_x_____x______
@@ -158,27 +158,27 @@ namespace WelreLio._xxxxxx_x_x_____x______
         {
             if (___xxxx__xxx___xx_xx___._x_xx__x____x_xxxx_x_xx(host.____xx__x_x__xx____xx__) != 1)
             {
-                return Localizer.___xxx__xx____xx_xx_x(Decode(";\u0013÷ïâÝûÏÙÛÉì\u009E¿¥º²\u0083\u0081\u009Eq", ""), 1, new string[] { ___xxxx__xxx___xx_xx___._x_xx__x____x_xxxx_x_xx(host.____xx__x_x__xx____xx__).ToString(Decode("\u001Ci", "»PÍx\u008AQñ³;Zô")) });
+                return Localizer.GetText(Decode(";\u0013÷ïâÝûÏÙÛÉì\u009E¿¥º²\u0083\u0081\u009Eq", ""), 1, new string[] { ___xxxx__xxx___xx_xx___._x_xx__x____x_xxxx_x_xx(host.____xx__x_x__xx____xx__).ToString(Decode("\u001Ci", "»PÍx\u008AQñ³;Zô")) });
             }
-            return Localizer.___xxx__xx____xx_xx_x(Decode("Og{snaO[M/5`\u00023\u0011\u000E&\u0017\râþ", "D\u00A0n\u00ADk\u001C_"), 0, false);
+            return Localizer.GetText(Decode("Og{snaO[M/5`\u00023\u0011\u000E&\u0017\râþ", "D\u00A0n\u00ADk\u001C_"), 0, false);
         }
 
         private string GetStyleTooltip()
         {
             if (___xxxx__xxx___xx_xx___.______x_xxxx_x_xx___xx_x(host.____xx__x_x__xx____xx__) != 1)
             {
-                return Localizer.___xxx__xx____xx_xx_x(Decode("ÌæäòíàÈÚÎ®ºá\u0095µ\u0085\u0099\u0093\u009Aum}UuEYSZ4\"<&", ""), 1, new string[] { ___xxxx__xxx___xx_xx___.______x_xxxx_x_xx___xx_x(host.____xx__x_x__xx____xx__).ToString(Decode("W\u0010", "")) });
+                return Localizer.GetText(Decode("ÌæäòíàÈÚÎ®ºá\u0095µ\u0085\u0099\u0093\u009Aum}UuEYSZ4\"<&", ""), 1, new string[] { ___xxxx__xxx___xx_xx___.______x_xxxx_x_xx___xx_x(host.____xx__x_x__xx____xx__).ToString(Decode("W\u0010", "")) });
             }
-            return Localizer.___xxx__xx____xx_xx_x(Decode("ØòÐÎÁü¤®ºº®Í©\u0099\u0099rfmayQiYYM'. >\u0010\u001A", "0Ò}\u0016ÄM«+Àz\u008C"), 0, false);
+            return Localizer.GetText(Decode("ØòÐÎÁü¤®ºº®Í©\u0099\u0099rfmayQiYYM'. >\u0010\u001A", "0Ò}\u0016ÄM«+Àz\u008C"), 0, false);
         }
 
         private string GetMatchText()
         {
             if (_x_xx____x__x_xxx__x.___xx___x__x_xxxx_x____x != 1)
             {
-                return Localizer.___xxx__xx____xx_xx_x(Decode("²k\u007FwjeCGAS1d\u0003=,\u0013\u0001\0)çúåûêÖ", "Æ+à*\u00130)"), 1, new string[] { _x_xx____x__x_xxx__x.___xx___x__x_xxxx_x____x.ToString(Decode("+\\", "")) });
+                return Localizer.GetText(Decode("²k\u007FwjeCGAS1d\u0003=,\u0013\u0001\0)çúåûêÖ", "Æ+à*\u00130)"), 1, new string[] { _x_xx____x__x_xxx__x.___xx___x__x_xxxx_x____x.ToString(Decode("+\\", "")) });
             }
-            return Localizer.___xxx__xx____xx_xx_x(Decode("", "6\t\"åÊ\u0002\u001B"), 0, false);
+            return Localizer.GetText(Decode("", "6\t\"åÊ\u0002\u001B"), 0, false);
         }
 
         private static string Decode(string encoded, string key)
@@ -382,7 +382,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                         {
                             var icon = string.Format(Decode("", "cù\u001DÙæüõ"), item.__x__x__x__x___xxx_x__x);
 
-                            styleButton = new ___x___xx___xx__xxxx__x(Localizer.___xxx__xx____xx_xx_x(Decode("j_ZS$\"7t", "\u001B¿+#ÓÑwf®ã0yw%\u0014") + item.__x__x__x__x___xxx_x__x, 0, false), icon, 24, true)
+                            styleButton = new ___x___xx___xx__xxxx__x(Localizer.GetText(Decode("j_ZS$\"7t", "\u001B¿+#ÓÑwf®ã0yw%\u0014") + item.__x__x__x__x___xxx_x__x, 0, false), icon, 24, true)
                             {
                                 WidthRequest = 150,
                                 MarginTop = PlatformInfo._x_xx____x__x_xx__xx_xx ? 6 : 2,
@@ -413,7 +413,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                         else
                         {
                             var icon = string.Format(Decode("ÀóÇëÂÖ×«â\u0097¿\u0092\u0083\u009B\u0099\u008D+E~{FM\\\u0018s+?7*N&\n\u0011=÷þðû÷ËÈÚÏì¹¾°", "ÍU`\u0011Öú\u009C¤pW"));
-                            ____xxxxx_xxx_x_____x_x = new ___x___xx___xx__xxxx__x(Localizer.___xxx__xx____xx_xx_x(Decode("ßÌÇÜÙÑ¢ã", "") + item.__x__x__x__x___xxx_x__x, 0, false), icon, 24, true)
+                            ____xxxxx_xxx_x_____x_x = new ___x___xx___xx__xxxx__x(Localizer.GetText(Decode("ßÌÇÜÙÑ¢ã", "") + item.__x__x__x__x___xxx_x__x, 0, false), icon, 24, true)
                             {
                                 WidthRequest = 70,
                                 MarginTop = PlatformInfo._x_xx____x__x_xx__xx_xx ? 5 : 2,
@@ -424,7 +424,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                             widgetsByKey[item.__x___x_xxx__xx__x_x__x._x___xx__x_xx___x___xxx] = ____xxxxx_xxx_x_____x_x;
                             if (item.__x_xxx__x__x__x_xx_x_x_ != null)
                             {
-                                var tooltip = Localizer.___xxx__xx____xx_xx_x(Decode("\u009C\u0089\u0080\u0099\u009Amn?YkRLWS/,>#p$\u0008\u0017;õüîõõÉÎÜÍ", ""), 1, false);
+                                var tooltip = Localizer.GetText(Decode("\u009C\u0089\u0080\u0099\u009Amn?YkRLWS/,>#p$\u0008\u0017;õüîõõÉÎÜÍ", ""), 1, false);
                                 ___x____x_x____xx__xxx__(____xxxxx_xxx_x_____x_x, item.__x_xxx__x__x__x_xx_x_x_, tooltip);
                             }
                         }
@@ -447,7 +447,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                         else
                         {
                             var icon = string.Format(Decode("", ""));
-                            _xx__xx_xxx__x___x__x___ = new ___x___xx___xx__xxxx__x(Localizer.___xxx__xx____xx_xx_x(Decode("Af}z\u007FKH\u001D", "4\u0091\u009A¡¤Ô«÷npweðK") + item.__x__x__x__x___xxx_x__x, 0, false), icon, 24, true)
+                            _xx__xx_xxx__x___x__x___ = new ___x___xx___xx__xxxx__x(Localizer.GetText(Decode("Af}z\u007FKH\u001D", "4\u0091\u009A¡¤Ô«÷npweðK") + item.__x__x__x__x___xxx_x__x, 0, false), icon, 24, true)
                             {
                                 WidthRequest = 65,
                                 MarginTop = PlatformInfo._x_xx____x__x_xx__xx_xx ? 5 : 2,
@@ -459,7 +459,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
                             if (item.__x_xxx__x__x__x_xx_x_x_ != null)
                             {
-                                var tooltip = Localizer.___xxx__xx____xx_xx_x(Decode("@e|u~HI\u001Au-=5$p,\u0002\0\u001Fóü", ""), 1, false);
+                                var tooltip = Localizer.GetText(Decode("@e|u~HI\u001Au-=5$p,\u0002\0\u001Fóü", ""), 1, false);
                                 ___x____x_x____xx__xxx__(_xx__xx_xxx__x___x__x___, item.__x_xxx__x__x__x_xx_x_x_, tooltip);
                             }
                         }
@@ -508,7 +508,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 MarginBottom = PlatformInfo._x_xx____x__x_xx__xx_xx ? 2 : 0,
                 MarginLeft = 5,
                 MarginRight = 2,
-                ___xxx_xxxxx__x_xx_xxx__ = Localizer.___xxx__xx____xx_xx_x(Decode("q)91('\r\u0019\u0003\u0011÷¢ÕóÏÌ", "J\u009Csä\u001E2é"), 0, false),
+                ___xxx_xxxxx__x_xx_xxx__ = Localizer.GetText(Decode("q)91('\r\u0019\u0003\u0011÷¢ÕóÏÌ", "J\u009Csä\u001E2é"), 0, false),
             };
             findNextButton = new _x_x__xx__x__x__xxxxxx__(Decode("Z}yaXPQQh\t1(\t\u001D\u001F\u0007PÌáòýÄÛ\u0081øÒ°®¡÷®\u0088\u009A\u0090\u008F*EwaT\t^[[", "\u0084*cûw"), Decode("\r%%=,#\t\u001D\u000Fíû¾ÙûÝØ", ""))
             {
@@ -539,9 +539,9 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 MarginLeft = 5,
                 MarginRight = 2,
             };
-            replaceEntry.___xxx_xxxxx__x_xx_xxx__ = Localizer.___xxx__xx____xx_xx_x(Decode("QIYQH\u0007-9#1\u0017B!\u001Fñäîõø", "ð\u00185àQî"), 0, false);
-            replaceButton = CreateButton(Localizer.___xxx__xx____xx_xx_x(Decode("¤\u009E\u008CetKquWEC\u0016m#=8:\u0001\u000C", ""), 0, false));
-            replaceAllButton = CreateButton(Localizer.___xxx__xx____xx_xx_x(Decode("", ""), 0, false));
+            replaceEntry.___xxx_xxxxx__x_xx_xxx__ = Localizer.GetText(Decode("QIYQH\u0007-9#1\u0017B!\u001Fñäîõø", "ð\u00185àQî"), 0, false);
+            replaceButton = CreateButton(Localizer.GetText(Decode("¤\u009E\u008CetKquWEC\u0016m#=8:\u0001\u000C", ""), 0, false));
+            replaceAllButton = CreateButton(Localizer.GetText(Decode("", ""), 0, false));
             replaceRow.PackStart(replaceEntry, true);
             replaceRow.PackStart(replaceButton);
             replaceRow.PackStart(replaceAllButton);
@@ -629,7 +629,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 HorizontalPlacement = WidgetPlacement.Center,
                 ExpandHorizontal = true
             };
-            var modeLabel = new __x_xx_x_x__xxxxxxxx___x(Localizer.___xxx__xx____xx_xx_x(Decode("\u0084¾¬º\u0095Ãµ\u0092Wb~mxNYs^,,\"6*\u000C\u0003\u001D9îæéÿïÉïÛØ¬¨©û\u008A\u008A\u008F\u0086", "rµ\u008B\u0017)¤9("), 0, false) + Decode("\"", "\u009EÞEUÐÒ"));
+            var modeLabel = new __x_xx_x_x__xxxxxxxx___x(Localizer.GetText(Decode("\u0084¾¬º\u0095Ãµ\u0092Wb~mxNYs^,,\"6*\u000C\u0003\u001D9îæéÿïÉïÛØ¬¨©û\u008A\u008A\u008F\u0086", "rµ\u008B\u0017)¤9("), 0, false) + Decode("\"", "\u009EÞEUÐÒ"));
             modeLabel.MarginBottom = PlatformInfo.__x___x__x__x_xx_x__x ? 0 : 5;
             var modeSelector = new __xx_xx_x___x__x_xxx__
             {
@@ -640,9 +640,9 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 VerticalPlacement = WidgetPlacement.Center,
                 HorizontalPlacement = WidgetPlacement.Center
             };
-            modeSelector.Items.Add(Localizer.___xxx__xx____xx_xx_x(Decode("\r%%=,H,\u001D/êæåðöÑëÖÔ¤º®¢´\u008B\u0085±\u0096onfdp`BSU/ `\u001A.\n\r\u0018\u0016\u001Eê", ""), 0, false));
-            modeSelector.Items.Add(Localizer.___xxx__xx____xx_xx_x(Decode("VpRHG\u0015\u0003 \u0004?1\u0010\u000B\u001B\u000EÆíáóïÅßÛÖ®\u0084¡»º\u008A\u0098\u009C¼ifbz{\rdTO", ""), 0, false));
-            modeSelector.Items.Add(Localizer.___xxx__xx____xx_xx_x(Decode("ÓËß×Êî\u0086§\u0081´\u008C\u009F\u0096\u0090t@k{yQKEQP(\u000E;5\u0004\0\u0002\u001A:ìíÿõÆ\u0086âÓÏ£®¶", ""), 0, false));
+            modeSelector.Items.Add(Localizer.GetText(Decode("\r%%=,H,\u001D/êæåðöÑëÖÔ¤º®¢´\u008B\u0085±\u0096onfdp`BSU/ `\u001A.\n\r\u0018\u0016\u001Eê", ""), 0, false));
+            modeSelector.Items.Add(Localizer.GetText(Decode("VpRHG\u0015\u0003 \u0004?1\u0010\u000B\u001B\u000EÆíáóïÅßÛÖ®\u0084¡»º\u008A\u0098\u009C¼ifbz{\rdTO", ""), 0, false));
+            modeSelector.Items.Add(Localizer.GetText(Decode("ÓËß×Êî\u0086§\u0081´\u008C\u009F\u0096\u0090t@k{yQKEQP(\u000E;5\u0004\0\u0002\u001A:ìíÿõÆ\u0086âÓÏ£®¶", ""), 0, false));
             modeSelector.SelectedIndex = 1;
 
             modeSelector.SelectionChanged += (sender, e) =>
@@ -674,7 +674,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 __x_xx__x__x___xxxx_____();
             };
 
-            acceptButton = new ___x__xxxx_x_x___xxx_xx_(Localizer.___xxx__xx____xx_xx_x(Decode("", ""), 0, false))
+            acceptButton = new ___x__xxxx_x_x___xxx_xx_(Localizer.GetText(Decode("", ""), 0, false))
             {
                 MarginTop = 5,
                 MarginBottom = 5,
@@ -697,7 +697,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 modeSelector.SelectedIndex = 1;
             };
 
-            redoButton = new ___x__xxxx_x_x___xxx_xx_(Localizer.___xxx__xx____xx_xx_x(Decode("", "]b\u001Bê1\u0006,Ôº¿\r6&l\u0005"), 0, false))
+            redoButton = new ___x__xxxx_x_x___xxx_xx_(Localizer.GetText(Decode("", "]b\u001Bê1\u0006,Ôº¿\r6&l\u0005"), 0, false))
             {
                 MarginTop = 5,
                 MarginBottom = 5,
@@ -723,7 +723,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 modeSelector.SelectedIndex = 1;
             };
 
-            dismissButton = new ___x__xxxx_x_x___xxx_xx_(Localizer.___xxx__xx____xx_xx_x(Decode("", "à\u001BÑÙÍ\u0018 "), 0, false))
+            dismissButton = new ___x__xxxx_x_x___xxx_xx_(Localizer.GetText(Decode("", "à\u001BÑÙÍ\u0018 "), 0, false))
             {
                 MarginTop = 5,
                 MarginBottom = 5,
@@ -769,7 +769,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 MarginLeft = 5,
                 MarginRight = 2,
             };
-            var styleLabel = new __x_xx_x_x__xxxxxxxx___x(Localizer.___xxx__xx____xx_xx_x(Decode("", "òÜaÓ¶ú\u0093\u0083x©"), 0, false) + Decode("î", ""));
+            var styleLabel = new __x_xx_x_x__xxxxxxxx___x(Localizer.GetText(Decode("", "òÜaÓ¶ú\u0093\u0083x©"), 0, false) + Decode("î", ""));
             kindSelector = new _x_xxx_x______x___x__xxx(___xxxxx_xx___x_x____x_x._____xxx_x__x_x__xxxxxxx<___xxx_x_xx_xx__xxxx_x_._xxxx___x_xxxx__xx____xx>(), Decode("{^X\u0006930\u000EI*\u0010\u000Fèþþè±ïÀÕÜ§ºþ\u0099±\u0091\u0089\u0080ÔLfdrm\u000BxRX--\u001B>8\t\u000E\\\tîà", "îË\u001CX\u0016WX"), Decode("©\u009E\u0095mf`q2mEE]L\u0012,67\u0007G$\u0016\u001CééÇòÄÅÊ", "\"¯ì,èyoK\u0016\u0015º¡.Ç¯"))
             {
                 MarginTop = 2,
@@ -1239,7 +1239,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
         internal static bool ____x_xxx_x_x_x_x_____xx()
         {
             ____xxxx____xxxxx_x__xxx = new ___x_x_x____x___xx_xxx_x(___xxx_x_xx_xx__xxxx_x_.__xx_xxx__xxx_x_xx_x_x._x__x_x_x_x___x_x__x._x_x_xx__x_xxx___xx____x());
-            if (____xxxx____xxxxx_x__xxx._x__xx__x_x___x_____x_(_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx) == Localizer.___xxx__xx____xx_xx_x(Decode("GygnNF\u0001wM4'+", ""), 0, false))
+            if (____xxxx____xxxxx_x__xxx._x__xx__x_x___x_____x_(_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx) == Localizer.GetText(Decode("GygnNF\u0001wM4'+", ""), 0, false))
             {
                 var settings = (WelreLio.____xxxxx_x_x__x_x___._x_x_x__xx_xxxx_xx__x_xx)_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx._xx__xxx_xxx__xx_____._x_xx__xx__x_xxx_xx_x_x_;
                 _xx__x_x__xxx___x_xxxxxx._xx_____xx__x__x___x_x__();
@@ -1257,7 +1257,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
         {
             hidden = false;
             __x__x__x____xx_xx_xxx_x = new _x___x_x_____xx___x__x__(___xxx_x_xx_xx__xxxx_x_.__xx_xxx__xxx_x_xx_x_x._x__x_x_x_x___x_x__x._x_x_xx__x_xxx___xx____x());
-            if (__x__x__x____xx_xx_xxx_x._x__xx__x_x___x_____x_(_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx) == Localizer.___xxx__xx____xx_xx_x(Decode("", "©«\u000F|\r\t"), 0, false))
+            if (__x__x__x____xx_xx_xxx_x._x__xx__x_x___x_____x_(_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx) == Localizer.GetText(Decode("", "©«\u000F|\r\t"), 0, false))
             {
                 if (__x__x__x____xx_xx_xxx_x._xxx__x______xxx_)
                 {
@@ -1400,7 +1400,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
         public static void __xx___x_____x____x_x(Widget widget, List<___x_x_xx_xx_x____xx__x> styles)
         {
-            widget.TooltipText = Localizer.___xxx__xx____xx_xx_x(Decode("ÔñÈÁÒÔ¥æ\u0081¹©\u0081\u0098Ü¸qxcoNPR^\\", "\u0097á¸eß"), 1, false);
+            widget.TooltipText = Localizer.GetText(Decode("ÔñÈÁÒÔ¥æ\u0081¹©\u0081\u0098Ü¸qxcoNPR^\\", "\u0097á¸eß"), 1, false);
             if (styleMenuItems == null)
             {
                 styleMenuItems = new List<_xx_xxxxx_xx___x_xx__>();
@@ -1575,7 +1575,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                     Image image = _________xx_x_x_x__xx__._xx_x__x___xxxx_x___xx_(string.Format(Decode("^y}]TL]Ul\r5$5\u0011\u0003\u0003TÈåîñø×\u0085üÖ´¢½û§Ó\u0097ß\u0088n`", "Ìß\u00AD¯\u00A0U8|º\u008E\u0094"), styleKey), true);
                     menuButton.Sensitive = true;
                     menuButton._x__x_x_xxxxx_x_x___xxx_ = image;
-                    menuButton.__xx_x___xxx__xx_xx__xxx = Localizer.___xxx__xx____xx_xx_x(Decode("\\I@YZ,-~", "÷\nÆVQÓ2\u008A\u0087!S") + styleKey, 0, false);
+                    menuButton.__xx_x___xxx__xx_xx__xxx = Localizer.GetText(Decode("\\I@YZ,-~", "÷\nÆVQÓ2\u008A\u0087!S") + styleKey, 0, false);
                 }
                 else
                 {
@@ -1591,7 +1591,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                     }
                     Image image = _________xx_x_x_x__xx__._xx_x__x___xxxx_x___xx_(string.Format(Decode("Epzd_UR,g\u00142-\u000E\u0018\u001C\n¯Áâ÷úÁØ\u009C÷¯³«¦ò\u0098Ú\u008CÖpii", "l&²Ë\u001DÏ\u0006¨`¥3"), styleKey), true);
                     menuButton._x__x_x_xxxxx_x_x___xxx_ = image;
-                    menuButton.__xx_x___xxx__xx_xx__xxx = Localizer.___xxx__xx____xx_xx_x(Decode("ûÐ«\u00A0µµ\u0086Ç", "\\«ÌãY7»") + styleKey, 0, false);
+                    menuButton.__xx_x___xxx__xx_xx__xxx = Localizer.GetText(Decode("ûÐ«\u00A0µµ\u0086Ç", "\\«ÌãY7»") + styleKey, 0, false);
                 }
             }
 

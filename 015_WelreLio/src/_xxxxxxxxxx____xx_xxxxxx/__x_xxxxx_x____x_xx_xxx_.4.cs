@@ -9,7 +9,7 @@ using ListFilter = WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.___x___x_x
 using ListSource = WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___._xx_x_x_xx_x____x___xx_x;
 using SearchResults = WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.__x__x_x__xx_xxx_xxxx__;
 using ThoughtBatch = WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_._xxxxx____x_x__xxxxx_x_x;
-using Localizer = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x;
+// using Localizer = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x; (joined: the global alias Localizer names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 
 namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 {
@@ -152,7 +152,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
             // Show the results for all the thoughts.
             __x_xxx__x_xx_x_x_xxxxx_ = ((BrainServer)___x_x__x_x________x)._____x_xxxx______xx___x_(results._xxx_x_xx__x_xx_x_xxxxx_, true).Thoughts;
-            _x_x_x_x__x_xx_xx_x_x_.Text = __xxx__xx____x_x_x_x.ToString(_x__xxx_xx_x__x_xxx_x___("!F", "\u001Eñ\u0008WòÇ!gÚ")) + _x__xxx_xx_x__x_xxx_x___("\u0096", "") + Localizer.__x_xx____xxx__xx_xx_xx(_x__xxx_xx_x__x_xxx_x___("¤\u0098ucan\u000FzJFR6?", "8\u0010@nöÙ\u0096"), 0, false);
+            _x_x_x_x__x_xx_xx_x_x_.Text = __xxx__xx____x_x_x_x.ToString(_x__xxx_xx_x__x_xxx_x___("!F", "\u001Eñ\u0008WòÇ!gÚ")) + _x__xxx_xx_x__x_xxx_x___("\u0096", "") + Localizer.GetText(_x__xxx_xx_x__x_xxx_x___("¤\u0098ucan\u000FzJFR6?", "8\u0010@nöÙ\u0096"), 0, false);
 
             ____x____xxx_xxxx__xx_.Content = __xxx_x_x_xx_xxxxxx_;
 
@@ -167,10 +167,10 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
             _x__x_x______xx__xxx__x.____xx_xxx__x___xx(__xxx_x_x_xx_xxxxxx_);
 
-            string message = Localizer.__x_xx____xxx__xx_xx_xx(_x__xxx_xx_x__x_xxx_x___("\u009Bµ§±\u0097\u0098Ý³lYbxyWI@I", "ý¤\t\u001EÑQþ\u008FÁêR"), 0, false);
+            string message = Localizer.GetText(_x__xxx_xx_x__x_xxx_x___("\u009Bµ§±\u0097\u0098Ý³lYbxyWI@I", "ý¤\t\u001EÑQþ\u008FÁêR"), 0, false);
 
             if (_xxx_x_xxxxx__x_______ == ListSource.Query)
-                message = message + _x__xxx_xx_x__x_xxx_x___("\u007F", "éhr°ÍØFÞuL\nvù2YÍ") + _x__xxx_xx_x__x_xxx_x___("Û", "[a#ñU³") + Localizer.__x_xx____xxx__xx_xx_xx(_x__xxx_xx_x__x_xxx_x___("UkesQ^\u001FkP49=5\u0005+\t6\nñíðòÌÍÁÂÎ\u0097¢¨¼£\u0086\u0080·\u0099Wg}n", ""), 0, false);
+                message = message + _x__xxx_xx_x__x_xxx_x___("\u007F", "éhr°ÍØFÞuL\nvù2YÍ") + _x__xxx_xx_x__x_xxx_x___("Û", "[a#ñU³") + Localizer.GetText(_x__xxx_xx_x__x_xxx_x___("UkesQ^\u001FkP49=5\u0005+\t6\nñíðòÌÍÁÂÎ\u0097¢¨¼£\u0086\u0080·\u0099Wg}n", ""), 0, false);
 
             Label messageLabel = new ____x_x_xx_x_x_xxx__x__x(message)
             {
@@ -179,7 +179,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             };
             __xxx_x_x_xx_xxxxxx_.PackStart(messageLabel);
 
-            Button cancelButton = new _x_x_xx__x_xxxx_x__xxxxx(Localizer.__x_xx____xxx__xx_xx_xx(_x__xxx_xx_x__x_xxx_x___("'\u0019\u0007\u000Eîæ¡ÕüÊÈ×Õ", "+hãí"), 0, false));
+            Button cancelButton = new _x_x_xx__x_xxxx_x__xxxxx(Localizer.GetText(_x__xxx_xx_x__x_xxx_x___("'\u0019\u0007\u000Eîæ¡ÕüÊÈ×Õ", "+hãí"), 0, false));
             cancelButton.Margin = 10;
             HBox buttonRow = new HBox();
             buttonRow.PackStart(cancelButton);

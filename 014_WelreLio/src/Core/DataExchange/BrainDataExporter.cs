@@ -112,7 +112,7 @@ namespace WelreLio.Core.DataExchange
                 (count) =>
                 {
                     if (count % 10 == 0)
-                        progress(Localizer.Format(Decode("", ""),
+                        progress(Localizer.GetText(Decode("", ""),
                             count.ToString(Decode("²4", "M?«ÄîP]L\u009D\u0082\u008DþªÌ9"))), 10);
                 });
             VerifyCount<Thought>(job, records);
@@ -120,7 +120,7 @@ namespace WelreLio.Core.DataExchange
                 job,
                 Decode("", "UÓfÖÏ¼:/;8") + $"{records.Count:#,0}" + Decode("", "o.Ëé´"), 126);
 
-            progress(Localizer.Format(Decode("\u0081³¢¶\u0092\u0093À°\u0084td`mECz]S6-9,,", "\u008CxÔê"),
+            progress(Localizer.GetText(Decode("\u0081³¢¶\u0092\u0093À°\u0084td`mECz]S6-9,,", "\u008CxÔê"),
                 records.Count.ToString(Decode("ë\u009C", ""))), 10);
             using (var connection = _connectionManager.OpenConnection(
                 job.DataSourceId))
@@ -131,7 +131,7 @@ namespace WelreLio.Core.DataExchange
                     (count) =>
                     {
                         if (count % 10 == 0)
-                            progress(Localizer.Format(Decode("", ""),
+                            progress(Localizer.GetText(Decode("", ""),
                                 count.ToString(Decode("\u00A0Å", "ÙÉ\u009C®Å°¹6\u009B"))), 20);
                     });
             }
@@ -140,7 +140,7 @@ namespace WelreLio.Core.DataExchange
                 job,
                 Decode("", "") + $"{records.Count:#,0}" + Decode("ZÍááýî", "é\u00959Áãd"), 145);
 
-            progress(Localizer.Format(Decode("", "!üÒx\u0080ì«¼YÂú"),
+            progress(Localizer.GetText(Decode("", "!üÒx\u0080ì«¼YÂú"),
                 records.Count.ToString(Decode(".W", "\"\u0094×Ñüi\u009Ciª-áJ5î;"))), 20);
             using (var connection = _connectionManager.OpenConnection(
                 job.DataSourceId))
@@ -151,7 +151,7 @@ namespace WelreLio.Core.DataExchange
                     (count) =>
                     {
                         if (count % 10 == 0)
-                            progress(Localizer.Format(Decode("", "Á ÆB£µþ\u001B"),
+                            progress(Localizer.GetText(Decode("", "Á ÆB£µþ\u001B"),
                                 count.ToString(Decode("d\u0001", "tÕÁ\u001EH»®"))), 25);
                     });
             }
@@ -160,7 +160,7 @@ namespace WelreLio.Core.DataExchange
                 job,
                 Decode("oIHP491?B", "®s\u009Blð³") + $"{records.Count:#,0}" + Decode("", ""), 164);
 
-            progress(Localizer.Format(Decode("", "\u000B\u000C[ý\u001CxB?!Â\u0083Ö'"),
+            progress(Localizer.GetText(Decode("", "\u000B\u000C[ý\u001CxB?!Â\u0083Ö'"),
                 records.Count.ToString(Decode("st", ""))), 25);
             using (var connection = _connectionManager.OpenConnection(
                 job.DataSourceId))
@@ -224,7 +224,7 @@ namespace WelreLio.Core.DataExchange
                     (count) =>
                     {
                         if (count % 10 == 0)
-                            progress(Localizer.Format(Decode("", ""),
+                            progress(Localizer.GetText(Decode("", ""),
                                 count.ToString(Decode("\u0002c", "\u008BÂÔ)m"))), 34);
                     });
                 if (lightExport)
@@ -248,7 +248,7 @@ namespace WelreLio.Core.DataExchange
                 job,
                 Decode("UonJ^G_%h", "·\u001B0\r#\u008F\u008Cëë.") + $"{records.Count:#,0}" + Decode("[ÃýäöýÍÁÖÔµ»", "C¶U,;[\u0005\u000E"), 251);
 
-            progress(Localizer.Format(Decode("Z^][I6g\u0015/.\n\u001E\u0007\u001FåÉûâüÇÃßÜ®³½", "x ü\u0089Sß"),
+            progress(Localizer.GetText(Decode("Z^][I6g\u0015/.\n\u001E\u0007\u001FåÉûâüÇÃßÜ®³½", "x ü\u0089Sß"),
                 records.Count.ToString(Decode("³5", ""))), 34);
             using (var connection = _connectionManager.OpenConnection(
                 job.DataSourceId))
@@ -259,7 +259,7 @@ namespace WelreLio.Core.DataExchange
                     (count) =>
                     {
                         if (count % 10 == 0)
-                            progress(Localizer.Format(Decode("", "\u0018m¦|s«2³´5ù"), count.ToString(
+                            progress(Localizer.GetText(Decode("", "\u0018m¦|s«2³´5ù"), count.ToString(
                                     Decode("@%", "\u000EHöÀè\u007Fø3Ý<W¬IS"))),
                                 36);
                     });
@@ -269,7 +269,7 @@ namespace WelreLio.Core.DataExchange
                 job,
                 Decode("AsbvRSKQ\u001C", "") + $"{records.Count:#,0}" + Decode("", ""), 270);
 
-            progress(Localizer.Format(Decode("WaPH\\A\u0012\u00062!7-\u0012\u0008\u00106ííùñ÷ÆÍÇÓ®¦\u0083¹º\u0097",
+            progress(Localizer.GetText(Decode("WaPH\\A\u0012\u00062!7-\u0012\u0008\u00106ííùñ÷ÆÍÇÓ®¦\u0083¹º\u0097",
                     "\u0087ÁwQ=>\u007F;(ý¶"),
                 records.Count.ToString(Decode("V/", "\u0005>\u008DG®KoûÝSþ"))), 36);
             using (var connection = _connectionManager.OpenConnection(
@@ -284,7 +284,7 @@ namespace WelreLio.Core.DataExchange
                     (count) =>
                     {
                         if (count % 10 == 0)
-                            progress(Localizer.Format(Decode("bVES1>\u007F\u001D'\u0016\u0002\u0006\u000FçíÒåÿÌÂæÉ¤º¼",
+                            progress(Localizer.GetText(Decode("bVES1>\u007F\u001D'\u0016\u0002\u0006\u000FçíÒåÿÌÂæÉ¤º¼",
                                     "Ô4À]b\u0093-D\u0085"),
                                 count.ToString(
                                     Decode("\rz", "+ÕMôo\u0014´\u0092"))), 37);
@@ -295,7 +295,7 @@ namespace WelreLio.Core.DataExchange
                 job,
                 Decode("", "ºÐ\u000F3tñÆ\u0084²®!À)") + $"{records.Count:#,0}" + Decode("", "\u009Dì£yø¹Ý"), 291);
 
-            progress(Localizer.Format(Decode("", ""), records.Count.ToString(
+            progress(Localizer.GetText(Decode("", ""), records.Count.ToString(
                 Decode("ï\u0098", "$\u0006ú|\u0095Fß5"))), 37);
             using (var connection = _connectionManager.OpenConnection(
                 job.DataSourceId))
@@ -308,7 +308,7 @@ namespace WelreLio.Core.DataExchange
                         {
                             if (count % 10 == 0)
                                 progress(
-                                    Localizer.Format(Decode("ÇñàøìÑ\u0082öÂ±§½¢¸\u0080¸\u008B\u0097bX`\u007FsPX", "@ñ÷XO¼³"),
+                                    Localizer.GetText(Decode("ÇñàøìÑ\u0082öÂ±§½¢¸\u0080¸\u008B\u0097bX`\u007FsPX", "@ñ÷XO¼³"),
                                         count.ToString(
                                             Decode("N7", "zæ\u009C\u0002?Â¶"))), 38);
                         });
@@ -318,7 +318,7 @@ namespace WelreLio.Core.DataExchange
                 job,
                 Decode("", "í\u0005\u008BF>°\u00A0`<C×jvç\u001CÏ") + $"{records.Count:#,0}" + Decode("<pS_[o)$:/\u0011", ""), 310);
 
-            progress(Localizer.Format(Decode("", "!¡í\u009FR7\u008FM¿"),
+            progress(Localizer.GetText(Decode("", "!¡í\u009FR7\u008FM¿"),
                 records.Count.ToString(Decode("e\u0002", "T GoÒÕ3\"\u0086Ã"))), 38);
             using (var connection = _connectionManager.OpenConnection(
                 job.DataSourceId))
@@ -329,7 +329,7 @@ namespace WelreLio.Core.DataExchange
                     (count) =>
                     {
                         if (count % 10 == 0)
-                            progress(Localizer.Format(Decode("÷Á°¨¼¡ò¦\u0092\u0081\u0097rskqHLGSKK)#1(",
+                            progress(Localizer.GetText(Decode("÷Á°¨¼¡ò¦\u0092\u0081\u0097rskqHLGSKK)#1(",
                                     "\u008F:\u0098PÂ"),
                                 count.ToString(
                                     Decode("\u0087à", ""))), 39);
@@ -340,7 +340,7 @@ namespace WelreLio.Core.DataExchange
                 job,
                 Decode("Z^][I6,4w", "4¸+\u0007") + $"{records.Count:#,0}" + Decode("", "üw.\u0016G¢"), 329);
 
-            progress(Localizer.Format(Decode("Í÷æòÖß\u009Cü¸·¡§¨\u0086\u008E¥\u0097me}asMOB", "\u0095òà\u001Fþà_ûò´"),
+            progress(Localizer.GetText(Decode("Í÷æòÖß\u009Cü¸·¡§¨\u0086\u008E¥\u0097me}asMOB", "\u0095òà\u001Fþà_ûò´"),
                 records.Count.ToString(Decode("?H", ""))), 39);
             using (var connection = _connectionManager.OpenConnection(
                 job.DataSourceId))
@@ -352,7 +352,7 @@ namespace WelreLio.Core.DataExchange
                     {
                         if (count % 10 == 0)
                             progress(
-                                Localizer.Format(Decode("þº¹¿¥ªË©\u008B\u008Am{drzfM__/,.$\u0018\u0012\u000E\u001C\ró", ""),
+                                Localizer.GetText(Decode("þº¹¿¥ªË©\u008B\u008Am{drzfM__/,.$\u0018\u0012\u000E\u001C\ró", ""),
                                     count.ToString(Decode("\u0016o",
                                         "\u001D½à\u009C"))), 40);
                     });
@@ -362,7 +362,7 @@ namespace WelreLio.Core.DataExchange
                 job,
                 Decode("=\u0007öâæïÇÍ\u0090", "") + $"{records.Count:#,0}" + Decode("", "\u0005\u001FF¯"), 348);
 
-            progress(Localizer.Format(Decode("=\u0007öâæï\u008CìÈÇÑ·¸¶¾¢\u0089\u0083\u0093\u0093ama_WMABN", "V§A9\u00075"),
+            progress(Localizer.GetText(Decode("=\u0007öâæï\u008CìÈÇÑ·¸¶¾¢\u0089\u0083\u0093\u0093ama_WMABN", "V§A9\u00075"),
                 records.Count.ToString(Decode("ðõ", "oý\u008BÅÔRÎVÎÚ"))), 40);
             using (var connection = _connectionManager.OpenConnection(
                 job.DataSourceId))
@@ -374,7 +374,7 @@ namespace WelreLio.Core.DataExchange
                     {
                         if (count % 10 == 0)
                             progress(
-                                Localizer.Format(Decode("", ""),
+                                Localizer.GetText(Decode("", ""),
                                     count.ToString(
                                         Decode("Ü©", ""))), 40);
                     });
@@ -384,7 +384,7 @@ namespace WelreLio.Core.DataExchange
                 job,
                 Decode("QcRFBC[!l", "£ð4K\u008F\u009Fi") + $"{records.Count:#,0}" + Decode("", ""), 367);
 
-            progress(Localizer.Format(Decode("", "¬4Ü\u0088];\u0014ÅsÛÁ("),
+            progress(Localizer.GetText(Decode("", "¬4Ü\u0088];\u0014ÅsÛÁ("),
                 records.Count.ToString(Decode("\u001Eg", ""))), 40);
             using (var connection = _connectionManager.OpenConnection(
                 job.DataSourceId))
@@ -396,7 +396,7 @@ namespace WelreLio.Core.DataExchange
                     {
                         if (count % 10 == 0)
                             progress(
-                                Localizer.Format(Decode("", "'\"¢;BòjÅ\u001DãB\u000B"),
+                                Localizer.GetText(Decode("", "'\"¢;BòjÅ\u001DãB\u000B"),
                                     count.ToString(
                                         Decode("D!", "DµV¹;iÙf\u0081\u000FÏ\u000B§Ë"))),
                                 40);
@@ -407,7 +407,7 @@ namespace WelreLio.Core.DataExchange
                 job,
                 Decode("", "ºõ_Ôº1ÌWaKQA") + $"{records.Count:#,0}" + Decode("\u00A0ÁçððÇãßËË§£·¾\u0091", "í_ZØØCbq|)"), 386);
 
-            progress(Localizer.Format(Decode("iKJ.:;x\u0018\u001C\u001B\u001D\u000BôâêÓõÆÆÕñÑµ¹µµ\u0081\u008C\u0083", "¯å(nÜGÉ?^ü"),
+            progress(Localizer.GetText(Decode("iKJ.:;x\u0018\u001C\u001B\u001D\u000BôâêÓõÆÆÕñÑµ¹µµ\u0081\u008C\u0083", "¯å(nÜGÉ?^ü"),
                 records.Count.ToString(Decode("¯Ø", "¢(ô\"Å\u009B\u0008-.\\"))), 40);
             ExchangeFileWriter.Write((System.Collections.IEnumerable)permissions, Path.Combine(workingDirectory, ExchangeFileNames.Permissions));
             _logger.Log(DataExchangeLogLevel.Info,
@@ -415,7 +415,7 @@ namespace WelreLio.Core.DataExchange
                 Decode("", "Õ¦?£CFs\u008C,y\u0093\u008EeS6ý") + permissions.Count +
                 Decode("", ""), 392);
 
-            progress(Localizer.Format(Decode("nJI/5:{\u0019\u001B\u001A\u001E\n\u000BãéÖéÃÀÞöÝ¦©\u00A0©", "Ef]\"\u0099Xá"), 0, false), 41);
+            progress(Localizer.GetText(Decode("nJI/5:{\u0019\u001B\u001A\u001E\n\u000BãéÖéÃÀÞöÝ¦©\u00A0©", "Ef]\"\u0099Xá"), 0, false), 41);
 
             _filePathResolverFactory.SetBaseDirectory(workingDirectory);
 
@@ -492,7 +492,7 @@ namespace WelreLio.Core.DataExchange
                     zippedCount++;
                     if (zippedCount % 10 == 0)
                         progress(
-                            Localizer.Format(Decode("ðÄ³¥£¬ñ£\u0095\u0084\u0094q~t|^RYUX*$59*#\u0005\u001F\u001Fò", "øZä}@¤\u008Ao§"),
+                            Localizer.GetText(Decode("ðÄ³¥£¬ñ£\u0095\u0084\u0094q~t|^RYUX*$59*#\u0005\u001F\u001Fò", "øZä}@¤\u008Ao§"),
                                 zippedCount.ToString(Decode("v\u000F", "þ\u0086Kg")),
                                 attachmentsToZip.Count.ToString(Decode("\u0017P", ""))), 40 + zippedCount / (double)attachmentsToZip.Count * 30);
                 }

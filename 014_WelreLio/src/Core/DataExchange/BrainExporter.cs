@@ -115,13 +115,13 @@ namespace WelreLio.Core.DataExchange
 				{
 					if (count % 10 == 0)
 					{
-						progress(Localizer.Format(DecodeString("rF5#!.O-\u0017\u0006\u0012öÿ÷ýôÏÁÀÛ«¾¢", "|®ó\u0018"), count.ToString(DecodeString("Ò\u0093", ">O\u0015ù¨\u008E"))), 10.0);
+						progress(Localizer.GetText(DecodeString("rF5#!.O-\u0017\u0006\u0012öÿ÷ýôÏÁÀÛ«¾¢", "|®ó\u0018"), count.ToString(DecodeString("Ò\u0093", ">O\u0015ù¨\u008E"))), 10.0);
 					}
 				});
 			}
 			VerifyExport<Thought>(request, written);
 			_logger.Log(ExchangeLogLevel.Info, request, DecodeString(":þýûéÖÌÔ\u0097", "5FK¸\u001C") + $"{written.Count:#,0}" + DecodeString("¯ÂõËÞÕÑ´´", ""), 140);
-			progress(Localizer.Format(DecodeString("ØÜÛÝË´é\u008B\u00AD¬\u008C\u0098\u0085\u009DdSfziDBEK", "ÅYö\u0087x\u0084µ\u0090ÆÁÚß-"), written.Count.ToString(DecodeString("3´", ""))), 10.0);
+			progress(Localizer.GetText(DecodeString("ØÜÛÝË´é\u008B\u00AD¬\u008C\u0098\u0085\u009DdSfziDBEK", "ÅYö\u0087x\u0084µ\u0090ÆÁÚß-"), written.Count.ToString(DecodeString("3´", ""))), 10.0);
 			using (BrainDataConnection connection = _connectionManager.OpenConnection(request.DataSourceId))
 			{
 				IEnumerable<Link> links = connection.GetItems<Link>(request.SyncPoint);
@@ -131,14 +131,14 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Format(DecodeString("", "f§²Ù÷Ç"), count.ToString(DecodeString("\u0088ý", ""))), 20.0);
+							progress(Localizer.GetText(DecodeString("", "f§²Ù÷Ç"), count.ToString(DecodeString("\u0088ý", ""))), 20.0);
 						}
 					});
 				}
 			}
 			VerifyExport<Link>(request, written);
 			_logger.Log(ExchangeLogLevel.Info, request, DecodeString("ÞÚÙßÅÊ\u00A0¨ó", "¦$ª&") + $"{written.Count:#,0}" + DecodeString("@+\u0007\u001B\u0017ð", "\u0004aË/ÓL"), 158);
-			progress(Localizer.Format(DecodeString("", "\u008DàÝXÕ"), written.Count.ToString(DecodeString("É¾", ""))), 20.0);
+			progress(Localizer.GetText(DecodeString("", "\u008DàÝXÕ"), written.Count.ToString(DecodeString("É¾", ""))), 20.0);
 			using (BrainDataConnection connection = _connectionManager.OpenConnection(request.DataSourceId))
 			{
 				IEnumerable<Tag> tags = connection.GetItems<Tag>(request.SyncPoint);
@@ -148,14 +148,14 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Format(DecodeString("", "÷ÆíÇ»\u0097B¦"), count.ToString(DecodeString("ºË", "À]\u0084R2ÓéjµðÅ÷"))), 25.0);
+							progress(Localizer.GetText(DecodeString("", "÷ÆíÇ»\u0097B¦"), count.ToString(DecodeString("ºË", "À]\u0084R2ÓéjµðÅ÷"))), 25.0);
 						}
 					});
 				}
 			}
 			VerifyExport<Tag>(request, written);
 			_logger.Log(ExchangeLogLevel.Info, request, DecodeString("", "9×äð\u0097\u0092") + $"{written.Count:#,0}" + DecodeString("", "è÷ñì/WR9Ê"), 176);
-			progress(Localizer.Format(DecodeString("", "ÄhàÖ©Ý!n¯"), written.Count.ToString(DecodeString("ê\u009B", ""))), 25.0);
+			progress(Localizer.GetText(DecodeString("", "ÄhàÖ©Ý!n¯"), written.Count.ToString(DecodeString("ê\u009B", ""))), 25.0);
 			using (BrainDataConnection connection = _connectionManager.OpenConnection(request.DataSourceId))
 			{
 				List<Attachment> attachments = connection.GetItems<Attachment>(request.SyncPoint).ToList();
@@ -207,7 +207,7 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Format(DecodeString("ü¸·¡§¨Í¯\u0089\u0088ouzpxb^EY\\. 15\u0016\u001A", "\u001Cd/\n."), count.ToString(DecodeString("S\u0014", "]`¤ºó\u0093"))), 34.0);
+							progress(Localizer.GetText(DecodeString("ü¸·¡§¨Í¯\u0089\u0088ouzpxb^EY\\. 15\u0016\u001A", "\u001Cd/\n."), count.ToString(DecodeString("S\u0014", "]`¤ºó\u0093"))), 34.0);
 						}
 					});
 				}
@@ -233,7 +233,7 @@ namespace WelreLio.Core.DataExchange
 			}
 			VerifyExport<Attachment>(request, written);
 			_logger.Log(ExchangeLogLevel.Info, request, DecodeString("@tcuS\\JR\u001D", "\u00986ÝXúÛñÑ¯ÁÓKÚ¾þ") + $"{written.Count:#,0}" + DecodeString("?gY@Z!!=20\u0011\u001F", "O\u00A0Iå"), 264);
-			progress(Localizer.Format(DecodeString("óÅ´¤\u00A0\u00ADÎ¢\u0096\u0085\u0093v\u007Fw}aSZT_+'46+\u0015", "í\u0090¹~þÅé"), written.Count.ToString(DecodeString("ç\u0080", ";ÇÂã"))), 34.0);
+			progress(Localizer.GetText(DecodeString("óÅ´¤\u00A0\u00ADÎ¢\u0096\u0085\u0093v\u007Fw}aSZT_+'46+\u0015", "í\u0090¹~þÅé"), written.Count.ToString(DecodeString("ç\u0080", ";ÇÂã"))), 34.0);
 			using (BrainDataConnection connection = _connectionManager.OpenConnection(request.DataSourceId))
 			{
 				IEnumerable<Reminder> reminders = connection.GetItems<Reminder>(request.SyncPoint);
@@ -243,14 +243,14 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Format(DecodeString("6\u0002ñçýâ³áÓÂÖ²³«±\u0091\u008C\u008E\u0098\u009EidoauLD}WX5", "ã³fuÚ\u009F"), count.ToString(DecodeString("P\u0015", "\u000C¥[\u0011ÑêsßÂ"))), 36.0);
+							progress(Localizer.GetText(DecodeString("6\u0002ñçýâ³áÓÂÖ²³«±\u0091\u008C\u008E\u0098\u009EidoauLD}WX5", "ã³fuÚ\u009F"), count.ToString(DecodeString("P\u0015", "\u000C¥[\u0011ÑêsßÂ"))), 36.0);
 						}
 					});
 				}
 			}
 			VerifyExport<Reminder>(request, written);
 			_logger.Log(ExchangeLogLevel.Info, request, DecodeString("~:9?%*\0\u0008S", ":®vÛ\u0002\u00168ù\u0085FEVp<p") + $"{written.Count:#,0}" + DecodeString("", "3ÚØçð;ëF"), 282);
-			progress(Localizer.Format(DecodeString("½xwagh\roIHP491?/\u0006\u0014\u001E\u0018ìïòîÈÇÁúÒ£¸", "\u0005æ=Ï÷äË\u0011\u0097Ù&ÓÓ_>"), written.Count.ToString(DecodeString("Ô\u0091", "B\u000C}Î"))), 36.0);
+			progress(Localizer.GetText(DecodeString("½xwagh\roIHP491?/\u0006\u0014\u001E\u0018ìïòîÈÇÁúÒ£¸", "\u0005æ=Ï÷äË\u0011\u0097Ù&ÓÓ_>"), written.Count.ToString(DecodeString("Ô\u0091", "B\u000C}Î"))), 36.0);
 			using (BrainDataConnection connection = _connectionManager.OpenConnection(request.DataSourceId))
 			{
 				IEnumerable<UserSetting> userSettings = connection.GetItems<UserSetting>(request.SyncPoint).Where((UserSetting setting) => setting.UserId != Guid.Empty);
@@ -260,14 +260,14 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Format(DecodeString("Í÷æòÖß\u009Cü¸·¡§¨\u0086\u008E³\u008Aan`@oFXB", "î×ëÕCþÐßo\""), count.ToString(DecodeString("Ï¸", "}ìØ>Òc\u0018\u000Cæ_"))), 37.0);
+							progress(Localizer.GetText(DecodeString("Í÷æòÖß\u009Cü¸·¡§¨\u0086\u008E³\u008Aan`@oFXB", "î×ëÕCþÐßo\""), count.ToString(DecodeString("Ï¸", "}ìØ>Òc\u0018\u000Cæ_"))), 37.0);
 						}
 					});
 				}
 			}
 			VerifyExport<UserSetting>(request, written);
 			_logger.Log(ExchangeLogLevel.Info, request, DecodeString("", "") + $"{written.Count:#,0}" + DecodeString("O4\u000FåâüÌÓÂÜÆ", "5ô'\u001E\u0092)w|G-º["), 302);
-			progress(Localizer.Format(DecodeString("", "Ë_PKÝ\u0099pÈI"), written.Count.ToString(DecodeString("Ì¹", "³2\u0092\nÚ¯\u000CÅ:Á"))), 37.0);
+			progress(Localizer.GetText(DecodeString("", "Ë_PKÝ\u0099pÈI"), written.Count.ToString(DecodeString("Ì¹", "³2\u0092\nÚ¯\u000CÅ:Á"))), 37.0);
 			using (BrainDataConnection connection = _connectionManager.OpenConnection(request.DataSourceId))
 			{
 				IEnumerable<Pin> pins = connection.GetItems<Pin>(request.SyncPoint);
@@ -277,14 +277,14 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Format(DecodeString("", ""), count.ToString(DecodeString("9N", "ûYKÖÕwG\u001EìN\u0081"))), 38.0);
+							progress(Localizer.GetText(DecodeString("", ""), count.ToString(DecodeString("9N", "ûYKÖÕwG\u001EìN\u0081"))), 38.0);
 						}
 					});
 				}
 			}
 			VerifyExport<Pin>(request, written);
 			_logger.Log(ExchangeLogLevel.Info, request, DecodeString("ËíìÌØÅÝÛæ", "") + $"{written.Count:#,0}" + DecodeString("L \u0003ïëßùôÊßÁ", "Ã=O\u001CÏâp"), 320);
-			progress(Localizer.Format(DecodeString("ÛÝÜÜÈµæ\u008A®\u00AD\u008B\u0099\u0086\u009Ce[vx~tD[W44", "OÒ\u0094çÊ\u008AGåÝ-"), written.Count.ToString(DecodeString("¤Á", ""))), 38.0);
+			progress(Localizer.GetText(DecodeString("ÛÝÜÜÈµæ\u008A®\u00AD\u008B\u0099\u0086\u009Ce[vx~tD[W44", "OÒ\u0094çÊ\u008AGåÝ-"), written.Count.ToString(DecodeString("¤Á", ""))), 38.0);
 			using (BrainDataConnection connection = _connectionManager.OpenConnection(request.DataSourceId))
 			{
 				IEnumerable<ThoughtProperty> properties = connection.GetItems<ThoughtProperty>(request.SyncPoint);
@@ -294,14 +294,14 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Format(DecodeString("", ""), count.ToString(DecodeString("ö\u008F", ""))), 39.0);
+							progress(Localizer.GetText(DecodeString("", ""), count.ToString(DecodeString("ö\u008F", ""))), 39.0);
 						}
 					});
 				}
 			}
 			VerifyExport<ThoughtProperty>(request, written);
 			_logger.Log(ExchangeLogLevel.Info, request, DecodeString("ýÇ¶¢¦¯\u0087\u008DÐ", "") + $"{written.Count:#,0}" + DecodeString("", "³úô\u008B±\u0089"), 338);
-			progress(Localizer.Format(DecodeString("", "Cp\u0099\u0082\u000B"), written.Count.ToString(DecodeString("\u001Dj", "NÇ\u0089³KÎ>)V"))), 39.0);
+			progress(Localizer.GetText(DecodeString("", "Cp\u0099\u0082\u000B"), written.Count.ToString(DecodeString("\u001Dj", "NÇ\u0089³KÎ>)V"))), 39.0);
 			using (BrainDataConnection connection = _connectionManager.OpenConnection(request.DataSourceId))
 			{
 				IEnumerable<ViewState> viewStates = connection.GetItems<ViewState>(request.SyncPoint);
@@ -311,14 +311,14 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Format(DecodeString("ËíìÌØÅ\u0096ú¾½»©\u0096\u008C\u0094´\u009Fjhz\u007FC[uA[+8 ", "ýðMR<Ò#"), count.ToString(DecodeString("R\u0013", "\u0014)§7\u009C²\u00A0KYÌ"))), 40.0);
+							progress(Localizer.GetText(DecodeString("ËíìÌØÅ\u0096ú¾½»©\u0096\u008C\u0094´\u009Fjhz\u007FC[uA[+8 ", "ýðMR<Ò#"), count.ToString(DecodeString("R\u0013", "\u0014)§7\u009C²\u00A0KYÌ"))), 40.0);
 						}
 					});
 				}
 			}
 			VerifyExport<ViewState>(request, written);
 			_logger.Log(ExchangeLogLevel.Info, request, DecodeString("·\u0081qg}bx@\u000B", ";k|Ï") + $"{written.Count:#,0}" + DecodeString("\u0011{^*(:?\u0003\u001B5\u0001\u001Bëøà", "\\am\u0006\u009FZ"), 356);
-			progress(Localizer.Format(DecodeString("\u0015/.\n\u001E\u0007TÄðÿùïÐÎÖú¡««»¸\u0082\u0098´\u008Eeizf", "ss}ë©"), written.Count.ToString(DecodeString("É¾", ""))), 40.0);
+			progress(Localizer.GetText(DecodeString("\u0015/.\n\u001E\u0007TÄðÿùïÐÎÖú¡««»¸\u0082\u0098´\u008Eeizf", "ss}ë©"), written.Count.ToString(DecodeString("É¾", ""))), 40.0);
 			using (BrainDataConnection connection = _connectionManager.OpenConnection(request.DataSourceId))
 			{
 				IEnumerable<Modification> modifications = connection.GetItems<Modification>(request.SyncPoint);
@@ -328,14 +328,14 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Format(DecodeString("", "\u0090MyêÜ¼\u0089 ß\u00AD"), count.ToString(DecodeString("Ð\u0095", "t\u0003ý)\u0081LÅ"))), 40.0);
+							progress(Localizer.GetText(DecodeString("", "\u0090MyêÜ¼\u0089 ß\u00AD"), count.ToString(DecodeString("Ð\u0095", "t\u0003ý)\u0081LÅ"))), 40.0);
 						}
 					});
 				}
 			}
 			VerifyExport<Modification>(request, written);
 			_logger.Log(ExchangeLogLevel.Info, request, DecodeString("", "Ú\u0004\u0081õËë") + $"{written.Count:#,0}" + DecodeString("", "w\u0001Þå¢"), 374);
-			progress(Localizer.Format(DecodeString("¾{z~jk\u0008hLK-;$2:#\u0005\u0016\u0016åÌêðôÊÂÆÐ¯©", "\u0097\nêo\u00105"), written.Count.ToString(DecodeString("\u008Cù", "®\u0084äª\u0080nñ²§{_³"))), 40.0);
+			progress(Localizer.GetText(DecodeString("¾{z~jk\u0008hLK-;$2:#\u0005\u0016\u0016åÌêðôÊÂÆÐ¯©", "\u0097\nêo\u00105"), written.Count.ToString(DecodeString("\u008Cù", "®\u0084äª\u0080nñ²§{_³"))), 40.0);
 			using (BrainDataConnection connection = _connectionManager.OpenConnection(request.DataSourceId))
 			{
 				IEnumerable<AccessRule> accessRules = connection.GetItems<AccessRule>(request.SyncPoint);
@@ -345,20 +345,20 @@ namespace WelreLio.Core.DataExchange
 					{
 						if (count % 10 == 0)
 						{
-							progress(Localizer.Format(DecodeString("=\u0007öâæï\u008CìÈÇÑ·¸¶¾§\u0081\u008A\u009A\u0099Lb`n@FLSN", "ïÓ2\u0082J\u00A0tÄê"), count.ToString(DecodeString("\u0010U", "èZÇSô½»W\u001DA"))), 40.0);
+							progress(Localizer.GetText(DecodeString("=\u0007öâæï\u008CìÈÇÑ·¸¶¾§\u0081\u008A\u009A\u0099Lb`n@FLSN", "ïÓ2\u0082J\u00A0tÄê"), count.ToString(DecodeString("\u0010U", "èZÇSô½»W\u001DA"))), 40.0);
 						}
 					});
 				}
 			}
 			VerifyExport<AccessRule>(request, written);
 			_logger.Log(ExchangeLogLevel.Info, request, DecodeString("", "") + $"{written.Count:#,0}" + DecodeString("", "\u009B/Y¦Ç¶á"), 392);
-			progress(Localizer.Format(DecodeString("¤\u0090\u009F\u0099\u008Fq\"VbQG]BX \r;<\u000C\u0003'\u001B\u000F÷ëÿûúÕ", "¹÷\u0093\u009CMcP"), written.Count.ToString(DecodeString("Þ§", ""))), 40.0);
+			progress(Localizer.GetText(DecodeString("¤\u0090\u009F\u0099\u008Fq\"VbQG]BX \r;<\u000C\u0003'\u001B\u000F÷ëÿûúÕ", "¹÷\u0093\u009CMcP"), written.Count.ToString(DecodeString("Þ§", ""))), 40.0);
 			using (StreamWriter writer = _dataStore.CreateWriter(request.ExchangeId, ExchangeFolders.Working, ExchangeFileNames.Extras))
 			{
 				ExchangeSerializer.WriteItems(extras, writer);
 			}
 			_logger.Log(ExchangeLogLevel.Info, request, DecodeString("", "") + $"{extras.Count}" + DecodeString("¬ÑèÀÁÁ÷Þ§®¡ª¥\u0089\u009A\u0087\u0095ax", "#Öj(M\u0087Þ"), 401);
-			progress(Localizer.Format(DecodeString("1\u0003òæâã°àÔÃÕ³¼ª²\u009F\u0096\u008A\u009B\u0097@klsnW", ""), 0, false), 41.0);
+			progress(Localizer.GetText(DecodeString("1\u0003òæâã°àÔÃÕ³¼ª²\u009F\u0096\u008A\u009B\u0097@klsnW", ""), 0, false), 41.0);
 			using (ZipOutputStream zip = _dataStore.CreateZipStream(request.ExchangeId, ExchangeFolders.Working))
 			{
 				HashSet<string> entryNames = new HashSet<string>();
@@ -420,7 +420,7 @@ namespace WelreLio.Core.DataExchange
 					packed++;
 					if (packed % 10 == 0)
 					{
-						progress(Localizer.Format(DecodeString("OihpTY\u001A~:9?%*\0\u00082\u000EõéìþðÁÅÆÿ©««¦", ""), packed.ToString(DecodeString("A&", "QRQ\u001A®´\u0089î¸TÖÛúè")), filesToPack.Count.ToString(DecodeString("»Ì", "Ëð\r,nD"))), 40.0 + (double)packed / (double)filesToPack.Count * 30.0);
+						progress(Localizer.GetText(DecodeString("OihpTY\u001A~:9?%*\0\u00082\u000EõéìþðÁÅÆÿ©««¦", ""), packed.ToString(DecodeString("A&", "QRQ\u001A®´\u0089î¸TÖÛúè")), filesToPack.Count.ToString(DecodeString("»Ì", "Ëð\r,nD"))), 40.0 + (double)packed / (double)filesToPack.Count * 30.0);
 					}
 				}
 				_logger.Log(ExchangeLogLevel.Info, request, DecodeString("KmlLXE][f", "\u000Cö5Õ") + $"{packed}" + DecodeString("\u0081éÛÂÜ§£¿¼\u008E\u0093Î³\u0095hna", "Bz\u0014ÐLrs5Á"), 476);

@@ -153,7 +153,7 @@ namespace WelreLio.Core.ExportImport
                 {
                     if (count % 10 == 0)
                     {
-                        progressCallback(Localizer.Format(
+                        progressCallback(Localizer.GetText(
                             DecodeString("(\u000C\u000Bíûä¹ÛÝÜÜÈµ\u00AD«\u0082µ\u008B\u009E\u0095\u0091u{", "·\u00AD&á\u001D\u0005³"),
                             new string[] { count.ToString(DecodeString("\u0092Ó", "¦\u008ENY")) }), 10d);
                     }
@@ -163,7 +163,7 @@ namespace WelreLio.Core.ExportImport
             logger.Log(LogLevel.Info, session,
                 string.Concat(DecodeString("½xwaghFN\u0011", "\u0097·¶ò<C"), $"{entries.Count:#,0}", DecodeString("", "¸æñ/£s(BAý@")),
                 130);
-            progressCallback(Localizer.Format(DecodeString("", "\u008C0_°KÏ\u0013¬"),
+            progressCallback(Localizer.GetText(DecodeString("", "\u008C0_°KÏ\u0013¬"),
                 new string[] { entries.Count.ToString(DecodeString("é\u009E", "")) }), 10d);
 
             // 2. Thought rows
@@ -176,7 +176,7 @@ namespace WelreLio.Core.ExportImport
                     {
                         if (count % 10 == 0)
                         {
-                            progressCallback(Localizer.Format(
+                            progressCallback(Localizer.GetText(
                                 DecodeString("e_^ZN7d\u0014 /\t\u001F\0\u001EæÅùùõÖ", "\u0014í±l§D"),
                                 new string[] { count.ToString(DecodeString("3´", "kê5ñÞf\"\u001A\u009BFád")) }), 20d);
                         }
@@ -187,7 +187,7 @@ namespace WelreLio.Core.ExportImport
             logger.Log(LogLevel.Info, session,
                 string.Concat(DecodeString("í×ÆÒ¶¿·½À", "\u009Aìå;Bµ£j_"), $"{entries.Count:#,0}", DecodeString("\u009B\u008E\u00A0¾¼\u00AD", "")),
                 148);
-            progressCallback(Localizer.Format(DecodeString("e_^ZN7d\u0014 /\t\u001F\0\u001EæÅùùõÖ", ""),
+            progressCallback(Localizer.GetText(DecodeString("e_^ZN7d\u0014 /\t\u001F\0\u001EæÅùùõÖ", ""),
                 new string[] { entries.Count.ToString(DecodeString("=J", "ê¾pYÉc¶¥\u008C")) }), 20d);
 
             // 3. Link rows
@@ -200,7 +200,7 @@ namespace WelreLio.Core.ExportImport
                     {
                         if (count % 10 == 0)
                         {
-                            progressCallback(Localizer.Format(
+                            progressCallback(Localizer.GetText(
                                 DecodeString("", "\u0089V¡ãñT½\u0089]!÷ {·a2ø°"),
                                 new string[] { count.ToString(DecodeString("7°", "")) }), 25d);
                         }
@@ -211,7 +211,7 @@ namespace WelreLio.Core.ExportImport
             logger.Log(LogLevel.Info, session,
                 string.Concat(DecodeString("", "î=\u008F®)d\u0008>å»"), $"{entries.Count:#,0}", DecodeString(".FyW^XVX5", ".o\u001FQ£")),
                 166);
-            progressCallback(Localizer.Format(DecodeString("", ""),
+            progressCallback(Localizer.GetText(DecodeString("", ""),
                 new string[] { entries.Count.ToString(DecodeString(";L", "")) }), 25d);
 
             // 4. Attachment rows
@@ -282,7 +282,7 @@ namespace WelreLio.Core.ExportImport
                     {
                         if (count % 10 == 0)
                         {
-                            progressCallback(Localizer.Format(
+                            progressCallback(Localizer.GetText(
                                 DecodeString("ÃõäôÐÝ\u009EòÆµ£¡®\u0084\u008C®\u0082\u0089do{wDF[E", "0Ü\u0005t,\u0091Æì¾+"),
                                 new string[] { count.ToString(DecodeString("z\u000B", "")) }), 34d);
                         }
@@ -313,7 +313,7 @@ namespace WelreLio.Core.ExportImport
             logger.Log(LogLevel.Info, session,
                 string.Concat(DecodeString("sE4$ -\u0005\u0003N", "C¿^Ô5¸í"), $"{entries.Count:#,0}", DecodeString("", "¨n\u0019\u0017")),
                 254);
-            progressCallback(Localizer.Format(DecodeString("AsbvRS\0pD3%#,:\u0002,\0\u000FãêøúûËØÀ", "µ\u0099·üe"),
+            progressCallback(Localizer.GetText(DecodeString("AsbvRS\0pD3%#,:\u0002,\0\u000FãêøúûËØÀ", "µ\u0099·üe"),
                 new string[] { entries.Count.ToString(DecodeString(",Y", "")) }), 34d);
 
             // 5. Chat channel role rows
@@ -326,7 +326,7 @@ namespace WelreLio.Core.ExportImport
                     {
                         if (count % 10 == 0)
                         {
-                            progressCallback(Localizer.Format(
+                            progressCallback(Localizer.GetText(
                                 DecodeString("", ""),
                                 new string[] { count.ToString(DecodeString("J;", "Ë¼o\u000CU2p\u0006t¨Æ\u000E²")) }), 36d);
                         }
@@ -337,7 +337,7 @@ namespace WelreLio.Core.ExportImport
             logger.Log(LogLevel.Info, session,
                 string.Concat(DecodeString("", ""), $"{entries.Count:#,0}", DecodeString("Ó·mmyqwFMGS.&\u00039:\u0017", "")),
                 272);
-            progressCallback(Localizer.Format(DecodeString("", ""),
+            progressCallback(Localizer.GetText(DecodeString("", ""),
                 new string[] { entries.Count.ToString(DecodeString("á\u0086", "\u0008©\u0086wè¿±")) }), 36d);
 
             // 6. User data rows
@@ -351,7 +351,7 @@ namespace WelreLio.Core.ExportImport
                     {
                         if (count % 10 == 0)
                         {
-                            progressCallback(Localizer.Format(
+                            progressCallback(Localizer.GetText(
                                 DecodeString("", "Cê\u008F²a\u0092wsÁ"),
                                 new string[] { count.ToString(DecodeString("!F", "ö7Pð\u0004BñoÙÅÎ]\u0085xaIÏ\u00142i~")) }), 37d);
                         }
@@ -362,7 +362,7 @@ namespace WelreLio.Core.ExportImport
             logger.Log(LogLevel.Info, session,
                 string.Concat(DecodeString("VbQG]BX k", "Ý,Ø0,x²\u001Ac\u0093LD"), $"{entries.Count:#,0}", DecodeString("¶ßÖÊÛ×\u0095´«§¯", "e!§hå»IÈ\u001Aø\u009DÍ")),
                 292);
-            progressCallback(Localizer.Format(DecodeString("E\u007F~znW\u0004t@O)? >\u0006+\u0002\u0016\u0017ëÙàÿÓÛ", ""),
+            progressCallback(Localizer.GetText(DecodeString("E\u007F~znW\u0004t@O)? >\u0006+\u0002\u0016\u0017ëÙàÿÓÛ", ""),
                 new string[] { entries.Count.ToString(DecodeString("\u0092Ó", "")) }), 37d);
 
             // 7. Type definition rows
@@ -375,7 +375,7 @@ namespace WelreLio.Core.ExportImport
                     {
                         if (count % 10 == 0)
                         {
-                            progressCallback(Localizer.Format(
+                            progressCallback(Localizer.GetText(
                                 DecodeString("|87!'(M/\t\u0008\u0010ôùñÿñÐÞÔîª¥½®\u0092", "â~\u008DJìÄ\u0005pÝÚE±"),
                                 new string[] { count.ToString(DecodeString("Õ\u0092", "»*\u0098\u001DÈ.~Jf¬\u0087¢\\5")) }), 38d);
                         }
@@ -386,7 +386,7 @@ namespace WelreLio.Core.ExportImport
             logger.Log(LogLevel.Info, session,
                 string.Concat(DecodeString("t@O)? >\u0006I", "î^\u0018ËD\u0099"), $"{entries.Count:#,0}", DecodeString("«ÁàÎÄþÚÕ\u00AD¾¢", "ïV¬\u0098íjú`\t")),
                 310);
-            progressCallback(Localizer.Format(DecodeString("ËíìÌØÅ\u0096ú¾½»©\u0096\u008C\u0094¤\u0087hnDtKGDD", "záø9\u001F"),
+            progressCallback(Localizer.GetText(DecodeString("ËíìÌØÅ\u0096ú¾½»©\u0096\u008C\u0094¤\u0087hnDtKGDD", "záø9\u001F"),
                 new string[] { entries.Count.ToString(DecodeString("P\u0015", "g9À¼\u00A0Æòù\u0082@\\L\u0083 Q")) }), 38d);
 
             // 8. Tag rows
@@ -399,7 +399,7 @@ namespace WelreLio.Core.ExportImport
                     {
                         if (count % 10 == 0)
                         {
-                            progressCallback(Localizer.Format(
+                            progressCallback(Localizer.GetText(
                                 DecodeString("", "z18ú\u0002(k\u0003ØõÖ* "),
                                 new string[] { count.ToString(DecodeString("T\u0011", "íoiSÆÝQs")) }), 39d);
                         }
@@ -410,7 +410,7 @@ namespace WelreLio.Core.ExportImport
             logger.Log(LogLevel.Info, session,
                 string.Concat(DecodeString("", "\r*b'i\u0094."), $"{entries.Count:#,0}", DecodeString("É¤\u0098\u0093d~`tLLC", "©/u\u009BIg_")),
                 328);
-            progressCallback(Localizer.Format(DecodeString("\u008C¨§±\u0097\u0098Ý¿zy\u007Fej@HgU,*<\"2\n\u000E\u0001", "ºÉÅ\u007F\u0083Þ"),
+            progressCallback(Localizer.GetText(DecodeString("\u008C¨§±\u0097\u0098Ý¿zy\u007Fej@HgU,*<\"2\n\u000E\u0001", "ºÉÅ\u007F\u0083Þ"),
                 new string[] { entries.Count.ToString(DecodeString("\u0094Ñ", "\u008BB^®r!`")) }), 39d);
 
             // 9. Tag link rows
@@ -423,7 +423,7 @@ namespace WelreLio.Core.ExportImport
                     {
                         if (count % 10 == 0)
                         {
-                            progressCallback(Localizer.Format(
+                            progressCallback(Localizer.GetText(
                                 DecodeString("\u0087±\u00A0¸¬\u0091Â¶\u0082rfbc{AoRV$&+7/!\u001D\u0017\u0017ôô", "Af7ãöY¿\u001BÝè"),
                                 new string[] { count.ToString(DecodeString("\u0012S", "w\u001F\u008C9")) }), 40d);
                         }
@@ -434,7 +434,7 @@ namespace WelreLio.Core.ExportImport
             logger.Log(LogLevel.Info, session,
                 string.Concat(DecodeString("", ""), $"{entries.Count:#,0}", DecodeString("", "pa?\n\u009E}-XÁ\"µ")),
                 346);
-            progressCallback(Localizer.Format(DecodeString("\u00040?9/\u0010E7\u0001ðèüáùÇéÐÔÚ¨©µ©§\u009F\u0095\u0099\u008Au", "Ám\u001Eó\u000C\u008A0"),
+            progressCallback(Localizer.GetText(DecodeString("\u00040?9/\u0010E7\u0001ðèüáùÇéÐÔÚ¨©µ©§\u009F\u0095\u0099\u008Au", "Ám\u001Eó\u000C\u008A0"),
                 new string[] { entries.Count.ToString(DecodeString("H=", "Ò3v\u0089\u00A0¨ËåRVð")) }), 40d);
 
             // 10. Event rows
@@ -447,7 +447,7 @@ namespace WelreLio.Core.ExportImport
                     {
                         if (count % 10 == 0)
                         {
-                            progressCallback(Localizer.Format(
+                            progressCallback(Localizer.GetText(
                                 DecodeString("ÓåÔÄÀÍî\u0082¶¥³\u0091\u009E\u0094\u009CFnkyxgOWQQ/9=4\u000C\u001A", "\u0085gaH2Ìéu"),
                                 new string[] { count.ToString(DecodeString("Î·", "")) }), 40d);
                         }
@@ -458,7 +458,7 @@ namespace WelreLio.Core.ExportImport
             logger.Log(LogLevel.Info, session,
                 string.Concat(DecodeString("ÑãÒÆÂÃÛ¡ì", "\u001B\u0089³<Ç!"), $"{entries.Count:#,0}", DecodeString("\u007F \u0004\u0011\u0017æÍõñ÷ËÅÇÓ®¦¼", "")),
                 364);
-            progressCallback(Localizer.Format(DecodeString("", "¶\u0006\u000C\u000Fº"),
+            progressCallback(Localizer.GetText(DecodeString("", "¶\u0006\u000C\u000Fº"),
                 new string[] { entries.Count.ToString(DecodeString("<I", "N\u0096ALRq")) }), 40d);
 
             // 11. Event link rows
@@ -471,7 +471,7 @@ namespace WelreLio.Core.ExportImport
                     {
                         if (count % 10 == 0)
                         {
-                            progressCallback(Localizer.Format(
+                            progressCallback(Localizer.GetText(
                                 DecodeString("(\u000C\u000Bíûä¹ÛÝÜÜÈµ\u00AD«\u0090´\u0081\u0087\u0096°o{{wsGNA", ""),
                                 new string[] { count.ToString(DecodeString("ù\u008E", "")) }), 40d);
                         }
@@ -482,7 +482,7 @@ namespace WelreLio.Core.ExportImport
             logger.Log(LogLevel.Info, session,
                 string.Concat(DecodeString("HlkM[DRZe", ""), $"{entries.Count:#,0}", DecodeString("Î³\u0095agvPNTZTR /\"", "«:&â$e\u0005")),
                 382);
-            progressCallback(Localizer.Format(DecodeString("", "å½ù\u0005Ù\u0083"),
+            progressCallback(Localizer.GetText(DecodeString("", "å½ù\u0005Ù\u0083"),
                 new string[] { entries.Count.ToString(DecodeString("\u0084á", "\u009FgçÛ¦>")) }), 40d);
 
             // 12. Sync units
@@ -494,7 +494,7 @@ namespace WelreLio.Core.ExportImport
                 string.Concat(DecodeString("4\0\u000FéÿàþÆ\u0089", ""), $"{syncUnits.Count}", DecodeString("", "'ÚTÎðÅü5L´\u0085")),
                 391);
 
-            progressCallback(Localizer.Format(DecodeString("ãÕÄÔ°½þ\u0092¦\u0095\u0083\u0081\u008EgmRe\u007FLBrY\"-<%", ""), 0, false), 41d);
+            progressCallback(Localizer.GetText(DecodeString("ãÕÄÔ°½þ\u0092¦\u0095\u0083\u0081\u008EgmRe\u007FLBrY\"-<%", ""), 0, false), 41d);
             using (ZipOutputStream zip = syncStore.CreateZipStream(session.ExportId, ExportFolder.Staging))
             {
                 var packedNames = new HashSet<string>();
@@ -574,7 +574,7 @@ namespace WelreLio.Core.ExportImport
                     packedCount++;
                     if (packedCount % 10 == 0)
                     {
-                        progressCallback(Localizer.Format(DecodeString("", ""), new string[]
+                        progressCallback(Localizer.GetText(DecodeString("", ""), new string[]
                         {
                             packedCount.ToString(DecodeString("4±", "")),
                             attachmentsToPack.Count.ToString(DecodeString("¾Ç", "/\u0012ØÖ\u0085º"))

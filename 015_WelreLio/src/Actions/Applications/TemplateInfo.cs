@@ -16,9 +16,9 @@ namespace WelreLio.Actions.Applications
 
         protected override void Execute(BrainActionContext context)
         {
-            string text = Localizer.Localize(Decode("\u000B%#*\n\u0002]#äû", "¥®®Fés>¹â"), 0, false);
-            string text2 = Localizer.Localize(Decode("ÆþæíÏÉ\u0080ûÓ", ""), 0, false);
-            if (DesktopApp.Dialogs.AskChoice(Localizer.Localize(Decode("", "îÀD]\u0089"), 0, false), Localizer.Localize(Decode("", "·ÁØþÊ\u008Eë$\u0081\r"), 0, false), new string[] { text, text2 }) == text)
+            string text = Localizer.GetText(Decode("\u000B%#*\n\u0002]#äû", "¥®®Fés>¹â"), 0, false);
+            string text2 = Localizer.GetText(Decode("ÆþæíÏÉ\u0080ûÓ", ""), 0, false);
+            if (DesktopApp.Dialogs.AskChoice(Localizer.GetText(Decode("", "îÀD]\u0089"), 0, false), Localizer.GetText(Decode("", "·ÁØþÊ\u008Eë$\u0081\r"), 0, false), new string[] { text, text2 }) == text)
             {
                 string text3 = DesktopApp.Paths.GetTemplatesFolder();
                 System.IO.Directory.CreateDirectory(text3);

@@ -19,11 +19,11 @@ namespace WelreLio.Assistant.Commands
         {
             if (!BrainApp.ActiveTextEditor.Selection.HasText)
             {
-                return Localizer.Localize(Unscramble("Ïó÷á±", ")o¦\u0099ºIÃ"), 0, false);
+                return Localizer.GetText(Unscramble("Ïó÷á±", ")o¦\u0099ºIÃ"), 0, false);
             }
             else
             {
-                return Localizer.Localize(Unscramble("¯\u009C\u0097oh~s0kCG_2f\n.)\u0016\n\u0011\rÁäúüóÍãÅÝÒµ\u008B¦´\u008Fº\u0095\u009B\u009Bey}tL", "¬\u009C¥ò\u008FÌ¿Ò"), 0, false);
+                return Localizer.GetText(Unscramble("¯\u009C\u0097oh~s0kCG_2f\n.)\u0016\n\u0011\rÁäúüóÍãÅÝÒµ\u008B¦´\u008Fº\u0095\u009B\u009Bey}tL", "¬\u009C¥ò\u008FÌ¿Ò"), 0, false);
             }
         }
 
@@ -31,11 +31,11 @@ namespace WelreLio.Assistant.Commands
         {
             if (!BrainApp.ActiveTextEditor.Selection.HasText)
             {
-                return Localizer.Localize(Unscramble("÷Ô¯¤±¹ºË¢\u009C\u008Egz>RfQ^RY5\t,\"4\u000B\u0005;\råêýÓîÌÇÿ×Ë£", "Ò¥Î\u0081¸Å\u009F¸Ú·Ê"), 1, false);
+                return Localizer.GetText(Unscramble("÷Ô¯¤±¹ºË¢\u009C\u008Egz>RfQ^RY5\t,\"4\u000B\u0005;\råêýÓîÌÇÿ×Ë£", "Ò¥Î\u0081¸Å\u009F¸Ú·Ê"), 1, false);
             }
             else
             {
-                return Localizer.Localize(Unscramble("ÅÒãÅù\u0098ûð\u009Fú\u0090¯ÍÑÞÑ°Ë¨¥\u008C\u0088\u0087óë\u0092å\u0097\u0081¸¢\u0083\u0085¸ÑÆ¸¹¹\u0093ÛÌÇºÇ³Ô¨«\u008BÔÛÎ¡ÖÎ¨ß\u0082¼·Î¥Öä×Ê®È¼Ñ³\u008Fí¼\u0096¥ïà¨", "Ê'7 ³Úïr\u008AF"), 1, false);
+                return Localizer.GetText(Unscramble("ÅÒãÅù\u0098ûð\u009Fú\u0090¯ÍÑÞÑ°Ë¨¥\u008C\u0088\u0087óë\u0092å\u0097\u0081¸¢\u0083\u0085¸ÑÆ¸¹¹\u0093ÛÌÇºÇ³Ô¨«\u008BÔÛÎ¡ÖÎ¨ß\u0082¼·Î¥Öä×Ê®È¼Ñ³\u008Fí¼\u0096¥ïà¨", "Ê'7 ³Úïr\u008AF"), 1, false);
             }
         }
 

@@ -17,9 +17,9 @@ namespace WelreLio.BrainScript.Nodes
 		{
 			if (!Workspace.ActiveEditor.Selection.IsRange)
 			{
-				return WelreLio.Common.Localization.Localize(Decode("", ""), 0, false);
+				return Localization.GetText(Decode("", ""), 0, false);
 			}
-			return WelreLio.Common.Localization.Localize(Decode("", ""), 0, false);
+			return Localization.GetText(Decode("", ""), 0, false);
 		}
 
 		private static string Decode(string data, string key)
@@ -37,9 +37,9 @@ namespace WelreLio.BrainScript.Nodes
 		{
 			if (!Workspace.ActiveEditor.Selection.IsRange)
 			{
-				return WelreLio.Common.Localization.Localize(Decode("äÁØÑ¢¤µö\u0091\u0089\u0099\u0091\u0088-I~uoJH@^\u000C&$2", "\u00AD\u008Ewóvf@°xCb"), 1, false);
+				return Localization.GetText(Decode("äÁØÑ¢¤µö\u0091\u0089\u0099\u0091\u0088-I~uoJH@^\u000C&$2", "\u00AD\u008Ewóvf@°xCb"), 1, false);
 			}
-			return WelreLio.Common.Localization.Localize(Decode("[pK@UU&g\u001E8*\0\u001F]9îåÿúøÐÎáÜ¬¢\u00AD¡µ\u008C\u0084", "·',\rÌ~·¼"), 1, false);
+			return Localization.GetText(Decode("[pK@UU&g\u001E8*\0\u001F]9îåÿúøÐÎáÜ¬¢\u00AD¡µ\u008C\u0084", "·',\rÌ~·¼"), 1, false);
 		}
 
 		public override string Summary => Decode("ÉþõòÇÃÐ\u0095\u008C¦¤²\u00ADË¯\u009C\u0097reuc{kCG_", "\u0014Êú°¶X¢^&\u008FhÎU:\u0012[");

@@ -12,15 +12,15 @@ namespace WelreLio.Commands.AI {
         }
         public override string GetTitle(CommandContext context) {
             if (!App.NotesEditor.Selection.HasSelection) {
-                return Localizer.Localize(Unscramble("]JA^[/,a\u00182\u0010\u000E\u0001WÔõïûïÏËÅÝñ©¹±", "55s@\u000F×"), 0, false);
+                return Localizer.GetText(Unscramble("]JA^[/,a\u00182\u0010\u000E\u0001WÔõïûïÏËÅÝñ©¹±", "55s@\u000F×"), 0, false);
             }
-            return Localizer.Localize(Unscramble(".\u001B\u0016ïèþó°ëÃÇß²æ\u009B¤¼\u008A\u0098\u009E\u0098um\\sqAHFP/)", ""), 0, false);
+            return Localizer.GetText(Unscramble(".\u001B\u0016ïèþó°ëÃÇß²æ\u009B¤¼\u008A\u0098\u009E\u0098um\\sqAHFP/)", ""), 0, false);
         }
         public override string GetTooltip(CommandContext context) {
             if (!App.NotesEditor.Selection.HasSelection) {
-                return Localizer.Localize(Unscramble("", "íT \u007F½&\u001EÐ¤"), 1, false);
+                return Localizer.GetText(Unscramble("", "íT \u007F½&\u001EÐ¤"), 1, false);
             }
-            return Localizer.Localize(Unscramble("ËàûðÅÅÖ\u0097\u008E¨º°¯Í¾\u0083\u0099ntbthFyTTZ%9=4\u000C", ""), 1, false);
+            return Localizer.GetText(Unscramble("ËàûðÅÅÖ\u0097\u008E¨º°¯Í¾\u0083\u0099ntbthFyTTZ%9=4\u000C", ""), 1, false);
         }
         public override string IconName {
             get {
@@ -28,7 +28,7 @@ namespace WelreLio.Commands.AI {
             }
         }
         public override void Execute(BrainView view) {
-            TextInputPopup popup = new TextInputPopup((Widget)DesktopApp.MainWidget, new System.Action<string>(OnLanguageEntered), Ixlerio.InputKind.SingleLine, 16d, "", Localizer.Localize(Unscramble("", ""), 0, false), 1024);
+            TextInputPopup popup = new TextInputPopup((Widget)DesktopApp.MainWidget, new System.Action<string>(OnLanguageEntered), Ixlerio.InputKind.SingleLine, 16d, "", Localizer.GetText(Unscramble("", ""), 0, false), 1024);
             Point location = Desktop.MouseLocation;
             location.X -= popup.Width / 2d;
             location.Y -= popup.Height / 2d;

@@ -22,14 +22,14 @@ namespace WelreLio.Commands.Notes
         {
             if (!DesktopApp.NotesEditor.Selection.HasSelection)
             {
-                return WelreLio.Common.Localization.Translate
+                return Localization.GetText
                 (
                     Unscramble("", ""),
                     0, false
                 );
             }
 
-            return WelreLio.Common.Localization.Translate
+            return Localization.GetText
             (
                 Unscramble
                 (
@@ -44,7 +44,7 @@ namespace WelreLio.Commands.Notes
         {
             if (!DesktopApp.NotesEditor.Selection.HasSelection)
             {
-                return WelreLio.Common.Localization.Translate
+                return Localization.GetText
                 (
                     Unscramble("", "\u000F®7\u0083"), 1,
                     false

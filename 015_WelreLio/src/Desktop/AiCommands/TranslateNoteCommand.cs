@@ -18,17 +18,17 @@ namespace WelreLio.Desktop.AiCommands
         public override string GetTitle(CommandContext context)
         {
             if (!AppState.ActiveEditor.Selection.HasSelection)
-                return Localizer.Localize(Unscramble("\u0002'\";<\n\u000F\\7ïóëæ²÷ØÐÖÌª¬\u00A0¾¬\u0086\u0084\u0092", "\u00126#Õ$ú\u007Fw"), 0, false);
+                return Localizer.GetText(Unscramble("\u0002'\";<\n\u000F\\7ïóëæ²÷ØÐÖÌª¬\u00A0¾¬\u0086\u0084\u0092", "\u00126#Õ$ú\u007Fw"), 0, false);
             else
-                return Localizer.Localize(Unscramble("@e|u~HI\u001Au-=5$p1\u001E\u0012\u0014òäîâø÷ÎÞÜ£³§º²", "À\tnÊÆ×\u0004°´Ö\u0083¬"), 0, false);
+                return Localizer.GetText(Unscramble("@e|u~HI\u001Au-=5$p1\u001E\u0012\u0014òäîâø÷ÎÞÜ£³§º²", "À\tnÊÆ×\u0004°´Ö\u0083¬"), 0, false);
         }
 
         public override string GetDescription(CommandContext context)
         {
             if (!AppState.ActiveEditor.Selection.HasSelection)
-                return Localizer.Localize(Unscramble("", "uÅÅÌ\u0098£)«O"), 1, false);
+                return Localizer.GetText(Unscramble("", "uÅÅÌ\u0098£)«O"), 1, false);
             else
-                return Localizer.Localize(Unscramble("", "9\u008FÁÓ°9"), 1, false);
+                return Localizer.GetText(Unscramble("", "9\u008FÁÓ°9"), 1, false);
         }
 
         public override string IconKey
@@ -41,7 +41,7 @@ namespace WelreLio.Desktop.AiCommands
 
         public override void Execute(NotesPane pane)
         {
-            TextInputDialog dialog = new TextInputDialog((Widget) MainWindow.Root, new Action<string>(OnTextEntered), Ixlerio.InputDialogStyle.MultiLine, 16.0, "", Localizer.Localize(Unscramble("", "ýÝ\u0088ÅØ }¯3y"), 0, false), 1024);
+            TextInputDialog dialog = new TextInputDialog((Widget) MainWindow.Root, new Action<string>(OnTextEntered), Ixlerio.InputDialogStyle.MultiLine, 16.0, "", Localizer.GetText(Unscramble("", "ýÝ\u0088ÅØ }¯3y"), 0, false), 1024);
             Point point = Desktop.MouseLocation;
             point.X -= dialog.Width / 2.0;
             point.Y -= dialog.Height / 2.0;

@@ -72,7 +72,7 @@ namespace WelreLio.Desktop.Commands
         protected override void Execute(CommandContext
         context)
         {
-            var openFileDialog=new OpenFileDialog(WelreLio.Sys.Localizer.Translate(Decode("z,-?5\u0006F&\u001B\rëùæÛÉÉÊÜÒ¤¹ÿ\u008C¶\u0092\u0081\u0091","ÊL·o7ü¤"),0,false));
+            var openFileDialog=new OpenFileDialog(Localizer.GetText(Decode("z,-?5\u0006F&\u001B\rëùæÛÉÉÊÜÒ¤¹ÿ\u008C¶\u0092\u0081\u0091","ÊL·o7ü¤"),0,false));
             openFileDialog.Multiselect=false;
             if(openFileDialog.Run())
             {
@@ -181,7 +181,7 @@ namespace WelreLio.Desktop.Commands
         protected override void Execute(CommandContext
         context)
         {
-            App.Dialogs.ShowMessage(WelreLio.Sys.Localizer.Translate(Decode("","\t\u0004 ©\u009BÉ¨"),0,false),WelreLio.Sys.Localizer.Translate(Decode("6\u0010áëáò²àÅßÌÞ¥¹\u0081¨Ì¤\u0095\u0084\u008Dgjq","¦÷\"±ý\u009E¼Á"),0,false));
+            App.Dialogs.ShowMessage(Localizer.GetText(Decode("","\t\u0004 ©\u009BÉ¨"),0,false),Localizer.GetText(Decode("6\u0010áëáò²àÅßÌÞ¥¹\u0081¨Ì¤\u0095\u0084\u008Dgjq","¦÷\"±ý\u009E¼Á"),0,false));
         }
         public override bool ShowInMenu
         {

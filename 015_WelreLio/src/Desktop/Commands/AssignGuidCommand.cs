@@ -16,19 +16,19 @@ namespace WelreLio.Desktop.Commands
             App.Storage.SaveAll();
             if (App.Sessions.GetOpenSessions(brain.Info).Count() > 0)
             {
-                App.Notifications.ShowMessage(brain.Name, Localizer.Localize(Decode("æ×Ê³¦©°ò¡\u0098\u0090\u0091nN`@oF", "\u008B\u0085§òø\\xË"), 0, false));
+                App.Notifications.ShowMessage(brain.Name, Localizer.GetText(Decode("æ×Ê³¦©°ò¡\u0098\u0090\u0091nN`@oF", "\u008B\u0085§òø\\xË"), 0, false));
                 return;
             }
             AssignGuidDialog dialog = new AssignGuidDialog(CurrentBrain.Name, CurrentBrain.StorageType == BrainStorageType.Shared);
-            if (dialog.Run(AppCommand.MainWindow) == Localizer.Localize(Decode("", "¯nè¡*+%"), 0, false))
+            if (dialog.Run(AppCommand.MainWindow) == Localizer.GetText(Decode("", "¯nè¡*+%"), 0, false))
             {
                 TaskLogging.EnableExceptionLogging(Task.Run(delegate
                 {
-                    Guid activity = App.Activity.Begin(Localizer.Localize(Decode("", "mÇÝ\u0097GvæÇ["), 0, false));
+                    Guid activity = App.Activity.Begin(Localizer.GetText(Decode("", "mÇÝ\u0097GvæÇ["), 0, false));
                     using (App.Services.Get<SyncService>().SuspendSync(null))
                     {
                         NotificationCenter notifications = App.Notifications;
-                        Notification notification = Notification.Create(Localizer.Localize(Decode("SwD@\\]o\t<%4\u0003\u00050\u000BáîàÒéÊÎ\u009FùÌµ¤³µ\u008B\u0087\u0097", "JÜA®\\"), new string[] { brain.Name }), Notification.ProgressState.Running, NotificationKind.Progress);
+                        Notification notification = Notification.Create(Localizer.GetText(Decode("SwD@\\]o\t<%4\u0003\u00050\u000BáîàÒéÊÎ\u009FùÌµ¤³µ\u008B\u0087\u0097", "JÜA®\\"), new string[] { brain.Name }), Notification.ProgressState.Running, NotificationKind.Progress);
                         notifications.Post(notification);
                         var result = App.BrainManager.AssignNewGuid(brain.Info, delegate(int progress)
                         {
@@ -48,7 +48,7 @@ namespace WelreLio.Desktop.Commands
                             {
                                 message = Decode("z,-?5\u0006F.\u0005\u000EíìüÛÒÆÇÛû¶£µö\u0099\u008F\u0081\u0091²m_b}", "\u001AÜº\u008CO«");
                             }
-                            App.Notifications.ShowMessage(brain.Name, Localizer.Localize(message, 0, false));
+                            App.Notifications.ShowMessage(brain.Name, Localizer.GetText(message, 0, false));
                         }
                     }
                     App.Activity.End(activity);

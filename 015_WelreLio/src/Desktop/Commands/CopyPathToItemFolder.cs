@@ -17,20 +17,20 @@ namespace WelreLio.Desktop.Commands
 		{
 			if (!Command.HasFocusedItem)
 			{
-				return string.Format(WelreLio.Core.Localizer.Localize(TextKey, 0, false), WelreLio.Core.Localizer.Localize(Decode("°`\u007F`{FM\u0001y_..1-", "À÷óQ)ô"), 0, false));
+				return string.Format(Localizer.GetText(TextKey, 0, false), Localizer.GetText(Decode("°`\u007F`{FM\u0001y_..1-", "À÷óQ)ô"), 0, false));
 			}
 			bool flag = Command.ActiveItem.Kind == WelreLio.Core.Model.Item.ItemKind.Link;
-			return string.Format(WelreLio.Core.Localizer.Localize(TextKey, 0, false), flag ? WelreLio.Core.Localizer.Localize(Decode("", "þ­\u0094Þ\u007FÔØí"), 0, false) : WelreLio.Core.Localizer.Localize(Decode("\u0008) )\0\u000F\nX1íåù", "ÍS@ã"), 0, false));
+			return string.Format(Localizer.GetText(TextKey, 0, false), flag ? Localizer.GetText(Decode("", "þ­\u0094Þ\u007FÔØí"), 0, false) : Localizer.GetText(Decode("\u0008) )\0\u000F\nX1íåù", "ÍS@ã"), 0, false));
 		}
 
 		public override string GetDescription(CommandContext context)
 		{
 			if (!Command.HasFocusedItem)
 			{
-				return string.Format(WelreLio.Core.Localizer.Localize(TextKey, 1, false), WelreLio.Core.Localizer.Localize(Decode("m~][gkqüèÉßÐìÓÒ", "±\xd704\xf51\xc41\x1ff8\xa321\x96fb\xae03\xe126m"), 0, false));
+				return string.Format(Localizer.GetText(TextKey, 1, false), Localizer.GetText(Decode("m~][gkqüèÉßÐìÓÒ", "±\xd704\xf51\xc41\x1ff8\xa321\x96fb\xae03\xe126m"), 0, false));
 			}
 			bool flag = Command.ActiveItem.Kind == WelreLio.Core.Model.Item.ItemKind.Link;
-			return string.Format(WelreLio.Core.Localizer.Localize(TextKey, 1, false), flag ? WelreLio.Core.Localizer.Localize(Decode("nöéñÅñï×Ïòòæáææ", "U\u0082a¥ù*YÛ+þ®Ù\u001Då"), 0, false) : WelreLio.Core.Localizer.Localize(Decode("àÐõú½ãº°ê¦þæ)*DÌ¢í§ð", "\x02ÛÛÅæéå\xe55\f9p"), 0, false));
+			return string.Format(Localizer.GetText(TextKey, 1, false), flag ? Localizer.GetText(Decode("nöéñÅñï×Ïòòæáææ", "U\u0082a¥ù*YÛ+þ®Ù\u001Då"), 0, false) : Localizer.GetText(Decode("àÐõú½ãº°ê¦þæ)*DÌ¢í§ð", "\x02ÛÛÅæéå\xe55\f9p"), 0, false));
 		}
 
 		public static void CopyItemFolderPath(WelreLio.Sessions.BrainSession session, System.Guid itemId)

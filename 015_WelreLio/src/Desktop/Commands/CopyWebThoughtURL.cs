@@ -23,11 +23,11 @@ namespace WelreLio.Desktop.Commands
 				if (result.Item != null)
 				{
 					Xwt.Clipboard.SetText(result.Item);
-					message = WelreLio.Core.Localizer.Localize(Decode("<\u001D\u000Cõìóþ\u008CìÔÞÊë\u008F¼ª\u0098¿\u008A\u0094©mcf}I\\zdq", "¼²\u0094mT/(O"), new string[] { ((WelreLio.Core.Model.Thought)Command.ActiveItem).Name });
+					message = Localizer.GetText(Decode("<\u001D\u000Cõìóþ\u008CìÔÞÊë\u008F¼ª\u0098¿\u008A\u0094©mcf}I\\zdq", "¼²\u0094mT/(O"), new string[] { ((WelreLio.Core.Model.Thought)Command.ActiveItem).Name });
 				}
 				else
 				{
-					message = WelreLio.Core.Localizer.Localize(Decode("OU@RZHXZH¡³¢ô¤¨¥¥¦®¿­","§Å×§Æ"), 0, false);
+					message = Localizer.GetText(Decode("OU@RZHXZH¡³¢ô¤¨¥¥¦®¿­","§Å×§Æ"), 0, false);
 				}
 
 				WelreLio.Core.Notification notification = WelreLio.Core.Notification.Create(message, Command.ActiveSession.Owner, Command.ActiveSession.Brain.Identity, WelreLio.Core.Notification.NotificationKind.Information, WelreLio.Core.NotificationButtons.None);
@@ -35,7 +35,7 @@ namespace WelreLio.Desktop.Commands
 			}
 			catch (System.Exception ex)
 			{
-				DesktopApp.Ui.ShowError(WelreLio.Core.Localizer.Localize(Decode("8\u001bù.]6Ûü\x15Ú", "u5\u0015ð÷V6ÞùÕø\u007F"), 0, false), ex.Message);
+				DesktopApp.Ui.ShowError(Localizer.GetText(Decode("8\u001bù.]6Ûü\x15Ú", "u5\u0015ð÷V6ÞùÕø\u007F"), 0, false), ex.Message);
 			}
 		}
 

@@ -39,11 +39,11 @@ namespace WelreLio.Desktop.Commands
 			{
 				if (Command.IsMainWindowActive && !string.IsNullOrEmpty(Command.ActivePlex.TextEditor.SelectedText))
 				{
-					return WelreLio.Core.Localizer.Localize(Decode(";\u0010ëàõõÆ\u0087ñÃÊ¤¯»·\u0084\u0086\u009BØ¾pxRnUIL^P!%&", "\u0007Ûv\u001FG¸h¾=2"), 0, false);
+					return Localizer.GetText(Decode(";\u0010ëàõõÆ\u0087ñÃÊ¤¯»·\u0084\u0086\u009BØ¾pxRnUIL^P!%&", "\u0007Ûv\u001FG¸h¾=2"), 0, false);
 				}
 				else
 				{
-					return WelreLio.Core.Localizer.Localize(Decode("\u0003(#8=\r\u000E_=\u001BïùºØ×ÝöÅÑ¨\u0082¼®\u0084", "\u001E¼!Dv"), 0, false);
+					return Localizer.GetText(Decode("\u0003(#8=\r\u000E_=\u001BïùºØ×ÝöÅÑ¨\u0082¼®\u0084", "\u001E¼!Dv"), 0, false);
 				}
 			}
 
@@ -56,11 +56,11 @@ namespace WelreLio.Desktop.Commands
 			{
 				if (Command.IsMainWindowActive && !string.IsNullOrEmpty(Command.ActivePlex.TextEditor.SelectedText))
 				{
-					return WelreLio.Core.Localizer.Localize(Decode("!\u0006\u001D\u001A\u001Fëè½ÛÕÜÎÕÕ©®¼\u00ADÎ¤\u009B\u0081½p\u007FszHJK[H", "ÓãÖÓ\u007Fm~ë"), 1, false);
+					return Localizer.GetText(Decode("!\u0006\u001D\u001A\u001Fëè½ÛÕÜÎÕÕ©®¼\u00ADÎ¤\u009B\u0081½p\u007FszHJK[H", "ÓãÖÓ\u007Fm~ë"), 1, false);
 				}
 				else
 				{
-					return WelreLio.Core.Localizer.Localize(Decode("pU,%.89J.\u0016\u0010ô©ÍàèåØÞÕñ©¹±", "Ü\u0084èè\u009A_+º²\u001B"), 1, false);
+					return Localizer.GetText(Decode("pU,%.89J.\u0016\u0010ô©ÍàèåØÞÕñ©¹±", "Ü\u0084èè\u009A_+º²\u001B"), 1, false);
 				}
 			}
 

@@ -62,22 +62,22 @@ namespace WelreLio.Desktop.Commands
 						switch (elementTypeAndID.ElementType)
 						{
 							case ElementType.Thought:
-								label = Localizer.Localize(Unscramble("º\u009Bhx:KCZDRk7 ", ""), 0, false);
+								label = Localizer.GetText(Unscramble("º\u009Bhx:KCZDRk7 ", ""), 0, false);
 								break;
 							case ElementType.Link:
-								label = Localizer.Localize(Unscramble("", "\u0012{\u0015|°M'W"), 0, false);
+								label = Localizer.GetText(Unscramble("", "\u0012{\u0015|°M'W"), 0, false);
 								break;
 							case ElementType.Type:
-								label = Localizer.Localize(Unscramble("", ""), 0, false);
+								label = Localizer.GetText(Unscramble("", ""), 0, false);
 								break;
 							case ElementType.Attachment:
-								label = Localizer.Localize(Unscramble("âÓÓ±å\u0082¸\u0093\u0093\u008B¹\u0095j`FvfHBQY1", "n`².S\u007F\u00A0\u0003&ùl\u00A0:"), 0, false);
+								label = Localizer.GetText(Unscramble("âÓÓ±å\u0082¸\u0093\u0093\u008B¹\u0095j`FvfHBQY1", "n`².S\u007F\u00A0\u0003&ùl\u00A0:"), 0, false);
 								break;
 							case ElementType.LinkType:
-								label = Localizer.Localize(Unscramble("", ""), 0, false);
+								label = Localizer.GetText(Unscramble("", ""), 0, false);
 								break;
 							default:
-								label = Localizer.Localize(Unscramble("·gge9ND_G_\0<;7>\u000C\u0006\u0017\u0017ô", "?\u0097PÓtÕQ"), 0, false);
+								label = Localizer.GetText(Unscramble("·gge9ND_G_\0<;7>\u000C\u0006\u0017\u0017ô", "?\u0097PÓtÕQ"), 0, false);
 								_logger.Log(StringFormatter.Format(Unscramble("HJNJI%$:08C+\u0005\u000C\u001EååùþÌÝäÎÎ\u00A0öó¡Ñ\u0095ÏÛÝbi}\u007FSAL\u0016P!%'y\u0014\u0002\u0016\u0001\\ôãýô¿ÄÈ\u0094Î±¬´", "\u001F_8f\u0018/"), new object[]
 								{
 									elementTypeAndID.ElementType
@@ -87,7 +87,7 @@ namespace WelreLio.Desktop.Commands
 					}
 					else
 					{
-						label = Localizer.Localize(Unscramble("[xJ^\u001Ci!4:0\u0011\u0016\u0006\u0005\u0011\u000FêèÕïÖÈÓßÓ\u00A0¢§©", "òÀI\u0019*^\u008EW\u0082ÔMÝ³Q³\u008Cþ"), new string[]
+						label = Localizer.GetText(Unscramble("[xJ^\u001Ci!4:0\u0011\u0016\u0006\u0005\u0011\u000FêèÕïÖÈÓßÓ\u00A0¢§©", "òÀI\u0019*^\u008EW\u0082ÔMÝ³Q³\u008Cþ"), new string[]
 						{
 							ids.Count.ToString(Unscramble("\u0010U", "³L\u000EPý¢ ¡¦"))
 						});
@@ -121,9 +121,9 @@ namespace WelreLio.Desktop.Commands
 				}
 				else if (Clipboard.ContainsData(TransferDataType.Image))
 				{
-					dataForPaste = new DataForPaste(Localizer.Localize(Unscramble("³cca5rHCC[\u000C!2=\u0004", "\u0017Ö\u0093}f"), 0, false), delegate (DataForPaste.EnumToCallWith mode)
+					dataForPaste = new DataForPaste(Localizer.GetText(Unscramble("³cca5rHCC[\u000C!2=\u0004", "\u0017Ö\u0093}f"), 0, false), delegate (DataForPaste.EnumToCallWith mode)
 					{
-						string content = Attachments.AddData(Clipboard.GetImage(), Localizer.Localize(Unscramble("\u008A½·´\u008AÅ¢\u0098r|jrTIJU\\\u000E&#0", "8\u0098|{:ñèÏ²íy\u0016"), 0, false), -1);
+						string content = Attachments.AddData(Clipboard.GetImage(), Localizer.GetText(Unscramble("\u008A½·´\u008AÅ¢\u0098r|jrTIJU\\\u000E&#0", "8\u0098|{:ñèÏ²íy\u0016"), 0, false), -1);
 						if (mode == DataForPaste.EnumToCallWith.Default)
 						{
 							emitter.PublishSubItemElement(ElementEmitter.CreateRequest(ContentKind.Image, new string[]
@@ -149,7 +149,7 @@ namespace WelreLio.Desktop.Commands
 					string[] array = KnowledgeBrainClipboard.Current.Paths();
 					if (array != null && array.Length != 0)
 					{
-						dataForPaste = new DataForPaste(Localizer.Localize(array.Length == 1 ? Unscramble("ª\u008B\u009B\u0089*[sjTBh\\P&", "a\u00182<3=\u008Ds*") : Unscramble("Zb\u008eÏÚG¨", "K\u0080Û\u0005LßcÛöV«"), 0, false), delegate (DataForPaste.EnumToCallWith mode)
+						dataForPaste = new DataForPaste(Localizer.GetText(array.Length == 1 ? Unscramble("ª\u008B\u009B\u0089*[sjTBh\\P&", "a\u00182<3=\u008Ds*") : Unscramble("Zb\u008eÏÚG¨", "K\u0080Û\u0005LßcÛöV«"), 0, false), delegate (DataForPaste.EnumToCallWith mode)
 						{
 							if (mode == DataForPaste.EnumToCallWith.Default)
 							{
@@ -179,7 +179,7 @@ namespace WelreLio.Desktop.Commands
 
 				if (dataForPaste == null && !string.IsNullOrEmpty(clipboardText) && TextUtils.IsValidText(clipboardText, false))
 				{
-					dataForPaste = new DataForPaste(Localizer.Localize(Unscramble("ÜýñÓ\u0083äÚ±½µ\u0082¬\u0089", "B9DÑó$\u0011SV"), 0, false), delegate (DataForPaste.EnumToCallWith mode)
+					dataForPaste = new DataForPaste(Localizer.GetText(Unscramble("ÜýñÓ\u0083äÚ±½µ\u0082¬\u0089", "B9DÑó$\u0011SV"), 0, false), delegate (DataForPaste.EnumToCallWith mode)
 					{
 						if (mode == DataForPaste.EnumToCallWith.Default)
 						{
@@ -247,7 +247,7 @@ namespace WelreLio.Desktop.Commands
 			{
 				return dataForPaste.ActionLabel;
 			}
-			return Localizer.Localize(Unscramble("Äóüñôþò", "Åû±íøÿøüÒ±ÁîÿÍóòþ") + LabelKeySuffix, 0, false);
+			return Localizer.GetText(Unscramble("Äóüñôþò", "Åû±íøÿøüÒ±ÁîÿÍóòþ") + LabelKeySuffix, 0, false);
 		}
 
 		/// <summary>
@@ -313,7 +313,7 @@ namespace WelreLio.Desktop.Commands
 
 		public override string GetLabel(CommandContext context)
 		{
-			return Localizer.Localize(LabelKey, 0, false);
+			return Localizer.GetText(LabelKey, 0, false);
 		}
 
 		public override bool ShowInToolbar

@@ -7,22 +7,22 @@ namespace WelreLio.Desktop.Commands {
 
         public override string GetTitle(CommandContext context) {
             if (!App.ActiveEditor.Selection.IsRange) {
-                return WelreLio.Common.Localizer.Translate (Decode ("ðÕ¬¥®¸¹Ê¥\u009D\u008Dd{!DxSY[M%\t!!9", "È\u0090Q\t\u00A0V½Åí\u0016Ü:"), 0, false);
+                return Localizer.GetText (Decode ("ðÕ¬¥®¸¹Ê¥\u009D\u008Dd{!DxSY[M%\t!!9", "È\u0090Q\t\u00A0V½Åí\u0016Ü:"), 0, false);
             }
-            return WelreLio.Common.Localizer.Translate (Decode ("O|wLIAR\u0013\n$&<\u0013I<\u0010\u000BñãåýÌÃÁÑØ¶\u00A0¿¹", "\u0017?Rc©µ^Õn"), 0, false);
+            return Localizer.GetText (Decode ("O|wLIAR\u0013\n$&<\u0013I<\u0010\u000BñãåýÌÃÁÑØ¶\u00A0¿¹", "\u0017?Rc©µ^Õn"), 0, false);
         }
 
         public override string GetToolTip(CommandContext context) {
             if (!App.ActiveEditor.Selection.IsRange) {
-                return WelreLio.Common.Localizer.Translate (Decode ("n[V/(>3p+\u0003\u0007\u001Fò¦ÝóêÖÂÆÜ\u008E¨º°", "K\u0003\"¼µsq"), 1, false);
+                return Localizer.GetText (Decode ("n[V/(>3p+\u0003\u0007\u001Fò¦ÝóêÖÂÆÜ\u008E¨º°", "K\u0003\"¼µsq"), 1, false);
             }
-            return WelreLio.Common.Localizer.Translate (Decode ("¥\u0082\u0099\u0096bdu6QIYQHl\u001B5 ,\u000C\u0018\u0016)ääêõéÍÄÜ", "~ö\u0092ÞÍP*1ã"), 1, false);
+            return Localizer.GetText (Decode ("¥\u0082\u0099\u0096bdu6QIYQHl\u001B5 ,\u000C\u0018\u0016)ääêõéÍÄÜ", "~ö\u0092ÞÍP*1ã"), 1, false);
         }
 
         public override string IconName => Decode ("", "");
 
         public override void Execute (NotesView view) {
-            PromptWindow promptWindow = new PromptWindow (MainWindow.RootWidget, OnPromptSubmitted, Ixlerio.PopupStyle.Balloon, 16d, "", WelreLio.Common.Localizer.Translate (Decode ("\u008E¸¹³\u0089\u008AÚ©f}cqkCc[O'g\0;?\u0006\t\u001B\u0015íìêä", "Bh´kìûØ"), 0, false), 1024);
+            PromptWindow promptWindow = new PromptWindow (MainWindow.RootWidget, OnPromptSubmitted, Ixlerio.PopupStyle.Balloon, 16d, "", Localizer.GetText (Decode ("\u008E¸¹³\u0089\u008AÚ©f}cqkCc[O'g\0;?\u0006\t\u001B\u0015íìêä", "Bh´kìûØ"), 0, false), 1024);
             Xwt.Point location = Xwt.Desktop.MouseLocation;
             location.X -= promptWindow.Width / 2d;
             location.Y -= promptWindow.Height / 2d;

@@ -20,7 +20,7 @@ namespace WelreLio.Desktop.Commands
         protected override void Execute(CommandContext context)
         {
             Brain brain = CurrentBrain;
-            OpenFileDialog openFileDialog = new OpenFileDialog(Localizer.Localize(Decode("", "\u0091\u0018sPQ"), 0, false));
+            OpenFileDialog openFileDialog = new OpenFileDialog(Localizer.GetText(Decode("", "\u0091\u0018sPQ"), 0, false));
             openFileDialog.Multiselect = false;
             FileDialogFilter item;
             if (SystemInfo.IsWindows)

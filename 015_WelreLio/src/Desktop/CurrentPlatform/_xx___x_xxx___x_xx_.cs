@@ -35,15 +35,15 @@ namespace WelreLio.Desktop.CurrentPlatform
       var selText = ActiveTextEditor.Buffer.GetText (ActiveTextEditor.Selection, false);
       selText = selText.Trim ();
       if (string.IsNullOrWhiteSpace (selText) || ActiveTextEditor.IsEmpty (ActiveTextEditor.Selection)) {
-        return Localization.Translate (Labels.Search, 1, false);
+        return Localization.GetText (Labels.Search, 1, false);
       } else {
-        return Localization.Translate (Labels.Search_, new string[] { selText });
+        return Localization.GetText (Labels.Search_, new string[] { selText });
       }
     }
 
     public override string GetAlternateText (UserPreferences prefs)
     {
-      return Localization.Translate (Unscramble ("Bgb{|JO\u001C|$.:{\u000F\u0006\u000B\u0003\u001B\u0017Òåýè", "^û¼é\rÒü\u0006;\u0013#"), 1, false);
+      return Localization.GetText (Unscramble ("Bgb{|JO\u001C|$.:{\u000F\u0006\u000B\u0003\u001B\u0017Òåýè", "^û¼é\rÒü\u0006;\u0013#"), 1, false);
     }
     protected override void Execute (UserPreferences prefs)
     {
@@ -158,9 +158,9 @@ namespace WelreLio.Desktop.CurrentPlatform
     {
       DesktopApp.Settings.UseDefaultPasteLocation = !DesktopApp.Settings.UseDefaultPasteLocation;
       if (DesktopApp.Settings.UseDefaultPasteLocation) {
-        Brain.Status.Messages.Add (HistoryEntry.CreateMessage (Localization.Translate (Unscramble ("", "ÆáÜÑòTjÇ'$"), 0, false), HistoryEntry.EntryKind.Command, EntryOrigin.Local));
+        Brain.Status.Messages.Add (HistoryEntry.CreateMessage (Localization.GetText (Unscramble ("", "ÆáÜÑòTjÇ'$"), 0, false), HistoryEntry.EntryKind.Command, EntryOrigin.Local));
       } else {
-        Brain.Status.Messages.Add (HistoryEntry.CreateMessage (Localization.Translate (Unscramble ("\u008D¢½¦½\u0084\u008Fß½dnz;LBYE]h/9<\u001D\r\u001B\u001D\u0016\nñåýýåÍÉ×È¨¿", ""), 0, false), HistoryEntry.EntryKind.Command, EntryOrigin.Local));
+        Brain.Status.Messages.Add (HistoryEntry.CreateMessage (Localization.GetText (Unscramble ("\u008D¢½¦½\u0084\u008Fß½dnz;LBYE]h/9<\u001D\r\u001B\u001D\u0016\nñåýýåÍÉ×È¨¿", ""), 0, false), HistoryEntry.EntryKind.Command, EntryOrigin.Local));
       }
     }
   }
@@ -171,7 +171,7 @@ namespace WelreLio.Desktop.CurrentPlatform
     public override string GetText (UserPreferences prefs)
     {
       if (IsTextInputActive && FocusedTextField.HasFocus) {
-        return Localization.Translate (Labels.Undo + ArgumentSuffix, new string[] { "" });
+        return Localization.GetText (Labels.Undo + ArgumentSuffix, new string[] { "" });
       }
       string undoItemText = "";
       if (IsBrainLoaded) {
@@ -181,7 +181,7 @@ namespace WelreLio.Desktop.CurrentPlatform
         }                
       }
       
-      return Localization.Translate (Unscramble (">ëæÿøÎÃ\u0080", "¶l\u000BO:\u0082ý·M¿") + ArgumentSuffix, new string[] { undoItemText });
+      return Localization.GetText (Unscramble (">ëæÿøÎÃ\u0080", "¶l\u000BO:\u0082ý·M¿") + ArgumentSuffix, new string[] { undoItemText });
     }
 
     public override bool IsEnabled (UserPreferences prefs)
@@ -211,7 +211,7 @@ namespace WelreLio.Desktop.CurrentPlatform
         var undoItem = Brain.GetUndoStack ().Steps.LastOrDefault ();
         var undoItemText = undoItem !=  null ? undoItem.Caption : "";
         Brain.MoveUndoPosition (-1);
-        var historyEntry = HistoryEntry.Create (Localization.Translate (Labels.Undo + ArgumentSuffix, new string[] { undoItemText }), Brain.Id, Brain.ActiveThought.Id, HistoryEntry.EntryKind.Command, EntryOrigin.Local);
+        var historyEntry = HistoryEntry.Create (Localization.GetText (Labels.Undo + ArgumentSuffix, new string[] { undoItemText }), Brain.Id, Brain.ActiveThought.Id, HistoryEntry.EntryKind.Command, EntryOrigin.Local);
         DesktopApp.History.Add (historyEntry);
       }
     }

@@ -113,7 +113,7 @@ namespace WelreLio.Desktop.Integrity
             statusBox.PackStart(statusTextLabel);
 
             warningsTitleLabel = new TextLabel();
-            warningsTitleLabel.Text = Localization.Localize(DecodeString("", ";\u0004½g!>"), 0, false);
+            warningsTitleLabel.Text = Localization.GetText(DecodeString("", ";\u0004½g!>"), 0, false);
             warningsTitleLabel.Font = warningsTitleLabel.Font.WithWeight(FontWeight.Bold);
             warningsTitleLabel.Visible = false;
             warningsTitleLabel.MarginTop = 10;
@@ -127,7 +127,7 @@ namespace WelreLio.Desktop.Integrity
             Width = 650;
             Content = mainBox;
             Resizable = true;
-            Title = Localization.Localize(DecodeString("aERV./a\u0012<\u0010\n;\u0017ôâéçõ×ÓâÛÞ¨ã\u0080²\u0096\u0085\u0095", "djãr~\u0018~FòÊR\u009A"), new[] { brain.Name });
+            Title = Localization.GetText(DecodeString("aERV./a\u0012<\u0010\n;\u0017ôâéçõ×ÓâÛÞ¨ã\u0080²\u0096\u0085\u0095", "djãr~\u0018~FòÊR\u009A"), new[] { brain.Name });
             Shown += (sender, args) => RunCheck();
         }
 
@@ -142,7 +142,7 @@ namespace WelreLio.Desktop.Integrity
 
             issueStore.Clear();
             var placeholderRow = issueStore.AddRow();
-            issueStore.SetValue(placeholderRow, titleField, Localization.Localize(DecodeString("¾kh|xy\u000BhRN \u0001!\"8\u0003\u0019\u001B\rùÔíôò\u008DùÒÙÑ\u008F¾\u009Dµ²\u009B\u009F\u0090\u008Cc~g", "\u0082ÝÆÓ\u007F"), 0, false));
+            issueStore.SetValue(placeholderRow, titleField, Localization.GetText(DecodeString("¾kh|xy\u000BhRN \u0001!\"8\u0003\u0019\u001B\rùÔíôò\u008DùÒÙÑ\u008F¾\u009Dµ²\u009B\u009F\u0090\u008Cc~g", "\u0082ÝÆÓ\u007F"), 0, false));
             issueStore.SetValue(placeholderRow, isIssueField, false);
 
             spinner.Visible = true;
@@ -153,10 +153,10 @@ namespace WelreLio.Desktop.Integrity
             issueDescriptionLabel.Text = "";
 
             actionBox.Clear();
-            statusTitleLabel.Text = Localization.Localize(DecodeString("", "\t¨7p"), 0, false);
-            statusTextLabel.Text = Localization.Localize(DecodeString("y-*>6\u0007I*\u0014\u0008âÃÿìúÁßÝÏ»\u009A³¶°Ë»\u009B\u009FlZsvpl_pU,8#3)\u0001", "{DÔ¨,ù9ø"), 0, false);
+            statusTitleLabel.Text = Localization.GetText(DecodeString("", "\t¨7p"), 0, false);
+            statusTextLabel.Text = Localization.GetText(DecodeString("y-*>6\u0007I*\u0014\u0008âÃÿìúÁßÝÏ»\u009A³¶°Ë»\u009B\u009FlZsvpl_pU,8#3)\u0001", "{DÔ¨,ù9ø"), 0, false);
 
-            checkButton.Label = Localization.Localize(DecodeString("", ""), 0, false);
+            checkButton.Label = Localization.GetText(DecodeString("", ""), 0, false);
             checkButton.Sensitive = false;
 
             warningsTitleLabel.Visible = false;
@@ -202,25 +202,25 @@ namespace WelreLio.Desktop.Integrity
 
                                 spinner.Visible = false;
                                 checkButton.Sensitive = true;
-                                checkButton.Label = Localization.Localize(DecodeString(",\u0006\u0017\u0011ëì¼ÝÁÓÏüÒ·¯¶ª¶\u0092\u0094§\u0098bd?JzUYUI6\u001A360", "\u0088\u0090öXþ$"), 0, false);
+                                checkButton.Label = Localization.GetText(DecodeString(",\u0006\u0017\u0011ëì¼ÝÁÓÏüÒ·¯¶ª¶\u0092\u0094§\u0098bd?JzUYUI6\u001A360", "\u0088\u0090öXþ$"), 0, false);
 
                                 if (error != null)
                                 {
-                                    statusTitleLabel.Text = Localization.Localize(DecodeString("þ¨©£¹ºÊ¯\u0093\u008D`AabxCY[M9\u0014-42M-\u0014\u0016\u001Aôä÷ÞÐÛßÅòª«´¿\u0085¥\u008A\u0085\u008Edkv", ""), 0, false);
+                                    statusTitleLabel.Text = Localization.GetText(DecodeString("þ¨©£¹ºÊ¯\u0093\u008D`AabxCY[M9\u0014-42M-\u0014\u0016\u001Aôä÷ÞÐÛßÅòª«´¿\u0085¥\u008A\u0085\u008Edkv", ""), 0, false);
                                     return;
                                 }
 
-                                lastCheckLabel.Text = Localization.Localize(DecodeString("¨\u009A\u009Bnfw9ZDXRs/<*1/\r\u001F\u000B*ãæà»ßÌÇÁÔÚ²¨°\u008F\u008B\u0084\u0095", "cÎáØõ·ãÐü5G"), new[] { DateTime.Now.ToString(DecodeString("ö", "RQòùùì-\u008C0*¸Ø\u0083_")) });
-                                issueCountLabel.Text = Localization.Localize(DecodeString("", ""), new[] { result.Item1.Count.ToString() });
-                                statusTitleLabel.Text = Localization.Localize(DecodeString("", ".(Ô¤{\u008Dî\u0088\u000C\u008ASKþ"), 0, false);
+                                lastCheckLabel.Text = Localization.GetText(DecodeString("¨\u009A\u009Bnfw9ZDXRs/<*1/\r\u001F\u000B*ãæà»ßÌÇÁÔÚ²¨°\u008F\u008B\u0084\u0095", "cÎáØõ·ãÐü5G"), new[] { DateTime.Now.ToString(DecodeString("ö", "RQòùùì-\u008C0*¸Ø\u0083_")) });
+                                issueCountLabel.Text = Localization.GetText(DecodeString("", ""), new[] { result.Item1.Count.ToString() });
+                                statusTitleLabel.Text = Localization.GetText(DecodeString("", ".(Ô¤{\u008Dî\u0088\u000C\u008ASKþ"), 0, false);
 
                                 if (result.Item1.Count == 0)
                                 {
-                                    statusTextLabel.Text = Localization.Localize(DecodeString("", "\u000CÕ±ú¸\u001AÐá^¥\u0006"), 0, false);
+                                    statusTextLabel.Text = Localization.GetText(DecodeString("", "\u000CÕ±ú¸\u001AÐá^¥\u0006"), 0, false);
                                 }
                                 else
                                 {
-                                    statusTextLabel.Text = Localization.Localize(DecodeString("\u001B\u000F\u000C\u0018\u0014å§ÔöêÄåÝÎ¤¯½¿©\u009D¸\u0091\u0098o&\\sqAHFx.\u000E=&)\u0006", "SbcFÈ÷Ä:\u009A°ðq"), 0, false);
+                                    statusTextLabel.Text = Localization.GetText(DecodeString("\u001B\u000F\u000C\u0018\u0014å§ÔöêÄåÝÎ¤¯½¿©\u009D¸\u0091\u0098o&\\sqAHFx.\u000E=&)\u0006", "SbcFÈ÷Ä:\u009A°ðq"), 0, false);
                                 }
 
                                 if (result.Item2.Count > 0)

@@ -274,19 +274,19 @@ namespace WelreLio.Desktop.Search {
                     ActionResult action = resultsList.GetItem(0) as ActionResult;
                     CreateMode createMode = ThoughtCreation.GetCreateMode();
                     if (createMode == CreateMode.Child) {
-                        action.Text = Localizer.Localize(Decode("\u009Bª·¯\u0087\u0083\u00A0\u009Cr}cb3gYWX4\"\u0001',\u000B\u000B\u001F", ""), 0, false);
+                        action.Text = Localizer.GetText(Decode("\u009Bª·¯\u0087\u0083\u00A0\u009Cr}cb3gYWX4\"\u0001',\u000B\u000B\u001F", ""), 0, false);
                         return;
                     }
                     if (createMode == CreateMode.Parent) {
-                        action.Text = Localizer.Localize(Decode("®`mayIzJEH(?|\u001A\u0012\u0002\u000F\u0001\u0019ÓëãýñÒ", ""), 0, false);
+                        action.Text = Localizer.GetText(Decode("®`mayIzJEH(?|\u001A\u0012\u0002\u000F\u0001\u0019ÓëãýñÒ", ""), 0, false);
                         return;
                     }
                     if (createMode == CreateMode.Sibling) {
-                        action.Text = Localizer.Localize(Decode("", "[<\\z\u0011_\u00021V3·-"), 0, false);
+                        action.Text = Localizer.GetText(Decode("", "[<\\z\u0011_\u00021V3·-"), 0, false);
                         return;
                     }
                     if (createMode == CreateMode.Jump) {
-                        action.Text = Localizer.Localize(Platform.IsMac ? Decode("ÄûÄÞÐÒ\u0093\u00AD¼£±\u0090Å±\u008Bdi{s^LB^]\u0017. 13\u0014\u0019", "") : Decode("\u0013\"/'?\u000B8\u0014\u000B\nêùºØÐÌÑÃÛ\u0086¤º¶\u0085¥\u008E\u0095²V", "3Ð\u0092©^¸¦Äèî¨s"), 0, false);
+                        action.Text = Localizer.GetText(Platform.IsMac ? Decode("ÄûÄÞÐÒ\u0093\u00AD¼£±\u0090Å±\u008Bdi{s^LB^]\u0017. 13\u0014\u0019", "") : Decode("\u0013\"/'?\u000B8\u0014\u000B\nêùºØÐÌÑÃÛ\u0086¤º¶\u0085¥\u008E\u0095²V", "3Ð\u0092©^¸¦Äèî¨s"), 0, false);
                         return;
                     }
                     throw new Exception(Decode("vDT@O#. >\u0006I\u001C\u001E\u0010îÞööÀÜÆÙÓä", "\u0018]ü°5ô|\u0085Êw'") + string.Format("{0}", createMode));
@@ -350,14 +350,14 @@ namespace WelreLio.Desktop.Search {
                 if (found != null) {
                     try {
                         host.Brain.Activate(found);
-                        DesktopApp.Notifications.Post(Notification.Create(Localizer.Localize(Decode("ÅøÅÙÑÑ\u0092¢½\u00A0°\u0097Ä°\u009BtnxthFNsAv\"", "§\u0087Q\u0016?ÇIT"), 0, false), host.Brain.Name, Notification.Kind.Info, NotificationIcon.None));
+                        DesktopApp.Notifications.Post(Notification.Create(Localizer.GetText(Decode("ÅøÅÙÑÑ\u0092¢½\u00A0°\u0097Ä°\u009BtnxthFNsAv\"", "§\u0087Q\u0016?ÇIT"), 0, false), host.Brain.Name, Notification.Kind.Info, NotificationIcon.None));
                     } catch (EntityNotFoundException) {
-                        DesktopApp.Notifications.Post(Notification.Create(Localizer.Localize(Decode("", "¤^lä«{"), 0, false), host.Brain.Name, Notification.Kind.Info, NotificationIcon.None));
+                        DesktopApp.Notifications.Post(Notification.Create(Localizer.GetText(Decode("", "¤^lä«{"), 0, false), host.Brain.Name, Notification.Kind.Info, NotificationIcon.None));
                     }
                     EndSearch();
                     return null;
                 }
-                DesktopApp.Notifications.Post(Notification.Create(Localizer.Localize(Decode("\u0016)2(\u0002\0=\u0013\u000Eñçæ·éÃàÚÈ\u0085¥¤¶»", ""), 0, false), host.Brain.Name, Notification.Kind.Info, NotificationIcon.None));
+                DesktopApp.Notifications.Post(Notification.Create(Localizer.GetText(Decode("\u0016)2(\u0002\0=\u0013\u000Eñçæ·éÃàÚÈ\u0085¥¤¶»", ""), 0, false), host.Brain.Name, Notification.Kind.Info, NotificationIcon.None));
             }
             return query;
         }
@@ -411,14 +411,14 @@ namespace WelreLio.Desktop.Search {
                     SearchResultItem commandsHeader = new SearchResultItem(ItemKeys.Empty, ItemKind.Header, ItemGroup.Header, MatchKind.None);
                     SearchResultItem contentsHeader = new SearchResultItem(ItemKeys.Empty, ItemKind.Header, ItemGroup.Header, MatchKind.None);
                     if (commandCount == 1) {
-                        commandsHeader.HeaderText = Localizer.Localize(Decode("", "§îdIÒ"), 0, false);
+                        commandsHeader.HeaderText = Localizer.GetText(Decode("", "§îdIÒ"), 0, false);
                     } else {
-                        commandsHeader.HeaderText = Localizer.Localize(Decode("", "(:®'~\r@"), new string[]{commandCount.ToString(Decode("þ§", "\u0085«zäE\u009D8XÛe¡É"))});
+                        commandsHeader.HeaderText = Localizer.GetText(Decode("", "(:®'~\r@"), new string[]{commandCount.ToString(Decode("þ§", "\u0085«zäE\u009D8XÛe¡É"))});
                     }
                     if (contentCount == 1) {
-                        contentsHeader.HeaderText = Localizer.Localize(Decode("é¤©½µµ¶\u008E\u0081\u008Cm|!YsA{@\\&\"<02\0\u000F<\u0019\u000Båå", "'TëSu\u00A0¤"), 0, false);
+                        contentsHeader.HeaderText = Localizer.GetText(Decode("é¤©½µµ¶\u008E\u0081\u008Cm|!YsA{@\\&\"<02\0\u000F<\u0019\u000Båå", "'TëSu\u00A0¤"), 0, false);
                     } else {
-                        contentsHeader.HeaderText = Localizer.Localize(Decode(">\u0011\u001AðêøÅûÖÙßÎï\u0098½³»\u0081\u0099\u0097\u0097bmBwiGCWJ", ""), new string[]{contentCount.ToString(Decode("\u008BÜ", "[\u001CU\u0019(§ûhð"))});
+                        contentsHeader.HeaderText = Localizer.GetText(Decode(">\u0011\u001AðêøÅûÖÙßÎï\u0098½³»\u0081\u0099\u0097\u0097bmBwiGCWJ", ""), new string[]{contentCount.ToString(Decode("\u008BÜ", "[\u001CU\u0019(§ûhð"))});
                     }
                     items.Insert(0, commandsHeader);
                     items.AddRange(commands);
@@ -443,7 +443,7 @@ namespace WelreLio.Desktop.Search {
                 bool listShown = false;
                 if (showOpenUrl & isUrl) {
                     SearchResultItem openUrlItem = new SearchResultItem(ItemKeys.Empty, ItemKind.Action, ItemGroup.OpenUrl, MatchKind.None);
-                    openUrlItem.HeaderText = Localizer.Localize(Decode("ùÔÙÍ¥¥\u0086¾\u0091\u009C\u009C\u0083ÐOcg~P]eER", ""), new string[]{request.Query});
+                    openUrlItem.HeaderText = Localizer.GetText(Decode("ùÔÙÍ¥¥\u0086¾\u0091\u009C\u009C\u0083ÐOcg~P]eER", ""), new string[]{request.Query});
                     items.Insert(0, openUrlItem);
                     ShowResults(items, false);
                     listShown = true;
@@ -463,7 +463,7 @@ namespace WelreLio.Desktop.Search {
                 }
                 if (showCreate && !listShown) {
                     SearchResultItem createItem = new SearchResultItem(ItemKeys.Empty, ItemKind.Action, ItemGroup.Create, MatchKind.None);
-                    createItem.HeaderText = Localizer.Localize(Platform.IsMac ? Decode("", "\u0099³Ö\u0005@ú") : Decode("[jwoGC`\\32\"!r \u0018\u0014\u0019\u000BãÎüòÎÍýÖÝ\u008A\u009F", "¾õ\u000EEégÏ#¢m\u00ADÅ "), 0, false);
+                    createItem.HeaderText = Localizer.GetText(Platform.IsMac ? Decode("", "\u0099³Ö\u0005@ú") : Decode("[jwoGC`\\32\"!r \u0018\u0014\u0019\u000BãÎüòÎÍýÖÝ\u008A\u009F", "¾õ\u000EEégÏ#¢m\u00ADÅ "), 0, false);
                     items.Insert(0, createItem);
                     ShowResults(items, false);
                     listShown = true;
@@ -473,7 +473,7 @@ namespace WelreLio.Desktop.Search {
                 RecordResultIds(items);
                 if (Mode == SearchBoxMode.Global && items.Count > 0) {
                     SearchResultItem thoughtsHeader = new SearchResultItem(ItemKeys.Empty, ItemKind.Header, ItemGroup.Header, MatchKind.None);
-                    thoughtsHeader.HeaderText = Localizer.Localize(Decode("", "xëxqYDÈvY.\u001F\u0093"), 0, false);
+                    thoughtsHeader.HeaderText = Localizer.GetText(Decode("", "xëxqYDÈvY.\u001F\u0093"), 0, false);
                     items.Insert(0, thoughtsHeader);
                 }
                 if (!listShown) {
@@ -506,7 +506,7 @@ namespace WelreLio.Desktop.Search {
                 RecordResultIds(items);
                 if (items.Count > 0) {
                     SearchResultItem notesHeader = new SearchResultItem(ItemKeys.Empty, ItemKind.Header, ItemGroup.Header, MatchKind.None);
-                    notesHeader.HeaderText = Localizer.Localize(Decode("qLQE]-\u001E6)\u0014\u0004\u001BX3ëÿ÷êáÉÊôÈ·«²°²\u0083\u0083\u0080\u0088", "ð;=¸oÓåO"), 0, false);
+                    notesHeader.HeaderText = Localizer.GetText(Decode("qLQE]-\u001E6)\u0014\u0004\u001BX3ëÿ÷êáÉÊôÈ·«²°²\u0083\u0083\u0080\u0088", "ð;=¸oÓåO"), 0, false);
                     items.Insert(0, notesHeader);
                 }
                 UpdateResults(items, -1);
@@ -532,7 +532,7 @@ namespace WelreLio.Desktop.Search {
                 RecordResultIds(items);
                 if (items.Count > 0) {
                     SearchResultItem attachmentsHeader = new SearchResultItem(ItemKeys.Empty, ItemKind.Header, ItemGroup.Header, MatchKind.None);
-                    attachmentsHeader.HeaderText = Localizer.Localize(Decode("", "áä\u0012ê-È"), 0, false);
+                    attachmentsHeader.HeaderText = Localizer.GetText(Decode("", "áä\u0012ê-È"), 0, false);
                     items.Insert(0, attachmentsHeader);
                 }
                 UpdateResults(items, -1);
@@ -731,8 +731,8 @@ namespace WelreLio.Desktop.Search {
                     kindName = Decode("", "÷P\u0088\r\u0019Y×");
                     break;
                 }
-                kindLabel = Localizer.Localize(Decode("-\u0019\u0016\u0012êë½ÊÓÍÉÓÏ¡¥±¼\u0093É", "kv\n}è\u0093") + kindName, 0, false);
-                item.Name = kindLabel + Decode("éî÷", "") + Localizer.Localize(Decode("bDUW-.~\u0007,\0\n\u0016\u0008äæìóî\u008A", "") + match.Excerpt, 0, false) + Decode("", "h\r\n£a°\u0085|ÁÃ") + Localizer.Localize(Decode("", "") + match.Location, 0, false);
+                kindLabel = Localizer.GetText(Decode("-\u0019\u0016\u0012êë½ÊÓÍÉÓÏ¡¥±¼\u0093É", "kv\n}è\u0093") + kindName, 0, false);
+                item.Name = kindLabel + Decode("éî÷", "") + Localizer.GetText(Decode("bDUW-.~\u0007,\0\n\u0016\u0008äæìóî\u008A", "") + match.Excerpt, 0, false) + Decode("", "h\r\n£a°\u0085|ÁÃ") + Localizer.GetText(Decode("", "") + match.Location, 0, false);
                 item.ContentMatch = match;
                 items.Add(item);
             }
@@ -782,9 +782,9 @@ namespace WelreLio.Desktop.Search {
                             filterBar.PackStart(countLabel);
                         }
                         if (showToggles) {
-                            selectionToggle = new OnOffToggle(Localizer.Localize(Decode("", "Y¤2¹4À²÷\"s\u0095"), 0, false))
+                            selectionToggle = new OnOffToggle(Localizer.GetText(Decode("", "Y¤2¹4À²÷\"s\u0095"), 0, false))
                             {
-                                TooltipText = Localizer.Localize(Decode("ßöûÓËÇäØ·¾¾\u00ADÎ´\u008B\u0099\u0099g\u007F{vNh@YE", ""), 1, false),
+                                TooltipText = Localizer.GetText(Decode("ßöûÓËÇäØ·¾¾\u00ADÎ´\u008B\u0099\u0099g\u007F{vNh@YE", ""), 1, false),
                                 State = limitToSelection ? CheckBoxState.On : CheckBoxState.Off,
                                 CanGetFocus = false
                             };
@@ -792,9 +792,9 @@ namespace WelreLio.Desktop.Search {
                                 bool on = selectionToggle.State == CheckBoxState.On;
                                 SetLimits(limitToNearby && !on, on);
                             };
-                            nearbyToggle = new OnOffToggle(Localizer.Localize(Decode("", ""), 0, false))
+                            nearbyToggle = new OnOffToggle(Localizer.GetText(Decode("", ""), 0, false))
                             {
-                                TooltipText = Localizer.Localize(Decode("/æëãû÷ôÈÇÎ®½þ\u0094¶\u008C\u0080\u0097\u008Dc{tXpIU", "B~Äö0.NÓQÚúý70\u008F"), 1, false),
+                                TooltipText = Localizer.GetText(Decode("/æëãû÷ôÈÇÎ®½þ\u0094¶\u008C\u0080\u0097\u008Dc{tXpIU", "B~Äö0.NÓQÚúý70\u008F"), 1, false),
                                 State = limitToNearby ? CheckBoxState.On : CheckBoxState.Off,
                                 CanGetFocus = false
                             };
@@ -871,13 +871,13 @@ namespace WelreLio.Desktop.Search {
                 SelectWhenReady = false;
                 SelectActiveResult();
             }
-            string suffix = stage == SearchStage.Done ? "" : Decode("\u008D", "\u0085(Õ*y\\ï\u000E_") + Localizer.Localize(Decode("§\u009EbxrpMC^AW6g\u00168+\u000B\u0008 \u0015Çéý", "&Ö:½\u009Cc"), 0, false) + Decode("\u0098\u0093ê", "");
+            string suffix = stage == SearchStage.Done ? "" : Decode("\u008D", "\u0085(Õ*y\\ï\u000E_") + Localizer.GetText(Decode("§\u009EbxrpMC^AW6g\u00168+\u000B\u0008 \u0015Çéý", "&Ö:½\u009Cc"), 0, false) + Decode("\u0098\u0093ê", "");
             if (countLabel != null) {
                 string text;
                 if (resultCount == 1) {
-                    text = Localizer.Localize(Decode("", "ÞNÏiÅD\u0018\u0094iíß\u0086øc°\""), 0, false) + suffix;
+                    text = Localizer.GetText(Decode("", "ÞNÏiÅD\u0018\u0094iíß\u0086øc°\""), 0, false) + suffix;
                 } else {
-                    text = Localizer.Localize(Decode("^qzPJXe[69?.O%\u000E\u0002\u001Eìîá", "pQðZ+µ\u0098"), new string[]{resultCount.ToString(Decode("Þ\u0087", "X%Æl#\u009F;"))}) + suffix;
+                    text = Localizer.GetText(Decode("^qzPJXe[69?.O%\u000E\u0002\u001Eìîá", "pQðZ+µ\u0098"), new string[]{resultCount.ToString(Decode("Þ\u0087", "X%Æl#\u009F;"))}) + suffix;
                 }
                 countLabel.Text = text;
             }
@@ -1023,7 +1023,7 @@ namespace WelreLio.Desktop.Search {
                 spinner.HeightRequest = 20d;
                 spinner.WidthRequest = 20d;
                 box.PackStart(spinner);
-                box.PackStart(new TextLabel(Localizer.Localize(Decode("®`mayIzJEH(?|\n\u0005\u0006\u001C\u0016\u0014êäö", "S3B5ep°"), 0, false)));
+                box.PackStart(new TextLabel(Localizer.GetText(Decode("®`mayIzJEH(?|\n\u0005\u0006\u001C\u0016\u0014êäö", "S3B5ep°"), 0, false)));
                 progressWindow.Content = box;
                 Point location = DesktopApp.Geometry.GetScreenPosition(this);
                 progressWindow.ScreenBounds = new Rectangle(location.X, location.Y + ScreenBounds.Height, ScreenBounds.Width, 20d);

@@ -160,7 +160,7 @@ Application.ExecuteOnApplicationThread(delegate {
     UrlLauncher.Open (firstUpdateOrNull.DownloadPage, true);
 }, true);
 } else {
-connectionStatus.Message = Localizer.Translate (Decode ("EanzrC\u0005gI$&:0r'\u0005\u0006\u0016\u0013éìðòÌÎ", ""), 0, false);
+connectionStatus.Message = Localizer.GetText (Decode ("EanzrC\u0005gI$&:0r'\u0005\u0006\u0016\u0013éìðòÌÎ", ""), 0, false);
 connectionStatus.CurrentPhase = UpdateStatus.Phase.InProgress;
 connectionStatus.Progress = 0;
 _userInterface.ReportStatus(connectionStatus);
@@ -180,14 +180,14 @@ Log.Error (LogMessage.Format (Decode ("8\u007A\u002C", "\u0027\u0055\u000E¸¨\u
 connectionStatus.Message = "";
 connectionStatus.CurrentPhase = UpdateStatus.Phase.Idle;
 _userInterface.ReportStatus(connectionStatus);
-_userInterface.ShowError(Localizer.GetText(Decode ("", "³½½>"), 0, false), Localizer.Translate (Decode ("ÊüýÏÅÖ\u0096ê¶©µ¯\u0087Ç´\u0098\u0089ha{zFoQ^R (", "!\u0019gì¤"), 1, false) + Decode ("CZ", "\u0095|\u0013$OÍ±ª§\u003B\rri\u0092") + ex.Message);
+_userInterface.ShowError(Localizer.GetText(Decode ("", "³½½>"), 0, false), Localizer.GetText (Decode ("ÊüýÏÅÖ\u0096ê¶©µ¯\u0087Ç´\u0098\u0089ha{zFoQ^R (", "!\u0019gì¤"), 1, false) + Decode ("CZ", "\u0095|\u0013$OÍ±ª§\u003B\rri\u0092") + ex.Message);
 return;
 }
 connectionStatus.Message = "";
 connectionStatus.CurrentPhase = UpdateStatus.Phase.Idle;
 _userInterface.ReportStatus(connectionStatus);
 userSelection = _userInterface.AskQuestion (Localizer.GetText(Decode ("", ""), 0, false), Localizer.GetText(Decode ("¨\u0011/9215\u003A2W²\u00CF\u00A1\u00C5\u00C8\u0094²\u00A0¿¼Â¦¯µ«á¤\u008A¤\u008E\u008A", "\u0004\u009Eñòw"), 1, false), new string[]{Localizer.GetText(Decode ("0\u000Côóáû²úÏÂ", ""), 0, false), Localizer.GetText(Decode ("e[AH,$\u007F\u00160", "zx\u009D\u0096=å¥ó^(ÞÉÚ"), 0, false) });
-if (userSelection == Localizer.Translate (Decode ("ê\u000By\nûóô", "\u0085æ¯\u0012"), 0, false)) {
+if (userSelection == Localizer.GetText (Decode ("ê\u000By\nûóô", "\u0085æ¯\u0012"), 0, false)) {
 AppState.Preferences.InstallingVersion = newVersionOfClientAvailableOnSmallUpdaterServer;
 _platformUpdateLogic.InstallUpdate (newVersionOfClientAvailableOnSmallUpdaterServer, true);
 } else {
@@ -228,9 +228,9 @@ if (AppState.Preferences.LastNotifiedServerVersion == null) {
     current_client = new Version (AppState.Preferences.LastNotifiedServerVersion.Major, AppState.Preferences.LastNotifiedServerVersion.Minor);
 }
 if (userInitiated || current_client == null || client_tinified_to_major_and_minor_only > current_client) {
-    var newVersionHeading = Localizer.Translate (Decode ("¹lm\u007FuF\u0006zFY%?7w.\u0002\u0019\u0010\u000EÕïãëöÉÃõÍ£\u00A0¼¶¼\u0089\u0089", "\u0019\u0095¢¬ªT"), 0, false);
+    var newVersionHeading = Localizer.GetText (Decode ("¹lm\u007FuF\u0006zFY%?7w.\u0002\u0019\u0010\u000EÕïãëöÉÃõÍ£\u00A0¼¶¼\u0089\u0089", "\u0019\u0095¢¬ªT"), 0, false);
     var newVersionMessage = firstUpdateOrNull.Message;
-    var downloads_page_url_with_err = Localizer.Translate (Decode ("\u00FC\u00D5¤§\u00BA\u00BB\u00CE¼\u0080\u0093\u009Frh:W\u0047\u0048BYs*>6", "¯l«ü»±"), 0, false);
+    var downloads_page_url_with_err = Localizer.GetText (Decode ("\u00FC\u00D5¤§\u00BA\u00BB\u00CE¼\u0080\u0093\u009Frh:W\u0047\u0048BYs*>6", "¯l«ü»±"), 0, false);
     string userSelection = null;
     Application.Invoke (delegate {
         using (var dlg = new UpdateAvailableDialog(firstUpdateOrNull.Version, newVersionHeading, newVersionMessage, downloads_page_url_with_err, userInitiated, true)) {
@@ -260,7 +260,7 @@ if (userInitiated || current_client == null || client_tinified_to_major_and_mino
 if (!add_to_list) {
 if (userInitiated) {
 if (newVersionOfClientAvailableOnSmallUpdaterServer != null)
-connectionStatus.Message = Localizer.Translate (Decode ("ô\u008CôÞð×\u008F÷÷»¼¿®­±\u009C\u00A8©é¹ß\u0080ä\u009Fdü\u0099û\u0092¿¼¾ÅÅÇÏÍÝÃåÛßÙ¸ìÔÓ\u00A0èä®\u009B\u008B¢¤\u0086\u008E\u0088tbV__ZãéØñóãéë\u009B²´¤\u00A4\u0093×\u00C8", "L\u0087*rïi\u0017"), 0, false);
+connectionStatus.Message = Localizer.GetText (Decode ("ô\u008CôÞð×\u008F÷÷»¼¿®­±\u009C\u00A8©é¹ß\u0080ä\u009Fdü\u0099û\u0092¿¼¾ÅÅÇÏÍÝÃåÛßÙ¸ìÔÓ\u00A0èä®\u009B\u008B¢¤\u0086\u008E\u0088tbV__ZãéØñóãéë\u009B²´¤\u00A4\u0093×\u00C8", "L\u0087*rïi\u0017"), 0, false);
 else
 connectionStatus.Message = Localizer.GetText(Decode ("°\u0092bf~\u007F1s]PZ6,~\u001913\t\u0001\tèçá×ëÅÂÞØ¢««\u009A²\u00A0\u0082\u0090\u0096nbb", ""), new string[] { channel.ToString () });
 connectionStatus.CurrentPhase = UpdateStatus.Phase.Completed;

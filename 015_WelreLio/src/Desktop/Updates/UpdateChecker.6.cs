@@ -91,7 +91,7 @@ namespace WelreLio.Desktop.Updates
                 if (userInitiated)
                 {
                     Version pendingVersion = AppState.Settings.PendingUpdateVersion;
-                    if (notifications.Ask(Translations.Get(DecodeString("{/,84\u0005G%\u0007\u001Aäøö´óÍÎÒÄ", ""), 0, false), Translations.Get(DecodeString("", "y\u009DQª"), 1, false), new string[] { Translations.Get(DecodeString("", "Kø\u0096b:¡ÆëEÐ"), 0, false), Translations.Get(DecodeString("\u000B%#*\n\u0002]4î", "Òi\u0014ø%[D*"), 0, false) }) == Translations.Get(DecodeString("c][BR*e\u000B<\u0013", "éBj\u008AÈ{åUk§»0r0½"), 0, false))
+                    if (notifications.Ask(Localization.GetText(DecodeString("{/,84\u0005G%\u0007\u001Aäøö´óÍÎÒÄ", ""), 0, false), Localization.GetText(DecodeString("", "y\u009DQª"), 1, false), new string[] { Localization.GetText(DecodeString("", "Kø\u0096b:¡ÆëEÐ"), 0, false), Localization.GetText(DecodeString("\u000B%#*\n\u0002]4î", "Òi\u0014ø%[D*"), 0, false) }) == Localization.GetText(DecodeString("c][BR*e\u000B<\u0013", "éBj\u008AÈ{åUk§»0r0½"), 0, false))
                     {
                         AppState.Settings.PendingUpdateVersion = null;
                         AppState.Settings.InstallingVersion = pendingVersion;
@@ -101,7 +101,7 @@ namespace WelreLio.Desktop.Updates
                 return;
             }
             checkCount++;
-            Notification notification = Notification.Create(Translations.Get(DecodeString("ÁåòöÎÏ\u0081ãÍ\u00A0ª¦¼Î¤\u0086\u0090\u009Fob|~", "L±\u001Bl½ê"), 0, false), Notification.NotificationType.Progress, NotificationArea.StatusBar);
+            Notification notification = Notification.Create(Localization.GetText(DecodeString("ÁåòöÎÏ\u0081ãÍ\u00A0ª¦¼Î¤\u0086\u0090\u009Fob|~", "L±\u001Bl½ê"), 0, false), Notification.NotificationType.Progress, NotificationArea.StatusBar);
             notifications.Show(notification);
             ReleaseChannel channel;
             if (!Enum.TryParse<ReleaseChannel>(settings.UpdateChannel, out channel))
@@ -123,7 +123,7 @@ namespace WelreLio.Desktop.Updates
             if (result.HasErrors())
             {
                 Log.Error(LogMessage.Format(DecodeString("1\u0005\u0001\u000CãäëæïÅßÝ\u0098Þ²¹±¶\u0092\u009DÐ\u0083\u0091&n|~AB\u0010QQ7l&*\u0005\t\u001B\u0013G¤", "") + result.Errors.FirstOrDefault(), new object[0]));
-                notification.Text = Translations.Get(DecodeString("÷Ó\u00A0¤\u00A0±ó±\u009B\u0096\u0098um!UuAHY\u007F!.\"08", "\u00AD\u0010i\u008C×ª^K"), 0, false);
+                notification.Text = Localization.GetText(DecodeString("÷Ó\u00A0¤\u00A0±ó±\u009B\u0096\u0098um!UuAHY\u007F!.\"08", "\u00AD\u0010i\u008C×ª^K"), 0, false);
                 notification.Type = Notification.NotificationType.CriticalError;
                 notifications.Show(notification);
                 return;
@@ -141,19 +141,19 @@ namespace WelreLio.Desktop.Updates
                 if (userInitiated || AppState.Settings.IgnoredVersion == null || version > AppState.Settings.IgnoredVersion)
                 {
                     bool isNewer = version > entryAssemblyVersion;
-                    string title = isNewer ? Translations.Get(DecodeString("È»«ªÑÏ\u0081³õôïíç", "ÈºHKO÷{à\u0005Ej\u001A¦"), 0, false) : Translations.Get(DecodeString("\u007F+(<89K9\u0003\u001Eàüê¸ØÅÙÞÐ¥µ\u0098°®\u0090\u0083\u009E\u0096Aqo|pBH]]", "\u0088¹*Î\u0016ñ"), 0, false);
+                    string title = isNewer ? Localization.GetText(DecodeString("È»«ªÑÏ\u0081³õôïíç", "ÈºHKO÷{à\u0005Ej\u001A¦"), 0, false) : Localization.GetText(DecodeString("\u007F+(<89K9\u0003\u001Eàüê¸ØÅÙÞÐ¥µ\u0098°®\u0090\u0083\u009E\u0096Aqo|pBH]]", "\u0088¹*Î\u0016ñ"), 0, false);
                     string message = updateInfo.Message;
                     bool openStorePage = !isNewer
                         && PlatformInfo.IsStoreBuild
                         && updateInfo.DownloadPage == null;
                     if (openStorePage)
                     {
-                        message += DecodeString("4O", "O\u009CZ÷QgT¢") + Translations.Get(DecodeString(";ïìøôÅ\u0087åÇÚ¤¸¶ô¬\u0089\u0081\u0083\u009CiYc~@\\JdX5>;+\u0005\u0003", "\u0015r¡V.N$/\n"), 0, false);
+                        message += DecodeString("4O", "O\u009CZ÷QgT¢") + Localization.GetText(DecodeString(";ïìøôÅ\u0087åÇÚ¤¸¶ô¬\u0089\u0081\u0083\u009CiYc~@\\JdX5>;+\u0005\u0003", "\u0015r¡V.N$/\n"), 0, false);
                     }
-                    string downloadButtonText = Translations.Get(DecodeString("¸mj~vG\t{EX\">4v\u001B\t\u001A\u001A\u0017íèô", "9Ç´G\u0084Î"), 0, false);
+                    string downloadButtonText = Localization.GetText(DecodeString("¸mj~vG\t{EX\">4v\u001B\t\u001A\u001A\u0017íèô", "9Ç´G\u0084Î"), 0, false);
                     if (!string.IsNullOrEmpty(updateInfo.DownloadPage))
                     {
-                        downloadButtonText = Translations.Get(DecodeString("¯mgª·p", "ãˆÀI¤"), 0, false);
+                        downloadButtonText = Localization.GetText(DecodeString("¯mgª·p", "ãˆÀI¤"), 0, false);
                     }
                     string answer = null;
                     Xwt.Application.Invoke(() => {
@@ -183,7 +183,7 @@ namespace WelreLio.Desktop.Updates
                             }, true);
                         } else
                         {
-                            notification.Text = Translations.Get(DecodeString("°\u0002\u009AÒÝÎåÚæË\u008C¡¨ÓÐÞÛºê­ÅÓ§¼ê±ÇßÐé®û", ""), 0, false);
+                            notification.Text = Localization.GetText(DecodeString("°\u0002\u009AÒÝÎåÚæË\u008C¡¨ÓÐÞÛºê­ÅÓ§¼ê±ÇßÐé®û", ""), 0, false);
                             notification.Type = Notification.NotificationType.Progress;
                             notification.Progress = 0;
                             notifications.Show(notification);
@@ -207,14 +207,14 @@ namespace WelreLio.Desktop.Updates
                                 notification.Text = DecodeString("ôæñ,ê¿\u00ADÃ\u00AD³¯®£", "ÏªÖÉ«\u0081àýØ");
                                 notification.Type = Notification.NotificationType.Message;
                                 notifications.Show(notification);
-                                notifications.ShowError(Translations.Get(DecodeString("", "~hy\u0096¯§\u0086O"), 0, false), Translations.Get(DecodeString("7\u0013àäàñ³ñÛÖØ´¢à\u0091³\u0094\u0084\u009D\u0097acHtuOOU", "àÌþÆâ"), 1, false) + DecodeString("ó\u000B", "¸\u0086\u00819 ÀL8*%ù)¹") + ex.Message);
+                                notifications.ShowError(Localization.GetText(DecodeString("", "~hy\u0096¯§\u0086O"), 0, false), Localization.GetText(DecodeString("7\u0013àäàñ³ñÛÖØ´¢à\u0091³\u0094\u0084\u009D\u0097acHtuOOU", "àÌþÆâ"), 1, false) + DecodeString("ó\u000B", "¸\u0086\u00819 ÀL8*%ù)¹") + ex.Message);
                                 return;
                             }
                             notification.Text = DecodeString("Ôúàß·\u0091Ó¡ïÇâë\u00A0Í¯µÓ¤¬ô\u00ADËÃÛÔÿ©âÄÐÜ£Ì«", "§ÏëÚ\u0087°îÝ");
                             notification.Type = Notification.NotificationType.Message;
                             notifications.Show(notification);
-                            answer = notifications.Ask(Translations.Get(DecodeString("", "ß,ÝÅÃ¨ñ\u0099°ß²·\u00A7ÌÄú"), 0, false), Translations.Get(DecodeString("\u0004./93\u0004D$\u0008\u001BçùñµðÌÑÓÇ", "ý\u0083\u0084:"), 1, false), new string[] { Translations.Get(DecodeString("=óùàôÌ\u0087éÒÍ", "~ð\u001Då¸"), 0, false), Translations.Get(DecodeString("áßÅÌÐ¨ã\u009A´", "ÂMT?¼"), 0, false) });
-                            if (answer == Translations.Get(DecodeString("íÃÉ°¤¼÷¹\u0082\u009D", "x\u009FÈÎ"), 0, false))
+                            answer = notifications.Ask(Localization.GetText(DecodeString("", "ß,ÝÅÃ¨ñ\u0099°ß²·\u00A7ÌÄú"), 0, false), Localization.GetText(DecodeString("\u0004./93\u0004D$\u0008\u001BçùñµðÌÑÓÇ", "ý\u0083\u0084:"), 1, false), new string[] { Localization.GetText(DecodeString("=óùàôÌ\u0087éÒÍ", "~ð\u001Då¸"), 0, false), Localization.GetText(DecodeString("áßÅÌÐ¨ã\u009A´", "ÂMT?¼"), 0, false) });
+                            if (answer == Localization.GetText(DecodeString("íÃÉ°¤¼÷¹\u0082\u009D", "x\u009FÈÎ"), 0, false))
                             {
                                 AppState.Settings.InstallingVersion = version;
                                 platformUpdateLogic.InstallUpdate(version, true);
@@ -235,13 +235,13 @@ namespace WelreLio.Desktop.Updates
                 {
                     if (userInitiated || !AppState.Settings.IgnoreServerUpdates)
                     {
-                        notification = Notification.Create(Translations.Get(DecodeString("ÇãðôðÁ\u0083áË¦¨¤²ð¦\u0084\u0096\u0099i`~p", "¸yëez*ó\\9\u0093¶Â"), 0, false), Notification.NotificationType.Progress, NotificationArea.StatusBar);
+                        notification = Notification.Create(Localization.GetText(DecodeString("ÇãðôðÁ\u0083áË¦¨¤²ð¦\u0084\u0096\u0099i`~p", "¸yëez*ó\\9\u0093¶Â"), 0, false), Notification.NotificationType.Progress, NotificationArea.StatusBar);
                         notifications.Show(notification);
                         result = connector.CheckForUpdate(channel, AppState.Platform, true);
                         if (result.HasErrors())
                         {
                             Log.Error(LogMessage.Format(DecodeString("", "\"Õ0´Y<") + result.Errors.FirstOrDefault(), new object[0]));
-                            notification.Text = Translations.Get(DecodeString("ÒÜ×Ûä¥ÀåÆ±Ä¦¦", "ß%Øw¸"), 0, false);
+                            notification.Text = Localization.GetText(DecodeString("ÒÜ×Ûä¥ÀåÆ±Ä¦¦", "ß%Øw¸"), 0, false);
                             notification.Type = Notification.NotificationType.CriticalError;
                             notifications.Show(notification);
                             return;
@@ -265,9 +265,9 @@ namespace WelreLio.Desktop.Updates
                             }
                             if (userInitiated || ignoredVersion == null || newVersion > ignoredVersion)
                             {
-                                string title = Translations.Get(DecodeString("§Í\u009C²¿Áó±ºµ³Á£µ®´£§¯Ò¤¼¨Æ±¼Ú¹¼¿¿¿Ï¬À¡Ïª¨¦Ê", "Ò&ÍéÉW\u0081Å"), 0, false);
+                                string title = Localization.GetText(DecodeString("§Í\u009C²¿Áó±ºµ³Á£µ®´£§¯Ò¤¼¨Æ±¼Ú¹¼¿¿¿Ï¬À¡Ïª¨¦Ê", "Ò&ÍéÉW\u0081Å"), 0, false);
                                 string message = updateInfo.Message;
-                                string downloadButtonText = Translations.Get(DecodeString("\u0005!.:2\u0003E'\täæúð²ïÏÐÊÑ\u008B¢¦¾", ")úü (ñA]Jì8±y"), 0, false);
+                                string downloadButtonText = Localization.GetText(DecodeString("\u0005!.:2\u0003E'\täæúð²ïÏÐÊÑ\u008B¢¦¾", ")úü (ñA]Jì8±y"), 0, false);
 
                                 string answer = null;
                                 Xwt.Application.Invoke(() => {
@@ -314,10 +314,10 @@ namespace WelreLio.Desktop.Updates
                     {
                         if (version != null)
                         {
-                            notification.Text = Translations.Get(DecodeString("àÂÓÕ¯\u00A0à\u0080¬\u0087\u008B\u0085\u009D.FbgyBNHqQ5957\u000E\u000C\u0014", "²'\u0012¸öÊby'\u009AVL\u0083&²"), 0, false);
+                            notification.Text = Localization.GetText(DecodeString("àÂÓÕ¯\u00A0à\u0080¬\u0087\u008B\u0085\u009D.FbgyBNHqQ5957\u000E\u000C\u0014", "²'\u0012¸öÊby'\u009AVL\u0083&²"), 0, false);
                         } else
                         {
-                            notification.Text = Translations.Get(DecodeString("àæÝé÷áèñ¥\u00B0ÿè«ø÷\u00B5¶\u0081Ï¾\u0081åúëñÑ²ÀäðøûÅ¼ÏðþÏåóÎ§ãÌë¨©¬±°þ", "\u008C=>^êïÈ/^ùë"), new string[] { channel.ToString() });
+                            notification.Text = Localization.GetText(DecodeString("àæÝé÷áèñ¥\u00B0ÿè«ø÷\u00B5¶\u0081Ï¾\u0081åúëñÑ²ÀäðøûÅ¼ÏðþÏåóÎ§ãÌë¨©¬±°þ", "\u008C=>^êïÈ/^ùë"), new string[] { channel.ToString() });
                         }
                         notification.Type = Notification.NotificationType.CriticalError;
                         notifications.Show(notification);

@@ -48,7 +48,7 @@ namespace WelreLio.Desktop.Uploads
 			else {
 				if (item.Kind == ExternalUploadKind.CopyImageReference ||
 				    item.Kind == ExternalUploadKind.PasteAsHTML) {
-					lines.Add (Localizer.Translate (Unscramble ("PrCE_P\u0010\u00048';\u0002\0\u0002\u0013\u0013ð¥Û÷ÔÂÜÛÝ¯", "S\u008DåMQ"), 0, false));
+					lines.Add (Localizer.GetText (Unscramble ("PrCE_P\u0010\u00048';\u0002\0\u0002\u0013\u0013ð¥Û÷ÔÂÜÛÝ¯", "S\u008DåMQ"), 0, false));
 				}
 				else if (item.Kind == ExternalUploadKind.CopyFileReference ||
 				         item.Kind == ExternalUploadKind.PasteAsMarkdown) {
@@ -64,11 +64,11 @@ namespace WelreLio.Desktop.Uploads
 					long length = fileInfo.Length;
 					string sizeText = AppServices.Container.Resolve<INativeClientUtilities> ().FormatFileSize (length);
 					lines.Add (sizeText);
-					lines.Add (Localizer.Translate (Unscramble ("S@_@[&-a\u0017)\u0010\n\u0011\u0011íâàá²îÅÕÑÙ¯¨°", ""), 0, false) + Unscramble ("jw", "") + DateFormatter.Format (fileInfo.LastWriteTime, true));
-					lines.Add (Localizer.Translate (Unscramble ("z[6?2=\u0004F.\u0002\tåèúôÅÉÚ\u009Bÿ±¯°¬º\u0082", "P>ýªh\u001A\u0011a"), 0, false) + Unscramble ("¦\u0083", "\u001D\u0089/Æ\tbºnè©¶Í6L¥\n¹") + DateFormatter.Format (fileInfo.CreationTime, true));
+					lines.Add (Localizer.GetText (Unscramble ("S@_@[&-a\u0017)\u0010\n\u0011\u0011íâàá²îÅÕÑÙ¯¨°", ""), 0, false) + Unscramble ("jw", "") + DateFormatter.Format (fileInfo.LastWriteTime, true));
+					lines.Add (Localizer.GetText (Unscramble ("z[6?2=\u0004F.\u0002\tåèúôÅÉÚ\u009Bÿ±¯°¬º\u0082", "P>ýªh\u001A\u0011a"), 0, false) + Unscramble ("¦\u0083", "\u001D\u0089/Æ\tbºnè©¶Í6L¥\n¹") + DateFormatter.Format (fileInfo.CreationTime, true));
 				}
 				else if (!Directory.Exists (item.LocalPath)) {
-					lines.Add (Localizer.Translate (Unscramble ("", "í\r1sMÚ4;HåCøó"), 0, false));
+					lines.Add (Localizer.GetText (Unscramble ("", "í\r1sMÚ4;HåCøó"), 0, false));
 				}
 			}
 			QueueDraw ();

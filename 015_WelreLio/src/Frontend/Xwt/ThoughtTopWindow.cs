@@ -431,7 +431,7 @@ namespace WelreLio.Frontend.XwtUi
 					{
 						return true;
 					}
-					App.MessageBox.ShowMessage(Translations.Get(DecodeString("", "#mÝñ"), 0, false), Translations.Get(DecodeString("ú¬\u00AD¿µ\u0086Æº\u0086\u0099dxv4gIFZX ", "d\u0097vL\u008Bó¤"), 1, false));
+					App.MessageBox.ShowMessage(Localization.GetText(DecodeString("", "#mÝñ"), 0, false), Localization.GetText(DecodeString("ú¬\u00AD¿µ\u0086Æº\u0086\u0099dxv4gIFZX ", "d\u0097vL\u008Bó¤"), 1, false));
 				}
 				int remainingTries = UpdateRetryCount;
 				Application.TimeoutInvoke(1000, () =>
@@ -506,13 +506,13 @@ namespace WelreLio.Frontend.XwtUi
 			if (!meetsRequired)
 			{
 				string versionText = requiredVersion > minimumVersion ? requiredVersionText : minimumVersionText;
-				App.MessageBox.ShowMessage(Translations.Get(DecodeString("", "\u0081ºf±\u001E"), 0, false), Translations.Get(DecodeString("®\u008F\u0082\u008Ba`k;RF]g]M5$;50\u000C\u0001\u0002\u0017÷é÷", ""), 1, new string[] { versionText }));
+				App.MessageBox.ShowMessage(Localization.GetText(DecodeString("", "\u0081ºf±\u001E"), 0, false), Localization.GetText(DecodeString("®\u008F\u0082\u008Ba`k;RF]g]M5$;50\u000C\u0001\u0002\u0017÷é÷", ""), 1, new string[] { versionText }));
 				return false;
 			}
 			if (!App.Settings.IgnoredVersionWarnings.Contains(brainId))
 			{
 				VersionWarningDialog dialog = new VersionWarningDialog(brainId, minimumVersionText);
-				return dialog.ShowDialog(ThoughtTopWindow.ActiveWindow) == Translations.Get(DecodeString("QoU\\@X\u0013\u000B\0", ""), 0, false);
+				return dialog.ShowDialog(ThoughtTopWindow.ActiveWindow) == Localization.GetText(DecodeString("QoU\\@X\u0013\u000B\0", ""), 0, false);
 			}
 			return true;
 		}
@@ -744,7 +744,7 @@ namespace WelreLio.Frontend.XwtUi
 			ThoughtTopWindow.RememberUserId(userId);
 			this.SaveActiveNotes();
 			BrainTabContent content = new BrainTabContent(userId, true, selectDefaultBrain);
-			DockTab tab = this.TabHost.AddTab(Translations.Get(DecodeString("", "ò\u001A²]F"), 0, false), content, BrainKind.None);
+			DockTab tab = this.TabHost.AddTab(Localization.GetText(DecodeString("", "ò\u001A²]F"), 0, false), content, BrainKind.None);
 			this.TabHost.ActiveTab = tab;
 			content.Load();
 			MenuManager.UpdateMenus();
@@ -757,7 +757,7 @@ namespace WelreLio.Frontend.XwtUi
 			this.SaveActiveNotes();
 			BrainTabContent content = new BrainTabContent(userId, false, false);
 			content.ShowInbox(userId);
-			DockTab tab = this.TabHost.AddTab(Translations.Get(DecodeString("0\u0015ïüêøéòÂ×Îî\u0086ª±òª\u0084\u0093\u0097x", "0a¹(¨èF\u0093F/\u0008"), 0, false), content, BrainKind.None);
+			DockTab tab = this.TabHost.AddTab(Localization.GetText(DecodeString("0\u0015ïüêøéòÂ×Îî\u0086ª±òª\u0084\u0093\u0097x", "0a¹(¨èF\u0093F/\u0008"), 0, false), content, BrainKind.None);
 			this.TabHost.ActiveTab = tab;
 			content.Load();
 			MenuManager.UpdateMenus();
@@ -979,10 +979,10 @@ namespace WelreLio.Frontend.XwtUi
 					SyncState syncState = App.SyncManager.GetSyncState(brain.BrainInfo);
 					if (syncState != null && syncState.IsIncomplete)
 					{
-						string title = Translations.Get(DecodeString("ÞÿÒÛÎÑØê\u0098«·\u0083³\u0081³\u0095joFqORI]H", "&ÁJa2³ón<%¡.Rê×Ú(_"), 0, false);
-						string message = Translations.Get(DecodeString("", "åÆ\u0001Ç~Eý"), 1, false);
-						string downloadButton = Translations.Get(DecodeString("", "è\u009BÜm\u0016"), 0, false);
-						string cancelButton = Translations.Get(DecodeString("", "5\u001A\u00A0ª>\u0004ö"), 0, false);
+						string title = Localization.GetText(DecodeString("ÞÿÒÛÎÑØê\u0098«·\u0083³\u0081³\u0095joFqORI]H", "&ÁJa2³ón<%¡.Rê×Ú(_"), 0, false);
+						string message = Localization.GetText(DecodeString("", "åÆ\u0001Ç~Eý"), 1, false);
+						string downloadButton = Localization.GetText(DecodeString("", "è\u009BÜm\u0016"), 0, false);
+						string cancelButton = Localization.GetText(DecodeString("", "5\u001A\u00A0ª>\u0004ö"), 0, false);
 						if (App.MessageBox.Ask(title, message, new string[] { downloadButton, cancelButton }) == downloadButton)
 						{
 							App.SyncManager.DownloadBrain(brain.BrainInfo, false, false, new Guid?(thoughtId));
@@ -990,7 +990,7 @@ namespace WelreLio.Frontend.XwtUi
 						return;
 					}
 				}
-				App.MessageBox.ShowMessage(Translations.Get(DecodeString("$\u0015\u0004\räëö´åÍÜÂÔªª¦°\u008F\u0089º\u009D\u0093qlzmnHZsS6$5", ""), 0, false), Translations.Get(DecodeString("áÖÉ²©¨³ó\u00A0\u008E\u0081\u008DhfnbtKEfQ/2)=(-\u0005\u0005>\u0010óãð", ""), 1, false));
+				App.MessageBox.ShowMessage(Localization.GetText(DecodeString("$\u0015\u0004\räëö´åÍÜÂÔªª¦°\u008F\u0089º\u009D\u0093qlzmnHZsS6$5", ""), 0, false), Localization.GetText(DecodeString("áÖÉ²©¨³ó\u00A0\u008E\u0081\u008DhfnbtKEfQ/2)=(-\u0005\u0005>\u0010óãð", ""), 1, false));
 			}
 		}
 
@@ -1075,7 +1075,7 @@ namespace WelreLio.Frontend.XwtUi
 				{
 					if (TemplateFile.Load(file) == null)
 					{
-						App.MessageBox.ShowMessage(Translations.Get(DecodeString("Uq~JBS\u0015\0;1>01\u0004\u0016\u0017ä¦ÛÿéÈÎ", "U§u\u009ER\u0016"), 0, false), Translations.Get(DecodeString("", "\u0099\u0008§=ñ"), 0, false));
+						App.MessageBox.ShowMessage(Localization.GetText(DecodeString("Uq~JBS\u0015\0;1>01\u0004\u0016\u0017ä¦ÛÿéÈÎ", "U§u\u009ER\u0016"), 0, false), Localization.GetText(DecodeString("", "\u0099\u0008§=ñ"), 0, false));
 						return;
 					}
 					if (brain != null)
@@ -1084,7 +1084,7 @@ namespace WelreLio.Frontend.XwtUi
 						templateDialog.ShowDialog(ThoughtTopWindow.ActiveWindow);
 						return;
 					}
-					App.MessageBox.ShowMessage(Translations.Get(DecodeString("", "´ÐÞêí¦`"), 0, false), Translations.Get(DecodeString("\u0005!.:2\u0003E0\u000BáîàÁôÆÇÔ\u0096ú¾¹±©\u008C\u0088\u009C£\u0096c`qLCZqSZ (", "§O *\u0008\u0010"), 0, false));
+					App.MessageBox.ShowMessage(Localization.GetText(DecodeString("", "´ÐÞêí¦`"), 0, false), Localization.GetText(DecodeString("\u0005!.:2\u0003E0\u000BáîàÁôÆÇÔ\u0096ú¾¹±©\u008C\u0088\u009C£\u0096c`qLCZqSZ (", "§O *\u0008\u0010"), 0, false));
 					return;
 				}
 				ThoughtTopWindow.ImportFilesToInbox(files);
@@ -1098,17 +1098,17 @@ namespace WelreLio.Frontend.XwtUi
 			Guid? userId = ThoughtTopWindow.ActiveWindow?.ActiveWindowUserId;
 			if (!userId.HasValue || userId.Value == UserAccount.GuestUserId)
 			{
-				App.MessageBox.ShowMessage(Translations.Get(DecodeString("", "Ãzk3êéñ\r"), 0, false), Translations.Get(DecodeString("{W\"(6{\u0012\u000C?\u0002\u001D\rÇûõòÎÈÒÛÛ\u0080¾¡µ\u0093", "Ó\u0085H\u0090¶g¬éY"), 1, false));
+				App.MessageBox.ShowMessage(Localization.GetText(DecodeString("", "Ãzk3êéñ\r"), 0, false), Localization.GetText(DecodeString("{W\"(6{\u0012\u000C?\u0002\u001D\rÇûõòÎÈÒÛÛ\u0080¾¡µ\u0093", "Ó\u0085H\u0090¶g¬éY"), 1, false));
 				return;
 			}
 			if (App.Inboxes.GetImporter(userId.Value).Import(ImportSource.Files, files).IsSuccess())
 			{
-				string text = files.Length > 1 ? Translations.Get(DecodeString("", "øtÍ®\"\u0080>\u008D\u008DÞ|l¨"), new string[] { files.Length.ToString(DecodeString("Ô\u0091", "\rÂuU´\u00AD\u0083")) }) : Translations.Get(DecodeString("", "%\u000CÈb¢^e÷"), 0, false);
+				string text = files.Length > 1 ? Localization.GetText(DecodeString("", "øtÍ®\"\u0080>\u008D\u008DÞ|l¨"), new string[] { files.Length.ToString(DecodeString("Ô\u0091", "\rÂuU´\u00AD\u0083")) }) : Localization.GetText(DecodeString("", "%\u000CÈb¢^e÷"), 0, false);
 				App.MessageBox.ShowNotification(Notification.Create(text, userId.Value, Notification.Kind.Import, NotificationPriority.Normal));
 			}
 			else
 			{
-				App.MessageBox.ShowMessage(Translations.Get(DecodeString("", ""), 0, false), Translations.Get(DecodeString("ôª©½¡Î¡\u008F\u009C\u0090aoFvaCJ", ""), 1, false));
+				App.MessageBox.ShowMessage(Localization.GetText(DecodeString("", ""), 0, false), Localization.GetText(DecodeString("ôª©½¡Î¡\u008F\u009C\u0090aoFvaCJ", ""), 1, false));
 			}
 			ThoughtTopWindow.m_lastDropTime = DateTime.UtcNow;
 			XwtUtils.TimeoutInvoke(2100, () =>
@@ -1181,11 +1181,11 @@ namespace WelreLio.Frontend.XwtUi
 					}
 					if (archivedBrain != null)
 					{
-						string title = Translations.Get(DecodeString("eJEN%,7w\"\u0015\u000F\u001C\u0012\u00ADßÃÔÑÇÛÝÜ£½µ\u0083±·\u0089\u009E\u0095vlRe\u007FLB", "Çï±¾`×½ëì±\u008F"), 0, false);
-						string message = Translations.Get(DecodeString("", ""), 1, false);
-						string openOnlineButton = Translations.Get(DecodeString("WnL]B]Mh\u0002$>\u000C", "ï*M\u00ADüwî\u0016\u000E\raÄ"), 0, false);
-						string downloadButton = Translations.Get(DecodeString(";õóúúò\u008DîÞÏÑª¢µ¿", ""), 0, false);
-						string cancelButton = Translations.Get(DecodeString("MciPD\\\u0017\u0003& 69\u000F", ""), 0, false);
+						string title = Localization.GetText(DecodeString("eJEN%,7w\"\u0015\u000F\u001C\u0012\u00ADßÃÔÑÇÛÝÜ£½µ\u0083±·\u0089\u009E\u0095vlRe\u007FLB", "Çï±¾`×½ëì±\u008F"), 0, false);
+						string message = Localization.GetText(DecodeString("", ""), 1, false);
+						string openOnlineButton = Localization.GetText(DecodeString("WnL]B]Mh\u0002$>\u000C", "ï*M\u00ADüwî\u0016\u000E\raÄ"), 0, false);
+						string downloadButton = Localization.GetText(DecodeString(";õóúúò\u008DîÞÏÑª¢µ¿", ""), 0, false);
+						string cancelButton = Localization.GetText(DecodeString("MciPD\\\u0017\u0003& 69\u000F", ""), 0, false);
 						string answer = App.MessageBox.Ask(title, message, new string[] { downloadButton, openOnlineButton, cancelButton });
 						if (answer == downloadButton)
 						{
@@ -1217,8 +1217,8 @@ namespace WelreLio.Frontend.XwtUi
 						}
 						return true;
 					}
-					string notFoundMessage = Translations.Get(DecodeString("2ãþçúÅÌ\u009EõÌ¤¥½ô´º£¸\u009Cset{UMiWT(.6", ""), new string[] { GuidFormatter.ToShortString(brainId) });
-					App.MessageBox.ShowMessage(Translations.Get(DecodeString("'\u0014\u000B\u000CçêñµàÛÑÞÐë\u0099\u0081\u0096¯\u0089\u0099°\u009Cl`GsUDJ", ""), 0, false), notFoundMessage);
+					string notFoundMessage = Localization.GetText(DecodeString("2ãþçúÅÌ\u009EõÌ¤¥½ô´º£¸\u009Cset{UMiWT(.6", ""), new string[] { GuidFormatter.ToShortString(brainId) });
+					App.MessageBox.ShowMessage(Localization.GetText(DecodeString("'\u0014\u000B\u000CçêñµàÛÑÞÐë\u0099\u0081\u0096¯\u0089\u0099°\u009Cl`GsUDJ", ""), 0, false), notFoundMessage);
 					ThoughtTopWindow.s_logger.Warning(LogMessage.Format(string.Concat(DecodeString("", "W°*±\u0098\u0089"), url, DecodeString("", "\u0014y\u001B(8yf\u009F\u0098Ã¿Ýeç"), brainId.ToString(), DecodeString("", "xY\u0082\u008BÄeÍ"), thoughtId.ToString()), Array.Empty<object>()), 1117);
 					return true;
 				}

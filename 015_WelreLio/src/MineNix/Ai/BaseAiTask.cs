@@ -87,7 +87,7 @@ public abstract class BaseAiTask : ExtendableObject
 
 	private StatusNotification CreateProgressNotification(string executionId)
 	{
-		var notification = StatusNotification.Create (Localizer.Translate (Decode ("", "¸\u0014±Ö²'c¾Ø") + executionId + Decode ("#\u0003\u001F÷øúôÆ", ""), 0, false), StatusNotification.NotificationState.Running, NotificationDisplay.Sticky);
+		var notification = StatusNotification.Create (Localizer.GetText (Decode ("", "¸\u0014±Ö²'c¾Ø") + executionId + Decode ("#\u0003\u001F÷øúôÆ", ""), 0, false), StatusNotification.NotificationState.Running, NotificationDisplay.Sticky);
 		notification.Progress = 0;
 		notification.Display = NotificationDisplay.Sticky;
 		if (executionId != Decode ("", "¬ïGwÔÚ¹\u000CL$"))
@@ -151,7 +151,7 @@ public abstract class BaseAiTask : ExtendableObject
 		{
 			return;
 		}
-		var done = StatusNotification.Create (Localizer.Translate (Decode (",\u001D5íýõÐûËÉÁÛµ¡\u00A0¸\u0093\u008B\u009F\u009B\u009FhknbtKEA\u0017", "") + str + Decode ("", "_»!£ß9¬±\u0019"), 0, false), StatusNotification.NotificationState.Notice, NotificationDisplay.Sticky);
+		var done = StatusNotification.Create (Localizer.GetText (Decode (",\u001D5íýõÐûËÉÁÛµ¡\u00A0¸\u0093\u008B\u009F\u009B\u009FhknbtKEA\u0017", "") + str + Decode ("", "_»!£ß9¬±\u0019"), 0, false), StatusNotification.NotificationState.Notice, NotificationDisplay.Sticky);
 		done.Progress = 100;
 		done.Display = NotificationDisplay.Transient;
 		AppConfig.Notifications.Post (done);
@@ -159,13 +159,13 @@ public abstract class BaseAiTask : ExtendableObject
 
 	private void ShowCancelledMessage(string s)
 	{
-		var message = StatusNotification.Create (Localizer.Translate (Decode ("z+\u0007?#;\"\t\u001D\u001FóéûÿòÊåÝÍ©¡§¶½\u0097\u0083\u009E\u0096s)", "kç\u0016Ñ\u0018Ü¦»¥") + s + Decode ("OrtBMCZX ", "/\u0013ãå\u001FäyG¿"), 0, false), StatusNotification.NotificationState.Notice, NotificationDisplay.Transient);
+		var message = StatusNotification.Create (Localizer.GetText (Decode ("z+\u0007?#;\"\t\u001D\u001FóéûÿòÊåÝÍ©¡§¶½\u0097\u0083\u009E\u0096s)", "kç\u0016Ñ\u0018Ü¦»¥") + s + Decode ("OrtBMCZX ", "/\u0013ãå\u001FäyG¿"), 0, false), StatusNotification.NotificationState.Notice, NotificationDisplay.Transient);
 		AppConfig.Notifications.Post (message);
 	}
 
 	private void ShowErrorMessage(string s, string error)
 	{
-		var message = StatusNotification.Create (Localizer.Translate (Decode ("ÄåÝõÕÍèÓÓ¡¹³\u00AD\u0089\u0088\u0080»\u0093pbtpCFZ\\S-9\u007F", "æ+\u0006m\u0088péOTÀª") + s + Decode ("}# <2:", "ø¡RNR\u008D\u0096ý"), 0, false) + Decode ("\u0087Î", "") + error, StatusNotification.NotificationState.Notice, NotificationDisplay.Transient);
+		var message = StatusNotification.Create (Localizer.GetText (Decode ("ÄåÝõÕÍèÓÓ¡¹³\u00AD\u0089\u0088\u0080»\u0093pbtpCFZ\\S-9\u007F", "æ+\u0006m\u0088péOTÀª") + s + Decode ("}# <2:", "ø¡RNR\u008D\u0096ý"), 0, false) + Decode ("\u0087Î", "") + error, StatusNotification.NotificationState.Notice, NotificationDisplay.Transient);
 		AppConfig.Notifications.Post (message);
 	}
 }

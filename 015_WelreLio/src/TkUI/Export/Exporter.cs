@@ -75,7 +75,7 @@ namespace WelreLio.TkUI.Export
                 progress.Percent = 2;
                 progress.FinalState = ProgressState.Finished;
                 progress.Message = Localizer
-                    .Translate(Decode(
+                    .GetText(Decode(
                             "\u00035$4\u0010\u001D4\u001E\u001Féãô´ñÚÊÆÜ¶¢¼¾", "&|p3\u009F"), 0, false);
                 BrainApp.ProgressReporter.Report(progress);
                 BrainTypes.ThoughtLookup.ThoughtSet 
@@ -90,7 +90,7 @@ namespace WelreLio.TkUI.Export
                 
                 progress.Percent = 4;
                 progress.Message = Localizer
-                    .Translate(Decode(
+                    .GetText(Decode(
                             "ýÇ¶¢¦¯¦\u0080\u0091\u009B\u0091a#WzNJE[_1%==)\u0001\n\u0004\u001Cöèúà", "õÆ¢YÍåKlµ\u009A"), 0, false);
                 BrainApp.ProgressReporter.Report(progress);
                 ThoughtTreeExporter exporter = 
@@ -284,14 +284,14 @@ namespace WelreLio.TkUI.Export
                     progress);
 
             progress.Message = Localizer
-                .Translate(Decode(
+                .GetText(Decode(
                     "ÞÚÙßÅÊ\u0081¥²¶\u008E\u008FÁ»\u0092se}}gACSN", ""), 0, false);
             BrainApp.ProgressReporter.Report(progress);
             ZipUtil
                 .Extract(archivePath, path, false);
             File.Delete(archivePath);
             progress.Message = Localizer
-                .Translate(
+                .GetText(
                 Decode("FrawmRi]Z.&7y\u001B\u001D\u001C\u001C\u0008õËàûíÈÎÆÜ", "ecGò\u0095úÜ\u0006"), 0, false);
             BrainApp.ProgressReporter.Report(progress);
             return ExportResult.Success(null);

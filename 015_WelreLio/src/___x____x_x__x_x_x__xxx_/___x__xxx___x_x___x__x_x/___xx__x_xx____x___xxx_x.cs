@@ -12,7 +12,7 @@ using ThoughtExchange = WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x
 using ExchangedThought = WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx;
 using TransferLinkType = WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x_____xx_xxx____xxxx_xx;
 using TransferLinks = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_xxx___xxx___x_x_xx_x_;
-using Localizer = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx;
+// using Localizer = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx; (joined: the global alias Localizer names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using ConnectionInfo = WelreLio._xx_xx_x__xx______x____x._x__x_x_xxxxx___x_xxxxxx._xx_xx__x_x__x_xx_x___;
 using LogText = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x;
 using LoggerFactory = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__;
@@ -121,7 +121,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 
                     if (cThts == 1)
                     {
-                        return Localizer.__xxx_x______x__x_x_x_x(
+                        return Localizer.GetText(
                                    __xxxxx_x__x_______xx_(1, Decode("", "ãõ\"Í\u001C³\u0093×ï]fiJG!1")), 1, false) +
                                Decode("ú", "V\u009DÍ\u0019M¡_2") +
                                exchangeObject.___xxxxxx___x_xxxx_xxx_.First()._xx___x_xx_xxx__xxx_xx__;
@@ -129,7 +129,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 
                     if (cThts > 1)
                     {
-                        return Localizer.__xxx_x______x__x_x_x_x(
+                        return Localizer.GetText(
                             __xxxxx_x__x_______xx_(cThts, Decode("", "")), 1, new[] { cThts.ToString() });
                     }
                     Logger.__x_xx____xx__xx____x_xx(
@@ -141,10 +141,10 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                 {
                     if (_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.___x_x__x_x_xxxx_x__x__x().____x_xxxxxx_xxx_x_x__.Count == 1)
                     {
-                        return Localizer.__xxx_x______x__x_x_x_x(Decode("", ""), 1, false);
+                        return Localizer.GetText(Decode("", ""), 1, false);
                     }
 
-                    return Localizer.__xxx_x______x__x_x_x_x(Decode("", "\u008E:¾A5"), 1, false);
+                    return Localizer.GetText(Decode("", "\u008E:¾A5"), 1, false);
                 }
             }
 
@@ -391,13 +391,13 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 
             if (cThoughts == 1)
             {
-                return Localizer.__xxx_x______x__x_x_x_x(Decode("\u0085¢¹¶\u0083\u0087\u0094Ù»bd`5rHCC[\u0011$</\u0006\0\u001B", ""), 0, false) + Decode("/", "") +
+                return Localizer.GetText(Decode("\u0085¢¹¶\u0083\u0087\u0094Ù»bd`5rHCC[\u0011$</\u0006\0\u001B", ""), 0, false) + Decode("/", "") +
                        exchangeObject.___xxxxxx___x_xxxx_xxx_.First()._xx___x_xx_xxx__xxx_xx__;
             }
 
             if (cThoughts > 1)
             {
-                return Localizer.__xxx_x______x__x_x_x_x(
+                return Localizer.GetText(
                     Decode("/\u001C\u0017ìéáò³áÏÛÍî\u0097¯¦¨\u0086¾\u0099\u0097u`faCsFDJ^*", ""),
                     new[] { cThoughts.ToString() });
             }
@@ -416,10 +416,10 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 
             if (cCopiedThts == 1)
             {
-                return Localizer.__xxx_x______x__x_x_x_x(Decode("", "YäãI\u0086\u009E\u0094ÞÀyûâµ"), 0, false);
+                return Localizer.GetText(Decode("", "YäãI\u0086\u009E\u0094ÞÀyûâµ"), 0, false);
             }
 
-            return Localizer.__xxx_x______x__x_x_x_x(Decode("", ""), new[] { cCopiedThts.ToString() });
+            return Localizer.GetText(Decode("", ""), new[] { cCopiedThts.ToString() });
         }
 
         public static ExchangedThought _x_x_x_x_xxxxxx____x_x_x(
@@ -480,8 +480,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
             if (!_xxxxx_____x_xxxx___x._x_x____xx_x_xx_xxxxx_x_)
             {
                 _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(
-                    Localizer.__xxx_x______x__x_x_x_x(Decode("hGY&\u000F51+\u000F\u0002\u001AU×ù÷åÿÁÉçÕ\u0091º\u00A0", "mÞË\u0016Ý5\u0087«"), 0, false),
-                    Localizer.__xxx_x______x__x_x_x_x(Decode("$\u001B\u0015\u0012;áåçóÎÆ\u0081õÒ´²\u0093·\u0084·\u008F\u0086\u0088a_zvU@FAO\n$\u0001*0", ""), 0, false));
+                    Localizer.GetText(Decode("hGY&\u000F51+\u000F\u0002\u001AU×ù÷åÿÁÉçÕ\u0091º\u00A0", "mÞË\u0016Ý5\u0087«"), 0, false),
+                    Localizer.GetText(Decode("$\u001B\u0015\u0012;áåçóÎÆ\u0081õÒ´²\u0093·\u0084·\u008F\u0086\u0088a_zvU@FAO\n$\u0001*0", ""), 0, false));
                 return;
             }
 
@@ -505,7 +505,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
             if (receiveResult._xx___x____xxx__xx__xx_x())
             {
                 _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(
-                    Localizer.__xxx_x______x__x_x_x_x(Decode("", "+\u001Aa,ò,½H"), 0, false),
+                    Localizer.GetText(Decode("", "+\u001Aa,ò,½H"), 0, false),
                     receiveResult.Errors[0]);
                 return;
             }
@@ -523,7 +523,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                     if (createResult._xx___x____xxx__xx__xx_x())
                     {
                         _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(
-                            Localizer.__xxx_x______x__x_x_x_x(Decode("v':#69\0B6\u001Eèü¡Æü×ß×í¨¨»²´\u0097", ""), 0, false),
+                            Localizer.GetText(Decode("v':#69\0B6\u001Eèü¡Æü×ß×í¨¨»²´\u0097", ""), 0, false),
                             createResult.Errors[0]);
                         return;
                     }

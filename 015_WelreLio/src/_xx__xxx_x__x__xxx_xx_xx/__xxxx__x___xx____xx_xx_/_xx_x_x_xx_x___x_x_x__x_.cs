@@ -11,7 +11,7 @@ using ILogger = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogg
 using LogManager = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_;
 using LogText = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_;
 using TaskLogging = WelreLio.__xxxx_x__xx_x_xx_x_x___.____xxx_xx_____xx;
-using Localizer = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x;
+// using Localizer = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x; (joined: the global alias Localizer names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using UserInteraction = WelreLio.____x___xxxxx_x_xx_xxxx._xxx_x_xxxxx_xx_xx__x__;
 using AppFeatures = WelreLio.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x;
 using UpdateStatus = WelreLio.____x___xxxxx_x_xx_xxxx._x__xx_x_xx_x__xx_x__xx;
@@ -90,15 +90,15 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
                 {
                     var pendingVersion = __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x.______xx__x____xxx__x_xx;
                     var installAnswer = _userInteraction.__xxxx_x___x__x___xx_xxx(
-                        Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("uQ^*\"3u7\u0019\u0014\u0016\nà¢ÁÿÀÌÖ", ""), 0, false),
-                        Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("", "³x.KÑ"), 1, false),
+                        Localizer.GetText(DecodeString("uQ^*\"3u7\u0019\u0014\u0016\nà¢ÁÿÀÌÖ", ""), 0, false),
+                        Localizer.GetText(DecodeString("", "³x.KÑ"), 1, false),
                         new[]
                         {
-                            Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("¿pxguO\u0006vSN", ""), 0, false),
-                            Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("-\u0003\tðäü·îÈ", ""), 0, false)
+                            Localizer.GetText(DecodeString("¿pxguO\u0006vSN", ""), 0, false),
+                            Localizer.GetText(DecodeString("-\u0003\tðäü·îÈ", ""), 0, false)
                         });
 
-                    if (installAnswer == Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("íÃÉ°¤¼÷¹\u0082\u009D", "k\u0015\u0089¥ÞB"), 0, false))
+                    if (installAnswer == Localizer.GetText(DecodeString("íÃÉ°¤¼÷¹\u0082\u009D", "k\u0015\u0089¥ÞB"), 0, false))
                     {
                         __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x.______xx__x____xxx__x_xx = null;
                         __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x.__xxx_xxx______xx_xxx = pendingVersion;
@@ -109,7 +109,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
             }
 
             UpdateStatus status = UpdateStatus.__xx_x_xxxx___xx_x____(
-                Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("y-*>6\u0007I;\u0005\u0018âþô¶ÜÎÈ×Ð«§·", "K\u0082'H{MýJ\u0018½"), 0, false),
+                Localizer.GetText(DecodeString("y-*>6\u0007I;\u0005\u0018âþô¶ÜÎÈ×Ð«§·", "K\u0082'H{MýJ\u0018½"), 0, false),
                 UpdateState.__xx__xxx_xxx_xxxx_xx,
                 StatusStyle.____xxxx_xxx_x____x_xx);
             _userInteraction._xx_xx_xx_____xxxxx_x___(status);
@@ -140,7 +140,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
                 __xxx_xxxx__x__x__xxx_xx.___xxxxx_xxxxxxxx___x_x_(LogText.___xx_xx__xxxxx_x____x__(DecodeString("", "kqÊA\u001Bx") 
                         + ((IUpdateResult)result).Errors.FirstOrDefault(), Array.Empty<object>()));
 
-                status.__xxxx_x_x___x_xx___x___ = Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("|V'!;<L<\0\u0013\u001Fñé½ÙÉÍÌÝû¥¢¾¼\u0084", "\n$-Ücµ¨²²©\u009D\u008B"), 0, false);
+                status.__xxxx_x_x___x_xx___x___ = Localizer.GetText(DecodeString("|V'!;<L<\0\u0013\u001Fñé½ÙÉÍÌÝû¥¢¾¼\u0084", "\n$-Ücµ¨²²©\u009D\u008B"), 0, false);
                 status._xxxx_x_xxxx_xxxx_x_xx__ = UpdateState.______xx__x_xx___x___x_x;
                 
                 _userInteraction._xx_xx_xx_____xxxxx_x___(status);
@@ -169,8 +169,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
                 {
                     var isUpgrade = latestVersion > cur;
                     var upType = isUpgrade 
-                                    ? Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("ðÒ£¥¿°ð°\u009C\u0097\u009Bvl>Y{RIAl$:<?2\n*\u0004\u0018éëï÷ðÆ", ""), 0, false)
-                                    : Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("çÃÐÔÐ¡ã\u0081«\u0086\u0088\u0084\u0092ÐClfwKLBa[7?:5\u000F)\u0019\u0017\u0014èêðõÅ", "÷·©JÂGvúÅÛ"), 0, false);
+                                    ? Localizer.GetText(DecodeString("ðÒ£¥¿°ð°\u009C\u0097\u009Bvl>Y{RIAl$:<?2\n*\u0004\u0018éëï÷ðÆ", ""), 0, false)
+                                    : Localizer.GetText(DecodeString("çÃÐÔÐ¡ã\u0081«\u0086\u0088\u0084\u0092ÐClfwKLBa[7?:5\u000F)\u0019\u0017\u0014èêðõÅ", "÷·©JÂGvúÅÛ"), 0, false);
                     
                     var msg = updateInfo.Message;
 
@@ -178,12 +178,12 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
                                                        && updateInfo.DownloadPage == null;
                     if(hasNewInstallPage)
                         msg = msg + DecodeString("\u0087\u009E", "`øÈk±.G(Q\nt") + 
-                                    Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("MyvrJK\u001Do1,.\"8J&\u0013\u0017õæâÀìÇËÅÝí£¼¡²\u0090\u008C\u0094", "ÍW«8¸\u0083"), 0, false);
+                                    Localizer.GetText(DecodeString("MyvrJK\u001Do1,.\"8J&\u0013\u0017õæâÀìÇËÅÝí£¼¡²\u0090\u008C\u0094", "ÍW«8¸\u0083"), 0, false);
                     
-                    var downloadString = Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("", "°lê¡£3"), 0, false);
+                    var downloadString = Localizer.GetText(DecodeString("", "°lê¡£3"), 0, false);
 
                     if (!String.IsNullOrEmpty(updateInfo.DownloadPage))
-                        downloadString = Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("BduwMN\u001EbN!-'?O$\n\u0017\u000FêÆýëÅ", "L·LµnS8_"), 0, false);
+                        downloadString = Localizer.GetText(DecodeString("BduwMN\u001EbN!-'?O$\n\u0017\u000FêÆýëÅ", "L·LµnS8_"), 0, false);
 
                     string answer = null;
 
@@ -218,7 +218,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
                         
                         else
                         {
-                            status.__xxxx_x_x___x_xx___x___ = Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("", ""), 0, false);
+                            status.__xxxx_x_x___x_xx___x___ = Localizer.GetText(DecodeString("", ""), 0, false);
                             status._xxxx_x_xxxx_xxxx_x_xx__ = UpdateState.__xx__xxx_xxx_xxxx_xx;
                             status.__x_xxx_xx__x__xxxx_ = 0;
 
@@ -256,8 +256,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
                                 
                                 _userInteraction._xx_xx_xx_____xxxxx_x___(status);
                                 _userInteraction._xx_xx_x_xxx_x__x_xx__x(
-                                    Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("", ""), 0, false), 
-                                    Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("ºolxtE\u0007eGZ$86t%\u0007\u0018\u0018\u0011ëêößÁÎÂÐØ", "Õ·p\u0001\rã¨\u0012"), 1, false)
+                                    Localizer.GetText(DecodeString("", ""), 0, false), 
+                                    Localizer.GetText(DecodeString("ºolxtE\u0007eGZ$86t%\u0007\u0018\u0018\u0011ëêößÁÎÂÐØ", "Õ·p\u0001\rã¨\u0012"), 1, false)
                                         + DecodeString("XS", "5÷DàÄ6ªó\u0018\u0007") + ex.Message);
 
                                 return;
@@ -269,15 +269,15 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
                             _userInteraction._xx_xx_xx_____xxxxx_x___(status);
                             
                             answer = _userInteraction.__xxxx_x___x__x___xx_xxx(
-                                Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("òÔ¥§½¾Î²\u009E\u0091\u009Dpn<KEFJL", "\u0084\u008DÜÇ¤"), 0, false), 
-                                Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("ÖðÁËÁÒ\u0092\u0096ºµ¹«\u0083Ã¦\u009Ebnh", "\u0004/=\"\u000CÜ5\u0011a»"), 1, false), 
+                                Localizer.GetText(DecodeString("òÔ¥§½¾Î²\u009E\u0091\u009Dpn<KEFJL", "\u0084\u008DÜÇ¤"), 0, false), 
+                                Localizer.GetText(DecodeString("ÖðÁËÁÒ\u0092\u0096ºµ¹«\u0083Ã¦\u009Ebnh", "\u0004/=\"\u000CÜ5\u0011a»"), 1, false), 
                                 new[]
                                 {
-                                    Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("°\u008Cu|`x3}NA", ""), 0, false),
-                                    Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("", "ïÐ$s\u009DaTÔ"), 0, false)
+                                    Localizer.GetText(DecodeString("°\u008Cu|`x3}NA", ""), 0, false),
+                                    Localizer.GetText(DecodeString("", "ïÐ$s\u009DaTÔ"), 0, false)
                                 });
 
-                            if (answer == Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("²\u0082\u008Arbz5{LC", ""), 0, false))
+                            if (answer == Localizer.GetText(DecodeString("²\u0082\u008Arbz5{LC", ""), 0, false))
                             {
                                 __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x.__xxx_xxx______xx_xxx = latestVersion;
                                 _platformUpdateLogic.___x______xx_x_x__xx__x_(latestVersion, true);
@@ -303,7 +303,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
                     if (manual || !__x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._x_x___x_xxx_x___xx_xxx)
                     {
                         UpdateStatus.__xx_x_xxxx___xx_x____(
-                            Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("æÀÑÛÑ¢â\u0086ª\u0085\u0089\u009B\u0093ÓFdvyJAAQ", ""), 0, false), 
+                            Localizer.GetText(DecodeString("æÀÑÛÑ¢â\u0086ª\u0085\u0089\u009B\u0093ÓFdvyJAAQ", ""), 0, false), 
                             UpdateState.__xx__xxx_xxx_xxxx_xx, 
                             StatusStyle.____xxxx_xxx_x____x_xx);
 
@@ -320,7 +320,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
                                 DecodeString("Øúè×ÊÓÒÍ¶ª¦¶Á\u0089\u009B\u0082\u0098h|g:UG\u000FUU!(9y\u0006\u0008\u001CU\u000Câãõ¸êÖÉÕÏ§óð", "wg\u008D!8 \u0080") 
                                     + ((IUpdateResult)result).Errors.FirstOrDefault(), Array.Empty<object>()));
 
-                            status.__xxxx_x_x___x_xx___x___ = Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("", "{é\"ÇP\u0086´\u0090>»ÁûJé"), 0, false);
+                            status.__xxxx_x_x___x_xx___x___ = Localizer.GetText(DecodeString("", "{é\"ÇP\u0086´\u0090>»ÁûJé"), 0, false);
                             status._xxxx_x_xxxx_xxxx_x_xx__ = UpdateState.______xx__x_xx___x___x_x;
 
                             _userInteraction._xx_xx_xx_____xxxxx_x___(status);
@@ -358,9 +358,9 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
                             if (manual || lastNotifiedMinor == null ||
                                         latestMinor > lastNotifiedMinor)
                             {
-                                var upType = Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("³\u0097ga{|\u000C|@S_1)}\u0014\u0004\u001F\n\u0004+áùáðÏÉïÃÝª¦°º³\u0083", ""), 0, false);
+                                var upType = Localizer.GetText(DecodeString("³\u0097ga{|\u000C|@S_1)}\u0014\u0004\u001F\n\u0004+áùáðÏÉïÃÝª¦°º³\u0083", ""), 0, false);
                                 var msg = updateInfo.Message;
-                                var downloadString = Localizer._x_xxx__xxx_xx_x___x_xx(DecodeString("bDUW-.~\u0002.\u0001\r\u0007\u001F¯Äê÷ïÊæÝË¥", "\u0097\u0007¡åR"), 0, false);
+                                var downloadString = Localizer.GetText(DecodeString("bDUW-.~\u0002.\u0001\r\u0007\u001F¯Äê÷ïÊæÝË¥", "\u0097\u0007¡åR"), 0, false);
                                 string answer = null;
                                 
                                 Application.Invoke(() =>
@@ -424,10 +424,10 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
                             if (manual)
                             {
                                 if (latestVersion != null)
-                                    status.__xxxx_x_x___x_xx___x___ = Localizer._x_xxx__xxx_xx_x___x_xx(
+                                    status.__xxxx_x_x___x_xx___x___ = Localizer.GetText(
                                         DecodeString("", ""), 0, false);
                                 else
-                                    status.__xxxx_x_x___x_xx___x___ = Localizer._x_xxx__xxx_xx_x___x_xx(
+                                    status.__xxxx_x_x___x_xx___x___ = Localizer.GetText(
                                         DecodeString("y-*>6\u0007I;\u0005\u0018âþô¶ÑÉûÑÉ±\u00A0¿¹\u009F\u0093\u008D\u009A\u0096ck|rQKo[[/&*:", "+\u009DÆ\u00ADØ"),
                                     new[] { channel.ToString() });
 

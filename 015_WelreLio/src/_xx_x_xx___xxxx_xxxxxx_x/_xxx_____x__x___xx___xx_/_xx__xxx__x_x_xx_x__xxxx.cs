@@ -8,7 +8,7 @@ using ClipboardThought = WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.
 using IAttachmentSource = WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.IAttachmentSource;
 using IdKind = WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_x__xxxxxxx_xxxxxx_x_;
 using BrainLinks = WelreLio.___xx_x_x_x_x__xx____x__._xxx__xxx_xxxx_xx_x__xx_;
-using Localizer = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__;
+// using Localizer = WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__; (joined: the global alias Localizer names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using LogMessage = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_;
 using LoggerFactory = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_;
 using ILogger = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger;
@@ -115,8 +115,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 
 					if (thoughtsCount == 1)
 					{
-						return Localizer
-							._xxx____x_x_x_xxxx__(
+						return Localizer.GetText(
 								__xx__xxxx__xxxx_x__x_xx(1, Unscramble("", "w\u007F¬>¯gZ±à\u0014")),
 								1,
 								false
@@ -124,8 +123,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 					}
 					else if (thoughtsCount > 1)
 					{
-						return Localizer
-							._xxx____x_x_x_xxxx__(
+						return Localizer.GetText(
 								__xx__xxxx__xxxx_x__x_xx(thoughtsCount, Unscramble("µ\u0092hartE\u0006jRT0e\u00028\u0013\u0013\u000B!\u0014ìÿöðë", "ÎèEùÏ")),
 								1,
 								new[] { $"{thoughtsCount}" }
@@ -145,8 +143,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 				{
 					if (_x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x._xx__xxxxx_x_x_xx___x_xx().__xx_xxxxxx___xxx_xx__x_.Count == 1)
 					{
-						return Localizer
-							._xxx____x_x_x_xxxx__(
+						return Localizer.GetText(
 								Unscramble("\u0083°²\u0096Ä¡\u0099sskThWKRPR## ", "^¿®\u0002%"),
 								1,
 								false
@@ -154,8 +151,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 					}
 					else
 					{
-						return Localizer
-							._xxx____x_x_x_xxxx__(
+						return Localizer.GetText(
 								Unscramble("³cca5rHCC[\u00089?.\u0008\u0018\u0003\u0013<ðÿóúÈÊËÛÈ°", ""),
 								1,
 								false
@@ -474,8 +470,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 			var thoughtsCount = clipboardData._x_x_xx__x__x__xxx_x____.Count();
 			if (thoughtsCount == 1)
 			{
-				return Localizer
-					._xxx____x_x_x_xxxx__(
+				return Localizer.GetText(
 					Unscramble("", "í#Mê¯\u008Cc±±Ê"), 
 					0,
 					false
@@ -483,8 +478,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 			}
 			else if (thoughtsCount > 1)
 			{
-				return Localizer
-					._xxx____x_x_x_xxxx__(
+				return Localizer.GetText(
 					Unscramble("¬\u0099\u0090hm}~\u000FmK_Ij\u001B3*\u0014\u0002:\u001D\u0013öíùìÀöÁÁÉ£¥", "û»Oè\u001D=ÖP\u001DË#µ9J"), 
 					new[] { $"{thoughtsCount}" }
 				);
@@ -506,12 +500,10 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 
 			if (itemCount == 1)
 			{
-				return Localizer
-					._xxx____x_x_x_xxxx__(Unscramble("z[+9}\n\0\u001B\u001B\u0013<ðÿóúÈÊËÛÈ", "4£\u001DBNËË"), 0, false);
+				return Localizer.GetText(Unscramble("z[+9}\n\0\u001B\u001B\u0013<ðÿóúÈÊËÛÈ", "4£\u001DBNËË"), 0, false);
 			}
 			else {
-				return Localizer
-					._xxx____x_x_x_xxxx__(
+				return Localizer.GetText(
 						Unscramble("ÁöôÔ\u0086ÿ×Î°®\u009F¬\u008C\u0093\u0087\u0085\u0090aJfmADFXY->\"", ""), 
 						new[] { $"{itemCount}" }
 				);
@@ -569,8 +561,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 			if (!_x__x_x_xx____x____xx_xx._xxx_xx_xxxx____xxxx_xx)
 			{
 				_x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(
-					Localizer._xxx____x_x_x_xxxx__(Unscramble("", "Ò\u000B÷ú,Nöêè\u0093E"), 0, false),
-					Localizer._xxx____x_x_x_xxxx__(Unscramble("9ôèñÞÆÀÄÞÑ«â\u0090µ\u0091\u0091®\u0098\u0099Um`nD|GYH##&*)\t>\u0007\u0013", "£$?x!C\\G"), 0, false));
+					Localizer.GetText(Unscramble("", "Ò\u000B÷ú,Nöêè\u0093E"), 0, false),
+					Localizer.GetText(Unscramble("9ôèñÞÆÀÄÞÑ«â\u0090µ\u0091\u0091®\u0098\u0099Um`nD|GYH##&*)\t>\u0007\u0013", "£$?x!C\\G"), 0, false));
 				return;
 			}
 
@@ -591,7 +583,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 			if (pasteResult.__xxx_x_xx_xx__x_xx_xxx_())
 			{
 				_x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(
-					Localizer._xxx____x_x_x_xxxx__(Unscramble("mB]F]$/\u007F\u001D;\u000F\u0019Z+ãúäòÊÍÃÆÝ©¼", "ó¨/T\u009BÂÐ,"), 0, false), 
+					Localizer.GetText(Unscramble("mB]F]$/\u007F\u001D;\u000F\u0019Z+ãúäòÊÍÃÆÝ©¼", "ó¨/T\u009BÂÐ,"), 0, false), 
 					pasteResult.Errors[0]
 				);
 				return;
@@ -617,7 +609,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 					if (linkResult.__xxx_x_xx_xx__x_xx_xxx_())
 					{
 						_x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(
-							Localizer._xxx____x_x_x_xxxx__(Unscramble("#\u0010\u000Fðëöý±ãÉÝÏì\u0099±¤ª\u0080¸\u009B\u0095wnxc", "·\u00aa³¹ÖÁ\u00b3"), 0, false), 
+							Localizer.GetText(Unscramble("#\u0010\u000Fðëöý±ãÉÝÏì\u0099±¤ª\u0080¸\u009B\u0095wnxc", "·\u00aa³¹ÖÁ\u00b3"), 0, false), 
 							linkResult.Errors[0]
 						);
 						return;

@@ -13,7 +13,7 @@ using WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_;
 using WelreLio.____xxxxx_x_x__x_x___;
 using WelreLio._x__xx_xxx___x_xxxxx__xx._x_xx__x___x___x_x_xx_;
 using WelreLio._x__xx_xxx___x_xxxxx__xx._x___xx_xxx_x_xxx_x_.__x_x___xxxxxx_x_x_x_;
-using Localizer = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____;
+// using Localizer = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____; (joined: the global alias Localizer names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using ClipboardItem = WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_xx_x_xx___x_xx_x__x_._x_x__x_x_x___x_xx___;
 using Notification = WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_x_x_xx____x____xx;
 
@@ -53,7 +53,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
                     .____x___x_x_x___xxxx__x(
                         selectedThoughts.Count()
                         + "ø"
-                        + Localizer.___xxx__xx____xx_xx_x(
+                        + Localizer.GetText(
                             "",
                             0,
                             false),
@@ -64,7 +64,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
                 ___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_.___x___xxx__x_x_x_x_xxx_(notification);
             } catch (Exception e) {
                 ___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(
-                    Localizer.___xxx__xx____xx_xx_x(
+                    Localizer.GetText(
                         "",
                         0,
                         false),
@@ -135,7 +135,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
                         _xxxxxx_____xx__xxx__._____xxxxxx___xx__xxx___) {
                         int selectedCount = _xxxxxx_xxx___x_x_x_xxx_.__xx____xxxxx_x___x_x_.Count;
                         if (selectedCount == 0) {
-                            return Localizer.___xxx__xx____xx_xx_x(
+                            return Localizer.GetText(
                                     ____x_x___xxx_x__x__xx_x(0, ""),
                                     0,
                                     false) +
@@ -145,10 +145,10 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
                         if (selectedCount == 1) {
                             string matchingThoughtName = ((_x_x_x__xx_xxxx_xx__x_xx)____xx____xx_xx__xx_).__x_x____xxx___xxx_x_xxx(
                                 _xxxxxx_xxx___x_x_x_xxx_.__xx____xxxxx_x___x_x_.Single()).Thought.Name;
-                            return Localizer.___xxx__xx____xx_xx_x(____x_x___xxx_x__x__xx_x(1, ""), 0, false)
+                            return Localizer.GetText(____x_x___xxx_x__x__xx_x(1, ""), 0, false)
                                    + "" + matchingThoughtName + "";
                         }
-                        return Localizer.___xxx__xx____xx_xx_x(
+                        return Localizer.GetText(
                             ____x_x___xxx_x__x__xx_x(selectedCount, ""),
                             new[] { selectedCount.ToString() });
                     }
@@ -161,7 +161,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
                         _xxx__xx_xxxx_xx_xx_xxxx.__xx__xxx__x__x_x__xxxx_.___x_x_x_xx_xxxxxx__x, out selection)
                     && !_xx___x__x_____xxxx__xx._x_____xx____xxxx_xx_
                         .___x______xx__xxx____xx_) {
-                    return Localizer.___xxx__xx____xx_xx_x(
+                    return Localizer.GetText(
                         "",
                         0,
                         false);
@@ -170,11 +170,11 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
                     && !_xxx__xx_xxxx_xx_xx_xxxx.____x_x_xx_x_xx____x_xxx) {
                     if (!string.IsNullOrEmpty(
                         _xxx__xx_xxxx_xx_xx_xxxx.__xx__xxx__x__x_x__xxxx_._x_x___xxxxx____xx_x_))
-                        return Localizer.___xxx__xx____xx_xx_x(
+                        return Localizer.GetText(
                             "",
                             0,
                             false);
-                    return Localizer.___xxx__xx____xx_xx_x(
+                    return Localizer.GetText(
                         "",
                         0,
                         false);
@@ -193,7 +193,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
                     if (args._xxx_x____xxx___xx__xx == 0
                         || args._xxx_x____xxx___xx__xx ==
                         _xxxxxx_____xx__xxx__._____xxxxxx___xx__xxx___) {
-                        return Localizer.___xxx__xx____xx_xx_x(
+                        return Localizer.GetText(
                             ____x_x___xxx_x__x__xx_x(
                                 ((_x_x_x__xx_xxxx_xx__x_xx)_x_xxx_xxx___xx___xxxxx_._x____x_x_xxxx__xxx_xx_x)
                                     .___xx_x_xx____xxxx__x__x.__xx____xxxxx_x___x_x_.Count(),
@@ -210,7 +210,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
                         _xxx__xx_xxxx_xx_xx_xxxx.__xx__xxx__x__x_x__xxxx_.___x_x_x_xx_xxxxxx__x, out selection)
                     && !_xx___x__x_____xxxx__xx._x_____xx____xxxx_xx_
                         .___x______xx__xxx____xx_) {
-                    return Localizer.___xxx__xx____xx_xx_x(
+                    return Localizer.GetText(
                         "",
                         1,
                         false);
@@ -219,11 +219,11 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
                     && !_xxx__xx_xxxx_xx_xx_xxxx.____x_x_xx_x_xx____x_xxx) {
                     if (!string.IsNullOrEmpty(
                         _xxx__xx_xxxx_xx_xx_xxxx.__xx__xxx__x__x_x__xxxx_._x_x___xxxxx____xx_x_))
-                        return Localizer.___xxx__xx____xx_xx_x(
+                        return Localizer.GetText(
                             "",
                             1,
                             false);
-                    return Localizer.___xxx__xx____xx_xx_x(
+                    return Localizer.GetText(
                         "",
                         1,
                         false);
@@ -281,7 +281,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
                         Clipboard.SetData(___xxxx_x_x_xx__x_____x._xxx_____xx______x_x____, data, true);
                         Notification notification = Notification
                             .____x___x_x_x___xxxx__x(
-                                ids.Count() + "" + Localizer.___xxx__xx____xx_xx_x(
+                                ids.Count() + "" + Localizer.GetText(
                                     "",
                                     0,
                                     false),
@@ -299,7 +299,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
                                         e),
                                 163);
                         ___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(
-                            Localizer.___xxx__xx____xx_xx_x(
+                            Localizer.GetText(
                                 "",
                                 0,
                                 false),

@@ -26,12 +26,12 @@ namespace WelreLio.Client.Database.Repair
 			context.Repository.Delete<DeletedItem>(deletedItem);
 			context.RepairLog.Add(new RepairLogEntry
 			{
-				LogId = Localizer.Format(DeletionRecordFixer<T>.Unscramble("", "ðAbB3xÛ«\u0005\u0005"), new string[]
+				LogId = Localizer.GetText(DeletionRecordFixer<T>.Unscramble("", "ðAbB3xÛ«\u0005\u0005"), new string[]
 				{
 					typeof(T).Name,
 					this.DescribeEntity(context, entity)
 				}),
-				Message = Localizer.Format(DeletionRecordFixer<T>.Unscramble("", ""), new string[]
+				Message = Localizer.GetText(DeletionRecordFixer<T>.Unscramble("", ""), new string[]
 				{
 					typeof(T).Name
 				}),

@@ -357,29 +357,29 @@ namespace WelreLio.Core.Model.Events
 			}
 			if (Frequency==RecurrenceFrequency.None)
 			{
-				return Localization.Translate(Decode("bT).>0\u000E\u0002@'\u0019àÿãêúÈÎÑ\u0095\u008C¬¦²¬",	"Øk%Ì+ê\u009F\u008B"),0,false);
+				return Localizer.GetText(Decode("bT).>0\u000E\u0002@'\u0019àÿãêúÈÎÑ\u0095\u008C¬¦²¬",	"Øk%Ì+ê\u009F\u008B"),0,false);
 			}
 			string text = "";
 			if (Frequency==RecurrenceFrequency.Daily)
 			{
 				if (Interval==1)
 				{
-					text = Localization.Translate(Decode("gS,-#?3\u0001E \u001CãòüçùÍÉÔ\u0096û§¤¸¢",	"êq\u008AL2HD\u0086?\u000Boü"),0,false);
+					text = Localizer.GetText(Decode("gS,-#?3\u0001E \u001CãòüçùÍÉÔ\u0096û§¤¸¢",	"êq\u008AL2HD\u0086?\u000Boü"),0,false);
 				}
 				else
 				{
-					text = Localization.Translate(Decode("áÕ®¯½±±\u0083Ã¦\u009E`\u007FcjzHNQ\u0015\u0006(9;'1\u0005\u001E\u001FÈæûóïÒÊÞ",	"$SnÏû"),new string[] { Interval.ToString() }	);
+					text = Localizer.GetText(Decode("áÕ®¯½±±\u0083Ã¦\u009E`\u007FcjzHNQ\u0015\u0006(9;'1\u0005\u001E\u001FÈæûóïÒÊÞ",	"$SnÏû"),new string[] { Interval.ToString() }	);
 				}
 			}
 			else if (Frequency==RecurrenceFrequency.Weekly)
 			{
 				if (Interval==1)
 				{
-					text =Localization.Translate(Decode("@rOL\\^P b\u0001?\u0002\u001D\u001D\u0004\u0018êè÷·÷ÂËÞÐº",	"ÖúþC,ù\u0006¤Øª\u0004"),0,false);
+					text =Localizer.GetText(Decode("@rOL\\^P b\u0001?\u0002\u001D\u001D\u0004\u0018êè÷·÷ÂËÞÐº",	"ÖúþC,ù\u0006¤Øª\u0004"),0,false);
 				}
 				else
 				{
-					text =Localization.Translate(Decode("9\u001D\u0016çåùùû\u008BþÖÙ´º½³³\u0087\u008EÜ®dmdzdpB_\\\t):0.\u0015\u000B\u001D",	"Ñ«ÙÃÍÎÇÂ"+"ÃÑÕºÏËÓ"),new string[] { Interval.ToString() }	);
+					text =Localizer.GetText(Decode("9\u001D\u0016çåùùû\u008BþÖÙ´º½³³\u0087\u008EÜ®dmdzdpB_\\\t):0.\u0015\u000B\u001D",	"Ñ«ÙÃÍÎÇÂ"+"ÃÑÕºÏËÓ"),new string[] { Interval.ToString() }	);
 				}
 				System.Collections.Generic.List<string> dayNames = new System.Collections.Generic.List<string>();
 				foreach (System.DayOfWeek day
@@ -389,11 +389,11 @@ namespace WelreLio.Core.Model.Events
 					dayNames.Add(day.ToString());
 				}
 				text = text+Decode("\u009D",	"ò<û\u0092nL8w¯")+
-				Localization.Translate(Decode("ÇÊêø ¸©ÝêýðÞùáè\\XYRYTEA\tH\u001d+\u000b;8,6",	"º¬É¿¶Ò÷¿"),0,false)+Decode("¢",	"\u009CÅs¬G");
+				Localizer.GetText(Decode("ÇÊêø ¸©ÝêýðÞùáè\\XYRYTEA\tH\u001d+\u000b;8,6",	"º¬É¿¶Ò÷¿"),0,false)+Decode("¢",	"\u009CÅs¬G");
 				if (dayNames.Count==7)
 				{
 					text = text+
-					Localization.Translate(Decode("´»¹½ª«æ¬¶½¸ôé·ÈëÊî",	"ôW»)Å\u0081¶ö\u001Bl\u0090"),0,false);
+					Localizer.GetText(Decode("´»¹½ª«æ¬¶½¸ôé·ÈëÊî",	"ôW»)Å\u0081¶ö\u001Bl\u0090"),0,false);
 				}
 				else
 				{
@@ -404,17 +404,17 @@ namespace WelreLio.Core.Model.Events
 			{
 				if (Interval==1)
 				{
-					text = Localization.Translate(Decode("ËÏÀÑ×«§µù\u008C\u0080\u008F\u0086\u0088pl~t{\u000Ba\\T5 #/",	"¦ÚYÄ\u0096ÊDX·Îß\u001CrdèKÐ\u0001"),0,false);
+					text = Localizer.GetText(Decode("ËÏÀÑ×«§µù\u008C\u0080\u008F\u0086\u0088pl~t{\u000Ba\\T5 #/",	"¦ÚYÄ\u0096ÊDX·Îß\u001CrdèKÐ\u0001"),0,false);
 				}
 				else
 				{
-					text = Localization.Translate(Decode("GsLMC_S!e\0<\u0003\u0012\u001C\u0007\u0019íéô¶ÒÉÃÀÓ®°\u0084¾³\u0080¥\u009D\u008Eg{fvr",	"ÊÅÌµ\nÏ\u0081LA\u0080"),new string[] { Interval.ToString() }	);
+					text = Localizer.GetText(Decode("GsLMC_S!e\0<\u0003\u0012\u001C\u0007\u0019íéô¶ÒÉÃÀÓ®°\u0084¾³\u0080¥\u009D\u008Eg{fvr",	"ÊÅÌµ\nÏ\u0081LA\u0080"),new string[] { Interval.ToString() }	);
 				}
-				text = text+Decode("S",	"É×Í")+Localization.Translate(Decode("d^S  :4\u0004F=\u0013\u001EñùàüÎÄË\u009Bó\u00AD",	"\u000Büx¯\u0081\rx)¥\u0083¢/Û"),0,false)+Decode("h",	"Ê¼");
+				text = text+Decode("S",	"É×Í")+Localizer.GetText(Decode("d^S  :4\u0004F=\u0013\u001EñùàüÎÄË\u009Bó\u00AD",	"\u000Büx¯\u0081\rx)¥\u0083¢/Û"),0,false)+Decode("h",	"Ê¼");
 				if (MonthlyType==MonthlyRecurrenceType.ByDate)
 				{
 					text = text+
-					Localization.Translate(Decode("\u0001±¹¶¹\u00ad¤³Í",	"\u001C×V\u0003."),0,false)+
+					Localizer.GetText(Decode("\u0001±¹¶¹\u00ad¤³Í",	"\u001C×V\u0003."),0,false)+
 					Decode("t",	"±\u008AÅR\u008E=Éüæí")+string.Format("{0}",date.Date.Day);
 				}
 				else
@@ -422,7 +422,7 @@ namespace WelreLio.Core.Model.Events
 					if (MonthlyType==MonthlyRecurrenceType.ByWeekday)
 					{
 						text = text+
-						Localization.Translate(Decode("³¸¶ÊÊ´²§®î\x02<:6B?4ï¤á£¨ÒÞ\u0005\u001d\u0002<",	"Qgp-\u0091§±\u001C_\u0002L#IïV"),0,false)+
+						Localizer.GetText(Decode("³¸¶ÊÊ´²§®î\x02<:6B?4ï¤á£¨ÒÞ\u0005\u001d\u0002<",	"Qgp-\u0091§±\u001C_\u0002L#IïV"),0,false)+
 						Decode("\u0095",	"Ðå¼B\u0088õS");
 						int weekOfMonth =(int)((decimal)(date.	Date.Day-1)/
 																(decimal)(7)) +1;
@@ -433,29 +433,29 @@ namespace WelreLio.Core.Model.Events
 						{
 							case 1:
 								text = text+
-								Localization.Translate(Decode("ÿÂÃÀÇ\u00adª´ôÏÔÉÐ}{mnv4|DU",	"JR0ô\u009BÇ"),
+								Localizer.GetText(Decode("ÿÂÃÀÇ\u00adª´ôÏÔÉÐ}{mnv4|DU",	"JR0ô\u009BÇ"),
 																																				0,false)+
 								Decode("h",	"¶£\u0098U¬î\u0093fø");
 								break;
 							case 2:
 								text =text+
-															Localization.Translate(Decode("´\u008E\u0083\u0090\u0090mew7rBM@N1/?;:H>\u0011\u0018íçô",	"QØ\u001D\u0099ÝP\u000C¡bÚ"),0,false)+
+															Localizer.GetText(Decode("´\u008E\u0083\u0090\u0090mew7rBM@N1/?;:H>\u0011\u0018íçô",	"QØ\u001D\u0099ÝP\u000C¡bÚ"),0,false)+
 															Decode("á",	"]NÄQ\u0013õ\u009C");
 								break;
 							case 3:
 								text = text+
-								Localization.Translate(Decode("¡\u0095in~pNB\0gY ?#*:\u0008\u000E\u0011UÖáùåú",	"Ü¼ÄÆØ»îÝ"+"åîÅÁÚ×Þâ"),0,false)+
+								Localizer.GetText(Decode("¡\u0095in~pNB\0gY ?#*:\u0008\u000E\u0011UÖáùåú",	"Ü¼ÄÆØ»îÝ"+"åîÅÁÚ×Þâ"),0,false)+
 													Decode("¥",	"Â\u0089ü<*H");
 								break;
 							case 4:
 								text = text+
-															Localization.Translate(Decode("d^S  :4\u0004F=\u0013\u001EñùàüÎÄË\u009Bú¬¿£¬·",	"ÍËÓÜ×ÏÚ£ÒÒ"+
+															Localizer.GetText(Decode("d^S  :4\u0004F=\u0013\u001EñùàüÎÄË\u009Bú¬¿£¬·",	"ÍËÓÜ×ÏÚ£ÒÒ"+
 																																				 		"ÜÐþÜûÔð"),0,false)+
 													Decode("¸",	"±");
 								break;
 							case -1:
 								text = text+
-															Localization.Translate(Decode("÷ñö\u0000\u0013\u0011\u0015\u0014\u0004¡\"qòûÔæéªë",	"\u0018¼\u0086óä"),0,false)+
+															Localizer.GetText(Decode("÷ñö\u0000\u0013\u0011\u0015\u0014\u0004¡\"qòûÔæéªë",	"\u0018¼\u0086óä"),0,false)+
 															Decode("ç",																					".ÃÙû\u0099¯iÍ\u0081Î");
 								break;
 						}
@@ -468,14 +468,14 @@ namespace WelreLio.Core.Model.Events
 			{
 				if (Interval==1)
 				{
-					text =Localization.Translate(Decode("ÂôÉÎÞÐ®¢à\u0087¹\u0080\u009F\u0083\u008Aeimp2zOPJS?",	"^\u0004EA#&\u007fyy#\">"),0,false);
+					text =Localizer.GetText(Decode("ÂôÉÎÞÐ®¢à\u0087¹\u0080\u009F\u0083\u008Aeimp2zOPJS?",	"^\u0004EA#&\u007fyy#\">"),0,false);
 				}
 				else
 				{
-					text = Localization.Translate(Decode("î¨¥ªº´\u008A\u008EÜ«dkzdoAEQ\\n\u001E+4.\u000F\u0013%\u0011\u0012ãÄúïÇÛÆÖÒ",	"CÇÕÙ×\u0019î&ä"),new string[] { Interval.ToString() }	);
+					text = Localizer.GetText(Decode("î¨¥ªº´\u008A\u008EÜ«dkzdoAEQ\\n\u001E+4.\u000F\u0013%\u0011\u0012ãÄúïÇÛÆÖÒ",	"CÇÕÙ×\u0019î&ä"),new string[] { Interval.ToString() }	);
 				}
 				text = text+Decode("È",		"Î\u0019p\u0090#gÒ¦")+
-												Localization.Translate(Decode("3\u0007\u0018\u0019ïãÿý±ôÈ×Î°»µ¹½\u0080Â¼\u0094",	"_Å\u0094\u00AD,§Y"),0,false)+
+												Localizer.GetText(Decode("3\u0007\u0018\u0019ïãÿý±ôÈ×Î°»µ¹½\u0080Â¼\u0094",	"_Å\u0094\u00AD,§Y"),0,false)+
 												Decode("»",		"u¸\u0098Ô°\t¹M|")+string.Format("{0:MMMM d}",		date.Date);
 			}
 
@@ -484,7 +484,7 @@ namespace WelreLio.Core.Model.Events
 				text = text+Decode("\u009F\u009A",
 																	"üÏg\u007FSË×\nµ©O")+string.Format("{0}",OccurrenceCount)+
 																	Decode("D",			"\u001DnQ\u0087")+
-				Localization.Translate(Decode("¿\u009B\u0094ddfxx\nyWZ55<02\0\u000F_,\u0016ëèç",	"\u00ADÖ;,\u0088(")		,0,false);
+				Localizer.GetText(Decode("¿\u009B\u0094ddfxx\nyWZ55<02\0\u000F_,\u0016ëèç",	"\u00ADÖ;,\u0088(")		,0,false);
 			}
 			else
 			{
@@ -493,7 +493,7 @@ namespace WelreLio.Core.Model.Events
 					text = text+
 					Decode("\n\r",	"VÏEºç")+
 					
-					Localization.Translate(Decode("Rdy~N@^R\u0010\u0017)0/\u0013\u001A\n\u0018\u001Eá¥Ç÷ÔÎÂ",	"'M\u001Aw\u001B©úù]6,\n"),0,false)+
+					Localizer.GetText(Decode("Rdy~N@^R\u0010\u0017)0/\u0013\u001A\n\u0018\u001Eá¥Ç÷ÔÎÂ",	"'M\u001Aw\u001B©úù]6,\n"),0,false)+
 					Decode("/",		"Ó»É")+
 					string.Format("{0:MMM d, yyyy}",Until.Value.ToLocalTime());
 				}

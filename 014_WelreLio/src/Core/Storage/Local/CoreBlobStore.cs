@@ -80,7 +80,7 @@ namespace WelreLio.Core.Storage.Local
             var path = _filePathResolverFactory.Create(brain).GetAttachmentPath(attachment);
             if (!overwrite && File.Exists(path))
             {
-                return Failure<LengthResult>.Create(new[] { Localization.Translate(Decrypt("y18>*q \u0004\u0018\u001EÃåâòÿÁÕöÂ¨»»¥", ""), new[] { path }) });
+                return Failure<LengthResult>.Create(new[] { Localizer.GetText(Decrypt("y18>*q \u0004\u0018\u001EÃåâòÿÁÕöÂ¨»»¥", ""), new[] { path }) });
             }
 
             string directory = Path.GetDirectoryName(path);
@@ -347,7 +347,7 @@ namespace WelreLio.Core.Storage.Local
             if (!File.Exists(backupPath))
             {
                 Log.Error(LogMessage.Format(Decrypt("\u0083¦\u00A0»³\u0097Ê\u0083\u009Dssagy\u0003KEL^%%9>\u000C\u001DP\u0011\u000Cêá³îÓÉÜÞ\u0087ä°â¤", "&f\u001B\u0019Â\u0093-Î3E+¿â"), new object[] { backupPath }), 330);
-                return Failure<Result<Attachment>>.Create(new[] { Localization.Translate(Decrypt("", "Ù«AÈ}oÁÂÜì+"), 0, false) });
+                return Failure<Result<Attachment>>.Create(new[] { Localizer.GetText(Decrypt("", "Ù«AÈ}oÁÂÜì+"), 0, false) });
             }
 
             Directory.CreateDirectory(Path.GetDirectoryName(targetPath));
@@ -368,7 +368,7 @@ namespace WelreLio.Core.Storage.Local
                 if (!Directory.Exists(backupPath))
                 {
                     Log.Error(LogMessage.Format(Decrypt("\u0080«¿¶°\u0092Í\u0086\u009Ep~~jz\u0006@]H1 >0~\u0004\u0018\u0007\u001BâàâóóÐ\u008BÔË¯ªî¡®\u0082\u0099\u0099Â |>h", ""), new object[] { backupPath }), 360);
-                    return Failure<ResultItem>.Create(new[] { Localization.Translate(Decrypt("", "Qn!·"), 0, false) });
+                    return Failure<ResultItem>.Create(new[] { Localizer.GetText(Decrypt("", "Qn!·"), 0, false) });
                 }
 
                 FileUtilities.CopyDirectory(backupPath, targetPath, true, false, false);
@@ -378,7 +378,7 @@ namespace WelreLio.Core.Storage.Local
                 if (!File.Exists(backupPath))
                 {
                     Log.Error(LogMessage.Format(Decrypt("", ""), new object[] { backupPath }), 369);
-                    return Failure<ResultItem>.Create(new[] { Localization.Translate(Decrypt("", "Y¯µ\u0014¹Sw"), 0, false) });
+                    return Failure<ResultItem>.Create(new[] { Localizer.GetText(Decrypt("", "Y¯µ\u0014¹Sw"), 0, false) });
                 }
 
                 File.Move(backupPath, targetPath);

@@ -177,7 +177,7 @@ Cats are also excellent choices for small apartments, as they are generally low-
 
         private TaskState TaskStateMessagePending(string cmdKey)
         {
-            var taskState = TaskState.Create(Localizer.Localize("Pending. " + cmdKey + " Generate note. Click to cancel.", 0, false), TaskState.Status.Running, TaskPriority.High);
+            var taskState = TaskState.Create(Localizer.GetText("Pending. " + cmdKey + " Generate note. Click to cancel.", 0, false), TaskState.Status.Running, TaskPriority.High);
             taskState.Progress = 0;
             taskState.Priority = TaskPriority.High;
             if (cmdKey != Xor("°iyqh\u000CnUY[7-'?", "\u0010ðí\u0010«,"))
@@ -241,7 +241,7 @@ Cats are also excellent choices for small apartments, as they are generally low-
                 return;
             }
 
-            TaskState taskStateFinished = TaskState.Create(Localizer.Localize(Xor("Ended. ", "EcAn\u001FÍ") + cmdKey + Xor("]KGYDV (", ""), 0, false), TaskState.Status.Message, TaskPriority.High);
+            TaskState taskStateFinished = TaskState.Create(Localizer.GetText(Xor("Ended. ", "EcAn\u001FÍ") + cmdKey + Xor("]KGYDV (", ""), 0, false), TaskState.Status.Message, TaskPriority.High);
             taskStateFinished.Progress = 100;
             taskStateFinished.Priority = TaskPriority.Low;
             App.TaskManager.PushState(taskStateFinished);
@@ -249,13 +249,13 @@ Cats are also excellent choices for small apartments, as they are generally low-
 
         private void SetMessageCanceled(string cmdName)
         {
-            TaskState taskStateFinished = TaskState.Create(Localizer.Localize(Xor("An@zhFmTVZ4, 2\r\u0007>\u0018\nìêúùÀÜÆÙÓ·å", "®;§nÞßñ\u0007") + cmdName + Xor("RyqEHXW'-", ""), 0, false), TaskState.Status.Message, TaskPriority.Low);
+            TaskState taskStateFinished = TaskState.Create(Localizer.GetText(Xor("An@zhFmTVZ4, 2\r\u0007>\u0018\nìêúùÀÜÆÙÓ·å", "®;§nÞßñ\u0007") + cmdName + Xor("RyqEHXW'-", ""), 0, false), TaskState.Status.Message, TaskPriority.Low);
             App.TaskManager.PushState(taskStateFinished);
         }
 
         private void SetMessageTextEnded(string cmdName, string errorMessage)
         {
-            TaskState taskStateFinished = TaskState.Create(Localizer.Localize("Ended. " + cmdName + Xor(">\u001Eïáñÿ", ""), 0, false) + Xor("¼\u0087", "+ã\u0093ã-\u00ADu\u000EC") + errorMessage, TaskState.Status.Message, TaskPriority.Low);
+            TaskState taskStateFinished = TaskState.Create(Localizer.GetText("Ended. " + cmdName + Xor(">\u001Eïáñÿ", ""), 0, false) + Xor("¼\u0087", "+ã\u0093ã-\u00ADu\u000EC") + errorMessage, TaskState.Status.Message, TaskPriority.Low);
             App.TaskManager.PushState(taskStateFinished);
         }
         
@@ -292,8 +292,8 @@ Cats are also excellent choices for small apartments, as they are generally low-
 
         protected override void HandleLaunchUrl(CommandTarget target)
         {
-            App.TaskManager.LaunchUrlAndForget(Localizer.Localize(Xor("¶\u0085\u009BcHprV@_Y\u0010\u0010<4(\0\u000C\n\"\u0012Ôùý",
-"ï\u001A,º¬\u00A0sU\u0016¡ø"), 0, false), Localizer.Localize(Xor("öÓ®§°¶»È£\u009B\u008Ffy?MoA_U_'\u001D?\u0007,\n", ""), 1, false));
+            App.TaskManager.LaunchUrlAndForget(Localizer.GetText(Xor("¶\u0085\u009BcHprV@_Y\u0010\u0010<4(\0\u000C\n\"\u0012Ôùý",
+"ï\u001A,º¬\u00A0sU\u0016¡ø"), 0, false), Localizer.GetText(Xor("öÓ®§°¶»È£\u009B\u008Ffy?MoA_U_'\u001D?\u0007,\n", ""), 1, false));
         }
 
         protected override async Task GenerateNoteCommand(

@@ -19,7 +19,7 @@ public class UpgradeToProTask : BaseAiTask
 
 	protected override void RunTask(NoteSelection selection)
 	{
-		AppConfig.Notifications.ShowMessage (Localizer.Translate (Decode ("Âù÷üåÃÇÁÕ¬¤ÿ\u008D¯\u0081\u009F\u0095\u009Ff^~HmI", "zD\u0088=Ðí\u0095Õ"), 0, false), Localizer.Translate (Decode ("]JA^[/,a\u00182\u0010\u000E\u0001WÕ÷éçýÇÏå×ï´¢", "«4jÓ\u008Eô\u0098¼-Ï"), 1, false));
+		AppConfig.Notifications.ShowMessage (Localizer.GetText (Decode ("Âù÷üåÃÇÁÕ¬¤ÿ\u008D¯\u0081\u009F\u0095\u009Ff^~HmI", "zD\u0088=Ðí\u0095Õ"), 0, false), Localizer.GetText (Decode ("]JA^[/,a\u00182\u0010\u000E\u0001WÕ÷éçýÇÏå×ï´¢", "«4jÓ\u008Eô\u0098¼-Ï"), 1, false));
 	}
 
 	protected override Task ExecuteTask (AiTaskContext task, string controlText, CancellationToken cancelToken, SynchronizationContext syncContext, StatusNotification notification = null)

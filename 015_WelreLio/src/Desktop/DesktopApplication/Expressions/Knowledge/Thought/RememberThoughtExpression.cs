@@ -23,7 +23,7 @@ namespace WelreLio.Desktop.DesktopApplication.Expressions.Knowledge.Thought
         
         public override string GetTitle(ExpressionContext expressionContext)
         {
-            return Localizer.Localize(Strings.___thought_name_escaped_delimiter + TitleSuffix, new[] { SelectedItem == null ? "" : SelectedItem.Name });
+            return Localizer.GetText(Strings.___thought_name_escaped_delimiter + TitleSuffix, new[] { SelectedItem == null ? "" : SelectedItem.Name });
         }
 
         protected override void EvaluateImpl(ExpressionContext childContext)

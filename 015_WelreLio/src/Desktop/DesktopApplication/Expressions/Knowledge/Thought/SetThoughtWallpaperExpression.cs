@@ -44,7 +44,7 @@ namespace WelreLio.Desktop.DesktopApplication.Expressions.Knowledge.Thought
             var thoughtId = SelectedItem.Id;
             var thought = Brain.GetThoughts().Find(thoughtId);
 
-            var dialog = new OpenFileDialog(Localizer.Localize(Strings._wallpaper_image, 0, false));
+            var dialog = new OpenFileDialog(Localizer.GetText(Strings._wallpaper_image, 0, false));
             FileDialogFilters.SetImageFilters();
             dialog.CurrentFolder = AppState.Config.LatestOpenWallpaperFolder;
 
