@@ -153,7 +153,7 @@ namespace WelreLio.Client
                 }
                 catch (IOException)
                 {
-                    UserInteraction.ShowMessage(LocalizedStrings.Get(DecodeString("OcjpT\u0003qI0&\"\u0016=\u0006\t\0\tèæèÐôÈÎ", ""), 0, false), LocalizedStrings.Get(DecodeString("", ""), 1, false), new string[] { LocalizedStrings.Get(DecodeString("áßÅÌÐ¨ã\u009B\u0090", ""), 0, false) });
+                    UserInteraction.ShowMessage(Localizer.GetText(DecodeString("OcjpT\u0003qI0&\"\u0016=\u0006\t\0\tèæèÐôÈÎ", ""), 0, false), Localizer.GetText(DecodeString("", ""), 1, false), new string[] { Localizer.GetText(DecodeString("áßÅÌÐ¨ã\u009B\u0090", ""), 0, false) });
                     Log.Error(LogMessage.Format(DecodeString("6É\u00ADÑãÁÌÀÃ×ª¢ó\u00AD\u0089\u0081\u0083\u0093Ýq~jsOO\u000FBRd978\u0004G\u0008\u0007\u0013îª", "\u0001o\u0004\u000BÌr") + item.FullPath, Array.Empty<object>()), 183);
                     return AttachmentsResponse.Error(DecodeString("=4¢ÌèôûÕØÚÕ¯è¸¾´\u0088\u008EÒ\u008Dsqfxz\u0004_]\u00192\"/1|\u0005\u0018\u001E\u0015_", ">uøÇe\u0095Hßo«õ") + item.FullPath);
                 }
@@ -165,17 +165,17 @@ namespace WelreLio.Client
                 {
                     if (!request.CanContinue)
                     {
-                        UserInteraction.ShowMessage(LocalizedStrings.Get(DecodeString("\u000B'.\u000C\u0018_=\rôâæÏËÝÜÒ", ""), 0, false), LocalizedStrings.Get(DecodeString("", "\u000Eºà©GAæå$ö"), 0, false));
+                        UserInteraction.ShowMessage(Localizer.GetText(DecodeString("\u000B'.\u000C\u0018_=\rôâæÏËÝÜÒ", ""), 0, false), Localizer.GetText(DecodeString("", "\u000Eºà©GAæå$ö"), 0, false));
                     }
                     else
                     {
-                        DisplayNotification notification = DisplayNotification.Create(LocalizedStrings.Get(DecodeString("", "\u000B\r\u008Ct\u00ADú(%\u009C;D9"), 0, false), ServerAddress, DisplayNotification.NotificationActionParameters.SettingsLogin, NotificationContext.Local);
+                        DisplayNotification notification = DisplayNotification.Create(Localizer.GetText(DecodeString("", "\u000B\r\u008Ct\u00ADú(%\u009C;D9"), 0, false), ServerAddress, DisplayNotification.NotificationActionParameters.SettingsLogin, NotificationContext.Local);
                         UserInteraction.ShowNotification(notification);
                     }
                 }
                 if (request.Problems.Contains(ImportProblem.QuotaExceeded))
                 {
-                    UserInteraction.ShowMessage(LocalizedStrings.Get(DecodeString("", "Îä@]©-\u008CHÏð|\u009E@"), 0, false), LocalizedStrings.Get(DecodeString("9ñøþê±ãßÆÔ°\u0088³´»\u0096\u009F\u009A\u0094eOy{{", "øò$lý"), 1, false));
+                    UserInteraction.ShowMessage(Localizer.GetText(DecodeString("", "Îä@]©-\u008CHÏð|\u009E@"), 0, false), Localizer.GetText(DecodeString("9ñøþê±ãßÆÔ°\u0088³´»\u0096\u009F\u009A\u0094eOy{{", "øò$lý"), 1, false));
                 }
                 if (request.Problems.Contains(ImportProblem.InvalidNames))
                 {
@@ -187,9 +187,9 @@ namespace WelreLio.Client
                             invalidNames.Append(item.RelativePath + DecodeString("\u0093", "RÚÜ\u008Füah,òø\u008C"));
                         }
                     }
-                    string title = LocalizedStrings.Get(DecodeString("y18>*q#\u001F\u0006\u0014ðÝùãòÀ", "tZ\u0081ë]T1Ñ-\u008C|\u000CödÃ"), 0, false);
+                    string title = Localizer.GetText(DecodeString("y18>*q#\u001F\u0006\u0014ðÝùãòÀ", "tZ\u0081ë]T1Ñ-\u008C|\u000CödÃ"), 0, false);
                     string messageFormat = DecodeString("", "«Þ\u0011·-F\u008D?");
-                    UserInteraction.ShowMessage(title, LocalizedStrings.Get(messageFormat, 0, new string[] { 150.ToString() }) + DecodeString("}t", "*Ø)K\u0099\t¨!3") + invalidNames.ToString());
+                    UserInteraction.ShowMessage(title, Localizer.GetText(messageFormat, 0, new string[] { 150.ToString() }) + DecodeString("}t", "*Ø)K\u0099\t¨!3") + invalidNames.ToString());
                 }
                 if (!request.CanContinue)
                 {
@@ -248,11 +248,11 @@ namespace WelreLio.Client
                             ConflictResolution resolution = request.ConflictResolution;
                             if (resolution == ConflictResolution.Ask)
                             {
-                                string title = LocalizedStrings.Get(DecodeString("¢\u0084\u0095\u0097lm?^vJHqC+:$\u00141\u000B\n\u001F\u0013âü¡ÂôÐÇ×", "Cì#\u00934ëì!)#FÀ"), 0, false);
-                                string message = LocalizedStrings.Get(DecodeString("", ")w\u0082BõoÍü\u0001âËw"), new string[] { item.TargetName });
-                                string replaceOption = LocalizedStrings.Get(DecodeString("", "C°\u0084°£"), 0, false);
-                                string skipOption = LocalizedStrings.Get(DecodeString("", "\u0088C9RtÀ0\u0004"), 0, false);
-                                string keepBothOption = LocalizedStrings.Get(DecodeString("\n<=\u000F\u0005\u0016V9ïáñÞÚÀÃÃýª¢µ¶\u0088\u008B\u009BØ¶`icXN\\G", "²\u000B\u001Ctæ\u0018×\u001B"), 0, false);
+                                string title = Localizer.GetText(DecodeString("¢\u0084\u0095\u0097lm?^vJHqC+:$\u00141\u000B\n\u001F\u0013âü¡ÂôÐÇ×", "Cì#\u00934ëì!)#FÀ"), 0, false);
+                                string message = Localizer.GetText(DecodeString("", ")w\u0082BõoÍü\u0001âËw"), new string[] { item.TargetName });
+                                string replaceOption = Localizer.GetText(DecodeString("", "C°\u0084°£"), 0, false);
+                                string skipOption = Localizer.GetText(DecodeString("", "\u0088C9RtÀ0\u0004"), 0, false);
+                                string keepBothOption = Localizer.GetText(DecodeString("\n<=\u000F\u0005\u0016V9ïáñÞÚÀÃÃýª¢µ¶\u0088\u008B\u009BØ¶`icXN\\G", "²\u000B\u001Ctæ\u0018×\u001B"), 0, false);
                                 string answer = UserInteraction.AskQuestion(title, message, new string[] { skipOption, keepBothOption, replaceOption });
                                 if (answer == replaceOption)
                                 {

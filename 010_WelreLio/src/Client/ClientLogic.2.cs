@@ -181,7 +181,7 @@ namespace WelreLio.Client
                     {
                         StringBuilder errors = new StringBuilder();
                         string folder = _folderResolver.GetFolderPath();
-                        int n = 0; string counter = LocalizedStrings.Get(DecryptString("HI6M;I∕Å°\u008E ¶Õè±\u008Cb|rv\\", "2Ü# àE"), 1, false);
+                        int n = 0; string counter = Localizer.GetText(DecryptString("HI6M;I∕Å°\u008E ¶Õè±\u008Cb|rv\\", "2Ü# àE"), 1, false);
 
                         foreach (Tuple<int, int> item in ex.FolderPairs)
                         {
@@ -199,7 +199,7 @@ namespace WelreLio.Client
 
                         _xxxx_x__________x___x_.Error(LogFormatter.Format(DecryptString("À«ý6ôÃ\u009F®S\u007FáþÉÍ]/f6¯\u0016\u001BÖ@Û7øÞ¸ç¤CL,\"éC0ÅÉ+¬Ý\u008FåþóÖÐ¥\t3pcqùúÜåÛû²üéqj<9#", "Dâw?÷8\u0099Âæ") + errors, Array.Empty<object>()), 273);
 
-                        _messageNotifier.ShowError(LocalizedStrings.Get(DecryptString("¯\u0083\u008Aou PnQEClV2!1", "\u008Aä\u0004w7g"), 0, false), LocalizedStrings.Get(DecryptString("wK2(<{\u001E\u0011\u000B\u0018\u00164ãô×ôÌÏÜÞÝ±¿", "\u001Ac1\u0083îöÃ:«"), new string[]
+                        _messageNotifier.ShowError(Localizer.GetText(DecryptString("¯\u0083\u008Aou PnQEClV2!1", "\u008Aä\u0004w7g"), 0, false), Localizer.GetText(DecryptString("wK2(<{\u001E\u0011\u000B\u0018\u00164ãô×ôÌÏÜÞÝ±¿", "\u001Ac1\u0083îöÃ:«"), new string[]
                         {
                             errors.ToString()
                         }));
@@ -209,7 +209,7 @@ namespace WelreLio.Client
                     {
                         _xxxx_x__________x___x_.Error(LogFormatter.Format(DecryptString("ÞÈ\u008DÑÃ¡¬\u00A0£·\u008A\u0082Ó\u008Dcz0t\u007FPK[Na?'?1\u0001K\u0006\u000Bùîàò¼×Å\u0091ÊÚµ¹»©\u0087É\u009D\u0092\u008Ag-pzVH\u001E\u0017", "nC\f\v\u0003Â¥¬£Ç\"") + ex, Array.Empty<object>()), 281);
 
-                        _messageNotifier.ShowError(LocalizedStrings.Get(DecryptString("ZT_[Il\u000C\"%1\u00178\u001A\u000Eíí", "q\u0008ÜÈ\n&(\u0083æ&Q=Ä\u001Aß"), 0, false), LocalizedStrings.Get(DecryptString("5\u0005\u000Cêþ½ßÓÚÀÄé¶²»·\u0087³\u0081§\u0099w\u007F}kEjKA]\u0007+%9", "Ô\u008D×6æ¤³É\u009Dv"), new string[]
+                        _messageNotifier.ShowError(Localizer.GetText(DecryptString("ZT_[Il\u000C\"%1\u00178\u001A\u000Eíí", "q\u0008ÜÈ\n&(\u0083æ&Q=Ä\u001Aß"), 0, false), Localizer.GetText(DecryptString("5\u0005\u000Cêþ½ßÓÚÀÄé¶²»·\u0087³\u0081§\u0099w\u007F}kEjKA]\u0007+%9", "Ô\u008D×6æ¤³É\u009Dv"), new string[]
                         {
                             ex.Message
                         }));

@@ -20,7 +20,7 @@ namespace WelreLio.Client
 		{
 			____x___xx____xxx__xx__.CloseBrain(brain);
 
-			ProgressStatus progress = ProgressStatus.Create(LocalizedStrings.Get(DecryptString("uQ^*\"3u&\u000C\u001C\u0012\nàÎáûÈÆ\u0081òØ¨®¦°\u008E\u0080", ""), 0, false), ProgressStatus.ProgressState.InProgress, NotificationKind.Progress);
+			ProgressStatus progress = ProgressStatus.Create(Localizer.GetText(DecryptString("uQ^*\"3u&\u000C\u001C\u0012\nàÎáûÈÆ\u0081òØ¨®¦°\u008E\u0080", ""), 0, false), ProgressStatus.ProgressState.InProgress, NotificationKind.Progress);
 			progress.Percentage = 1;
 			if (notify)
 				__x_x_x___x_xx_xx__x_x.ReportProgress(progress);
@@ -42,7 +42,7 @@ namespace WelreLio.Client
 						{
 							progress.State = ProgressStatus.ProgressState.Canceled;
 							__x_x_x___x_xx_xx__x_x.ReportProgress(progress);
-							__x_x_x___x_xx_xx__x_x.ShowMessage(LocalizedStrings.Get(DecryptString("=éæâúû\u008DîÔÔÚ²¨\u0096©\u0083\u0080\u009EÙªoyx~", ""), 0, false), LocalizedStrings.Get(DecryptString("\u0086\u00A0±»±\u0082Â·\u009Fnldr\\WMZTo\u000E&:8-\u0005'\nå", ""), 0, false));
+							__x_x_x___x_xx_xx__x_x.ShowMessage(Localizer.GetText(DecryptString("=éæâúû\u008DîÔÔÚ²¨\u0096©\u0083\u0080\u009EÙªoyx~", ""), 0, false), Localizer.GetText(DecryptString("\u0086\u00A0±»±\u0082Â·\u009Fnldr\\WMZTo\u000E&:8-\u0005'\nå", ""), 0, false));
 						}
 						return;
 					}
@@ -177,7 +177,7 @@ namespace WelreLio.Client
 						throw;
 					if (notify)
 					{
-						__x_x_x___x_xx_xx__x_x.ShowMessage(LocalizedStrings.Get(DecryptString("\u0085¡®º²\u0083Å¶\u009Cmm{s_VJ[Wn\u0013'!0\u0006", "¢5\u008B^=¨"), 0, false), LocalizedStrings.Get(DecryptString("Èûè", "]\u0008m±\u0006"), 0, false));
+						__x_x_x___x_xx_xx__x_x.ShowMessage(Localizer.GetText(DecryptString("\u0085¡®º²\u0083Å¶\u009Cmm{s_VJ[Wn\u0013'!0\u0006", "¢5\u008B^=¨"), 0, false), Localizer.GetText(DecryptString("Èûè", "]\u0008m±\u0006"), 0, false));
 					}
 
 					return;
@@ -189,7 +189,7 @@ namespace WelreLio.Client
 			if (notify)
 			{
 				progress.Percentage = 100;
-				progress.Message = LocalizedStrings.Get(DecryptString("ØÊËÝ×Øè\u0089±·\u0087\u009D\u0095µ\u008Cgdz5fL\\RJ (", ""), new string[] { brainName });
+				progress.Message = Localizer.GetText(DecryptString("ØÊËÝ×Øè\u0089±·\u0087\u009D\u0095µ\u008Cgdz5fL\\RJ (", ""), new string[] { brainName });
 				progress.State = ProgressStatus.ProgressState.Completed;
 				__x_x_x___x_xx_xx__x_x.ReportProgress(progress);
 			}

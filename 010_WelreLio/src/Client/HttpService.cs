@@ -200,7 +200,7 @@ namespace WelreLio.Client
       {
         Uri failedUri = new Uri(request.Url);
         T failedResponse = new T();
-        failedResponse.Errors.Add(LocalizedText.Get(DecodeString("R+a\u001D$ù²Í¼\u00AA¤\u00AC\u00B4¿Ý¹A\b 5Ed \t]\u000F}, ¯¥£§¢S", "q \u008B0/"), new string[] { failedUri.Host }));
+        failedResponse.Errors.Add(Localizer.GetText(DecodeString("R+a\u001D$ù²Í¼\u00AA¤\u00AC\u00B4¿Ý¹A\b 5Ed \t]\u000F}, ¯¥£§¢S", "q \u008B0/"), new string[] { failedUri.Host }));
         failedResponse.IsCommunicationError = true;
         return failedResponse;
       }
@@ -249,9 +249,9 @@ namespace WelreLio.Client
       {
         Logger.Warn(LogMessage.Format(DecodeString("×¶£¯¨¬}:;9ÊÁ¿ÀÆßÏÚ¾§¡Ý¿\u0095º¿\u0096¤ò¨°¿ÞÆÁ¤¥¼¹À¾éÛºñéËõÖÎ\u008DÂÁ¼®£\u0083øõðóðîæìëêîûâ\u009C\u009A¬®¡¾ÊÈç£ÝìÒ¿í±¼ÇÇÛÖâÞ©¿½ÃÐ \u009Aå¾¦¥¼žÉÌÚ", "ÚÁG´\u0096¬\u001E")));
         if (QuietPaths.Contains<string>(uri.AbsolutePath))
-          response.Errors = new List<string>() { LocalizedText.Get(DecodeString("È»­¢@*$úÔ.õß9K¸Ìõ£\t\u0002G!", "ñq²6\u0095"), 0, false) };
+          response.Errors = new List<string>() { Localizer.GetText(DecodeString("È»­¢@*$úÔ.õß9K¸Ìõ£\t\u0002G!", "ñq²6\u0095"), 0, false) };
         else
-          response.Errors = new List<string>() { LocalizedText.Get(DecodeString("^muA\u0007uEL*>}\u000E\u0008\u0005\n2\u0014âí÷ëÅÉÍÐï«¥£¬", "\u00AD\u0092\u009C0ï+¯°¹"), 0, false) };
+          response.Errors = new List<string>() { Localizer.GetText(DecodeString("^muA\u0007uEL*>}\u000E\u0008\u0005\n2\u0014âí÷ëÅÉÍÐï«¥£¬", "\u00AD\u0092\u009C0ï+¯°¹"), 0, false) };
       }
       else if (response.HasErrors())
       {

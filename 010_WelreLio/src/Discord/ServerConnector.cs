@@ -298,7 +298,7 @@ namespace WelreLio.Discord
                 var uri = new Uri(requestMessage.Url);
 
                 var failedResponse = Activator.CreateInstance<T>();
-                failedResponse.Errors.Add(LocalizedText.Get(Unscramble("UzU^U\\'g\u00138+\t\u0008=\u0015õËàøóÁÈÆ", "ñ1Ù\u001BÊ<;ç\t>®$\u0004"), new[] { uri.Host }));
+                failedResponse.Errors.Add(Localizer.GetText(Unscramble("UzU^U\\'g\u00138+\t\u0008=\u0015õËàøóÁÈÆ", "ñ1Ù\u001BÊ<;ç\t>®$\u0004"), new[] { uri.Host }));
                 failedResponse.IsHttpError = true;
 
                 return failedResponse;
@@ -365,14 +365,14 @@ namespace WelreLio.Discord
                 {
                     response.Errors = new List<string>()
                     {
-                        LocalizedText.Get(Unscramble("\u009B¶¸¾Ê®\u0080\u008Bnz!BtINvP&!+'9\r\t\u0014", ""), 0, false)
+                        Localizer.GetText(Unscramble("\u009B¶¸¾Ê®\u0080\u008Bnz!BtINvP&!+'9\r\t\u0014", ""), 0, false)
                     };
                 }
                 else
                 {
                     response.Errors = new List<string>()
                     {
-                        LocalizedText.Get(Unscramble("Rqau3aY@V2i\u001A<1\u0006.\u0018\u001E\u0019ãÿñõÁÌãßÑ·¸", "é\u009A\u0014h="), 0, false)
+                        Localizer.GetText(Unscramble("Rqau3aY@V2i\u001A<1\u0006.\u0018\u001E\u0019ãÿñõÁÌãßÑ·¸", "é\u009A\u0014h="), 0, false)
                     };
                 }
             }

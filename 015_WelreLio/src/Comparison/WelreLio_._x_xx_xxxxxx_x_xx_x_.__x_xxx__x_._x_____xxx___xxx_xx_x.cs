@@ -40,19 +40,19 @@ namespace WelreLio.Comparison
             }
         }
 
-        private string windowTitle = Translator.Translate(DecodeString("t^_)#4t1\t\u001C\u0002\u0018ÇäüÿÌÎÍÁ\u0092\u0097£¥´º", ""), 0, false);
-        private string headerText = Translator.Translate(DecodeString("¸mj~vG\t~TO7/\u001271\0\u0001\u001D\u0018ö§ØòÿÁÉÁ", "×åÔj-ì"), 0, false);
-        private string firstCategoryName = Translator.Translate(DecodeString("+\u001F\u001Cèäõ·ðÆÝÁÙ\u0080¥¿¾³\u008F\u008E\u0080ÕWb~mxNYG", "\u00178ºe\nÞdgf\u008E,ÍÇ\u008D"), 0, false);
-        private string secondCategoryName = Translator.Translate(DecodeString("", ""), 0, false);
-        private string thirdCategoryName = Translator.Translate(DecodeString("¯\u009B\u0098mgh8MEXF\\\u0003( 30\n\t\u0005V+çêç", "Ww¨tzÚJ\u0005f"), 0, false);
-        private string fourthCategoryName = Translator.Translate(DecodeString("[OLXT%g\06-\u0011\t0\u0015ïîãÿþÐ\u0085þÐ®¬½", ""), 0, false);
-        private string fifthCategoryName = Translator.Translate(DecodeString("ÅáîúòÃ\u0085âØ³³«\u0096³\u008D\u008C\u009D\u0091cs YuMAeAO#>", "Å\u008BjÅMÂl"), 0, false);
-        private string sixthCategoryName = Translator.Translate(DecodeString("çÃÐÔÐ¡ã\u0084º\u0091\u009D\u0095´\u0091hkxrA]\u001EqQ7+<.\u0015\r\u0001\"\u0015ëþõñÔÔ", "àü«\u001A$.\u008A"), 0, false);
-        private string seventhCategoryName = Translator.Translate(DecodeString("ÔþÿÉÃÔ\u0094\u0091©¼¢¸§\u0084\u009C\u009Fmalb3bD@^/3:02/\u0003\u001F\u0013\u000C", "\u0099dHJÝ6\u0019mÍ¥\u0019Ói"), 0, false);
-        private string nameColumnTitle = Translator.Translate(DecodeString("", ""), 0, false);
-        private string firstColumnTitle = Translator.Translate(DecodeString("ßËÈÜØÙë\u009C²©\u0095\u008D¬\u0099\u0093c`zyU\u0006}SM(*1<", "zj°\u0006bT\u0093.LË"), 0, false);
-        private string secondColumnTitle = Translator.Translate(DecodeString("ØÊËÝ×Øè\u009Dµ¨\u0096\u008C³\u0098\u0090`a}xV\u0007sXN<", ""), 0, false);
-        private string thirdColumnTitle = Translator.Translate(DecodeString("", "ÈA.\r¨3"), 0, false);
+        private string windowTitle = Localizer.GetText(DecodeString("t^_)#4t1\t\u001C\u0002\u0018ÇäüÿÌÎÍÁ\u0092\u0097£¥´º", ""), 0, false);
+        private string headerText = Localizer.GetText(DecodeString("¸mj~vG\t~TO7/\u001271\0\u0001\u001D\u0018ö§ØòÿÁÉÁ", "×åÔj-ì"), 0, false);
+        private string firstCategoryName = Localizer.GetText(DecodeString("+\u001F\u001Cèäõ·ðÆÝÁÙ\u0080¥¿¾³\u008F\u008E\u0080ÕWb~mxNYG", "\u00178ºe\nÞdgf\u008E,ÍÇ\u008D"), 0, false);
+        private string secondCategoryName = Localizer.GetText(DecodeString("", ""), 0, false);
+        private string thirdCategoryName = Localizer.GetText(DecodeString("¯\u009B\u0098mgh8MEXF\\\u0003( 30\n\t\u0005V+çêç", "Ww¨tzÚJ\u0005f"), 0, false);
+        private string fourthCategoryName = Localizer.GetText(DecodeString("[OLXT%g\06-\u0011\t0\u0015ïîãÿþÐ\u0085þÐ®¬½", ""), 0, false);
+        private string fifthCategoryName = Localizer.GetText(DecodeString("ÅáîúòÃ\u0085âØ³³«\u0096³\u008D\u008C\u009D\u0091cs YuMAeAO#>", "Å\u008BjÅMÂl"), 0, false);
+        private string sixthCategoryName = Localizer.GetText(DecodeString("çÃÐÔÐ¡ã\u0084º\u0091\u009D\u0095´\u0091hkxrA]\u001EqQ7+<.\u0015\r\u0001\"\u0015ëþõñÔÔ", "àü«\u001A$.\u008A"), 0, false);
+        private string seventhCategoryName = Localizer.GetText(DecodeString("ÔþÿÉÃÔ\u0094\u0091©¼¢¸§\u0084\u009C\u009Fmalb3bD@^/3:02/\u0003\u001F\u0013\u000C", "\u0099dHJÝ6\u0019mÍ¥\u0019Ói"), 0, false);
+        private string nameColumnTitle = Localizer.GetText(DecodeString("", ""), 0, false);
+        private string firstColumnTitle = Localizer.GetText(DecodeString("ßËÈÜØÙë\u009C²©\u0095\u008D¬\u0099\u0093c`zyU\u0006}SM(*1<", "zj°\u0006bT\u0093.LË"), 0, false);
+        private string secondColumnTitle = Localizer.GetText(DecodeString("ØÊËÝ×Øè\u009Dµ¨\u0096\u008C³\u0098\u0090`a}xV\u0007sXN<", ""), 0, false);
+        private string thirdColumnTitle = Localizer.GetText(DecodeString("", "ÈA.\r¨3"), 0, false);
 
         public ProfileComparisonWindow(ComparisonData data)
         {

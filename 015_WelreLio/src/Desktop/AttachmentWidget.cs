@@ -27,7 +27,7 @@ namespace WelreLio.Desktop
         private TextEntry addressEntry;
         private static MyButton CreateButton(string icon, string tooltip)
         {
-            return new MyButton(icon, null) { TooltipText = Translator.Translate(tooltip, 0, false), WidthRequest = 24, HeightRequest = 24, VerticalPlacement = WidgetPlacement.Center };
+            return new MyButton(icon, null) { TooltipText = Localizer.GetText(tooltip, 0, false), WidthRequest = 24, HeightRequest = 24, VerticalPlacement = WidgetPlacement.Center };
         }
 
         private Image defaultIcon = Image.FromResource(Decode("¤\u009F\u009BD\u007FurL\u0007tRM.8<*O!\u0002\u0017\u001Aáø¼ØÄÃïÁÈ¢©¹µº\u0088\u0099Ú¬fh?hqA", "]ß\u009F\u0014+©{#")).WithSize(20);

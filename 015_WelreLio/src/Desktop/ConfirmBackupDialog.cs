@@ -30,20 +30,20 @@ namespace WelreLio.Desktop
 
         private void BuildUi()
         {
-            base.Title = ( this.isRestore ? WelreLio.Localizations.Current.GetString( Decode( "7\u0013àäàñ³àÎÞÜ´¢\u008C§½\u008A\u0084ß¬isbpNFG^LZ", "à^cÐö-" ), new string[] {
+            base.Title = ( this.isRestore ? Localizer.GetText( Decode( "7\u0013àäàñ³àÎÞÜ´¢\u008C§½\u008A\u0084ß¬isbpNFG^LZ", "à^cÐö-" ), new string[] {
                 this.itemName
-            } ) : WelreLio.Localizations.Current.GetString( Decode( "ÙÍÊÞÖ§é\u008A°°\u0086\u009E\u0094ºrfg{2wCETZ", "\rhÊ]" ), new string[] {
+            } ) : Localizer.GetText( Decode( "ÙÍÊÞÖ§é\u008A°°\u0086\u009E\u0094ºrfg{2wCETZ", "\rhÊ]" ), new string[] {
                 this.itemName
             } ) );
             base.Width = 350d;
-            this.SetButtons( WelreLio.Localizations.Current.GetString( Decode( "&\u001E\u0006\rïé\u00A0ÑùÏÏÅÝ", "®Rêx\u0084<" ), 0, false ), new string[] {
-                WelreLio.Localizations.Current.GetString( Decode( "~6>%71H.\u0015\u0015áìü", "" ), 0, false )
+            this.SetButtons( Localizer.GetText( Decode( "&\u001E\u0006\rïé\u00A0ÑùÏÏÅÝ", "®Rêx\u0084<" ), 0, false ), new string[] {
+                Localizer.GetText( Decode( "~6>%71H.\u0015\u0015áìü", "" ), 0, false )
             } );
             VBox vBox = new VBox();
             this.Content = vBox;
-            Label label = new WrappedLabel( this.isRestore ? WelreLio.Localizations.Current.GetString( Decode( "", "\tT?(ð\u0008]wþ[" ), new string[] {
+            Label label = new WrappedLabel( this.isRestore ? Localizer.GetText( Decode( "", "\tT?(ð\u0008]wþ[" ), new string[] {
                 this.itemName
-            } ) : WelreLio.Localizations.Current.GetString( Decode( "", "\u008E*C®)\u008FÃ¼ra" ), new string[] {
+            } ) : Localizer.GetText( Decode( "", "\u008E*C®)\u008FÃ¼ra" ), new string[] {
                 this.itemName
             } ) )
             {
@@ -54,17 +54,17 @@ namespace WelreLio.Desktop
             };
             label.Font = label.Font.WithSize( 14.0 ).WithWeight( FontWeight.Bold );
             label.TextColor = DialogColors.Warning;
-            Label label2 = new WrappedLabel( this.isRestore ? WelreLio.Localizations.Current.GetString( Decode( "©\u009D\u009Aoev6[CAQO'\u000B\"67\u000BB0\u0015ïîæäðÅßÛÖ®\u0097¼º±\u0093\u009E£\u009Dmhzp", "" ), 0, false ) : WelreLio.Localizations.Current.GetString( Decode( "¼ifbz{\rnTTZ2(\u0016)\u0003\0\u001EY=êâõóÓÅÎÂÔ«¥\u0082«\u008F\u008A\u009E\u0081", "" ), 0, false ) )
+            Label label2 = new WrappedLabel( this.isRestore ? Localizer.GetText( Decode( "©\u009D\u009Aoev6[CAQO'\u000B\"67\u000BB0\u0015ïîæäðÅßÛÖ®\u0097¼º±\u0093\u009E£\u009Dmhzp", "" ), 0, false ) : Localizer.GetText( Decode( "¼ifbz{\rnTTZ2(\u0016)\u0003\0\u001EY=êâõóÓÅÎÂÔ«¥\u0082«\u008F\u008A\u009E\u0081", "" ), 0, false ) )
             {
                 MarginBottom = 10.0,
                 WidthRequest = 330.0,
                 Wrap = WrapMode.Word
             };
-            this.firstConfirmCheckBox = new DialogCheckBox( WelreLio.Localizations.Current.GetString( Decode( "¡\u0085\u0092\u0096mn>S{IIG_\u0003:.?3J/\u0017\u0015åóëÔðÏãßÞÐ´\u00A0µ¯\u008B\u0086\u009E", "" ), 0, false ) )
+            this.firstConfirmCheckBox = new DialogCheckBox( Localizer.GetText( Decode( "¡\u0085\u0092\u0096mn>S{IIG_\u0003:.?3J/\u0017\u0015åóëÔðÏãßÞÐ´\u00A0µ¯\u008B\u0086\u009E", "" ), 0, false ) )
             {
                 MarginLeft = 20.0
             };
-            this.secondConfirmCheckBox = new DialogCheckBox( WelreLio.Localizations.Current.GetString( Decode( "çÃÐÔÐ¡ã\u0090¾\u008E\u008C\u0084\u0092¼tl}u\u000C}X^M\u0006-=4\u000E\u001C-\u0013(êïý÷Å", "\u0092oç¹¦8îß9é" ), 0, false ) )
+            this.secondConfirmCheckBox = new DialogCheckBox( Localizer.GetText( Decode( "çÃÐÔÐ¡ã\u0090¾\u008E\u008C\u0084\u0092¼tl}u\u000C}X^M\u0006-=4\u000E\u001C-\u0013(êïý÷Å", "\u0092oç¹¦8îß9é" ), 0, false ) )
             {
                 MarginLeft = 20.0
             };

@@ -32,12 +32,12 @@ namespace WelreLio.Desktop
         {
             base.Title = this.dialogTitle;
             base.Width = 350d;
-            this.SetButtons( WelreLio.Localizations.Current.GetString( Decode( "²\u0094d`|}\u000Fi\\ET#%\u0010+\u0001\u000E\02\têî¿ÙìÕÄÓÕ", "FÌ;¨kß\u0004\u009C" ), 0, false ), new string[] {
-                WelreLio.Localizations.Current.GetString( Decode( "vN6=?9p&\r\u001D\u0019ää", "V\u0018À\u0005ù;" ), 0, false )
+            this.SetButtons( Localizer.GetText( Decode( "²\u0094d`|}\u000Fi\\ET#%\u0010+\u0001\u000E\02\têî¿ÙìÕÄÓÕ", "FÌ;¨kß\u0004\u009C" ), 0, false ), new string[] {
+                Localizer.GetText( Decode( "vN6=?9p&\r\u001D\u0019ää", "V\u0018À\u0005ù;" ), 0, false )
             } );
             VBox vBox = new VBox( );
             this.Content = vBox;
-            Label label = new WrappedLabel( WelreLio.Localizations.Current.GetString( Decode( "", "cÜ\u001DðÈDÍ" ), 0, false ) )
+            Label label = new WrappedLabel( Localizer.GetText( Decode( "", "cÜ\u001DðÈDÍ" ), 0, false ) )
             {
                 MarginBottom = 10.0,
                 WidthRequest = 330.0,
@@ -46,18 +46,18 @@ namespace WelreLio.Desktop
             Label label2 = null;
             if ( this.showExtraNote )
             {
-                label2 = new WrappedLabel( WelreLio.Localizations.Current.GetString( Decode( "", "õ\u0084f33Yéû" ), 0, false ) )
+                label2 = new WrappedLabel( Localizer.GetText( Decode( "", "õ\u0084f33Yéû" ), 0, false ) )
                 {
                     MarginBottom = 10.0,
                     WidthRequest = 330.0,
                     Wrap = WrapMode.Word
                 };
             }
-            this.firstConfirmCheckBox = new DialogCheckBox( WelreLio.Localizations.Current.GetString( Decode( "¬\u0086\u0097\u0091jk=[R[FQS\u0006930\u000E \u001B\u001C\u0018\u00ADÃÙùéÃìöÚ¡¢¥§", "w\u009F\u00A01bÆ*ô *c|º3\u001EêR" ), 0, false ) )
+            this.firstConfirmCheckBox = new DialogCheckBox( Localizer.GetText( Decode( "¬\u0086\u0097\u0091jk=[R[FQS\u0006930\u000E \u001B\u001C\u0018\u00ADÃÙùéÃìöÚ¡¢¥§", "w\u009F\u00A01bÆ*ô *c|º3\u001EêR" ), 0, false ) )
             {
                 MarginLeft = 20.0
             };
-            this.secondConfirmCheckBox = new DialogCheckBox( WelreLio.Localizations.Current.GetString( Decode( "2\u0014åçýþ\u008EãËÙÙ·¯\u0093ª¾\u008F\u0083Ú¯kcb[~HC[O\0,\u00059:\n\u0002\u0016", "" ), 0, false ) )
+            this.secondConfirmCheckBox = new DialogCheckBox( Localizer.GetText( Decode( "2\u0014åçýþ\u008EãËÙÙ·¯\u0093ª¾\u008F\u0083Ú¯kcb[~HC[O\0,\u00059:\n\u0002\u0016", "" ), 0, false ) )
             {
                 MarginLeft = 20.0
             };

@@ -26,24 +26,24 @@ namespace WelreLio.Desktop
 
         private void BuildUi()
         {
-            base.Title = WelreLio.Localizations.Current.GetString( Decode( "", "" ), 0, false );
+            base.Title = Localizer.GetText( Decode( "", "" ), 0, false );
             base.Width = 350d;
-            this.SetButtons( WelreLio.Localizations.Current.GetString( Decode( "GygnNF\u0001yK!9 0\u0004\u0002", "ó`\u008C$\u0087â\t" ), 0, false ), new string[] {
-                WelreLio.Localizations.Current.GetString( Decode( "y7=$80K/\u0012\u0014âíã", "" ), 0, false )
+            this.SetButtons( Localizer.GetText( Decode( "GygnNF\u0001yK!9 0\u0004\u0002", "ó`\u008C$\u0087â\t" ), 0, false ), new string[] {
+                Localizer.GetText( Decode( "y7=$80K/\u0012\u0014âíã", "" ), 0, false )
             } );
             VBox vBox = new VBox();
             this.Content = vBox;
-            Label label = new WrappedLabel( WelreLio.Localizations.Current.GetString( Decode( "VpAKAR\u0012\0\"068\u0003/\u0006\u001AëçãÓ÷×ÉÐÎ®º¶\u0099«\u0081\u0099\u0080\u0090em]s~KF_\\.#/!5\u000C\u0004_/\u001EôãýõÅ", "Ïl$±ý)" ), 0, false ) )
+            Label label = new WrappedLabel( Localizer.GetText( Decode( "VpAKAR\u0012\0\"068\u0003/\u0006\u001AëçãÓ÷×ÉÐÎ®º¶\u0099«\u0081\u0099\u0080\u0090em]s~KF_\\.#/!5\u000C\u0004_/\u001EôãýõÅ", "Ïl$±ý)" ), 0, false ) )
             {
                 MarginBottom = 10.0,
                 WidthRequest = 330.0,
                 Wrap = WrapMode.Word
             };
-            this.firstConfirmCheckBox = new DialogCheckBox( WelreLio.Localizations.Current.GetString( Decode( "¬\u0086\u0097\u0091jk=YIIAQX\u0006930\u000E\u0014*\u001C\u000Eæéå÷íßâÂÞ°»¹³»·\u0089\u0090\u0095oduyzDXZU/f\u001F92\u0016;\u0017\u000BæèüøýÍÉÔ", "" ), 0, false ) )
+            this.firstConfirmCheckBox = new DialogCheckBox( Localizer.GetText( Decode( "¬\u0086\u0097\u0091jk=YIIAQX\u0006930\u000E\u0014*\u001C\u000Eæéå÷íßâÂÞ°»¹³»·\u0089\u0090\u0095oduyzDXZU/f\u001F92\u0016;\u0017\u000BæèüøýÍÉÔ", "" ), 0, false ) )
             {
                 MarginLeft = 20.0
             };
-            this.secondConfirmCheckBox = new DialogCheckBox( WelreLio.Localizations.Current.GetString( Decode( "[OLXT%g\u0013??\u000B\u000B\u00168óéæøîàÂÀÜ£³¡§¥¬\u009C\u0094\u008ArnjpNFI^UR##0:\u0016\0\u001F\u0019PÕãàéÈÊÃÓþ«¹\u00A0¬\u0090\u0093\u0087\u009A\u0092", "FE®ä/ÜõIo" ), 0, false ) )
+            this.secondConfirmCheckBox = new DialogCheckBox( Localizer.GetText( Decode( "[OLXT%g\u0013??\u000B\u000B\u00168óéæøîàÂÀÜ£³¡§¥¬\u009C\u0094\u008ArnjpNFI^UR##0:\u0016\0\u001F\u0019PÕãàéÈÊÃÓþ«¹\u00A0¬\u0090\u0093\u0087\u009A\u0092", "FE®ä/ÜõIo" ), 0, false ) )
             {
                 MarginLeft = 20.0
             };

@@ -101,7 +101,7 @@ namespace WelreLio.Desktop
             if (!string.IsNullOrEmpty(shortcut)) {
                 shortcutText = DecodeString("7\u200D\u0005", "") + shortcut;
             }
-            Button.TooltipText = Translator.Translate(_tooltipKey, 0, false) + shortcutText;
+            Button.TooltipText = Localizer.GetText(_tooltipKey, 0, false) + shortcutText;
         }
 
         private ToolbarButton CreateButton(string iconPath, string tooltipKey)

@@ -2,9 +2,9 @@ namespace WelreLio.Desktop
 {
     public class UpdateAvailableDialog : MessageDialogBase
     {
-        public UpdateAvailableDialog( System.Action<string> callback ) : base( WelreLio.Localizations.Current.GetString( Decode( "AervNO\u0001uO!*&<\"\u0015\u000F\u001C\u0012\u00ADÞøìóÃ", "0æ|qÕ\u0090\u0083¬Ejâ" ), 0, false ), WelreLio.Localizations.Current.GetString( Decode( "", "õÚ÷è" ), 0, false ), null, 140, callback, false )
+        public UpdateAvailableDialog( System.Action<string> callback ) : base( Localizer.GetText( Decode( "AervNO\u0001uO!*&<\"\u0015\u000F\u001C\u0012\u00ADÞøìóÃ", "0æ|qÕ\u0090\u0083¬Ejâ" ), 0, false ), Localizer.GetText( Decode( "", "õÚ÷è" ), 0, false ), null, 140, callback, false )
         {
-            this.AddButton(WelreLio.Localizations.Current.GetString( Decode( "°\u0092bf~\u007F1e_QZ6,\u0012%?\u000C\u0002]3ìøàäé", "\u0015Å5äô6\u008BE" ), 0, false ),  delegate ( )
+            this.AddButton(Localizer.GetText( Decode( "°\u0092bf~\u007F1e_QZ6,\u0012%?\u000C\u0002]3ìøàäé", "\u0015Å5äô6\u008BE" ), 0, false ),  delegate ( )
             {
                 base.Close();
                 ServiceLocator.GetService<WelreLio.Desktop.Updating.UpdateController>().Execute( new UpdateRequest( UpdateMode.Default ) );

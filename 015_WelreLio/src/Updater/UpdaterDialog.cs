@@ -20,9 +20,9 @@ public class UpdaterDialog : CommandDialog
 
     private void BuildContent()
     {
-        Title = LocalizedStrings.Get(Check_Method("ºgn_wkC^vt\u000F\r962\n\u000B].èüãó", "ÜÓOû\u00AD0-9"), 0, false);
+        Title = Localizer.GetText(Check_Method("ºgn_wkC^vt\u000F\r962\n\u000B].èüãó", "ÜÓOû\u00AD0-9"), 0, false);
         Width = 600.0;
-        Xwt.Label content = new TextMessageLabel(LocalizedStrings.Get(Check_Method("æûî5=2& )\u001e\u0010#p¡À½¹¯»¶\u008cùÆëìÎ«½\u00a0qqzfC", "R¶\u0002»ªBey\u0096"), 0, false))
+        Xwt.Label content = new TextMessageLabel(Localizer.GetText(Check_Method("æûî5=2& )\u001e\u0010#p¡À½¹¯»¶\u008cùÆëìÎ«½\u00a0qqzfC", "R¶\u0002»ªBey\u0096"), 0, false))
         {
             Wrap = WrapMode.Word
         };
@@ -39,7 +39,7 @@ public class UpdaterDialog : CommandDialog
     {
         _updateManager.ApplyUpdate(out int firstValue, out int secondValue);
         Close();
-        NHotkeyHelpAlert.ShowAlert(LocalizedStrings.Get(Check_Method("æÊÑò¬¾´«\u009D©\u00A0°\u0092bf~\u007F1rD@W'", ""), 0, false), LocalizedStrings.Get(Check_Method("", "ð\u009Ak\u00A0!rFÛÏ"), new string[] { firstValue.ToString(Check_Method("%B", "")), secondValue.ToString(Check_Method("ß¨", "h¡¶ÐÄî©")) }));
+        NHotkeyHelpAlert.ShowAlert(Localizer.GetText(Check_Method("æÊÑò¬¾´«\u009D©\u00A0°\u0092bf~\u007F1rD@W'", ""), 0, false), Localizer.GetText(Check_Method("", "ð\u009Ak\u00A0!rFÛÏ"), new string[] { firstValue.ToString(Check_Method("%B", "")), secondValue.ToString(Check_Method("ß¨", "h¡¶ÐÄî©")) }));
     }
 
     private static string Check_Method(string value, string variable)

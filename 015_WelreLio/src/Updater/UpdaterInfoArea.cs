@@ -10,12 +10,12 @@ public class UpdaterInfoArea : VBox
     {
         HeightRequest = 170;
         WidthRequest = 400;
-        Xwt.Label label = new TextMessageLabel(LocalizedStrings.Get(Check_Method("bDUW-.~\u001b1\u0002\u0005\u001dTÖéæâôÊÌôÖ²\u0082£´µ\u008f©\u009e\u0096fn|x}WC^V", "r\u0007s9Ex\u001C'\ró"), 0, false))
+        Xwt.Label label = new TextMessageLabel(Localizer.GetText(Check_Method("bDUW-.~\u001b1\u0002\u0005\u001dTÖéæâôÊÌôÖ²\u0082£´µ\u008f©\u009e\u0096fn|x}WC^V", "r\u0007s9Ex\u001C'\ró"), 0, false))
         {
             Wrap = WrapMode.Word,
             TextAlignment = Alignment.Center
         };
-        LinkLabel linkLabel = new(LocalizedStrings.Get(Check_Method("uQ^*\"3u.\u0006\u0017\u001e\u0010«ÀüýÈÆ", ""), 0, false));
+        LinkLabel linkLabel = new(Localizer.GetText(Check_Method("uQ^*\"3u.\u0006\u0017\u001e\u0010«ÀüýÈÆ", ""), 0, false));
         linkLabel.HorizontalPlacement = WidgetPlacement.Center;
         linkLabel.MarginTop = 10;
         linkLabel.NavigateToUrl += (_, _) =>

@@ -280,11 +280,11 @@ namespace WelreLio.Client.Controllers
                     }
                     else
                     {
-                        string resumeButton = LocalizedStrings.Get(Deobfuscate("ÅäÊÈ\u009Cë¥´»¸¹§\u0083\u0090\u0094o`", "@²\u009F\u0004Õ¦N\"::"), 2, false);
-                        string restartButton = LocalizedStrings.Get(Deobfuscate("*ùéí»ÎÆÙÄÕÚ\u0082¤µ·\u008D\u008E", ""), 3, false);
+                        string resumeButton = Localizer.GetText(Deobfuscate("ÅäÊÈ\u009Cë¥´»¸¹§\u0083\u0090\u0094o`", "@²\u009F\u0004Õ¦N\"::"), 2, false);
+                        string restartButton = Localizer.GetText(Deobfuscate("*ùéí»ÎÆÙÄÕÚ\u0082¤µ·\u008D\u008E", ""), 3, false);
                         string choice = _userInterface.ShowChoice(
-                            LocalizedStrings.Get(Deobfuscate("", "M\u009EçM"), 0, false),
-                            LocalizedStrings.Get(Deobfuscate("\u0019(6<H?\u0011\u0008÷äõÓ÷ÄÀÜÝ", "uÀ»X\u001D"), 1, false),
+                            Localizer.GetText(Deobfuscate("", "M\u009EçM"), 0, false),
+                            Localizer.GetText(Deobfuscate("\u0019(6<H?\u0011\u0008÷äõÓ÷ÄÀÜÝ", "uÀ»X\u001D"), 1, false),
                             new[] { resumeButton, restartButton });
                         if (choice == resumeButton)
                         {
@@ -347,7 +347,7 @@ namespace WelreLio.Client.Controllers
                                 $"{syncJob.State}",
                                 Deobfuscate("\u0002", "m§¾W©1}ËSo¿\u001B")));
                             PublishProgress(syncJob,
-                                LocalizedStrings.Get(Deobfuscate("[vx~\nyWJ5*';;", "lV\u009AªE\t"), 0, false),
+                                Localizer.GetText(Deobfuscate("[vx~\nyWJ5*';;", "lV\u009AªE\t"), 0, false),
                                 SyncStatusMessage.MessageKind.Progress, ProgressMode.Determinate, 0,
                                 ProgressMode.Indeterminate, -1);
                             StartJob(nextStep, syncJob);
@@ -421,7 +421,7 @@ namespace WelreLio.Client.Controllers
                 {
                     HandleFailure(syncJob,
                         string.Concat(Deobfuscate("Km\u007FFZEQP(wt", "þYÏåµFb\u0086å±"), $"{diskSpaceException}"),
-                        LocalizedStrings.Get(
+                        Localizer.GetText(
                             Deobfuscate("øÕÏ©¿\u00A0õ§\u009B\u0082\u0098\u008CHb`^LFEPV\u0016<29\u0004", "s\u000C7ú!\u0094ùôM\u0011t\u0086/oM\u0002ë"),
                             new[]
                             {
@@ -434,7 +434,7 @@ namespace WelreLio.Client.Controllers
                 {
                     HandleFailure(syncJob,
                         string.Concat(Deobfuscate("pD /!,6\t\u0003N[", "¡¥\u00A0Miº"), $"{ex}"),
-                        LocalizedStrings.Get(Deobfuscate("", ""), 1, false),
+                        Localizer.GetText(Deobfuscate("", ""), 1, false),
                         ex, true);
                 }
             });
@@ -496,22 +496,22 @@ namespace WelreLio.Client.Controllers
             if (IsLowOnDiskSpace(syncJob) && exception != null)
             {
                 if (userMessage == null ||
-                    userMessage == LocalizedStrings.Get(Deobfuscate("", "Sn¾ÂÄ··\u00AD\tÓ\u0007¨±"), 1, false))
+                    userMessage == Localizer.GetText(Deobfuscate("", "Sn¾ÂÄ··\u00AD\tÓ\u0007¨±"), 1, false))
                 {
                     Log.Warn(LogMessage.Format(string.Concat(Deobfuscate("", ""), $"{exception}")));
                     exception = null;
-                    userMessage = LocalizedStrings.Get(
+                    userMessage = Localizer.GetText(
                         Deobfuscate("m<\"0t$\u001A\u001D\u0019\u000FªÇýîäÎÝÞï³«²½", "\t$ÅKVº"), 0, false);
                 }
             }
 
             MarkFinished(syncJob);
-            PublishProgress(syncJob, LocalizedStrings.Get(Deobfuscate("", ""), 0, false),
+            PublishProgress(syncJob, Localizer.GetText(Deobfuscate("", ""), 0, false),
                 SyncStatusMessage.MessageKind.Completed, ProgressMode.None, -1, ProgressMode.None, -1);
             DeleteJobData(syncJob);
             bool isGenericMessage =
-                userMessage == LocalizedStrings.Get(Deobfuscate("", "ï!=(°ô"), 0, false) ||
-                userMessage == LocalizedStrings.Get(Deobfuscate("", ""), 0, false);
+                userMessage == Localizer.GetText(Deobfuscate("", "ï!=(°ô"), 0, false) ||
+                userMessage == Localizer.GetText(Deobfuscate("", ""), 0, false);
             if (syncJob.RunsInBackground)
             {
                 if (isGenericMessage || _lastErrorMessages.ContainsKey(syncJob.Key) &&
@@ -549,32 +549,32 @@ namespace WelreLio.Client.Controllers
                     if (exception != null)
                     {
                         string message = userMessage + Environment.NewLine + Environment.NewLine +
-                                         LocalizedStrings.Get(Deobfuscate("", ""), 0, false);
-                        string sendReportButton = LocalizedStrings.Get(Deobfuscate("ÒâêÑÃÝ\u0094\u0092\u00AD¡²", "¡Èö/iA"), 0, false);
+                                         Localizer.GetText(Deobfuscate("", ""), 0, false);
+                        string sendReportButton = Localizer.GetText(Deobfuscate("ÒâêÑÃÝ\u0094\u0092\u00AD¡²", "¡Èö/iA"), 0, false);
                         if (_userInterface.ShowChoice(
-                                LocalizedStrings.Get(Deobfuscate("\r\u001C\u0002\u0010TÄúýùïàÂÓÕ¯\u00A0", "/aWvR\u0011Áa"), 0, false),
+                                Localizer.GetText(Deobfuscate("\r\u001C\u0002\u0010TÄúýùïàÂÓÕ¯\u00A0", "/aWvR\u0011Áa"), 0, false),
                                 message,
                                 new[]
                                 {
                                     sendReportButton,
-                                    LocalizedStrings.Get(Deobfuscate("¹v~ewq\u0008nUU!,<", "¨ÑÚ¦+z"), 0, false)
+                                    Localizer.GetText(Deobfuscate("¹v~ewq\u0008nUU!,<", "¨ÑÚ¦+z"), 0, false)
                                 }) == sendReportButton)
                         {
                             _syncTransferService.ReportError(syncJob, exception.ToString());
                             return;
                         }
                     }
-                    else if (userMessage == LocalizedStrings.Get(Deobfuscate("\u0082¡±\u0085Ã±\u0089qec6VH[UW+-\06*\r\u001F", "L°/¥Ó¸0ò"), 0, false) &&
+                    else if (userMessage == Localizer.GetText(Deobfuscate("\u0082¡±\u0085Ã±\u0089qec6VH[UW+-\06*\r\u001F", "L°/¥Ó¸0ò"), 0, false) &&
                              _openBrainAction != null)
                     {
-                        string openButton = LocalizedStrings.Get(Deobfuscate("tH0?=7N(%", "(àm¿[âPå\u0002"), 0, false);
+                        string openButton = Localizer.GetText(Deobfuscate("tH0?=7N(%", "(àm¿[âPå\u0002"), 0, false);
                         if (_userInterface.ShowChoice(
-                                LocalizedStrings.Get(Deobfuscate("\u0006%\r\t_=\rôâæßËÈÜØÙ", "y¤\u0012%±ÜDªñ"), 0, false),
+                                Localizer.GetText(Deobfuscate("\u0006%\r\t_=\rôâæßËÈÜØÙ", "y¤\u0012%±ÜDªñ"), 0, false),
                                 userMessage,
                                 new[]
                                 {
                                     openButton,
-                                    LocalizedStrings.Get(Deobfuscate("ÍãéÐÄÜ\u0097\u0083¦\u00A0¶¹\u008F", "y¹|ßjÒ"), 0, false)
+                                    Localizer.GetText(Deobfuscate("ÍãéÐÄÜ\u0097\u0083¦\u00A0¶¹\u008F", "y¹|ßjÒ"), 0, false)
                                 }) == openButton)
                         {
                             _openBrainAction(syncJob.BrainId);
@@ -584,11 +584,11 @@ namespace WelreLio.Client.Controllers
                     else
                     {
                         _userInterface.ShowChoice(
-                            LocalizedStrings.Get(Deobfuscate("S~`v2fXCWM\u0002$57\r\u000E", "(\u0092é[Ü§"), 0, false),
+                            Localizer.GetText(Deobfuscate("S~`v2fXCWM\u0002$57\r\u000E", "(\u0092é[Ü§"), 0, false),
                             userMessage,
                             new[]
                             {
-                                LocalizedStrings.Get(Deobfuscate("êÚÂÉ«¥ü\u0096«", "D¢×éYn\u0094¯\u009Fèë×@o;"), 0, false)
+                                Localizer.GetText(Deobfuscate("êÚÂÉ«¥ü\u0096«", "D¢×éYn\u0094¯\u009Fèë×@o;"), 0, false)
                             });
                     }
                 }
@@ -605,7 +605,7 @@ namespace WelreLio.Client.Controllers
         private void FailAfterRetries(SyncJob syncJob)
         {
             HandleFailure(syncJob, Deobfuscate(",\u0010é\u00ADùúÌÐ\u0090ÅÛ±¾º¿\u0092", ""),
-                LocalizedStrings.Get(Deobfuscate("", "ÎtëJ\u0001pYÒ\u0003´Àý\u000E"), 0, false), null, false);
+                Localizer.GetText(Deobfuscate("", "ÎtëJ\u0001pYÒ\u0003´Àý\u000E"), 0, false), null, false);
         }
 
         private bool ShouldRetry<T>(SyncJob syncJob, ApiResult<T> result, int attempt)
@@ -634,7 +634,7 @@ namespace WelreLio.Client.Controllers
             }
             else
             {
-                userMessage = LocalizedStrings.Get(Deobfuscate("µ\u0094\u009A\u0098-OcjpT\u0003s^,,\">=", ""), 0, false);
+                userMessage = Localizer.GetText(Deobfuscate("µ\u0094\u009A\u0098-OcjpT\u0003s^,,\">=", ""), 0, false);
             }
 
             bool countFailure = false;
@@ -651,7 +651,7 @@ namespace WelreLio.Client.Controllers
         {
             _brainSyncTracker.Reset(syncJob.Brain);
             _brainSyncTracker.Begin(syncJob.Brain);
-            PublishProgress(syncJob, LocalizedStrings.Get(Deobfuscate("", "ðÈ,µºe|èC\u000B6¢Ô"), 0, false),
+            PublishProgress(syncJob, Localizer.GetText(Deobfuscate("", "ðÈ,µºe|èC\u000B6¢Ô"), 0, false),
                 SyncStatusMessage.MessageKind.Progress, ProgressMode.Determinate, ProgressNegotiating,
                 ProgressMode.Indeterminate, -1);
             for (int attempt = 1; attempt <= MaximumAttempts; attempt++)
@@ -704,7 +704,7 @@ namespace WelreLio.Client.Controllers
                         _dataExchangeLogger.Log(DataExchangeLoggerLogLevel.Information, syncJob, Deobfuscate("", ""));
                         MarkFinished(syncJob);
                         PublishProgress(syncJob,
-                            LocalizedStrings.Get(Deobfuscate("#\u000E\u0010æ¢ÝõâÀÎØÚ¡¸", "ÇY¸\u0096&5\u0016°_ü"), 0, false),
+                            Localizer.GetText(Deobfuscate("#\u000E\u0010æ¢ÝõâÀÎØÚ¡¸", "ÇY¸\u0096&5\u0016°_ü"), 0, false),
                             SyncStatusMessage.MessageKind.Completed, ProgressMode.None, -1, ProgressMode.None, -1);
                         _brainWindowManager.Refresh(syncJob.Brain);
                         if (_lastErrorMessages.ContainsKey(syncJob.Key))
@@ -728,7 +728,7 @@ namespace WelreLio.Client.Controllers
         private void CreateLocalDelta(SyncJob syncJob)
         {
             PublishProgress(syncJob,
-                LocalizedStrings.Get(Deobfuscate("kF(.z\u000B\u0010\u000C\0\u0016\u000CìâôÖÎËÎÚù¥¿³", "Ó\r\u0082ÔI!d"), 0, false),
+                Localizer.GetText(Deobfuscate("kF(.z\u000B\u0010\u000C\0\u0016\u000CìâôÖÎËÎÚù¥¿³", "Ó\r\u0082ÔI!d"), 0, false),
                 SyncStatusMessage.MessageKind.Progress, ProgressMode.Determinate, ProgressCreatingLocalDelta,
                 ProgressMode.Indeterminate, -1);
             LocalDeltaCheck localDeltaCheck = _deltaProcessor.CheckLocalDelta(syncJob);
@@ -737,7 +737,7 @@ namespace WelreLio.Client.Controllers
                 string message = Deobfuscate("", "®ñ¦\u0010ðÉn");
                 _syncTransferService.ReportError(syncJob, message);
                 HandleFailure(syncJob, message,
-                    LocalizedStrings.Get(Deobfuscate("]lr@\u0004tJM)?z\u0012\u000C\u001F\u0011\u001B\u0017áÜòîÉÛ", ""), 0, false),
+                    Localizer.GetText(Deobfuscate("]lr@\u0004tJM)?z\u0012\u000C\u001F\u0011\u001B\u0017áÜòîÉÛ", ""), 0, false),
                     null, true);
                 return;
             }
@@ -747,7 +747,7 @@ namespace WelreLio.Client.Controllers
                 string message = Deobfuscate("AsbvRS\u000EVS->011\u0015M\u0018\u0014ìî°çÿÑÄÀ\u0094", "úî\u0084\u0095tÎ");
                 _syncTransferService.ReportError(syncJob, message);
                 HandleFailure(syncJob, message,
-                    LocalizedStrings.Get(Deobfuscate("Òñáõ³áÙÀÖ²é\u0087»¨\u0086\u0098\u009F\u0099lWoatwE^tP(*", ""), 0, false),
+                    Localizer.GetText(Deobfuscate("Òñáõ³áÙÀÖ²é\u0087»¨\u0086\u0098\u009F\u0099lWoatwE^tP(*", ""), 0, false),
                     null, true);
                 return;
             }
@@ -764,7 +764,7 @@ namespace WelreLio.Client.Controllers
         {
             long uploadSize = _syncDataStore.GetFileSize(syncJob.Id, DataExchangeFileKind.UploadPackage,
                 DataExchangeFileNames.LocalDelta);
-            PublishProgress(syncJob, LocalizedStrings.Get(Deobfuscate("Ô÷ûÿ\u008DÿÁÔÐ§©½µ\u0085", "%ü\u0087ÝOcZ"), 0, false),
+            PublishProgress(syncJob, Localizer.GetText(Deobfuscate("Ô÷ûÿ\u008DÿÁÔÐ§©½µ\u0085", "%ü\u0087ÝOcZ"), 0, false),
                 SyncStatusMessage.MessageKind.Progress, ProgressMode.Determinate, ProgressUploadingLocalDelta,
                 ProgressMode.Determinate, (int)((decimal)syncJob.UploadedBytes / uploadSize * MaximumAttempts));
             for (int attempt = 1; attempt <= MaximumAttempts; attempt++)
@@ -782,7 +782,7 @@ namespace WelreLio.Client.Controllers
                             Deobfuscate("Þdt`~Q", "")));
                     }
 
-                    PublishProgress(syncJob, LocalizedStrings.Get(Deobfuscate("", "ß\u0081îî}\u009F"), 0, false),
+                    PublishProgress(syncJob, Localizer.GetText(Deobfuscate("", "ß\u0081îî}\u009F"), 0, false),
                         SyncStatusMessage.MessageKind.Progress, ProgressMode.Determinate, ProgressUploadingLocalDelta,
                         ProgressMode.Determinate, (int)((decimal)syncJob.UploadedBytes / uploadSize * MaximumAttempts));
                 });
@@ -824,7 +824,7 @@ namespace WelreLio.Client.Controllers
         private void WaitForRemoteDelta(SyncJob syncJob)
         {
             PublishProgress(syncJob,
-                LocalizedStrings.Get(Deobfuscate("¥\u0084ko=JSM_WO-%5\u000B\u0005\n\u0001\u0001\u0019Çëåù", ""), 0, false),
+                Localizer.GetText(Deobfuscate("¥\u0084ko=JSM_WO-%5\u000B\u0005\n\u0001\u0001\u0019Çëåù", ""), 0, false),
                 SyncStatusMessage.MessageKind.Progress, ProgressMode.Determinate, ProgressWaitingForRemoteDelta,
                 ProgressMode.Indeterminate, -1);
             for (int attempt = 1; attempt <= MaximumAttempts; attempt++)
@@ -853,10 +853,10 @@ namespace WelreLio.Client.Controllers
                                 $"{syncJob.Id}",
                                 Deobfuscate("¡Êý÷ôÊ\u0091\u0092", ""),
                                 $"{syncJob.BrainId}")));
-                            string title = LocalizedStrings.Get(Deobfuscate("®\u008F\u0082\u008Ba`k;^QKXVv5\u000F12\u000C\u000E\"\u0012\n÷åöìÄÌ", ""), 0, false);
-                            string message = LocalizedStrings.Get(Deobfuscate("AviRIHS\u0013\u0014$!*\t\u0005\u0002\u00105íùäþùÏÎÝÞ¬½\u0083§¿\u0086\u0089", "ÛµE5³-/R\u0081¼£èº"), 0, false);
-                            string continueButton = LocalizedStrings.Get(Deobfuscate("", "¿Uèá\u000EL´"), 0, false);
-                            string cancelButton = LocalizedStrings.Get(Deobfuscate("", "\u008B½ê\u0018,<Mæ"), 0, false);
+                            string title = Localizer.GetText(Deobfuscate("®\u008F\u0082\u008Ba`k;^QKXVv5\u000F12\u000C\u000E\"\u0012\n÷åöìÄÌ", ""), 0, false);
+                            string message = Localizer.GetText(Deobfuscate("AviRIHS\u0013\u0014$!*\t\u0005\u0002\u00105íùäþùÏÎÝÞ¬½\u0083§¿\u0086\u0089", "ÛµE5³-/R\u0081¼£èº"), 0, false);
+                            string continueButton = Localizer.GetText(Deobfuscate("", "¿Uèá\u000EL´"), 0, false);
+                            string cancelButton = Localizer.GetText(Deobfuscate("", "\u008B½ê\u0018,<Mæ"), 0, false);
                             if (_userInterface.ShowChoice(title, message, new[] { continueButton, cancelButton }) ==
                                 continueButton)
                             {
@@ -875,8 +875,8 @@ namespace WelreLio.Client.Controllers
                                 Deobfuscate(">g^RS/ro", "Þn\u009F1Ã\u0091ÖÌ}kÔ"),
                                 $"{syncJob.BrainId}")));
                             _userInterface.ShowMessage(
-                                LocalizedStrings.Get(Deobfuscate("ÀñèÑÈ×Ò\u0090\u0087¾²³\u008F¡\u009C´\u0098lbtHD\\]_X2.6", "ÞæäâJo\u0012\u0085\nµØ{%¿æU"), 0, false),
-                                LocalizedStrings.Get(Deobfuscate("Ûø×ØÓÞ¥é\u0087»¯\u0096\u008C\u0097\u0091cnk{hpZP[Z", "-7y¸Ü1"), 0, false));
+                                Localizer.GetText(Deobfuscate("ÀñèÑÈ×Ò\u0090\u0087¾²³\u008F¡\u009C´\u0098lbtHD\\]_X2.6", "ÞæäâJo\u0012\u0085\nµØ{%¿æU"), 0, false),
+                                Localizer.GetText(Deobfuscate("Ûø×ØÓÞ¥é\u0087»¯\u0096\u008C\u0097\u0091cnk{hpZP[Z", "-7y¸Ü1"), 0, false));
                             MarkFinished(syncJob);
                             PublishProgress(syncJob, "", SyncStatusMessage.MessageKind.Completed, ProgressMode.None, -1,
                                 ProgressMode.None, -1);
@@ -899,7 +899,7 @@ namespace WelreLio.Client.Controllers
         private void DownloadRemoteDelta(SyncJob syncJob)
         {
             PublishProgress(syncJob,
-                LocalizedStrings.Get(Deobfuscate("JYIM\u001Bx,=?40\u0007\t\u001D\u0015å", "î¯£Ö\u0081\u0006"), 0, false),
+                Localizer.GetText(Deobfuscate("JYIM\u001Bx,=?40\u0007\t\u001D\u0015å", "î¯£Ö\u0081\u0006"), 0, false),
                 SyncStatusMessage.MessageKind.Progress, ProgressMode.Determinate, ProgressDownloadingRemoteDelta,
                 ProgressMode.Determinate,
                 (int)((decimal)syncJob.DownloadedBytes / syncJob.DownloadSize * MaximumAttempts));
@@ -918,7 +918,7 @@ namespace WelreLio.Client.Controllers
                         Deobfuscate("J\u001E\u001E_", ""),
                         $"{syncJob.DownloadSize:#,0}",
                         Deobfuscate("Yâþúðï", "T\u0093(iðQ\u0082Ú")));
-                    PublishProgress(syncJob, LocalizedStrings.Get(Deobfuscate("", ""), 0, false),
+                    PublishProgress(syncJob, Localizer.GetText(Deobfuscate("", ""), 0, false),
                         SyncStatusMessage.MessageKind.Progress, ProgressMode.Determinate, ProgressDownloadingRemoteDelta,
                         ProgressMode.Determinate,
                         (int)((decimal)syncJob.DownloadedBytes / syncJob.DownloadSize * MaximumAttempts));
@@ -946,7 +946,7 @@ namespace WelreLio.Client.Controllers
         private void WaitForRemoteMerge(SyncJob syncJob)
         {
             PublishProgress(syncJob,
-                LocalizedStrings.Get(Deobfuscate("÷ÒÜÚî\u0097¼º¿\u0086\u0099\u0082\u0091n`JthBxTUP2(8\"", "=\r«®\u0012X°À}\u0081"), 0, false),
+                Localizer.GetText(Deobfuscate("÷ÒÜÚî\u0097¼º¿\u0086\u0099\u0082\u0091n`JthBxTUP2(8\"", "=\r«®\u0012X°À}\u0081"), 0, false),
                 SyncStatusMessage.MessageKind.Progress, ProgressMode.Determinate, ProgressWaitingForRemoteMerge,
                 ProgressMode.Indeterminate, -1);
             for (int attempt = 1; attempt <= MaximumAttempts; attempt++)
@@ -975,7 +975,7 @@ namespace WelreLio.Client.Controllers
         private void MergeLocally(SyncJob syncJob)
         {
             PublishProgress(syncJob,
-                LocalizedStrings.Get(Deobfuscate("(ûçó¹Î×ÃÐß²»¦¸º\u00A0\u008A\u0086\u0098MglwqHR", ""), 0, false),
+                Localizer.GetText(Deobfuscate("(ûçó¹Î×ÃÐß²»¦¸º\u00A0\u008A\u0086\u0098MglwqHR", ""), 0, false),
                 SyncStatusMessage.MessageKind.Progress, ProgressMode.Determinate, ProgressMergingLocally,
                 ProgressMode.Indeterminate, -1);
             bool hasWriteAccess = syncJob.Brain.AccessLevel == BrainAccessLevel.Owner ||
@@ -1030,7 +1030,7 @@ namespace WelreLio.Client.Controllers
         private void CommitSyncPoints(SyncJob syncJob)
         {
             PublishProgress(syncJob,
-                LocalizedStrings.Get(Deobfuscate("~MU!g\u0016>0\u0004\0\u001A\0èæè", ""), 0, false),
+                Localizer.GetText(Deobfuscate("~MU!g\u0016>0\u0004\0\u001A\0èæè", ""), 0, false),
                 SyncStatusMessage.MessageKind.Progress, ProgressMode.Determinate, ProgressWaitingForRemoteMerge,
                 ProgressMode.Indeterminate, -1);
             for (int attempt = 1; attempt <= MaximumAttempts; attempt++)
@@ -1058,7 +1058,7 @@ namespace WelreLio.Client.Controllers
 
         private void FinalizeJob(SyncJob syncJob)
         {
-            PublishProgress(syncJob, LocalizedStrings.Get(Deobfuscate("", "¼$¯?u÷¼è"), 0, false),
+            PublishProgress(syncJob, Localizer.GetText(Deobfuscate("", "¼$¯?u÷¼è"), 0, false),
                 SyncStatusMessage.MessageKind.Progress, ProgressMode.Determinate, ProgressCommittingSyncPoints,
                 ProgressMode.Indeterminate, -1);
             for (int attempt = 1; attempt <= MaximumAttempts; attempt++)
@@ -1067,7 +1067,7 @@ namespace WelreLio.Client.Controllers
                 if (result.IsSuccess())
                 {
                     MarkFinished(syncJob);
-                    PublishProgress(syncJob, LocalizedStrings.Get(Deobfuscate("", "ü¹\u0010\u0085Ú#4"), 0, false),
+                    PublishProgress(syncJob, Localizer.GetText(Deobfuscate("", "ü¹\u0010\u0085Ú#4"), 0, false),
                         SyncStatusMessage.MessageKind.Completed, ProgressMode.None, -1, ProgressMode.None, -1);
                     _brainWindowManager.Refresh(syncJob.Brain);
                     if (!syncJob.Brain.IsTemporary)
@@ -1130,19 +1130,19 @@ namespace WelreLio.Client.Controllers
         {
             if (syncJob.State == DataExchangeState.Finished)
             {
-                string title = LocalizedStrings.Get(Deobfuscate("", "¸éÌ_.\u008C~p#"), 0, false);
+                string title = Localizer.GetText(Deobfuscate("", "¸éÌ_.\u008C~p#"), 0, false);
                 string message = string.Format(
-                    LocalizedStrings.Get(Deobfuscate("çÔËÌ§ª±õ¬\u0088\u0086\u009E\u0099gyqOM}XXK\"$'\u001B\u0007\u001C\n\u0004.ýåñ", "A¿ÖÒèbn\u0015"), 1, false),
+                    Localizer.GetText(Deobfuscate("çÔËÌ§ª±õ¬\u0088\u0086\u009E\u0099gyqOM}XXK\"$'\u001B\u0007\u001C\n\u0004.ýåñ", "A¿ÖÒèbn\u0015"), 1, false),
                     checkState.BrainName);
-                string openButton = LocalizedStrings.Get(Deobfuscate("ÂòúáóÍ\u0084ÿÙÉ¯ªµ¯\u0087½\u009F£\u0096ixssV", "E\u0013;ììU\u0097"), 0, false);
-                string closeButton = LocalizedStrings.Get(Deobfuscate("", ""), 0, false);
+                string openButton = Localizer.GetText(Deobfuscate("ÂòúáóÍ\u0084ÿÙÉ¯ªµ¯\u0087½\u009F£\u0096ixssV", "E\u0013;ììU\u0097"), 0, false);
+                string closeButton = Localizer.GetText(Deobfuscate("", ""), 0, false);
                 if (syncJob.Direction == SyncDirection.Download)
                 {
-                    title = LocalizedStrings.Get(Deobfuscate("\u0092\u0083\u009E\u0087\u009Ado?ZmGDZ}+'9$6\0\u00087\u0015öæãùüÀÂÜÞ", "È\u0089JC\u0099\u00AD"), 0, false);
+                    title = Localizer.GetText(Deobfuscate("\u0092\u0083\u009E\u0087\u009Ado?ZmGDZ}+'9$6\0\u00087\u0015öæãùüÀÂÜÞ", "È\u0089JC\u0099\u00AD"), 0, false);
                     message = string.Format(
-                        LocalizedStrings.Get(Deobfuscate("v':#69\0B1\u0008àááÐôÊÂÁÑ¥£\u008Aº«\u008D\u0086\u009E\u0099dn`r", "`wX\u000BöÑS\u009A"), 1, false),
+                        Localizer.GetText(Deobfuscate("v':#69\0B1\u0008àááÐôÊÂÁÑ¥£\u008Aº«\u008D\u0086\u009E\u0099dn`r", "`wX\u000BöÑS\u009A"), 1, false),
                         checkState.BrainName);
-                    openButton = LocalizedStrings.Get(Deobfuscate("", "×5GPø½ãß"), 0, false);
+                    openButton = Localizer.GetText(Deobfuscate("", "×5GPø½ãß"), 0, false);
                 }
 
                 if (_userInterface.ShowChoice(title, message, new[] { openButton, closeButton }) == openButton)

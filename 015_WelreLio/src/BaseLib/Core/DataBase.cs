@@ -15,7 +15,7 @@ namespace WelreLio.BaseLib.Core
         private static MenuItem _createTabTypeMenu(MenuContext context)
         {
             BrainSession session = AppState.CurrentSession;
-            var item = new MenuItem(Translator.GetString(DecodeString("", " VwÎ2·£t¤"), 0, false));
+            var item = new MenuItem(Localizer.GetText(DecodeString("", " VwÎ2·£t¤"), 0, false));
             if (session.Selection.ActiveTab == null)
             {
                 return item;
@@ -24,7 +24,7 @@ namespace WelreLio.BaseLib.Core
             item.SubMenu = new StyledMenu();
             Guid contextualId = session.Selection.ActiveTab.TypeId ?? Guid.Empty;
             MenuItem editSubItem;
-            string label = Translator.GetString(DecodeString("", ""), 0, false);
+            string label = Localizer.GetText(DecodeString("", ""), 0, false);
             bool isEnabled = session.HasPermission(AccessRight.Write, ((Entity)session.Selection.ActiveTab).Id);
 
             if (contextualId == Guid.Empty)
@@ -61,14 +61,14 @@ namespace WelreLio.BaseLib.Core
 
             item.SubMenu.Items.Add(editSubItem);
 
-            var listSubItem = new MenuItem(Translator.GetString(DecodeString("", "\u0084vÆÒÜ§"), 0, false));
+            var listSubItem = new MenuItem(Localizer.GetText(DecodeString("", "\u0084vÆÒÜ§"), 0, false));
             if (isEnabled)
             {
                 listSubItem.Clicked += (sender, e) =>
                 {
                     if (!Ui.IsSignedIn)
                     {
-                        Ui.Messages.Show(Translator.GetString(DecodeString("ÝÐÌÕòÚ¬¸ºµ\u008FÆº\u0086\u009Awmw\u007FuG\u007FDR", "\u009BJeP5ÎÃüj"), 0, false), Translator.GetString(DecodeString("", "\u00A0\u0004ÝPÓ'r0\u009Eë"), 0, false));
+                        Ui.Messages.Show(Localizer.GetText(DecodeString("ÝÐÌÕòÚ¬¸ºµ\u008FÆº\u0086\u009Awmw\u007FuG\u007FDR", "\u009BJeP5ÎÃüj"), 0, false), Localizer.GetText(DecodeString("", "\u00A0\u0004ÝPÓ'r0\u009Eë"), 0, false));
                         return;
                     }
                     var dialog = new TabTypeDialog(AppState.MainWindow, session, session.Selection.ActiveTab);
@@ -138,7 +138,7 @@ namespace WelreLio.BaseLib.Core
 
         private static MenuItem _createThoughtTypeMenu(MenuContext context)
         {
-            var item = new MenuItem(Translator.GetString(DecodeString("©\u008E\u009C\u008C/[jzxG_[V.\u00137%9", "Ö\u0095O)%VCt"), 0, false));
+            var item = new MenuItem(Localizer.GetText(DecodeString("©\u008E\u009C\u008C/[jzxG_[V.\u00137%9", "Ö\u0095O)%VCt"), 0, false));
             item.SubMenu = new StyledMenu();
             BrainSession session = AppState.CurrentSession;
             Guid contextualId = Guid.Empty;
@@ -191,7 +191,7 @@ namespace WelreLio.BaseLib.Core
             ApplyMenuItemStyle(clearSubItem);
             item.SubMenu.Items.Add(clearSubItem);
 
-            assignSubItem = new MenuItem(Translator.GetString(DecodeString("", ""), 0, false));
+            assignSubItem = new MenuItem(Localizer.GetText(DecodeString("", ""), 0, false));
             if (!session.CheckCanModify(true))
             {
                 assignSubItem.Sensitive = false;
@@ -222,10 +222,10 @@ namespace WelreLio.BaseLib.Core
 
         private static MenuItem _createFlagMenu(MenuContext context)
         {
-            var item = new MenuItem(Translator.GetString(DecodeString("", "\u00A0\u007FlÝë2ø"), 0, false)) { SubMenu = new StyledMenu() };
+            var item = new MenuItem(Localizer.GetText(DecodeString("", "\u00A0\u007FlÝë2ø"), 0, false)) { SubMenu = new StyledMenu() };
             BrainSession session = AppState.CurrentSession;
 
-            var setSubItem = new MenuItem(Translator.GetString(DecodeString("", ""), 0, false));
+            var setSubItem = new MenuItem(Localizer.GetText(DecodeString("", ""), 0, false));
             if (!session.CheckCanModify(true))
             {
                 setSubItem.Sensitive = false;
@@ -240,7 +240,7 @@ namespace WelreLio.BaseLib.Core
             ApplyMenuItemStyle(setSubItem);
             item.SubMenu.Items.Add(setSubItem);
 
-            var unsetSubItem = new MenuItem(Translator.GetString(DecodeString("\n+;)M'\u0010\u0013\u001AÖøö÷ËÊ", ""), 0, false));
+            var unsetSubItem = new MenuItem(Localizer.GetText(DecodeString("\n+;)M'\u0010\u0013\u001AÖøö÷ËÊ", ""), 0, false));
             if (!session.CheckCanModify(true))
             {
                 unsetSubItem.Sensitive = false;

@@ -12,9 +12,9 @@ namespace WelreLio.MineNix.Commands
 	{
 		public override void Run()
 		{
-			var x = new OpenFileDialog(Translator.Translate(Decode("", ""), 0, false));
+			var x = new OpenFileDialog(Localizer.GetText(Decode("", ""), 0, false));
 			x.CurrentFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
-			x.Filters.Add(new FileDialogFilter(Translator.Translate(Decode("|V'!;<L=\u0011\u0015\u0012àØûÿÌÍ\u0081âÜ¦§·\u008A\u0094\u009E\u0082\u0090ºmgw]ETMGU3>871", "C\u009Fªª$+÷âÎn²"), 0, false), new[] { FilterPattern }));
+			x.Filters.Add(new FileDialogFilter(Localizer.GetText(Decode("|V'!;<L=\u0011\u0015\u0012àØûÿÌÍ\u0081âÜ¦§·\u008A\u0094\u009E\u0082\u0090ºmgw]ETMGU3>871", "C\u009Fªª$+÷âÎn²"), 0, false), new[] { FilterPattern }));
 			x.ActiveFilter = x.Filters[0];
 			x.Multiselect = false;
 			if (x.Run())
@@ -27,7 +27,7 @@ namespace WelreLio.MineNix.Commands
 				}
 				catch (System.Exception ex)
 				{
-					ErrorDialogs.ShowError(Translator.Translate(Decode("_KH\\XYk\u001828\r\r;\u001E\u0018éî¼ÐÍ×ÁÇÈ\u0093¸¾º³\u0083\u0080", "da\tLIÂ»¾^;ve"), 0, false), Translator.Translate(Decode("", ""), 1, new[] { fileName }));
+					ErrorDialogs.ShowError(Localizer.GetText(Decode("_KH\\XYk\u001828\r\r;\u001E\u0018éî¼ÐÍ×ÁÇÈ\u0093¸¾º³\u0083\u0080", "da\tLIÂ»¾^;ve"), 0, false), Localizer.GetText(Decode("", ""), 1, new[] { fileName }));
 					Logger.LogError(LogEntry.Format(System.String.Concat(Decode("eBAW&i>8*E\u001E\u0016\u001Bå¨ÅÅÒê\u008BÔË¯ªî¥½\u0097\u0082Ñß", "\u000Eú]¿\n\u008EHTF!"), fileName, Decode("", "\u009AßÆî\u0096&U"), $"{ex}"), System.Array.Empty<System.Object>()), 89);
 				}
 				if (content != null)
@@ -52,9 +52,9 @@ namespace WelreLio.MineNix.Commands
 	{
 		public override void Run()
 		{
-			var dialog = new SaveFileDialog(Translator.Translate(Decode("¼ifbz{\r~PZS#\u0019<>\u000F\u000C^2\u0006õãáîõÉÍÚØ\u0097¿«µ\u0085¡\u0087\u0099\u0099", "Û\u0003WÂ\u0081i¦âÐÃ"), 0, false));
+			var dialog = new SaveFileDialog(Localizer.GetText(Decode("¼ifbz{\r~PZS#\u0019<>\u000F\u000C^2\u0006õãáîõÉÍÚØ\u0097¿«µ\u0085¡\u0087\u0099\u0099", "Û\u0003WÂ\u0081i¦âÐÃ"), 0, false));
 			dialog.CurrentFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
-			dialog.Filters.Add(new FileDialogFilter(Translator.Translate(Decode("ßËÈÜØÙë\u0098²¸\u008D\u008D»\u009E\u0098hi=N@JCSn02><&\u000E\u0002\u00108æùòêöÖÙÝÔ¬", ""), 0, false), new[] { FilterPattern }));
+			dialog.Filters.Add(new FileDialogFilter(Localizer.GetText(Decode("ßËÈÜØÙë\u0098²¸\u008D\u008D»\u009E\u0098hi=N@JCSn02><&\u000E\u0002\u00108æùòêöÖÙÝÔ¬", ""), 0, false), new[] { FilterPattern }));
 			dialog.ActiveFilter = dialog.Filters[0];
 			dialog.Multiselect = false;
 			dialog.InitialFileName = Decode("\u0019%!3\u0003@", "\u0081/ÒÆ\u0095LÝ") + System.DateTime.Now.ToString(Decode("qvod\tf\u007F\u0014$#", "¯Q\u001DéK¿_®\u008B")) + Decode("±", "OÂ`-êZ") + Extension;
@@ -198,9 +198,9 @@ namespace WelreLio.MineNix.Commands
 	{
 		public override void Execute()
 		{
-			var dialog = new SaveFileDialog(Translator.Translate(Decode("6\u0010áëáò²íÅÅÝÌ\u0092¥±¶\u0087Çµ\u008F\u008Ei\u007F`UM]UDm15??'\u0001\u0003\u0013", "¾H</ÏD\u008Eç\u0014"), 0, false));
+			var dialog = new SaveFileDialog(Localizer.GetText(Decode("6\u0010áëáò²íÅÅÝÌ\u0092¥±¶\u0087Çµ\u008F\u008Ei\u007F`UM]UDm15??'\u0001\u0003\u0013", "¾H</ÏD\u008Eç\u0014"), 0, false));
 			dialog.CurrentFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
-			dialog.Filters.Add(new FileDialogFilter(Translator.Translate(Decode("ÝÉÆÂÚÛí\u0084¾¬º\u0095¹\u009C\u009Eno?VpRHGh60<2\u0018\u000C\0\u0016>äûìäôÔßÛÖ®", ""), 0, false), new[] { FilterPattern }));
+			dialog.Filters.Add(new FileDialogFilter(Localizer.GetText(Decode("ÝÉÆÂÚÛí\u0084¾¬º\u0095¹\u009C\u009Eno?VpRHGh60<2\u0018\u000C\0\u0016>äûìäôÔßÛÖ®", ""), 0, false), new[] { FilterPattern }));
 			dialog.ActiveFilter = dialog.Filters[0];
 			dialog.Multiselect = false;
 			dialog.InitialFileName = Decode("ÃãçÉÉ\u009E", "") + System.DateTime.Now.ToString(Decode("", "ÏNs\u001CÎ\u008Fà")) + Decode("`", "") + Extension;
@@ -234,9 +234,9 @@ namespace WelreLio.MineNix.Commands
 	{
 		public override void Execute()
 		{
-			var x = new OpenFileDialog(Translator.Translate(Decode("ÛÏÌØÔ¥ç\u009E¸ª\u0080\u009F§\u0092gdu9WH\\\\H5\u0006 \"8\u00178\u0006\0ìâÈüðÆ", "à×%Á\u009C/¡"), 0, false));
+			var x = new OpenFileDialog(Localizer.GetText(Decode("ÛÏÌØÔ¥ç\u009E¸ª\u0080\u009F§\u0092gdu9WH\\\\H5\u0006 \"8\u00178\u0006\0ìâÈüðÆ", "à×%Á\u009C/¡"), 0, false));
 			x.CurrentFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
-			x.Filters.Add(new FileDialogFilter(Translator.Translate(Decode("ÈúûÍÇÈ\u0098ó«¿·ª´\u008F\u008B\u0098\u0099*E}mET}AE//\u001713\u0003)\u0011\u0008áûùçêÌÃÝ", "ò%ï\u0084¨\n}~X"), 0, false), new[] { FilterPattern }));
+			x.Filters.Add(new FileDialogFilter(Localizer.GetText(Decode("ÈúûÍÇÈ\u0098ó«¿·ª´\u008F\u008B\u0098\u0099*E}mET}AE//\u001713\u0003)\u0011\u0008áûùçêÌÃÝ", "ò%ï\u0084¨\n}~X"), 0, false), new[] { FilterPattern }));
 			x.ActiveFilter = x.Filters[0];
 			x.Multiselect = false;
 			if (x.Run())
@@ -249,7 +249,7 @@ namespace WelreLio.MineNix.Commands
 				}
 				catch (System.Exception ex)
 				{
-					Dialogs.ShowError(Translator.Translate(Decode("ÊüýÏÅÖ\u0096ñ©¹±¨¶\u0081\u0095\u009A\u009B(DykM[DgL*.??\u000C", "þOåZ½\u0004\u001B@é¾ô"), 0, false), Translator.Translate(Decode("¤\u008E\u008F\u0099\u0093c%\\vTB]aT&'4v\u0016\u000B\u001D\u001B\töÙâøüÉÉÞ", ""), 1, new[] { fileName }));
+					Dialogs.ShowError(Localizer.GetText(Decode("ÊüýÏÅÖ\u0096ñ©¹±¨¶\u0081\u0095\u009A\u009B(DykM[DgL*.??\u000C", "þOåZ½\u0004\u001B@é¾ô"), 0, false), Localizer.GetText(Decode("¤\u008E\u008F\u0099\u0093c%\\vTB]aT&'4v\u0016\u000B\u001D\u001B\töÙâøüÉÉÞ", ""), 1, new[] { fileName }));
 					Logger.LogError(LogEntry.Format(System.String.Concat(Decode("", "\u009AE\u0007ô\t"), fileName, Decode("", ""), $"{ex}"), System.Array.Empty<System.Object>()), 134);
 				}
 				if (content != null)

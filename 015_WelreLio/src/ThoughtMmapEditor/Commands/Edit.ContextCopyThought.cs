@@ -25,7 +25,7 @@ namespace WelreLio.ThoughtMmapEditor.Commands
         public override string Label(IExecutionContext context)
         {
             var thought = ThoughtSelected == null ? "" : ThoughtSelected.DisplayName;
-            return Translator.Translate(DecryptString("KACYNg9f4a5fc13ea07b11", "KAEBSg1r5q1b31k0z4") + LabelSuffix,
+            return Localizer.GetText(DecryptString("KACYNg9f4a5fc13ea07b11", "KAEBSg1r5q1b31k0z4") + LabelSuffix,
                 new[] {thought});
         }
 
@@ -38,7 +38,7 @@ namespace WelreLio.ThoughtMmapEditor.Commands
                     var selectedNodes = Brain.ThoughtsSelectedIdClone(new List<Guid> {ThoughtSelected.Id}, false).Item;
                     InternalClipboard.CopyThoughtToMemory(selectedNodes);
                     Clipboard.SetData(MainApplication.ThoughtsDataType, selectedNodes.Serialize(), true);
-                    var info = ExporterInfo.Create(Translator.Translate(DecryptString("InajA@K\u001By'#%v\u001C\t\u0003\0\u001EúýÓøîÜøÛÕ´¯§¢",
+                    var info = ExporterInfo.Create(Localizer.GetText(DecryptString("InajA@K\u001By'#%v\u001C\t\u0003\0\u001EúýÓøîÜøÛÕ´¯§¢",
                         "xÜíÀdÈ"), new[] {((IThoughtItem)ThoughtSelected).Name}), Brain.Name, Brain.Settings.FolderPath,
                         ExporterInfo.ExporterType.Clipboard, OutputMode.Default);
                     MainApplication.Messenger.ShowExportResult(info);
@@ -49,7 +49,7 @@ namespace WelreLio.ThoughtMmapEditor.Commands
                         LogText.Format(DecryptString("ãÕ×Þ²½¹¸°Å\u009B\u009B\u0093nl0tqUUZT&ro-m\u0019", "\n\u001C[%u"),
                             new object[] {ex}), 42);
                     MainApplication.Messenger.ShowError(
-                        Translator.Translate(DecryptString("DudmDKV\u0014\u0004,&\"s'\u0004\u0002\0ÔïáàûËÞôÊÍ©¿", "¥ø÷rè"), 0, false),
+                        Localizer.GetText(DecryptString("DudmDKV\u0014\u0004,&\"s'\u0004\u0002\0ÔïáàûËÞôÊÍ©¿", "¥ø÷rè"), 0, false),
                         ex.Message);
                 }
             }

@@ -47,14 +47,14 @@ namespace WelreLio.ThoughtMmapEditor.Commands
                 TextCopyMarkdown.SetEnabled(false);
                 Clipboard.SetText(output.GetText(withNotes));
                 var exporter = ExporterInfo.Create(selection.Count.ToString() + DecryptString("\u0090", "]Nm\u0097)") +
-                                                   Translator.Translate(DecryptString("KACYNg9f67a16f3253", "3¸\u001EÃÍ\u0098Ë"),
+                                                   Localizer.GetText(DecryptString("KACYNg9f67a16f3253", "3¸\u001EÃÍ\u0098Ë"),
                                                        0, false), Brain.Name, Brain.Settings.FolderPath,
                                                    ExporterInfo.ExporterType.Clipboard, OutputMode.Default);
                 MainApplication.Messenger.ShowExportResult(exporter);
             }
             catch (Exception ex)
             {
-                MainApplication.Messenger.ShowError(Translator.Translate(DecryptString("}RM6-4?O-\u000B\u001F\tªÈýéÙóÆÚÉ¤¢¥\u009D\u00AD\u0094\u0082\u0086", "\tÔ\u0011A\u008EbmT"), 0, false), ex.Message);
+                MainApplication.Messenger.ShowError(Localizer.GetText(DecryptString("}RM6-4?O-\u000B\u001F\tªÈýéÙóÆÚÉ¤¢¥\u009D\u00AD\u0094\u0082\u0086", "\tÔ\u0011A\u008EbmT"), 0, false), ex.Message);
             }
         }
 

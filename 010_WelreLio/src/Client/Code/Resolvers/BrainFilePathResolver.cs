@@ -42,8 +42,8 @@ namespace WelreLio.Client.Code.Resolvers
                     List<ResolutionInformation> processList = queue.ProcessList;
 
                     ResolutionInformation information = new ResolutionInformation();
-                    information.ResolutionType = Translator.Translate(FileStrings.FolderNameResolutionType, new string[] { o.Name });
-                    information.ResolvedSubject = Translator.Translate(FileStrings.FolderNameResolvedSubject, new string[] { o.Name, dirPath });
+                    information.ResolutionType = Localizer.GetText(FileStrings.FolderNameResolutionType, new string[] { o.Name });
+                    information.ResolvedSubject = Localizer.GetText(FileStrings.FolderNameResolvedSubject, new string[] { o.Name, dirPath });
 
                     information.ReferenceSubject = o;
 
@@ -64,7 +64,7 @@ namespace WelreLio.Client.Code.Resolvers
             {
                 get
                 {
-                    return Translator.Translate(FileStrings.FolderNameResolverDescription, 0, false);
+                    return Localizer.GetText(FileStrings.FolderNameResolverDescription, 0, false);
                 }
             }
 
@@ -87,7 +87,7 @@ namespace WelreLio.Client.Code.Resolvers
                 tt.SetPath(_path, _lessonId);
                 tt.SetCreateDirOnDirPath(true);
 
-                _processExecutor.Execute(Translator.Translate(FileStrings.FolderNameProcessTitle, 0, false), Translator.Translate(FileStrings.FolderNameProcessDescription, 0, false));
+                _processExecutor.Execute(Localizer.GetText(FileStrings.FolderNameProcessTitle, 0, false), Localizer.GetText(FileStrings.FolderNameProcessDescription, 0, false));
             }
         }
     }

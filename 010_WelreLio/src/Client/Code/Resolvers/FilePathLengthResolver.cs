@@ -33,8 +33,8 @@ namespace WelreLio.Client.Code.Resolvers
             {
                 List<ResolutionInformation> processList = queue.ProcessList;
                 ResolutionInformation information = new ResolutionInformation();
-                information.ResolutionType = Translator.Translate(FileStrings.NameTruncatedResolutionType, 0, false);
-                information.ResolvedSubject = Translator.Translate(FileStrings.NameTruncatedResolvedSubject, new string[] { (oldName.Length - 1024).ToString() });
+                information.ResolutionType = Localizer.GetText(FileStrings.NameTruncatedResolutionType, 0, false);
+                information.ResolvedSubject = Localizer.GetText(FileStrings.NameTruncatedResolvedSubject, new string[] { (oldName.Length - 1024).ToString() });
 
                 information.ReferenceSubject = o;
                 processList.Add(information);

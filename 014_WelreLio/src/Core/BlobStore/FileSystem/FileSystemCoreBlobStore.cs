@@ -98,7 +98,7 @@ public sealed class FileSystemCoreBlobStore : ICoreBlobStore
         string path = _filePathResolverFactory.GetResolver(brainKey).GetAttachmentPath(attachment);
         if ( !overwrite && File.Exists(path) )
         {
-            return              ResultFactory<BlobWriteResult>.Failure( LocalizedText.Format(Decode("\u0008&)\r\u001B^1\u0017ééÒöÓÍÎÒÄ\u0081³»ª\u0094\u0094", ""),    path));
+            return              ResultFactory<BlobWriteResult>.Failure( Localizer.GetText(Decode("\u0008&)\r\u001B^1\u0017ééÒöÓÍÎÒÄ\u0081³»ª\u0094\u0094", ""),    path));
         }
         string      folder      =       Path.GetDirectoryName(path);
         Directory.CreateDirectory(folder);
@@ -381,7 +381,7 @@ public sealed class FileSystemCoreBlobStore : ICoreBlobStore
         if ( !File.Exists(trashPath) )
         {
             _logger.Error(LogMessage.Format($"{Decode("ÆíýôÎÜ\u008FÄØ·¿½«\u0085Ç\u008F\u0081\u0088ehztEIZ\u0015Z1%<x+\u0014\u000C\u0007\u0013¸©ë§ã", "´tE\u00173X\u0010®2e")}", trashPath));
-            return              ResultFactory<ValueResult<Attachment>>.Failure( LocalizedText.Format(Decode("ØÖÙÝËî\u0086º¡½\u0080\u0082\u009C\u009DnsGfQJYBQQ!\u000B&4\u000F=\u0002\u0016\rí", "Ü\u009D+÷ö³MrîÛ"), 0, false));
+            return              ResultFactory<ValueResult<Attachment>>.Failure( Localizer.GetText(Decode("ØÖÙÝËî\u0086º¡½\u0080\u0082\u009C\u009DnsGfQJYBQQ!\u000B&4\u000F=\u0002\u0016\rí", "Ü\u009D+÷ö³MrîÛ"), 0, false));
         }
         Directory.CreateDirectory(Path.GetDirectoryName(path));
         File.Copy(trashPath, path);
@@ -400,7 +400,7 @@ public sealed class FileSystemCoreBlobStore : ICoreBlobStore
             if ( !Directory.Exists(trashPath) )
             {
                 _logger.Error(LogMessage.Format($"{Decode("¾db}uU\u0008]SN0$ <@\n\u0007\u0006\u000Fêäö¸þÒÙÕØª¤µ¹ªÅ\u008A\u0081\u0095o)de\u007FVD\t\u001A:x2", "9l}Ú@ö5\u0082®\u000EeIg")}", trashPath));
-                return              ResultFactory<OperationResult>.Failure( LocalizedText.Format(Decode("¹vy}k\u000EfZA] \"<=1\u0012$\u00076ëúãþðÂêÁÕ¬\u009C½·®\u008C", ""), 0, false));
+                return              ResultFactory<OperationResult>.Failure( Localizer.GetText(Decode("¹vy}k\u000EfZA] \"<=1\u0012$\u00076ëúãþðÂêÁÕ¬\u009C½·®\u008C", ""), 0, false));
             }
             FileSystemHelper.CopyDirectory(trashPath, path, true, false, false);
         }
@@ -409,7 +409,7 @@ public sealed class FileSystemCoreBlobStore : ICoreBlobStore
             if ( !File.Exists(trashPath) )
             {
                 _logger.Error(LogMessage.Format($"{Decode("", "\u0082ÎëkØ")}", trashPath));
-                return              ResultFactory<OperationResult>.Failure( LocalizedText.Format(Decode("8öùýë\u008EæÚÁÝ\u00A0¢¼½±\u0092¤\u0087¶jybqqAkFT/\u001D\"6-\r", "+J\u008A}Mërµ^Ü±ÂÆû7;\\"), 0, false));
+                return              ResultFactory<OperationResult>.Failure( Localizer.GetText(Decode("8öùýë\u008EæÚÁÝ\u00A0¢¼½±\u0092¤\u0087¶jybqqAkFT/\u001D\"6-\r", "+J\u008A}Mërµ^Ü±ÂÆû7;\\"), 0, false));
             }
             File.Move(trashPath, path);
         }

@@ -24,10 +24,10 @@ public class CorrectStructuredDataTemplate : NoteContentStructuredDataTemplate
     {
         if (!Workspace.ActiveEditor.Selection.HasLength)
         {
-            return LocalizedText.Get(
+            return Localizer.GetText(
                 Decode("|) 9:\u000C\r^9\u0011ñéà´âÇÝÄØ§¿\u009C¶\u0094\u0082", "y´»U²\u0005Y"), 0, false);
         }
-        return LocalizedText.Get(
+        return Localizer.GetText(
             Decode("\u000C90\t\n\u001C\u001D®ÉááùÐ\u0084ò×Í´¨·¯±\u008C\u009C\u0092\u009Drd{u", "°ù*z`ë\u0007\u007F"), 0, false);
     }
 
@@ -46,10 +46,10 @@ public class CorrectStructuredDataTemplate : NoteContentStructuredDataTemplate
     {
         if (!Workspace.ActiveEditor.Selection.HasLength)
         {
-            return LocalizedText.Get(
+            return Localizer.GetText(
                 Decode("H}tMF@Q\u0012\r%%=,H.\u001B\tðìóãÐÊØÖ", ""), 1, false);
         }
-        return LocalizedText.Get(
+        return Localizer.GetText(
             Decode("ÛðËÀÕÕ¦ç\u009E¸ª\u0080\u009FÝ¹m{br}Q\u007FVV$+;?2\n", "\u0092f\u000B\u0094«¨"), 1, false);
     }
 
