@@ -17,21 +17,21 @@ namespace WelreLio.Desktop
 
 		void BuildContent()
 		{
-			Title = Localizer.GetText(DecodeString("", "°\u0093ø¥Ú\u000B;p§|J"), 0, false);
+			Title = Localization.GetText(DecodeString("", "°\u0093ø¥Ú\u000B;p§|J"), 0, false);
 			Width = 450;
 
 			SetButtons(
-				Localizer.GetText(DecodeString("®\u0086\u008Evf~9G@_", "\u0002w-F8§\u0086íj\u000BJö}zø"), 0, false),
+				Localization.GetText(DecodeString("®\u0086\u008Evf~9G@_", "\u0002w-F8§\u0086íj\u000BJö}zø"), 0, false),
 				new[]
 				{
-					Localizer.GetText(DecodeString("tH0?=7N)\u0001", ""), 0, false),
+					Localization.GetText(DecodeString("tH0?=7N)\u0001", ""), 0, false),
 				});
 
 			var mainBox = new VBox { Spacing = 20 };
 			Content = mainBox;
 
 			var messageLabel = new WrappedLabel(
-				Localizer.GetText(
+				Localization.GetText(
 					enabling
 						? DecodeString("=éæâúû\u008DíÃÙÏ®¤·¨¦\u009B\u0099\u0081\u009BtYqhV\u0007cB]&) )",
 							"L+ü\u0005û\u000Cçå")
@@ -42,7 +42,7 @@ namespace WelreLio.Desktop
 			mainBox.PackStart(linkBox);
 
 			var moreInfoButton = new LinkButton(
-					Localizer.GetText(
+					Localization.GetText(
 						DecodeString("¸mj~vG\tiG]3\"8;,\"\u001F\u001D\rçûÄòíÑ\u0082ÿß\u00A0º¡\u009B²\u0096\u008E", "2çæû´¥¢\u001B\u009E"), 0, false));
 			moreInfoButton.Clicked += ((sender, e) => 
 			{
@@ -51,7 +51,7 @@ namespace WelreLio.Desktop
 			linkBox.PackStart(moreInfoButton);
 
             optionCheckBox = new BrainCheckBox(
-				Localizer.GetText(
+				Localization.GetText(
 					DecodeString("ìÆ×Ñ«¬ü\u009E\u0092\u0086\u009E\u009D\u0095gxVkIQKGh&9%v\u001B\t#\u001B\u000FÐìýþðÁíÔÛ¨¦", "\u009Aðl°õ²r\u0080"), 0, false));
 			optionCheckBox.Toggled +=(
 				(sender, e) 
@@ -87,7 +87,7 @@ namespace WelreLio.Desktop
 
                 if (dialog.Run(
 						MainForm.Instance)
-					== Localizer.GetText(
+					== Localization.GetText(
 						DecodeString("õË±¸¼´Ï±\u008A\u0085", "á'\u0013\u009B¤\\Â"), 0, false))
 				{
 					Services.Settings.FeatureDisabled = !enable;

@@ -15,9 +15,9 @@ namespace WelreLio.Dialogs
 		
 		private void Build()
 		{
-			Title = Localizer.GetText(Decode("", "P¾ùGo$Øæ©\u008C£"), 0, false);
+			Title = Localization.GetText(Decode("", "P¾ùGo$Øæ©\u008C£"), 0, false);
 			Width = 600d;
-			Xwt.Label messageLabel = new TextLabel(Localizer.GetText(Decode("æÊÑò¬¾´«\u009D©\u00A0°\u0092bf~\u007F1bHGX0  #7\n\u0002", "oÞ\u0083Õ>~ô]"), 0, false)) { Wrap = WrapMode.Word };
+			Xwt.Label messageLabel = new TextLabel(Localization.GetText(Decode("æÊÑò¬¾´«\u009D©\u00A0°\u0092bf~\u007F1bHGX0  #7\n\u0002", "oÞ\u0083Õ>~ô]"), 0, false)) { Wrap = WrapMode.Word };
 
 			var box = new Xwt.VBox();
 			Content = box;
@@ -36,8 +36,8 @@ namespace WelreLio.Dialogs
 
 			Close();
 			MessageDialogs.ShowMessage(
-				Localizer.GetText(Decode("", "ï<1\u0006(Z\u0012"), 0, false),
-				Localizer.GetText(Decode("", ""), new string[]
+				Localization.GetText(Decode("", "ï<1\u0006(Z\u0012"), 0, false),
+				Localization.GetText(Decode("", ""), new string[]
 				{
 					firstCount.ToString(Decode("\u0084á", "Õ©=\u000EÃñ2g")),
 					secondCount.ToString(Decode("ø\u008D", "ù|0\u00102¾ü\u0089Ùl\u0015NÉ"))
