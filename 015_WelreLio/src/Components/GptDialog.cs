@@ -238,7 +238,7 @@ public class GptDialog : BrainPopup, CancellableDialog
     private void OnLanguageChanged(object sender, EventArgs e)
     {
         _language = _languageComboBox.SelectedText;
-        App.Settings.GptLanguage = Localization.SupportedLanguages[_languageComboBox.SelectedIndex + 1];
+        App.Settings.GptLanguage = Localization.Languages[_languageComboBox.SelectedIndex + 1];
     }
 
     private void OnSendClicked(object sender, EventArgs e)
@@ -498,14 +498,14 @@ public class GptDialog : BrainPopup, CancellableDialog
         _languageComboBox.WidthRequest = 200d;
 
         _languageComboBox.SelectionChanged += OnLanguageChanged;
-        foreach (string languageCode in Localization.SupportedLanguages.Where(code => code != Localization.DefaultLanguage))
+        foreach (string languageCode in Localization.Languages.Where(code => code != Localization.DefaultLanguage))
         {
             // Get native name of the culture
             _languageComboBox.Items.Add(new CultureInfo(languageCode).DisplayName);
         }
 
-        string selectedLanguage = LanguageMatcher.FindBest(App.Settings.GptLanguage == null ? App.Settings.UiLanguage : App.Settings.GptLanguage, Localization.SupportedLanguages, UnscrambleText("¼\u008EÊ»¦", "\r\u0001þÌÄsÆ¼"));
-        _languageComboBox.SelectedIndex = Localization.SupportedLanguages.IndexOf(selectedLanguage) - 1;
+        string selectedLanguage = LanguageMatcher.FindBest(App.Settings.GptLanguage == null ? App.Settings.UiLanguage : App.Settings.GptLanguage, Localization.Languages, UnscrambleText("¼\u008EÊ»¦", "\r\u0001þÌÄsÆ¼"));
+        _languageComboBox.SelectedIndex = Localization.Languages.IndexOf(selectedLanguage) - 1;
 
         _language = new CultureInfo(selectedLanguage).DisplayName;
 

@@ -231,7 +231,7 @@ namespace WelreLio.Desktop
 		private void OnLanguageChanged(object sender, System.EventArgs e)
 		{
 			_languageName = _languageComboBox.SelectedText;
-			App.Preferences.AiLanguage = WelreLio.Core.Localization.SupportedLanguages[_languageComboBox.SelectedIndex + 1];
+			App.Preferences.AiLanguage = Localizer.Languages[_languageComboBox.SelectedIndex + 1];
 		}
 		private async void OnGenerateOutlineClicked(object sender, System.EventArgs e)
 		{
@@ -674,13 +674,13 @@ namespace WelreLio.Desktop
 			FlatButton helpButton;
 			double helpButtonX;
 			{
-				foreach (string languageCode in WelreLio.Core.Localization.SupportedLanguages.Where(code => (code != WelreLio.Core.Localization.NeutralLanguage)))
+				foreach (string languageCode in Localizer.Languages.Where(code => (code != Localizer.DefaultLanguage)))
 				{
 					((System.Collections.ObjectModel.Collection<object>) _languageComboBox.Items).Add(new CultureInfo(languageCode).DisplayName);
 				}
 			}
-			language = WelreLio.Sys.CultureHelper.FindBestMatch(App.Preferences.AiLanguage ?? App.Preferences.UiLanguage, WelreLio.Core.Localization.SupportedLanguages, DecodeText("Ù\u00ADç\u0084\u008B", "2\u0004i\u001Dt²Ëþ÷²â"));
-			_languageComboBox.SelectedIndex = WelreLio.Core.Localization.SupportedLanguages.IndexOf(language) - 1;
+			language = WelreLio.Sys.CultureHelper.FindBestMatch(App.Preferences.AiLanguage ?? App.Preferences.UiLanguage, Localizer.Languages, DecodeText("Ù\u00ADç\u0084\u008B", "2\u0004i\u001Dt²Ëþ÷²â"));
+			_languageComboBox.SelectedIndex = Localizer.Languages.IndexOf(language) - 1;
 			_languageName = new CultureInfo(language).DisplayName;
 			_languageComboBox.SelectionChanged += new System.EventHandler(OnLanguageChanged);
 			((Xwt.Box) languageRow).PackStart((Xwt.Widget) _languageComboBox);

@@ -238,7 +238,7 @@ namespace WelreLio.Desktop
         private void OnLanguageChanged(object sender, EventArgs e)
         {
             _language = _languageDropDown.SelectedText;
-            DesktopContext.AiPreferences.Language = Localization.SupportedCultures[_languageDropDown.SelectedIndex + 1];
+            DesktopContext.AiPreferences.Language = Localization.Languages[_languageDropDown.SelectedIndex + 1];
         }
 
         private void OnGenerateClicked(object sender, EventArgs e)
@@ -519,13 +519,13 @@ namespace WelreLio.Desktop
             _languageDropDown.SelectionChanged += OnLanguageChanged;
 
             // Fill the language drop-down
-            foreach (var cultureName in Localization.SupportedCultures.Where(name => name != Localization.AutoCulture))
+            foreach (var cultureName in Localization.Languages.Where(name => name != Localization.DefaultLanguage))
             {
                 _languageDropDown.Items.Add(new System.Globalization.CultureInfo(cultureName).DisplayName);
             }
 
-            string selectedCulture = CultureMatcher.BestMatch(DesktopContext.AiPreferences.Language ?? DesktopContext.AiPreferences.DefaultLanguage, Localization.SupportedCultures, UnmaskUi("''}\u0002\r", "¥õ\u009B\u000Bd"));
-            _languageDropDown.SelectedIndex = Localization.SupportedCultures.IndexOf(selectedCulture) - 1;
+            string selectedCulture = CultureMatcher.BestMatch(DesktopContext.AiPreferences.Language ?? DesktopContext.AiPreferences.DefaultLanguage, Localization.Languages, UnmaskUi("''}\u0002\r", "¥õ\u009B\u000Bd"));
+            _languageDropDown.SelectedIndex = Localization.Languages.IndexOf(selectedCulture) - 1;
             _language = new System.Globalization.CultureInfo(selectedCulture).DisplayName;
             _languageDropDown.SelectionChanged += OnLanguageChanged;
 

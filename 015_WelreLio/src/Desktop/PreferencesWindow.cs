@@ -580,16 +580,16 @@ namespace WelreLio.Desktop
 
             AddHeading(box, DecodeText("", "I\u0017Ûwèjï\u008E!:-Y©\u0007é"), false);
             interfaceLanguageCombo = CreateComboBox();
-            foreach (string culture in Localizer.SupportedCultures)
+            foreach (string culture in Localizer.Languages)
             {
-                interfaceLanguageCombo.Items.Add(culture == Localizer.DefaultCulture ? Localizer.GetText(DecodeText("", "þ\u00ADòs\u0013dþY") + Localizer.DefaultCulture, 0, false) : new CultureInfo(culture).EnglishName);
+                interfaceLanguageCombo.Items.Add(culture == Localizer.DefaultLanguage ? Localizer.GetText(DecodeText("", "þ\u00ADòs\u0013dþY") + Localizer.DefaultLanguage, 0, false) : new CultureInfo(culture).EnglishName);
             }
             AddComboRow(box, interfaceLanguageCombo, PreferencesPage.Advanced, DecodeText("", "Í¨è\u0005¬!!U\u008B|"), DecodeText("5íþôêùÇÎÑ÷£§·¢¿\u0082\u0089", "PìoÏÇ'\u009Agwtáò\u007F"), advancedLabels, 20);
 
             spellingLanguageCombo = CreateComboBox();
             foreach (string language in Ixlerio.SpellCheck.AvailableLanguages)
             {
-                spellingLanguageCombo.Items.Add(language == Localizer.DefaultCulture ? Localizer.GetText(DecodeText("\u000E893\t\nZ+ðìöòìÀÂÐß²æ", "æÐ\u009Bö@Qè") + Localizer.DefaultCulture, 0, false) : new CultureInfo(language).EnglishName);
+                spellingLanguageCombo.Items.Add(language == Localizer.DefaultLanguage ? Localizer.GetText(DecodeText("\u000E893\t\nZ+ðìöòìÀÂÐß²æ", "æÐ\u009Bö@Qè") + Localizer.DefaultLanguage, 0, false) : new CultureInfo(language).EnglishName);
             }
             AddComboRow(box, spellingLanguageCombo, PreferencesPage.Advanced, DecodeText("mGLWQ-13-\t\u0008\0", ""), DecodeText("", ""), advancedLabels, 20);
             if (HostPlatform.IsMac)

@@ -414,7 +414,7 @@ public partial class SettingsWindow : TheWindow, ITabbedWindow
         }
         AddHeading(box, Decode("", ""), false);
         interfaceLanguageCombo = CreateComboBox();
-        foreach (string code in Localizer.AvailableLanguages)
+        foreach (string code in Localizer.Languages)
         {
             interfaceLanguageCombo.Items.Add(code == Localizer.SystemLanguage
                 ? Localizer.GetText(Decode("\u00173\0\u0004\0\u0011SÔù÷ÿÅÕËÛß¦¹ÿ", "µ¯£J¤ç ") + Localizer.SystemLanguage, 0, false)

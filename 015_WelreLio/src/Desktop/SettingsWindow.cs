@@ -509,7 +509,7 @@ namespace WelreLio.Desktop
 
             AddSectionTitle(box, Decode("õÑÞª¢³õ²\u009B\u0095\u0091\u009BthzxGZ\u001E{Q&-?3\u001B\t\u001B\u001F\u0012ê", ""), false);
             languageCombo = CreateComboBox();
-            foreach (string code in Localizer.SupportedLanguages)
+            foreach (string code in Localizer.Languages)
             {
                 languageCombo.Items.Add(code == Localizer.DefaultLanguage
                     ? Localizer.GetText(Decode("", "õ\u0013VFâà¼\u001EmñQ<ø") + Localizer.DefaultLanguage, 0, false)

@@ -209,7 +209,7 @@ namespace WelreLio.Desktop {
 		void OnLanguageChanged (object sender, EventArgs e)
 		{
 			languageName = languageCombo.SelectedText;
-			App.Settings.Language = Localization.SupportedLanguages [languageCombo.SelectedIndex + 1];
+			App.Settings.Language = Localization.Languages [languageCombo.SelectedIndex + 1];
 		}
 
 		void OnOkClicked (object sender, EventArgs e)
@@ -416,11 +416,11 @@ namespace WelreLio.Desktop {
 			languageCombo = new ThemedComboBox ();
 			languageCombo.WidthRequest = 200;
 			languageCombo.SelectionChanged += OnLanguageChanged;
-			foreach (string language in Localization.SupportedLanguages.Where (l => l != Localization.PseudoLanguage)) {
+			foreach (string language in Localization.Languages.Where (l => l != Localization.DefaultLanguage)) {
 				languageCombo.Items.Add (new CultureInfo (language).DisplayName);
 			}
-			string selectedLanguage = LanguageMatcher.BestMatch (App.Settings.Language == null ? App.Settings.SystemLanguage : App.Settings.Language, Localization.SupportedLanguages, DecryptUi ("Ïß\u0095ê\u0095", "ô1!cÉ¤Èû\u0098"));
-			languageCombo.SelectedIndex = Localization.SupportedLanguages.IndexOf (selectedLanguage) - 1;
+			string selectedLanguage = LanguageMatcher.BestMatch (App.Settings.Language == null ? App.Settings.SystemLanguage : App.Settings.Language, Localization.Languages, DecryptUi ("Ïß\u0095ê\u0095", "ô1!cÉ¤Èû\u0098"));
+			languageCombo.SelectedIndex = Localization.Languages.IndexOf (selectedLanguage) - 1;
 			languageName = new CultureInfo (selectedLanguage).DisplayName;
 			languageCombo.SelectionChanged += OnLanguageChanged;
 			languageRow.PackStart (languageCombo);

@@ -458,7 +458,7 @@ namespace WelreLio.DesktopWindows {
 
 			AddSectionHeader(box, DecodeString("^HICYZj\u001B <\u0006\u0002\u001C\u0010\u0012àïâ¶ÓÉÎÕ×«³±£·\u008A\u0082", ""), false);
 			languageCombo = CreateComboBox();
-			foreach (string language in Localization.AvailableLanguages) {
+			foreach (string language in Localization.Languages) {
 				languageCombo.Items.Add(language == Localization.DefaultLanguage
 					? Localization.GetText(DecodeString("ëßÜ¨¤µ÷°\u0095\u008B\u0093\u0099vn|zET\0", "") + Localization.DefaultLanguage, 0, false)
 					: new CultureInfo(language).EnglishName);

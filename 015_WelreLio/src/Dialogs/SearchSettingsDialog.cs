@@ -261,7 +261,7 @@ namespace WelreLio.Dialogs
         {
             languageName = languageCombo.SelectedText;
             App.Session.SearchLanguage =
-                Localizer.LanguageCodes[languageCombo.SelectedIndex + 1];
+                Localizer.Languages[languageCombo.SelectedIndex + 1];
         }
 
         private void OnStartClicked(object sender, EventArgs e)
@@ -589,16 +589,16 @@ namespace WelreLio.Dialogs
 
             languageCombo.SelectionChanged += OnLanguageChanged;
 
-            foreach (var code in Localizer.LanguageCodes.Where(candidate =>
-                candidate != Localizer.AutoLanguage))
+            foreach (var code in Localizer.Languages.Where(candidate =>
+                candidate != Localizer.DefaultLanguage))
             {
                 languageCombo.Items.Add(new CultureInfo(code).DisplayName);
             }
 
             var language = LanguageMatcher.FindBest(
                 App.Session.SearchLanguage == null ? App.Session.DefaultLanguage : App.Session.SearchLanguage,
-                Localizer.LanguageCodes, DecodeLayout("", ""));
-            languageCombo.SelectedIndex = Localizer.LanguageCodes.IndexOf(language) - 1;
+                Localizer.Languages, DecodeLayout("", ""));
+            languageCombo.SelectedIndex = Localizer.Languages.IndexOf(language) - 1;
             languageName = new CultureInfo(language).DisplayName;
 
             languageCombo.SelectionChanged += OnLanguageChanged;

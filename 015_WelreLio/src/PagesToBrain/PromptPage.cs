@@ -267,7 +267,7 @@ namespace WelreLio.PagesToBrain {
 		private void OnLanguageChanged ( object sender, EventArgs e )
 		{
 			_language = _languageCombo.SelectedText;
-			App.Settings.AiLanguage = Localization.SupportedLanguages[_languageCombo.SelectedIndex + 1];
+			App.Settings.AiLanguage = Localization.Languages[_languageCombo.SelectedIndex + 1];
 		}
 
 		private async void OnGenerateClicked ( object sender, EventArgs e )
@@ -656,11 +656,11 @@ namespace WelreLio.PagesToBrain {
 			var languageBox = new HBox () { HorizontalPlacement = WidgetPlacement.Center };
 			_languageCombo = new DropDown ();
 			_languageCombo.WidthRequest = 200;
-			foreach ( string languageCode in Localization.SupportedLanguages.Where ( code => code != Localization.InvariantLanguage ) ) {
+			foreach ( string languageCode in Localization.Languages.Where ( code => code != Localization.DefaultLanguage ) ) {
 				_languageCombo.Items.Add ( new CultureInfo ( languageCode ).DisplayName );
 			}
-			string selectedLanguage = LanguageMatcher.BestMatch ( App.Settings.AiLanguage == null ? App.Settings.UiLanguage : App.Settings.AiLanguage, Localization.SupportedLanguages, DecodeText ( "_/e\u001A\u0005", "Æ\u0084¼2B°u/r" ) );
-			_languageCombo.SelectedIndex = Localization.SupportedLanguages.IndexOf ( selectedLanguage ) - 1;
+			string selectedLanguage = LanguageMatcher.BestMatch ( App.Settings.AiLanguage == null ? App.Settings.UiLanguage : App.Settings.AiLanguage, Localization.Languages, DecodeText ( "_/e\u001A\u0005", "Æ\u0084¼2B°u/r" ) );
+			_languageCombo.SelectedIndex = Localization.Languages.IndexOf ( selectedLanguage ) - 1;
 			_language = new CultureInfo ( selectedLanguage ).DisplayName;
 			_languageCombo.SelectionChanged += OnLanguageChanged;
 			languageBox.PackStart ( _languageCombo );

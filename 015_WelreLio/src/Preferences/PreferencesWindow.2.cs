@@ -748,7 +748,7 @@ namespace WelreLio.Preferences
             AddHeading(container,
                 DecodeText("ÒôÅÇÝÞî\u0097¼°º\u0086\u0098\u0094\u0096cb};PLIPTV<, 2\r\u0007", ""), false);
             _languageCombo = CreateComboBox();
-            foreach (var language in Localizer.SupportedLanguages)
+            foreach (var language in Localizer.Languages)
             {
                 _languageCombo.Items.Add(language == Localizer.DefaultLanguage
                     ? Localizer.GetText(

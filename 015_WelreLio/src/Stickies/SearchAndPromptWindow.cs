@@ -254,7 +254,7 @@ namespace WelreLio.Stickies
         private void ComboBox_SelectionChanged(object sender, EventArgs e)
         {
             _culture = _cultureBox.SelectedText;
-            Desktop.Preferences.UiCulture = Localization.CultureNames[_cultureBox.SelectedIndex + 1];
+            Desktop.Preferences.UiCulture = Localization.Languages[_cultureBox.SelectedIndex + 1];
         }
 
         private void _apply_Clicked(object sender, EventArgs e)
@@ -545,16 +545,16 @@ namespace WelreLio.Stickies
             _cultureBox.WidthRequest = 200;
             _cultureBox.SelectionChanged += new EventHandler(ComboBox_SelectionChanged);
 
-            foreach (string cult in Localization.CultureNames.Where(name => name != Localization.DefaultCulture))
+            foreach (string cult in Localization.Languages.Where(name => name != Localization.DefaultLanguage))
             {
                 _cultureBox.Items.Add(new CultureInfo(cult).DisplayName);
             }
 
             string _id = CultureMatcher.FindBest(Desktop.Preferences.UiCulture == null
                 ? Desktop.Preferences.SystemCulture : Desktop.Preferences.UiCulture,
-                Localization.CultureNames, Unscramble("i}7t{", ""));
+                Localization.Languages, Unscramble("i}7t{", ""));
 
-            _cultureBox.SelectedIndex = Localization.CultureNames.IndexOf(_id) - 1;
+            _cultureBox.SelectedIndex = Localization.Languages.IndexOf(_id) - 1;
 
             _culture = new CultureInfo(_id).DisplayName;
             _cultureBox.SelectionChanged += new EventHandler(ComboBox_SelectionChanged);

@@ -482,10 +482,10 @@ namespace WelreLio.UI
                 RefreshViews();
             };
             initialLanguage = App.Settings.Language;
-            languageComboBox.SelectedIndex = Localization.LanguageCodes.IndexOf(App.Settings.Language);
+            languageComboBox.SelectedIndex = Localization.Languages.IndexOf(App.Settings.Language);
             languageComboBox.SelectionChanged += (sender, e) =>
             {
-                App.Settings.Language = Localization.LanguageCodes[languageComboBox.SelectedIndex];
+                App.Settings.Language = Localization.Languages[languageComboBox.SelectedIndex];
             };
             initialSpellingLanguage = App.Settings.SpellingLanguage;
             spellingLanguageComboBox.SelectedIndex = Ixlerio.SpellChecker.Languages.IndexOf(App.Settings.SpellingLanguage);

@@ -211,7 +211,7 @@ namespace WelreLio.WebSearchNoSandbox
 		private void _searchEngine_SelectionChanged(object sender, EventArgs e)
 		{
 			_selectedComboBoxText = _searchEngine.SelectedText;
-			MainWindow.WebSearch.Culture = Localization.SupportedCultures[_searchEngine.SelectedIndex + 1];
+			MainWindow.WebSearch.Culture = Localization.Languages[_searchEngine.SelectedIndex + 1];
 		}
 
 		private void OnSearchClicked(object sender, EventArgs e)
@@ -451,12 +451,12 @@ namespace WelreLio.WebSearchNoSandbox
 				_searchEngine = new FlatComboBox();
 				_searchEngine.WidthRequest = 200;
 				_searchEngine.SelectionChanged += _searchEngine_SelectionChanged;
-				foreach (string culture in Localization.SupportedCultures.Where(c => c != Localization.PlaceholderCulture))
+				foreach (string culture in Localization.Languages.Where(c => c != Localization.DefaultLanguage))
 				{
 					_searchEngine.Items.Add(new CultureInfo(culture).DisplayName);
 				}
-				string defaultSearchEngine = CultureHelper.FindBestMatch(MainWindow.WebSearch.Culture == null ? MainWindow.WebSearch.DefaultCulture : MainWindow.WebSearch.Culture, Localization.SupportedCultures, RevealText("\n\u0018PÑØ", "ôýü\u007FyòUí"));
-				_searchEngine.SelectedIndex = Localization.SupportedCultures.IndexOf(defaultSearchEngine) - 1;
+				string defaultSearchEngine = CultureHelper.FindBestMatch(MainWindow.WebSearch.Culture == null ? MainWindow.WebSearch.DefaultCulture : MainWindow.WebSearch.Culture, Localization.Languages, RevealText("\n\u0018PÑØ", "ôýü\u007FyòUí"));
+				_searchEngine.SelectedIndex = Localization.Languages.IndexOf(defaultSearchEngine) - 1;
 				_selectedComboBoxText = new CultureInfo(defaultSearchEngine).DisplayName;
 				_searchEngine.SelectionChanged += _searchEngine_SelectionChanged;
 			litteralSearchEngineInnerRow.PackStart(_searchEngine);

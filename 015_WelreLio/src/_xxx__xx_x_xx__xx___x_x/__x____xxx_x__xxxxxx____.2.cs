@@ -1009,11 +1009,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             _______xx_x___x_x___(page, _x_xxxxx_x_x_____x__x__x("", "Ö\u009DZs::%\u008F+y\u00A0²n"), false);
 
             _x_x___xx_xxx_xxx____xx_ = _x_xx_xx_x__xxxxx___x_xx();
-            foreach (string language in Localizer.__x__x_xxx_xxx____x_x__)
+            foreach (string language in Localizer.Languages)
             {
-                _x_x___xx_xxx_xxx____xx_.Items.Add(language == Localizer._x_x___x__xx_x_x__x_x__x
+                _x_x___xx_xxx_xxx____xx_.Items.Add(language == Localizer.DefaultLanguage
                     ? Localizer.GetText(
-                        _x_xxxxx_x_x_____x__x__x("", "g´%\u009A×,@N\u009AÒ") + Localizer._x_x___x__xx_x_x__x_x__x, 0, false)
+                        _x_xxxxx_x_x_____x__x__x("", "g´%\u009A×,@N\u009AÒ") + Localizer.DefaultLanguage, 0, false)
                     : new CultureInfo(language).EnglishName);
             }
             __xxx__xxx_xxx__xx__xxxx(
@@ -1027,9 +1027,9 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             _____x___x__x_xx___xx__x = _x_xx_xx_x__xxxxx___x_xx();
             foreach (string language in IxlerioLanguages._xxx_xxxx__xx__x_xx_x_x_)
             {
-                _____x___x__x_xx___xx__x.Items.Add(language == Localizer._x_x___x__xx_x_x__x_x__x
+                _____x___x__x_xx___xx__x.Items.Add(language == Localizer.DefaultLanguage
                     ? Localizer.GetText(
-                        _x_xxxxx_x_x_____x__x__x("", "2ªyÑIPú") + Localizer._x_x___x__xx_x_x__x_x__x, 0, false)
+                        _x_xxxxx_x_x_____x__x__x("", "2ªyÑIPú") + Localizer.DefaultLanguage, 0, false)
                     : new CultureInfo(language).EnglishName);
             }
             __xxx__xxx_xxx__xx__xxxx(

@@ -288,7 +288,7 @@ public class AiAssistDialog : BrainDialog, CancellableDialog
 	private void OnLanguageChanged(object sender, EventArgs e)
 	{
 		languageName = languageComboBox.SelectedText;
-		App.Settings.AiLanguage = Localization.LanguageCodes[languageComboBox.SelectedIndex + 1];
+		App.Settings.AiLanguage = Localization.Languages[languageComboBox.SelectedIndex + 1];
 	}
 
 	private async void OnGenerateOutlineClicked(object sender, EventArgs e)
@@ -719,12 +719,12 @@ public class AiAssistDialog : BrainDialog, CancellableDialog
 		};
 		languageComboBox = new BrainComboBox();
 		languageComboBox.WidthRequest = 200.0;
-		foreach (string code in Localization.LanguageCodes.Where((string languageCode) => languageCode != Localization.DefaultLanguageCode))
+		foreach (string code in Localization.Languages.Where((string languageCode) => languageCode != Localization.DefaultLanguageCode))
 		{
 			languageComboBox.Items.Add(new CultureInfo(code).DisplayName);
 		}
-		string language = LanguageMatcher.FindBestMatch((App.Settings.AiLanguage == null) ? App.Settings.UiLanguage : App.Settings.AiLanguage, Localization.LanguageCodes, DecodeLayoutText(":\u0008@!(", "ñ@¸tö\u000B\u0091\u0080G"));
-		languageComboBox.SelectedIndex = Localization.LanguageCodes.IndexOf(language) - 1;
+		string language = LanguageMatcher.FindBestMatch((App.Settings.AiLanguage == null) ? App.Settings.UiLanguage : App.Settings.AiLanguage, Localization.Languages, DecodeLayoutText(":\u0008@!(", "ñ@¸tö\u000B\u0091\u0080G"));
+		languageComboBox.SelectedIndex = Localization.Languages.IndexOf(language) - 1;
 		languageName = new CultureInfo(language).DisplayName;
 		languageComboBox.SelectionChanged += OnLanguageChanged;
 		languageRow.PackStart(languageComboBox);

@@ -215,7 +215,7 @@ namespace WelreLio.Desktop.UI
         private void OnLanguageChanged(object sender, EventArgs e)
         {
             _language = _languageComboBox.SelectedText;
-            DesktopServices.Settings.AiLanguage = Localization.SupportedLanguages[_languageComboBox.SelectedIndex + 1];
+            DesktopServices.Settings.AiLanguage = Localization.Languages[_languageComboBox.SelectedIndex + 1];
         }
 
         private void OnGenerateClicked(object sender, EventArgs e)
@@ -466,15 +466,15 @@ namespace WelreLio.Desktop.UI
             _languageComboBox = new DialogComboBox { WidthRequest = 200 };
             _languageComboBox.SelectionChanged += OnLanguageChanged;
             foreach (var languageCode in
-                     Localization.SupportedLanguages.Where(code => code != Localization.NeutralLanguage))
+                     Localization.Languages.Where(code => code != Localization.DefaultLanguage))
                 _languageComboBox.Items.Add(new CultureInfo(languageCode).DisplayName);
             var selectedLanguage = LanguageMatcher.FindBestMatch(
                 DesktopServices.Settings.AiLanguage == null
                     ? DesktopServices.Settings.UiLanguage
                     : DesktopServices.Settings.AiLanguage,
-                Localization.SupportedLanguages,
+                Localization.Languages,
                 DecodeText(":\u0008@!(", ""));
-            _languageComboBox.SelectedIndex = Localization.SupportedLanguages.IndexOf(selectedLanguage) - 1;
+            _languageComboBox.SelectedIndex = Localization.Languages.IndexOf(selectedLanguage) - 1;
             _language = new CultureInfo(selectedLanguage).DisplayName;
             _languageComboBox.SelectionChanged += OnLanguageChanged;
             languageBox.PackStart(_languageComboBox);

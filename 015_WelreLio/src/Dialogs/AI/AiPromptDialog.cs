@@ -226,7 +226,7 @@ public class AiPromptDialog : PopupDialog, CancellableDialog {
 
     private void OnLanguageChanged(object sender, EventArgs e) {
         language = languageComboBox.SelectedText;
-        App.Preferences.AiLanguage = Localization.SupportedLanguages[languageComboBox.SelectedIndex + 1];
+        App.Preferences.AiLanguage = Localization.Languages[languageComboBox.SelectedIndex + 1];
     }
 
     private async void OnGenerateClicked(object sender, EventArgs e) {
@@ -620,11 +620,11 @@ public class AiPromptDialog : PopupDialog, CancellableDialog {
         HBox languageRow = new HBox() { HorizontalPlacement = WidgetPlacement.Center };
         languageComboBox = new AppComboBox();
         languageComboBox.WidthRequest = 200;
-        foreach (string languageCode in Localization.SupportedLanguages.Where(candidate => candidate != Localization.AutoLanguage)) {
+        foreach (string languageCode in Localization.Languages.Where(candidate => candidate != Localization.DefaultLanguage)) {
             languageComboBox.Items.Add(new CultureInfo(languageCode).DisplayName);
         }
-        string selectedLanguage = CultureHelper.FindBestMatch(App.Preferences.AiLanguage ?? App.Preferences.UiLanguage, Localization.SupportedLanguages, UnscrambleUi("VTl\u001D\u001C", "\u008CT~Ó7Sø®ÂLb=\u0088"));
-        languageComboBox.SelectedIndex = Localization.SupportedLanguages.IndexOf(selectedLanguage) - 1;
+        string selectedLanguage = CultureHelper.FindBestMatch(App.Preferences.AiLanguage ?? App.Preferences.UiLanguage, Localization.Languages, UnscrambleUi("VTl\u001D\u001C", "\u008CT~Ó7Sø®ÂLb=\u0088"));
+        languageComboBox.SelectedIndex = Localization.Languages.IndexOf(selectedLanguage) - 1;
         language = new CultureInfo(selectedLanguage).DisplayName;
         languageComboBox.SelectionChanged += OnLanguageChanged;
         languageRow.PackStart(languageComboBox);
