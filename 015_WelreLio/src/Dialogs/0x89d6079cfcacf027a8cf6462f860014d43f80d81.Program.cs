@@ -32,10 +32,13 @@ namespace WelreLio.Dialogs
             var propertyNames =
                 new System.Collections.Generic.List<string>();
 
-            var typeText = Localizer.GetText(Decode("", ""), 0, false);
-            var modelText = Localizer.GetText(Decode("9íêþöÇ\u0089ãÐÎ¤¯\u0082½³\u0083\u008E\u0080\u0092ldRwq@A]X6g\u001941\u000B", ""), 0,
+            var typeText = Localizer.
+                GetText(Decode("", ""), 0, false);
+            var modelText = Localizer.
+                GetText(Decode("9íêþöÇ\u0089ãÐÎ¤¯\u0082½³\u0083\u008E\u0080\u0092ldRwq@A]X6g\u001941\u000B", ""), 0,
                     false);
-            var colorsText = Localizer.GetText(Decode("pR#%?0p(\t\u0001\u001DäÛêúøÇßÛÖ®\u0084¡»º\u008F\u0083\u0092\u008C.DaysQ", "C¾GêÛ"), 0,
+            var colorsText = Localizer.
+                GetText(Decode("pR#%?0p(\t\u0001\u001DäÛêúøÇßÛÖ®\u0084¡»º\u008F\u0083\u0092\u008C.DaysQ", "C¾GêÛ"), 0,
                     false);
 
             if (System.Linq.Enumerable.Any(_targetThoughts, thought =>
@@ -53,7 +56,8 @@ namespace WelreLio.Dialogs
 
             string messageText;
             if (propertyNames.Count == 2)
-                messageText = Localizer.GetText(
+                messageText = Localizer.
+                    GetText(
                         Decode("½hicyz\nfWK'\"\u001D00\u0006\t\u0005\u0011\u0010èÎûõÄÅÙÔÊë\u0098¤µ¢\u0087\u0081\u0090\u0091log[U\\]__1?7*-\u0002\u001D\u0006\u001Däï", "\u0002U»æ¾\u0096ÄC"),
                         new[]
                         {
@@ -62,11 +66,13 @@ namespace WelreLio.Dialogs
                         }
                     );
             else if (propertyNames.Count == 3)
-                messageText = Localizer.GetText(
+                messageText = Localizer.
+                    GetText(
                         Decode("6\u0010áëáò²îÏÃßÚ\u0095¨¸¾\u0081\u009D\u0099\u0098\u0090Ebz}N@SC\u0010\u0011$!?\u0004+\0\u0018\u001BèâñíáÓÚÇÕ¡¿¥½¬«\u0088\u0087\u0088bmt", ""),
                         0, false);
             else
-                messageText = Localizer.GetText(
+                messageText = Localizer.
+                    GetText(
                         Decode("YMJ^V'i\u00030.\u0004\u000F\"\u001D\u0013ãîàòÍÇóØÐ£\u00A0º¹\u0095Æ¢\u0093\u008Evmt\u007F", "ÈÕ\u0082û*ÄlÑ|"),
                         new[] { System.Linq.Enumerable.ElementAt(propertyNames, 0) });
 
@@ -94,11 +100,13 @@ namespace WelreLio.Dialogs
                 MarginLeft = 10,
             };
 
-            var selectorLabel = new TextLabel(Localizer.GetText(
+            var selectorLabel = new TextLabel(Localizer.
+                GetText(
                     Decode("¸mj~vG\tcPN$/\u0002=3\u0003\u000E\0\u0012íçÓøðÃÀÚÙµæ\u009F¤´\u0089\u008A\u0080\u0080U``czL_", "\u008C\u0003K\"N2"), 0, false) + Decode("o", ""));
 
             _thoughtSelector = new ThoughtSelector(_brain, null
-                , Localizer.GetText(Decode("", "©UtØS\u0012\u000CW"), 0, false))
+                , Localizer.
+                    GetText(Decode("", "©UtØS\u0012\u000CW"), 0, false))
             {
                 WidthRequest = 180,
                 HeightRequest = 30,
@@ -124,7 +132,8 @@ namespace WelreLio.Dialogs
 
             Content = _canvas;
             Title =
-                Localizer.GetText(Decode("%\u0001\u000E\u001A\u0012ã¥ßüÒÀËæÙ¯¯²¬¶\u0089\u0083·\u0094ml}q|R\u0003`R6%5", "\u000B¬HaÒ7Áª"), 0, false);
+                Localizer.
+                    GetText(Decode("%\u0001\u000E\u001A\u0012ã¥ßüÒÀËæÙ¯¯²¬¶\u0089\u0083·\u0094ml}q|R\u0003`R6%5", "\u000B¬HaÒ7Áª"), 0, false);
 
             AddActionButton(
                 Localizer.GetText(

@@ -21,12 +21,14 @@ namespace WelreLio.IxlerioApp
             Padding = 30;
             Resizable = false;
 
-            this.Title = Localizer.GetText(Decode("ãÈÃØÝ\u00AD®ÿ\u0099¯\u0096\u0081\u009D\u0098b~xwq\u0008lWO+?1#;*\n\u0015\u0016èæê", ""), 0, false);
+            this.Title = Localizer.
+                GetText(Decode("ãÈÃØÝ\u00AD®ÿ\u0099¯\u0096\u0081\u009D\u0098b~xwq\u0008lWO+?1#;*\n\u0015\u0016èæê", ""), 0, false);
 
             Xwt.VBox main = new Xwt.VBox();
             this.Content = main;
 
-            Xwt.Label text = new AppLabel(Localizer.GetText(Decode("\u008E¸¹³\u0089\u008AÚº`~xn~RH{]$%99;K9\u0003\u001DóéëóÈÖÇõÜ®¢¼´¨\u0086\u008E", "X{F°\u000CüÜ'\u0017"), 0, false))
+            Xwt.Label text = new AppLabel(Localizer.
+                GetText(Decode("\u008E¸¹³\u0089\u008AÚº`~xn~RH{]$%99;K9\u0003\u001DóéëóÈÖÇõÜ®¢¼´¨\u0086\u008E", "X{F°\u000CüÜ'\u0017"), 0, false))
             {
                 Wrap = Xwt.WrapMode.Word
             };
@@ -39,21 +41,25 @@ namespace WelreLio.IxlerioApp
             };
 
 
-            Xwt.Label over = new AppLabel(Localizer.GetText(Decode("", "ì\u0014ýÞ@ËþV\u001D"), 0, false))
+            Xwt.Label over = new AppLabel(Localizer.
+                GetText(Decode("", "ì\u0014ýÞ@ËþV\u001D"), 0, false))
             {
                 MarginTop = 30
             };
 
-            Xwt.Button buttonClose = new AppButton(Localizer.GetText(Decode("³\u0097ga{|\u000ChSCW3-'?.\u000E\t\u001A\u0014êî¼ÛÒÈÙÆÙ\u0085¥£\u0094¶\u0085\u0088\u009A\u0088fLxtz", "U°9¸`Äm\u009F¹¥6G\u0086"), 0, false));
+            Xwt.Button buttonClose = new AppButton(Localizer.
+                GetText(Decode("³\u0097ga{|\u000ChSCW3-'?.\u000E\t\u001A\u0014êî¼ÛÒÈÙÆÙ\u0085¥£\u0094¶\u0085\u0088\u009A\u0088fLxtz", "U°9¸`Äm\u009F¹¥6G\u0086"), 0, false));
 
             buttonClose.Clicked += OnLoadLicenseFileClicked;
 
-            Xwt.Label hint = new AppLabel(Localizer.GetText(Decode("÷Ó\u00A0¤\u00A0±ó¥\u0088\u0086\u0090wi{sRBM^P.\"`\u001A.", ""), 0, false))
+            Xwt.Label hint = new AppLabel(Localizer.
+                GetText(Decode("÷Ó\u00A0¤\u00A0±ó¥\u0088\u0086\u0090wi{sRBM^P.\"`\u001A.", ""), 0, false))
             {
                 TextAlignment = Xwt.Alignment.Center
             };
 
-            Xwt.Label leftText = new AppLabel(Localizer.GetText(Decode("7\u0013àäàñ³åÈÆÐ¶¦º°\u0093\u0085\u008C\u009D\u0091nb PrWOCtV%(:(\u0007\"\u0015\u000E", "möµYsIP"), 0, false));
+            Xwt.Label leftText = new AppLabel(Localizer.
+                GetText(Decode("7\u0013àäàñ³åÈÆÐ¶¦º°\u0093\u0085\u008C\u009D\u0091nb PrWOCtV%(:(\u0007\"\u0015\u000E", "möµYsIP"), 0, false));
 
             licenseEntry = new AppTextEntry();
 
@@ -134,7 +140,8 @@ namespace WelreLio.IxlerioApp
 
         private void OnLoadLicenseFileClicked(object sender, EventArgs e)
         {
-            Xwt.OpenFileDialog fileDialog = new Xwt.OpenFileDialog(Localizer.GetText(Decode("¤\u0085\u0086\u0095\u0089\u009C\u0098Èú\u009Aá¯¸ú\u009DÏ\u0091©¤·\u0093O\u0081", "¢\u0004äÑ§"), 0, false));
+            Xwt.OpenFileDialog fileDialog = new Xwt.OpenFileDialog(Localizer
+                .GetText(Decode("¤\u0085\u0086\u0095\u0089\u009C\u0098Èú\u009Aá¯¸ú\u009DÏ\u0091©¤·\u0093O\u0081", "¢\u0004äÑ§"), 0, false));
 
             fileDialog.Multiselect = false;
 

@@ -115,7 +115,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 
 					if (thoughtsCount == 1)
 					{
-						return Localizer.GetText(
+						return Localizer
+							.GetText(
 								__xx__xxxx__xxxx_x__x_xx(1, Unscramble("", "w\u007F¬>¯gZ±à\u0014")),
 								1,
 								false
@@ -123,7 +124,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 					}
 					else if (thoughtsCount > 1)
 					{
-						return Localizer.GetText(
+						return Localizer
+							.GetText(
 								__xx__xxxx__xxxx_x__x_xx(thoughtsCount, Unscramble("µ\u0092hartE\u0006jRT0e\u00028\u0013\u0013\u000B!\u0014ìÿöðë", "ÎèEùÏ")),
 								1,
 								new[] { $"{thoughtsCount}" }
@@ -143,7 +145,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 				{
 					if (_x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x._xx__xxxxx_x_x_xx___x_xx().__xx_xxxxxx___xxx_xx__x_.Count == 1)
 					{
-						return Localizer.GetText(
+						return Localizer
+							.GetText(
 								Unscramble("\u0083°²\u0096Ä¡\u0099sskThWKRPR## ", "^¿®\u0002%"),
 								1,
 								false
@@ -151,7 +154,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 					}
 					else
 					{
-						return Localizer.GetText(
+						return Localizer
+							.GetText(
 								Unscramble("³cca5rHCC[\u00089?.\u0008\u0018\u0003\u0013<ðÿóúÈÊËÛÈ°", ""),
 								1,
 								false
@@ -470,7 +474,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 			var thoughtsCount = clipboardData._x_x_xx__x__x__xxx_x____.Count();
 			if (thoughtsCount == 1)
 			{
-				return Localizer.GetText(
+				return Localizer
+					.GetText(
 					Unscramble("", "í#Mê¯\u008Cc±±Ê"), 
 					0,
 					false
@@ -478,7 +483,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 			}
 			else if (thoughtsCount > 1)
 			{
-				return Localizer.GetText(
+				return Localizer
+					.GetText(
 					Unscramble("¬\u0099\u0090hm}~\u000FmK_Ij\u001B3*\u0014\u0002:\u001D\u0013öíùìÀöÁÁÉ£¥", "û»Oè\u001D=ÖP\u001DË#µ9J"), 
 					new[] { $"{thoughtsCount}" }
 				);
@@ -500,10 +506,12 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 
 			if (itemCount == 1)
 			{
-				return Localizer.GetText(Unscramble("z[+9}\n\0\u001B\u001B\u0013<ðÿóúÈÊËÛÈ", "4£\u001DBNËË"), 0, false);
+				return Localizer
+					.GetText(Unscramble("z[+9}\n\0\u001B\u001B\u0013<ðÿóúÈÊËÛÈ", "4£\u001DBNËË"), 0, false);
 			}
 			else {
-				return Localizer.GetText(
+				return Localizer
+					.GetText(
 						Unscramble("ÁöôÔ\u0086ÿ×Î°®\u009F¬\u008C\u0093\u0087\u0085\u0090aJfmADFXY->\"", ""), 
 						new[] { $"{itemCount}" }
 				);
