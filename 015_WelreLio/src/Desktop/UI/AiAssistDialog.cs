@@ -719,7 +719,7 @@ public class AiAssistDialog : BrainDialog, CancellableDialog
 		};
 		languageComboBox = new BrainComboBox();
 		languageComboBox.WidthRequest = 200.0;
-		foreach (string code in Localization.Languages.Where((string languageCode) => languageCode != Localization.DefaultLanguageCode))
+		foreach (string code in Localization.Languages.Where((string languageCode) => languageCode != Localization.DefaultLanguage))
 		{
 			languageComboBox.Items.Add(new CultureInfo(code).DisplayName);
 		}
