@@ -7,7 +7,7 @@ using CoreServices;
 using Foundation;
 using WelreLio._xx__x_x__xx_x___x_xx_;
 using WelreLio.___x___________xx_x_xx;
-using static WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___;
+using WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___;
 
 public class __x_xxx__x_xx_xxxxxx_x_x : INativeCoreUtilities, INativeClientUtilities
 {

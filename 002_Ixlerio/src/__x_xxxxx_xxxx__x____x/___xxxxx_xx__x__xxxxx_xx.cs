@@ -10,7 +10,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using WelreLio;
 using CoreGraphics;
-using static WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___;
+using WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___;
 
 namespace Ixlerio.__x_xxxxx_xxxx__x____x
 {
