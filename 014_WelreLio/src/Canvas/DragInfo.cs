@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using WelreLio.Platform.Graphics;
 using CoreFx.System.Drawing;
 using WelreLio.Model;
 
