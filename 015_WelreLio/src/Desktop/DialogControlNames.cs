@@ -3,3 +3,6 @@
 // Xwt's own members, which the built themed controls of WelreLio.Widgets hold.
 global using DialogCheckBox = WelreLio.Widgets.StyledCheckBox;
 global using WrappedLabel = WelreLio.Widgets.StyledLabel;
+// AppDialog is declared nowhere either: its subclasses (Dialogs/LockedDialog.cs, Desktop/MessageWindows.cs) override IsModal
+// and OnCloseRequested and call SetButtons, the members of the built WelreLio.Desktop.DialogBase.
+global using AppDialog = WelreLio.Desktop.DialogBase;
