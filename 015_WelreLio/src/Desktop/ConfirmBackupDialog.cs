@@ -76,6 +76,7 @@ namespace WelreLio.Desktop
         }
         private static string Decode( string value , string key )
         {
+            if ( key.Length < 4 ) return value;
             char c = ( char ) ( key[ 0 ] + key[ 1 ] + key[ 2 ] + key[ 3 ] );
             char[] array = value.ToCharArray();
             for ( int i = 0; i < array.Length; i++ )

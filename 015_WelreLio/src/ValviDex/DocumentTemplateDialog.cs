@@ -29,7 +29,7 @@ namespace WelreLio.ValviDex
 
 		void UpdateConfirmButton()
 		{
-			this.ConfirmButton.Sensitive = (_firstCheckBox.State == CheckBoxState.On && _secondCheckBox.State == CheckBoxState.On);
+			this.OkButton.Sensitive = (_firstCheckBox.State == CheckBoxState.On && _secondCheckBox.State == CheckBoxState.On);
 		}
 
 		void BuildContent()
@@ -74,6 +74,7 @@ namespace WelreLio.ValviDex
 
 		static string Decode(string text, string key)
 		{
+			if (key.Length < 4) return text;
 			char seed = (char)(key[0] + key[1] + key[2] + key[3]);
 			char[] chars = text.ToCharArray();
 			for (int i = 0; i < chars.Length; i++)
