@@ -11,7 +11,7 @@ namespace WelreLio.Client.Plex
     {
         private AttachmentSourceInfo() { }
 
-        public AttachmentSourceInfo(Guid id, EntityType sourceType, LayoutType layout)
+        public AttachmentSourceInfo(Guid id, SourceKind sourceType, LayoutType layout)
         {
             this.Id = id;
             this.SourceType = sourceType;
@@ -25,7 +25,7 @@ namespace WelreLio.Client.Plex
                 this.Id = Guid.Empty;
                 // With no source, an empty id and an out-of-range type of -1 mark the info as
                 // sourceless.
-                this.SourceType = (EntityType)(-1);
+                this.SourceType = (SourceKind)(-1);
             }
             else
             {
@@ -36,7 +36,7 @@ namespace WelreLio.Client.Plex
         }
 
         public Guid Id { get; }
-        public EntityType SourceType { get; }
+        public SourceKind SourceType { get; }
         public LayoutType Layout { get; }
     }
 }
