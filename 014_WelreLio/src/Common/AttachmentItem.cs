@@ -1,5 +1,6 @@
 using System;
 using WelreLio.Common.Models;
+using WelreLio.Core.Model;
 
 namespace WelreLio.Common;
 

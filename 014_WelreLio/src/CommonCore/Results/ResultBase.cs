@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using Pluralize.NET;
-using WelreLio.CommonCore.Model;
+using WelreLio.Core.Model;
 namespace WelreLio.CommonCore.Results {
     [DataContract]
     public abstract class ResultBase<TResult>
@@ -77,12 +77,12 @@ namespace WelreLio.CommonCore.Results {
         public long Stamp
         { get; set; }
         [DataMember(Name = "status")]
-        public WelreLio.CommonCore.Model.ResultStatus Status
+        public WelreLio.Core.Model.ResultStatus Status
         { get; set; }
         public bool IsMarked { get; set; }
         public bool IsSuccess() { return !HasFailed(); }
         public bool HasFailed() { return Errors.Count > 0 || Status != ResultStatus.Ok; }
-        public void SetError(string error) { Errors.Clear(); Errors.Add(error); Status = WelreLio.CommonCore.Model.ResultStatus.Error; }
+        public void SetError(string error) { Errors.Clear(); Errors.Add(error); Status = WelreLio.Core.Model.ResultStatus.Error; }
         public void SetErrorFour() { SetError(PresetErrorFour); }
 
         public bool HasErrorTwo() {

@@ -23,5 +23,6 @@ namespace WelreLio.Core.Model
         ExternalUrl,
         NotesFile,
         ImportedFile,
+        ExternalLink,
     }
 }
