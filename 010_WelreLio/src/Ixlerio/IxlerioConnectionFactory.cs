@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Http;
+using WelreLio.Client;
 
 namespace WelreLio.IxlerioApp {
     /// <summary>
@@ -29,12 +30,12 @@ namespace WelreLio.IxlerioApp {
                         Unscramble(
                             "\u001E\\\u000E@ú¹ò",
                             @"ÜÏìÔÏÛÜÍ½×ÏØÐÚ"),
-                        _proxySettings.ProxyHost,
-                        _proxySettings.ProxyPort);
+                        _proxySettings.Host,
+                        _proxySettings.Port);
 
                     NetworkCredential credentials = new NetworkCredential(
-                        _proxySettings.ProxyUser,
-                        _proxySettings.ProxyPassword);
+                        _proxySettings.UserName,
+                        _proxySettings.Password);
 
                     WebProxy proxy = new WebProxy(
                         proxyAddress,
@@ -48,8 +49,8 @@ namespace WelreLio.IxlerioApp {
                             PreAuthenticate = true,
                             UseDefaultCredentials = false,
                             Credentials = new NetworkCredential(
-                                _proxySettings.ProxyUser,
-                                _proxySettings.ProxyPassword)
+                                _proxySettings.UserName,
+                                _proxySettings.Password)
                         });
                 }
                 catch (Exception ex) {
