@@ -12,7 +12,7 @@ using Ixlerio.Text;
 using Ixlerio.Views;
 using SkiaSharp;
 using WelreLio.Common;
-using static WelreLio.Common.Logging;
+using WelreLio.Common.Logging;
 using File = System.IO.File;
 namespace Ixlerio;
 
