@@ -12,6 +12,9 @@ namespace LorroTo
 {
    public class PlatformUpdater : IPlatformUpdateLogic
    {
+      bool IPlatformUpdateLogic.InstallUpdate(Version version, bool restart) => TryPrepareUpdate(version, restart);
+      string IPlatformUpdateLogic.GetInstallerLocation(Version version) => GetTempInstallerPath(version);
+
       public string UpdateSourceName
       {
          get { return DecodeString("5\u0010\u001F\u0002C¯¨ûåøÂÞÔÊ\u0091²¥±¹\u0090\u0088\u0099\u0099Ðeby4OHS\u0018H > 3\u000E\u0006\u001C[L´¦¢·ÊÔÁÛ", "\u008E)2sAã"); }

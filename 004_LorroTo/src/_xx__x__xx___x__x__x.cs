@@ -8,6 +8,9 @@ namespace LorroTo
 {
     public class _xx__x__xx___x__x__x : IPlatformUpdateLogic
     {
+        bool IPlatformUpdateLogic.InstallUpdate(Version version, bool restart) => ___x______xx_x_x__xx__x_(version, restart);
+        string IPlatformUpdateLogic.GetInstallerLocation(Version version) => _x__xxx____________xxx_x(version);
+
         public string _xx__x___xx____x_x__x___
         {
             get { return Unscramble("", ""); }

@@ -14,6 +14,9 @@ namespace LorroTo
 {
     public class _xxxxxx___x__xx__x____ : IPlatformUpdateLogic
     {
+        bool IPlatformUpdateLogic.InstallUpdate(Version version, bool restart) => __x___x_x__x_x__x___x_xx(version, restart);
+        string IPlatformUpdateLogic.GetInstallerLocation(Version version) => _x_x__xx_xx__xxxxx_xx_xx(version);
+
         public string _x_xx_xx___x__x__x_xxxxx
         {
             get

@@ -12,6 +12,9 @@ namespace LorroTo
 {
     public class MacUpdateLogic : IPlatformUpdateLogic
     {
+        bool IPlatformUpdateLogic.InstallUpdate(Version version, bool restart) => ApplyUpdate(version, restart);
+        string IPlatformUpdateLogic.GetInstallerLocation(Version version) => GetUpdatedAppPath(version);
+
         public string GetUpdatedAppPath(Version version)
         {
             return Path.Combine(Path.GetTempPath(),

@@ -10,6 +10,9 @@ namespace LorroTo
 {
     public class __x___x______x__x_x_xx_ : IPlatformUpdateLogic
     {
+        bool IPlatformUpdateLogic.InstallUpdate(Version version, bool restart) => __x___xxx____x_____xxx_(version, restart);
+        string IPlatformUpdateLogic.GetInstallerLocation(Version version) => __x__xxx__xxx_x_xxxxx_x_(version);
+
         private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Logger =
             WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(
                 Decode("bU!\t 8\t\t#\u0014\u001F\u00ADÚýùëÀÂÆÖ\u0097¹´¶ª\u0080\u00A0\u009C\u009DkjYznI", "Æ6=ûu\u0095"));

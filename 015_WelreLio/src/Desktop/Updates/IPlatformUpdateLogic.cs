@@ -11,7 +11,7 @@ namespace WelreLio.Desktop.Updates
         /// <summary>
         /// The force flag is passed through to the implementation, which decides what it changes.
         /// </summary>
-        bool ShouldUpdate(Version currentVersion, bool force);
+        bool InstallUpdate(Version currentVersion, bool force);
         string GetInstallerLocation(Version version);
     }
 }
