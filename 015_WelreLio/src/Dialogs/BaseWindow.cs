@@ -32,7 +32,7 @@ namespace WelreLio
         }
     }
 
-    public static class App
+    public static partial class App
     {
         public static DialogManager Dialogs { get; } = new DialogManager();
     }
@@ -63,6 +63,9 @@ namespace WelreLio
         }
 
         public void ReleaseModal(Window window) => modal.Remove(window);
+
+        /// <summary>An error message with its details (DistribHelpers, when a link or file can't be opened).</summary>
+        public void ShowError(string title, string message) => MessageDialog.ShowError(title, message);
 
         public void Show(Window window, Widget parent) => window.Show();
 

@@ -9,5 +9,7 @@ namespace WelreLio
         public static Color Background { get; } = new Color(0.9, 0.9, 0.9);
         public static Color Foreground { get; } = new Color(0.0, 0.0, 0.0);
         public static Color Alert { get; } = new Color(1.0, 0.0, 0.0, 1.0);
+        // What EnsureVisibleColor (DistribHelpers) shows instead of a colour too close to the background: a mid grey, seen on light and dark.
+        public static Color ContrastFallback { get; } = new Color(0.5, 0.5, 0.5);
     }
 }

@@ -45,7 +45,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 return _imageCache[imageName];
             }
 
-            Xwt.Drawing.Image image = App.Images.LoadResource(imageName);
+            Xwt.Drawing.Image image = App.Images.LoadResourceImage(imageName);
 
             if (adaptToTheme)
             {
@@ -287,7 +287,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             try
             {
-                App.CrashReporter.Report(exception, WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.___x__xx____xxxx_____x_x ? WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.___x_x_xxx____xxx__x_xx.Windows : WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.___x_x_xxx____xxx__x_xx.Mac, UserIdentifier.Trim(), App.ClientId, context, isFatal, ShowActivationDialog, HandleRestart);
+                App.CrashReporter.Report(exception, WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.___x__xx____xxxx_____x_x ? WelreLio.Core.Enums.ClientPlatform.Windows : WelreLio.Core.Enums.ClientPlatform.MacOs, UserIdentifier.Trim(), App.ClientId, context, isFatal, ShowActivationDialog, HandleRestart);
                 return;
             }
             catch (Exception ex)
@@ -319,16 +319,16 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             _isShowingDialog = false;
         }
 
-        public static Xwt.Drawing.Color AsColor(this WelreLio._xx___________xx_xx.__xxxx_xxxxx_x____ color)
+        public static Xwt.Drawing.Color AsColor(this WelreLio.Graphics.Color color)
         {
-            return Xwt.Drawing.Color.FromInt(color._x_____x___x__xxx__xx_x_());
+            return Xwt.Drawing.Color.FromInt(color.ToArgb());
         }
 
-        public static SkiaSharp.SKColor AsBgraColor(this WelreLio._xx___________xx_xx.__xxxx_xxxxx_x____ color) =>
-            new SkiaSharp.SKColor((uint)color._x_____x___x__xxx__xx_x_());
+        public static SkiaSharp.SKColor AsBgraColor(this WelreLio.Graphics.Color color) =>
+            new SkiaSharp.SKColor((uint)color.ToArgb());
 
-        public static WelreLio._xx___________xx_xx.__xxxx_xxxxx_x____ AsWelreLioColor(this Xwt.Drawing.Color color) =>
-            WelreLio._xx___________xx_xx.__xxxx_xxxxx_x____._____x__xx__xx___x_x___((int)(color.Alpha * 255), (int)(color.Red * 255), (int)(color.Green * 255), (int)(color.Blue * 255));
+        public static WelreLio.Graphics.Color AsWelreLioColor(this Xwt.Drawing.Color color) =>
+            WelreLio.Graphics.Color.FromArgb((int)(color.Alpha * 255), (int)(color.Red * 255), (int)(color.Green * 255), (int)(color.Blue * 255));
 
         public static CoreFx.System.Drawing.RectangleF DotNetRectangle(this Xwt.Rectangle rectangle)
         {
@@ -526,7 +526,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                     {
                         if (_brainIcon is null)
                         {
-                            _brainIcon = App.Images.LoadResource(DecodeString("³\u0086\u0090¾vj{w\u000EcKFW7%!v\u0016\u000B\u000C\u0013\u001Eñ§ÔòøÄÙßÎ\u0088«\u00A0¸®Ê®\u0084\u009Co|!fsC", "#¼Þ)q")).WithSize(size);
+                            _brainIcon = App.Images.LoadResourceImage(DecodeString("³\u0086\u0090¾vj{w\u000EcKFW7%!v\u0016\u000B\u000C\u0013\u001Eñ§ÔòøÄÙßÎ\u0088«\u00A0¸®Ê®\u0084\u009Co|!fsC", "#¼Þ)q")).WithSize(size);
                         }
                         image = _brainIcon;
                     }
@@ -555,11 +555,11 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
                 if (icon._x_x___xx__xx_x_x__xx_xx == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x_x__xx____xx_xxxx__xx_.Embedded)
                 {
-                    image = App.Images.LoadResource(typeof(WelreLio.___xx_x_x_x_x__xx____x__.___x_xx_xxx_x_x_xx_x_).Assembly, icon.__x_xxxx_xx_xxx____x_x_x);
+                    image = App.Images.LoadResourceImage(typeof(WelreLio.___xx_x_x_x_x__xx____x__.___x_xx_xxx_x_x_xx_x_).Assembly, icon.__x_xxxx_xx_xxx____x_x_x);
                 }
                 else if (icon._x_x___xx__xx_x_x__xx_xx == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x_x__xx____xx_xxxx__xx_.File)
                 {
-                    image = App.Images.LoadIcon(icon.__x_xxxx_xx_xxx____x_x_x, -1, -1);
+                    image = App.Images.LoadImage(icon.__x_xxxx_xx_xxx____x_x_x, -1, -1);
                 }
                 else
                 {

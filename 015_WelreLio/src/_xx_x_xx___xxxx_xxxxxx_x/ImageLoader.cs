@@ -15,7 +15,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             if (path.EndsWith(DecodeString("#gmE", "OJã\u008FCK`ù3"), StringComparison.OrdinalIgnoreCase))
             {
                 SKBitmap bitmap = WelreLio.___x___x_x__xxx_x_xx_xx.__x_xx____x__xx_x__x__x._xx_x___xx_x__xx_xx_xx_(path, width, height);
-                Image image = _x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x._xxx__xxxxxxx_xx_x__x_x(bitmap);
+                Image image = App.MainWindow.ImageFromBitmap(bitmap);
                 bitmap.Dispose();
                 return image;
             }
@@ -43,7 +43,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 {
                     if (bitmap != null)
                     {
-                        return _x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x._xxx__xxxxxxx_xx_x__x_x(bitmap);
+                        return App.MainWindow.ImageFromBitmap(bitmap);
                     }
                 }
                 return null;
@@ -58,7 +58,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             if (resourceId.StartsWith(DecodeString("úÝÙ\u0081¸°±±È®\u009B\u0089f$", "×÷ks.\u0083")))
             {
-                return Image.FromResource(typeof(WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.____xx__xx_x___x_xxxx_x_).Assembly, resourceId);
+                return Image.FromResource(typeof(WelreLio.___xx_x_x_x_x__xx____x__.___x_xx_xxx_x_x_xx_x_).Assembly, resourceId);
             }
             return Image.FromResource(resourceId);
         }
@@ -90,7 +90,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             {
                 if (_cachedIcon == null)
                 {
-                    _cachedIcon = _x__x_x_xx____x____xx_xx._xx______x_xx__xx_xxxx_._xx_xxxxx__xxxx_x___x_(DecodeString("", "\u0019\\<\u0019¨Ãnð1«"));
+                    _cachedIcon = App.Images.LoadResourceImage(DecodeString("", "\u0019\\<\u0019¨Ãnð1«"));
                 }
                 if (!size.HasValue)
                 {
@@ -98,7 +98,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 }
                 return _cachedIcon.WithSize(size.Value);
             }
-            return _x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x._x_xxx_______xxx____x(path, size);
+            return App.MainWindow.GetFileIcon(path, size);
         }
         private static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Logger = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(DecodeString("", "èWËÕ\rë\u0004Ë'u"));
         private static Image _cachedIcon;

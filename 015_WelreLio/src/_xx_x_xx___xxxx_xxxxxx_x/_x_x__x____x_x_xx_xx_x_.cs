@@ -32,14 +32,12 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
     /// </summary>
     public _x_x__x____x_x_xx_xx_x_()
     {
-      _x__x_x_xx____x____xx_xx.
-        __xx_xxx_x_x__xx__xx_x_x.
-        ___xx__x_xx__x_xxx____(this);
+      App.Dialogs.Register(this);
 
       this.ShowInTaskbar = false;
       this.Resizable = false;
 
-      this._xx_x__x_x_xxxxx__x_x_x =
+      this.CloseAction =
         () => { this.Close(); };
     }
 
@@ -57,7 +55,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
     public string _x_xxxxxx_xxxx_x_x_x_x(
       Window modalWindow)
     {
-      if (__x_xxx______xx___x_x_x_() != null) {
+      if (GetBlockingDialog() != null) {
         return null;
       }
 
@@ -68,9 +66,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         this.ShowInTaskbar = true;
       }
 
-      _x__x_x_xx____x____xx_xx.
-        __xx_xxx_x_x__xx__xx_x_x.
-        __xx___x_x____xxxx_x__x(
+      App.Dialogs.RunModal(
           this,
           modalWindow);
 
@@ -88,16 +84,14 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
     public void _xx__x_x_xx__xxx___x__x(
       Window modalWindow)
     {
-      if (__x_xxx______xx___x_x_x_() != null) {
+      if (GetBlockingDialog() != null) {
         return;
       }
 
       this.PrepareToShow(modalWindow);
       this.isModal = false;
 
-      _x__x_x_xx____x____xx_xx.
-        __xx_xxx_x_x__xx__xx_x_x.
-        __x____x_x_x___x_xx_x_x(
+      App.Dialogs.Show(
           this, 
           modalWindow == null ? 
           null : 
@@ -135,17 +129,13 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
       this.BuildContent();
 
       if (
-        _x__x_x_xx____x____xx_xx.
-          __xx_xxx_x_x__xx__xx_x_x.
-          __x____x__x_xxx_xxxx_x(modalWindow)) {
+        App.Dialogs.IsMinimized(modalWindow)) {
 
-        _x__x_x_xx____x____xx_xx.
-          __xx_xxx_x_x__xx__xx_x_x.
-          __xx___xxx_x__xx_x___xx_(modalWindow);
+        App.Dialogs.Restore(modalWindow);
       }
 
       this._x__x__xxx____xxxxxx_xx_(modalWindow);
-      this._x___x__xxxxx___xx__();
+      this.OnBeforeShow();
     }
 
     private void BuildContent()
@@ -256,7 +246,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         
         this.Location = location;
 
-        this._xxx___x_xxxx_xx_xxx_xxx(window.Screen);
+        this.EnsureOnScreen(window.Screen);
       }
     }
 
@@ -277,13 +267,11 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
       base.OnClosed();
 
       if (this.isModal) {
-        _x__x_x_xx____x____xx_xx.
-          __xx_xxx_x_x__xx__xx_x_x.
-          __xx_xx__xx_xxxxx__x___(this);
+        App.Dialogs.ReleaseModal(this);
         this.isModal = false;
       }
 
-      this.___xx_xxxx__x_xx____x();
+      this.ReleaseResources();
       this.Dispose();
     }
 
@@ -312,15 +300,13 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
       if (this.isModal) {
         Application.Invoke(
           () =>
-            { _x__x_x_xx____x____xx_xx.
-              __xx_xxx_x_x__xx__xx_x_x.
-              __xx_xx__xx_xxxxx__x___(this);
+            { App.Dialogs.ReleaseModal(this);
             },
           true);
         this.isModal = false;
       }
 
-      this.___xx_xxxx__x_xx____x();
+      this.ReleaseResources();
     }
 
     public static void ___xxxx_x__x_x____xx_x(

@@ -480,6 +480,8 @@ namespace WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__
     {
         void ___xx__x__xx___x__x_x_x(string message, int line = 0) => Info(message, line);
         void _xxxxxx_xxx____________x(string message, int line = 0) => Error(message, line);
+        void _x___x_x_xxx_xxx_xxx_x(string message, int line = 0) => Warn(message, line);
+        void ____xx_xxxx___xxxx_xxx(string message, int line = 0) => Trace(message, line);
     }
 
     public static class __x_xx__x_x____x____x_x_

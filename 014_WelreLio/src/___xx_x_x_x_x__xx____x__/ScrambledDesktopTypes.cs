@@ -1,0 +1,91 @@
+// Gaps: the names of this namespace that 015's DistribHelpers.cs (crash reports, icons, links) and the
+// client platform flags (_xxx__xx_x_xxx_x__xxx_x_.cs) use and that stand nowhere in the tree; written
+// from those callers (their readable twin Desktop/DesktopUtil.cs names them IconInfo, WebLinks,
+// FileTypes, Enums.LocationType, Enums.IconSource), with only the members they call.
+using System;
+
+namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_
+{
+    /// <summary>Where a toolbar button's picture comes from (DistribHelpers.GetButtonImage).</summary>
+    public enum _xx_xx__xxxxx_x_xxxxx_x
+    {
+        Glyph,
+        Maximize,
+        Minimize,
+        Brain,
+    }
+
+    /// <summary>Where an icon is loaded from: an embedded resource or a file.</summary>
+    public enum _x_x__xx____xx_xxxx__xx_
+    {
+        Embedded,
+        File,
+    }
+
+    /// <summary>The role of the running client (the platform flags file names it; ClientMigrationManager asks for Primary).</summary>
+    public enum __x_xxx_x_x_x___x_x___
+    {
+        Primary,
+    }
+}
+
+namespace WelreLio.___xx_x_x_x_x__xx____x__
+{
+    using _xxx___xx_xxx__xxxx_;
+
+    /// <summary>An icon: an embedded resource of this assembly, or image files on disk.</summary>
+    public class __xx_x_xxxxxxx__x_x____x
+    {
+        public _x_x__xx____xx_xxxx__xx_ _x_x___xx__xx_x_x__xx_xx { get; }
+
+        public string __x_xxxx_xx_xxx____x_x_x { get; }
+
+        __xx_x_xxxxxxx__x_x____x(_x_x__xx____xx_xxxx__xx_ source, string resourceName)
+        {
+            _x_x___xx__xx_x_x__xx_xx = source;
+            __x_xxxx_xx_xxx____x_x_x = resourceName;
+        }
+
+        // The built-in icons: resources of this assembly under the names the tree ships (none are embedded yet,
+        // so loading them fails and DistribHelpers logs it).
+        public static __xx_x_xxxxxxx__x_x____x ____xxx_x___xx__x_xx__ { get; } = new __xx_x_xxxxxxx__x_x____x(_x_x__xx____xx_xxxx__xx_.Embedded, "Icons.Link.png");
+        public static __xx_x_xxxxxxx__x_x____x ___xxx_x____xxxxxx__ { get; } = new __xx_x_xxxxxxx__x_x____x(_x_x__xx____xx_xxxx__xx_.Embedded, "Icons.File.png");
+        public static __xx_x_xxxxxxx__x_x____x _x__xx____x__x_x__x { get; } = new __xx_x_xxxxxxx__x_x____x(_x_x__xx____xx_xxxx__xx_.Embedded, "Icons.ExternalFile.png");
+        public static __xx_x_xxxxxxx__x_x____x _xxxx_x__x__x_____xx_x_x { get; } = new __xx_x_xxxxxxx__x_x____x(_x_x__xx____xx_xxxx__xx_.Embedded, "Icons.Missing.png");
+
+        /// <summary>An icon read from the first of the given image files.</summary>
+        public static __xx_x_xxxxxxx__x_x____x ___xxx___x__xx_xx__x_xxx(string[] files) => new __xx_x_xxxxxxx__x_x____x(_x_x__xx____xx_xxxx__xx_.File, files[0]);
+    }
+
+    /// <summary>Links that the program opens itself rather than in the browser.</summary>
+    public static class _xxx__xxx_xxxx_xx_x__xx_
+    {
+        /// <summary>The start of a shared-item link.</summary>
+        public const string _____x_x__xxx_xx____x__ = "welrelio-share://";
+    }
+
+    /// <summary>File types the program treats apart.</summary>
+    public static class __x__xx__x_x_x__x_x_xxxx
+    {
+        /// <summary>The extension (with its dot) of a saved web document, which is not opened as a file.</summary>
+        public const string ___xxx_x_xxxxx_xxx__x_x_ = ".welreliolink";
+    }
+}
+
+namespace WelreLio.___xx_x_x_x_x__xx____x__
+{
+    using _xxx___xx_xxx__xxxx_;
+
+    // The attachment as DistribHelpers.GetButtonImage reads it. Its own file, ___xxxxxxxxxxx_xxxxx.cs (model3's
+    // model), can't build yet (its item and entry types stand nowhere); when it does, this declaration goes.
+    public class ___xxxxxxxxxxx_xxxxx
+    {
+        public _xx_xx__xxxxx_x_xxxxx_x _x_xxx___xxxxx_____xx__ { get; set; }
+
+        /// <summary>The attachment's file name.</summary>
+        public string __xxx_x____xxxxxxx_x_xx_ { get; set; }
+
+        /// <summary>The attachment's full path or location.</summary>
+        public string ________x________xxx_xx { get; set; }
+    }
+}

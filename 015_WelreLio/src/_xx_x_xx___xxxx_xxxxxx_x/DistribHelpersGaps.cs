@@ -1,0 +1,110 @@
+// Gaps: the names DistribHelpers.cs and this folder's ImageLoader.cs use that stand nowhere in the tree, written from
+// those callers (the readable twin Desktop/DesktopUtil.cs names them ExternalLauncherType, AppActions,
+// CrashReportDialog, FileNames.GetExtension), with only the members they call.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using SkiaSharp;
+using Xwt;
+
+namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
+{
+    /// <summary>How opening a link or file outside the program ended; the default value: it opened.</summary>
+    public enum ____x__xx_x_xx_x_x_x_x__
+    {
+        /// <summary>The file is not there.</summary>
+        ___xxx___xx_x_xxx_ = 1,
+        /// <summary>No application opens it.</summary>
+        _x_x_x__xx_xx_xxxx_x,
+        /// <summary>The system refused access.</summary>
+        __xxx____x_xx__x_xx_x_x,
+        /// <summary>A file type the program does not open as a file.</summary>
+        _x__x_x_x_x_x__xxxxx___,
+    }
+
+    /// <summary>The application's actions that DistribHelpers hands links and arguments to.</summary>
+    public static class ______xxxxx__x____xxxxxx
+    {
+        static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger logger = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(nameof(______xxxxx__x____xxxxxx));
+
+        /// <summary>The links and arguments handed to the program, in order, until a window takes them.</summary>
+        public static Queue<string> PendingRequests { get; } = new Queue<string>();
+
+        /// <summary>The window dialogs open above: the main window.</summary>
+        public static Window __x_x__xx_xx__xx______ => App.MainWindow.Window;
+
+        /// <summary>Opens a link to a thought of a brain.</summary>
+        public static void _x__xx______xx__xx_x__x_(string url) => Request(url);
+
+        /// <summary>Opens a shared item's link.</summary>
+        public static void _xx_x_xxxx_x_x_x__xxx_x_(string url) => Request(url);
+
+        /// <summary>Handles the command-line arguments (files and links) handed to the program.</summary>
+        public static void __xxxxx__xxx_xx_xx___xx_(string[] arguments)
+        {
+            foreach (var argument in arguments)
+                Request(argument);
+        }
+
+        /// <summary>Saves what is open; the brains save as they change, so nothing is waiting here.</summary>
+        public static void _xxx_x__x_______x__x___x(bool askFirst)
+        {
+        }
+
+        static void Request(string request)
+        {
+            logger.Info(request);
+            PendingRequests.Enqueue(request);
+        }
+    }
+
+    /// <summary>Asks whether to send a crash report, with contact details and a comment.</summary>
+    public class _x_xxx_xx_____x__xxxx__x : ___xx_____xx_xx____x__
+    {
+        readonly CheckBox contactCheckBox = new CheckBox();
+        readonly TextEntry commentsEntry = new TextEntry { MultiLine = true };
+
+        public _x_xxx_xx_____x__xxxx__x(bool isFatal, Guid reportId)
+        {
+            Title = reportId.ToString();
+            var box = new VBox();
+            box.PackStart(contactCheckBox);
+            box.PackStart(commentsEntry, true);
+            Content = box;
+            // The answer DistribHelpers reads as "send" is the first button's label.
+            ___x____x___x_x_xxx_____(WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 0, false));
+        }
+
+        /// <summary>The user's contact details go with the report.</summary>
+        public bool _____x______xx______xxx_ => contactCheckBox.Active;
+
+        /// <summary>The user's comment.</summary>
+        public string ___x____x_x_x____x__x_xx => commentsEntry.Text;
+    }
+}
+
+namespace WelreLio._xxxxxx__xx__xx_xxxxxx
+{
+    public static class __x__xxx_xxxxxx_x__xx__x
+    {
+        /// <summary>The file name's extension, with its dot.</summary>
+        public static string __x____xx_xxxx___xxx_x(string fileName) => Path.GetExtension(fileName);
+    }
+}
+
+namespace WelreLio.___x___x_x__xxx_x_xx_xx
+{
+    public static class __x_xx____x__xx_x__x__x
+    {
+        /// <summary>Decodes an image file, scaled to the size asked for (-1: as it is).</summary>
+        public static SKBitmap _xx_x___xx_x__xx_xx_xx_(string path, int width, int height)
+        {
+            var bitmap = SKBitmap.Decode(path);
+            if (bitmap == null || width == -1 || height == -1)
+                return bitmap;
+            var resized = bitmap.Resize(new SKImageInfo(width, height), SKFilterQuality.High);
+            bitmap.Dispose();
+            return resized;
+        }
+    }
+}

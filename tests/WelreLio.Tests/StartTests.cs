@@ -1,0 +1,45 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace WelreLio.Tests
+{
+    // The program's start: the macOS front end's own Main (004_LorroTo AppEntry.Main), run as its own process on the
+    // stand-ins for Xamarin.Mac and Xwt, and what its crash/launch helper (015 DistribHelpers) does.
+    public class StartTests
+    {
+        [Fact]
+        public void Main_InitialisesTheApplication_RunsItsLoopUntilQuit_EndsCleanly()
+        {
+            var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
+            start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "WelreLio.Mac.dll"));
+            // No user is here to choose Quit: the AppKit stand-in terminates the application after this time.
+            start.Environment["XAMARIN_MAC_QUIT_AFTER_SECONDS"] = "1";
+            using (var app = Process.Start(start))
+            {
+                var error = app.StandardError.ReadToEndAsync();
+                var output = app.StandardOutput.ReadToEnd();
+                Assert.True(app.WaitForExit(60000), "the program did not quit");
+                Assert.True(app.ExitCode == 0, output + error.Result);
+                var lines = output.Split('\n').Select(line => line.Trim()).ToList();
+                var order = new[] { "[AppKit] NSApplication.Init: shared application created", "[AppKit] DidFinishLaunching", "[AppKit] Terminate", "[AppKit] NSApplication.Main: main loop ended" }
+                    .Select(expected => lines.IndexOf(expected)).ToList();
+                Assert.DoesNotContain(-1, order);
+                Assert.Equal(order.OrderBy(i => i), order);
+            }
+        }
+
+        [Fact]
+        public void OpenFile_OfAMissingFile_ShowsAnErrorInsteadOfLaunching()
+        {
+            var missing = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"), "note.pdf");
+            var before = Xwt.MessageDialog.Shown.Count;
+
+            WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.OpenFile(missing);
+
+            Assert.Contains(Xwt.MessageDialog.Shown.Skip(before), message => message.StartsWith("error: "));
+        }
+    }
+}
