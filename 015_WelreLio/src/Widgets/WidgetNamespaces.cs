@@ -1,0 +1,26 @@
+// The themed widgets, the base dialog and the UI contracts below are each built once (WelreLio.Widgets,
+// WelreLio.Dialogs, WelreLio.Controls, WelreLio.Design, WelreLio._x_xx_xxxxxxx__xxxx__x__), but the dialogs, panels and
+// popups that use them (Linking/, CommonUI/, Dialogs/, Preferences/, AttachmentViews/, Ui/ ...) stand in other
+// namespaces whose usings don't reach those: the simple names are joined here to the built types.
+global using ThemedLabel = WelreLio.Widgets.ThemedLabel;
+global using ThemedCheckBox = WelreLio.Widgets.ThemedCheckBox;
+global using ThemedButton = WelreLio.Widgets.ThemedButton;
+global using ThemedComboBox = WelreLio.Widgets.ThemedComboBox;
+global using ThemedListBox = WelreLio.Widgets.ThemedListBox;
+global using ThemedRadioButton = WelreLio.Widgets.ThemedRadioButton;
+global using ThemedScrollView = WelreLio.Widgets.ThemedScrollView;
+global using ThemedMenu = WelreLio.Widgets.ThemedMenu;
+global using AppLabel = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel;
+global using DrawingCanvas = WelreLio.Controls.DrawingCanvas;
+global using BaseDialog = WelreLio.Dialogs.BaseDialog;
+global using ITabbedWindow = WelreLio.Design.ITabbedWindow;
+global using IAttachmentWebView = WelreLio.Design.IAttachmentWebView;
+global using IMediaPlayer = WelreLio.Design.IMediaPlayer;
+global using IPdfViewer = WelreLio.Design.IPdfViewer;
+global using IFileTypeAccessor = WelreLio.Design.IFileTypeAccessor;
+global using ITitleBarWidget = WelreLio.Design.ITitleBarWidget;
+global using IStageView = WelreLio.Design.IStageView;
+global using INativeDesktopUtilities = WelreLio.Design.INativeDesktopUtilities;
+// TextLabel is declared nowhere: its users (Comparison/, Dialogs/MaintenanceDialog.cs, Stickies/ ...) make it from a
+// text, or from nothing, and read and set Text: the built themed label of WelreLio.Widgets, as DialogLabel is.
+global using TextLabel = WelreLio.Widgets.StyledLabel;
