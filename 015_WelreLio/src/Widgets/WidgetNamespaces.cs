@@ -24,3 +24,11 @@ global using INativeDesktopUtilities = WelreLio.Design.INativeDesktopUtilities;
 // TextLabel is declared nowhere: its users (Comparison/, Dialogs/MaintenanceDialog.cs, Stickies/ ...) make it from a
 // text, or from nothing, and read and set Text: the built themed label of WelreLio.Widgets, as DialogLabel is.
 global using TextLabel = WelreLio.Widgets.StyledLabel;
+global using ThemedPasswordEntry = WelreLio.Widgets.ThemedPasswordEntry;
+global using WidgetAnimation = WelreLio.Ui.Components.WidgetAnimation;
+global using AttachmentSelectionInfoProvider = WelreLio.Design.AttachmentSelectionInfoProvider;
+global using ListEntry = WelreLio.__x_xxxx____xx_xxx_xx.ListEntry;
+// The actions of Shell/Actions, Actions/ and DesktopApp/Actions derive from the action bases built in
+// WelreLio.Desktop.Actions, which their usings don't reach.
+global using BrainAction = WelreLio.Desktop.Actions.BrainAction;
+global using ActionBase = WelreLio.Desktop.Actions.ActionBase;
