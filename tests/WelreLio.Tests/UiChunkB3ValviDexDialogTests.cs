@@ -1,0 +1,52 @@
+using System.Linq;
+using Xunit;
+
+namespace WelreLio.Tests
+{
+    [Collection("Xwt application")] // they share the Xwt stand-in's one application loop
+    public class UiChunkB3ValviDexDialogTests
+    {
+        class Confirm : WelreLio.ValviDex.ConfirmationDialog
+        {
+            public Confirm(bool showNote) : base("Delete brain", showNote)
+            {
+            }
+
+            public Xwt.Button Ok => OkButton;
+        }
+
+        // The confirmation asked for with a note shows it above its two check boxes, and without one it doesn't.
+        [Fact]
+        public void ConfirmationDialog_ShowsTheNoteOnlyWhenAskedFor()
+        {
+            var withNote = (Xwt.Box)new Confirm(true).Content;
+            var withoutNote = (Xwt.Box)new Confirm(false).Content;
+
+            Assert.Equal(2, withNote.Children.OfType<Xwt.Label>().Count());
+            Assert.Single(withoutNote.Children.OfType<Xwt.Label>());
+            Assert.Equal(2, withoutNote.Children.OfType<Xwt.CheckBox>().Count());
+        }
+
+        // Run modally, the confirmation is answered with its confirm button once both boxes are ticked; the
+        // answer is that button's label.
+        [Fact]
+        public void ConfirmationDialog_RunModal_AnswersWithTheConfirmButtonOnceBothBoxesAreTicked()
+        {
+            var dialog = new Confirm(false);
+            Assert.Equal("Delete brain", dialog.Title);
+            Xwt.Application.Invoke(() => {
+                var boxes = ((Xwt.Box)dialog.Content).Children.OfType<Xwt.CheckBox>().ToList();
+                boxes[0].State = Xwt.CheckBoxState.On;
+                Assert.False(dialog.Ok.Sensitive);
+                boxes[1].State = Xwt.CheckBoxState.On;
+                Assert.True(dialog.Ok.Sensitive);
+                dialog.Ok.Click();
+            });
+
+            string answer = dialog.RunModal(null);
+
+            Assert.Equal(dialog.Ok.Label, answer);
+            Assert.False(dialog.Visible);
+        }
+    }
+}
