@@ -48,5 +48,21 @@ namespace WelreLio.Tests
             Assert.Equal(dialog.Ok.Label, answer);
             Assert.False(dialog.Visible);
         }
+
+        // A locked dialog runs modally and refuses to be closed until the program lets it: Run answers only then.
+        [Fact]
+        public void LockedDialog_Run_StaysOpenUntilItMayClose()
+        {
+            var dialog = new WelreLio.Dialogs.LockedDialog { Content = new Xwt.Label("Working...") };
+            Xwt.Application.Invoke(() => {
+                Assert.False(dialog.Close());
+                Assert.True(dialog.Visible);
+                dialog.CanClose = true;
+                Assert.True(dialog.Close());
+            });
+
+            Assert.Null(dialog.Run(null));
+            Assert.False(dialog.Visible);
+        }
     }
 }
