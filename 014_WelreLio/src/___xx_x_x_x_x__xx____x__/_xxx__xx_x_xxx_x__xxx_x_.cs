@@ -63,6 +63,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
 
 		private static string Decode(string text, string key)
 		{
+			if (key.Length < 4) return text;
 			char c = (char)((int)key[0] + (int)key[1] + (int)key[2] + (int)key[3]);
 			char[] array = text.ToCharArray();
 			for (int i = 0; i < array.Length; i++)
