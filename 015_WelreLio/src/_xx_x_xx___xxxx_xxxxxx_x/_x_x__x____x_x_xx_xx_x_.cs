@@ -32,7 +32,9 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
     /// </summary>
     public _x_x__x____x_x_xx_xx_x_()
     {
-      App.Dialogs.Register(this);
+      App.
+        Dialogs.
+        Register(this);
 
       this.ShowInTaskbar = false;
       this.Resizable = false;
@@ -66,7 +68,9 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         this.ShowInTaskbar = true;
       }
 
-      App.Dialogs.RunModal(
+      App.
+        Dialogs.
+        RunModal(
           this,
           modalWindow);
 
@@ -91,7 +95,9 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
       this.PrepareToShow(modalWindow);
       this.isModal = false;
 
-      App.Dialogs.Show(
+      App.
+        Dialogs.
+        Show(
           this, 
           modalWindow == null ? 
           null : 
@@ -129,9 +135,13 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
       this.BuildContent();
 
       if (
-        App.Dialogs.IsMinimized(modalWindow)) {
+        App.
+          Dialogs.
+          IsMinimized(modalWindow)) {
 
-        App.Dialogs.Restore(modalWindow);
+        App.
+          Dialogs.
+          Restore(modalWindow);
       }
 
       this._x__x__xxx____xxxxxx_xx_(modalWindow);
@@ -267,7 +277,9 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
       base.OnClosed();
 
       if (this.isModal) {
-        App.Dialogs.ReleaseModal(this);
+        App.
+          Dialogs.
+          ReleaseModal(this);
         this.isModal = false;
       }
 
@@ -300,7 +312,9 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
       if (this.isModal) {
         Application.Invoke(
           () =>
-            { App.Dialogs.ReleaseModal(this);
+            { App.
+              Dialogs.
+              ReleaseModal(this);
             },
           true);
         this.isModal = false;
