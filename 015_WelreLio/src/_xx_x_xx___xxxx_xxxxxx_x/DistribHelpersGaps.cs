@@ -23,7 +23,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
     }
 
     /// <summary>The application's actions that DistribHelpers hands links and arguments to.</summary>
-    public static class ______xxxxx__x____xxxxxx
+    public partial class ______xxxxx__x____xxxxxx
     {
         static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger logger = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(nameof(______xxxxx__x____xxxxxx));
 
