@@ -14,6 +14,9 @@ namespace WelreLio
         /// <summary>The window that keeps this one from showing; none unless a subclass says so.</summary>
         protected virtual Window GetBlockingDialog() => null;
 
+        /// <summary>While this window shows, the rest of the program takes no input (a blocking dialog says so).</summary>
+        public virtual bool ShouldBlockUI => false;
+
         protected virtual void OnBeforeShow()
         {
         }
