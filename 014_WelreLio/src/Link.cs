@@ -5,11 +5,13 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using WelreLio.Collections;
 using WelreLio.Core.Attributes;
-using Color = WelreLio.Drawing.Color;
 using LinkKind = WelreLio.Core.Enums.LinkKind;
 
 namespace WelreLio.Core.Model
 {
+    // Inside the namespace, so that WelreLio.Core.Color does not hide it.
+    using Color = WelreLio.Drawing.Color;
+
     [DataContract]
     [Table("Links")]
     public class Link : SyncEntityBase, IKeyedItem<Guid>, IAttachmentSource, ITypedEntity, ISearchableEntity

@@ -8,7 +8,9 @@ namespace WelreLio.Core.Model {
 
         string Name { get; }
 
-        string Location { get; }
+        // Gap: no source declares it; a source's attachments lie under the brain folder in a folder named
+        // after the source's id, as the importers and the writer place them.
+        string Location => Id.ToString();
 
         Attachment.SourceKind SourceType { get; }
 

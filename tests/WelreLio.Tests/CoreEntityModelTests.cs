@@ -1,0 +1,75 @@
+using System;
+using System.Linq;
+using Microsoft.Data.Sqlite;
+using Microsoft.EntityFrameworkCore;
+using WelreLio.Core.Model;
+using Xunit;
+using LinkKind = WelreLio.Core.Enums.LinkKind;
+
+namespace WelreLio.Tests
+{
+    public class CoreEntityModelTests
+    {
+        // A brain database holding only the links, configured by the entity itself.
+        class LinkDatabase : DbContext
+        {
+            readonly SqliteConnection connection;
+
+            public LinkDatabase(SqliteConnection connection) => this.connection = connection;
+
+            public DbSet<Link> Links => Set<Link>();
+
+            protected override void OnConfiguring(DbContextOptionsBuilder options) => options.UseSqlite(connection);
+
+            protected override void OnModelCreating(ModelBuilder modelBuilder) => Link.ConfigureModel(true, modelBuilder);
+        }
+
+        // A link between two thoughts is stored and read back: with string ids the thought ids are text,
+        // its colour goes through the ARGB column, and its thickness and direction stay unset (-1).
+        [Fact]
+        public void LinkBetweenTwoThoughtsIsStoredAndRead()
+        {
+            using var connection = new SqliteConnection("Data Source=:memory:");
+            connection.Open();
+            var link = Link.CreateNew();
+            link.BrainId = Guid.NewGuid();
+            link.ThoughtIdA = Guid.NewGuid();
+            link.ThoughtIdB = Guid.NewGuid();
+            link.Relation = LinkRelation.Child;
+            link.Name = "leads to";
+            link.LinkColor = WelreLio.Drawing.Color.FromArgb(255, 10, 20, 30);
+
+            using (var db = new LinkDatabase(connection))
+            {
+                db.Database.EnsureCreated();
+                db.Links.Add(link);
+                db.SaveChanges();
+            }
+
+            using (var command = connection.CreateCommand())
+            {
+                command.CommandText = "SELECT typeof(ThoughtIdA), typeof(ThoughtIdB), Color FROM Links";
+                using var reader = command.ExecuteReader();
+                Assert.True(reader.Read());
+                Assert.Equal("text", reader.GetString(0));
+                Assert.Equal("text", reader.GetString(1));
+                Assert.Equal(WelreLio.Drawing.Color.FromArgb(255, 10, 20, 30).ToArgb(), reader.GetInt32(2));
+            }
+
+            using (var db = new LinkDatabase(connection))
+            {
+                var stored = db.Links.Single();
+                Assert.Equal(link.Id, stored.Id);
+                Assert.Equal(link.ThoughtIdA, stored.ThoughtIdA);
+                Assert.Equal(link.ThoughtIdB, stored.ThoughtIdB);
+                Assert.Equal(LinkKind.Parent, stored.Kind);
+                Assert.Equal(LinkRelation.Child, stored.Relation);
+                Assert.Equal("leads to", stored.Name);
+                Assert.Equal((byte)20, stored.LinkColor.Value.G);
+                Assert.Equal(-1, stored.Thickness);
+                Assert.False(Link.IsArrowAtParent(stored.Direction));
+                Assert.Equal(LinkRelation.Parent, Link.GetReverseRelation(stored.Relation));
+            }
+        }
+    }
+}
