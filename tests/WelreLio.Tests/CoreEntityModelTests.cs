@@ -71,5 +71,68 @@ namespace WelreLio.Tests
                 Assert.Equal(LinkRelation.Parent, Link.GetReverseRelation(stored.Relation));
             }
         }
+        // A brain database holding the thoughts, configured by the entity itself.
+        class ThoughtDatabase : DbContext
+        {
+            readonly SqliteConnection connection;
+
+            public ThoughtDatabase(SqliteConnection connection) => this.connection = connection;
+
+            public DbSet<Thought> Thoughts => Set<Thought>();
+
+            protected override void OnConfiguring(DbContextOptionsBuilder options) => options.UseSqlite(connection);
+
+            protected override void OnModelCreating(ModelBuilder modelBuilder) => Thought.ConfigureModel(true, modelBuilder);
+        }
+
+        // A thought is stored and read back: in the legacy schema its type id is text and its forgotten date ticks;
+        // its colours and icon go through their columns, and its search name is the normalized name.
+        [Fact]
+        public void ThoughtIsStoredAndRead()
+        {
+            using var connection = new SqliteConnection("Data Source=:memory:");
+            connection.Open();
+            var thought = Thought.Create("  Project Plan ");
+            thought.BrainId = Guid.NewGuid();
+            thought.TypeId = Guid.NewGuid();
+            thought.Kind = ThoughtKind.Normal;
+            thought.Label = "draft";
+            thought.ForgottenDateTime = new DateTime(2026, 5, 6, 7, 8, 9, DateTimeKind.Utc);
+            thought.ForegroundColor = WelreLio.Visuals.ColorValue.FromArgb(0x112233);
+            thought.IconInfo = new WelreLio.Core.Entities.ThoughtIcons.IconInfo(thought.Id + "/icon.png");
+
+            using (var db = new ThoughtDatabase(connection))
+            {
+                db.Database.EnsureCreated();
+                db.Thoughts.Add(thought);
+                db.SaveChanges();
+            }
+
+            using (var command = connection.CreateCommand())
+            {
+                command.CommandText = "SELECT typeof(TypeId), ForgottenDateTime, ForegroundColor, BackgroundColor FROM Thoughts";
+                using var reader = command.ExecuteReader();
+                Assert.True(reader.Read());
+                Assert.Equal("text", reader.GetString(0));
+                Assert.Equal(thought.ForgottenDateTime.Value.Ticks, reader.GetInt64(1));
+                Assert.Equal(0x112233, reader.GetInt32(2));
+                Assert.True(reader.IsDBNull(3));
+            }
+
+            using (var db = new ThoughtDatabase(connection))
+            {
+                var stored = db.Thoughts.Single();
+                Assert.Equal(thought.Id, stored.Id);
+                Assert.Equal(thought.TypeId, stored.TypeId);
+                Assert.Equal(ThoughtKind.Normal, stored.Kind);
+                Assert.Equal("draft", stored.Label);
+                Assert.Equal(0x112233, stored.ForegroundColor.Value.ToArgb());
+                Assert.Null(stored.BackgroundColor);
+                Assert.Equal(WelreLio.Core.Entities.IconKind.Custom, stored.IconInfo.Kind);
+                Assert.True(stored.HasImageOrIcon());
+                Assert.Equal("project plan", stored.NameForSearch);
+                Assert.Equal(Attachment.SourceKind.Thought, stored.SourceType);
+            }
+        }
     }
 }

@@ -33,6 +33,7 @@ using WelreLio.Extensions;
 using WelreLio.Utilities;
 using WelreLio.Core.Entities;
 using System.Runtime.Serialization;
+using SearchableEntityType = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType;
 // ReSharper disable once CheckNamespace
 // ReSharper disable InconsistentNaming
 // ReSharper disable NotAccessedField.Local
@@ -61,7 +62,7 @@ namespace WelreLio.Core.Model
         [System.Runtime.Serialization.DataMember(Name = "MarkdownNotesStyle")] public string MarkdownNotesStyle = "";
         public DisplaySettings() { ColorDict = new Dictionary<BrainSettingKey, Visuals.ColorValue>(); }
     }
-    [System.Runtime.Serialization.DataContract, System.ComponentModel.DataAnnotations.Schema.Table("Thoughts"), System.Diagnostics.DebuggerDisplay("Name = {Name}")] public class Thought : SyncEntityBase, WelreLio.Helpers.IKeyedItem<Guid>, IAttachmentSource, ITypedEntity, ISearchableEntity
+    [System.Runtime.Serialization.DataContract, System.ComponentModel.DataAnnotations.Schema.Table("Thoughts"), System.Diagnostics.DebuggerDisplay("Name = {Name}")] public class Thought : SyncEntityBase, WelreLio.Collections.IKeyedItem<Guid>, IAttachmentSource, ITypedEntity, ISearchableEntity
     {
         private ThoughtImage image;
         public const int NoIndex = -1337;
@@ -202,7 +203,7 @@ namespace WelreLio.Core.Model
         [System.ComponentModel.DataAnnotations.Schema.NotMapped] public Guid? DisplayTypeId { get; set; }
         [System.ComponentModel.DataAnnotations.Schema.NotMapped] public bool IsMarked { get; set; }
         [System.ComponentModel.DataAnnotations.Schema.NotMapped] public Visuals.ImageCache.ImageInfo ImageInfo { get; set; }
-        [System.ComponentModel.DataAnnotations.Schema.NotMapped] public Attachment.SourceType AttachmentSourceType => Attachment.SourceType.Thought;
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped] public Attachment.SourceKind SourceType => Attachment.SourceKind.Thought;
         [System.ComponentModel.DataAnnotations.Schema.NotMapped] public SearchableEntityType SearchableEntityType => SearchableEntityType.Thought;
         [System.ComponentModel.DataAnnotations.Schema.NotMapped] public string NameForSearch => SearchName;
         [System.ComponentModel.DataAnnotations.Schema.NotMapped] public string NameForSearchSort => Name;
