@@ -72,6 +72,11 @@ namespace WelreLio.Core.Model
     public enum WallpaperAlignment
     {
     }
+
+    // An entry of a brain (EntryBatch carries them); a deleted one leaves a tombstone.
+    public class Entry : SyncEntityBase
+    {
+    }
 }
 
 namespace WelreLio.Core.Entities
@@ -80,11 +85,6 @@ namespace WelreLio.Core.Entities
     {
         None,
         Custom,
-    }
-
-    // An entry of a brain; a deleted one leaves a tombstone.
-    public class Entry : SyncEntityBase
-    {
     }
 }
 
