@@ -134,5 +134,44 @@ namespace WelreLio.Tests
                 Assert.Equal(Attachment.SourceKind.Thought, stored.SourceType);
             }
         }
+        // A deleted entity leaves a tombstone that names its kind: a thought's and a link's, stored and read back.
+        [Fact]
+        public void DeletedThoughtAndLinkLeaveTombstones()
+        {
+            using var connection = new SqliteConnection("Data Source=:memory:");
+            connection.Open();
+            var thought = Thought.Create("gone");
+            thought.BrainId = Guid.NewGuid();
+            var link = Link.CreateNew();
+            link.BrainId = thought.BrainId;
+
+            using (var db = new TombstoneDatabase(connection))
+            {
+                db.Database.EnsureCreated();
+                db.Tombstones.Add(Tombstone.Create(thought));
+                db.Tombstones.Add(Tombstone.Create(link));
+                db.SaveChanges();
+            }
+
+            using (var db = new TombstoneDatabase(connection))
+            {
+                Assert.Equal(Tombstone.EntityType.Thought, db.Tombstones.Single(t => t.Id == thought.Id).Type);
+                Assert.Equal(Tombstone.EntityType.Link, db.Tombstones.Single(t => t.Id == link.Id).Type);
+                Assert.All(db.Tombstones, t => Assert.Equal(thought.BrainId, t.BrainId));
+            }
+        }
+
+        class TombstoneDatabase : DbContext
+        {
+            readonly SqliteConnection connection;
+
+            public TombstoneDatabase(SqliteConnection connection) => this.connection = connection;
+
+            public DbSet<Tombstone> Tombstones => Set<Tombstone>();
+
+            protected override void OnConfiguring(DbContextOptionsBuilder options) => options.UseSqlite(connection);
+
+            protected override void OnModelCreating(ModelBuilder modelBuilder) => Tombstone.ConfigureModel(true, modelBuilder);
+        }
     }
 }
