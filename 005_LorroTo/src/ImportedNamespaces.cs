@@ -50,3 +50,6 @@ namespace __x_x_xx_xxxxx______x_ { }
 namespace _x_____x__xxxxx_x___xxx_ { }
 namespace _x_x__x_xx____xx__x_ { }
 namespace _xx__xxxxxx____xxx_x__ { }
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x { }
+namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__ { }
+namespace WelreLio._xxxxx_xx____x___x_____._xxx_x____xxxxxx_x_x_x_x { }

@@ -1,0 +1,56 @@
+// Gap: names of the program's start that no file declares. The core's start settings, which the macOS start (005
+// AppDelegate) fills and hands to the service registrations (005 MacMain.RegisterServices, 015 __x____xxxxxxxxx___xxx_,
+// 010 _x__x_x_xxx_xxx____xxx), the storage paths and the client's database manager; the platform they name; and the
+// services object the start builds on the container's resolver and hands on as the client's dependencies. Only the
+// members those files set and read.
+using System;
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__
+{
+    public class ___xxxxxx_xx__xxx_xxxxxx
+    {
+        // the root folder of the app's data; the paths below lie under it
+        public string _xx__x___xxx_x_x____x__ { get; set; }
+        public string _xxx__x_x______x_xx___xx { get; set; }
+        public string _x_xxx_x___xxx___x_xx___ { get; set; }
+        public string _xx_x__x_xx__xxxx_x_xxx { get; set; }
+        public long ___xxx_x___xxx__xxxx { get; set; }
+        public long ___xxxx_____x____x_xx__x { get; set; }
+        public ____xx_xxxxx__x__xx_._x__x_xx_xxxxxxxxx__x_x _x_x__xx_____x_xxxx_ { get; set; }
+        public bool ____x__x___x_xx_x_xx_ { get; set; }
+        public bool _xxx_x_x_xxx_____xx_x_x { get; set; }
+        public bool _xxxxxxx__x_xx_x___x_xx { get; set; }
+        public bool __x_x__x____x__xxx_xxx_ { get; set; }
+        public bool _xxxx___x_x_x__x____xx { get; set; }
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__
+{
+    // the start's services object: made on the container's resolver, registered as the client's dependencies
+    // (010 _x__x_x_xxx_xxx____xxx), told how to run work on the UI thread
+    public class _xxx_x___xx__xx___x : WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x
+    {
+        private readonly WelreLio.Core.IDependencyResolver resolver;
+        private Action<Action> invokeOnMainThread;
+
+        public _xxx_x___xx__xx___x(WelreLio.Core.IDependencyResolver resolver)
+        {
+            this.resolver = resolver;
+        }
+
+        public void _x____x_xx_xxx__x_xxxx(Action<Action> invoker)
+        {
+            invokeOnMainThread = invoker;
+        }
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
+{
+    // the platform the core runs for (the settings' platform, CoreSettings' mode)
+    public enum _x__x_xx_xxxxxxxxx__x_x
+    {
+        _x_xxx_____x_xx_x__x_,
+    }
+}
