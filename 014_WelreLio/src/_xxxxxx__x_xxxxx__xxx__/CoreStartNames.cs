@@ -1,8 +1,8 @@
 // Gap: names of the program's start that no file declares. The core's start settings, which the macOS start (005
 // AppDelegate) fills and hands to the service registrations (005 MacMain.RegisterServices, 015 __x____xxxxxxxxx___xxx_,
 // 010 _x__x_x_xxx_xxx____xxx), the storage paths and the client's database manager; the platform they name; and the
-// services object the start builds on the container's resolver and hands on as the client's dependencies. Only the
-// members those files set and read.
+// services object the start builds on the container's resolver and hands on as the client's dependencies; the app
+// description's platform flags. Only the members those files set and read.
 using System;
 
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__
@@ -43,6 +43,20 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         {
             invokeOnMainThread = invoker;
         }
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__
+{
+    // the app's description (005 MacMain.CreateAppInfo builds it); the platform flags that the UI's files read here
+    // hand on to the built app description ___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_, which holds them
+    public class _x_x__xx_xxx_x__x__x_xxx
+    {
+        // macOS (the ⌘ symbols and the application-wide main menu depend on it)
+        public static bool _x_x___xx__x_xxx_____x_ => WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.____xx__x_xxxx_xx__x;
+
+        // Windows
+        public static bool ______xx________x__xx__ => WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.___x__xx____xxxx_____x_x;
     }
 }
 
