@@ -10,6 +10,16 @@ namespace WelreLio.___xx_xxx_________xx_x__
 
         // Platform: the system the program runs on.
         public _xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____ _x____x___xx__xx_xx_x_x { get; set; }
+
+        // MachineId, ApplicationVersion, OsVersion, OsDescription: what RequestHeader signs into each request and
+        // ErrorReport records.
+        public System.Guid ___x_x___x_x__xxxx_x_x__ { get; set; }
+
+        public System.Version _x___xxx_xx_x_xx_x_x____ { get; set; }
+
+        public System.Version _xx__x___xxx_xx_xx__x_x { get; set; }
+
+        public string __x____xxx__xx_______x_ { get; set; }
     }
 }
 

@@ -59,3 +59,51 @@ namespace WelreLio.Logging
     public class LogFormatter : WelreLio.Sys.Logging.LogMessage { }
     public class LogEntry : WelreLio.Sys.Logging.LogMessage { }
 }
+
+// WelreLio.Sys.Logs (LoggerFactory.CreateLogger, LoggerMessage.Define), WelreLio.SysV2.Diagnostics (Logger.GetLogger,
+// AppendLine, LogText.Format) and WelreLio.Sys.Utils (LogProvider.CreateLogger, TextFormatter.Format): the same logger.
+namespace WelreLio.Sys.Logs
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+    }
+
+    public static class LoggerFactory
+    {
+        public static ILogger CreateLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+    }
+
+    public class LoggerMessage : WelreLio.Sys.Logging.LogMessage
+    {
+        public static string Define(string format, params object[] args) => Format(format, args);
+    }
+}
+
+namespace WelreLio.SysV2.Diagnostics
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+        void AppendLine(string message, int line = 0) => Info(message, line);
+    }
+
+    public static class Logger
+    {
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+    }
+
+    public class LogText : WelreLio.Sys.Logging.LogMessage { }
+}
+
+namespace WelreLio.Sys.Utils
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+    }
+
+    public static class LogProvider
+    {
+        public static ILogger CreateLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+    }
+
+    public class TextFormatter : WelreLio.Sys.Logging.LogMessage { }
+}

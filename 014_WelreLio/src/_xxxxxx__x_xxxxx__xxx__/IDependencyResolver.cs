@@ -1,0 +1,13 @@
+// Gap: the service locator that __xxxx___xxx__xx___xx (Xxxx_Xxxx.cs) implements and the client's processing modules
+// call under these member names; declared nowhere. It resolves services as WelreLio.Core.IDependencyResolver does.
+using System;
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__
+{
+    public interface IDependencyResolver
+    {
+        T ______x_xx_xx_x___xxxx__<T>() where T : class;
+
+        object ______x_xx_xx_x___xxxx__(Type type);
+    }
+}
