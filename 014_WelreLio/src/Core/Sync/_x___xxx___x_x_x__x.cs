@@ -2,7 +2,7 @@ namespace WelreLio.Core.Sync;
 
 using Newtonsoft.Json;
 
-using Accessor = WelreLio.Core.Accessors.Accessor;
+using Accessor = WelreLio.Core.Model.AccessType;
 
 public sealed class PushChangesResponse
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using WelreLio.DataExchange.Common;
+using SyncAccessor = WelreLio.Core.Model.AccessType;
 
 namespace WelreLio.DataExchange.Sync
 {

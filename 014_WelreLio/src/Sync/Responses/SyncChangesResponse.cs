@@ -16,7 +16,7 @@ namespace WelreLio.Sync.Responses {
   /// </summary>
   [JsonProperty("Accessors")]
   public  Dictionary<Guid,
-                                       WelreLio.Sync.Access
-                                    .AccessorEntry>              Accessors { get; set; }
+                                       WelreLio.Core.Model
+                                    .AccessType>              Accessors { get; set; }
  }
 }

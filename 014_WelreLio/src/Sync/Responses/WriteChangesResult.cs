@@ -14,6 +14,6 @@ namespace WelreLio.Sync.Responses
 		/// deserialization fails.
 		/// </summary>
 		[JsonProperty("Accessors")]
-		public Dictionary<Guid, WelreLio.Sync.Model.Accessor> Accessors { get; set; }
+		public Dictionary<Guid, WelreLio.Core.Model.AccessType> Accessors { get; set; }
 	}
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using WelreLio.Sync.Access;
+using AccessorInfo = WelreLio.Core.Model.AccessType;
 
 namespace WelreLio.Sync.iCloud {
 /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using WelreLio.garvabex._x____x___x__x__xx_xx__;
+using __xxxx_xxx______x__x_ = WelreLio.Core.Model.AccessType;
 namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx
 {
     /// <summary>
