@@ -1,3 +1,4 @@
+using _x_xxxxxxx__x_x_x___xxx_ = WelreLio.Core.Model.AccessType;
 namespace WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_
 {
     /// <summary>

@@ -10,5 +10,5 @@ public sealed class AccessorSyncPointResult
     public bool DidServerWriteNewSyncPoint { get; set; }
 
     [JsonProperty("Accessors")]
-    public Dictionary<Guid, _xx__x___x__xxx_xx_xxx_._____xx_x____xx__x_> Accessors { get; set; }
+    public Dictionary<Guid, WelreLio.Core.Model.AccessType> Accessors { get; set; }
 }

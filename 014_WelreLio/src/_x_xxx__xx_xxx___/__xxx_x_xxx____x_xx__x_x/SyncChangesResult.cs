@@ -17,7 +17,7 @@ namespace WelreLio._x_xxx__xx_xxx___.__xxx_x_xxx____x_xx__x_x
         /// Accessors are keyed by unique id; absent from the JSON, this stays null.
         /// </summary>
         [JsonProperty( "Accessors" )]
-        public Dictionary<Guid, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x_xxx__xxx_xxx__xxxxxx_>
+        public Dictionary<Guid, WelreLio.Core.Model.AccessType>
             Accessors { get; set; }
 	}
 }

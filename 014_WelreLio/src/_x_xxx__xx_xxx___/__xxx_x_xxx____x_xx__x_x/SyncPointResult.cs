@@ -16,7 +16,7 @@ namespace WelreLio._x_xxx__xx_xxx___.__xxx_x_xxx____x_xx__x_x
 		/// Keyed by unique id; stays null when the reply has no Accessors.
 		/// </summary>
 		[JsonProperty( "Accessors" )]
-		public Dictionary<Guid, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x_xxx__xxx_xxx__xxxxxx_>
+		public Dictionary<Guid, WelreLio.Core.Model.AccessType>
 			Accessors { get; set; }
 	}
 }

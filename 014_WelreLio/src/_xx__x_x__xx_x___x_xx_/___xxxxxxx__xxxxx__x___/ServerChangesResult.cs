@@ -16,5 +16,5 @@ public sealed class ServerChangesResult
     [Newtonsoft.Json.JsonProperty("Accessors")]
     public System.Collections.Generic.Dictionary<
         System.Guid,
-        __xx___xxxx__xx_x_xxxx_> Accessors { get; set; }
+        WelreLio.Core.Model.AccessType> Accessors { get; set; }
 }

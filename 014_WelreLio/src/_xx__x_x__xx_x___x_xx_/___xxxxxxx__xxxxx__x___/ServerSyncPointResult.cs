@@ -17,7 +17,7 @@ public sealed class ServerSyncPointResult
     [Newtonsoft.Json.JsonProperty("Accessors")]
     public System.Collections.Generic.Dictionary<
         System.Guid,
-        WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.__xx___xxxx__xx_x_xxxx_>
+        WelreLio.Core.Model.AccessType>
         Accessors
     { get; set; }
 }
