@@ -36,7 +36,7 @@ public sealed class CrashReport
     /// The operating system category on which the client is running.
     /// </summary>
     [DataMember(Name = "OperatingSystemType")]
-    public WelreLio.Core.Platform.OperatingSystemKind OperatingSystemType { get; set; }
+    public OperatingSystemKind OperatingSystemType { get; set; }
 
     /// <summary>
     /// The ID of the user account which generated the crash.
