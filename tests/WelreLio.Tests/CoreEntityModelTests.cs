@@ -1,0 +1,177 @@
+using System;
+using System.Linq;
+using Microsoft.Data.Sqlite;
+using Microsoft.EntityFrameworkCore;
+using WelreLio.Core.Model;
+using Xunit;
+using LinkKind = WelreLio.Core.Enums.LinkKind;
+
+namespace WelreLio.Tests
+{
+    public class CoreEntityModelTests
+    {
+        // A brain database holding only the links, configured by the entity itself.
+        class LinkDatabase : DbContext
+        {
+            readonly SqliteConnection connection;
+
+            public LinkDatabase(SqliteConnection connection) => this.connection = connection;
+
+            public DbSet<Link> Links => Set<Link>();
+
+            protected override void OnConfiguring(DbContextOptionsBuilder options) => options.UseSqlite(connection);
+
+            protected override void OnModelCreating(ModelBuilder modelBuilder) => Link.ConfigureModel(true, modelBuilder);
+        }
+
+        // A link between two thoughts is stored and read back: with string ids the thought ids are text,
+        // its colour goes through the ARGB column, and its thickness and direction stay unset (-1).
+        [Fact]
+        public void LinkBetweenTwoThoughtsIsStoredAndRead()
+        {
+            using var connection = new SqliteConnection("Data Source=:memory:");
+            connection.Open();
+            var link = Link.CreateNew();
+            link.BrainId = Guid.NewGuid();
+            link.ThoughtIdA = Guid.NewGuid();
+            link.ThoughtIdB = Guid.NewGuid();
+            link.Relation = LinkRelation.Child;
+            link.Name = "leads to";
+            link.LinkColor = WelreLio.Drawing.Color.FromArgb(255, 10, 20, 30);
+
+            using (var db = new LinkDatabase(connection))
+            {
+                db.Database.EnsureCreated();
+                db.Links.Add(link);
+                db.SaveChanges();
+            }
+
+            using (var command = connection.CreateCommand())
+            {
+                command.CommandText = "SELECT typeof(ThoughtIdA), typeof(ThoughtIdB), Color FROM Links";
+                using var reader = command.ExecuteReader();
+                Assert.True(reader.Read());
+                Assert.Equal("text", reader.GetString(0));
+                Assert.Equal("text", reader.GetString(1));
+                Assert.Equal(WelreLio.Drawing.Color.FromArgb(255, 10, 20, 30).ToArgb(), reader.GetInt32(2));
+            }
+
+            using (var db = new LinkDatabase(connection))
+            {
+                var stored = db.Links.Single();
+                Assert.Equal(link.Id, stored.Id);
+                Assert.Equal(link.ThoughtIdA, stored.ThoughtIdA);
+                Assert.Equal(link.ThoughtIdB, stored.ThoughtIdB);
+                Assert.Equal(LinkKind.Parent, stored.Kind);
+                Assert.Equal(LinkRelation.Child, stored.Relation);
+                Assert.Equal("leads to", stored.Name);
+                Assert.Equal((byte)20, stored.LinkColor.Value.G);
+                Assert.Equal(-1, stored.Thickness);
+                Assert.False(Link.IsArrowAtParent(stored.Direction));
+                Assert.Equal(LinkRelation.Parent, Link.GetReverseRelation(stored.Relation));
+            }
+        }
+        // A brain database holding the thoughts, configured by the entity itself.
+        class ThoughtDatabase : DbContext
+        {
+            readonly SqliteConnection connection;
+
+            public ThoughtDatabase(SqliteConnection connection) => this.connection = connection;
+
+            public DbSet<Thought> Thoughts => Set<Thought>();
+
+            protected override void OnConfiguring(DbContextOptionsBuilder options) => options.UseSqlite(connection);
+
+            protected override void OnModelCreating(ModelBuilder modelBuilder) => Thought.ConfigureModel(true, modelBuilder);
+        }
+
+        // A thought is stored and read back: in the legacy schema its type id is text and its forgotten date ticks;
+        // its colours and icon go through their columns, and its search name is the normalized name.
+        [Fact]
+        public void ThoughtIsStoredAndRead()
+        {
+            using var connection = new SqliteConnection("Data Source=:memory:");
+            connection.Open();
+            var thought = Thought.Create("  Project Plan ");
+            thought.BrainId = Guid.NewGuid();
+            thought.TypeId = Guid.NewGuid();
+            thought.Kind = ThoughtKind.Normal;
+            thought.Label = "draft";
+            thought.ForgottenDateTime = new DateTime(2026, 5, 6, 7, 8, 9, DateTimeKind.Utc);
+            thought.ForegroundColor = WelreLio.Visuals.ColorValue.FromArgb(0x112233);
+            thought.IconInfo = new WelreLio.Core.Entities.ThoughtIcons.IconInfo(thought.Id + "/icon.png");
+
+            using (var db = new ThoughtDatabase(connection))
+            {
+                db.Database.EnsureCreated();
+                db.Thoughts.Add(thought);
+                db.SaveChanges();
+            }
+
+            using (var command = connection.CreateCommand())
+            {
+                command.CommandText = "SELECT typeof(TypeId), ForgottenDateTime, ForegroundColor, BackgroundColor FROM Thoughts";
+                using var reader = command.ExecuteReader();
+                Assert.True(reader.Read());
+                Assert.Equal("text", reader.GetString(0));
+                Assert.Equal(thought.ForgottenDateTime.Value.Ticks, reader.GetInt64(1));
+                Assert.Equal(0x112233, reader.GetInt32(2));
+                Assert.True(reader.IsDBNull(3));
+            }
+
+            using (var db = new ThoughtDatabase(connection))
+            {
+                var stored = db.Thoughts.Single();
+                Assert.Equal(thought.Id, stored.Id);
+                Assert.Equal(thought.TypeId, stored.TypeId);
+                Assert.Equal(ThoughtKind.Normal, stored.Kind);
+                Assert.Equal("draft", stored.Label);
+                Assert.Equal(0x112233, stored.ForegroundColor.Value.ToArgb());
+                Assert.Null(stored.BackgroundColor);
+                Assert.Equal(WelreLio.Core.Entities.IconKind.Custom, stored.IconInfo.Kind);
+                Assert.True(stored.HasImageOrIcon());
+                Assert.Equal("project plan", stored.NameForSearch);
+                Assert.Equal(Attachment.SourceKind.Thought, stored.SourceType);
+            }
+        }
+        // A deleted entity leaves a tombstone that names its kind: a thought's and a link's, stored and read back.
+        [Fact]
+        public void DeletedThoughtAndLinkLeaveTombstones()
+        {
+            using var connection = new SqliteConnection("Data Source=:memory:");
+            connection.Open();
+            var thought = Thought.Create("gone");
+            thought.BrainId = Guid.NewGuid();
+            var link = Link.CreateNew();
+            link.BrainId = thought.BrainId;
+
+            using (var db = new TombstoneDatabase(connection))
+            {
+                db.Database.EnsureCreated();
+                db.Tombstones.Add(Tombstone.Create(thought));
+                db.Tombstones.Add(Tombstone.Create(link));
+                db.SaveChanges();
+            }
+
+            using (var db = new TombstoneDatabase(connection))
+            {
+                Assert.Equal(Tombstone.EntityType.Thought, db.Tombstones.Single(t => t.Id == thought.Id).Type);
+                Assert.Equal(Tombstone.EntityType.Link, db.Tombstones.Single(t => t.Id == link.Id).Type);
+                Assert.All(db.Tombstones, t => Assert.Equal(thought.BrainId, t.BrainId));
+            }
+        }
+
+        class TombstoneDatabase : DbContext
+        {
+            readonly SqliteConnection connection;
+
+            public TombstoneDatabase(SqliteConnection connection) => this.connection = connection;
+
+            public DbSet<Tombstone> Tombstones => Set<Tombstone>();
+
+            protected override void OnConfiguring(DbContextOptionsBuilder options) => options.UseSqlite(connection);
+
+            protected override void OnModelCreating(ModelBuilder modelBuilder) => Tombstone.ConfigureModel(true, modelBuilder);
+        }
+    }
+}
