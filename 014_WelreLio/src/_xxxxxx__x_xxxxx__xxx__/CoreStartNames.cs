@@ -23,10 +23,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         public bool __x_x__x____x__xxx_xxx_ { get; set; }
         public bool _xxxx___x_x_x__x____xx { get; set; }
     }
-}
 
-namespace WelreLio._xxxxxx__x_xxxxx__xxx__
-{
     // the start's services object: made on the container's resolver, registered as the client's dependencies
     // (010 _x__x_x_xxx_xxx____xxx), told how to run work on the UI thread
     public class _xxx_x___xx__xx___x : WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x
@@ -44,10 +41,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             invokeOnMainThread = invoker;
         }
     }
-}
 
-namespace WelreLio._xxxxxx__x_xxxxx__xxx__
-{
     // the app's description (005 MacMain.CreateAppInfo builds it); the platform flags that the UI's files read here
     // hand on to the built app description ___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_, which holds them
     public class _x_x__xx_xxx_x__x__x_xxx
