@@ -5,3 +5,5 @@ global using Thought = WelreLio.Core.Model.Thought;
 // BrainEntity: the entities' base as their callers name it (they cast thoughts to it for Id, BrainId and the dates);
 // Link configures "the shared BrainEntity columns" through SyncEntityBase.
 global using BrainEntity = WelreLio.Core.Model.SyncEntityBase;
+// AccountType: the licence datum (WelreLio.Data.Model) and the client name it without importing WelreLio.Core.Model.
+global using AccountType = WelreLio.Core.Model.AccountType;
