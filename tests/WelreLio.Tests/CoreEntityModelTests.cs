@@ -173,5 +173,47 @@ namespace WelreLio.Tests
 
             protected override void OnModelCreating(ModelBuilder modelBuilder) => Tombstone.ConfigureModel(true, modelBuilder);
         }
+    
+
+        // A brain's setting is stored under an id made of the brain and the key, and the key is found
+        // again from the stored row alone; the same key in another brain is another row.
+        [Fact]
+        public void BrainSettingIsStoredAndItsKeyFoundAgain()
+        {
+            using var connection = new SqliteConnection("Data Source=:memory:");
+            connection.Open();
+            var brainId = Guid.NewGuid();
+            var setting = BrainSetting.Create(brainId, BrainSettingKey.Plex_Color_LinkNormal);
+            setting.Value = "#FF102030";
+
+            using (var db = new BrainSettingDatabase(connection))
+            {
+                db.Database.EnsureCreated();
+                db.Settings.Add(setting);
+                db.Settings.Add(BrainSetting.Create(Guid.NewGuid(), BrainSettingKey.Plex_Color_LinkNormal));
+                db.SaveChanges();
+            }
+
+            using (var db = new BrainSettingDatabase(connection))
+            {
+                var stored = db.Settings.Single(s => s.Id == BrainSetting.GetSettingId(brainId, BrainSettingKey.Plex_Color_LinkNormal));
+                Assert.Equal(BrainSettingKey.Plex_Color_LinkNormal, stored.GetKey());
+                Assert.Equal("#FF102030", stored.Value);
+                Assert.Equal(2, db.Settings.Count());
+            }
+        }
+
+        class BrainSettingDatabase : DbContext
+        {
+            readonly SqliteConnection connection;
+
+            public BrainSettingDatabase(SqliteConnection connection) => this.connection = connection;
+
+            public DbSet<BrainSetting> Settings => Set<BrainSetting>();
+
+            protected override void OnConfiguring(DbContextOptionsBuilder options) => options.UseSqlite(connection);
+
+            protected override void OnModelCreating(ModelBuilder modelBuilder) => BrainSetting.Configure(true, modelBuilder);
+        }
     }
 }
