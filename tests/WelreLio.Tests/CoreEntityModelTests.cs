@@ -215,5 +215,48 @@ namespace WelreLio.Tests
 
             protected override void OnModelCreating(ModelBuilder modelBuilder) => BrainSetting.Configure(true, modelBuilder);
         }
+    
+
+        // A brain's user is stored in the brain database (ids as text with string guids) and read back equal.
+        [Fact]
+        public void BrainUserIsStoredAndReadBackEqual()
+        {
+            using var connection = new SqliteConnection("Data Source=:memory:");
+            connection.Open();
+            var user = WelreLio.Core.Models.BrainUserDataInfo.Create(Guid.NewGuid(), Guid.NewGuid(), "ann@example.org", "ann", "Ann", "Lee", null);
+
+            using (var db = new BrainUserDatabase(connection))
+            {
+                db.Database.EnsureCreated();
+                db.Users.Add(user);
+                db.SaveChanges();
+            }
+
+            using (var command = connection.CreateCommand())
+            {
+                command.CommandText = "SELECT typeof(UserId) FROM BrainUsers";
+                Assert.Equal("text", command.ExecuteScalar());
+            }
+
+            using (var db = new BrainUserDatabase(connection))
+            {
+                var stored = db.Users.Single();
+                Assert.True(user.Equals(stored));
+                Assert.Null(stored.OrganizationId);
+            }
+        }
+
+        class BrainUserDatabase : DbContext
+        {
+            readonly SqliteConnection connection;
+
+            public BrainUserDatabase(SqliteConnection connection) => this.connection = connection;
+
+            public DbSet<WelreLio.Core.Models.BrainUserDataInfo> Users => Set<WelreLio.Core.Models.BrainUserDataInfo>();
+
+            protected override void OnConfiguring(DbContextOptionsBuilder options) => options.UseSqlite(connection);
+
+            protected override void OnModelCreating(ModelBuilder modelBuilder) => WelreLio.Core.Models.BrainUserDataInfo.ConfigureModel(true, modelBuilder);
+        }
     }
 }

@@ -1,0 +1,36 @@
+// Types that the files of Core/Models name and that stand nowhere in the tree, written from their callers.
+using System;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using WelreLio.Core.Model;
+
+namespace WelreLio.Core.Data
+{
+    // The base of a brain's data rows (BrainUserDataInfo): the shared brain-entity columns, configured
+    // the way SyncEntityBase configures them.
+    public abstract class BrainDataInfo : SyncEntityBase
+    {
+        public static void ConfigureModel<T>(bool useStringGuids, EntityTypeBuilder<T> entityBuilder) where T : BrainDataInfo
+        {
+            Configure(useStringGuids, entityBuilder);
+        }
+    }
+}
+
+namespace WelreLio.Core.Models
+{
+    // ThoughtBase names these only as the types of its properties.
+    public static class ThoughtKinds
+    {
+        public enum Kind
+        {
+        }
+    }
+
+    public enum ThoughtType
+    {
+    }
+
+    public enum AccessLevel
+    {
+    }
+}
