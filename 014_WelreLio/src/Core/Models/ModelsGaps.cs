@@ -13,6 +13,11 @@ namespace WelreLio.Core.Data
         {
             Configure(useStringGuids, entityBuilder);
         }
+
+        public static void OnModelCreating<T>(bool useStringGuids, EntityTypeBuilder<T> entityBuilder) where T : BrainDataInfo
+        {
+            Configure(useStringGuids, entityBuilder);
+        }
     }
 }
 

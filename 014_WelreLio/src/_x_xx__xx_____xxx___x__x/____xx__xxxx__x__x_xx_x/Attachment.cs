@@ -32,7 +32,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x
         public static void ConfigureModel(bool useConversions, ModelBuilder modelBuilder)
         {
             EntityTypeBuilder<Attachment> entity = modelBuilder.Entity<Attachment>();
-            ___x__xxx_x_xxxx_x_x_._x_x_x__xx__xx_xxx__x__x<Attachment>(useConversions, entity);
+            ___x__xxx_x_xxxx_x_x_.Configure<Attachment>(useConversions, entity);
             if (useConversions)
             {
                 entity.Property((Attachment attachment) => attachment.SourceId).HasConversion<string>();

@@ -13,7 +13,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x
         public static void ConfigureModel(bool useConversions, Microsoft.EntityFrameworkCore.ModelBuilder modelBuilder)
         {
             Microsoft.EntityFrameworkCore.Metadata.Builders.EntityTypeBuilder<BrainSetting> entity = modelBuilder.Entity<BrainSetting>();
-            ___x__xxx_x_xxxx_x_x_._x_x_x__xx__xx_xxx__x__x<BrainSetting>(useConversions, entity);
+            ___x__xxx_x_xxxx_x_x_.Configure<BrainSetting>(useConversions, entity);
         }
 
         public static BrainSetting Create(Guid brainId, BrainSettingKey key)

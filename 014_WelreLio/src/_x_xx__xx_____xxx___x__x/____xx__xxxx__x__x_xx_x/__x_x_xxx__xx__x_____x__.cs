@@ -23,7 +23,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x
         )
         {
             var entity = modelBuilder.Entity<__x_x_xxx__xx__x_____x__>();
-            ___x__xxx_x_xxxx_x_x_._x_x_x__xx__xx_xxx__x__x(storeGuidsAsText, entity);
+            ___x__xxx_x_xxxx_x_x_.Configure(storeGuidsAsText, entity);
         }
 
         [Column("Name")]

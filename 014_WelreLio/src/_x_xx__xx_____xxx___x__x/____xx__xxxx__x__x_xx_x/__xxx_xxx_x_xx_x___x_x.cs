@@ -18,7 +18,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x
         )
         {
             var entity = modelBuilder.Entity<__xxx_xxx_x_xx_x___x_x>();
-            ___x__xxx_x_xxxx_x_x_._x_x_x__xx__xx_xxx__x__x(storeGuidsAsText, entity);
+            ___x__xxx_x_xxxx_x_x_.Configure(storeGuidsAsText, entity);
             // With text storage, these two Guid columns are stored as strings to match the ids the
             // base configuration handles.
             if (storeGuidsAsText)
