@@ -2,6 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using System.Security.Cryptography;
 using Newtonsoft.Json.Linq;
+using WelreLio.Core.Model;
 
 namespace WelreLio.Data.Model
 {
