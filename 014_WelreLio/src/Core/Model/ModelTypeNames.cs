@@ -9,3 +9,7 @@ global using BrainEntity = WelreLio.Core.Model.SyncEntityBase;
 global using ___x__xxx_x_xxxx_x_x_ = WelreLio.Core.Model.SyncEntityBase;
 // BrainEntityBase: the brain rows' base as the BrainUser copies name it (they configure it by OnModelCreating / ConfigureModel).
 global using BrainEntityBase = WelreLio.Core.Data.BrainDataInfo;
+// The scrambled copy of WelreLio.Core.Models (folder _x_xx__xx_____xxx___x__x/____xx__xxxx__x__x_xx_x) names its enums so
+// (align.py pairs its UserInfo with Core/Models/AccountInfo.2.cs; its grant record's access reads None/Reader/Writer/Owner/PublicReader).
+global using _xx__xx__xxx__x_x__xx__x = WelreLio.Core.Models.AuthProviderType;
+global using _xxx_x__xxxxx____x_x = WelreLio.Core.Models.AccessLevel;

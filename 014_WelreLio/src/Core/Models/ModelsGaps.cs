@@ -35,7 +35,13 @@ namespace WelreLio.Core.Models
     {
     }
 
+    // A user's access to a brain, as the Core.Models copies name it (the grant record's AccessType).
     public enum AccessLevel
     {
+        None = 0,
+        PublicReader,
+        Reader,
+        Writer,
+        Owner,
     }
 }
