@@ -13,3 +13,5 @@ global using BrainEntityBase = WelreLio.Core.Data.BrainDataInfo;
 // (align.py pairs its UserInfo with Core/Models/AccountInfo.2.cs; its grant record's access reads None/Reader/Writer/Owner/PublicReader).
 global using _xx__xx__xxx__x_x__xx__x = WelreLio.Core.Models.AuthProviderType;
 global using _xxx_x__xxxxx____x_x = WelreLio.Core.Models.AccessLevel;
+// __xx__xxxx_xx__xx__x__: a field definition's data type under its scrambled name (its callers read .Integer).
+global using __xx__xxxx_xx__xx__x__ = WelreLio.Core.Enums.FieldDataType;

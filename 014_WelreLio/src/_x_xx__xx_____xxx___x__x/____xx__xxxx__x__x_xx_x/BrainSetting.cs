@@ -2,6 +2,7 @@ using System;
 using WelreLio._x_xx__xx_____xxx___x__x.__xxx_xx________xx_xxx__;
 using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using BrainSettingKey = WelreLio.Core.Model.BrainSettingKey;
 using System.Runtime.Serialization;
 
 namespace WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x
@@ -33,7 +34,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x
 
         public static Guid GetSettingId(Guid brainId, BrainSettingKey key)
         {
-            return WelreLio.__xxxxxx_x_x___x_xx___x._xxxx_x__x___x_x_x_xx___.__x___xxx___x__xx_xxxxxx(brainId, WelreLio.__xxxxxx_x_x___x_xx___x._xxxx_xxx___x_x_xx_____x._xx_xx__x____xxxx__x_x_x(key).ToString());
+            return WelreLio.Utilities.GuidHelper.Combine(brainId, WelreLio.Utilities.EnumHelper.GetValueName(key).ToString());
         }
 
         public BrainSettingKey GetKey()
