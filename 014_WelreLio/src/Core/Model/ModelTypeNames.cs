@@ -15,3 +15,7 @@ global using _xx__xx__xxx__x_x__xx__x = WelreLio.Core.Models.AuthProviderType;
 global using _xxx_x__xxxxx____x_x = WelreLio.Core.Models.AccessLevel;
 // __xx__xxxx_xx__xx__x__: a field definition's data type under its scrambled name (its callers read .Integer).
 global using __xx__xxxx_xx__xx__x__ = WelreLio.Core.Enums.FieldDataType;
+// _x__xxx__xxxx__x__xxxxxx: the entities' base in another scrambled copy (its callers cast links and attachments to it, and call its Configure);
+// ___x____x_xx_x__x_x_xx: AuthProviderType there (align.py pairs that copy's AccountInfo with Core/Models/AccountInfo.2.cs).
+global using _x__xxx__xxxx__x__xxxxxx = WelreLio.Core.Model.SyncEntityBase;
+global using ___x____x_xx_x__x_x_xx = WelreLio.Core.Models.AuthProviderType;

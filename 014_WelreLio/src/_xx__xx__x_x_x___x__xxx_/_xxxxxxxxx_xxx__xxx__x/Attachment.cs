@@ -23,7 +23,7 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_._xxxxxxxxx_xxx__xxx__x
       ModelBuilder modelBuilder)
     {
       EntityTypeBuilder<Attachment> entityTypeBuilder = modelBuilder.Entity<Attachment>();
-      _x__xxx__xxxx__x__xxxxxx._xx___x_xx__x____x___<Attachment>(applyConversions, entityTypeBuilder);
+      _x__xxx__xxxx__x__xxxxxx.Configure<Attachment>(applyConversions, entityTypeBuilder);
       if (!applyConversions)
         return;
       entityTypeBuilder.Property<Guid>((Expression<Func<Attachment, Guid>>) (attachment => attachment.SourceId)).HasConversion<string>();

@@ -3,6 +3,7 @@ using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System;
 using System.Linq.Expressions;
 using System.Runtime.Serialization;
+using BrainSettingKey = WelreLio.Core.Model.BrainSettingKey;
 
 
 namespace WelreLio._xx__xx__x_x_x___x__xxx_._xxxxxxxxx_xxx__xxx__x
@@ -15,7 +16,7 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_._xxxxxxxxx_xxx__xxx__x
       bool applyConversions,
       ModelBuilder modelBuilder)
     {
-      _x__xxx__xxxx__x__xxxxxx._xx___x_xx__x____x___<BrainSetting>(applyConversions, modelBuilder.Entity<BrainSetting>());
+      _x__xxx__xxxx__x__xxxxxx.Configure<BrainSetting>(applyConversions, modelBuilder.Entity<BrainSetting>());
     }
 
     public static BrainSetting Create(
@@ -39,7 +40,7 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_._xxxxxxxxx_xxx__xxx__x
       Guid brainId,
       BrainSettingKey key)
     {
-      return __x__x_xx_xx_xx___x__x_.____x_x_xx_x__xx_x_x._xxx___xx__xx_____x_xx_x(brainId, __x__x_xx_xx_xx___x__x_.__xxxx___xxxx__xx_xxx__.__xx_x_xxx___x_xx__x_x((Enum) key).ToString());
+      return WelreLio.Utilities.GuidHelper.Combine(brainId, WelreLio.Utilities.EnumHelper.GetValueName((Enum) key).ToString());
     }
 
     public BrainSettingKey GetKey()
