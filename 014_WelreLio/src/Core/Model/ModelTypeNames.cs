@@ -19,3 +19,5 @@ global using __xx__xxxx_xx__xx__x__ = WelreLio.Core.Enums.FieldDataType;
 // ___x____x_xx_x__x_x_xx: AuthProviderType there (align.py pairs that copy's AccountInfo with Core/Models/AccountInfo.2.cs).
 global using _x__xxx__xxxx__x__xxxxxx = WelreLio.Core.Model.SyncEntityBase;
 global using ___x____x_xx_x__x_x_xx = WelreLio.Core.Models.AuthProviderType;
+// _x_xxx___xxxx_xx__xx_xxx: the entities' base in a third scrambled copy (align.py pairs its BrainSetting with Core/Models/BrainSetting.2.cs).
+global using _x_xxx___xxxx_xx__xx_xxx = WelreLio.Core.Model.SyncEntityBase;

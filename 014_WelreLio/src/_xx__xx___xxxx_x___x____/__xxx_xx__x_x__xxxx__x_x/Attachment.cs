@@ -19,7 +19,7 @@ public class Attachment : _x_xxx___xxxx_xx__xx_xxx
     {
         var entity = modelBuilder.Entity<Attachment>();
 
-        _x_xxx___xxxx_xx__xx_xxx._xxx___xx_xx_x__x_x___xx(useValueConversions, entity);
+        _x_xxx___xxxx_xx__xx_xxx.Configure(useValueConversions, entity);
 
         if (useValueConversions)
         {

@@ -4,6 +4,7 @@ using Newtonsoft.Json;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.Serialization;
+using BrainSettingKey = WelreLio.Core.Model.BrainSettingKey;
 
 namespace WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x;
 
@@ -16,7 +17,7 @@ public class BrainSetting : _x_xxx___xxxx_xx__xx_xxx
     {
         var entity = modelBuilder.Entity<BrainSetting>();
         
-        _x_xxx___xxxx_xx__xx_xxx._xxx___xx_xx_x__x_x___xx(useValueConversions, entity);
+        _x_xxx___xxxx_xx__xx_xxx.Configure(useValueConversions, entity);
     }
 
     public static BrainSetting Create(Guid brainId, BrainSettingKey key) => new ()
@@ -31,7 +32,7 @@ public class BrainSetting : _x_xxx___xxxx_xx__xx_xxx
     public string? Value { get; set; }
 
     public static Guid GetSettingId(Guid brainId, BrainSettingKey key) =>
-        _x_x_x_xx____xx__x_xx___.__xxx_x___x_xx___x__x_._xx_x_xxx_xx_xx__x_x_xx_(brainId, _x_x_x_xx____xx__x_xx___._x_x_xxx_xx__x_xx___x___._x_x_xx_xxx____xx__(key).ToString());
+        WelreLio.Utilities.GuidHelper.Combine(brainId, WelreLio.Utilities.EnumHelper.GetValueName(key).ToString());
 
     public BrainSettingKey GetKey()
     {
