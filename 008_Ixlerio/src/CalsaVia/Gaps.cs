@@ -1,0 +1,38 @@
+using SkiaSharp;
+
+// Types and members that the CalsaVia files name and no file declares; only what they use.
+namespace CalsaVia
+{
+    /// <summary>A cell type as CellTypesStore reads it from its JSON resource, keyed by Guid.</summary>
+    public class CellType
+    {
+        public string Guid;
+    }
+
+    /// <summary>A stroke type as StrokeTypesStore reads it from its JSON resource, keyed by StrokeTypeGuid.</summary>
+    public class StrokeTypeInfo
+    {
+        public string StrokeTypeGuid;
+    }
+
+    /// <summary>What a ScaleGesture scales (ScaleGesture.Target).</summary>
+    public class GestureTarget
+    {
+    }
+
+    /// <summary>The drawing document a stroke belongs to (StrokeType.Document).</summary>
+    public class SkiaDrawingDataDoc
+    {
+    }
+
+    /// <summary>The drawing preferences a stroke was made with (StrokeType.Preferences).</summary>
+    public class SkiaDrawingData
+    {
+    }
+
+    public partial class ScaleGesture
+    {
+        /// <summary>The point the scale is measured from (read by Scale).</summary>
+        public SKPoint Center;
+    }
+}
