@@ -1,0 +1,9 @@
+// Types and namespaces that files of this part name and no file declares (under any name: no twin
+// found), each with only what its callers use; scrambled names as the callers write them.
+
+namespace Ixlerio.__xxx_x__xx_xx_x_xxxxxxx
+{
+    public class _x__x_xxx_x_x_x_xxxxxx
+    {
+    }
+}
