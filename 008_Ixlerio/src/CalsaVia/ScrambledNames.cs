@@ -7,3 +7,19 @@ namespace CalsaVia
     {
     }
 }
+
+namespace CalsaVia
+{
+    public class WatchKind
+    {
+    }
+    public class WatchMode
+    {
+    }
+    public class WatchTarget
+    {
+    }
+    public class WatchValue
+    {
+    }
+}

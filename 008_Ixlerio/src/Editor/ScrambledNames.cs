@@ -7,3 +7,16 @@ namespace Ixlerio.Editor
     {
     }
 }
+
+namespace Ixlerio.Editor
+{
+    public class ____x_x_x____x_x_x_x__xx
+    {
+    }
+    public class __x__x_xxxx____xxx____
+    {
+    }
+    public class _xxx_xxxxxxx__xx_x___x_
+    {
+    }
+}

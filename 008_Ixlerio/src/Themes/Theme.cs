@@ -4,6 +4,7 @@ using System;
 using System.Globalization;
 using System.Text;
 using Ixlerio.Tables;
+using TableStyle = Ixlerio.Styles.TableStyle;
 
 namespace Ixlerio.Themes
 {

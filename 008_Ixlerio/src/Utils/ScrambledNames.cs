@@ -7,3 +7,16 @@ namespace Ixlerio.Utils
     {
     }
 }
+
+namespace Ixlerio.Utils
+{
+    public class __x_x_xxxx___x_xx____xxx
+    {
+    }
+    public class _xxx___xxx_xx__x
+    {
+    }
+    public class _xxx_xxxxx_xx_____x__xx_
+    {
+    }
+}

@@ -7,3 +7,13 @@ namespace Ixlerio._xx_xxxxxxxx__xxxx___xx
     {
     }
 }
+
+namespace Ixlerio._xx_xxxxxxxx__xxxx___xx
+{
+    public class __x__x_xxxx____xxx____
+    {
+    }
+    public class _xxx_xxxxxxx__xx_x___x_
+    {
+    }
+}

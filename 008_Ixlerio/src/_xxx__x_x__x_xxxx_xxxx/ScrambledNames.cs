@@ -10,3 +10,10 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx
     {
     }
 }
+
+namespace Ixlerio._xxx__x_x__x_xxxx_xxxx
+{
+    public class __x_x_xxxx___x_xx____xxx
+    {
+    }
+}
