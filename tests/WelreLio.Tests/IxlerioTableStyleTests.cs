@@ -1,0 +1,44 @@
+using Ixlerio.Styles;
+using Ixlerio.Themes;
+using SkiaSharp;
+using Xunit;
+
+namespace WelreLio.Tests
+{
+    public class IxlerioTableStyleTests
+    {
+        // A table style is kept as JSON with its colours as hex text (TableStyle.Clone goes through
+        // ToJson/FromJson); set colours, alpha included, and unset ones come back as they were.
+        [Fact]
+        public void TableStyle_CloneKeepsItsColoursThroughItsJson()
+        {
+            var style = new TableStyle { Name = "blue rows" };
+            style.BackgroundColor = new SKColor(0x10, 0x20, 0x30);
+            style.FirstRowForegroundColor = new SKColor(0xFF, 0x80, 0x00, 0x80);
+
+            TableStyle copy = style.Clone();
+
+            Assert.Equal("blue rows", copy.Name);
+            Assert.Equal(style.BackgroundColor, copy.BackgroundColor);
+            Assert.Equal(style.FirstRowForegroundColor, copy.FirstRowForegroundColor);
+            Assert.Equal(SKColor.Empty, copy.LineColor);
+        }
+
+        // A theme names the table style whose ten colours all equal its own; one colour apart is no match.
+        [Fact]
+        public void Theme_MatchesOnlyTheTableStyleWithAllItsColours()
+        {
+            var theme = new Theme { Name = "night" };
+            theme.LineColor = new SKColor(0x40, 0x40, 0x40);
+            var style = new TableStyle();
+            style.LineColor = theme.LineColor;
+            style.ForegroundColor = theme.ForegroundColor;
+            style.BackgroundColor = theme.BackgroundColor;
+
+            Assert.True(theme.MatchesStyle(style));
+
+            style.FirstColumnLineColor = SKColors.Red;
+            Assert.False(theme.MatchesStyle(style));
+        }
+    }
+}
