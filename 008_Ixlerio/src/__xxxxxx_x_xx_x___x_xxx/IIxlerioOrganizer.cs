@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Ixlerio._xxx__x_x__x_xxxx_xxxx;
+using Ixlerio.Views;
 using SkiaSharp;
 
 namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx
