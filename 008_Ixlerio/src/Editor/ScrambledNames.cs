@@ -1,0 +1,22 @@
+// Types and namespaces that files of this part name and no file declares (under any name: no twin
+// found), each with only what its callers use; scrambled names as the callers write them.
+
+namespace Ixlerio.Editor
+{
+    public class __x_____xx____x_x____x_
+    {
+    }
+}
+
+namespace Ixlerio.Editor
+{
+    public class ____x_x_x____x_x_x_x__xx
+    {
+    }
+    public class __x__x_xxxx____xxx____
+    {
+    }
+    public class _xxx_xxxxxxx__xx_x___x_
+    {
+    }
+}
