@@ -13,7 +13,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
     {
         public bool __x_x___________xxxx_xx { get; set; }
 
-        public override bool _x__x_xx_xxx_x_xx_____x_
+        public override bool ShouldBlockUI
         {
             get
             {

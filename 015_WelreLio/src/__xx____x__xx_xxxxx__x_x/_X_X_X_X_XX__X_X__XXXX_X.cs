@@ -4,7 +4,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
     {
         public bool _x_____xxxxx__xxx_x___x { get; set; }
 
-        public override bool _x___x_x___x_________x_x
+        public override bool ShouldBlockUI
         {
             get { return true; }
         }

@@ -16,7 +16,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             set;
         }
 
-        public override bool _xx_x_x___xxxx_x_xxxx_x
+        public override bool ShouldBlockUI
         {
             get
             {

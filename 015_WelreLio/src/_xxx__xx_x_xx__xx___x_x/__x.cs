@@ -13,7 +13,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			set;
 		}
 
-		public override bool ____xxx_xxx_x_xx__x_xxxx => true;
+		public override bool ShouldBlockUI => true;
 
 		protected override bool OnCloseRequested()
 		{

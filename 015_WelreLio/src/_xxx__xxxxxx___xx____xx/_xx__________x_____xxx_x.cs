@@ -6,7 +6,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
     {
         public bool _x_xxx__xx__xxxx__xx_xx_ { get; set; } = false;
 
-        public override bool __xxx__x_____x__x_x_xx_x => true;
+        public override bool ShouldBlockUI => true;
 
         protected override bool OnCloseRequested()
         {

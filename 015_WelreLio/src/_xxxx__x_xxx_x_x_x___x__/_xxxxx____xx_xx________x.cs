@@ -8,7 +8,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             set;
         }
 
-        public override bool __x_x_x_xxxxxxxxxxx_x
+        public override bool ShouldBlockUI
         {
             get
             {
