@@ -2,7 +2,7 @@
 // AppDelegate) fills and hands to the service registrations (005 MacMain.RegisterServices, 015 __x____xxxxxxxxx___xxx_,
 // 010 _x__x_x_xxx_xxx____xxx), the storage paths and the client's database manager; the platform they name; and the
 // services object the start builds on the container's resolver and hands on as the client's dependencies; the app
-// description's platform flags. Only the members those files set and read.
+// description's platform flags; the log file's name. Only the members those files set and read.
 using System;
 
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__
@@ -60,5 +60,15 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     public enum _x__x_xx_xxxxxxxxx__x_x
     {
         _x_xxx_____x_xx_x__x_,
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
+{
+    public partial class _xxxxx_x__xx___xxxx_
+    {
+        // the log file under the app's data root, where the start points the log manager (005 AppDelegate) and where the
+        // client's diagnostics read it (010 Client/DiagnosticsManager: "Logs", "Output.log")
+        public static readonly string _x__xx_x____x___x_xxxxx_ = System.IO.Path.Combine("Logs", "Output.log");
     }
 }

@@ -1,0 +1,64 @@
+// Gap: names of this namespace that the macOS start (005 AppDelegate.2.cs) and the files here use and that no file
+// declares, written from those callers: the application-wide mouse events that the front end's event monitors raise
+// (a popup subscribes to the left-button press, with the screen point), and the context a command is invoked in,
+// made from where it is invoked (menu, toolbar, shortcut ...).
+using System;
+using Xwt;
+
+namespace WelreLio._xxxxx_xx____x___x_____
+{
+    public static class ___xxxxxx___xx__x____x_
+    {
+        // the left button went down somewhere in the application's windows
+        public static event EventHandler<__x____xx_x_x_xxx__xx_x_> __x_xxxx__x____xx___xx_;
+
+        // the left button came up somewhere in the application's windows
+        public static event EventHandler<__x____xx_x_x_xxx__xx_x_> LeftButtonReleased;
+
+        // the left button went down at this screen point (inWindow: the press hit one of the application's windows)
+        public static void __x_xx___x__x_____x_xx__(Point location, bool inWindow)
+        {
+            __x_xxxx__x____xx___xx_?.Invoke(null, new __x____xx_x_x_xxx__xx_x_(location.X, location.Y));
+        }
+
+        // the left button came up at this screen point
+        public static void __xx_xxx__x_xxx_xxx___xx(Point location, bool inWindow)
+        {
+            LeftButtonReleased?.Invoke(null, new __x____xx_x_x_xxx__xx_x_(location.X, location.Y));
+        }
+    }
+
+    // a mouse event's screen point
+    public class __x____xx_x_x_xxx__xx_x_ : EventArgs
+    {
+        public __x____xx_x_x_xxx__xx_x_(double x, double y)
+        {
+            _xxxx_xx_xx___x_x_xxx_xx = x;
+            _xx____x__x_x__x____xxxx = y;
+        }
+
+        public double _xxxx_xx_xx___x_x_xxx_xx { get; }
+
+        public double _xx____x__x_x__x____xxxx { get; }
+    }
+
+    // where a command is invoked from
+    public enum __x_x__x_xxxxx__x__xx_
+    {
+        Windows,
+        ___x____x_x_xxxx_xxx_x_x,
+        __x_x_x___xx__xxxx______,
+        _x____xx_x_x____x_xxxx__,
+    }
+
+    // the context a command is invoked in
+    public partial class _xx_xx___x_xxxxx_xx__x__
+    {
+        public _xx_xx___x_xxxxx_xx__x__(__x_x__x_xxxxx__x__xx_ source)
+        {
+            Source = source;
+        }
+
+        public __x_x__x_xxxxx__x__xx_ Source { get; }
+    }
+}
