@@ -5,3 +5,5 @@ namespace WelreLio._xx_____x_xxx___x_xxxxx_xx_._xx__x____xx_xx_x_x____ { }
 namespace WelreLio.xx_x_____xxxxx_xx_x___.x_x__xx_x___x_x________ { }
 namespace WelreLio.Core.Serialization { }
 namespace WelreLio._xxxxx_xx____x__xx_x_x_._xx_x___x__x_x___xxxx_ { }
+// Declared by files of 008 that are not built yet (ixlerio3's part); imported, unused, by built files here.
+namespace Ixlerio.______x_xx____xxx_xx_x_ { }
