@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using WelreLio.Drawing;
+using Colour = WelreLio.Drawing.ArgbColor;
 
 namespace WelreLio.Client
 {

@@ -5,12 +5,12 @@ namespace WelreLio.Client.ServerDataChangeRestorManager
     public abstract class RestoreOption
     {
         private bool executed;
-        private readonly Messenger messenger;
+        private readonly NotificationManager messenger;
         public abstract string Title { get; }
 
         protected abstract void OnExecute();
 
-        public RestoreOption(Messenger messenger)
+        public RestoreOption(NotificationManager messenger)
         {
             this.messenger = messenger;
         }
@@ -19,7 +19,7 @@ namespace WelreLio.Client.ServerDataChangeRestorManager
         {
             if (executed)
             {
-                messenger.ShowMessage(Localization.GetText(Unscramble("", "¹ÞtE\u0084å|p"), 0, false), Localization.GetText(Unscramble("7\u001BõéÆøéÁÌÀÐ´¾à\u0094¿\u0097\u0083\u009E\u0096Ak|p}GSa]M \"&6\u0007\r4\u0012\ræþúêÕÁÀØ", "Îï\u001D\u0097ÅÇ²,cR"), 0, false));
+                messenger.RaiseAlert(Localization.GetText(Unscramble("", "¹ÞtE\u0084å|p"), 0, false), Localization.GetText(Unscramble("7\u001BõéÆøéÁÌÀÐ´¾à\u0094¿\u0097\u0083\u009E\u0096Ak|p}GSa]M \"&6\u0007\r4\u0012\ræþúêÕÁÀØ", "Îï\u001D\u0097ÅÇ²,cR"), 0, false));
                 return;
             }
             executed = true;

@@ -1,0 +1,20 @@
+// Gap: the client's notification manager, which the data-integrity actions, the brain context and the sync managers
+// take and call, and which no file declares. Written from its callers with the member they call when built (RaiseAlert):
+// an alert is handed on to the front end's notifier.
+namespace WelreLio.Client
+{
+    public class NotificationManager
+    {
+        private readonly IUserNotifier notifier;
+
+        public NotificationManager(IUserNotifier notifier)
+        {
+            this.notifier = notifier;
+        }
+
+        public void RaiseAlert(string title, string message, params string[] buttons)
+        {
+            notifier.ShowMessage(title, message);
+        }
+    }
+}
