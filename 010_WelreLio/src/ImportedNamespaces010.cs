@@ -7,3 +7,5 @@ namespace WelreLio.Core.Serialization { }
 namespace WelreLio._xxxxx_xx____x__xx_x_x_._xx_x___x__x_x___xxxx_ { }
 // Declared by files of 008 that are not built yet (ixlerio3's part); imported, unused, by built files here.
 namespace Ixlerio.______x_xx____xxx_xx_x_ { }
+// Declared by a file of the client that is not built yet; imported by PreferencesBase.
+namespace WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx { }

@@ -29,10 +29,10 @@ public abstract class ClientDataSettingsBase
     {
         var found = false;
         string storedJson;
-        using (var connection = _connectionManager.OpenConnection())
+        using (var connection = _connectionManager.GetConnection())
         {
             storedJson =
-                connection.GetValue(key) ?? "";
+                connection.GetMetaSetting(key) ?? "";
             if (storedJson != "")
             {
                 found = true;
@@ -84,9 +84,9 @@ public abstract class ClientDataSettingsBase
             InitializeDefaults();
         }
 
-        using (var connection = _connectionManager.OpenConnection())
+        using (var connection = _connectionManager.GetConnection())
         {
-            connection.SetValue(key, JsonConvert.SerializeObject(value));
+            connection.SetMetaSetting(key, JsonConvert.SerializeObject(value));
             connection.SaveChanges();
         }
 
@@ -96,9 +96,9 @@ public abstract class ClientDataSettingsBase
 
     protected void ClearSetting(string key)
     {
-        using (var connection = _connectionManager.OpenConnection())
+        using (var connection = _connectionManager.GetConnection())
         {
-            connection.SetValue(key, null);
+            connection.SetMetaSetting(key, null);
             connection.SaveChanges();
         }
 
@@ -116,10 +116,10 @@ public abstract class ClientDataSettingsBase
         T defaultValue) where T : struct
     {
         string storedJson;
-        using (var connection = _connectionManager.OpenConnection())
+        using (var connection = _connectionManager.GetConnection())
         {
             storedJson =
-                connection.GetValue(key) ?? "";
+                connection.GetMetaSetting(key) ?? "";
         }
 
         if (Overrides.ContainsKey(key.ToLowerInvariant()))
@@ -165,10 +165,10 @@ public abstract class ClientDataSettingsBase
         T defaultValue) where T : class
     {
         string storedJson;
-        using (var connection = _connectionManager.OpenConnection())
+        using (var connection = _connectionManager.GetConnection())
         {
             storedJson =
-                connection.GetValue(key) ?? "";
+                connection.GetMetaSetting(key) ?? "";
         }
 
         try

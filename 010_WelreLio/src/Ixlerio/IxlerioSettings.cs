@@ -6,7 +6,7 @@ namespace WelreLio.IxlerioApp {
     public abstract class IxlerioSettings {
         private bool _defaultsLoaded;
 
-        private readonly Data.IClientDataConnectionManager
+        private readonly Client.Data.IClientDataConnectionManager
                    _connectionManager
                        ;
 
@@ -25,7 +25,7 @@ namespace WelreLio.IxlerioApp {
         private static Dictionary<string, string> Overrides =
             new Dictionary<string, string>();
 
-        public IxlerioSettings(Data.
+        public IxlerioSettings(Client.Data.
             IClientDataConnectionManager connectionManager) {
             _connectionManager = connectionManager;
         }
@@ -38,8 +38,8 @@ namespace WelreLio.IxlerioApp {
             string json = "";
 
             using (var connection =
-                _connectionManager.OpenConnection()) {
-                json = connection.GetSetting(key) ?? "";
+                _connectionManager.GetConnection()) {
+                json = connection.GetMetaSetting(key) ?? "";
             }
 
             if (json == "") {
@@ -110,10 +110,10 @@ namespace WelreLio.IxlerioApp {
             }
 
             using (var connection =
-                _connectionManager.OpenConnection()) {
+                _connectionManager.GetConnection()) {
                 try {
                     connection
-                        .SetSetting(name, JsonConvert.SerializeObject(value));
+                        .SetMetaSetting(name, JsonConvert.SerializeObject(value));
                 }
                 catch (Exception ex) {
                     Log.Error(WelreLio.Sys.Logging.LogMessage.Format(
@@ -143,10 +143,10 @@ namespace WelreLio.IxlerioApp {
             string json;
 
             using (var connection =
-                _connectionManager.OpenConnection()) {
+                _connectionManager.GetConnection()) {
                 json =
                     connection
-                        .GetSetting(name) ?? "";
+                        .GetMetaSetting(name) ?? "";
             }
 
             if (Overrides
@@ -206,9 +206,9 @@ namespace WelreLio.IxlerioApp {
 
         protected void ClearValue(string name) {
             using (var connection =
-                _connectionManager.OpenConnection()) {
+                _connectionManager.GetConnection()) {
                 connection
-                    .SetSetting(name, null);
+                    .SetMetaSetting(name, null);
                 connection.SaveChanges();
             }
 
@@ -229,10 +229,10 @@ namespace WelreLio.IxlerioApp {
             string json;
 
             using (var connection =
-                _connectionManager.OpenConnection()) {
+                _connectionManager.GetConnection()) {
                 json =
                     connection
-                        .GetSetting(name) ?? "";
+                        .GetMetaSetting(name) ?? "";
             }
 
             try {

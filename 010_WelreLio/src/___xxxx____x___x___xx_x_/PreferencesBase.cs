@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x;
 using WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx;
+using WelreLio.Client.Data;
 
 namespace WelreLio.___xxxx____x___x___xx_x_
 {
@@ -26,9 +27,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             bool found = false;
             string json = null;
-            using (var connection = _connectionManager.______xxx_xxxx_x_x_xx__())
+            using (var connection = _connectionManager.GetConnection())
             {
-                json = connection.___xx__x_____xx___x_xx_(key) ?? "";
+                json = connection.GetMetaSetting(key) ?? "";
                 if (json != "") found = true;
             }
             if (!found)
@@ -79,11 +80,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 _loaded = true;
                 Load();
             }
-            using (var connection = _connectionManager.______xxx_xxxx_x_x_xx__())
+            using (var connection = _connectionManager.GetConnection())
             {
                 try
                 {
-                    connection.__x___xx__xxxx_xxx__x__(key, JsonConvert.SerializeObject(value));
+                    connection.SetMetaSetting(key, JsonConvert.SerializeObject(value));
                 }
                 catch (Exception ex)
                 {
@@ -94,16 +95,16 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         $"{value}"), new object[] { ex }), 72);
                     throw;
                 }
-                connection._x_x_xxxx___x__xx__x_x();
+                connection.SaveChanges();
             }
             _values[key.ToLowerInvariant()] = value;
         }
         protected void Clear(string key)
         {
-            using (var connection = _connectionManager.______xxx_xxxx_x_x_xx__())
+            using (var connection = _connectionManager.GetConnection())
             {
-                connection.__x___xx__xxxx_xxx__x__(key, null);
-                connection._x_x_xxxx___x__xx__x_x();
+                connection.SetMetaSetting(key, null);
+                connection.SaveChanges();
             }
             _values[key.ToLowerInvariant()] = null;
         }
@@ -115,9 +116,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         protected void LoadValue<T>(string key, T defaultValue) where T : struct
         {
             string json;
-            using (var connection = _connectionManager.______xxx_xxxx_x_x_xx__())
+            using (var connection = _connectionManager.GetConnection())
             {
-                json = connection.___xx__x_____xx___x_xx_(key) ?? "";
+                json = connection.GetMetaSetting(key) ?? "";
             }
             if (_overrides.ContainsKey(key.ToLowerInvariant()))
             {
@@ -163,9 +164,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         protected void LoadObject<T>(string key, T defaultValue) where T : class
         {
             string json;
-            using (var connection = _connectionManager.______xxx_xxxx_x_x_xx__())
+            using (var connection = _connectionManager.GetConnection())
             {
-                json = connection.___xx__x_____xx___x_xx_(key) ?? "";
+                json = connection.GetMetaSetting(key) ?? "";
             }
             try
             {
