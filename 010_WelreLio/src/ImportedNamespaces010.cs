@@ -7,5 +7,7 @@ namespace WelreLio.Core.Serialization { }
 namespace WelreLio._xxxxx_xx____x__xx_x_x_._xx_x___x__x_x___xxxx_ { }
 // Declared by files of 008 that are not built yet (ixlerio3's part); imported, unused, by built files here.
 namespace Ixlerio.______x_xx____xxx_xx_x_ { }
-// Declared by a file of the client that is not built yet; imported by PreferencesBase.
+// Declared by files of the client or of the core that are not built yet; imported by built files of the client.
 namespace WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx { }
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___ { }
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_ { }

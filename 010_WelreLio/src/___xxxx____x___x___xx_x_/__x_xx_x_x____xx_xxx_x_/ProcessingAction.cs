@@ -5,8 +5,8 @@ public abstract class ProcessingAction
 {
     public abstract string Name { get; }
     private bool _executed;
-    private readonly WelreLio._xxxxxx__x_xxxxx__xxx__._xxxx_x_xx___xx_xx_xxxx _notifier;
-    public ProcessingAction(WelreLio._xxxxxx__x_xxxxx__xxx__._xxxx_x_xx___xx_xx_xxxx notifier)
+    private readonly WelreLio.Client.NotificationManager _notifier;
+    public ProcessingAction(WelreLio.Client.NotificationManager notifier)
     {
         _notifier = notifier;
     }
@@ -14,7 +14,7 @@ public abstract class ProcessingAction
     {
         if (_executed)
         {
-            _notifier.__x__xxx_xx___xx___x____(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decrypt("", "@Ä¢§ºÏ4Äç\u0083\rBS"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decrypt("", "!\u0098§ò\u0011"), 0, false));
+            _notifier.RaiseAlert(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("", "@Ä¢§ºÏ4Äç\u0083\rBS"), 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("", "!\u0098§ò\u0011"), 0, false));
             return;
         }
         _executed = true;

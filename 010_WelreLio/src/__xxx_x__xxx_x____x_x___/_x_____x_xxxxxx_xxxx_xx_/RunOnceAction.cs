@@ -4,9 +4,9 @@ public abstract class RunOnceAction
 {
     private bool _hasRun;
 
-    private readonly WelreLio._x_xx__xx_____xxx___x__x._x__x___xxx____xxx_xx_x_ _notifier;
+    private readonly WelreLio.Client.NotificationManager _notifier;
 
-    public RunOnceAction(WelreLio._x_xx__xx_____xxx___x__x._x__x___xxx____xxx_xx_x_ notifier)
+    public RunOnceAction(WelreLio.Client.NotificationManager notifier)
     {
         _notifier = notifier;
     }
@@ -14,7 +14,7 @@ public abstract class RunOnceAction
     public void Execute()
     {
         if (_hasRun)
-            _notifier._x___xx_x__xxxx_xxxx____(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("ÛÇÙÕò¬½µ°¬\u008C\u0098\u008AÔCjd~qKm_H$)+/\r\u0001\u0019\u0014\u0016òêëñÈÊÞÝÝ", "C\u0098£ \u0094þâÆ;¶ï["), 0, false), WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", "Nm½W&{"), 0, false));
+            _notifier.RaiseAlert(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÛÇÙÕò¬½µ°¬\u008C\u0098\u008AÔCjd~qKm_H$)+/\r\u0001\u0019\u0014\u0016òêëñÈÊÞÝÝ", "C\u0098£ \u0094þâÆ;¶ï["), 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "Nm½W&{"), 0, false));
         else
         {
             _hasRun = true;

@@ -6,13 +6,13 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__x_____xxxx___x___x____
     {
         // Fields
         private bool _hasRun;
-        private readonly global::WelreLio._x__x__xx_______xxxxx__x.__x_x___xxxxxx_xxxx_xx _reporter;
+        private readonly global::WelreLio.Client.NotificationManager _reporter;
 
         // Properties
         public abstract string Name { get; }
 
         // Constructors
-        public RunOnceTask(global::WelreLio._x__x__xx_______xxxxx__x.__x_x___xxxxxx_xxxx_xx reporter)
+        public RunOnceTask(global::WelreLio.Client.NotificationManager reporter)
         {
             _reporter = reporter;
         }
@@ -22,7 +22,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__x_____xxxx___x___x____
         {
             if (_hasRun)
             {
-                _reporter._xxx_x_xxxxx_x_xxxx_xx__(global::WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____.__x__xxx_x_xxxxxx(DecryptString(@",»º¯¬ÖÔÁÃðû¥¸ÁíÅ\", "ºü\u00ADR"), 0, false), global::WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____.__x__xxx_x_xxxxxx(DecryptString("VxTFg[H&-#1+\u001FC5\u0018öàÿùßÉÞÖÛ¥±\u009F³¯\u0082\u0084\u0080\u0094dlKsnGY[I4.!;", "ãu1\u0087j\n\u0011/¥"), 0, false));
+                _reporter.RaiseAlert(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString(@",»º¯¬ÖÔÁÃðû¥¸ÁíÅ\", "ºü\u00ADR"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecryptString("VxTFg[H&-#1+\u001FC5\u0018öàÿùßÉÞÖÛ¥±\u009F³¯\u0082\u0084\u0080\u0094dlKsnGY[I4.!;", "ãu1\u0087j\n\u0011/¥"), 0, false));
                 return;
             }
 
