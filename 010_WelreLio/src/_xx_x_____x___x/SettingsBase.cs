@@ -9,7 +9,7 @@ namespace WelreLio._xx_x_____x___x {
 
         private bool _loaded;
 
-        private readonly _xxxxx__x_xxx_xxxx_x___x.IClientDataConnectionManager _connectionManager;
+        private readonly WelreLio.Client.Data.IClientDataConnectionManager _connectionManager;
 
         protected abstract void LoadDefaults();
 
@@ -17,7 +17,7 @@ namespace WelreLio._xx_x_____x___x {
 
         private Dictionary<string, object> _values = new Dictionary<string, object>();
 
-        public SettingsBase(_xxxxx__x_xxx_xxxx_x___x.IClientDataConnectionManager connectionManager) {_connectionManager = connectionManager;
+        public SettingsBase(WelreLio.Client.Data.IClientDataConnectionManager connectionManager) {_connectionManager = connectionManager;
         }
 
         protected bool TryReadValue<T>(string key, out T value) {
@@ -25,8 +25,8 @@ namespace WelreLio._xx_x_____x___x {
             bool found = false;
             string json;
 
-            using (_xxxxx__x_xxx_xxxx_x___x._x_x_x_xxx__x__x_x_xx_x connection = _connectionManager._x_xxxxxx_x___xxx_xx_x_()) {
-                json = connection.___x__xxx_xxxxxxxx___x_(key) ?? "";
+            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection()) {
+                json = connection.GetMetaSetting(key) ?? "";
                 found = json != "";
             }
             if(!found) {value = default(T);
@@ -66,9 +66,9 @@ namespace WelreLio._xx_x_____x___x {
                 LoadDefaults();
             }
 
-            using (_xxxxx__x_xxx_xxxx_x___x._x_x_x_xxx__x__x_x_xx_x connection = _connectionManager._x_xxxxxx_x___xxx_xx_x_()) {
-                connection._x___xxxxxxx_x_x____x___(key, JsonConvert.SerializeObject(value));
-                connection.__________xx___x_xx__xx();
+            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection()) {
+                connection.SetMetaSetting(key, JsonConvert.SerializeObject(value));
+                connection.SaveChanges();
             }
 
             _values[key.ToLowerInvariant()] = value;
@@ -76,9 +76,9 @@ namespace WelreLio._xx_x_____x___x {
 
         protected void ClearValue(string key) {
 
-            using (_xxxxx__x_xxx_xxxx_x___x._x_x_x_xxx__x__x_x_xx_x connection = _connectionManager._x_xxxxxx_x___xxx_xx_x_()) {
-                connection._x___xxxxxxx_x_x____x___(key, null);
-                connection.__________xx___x_xx__xx();
+            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection()) {
+                connection.SetMetaSetting(key, null);
+                connection.SaveChanges();
             }
             _values[key.ToLowerInvariant()] = null;
         }
@@ -90,8 +90,8 @@ namespace WelreLio._xx_x_____x___x {
         protected void RegisterValue<T>(string key, T defaultValue) where T : struct {
             string json;
 
-            using (_xxxxx__x_xxx_xxxx_x___x._x_x_x_xxx__x__x_x_xx_x connection = _connectionManager._x_xxxxxx_x___xxx_xx_x_()) {
-                json = connection.___x__xxx_xxxxxxxx___x_(key) ?? "";
+            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection()) {
+                json = connection.GetMetaSetting(key) ?? "";
             }
 
             if(Overrides.ContainsKey(key.ToLowerInvariant())) {
@@ -125,8 +125,8 @@ namespace WelreLio._xx_x_____x___x {
 
             string json;
 
-            using (_xxxxx__x_xxx_xxxx_x___x._x_x_x_xxx__x__x_x_xx_x connection = _connectionManager._x_xxxxxx_x___xxx_xx_x_()) {
-                json = connection.___x__xxx_xxxxxxxx___x_(key) ?? "";
+            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection()) {
+                json = connection.GetMetaSetting(key) ?? "";
             }
 
             void StoreDefault() {
