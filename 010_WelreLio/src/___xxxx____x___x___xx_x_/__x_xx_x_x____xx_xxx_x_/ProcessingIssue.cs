@@ -3,7 +3,7 @@ public sealed class ProcessingIssue
 {
     public string Title { get; set; }
     public string Description { get; set; }
-    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx____x__xxx_xxx__xx_x_ Entity { get; set; }
+    public WelreLio.Core.Model.SyncEntityBase Entity { get; set; }
     public ProcessingAction PrimaryAction { get; set; }
     public ProcessingAction SecondaryAction { get; set; }
 }
