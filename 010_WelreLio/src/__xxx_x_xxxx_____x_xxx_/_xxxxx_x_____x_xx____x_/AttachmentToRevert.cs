@@ -62,7 +62,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_
 
         public static Guid CreateId(Guid userId, Guid brainId, Guid attachmentId)
         {
-            return __xxx_x___x_xx___x__x_._xx_x_xxx_xx_xx__x_x_xx_(userId, $"{brainId}{attachmentId}");
+            return WelreLio.Sys.GuidUtility.Create(userId, $"{brainId}{attachmentId}");
         }
         #endregion
 

@@ -60,8 +60,8 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.____xx_x_x_xxx_x_x______
             System.Guid userId,
             System.Guid brainId,
             System.Guid attachmentId) =>
-            WelreLio._xxx______xxxxx_xx__xxx_.__xxx_____x_xxx___x__x
-                ._____xx___xxx_xxxx_x__xx(
+            WelreLio.Sys.GuidUtility
+                .Create(
                     userId,
                     string.Format(
                         "{0}{1}", brainId, attachmentId));

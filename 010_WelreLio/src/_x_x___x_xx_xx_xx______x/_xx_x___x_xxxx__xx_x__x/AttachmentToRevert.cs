@@ -29,7 +29,7 @@ public sealed class AttachmentToRevert : __x__xxxx_xxx_x___x___ {
 	}
 
 	public static System.Guid CreateId(System.Guid userId, System.Guid brainId, System.Guid attachmentId) {
-		return WelreLio._xxx_x_x_xxx__xxxx__x_xx._x____x__xxx____x_xx____.___x___x__x__xx___x___x(userId, $"{brainId}{attachmentId}");
+		return WelreLio.Sys.GuidUtility.Create(userId, $"{brainId}{attachmentId}");
 	}// CreateId
 
 	public static AttachmentToRevert Create(System.Guid userId, System.Guid brainId, System.Guid attachmentId) {

@@ -29,7 +29,7 @@ public sealed class AttachmentToRevert : EntityBase
 
     public static Guid CreateId(Guid userId, Guid brainId, Guid attachmentId)
     {
-        return WelreLio.Utilities.GuidHelper.CreateFromName(userId, $"{brainId}{attachmentId}");
+        return WelreLio.Sys.GuidUtility.Create(userId, $"{brainId}{attachmentId}");
     }
 
     [Column("UserId")]
