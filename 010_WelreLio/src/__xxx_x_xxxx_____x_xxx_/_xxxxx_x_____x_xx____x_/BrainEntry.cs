@@ -14,7 +14,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_
         #region --db properties--
 
         [Column("BrainState")]
-        public _xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xxx__xx___x_____xxx_ BrainState { get; set; }
+        public WelreLio.Core.Enums.BrainState BrainState { get; set; }
 
         [Column("BrainStateContext")]
         public string BrainStateContext { get; set; }

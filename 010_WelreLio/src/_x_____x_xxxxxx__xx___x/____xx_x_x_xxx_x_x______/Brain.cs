@@ -26,7 +26,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.____xx_x_x_xxx_x_x______
         #region " BrainState + BrainStateContext "
 
         [Column("BrainState")]
-        public _xx___xx_x_xx_xxxxxx___x BrainState { get; set; }
+        public WelreLio.Core.Enums.BrainState BrainState { get; set; }
 
         [Column("BrainStateContext")]
         public string BrainStateContext { get; set; }

@@ -20,7 +20,7 @@ public class Account : __x__xxxx_xxx_x___x___, System.IComparable {
 		}
 	}// CreateBuilder
 
-	[____xx__x__x__x__x._x___x_x_x_____xxxx__x_x._xx_x_xx_x_xxxx__x____x_(______xxxxxxx____xx____x = true)]
+	[WelreLio.Data.Storage.Index(Unique = true)]
 	[System.ComponentModel.DataAnnotations.Schema.Column("UserId")]
 	public System.Guid UserId {
 		get; set;
@@ -65,7 +65,7 @@ public class Account : __x__xxxx_xxx_x___x___, System.IComparable {
 		get; set;
 	}
 
-	[____xx__x__x__x__x._x___x_x_x_____xxxx__x_x._xx_x_xx_x_xxxx__x____x_(______xxxxxxx____xx____x = true)]
+	[WelreLio.Data.Storage.Index(Unique = true)]
 	[System.ComponentModel.DataAnnotations.Schema.Column("AccountKey")]
 	public int AccountKey {
 		get; set;

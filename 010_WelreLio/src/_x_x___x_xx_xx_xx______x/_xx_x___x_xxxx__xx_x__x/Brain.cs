@@ -9,7 +9,7 @@ internal sealed class Brain : __x__xxxx_xxx_x___x___ {
 	}// CreateBuilder
 
 	[System.ComponentModel.DataAnnotations.Schema.Column("BrainState")]
-	public ____xx__x__x__x__x.__x_xxxxxx_xxxx___x___._xxx______xxx_x_x__x_x
+	public WelreLio.Core.Enums.BrainState
 		BrainState {
 		get; set;
 	}

@@ -39,7 +39,7 @@ public class ClientBrain : __x__xxxx_xxx_x___x___ {
 		get; set;
 	}
 
-	[____xx__x__x__x__x._x___x_x_x_____xxxx__x_x._xx_x_xx_x_xxxx__x____x_(______xxxxxxx____xx____x = true)]
+	[WelreLio.Data.Storage.Index(Unique = true)]
 	[System.ComponentModel.DataAnnotations.Schema.Column("BrainKey")]
 	public int BrainKey {
 		get; set;
