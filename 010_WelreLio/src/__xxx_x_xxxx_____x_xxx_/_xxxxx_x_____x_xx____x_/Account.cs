@@ -49,7 +49,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_
         #region --constant--
 
         [Column("UserId")]
-        [_x_x_x__x___x_x___x__xx(_x_x__xx_x_xx___xx_x = true)]
+        [WelreLio.Data.Storage.Index(Unique = true)]
         public Guid UserId { get; set; }
 
         [Column("Username")]
@@ -85,7 +85,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_
         public Guid EndpointId { get; set; }
 
         [Column("AccountKey")]
-        [_x_x_x__x___x_x___x__xx(_x_x__xx_x_xx___xx_x = true)]
+        [WelreLio.Data.Storage.Index(Unique = true)]
         public int AccountKey { get; set; }
         #endregion
 

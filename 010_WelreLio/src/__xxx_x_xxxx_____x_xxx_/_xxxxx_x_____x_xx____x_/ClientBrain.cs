@@ -47,14 +47,14 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_
         public bool AutoSync { get; set; }
 
         [Column("BrainKey")]
-        [_x_x_x__x___x_x___x__xx(_x_x__xx_x_xx___xx_x = true)]
+        [WelreLio.Data.Storage.Index(Unique = true)]
         public int BrainKey { get; set; }
 
         [Column("LastSyncDate")]
         public DateTime LastSyncDate { get; set; }
 
         [Column("BrainStatus")]
-        public _x___x___x_xx__ BrainStatus { get; set; }
+        public WelreLio.Client.BrainStatus BrainStatus { get; set; }
 
         [Column("ConsecutiveSyncFailureCount")]
         public int ConsecutiveSyncFailureCount { get; set; }
@@ -99,7 +99,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_
                 _x____x___x__xx_x_xxx_x = Guid.NewGuid(),
                 BrainId = brainId,
                 UserId = userId,
-                BrainStatus = _x___x___x_xx__.__xx___x_x___xx___x_
+                BrainStatus = WelreLio.Client.BrainStatus.Local
             };
         }
         #endregion

@@ -4,7 +4,6 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.____xx_x_x_xxx_x_x______
     using Microsoft.EntityFrameworkCore;
     using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 
-    using WelreLio._xxx_x__xx_x_x_xx_xxxxx_.____x__x_xx_xx_xx_x_xx_x;
 
     [Table("ClientBrains")]
     public class ClientBrain :
@@ -34,7 +33,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.____xx_x_x_xxx_x_x______
                     BrainId = brainId,
                     UserId = userId,
                     BrainStatus =
-                            _x__x_xxxx_x_______xxxx_._x_xx_xxxxxxxxx_xxxxx_x_
+                            WelreLio.Client.BrainStatus.Local
                 };
 
         public static void ConfigureModel(
@@ -114,7 +113,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.____xx_x_x_xxx_x_x______
             return (new string(chars));
         }
 
-        [_xx___xxxxxxx_x_x_xxAttribute(_xx__x_xx__xxxxxx____xx = true)]
+        [WelreLio.Data.Storage.IndexAttribute(Unique = true)]
         [Column("BrainKey")]
         public int BrainKey { get; set; }
 
@@ -135,7 +134,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.____xx_x_x_xxx_x_x______
         #region " BrainStatus "
 
         [Column("BrainStatus")]
-        public _x__x_xxxx_x_______xxxx_ BrainStatus { get; set; }
+        public WelreLio.Client.BrainStatus BrainStatus { get; set; }
 
         #endregion
 

@@ -20,7 +20,7 @@ public class ClientBrain : __x__xxxx_xxx_x___x___ {
 			_x_x_xx_xxx__xx_xx__x_x = System.Guid.NewGuid(),
 			BrainId = brainId,
 			UserId = userId,
-			BrainStatus = _xx_____xx__x_____x_x_._x__xxxx_x__xxxxxx_xxx
+			BrainStatus = WelreLio.Client.BrainStatus.Local
 		};
 	}// Create
 
@@ -64,7 +64,7 @@ public class ClientBrain : __x__xxxx_xxx_x___x___ {
 	}
 
 	[System.ComponentModel.DataAnnotations.Schema.Column("BrainStatus")]
-	public _xx_____xx__x_____x_x_ BrainStatus {
+	public WelreLio.Client.BrainStatus BrainStatus {
 		get; set;
 	}
 
