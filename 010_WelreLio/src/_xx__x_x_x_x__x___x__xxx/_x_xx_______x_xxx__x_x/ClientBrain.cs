@@ -41,7 +41,7 @@ namespace WelreLio._xx__x_x_x_x__x___x__xxx._x_xx_______x_xxx__x_x
                        Id = Guid.NewGuid(),
                        BrainId = brainId,
                        UserId = userId,
-                       BrainStatus = _xxxx_xxx_xx_xx___xx__._x__x_x_xx_xxxxx_xxxx___
+                       BrainStatus = WelreLio.Client.BrainStatus.Local
                    };
         }
 
@@ -56,7 +56,7 @@ namespace WelreLio._xx__x_x_x_x__x___x__xxx._x_xx_______x_xxx__x_x
         [Column("AutoSync")]
         public bool AutoSync { get; [UsedImplicitly] set; }
 
-        [_x__xxxxxx_xx___xxx_xx_(__x_____xxxxx_xxx_xx__x = true)]
+        [WelreLio.Data.Storage.Index(Unique = true)]
         [Column("BrainKey")]
         public int BrainKey { get; [UsedImplicitly] set; }
 
@@ -71,7 +71,7 @@ namespace WelreLio._xx__x_x_x_x__x___x__xxx._x_xx_______x_xxx__x_x
         public DateTime LastSyncDate { get; [UsedImplicitly] set; }
 
         [Column("BrainStatus")]
-        public _xxxx_xxx_xx_xx___xx__ BrainStatus { get; [UsedImplicitly] set; }
+        public WelreLio.Client.BrainStatus BrainStatus { get; [UsedImplicitly] set; }
 
         [Column("ConsecutiveSyncFailureCount")]
         public int ConsecutiveSyncFailureCount { get; [UsedImplicitly] set; }
