@@ -1,5 +1,5 @@
 using System.ComponentModel.DataAnnotations.Schema;
-using WelreLio.Sys.Brains;
+using WelreLio.Core.Enums;
 
 using DataEntity = WelreLio.Storage.Entities.EntityBase;
 

@@ -33,9 +33,9 @@ public static void OnModelCreating(bool storeGuidsAsText, ModelBuilder modelBuil
 		/// </summary>
 		[Column("BrainId")]
 		public Guid BrainId { get; set; }
-		[WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_.___x_x_xxxx__xx_x_x_____Attribute]
+		[WelreLio.Data.Storage.Index]
 		[Column("AccessType")]
-		public WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_xxxxxxx__x_x_x___xxx_ AccessType { get; set; }
+		public WelreLio.Core.Model.AccessType AccessType { get; set; }
 
 		public BrainAccessEntry()
 		{
@@ -43,7 +43,7 @@ public static void OnModelCreating(bool storeGuidsAsText, ModelBuilder modelBuil
 		}
 
 		
-		public BrainAccessEntry(Guid brainId, Guid accessorId, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_xxxxxxx__x_x_x___xxx_ accessType)
+		public BrainAccessEntry(Guid brainId, Guid accessorId, WelreLio.Core.Model.AccessType accessType)
 		{
 			Id = Guid.NewGuid();
 			BrainId = brainId;
@@ -51,14 +51,14 @@ public static void OnModelCreating(bool storeGuidsAsText, ModelBuilder modelBuil
 			AccessType = accessType;
 		}
 
-		public static explicit operator WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx__xxx_x__xxxx__x_x(BrainAccessEntry brainAccess)
+		public static explicit operator WelreLio.Client.CoreBrainAccessEntry(BrainAccessEntry brainAccess)
 		{
 			if (brainAccess == null)
 			{
 				return null;
 			}
 
-			return new WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx__xxx_x__xxxx__x_x()
+			return new WelreLio.Client.CoreBrainAccessEntry()
 			{
 				BrainId = brainAccess.BrainId,
 				AccessorId = brainAccess.AccessorId,
