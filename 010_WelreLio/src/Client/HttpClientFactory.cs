@@ -2,7 +2,7 @@ using System;
 using System.Net;
 using System.Net.Http;
 
-using WelreLio.Core.Logging;
+using WelreLio.Sys.Logging;
 
 namespace WelreLio.Client
 {
@@ -28,15 +28,15 @@ namespace WelreLio.Client
             {
                 try
                 {
-                    string proxyAddress = string.Format(Decode("O`rRh@H?zQg?xQ{=x{?3:tT?>4?liX$^WF\b2>P30a@?8*>3&?y;~&0!p_", "Yap¶f³â"), _proxySettings.ProxyHost, _proxySettings.ProxyPort);
-                    NetworkCredential proxyCredentials = new NetworkCredential(_proxySettings.ProxyUserName, _proxySettings.ProxyPassword);
+                    string proxyAddress = string.Format(Decode("O`rRh@H?zQg?xQ{=x{?3:tT?>4?liX$^WF\b2>P30a@?8*>3&?y;~&0!p_", "Yap¶f³â"), _proxySettings.Host, _proxySettings.Port);
+                    NetworkCredential proxyCredentials = new NetworkCredential(_proxySettings.UserName, _proxySettings.Password);
                     WebProxy proxy = new WebProxy(proxyAddress, false) { Credentials = proxyCredentials};
                     client = new HttpClient(new HttpClientHandler()
                     {
                         Proxy = proxy,
                         PreAuthenticate = true,
                         UseDefaultCredentials = false,
-                        Credentials = new NetworkCredential(_proxySettings.ProxyUserName, _proxySettings.ProxyPassword)
+                        Credentials = new NetworkCredential(_proxySettings.UserName, _proxySettings.Password)
                     });
                 }
                 catch (Exception ex) {
