@@ -7,5 +7,5 @@ public interface IFileSystemEventProcessor
 	/// </summary>
 	IDisposable SetPending(Tuple<Guid, Guid>? originClientInfoTokenAndID = null);
 
-	void FileSystemEvent(ClientSettingsAccessEntry settingsAccessEntry);
+	void FileSystemEvent(FileSystemEvent settingsAccessEntry);
 }
