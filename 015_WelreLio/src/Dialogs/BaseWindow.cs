@@ -14,6 +14,9 @@ namespace WelreLio
         /// <summary>The window that keeps this one from showing; none unless a subclass says so.</summary>
         protected virtual Window GetBlockingDialog() => null;
 
+        /// <summary>While this window shows, the rest of the program takes no input (a blocking dialog says so).</summary>
+        public virtual bool ShouldBlockUI => false;
+
         protected virtual void OnBeforeShow()
         {
         }
@@ -32,7 +35,7 @@ namespace WelreLio
         }
     }
 
-    public static class App
+    public static partial class App
     {
         public static DialogManager Dialogs { get; } = new DialogManager();
     }
@@ -63,6 +66,9 @@ namespace WelreLio
         }
 
         public void ReleaseModal(Window window) => modal.Remove(window);
+
+        /// <summary>An error message with its details (DistribHelpers, when a link or file can't be opened).</summary>
+        public void ShowError(string title, string message) => MessageDialog.ShowError(title, message);
 
         public void Show(Window window, Widget parent) => window.Show();
 
