@@ -5,3 +5,19 @@ global using Thought = WelreLio.Core.Model.Thought;
 // BrainEntity: the entities' base as their callers name it (they cast thoughts to it for Id, BrainId and the dates);
 // Link configures "the shared BrainEntity columns" through SyncEntityBase.
 global using BrainEntity = WelreLio.Core.Model.SyncEntityBase;
+// ___x__xxx_x_xxxx_x_x_: the entities' base under its scrambled name (the entity copies beside EntityBase derive from it and call its Configure).
+global using ___x__xxx_x_xxxx_x_x_ = WelreLio.Core.Model.SyncEntityBase;
+// BrainEntityBase: the brain rows' base as the BrainUser copies name it (they configure it by OnModelCreating / ConfigureModel).
+global using BrainEntityBase = WelreLio.Core.Data.BrainDataInfo;
+// The scrambled copy of WelreLio.Core.Models (folder _x_xx__xx_____xxx___x__x/____xx__xxxx__x__x_xx_x) names its enums so
+// (align.py pairs its UserInfo with Core/Models/AccountInfo.2.cs; its grant record's access reads None/Reader/Writer/Owner/PublicReader).
+global using _xx__xx__xxx__x_x__xx__x = WelreLio.Core.Models.AuthProviderType;
+global using _xxx_x__xxxxx____x_x = WelreLio.Core.Models.AccessLevel;
+// __xx__xxxx_xx__xx__x__: a field definition's data type under its scrambled name (its callers read .Integer).
+global using __xx__xxxx_xx__xx__x__ = WelreLio.Core.Enums.FieldDataType;
+// _x__xxx__xxxx__x__xxxxxx: the entities' base in another scrambled copy (its callers cast links and attachments to it, and call its Configure);
+// ___x____x_xx_x__x_x_xx: AuthProviderType there (align.py pairs that copy's AccountInfo with Core/Models/AccountInfo.2.cs).
+global using _x__xxx__xxxx__x__xxxxxx = WelreLio.Core.Model.SyncEntityBase;
+global using ___x____x_xx_x__x_x_xx = WelreLio.Core.Models.AuthProviderType;
+// _x_xxx___xxxx_xx__xx_xxx: the entities' base in a third scrambled copy (align.py pairs its BrainSetting with Core/Models/BrainSetting.2.cs).
+global using _x_xxx___xxxx_xx__xx_xxx = WelreLio.Core.Model.SyncEntityBase;
