@@ -20,7 +20,7 @@ public class ClientBrain : __x__xxxx_xxx_x___x___ {
 			_x_x_xx_xxx__xx_xx__x_x = System.Guid.NewGuid(),
 			BrainId = brainId,
 			UserId = userId,
-			BrainStatus = _xx_____xx__x_____x_x_._x__xxxx_x__xxxxxx_xxx
+			BrainStatus = WelreLio.Client.BrainStatus.Local
 		};
 	}// Create
 
@@ -39,7 +39,7 @@ public class ClientBrain : __x__xxxx_xxx_x___x___ {
 		get; set;
 	}
 
-	[____xx__x__x__x__x._x___x_x_x_____xxxx__x_x._xx_x_xx_x_xxxx__x____x_(______xxxxxxx____xx____x = true)]
+	[WelreLio.Data.Storage.Index(Unique = true)]
 	[System.ComponentModel.DataAnnotations.Schema.Column("BrainKey")]
 	public int BrainKey {
 		get; set;
@@ -64,7 +64,7 @@ public class ClientBrain : __x__xxxx_xxx_x___x___ {
 	}
 
 	[System.ComponentModel.DataAnnotations.Schema.Column("BrainStatus")]
-	public _xx_____xx__x_____x_x_ BrainStatus {
+	public WelreLio.Client.BrainStatus BrainStatus {
 		get; set;
 	}
 
