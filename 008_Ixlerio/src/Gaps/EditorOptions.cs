@@ -1,0 +1,42 @@
+// Gap: the editor's static options, Ixlerio.____xxx___x____x___x_x, declared nowhere. The client settings (010) and
+// the desktop start (015 DesktopApp) write them, the editor files read them; typed from those assignments and reads.
+// The member the client settings type with Ixlerio._xxxxxx_x_xx_xxxxx_xx__ (declared nowhere, shape unknown) is left out.
+namespace Ixlerio
+{
+    public static class ____xxx___x____x___x_x
+    {
+        // folders (paths the desktop start hands in)
+        public static string _xx_x_xxx_xx_x___xx__x;
+        public static string _xxx____xxx___xx_x_xx_x;
+        public static string _x_xxx___xxx__x_xxx_;
+        public static string _x_x___xxx_xxxxxx_x__x__;
+
+        // numbers
+        public static int _x_x____x_xxxxxxxxx_x_;
+        public static float _xx_x__xx_xxxx_xx_xxx___;
+        public static double ____x__xx_xxx__xx__xxx_;
+
+        // switches
+        public static bool ____xx__xx_xx__x__x_;
+        public static bool _x_x__x___xxx____x__xx;
+        public static bool _x__xx____x_x_xx_x___x__;
+        public static bool __xxxx_xx_x_x_x__x____xx;
+        public static bool _xxx_xxx_x_xx_x____x_x;
+        public static bool ___x_x___xx___x___xx____;
+        public static bool _xx______xx______xxxx___;
+        public static bool _x_x___xxx_x_x__x_xx_x_;
+        public static bool ____x_______xx__xxx_x_xx;
+        public static bool ___xxxx_xx_____xxx__x_x_;
+        public static bool _xxx__xxxxxxxx_xxxxxx_x;
+        public static bool _x__xx_xx___x______x_x_;
+        public static bool _xx____xx_xx_x__x____xxx;
+        public static bool ___x__x_____x__x_xxx____;
+        public static bool _xxxxx_xx_x_x_x_xxxx_xxx;
+        public static bool ____x__x_xx____xxx___xxx;
+        public static bool _x_xx__xx_x____x_x_x_xxx;
+        public static bool _xxxxx__x__xxx_xxx_x___x;
+        public static bool ___xx__x____x___xxxxx_;
+        public static bool _xxx___x___xxxxxx__xxx__;
+        public static bool ___xx_____xxx____xx_x_xx;
+    }
+}
