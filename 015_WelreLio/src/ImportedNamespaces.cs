@@ -249,7 +249,6 @@ namespace WelreLio.Component.ScriptEngine { }
 namespace WelreLio.Components.Editors { }
 namespace WelreLio.Components._x__x_xxx__x_x_xxx { }
 namespace WelreLio.Configuration { }
-namespace WelreLio.Content { }
 namespace WelreLio.Contracts._x_xxx_xxx__x_xxx__xxxx { }
 namespace WelreLio.Control { }
 namespace WelreLio.Controllers { }
