@@ -1,0 +1,46 @@
+// Gap: Layout/Arranger.cs animates a widget's width, height or bounds from the ArrangeInfo it is given, and places a
+// widget in its parent canvas through CanvasHelper.SetBounds; neither is declared in the tree. Written from the Arranger's
+// use of them.
+using System;
+
+namespace WelreLio.Layout
+{
+    /// <summary>One animation of a widget: which value moves, from where to where, over how many milliseconds.</summary>
+    public class ArrangeInfo
+    {
+        public enum ArrangeValueType
+        {
+            Width,
+            Height,
+            Rectangle,
+        }
+
+        public ArrangeValueType ValueType { get; set; }
+
+        /// <summary>When the animation starts, on the clock of Environment.TickCount (the time it is made).</summary>
+        public int StartTime { get; set; } = Environment.TickCount;
+
+        /// <summary>Length of the animation in milliseconds.</summary>
+        public double Duration { get; set; }
+
+        public double FromValue { get; set; }
+
+        public double ToValue { get; set; }
+
+        public Xwt.Rectangle FromRect { get; set; }
+
+        public Xwt.Rectangle ToRect { get; set; }
+
+        /// <summary>Called with each value the animation applies.</summary>
+        public Action<object> AnimationExecutionHandler { get; set; }
+
+        /// <summary>Called once the animation has applied its end value.</summary>
+        public Action AnimationCompletedHandler { get; set; }
+    }
+
+    public static class CanvasHelper
+    {
+        /// <summary>Places a child of the canvas at the given bounds.</summary>
+        public static void SetBounds(Xwt.Canvas canvas, Xwt.Widget child, Xwt.Rectangle bounds) => canvas.SetChildBounds(child, bounds);
+    }
+}
