@@ -34,5 +34,27 @@ namespace WelreLio.Tests
             Assert.Equal(target, canvas.GetChildBounds(child));
             Assert.Equal(target, last);
         }
+
+        // A width animation ends with the widget asking for the end width, then says it has completed.
+        [Fact]
+        public void WidgetAnimator_AnimatesAWidgetToItsEndWidth()
+        {
+            Xwt.Application.Initialize();
+            var widget = new Xwt.Label("x") { WidthRequest = 10 };
+            var done = new ManualResetEventSlim();
+
+            new WelreLio.Animation.WidgetAnimator().Animate(widget, new WelreLio.Animation.WidgetAnimation
+            {
+                Property = WelreLio.Animation.WidgetAnimation.AnimatedProperty.Width,
+                StartValue = 10,
+                EndValue = 250,
+                Duration = 60,
+                Completed = done.Set,
+            });
+            Xwt.Application.MainLoop();
+
+            Assert.True(done.Wait(5000));
+            Assert.Equal(250, widget.WidthRequest);
+        }
     }
 }
