@@ -1,6 +1,9 @@
-// Gap: Layout/Arranger.cs animates a widget's width, height or bounds from the ArrangeInfo it is given, and places a
-// widget in its parent canvas through CanvasHelper.SetBounds; neither is declared in the tree. Written from the Arranger's
-// use of them.
+// Gap: Layout/Arranger.cs animates a widget's width, height or bounds from the ArrangeInfo it is given (declared nowhere
+// in the tree; written from the Arranger's use of it), and places a widget in its parent canvas through
+// CanvasHelper.SetBounds: the canvas helper of the tree is WelreLio.CanvasLayout (Widgets/CanvasLayout.cs), which the
+// canvases of other folders also call CanvasHelper.
+global using CanvasHelper = WelreLio.CanvasLayout;
+
 using System;
 
 namespace WelreLio.Layout
@@ -36,11 +39,5 @@ namespace WelreLio.Layout
 
         /// <summary>Called once the animation has applied its end value.</summary>
         public Action AnimationCompletedHandler { get; set; }
-    }
-
-    public static class CanvasHelper
-    {
-        /// <summary>Places a child of the canvas at the given bounds.</summary>
-        public static void SetBounds(Xwt.Canvas canvas, Xwt.Widget child, Xwt.Rectangle bounds) => canvas.SetChildBounds(child, bounds);
     }
 }

@@ -12,7 +12,7 @@ namespace WelreLio
         public static void FillChild(Canvas canvas, Widget child, Rectangle bounds) => SetChildBounds(canvas, child, bounds);
         public static void Fill(Canvas canvas, Widget child, Rectangle bounds) => SetChildBounds(canvas, child, bounds);
         public static void Place(Canvas canvas, Widget child, Rectangle bounds) => SetChildBounds(canvas, child, bounds);
-        public static void PlaceChild(Canvas canvas, Widget child, Rectangle bounds) => SetChildBounds(canvas, child, bounds);
+        public static void PlaceChild(this Canvas canvas, Widget child, Rectangle bounds) => SetChildBounds(canvas, child, bounds);
         public static void Layout(Canvas canvas, Widget child, Rectangle bounds) => SetChildBounds(canvas, child, bounds);
         public static void AddChild(Canvas canvas, Widget child) => canvas.AddChild(child);
         public static void AddOnTop(Canvas canvas, Widget child) => canvas.AddChild(child);

@@ -1,5 +1,5 @@
 // Gap: the themed widgets read their colours from ThemeColors; the values are the light theme's
-// BackgroundColor, ForegroundColor and AlertColor of WelreLio.Desktop.Colors (Desktop/Colors.cs).
+// BackgroundColor, ForegroundColor, AlertColor, BorderColor and DividerColor of WelreLio.Desktop.Colors (Desktop/Colors.cs).
 using Xwt.Drawing;
 
 namespace WelreLio
@@ -9,5 +9,7 @@ namespace WelreLio
         public static Color Background { get; } = new Color(0.9, 0.9, 0.9);
         public static Color Foreground { get; } = new Color(0.0, 0.0, 0.0);
         public static Color Alert { get; } = new Color(1.0, 0.0, 0.0, 1.0);
+        public static Color BorderColor { get; } = new Color(0.85, 0.85, 0.85);
+        public static Color Divider { get; } = new Color(0.85, 0.85, 0.85);
     }
 }
