@@ -343,6 +343,7 @@ namespace WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x
     {
         public static ILogger __xxxx_x__xxxx_xx_x__xx(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
         public static ILogger __xxxx_x__xxxx_xx_x__xx(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static void ____xx_______x___xxxxxxx(string path) => WelreLio.Sys.Logging.LogManager.SetLogFile(path);
     }
 
     public class _x__x_xxxx__xx_x__x_xx_ : WelreLio.Sys.Logging.LogMessage
@@ -480,6 +481,8 @@ namespace WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__
     {
         void ___xx__x__xx___x__x_x_x(string message, int line = 0) => Info(message, line);
         void _xxxxxx_xxx____________x(string message, int line = 0) => Error(message, line);
+        void _x___x_x_xxx_xxx_xxx_x(string message, int line = 0) => Warn(message, line);
+        void ____xx_xxxx___xxxx_xxx(string message, int line = 0) => Trace(message, line);
     }
 
     public static class __x_xx__x_x____x____x_x_
