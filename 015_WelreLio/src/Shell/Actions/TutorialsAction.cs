@@ -11,7 +11,7 @@ namespace WelreLio.Shell.Actions
     {
         protected override void Execute(ActionContext context)
         {
-            SystemHelper.OpenUrl(Unscramble("º\u00AD\u0094\u0097ÔÚÓs|e7TOKWN\"#?v<\t\0[\u000F÷ýÿå÷ÄÀÀ", "Ù\u0015H\u009BnÐãbqä÷Ú"), true);
+            WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.LaunchUrl(Unscramble("º\u00AD\u0094\u0097ÔÚÓs|e7TOKWN\"#?v<\t\0[\u000F÷ýÿå÷ÄÀÀ", "Ù\u0015H\u009BnÐãbqä÷Ú"), true);
         }
 
         private static string Unscramble(string text, string key)
