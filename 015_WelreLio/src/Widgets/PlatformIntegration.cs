@@ -1,4 +1,4 @@
-// Stand-in for the host platform's accessibility and screen services that the themed widgets call
+// Stand-in for the host platform's accessibility, control style and screen services that the themed widgets call
 // (the macOS and Windows front ends own the native side); the flags are the program's own settings.
 using System;
 using System.Runtime.CompilerServices;
@@ -51,6 +51,16 @@ namespace WelreLio.Widgets
     }
 }
 
+namespace WelreLio.Controls
+{
+    /// <summary>The host platform as the controls of this folder name it (a namespace WelreLio.Ui hides any such type).</summary>
+    internal static class Ui
+    {
+        public static PlatformServices.UiPlatform Backend => PlatformServices.UiPlatform.Instance;
+        public static bool IsDarkTheme => PlatformServices.UiPlatform.IsDarkTheme;
+    }
+}
+
 namespace PlatformServices
 {
     public class UiPlatform
@@ -74,6 +84,11 @@ namespace PlatformServices
         public void SetMenuAccessibility(Menu menu, string label) => SetMenuAccessibleText(menu, label);
         public void RegisterForUiTesting(Widget widget, string label, string description) => SetAccessibleText(widget, label, description);
         public void RegisterMenuForUiTesting(Menu menu, string label) => SetMenuAccessibleText(menu, label);
+
+        readonly ConditionalWeakTable<Widget, string> styles = new ConditionalWeakTable<Widget, string>();
+
+        /// <summary>Gives the widget the host's named control style (the themed controls of Controls/ pick the light or dark one).</summary>
+        public void SetStyle(Widget widget, string styleName, object options) => styles.AddOrUpdate(widget, styleName);
         public Rectangle GetScreenBounds(Widget widget) => widget.ScreenBounds;
     }
 }
