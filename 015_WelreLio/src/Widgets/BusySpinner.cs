@@ -10,7 +10,7 @@ namespace WelreLio.Widgets
 
 		protected override void Dispose(bool disposing) {
 			base.Dispose(disposing);
-			__x_xx___x__xxx____xx_._xxx_xxx_x_xxxx___xxxx_._xx_x__x_xx_x_xx___x__x_(OnTick);
+			DesktopApp.AnimationTimer.Unsubscribe(OnTick);
 		}
 
 		private void OnTick(object sender, EventArgs e) {
@@ -25,9 +25,9 @@ namespace WelreLio.Widgets
 
 		public BusySpinner() {
 			startTime = DateTime.Now;
-			__x_xx___x__xxx____xx_._xxx_xxx_x_xxxx___xxxx_._x_____xx___x_xx_x_x_xxx(OnTick);
+			DesktopApp.AnimationTimer.Subscribe(OnTick);
 			WidthRequest = (HeightRequest = 20.0);
-			if (__x_xx___x__xxx____xx_._____xxx_x___xxx___x____) {
+			if (DesktopApp.IsDarkMode) {
 				SpokeColor = Colors.White;
 			}
 		}

@@ -48,6 +48,8 @@ namespace WelreLio.Widgets
     {
         public static bool AlternateTestNames => DesktopIntegration.UseAlternateLabels;
         public static PlatformServices.UiPlatform Platform => PlatformServices.UiPlatform.Instance;
+        public static AnimationTimer AnimationTimer { get; } = new AnimationTimer();
+        public static bool IsDarkMode => PlatformServices.UiPlatform.IsDarkTheme;
     }
 }
 

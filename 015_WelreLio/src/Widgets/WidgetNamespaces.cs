@@ -32,3 +32,4 @@ global using ListEntry = WelreLio.__x_xxxx____xx_xxx_xx.ListEntry;
 // WelreLio.Desktop.Actions, which their usings don't reach.
 global using BrainAction = WelreLio.Desktop.Actions.BrainAction;
 global using ActionBase = WelreLio.Desktop.Actions.ActionBase;
+global using BusySpinner = WelreLio.Widgets.BusySpinner;
