@@ -92,5 +92,10 @@ namespace PlatformServices
         /// <summary>Gives the widget the host's named control style (the themed controls of Controls/ pick the light or dark one).</summary>
         public void SetStyle(Widget widget, string styleName, object options) => styles.AddOrUpdate(widget, styleName);
         public Rectangle GetScreenBounds(Widget widget) => widget.ScreenBounds;
+
+        readonly ConditionalWeakTable<MenuItem, string> menuItemStyles = new ConditionalWeakTable<MenuItem, string>();
+
+        /// <summary>Gives the menu item the host's named menu style (Widgets/MenuStyling.cs picks the light or dark one).</summary>
+        public void SetMenuItemStyle(MenuItem item, string styleName) => menuItemStyles.AddOrUpdate(item, styleName);
     }
 }
