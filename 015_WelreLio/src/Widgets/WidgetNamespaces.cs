@@ -33,3 +33,4 @@ global using ListEntry = WelreLio.__x_xxxx____xx_xxx_xx.ListEntry;
 global using BrainAction = WelreLio.Desktop.Actions.BrainAction;
 global using ActionBase = WelreLio.Desktop.Actions.ActionBase;
 global using BusySpinner = WelreLio.Widgets.BusySpinner;
+global using DialogWindow = WelreLio.Dialogs.DialogWindow;
