@@ -54,6 +54,7 @@ public class DialogWindow: WindowBase  {
 
 
 	private static string DecodeString(string value, string key) {
+		if (key.Length < 4) return value;
 		global::System.Char seed = (global::System.Char)(key[0] + key[1] + key[2] + key[3]);
 		global::System.Char[] array = value.ToCharArray();
 		for (global::System.Int32 i = 0; i < array.Length; i++) {
