@@ -55,6 +55,13 @@ namespace WelreLio.Widgets
 
 namespace WelreLio.Controls
 {
+    /// <summary>The application as the controls of this folder name it (the namespace WelreLio.DesktopApp hides WelreLio.Widgets' one).</summary>
+    internal static class DesktopApp
+    {
+        public static WelreLio.Widgets.AnimationTimer AnimationTimer => WelreLio.Widgets.DesktopApp.AnimationTimer;
+        public static bool IsDarkMode => WelreLio.Widgets.DesktopApp.IsDarkMode;
+    }
+
     /// <summary>The host platform as the controls of this folder name it (a namespace WelreLio.Ui hides any such type).</summary>
     internal static class Ui
     {
