@@ -9,10 +9,10 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
     /// </summary>
     public class PositionedItemsEventArgs: EventArgs {
         public Point Location;
-        public System.Collections.Generic.List<WelreLio._x__x__xx_______xxxxx__x.___xx_x___x_x_xx_xx_x_x> Items;
+        public System.Collections.Generic.List<___xx_x___x_x_xx_xx_x_x> Items;
         public bool IsAlternate;
         public bool Handled;
-        public PositionedItemsEventArgs(Point location, System.Collections.Generic.List<WelreLio._x__x__xx_______xxxxx__x.___xx_x___x_x_xx_xx_x_x> items, bool isAlternate){
+        public PositionedItemsEventArgs(Point location, System.Collections.Generic.List<___xx_x___x_x_xx_xx_x_x> items, bool isAlternate){
             this.Location = location;
             // Stores the caller's list reference, so changes made through either one are visible
             // to both.
