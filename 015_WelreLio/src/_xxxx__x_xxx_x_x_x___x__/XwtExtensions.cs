@@ -206,9 +206,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			return new Color(color.Red / 255.0, color.Green / 255.0, color.Blue / 255.0, color.Alpha / 255.0);
 		}
 
-		public static _x__xx________xx___x___x._xx__xxx__x_x______x_ ToCoreColor(this SKColor color)
+		public static WelreLio.Graphics.ArgbColor ToCoreColor(this SKColor color)
 		{
-			return _x__xx________xx___x___x._xx__xxx__x_x______x_.__xx_xx_xxxx_____xxx_x((int)color.Alpha, (int)color.Red, (int)color.Green, (int)color.Blue);
+			return WelreLio.Graphics.ArgbColor.FromArgb((int)color.Alpha, (int)color.Red, (int)color.Green, (int)color.Blue);
 		}
 
 		public static void RoundedRectangleWithArrow(this Xwt.Drawing.Context context, Rectangle rect, double radius, XwtExtensions.ArrowSide arrowSide, double arrowSize, double arrowPosition = 0.5)
