@@ -22,8 +22,8 @@ namespace WelreLio.___xxxxx___x____x_______
         public void SetAcceptButton(string text, Action onAccept)
         {
             __xxxx___x__xxx_x___xx = new __x__x__x___x______xxxx_(text);
-            if (WelreLio._x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx_x_x__xxxx___xxx__x || 
-                WelreLio._x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx___x_x_xx__xxx_xx___ &&
+            if (WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText || 
+                WelreLio.WelreLio.Common.PlatformInfo.IsGtk &&
                 (Environment.OSVersion.Version.Major >= 14))
             {
                 __xxxx___x__xxx_x___xx.IsDefault = true;

@@ -27,10 +27,10 @@ namespace WelreLio.___xxxxx___x____x_______
 
 		private void Initialize()
 		{
-			if (_x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx_x_x__xxxx___xxx__x)
+			if (WelreLio.Common.PlatformInfo.SupportsAccessibleText)
 			{
-				_xx__xx__x_x_xxx_xx_x_x_.____x_____xx_x____xxxx__.________x__xxx_____x_x_x(this,
-					_xx__xx__x_x_xxx_xx_x_x_._x_xxxxxx____x_x__xx ? DecodeString("ÌîäöéÄÖÜ\u0082²º¡³\u008D", "\u0002\u0006>BSÇêH") : DecodeString("ª\u0084\u0093\u0093wG~|zdX@O-'", "LAÈ\u0090mß"), null);
+				PlatformServices.UiPlatform.Instance.SetAccessibleText(this,
+					PlatformServices.UiPlatform.IsAccessibilityActive ? DecodeString("ÌîäöéÄÖÜ\u0082²º¡³\u008D", "\u0002\u0006>BSÇêH") : DecodeString("ª\u0084\u0093\u0093wG~|zdX@O-'", "LAÈ\u0090mß"), null);
 			}
 		}
 

@@ -16,17 +16,15 @@ namespace WelreLio.___xxxxx___x____x_______
 
 			Initialize();
 
-			if (_x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx_x_x__xxxx___xxx__x && _xx__xx__x_x_xxx_xx_x_x_
-				._x_xxxxxx____x_x__xx)
+			if (WelreLio.Common.PlatformInfo.SupportsAccessibleText && PlatformServices.UiPlatform.IsAccessibilityActive)
 			{
-				_xx__xx__x_x_xxx_xx_x_x_.____x_____xx_x____xxxx__.
-					________x__xxx_____x_x_x(this, null, DecodeString("", "M5ñ.d\u000Bä®ãm"));
+				PlatformServices.UiPlatform.Instance.SetAccessibleText(this, null, DecodeString("", "M5ñ.d\u000Bä®ãm"));
 			}
 		}
 
 		private void Initialize()
 		{
-			TextColor = __xx___xx__xx_xxxxx_x_._x_x__x__x_x_x_xxxxx_x__;
+			TextColor = global::Styling.UiColors.Text;
 		}
 
 		static string DecodeString(string text, string key)

@@ -112,7 +112,7 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 		{
 			string cancelLabel = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", ""), 0, false);
 			string answer;
-			if (_x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx___x_x_xx__xxx_xx___)
+			if (WelreLio.Common.PlatformInfo.IsGtk)
 			{
 				answer = _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx.___xx_x______x___x__x_x_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("\u0016\u000B\u001D\u001B\töÍùöòÊË\u009Dî¨¼£³", ""), 0, false), _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("ßðÔÄÀÍ\u0084®¯¹³\u0084Ä¦\u0099rig{{jGAWM2$:<6\u00065\u000F\u0017öøúôÆêÝ×Ôª", "ñµ\u0019Õ?\u009Cåé"), new string[] { Path.GetFileName(_filePath), ((__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_)_context).____x_x___x__x_xx___x_xx.__x_xxxxxx_x__xx_x_xxxxx }), new string[]
 				{
@@ -240,7 +240,7 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 	private void WriteImportLog(List<_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.___x__xxx_x_xxxx_x_x_> items, string filePath)
 	{
 		StringBuilder stringBuilder = new StringBuilder();
-		string value = (_x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx_x_x__xxxx___xxx__x ? DecodeString("®hfkyjW", "DS\u0084ÝM") : DecodeString("ÿøÃèý", "\rû®ÚÛ\u000Bá"));
+		string value = (WelreLio.Common.PlatformInfo.SupportsAccessibleText ? DecodeString("®hfkyjW", "DS\u0084ÝM") : DecodeString("ÿøÃèý", "\rû®ÚÛ\u000Bá"));
 		stringBuilder.Append(DecodeString("", "") + Assembly.GetEntryAssembly().GetName().Version?.ToString() + DecodeString("Ù", "") + value + DecodeString("ÑÕ ", "Á±µÈû\u008C") + ___xxxxx_xxxxxx_x_xxx___._xxx___xx__x_xxx__x___x_ + Environment.NewLine);
 		stringBuilder.Append(DateTime.UtcNow.ToString(DecodeString("`Y^W\u0018q\u000Eg5<\u007F.%N\u0016ï³ãä", "«ÂfD\u0086X")) + Environment.NewLine);
 		stringBuilder.Append(DecodeString("fXCWM5m0.\u0010\0\u001E\u0010^ìáãõÓÜ\u008FÐÏ«¦ò", "") + filePath + Environment.NewLine);
@@ -271,7 +271,7 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 		List<string> list = new List<string>();
 		foreach (string extension in _selectedImporter._xx_x_x_x_xx_xx_x____x)
 		{
-			string item = (_x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx___x_x_xx__xxx_xx___ ? extension : (DecodeString("\u0007\u001A", "ÙGEÆ") + extension));
+			string item = (WelreLio.Common.PlatformInfo.IsGtk ? extension : (DecodeString("\u0007\u001A", "ÙGEÆ") + extension));
 			list.Add(item);
 		}
 		_filePath = "";
@@ -467,7 +467,7 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 		_fileBox.PackStart(fileLabel);
 		_fileNameEntry = new __x__x_x___x_xx_xxxx___x();
 		_fileNameEntry.PlaceholderText = DecodeLayoutString("\u0008\"t=\u000B\u0005\u0015W\rààöùÕÍË", "-×\u009C¤Ì§c");
-		if (_x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx___x_x_xx__xxx_xx___)
+		if (WelreLio.Common.PlatformInfo.IsGtk)
 		{
 			_fileNameEntry.MarginTop = 5.0;
 			_fileNameEntry.MarginBottom = 7.0;
@@ -488,7 +488,7 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 		_importButton = new __x__x__x___x______xxxx_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeLayoutString("", "h=v,o÷CÓÅ\u00174v"), 0, false));
 		_chooseFileButton = new __x__x__x___x______xxxx_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeLayoutString("\u000B$ 8,\u0011(\u001A\u001Bíçè¸ÎÁÇ×Ú´\u0081¡¹¸\u0086\u0098", ""), 0, false));
 		___x____x_____x_xxxxxx_._xxxxxx__x_xxx___xx_xxxx(new Widget[] { _cancelButton, _importButton, _chooseFileButton });
-		if (_x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx___x_x_xx__xxx_xx___)
+		if (WelreLio.Common.PlatformInfo.IsGtk)
 		{
 			hBox2.PackEnd(_importButton);
 			hBox2.PackEnd(_chooseFileButton);
@@ -513,7 +513,7 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 		helpWidget.Margin = 1.0;
 		_helpBox = new HBox
 		{
-			BackgroundColor = __xx___xx__xx_xxxxx_x_._x__x__x_xxxx_x_x_x_xx_
+			BackgroundColor = global::Styling.UiColors.ControlBackground
 		};
 		_helpBox.PackStart(helpWidget, true);
 		vBox3.PackStart(_helpBox);

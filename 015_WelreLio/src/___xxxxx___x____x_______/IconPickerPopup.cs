@@ -136,8 +136,8 @@ public class IconPickerPopup : __xx__x__x_x__xx_____xxx
     private void BuildLayout()
     {
         // Set window size
-        Height = ((WelreLio._x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx_x_x__xxxx___xxx__x ? 424 : 432) + 20);
-        Width = ((WelreLio._x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx_x_x__xxxx___xxx__x ? 590 : 570) + 20);
+        Height = ((WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText ? 424 : 432) + 20);
+        Width = ((WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText ? 590 : 570) + 20);
 
         cellSize = iconSize + iconPadding * 2;
         Canvas mainCanvas = new Canvas();
@@ -199,7 +199,7 @@ public class IconPickerPopup : __xx__x__x_x__xx_____xxx
         // --- Right Panel: Results ---
         scrollView = new _xxx_x_xxxxxx__x___xxxxx()
         {
-            BackgroundColor = _xx__xx__x_x_xxx_xx_x_x_._x_xxxxxx____x_x__xx
+            BackgroundColor = PlatformServices.UiPlatform.IsAccessibilityActive
                 ? new Color(0.25, 0.25, 0.25)
                 : new Color(0.75, 0.75, 0.75),
             Margin = 1,

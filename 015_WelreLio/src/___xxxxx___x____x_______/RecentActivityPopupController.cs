@@ -178,7 +178,7 @@ namespace WelreLio.___xxxxx___x____x_______
 			{
 				_countLabel.Text = Strings._x____x_x______x_______x(DecodeString("", ""), new string[] { total.ToString(DecodeString("Û¬", "")), _days.ToString(DecodeString("\u001Ci", "\u001D,ÄD\u0093")) });
 				_countLabel.TooltipText = "";
-				_countLabel.TextColor = __xx___xx__xx_xxxxx_x_._x_x__x__x_x_x_xxxxx_x__;
+				_countLabel.TextColor = global::Styling.UiColors.Text;
 			}
 
 			if (_selectedDatabase == null)

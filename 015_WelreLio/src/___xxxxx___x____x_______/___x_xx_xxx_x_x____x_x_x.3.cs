@@ -33,7 +33,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				{
 					isChecked = checkedTagIds.Contains(tag.Id);
 					tagImage = new _x__x_x__xx_xx_xx_x__xx(tag, isChecked, depth * 16, 16, brain);
-					if (_x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx___x_x_xx__xxx_xx___ && isChecked)
+					if (WelreLio.Common.PlatformInfo.IsGtk && isChecked)
 					{
 						CheckBoxMenuItem checkedMenuItem = _xx_x____x_xxx_xxx_xx._x__xx__xxx___x_x_xxx_x("", false);
 						checkedMenuItem.Image = tagImage;
@@ -114,7 +114,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
 		private static void _xxxxx__x___x____xxx___(Xwt.Drawing.Image image, MenuItem menuItem)
 		{
-			if (_x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx_x_x__xxxx___xxx__x)
+			if (WelreLio.Common.PlatformInfo.SupportsAccessibleText)
 			{
 				double spaceWidth = 3.25;
 				double imageMargin = 35.0;
@@ -192,7 +192,7 @@ namespace WelreLio.___xxxxx___x____x_______
 		public static MenuItem _x__xx_xxx_xx_____xx__()
 		{
 			Xwt.SeparatorMenuItem separatorMenuItem = new Xwt.SeparatorMenuItem();
-			_xx__xx__x_x_xxx_xx_x_x_.____x_____xx_x____xxxx__.__x_xx_xx_xx_x___xx_xxx_(separatorMenuItem, _xx__xx__x_x_xxx_xx_x_x_._x_xxxxxx____x_x__xx ? _xxxxxx__xx_x__xxxx_xx("\u008C®¤¶©\u0084\u0096\u009CLmacNA[SK!3!'", "(Ò>\u008F\\ù1M+s]Ñ") : _xxxxxx__xx_x__xxxx_xx("WKNXCs*(6\u0017\u0004\u0006\u001A%\u0018ôêàøÔÈÜ", "$\u0006¦J-¶xZKD\u0002²"));
+			_xx__xx__x_x_xxx_xx_x_x_.____x_____xx_x____xxxx__.__x_xx_xx_xx_x___xx_xxx_(separatorMenuItem, PlatformServices.UiPlatform.IsAccessibilityActive ? _xxxxxx__xx_x__xxxx_xx("\u008C®¤¶©\u0084\u0096\u009CLmacNA[SK!3!'", "(Ò>\u008F\\ù1M+s]Ñ") : _xxxxxx__xx_x__xxxx_xx("WKNXCs*(6\u0017\u0004\u0006\u001A%\u0018ôêàøÔÈÜ", "$\u0006¦J-¶xZKD\u0002²"));
 			return separatorMenuItem;
 		}
 	}

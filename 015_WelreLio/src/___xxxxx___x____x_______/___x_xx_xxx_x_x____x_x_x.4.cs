@@ -196,7 +196,7 @@ public partial class ___x_xx_xxx_x_x____x_x_x
 
 	public static void ___xxx__xxxx_xxxx_x__x_x(Xwt.MenuItem menuItem)
 	{
-		_xx__xx__x_x_xxx_xx_x_x_.____x_____xx_x____xxxx__.__x_xx_xx_xx_x___xx_xxx_(menuItem, _xx__xx__x_x_xxx_xx_x_x_._x_xxxxxx____x_x__xx ? _xxxxxx__xx_x__xxxx_xx("", "çvj@V") : _xxxxxx__xx_x__xxxx_xx("çÛÞ¨³\u0083º¸\u0086§\u0094\u0096uNzpq", "3\u0014;)ÖBl"));
+		_xx__xx__x_x_xxx_xx_x_x_.____x_____xx_x____xxxx__.__x_xx_xx_xx_x___xx_xxx_(menuItem, PlatformServices.UiPlatform.IsAccessibilityActive ? _xxxxxx__xx_x__xxxx_xx("", "çvj@V") : _xxxxxx__xx_x__xxxx_xx("çÛÞ¨³\u0083º¸\u0086§\u0094\u0096uNzpq", "3\u0014;)ÖBl"));
 	}
 
 	private static Xwt.MenuItem _x__x_x__xxx_x_xxx__xx__(_x_x________xx_xx_xxxx_ widget)

@@ -473,7 +473,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
         public static Menu _x_x__xx_xxx____x_x_xx(__xxxx_xxxx___x__xxx_xx_ owner)
         {
-            if (owner != null && owner._____xx__x__xx_xx__xxx_ && WelreLio._x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx_x_x__xxxx___xxx__x)
+            if (owner != null && owner._____xx__x__xx_xx__xxx_ && WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText)
             {
                 owner.MainMenu = null;
                 return null;
@@ -485,7 +485,7 @@ namespace WelreLio.___xxxxx___x____x_______
             if (owner != null)
             {
                 owner.MainMenu = menu;
-                _xx__xx__x_x_xxx_xx_x_x_.____x_____xx_x____xxxx__._x___________x_xx__x___x(owner.MainMenu, _xx__xx__x_x_xxx_xx_x_x_._x_xxxxxx____x_x__xx ? _xxxxxx__xx_x__xxxx_xx("d¤¬¶®§¢²è", "Æ\u009AïÉea51\u0084±vÉe") : _xxxxxx__xx_x__xxxx_xx("Îà÷ÿêèÃ×ß\u008C\u00AD¡£", "\u0089ã_µ¥<Ü\t~¡)\u008D"));
+                PlatformServices.UiPlatform.Instance.SetMenuAccessibleText(owner.MainMenu, PlatformServices.UiPlatform.IsAccessibilityActive ? _xxxxxx__xx_x__xxxx_xx("d¤¬¶®§¢²è", "Æ\u009AïÉea51\u0084±vÉe") : _xxxxxx__xx_x__xxxx_xx("Îà÷ÿêèÃ×ß\u008C\u00AD¡£", "\u0089ã_µ¥<Ü\t~¡)\u008D"));
                 _xx__xx__x_x_xxx_xx_x_x_.____x_____xx_x____xxxx__._x_x__x__x_xx_____x_x_x_(owner);
             }
 

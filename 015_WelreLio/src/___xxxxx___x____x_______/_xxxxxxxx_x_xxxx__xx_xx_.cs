@@ -28,7 +28,7 @@ namespace WelreLio.___xxxxx___x____x_______
         {
             get
             {
-                return _x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx___x_x_xx__xxx_xx___ 
+                return WelreLio.Common.PlatformInfo.IsGtk 
                     ? 6 
                     : 0;
             }
@@ -38,7 +38,7 @@ namespace WelreLio.___xxxxx___x____x_______
         {
             get
             {
-                return _x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx___x_x_xx__xxx_xx___ 
+                return WelreLio.Common.PlatformInfo.IsGtk 
                     ? 7 
                     : 0;
             }
@@ -48,7 +48,7 @@ namespace WelreLio.___xxxxx___x____x_______
         {
             get
             {
-                return _x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx___x_x_xx__xxx_xx___
+                return WelreLio.Common.PlatformInfo.IsGtk
                     ? -12 
                     : 0;
             }
@@ -58,7 +58,7 @@ namespace WelreLio.___xxxxx___x____x_______
         {
             get
             {
-                return _x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx___x_x_xx__xxx_xx___
+                return WelreLio.Common.PlatformInfo.IsGtk
                     ? -16
                     : 0;
             }
@@ -132,7 +132,7 @@ namespace WelreLio.___xxxxx___x____x_______
             _xx__xx__x_x_xxx_xx_x_x_. ____x_____xx_x____xxxx__._xxx__xxxxx__xx____(this);
             ownerWidget = ___xxxxx_x_x_x____x____;
 
-            if (_x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx_x_x__xxxx___xxx__x &&
+            if (WelreLio.Common.PlatformInfo.SupportsAccessibleText &&
                 ___xxxxx_x_x_x____x____ != null)
             {
                 _xx__xx__x_x_xxx_xx_x_x_. ____x_____xx_x____xxxx__._____xxxx_xxx_xxx____x_x(
@@ -159,7 +159,7 @@ namespace WelreLio.___xxxxx___x____x_______
                 nodeA.Close();
             }
 
-            if (_x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx___x_x_xx__xxx_xx___ &&
+            if (WelreLio.Common.PlatformInfo.IsGtk &&
                 ownerWidget != null)
             {
                 _xx__xx__x_x_xxx_xx_x_x_. ____x_____xx_x____xxxx__._____xxxx_xxx_xxx____x_x(
