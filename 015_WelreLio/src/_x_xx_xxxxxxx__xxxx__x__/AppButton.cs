@@ -30,9 +30,9 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         #region Methods
         private void Initialize()
         {
-            if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x)
+            if (WelreLio.Common.PlatformInfo.SupportsAccessibleText)
             {
-                _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx._____x_xxxxxx_xxx_x_x_x(this, _x__x_x__x_xxxx________x._xxx_______x_____x__xxx ? Decode("Tu\u00adÂ´k", "[-\u001C(|Á¶q\u0083") : Decode("Ol|hb_aVe", ""), null);
+                PlatformServices.UiPlatform.Instance.SetAccessibleText(this, PlatformServices.UiPlatform.IsAccessibilityActive ? Decode("Tu\u00adÂ´k", "[-\u001C(|Á¶q\u0083") : Decode("Ol|hb_aVe", ""), null);
             }
         }
 

@@ -14,9 +14,9 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         #region Methods
         private void Initialize()
         {
-            if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x && _x__x_x__x_xxxx________x._xxx_______x_____x__xxx)
+            if (WelreLio.Common.PlatformInfo.SupportsAccessibleText && PlatformServices.UiPlatform.IsAccessibilityActive)
             {
-                _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx._____x_xxxxxx_xxx_x_x_x(this, null, Decode("mmttsq\u00853qln~jfdl`jpgqwpQ^`bfdlmlunrcYZVà»·´®¿·©º²", "9\u0093-mi¢yò\u008D\u000B¼}U"));
+                PlatformServices.UiPlatform.Instance.SetAccessibleText(this, null, Decode("mmttsq\u00853qln~jfdl`jpgqwpQ^`bfdlmlunrcYZVà»·´®¿·©º²", "9\u0093-mi¢yò\u008D\u000B¼}U"));
             }
         }
 

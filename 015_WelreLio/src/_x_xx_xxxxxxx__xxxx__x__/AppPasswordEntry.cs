@@ -8,12 +8,12 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         #region Constructors
         public AppPasswordEntry()
         {
-            BackgroundColor = _xxxxx_x_x_xx___xxxx.__x__xx_xxxx_x____x_x_x;
-            TextColor = _xxxxx_x_x_xx___xxxx._____x_xx_xx__xxx__x___;
+            BackgroundColor = global::Styling.UiColors.ControlBackground;
+            TextColor = global::Styling.UiColors.Text;
 
-            if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x && _x__x_x__x_xxxx________x._xxx_______x_____x__xxx)
+            if (WelreLio.Common.PlatformInfo.SupportsAccessibleText && PlatformServices.UiPlatform.IsAccessibilityActive)
             {
-                _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx._____x_xxxxxx_xxx_x_x_x(this, null, Decode("ÁÁÂÍêÉÇÌÅÍÀÎ¯", ""));
+                PlatformServices.UiPlatform.Instance.SetAccessibleText(this, null, Decode("ÁÁÂÍêÉÇÌÅÍÀÎ¯", ""));
             }
         }
         #endregion

@@ -16,9 +16,9 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
             Initialize();
 
-            if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x && _x__x_x__x_xxxx________x._xxx_______x_____x__xxx)
+            if (WelreLio.Common.PlatformInfo.SupportsAccessibleText && PlatformServices.UiPlatform.IsAccessibilityActive)
             {
-                _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx._____x_xxxxxx_xxx_x_x_x(this, null, Decode("óÞÝÁÙ®ä\u0086±±\u0082\u0082\u0083\u0088-I~vkTBXHl\u001B137\n.\u0006\u000Eõçá", ""));
+                PlatformServices.UiPlatform.Instance.SetAccessibleText(this, null, Decode("óÞÝÁÙ®ä\u0086±±\u0082\u0082\u0083\u0088-I~vkTBXHl\u001B137\n.\u0006\u000Eõçá", ""));
             }
         }
         #endregion
@@ -26,7 +26,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         #region Methods
         private void Initialize()
         {
-            TextColor = _xxxxx_x_x_xx___xxxx._____x_xx_xx__xxx__x___;
+            TextColor = global::Styling.UiColors.Text;
         }
 
         private static string Decode(string text, string key)

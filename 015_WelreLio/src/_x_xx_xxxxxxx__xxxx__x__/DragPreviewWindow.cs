@@ -18,16 +18,16 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 
             protected override void OnDraw(Context ctx, Rectangle dirtyRect) {
                 ctx.Rectangle(fillRect);
-                ctx.SetColor(_xxxxx_x_x_xx___xxxx.__x__xx_xxxx_x____x_x_x);
+                ctx.SetColor(global::Styling.UiColors.ControlBackground);
                 ctx.Fill();
             }
         }
 
         static double FloatingOffsetX =>
-            _xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx ? 0 :
+            WelreLio.Common.PlatformInfo.IsGtk ? 0 :
             _x__x_x__x_xxxx________x._xxxxxx__xxx_x__x___x_ ? 7 : 0;
         static double FloatingOffsetY =>
-            _xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx ? -13 :
+            WelreLio.Common.PlatformInfo.IsGtk ? -13 :
             _x__x_x__x_xxxx________x._xxxxxx__xxx_x__x___x_ ? -1 : -24;
 
         public DragPreviewWindow(_xxx_xx__xx__xx panel, double x,
@@ -85,7 +85,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 
             window.Show();
 
-            if (_xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx)
+            if (WelreLio.Common.PlatformInfo.IsGtk)
                 window.___x_xxxx__xx_xxxxx_x_x();
 
             Dispose();

@@ -195,7 +195,7 @@ public class AgendaView : Canvas
                 owner._x_x__xxxx_xxx_x___xxxx_.____xx__x__xxx_x_x_xxxx.__x__xx__xx___xxx_ =
                     new Guid?(((CalendarEntity)clickedEvent).Id);
                 var menu = __x___xxxxxxxxx___xxx_xx._x___xxxx_x_x___x_xxx___((Widget)sender, args.X, args.Y);
-                if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x)
+                if (WelreLio.Common.PlatformInfo.SupportsAccessibleText)
                 {
                     menu.Closed += delegate
                     {

@@ -55,12 +55,12 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                 _isInitialized = true;
                 VBox root = new VBox
                 {
-                    BackgroundColor = _xxxxx_x_x_xx___xxxx.__x__xx_xxxx_x____x_x_x
+                    BackgroundColor = global::Styling.UiColors.ControlBackground
                 };
                 Content = root;
                 _documentView = new ___xx_xx_xx_x_xxxx___x_x.___x____x____x_xxxxx_x_(Ixlerio.___xxx________xx_xxx___.___xxxxxxx_x_x___x__xx.Pdf, false, true, false)
                 {
-                    BackgroundColor = _xxxxx_x_x_xx___xxxx.__x__xx_xxxx_x____x_x_x,
+                    BackgroundColor = global::Styling.UiColors.ControlBackground,
                     MarginLeft = 60.0,
                     MarginRight = 60.0,
                     MarginTop = 60.0
@@ -316,7 +316,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             {
                 return true;
             }
-            if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx && args.Button == PointerButton.Left && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Control))
+            if (WelreLio.Common.PlatformInfo.IsGtk && args.Button == PointerButton.Left && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Control))
             {
                 return true;
             }

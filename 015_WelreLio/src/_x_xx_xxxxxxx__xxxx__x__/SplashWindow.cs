@@ -91,7 +91,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                 }
             };
             BuildLayout();
-            if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x)
+            if (WelreLio.Common.PlatformInfo.SupportsAccessibleText)
             {
                 skiaTestWidget = _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx.__x__xx_xx_x_x___xx___x_(this, out skiaTestView);
                 rootCanvas.AddChild(skiaTestWidget, new Rectangle(Width - SkiaTestSize - 1, Height - SkiaTestSize - 1, SkiaTestSize, SkiaTestSize));

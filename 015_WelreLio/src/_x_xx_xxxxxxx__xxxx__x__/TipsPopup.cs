@@ -67,7 +67,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 					text = reader.ReadToEnd();
 				}
 			}
-			text = text.Replace(Decode("6\u0008ñæ¾ÛòÂ", "\u00044âZé\r1ÉQtÇ\u001D"), WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx ? Decode("Szz", "") : Decode("\u0080¾£´", ""));
+			text = text.Replace(Decode("6\u0008ñæ¾ÛòÂ", "\u00044âZé\r1ÉQtÇ\u001D"), WelreLio.Common.PlatformInfo.IsGtk ? Decode("Szz", "") : Decode("\u0080¾£´", ""));
 			text = text.Replace(Decode("Ôê", ""), Decode("\u0092", "Ã!ù¹E#r\u000C!\u0016"));
 			tipTitles = new List<string>();
 			tipBodies = new List<string>();
@@ -87,14 +87,14 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 				}
 				else if (line.StartsWith(Decode("õþÅâç\u0081", "\u0015Û·ï\u008Fßx")))
 				{
-					if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx)
+					if (WelreLio.Common.PlatformInfo.IsGtk)
 					{
 						body = body + line.Substring(6).Trim() + Decode(":", "");
 					}
 				}
 				else if (line.StartsWith(Decode("î©©ªº«\u0090Ð", "")))
 				{
-					if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x)
+					if (WelreLio.Common.PlatformInfo.SupportsAccessibleText)
 					{
 						body = body + line.Substring(8).Trim() + Decode("è", "");
 					}
@@ -115,7 +115,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			LoadTips();
 			base.Width = 400.0;
 			base.Height = BaseHeight;
-			BackgroundColor = _xxxxx_x_x_xx___xxxx.__x__xx_xxxx_x____x_x_x;
+			BackgroundColor = global::Styling.UiColors.ControlBackground;
 			VBox outerBox = new VBox
 			{
 				Margin = 1.0
@@ -140,7 +140,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			headerBox.PackStart(titleLabel);
 			tipView = new ___xx_xx_xx_x_xxxx___x_x.___x____x____x_xxxxx_x_(___xxxxxxx_x_x___x__xx._xxx____x_xxx___xx_, false, true, false);
 			tipView._xx_x_xx__x_xx_x__x_x._xxxx_xx____x__x_x_xx_x._x_x____xx_xxxx__xxx___(0, 0, 5, 5);
-			tipView.BackgroundColor = _xxxxx_x_x_xx___xxxx.__x__xx_xxxx_x____x_x_x;
+			tipView.BackgroundColor = global::Styling.UiColors.ControlBackground;
 			tipView.MarginLeft = 10.0;
 			tipView.MarginBottom = 10.0;
 			innerBox.PackStart(tipView);

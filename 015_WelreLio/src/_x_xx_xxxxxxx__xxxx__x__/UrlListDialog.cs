@@ -69,13 +69,13 @@ this._headerBox.PackStart(valueHeader,false) ;
 this.LoadRows(_x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._x_xx_____x_x__x_x__xxxx) ;
 this._buttonsBox = new Xwt.HBox() ;
 Xwt.Button addButton = new _xxx____xx___x_xxx_x_x(this._addButtonText) ;
-if(WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x) {
+if(WelreLio.Common.PlatformInfo.SupportsAccessibleText) {
     this._owner._x__xxx_xx___x_x_x_x___(addButton) ;
     }
 addButton.Clicked += (sender, e) => { this.AddRow() ; } ;
 this._buttonsBox.PackStart(addButton,false) ;
 Xwt.Button resetButton = new _xxx____xx___x_xxx_x_x(this._resetButtonText) ;
-if(WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x) {
+if(WelreLio.Common.PlatformInfo.SupportsAccessibleText) {
     this._owner._x__xxx_xx___x_x_x_x___(resetButton) ;
     }
 resetButton.Clicked += (sender, e) => { this.ResetRows() ; } ;

@@ -140,7 +140,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 					{
 						Xwt.Application.ExecuteOnApplicationThread(() =>
 						{
-							if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx)
+							if (WelreLio.Common.PlatformInfo.IsGtk)
 							{
 								_x_xx_xxx_xxx_____x__xxx._______x__x_x_xx_xxxx_x(__x__x_xx_xx___x__x_xx_("", "") + pendingVersion.ToString(), true);
 							}
@@ -161,7 +161,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 				}
 
 				_x_xx_xxx_xxx_____x__xxx._x____x_x___xxx_x_x___x = __x___x_xxx__xx__xx_x_xx._x_xxx___xxxx____xx___xx();
-				var logPrefix = WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x
+				var logPrefix = WelreLio.Common.PlatformInfo.SupportsAccessibleText
 					? __x__x_xx_xx___x__x_xx_("", "í0\u008D5ËríDýº")
 					: __x__x_xx_xx___x__x_xx_("â÷þëø", "ã$\"e0<|E|\u000C");
 				____x_____x_x__x_x__xxx.__x__x__xx_xx_xx___xx__(WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(logPrefix + __x__x_xx_xx___x__x_xx_("9\r\u0007", "") + _x_xx_xxx_xxx_____x__xxx._x____x_x___xxx_x_x___x));
@@ -173,7 +173,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 					____x_____x_x__x_x__xxx._xxxx_xx_x_x__x_x(WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(__x__x_xx_xx___x__x_xx_("OFypKBE\\W®¡¸³\u008A\u008D\u0084\u009F\u0096éàûòõÌÇÞÑ) ;25\u000C\u0007\u001E\u0011hcz]\u000B+?&*ÑÇÝÂØà\u008Býé\u0085\u0095\u008F\u0081\u0095\u00AD\u00ADÑ«YTZPQ\u0003ntlz\u0005\u0019\u0011\u001Fh", "{Y\u0098×wcÅâ>JÅm\u008ESt") + _x_xx_xxx_xxx_____x__xxx._x____x_x___xxx_x_x___x + __x__x_xx_xx___x__x_xx_("\u00183\n\r\u0004\u001F\u0016i`{ruLG^Q¨£º½´\u008F\u0086\u0099\u0090ëâåü÷ÎÁØÓ+\"%<\u0017", "b\u0004>møÐs¨")));
 				}
 
-				if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x && __x___x_xxx__xx__xx_x_xx._x_x_____x__xx_x_x_x__())
+				if (WelreLio.Common.PlatformInfo.SupportsAccessibleText && __x___x_xxx__xx__xx_x_xx._x_x_____x__xx_x_x_x__())
 				{
 					____x_____x_x__x_x__xxx.__x__x__xx_xx_xx___xx__(WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(__x__x_xx_xx___x__x_xx_("eM[S^0.6y\u0013\u0013\u000F\u0007\u0008öú±ùì\u0086ÌÐÖ«§¹¤ª\u0097\u008D\u0087\u0095p'0^yKCAS//a", "2LÓÎ~Ådêü")));
 				}
@@ -185,7 +185,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 					____x_____x_x__x_x__xxx._xxxx_xx_x_x__x_x(WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(__x__x_xx_xx___x__x_xx_("OFypKH", "") + dataFolder + __x__x_xx_xx___x__x_xx_("", "\u0019±<\u00AD9?8U©ð")));
 				}
 
-				if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x)
+				if (WelreLio.Common.PlatformInfo.SupportsAccessibleText)
 				{
 					_xxxxx_x_x_xx___xxxx.____xx_xx_xxxxxx_xx_xx_();
 					__x___x_xxx__xx__xx_x_xx._xx_x__________x___x_x_x(____xx__x_x_xxx__x_xx_xx._x___x__xx_xx_);
@@ -371,7 +371,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 				} catch (Exception fileLockedE) 			{
 					____x_____x_x__x_x__xxx.__xx_xxx_x_xxxxx__xxxx(WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(string.Concat(__x__x_xx_xx___x__x_xx_("\u008C°±³\u0083\u0089Ô\u008Fl*p{|C^G\u001B", ""), ___xxxxx_x_______xx__xx_(), __x__x_xx_xx___x__x_xx_("¡¶ØÜÈ×É´®¡»æÃ", "_©\u0093ò[\u00A0«â"), $"{fileLockedE}")));
 
-					var lockMessage = WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx 
+					var lockMessage = WelreLio.Common.PlatformInfo.IsGtk 
 	? __x__x_xx_xx___x__x_xx_("\u008B§®\u008C\u0098ß¾anbpxwEp[\\#>'\u0019\u0010\u0008\u0019\u0019\rÃãÿþÄÚâ×Þ", "iáÉ¹Ùìoé\u000Fåç¬") 
 	: __x__x_xx_xx___x__x_xx_("ÐîÑÅÃ\u0096ù§¤¸¾\u0086½\u009F¶\u009Dehgh`[Q^P6\n<6\u0005\r\u001D", "\u001D&\"0¼1\u0097`>Xô");
 

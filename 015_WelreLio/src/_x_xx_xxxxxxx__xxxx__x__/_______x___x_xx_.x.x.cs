@@ -209,7 +209,7 @@ public partial class _xxxx_x_x_x___x_x_x____x : Xwt.VBox
 
             _nameLabel.MarginLeft = 16 * depth;
 
-            if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx)
+            if (WelreLio.Common.PlatformInfo.IsGtk)
             {
                 _nameLabel.ButtonPressed += OnButtonPressed;
             }

@@ -385,7 +385,7 @@ public class _____x_xxx_____x_x__x__ : VBox
 
         if (________xxxxx_x__xx__xx.___xxxx_xxxx___x_x_x_x(this))
         {
-            _titleLabel.WidthRequest = Math.Max(0, ScreenBounds.Width - (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x ? 190 : 150));
+            _titleLabel.WidthRequest = Math.Max(0, ScreenBounds.Width - (WelreLio.Common.PlatformInfo.SupportsAccessibleText ? 190 : 150));
         }
     }
 

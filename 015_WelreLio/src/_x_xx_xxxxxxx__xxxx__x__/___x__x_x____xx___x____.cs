@@ -207,7 +207,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 		{
 			popupMenu = __x___xxxxxxxxx___xxx_xx.___x_x_xx__xx__xxx__xxxx (menuButton);
 
-			if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x) {
+			if (WelreLio.Common.PlatformInfo.SupportsAccessibleText) {
 				menuButton.___xxx_xx__xxx__xxxx_xx_ = true;
 				menuOpen = true;
 
@@ -285,7 +285,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 			hbox.ButtonReleased += CreateSwatchClickHandler (widget2, slot);
 
-			if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx) {
+			if (WelreLio.Common.PlatformInfo.IsGtk) {
 				(widget2 as Widget).ButtonReleased += CreateSwatchClickHandler (widget2, slot);
 				(label4 as Widget).ButtonReleased += CreateSwatchClickHandler (widget2, slot);
 			}

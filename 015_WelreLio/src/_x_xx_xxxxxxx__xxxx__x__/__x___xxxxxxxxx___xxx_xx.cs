@@ -30,7 +30,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 				string id = childNode.Attributes[ ___x_x_xxx___x_x__x( "Id", "\u009C>7CþòOßt" ) ].Value;
 				XmlAttribute availability = childNode.Attributes[ ___x_x_xxx___x_x__x( "Availability", "èQ\u008FFóôÔÄ±\u00AD" ) ];
-				if( ( availability == null ) || ( ( availability.Value != ___x_x_xxx___x_x__x( "£\u0094\u009F", "aa4dfa52-403d-4b79-b473-042604f6b5bb" ) || !WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x ) && ( availability.Value != ___x_x_xxx___x_x__x( "¬jduwhU", "]g\r*.Ë7bÛ" ) || WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x ) ) )
+				if( ( availability == null ) || ( ( availability.Value != ___x_x_xxx___x_x__x( "£\u0094\u009F", "aa4dfa52-403d-4b79-b473-042604f6b5bb" ) || !WelreLio.Common.PlatformInfo.SupportsAccessibleText ) && ( availability.Value != ___x_x_xxx___x_x__x( "¬jduwhU", "]g\r*.Ë7bÛ" ) || WelreLio.Common.PlatformInfo.SupportsAccessibleText ) ) )
 				{
 					XmlAttribute description = childNode.Attributes[ ___x_x_xxx___x_x__x( "ÿÇÃ\u00AD\u00AD", "a036c9ec-1584-4285-9074-51e40e258750" ) ];
 					XmlAttribute icon = childNode.Attributes[ ___x_x_xxx___x_x__x( "5\u000F\n÷í×ûÕÉ", "Ë¿mwË6Õâ" ) ];
@@ -258,7 +258,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			string targetPath = _x__x_x__x_xxxx________x.__x__xx_x___xxx_xx____.__x__x_______xxxxxx__xx( );
 
 			Assembly assembly = Assembly.GetAssembly( typeof( __x___xxxxxxxxx___xxx_xx ) );
-			string resourceName = WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x ? ___x_x_xxx___x_x__x( "", "ªZ\u0092Õ" ) : ___x_x_xxx___x_x__x( "\u0004?;'\u001E\u0012\u0013ï¦ËóîÏßÝÉî\u008E\u00A0¥©\u0097¨\u0098\u0096dn`ro|gP[\u001125 ", "#l²\u000Ek#" );
+			string resourceName = WelreLio.Common.PlatformInfo.SupportsAccessibleText ? ___x_x_xxx___x_x__x( "", "ªZ\u0092Õ" ) : ___x_x_xxx___x_x__x( "\u0004?;'\u001E\u0012\u0013ï¦ËóîÏßÝÉî\u008E\u00A0¥©\u0097¨\u0098\u0096dn`ro|gP[\u001125 ", "#l²\u000Ek#" );
 
 
 			using( Stream resourceStream = assembly.GetManifestResourceStream( resourceName ) )

@@ -154,7 +154,7 @@ public partial class __xx_xxx_____xx___xxxxxx : VBox, Ixlerio._x_xx___x_xxx_x_x_
         __x__xx__xxxxx_x_xxxxx._xx_xx_____x_xxxx__xxx_(
             _xxx__xxxx___x___x_x__.___xx_xx_____x_xx_x_x__x(item));
 
-    public bool ____xxxx_xx____x__x__x__ => WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx;
+    public bool ____xxxx_xx____x__x__x__ => WelreLio.Common.PlatformInfo.IsGtk;
 
     internal void _xxx_xxxxxxx___xxx____x_()
     {
@@ -319,7 +319,7 @@ public partial class __xx_xxx_____xx___xxxxxx : VBox, Ixlerio._x_xx___x_xxx_x_x_
         __x___xxx__xxxx____ = new WelreLio.__xxx_x_xxxx_____x_xxx_._x_____xx_x____x__x___x_._xxxxx_____x__x___x___x(
             (WelreLio.__xxx_x_xxxx_____x_xxx_._x_xx___xxxx__xx__xxxx_)dataSource,
             _x__x_x__x_xxxx________x._xx___xxxxxxx_x__x___.___x_____xxx__xx_xx__xx<Ixlerio._x__x_x_xx_xxxx___xx__xx>(),
-            WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx);
+            WelreLio.Common.PlatformInfo.IsGtk);
         _xx_x_x_xx____xxx_x____._____xx_x____xx_x__x___x = (Ixlerio.__xxx_xxx__xxx____x__x)__x___xxx__xxxx____;
         Spacing = 0.0;
         PackStart(_x_x___x__x_xx___xxxx___);
@@ -432,7 +432,7 @@ public partial class __xx_xxx_____xx___xxxxxx : VBox, Ixlerio._x_xx___x_xxx_x_x_
     /// </summary>
     private string[] __xxx__x_xxx_x_x___xx___(byte[] data)
     {
-        if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x)
+        if (WelreLio.Common.PlatformInfo.SupportsAccessibleText)
         {
             // When the flag is set, the bytes are first unwrapped from a BinaryFormatter stream
             // holding one byte array.

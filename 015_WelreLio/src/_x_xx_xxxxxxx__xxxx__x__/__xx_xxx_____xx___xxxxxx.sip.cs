@@ -102,7 +102,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             ___x__x____x_xx____xxx__.__x___x__xxxxxx__xx_xxxx = true;
         }
         private bool __x__x_x_x__xx_xx_xx_x__ (_xx__xx___xxxx_x___x____._x___x_xxxxxxx__x_x____ __xx___xx_xxx_____xx___x) {
-            if (!_xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx || !_x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx.__xx__x_xx___xxxxxx_____) {
+            if (!WelreLio.Common.PlatformInfo.IsGtk || !_x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx.__xx__x_xx___xxxxxx_____) {
                 return false;
             }
             if (__xx___xx_xxx_____xx___x._x_x_____xx___x___xxx___ != _xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx___xxx____xxxxxxxxxxx.Unknown && __xx___xx_xxx_____xx___x._x_x_____xx___x___xxx___ != _xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx___xxx____xxxxxxxxxxx.WikiEditNote && __xx___xx_xxx_____xx___x._x_x_____xx___x___xxx___ != _xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx___xxx____xxxxxxxxxxx.EmailUnknown) {

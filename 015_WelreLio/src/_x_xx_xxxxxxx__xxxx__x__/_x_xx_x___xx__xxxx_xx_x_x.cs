@@ -67,7 +67,7 @@ internal sealed class OptInDialog : _xx___xxx_xx____xx_x_xx {
 	internal bool IsOptedIn => optInCheckBox.State == CheckBoxState.On;
 	internal string Notes => notesEntry.Text;
 	internal OptInDialog(bool singleButton, Guid identifier) {
-		var box = new VBox { Spacing = _xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x ? 5 : 0 };
+		var box = new VBox { Spacing = WelreLio.Common.PlatformInfo.SupportsAccessibleText ? 5 : 0 };
 		introLabel = new ____xx_x______x_xx__x_ {
 			Wrap = WrapMode.Word,
 			Text = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("èÆÉ\u00AD»þ\u0085»\u0095\u0083\u0081\u008ER{ug\u007FWIWm.=#2\u0011\r\0\u0017-ïÔæôîÆ", "úØ\u001C½øû\u0012à"), 0, false),
@@ -98,7 +98,7 @@ internal sealed class OptInDialog : _xx___xxx_xx____xx_x_xx {
 			Text = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("VhSG]\u0018o!;=+\u0014.\n", "¯3Eê\u0089\u0013"), 0, false)
 		};
 		idValueLabel = new ____xx_x______x_xx__x_(identifier.ToString());
-		copyIdButton = new _xxx____xx___x_xxx_x_x(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("XVY]Kn\u0004!%%", "íÒ\u0015G%¹+M7~#+¿ì"), 0, false)) { MarginTop = _xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx ? 4 : 0 };
+		copyIdButton = new _xxx____xx___x_xxx_x_x(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("XVY]Kn\u0004!%%", "íÒ\u0015G%¹+M7~#+¿ì"), 0, false)) { MarginTop = WelreLio.Common.PlatformInfo.IsGtk ? 4 : 0 };
 		copyIdButton.Clicked += delegate {
 			Clipboard.SetText(identifier.ToString());
 		};

@@ -199,7 +199,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         public void SetButtons(string defaultLabel, params string[] otherLabels)
         {
             _xx___xx_x___x__x_xx_xx_ = new _xxx____xx___x_xxx_x_x(defaultLabel);
-            if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x || WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx && System.Environment.OSVersion.Version.Major >= 14)
+            if (WelreLio.Common.PlatformInfo.SupportsAccessibleText || WelreLio.Common.PlatformInfo.IsGtk && System.Environment.OSVersion.Version.Major >= 14)
             {
                 _xx___xx_x___x__x_xx_xx_.IsDefault = true;
             }

@@ -251,8 +251,7 @@ _x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx.__x_x_______x______x_xxx ||_xx
 _x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._xxx_xx_xx__x__xxx_xx__ ||_x__x__x___xxx__xx__x__x !=
 _x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx.__xxxx_x_xx__x_____ ||_xxx___xx_____x_x__x_x__ !=
 _x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._xxxxx_x_x_x_____x_xxx_ ||____xx__xxxxxxx_xx_x_xx_ !=
-_x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._x_x__xx_x_____xx_x_____ ||(WelreLio._xx__xx___xxxx_x___x____
-.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx &&__xxx_x_x_xx_xx_x____x_x !=
+_x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._x_x__xx_x_____xx_x_____ ||(WelreLio.Common.PlatformInfo.IsGtk &&__xxx_x_x_xx_xx_x____x_x !=
 _x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._x___x__xx_xx_ ||__xx__xxx_x_x_x_xx_xx___ !=
 _x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._x_x_x_xx____x_xx___xxx_))
             { if (_x__x_x__x_xxxx________x.__x___xx__xx_________x_

@@ -522,7 +522,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         {
             get
             {
-                if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x)
+                if (WelreLio.Common.PlatformInfo.SupportsAccessibleText)
                 {
                     return false;
                 }

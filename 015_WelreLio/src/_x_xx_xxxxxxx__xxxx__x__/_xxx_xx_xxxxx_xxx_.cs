@@ -38,7 +38,7 @@ public partial class _xxxx_x_x_x___x_x_x____x : VBox
 			rangeBox.PackStart(menuButton);
 			menuButton._xx__xxxxxxxx_xx_x_xxx__ += (sender, e) => {
 				var menu = __x___xxxxxxxxx___xxx_xx.___x_xxxxx_x_x____x_xxx(menuButton);
-				if (_xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x)
+				if (WelreLio.Common.PlatformInfo.SupportsAccessibleText)
 				{
 					menuButton.___xxx_xx__xxx__xxxx_xx_ = true;
 					menu.Closed += (menuSender, menuArgs) => {

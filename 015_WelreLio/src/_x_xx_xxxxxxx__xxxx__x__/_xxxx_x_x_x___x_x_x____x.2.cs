@@ -20,14 +20,14 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             {
                 MarginLeft = 5,
                 MarginRight = 5,
-                MarginTop = _xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx ? 0 : 5,
-                MarginBottom = _xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx ? 0 : 5
+                MarginTop = WelreLio.Common.PlatformInfo.IsGtk ? 0 : 5,
+                MarginBottom = WelreLio.Common.PlatformInfo.IsGtk ? 0 : 5
             };
             PackStart(outerRow, false);
             
             var settingsColumn = new VBox
             {
-                Spacing = _xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx ? 0 : 5
+                Spacing = WelreLio.Common.PlatformInfo.IsGtk ? 0 : 5
             };
 
             outerRow.PackStart(settingsColumn, true);
@@ -41,7 +41,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             
             _xxx___xxx__x__x__x__xx = new _xx_x_x____xx____xxxxxxx();
         
-            if (_xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx)
+            if (WelreLio.Common.PlatformInfo.IsGtk)
             {
                 _xxx___xxx__x__x__x__xx.MarginLeft = 8;
             }
@@ -95,7 +95,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             ____xx____x_xxxxx_xxx_x_.PackStart(new ____xx_x______x_xx__x_(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x___x__xxxx____xx_xx_("\u0016.\"6\u0012\u0013@4\u0008÷ëòðòÃÃÀÈ\u0096°\u00A0²", "\u0096\u0084±w"), 0, false) + __x___x__xxxx____xx_xx_("¢", "\\î#*IºÎ")) {WidthRequest = 64});
             _x__xxx_x___xxx_xx_x__xx = new _xx_x_x____xx____xxxxxxx();
 
-            if (_xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx)
+            if (WelreLio.Common.PlatformInfo.IsGtk)
             {
                 _x__xxx_x___xxx_xx_x__xx.MarginLeft = 4;
             }
@@ -137,7 +137,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             {
                 _x_xxxx_x_xx_xx___x_x_xx = __x_xx__xx_xx__x___xxx_.Text;
             };
-            if (_xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx)
+            if (WelreLio.Common.PlatformInfo.IsGtk)
             {
                 __x_xx__xx_xx__x___xxx_.MarginLeft = 7;
                 __x_xx__xx_xx__x___xxx_.MarginRight = 7;
@@ -169,7 +169,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             {
                 __xx___x___x_x_x___xx_xx = _xx__xxxx____x__x_x__x.Text;
             };
-            if (_xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx)
+            if (WelreLio.Common.PlatformInfo.IsGtk)
             {
                 _xx__xxxx____x__x_x__x.MarginLeft = 7;
                 _xx__xxxx____x__x_x__x.MarginRight = 7;
@@ -212,7 +212,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             {
                 ___xx__xxxxxx___x_xx_x__ = __xx___x_xxx__x__xx_x__.Text;
             };
-            if (_xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx)
+            if (WelreLio.Common.PlatformInfo.IsGtk)
             {
                 __xx___x_xxx__x__xx_x__.MarginLeft = 7;
                 __xx___x_xxx__x__xx_x__.MarginRight = 7;
@@ -237,7 +237,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             _xxx_______xx__x__x___xx.PackStart(new ____xx_x______x_xx__x_(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x___x__xxxx____xx_xx_("Üß\u00A0×\u00A0Õï\u00A0Çâð\u00A0ÂïÞÚÉ", "æh\u0013¿¡ë\u0096°"), 0, false) + __x___x__xxxx____xx_xx_("\u0088", "ËÐ{\u009Aðh©\u00AD²\u0014Ú")) {WidthRequest = 64});
             __x_x_xx_x__x_x_x_x_____ = new _xx_x_x____xx____xxxxxxx() {WidthRequest = 64};
             
-            if (_xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx)
+            if (WelreLio.Common.PlatformInfo.IsGtk)
             {
                 __x_x_xx_x__x_x_x_x_____.MarginLeft = 4;
                 __x_x_xx_x__x_x_x_x_____.MarginRight = 4;
@@ -260,7 +260,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             var modelRow = new HBox();
 
             ___x_xx_xxxxxxx_____x_xx = new _xx_x_x____xx____xxxxxxx();
-            if (_xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx)
+            if (WelreLio.Common.PlatformInfo.IsGtk)
             {
                 ___x_xx_xxxxxxx_____x_xx.MarginLeft = 4;
             }
@@ -289,7 +289,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                 MinWidth = 24, MinHeight = 24
             };
 
-            if (_xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx)
+            if (WelreLio.Common.PlatformInfo.IsGtk)
             {
                 refreshButton.MarginTop = 4;
                 refreshButton.MarginBottom = 4;
@@ -306,7 +306,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                 _____xx_x_xxxxxx_xxx__xx = true
             };
 
-            if (_xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx)
+            if (WelreLio.Common.PlatformInfo.IsGtk)
             {
                 _xxx_x_xxxxx_x_x___x_.MarginTop = 4;
                 _xxx_x_xxxxx_x_x___x_.MarginBottom = 4;
@@ -314,7 +314,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             _xxx_x_xxxxx_x_x___x_._xx__xxxxxxxx_xx_x_xxx__ += (sender, e) =>
             {
                 Xwt.Menu menu = __x___xxxxxxxxx___xxx_xx._____xx_xx__xx_xx_xxxx_x(_xxx_x_xxxxx_x_x___x_);
-                if (_xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x)
+                if (WelreLio.Common.PlatformInfo.SupportsAccessibleText)
                 {
                     _xxx_x_xxxxx_x_x___x_.___xxx_xx__xxx__xxxx_xx_ = true;
                     menu.Closed += (closedSender, closedArgs) =>

@@ -19,7 +19,7 @@ public class CT_SetBrainIcon : BrainCommandBase
         Xwt.OpenFileDialog dialog = new Xwt.OpenFileDialog(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", "[/u;/r\u0013,\u008Dk4Ë"), 0, false));
         ((Xwt.FileDialog)dialog).Multiselect = false;
         Xwt.FileDialogFilter filter;
-        if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx)
+        if (WelreLio.Common.PlatformInfo.IsGtk)
         {
             filter = new Xwt.FileDialogFilter(DecodeString("{T! +&", "§Ö7|×ü\u008B¸UÉCo"), new string[3]
             {

@@ -28,7 +28,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
 
         protected static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(DecodeString("º\u009D\u0099FyspN\tjPO(>>(q%\u0002\u0019\u0016ãçôä°ëÃÇß²\u009C§³°\u0081¨\u009D\u0094liar_EXW", "\u00867-\u0004"));
         public static string ThemeFileExtension = DecodeString("zhVP\\R", ".0½÷AÎ");
-        public static string ThemeFilePattern = WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx ? ThemeFileExtension : string.Concat(DecodeString("¦½", ""), ThemeFileExtension);
+        public static string ThemeFilePattern = WelreLio.Common.PlatformInfo.IsGtk ? ThemeFileExtension : string.Concat(DecodeString("¦½", ""), ThemeFileExtension);
 
         private static string DecodeString(string cipherText, string key)
         {

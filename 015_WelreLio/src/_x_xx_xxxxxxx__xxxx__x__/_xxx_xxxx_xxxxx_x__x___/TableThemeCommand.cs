@@ -7,7 +7,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
     {
         protected static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(DecodeString("", "|w¦.;\u00989"));
         public static string ThemeFileExtension = DecodeString("ûåéÝÇ×", "R25Õô<*º");
-        public static string ThemeFilePattern = WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx ? ThemeFileExtension : string.Concat(DecodeString("\u009B\u0096", "\u009A\u0089c*XìU="), ThemeFileExtension);
+        public static string ThemeFilePattern = WelreLio.Common.PlatformInfo.IsGtk ? ThemeFileExtension : string.Concat(DecodeString("\u009B\u0096", "\u009A\u0089c*XìU="), ThemeFileExtension);
         protected readonly WelreLio._xx__xx___xxxx_x___x____._x__xx_xxx____x_xxx____x dialogService = _x__x_x__x_xxxx________x.__x___xx__xx_________x_;
 
         public override bool __xxxx_xxx__x__xxx____x_(_xx_____x_xx_xxx____x_xx context)
