@@ -46,7 +46,7 @@ public class AboutWindow : __xx__x_xxx___x_xxx__
 	/// </summary>
 	public static void OpenProductPage()
 	{
-		string sApp = WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ ? Decode("", "d\u009D(±.X\u00033ñ") : Decode("×\u00A0«\u0080\u0085", "¤)Þ\u000E*D");
+		string sApp = global::WelreLio.Common.RuntimeOptions.UiTestingEnabled ? Decode("", "d\u009D(±.X\u00033ñ") : Decode("×\u00A0«\u0080\u0085", "¤)Þ\u000E*D");
 		string sUrl = BaseUrl + Decode("È\u008DixfxG\u0014", "4\u0019y1É¶Ò") + Assembly.GetEntryAssembly().GetName().Version?.ToString() + Decode("¡áæ¡", "Q¢\u001Eu\u0085´") + sApp;
 		if (__x__x_xx__x_x_xx___x_x._xxxxxx_x_xxxx____xx_xx_ != _x_x_________x_x_x_xxxxx.__xx_xxxxx_x______x__._x__xxx_xxxx___x_x__xxxx && __x__x_xx__x_x_xx___x_x._xxxxxx_x_xxxx____xx_xx_ != Guid.Empty)
 		{

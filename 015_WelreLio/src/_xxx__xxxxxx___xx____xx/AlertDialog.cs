@@ -92,7 +92,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 
                 if (IsDisposed) return false;
 
-                if (_x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__) {
+                if (global::WelreLio.Common.RuntimeOptions.IsWindows) {
                 
                     Present();
                 }
@@ -158,7 +158,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
                 context.SetColor(fillColor);
 
             } else {
-                context.SetColor(_x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__ ? _x_xxx_x_xxx_xx_xx__x_x_.__xxxxx_x_xxxx__x_x__xx : _x_xxx_x_xxx_xx_xx__x_x_._xx___x_xxxx_x_xx_xxx___);
+                context.SetColor(global::WelreLio.Common.RuntimeOptions.IsWindows ? _x_xxx_x_xxx_xx_xx__x_x_.__xxxxx_x_xxxx__x_x__xx : _x_xxx_x_xxx_xx_xx__x_x_._xx___x_xxxx_x_xx_xxx___);
             }
 
             // FillPreserve keeps the path so the border stroke below follows the same rounded
@@ -168,7 +168,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 
             context.SetColor(_x_xxx_x_xxx_xx_xx__x_x_.__x_x___xxxx____xx_xx);
             // The border width depends on the same theme flag as the fallback fill.
-            context.SetLineWidth(_x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__ ? 1 : 0.5);
+            context.SetLineWidth(global::WelreLio.Common.RuntimeOptions.IsWindows ? 1 : 0.5);
 
 
             context.Stroke();

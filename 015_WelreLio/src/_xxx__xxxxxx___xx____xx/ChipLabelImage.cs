@@ -26,7 +26,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         {
             this.item = item;
             this.isChecked = isChecked;
-            if (_x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___)
+            if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled)
             {
                 leftOffset += 30;
                 if (object.
@@ -96,8 +96,8 @@ layout.GetSize();
         protected override void OnDraw(Context ctx, Rectangle bounds)
         {
             Rectangle rect = bounds;
-            rect.Y += !_x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ ? 1 : 0;
-            rect.Height -= !_x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ ? 1 : 0;
+            rect.Y += !global::WelreLio.Common.RuntimeOptions.UiTestingEnabled ? 1 : 0;
+            rect.Height -= !global::WelreLio.Common.RuntimeOptions.UiTestingEnabled ? 1 : 0;
             rect.X += leftOffset;
             rect.Width -= leftOffset;
             using (TextLayout layout = new TextLayout())
@@ -147,7 +147,7 @@ layout.GetSize();
                 {
                     ctx.DrawImage(icon, rect.X + 3d, rect.Y + iconTop, (double)iconSize, (double)iconSize, 1d);
                 }
-                if (_x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ && isChecked)
+                if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled && isChecked)
                 {
                     ctx.DrawImage(checkImage, 0d, 0d, 1d);
                 }

@@ -21,7 +21,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             this.text = text;
             this.color = color;
             this.isChecked = isChecked;
-            if (_x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___)
+            if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled)
             {
                 leftOffset += 30;
                 if (object.
@@ -47,8 +47,8 @@ null
         protected override void OnDraw(Context ctx, Rectangle bounds)
         {
             Rectangle rect = bounds;
-            rect.Y += !_x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ ? 1 : 0;
-            rect.Height -= !_x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ ? 1 : 0;
+            rect.Y += !global::WelreLio.Common.RuntimeOptions.UiTestingEnabled ? 1 : 0;
+            rect.Height -= !global::WelreLio.Common.RuntimeOptions.UiTestingEnabled ? 1 : 0;
             rect.X += (double)leftOffset;
             rect.Width = 20d;
             ctx.SetColor(color);
@@ -61,9 +61,9 @@ null
             {
                 layout.Text = text;
                 layout.Font = layout.Font.WithSize(size.Height * 0.8);
-                ctx.SetColor(_x_xxx_x_xxx_xx_xx__x_x_._x_xxxx_xx__x__xxx__x);
+                ctx.SetColor(global::WelreLio.ThemeColors.Foreground);
                 ctx.DrawTextLayout(layout, rect.X + 3d + 25d, rect.Y - size.Height * 0.05);
-                if (_x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ && isChecked)
+                if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled && isChecked)
                 {
                     ctx.DrawImage(checkImage, 0d, 0d, 1d);
                 }

@@ -20,8 +20,8 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 
 		void ApplyTheme () {
 
-			if (WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___)
-				__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.___x_xx_x___x_x_x_x_x__ (this, __x__x_xx__x_x_xx___x_x._xxxxxx_xxx_xxx_x_____x_? Decode("OskKjAQY\u0001?%,0\u0008", "e\u008F,é´>\u000EÅ(%Ã\u0016r"): Decode("", ""), null);
+			if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled)
+				global::WelreLio.DesktopIntegration.Native.RegisterForUiTesting (this, global::WelreLio.DesktopIntegration.UseAlternateLabels? Decode("OskKjAQY\u0001?%,0\u0008", "e\u008F,é´>\u000EÅ(%Ã\u0016r"): Decode("", ""), null);
 
 		}
 

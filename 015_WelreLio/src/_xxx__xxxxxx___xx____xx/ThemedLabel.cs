@@ -14,7 +14,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 
 		void ApplyTheme () {
 
-			TextColor = _x_xxx_x_xxx_xx_xx__x_x_._x_xxxx_xx__x__xxx__x;
+			TextColor = global::WelreLio.ThemeColors.Foreground;
 		}
 	}
 }

@@ -5,11 +5,11 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 	public class ThemedPasswordEntry : PasswordEntry {
 
 		public ThemedPasswordEntry () : base () {
-			BackgroundColor = _x_xxx_x_xxx_xx_xx__x_x_._xxxx_xx_x_______xx_xx__;
-			TextColor = _x_xxx_x_xxx_xx_xx__x_x_._x_xxxx_xx__x__xxx__x;
+			BackgroundColor = global::WelreLio.ThemeColors.Background;
+			TextColor = global::WelreLio.ThemeColors.Foreground;
 
-			if (WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ && __x__x_xx__x_x_xx___x_x._xxxxxx_xxx_xxx_x_____x_)
-				__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.___x_xx_x___x_x_x_x_x__ (this, null, Decode("£\u008E\u008Drhy5u@^SQ2?}\u0019\u000E\u0006\u001B\u0004\u0012èø¼ÉÁÔÝÂÓ±®\u0093·§", "ÚCjhme\u001E1A\u0081"));
+			if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled && global::WelreLio.DesktopIntegration.UseAlternateLabels)
+				global::WelreLio.DesktopIntegration.Native.RegisterForUiTesting (this, null, Decode("£\u008E\u008Drhy5u@^SQ2?}\u0019\u000E\u0006\u001B\u0004\u0012èø¼ÉÁÔÝÂÓ±®\u0093·§", "ÚCjhme\u001E1A\u0081"));
 
 		}
 		private static string Decode(string text, string key) { char seed = (char) (key [0] + key [1] + key [2] + key [3]); char [] chars = (text.ToCharArray ()); for (int i = 0; i < chars.Length; i++) chars [i] = (char) (chars [i] ^ ((seed + i * 7)) % 255); return new string (chars);}

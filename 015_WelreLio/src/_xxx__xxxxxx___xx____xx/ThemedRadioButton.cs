@@ -8,14 +8,14 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 		public ThemedRadioButton (string label) : base (label) {
 			ApplyTheme ();
 
-			if (WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ && __x__x_xx__x_x_xx___x_x._xxxxxx_xxx_xxx_x_____x_)
-				__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.___x_xx_x___x_x_x_x_x__ (this, null, Decode("óÞÝÁÙ®ä\u0086±±\u0082\u0082\u0083\u0088-I~vkTBXHl\u001B137\n.\u0006\u000Eõçá", "Q&âFO\u009C\u0098"));
+			if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled && global::WelreLio.DesktopIntegration.UseAlternateLabels)
+				global::WelreLio.DesktopIntegration.Native.RegisterForUiTesting (this, null, Decode("óÞÝÁÙ®ä\u0086±±\u0082\u0082\u0083\u0088-I~vkTBXHl\u001B137\n.\u0006\u000Eõçá", "Q&âFO\u009C\u0098"));
 
 		}
 
 		void ApplyTheme () {
 
-			TextColor = _x_xxx_x_xxx_xx_xx__x_x_._x_xxxx_xx__x__xxx__x;
+			TextColor = global::WelreLio.ThemeColors.Foreground;
 		}
 		private static string Decode(string text, string key) { char seed = (char) (key [0] + key [1] + key [2] + key [3]); char [] chars = (text.ToCharArray ()); for (int i = 0; i < chars.Length; i++) chars [i] = (char) (chars [i] ^ ((seed + i * 7)) % 255); return new string (chars);}
 	}

@@ -602,7 +602,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             MinHeight = HeightRequest = _thoughts.Count * ItemHeight;
 
             //Set the background
-            BackgroundColor = _x_xxx_x_xxx_xx_xx__x_x_._xxxx_xx_x_______xx_xx__;
+            BackgroundColor = global::WelreLio.ThemeColors.Background;
 
             if (selectFirst)
             {

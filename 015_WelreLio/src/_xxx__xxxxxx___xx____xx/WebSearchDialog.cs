@@ -58,7 +58,7 @@ public class WebSearchDialog : __x_x__xx__xxxx______
 		});
 
 		settingsButton = new _x_x___x__xx___xx___x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "¶Fä÷ 8D\u0090/\u0003\r5"), 0, false));
-		if (WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___)
+		if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled)
 		{
 			FitButtonWidth(settingsButton);
 		}

@@ -46,7 +46,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         public const double Value26 = 0.2;
         public const double Value27 = 0.3;
         public static readonly string DecodedText = DecodeString("©miQh@AA","");
-        public static readonly int ImageQuality = WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ ? 100 : 85;
+        public static readonly int ImageQuality = global::WelreLio.Common.RuntimeOptions.UiTestingEnabled ? 100 : 85;
         
         public const int Value28 = 34;
         public const int Value29 = 12;

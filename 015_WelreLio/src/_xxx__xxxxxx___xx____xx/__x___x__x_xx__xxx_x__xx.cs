@@ -66,7 +66,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         private _x__x_x__xxxxxxx_xx___x _xx__xx_xxxx_____x_xx__x = ___xx__x____x_xxxx_xxx_x(
             _xx_xx_x_xxx___x_x___xxx("", ""),
             _xx_xx_x_xxx___x_x___xxx("ÜöÇÁÛÜì\u009D¸¸«\u0082\u0084\u0087ªpf`rlQEVIo\0&%)\u000B\u0019\u000B", ""));
-        private double _xxxxx___x_xx_x___xx = _x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__ ? 6 : 3;
+        private double _xxxxx___x_xx_x___xx = global::WelreLio.Common.RuntimeOptions.IsWindows ? 6 : 3;
         private String ___xx_x__x__x__x_xx_x_xx = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.
             _x__x_x__x__x_xxxx_x_x_x(_xx_xx_x_xxx___x_x___xxx("µ\u0091akar2wB^MX.9\u0004)\r\u0019\u0015\u0005\nìéà´õÑßÓ", "ý¹hÑ\u0005\u001Bó\u0087"), 0, false);
         private String __xxx__xxxx__xx_________ = "";
@@ -147,7 +147,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             _xx_xx_x_xxxxx_x_xx_x_xxx.MarginLeft = ____x___x___;
             _xx_xx_x_xxxxx_x_xx_x_xxx.Spacing = this._xxxxx___x_xx_x___xx;
 
-            if (_x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ == true)
+            if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled == true)
             {
                 _xx_xx_x_xxxxx_x_xx_x_xxx.MarginTop = 5;
             }
@@ -173,7 +173,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             _x__x_x_xx_xx_x_xxx_x.MarginLeft = ____x___x___;
             _x__x_x_xx_xx_x_xxx_x.Spacing = 0;
 
-            if (_x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ == true)
+            if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled == true)
             {
                 _x__x_x_xx_xx_x_xxx_x.MarginTop = 10;
             }
@@ -184,7 +184,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 _xx_xx_x_xxx___x_x___xxx("4\u000F\u000B7\u000Eâãÿ¶ÛÃÞßÏ\u00AD¹þ\u009E³\u0084\u008B\u0096\u0089,KecjJB@\u0014\0+;?2\nE\u0002\u0017ç", "\u0088\u009DqÈ\r\u008D²ïsÔ'àÈ"),
                 _xx_xx_x_xxx___x_x___xxx("", "Üj\u0013{t8"));
             this.___xxxx__xx___x________._xx_x____xxx_x_____x_ = true;
-            if (_x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__ == true)
+            if (global::WelreLio.Common.RuntimeOptions.IsWindows == true)
             {
                 this.___xxxx__xx___x________.MarginTop = 4;
                 this.___xxxx__xx___x________.MarginBottom = 7;
@@ -273,7 +273,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 {
                     _xx_x_xx__x___x_xx_xx = _x_xxxxxxxxx_xxx_x_xx_x.__x_xx_xx_xxx__xx__xx_x_(this.___xxxx__xx___x________);
                 }
-                if (_x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ == true)
+                if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled == true)
                 {
                     this.___xxxx__xx___x________._x_x_xx____x__xxx_xx____ = true;
                     this.__xxxxx____x__xx__x_x_x_ = true;
@@ -519,7 +519,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             {
                 this._xxxx___x_xxxx_xxx___xxx.SetFocus();
 
-                if (_x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__ == true)
+                if (global::WelreLio.Common.RuntimeOptions.IsWindows == true)
                 {
                     _x____xxx_x_x_xxxxxx__.__x_xx__x_xx_x_____xxxx(0,
                         () =>
@@ -930,8 +930,8 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         }
 
         private static readonly _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger _x_x__xx___xx_xx__xxx_ = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(_xx_xx_x_xxx___x_x___xxx("ñÄÖø³©¦¸ó\u00A0\u008E\u0081\u0092ug\u007F8QMEYi2(>0.\u0017\u0003\u0014\u000B;ïìøôÅ", "Search_Popup______________________"));
-        private static readonly double __x_xxx___xxxxx_xxx_xx = _x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__ ? 0 : 10;
-        private static readonly double ____x_xx____xx__xx__ = _x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__ ? 150 : 135;
+        private static readonly double __x_xxx___xxxxx_xxx_xx = global::WelreLio.Common.RuntimeOptions.IsWindows ? 0 : 10;
+        private static readonly double ____x_xx____xx__xx__ = global::WelreLio.Common.RuntimeOptions.IsWindows ? 150 : 135;
 
         private enum _____x__x_x_xxxx_xx_x_x
         {

@@ -34,8 +34,8 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         public _x__xx_____x__xxxx_x_x_x ___x_x___x_xx___xx__xxx_ => _sourcePicker;
 
         private const int DefaultReminderMinutes = 10;
-        private readonly int _initialHeight = WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__ ? 251 : 228;
-        private readonly int _baseHeight = WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__ ? 170 : 147;
+        private readonly int _initialHeight = global::WelreLio.Common.RuntimeOptions.IsWindows ? 251 : 228;
+        private readonly int _baseHeight = global::WelreLio.Common.RuntimeOptions.IsWindows ? 170 : 147;
         private const int DialogWidth = 358;
         private const int DescriptionPadding = 20;
 
@@ -153,7 +153,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             _menuButton._xx_x_xxx_xxxxxxxx_x__ += delegate
             {
                 _menu = _x_xxxxxxxxx_xxx_x_xx_x._x_xxx_xx__xxxxx_x_x___x(_menuButton);
-                if (WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___)
+                if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled)
                 {
                     _menuButton._x_x_xx____x__xxx_xx____ = true;
                     _modalOpen = true;
@@ -324,7 +324,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 MinWidth = 24,
                 MinHeight = 24
             };
-            if (WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__)
+            if (global::WelreLio.Common.RuntimeOptions.IsWindows)
             {
                 _menuButton.MarginTop = 4;
                 _menuButton.MarginBottom = 4;
@@ -378,7 +378,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
             var recurrenceRow = new HBox
             {
-                MarginLeft = 10 - (WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__ ? 6 : 0),
+                MarginLeft = 10 - (global::WelreLio.Common.RuntimeOptions.IsWindows ? 6 : 0),
                 MarginRight = 10,
                 MarginTop = 5
             };
@@ -906,7 +906,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             _recurrenceLabel.TooltipText = text;
             _recurrenceLabel.TextColor = _recurrence._x__xx___xxxx_x__x___xx
                 ? _x_xxx_x_xxx_xx_xx__x_x_.____x_x_____xxxx_xx_xx_ //indicate recurring
-                : _x_xxx_x_xxx_xx_xx__x_x_._x_xxxx_xx__x__xxx__x; //Just show as dark
+                : global::WelreLio.ThemeColors.Foreground; //Just show as dark
         }
 
         public override IEnumerable<Rectangle> _xxx_x_xx_xxxxx__xx__x_x

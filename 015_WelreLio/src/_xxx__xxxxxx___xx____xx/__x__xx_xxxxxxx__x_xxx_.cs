@@ -72,7 +72,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			valueSlider.MarginTop = (valueSlider.MarginBottom = 5.0);
 			// When the flag is set, the slider moves 3 right and narrows from 28 to 20; otherwise
 			// it sits at x 0 with width 28.
-			canvas.AddChild(valueSlider, new Rectangle(WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ ? 3 : 0, 5.0, 28.0 + (WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ ? (-8) : 0), 90.0));
+			canvas.AddChild(valueSlider, new Rectangle(global::WelreLio.Common.RuntimeOptions.UiTestingEnabled ? 3 : 0, 5.0, 28.0 + (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled ? (-8) : 0), 90.0));
 		}
 	}
 }

@@ -128,14 +128,14 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 		private void BuildLayout()
 		{
 			base.Width = 350.0;
-			base.Height = (_x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ ? 30 : 40);
+			base.Height = (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled ? 30 : 40);
 			_layoutBox = new VBox();
 			_buttonRow = new HBox();
-			_buttonRow.Spacing = (_x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ ? 40 : 20);
+			_buttonRow.Spacing = (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled ? 40 : 20);
 			_buttonRow.HorizontalPlacement = WidgetPlacement.Center;
 			_buttonRow.VerticalPlacement = WidgetPlacement.Center;
-			_buttonRow.HeightRequest = (_x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ ? 30 : 40);
-			double buttonWidth = (_x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ ? 80 : 100);
+			_buttonRow.HeightRequest = (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled ? 30 : 40);
+			double buttonWidth = (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled ? 80 : 100);
 			_cancelButton = new _x_x___x__xx___xx___x__x(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeText("\u00151>\n\u0002\u0013UÃàÄÿñÐËÛÎ\u0086\u00AD¡³¯\u0085\u009F\u009B\u0096oK`x{MY_})&\":;M+\u0012\u001B\u001Aöù", "ærv\u0081ù¸E5¾à5:ß"), 0, false))
 			{
 				WidthRequest = buttonWidth
@@ -162,7 +162,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			_buttonRow.PackStart(_applyButton);
 			_layoutBox.PackStart(_buttonRow);
 			_canvas = new Canvas();
-			double offset = (_x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ ? 10 : 19);
+			double offset = (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled ? 10 : 19);
 			_canvas.AddChild(_layoutBox, new Rectangle(0.0, base.Height / 2.0 - offset, base.Width, base.Height));
 			Content = _canvas;
 		}

@@ -40,7 +40,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 		public EventHandler _xxx_x__x_xxxxx______x;
 		public EventHandler _xx_x_xxxx_x_x_x_x_xx__;
 
-		private int _platformOffset = _x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__ ? 6 : 0;
+		private int _platformOffset = global::WelreLio.Common.RuntimeOptions.IsWindows ? 6 : 0;
 		private __x_xxxx_x__xxx_xx_ _owner;
 		private _x__x_xxxxx__xxx_xx._xx__xxx__x___xx_xx___ _textColor, _backgroundColor;
 		private const int VerticalPadding = 16;

@@ -382,7 +382,7 @@ public class __xx____xx__x___xxxx__x_ : Canvas
 				string text = Path.GetExtension(item);
 				string fileName = Path.GetFileName(item);
 				Xwt.Drawing.Image image = null;
-				if (WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__)
+				if (global::WelreLio.Common.RuntimeOptions.IsWindows)
 				{
 					image = __x__x_xx__x_x_xx___x_x.____x_x__x_xxx___xx__x_x.___x_xx______xx__x__xxx(item);
 				}
@@ -414,7 +414,7 @@ public class __xx____xx__x___xxxx__x_ : Canvas
 			int row = store.AddRow();
 			try
 			{
-				if (!iconsLoaded && !WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__)
+				if (!iconsLoaded && !global::WelreLio.Common.RuntimeOptions.IsWindows)
 				{
 					template._x___x_x_xx__xxx__xx__x = __x__x_xx__x_x_xx___x_x.____x_x__x_xxx___xx__x_x.___x_xx______xx__x__xxx(template.__x_x__x_x_x__x_xx___x__);
 				}

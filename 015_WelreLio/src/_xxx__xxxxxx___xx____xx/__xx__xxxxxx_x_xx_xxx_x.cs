@@ -411,7 +411,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
          MouseMoved += OnMouseMoved;
 
          __xxx___x_xxx_xxxx_xxxx = _x_xxx_x_xxx_xx_xx__x_x_.__xx_x__x_xx__xx_x_x__x_;
-         BackgroundColor = _x_xxx_x_xxx_xx_xx__x_x_._xxxx_xx_x_______xx_xx__;
+         BackgroundColor = global::WelreLio.ThemeColors.Background;
          ButtonReleased += __xx__xx_xx_x__x_xxx_x_;
          ButtonPressed += OnButtonPressed;
          __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._x____xx____x_x____x___x(this);
@@ -427,7 +427,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
          ButtonEventArgs _xxxxxx__x______x_x_x) {
          if (___xx______xxxxx__x_xx__ != null) {
             if (!_xxx_xxxx__xxxx____xxx_x || ___xxxxxxx_x__xx_xx_xxx) {
-               int clickCount = WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ ?  pressCount : _xxxxxx__x______x_x_x.MultiplePress;
+               int clickCount = global::WelreLio.Common.RuntimeOptions.UiTestingEnabled ?  pressCount : _xxxxxx__x______x_x_x.MultiplePress;
                ___xx______xxxxx__x_xx__(
                   (__xx__xxxxxx_x_xx_xxx_x)___xx_x_xxxxxxx_x_xx_x,
                   clickCount,

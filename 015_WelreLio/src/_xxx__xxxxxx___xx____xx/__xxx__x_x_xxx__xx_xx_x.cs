@@ -213,7 +213,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 || this.__x_x_x_xxx_xxx_xxx_x___ != __x__x_xx__x_x_xx___x_x._x_x_xxxx_xx_____xx___._xxx__xx_x__xxxxx_xx__
                 || this._x__x____xx____xx____x != __x__x_xx__x_x_xx___x_x._x_x_xxxx_xx_____xx___.___xxx_x_x_xx_xxx_xx_xx_
                 || this.____x_xx_xx_xx____xx_x != __x__x_xx__x_x_xx___x_x._x_x_xxxx_xx_____xx___._xxx___x_x___x_____xx__x
-                || WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__
+                || global::WelreLio.Common.RuntimeOptions.IsWindows
                     && this._________xxxx_x_xx___xxx != __x__x_xx__x_x_xx___x_x._x_x_xxxx_xx_____xx___.__xxx__x__xxxx_xx__x___
                 || this.__x____x_xxx_______xxx__ != __x__x_xx__x_x_xx___x_x._x_x_xxxx_xx_____xx___.___xxx__x_xxxxxx__x___xx)
             {

@@ -131,7 +131,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			_layoutBox = new Xwt.HBox();
 			Content = _layoutBox;
 
-			if (_x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__)
+			if (global::WelreLio.Common.RuntimeOptions.IsWindows)
 			{
 				_layoutBox.Spacing = 6;
 			}

@@ -13,7 +13,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 
         private static int ButtonOffsetX {
             get {
-                if (WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__) {
+                if (global::WelreLio.Common.RuntimeOptions.IsWindows) {
                     return 6;
                 }
                 return 0;
@@ -22,7 +22,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 
         private static int ButtonOffsetY {
             get {
-                if (WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__) {
+                if (global::WelreLio.Common.RuntimeOptions.IsWindows) {
                     return 7;
                 }
                 return 0;
@@ -31,7 +31,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 
         private static int ButtonWidthAdjust {
             get {
-                if (WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__) {
+                if (global::WelreLio.Common.RuntimeOptions.IsWindows) {
                     return -12;
                 }
                 return 0;
@@ -40,7 +40,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 
         private static int ButtonHeightAdjust {
             get {
-                if (WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__) {
+                if (global::WelreLio.Common.RuntimeOptions.IsWindows) {
                     return -16;
                 }
                 return 0;
@@ -105,7 +105,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
         public _x___xx__x___xx_xx__(Xwt.Widget anchor) {
             __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__xx_x_xx_xx__xx(this);
             anchorWidget = anchor;
-            if (WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ && anchor != null) {
+            if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled && anchor != null) {
                 __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.___xxx_x___xxxx__xxx__xx(this, anchor);
             }
             base.Shown += new System.EventHandler(OnShown);
@@ -119,7 +119,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
             if (other != null) {
                 other.Close();
             }
-            if (WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__ && anchorWidget != null) {
+            if (global::WelreLio.Common.RuntimeOptions.IsWindows && anchorWidget != null) {
                 __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.___xxx_x___xxxx__xxx__xx(this, anchorWidget);
             }
             ___x_xxx_x__xxx__xxxx__x();

@@ -107,7 +107,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
         private bool IsSupportedThought(WelreLio._x_xxx__xx_xxx___._x__xx_x_x_xx_x_x____xxx thought)
         {
-            if (!WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__ || !__x__x_xx__x_x_xx___x_x._x_x_xxxx_xx_____xx___.___x__x__xxxx_x_x_xx__)
+            if (!global::WelreLio.Common.RuntimeOptions.IsWindows || !__x__x_xx__x_x_xx___x_x._x_x_xxxx_xx_____xx___.___x__x__xxxx_x_x_xx__)
             {
                 return false;
             }

@@ -240,7 +240,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         /// <summary>
         /// Gets a value indicating whether this instance can collect.
         /// </summary>
-        public bool _x_xx_x_xx__x__xxx_xx_x_ => _x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__;
+        public bool _x_xx_x_xx__x__xxx_xx_x_ => global::WelreLio.Common.RuntimeOptions.IsWindows;
 
         /// <summary>
         /// Gets the activation position.

@@ -233,7 +233,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
     public static void DecorateMenuItem(Xwt.MenuItem menuItem)
     {
       __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._x_______xxxx__x_x__x__(menuItem,
-        __x__x_xx__x_x_xx___x_x._xxxxxx_xxx_xxx_x_____x_
+        global::WelreLio.DesktopIntegration.UseAlternateLabels
           ? _x___x_xx__xxxxxx__xxx_("", "")
           : _x___x_xx__xxxxxx__xxx_("ÕÉÀÆÁñ¬®´\u0095º\u0088\u0098½\u008Ffg", "")
         );

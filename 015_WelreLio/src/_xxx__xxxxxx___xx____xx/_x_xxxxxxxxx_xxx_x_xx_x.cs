@@ -22,7 +22,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 				_x____xx_x_xxxx_x__xx_ menuItem = new _x____xx_x_xxxx_x__xx_();
 				string value = item.Attributes[_x___x_xx__xxxxxx__xxx_("»\u008F\u008D`", "")].Value;
 				XmlAttribute filterAttribute = item.Attributes[_x___x_xx__xxxxxx__xxx_("dW#=68,\u0008*\u001A\u0016õíý", "ÍË\u0082\u0018ÃÉ")];
-				if (filterAttribute == null || (!(filterAttribute.Value == _x___x_xx__xxxxxx__xxx_("@ux", "þÕ/\tCqû]Ì<")) || !WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___) && (!(filterAttribute.Value == _x___x_xx__xxxxxx__xxx_("$\u0013ïìàáî", "ýûû}Þt¤\u008A¥.O")) || WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___))
+				if (filterAttribute == null || (!(filterAttribute.Value == _x___x_xx__xxxxxx__xxx_("@ux", "þÕ/\tCqû]Ì<")) || !global::WelreLio.Common.RuntimeOptions.UiTestingEnabled) && (!(filterAttribute.Value == _x___x_xx__xxxxxx__xxx_("$\u0013ïìàáî", "ýûû}Þt¤\u008A¥.O")) || global::WelreLio.Common.RuntimeOptions.UiTestingEnabled))
 				{
 					XmlAttribute firstTextAttribute = item.Attributes[_x___x_xx__xxxxxx__xxx_("p^HTZ", "\u0097\u009F;°\tê\u001ElNßêJ3")];
 					XmlAttribute secondTextAttribute = item.Attributes[_x___x_xx__xxxxxx__xxx_("¯\u0089\u008CrfJthB", "\u001D\u001CÊæ")];
@@ -217,7 +217,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 		{
 			string path = __x__x_xx__x_x_xx___x_x._x__x_x_xxx__x_x___xx_xx._xx__xxx__xx_x_x_xx_xx_();
 			Assembly assembly = Assembly.GetAssembly(typeof(_x_xxxxxxxxx_xxx_x_xx_x));
-			string name = (WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ ? _x___x_xx__xxxxxx__xxx_("GrDj]WT*e\u0016<\u0013\u000C\u001A\u001A\u000C\u00ADÃÿèêÒïÝÕ¦\u00A0¾°\u00ADº»\u009A\u0094,}hc", "yzÎP§»n©¿\u0006") : _x___x_xx__xxxxxx__xxx_("¦\u0091dJ}wtJ\u0005v\\3,::,M#\u001F\u0008\nòÏýõÆÀÞÐÍ\u009A\u0081²¹Ï\u009C\u0097\u0082", "w\u0090¤F\u00A0B·®^\u0080"));
+			string name = (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled ? _x___x_xx__xxxxxx__xxx_("GrDj]WT*e\u0016<\u0013\u000C\u001A\u001A\u000C\u00ADÃÿèêÒïÝÕ¦\u00A0¾°\u00ADº»\u009A\u0094,}hc", "yzÎP§»n©¿\u0006") : _x___x_xx__xxxxxx__xxx_("¦\u0091dJ}wtJ\u0005v\\3,::,M#\u001F\u0008\nòÏýõÆÀÞÐÍ\u009A\u0081²¹Ï\u009C\u0097\u0082", "w\u0090¤F\u00A0B·®^\u0080"));
 			using Stream stream = assembly.GetManifestResourceStream(name);
 			using Stream destination = File.Create(path);
 			stream.CopyTo(destination);

@@ -121,7 +121,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
 			BuildInfo();
 
-			if (WelreLio._x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___) {
+			if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled) {
 				{
 					testWidget =        
 						__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__xx____xxx__x_xx___xxx(

@@ -64,7 +64,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			{
 				text = reader.ReadToEnd();
 			}
-			text = text.Replace(Decode("\r!.\u000FE2\u0015\u001B", "áEó3\u001B¿D\tDVdC¤"), _x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__ ? Decode("fAW", "uw/\tyðòê||") : Decode("\u00AD\u0081\u008Eh", "N)\u0088îµNSEcÃ%M^\u0011"));
+			text = text.Replace(Decode("\r!.\u000FE2\u0015\u001B", "áEó3\u001B¿D\tDVdC¤"), global::WelreLio.Common.RuntimeOptions.IsWindows ? Decode("fAW", "uw/\tyðòê||") : Decode("\u00AD\u0081\u008Eh", "N)\u0088îµNSEcÃ%M^\u0011"));
 			text = text.Replace(Decode("´Ê", "_ù00?z,\u0015\u0004]\u0093oùD"), Decode("Ñ", ""));
 			// Arrange into arrays:
 			tipTitles = new List<string>();
@@ -84,14 +84,14 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 				}
 				if (line.StartsWith(Decode("\u0013äïÜÉ\u009B", "w§`þÉ\u0004õb\"")))
 				{
-					if (!_x_xxx__xx_xxx___.___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__)
+					if (!global::WelreLio.Common.RuntimeOptions.IsWindows)
 						continue;
 					body += line.Substring(6).Trim() + Decode("e", "@\u001Aó!\u000FnS¯ùZ'\u0095V");
 					continue;
 				}
 				if (line.StartsWith(Decode("", "")))
 				{
-					if (!_x_xxx__xx_xxx___.___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___)
+					if (!global::WelreLio.Common.RuntimeOptions.UiTestingEnabled)
 						continue;
 					body += line.Substring(8).Trim() + Decode("\u009F", "H\u0089Óï0ùµ");
 					continue;
@@ -108,7 +108,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
 			Width = 400;
 			Height = 65;
-			BackgroundColor = _x_xxx_x_xxx_xx_xx__x_x_._xxxx_xx_x_______xx_xx__;
+			BackgroundColor = global::WelreLio.ThemeColors.Background;
 
 			var root = new VBox
 			{
@@ -138,7 +138,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
 			bodyEditor = new __xxx_xxxxxx_x_x_xxxx_(Ixlerio._xxx__x_x__x_xxxx_xxxx.__x_x__x_xx_xxxxxx___x_.Word, false, true, false);
 			bodyEditor._xx_x_x_x__x__x__x____x_._x____xxxx_x___x_xx__xx._x_xxx__x_x_x__x___x(0, 0, 5, 5);
-			bodyEditor.BackgroundColor = _x_xxx_x_xxx_xx_xx__x_x_._xxxx_xx_x_______xx_xx__;
+			bodyEditor.BackgroundColor = global::WelreLio.ThemeColors.Background;
 			bodyEditor.MarginLeft = 10;
 			bodyEditor.MarginBottom = 10;
 			content.PackStart(bodyEditor);

@@ -182,7 +182,7 @@ public class DebugWindow : Xwt.Window
 
             context.RoundRectangle(area, 5);
 
-            context.SetColor(_xx_xxxx__x_____xx_x__x.___x__xx__xxxxxx____xx_);
+            context.SetColor(global::WelreLio.ThemeColors.Background);
 
             context.Fill();
         }
@@ -298,7 +298,7 @@ public class ActionSelectorDialog : __xx__xx___x____x_______
         messageLabel.MarginTop = 10;
         messageLabel.MarginLeft = 10;
         messageLabel.WidthRequest = 460;
-        messageLabel.HeightRequest = _x_______x________x___._x_x_xx_xxxx___x_x____xx ? 45 : 50;
+        messageLabel.HeightRequest = global::WelreLio.AppInfo.Features.AccessibilityEnabled ? 45 : 50;
         messageLabel.Wrap = WrapMode.Word;
 
         var messageRow = new HBox();

@@ -23,7 +23,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         protected override void  Dispose ( bool disposing )
         {
             base.Dispose(disposing);
-            if (!_x_______x________x___._____xxx___x_______xx___)
+            if (!global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
             {
                 foreach (var widget in dragWidgets)
                 {
@@ -46,7 +46,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         void HookEvents()
         {
             Shown += OnShown ;
-            if (!_x_______x________x___._____xxx___x_______xx___)
+            if (!global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
             {
                 foreach (var widget in dragWidgets)
                 {
@@ -117,12 +117,12 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             bounds.Width -= 1;
             bounds.Height -= 1;
 
-            ____x__x______xx_xxxx_x._x_x_x_xx_xx_x__x___xx( context, bounds, _x_______x________x___._____xxx___x_______xx___ ? 5 : 0, Colors.Transparent, _x__x_x______xx__xxx__x._x_xx_x_xx___xx__xx_x_x.___xx_xx_____x__xxx_x_x );
+            ____x__x______xx_xxxx_x._x_x_x_xx_xx_x__x___xx( context, bounds, global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? 5 : 0, Colors.Transparent, _x__x_x______xx__xxx__x._x_xx_x_xx___xx__xx_x_x.___xx_xx_____x__xxx_x_x );
         }
 
         void OnShown (   object sender ,  EventArgs e )
         {
-            if( _x_______x________x___._____xxx___x_______xx___)
+            if( global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
             {
         			__x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx.__x___xxxxx_x_x__xx_xx_x ( this );
 

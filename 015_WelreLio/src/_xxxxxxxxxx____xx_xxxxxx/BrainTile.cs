@@ -28,7 +28,7 @@ public class BrainTile : Canvas
 			_x__x_x______xx__xxx__x._xx___x_x_x__xx__x____xx(this, titleLabel, rect);
 			AddChild(thumbnail);
 			_x__x_x______xx__xxx__x._xx___x_x_x__xx__x____xx(this, thumbnail, rect);
-			Frame = new _x_x__x____xxxx__x___x_x(25.6, _xx_xxxx__x_____xx_x__x.___x__xx__xxxxxx____xx_, _xx_xxxx__x_____xx_x__x._xx___xxx_xxxx__xx_x__x, _xx_xxxx__x_____xx_x__x.__xxx______x__x__x__x___, frameStyle);
+			Frame = new _x_x__x____xxxx__x___x_x(25.6, global::WelreLio.ThemeColors.Background, _xx_xxxx__x_____xx_x__x._xx___xxx_xxxx__xx_x__x, _xx_xxxx__x_____xx_x__x.__xxx______x__x__x__x___, frameStyle);
 			AddChild(Frame);
 			_x__x_x______xx__xxx__x._xx___x_x_x__xx__x____xx(this, Frame, rect);
 		}
@@ -149,7 +149,7 @@ public class BrainTile : Canvas
 		pos.Width = 25.0;
 		pos.Height = 25.0;
 		AddChild(colorDot, pos);
-		if (WelreLio.____xx__x__x__x__x._x_______x________x___._____xxx___x_______xx___)
+		if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
 		{
 			card.Frame.ButtonPressed += OnButtonPressed;
 		}

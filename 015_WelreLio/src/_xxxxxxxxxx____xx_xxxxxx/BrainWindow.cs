@@ -1411,7 +1411,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             if ( logoImage == null )
             {
                 logoImage = _x__xxx_x_x__xxxx__xxx__._x__xx__xx__xxx_x_xx_x__( UnscrambleResource( "\r\u0008\u0002,\u0007\u001Dêä¿ÜúÕÆÀÔ²ç\u0099º¿\u0082\u0089\u0080ÔAfby{W`\\].f?8:", "\u0013ÅÂ½Ò\u008F(ë\u00A0å" ), false );
-                headerImage = _x__xxx_x_x__xxxx__xxx__._x__xx__xx__xxx_x_xx_x__( __x_x_xx____x____xx_x_x._xx_____________xxxx_x_x
+                headerImage = _x__xxx_x_x__xxxx__xxx__._x__xx__xx__xxx_x_xx_x__( global::WelreLio.DesktopIntegration.UseAlternateLabels
                     ? UnscrambleResource( "ePZ\u0004?52\u000CG4\u0012\rîøüê\u008FáÂ×Ú¡¸ü\u009A\u008F\u0095\u0080\u0090\u008EHduvhNI]x\"8:v/\u0008\n", "\u0087ñ\u0004³ñ\\´Ç" )
                     : UnscrambleResource( "¨lnPkAN@\u001Bx&9:,0\u0016C=\u0016ãîõä°æÃÁÔ¤º\u0083¹º\u008B£\u009B\u009Ei&\u007Fxz", "Þy\u0003¡\u0014W@Dä" ), false );
                 footerImage = _x__xxx_x_x__xxxx__xxx__._x__xx__xx__xxx_x_xx_x__( UnscrambleResource( "ÎÉÍíÄÜ\u00AD¥ü\u009D\u0085\u0094\u0085\u0081\u0093t%[tA@KF\u0012\n$37'/\u000E\u001B\u0015¬ùþð", "E\u0018ÌpÙ" ), false );

@@ -10,7 +10,7 @@ public class ClickAwarePanel : _____xx_xxxx______xx_xx
 	public ClickAwarePanel()
 	{
 		____x_x__xx__x__x_x_xx__._x_____x__x_x_xxx_x____x += OnGlobalPointerPressed;
-		base.BackgroundColor = _xx_xxxx__x_____xx_x__x.___x__xx__xxxxxx____xx_;
+		base.BackgroundColor = global::WelreLio.ThemeColors.Background;
 		TextColor = _xx_xxxx__x_____xx_x__x.__x____xx_x__xxx_xx_x__;
 	}
 

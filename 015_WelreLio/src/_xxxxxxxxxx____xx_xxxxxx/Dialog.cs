@@ -22,7 +22,7 @@ public class ButtonDialog :  ___xx_x_x_xxxxx__xxx_x_
     public void SetOkButton (  string text , Action onOk )
     {
         ___x_xx_x____xx_x_x_xxxx = new _x_x_xx__x_xxxx_x__xxxxx ( text );
-        if ( _x_______x________x___._x_x_xx_xxxx___x_x____xx || _x_______x________x___._____xxx___x_______xx___ && System.Environment.OSVersion.Version.Major >= 14)
+        if ( global::WelreLio.AppInfo.Features.AccessibilityEnabled || global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds && System.Environment.OSVersion.Version.Major >= 14)
         {
             ___x_xx_x____xx_x_x_xxxx.IsDefault = true;
         }

@@ -158,7 +158,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                     }
                     brain._xxxx_x__xx__xx__x__xx._______x__x_xx_x__x__.__x_x_x_x_x_x______x__x = (calEvent as _xx_xx__xxx____xxx__x).Id;
                     var menu = _x_xxx_xx_xx_x_x___x__x_._xxx_x_xxxx_xx___x____xx(this, e.X, e.Y);
-                    if (_x_______x________x___._x_x_xx_xxxx___x_x____xx)
+                    if (global::WelreLio.AppInfo.Features.AccessibilityEnabled)
                     {
                         menu.Closed += (menuSender, menuArgs) =>
                         {

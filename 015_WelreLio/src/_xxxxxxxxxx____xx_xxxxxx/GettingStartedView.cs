@@ -50,12 +50,12 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 				_initialized = true;
 				VBox vBox = new VBox
 				{
-					BackgroundColor = _xx_xxxx__x_____xx_x__x.___x__xx__xxxxxx____xx_
+					BackgroundColor = global::WelreLio.ThemeColors.Background
 				};
 				View = vBox;
 				_contentPanel = new WelreLio._xxxxxxxxxx____xx_xxxxxx._xx_xxxx_x_xxxx__xx____.__x__xxx__xxx_x_x_x____(Ixlerio.____x_x_xxxxxx___x_x.__x___x_x___x_______x__x.SpaceBannerWireframeView, false, true, false)
 				{
-					BackgroundColor = _xx_xxxx__x_____xx_x__x.___x__xx__xxxxxx____xx_,
+					BackgroundColor = global::WelreLio.ThemeColors.Background,
 					MarginLeft = 60.0,
 					MarginRight = 60.0,
 					MarginTop = 60.0

@@ -98,7 +98,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 			{
 				return true;
 			}
-			if ((WelreLio.____xx__x__x__x__x._x_______x________x___._____xxx___x_______xx___ && args.Button == PointerButton.Left) && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Control))
+			if ((WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds && args.Button == PointerButton.Left) && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Control))
 			{
 				return true;
 			}

@@ -31,7 +31,7 @@ public class Spinner : Canvas
 		__x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx.___x__xx_x_xx_xxx_x___(OnTick);
 		base.WidthRequest = 20.0;
 		base.HeightRequest = 20.0;
-		if (__x_x_xx____x____xx_x_x._xx_____________xxxx_x_x)
+		if (global::WelreLio.DesktopIntegration.UseAlternateLabels)
 		{
 			SpinnerColor = Colors.White;
 		}

@@ -27,8 +27,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
         private void ApplyStyle()
         {
-            if (_x_______x________x___._x_x_xx_xxxx___x_x____xx)
-                __x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx.___xxxx_xx__x__x_x_x___x(this, __x_x_xx____x____xx_x_x._xx_____________xxxx_x_x ? Decode("", "\u009Aäæ¼yaH¾½nJcÅ") : Decode("hBUQ4\n!19!\u001F\u0005\u000C\u0010è", ""), null);
+            if (global::WelreLio.AppInfo.Features.AccessibilityEnabled)
+                global::WelreLio.DesktopIntegration.Native.SetAccessibility(this, global::WelreLio.DesktopIntegration.UseAlternateLabels ? Decode("", "\u009Aäæ¼yaH¾½nJcÅ") : Decode("hBUQ4\n!19!\u001F\u0005\u000C\u0010è", ""), null);
         }
 
         public void PerformClick()

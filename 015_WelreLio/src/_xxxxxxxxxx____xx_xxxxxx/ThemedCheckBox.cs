@@ -20,12 +20,12 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
         private void ApplyStyle()
         {
-            if (_x_______x________x___._____xxx___x_______xx___)
-                this.BackgroundColor = _xx_xxxx__x_____xx_x__x.___x__xx__xxxxxx____xx_;
-            if (_x_______x________x___._x_x_xx_xxxx___x_x____xx)
-                __x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx.___xxxx_xx__x__x_x_x___x(this, __x_x_xx____x____xx_x_x._xx_____________xxxx_x_x ? Decode("", "") : Decode("7ëîøãÓÊÈÖù©\u00AD¬½\u009F\u008B\u0093", "ÂæÒþ_oâuó"), null);
+            if (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
+                this.BackgroundColor = global::WelreLio.ThemeColors.Background;
+            if (global::WelreLio.AppInfo.Features.AccessibilityEnabled)
+                global::WelreLio.DesktopIntegration.Native.SetAccessibility(this, global::WelreLio.DesktopIntegration.UseAlternateLabels ? Decode("", "") : Decode("7ëîøãÓÊÈÖù©\u00AD¬½\u009F\u008B\u0093", "ÂæÒþ_oâuó"), null);
 
-            this.TextColor = _xx_xxxx__x_____xx_x__x._xxx_x_____x_xxxx_xx_;
+            this.TextColor = global::WelreLio.ThemeColors.Foreground;
         }
 
         private static string Decode(string text, string key)

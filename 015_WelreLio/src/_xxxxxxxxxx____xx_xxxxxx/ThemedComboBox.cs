@@ -12,8 +12,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
         private void ApplyStyle()
         {
-            if (_x_______x________x___._x_x_xx_xxxx___x_x____xx && __x_x_xx____x____xx_x_x._xx_____________xxxx_x_x)
-                __x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx.___xxxx_xx__x__x_x_x___x(this, null, Decode("\u00103\",:\u000BC#\u0012ìíÿàí\u008BïÜÔµº\u00A0º®Ê¨\u009D\u0094cgMye", "\u0006¡_<!ùH]\u0015¬ä\u0014f"));
+            if (global::WelreLio.AppInfo.Features.AccessibilityEnabled && global::WelreLio.DesktopIntegration.UseAlternateLabels)
+                global::WelreLio.DesktopIntegration.Native.SetAccessibility(this, null, Decode("\u00103\",:\u000BC#\u0012ìíÿàí\u008BïÜÔµº\u00A0º®Ê¨\u009D\u0094cgMye", "\u0006¡_<!ùH]\u0015¬ä\u0014f"));
         }
 
         private static string Decode(string text, string key)

@@ -18,7 +18,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
         private void ApplyStyle()
         {
-            this.TextColor = _xx_xxxx__x_____xx_x__x._xxx_x_____x_xxxx_xx_;
+            this.TextColor = global::WelreLio.ThemeColors.Foreground;
         }
     }
 }

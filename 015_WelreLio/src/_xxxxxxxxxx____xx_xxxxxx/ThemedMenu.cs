@@ -8,13 +8,13 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         public override void Popup(Widget widget)
         {
             base.Popup(widget);
-            __x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx._____x__xxxx_x_xx_xxxxx(this, __x_x_xx____x____xx_x_x._xx_____________xxxx_x_x ? Decode("ÀêàòíÈÊÐÿ¬¤¥½§\u0092\u00A0\u0091\u0095v", "") : Decode("", "\u0001\u0085ðf¹W"));
+            global::WelreLio.DesktopIntegration.Native.SetMenuAccessibility(this, global::WelreLio.DesktopIntegration.UseAlternateLabels ? Decode("ÀêàòíÈÊÐÿ¬¤¥½§\u0092\u00A0\u0091\u0095v", "") : Decode("", "\u0001\u0085ðf¹W"));
         }
 
         public override void Popup(Widget widget, double x, double y)
         {
-            base.Popup(widget, x, y + (_x_______x________x___._____xxx___x_______xx___ ? 4 : 0));
-            __x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx._____x__xxxx_x_xx_xxxxx(this, __x_x_xx____x____xx_x_x._xx_____________xxxx_x_x ? Decode("", "\u0014RYýÞçì¥Ø¨G") : Decode("", "Ãó:úJ\u0016È³"));
+            base.Popup(widget, x, y + (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? 4 : 0));
+            global::WelreLio.DesktopIntegration.Native.SetMenuAccessibility(this, global::WelreLio.DesktopIntegration.UseAlternateLabels ? Decode("", "\u0014RYýÞçì¥Ø¨G") : Decode("", "Ãó:úJ\u0016È³"));
         }
 
         private static string Decode(string text, string key)

@@ -7,11 +7,11 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
     {
         public ThemedPasswordEntry()
         {
-            this.BackgroundColor = _xx_xxxx__x_____xx_x__x.___x__xx__xxxxxx____xx_;
-            this.TextColor = _xx_xxxx__x_____xx_x__x._xxx_x_____x_xxxx_xx_;
+            this.BackgroundColor = global::WelreLio.ThemeColors.Background;
+            this.TextColor = global::WelreLio.ThemeColors.Foreground;
 
-            if (_x_______x________x___._x_x_xx_xxxx___x_x____xx && __x_x_xx____x____xx_x_x._xx_____________xxxx_x_x)
-                __x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx.___xxxx_xx__x__x_x_x___x(this, null, Decode("ÖõàîÄÅ\u0081áÔª¯½®\u0093É\u00AD\u009A\u0092py}uS\t~TO0=>*;$\u0002\u000C", "ª%Õßû*ôàG·"));
+            if (global::WelreLio.AppInfo.Features.AccessibilityEnabled && global::WelreLio.DesktopIntegration.UseAlternateLabels)
+                global::WelreLio.DesktopIntegration.Native.SetAccessibility(this, null, Decode("ÖõàîÄÅ\u0081áÔª¯½®\u0093É\u00AD\u009A\u0092py}uS\t~TO0=>*;$\u0002\u000C", "ª%Õßû*ôàG·"));
         }
 
         private static string Decode(string text, string key)

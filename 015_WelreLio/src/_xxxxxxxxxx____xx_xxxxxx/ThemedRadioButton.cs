@@ -16,13 +16,13 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
             ApplyStyle();
 
-            if (_x_______x________x___._x_x_xx_xxxx___x_x____xx && __x_x_xx____x____xx_x_x._xx_____________xxxx_x_x)
-                __x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx.___xxxx_xx__x__x_x_x___x(this, null, Decode("\t\u0018\u001B\u001B\u0013\u0010ªÜû÷ÄÈÙÆ\u0092\u0080¥¿¬\u00AD\u0089\u0081\u0087ÕQkuqpdX@O-'", ""));
+            if (global::WelreLio.AppInfo.Features.AccessibilityEnabled && global::WelreLio.DesktopIntegration.UseAlternateLabels)
+                global::WelreLio.DesktopIntegration.Native.SetAccessibility(this, null, Decode("\t\u0018\u001B\u001B\u0013\u0010ªÜû÷ÄÈÙÆ\u0092\u0080¥¿¬\u00AD\u0089\u0081\u0087ÕQkuqpdX@O-'", ""));
         }
 
         private void ApplyStyle()
         {
-            this.TextColor = _xx_xxxx__x_____xx_x__x._xxx_x_____x_xxxx_xx_;
+            this.TextColor = global::WelreLio.ThemeColors.Foreground;
         }
 
         private static string Decode(string text, string key)

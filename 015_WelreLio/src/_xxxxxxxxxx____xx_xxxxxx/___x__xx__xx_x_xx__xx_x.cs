@@ -158,7 +158,7 @@ class ___x__xx__xx_x_xx__xx_x : ___xx_x_x_xxxxx__xxx_x_
                               {
                                 Text = _filePath
                               };
-        if ( _x_______x________x___._____xxx___x_______xx___ )
+        if ( global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds )
         {
             _pathEntry.MarginTop = 5;
             _pathEntry.MarginBottom = 7;
@@ -169,7 +169,7 @@ class ___x__xx__xx_x_xx__xx_x : ___xx_x_x_xxxxx__xxx_x_
 
         _browseButton          = new _x_x_xx__x_xxxx_x__xxxxx(__x_xx____xxx__xx_xx_xx(DecodeLabel("", "(ñUî½\u009Eº*¯ÌõR\u0010")));
         _browseButton.Clicked += OnBrowseClicked;
-        if ( _x_______x________x___._____xxx___x_______xx___ ) _browseButton.MarginTop = 1;
+        if ( global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ) _browseButton.MarginTop = 1;
         fileBox.PackEnd(_browseButton);
 
         var buttonBox = new HBox();
@@ -179,7 +179,7 @@ class ___x__xx__xx_x_xx__xx_x : ___xx_x_x_xxxxx__xxx_x_
 
         _saveButton = new _x_x_xx__x_xxxx_x__xxxxx(__x_xx____xxx__xx_xx_xx(DecodeLabel("\u0003'40\u000C\r_=\u0007öâæï\u008CëÑÔÕ°¼", "¨Dép\u0093È\u000EÈý")));
 
-        if ( _x_______x________x___._____xxx___x_______xx___ )
+        if ( global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds )
         {
             buttonBox.PackEnd(_saveButton);
             buttonBox.PackEnd(cancelButton);

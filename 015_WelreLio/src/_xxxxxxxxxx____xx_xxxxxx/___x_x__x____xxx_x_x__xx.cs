@@ -21,7 +21,7 @@ public class ___x_x__x____xxx_x_x__xx : ___xx_x_x_xxxxx__xxx_x_
     public void ______x_xx___xx_x_(string defaultLabel, params string[] otherLabels)
     {
         ___x_xx_x____xx_x_x_xxxx = new _x_x_xx__x_xxxx_x__xxxxx(defaultLabel);
-        if (_x_______x________x___._x_x_xx_xxxx___x_x____xx || (_x_______x________x___._____xxx___x_______xx___ && Environment.OSVersion.Version.Major >= 14))
+        if (global::WelreLio.AppInfo.Features.AccessibilityEnabled || (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds && Environment.OSVersion.Version.Major >= 14))
         {
             ___x_xx_x____xx_x_x_xxxx.IsDefault = true;
         }

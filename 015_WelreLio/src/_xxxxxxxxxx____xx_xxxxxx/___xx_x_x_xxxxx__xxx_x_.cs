@@ -112,11 +112,11 @@ namespace  WelreLio._xxxxxxxxxx____xx_xxxxxx
                 var dialogButtons = _____x_x__xxx_xxx_xx___x.Concat(new List<Button>{___x_xx_x____xx_x_x_xxxx});
                 ___x__xx_x__x_x__xxxx(dialogButtons);
 
-                if ( _x_______x________x___._x_x_xx_xxxx___x_x____xx ) buttonArea.PackStart(___x_xx_x____xx_x_x_xxxx );
+                if ( global::WelreLio.AppInfo.Features.AccessibilityEnabled ) buttonArea.PackStart(___x_xx_x____xx_x_x_xxxx );
 
                 foreach (var button in _____x_x__xxx_xxx_xx___x) buttonArea.PackStart(button);
 
-                if ( _x_______x________x___._____xxx___x_______xx___ ) buttonArea.PackStart(___x_xx_x____xx_x_x_xxxx );
+                if ( global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ) buttonArea.PackStart(___x_xx_x____xx_x_x_xxxx );
                 foreach (var button in __xxx___xxxx____x__x)     helpArea.PackStart(button);
             }
             else

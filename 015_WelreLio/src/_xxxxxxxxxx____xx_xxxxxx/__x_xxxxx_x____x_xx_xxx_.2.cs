@@ -15,12 +15,12 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
             var headerRow = new HBox() {
                 MarginLeft = 5,
                 MarginRight = 5,
-                MarginTop = _x_______x________x___._____xxx___x_______xx___ ? 0 : 5,
-                MarginBottom = _x_______x________x___._____xxx___x_______xx___ ? 0 : 5
+                MarginTop = global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? 0 : 5,
+                MarginBottom = global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? 0 : 5
             };
             PackStart(headerRow);
             var fieldsColumn = new VBox {
-                Spacing = _x_______x________x___._____xxx___x_______xx___ ? 0 : 5
+                Spacing = global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? 0 : 5
             };
             headerRow.PackStart(fieldsColumn, true);
             var typeRow = new HBox();
@@ -29,7 +29,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
                 WidthRequest = 64
             });
             _x_x_xxx______x_xx__xx__ = new __x_xxxx_xx_xx___x__xx_();
-            if (_x_______x________x___._____xxx___x_______xx___) {
+            if (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds) {
                 _x_x_xxx______x_xx__xx__.MarginLeft = 8;
             }
             _x_x_xxx______x_xx__xx__.Items.Add(__x_xx____xxx__xx_xx_xx(_x__xxx_xx_x__x_xxx_x___("", "3\n=e»Û®\u008Fu"), 0, false));
@@ -74,7 +74,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
                 WidthRequest = 64
             });
             _xx______xxx_xx__xx_xx_x = new __x_xxxx_xx_xx___x__xx_();
-            if (_x_______x________x___._____xxx___x_______xx___) {
+            if (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds) {
                 _xx______xxx_xx__xx_xx_x.MarginLeft = 4;
             }
             _xx______xxx_xx__xx_xx_x.Items.Add(__x_xx____xxx__xx_xx_xx(_x__xxx_xx_x__x_xxx_x___("IGY_EJk\r'.\0\u000B\u0007\u001B\u0018êÿá·éÉÚÐÎ\u00AD«½", "Âô»§è\u009DÛ\u0097Û"), 0, false));
@@ -113,7 +113,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
             _x_x__x______x_xxx__.Changed += delegate(System.Object sender, EventArgs e) {
                 _xx_xx_x___xxx__x__ = _x_x__x______x_xxx__.Text;
             };
-            if (_x_______x________x___._____xxx___x_______xx___) {
+            if (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds) {
                 _x_x__x______x_xxx__.MarginLeft = 7;
                 _x_x__x______x_xxx__.MarginRight = 7;
             }
@@ -135,7 +135,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
             _xx_x_xxxx_x__xxx___xxx.Changed += delegate(System.Object sender, EventArgs e) {
                 _xx_xx____x_xx__x_xx___ = _xx_x_xxxx_x__xxx___xxx.Text;
             };
-            if (_x_______x________x___._____xxx___x_______xx___) {
+            if (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds) {
                 _xx_x_xxxx_x__xxx___xxx.MarginLeft = 7;
                 _xx_x_xxxx_x__xxx___xxx.MarginRight = 7;
             }
@@ -168,7 +168,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
             ____x_x_xx_x_x___x_xx___.Changed += delegate(System.Object sender, EventArgs e) {
                 _xxx_x_______xx__xxxx_xx = ____x_x_xx_x_x___x_xx___.Text;
             };
-            if (_x_______x________x___._____xxx___x_______xx___) {
+            if (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds) {
                 ____x_x_xx_x_x___x_xx___.MarginLeft = 7;
                 ____x_x_xx_x_x___x_xx___.MarginRight = 7;
             }
@@ -189,7 +189,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
             _x__x______x_____x__xxx = new __x_xxxx_xx_xx___x__xx_() {
                 WidthRequest = 64
             };
-            if (_x_______x________x___._____xxx___x_______xx___) {
+            if (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds) {
                 _x__x______x_____x__xxx.MarginLeft = 4;
                 _x__x______x_____x__xxx.MarginRight = 4;
             }
@@ -204,7 +204,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
             };
             var sortRow = new HBox();
             _xx_xx_xx_xx_____x__ = new __x_xxxx_xx_xx___x__xx_();
-            if (_x_______x________x___._____xxx___x_______xx___) {
+            if (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds) {
                 _xx_xx_xx_xx_____x__.MarginLeft = 4;
             }
             _xx_xx_xx_xx_____x__.Items.Add(__x_xx____xxx__xx_xx_xx(_x__xxx_xx_x__x_xxx_x___("", "N6õ9\u0017ð×jù¡í"), 0, false));
@@ -226,7 +226,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
                 MinWidth = 24,
                 MinHeight = 24
             };
-            if (_x_______x________x___._____xxx___x_______xx___) {
+            if (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds) {
                 searchButton.MarginTop = 4;
                 searchButton.MarginBottom = 4;
             }
@@ -239,13 +239,13 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
                 MinHeight = 24,
                 _xxx_____xx_xxxxxx_xx___ = true
             };
-            if (_x_______x________x___._____xxx___x_______xx___) {
+            if (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds) {
                 ____x_____x_xxx____x__xx.MarginTop = 4;
                 ____x_____x_xxx____x__xx.MarginBottom = 4;
             }
             ____x_____x_xxx____x__xx._x_x___xxxxxxx__________ += delegate(System.Object sender, EventArgs e) {
                 var menu = _x_xxx_xx_xx_x_x___x__x_._xxx_____x__xxxxxxxx___x(____x_____x_xxx____x__xx);
-                if (_x_______x________x___._x_x_xx_xxxx___x_x____xx) {
+                if (global::WelreLio.AppInfo.Features.AccessibilityEnabled) {
                     ____x_____x_xxx____x__xx._xxxx______xx_x_xxxxxxx = true;
                     menu.Closed += delegate(System.Object menuSender,
                             EventArgs menuArgs) {

@@ -214,7 +214,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 scrollView.HorizontalScrollPolicy = ScrollPolicy.Never;
                 scrollView.Content = ________x___x__x_x_x___x;
                 scrollView.Margin = 1.0;
-                scrollView.BackgroundColor = _xx_xxxx__x_____xx_x__x.___x__xx__xxxxxx____xx_;
+                scrollView.BackgroundColor = global::WelreLio.ThemeColors.Background;
                 ShowInTaskbar = false;
                 Decorated = false;
                 Resizable = false;
@@ -231,7 +231,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 Xwt.Rectangle bounds = ___x___xxxx___xxxxx_x_xx._xxx_xx_xxx__xx_x_x__x_(anchor, height, __x_xxxxx_x____x_xx_xxx_._x_xx_____x__xxx_____, screen, false);
                 ScreenBounds = bounds;
                 Show();
-                if (WelreLio.____xx__x__x__x__x._x_______x________x___._x_x_xx_xxxx___x_x____xx)
+                if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled)
                 {
                     ScreenBounds = bounds;
                 }

@@ -60,7 +60,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                     }
                 }
 
-                text = text.Replace(Decode("ÐîÓÄ\u0080õÐ\u00A0", "¥\u0083g\u0003»ÄTXô]n"), WelreLio.____xx__x__x__x__x._x_______x________x___._____xxx___x_______xx___ ? Decode("·\u0096g", "Iz\u008F¡çÈÖ®\u0005Ï") : Decode("\u00033<9", "F÷\u0094m.¥\u0088|¼"));
+                text = text.Replace(Decode("ÐîÓÄ\u0080õÐ\u00A0", "¥\u0083g\u0003»ÄTXô]n"), WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? Decode("·\u0096g", "Iz\u008F¡çÈÖ®\u0005Ï") : Decode("\u00033<9", "F÷\u0094m.¥\u0088|¼"));
                 text = text.Replace(Decode("fx", ""), Decode("$", "«ý®Õ±0»"));
             
                 _tipTitles = new List<string>();
@@ -83,14 +83,14 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                     }
                     else if (line.StartsWith(Decode("Ð¥¨\u009D\u008AÚ", "Â(\u009F3*Ø*mÃ\u0004")))
                     {
-                        if (WelreLio.____xx__x__x__x__x._x_______x________x___._____xxx___x_______xx___)
+                        if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
                         {
                             body += line.Substring(6).Trim() + Decode("M", "");
                         }
                     }
                     else if (line.StartsWith(Decode("ÕàþóñÒß\u0089", ".\u0084èæñ_{D")))
                     {
-                        if (WelreLio.____xx__x__x__x__x._x_______x________x___._x_x_xx_xxxx___x_x____xx)
+                        if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled)
                         {
                             body += line.Substring(8).Trim() + Decode("ä", "");
                         }
@@ -113,7 +113,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             LoadTips();
             Width = 400;
             Height = BaseHeight;
-            BackgroundColor = _xx_xxxx__x_____xx_x__x.___x__xx__xxxxxx____xx_;
+            BackgroundColor = global::WelreLio.ThemeColors.Background;
             var outerBox = new VBox
             {
                 Margin = 1
@@ -142,7 +142,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         
             _tipView = new __x__xxx__xxx_x_x_x____(Ixlerio.____x_x_xxxxxx___x_x.__x___x_x___x_______x__x.Markdown, false, true, false);
             _tipView._x____xx_x_xxxx_xx__x_.__x_x______x__xxxx_x_xx._x_x____x__xxx_xxxx__xxx(0, 0, 5, 5);
-            _tipView.BackgroundColor = _xx_xxxx__x_____xx_x__x.___x__xx__xxxxxx____xx_;
+            _tipView.BackgroundColor = global::WelreLio.ThemeColors.Background;
             _tipView.MarginLeft = 10;
             _tipView.MarginBottom = 10;
             contentBox.PackStart(_tipView);

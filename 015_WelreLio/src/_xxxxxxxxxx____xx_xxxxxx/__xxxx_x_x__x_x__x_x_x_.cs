@@ -40,13 +40,13 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         private Widget CreateHeader()
         {
             var box = new HBox { Spacing = 5, MinHeight = 24 };
-            box.BackgroundColor = WelreLio.____xx__x__x__x__x._x_______x________x___._____xxx___x_______xx___ ? _xx_xxxx__x_____xx_x__x._____x___xxx_x_xxxx____ : _xx_xxxx__x_____xx_x__x.__xxx_x_x____x_x__x__x__;
+            box.BackgroundColor = WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? _xx_xxxx__x_____xx_x__x._____x___xxx_x_xxxx____ : _xx_xxxx__x_____xx_x__x.__xxx_x_x____x_x__x__x__;
 
             _x_xx______x_x_xxx___x_x menuButton = new _x_xx______x_x_xxx___x_x (Decode("", "¢0mÜ\u001D]Ù\u0096ú"), null) { MinWidth = 24, MinHeight = 24, _xxx_____xx_xxxxxx_xx___ = true };
             menuButton._x_x___xxxxxxx__________ += (sender, e) =>
             {
                 var menu = CreateMenu(menuButton);
-                if (WelreLio.____xx__x__x__x__x._x_______x________x___._x_x_xx_xxxx___x_x____xx)
+                if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled)
                 {
                     menuButton._xxxx______xx_x_xxxxxxx = true;
                     menu.Closed += (closedSender, closedArgs) => { menuButton._xxxx______xx_x_xxxxxxx = false; };
@@ -144,7 +144,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             {
                 _countLabel.Text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "*áN\u0013\u0086"), new[] { count.ToString(Decode(";L", "")), _days.ToString(Decode("Û¬", "$1\u0086¹eå\u00ADÄw\u0082/")) });
                 _countLabel.TooltipText = "";
-                _countLabel.TextColor = _xx_xxxx__x_____xx_x__x._xxx_x_____x_xxxx_xx_;
+                _countLabel.TextColor = global::WelreLio.ThemeColors.Foreground;
             }
 
             if (_selectedUser == null)

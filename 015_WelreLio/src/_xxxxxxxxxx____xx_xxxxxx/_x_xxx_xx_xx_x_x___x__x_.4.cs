@@ -342,7 +342,7 @@ public partial class _x_xxx_xx_xx_x_x___x__x_
         
         __x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx._x__x__xxxxxx__x_____(
             separator,
-            __x_x_xx____x____xx_x_x._xx_____________xxxx_x_x ?
+            global::WelreLio.DesktopIntegration.UseAlternateLabels ?
             __xxx___xx_x__xxx__xx("", ":1Ú\u009B") :
             __xxx___xx_x__xxx__xx("\u000B'24\u0017'\u001E\u001C\u001AËèúîñÌÀÖÌ¤¸¼¨", "]v\u001BXÒ\u008DA")
         );

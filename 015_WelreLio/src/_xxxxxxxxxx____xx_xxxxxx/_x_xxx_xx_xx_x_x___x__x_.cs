@@ -445,7 +445,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         {
             // When the window and the global flag both say so, the window's main menu is removed
             // and null is returned, so callers must handle a null menu.
-            if (window != null && window.__xxx__x_xx_x_x___xx___x && WelreLio.____xx__x__x__x__x._x_______x________x___._x_x_xx_xxxx___x_x____xx)
+            if (window != null && window.__xxx__x_xx_x_x___xx___x && WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled)
             {
                 window.MainMenu = null;
                 return null;
@@ -460,7 +460,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 window.MainMenu = xwt_Menu;
                 // The string handed to this call depends on the flag. It runs after MainMenu is
                 // assigned, so it acts on the new menu.
-                __x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx._____x__xxxx_x_xx_xxxxx(window.MainMenu, __x_x_xx____x____xx_x_x._xx_____________xxxx_x_x ? __xxx___xx_x__xxx__xx("8âøúÕðÂÈùÞ¬¼", "\u0087Å!\u000E\u000C]$") : __xxx___xx_x__xxx__xx("\r!(>))\u0004\u0016\u001CÍâàà", ";(4©ªx\t\u0015ì3 "));
+                global::WelreLio.DesktopIntegration.Native.SetMenuAccessibility(window.MainMenu, global::WelreLio.DesktopIntegration.UseAlternateLabels ? __xxx___xx_x__xxx__xx("8âøúÕðÂÈùÞ¬¼", "\u0087Å!\u000E\u000C]$") : __xxx___xx_x__xxx__xx("\r!(>))\u0004\u0016\u001CÍâàà", ";(4©ªx\t\u0015ì3 "));
                 __x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx.__xxxxxxxxx__x_xxxxx_x__(window);
             }
             return xwt_Menu;

@@ -131,8 +131,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
         private void BuildLayout() {
             ////////////////////////////////////////////////////////////////////
             // Ustawienia okienka
-            Height = (WelreLio.____xx__x__x__x__x._x_______x________x___._x_x_xx_xxxx___x_x____xx ? 424 : 432) + 20;
-            Width = (WelreLio.____xx__x__x__x__x._x_______x________x___._x_x_xx_xxxx___x_x____xx ? 590 : 570) + 20;
+            Height = (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled ? 424 : 432) + 20;
+            Width = (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled ? 590 : 570) + 20;
             cellSize = thumbnailSize + padding * 2;
             Xwt.Canvas canvas = new Xwt.Canvas();
             Content = canvas;
@@ -173,12 +173,12 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
 
             captionLabel = new ____x_x_xx_x_x_xxx__x__x { Wrap = Xwt.WrapMode.Word };
             sideBox.PackStart(captionLabel);
-            folderList = new _xx_xx__xxxxxx_x__xxxxx { ExpandVertical = true, HeightRequest = (WelreLio.____xx__x__x__x__x._x_______x________x___._x_x_xx_xxxx___x_x____xx ? 315 : 315) };
+            folderList = new _xx_xx__xxxxxx_x__xxxxx { ExpandVertical = true, HeightRequest = (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled ? 315 : 315) };
             sideBox.PackStart(folderList);
             ////////////////////////////////////////////////////////////////////
             galleryScroll = new _xx_x_xx___x__xxxx__
             {
-                BackgroundColor = __x_x_xx____x____xx_x_x._xx_____________xxxx_x_x ? new Xwt.Drawing.Color(0.25, 0.25, 0.25) : new Xwt.Drawing.Color(0.75, 0.75, 0.75),
+                BackgroundColor = global::WelreLio.DesktopIntegration.UseAlternateLabels ? new Xwt.Drawing.Color(0.25, 0.25, 0.25) : new Xwt.Drawing.Color(0.75, 0.75, 0.75),
                 Margin = 1,
                 MarginLeft = 0,
                 HorizontalScrollPolicy = Xwt.ScrollPolicy.Never,

@@ -71,8 +71,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         private Dictionary<Type, Widget> _pages = new Dictionary<Type, Widget>();
         private Dictionary<Type, Size> _pageSizes = new Dictionary<Type, Size>();
 
-        private Canvas _currentPageOverlay = new Canvas { BackgroundColor = _xx_xxxx__x_____xx_x__x.___x__xx__xxxxxx____xx_ };
-        private Canvas _nextPageOverlay = new Canvas { BackgroundColor = _xx_xxxx__x_____xx_x__x.___x__xx__xxxxxx____xx_ };
+        private Canvas _currentPageOverlay = new Canvas { BackgroundColor = global::WelreLio.ThemeColors.Background };
+        private Canvas _nextPageOverlay = new Canvas { BackgroundColor = global::WelreLio.ThemeColors.Background };
 
         private Guid _resendTargetId;
 
@@ -90,9 +90,9 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             __x__xx____x_x_xxx_x__x = connectorFactory.___x_xx_xxx__xx_x__x_x_(connectionSettings, Guid.Empty);
 
             var layout = new VBox();
-            layout.BackgroundColor = _xx_xxxx__x_____xx_x__x.___x__xx__xxxxxx____xx_;
+            layout.BackgroundColor = global::WelreLio.ThemeColors.Background;
 
-            var logoName = __x_x_xx____x____xx_x_x._xx_____________xxxx_x_x ?
+            var logoName = global::WelreLio.DesktopIntegration.UseAlternateLabels ?
                 Decode("x[_\u0003:.?3J/\u0017\nëóáå²êÇÐßÚµã\u0083¾\u008E\u008A\u009F\u009A\u009BBlfp\u000CY^P" ,"") :
                 Decode("" , "»î)rÚ\u007Fñå¶±¿\u008A");
 

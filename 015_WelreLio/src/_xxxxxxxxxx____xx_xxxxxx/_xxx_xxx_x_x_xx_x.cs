@@ -132,7 +132,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
         bool __xx__x_x_x_xx___x_xxxxx (___xxxx____xx__x____x_x_ thought)
         {
-            if (!_x_______x________x___._____xxx___x_______xx___ || !__x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.______x__x_x__x_x_xx_x_) {
+            if (!global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds || !__x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.______x__x_x__x_x_xx_x_) {
                 return false;
             }
 

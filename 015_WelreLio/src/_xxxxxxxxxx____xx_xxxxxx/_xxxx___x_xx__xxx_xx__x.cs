@@ -44,11 +44,11 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
         private const int PlaceholderDelay = 50;
 
-        private static readonly int ExtraHeight = _x_______x________x___._____xxx___x_______xx___ ? 14 : 12;
+        private static readonly int ExtraHeight = global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? 14 : 12;
 
-        private static readonly int TextBottomPadding = _x_______x________x___._____xxx___x_______xx___ ? 6 : 4;
+        private static readonly int TextBottomPadding = global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? 6 : 4;
 
-        private static readonly double ButtonMargin = _x_______x________x___._____xxx___x_______xx___ ? 0 : 10;
+        private static readonly double ButtonMargin = global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? 0 : 10;
 
         private Button typeButton;
 
@@ -80,7 +80,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
         private string noTagsLabel = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeText("ÊüýÏÅÖ\u0096ë®¢¡¼\u008A\u009D\u00A0\u0085\u0091vhfoKLC\u0019j$+ ", "sº8(ön\u0012ù\u001D"), 0, false);
 
-        private int popupOffset = _x_______x________x___._____xxx___x_______xx___ ? 6 : 0;
+        private int popupOffset = global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? 6 : 0;
 
         private List<___x______x_xx__x__x__> selectedTags = new List<___x______x_xx__x__x__>();
 
@@ -633,7 +633,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         {
             get
             {
-                if (!_x_______x________x___._____xxx___x_______xx___)
+                if (!global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
                 {
                     return base.Width / 2.0 - 14.0;
                 }
@@ -673,10 +673,10 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             base.Content = vBox;
             HBox hBox = new HBox
             {
-                MarginTop = ((!_x_______x________x___._____xxx___x_______xx___) ? 5 : 6)
+                MarginTop = ((!global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds) ? 5 : 6)
             };
             vBox.PackStart(hBox);
-            if (_x_______x________x___._____xxx___x_______xx___)
+            if (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
             {
                 hBox.Spacing = 6.0;
             }
@@ -720,7 +720,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 MarginTop = 6.0,
                 Visible = false
             };
-            if (_x_______x________x___._____xxx___x_______xx___)
+            if (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
             {
                 ((Widget)optionsBox).HeightRequest = 24.0;
             }
@@ -804,7 +804,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             UpdateHeight();
             if (flag)
             {
-                ((Widget)toggleBox).MarginTop = ((!_x_______x________x___._____xxx___x_______xx___) ? 8 : 1);
+                ((Widget)toggleBox).MarginTop = ((!global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds) ? 8 : 1);
             }
             else
             {

@@ -99,7 +99,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 			HBox row = new();
 			_widgets.Add(row);
 			base.Content = row;
-			if (_x_______x________x___._____xxx___x_______xx___)
+			if (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
 			{
 				row.Spacing = 6.0;
 			}
