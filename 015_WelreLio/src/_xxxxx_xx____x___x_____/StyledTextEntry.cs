@@ -25,8 +25,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         );
 
-            if (WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__ && _x_xxx____x___x__x_____x.__xx_x__xx_x_x_xxxx_x___)
-                _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.__x_______x_xxx_x__xxx_(this, Decode("", "À'\"\u0095ÌÁD"), null);
+            if (global::WelreLio.Common.PlatformInfo.SupportsAccessibleText && PlatformServices.UiPlatform.IsAccessibilityActive)
+                PlatformServices.UiPlatform.Instance.SetAccessibleText(this, Decode("", "À'\"\u0095ÌÁD"), null);
 		}
         #endregion StyledTextEntry()
 
