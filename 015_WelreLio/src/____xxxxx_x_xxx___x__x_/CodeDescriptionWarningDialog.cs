@@ -7,7 +7,7 @@ using WelreLio.____xxxxx_x_xx__xx___.__xx__x__x_x__xxxxxx_x_x_;
 
 namespace WelreLio.____xxxxx_x_xxx___x__x_
 {
-    public class CodeDescriptionWarningDialog : _x_x_x___xxxxx_x_xxx__x_
+    public class CodeDescriptionWarningDialog : ConfirmDialogBase
     {
         private string name;
         private Xwt.CheckBox firstConfirmation;
@@ -35,18 +35,18 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
         private void UpdateConfirmButton()
         {
-            this.__xxxxx__x_x__x_x_____x.Sensitive = this.firstConfirmation.State == CheckBoxState.On && this.secondConfirmation.State == CheckBoxState.On;
+            this.OkButton.Sensitive = this.firstConfirmation.State == CheckBoxState.On && this.secondConfirmation.State == CheckBoxState.On;
         }
 
         private void BuildLayout()
         {
-            this.Title = this.useAlternativeText ? _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+            this.Title = this.useAlternativeText ? Localizer.GetText(
                     Decode(
                         "",
                         "\u0086Íxr<"
                     ),
                     this.name) :
-                _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                Localizer.GetText(
                     Decode(
                         "gCPTP!c\u0010>\u000E\u000C\u0004\u0012<÷íúô\u008FüÆÂÑ¡",
                         "Ì\u0082\u0091Bõ"
@@ -55,8 +55,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             Width = 350;
 
-            this._x_x_x___xxxxx___(
-                _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+            this.SetButtons(
+                Localizer.GetText(
                     Decode(
                         "¥\u009B\u0081\u0088ke<]EKKAY",
                         "^^Fä \u009Cwc"
@@ -66,7 +66,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 ),
                 new string[]
                 {
-                    _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                    Localizer.GetText(
                     Decode(
                             "\u0003=;\"2\nE1\u0018îäëù",
                             "RF\u0092\u0016|Ð[rXòîmÜ"
@@ -82,14 +82,14 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             var label = new Label(
                 this.useAlternativeText ?
-                _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                Localizer.GetText(
                     Decode(
                         "",
                         "à»9ú¦`C\u0017W\u0085µGóa\u008Bù"
                     ),
                     this.name
                 ) :
-                _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                Localizer.GetText(
                 Decode(
                         "rT%'=>N#\u000B\u0019\u0019÷ïÓêþÏÃ\u009Aì£»¾¾°\u0082",
                         "Ìt¶>å\u0091×'"
@@ -103,7 +103,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             var message = new Label(
                 this.useAlternativeText ?
-                _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                Localizer.GetText(
                 Decode(
                         "@bsuO@\0qY//%=\u001D\u0014\u000C\u001D\u0015¬ÊÿùøÌÞÞÛµ¡\u00A0¸\u008D\u0096\u0084\u009F\u0089uZj{rPN",
                         ""
@@ -111,7 +111,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     0,
                     false
                 ):
-                _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                Localizer.GetText(
                 Decode(
                         "5\u0011\u001EêâóµæÌÜÒÊ\u00A0\u008E¡»\u0088\u0086Áµ\u0092kjzhLI[_R*\u001B 6\r\u0017\u001A",
                         ""
@@ -123,7 +123,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             { MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word};
 
             firstConfirmation = new CheckBox(
-                    _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                    Localizer.GetText(
                 Decode(
                         "¯\u009B\u0098mgh8YAGWM%\u0005<45\rD5\u001D\u0013ãùñÚÎÅùÙØª¾¾»\u0095\u0081\u0080\u0098",
                         "e\u009F&À¬\u0006Wök"
@@ -132,7 +132,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     false
                 )) { MarginLeft = 20 };
 
-            this.secondConfirmation = new CheckBox(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+            this.secondConfirmation = new CheckBox(Localizer.GetText(
                 Decode(
                         "",
                         "ä\u0013é¢Ü\u00A0¼Ì"
