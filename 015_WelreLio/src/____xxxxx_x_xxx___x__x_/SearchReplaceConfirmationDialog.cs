@@ -5,7 +5,7 @@ using WelreLio.__xx__x__x_x__xxxxxx_x_x;
 
 namespace WelreLio.____xxxxx_x_xxx___x__x_
 {
-    public class SearchReplaceConfirmationDialog : _x_x_x___xxxxx_x_xxx__x_
+    public class SearchReplaceConfirmationDialog : ConfirmDialogBase
     {
         private Xwt.CheckBox firstConfirmation;
         private Xwt.CheckBox secondConfirmation;
@@ -27,12 +27,12 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
         private void UpdateConfirmButton()
         {
-            __xxxxx__x_x__x_x_____x.Sensitive = firstConfirmation.State == CheckBoxState.On && this.secondConfirmation.State == CheckBoxState.On;
+            OkButton.Sensitive = firstConfirmation.State == CheckBoxState.On && this.secondConfirmation.State == CheckBoxState.On;
         }
 
         private void BuildLayout()
         {
-            Title = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+            Title = Localizer.GetText(
                 Decode(
                     "x*+=78H.\u001C\u001AìîõÕìÄÅÝÉ\u0085¡½³¾\u0090\u0084\u0080\u0080N~jdoMOWk%$!81\u0006\u0004\u0015\u0019\u000BïâúµöÀÄÛÛ",
                     "Ñ\u0006póN\u0089-XZIt¹"
@@ -43,8 +43,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             Width = 350;
 
-            this._x_x_x___xxxxx___(
-                _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+            this.SetButtons(
+                Localizer.GetText(
                     Decode(
                         "",
                         "\u00A0$^2H[Ö"
@@ -54,7 +54,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 ),
                 new string[]
                 {
-                    _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                    Localizer.GetText(
                         Decode(
                             "",
                             "Á\u0080\u001CqÆx"
@@ -68,8 +68,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             var content = new VBox();
             Content = content;
 
-            var message = new __xx____x_x_xxx____x_xxx(
-                    _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+            var message = new Label(
+                    Localizer.GetText(
                         Decode(
                             "vP!+!2r \u0002\u0010\u0016\u0018ãÏæúËÇÃó×·©°®\u008E\u009A\u0096¹\u008B`~asEM}S^+&?<\u000E\u0003\u000F\u0001\u0015ìä¿ÏþÔÃÝÕ¥",
                             "\u0012SdhêmÜ"
@@ -80,7 +80,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 )
             { MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word };
 
-            firstConfirmation = new _xx__x_x__xxxxx_x_xx_x_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+            firstConfirmation = new CheckBox(Localizer.GetText(
                 Decode(
                         "/\u001B\u0018ìèé»ßËËßßÚ\u0084¿µ²\u008C\u009A´\u009E\u008Ccn`tPP\u007FA[7>:>\u0004:\n\u0015\u0012éæ÷÷ÄÆÚÜÓ\u00ADä\u0081·°\u0094½\u0091\u0089eecu~HNQ",
                         ""
@@ -89,7 +89,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     false
                 )) { MarginLeft = 20 };
 
-            secondConfirmation = new _xx__x_x__xxxxx_x_xx_x_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+            secondConfirmation = new CheckBox(Localizer.GetText(
                 Decode(
                         "",
                         "WåÖ¬'K´Ó\u009E"

@@ -12,7 +12,7 @@ using WelreLio.___x____x__xxx_x____x.__xxx_xxx____xx___;
 
 namespace WelreLio.____xxxxx_x_xxx___x__x_
 {
-    public class SwitchWikiDialog : _x_x_x___xxxxx_x_xxx__x_
+    public class SwitchWikiDialog : ConfirmDialogBase
     {
         private string title;
         private Xwt.CheckBox firstConfirmation;
@@ -40,7 +40,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
         private void UpdateConfirmButton()
         {
-            this.__xxxxx__x_x__x_x_____x.Sensitive = this.firstConfirmation.State == CheckBoxState.On && this.secondConfirmation.State == CheckBoxState.On;
+            this.OkButton.Sensitive = this.firstConfirmation.State == CheckBoxState.On && this.secondConfirmation.State == CheckBoxState.On;
         }
 
 
@@ -50,8 +50,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             Width = 350;
 
-            _x_x_x___xxxxx___(
-                _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx
+            SetButtons(
+                Localizer.GetText
                 (
                     Decode(
                         "\"\u0004\u0015\u0017íî¾ÖíÖÅÔÔ\u0083º®¿³£\u009E\u009B\u009D/I|etCE",
@@ -62,7 +62,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 ),
                 new string[]
                 {
-                    _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx
+                    Localizer.GetText
                     (
                         Decode(
                             "`\\DCQ+b\u0010;\u000F\u000B\n\u001A",
@@ -77,18 +77,18 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             var content = new VBox();
             Content = content;
 
-            var message = new __xx____x_x_xxx____x_xxx(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "4ßCÙ¬"), 0, false)) { MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word };
+            var message = new Label(Localizer.GetText(Decode("", "4ßCÙ¬"), 0, false)) { MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word };
 
             Label hint = null;
 
             if (this.showHint)
             {
-                hint = new __xx____x_x_xxx____x_xxx(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                hint = new Label(Localizer.GetText(
                     Decode("y-*>6\u0007I/\u0006\u000FêíÿÚíÇÄÚü·\u00A0´ù\u008C\u0080\u0081\u009C\u008Eg^y{rwI^[(&", "\u007F=¬ÓEW§"), 0, false)) { MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word };
             }
 
-            firstConfirmation = new _xx__x_x__xxxxx_x_xx_x_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", ""), 0, false)) { MarginLeft = 20 };
-            secondConfirmation = new _xx__x_x__xxxxx_x_xx_x_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ý©¦¢º»Í®\u0094\u0094eskWnBC_\u0016k.$'\u0018\u0003\u0007\u001E\u0018\nÇéÆôÅÇÁÓ", "Ä%\u0008ÇSî9Ýê\u001F"), 0, false)) { MarginLeft = 20 };
+            firstConfirmation = new CheckBox(Localizer.GetText(Decode("", ""), 0, false)) { MarginLeft = 20 };
+            secondConfirmation = new CheckBox(Localizer.GetText(Decode("ý©¦¢º»Í®\u0094\u0094eskWnBC_\u0016k.$'\u0018\u0003\u0007\u001E\u0018\nÇéÆôÅÇÁÓ", "Ä%\u0008ÇSî9Ýê\u001F"), 0, false)) { MarginLeft = 20 };
 
             content.PackStart(message);
 

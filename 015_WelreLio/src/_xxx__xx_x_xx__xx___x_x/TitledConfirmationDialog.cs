@@ -9,7 +9,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
     /// <summary>
     /// A confirmation dialog whose accept button is enabled only when both acknowledgements are checked.
     /// </summary>
-    public class TitledConfirmationDialog : _x_xxx_xx_____x____x___x
+    public class TitledConfirmationDialog : ConfirmDialogBase
     {
         private CheckBox _firstConfirmation;
         private CheckBox _secondConfirmation;
@@ -29,36 +29,36 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             _secondConfirmation.Toggled += (sender, e) => UpdateAcceptButton();
         }
 
-        private void UpdateAcceptButton() => __xxx_x__xxx_xxx_x_x_x.Sensitive =
+        private void UpdateAcceptButton() => OkButton.Sensitive =
                                                  _firstConfirmation.State == CheckBoxState.On && _secondConfirmation.State == CheckBoxState.On;
 
         private void BuildLayout()
         {
             Title = DialogTitle;
             Width = 350;
-            _xx_xx_xx__x__xx______xx(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("mYVR*+}\u001B\u0012\u001B\u0006\u0011\u0013ÆùóðÎàÛÜØí\u008B¢«¶\u0081\u0083"), 0, false), new[] {WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¸w}dxp\u000BoRT\"-#"), 0, false)});
+            SetButtons(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("mYVR*+}\u001B\u0012\u001B\u0006\u0011\u0013ÆùóðÎàÛÜØí\u008B¢«¶\u0081\u0083"), 0, false), new[] {WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("¸w}dxp\u000BoRT\"-#"), 0, false)});
 
             var vBox = new VBox();
             Content = vBox;
 
-            var text = new _x_xx__xx_x__xxx_xx_x_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(""), 0, false))
+            var text = new DialogLabel(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode(""), 0, false))
                        {
                            MarginBottom = 10,
                            WidthRequest = 330,
                            Wrap = WrapMode.Word
                        };
 
-            _x_xx__xx_x__xxx_xx_x_x extraMessage = null;
+            DialogLabel extraMessage = null;
             if (ShowExtraMessage)
-                extraMessage = new _x_xx__xx_x__xxx_xx_x_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "°\u0013\u001A._Vz"), 0, false))
+                extraMessage = new DialogLabel(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "°\u0013\u001A._Vz"), 0, false))
                         {
                             MarginBottom = 10,
                             WidthRequest = 330,
                             Wrap = WrapMode.Word
                         };
 
-            _firstConfirmation = new __x__x_x______xxxxxxx__x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("äÎÏÙÓ¤ä\u0090«¬\u008F\u008A\u009A¹qkxvXSDP\u0015\u000B\u00011!;$.\u0012\u0019êýÿ"), 0, false)) { MarginLeft = 20 };
-            _secondConfirmation = new __x__x_x______xxxxxxx__x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("f@Q[Q\"b\u0017?\r\r\u001B\u0013?öêû÷\u008EóÆÜÏ\u0080«¿¶°\u0092¯\u0091®mn~vz", "\u00AD¢\tÈ\u000B{¨"), 0, false)) { MarginLeft = 20 };
+            _firstConfirmation = new DialogCheckBox(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("äÎÏÙÓ¤ä\u0090«¬\u008F\u008A\u009A¹qkxvXSDP\u0015\u000B\u00011!;$.\u0012\u0019êýÿ"), 0, false)) { MarginLeft = 20 };
+            _secondConfirmation = new DialogCheckBox(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("f@Q[Q\"b\u0017?\r\r\u001B\u0013?öêû÷\u008EóÆÜÏ\u0080«¿¶°\u0092¯\u0091®mn~vz", "\u00AD¢\tÈ\u000B{¨"), 0, false)) { MarginLeft = 20 };
 
             vBox.PackStart(text);
             if (extraMessage != null)
