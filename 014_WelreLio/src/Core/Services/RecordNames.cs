@@ -1,0 +1,16 @@
+// Gap: ICoreQueue, ICoreCache and MemoryCoreQueue hand these records on by name and use no member of them;
+// no file declares them.
+namespace WelreLio.Core.Model.Records
+{
+    public class QueueItem
+    {
+    }
+
+    public class CacheEntry
+    {
+    }
+
+    public class LinkCacheEntry
+    {
+    }
+}
