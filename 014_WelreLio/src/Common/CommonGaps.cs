@@ -1,7 +1,25 @@
-// Gap: ItemBatch lists its items by this name; no file declares it and no caller uses a member of it.
+// Gap: names that files of WelreLio.Common use and no file declares.
+using System;
+
 namespace WelreLio.Common
 {
+    // ItemBatch lists its items by this name; no caller uses a member of it.
     public class BatchItem
+    {
+    }
+
+    // UserIdentity: the identity belongs to its own tenant when the two ids match.
+    public static class TenantUtils
+    {
+        public static bool Matches(Guid tenantId, Guid otherId) => tenantId == otherId;
+    }
+
+    // CleanupRecord keeps an entry's type and state by these names; no caller names a member.
+    public enum EntryType
+    {
+    }
+
+    public enum EntryState
     {
     }
 }

@@ -4,6 +4,79 @@ namespace WelreLio.Core
     public class ErrorInfo
     {
     }
+
+    public class ListEntry
+    {
+    }
+
+    // EntryDescriptor keeps an entry and its kind by these names.
+    public class Entry
+    {
+    }
+
+    public enum EntryKind
+    {
+    }
+
+    // Skill: the kinds its factories create, and its status.
+    public enum SkillType
+    {
+        Parameters,
+        MorphType,
+        Morph,
+        Action,
+        SubSkill,
+    }
+
+    public enum SkillStatus
+    {
+    }
+
+    // RuntimeContext: the kinds its factories create, and its priority.
+    public enum ContextKind
+    {
+        Global,
+        Target,
+        Range,
+        Section,
+        Link,
+    }
+
+    public enum PriorityLevel
+    {
+    }
+
+    // ThumbImage1024: the kinds its factories create, and its localized texts.
+    public enum ImageKind
+    {
+        General,
+        File,
+        Download,
+        FilePreview,
+        Version,
+    }
+
+    public class LocalizedText
+    {
+    }
+
+    // AttachmentRecord keeps its content's kind, state and flags by these names.
+    public enum ContentKind
+    {
+    }
+
+    public enum ContentState
+    {
+    }
+
+    public enum ContentFlags
+    {
+    }
+
+    // LicenseKeyValidator folds the type's number into the key it checks.
+    public enum LicenseType
+    {
+    }
 }
 
 namespace WelreLio.Core.Hosting
@@ -23,6 +96,38 @@ namespace WelreLio.Core.Brains.Common
 namespace WelreLio.Core.DataStore
 {
     public interface IQueueWorkItem
+    {
+    }
+
+    public enum BrainDataStoreTypes
+    {
+    }
+
+    // ICoreCache hands these on by name.
+    public class BrainChallengeItem
+    {
+    }
+
+    public class BrainTask
+    {
+    }
+}
+
+namespace WelreLio.Core.DataExchange
+{
+    public enum LogMessageType
+    {
+    }
+}
+
+namespace WelreLio.Core.ImageManager
+{
+    // IImageManager keys its work by image type and reports its status with these arguments.
+    public enum ImageType
+    {
+    }
+
+    public class ImageManagerStatusEventArgs : System.EventArgs
     {
     }
 }

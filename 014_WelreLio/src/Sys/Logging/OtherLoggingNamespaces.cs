@@ -1,4 +1,5 @@
-// Gap: some files reach the same logger as WelreLio.Common.Logging, WelreLio.Diagnostics.Logging or WelreLio.Logging;
+// Gap: some files reach the same logger as WelreLio.Common.Logging, WelreLio.Diagnostics.Logging, WelreLio.Logging or
+// WelreLio.Sys.App (ApplicationEvents.CreateLogger, LogEvent.Create);
 // these names hand on to WelreLio.Sys.Logging.
 using System;
 
@@ -106,4 +107,18 @@ namespace WelreLio.Sys.Utils
     }
 
     public class TextFormatter : WelreLio.Sys.Logging.LogMessage { }
+}
+
+namespace WelreLio.Sys.App
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+    }
+
+    public static class ApplicationEvents
+    {
+        public static ILogger CreateLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+    }
+
+    public class LogEvent : WelreLio.Sys.Logging.LogMessage { }
 }
