@@ -1,0 +1,20 @@
+// Gap: EntityStore keeps the shared entity collections by these names; no file declares them.
+namespace WelreLio.Entities
+{
+    public class Entity
+    {
+        public class Schema { }
+        public class Record { }
+        public class Mapping { }
+        public class Reference { }
+        public class Mapper { }
+        public class DataObject { }
+    }
+}
+
+namespace WelreLio.Collections
+{
+    public class EntityCollection<T> : System.Collections.ObjectModel.Collection<T>
+    {
+    }
+}
