@@ -47,7 +47,7 @@ namespace WelreLio.Core
 
         public static ClientInfo Create(string name, Version version, ClientKind kind, ClientPlatform platform, Version operatingSystemVersion, string culture, bool isPreview)
         {
-            var id = GuidUtility.CreateDeterministic(ClientNamespaceId, name);
+            var id = GuidUtility.Create(ClientNamespaceId, name);
             return new ClientInfo(name, id, version, kind, platform, operatingSystemVersion, culture, isPreview);
         }
     }

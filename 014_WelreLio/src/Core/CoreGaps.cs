@@ -5,6 +5,11 @@ namespace WelreLio.Core
     {
     }
 
+    // ClientInfo keeps the kind of client by this name; no caller names a member.
+    public enum ClientKind
+    {
+    }
+
     public class ListEntry
     {
     }
