@@ -5,6 +5,11 @@ namespace WelreLio.Core
     {
     }
 
+    // The context a core operation runs in; IDataExchangeJob hands it on by name.
+    public class CoreContext
+    {
+    }
+
     // ClientInfo keeps the kind of client by this name; no caller names a member.
     public enum ClientKind
     {
@@ -121,6 +126,11 @@ namespace WelreLio.Core.DataStore
 namespace WelreLio.Core.DataExchange
 {
     public enum LogMessageType
+    {
+    }
+
+    // IDataExchangeJob reports its status by this name; no caller names a member.
+    public enum JobStatus
     {
     }
 }
