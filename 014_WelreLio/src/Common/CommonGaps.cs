@@ -22,4 +22,9 @@ namespace WelreLio.Common
     public enum EntryState
     {
     }
+
+    // BrainModelBuilderExtensions keeps one shared token per model kind; no caller names a member.
+    public class TypeToken<T>
+    {
+    }
 }

@@ -1,0 +1,13 @@
+// Gap: BrainModelBuilderExtensions keeps a type token for each of these model kinds; no file declares them.
+namespace WelreLio.Model
+{
+    public static class ModelTypes
+    {
+        public class KindA { }
+        public class KindB { }
+        public class KindC { }
+        public class KindD { }
+        public class KindE { }
+        public class KindF { }
+    }
+}
