@@ -1,6 +1,8 @@
-// Gap: CoreOptions, BootstrapSettings and WMCoreSettings read their settings through ConfigValue (Parse*/To*) and
-// PathUtil.Normalize, which no file declares: a setting's text to a value, with the caller's default when it is
+// Gap: CoreOptions, BootstrapSettings, WMCoreSettings and CoreConfig (as UtilMethods) read their settings through
+// ConfigValue (Parse*/To*) and PathUtil.Normalize (BootstrapSettings: PathUtility.NormalizePath; CoreConfig:
+// Paths.GetFullPath), which no file declares: a setting's text to a value, with the caller's default when it is
 // missing or unreadable.
+global using UtilMethods = WelreLio.Sys.ConfigValue;
 using System;
 using System.IO;
 
@@ -29,5 +31,25 @@ namespace WelreLio.Sys
     {
         public static string Normalize(string path) =>
             string.IsNullOrEmpty(path) ? path : Path.GetFullPath(Environment.ExpandEnvironmentVariables(path));
+    }
+
+    public static class PathUtility
+    {
+        public static string NormalizePath(string path) => PathUtil.Normalize(path);
+    }
+}
+
+namespace WelreLio.Core.Connection
+{
+    public enum ConnectionMode
+    {
+    }
+}
+
+namespace WelreLio.AppCore.Configuration
+{
+    public static class Paths
+    {
+        public static string GetFullPath(string path) => WelreLio.Sys.PathUtil.Normalize(path);
     }
 }
