@@ -5,6 +5,11 @@ namespace WelreLio.Core
     {
     }
 
+    // UserInteractionService raises a notification with these arguments; no caller names a member.
+    public class NotificationEventArgs : System.EventArgs
+    {
+    }
+
     // The context a core operation runs in; IDataExchangeJob hands it on by name.
     public class CoreContext
     {
