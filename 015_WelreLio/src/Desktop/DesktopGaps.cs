@@ -1,0 +1,34 @@
+// Gaps of Desktop/: names its files use that no file declares, written from their callers with only the members
+// they call. WelreLio.Sys.Platform: the themed controls and Colors ask which system they run on (IsMac, IsWindows);
+// it answers as the built WelreLio.Common.PlatformInfo does. ColorInverter: Colors.ToDark inverts each light colour
+// before blending it (the readable twins DesktopUtil/DesktopHelpers call this InvertColor: 1 - each channel).
+// ViewItem (ViewItemEventArgs carries one, in WelreLio.Common which it imports) and ExposeAppData (ExposeThoughtUiData
+// wraps one): declared nowhere, and their callers read no member of them.
+namespace WelreLio.Sys
+{
+    public static class Platform
+    {
+        public static bool IsMac => WelreLio.Common.PlatformInfo.IsMac;
+        public static bool IsWindows => WelreLio.Common.PlatformInfo.IsWindows;
+    }
+}
+
+namespace WelreLio.Common
+{
+    public class ViewItem
+    {
+    }
+}
+
+namespace WelreLio.Desktop
+{
+    public class ExposeAppData
+    {
+    }
+
+    public static class ColorInverter
+    {
+        public static Xwt.Drawing.Color Invert(Xwt.Drawing.Color color) =>
+            new Xwt.Drawing.Color(1 - color.Red, 1 - color.Green, 1 - color.Blue, color.Alpha);
+    }
+}
