@@ -4,6 +4,10 @@
 // before blending it (the readable twins DesktopUtil/DesktopHelpers call this InvertColor: 1 - each channel).
 // ViewItem (ViewItemEventArgs carries one, in WelreLio.Common which it imports) and ExposeAppData (ExposeThoughtUiData
 // wraps one): declared nowhere, and their callers read no member of them.
+// DesktopPlatform's static side (Native, IsDarkTheme), which the themed controls of Desktop/ call, stands in no copy of
+// DesktopPlatform.cs: the host platform's UI services and the dark-theme flag are those the built themed widgets use
+// (PlatformServices.UiPlatform). SetWidgetStyle, the native appearance a themed control asks for, is declared nowhere:
+// the host (AppKit) applies it; here it is kept per widget, as the UiPlatform stand-in keeps accessible texts.
 namespace WelreLio.Sys
 {
     public static class Platform
@@ -24,6 +28,20 @@ namespace WelreLio.Desktop
 {
     public class ExposeAppData
     {
+    }
+
+    public partial class DesktopPlatform
+    {
+        public static PlatformServices.UiPlatform Native => PlatformServices.UiPlatform.Instance;
+        public static bool IsDarkTheme => PlatformServices.UiPlatform.IsDarkTheme;
+    }
+
+    public static class NativeWidgetStyles
+    {
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Xwt.Widget, string[]> styles = new();
+
+        public static void SetWidgetStyle(this PlatformServices.UiPlatform platform, Xwt.Widget widget, string appearance, string styleName) =>
+            styles.AddOrUpdate(widget, new[] { appearance, styleName });
     }
 
     public static class ColorInverter

@@ -7,7 +7,7 @@ using WelreLio.Sys;
 using Xwt.Drawing;
 
 namespace WelreLio.Desktop {
-    public class DesktopPlatform : ClientPlatform {
+    public partial class DesktopPlatform : ClientPlatform {
         readonly IDependencyResolver resolver;
         public DesktopPlatform (IDependencyResolver dependencyResolver) : base (dependencyResolver) {
             resolver = dependencyResolver;
