@@ -590,6 +590,7 @@ namespace WelreLio.Logs { }
 namespace WelreLio.Main { }
 namespace WelreLio.Main.Notes { }
 namespace WelreLio.Managers { }
+namespace WelreLio.MainWindows.Controller { }
 namespace WelreLio.Mapplet { }
 namespace WelreLio.Maps { }
 namespace WelreLio.Market { }
@@ -656,6 +657,7 @@ namespace WelreLio.Plex.Visuals { }
 namespace WelreLio.Plugin.Source.Source_Explorer.AttachmentsPicker { }
 namespace WelreLio.Popups.Commands { }
 namespace WelreLio.Potiron { }
+namespace WelreLio.Print { }
 namespace WelreLio.Processes.PluginAndThirdPartyIntegration { }
 namespace WelreLio.Processing { }
 namespace WelreLio.Processors { }
