@@ -1,0 +1,36 @@
+// Gap: the dialog base _x___x__xxxxxxxxx__x_ that this folder's option dialogs derive from (About_CommonDialog.cs,
+// _xxx_xxxxxxxx__x___xx.cs, _xx_xxxxxxxx___xx_x_xx.cs, ImportSkiaAnkiDeckForm.Form.cs ...) is declared nowhere. Its
+// callers add an OK button that runs an action (with a label, or the default one) and a Cancel button, over the built
+// dialog window _x_x__x____x_x_xx_xx_x_, whose OK button and button row they then read: the readable twins name it
+// ButtonDialog (Desktop/ButtonDialog.cs: AddOkButton, AddCancelButton). The default labels are the localized texts.
+using System;
+
+namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
+{
+    public class _x___x__xxxxxxxxx__x_ : _x_x__x____x_x_xx_xx_x_
+    {
+        /// <summary>Adds the OK button, with the default label, running the given action.</summary>
+        public void _x___xxx_xxxxxxxxx_x_xx_(Action onOk) =>
+            _x___xxx_xxxxxxxxx_x_xx_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 0, false), onOk);
+
+        /// <summary>Adds the OK button with a label, running the given action.</summary>
+        public void _x___xxx_xxxxxxxxx_x_xx_(string label, Action onOk)
+        {
+            _x__xx__xx___xx__xxxx_x_ = new ______x_xx____x__x__xx_(label);
+#pragma warning disable CS0429
+            if (___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.___x__xx____xxxx_____x_x || (___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.____xx__x_xxxx_xx__x && Environment.OSVersion.Version.Major >= 14))
+                _x__xx__xx___xx__xxxx_x_.IsDefault = true;
+#pragma warning restore CS0429
+            _x__xx__xx___xx__xxxx_x_.Clicked += delegate { onOk(); };
+            ___xxx_x_xxx_x_x_x_xxxxx = onOk;
+        }
+
+        /// <summary>Adds the Cancel button: it closes the dialog.</summary>
+        public void _xx_x__x_x_______xx_x_xx()
+        {
+            var cancelButton = new ______x_xx____x__x__xx_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 0, false));
+            cancelButton.Clicked += delegate { Close(); };
+            __xx_xxxxx_x___xx__xxx.Add(cancelButton);
+        }
+    }
+}
