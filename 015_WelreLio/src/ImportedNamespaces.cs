@@ -249,7 +249,6 @@ namespace WelreLio.Component.ScriptEngine { }
 namespace WelreLio.Components.Editors { }
 namespace WelreLio.Components._x__x_xxx__x_x_xxx { }
 namespace WelreLio.Configuration { }
-namespace WelreLio.Content { }
 namespace WelreLio.Contracts._x_xxx_xxx__x_xxx__xxxx { }
 namespace WelreLio.Control { }
 namespace WelreLio.Controllers { }
@@ -590,6 +589,7 @@ namespace WelreLio.Logs { }
 namespace WelreLio.Main { }
 namespace WelreLio.Main.Notes { }
 namespace WelreLio.Managers { }
+namespace WelreLio.MainWindows.Controller { }
 namespace WelreLio.Mapplet { }
 namespace WelreLio.Maps { }
 namespace WelreLio.Market { }
@@ -656,6 +656,7 @@ namespace WelreLio.Plex.Visuals { }
 namespace WelreLio.Plugin.Source.Source_Explorer.AttachmentsPicker { }
 namespace WelreLio.Popups.Commands { }
 namespace WelreLio.Potiron { }
+namespace WelreLio.Print { }
 namespace WelreLio.Processes.PluginAndThirdPartyIntegration { }
 namespace WelreLio.Processing { }
 namespace WelreLio.Processors { }
