@@ -7,6 +7,7 @@ namespace WelreLio.Client
     {
         BrainList = -1,
         Unknown = 0,
+        None = Unknown,
         Remote,
         Synced,
         Local
