@@ -1,6 +1,7 @@
 using System;
 using WelreLio.Core;
 using WelreLio.Core.Entities;
+using EntityRecord = WelreLio.CaptureExtension.Models.EntityRecord;
 
 namespace WelreLio.Client.Events
 {

@@ -1,5 +1,6 @@
 using System;
 using WelreLio.Core;
+using WelreLio.Core.Enums;
 
 namespace WelreLio.Client.Events {
     /// <summary>
