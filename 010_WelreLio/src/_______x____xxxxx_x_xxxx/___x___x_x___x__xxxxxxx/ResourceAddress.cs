@@ -1,3 +1,4 @@
+using _x__x_xxx_x__x__x_xx_xx_ = WelreLio.Client.Linking.ItemLinkType; // the link kind under this copy's name
 using System;
 
 

@@ -1,3 +1,4 @@
+using _________x_xx_x___xx__x_ = WelreLio.Client.Linking.ItemLinkType; // the link kind under this copy's name
 using System;
 
 namespace WelreLio._x______xxxx_x_x__x_xx_._xxx_x_xx_x_x__xxxx_____

@@ -1,3 +1,4 @@
+using _xx_xxxx_xx__x_x_x = WelreLio.Client.Linking.ItemLinkType; // the link kind under this copy's name
 using System;
 using Ixlerio._xxx_x__xxx___x___x_xxx;
 

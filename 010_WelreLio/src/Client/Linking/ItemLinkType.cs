@@ -1,0 +1,11 @@
+// The kind of item a link points at (ItemLink.Type; its copies ItemReference, LinkToken and ResourceAddress name it
+// under scrambled names and LinkAddress as LinkTargetType); no file of the tree declares it. Written from its
+// callers, with the members they compare with and parse by name.
+namespace WelreLio.Client.Linking
+{
+    public enum ItemLinkType
+    {
+        Attachment,
+        CalendarEvent
+    }
+}
