@@ -1,3 +1,4 @@
+using _x__x__x_x___x__x_xxx_x = WelreLio.Client.Linking.ItemLinkType; // the link kind under this copy's name
 using System;
 
 namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_x_x__xx_x___x_x____x {
