@@ -16,5 +16,8 @@ namespace WelreLio.Client
         {
             notifier.ShowMessage(title, message);
         }
+
+        // RaiseAlert under the name the scrambled copy of the client calls (see __x__x_xx____x______x_x_/ScrambledClientNames.cs).
+        public void _x__x_xxx__xx_x_x__xx_(string title, string message, params string[] buttons) => RaiseAlert(title, message, buttons);
     }
 }
