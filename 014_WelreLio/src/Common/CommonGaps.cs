@@ -1,0 +1,54 @@
+// Gap: names that files of WelreLio.Common use and no file declares.
+using System;
+
+namespace WelreLio.Common
+{
+    // ItemBatch lists its items by this name; no caller uses a member of it.
+    public class BatchItem
+    {
+    }
+
+    // UserIdentity: the identity belongs to its own tenant when the two ids match.
+    public static class TenantUtils
+    {
+        public static bool Matches(Guid tenantId, Guid otherId) => tenantId == otherId;
+    }
+
+    // CleanupRecord keeps an entry's type and state by these names; no caller names a member.
+    public enum EntryType
+    {
+    }
+
+    public enum EntryState
+    {
+    }
+
+    // BrainModelBuilderExtensions keeps one shared token per model kind; no caller names a member.
+    public class TypeToken<T>
+    {
+    }
+
+    // AppNotifier shows a titled message with its buttons and returns the answer a listener puts in Result; it reports
+    // status with StatusEventArgs (no caller names a member).
+    public class MessageEventArgs : EventArgs
+    {
+        public MessageEventArgs(string title, string message, string[] buttons)
+        {
+            Title = title;
+            Message = message;
+            Buttons = buttons;
+        }
+
+        public string Title { get; }
+
+        public string Message { get; }
+
+        public string[] Buttons { get; }
+
+        public string Result { get; set; }
+    }
+
+    public class StatusEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,153 @@
+// Gap: types that files of WelreLio.Core name and no file declares; their callers use no member of them.
+namespace WelreLio.Core
+{
+    public class ErrorInfo
+    {
+    }
+
+    // UserInteractionService raises a notification with these arguments; no caller names a member.
+    public class NotificationEventArgs : System.EventArgs
+    {
+    }
+
+    // The context a core operation runs in; IDataExchangeJob hands it on by name.
+    public class CoreContext
+    {
+    }
+
+    // ClientInfo keeps the kind of client by this name; no caller names a member.
+    public enum ClientKind
+    {
+    }
+
+    public class ListEntry
+    {
+    }
+
+    // EntryDescriptor keeps an entry and its kind by these names.
+    public class Entry
+    {
+    }
+
+    public enum EntryKind
+    {
+    }
+
+    // Skill: the kinds its factories create, and its status.
+    public enum SkillType
+    {
+        Parameters,
+        MorphType,
+        Morph,
+        Action,
+        SubSkill,
+    }
+
+    public enum SkillStatus
+    {
+    }
+
+    // RuntimeContext: the kinds its factories create, and its priority.
+    public enum ContextKind
+    {
+        Global,
+        Target,
+        Range,
+        Section,
+        Link,
+    }
+
+    public enum PriorityLevel
+    {
+    }
+
+    // ThumbImage1024: the kinds its factories create, and its localized texts.
+    public enum ImageKind
+    {
+        General,
+        File,
+        Download,
+        FilePreview,
+        Version,
+    }
+
+    public class LocalizedText
+    {
+    }
+
+    // AttachmentRecord keeps its content's kind, state and flags by these names.
+    public enum ContentKind
+    {
+    }
+
+    public enum ContentState
+    {
+    }
+
+    public enum ContentFlags
+    {
+    }
+
+    // LicenseKeyValidator folds the type's number into the key it checks.
+    public enum LicenseType
+    {
+    }
+}
+
+namespace WelreLio.Core.Hosting
+{
+    public enum RunMode
+    {
+    }
+}
+
+namespace WelreLio.Core.Brains.Common
+{
+    public class LayoutItem
+    {
+    }
+}
+
+namespace WelreLio.Core.DataStore
+{
+    public interface IQueueWorkItem
+    {
+    }
+
+    public enum BrainDataStoreTypes
+    {
+    }
+
+    // ICoreCache hands these on by name.
+    public class BrainChallengeItem
+    {
+    }
+
+    public class BrainTask
+    {
+    }
+}
+
+namespace WelreLio.Core.DataExchange
+{
+    public enum LogMessageType
+    {
+    }
+
+    // IDataExchangeJob reports its status by this name; no caller names a member.
+    public enum JobStatus
+    {
+    }
+}
+
+namespace WelreLio.Core.ImageManager
+{
+    // IImageManager keys its work by image type and reports its status with these arguments.
+    public enum ImageType
+    {
+    }
+
+    public class ImageManagerStatusEventArgs : System.EventArgs
+    {
+    }
+}
