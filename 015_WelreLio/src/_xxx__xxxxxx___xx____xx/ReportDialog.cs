@@ -38,7 +38,7 @@ internal sealed class ReportDialog : __x___xx_____x_x___x___x
     {
         VBox val = new VBox
         {
-            Spacing = ((!___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___) ? 0u : 5u)
+            Spacing = ((!global::WelreLio.Common.RuntimeOptions.UiTestingEnabled) ? 0u : 5u)
         };
         _introLabel = new __xxx__x______x_x__x
         {
@@ -81,7 +81,7 @@ internal sealed class ReportDialog : __x___xx_____x_x___x___x
         _idLabel = new __xxx__x______x_x__x(reportId.ToString());
         _copyButton = new _x_x___x__xx___xx___x__x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("åÕÜÚÎí\u0089¾¨¦"), 0, false))
         {
-            MarginTop = ((___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__) ? 4u : 0u)
+            MarginTop = ((global::WelreLio.Common.RuntimeOptions.IsWindows) ? 4u : 0u)
         };
         _copyButton.Clicked += delegate
         {

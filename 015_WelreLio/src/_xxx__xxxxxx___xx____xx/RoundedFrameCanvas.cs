@@ -34,7 +34,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             double lineWidth = 1;
             double debugLineWidth = 2;
             double halfLineWidth = lineWidth * 0.5;
-            if (___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___)
+            if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled)
             {
                 ctx.SetColor(CornerColor);
                 ctx.SetLineWidth(debugLineWidth);

@@ -26,7 +26,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
             // In this mode the box is measured from the button's bounds, 2 smaller on each axis,
             // at the origin.
-            if (___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___)
+            if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled)
             {
                 var buttonBounds = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.___xx__xxx__xx__xxxx__xx(button);
                 boxRect = new Xwt.Rectangle(0, 0, buttonBounds.Width - 2, buttonBounds.Height - 2);

@@ -149,7 +149,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         #region protected
 
         //Modifier to use
-        private ModifierKeys _multiSelectModifier = ___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__ ? ModifierKeys.Command : ModifierKeys.Control;
+        private ModifierKeys _multiSelectModifier = global::WelreLio.Common.RuntimeOptions.IsWindows ? ModifierKeys.Command : ModifierKeys.Control;
 
         //Modifier to use
         private ModifierKeys _rangeSelectModifier = ModifierKeys.Shift;

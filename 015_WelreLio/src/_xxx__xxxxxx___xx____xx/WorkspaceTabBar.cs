@@ -50,7 +50,7 @@ public class WorkspaceTabBar : Canvas
         {
             // When this flag is set, 54 px are reserved, except in full screen or before a parent
             // window exists, plus a 14 px margin.
-            if (___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__)
+            if (global::WelreLio.Common.RuntimeOptions.IsWindows)
             {
                 return (ParentWindow == null
                            ? 54
@@ -117,7 +117,7 @@ public class WorkspaceTabBar : Canvas
             _mouseY = args.Y;
         };
 
-        if (___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__)
+        if (global::WelreLio.Common.RuntimeOptions.IsWindows)
         {
             // Clicks closer together than the double-click interval call the method on the parent
             // window. The first click only records its time.

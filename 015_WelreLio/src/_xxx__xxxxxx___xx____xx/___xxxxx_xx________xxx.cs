@@ -159,7 +159,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 				button._xx_x_xxx_xxxxxxxx_x__ += (sender, e) =>
 				{
 					var menu = _x_xxxxxxxxx_xxx_x_xx_x._x___xxxx_____x__x_(button);
-					if (___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___)
+					if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled)
 					{
 						button._x_x_xx____x__xxx_xx____ = true;
 						menu.Closed += (menuSender, args) =>

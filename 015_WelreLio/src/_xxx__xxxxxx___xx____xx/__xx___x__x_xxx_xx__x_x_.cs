@@ -83,7 +83,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 
             tabBar = new _x__x_x__x__x_xx___xxxx_(this);
 
-            if(___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__) {
+            if(global::WelreLio.Common.RuntimeOptions.IsWindows) {
                 tabBar.ButtonReleased += delegate {
                     parentWindow.__xx_xxxx_x__x_xxxx___xx();
                 };
@@ -269,7 +269,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 
             var hiddenWidgets = new System.Collections.Generic.List<Widget>();
 
-            if(___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___ && content != null) {
+            if(global::WelreLio.Common.RuntimeOptions.UiTestingEnabled && content != null) {
                 if(content._xx_x_x_x_xx__xx_xx___x != null) {
                     hiddenWidgets.Add(content._xx_x_x_x_xx__xx_xx___x.___xx__xx___x__x__xxxx__);
                     hiddenWidgets.Add(content._xx_x_x_x_xx__xx_xx___x._x___x__x_xxx_x__x_x__);
@@ -293,7 +293,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
             if(content != null) {
 
                 if(focus) {
-                    if(___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___) {
+                    if(global::WelreLio.Common.RuntimeOptions.UiTestingEnabled) {
                         Xwt.Application.TimeoutInvoke(10, () => {
                             FocusContent(content);
                             return false;
@@ -310,7 +310,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
                     ((______x_xxx____xx__xx_xx)ParentWindow)._x_x__x____xx__xx_xx__.QueueDraw(); // Force quit Redraw
                 }
 
-                if(___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__) {
+                if(global::WelreLio.Common.RuntimeOptions.IsWindows) {
                     content._xx_x_x_x_xx__xx_xx___x?.___x__x_xxx_x_x________?._______xx_x_xxxx_xxx___(true);
                 }
             }

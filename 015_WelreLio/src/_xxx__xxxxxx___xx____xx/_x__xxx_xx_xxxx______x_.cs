@@ -149,7 +149,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                                      }
                                      panel.__xx_____x_xxx__xx_x_x_._xx_xxxxx_x_xx_____xx__x._x_xx_x_x______xx_x__xxx = ((IdentifiedItem) calEvent).Id;
                                      var menu = _x_xxxxxxxxx_xxx_x_xx_x.__xx_x__x_x_x__x__xx_x_((Widget) sender, e.X, e.Y);
-                                     if (___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___)
+                                     if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled)
                                      {
                                          // clear ContextElement from the mainPanel AFTER clicking on an item, otherwise ContextElement will be null when processing the menu click
                                          menu.Closed += (menuSender, menuArgs) => panel.__xx_____x_xxx__xx_x_x_._xx_xxxxx_x_xx_____xx__x._x_xx_x_x______xx_x__xxx = null;

@@ -246,7 +246,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
             SelectButton(customColorButton);
 
-            if (___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___)
+            if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled)
             {
                 Application.Deactivated += this.___x___xxx_x_xx___x___;
             }
@@ -258,7 +258,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             colorDialog.Close();
             allowAutoClose = true;
 
-            if (___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___)
+            if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled)
             {
                 Application.Deactivated -= this.___x___xxx_x_xx___x___;
             }
@@ -350,7 +350,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             Unscramble(
                 "D\u007F{g^RS/f\u000B3.\u000F\u001F\u001D\t®ÄáùóÑúÞÈÊ¶", "hýVS+¯Y\u0013"
                 ));
-        private static readonly int PopupOffset = ___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__ ? 5 : 10;
+        private static readonly int PopupOffset = global::WelreLio.Common.RuntimeOptions.IsWindows ? 5 : 10;
         public static double __xxxxx_x__xxx_x__xxxxxx = 20;
 
         private static readonly string ButtonImageName = Unscramble(
@@ -376,7 +376,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             }
             bounds.Height -= 12;
 
-            ___xxx__xx_x_xx_x_xxxx(context, bounds, ___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__ ? 5 : 0,
+            ___xxx__xx_x_xx_x_xxxx(context, bounds, global::WelreLio.Common.RuntimeOptions.IsWindows ? 5 : 0,
                 Colors.Transparent, isAbove ? __x__x___x_xx_x__xxx__x_._x_xx_x_xx_xx_x_xxxx__x.Bottom : __x__x___x_xx_x__xxx__x_._x_xx_x_xx_xx_x_xxxx__x.Top);
         }
 

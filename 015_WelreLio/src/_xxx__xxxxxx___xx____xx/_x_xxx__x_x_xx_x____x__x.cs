@@ -437,7 +437,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             _xxx___x_x____x____x_xx_._____________x_xxx___x = _xx_x__x_xx_x__xx___x;
             _xx_xxx____xxxxx_xxx__xx = new ___xxx__xxx_xx______xx_(this, _xxx_x__xx__x_________xx);
             _xx_xxx____xxxxx_xxx__xx.___xxx___x__xxx_xxx_xxx = true;
-            _x___xx_x____xx__x_____x = new _xx___x__xx_x__xx_x___x_((_x_x___xxxxx_x_x___x_xxx)_x__x__x_xxx______xx__x_, __x__x_xx__x_x_xx___x_x.__x___xx_xx__xx_xx__xx_x._xxxx_xxxx_x_x______xx_<_x__xxxxxx__xx_x_x__x>(), ___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__);
+            _x___xx_x____xx__x_____x = new _xx___x__xx_x__xx_x___x_((_x_x___xxxxx_x_x___x_xxx)_x__x__x_xxx______xx__x_, __x__x_xx__x_x_xx___x_x.__x___xx_xx__xx_xx__xx_x._xxxx_xxxx_x_x______xx_<_x__xxxxxx__xx_x_x__x>(), global::WelreLio.Common.RuntimeOptions.IsWindows);
             _xxx___x_x____x____x_xx_._xxxxxxx_x___x__xx__x_ = _x___xx_x____xx__x_____x;
             Spacing = 0;
             PackStart(_xx_xxx____xxxxx_xxx__xx, false);
@@ -509,7 +509,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         {
             __x__x_xxxxx_x__x__x_xx._x___x_x___x___xx__x___ parsed;
             string[] result;
-            if (___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___)
+            if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled)
             {
                 __xx_________x_x_x__xx_x = ReadSerializedByteArray(__xx_________x_x_x__xx_x);
             }

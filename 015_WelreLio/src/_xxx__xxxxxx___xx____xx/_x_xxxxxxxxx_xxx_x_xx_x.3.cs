@@ -217,7 +217,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
                 __x_x__xxxx___x_xxx___ ==
                 (____xx__x_xxx_____x_xx as
                     __xxxxxxxxxxxx____x__x_).Id, ___xxxx_xx__xxx_xx__xx_ * 16, 16, _x_x__x_xxx_xxxxx____x);
-            if (___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__ &&
+            if (global::WelreLio.Common.RuntimeOptions.IsWindows &&
                 __x_x__xxxx___x_xxx___ == (____xx__x_xxx_____x_xx as
                     __xxxxxxxxxxxx____x__x_)
                 .Id)

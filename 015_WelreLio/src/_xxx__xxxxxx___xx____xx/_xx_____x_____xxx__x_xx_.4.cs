@@ -166,7 +166,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 					textLabel.Text = tag._xxx___x_x___x__x_xxxx_x;
 				}
 				textLabel.MarginLeft = 16 * depth;
-				if (___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__)
+				if (global::WelreLio.Common.RuntimeOptions.IsWindows)
 				{
 					textLabel.ButtonPressed += OnButtonPressed;
 				}

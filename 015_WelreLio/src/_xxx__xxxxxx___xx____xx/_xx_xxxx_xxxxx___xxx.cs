@@ -152,7 +152,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 {
                     _view.____x___x___x__.__x__x____x_x____xx__xx_ = item;
                     _x_xxxxxxxxx_xxx_x_xx_x.___x___x___xxx__xxx_x__x(null, false);
-                    if (!___x___xx_xx___x______x.__x_xxxx_x_xxx_xx__x___)
+                    if (!global::WelreLio.Common.RuntimeOptions.UiTestingEnabled)
                     {
                         _x____xxx_x_x_xxxxxx__.__x_xx__x_xx_x_____xxxx(WideWidth,
                             () =>
