@@ -50,7 +50,7 @@ public class CircleButton : Canvas
 		context.SetColor(FillColor);
 		context.Fill();
 
-		Xwt.Drawing.Color borderColor =_x__x___xxxxxx__x_xxxxxx._______xxx______x___x__x(FillColor);
+		Xwt.Drawing.Color borderColor =WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.GetContrastingColor(FillColor);
 		context.Arc(_centerX, _centerY, _radius - 0.5, 0, 360);
 		context.SetColor(borderColor);
 		context.Stroke();
