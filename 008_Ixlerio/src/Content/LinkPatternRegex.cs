@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
+using Ixlerio.TextModel;
 
 namespace Ixlerio.Content
 {
-    public class LinkPatternRegex : CustomRegex
+    public class LinkPatternRegex : MatchReplacer
     {
-        public static List<CustomRegex.Match> Matches(string input)
+        public static List<MatchReplacer.MatchResult> Matches(string input)
         {
-            List<CustomRegex.Match> matches = new List<CustomRegex.Match>();
+            List<MatchReplacer.MatchResult> matches = new List<MatchReplacer.MatchResult>();
             if (input == null)
             {
                 return matches;
@@ -42,16 +43,16 @@ namespace Ixlerio.Content
                     searchFrom = start + 1;
                     continue;
                 }
-                CustomRegex.Match match = new CustomRegex.Match(new CustomRegex.Group[] { new CustomRegex.Group(start, input.Substring(start, end - start + 1)), new CustomRegex.Group(start + 2, input.Substring(start + 2, separator - (start + 2))), new CustomRegex.Group(separator + 2, input.Substring(separator + 2, end - (separator + 2))) });
+                MatchReplacer.MatchResult match = new MatchReplacer.MatchResult(new MatchReplacer.MatchGroup[] { new MatchReplacer.MatchGroup(start, input.Substring(start, end - start + 1)), new MatchReplacer.MatchGroup(start + 2, input.Substring(start + 2, separator - (start + 2))), new MatchReplacer.MatchGroup(separator + 2, input.Substring(separator + 2, end - (separator + 2))) });
                 matches.Add(match);
                 searchFrom = end + 1;
             }
             return matches;
         }
 
-        public static string Replace(string input, Func<CustomRegex.Match, string> evaluator, int count = -1, int startat = 0)
+        public static string Replace(string input, Func<MatchReplacer.MatchResult, string> evaluator, int count = -1, int startat = 0)
         {
-            return CustomRegex.Replace(input, Matches(input), evaluator, count, startat);
+            return MatchReplacer.Replace(input, Matches(input), evaluator, count, startat);
         }
 
         private static string Decode(string text, string key)

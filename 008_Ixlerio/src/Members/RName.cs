@@ -14,6 +14,12 @@ namespace Ixlerio.Members
 			Kind = OutlineKind.Name;
 		}
 
+		// No drawing of its own (see the summary).
+		protected override SKPicture GetPicture()
+		{
+			return null;
+		}
+
 		public override bool IsInteractive
 		{
 			get { return true; }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 using WelreLio._xxx__xxx__xx__x__x_xxxx;
 using Ixlerio._xx_xxx__x_x____x__xx_xx;
+using Ixlerio.TextModel;
 
 namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 {
@@ -210,11 +211,11 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
         }
     }
 
-    public class Parser : _x_____xxx_xx___x_x__xxx
+    public class Parser : MatchReplacer
     {
-        public static List<_x_____xxx_xx___x_x__xxx._x___x_xx_x___xx_x__x_x_> FindMatches(string text)
+        public static List<MatchReplacer.MatchResult> FindMatches(string text)
         {
-            List<_x_____xxx_xx___x_x__xxx._x___x_xx_x___xx_x__x_x_> matches = new List<_x_____xxx_xx___x_x__xxx._x___x_xx_x___xx_x__x_x_>();
+            List<MatchReplacer.MatchResult> matches = new List<MatchReplacer.MatchResult>();
             int searchStart = 0;
             while (true)
             {
@@ -249,11 +250,11 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                     {
                         var groups = new[]
                         {
-                            new _x_____xxx_xx___x_x__xxx._xxx____x_xxx__xx____(openIndex, text.Substring(openIndex, closeIndex - openIndex + 1)),
-                            new _x_____xxx_xx___x_x__xxx._xxx____x_xxx__xx____(openIndex + 2, text.Substring(openIndex + 2, middleIndex - (openIndex + 2))),
-                            new _x_____xxx_xx___x_x__xxx._xxx____x_xxx__xx____(middleIndex+2, text.Substring(middleIndex + 2, closeIndex - (middleIndex + 2))),
+                            new MatchReplacer.MatchGroup(openIndex, text.Substring(openIndex, closeIndex - openIndex + 1)),
+                            new MatchReplacer.MatchGroup(openIndex + 2, text.Substring(openIndex + 2, middleIndex - (openIndex + 2))),
+                            new MatchReplacer.MatchGroup(middleIndex+2, text.Substring(middleIndex + 2, closeIndex - (middleIndex + 2))),
                         };
-                        _x_____xxx_xx___x_x__xxx._x___x_xx_x___xx_x__x_x_ match = new _x_____xxx_xx___x_x__xxx._x___x_xx_x___xx_x__x_x_(groups);
+                        MatchReplacer.MatchResult match = new MatchReplacer.MatchResult(groups);
                         matches.Add(match);
                         searchStart = closeIndex + 1;
                     }
@@ -262,9 +263,9 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
             return matches;
         }
 
-        public static string Replace(string text, Func<_x_____xxx_xx___x_x__xxx._x___x_xx_x___xx_x__x_x_, string> evaluator, int count = -1, int startAt = 0)
+        public static string Replace(string text, Func<MatchReplacer.MatchResult, string> evaluator, int count = -1, int startAt = 0)
         {
-            return _x_____xxx_xx___x_x__xxx._xxx__x____x_xx____x_(text, FindMatches(text), evaluator, count, startAt);
+            return MatchReplacer.Replace(text, FindMatches(text), evaluator, count, startAt);
         }
 
         private static string Decode(string encoded, string key)

@@ -1,15 +1,15 @@
 using System;
 using System.Collections.Generic;
-using _x__xxxx_x__xx_xxxx_xx = Ixlerio.__x__xxxxxxxx___x___x.__xx__xxx_xxx___xxxxx___x._xx_x___xx_x_x___;
+using _x__xxxx_x__xx_xxxx_xx = Ixlerio.TextModel.MatchReplacer;
 
 
 namespace Ixlerio._xx_xxxxxxxx__xxxx___xx
 {
     public class MathBlockParser : _x__xxxx_x__xx_xxxx_xx
     {
-        public static List<_x__xxxx_x__xx_xxxx_xx._x___xx_x___xx_x___> FindMatches(string text)
+        public static List<_x__xxxx_x__xx_xxxx_xx.MatchResult> FindMatches(string text)
         {
-            List<_x__xxxx_x__xx_xxxx_xx._x___xx_x___xx_x___> matches = new List<_x__xxxx_x__xx_xxxx_xx._x___xx_x___xx_x___>();
+            List<_x__xxxx_x__xx_xxxx_xx.MatchResult> matches = new List<_x__xxxx_x__xx_xxxx_xx.MatchResult>();
             if (text == null)
             {
                 return matches;
@@ -37,11 +37,11 @@ namespace Ixlerio._xx_xxxxxxxx__xxxx___xx
                     }
                     else
                     {
-                        _x__xxxx_x__xx_xxxx_xx._x___xx_x___xx_x___ fullMatch = new _x__xxxx_x__xx_xxxx_xx._x___xx_x___xx_x___(new _x__xxxx_x__xx_xxxx_xx._x_x__x_x_x_xx___xxxxxxx[]
+                        _x__xxxx_x__xx_xxxx_xx.MatchResult fullMatch = new _x__xxxx_x__xx_xxxx_xx.MatchResult(new _x__xxxx_x__xx_xxxx_xx.MatchGroup[]
                         {
-                            new _x__xxxx_x__xx_xxxx_xx._x_x__x_x_x_xx___xxxxxxx(delimiterStart, text.Substring(delimiterStart, endMath - delimiterStart + 1)),
-                            new _x__xxxx_x__xx_xxxx_xx._x_x__x_x_x_xx___xxxxxxx(delimiterStart + 2, text.Substring(delimiterStart + 2, beginMath - (delimiterStart + 2))),
-                            new _x__xxxx_x__xx_xxxx_xx._x_x__x_x_x_xx___xxxxxxx(beginMath + 2, text.Substring(beginMath + 2, endMath - (beginMath + 2)))
+                            new _x__xxxx_x__xx_xxxx_xx.MatchGroup(delimiterStart, text.Substring(delimiterStart, endMath - delimiterStart + 1)),
+                            new _x__xxxx_x__xx_xxxx_xx.MatchGroup(delimiterStart + 2, text.Substring(delimiterStart + 2, beginMath - (delimiterStart + 2))),
+                            new _x__xxxx_x__xx_xxxx_xx.MatchGroup(beginMath + 2, text.Substring(beginMath + 2, endMath - (beginMath + 2)))
                         });
                         matches.Add(fullMatch);
                         searchStart = endMath + 1;
@@ -51,9 +51,9 @@ namespace Ixlerio._xx_xxxxxxxx__xxxx___xx
             return matches;
         }
 
-        public static string Replace(string input, Func<_x__xxxx_x__xx_xxxx_xx._x___xx_x___xx_x___, string> evaluator, int count = -1, int startAt = 0)
+        public static string Replace(string input, Func<_x__xxxx_x__xx_xxxx_xx.MatchResult, string> evaluator, int count = -1, int startAt = 0)
         {
-            return _x__xxxx_x__xx_xxxx_xx.______x__x___x_x____x_(input, FindMatches(input), evaluator, count, startAt);
+            return _x__xxxx_x__xx_xxxx_xx.Replace(input, FindMatches(input), evaluator, count, startAt);
         }
 
         private static string DecodeString(string encoded, string seed)
