@@ -7,3 +7,70 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
     {
     }
 }
+
+namespace Ixlerio._xx_xxx__x_x____x__xx_xx
+{
+    using System;
+    using System.Net.Http;
+    using SkiaSharp;
+
+    /// <summary>An image source as the image class gets it: the path, and the options after '#'
+    /// (ParseOptions). The option names are hidden constants that stand nowhere, so scale, fixed
+    /// scale and label stay unset.</summary>
+    public class _xxx_x_x__x_x_x_x_x___x_
+    {
+        public readonly string _xx___xxxxx___x___xxxxx;
+        public readonly string ___x_x_x__xx_xxx__xx_xxx;
+        public readonly int? _xx____x__x_xx_xx__xx_xx;
+        public readonly int? _x___x_xx___x__xx_xxxx_;
+
+        public _xxx_x_x__x_x_x_x_x___x_(string source)
+        {
+            int hashIndex = source.IndexOf('#');
+            _xx___xxxxx___x___xxxxx = hashIndex == -1 ? source : source.Substring(0, hashIndex);
+        }
+    }
+
+    /// <summary>Where an image source is fetched from: web addresses and data URIs.</summary>
+    public static class ___xxxx_xxx_xxx___x___x_
+    {
+        public static readonly HttpClient __x_xx_x___x_xx__xx_xx = new HttpClient();
+
+        public static bool ____x_x_x_x__xx___xx_xx(string source)
+        {
+            return Uri.TryCreate(source, UriKind.Absolute, out Uri uri)
+                && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
+        }
+
+        /// <summary>A base64 data URI (RFC 2397); the extension is the media subtype.</summary>
+        public static bool _x_x_x_xx_x_x__xxxx_x___(string source, out string extension)
+        {
+            extension = null;
+            int commaIndex = source.IndexOf(',');
+            if (!source.StartsWith("data:", StringComparison.OrdinalIgnoreCase) || commaIndex == -1)
+                return false;
+            string mediaType = source.Substring(5, commaIndex - 5);
+            int slash = mediaType.IndexOf('/');
+            int end = mediaType.IndexOfAny(new[] { ';', '+' });
+            if (slash == -1 || !mediaType.EndsWith(";base64", StringComparison.OrdinalIgnoreCase))
+                return false;
+            extension = "." + mediaType.Substring(slash + 1, end - slash - 1);
+            return true;
+        }
+    }
+
+    /// <summary>A formula image source: the expression after the image class's math prefix (up to the
+    /// options after '#') and the colour it is drawn in.</summary>
+    public class __xxxxx_xx___x__xxx
+    {
+        public string Expression;
+        public SKColor _x_xxx_____x_xxx__xx___ = SKColors.Black;
+
+        public static __xxxxx_xx___x__xxx ___x__x______xxxxx(string source)
+        {
+            string text = source.Substring(_xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_.Length);
+            int hashIndex = text.IndexOf('#');
+            return new __xxxxx_xx___x__xxx { Expression = hashIndex == -1 ? text : text.Substring(0, hashIndex) };
+        }
+    }
+}

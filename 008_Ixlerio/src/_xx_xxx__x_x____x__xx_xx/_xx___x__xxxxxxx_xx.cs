@@ -209,7 +209,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                                 }
                             } else {
                                 _bitmap =
-                                    WelreLio._______xx_x__xx____x_x__._x__x__xx__xxxxx___xxx__._____xx__xx_xxxx_____x_(buffer);
+                                    WelreLio.SkiaCommon.SkiaBitmapDecoder.Decode(buffer);
                                 ___x_x_xxx_xx_xxxx____xx =
                                     _bitmap.Width;
                                 ____x_x_xx_____xx__xxx_x =
@@ -250,7 +250,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                     }
                 } else {
                     _bitmap =
-                        WelreLio._______xx_x__xx____x_x__._x__x__xx__xxxxx___xxx__._____xx__xx_xxxx_____x_(stream);
+                        WelreLio.SkiaCommon.SkiaBitmapDecoder.Decode(stream);
                     if (_bitmap != null) {
                         ___x_x_xxx_xx_xxxx____xx =
                             _bitmap.Width;
@@ -391,7 +391,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                 surface.Canvas.SetMatrix(
                     SKMatrix.CreateScale(scale, scale));
                 painter.Draw(surface.Canvas,
-                    TextAlignment.BottomRight, default(Thickness),
+                    CSharpMath.Rendering.FrontEnd.TextAlignment.BottomRight, default(Thickness),
                     padding, padding);
                 using (var image =
                     surface.Snapshot()) {
