@@ -19,7 +19,7 @@ public class CacheManager
 {
     private static readonly ILogger Log = _xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(DecodeString("Onhx\u000EjAQY/d\u001A=%\u0007$\u0019\u001AåìÝöðÄËÖÈ", "\u0014n)X'Ò\u0008|"));
 
-    private readonly Dictionary<string, _x_____xxxxx_xxxxxxx_x__> _entries = [];
+    private readonly Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx> _entries = [];
     private readonly object _lock = new();
 
     public static readonly CacheManager Instance = new();
@@ -29,7 +29,7 @@ public class CacheManager
         StartCleanupTask();
     }
 
-    public _x_____xxxxx_xxxxxxx_x__ GetOrCreate(string path, string basePath)
+    public Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx GetOrCreate(string path, string basePath)
     {
         if (path == null)
         {
@@ -42,12 +42,12 @@ public class CacheManager
             string key = CombinePath(basePath, path, false);
             if (_entries.ContainsKey(key))
             {
-                _entries[key]._xxxxx_x_x_xxxx___();
+                _entries[key].__xxx__x_xxxxx_xxx___x();
                 return _entries[key];
             }
 
-            _x_____xxxxx_xxxxxxx_x__ entry = new _x_____xxxxx_xxxxxxx_x__(path, basePath);
-            entry._xxxxx_x_x_xxxx___();
+            Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx entry = new Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx(path, basePath);
+            entry.__xxx__x_xxxxx_xxx___x();
             _entries[key] = entry;
             return entry;
         }
@@ -77,7 +77,7 @@ public class CacheManager
         {
             if (key.StartsWith(prefix))
             {
-                _entries[key].__xx__xxxxxxx_xx__x_xx__(true);
+                _entries[key].__xxxxxx_xx___x__x_x____(true);
             }
         }
     }
@@ -92,11 +92,11 @@ public class CacheManager
                 {
                     lock (_lock)
                     {
-                        foreach (_x_____xxxxx_xxxxxxx_x__ entry in _entries.Values)
+                        foreach (Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx entry in _entries.Values)
                         {
-                            if (!entry.__xx____x_x_x__x_xx___ && entry._x_____x__x_xx_x___xx___ > _x_xxx_xxx_x_x_x__x____._x_x_x_xxx_x__xxxxxxxx)
+                            if (!entry._xxx_xx___x__x_x__x__x && entry.____x_x_____xxx___xx____ > Ixlerio.____xxx___x____x___x_x.____x__xx_xxx__xx__xxx_)
                             {
-                                entry.__xx__xxxxxxx_xx__x_xx__(false);
+                                entry.__xxxxxx_xx___x__x_x____(false);
                             }
                         }
                     }

@@ -13,11 +13,11 @@ public class EntryCache
 
     public static readonly EntryCache Instance = new EntryCache();
 
-    private readonly Dictionary<string, __x__xxxx_x_xx_x_xx_x> _entries = new Dictionary<string, __x__xxxx_x_xx_x_xx_x>();
+    private readonly Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx> _entries = new Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx>();
 
     private readonly object _sync = new object();
 
-    public __x__xxxx_x_xx_x_xx_x Get(string path, string folder)
+    public Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx Get(string path, string folder)
     {
         if (path == null)
         {
@@ -30,12 +30,12 @@ public class EntryCache
             string key = BuildKey(folder, path);
             if (_entries.ContainsKey(key))
             {
-                _entries[key].__xx___xx___xxx__x_x_();
+                _entries[key].__xxx__x_xxxxx_xxx___x();
                 return _entries[key];
             }
 
-            __x__xxxx_x_xx_x_xx_x entry = new __x__xxxx_x_xx_x_xx_x(path, folder);
-            entry.__xx___xx___xxx__x_x_();
+            Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx entry = new Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx(path, folder);
+            entry.__xxx__x_xxxxx_xxx___x();
             _entries[key] = entry;
             return entry;
         }
@@ -66,11 +66,11 @@ public class EntryCache
                 {
                     lock (_sync)
                     {
-                        foreach (__x__xxxx_x_xx_x_xx_x entry in _entries.Values)
+                        foreach (Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx entry in _entries.Values)
                         {
-                            if (!entry._xxx_x__x_x__xxx_x__x && entry._xx____xxxx__x_x_x___x > _______xx_x___xx__xxx___.___xx_x_x_xx_xxxx____xx_)
+                            if (!entry._xxx_xx___x__x_x__x__x && entry.____x_x_____xxx___xx____ > Ixlerio.____xxx___x____x___x_x.____x__xx_xxx__xx__xxx_)
                             {
-                                entry._xxx___xxx__x__x___xxx_(false);
+                                entry.__xxxxxx_xx___x__x_x____(false);
                             }
                         }
                     }
@@ -94,7 +94,7 @@ public class EntryCache
             {
                 if (key.StartsWith(prefix))
                 {
-                    _entries[key]._xxx___xxx__x__x___xxx_(true);
+                    _entries[key].__xxxxxx_xx___x__x_x____(true);
                 }
             }
         }
