@@ -107,6 +107,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 
         private static string Decode(string encoded, string key)
         {
+            if (key.Length < 4) return encoded;
             char seed = (char)(key[0] + key[1] + key[2] + key[3]);
             char[] chars = encoded.ToCharArray();
             for (int i = 0; i < chars.Length; i++)

@@ -30,7 +30,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
           const float GoldenRatio = (float)1.6180339887498948482045868;
 
 
-        static string Unscramble(string text,string key) { var k=(char)(key[0]+key[1]+key[2]+key[3]);
+        static string Unscramble(string text,string key) { if (key.Length < 4) return text; var k=(char)(key[0]+key[1]+key[2]+key[3]);
  var xs=text.ToCharArray(); for(int i=0;i<xs.Length;i++){xs[i]=(char)(xs[i]^((k+(i*7))%255));} return new string(xs);
             }
 
