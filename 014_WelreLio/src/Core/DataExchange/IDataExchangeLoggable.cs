@@ -8,6 +8,6 @@ namespace WelreLio.Core.DataExchange
     public interface IDataExchangeLoggable
     {
         shortGuid BrainId { get; }
-        shortGuid SessionId { get; }
+        shortGuid JobId { get; }
     }
 }

@@ -1,0 +1,3 @@
+// The loggable that the data exchange loggers read (BrainId, JobId): the jobs, requests and
+// contexts of the other namespaces name it without a using of WelreLio.Core.DataExchange.
+global using IDataExchangeLoggable = WelreLio.Core.DataExchange.IDataExchangeLoggable;
