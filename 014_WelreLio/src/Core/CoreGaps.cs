@@ -130,8 +130,16 @@ namespace WelreLio.Core.DataStore
 
 namespace WelreLio.Core.DataExchange
 {
+    // The data exchange jobs log at these levels, naming them DataExchangeLogLevel (alias in DataExchange/DataExchangeNames.cs).
     public enum LogMessageType
     {
+        Verbose,
+        Debug,
+        Info,
+        Warn,
+        Error,
+        Information = Info,
+        Warning = Warn
     }
 
     // IDataExchangeJob reports its status by this name; no caller names a member.

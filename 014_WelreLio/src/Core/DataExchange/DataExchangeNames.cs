@@ -1,3 +1,5 @@
 // The loggable that the data exchange loggers read (BrainId, JobId): the jobs, requests and
 // contexts of the other namespaces name it without a using of WelreLio.Core.DataExchange.
 global using IDataExchangeLoggable = WelreLio.Core.DataExchange.IDataExchangeLoggable;
+// The level the jobs and loggers name DataExchangeLogLevel is the one IDataExchangeLogger takes as LogMessageType.
+global using DataExchangeLogLevel = WelreLio.Core.DataExchange.LogMessageType;

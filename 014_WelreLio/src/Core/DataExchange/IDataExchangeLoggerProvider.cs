@@ -5,7 +5,7 @@ namespace WelreLio.Core.DataExchange {
 	/// Hands out loggers by category name, in the same way as Microsoft.Extensions.Logging
 	/// providers.
 	/// </summary>
-	public interface IDataExchangeLoggerProvider
+	public partial interface IDataExchangeLoggerProvider
 	{
 		IDataExchangeLogger CreateLogger(string categoryName);
 	}

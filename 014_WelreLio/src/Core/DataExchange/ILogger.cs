@@ -5,7 +5,7 @@ using ProblemLogText = System.String;
 
 namespace WelreLio.Core.DataExchange
 {
-    public interface IDataExchangeLogger
+    public partial interface IDataExchangeLogger
     {
         /// <summary>
         /// The compiler fills lineNumber with the caller's line, so callers should not pass it.
@@ -24,11 +24,11 @@ namespace WelreLio.Core.DataExchange
                       [CallerLineNumber] int lineNumber = 0);
     }
 
-    public interface IDataExchangeLoggerProvider
+    public partial interface IDataExchangeLoggerProvider
     {
         /// <summary>
         /// The name picks which logger instance comes back.
         /// </summary>
-        IDataExchangeLogger GetLogger(string name);
+        IDataExchangeLogger GetLogger(string name) => CreateLogger(name);
     }
 }

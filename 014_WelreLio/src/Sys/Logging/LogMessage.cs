@@ -6,8 +6,26 @@ namespace WelreLio.Sys.Logging
 {
     public class LogMessage
     {
+        private readonly string text;
+
         protected LogMessage()
         {
+        }
+
+        private LogMessage(string text)
+        {
+            this.text = text;
+        }
+
+        // The data exchange loggers build a message with its arguments and hand it to ILogger's string methods.
+        public static LogMessage Create(string format, object[] args)
+        {
+            return new LogMessage(Format(format, args));
+        }
+
+        public static implicit operator string(LogMessage message)
+        {
+            return message?.text;
         }
 
         public static string Format(string format, params object[] args)
