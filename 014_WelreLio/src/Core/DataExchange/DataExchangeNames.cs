@@ -3,3 +3,7 @@
 global using IDataExchangeLoggable = WelreLio.Core.DataExchange.IDataExchangeLoggable;
 // The level the jobs and loggers name DataExchangeLogLevel is the one IDataExchangeLogger takes as LogMessageType.
 global using DataExchangeLogLevel = WelreLio.Core.DataExchange.LogMessageType;
+// The job, logger and logger provider that the jobs, importers and providers of the other namespaces name.
+global using IDataExchangeJob = WelreLio.Core.DataExchange.IDataExchangeJob;
+global using IDataExchangeLogger = WelreLio.Core.DataExchange.IDataExchangeLogger;
+global using IDataExchangeLoggerProvider = WelreLio.Core.DataExchange.IDataExchangeLoggerProvider;
