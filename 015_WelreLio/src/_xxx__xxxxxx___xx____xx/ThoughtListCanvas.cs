@@ -149,7 +149,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         #region protected
 
         //Modifier to use
-        private ModifierKeys _multiSelectModifier = ___x___xx_xx___x______x.___xxxxxxx_x__x__xx_x__ ? ModifierKeys.Command : ModifierKeys.Control;
+        private ModifierKeys _multiSelectModifier = global::WelreLio.Common.RuntimeOptions.IsWindows ? ModifierKeys.Command : ModifierKeys.Control;
 
         //Modifier to use
         private ModifierKeys _rangeSelectModifier = ModifierKeys.Shift;
@@ -602,7 +602,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             MinHeight = HeightRequest = _thoughts.Count * ItemHeight;
 
             //Set the background
-            BackgroundColor = _x_xxx_x_xxx_xx_xx__x_x_._xxxx_xx_x_______xx_xx__;
+            BackgroundColor = global::WelreLio.ThemeColors.Background;
 
             if (selectFirst)
             {
