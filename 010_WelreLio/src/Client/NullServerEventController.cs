@@ -9,6 +9,10 @@ namespace WelreLio.Client
             return new EmptyToken();
         }
 
+        // The processor's pending state is this controller's pause (its twins name the member so); a null controller ignores file-system events.
+        IDisposable IFileSystemEventProcessor.SetPending(Tuple<Guid, Guid>? eventKey) => PauseProcessingOfCurrentServerEvent(eventKey);
+        void IFileSystemEventProcessor.FileSystemEvent(FileSystemEvent fileSystemEvent) { }
+
         private class EmptyToken : IDisposable
         {
             public void Dispose()
