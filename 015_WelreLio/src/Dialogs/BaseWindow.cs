@@ -17,6 +17,20 @@ namespace WelreLio
         /// <summary>While this window shows, the rest of the program takes no input (a blocking dialog says so).</summary>
         public virtual bool ShouldBlockUI => false;
 
+        /// <summary>The window paints its own face (AboutBox draws its background image).</summary>
+        public virtual bool IsCustomDrawn => false;
+
+        /// <summary>The user may resize the window (SplashScreen, PopupWindow say so).</summary>
+        public virtual bool AllowResize => Resizable;
+
+        public virtual bool IsResizable => AllowResize;
+
+        /// <summary>The window's place and size are kept between runs; a popup's are not.</summary>
+        public virtual bool PersistsBounds => true;
+
+        /// <summary>The window runs modally (BlockingDialog).</summary>
+        public virtual bool IsModalDialog => false;
+
         protected virtual void OnBeforeShow()
         {
         }
