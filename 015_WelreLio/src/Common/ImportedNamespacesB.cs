@@ -118,14 +118,8 @@ namespace WelreLio.UI.Widgets { }
 namespace WelreLio.VB.Windows { }
 namespace WelreLio.Windows.DataExport { }
 namespace WelreLio.Windows.PropertyEditing { }
-namespace WelreLio.____xxxxx_x_x__x_x___._xxxx____x_xx__xx____x { }
-namespace WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_x_x_xx____x____xx { }
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx._x_xx____xxx__xx_xxxxxx { }
-namespace WelreLio._x__xx_xxx___x_xxxxx__xx._x_xx_xxxx____xx___xx__x { }
-namespace WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_x__xx____xxxx___x__x { }
-namespace WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_xx_x_xx___x_xx_x__x_.___xxxxxxx_xxxxxxx___x_x { }
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx._xx_xx__xxx__xx____xxxx_ { }
-namespace WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.___x_xx__x_x__xxx_x__x_x { }
 namespace WelreLio.garvabex._x_________xx____x_____x.__xx_______x_x___x_x__x_x { }
 namespace WelreLio.garvabex._x_x__xx___xxxxx___xxxx { }
 namespace WelreLio.garvabex._x_xxx_x___x_x_x_x_____._x____x_x_xxxxx___x_x.__x___xxxx_x_ { }
