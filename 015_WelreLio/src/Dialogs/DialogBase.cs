@@ -209,6 +209,30 @@ public class DialogBase : BaseWindow
         ReleaseResources();
     }
 
+    /// <summary>The default button that SetButtons made (dialogs enable it as their input becomes valid).</summary>
+    public Button OkButton => primaryButton;
+
+    /// <summary>Gap (called by LinkInputDialog, LinkDialog, MenuItemDialog ..., and declared in ButtonDialog's copies
+    /// only): the default button and the others; the one chosen becomes the dialog's result and closes it.</summary>
+    public void SetButtons(string defaultLabel, params string[] otherLabels)
+    {
+        primaryButton = new Button(defaultLabel) { IsDefault = PlatformInfo.IsMac };
+        acceptAction = () => OnButtonChosen(defaultLabel);
+        primaryButton.Clicked += delegate { OnButtonChosen(defaultLabel); };
+        foreach (string label in otherLabels)
+        {
+            Button button = new Button(label);
+            button.Clicked += delegate { OnButtonChosen(label); };
+            buttons.Add(button);
+        }
+    }
+
+    private void OnButtonChosen(string label)
+    {
+        result = label;
+        Close();
+    }
+
     public static void MatchWidths(IEnumerable<Widget> widgets)
     {
         double width = MinButtonWidth;

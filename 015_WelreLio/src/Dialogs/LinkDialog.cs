@@ -34,8 +34,8 @@ public class LinkDialog : DialogBase
 
 	private void UpdateOkButton()
 	{
-		OkButton.Sensitive = UrlValidator.IsValid
-			(_urlEntry.Text, false)
+		OkButton.Sensitive = WelreLio.Utilities.UrlHelper.IsUrl
+			(_urlEntry.Text)
 			&& (_urlEntry.Text.StartsWith(DecodeText("", "|,\u00AD=å\u0081²-"))
 				||
 				 _urlEntry.Text.StartsWith(DecodeText("", "\u0019å\u0004[")))

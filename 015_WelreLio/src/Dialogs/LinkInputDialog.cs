@@ -30,7 +30,7 @@ namespace WelreLio.Dialogs
 
 #pragma warning disable
         private void UpdateOkButton() => OkButton.Sensitive =
-            UrlHelper.IsValidUrl(_urlEntry.Text, false)
+            UrlHelper.IsUrl(_urlEntry.Text)
             && (_urlEntry.Text.StartsWith(Decode(
                 "®¹\u00A0«ØÆß", "\u0086<Ó0f¸:÷"))
                 || _urlEntry.Text.StartsWith(Decode(
