@@ -213,10 +213,15 @@ public class DialogBase : BaseWindow
     public Button OkButton => primaryButton;
 
     /// <summary>Gap (called by LinkInputDialog, LinkDialog, MenuItemDialog ..., and declared in ButtonDialog's copies
-    /// only): the default button and the others; the one chosen becomes the dialog's result and closes it.</summary>
+    /// only): the default button and the others; the one chosen becomes the dialog's result and closes it. The same
+    /// as WelreLio.Desktop.DialogBase's (chunk A), which can now use this one.</summary>
     public void SetButtons(string defaultLabel, params string[] otherLabels)
     {
-        primaryButton = new Button(defaultLabel) { IsDefault = PlatformInfo.IsMac };
+        primaryButton = new Button(defaultLabel);
+        if (PlatformInfo.IsWindows || (PlatformInfo.IsMac && Environment.OSVersion.Version.Major >= 14))
+        {
+            primaryButton.IsDefault = true;
+        }
         acceptAction = () => OnButtonChosen(defaultLabel);
         primaryButton.Clicked += delegate { OnButtonChosen(defaultLabel); };
         foreach (string label in otherLabels)
