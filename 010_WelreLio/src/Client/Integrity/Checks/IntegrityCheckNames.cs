@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace WelreLio.Client.Integrity.Checks
+{
+    // Gap types of the integrity checks in this folder (declared nowhere in the tree), written from the checks' use:
+    // a check runs over the brain's entities of its type, mends them through the repository and reports issues.
+    internal abstract class IntegrityCheck<T> where T : class
+    {
+        public abstract void Check(IntegrityCheckContext context, T entity);
+
+        public void Run(IntegrityCheckContext context)
+        {
+            foreach (T entity in context.Repository.All<T>().ToList())
+                Check(context, entity);
+        }
+    }
+
+    internal sealed class IntegrityCheckContext
+    {
+        public IntegrityRepository Repository { get; } = new IntegrityRepository();
+        public IntegrityChangeTracker ChangeTracker { get; } = new IntegrityChangeTracker();
+        public List<IntegrityIssue> Issues { get; } = new List<IntegrityIssue>();
+    }
+
+    internal sealed class IntegrityIssue
+    {
+        public string Description { get; set; }
+        public string Resolution { get; set; }
+        public object Entity { get; set; }
+    }
+
+    // The brain's entities the checks run over, by id.
+    internal sealed class IntegrityRepository
+    {
+        readonly Dictionary<Guid, object> entities = new Dictionary<Guid, object>();
+
+        public IEnumerable<T> All<T>() => entities.Values.OfType<T>();
+
+        public void Save(WelreLio.Core.Model.Link link, bool updateDates, bool track, bool notify) => entities[link.Id] = link;
+    }
+
+    // Ids of the entities a check changed, to be synced.
+    internal sealed class IntegrityChangeTracker
+    {
+        public HashSet<Guid> Modified { get; } = new HashSet<Guid>();
+
+        public void MarkModified(Guid[] ids) => Modified.UnionWith(ids);
+    }
+}
