@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("WelreLio.Tests")]
 
 namespace WelreLio.Client.Integrity.Checks
 {
