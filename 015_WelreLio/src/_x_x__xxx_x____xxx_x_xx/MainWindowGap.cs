@@ -1,0 +1,26 @@
+// Gap: this folder's main window as API.PresentMainWindow and the menu conditions use it (the window in front, and a new one); declared nowhere under
+// this name, its fullest copy (_xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs) is not built yet. Only the
+// members this folder's built files call.
+using System;
+
+namespace WelreLio._x_x__xxx_x____xxx_x_xx
+{
+    public partial class __x___x_x__xxxx_xx_x___x : Xwt.Window
+    {
+        /// <summary>The main window in front; null while none is open.</summary>
+        public static __x___x_x__xxxx_xx_x___x __xxxxxx_xxx__xx__xxxxxx { get; private set; }
+
+        /// <summary>Opens a new main window; it becomes the one in front until it closes.</summary>
+        public static __x___x_x__xxxx_xx_x___x _xx_x___xx_____x_xxx_x(Guid? userId)
+        {
+            var window = new __x___x_x__xxxx_xx_x___x();
+            window.Closed += (sender, e) =>
+            {
+                if (__xxxxxx_xxx__xx__xxxxxx == window)
+                    __xxxxxx_xxx__xx__xxxxxx = null;
+            };
+            __xxxxxx_xxx__xx__xxxxxx = window;
+            return window;
+        }
+    }
+}
