@@ -48,11 +48,20 @@ namespace WelreLio.Widgets
     {
         public static bool AlternateTestNames => DesktopIntegration.UseAlternateLabels;
         public static PlatformServices.UiPlatform Platform => PlatformServices.UiPlatform.Instance;
+        public static AnimationTimer AnimationTimer { get; } = new AnimationTimer();
+        public static bool IsDarkMode => PlatformServices.UiPlatform.IsDarkTheme;
     }
 }
 
 namespace WelreLio.Controls
 {
+    /// <summary>The application as the controls of this folder name it (the namespace WelreLio.DesktopApp hides WelreLio.Widgets' one).</summary>
+    internal static class DesktopApp
+    {
+        public static WelreLio.Widgets.AnimationTimer AnimationTimer => WelreLio.Widgets.DesktopApp.AnimationTimer;
+        public static bool IsDarkMode => WelreLio.Widgets.DesktopApp.IsDarkMode;
+    }
+
     /// <summary>The host platform as the controls of this folder name it (a namespace WelreLio.Ui hides any such type).</summary>
     internal static class Ui
     {
@@ -90,5 +99,10 @@ namespace PlatformServices
         /// <summary>Gives the widget the host's named control style (the themed controls of Controls/ pick the light or dark one).</summary>
         public void SetStyle(Widget widget, string styleName, object options) => styles.AddOrUpdate(widget, styleName);
         public Rectangle GetScreenBounds(Widget widget) => widget.ScreenBounds;
+
+        readonly ConditionalWeakTable<MenuItem, string> menuItemStyles = new ConditionalWeakTable<MenuItem, string>();
+
+        /// <summary>Gives the menu item the host's named menu style (Widgets/MenuStyling.cs picks the light or dark one).</summary>
+        public void SetMenuItemStyle(MenuItem item, string styleName) => menuItemStyles.AddOrUpdate(item, styleName);
     }
 }
