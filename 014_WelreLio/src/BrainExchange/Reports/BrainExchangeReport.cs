@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using WelreLio.BrainExchange.Model;
+using WelreLio.Core;
 
 namespace WelreLio.BrainExchange.Reports
 {

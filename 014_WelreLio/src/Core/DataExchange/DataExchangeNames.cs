@@ -7,3 +7,5 @@ global using DataExchangeLogLevel = WelreLio.Core.DataExchange.LogMessageType;
 global using IDataExchangeJob = WelreLio.Core.DataExchange.IDataExchangeJob;
 global using IDataExchangeLogger = WelreLio.Core.DataExchange.IDataExchangeLogger;
 global using IDataExchangeLoggerProvider = WelreLio.Core.DataExchange.IDataExchangeLoggerProvider;
+// The sync outcome ISyncJob names (without a using of WelreLio.Core.Enums) is the one enum declared.
+global using SyncResult = WelreLio.Core.Enums.SyncResult;

@@ -1,4 +1,6 @@
 // Types that the files of Core/Models name and that stand nowhere in the tree, written from their callers.
+// DiKeyHasher (a twin of ResultValidation and RecordHasher) salts its keys with the same transaction type by number.
+global using DiCryptoSault = WelreLio.Core.Models.TransactionType;
 using System;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using WelreLio.Core.Model;
@@ -23,6 +25,11 @@ namespace WelreLio.Core.Data
 
 namespace WelreLio.Core.Models
 {
+    // ResultValidation hashes a transaction's type by its number; no caller names a member.
+    public enum TransactionType
+    {
+    }
+
     // ThoughtBase names these only as the types of its properties.
     public static class ThoughtKinds
     {
