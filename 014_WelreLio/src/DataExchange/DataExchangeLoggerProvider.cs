@@ -22,33 +22,33 @@ namespace WelreLio.DataExchange
                 this.logger = WelreLio.Sys.Logging.LogManager.GetLogger(name);
             }
 
-            public void Log(WelreLio.DataExchange.Model.LogSeverity severity, IDataExchangeLoggable loggable, string message, [CallerLineNumber] int lineNumber = -1)
+            public void Log(WelreLio.Core.DataExchange.LogMessageType severity, IDataExchangeLoggable loggable, string message, [CallerLineNumber] int lineNumber = -1)
             {
                 this.Log(lineNumber, severity, loggable.BrainId, loggable.JobId, message);
             }
 
-            public Task LogAsync(WelreLio.DataExchange.Model.LogSeverity severity, IDataExchangeLoggable loggable, string message, [CallerLineNumber] int lineNumber = 0)
+            public Task LogAsync(WelreLio.Core.DataExchange.LogMessageType severity, IDataExchangeLoggable loggable, string message, [CallerLineNumber] int lineNumber = 0)
             {
                 this.Log(lineNumber, severity, loggable.BrainId, loggable.JobId, message);
                 return Task.CompletedTask;
             }
 
-            private void Log(int lineNumber, WelreLio.DataExchange.Model.LogSeverity severity, Guid brainId, Guid jobId, string message)
+            private void Log(int lineNumber, WelreLio.Core.DataExchange.LogMessageType severity, Guid brainId, Guid jobId, string message)
             {
                 string escapedMessage = message.Replace(Decode("\u0006", "CÚ\u008EÐÒÄ\u0016£¡íèj§ùö"), Decode("6/", "")).Replace(Decode("}", ""), Decode("ÜÕ", "ñ4»¿\u0015"));
                 LogMessage logMessage = WelreLio.Sys.Logging.LogMessage.Create(Decode("", "3\u0004¾ß@\u009D«3\u000Fè/îN") + string.Format("{0}", brainId) + Decode("BU>ñëøöÖÂ\u0097\u0094", "") + string.Format("{0}", jobId) + Decode("z})\u000E\u0001\náàë¯¼", "^\u0001Æ0=\u0091¡È") + escapedMessage, Array.Empty<object>());
                 switch (severity)
                 {
-                    case WelreLio.DataExchange.Model.LogSeverity.Debug:
+                    case WelreLio.Core.DataExchange.LogMessageType.Debug:
                         this.logger.Debug(logMessage, lineNumber);
                         break;
-                    case WelreLio.DataExchange.Model.LogSeverity.Info:
+                    case WelreLio.Core.DataExchange.LogMessageType.Info:
                         this.logger.Info(logMessage, lineNumber);
                         break;
-                    case WelreLio.DataExchange.Model.LogSeverity.Warn:
+                    case WelreLio.Core.DataExchange.LogMessageType.Warn:
                         this.logger.Warn(logMessage, lineNumber);
                         break;
-                    case WelreLio.DataExchange.Model.LogSeverity.Error:
+                    case WelreLio.Core.DataExchange.LogMessageType.Error:
                         this.logger.Error(logMessage, lineNumber);
                         break;
                 }

@@ -16,11 +16,11 @@ namespace WelreLio.DataExchange.Sync
 		}
 
 		[DataMember(Name="AttachmentFileStates")]
-		public Dictionary<Guid, WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.__x_xx____xxxx_x__xx___> AttachmentFileStates
+		public Dictionary<Guid, WelreLio.Core.Model.AttachmentFileState> AttachmentFileStates
 		{
 			get;
 			set;
-		} = new Dictionary<Guid, WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.__x_xx____xxxx_x__xx___>();
+		} = new Dictionary<Guid, WelreLio.Core.Model.AttachmentFileState>();
 
 		[DataMember(Name="ExchangeFormatVersion")]
 		public int ExchangeFormatVersion
