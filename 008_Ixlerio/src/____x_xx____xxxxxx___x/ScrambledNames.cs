@@ -82,4 +82,54 @@ namespace Ixlerio.____x_xx____xxxxxx___x
         public ___x__x_xx__x_____x__x_ _x_xxx__x_xx_x___xxx___;
         public ___x__x_xx__x_____x__x_ __x__x_x___x__x_xxx_;
     }
+
+    // Base of this folder's markdown finders (_xxx______x_x_x_x___x): a match of groups (group 0 is the
+    // whole match) and the replacement of a list of matches in a text; member names as the callers write them.
+    public class __x__x__x__x_xx_x__x___
+    {
+        public class _x_x___x_xx__xxxxx_x__x
+        {
+            public readonly int _x_xxxx__xx_x__x_xxx_x__;
+            public readonly string _____xxxxx__xx__xxxxxx_x;
+
+            public _x_x___x_xx__xxxxx_x__x(int index, string value)
+            {
+                _x_xxxx__xx_x__x_xxx_x__ = index;
+                _____xxxxx__xx__xxxxxx_x = value;
+            }
+        }
+
+        public class _xx__xx_x____xx_xxx__x_x
+        {
+            public readonly _x_x___x_xx__xxxxx_x__x[] ___x_xx__xxxxx_xxx_xxx_x;
+
+            public _xx__xx_x____xx_xxx__x_x(_x_x___x_xx__xxxxx_x__x[] groups)
+            {
+                ___x_xx__xxxxx_xxx_xxx_x = groups;
+            }
+
+            public int _x_xxxx__xx_x__x_xxx_x__ => ___x_xx__xxxxx_xxx_xxx_x[0]._x_xxxx__xx_x__x_xxx_x__;
+            public string ___xx___xxxxxxx_xxxx___x => ___x_xx__xxxxx_xxx_xxx_x[0]._____xxxxx__xx__xxxxxx_x;
+            public int __xx__x_x_x___xx___x_x_ => ___xx___xxxxxxx_xxxx___x.Length;
+        }
+
+        // Replaces the matches that start at or after offset, in order, at most limit of them (all if negative).
+        protected static string ___x__xxxx_x__x____xxx__(string text, System.Collections.Generic.List<_xx__xx_x____xx_xxx__x_x> matches,
+            Func<_xx__xx_x____xx_xxx__x_x, string> replacer, int limit, int offset)
+        {
+            var sb = new System.Text.StringBuilder();
+            int pos = 0, count = 0;
+            foreach (var match in matches)
+            {
+                if (match._x_xxxx__xx_x__x_xxx_x__ < offset || match._x_xxxx__xx_x__x_xxx_x__ < pos)
+                    continue;
+                if (limit >= 0 && count >= limit)
+                    break;
+                sb.Append(text, pos, match._x_xxxx__xx_x__x_xxx_x__ - pos).Append(replacer(match));
+                pos = match._x_xxxx__xx_x__x_xxx_x__ + match.__xx__x_x_x___xx___x_x_;
+                count++;
+            }
+            return sb.Append(text, pos, text.Length - pos).ToString();
+        }
+    }
 }
