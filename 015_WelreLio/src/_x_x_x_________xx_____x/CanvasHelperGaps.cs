@@ -1,0 +1,11 @@
+// Gap: the static helper this folder's canvases call to place a child at a rectangle of its canvas
+// (declared nowhere); it hands on to CanvasLayout.
+using Xwt;
+
+namespace WelreLio._x_x_x_________xx_____x
+{
+    public static partial class _xx_x_xxx___xx____xx
+    {
+        public static void __x_xx_x__x__xxxxxxxxx_(Canvas canvas, Widget child, Rectangle bounds) => CanvasLayout.SetChildBounds(canvas, child, bounds);
+    }
+}
