@@ -37,21 +37,21 @@ namespace WelreLio.Core.Files
     public static readonly string TypeName22 = Decode("\u0097\u009Ft`sr0LBUU", "[ën>¥Û v\u0006m0©\u0002\u00ADÅ");
 
     #region <<< Error Messages Methods... >>>
-    public static String GetNoteTypeName(WelreLio.Core.Notes.NoteFormat noteFormat)
+    public static String GetNoteTypeName(WelreLio.Core.Model.NoteFormat noteFormat)
     {
       String returnValue = null;
       switch (noteFormat)
       {
-        case WelreLio.Core.Notes.NoteFormat.MarkdownText:
+        case WelreLio.Core.Model.NoteFormat.MarkdownText:
           returnValue = Decode("\u008DÇÕ", "");
           break;
 
-        case WelreLio.Core.Notes.NoteFormat.PlainText:
+        case WelreLio.Core.Model.NoteFormat.PlainText:
           returnValue = Decode("1RU@", "ÐÑÆµ\u008B5");
           break;
 
-        case WelreLio.Core.Notes.NoteFormat.RichNoteWithParagraphGaps:
-        case WelreLio.Core.Notes.NoteFormat.RichNoteWithNoParagraphGaps:
+        case WelreLio.Core.Model.NoteFormat.RichNoteWithParagraphGaps:
+        case WelreLio.Core.Model.NoteFormat.RichNoteWithNoParagraphGaps:
           return Decode("~xj@_\u001DR5%#", "¨,8\u0003\u0012é");
 
         default:
