@@ -6,30 +6,30 @@ namespace WelreLio.Core
 	{
 		public static readonly string DefaultFontName = DecodeString("\u008EéÑÝ£¼¼£÷", "");
 		public static readonly string DefaultNotesStyle = DecodeString("D\u007Fs{WB", "");
-		public static readonly WelreLio.Core.Entities.BrainSettingKey[] ColorSettingKeys = new WelreLio.Core.Entities.BrainSettingKey[]
+		public static readonly WelreLio.Core.Model.BrainSettingKey[] ColorSettingKeys = new WelreLio.Core.Model.BrainSettingKey[]
 		{
-						WelreLio.Core.Entities.BrainSettingKey.Plex_Color_BackgroundCenter,
-						WelreLio.Core.Entities.BrainSettingKey.Plex_Color_BackgroundTopBottom,
-						WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtText,
-						WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtTextShadow,
-						WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtBackground,
-						WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtHighlightOutline,
-						WelreLio.Core.Entities.BrainSettingKey.Plex_Color_LinkNormal,
-						WelreLio.Core.Entities.BrainSettingKey.Plex_Color_LinkHighlighted,
-						WelreLio.Core.Entities.BrainSettingKey.Plex_Color_GateNormal,
-						WelreLio.Core.Entities.BrainSettingKey.Plex_Color_GateHighlighted,
-						WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtActiveOutline,
-						WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtFocusedResizeCircle,
-						WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ScrollBarFill,
-						WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ScrollBarOutline,
-						WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ScrollBarHighlighted
+						WelreLio.Core.Model.BrainSettingKey.Plex_Color_BackgroundCenter,
+						WelreLio.Core.Model.BrainSettingKey.Plex_Color_BackgroundTopBottom,
+						WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtText,
+						WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtTextShadow,
+						WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtBackground,
+						WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtHighlightOutline,
+						WelreLio.Core.Model.BrainSettingKey.Plex_Color_LinkNormal,
+						WelreLio.Core.Model.BrainSettingKey.Plex_Color_LinkHighlighted,
+						WelreLio.Core.Model.BrainSettingKey.Plex_Color_GateNormal,
+						WelreLio.Core.Model.BrainSettingKey.Plex_Color_GateHighlighted,
+						WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtActiveOutline,
+						WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtFocusedResizeCircle,
+						WelreLio.Core.Model.BrainSettingKey.Plex_Color_ScrollBarFill,
+						WelreLio.Core.Model.BrainSettingKey.Plex_Color_ScrollBarOutline,
+						WelreLio.Core.Model.BrainSettingKey.Plex_Color_ScrollBarHighlighted
 		};
 
 		//========================================
 		public class BrainColors
 		{
 
-			public Dictionary<WelreLio.Core.Entities.BrainSettingKey, WelreLio.Graphics.ArgbColor> ColorValues = new Dictionary<WelreLio.Core.Entities.BrainSettingKey, WelreLio.Graphics.ArgbColor>();
+			public Dictionary<WelreLio.Core.Model.BrainSettingKey, WelreLio.Graphics.ArgbColor> ColorValues = new Dictionary<WelreLio.Core.Model.BrainSettingKey, WelreLio.Graphics.ArgbColor>();
 
 			public BrainColors()
 			{
@@ -58,11 +58,11 @@ namespace WelreLio.Core
 			{
 				get
 				{
-					return this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_BackgroundCenter];
+					return this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_BackgroundCenter];
 				}
 				set
 				{
-					this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_BackgroundCenter] = value;
+					this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_BackgroundCenter] = value;
 				}
 			}
 
@@ -70,11 +70,11 @@ namespace WelreLio.Core
 			{
 				get
 				{
-					return this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_BackgroundTopBottom];
+					return this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_BackgroundTopBottom];
 				}
 				set
 				{
-					this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_BackgroundTopBottom] = value;
+					this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_BackgroundTopBottom] = value;
 				}
 			}
 
@@ -82,11 +82,11 @@ namespace WelreLio.Core
 			{
 				get
 				{
-					return this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtText];
+					return this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtText];
 				}
 				set
 				{
-					this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtText] = value;
+					this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtText] = value;
 				}
 			}
 
@@ -94,11 +94,11 @@ namespace WelreLio.Core
 			{
 				get
 				{
-					return this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtActiveOutline];
+					return this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtActiveOutline];
 				}
 				set
 				{
-					this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtActiveOutline] = value;
+					this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtActiveOutline] = value;
 				}
 			}
 
@@ -106,11 +106,11 @@ namespace WelreLio.Core
 			{
 				get
 				{
-					return this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtHighlightOutline];
+					return this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtHighlightOutline];
 				}
 				set
 				{
-					this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtHighlightOutline] = value;
+					this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtHighlightOutline] = value;
 				}
 			}
 
@@ -118,11 +118,11 @@ namespace WelreLio.Core
 			{
 				get
 				{
-					return this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_GateNormal];
+					return this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_GateNormal];
 				}
 				set
 				{
-					this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_GateNormal] = value;
+					this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_GateNormal] = value;
 				}
 			}
 
@@ -130,11 +130,11 @@ namespace WelreLio.Core
 			{
 				get
 				{
-					return this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_GateHighlighted];
+					return this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_GateHighlighted];
 				}
 				set
 				{
-					this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_GateHighlighted] = value;
+					this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_GateHighlighted] = value;
 				}
 			}
 
@@ -142,11 +142,11 @@ namespace WelreLio.Core
 			{
 				get
 				{
-					return this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_LinkNormal];
+					return this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_LinkNormal];
 				}
 				set
 				{
-					this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_LinkNormal] = value;
+					this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_LinkNormal] = value;
 				}
 			}
 
@@ -154,11 +154,11 @@ namespace WelreLio.Core
 			{
 				get
 				{
-					return this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_LinkHighlighted];
+					return this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_LinkHighlighted];
 				}
 				set
 				{
-					this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_LinkHighlighted] = value;
+					this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_LinkHighlighted] = value;
 				}
 			}
 
@@ -166,11 +166,11 @@ namespace WelreLio.Core
 			{
 				get
 				{
-					return this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtActiveRotatingIndicator];
+					return this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtActiveRotatingIndicator];
 				}
 				set
 				{
-					this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtActiveRotatingIndicator] = value;
+					this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtActiveRotatingIndicator] = value;
 				}
 			}
 
@@ -178,11 +178,11 @@ namespace WelreLio.Core
 			{
 				get
 				{
-					return this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtFocusedResizeCircle];
+					return this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtFocusedResizeCircle];
 				}
 				set
 				{
-					this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtFocusedResizeCircle] = value;
+					this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtFocusedResizeCircle] = value;
 				}
 			}
 
@@ -190,11 +190,11 @@ namespace WelreLio.Core
 			{
 				get
 				{
-					return this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ScrollBarFill];
+					return this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ScrollBarFill];
 				}
 				set
 				{
-					this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ScrollBarFill] = value;
+					this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ScrollBarFill] = value;
 				}
 			}
 
@@ -202,11 +202,11 @@ namespace WelreLio.Core
 			{
 				get
 				{
-					return this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ScrollBarOutline];
+					return this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ScrollBarOutline];
 				}
 				set
 				{
-					this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ScrollBarOutline] = value;
+					this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ScrollBarOutline] = value;
 				}
 			}
 
@@ -214,11 +214,11 @@ namespace WelreLio.Core
 			{
 				get
 				{
-					return this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ScrollBarHighlighted];
+					return this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ScrollBarHighlighted];
 				}
 				set
 				{
-					this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ScrollBarHighlighted] = value;
+					this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ScrollBarHighlighted] = value;
 				}
 			}
 
@@ -226,11 +226,11 @@ namespace WelreLio.Core
 			{
 				get
 				{
-					return this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtSelectionOutline];
+					return this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtSelectionOutline];
 				}
 				set
 				{
-					this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtSelectionOutline] = value;
+					this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtSelectionOutline] = value;
 				}
 			}
 
@@ -238,11 +238,11 @@ namespace WelreLio.Core
 			{
 				get
 				{
-					return this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtTextShadow];
+					return this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtTextShadow];
 				}
 				set
 				{
-					this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtTextShadow] = value;
+					this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtTextShadow] = value;
 				}
 			}
 
@@ -250,11 +250,11 @@ namespace WelreLio.Core
 			{
 				get
 				{
-					return this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtBackground];
+					return this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtBackground];
 				}
 				set
 				{
-					this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Plex_Color_ThoughtBackground] = value;
+					this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Plex_Color_ThoughtBackground] = value;
 				}
 			}
 
@@ -262,11 +262,11 @@ namespace WelreLio.Core
 			{
 				get
 				{
-					return this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Notes_Color_Background];
+					return this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Notes_Color_Background];
 				}
 				set
 				{
-					this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Notes_Color_Background] = value;
+					this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Notes_Color_Background] = value;
 				}
 			}
 
@@ -274,20 +274,20 @@ namespace WelreLio.Core
 			{
 				get
 				{
-					return this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Notes_Color_Foreground];
+					return this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Notes_Color_Foreground];
 				}
 				set
 				{
-					this.ColorValues[WelreLio.Core.Entities.BrainSettingKey.Notes_Color_Foreground] = value;
+					this.ColorValues[WelreLio.Core.Model.BrainSettingKey.Notes_Color_Foreground] = value;
 				}
 			}
 
-			public void SetColor(WelreLio.Core.Entities.BrainSettingKey key, WelreLio.Graphics.ArgbColor color)
+			public void SetColor(WelreLio.Core.Model.BrainSettingKey key, WelreLio.Graphics.ArgbColor color)
 			{
 				this.ColorValues[key] = color;
 			}
 
-			public WelreLio.Graphics.ArgbColor GetColor(WelreLio.Core.Entities.BrainSettingKey key)
+			public WelreLio.Graphics.ArgbColor GetColor(WelreLio.Core.Model.BrainSettingKey key)
 			{
 				return this.ColorValues[key];
 			}

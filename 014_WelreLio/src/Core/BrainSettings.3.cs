@@ -6,7 +6,7 @@ namespace WelreLio.Core
 {
 	public partial class BrainSettings
 	{
-		private static void ApplyColorSetting(BrainSettings brainSettings, WelreLio.Core.Entities.BrainSettingKey key, WelreLio.Core.Entities.BrainSetting setting)
+		private static void ApplyColorSetting(BrainSettings brainSettings, WelreLio.Core.Model.BrainSettingKey key, WelreLio.Core.Entities.BrainSetting setting)
 		{
 			string value = DecodeString("½", "Å\u00A0k»\u0092-");
 			if (setting != null && setting.Value != null) value = setting.Value;
@@ -28,53 +28,53 @@ namespace WelreLio.Core
 			}
 
 			//note colors
-			ReadSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.Notes_Color_Background, colorSetting =>
+			ReadSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.Notes_Color_Background, colorSetting =>
 			{
-				ApplyColorSetting(brainSettings, WelreLio.Core.Entities.BrainSettingKey.Notes_Color_Background, colorSetting);
+				ApplyColorSetting(brainSettings, WelreLio.Core.Model.BrainSettingKey.Notes_Color_Background, colorSetting);
 			});
-			ReadSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.Notes_Color_Foreground, colorSetting =>
+			ReadSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.Notes_Color_Foreground, colorSetting =>
 			{
-				ApplyColorSetting(brainSettings, WelreLio.Core.Entities.BrainSettingKey.Notes_Color_Foreground, colorSetting);
+				ApplyColorSetting(brainSettings, WelreLio.Core.Model.BrainSettingKey.Notes_Color_Foreground, colorSetting);
 			});
 
 			//standard settings
-			ReadSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.Plex_Font_Name, setting =>
+			ReadSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.Plex_Font_Name, setting =>
 			{
 				brainSettings.PlexFontName = setting.Value;
 			});
-			ReadSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.Notes_CustomStyle, setting =>
+			ReadSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.Notes_CustomStyle, setting =>
 			{
 				brainSettings.NotesCustomStyle = setting.Value == DecodeString("wxd}", "<FN2Ì");
 			});
-			ReadSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.Web_OpenUrlsInSameTarget, setting =>
+			ReadSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.Web_OpenUrlsInSameTarget, setting =>
 			{
 				brainSettings.OpenUrlsInSameTarget = setting.Value == DecodeString("\u008Crrk", "ÎW\u0083O");
 			});
-			ReadSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.Notes_Custom_Font_Name, setting =>
+			ReadSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.Notes_Custom_Font_Name, setting =>
 			{
 				brainSettings.NotesCustomFontName = setting.Value;
 			});
-			ReadSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.Notes_Style, setting =>
+			ReadSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.Notes_Style, setting =>
 			{
 				brainSettings.NotesStyle = setting.Value;
 			});
-			ReadSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.Markdown_Notes_Style, setting =>
+			ReadSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.Markdown_Notes_Style, setting =>
 			{
 				brainSettings.MarkdownNotesStyle = setting.Value;
 			});
-			ReadSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.BrainName, setting =>
+			ReadSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.BrainName, setting =>
 			{
 				brainSettings.BrainName = setting.Value;
 			});
-			ReadSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.MinimumVersionRecommended, setting =>
+			ReadSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.MinimumVersionRecommended, setting =>
 			{
 				brainSettings.MinimumVersionRecommended = setting.Value;
 			});
-			ReadSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.MinimumVersionRequired, setting =>
+			ReadSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.MinimumVersionRequired, setting =>
 			{
 				brainSettings.MinimumVersionRequired = setting.Value;
 			});
-			ReadSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.HomeThoughtId, setting =>
+			ReadSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.HomeThoughtId, setting =>
 			{
 				Guid homeThoughtIdTemp;
 				if (Guid.TryParse(setting.Value, out homeThoughtIdTemp))
@@ -82,7 +82,7 @@ namespace WelreLio.Core
 					brainSettings.HomeThoughtId = homeThoughtIdTemp;
 				}
 			});
-			ReadSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.ThumbnailDate, setting =>
+			ReadSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.ThumbnailDate, setting =>
 			{
 				DateTime thumbnailDate;
 				if (DateTime.TryParse(setting.Value, out thumbnailDate))
@@ -90,11 +90,11 @@ namespace WelreLio.Core
 					brainSettings.ThumbnailDate = thumbnailDate.ToUniversalTime();
 				}
 			});
-			ReadSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.HideTagsInPlex, setting =>
+			ReadSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.HideTagsInPlex, setting =>
 			{
 				brainSettings.HideTagsInPlex = setting.Value == DecodeString("", "\"%ÌØ\u0098}fÕ<") ? true : false;
 			});
-			ReadSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.ThoughtSortMethod, setting =>
+			ReadSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.ThoughtSortMethod, setting =>
 			{
 				WelreLio.Core.Entities.ThoughtSortMethod sortMethod;
 				if (Enum.TryParse<WelreLio.Core.Entities.ThoughtSortMethod>(setting.Value, out sortMethod))
@@ -102,7 +102,7 @@ namespace WelreLio.Core
 					brainSettings.SortMethod = sortMethod;
 				}
 			});
-			ReadSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.WallpaperImageLocation, setting =>
+			ReadSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.WallpaperImageLocation, setting =>
 			{
 				WelreLio.Core.Entities.WallpaperLocation wallpaperType;
 				if (Enum.TryParse<WelreLio.Core.Entities.WallpaperLocation>(setting.Value, out wallpaperType))
@@ -110,7 +110,7 @@ namespace WelreLio.Core
 					brainSettings.WallpaperImageLocation = wallpaperType;
 				}
 			});
-			ReadSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.Visibility, setting =>
+			ReadSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.Visibility, setting =>
 			{
 				WelreLio.Core.Entities.BrainVisibility visibility;
 				if (Enum.TryParse<WelreLio.Core.Entities.BrainVisibility>(setting.Value, out visibility))
@@ -118,7 +118,7 @@ namespace WelreLio.Core
 					brainSettings.Visibility = visibility;
 				}
 			});
-			ReadSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.EmbedLinkedWebPages, setting =>
+			ReadSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.EmbedLinkedWebPages, setting =>
 			{
 				WelreLio.Core.Entities.EmbedWebPagesMode embedWeb;
 				if (Enum.TryParse<WelreLio.Core.Entities.EmbedWebPagesMode>(setting.Value, out embedWeb))
@@ -137,33 +137,33 @@ namespace WelreLio.Core
 				WriteSetting(settings, brainId, colorKey, brainSettings.Colors.GetColor(colorKey).ToArgb().ToString());
 			}
 
-			WriteSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.Notes_Color_Background, brainSettings.Colors.GetColor(WelreLio.Core.Entities.BrainSettingKey.Notes_Color_Background).ToArgb().ToString());
-			WriteSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.Notes_Color_Foreground, brainSettings.Colors.GetColor(WelreLio.Core.Entities.BrainSettingKey.Notes_Color_Foreground).ToArgb().ToString());
+			WriteSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.Notes_Color_Background, brainSettings.Colors.GetColor(WelreLio.Core.Model.BrainSettingKey.Notes_Color_Background).ToArgb().ToString());
+			WriteSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.Notes_Color_Foreground, brainSettings.Colors.GetColor(WelreLio.Core.Model.BrainSettingKey.Notes_Color_Foreground).ToArgb().ToString());
 
-			WriteSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.Plex_Font_Name, brainSettings.PlexFontName);
-			WriteSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.Notes_Custom_Font_Name, brainSettings.NotesCustomFontName);
+			WriteSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.Plex_Font_Name, brainSettings.PlexFontName);
+			WriteSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.Notes_Custom_Font_Name, brainSettings.NotesCustomFontName);
 
-			WriteSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.Notes_CustomStyle, (brainSettings.NotesCustomStyle ? DecodeString("\ròòë", "") : DecodeString("õûÍÛÊ", "\u001A\u0014¬¸c×5ÔV")));
-			WriteSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.Web_OpenUrlsInSameTarget, (brainSettings.OpenUrlsInSameTarget ? DecodeString("-\u0012\u0012\u000B", "\u0007(ê?7Æ\"") : DecodeString("", "¹4)ÖÎD")));
+			WriteSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.Notes_CustomStyle, (brainSettings.NotesCustomStyle ? DecodeString("\ròòë", "") : DecodeString("õûÍÛÊ", "\u001A\u0014¬¸c×5ÔV")));
+			WriteSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.Web_OpenUrlsInSameTarget, (brainSettings.OpenUrlsInSameTarget ? DecodeString("-\u0012\u0012\u000B", "\u0007(ê?7Æ\"") : DecodeString("", "¹4)ÖÎD")));
 
-			WriteSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.Notes_Style, brainSettings.NotesStyle);
-			WriteSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.Markdown_Notes_Style, brainSettings.MarkdownNotesStyle);
+			WriteSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.Notes_Style, brainSettings.NotesStyle);
+			WriteSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.Markdown_Notes_Style, brainSettings.MarkdownNotesStyle);
 
-			WriteSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.BrainName, brainSettings.BrainName);
-			WriteSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.MinimumVersionRecommended, brainSettings.MinimumVersionRecommended);
-			WriteSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.MinimumVersionRequired, brainSettings.MinimumVersionRequired);
+			WriteSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.BrainName, brainSettings.BrainName);
+			WriteSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.MinimumVersionRecommended, brainSettings.MinimumVersionRecommended);
+			WriteSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.MinimumVersionRequired, brainSettings.MinimumVersionRequired);
 
-			WriteSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.HomeThoughtId, brainSettings.HomeThoughtId.ToString());
-			WriteSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.ThumbnailDate, WelreLio.Common.DateFormatting.ToStorageString(brainSettings.ThumbnailDate));
+			WriteSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.HomeThoughtId, brainSettings.HomeThoughtId.ToString());
+			WriteSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.ThumbnailDate, WelreLio.Common.DateFormatting.ToStorageString(brainSettings.ThumbnailDate));
 
-			WriteSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.ThoughtSortMethod, brainSettings.SortMethod.ToString());
-			WriteSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.WallpaperImageLocation, brainSettings.WallpaperImageLocation.ToString());
-			WriteSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.HideTagsInPlex, (brainSettings.HideTagsInPlex ? DecodeString("TU[P", "÷[ci_Ö") : DecodeString("É×Ñ·®", "7\u000B#JþÏï3ý¬\u0002")));
-			WriteSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.Visibility, brainSettings.Visibility.ToString());
-			WriteSetting(settings, brainId, WelreLio.Core.Entities.BrainSettingKey.EmbedLinkedWebPages, brainSettings.EmbedLinkedWebPages.ToString());
+			WriteSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.ThoughtSortMethod, brainSettings.SortMethod.ToString());
+			WriteSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.WallpaperImageLocation, brainSettings.WallpaperImageLocation.ToString());
+			WriteSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.HideTagsInPlex, (brainSettings.HideTagsInPlex ? DecodeString("TU[P", "÷[ci_Ö") : DecodeString("É×Ñ·®", "7\u000B#JþÏï3ý¬\u0002")));
+			WriteSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.Visibility, brainSettings.Visibility.ToString());
+			WriteSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.EmbedLinkedWebPages, brainSettings.EmbedLinkedWebPages.ToString());
 		}
 
-		private static void ReadSetting(List<WelreLio.Core.Entities.BrainSetting> settings, Guid brainId, WelreLio.Core.Entities.BrainSettingKey key, Action<WelreLio.Core.Entities.BrainSetting> apply)
+		private static void ReadSetting(List<WelreLio.Core.Entities.BrainSetting> settings, Guid brainId, WelreLio.Core.Model.BrainSettingKey key, Action<WelreLio.Core.Entities.BrainSetting> apply)
 		{
 			var keyId = WelreLio.Core.Entities.BrainSetting.CreateId(brainId, key);
 			var setting = settings.SingleOrDefault(candidate => candidate.Id == keyId);
@@ -173,7 +173,7 @@ namespace WelreLio.Core
 			}
 		}
 
-		private static void WriteSetting(List<WelreLio.Core.Entities.BrainSetting> settings, Guid brainId, WelreLio.Core.Entities.BrainSettingKey key, string value)
+		private static void WriteSetting(List<WelreLio.Core.Entities.BrainSetting> settings, Guid brainId, WelreLio.Core.Model.BrainSettingKey key, string value)
 		{
 			var keyId = WelreLio.Core.Entities.BrainSetting.CreateId(brainId, key);
 			var setting = settings.SingleOrDefault(candidate => candidate.Id == keyId);
