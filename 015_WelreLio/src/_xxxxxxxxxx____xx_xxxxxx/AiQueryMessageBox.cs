@@ -50,7 +50,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 			});
 
 			settingsButton = new _x_x_xx__x_xxxx_x__xxxxx(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("äÎÏÙÓ¤ä\u0086½½µ\u0088\u0095\u0089`bUq~JBS\u0015\u0007-9#", "e9á £û"), 0, false));
-			if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled)
+			if (global::WelreLio.AppInfo.Features.AccessibilityEnabled)
 			{
 				FitButtonWidth(settingsButton);
 			}

@@ -149,7 +149,7 @@ public class BrainTile : Canvas
 		pos.Width = 25.0;
 		pos.Height = 25.0;
 		AddChild(colorDot, pos);
-		if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
+		if (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
 		{
 			card.Frame.ButtonPressed += OnButtonPressed;
 		}

@@ -98,7 +98,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 			{
 				return true;
 			}
-			if ((WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds && args.Button == PointerButton.Left) && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Control))
+			if ((global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds && args.Button == PointerButton.Left) && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Control))
 			{
 				return true;
 			}

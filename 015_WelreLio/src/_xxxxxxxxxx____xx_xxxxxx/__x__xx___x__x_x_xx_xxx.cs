@@ -148,7 +148,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
             formatLabel.Font = formatLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
             options.PackStart(formatLabel);
             _formatList = new _xx_xx__xxxxxx_x__xxxxx() {
-                WidthRequest = 200, HeightRequest = (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds) ? 80 : 108
+                WidthRequest = 200, HeightRequest = (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds) ? 80 : 108
             };
             _formatList.Items.Add(Ixlerio._x______xx__x____x_xx_._xx_xx__xx_x___xxx__xxx__, WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("\u009c¶\u0087\u0081\u009b\u009c-Ic}~RHpT!<=20\u0011B#>Ç", "\u009dªªå#©É"), 0, false));
             _formatList.Items.Add(Ixlerio._x______xx__x____x_xx_._xxx_xxx_xxx_xxx__xx, WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "Õ\u0094Í\u009fNêè\\"), 0, false));

@@ -231,7 +231,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 Xwt.Rectangle bounds = ___x___xxxx___xxxxx_x_xx._xxx_xx_xxx__xx_x_x__x_(anchor, height, __x_xxxxx_x____x_xx_xxx_._x_xx_____x__xxx_____, screen, false);
                 ScreenBounds = bounds;
                 Show();
-                if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled)
+                if (global::WelreLio.AppInfo.Features.AccessibilityEnabled)
                 {
                     ScreenBounds = bounds;
                 }

@@ -51,7 +51,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 menuButton._x_x___xxxxxxx__________ += delegate (object? sender, EventArgs? e)
                 {
                     Menu menu = _x_xxx_xx_xx_x_x___x__x_.__x___xx_x_x_xx__xxx_xxx(menuButton);
-                    if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled)
+                    if (global::WelreLio.AppInfo.Features.AccessibilityEnabled)
                     {
                         menuButton._xxxx______xx_x_xxxxxxx = true;
                         menu.Closed += (object? closedSender, EventArgs? closedArgs) =>

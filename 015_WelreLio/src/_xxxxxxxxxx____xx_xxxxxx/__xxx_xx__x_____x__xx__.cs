@@ -60,7 +60,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                     }
                 }
 
-                text = text.Replace(Decode("ÐîÓÄ\u0080õÐ\u00A0", "¥\u0083g\u0003»ÄTXô]n"), WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? Decode("·\u0096g", "Iz\u008F¡çÈÖ®\u0005Ï") : Decode("\u00033<9", "F÷\u0094m.¥\u0088|¼"));
+                text = text.Replace(Decode("ÐîÓÄ\u0080õÐ\u00A0", "¥\u0083g\u0003»ÄTXô]n"), global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? Decode("·\u0096g", "Iz\u008F¡çÈÖ®\u0005Ï") : Decode("\u00033<9", "F÷\u0094m.¥\u0088|¼"));
                 text = text.Replace(Decode("fx", ""), Decode("$", "«ý®Õ±0»"));
             
                 _tipTitles = new List<string>();
@@ -83,14 +83,14 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                     }
                     else if (line.StartsWith(Decode("Ð¥¨\u009D\u008AÚ", "Â(\u009F3*Ø*mÃ\u0004")))
                     {
-                        if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
+                        if (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
                         {
                             body += line.Substring(6).Trim() + Decode("M", "");
                         }
                     }
                     else if (line.StartsWith(Decode("ÕàþóñÒß\u0089", ".\u0084èæñ_{D")))
                     {
-                        if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled)
+                        if (global::WelreLio.AppInfo.Features.AccessibilityEnabled)
                         {
                             body += line.Substring(8).Trim() + Decode("ä", "");
                         }

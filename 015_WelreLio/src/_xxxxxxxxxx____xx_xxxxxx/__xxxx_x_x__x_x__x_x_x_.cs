@@ -40,13 +40,13 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         private Widget CreateHeader()
         {
             var box = new HBox { Spacing = 5, MinHeight = 24 };
-            box.BackgroundColor = WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? _xx_xxxx__x_____xx_x__x._____x___xxx_x_xxxx____ : _xx_xxxx__x_____xx_x__x.__xxx_x_x____x_x__x__x__;
+            box.BackgroundColor = global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? _xx_xxxx__x_____xx_x__x._____x___xxx_x_xxxx____ : _xx_xxxx__x_____xx_x__x.__xxx_x_x____x_x__x__x__;
 
             _x_xx______x_x_xxx___x_x menuButton = new _x_xx______x_x_xxx___x_x (Decode("", "¢0mÜ\u001D]Ù\u0096ú"), null) { MinWidth = 24, MinHeight = 24, _xxx_____xx_xxxxxx_xx___ = true };
             menuButton._x_x___xxxxxxx__________ += (sender, e) =>
             {
                 var menu = CreateMenu(menuButton);
-                if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled)
+                if (global::WelreLio.AppInfo.Features.AccessibilityEnabled)
                 {
                     menuButton._xxxx______xx_x_xxxxxxx = true;
                     menu.Closed += (closedSender, closedArgs) => { menuButton._xxxx______xx_x_xxxxxxx = false; };

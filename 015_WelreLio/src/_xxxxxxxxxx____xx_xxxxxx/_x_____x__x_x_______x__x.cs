@@ -160,7 +160,7 @@ public class _x_____x__x_x_______x__x : ___xx_x_x_xxxxx__xxx_x_
    
    public static void _xxx_x_xx__xxx__xxx__x_x()
    {
-      string versionSuffix = ____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled ? Decode("\u00032\u000C\r\u001F\0\r", "§\\È\u0087ÒÅ¹&9") : Decode("", "ÀU^{³uÅ");
+      string versionSuffix = global::WelreLio.AppInfo.Features.AccessibilityEnabled ? Decode("\u00032\u000C\r\u001F\0\r", "§\\È\u0087ÒÅ¹&9") : Decode("", "ÀU^{³uÅ");
       string version = $"{productName}"+Decode("\u0097ÜÙÈ¶¨·ä", "\u008D~â¹T·{")+System.Reflection.Assembly.GetEntryAssembly().GetName().Version + Decode("Á\u0081\u0086Á", "") + $"{versionSuffix}";
       if (__x_x_xx____x____xx_x_x.__x_x_x__x_x_x_xx_xxxxx != _x_x___x_xx_xx_xx______x._xx_x___x_xxxx__xx_x__x.___x_xx_xxxx__x_x_xx_.
           _x__xx_x_xx__x_xx_____ && __x_x_xx____x____xx_x_x.__x_x_x__x_x_x_xx_xxxxx != Guid.Empty)

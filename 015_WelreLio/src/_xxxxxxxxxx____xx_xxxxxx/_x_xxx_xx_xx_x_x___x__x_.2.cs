@@ -32,7 +32,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 string itemType = itemNode.Attributes[__xxx___xx_x__xxx__xx("\u0090²¢¼", "g¨\u0013¡\r")].Value;
 
                 XmlAttribute platformAttribute = itemNode.Attributes[__xxx___xx_x__xxx__xx("cV <)9/\t-\u001B\u0015ôâü", "íč¿¢\u008bz")];
-                if (platformAttribute == null || (platformAttribute.Value != __xxx___xx_x__xxx__xx("¾\u009Ba", ":Zº¤Ð©\u0081<ö4") || !____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled) && (platformAttribute.Value != __xxx___xx_x__xxx__xx("õÀÞÓÑ²¿", "ù©?¿") || ____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled))
+                if (platformAttribute == null || (platformAttribute.Value != __xxx___xx_x__xxx__xx("¾\u009Ba", ":Zº¤Ð©\u0081<ö4") || !global::WelreLio.AppInfo.Features.AccessibilityEnabled) && (platformAttribute.Value != __xxx___xx_x__xxx__xx("õÀÞÓÑ²¿", "ù©?¿") || global::WelreLio.AppInfo.Features.AccessibilityEnabled))
                 {
                     XmlAttribute textAttribute = itemNode.Attributes[__xxx___xx_x__xxx__xx("øÆÀ¬¢", "\u0083âM÷&ð\u0084õºs¤")];
                     XmlAttribute extraTextAttribute = itemNode.Attributes[__xxx___xx_x__xxx__xx("éòìçÁæ£¸ÞÇÝÏ¶ÅÌÔÈÁºïÎãæ", "¿`k:8JF\u0092I\u009E,m\t\u0082y\u000FØ")];
@@ -238,7 +238,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
             var assembly = Assembly.GetAssembly(typeof(_x_xxx_xx_xx_x_x___x__x_));
 
-            string resourceName = ____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled
+            string resourceName = global::WelreLio.AppInfo.Features.AccessibilityEnabled
                 ? __xxx___xx_x__xxx__xx("", "mØ\u001B\u0007\u00A0")
                 : __xxx___xx_x__xxx__xx("pCW{2&';r'\u000F\u0002\u0013\u000BéýºÒÌÙÅÃü¬¢·³\u008F\u008F\u009C©°do=nY\\", "Î5\u008A\u0095-o");
             using (Stream resourceStream = assembly.GetManifestResourceStream(resourceName))

@@ -445,7 +445,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         {
             // When the window and the global flag both say so, the window's main menu is removed
             // and null is returned, so callers must handle a null menu.
-            if (window != null && window.__xxx__x_xx_x_x___xx___x && WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled)
+            if (window != null && window.__xxx__x_xx_x_x___xx___x && global::WelreLio.AppInfo.Features.AccessibilityEnabled)
             {
                 window.MainMenu = null;
                 return null;

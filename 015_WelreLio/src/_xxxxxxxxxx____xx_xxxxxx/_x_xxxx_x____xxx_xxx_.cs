@@ -34,8 +34,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         __xxx_xxxx_xxx__xxx__x__ thicknessPopup;
 
         static readonly WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Log = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(Unscramble("^y}]TL]Ul\r5$5\u0011\u0003\u0003TÍááýÍÖÄÂÜ²³§°¯§\u0083\u0090\u0094o`", ""));
-        static readonly double PickerMarginLeft = WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? 0 : 10;
-        static readonly double PickerWidth = WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? 150 : 135;
+        static readonly double PickerMarginLeft = global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? 0 : 10;
+        static readonly double PickerWidth = global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? 150 : 135;
 
         enum DirectionMode
         {
@@ -50,7 +50,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         _x_xx______x_x_xxx___x_x commandButton = CreateIconButton(
             Unscramble("", "\u0001_\u0088Üu't\u000B"), Unscramble(":ìíÿõÆ\u0086ûÞÒ±¬º\u00AD°\u0095\u0081\u0085\u0099v\u007F{|S\tf\\O7%#!", ""));
 
-        double rowSpacing = WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? 6 : 3;
+        double rowSpacing = global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? 6 : 3;
         string noTypeLabel = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("QuBF^_\u0011\u0012%;.\u0005\u0001\u0004'\u000CêüöèÕÁÊÅ\u0093\u0090²¢¼", "íÙ\u0003J\u0005"), 0, false);
         string lastName = "";
 
@@ -142,7 +142,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             hbox.PackStart(colorSwatch);
 
             HBox hbox2 = new HBox() { MarginLeft = h, Spacing = rowSpacing };
-            if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled)
+            if (global::WelreLio.AppInfo.Features.AccessibilityEnabled)
                 hbox2.MarginTop = 5;
             vbox.PackStart(hbox2);
             themedWidgets.Add(hbox2);
@@ -159,7 +159,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             hbox2.PackStart(directionCheckBox);
             
             var hbox3 = new HBox() { MarginLeft = h, Spacing = 0 };
-            if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled)
+            if (global::WelreLio.AppInfo.Features.AccessibilityEnabled)
                 hbox3.MarginTop = 10;
             vbox.PackStart(hbox3);
             themedWidgets.Add(hbox3);
@@ -168,7 +168,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 Unscramble("\u0018;?#\u001A\u000E\u001F\u0013ªÏ÷êËÓÁÅ\u0092\u008A§°¿º\u0095Ã¶\u008Ew~~vl\u0008lWO+&>y.\u000B\u000B", "<2itV\rß,\u008F"), Unscramble("", "KpD2è½ºøQeº"));
             addLinkButton._xxx_____xx_xxxxxx_xx___ = true;
 
-            if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
+            if (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
             {
                 addLinkButton.MarginTop = 4; addLinkButton.MarginBottom = 7;
                 commandButton.MarginTop = 4; commandButton.MarginBottom = 7;
@@ -246,7 +246,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                         ? _x_xxx_xx_xx_x_x___x__x_._xx___xxx_______x______(addLinkButton)
                         : _x_xxx_xx_xx_x_x___x__x_.__xx_x__xxxx____x__xx_x(addLinkButton);               
                                                 
-                if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled)
+                if (global::WelreLio.AppInfo.Features.AccessibilityEnabled)
                 {
                     addLinkButton._xxxx______xx_x_xxxxxxx = true;
                     isMenuActive = true;
@@ -418,7 +418,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             if (nameEntry.Sensitive) 
             {
                 nameEntry.SetFocus();
-                if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
+                if (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
                 {
                     _x__xxx_x_x__xxxx__xxx__._x_xxx_xx_xxxx___xxxx_x_(0, () =>
                     {

@@ -131,8 +131,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
         private void BuildLayout() {
             ////////////////////////////////////////////////////////////////////
             // Ustawienia okienka
-            Height = (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled ? 424 : 432) + 20;
-            Width = (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled ? 590 : 570) + 20;
+            Height = (global::WelreLio.AppInfo.Features.AccessibilityEnabled ? 424 : 432) + 20;
+            Width = (global::WelreLio.AppInfo.Features.AccessibilityEnabled ? 590 : 570) + 20;
             cellSize = thumbnailSize + padding * 2;
             Xwt.Canvas canvas = new Xwt.Canvas();
             Content = canvas;
@@ -173,7 +173,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
 
             captionLabel = new ____x_x_xx_x_x_xxx__x__x { Wrap = Xwt.WrapMode.Word };
             sideBox.PackStart(captionLabel);
-            folderList = new _xx_xx__xxxxxx_x__xxxxx { ExpandVertical = true, HeightRequest = (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled ? 315 : 315) };
+            folderList = new _xx_xx__xxxxxx_x__xxxxx { ExpandVertical = true, HeightRequest = (global::WelreLio.AppInfo.Features.AccessibilityEnabled ? 315 : 315) };
             sideBox.PackStart(folderList);
             ////////////////////////////////////////////////////////////////////
             galleryScroll = new _xx_x_xx___x__xxxx__

@@ -112,7 +112,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             {
                 __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.___xxx_x___xxxx_xxx__xx = _xx___xx_x___xxx_xx_.State == CheckBoxState.On;
             };
-            if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
+            if (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
             {
                 _x____xx_x____x_xxx__x_.State = __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.______x__x_x__x_x_xx_x_ ? CheckBoxState.On : CheckBoxState.Off;
                 _x____xx_x____x_xxx__x_.Toggled += (sender, e) =>
@@ -174,7 +174,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                     item.___x_x__xxx___x__xxxx___(false);
                 }
             };
-            if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled)
+            if (global::WelreLio.AppInfo.Features.AccessibilityEnabled)
             {
                 _xxxx_x___xxxxxxx__xx.State = __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._xx___x_xx__x____xx_x___ ? CheckBoxState.On : CheckBoxState.Off;
                 _xxxx_x___xxxxxxx__xx.Toggled += (sender, e) =>
@@ -355,7 +355,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._x_____xxxxxxxxxxxx_xxx_ = ___xx_xxxx_xx_x__x__xxx_.State == CheckBoxState.On;
                 ______x_x_xx__xxxxxxx__x();
             };
-            if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled)
+            if (global::WelreLio.AppInfo.Features.AccessibilityEnabled)
             {
                 _xxx___xxx__x___xx______.State = !__x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.__xx__x_____xxxxx_xxx ? CheckBoxState.On : CheckBoxState.Off;
                 _xxx___xxx__x___xx______.Toggled += (sender, e) =>

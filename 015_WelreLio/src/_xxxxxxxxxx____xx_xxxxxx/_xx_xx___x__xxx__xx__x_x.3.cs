@@ -253,7 +253,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         private ComboBox CreateComboBox()
         {
             ComboBox comboBox = new __x_xxxx_xx_xx___x__xx_();
-            if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled)
+            if (global::WelreLio.AppInfo.Features.AccessibilityEnabled)
             {
                 comboBox.MarginTop = (comboBox.MarginBottom = 2.0);
             }

@@ -204,7 +204,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 			    || initialSyncText2 != __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.___x_xx___x__x_x______ ||
 			    initialSyncOption4 !=
 			    __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.__x___xxx_____x_x__x___ ||
-			    ((WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
+			    ((global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
 			     && initialSyncOption5 !=
 			     __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.__x___x_x_x_xxx___xx__x_) ||
 			    initialSyncText3 !=

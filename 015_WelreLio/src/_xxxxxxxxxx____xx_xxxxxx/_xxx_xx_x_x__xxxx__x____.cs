@@ -122,7 +122,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
 
 					___xx_____x_x_xx__xx____.__x__xx____xx_x_xx_x____ = brain;
-					if (Keyboard.CurrentModifiers.HasFlag(____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? ModifierKeys.Command : ModifierKeys.Control))
+					if (Keyboard.CurrentModifiers.HasFlag(global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? ModifierKeys.Command : ModifierKeys.Control))
 					{
 						_x_xxx_xx_xx_x_x___x__x_._xxx_xxxxx_xxx___xx____<____x_x__x______________._xxx_x_x_xx__xxx_______>()._x____xx_xx__x__xxxxx(new ___xx__x__xxx_xx_xx___xx(_xxx_xx__xx_x__x_xx__x.___x___x_xxxx__x____xx));
 					}

@@ -30,7 +30,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 }
                 else if (__x_xx____xxx_x__xx___x.__x__x_xx_xx______xx___x._x_xxx_x_________xxxxxx._xxxxxx_xx____xx_xx__xxx)
                 {
-                    if (_xx___x_xx___xx____xxxxx.ConsoleKey == System.ConsoleKey.Spacebar && (!WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds || (__xx___xxx__x_x_x_xx_xx & ~(Xwt.KeyboardKeyModifiers.Control | Xwt.KeyboardKeyModifiers.Shift)) == Xwt.KeyboardKeyModifiers.None))
+                    if (_xx___x_xx___xx____xxxxx.ConsoleKey == System.ConsoleKey.Spacebar && (!global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds || (__xx___xxx__x_x_x_xx_xx & ~(Xwt.KeyboardKeyModifiers.Control | Xwt.KeyboardKeyModifiers.Shift)) == Xwt.KeyboardKeyModifiers.None))
                     {
                         _xxxx____x_x_ = true;
                     }

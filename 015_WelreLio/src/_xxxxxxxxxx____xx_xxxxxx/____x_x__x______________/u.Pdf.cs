@@ -64,14 +64,14 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
 
         public override bool __x_xxxx__x__xxx_x_(___xx__x__xxx_xx_xx___xx context)
         {
-            return WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled;
+            return global::WelreLio.AppInfo.Features.AccessibilityEnabled;
         }
 
         public override bool _xxx__x____x_____xx_____
         {
             get
             {
-                return WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled;
+                return global::WelreLio.AppInfo.Features.AccessibilityEnabled;
             }
         }
 
@@ -79,7 +79,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
         {
             get
             {
-                return WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.AccessibilityEnabled;
+                return global::WelreLio.AppInfo.Features.AccessibilityEnabled;
             }
         }
     }
@@ -362,7 +362,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
         {
             get
             {
-                if (WelreLio.____xx__x__x__x__x.global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
+                if (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds)
                 {
                     return Decode("÷Ô¯¤±¹ºË", "©ZHh¨l\u001AÐ»µâ\u0008ÝÒ") + _x__x_____xx_x__x_xx_x_ + Decode("MTAD", "ë\u0006@ßB%`\u000EtK");
                 }
