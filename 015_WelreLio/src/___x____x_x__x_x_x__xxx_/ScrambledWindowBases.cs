@@ -9,3 +9,5 @@ global using _xx_xx_xx_x__x_x___x_xxx = WelreLio.BaseWindow;
 global using __xx__x_xxx___x_xxx__ = WelreLio.BaseWindow;
 global using _xxxxx_xxx_xxxx____x_x_ = WelreLio.BaseWindow;
 global using ______x_xx___xx_x_xxxxx_ = WelreLio.BaseWindow;
+// __x_x__xxx_x_______xxx_: UpgradePromptWindow, DataImportForm, the ITabbedWindow _x__x_x_xx_x_x_x____x_xx (blocking: ShouldBlockUI).
+global using _x__x_x__x__xx___xx_xxx_ = WelreLio.BaseWindow;

@@ -13,7 +13,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
         private bool canClose = true;
         public UpgradePromptWindow(string message, bool delayClose) { Initialize(message, delayClose); }
         public void CloseWindow() { Dispose(); }
-        public override bool _xx_x___xxx_xxxx___xxxxx { get { return true; } }
+        public override bool ShouldBlockUI { get { return true; } }
         private void DrawBackground(Xwt.Drawing.Context context, Xwt.Rectangle dirtyRect, Xwt.Rectangle bounds) { context.DrawImage(backgroundImage, 0, 0, backgroundImage.Width / 2, backgroundImage.Height / 2, 1); }
         private void Initialize(string message, bool delayClose) {
             backgroundImage = _x_x__x_xx_xx_xx__xx._xxxxxxx_x______xxxxxxxx.__x__x_xx_xxx_xxxxxxx_x(_xxxxx_x_xx_xxx_xxxxxx.__xxxxxxxxxx__xxx__x_x__(Decode("ïª¬\u0092¥¿\u008C\u0082Ý¾gz{cqU\u0002zW /*%s1\u001B\u0015\u000Báãë»ìÍÍ", "4ycªÓ|ÕÇG\u00A0")));
