@@ -1,4 +1,5 @@
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using WelreLio.Client;
 using WelreLio.Core;
 using WelreLio.Core.Search;
