@@ -6,9 +6,9 @@ public class GuidItemEventArgs : EventArgs
 {
     public readonly Guid Id;
 
-    public readonly WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xx_x____xxxx__x__x_x Item;
+    public readonly WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType Item;
 
-    public GuidItemEventArgs(Guid id, WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xx_x____xxxx__x__x_x item)
+    public GuidItemEventArgs(Guid id, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType item)
     {
         Id = id;
         Item = item;
