@@ -226,6 +226,13 @@ namespace WelreLio.Core.Model
 				Encoding.UTF8.GetString(data));
 		}
 
+		// Gap: where an attachment's change is recorded (IAttachmentDestination.Type); callers name these two members.
+		public enum LocationType
+		{
+			InternalFile,
+			Idea,
+		}
+
 		private static string Decode(string value, string key)
 		{
 			var seed = (char)(key[0] + key[1] + key[2] + key[3]);
