@@ -21,15 +21,15 @@ namespace WelreLio.Searching
         Task<bool> DeleteBrainIndexAsync(Guid brainId);
         Task<List<Guid>> GetIndexedBrainsAsync(List<Guid> brainIds);
         Task<bool> IsIndexingAsync(Guid brainId);
-        Task<SearchResult> SearchAllAsync(WelreLio.Brains.Brain brain, CancellationTokenSource cancellation, WelreLio.Indexing.Sources.SearchScope scope = WelreLio.Indexing.Sources.SearchScope.All, bool? includeArchived = null);
-        Task<SearchResult> SearchAsync(string query, int maxResults, WelreLio.Brains.Brain brain, Action<List<WelreLio.Indexing.SearchHit>> onPartialResults, CancellationTokenSource cancellation, WelreLio.Indexing.Sources.SearchScope scope = WelreLio.Indexing.Sources.SearchScope.All, bool? includeArchived = null);
-        Task<SearchResult> SearchInBrainAsync(string query, int maxResults, Guid brainId, List<Guid> itemIds, Action<List<WelreLio.Indexing.SearchHit>> onPartialResults, CancellationTokenSource cancellation, WelreLio.Indexing.Sources.SearchScope scope = WelreLio.Indexing.Sources.SearchScope.All, bool? includeArchived = null);
-        Task<SearchResult> SearchAcrossBrainsAsync(string query, int maxResults, Guid brainId, List<Guid> itemIds, Action<List<WelreLio.Indexing.SearchHit>> onPartialResults, CancellationTokenSource cancellation, WelreLio.Indexing.Sources.SearchScope scope = WelreLio.Indexing.Sources.SearchScope.All, bool? includeArchived = null);
-        Task<SearchResult> SearchItemsAsync(string query, int maxResults, WelreLio.Brains.Brain brain, List<Guid> itemIds, Action<List<WelreLio.Indexing.SearchHit>> onPartialResults, CancellationTokenSource cancellation, WelreLio.Indexing.Sources.SearchScope scope = WelreLio.Indexing.Sources.SearchScope.All, bool? includeArchived = null);
+        Task<SearchResult> SearchAllAsync(WelreLio.Brains.Brain brain, CancellationTokenSource cancellation, WelreLio.Core.Model.SearchScope scope = WelreLio.Core.Model.SearchScope.All, bool? includeArchived = null);
+        Task<SearchResult> SearchAsync(string query, int maxResults, WelreLio.Brains.Brain brain, Action<List<WelreLio.Indexing.SearchHit>> onPartialResults, CancellationTokenSource cancellation, WelreLio.Core.Model.SearchScope scope = WelreLio.Core.Model.SearchScope.All, bool? includeArchived = null);
+        Task<SearchResult> SearchInBrainAsync(string query, int maxResults, Guid brainId, List<Guid> itemIds, Action<List<WelreLio.Indexing.SearchHit>> onPartialResults, CancellationTokenSource cancellation, WelreLio.Core.Model.SearchScope scope = WelreLio.Core.Model.SearchScope.All, bool? includeArchived = null);
+        Task<SearchResult> SearchAcrossBrainsAsync(string query, int maxResults, Guid brainId, List<Guid> itemIds, Action<List<WelreLio.Indexing.SearchHit>> onPartialResults, CancellationTokenSource cancellation, WelreLio.Core.Model.SearchScope scope = WelreLio.Core.Model.SearchScope.All, bool? includeArchived = null);
+        Task<SearchResult> SearchItemsAsync(string query, int maxResults, WelreLio.Brains.Brain brain, List<Guid> itemIds, Action<List<WelreLio.Indexing.SearchHit>> onPartialResults, CancellationTokenSource cancellation, WelreLio.Core.Model.SearchScope scope = WelreLio.Core.Model.SearchScope.All, bool? includeArchived = null);
         static Regex TokenPattern { get; }
-        Task IndexAttachmentAsync(WelreLio.Brains.Brain brain, WelreLio.Indexing.Sources.IAttachmentSource source, IEnumerable<Guid> itemIds = null);
-        Task IndexFileAttachmentAsync(WelreLio.Brains.Brain brain, WelreLio.Indexing.Sources.FileAttachment attachment, WelreLio.Indexing.Sources.IAttachmentSource source);
-        Task IndexWebAttachmentAsync(WelreLio.Brains.Brain brain, WelreLio.Indexing.Sources.WebAttachment attachment, WelreLio.Indexing.Sources.IAttachmentSource source);
+        Task IndexAttachmentAsync(WelreLio.Brains.Brain brain, WelreLio.Core.Model.IAttachmentSource source, IEnumerable<Guid> itemIds = null);
+        Task IndexFileAttachmentAsync(WelreLio.Brains.Brain brain, WelreLio.Indexing.Sources.FileAttachment attachment, WelreLio.Core.Model.IAttachmentSource source);
+        Task IndexWebAttachmentAsync(WelreLio.Brains.Brain brain, WelreLio.Indexing.Sources.WebAttachment attachment, WelreLio.Core.Model.IAttachmentSource source);
         Task RemoveItemAsync(Guid itemId);
         Task RemoveAttachmentAsync(Guid attachmentId);
         Task IndexBrainAsync(WelreLio.Brains.Brain brain, Guid brainId, Action<Guid> onStarted, Action<Guid, int, int, int> onProgress, Action<Guid, int, int, int> onCompleted, Action<Guid, string> onFailed, bool rebuild = false);
@@ -37,7 +37,7 @@ namespace WelreLio.Searching
         Task<string> GetStatusReportAsync();
         string NormalizeQuery(string query);
         List<string> Tokenize(string text);
-        Task IndexBatchAsync(WelreLio.Brains.Brain brain, List<WelreLio.Indexing.Sources.IAttachmentSource> sources, List<WelreLio.Indexing.Sources.FileAttachment> fileAttachments, List<WelreLio.Indexing.Sources.WebAttachment> webAttachments, List<Guid> removedIds);
+        Task IndexBatchAsync(WelreLio.Brains.Brain brain, List<WelreLio.Core.Model.IAttachmentSource> sources, List<WelreLio.Indexing.Sources.FileAttachment> fileAttachments, List<WelreLio.Indexing.Sources.WebAttachment> webAttachments, List<Guid> removedIds);
         Task<bool> IsAvailableAsync();
         Task<bool> CheckHealthAsync(string reason = null, bool force = false);
         Task<List<string>> GetLogAsync(bool recentOnly = true);
