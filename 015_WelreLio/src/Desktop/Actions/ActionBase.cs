@@ -5,7 +5,7 @@ using System;
 
 namespace WelreLio.Desktop.Actions
 {
-    public abstract class ActionBase
+    public abstract partial class ActionBase
     {
         private string _id;
 

@@ -1,0 +1,83 @@
+// Gap: the base of the PDF commands of WelreLio.Commands.Pdf (Pdf.Print, Pdf.FitWidth, Pdf.Thumbnails ...), the arguments
+// a command is run with, the PDF view they drive and the zoom they store in the configuration (TheWorld.Configuration);
+// declared nowhere. The PDF pane hands its viewer in through PdfCommand.ActiveViewer while it is shown.
+namespace WelreLio.Commands
+{
+    /// <summary>The arguments a command is run with.</summary>
+    public class CommandArgs
+    {
+    }
+
+    /// <summary>The application's shared state as the commands reach it.</summary>
+    public static class TheWorld
+    {
+        public static WorldConfiguration Configuration { get; } = new WorldConfiguration();
+    }
+
+    public class WorldConfiguration
+    {
+        public bool PdfShowThumbnails { get; set; }
+
+        public Pdf.PdfZoom PdfZoom { get; set; }
+    }
+}
+
+namespace WelreLio.Commands.Pdf
+{
+    public enum PdfZoom
+    {
+        FitWidth,
+        FitPage
+    }
+
+    public interface IPdfCommandViewer
+    {
+        bool ShowThumbnails { get; set; }
+
+        bool FitWidth { get; set; }
+
+        bool FitPage { get; set; }
+
+        void Print();
+
+        void RotateCounterclockwise();
+    }
+
+    public interface IPdfSearchPanel
+    {
+        bool DoVisible { get; set; }
+    }
+
+    public abstract class PdfCommand
+    {
+        /// <summary>The PDF view shown in the active pane, null when none is shown.</summary>
+        public static IPdfCommandViewer ActiveViewer { get; set; }
+
+        public static IPdfSearchPanel ActiveSearchPanel { get; set; }
+
+        protected IPdfCommandViewer _PdfViewer => ActiveViewer;
+
+        protected IPdfSearchPanel _PdfSearchPanel => ActiveSearchPanel;
+
+        public virtual bool Checkable => false;
+
+        public virtual bool Checked => false;
+
+        public virtual bool IsChecked(CommandArgs args) => false;
+
+        public virtual bool IsVisible(CommandArgs args) => true;
+
+        public virtual bool IsEnabled(CommandArgs args) => _PdfViewer != null;
+
+        /// <summary>Runs the command on the shown PDF; answers whether it ran.</summary>
+        public bool Execute(CommandArgs args)
+        {
+            if (!IsEnabled(args))
+                return false;
+            ExecutePdfCommand(args);
+            return true;
+        }
+
+        protected abstract void ExecutePdfCommand(CommandArgs args);
+    }
+}
