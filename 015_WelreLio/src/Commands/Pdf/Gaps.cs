@@ -1,6 +1,7 @@
 // Gap: the base of the PDF commands of WelreLio.Commands.Pdf (Pdf.Print, Pdf.FitWidth, Pdf.Thumbnails ...), the arguments
 // a command is run with, the PDF view they drive and the zoom they store in the configuration (TheWorld.Configuration);
-// declared nowhere. The PDF pane hands its viewer in through PdfCommand.ActiveViewer while it is shown.
+// declared nowhere. The PDF pane hands its viewer in through PdfCommand.ActiveViewer while it is shown; the PDF
+// actions of WelreLio.Desktop.Actions drive the same viewer.
 namespace WelreLio.Commands
 {
     /// <summary>The arguments a command is run with.</summary>
@@ -39,6 +40,8 @@ namespace WelreLio.Commands.Pdf
         bool FitPage { get; set; }
 
         void Print();
+
+        void RotateClockwise();
 
         void RotateCounterclockwise();
     }

@@ -1,0 +1,43 @@
+// Gap: the base of the PDF actions of WelreLio.Desktop.Actions ([Action("Pdf.RotateClockwise")] class ... : PdfAction) and
+// the input context they run in (ExecuteOnPdf(InputUIContext)); declared nowhere. They drive the viewer of the shown
+// PDF, the one the PDF commands drive (PdfCommand.ActiveViewer), and its find panel.
+using WelreLio.Commands.Pdf;
+
+namespace WelreLio.Desktop.Actions
+{
+    /// <summary>The context of an action started from the keyboard, a menu or the toolbar.</summary>
+    public class InputUIContext : ActionContext
+    {
+    }
+
+    public interface IPdfFindPanel
+    {
+        bool IsOpen { get; set; }
+    }
+
+    public abstract class PdfAction : ActionBase
+    {
+        public static IPdfFindPanel ActiveFindPanel { get; set; }
+
+        protected static IPdfCommandViewer PdfViewer => PdfCommand.ActiveViewer;
+
+        protected static IPdfFindPanel FindPanel => ActiveFindPanel;
+
+        public virtual bool ShowInMainMenu => true;
+
+        public virtual bool ShowInContextMenu => true;
+
+        public override bool CanExecute(ActionContext context) => PdfViewer != null;
+
+        public virtual bool IsChecked(InputUIContext context) => false;
+
+        public virtual bool IsVisible(InputUIContext context) => true;
+
+        protected abstract void ExecuteOnPdf(InputUIContext context);
+
+        protected override void OnExecute(ActionContext context)
+        {
+            ExecuteOnPdf(context as InputUIContext ?? new InputUIContext());
+        }
+    }
+}
