@@ -1,5 +1,5 @@
 // Gap: the note commands of Commands/Notes (Print, ReplacePrevious ...) run on the text assistant that shows the note;
-// TextAssistantCommandBase and TextAssistant are declared nowhere in the tree. Written from these callers with only
+// TextAssistantCommandBase, PropertyBrowserCommand and TextAssistant are declared nowhere in the tree. Written from these callers with only
 // the members they call; the assistant window that implements them is not in the tree.
 namespace WelreLio.CoreUi
 {
@@ -9,6 +9,11 @@ namespace WelreLio.CoreUi
         public abstract void Run(TextAssistant parent);
     }
 
+    /// <summary>A note command that shows the note's target in the property browser.</summary>
+    public abstract class PropertyBrowserCommand : TextAssistantCommandBase
+    {
+    }
+
     /// <summary>The text assistant as the note commands reach it.</summary>
     public abstract class TextAssistant
     {
@@ -16,6 +21,12 @@ namespace WelreLio.CoreUi
         public abstract ITextAssistantBuffer textBuffer { get; }
 
         public abstract void Print();
+
+        /// <summary>Shows the assisted note's target (or its first target) in the property browser.</summary>
+        public abstract void OpenInPropertyBrowser(bool forFirstTarget);
+
+        /// <summary>Opens what the property browser shows in the system's browser.</summary>
+        public abstract void OpenInExternalBrowser();
     }
 
     public interface ITextAssistantBuffer

@@ -1,0 +1,73 @@
+// Gap: the command base of WelreLio.Commands ([Command("Brain.OpenBrainInNewTab")] class ... : BrainCommand, its static
+// view state Command.IsBrainViewActive) and the brain commands' base with the brain chosen in the brain list and the
+// desktop they open it in (Brain, HasBrain, Desktop.CanOpenBrain, Desktop.Tabs ...); declared nowhere. The brain list
+// hands in its chosen brain, the desktop window hands itself in.
+using System;
+
+namespace WelreLio.Commands
+{
+    public abstract class Command
+    {
+        /// <summary>A brain's view is the active view (the brain-list commands are off there).</summary>
+        public static bool IsBrainViewActive { get; set; }
+
+        public virtual bool IsUndoable => true;
+
+        public virtual bool RecordsInHistory => true;
+
+        public virtual bool IsEnabled(CommandContext context) => true;
+
+        public virtual bool IsVisible(CommandContext context) => true;
+
+        public virtual bool IsChecked(CommandContext context) => false;
+
+        /// <summary>Runs the command when it is enabled; answers whether it ran.</summary>
+        public bool Run(CommandContext context)
+        {
+            if (!IsEnabled(context))
+                return false;
+            Execute(context);
+            return true;
+        }
+
+        protected abstract void Execute(CommandContext context);
+    }
+
+    public abstract class BrainCommand : Command
+    {
+        /// <summary>The brain chosen in the brain list, null when none is.</summary>
+        public static IListedBrain SelectedBrain { get; set; }
+
+        public static IBrainDesktop ActiveDesktop { get; set; }
+
+        protected IListedBrain Brain => SelectedBrain;
+
+        protected bool HasBrain => Brain != null;
+
+        protected IBrainDesktop Desktop => ActiveDesktop;
+    }
+
+    public interface IListedBrain
+    {
+        Guid BrainId { get; }
+
+        Guid UserId { get; }
+
+        bool IsOpen { get; }
+    }
+
+    public interface IBrainDesktop
+    {
+        IBrainDesktopTabs Tabs { get; }
+
+        /// <summary>Gets the brain ready to open (downloads or upgrades it); answers whether it can be opened.</summary>
+        bool CanOpenBrain(Guid userId, Guid brainId, bool silent);
+
+        void OpenInNewWindow(IListedBrain brain, object location, object bounds);
+    }
+
+    public interface IBrainDesktopTabs
+    {
+        void OpenInNewTab(IListedBrain brain, bool select);
+    }
+}
