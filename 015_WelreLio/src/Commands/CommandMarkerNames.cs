@@ -48,3 +48,4 @@ global using NamedAttribute = WelreLio.CommandAttribute;
 global using ExportIxlerioCommandAttribute = WelreLio.CommandAttribute;
 global using GPTModelMenuTitleAttribute = WelreLio.CommandAttribute;
 global using ActionCommandAttribute = WelreLio.CommandAttribute;
+global using IdAttribute = WelreLio.CommandAttribute;
