@@ -1,0 +1,104 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace WelreLio.Tests
+{
+    // The command system of 015: a command or action runs through its base (Run / Execute), which asks its rules first.
+    public class CommandsTests
+    {
+        // Pdf.Thumbnails flips the shown PDF's thumbnails and keeps the choice in the configuration; with no PDF shown
+        // the command does not run.
+        [Fact]
+        public void PdfThumbnails_TogglesTheViewerAndStoresTheChoice()
+        {
+            var command = new WelreLio.Commands.Pdf.PdfThumbnailsCommand();
+            var args = new WelreLio.Commands.CommandArgs();
+            try
+            {
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
+                Assert.False(command.Execute(args));
+
+                var viewer = new PdfViewerDouble();
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = viewer;
+                Assert.True(command.Execute(args));
+                Assert.True(viewer.ShowThumbnails);
+                Assert.True(WelreLio.Commands.TheWorld.Configuration.PdfShowThumbnails);
+                Assert.True(command.IsChecked(args));
+
+                Assert.True(command.Execute(args));
+                Assert.False(viewer.ShowThumbnails);
+                Assert.False(WelreLio.Commands.TheWorld.Configuration.PdfShowThumbnails);
+            }
+            finally
+            {
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
+            }
+        }
+
+        // Navigate.Forward runs only on an active plex whose history can go forward; it moves the history by -1 and
+        // navigates to the thought now current, not as a home jump.
+        [Fact]
+        public void NavigateForward_MovesTheHistoryForwardAndNavigates()
+        {
+            var action = new WelreLio.Desktop.Actions.NavigateForwardAction();
+            var context = new ActionContext();
+            var brain = new BrainDouble();
+            try
+            {
+                WelreLio.Desktop.Actions.ActionBase.Brain = brain;
+                Assert.False(action.Run(context));
+                Assert.Empty(brain.Moves);
+
+                brain.History.ForwardSteps = 1;
+                Assert.True(action.Run(context));
+                Assert.Equal(new[] { -1 }, brain.Moves);
+                Assert.Equal((brain.History.Current, false), brain.Navigations[0]);
+
+                brain.IsPlexActive = false;
+                Assert.False(action.Run(context));
+                Assert.Single(brain.Navigations);
+            }
+            finally
+            {
+                WelreLio.Desktop.Actions.ActionBase.Brain = null;
+            }
+        }
+
+        private sealed class PdfViewerDouble : WelreLio.Commands.Pdf.IPdfCommandViewer
+        {
+            public bool ShowThumbnails { get; set; }
+            public bool FitWidth { get; set; }
+            public bool FitPage { get; set; }
+            public void Print() { }
+            public void RotateClockwise() { }
+            public void RotateCounterclockwise() { }
+        }
+
+        private sealed class BrainDouble : WelreLio.Desktop.Actions.IActionBrain
+        {
+            public readonly List<int> Moves = new List<int>();
+            public readonly List<(Guid, bool)> Navigations = new List<(Guid, bool)>();
+
+            public BrainDouble() { History = new HistoryDouble(this); }
+
+            public WelreLio.Desktop.Actions.IActionPlex Plex => null;
+            public bool IsPlexActive { get; set; } = true;
+            public HistoryDouble History { get; }
+            WelreLio.Desktop.Actions.IThoughtHistory WelreLio.Desktop.Actions.IActionBrain.History => History;
+            public WelreLio.Desktop.Actions.IActionBrainInfo Info => null;
+            public void Navigate(Guid thoughtId, bool isHome, object origin) => Navigations.Add((thoughtId, isHome));
+
+            public sealed class HistoryDouble : WelreLio.Desktop.Actions.IThoughtHistory
+            {
+                private readonly BrainDouble _brain;
+                public int ForwardSteps;
+                public HistoryDouble(BrainDouble brain) { _brain = brain; }
+                public Guid Current { get; } = Guid.NewGuid();
+                public bool CanGoBack() => false;
+                public bool CanGoForward() => ForwardSteps > 0;
+                public void Move(int delta) { _brain.Moves.Add(delta); ForwardSteps += delta; }
+            }
+        }
+    }
+}
