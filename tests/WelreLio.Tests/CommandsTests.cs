@@ -65,6 +65,54 @@ namespace WelreLio.Tests
             }
         }
 
+        // The command manager finds Brain.OpenBrainInNewTab by its name and runs it: the chosen brain opens in a new,
+        // selected tab once the workspace has prepared it; a brain that is already open is not opened again.
+        [Fact]
+        public void CommandManager_RunsOpenBrainInNewTabByName()
+        {
+            var workspace = new WorkspaceDouble();
+            var brain = new ListedBrainDouble();
+            try
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = workspace;
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = brain;
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.OpenBrainInNewTab", new CommandContext()));
+                Assert.Equal(new[] { (brain.BrainId, true) }, workspace.Opened);
+
+                workspace.Prepares = false;
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.OpenBrainInNewTab", new CommandContext()));
+                Assert.Single(workspace.Opened);
+
+                brain.IsOpen = true;
+                workspace.Prepares = true;
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Brain.OpenBrainInNewTab", new CommandContext()));
+                Assert.Single(workspace.Opened);
+            }
+            finally
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = null;
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = null;
+            }
+        }
+
+        private sealed class ListedBrainDouble : WelreLio.Desktop.BrainCommands.IBrainListEntry
+        {
+            public Guid BrainId { get; } = Guid.NewGuid();
+            public Guid UserId { get; } = Guid.NewGuid();
+            public bool IsOpen { get; set; }
+        }
+
+        private sealed class WorkspaceDouble : WelreLio.Desktop.BrainCommands.IBrainWorkspace, WelreLio.Desktop.BrainCommands.IBrainTabs
+        {
+            public readonly List<(Guid, bool)> Opened = new List<(Guid, bool)>();
+            public bool Prepares = true;
+            public bool IsBrainWindow => false;
+            public WelreLio.Desktop.BrainCommands.IBrainTabs Tabs => this;
+            public bool PrepareBrain(Guid userId, Guid brainId, bool silent) => Prepares;
+            public void OpenInNewWindow(WelreLio.Desktop.BrainCommands.IBrainListEntry brain) { }
+            public void OpenInNewTab(WelreLio.Desktop.BrainCommands.IBrainListEntry brain, bool select) => Opened.Add((brain.BrainId, select));
+        }
+
         private sealed class PdfViewerDouble : WelreLio.Commands.Pdf.IPdfCommandViewer
         {
             public bool ShowThumbnails { get; set; }
