@@ -11,3 +11,23 @@ namespace WelreLio.Commands.Notes
         }
     }
 }
+
+// Gap: the note commands' shared state (AssemblyState.Preferences.ShowWordCount, read by Notes.ToggleShowWordCount for
+// its check mark) and the window whose menu asks a command for it (IsChecked(MenuWindow)); declared nowhere.
+namespace WelreLio.CoreUi
+{
+    public static class AssemblyState
+    {
+        public static TextAssistantPreferences Preferences { get; } = new TextAssistantPreferences();
+    }
+
+    public class TextAssistantPreferences
+    {
+        public bool ShowWordCount { get; set; }
+    }
+
+    /// <summary>A window showing a menu of the note commands.</summary>
+    public class MenuWindow
+    {
+    }
+}

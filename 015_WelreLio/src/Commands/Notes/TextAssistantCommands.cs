@@ -7,6 +7,9 @@ namespace WelreLio.CoreUi
     public abstract class TextAssistantCommandBase
     {
         public abstract void Run(TextAssistant parent);
+
+        /// <summary>The command's check mark in the menu of the window.</summary>
+        public virtual bool IsChecked(MenuWindow window) => false;
     }
 
     /// <summary>A note command that shows the note's target in the property browser.</summary>
@@ -33,5 +36,8 @@ namespace WelreLio.CoreUi
     {
         /// <summary>Repeats (or, with undo, takes back) the last replacement.</summary>
         void RedoReplacing(bool undo);
+
+        /// <summary>Shows or hides the word count of the text (AssemblyState.Preferences.ShowWordCount).</summary>
+        void ToggleShowWordCount();
     }
 }
