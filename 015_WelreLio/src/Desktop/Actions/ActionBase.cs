@@ -2,6 +2,7 @@
 // action classes and declared nowhere. Members are the ones its subclasses override; an action runs through Run,
 // which asks its rules (IsEnabled, CanExecute) first.
 using System;
+using WelreLio.ViewModels.Menu;
 
 namespace WelreLio.Desktop.Actions
 {
@@ -40,7 +41,10 @@ namespace WelreLio.Desktop.Actions
 
         public virtual bool CanExecute(ActionContext context) => true;
 
-        public virtual bool IsEnabled(ActionContext context) => CanExecute(context);
+        public virtual bool IsEnabled(ActionContext context) => context is BrainMenuHierarchyItem item ? IsEnabled(item) : CanExecute(context);
+
+        /// <summary>Whether the action can run from the brain menu's item.</summary>
+        public virtual bool IsEnabled(BrainMenuHierarchyItem item) => CanExecute(item);
 
         public virtual bool IsVisible(ActionContext context) => true;
 
@@ -67,7 +71,16 @@ namespace WelreLio.Desktop.Actions
 
         protected virtual void Execute(ActionContext context)
         {
-            OnExecute(context);
+            if (context is BrainMenuHierarchyItem item)
+                Execute(item);
+            else
+                OnExecute(context);
+        }
+
+        /// <summary>Runs the action from the brain menu's item.</summary>
+        protected virtual void Execute(BrainMenuHierarchyItem item)
+        {
+            OnExecute(item);
         }
 
         protected virtual void OnExecute(ActionContext context)

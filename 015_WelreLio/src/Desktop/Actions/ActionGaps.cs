@@ -1,5 +1,6 @@
 // Gap: what the plain actions of WelreLio.Desktop.Actions reach through ActionBase (Brain, Plex, IsPlexActive in the
-// Navigate.* and plex arrow/escape actions); declared nowhere. The brain window that shows the plex hands itself in
+// Navigate.* and plex arrow/escape actions; ActiveBrainControl in Edit.CenterSelectionInVisibleArea) and the brain
+// menu's item an action is run from (Execute(BrainMenuHierarchyItem)); declared nowhere. The brain window that shows the plex hands itself in
 // through ActionBase.Brain; the actions read and drive it through these members only.
 using System;
 
@@ -13,6 +14,9 @@ namespace WelreLio.Desktop.Actions
         protected static IActionPlex Plex => Brain?.Plex;
 
         protected static bool IsPlexActive => Brain != null && Brain.IsPlexActive;
+
+        /// <summary>The control showing the active brain's map; null while none is shown.</summary>
+        public static IBrainControl ActiveBrainControl { get; set; }
     }
 
     public interface IActionBrain
@@ -57,5 +61,49 @@ namespace WelreLio.Desktop.Actions
         void MoveLeft();
 
         void CancelSelection();
+    }
+}
+
+namespace WelreLio.Desktop.Actions
+{
+    public interface IBrainControl
+    {
+        /// <summary>The map is loaded and laid out.</summary>
+        bool IsReady { get; }
+
+        IBrainCanvas Canvas { get; }
+    }
+
+    public interface IBrainCanvas
+    {
+        IBrainLayout Layout { get; }
+
+        IBrainViewport Viewport { get; }
+    }
+
+    public interface IBrainLayout
+    {
+        IBrainSelection Selection { get; }
+
+        /// <summary>Moves the selected thoughts to the middle of an area of the given height.</summary>
+        void CenterSelection(double visibleHeight);
+    }
+
+    public interface IBrainSelection
+    {
+        bool HasItems { get; }
+    }
+
+    public interface IBrainViewport
+    {
+        Xwt.Rectangle GetVisibleArea();
+    }
+}
+
+namespace WelreLio.ViewModels.Menu
+{
+    /// <summary>An item of the brain menu, the context an action is run from when it is chosen there.</summary>
+    public class BrainMenuHierarchyItem : ActionContext
+    {
     }
 }
