@@ -41,7 +41,12 @@ namespace WelreLio.Desktop.Actions
 
         public virtual bool CanExecute(ActionContext context) => true;
 
-        public virtual bool IsEnabled(ActionContext context) => context is BrainMenuHierarchyItem item ? IsEnabled(item) : CanExecute(context);
+        public virtual bool IsEnabled(ActionContext context) => context switch
+        {
+            BrainMenuHierarchyItem item => IsEnabled(item),
+            KeyboardHandlingResult keyboardResult => IsEnabled(keyboardResult),
+            _ => CanExecute(context)
+        };
 
         /// <summary>Whether the action can run from the brain menu's item.</summary>
         public virtual bool IsEnabled(BrainMenuHierarchyItem item) => CanExecute(item);
@@ -50,7 +55,7 @@ namespace WelreLio.Desktop.Actions
 
         public virtual bool IsAvailable(ActionContext context) => true;
 
-        public virtual string GetTitle(ActionContext context) => Title;
+        public virtual string GetTitle(ActionContext context) => context is KeyboardHandlingResult keyboardResult ? GetTitle(keyboardResult) : Title;
 
         public virtual string GetText(ActionContext context) => GetTitle(context);
 
@@ -58,7 +63,7 @@ namespace WelreLio.Desktop.Actions
 
         public virtual string GetTooltip(ActionContext context) => Tooltip;
 
-        public virtual string GetDescription(ActionContext context) => GetTooltip(context);
+        public virtual string GetDescription(ActionContext context) => context is KeyboardHandlingResult keyboardResult ? GetDescription(keyboardResult) : GetTooltip(context);
 
         /// <summary>Runs the action when its rules allow it; answers whether it ran.</summary>
         public bool Run(ActionContext context)
@@ -73,6 +78,8 @@ namespace WelreLio.Desktop.Actions
         {
             if (context is BrainMenuHierarchyItem item)
                 Execute(item);
+            else if (context is KeyboardHandlingResult keyboardResult)
+                Execute(keyboardResult);
             else
                 OnExecute(context);
         }

@@ -1,6 +1,7 @@
 // Gap: what the plain actions of WelreLio.Desktop.Actions reach through ActionBase (Brain, Plex, IsPlexActive in the
 // Navigate.* and plex arrow/escape actions; ActiveBrainControl in Edit.CenterSelectionInVisibleArea) and the brain
-// menu's item an action is run from (Execute(BrainMenuHierarchyItem)); declared nowhere. The brain window that shows the plex hands itself in
+// menu's item or the key press an action is run from (Execute(BrainMenuHierarchyItem), Execute(KeyboardHandlingResult);
+// the view, text view and notes editor in front in Edit.SearchThis); declared nowhere. The brain window that shows the plex hands itself in
 // through ActionBase.Brain; the actions read and drive it through these members only.
 using System;
 
@@ -17,6 +18,28 @@ namespace WelreLio.Desktop.Actions
 
         /// <summary>The control showing the active brain's map; null while none is shown.</summary>
         public static IBrainControl ActiveBrainControl { get; set; }
+
+        /// <summary>The view in front (its search box); null while none is.</summary>
+        public static IActionView ActiveView { get; set; }
+
+        /// <summary>The text view that has the keyboard; null while none has.</summary>
+        public static IActionTextView TextView { get; set; }
+
+        /// <summary>The notes editor that is editing; null while none is.</summary>
+        public static IActionNoteEditor NoteEditor { get; set; }
+
+        public static bool IsNotesEditing => NoteEditor != null;
+
+        public virtual bool IsEnabled(KeyboardHandlingResult keyboardResult) => CanExecute(keyboardResult);
+
+        public virtual string GetTitle(KeyboardHandlingResult keyboardResult) => Title;
+
+        public virtual string GetDescription(KeyboardHandlingResult keyboardResult) => GetTooltip(keyboardResult);
+
+        protected virtual void Execute(KeyboardHandlingResult keyboardResult)
+        {
+            OnExecute(keyboardResult);
+        }
     }
 
     public interface IActionBrain
@@ -97,6 +120,56 @@ namespace WelreLio.Desktop.Actions
     public interface IBrainViewport
     {
         Xwt.Rectangle GetVisibleArea();
+    }
+}
+
+namespace WelreLio.Desktop.Actions
+{
+    /// <summary>The key press an action is run from.</summary>
+    public class KeyboardHandlingResult : ActionContext
+    {
+    }
+
+    public interface IActionView
+    {
+        IActionSearchBox SearchBox { get; }
+    }
+
+    public interface IActionSearchBox
+    {
+        string Text { get; set; }
+
+        void SetFocus();
+    }
+
+    public interface IActionTextView
+    {
+        /// <summary>The selected range of the text.</summary>
+        object Selection { get; }
+
+        IActionTextBuffer Buffer { get; }
+
+        bool IsEmpty(object selection);
+    }
+
+    public interface IActionTextBuffer
+    {
+        string GetText(object range, bool includeHidden);
+    }
+
+    public interface IActionNoteEditor
+    {
+        IActionNoteDocument Document { get; }
+    }
+
+    public interface IActionNoteDocument
+    {
+        IActionNoteSelection Selection { get; }
+    }
+
+    public interface IActionNoteSelection
+    {
+        bool IsValid { get; }
     }
 }
 
