@@ -95,6 +95,64 @@ namespace WelreLio.Tests
             }
         }
 
+        // Edit.SearchThis runs only while a note is edited with a valid, non-blank selection; it puts the selected
+        // text, trimmed, into the view's search box and focuses it.
+        [Fact]
+        public void SearchThis_SearchesTheTrimmedSelection()
+        {
+            var action = new WelreLio.Desktop.Actions.SearchThisAction();
+            var key = new WelreLio.Desktop.Actions.KeyboardHandlingResult();
+            var text = new TextViewDouble();
+            var view = new SearchViewDouble();
+            try
+            {
+                WelreLio.Desktop.Actions.ActionBase.TextView = text;
+                WelreLio.Desktop.Actions.ActionBase.ActiveView = view;
+                text.Text = "  brain map  ";
+                Assert.False(action.Run(key));
+
+                WelreLio.Desktop.Actions.ActionBase.NoteEditor = new NoteEditorDouble();
+                text.Text = "   ";
+                Assert.False(action.Run(key));
+                Assert.Null(view.Text);
+
+                text.Text = "  brain map  ";
+                Assert.True(action.Run(key));
+                Assert.Equal("brain map", view.Text);
+                Assert.True(view.Focused);
+            }
+            finally
+            {
+                WelreLio.Desktop.Actions.ActionBase.TextView = null;
+                WelreLio.Desktop.Actions.ActionBase.ActiveView = null;
+                WelreLio.Desktop.Actions.ActionBase.NoteEditor = null;
+            }
+        }
+
+        private sealed class TextViewDouble : WelreLio.Desktop.Actions.IActionTextView, WelreLio.Desktop.Actions.IActionTextBuffer
+        {
+            public string Text;
+            public object Selection => this;
+            public WelreLio.Desktop.Actions.IActionTextBuffer Buffer => this;
+            public bool IsEmpty(object selection) => string.IsNullOrEmpty(Text);
+            public string GetText(object range, bool includeHidden) => Text;
+        }
+
+        private sealed class SearchViewDouble : WelreLio.Desktop.Actions.IActionView, WelreLio.Desktop.Actions.IActionSearchBox
+        {
+            public bool Focused;
+            public WelreLio.Desktop.Actions.IActionSearchBox SearchBox => this;
+            public string Text { get; set; }
+            public void SetFocus() => Focused = true;
+        }
+
+        private sealed class NoteEditorDouble : WelreLio.Desktop.Actions.IActionNoteEditor, WelreLio.Desktop.Actions.IActionNoteDocument, WelreLio.Desktop.Actions.IActionNoteSelection
+        {
+            public WelreLio.Desktop.Actions.IActionNoteDocument Document => this;
+            public WelreLio.Desktop.Actions.IActionNoteSelection Selection => this;
+            public bool IsValid => true;
+        }
+
         private sealed class ListedBrainDouble : WelreLio.Desktop.BrainCommands.IBrainListEntry
         {
             public Guid BrainId { get; } = Guid.NewGuid();
