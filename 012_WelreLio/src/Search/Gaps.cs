@@ -1,0 +1,16 @@
+// Gaps of Search/: types its records carry that no file declares. TimestampedItem.Item holds a
+// WelreLio.Storage.StoredItem; ThoughtHistoryEntry.History a WelreLio.ThoughtHistory.ThoughtHistoryLogicModel.
+// Their callers read no member of them.
+namespace WelreLio.Storage
+{
+    public class StoredItem
+    {
+    }
+}
+
+namespace WelreLio.ThoughtHistory
+{
+    public class ThoughtHistoryLogicModel
+    {
+    }
+}
