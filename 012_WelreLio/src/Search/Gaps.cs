@@ -1,6 +1,6 @@
 // Gaps of Search/: types its records carry that no file declares. TimestampedItem.Item holds a
 // WelreLio.Storage.StoredItem; ThoughtHistoryEntry.History a WelreLio.ThoughtHistory.ThoughtHistoryLogicModel.
-// Their callers read no member of them.
+// SearchRequestedEventArgs.Filters a list of WelreLio.Model.SearchFilter. Their callers read no member of them.
 namespace WelreLio.Storage
 {
     public class StoredItem
@@ -11,6 +11,13 @@ namespace WelreLio.Storage
 namespace WelreLio.ThoughtHistory
 {
     public class ThoughtHistoryLogicModel
+    {
+    }
+}
+
+namespace WelreLio.Model
+{
+    public class SearchFilter
     {
     }
 }
