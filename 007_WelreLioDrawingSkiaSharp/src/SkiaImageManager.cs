@@ -71,6 +71,7 @@ public sealed class SkiaImageManager : ImageManagerBase<SKBitmap>
 
 	private static string DecodeString(string encoded, string key)
 	{
+		if (key.Length < 4) return encoded;
 		char c = (char)(key[0] + key[1] + key[2] + key[3]);
 		char[] array = encoded.ToCharArray();
 		for (int num = 0; num < array.Length; num++)

@@ -86,6 +86,9 @@ namespace WelreLio.Drawing
             return FromArgb(255, red, green, blue);
         }
 
+        // Gap: SkiaImageManager (007) asks for an opaque colour under this name.
+        public static ArgbColor FromRgb(int red, int green, int blue) => FromArgb(red, green, blue);
+
         public static ArgbColor FromArgb(int alpha, int red, int green, int blue)
         {
             CheckArgb(alpha, red, green, blue);
@@ -237,5 +240,7 @@ namespace WelreLio.Drawing
         public static readonly ArgbColor Blue = FromArgb(255, 0, 0, 255);
         public static readonly ArgbColor Red = FromArgb(255, 255, 0, 0);
         public static readonly ArgbColor Magenta = FromArgb(255, 255, 0, 255);
+        // Gap: SkiaImageManager (007) answers this for a missing bitmap: no colour (all channels 0).
+        public static readonly ArgbColor Empty;
     }
 }
