@@ -1,7 +1,7 @@
 // Gaps of Search/: types its records carry that no file declares. TimestampedItem.Item holds a
 // WelreLio.Storage.StoredItem; ThoughtHistoryEntry.History a WelreLio.ThoughtHistory.ThoughtHistoryLogicModel.
 // SearchRequestedEventArgs.Filters a list of WelreLio.Model.SearchFilter; SearchCompletedEventArgs.Results a list of
-// WelreLio.SearchResults.SearchResultItem; IndexingQueueEntry.Entity a WelreLio.Data.Entity; TimedEntry.Key
+// WelreLio.SearchResults.SearchResultItem; TimedEntry.Key
 // (Services.Query.cs) a WelreLio.Data.ItemKey. Their callers read no member of them.
 namespace WelreLio.Storage
 {
@@ -33,10 +33,6 @@ namespace WelreLio.SearchResults
 
 namespace WelreLio.Data
 {
-    public class Entity
-    {
-    }
-
     public class ItemKey
     {
     }
