@@ -26,11 +26,11 @@ namespace WelreLio.Core
         public Platform.FormFactor FormFactor { get; private set; }
         public Version OsVersion { get; private set; }
         public string OsDescription { get; private set; }
-        public bool Flag { get; private set; }
+        public bool Option { get; private set; }
 
-        public static PlatformInfo Create(string osName, Version appVersion, Platform.OsFamily family, Platform.FormFactor formFactor, Version osVersion, string osDescription, bool flag)
+        public static PlatformInfo Create(string osName, Version appVersion, Platform.OsFamily family, Platform.FormFactor formFactor, Version osVersion, string osDescription, bool option)
         {
-            return new PlatformInfo { OsName = osName, AppVersion = appVersion, Family = family, FormFactor = formFactor, OsVersion = osVersion, OsDescription = osDescription, Flag = flag };
+            return new PlatformInfo { OsName = osName, AppVersion = appVersion, Family = family, FormFactor = formFactor, OsVersion = osVersion, OsDescription = osDescription, Option = option };
         }
     }
 }
