@@ -1,6 +1,8 @@
 // Gaps of Desktop/Platform/PlatformInfoProvider.cs: declared nowhere. WelreLio.Core.PlatformInfo is the description of
 // the system that the provider builds with Create from the registry values it reads; WelreLio.Core.Platform names its
-// operating system family and form factor. Only the members the caller uses.
+// operating system family and form factor. Only the members the caller uses. Built with the Windows front end only:
+// in the core, a type WelreLio.Core.Platform would hide the Platform that core files under WelreLio.Core name
+// otherwise (an enum in 014 Core/IO/BrainPaths.cs, a class with IsMac in Core/BrainSettings.6.cs).
 using System;
 
 namespace WelreLio.Core
