@@ -6,3 +6,24 @@ namespace WelreLio.Common
     {
     }
 }
+
+// The UI and client files call the localization class (014 ___xx_xxx_________xx_x__/Localization.cs) under the scrambled name
+// WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx, which no file declares (GlobalUsings.cs imported it as a
+// namespace); these members hand on to it: GetText, DefaultLanguage, Languages, FormatIsoDate, FormatShortDate, FormatDate.
+namespace WelreLio._xx__xx__x_x_x___x__xxx_
+{
+    using System.Collections.Generic;
+    using Localization = WelreLio.___xx_xxx_________xx_x__.Localization;
+
+    public static class _____xx_xxxx_x_x_xxxxxx
+    {
+        public static string _x_x__x_xx_xx__x___x___(string key, int index = 0, bool useFallback = false) => Localization.GetText(key, index, useFallback);
+        public static string _x_x__x_xx_xx__x___x___(string key, params string[] args) => Localization.GetText(key, args);
+        public static string _x_x__x_xx_xx__x___x___(string key, int index, params string[] args) => Localization.GetText(key, index, args);
+        public static string _x_x__________x_xxxxxxx => Localization.DefaultLanguage;
+        public static List<string> __x_xx___xxx_x_x__x_xx => Localization.Languages;
+        public static string _x_x_x___xxxxxx____xx__x(DateTime date, bool showDate, bool showTime, bool precise) => Localization.FormatIsoDate(date, showDate, showTime, precise);
+        public static string _xx___x__x__x_x_x__xx_xx(DateTime date, bool showDate, bool showShortTime, bool showTime, bool showSeconds) => Localization.FormatShortDate(date, showDate, showShortTime, showTime, showSeconds);
+        public static string ___x_x__xx__xxxxxx_xx__(DateTime date, bool showDay, bool showDayName, bool showYear, bool showTime, bool showSeconds) => Localization.FormatDate(date, showDay, showDayName, showYear, showTime, showSeconds);
+    }
+}
