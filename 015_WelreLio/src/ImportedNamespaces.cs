@@ -3458,7 +3458,6 @@ namespace WelreLio._xx_x___xx__x___x_xx__xx { }
 namespace WelreLio._xx_x___xx__x___x_xx__xx._xxx_x___xx_xxx__xxx { }
 namespace WelreLio._xx_x___xx__x___x_xx__xx._xxx_x___xx_xxx__xxx._xxx_x_xxx_x_x_xxx { }
 namespace WelreLio._xx_x___xx__x___x_xx__xx._xxx_x___xx_xxx__xxx._xxxx__x_x_x__x { }
-namespace WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x { }
 namespace WelreLio._x_x___x________xxx_x { }
 namespace WelreLio._x_x___x________xxx_x._xx_xx__xx_x_xx_________xx { }
 namespace WelreLio._xx_x___x___x_x_______._xxxx_x_x___xx_x___xx__ { }

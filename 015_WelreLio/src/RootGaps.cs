@@ -27,3 +27,16 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_
         public static string ___x_x__xx__xxxxxx_xx__(DateTime date, bool showDay, bool showDayName, bool showYear, bool showTime, bool showSeconds) => Localization.FormatDate(date, showDay, showDayName, showYear, showTime, showSeconds);
     }
 }
+
+// WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x is a class (files take it with `using static`, read two static
+// flags from it and keep an instance of it), which GlobalUsings.cs imported as a namespace; token alignment of the themed
+// controls with their readable twins pairs it with the client info (IsMac, IsWindows). Declared nowhere: its static flags
+// answer as the built WelreLio.Core.ClientInfo does; partial, so the client-info instance side can join it where 014 has it.
+namespace WelreLio._xx__xx__x_x_x___x__xxx_
+{
+    public sealed partial class _x_x___x_x_xx_xx_x_xx__x
+    {
+        public static bool _x___xxx_xx_x____x_ => WelreLio.Core.ClientInfo.IsMacOs;
+        public static bool __x_xxxxxxxxx_x___xx_xxx => WelreLio.Core.ClientInfo.IsWindows;
+    }
+}
