@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xwt;
 using Xwt.Drawing;
+using Color = Xwt.Drawing.Color;
 using WelreLio.Core;
 using WelreLio.Client;
 

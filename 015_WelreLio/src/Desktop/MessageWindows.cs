@@ -8,6 +8,7 @@ using WelreLio.Controls;
 using WelreLio.Desktop;
 using Xwt;
 using Xwt.Drawing;
+using CheckBox = Xwt.CheckBox;
 namespace WelreLio.Desktop
 {
     public class ErrorMessageWindow : AppDialog

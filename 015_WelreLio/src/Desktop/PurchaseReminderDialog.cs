@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using System.Linq;
 using Xwt.Drawing;
+using Color = Xwt.Drawing.Color;
 using WelreLio.Core;
 
 namespace WelreLio.Desktop {

@@ -1,6 +1,7 @@
 using WelreLio.Core;
 using Xwt;
 using Xwt.Drawing;
+using Color = Xwt.Drawing.Color;
 
 namespace WelreLio.Desktop.Extensions
 {
