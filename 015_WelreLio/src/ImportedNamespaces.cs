@@ -3479,3 +3479,9 @@ namespace WelreLio.Search._xxxx_x_xx__xxxx___xx._x____xx__xx_xx_x_ { }
 namespace WelreLio.Sys._______x___x___x_x { }
 namespace WelreLio.Sys._______x___x___x_x.__xxx_x____xx__xxx___xx { }
 namespace WelreLio.Win32 { }
+namespace WelreLio.Desktop.Data_Exchange { }
+namespace WelreLio.Desktop.Editing { }
+namespace WelreLio.Desktop.Panels { }
+namespace WelreLio.Desktop.Services { }
+namespace WelreLio.Desktop.Ticket { }
+namespace WelreLio.Sys.Tasks { }
