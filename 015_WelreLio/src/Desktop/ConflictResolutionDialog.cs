@@ -2,6 +2,7 @@ using WelreLio;
 using System;
 using Xwt;
 using Xwt.Drawing;
+using Color = Xwt.Drawing.Color;
 using System.Collections.Generic;
 using System.Linq;
 using WelreLio.Core;

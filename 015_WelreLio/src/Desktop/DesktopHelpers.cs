@@ -15,6 +15,7 @@ using WelreLio.Model;
 using WelreLio.Model.Servers;
 using Xwt;
 using Xwt.Drawing;
+using Color = Xwt.Drawing.Color;
 
 
 namespace WelreLio.Desktop

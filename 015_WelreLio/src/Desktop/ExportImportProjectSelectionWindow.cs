@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xwt;
 using Xwt.Drawing;
+using Color = Xwt.Drawing.Color;
 using WelreLio.Common;
 using WelreLio.Common.Logging;
 using WelreLio.Core;

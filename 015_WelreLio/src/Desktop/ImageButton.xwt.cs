@@ -10,6 +10,7 @@ using WelreLio.Data;
 using WelreLio.Logging;
 using Xwt;
 using Xwt.Drawing;
+using Color = Xwt.Drawing.Color;
 using WelreLio.LayoutEngine;
 using WelreLio._____x_xxx___xx_x____xxx_x.__xx____xx_xx_x__xxx_x;
 using IAttachmentSource = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.IAttachmentSource;

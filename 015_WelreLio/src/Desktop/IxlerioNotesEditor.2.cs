@@ -6,6 +6,7 @@ using Ixlerio.Text;
 
 using Xwt;
 using Xwt.Drawing;
+using Color = Xwt.Drawing.Color;
 
 using WelreLio.Common;
 using WelreLio.Common.Logging;

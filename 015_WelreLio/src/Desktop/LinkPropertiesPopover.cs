@@ -10,6 +10,7 @@ using WelreLio.Sys;
 using WelreLio.Sys.Logging;
 using Xwt;
 using Xwt.Drawing;
+using Color = Xwt.Drawing.Color;
 
 namespace WelreLio.Desktop
 {

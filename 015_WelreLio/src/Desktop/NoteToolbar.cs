@@ -13,6 +13,7 @@ using WelreLio.Plex;
 using WelreLio.Plex.Nodes;
 using Xwt;
 using Xwt.Drawing;
+using Color = Xwt.Drawing.Color;
 
 namespace WelreLio.Desktop
 {

@@ -10,6 +10,7 @@ using WelreLio.Util;
 using WelreLio.Util.Logging;
 using Xwt;
 using Xwt.Drawing;
+using Color = Xwt.Drawing.Color;
 
 namespace WelreLio.Desktop {
     public partial class NotesEditor : VBox, IIxlerioNotesEditor {

@@ -12,11 +12,13 @@ namespace Foundation
 		public NSObject ()
 		{
 			Handle = new IntPtr (Interlocked.Increment (ref lastHandle));
+			Runtime.Register (this);
 		}
 
 		protected NSObject (NativeHandle handle)
 		{
 			Handle = handle == NativeHandle.Zero ? new IntPtr (Interlocked.Increment (ref lastHandle)) : handle;
+			Runtime.Register (this);
 		}
 
 		public NativeHandle Handle { get; private set; }

@@ -107,6 +107,22 @@ namespace Foundation
 		void FailedWithError (NSUrlProtocol protocol, NSError error);
 	}
 
+	// The wrapper a protocol makes from its client's handle (WeakClient.Handle); it reports to the client object behind the handle.
+	public class NSUrlProtocolClient : NSObject, INSUrlProtocolClient
+	{
+		readonly INSUrlProtocolClient client;
+
+		public NSUrlProtocolClient (NativeHandle handle) : base (handle)
+		{
+			client = Runtime.GetNSObject (handle) as INSUrlProtocolClient;
+		}
+
+		public void ReceivedResponse (NSUrlProtocol protocol, NSUrlResponse response, NSUrlCacheStoragePolicy policy) => client?.ReceivedResponse (protocol, response, policy);
+		public void DataLoaded (NSUrlProtocol protocol, NSData data) => client?.DataLoaded (protocol, data);
+		public void FinishedLoading (NSUrlProtocol protocol) => client?.FinishedLoading (protocol);
+		public void FailedWithError (NSUrlProtocol protocol, NSError error) => client?.FailedWithError (protocol, error);
+	}
+
 	public class NSUrlProtocol : NSObject
 	{
 		static readonly List<Type> registered = new List<Type> ();

@@ -5,6 +5,7 @@ using WelreLio.Core.Concepts;
 using WelreLio.Themes;
 using Xwt;
 using Xwt.Drawing;
+using Color = Xwt.Drawing.Color;
 
 namespace WelreLio.Desktop.Extensions
 {

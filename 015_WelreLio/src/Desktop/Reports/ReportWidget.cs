@@ -8,6 +8,7 @@ using WelreLio.Core;
 using WelreLio.Core.Reports;
 using Xwt;
 using Xwt.Drawing;
+using Color = Xwt.Drawing.Color;
 
 namespace WelreLio.Desktop.Reports;
 

@@ -8,6 +8,7 @@ using WelreLio.Logging;
 using WelreLio.Views;
 using Xwt;
 using Xwt.Drawing;
+using Color = Xwt.Drawing.Color;
 
 namespace WelreLio.Desktop.Light.Dialogs;
 

@@ -14,6 +14,7 @@ using WelreLio.Utils;
 using WelreLio.Utils.Logging;
 using Xwt;
 using Xwt.Drawing;
+using Color = Xwt.Drawing.Color;
 
 namespace WelreLio.Desktop.XwtUi.Notes
 {
