@@ -34,3 +34,14 @@ global using BrainAction = WelreLio.Desktop.Actions.BrainAction;
 global using ActionBase = WelreLio.Desktop.Actions.ActionBase;
 global using BusySpinner = WelreLio.Widgets.BusySpinner;
 global using DialogWindow = WelreLio.Dialogs.DialogWindow;
+// The progress and calendar windows of Views/, DesktopUI/ and __x_xxxx____xx_xxx_xx derive from a window base, and show a
+// label and a spinner, under names declared nowhere; their twin Dialogs/ProgressWindow.cs (built) names the same three
+// BaseWindow, AppLabel and BusySpinner (token alignment).
+global using DesktopWindow = WelreLio.BaseWindow;
+global using UIWindow = WelreLio.BaseWindow;
+global using _xxx_xx_x_x_xxxxxxx__x__ = WelreLio.BaseWindow;
+global using DesktopLabel = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel;
+global using UILabel = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel;
+global using _x___xx__x_xx_____ = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel;
+global using UISpinner = WelreLio.Widgets.BusySpinner;
+global using __xxx_x_xxx___x_xxxxxx__ = WelreLio.Widgets.BusySpinner;

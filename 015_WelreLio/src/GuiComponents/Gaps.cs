@@ -1,0 +1,23 @@
+// Join: the application as GuiComponents/PolygonButton.cs names it (XwtApp, declared nowhere). Its twin Controls/Spinner.cs
+// (built) subscribes the same redraw handler to DesktopApp.AnimationTimer and reads DesktopApp.IsDarkMode: the
+// WindowManager's ThoughtTypeEditingStatusChanged event is that animation clock, DarkModeEnabled that flag.
+using System;
+
+namespace WelreLio.GuiComponents
+{
+    internal static class XwtApp
+    {
+        public static XwtWindowManager WindowManager { get; } = new XwtWindowManager();
+
+        public static bool DarkModeEnabled => WelreLio.Widgets.DesktopApp.IsDarkMode;
+    }
+
+    internal class XwtWindowManager
+    {
+        public event EventHandler ThoughtTypeEditingStatusChanged
+        {
+            add { WelreLio.Widgets.DesktopApp.AnimationTimer.Subscribe(value); }
+            remove { WelreLio.Widgets.DesktopApp.AnimationTimer.Unsubscribe(value); }
+        }
+    }
+}
