@@ -2511,7 +2511,6 @@ namespace WelreLio._xxx_____xx_x_x_xx__x.__xxxx_xxx_x______x_x___ { }
 namespace WelreLio._xxx_____xx_x_x_xx__x._xx____x_xxxx__x { }
 namespace WelreLio._xxx_____xx_x_x_xx__x._xxxx_x_xxx_x_x_x_x__ { }
 namespace WelreLio._xxx_____xx_x_x_xx__x._xxxx_xx___xx_x_x___xx__ { }
-namespace WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx { }
 namespace WelreLio._xxx_____xx_x_x_xx__x._xxxxx_xx_____x_xx { }
 namespace WelreLio._xxx_____xx_x_x_xx__x._xxxxxxx______x_xx__x_x { }
 namespace WelreLio._xxx_____xx_x_x_xx__x._xxxxxxx______x_xx__x_x.__xx__x_x_xxx__x_x_xx__x { }

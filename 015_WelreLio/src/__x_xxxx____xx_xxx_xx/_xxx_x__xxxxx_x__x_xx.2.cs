@@ -1,5 +1,5 @@
 using WelreLio._xxx_____xx_x_x_xx__x;
-using WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx;
+using static WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx;
 using WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_;
 using WelreLio.__x_xxxx____xx_xxx_xx.__x_x_x__xxx______x__x;
 using IWelreLioSys;
