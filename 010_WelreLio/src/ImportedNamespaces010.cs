@@ -758,7 +758,6 @@ namespace WelreLio.garvabex.__xxxxxxx____x_xx_x_.____x_xxx_x___xx___xx_ { }
 namespace WelreLio.garvabex.__xxxxxxx____x_xx_x_.___xxxx_xx___x_xx__xxx { }
 namespace WelreLio.garvabex.__xxxxxxx____x_xx_x_.___xxxxxx_xxxx_xxxx_xxx { }
 namespace WelreLio.garvabex.__xxxxxxx____x_xx_x_.__xx_______x____xx__xx_ { }
-namespace WelreLio.garvabex._x________xxxx_x_x_x__x { }
 namespace WelreLio.garvabex._x_____xxx__x_x___xxx_ { }
 namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx.____x_xxxxxx_x___xx_xx { }
 namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx.____xxxxxx__x_x___xx__x_xx { }

@@ -93,6 +93,9 @@ namespace PlatformServices
         public void SetMenuAccessibility(Menu menu, string label) => SetMenuAccessibleText(menu, label);
         public void RegisterForUiTesting(Widget widget, string label, string description) => SetAccessibleText(widget, label, description);
         public void RegisterMenuForUiTesting(Menu menu, string label) => SetMenuAccessibleText(menu, label);
+        /// <summary>RegisterForUiTesting and RegisterMenuForUiTesting as the themed controls of _xxx_x_x_____xx____x__x name them.</summary>
+        public void _x_x_xx_xxx_x_xx_xx_x_x(Widget widget, string label, string description) => RegisterForUiTesting(widget, label, description);
+        public void _x_xx__x__xxx_x______xx(Menu menu, string label) => RegisterMenuForUiTesting(menu, label);
 
         readonly ConditionalWeakTable<Widget, string> styles = new ConditionalWeakTable<Widget, string>();
 
