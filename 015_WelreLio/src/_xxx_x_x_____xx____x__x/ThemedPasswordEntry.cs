@@ -6,7 +6,7 @@ using WelreLio.UI;
 
 namespace WelreLio._xxx_x_x_____xx____x__x
 {
-    public class ThemedPasswordEntry : PasswordEntry
+    public class ThemedPasswordEntry : global::Xwt.PasswordEntry
 	{
         public ThemedPasswordEntry()
         {
