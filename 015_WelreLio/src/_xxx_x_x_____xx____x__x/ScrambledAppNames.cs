@@ -6,7 +6,17 @@
 // - this folder's app class __x_x_____xx___x___xx_xx .__xx__x___x_x_x_xxxx_x_ is the host platform (DesktopApp.Platform,
 //   UiPlatform.Instance) and .______x__x____xxxx__xxx_ is DesktopApp.AlternateTestNames;
 // - the colour scheme _x_xx____xxxxxxxx_xx__ gives the themed controls' text colour (_xx_xx_x_xxxxxx_xxxxx_xx) and background
-//   (_x_x_x_xxx_____x_xx_x_x_), which the twins (ThemedCheckBox.2.cs, ThemedPasswordEntry.2.cs) take from ThemeColors.
+//   (_x_x_x_xxx_____x_xx_x_x_), which the twins (ThemedCheckBox.2.cs, ThemedPasswordEntry.2.cs) take from ThemeColors;
+// - the localized text lookup garvabex._xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x(key, index, fallback) (324 calls here and
+//   in 010) is the built Localization's GetText, its date formatter with four flags Localization.FormatShortDate;
+// - the dialogs' window base ______x_x__xx_xx_xxx_ (EntriesDialog, LinkedItemsDialog, SettingsDialog ...) is BaseWindow, as
+//   for their twins' bases (__xxxx_xx_x__x___x_x_xx, __xxxxxx__xxxxx___x_x_xx in ScrambledWindowBases.cs).
+// - the label and the button its dialogs make from a text (__x__x______x_xxxx_, 15 files: Wrap, TextAlignment; __xxx_____x__x_x_x___,
+//   12 files: Clicked) are this folder's ThemedLabel and ThemedButton (the twins of InfoLinkPanel name a label there).
+global using ______x_x__xx_xx_xxx_ = WelreLio.BaseWindow;
+global using __x__x______x_xxxx_ = WelreLio._xxx_x_x_____xx____x__x.ThemedLabel;
+global using __xxx_____x__x_x_x___ = WelreLio._xxx_x_x_____xx____x__x.ThemedButton;
+
 namespace WelreLio.garvabex
 {
     public partial class _x________xxxx_x_x_x__x
@@ -14,6 +24,15 @@ namespace WelreLio.garvabex
         public static bool _x_xx__xxxxx____x____xxx => WelreLio.Common.RuntimeOptions.UiTestingEnabled;
 
         public static bool __xxxx___x__x_xx_xx__x_ => WelreLio.Common.RuntimeOptions.IsWindows;
+    }
+
+    public static class _xx__xxx_xx_______xx__xx
+    {
+        public static string _x_x_x_xx_xxxxx__x__x__x(string key, int index = 0, bool useFallback = false)
+            => WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
+
+        public static string _xxx__xxx_x_xxx_xxxx_x(System.DateTime date, bool showDate, bool showShortTime, bool showTime, bool showSeconds)
+            => WelreLio.___xx_xxx_________xx_x__.Localization.FormatShortDate(date, showDate, showShortTime, showTime, showSeconds);
     }
 }
 

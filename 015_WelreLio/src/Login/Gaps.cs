@@ -1,0 +1,13 @@
+// Gap: the login window that hosts the login, create-account, forgot-password and progress views; declared nowhere under
+// any of the names its views give it (LoginWindow here, _xx_xxx__x_xxx_x_x_xxx in __x_xxxx____xx_xxx_xx, where LoginPanel keeps
+// it as loginWindow: the twins LoginProgressView / LoginProgressPanel and LoginView / LoginPanel take it in the same place).
+// The views that are built take it only as their host; the sign-in views that call its members are not built yet, so it
+// holds none.
+global using _xx_xxx__x_xxx_x_x_xxx = WelreLio.Login.LoginWindow;
+
+namespace WelreLio.Login
+{
+    public class LoginWindow : WelreLio.BaseWindow
+    {
+    }
+}
