@@ -71,6 +71,7 @@ namespace WelreLio.Dialogs
 
         private static string Decode(string data, string key)
         {
+            if (key.Length < 4) return data;
             var a = (char)(key[0] + key[1] + key[2] + key[3]);
             var bs = data.ToCharArray();
             for (var by = 0; by < bs.Length; by++) bs[by] = (char)(bs[by] ^ ((a + by * 7) % 255));
