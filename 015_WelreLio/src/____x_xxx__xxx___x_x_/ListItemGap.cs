@@ -1,0 +1,8 @@
+// Gap: the base of this folder's list items (TextListItem draws itself on it, ItemEventArgs hands one to the list's
+// handlers); declared nowhere under any name. Only what the built callers use: the type.
+namespace WelreLio.____x_xxx__xxx___x_x_
+{
+    public class __xx____xx___x_xx_xx_x : Xwt.Canvas
+    {
+    }
+}

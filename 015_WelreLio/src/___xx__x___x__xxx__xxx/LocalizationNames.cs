@@ -1,0 +1,10 @@
+// Join: the text lookup this folder's files call as __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(key, 0, false) is Localization.GetText
+// (token alignment of this folder's files against their readable twins pairs the two names); declared nowhere under
+// this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
+namespace WelreLio._x_x___xxx_xx___xxx__x_
+{
+    public static class __xx_xx_x_x_xx__x___xx__
+    {
+        public static string _x_x_xxx_xx_x_x_x_x_x_x(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
+    }
+}
