@@ -985,7 +985,6 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx.__x__x___xx_xxx_x_xx_x_ { }
 namespace WelreLio.____x___xxxxx_x_xx_xxxx.__x_xxxxx_x_xx_x_xx_x { }
 namespace WelreLio.____x___xxxxx_x_xx_xxxx.__xxxx_xxxx_xxx { }
 namespace WelreLio.____x___xxxxx_x_xx_xxxx._x___x_xxx__x_x__x__x { }
-namespace WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.__xx_____xxxx__xxx_x { }
 namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._x_xx__x_xx__x___xx_x_x { }
 namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxxx_x__xxx_xx_x___xx_ { }
 namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxxxx_x__x_xx_x_xxx_____x { }
@@ -2260,7 +2259,6 @@ namespace WelreLio._x_xxx__xx_xxx___._x_xxx__xxxxx___x_xx.____xx___x_xx____x_x__
 namespace WelreLio._x_xxx__xx_xxx___._x_xxx__xxxxx___x_xx._xx_xx_x__x_xx__x__xx__ { }
 namespace WelreLio._x_xxx__xx_xxx___._x_xxx_xx_xxx_xx__ { }
 namespace WelreLio._x_xxx__xx_xxx___._x_xxxxx_x_xxx_x__x__x { }
-namespace WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_ { }
 namespace WelreLio._x_xxx__xx_xxx___._xx__x_x_xx_xxxx____x_xx_ { }
 namespace WelreLio._x_xxx__xx_xxx___._xx__x_x_xx_xxxx____x_xx_._xx_____x_xxxxxxx__ { }
 namespace WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x__x_xx_xxx__x_xx___ { }
@@ -2657,7 +2655,6 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x { }
 namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxxx_xx_x_._x_x_x_x___xx_xxx_xxxx { }
 namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x_xxxx__xx____x_____ { }
 namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx__x_xx_xx___ { }
-namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx { }
 namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x__x_xx____x__xxxx_x { }
 namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_xx__x__xx___x_x_x_xx_ { }
 namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xx__xxxx_x_xxxx_x___x__ { }
@@ -2757,9 +2754,6 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._x_xxxx_____xx_xxx_ { }
 namespace WelreLio._xxxxx_xxxx__x_xx____x._x_xxxxxxxxxx__xxxx__xx { }
 namespace WelreLio._xxxxx_xxxx__x_xx____x._xx____x { }
 namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx__xx_xxx____x__x_x.__xxxxx_xxx_x_xx__x { }
-namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x { }
-namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_x_x__xx____x_ { }
-namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____ { }
 namespace WelreLio._xxxxx_xxxx__x_xx____x._xxxxx_____x___xxxxxx_ { }
 namespace WelreLio._xxxxx_xxxx__x_xx____x._xxxxxx_x___xxx_xxxx_x_ { }
 namespace WelreLio._xxxxx_xxxx__x_xx____x._xxxxxxx_x__x_xx_ { }

@@ -5,7 +5,7 @@ using WelreLio.___x____x_x__x_x_x__xxx_;
 using WelreLio._xx_xx_x__xx______x____x;
 using WelreLio._xxxx__x__xxx_xx_xx_x_x_;
 using WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x;
-using WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx;
+using static WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx;
 using WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x__x_xx____x__xxxx_x;
 using WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_;
 using WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx__x_xx_xx___;

@@ -4,7 +4,7 @@ using OpenAI;
 using System.Collections.Generic;
 using System.Linq;
 using WelreLio.Core.DataExchange.Converters._xx_____xx_x_xxx_x____xx;
-using WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_;
+using static WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_;
 using WelreLio.__x__xx____xx___x__xxxx_;
 using WelreLio._x__xxxx__xxx__xxxx__x;
 using WelreLio._x__xx_x_x_xx_xx_x_x___;

@@ -1,7 +1,7 @@
 using System;
 using WelreLio._x_xx__xx_xxx___._x___xxx_x__x____xx__x_;
 using WelreLio._x_xxx__xx_xxx___;
-using WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_;
+using static WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_;
 using WelreLio._x_xxx__xx_xxx___._x__x_x__x_x__x__xx_xx_;
 using WelreLio._x_xxx__xx_xxx___._xxxx__x_x_x_xxx_x_x__x;
 using WelreLio._x_xxx__xx_xxx___._x_xxxxx_x_xxx_x__x__x;

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using WelreLio._x_xxx__xx_xxx___;
-using WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_;
+using static WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
 using WelreLio._x__xxxx__xxx__xxxx__x;
 using WelreLio.WelreLioCore._x____xx_xx______xx_;

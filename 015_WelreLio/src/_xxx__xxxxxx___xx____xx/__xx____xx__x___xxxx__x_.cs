@@ -13,7 +13,7 @@ using WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xx
 using WelreLio._xxx__xxxxxx___xx____xx;
 using WelreLio._xxx__xxxxxx___xx____xx._xx___x__xx_xxxxx_x__x_x._xx_x__xx__x___x_xxxxxx;
 using WelreLio._x_xxx__xx_xxx___;
-using WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_;
+using static WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__;
 using WelreLio._x_xxx__xx_xxx___._xxxx__xx_xx_x_xx__x___;
