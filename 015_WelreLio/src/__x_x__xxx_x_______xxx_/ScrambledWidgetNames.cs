@@ -1,0 +1,4 @@
+// Join: the themed label this folder's files build (token alignment against their readable twins, e.g.
+// SearchPanel/CalendarSwitchModal.cs, pairs it with ThemedLabel); this folder holds no copy of its own, so it names
+// the built WelreLio.Desktop.ThemedLabel (same constructors: none, or the text).
+global using _x_xx___xxx___xx__xx_x = WelreLio.Desktop.ThemedLabel;
