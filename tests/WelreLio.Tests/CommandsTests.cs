@@ -95,6 +95,59 @@ namespace WelreLio.Tests
             }
         }
 
+        // Brain.HideBrain, run by name, toggles the chosen brain's hidden mark in the app's brain preferences, then reloads
+        // and refilters the brain list; with no brain chosen it does not run.
+        [Fact]
+        public void CommandManager_HideBrainTogglesTheHiddenMark()
+        {
+            var workspace = new WorkspaceDouble();
+            var brain = new ListedBrainDouble();
+            try
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = workspace;
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Brain.HideBrain", new CommandContext()));
+
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = brain;
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.HideBrain", new CommandContext()));
+                Assert.True(WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId));
+                Assert.False(WelreLio.App.BrainPreferences.IsFavorite(brain.BrainId, brain.UserId));
+                Assert.True(WelreLio.Desktop.CommandManager.Get("Brain.HideBrain").IsChecked(new CommandContext()));
+                Assert.Equal(new[] { "Reload", "Apply" }, workspace.ListCalls);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.HideBrain", new CommandContext()));
+                Assert.False(WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId));
+            }
+            finally
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = null;
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = null;
+            }
+        }
+
+        // Brain.OpenBrainToHomeThought forgets the brain's kept navigation history, so it opens at its home thought, and
+        // opens it in the current tab once the workspace has prepared it.
+        [Fact]
+        public void CommandManager_OpenBrainToHomeThoughtForgetsTheHistory()
+        {
+            var workspace = new WorkspaceDouble();
+            var brain = new ListedBrainDouble();
+            try
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = workspace;
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = brain;
+                WelreLio.App.Brains.SetHistory(brain.BrainId, brain.UserId, new List<Guid> { Guid.NewGuid() });
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.OpenBrainToHomeThought", new CommandContext()));
+                Assert.Null(WelreLio.App.Brains.GetHistory(brain.BrainId, brain.UserId));
+                Assert.Equal(new[] { (brain.BrainId, false) }, workspace.Opened);
+            }
+            finally
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = null;
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = null;
+            }
+        }
+
         // Edit.SearchThis runs only while a note is edited with a valid, non-blank selection; it puts the selected
         // text, trimmed, into the view's search box and focuses it.
         [Fact]
@@ -160,15 +213,24 @@ namespace WelreLio.Tests
             public bool IsOpen { get; set; }
         }
 
-        private sealed class WorkspaceDouble : WelreLio.Desktop.BrainCommands.IBrainWorkspace, WelreLio.Desktop.BrainCommands.IBrainTabs
+        private sealed class WorkspaceDouble : WelreLio.Desktop.BrainCommands.IBrainWorkspace, WelreLio.Desktop.BrainCommands.IBrainTabs,
+            WelreLio.Desktop.BrainCommands.IBrainList, WelreLio.Desktop.BrainCommands.IBrainListFilter
         {
             public readonly List<(Guid, bool)> Opened = new List<(Guid, bool)>();
+            public readonly List<string> ListCalls = new List<string>();
             public bool Prepares = true;
             public bool IsBrainWindow => false;
             public WelreLio.Desktop.BrainCommands.IBrainTabs Tabs => this;
+            public WelreLio.Desktop.BrainCommands.IBrainList BrainList => this;
+            public WelreLio.Desktop.BrainCommands.IBrainListFilter Filter => this;
             public bool PrepareBrain(Guid userId, Guid brainId, bool silent) => Prepares;
             public void OpenInNewWindow(WelreLio.Desktop.BrainCommands.IBrainListEntry brain) { }
             public void OpenInNewTab(WelreLio.Desktop.BrainCommands.IBrainListEntry brain, bool select) => Opened.Add((brain.BrainId, select));
+            public void Open(WelreLio.Desktop.BrainCommands.IBrainListEntry brain) => Opened.Add((brain.BrainId, false));
+            public bool IsFavorite(Guid brainId) => false;
+            public bool IsHidden(WelreLio.Desktop.BrainCommands.IBrainListEntry brain) => WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId);
+            public void Reload() => ListCalls.Add("Reload");
+            public void Apply() => ListCalls.Add("Apply");
         }
 
         private sealed class PdfViewerDouble : WelreLio.Commands.Pdf.IPdfCommandViewer

@@ -1,6 +1,6 @@
 // Gap: the base of the brain-list commands of WelreLio.Desktop.BrainCommands ([CommandName("Brain.OpenBrainInNewTab")]
 // class ... : BrainCommand) with the brain they are for and the workspace they open it in (Brain, HasBrain,
-// IsBrainWindow, Workspace.PrepareBrain, Workspace.Tabs ...); declared nowhere. The brain list hands in the brain chosen
+// IsBrainWindow, Workspace.PrepareBrain, Workspace.Tabs, Workspace.BrainList ...); declared nowhere. The brain list hands in the brain chosen
 // in it, the workspace window hands itself in.
 using System;
 
@@ -42,6 +42,9 @@ namespace WelreLio.Desktop.BrainCommands
 
         IBrainTabs Tabs { get; }
 
+        /// <summary>The brain list of the window (favourite and hidden brains marked, filtered).</summary>
+        IBrainList BrainList { get; }
+
         /// <summary>Gets the brain ready to open (downloads or upgrades it); answers whether it can be opened.</summary>
         bool PrepareBrain(Guid userId, Guid brainId, bool silent);
 
@@ -51,5 +54,26 @@ namespace WelreLio.Desktop.BrainCommands
     public interface IBrainTabs
     {
         void OpenInNewTab(IBrainListEntry brain, bool select);
+
+        /// <summary>Opens the brain in the current tab.</summary>
+        void Open(IBrainListEntry brain);
+    }
+
+    public interface IBrainList
+    {
+        bool IsFavorite(Guid brainId);
+
+        bool IsHidden(IBrainListEntry brain);
+
+        /// <summary>Reads the brains and their marks again.</summary>
+        void Reload();
+
+        IBrainListFilter Filter { get; }
+    }
+
+    public interface IBrainListFilter
+    {
+        /// <summary>Shows or hides the list's brains by the filter's rules (hidden brains among them).</summary>
+        void Apply();
     }
 }
