@@ -122,6 +122,11 @@ namespace WelreLio
         public string GetLogFolder() => Path.Combine(root, "Logs");
 
         public string GetIconCacheFolder() => Path.Combine(root, "IconCache");
+
+        /// <summary>The system's temporary folder (App.Paths.GetTempFolder, AiGenerateDialog, ThoughtChatWindow ...).</summary>
+        public string GetTempFolder() => Path.GetTempPath();
+
+        public string GetTempFile(string name) => Path.Combine(GetTempFolder(), name);
     }
 
     /// <summary>Where the file-type icons taken from the system are kept.</summary>
