@@ -148,6 +148,48 @@ namespace WelreLio.Tests
             }
         }
 
+        // The Pdf.Thumbnails action flips the shown PDF's thumbnails and keeps the choice in the app's preferences: the
+        // client's settings in the meta database, as the start registers them in the app's service container.
+        [Fact]
+        public void PdfThumbnailsAction_KeepsTheChoiceInThePreferences()
+        {
+            var directory = System.IO.Directory.CreateTempSubdirectory("app-preferences-").FullName;
+            var services = WelreLio.App.Services;
+            try
+            {
+                var metaDb = System.IO.Path.Combine(directory, "MetaDB");
+                System.IO.Directory.CreateDirectory(metaDb);
+                using (var sqlite = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + System.IO.Path.Combine(metaDb, "WelreLioMeta.db")))
+                {
+                    sqlite.Open();
+                    var cmd = sqlite.CreateCommand();
+                    cmd.CommandText = "CREATE TABLE MetaSettings (Name TEXT PRIMARY KEY, Value TEXT);";
+                    cmd.ExecuteNonQuery();
+                }
+                if (Ixlerio.SpellChecker.Dictionaries.Count == 0)
+                    Ixlerio.SpellChecker.Dictionaries.Add("en-US");
+                var configuration = new WelreLio.Core.CoreConfiguration { ApplicationDataDirectory = directory, BrainDataDirectory = directory, ApplicationName = "WelreLioTests" };
+                var settings = new WelreLio.Client.CoreSettings(new WelreLio.Client.Data.SqliteClientDataConnectionManager(configuration));
+                WelreLio.App.Services = new TinyIoC.TinyIoCContainer();
+                WelreLio.App.Services.Register(settings);
+                Assert.True(settings.ShowPdfThumbnails);
+
+                var viewer = new PdfViewerDouble { ShowThumbnails = true };
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = viewer;
+                Assert.True(new WelreLio.Desktop.Actions.PdfThumbnailsAction().Run(new WelreLio.Desktop.Actions.InputUIContext()));
+                Assert.False(viewer.ShowThumbnails);
+                Assert.False(settings.ShowPdfThumbnails);
+                Assert.False(new WelreLio.Client.CoreSettings(new WelreLio.Client.Data.SqliteClientDataConnectionManager(configuration)).ShowPdfThumbnails);
+            }
+            finally
+            {
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
+                WelreLio.App.Services = services;
+                Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+                System.IO.Directory.Delete(directory, true);
+            }
+        }
+
         // Edit.SearchThis runs only while a note is edited with a valid, non-blank selection; it puts the selected
         // text, trimmed, into the view's search box and focuses it.
         [Fact]

@@ -6,6 +6,9 @@
 // Desktop/Commands/Notes.cs, ImportDialog.3.cs, Desktop/Actions/DynamicWallpaperActionBase.cs ...): no licence is ever
 // validated here (the project's LicenseKeyValidator needs a hidden salt and a secret the tree does not hold), so they
 // answer unlicensed / not Pro.
+// App.Preferences (22 files; ShowPdfThumbnails, ShowWordCount, AutoCapitalize ... are the members that a built settings
+// class holds) is the client's preferences group WelreLio.Client.CoreSettings, kept in the meta database and registered
+// in the container at the start (014 CoreRegistration: container.Register<CoreSettings>(settings)).
 using TinyIoC;
 
 namespace WelreLio
@@ -14,6 +17,9 @@ namespace WelreLio
     {
         /// <summary>The program's service container; the start sets the one it registered its services in.</summary>
         public static TinyIoCContainer Services { get; set; } = new TinyIoCContainer();
+
+        /// <summary>The user's preferences, as the start registered them.</summary>
+        public static WelreLio.Client.CoreSettings Preferences => Services.Resolve<WelreLio.Client.CoreSettings>();
 
         /// <summary>A valid licence is active: never, as no licence is validated here.</summary>
         public static bool IsLicensed => false;
