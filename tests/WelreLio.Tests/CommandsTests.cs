@@ -124,6 +124,32 @@ namespace WelreLio.Tests
             }
         }
 
+        // The brain-list version of Brain.HideBrain (WelreLio.Commands.Brains) marks the chosen brain hidden in the same
+        // brain preferences, and shows the desktop's list again; it is checked while the list holds the brain hidden.
+        [Fact]
+        public void HideBrainCommand_OfTheBrainList_MarksTheBrainHidden()
+        {
+            var desktop = new DesktopDouble();
+            var brain = new DesktopBrainDouble();
+            var command = new WelreLio.Commands.Brains.HideBrain();
+            try
+            {
+                WelreLio.Commands.BrainCommand.ActiveDesktop = desktop;
+                Assert.False(command.Run(new CommandContext()));
+
+                WelreLio.Commands.BrainCommand.SelectedBrain = brain;
+                Assert.True(command.Run(new CommandContext()));
+                Assert.True(WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId));
+                Assert.True(command.IsChecked(new CommandContext()));
+                Assert.Equal(1, desktop.Refreshes);
+            }
+            finally
+            {
+                WelreLio.Commands.BrainCommand.ActiveDesktop = null;
+                WelreLio.Commands.BrainCommand.SelectedBrain = null;
+            }
+        }
+
         // Brain.OpenBrainToHomeThought forgets the brain's kept navigation history, so it opens at its home thought, and
         // opens it in the current tab once the workspace has prepared it.
         [Fact]
@@ -273,6 +299,26 @@ namespace WelreLio.Tests
             public bool IsHidden(WelreLio.Desktop.BrainCommands.IBrainListEntry brain) => WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId);
             public void Reload() => ListCalls.Add("Reload");
             public void Apply() => ListCalls.Add("Apply");
+        }
+
+        private sealed class DesktopBrainDouble : WelreLio.Commands.IListedBrain
+        {
+            public Guid BrainId { get; } = Guid.NewGuid();
+            public Guid UserId { get; } = Guid.NewGuid();
+            public bool IsOpen => false;
+        }
+
+        private sealed class DesktopDouble : WelreLio.Commands.IBrainDesktop, WelreLio.Commands.IBrainDesktopTabs, WelreLio.Commands.IBrainDesktopList
+        {
+            public int Refreshes;
+            public WelreLio.Commands.IBrainDesktopTabs Tabs => this;
+            public WelreLio.Commands.IBrainDesktopList BrainList => this;
+            public bool CanOpenBrain(Guid userId, Guid brainId, bool silent) => true;
+            public void OpenInNewWindow(WelreLio.Commands.IListedBrain brain, object location, object bounds) { }
+            public void OpenInNewTab(WelreLio.Commands.IListedBrain brain, bool select) { }
+            public void Open(WelreLio.Commands.IListedBrain brain) { }
+            public bool IsHidden(WelreLio.Commands.IListedBrain brain) => WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId);
+            public void Refresh() => Refreshes++;
         }
 
         private sealed class PdfViewerDouble : WelreLio.Commands.Pdf.IPdfCommandViewer

@@ -1,6 +1,6 @@
 // Gap: the command base of WelreLio.Commands ([Command("Brain.OpenBrainInNewTab")] class ... : BrainCommand, its static
 // view state Command.IsBrainViewActive) and the brain commands' base with the brain chosen in the brain list and the
-// desktop they open it in (Brain, HasBrain, Desktop.CanOpenBrain, Desktop.Tabs ...); declared nowhere. The brain list
+// desktop they open it in (Brain, HasBrain, Desktop.CanOpenBrain, Desktop.Tabs, Desktop.BrainList ...); declared nowhere. The brain list
 // hands in its chosen brain, the desktop window hands itself in.
 using System;
 
@@ -60,6 +60,9 @@ namespace WelreLio.Commands
     {
         IBrainDesktopTabs Tabs { get; }
 
+        /// <summary>The desktop's list of brains (hidden ones marked).</summary>
+        IBrainDesktopList BrainList { get; }
+
         /// <summary>Gets the brain ready to open (downloads or upgrades it); answers whether it can be opened.</summary>
         bool CanOpenBrain(Guid userId, Guid brainId, bool silent);
 
@@ -69,5 +72,16 @@ namespace WelreLio.Commands
     public interface IBrainDesktopTabs
     {
         void OpenInNewTab(IListedBrain brain, bool select);
+
+        /// <summary>Opens the brain in the current tab.</summary>
+        void Open(IListedBrain brain);
+    }
+
+    public interface IBrainDesktopList
+    {
+        bool IsHidden(IListedBrain brain);
+
+        /// <summary>Shows the list again with the brains' current marks.</summary>
+        void Refresh();
     }
 }

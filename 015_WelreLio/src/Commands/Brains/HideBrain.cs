@@ -23,7 +23,7 @@ namespace WelreLio.Commands.Brains
 
 		protected override void Execute(CommandContext context)
 		{
-			AppServices.HiddenBrains.Toggle(Brain.BrainId, Brain.UserId);
+			App.BrainPreferences.ToggleHidden(Brain.BrainId, Brain.UserId);
 			Desktop.BrainList.Refresh();
 		}
 	}

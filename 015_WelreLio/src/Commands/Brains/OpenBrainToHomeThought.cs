@@ -21,7 +21,7 @@ namespace WelreLio.Commands.Brains
 		{
 			if (Desktop.CanOpenBrain(Brain.UserId, Brain.BrainId, false))
 			{
-				AppServices.BrainService.ResetLocation(
+				App.Brains.SetHistory(
 					Brain.BrainId, Brain.UserId, null);
 				Desktop.Tabs.Open(Brain);
 			}
