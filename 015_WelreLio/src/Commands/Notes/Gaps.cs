@@ -14,16 +14,13 @@ namespace WelreLio.Commands.Notes
 
 // Gap: the note commands' shared state (AssemblyState.Preferences.ShowWordCount, read by Notes.ToggleShowWordCount for
 // its check mark) and the window whose menu asks a command for it (IsChecked(MenuWindow)); declared nowhere.
+// AssemblyState is the app facade under this version's name: its preferences are the app's (App.Preferences, the
+// client's CoreSettings, which keeps ShowWordCount).
 namespace WelreLio.CoreUi
 {
     public static class AssemblyState
     {
-        public static TextAssistantPreferences Preferences { get; } = new TextAssistantPreferences();
-    }
-
-    public class TextAssistantPreferences
-    {
-        public bool ShowWordCount { get; set; }
+        public static WelreLio.Client.CoreSettings Preferences => App.Preferences;
     }
 
     /// <summary>A window showing a menu of the note commands.</summary>
