@@ -7,13 +7,14 @@ namespace WelreLio.Tests
     // The command system of 015: a command or action runs through its base (Run / Execute), which asks its rules first.
     public class CommandsTests
     {
-        // Pdf.Thumbnails flips the shown PDF's thumbnails and keeps the choice in the configuration; with no PDF shown
-        // the command does not run.
+        // Pdf.Thumbnails flips the shown PDF's thumbnails and keeps the choice in the configuration, which is the app's
+        // preference in the meta database; with no PDF shown the command does not run.
         [Fact]
         public void PdfThumbnails_TogglesTheViewerAndStoresTheChoice()
         {
             var command = new WelreLio.Commands.Pdf.PdfThumbnailsCommand();
             var args = new WelreLio.Commands.CommandArgs();
+            var preferences = new PreferencesInMetaDatabase();
             try
             {
                 WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
@@ -29,10 +30,12 @@ namespace WelreLio.Tests
                 Assert.True(command.Execute(args));
                 Assert.False(viewer.ShowThumbnails);
                 Assert.False(WelreLio.Commands.TheWorld.Configuration.PdfShowThumbnails);
+                Assert.False(preferences.Reopen().ShowPdfThumbnails);
             }
             finally
             {
                 WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
+                preferences.Dispose();
             }
         }
 
@@ -179,9 +182,33 @@ namespace WelreLio.Tests
         [Fact]
         public void PdfThumbnailsAction_KeepsTheChoiceInThePreferences()
         {
-            var directory = System.IO.Directory.CreateTempSubdirectory("app-preferences-").FullName;
-            var services = WelreLio.App.Services;
+            var preferences = new PreferencesInMetaDatabase();
             try
+            {
+                Assert.True(preferences.Settings.ShowPdfThumbnails);
+                var viewer = new PdfViewerDouble { ShowThumbnails = true };
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = viewer;
+                Assert.True(new WelreLio.Desktop.Actions.PdfThumbnailsAction().Run(new WelreLio.Desktop.Actions.InputUIContext()));
+                Assert.False(viewer.ShowThumbnails);
+                Assert.False(preferences.Settings.ShowPdfThumbnails);
+                Assert.False(preferences.Reopen().ShowPdfThumbnails);
+            }
+            finally
+            {
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
+                preferences.Dispose();
+            }
+        }
+
+        // The client's settings in a meta database of a temporary folder, registered in the app's service container as
+        // the start registers them; the container the app had comes back on Dispose.
+        private sealed class PreferencesInMetaDatabase : IDisposable
+        {
+            readonly string directory = System.IO.Directory.CreateTempSubdirectory("app-preferences-").FullName;
+            readonly TinyIoC.TinyIoCContainer services = WelreLio.App.Services;
+            readonly WelreLio.Core.CoreConfiguration configuration;
+
+            public PreferencesInMetaDatabase()
             {
                 var metaDb = System.IO.Path.Combine(directory, "MetaDB");
                 System.IO.Directory.CreateDirectory(metaDb);
@@ -194,22 +221,18 @@ namespace WelreLio.Tests
                 }
                 if (Ixlerio.SpellChecker.Dictionaries.Count == 0)
                     Ixlerio.SpellChecker.Dictionaries.Add("en-US");
-                var configuration = new WelreLio.Core.CoreConfiguration { ApplicationDataDirectory = directory, BrainDataDirectory = directory, ApplicationName = "WelreLioTests" };
-                var settings = new WelreLio.Client.CoreSettings(new WelreLio.Client.Data.SqliteClientDataConnectionManager(configuration));
+                configuration = new WelreLio.Core.CoreConfiguration { ApplicationDataDirectory = directory, BrainDataDirectory = directory, ApplicationName = "WelreLioTests" };
+                Settings = Reopen();
                 WelreLio.App.Services = new TinyIoC.TinyIoCContainer();
-                WelreLio.App.Services.Register(settings);
-                Assert.True(settings.ShowPdfThumbnails);
-
-                var viewer = new PdfViewerDouble { ShowThumbnails = true };
-                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = viewer;
-                Assert.True(new WelreLio.Desktop.Actions.PdfThumbnailsAction().Run(new WelreLio.Desktop.Actions.InputUIContext()));
-                Assert.False(viewer.ShowThumbnails);
-                Assert.False(settings.ShowPdfThumbnails);
-                Assert.False(new WelreLio.Client.CoreSettings(new WelreLio.Client.Data.SqliteClientDataConnectionManager(configuration)).ShowPdfThumbnails);
+                WelreLio.App.Services.Register(Settings);
             }
-            finally
+
+            public WelreLio.Client.CoreSettings Settings { get; }
+
+            public WelreLio.Client.CoreSettings Reopen() => new WelreLio.Client.CoreSettings(new WelreLio.Client.Data.SqliteClientDataConnectionManager(configuration));
+
+            public void Dispose()
             {
-                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
                 WelreLio.App.Services = services;
                 Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
                 System.IO.Directory.Delete(directory, true);

@@ -1,5 +1,6 @@
 // Gap: the base of the PDF commands of WelreLio.Commands.Pdf (Pdf.Print, Pdf.FitWidth, Pdf.Thumbnails ...), the arguments
-// a command is run with, the PDF view they drive and the zoom they store in the configuration (TheWorld.Configuration);
+// a command is run with, the PDF view they drive and the zoom they store in the configuration (TheWorld.Configuration;
+// the thumbnails' choice is the app's preference);
 // declared nowhere. The PDF pane hands its viewer in through PdfCommand.ActiveViewer while it is shown; the PDF
 // actions of WelreLio.Desktop.Actions drive the same viewer.
 namespace WelreLio.Commands
@@ -17,7 +18,12 @@ namespace WelreLio.Commands
 
     public class WorldConfiguration
     {
-        public bool PdfShowThumbnails { get; set; }
+        /// <summary>The PDF thumbnails are shown: the app's preference (CoreSettings.ShowPdfThumbnails, App.Preferences).</summary>
+        public bool PdfShowThumbnails
+        {
+            get => App.Preferences.ShowPdfThumbnails;
+            set => App.Preferences.ShowPdfThumbnails = value;
+        }
 
         public Pdf.PdfZoom PdfZoom { get; set; }
     }
