@@ -1,6 +1,6 @@
 // Gap: the base of the PDF actions of WelreLio.Actions.Applications ([BrainActionInfo("Pdf.Find")] class Find : PdfAction)
 // and the context they run in (OnExecute(BrainActionContext)); declared nowhere. The PDF pane hands its find bar in
-// through PdfAction.ActiveFindBar while it is shown.
+// through PdfAction.ActiveFindBar while it is shown; the viewer is the one the PDF commands drive.
 namespace WelreLio.Actions.Applications
 {
     /// <summary>The context of an action run on the open brain.</summary>
@@ -19,6 +19,9 @@ namespace WelreLio.Actions.Applications
 
         protected static IPdfFindBar FindBar => ActiveFindBar;
 
+        /// <summary>The shown PDF's viewer, the one the PDF commands drive.</summary>
+        protected static WelreLio.Commands.Pdf.IPdfCommandViewer PdfViewer => WelreLio.Commands.Pdf.PdfCommand.ActiveViewer;
+
         public virtual bool IsChecked(BrainActionContext context) => false;
 
         /// <summary>Runs the action while a PDF is shown; answers whether it ran.</summary>
@@ -31,5 +34,16 @@ namespace WelreLio.Actions.Applications
         }
 
         protected abstract void OnExecute(BrainActionContext context);
+    }
+}
+
+// Join: DesktopApp, the app facade as the actions of WelreLio.Actions name it (DesktopApp.Settings.PdfShowThumbnails,
+// .PdfZoom ...); declared nowhere (and the namespace WelreLio.DesktopApp would hide a type of that name in WelreLio).
+// Its settings are the configuration the commands keep (TheWorld.Configuration).
+namespace WelreLio.Actions
+{
+    internal static class DesktopApp
+    {
+        public static WelreLio.Commands.WorldConfiguration Settings => WelreLio.Commands.TheWorld.Configuration;
     }
 }
