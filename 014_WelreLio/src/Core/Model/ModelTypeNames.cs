@@ -21,3 +21,5 @@ global using _x__xxx__xxxx__x__xxxxxx = WelreLio.Core.Model.SyncEntityBase;
 global using ___x____x_xx_x__x_x_xx = WelreLio.Core.Models.AuthProviderType;
 // _x_xxx___xxxx_xx__xx_xxx: the entities' base in a third scrambled copy (align.py pairs its BrainSetting with Core/Models/BrainSetting.2.cs).
 global using _x_xxx___xxxx_xx__xx_xxx = WelreLio.Core.Model.SyncEntityBase;
+// BrainVisibility: the one brain visibility, as BrainHeader (WelreLio.Core.Brains) names it without importing WelreLio.Core.Model.
+global using BrainVisibility = WelreLio.Core.Model.BrainVisibility;

@@ -10,9 +10,9 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__
     {
 
         [DataMember(Name = "data")]
-        public WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.___xx_xxxx_xxxx___x_ Link { get; set; }
+        public WelreLio.Core.Model.Link Link { get; set; }
 
-        public static LinkResponse Create(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.___xx_xxxx_xxxx___x_ link)
+        public static LinkResponse Create(WelreLio.Core.Model.Link link)
         {
             var response = new LinkResponse();
             response.Link = link;

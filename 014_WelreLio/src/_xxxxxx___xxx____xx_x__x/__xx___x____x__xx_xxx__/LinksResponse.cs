@@ -5,7 +5,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__
     public class LinksResponse:__x__x___x___xxx___xxxx<LinksResponse >
     {
         [DataMember(Name = "data")]
-        public System.Collections.Generic.List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.___xx_xxxx_xxxx___x_> Links { get; set; }
+        public System.Collections.Generic.List<WelreLio.Core.Model.Link> Links { get; set; }
 
         /// <summary>
         /// Leaves Links null, so consumers must handle a null list as well as an empty one.
@@ -18,16 +18,16 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__
         /// Wraps one link in a new one-element list. A null link still yields a list of count 1
         /// holding null.
         /// </summary>
-        public LinksResponse(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.___xx_xxxx_xxxx___x_ link)
+        public LinksResponse(WelreLio.Core.Model.Link link)
         {
-            Links = new System.Collections.Generic.List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.___xx_xxxx_xxxx___x_>();
+            Links = new System.Collections.Generic.List<WelreLio.Core.Model.Link>();
             Links.Add(link);
         }
 
         /// <summary>
         /// Stores the given list by reference and does not copy it.
         /// </summary>
-        public static LinksResponse Create(System.Collections.Generic.List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.___xx_xxxx_xxxx___x_> links)
+        public static LinksResponse Create(System.Collections.Generic.List<WelreLio.Core.Model.Link> links)
         {
             var response = new LinksResponse();
             response.Links = links;
@@ -37,7 +37,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__
         /// <summary>
         /// Same as the single-link constructor, so it always produces a fresh list.
         /// </summary>
-        public static LinksResponse Create(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.___xx_xxxx_xxxx___x_ link)
+        public static LinksResponse Create(WelreLio.Core.Model.Link link)
         {
             return new LinksResponse(link);
         }
