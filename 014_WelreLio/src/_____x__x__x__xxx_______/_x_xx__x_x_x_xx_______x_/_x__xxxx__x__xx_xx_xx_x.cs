@@ -49,6 +49,6 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
         /// Per-attachment states, keyed by the attachment's Id.
         /// </summary>
         [DataMember(Name = "AttachmentFileStates")]
-        public Dictionary<Guid, _x__xx_xx_xx_xx_____x__x> AttachmentFileStates { get; set; } = new Dictionary<Guid, _x__xx_xx_xx_xx_____x__x>();
+        public Dictionary<Guid, WelreLio.Core.Model.AttachmentFileState> AttachmentFileStates { get; set; } = new Dictionary<Guid, WelreLio.Core.Model.AttachmentFileState>();
     }
 }

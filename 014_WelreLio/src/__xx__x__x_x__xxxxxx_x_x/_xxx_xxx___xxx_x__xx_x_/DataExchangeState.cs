@@ -16,7 +16,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx_xxx___xxx_x__xx_x_
         public int ExchangeFormatVersion { get; set; }
 
         [DataMember(Name = "AttachmentFileStates")]
-        public Dictionary<Guid, _x_xx_x_______x_xxxx_xx_> AttachmentFileStates { get; set; } = new Dictionary<Guid, _x_xx_x_______x_xxxx_xx_>();
+        public Dictionary<Guid, WelreLio.Core.Model.AttachmentFileState> AttachmentFileStates { get; set; } = new Dictionary<Guid, WelreLio.Core.Model.AttachmentFileState>();
 
         public void EnsureFiles(string folderPath)
         {

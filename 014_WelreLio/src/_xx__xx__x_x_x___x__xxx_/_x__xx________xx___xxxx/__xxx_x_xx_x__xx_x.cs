@@ -15,7 +15,7 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_._x__xx________xx___xxxx {
 		public Int32 ExchangeFormatVersion { get; set; }
 
 		[DataMember(Name = "AttachmentFileStates")]
-		public Dictionary<Guid, __xxx_xx____xx__x__xxx> AttachmentFileStates { get; set; } = new Dictionary<Guid, __xxx_xx____xx__x__xxx>();
+		public Dictionary<Guid, WelreLio.Core.Model.AttachmentFileState> AttachmentFileStates { get; set; } = new Dictionary<Guid, WelreLio.Core.Model.AttachmentFileState>();
 
 		public void EnsureFormatFiles(String directory) {
 			// ExchangeFormatVersion 1

@@ -68,8 +68,8 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
         /// States of the attachment files.
         /// </summary>
         [DataMember(Name = "AttachmentFileStates")]
-        public System.Collections.Generic.Dictionary<Guid, __xx_xxxxx___xxxx_x__x_.__xxxxxx_x_xxxxxxxxxxxxx> AttachmentFileStates { get; set; } =
-                new System.Collections.Generic.Dictionary<Guid, __xx_xxxxx___xxxx_x__x_.__xxxxxx_x_xxxxxxxxxxxxx>();
+        public System.Collections.Generic.Dictionary<Guid, WelreLio.Core.Model.AttachmentFileState> AttachmentFileStates { get; set; } =
+                new System.Collections.Generic.Dictionary<Guid, WelreLio.Core.Model.AttachmentFileState>();
     }
 
     [DataContract]
