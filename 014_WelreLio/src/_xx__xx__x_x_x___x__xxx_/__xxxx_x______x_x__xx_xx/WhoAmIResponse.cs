@@ -27,7 +27,7 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx
     public class ExternalAccount
     {
       [JsonProperty("ProviderType")]
-      public __x__xx_xxxxxx_xxxx____ ProviderType { get; set; }
+      public WelreLio.Core.Models.AuthProviderType ProviderType { get; set; }
 
       [JsonProperty("Name")]
       public string Name { get; set; }
