@@ -29,7 +29,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x {
             return new string(array);
         }
 
-        public bool IsValid(System.DateTime time, int number, __x_xxxxx____xxxx_x_xx_._____x_xx_xx___x__x_xx_x kind, string signature) {
+        public bool IsValid(System.DateTime time, int number, WelreLio.Storage.Model.SourceOrigin kind, string signature) {
             if (SignatureEquals(ComputeSignature(time, number, kind), signature))
                 return true;
 
@@ -46,7 +46,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x {
             return CryptographicOperations.FixedTimeEquals(Encoding.UTF8.GetBytes(expected), Encoding.UTF8.GetBytes(actual));
         }
 
-        public string ComputeSignature(System.DateTime time, int number, WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_._____x_xx_xx___x__x_xx_x kind) {
+        public string ComputeSignature(System.DateTime time, int number, WelreLio.Storage.Model.SourceOrigin kind) {
             return ComputeSignature(value: $"{time.ToBinary().ToString()}{number}{(int)kind}");
         }
 

@@ -28,7 +28,7 @@ public sealed class SignatureValidator
 		_pepper = stringBuilder.ToString();
 	}
 
-	public bool Verify(DateTime timestamp, int count, __x_x_xxx__xxx__x_xx__x type, string signature)
+	public bool Verify(DateTime timestamp, int count, WelreLio.Storage.Model.SourceOrigin type, string signature)
 	{
 		if (SignaturesMatch(ComputeSignature(timestamp, count, type), signature))
 		{
@@ -61,7 +61,7 @@ public sealed class SignatureValidator
 		return new string(array);
 	}
 
-	public string ComputeSignature(DateTime timestamp, int count, __x_x_xxx__xxx__x_xx__x type)
+	public string ComputeSignature(DateTime timestamp, int count, WelreLio.Storage.Model.SourceOrigin type)
 	{
 		return ComputeSignature($"{timestamp.ToBinary()}{count}{(int)type}");
 	}

@@ -52,7 +52,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <param name="type">The type hashed with the time.</param>
         /// <param name="hash">The hash to compare against.</param>
         /// <returns>Returns true if the hash matches the hashed data or the hashed time alone.</returns>
-        public bool IsValidHash(DateTime time, int value, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___xxxx__x___xx__x_x type, string hash)
+        public bool IsValidHash(DateTime time, int value, WelreLio.Storage.Model.SourceOrigin type, string hash)
         {
             if (Hash(time, value, type) == hash)
             {
@@ -75,7 +75,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <param name="value">The number hashed with the time.</param>
         /// <param name="type">The type hashed with the time.</param>
         /// <returns>Returns the final hashed string with time.</returns>
-        public string Hash(System.DateTime time, int value, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___xxxx__x___xx__x_x type)
+        public string Hash(System.DateTime time, int value, WelreLio.Storage.Model.SourceOrigin type)
         {
             return Hash($"{time.ToBinary()}{value}{(int)type}");
         }
