@@ -65,12 +65,12 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
         /// <summary>
         /// The user agent
         /// </summary>
-        public _xx_xx_xxx_x_x_xxx___x_x ___x___x__x__xxx___ { get; }
+        public WelreLio.Core.ClientKind ___x___x__x__xxx___ { get; }
 
         /// <summary>
         /// The type of device
         /// </summary>
-        public __x__x_x_x_xxxxxx____xx_ _x___xx__xx__xx_xx__xx_x { get; }
+        public WelreLio.Core.Model.ClientPlatform _x___xx__xx__xx_xx__xx_x { get; }
 
         /// <summary>
         /// Version of the OS
@@ -85,13 +85,13 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
         /// <summary>
         /// Whether this device is a mobile device (phone)
         /// </summary>
-        public bool _x_xxx____xx____x_x_x_xx => _x___xx__xx__xx_xx__xx_x == __x__x_x_x_xxxxxx____xx_.Android ||
-                                               _x___xx__xx__xx_xx__xx_x == __x__x_x_x_xxxxxx____xx_.Ios;
+        public bool _x_xxx____xx____x_x_x_xx => _x___xx__xx__xx_xx__xx_x == WelreLio.Core.Model.ClientPlatform.Android ||
+                                               _x___xx__xx__xx_xx__xx_x == WelreLio.Core.Model.ClientPlatform.Ios;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="___x_xx___xxxxxxx_xxx__x" /> class.
         /// </summary>
-        private ___x_xx___xxxxxxx_xxx__x(string name, Guid installId, Version version, _xx_xx_xxx_x_x_xxx___x_x userAgent, __x__x_x_x_xxxxxx____xx_ deviceType, Version osVersion, string osName)
+        private ___x_xx___xxxxxxx_xxx__x(string name, Guid installId, Version version, WelreLio.Core.ClientKind userAgent, WelreLio.Core.Model.ClientPlatform deviceType, Version osVersion, string osName)
         {
             _x________xx_x__xx_x = name;
             __x_x_x_xxx_x_xxxxx_ = installId;
@@ -102,7 +102,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
             _xx__x_xxxx_xx________xx = osName;
         }
 
-        public static ___x_xx___xxxxxxx_xxx__x ____xx_x_x_x_______xxxxx(string name, Version version, _xx_xx_xxx_x_x_xxx___x_x userAgent, __x__x_x_x_xxxxxx____xx_ deviceType, Version osVersion, string osName)
+        public static ___x_xx___xxxxxxx_xxx__x ____xx_x_x_x_______xxxxx(string name, Version version, WelreLio.Core.ClientKind userAgent, WelreLio.Core.Model.ClientPlatform deviceType, Version osVersion, string osName)
         {
             var installId = WelreLio.__xxxx_x__xx_x_xx_x_x___.___xxx____xxx_xxx_xx_xx.__xx___x_xxxx_xxxxx_x_x_(AppId, name);
 

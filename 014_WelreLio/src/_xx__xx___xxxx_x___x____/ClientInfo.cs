@@ -58,9 +58,9 @@ namespace WelreLio._xx__xx___xxxx_x___x____
 
         public Version AppVersion { get; }
 
-        public __xxx_xxx_xxx_xx__xx_xx ClientType { get; }
+        public WelreLio.Core.ClientKind ClientType { get; }
 
-        public _xxx_____x_xx__xx_xx__x_ Platform { get; }
+        public WelreLio.Core.Model.ClientPlatform Platform { get; }
 
         public Version OperatingSystemVersion { get; }
 
@@ -72,7 +72,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____
         {
             get
             {
-                return Platform == _xxx_____x_xx__xx_xx__x_.Android || Platform == _xxx_____x_xx__xx_xx__x_.Ios;
+                return Platform == WelreLio.Core.Model.ClientPlatform.Android || Platform == WelreLio.Core.Model.ClientPlatform.Ios;
             }
         }
         
@@ -80,8 +80,8 @@ namespace WelreLio._xx__xx___xxxx_x___x____
             string name, 
             Guid id, 
             Version appVersion,
-            __xxx_xxx_xxx_xx__xx_xx clientType, 
-            _xxx_____x_xx__xx_xx__x_ platform, 
+            WelreLio.Core.ClientKind clientType, 
+            WelreLio.Core.Model.ClientPlatform platform, 
             Version operatingSystemVersion, 
             string description, 
             bool isPreview)
@@ -99,8 +99,8 @@ namespace WelreLio._xx__xx___xxxx_x___x____
         public static ClientInfo Create(
             string name, 
             Version appVersion, 
-            __xxx_xxx_xxx_xx__xx_xx clientType, 
-            _xxx_____x_xx__xx_xx__x_ platform,
+            WelreLio.Core.ClientKind clientType, 
+            WelreLio.Core.Model.ClientPlatform platform,
             Version operatingSystemVersion, 
             string description,
             bool isPreview)

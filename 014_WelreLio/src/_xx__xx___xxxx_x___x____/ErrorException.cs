@@ -5,8 +5,8 @@ namespace WelreLio._xx__xx___xxxx_x___x____
 {
     public class ErrorException : Exception
     {
-        public _x_xx___x_xxxx___x__x__x Error { get; private set; }
+        public WelreLio.Core.ErrorInfo Error { get; private set; }
 
-        public ErrorException(_x_xx___x_xxxx___x__x__x error) => Error = error;
+        public ErrorException(WelreLio.Core.ErrorInfo error) => Error = error;
     }
 }

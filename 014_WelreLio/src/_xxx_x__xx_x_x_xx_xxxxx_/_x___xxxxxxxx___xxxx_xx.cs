@@ -44,7 +44,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
       public bool _x_xx___xxxxx___x__xx_(
         DateTime date,
         int count,
-        ______xx_____xx______xxx._____xxx______xxxx_xx_x
+        WelreLio.Core.Models.TransactionType
           kind,
         string code
       ) {
@@ -68,7 +68,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
       public string _xx_xx__xxx_xx_x___xx_(
         DateTime date,
         int count,
-        ______xx_____xx______xxx._____xxx______xxxx_xx_x
+        WelreLio.Core.Models.TransactionType
           kind
       ) {
          return HashSalted(

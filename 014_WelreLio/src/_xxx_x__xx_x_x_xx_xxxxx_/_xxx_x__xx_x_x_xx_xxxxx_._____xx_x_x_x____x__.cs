@@ -24,7 +24,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_ {
         /// </summary>
         private static readonly System.DateTime BaseDate = new System.DateTime(2018, 10, 29, 0, 0, 0, System.DateTimeKind.Utc);
 
-        public static ______xx_____xx______xxx._xxx_x____x_x____xx____ CreateAttribute(
+        public static WelreLio.Core.Models.PropertyDefinition CreateAttribute(
             System.Guid brainId,
             _xxx_x__xx_x_x_xx_xxxxx_.BuiltInAttributes.BuiltInAttribute attribute
         )
@@ -38,7 +38,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_ {
 
             var _dataType = (______xx_____xx______xxx._xx__xx__xxxxx_xxx_x__xx)AttributeTable[i * 3 + 2];
             
-            return new ______xx_____xx______xxx._xxx_x____x_x____xx____() {
+            return new WelreLio.Core.Models.PropertyDefinition() {
                 Id = id,
                 BrainId = brainId,
                 CreationDateTime = BaseDate,

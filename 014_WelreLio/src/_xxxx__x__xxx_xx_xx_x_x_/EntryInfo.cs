@@ -6,7 +6,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 	{
 		public EntryInfo(__xx_xxxxx___xxxx_x__x_.___xxxx____x____x___x_x kind,
 			Guid id, string name, string description,
-			__xx_xxxxx___xxxx_x__x_._____x_xx__x_x______x status)
+			WelreLio.Core.EntryKind status)
 		{
 			Kind = kind;
 			Id = id;
@@ -17,7 +17,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 
 		public __xx_xxxxx___xxxx_x__x_.___xxxx____x____x___x_x Kind { get; set; }
 
-		public __xx_xxxxx___xxxx_x__x_._____x_xx__x_x______x Status { get; set; }
+		public WelreLio.Core.EntryKind Status { get; set; }
 
 		public string Name { get; set; }
 

@@ -16,8 +16,8 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
             string clientName,
             Guid clientId,
             Version clientVersion,
-            __x__xx__x_xxxxxx_xx__x._xx_xx___x_x__x____x__ clientKind,
-            __x__xx__x_xxxxxx_xx__x._xxxx__x_x_x_x_xx__x____ platform,
+            WelreLio.Core.ClientKind clientKind,
+            WelreLio.Core.Model.ClientPlatform platform,
             Version osVersion,
             string details,
             bool isEnabled)
@@ -36,9 +36,9 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
 
         public Version ClientVersion { get; }
 
-        public __x__xx__x_xxxxxx_xx__x._xx_xx___x_x__x____x__ ClientKind { get; }
+        public WelreLio.Core.ClientKind ClientKind { get; }
 
-        public __x__xx__x_xxxxxx_xx__x._xxxx__x_x_x_x_xx__x____ Platform { get; }
+        public WelreLio.Core.Model.ClientPlatform Platform { get; }
 
         public Version OsVersion { get; }
 
@@ -46,8 +46,8 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
 
         public bool IsEnabled { get; }
 
-        public bool IsMobile => Platform == __x__xx__x_xxxxxx_xx__x._xxxx__x_x_x_x_xx__x____.Android ||
-                                Platform == __x__xx__x_xxxxxx_xx__x._xxxx__x_x_x_x_xx__x____.Ios;
+        public bool IsMobile => Platform == WelreLio.Core.Model.ClientPlatform.Android ||
+                                Platform == WelreLio.Core.Model.ClientPlatform.Ios;
         public bool IsOutdatedOs =>
             IsWindows7OrOlder ||
             IsWindows && OsVersion.Major == 8 && OsVersion.Minor < 1 ||
@@ -62,8 +62,8 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
         private static readonly Guid ClientIdNamespace;
 
         public static ClientInfo Create(string clientName,
-            Version clientVersion, __x__xx__x_xxxxxx_xx__x._xx_xx___x_x__x____x__ clientKind,
-            __x__xx__x_xxxxxx_xx__x._xxxx__x_x_x_x_xx__x____ platform,
+            Version clientVersion, WelreLio.Core.ClientKind clientKind,
+            WelreLio.Core.Model.ClientPlatform platform,
             Version osVersion, string details, bool isEnabled)
         {
             var clientId = WelreLio._x_x_xxx__x____x_xx_xx._x__x_xx_x_x_xx____xxxxx._x_xx_x_x_x__x_x_x_xx_x(ClientIdNamespace, clientName);

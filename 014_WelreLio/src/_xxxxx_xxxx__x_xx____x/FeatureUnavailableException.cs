@@ -4,11 +4,11 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
 {
     public class FeatureUnavailableException : Exception
 {
-    public FeatureUnavailableException(__x__xx__x_xxxxxx_xx__x._x_xxx_x__x__x___x__xxx_ feature)
+    public FeatureUnavailableException(WelreLio.Common.Models.RestrictedFeature feature)
     {
         Feature = feature;
     }
 
-    public __x__xx__x_xxxxxx_xx__x._x_xxx_x__x__x___x__xxx_ Feature { get; private set; }
+    public WelreLio.Common.Models.RestrictedFeature Feature { get; private set; }
 }
 }

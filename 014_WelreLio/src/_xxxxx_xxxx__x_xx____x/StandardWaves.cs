@@ -33,13 +33,13 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
             return new string(chars);
         }
 
-        public static _xxxxx_x____x_x_x__xxxx Create(Guid brainId, WaveKind kind)
+        public static WelreLio.Core.Models.PropertyDefinition Create(Guid brainId, WaveKind kind)
         {
             int idx = (int)kind;
             Guid wId = GetId(brainId, kind);
             string name = Decode("~mhVL]qW  7t", "ê\u000C\u0096\u007F\u00A0jµ1") + (string)Definitions[idx * 3 + 1];
             __xx____x__x__xx______ dataType = (__xx____x__x__xx______)Definitions[idx * 3 + 2];
-            return new _xxxxx_x____x_x_x__xxxx
+            return new WelreLio.Core.Models.PropertyDefinition
             {
                 Id = wId,
                 BrainId = brainId,

@@ -33,7 +33,7 @@ namespace WelreLio._____x__x__x__xxx_______.__xxxxx_xxx_x___x__x
       public string OperatingSystemDescription { get; set; }
 
       [DataMember(Name = "OperatingSystemType")]
-      public __xxxx___x_xx___x_xx_xx_.___xx_xxx_______x_xx____ OperatingSystemType { get; set; }
+      public WelreLio.Logic.OperatingSystemType OperatingSystemType { get; set; }
 
       [DataMember(Name = "ActiveUserId")]
       public Guid ActiveUserId { get; set; }
@@ -51,7 +51,7 @@ namespace WelreLio._____x__x__x__xxx_______.__xxxxx_xxx_x___x__x
       {
       }
 
-      public DiagnosticReport(____x__xxxxxxx__xxxx_ application)
+      public DiagnosticReport(WelreLio.Logic.ClientEnvironment application)
       {
          Id = Guid.NewGuid();
          ReportSchemaVersion = CurrentSchemaVersion;

@@ -17,7 +17,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x.__x____x__xxx_x_x_x__x
     public string OperatingSystemDescription { get; set; }
 
     [DataMember(Name = "OperatingSystemType")]
-    public _x_x_____x_xx_xx___x_x_._xx_x_x_xx___xxxxxx_xx__ OperatingSystemType { get; set; }
+    public WelreLio.Logic.OperatingSystemType OperatingSystemType { get; set; }
 
     [DataMember(Name = "ActiveUserId")]
     public Guid ActiveUserId { get; set; }
@@ -34,7 +34,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x.__x____x__xxx_x_x_x__x
     public ReportInfo() { }
 
     public ReportInfo(
-      _____x_xxxxxxxx_x__xx__ client)
+      WelreLio.Logic.ClientEnvironment client)
     {
       this.Id = Guid.NewGuid();
       this.ReportSchemaVersion = CurrentSchemaVersion;

@@ -19,23 +19,23 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x__x_x____xxx__x___xx
 {
     public sealed partial class ______x_x_xx___xxx_____ : IDisposable
     {
-        public ___x___xxx_x_x__x_____x_.___xxx_x_____xxxxx_xxx_ __xx_xxxxx_xxxxxx_xxx_(string name, bool includeForgotten, bool excludeAcType)
+        public WelreLio.BrainNeuron __xx_xxxxx_xxxxxx_xxx_(string name, bool includeForgotten, bool excludeAcType)
         {
             if(includeForgotten && !excludeAcType)
             {
-                return this.__x__x__xx____x__x_x__x<___x___xxx_x_x__x_____x_.___xxx_x_____xxxxx_xxx_>().Where(item => EF.Functions.Like(item.Name, $"{name}{_x____x__xx__x___xxxxx__("\u00A0", "!?\u009E\u0086SZ2")}")).OrderBy(item => item.Name.Length).FirstOrDefault();
+                return this.__x__x__xx____x__x_x__x<WelreLio.BrainNeuron>().Where(item => EF.Functions.Like(item.Name, $"{name}{_x____x__xx__x___xxxxx__("\u00A0", "!?\u009E\u0086SZ2")}")).OrderBy(item => item.Name.Length).FirstOrDefault();
             }
             else if(includeForgotten & excludeAcType)
             {
-                return this.__x__x__xx____x__x_x__x<___x___xxx_x_x__x_____x_.___xxx_x_____xxxxx_xxx_>().Where(item => EF.Functions.Like(item.Name, $"{name}{_x____x__xx__x___xxxxx__("¶", "³C\u0015\u0087zæu")}") && item.ACType != e.____xxxx_xx__xx_x_xxx).OrderBy(item => item.Name.Length).FirstOrDefault();
+                return this.__x__x__xx____x__x_x__x<WelreLio.BrainNeuron>().Where(item => EF.Functions.Like(item.Name, $"{name}{_x____x__xx__x___xxxxx__("¶", "³C\u0015\u0087zæu")}") && item.ACType != e.____xxxx_xx__xx_x_xxx).OrderBy(item => item.Name.Length).FirstOrDefault();
             }
             else if(!includeForgotten && !excludeAcType)
             {
-                return this.__x__x__xx____x__x_x__x<___x___xxx_x_x__x_____x_.___xxx_x_____xxxxx_xxx_>().Where(item => EF.Functions.Like(item.Name, $"{name}{"ì"}") && item.ForgottenDateTime == null).OrderBy(item => item.Name.Length).FirstOrDefault();
+                return this.__x__x__xx____x__x_x__x<WelreLio.BrainNeuron>().Where(item => EF.Functions.Like(item.Name, $"{name}{"ì"}") && item.ForgottenDateTime == null).OrderBy(item => item.Name.Length).FirstOrDefault();
             }
             else if(!includeForgotten & excludeAcType)
             {
-                return this.__x__x__xx____x__x_x__x<___x___xxx_x_x__x_____x_.___xxx_x_____xxxxx_xxx_>().Where(item => EF.Functions.Like(item.Name, $"{name}{_x____x__xx__x___xxxxx__("y", "KÔ¬\u008F§#\u008AÇ å5öº÷")}") && item.ForgottenDateTime == null && item.ACType != e.____xxxx_xx__xx_x_xxx).OrderBy(item => item.Name.Length).FirstOrDefault();
+                return this.__x__x__xx____x__x_x__x<WelreLio.BrainNeuron>().Where(item => EF.Functions.Like(item.Name, $"{name}{_x____x__xx__x___xxxxx__("y", "KÔ¬\u008F§#\u008AÇ å5öº÷")}") && item.ForgottenDateTime == null && item.ACType != e.____xxxx_xx__xx_x_xxx).OrderBy(item => item.Name.Length).FirstOrDefault();
             }
             
             throw new Exception(_x____x__xx__x___xxxxx__("", "\u0007&í\u00885\\¤Z¿"));

@@ -5,12 +5,12 @@ namespace WelreLio.garvabex.__x___xx____xx__x_xxx_xx
 {
     public sealed partial class __xx__xx__x_xx_xxxxx_xxx:System.IDisposable
     {
-        public garvabex._x____x___x__x__xx_xx__._xxxx__xxx__xxxxxxx_x __xxx_x_xx_x_xx_xxxx_x__(System.String __xxx_xx___x_x_xx_xxxxx_, System.Boolean __x___xx___x____x__xxx__, System.Boolean _x_x_x_x_xxx__xx_x_xxx_)
+        public global::WelreLio.BrainNeuron __xxx_x_xx_x_xx_xxxx_x__(System.String __xxx_xx___x_x_xx_xxxxx_, System.Boolean __x___xx___x____x__xxx__, System.Boolean _x_x_x_x_xxx__xx_x_xxx_)
         {
             if (__x___xx___x____x__xxx__==true && _x_x_x_x_xxx__xx_x_xxx_==false)
             {
 
-                return _xxx_____x___x_x_x_x_x_x<garvabex._x____x___x__x__xx_xx__._xxxx__xxx__xxxxxxx_x>()
+                return _xxx_____x___x_x_x_x_x_x<global::WelreLio.BrainNeuron>()
                     .Where(_xx__xxxx_xx_x__xx____x => Microsoft.EntityFrameworkCore.DbFunctionsExtensions.Like(Microsoft.EntityFrameworkCore.EF.Functions,_xx__xxxx_xx_x__xx____x.Name,$"{(__xxx_xx___x_x_xx_xxxxx_)}{"Ô"}" ))
                     .OrderBy(_xx__xxxx_xx_x__xx____x => _xx__xxxx_xx_x__xx____x.Name.Length)
                     .FirstOrDefault();
@@ -18,7 +18,7 @@ namespace WelreLio.garvabex.__x___xx____xx__x_xxx_xx
             
             if (__x___xx___x____x__xxx__==true && _x_x_x_x_xxx__xx_x_xxx_==true)
             {
-                return _xxx_____x___x_x_x_x_x_x<garvabex._x____x___x__x__xx_xx__._xxxx__xxx__xxxxxxx_x>()
+                return _xxx_____x___x_x_x_x_x_x<global::WelreLio.BrainNeuron>()
                     .Where(_xx__xxxx_xx_x__xx____x => Microsoft.EntityFrameworkCore.DbFunctionsExtensions.Like(Microsoft.EntityFrameworkCore.EF.Functions,_xx__xxxx_xx_x__xx____x.Name,$"{(__xxx_xx___x_x_xx_xxxxx_)}{"É"}" ) && _xx__xxxx_xx_x__xx____x.ACType != 1)
                     .OrderBy(_xx__xxxx_xx_x__xx____x => _xx__xxxx_xx_x__xx____x.Name.Length)
                     .FirstOrDefault();
@@ -26,14 +26,14 @@ namespace WelreLio.garvabex.__x___xx____xx__x_xxx_xx
             
             if (__x___xx___x____x__xxx__==false && _x_x_x_x_xxx__xx_x_xxx_==false)
             {
-                return _xxx_____x___x_x_x_x_x_x<garvabex._x____x___x__x__xx_xx__._xxxx__xxx__xxxxxxx_x>()
+                return _xxx_____x___x_x_x_x_x_x<global::WelreLio.BrainNeuron>()
                     .Where(_xx__xxxx_xx_x__xx____x => Microsoft.EntityFrameworkCore.DbFunctionsExtensions.Like(Microsoft.EntityFrameworkCore.EF.Functions,_xx__xxxx_xx_x__xx____x.Name,$"{(__xxx_xx___x_x_xx_xxxxx_)}{"\u001e"}" ) && _xx__xxxx_xx_x__xx____x.ForgottenDateTime == null)
                     .OrderBy(_xx__xxxx_xx_x__xx____x => _xx__xxxx_xx_x__xx____x.Name.Length)
                     .FirstOrDefault();
             }
             if (__x___xx___x____x__xxx__==false && _x_x_x_x_xxx__xx_x_xxx_==true)
             {
-                return _xxx_____x___x_x_x_x_x_x<garvabex._x____x___x__x__xx_xx__._xxxx__xxx__xxxxxxx_x>()
+                return _xxx_____x___x_x_x_x_x_x<global::WelreLio.BrainNeuron>()
                     .Where(_xx__xxxx_xx_x__xx____x => Microsoft.EntityFrameworkCore.DbFunctionsExtensions.Like(Microsoft.EntityFrameworkCore.EF.Functions,_xx__xxxx_xx_x__xx____x.Name,$"{(__xxx_xx___x_x_xx_xxxxx_)}{"@"}" ) && _xx__xxxx_xx_x__xx____x.ForgottenDateTime == null && _xx__xxxx_xx_x__xx____x.ACType != 1)
                     .OrderBy(_xx__xxxx_xx_x__xx____x => _xx__xxxx_xx_x__xx____x.Name.Length)
                     .FirstOrDefault();

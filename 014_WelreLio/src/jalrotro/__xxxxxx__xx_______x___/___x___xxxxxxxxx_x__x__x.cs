@@ -2,7 +2,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Storage;
 using System.Linq.Expressions;
 using WelreLio.δ.____________x___x.Enums;
-using static WelreLio.jalrotro.___x_xx_x___xxx_x__xxxx_._xxxx_____xx____xxx;
+using static global::WelreLio.BrainNeuron;
 using WelreLio.jalrotro.__xxxxxx__xx_______x___;
 using WelreLio.jalrotro.___x_xx_x___xxx_x__xxxx_;
 using System.Data;
@@ -13,20 +13,20 @@ namespace WelreLio.jalrotro.__xxxxxx__xx_______x___
     public sealed partial class ___x___xxxxxxxxx_x__x__x : IDisposable
     {
 
-        public WelreLio.jalrotro.___x_xx_x___xxx_x__xxxx_._xxxx_____xx____xxx _x_x_____x__xxx_______xx(string namePrefix, bool includeForgotten, bool excludeDatasets)
+        public global::WelreLio.BrainNeuron _x_x_____x__xxx_______xx(string namePrefix, bool includeForgotten, bool excludeDatasets)
         {
             if (includeForgotten && !excludeDatasets)
-                return _x__xxx__x_x_xxx_xx___x<___x_xx_x___xxx_x__xxxx_._xxxx_____xx____xxx>().Where(thought 
+                return _x__xxx__x_x_xxx_xx___x<global::WelreLio.BrainNeuron>().Where(thought 
                     => EF.Functions.Like(thought.Name, $"{namePrefix}" + __xxx_x____x_x____x_xxxx("¿", ""))).OrderBy(thought => thought.Name.Length).FirstOrDefault();
             if (includeForgotten & excludeDatasets)
-                return _x__xxx__x_x_xxx_xx___x<___x_xx_x___xxx_x__xxxx_._xxxx_____xx____xxx>().Where(thought 
+                return _x__xxx__x_x_xxx_xx___x<global::WelreLio.BrainNeuron>().Where(thought 
                     => EF.Functions.Like(thought.Name, $"{namePrefix}" + __xxx_x____x_x____x_xxxx("Ù", "")) && thought.ACType != (int)___x_xx_x___xxx_x__xxxx_._xxx_____x___x_______x___x_____._xxx_x_____x___x__x___x.Dataset).OrderBy(thought 
                     => thought.Name.Length).FirstOrDefault();
             if (!includeForgotten && !excludeDatasets)
-                return _x__xxx__x_x_xxx_xx___x<___x_xx_x___xxx_x__xxxx_._xxxx_____xx____xxx>().Where(thought 
+                return _x__xxx__x_x_xxx_xx___x<global::WelreLio.BrainNeuron>().Where(thought 
                     => EF.Functions.Like(thought.Name, $"{namePrefix}" + __xxx_x____x_x____x_xxxx("7", "")) && thought.ForgottenDateTime == null).OrderBy(thought => thought.Name.Length).FirstOrDefault();
             if (!includeForgotten & excludeDatasets)
-                return _x__xxx__x_x_xxx_xx___x<___x_xx_x___xxx_x__xxxx_._xxxx_____xx____xxx>().Where(thought 
+                return _x__xxx__x_x_xxx_xx___x<global::WelreLio.BrainNeuron>().Where(thought 
                     => EF.Functions.Like(thought.Name, $"{namePrefix}" + __xxx_x____x_x____x_xxxx("\u0002", "VPÀ¿ÞÂ")) && thought.ForgottenDateTime == null 
                     && thought.ACType != (int)___x_xx_x___xxx_x__xxxx_._xxx_____x___x_______x___x_____._xxx_x_____x___x__x___x.Dataset).OrderBy(thought 
                     => thought.Name.Length).FirstOrDefault();
