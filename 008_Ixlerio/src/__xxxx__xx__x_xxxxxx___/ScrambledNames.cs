@@ -1,9 +1,178 @@
 // Types and namespaces that files of this part name and no file declares (under any name: no twin
 // found), each with only what its callers use; scrambled names as the callers write them.
 
+// The text position and the box state of this folder are also named, unqualified, by CalsaVia.ContainerBox
+// and CalsaVia.EncodedDiffArgs (the same version of the editor).
+global using __xxx_x___x__xxx__x_x_xx = Ixlerio.__xxxx__xx__x_xxxxxx___.__xxx_x___x__xxx__x_x_xx;
+global using ____x_x_xxx__xx___x__x_x = Ixlerio.__xxxx__xx__x_xxxxxx___.____x_x_xxx__xx___x__x_x;
+global using _xxxx_x_______x___x___x = Ixlerio.__xxxx__xx__x_xxxxxx___._xxxx_x_______x___x___x;
+global using _x_xx__xxxx_x__xx____xxx = Ixlerio.__xxxx__xx__x_xxxxxx___._x_xx__xxxx_x__xx____xxx;
+using System;
+
 namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 {
-    public class __xxx_x___x__xxx__x_x_xx
+    // A text position (line, column) as its callers name it: None, ordering by line then column, and the
+    // shifts for a deletion and an insertion, as Ixlerio.TextModel.TextPosition.
+    public class __xxx_x___x__xxx__x_x_xx : IComparable, IEquatable<__xxx_x___x__xxx__x_x_xx>
     {
+        public readonly int ___x____x__x__x_x_xx__x_;
+        public readonly int _x_x__x__xx__xxxxx__xx__;
+
+        public __xxx_x___x__xxx__x_x_xx(int line, int column)
+        {
+            ___x____x__x__x_x_xx__x_ = line;
+            _x_x__x__xx__xxxxx__xx__ = column;
+        }
+
+        // No position.
+        public static readonly __xxx_x___x__xxx__x_x_xx __xxxx_x______xxxxxx_xxx = new __xxx_x___x__xxx__x_x_xx(-1, 0);
+
+        public override bool Equals(object obj) => Equals(obj as __xxx_x___x__xxx__x_x_xx);
+
+        public bool Equals(__xxx_x___x__xxx__x_x_xx other)
+        {
+            return !ReferenceEquals(other, null) && ___x____x__x__x_x_xx__x_ == other.___x____x__x__x_x_xx__x_ && _x_x__x__xx__xxxxx__xx__ == other._x_x__x__xx__xxxxx__xx__;
+        }
+
+        public override int GetHashCode() => ___x____x__x__x_x_xx__x_ * 65536 + _x_x__x__xx__xxxxx__xx__;
+
+        public int CompareTo(object obj)
+        {
+            var other = (__xxx_x___x__xxx__x_x_xx)obj;
+            if (___x____x__x__x_x_xx__x_ != other.___x____x__x__x_x_xx__x_)
+            {
+                return ___x____x__x__x_x_xx__x_ - other.___x____x__x__x_x_xx__x_;
+            }
+
+            return _x_x__x__xx__xxxxx__xx__ - other._x_x__x__xx__xxxxx__xx__;
+        }
+
+        public static bool operator >(__xxx_x___x__xxx__x_x_xx left, __xxx_x___x__xxx__x_x_xx right) => left.CompareTo(right) > 0;
+
+        public static bool operator <(__xxx_x___x__xxx__x_x_xx left, __xxx_x___x__xxx__x_x_xx right) => left.CompareTo(right) < 0;
+
+        public static bool operator >=(__xxx_x___x__xxx__x_x_xx left, __xxx_x___x__xxx__x_x_xx right) => left.CompareTo(right) >= 0;
+
+        public static bool operator <=(__xxx_x___x__xxx__x_x_xx left, __xxx_x___x__xxx__x_x_xx right) => left.CompareTo(right) <= 0;
+
+        public static bool operator ==(__xxx_x___x__xxx__x_x_xx left, __xxx_x___x__xxx__x_x_xx right)
+        {
+            return ReferenceEquals(left, right) || (!ReferenceEquals(left, null) && left.Equals(right));
+        }
+
+        public static bool operator !=(__xxx_x___x__xxx__x_x_xx left, __xxx_x___x__xxx__x_x_xx right) => !(left == right);
+
+        // The position after length characters were deleted at start.
+        internal __xxx_x___x__xxx__x_x_xx ___x_____xxxxxxx_xx__xxx(__xxx_x___x__xxx__x_x_xx start, int length)
+        {
+            if (start.___x____x__x__x_x_xx__x_ != ___x____x__x__x_x_xx__x_ || start._x_x__x__xx__xxxxx__xx__ >= _x_x__x__xx__xxxxx__xx__)
+            {
+                return this;
+            }
+
+            if (start._x_x__x__xx__xxxxx__xx__ + length >= _x_x__x__xx__xxxxx__xx__)
+            {
+                return new __xxx_x___x__xxx__x_x_xx(___x____x__x__x_x_xx__x_, start._x_x__x__xx__xxxxx__xx__);
+            }
+
+            return new __xxx_x___x__xxx__x_x_xx(___x____x__x__x_x_xx__x_, _x_x__x__xx__xxxxx__xx__ - length);
+        }
+
+        // The position after text was inserted at start.
+        internal __xxx_x___x__xxx__x_x_xx __xxx_x___x___x___xxxxx(__xxx_x___x__xxx__x_x_xx start, string text)
+        {
+            if (start > this)
+            {
+                return this;
+            }
+
+            int lineCount = 0, lastNewline = -1;
+            for (int index = text.IndexOf('\n'); index != -1; index = text.IndexOf('\n', index + 1))
+            {
+                lineCount++;
+                lastNewline = index;
+            }
+
+            if (start.___x____x__x__x_x_xx__x_ != ___x____x__x__x_x_xx__x_)
+            {
+                return lineCount == 0 ? this : new __xxx_x___x__xxx__x_x_xx(___x____x__x__x_x_xx__x_ + lineCount, _x_x__x__xx__xxxxx__xx__);
+            }
+
+            if (lineCount == 0)
+            {
+                return new __xxx_x___x__xxx__x_x_xx(___x____x__x__x_x_xx__x_, _x_x__x__xx__xxxxx__xx__ + text.Length);
+            }
+
+            return new __xxx_x___x__xxx__x_x_xx(___x____x__x__x_x_xx__x_ + lineCount,
+                text.Length - lastNewline - 1 + _x_x__x__xx__xxxxx__xx__ - start._x_x__x__xx__xxxxx__xx__);
+        }
+    }
+
+    // The state a CalsaVia.ContainerBox holds (copied, and locked when the bool is true): outer and inner start
+    // and end, anchor, the range, and whether it is closed and valid.
+    public class ____x_x_xxx__xx___x__x_x
+    {
+        public __xxx_x___x__xxx__x_x_xx _____x___x__xxx_xxxx_x = new __xxx_x___x__xxx__x_x_xx(0, 0);
+        public __xxx_x___x__xxx__x_x_xx _xx___x_xx___x___x__x__x = new __xxx_x___x__xxx__x_x_xx(0, 0);
+        public __xxx_x___x__xxx__x_x_xx __xxxxx_xx_xx_x__x__x_xx = new __xxx_x___x__xxx__x_x_xx(0, 0);
+        public __xxx_x___x__xxx__x_x_xx __xx___xxx__xx__xx__xxx_ = new __xxx_x___x__xxx__x_x_xx(0, 0);
+        public __xxx_x___x__xxx__x_x_xx _x_x_x____x___xx___xx__ = new __xxx_x___x__xxx__x_x_xx(0, 0);
+        public bool _xx_xxx_x_xx_xx_xxx_x_xx;
+        public __xxx_x___x__xxx__x_x_xx _x__x__x_xxx_____x_x_xx = __xxx_x___x__xxx__x_x_xx.__xxxx_x______xxxxxx_xxx;
+        public __xxx_x___x__xxx__x_x_xx _xxx___x__x_x_xxxx__xxx_ = __xxx_x___x__xxx__x_x_xx.__xxxx_x______xxxxxx_xxx;
+        public bool _xx_xx__x___x_xx___xxxx;
+        public readonly bool IsLocked;
+
+        public ____x_x_xxx__xx___x__x_x()
+        {
+        }
+
+        public ____x_x_xxx__xx___x__x_x(____x_x_xxx__xx___x__x_x source, bool locked)
+        {
+            _____x___x__xxx_xxxx_x = source._____x___x__xxx_xxxx_x;
+            _xx___x_xx___x___x__x__x = source._xx___x_xx___x___x__x__x;
+            __xxxxx_xx_xx_x__x__x_xx = source.__xxxxx_xx_xx_x__x__x_xx;
+            __xx___xxx__xx__xx__xxx_ = source.__xx___xxx__xx__xx__xxx_;
+            _x_x_x____x___xx___xx__ = source._x_x_x____x___xx___xx__;
+            _xx_xxx_x_xx_xx_xxx_x_xx = source._xx_xxx_x_xx_xx_xxx_x_xx;
+            _x__x__x_xxx_____x_x_xx = source._x__x__x_xxx_____x_x_xx;
+            _xxx___x__x_x_xxxx__xxx_ = source._xxx___x__x_x_xxxx__xxx_;
+            _xx_xx__x___x_xx___xxxx = source._xx_xx__x___x_xx___xxxx;
+            IsLocked = locked;
+        }
+
+        // Takes the positions and flags of a box.
+        public void _x_xxxxx__xxxxx_x_x___(global::CalsaVia.ContainerBox box)
+        {
+            _____x___x__xxx_xxxx_x = box.OuterStart;
+            _xx___x_xx___x___x__x__x = box.InnerStart;
+            __xxxxx_xx_xx_x__x__x_xx = box.InnerEnd;
+            __xx___xxx__xx__xx__xxx_ = box.OuterEnd;
+            _x_x_x____x___xx___xx__ = box.Anchor;
+            _xx_xxx_x_xx_xx_xxx_x_xx = box.IsClosed;
+            _x__x__x_xxx_____x_x_xx = box.RangeStart;
+            _xxx___x__x_x_xxxx__xxx_ = box.RangeEnd;
+            _xx_xx__x___x_xx___xxxx = box.IsValid;
+        }
+    }
+
+    // What changed in a document change (first argument of the change event arguments); the members callers name.
+    public enum _xxxx_x_______x___x___x
+    {
+        _xxx__xx_xxxxx_xxx_x_xxx,
+        ___x_x_xx__xxx_xxx___x_x,
+        _xx_x____x____x___x,
+        _xx___xxx_xxxx____xx__
+    }
+
+    // Where a document change comes from (the kind the change methods pass on); the members callers name.
+    public enum _x_xx__xxxx_x__xx____xxx
+    {
+        ___xxxxx_xx_xxx___x_x_,
+        ______xxx____x_xx_____,
+        __xx_xxxxx___x____xx_,
+        _x_x___xx__x___x__x__x__,
+        _x_xx__x__xx___xxx_x__,
+        _xx_x__xxxxxxx_x_xxxx
     }
 }

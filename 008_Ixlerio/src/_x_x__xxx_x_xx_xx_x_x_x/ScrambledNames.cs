@@ -71,6 +71,98 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x
         }
 
         public static bool operator !=(_xxx_xx__x__xx__xxxx left, _xxx_xx__x__xx__xxxx right) => !(left == right);
+
+        // The position after length characters were deleted at start (SpanSnapshot.ShiftByLength), as
+        // Ixlerio.TextModel.TextPosition.AdjustForDelete.
+        internal _xxx_xx__x__xx__xxxx __xx_xx__xxx___x____x_xx(_xxx_xx__x__xx__xxxx start, int length)
+        {
+            if (start._xxxx__x___xxx_x__x___x_ != _xxxx__x___xxx_x__x___x_ || start.___xx______xx__xx_xx_xx_ >= ___xx______xx__xx_xx_xx_)
+            {
+                return this;
+            }
+
+            if (start.___xx______xx__xx_xx_xx_ + length >= ___xx______xx__xx_xx_xx_)
+            {
+                return new _xxx_xx__x__xx__xxxx(_xxxx__x___xxx_x__x___x_, start.___xx______xx__xx_xx_xx_);
+            }
+
+            return new _xxx_xx__x__xx__xxxx(_xxxx__x___xxx_x__x___x_, ___xx______xx__xx_xx_xx_ - length);
+        }
+
+        // The position after text was inserted at start (SpanSnapshot.ShiftByText), as
+        // Ixlerio.TextModel.TextPosition.AdjustForInsert.
+        internal _xxx_xx__x__xx__xxxx _x__x_x_xx__x_x__xxxxx_x(_xxx_xx__x__xx__xxxx start, string text)
+        {
+            if (start > this)
+            {
+                return this;
+            }
+
+            int lineCount = 0, lastNewline = -1;
+            for (int index = text.IndexOf('\n'); index != -1; index = text.IndexOf('\n', index + 1))
+            {
+                lineCount++;
+                lastNewline = index;
+            }
+
+            if (start._xxxx__x___xxx_x__x___x_ != _xxxx__x___xxx_x__x___x_)
+            {
+                return lineCount == 0 ? this : new _xxx_xx__x__xx__xxxx(_xxxx__x___xxx_x__x___x_ + lineCount, ___xx______xx__xx_xx_xx_);
+            }
+
+            if (lineCount == 0)
+            {
+                return new _xxx_xx__x__xx__xxxx(_xxxx__x___xxx_x__x___x_, ___xx______xx__xx_xx_xx_ + text.Length);
+            }
+
+            return new _xxx_xx__x__xx__xxxx(_xxxx__x___xxx_x__x___x_ + lineCount,
+                text.Length - lastNewline - 1 + ___xx______xx__xx_xx_xx_ - start.___xx______xx__xx_xx_xx_);
+        }
+    }
+
+    // The state a SpanSnapshot holds (as Ixlerio.Editing.SelectionState and its frozen copy): start, end, inner
+    // start and end, anchor, the range, and whether it is valid and locked.
+    public class _xx_xx_xxxx__x_x__xxxx
+    {
+        public _xxx_xx__x__xx__xxxx _x__x_____x_x_xx____xxx = new _xxx_xx__x__xx__xxxx(0, 0);
+        public _xxx_xx__x__xx__xxxx _x__xxx___x__xx_x___xx_x = new _xxx_xx__x__xx__xxxx(0, 0);
+        public _xxx_xx__x__xx__xxxx _____xxxx__xx_xx_x__x___ = new _xxx_xx__x__xx__xxxx(0, 0);
+        public _xxx_xx__x__xx__xxxx __x___xx___x_x_____xxx = new _xxx_xx__x__xx__xxxx(0, 0);
+        public _xxx_xx__x__xx__xxxx __xxxx__x___x__xxxx___ = new _xxx_xx__x__xx__xxxx(0, 0);
+        public bool _x__x_x_xxxxx______x__;
+        public _xxx_xx__x__xx__xxxx _xxxx__xx____xx_x___xxx_ = _xxx_xx__x__xx__xxxx.___xx____x_x__xx_x__x___;
+        public _xxx_xx__x__xx__xxxx __x_x_x____xx_xxx_xxxxx = _xxx_xx__x__xx__xxxx.___xx____x_x__xx_x__x___;
+        public bool _xxxx__xx__xxx___xx__x__;
+
+        public _xx_xx_xxxx__x_x__xxxx()
+        {
+        }
+
+        public _xx_xx_xxxx__x_x__xxxx(_xx_xx_xxxx__x_x__xxxx source, bool locked)
+        {
+            _x__x_____x_x_xx____xxx = source._x__x_____x_x_xx____xxx;
+            _x__xxx___x__xx_x___xx_x = source._x__xxx___x__xx_x___xx_x;
+            _____xxxx__xx_xx_x__x___ = source._____xxxx__xx_xx_x__x___;
+            __x___xx___x_x_____xxx = source.__x___xx___x_x_____xxx;
+            __xxxx__x___x__xxxx___ = source.__xxxx__x___x__xxxx___;
+            _x__x_x_xxxxx______x__ = source._x__x_x_xxxxx______x__;
+            _xxxx__xx____xx_x___xxx_ = source._xxxx__xx____xx_x___xxx_;
+            __x_x_x____xx_xxx_xxxxx = source.__x_x_x____xx_xxx_xxxxx;
+            _xxxx__xx__xxx___xx__x__ = locked;
+        }
+
+        // Takes the positions and flags of a snapshot.
+        public void ______x__x___xxxx__xxx_(SpanSnapshot snapshot)
+        {
+            _x__x_____x_x_xx____xxx = snapshot.Start;
+            _x__xxx___x__xx_x___xx_x = snapshot.End;
+            _____xxxx__xx_xx_x__x___ = snapshot.InnerStart;
+            __x___xx___x_x_____xxx = snapshot.InnerEnd;
+            __xxxx__x___x__xxxx___ = snapshot.Anchor;
+            _x__x_x_xxxxx______x__ = snapshot.IsValid;
+            _xxxx__xx____xx_x___xxx_ = snapshot.RangeStart;
+            __x_x_x____xx_xxx_xxxxx = snapshot.RangeEnd;
+        }
     }
 
     // A selection as SelectionState.CopyFrom reads it: start, end, select position and the highlighted range.
