@@ -1,9 +1,175 @@
 // Types and namespaces that files of this part name and no file declares (under any name: no twin
 // found), each with only what its callers use; scrambled names as the callers write them.
+using System;
 
 namespace Ixlerio._x__x__x_x_xx_x_xxxx___
 {
-    public class __x_xx_x_xx___x__x____xx
+    // A text position (line, column) as its callers name it: None, ordering by line then column, and the
+    // shifts for a deletion and an insertion, as Ixlerio.TextModel.TextPosition.
+    public class __x_xx_x_xx___x__x____xx : IComparable, IEquatable<__x_xx_x_xx___x__x____xx>
     {
+        public readonly int ____xx_x_x_x_x__x_xxx___;
+        public readonly int _xxxxx_x___x____x____xxx;
+
+        public __x_xx_x_xx___x__x____xx(int line, int column)
+        {
+            ____xx_x_x_x_x__x_xxx___ = line;
+            _xxxxx_x___x____x____xxx = column;
+        }
+
+        // No position.
+        public static readonly __x_xx_x_xx___x__x____xx _x__xxx____x___x___xxx_x = new __x_xx_x_xx___x__x____xx(-1, 0);
+
+        // The position delta columns further on the same line.
+        public static __x_xx_x_xx___x__x____xx ___xx_x_xx__xx___x__x_x_(__x_xx_x_xx___x__x____xx position, int delta)
+        {
+            return new __x_xx_x_xx___x__x____xx(position.____xx_x_x_x_x__x_xxx___, position._xxxxx_x___x____x____xxx + delta);
+        }
+
+        public override bool Equals(object obj) => Equals(obj as __x_xx_x_xx___x__x____xx);
+
+        public bool Equals(__x_xx_x_xx___x__x____xx other)
+        {
+            return !ReferenceEquals(other, null) && ____xx_x_x_x_x__x_xxx___ == other.____xx_x_x_x_x__x_xxx___ && _xxxxx_x___x____x____xxx == other._xxxxx_x___x____x____xxx;
+        }
+
+        public override int GetHashCode() => ____xx_x_x_x_x__x_xxx___ * 65536 + _xxxxx_x___x____x____xxx;
+
+        public int CompareTo(object obj)
+        {
+            var other = (__x_xx_x_xx___x__x____xx)obj;
+            if (____xx_x_x_x_x__x_xxx___ != other.____xx_x_x_x_x__x_xxx___)
+            {
+                return ____xx_x_x_x_x__x_xxx___ - other.____xx_x_x_x_x__x_xxx___;
+            }
+
+            return _xxxxx_x___x____x____xxx - other._xxxxx_x___x____x____xxx;
+        }
+
+        public static bool operator >(__x_xx_x_xx___x__x____xx left, __x_xx_x_xx___x__x____xx right) => left.CompareTo(right) > 0;
+
+        public static bool operator <(__x_xx_x_xx___x__x____xx left, __x_xx_x_xx___x__x____xx right) => left.CompareTo(right) < 0;
+
+        public static bool operator >=(__x_xx_x_xx___x__x____xx left, __x_xx_x_xx___x__x____xx right) => left.CompareTo(right) >= 0;
+
+        public static bool operator <=(__x_xx_x_xx___x__x____xx left, __x_xx_x_xx___x__x____xx right) => left.CompareTo(right) <= 0;
+
+        public static bool operator ==(__x_xx_x_xx___x__x____xx left, __x_xx_x_xx___x__x____xx right)
+        {
+            return ReferenceEquals(left, right) || (!ReferenceEquals(left, null) && left.Equals(right));
+        }
+
+        public static bool operator !=(__x_xx_x_xx___x__x____xx left, __x_xx_x_xx___x__x____xx right) => !(left == right);
+
+        // The position after length characters were deleted at start.
+        internal __x_xx_x_xx___x__x____xx _x_x_x_x_x_xx__xxxx__x_x(__x_xx_x_xx___x__x____xx start, int length)
+        {
+            if (start.____xx_x_x_x_x__x_xxx___ != ____xx_x_x_x_x__x_xxx___ || start._xxxxx_x___x____x____xxx >= _xxxxx_x___x____x____xxx)
+            {
+                return this;
+            }
+
+            if (start._xxxxx_x___x____x____xxx + length >= _xxxxx_x___x____x____xxx)
+            {
+                return new __x_xx_x_xx___x__x____xx(____xx_x_x_x_x__x_xxx___, start._xxxxx_x___x____x____xxx);
+            }
+
+            return new __x_xx_x_xx___x__x____xx(____xx_x_x_x_x__x_xxx___, _xxxxx_x___x____x____xxx - length);
+        }
+
+        // The position after text was inserted at start.
+        internal __x_xx_x_xx___x__x____xx ___x_xxx_xxx_x___xx_x_x_(__x_xx_x_xx___x__x____xx start, string text)
+        {
+            if (start > this)
+            {
+                return this;
+            }
+
+            int lineCount = 0, lastNewline = -1;
+            for (int index = text.IndexOf('\n'); index != -1; index = text.IndexOf('\n', index + 1))
+            {
+                lineCount++;
+                lastNewline = index;
+            }
+
+            if (start.____xx_x_x_x_x__x_xxx___ != ____xx_x_x_x_x__x_xxx___)
+            {
+                return lineCount == 0 ? this : new __x_xx_x_xx___x__x____xx(____xx_x_x_x_x__x_xxx___ + lineCount, _xxxxx_x___x____x____xxx);
+            }
+
+            if (lineCount == 0)
+            {
+                return new __x_xx_x_xx___x__x____xx(____xx_x_x_x_x__x_xxx___, _xxxxx_x___x____x____xxx + text.Length);
+            }
+
+            return new __x_xx_x_xx___x__x____xx(____xx_x_x_x_x__x_xxx___ + lineCount, text.Length - lastNewline - 1 + _xxxxx_x___x____x____xxx - start._xxxxx_x___x____x____xxx);
+        }
+    }
+
+    // The state a _xxx___xxxx__xx_xx_____ holds (copied, and locked when the bool is true): five positions, the range
+    // and two flags, under the names its callers use.
+    public class ___xx_____x_xxx____x____
+    {
+        public __x_xx_x_xx___x__x____xx _______x_xxxxx___x_x__ = new __x_xx_x_xx___x__x____xx(0, 0);
+        public __x_xx_x_xx___x__x____xx _____xxx__x____x__x__xx_ = new __x_xx_x_xx___x__x____xx(0, 0);
+        public __x_xx_x_xx___x__x____xx __xxxx_x_x__________xx_x = new __x_xx_x_xx___x__x____xx(0, 0);
+        public __x_xx_x_xx___x__x____xx __xx__x_xx__x_xxx_____x = new __x_xx_x_xx___x__x____xx(0, 0);
+        public __x_xx_x_xx___x__x____xx _x_xxx_x_x___xx_xxx_x___ = new __x_xx_x_xx___x__x____xx(0, 0);
+        public bool _x_x__xxx_x_x_x_xxxx_;
+        public __x_xx_x_xx___x__x____xx _xxx_x___xx_x_x__xx__x_x = __x_xx_x_xx___x__x____xx._x__xxx____x___x___xxx_x;
+        public __x_xx_x_xx___x__x____xx _x_xx_xxxx_x_x_x_x__xxxx = __x_xx_x_xx___x__x____xx._x__xxx____x___x___xxx_x;
+        public bool _x_x____x__x_____x____;
+        public readonly bool IsLocked;
+
+        public ___xx_____x_xxx____x____()
+        {
+        }
+
+        public ___xx_____x_xxx____x____(___xx_____x_xxx____x____ source, bool locked)
+        {
+            _______x_xxxxx___x_x__ = source._______x_xxxxx___x_x__;
+            _____xxx__x____x__x__xx_ = source._____xxx__x____x__x__xx_;
+            __xxxx_x_x__________xx_x = source.__xxxx_x_x__________xx_x;
+            __xx__x_xx__x_xxx_____x = source.__xx__x_xx__x_xxx_____x;
+            _x_xxx_x_x___xx_xxx_x___ = source._x_xxx_x_x___xx_xxx_x___;
+            _x_x__xxx_x_x_x_xxxx_ = source._x_x__xxx_x_x_x_xxxx_;
+            _xxx_x___xx_x_x__xx__x_x = source._xxx_x___xx_x_x__xx__x_x;
+            _x_xx_xxxx_x_x_x_x__xxxx = source._x_xx_xxxx_x_x_x_x__xxxx;
+            _x_x____x__x_____x____ = source._x_x____x__x_____x____;
+            IsLocked = locked;
+        }
+
+        // Takes the positions and flags of a snapshot.
+        public void _xxxxxxx_xx_xxxxx_xx__xx(_xxx___xxxx__xx_xx_____ snapshot)
+        {
+            _______x_xxxxx___x_x__ = snapshot.____xx_xx_x___xxx_xx__x;
+            _____xxx__x____x__x__xx_ = snapshot._x___x____________xx;
+            __xxxx_x_x__________xx_x = snapshot._x_xx_x__x___x___xx___x_;
+            __xx__x_xx__x_xxx_____x = snapshot._x__x____x_x_x___x__x_xx;
+            _x_xxx_x_x___xx_xxx_x___ = snapshot.__x_xx___xxx_xx__xxx_xxx;
+            _x_x__xxx_x_x_x_xxxx_ = snapshot._x__x__xx____xx_xxx_xx_x;
+            _xxx_x___xx_x_x__xx__x_x = snapshot._____xx_xxxxx__x_xxx;
+            _x_xx_xxxx_x_x_x_x__xxxx = snapshot._xxx_x______x_x__x_x__;
+            _x_x____x__x_____x____ = snapshot._x___xx__x__x_xx____xxx_;
+        }
+    }
+
+    // What changed in a document change (first argument of _xx_x__xx_xx_xx__x__xx_x); the members callers name.
+    public enum ______xx_xx_xx_xxx______
+    {
+        _____x_x_x___xxxxx_x____,
+        ___xxxxxx__x_x_x___xxxx,
+        __xx_x_xxxxxxxxxx_xx___x
+    }
+
+    // Where a document change comes from (carried by _xx_x__xx_xx_xx__x__xx_x); the members callers name.
+    public enum _x_x____xxx_x_xxxxx___x_
+    {
+        _____xxx__xx__xx_____xx,
+        __x_x_xxx_x__xx___x____,
+        __xx_x_xx_x_xxx_____x_xx,
+        _x__x_x____xxxx_x__xxx_x,
+        _x__xxx___x_x_x___xx__x_,
+        _x_xx____xxxx__x_x___x_x
     }
 }
