@@ -53,7 +53,6 @@ namespace Ixlerio.______x__xx___xxx______._xx__x___xxx_x_x_xxx_ { }
 namespace Ixlerio.______x__xx___xxx______._xx__x__xx__xx_xx_x___ { }
 namespace Ixlerio.______x__xx___xxx______._xx__x_x__x_x_xxx_x___ { }
 namespace Ixlerio.______x__xx___xxx______._xx_xxxx___x__xx___xx { }
-namespace Ixlerio.______x__xx___xxx______._xxx_________x_x____xxx_ { }
 namespace Ixlerio.______x__xx___xxx______._xxx__x__xxx__xx_ { }
 namespace Ixlerio.______x__xx___xxx______._xxx_x__x_x__xx____xxx_ { }
 namespace Ixlerio.______x__xx___xxx______._xxx_x_x_x____xx__x_x { }
