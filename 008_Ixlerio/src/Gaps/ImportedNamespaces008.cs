@@ -122,6 +122,7 @@ namespace Ixlerio.______xxx___x___x_x___ { }
 namespace Ixlerio.______xxxx_xx__xx_x____.____xxxx_x__x__xxx_x_ { }
 namespace Ixlerio.______xxxx_xx__xx_x____.___xx_____xx___x_x_ { }
 namespace Ixlerio.______xxxxxx__x_xx_x_x_____x { }
+namespace Ixlerio._____x____x_x__xxx___x___.GPIxlerio.DB { }
 namespace Ixlerio._____x___xx_______x__x { }
 namespace Ixlerio._____x__x_xxxxxx_xxxxx { }
 namespace Ixlerio._____x__xx___x_x_x____ { }
@@ -291,6 +292,7 @@ namespace Ixlerio._x___x_x____x___x____x__._x__x_x__x_x_x_x_x_x_____x { }
 namespace Ixlerio._x___x_x____x___x____x__._xx__x_xxx_xxx_xxxx_xx { }
 namespace Ixlerio._x___x_x____x___x____x__._xxx_x_x_x__xx__x_xx_ { }
 namespace Ixlerio._x___x_x____x___x____x__._xxx_xx__xxxx_x_x_x_x_ { }
+namespace Ixlerio._x___x_x__x_xx___xxx__xx.Appenders { }
 namespace Ixlerio._x___x_x_x__x_x_x___x_____ { }
 namespace Ixlerio._x___x_x_xxx_x____xx___ { }
 namespace Ixlerio._x___x_x_xxxxxx____ { }
@@ -320,6 +322,8 @@ namespace Ixlerio._x__x__xxxx_x__xxxxxxxx { }
 namespace Ixlerio._x__x__xxxxx__x__xx__x_x_ { }
 namespace Ixlerio._x__x__xxxxxx__x___x__x_ { }
 namespace Ixlerio._x__x__xxxxxx__x___x__x_.___x__x___x_____xx__ { }
+namespace Ixlerio._x__x_x__x_x____xxx__x___.Serializers { }
+namespace Ixlerio._x__x_x__x_x____xxx__x___.Serializers.Pictures { }
 namespace Ixlerio._x__x_x_x_xxx__xx_xx_x { }
 namespace Ixlerio._x__x_xx_x__x_x_____xx.___x___xx_____xx_x___x { }
 namespace Ixlerio._x__x_xx_xx____x__xxxxx_xx__ { }
@@ -335,6 +339,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x._xxxxxxx__xx_x_xx___x_ { }
 namespace Ixlerio._x__xxx_x__xx__xxxxxx { }
 namespace Ixlerio._x__xxx_xx___x_x__x { }
 namespace Ixlerio._x__xxx_xx___xx_x__xx____ { }
+namespace Ixlerio._x__xxxxx_x_xxxxx_x__x.SearchParsers { }
 namespace Ixlerio._x__xxxxxxxxxx_x__x_x_xx { }
 namespace Ixlerio._x_x_____xx_x__x____xxxx { }
 namespace Ixlerio._x_x___x_x_xxxx_xx_ { }
@@ -467,6 +472,7 @@ namespace Ixlerio._xxx__x_xxxx_____xx { }
 namespace Ixlerio._xxx__xx____xxx_x_x_x__._xx_xxx_xxxx_x_xxxxx_x { }
 namespace Ixlerio._xxx__xxx_xx_xxx__x_x { }
 namespace Ixlerio._xxx_x________x_x_xxxxx { }
+namespace Ixlerio._xxx_x____x_x_x_x__xx.Design { }
 namespace Ixlerio._xxx_x___x_x___.______x_x { }
 namespace Ixlerio._xxx_x__x__x__x_xx___._xx__xxxx__x_xx { }
 namespace Ixlerio._xxx_x__xxx___x___x_xxx.____xxxxx_x_____xxxxxx { }
@@ -538,6 +544,7 @@ namespace WelreLio.Models._x_x_x_x_x_x___x__x___ { }
 namespace WelreLio.Models._xx___x__x___x_x___x__ { }
 namespace WelreLio.Models._xx__xx____x___x_xx___ { }
 namespace WelreLio.Models._xxx_x_xx_x_xx__x_xx_x { }
+namespace WelreLio.Sys.Puzzler { }
 namespace WelreLio.Sys.__x__x_xx__xxx___x_x_ { }
 namespace WelreLio.Sys.__xxxxx_x___xxx_xx__xx { }
 namespace WelreLio.Sys._x_x___x_xxxxx_xx_x_x { }
@@ -547,6 +554,7 @@ namespace WelreLio.Sys._x_xxx__xxxx_xxxx_x_xxxx_x._xxxx_xxxxx___x_xxxx_x { }
 namespace WelreLio.Sys._xxx_xx_x_x_x_x__x_x_x { }
 namespace WelreLio.Sys._xxx_xx_xxx__x___xxxx_x._xxxx_x_xxxxx_xx__x_x___ { }
 namespace WelreLio.Sys._xxxx_xx____x_xxxx { }
+namespace WelreLio.SysEnsure { }
 namespace WelreLio.Windows.__x___x_x_x__x_x_x_x__ { }
 namespace WelreLio.Windows.__x___x_xxx__x_x____x_ { }
 namespace WelreLio.Windows._x____x_______xx_x_xx { }
@@ -787,6 +795,7 @@ namespace WelreLio._xxxxxx_xx_xxxxxx.__x_xxxx_x_x_xx_____x_ { }
 namespace WelreLio._xxxxxxxxx_xx________x__ { }
 namespace WelreLio._xxxxxxxxx_xx________x__._x_x_xx__xx_xxxx__x_xxxx { }
 namespace WelreLio._xxxxxxxxx_xx________x__._x_x_xx__xx_xxxx__x_xxxx._xxxxx____x__xx__x_xx_ { }
+namespace WelreLioSkiaCommon { }
 namespace ___________x_x_xx__x___ { }
 namespace _______x_x__x______x______ { }
 namespace _______xxx__________xx_x__ { }
@@ -887,5 +896,3 @@ namespace _xxxx_x_x_x___x_xxxx_x__ { }
 namespace _xxxxx_xx__x__x_xx_xx_x_ { }
 namespace _xxxxx_xx_x___x____x { }
 namespace _xxxxx_xx_x__x_x__xxxx { }
-namespace WelreLio.SysEnsure { }
-namespace WelreLio.Sys.Puzzler { }
