@@ -176,3 +176,52 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
         _xx_x__xxxxxxx_x_xxxx
     }
 }
+
+namespace Ixlerio.__xxxx__xx__x_xxxxxx___
+{
+    // The kind of a format change; the members its callers name.
+    public enum _x_xxxx_x__x__xxx_____x
+    {
+        _______xx__xx_____x_x__x,
+        ______x___x___xxxxxxxxx,
+        _____x_x________x__xx_xx,
+        ____x__xxx_x_xx___xxxxx_,
+        ___x___xxxx_____x_xx_x,
+        ___xx____xx_xx___xxx____,
+        ___xx_x__xx_xxx___xxxx__,
+        ___xx_x_x_x_x___x_xxx_x_,
+        ___xx_xx___________xxx__,
+        ___xxxxx__xx___x_____xx,
+        __x____x_x__xx__xxxxx_x,
+        __x__x_xxx_xxx__x__x____,
+        __x__xx_x_x__x__xx_____,
+        __x_x__xx_xxxx___xxx_xxx,
+        __x_xxx__x____xxxxx____,
+        __xx___x____x_x_x_xx,
+        __xxx______x_xx__x_x___x,
+        __xxx__xxx_xx___x_xx_xxx,
+        __xxxx_xxxx__xxx_xxxx__x,
+        _x___xxx___xxxxxxxxx_xxx,
+        _x__x__xxx__x___x_xxxxx_,
+        _x__xx__x__x__xx_xxx,
+        _x__xx_x__xx____x_xxx_,
+        _x__xxxxxxxxxx_xx____xx_,
+        _x_x_xx_xx_x_x___x,
+        _x_xx_xxx_x___x_xx______,
+        _xx__x_____xxxxx_xx_x_xx,
+        _xx__x__xxx_x___xx______,
+        _xx__xxxx___xx_xx___x_,
+        _xx_x_x_xxx__x___xxxx,
+        _xx_x_xx_x_xx___x_xxxxxx,
+        _xxx___x_x_xx_x__x__xx,
+        _xxx__xxx__x_x_x_xx___xx,
+        _xxx_x_x_xx___x___xxx__
+    }
+
+    // A format change: its kind and whether it switches the format on (counted by _xx___xxxxxxx__x_x__x).
+    public class ___x_xxxxxxx_xx_xxx_xxxx
+    {
+        public _x_xxxx_x__x__xxx_____x __xxxxx_x__xxx_x_xx___xx;
+        public bool __xx_x____x_x_x_x__x_xx_;
+    }
+}
