@@ -2,10 +2,11 @@
 // action classes and declared nowhere. Members are the ones its subclasses override; an action runs through Run,
 // which asks its rules (IsEnabled, CanExecute) first.
 using System;
+using WelreLio.ViewModels.Menu;
 
 namespace WelreLio.Desktop.Actions
 {
-    public abstract class ActionBase
+    public abstract partial class ActionBase
     {
         private string _id;
 
@@ -40,13 +41,21 @@ namespace WelreLio.Desktop.Actions
 
         public virtual bool CanExecute(ActionContext context) => true;
 
-        public virtual bool IsEnabled(ActionContext context) => CanExecute(context);
+        public virtual bool IsEnabled(ActionContext context) => context switch
+        {
+            BrainMenuHierarchyItem item => IsEnabled(item),
+            KeyboardHandlingResult keyboardResult => IsEnabled(keyboardResult),
+            _ => CanExecute(context)
+        };
+
+        /// <summary>Whether the action can run from the brain menu's item.</summary>
+        public virtual bool IsEnabled(BrainMenuHierarchyItem item) => CanExecute(item);
 
         public virtual bool IsVisible(ActionContext context) => true;
 
         public virtual bool IsAvailable(ActionContext context) => true;
 
-        public virtual string GetTitle(ActionContext context) => Title;
+        public virtual string GetTitle(ActionContext context) => context is KeyboardHandlingResult keyboardResult ? GetTitle(keyboardResult) : Title;
 
         public virtual string GetText(ActionContext context) => GetTitle(context);
 
@@ -54,7 +63,7 @@ namespace WelreLio.Desktop.Actions
 
         public virtual string GetTooltip(ActionContext context) => Tooltip;
 
-        public virtual string GetDescription(ActionContext context) => GetTooltip(context);
+        public virtual string GetDescription(ActionContext context) => context is KeyboardHandlingResult keyboardResult ? GetDescription(keyboardResult) : GetTooltip(context);
 
         /// <summary>Runs the action when its rules allow it; answers whether it ran.</summary>
         public bool Run(ActionContext context)
@@ -67,7 +76,18 @@ namespace WelreLio.Desktop.Actions
 
         protected virtual void Execute(ActionContext context)
         {
-            OnExecute(context);
+            if (context is BrainMenuHierarchyItem item)
+                Execute(item);
+            else if (context is KeyboardHandlingResult keyboardResult)
+                Execute(keyboardResult);
+            else
+                OnExecute(context);
+        }
+
+        /// <summary>Runs the action from the brain menu's item.</summary>
+        protected virtual void Execute(BrainMenuHierarchyItem item)
+        {
+            OnExecute(item);
         }
 
         protected virtual void OnExecute(ActionContext context)
