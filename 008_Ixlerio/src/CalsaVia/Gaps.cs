@@ -36,3 +36,18 @@ namespace CalsaVia
         public SKPoint Center;
     }
 }
+
+namespace Ixlerio.Wrapper
+{
+    /// <summary>A modifier key (counted per key by CalsaVia.ModKeyDB).</summary>
+    public enum ModKey
+    {
+    }
+
+    /// <summary>A key event of the editor's wrapper view: the modifier key and whether it was pressed.</summary>
+    public class IxlerioKeyArgs
+    {
+        public ModKey ModKey;
+        public bool Pressed;
+    }
+}
