@@ -6,4 +6,5 @@ global using _xxxxxx__xx__x_x_x_xxx_ = Ixlerio.TextAlignment;
 global using _x_xx_xxx_x___xx____xxx_ = Ixlerio.TextAlignment;
 global using __x___x__x__x_____xx_xx_ = Ixlerio.TextAlignment;
 global using __x____x____xxxx___xxx_x = Ixlerio.TextAlignment;
+global using _x__xx__xx__xx_xx_xxxxx = Ixlerio.TextAlignment;
 global using __xxx__x___x_x_x_xxxxx_ = Ixlerio.BlockType;

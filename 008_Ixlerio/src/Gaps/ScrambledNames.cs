@@ -10,3 +10,17 @@ namespace DocumentRendering.Formatting
     {
     }
 }
+
+namespace Ixlerio
+{
+    // The kinds of two settings of Ixlerio.Settings (Mode and Style), named with one member each.
+    public enum ___x_x_x_xxxxx_xxx_x_x__
+    {
+        __xx__xxx__xxxxxxxx___xx
+    }
+
+    public enum ______xx___x___x____xx_x
+    {
+        _x_xxx_xxxxxx_xx_x__x
+    }
+}
