@@ -985,7 +985,6 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx.__x__x___xx_xxx_x_xx_x_ { }
 namespace WelreLio.____x___xxxxx_x_xx_xxxx.__x_xxxxx_x_xx_x_xx_x { }
 namespace WelreLio.____x___xxxxx_x_xx_xxxx.__xxxx_xxxx_xxx { }
 namespace WelreLio.____x___xxxxx_x_xx_xxxx._x___x_xxx__x_x__x__x { }
-namespace WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.__xx_____xxxx__xxx_x { }
 namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._x_xx__x_xx__x___xx_x_x { }
 namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxxx_x__xxx_xx_x___xx_ { }
 namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxxxx_x__x_xx_x_xxx_____x { }
@@ -2260,7 +2259,6 @@ namespace WelreLio._x_xxx__xx_xxx___._x_xxx__xxxxx___x_xx.____xx___x_xx____x_x__
 namespace WelreLio._x_xxx__xx_xxx___._x_xxx__xxxxx___x_xx._xx_xx_x__x_xx__x__xx__ { }
 namespace WelreLio._x_xxx__xx_xxx___._x_xxx_xx_xxx_xx__ { }
 namespace WelreLio._x_xxx__xx_xxx___._x_xxxxx_x_xxx_x__x__x { }
-namespace WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_ { }
 namespace WelreLio._x_xxx__xx_xxx___._xx__x_x_xx_xxxx____x_xx_ { }
 namespace WelreLio._x_xxx__xx_xxx___._xx__x_x_xx_xxxx____x_xx_._xx_____x_xxxxxxx__ { }
 namespace WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x__x_xx_xxx__x_xx___ { }
@@ -2511,7 +2509,6 @@ namespace WelreLio._xxx_____xx_x_x_xx__x.__xxxx_xxx_x______x_x___ { }
 namespace WelreLio._xxx_____xx_x_x_xx__x._xx____x_xxxx__x { }
 namespace WelreLio._xxx_____xx_x_x_xx__x._xxxx_x_xxx_x_x_x_x__ { }
 namespace WelreLio._xxx_____xx_x_x_xx__x._xxxx_xx___xx_x_x___xx__ { }
-namespace WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx { }
 namespace WelreLio._xxx_____xx_x_x_xx__x._xxxxx_xx_____x_xx { }
 namespace WelreLio._xxx_____xx_x_x_xx__x._xxxxxxx______x_xx__x_x { }
 namespace WelreLio._xxx_____xx_x_x_xx__x._xxxxxxx______x_xx__x_x.__xx__x_x_xxx__x_x_xx__x { }
@@ -2657,7 +2654,6 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x { }
 namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxxx_xx_x_._x_x_x_x___xx_xxx_xxxx { }
 namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x_xxxx__xx____x_____ { }
 namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx__x_xx_xx___ { }
-namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx { }
 namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x__x_xx____x__xxxx_x { }
 namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_xx__x__xx___x_x_x_xx_ { }
 namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xx__xxxx_x_xxxx_x___x__ { }
@@ -2757,9 +2753,6 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._x_xxxx_____xx_xxx_ { }
 namespace WelreLio._xxxxx_xxxx__x_xx____x._x_xxxxxxxxxx__xxxx__xx { }
 namespace WelreLio._xxxxx_xxxx__x_xx____x._xx____x { }
 namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx__xx_xxx____x__x_x.__xxxxx_xxx_x_xx__x { }
-namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x { }
-namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_x_x__xx____x_ { }
-namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____ { }
 namespace WelreLio._xxxxx_xxxx__x_xx____x._xxxxx_____x___xxxxxx_ { }
 namespace WelreLio._xxxxx_xxxx__x_xx____x._xxxxxx_x___xxx_xxxx_x_ { }
 namespace WelreLio._xxxxx_xxxx__x_xx____x._xxxxxxx_x__x_xx_ { }
@@ -3458,11 +3451,6 @@ namespace WelreLio._xx_x___xx__x___x_xx__xx { }
 namespace WelreLio._xx_x___xx__x___x_xx__xx._xxx_x___xx_xxx__xxx { }
 namespace WelreLio._xx_x___xx__x___x_xx__xx._xxx_x___xx_xxx__xxx._xxx_x_xxx_x_x_xxx { }
 namespace WelreLio._xx_x___xx__x___x_xx__xx._xxx_x___xx_xxx__xxx._xxxx__x_x_x__x { }
-namespace WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx { }
-namespace WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___ { }
-namespace WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x { }
-namespace WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._____x_x__x___x_x__xxx { }
-namespace WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._xx__x_x__x_xxxx___xx { }
 namespace WelreLio._x_x___x________xxx_x { }
 namespace WelreLio._x_x___x________xxx_x._xx_xx__xx_x_xx_________xx { }
 namespace WelreLio._xx_x___x___x_x_______._xxxx_x_x___xx_x___xx__ { }
@@ -3484,3 +3472,9 @@ namespace WelreLio.Search._xxxx_x_xx__xxxx___xx._x____xx__xx_xx_x_ { }
 namespace WelreLio.Sys._______x___x___x_x { }
 namespace WelreLio.Sys._______x___x___x_x.__xxx_x____xx__xxx___xx { }
 namespace WelreLio.Win32 { }
+namespace WelreLio.Desktop.Data_Exchange { }
+namespace WelreLio.Desktop.Editing { }
+namespace WelreLio.Desktop.Panels { }
+namespace WelreLio.Desktop.Services { }
+namespace WelreLio.Desktop.Ticket { }
+namespace WelreLio.Sys.Tasks { }
