@@ -20,7 +20,7 @@ namespace LorroTo
 
         private event System.EventHandler Ticked;
 
-        private static System.Collections.Generic.HashSet<WelreLio.Core.IStageView> _views = new System.Collections.Generic.HashSet<WelreLio.Core.IStageView>();
+        private static System.Collections.Generic.HashSet<IStageView> _views = new System.Collections.Generic.HashSet<IStageView>();
 
         private static AnimationTimer _instance = null;
 
@@ -44,7 +44,7 @@ namespace LorroTo
             }
         }
 
-        public static void Subscribe(System.EventHandler handler, WelreLio.Core.IStageView view)
+        public static void Subscribe(System.EventHandler handler, IStageView view)
         {
             Instance.AddListener(handler);
             if (view != null)
@@ -53,7 +53,7 @@ namespace LorroTo
             }
         }
 
-        public static void Unsubscribe(System.EventHandler handler, WelreLio.Core.IStageView view)
+        public static void Unsubscribe(System.EventHandler handler, IStageView view)
         {
             Instance.RemoveListener(handler);
             if (view != null)
