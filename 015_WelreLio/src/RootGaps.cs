@@ -30,8 +30,9 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_
 
 // WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x is a class (files take it with `using static`, read two static
 // flags from it and keep an instance of it), which GlobalUsings.cs imported as a namespace; token alignment of the themed
-// controls with their readable twins pairs it with the client info (IsMac, IsWindows). Declared nowhere: its static flags
-// answer as the built WelreLio.Core.ClientInfo does; partial, so the client-info instance side can join it where 014 has it.
+// controls with their readable twins Controls/Styled*.cs pairs it with Platform (IsMac, IsWindows), the client info's flags
+// (Widgets/Styled*.cs, another version, ask PlatformInfo.IsGtk at the second place). Declared nowhere: its static flags answer
+// as the built WelreLio.Core.ClientInfo does; partial, so the client-info instance side can join it where 014 has it.
 namespace WelreLio._xx__xx__x_x_x___x__xxx_
 {
     public sealed partial class _x_x___x_x_xx_xx_x_xx__x
