@@ -503,6 +503,11 @@ namespace WelreLio.DataExport.Progress { }
 namespace WelreLio.DataTransfer.Exporters { }
 namespace WelreLio.DataTransfer.Progress { }
 namespace WelreLio.Database { }
+namespace WelreLio.Desktop.Data_Exchange { }
+namespace WelreLio.Desktop.Editing { }
+namespace WelreLio.Desktop.Panels { }
+namespace WelreLio.Desktop.Services { }
+namespace WelreLio.Desktop.Ticket { }
 namespace WelreLio.Date { }
 namespace WelreLio.DependencyInjection { }
 namespace WelreLio.DesktopCommon.Commands { }
@@ -729,6 +734,7 @@ namespace WelreLio.Sys.Models.EventBus { }
 namespace WelreLio.Sys.Options { }
 namespace WelreLio.Sys.Results { }
 namespace WelreLio.Sys.Serialization { }
+namespace WelreLio.Sys.Tasks { }
 namespace WelreLio.Sys.Threading { }
 namespace WelreLio.Sys.Updates { }
 namespace WelreLio.Sys.___ { }
@@ -3479,9 +3485,3 @@ namespace WelreLio.Search._xxxx_x_xx__xxxx___xx._x____xx__xx_xx_x_ { }
 namespace WelreLio.Sys._______x___x___x_x { }
 namespace WelreLio.Sys._______x___x___x_x.__xxx_x____xx__xxx___xx { }
 namespace WelreLio.Win32 { }
-namespace WelreLio.Desktop.Data_Exchange { }
-namespace WelreLio.Desktop.Editing { }
-namespace WelreLio.Desktop.Panels { }
-namespace WelreLio.Desktop.Services { }
-namespace WelreLio.Desktop.Ticket { }
-namespace WelreLio.Sys.Tasks { }
