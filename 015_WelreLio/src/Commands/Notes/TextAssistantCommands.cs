@@ -1,5 +1,5 @@
 // Gap: the note commands of Commands/Notes (Print, ReplacePrevious ...) run on the text assistant that shows the note;
-// TextAssistantCommandBase and TextAssistant are declared nowhere in the tree. Written from these callers with only
+// TextAssistantCommandBase, PropertyBrowserCommand and TextAssistant are declared nowhere in the tree. Written from these callers with only
 // the members they call; the assistant window that implements them is not in the tree.
 namespace WelreLio.CoreUi
 {
@@ -7,6 +7,14 @@ namespace WelreLio.CoreUi
     public abstract class TextAssistantCommandBase
     {
         public abstract void Run(TextAssistant parent);
+
+        /// <summary>The command's check mark in the menu of the window.</summary>
+        public virtual bool IsChecked(MenuWindow window) => false;
+    }
+
+    /// <summary>A note command that shows the note's target in the property browser.</summary>
+    public abstract class PropertyBrowserCommand : TextAssistantCommandBase
+    {
     }
 
     /// <summary>The text assistant as the note commands reach it.</summary>
@@ -16,11 +24,20 @@ namespace WelreLio.CoreUi
         public abstract ITextAssistantBuffer textBuffer { get; }
 
         public abstract void Print();
+
+        /// <summary>Shows the assisted note's target (or its first target) in the property browser.</summary>
+        public abstract void OpenInPropertyBrowser(bool forFirstTarget);
+
+        /// <summary>Opens what the property browser shows in the system's browser.</summary>
+        public abstract void OpenInExternalBrowser();
     }
 
     public interface ITextAssistantBuffer
     {
         /// <summary>Repeats (or, with undo, takes back) the last replacement.</summary>
         void RedoReplacing(bool undo);
+
+        /// <summary>Shows or hides the word count of the text (AssemblyState.Preferences.ShowWordCount).</summary>
+        void ToggleShowWordCount();
     }
 }
