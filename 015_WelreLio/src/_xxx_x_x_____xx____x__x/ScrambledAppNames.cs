@@ -45,6 +45,12 @@ namespace WelreLio._xxx_x_x_____xx____x__x
         internal static bool ______x__x____xxxx__xxx_ => WelreLio.DesktopIntegration.UseAlternateLabels;
     }
 
+    public partial class _x_____x_x__x_xx_xxx_xx
+    {
+        /// <summary>The menu item styler as ThemedCheckBoxMenuItem calls it here; its twin in WelreLio.Widgets calls MenuStyling.Apply.</summary>
+        internal static void _x___x_xx_xx_x_xx__x__x_(Xwt.MenuItem item) => WelreLio.Widgets.MenuStyling.Apply(item);
+    }
+
     internal static class _x_xx____xxxxxxxx_xx__
     {
         public static Xwt.Drawing.Color _xx_xx_x_xxxxxx_xxxxx_xx => WelreLio.ThemeColors.Foreground;
