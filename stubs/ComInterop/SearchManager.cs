@@ -11,7 +11,9 @@ namespace Microsoft.Search.Interop
 
     public interface ISearchCatalogManager
     {
-        ISearchCrawlScopeManager GetCrawlScopeManager();
+        // The crawl scope manager comes back as a COM object: each caller casts it to its own embedded copy of the
+        // interface (NoPIA: 006's ISearchCrawlScopeManager carries [TypeIdentifier]).
+        dynamic GetCrawlScopeManager();
     }
 
     public class CSearchManager : ISearchManager
@@ -33,7 +35,7 @@ namespace Microsoft.Search.Interop
             readonly List<(string Url, bool Include, uint FollowFlags)> pending = new List<(string, bool, uint)>();
             readonly List<(string Url, bool Include, uint FollowFlags)> saved = new List<(string, bool, uint)>();
 
-            public ISearchCrawlScopeManager GetCrawlScopeManager() => this;
+            public dynamic GetCrawlScopeManager() => this;
 
             public void AddDefaultScopeRule(string pszUrl, int fInclude, uint fFollowFlags)
             {
