@@ -1,4 +1,4 @@
-// Join: the text lookup this folder's files call as _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(key, 0, false) is Localization.GetText
+// Join: the text lookup this folder's files call as _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(key, 0, false) and with arguments is Localization.GetText
 // (token alignment of this folder's files against their readable twins pairs the two names); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio._x_xxx__xx_xxx___
@@ -6,5 +6,9 @@ namespace WelreLio._x_xxx__xx_xxx___
     public static class _xx___x_xx__x__xx_xxxxx_
     {
         public static string _x__x_x__x__x_xxxx_x_x_x(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
+
+        public static string _x__x_x__x__x_xxxx_x_x_x(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
+
+        public static string _x__x_x__x__x_xxxx_x_x_x(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
     }
 }

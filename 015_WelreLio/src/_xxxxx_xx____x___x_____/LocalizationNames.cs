@@ -1,4 +1,4 @@
-// Join: the text lookup this folder's files call as _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(key, 0, false) is Localization.GetText
+// Join: the text lookup this folder's files call as _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(key, 0, false) and with arguments is Localization.GetText
 // (token alignment of this folder's files against their readable twins pairs the two names); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__
@@ -6,5 +6,9 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     public static class _x___x_xx____xxx_x_xxx__
     {
         public static string ___x___xxx_x_______xxxx(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
+
+        public static string ___x___xxx_x_______xxxx(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
+
+        public static string ___x___xxx_x_______xxxx(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
     }
 }
