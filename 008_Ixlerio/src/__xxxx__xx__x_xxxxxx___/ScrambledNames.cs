@@ -1,12 +1,15 @@
 // Types and namespaces that files of this part name and no file declares (under any name: no twin
 // found), each with only what its callers use; scrambled names as the callers write them.
 
-// The text position and the box state of this folder are also named, unqualified, by CalsaVia.ContainerBox
-// and CalsaVia.EncodedDiffArgs (the same version of the editor).
+// The text position, the box state, the change enums and the format token of this folder are also named,
+// unqualified, by CalsaVia.ContainerBox, CalsaVia.EncodedDiffArgs and Ixlerio.Styling.StyleScopes (the same
+// version of the editor).
 global using __xxx_x___x__xxx__x_x_xx = Ixlerio.__xxxx__xx__x_xxxxxx___.__xxx_x___x__xxx__x_x_xx;
 global using ____x_x_xxx__xx___x__x_x = Ixlerio.__xxxx__xx__x_xxxxxx___.____x_x_xxx__xx___x__x_x;
 global using _xxxx_x_______x___x___x = Ixlerio.__xxxx__xx__x_xxxxxx___._xxxx_x_______x___x___x;
 global using _x_xx__xxxx_x__xx____xxx = Ixlerio.__xxxx__xx__x_xxxxxx___._x_xx__xxxx_x__xx____xxx;
+global using ___x_xxxxxxx_xx_xxx_xxxx = Ixlerio.__xxxx__xx__x_xxxxxx___.___x_xxxxxxx_xx_xxx_xxxx;
+global using _x_xxxx_x__x__xxx_____x = Ixlerio.__xxxx__xx__x_xxxxxx___._x_xxxx_x__x__xxx_____x;
 using System;
 
 namespace Ixlerio.__xxxx__xx__x_xxxxxx___
@@ -218,10 +221,27 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
         _xxx_x_x_xx___x___xxx__
     }
 
-    // A format change: its kind and whether it switches the format on (counted by _xx___xxxxxxx__x_x__x).
+    // A format token: its kind, offset, whether it switches the format on, and its two texts (counted by
+    // _xx___xxxxxxx__x_x__x, read by Ixlerio.Styling.StyleScopes).
     public class ___x_xxxxxxx_xx_xxx_xxxx
     {
         public _x_xxxx_x__x__xxx_____x __xxxxx_x__xxx_x_xx___xx;
+        public int ___x__x__xx____x__xxx_xx;
         public bool __xx_x____x_x_x_x__x_xx_;
+        public string _xx___x_xxx_xx__xx_xx__;
+        public string _x__x______x__xxxxxx__;
+
+        public ___x_xxxxxxx_xx_xxx_xxxx()
+        {
+        }
+
+        public ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x kind, int offset, bool on, string firstText, string secondText)
+        {
+            __xxxxx_x__xxx_x_xx___xx = kind;
+            ___x__x__xx____x__xxx_xx = offset;
+            __xx_x____x_x_x_x__x_xx_ = on;
+            _xx___x_xxx_xx__xx_xx__ = firstText;
+            _x__x______x__xxxxxx__ = secondText;
+        }
     }
 }
