@@ -1,3 +1,4 @@
+using System;
 using SkiaSharp;
 
 // Types and members that the CalsaVia files name and no file declares; only what they use.
@@ -64,6 +65,102 @@ namespace CalsaVia
             private int _xxx_x_xx_x__xx_xx_xx___;
             private int ___xx_____x____x_xxx_x;
             private ActionStatus __xx___x_x__x_x__x_xx;
+        }
+    }
+}
+
+namespace CalsaVia
+{
+    // The undo records of CalsaVia.UndoManager (declared nowhere): what a step is, in which mode a step is
+    // recorded or applied, the node a step changes, and the object the steps are applied to.
+
+    /// <summary>The kind of an undo step: a group's begin or end, a change of a value, or of the structure.</summary>
+    public enum UndoStepKind
+    {
+        GroupBegin,
+        GroupEnd,
+        ValueChange,
+        StructureChange
+    }
+
+    /// <summary>How a step is recorded (UndoManager.Record) or applied (UndoTarget).</summary>
+    public enum UndoMode
+    {
+        None,
+        Normal,
+        Restore,
+        Undoing,
+        Redoing
+    }
+
+    /// <summary>The state a step was recorded in, handed back when the step is applied.</summary>
+    public class UndoContext
+    {
+    }
+
+    /// <summary>A node by its index in the document; references to later nodes move when nodes are inserted
+    /// or removed (UndoManager.UpdateReferences).</summary>
+    public struct NodeId : IEquatable<NodeId>
+    {
+        public readonly int Index;
+
+        public NodeId(int index)
+        {
+            Index = index;
+        }
+
+        public bool Equals(NodeId other) => Index == other.Index;
+
+        public override bool Equals(object obj) => obj is NodeId other && Equals(other);
+
+        public override int GetHashCode() => Index;
+    }
+
+    /// <summary>What the undo steps are applied to.</summary>
+    public interface UndoTarget
+    {
+        NodeId ApplyValueChange(NodeId id, object value, UndoMode mode, UndoContext context, out object previousValue, out bool changed, bool silent, bool force);
+
+        void ApplyStructureChange(NodeId id, object payload, UndoMode mode, UndoContext context, out bool changed);
+
+        void OnGroupCompleted();
+    }
+
+    /// <summary>One undo step: a group marker with its name, or a change of the node TargetId (its value, or a
+    /// structure payload), with the context it was recorded in.</summary>
+    public class UndoStep
+    {
+        public UndoStepKind Kind;
+        public UndoContext Context;
+        public string GroupName;
+        public NodeId TargetId;
+        public object Value;
+        public object Payload;
+
+        public static UndoStep CreateGroupBegin(UndoContext context, string groupName)
+        {
+            return new UndoStep { Kind = UndoStepKind.GroupBegin, Context = context, GroupName = groupName };
+        }
+
+        public static UndoStep CreateGroupEnd(UndoContext context, string groupName)
+        {
+            return new UndoStep { Kind = UndoStepKind.GroupEnd, Context = context, GroupName = groupName };
+        }
+
+        // Whether the step changes a node from first to second (group markers change none).
+        public bool References(NodeId first, NodeId second)
+        {
+            return (Kind == UndoStepKind.ValueChange || Kind == UndoStepKind.StructureChange)
+                && TargetId.Index >= first.Index && TargetId.Index <= second.Index;
+        }
+
+        // Moves the step's node by offset when it lies after id (nodes inserted or removed at id).
+        public void UpdateReference(NodeId id, int offset)
+        {
+            if ((Kind == UndoStepKind.ValueChange || Kind == UndoStepKind.StructureChange) && TargetId.Index > id.Index)
+            {
+                TargetId = new NodeId(TargetId.Index + offset);
+            }
         }
     }
 }

@@ -300,6 +300,7 @@ namespace CalsaVia
 
         private static string Unscramble(string text, string seed)
         {
+          if (seed.Length < 4) return text;
           char key = (char) ((int) seed[0] + (int) seed[1] + (int) seed[2] + (int) seed[3]);
           char[] charArray = text.ToCharArray();
           for (int index = 0; index < charArray.Length; ++index)
