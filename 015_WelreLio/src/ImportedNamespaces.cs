@@ -1323,7 +1323,6 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__.__xxx__xxx_x__xx { }
 namespace WelreLio.___xx_x_x_x_x__xx____x__.__xxx__xxx_x__xx_._x_x___x_x_ { }
 namespace WelreLio.___xx_x_x_x_x__xx____x__._x____x___x_xx__x_xx__ { }
 namespace WelreLio.___xx_x_x_x_x__xx____x__._x____xxx__xxx_xx___x_ { }
-namespace WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__ { }
 namespace WelreLio.___xx_x_x_x_x__xx____x__._x__xx_x___xxxx_ { }
 namespace WelreLio.___xx_x_x_x_x__xx____x__._x__xxxx_xx_xx___x_xxxx_ { }
 namespace WelreLio.___xx_x_x_x_x__xx____x__._x_x_x___x_x_x__x_xx_____.__x____xxx_ { }

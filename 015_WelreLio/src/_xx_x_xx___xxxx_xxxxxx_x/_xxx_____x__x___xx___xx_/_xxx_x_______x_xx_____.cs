@@ -3,7 +3,7 @@ using Ixlerio.___x_______x_xxx_x__x____x_;
 using WelreLio.__x_xx___x_x____x_____.___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_;
 using WelreLio.___x_xx___x_x____x__x_.______x___x___x___x_x;
 using WelreLio.___xx_x_x_x_x__xx____x__._xxx____xx_xx____xx_x;
-using WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__;
+using static WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__;
 using WelreLio.__x_xx___x_x____x_____._x__x______xx__x__x___;
 using WelreLio.___xxxx_xx______xx__x__._________x___x__x___;
 
