@@ -4,6 +4,7 @@ using System.Collections.Specialized;
 using System.Data;
 using System.IO;
 using System.Text;
+using System.Threading;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;

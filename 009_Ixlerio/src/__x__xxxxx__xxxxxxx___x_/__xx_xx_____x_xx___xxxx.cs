@@ -24,6 +24,7 @@ using Point = System.Windows.Point;
 
 namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
 {
+	using Canvas = System.Windows.Controls.Canvas; // the namespace Ixlerio.Canvas would hide it here
 	public class __xx_xx_____x_xx___xxxx : Canvas, IIxlerioWrapperView
 	{
 		private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Log;
