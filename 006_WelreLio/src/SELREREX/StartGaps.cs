@@ -5,6 +5,16 @@ using System.IO;
 
 namespace WelreLio.Support
 {
+    public static class LogDirectory
+    {
+        public static class Names
+        {
+            // the folder of the logs under the application data directory (the client's diagnostics read
+            // ApplicationDataDirectory/Logs/Output.log: 010 Client/DiagnosticsManager.cs)
+            public const string LOG_DIRECTORY_NAME = "Logs";
+        }
+    }
+
     // The start's unhandled-exception handlers log through here: where the exception came from, and whether it ends the process.
     public static class ExceptionLogging
     {

@@ -414,7 +414,7 @@ namespace SELREREX
             var desktopCoreContainer = new CentralManagerV3(dependencyResolver);
             StaticHelpers.ApplicationDIOperations.RegisterDIObjectsForAppStartUp(diContainer, desktopCoreContainer, applicationPath);
 
-            ((ICentralManagerV3)desktopCoreContainer).Initialize(null);
+            ((ICentralManagerV3)desktopCoreContainer)._x____x_xx_xxx__x_xxxx(null);
 
             var specialUserFolder = dependencyResolver.Resolve<IPreferencesProvider>().SpecialUserFolder;
             // The default folder is mapped to null so that no save-directory override is applied

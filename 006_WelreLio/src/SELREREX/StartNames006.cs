@@ -1,0 +1,6 @@
+// Join: the Windows start's names for the core's start objects, which the macOS start (005 AppDelegate.2.cs) builds in the
+// same order under their built names: the services object made on the container's resolver (014 CoreStartNames.cs; 005
+// AppDelegate.cs calls it TinyIoCBootstrapper), and the client's dependencies interface it is told through how to run work
+// on the UI thread (010 ClientDependencies.cs; AppDelegate.cs: CoreImpl.InvokeOnMainThread).
+global using CentralManagerV3 = WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x;
+global using ICentralManagerV3 = WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x;
