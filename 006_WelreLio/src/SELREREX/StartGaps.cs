@@ -29,6 +29,15 @@ namespace WelreLio.Support
 
 namespace WelreLio.Support.Files
 {
+    // The folders the start works out (application data, its temporary folder, the default brains folder) and registers
+    // for the services to resolve.
+    public class ApplicationPath
+    {
+        public string ApplicationDataDirectory { get; set; }
+        public string TempApplicationDataDirectory { get; set; }
+        public string DefaultBrainsDirectory { get; set; }
+    }
+
     // Resolves a shortcut (.lnk) file to its target path; the start sets it to the Windows Script Host's reading.
     public static class LnkFiles
     {
