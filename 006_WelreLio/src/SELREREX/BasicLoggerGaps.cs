@@ -20,11 +20,12 @@ namespace WelreLio.Common.BasicLogger
             return new Logger(WelreLio.Sys.Logging.LogManager.GetLogger(name));
         }
 
-        // The start names the folder of the run's logs (under the application data directory); the log file goes there.
+        // The start names the folder of the run's logs (under the application data directory); the log file goes there,
+        // under the name the client's diagnostics read it by (010 Client/DiagnosticsManager.cs: Logs/Output.log).
         public static void SetApplicationLogDirectory(string directory)
         {
             Directory.CreateDirectory(directory);
-            WelreLio.Sys.Logging.LogManager.SetLogFile(Path.Combine(directory, "WelreLio.log"));
+            WelreLio.Sys.Logging.LogManager.SetLogFile(Path.Combine(directory, "Output.log"));
         }
 
         sealed class Logger : ILogger
