@@ -1,5 +1,6 @@
 // Gaps of the Windows start (SELREREX.WelreLioApp): names it calls that no file declares, in the namespaces it imports
-// (WelreLio.Support, WelreLio.Support.Files: imported by the Windows front end only). Only the members it calls.
+// (WelreLio.Support, WelreLio.Support.Files: imported by the Windows front end only) or names (WelreLio.Common.BasicLogger,
+// its logger, which hands on to the program's logger, 014 WelreLio.Sys.Logging.LogManager). Only the members it calls.
 using System;
 using System.IO;
 
@@ -51,6 +52,48 @@ namespace WelreLio.Support.Files
         public static bool IsUsable(string path)
         {
             return Directory.Exists(path);
+        }
+    }
+}
+
+namespace WelreLio.Common.BasicLogger
+{
+    public interface ILogger
+    {
+        void Info(string message);
+        void Debug(string message);
+        void Debug(string format, params object[] args);
+        void Error(string message);
+    }
+
+    public static class LogManager
+    {
+        public static ILogger GetLogger(string name)
+        {
+            return new Logger(WelreLio.Sys.Logging.LogManager.GetLogger(name));
+        }
+
+        // The start names the folder of the run's logs (under the application data directory); the log file goes there,
+        // under the name the client's diagnostics read it by (010 Client/DiagnosticsManager.cs: Logs/Output.log).
+        public static void SetApplicationLogDirectory(string directory)
+        {
+            Directory.CreateDirectory(directory);
+            WelreLio.Sys.Logging.LogManager.SetLogFile(Path.Combine(directory, "Output.log"));
+        }
+
+        sealed class Logger : ILogger
+        {
+            readonly WelreLio.Sys.Logging.ILogger logger;
+
+            public Logger(WelreLio.Sys.Logging.ILogger logger)
+            {
+                this.logger = logger;
+            }
+
+            public void Info(string message) => logger.Info(message);
+            public void Debug(string message) => logger.Debug(message);
+            public void Debug(string format, params object[] args) => logger.Debug(string.Format(format, args));
+            public void Error(string message) => logger.Error(message);
         }
     }
 }
