@@ -7,13 +7,14 @@ namespace WelreLio.Tests
     // The command system of 015: a command or action runs through its base (Run / Execute), which asks its rules first.
     public class CommandsTests
     {
-        // Pdf.Thumbnails flips the shown PDF's thumbnails and keeps the choice in the configuration; with no PDF shown
-        // the command does not run.
+        // Pdf.Thumbnails flips the shown PDF's thumbnails and keeps the choice in the configuration, which is the app's
+        // preference in the meta database; with no PDF shown the command does not run.
         [Fact]
         public void PdfThumbnails_TogglesTheViewerAndStoresTheChoice()
         {
             var command = new WelreLio.Commands.Pdf.PdfThumbnailsCommand();
             var args = new WelreLio.Commands.CommandArgs();
+            var preferences = new PreferencesInMetaDatabase();
             try
             {
                 WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
@@ -29,10 +30,12 @@ namespace WelreLio.Tests
                 Assert.True(command.Execute(args));
                 Assert.False(viewer.ShowThumbnails);
                 Assert.False(WelreLio.Commands.TheWorld.Configuration.PdfShowThumbnails);
+                Assert.False(preferences.Reopen().ShowPdfThumbnails);
             }
             finally
             {
                 WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
+                preferences.Dispose();
             }
         }
 
@@ -92,6 +95,147 @@ namespace WelreLio.Tests
             {
                 WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = null;
                 WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = null;
+            }
+        }
+
+        // Brain.HideBrain, run by name, toggles the chosen brain's hidden mark in the app's brain preferences, then reloads
+        // and refilters the brain list; with no brain chosen it does not run.
+        [Fact]
+        public void CommandManager_HideBrainTogglesTheHiddenMark()
+        {
+            var workspace = new WorkspaceDouble();
+            var brain = new ListedBrainDouble();
+            try
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = workspace;
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Brain.HideBrain", new CommandContext()));
+
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = brain;
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.HideBrain", new CommandContext()));
+                Assert.True(WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId));
+                Assert.False(WelreLio.App.BrainPreferences.IsFavorite(brain.BrainId, brain.UserId));
+                Assert.True(WelreLio.Desktop.CommandManager.Get("Brain.HideBrain").IsChecked(new CommandContext()));
+                Assert.Equal(new[] { "Reload", "Apply" }, workspace.ListCalls);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.HideBrain", new CommandContext()));
+                Assert.False(WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId));
+            }
+            finally
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = null;
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = null;
+            }
+        }
+
+        // The brain-list version of Brain.HideBrain (WelreLio.Commands.Brains) marks the chosen brain hidden in the same
+        // brain preferences, and shows the desktop's list again; it is checked while the list holds the brain hidden.
+        [Fact]
+        public void HideBrainCommand_OfTheBrainList_MarksTheBrainHidden()
+        {
+            var desktop = new DesktopDouble();
+            var brain = new DesktopBrainDouble();
+            var command = new WelreLio.Commands.Brains.HideBrain();
+            try
+            {
+                WelreLio.Commands.BrainCommand.ActiveDesktop = desktop;
+                Assert.False(command.Run(new CommandContext()));
+
+                WelreLio.Commands.BrainCommand.SelectedBrain = brain;
+                Assert.True(command.Run(new CommandContext()));
+                Assert.True(WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId));
+                Assert.True(command.IsChecked(new CommandContext()));
+                Assert.Equal(1, desktop.Refreshes);
+            }
+            finally
+            {
+                WelreLio.Commands.BrainCommand.ActiveDesktop = null;
+                WelreLio.Commands.BrainCommand.SelectedBrain = null;
+            }
+        }
+
+        // Brain.OpenBrainToHomeThought forgets the brain's kept navigation history, so it opens at its home thought, and
+        // opens it in the current tab once the workspace has prepared it.
+        [Fact]
+        public void CommandManager_OpenBrainToHomeThoughtForgetsTheHistory()
+        {
+            var workspace = new WorkspaceDouble();
+            var brain = new ListedBrainDouble();
+            try
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = workspace;
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = brain;
+                WelreLio.App.Brains.SetHistory(brain.BrainId, brain.UserId, new List<Guid> { Guid.NewGuid() });
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.OpenBrainToHomeThought", new CommandContext()));
+                Assert.Null(WelreLio.App.Brains.GetHistory(brain.BrainId, brain.UserId));
+                Assert.Equal(new[] { (brain.BrainId, false) }, workspace.Opened);
+            }
+            finally
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = null;
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = null;
+            }
+        }
+
+        // The Pdf.Thumbnails action flips the shown PDF's thumbnails and keeps the choice in the app's preferences: the
+        // client's settings in the meta database, as the start registers them in the app's service container.
+        [Fact]
+        public void PdfThumbnailsAction_KeepsTheChoiceInThePreferences()
+        {
+            var preferences = new PreferencesInMetaDatabase();
+            try
+            {
+                Assert.True(preferences.Settings.ShowPdfThumbnails);
+                var viewer = new PdfViewerDouble { ShowThumbnails = true };
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = viewer;
+                Assert.True(new WelreLio.Desktop.Actions.PdfThumbnailsAction().Run(new WelreLio.Desktop.Actions.InputUIContext()));
+                Assert.False(viewer.ShowThumbnails);
+                Assert.False(preferences.Settings.ShowPdfThumbnails);
+                Assert.False(preferences.Reopen().ShowPdfThumbnails);
+            }
+            finally
+            {
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
+                preferences.Dispose();
+            }
+        }
+
+        // The client's settings in a meta database of a temporary folder, registered in the app's service container as
+        // the start registers them; the container the app had comes back on Dispose.
+        private sealed class PreferencesInMetaDatabase : IDisposable
+        {
+            readonly string directory = System.IO.Directory.CreateTempSubdirectory("app-preferences-").FullName;
+            readonly TinyIoC.TinyIoCContainer services = WelreLio.App.Services;
+            readonly WelreLio.Core.CoreConfiguration configuration;
+
+            public PreferencesInMetaDatabase()
+            {
+                var metaDb = System.IO.Path.Combine(directory, "MetaDB");
+                System.IO.Directory.CreateDirectory(metaDb);
+                using (var sqlite = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + System.IO.Path.Combine(metaDb, "WelreLioMeta.db")))
+                {
+                    sqlite.Open();
+                    var cmd = sqlite.CreateCommand();
+                    cmd.CommandText = "CREATE TABLE MetaSettings (Name TEXT PRIMARY KEY, Value TEXT);";
+                    cmd.ExecuteNonQuery();
+                }
+                if (Ixlerio.SpellChecker.Dictionaries.Count == 0)
+                    Ixlerio.SpellChecker.Dictionaries.Add("en-US");
+                configuration = new WelreLio.Core.CoreConfiguration { ApplicationDataDirectory = directory, BrainDataDirectory = directory, ApplicationName = "WelreLioTests" };
+                Settings = Reopen();
+                WelreLio.App.Services = new TinyIoC.TinyIoCContainer();
+                WelreLio.App.Services.Register(Settings);
+            }
+
+            public WelreLio.Client.CoreSettings Settings { get; }
+
+            public WelreLio.Client.CoreSettings Reopen() => new WelreLio.Client.CoreSettings(new WelreLio.Client.Data.SqliteClientDataConnectionManager(configuration));
+
+            public void Dispose()
+            {
+                WelreLio.App.Services = services;
+                Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+                System.IO.Directory.Delete(directory, true);
             }
         }
 
@@ -160,15 +304,44 @@ namespace WelreLio.Tests
             public bool IsOpen { get; set; }
         }
 
-        private sealed class WorkspaceDouble : WelreLio.Desktop.BrainCommands.IBrainWorkspace, WelreLio.Desktop.BrainCommands.IBrainTabs
+        private sealed class WorkspaceDouble : WelreLio.Desktop.BrainCommands.IBrainWorkspace, WelreLio.Desktop.BrainCommands.IBrainTabs,
+            WelreLio.Desktop.BrainCommands.IBrainList, WelreLio.Desktop.BrainCommands.IBrainListFilter
         {
             public readonly List<(Guid, bool)> Opened = new List<(Guid, bool)>();
+            public readonly List<string> ListCalls = new List<string>();
             public bool Prepares = true;
             public bool IsBrainWindow => false;
             public WelreLio.Desktop.BrainCommands.IBrainTabs Tabs => this;
+            public WelreLio.Desktop.BrainCommands.IBrainList BrainList => this;
+            public WelreLio.Desktop.BrainCommands.IBrainListFilter Filter => this;
             public bool PrepareBrain(Guid userId, Guid brainId, bool silent) => Prepares;
             public void OpenInNewWindow(WelreLio.Desktop.BrainCommands.IBrainListEntry brain) { }
             public void OpenInNewTab(WelreLio.Desktop.BrainCommands.IBrainListEntry brain, bool select) => Opened.Add((brain.BrainId, select));
+            public void Open(WelreLio.Desktop.BrainCommands.IBrainListEntry brain) => Opened.Add((brain.BrainId, false));
+            public bool IsFavorite(Guid brainId) => false;
+            public bool IsHidden(WelreLio.Desktop.BrainCommands.IBrainListEntry brain) => WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId);
+            public void Reload() => ListCalls.Add("Reload");
+            public void Apply() => ListCalls.Add("Apply");
+        }
+
+        private sealed class DesktopBrainDouble : WelreLio.Commands.IListedBrain
+        {
+            public Guid BrainId { get; } = Guid.NewGuid();
+            public Guid UserId { get; } = Guid.NewGuid();
+            public bool IsOpen => false;
+        }
+
+        private sealed class DesktopDouble : WelreLio.Commands.IBrainDesktop, WelreLio.Commands.IBrainDesktopTabs, WelreLio.Commands.IBrainDesktopList
+        {
+            public int Refreshes;
+            public WelreLio.Commands.IBrainDesktopTabs Tabs => this;
+            public WelreLio.Commands.IBrainDesktopList BrainList => this;
+            public bool CanOpenBrain(Guid userId, Guid brainId, bool silent) => true;
+            public void OpenInNewWindow(WelreLio.Commands.IListedBrain brain, object location, object bounds) { }
+            public void OpenInNewTab(WelreLio.Commands.IListedBrain brain, bool select) { }
+            public void Open(WelreLio.Commands.IListedBrain brain) { }
+            public bool IsHidden(WelreLio.Commands.IListedBrain brain) => WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId);
+            public void Refresh() => Refreshes++;
         }
 
         private sealed class PdfViewerDouble : WelreLio.Commands.Pdf.IPdfCommandViewer
