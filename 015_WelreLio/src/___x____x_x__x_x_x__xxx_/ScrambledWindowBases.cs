@@ -11,3 +11,6 @@ global using _xxxxx_xxx_xxxx____x_x_ = WelreLio.BaseWindow;
 global using ______x_xx___xx_x_xxxxx_ = WelreLio.BaseWindow;
 // __x_x__xxx_x_______xxx_: UpgradePromptWindow, DataImportForm, the ITabbedWindow _x__x_x_xx_x_x_x____x_xx (blocking: ShouldBlockUI).
 global using _x__x_x__x__xx___xx_xxx_ = WelreLio.BaseWindow;
+// _xxxxxxxxxx____xx_xxxxxx: the base of that folder's dialog base ___xx_x_x_xxxxx__xxx_x_.cs (alignment with its twin
+// Dialogs/BaseDialog.cs, which derives from BaseWindow).
+global using _xxx___xxx_x__x__x_x_xx = WelreLio.BaseWindow;
