@@ -98,6 +98,7 @@ namespace WelreLio.App_.Windows { }
 namespace WelreLio.Basic.Services.UI.Components { }
 namespace WelreLio.BrainHost { }
 namespace WelreLio.Common.Api { }
+namespace WelreLio.Desktop.Controls { }
 namespace WelreLio.Engine.Details { }
 namespace WelreLio.Engine.Rendering { }
 namespace WelreLio.Engine.Searches { }

@@ -45,3 +45,6 @@ global using UILabel = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel;
 global using _x___xx__x_xx_____ = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel;
 global using UISpinner = WelreLio.Widgets.BusySpinner;
 global using __xxx_x_xxx___x_xxxxxx__ = WelreLio.Widgets.BusySpinner;
+// SearchPanel/CalendarSwitchModal.cs (twin of that progress window) and Windows/Diagnostics name the spinner LoadingSpinner, as
+// do two unbuilt copies of it in other namespaces (_xxxxxx_x_x_____x______, _x_x__xxx_x____xxx_x_xx), which keep their own there.
+global using LoadingSpinner = WelreLio.Widgets.BusySpinner;
