@@ -36,3 +36,34 @@ namespace CalsaVia
         public SKPoint Center;
     }
 }
+
+namespace Ixlerio.Wrapper
+{
+    /// <summary>A modifier key (counted per key by CalsaVia.ModKeyDB).</summary>
+    public enum ModKey
+    {
+    }
+
+    /// <summary>A key event of the editor's wrapper view: the modifier key and whether it was pressed.</summary>
+    public class IxlerioKeyArgs
+    {
+        public ModKey ModKey;
+        public bool Pressed;
+    }
+}
+
+namespace CalsaVia
+{
+    // The fields of KeyTree.PendingAction (its constructor sets them; the part declaring them is nowhere):
+    // the action's kind, key code, value and status.
+    public partial class KeyTree
+    {
+        private partial class PendingAction
+        {
+            private ActionKind _xxx_xx__x_xxxx_xxxxxxx;
+            private int _xxx_x_xx_x__xx_xx_xx___;
+            private int ___xx_____x____x_xxx_x;
+            private ActionStatus __xx___x_x__x_x__x_xx;
+        }
+    }
+}
