@@ -41,6 +41,7 @@ namespace WelreLio.UrlHandling
         public const string PresentCommand = "Present";
         private static string DecodeString(string text, string key)
         {
+            if (key.Length < 4) return text;
             var num = (char)(key[0] + key[1] + key[2] + key[3]);
             var chars = text.ToCharArray();
             for (int i = 0; i < chars.Length; i++)
