@@ -102,10 +102,19 @@ namespace PlatformServices
         /// <summary>Gives the widget the host's named control style (the themed controls of Controls/ pick the light or dark one).</summary>
         public void SetStyle(Widget widget, string styleName, object options) => styles.AddOrUpdate(widget, styleName);
         public Rectangle GetScreenBounds(Widget widget) => widget.ScreenBounds;
+        public Point GetScreenPosition(Widget widget) => widget.ScreenBounds.Location;
+
+        /// <summary>A widget is realized once it stands in a window that is shown (Ui/WidgetExtensions.cs asks before it measures one).</summary>
+        public bool IsWidgetRealized(Widget widget) => widget.ParentWindow != null && widget.ParentWindow.Visible;
 
         readonly ConditionalWeakTable<MenuItem, string> menuItemStyles = new ConditionalWeakTable<MenuItem, string>();
 
         /// <summary>Gives the menu item the host's named menu style (Widgets/MenuStyling.cs picks the light or dark one).</summary>
         public void SetMenuItemStyle(MenuItem item, string styleName) => menuItemStyles.AddOrUpdate(item, styleName);
+
+        readonly ConditionalWeakTable<Menu, string> menuStyles = new ConditionalWeakTable<Menu, string>();
+
+        /// <summary>Gives the menu the host's named menu style (Ui/WidgetExtensions.ApplyMenuStyle picks the light or dark one).</summary>
+        public void SetMenuStyle(Menu menu, string styleName) => menuStyles.AddOrUpdate(menu, styleName);
     }
 }
