@@ -256,7 +256,6 @@ namespace WelreLio.ThoughtNode.DataExchange { }
 namespace WelreLio.ThoughtNode.Maybe { }
 namespace WelreLio.TreeLayout.Gauges { }
 namespace WelreLio.Visual.Layout.Rendering { }
-namespace WelreLio._.____xx_xx_x_x_____x_xxx_ { }
 namespace WelreLio.__________x___x_xx___x_x { }
 namespace WelreLio._______x____xxxxx_x_xxxx.___x___x_x___x__xxxxxxx.__x_x__x__x_xx__x____xx { }
 namespace WelreLio._______x____xxxxx_x_xxxx._x_x_xxx { }

@@ -645,8 +645,6 @@ namespace WelreLio.Windows._x_x_xx__x_x__x__xxxx { }
 namespace WelreLio.Windows._xx_x_xx_x____xxx_xxxxxx { }
 namespace WelreLio.Windows._xxx__xx_______xx_xxx_ { }
 namespace WelreLio.X { }
-namespace WelreLio._ { }
-namespace WelreLio._.__x_x_x__x.____x { }
 namespace WelreLio._____ { }
 namespace WelreLio.______x__xxx_x__x__xx_x.__xx_x_xxx__x__x__x__x { }
 namespace WelreLio.______x_xxx__x__x_xx { }
