@@ -550,7 +550,6 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx.___x___x_x_x_xxxx_x_x { }
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx.__x___xxxx___xxx_x_x__x_ { }
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx.__x_x____x_x_x_x_xxx_x__ { }
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_xx_x__xx___ { }
-namespace WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_ { }
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx.__xxxxx_xxx_xxxx_xxxx_x_ { }
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx.__xxxxxxx___xx_x { }
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx._x_x__xx____xxxx___x__x { }
@@ -780,3 +779,15 @@ namespace WelreLioCore.Utility { }
 namespace _x_x___xxx_xx___xxx__x_._xx_x__x_xxx______xxx__x { }
 namespace _x_x___xxx_xx___xxx__x_._xxx__x__xx___xx_xxx_x { }
 
+
+// WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_ is a class (38 files of 008, 010, 014 and 015 read two static flags
+// from it; one file imported it as a namespace): token alignment with the readable twins pairs it with Platform (IsMac, IsWindows).
+// Declared nowhere: its flags answer as the built WelreLio.Core.ClientInfo does.
+namespace WelreLio._x__xx_xxx___x_xxxxx__xx
+{
+    public static class __xxx_xxx___x_x_____xxx_
+    {
+        public static bool _x_xx____x__x_xx__xx_xx => WelreLio.Core.ClientInfo.IsMacOs;
+        public static bool __x___x__x__x_xx_x__x => WelreLio.Core.ClientInfo.IsWindows;
+    }
+}

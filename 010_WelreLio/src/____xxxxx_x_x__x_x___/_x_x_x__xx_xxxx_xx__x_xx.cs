@@ -27,7 +27,7 @@ using WelreLio._x__xx_xxx___x_xxxxx__xx.__x___xxxx___xxx_x_x__x_;
 using WelreLio._x__xx_xxx___x_xxxxx__xx.__x_x____x_x_x_x_xxx_x__;
 using WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_xx_x__xx___;
 using WelreLio._x__xx_xxx___x_xxxxx__xx.__xxxxx_xxx_xxxx_xxxx_x_;
-using WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_;
+using static WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_;
 using WelreLio._x__xx_xxx___x_xxxxx__xx.__xxxxxxx___xx_x;
 using WelreLio._x__xx_xxx___x_xxxxx__xx._xxxxxx_xxxxx_xxx_xx__x_;
 using WelreLio._x__xx_xxx___x_xxxxx__xx._x_xx____xxx__xx_xxxxxx;
