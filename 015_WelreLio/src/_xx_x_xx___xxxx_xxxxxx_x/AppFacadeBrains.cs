@@ -1,6 +1,8 @@
 // Gaps: the app facade's brain members that the brain-list commands call (Desktop/BrainCommands: FavoriteBrainCommand,
 // HideBrainCommand: App.BrainPreferences.ToggleFavorite / ToggleHidden (brainId, userId); OpenBrainToHomeThoughtCommand:
 // App.Brains.SetHistory (brainId, userId, null)); declared nowhere. Written from those callers.
+// App.Brain (15 files), App.CurrentBrain (9) and App.ActiveBrain (8) name one thing, the brain open in the front
+// window: the core's runtime brain (WelreLio.Core.Brain); the window that opens a brain hands it in.
 using System;
 using System.Collections.Generic;
 
@@ -12,6 +14,13 @@ namespace WelreLio
         public static BrainListPreferences BrainPreferences { get; } = new BrainListPreferences();
 
         public static AppBrains Brains { get; } = new AppBrains();
+
+        /// <summary>The brain open in the front window; null while none is.</summary>
+        public static WelreLio.Core.Brain Brain { get; set; }
+
+        public static WelreLio.Core.Brain CurrentBrain => Brain;
+
+        public static WelreLio.Core.Brain ActiveBrain => Brain;
     }
 
     /// <summary>The favourite and hidden brains, per user.</summary>
