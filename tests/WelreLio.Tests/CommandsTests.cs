@@ -98,6 +98,32 @@ namespace WelreLio.Tests
             }
         }
 
+        // The brain screen's Brain.OpenBrainInNewWindow (WelreLio.Desktop.Commands), found in the command manager, asks the
+        // screen's rules (a reachable brain that is not offline) and opens the chosen brain in a new window.
+        [Fact]
+        public void CommandManager_BrainScreenCommandOpensTheBrainInANewWindow()
+        {
+            var desktop = new DesktopDouble();
+            var brain = new DesktopBrainDouble();
+            try
+            {
+                WelreLio.Desktop.Commands.AppCommand.BrainsOpener = desktop;
+                WelreLio.Desktop.Commands.AppCommand.Brain = brain;
+                var command = WelreLio.Desktop.CommandManager.Get<WelreLio.Desktop.Commands.OpenBrainInNewWindow>();
+                Assert.True(command.Run(new CommandContext()));
+                Assert.Equal(new[] { brain.BrainId }, desktop.Windows);
+
+                brain.IsOffline = true;
+                Assert.False(command.Run(new CommandContext()));
+                Assert.Single(desktop.Windows);
+            }
+            finally
+            {
+                WelreLio.Desktop.Commands.AppCommand.BrainsOpener = null;
+                WelreLio.Desktop.Commands.AppCommand.Brain = null;
+            }
+        }
+
         // Brain.HideBrain, run by name, toggles the chosen brain's hidden mark in the app's brain preferences, then reloads
         // and refilters the brain list; with no brain chosen it does not run.
         [Fact]
@@ -329,15 +355,19 @@ namespace WelreLio.Tests
             public Guid BrainId { get; } = Guid.NewGuid();
             public Guid UserId { get; } = Guid.NewGuid();
             public bool IsOpen => false;
+            public bool IsOffline { get; set; }
+            public bool HasRemoteAccess { get; set; } = true;
         }
 
         private sealed class DesktopDouble : WelreLio.Commands.IBrainDesktop, WelreLio.Commands.IBrainDesktopTabs, WelreLio.Commands.IBrainDesktopList
         {
             public int Refreshes;
+            public List<Guid> Windows = new List<Guid>();
+            public WelreLio.Commands.IBrainLauncher Launcher => null;
             public WelreLio.Commands.IBrainDesktopTabs Tabs => this;
             public WelreLio.Commands.IBrainDesktopList BrainList => this;
             public bool CanOpenBrain(Guid userId, Guid brainId, bool silent) => true;
-            public void OpenInNewWindow(WelreLio.Commands.IListedBrain brain, object location, object bounds) { }
+            public void OpenInNewWindow(WelreLio.Commands.IListedBrain brain, object location, object bounds) => Windows.Add(brain.BrainId);
             public void OpenInNewTab(WelreLio.Commands.IListedBrain brain, bool select) { }
             public void Open(WelreLio.Commands.IListedBrain brain) { }
             public bool IsHidden(WelreLio.Commands.IListedBrain brain) => WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId);

@@ -1,7 +1,8 @@
 // Gap: the command manager's register of commands (CommandManager.Commands, Get<T>(), GetCommand<T>()), called by
 // the shortcut editor, views and commands and declared nowhere. Every AppCommand class of the program (and of
 // an assembly built on it) that is marked [Command]/[CommandId]/[CommandName] ... is registered once, under that
-// name, on first use.
+// name, on first use; where copies of one command carry one name, the copy whose class name sorts first holds it
+// (the others are reached by their type, Get<T>()).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,13 +14,20 @@ namespace WelreLio.Desktop
     {
         private static Dictionary<string, AppCommand> _commands;
 
-        private static Dictionary<string, AppCommand> Registered => _commands ??= AppDomain.CurrentDomain.GetAssemblies()
+        private static List<AppCommand> _all;
+
+        /// <summary>Every command class, one instance each, copies of one command included.</summary>
+        private static List<AppCommand> All => _all ??= AppDomain.CurrentDomain.GetAssemblies()
             .Where(assembly => assembly == typeof(AppCommand).Assembly
                 || assembly.GetReferencedAssemblies().Any(name => name.FullName == typeof(AppCommand).Assembly.FullName))
             .SelectMany(assembly => assembly.GetTypes())
+            .OrderBy(type => type.FullName, StringComparer.Ordinal)
             .Where(type => typeof(AppCommand).IsAssignableFrom(type) && !type.IsAbstract && AppCommand.GetName(type) != null
                 && type.GetConstructor(Type.EmptyTypes) != null)
             .Select(type => (AppCommand)Activator.CreateInstance(type))
+            .ToList();
+
+        private static Dictionary<string, AppCommand> Registered => _commands ??= All
             .GroupBy(command => command.Name)
             .ToDictionary(group => group.Key, group => group.First());
 
@@ -32,7 +40,7 @@ namespace WelreLio.Desktop
 
         public static T Get<T>() where T : AppCommand
         {
-            return Registered.Values.OfType<T>().FirstOrDefault();
+            return All.OfType<T>().FirstOrDefault();
         }
 
         public static T GetCommand<T>() where T : AppCommand => Get<T>();

@@ -33,6 +33,9 @@ namespace WelreLio
 
         public void ToggleHidden(Guid brainId, Guid userId) => Toggle(hidden, (brainId, userId));
 
+        /// <summary>Marks the brain hidden (the desktop's HideBrain command; it stays hidden when it is already).</summary>
+        public void Hide(Guid brainId, Guid userId) => hidden.Add((brainId, userId));
+
         public bool IsFavorite(Guid brainId, Guid userId) => favorites.Contains((brainId, userId));
 
         public bool IsHidden(Guid brainId, Guid userId) => hidden.Contains((brainId, userId));

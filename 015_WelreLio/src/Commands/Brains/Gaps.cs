@@ -54,6 +54,12 @@ namespace WelreLio.Commands
         Guid UserId { get; }
 
         bool IsOpen { get; }
+
+        /// <summary>The brain is kept on this machine only while the server cannot be reached.</summary>
+        bool IsOffline { get; }
+
+        /// <summary>The user can reach the brain on the server.</summary>
+        bool HasRemoteAccess { get; }
     }
 
     public interface IBrainDesktop
@@ -63,10 +69,22 @@ namespace WelreLio.Commands
         /// <summary>The desktop's list of brains (hidden ones marked).</summary>
         IBrainDesktopList BrainList { get; }
 
+        /// <summary>The launcher's list of brains (the brain screen's).</summary>
+        IBrainLauncher Launcher { get; }
+
         /// <summary>Gets the brain ready to open (downloads or upgrades it); answers whether it can be opened.</summary>
         bool CanOpenBrain(Guid userId, Guid brainId, bool silent);
 
         void OpenInNewWindow(IListedBrain brain, object location, object bounds);
+    }
+
+    public interface IBrainLauncher
+    {
+        /// <summary>The brain is shown in the list (it is not hidden).</summary>
+        bool IsShowing(IListedBrain brain);
+
+        /// <summary>Reads the brains and their marks again.</summary>
+        void Update();
     }
 
     public interface IBrainDesktopTabs

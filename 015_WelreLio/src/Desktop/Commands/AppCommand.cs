@@ -6,7 +6,7 @@ using System;
 
 namespace WelreLio.Desktop.Commands
 {
-    public abstract class AppCommand
+    public abstract partial class AppCommand
     {
         private string _name;
 
@@ -63,11 +63,11 @@ namespace WelreLio.Desktop.Commands
 
         public virtual bool IsToggle => IsCheckable;
 
-        public virtual bool CanExecute(CommandContext context) => true;
+        public virtual bool CanExecute(CommandContext context) => IsEnabledInternal(MenuCommand.ActiveBrainScreen);
 
         public virtual bool IsEnabled(CommandContext context) => CanExecute(context);
 
-        public virtual bool IsVisible(CommandContext context) => true;
+        public virtual bool IsVisible(CommandContext context) => IsVisibleInternal(MenuCommand.ActiveBrainScreen);
 
         public virtual bool IsChecked(CommandContext context) => false;
 
@@ -112,6 +112,7 @@ namespace WelreLio.Desktop.Commands
 
         protected virtual void ExecuteCore(CommandContext context)
         {
+            RunInternal(MenuCommand.ActiveBrainScreen);
         }
 
         public static string GetName(Type type)

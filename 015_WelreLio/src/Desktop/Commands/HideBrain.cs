@@ -20,7 +20,7 @@ namespace WelreLio.Desktop.Commands
 
         protected override void RunInternal(BrainScreen brainScreen)
         {
-            App.HiddenBrains.Add(Brain.BrainId, Brain.UserId);
+            App.BrainPreferences.Hide(Brain.BrainId, Brain.UserId);
             BrainsOpener.Launcher.Update();
         }
     }

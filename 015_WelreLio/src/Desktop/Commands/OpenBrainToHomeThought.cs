@@ -20,7 +20,7 @@ namespace WelreLio.Desktop.Commands
         {
             if (BrainsOpener.CanOpenBrain(Brain.UserId, Brain.BrainId, false))
             {
-                App.Sessions.SetStartThoughts(Brain.BrainId, Brain.UserId, (List<Guid>)null);
+                App.Brains.SetHistory(Brain.BrainId, Brain.UserId, (List<Guid>)null);
                 BrainsOpener.Tabs.Open(Brain);
             }
         }
