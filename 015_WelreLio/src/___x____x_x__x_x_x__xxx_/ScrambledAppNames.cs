@@ -1,0 +1,22 @@
+// Join: the app class _xxxxx_____x_xxxx___x (66 files of this folder call it, declared nowhere) is the app facade
+// WelreLio.App. Token alignment of its users with their readable twins names the members written here:
+// __x_xx___x__x__x_x__x___ is IsDarkTheme (the dark/light background of the popups: Desktop/IconPickerPopup.cs
+// DesktopApp.IsDarkTheme at the same place as _x_x_x_xx_____x_x_x_x__x.cs), __x____xx__xx__x___xx__ is the service
+// container with its look-up __xxxxx_x_xx_x_x_x___<T>() (Controls/AboutDialog.cs Platform.Services.Get<T>,
+// Desktop/ImportDialog.5.cs DesktopApp.Services.Resolve<T>). Its other members have no readable member of a built
+// class at their places and stay unwritten.
+using TinyIoC;
+
+namespace WelreLio.___x____x_x__x_x_x__xxx_
+{
+    public static class _xxxxx_____x_xxxx___x
+    {
+        public static bool __x_xx___x__x__x_x__x___ => global::WelreLio.App.IsDarkTheme;
+        public static TinyIoCContainer __x____xx__xx__x___xx__ => global::WelreLio.App.Services;
+    }
+
+    public static class ScrambledServiceLookups
+    {
+        public static T __xxxxx_x_xx_x_x_x___<T>(this TinyIoCContainer container) where T : class => container.Resolve<T>();
+    }
+}
