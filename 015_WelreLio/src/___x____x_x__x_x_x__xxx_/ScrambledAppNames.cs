@@ -3,8 +3,10 @@
 // __x_xx___x__x__x_x__x___ is IsDarkTheme (the dark/light background of the popups: Desktop/IconPickerPopup.cs
 // DesktopApp.IsDarkTheme at the same place as _x_x_x_xx_____x_x_x_x__x.cs), __x____xx__xx__x___xx__ is the service
 // container with its look-up __xxxxx_x_xx_x_x_x___<T>() (Controls/AboutDialog.cs Platform.Services.Get<T>,
-// Desktop/ImportDialog.5.cs DesktopApp.Services.Resolve<T>). Its other members have no readable member of a built
-// class at their places and stay unwritten.
+// Desktop/ImportDialog.5.cs DesktopApp.Services.Resolve<T>), _x_x_x_x__xxxxxxx__xxx__ with its tick calls
+// ___xx__x_______xx__xxxx_ / _xx_xxx_x__x__xx_xxx_x is the app's animation clock (BusySpinner.cs against its twin
+// Widgets/BusySpinner.cs: DesktopApp.AnimationTimer.Subscribe / Unsubscribe(OnTick)). Its other members, and the other
+// calls on _x_x_x_x__xxxxxxx__xxx__, have no readable member of a built class at their places and stay unwritten.
 using TinyIoC;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
@@ -13,6 +15,13 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
     {
         public static bool __x_xx___x__x__x_x__x___ => global::WelreLio.App.IsDarkTheme;
         public static TinyIoCContainer __x____xx__xx__x___xx__ => global::WelreLio.App.Services;
+        public static WelreLio.Widgets.AnimationTimer _x_x_x_x__xxxxxxx__xxx__ => WelreLio.Widgets.DesktopApp.AnimationTimer;
+    }
+
+    public static class ScrambledAnimationTimerNames
+    {
+        public static void ___xx__x_______xx__xxxx_(this WelreLio.Widgets.AnimationTimer timer, System.EventHandler handler) => timer.Subscribe(handler);
+        public static void _xx_xxx_x__x__xx_xxx_x(this WelreLio.Widgets.AnimationTimer timer, System.EventHandler handler) => timer.Unsubscribe(handler);
     }
 
     public static class ScrambledServiceLookups
