@@ -98,6 +98,31 @@ namespace WelreLio.Tests
             }
         }
 
+        // Brain.RemoveBrainIcon, run by name, acts on the brain of the active session through a session of its own: the
+        // brain's icon is removed; a brain whose access is not the owner's is not edited.
+        [Fact]
+        public void CommandManager_RemoveBrainIconClearsTheIconOfTheOwnedBrain()
+        {
+            var brain = new WelreLio.Model.Brain { IconPath = "icon.png" };
+            var session = new WelreLio.Model.BrainSession();
+            session.Open(brain, null, false);
+            try
+            {
+                WelreLio.Desktop.Commands.AppCommand.ActiveSession = session;
+                brain.Info.Access = WelreLio.Core.Enums.AccessRole.Reader;
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Brain.RemoveBrainIcon", new CommandContext()));
+                Assert.Equal("icon.png", brain.IconPath);
+
+                brain.Info.Access = WelreLio.Model.BrainAccess.Owner;
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.RemoveBrainIcon", new CommandContext()));
+                Assert.Null(brain.IconPath);
+            }
+            finally
+            {
+                WelreLio.Desktop.Commands.AppCommand.ActiveSession = null;
+            }
+        }
+
         // The brain screen's Brain.OpenBrainInNewWindow (WelreLio.Desktop.Commands), found in the command manager, asks the
         // screen's rules (a reachable brain that is not offline) and opens the chosen brain in a new window.
         [Fact]

@@ -6,6 +6,9 @@ using System.Collections.Generic;
 namespace WelreLio.Model {
     [JsonConverter(typeof(BrainAccess.BrainAccessConverter))]
     public struct BrainAccess {
+        // Gap: the brain commands compare a brain's access with BrainAccess.Owner; the owner holds the admin role.
+        public const Enums.AccessRole Owner = Enums.AccessRole.Admin;
+
         public bool CanRead {
             get {
                 if (!(Role == Enums.AccessRole.Admin) && !(Role == Enums.AccessRole.Writer) && !(Role == Enums.AccessRole.Reader)) {

@@ -1,6 +1,7 @@
 using Xwt;
 using WelreLio.Core;
 using WelreLio.Model;
+using Brain = WelreLio.Model.Brain;
 
 namespace WelreLio.Desktop.Commands
 {
