@@ -129,7 +129,7 @@ namespace WelreLio.Tests
         public void CommandManager_BrainScreenCommandOpensTheBrainInANewWindow()
         {
             var desktop = new DesktopDouble();
-            var brain = new DesktopBrainDouble();
+            var brain = new WelreLio.Core.Brain { Id = Guid.NewGuid(), UserId = Guid.NewGuid(), HasRemoteAccess = true };
             try
             {
                 WelreLio.Desktop.Commands.AppCommand.BrainsOpener = desktop;

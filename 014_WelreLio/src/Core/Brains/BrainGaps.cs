@@ -1,10 +1,45 @@
 // Gap: the core's runtime brain, declared nowhere: the files of WelreLio.Core (BrainHeader, the brain file path resolver
 // factories, BrainEditor, BrainService ...) and the desktop's commands that import WelreLio.Core name it Brain. Here with
 // the members BrainHeader and the path resolvers read; the link embedding mode BrainHeader keeps is declared nowhere too.
+// The desktop's commands (AppCommand.Brain, App.Brain) act on it: the thoughts it holds (GetThoughts().Find, GetThoughtInfo),
+// the active thought, a thought's wallpaper (SetWallpaper) and remembering a forgotten thought (RememberThought); the brain
+// screen's commands read it as the brain chosen in the list (IListedBrain: BrainId, UserId, IsOpen, IsOffline, remote access).
 namespace WelreLio.Core
 {
-    public class Brain
+    public class Brain : WelreLio.Commands.IListedBrain
     {
+        private readonly BrainThoughts _thoughts = new BrainThoughts();
+
+        public System.Guid BrainId => Id;
+
+        public System.Guid UserId { get; set; }
+
+        public bool IsOpen { get; set; }
+
+        public bool IsOffline { get; set; }
+
+        public bool HasRemoteAccess { get; set; }
+
+        public WelreLio.Core.Model.Thought ActiveThought { get; set; }
+
+        public BrainThoughts GetThoughts() => _thoughts;
+
+        public ThoughtInfo GetThoughtInfo(System.Guid thoughtId) => new ThoughtInfo(_thoughts.Find(thoughtId));
+
+        public void SetWallpaper(System.Guid thoughtId, string path)
+        {
+            WelreLio.Core.Model.Thought thought = _thoughts.Find(thoughtId);
+            if (thought != null)
+                thought.WallpaperPath = path;
+        }
+
+        public void RememberThought(System.Guid thoughtId)
+        {
+            WelreLio.Core.Model.Thought thought = _thoughts.Find(thoughtId);
+            if (thought != null)
+                thought.ForgottenDateTime = null;
+        }
+
         public System.Guid Id { get; set; }
 
         public string Name { get; set; }
@@ -18,6 +53,24 @@ namespace WelreLio.Core
         public WelreLio.Core.Brains.EmbedLinkedWebPagesMode EmbedLinkedWebPages { get; set; }
 
         public bool HideTagsInPlex { get; set; }
+    }
+}
+
+namespace WelreLio.Core
+{
+    public sealed class BrainThoughts : System.Collections.Generic.List<WelreLio.Core.Model.Thought>
+    {
+        public WelreLio.Core.Model.Thought Find(System.Guid thoughtId) => System.Linq.Enumerable.FirstOrDefault(this, thought => thought.Id == thoughtId);
+    }
+
+    public sealed class ThoughtInfo
+    {
+        public ThoughtInfo(WelreLio.Core.Model.Thought thought)
+        {
+            Thought = thought;
+        }
+
+        public WelreLio.Core.Model.Thought Thought { get; }
     }
 }
 

@@ -62,7 +62,7 @@ namespace WelreLio.Core.Model
         [System.Runtime.Serialization.DataMember(Name = "MarkdownNotesStyle")] public string MarkdownNotesStyle = "";
         public DisplaySettings() { ColorDict = new Dictionary<BrainSettingKey, Visuals.ColorValue>(); }
     }
-    [System.Runtime.Serialization.DataContract, System.ComponentModel.DataAnnotations.Schema.Table("Thoughts"), System.Diagnostics.DebuggerDisplay("Name = {Name}")] public class Thought : SyncEntityBase, WelreLio.Collections.IKeyedItem<Guid>, IAttachmentSource, ITypedEntity, ISearchableEntity
+    [System.Runtime.Serialization.DataContract, System.ComponentModel.DataAnnotations.Schema.Table("Thoughts"), System.Diagnostics.DebuggerDisplay("Name = {Name}")] public partial class Thought : SyncEntityBase, WelreLio.Collections.IKeyedItem<Guid>, IAttachmentSource, ITypedEntity, ISearchableEntity
     {
         private ThoughtImage image;
         public const int NoIndex = -1337;

@@ -12,8 +12,13 @@ namespace WelreLio.Desktop.Commands
 {
     public abstract partial class AppCommand
     {
-        /// <summary>The brain chosen on the brain screen; null when none is.</summary>
-        public static IListedBrain Brain { get; set; }
+        /// <summary>The brain chosen on the brain screen, or open in the window in front; null when none is.</summary>
+        public static WelreLio.Core.Brain Brain { get; set; }
+
+        /// <summary>The brain's active thought (the thought commands act on it).</summary>
+        public static WelreLio.Core.Model.Thought ActiveThought => Brain?.ActiveThought;
+
+        public static bool HasActiveThought => ActiveThought != null;
 
         /// <summary>The window that opens the chosen brain (in a tab, a new window) and shows the brain list.</summary>
         public static IBrainDesktop BrainsOpener { get; set; }
