@@ -1,4 +1,5 @@
 using WelreLio.Search.Model;
+using SearchableEntityType = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType;
 
 namespace WelreLio.Search;
 

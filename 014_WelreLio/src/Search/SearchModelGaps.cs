@@ -1,0 +1,37 @@
+// Gap: the search model names that SearchResult and SearchHitRecord take from WelreLio.Search.Model, which
+// declares none of them (the namespace stands empty in ImportedNamespaces.cs): the kind of a result, the field
+// a hit matched, and the source kind of an attachment hit. Only the members the callers name.
+namespace WelreLio.Search.Model
+{
+    public enum SearchResultKind
+    {
+        Entity,
+        Text,
+        Link,
+        Attachment,
+        NamedAttachment,
+        Reminder,
+        CalendarEvent,
+    }
+
+    public enum MatchField
+    {
+    }
+
+    public static class Attachment
+    {
+        public enum SourceKind
+        {
+            Local,
+        }
+    }
+}
+
+namespace WelreLio.Search
+{
+    // The text lookup SearchResult calls as TextResources.Get(key, 0, false) is the core's Localization.GetText.
+    internal static class TextResources
+    {
+        public static string Get(string key, int index, bool useFallback) => Localization.GetText(key, index, useFallback);
+    }
+}
