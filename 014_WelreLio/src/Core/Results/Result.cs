@@ -7,11 +7,14 @@ namespace WelreLio.Core.Results
 {
     public class Result<T>
     {
+        private readonly bool succeeded;
+
         public T Item { get; }
         public List<string> Errors { get; } = new List<string>();
 
-        protected Result(T item, IEnumerable<string> errors)
+        protected Result(bool succeeded, T item, IEnumerable<string> errors)
         {
+            this.succeeded = succeeded;
             Item = item;
             if (errors != null)
                 Errors.AddRange(errors.Where(e => e != null));
@@ -21,25 +24,25 @@ namespace WelreLio.Core.Results
 
         public bool IsSuccess()
         {
-            return Errors.Count == 0;
+            return succeeded;
         }
 
         public bool HasErrors()
         {
-            return Errors.Count > 0;
+            return !succeeded;
         }
 
         public static Result<T> Success(T item)
         {
-            return new Result<T>(item, null);
+            return new Result<T>(true, item, null);
         }
 
         /// <summary>
-        /// A failure with no message (null) still fails: it carries one empty error.
+        /// A failure with no messages (the callers pass null) still fails.
         /// </summary>
         public static Result<T> Failure(IEnumerable<string> errors)
         {
-            return new Result<T>(default(T), errors == null ? new[] { string.Empty } : errors.DefaultIfEmpty(string.Empty));
+            return new Result<T>(false, default(T), errors);
         }
 
         public static Result<T> Fail(IEnumerable<string> errors)
