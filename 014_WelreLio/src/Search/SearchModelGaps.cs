@@ -1,37 +1,37 @@
-// Gap: the search model names that SearchResult and SearchHitRecord take from WelreLio.Search.Model, which
-// declares none of them (the namespace stands empty in ImportedNamespaces.cs): the kind of a result, the field
-// a hit matched, and the source kind of an attachment hit. Only the members the callers name.
+// Gap: the search model names that BuiltInAttributes and IndexEntryException (WelreLio.Search) use from
+// WelreLio.Search.Model, and the name-based Guid they call in WelreLio.Common (as GuidUtility.CreateNameBased; the
+// GuidMapper and GuidDerivation files of WelreLio.Common and WelreLio.Core call it GuidUtility.Create); declared nowhere.
+// Both hand on to WelreLio.Sys.GuidUtility, which makes the same Guid from the same brain and name.
+using System;
+
 namespace WelreLio.Search.Model
 {
-    public enum SearchResultKind
-    {
-        Entity,
-        Text,
-        Link,
-        Attachment,
-        NamedAttachment,
-        Reminder,
-        CalendarEvent,
-    }
-
-    public enum MatchField
+    public class IndexEntry
     {
     }
 
-    public static class Attachment
+    public enum AttributeDataType
     {
-        public enum SourceKind
-        {
-            Local,
-        }
+        Integer,
+    }
+
+    public class AttributeDefinition
+    {
+        public Guid Id { get; set; }
+        public Guid BrainId { get; set; }
+        public DateTime CreationDateTime { get; set; }
+        public DateTime ModificationDateTime { get; set; }
+        public AttributeDataType DataType { get; set; }
+        public string Name { get; set; }
     }
 }
 
-namespace WelreLio.Search
+namespace WelreLio.Common
 {
-    // The text lookup SearchResult calls as TextResources.Get(key, 0, false) is the core's Localization.GetText.
-    internal static class TextResources
+    public static class GuidUtility
     {
-        public static string Get(string key, int index, bool useFallback) => Localization.GetText(key, index, useFallback);
+        public static Guid CreateNameBased(Guid namespaceId, string name) => WelreLio.Sys.GuidUtility.Create(namespaceId, name);
+
+        public static Guid Create(Guid namespaceId, string name) => WelreLio.Sys.GuidUtility.Create(namespaceId, name);
     }
 }
