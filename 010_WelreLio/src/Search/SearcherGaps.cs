@@ -1,0 +1,9 @@
+// Gap: the searcher contract that the search part's searcher copies (012: the Lucene searchers and document
+// archivers, 37 files) implement as ISearcher from namespace WelreLio; declared nowhere there (the client's readable
+// versions stand in WelreLio.Search and WelreLio.Searching). Its members differ from copy to copy, so it names none.
+namespace WelreLio
+{
+    public interface ISearcher
+    {
+    }
+}
