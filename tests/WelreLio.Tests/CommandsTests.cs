@@ -98,8 +98,8 @@ namespace WelreLio.Tests
             }
         }
 
-        // Brain.RemoveBrainIcon, run by name, acts on the brain of the active session through a session of its own: the
-        // brain's icon is removed; a brain whose access is not the owner's is not edited.
+        // The desktop's Brain.RemoveBrainIcon, found in the command manager, acts on the brain of the active session through
+        // a session of its own: the brain's icon is removed; a brain whose access is not the owner's is not edited.
         [Fact]
         public void CommandManager_RemoveBrainIconClearsTheIconOfTheOwnedBrain()
         {
@@ -110,16 +110,40 @@ namespace WelreLio.Tests
             {
                 WelreLio.Desktop.Commands.AppCommand.ActiveSession = session;
                 brain.Info.Access = WelreLio.Core.Enums.AccessRole.Reader;
-                Assert.False(WelreLio.Desktop.CommandManager.Execute("Brain.RemoveBrainIcon", new CommandContext()));
+                var command = WelreLio.Desktop.CommandManager.Get<WelreLio.Desktop.Commands.RemoveBrainIconCommand>();
+                Assert.False(command.Run(new CommandContext()));
                 Assert.Equal("icon.png", brain.IconPath);
 
                 brain.Info.Access = WelreLio.Model.BrainAccess.Owner;
-                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.RemoveBrainIcon", new CommandContext()));
+                Assert.True(command.Run(new CommandContext()));
                 Assert.Null(brain.IconPath);
             }
             finally
             {
                 WelreLio.Desktop.Commands.AppCommand.ActiveSession = null;
+            }
+        }
+
+        // The brain menu's Brain.RemoveBrainIcon, run by name, removes the icon of the brain chosen in the brain list when
+        // that brain is kept on this machine; a brain reached through the cloud is left as it is.
+        [Fact]
+        public void CommandManager_BrainMenuRemovesTheIconOfALocalBrainOnly()
+        {
+            var brain = new WelreLio.Model.Brain { IconPath = "icon.png" };
+            brain.Connection.Kind = WelreLio.Desktop.Common.BrainConnection.ConnectionKind.Cloud;
+            try
+            {
+                WelreLio.Desktop.BrainCommands.BrainList.SelectedBrain = brain;
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Brain.RemoveBrainIcon", new CommandContext()));
+                Assert.Equal("icon.png", brain.IconPath);
+
+                brain.Connection.Kind = WelreLio.Desktop.Common.BrainConnection.ConnectionKind.Local;
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.RemoveBrainIcon", new CommandContext()));
+                Assert.Null(brain.IconPath);
+            }
+            finally
+            {
+                WelreLio.Desktop.BrainCommands.BrainList.SelectedBrain = null;
             }
         }
 

@@ -16,6 +16,8 @@ namespace WelreLio.Model
 
         public string IconPath { get; set; }
 
+        public WelreLio.Desktop.Common.BrainConnection Connection { get; } = new WelreLio.Desktop.Common.BrainConnection();
+
         public sealed class BrainDetails
         {
             public Enums.AccessRole Access { get; set; }
@@ -52,6 +54,16 @@ namespace WelreLio.Model
         {
             Brain.IconPath = null;
         }
+    }
+
+    // The brain menu's icon commands name the brain's session BrainDatabase (Open, GetIconPath, RemoveIcon, Close).
+    public class BrainDatabase : BrainSession
+    {
+        public void Open(Brain brain) => Open(brain, null, false);
+
+        public string GetIconPath() => GetBrainIconPath();
+
+        public void RemoveIcon() => RemoveBrainIcon();
     }
 
     public static class BrainContext
