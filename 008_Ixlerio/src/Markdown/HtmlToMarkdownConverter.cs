@@ -7,6 +7,14 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
+using BlockTagConverter = Ixlerio.Converters.ClassAwareStrongConverter;
+using InlineTagConverter = Ixlerio.Converters.ClassAwareBlockQouteConverter;
+using ShortTagConverter = Ixlerio.Converters.ClassAwarePreConverter;
+using IndentedTagConverter = Ixlerio.Converters.ClassAwareCodeConverterIxlerio;
+using PlainTagConverter = Ixlerio.Converters.ClassAwareCodeConverter;
+using MarkupTagConverter = Ixlerio.Converters.ClassAwareDivConverter;
+using ExtendedTagConverter = Ixlerio.Converters.ClassAwareLinkConverter;
+using NestedContentConverter = Ixlerio.Converters.PandocStyleTableConverter;
 
 namespace Ixlerio.Markdown
 {
@@ -201,7 +209,7 @@ namespace Ixlerio.Markdown
             result = PlaceMarkerOnNewLine(result, SecondaryLineMarker, DecodeString("F", ""));
             result = CollapseSpacing(result);
             result = result.Replace(DecodeString("ô\u000C\u000796\u000F#", ""), DecodeString("g~V¯¤\u009A", "üÄ\u0094\u0017³`Õ»I<y"));
-            if (hasSignature && MarkdownSettings.EnableSpecialReplacement)
+            if (hasSignature && MarkdownSettings.JoinFencedBlocks)
             {
                 result = result.Replace(DecodeString("\u000F\u0006", ""), DecodeString("å", "ØgçÇ\u0010¢uc"));
             }
@@ -232,6 +240,7 @@ namespace Ixlerio.Markdown
 
         private static string DecodeString(string value, string key)
         {
+            if (key.Length < 4) return value;
             char b = (char)(key[0] + key[1] + key[2] + key[3]);
             char[] array = value.ToCharArray();
             for (int i = 0; i < array.Length; i++)
@@ -261,7 +270,7 @@ namespace Ixlerio.Markdown
             {
                 line = DecodeString("", "'\u0017ÑßÈ") + line.Substring(3).Replace(DecodeString("³", "\u0017[ A-÷ì¡\u0090ç*\rÐ"), "");
             }
-            if (!Common.MarkdownSyntax.IsTableRow(line, out int columnCount))
+            if (!MarkdownHelper.IsTableRow(line, out int columnCount))
             {
                 line = CleanLine(line);
                 for (int index = line.IndexOf(DecodeString("\u0014MD\u0003", ""), StringComparison.OrdinalIgnoreCase); index != -1; index = line.IndexOf(DecodeString("ô\u00AD¤ã", "E?Æ}Z`à\u0087"), StringComparison.OrdinalIgnoreCase))
@@ -270,11 +279,11 @@ namespace Ixlerio.Markdown
                     int after = index + 4;
                     bool atStart = false;
                     bool atEnd = false;
-                    if (before < 0 || WelreLio.Chars.CharHelper.IsWhiteSpace(line[before]))
+                    if (before < 0 || WelreLio.Text.CharacterClasses.IsWhitespace(line[before]))
                     {
                         atStart = true;
                     }
-                    if (after >= line.Length || WelreLio.Chars.CharHelper.IsWhiteSpace(line[after]))
+                    if (after >= line.Length || WelreLio.Text.CharacterClasses.IsWhitespace(line[after]))
                     {
                         atEnd = true;
                     }
@@ -340,10 +349,10 @@ namespace Ixlerio.Markdown
                 prefix.Append(DecodeString("\u0095æ", "ÒW¢òûT"));
                 line = line.Substring(2);
             }
-            int headingLevel = Common.MarkdownSyntax.GetHeadingLevel(line);
+            int headingLevel = MarkdownHelper.GetHeadingLevel(line);
             if (headingLevel > 0)
             {
-                int indentLevel = Common.MarkdownSyntax.GetIndentLevel(line.Substring(headingLevel + 1), out var headingText);
+                int indentLevel = MarkdownHelper.GetHeadingIndent(line.Substring(headingLevel + 1), out var headingText);
                 if (indentLevel > 0)
                 {
                     StringBuilder heading = new StringBuilder();
@@ -356,9 +365,9 @@ namespace Ixlerio.Markdown
                     line = heading.ToString();
                 }
             }
-            if (Common.MarkdownSyntax.IsTableRow(line, out columnCount))
+            if (MarkdownHelper.IsTableRow(line, out columnCount))
             {
-                if (!Common.MarkdownSyntax.IsTableRow(nextLine, out columnCount) && !Common.MarkdownSyntax.IsTableRow(previousLine, out columnCount))
+                if (!MarkdownHelper.IsTableRow(nextLine, out columnCount) && !MarkdownHelper.IsTableRow(previousLine, out columnCount))
                 {
                     prefix.Append(DecodeString(" \u001F`", ""));
                 }
@@ -374,7 +383,7 @@ namespace Ixlerio.Markdown
                     string cell = cells[cellIndex].Trim();
                     if (LooksLikeHtml(cell))
                     {
-                        cell = ConvertHtml(cell, handleBreaks, handleIndent, converterFlag).Replace(DecodeString("ï", "\u008C\u001F\u008D¬÷»w¡0\u0001õU<â4\u000B}å!"), Common.MarkdownSyntax.TableLineBreak);
+                        cell = ConvertHtml(cell, handleBreaks, handleIndent, converterFlag).Replace(DecodeString("ï", "\u008C\u001F\u008D¬÷»w¡0\u0001õU<â4\u000B}å!"), MarkdownHelper.CellBreak);
                     }
                     else
                     {
@@ -383,10 +392,10 @@ namespace Ixlerio.Markdown
                         {
                             parts[partIndex] = ProcessLine(parts[partIndex], null, null, handleBreaks, handleIndent, converterFlag);
                         }
-                        cell = string.Join(Common.MarkdownSyntax.TableLineBreak, parts);
+                        cell = string.Join(MarkdownHelper.CellBreak, parts);
                     }
                     cell = TrimCellBreaks(cell);
-                    cell = cell.Replace(Common.MarkdownSyntax.TableLineBreak + Common.MarkdownSyntax.TableLineBreak, Common.MarkdownSyntax.TableLineBreak);
+                    cell = cell.Replace(MarkdownHelper.CellBreak + MarkdownHelper.CellBreak, MarkdownHelper.CellBreak);
                     row.Append(cell);
                     row.Append(DecodeString("®", "\u000CÌ+Î\u0082¥\u0012õà¥"));
                 }
@@ -397,11 +406,11 @@ namespace Ixlerio.Markdown
 
         private static string TrimCellBreaks(string cell)
         {
-            while (cell.StartsWith(DecodeString("Ë\u009Ct3", "\"ZS(²7")) || cell.StartsWith(Common.MarkdownSyntax.TableLineBreak))
+            while (cell.StartsWith(DecodeString("Ë\u009Ct3", "\"ZS(²7")) || cell.StartsWith(MarkdownHelper.CellBreak))
             {
                 cell = cell.Substring(4);
             }
-            while (cell.EndsWith(DecodeString("j?\u0016U", "é´ÔâÏ¯")) || cell.EndsWith(Common.MarkdownSyntax.TableLineBreak))
+            while (cell.EndsWith(DecodeString("j?\u0016U", "é´ÔâÏ¯")) || cell.EndsWith(MarkdownHelper.CellBreak))
             {
                 cell = cell.Remove(cell.Length - 4);
             }
@@ -515,7 +524,7 @@ namespace Ixlerio.Markdown
 
         private static string CleanLine(string line)
         {
-            if (RegexHelper.SafeIsMatch(LineCleanupRegex, line))
+            if (RegexHelper.IsMatch(LineCleanupRegex, line))
             {
                 return LineCleanupRegex.Replace(line, DecodeString("Ç", "£µÄÉ*x"));
             }

@@ -11,6 +11,14 @@ namespace Ixlerio.Markdown
     using System.Net;
     using System.Text;
     using System.Text.RegularExpressions;
+    using TagConverterA = Ixlerio.Converters.ClassAwareStrongConverter;
+    using TagConverterB = Ixlerio.Converters.ClassAwareBlockQouteConverter;
+    using TagConverterC = Ixlerio.Converters.ClassAwarePreConverter;
+    using MathConverter = Ixlerio.Converters.ClassAwareCodeConverterIxlerio;
+    using PlainMathConverter = Ixlerio.Converters.ClassAwareCodeConverter;
+    using TagConverterD = Ixlerio.Converters.ClassAwareDivConverter;
+    using TagConverterE = Ixlerio.Converters.ClassAwareLinkConverter;
+    using NestedContentConverter = Ixlerio.Converters.PandocStyleTableConverter;
 
     /// <summary>
     /// Provides functionality to convert HTML to Markdown format with enhanced processing.
@@ -335,7 +343,7 @@ namespace Ixlerio.Markdown
                 Decode("¶ÉÀüõòì", "cßò\u0086.Gû"),
                 Decode("", "ÌeôfpêïO"));
 
-            if (hasTemplateMarker && MarkdownSettings.ReplaceTemplateMarkers)
+            if (hasTemplateMarker && MarkdownSettings.JoinFencedBlocks)
             {
                 result = result.Replace(
                     Decode("/&", ""),
@@ -379,7 +387,7 @@ namespace Ixlerio.Markdown
                        + line.Substring(3).Replace(Decode("³", ",?.:+\rÀÎ"), "");
             }
 
-            if (!MarkdownLine.IsTableRow(line, out int columns))
+            if (!MarkdownHelper.IsTableRow(line, out int columns))
             {
                 line = ReplaceLineMatch(line);
 
@@ -394,14 +402,14 @@ namespace Ixlerio.Markdown
 
                     if (
                         before < 0
-                        || WelreLio.Common.CharHelper.IsSeparator(line[before]))
+                        || WelreLio.Text.CharacterClasses.IsWhitespace(line[before]))
                     {
                         boundaryBefore = true;
                     }
 
                     if (
                         after >= line.Length
-                        || WelreLio.Common.CharHelper.IsSeparator(line[after]))
+                        || WelreLio.Text.CharacterClasses.IsWhitespace(line[after]))
                     {
                         boundaryAfter = true;
                     }
@@ -491,10 +499,10 @@ namespace Ixlerio.Markdown
                 line = line.Substring(2);
             }
 
-            int headingLevel = MarkdownLine.GetHeadingLevel(line);
+            int headingLevel = MarkdownHelper.GetHeadingLevel(line);
             if (headingLevel > 0)
             {
-                int indentLevel = MarkdownLine.GetIndentation(line.Substring(headingLevel + 1), out string headingText);
+                int indentLevel = MarkdownHelper.GetHeadingIndent(line.Substring(headingLevel + 1), out string headingText);
 
                 if (indentLevel > 0)
                 {
@@ -511,10 +519,10 @@ namespace Ixlerio.Markdown
                 }
             }
 
-            if (MarkdownLine.IsTableRow(line, out columns))
+            if (MarkdownHelper.IsTableRow(line, out columns))
             {
-                if (!MarkdownLine.IsTableRow(nextLine, out columns)
-                    && !MarkdownLine.IsTableRow(previousLine, out columns))
+                if (!MarkdownHelper.IsTableRow(nextLine, out columns)
+                    && !MarkdownHelper.IsTableRow(previousLine, out columns))
                 {
                     prefix.Append(Decode("OFK", "!ÁÄ\u008B_T\u0093"));
                 }
@@ -535,7 +543,7 @@ namespace Ixlerio.Markdown
                         {
                             cell = ToMarkdown(cell, handleEquations, preserveLayout, mathOption).Replace(
                                 Decode("¨", ""),
-                                MarkdownLine.LineBreak);
+                                MarkdownHelper.CellBreak);
                         }
                         else
                         {
@@ -552,14 +560,14 @@ namespace Ixlerio.Markdown
                                         mathOption);
                             }
 
-                            cell = string.Join(MarkdownLine.LineBreak, parts);
+                            cell = string.Join(MarkdownHelper.CellBreak, parts);
                         }
 
                         cell =
                             TrimBreaks(cell);
                         cell = cell.Replace(
-                            MarkdownLine.LineBreak + MarkdownLine.LineBreak,
-                            MarkdownLine.LineBreak);
+                            MarkdownHelper.CellBreak + MarkdownHelper.CellBreak,
+                            MarkdownHelper.CellBreak);
 
                         row.Append(cell);
                         row.Append(Decode("Û", "\u000Bü\u0098\u0007¯'¹"));
@@ -576,14 +584,14 @@ namespace Ixlerio.Markdown
         {
             while (
                 text.StartsWith(Decode("\t^1t", "è1~\u009CdK"))
-                || text.StartsWith(MarkdownLine.LineBreak))
+                || text.StartsWith(MarkdownHelper.CellBreak))
             {
                 text = text.Substring(4);
             }
 
             while (
                 text.EndsWith(Decode("s4/Z", "Êu¸V\u008Fa-\u0006Ñ"))
-                || text.EndsWith(MarkdownLine.LineBreak))
+                || text.EndsWith(MarkdownHelper.CellBreak))
             {
                 text = text.Remove(text.Length - 4);
             }
@@ -707,6 +715,7 @@ namespace Ixlerio.Markdown
 
         private static string Decode(string value, string key)
         {
+            if (key.Length < 4) return value;
             char seed = (char)(key[0] + key[1] + key[2] + key[3]);
             char[] characters = value.ToCharArray();
             for (int index = 0; index < characters.Length; index++)
