@@ -21,9 +21,9 @@ namespace Ixlerio.Markdown
             {
                 if (node.Attributes[Unscramble("", "1¥i\u009BÜwÅþ")] != null)
                 {
-                    return MarkdownHelper.CheckedMarker;
+                    return ReverseMarkdownConverter.CheckedMarker;
                 }
-                return MarkdownHelper.UncheckedMarker;
+                return ReverseMarkdownConverter.UncheckedMarker;
             }
             return "";
         }

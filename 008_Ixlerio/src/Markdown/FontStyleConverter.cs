@@ -32,7 +32,7 @@ namespace Ixlerio.Markdown
         public string Convert(HtmlNode node)
         {
             string content;
-            if (MarkdownHelper.IsVerbatim(node.InnerHtml))
+            if (ReverseMarkdownConverter.IsSingleHtmlBlock(node.InnerHtml))
             {
                 content = node.InnerHtml;
             }
@@ -71,7 +71,7 @@ namespace Ixlerio.Markdown
                     value = value.Replace(Unscramble("ó", "Xw\u0013î\u0013µ®"), "");
                     if (value.Contains(Unscramble("oCI\u001A", "ð[´\u001C·\u0092â@ô\u0083ìæø"))) {
                         string fallback = (name == Unscramble("", "")) ? PrimaryFallback : SecondaryFallback;
-                        value = MarkdownHelper.ResolveColor(value, fallback);
+                        value = ReverseMarkdownConverter.ToHexColor(value, fallback);
                     }
                     if (name == ("text-decoration"))
                     {

@@ -27,9 +27,9 @@ namespace Ixlerio.Markdown
     {
         private static readonly string EquationPlaceholder = Decode("*1Y:èùñéòÅÑÔÛ\u00AD£¿¾\u0084\u009AÎ¶½", "\u0082³¶¢ËÁ\u008D");
 
-        private static readonly string CheckedMarker = Decode("", "¢Í\u001FÊ\u0089cê_");
+        internal static readonly string CheckedMarker = Decode("", "¢Í\u001FÊ\u0089cê_");
 
-        private static readonly string UncheckedMarker = Decode("ïö\u009C\u0087£·º\u008B\u0085\u0081\u008D©jhz|CLKQq\"8:=-G-4", "x0Í9»´\u009Fk");
+        internal static readonly string UncheckedMarker = Decode("ïö\u009C\u0087£·º\u008B\u0085\u0081\u008D©jhz|CLKQq\"8:=-G-4", "x0Í9»´\u009Fk");
 
         internal static readonly string SeparatorMarkerA = Decode("\u0082\u0089ñ\u009A¿\u008B\u0099\u0092\u0096AautuGCKy)-,=8\0&\u0013\u000Bëâü´Üã", "\u0085óÎzáö");
 
