@@ -71,8 +71,29 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx
     {
     }
 
-    public class _xxxx__xx_xx__x_xx___x
+    /// <summary>The directions a caret moves in (the sheet's moves and jumps switch over these members).</summary>
+    public enum _xxxx__xx_xx__x_xx___x
     {
+        DocumentEnd,
+        DocumentStart,
+        ________x_x_xx______,
+        _____x__xx___x_xxxx_xx,
+        ____xxxx_xx__xxxxxxx_xx,
+        ___x_xxxxxx_xxx___x__x__,
+        __x__xxx___xx_x_xx__x_xx,
+        __x_xxxx__x_xxxxxxx_x,
+        __x_xxxxx__x_x_x_xx__,
+        __xx_x___xxx__xxxx_x_x,
+        _x__xx_x____xx_x__x__x,
+        _x_x_x_x____xxxxxxxx_x_x,
+        _x_xx___x__x_x_xxxxx___,
+        _x_xx_xx_x____xx_xxxxx_,
+        _x_xxxx_x___x_x_xx_x__xx,
+        _xx__x_xxx_xx__xx_x__x_,
+        _xx_x__x_xx__xx____xxx,
+        _xxx_______xx_x_xx_xxx_x,
+        _xxxx___xx__x_xx___xx__x,
+        _xxxxx_xx_____x_x_x_xxx,
     }
 
     /// <summary>The three modes the organizer's calls are made in (the members its callers name).</summary>
