@@ -9,6 +9,7 @@ using WelreLio.Core;
 using WelreLio.Core.DataExchange.Converters;
 using Xwt;
 using Xwt.Drawing;
+using Color = Xwt.Drawing.Color;
 namespace WelreLio.Dialogs
 {
 	public class UpgradeDialog : BaseDialog

@@ -3,6 +3,7 @@ using System.IO;
 using System.Threading.Tasks;
 using Xwt;
 using Xwt.Drawing;
+using Color = Xwt.Drawing.Color;
 using WelreLio.Core;
 using WelreLio.Common;
 using WelreLio.Diagnostics.Logging;
