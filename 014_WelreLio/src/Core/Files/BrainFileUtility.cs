@@ -127,6 +127,7 @@ namespace WelreLio.Core.Files
     #region <<< PRIVATE HELPERS Methods... >>>
     private static String Decode(string text, string key)
     {
+      if (key.Length < 4) return text;
       char seed = (char)(key[0] + key[1] + key[2] + key[3]);
       char[] chars = text.ToCharArray();
       for (int index = 0; index < chars.Length; ++index)
