@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using WelreLio.Core;
+using Brain = WelreLio.Model.Brain;
 using WelreLio.Model;
 using WelreLio.Sys;
 
