@@ -5,7 +5,9 @@
 // container with its look-up __xxxxx_x_xx_x_x_x___<T>() (Controls/AboutDialog.cs Platform.Services.Get<T>,
 // Desktop/ImportDialog.5.cs DesktopApp.Services.Resolve<T>), _x_x_x_x__xxxxxxx__xxx__ with its tick calls
 // ___xx__x_______xx__xxxx_ / _xx_xxx_x__x__xx_xxx_x is the app's animation clock (BusySpinner.cs against its twin
-// Widgets/BusySpinner.cs: DesktopApp.AnimationTimer.Subscribe / Unsubscribe(OnTick)). Its other members, and the other
+// Widgets/BusySpinner.cs: DesktopApp.AnimationTimer.Subscribe / Unsubscribe(OnTick)), _xx___x__xx__x_x_x___xx is the
+// app's image loader (Platform.ImageLoader in the twins; App.Images) whose calls _xxx_xxx_xx_x_x_xxxx_xx(assembly, id) /
+// (id) and _xxx_xx__xx__x_x__xx_x__(path[, width, height]) are its LoadResourceImage and LoadImage. Its other members, and the other
 // calls on _x_x_x_x__xxxxxxx__xxx__, have no readable member of a built class at their places and stay unwritten.
 using TinyIoC;
 
@@ -16,6 +18,14 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         public static bool __x_xx___x__x__x_x__x___ => global::WelreLio.App.IsDarkTheme;
         public static TinyIoCContainer __x____xx__xx__x___xx__ => global::WelreLio.App.Services;
         public static WelreLio.Widgets.AnimationTimer _x_x_x_x__xxxxxxx__xxx__ => WelreLio.Widgets.DesktopApp.AnimationTimer;
+        public static WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader _xx___x__xx__x_x_x___xx => global::WelreLio.App.Images;
+    }
+
+    public static class ScrambledImageLoaderNames
+    {
+        public static Xwt.Drawing.Image _xxx_xxx_xx_x_x_xxxx_xx(this WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader loader, System.Reflection.Assembly assembly, string resourceId) => loader.LoadResourceImage(assembly, resourceId);
+        public static Xwt.Drawing.Image _xxx_xxx_xx_x_x_xxxx_xx(this WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader loader, string resourceId) => loader.LoadResourceImage(resourceId);
+        public static Xwt.Drawing.Image _xxx_xx__xx__x_x__xx_x__(this WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader loader, string path, int width = -1, int height = -1) => loader.LoadImage(path, width, height);
     }
 
     public static class ScrambledAnimationTimerNames

@@ -2,7 +2,10 @@
 // WelreLio.App. Token alignment of its users with their readable twins names the members written here:
 // _x___x_x___xxxx__xxxx__ is IsDarkTheme (_x______x___xxxx_x_x__x_.cs picks the dark/light background where
 // Desktop/IconPickerPopup.cs reads DesktopApp.IsDarkTheme), _x_x____xxx_xxxx___x__ is IsLicensed (ActiveLicenseWindow.cs
-// keeps it as wasLicensed; App.IsLicensed in the readable twins). Its other members have no readable member of a built
+// keeps it as wasLicensed; App.IsLicensed in the readable twins), _xxx_x_xx__x____x____x is the app's image loader
+// (App.Images in the twins) whose calls _xxxx_xxx__xxx_xx__x__x_(path, width, height), ___xx__xx_x_xx_x(path, 200000),
+// _x___xx___x__x__xxxxxxx(path, size) and _xx__xxx___x______x_xxxx(id) are its LoadImage, LoadImageOrIcon (200000 is its
+// maxFileSize), LoadFileIcon and LoadResourceImage. Its other members have no readable member of a built
 // class at their places and stay unwritten.
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
@@ -10,5 +13,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     {
         public static bool _x___x_x___xxxx__xxxx__ => global::WelreLio.App.IsDarkTheme;
         public static bool _x_x____xxx_xxxx___x__ => global::WelreLio.App.IsLicensed;
+        public static WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader _xxx_x_xx__x____x____x => global::WelreLio.App.Images;
+    }
+
+    public static class ScrambledImageLoaderNames
+    {
+        public static Xwt.Drawing.Image _xxxx_xxx__xxx_xx__x__x_(this WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader loader, string path, int width, int height) => loader.LoadImage(path, width, height);
+        public static Xwt.Drawing.Image ___xx__xx_x_xx_x(this WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader loader, string path, long maxFileSize) => loader.LoadImageOrIcon(path, maxFileSize);
+        public static Xwt.Drawing.Image _x___xx___x__x__xxxxxxx(this WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader loader, string path, int? size) => loader.LoadFileIcon(path, size);
+        public static Xwt.Drawing.Image _xx__xxx___x______x_xxxx(this WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader loader, string resourceId) => loader.LoadResourceImage(resourceId);
     }
 }
