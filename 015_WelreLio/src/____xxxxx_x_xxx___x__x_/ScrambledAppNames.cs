@@ -1,0 +1,30 @@
+// Join: the app class ___x__x___xxx__xxxx_____ (66 files of this folder call it, declared nowhere) is the app facade
+// WelreLio.App. Token alignment of its users with their readable twins names the members written here:
+// ____xxxxx_____x_xxxx_ is IsDarkTheme (App.UseDarkTheme / DesktopApp.IsDarkMode / AppState.IsDarkTheme in the twins),
+// __xxxxx_x_xxx_x____xx__ is App.Services (12 places) with its look-up _xx_xx_xxx__x_xx_x_x<T>(), and
+// __xx_xx_xxx_xxx_x_x___x is App.Images (10 places), the image loader whose calls __x_____x___xx_xxxx___(id) /
+// (assembly, id), __x_x____xx__x__x_xxx_xx(path, width, height), _x____x_x__________xx__x(path, 200000L) and
+// _x_x_x_x____xx__xxxxxx_(path, int?) are its LoadResourceImage, LoadImage, LoadImageOrIcon (200000 is its maxFileSize)
+// and LoadFileIcon. Its other members have no readable member of a built class at their places and stay unwritten.
+using TinyIoC;
+using WelreLio._xx_x_xx___xxxx_xxxxxx_x;
+
+namespace WelreLio.____xxxxx_x_xxx___x__x_
+{
+    public static class ___x__x___xxx__xxxx_____
+    {
+        public static bool ____xxxxx_____x_xxxx_ => global::WelreLio.App.IsDarkTheme;
+        public static TinyIoCContainer __xxxxx_x_xxx_x____xx__ => global::WelreLio.App.Services;
+        public static ImageLoader __xx_xx_xxx_xxx_x_x___x => global::WelreLio.App.Images;
+    }
+
+    public static class ScrambledAppServiceNames
+    {
+        public static T _xx_xx_xxx__x_xx_x_x<T>(this TinyIoCContainer container) where T : class => container.Resolve<T>();
+        public static Xwt.Drawing.Image __x_____x___xx_xxxx___(this ImageLoader loader, string resourceId) => loader.LoadResourceImage(resourceId);
+        public static Xwt.Drawing.Image __x_____x___xx_xxxx___(this ImageLoader loader, System.Reflection.Assembly assembly, string resourceId) => loader.LoadResourceImage(assembly, resourceId);
+        public static Xwt.Drawing.Image __x_x____xx__x__x_xxx_xx(this ImageLoader loader, string path, int width = -1, int height = -1) => loader.LoadImage(path, width, height);
+        public static Xwt.Drawing.Image _x____x_x__________xx__x(this ImageLoader loader, string path, long maxFileSize) => loader.LoadImageOrIcon(path, maxFileSize);
+        public static Xwt.Drawing.Image _x_x_x_x____xx__xxxxxx_(this ImageLoader loader, string path, int? size) => loader.LoadFileIcon(path, size);
+    }
+}
