@@ -22,6 +22,7 @@ namespace WelreLio.Client
 
 namespace WelreLio.Client.AttachmentCreation
 {
+    using Utils = WelreLio.Core.Utils; // the namespace WelreLio.Client.Utils hides the class
     /// <summary>
     /// Describes one dropped item, either a local file or folder or a web link, and whether it can
     /// be attached.

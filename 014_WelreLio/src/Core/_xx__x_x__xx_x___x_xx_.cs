@@ -6,7 +6,7 @@ using Humanizer;
 
 namespace WelreLio.Core;
 
-public static class Utils
+public static partial class Utils
 {
 	public static string FormatSize(long byteCount)
 	{
