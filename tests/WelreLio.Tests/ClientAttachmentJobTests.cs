@@ -1,8 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Collections.Generic;
 using WelreLio.Client;
 using WelreLio.Client.AttachmentCreation;
+using WelreLio.Client.Export;
+using WelreLio.Core.Model;
+using WelreLio.Core.Model.Data;
 using WelreLio.Core.Model.Transient;
 using Xunit;
 
@@ -39,6 +43,41 @@ namespace WelreLio.Tests
             finally
             {
                 Directory.Delete(folder, true);
+            }
+        }
+    
+        // Import and export: a brain exported to folders walks its thoughts in natural order ("Item 2" before
+        // "Item 10"), hands each thought's newest notes to the notes writer and reports its progress up to the links step.
+        [Fact]
+        public void BrainFolderExport_NaturalOrder_NotesHandedOn_ProgressReported()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "attach4-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                var brain = new BrainData();
+                var item10 = new Thought { Id = Guid.NewGuid(), Name = "Item 10", DisplayName = "Item 10" };
+                var item2 = new Thought { Id = Guid.NewGuid(), Name = "Item 2", DisplayName = "Item 2" };
+                brain.Thoughts.AddRange(new[] { item10, item2 });
+                var notes = new Attachment { Id = Guid.NewGuid(), SourceId = item2.Id, Type = AttachmentType.Note, NoteType = NoteFormat.MarkdownText, Location = "notes.md" };
+                brain.Attachments.Add(notes);
+                Directory.CreateDirectory(Path.Combine(root, "attachments", item2.Id.ToString()));
+                File.WriteAllText(Path.Combine(root, "attachments", item2.Id.ToString(), "notes.md"), "second item");
+
+                var exporter = new BrainFolderExporter(new AttachmentStore(Path.Combine(root, "attachments"), brain.Attachments), brain);
+                exporter.BuildTree();
+                var written = new List<(Guid, string)>();
+                var reported = new List<(ProgressPhase, int)>();
+                exporter.ExportToFolder(Path.Combine(root, "export"), new ProgressInfo(), new ProgressReporter(p => reported.Add((p.Phase, p.Percentage))),
+                    System.Threading.CancellationToken.None, (link, target) => { }, (export, folder, notesFolder) => written.Add((export.ThoughtId, export.Notes)));
+
+                Assert.Equal(new[] { (item2.Id, "second item"), (item10.Id, "") }, written);
+                Assert.Equal((ProgressPhase.Thoughts, 5), reported.First());
+                Assert.Equal((ProgressPhase.Links, 98), reported.Last());
+            }
+            finally
+            {
+                if (Directory.Exists(root))
+                    Directory.Delete(root, true);
             }
         }
     }

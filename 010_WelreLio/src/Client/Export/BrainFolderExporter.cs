@@ -10,6 +10,7 @@ using WelreLio.Core.Model.Data;
 using WelreLio.Core.Storage;
 using WelreLio.Sys;
 using WelreLio.Sys.Logging;
+using LinkKind = WelreLio.Core.Enums.LinkKind;
 
 namespace WelreLio.Client.Export;
 
@@ -32,6 +33,7 @@ public class BrainFolderExporter
 
     private static string Unscramble(string text, string key)
     {
+        if (key.Length < 4) return text;
         char seed = (char)(key[0]
             + key[1]
             + key[2]

@@ -7,6 +7,7 @@ namespace WelreLio.Core.Enums
     {
         Child = 1,
         Parent,
-        Jump
+        Jump,
+        Neighbor
     }
 }

@@ -24,5 +24,9 @@ namespace WelreLio.Core.Model
         NotesFile,
         ImportedFile,
         ExternalLink,
+        FileLink,
+        FolderLink,
+        NotesImage,
+        NotesResource,
     }
 }

@@ -124,6 +124,15 @@ namespace WelreLio.Core.Model
 		[DataMember(Name = "NoteType")]
 		public NoteType NoteType { get; set; }
 
+		// Gaps of the brain folder export (010 Client/Export/BrainFolderExporter.cs): declared nowhere.
+		[NotMapped]
+		public bool IsMarkdownText => IsNoteAttachment && NoteType == NoteType.MarkdownText;
+
+		public enum ExportMode
+		{
+			Database,
+		}
+
 		[NotMapped]
 		public string Summary => "";
 
