@@ -4,7 +4,7 @@ namespace WelreLio.____xx__x__x__x__x
 {
     public class ItemDescriptor
     {
-        public ItemDescriptor(__x_xxxxxx_xxxx___x___._x___x___xx____xx_x_x___ parent, Guid id, string name, string label, __x_xxxxxx_xxxx___x___.____x_x__x__x__xxxx_ category)
+        public ItemDescriptor(WelreLio.Common.EntryType parent, Guid id, string name, string label, __x_xxxxxx_xxxx___x___.____x_x__x__x__xxxx_ category)
         {
             Parent = parent;
             Id = id;
@@ -13,7 +13,7 @@ namespace WelreLio.____xx__x__x__x__x
             Category = category;
         }
 
-        public __x_xxxxxx_xxxx___x___._x___x___xx____xx_x_x___ Parent { get; set; }
+        public WelreLio.Common.EntryType Parent { get; set; }
 
         public __x_xxxxxx_xxxx___x___.____x_x__x__x__xxxx_ Category { get; set; }
 

@@ -7,9 +7,9 @@ namespace WelreLio._x___x___xxx_xxxxx
 {
    public class InteractionInfo
    {
-      public ___xx_x_xxx__xx____xx_ Context;
+      public WelreLio.CanvasModel.PointerDevice Context;
 
-      public _xx_________x___xx_xxx_x Kind;
+      public WelreLio.CanvasModel.PointerButton Kind;
 
       public PointF StartPoint;
 

@@ -34,7 +34,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
         }
 
         public bool __x_xx_xx___________xx(DateTime date, int count,
-            WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_._x____x_____xxxx_xxx_xx_ kind,
+            WelreLio.Core.Models.TransactionType kind,
             string code)
         {
             if (__x__x_x_x__xxx_x_x__x_x(date, count, kind) == code)
@@ -49,7 +49,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
 
 
         public string __x__x_x_x__xxx_x_x__x_x(DateTime date, int count,
-            WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_._x____x_____xxxx_xxx_xx_ kind)
+            WelreLio.Core.Models.TransactionType kind)
         {
             return HashWithSalt(string.Format("{0}{1}{2}",
                 date.ToBinary(), count, (int)kind));

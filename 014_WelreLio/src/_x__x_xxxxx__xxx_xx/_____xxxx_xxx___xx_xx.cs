@@ -6,8 +6,8 @@ namespace WelreLio._x__x_xxxxx__xxx_xx
 {
     public class _____xxxx_xxx___xx_xx
     {
-        public ___xxx_x__xx_x_xx__x__       _xxx_xx___x_x__x___xxx__;
-        public _xxx_xx__x__xx__x___x___     __x___x__x_xxx_xx__x;
+        public WelreLio.CanvasModel.PointerDevice       _xxx_xx___x_x__x___xxx__;
+        public WelreLio.CanvasModel.PointerButton     __x___x__x_xxx_xx__x;
         public PointF                       __x_x_xxx_x_xxxx__xx__x;
         public PointF                       _x_x_x___x_xxx__x_xxxxxx;
         public DateTime                     _xxx____x_x_x_xx___xxxx_;
@@ -97,7 +97,7 @@ namespace WelreLio._x__x_xxxxx__xxx_xx
 
         public bool _x_x_xx_x_xx_xx_xx___x { get; set; }
 
-        public Dictionary<string, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.________x__x_x____x_x_x> __x_x_x_x_xxx_xx__x___x_ { get; set; }
+        public Dictionary<string, WelreLio.CanvasModel.ItemSnapshot> __x_x_x_x_xxx_xx__x___x_ { get; set; }
 
         private static string _x__xx_x___xx___xxxxx__(string _xx__x_xxx_____xxxx_x__x, string __xxx_x_xx___x_x____x_)
         {

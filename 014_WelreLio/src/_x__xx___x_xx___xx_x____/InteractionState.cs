@@ -12,9 +12,9 @@ namespace WelreLio._x__xx___x_xx___xx_x____
 {
 	public class InteractionState
 	{
-		public ___x_x__xx____xx_xx_x___ Context;
+		public WelreLio.CanvasModel.PointerDevice Context;
 
-		public _xx__xxx__xxx__x_x_x____ Kind;
+		public WelreLio.CanvasModel.PointerButton Kind;
 
 		public PointF StartPoint;
 

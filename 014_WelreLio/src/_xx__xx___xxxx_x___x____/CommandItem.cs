@@ -4,19 +4,19 @@ namespace WelreLio._xx__xx___xxxx_x___x____
 {
     public class CommandItem
     {
-        private _____xx_xx_xxx___xx_x item;
+        private WelreLio.Core.Model.Attachment item;
 
         private string text;
 
         private string overrideText;
 
-        public _____xx_xx_xxx___xx_x Item
+        public WelreLio.Core.Model.Attachment Item
         {
             get => item;
             set => item = value;
         }
 
-        public _xx___xxx____xxxxxxxxxxx ItemType => item.Type;
+        public WelreLio.Core.Model.AttachmentType ItemType => item.Type;
 
         public System.Guid Id { get => item.Id; }
 
@@ -30,7 +30,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____
         {
             get
             {
-                if (ItemType != _xx___xxx____xxxxxxxxxxx._x__xx__x_xxx_x__xx_xx)
+                if (ItemType != WelreLio.Core.Model.AttachmentType._x__xx__x_xxx_x__xx_xx)
                 {
                     return Text;
                 }
@@ -39,7 +39,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____
             }
         }
 
-        public _____xx_xx_xxx___xx_x.__x__x__xx____x_xx_xx_x SourceType { get => item.SourceType; }
+        public WelreLio.Core.Model.Attachment.__x__x__xx____x_xx_xx_x SourceType { get => item.SourceType; }
 
         public string Text { get => this.overrideText ?? text; set => text = value; }
 
@@ -65,7 +65,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____
         {
         }
 
-        public CommandItem(_____xx_xx_xxx___xx_x item, string text)
+        public CommandItem(WelreLio.Core.Model.Attachment item, string text)
         {
             this.item = item;
             Text = text;

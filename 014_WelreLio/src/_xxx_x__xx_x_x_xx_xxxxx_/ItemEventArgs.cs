@@ -4,9 +4,9 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
 {
     public class ItemEventArgs : EventArgs
     {
-        public _xxxx_xxxxxx_x__xxxxx_x Item { get; }
+        public WelreLio.Client.Model.ClientItem Item { get; }
 
-        public ItemEventArgs(_xxxx_xxxxxx_x__xxxxx_x item)
+        public ItemEventArgs(WelreLio.Client.Model.ClientItem item)
         {
             Item = item;
         }

@@ -23,7 +23,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
             set => _attachment = value;
         }
 
-        public __x__xx__x_xxxxxx_xx__x._x_xx__x_xxxx__x_xxxxx_x Type => _attachment.Type;
+        public WelreLio.Core.Model.AttachmentType Type => _attachment.Type;
         public Guid Id => _attachment.Id;
         public Guid SourceId => _attachment.SourceId;
         public string Name => _attachment.Name;
@@ -33,13 +33,13 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
         {
             get
             {
-                if (Type != __x__xx__x_xxxxxx_xx__x._x_xx__x_xxxx__x_xxxxx_x._____x_xx_xx_x_x_x___xx)
+                if (Type != WelreLio.Core.Model.AttachmentType._____x_xx_xx_x_x_x___xx)
                     return Content;
                 return Location;
             }
         }
 
-        public __x__xx__x_xxxxxx_xx__x._x__x_xx__x_x_xxx_xx_x.____xx_x__x_xx__xx______ SourceType => _attachment.SourceType;
+        public WelreLio.Core.Model.SourceKind SourceType => _attachment.SourceType;
 
         public string Content
         {

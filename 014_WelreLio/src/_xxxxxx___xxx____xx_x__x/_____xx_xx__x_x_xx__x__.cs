@@ -4,11 +4,11 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
 {
     public class _____xx_xx__x_x_xx__x__
     {
-        private ___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx _item;
+        private WelreLio.Core.Model.Attachment _item;
         private string _preview;
         private string _previewOverride;
 
-        public ___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx _____x_____xxx_x_x____x
+        public WelreLio.Core.Model.Attachment _____x_____xxx_x_x____x
         {
             get { return _item; }
             set
@@ -50,7 +50,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
             }
         }
 
-        public ___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx._____x__x__x_xx__x___x_x __xx____xx_x_x_____xxx__
+        public WelreLio.Core.Model.Attachment._____x__x__x_xx__x___x_x __xx____xx_x_x_____xxx__
         {
             get { return _item.SourceType; }
         }
@@ -86,7 +86,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
 
         public _____xx_xx__x_x_xx__x__() { }
 
-        public _____xx_xx__x_x_xx__x__(___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx item, string preview)
+        public _____xx_xx__x_x_xx__x__(WelreLio.Core.Model.Attachment item, string preview)
         {
             _item = item;
             _____x___xx_x__x_xx_xxxx = preview;

@@ -22,7 +22,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
         /// <summary>
         /// Destination Brain.
         /// </summary>
-        public __x___x_x__x_x_xx_x_x_ ____x______xxxxx______x { get; }
+        public WelreLio.Synchronization.DataExchange.BrainInfo ____x______xxxxx______x { get; }
 
         /// <summary>
         /// Sync Options.
@@ -34,7 +34,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
         /// <summary>
         /// Private constructor to force use of Factory methods.
         /// </summary>
-        private __xx__xxx___x_x_xxx_x(Guid brainId, __x___x_x__x_x_xx_x_x_ destinationBrain, __xxxx_xx__xx___x_xx_xxx options, List<Guid> idList)
+        private __xx__xxx___x_x_xxx_x(Guid brainId, WelreLio.Synchronization.DataExchange.BrainInfo destinationBrain, __xxxx_xx__xx___x_xx_xxx options, List<Guid> idList)
         {
             _xx_xx___xx___x___x_____ = brainId;
             ____x______xxxxx______x = destinationBrain;
@@ -46,7 +46,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
         /// Factory method that creates a sync job.
         /// </summary>
         /// <param name="destinationBrain">Destination brain config.</param>
-        public static __xx__xxx___x_x_xxx_x __x_x___x__x___x__xxxx_(__x___x_x__x_x_xx_x_x_ destinationBrain)
+        public static __xx__xxx___x_x_xxx_x __x_x___x__x___x__xxxx_(WelreLio.Synchronization.DataExchange.BrainInfo destinationBrain)
         {
             __xxxx_xx__xx___x_xx_xxx options = new __xxxx_xx__xx___x_xx_xxx
             {
@@ -58,7 +58,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
             return (new __xx__xxx___x_x_xxx_x(_____xxxx_xx___xxx____._x___xx_x_xx_____xxxx_xx(), destinationBrain, options, new List<Guid>()));
         }
 
-        public static __xx__xxx___x_x_xxx_x __x___x__x_x_x_xxx_xx__x(ISyncJob syncJob, List<Guid> idList)
+        public static __xx__xxx___x_x_xxx_x __x___x__x_x_x_xxx_xx__x(WelreLio.Synchronization.DataExchange.ISyncJob syncJob, List<Guid> idList)
         {
             return (new __xx__xxx___x_x_xxx_x(syncJob._xx_xx___xx___x___x_____, syncJob._x_xxx____xx_xx_x__, syncJob.______xx___x__xx___x__xx, idList));
         }

@@ -22,33 +22,33 @@ public sealed class DataExchangeLoggerProvider : IDataExchangeLoggerProvider
         }
 
         public void ___xxx_xxxx__xx_x__x__xx(
-            _xx__x___x__xxx_xx_xxx_._xx__xx_x__xxx___xxx___ level, IDataExchangeLoggable loggable, string message, [CallerLineNumber] int lineNumber = -1)
+            WelreLio.Core.DataExchange.LogMessageType level, IDataExchangeLoggable loggable, string message, [CallerLineNumber] int lineNumber = -1)
         {
             Write(lineNumber, level, loggable._xxx_xxx__x_x___x_x__x_x, loggable.____x_x__xx_x_x_xx_x___x, message);
         }
 
         public Task _xxxx__xxxxxxx__xx_xx(
-            _xx__x___x__xxx_xx_xxx_._xx__xx_x__xxx___xxx___ level, IDataExchangeLoggable loggable, string message, [CallerLineNumber] int lineNumber = 0)
+            WelreLio.Core.DataExchange.LogMessageType level, IDataExchangeLoggable loggable, string message, [CallerLineNumber] int lineNumber = 0)
         {
             Write(lineNumber, level, loggable._xxx_xxx__x_x___x_x__x_x, loggable.____x_x__xx_x_x_xx_x___x, message);            return Task.CompletedTask;
         }
 
-        private void Write(int lineNumber, _xx__x___x__xxx_xx_xxx_._xx__xx_x__xxx___xxx___ level, Guid firstId, Guid secondId, string message)
+        private void Write(int lineNumber, WelreLio.Core.DataExchange.LogMessageType level, Guid firstId, Guid secondId, string message)
         {
             string cleanedMessage = message.Replace(Decrypt("n", "zS££¤&|ù\u001B\u0084s"), Decrypt("PI", "\u0012Õcß5!%×ð")).Replace(Decrypt("ê", "ÞÔ¤?cãs\u0095"), Decrypt("îç", "\u0019\u0088úöqZ"));
             var logMessage = _xx____x____xxxx_xx____x.___xxx___x_x__xxx____x(string.Concat(Decrypt("äÇ«¯\u009A¾ÛÈ", "}sáäÙ\u008E^"), $"{firstId}", Decrypt("", "7úã\u00ADÉ_Y~"), $"{secondId}", Decrypt("#6PAXAX'\"tu", "íöÃfuó"), cleanedMessage), Array.Empty<object>());
             switch (level)
             {
-                case _xx__x___x__xxx_xx_xxx_._xx__xx_x__xxx___xxx___.Debug:
+                case WelreLio.Core.DataExchange.LogMessageType.Debug:
                     _logger._x__x_xx_x_xxx__x_xx_xxx(logMessage, lineNumber);
                     return;
-                case _xx__x___x__xxx_xx_xxx_._xx__xx_x__xxx___xxx___.Info:
+                case WelreLio.Core.DataExchange.LogMessageType.Info:
                     _logger.______x_x_____x____x___x(logMessage, lineNumber);
                     return;
-                case _xx__x___x__xxx_xx_xxx_._xx__xx_x__xxx___xxx___.Warn:
+                case WelreLio.Core.DataExchange.LogMessageType.Warn:
                     _logger._xxxx_x_x__xx_xx_x__x_(logMessage, lineNumber);
                     return;
-                case _xx__x___x__xxx_xx_xxx_._xx__xx_x__xxx___xxx___.Error:
+                case WelreLio.Core.DataExchange.LogMessageType.Error:
                     _logger.____xx____x____xx_______(logMessage, lineNumber);
                     return;
                 default:

@@ -7,9 +7,9 @@ namespace WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx;
 public class SingleDataResult : _xx_xxxx__________x___xx<SingleDataResult>
 {
     [DataMember(Name = "data")]
-    public _xx_____x__x___x_xx_xxx Data { get; set; }
+    public WelreLio.Core.Model.Details.DetailData Data { get; set; }
 
-    public static SingleDataResult Create(_xx_____x__x___x_xx_xxx data)
+    public static SingleDataResult Create(WelreLio.Core.Model.Details.DetailData data)
     {
         return new SingleDataResult
         {
