@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using WelreLio.Core;
+using WelreLio.Synchronization.Model.Entities;
+using WelreLio.Synchronization.Services.Local;
+using Xunit;
+
+namespace WelreLio.Tests
+{
+    public class CoreSynchronizationTests
+    {
+        // The sync cache keeps object and change records by their id and the related ids by their owner;
+        // an id it never saw gives nothing back.
+        [Fact]
+        public void SyncCacheReadsRecordsBackByIdAndMissesGiveNothing()
+        {
+            var cache = new LocalCoreCache();
+            var record = new ObjectRecord { Id = Guid.NewGuid() };
+            var change = new ChangeRecord { Id = Guid.NewGuid() };
+            Guid owner = Guid.NewGuid();
+            var related = new List<Guid> { Guid.NewGuid(), Guid.NewGuid() };
+
+            cache.AddObjectRecord(record);
+            cache.AddChangeRecord(change);
+            cache.SetRelatedIds(owner, related);
+
+            Assert.Same(record, cache.GetObjectRecord(record.Id));
+            Assert.Same(change, cache.GetChangeRecord(change.Id));
+            Assert.Equal(related, cache.GetRelatedIds(owner));
+            Assert.Null(cache.GetObjectRecord(Guid.NewGuid()));
+            Assert.Null(cache.GetRelatedIds(Guid.NewGuid()));
+        }
+
+        // The sync queue hands each enqueued item, normal or high priority, to the handler it was started
+        // with; starting it a second time is refused.
+        [Fact]
+        public void SyncQueueHandsEnqueuedItemsToTheHandlerAndStartsOnce()
+        {
+            var queue = new LocalCoreQueue();
+            var handled = new List<QueueItem>();
+            using var both = new CountdownEvent(2);
+            queue.Start(item => { lock (handled) handled.Add(item); both.Signal(); });
+            var normal = new QueueItem();
+            var urgent = new QueueItem();
+
+            queue.Enqueue(normal, false);
+            queue.Enqueue(urgent, true);
+
+            Assert.True(both.Wait(TimeSpan.FromSeconds(5)));
+            Assert.Contains(normal, handled);
+            Assert.Contains(urgent, handled);
+            Assert.Throws<Exception>(() => queue.Start(item => { }));
+        }
+
+        // A built-in tag gets the same id in a brain every time it is made, and another id in another brain.
+        [Fact]
+        public void BuiltInTagIdsAreFixedPerBrain()
+        {
+            Guid brain = Guid.NewGuid();
+
+            var tag = BuiltInTags.CreateTag(brain, BuiltInTags.BuiltInTagKind.Primary);
+
+            Assert.Equal(tag.Id, BuiltInTags.GetTagId(brain, BuiltInTags.BuiltInTagKind.Primary));
+            Assert.Equal(brain, tag.BrainId);
+            Assert.NotEqual(tag.Id, BuiltInTags.GetTagId(Guid.NewGuid(), BuiltInTags.BuiltInTagKind.Primary));
+        }
+    }
+}
