@@ -8,7 +8,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x.________x_x_xx__x__xxxx._x__xx_x___x
 
         private WelreLio.Utilities.WorkerQueue<WelreLio.Synchronization.Model.Entities.QueueItem> _priorityQueue;
 
-        public void _xxx__x__x__xx__x_x__xxx(Action<WelreLio.Synchronization.Model.Entities.QueueItem> handler)
+        public void Start(Action<WelreLio.Synchronization.Model.Entities.QueueItem> handler)
         {
             if (_normalQueue != null)
             {
@@ -19,15 +19,15 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x.________x_x_xx__x__xxxx._x__xx_x___x
             _priorityQueue = new WelreLio.Utilities.WorkerQueue<WelreLio.Synchronization.Model.Entities.QueueItem>(1, handler);
         }
 
-        public void _xx_x__xx_x_x_x____x_x_(WelreLio.Synchronization.Model.Entities.QueueItem item, bool highPriority)
+        public void Enqueue(WelreLio.Synchronization.Model.Entities.QueueItem item, bool highPriority)
         {
             if (highPriority)
             {
-                _priorityQueue._x_x_x____x_xx__xx__xx_(item);
+                _priorityQueue.Enqueue(item);
                 return;
             }
 
-            _normalQueue._x_x_x____x_xx__xx__xx_(item);
+            _normalQueue.Enqueue(item);
         }
 
         private static string DecodeString(string value, string key)
