@@ -1,0 +1,35 @@
+// Gap: entity types of this namespace (the brain entities, as 015 names it) that the response classes of
+// __xx___x____x__xx_xxx__ carry (a brain, a calendar event, a calendar data item, an item map entry, an operation's
+// data, the brain settings) and that no file declares; no caller here reads a member of them.
+namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_
+{
+    public class ____x_xxx__x_xx_x___x__
+    {
+    }
+
+    public class __x__xxxxx_xx__x__x_x___
+    {
+    }
+
+    public class ____x_xxxxxx_xxx__x___x_
+    {
+    }
+}
+
+namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_____xx_x____xxx_x_x
+{
+    public class _x___xxx__xx__x__xxxxxx
+    {
+    }
+
+    public class _xxx__x__x_x___x_xxx_x
+    {
+    }
+}
+
+namespace WelreLio._xxxxxx___xxx____xx_x__x
+{
+    public class __xx___xxxx_____xxxx__x_
+    {
+    }
+}
