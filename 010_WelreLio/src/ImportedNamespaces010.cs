@@ -14,6 +14,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_ { }
 // Imported by files of the client that are not built yet, declared by no file (no type of that name either): declared here, empty.
 namespace CalsaVia.Collections { }
 namespace CalsaVia.Crumb { }
+namespace CalsaVia.Logic.Window { }
 namespace CalsaVia.ExceptionHandling { }
 namespace CalsaVia.IxlerioFiles { }
 namespace CalsaVia.Sys { }
@@ -255,7 +256,6 @@ namespace WelreLio.ThoughtNode.DataExchange { }
 namespace WelreLio.ThoughtNode.Maybe { }
 namespace WelreLio.TreeLayout.Gauges { }
 namespace WelreLio.Visual.Layout.Rendering { }
-namespace WelreLio._.____xx_xx_x_x_____x_xxx_ { }
 namespace WelreLio.__________x___x_xx___x_x { }
 namespace WelreLio._______x____xxxxx_x_xxxx.___x___x_x___x__xxxxxxx.__x_x__x__x_xx__x____xx { }
 namespace WelreLio._______x____xxxxx_x_xxxx._x_x_xxx { }
@@ -550,7 +550,6 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx.___x___x_x_x_xxxx_x_x { }
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx.__x___xxxx___xxx_x_x__x_ { }
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx.__x_x____x_x_x_x_xxx_x__ { }
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_xx_x__xx___ { }
-namespace WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_ { }
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx.__xxxxx_xxx_xxxx_xxxx_x_ { }
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx.__xxxxxxx___xx_x { }
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx._x_x__xx____xxxx___x__x { }
@@ -758,7 +757,6 @@ namespace WelreLio.garvabex.__xxxxxxx____x_xx_x_.____x_xxx_x___xx___xx_ { }
 namespace WelreLio.garvabex.__xxxxxxx____x_xx_x_.___xxxx_xx___x_xx__xxx { }
 namespace WelreLio.garvabex.__xxxxxxx____x_xx_x_.___xxxxxx_xxxx_xxxx_xxx { }
 namespace WelreLio.garvabex.__xxxxxxx____x_xx_x_.__xx_______x____xx__xx_ { }
-namespace WelreLio.garvabex._x________xxxx_x_x_x__x { }
 namespace WelreLio.garvabex._x_____xxx__x_x___xxx_ { }
 namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx.____x_xxxxxx_x___xx_xx { }
 namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx.____xxxxxx__x_x___xx__x_xx { }
@@ -781,3 +779,15 @@ namespace WelreLioCore.Utility { }
 namespace _x_x___xxx_xx___xxx__x_._xx_x__x_xxx______xxx__x { }
 namespace _x_x___xxx_xx___xxx__x_._xxx__x__xx___xx_xxx_x { }
 
+
+// WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_ is a class (38 files of 008, 010, 014 and 015 read two static flags
+// from it; one file imported it as a namespace): token alignment with the readable twins pairs it with Platform (IsMac, IsWindows).
+// Declared nowhere: its flags answer as the built WelreLio.Core.ClientInfo does.
+namespace WelreLio._x__xx_xxx___x_xxxxx__xx
+{
+    public static class __xxx_xxx___x_x_____xxx_
+    {
+        public static bool _x_xx____x__x_xx__xx_xx => WelreLio.Core.ClientInfo.IsMacOs;
+        public static bool __x___x__x__x_xx_x__x => WelreLio.Core.ClientInfo.IsWindows;
+    }
+}

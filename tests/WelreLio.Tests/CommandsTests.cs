@@ -1,0 +1,413 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace WelreLio.Tests
+{
+    // The command system of 015: a command or action runs through its base (Run / Execute), which asks its rules first.
+    public class CommandsTests
+    {
+        // Pdf.Thumbnails flips the shown PDF's thumbnails and keeps the choice in the configuration, which is the app's
+        // preference in the meta database; with no PDF shown the command does not run.
+        [Fact]
+        public void PdfThumbnails_TogglesTheViewerAndStoresTheChoice()
+        {
+            var command = new WelreLio.Commands.Pdf.PdfThumbnailsCommand();
+            var args = new WelreLio.Commands.CommandArgs();
+            var preferences = new PreferencesInMetaDatabase();
+            try
+            {
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
+                Assert.False(command.Execute(args));
+
+                var viewer = new PdfViewerDouble();
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = viewer;
+                Assert.True(command.Execute(args));
+                Assert.True(viewer.ShowThumbnails);
+                Assert.True(WelreLio.Commands.TheWorld.Configuration.PdfShowThumbnails);
+                Assert.True(command.IsChecked(args));
+
+                Assert.True(command.Execute(args));
+                Assert.False(viewer.ShowThumbnails);
+                Assert.False(WelreLio.Commands.TheWorld.Configuration.PdfShowThumbnails);
+                Assert.False(preferences.Reopen().ShowPdfThumbnails);
+            }
+            finally
+            {
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
+                preferences.Dispose();
+            }
+        }
+
+        // Navigate.Forward runs only on an active plex whose history can go forward; it moves the history by -1 and
+        // navigates to the thought now current, not as a home jump.
+        [Fact]
+        public void NavigateForward_MovesTheHistoryForwardAndNavigates()
+        {
+            var action = new WelreLio.Desktop.Actions.NavigateForwardAction();
+            var context = new ActionContext();
+            var brain = new BrainDouble();
+            try
+            {
+                WelreLio.Desktop.Actions.ActionBase.Brain = brain;
+                Assert.False(action.Run(context));
+                Assert.Empty(brain.Moves);
+
+                brain.History.ForwardSteps = 1;
+                Assert.True(action.Run(context));
+                Assert.Equal(new[] { -1 }, brain.Moves);
+                Assert.Equal((brain.History.Current, false), brain.Navigations[0]);
+
+                brain.IsPlexActive = false;
+                Assert.False(action.Run(context));
+                Assert.Single(brain.Navigations);
+            }
+            finally
+            {
+                WelreLio.Desktop.Actions.ActionBase.Brain = null;
+            }
+        }
+
+        // The command manager finds Brain.OpenBrainInNewTab by its name and runs it: the chosen brain opens in a new,
+        // selected tab once the workspace has prepared it; a brain that is already open is not opened again.
+        [Fact]
+        public void CommandManager_RunsOpenBrainInNewTabByName()
+        {
+            var workspace = new WorkspaceDouble();
+            var brain = new ListedBrainDouble();
+            try
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = workspace;
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = brain;
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.OpenBrainInNewTab", new CommandContext()));
+                Assert.Equal(new[] { (brain.BrainId, true) }, workspace.Opened);
+
+                workspace.Prepares = false;
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.OpenBrainInNewTab", new CommandContext()));
+                Assert.Single(workspace.Opened);
+
+                brain.IsOpen = true;
+                workspace.Prepares = true;
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Brain.OpenBrainInNewTab", new CommandContext()));
+                Assert.Single(workspace.Opened);
+            }
+            finally
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = null;
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = null;
+            }
+        }
+
+        // The brain screen's Brain.OpenBrainInNewWindow (WelreLio.Desktop.Commands), found in the command manager, asks the
+        // screen's rules (a reachable brain that is not offline) and opens the chosen brain in a new window.
+        [Fact]
+        public void CommandManager_BrainScreenCommandOpensTheBrainInANewWindow()
+        {
+            var desktop = new DesktopDouble();
+            var brain = new DesktopBrainDouble();
+            try
+            {
+                WelreLio.Desktop.Commands.AppCommand.BrainsOpener = desktop;
+                WelreLio.Desktop.Commands.AppCommand.Brain = brain;
+                var command = WelreLio.Desktop.CommandManager.Get<WelreLio.Desktop.Commands.OpenBrainInNewWindow>();
+                Assert.True(command.Run(new CommandContext()));
+                Assert.Equal(new[] { brain.BrainId }, desktop.Windows);
+
+                brain.IsOffline = true;
+                Assert.False(command.Run(new CommandContext()));
+                Assert.Single(desktop.Windows);
+            }
+            finally
+            {
+                WelreLio.Desktop.Commands.AppCommand.BrainsOpener = null;
+                WelreLio.Desktop.Commands.AppCommand.Brain = null;
+            }
+        }
+
+        // Brain.HideBrain, run by name, toggles the chosen brain's hidden mark in the app's brain preferences, then reloads
+        // and refilters the brain list; with no brain chosen it does not run.
+        [Fact]
+        public void CommandManager_HideBrainTogglesTheHiddenMark()
+        {
+            var workspace = new WorkspaceDouble();
+            var brain = new ListedBrainDouble();
+            try
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = workspace;
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Brain.HideBrain", new CommandContext()));
+
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = brain;
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.HideBrain", new CommandContext()));
+                Assert.True(WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId));
+                Assert.False(WelreLio.App.BrainPreferences.IsFavorite(brain.BrainId, brain.UserId));
+                Assert.True(WelreLio.Desktop.CommandManager.Get("Brain.HideBrain").IsChecked(new CommandContext()));
+                Assert.Equal(new[] { "Reload", "Apply" }, workspace.ListCalls);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.HideBrain", new CommandContext()));
+                Assert.False(WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId));
+            }
+            finally
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = null;
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = null;
+            }
+        }
+
+        // The brain-list version of Brain.HideBrain (WelreLio.Commands.Brains) marks the chosen brain hidden in the same
+        // brain preferences, and shows the desktop's list again; it is checked while the list holds the brain hidden.
+        [Fact]
+        public void HideBrainCommand_OfTheBrainList_MarksTheBrainHidden()
+        {
+            var desktop = new DesktopDouble();
+            var brain = new DesktopBrainDouble();
+            var command = new WelreLio.Commands.Brains.HideBrain();
+            try
+            {
+                WelreLio.Commands.BrainCommand.ActiveDesktop = desktop;
+                Assert.False(command.Run(new CommandContext()));
+
+                WelreLio.Commands.BrainCommand.SelectedBrain = brain;
+                Assert.True(command.Run(new CommandContext()));
+                Assert.True(WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId));
+                Assert.True(command.IsChecked(new CommandContext()));
+                Assert.Equal(1, desktop.Refreshes);
+            }
+            finally
+            {
+                WelreLio.Commands.BrainCommand.ActiveDesktop = null;
+                WelreLio.Commands.BrainCommand.SelectedBrain = null;
+            }
+        }
+
+        // Brain.OpenBrainToHomeThought forgets the brain's kept navigation history, so it opens at its home thought, and
+        // opens it in the current tab once the workspace has prepared it.
+        [Fact]
+        public void CommandManager_OpenBrainToHomeThoughtForgetsTheHistory()
+        {
+            var workspace = new WorkspaceDouble();
+            var brain = new ListedBrainDouble();
+            try
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = workspace;
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = brain;
+                WelreLio.App.Brains.SetHistory(brain.BrainId, brain.UserId, new List<Guid> { Guid.NewGuid() });
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.OpenBrainToHomeThought", new CommandContext()));
+                Assert.Null(WelreLio.App.Brains.GetHistory(brain.BrainId, brain.UserId));
+                Assert.Equal(new[] { (brain.BrainId, false) }, workspace.Opened);
+            }
+            finally
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = null;
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = null;
+            }
+        }
+
+        // The Pdf.Thumbnails action flips the shown PDF's thumbnails and keeps the choice in the app's preferences: the
+        // client's settings in the meta database, as the start registers them in the app's service container.
+        [Fact]
+        public void PdfThumbnailsAction_KeepsTheChoiceInThePreferences()
+        {
+            var preferences = new PreferencesInMetaDatabase();
+            try
+            {
+                Assert.True(preferences.Settings.ShowPdfThumbnails);
+                var viewer = new PdfViewerDouble { ShowThumbnails = true };
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = viewer;
+                Assert.True(new WelreLio.Desktop.Actions.PdfThumbnailsAction().Run(new WelreLio.Desktop.Actions.InputUIContext()));
+                Assert.False(viewer.ShowThumbnails);
+                Assert.False(preferences.Settings.ShowPdfThumbnails);
+                Assert.False(preferences.Reopen().ShowPdfThumbnails);
+            }
+            finally
+            {
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
+                preferences.Dispose();
+            }
+        }
+
+        // The client's settings in a meta database of a temporary folder, registered in the app's service container as
+        // the start registers them; the container the app had comes back on Dispose.
+        private sealed class PreferencesInMetaDatabase : IDisposable
+        {
+            readonly string directory = System.IO.Directory.CreateTempSubdirectory("app-preferences-").FullName;
+            readonly TinyIoC.TinyIoCContainer services = WelreLio.App.Services;
+            readonly WelreLio.Core.CoreConfiguration configuration;
+
+            public PreferencesInMetaDatabase()
+            {
+                var metaDb = System.IO.Path.Combine(directory, "MetaDB");
+                System.IO.Directory.CreateDirectory(metaDb);
+                using (var sqlite = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + System.IO.Path.Combine(metaDb, "WelreLioMeta.db")))
+                {
+                    sqlite.Open();
+                    var cmd = sqlite.CreateCommand();
+                    cmd.CommandText = "CREATE TABLE MetaSettings (Name TEXT PRIMARY KEY, Value TEXT);";
+                    cmd.ExecuteNonQuery();
+                }
+                if (Ixlerio.SpellChecker.Dictionaries.Count == 0)
+                    Ixlerio.SpellChecker.Dictionaries.Add("en-US");
+                configuration = new WelreLio.Core.CoreConfiguration { ApplicationDataDirectory = directory, BrainDataDirectory = directory, ApplicationName = "WelreLioTests" };
+                Settings = Reopen();
+                WelreLio.App.Services = new TinyIoC.TinyIoCContainer();
+                WelreLio.App.Services.Register(Settings);
+            }
+
+            public WelreLio.Client.CoreSettings Settings { get; }
+
+            public WelreLio.Client.CoreSettings Reopen() => new WelreLio.Client.CoreSettings(new WelreLio.Client.Data.SqliteClientDataConnectionManager(configuration));
+
+            public void Dispose()
+            {
+                WelreLio.App.Services = services;
+                Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+                System.IO.Directory.Delete(directory, true);
+            }
+        }
+
+        // Edit.SearchThis runs only while a note is edited with a valid, non-blank selection; it puts the selected
+        // text, trimmed, into the view's search box and focuses it.
+        [Fact]
+        public void SearchThis_SearchesTheTrimmedSelection()
+        {
+            var action = new WelreLio.Desktop.Actions.SearchThisAction();
+            var key = new WelreLio.Desktop.Actions.KeyboardHandlingResult();
+            var text = new TextViewDouble();
+            var view = new SearchViewDouble();
+            try
+            {
+                WelreLio.Desktop.Actions.ActionBase.TextView = text;
+                WelreLio.Desktop.Actions.ActionBase.ActiveView = view;
+                text.Text = "  brain map  ";
+                Assert.False(action.Run(key));
+
+                WelreLio.Desktop.Actions.ActionBase.NoteEditor = new NoteEditorDouble();
+                text.Text = "   ";
+                Assert.False(action.Run(key));
+                Assert.Null(view.Text);
+
+                text.Text = "  brain map  ";
+                Assert.True(action.Run(key));
+                Assert.Equal("brain map", view.Text);
+                Assert.True(view.Focused);
+            }
+            finally
+            {
+                WelreLio.Desktop.Actions.ActionBase.TextView = null;
+                WelreLio.Desktop.Actions.ActionBase.ActiveView = null;
+                WelreLio.Desktop.Actions.ActionBase.NoteEditor = null;
+            }
+        }
+
+        private sealed class TextViewDouble : WelreLio.Desktop.Actions.IActionTextView, WelreLio.Desktop.Actions.IActionTextBuffer
+        {
+            public string Text;
+            public object Selection => this;
+            public WelreLio.Desktop.Actions.IActionTextBuffer Buffer => this;
+            public bool IsEmpty(object selection) => string.IsNullOrEmpty(Text);
+            public string GetText(object range, bool includeHidden) => Text;
+        }
+
+        private sealed class SearchViewDouble : WelreLio.Desktop.Actions.IActionView, WelreLio.Desktop.Actions.IActionSearchBox
+        {
+            public bool Focused;
+            public WelreLio.Desktop.Actions.IActionSearchBox SearchBox => this;
+            public string Text { get; set; }
+            public void SetFocus() => Focused = true;
+        }
+
+        private sealed class NoteEditorDouble : WelreLio.Desktop.Actions.IActionNoteEditor, WelreLio.Desktop.Actions.IActionNoteDocument, WelreLio.Desktop.Actions.IActionNoteSelection
+        {
+            public WelreLio.Desktop.Actions.IActionNoteDocument Document => this;
+            public WelreLio.Desktop.Actions.IActionNoteSelection Selection => this;
+            public bool IsValid => true;
+        }
+
+        private sealed class ListedBrainDouble : WelreLio.Desktop.BrainCommands.IBrainListEntry
+        {
+            public Guid BrainId { get; } = Guid.NewGuid();
+            public Guid UserId { get; } = Guid.NewGuid();
+            public bool IsOpen { get; set; }
+        }
+
+        private sealed class WorkspaceDouble : WelreLio.Desktop.BrainCommands.IBrainWorkspace, WelreLio.Desktop.BrainCommands.IBrainTabs,
+            WelreLio.Desktop.BrainCommands.IBrainList, WelreLio.Desktop.BrainCommands.IBrainListFilter
+        {
+            public readonly List<(Guid, bool)> Opened = new List<(Guid, bool)>();
+            public readonly List<string> ListCalls = new List<string>();
+            public bool Prepares = true;
+            public bool IsBrainWindow => false;
+            public WelreLio.Desktop.BrainCommands.IBrainTabs Tabs => this;
+            public WelreLio.Desktop.BrainCommands.IBrainList BrainList => this;
+            public WelreLio.Desktop.BrainCommands.IBrainListFilter Filter => this;
+            public bool PrepareBrain(Guid userId, Guid brainId, bool silent) => Prepares;
+            public void OpenInNewWindow(WelreLio.Desktop.BrainCommands.IBrainListEntry brain) { }
+            public void OpenInNewTab(WelreLio.Desktop.BrainCommands.IBrainListEntry brain, bool select) => Opened.Add((brain.BrainId, select));
+            public void Open(WelreLio.Desktop.BrainCommands.IBrainListEntry brain) => Opened.Add((brain.BrainId, false));
+            public bool IsFavorite(Guid brainId) => false;
+            public bool IsHidden(WelreLio.Desktop.BrainCommands.IBrainListEntry brain) => WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId);
+            public void Reload() => ListCalls.Add("Reload");
+            public void Apply() => ListCalls.Add("Apply");
+        }
+
+        private sealed class DesktopBrainDouble : WelreLio.Commands.IListedBrain
+        {
+            public Guid BrainId { get; } = Guid.NewGuid();
+            public Guid UserId { get; } = Guid.NewGuid();
+            public bool IsOpen => false;
+            public bool IsOffline { get; set; }
+            public bool HasRemoteAccess { get; set; } = true;
+        }
+
+        private sealed class DesktopDouble : WelreLio.Commands.IBrainDesktop, WelreLio.Commands.IBrainDesktopTabs, WelreLio.Commands.IBrainDesktopList
+        {
+            public int Refreshes;
+            public List<Guid> Windows = new List<Guid>();
+            public WelreLio.Commands.IBrainLauncher Launcher => null;
+            public WelreLio.Commands.IBrainDesktopTabs Tabs => this;
+            public WelreLio.Commands.IBrainDesktopList BrainList => this;
+            public bool CanOpenBrain(Guid userId, Guid brainId, bool silent) => true;
+            public void OpenInNewWindow(WelreLio.Commands.IListedBrain brain, object location, object bounds) => Windows.Add(brain.BrainId);
+            public void OpenInNewTab(WelreLio.Commands.IListedBrain brain, bool select) { }
+            public void Open(WelreLio.Commands.IListedBrain brain) { }
+            public bool IsHidden(WelreLio.Commands.IListedBrain brain) => WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId);
+            public void Refresh() => Refreshes++;
+        }
+
+        private sealed class PdfViewerDouble : WelreLio.Commands.Pdf.IPdfCommandViewer
+        {
+            public bool ShowThumbnails { get; set; }
+            public bool FitWidth { get; set; }
+            public bool FitPage { get; set; }
+            public void Print() { }
+            public void RotateClockwise() { }
+            public void RotateCounterclockwise() { }
+        }
+
+        private sealed class BrainDouble : WelreLio.Desktop.Actions.IActionBrain
+        {
+            public readonly List<int> Moves = new List<int>();
+            public readonly List<(Guid, bool)> Navigations = new List<(Guid, bool)>();
+
+            public BrainDouble() { History = new HistoryDouble(this); }
+
+            public WelreLio.Desktop.Actions.IActionPlex Plex => null;
+            public bool IsPlexActive { get; set; } = true;
+            public HistoryDouble History { get; }
+            WelreLio.Desktop.Actions.IThoughtHistory WelreLio.Desktop.Actions.IActionBrain.History => History;
+            public WelreLio.Desktop.Actions.IActionBrainInfo Info => null;
+            public void Navigate(Guid thoughtId, bool isHome, object origin) => Navigations.Add((thoughtId, isHome));
+
+            public sealed class HistoryDouble : WelreLio.Desktop.Actions.IThoughtHistory
+            {
+                private readonly BrainDouble _brain;
+                public int ForwardSteps;
+                public HistoryDouble(BrainDouble brain) { _brain = brain; }
+                public Guid Current { get; } = Guid.NewGuid();
+                public bool CanGoBack() => false;
+                public bool CanGoForward() => ForwardSteps > 0;
+                public void Move(int delta) { _brain.Moves.Add(delta); ForwardSteps += delta; }
+            }
+        }
+    }
+}
