@@ -1,4 +1,5 @@
 using System;
+using ImageLoadedEventArgs = WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x.ImageLoadedEventArgs;
 
 namespace WelreLio.Graphics.Images {
     /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using CoreFx.System.Drawing;
+using ImageLoadedEventArgs = WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x.ImageLoadedEventArgs;
 
 namespace WelreLio.Graphics.Imaging {
     public interface IImageManager {
