@@ -1,4 +1,5 @@
 using System;
+using BrainDescriptor = WelreLio.Data.Sqlite.BrainDescriptor;
 namespace WelreLio.Core.Files {
   /// <summary>
   /// Folders are registered by brain id, while lookups take a BrainDescriptor or a folder path.
