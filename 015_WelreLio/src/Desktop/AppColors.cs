@@ -208,18 +208,18 @@ namespace WelreLio.Desktop
 
 		public static Color CellBackgroundColor { get; private set; } = ListBackgroundColor;
 
-		public static Color ScrollBarColor { get; private set; } = Colors.LightGray;
+		public static Color ScrollBarColor { get; private set; } = Xwt.Drawing.Colors.LightGray;
 
-		public static Color ScrollTrackColor { get; private set; } = Colors.White;
+		public static Color ScrollTrackColor { get; private set; } = Xwt.Drawing.Colors.White;
 
-		public static Color ErrorColor { get; private set; } = Colors.Red;
+		public static Color ErrorColor { get; private set; } = Xwt.Drawing.Colors.Red;
 		public static Color PanelBackgroundColor { get; private set; } = defaultPanelColor;
 
 		public static Color PanelBorderColor { get; private set; } = SeparatorColor;
-		public static Color CardBackgroundColor { get; private set; } = Colors.White;
+		public static Color CardBackgroundColor { get; private set; } = Xwt.Drawing.Colors.White;
 		public static Color CardBorderColor { get; private set; } = SeparatorColor;
-		public static Color NoteBackgroundColor { get; private set; } = Colors.White;
-		public static Color WarningColor { get; private set; } = Colors.Red;
+		public static Color NoteBackgroundColor { get; private set; } = Xwt.Drawing.Colors.White;
+		public static Color WarningColor { get; private set; } = Xwt.Drawing.Colors.Red;
 
 
 		public static Color SubtleHighlightColor { get; private set; } = new Color (0.5, 0.5, 0.5, 0.05);

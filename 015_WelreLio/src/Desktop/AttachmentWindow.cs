@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using WelreLio.Common.Attachments;
 using WelreLio.Core;
-using WelreLio.Platform;
+using static WelreLio.Platform;
 using Xwt;
 using Window = Xwt.Window;
 

@@ -34,7 +34,7 @@ namespace WelreLio.Desktop
                 }
 
                 selected = value;
-                _selectedColor = Colors.White;
+                _selectedColor = Xwt.Drawing.Colors.White;
                 QueueDraw();
             }
         }
@@ -67,12 +67,12 @@ namespace WelreLio.Desktop
 
                 ctx.MoveTo(new Xwt.Point(xCenter - offset, yCenter - offset));
                 ctx.LineTo(xCenter + offset, yCenter + offset);
-                ctx.SetColor(Colors.Black);
+                ctx.SetColor(Xwt.Drawing.Colors.Black);
                 ctx.Stroke();
 
                 ctx.MoveTo(new Xwt.Point(xCenter + offset, yCenter - offset));
                 ctx.LineTo(xCenter - offset, yCenter + offset);
-                ctx.SetColor(Colors.Black);
+                ctx.SetColor(Xwt.Drawing.Colors.Black);
                 ctx.Stroke();
             }
         }

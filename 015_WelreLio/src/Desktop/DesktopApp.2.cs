@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using WelreLio.Desktop.Navigation;
 using WelreLio.Diagnostics;
 using WelreLio.Diagnostics.Logging;
-using WelreLio.Platform;
+using static WelreLio.Platform;
 using WelreLio.Shared;
 using WelreLio.Shared.IO;
 using Xwt;

@@ -7,7 +7,7 @@ using WelreLio.Common;
 using WelreLio.Common.IO;
 using WelreLio.Diagnostics;
 using WelreLio.Diagnostics.Logging;
-using WelreLio.Platform;
+using static WelreLio.Platform;
 
 namespace WelreLio.Desktop {
     public partial class DesktopApp : IAllowProProvider {

@@ -5,7 +5,7 @@ using System.Net;
 using WelreLio.Common;
 using WelreLio.Desktop.Controls;
 using WelreLio.Infrastructure.Logging;
-using WelreLio.Platform;
+using static WelreLio.Platform;
 using Xwt;
 using Xwt.Drawing;
 
