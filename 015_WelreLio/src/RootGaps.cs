@@ -41,3 +41,23 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_
         public static bool __x_xxxxxxxxx_x___xx_xxx => WelreLio.Core.ClientInfo.IsWindows;
     }
 }
+
+// MenuItemType: the kind of a menu entry that MenuChoice (src/MenuChoice.cs), Desktop/MenuHelper.cs and the menu
+// definitions read by name (a command, a resource text, a separator, one of the generated lists ...); declared nowhere.
+// Its members are the ones the callers name; no caller reads a number from them.
+namespace WelreLio
+{
+    public enum MenuItemType
+    {
+        AddAttachment, ClosePopupMenus, ClosePreviousPopupsAndPerformTask, ClosePreviousPopupsInputTaskname, Command, CustomBrainColors, CustomTabColors, DisplayTask, Insert, LegacyPluginTaskBreadCrumbUndoRedo, LegacyPluginWhiteBoard, LinkType, NotesHtmlStyles, NotesTextSize, NotesToplevelStyle, NotesToplevelStyleJustButton, PlexTextSize, Plugin, RecentBrainsList, ReplaceTag, Resource, SavedReports, SelectionPrivacy, SelectionTags, SelectionType, Separator, ShowHiddenBrainsCheckbox, SubMenu, TabList, Tags, TagsNav, ThoughtType, TypesNav, WindowList, WordCountLabel
+    }
+}
+
+// TabControl: the owner a TabGroup (src/TabGroup.cs) is made for and hands back as TabView; declared nowhere, and no
+// caller reads a member of it.
+namespace WelreLio
+{
+    public class TabControl
+    {
+    }
+}
