@@ -10,6 +10,8 @@ namespace WelreLio.Core
     {
         private readonly BrainThoughts _thoughts = new BrainThoughts();
 
+        private readonly System.Collections.Generic.List<WelreLio.Core.Model.Link> _links = new System.Collections.Generic.List<WelreLio.Core.Model.Link>();
+
         public System.Guid BrainId => Id;
 
         public System.Guid UserId { get; set; }
@@ -23,6 +25,9 @@ namespace WelreLio.Core
         public WelreLio.Core.Model.Thought ActiveThought { get; set; }
 
         public BrainThoughts GetThoughts() => _thoughts;
+
+        /// <summary>The links between the brain's thoughts (BrainController.LinkThoughts adds them).</summary>
+        public System.Collections.Generic.List<WelreLio.Core.Model.Link> GetLinks() => _links;
 
         public ThoughtInfo GetThoughtInfo(System.Guid thoughtId) => new ThoughtInfo(_thoughts.Find(thoughtId));
 

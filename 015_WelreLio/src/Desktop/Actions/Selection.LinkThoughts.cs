@@ -70,7 +70,7 @@ namespace WelreLio.Desktop.Actions
     {
         protected override void Execute(ActionContext context)
         {
-            Execute(LinkRelation.Children);
+            Execute(LinkRelation.Child);
         }
     }
 
@@ -79,7 +79,7 @@ namespace WelreLio.Desktop.Actions
     {
         protected override void Execute(ActionContext context)
         {
-            Execute(LinkRelation.Parents);
+            Execute(LinkRelation.Parent);
         }
     }
 
@@ -88,7 +88,7 @@ namespace WelreLio.Desktop.Actions
     {
         protected override void Execute(ActionContext context)
         {
-            Execute(LinkRelation.Jumps);
+            Execute(LinkRelation.Jump);
         }
     }
 }
