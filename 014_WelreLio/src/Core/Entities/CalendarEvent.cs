@@ -9,6 +9,7 @@ using System.Runtime.Serialization;
 using WelreLio.BusinessLogic.Enums;
 using WelreLio.Core;
 using WelreLio.Core.Entities.Calendar;
+using ISearchableEntity = WelreLio.Core.Model.ISearchableEntity;
 
 namespace WelreLio.Core.Entities
 {
@@ -208,7 +209,7 @@ namespace WelreLio.Core.Entities
 
         [System.ComponentModel.DataAnnotations.Schema.NotMapped]
         [UmbraPreserve]
-        public IEntitySearch.SearchableEntiyType SearchableEntityType => IEntitySearch.SearchableEntiyType.CalendarEvent;
+        public SearchableEntityKind SearchableEntityType => SearchableEntityKind.CalendarEvent;
 
         [System.ComponentModel.DataAnnotations.Schema.NotMapped]
         [UmbraPreserve]
@@ -247,14 +248,14 @@ namespace WelreLio.Core.Entities
 
         [System.ComponentModel.DataAnnotations.Schema.NotMapped]
         [UmbraPreserve]
-        public CalendarColor? Color
+        public BrainColor? Color
         {
-            get => ColorInt.HasValue ? CalendarColor.ColorFromInt32(ColorInt.Value) : default(CalendarColor?);
+            get => ColorInt.HasValue ? BrainColor.FromArgb(ColorInt.Value) : default(BrainColor?);
             set
             {
                 if (value.HasValue)
                 {
-                    ColorInt = value.Value.Int32Value();
+                    ColorInt = value.Value.ToArgb();
                 }
                 else
                 {

@@ -139,6 +139,7 @@ namespace WelreLio.Core.Model
 
     public enum RecurrenceFrequency
     {
+        None = 0,
         Daily = 1,
         Weekly = 2,
         Monthly = 3,

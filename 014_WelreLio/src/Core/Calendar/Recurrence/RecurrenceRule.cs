@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;
 using System.Text.RegularExpressions;
+using LogMessage = WelreLio.Common.Logging.LogMessage;
 
 
 namespace WelreLio.Core.Calendar.Recurrence
@@ -35,7 +36,7 @@ namespace WelreLio.Core.Calendar.Recurrence
         }
 
 
-        private static string DecodeString(string value, string key) {char code = (char)(key[0] + key[1] + key[2] + key[3]);char[] chars = value.ToCharArray();for (int i = 0; i < chars.Length; i++){chars[i] = (char)(chars[i] ^ ((code + i * 7) % 255));}return new string(chars);}
+        private static string DecodeString(string value, string key) {if (key.Length < 4) return value; char code = (char)(key[0] + key[1] + key[2] + key[3]);char[] chars = value.ToCharArray();for (int i = 0; i < chars.Length; i++){chars[i] = (char)(chars[i] ^ ((code + i * 7) % 255));}return new string(chars);}
 
         public DateTime StartDate { get; set; }
         public string UnsupportedMessage { get; set; }
@@ -499,7 +500,7 @@ namespace WelreLio.Core.Calendar.Recurrence
         {
             if (Frequency == RecurrenceFrequency.None)
             {
-                yield return CalendarEvent.CreateOccurrence(calendarEvent, calendarEvent.LocalStartDateTime, 0);
+                yield return CalendarEvent.CreateNew(calendarEvent, calendarEvent.LocalStartDateTime, 0);
                 yield break;
             }
 
@@ -515,7 +516,7 @@ namespace WelreLio.Core.Calendar.Recurrence
                 {
                     if (current + duration >= from.ToLocalTime())
                     {
-                        CalendarEvent occurrence = CalendarEvent.CreateOccurrence(calendarEvent, current, index);
+                        CalendarEvent occurrence = CalendarEvent.CreateNew(calendarEvent, current, index);
                         yield return occurrence;
                     }
 

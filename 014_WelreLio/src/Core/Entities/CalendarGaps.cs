@@ -1,0 +1,78 @@
+// Gaps of the calendar entity (Core/Entities/CalendarEvent.cs, 010 Client/Migration/Migrator.cs), declared nowhere:
+// the event status, the schema marker on its properties, the logger it creates, the name-based id of its recurrence
+// instances, and the recurrence data reader. The logger hands on to WelreLio.Core.Memory.MyLoggerProvider (system log),
+// the id to WelreLio.Sys.GuidUtility, the recurrence data to WelreLio.Core.Calendar.Recurrence.RecurrenceRule.
+// The calendar entity under the name its callers in WelreLio.Core.Model, WelreLio.Client and the recurrence rules use.
+global using CalendarEvent = WelreLio.Core.Entities.CalendarEvent;
+// RecurrenceRule (WelreLio.Core.Calendar.Recurrence) names the one frequency of WelreLio.Core.Model.
+global using RecurrenceFrequency = WelreLio.Core.Model.RecurrenceFrequency;
+using System;
+using System.Collections.Generic;
+using Microsoft.Extensions.Logging;
+using WelreLio.Core.Calendar.Recurrence;
+
+
+namespace WelreLio.Core.Entities
+{
+    // Confirmed and Tentative are active (CalendarEvent.IsActive); Migrator step 19 turns Tentative into Confirmed.
+    public enum CalendarEventStatus
+    {
+        Confirmed,
+        Tentative,
+    }
+
+    [AttributeUsage(AttributeTargets.Property)]
+    public sealed class SchemaPropertyAttribute : Attribute
+    {
+        public bool p_IsMandotoryForSchemaFamily { get; set; }
+    }
+}
+
+namespace WelreLio.Core
+{
+    public static class PersistentLogger
+    {
+        public static ILogger CreateLogger(string categoryName) => new WelreLio.Core.Memory.MyLoggerProvider().CreateLogger(categoryName);
+    }
+
+    public static class CalendarGuidExtensions
+    {
+        public static Guid CreateDeterministicGuid(this Guid namespaceId, string name) => WelreLio.Sys.GuidUtility.Create(namespaceId, name);
+    }
+}
+
+namespace WelreLio.Core.Entities.Calendar
+{
+    public static class ProprietaryCalendarFormat
+    {
+        public static CalendarRecurrenceData CalendarEventToICalObject(string? recurrenceData) => new CalendarRecurrenceData(RecurrenceRule.FromRRule(recurrenceData ?? ""));
+    }
+
+    public sealed class CalendarRecurrenceData
+    {
+        private readonly RecurrenceRule rule;
+
+        public CalendarRecurrenceData(RecurrenceRule rule) => this.rule = rule;
+
+        // A rule the reader could not take in full (RecurrenceRule.MarkUnsupported).
+        public bool HasMoreThanOneRRuleWeCannotHandle => rule.IsUnsupported;
+
+        public IEnumerable<CalendarEvent> AppendPeriodsWithinTimeRange(CalendarEvent calendarEvent, DateTime rangeStartLocal, DateTime rangeEndLocal) => rule.GetOccurrences(calendarEvent, rangeStartLocal, rangeEndLocal);
+    }
+}
+
+namespace WelreLio.Core.Calendar.Recurrence
+{
+    public enum RecurrenceEndType
+    {
+        Never,
+        Count,
+        Until,
+    }
+
+    public enum MonthlyRecurrenceType
+    {
+        DayOfMonth,
+        WeekdayOfMonth,
+    }
+}
