@@ -86,7 +86,7 @@ namespace WelreLio.Client
             // stop the other events from loading.
             try
             {
-                foreach (var inst in calEvent.GenerateRecurrenceInstances(this.coveredStart, this.coveredEnd))
+                foreach (var inst in calEvent.GetAllEventsInstancesInRange(this.coveredStart, this.coveredEnd))
                 {
                     cacheMap.AddEvent(inst);
                 }
