@@ -4,8 +4,10 @@
 // the id to WelreLio.Sys.GuidUtility, the recurrence data to WelreLio.Core.Calendar.Recurrence.RecurrenceRule.
 // The calendar entity under the name its callers in WelreLio.Core.Model, WelreLio.Client and the recurrence rules use.
 global using CalendarEvent = WelreLio.Core.Entities.CalendarEvent;
-// RecurrenceRule (WelreLio.Core.Calendar.Recurrence) names the one frequency of WelreLio.Core.Model.
+// The recurrence rules outside WelreLio.Core.Model name its frequency, end and monthly mode.
 global using RecurrenceFrequency = WelreLio.Core.Model.RecurrenceFrequency;
+global using RecurrenceEndType = WelreLio.Core.Model.RecurrenceEndType;
+global using MonthlyRecurrenceType = WelreLio.Core.Model.MonthlyRecurrenceType;
 using System;
 using System.Collections.Generic;
 using Microsoft.Extensions.Logging;
@@ -61,7 +63,9 @@ namespace WelreLio.Core.Entities.Calendar
     }
 }
 
-namespace WelreLio.Core.Calendar.Recurrence
+// The recurrence rule's end and monthly mode, declared nowhere; the three copies of the rule (Core/Calendar/Recurrence,
+// Core/Model/Events, Core/FileTypes/WelreLio) name the monthly modes differently: one enum holds their names.
+namespace WelreLio.Core.Model
 {
     public enum RecurrenceEndType
     {
@@ -74,5 +78,8 @@ namespace WelreLio.Core.Calendar.Recurrence
     {
         DayOfMonth,
         WeekdayOfMonth,
+        ByDate = DayOfMonth,
+        ByWeekday = WeekdayOfMonth,
+        DayOfWeek = WeekdayOfMonth,
     }
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using Newtonsoft.Json;
 using System.Text.RegularExpressions;
 using WelreLio.Sys.Logging;
+using CalendarItem = WelreLio.Core.Entities.CalendarEvent;
 
 namespace WelreLio.Core.FileTypes.WelreLio
 {
@@ -469,7 +470,7 @@ namespace WelreLio.Core.FileTypes.WelreLio
         {
             if (Frequency == RecurrenceFrequency.None)
             {
-                yield return CalendarItem.CreateInstance(item, item.LocalStartDateTime, 0);
+                yield return CalendarItem.CreateNew(item, item.LocalStartDateTime, 0);
                 yield break;
             }
 
@@ -483,7 +484,7 @@ namespace WelreLio.Core.FileTypes.WelreLio
             {
                 if (current + duration >= @from.ToLocalTime())
                 {
-                    var instance = CalendarItem.CreateInstance(item, current, ii);
+                    var instance = CalendarItem.CreateNew(item, current, ii);
                     yield return instance;
                 }
                 ii++;

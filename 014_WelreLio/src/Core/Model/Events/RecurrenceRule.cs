@@ -518,7 +518,7 @@ namespace WelreLio.Core.Model.Events
 			
 			if (Frequency==RecurrenceFrequency.None)
 			{
-				yield return CalendarEvent.CreateOccurrence(
+				yield return CalendarEvent.CreateNew(
 					calendarEvent,
 					calendarEvent.LocalStartDateTime,
 					0);
@@ -544,7 +544,7 @@ namespace WelreLio.Core.Model.Events
 				if (current + duration >=
 					from.ToLocalTime())
 				{
-					CalendarEvent occurrence = CalendarEvent.CreateOccurrence(calendarEvent,
+					CalendarEvent occurrence = CalendarEvent.CreateNew(calendarEvent,
 																current,
 																index);
 					yield return occurrence;
