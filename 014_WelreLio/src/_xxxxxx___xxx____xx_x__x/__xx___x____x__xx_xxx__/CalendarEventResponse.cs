@@ -8,9 +8,9 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__
     public class CalendarEventResponse:__x__x___x___xxx___xxxx<CalendarEventResponse >
     {
         [DataMember(Name = "data")]
-        public WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____x_xxx__x_xx_x___x__ CalendarEvent { get; set; }
+        public WelreLio.Core.Entities.CalendarEvent CalendarEvent { get; set; }
 
-        public static CalendarEventResponse Create(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____x_xxx__x_xx_x___x__ calendarEvent)
+        public static CalendarEventResponse Create(WelreLio.Core.Entities.CalendarEvent calendarEvent)
         {
             var response = new CalendarEventResponse();
             response.CalendarEvent = calendarEvent;

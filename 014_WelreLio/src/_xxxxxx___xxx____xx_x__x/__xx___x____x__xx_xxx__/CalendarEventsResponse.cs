@@ -11,12 +11,12 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__
     {
 
         [DataMember(Name = "data")]
-        public List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____x_xxx__x_xx_x___x__> CalendarEvents { get; set; }
+        public List<WelreLio.Core.Entities.CalendarEvent> CalendarEvents { get; set; }
 
         /// <summary>
         /// Stores the caller's list by reference, with no copy or null check.
         /// </summary>
-        public static CalendarEventsResponse Create(List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____x_xxx__x_xx_x___x__> calendarEvents)
+        public static CalendarEventsResponse Create(List<WelreLio.Core.Entities.CalendarEvent> calendarEvents)
         {
             var response = new CalendarEventsResponse();
             response.CalendarEvents = calendarEvents;
