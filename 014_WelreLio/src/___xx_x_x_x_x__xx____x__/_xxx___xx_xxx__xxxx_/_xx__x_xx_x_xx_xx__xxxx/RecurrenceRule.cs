@@ -10,11 +10,11 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
     public class RecurrenceRule
     {
         private bool untilIsDateOnly;
-        public ____x__xxxxxx_xx___xxxx_ Frequency { get; set; }
+        public RecurrenceFrequency Frequency { get; set; }
 
-        public __xxxxxx_xx__x_xx_x_x_xx EndType { get; set; } = __xxxxxx_xx__x_xx_x_x_xx._xxxxxx_xxxx_xx___x_____;
+        public RecurrenceEndType EndType { get; set; } = RecurrenceEndType.Never;
         public System.Collections.Generic.HashSet<System.DayOfWeek> Days { get; set; } = new System.Collections.Generic.HashSet<System.DayOfWeek>();
-        public ___x_x_xx_x______xxxxx__ MonthlyMode { get; set; } = ___x_x_xx_x______xxxxx__._x____xx_x_x__xx_x_x__xx;
+        public MonthlyRecurrenceType MonthlyMode { get; set; } = MonthlyRecurrenceType.DayOfMonth;
         public int Count { get; set; }
         public int WeekOfMonth { get; set; }
         public System.DateTime? Until { get; set; }
@@ -44,7 +44,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
         public void SetError(string message)
         {
             ErrorMessage = message;
-            Frequency = ____x__xxxxxx_xx___xxxx_.__xxx_xx_xxx___x_xx__;
+            Frequency = RecurrenceFrequency.None;
         }
 
         public bool HasError
@@ -54,7 +54,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
 
         public void ReduceCount(int amount)
         {
-            if (EndType == __xxxxxx_xx__x_xx_x_x_xx._xx__xx_xx_x_x__x__xxxx_)
+            if (EndType == RecurrenceEndType.Count)
             {
                 Count -= amount;
                 if (Count < 1)
@@ -87,22 +87,22 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
                             switch (pair[1])
                             {
                                 case "DAILY":
-                                    rule.Frequency = ____x__xxxxxx_xx___xxxx_._x_xx_x_xx_xxxx__x_____;
+                                    rule.Frequency = RecurrenceFrequency.Daily;
                                     break;
                                 case "WEEKLY":
-                                    rule.Frequency = ____x__xxxxxx_xx___xxxx_._x_x_xx_x__x_x__xx____x_;
+                                    rule.Frequency = RecurrenceFrequency.Weekly;
                                     break;
                                 case "MONTHLY":
-                                    rule.Frequency = ____x__xxxxxx_xx___xxxx_._xx_x_xx_x_x__xxxxx_xx_;
+                                    rule.Frequency = RecurrenceFrequency.Monthly;
                                     break;
                                 case "YEARLY":
-                                    rule.Frequency = ____x__xxxxxx_xx___xxxx_.___x__x__x__xxxxx_xx;
+                                    rule.Frequency = RecurrenceFrequency.Yearly;
                                     break;
                             }
                         }
                         else if (pair[0] == Decode("ÅÂÁÕö", ""))
                         {
-                            rule.EndType = __xxxxxx_xx__x_xx_x_x_xx._xx__xx_xx_x_x__x__xxxx_;
+                            rule.EndType = RecurrenceEndType.Count;
                             rule.Count = int.Parse(pair[1]);
                         }
                         else if (pair[0] == Decode("Xxlno", "ù²;2;Ö\\o\u009B"))
@@ -110,18 +110,18 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
                             try
                             {
                                 string[] dayValues = pair[1].Split(new char[] { ',' });
-                                if (rule.Frequency == ____x__xxxxxx_xx___xxxx_._x_x_xx_x__x_x__xx____x_)
+                                if (rule.Frequency == RecurrenceFrequency.Weekly)
                                 {
                                     foreach (string dayValue in dayValues)
                                     {
                                         rule.Days.Add(ParseDayOfWeek(dayValue));
                                     }
                                 }
-                                else if (rule.Frequency == ____x__xxxxxx_xx___xxxx_._xx_x_xx_x_x__xxxxx_xx_)
+                                else if (rule.Frequency == RecurrenceFrequency.Monthly)
                                 {
                                     if (dayValues.Count() == 1 && dayValues[0].Length > 2 && dayValues[0].Length < 5)
                                     {
-                                        rule.MonthlyMode = ___x_x_xx_x______xxxxx__._xxxx___x__xxxxxx_xxxxx;
+                                        rule.MonthlyMode = MonthlyRecurrenceType.WeekdayOfMonth;
                                         rule.Days.Add(ParseDayOfWeek(dayValues[0].Substring(dayValues[0].Length - 2)));
                                         rule.WeekOfMonth = int.Parse(dayValues[0].Substring(0, dayValues[0].Length - 2));
                                         if (!AllowedWeekOfMonth.Contains(rule.WeekOfMonth))
@@ -144,7 +144,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
                         }
                         else if (pair[0] == Decode("ÅÙÊìà", ""))
                         {
-                            rule.EndType = __xxxxxx_xx__x_xx_x_x_xx._xxx___x__x_x_x_xxxx____;
+                            rule.EndType = RecurrenceEndType.Until;
                             var match = UntilDateTimeRegex.Match(pair[1]);
                             if (match.Success)
                             {
@@ -194,7 +194,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
 
         public string ToJson()
         {
-            if (Frequency == ____x__xxxxxx_xx___xxxx_._xx_x_x___x_x_x_xx_x)
+            if (Frequency == RecurrenceFrequency.None)
             {
                 return "";
             }
@@ -205,26 +205,26 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
             var frequencyText = "";
             switch (Frequency)
             {
-                case ____x__xxxxxx_xx___xxxx_._x_xx_x_xx_xxxx__x_____:
+                case RecurrenceFrequency.Daily:
                     frequencyText = Decode("ÅÉÆÚÄ", "ы");
                     break;
-                case ____x__xxxxxx_xx___xxxx_._x_x_xx_x__x_x__xx____x_:
+                case RecurrenceFrequency.Weekly:
                     frequencyText = Decode("єЁЄ╪┌ц⌐ф│╛?¤╔м", "\u0007\u0005iLÑÅý*\u001B±ð8æK");
                     break;
-                case ____x__xxxxxx_xx___xxxx_._xx_x_xx_x_x__xxxxx_xx_:
+                case RecurrenceFrequency.Monthly:
                     frequencyText = Decode(",'!\"5ÈÒ", "\u0097\u0007Xj@XQë");
                     break;
-                case ____x__xxxxxx_xx___xxxx_.___x__x__x__xxxxx_xx:
+                case RecurrenceFrequency.Yearly:
                     frequencyText = Decode("ÕÖÛóäö", "╥");
                     break;
             }
             parts.Add(Decode("ðï\u0081\u009Aï", "о") + frequencyText);
 
-            if (EndType == __xxxxxx_xx__x_xx_x_x_xx._xx__xx_xx_x_x__x__xxxx_)
+            if (EndType == RecurrenceEndType.Count)
             {
                 parts.Add(Decode("I^MQr\u0010", "\u00ADI ò7>e\u009E-") + string.Format("{0}", Count));
             }
-            else if (EndType == __xxxxxx_xx__x_xx_x_x_xx._xxx___x__x_x_x_xxxx____)
+            else if (EndType == RecurrenceEndType.Until)
             {
                 if (untilIsDateOnly)
                 {
@@ -247,16 +247,16 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
 
                 dayCodes.Add(day.ToString().ToUpper().Substring(0, 2));
             }
-            if (Frequency == ____x__xxxxxx_xx___xxxx_._x_x_xx_x__x_x__xx____x_)
+            if (Frequency == RecurrenceFrequency.Weekly)
             {
                 if (dayCodes.Count > 0)
                 {
                     parts.Add(Decode("¸[MQN#", "¶?\u009Fe*¥") + string.Join(Decode("|", "V\\o.Fº\u0019"), dayCodes));
                 }
             }
-            else if (Frequency == ____x__xxxxxx_xx___xxxx_._xx_x_xx_x_x__xxxxx_xx_ && MonthlyMode != ___x_x_xx_x______xxxxx__._x____xx_x_x__xx_x_x__xx)
+            else if (Frequency == RecurrenceFrequency.Monthly && MonthlyMode != MonthlyRecurrenceType.DayOfMonth)
             {
-                 if(MonthlyMode == ___x_x_xx_x______xxxxx__._xxxx___x__xxxxxx_xxxxx)
+                 if(MonthlyMode == MonthlyRecurrenceType.WeekdayOfMonth)
                 {
                     if (dayCodes.Count == 1)
                     {
@@ -283,13 +283,13 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
             {
                 return ErrorMessage;
             }
-            if (Frequency == ____x__xxxxxx_xx___xxxx_._xx_x_x___x_x_x_xx_x)
+            if (Frequency == RecurrenceFrequency.None)
             {
                 return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "¯$U2«Jk"), 0, false);
             }
 
             var description = "";
-            if (Frequency == ____x__xxxxxx_xx___xxxx_._x_xx_x_xx_xxxx__x_____)
+            if (Frequency == RecurrenceFrequency.Daily)
             {
                 if (Interval == 1)
                 {
@@ -302,7 +302,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
                     description = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("WЫ∙╩", "s ШШ╒ыЯ╒╤ Ъ╘╕Ш♀▓a"), new string[] { Interval.ToString() });
                 }
             }
-            else if (Frequency == ____x__xxxxxx_xx___xxxx_._x_x_xx_x__x_x__xx____x_)
+            else if (Frequency == RecurrenceFrequency.Weekly)
             {
                 if (Interval == 1)
                 {
@@ -331,7 +331,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
                     description += string.Join(Decode("øû", "dL\t\u001B\u0092z)\u0011{"), dayNames);
                 }
             }
-            else if (Frequency == ____x__xxxxxx_xx___xxxx_._xx_x_xx_x_x__xxxxx_xx_)
+            else if (Frequency == RecurrenceFrequency.Monthly)
             {
                 if (Interval == 1)
                 {
@@ -346,12 +346,12 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
                 description = description + Decode("Q", "мИСК8іТ ¤ераюiв╥╜┌x╘╨┌T▓v")
                     + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false)
                     + Decode("y", "");
-                if (MonthlyMode == ___x_x_xx_x______xxxxx__._x____xx_x_x__xx_x_x__xx)
+                if (MonthlyMode == MonthlyRecurrenceType.DayOfMonth)
                 {
                     description = description + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("<\u0006\u001B\u0018èâüü\u008EõËÖÉ±¸´¶¼\u0083Ã°\u009Az", "<\u008A\u0080!Ì"), 0, false)
                         + Decode("ÿ", "\u001A>°ÖÛ") + string.Format("{0}", start.Date.Day);
                 }
-                else if (MonthlyMode == ___x_x_xx_x______xxxxx__._xxxx___x__xxxxxx_xxxxx)
+                else if (MonthlyMode == MonthlyRecurrenceType.WeekdayOfMonth)
                 {
                     description = description + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "\rQó\n(ü"), 0, false)
                         + Decode("Ê", "{¦\u0012¶º");
@@ -381,7 +381,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
                     description += start.Date.DayOfWeek.ToString();
                 }
             }
-            else if (Frequency == ____x__xxxxxx_xx___xxxx_.___x__x__x__xxxxx_xx)
+            else if (Frequency == RecurrenceFrequency.Yearly)
             {
                 if (Interval == 1)
                 {
@@ -397,12 +397,12 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
                     + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("4\u000E\u0003\u0010\u0010êäô¶ÍÃÎÁÉ°¬¾´»Ë£\u009D", "ХаД∙N&have xdh"), 0, false)
                     + Decode("\u00A0", "Õ9\u0097Ù¡Gx\u00A0") + string.Format("{0:MMMM d}", start.Date);
             }
-            if (EndType == __xxxxxx_xx__x_xx_x_x_xx._xx__xx_xx_x_x__x__xxxx_)
+            if (EndType == RecurrenceEndType.Count)
             {
                 description = description + Decode("P£", "ÙÓäéÎ") + string.Format("{0}", Count) +
                     Decode("Î", "Òm\u001C\u0092î\\ÇÙU;") + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("BIG<7!/>\0Э%.Q ", "bEaG!4\"wÙ\u0002?[èI"), 0, false);
             }
-            else if (EndType == __xxxxxx_xx__x_xx_x_x_xx._xxx___x__x_x_x_xxxx____)
+            else if (EndType == RecurrenceEndType.Until)
             {
                 description = description + Decode("5\0", "ХаД∙NжjйВ") +
                     global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u00A0\u0092no}qqC\u0003f^!<\"%;\u000B\u000F\u0016TÔæûÿñ", "I²\u0016âÉ\u008EÈV"), 0, false) +
@@ -446,33 +446,33 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
                 throw new Exception(Decode("ёДўЗi╣шуxЛо#^&Lu9\bзд╚─╘╘Яи2YнЁКц╤╤;d╥両█╓╒▐в█ы▀╤щ√@3]R╙▓╝╒╘░р", "EÑT\u0007L¼ÍgÖiÞV"));
             }
         }
-        public System.Collections.Generic.IEnumerable<_xxxxx___xxx_x_xx___x__x> GetOccurrences(_xxxxx___xxx_x_xx___x__x item, System.DateTime from, System.DateTime to)
+        public System.Collections.Generic.IEnumerable<CalendarEvent> GetOccurrences(CalendarEvent item, System.DateTime from, System.DateTime to)
         {
-            if (Frequency == ____x__xxxxxx_xx___xxxx_._xx_x_x___x_x_x_xx_x)
+            if (Frequency == RecurrenceFrequency.None)
             {
-                yield return _xxxxx___xxx_x_xx___x__x._x__xxxxx__xxxxxxx(item, item.LocalStartDateTime, 0);
+                yield return CalendarEvent.CreateNew(item, item.LocalStartDateTime, 0);
                 yield break;
             }
 
             var index = 0;
             var current = item.LocalStartDateTime;
             var duration = item.EndDateTime - item.StartDateTime;
-            while ((EndType == __xxxxxx_xx__x_xx_x_x_xx._xxxxxx_xxxx_xx___x_____ || (EndType == __xxxxxx_xx__x_xx_x_x_xx._xx__xx_xx_x_x__x__xxxx_ && index < Count)
-                || (EndType == __xxxxxx_xx__x_xx_x_x_xx._xxx___x__x_x_x_xxxx____ && current.Date <= Until.Value.ToLocalTime()))
+            while ((EndType == RecurrenceEndType.Never || (EndType == RecurrenceEndType.Count && index < Count)
+                || (EndType == RecurrenceEndType.Until && current.Date <= Until.Value.ToLocalTime()))
                 && current < to.ToLocalTime())
             {
                 if (current + duration >= from.ToLocalTime())
                 {
-                    _xxxxx___xxx_x_xx___x__x occurrence = _xxxxx___xxx_x_xx___x__x._x__xxxxx__xxxxxxx(item, current, index);
+                    CalendarEvent occurrence = CalendarEvent.CreateNew(item, current, index);
                     yield return occurrence;
                 }
                 index++;
                 switch (Frequency)
                 {
-                    case ____x__xxxxxx_xx___xxxx_._x_xx_x_xx_xxxx__x_____:
+                    case RecurrenceFrequency.Daily:
                         current = current.AddDays(Interval);
                         break;
-                    case ____x__xxxxxx_xx___xxxx_._x_x_xx_x__x_x__xx____x_:
+                    case RecurrenceFrequency.Weekly:
                         if (Days.Count == 0)
                         {
                             Days.Add(current.DayOfWeek);
@@ -491,8 +491,8 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
                             }
                         }
                         break;
-                    case ____x__xxxxxx_xx___xxxx_._xx_x_xx_x_x__xxxxx_xx_:
-                        if (MonthlyMode == ___x_x_xx_x______xxxxx__._x____xx_x_x__xx_x_x__xx)
+                    case RecurrenceFrequency.Monthly:
+                        if (MonthlyMode == MonthlyRecurrenceType.DayOfMonth)
                         {
                             current = current.AddMonths(Interval);
                         }
@@ -529,7 +529,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
                             }
                         }
                         break;
-                    case ____x__xxxxxx_xx___xxxx_.___x__x__x__xxxxx_xx:
+                    case RecurrenceFrequency.Yearly:
                         current = current.AddYears(Interval);
                         break;
 
@@ -538,7 +538,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
         }
         public void ParseLegacy(string value)
         {
-            if (Frequency == ____x__xxxxxx_xx___xxxx_._xx_x_x___x_x_x_xx_x)
+            if (Frequency == RecurrenceFrequency.None)
             {
                 return;
             }
@@ -546,12 +546,12 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
             if (fields.Count() != 8)
             {
                 Logger._x___x_x_xxx_xxx_xxx_x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(Decode("îÛÎ®\u00AD¾ðªÅ\u0098\u0081\u009Blz|vj@\u000CqH !!n}\u0016\u000E\u0011\u000CòõëûÿÆ\u008AÂÌÍ¯£³õ", ""), System.Array.Empty<object>()));
-                Frequency = ____x__xxxxxx_xx___xxxx_.__xxx_xx_xxx___x_xx__;
+                Frequency = RecurrenceFrequency.None;
                 return;
             }
             if (fields[1] == Decode("M22+", "ÏÞ\u00ADÜé¾ë\u000B\u009A\u008AÔ\u0097¬"))
             {
-                EndType = __xxxxxx_xx__x_xx_x_x_xx._xxxxxx_xxxx_xx___x_____;
+                EndType = RecurrenceEndType.Never;
             }
             if (fields[2] != Decode("}oMD", "µÑÔ¶\u0083\u0016-Üs3§"))
             {
@@ -561,20 +561,20 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
                     if (!int.TryParse(dayChar.ToString(), out dayNumber) || dayNumber < 1 || dayNumber > 7)
                     {
                         Logger._x___x_x_xxx_xxx_xxx_x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(Decode("", "") + fields[2], System.Array.Empty<object>()));
-                        Frequency = ____x__xxxxxx_xx___xxxx_.__xxx_xx_xxx___x_xx__;
+                        Frequency = RecurrenceFrequency.None;
                         return;
                     }
                     Days.Add((System.DayOfWeek)(dayNumber - 1));
                 }
             }
-            MonthlyMode = fields[3] == Decode("", "æù>\"04\u008B¤®\u001E") ? ___x_x_xx_x______xxxxx__._xxxx___x__xxxxxx_xxxxx : ___x_x_xx_x______xxxxx__._x____xx_x_x__xx_x_x__xx;
+            MonthlyMode = fields[3] == Decode("", "æù>\"04\u008B¤®\u001E") ? MonthlyRecurrenceType.WeekdayOfMonth : MonthlyRecurrenceType.DayOfMonth;
             if (fields[4] != Decode("ф▌ш▐Ц\u008dя▀▒ь╧Н", "®v\u0002¼\u008Fò-"))
             {
                 int interval;
                 if (!int.TryParse(fields[4], out interval) || interval < 1)
                 {
                     Logger._x___x_x_xxx_xxx_xxx_x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(Decode("ýª¹¿¾\u008FÏ\u009BÖ\u0089wm}iMI[S\u001D\u0006930\u000E_N\u0007\u0019àÿãêúÈÎÑ\u009B±½¢¾°\u0082ÂÓ¨gjeel@BP_a!!\"8\u0016\u001D\u0013\u0015\u00A0îýµõÍÜÐÔÖ¢÷ô", "ёZS┼│ ї╢Ъ") + fields[4], System.Array.Empty<object>()));
-                    Frequency = ____x__xxxxxx_xx___xxxx_.__xxx_xx_xxx___x_xx__;
+                    Frequency = RecurrenceFrequency.None;
                     return;
                 }
                 Interval = interval;
@@ -585,13 +585,13 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
                 if (!int.TryParse(fields[5], out count) || count < 1)
                 {
                     Logger._x___x_x_xxx_xxx_xxx_x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(Decode("ÃèûùøÍ\u008DÅ\u0098Ë´¬º¨\u008E\u0088\u0084\u0092ÞD\u007FurL\u0011\u0010E[&9!(\u0004\u0006\u000C\u0013]÷ÿàðÎÀ\u0080\u0095ò¶§³½\u00ADÆ\u0082\u0092ÛlirmmCCW^1i9$~\u000C\u0002\u0005\u001Bíáë¬½", "e╟ЖнCБ┐ш\u0096н") + fields[5], System.Array.Empty<object>()));
-                    Frequency = ____x__xxxxxx_xx___xxxx_.__xxx_xx_xxx___x_xx__;
+                    Frequency = RecurrenceFrequency.None;
                     return;
                 }
                 Count = count;
-                EndType = __xxxxxx_xx__x_xx_x_x_xx._xx__xx_xx_x_x__x__xxxx_;
+                EndType = RecurrenceEndType.Count;
             }
-            if (MonthlyMode == ___x_x_xx_x______xxxxx__._xxxx___x__xxxxxx_xxxxx && Days.Count == 0)
+            if (MonthlyMode == MonthlyRecurrenceType.WeekdayOfMonth && Days.Count == 0)
             {
                 Days.Add(StartDateTime.DayOfWeek);
             }
