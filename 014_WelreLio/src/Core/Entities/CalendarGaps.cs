@@ -2,6 +2,7 @@
 // the event status, the schema marker on its properties, the logger it creates, the name-based id of its recurrence
 // instances, and the recurrence data reader. The logger hands on to WelreLio.Core.Memory.MyLoggerProvider (system log),
 // the id to WelreLio.Sys.GuidUtility, the recurrence data to WelreLio.Core.Calendar.Recurrence.RecurrenceRule.
+
 // The calendar entity under the name its callers in WelreLio.Core.Model, WelreLio.Client and the recurrence rules use.
 global using CalendarEvent = WelreLio.Core.Entities.CalendarEvent;
 // The recurrence rules outside WelreLio.Core.Model name its frequency, end and monthly mode.
@@ -13,16 +14,8 @@ using System.Collections.Generic;
 using Microsoft.Extensions.Logging;
 using WelreLio.Core.Calendar.Recurrence;
 
-
 namespace WelreLio.Core.Entities
 {
-    // Confirmed and Tentative are active (CalendarEvent.IsActive); Migrator step 19 turns Tentative into Confirmed.
-    public enum CalendarEventStatus
-    {
-        Confirmed,
-        Tentative,
-    }
-
     [AttributeUsage(AttributeTargets.Property)]
     public sealed class SchemaPropertyAttribute : Attribute
     {
@@ -32,6 +25,14 @@ namespace WelreLio.Core.Entities
 
 namespace WelreLio.Core
 {
+    // Confirmed and Tentative are active (CalendarEvent.IsActive); the client's Migrator (step 19, which imports
+    // WelreLio.Core) turns Tentative into Confirmed.
+    public enum CalendarEventStatus
+    {
+        Confirmed,
+        Tentative,
+    }
+
     public static class PersistentLogger
     {
         public static ILogger CreateLogger(string categoryName) => new WelreLio.Core.Memory.MyLoggerProvider().CreateLogger(categoryName);
