@@ -1,5 +1,7 @@
 using TinyIoC;
 using WelreLio.Core.Queuing;
+using WelreLio.Synchronization.Interfaces;
+using Local = WelreLio.Synchronization.Services.Local;
 
 namespace WelreLio.Core
 {
