@@ -1,5 +1,5 @@
-// Gap: the core services that the core's registration (Core/CoreRegistration.cs) registers and that no file
-// declares, in the namespaces it names. No built file calls a member of them: the classes alone.
+// Gap: the core services that the core's registrations (Core/CoreRegistration.cs, Core/DependencyConfig.cs) register
+// and that no file declares, in the namespaces they name. No built file calls a member of them: the classes alone.
 namespace WelreLio.Core
 {
     public class CoreEnvironment
@@ -7,6 +7,43 @@ namespace WelreLio.Core
     }
 
     public class EventDispatcher
+    {
+    }
+
+    public class CoreMethodQueueRunState
+    {
+    }
+
+    public class CoreDataBase
+    {
+    }
+}
+
+namespace WelreLio.Core.OpenAi
+{
+    public class CoreOpenAiService
+    {
+    }
+}
+
+namespace WelreLio.Core.AiServices
+{
+    public class CorePerplexityService
+    {
+    }
+
+    public class CoreHuggingFaceService
+    {
+    }
+
+    public class CoreOllamaService
+    {
+    }
+}
+
+namespace WelreLio.Status
+{
+    public class CoreStatus
     {
     }
 }
@@ -29,6 +66,10 @@ namespace WelreLio.Core.Services
     }
 
     public class BackupService
+    {
+    }
+
+    public class ConnectionMonitoringService
     {
     }
 }

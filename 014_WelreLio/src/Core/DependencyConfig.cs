@@ -1,6 +1,9 @@
 using TinyIoC;
 using WelreLio.Core.Base;
 using WelreLio.Core.Base.Implementation;
+using WelreLio.Synchronization.Interfaces;
+using CoreQueue = WelreLio.Synchronization.Services.Local.LocalCoreQueue;
+using CoreCache = WelreLio.Synchronization.Services.Local.LocalCoreCache;
 namespace WelreLio.Core;
 public static class DependencyConfig
 {
