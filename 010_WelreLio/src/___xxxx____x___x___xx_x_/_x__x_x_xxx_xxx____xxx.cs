@@ -17,6 +17,6 @@ public static class _x__x_x_xxx_xxx____xxx
 		container.Register<_x_x__x_x__x_x____xxxx_>().AsSingleton();
 		container.Register<_x__xxx___xx__x_xx_xxx__>().AsSingleton();
 		container.Register<____xx_____x_x___xxx>().AsSingleton();
-		_x_x___xx_xxxxx_xx__xx__.____xx_xx_x__x__x_x_x_x(container, options);
+		WelreLio.Core.CoreRegistration.RegisterServices(container, options);
 	}
 }

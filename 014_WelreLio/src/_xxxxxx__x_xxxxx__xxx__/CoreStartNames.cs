@@ -7,7 +7,9 @@ using System;
 
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 {
-    public class ___xxxxxx_xx__xxx_xxxxxx
+    // the core's options as the start hands them on: 010 _x__x_x_xxx_xxx____xxx passes them to the core's registration
+    // (Core/CoreRegistration.RegisterServices), which takes CoreOptions
+    public class ___xxxxxx_xx__xxx_xxxxxx : WelreLio.Core.CoreOptions
     {
         // the root folder of the app's data; the paths below lie under it
         public string _xx__x___xxx_x_x____x__ { get; set; }
