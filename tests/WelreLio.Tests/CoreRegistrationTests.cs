@@ -9,15 +9,19 @@ namespace WelreLio.Tests
 {
     public class CoreRegistrationTests
     {
-        // The core's own registration fills the container: the start's services object (made on the container's
-        // resolver) resolves with the registered resolver injected, and the core queue is one shared instance that
-        // hands each enqueued item to the handler it was started with.
+        // The core's own registration, as the start hands it its core settings, fills the container: the settings are
+        // the core's options, the start's services object (made on the container's resolver) resolves with the
+        // registered resolver injected, and the core queue is one shared instance that hands each enqueued item to the
+        // handler it was started with.
         [Fact]
         public void RegisterServices_ResolvesTheCoreServices()
         {
             TinyIoCContainer container = new TinyIoCContainer();
-            CoreRegistration.RegisterServices(container, new CoreOptions());
+            var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx();
+            CoreRegistration.RegisterServices(container, settings);
             IDependencyResolver resolver = container.Resolve<IDependencyResolver>();
+
+            Assert.Same(settings, resolver.Resolve<CoreOptions>());
 
             Assert.NotNull(resolver.Resolve<WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x>());
 
