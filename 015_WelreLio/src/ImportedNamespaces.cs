@@ -3243,7 +3243,6 @@ namespace _x__x_xx_x___x_x_xxx_x__x_x { }
 namespace _x__x_xx_x_x___xx_xx__x_ { }
 namespace _x__x_xx_xx_xx_xx { }
 namespace _x__x_xxxx___xxxxx____ { }
-namespace _x__xx__x__xx_x_x____x_ { }
 namespace _x__xx__x__xxx_x_xxx_xx_ { }
 namespace _x__xx__x_xx_xx_x_x__x._______x__xxx { }
 namespace _x__xx__x_xx_xx_x_x__x.___x___x_x_xx__x { }

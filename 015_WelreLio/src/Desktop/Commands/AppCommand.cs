@@ -19,7 +19,9 @@ namespace WelreLio.Desktop.Commands
 
         public virtual string Title => Name;
 
-        public virtual string DisplayName => Title;
+        public virtual string DisplayName => ___xxx_x_x_xx_xx_x__x___;
+
+        public virtual string ___xxx_x_x_xx_xx_x__x___ => Title;
 
         public virtual string ModeText => null;
 
@@ -51,7 +53,12 @@ namespace WelreLio.Desktop.Commands
 
         public virtual bool ShowShortcut => true;
 
-        public virtual bool ShowInMenu => true;
+        public virtual bool ShowInMenu => ___x__xx_xxxx_x________x;
+
+        public virtual bool ___x__xx_xxxx_x________x => true;
+
+        /// <summary>Whether the command search lists the command.</summary>
+        public virtual bool __x__xxx_xx__xxx_x__x_x => true;
 
         public virtual bool IsShownInMenu => ShowInMenu;
 
@@ -63,7 +70,9 @@ namespace WelreLio.Desktop.Commands
 
         public virtual bool IsToggle => IsCheckable;
 
-        public virtual bool CanExecute(CommandContext context) => IsEnabledInternal(MenuCommand.ActiveBrainScreen);
+        public virtual bool CanExecute(CommandContext context) => __x__x_xxxxx_x_x__x____x(context);
+
+        public virtual bool __x__x_xxxxx_x_x__x____x(CommandContext context) => IsEnabledInternal(MenuCommand.ActiveBrainScreen);
 
         public virtual bool IsEnabled(CommandContext context) => CanExecute(context);
 
@@ -71,7 +80,9 @@ namespace WelreLio.Desktop.Commands
 
         public virtual bool IsChecked(CommandContext context) => false;
 
-        public virtual bool IsAvailable(CommandContext context) => true;
+        public virtual bool IsAvailable(CommandContext context) => _x_xx__x_______xx_xxxx(context);
+
+        public virtual bool _x_xx__x_______xx_xxxx(CommandContext context) => true;
 
         public virtual bool IsActive(CommandContext context) => IsChecked(context);
 
@@ -102,8 +113,10 @@ namespace WelreLio.Desktop.Commands
 
         protected virtual void Execute(CommandContext context)
         {
-            OnExecute(context);
+            _____xx__x_xx_x_xx_xx___(context);
         }
+
+        protected virtual void _____xx__x_xx_x_xx_xx___(CommandContext context) => OnExecute(context);
 
         protected virtual void OnExecute(CommandContext context)
         {
@@ -126,6 +139,7 @@ namespace WelreLio.Desktop.Commands
                     case CommandNameAttribute name: return name.Name;
                     case CommandDescriptionAttribute description: return description.Name;
                     case CommandDescriptorAttribute descriptor: return descriptor.Name;
+                    case global::WelreLio._x_x_x_________xx_____x.__xx__x_xx__xx_xxxx_xxx_Attribute marked: return marked._x____xx_x_xx__x_xx_x_;
                 }
             }
             return null;
