@@ -3,6 +3,7 @@
 // desktop they open it in (Brain, HasBrain, Desktop.CanOpenBrain, Desktop.Tabs, Desktop.BrainList ...); declared nowhere. The brain list
 // hands in its chosen brain, the desktop window hands itself in.
 using System;
+using System.Collections.Generic;
 
 namespace WelreLio.Commands
 {
@@ -20,6 +21,12 @@ namespace WelreLio.Commands
         public virtual bool IsVisible(CommandContext context) => true;
 
         public virtual bool IsChecked(CommandContext context) => false;
+
+        /// <summary>The menus' text of the command: the name it is marked with ([Command("Brain.OpenBrainInNewTab")]).</summary>
+        public virtual string GetTitle(CommandContext context) => AppCommand.GetName(GetType());
+
+        /// <summary>The keys and gestures bound to the command (the menus show the first key binding).</summary>
+        public List<IInputBinding> InputBindings { get; } = new List<IInputBinding>();
 
         /// <summary>Runs the command when it is enabled; answers whether it ran.</summary>
         public bool Run(CommandContext context)
