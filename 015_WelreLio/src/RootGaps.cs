@@ -61,3 +61,16 @@ namespace WelreLio
     {
     }
 }
+
+// WelreLio._xx__xx__x_x_x___x__xxx_._xxx__xx__x_xxxxxxxx_x__: the colours the chunk-A styled controls
+// (_x_x_x_________xx_____x/Styled*.cs) read, declared nowhere. Token alignment with their built twins Widgets/StyledLabel.cs
+// (97%) and Widgets/StyledPasswordEntry.cs (92%) pairs the class with Styling.UiColors and these two members with its
+// Text and ControlBackground; they hand on to it (no colour of their own).
+namespace WelreLio._xx__xx__x_x_x___x__xxx_
+{
+    public static class _xxx__xx__x_xxxxxxxx_x__
+    {
+        public static Xwt.Drawing.Color _xx___x__x_xx_x_x__xxx__ => global::Styling.UiColors.Text;
+        public static Xwt.Drawing.Color _x___x___xxx__xx_x_x => global::Styling.UiColors.ControlBackground;
+    }
+}
