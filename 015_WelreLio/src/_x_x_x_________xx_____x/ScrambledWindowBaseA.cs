@@ -1,6 +1,9 @@
-// Joins: the window base and two widgets of this folder, declared nowhere under these names. AuthenticatingWindow.cs
-// is a copy of DesktopUI/BusyWindow.cs (align.py: 95% alike), which names them at the same places UIWindow, UILabel and
-// UISpinner (Widgets/WidgetNamespaces.cs: WelreLio.BaseWindow, AppLabel, BusySpinner).
-global using _xxx__xxx___xx___x_xxx = WelreLio.BaseWindow;
+// Joins: the window base and widgets of this folder, declared nowhere under these names. AuthenticatingWindow.cs is a copy
+// of DesktopUI/BusyWindow.cs (align.py: 95% alike) and of _xx_x_xx___xxxx_xxxxxx_x/___xx_xx___xx_____xxxxx.cs, which name
+// them at the same places (UIWindow = the dialog base _x_x__x____x_x_xx_xx_x_ on WelreLio.BaseWindow; UILabel = AppLabel;
+// UISpinner = BusySpinner). __xx__x__x_xx__x_x__xxx_.cs is a copy of _xx_x_xx___xxxx_xxxxxx_x/___xx_____xx_xx____x__.cs
+// (91%), which names the base _x_x__x____x_x_xx_xx_x_ and the button ______x_xx____x__x__xx_ (StyledButton) there.
+global using _xxx__xxx___xx___x_xxx = WelreLio._xx_x_xx___xxxx_xxxxxx_x._x_x__x____x_x_xx_xx_x_;
 global using __xx_xx___xx_xx__xx___ = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel;
 global using __x__x__x_x_xxx_xx__xx__ = WelreLio.Widgets.BusySpinner;
+global using _xxxx__xx_xx_x__x_x____x = WelreLio.Widgets.StyledButton;
