@@ -271,8 +271,6 @@ namespace WelreLio._____x__x__x__xxx_______._xx_xx_xx_x__xxx__x_x_xx_ { }
 namespace WelreLio._____x__x__x__xxx_______._xxx__xxx__x_x__xx_xx_ { }
 namespace WelreLio._____x__x__x__xxx_______._xxx_x__x___xxxx__x_xx_ { }
 namespace WelreLio._____x__x__x__xxx_______._xxx_x_xxx__x_x__x_ { }
-namespace WelreLio._____x__x__x__xxx_______._xxxx__x_x____xx_____ { }
-namespace WelreLio._____x__x__x__xxx_______._xxxx__x_x____xx_____._xxx__xx_xx__x_xxxxxxx_ { }
 namespace WelreLio._____x__x__x_xx___x_x_._x_x___x____x___xxx_xx { }
 namespace WelreLio._____x__x__x_xx___x_x_._x_x___xx__xx_x_xx_x_x { }
 namespace WelreLio._____x__x__x_xx___x_x_._x_x___xx__xx_x_xx_x_x._x_x___xxx___x__x_xx { }
@@ -789,5 +787,14 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx
     {
         public static bool _x_xx____x__x_xx__xx_xx => WelreLio.Core.ClientInfo.IsMacOs;
         public static bool __x___x__x__x_xx_x__x => WelreLio.Core.ClientInfo.IsWindows;
+    }
+}
+
+// WelreLio._____x__x__x__xxx_______._xxxx__x_x____xx_____ is a type (16 files of 010 and 015 use it as one: lists, fields,
+// parameters, a using alias; one 010 file imported it as a namespace). Declared nowhere: members come as their callers join.
+namespace WelreLio._____x__x__x__xxx_______
+{
+    public class _xxxx__x_x____xx_____
+    {
     }
 }
