@@ -1,4 +1,5 @@
 using System;
+using ISearchableEntity = WelreLio.Core.Model.ISearchableEntity;
 using WelreLio.Core.Models;
 
 namespace WelreLio.Core
