@@ -1,4 +1,5 @@
 using WelreLio.Search.Model;
+using AttachmentType = WelreLio.Core.Model.AttachmentType;
 
 namespace WelreLio.Search;
 

@@ -18,8 +18,21 @@ namespace WelreLio.Search.Model
     {
     }
 
-    public static class Attachment
+    // The attachment record that AttachmentInfo wraps (Search/AttachmentInfo.cs reads these members).
+    public class Attachment
     {
+        public WelreLio.Core.Model.AttachmentType Type { get; set; }
+
+        public Guid Id { get; set; }
+
+        public Guid SourceId { get; set; }
+
+        public string Name { get; set; }
+
+        public string Location { get; set; }
+
+        public SourceKind SourceType { get; set; }
+
         public enum SourceKind
         {
             Local,
