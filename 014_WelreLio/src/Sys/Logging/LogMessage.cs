@@ -12,7 +12,7 @@ namespace WelreLio.Sys.Logging
         {
         }
 
-        private LogMessage(string text)
+        protected LogMessage(string text)
         {
             this.text = text;
         }

@@ -493,6 +493,13 @@ namespace WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__
 
     public class _xx_x_x___x_xxx_xx_x_ : WelreLio.Sys.Logging.LogMessage
     {
+        private _xx_x_x___x_xxx_xx_x_(string text) : base(text)
+        {
+        }
+
+        // EntityFrameworkLoggerProvider keeps the formatted line in a variable of this type.
+        public static implicit operator _xx_x_x___x_xxx_xx_x_(string text) => new _xx_x_x___x_xxx_xx_x_(text);
+
         public static string _xx_x___xx_____xxxxx_(string format, params object[] args) => Format(format, args);
     }
 }
