@@ -158,6 +158,7 @@ namespace WelreLio.AccessControl
 
         private static string Decode(string value, string key)
         {
+            if (key.Length < 4) return value;
             char seed = (char)(key[0] + key[1] + key[2] +
                                key[3]);
             char[] @char = value.ToCharArray();
