@@ -91,12 +91,12 @@ namespace WelreLio.Search
         // ------------------------------------------------------------------
         //  Ctor – create the timer that cleans up orphaned tasks
         // ------------------------------------------------------------------
-        public TextExtractor(WelreLio._xxxxx_xxxx__x_xx____x._x___xx_x__x____x___x_x_ settings,
-            WelreLio._xxxxx_xxxx__x_xx____x.___xxx_x__x_xx_x______x_.__xx_xx_x_xxx_xxxx_x_x_ pathProvider)
+        public TextExtractor(WelreLio.Sys.IndexingSettings settings,
+            WelreLio.Sys.DirectoryHelper.TempFolderProvider pathProvider)
         {
-            _maxFileSize = settings.___xx_x___xxxxx_xxxxx_x;
-            _maxCharacters = settings._xxx___xx___xxxx_x_xxx_x;
-            _tempFolder = pathProvider._x__x___x____xxxxxx_x___();
+            _maxFileSize = settings.MaxFileSize;
+            _maxCharacters = settings.MaxTextLength;
+            _tempFolder = pathProvider.GetTempDirectory();
 
             _cleanupTimer = new System.Threading.Timer(_ => CleanupOrphanedTasks(), null,
                 TimeSpan.FromSeconds(10), TimeSpan.FromSeconds(10));
@@ -187,8 +187,8 @@ namespace WelreLio.Search
             }
             catch (Exception ex)
             {
-                Logger._xx___x__x_x__x___x_x__(
-                    WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x($"{Unscramble("", "³~j\\\u0014ÙAw")}{ex}"));
+                Logger.Error(
+                    WelreLio.Common.Logging.Messages.Format($"{Unscramble("", "³~j\\\u0014ÙAw")}{ex}"));
                 throw; // Propagate – upstream code will decide what to do
             }
             finally
@@ -198,8 +198,8 @@ namespace WelreLio.Search
             }
         }
         private string ExtractMindManager(System.IO.Stream stream) => new WelreLio
-                ._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______.___xx___xx_x___x_x___x_._____xx__x____xx_x_xxx_()
-            ._x____x_x__xx_xx__xxx(stream, _tempFolder);
+                .Sys.Import.MindManager.MindManagerTextExtractor()
+            .Extract(stream, _tempFolder);
 
         private string ExtractImx(System.IO.Stream stream)
         {
@@ -219,7 +219,7 @@ namespace WelreLio.Search
         private string ExtractMindNode(System.IO.Stream stream)
         {
             string folder = System.IO.Path.Combine(_tempFolder, Guid.NewGuid().ToString());
-            WelreLio._x_x_xxx__x____x_xx_xx.___x_x___xxxx__x_xxx__x._xx_xx______x_xx___xxxx_(stream, folder);
+            WelreLio.Common.FileSystemHelper.Extract(stream, folder);
             string contentsPath = System.IO.Path.Combine(folder, Unscramble("\u001DêâçÿÏÜÜ\u0098Å©§", "®·#ô\u000B`ì\u0091C<»©#A:²¢"));
             System.Text.StringBuilder titles = new();
             System.Text.StringBuilder notes = new();
@@ -236,7 +236,7 @@ namespace WelreLio.Search
                 Claunia.PropertyList.NSDictionary node = pending[0];
                 pending.RemoveAt(0);
                 string title = ((Claunia.PropertyList.NSDictionary)node.ObjectForKey(Unscramble("", "¾.§Ä\u0083q²"))).ObjectForKey(Unscramble("vlhc", "")).ToString();
-                string plainTitle = Ixlerio.___x_x_x___x____xx_x__x._x_xx____x_x_xx_xxxx__._x___x_x_xx_x__x_x__x(title, true, false, true);
+                string plainTitle = Ixlerio.Text.TextNormalizer.Normalize(title, true, false, true);
                 titles.Append(plainTitle + Unscramble("\u0091", "HÙ¡×Ù.<ø?º¹"));
                 Claunia.PropertyList.NSDictionary note = (Claunia.PropertyList.NSDictionary)node.ObjectForKey(Unscramble("", "\u000B\u0003TÎ½ÙÊÙSQæ¼Gº"));
                 if (note != null)
@@ -255,16 +255,16 @@ namespace WelreLio.Search
             }
             try
             {
-                WelreLio._xxxxx_xxxx__x_xx____x.___xxx_x__x_xx_x______x_.__xxx___x_xxxxxxx_x_x__.__xx_x___xxx__xxx_x_x__(folder, true);
+                WelreLio.Sys.DirectoryHelper.Directory2.Delete(folder, true);
             }
             catch
             {
-                Logger.___x__xx___xxxxxxx_x____(
-                    WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x(
+                Logger.Warn(
+                    WelreLio.Common.Logging.Messages.Format(
                         Unscramble("\u0086¦§¹¹\u0087Ê\u0085\u0097 ckyyWO\u0011LZ+=;)\u0003\u001B\tW\u001AìþöùÕÇÝÏ\u009D", "ù\u001Dw2/1") + folder +
                         Unscramble("\u009B", "òÕ\u0007å!Ð\u0084")));
             }
-            return Ixlerio.___x_xxx____xx______xx__._x__xxxx__xx_x_xxxxx_x(
+            return Ixlerio.StringUtils.Clean(
                 titles.ToString(), true, true) + Unscramble("_", "7z=f\u009DÌçXÝÕ/") +
                 notes.ToString();
         }
@@ -292,7 +292,7 @@ namespace WelreLio.Search
             try
             {
                 // Extract the whole archive into the temporary folder.
-                WelreLio._x_x_xxx__x____x_xx_xx.___x_x___xxxx__x_xxx__x._xx_xx______x_xx___xxxx_(
+                WelreLio.Common.FileSystemHelper.Extract(
                     stream,
                     tempFolder);
 
@@ -321,16 +321,16 @@ namespace WelreLio.Search
                 {
                     if (System.IO.Directory.Exists(tempFolder))
                     {
-                        WelreLio._xxxxx_xxxx__x_xx____x.___xxx_x__x_xx_x______x_.__xxx___x_xxxxxxx_x_x__.
-                            __xx_x___xxx__xxx_x_x__(
+                        WelreLio.Sys.DirectoryHelper.Directory2.
+                            Delete(
                                 tempFolder,
                                 true);
                     }
                 }
                 catch
                 {
-                    Logger.___x__xx___xxxxxxx_x____(
-                        WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x(
+                    Logger.Warn(
+                        WelreLio.Common.Logging.Messages.Format(
                             Unscramble("ü\u00A0¡£³¹Ä\u009F\u009DÙemcsiA\u000BF\\-7!'=\u0011\u0013Q\u001C\u0016ôè÷ïÍÛÉ\u0097", "0ï\u0012\u0088xÕë_") +
                             tempFolder + Unscramble("º", "ö'(NnF-I=")));
                 }
@@ -345,7 +345,7 @@ namespace WelreLio.Search
                 Guid.NewGuid().ToString());
 
             // Unzip the archive
-            WelreLio._x_x_xxx__x____x_xx_xx.___x_x___xxxx__x_xxx__x._xx_xx______x_xx___xxxx_(
+            WelreLio.Common.FileSystemHelper.Extract(
                 stream, tempFolder);
 
             string text = System.IO.File.ReadAllText(
@@ -353,13 +353,13 @@ namespace WelreLio.Search
 
             try
             {
-                WelreLio._xxxxx_xxxx__x_xx____x.___xxx_x__x_xx_x______x_.__xxx___x_xxxxxxx_x_x__.__xx_x___xxx__xxx_x_x__(
+                WelreLio.Sys.DirectoryHelper.Directory2.Delete(
                     tempFolder, true);
             }
             catch
             {
-                Logger.___x__xx___xxxxxxx_x____(
-                    WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x(
+                Logger.Warn(
+                    WelreLio.Common.Logging.Messages.Format(
                         Unscramble("ÐüÍÇ×Ýà³¡õ¸\u0086\u0086\u0094\u008Ce'zpqSECYM?m02\u0010\u000C\u0013\u0003\u0011÷õ³",
                             "\u0013ÕFg}¿e:/") +
                         tempFolder + Unscramble("\u0091", "")));
@@ -379,17 +379,17 @@ namespace WelreLio.Search
         private string ExtractXmlFromArchive(System.IO.Stream stream, string entry)
         {
             string tempFolder = System.IO.Path.Combine(_tempFolder, Guid.NewGuid().ToString());
-            WelreLio._x_x_xxx__x____x_xx_xx.___x_x___xxxx__x_xxx__x._xx_xx______x_xx___xxxx_(stream, tempFolder);
+            WelreLio.Common.FileSystemHelper.Extract(stream, tempFolder);
             string text = System.IO.Path.Combine(tempFolder, entry);
             string result = ExtractXmlText(text);
             try
             {
-                WelreLio._xxxxx_xxxx__x_xx____x.___xxx_x__x_xx_x______x_.__xxx___x_xxxxxxx_x_x__.__xx_x___xxx__xxx_x_x__(tempFolder, true);
+                WelreLio.Sys.DirectoryHelper.Directory2.Delete(tempFolder, true);
             }
             catch
             {
-                Logger.___x__xx___xxxxxxx_x____(
-                    WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x(
+                Logger.Warn(
+                    WelreLio.Common.Logging.Messages.Format(
                        Unscramble("³\u009Dmgw}\0SA\u0015X&&4,:F\u0019\u0011\u0016òæâöìÜ\u008C×Ó³\u00AD¬¢²\u0096\u0092Ò", "ÛgÓÞày£&v") + tempFolder + Unscramble("\u0003", "")));
             }
             return result;
@@ -467,13 +467,13 @@ namespace WelreLio.Search
             catch (Exception ex)
             {
                 PdfFailureCount++;
-                Logger._xx___x__x_x__x___x_x__(
-                    WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x($"{Unscramble("Y@]H^Id\u000E*:\u0005\u0017\u001A\u001C\u0013íªæðöÊÈ\u0094Þº½¢¶½\u0091\u0085\u009D\u009D\"ytq>FC]N$&;v;\u000B\u0019R[", "/õ\u007Fu±f`")}{info.FileName}{Unscramble("", "ãÍÁ4½yhí·\u0014ø")}{PdfSuccessCount}{Unscramble("KL#\u001EçÍ÷âïÅÈÆÐ¯©\u0088´µ\u008F\u009F\u0083\u009DCh{{h\u0019\n", "!_åþ Ï")}{PdfFailureCount}{Unscramble("", "\u0018ÓØìV°")}{ex}"));
+                Logger.Error(
+                    WelreLio.Common.Logging.Messages.Format($"{Unscramble("Y@]H^Id\u000E*:\u0005\u0017\u001A\u001C\u0013íªæðöÊÈ\u0094Þº½¢¶½\u0091\u0085\u009D\u009D\"ytq>FC]N$&;v;\u000B\u0019R[", "/õ\u007Fu±f`")}{info.FileName}{Unscramble("", "ãÍÁ4½yhí·\u0014ø")}{PdfSuccessCount}{Unscramble("KL#\u001EçÍ÷âïÅÈÆÐ¯©\u0088´µ\u008F\u009F\u0083\u009DCh{{h\u0019\n", "!_åþ Ï")}{PdfFailureCount}{Unscramble("", "\u0018ÓØìV°")}{ex}"));
                 throw;
             }
 
-            Logger._x_____xx______xx_x__x_x(
-                    WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x($"{Unscramble("RfQ^RY5-+v", "")}{result.Length:N0}{Unscramble("¯õõÅÙÓÚ´¢¼¦ü\u0085\u0098\u009E\u0095 ", "")}{info.FileName}{Unscramble("\u000F_Sd", "ù\u0095ÓË'Ã´^û¾")}{watch.Elapsed:c}"));
+            Logger.Info(
+                    WelreLio.Common.Logging.Messages.Format($"{Unscramble("RfQ^RY5-+v", "")}{result.Length:N0}{Unscramble("¯õõÅÙÓÚ´¢¼¦ü\u0085\u0098\u009E\u0095 ", "")}{info.FileName}{Unscramble("\u000F_Sd", "ù\u0095ÓË'Ã´^û¾")}{watch.Elapsed:c}"));
             return result.ToString();
         }
 
@@ -494,8 +494,8 @@ namespace WelreLio.Search
                 }
                 catch (Exception ex)
                 {
-                    Logger._xx___x__x_x__x___x_x__(
-                    WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x(
+                    Logger.Error(
+                    WelreLio.Common.Logging.Messages.Format(
                         $"{""}{info.FileName}{Unscramble("\u0086ã", "V~Ó\u0014¯q")}{ex.Message}"));
                 }
             });
@@ -562,8 +562,8 @@ namespace WelreLio.Search
             }
             catch (Exception ex)
             {
-                Logger._xx___x__x_x__x___x_x__(
-                    WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x($"{Unscramble("", ".µ©HÓà\u00ADEÛ")}{ex.Message}"));
+                Logger.Error(
+                    WelreLio.Common.Logging.Messages.Format($"{Unscramble("", ".µ©HÓà\u00ADEÛ")}{ex.Message}"));
             }
 
             return result.ToString();
@@ -590,8 +590,8 @@ namespace WelreLio.Search
             }
             catch (System.Exception ex)
             {
-                Logger._xx___x__x_x__x___x_x__(
-                    WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x($"{Unscramble(";ýøáûÂÜûÓÅ°\u008D\u00A0¶\u008D·\u0081\u0082\u0099v[}pNS\u000EPD /!,6\t\u0003N[", "")}{ex.Message}"));
+                Logger.Error(
+                    WelreLio.Common.Logging.Messages.Format($"{Unscramble(";ýøáûÂÜûÓÅ°\u008D\u00A0¶\u008D·\u0081\u0082\u0099v[}pNS\u000EPD /!,6\t\u0003N[", "")}{ex.Message}"));
             }
             return result.ToString();
         }
@@ -646,8 +646,8 @@ namespace WelreLio.Search
             }
             catch (System.Exception ex)
             {
-                Logger._xx___x__x_x__x___x_x__(
-                    WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x($"{Unscramble("", "\u000CHf\u00885i>èØ\u0015")}{ex.Message}"));
+                Logger.Error(
+                    WelreLio.Common.Logging.Messages.Format($"{Unscramble("", "\u000CHf\u00885i>èØ\u0015")}{ex.Message}"));
             }
             return stringBuilder.ToString();
         }
@@ -690,7 +690,7 @@ namespace WelreLio.Search
                 var htmlDocument = new HtmlDocument();
                 htmlDocument.Load(stream);
 
-                result = Ixlerio.___x_x_x___x____xx_x__x._x_xx____x_x_xx_xxxx__._x___x_x_xx_x__x_x__x(htmlDocument.DocumentNode.OuterHtml, false, false, true);
+                result = Ixlerio.Text.TextNormalizer.Normalize(htmlDocument.DocumentNode.OuterHtml, false, false, true);
 
                 byte[] utf8Bytes = System.Text.Encoding.UTF8.GetBytes(result);
                 if (utf8Bytes.Length > (int)_maxCharacters)
@@ -707,8 +707,8 @@ namespace WelreLio.Search
             }
             catch (Exception ex)
             {
-                Logger._xx___x__x_x__x___x_x__(
-                    WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x($"{Unscramble("", "\u0006q7§æ\u001DÆ0")}{ex.Message}"));
+                Logger.Error(
+                    WelreLio.Common.Logging.Messages.Format($"{Unscramble("", "\u0006q7§æ\u001DÆ0")}{ex.Message}"));
             }
             return result;
         }
@@ -716,7 +716,7 @@ namespace WelreLio.Search
         // ------------------------------------------------------------------
         //  Static – logger, namespaces and patterns
         // ------------------------------------------------------------------
-        private static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger Logger = WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(
+        private static readonly WelreLio.Common.Logging.ILogger Logger = WelreLio.Common.Logging.LoggerFactory.CreateLogger(
                     Unscramble("úÝÙ\u0081¸°±±È¾\u0091\u009Aqiy6KCU@~:=\"6=\u0011\u0003\u0001", "\u0018ì'\u0082¨ze9¾\u00ADS"));
 
 
