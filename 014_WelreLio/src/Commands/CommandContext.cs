@@ -4,6 +4,16 @@ namespace WelreLio
 {
     public class CommandContext
     {
+        public CommandContext()
+        {
+        }
+
+        public CommandContext(CommandSource source)
+        {
+            Source = source;
+        }
+
+        public CommandSource Source { get; }
     }
 
     public class ActionContext
