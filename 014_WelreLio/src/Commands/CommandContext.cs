@@ -1,5 +1,5 @@
 // Gap: the context handed to the desktop's commands (IsEnabled/CanExecute/Execute(CommandContext)) and
-// actions (ActionContext); called by ~450 files of 015 and defined nowhere.
+// actions (ActionContext, with the ActionSource it came from); called by ~450 files of 015 and defined nowhere.
 namespace WelreLio
 {
     public class CommandContext
@@ -18,5 +18,17 @@ namespace WelreLio
 
     public class ActionContext
     {
+        public ActionSource Source { get; set; }
+    }
+
+    /// <summary>Where an action was started from (context.Source == ActionSource.Shortcut ...); the values its callers name.</summary>
+    public enum ActionSource
+    {
+        None,
+        Shortcut,
+        Keyboard,
+        Menu,
+        MainMenu,
+        ContextMenu
     }
 }

@@ -70,6 +70,19 @@ namespace WelreLio.Desktop.Commands
 
         public virtual bool IsToggle => IsCheckable;
 
+        /// <summary>Kept out of the command lists (the bindings export skips it).</summary>
+        public virtual bool IsHidden => false;
+
+        public virtual bool IsDestructive => false;
+
+        public virtual bool IsRepeatable => false;
+
+        public virtual bool ShowInContextMenu => true;
+
+        public virtual bool IsShownInToolbar => ShowInToolbar;
+
+        public virtual string Tooltip => ToolTip;
+
         public virtual bool CanExecute(CommandContext context) => __x__x_xxxxx_x_x__x____x(context);
 
         public virtual bool __x__x_xxxxx_x_x__x____x(CommandContext context) => IsEnabledInternal(MenuCommand.ActiveBrainScreen);
