@@ -20,6 +20,13 @@ namespace WelreLio.Desktop.Commands
 
         public static bool HasActiveThought => ActiveThought != null;
 
+        public static WelreLio.Core.Brain ActiveBrain => Brain;
+
+        public static bool HasBrain => Brain != null;
+
+        /// <summary>A thought is chosen in the brain (the attachment commands add to it).</summary>
+        public static bool IsThoughtSelected => HasActiveThought;
+
         /// <summary>The window that opens the chosen brain (in a tab, a new window) and shows the brain list.</summary>
         public static IBrainDesktop BrainsOpener { get; set; }
 
