@@ -13,6 +13,7 @@ using WelreLio.Model;
 
 using Xwt;
 using Xwt.Drawing;
+using Brain = WelreLio.Core.Brain;
 
 namespace WelreLio.Dialogs
 {

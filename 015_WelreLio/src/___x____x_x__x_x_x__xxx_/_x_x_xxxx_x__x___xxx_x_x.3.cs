@@ -2,6 +2,7 @@ using WelreLio._xxxx__x__xxx_xx_xx_x_x_;
 using Xwt;
 using Xwt.Drawing;
 using WelreLio.Design;
+using Key = Xwt.Key;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {

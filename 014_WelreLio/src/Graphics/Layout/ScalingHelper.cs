@@ -1,5 +1,6 @@
 using System;
 using CoreFx.System.Drawing;
+using Size = CoreFx.System.Drawing.Size;
 
 namespace WelreLio.Graphics.Layout
 {

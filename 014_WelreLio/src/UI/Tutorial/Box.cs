@@ -3,6 +3,7 @@ using CoreFx.System.ComponentModel;
 using CoreFx.System.Windows.Forms;
 using CoreFx.System.Drawing;
 using WelreLio.Core;
+using Rectangle = CoreFx.System.Drawing.Rectangle;
 
 namespace WelreLio.UI.Tutorial {
 	public class Box : TriggerArea {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CoreFx.System.Windows.Forms;
 using WelreLio.Core;
+using Rectangle = CoreFx.System.Drawing.Rectangle;
 
 namespace WelreLio.UI.Tutorial {
 	public class Poly : TriggerArea {
