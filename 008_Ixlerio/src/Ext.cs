@@ -11,6 +11,7 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Timers;
 using Logging = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__;
+using Timer = System.Timers.Timer;
 
 namespace Ixlerio
 {

@@ -14,6 +14,7 @@ using SkiaSharp;
 using WelreLio.Common;
 using WelreLio.Common.Logging;
 using File = System.IO.File;
+using Timer = System.Timers.Timer;
 namespace Ixlerio;
 
 public static class IxlerioUtils

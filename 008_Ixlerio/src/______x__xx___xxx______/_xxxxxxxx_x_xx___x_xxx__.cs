@@ -6,6 +6,7 @@ using System.Timers;
 using System.Xml.Linq;
 using Newtonsoft.Json;
 using Ixlerio.______x__xx___xxx______.____xx_x_x__x__x_x___x;
+using Timer = System.Timers.Timer;
 
 namespace Ixlerio.______x__xx___xxx______
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Timers;
+using Timer = System.Timers.Timer;
 
 namespace Ixlerio._x__x__x_x_xx_x_xxxx___
 {

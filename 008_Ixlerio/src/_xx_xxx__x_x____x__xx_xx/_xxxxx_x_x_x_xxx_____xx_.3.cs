@@ -9,6 +9,7 @@ using System.Text;
 using Ixlerio._x___xxxxxxxxxx_x__xx_x___;
 using _xx_xx_xx__x_x_x_x___x___x.fontawesome;
 using Ixlerio.Data;
+using Timer = System.Timers.Timer;
 namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 {
     // 表示一个控件

@@ -7,6 +7,7 @@ using System.Timers;
 using WelreLio.Core.Entities;
 using WelreLio.Sys.Text;
 using WelreLio.Text;
+using Timer = System.Timers.Timer;
 
 namespace WelreLio.Search.Indexing
 {
