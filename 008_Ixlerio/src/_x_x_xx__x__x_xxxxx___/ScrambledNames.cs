@@ -94,4 +94,15 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
         _xxx_____x__xx_x__x____,
         _xxx___xxxxxxxxx__x
     }
+
+    // A saved selection (start, end, select position and the reflow start / end) that TextSelection.Load
+    // (SvgItem2.cs) puts back; the fields as the callers name them.
+    public class __xxx_xxxxx_xxxx__xx_x_
+    {
+        public _xx___x_xx_x_x__xxxxxxx _xxx__x_xx__xx______x_x;
+        public _xx___x_xx_x_x__xxxxxxx _x_x_x________xxxx_xx_x_;
+        public _xx___x_xx_x_x__xxxxxxx _x__x___x_xx____xx___x_;
+        public _xx___x_xx_x_x__xxxxxxx __xx_x___xx_x_xxxxxx___x;
+        public _xx___x_xx_x_x__xxxxxxx _xx__xxx_xxxxx_____x__xx;
+    }
 }

@@ -159,7 +159,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
         public const uint FirstAltMarker  = 62720;
 		public const uint LastAltMarker = 62975;
 
-		public static void FindMarkers ( string text,  WelreLio.__xxxx_xxx_x_x_x___x_x.__x___xx_xx_xx_xxx_x.TargetCharacterTypeFound found)
+		public static void FindMarkers ( string text,  Ixlerio.TargetCharacterTypeFound found)
 		{
 			for ( int i = 0;  i < text.Length;  i++) {
 				if ( IsMarker(text[ i])) {
