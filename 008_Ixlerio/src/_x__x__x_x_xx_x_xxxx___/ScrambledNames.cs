@@ -195,4 +195,28 @@ namespace Ixlerio._x__x__x_x_xx_x_xxxx___
         public ____x__xxxx____xx___xx__ _xx__xxx_xxx_x_x__x____;
         public bool _x______x_x_xxxxxx_xx___;
     }
+
+    // Base of MarkdownDynamicScripts: Ixlerio.TextModel.MatchReplacer under the names this folder's callers give it: its match,
+    // its group and its replacement of a list of matches, handed on to MatchReplacer.
+    public class _x_x___xx_xx_x__xx__xxxx : Ixlerio.TextModel.MatchReplacer
+    {
+        public class _x_xxxx__xxx_xxxxxx__x_ : MatchGroup
+        {
+            public _x_xxxx__xxx_xxxxxx__x_(int index, string value) : base(index, value)
+            {
+            }
+        }
+
+        public class _xxxxxx__x_x____xxx_xx_x : MatchResult
+        {
+            public _xxxxxx__x_x____xxx_xx_x(_x_xxxx__xxx_xxxxxx__x_[] groups) : base(groups)
+            {
+            }
+        }
+
+        internal static string _x___x__xxx__xxxx_xxxxx(string text, System.Collections.Generic.List<_xxxxxx__x_x____xxx_xx_x> matches, System.Func<_xxxxxx__x_x____xxx_xx_x, string> replacer, int count = -1, int start = 0)
+        {
+            return Replace(text, matches.ConvertAll(match => (MatchResult)match), match => replacer((_xxxxxx__x_x____xxx_xx_x)match), count, start);
+        }
+    }
 }
