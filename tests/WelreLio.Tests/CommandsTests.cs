@@ -372,30 +372,33 @@ namespace WelreLio.Tests
             public bool IsValid => true;
         }
 
-        private sealed class ListedBrainDouble : WelreLio.Desktop.BrainCommands.IBrainListEntry
+        private sealed class ListedBrainDouble : WelreLio.Commands.IListedBrain
         {
             public Guid BrainId { get; } = Guid.NewGuid();
             public Guid UserId { get; } = Guid.NewGuid();
             public bool IsOpen { get; set; }
+            public bool IsOffline => false;
+            public bool HasRemoteAccess => true;
         }
 
-        private sealed class WorkspaceDouble : WelreLio.Desktop.BrainCommands.IBrainWorkspace, WelreLio.Desktop.BrainCommands.IBrainTabs,
-            WelreLio.Desktop.BrainCommands.IBrainList, WelreLio.Desktop.BrainCommands.IBrainListFilter
+        private sealed class WorkspaceDouble : WelreLio.Commands.IBrainDesktop, WelreLio.Commands.IBrainDesktopTabs,
+            WelreLio.Commands.IBrainDesktopList, WelreLio.Commands.IBrainListFilter
         {
             public readonly List<(Guid, bool)> Opened = new List<(Guid, bool)>();
             public readonly List<string> ListCalls = new List<string>();
             public bool Prepares = true;
-            public bool IsBrainWindow => false;
-            public WelreLio.Desktop.BrainCommands.IBrainTabs Tabs => this;
-            public WelreLio.Desktop.BrainCommands.IBrainList BrainList => this;
-            public WelreLio.Desktop.BrainCommands.IBrainListFilter Filter => this;
-            public bool PrepareBrain(Guid userId, Guid brainId, bool silent) => Prepares;
-            public void OpenInNewWindow(WelreLio.Desktop.BrainCommands.IBrainListEntry brain) { }
-            public void OpenInNewTab(WelreLio.Desktop.BrainCommands.IBrainListEntry brain, bool select) => Opened.Add((brain.BrainId, select));
-            public void Open(WelreLio.Desktop.BrainCommands.IBrainListEntry brain) => Opened.Add((brain.BrainId, false));
+            public WelreLio.Commands.IBrainLauncher Launcher => null;
+            public WelreLio.Commands.IBrainDesktopTabs Tabs => this;
+            public WelreLio.Commands.IBrainDesktopList BrainList => this;
+            public WelreLio.Commands.IBrainListFilter Filter => this;
+            public bool CanOpenBrain(Guid userId, Guid brainId, bool silent) => Prepares;
+            public void OpenInNewWindow(WelreLio.Commands.IListedBrain brain, object location, object bounds) { }
+            public void OpenInNewTab(WelreLio.Commands.IListedBrain brain, bool select) => Opened.Add((brain.BrainId, select));
+            public void Open(WelreLio.Commands.IListedBrain brain) => Opened.Add((brain.BrainId, false));
             public bool IsFavorite(Guid brainId) => false;
-            public bool IsHidden(WelreLio.Desktop.BrainCommands.IBrainListEntry brain) => WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId);
+            public bool IsHidden(WelreLio.Commands.IListedBrain brain) => WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId);
             public void Reload() => ListCalls.Add("Reload");
+            public void Refresh() => ListCalls.Add("Refresh");
             public void Apply() => ListCalls.Add("Apply");
         }
 
@@ -420,6 +423,9 @@ namespace WelreLio.Tests
             public void OpenInNewTab(WelreLio.Commands.IListedBrain brain, bool select) { }
             public void Open(WelreLio.Commands.IListedBrain brain) { }
             public bool IsHidden(WelreLio.Commands.IListedBrain brain) => WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId);
+            public bool IsFavorite(Guid brainId) => false;
+            public void Reload() { }
+            public WelreLio.Commands.IBrainListFilter Filter => null;
             public void Refresh() => Refreshes++;
         }
 

@@ -28,14 +28,14 @@ namespace WelreLio.Tests
 
                 BrainContextualMenuEntry.SelectedBrain = brain;
                 Assert.True(entry.Run(context));
-                Assert.True(App.BrainPreferences.IsHidden(brain.BrainId, brain.AccessorId));
+                Assert.True(App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId));
                 Assert.Equal(1, desktop.Updates);
                 Assert.Equal(1, desktop.Refreshes);
 
                 desktop.Hidden = true;
                 Assert.True(entry.IsChecked(context));
                 Assert.True(entry.Run(context));
-                Assert.False(App.BrainPreferences.IsHidden(brain.BrainId, brain.AccessorId));
+                Assert.False(App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId));
             }
             finally
             {
@@ -44,25 +44,29 @@ namespace WelreLio.Tests
             }
         }
 
-        private sealed class BrainDouble : IListBrain
+        private sealed class BrainDouble : WelreLio.Commands.IListedBrain
         {
             public Guid BrainId { get; } = Guid.NewGuid();
-            public Guid AccessorId { get; } = Guid.NewGuid();
-            public bool IsNewBrainPlaceholder => false;
+            public Guid UserId { get; } = Guid.NewGuid();
+            public bool IsOpen => false;
+            public bool IsOffline => false;
+            public bool HasRemoteAccess => true;
         }
 
-        private sealed class DesktopDouble : IDesktopApp, IBrainsPanel
+        private sealed class DesktopDouble : WelreLio.Commands.IBrainDesktop, WelreLio.Commands.IBrainDesktopList
         {
             public bool Hidden;
             public int Updates;
             public int Refreshes;
-            public IBrainTabs Tabs => null;
-            public IBrainsPanel BrainsPanel => this;
-            public bool IsHiddenBrain(IListBrain brain) => Hidden;
-            public bool IsFavoriteBrain(Guid brainId) => false;
-            public void UpdateBrainList() => Updates++;
-            public bool EnsureBrainAvailable(Guid accessorId, Guid brainId, bool silent) => true;
-            public void OpenBrainInNewWindow(IListBrain brain) { }
+            public WelreLio.Commands.IBrainDesktopTabs Tabs => null;
+            public WelreLio.Commands.IBrainDesktopList BrainList => this;
+            public WelreLio.Commands.IBrainLauncher Launcher => null;
+            public bool CanOpenBrain(Guid userId, Guid brainId, bool silent) => true;
+            public void OpenInNewWindow(WelreLio.Commands.IListedBrain brain, object location, object bounds) { }
+            public bool IsHidden(WelreLio.Commands.IListedBrain brain) => Hidden;
+            public bool IsFavorite(Guid brainId) => false;
+            public void Reload() => Updates++;
+            public WelreLio.Commands.IBrainListFilter Filter => null;
             public void Refresh() => Refreshes++;
         }
     }

@@ -1,7 +1,9 @@
 // Gap: the command base of WelreLio.Commands ([Command("Brain.OpenBrainInNewTab")] class ... : BrainCommand, its static
 // view state Command.IsBrainViewActive) and the brain commands' base with the brain chosen in the brain list and the
 // desktop they open it in (Brain, HasBrain, Desktop.CanOpenBrain, Desktop.Tabs, Desktop.BrainList ...); declared nowhere. The brain list
-// hands in its chosen brain, the desktop window hands itself in.
+// hands in its chosen brain, the desktop window hands itself in. The other copies of the brain-list commands (the app
+// actions of WelreLio.Desktop.AppActions, the brain menu of ValviDex.Logic, WelreLio.Desktop.BrainCommands, the brain
+// screen's AppCommand.BrainsOpener) read this one chosen brain and desktop under the names they call.
 using System;
 using System.Collections.Generic;
 
@@ -54,6 +56,9 @@ namespace WelreLio.Commands
         protected IBrainDesktop Desktop => ActiveDesktop;
     }
 
+    /// <summary>A brain as the brain list shows it; the one chosen brain of the brain-list commands, the app actions
+    /// (WelreLio.Desktop.AppActions), the brain menu (ValviDex.Logic) and the brain-list commands of
+    /// WelreLio.Desktop.BrainCommands.</summary>
     public interface IListedBrain
     {
         Guid BrainId { get; }
@@ -67,13 +72,22 @@ namespace WelreLio.Commands
 
         /// <summary>The user can reach the brain on the server.</summary>
         bool HasRemoteAccess { get; }
+
+        /// <summary>The account the brain is reached through (the brain menu's name of UserId).</summary>
+        Guid AccessorId => UserId;
+
+        /// <summary>The list's entry for a brain not made yet (a brain the list holds is made).</summary>
+        bool IsNewBrainPlaceholder => false;
     }
 
+    /// <summary>The window that shows the brain list and opens its brains; the one desktop of the brain-list commands,
+    /// the app actions (MainWindow), the brain menu (DesktopApp.Current) and WelreLio.Desktop.BrainCommands (Workspace),
+    /// with the names each of them calls.</summary>
     public interface IBrainDesktop
     {
         IBrainDesktopTabs Tabs { get; }
 
-        /// <summary>The desktop's list of brains (hidden ones marked).</summary>
+        /// <summary>The desktop's list of brains (hidden and favourite ones marked).</summary>
         IBrainDesktopList BrainList { get; }
 
         /// <summary>The launcher's list of brains (the brain screen's).</summary>
@@ -83,6 +97,27 @@ namespace WelreLio.Commands
         bool CanOpenBrain(Guid userId, Guid brainId, bool silent);
 
         void OpenInNewWindow(IListedBrain brain, object location, object bounds);
+
+        IBrainDesktopTabs BrainTabs => Tabs;
+
+        IBrainDesktopList BrainsPanel => BrainList;
+
+        bool PrepareBrain(Guid userId, Guid brainId, bool silent) => CanOpenBrain(userId, brainId, silent);
+
+        bool EnsureBrainAvailable(Guid accessorId, Guid brainId, bool silent) => CanOpenBrain(accessorId, brainId, silent);
+
+        void OpenInNewWindow(IListedBrain brain) => OpenInNewWindow(brain, null, null);
+
+        void OpenBrainInNewWindow(IListedBrain brain, object location, object bounds) => OpenInNewWindow(brain, location, bounds);
+
+        void OpenBrainInNewWindow(IListedBrain brain) => OpenInNewWindow(brain, null, null);
+
+        bool IsHiddenBrain(IListedBrain brain) => BrainList.IsHidden(brain);
+
+        bool IsFavoriteBrain(Guid brainId) => BrainList.IsFavorite(brainId);
+
+        /// <summary>Reads the brains and their marks again.</summary>
+        void UpdateBrainList() => BrainList.Reload();
     }
 
     public interface IBrainLauncher
@@ -100,13 +135,34 @@ namespace WelreLio.Commands
 
         /// <summary>Opens the brain in the current tab.</summary>
         void Open(IListedBrain brain);
+
+        void OpenBrainInNewTab(IListedBrain brain, bool select) => OpenInNewTab(brain, select);
+
+        void OpenBrain(IListedBrain brain, bool select) => OpenInNewTab(brain, select);
+
+        void OpenBrain(IListedBrain brain) => Open(brain);
+
+        void ShowBrain(IListedBrain brain) => Open(brain);
     }
 
     public interface IBrainDesktopList
     {
         bool IsHidden(IListedBrain brain);
 
+        bool IsFavorite(Guid brainId);
+
+        /// <summary>Reads the brains and their marks again.</summary>
+        void Reload();
+
         /// <summary>Shows the list again with the brains' current marks.</summary>
         void Refresh();
+
+        IBrainListFilter Filter { get; }
+    }
+
+    public interface IBrainListFilter
+    {
+        /// <summary>Shows or hides the list's brains by the filter's rules (hidden brains among them).</summary>
+        void Apply();
     }
 }

@@ -19,7 +19,7 @@ namespace WelreLio.Desktop.AppActions
 
         protected override void Execute(ActionContext context)
         {
-            if (MainWindow.CanOpenBrain(this.Mind.Id, this.Mind.ExternalId, false))
+            if (MainWindow.CanOpenBrain(this.Mind.UserId, this.Mind.BrainId, false))
             {
                 MainWindow.BrainTabs.OpenBrain(this.Mind, false);
             }

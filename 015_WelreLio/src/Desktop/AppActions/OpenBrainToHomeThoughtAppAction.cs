@@ -20,9 +20,9 @@ namespace WelreLio.Desktop.AppActions
 
         protected override void Execute(ActionContext context)
         {
-            if (MainWindow.CanOpenBrain(this.Mind.Id, this.Mind.ExternalId, false))
+            if (MainWindow.CanOpenBrain(this.Mind.UserId, this.Mind.BrainId, false))
             {
-                Platform.Settings.ClearLastVisited(this.Mind.ExternalId, this.Mind.Id, (List<Guid>)null);
+                Platform.Settings.ClearLastVisited(this.Mind.BrainId, this.Mind.UserId, (List<Guid>)null);
                 MainWindow.BrainTabs.ShowBrain(this.Mind);
             }
         }

@@ -28,7 +28,7 @@ namespace WelreLio.Desktop.Commands
         public static bool IsThoughtSelected => HasActiveThought;
 
         /// <summary>The window that opens the chosen brain (in a tab, a new window) and shows the brain list.</summary>
-        public static IBrainDesktop BrainsOpener { get; set; }
+        public static IBrainDesktop BrainsOpener { get => WelreLio.Commands.BrainCommand.ActiveDesktop; set => WelreLio.Commands.BrainCommand.ActiveDesktop = value; }
 
         /// <summary>The chosen brain can be reached on the server.</summary>
         protected static bool RemoteBrainAccess => Brain != null && Brain.HasRemoteAccess;

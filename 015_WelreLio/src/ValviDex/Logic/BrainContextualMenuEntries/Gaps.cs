@@ -2,11 +2,14 @@
 // BrainContextualMenuEntry, overriding IsVisible / IsEnabled / IsChecked / Execute (MenuEntryContext)) with the brain chosen
 // in the list and the desktop app that opens it (Brain.BrainId / AccessorId / IsNewBrainPlaceholder, HasBrain,
 // ContextualMenuEntry.IsBrainOpen, DesktopApp.Current / Tabs / EnsureBrainAvailable / OpenBrainInNewWindow, Services.Preferences,
-// Services.BrainServices); declared nowhere. The brain list hands in its chosen brain, the desktop app hands itself in;
-// the marks (hidden, favourite) and the brains' kept state are the app's (App.BrainPreferences, App.Brains).
+// Services.BrainServices); declared nowhere. The chosen brain, the desktop and the brain-view flag are the ones of the
+// brain-list commands (WelreLio.Commands: IListedBrain, IBrainDesktop, BrainCommand.SelectedBrain / ActiveDesktop,
+// Command.IsBrainViewActive): the brain list hands its chosen brain in once, the desktop app hands itself in; the marks
+// (hidden, favourite) and the brains' kept state are the app's (App.BrainPreferences, App.Brains).
 using System;
 using System.Collections.Generic;
 using WelreLio;
+using WelreLio.Commands;
 
 namespace ValviDex.Logic.BrainContextualMenuEntries
 {
@@ -18,7 +21,7 @@ namespace ValviDex.Logic.BrainContextualMenuEntries
     public abstract class ContextualMenuEntry
     {
         /// <summary>The front window shows an open brain (the brain-list entries are off there).</summary>
-        public static bool IsBrainOpen { get; set; }
+        public static bool IsBrainOpen { get => WelreLio.Commands.Command.IsBrainViewActive; set => WelreLio.Commands.Command.IsBrainViewActive = value; }
 
         public virtual bool SupportsMultiSelection => true;
 
@@ -45,23 +48,11 @@ namespace ValviDex.Logic.BrainContextualMenuEntries
     public abstract class BrainContextualMenuEntry : ContextualMenuEntry
     {
         /// <summary>The brain chosen in the brain list, null when none is.</summary>
-        public static IListBrain SelectedBrain { get; set; }
+        public static IListedBrain SelectedBrain { get => WelreLio.Commands.BrainCommand.SelectedBrain; set => WelreLio.Commands.BrainCommand.SelectedBrain = value; }
 
-        protected IListBrain Brain => SelectedBrain;
+        protected IListedBrain Brain => SelectedBrain;
 
         protected bool HasBrain => Brain != null;
-    }
-
-    /// <summary>A brain as the brain list shows it.</summary>
-    public interface IListBrain
-    {
-        Guid BrainId { get; }
-
-        /// <summary>The account the brain is reached through.</summary>
-        Guid AccessorId { get; }
-
-        /// <summary>The list's entry for a brain not made yet.</summary>
-        bool IsNewBrainPlaceholder { get; }
     }
 }
 
@@ -72,46 +63,14 @@ namespace ValviDex.Logic
     /// <summary>The desktop app that shows the brain list and opens its brains.</summary>
     public static class DesktopApp
     {
-        public static IDesktopApp Current { get; set; }
+        public static IBrainDesktop Current { get => WelreLio.Commands.BrainCommand.ActiveDesktop; set => WelreLio.Commands.BrainCommand.ActiveDesktop = value; }
 
-        public static IBrainTabs Tabs => Current.Tabs;
+        public static IBrainDesktopTabs Tabs => Current.Tabs;
 
         /// <summary>Gets the brain ready to open (downloads or upgrades it); answers whether it can be opened.</summary>
         public static bool EnsureBrainAvailable(Guid accessorId, Guid brainId, bool silent) => Current.EnsureBrainAvailable(accessorId, brainId, silent);
 
-        public static void OpenBrainInNewWindow(IListBrain brain) => Current.OpenBrainInNewWindow(brain);
-    }
-
-    public interface IDesktopApp
-    {
-        IBrainTabs Tabs { get; }
-
-        IBrainsPanel BrainsPanel { get; }
-
-        bool IsHiddenBrain(IListBrain brain);
-
-        bool IsFavoriteBrain(Guid brainId);
-
-        /// <summary>Reads the brains and their marks again.</summary>
-        void UpdateBrainList();
-
-        bool EnsureBrainAvailable(Guid accessorId, Guid brainId, bool silent);
-
-        void OpenBrainInNewWindow(IListBrain brain);
-    }
-
-    public interface IBrainTabs
-    {
-        void OpenBrainInNewTab(IListBrain brain, bool select);
-
-        /// <summary>Opens the brain in the current tab.</summary>
-        void OpenBrain(IListBrain brain);
-    }
-
-    public interface IBrainsPanel
-    {
-        /// <summary>Shows the list again with the brains' current marks.</summary>
-        void Refresh();
+        public static void OpenBrainInNewWindow(IListedBrain brain) => Current.OpenBrainInNewWindow(brain);
     }
 
     /// <summary>The app's services as the brain menu names them.</summary>
