@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace WelreLio.Tests
+{
+    // 015 chunk A (Desktop/, Commands/, Actions/): the app actions, the notes editor's actions and the notes theme commands
+    // run through their first-commit classes.
+    public class UiChunkADesktopTests
+    {
+        // The brain list hands its chosen brain and the desktop in once (WelreLio.Commands): the app action
+        // Brain.OpenBrainInNewTab (WelreLio.Desktop.AppActions) asks the desktop to get that brain ready with the account
+        // first, then opens it in a new, selected tab; while a brain's view is active it does not run.
+        [Fact]
+        public void OpenBrainInNewTabAppAction_OpensTheBrainChosenInTheBrainList()
+        {
+            var desktop = new DesktopDouble();
+            var brain = new BrainDouble();
+            var action = new WelreLio.Desktop.AppActions.OpenBrainInNewTabAppAction();
+            try
+            {
+                WelreLio.Commands.BrainCommand.ActiveDesktop = desktop;
+                WelreLio.Commands.BrainCommand.SelectedBrain = brain;
+                Assert.True(action.Run(new ActionContext()));
+                Assert.Equal(new[] { (brain.UserId, brain.BrainId) }, desktop.Prepared);
+                Assert.Equal(new[] { (brain.BrainId, true) }, desktop.Opened);
+
+                WelreLio.Commands.Command.IsBrainViewActive = true;
+                Assert.False(action.Run(new ActionContext()));
+                Assert.Single(desktop.Opened);
+            }
+            finally
+            {
+                WelreLio.Commands.Command.IsBrainViewActive = false;
+                WelreLio.Commands.BrainCommand.ActiveDesktop = null;
+                WelreLio.Commands.BrainCommand.SelectedBrain = null;
+            }
+        }
+
+        // Notes.FindNext / Notes.ReplacePrevious run on the notes editor's context: find forward, replace backward.
+        [Fact]
+        public void NotesFindActions_FindAndReplaceInTheEditorsWindow()
+        {
+            var window = new NoteEditorWindowDouble();
+            var context = new WelreLio.Desktop.NoteEditorContext { MainWindow = window };
+            new WelreLio.Desktop.Notes.FindNext().OnSelectionChanged(context);
+            new WelreLio.Desktop.Notes.ReplacePrevious().OnSelectionChanged(context);
+            Assert.Equal(new[] { "Find True", "ReplaceFind False" }, window.Calls);
+        }
+
+        // NotesTheme.Copy runs on the notes in front when started from somewhere (a menu), not from no source;
+        // NotesTheme.Paste runs only once a theme was copied, and pastes it.
+        [Fact]
+        public void NotesThemeCommands_CopyFromAMenuThenPaste()
+        {
+            var notes = new NotesDouble();
+            var copy = new WelreLio.Desktop.Options.CopyNotesCommand();
+            var paste = new WelreLio.Desktop.Options.PasteNotesCommand();
+            var menu = new CommandContext(WelreLio.CommandSource.Menu);
+            try
+            {
+                WelreLio.Desktop.Workspace.ActiveNotes = notes;
+                Assert.False(copy.Run(new CommandContext()));
+                Assert.False(paste.Run(menu));
+                Assert.True(copy.Run(menu));
+                Assert.True(paste.Run(menu));
+                Assert.Equal(new[] { "Copy", "Paste" }, notes.Calls);
+            }
+            finally
+            {
+                WelreLio.Desktop.Workspace.ActiveNotes = null;
+            }
+        }
+
+        private sealed class BrainDouble : WelreLio.Commands.IListedBrain
+        {
+            public Guid BrainId { get; } = Guid.NewGuid();
+            public Guid UserId { get; } = Guid.NewGuid();
+            public bool IsOpen => false;
+            public bool IsOffline => false;
+            public bool HasRemoteAccess => true;
+        }
+
+        private sealed class DesktopDouble : WelreLio.Commands.IBrainDesktop, WelreLio.Commands.IBrainDesktopTabs
+        {
+            public readonly List<(Guid, Guid)> Prepared = new List<(Guid, Guid)>();
+            public readonly List<(Guid, bool)> Opened = new List<(Guid, bool)>();
+            public WelreLio.Commands.IBrainDesktopTabs Tabs => this;
+            public WelreLio.Commands.IBrainDesktopList BrainList => null;
+            public WelreLio.Commands.IBrainLauncher Launcher => null;
+            public bool CanOpenBrain(Guid userId, Guid brainId, bool silent) { Prepared.Add((userId, brainId)); return true; }
+            public void OpenInNewWindow(WelreLio.Commands.IListedBrain brain, object location, object bounds) { }
+            public void OpenInNewTab(WelreLio.Commands.IListedBrain brain, bool select) => Opened.Add((brain.BrainId, select));
+            public void Open(WelreLio.Commands.IListedBrain brain) => Opened.Add((brain.BrainId, false));
+        }
+
+        private sealed class NoteEditorWindowDouble : WelreLio.Desktop.INoteEditorWindow
+        {
+            public readonly List<string> Calls = new List<string>();
+            public void Find(bool forward) => Calls.Add("Find " + forward);
+            public void FindReplaceWhole() => Calls.Add("FindReplaceWhole");
+            public void ReplaceFind(bool forward) => Calls.Add("ReplaceFind " + forward);
+            public void InsertImageFromFile() => Calls.Add("InsertImageFromFile");
+            public void InsertToC() => Calls.Add("InsertToC");
+            public void DisplayMathEditor() => Calls.Add("DisplayMathEditor");
+        }
+
+        private sealed class NotesDouble : WelreLio.Desktop.NotesController
+        {
+            public readonly List<string> Calls = new List<string>();
+            private object copied;
+            public override void CopyTheme() { Calls.Add("Copy"); copied = new object(); }
+            public override object GetCopiedTheme() => copied;
+            public override void PasteTheme() => Calls.Add("Paste");
+            public override void PasteThemeColors() => Calls.Add("PasteColors");
+            public override void ImportTheme(string theme) => Calls.Add("Import");
+            public override string ExportTheme() => "";
+        }
+    }
+}
