@@ -5,6 +5,7 @@ using Xunit;
 namespace WelreLio.Tests
 {
     // The command system of 015: a command or action runs through its base (Run / Execute), which asks its rules first.
+    [Collection("Chosen brain and desktop")] // the brain list's chosen brain, the desktop and the PDF viewer are one shared store
     public class CommandsTests
     {
         // Pdf.Thumbnails flips the shown PDF's thumbnails and keeps the choice in the configuration, which is the app's

@@ -8,6 +8,7 @@ namespace WelreLio.Tests
 {
     // The brain list's context menu (ValviDex.Logic.BrainContextualMenuEntries): an entry runs through its base, which asks
     // its rules first.
+    [Collection("Chosen brain and desktop")] // the brain list's chosen brain and the desktop are one shared store
     public class UiChunkB4bBrainMenuTests
     {
         // Brain.HideBrain needs a chosen brain; run, it flips the brain's hidden mark in the app's brain-list preferences and

@@ -2,7 +2,9 @@
 // a command is run with, the PDF view they drive and the zoom they store in the configuration (TheWorld.Configuration;
 // the thumbnails' choice is the app's preference);
 // declared nowhere. The PDF pane hands its viewer in through PdfCommand.ActiveViewer while it is shown; the PDF
-// actions of WelreLio.Desktop.Actions drive the same viewer.
+// actions of WelreLio.Desktop.Actions drive the same viewer. The PDF actions of WelreLio.Actions.Applications store the
+// same zoom under the name PdfZoomMode (DesktopApp.Settings.PdfZoom = PdfZoomMode.FitWidth).
+global using PdfZoomMode = WelreLio.Commands.Pdf.PdfZoom;
 namespace WelreLio.Commands
 {
     /// <summary>The arguments a command is run with.</summary>
@@ -44,6 +46,9 @@ namespace WelreLio.Commands.Pdf
         bool FitWidth { get; set; }
 
         bool FitPage { get; set; }
+
+        /// <summary>The PDF actions' name of FitWidth.</summary>
+        bool FitToWidth { get => FitWidth; set => FitWidth = value; }
 
         void Print();
 
