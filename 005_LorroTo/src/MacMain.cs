@@ -11,16 +11,16 @@ namespace LorroTo
                                             WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx coreConfig)
         {
             WelreLio._xxxxx_xx____x___x_____.__x____xxxxxxxxx___xxx_._xxx_xx__xx__xxx_x__xxx(container, clientConfig, coreConfig);
-            container.Register<WelreLio.__xxx___xx_x_x____xx_.ISkiaTypefaceManager, Ixlerio._x_xxx_x__x_x___x_xx_x__._x_xx_xx__xx_xxxx_x____x>().AsSingleton();
+            container.Register<WelreLio.SkiaCommon.ISkiaTypefaceManager, Ixlerio._x_xxx_x__x_x___x_xx_x__._x_xx_xx__xx_xxxx_x____x>().AsSingleton();
             container.Register<WelreLio.Drawing.SkiaSharp.ISkiaNativeImageLoader, MacNativeImageLoader>().AsSingleton();
-            container.Register<WelreLio.___x_x____xxx_x_____xx__.IGraphicsManager, WelreLio.Drawing.SkiaSharp.__xx_x__xxxx_xx__x__xx__>().AsSingleton();
+            container.Register<WelreLio.Graphics.IGraphicsManager, WelreLio.Drawing.SkiaSharp.SkiaGraphicsManager>().AsSingleton();
             container.Register<WelreLio._x_xxxx___xx_xx_xx_x_.______xx__x____x_x__x>().AsSingleton();
-            container.Register<WelreLio._xxxxx_xx____x___x_____.INativeDesktopUtilities, _xx__x___xx__xxxxx_x_x_>().AsSingleton();
-            container.Register<WelreLio._xxxxxx__x_xxxxx__xxx__.INativeCoreUtilities, _x_xx_x_x__xx__xxxx_xxx>().AsSingleton();
-            container.Register<WelreLio.___xxxx____x___x___xx_x_.INativeClientUtilities, _x_xx_x_x__xx__xxxx_xxx>().AsSingleton();
-            container.Register<WelreLio._xxxxx_xx____x___x_____._xxx___xxxxx_xx_x_xxx__x.IPlatformUpdateLogic, MacUpdates>().AsSingleton();
+            container.Register<WelreLio.Design.INativeDesktopUtilities, _xx__x___xx__xxxxx_x_x_>().AsSingleton();
+            container.Register<WelreLio.Core.INativeCoreUtilities, MacNativeUtilities>().AsSingleton();
+            container.Register<WelreLio.Client.INativeClientUtilities, MacNativeUtilities>().AsSingleton();
+            container.Register<WelreLio.Desktop.Updates.IPlatformUpdateLogic, MacUpdates>().AsSingleton();
             container.Register<Ixlerio.____xxxxxxxx__xxx_xx_, Ixlerio._x_x___xxxxx__xxx_xxx__._xx_x__xxxxxx_x_x_x__x>().AsSingleton();
-            container.Register<WelreLio._xxxxx_xx____x___x_____.IFileTypeAccessor, __xx__xxxxx_x_xx__xx___x>().AsSingleton();
+            container.Register<WelreLio.Design.IFileTypeAccessor, MacFileTypeAccessor>().AsSingleton();
             WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx appInfo = CreateAppInfo();
             container.Register<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx>(appInfo);
         }

@@ -5,9 +5,9 @@ using System.Reflection;
 
 namespace LorroTo
 {
-	public partial class MacUpdates : WelreLio._xxxxx_xx____x___x_____._xxx___xxxxx_xx_x_xxx__x.IPlatformUpdateLogic
+	public partial class MacUpdates : WelreLio.Desktop.Updates.IPlatformUpdateLogic
 	{
-		public string ___x_xx__xxxx______xx___(Version version)
+		public string GetInstallerLocation(Version version)
 		{
 			return Path.Combine(Path.GetTempPath(), STR_LEN_361(), string.Format(STR_LEN_362(), version));
 		}
@@ -21,7 +21,7 @@ namespace LorroTo
 			}
 		}
 
-		public bool __xxx_xxxx_xx__xxx_xxx__(Version version, bool quitFlag)
+		public bool InstallUpdate(Version version, bool quitFlag)
 		{
 			var tempDirPath = Path.Combine(Path.GetTempPath(), STR_LEN_368(), STR_LEN_369());
 			if (Directory.Exists(tempDirPath))
@@ -37,7 +37,7 @@ namespace LorroTo
 				Log.___xx_____xx__xx_x_xx_x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(STR_LEN_370() + BundledUpdaterPath + STR_LEN_371() + tempDirPath));
 				return false;
 			}
-			var appPath = ___x_xx__xxxx______xx___(version);
+			var appPath = GetInstallerLocation(version);
 			StartUpdater(tempDirPath, appPath);
 			Xwt.Application.ExecuteOnApplicationThread(() => WelreLio._xxxxx_xx____x___x_____._x_xxx____x___x__x_____x._xxxx____xxx___xxxx_x_xx(quitFlag, true, true, true, false), true);
 			return true;

@@ -1,5 +1,10 @@
 using TinyIoC;
 using WelreLio._xxxxxx__x_xxxxx__xxx__;
+// Join: the client's interfaces and HTTP client factory stand in WelreLio.Client under these names (the readable copies
+// of this registration, Client/Configuration.cs and ClientServiceRegistration.cs, pair them the same way).
+using IHttpClientFactory = WelreLio.Client.IHttpClientFactory;
+using ___xx____x_xxx__xx_x_x_ = WelreLio.Client.HttpClientFactory;
+using IAttachmentSourceDirectoryVerifier = WelreLio.Client.IAttachmentSourceDirectoryVerifier;
 
 namespace WelreLio.___xxxx____x___x___xx_x_;
 
@@ -10,7 +15,7 @@ public static class _x__x_x_xxx_xxx____xxx
 		container.Register(instance);
 		container.Register<IHttpClientFactory, ___xx____x_xxx__xx_x_x_>().AsSingleton();
 		container.Register<WelreLio.___xxxx____x___x___xx_x_.__x__x_xxxx_x___xxx_x_.IClientSyncOrchestrator, WelreLio.___xxxx____x___x___xx_x_.__x__x_xxxx_x___xxx_x_.___x__x_x_x____xx_x_x_x>().AsSingleton();
-		container.Register<_xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.ISyncDataStore, _xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___._x_xx_xx_xx__xx_xx__x_xx>().AsSingleton();
+		container.Register<WelreLio.Core.DataStore.ISyncDataStore, _xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___._x_xx_xx_xx__xx_xx__x_xx>().AsSingleton();
 		container.Register<IAttachmentSourceDirectoryVerifier, _x__xx_xxxxx__xx_x___x_>().AsSingleton();
 		container.Register<WelreLio.___xxxx____x___x___xx_x_.__x__x_xxxx_x___xxx_x_._____x_xxxxxxxx___xx_>().AsSingleton();
 		container.Register<_x__x__xxx_xxxxxx_xxx__x>().AsSingleton();

@@ -62,3 +62,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
         public __x_x__x_xxxxx__x__xx_ Source { get; }
     }
 }
+
+// Namespaces that the UI registration (__x____xxxxxxxxx___xxx_.cs) imports and that no file declares: declared here,
+// empty, so that its imports resolve (no code in WelreLio.Sys or CalsaVia names Xwt or Application by a qualified name).
+namespace CalsaVia.Application { }
+namespace WelreLio.Sys.Xwt { }
