@@ -61,6 +61,12 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         public __x_x__x_xxxxx__x__xx_ Source { get; }
     }
+
+    // the desktop's environment, which the UI registration (__x____xxxxxxxxx___xxx_.cs) registers as a singleton; it stands
+    // nowhere, under this name or the names the other copies of the registration give it, and no file reads a member of it
+    public class __x_xx____xx_x_xx_xx___x
+    {
+    }
 }
 
 // Namespaces that the UI registration (__x____xxxxxxxxx___xxx_.cs) imports and that no file declares: declared here,
