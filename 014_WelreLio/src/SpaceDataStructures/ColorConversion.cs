@@ -56,7 +56,7 @@ namespace WelreLio.SpaceDataStructures
 
             // Called with three components, unlike the four-argument call in LabToRgb that passes
             // 255 first.
-            return WelreLio.Graphics.ArgbColor._x_xx__xx__x_xxxx_x_((int)red, (int)green, (int)blue);
+            return WelreLio.Graphics.ArgbColor.FromArgb((int)red, (int)green, (int)blue);
         }
 
         /// <summary>
@@ -267,7 +267,7 @@ namespace WelreLio.SpaceDataStructures
             // Always uses the D50 white point.
             ColorConversion.LabToRgb(lStar, aStar, bStar, ColorConversion.D50WhitePoint, out r, out g, out b);
 
-            return WelreLio.Graphics.ArgbColor._x_xx__xx__x_xxxx_x_(255, (int)r, (int)g, (int)b);
+            return WelreLio.Graphics.ArgbColor.FromArgb(255, (int)r, (int)g, (int)b);
         }
     }
 }

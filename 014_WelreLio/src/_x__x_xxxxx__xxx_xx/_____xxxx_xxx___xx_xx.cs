@@ -97,7 +97,7 @@ namespace WelreLio._x__x_xxxxx__xxx_xx
 
         public bool _x_x_xx_x_xx_xx_xx___x { get; set; }
 
-        public Dictionary<string, WelreLio.CanvasModel.ItemSnapshot> __x_x_x_x_xxx_xx__x___x_ { get; set; }
+        public Dictionary<string, WelreLio.Model.Items.ItemSnapshot> __x_x_x_x_xxx_xx__x___x_ { get; set; }
 
         private static string _x__xx_x___xx___xxxxx__(string _xx__x_xxx_____xxxx_x__x, string __xxx_x_xx___x_x____x_)
         {

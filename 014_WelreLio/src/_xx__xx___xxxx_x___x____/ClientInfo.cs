@@ -105,7 +105,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____
             string description,
             bool isPreview)
         {
-            Guid id = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___x_xx___x__x_._xx_x_xxx_xx_xx__x_x_xx_(NamespaceId, name);
+            Guid id = WelreLio.Sys.GuidUtility.Create(NamespaceId, name);
             return new ClientInfo(name, id, appVersion, clientType, platform, operatingSystemVersion, description, isPreview);
         }
     }

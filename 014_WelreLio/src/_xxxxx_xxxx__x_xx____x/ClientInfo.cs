@@ -66,7 +66,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
             WelreLio.Core.Model.ClientPlatform platform,
             Version osVersion, string details, bool isEnabled)
         {
-            var clientId = WelreLio._x_x_xxx__x____x_xx_xx._x__x_xx_x_x_xx____xxxxx._x_xx_x_x_x__x_x_x_xx_x(ClientIdNamespace, clientName);
+            var clientId = WelreLio.Sys.GuidUtility.Create(ClientIdNamespace, clientName);
             return new ClientInfo(clientName, clientId, clientVersion, clientKind,
                 platform, osVersion, details, isEnabled);
         }

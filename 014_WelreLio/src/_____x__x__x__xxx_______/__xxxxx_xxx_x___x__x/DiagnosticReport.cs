@@ -56,7 +56,7 @@ namespace WelreLio._____x__x__x__xxx_______.__xxxxx_xxx_x___x__x
          Id = Guid.NewGuid();
          ReportSchemaVersion = CurrentSchemaVersion;
          ReportDateTime = DateTime.UtcNow;
-         ClientVersion = application.__x__x___x__x_x___x.ToString();
+         ClientVersion = application.ClientVersion.ToString();
       }
       public static readonly string DecodedMarker = Decode("o[X')!&(\n\t#\u001D\u000FéÿàµÈÚßÙ", "\u008E¬Â-§");
    }

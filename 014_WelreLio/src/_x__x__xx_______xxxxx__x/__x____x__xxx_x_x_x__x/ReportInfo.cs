@@ -39,7 +39,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x.__x____x__xxx_x_x_x__x
       this.Id = Guid.NewGuid();
       this.ReportSchemaVersion = CurrentSchemaVersion;
       this.ReportDateTime = DateTime.UtcNow;
-      this.ClientVersion = client.__xxx_x_xx___x_x_x_x__x_.ToString();
+      this.ClientVersion = client.ClientVersion.ToString();
     }
 
     private static string Decode(

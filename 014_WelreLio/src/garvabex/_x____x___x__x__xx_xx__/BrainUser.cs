@@ -9,7 +9,7 @@ namespace WelreLio.garvabex._x____x___x__x__xx_xx__
     public class BrainUser : WelreLio.Core.Data.BrainDataInfo {
         public static void ConfigureModel(bool convertIdsToStrings, ModelBuilder modelBuilder) {
             var e = modelBuilder.Entity<BrainUser>();
-            WelreLio.Core.Data.BrainDataInfo._xx__x_x__x_xx_x__xx___<BrainUser>(convertIdsToStrings, e);
+            WelreLio.Core.Data.BrainDataInfo.ConfigureModel<BrainUser>(convertIdsToStrings, e);
             if (convertIdsToStrings) {
                 e.Property(user => user.UserId).HasConversion<string>();
                 e.Property(user => user.OrganizationId).HasConversion<string>();
