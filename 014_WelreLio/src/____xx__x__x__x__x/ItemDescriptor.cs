@@ -4,7 +4,7 @@ namespace WelreLio.____xx__x__x__x__x
 {
     public class ItemDescriptor
     {
-        public ItemDescriptor(WelreLio.Common.EntryType parent, Guid id, string name, string label, __x_xxxxxx_xxxx___x___.____x_x__x__x__xxxx_ category)
+        public ItemDescriptor(WelreLio.Common.EntryType parent, Guid id, string name, string label, WelreLio.Common.EntryState category)
         {
             Parent = parent;
             Id = id;
@@ -15,7 +15,7 @@ namespace WelreLio.____xx__x__x__x__x
 
         public WelreLio.Common.EntryType Parent { get; set; }
 
-        public __x_xxxxxx_xxxx___x___.____x_x__x__x__xxxx_ Category { get; set; }
+        public WelreLio.Common.EntryState Category { get; set; }
 
         public string Name { get; set; }
 

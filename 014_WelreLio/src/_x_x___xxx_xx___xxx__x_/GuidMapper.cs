@@ -6,7 +6,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_ {
   public class GuidMapper {
     #region Constructors
     public GuidMapper(Guid sourceId, Guid targetId) {
-      this.sourceId = sourceId; this.targetId = targetId; derivedSourceId = _______x_____x_xxxx_x__.__xxxx_xxx_xxxx___x_(sourceId);
+      this.sourceId = sourceId; this.targetId = targetId; derivedSourceId = WelreLio.Common.GuidDerivation.Derive(sourceId);
     }
     #endregion
     #region Public members
@@ -17,8 +17,8 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_ {
     public Guid Map(Guid id) {
       if (id == Guid.Empty) return Guid.Empty;
       if (id == sourceId) return targetId;
-      if (id == derivedSourceId) return _______x_____x_xxxx_x__.__xxxx_xxx_xxxx___x_(targetId);
-      return TL._xxxxx_x_xx_x_xx____xx._x_x_x__x__x_x__xx__xxxx(targetId, id.ToString());
+      if (id == derivedSourceId) return WelreLio.Common.GuidDerivation.Derive(targetId);
+      return WelreLio.Sys.GuidUtility.Create(targetId, id.ToString());
     }
     #endregion
     #region Private members

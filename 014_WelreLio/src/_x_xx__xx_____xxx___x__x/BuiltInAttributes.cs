@@ -43,7 +43,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x {
                 throw new Exception(Decode("J94:01%\u0003\u0014\u0014\u001BÂèòòÌÀÄÞÑ«\u0088²®\u0080È\u0086\u0085ÝfcahTX[", "\u008A®£\\Æ¶×·"));
             }
             string seedText = Decode("", "omF¢\u000C(¬CnÈ") + (string)AttributeTable[index * 3 + 1];
-            return WelreLio.__xxxxxx_x_x___x_xx___x._xxxx_x__x___x_x_x_xx___.__x___xxx___x__xx_xxxxxx(brainId, seedText);
+            return WelreLio.Sys.GuidUtility.Create(brainId, seedText);
         }
     }
 }

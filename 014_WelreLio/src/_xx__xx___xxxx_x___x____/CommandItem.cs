@@ -30,7 +30,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____
         {
             get
             {
-                if (ItemType != WelreLio.Core.Model.AttachmentType._x__xx__x_xxx_x__xx_xx)
+                if (ItemType != WelreLio.Core.Model.AttachmentType.Url)
                 {
                     return Text;
                 }
@@ -39,7 +39,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____
             }
         }
 
-        public WelreLio.Core.Model.Attachment.__x__x__xx____x_xx_xx_x SourceType { get => item.SourceType; }
+        public WelreLio.Core.Model.Attachment.SourceKind SourceType { get => item.SourceType; }
 
         public string Text { get => this.overrideText ?? text; set => text = value; }
 

@@ -4,7 +4,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 {
 	public class EntryInfo
 	{
-		public EntryInfo(__xx_xxxxx___xxxx_x__x_.___xxxx____x____x___x_x kind,
+		public EntryInfo(WelreLio.Common.EntryType kind,
 			Guid id, string name, string description,
 			WelreLio.Core.EntryKind status)
 		{
@@ -15,7 +15,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 			Status = status;
 		}
 
-		public __xx_xxxxx___xxxx_x__x_.___xxxx____x____x___x_x Kind { get; set; }
+		public WelreLio.Common.EntryType Kind { get; set; }
 
 		public WelreLio.Core.EntryKind Status { get; set; }
 

@@ -15,7 +15,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 		{
 			_sourceId = sourceId;
 			_targetId = targetId;
-			_derivedSourceId = _x_xxx___xxx___x_x_xx_x_.___x__xxx____xx_xx_xxxxx(sourceId);
+			_derivedSourceId = WelreLio.Common.GuidDerivation.Derive(sourceId);
 		}
 
 		public Guid? Map(
@@ -32,13 +32,13 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 			if (id == _sourceId)
 				return _targetId;
 			if (id == _derivedSourceId)
-				return _x_xxx___xxx___x_x_xx_x_.___x__xxx____xx_xx_xxxxx(_targetId);
+				return WelreLio.Common.GuidDerivation.Derive(_targetId);
 			var textBetween = id.ToString();
 
 			var isTet = _targetId;
 
-			var fiber = WelreLio.___x_xxx_x__x_x_____xxx
-				._xx_x__xx__xxx_x__x_x_x_._xx_xxx_x_x___xx___x_xx_
+			var fiber = WelreLio.Sys
+				.GuidUtility.Create
 				(isTet, textBetween);
 			return fiber;
 		}

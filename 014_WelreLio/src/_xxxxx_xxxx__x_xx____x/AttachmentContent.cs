@@ -4,10 +4,10 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
 {
     public class AttachmentContent
     {
-        private __x__xx__x_xxxxxx_xx__x._x__x_xx__x_x_xxx_xx_x _attachment;
+        private WelreLio.Core.Model.Attachment _attachment;
         private string _content;
         private string _overrideContent;
-        public AttachmentContent(__x__xx__x_xxxxxx_xx__x._x__x_xx__x_x_xxx_xx_x attachment, string content)
+        public AttachmentContent(WelreLio.Core.Model.Attachment attachment, string content)
         {
             _attachment = attachment;
             Content = content;
@@ -17,7 +17,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
         {
         }
 
-        public __x__xx__x_xxxxxx_xx__x._x__x_xx__x_x_xxx_xx_x Attachment
+        public WelreLio.Core.Model.Attachment Attachment
         {
             get => _attachment;
             set => _attachment = value;
@@ -33,13 +33,13 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
         {
             get
             {
-                if (Type != WelreLio.Core.Model.AttachmentType._____x_xx_xx_x_x_x___xx)
+                if (Type != WelreLio.Core.Model.AttachmentType.Url)
                     return Content;
                 return Location;
             }
         }
 
-        public WelreLio.Core.Model.SourceKind SourceType => _attachment.SourceType;
+        public WelreLio.Core.Model.Attachment.SourceKind SourceType => _attachment.SourceType;
 
         public string Content
         {

@@ -38,7 +38,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
             var args = new WelreLio.Common.MessageEventArgs(title, message,
                 buttons);
             QuestionRequested?.Invoke(this, args);
-            return args._xx__xx____xxxxxxxx___x_;
+            return args.Result;
         }
 
         public void SetBusy(Guid operationId, bool isBusy)

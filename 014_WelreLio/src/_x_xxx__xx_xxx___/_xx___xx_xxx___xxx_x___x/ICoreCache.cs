@@ -9,11 +9,11 @@ namespace WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x
     /// </summary>
     public interface ICoreCache
     {
-        void StoreItem(___xx_x_x___xx____x__ item);
-        ___xx_x_x___xx____x__ GetItem(Guid id);
+        void StoreItem(WelreLio.Core.Model.Records.CacheEntry item);
+        WelreLio.Core.Model.Records.CacheEntry GetItem(Guid id);
 
-        void StoreRecord(_x_x_xxx__xxx_x__xxx_x__ record);
-        _x_x_xxx__xxx_x__xxx_x__ GetRecord(Guid id);
+        void StoreRecord(WelreLio.Core.Model.Records.LinkCacheEntry record);
+        WelreLio.Core.Model.Records.LinkCacheEntry GetRecord(Guid id);
         void SetRelatedIds(Guid id, List<Guid> relatedIds);
         List<Guid> GetRelatedIds(Guid id);
     }
