@@ -9,9 +9,9 @@ namespace WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x {
         public bool Option3{get;init;}=true;
         public bool Option4{get;init;}=true;
         public bool Option5{get;init;}
-        public _x_xx__x_xxxxx___x_x_ Mode{get;init;}
+        public WelreLio.CaptureExtension.Models.ApplicationCaptureType Mode{get;init;}
         public string Text{get;init;}="";
-        public __xxxxxxxxx_x_x_x_xx__x Kind{get;init;}=__xxxxxxxxx_x_x_x_xx__x.____x___xxxxxx__xxxxxxxx;
+        public WelreLio.CaptureExtension.Models.AITopicModality Kind{get;init;}=WelreLio.CaptureExtension.Models.AITopicModality.None;
         public System.Guid FirstId{get;init;}=System.Guid.Empty;
         public System.Guid SecondId{get;init;}=System.Guid.Empty;
         /// <summary>

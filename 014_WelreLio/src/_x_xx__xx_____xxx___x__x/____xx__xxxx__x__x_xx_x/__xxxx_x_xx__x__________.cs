@@ -8,7 +8,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x
     public class __xxxx_x_xx__x__________
     {
         public bool ____x_x__xxxxx_xxxxx_;
-        public _x_xx__x_xxxxx___x_x_ __xxxxx_x_xxxxx___x__x_;
+        public WelreLio.CaptureExtension.Models.ApplicationCaptureType __xxxxx_x_xxxxx___x__x_;
 
         /// <summary>
         /// Resets the text, the type and both ids to their field defaults; the boolean flags and
@@ -17,7 +17,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x
         public void __x_x__x_xx_xx_x__xx_()
         {
             _xx_x__xx_xx_x_xx__x__ = "";
-            _x___x_x_xx___xx_x___xx_ = __xxxxxxxxx_x_x_x_xx__x.____x___xxxxxx__xxxxxxxx;
+            _x___x_x_xx___xx_x___xx_ = WelreLio.CaptureExtension.Models.AITopicModality.None;
             _x_____x___x__x______x_ = Guid.Empty;
             _xx_xx__xxxxx_xx_xxx = Guid.Empty;
         }
@@ -28,8 +28,8 @@ namespace WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x
         public bool __xx__xxx_xx___x__x_xx_ = true;
         public string _xx_x__xx_xx_x_xx__x__ = "";
 
-        public __xxxxxxxxx_x_x_x_xx__x _x___x_x_xx___xx_x___xx_ =
-            __xxxxxxxxx_x_x_x_xx__x.____x___xxxxxx__xxxxxxxx;
+        public WelreLio.CaptureExtension.Models.AITopicModality _x___x_x_xx___xx_x___xx_ =
+            WelreLio.CaptureExtension.Models.AITopicModality.None;
 
         public Guid _x_____x___x__x______x_ = Guid.Empty;
         public Guid _xx_xx__xxxxx_xx_xxx = Guid.Empty;
