@@ -9,8 +9,8 @@ namespace WelreLio.Client
         public Boolean ShowDetails { get; set; }
         public Boolean AllowEditing { get; set; }
         public Boolean IsReadOnly { get; set; }
-        public WelreLio.Core.Options.DisplayMode Mode { get; set; }
-        public WelreLio.Core.Models.SortOrder Order { get; set; }
+        public WelreLio.Client.DisplayMode Mode { get; set; }
+        public WelreLio.Core.Enums.SortOrder Order { get; set; }
         public Boolean IsVisible { get; set; }
     }
 }

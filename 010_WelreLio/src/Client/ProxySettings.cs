@@ -15,3 +15,21 @@ namespace WelreLio.Client
         public string Password { get; set; }
     }
 }
+
+namespace WelreLio.Client
+{
+    // Gap: the proxy settings NetworkConnection (src/Client/NetworkConnection.cs) routes its HTTP client through,
+    // declared nowhere; members as that caller reads them.
+    public class NetworkSettings
+    {
+        public bool UseProxy { get; set; }
+
+        public string ProxyHost { get; set; }
+
+        public int ProxyPort { get; set; }
+
+        public string ProxyUserName { get; set; }
+
+        public string ProxyPassword { get; set; }
+    }
+}

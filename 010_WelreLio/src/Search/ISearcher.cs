@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using WelreLio.Client;
 using WelreLio.Core;
 using WelreLio.Core.Search;
+using WelreLio._xxx_____xx_x_x_xx__x;
 
 namespace WelreLio.Search;
 public interface ISearcher
