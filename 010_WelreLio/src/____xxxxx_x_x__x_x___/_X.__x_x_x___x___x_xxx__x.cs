@@ -33,15 +33,15 @@ public static class _x_x__xx_xx___x_x_x___
         return _entries[index * 2];
     }
 
-    public static _xxx__x___xxxx__xxxxx_x_ ____xx__xx__x_____xx_x_(int index)
+    public static WelreLio.Graphics.ArgbColor ____xx__xx__x_____xx_x_(int index)
     {
         var value = _entries[index * 2 + 1];
         if (value == null)
         {
-            return _xxx__x___xxxx__xxxxx_x_._xx_____xx__x__x__x_x_xx;
+            return WelreLio.Graphics.ArgbColor.Transparent;
         }
 
-        return _xxx__x___xxxx__xxxxx_x_._x_xx___x_xxxxx_xx__xx(value, _xxx__x___xxxx__xxxxx_x_.___xx___x__x_xxx___x__);
+        return WelreLio.Graphics.ArgbColor.ParseHex(value, WelreLio.Graphics.ArgbColor.Black);
     }
 
     public static int __xx__xx_x_x_xx_xx_x__x_ => _entries.Length / 2;

@@ -18,9 +18,9 @@ namespace WelreLio.___xx__xxx____xx_xxx___
             }
             return new string(chars);
         }
-        public static _xxxxx__xx__xx_xx_xx____ GetValue(int index) {
+        public static WelreLio.Graphics.ArgbColor GetValue(int index) {
             var value = Entries[index * 2 + 1];
-            return value == null ? _xxxxx__xx__xx_xx_xx____.__x___xx_xxx___xx_x__xxx : _xxxxx__xx__xx_xx_xx____.__xx_xxx_xxxxx_x___xxxx(value, _xxxxx__xx__xx_xx_xx____._xxxxxxx__x__x_x____xxxx);
+            return value == null ? WelreLio.Graphics.ArgbColor.Transparent : WelreLio.Graphics.ArgbColor.ParseHex(value, WelreLio.Graphics.ArgbColor.Black);
         }
         static string[] Entries = new[] { Decode("jZ\"", "é]0À¦önC"), Decode("Ì\u0090\u009B5<#*", "\u0012%<|\u0016ßV£¾CO\u00AD¡\u009A"), Decode("µph~p{", ""), Decode("\u0090Ü§þùæí", "\u009Dts.ì~"), Decode("_hxwM^", "©úÎ\u0092£¥\u0083§«µ"), Decode("I\u0015L\u001E¶¼£", "à\u000CR+à\u009A¼-"), Decode("¿\u009B\u0097ph", ""), Decode("ÔÆ65$+\u0012", "jí%z\u001DY·±öÞ"), Decode("", ""), Decode("", ""), Decode("÷ÏÐÔ", "ÍÜV¢\u008Bï\u0086;¯"), Decode("\n\0\u0007\u0006utc", "\rO\u0007Åì»üV"), Decode("ÐõÕÂ", "=N\u00A0f§Ìi0\u007F"), Decode("e}dkR\u000F\u0016", "hw\u008AÛX\u008B16Ìâ'\u00A0"), Decode("éÉÊÜÛ¬", "ä\u0098\u001B\u0008ú"), Decode("ig9oV\u000FG", "\u0084\u0095&\n"), Decode("ôÀßÛÛ±", "#7Ë|\tÀ\u000Fò\u000E\u0091\u008CìGû.½e"), Decode("HK@³´íö", "qKAm³c"), Decode("", "+'t\u0096Ä÷qµ\rg"), null };
     }

@@ -39,17 +39,17 @@ namespace WelreLio.__x__x_xx____x______x_x_
             Decode("Z¹¾½¦ÿÀ", "ññßµÓÑH?ìÅ©/"), Decode("UMGU", "áluW@=Ë"), null
         };
 
-        public static WelreLio.__xx____x____xxxx_____xx.__x_x__x_x_xx__xx_xxx_x_ ___x__xxx_x_x_xxx_xxx__x(int index)
+        public static WelreLio.Graphics.ArgbColor ___x__xxx_x_x_xxx_xxx__x(int index)
         {
             var value = Entries[index * 2 + 1];
 
             if (value == null)
             {
-                return WelreLio.__xx____x____xxxx_____xx.__x_x__x_x_xx__xx_xxx_x_.____xxx_xx_x_x___xx_x_x_;
+                return WelreLio.Graphics.ArgbColor.Transparent;
             }
 
-            return WelreLio.__xx____x____xxxx_____xx.__x_x__x_x_xx__xx_xxx_x_.__x__x__xxx_xx_xx____x(value,
-                                                                                                       WelreLio.__xx____x____xxxx_____xx.__x_x__x_x_xx__xx_xxx_x_.__xx_xx___x_xx______x_x_);
+            return WelreLio.Graphics.ArgbColor.ParseHex(value,
+                                                                                                       WelreLio.Graphics.ArgbColor.Black);
         }
     }
 }
