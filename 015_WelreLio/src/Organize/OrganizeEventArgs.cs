@@ -6,7 +6,7 @@ namespace WelreLio.Organize
         public System.
             Collections.
             Generic.
-            List<WelreLio.Model.
+            List<WelreLio.Items.
         BrainItem>
         Items;
         public bool Handled;
@@ -14,7 +14,7 @@ namespace WelreLio.Organize
         public OrganizeEventArgs(
             Xwt.Point location,
             System.Collections.Generic
-            .List<WelreLio.Model.
+            .List<WelreLio.Items.
             BrainItem>
             items,
             bool isCopy)

@@ -116,5 +116,10 @@ namespace PlatformServices
 
         /// <summary>Gives the menu the host's named menu style (Ui/WidgetExtensions.ApplyMenuStyle picks the light or dark one).</summary>
         public void SetMenuStyle(Menu menu, string styleName) => menuStyles.AddOrUpdate(menu, styleName);
+
+        /// <summary>Subscribe and Unsubscribe of the animation clock as the spinner of _xxx_x_x_____xx____x__x calls them here
+        /// (its twin, Widgets/BusySpinner.cs, calls DesktopApp.AnimationTimer).</summary>
+        public void ____xxxxx__xx_xxx__xx_(EventHandler handler) => WelreLio.Widgets.DesktopApp.AnimationTimer.Subscribe(handler);
+        public void _x_____xxxx___x__xx___x(EventHandler handler) => WelreLio.Widgets.DesktopApp.AnimationTimer.Unsubscribe(handler);
     }
 }
