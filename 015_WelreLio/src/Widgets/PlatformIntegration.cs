@@ -117,6 +117,21 @@ namespace PlatformServices
         /// <summary>Gives the menu the host's named menu style (Ui/WidgetExtensions.ApplyMenuStyle picks the light or dark one).</summary>
         public void SetMenuStyle(Menu menu, string styleName) => menuStyles.AddOrUpdate(menu, styleName);
 
+        /// <summary>The widget that holds the pointer while it drags (GUI/CollapsingLine.cs grabs it for its handle);
+        /// the host routes all pointer events to it until it is released.</summary>
+        public Widget PointerGrabWidget { get; private set; }
+        public void GrabPointer(Widget widget) => PointerGrabWidget = widget;
+        public void ReleasePointer(Widget widget)
+        {
+            if (PointerGrabWidget == widget)
+                PointerGrabWidget = null;
+        }
+
+        readonly ConditionalWeakTable<Widget, object> passThroughWidgets = new ConditionalWeakTable<Widget, object>();
+
+        /// <summary>Lets the pointer pass through the widget to the one below it (CollapsingLine's thin line canvas).</summary>
+        public void Register(Widget widget) => passThroughWidgets.AddOrUpdate(widget, null);
+
         /// <summary>Subscribe and Unsubscribe of the animation clock as the spinner of _xxx_x_x_____xx____x__x calls them here
         /// (its twin, Widgets/BusySpinner.cs, calls DesktopApp.AnimationTimer).</summary>
         public void ____xxxxx__xx_xxx__xx_(EventHandler handler) => WelreLio.Widgets.DesktopApp.AnimationTimer.Subscribe(handler);
