@@ -686,6 +686,7 @@ namespace WelreLio.Gui
 
 			static string Decode (string text, string key)
 			{
+				if (key.Length < 4) return text;
 				var seed = (char)(key [0] + key [1] + key [2] + key [3]);
 				var chars = text.ToCharArray ();
 				for (var i = 0; i < chars.Length; i++)

@@ -54,6 +54,8 @@ namespace Xwt.Drawing
 
 		public static Image FromResource (Assembly assembly, string resource)
 		{
+			if (string.IsNullOrEmpty (resource)) // no such resource: the same placeholder as for a missing one
+				return new Image (Array.Empty<byte> (), new Size (16, 16));
 			using (var s = assembly.GetManifestResourceStream (resource)) {
 				if (s == null)
 					return new Image (Array.Empty<byte> (), new Size (16, 16));
