@@ -1,0 +1,33 @@
+// Gap: UiTimer, the UI loop's timer as 25 files call it (Widgets/DateEntry.cs, DatePicker.cs, Controls/DateEntry.cs, the
+// reports and preferences panels ... and 005's LegacyAttachmentWebView): each call runs the handler on the UI loop after the
+// given milliseconds, and again each time while it returns true; declared nowhere. The callers name that one call eleven
+// ways; each is the UI loop's TimeoutInvoke.
+using System;
+
+namespace WelreLio
+{
+    public static class UiTimer
+    {
+        public static IDisposable TimeoutInvoke(int milliseconds, Func<bool> handler) => Xwt.Application.TimeoutInvoke(milliseconds, handler);
+
+        public static IDisposable Schedule(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
+
+        public static IDisposable Repeat(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
+
+        public static IDisposable RunLater(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
+
+        public static IDisposable Run(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
+
+        public static IDisposable AddTimeout(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
+
+        public static IDisposable Timeout(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
+
+        public static IDisposable Start(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
+
+        public static IDisposable Execute(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
+
+        public static IDisposable Delay(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
+
+        public static IDisposable After(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
+    }
+}
