@@ -17,5 +17,25 @@ namespace WelreLio
         public static Color PanelBackground => global::Styling.UiColors.PanelBackground;
         // What EnsureVisibleColor (DistribHelpers) shows instead of a colour too close to the background: a mid grey, seen on light and dark.
         public static Color ContrastFallback { get; } = new Color(0.5, 0.5, 0.5);
+
+        // Join: the same colours of the current theme that WelreLio.Desktop.Colors (Desktop/Colors.cs) holds under their own
+        // names, as the other versions of the dialogs, panels and canvases read them here (ThemeColors.Text, .SecondaryText ...).
+        public static Color Text => WelreLio.Desktop.Colors.TextColor;
+        public static Color TextColor => WelreLio.Desktop.Colors.TextColor;
+        public static Color SecondaryText => WelreLio.Desktop.Colors.SecondaryTextColor;
+        public static Color DisabledText => WelreLio.Desktop.Colors.DisabledColor;
+        public static Color WarningText => WelreLio.Desktop.Colors.WarningColor;
+        public static Color Border => WelreLio.Desktop.Colors.BorderColor;
+        public static Color Separator => WelreLio.Desktop.Colors.SeparatorColor;
+        public static Color SeparatorColor => WelreLio.Desktop.Colors.SeparatorColor;
+        public static Color Accent => WelreLio.Desktop.Colors.AccentColor;
+        public static Color PopupBackground => WelreLio.Desktop.Colors.PopupBackgroundColor;
+        public static Color WindowBackground => WelreLio.Desktop.Colors.WindowBackgroundColor;
+        public static Color ToolbarBackground => WelreLio.Desktop.Colors.ToolbarBackgroundColor;
+        public static Color HeaderBackground => WelreLio.Desktop.Colors.HeaderBackgroundColor;
+        public static Color ListBackground => WelreLio.Desktop.Colors.ListBackgroundColor;
+        public static Color AlternateRowBackground => WelreLio.Desktop.Colors.AlternateRowColor;
+        public static Color ButtonBackground => WelreLio.Desktop.Colors.ButtonBackgroundColor;
+        public static Color HoverColor => WelreLio.Desktop.Colors.HoverColor;
     }
 }
