@@ -23,4 +23,27 @@ namespace Ixlerio
     {
         _x_xxx_xxxxxx_xx_x__x
     }
+
+    // The same two kinds as the settings copy _x_xxx__xx__xxx_xxx_xxx_ names them (its Mode's kind and Style's
+    // kind), with the one member each that it names.
+    public enum _xx__xxx_xxx_xx_xxxx__x_
+    {
+        ____x_x_x_x__xx_xx_x_x
+    }
+
+    public enum _x_xx_xxx__x_xxx__xxxx
+    {
+        __xx____xxx_xx_x__xxx_x
+    }
+
+    // The same two kinds as the settings copy _x_x_xx_xxx_x___xx_ names them.
+    public enum _xxx_x___x___xxxxx____x
+    {
+        _x_xx___xxxxx__x_x_x__x_
+    }
+
+    public enum _xxxx__xx_xx_x__xx_x
+    {
+        _x_xxxx_x__x__x__x__x__x
+    }
 }
