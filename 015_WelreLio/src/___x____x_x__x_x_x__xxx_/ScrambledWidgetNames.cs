@@ -2,3 +2,6 @@
 // ThemedButton); this folder holds no copy of its own, so it names the built WelreLio.Desktop.ThemedButton (same
 // constructors: none, or the label).
 global using _x_x__xx_xxx_xx__x___x_ = WelreLio.Desktop.ThemedButton;
+// The label the same files build from nothing or a text (33 files; alignment against their readable twins pairs it with
+// TextLabel, declared nowhere, DialogLabel and ThemedLabel): the built themed label, as for the button.
+global using _x_x__xxxx_x_xx_xx_x____ = WelreLio.Desktop.ThemedLabel;

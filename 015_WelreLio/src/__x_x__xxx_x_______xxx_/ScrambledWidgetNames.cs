@@ -5,3 +5,5 @@ global using _x_xx___xxx___xx__xx_x = WelreLio.Desktop.ThemedLabel;
 // The themed button the same files build (alignment against the readable twins pairs it with ThemedButton; constructors
 // as the built WelreLio.Desktop.ThemedButton: none, or the label).
 global using ____xx_xxxxxx_____xxxxx = WelreLio.Desktop.ThemedButton;
+// The spinner its busy windows show (3 files; alignment against BusyWindow.cs twins pairs it with BusySpinner): the built one.
+global using __xx__x_x___x_xx__xx_xx_ = WelreLio.Widgets.BusySpinner;
