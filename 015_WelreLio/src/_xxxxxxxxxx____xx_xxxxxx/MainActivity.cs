@@ -14,7 +14,7 @@ using AccountKind = WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.______xx_
 
 namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 {
-    public partial class MainActivity : WelreLio.____xx__x__x__x__x.IAllowProProvider
+    public partial class MainActivity : WelreLio.Core.IAllowProProvider
     {
         public static async Task LaunchAsync(___x___x____x____xxxx_x app, WelreLio.____xx__x__x__x__x.IDependencyResolver resolver, Action onStarted)
         {

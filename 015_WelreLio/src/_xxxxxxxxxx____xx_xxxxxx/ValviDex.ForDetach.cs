@@ -13,7 +13,7 @@ using FileUtilities = WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx___xx
 
 namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 {
-    public partial class __x_x_xx____x____xx_x_x : WelreLio.____xx__x__x__x__x.IAllowProProvider
+    public partial class __x_x_xx____x____xx_x_x : WelreLio.Core.IAllowProProvider
     {
         public static async Task DetachBrainFolderAsync(string brainFolder, bool force)
         {
