@@ -1,0 +1,21 @@
+// Join: this folder's colour class _x__xx__xx__xxxx_xx__x_ (36 files, declared nowhere) is the theme colours class
+// ThemeColors: token alignment of its users against their readable twins pairs the class with ThemeColors (44 places)
+// and its members with ThemeColors' colours: _x__xx_x____x___x____xx_ with Foreground (5), _x__x_x_x_xxx___xx_x___ with
+// SecondaryText (3), _x__xxxxxx_xx__x_x___xx_ with Separator (3), _x_x___x_xxxxx__x_x_x_xx with PanelBackground (2),
+// ___xx___xxxxx_xx__x____ with ToolbarBackground (2) and _xxx_xxxx_x__x_xx_x__ with ContrastFallback (2). Its other
+// members have no clear readable twin and stay unwritten.
+using Xwt.Drawing;
+using WelreLio.Widgets;
+
+namespace WelreLio.___x____x_x__x_x_x__xxx_
+{
+    public static class _x__xx__xx__xxxx_xx__x_
+    {
+        public static Color _x__xx_x____x___x____xx_ => ThemeColors.Foreground;
+        public static Color _x__x_x_x_xxx___xx_x___ => ThemeColors.SecondaryText;
+        public static Color _x__xxxxxx_xx__x_x___xx_ => ThemeColors.Separator;
+        public static Color _x_x___x_xxxxx__x_x_x_xx => ThemeColors.PanelBackground;
+        public static Color ___xx___xxxxx_xx__x____ => ThemeColors.ToolbarBackground;
+        public static Color _xxx_xxxx_x__x_xx_x__ => ThemeColors.ContrastFallback;
+    }
+}

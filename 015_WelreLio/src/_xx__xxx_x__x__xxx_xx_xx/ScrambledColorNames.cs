@@ -1,0 +1,22 @@
+// Join: this folder's colour class _x__x_xx__xxx_x_xx___ (19 files, declared nowhere) is the theme colours class
+// ThemeColors: token alignment of its users against their readable twins pairs the class with ThemeColors (38 places)
+// and its members with ThemeColors' colours: ___xx_x_xx_x___xxxx_xx with Separator (the separator widget
+// _xx____x_xx__xx__xx_x_x.cs against ToolbarSeparator / Separator), __x____xx_____x_xx__xx_ with SecondaryText (5),
+// _x_____xxx__x_x_xx___ with WarningText, _xx___xx_xx__x___x_xxx with ToolbarBackground (5), ___x______xxxxxx_xx_x__ with
+// Accent (4) and _x___xxxxxx_xxxx__xxxx_ with Text (5). Its other members have no clear readable twin and stay unwritten.
+// (WelreLio._x__x_xx__xxx_x_xx___ stands as an imported namespace, so the class stands in this folder's namespace.)
+using Xwt.Drawing;
+using WelreLio.Widgets;
+
+namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
+{
+    public static class _x__x_xx__xxx_x_xx___
+    {
+        public static Color ___xx_x_xx_x___xxxx_xx => ThemeColors.Separator;
+        public static Color __x____xx_____x_xx__xx_ => ThemeColors.SecondaryText;
+        public static Color _x_____xxx__x_x_xx___ => ThemeColors.WarningText;
+        public static Color _xx___xx_xx__x___x_xxx => ThemeColors.ToolbarBackground;
+        public static Color ___x______xxxxxx_xx_x__ => ThemeColors.Accent;
+        public static Color _x___xxxxxx_xxxx__xxxx_ => ThemeColors.Text;
+    }
+}
