@@ -111,13 +111,13 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
         }
 
         public static string Decrypt(string value) {
-            return _xx_xxxxx_x_x_x_xx__xx.__xxx__xxxx_xx____x__x_(value, EncryptionKey);
+            return StringCipher.Decrypt(value, EncryptionKey);
         }
 
         public static string Create(_xxx_x__xxx________xxx_x machine, string method, Uri uri, Guid sessionId, DateTimeOffset timestamp, string content) {
             Guid rid = Guid.NewGuid();
             string qw =ComputeMac(rid, method, uri, timestamp, content);
-            string res =_xx_xxxxx_x_x_x_xx__xx._x____x___x__xx__x__xxxx(JsonConvert.SerializeObject(new RequestHeader() {
+            string res =StringCipher.Encrypt(JsonConvert.SerializeObject(new RequestHeader() {
                 RequestId = rid,
                 SessionId = sessionId,
                 Mac = qw,
