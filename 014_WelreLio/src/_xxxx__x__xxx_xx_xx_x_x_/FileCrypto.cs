@@ -37,15 +37,15 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
         }
         public static bool EncryptStream(Stream input, Stream output, string hint, string password, int bufferSize = 1048576)
         {
-            _x_xxx_x__xx__x__xxxxxxx header = new _x_xxx_x__xx__x__xxxxxxx(hint, password);
+            WelreLio._xxxxx_xx____x__xx_x_x_.PasswordProtectedKey header = new WelreLio._xxxxx_xx____x__xx_x_x_.PasswordProtectedKey(hint, password);
             string s = JsonConvert.SerializeObject(header);
             byte[] bytes = Encoding.UTF8.GetBytes(s);
             output.Write(bytes, 0, bytes.Length);
             byte[] buffer = new byte[1];
             output.Write(buffer, 0, buffer.Length);
             byte[] array = new byte[bufferSize];
-            byte[] iv = header._x___x_xx_x_x_xx_x_x_xx_;
-            byte[] key = header._xx_x________x__x__x__x(password);
+            byte[] iv = header.InitializationVector;
+            byte[] key = header.UnlockKey(password);
             while (input.CanRead)
             {
                 int num = input.Read(array, 0, bufferSize);
@@ -62,7 +62,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         array2[i] = array[i];
                     }
                 }
-                byte[] array3 = __x__x__xxxx_x_xx__x_xxx._x_xxxxxxx_x_x___xx_xx(array2, key, iv);
+                byte[] array3 = WelreLio.Services.CryptoHelper.Encrypt(array2, key, iv);
                 byte[] bytes2 = BitConverter.GetBytes(array3.Length);
                 output.Write(bytes2, 0, bytes2.Length);
                 output.Write(array3, 0, array3.Length);
@@ -133,8 +133,8 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 list.Add(array[0]);
             }
             byte[] bytes = list.ToArray();
-            _x_xxx_x__xx__x__xxxxxxx header = JsonConvert.DeserializeObject<_x_xxx_x__xx__x__xxxxxxx>(Encoding.UTF8.GetString(bytes));
-            return header._xx_x__x_x__xxx_xxxxxx_;
+            WelreLio._xxxxx_xx____x__xx_x_x_.PasswordProtectedKey header = JsonConvert.DeserializeObject<WelreLio._xxxxx_xx____x__xx_x_x_.PasswordProtectedKey>(Encoding.UTF8.GetString(bytes));
+            return header.Message;
         }
         public static DecryptResult DecryptFile(string sourcePath, string targetPath, string password)
         {
@@ -174,25 +174,25 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 list.Add(headerByte[0]);
             }
             byte[] bytes = list.ToArray();
-            _x_xxx_x__xx__x__xxxxxxx header = JsonConvert.DeserializeObject<_x_xxx_x__xx__x__xxxxxxx>(Encoding.UTF8.GetString(bytes));
-            if (!header.______x___xxx__x____x(password))
+            WelreLio._xxxxx_xx____x__xx_x_x_.PasswordProtectedKey header = JsonConvert.DeserializeObject<WelreLio._xxxxx_xx____x__xx_x_x_.PasswordProtectedKey>(Encoding.UTF8.GetString(bytes));
+            if (!header.VerifyPassword(password))
             {
                 Logger.
                 _xxxxxxx__xxxxxxx____xx(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(Decode("´\u0080pbmayG\nBQE#m=5\u0004\u0006P\u0014\u0011ðà÷ºÏÇÛ\u0096ß¡ë\u00A0¼\u0081\u0083", "Ï4\nÂ\u009E"), Array.Empty<object>()), 338);
                 return DecryptResult.InvalidPassword;
             }
 
-            if (header.___x___x__x_xxx___xxx > 1)
+            if (header.Version > 1)
             {
                 Logger.
-                _xxxxxxx__xxxxxxx____xx(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(Decode("Y-)#!/\u0012$\u001A\u001Dí§ÆòìÖÅÜÔá", "!0\u00A0J\u0016çÑ'§@") + string.Format("{0}", header.___x___x__x_xxx___xxx) + Decode("é¹¤þ\u0082\u009E\u0096\u009Bvlt7jMM]\u001A\"==$8\n\u001FR\u000FåõýüóÍ\u008A", "\u0093ßË\u008Aü¤µóO·Ü\u0010?") + string.Format("{0}", 1), Array.Empty<object>()), 343);
+                _xxxxxxx__xxxxxxx____xx(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(Decode("Y-)#!/\u0012$\u001A\u001Dí§ÆòìÖÅÜÔá", "!0\u00A0J\u0016çÑ'§@") + string.Format("{0}", header.Version) + Decode("é¹¤þ\u0082\u009E\u0096\u009Bvlt7jMM]\u001A\"==$8\n\u001FR\u000FåõýüóÍ\u008A", "\u0093ßË\u008Aü¤µóO·Ü\u0010?") + string.Format("{0}", 1), Array.Empty<object>()), 343);
                 return DecryptResult.UnsupportedVersion;
             }
 
 
             byte[] buffer = new byte[4];
-            byte[] iv = header._x___x_xx_x_x_xx_x_x_xx_;
-            byte[] key = header._xx_x________x__x__x__x(password);
+            byte[] iv = header.InitializationVector;
+            byte[] key = header.UnlockKey(password);
             while (input.CanRead)
             {
                 int num = input.Read(buffer, 0, 4);
@@ -216,7 +216,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 {
                     throw new Exception(Decode("øþú\r Ð\u0083®¡É¸¤®¯¦\u0087Ó·³´\u0086¿\u008bÃ\u00B0\u008F»\u0086¸\u0089¾", "j\u0006Ë6\u0011mÑ") + string.Format("{0}", num2) + Decode("ü\u00AFáËùµsðü÷\u009C-P\b|\u00A7nVyÃ91¦\u0091£åçá¼jÕö\u0015»iÑÙç3ïÊ\u0017Á\u008DÂ×1÷K\u001Cýo{J", "|[(ä*®5)0³{\u0086êq"));
                 }
-                byte[] decrypted = __x__x__xxxx_x_xx__x_xxx._____x_x__xx_x_x_xxxxx_x(block, key, iv);
+                byte[] decrypted = WelreLio.Services.CryptoHelper.Decrypt(block, key, iv);
                 output.Write(decrypted, 0, decrypted.Length);
                 ShiftIv(ref iv, decrypted);
             }
