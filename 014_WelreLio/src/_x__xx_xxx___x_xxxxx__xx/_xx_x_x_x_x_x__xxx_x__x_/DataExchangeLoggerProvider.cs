@@ -7,7 +7,7 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx._xx_x_x_x_x_x__xxx_x__x_;
 
 public sealed class DataExchangeLoggerProvider : IDataExchangeLoggerProvider
 {
-    public IDataExchangeLogger _xxx_xx_xxxx_x_xx_xxxxx(string name)
+    public IDataExchangeLogger CreateLogger(string name)
     {
         return new DataExchangeLogger(name);
     }
@@ -21,16 +21,16 @@ public sealed class DataExchangeLoggerProvider : IDataExchangeLoggerProvider
             _logger = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(name);
         }
 
-        public void ___xxx_xxxx__xx_x__x__xx(
+        public void Log(
             WelreLio.Core.DataExchange.LogMessageType level, IDataExchangeLoggable loggable, string message, [CallerLineNumber] int lineNumber = -1)
         {
-            Write(lineNumber, level, loggable._xxx_xxx__x_x___x_x__x_x, loggable.____x_x__xx_x_x_xx_x___x, message);
+            Write(lineNumber, level, loggable.BrainId, loggable.JobId, message);
         }
 
-        public Task _xxxx__xxxxxxx__xx_xx(
+        public Task LogAsync(
             WelreLio.Core.DataExchange.LogMessageType level, IDataExchangeLoggable loggable, string message, [CallerLineNumber] int lineNumber = 0)
         {
-            Write(lineNumber, level, loggable._xxx_xxx__x_x___x_x__x_x, loggable.____x_x__xx_x_x_xx_x___x, message);            return Task.CompletedTask;
+            Write(lineNumber, level, loggable.BrainId, loggable.JobId, message);            return Task.CompletedTask;
         }
 
         private void Write(int lineNumber, WelreLio.Core.DataExchange.LogMessageType level, Guid firstId, Guid secondId, string message)
