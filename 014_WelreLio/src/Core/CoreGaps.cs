@@ -5,6 +5,15 @@ namespace WelreLio.Core
     {
     }
 
+    // The desktop's PDF commands read the program's current state from here: whether a PDF view has the focus
+    // (PdfFitPageCommand shows and checks itself then) and whether the macOS theme is on (PdfShowInFolderCommand).
+    public static class Current
+    {
+        public static bool PdfHasFocus { get; set; }
+
+        public static bool MacOSTheme { get; set; }
+    }
+
     // UserInteractionService raises a notification with these arguments; no caller names a member.
     public class NotificationEventArgs : System.EventArgs
     {
