@@ -22,11 +22,11 @@ namespace WelreLio._xx__x_x_x_x__x___x__xxx._x_xx_______x_xxx__x_x
 
         [CanBeNull]
         [JsonIgnore]
-        public ___x_x__xx___x_xxxx_xx__? Color
+        public BrainColor? Color
         {
-            get { return ColorValue.HasValue ? ___x_x__xx___x_xxxx_xx__._xxxx_xxx___xxxx__x_x_x_(ColorValue.Value) : (___x_x__xx___x_xxxx_xx__?)null; }
+            get { return ColorValue.HasValue ? BrainColor.FromArgb(ColorValue.Value) : (BrainColor?)null; }
             [UsedImplicitly]
-            set { ColorValue = value.HasValue ? (int?)value.Value.__x_xx__xx_x__xxxx_xxxxx() : null; }
+            set { ColorValue = value.HasValue ? (int?)value.Value.ToArgb() : null; }
         }
 
         public BrainColorSetting([NotNull] BrainId brainId)
