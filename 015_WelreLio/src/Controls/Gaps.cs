@@ -1,0 +1,10 @@
+// Join: the themed controls of WelreLio.Controls (StyledLabel; its copies' siblings StyledCheckBox, StyledPasswordEntry,
+// StyledRadioButton) take their text colour from Theme.TextColor where their twins in WelreLio.Widgets take UiColors.Text;
+// no colour set of that name stands in the tree, and WelreLio.Theme (src/Theme.cs, a menu action) would hide one.
+namespace WelreLio.Controls
+{
+    internal static class Theme
+    {
+        public static Xwt.Drawing.Color TextColor => global::Styling.UiColors.Text;
+    }
+}
