@@ -136,5 +136,8 @@ namespace PlatformServices
         /// (its twin, Widgets/BusySpinner.cs, calls DesktopApp.AnimationTimer).</summary>
         public void ____xxxxx__xx_xxx__xx_(EventHandler handler) => WelreLio.Widgets.DesktopApp.AnimationTimer.Subscribe(handler);
         public void _x_____xxxx___x__xx___x(EventHandler handler) => WelreLio.Widgets.DesktopApp.AnimationTimer.Unsubscribe(handler);
+        /// <summary>The same, as LoadingSpinner of _xxxxxx_x_x_____x______ names them.</summary>
+        public void _xxx_x_____xx___xxx_xx_(EventHandler handler) => WelreLio.Widgets.DesktopApp.AnimationTimer.Subscribe(handler);
+        public void __xxxx_xx___xx__x___xxxx(EventHandler handler) => WelreLio.Widgets.DesktopApp.AnimationTimer.Unsubscribe(handler);
     }
 }
