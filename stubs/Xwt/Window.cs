@@ -96,9 +96,12 @@ namespace Xwt
 			visible = true;
 			lock (open)
 				open.Add (this);
+			bool wasKey = Desktop.ActiveWindow == this;
 			Desktop.SetActiveWindow (this);
 			OnShown ();
 			Shown?.Invoke (this, EventArgs.Empty);
+			if (!wasKey)
+				OnBecomeKey ();
 		}
 
 		public void Hide ()
@@ -118,7 +121,10 @@ namespace Xwt
 		{
 			if (!visible)
 				Show ();
+			bool wasKey = Desktop.ActiveWindow == this;
 			Desktop.SetActiveWindow (this);
+			if (!wasKey)
+				OnBecomeKey ();
 		}
 
 		/// <summary>Asks to close: returns false when a CloseRequested handler (or OnCloseRequested) refuses.</summary>
@@ -158,6 +164,14 @@ namespace Xwt
 		{
 		}
 		protected virtual void OnHidden ()
+		{
+		}
+		/// <summary>The window became the one that takes the keyboard (shown or brought to front while another was).</summary>
+		protected virtual void OnBecomeKey ()
+		{
+		}
+		/// <summary>The window became the application's main window; the windows' own OnBecomeKey calls it.</summary>
+		protected virtual void OnBecomeMain ()
 		{
 		}
 		protected virtual void OnBoundsChanged (BoundsChangedEventArgs a)
