@@ -5,8 +5,9 @@
 // keeps it as wasLicensed; App.IsLicensed in the readable twins), _xxx_x_xx__x____x____x is the app's image loader
 // (App.Images in the twins) whose calls _xxxx_xxx__xxx_xx__x__x_(path, width, height), ___xx__xx_x_xx_x(path, 200000),
 // _x___xx___x__x__xxxxxxx(path, size) and _xx__xxx___x______x_xxxx(id) are its LoadImage, LoadImageOrIcon (200000 is its
-// maxFileSize), LoadFileIcon and LoadResourceImage. Its other members have no readable member of a built
-// class at their places and stay unwritten.
+// maxFileSize), LoadFileIcon and LoadResourceImage. _x_xx_xx_xx_xxxx__xxxxx_ is App.Services (the main window's twin
+// Desktop/MainWindow.cs: Services.Get<T>() at the three places of _x_x_xxxx__xxx____x_xxxx<T>()), the service container
+// with its look-up. Its other members have no readable member of a built class at their places and stay unwritten.
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
     public static class _x_xx__xx__x_xxx___x_xx_
@@ -14,6 +15,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static bool _x___x_x___xxxx__xxxx__ => global::WelreLio.App.IsDarkTheme;
         public static bool _x_x____xxx_xxxx___x__ => global::WelreLio.App.IsLicensed;
         public static WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader _xxx_x_xx__x____x____x => global::WelreLio.App.Images;
+        public static TinyIoC.TinyIoCContainer _x_xx_xx_xx_xxxx__xxxxx_ => global::WelreLio.App.Services;
+    }
+
+    public static class ScrambledAppServiceNames
+    {
+        public static T _x_x_xxxx__xxx____x_xxxx<T>(this TinyIoC.TinyIoCContainer container) where T : class => container.Resolve<T>();
     }
 
     public static class ScrambledImageLoaderNames
