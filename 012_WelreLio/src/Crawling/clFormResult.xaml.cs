@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using sc = WelreLio._x_xxx__xx_xxx___;
+using sc = WelreLio.Core;
 
 namespace WelreLio.Crawling;
 

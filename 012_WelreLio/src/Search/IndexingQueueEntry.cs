@@ -5,6 +5,6 @@ namespace WelreLio.Search;
 /// </summary>
 public class IndexingQueueEntry
 {
-    public Data.Entity Entity { get; set; }
+    public Entities.Entity Entity { get; set; }
     public DateTime QueuedAt { get; set; }
 }
