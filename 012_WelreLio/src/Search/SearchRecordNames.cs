@@ -4,7 +4,7 @@
 // WelreLio.Search.SearchResult, and so do the access filter copies (_x_xxx_____xx____x__x/ and
 // _xxxx_x_xx__xxx_xx__xx_x/ISearchResultAccessControlFilter.cs) that filter those results; the timestamped-item copies (Crawling/ItemSnapshot.cs, Search/SearchCacheEntry.cs,
 // __xx_xx_xxxx___xxx_x_x__/_x_x_xxx_____x__x_xx___x.cs) pair with a time what the built copy (Search/TimestampedItem.cs) holds
-// as WelreLio.Storage.StoredItem.
+// as WelreLio.Storage.StoredItem; so does __x_xxx____x_xxx___xx__x/LBSearchEvent.cs (its search event, named by a namespace declared nowhere).
 global using ___x___xxxx_______xx_x = WelreLio.Search.SearchResult;
 global using __xxx_xxxxx______xxxx_x_ = WelreLio.Search.SearchResult;
 global using _x__x__xx_____xx_xxx____ = WelreLio.Search.SearchResult;
