@@ -13,3 +13,6 @@ global using _xxx___x__xx_______x = WelreLio.Search.SearchResult;
 global using AccessScope = WelreLio.Storage.StoredItem;
 global using _x__xx_xxx_xxxxxx__xx_ = WelreLio.Storage.StoredItem;
 global using _xx_xx_xx___xxx_x_x_xx__ = WelreLio.Storage.StoredItem;
+// The results that the client's readable searcher contract (010 Search/ISearcher.cs: its partial-results callbacks and
+// DiscussionSearchResponse.Items) lists as NewsItem are these same found results.
+global using NewsItem = WelreLio.Search.SearchResult;
