@@ -46,4 +46,29 @@ namespace Ixlerio
     {
         _x_xxxx_x__x__x__x__x__x
     }
+
+    // The same two kinds as the settings copy _x__xxxx_x__xxx_xxx (Settings._solver.cs) names them.
+    public enum __xxx___x_x_x___x
+    {
+        _x__x___xxxxxx___xxx_x__
+    }
+
+    public enum _x_x___xxx_xxxxxxx__x__
+    {
+        __xxx__x____x_xx__x_x__
+    }
+
+    // The text alignment as Settings._solver.cs and the justify actions of 015 name it (Ixlerio.TextAlignment's
+    // members, whose names the obfuscator kept, and three more that the justify actions pass, as they name them).
+    public enum ___x__xxxxxxxx__x_x____
+    {
+        Unknown,
+        Default,
+        Left,
+        Center,
+        Right,
+        _x_xxxxxx_x_x_xx_xx__,
+        _x_x_x_x_x_xxxx,
+        _xxxx_x__xxx_x_xx_
+    }
 }
