@@ -2670,7 +2670,6 @@ namespace WelreLio._xxxx__x_x_____x__x_x { }
 namespace WelreLio._xxxx__x_x_x___xx_x__x { }
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__x_x___xxx____x_xx_ { }
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx._________x_xx_xx____xxxx { }
-namespace WelreLio._xxxx__x_xxx_x_x_x___x__._xx_x_____x___x { }
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__._xxxxxx___x___xx_x_xx_x___ { }
 namespace WelreLio._xxxx__x_xxxx__x_xxxx__xxx { }
 namespace WelreLio._xxxx__xx____x___x___x__xx.__xx__x__xx_xx___x_xx { }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using WelreLio._____x__x__x__xxx_______;
-using WelreLio._xxxx__x_xxx_x_x_x___x__._xx_x_____x___x;
+using WelreLio._xx_x_____x___x;
 
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 {
