@@ -20,7 +20,7 @@ namespace WelreLio._xxx_____xx_x_x_xx__x.SyncModels
         /// </summary>
         [JsonProperty("Accessors")]
 
-        public Dictionary<Guid, __xxxxx_xx__xxx_x_x___> Accessors { get; set; }
+        public Dictionary<Guid, WelreLio.Core.Model.AccessType> Accessors { get; set; }
     }
     public sealed class SyncPointResponse
     {
@@ -29,6 +29,6 @@ namespace WelreLio._xxx_____xx_x_x_xx__x.SyncModels
 
         [JsonProperty("Accessors")]
 
-        public Dictionary<Guid, __xxxxx_xx__xxx_x_x___> Accessors { get; set; }
+        public Dictionary<Guid, WelreLio.Core.Model.AccessType> Accessors { get; set; }
     }
 }

@@ -11,6 +11,6 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______
         public Boolean _xx_x_x_x____x___xx___ { get; set; }
 
         [JsonProperty("Accessors")]
-        public Dictionary<Guid, _x_xxx_xxx__x_x_x_x_> __xxxx__x_x___x_x_xxxxxx { get; set; }
+        public Dictionary<Guid, WelreLio.Core.Model.AccessType> __xxxx__x_x___x_x_xxxxxx { get; set; }
     }
 }

@@ -11,6 +11,6 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______
         public Boolean __x______xxx__x_x__xx___ { get; set; }
 
         [JsonProperty("Accessors")]
-        public Dictionary<Guid, _x_xxx_xxx__x_x_x_x_> __x_x___xx___xxx__xxx_xx { get; set; }
+        public Dictionary<Guid, WelreLio.Core.Model.AccessType> __x_x___xx___xxx__xxx_xx { get; set; }
     }
 }
