@@ -23,7 +23,7 @@ public class CoreSettings
     public bool EnableSync { get; set; }
 
     public
-        ___x_xx_x___xxx_x__xxxx_.______xx_xxxxx_x____x__x DeploymentKind { get; set; }
+        WelreLio.Core.Hosting.RunMode DeploymentKind { get; set; }
 
     public bool EnableSearchIndex { get; set; }
 
@@ -51,49 +51,49 @@ public class CoreSettings
                 "-¢\u0010.íÂÎí")],
             ServerUrl = configuration[Decode(
                 "ËÎÈöÉ£\u00A0¾í\u008D\u0094\u0080\u00A0\u009Fp\u007Fue]IEVT5\u000C.\"<'\u0004\u001C\u0017åäúüóÍùÅÊÖ¨ª", "")],
-            CommandTimeoutSeconds = _x_xx_x_xx_x_x_xx_xxx_x_.___x__x____xxxx___x_xxxx(
+            CommandTimeoutSeconds = WelreLio.Sys.ConfigValue.ParseInt(
                 configuration[Decode("LwCoFZ+'j\u0004/\t?\u0016\u0008÷íýÕòÉÆÓ×¤\u0093§¸¹\u008C\u009F\u0085",
                     "\u000B9raÐ\u001B¹çgã!ÛkØy")], 120),
             DatabasePath =
-                WelreLio._xx_x__x__x_x__x_x_xx.__xxxxxxx_xxxx_xxxx_xxx._x__xx_x_x____xxx__xxxx(
+                WelreLio.Sys.PathUtil.Normalize(
                     configuration[
                         Decode("", "ÙÅ`ßl;~\u00A0«")]),
             TempDirectory =
-                WelreLio._xx_x__x__x_x__x_x_xx.__xxxxxxx_xxxx_xxxx_xxx._x__xx_x_x____xxx__xxxx(
+                WelreLio.Sys.PathUtil.Normalize(
                     configuration[
                         Decode("", "-`¢@\u000Bt®Ø\u001D.vú&T")]),
             EnableSync =
-                _x_xx_x_xx_x_x_xx_xxx_x_.__x_x___x____xx___x_x_(configuration[
+                WelreLio.Sys.ConfigValue.ParseBool(configuration[
                     Decode(
                         "_z|bUO\\Ry\u000F?9=\n\u00085\u0012",
                         "<·±ej\u0098\u009AE(")], false),
-            DeploymentKind = _x_xx_x_xx_x_x_xx_xxx_x_.__x___x____xx__xx_x__x__<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.______xx_xxxxx_x____x__x>(
+            DeploymentKind = WelreLio.Sys.ConfigValue.ParseEnum<WelreLio.Core.Hosting.RunMode>(
                 configuration[
                     Decode("", "Ù\u008Duhh0\u0092$Åa!")]),
-            EnableSearchIndex = _x_xx_x_xx_x_x_xx_xxx_x_.__x_x___x____xx___x_x_(configuration[
+            EnableSearchIndex = WelreLio.Sys.ConfigValue.ParseBool(configuration[
                 Decode("ì×£\u008F¦º\u008B\u0087Ê¾\u0090bhl^Z]UEP$ \u0012.\u0015\t\u000C\u001E\u0010áåæÚÏÉÚÐÒ·",
                     "")], false),
-            EnableDiagnostics = _x_xx_x_xx_x_x_xx_xxx_x_.__x_x___x____xx___x_x_(configuration[
+            EnableDiagnostics = WelreLio.Sys.ConfigValue.ParseBool(configuration[
                     Decode("", "¡æl'")],
                 false),
-            EnableTelemetry = _x_xx_x_xx_x_x_xx_xxx_x_.__x_x___x____xx___x_x_(configuration[
+            EnableTelemetry = WelreLio.Sys.ConfigValue.ParseBool(configuration[
                     Decode("", "Íûì\r")],
                 false),
-            EnableBackups = _x_xx_x_xx_x_x_xx_xxx_x_.__x_x___x____xx___x_x_(configuration[
+            EnableBackups = WelreLio.Sys.ConfigValue.ParseBool(configuration[
                     Decode("", "ã¤\u0094Ó¾Ç§")],
                 false),
-            BackupIntervalHours = _x_xx_x_xx_x_x_xx_xxx_x_.___x__x____xxxx___x_xxxx(configuration[
+            BackupIntervalHours = WelreLio.Sys.ConfigValue.ParseInt(configuration[
                 Decode("\u0094¯«\u0097®\u0082\u0083\u009FÂHh{goaOWWM#\u000C /\u0007\u0004\0\u0003\u0017ëëÚôÅÍ×ôÜ§\u00A0§©",
                     "uZæ\n¹ËÌ2tÐ")], 24),
             AttachmentsDirectory =
-                WelreLio._xx_x__x__x_x__x_x_xx.__xxxxxxx_xxxx_xxxx_xxx._x__xx_x_x____xxx__xxxx(
+                WelreLio.Sys.PathUtil.Normalize(
                     configuration[
                         Decode("", "n,:ëö\u0089®")]),
-            MaxUploadBytes = _x_xx_x_xx_x_x_xx_xxx_x_._xx___x_x________xx_xx(configuration[
+            MaxUploadBytes = WelreLio.Sys.ConfigValue.ParseLong(configuration[
                     Decode("Ðã÷ÛÒÆÇÛ\u0086\u008E«©\u009E¶\u008A\u0088§\u0092yoEwZ^YFZ!=\u0016%1\u0008",
                         "ßø\u0088#¯r§X")],
                 0),
-            MaxStorageBytes = _x_xx_x_xx_x_x_xx_xxx_x_._xx___x_x________xx_xx(configuration[
+            MaxStorageBytes = WelreLio.Sys.ConfigValue.ParseLong(configuration[
                     Decode(
                         "ðÃ×û²¦§»æ®\u008B\u0089¹pw|zdfREJ^%91?6\u000C\u0008\u00032àâôîÉ",
                         "+<Gõ\u0008")],
@@ -111,7 +111,7 @@ public class CoreSettings
                 configuration[
                     Decode("\u009D¸²\u009C\u0097\u008D\u009A\u00948Zidj@Aw[5)-7.\u0001(\u001D\u0017îâíáõÌÄâÌÍ¯£³",
                         "ÇQlD\u007F")],
-            CommandTimeoutSeconds = _x_xx_x_xx_x_x_xx_xxx_x_.___x__x____xxxx___x_xxxx(configuration[
+            CommandTimeoutSeconds = WelreLio.Sys.ConfigValue.ParseInt(configuration[
                     Decode("®jlRe\u007FLB\ti0$\u001C3/\u0012\u000E\0:ïêãôòÇþØÕÚ©¸\u00A0", "")],
                 120),
             BrainsDirectory = GetDirectory(configuration,
