@@ -58,6 +58,29 @@ namespace Ixlerio
         __xxx__x____x_xx__x_x__
     }
 
+    // The same two kinds as the settings copy _x_xxx_xxx_x_x_x__x____ names them (Defaults' DisplayMode and
+    // RenderMode), with the one member each that it names.
+    public enum _xx_xxx___xxx_xx_x__x___
+    {
+        __xx__x_x_x_xx___x_x___x
+    }
+
+    public enum __x_x__x_xx___xx_xxx
+    {
+        _x__x___xxx__x__x_x___x
+    }
+
+    // The same two kinds as the settings copy _xxx____xxx______x__x_x names them.
+    public enum _xxxx__x_x_____xx_____x_
+    {
+        __xx____xxx_x_xx___xx_xx
+    }
+
+    public enum _x_xx__xx_xx__xx_x_xxx_
+    {
+        _xx___x_x_xxxxx__xxx___x
+    }
+
     // The text alignment as Settings._solver.cs and the justify actions of 015 name it (Ixlerio.TextAlignment's
     // members, whose names the obfuscator kept, and three more that the justify actions pass, as they name them).
     public enum ___x__xxxxxxxx__x_x____
