@@ -82,11 +82,11 @@ DecodeString ("", "òç\u009fâc\u009b");
 
 
 
-        public static TextAlignment DefaultHorizontalAlign = TextAlignment.Left;
+        public static Ixlerio.TextAlignment DefaultHorizontalAlign = Ixlerio.TextAlignment.Left;
 
 
 
-        public static TextAlignment DefaultCenterAlign = TextAlignment.Center;
+        public static Ixlerio.TextAlignment DefaultCenterAlign = Ixlerio.TextAlignment.Center;
 
 
 
@@ -134,9 +134,9 @@ DecodeString ("¿sy{6FLDR]1)7", "E\u0004¼ø");
 
 
 
-        public static TextStyleDefaults DefaultTextStyle =
+        public static Ixlerio.DisplayMode DefaultTextStyle =
 
-TextStyleDefaults.Standard;
+Ixlerio.DisplayMode.Standard;
 
 
 
@@ -162,9 +162,9 @@ true;
 
 
 
-        public static PageLayoutDefaults DefaultPageLayout =
+        public static Ixlerio.RenderMode DefaultPageLayout =
 
-PageLayoutDefaults.Standard;
+Ixlerio.RenderMode.Standard;
 
 
 

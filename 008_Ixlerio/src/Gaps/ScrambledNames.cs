@@ -81,6 +81,21 @@ namespace Ixlerio
         _xx___x_x_xxxxx__xxx___x
     }
 
+    // The same two kinds as the settings copy __xxx_xx_x_xxx_x_x_x_xx names them; the first is also the display
+    // kind that the sheet _xxxxx__________x_xxxxxx compares and 010's and 015's settings store. Members as the
+    // files name them, the settings' default first (010 passes (kind)0 as the default).
+    public enum _________xxx__x__xx_x_
+    {
+        __xx_xxx_xxx___x__xxxxxx,
+        ___x__x___x_xxxx__
+    }
+
+    public enum __xx__xx____x__xxxxx_x__
+    {
+        _xx_x_xxx__xx__x_xx_xx,
+        _x___x___x_xxxx_x__x__x
+    }
+
     // The text alignment as Settings._solver.cs and the justify actions of 015 name it (Ixlerio.TextAlignment's
     // members, whose names the obfuscator kept, and three more that the justify actions pass, as they name them).
     public enum ___x__xxxxxxxx__x_x____
