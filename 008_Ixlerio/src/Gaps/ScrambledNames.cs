@@ -23,4 +23,52 @@ namespace Ixlerio
     {
         _x_xxx_xxxxxx_xx_x__x
     }
+
+    // The same two kinds as the settings copy _x_xxx__xx__xxx_xxx_xxx_ names them (its Mode's kind and Style's
+    // kind), with the one member each that it names.
+    public enum _xx__xxx_xxx_xx_xxxx__x_
+    {
+        ____x_x_x_x__xx_xx_x_x
+    }
+
+    public enum _x_xx_xxx__x_xxx__xxxx
+    {
+        __xx____xxx_xx_x__xxx_x
+    }
+
+    // The same two kinds as the settings copy _x_x_xx_xxx_x___xx_ names them.
+    public enum _xxx_x___x___xxxxx____x
+    {
+        _x_xx___xxxxx__x_x_x__x_
+    }
+
+    public enum _xxxx__xx_xx_x__xx_x
+    {
+        _x_xxxx_x__x__x__x__x__x
+    }
+
+    // The same two kinds as the settings copy _x__xxxx_x__xxx_xxx (Settings._solver.cs) names them.
+    public enum __xxx___x_x_x___x
+    {
+        _x__x___xxxxxx___xxx_x__
+    }
+
+    public enum _x_x___xxx_xxxxxxx__x__
+    {
+        __xxx__x____x_xx__x_x__
+    }
+
+    // The text alignment as Settings._solver.cs and the justify actions of 015 name it (Ixlerio.TextAlignment's
+    // members, whose names the obfuscator kept, and three more that the justify actions pass, as they name them).
+    public enum ___x__xxxxxxxx__x_x____
+    {
+        Unknown,
+        Default,
+        Left,
+        Center,
+        Right,
+        _x_xxxxxx_x_x_xx_xx__,
+        _x_x_x_x_x_xxxx,
+        _xxxx_x__xxx_x_xx_
+    }
 }
