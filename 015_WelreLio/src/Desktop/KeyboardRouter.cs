@@ -21,12 +21,12 @@ namespace WelreLio.Desktop {
 
         public static bool DispatchKey(KeyboardKey key) {
             if (IsCancelKey(key)) {
-                if (PopupMenus.CloseOpenMenu()) {
+                if (PopupManager.CloseTopmost()) {
                     return true;
                 }
 
-                if (DragOperation.Current is not null) {
-                    DragOperation.Current.Cancel();
+                if (OperationTracker.Current is not null) {
+                    OperationTracker.Current.Cancel();
                 }
             }
 
@@ -44,7 +44,7 @@ namespace WelreLio.Desktop {
 
         public KeyPressed KeyHandler;
         public KeyboardWindow() {
-            WindowStyler.Instance.Apply(this);
+            WindowStyling.Current.Apply(this);
         }
 
         protected override void OnShown() {

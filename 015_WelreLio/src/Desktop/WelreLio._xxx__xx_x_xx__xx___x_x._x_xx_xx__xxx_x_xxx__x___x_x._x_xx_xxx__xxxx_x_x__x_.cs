@@ -15,8 +15,8 @@ namespace WelreLio.Desktop {
     }
     public static bool HandleKey(Xwt.KeyboardKey key) {
       if(IsCancelKey(key)) {
-        if(PopupManager.CloseOpenPopup())return true;
-        if(ActiveOperation.Current!=null)ActiveOperation.Current.Cancel();
+        if(PopupManager.CloseTopmost())return true;
+        if(OperationTracker.Current!=null)OperationTracker.Current.Cancel();
       }
       if(openWindows.Count>0) {
         var topWindow=openWindows[openWindows.Count-1];

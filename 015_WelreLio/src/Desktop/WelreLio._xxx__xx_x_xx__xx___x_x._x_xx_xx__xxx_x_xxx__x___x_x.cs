@@ -4,7 +4,7 @@ namespace WelreLio.Desktop {
     public delegate bool KeyPressed(KeyboardKey key);
     public KeyPressed OnKeyPressed;
     public KeyAwareWindow() {
-      WindowInitializer.Default.Initialize(this);
+      WindowStyling.Current.Apply(this);
     }
     protected override void OnShown() {
       base.OnShown();

@@ -20,10 +20,10 @@ namespace WelreLio.Desktop {
         }
         public static bool HandleKey(KeyboardKey key) {
             if(IsCloseKey(key)) {
-                if(PopupStack.CloseTop()) return true;
+                if(PopupManager.CloseTopmost()) return true;
 
-                if(EditorFocus.ActiveEditor != null) {
-                    EditorFocus.ActiveEditor.CancelEdit();
+                if(OperationTracker.Current != null) {
+                    OperationTracker.Current.Cancel();
                 }
             }
             return openWindows.Count > 0 &&
@@ -34,7 +34,7 @@ namespace WelreLio.Desktop {
 
     public class KeyRoutedWindow : Window {
         public KeyRoutedWindow() {
-            WindowDecorator.Default.Apply(this);
+            WindowStyling.Current.Apply(this);
         }
         protected override void OnShown() {
             base.OnShown();

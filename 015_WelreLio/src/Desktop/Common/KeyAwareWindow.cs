@@ -6,7 +6,7 @@ namespace WelreLio.Desktop.Common
     {
         public KeyAwareWindow()
         {
-            WindowTheme.Current.Apply(this);
+            WindowStyling.Current.Apply(this);
         }
 
         protected override void OnShown()

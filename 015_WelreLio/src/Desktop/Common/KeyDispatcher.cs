@@ -30,12 +30,12 @@ namespace WelreLio.Desktop.Common
         {
             if (IsCancelKey(key))
             {
-                if (OverlayManager.CloseOverlay())
+                if (PopupManager.CloseTopmost())
                     return true;
 
-                if (EditSession.Active is not null)
+                if (OperationTracker.Current is not null)
                 {
-                    EditSession.Active.Cancel();
+                    OperationTracker.Current.Cancel();
                 }
             }
 
