@@ -3,6 +3,13 @@
 // through PdfAction.ActiveFindBar while it is shown; the viewer is the one the PDF commands drive.
 namespace WelreLio.Actions.Applications
 {
+    /// <summary>What the window shows, as the PDF actions ask it (Pdf.FitPage: ApplicationViewState.IsPdfShown): a PDF is
+    /// shown while the PDF pane has handed its viewer in.</summary>
+    public static class ApplicationViewState
+    {
+        public static bool IsPdfShown => WelreLio.Commands.Pdf.PdfCommand.ActiveViewer != null;
+    }
+
     /// <summary>The context of an action run on the open brain.</summary>
     public class BrainActionContext
     {
@@ -23,6 +30,12 @@ namespace WelreLio.Actions.Applications
         protected static WelreLio.Commands.Pdf.IPdfCommandViewer PdfViewer => WelreLio.Commands.Pdf.PdfCommand.ActiveViewer;
 
         public virtual bool IsChecked(BrainActionContext context) => false;
+
+        public virtual bool IsVisible(BrainActionContext context) => true;
+
+        public virtual bool ShowToolbarItemIcon => true;
+
+        public virtual bool ShowToolbarItemText => true;
 
         /// <summary>Runs the action while a PDF is shown; answers whether it ran.</summary>
         public bool Run(BrainActionContext context)

@@ -50,6 +50,9 @@ namespace WelreLio.Commands.Pdf
         /// <summary>The PDF actions' name of FitWidth.</summary>
         bool FitToWidth { get => FitWidth; set => FitWidth = value; }
 
+        /// <summary>The PDF actions' name of FitPage.</summary>
+        bool FitToPage { get => FitPage; set => FitPage = value; }
+
         void Print();
 
         void RotateClockwise();
