@@ -43,7 +43,7 @@ public class CircleButton : Canvas {
 		context.SetColor(FillColor);
 		context.Fill();
 
-		Color outline = _________xx_x_x_x__xx__._xx__x__x_x__xx_x_x_x(FillColor);
+		Color outline = WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.GetContrastingColor(FillColor);
 		context.Arc(_centerX, _centerY, _radius - 0.5, 0, 360);
 		context.SetColor(outline);
 		context.Stroke();
