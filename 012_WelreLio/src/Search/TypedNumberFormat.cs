@@ -68,7 +68,7 @@ namespace WelreLio.Search
                 _formatProvider.ToString();
         }
 
-        private static string DecodeString(string encoded, string key)
+        internal static string DecodeString(string encoded, string key)
         {
             char seed = (char)(key[0] + key[1] + key[2] + key[3]);
             char[] chars = encoded.ToCharArray();
