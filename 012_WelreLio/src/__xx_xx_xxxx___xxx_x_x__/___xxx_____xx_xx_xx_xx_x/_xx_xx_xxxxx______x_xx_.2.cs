@@ -12,9 +12,9 @@ using ___xxxxxx__x__xxx.__x_xxx_x_x_xx__xxxxxx.Extensions;
 using Document = Lucene.Net.Documents.Document;
 using Guid = System.Guid;
 
-namespace WelreLio.__xx_xx_xxxx___xxx_x_x__.___xxx_____xx_xx_xx_xx_x;
+namespace WelreLio.Search.Indexing;
 
-public partial class _xx_xx_xxxxx______x_xx_ : ISearcher, IDisposable
+public partial class LuceneSearcher : ISearcher, IDisposable
 {
     public async Task<__xx____xxx_x_xx_x> _xx_xx___x_xxx__xx__xx_x(string searchText, int maxResults, ___x__x_x____xxxx__x_xxx brain, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_._x___xx___xx__________x searchMode = ____xx_xxxxx__x__xx_._x___xx___xx__________x.Standard, bool? includeForgotten = null)
     {

@@ -1,4 +1,4 @@
-namespace WelreLio.__xx_xx_xxxx___xxx_x_x__.___xxx_____xx_xx_xx_xx_x;
+namespace WelreLio.Search.Indexing;
 
 using Lucene.Net.Documents;
 using Lucene.Net.Search;
@@ -9,7 +9,7 @@ using WelreLio._xxxxxx__x_xxxxx__xxx__;
 using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
 using ______x___x_x__x__x__x = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x;
 
-public partial class _xx_xx_xxxxx______x_xx_ : ISearcher, IDisposable {
+public partial class LuceneSearcher : ISearcher, IDisposable {
 
     #region 具体方法
 

@@ -9,9 +9,9 @@ using WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x;
 using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
 using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx;
 
-namespace WelreLio.__xx_xx_xxxx___xxx_x_x__.___xxx_____xx_xx_xx_xx_x;
+namespace WelreLio.Search.Indexing;
 
-public partial class _xx_xx_xxxxx______x_xx_ : ISearcher, IDisposable
+public partial class LuceneSearcher : ISearcher, IDisposable
 {
     private sealed partial class x
     {

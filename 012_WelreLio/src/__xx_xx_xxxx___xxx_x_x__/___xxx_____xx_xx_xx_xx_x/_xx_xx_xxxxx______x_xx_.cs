@@ -4,16 +4,16 @@ using System.Linq;
 using System.Timers;
 using Lucene.Net.Documents;
 using Lucene.Net.Index;
-using WelreLio.__xxx___xx_x_x____xx_;
+using WelreLio.Sys.Text;
 using WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x;
-using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
+using WelreLio.Core.Model;
 
-namespace WelreLio.__xx_xx_xxxx___xxx_x_x__.___xxx_____xx_xx_xx_xx_x
+namespace WelreLio.Search.Indexing
 {
     /// <summary>
     /// Suport pour de la recherche locale de documents (bcp de documents). Tous les documents sont indexés.
     /// </summary>
-    public partial class _xx_xx_xxxxx______x_xx_ : ISearcher, IDisposable
+    public partial class LuceneSearcher : ISearcher, IDisposable
     {
         void AddThoughtDocument(
             string brainId, int category,
@@ -22,56 +22,56 @@ namespace WelreLio.__xx_xx_xxxx___xxx_x_x__.___xxx_____xx_xx_xx_xx_x
             , string typeId, string parentIds, long createTicks, long modifTicks
             , long indexTicks)
         {
-            if (___xxx_x_x_xx_xxxx_x_x_x)
+            if (_disposed)
             {
                 return;
             }
 
-            var titleFields = new TextField(_xxx______x_x___xxx_xx_x, name, Field.Store.YES)
+            var titleFields = new TextField(NameField, name, Field.Store.YES)
             {
                 Boost = 2F
             };
 
-            var subtitleFields = new TextField(_x_xx__x_xxx_x___xx__x__, name, Field.Store.YES)
+            var subtitleFields = new TextField(NameCjkField, name, Field.Store.YES)
             {
                 Boost = 2F
             };
 
-            var markdown1Fields = new TextField(__x_x_xx_x__xxxx__xx_xx, name, Field.Store.YES)
+            var markdown1Fields = new TextField(NameExactField, name, Field.Store.YES)
             {
                 Boost = 12F
             };
 
-            var markdown2Fields = new TextField(_x_xxx__xx_x_x_x_xx_x, name, Field.Store.YES)
+            var markdown2Fields = new TextField(NameExactCjkField, name, Field.Store.YES)
             {
                 Boost = 12F
             };
 
             Document doc = new()
             {
-                new Int32Field(_xx__x_x_x_xxxx_xxx, 2, Field.Store.NO),
-                new StringField(___xxx_x_x__xx_xxxxx, brainId, Field.Store.NO),
-                new Int32Field(_x_x_xxx_xx_x_xxxxx__x_x, category, Field.Store.YES),
-                new StringField(___x___xxx______x_xxx__, itemId, Field.Store.NO),
+                new Int32Field(DocumentKindField, 2, Field.Store.NO),
+                new StringField(BrainIdField, brainId, Field.Store.NO),
+                new Int32Field(SourceField, category, Field.Store.YES),
+                new StringField(IdField, itemId, Field.Store.NO),
                 titleFields,
                 subtitleFields,
                 markdown1Fields,
                 markdown2Fields,
-                new TextField(_xx_xxxx_xx_xxxx___xxxx_, GetInitials(name), Field.Store.YES),
-                new TextField(_xxx_x___x_xx_xx____xxx,  name, Field.Store.NO),
-                new TextField(_______x_x_x_x_xxx_xx_x_, label, Field.Store.YES),
-                new TextField(_xx__xx_____x_x_x____x_, GetInitials(label), Field.Store.YES),
-                new Int32Field(__xxxx_xxxxx_x__xxx__xxx, kind, Field.Store.YES),
-                new Int32Field(_xxxx_xx__xx_xx_x_x__x__, favorite, Field.Store.NO),
-                new Int32Field(__xx__xx____x__xxx, acType, Field.Store.YES),
-                new StringField(__x_x_x_____x_x__xxx__x_, typeId, Field.Store.YES),
-                new TextField(__x_xx_____x_x_x__x___, parentIds, Field.Store.YES),
-                new Int64Field(__xxxxxx_x_x_x____x_x__x, createTicks, Field.Store.YES),
-                new Int64Field(_xx__x___x_x___x_xxxx_xx, modifTicks, Field.Store.YES),
-                new Int64Field(_xxxx_x_xx_xx_x________, indexTicks, Field.Store.YES)
+                new TextField(NameInitialsField, GetInitials(name), Field.Store.YES),
+                new TextField(NameTermsField,  name, Field.Store.NO),
+                new TextField(LabelField, label, Field.Store.YES),
+                new TextField(LabelInitialsField, GetInitials(label), Field.Store.YES),
+                new Int32Field(KindField, kind, Field.Store.YES),
+                new Int32Field(AccessTypeField, favorite, Field.Store.NO),
+                new Int32Field(ACTypeField, acType, Field.Store.YES),
+                new StringField(TypeIdField, typeId, Field.Store.YES),
+                new TextField(TagIdsField, parentIds, Field.Store.YES),
+                new Int64Field(CreatedField, createTicks, Field.Store.YES),
+                new Int64Field(ModifiedField, modifTicks, Field.Store.YES),
+                new Int64Field(IndexedField, indexTicks, Field.Store.YES)
             };
 
-            _x__x_xx__xx__x_x_x_x.AddDocument(doc);
+            _indexWriter.AddDocument(doc);
         }
 
         void AddNamedItemDocument(
@@ -81,54 +81,54 @@ namespace WelreLio.__xx_xx_xxxx___xxx_x_x__.___xxx_____xx_xx_xx_xx_x
             , string typeId, long createTicks, long modifTicks
             , long indexTicks)
         {
-            if (___xxx_x_x_xx_xxxx_x_x_x)
+            if (_disposed)
             {
                 return;
             }
 
-            var titleFields = new TextField(_xxx______x_x___xxx_xx_x, name, Field.Store.YES)
+            var titleFields = new TextField(NameField, name, Field.Store.YES)
             {
                 Boost = 2F
             };
 
-            var subtitleFields = new TextField(_x_xx__x_xxx_x___xx__x__, name, Field.Store.YES)
+            var subtitleFields = new TextField(NameCjkField, name, Field.Store.YES)
             {
                 Boost = 2F
             };
 
-            var markdown1Fields = new TextField(__x_x_xx_x__xxxx__xx_xx, name, Field.Store.YES)
+            var markdown1Fields = new TextField(NameExactField, name, Field.Store.YES)
             {
                 Boost = 12F
             };
 
-            var markdown2Fields = new TextField(_x_xxx__xx_x_x_x_xx_x, name, Field.Store.YES)
+            var markdown2Fields = new TextField(NameExactCjkField, name, Field.Store.YES)
             {
                 Boost = 12F
             };
 
             Document doc = new()
             {
-                new Int32Field(_xx__x_x_x_xxxx_xxx, 3, Field.Store.NO),
-                new StringField(___xxx_x_x__xx_xxxxx, brainId, Field.Store.NO),
-                new Int32Field(_x_x_xxx_xx_x_xxxxx__x_x, category, Field.Store.YES),
-                new StringField(___x___xxx______x_xxx__, itemId, Field.Store.NO),
+                new Int32Field(DocumentKindField, 3, Field.Store.NO),
+                new StringField(BrainIdField, brainId, Field.Store.NO),
+                new Int32Field(SourceField, category, Field.Store.YES),
+                new StringField(IdField, itemId, Field.Store.NO),
                 titleFields,
                 subtitleFields,
                 markdown1Fields,
                 markdown2Fields,
-                new TextField(_xx_xxxx_xx_xxxx___xxxx_, GetInitials(name), Field.Store.YES),
-                new TextField(_xxx_x___x_xx_xx____xxx,  name, Field.Store.NO),
-                new TextField(_______x_x_x_x_xxx_xx_x_, label, Field.Store.YES),
-                new TextField(_xx__xx_____x_x_x____x_, GetInitials(label), Field.Store.YES),
-                new Int32Field(_x__x__xx_x___xx_x__x_x_, kind, Field.Store.YES),
-                new Int32Field(_xxxx_xx__xx_xx_x_x__x__, favorite, Field.Store.NO),
-                new StringField(__x_x_x_____x_x__xxx__x_, typeId, Field.Store.YES),
-                new Int64Field(__xxxxxx_x_x_x____x_x__x, createTicks, Field.Store.YES),
-                new Int64Field(_xx__x___x_x___x_xxxx_xx, modifTicks, Field.Store.YES),
-                new Int64Field(_xxxx_x_xx_xx_x________, indexTicks, Field.Store.YES)
+                new TextField(NameInitialsField, GetInitials(name), Field.Store.YES),
+                new TextField(NameTermsField,  name, Field.Store.NO),
+                new TextField(LabelField, label, Field.Store.YES),
+                new TextField(LabelInitialsField, GetInitials(label), Field.Store.YES),
+                new Int32Field(LinkKindField, kind, Field.Store.YES),
+                new Int32Field(AccessTypeField, favorite, Field.Store.NO),
+                new StringField(TypeIdField, typeId, Field.Store.YES),
+                new Int64Field(CreatedField, createTicks, Field.Store.YES),
+                new Int64Field(ModifiedField, modifTicks, Field.Store.YES),
+                new Int64Field(IndexedField, indexTicks, Field.Store.YES)
             };
 
-            _x__x_xx__xx__x_x_x_x.AddDocument(doc);
+            _indexWriter.AddDocument(doc);
         }
 
         void AddAttachmentDocument(
@@ -139,44 +139,44 @@ namespace WelreLio.__xx_xx_xxxx___xxx_x_x__.___xxx_____xx_xx_xx_xx_x
             , string location, string details
             , long createTicks, long modifTicks, long indexTicks)
         {
-            if (___xxx_x_x_xx_xxxx_x_x_x)
+            if (_disposed)
             {
                 return;
             }
 
-            var titleFields = new TextField(_xxx______x_x___xxx_xx_x, name, Field.Store.YES)
+            var titleFields = new TextField(NameField, name, Field.Store.YES)
             {
                 Boost = 2F
             };
 
-            var subtitleFields = new TextField(_x_xx__x_xxx_x___xx__x__, name, Field.Store.YES)
+            var subtitleFields = new TextField(NameCjkField, name, Field.Store.YES)
             {
                 Boost = 2F
             };
 
             Document doc = new()
             {
-                new Int32Field(_xx__x_x_x_xxxx_xxx, 4, Field.Store.NO),
-                new StringField(___xxx_x_x__xx_xxxxx, brainId, Field.Store.NO),
-                new Int32Field(_x_x_xxx_xx_x_xxxxx__x_x, category, Field.Store.YES),
-                new StringField(___x___xxx______x_xxx__, itemId, Field.Store.NO),
+                new Int32Field(DocumentKindField, 4, Field.Store.NO),
+                new StringField(BrainIdField, brainId, Field.Store.NO),
+                new Int32Field(SourceField, category, Field.Store.YES),
+                new StringField(IdField, itemId, Field.Store.NO),
                 titleFields,
                 subtitleFields,
-                new TextField(_xx_xxxx_xx_xxxx___xxxx_, GetInitials(name), Field.Store.YES),
-                new TextField(_xxx_x___x_xx_xx____xxx,  name, Field.Store.NO),
-                new TextField(__xx__xx__xxx__xxx___, content, Field.Store.YES),
-                new Int32Field(__x___xx____xx_xxxx_xx_, attachmentType, Field.Store.YES),
-                new Int32Field(__xx__xx____x__xxx, acType, Field.Store.YES),
-                new StringField(_xx_x_____xxx__xxxx__xx, sourceId, Field.Store.NO),
-                new Int32Field(_xxxx_xx__xx_xx_x_x__x__, favorite, Field.Store.NO),
-                new StringField(_x__x___xx_xxx_xx__x__x, location, Field.Store.YES),
-                new TextField(__x_xx__xxxxx_xxxxx, details, Field.Store.YES),
-                new Int64Field(__xxxxxx_x_x_x____x_x__x, createTicks, Field.Store.YES),
-                new Int64Field(_xx__x___x_x___x_xxxx_xx, modifTicks, Field.Store.YES),
-                new Int64Field(_xxxx_x_xx_xx_x________, indexTicks, Field.Store.YES)
+                new TextField(NameInitialsField, GetInitials(name), Field.Store.YES),
+                new TextField(NameTermsField,  name, Field.Store.NO),
+                new TextField(LocationField, content, Field.Store.YES),
+                new Int32Field(AttachmentTypeField, attachmentType, Field.Store.YES),
+                new Int32Field(ACTypeField, acType, Field.Store.YES),
+                new StringField(OwnerIdField, sourceId, Field.Store.NO),
+                new Int32Field(AccessTypeField, favorite, Field.Store.NO),
+                new StringField(ExtensionField, location, Field.Store.YES),
+                new TextField(ContentField, details, Field.Store.YES),
+                new Int64Field(CreatedField, createTicks, Field.Store.YES),
+                new Int64Field(ModifiedField, modifTicks, Field.Store.YES),
+                new Int64Field(IndexedField, indexTicks, Field.Store.YES)
             };
 
-            _x__x_xx__xx__x_x_x_x.AddDocument(doc);
+            _indexWriter.AddDocument(doc);
         }
 
         void AddPageDocument(
@@ -186,47 +186,47 @@ namespace WelreLio.__xx_xx_xxxx___xxx_x_x__.___xxx_____xx_xx_xx_xx_x
             , string content, int acType
             , long createTicks, long modifTicks, long indexTicks)
         {
-            if (___xxx_x_x_xx_xxxx_x_x_x)
+            if (_disposed)
             {
                 return;
             }
 
-            var titleFields = new TextField(_xxx______x_x___xxx_xx_x, name, Field.Store.YES)
+            var titleFields = new TextField(NameField, name, Field.Store.YES)
             {
                 Boost = 2F
             };
 
-            var subtitleFields = new TextField(_x_xx__x_xxx_x___xx__x__, name, Field.Store.YES)
+            var subtitleFields = new TextField(NameCjkField, name, Field.Store.YES)
             {
                 Boost = 2F
             };
 
-            var pageNumber = documentName + _____x_x_xxxxxx_____xx("ù", "îåÓ15\u0092ÜÛ¿") + pageLabel;
+            var pageNumber = documentName + DecodeString("ù", "îåÓ15\u0092ÜÛ¿") + pageLabel;
             Document doc = new()
             {
-                new Int32Field(_xx__x_x_x_xxxx_xxx, 7, Field.Store.NO),
-                new StringField(___xxx_x_x__xx_xxxxx, brainId, Field.Store.NO),
-                new Int32Field(_x_x_xxx_xx_x_xxxxx__x_x, category, Field.Store.YES),
-                new StringField(___x___xxx______x_xxx__, itemId, Field.Store.NO),
+                new Int32Field(DocumentKindField, 7, Field.Store.NO),
+                new StringField(BrainIdField, brainId, Field.Store.NO),
+                new Int32Field(SourceField, category, Field.Store.YES),
+                new StringField(IdField, itemId, Field.Store.NO),
                 titleFields,
                 subtitleFields,
-                new TextField(_xx_xxxx_xx_xxxx___xxxx_, GetInitials(name), Field.Store.YES),
-                new TextField(_xxx_x___x_xx_xx____xxx,  name, Field.Store.NO),
-                new TextField(__xx__xx__xxx__xxx___, content, Field.Store.YES),
-                new TextField(__x_xx__xxxxx_xxxxx, pageNumber, Field.Store.YES),
-                new Int32Field(_xxxx_xx__xx_xx_x_x__x__, favorite, Field.Store.NO),
-                new Int32Field(__xx__xx____x__xxx, acType, Field.Store.YES),
-                new Int64Field(__xxxxxx_x_x_x____x_x__x, createTicks, Field.Store.YES),
-                new Int64Field(_xx__x___x_x___x_xxxx_xx, modifTicks, Field.Store.YES),
-                new Int64Field(_xxxx_x_xx_xx_x________, indexTicks, Field.Store.YES)
+                new TextField(NameInitialsField, GetInitials(name), Field.Store.YES),
+                new TextField(NameTermsField,  name, Field.Store.NO),
+                new TextField(LocationField, content, Field.Store.YES),
+                new TextField(ContentField, pageNumber, Field.Store.YES),
+                new Int32Field(AccessTypeField, favorite, Field.Store.NO),
+                new Int32Field(ACTypeField, acType, Field.Store.YES),
+                new Int64Field(CreatedField, createTicks, Field.Store.YES),
+                new Int64Field(ModifiedField, modifTicks, Field.Store.YES),
+                new Int64Field(IndexedField, indexTicks, Field.Store.YES)
             };
-            _x__x_xx__xx__x_x_x_x.AddDocument(doc);
+            _indexWriter.AddDocument(doc);
         }
 
 
         string GetInitials(string text)
         {
-            string normalized = ______x_xxxx___xxxx_x_x_.___x___x_xxx_x_x_xx_xx_x(text);
+            string normalized = TextNormalizer.Normalize(text);
             if (!string.IsNullOrEmpty(normalized))
             {
                 return string.Join("", normalized.Split()
@@ -239,28 +239,28 @@ namespace WelreLio.__xx_xx_xxxx___xxx_x_x__.___xxx_____xx_xx_xx_xx_x
 
         void ScheduleCommit()
         {
-            lock (________xxx_x_xx_x___xxx)
+            lock (_commitLock)
             {
-                if (_x__xxxx__xxxx_xx_xxxx_x)
+                if (_commitPending)
                 {
                     return;
                 }
 
-                _x__xxxx__xxxx_xx_xxxx_x = true;
+                _commitPending = true;
             }
 
-            if (_x__x____xxx__xxxx_____ is not null)
+            if (_commitTimer is not null)
             {
-                _x__x____xxx__xxxx_____.Elapsed -= OnCommitTimerElapsed;
-                _x__x____xxx__xxxx_____.Dispose();
+                _commitTimer.Elapsed -= OnCommitTimerElapsed;
+                _commitTimer.Dispose();
             }
 
-            _x__x____xxx__xxxx_____ = new System.Timers.Timer(5 * 1000)
+            _commitTimer = new System.Timers.Timer(5 * 1000)
             {
                 AutoReset = false,
                 Enabled = true
             };
-            _x__x____xxx__xxxx_____.Elapsed += OnCommitTimerElapsed;
+            _commitTimer.Elapsed += OnCommitTimerElapsed;
         }
 
         void OnCommitTimerElapsed(object sender,
@@ -268,23 +268,23 @@ namespace WelreLio.__xx_xx_xxxx___xxx_x_x__.___xxx_____xx_xx_xx_xx_x
 
         void Commit()
         {
-            if (___xxx_x_x_xx_xxxx_x_x_x)
+            if (_disposed)
             {
                 return;
             }
 
-            lock (__x__x___xxxxx____xxxx_x)
+            lock (_indexLock)
             {
-                lock (________xxx_x_xx_x___xxx)
-                    _x__xxxx__xxxx_xx_xxxx_x = false;
+                lock (_commitLock)
+                    _commitPending = false;
 
-                _xx_xxxxxx_x_x__x__x_xxx.___x_x_x___xx_x_xxx___x_(_x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(_____x_x_xxxxxx_____xx("", "ÍtÂr²Ê\u0093")), 612);
+                Log.Write(StringFormat.Format(DecodeString("", "ÍtÂr²Ê\u0093")), 612);
 
-                _x__x_xx__xx__x_x_x_x.Commit();
+                _indexWriter.Commit();
 
-                ___x__x_xx_x_x_x_x__x_x_.MaybeRefresh();
-                _xx_xxxxxx_x_x__x__x_xxx.___x_x_x___xx_x_xxx___x_(_x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(_____x_x_xxxxxx_____xx("", "bÂ\u0019\u00ADå")), 615);
-                _x__x_xx_xxxxx_xxxx___x();//appellé par le timer (threads background).
+                _searcherManager.MaybeRefresh();
+                Log.Write(StringFormat.Format(DecodeString("", "bÂ\u0019\u00ADå")), 615);
+                AfterCommit();//appellé par le timer (threads background).
             }
         }
 
@@ -293,35 +293,35 @@ namespace WelreLio.__xx_xx_xxxx___xxx_x_x__.___xxx_____xx_xx_xx_xx_x
         /// </summary>
         void DeleteItemDocuments(Guid itemId)
         {
-            if (___xxx_x_x_xx_xxxx_x_x_x)
+            if (_disposed)
             {
                 return;
             }
 
-            _x__x_xx__xx__x_x_x_x.DeleteDocuments(new Term(___x___xxx______x_xxx__, itemId.ToString()));
+            _indexWriter.DeleteDocuments(new Term(IdField, itemId.ToString()));
         }
 
         void DeleteBrainDocuments(Guid brainId)
         {
-            if (___xxx_x_x_xx_xxxx_x_x_x)
+            if (_disposed)
             {
                 return;
             }
 
-            _x__x_xx__xx__x_x_x_x.DeleteDocuments(new Term(___xxx_x_x__xx_xxxxx, brainId.ToString()));
+            _indexWriter.DeleteDocuments(new Term(BrainIdField, brainId.ToString()));
         }
 
-        void IndexThought(__x___x_x_xxx_x_xx_x thought, _x___xx_x____xxxxxxx_x_ category, IEnumerable<Guid> parentIdList)
+        void IndexThought(Thought thought, IndexSource category, IEnumerable<Guid> parentIdList)
         {
             var typeId = thought.TypeId == null ? "" : thought.TypeId.Value.ToString();
 
-            string parentIds = parentIdList == null ? "" : string.Join(_____x_x_xxxxxx_____xx("Ç", "\u008AÇ(mýÇøj\u0086"), parentIdList);
+            string parentIds = parentIdList == null ? "" : string.Join(DecodeString("Ç", "\u008AÇ(mýÇøj\u0086"), parentIdList);
 
             var createTicks = thought.CreationDateTime.Ticks;
             var modifTicks = thought.ModificationDateTime.Ticks;
             var UtcTicks = DateTime.UtcNow.Ticks;
             AddThoughtDocument(thought.BrainId.ToString(), (int)category, thought.Id.ToString(),
-                   thought.NameForSearch, thought.Label ?? "", (int)thought.Kind, (int)thought._x__xxx_____x___xx_xx___,
+                   thought.NameForSearch, thought.Label ?? "", (int)thought.Kind, (int)thought.SourceType,
                    thought.ACType, typeId, parentIds, createTicks, modifTicks, UtcTicks
                    );
         }
