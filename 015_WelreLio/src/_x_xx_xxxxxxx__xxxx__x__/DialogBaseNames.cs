@@ -10,3 +10,13 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         public void __x_x____xxx_xxx_x__xx_(string defaultLabel, params string[] otherLabels) => ___x____x___x_x_xxx_____(defaultLabel, otherLabels);
     }
 }
+// Join: this folder's dialog base _xxx_x_xxxx___x___xx_x, declared nowhere. Token alignment of its dialogs with the
+// readable twins pairs it with the button dialog (_xxx___x_x___xx_xx_x_x_x.cs against Desktop/Attachments/
+// AttachmentSearchDialog.cs 89%: DialogWindow; against Windows/Diagnostics/DiagnosticsWindow.cs 90%: WindowBase).
+// It derives from DialogWindow.
+namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
+{
+    public class _xxx_x_xxxx___x___xx_x : WelreLio.Dialogs.DialogWindow
+    {
+    }
+}

@@ -1,0 +1,13 @@
+// Join: this folder's dialog base __x_x_x_xxxx________x_xx, declared nowhere. Token alignment of its dialogs with the
+// readable twins pairs it with the window/button dialog base (_xx_xxx__xxx_xx_x_x_xx__.cs against
+// Desktop/ConflictResolutionDialog.cs 90%, _____xx_xx_x_x___x___x_.cs against Windows/Diagnostics/DiagnosticsWindow.cs
+// 79%: WindowBase, the base of the built button dialog DialogWindow) and its members with the default button and the
+// result. It derives from DialogWindow and hands them on.
+namespace WelreLio.___x____x_x__x_x_x__xxx_
+{
+    public class __x_x_x_xxxx________x_xx : WelreLio.Dialogs.DialogWindow
+    {
+        protected Xwt.Button _xxxx__xxx_xx_x__xx_xxx { get => DefaultButton; set => DefaultButton = value; }
+        protected string __xxxxxx_x___x_______xx { get => result; set => result = value; }
+    }
+}

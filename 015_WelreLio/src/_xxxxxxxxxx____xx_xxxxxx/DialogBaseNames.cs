@@ -1,0 +1,17 @@
+// Join: this folder's button dialog base __xx__xx___x____x_______, declared nowhere. Token alignment of its dialogs with
+// their readable twins pairs it with the button dialog of Dialogs/ (AiQueryMessageBox.cs against Dialogs/SearchFrame.cs
+// 89%: DialogWindow; UserPickerDialog.cs against Dialogs/MultipleUsers.cs 92%), and its calls with that class's: the
+// default button and its label/action, the cancel button, an extra button, and the result the dialog closes with (the
+// names of the folder's own dialog base ___xx_x_x_xxxxx__xxx_x_.cs). It derives from DialogWindow and hands them on.
+namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
+{
+    public class __xx__xx___x____x_______ : WelreLio.Dialogs.DialogWindow
+    {
+        protected Xwt.Button ___x_xx_x____xx_x_x_xxxx { get => DefaultButton; set => DefaultButton = value; }
+        protected string __xxxxx__xxxx____xxx_x_ { get => result; set => result = value; }
+        public void _x__xxx___xx_x____x__xxx(System.Action action) => SetDefaultButton(action);
+        public void _x__xxx___xx_x____x__xxx(string text, System.Action action) => SetDefaultButton(text, action);
+        public void _xxxxx___x_____x__x_x___() => AddCancelButton();
+        public void _x_xx___x__xx_xxx_______(string text, System.Action action) => AddButton(text, action);
+    }
+}
