@@ -1,6 +1,6 @@
 namespace WelreLio.____xxxxx_x_xxx___x__x_
 {
-    using ___x__x___xxx__xxxx_____;
+    using static ___x__x___xxx__xxxx_____;
     using System;
     using System.Collections.Generic;
     using System.IO;

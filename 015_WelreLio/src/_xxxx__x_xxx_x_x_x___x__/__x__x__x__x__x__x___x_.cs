@@ -7,7 +7,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 	using _xx_x_____x___x;
 	using _x___x__xx_xx_x_x__xx;
 	using _x_xx______xx____x___x_;
-	using _x_xx__xx__x_xxx___x_xx_;
+	using static _x_xx__xx__x_xxx___x_xx_;
 	using _xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__;
 	using _xx_x_____x___x._xx_x____xxx_xxx_xxx_;
 	using _x_x_xx_x_xxx_xx_x_xxx_x;
