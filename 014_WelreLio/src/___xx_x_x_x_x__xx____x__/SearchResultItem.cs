@@ -11,8 +11,8 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__ {
 
         // Core
         public Guid Id { get; set; }
-        public _xxx___xx_xxx__xxxx_.ISearchableEntity Entity { get; set; }
-        public _xxx___xx_xxx__xxxx_._x__xxxx_x_x___x_x_xxx__ Kind { get; set; }
+        public WelreLio.Core.Model.ISearchableEntity Entity { get; set; }
+        public WelreLio.Core.BrainElementDataType Kind { get; set; }
         private String Text { get; set; }
         public Guid TargetId { get; private set; }
 
@@ -23,7 +23,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__ {
                 return detail;
             } 
             set {
-                if (this.Kind == _x__xxxx_x_x___x_x_xxx__.___x_xx_____x_x_xxx___x) {
+                if (this.Kind == WelreLio.Core.BrainElementDataType.Redirect) {
                     detail = value;
                 }
             } 
@@ -34,7 +34,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__ {
                 return hint;
             } 
             set {
-                if (this.Kind == _x__xxxx_x_x___x_x_xxx__.___x_xx_____x_x_xxx___x) {
+                if (this.Kind == WelreLio.Core.BrainElementDataType.Redirect) {
                     hint = value;
                 }
             } 
@@ -45,13 +45,13 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__ {
                 String name = displayNameOverride != null ? displayNameOverride :
                              Entity != null ? Entity.NameForSearch :
                              "";
-                if (this.Kind == _x__xxxx_x_x___x_x_xxx__._xx__x__xx_x__xxx___xxxx) {
+                if (this.Kind == WelreLio.Core.BrainElementDataType.Entity) {
                     return name;
-                } else if (this.Kind == _x__xxxx_x_x___x_x_xxx__._x__x_xx_x_xx__xx__xxx_) {
+                } else if (this.Kind == WelreLio.Core.BrainElementDataType.Query) {
                     return name;
-                } else if (this.Kind == _x__xxxx_x_x___x_x_xxx__.__xx__x__x___xxxx___xx) {
+                } else if (this.Kind == WelreLio.Core.BrainElementDataType.Tag) {
                     return Text + Separator + name;
-                } else if (this.Kind == _x__xxxx_x_x___x_x_xxx__.___x_xx_____x_x_xxx___x) {
+                } else if (this.Kind == WelreLio.Core.BrainElementDataType.Redirect) {
                     return Text;
                 } else {
                     return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("NAJ@Z(\u0015+&)\u000F\u001E_-\u0011íãûìÌ\u0089öÞÒ\u00A0", "µ·\u0013\u009C¾¢"), 0, false);
@@ -66,7 +66,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__ {
 
         private SearchResultItem(
             Guid id, 
-            _xxx___xx_xxx__xxxx_._x__xxxx_x_x___x_x_xxx__ kind
+            WelreLio.Core.BrainElementDataType kind
         ) {
             Id = id;
             this.Kind = kind;
@@ -75,10 +75,10 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__ {
         //====|제품 메소드 (팩토리 메소드, 유틸 메소드)|===================================
         //================================================================================================
         public static SearchResultItem FromEntity(
-            ISearchableEntity entity
+            WelreLio.Core.Model.ISearchableEntity entity
         )
         {
-            return new SearchResultItem(entity.Id, _x__xxxx_x_x___x_x_xxx__._xx__x__xx_x__xxx___xxxx)
+            return new SearchResultItem(entity.Id, WelreLio.Core.BrainElementDataType.Entity)
             { 
                 Entity = entity
             };
@@ -87,7 +87,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__ {
         //1. LinkGet
         public static SearchResultItem FromLink(Guid linkId)
         {
-            return new SearchResultItem(linkId, _x__xxxx_x_x___x_x_xxx__._x__x_xx_x_xx__xx__xxx_);
+            return new SearchResultItem(linkId, WelreLio.Core.BrainElementDataType.Query);
         }
 
         //2. JumpGet
@@ -97,7 +97,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__ {
             Guid targetId
         )
         {
-            return new SearchResultItem(id, _x__xxxx_x_x___x_x_xxx__.__xx__x__x___xxxx___xx)
+            return new SearchResultItem(id, WelreLio.Core.BrainElementDataType.Tag)
             { 
                 Text = text,
                 TargetId = targetId
@@ -108,7 +108,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__ {
         public static SearchResultItem FromDisplay(
             String text
         ) {
-            return new SearchResultItem(Guid.Empty, _x__xxxx_x_x___x_x_xxx__.___x_xx_____x_x_xxx___x)
+            return new SearchResultItem(Guid.Empty, WelreLio.Core.BrainElementDataType.Redirect)
             {
                 Text = text
             };

@@ -21,19 +21,23 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
         {
             get
             {
-                return Changeset.__xxx_xxxx_x_x_xxxxxxxx;
+                return Changeset.Id;
             }
         }
 
         /// <summary>
         /// The main changeset
         /// </summary>
-        public _x_x______x_x__xx_xxx__ Changeset { get; }
+        public WelreLio.Synchronization.DataExchange.BrainInfo Changeset { get; }
+
+        Guid IDataExchangeLoggable.JobId => _x_xx_x_x_xx____x__xx_x;
+
+        Guid IDataExchangeLoggable.BrainId => _x_x_x__xxx_xxx_x___x;
 
         /// <summary>
         /// Description of the remote client that emitted this package for serialization
         /// </summary>
-        public SyncInfo RemoteSyncInfo { get; }
+        public WelreLio.Synchronization.DataExchange.SyncWindow RemoteSyncInfo { get; }
 
         /// <summary>
         /// A place to add supporting items files if necessary
@@ -57,8 +61,8 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
         /// </param>
         DataPackageHandle(
                 Guid packageId,
-                _x_x______x_x__xx_xxx__ changeset,
-                SyncInfo remoteSyncInfo,
+                WelreLio.Synchronization.DataExchange.BrainInfo changeset,
+                WelreLio.Synchronization.DataExchange.SyncWindow remoteSyncInfo,
                 List<Guid> additionalItemIds)
         {
             _x_xx_x_x_xx____x__xx_x = packageId;
@@ -72,17 +76,17 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
         /// </summary>
         /// <param name="changeset">Brain to export</param>
         /// <returns>DataPackageHandle</returns>
-        public static DataPackageHandle CreateForFullExport(_x_x______x_x__xx_xxx__ changeset)
+        public static DataPackageHandle CreateForFullExport(WelreLio.Synchronization.DataExchange.BrainInfo changeset)
         {
-            var sync = new SyncInfo()
+            var sync = new WelreLio.Synchronization.DataExchange.SyncWindow()
             {
-                BrainId = changeset.__xxx_xxxx_x_x_xxxxxxxx,
+                BrainId = changeset.Id,
                 WindowOpenDateTime = DateTime.MinValue,
                 WindowCloseDateTime = DateTime.MaxValue
             };
 
             return new DataPackageHandle(
-                    WelreLio.___x_xxx_x__x_x_____xxx._xx_x__xx__xxx_x__x_x_x_._xx_xx_x_____x_x_x____xx(),
+                    WelreLio.Utilities.SequentialGuid.NewGuid(),
                     changeset,
                     sync,
                     new List<Guid>());
@@ -95,13 +99,13 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
         /// <param name="additionalItemIds">Additional Item ids</param>
         /// <returns>DataPackageHandle</returns>
         public static DataPackageHandle CreateForSyncJob(
-                ISyncJob syncJob,
+                WelreLio.Synchronization.DataExchange.ISyncJob syncJob,
                 List<Guid> additionalItemIds)
         {
             return new DataPackageHandle(
-                    syncJob._x_xx_x_x_xx____x__xx_x,
-                    syncJob._xx___x_xx________x__x,
-                    syncJob.___xxx_x_x__x__x___x_,
+                    syncJob.JobId,
+                    syncJob.Brain,
+                    syncJob.SyncWindow,
                     additionalItemIds);
         }
     }
