@@ -96,6 +96,33 @@ namespace Ixlerio
         _x___x___x_xxxx_x__x__x
     }
 
+    // The same two kinds as the settings copy ParserSettings names them (its Mode1's kind and Mode2's kind), with
+    // the one member each that it names.
+    public enum _x___xx__xxxx__xxxxxxxx
+    {
+        _xxx____xx__xxxx__x_xxx_
+    }
+
+    public enum _xxxx__x_xxxx___xx___xxx
+    {
+        __xx___x____xxxx__xxxx__
+    }
+
+    // The text alignment as ParserSettings, three files of the editor copies and 015's column/row/table justify
+    // commands name it (Ixlerio.TextAlignment's members, whose names the obfuscator kept, and the three more
+    // that the justify commands pass, as they name them).
+    public enum _xxx___x_xxxx_xxxxx_
+    {
+        Unknown,
+        Default,
+        Left,
+        Center,
+        Right,
+        _x_x_x_xxx_xxxxx_,
+        _xx_x_x__x_,
+        _xxxx_x_x_x_x_x_x__x____
+    }
+
     // The text alignment as Settings._solver.cs and the justify actions of 015 name it (Ixlerio.TextAlignment's
     // members, whose names the obfuscator kept, and three more that the justify actions pass, as they name them).
     public enum ___x__xxxxxxxx__x_x____
