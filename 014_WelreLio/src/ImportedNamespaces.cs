@@ -504,6 +504,8 @@ namespace WelreLio.Core.Brains.Common { }
 namespace WelreLio.Core.Caching { }
 namespace WelreLio.Core.Changes { }
 namespace WelreLio.Entities { }
+namespace WelreLio.Entities.Shared.Models.BaseEntities { }
+namespace WelreLio.Entities.Shared.Extensions { }
 namespace WelreLio.ExchangeFormats { }
 namespace WelreLio.Graphics.Imaging { }
 namespace WelreLio.ImageCloudSyncService.DataExchanging { }

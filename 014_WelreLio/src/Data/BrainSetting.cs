@@ -6,7 +6,8 @@ using System;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using WelreLio.Common;
-using static WelreLio.Common.PathUtil;
+using static WelreLio.Sys.PathUtil;
+using BrainSettingKey = WelreLio.Core.Model.BrainSettingKey;
 
 [DataContract]
 [Table("BrainSettings")]
@@ -32,7 +33,7 @@ public class BrainSetting :
 
 
     public static Guid GetId(Guid brainId, BrainSettingKey key) =>
-        GuidUtil.Derive(brainId, EnumUtil.GetKey(key).ToString());
+        WelreLio.Utilities.GuidHelper.Combine(brainId, WelreLio.Utilities.EnumHelper.GetValueName(key).ToString());
 
     public BrainSettingKey GetKey() {
         for (int e = 1; e < 99; e++) {

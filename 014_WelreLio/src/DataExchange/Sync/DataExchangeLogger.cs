@@ -41,7 +41,7 @@ public sealed class DataExchangeLoggerProvider : IDataExchangeLoggerProvider
             string message,
             [CallerLineNumber] int lineNumber = -1)
             => Log(lineNumber, level,
-                loggable.ClientId, loggable.SessionId, message);
+                loggable.BrainId, loggable.JobId, message);
 
         public Task LogAsync(
             DataExchangeLogLevel level,
@@ -50,7 +50,7 @@ public sealed class DataExchangeLoggerProvider : IDataExchangeLoggerProvider
             [CallerLineNumber] int lineNumber = 0)
         {
             Log(lineNumber, level,
-                loggable.ClientId, loggable.SessionId,
+                loggable.BrainId, loggable.JobId,
                 message);
             return Task.CompletedTask;
         }

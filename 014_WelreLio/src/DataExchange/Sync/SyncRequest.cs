@@ -15,25 +15,27 @@ namespace WelreLio.DataExchange.Sync
 			get;
 		}
 
+		Guid IDataExchangeLoggable.JobId => ExchangeId;
+
 		public Guid BrainId
 		{
 			get
 			{
-				return this.ReceivingTarget._x_x_x_x____x_____x___x_;
+				return this.ReceivingTarget.Id;
 			}
 		}
 
-		public ____xxxxx_xxxx_____xxx ReceivingTarget
+		public WelreLio.Synchronization.DataExchange.BrainInfo ReceivingTarget
 		{
 			get;
 		}
 
-		public ScopingRestriction ScopingRestriction
+		public WelreLio.Synchronization.DataExchange.SyncWindow ScopingRestriction
 		{
 			get;
 		}
 
-		private SyncRequest(Guid exchangeId, ____xxxxx_xxxx_____xxx receivingTarget, ScopingRestriction scopingRestriction, List<Guid> commonSyncPoints)
+		private SyncRequest(Guid exchangeId, WelreLio.Synchronization.DataExchange.BrainInfo receivingTarget, WelreLio.Synchronization.DataExchange.SyncWindow scopingRestriction, List<Guid> commonSyncPoints)
 		{
 			this.ExchangeId = exchangeId;
 			this.ReceivingTarget = receivingTarget;
@@ -41,20 +43,20 @@ namespace WelreLio.DataExchange.Sync
 			this.CommonSyncPoints = commonSyncPoints;
 		}
 
-		public static SyncRequest CreateUnrestricted(____xxxxx_xxxx_____xxx receivingTarget)
+		public static SyncRequest CreateUnrestricted(WelreLio.Synchronization.DataExchange.BrainInfo receivingTarget)
 		{
-			ScopingRestriction restriction = new ScopingRestriction
+			var restriction = new WelreLio.Synchronization.DataExchange.SyncWindow
 			{
-				BrainId = receivingTarget._x_x_x_x____x_____x___x_,
+				BrainId = receivingTarget.Id,
 				WindowOpenDateTime = DateTime.MinValue,
 				WindowCloseDateTime = DateTime.MaxValue
 			};
-			return new SyncRequest(WelreLio._xxx__xxx__xx__x__x_xxxx._xx_xx_xx_xxxx_x___xx__._x_xxxx_____x_xx__xx_x__(), receivingTarget, restriction, new List<Guid>());
+			return new SyncRequest(WelreLio.Utilities.SequentialGuid.NewGuid(), receivingTarget, restriction, new List<Guid>());
 		}
 
-		public static SyncRequest FromSyncJob(ISyncJob syncJob, List<Guid> commonSyncPoints)
+		public static SyncRequest FromSyncJob(WelreLio.Synchronization.DataExchange.ISyncJob syncJob, List<Guid> commonSyncPoints)
 		{
-			return new SyncRequest(syncJob._xxxxxxx__xxx_x_x__xx_xx, syncJob.__xx_x___xxx_xxxxxx_xx__, syncJob.____xx_xx__x_x_x___xxxxx, commonSyncPoints);
+			return new SyncRequest(syncJob.JobId, syncJob.Brain, syncJob.SyncWindow, commonSyncPoints);
 		}
 	}
 }

@@ -19,7 +19,7 @@ public class BrainUser : BrainEntity
             {
                 var entityBuilder = modelBuilder.Entity<BrainUser>();
 
-                BrainEntity.ConfigureModel<BrainUser>(useStringGuids, entityBuilder);
+                BrainEntity.Configure<BrainUser>(useStringGuids, entityBuilder);
 
                 if (useStringGuids is true)
                     {
