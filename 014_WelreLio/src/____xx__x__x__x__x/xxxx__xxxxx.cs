@@ -15,7 +15,7 @@ namespace WelreLio.____xx__x__x__x__x
         {
             this.sourceGuid = sourceGuid;
             this.targetGuid = targetGuid;
-            derivedSourceGuid = __xx___x_x__xxxx__x_xxxx._x_x_____xx_xxx___xxx_(sourceGuid);
+            derivedSourceGuid = WelreLio.Common.GuidDerivation.Derive(sourceGuid);
         }
 
         /// <summary>
@@ -45,9 +45,9 @@ namespace WelreLio.____xx__x__x__x__x
             }
             if (guid == derivedSourceGuid)
             {
-                return __xx___x_x__xxxx__x_xxxx._x_x_____xx_xxx___xxx_(targetGuid);
+                return WelreLio.Common.GuidDerivation.Derive(targetGuid);
             }
-            return WelreLio._xxx_x_x_xxx__xxxx__x_xx._x____x__xxx____x_xx____.___x___x__x__xx___x___x(targetGuid, guid.ToString());
+            return WelreLio.Sys.GuidUtility.Create(targetGuid, guid.ToString());
         }
     }
 
