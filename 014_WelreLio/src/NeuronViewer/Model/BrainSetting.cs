@@ -4,6 +4,8 @@ using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using WelreLio.Core;
+using BaseEntity = WelreLio.Core.Model.SyncEntityBase;
+using BrainSettingKey = WelreLio.Core.Model.BrainSettingKey;
 
 namespace WelreLio.NeuronViewer.Model
 {
@@ -21,7 +23,7 @@ namespace WelreLio.NeuronViewer.Model
                                 Entity<BrainSetting>();
 
             //#######################################################################
-            BaseEntity.ConfigureModel
+            BaseEntity.Configure
              <BrainSetting>(useValueConversions, entityBuilder);
         }
 
@@ -55,8 +57,8 @@ namespace WelreLio.NeuronViewer.Model
         /// </summary>
         public static Guid ComputeId(Guid brainId,
                                      BrainSettingKey key) =>
-                                                GuidUtils.CreateDeterministic(brainId,
-                                                            key.GetEnumValue().ToString());
+                                                WelreLio.Utilities.GuidHelper.Combine(brainId,
+                                                            WelreLio.Utilities.EnumHelper.GetValueName(key).ToString());
 
         //#####################################################################
         /// <summary>
