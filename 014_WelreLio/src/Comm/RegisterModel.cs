@@ -33,7 +33,7 @@ namespace WelreLio.Comm
         public Version ApplicationVersion { get; private set; }
 
         [JsonProperty(Required = Required.Always, PropertyName = "OsType")]
-        public Enums.OsType OsType { get; set; }
+        public OperatingSystemKind OsType { get; set; }
 
         [JsonProperty(Required = Required.Always, PropertyName = "OsVersion")]
         public string OsVersionString
@@ -98,10 +98,10 @@ namespace WelreLio.Comm
 
         public static string Encode(string plaintText)
         {
-            return Encryptor.Encrypt(plaintText, obfuscatedConstant);
+            return global::WelreLio.___xx_xxx_________xx_x__.StringCipher.Encrypt(plaintText, obfuscatedConstant);
         }
 
-        public static string BuildJsonMsg(Encryption_level encryptionLevel, string method, Uri uri, Guid sessionId, DateTimeOffset timestamp, string contractName)
+        public static string BuildJsonMsg(ApplicationInfo encryptionLevel, string method, Uri uri, Guid sessionId, DateTimeOffset timestamp, string contractName)
         {
             var requestId = Guid.NewGuid();
             var clientSideSignature = ComputeHmacSha256(requestId, method, uri, timestamp, contractName);
@@ -111,14 +111,14 @@ namespace WelreLio.Comm
                 RequestId = requestId,
                 SessionId = sessionId,
                 Mac = clientSideSignature,
-                MachineId = encryptionLevel.MachineId,
-                ApplicationVersion = encryptionLevel.ApplicationVersion,
-                OsType = encryptionLevel.OsType,
-                OsVersion = encryptionLevel.OsVersion,
-                OsDescription = encryptionLevel.OsDescription
+                MachineId = encryptionLevel.___x_x___x_x__xxxx_x_x__,
+                ApplicationVersion = encryptionLevel._x___xxx_xx_x_xx_x_x____,
+                OsType = encryptionLevel._x____x___xx__xx_xx_x_x,
+                OsVersion = encryptionLevel._xx__x___xxx_xx_xx__x_x,
+                OsDescription = encryptionLevel.__x____xxx__xx_______x_
             });
 
-            return Encryptor.EncryptMessage(json, obfuscatedConstant);
+            return global::WelreLio.___xx_xxx_________xx_x__.StringCipher.Encrypt(json, obfuscatedConstant);
         }
     }
 }
