@@ -8,7 +8,7 @@ using WelreLio.___x__xx_xx____x___x_xx_;
 using WelreLio.___x___________xx_x_xx._xxx_xx_x_xxx_xx_x___;
 using WelreLio._xx__x_x__xx_x___x_xx_;
 using WelreLio._xx__x_x__xx_x___x_xx_.___xx_x_x___xxxxxx_xx__;
-using WelreLio.___x__xx_xx____x___x_xx_._xx___x____xx_x_xx_xx___;
+using static WelreLio.___x__xx_xx____x___x_xx_._xx___x____xx_x_xx_xx___;
 using WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______;
 using WelreLio.___x___________xx_x_xx._xx_________xx__x___x___x;
 using WelreLio.___x__xx_xx____x___x_xx_.____x_xxxxx_x_x___x___x;

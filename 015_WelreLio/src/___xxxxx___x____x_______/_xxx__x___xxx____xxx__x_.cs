@@ -3,7 +3,7 @@ using Xwt;
 
 namespace WelreLio.___xxxxx___x____x_______
 {
-  public class _xxx__x___xxx____xxx__x_ : ___x____x_____x_xxxxxx_
+  public class _xxx__x___xxx____xxx__x_ : _xxx__xxx___xx___x_xxx
   {
     public _xxx__x___xxx____xxx__x_()
     {
@@ -12,28 +12,28 @@ namespace WelreLio.___xxxxx___x____x_______
 
     public void ____x_x_x__x_xx(string defaultButtonLabel, params string[] otherButtonLabels)
     {
-      __xxxx___x__xxx_x___xx = new __x__x__x___x______xxxx_(defaultButtonLabel);
+      _x__xx__xx___xx__xxxx_x_ = new _xxxx__xx_xx_x__x_x____x(defaultButtonLabel);
 
-      if (WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText || (WelreLio.WelreLio.Common.PlatformInfo.IsGtk && Environment.OSVersion.Version.Major >= 14))
+      if (global::WelreLio.Common.PlatformInfo.SupportsAccessibleText || (global::WelreLio.Common.PlatformInfo.IsGtk && Environment.OSVersion.Version.Major >= 14))
       {
-        __xxxx___x__xxx_x___xx.IsDefault = true;
+        _x__xx__xx___xx__xxxx_x_.IsDefault = true;
       }
 
-      __x_x_x_xxx_xxxx___xx___ = delegate()
+      ___xxx_x_xxx_x_x_x_xxxxx = delegate()
       {
-        ChooseButton(__xxxx___x__xxx_x___xx.Label);
+        ChooseButton(_x__xx__xx___xx__xxxx_x_.Label);
       };
 
-      __xxxx___x__xxx_x___xx.Clicked += (sender, e) =>
+      _x__xx__xx___xx__xxxx_x_.Clicked += (sender, e) =>
       {
-        ChooseButton(__xxxx___x__xxx_x___xx.Label);
+        ChooseButton(_x__xx__xx___xx__xxxx_x_.Label);
       };
 
       Button[] array = new Button[otherButtonLabels.Length];
 
       for (int i = 0; i < array.Length; i++)
       {
-        array[i] = new __x__x__x___x______xxxx_(otherButtonLabels[i]);
+        array[i] = new _xxxx__xx_xx_x__x_x____x(otherButtonLabels[i]);
 
         string buttonLabel = array[i].Label;
         array[i].Clicked += (sender, e) =>
@@ -41,7 +41,7 @@ namespace WelreLio.___xxxxx___x____x_______
           ChooseButton(buttonLabel);
         };
 
-        _xx___xx_x__xxx__xx____.Add(array[i]);
+        __xx_xxxxx_x___xx__xxx.Add(array[i]);
       }
     }
 
@@ -60,7 +60,7 @@ namespace WelreLio.___xxxxx___x____x_______
         return;
       }
 
-      _xxxxxxx_x__xx____x__xxx = label;
+      ___xx_xxx______xxx_xx_xx = label;
 
       Close();
     }

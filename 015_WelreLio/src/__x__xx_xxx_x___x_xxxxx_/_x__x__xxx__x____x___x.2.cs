@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using WelreLio.Core.Logging;
 using WelreLio.Model;
-using WelreLio.Platform;
+using static WelreLio.Platform;
 using WelreLio.UI;
 using WelreLio.__x__xx_xxx_x___x_xxxxx_.Commands;
 using Xwt;

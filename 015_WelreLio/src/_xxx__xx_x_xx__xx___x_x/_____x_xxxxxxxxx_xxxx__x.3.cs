@@ -5,7 +5,7 @@ using WelreLio._xxx______xxxxx_xx__xxx_;
 using WelreLio._xxx_x__xx_x_x_xx_xxxxx_;
 using WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx;
 using Xwt;
-using static WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x;
+using WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x;
 
 namespace WelreLio._xxx__xx_x_xx__xx___x_x
 {

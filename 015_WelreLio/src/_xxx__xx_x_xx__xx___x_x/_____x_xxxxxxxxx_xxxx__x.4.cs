@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using WelreLio._xxx_x__xx_x_x_xx_xxxxx_;
-using static WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x;
+using WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x;
 using WelreLio._x_xxx__xxxxxx_x_x_xx_;
 using Xwt;
 

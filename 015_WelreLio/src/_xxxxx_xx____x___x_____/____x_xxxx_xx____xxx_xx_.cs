@@ -13,7 +13,7 @@ using WelreLio._xxxxx_xx____x___x_____._xxxx__xxxx_x__xxx_;
 using WelreLio._xxxxxx__x_xxxxx__xxx__;
 using WelreLio.Core;
 using WelreLio.Core.Data;
-using WelreLio.Core.Utils;
+using static WelreLio.Core.Utils;
 using WelreLio.SkiaCommon;
 using WelreLio.Sys;
 using Xwt;
