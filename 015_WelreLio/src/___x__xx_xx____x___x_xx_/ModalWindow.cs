@@ -10,7 +10,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
 		public ModalWindow() : base()
 		{
-			_xxxxxxxx_xx__x___xx_x__._xx__x___x_x_xx___xxx__.______xxxxx_x_xxxx____xx( this );
+			global::WelreLio.Desktop.WindowStyling.Current.Apply( this );
 		}
 
 		protected override void OnShown()

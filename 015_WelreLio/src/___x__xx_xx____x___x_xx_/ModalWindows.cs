@@ -30,10 +30,10 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 		{
 			if (IsCancelKey( key ))
 			{
-				if (_xx_x_xxxx_xx_x_x___._x_xx__x_xxxx_xx___x___())
+				if (global::WelreLio.Desktop.PopupManager.CloseTopmost())
 					return true;
-				if (__x__xxx______x_x_x_____.__x___xxxxx_x__x______x != null)
-					__x__xxx______x_x_x_____.__x___xxxxx_x__x______x.____x_xxxx__x_xxxx_x____();
+				if (global::WelreLio.Desktop.OperationTracker.Current != null)
+					global::WelreLio.Desktop.OperationTracker.Current.Cancel();
 			}
 			if (openWindows.Count <= 0)
 				return false;
