@@ -30,13 +30,13 @@ public partial class LuceneSearcher : ISearcher, IDisposable
 
         var stopwatch = Stopwatch.StartNew();
 
-        var startMessage = _____x_x_xxxxxx_____xx("Ï×ËÃÌÖ¨ªô¸\u0097\u009B\u0082\u0092\u0090r-viC@^" + "\u0017M -!9\tH\t\u0019\u000F¤©", "Òb\\\u000BÊË\u0001") + searchText + _____x_x_xxxxxx_____xx("\u0092\u0099", "òc`ù~b2\u0081z×");
+        var startMessage = DecodeString("Ï×ËÃÌÖ¨ªô¸\u0097\u009B\u0082\u0092\u0090r-viC@^" + "\u0017M -!9\tH\t\u0019\u000F¤©", "Òb\\\u000BÊË\u0001") + searchText + DecodeString("\u0092\u0099", "òc`ù~b2\u0081z×");
 
-        _xx_xxxxxx_x_x__x__x_xxx.___x_x_x___xx_x_xxx___x_(_x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(startMessage, Array.Empty<object>()), 1643);
+        Log.Write(StringFormat.Format(startMessage, Array.Empty<object>()), 1643);
 
         logMessages.Add(startMessage);
 
-        logMessages.Add(_____x_x_xxxxxx_____xx("", "á~nv\u0016\u001CxM") + searchText + _____x_x_xxxxxx_____xx("ùØ", "\u0080¦dP\n\\\u001E"));
+        logMessages.Add(DecodeString("", "á~nv\u0016\u001CxM") + searchText + DecodeString("ùØ", "\u0080¦dP\n\\\u001E"));
 
         ScoreDoc searchAfter1 = null;
 
@@ -54,17 +54,17 @@ public partial class LuceneSearcher : ISearcher, IDisposable
 
         ScoreDoc searchAfter8 = null;
 
-        var documents = ________x_x__x___x__x_(searchText, pageSize, brain._x_x___xx_xx_xx_xxxx__, null, null, ref searchAfter1, ref searchAfter2, ref searchAfter3, ref searchAfter4, ref searchAfter5, ref searchAfter6, ref searchAfter7, ref searchAfter8, logMessages, searchMode, false, cancellationTokenSource, (List<Document> docs) =>
+        var documents = SearchDocuments(searchText, pageSize, brain._x_x___xx_xx_xx_xxxx__, null, null, ref searchAfter1, ref searchAfter2, ref searchAfter3, ref searchAfter4, ref searchAfter5, ref searchAfter6, ref searchAfter7, ref searchAfter8, logMessages, searchMode, false, cancellationTokenSource, (List<Document> docs) =>
         {
             docs = _x__xx____x_x_x___xx_xx_(results, docs);
 
-            var searchMessage = _____x_x_xxxxxx_____xx("|3?&>\u000C\u001DP\u0015\u000CäåýºÒÍÎÄÞ¬ë´¶\u0095\u0089\u008AÕ\u0091kyw9DHMF\u001C*$q", "/\u0007\tq\u008Bô\u00AD") + $"{stopwatch.ElapsedMilliseconds}" + _____x_x_xxxxxx_____xx("\u0086ÀÇ\u009Bµ\u00A0¤¿þ", " ¬þÚnß\u00866") + $"{docs.Count}" + _____x_x_xxxxxx_____xx("K\0\u001Cóòâáï\u008D", "");
+            var searchMessage = DecodeString("|3?&>\u000C\u001DP\u0015\u000CäåýºÒÍÎÄÞ¬ë´¶\u0095\u0089\u008AÕ\u0091kyw9DHMF\u001C*$q", "/\u0007\tq\u008Bô\u00AD") + $"{stopwatch.ElapsedMilliseconds}" + DecodeString("\u0086ÀÇ\u009Bµ\u00A0¤¿þ", " ¬þÚnß\u00866") + $"{docs.Count}" + DecodeString("K\0\u001Cóòâáï\u008D", "");
 
             logMessages.Add(searchMessage);
 
             var converted = _xxxxx__xx____xx__x_xxx_(brain, docs, maxResults - results.Count, cancellationTokenSource, thoughtsOnly, resultsCallback, includeForgotten);
 
-            var resultMessage = _____x_x_xxxxxx_____xx("S~V]YYYe/&(\u0013\r\u0001\u0002]æùóðÎ\u0087ÝÐÝ±©¹ø\u00AD\u0083\u009E\u0081\u0097wy1{pK]X^6,4w7\u000BL", "TÑ}p\u00089a\u0010{&'í") + $"{stopwatch.ElapsedMilliseconds}" + _____x_x_xxxxxx_____xx("¸òÕ\u008DÃÒ¶¡ð", "®\u000B\u009DA5?Éêðj[®") + $"{converted.Count}" + _____x_x_xxxxxx_____xx("#xtkjJYG\u0015", "óü~SN");
+            var resultMessage = DecodeString("S~V]YYYe/&(\u0013\r\u0001\u0002]æùóðÎ\u0087ÝÐÝ±©¹ø\u00AD\u0083\u009E\u0081\u0097wy1{pK]X^6,4w7\u000BL", "TÑ}p\u00089a\u0010{&'í") + $"{stopwatch.ElapsedMilliseconds}" + DecodeString("¸òÕ\u008DÃÒ¶¡ð", "®\u000B\u009DA5?Éêðj[®") + $"{converted.Count}" + DecodeString("#xtkjJYG\u0015", "óü~SN");
 
             logMessages.Add(resultMessage);
 
@@ -85,17 +85,17 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                 break;
             }
 
-            documents = ________x_x__x___x__x_(searchText, pageSize, brain._x_x___xx_xx_xx_xxxx__, null, null, ref searchAfter1, ref searchAfter2, ref searchAfter3, ref searchAfter4, ref searchAfter5, ref searchAfter6, ref searchAfter7, ref searchAfter8, logMessages, searchMode, false, cancellationTokenSource, (List<Document> docs) =>
+            documents = SearchDocuments(searchText, pageSize, brain._x_x___xx_xx_xx_xxxx__, null, null, ref searchAfter1, ref searchAfter2, ref searchAfter3, ref searchAfter4, ref searchAfter5, ref searchAfter6, ref searchAfter7, ref searchAfter8, logMessages, searchMode, false, cancellationTokenSource, (List<Document> docs) =>
             {
                 docs = _x__xx____x_x_x___xx_xx_(results, docs);
 
-                var searchMessage = _____x_x_xxxxxx_____xx("|3?&>\u000C\u001DP\u0015\u000CäåýºÒÍÎÄÞ¬ë´¶\u0095\u0089\u008AÕ\u0091kyw9DHMF\u001C*$q", "") + $"{stopwatch.ElapsedMilliseconds}" + _____x_x_xxxxxx_____xx("\"dc7iLX[\u001A", "¡¢}@\u0086)ë\u008A;") + $"{docs.Count}" + _____x_x_xxxxxx_____xx("K\0\u001Cóòâáï\u008D", "");
+                var searchMessage = DecodeString("|3?&>\u000C\u001DP\u0015\u000CäåýºÒÍÎÄÞ¬ë´¶\u0095\u0089\u008AÕ\u0091kyw9DHMF\u001C*$q", "") + $"{stopwatch.ElapsedMilliseconds}" + DecodeString("\"dc7iLX[\u001A", "¡¢}@\u0086)ë\u008A;") + $"{docs.Count}" + DecodeString("K\0\u001Cóòâáï\u008D", "");
 
                 logMessages.Add(searchMessage);
 
                 var converted = _xxxxx__xx____xx__x_xxx_(brain, docs, maxResults - results.Count, cancellationTokenSource, thoughtsOnly, resultsCallback, includeForgotten);
 
-                var resultMessage = _____x_x_xxxxxx_____xx("ðÛ±¸º´\u0086È\u0082\u0099\u008F`,poSZJXId) 8\t\tN\u0006\u0019âøòð¿ÔÈÇÎ®½£÷½\u008A\u0081\u0083\u0096g}us>LB\u0013", "?§|T¥»\u0083\u00AD") + $"{stopwatch.ElapsedMilliseconds}" + _____x_x_xxxxxx_____xx("", "ÔK\u000B«Ú9ÞY") + $"{converted.Count}" + _____x_x_xxxxxx_____xx("#xtkjJYG\u0015", "O¶\u001Dß\"4áÇ¯\u0004+wWz\u001BÉ");
+                var resultMessage = DecodeString("ðÛ±¸º´\u0086È\u0082\u0099\u008F`,poSZJXId) 8\t\tN\u0006\u0019âøòð¿ÔÈÇÎ®½£÷½\u008A\u0081\u0083\u0096g}us>LB\u0013", "?§|T¥»\u0083\u00AD") + $"{stopwatch.ElapsedMilliseconds}" + DecodeString("", "ÔK\u000B«Ú9ÞY") + $"{converted.Count}" + DecodeString("#xtkjJYG\u0015", "O¶\u001Dß\"4áÇ¯\u0004+wWz\u001BÉ");
 
                 logMessages.Add(resultMessage);
 
@@ -123,14 +123,14 @@ public partial class LuceneSearcher : ISearcher, IDisposable
 
             var document = documents[index];
 
-            Enum.TryParse(document.Get(_xx__x_x_x_xxxx_xxx), out ____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx entityType);
+            Enum.TryParse(document.Get(DocumentKindField), out ____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx entityType);
 
             switch (entityType)
             {
                 case ____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx.Thought:
 
                     var thought = brain
-                        ._xxxxxxx___x_x_xx___xx__(new Guid(document.Get(___x___xxx______x_xxx__))).Thought;
+                        ._xxxxxxx___x_x_xx___xx__(new Guid(document.Get(IdField))).Thought;
 
                     if (thought == null || (excludeForgotten && thought.ForgottenDateTime != null))
                     {
@@ -151,7 +151,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                     }
 
                     var link = brain
-                        ._____xx__xx_xx_xxxx_xxx_(new Guid(document.Get(___x___xxx______x_xxx__)), true).Link;
+                        ._____xx__xx_xx_xxxx_xxx_(new Guid(document.Get(IdField)), true).Link;
 
                     if (link == null)
                     {
@@ -184,7 +184,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                     }
 
                     var thing = brain
-                        .____xxxx_xxx_x___x_xxx_x(new Guid(document.Get(___x___xxx______x_xxx__)));
+                        .____xxxx_xxx_x___x_xxx_x(new Guid(document.Get(IdField)));
 
                     if (thing == null)
                     {
@@ -219,7 +219,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                     }
 
                     var calendarEvent = brain
-                        .__xx_____xxxxx_xx___xxxx(new Guid(document.Get(___x___xxx______x_xxx__))).CalendarEvent;
+                        .__xx_____xxxxx_xx___xxxx(new Guid(document.Get(IdField))).CalendarEvent;
 
                     if (calendarEvent == null)
                     {
@@ -247,7 +247,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
 
                 default:
                     if (!thoughtsOnly)
-                        throw new Exception(_____x_x_xxxxxx_____xx("(êîêéÅÄÚÐØã¯¿¬¶\u0092\u0094Ô\u008Fzzt8vH\rG^#;3?~\u0017\t" + "\0\u000Fíü¡", "ô\u0018§È,Á+øgië"));
+                        throw new Exception(DecodeString("(êîêéÅÄÚÐØã¯¿¬¶\u0092\u0094Ô\u008Fzzt8vH\rG^#;3?~\u0017\t" + "\0\u000Fíü¡", "ô\u0018§È,Á+øgië"));
                     break;
             }
 

@@ -37,18 +37,18 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
 
         var totalWatch = Stopwatch.StartNew();
 
-        string startMessage = _____x_x_xxxxxx_____xx("eI%9&0\u000E\0N", "×aË1ØK\u0003\u009E³")
-            + (alternate ? _____x_x_xxxxxx_____xx("", "11V¨}ya×") : _____x_x_xxxxxx_____xx("µvaue", ""))
-            + _____x_x_xxxxxx_____xx("", "7\u0012I\u0094ÛUU")
+        string startMessage = DecodeString("eI%9&0\u000E\0N", "×aË1ØK\u0003\u009E³")
+            + (alternate ? DecodeString("", "11V¨}ya×") : DecodeString("µvaue", ""))
+            + DecodeString("", "7\u0012I\u0094ÛUU")
             + keyword
-            + _____x_x_xxxxxx_____xx("Ð×", "¢\u001A¿v");
-        _xx_xxxxxx_x_x__x__x_xxx.___x_x_x___xx_x_xxx___x_(_x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(startMessage), 1854);
+            + DecodeString("Ð×", "¢\u001A¿v");
+        Log.Write(StringFormat.Format(startMessage), 1854);
         logs.Add(startMessage);
-        logs.Add(_____x_x_xxxxxx_____xx("u", "")
-            + (alternate ? _____x_x_xxxxxx_____xx("", "ì\u0008°1lü") : _____x_x_xxxxxx_____xx("1ñäöè", ""))
-            + _____x_x_xxxxxx_____xx("", "CxX9\u00A0È\u008B_a")
+        logs.Add(DecodeString("u", "")
+            + (alternate ? DecodeString("", "ì\u0008°1lü") : DecodeString("1ñäöè", ""))
+            + DecodeString("", "CxX9\u00A0È\u008B_a")
             + keyword
-            + _____x_x_xxxxxx_____xx("\u0018{", "\u0088xCõ\u0081¾XHPJ1éò("));
+            + DecodeString("\u0018{", "\u0088xCõ\u0081¾XHPJ1éò("));
 
         ScoreDoc? cursor1 = null;
         ScoreDoc? cursor2 = null;
@@ -61,28 +61,28 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
 
         var hitCounts = new Dictionary<Guid, int>();
 
-        List<Document> documents = ________x_x__x___x__x_(keyword, fetchCount, null, excludedIds, includedIds
+        List<Document> documents = SearchDocuments(keyword, fetchCount, null, excludedIds, includedIds
             , ref cursor1, ref cursor2, ref cursor3, ref cursor4, ref cursor5, ref cursor6, ref cursor7, ref cursor8
             , logs, searchMode, alternate, cancellation
             , docs => {
                 docs = _x__xx____x_x_x___xx_xx_(results, docs);
-                string fetchedMessage = (alternate ? _____x_x_xxxxxx_____xx("±½\u00ADº´\u0087", "\tå\u0094>\u0015âÊ") : _____x_x_xxxxxx_____xx("uU@JD", "Î\u0001\u00164¼w½1"))
-                    + _____x_x_xxxxxx_____xx("è\u00AD¤¼\u008D\u0085\u0081Ùrmnd~L\u000BTV5)*u8\u000C\t\u0002X\u0016è\u00AD", "")
+                string fetchedMessage = (alternate ? DecodeString("±½\u00ADº´\u0087", "\tå\u0094>\u0015âÊ") : DecodeString("uU@JD", "Î\u0001\u00164¼w½1"))
+                    + DecodeString("è\u00AD¤¼\u008D\u0085\u0081Ùrmnd~L\u000BTV5)*u8\u000C\t\u0002X\u0016è\u00AD", "")
                     + totalWatch.ElapsedMilliseconds
-                    + _____x_x_xxxxxx_____xx("\u008AÜË\u009F±¤\u00A0³Â", "j\u001EÖK\u0006p{¿Ò")
+                    + DecodeString("\u008AÜË\u009F±¤\u00A0³Â", "j\u001EÖK\u0006p{¿Ò")
                     + docs.Count
-                    + _____x_x_xxxxxx_____xx("\u0002[UDK)8 t", "");
+                    + DecodeString("\u0002[UDK)8 t", "");
                 logs.Add(fetchedMessage);
 
                 var converted = _xxx___x_xx___xx_x_x____(keyword, docs, pageSize - results.Count, brainId, ref hitCounts, cancellation, onResults, matchOnly, filterFlag);
 
-                string convertedMessage = _____x_x_xxxxxx_____xx("", "JAgU\u0004AÐ\u0092Z")
-                    + (alternate ? _____x_x_xxxxxx_____xx("BL\"+'6", "") : _____x_x_xxxxxx_____xx("\u0002\0\u0013çû", "\u0093Øþ\u0002ò×"))
-                    + _____x_x_xxxxxx_____xx("", "")
+                string convertedMessage = DecodeString("", "JAgU\u0004AÐ\u0092Z")
+                    + (alternate ? DecodeString("BL\"+'6", "") : DecodeString("\u0002\0\u0013çû", "\u0093Øþ\u0002ò×"))
+                    + DecodeString("", "")
                     + totalWatch.ElapsedMilliseconds
-                    + _____x_x_xxxxxx_____xx("\u0003GB\u0018H/9<{", "\u0010\u0015Ý 7è¹üê¹û\u0090D")
+                    + DecodeString("\u0003GB\u0018H/9<{", "\u0010\u0015Ý 7è¹üê¹û\u0090D")
                     + converted.Count
-                    + _____x_x_xxxxxx_____xx("", "'$ôx÷$-#xjÞP");
+                    + DecodeString("", "'$ôx÷$-#xjÞP");
                 logs.Add(convertedMessage);
 
                 results.AddRange(converted);
@@ -106,28 +106,28 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
             includedIds?.RemoveAll(id => saturatedIds.Contains(id));
 
             // 继续拿取
-            documents = ________x_x__x___x__x_(keyword, fetchCount, null, excludedIds, includedIds
+            documents = SearchDocuments(keyword, fetchCount, null, excludedIds, includedIds
                 , ref cursor1, ref cursor2, ref cursor3, ref cursor4, ref cursor5, ref cursor6, ref cursor7, ref cursor8
                 , logs, searchMode, alternate, cancellation
                 , docs => {
                     docs = _x__xx____x_x_x___xx_xx_(results, docs);
-                    string fetchedMessage = (alternate ? _____x_x_xxxxxx_____xx("¶¸¶·\u008B\u008A", "xî\u008BÓ¨î\u0084") : _____x_x_xxxxxx_____xx("-=82,", "G8,\u0096V>¸\u007F"))
-                        + _____x_x_xxxxxx_____xx("x=\u0014\u000C\u001D\u0015ñ©ãòÿ×ÏÛ\u009A§§º¸¹Ä\u0086\u009D\u008Bd(ky~W\u000B[W`", "}²1öÞ\u001C{EJÛ\u0086B¶sR")
+                    string fetchedMessage = (alternate ? DecodeString("¶¸¶·\u008B\u008A", "xî\u008BÓ¨î\u0084") : DecodeString("-=82,", "G8,\u0096V>¸\u007F"))
+                        + DecodeString("x=\u0014\u000C\u001D\u0015ñ©ãòÿ×ÏÛ\u009A§§º¸¹Ä\u0086\u009D\u008Bd(ky~W\u000B[W`", "}²1öÞ\u001C{EJÛ\u0086B¶sR")
                         + totalWatch.ElapsedMilliseconds
-                        + _____x_x_xxxxxx_____xx("\u0012T3g9<(\u000BJ", "Ìú\u0008bè¸¿")
+                        + DecodeString("\u0012T3g9<(\u000BJ", "Ìú\u0008bè¸¿")
                         + docs.Count
-                        + _____x_x_xxxxxx_____xx("c84+*\n\u0019\u0007U", "£ÛuN¶±Ò");
+                        + DecodeString("c84+*\n\u0019\u0007U", "£ÛuN¶±Ò");
                     logs.Add(fetchedMessage);
 
                     var converted = _xxx___x_xx___xx_x_x____(keyword, docs, pageSize - results.Count, brainId, ref hitCounts, cancellation, onResults, matchOnly, filterFlag);
 
-                    string convertedMessage = _____x_x_xxxxxx_____xx("", "yÅ\u0093\u0015Ë¬P")
-                        + (alternate ? _____x_x_xxxxxx_____xx("", "XóÇÑßå\u000EvS") : _____x_x_xxxxxx_____xx("", "R\u00AD\u000BVvÂ}¥W¼a"))
-                        + _____x_x_xxxxxx_____xx("", "xr\u009D+Zk\u00A0\u009BXF")
+                    string convertedMessage = DecodeString("", "yÅ\u0093\u0015Ë¬P")
+                        + (alternate ? DecodeString("", "XóÇÑßå\u000EvS") : DecodeString("", "R\u00AD\u000BVvÂ}¥W¼a"))
+                        + DecodeString("", "xr\u009D+Zk\u00A0\u009BXF")
                         + totalWatch.ElapsedMilliseconds
-                        + _____x_x_xxxxxx_____xx("\n\\K\u001F1$ 3B", "")
+                        + DecodeString("\n\\K\u001F1$ 3B", "")
                         + converted.Count
-                        + _____x_x_xxxxxx_____xx("¸íÃÞÁ×¶ºþ", "");
+                        + DecodeString("¸íÃÞÁ×¶ºþ", "");
                     logs.Add(convertedMessage);
 
                     results.AddRange(converted);
@@ -148,10 +148,10 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
 
         List<_x__x__xx_____xx_xxx____> results = [];
 
-        string message = _____x_x_xxxxxx_____xx("~@Z0=53~\u0002\t\u0007\u000Eèæè¶øÜß×Ë®¦¢õ¾\u0091\u008B\u0098\u0096s'}p}QIY\u0018M#>!7\u0016\u001AP\u0011\u000Cêá³þÎËÚÛØª¿¡ù\u0097\u008E\u009A\u009DÜ", "MnU\u001CÄ?\\Yhâ?")
+        string message = DecodeString("~@Z0=53~\u0002\t\u0007\u000Eèæè¶øÜß×Ë®¦¢õ¾\u0091\u008B\u0098\u0096s'}p}QIY\u0018M#>!7\u0016\u001AP\u0011\u000Cêá³þÎËÚÛØª¿¡ù\u0097\u008E\u009A\u009DÜ", "MnU\u001CÄ?\\Yhâ?")
             + documents.Count
-            + _____x_x_xxxxxx_____xx("\u008EÇÙ°¿½¬¬È", "\u0001Ù_t\u0007?PYö8Ê\u0088a");
-        _xx_xxxxxx_x_x__x__x_xxx.___x_x_x___xx_x_xxx___x_(_x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(message), 1936);
+            + DecodeString("\u008EÇÙ°¿½¬¬È", "\u0001Ù_t\u0007?PYö8Ê\u0088a");
+        Log.Write(StringFormat.Format(message), 1936);
 
         var taken = 0;
 
@@ -161,28 +161,28 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
 
             var document = documents[index];
 
-            _ = Enum.TryParse(document.Get(_xx__x_x_x_xxxx_xxx), out __xx_xxxx_x_x___xx__xxxx kind);
+            _ = Enum.TryParse(document.Get(DocumentKindField), out __xx_xxxx_x_x___xx__xxxx kind);
             if (matchOnly && kind != (__xx_xxxx_x_x___xx__xxxx)2) {
                 continue;
             }
 
             var item = new __xxx_x_xx___xxx__xx____();
 
-            item._x___xx__xx__xxx_xxx___x = new Guid(document.Get(___xxx_x_x__xx_xxxxx));
+            item._x___xx__xx__xxx_xxx___x = new Guid(document.Get(BrainIdField));
             item.__xx__x____xx_____xxx_ = kind;
 
-            _ = Enum.TryParse(document.Get(_xxxx_xx__xx_xx_x_x__x__), out ______x___x_x__x__x__x level);
+            _ = Enum.TryParse(document.Get(AccessTypeField), out ______x___x_x__x__x__x level);
             item.__x_x_xx_xxxx_x_xxxx_x = level;
 
             if (kind == (__xx_xxxx_x_x___xx__xxxx)4) {
-                item.__xxxx____x_x_xx_x__xx_ = new Guid(document.Get(_xx_x_____xxx__xxxx__xx));
-                item._xx_x____x_x__xx_x__x___ = new Guid(document.Get(___x___xxx______x_xxx__));
+                item.__xxxx____x_x_xx_x__xx_ = new Guid(document.Get(OwnerIdField));
+                item._xx_x____x_x__xx_x__x___ = new Guid(document.Get(IdField));
             }
             else if (kind == (__xx_xxxx_x_x___xx__xxxx)3) {
-                item.__xxxx____x_x_xx_x__xx_ = new Guid(document.Get(___x___xxx______x_xxx__));
+                item.__xxxx____x_x_xx_x__xx_ = new Guid(document.Get(IdField));
             }
             else {
-                item.__xxxx____x_x_xx_x__xx_ = new Guid(document.Get(___x___xxx______x_xxx__));
+                item.__xxxx____x_x_xx_x__xx_ = new Guid(document.Get(IdField));
             }
             pending.Add(item);
 

@@ -74,7 +74,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                             }
                             catch (Exception ex)
                             {
-                                _xx_xxxxxx_x_x__x__x_xxx.___xx_____xx__xx_x_xx_x_(_x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(ex.Message), 2442);
+                                Log.Error(StringFormat.Format(ex.Message), 2442);
                             }
                             if (nodeData != null && nodeData.__x_xxx______xxxx______x.Count > 0)
                             {
@@ -88,22 +88,22 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                             }
                         }, _xx_xxx__x___x_xxx_);
                         if (_xx_xxx__x___x_xxx_.IsCancellationRequested) return;
-                        _xx_xxxxxx_x_x__x__x_xxx._x__xxx___xx_xxx_x__xx_x(_x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
-                            _____x_x_xxxxxx_____xx("Yyz@T\u0013x3)&8}", "") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
-                            _____x_x_xxxxxx_____xx("°±ßðÒ\u008D", "") + $"{_x_xx__x___x_x__xx__x_}" +
-                            _____x_x_xxxxxx_____xx("", "") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
-                            _____x_x_xxxxxx_____xx("", "²\u0085«Dl\u009EÃ!xÊÛè0ct\u0095")), 2461);
+                        Log.Info(StringFormat.Format(
+                            DecodeString("Yyz@T\u0013x3)&8}", "") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
+                            DecodeString("°±ßðÒ\u008D", "") + $"{_x_xx__x___x_x__xx__x_}" +
+                            DecodeString("", "") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
+                            DecodeString("", "²\u0085«Dl\u009EÃ!xÊÛè0ct\u0095")), 2461);
 
                         _xx_xx__x__x_xxxx_xx_x_.____x_x__x__xxxx_x__x(______x_x_xx__x_x______x._x___xx_xx_x__xxxxxxxx__, (__x___x_x_xxx_x_xx_x node) =>
                         {
                             _xx_xx__x__x_xxxx_xx_x_._x__xx_x__x_xx_xx_xxx(node, _xxxxx_x_x__xx_x__x__, ref __x_xx_x_xx_____x____x__);
                         }, _xx_xxx__x___x_xxx_);
                         if (_xx_xxx__x___x_xxx_.IsCancellationRequested) return;
-                        _xx_xxxxxx_x_x__x__x_xxx._x__xxx___xx_xxx_x__xx_x(_x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
-                            _____x_x_xxxxxx_____xx("", "\u0010¸\u000FËw^¼ò°âoA\u0086") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
-                            _____x_x_xxxxxx_____xx("", "·$«\tC\u0094Ø¨(7") + $"{__x_xx_x_xx_____x____x__}" +
-                            _____x_x_xxxxxx_____xx("k&1\u000F\u0012\t\u001D\u0008ðªøö¿ÄßÕÒ¬é", "M:ë×´éÅ\u0011\r]") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
-                            _____x_x_xxxxxx_____xx("\u0080ÓÁ\u0095Õ\u00AD®´\u00A0ñ", "")), 2497);
+                        Log.Info(StringFormat.Format(
+                            DecodeString("", "\u0010¸\u000FËw^¼ò°âoA\u0086") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
+                            DecodeString("", "·$«\tC\u0094Ø¨(7") + $"{__x_xx_x_xx_____x____x__}" +
+                            DecodeString("k&1\u000F\u0012\t\u001D\u0008ðªøö¿ÄßÕÒ¬é", "M:ë×´éÅ\u0011\r]") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
+                            DecodeString("\u0080ÓÁ\u0095Õ\u00AD®´\u00A0ñ", "")), 2497);
                     }
 
                     if (!skipEntryPass)
@@ -129,11 +129,11 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                             }
                         }, _xx_xxx__x___x_xxx_);
                         if (_xx_xxx__x___x_xxx_.IsCancellationRequested) return;
-                        _xx_xxxxxx_x_x__x__x_xxx._x__xxx___xx_xxx_x__xx_x(_x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
-                            _____x_x_xxxxxx_____xx("_s@NJ\u0019\u00025/<2C", "-x\tg®Íþ$h") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
-                            _____x_x_xxxxxx_____xx("qr\u0015\t\t\u0005U\u0015íîôàöÈÊ\u0094Ø\u00AD¤\u00A0»»\u0091\u0089ÝÚCmtrz\u0005", "") + $"{_____x__x_xxxx_x__}" +
-                            _____x_x_xxxxxx_____xx("", "åä(¸á\u0095)¢\u001A") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
-                            _____x_x_xxxxxx_____xx("", "")), 2536);
+                        Log.Info(StringFormat.Format(
+                            DecodeString("_s@NJ\u0019\u00025/<2C", "-x\tg®Íþ$h") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
+                            DecodeString("qr\u0015\t\t\u0005U\u0015íîôàöÈÊ\u0094Ø\u00AD¤\u00A0»»\u0091\u0089ÝÚCmtrz\u0005", "") + $"{_____x__x_xxxx_x__}" +
+                            DecodeString("", "åä(¸á\u0095)¢\u001A") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
+                            DecodeString("", "")), 2536);
                     }
 
                     _xx_xx__x__x_xxxx_xx_x_.___x___xxx_xxx___xxx__x_(______x_x_xx__x_x______x.___x__x_xxxxx_xx_xx_xx_x, (_x_x____x_x_xxx____xxxx item) =>
@@ -152,11 +152,11 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                         }
                     }, _xx_xxx__x___x_xxx_);
                     if (_xx_xxx__x___x_xxx_.IsCancellationRequested) return;
-                    _xx_xxxxxx_x_x__x__x_xxx._x__xxx___xx_xxx_x__xx_x(_x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
-                        _____x_x_xxxxxx_____xx("", ";¯1*¬s¦") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
-                        _____x_x_xxxxxx_____xx("", "G \u000BÔÛ|0Á\u009An") + $"{___xxx_xxxx_x_x_xxx_____}" +
-                        _____x_x_xxxxxx_____xx("", "") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
-                        _____x_x_xxxxxx_____xx("", "Êd«\u0087tCO")), 2570);
+                    Log.Info(StringFormat.Format(
+                        DecodeString("", ";¯1*¬s¦") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
+                        DecodeString("", "G \u000BÔÛ|0Á\u009An") + $"{___xxx_xxxx_x_x_xxx_____}" +
+                        DecodeString("", "") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
+                        DecodeString("", "Êd«\u0087tCO")), 2570);
 
                     hc.__x__x__x_xx_xx_xxx___();
                     hc._xxxxx_xx___xx_______x_x.______x_xxx____x___x(_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__, 14);
@@ -166,19 +166,19 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                     _x_x__xx__x_xxx_xxxx__xx?.Invoke(_x___x__x__x_xxxx_____x, __x_xx_x_xx_____x____x__, _____x__x_xxxx_x__, __x_x_xxxxxx_xxx___x_);
                     hc.__x_xx_xx__x__xx_x_x_x_++;
 
-                    _xx_xxxxxx_x_x__x__x_xxx.___x_x_x___xx_x_xxx___x_(_x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
+                    Log.Write(StringFormat.Format(
                         $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
-                        _____x_x_xxxxxx_____xx("ÌÝG~rsO\u0008fXY!3;7\u0007G\r\u001A\u0011óæôìúÂ\u008DÝÕâ", "") + $"{_xx_xxxxx_x_x_x__x.ElapsedMilliseconds}" +
-                        _____x_x_xxxxxx_____xx("·óÖ\u0082", "Û°\u000Fûáæ$a")), 2590);
+                        DecodeString("ÌÝG~rsO\u0008fXY!3;7\u0007G\r\u001A\u0011óæôìúÂ\u008DÝÕâ", "") + $"{_xx_xxxxx_x_x_x__x.ElapsedMilliseconds}" +
+                        DecodeString("·óÖ\u0082", "Û°\u000Fûáæ$a")), 2590);
                 }
                 catch (Exception _xx__xxxx_xx_xxx__)
                 {
-                    _xx__xxxx__x_xxxxx__ = _____x_x_xxxxxx_____xx("SoVD@\u00197/'99C\u0003\u001F\u001C\u001Aþäúü\u0082ËÂÖ×«ìñ", "") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
-                        _____x_x_xxxxxx_____xx("ÂÉÎ°\u0084gnbmIH@\u000F\u001C", "\\è5f") + _xx__xxxx_xx_xxx__.Message;
+                    _xx__xxxx__x_xxxxx__ = DecodeString("SoVD@\u00197/'99C\u0003\u001F\u001C\u001Aþäúü\u0082ËÂÖ×«ìñ", "") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
+                        DecodeString("ÂÉÎ°\u0084gnbmIH@\u000F\u001C", "\\è5f") + _xx__xxxx_xx_xxx__.Message;
                     hc._x___x_x____x__xx_______.Add(_xx__xxxx__x_xxxxx__);
-                    _xx_xxxxxx_x_x__x__x_xxx.___xx_____xx__xx_x_xx_x_(_x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
-                        _____x_x_xxxxxx_____xx("", "") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
-                        _____x_x_xxxxxx_____xx("|KL6\u0002âíÿâôËÅ\u0088\u0099", "") + $"{_xx__xxxx_xx_xxx__}"), 2595);
+                    Log.Error(StringFormat.Format(
+                        DecodeString("", "") + $"{_xx_xx__x__x_xxxx_xx_x_._x_x___xx_xx_xx_xxxx__}" +
+                        DecodeString("|KL6\u0002âíÿâôËÅ\u0088\u0099", "") + $"{_xx__xxxx_xx_xxx__}"), 2595);
                 }
             }
             finally
@@ -189,7 +189,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                 {
                     _xx_x_x__xx_x_x____x__xx?.Invoke(_x___x__x__x_xxxx_____x, !string.IsNullOrEmpty(_xx__xxxx__x_xxxxx__)
                     ? _xx__xxxx__x_xxxxx__
-                    : _____x_x_xxxxxx_____xx("J|9EU\\ZNc%2;*\u0014\u0008\u0010[íû°þðÁÉËÓ¯¯ï¡¼\u0097Ë\u0091\u0098okjzqAO\u0012X.#n<2\u0007\u000F\tX\u0012çô´õÍÝ\u0090ÕÛå¯¼·\u0091\u0084\u008A\u0082\u0098+", ""));
+                    : DecodeString("J|9EU\\ZNc%2;*\u0014\u0008\u0010[íû°þðÁÉËÓ¯¯ï¡¼\u0097Ë\u0091\u0098okjzqAO\u0012X.#n<2\u0007\u000F\tX\u0012çô´õÍÝ\u0090ÕÛå¯¼·\u0091\u0084\u008A\u0082\u0098+", ""));
                 }
                 _xx_xx__x__x_xxxx_xx_x_._xx__x_xx__x_xxx_xxx__x_(false);
             }
