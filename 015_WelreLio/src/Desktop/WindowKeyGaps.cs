@@ -56,6 +56,7 @@ namespace WelreLio.Desktop
         }
     }
 
+    // Stand-in for the front ends' native window look: the headless toolkit draws none.
     public class WindowStyling
     {
         public static WindowStyling Current { get; } = new WindowStyling();
