@@ -39,7 +39,7 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
         [JsonIgnore]
         public System.Version ApplicationVersion { get; private set; }
         [JsonProperty(Required = Required.Always, PropertyName = "OsType")]
-        public __xx___x_x_xx_xxx_______._xx____xx_xx____xx_x__ OsType { get; set; }
+        public OperatingSystemKind OsType { get; set; }
         static string Decode(string encoded, string key)
         {
             char seed = (char)(key[0]
@@ -94,10 +94,10 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
         }
         public static string Decrypt(string payload)
         {
-            return _xx_xx_xxx_xx_x_x___xx__._x_x_x_x_xx____xxxx__x_x(payload, EncryptionKey);
+            return global::WelreLio.___xx_xxx_________xx_x__.StringCipher.Decrypt(payload, EncryptionKey);
         }
         public static string BuildHeader(
-            _x__xxxxxxxx_xxxxxx___x_ environment, string method,
+            ApplicationInfo environment, string method,
             Uri uri, System.Guid sessionId,
             System.DateTimeOffset timestamp, string body
         )
@@ -106,16 +106,16 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
             string mac = ComputeMac(
                 requestId, method, uri, timestamp, body
             );
-            return _xx_xx_xxx_xx_x_x___xx__._x__x__xxxxx___x____x(JsonConvert.SerializeObject(new SmRequestHeader()
+            return global::WelreLio.___xx_xxx_________xx_x__.StringCipher.Encrypt(JsonConvert.SerializeObject(new SmRequestHeader()
             {
                 RequestId = requestId,
                 SessionId = sessionId,
                 Mac = mac,
-                MachineId = environment._x____x__xxxxxx_x___x__x,
-                ApplicationVersion = environment.___x__xxxx__xxx_x__xx___,
-                OsType = environment._x__xxx____xx___x___x__x,
-                OsVersion = environment.__x_x_x_xx_xxxx__x__x_xx,
-                OsDescription = environment._xx_xx___xxxx__xxxxx_x_x,
+                MachineId = environment.___x_x___x_x__xxxx_x_x__,
+                ApplicationVersion = environment._x___xxx_xx_x_xx_x_x____,
+                OsType = environment._x____x___xx__xx_xx_x_x,
+                OsVersion = environment._xx__x___xxx_xx_xx__x_x,
+                OsDescription = environment.__x____xxx__xx_______x_,
             }), EncryptionKey);
         }
     }
