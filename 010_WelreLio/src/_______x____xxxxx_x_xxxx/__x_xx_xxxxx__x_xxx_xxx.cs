@@ -35,13 +35,13 @@ public class __x_xx_xxxxx__x_xxx_xxx
         set;
     }
 
-    public __xxxxx_xxx___xx__x_x_xx _x____x_xx_xxx___x_x_xxx
+    public WelreLio.Client.EntityQuery _x____x_xx_xxx___x_x_xxx
     {
         get;
         set;
     }
 
-    public __x_xxxxx____xxxx_x_xx_._x__x_xxx___xxx____x_x ___x_xx__xxx_x________x
+    public WelreLio.Client.SyncJobType ___x_xx__xxx_x________x
     {
         get;
         set;

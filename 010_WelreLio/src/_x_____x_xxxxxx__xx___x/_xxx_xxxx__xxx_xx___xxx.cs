@@ -10,9 +10,9 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
 
         public bool _xxxxxxx_x_x__x_xx_xxx         { get; set; }
         public bool _x____x_x_x_x_xx_xx__         { get; set; }
-        public _xxx_x__xx_x_x_xx_xxxxx_.__xx__xxxxxx_x_xx_xxx__x._x________x_x_x_xxxxx _xxx_x__xxxxxxxxxxxx___        { get; set; }
+        public WelreLio.Client.EntityQuery _xxx_x__xxxxxxxxxxxx___        { get; set; }
 
-        public _xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._xx__xxxxx_xxx_xxxx_xx__ _xxxx__x_____xxx_x__xx        { get; set; }
+        public WelreLio.Client.SyncJobType _xxxx__x_____xxx_x__xx        { get; set; }
 
         public bool __xxxxxx_x_x__xx___x_x_                         { get; set; }
     }

@@ -15,9 +15,9 @@ public class _xxxx__x_xx_xxx__xxx_x
 
     public bool ___x__xxx__x_x_xxxx_xxx { get; set; }
 
-    public _xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______._xx___xxx____xxx_x___x__ ____x___x_xxx__x_x_xxx_x { get; set; }
+    public WelreLio.Client.EntityQuery ____x___x_xxx__x_x_xxx_x { get; set; }
 
-    public _xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x._x_xx__x_x___xxx____xxx_ _x________xxxxxx_xx__xxx { get; set; }
+    public WelreLio.Client.SyncJobType _x________xxxxxx_xx__xxx { get; set; }
 
     public bool _x__xx__x_________xx_x { get; set; }
 }

@@ -6,8 +6,8 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
         public bool _x_xxx_xx_____x__x___x { get; set; }
         public bool _xx____xx___xxxxx__xx_x_ { get; set; }
         public bool ___x__xxx___x__x_x_xx_xx { get; set; }
-        public WelreLio._x__x__xx_______xxxxx__x._x____x_x_xxxx_x_x_x__x_._xxx_x_xx_x_x_____x__ _xxxx____x___xx_x_x_x___ { get; set; }
-        public WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_.___x___x__x__xx____xxx__ _x__x__xxx__xx_xx____xx_ { get; set; }
+        public WelreLio.Client.EntityQuery _xxxx____x___xx_x_x_x___ { get; set; }
+        public WelreLio.Client.SyncJobType _x__x__xxx__xx_xx____xx_ { get; set; }
         public bool _xxx_x_xxxxx__xxxxx_x_x { get; set; }
     }
 }

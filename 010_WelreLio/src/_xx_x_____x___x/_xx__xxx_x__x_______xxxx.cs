@@ -14,9 +14,9 @@ namespace WelreLio._xx_x_____x___x
 
         public bool _xx_xx_xx__xxxx_xx_x_ { get; set; }
 
-        public _x_xx__x_x_x_xx_______x_.__xxxx_xx__xx___x_xx_xxx ___x__xxx__xx__xxxx_x_xx { get; set; }
+        public WelreLio.Client.EntityQuery ___x__xxx__xx__xxxx_x_xx { get; set; }
         
-        public __xxxx___x_xx___x_xx_xx_.__xx_x____xx_x___xx_x __xx____x__x___xx__x__ { get; set; }
+        public WelreLio.Client.SyncJobType __xx____x__x___xx__x__ { get; set; }
 
         public bool __x__x___xxxxxx_x____x__ { get; set; }
     }

@@ -10,16 +10,16 @@ namespace WelreLio._xx_x_____x___x.___xxxxxxx___x__x_x__ {
     public class __xxxx_x_xx__x__x_x___xx : EventArgs {
 		public Guid FirstId { get; }
 		public Guid SecondId { get; }
-		public _____xxxxxxx_xx_xxxxxxx_ Kind { get; }
+		public WelreLio.Client.ClientSyncJobStatus Kind { get; }
 		public int FirstValue { get; }
-		public _xxx_______x______x___x Setting { get; }
+		public WelreLio.Client.NotificationProgressIndicator Setting { get; }
 		public int SecondValue { get; }
-		public __xx_x____xx_x___xx_x Detail { get; }
+		public WelreLio.Client.SyncJobType Detail { get; }
 
 		/// <summary>
 		/// Arguments are stored unchecked; empty Guids and negative values pass through as given.
 		/// </summary>
-		public __xxxx_x_xx__x__x_x___xx(Guid firstId, Guid secondId, _____xxxxxxx_xx_xxxxxxx_ kind, int firstValue, _xxx_______x______x___x setting, int secondValue, __xx_x____xx_x___xx_x detail) {
+		public __xxxx_x_xx__x__x_x___xx(Guid firstId, Guid secondId, WelreLio.Client.ClientSyncJobStatus kind, int firstValue, WelreLio.Client.NotificationProgressIndicator setting, int secondValue, WelreLio.Client.SyncJobType detail) {
 			FirstId = firstId;
 			SecondId = secondId;
 			Kind = kind;
