@@ -18,7 +18,7 @@ namespace WelreLio.___xx__xxx____xx_xxx___._xxx_xxxx__xx_x_x_____x_
         {
             if (_hasRun)
             {
-                _auditWriter.RaiseAlert(WelreLio.Client.Localization.GetText(Decode("©\u0095\u008FbC\u007FlzA_]O;g\u00114*\u000C\u0003\u001D;íúê÷ùÝû×Ë¦¨¼¸¹\u0087¾\u0098\u008Clb", "1÷»\tV\u0016\u001B2*"), 0, false), WelreLio.Client.Localization.GetText(Decode("èÒÎ\u00A0\u0081¡¢¸\u0083\u0099\u009B\u008Dx&NuiMD\\x,5+48\u001A:\u0014\n\u0019éÿùþÆíÕÄÝ·¥£®\u0088\u0087\u0081", "¿Ä\u001D\u000B ~4ïUÅ"), 0, false));
+                _auditWriter.RaiseAlert(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("©\u0095\u008FbC\u007FlzA_]O;g\u00114*\u000C\u0003\u001D;íúê÷ùÝû×Ë¦¨¼¸¹\u0087¾\u0098\u008Clb", "1÷»\tV\u0016\u001B2*"), 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("èÒÎ\u00A0\u0081¡¢¸\u0083\u0099\u009B\u008Dx&NuiMD\\x,5+48\u001A:\u0014\n\u0019éÿùþÆíÕÄÝ·¥£®\u0088\u0087\u0081", "¿Ä\u001D\u000B ~4ïUÅ"), 0, false));
                 return;
             }
 
