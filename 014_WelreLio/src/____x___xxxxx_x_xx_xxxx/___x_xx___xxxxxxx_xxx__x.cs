@@ -104,7 +104,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
 
         public static ___x_xx___xxxxxxx_xxx__x ____xx_x_x_x_______xxxxx(string name, Version version, WelreLio.Core.ClientKind userAgent, WelreLio.Core.Model.ClientPlatform deviceType, Version osVersion, string osName)
         {
-            var installId = WelreLio.__xxxx_x__xx_x_xx_x_x___.___xxx____xxx_xxx_xx_xx.__xx___x_xxxx_xxxxx_x_x_(AppId, name);
+            var installId = WelreLio.Sys.GuidUtility.Create(AppId, name);
 
             return new ___x_xx___xxxxxxx_xxx__x(name, installId, version, userAgent, deviceType, osVersion, osName);
         }

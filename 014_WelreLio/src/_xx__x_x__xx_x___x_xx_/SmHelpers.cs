@@ -182,7 +182,7 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
                         return SmHelpers.SmContentKind.FirstCustom;
                     else if (HasLinkSuffix(item.__xxx_xxxx__x____))
                         return SmHelpers.SmContentKind.Link;
-                    else if (!_x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__ && IsKnownSite(item.__xxx_xxxx__x____))
+                    else if (!WelreLio.Core.ClientInfo.IsWindows && IsKnownSite(item.__xxx_xxxx__x____))
                         return SmHelpers.SmContentKind.KnownSite;
                     else if (IsExcluded(item.__xxx_xxxx__x____))
                         return SmHelpers.SmContentKind.None;

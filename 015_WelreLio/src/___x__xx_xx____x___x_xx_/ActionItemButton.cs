@@ -126,7 +126,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         {
             base.OnBoundsChanged();
 
-            var padding = WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx
+            var padding = WelreLio.Core.ClientInfo.IsMacOs
                 ? 5
                 : 2;
             var childBounds = Bounds.Inflate(-padding, -padding);

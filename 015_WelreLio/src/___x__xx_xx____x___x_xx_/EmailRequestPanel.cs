@@ -49,7 +49,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             this.PackStart(backLink, true);
 
             _emailEntry.SetFocus();
-            if (_x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx)
+            if (WelreLio.Core.ClientInfo.IsMacOs)
             {
                 submitButton.KeyReleased += OnSubmitButtonKeyReleased;
             }

@@ -144,7 +144,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                                         Decode("", "Ù\t\u0088é&{"),
                                         0, false));
             __x_xxx__x_x__x____x_._x______x__x_xxxx_____x(closeButton, exportButton, openButton);
-            if (WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx)
+            if (WelreLio.Core.ClientInfo.IsMacOs)
             {
                 hbButtons.PackEnd(exportButton);
                 hbButtons.PackEnd(closeButton);
@@ -270,7 +270,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         {
             selectedExporter = exporters[formatList.SelectedRow];
             var fileExtensions = new System.Collections.Generic.List<string>();
-            var fileExtension = WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx
+            var fileExtension = WelreLio.Core.ClientInfo.IsMacOs
                                     ? selectedExporter.___x___x_x_x__x_xx__xx
                                     : Decode("ùô", "§\u008C?`ºðúRæ") + selectedExporter.___x___x_x_x__x_xx__xx;
             fileExtensions.Add(fileExtension);

@@ -161,7 +161,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             {
                 var cancel = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("+\u0005\u0003\nêâ½ÙÀÆÌÓÑ", ""), 0, false);
                 string answer;
-                if (_x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx)
+                if (WelreLio.Core.ClientInfo.IsMacOs)
                     answer = _xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx._xx_xx__x_x_xx_x_x___x_x(
                         global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", ""), 0, false),
                         global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("XuoI_@\u007F+(<89K;\u0012\u0008ïááñÔÉÛÝË´®\u00A0²\u0088\u008C¯\u0089\u0091ssg{{aXPQQ", "i¯g\u0090¾ß\u008B/§_"),
@@ -318,7 +318,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         private void WriteImportLog(List<Model._xxx___x____x_> items, string path)
         {
             var log = new StringBuilder();
-            var suffix = _x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__ ? Decode("-èæëùê×", "¹\u008CPã$ö") : Decode("vCJ\u007Fd", "\u0097üí\u0098X");
+            var suffix = WelreLio.Core.ClientInfo.IsWindows ? Decode("-èæëùê×", "¹\u008CPã$ö") : Decode("vCJ\u007Fd", "\u0097üí\u0098X");
 
             log.Append(Decode("ePZ\u0004?52\u000CI", "") + Assembly.GetEntryAssembly().GetName().Version?.ToString() + Decode("r", "¤gRóü") + suffix + Decode("ÎØÜ", "àh×Í·òÞ") + _x__x___xxxxxx__x_xxxxxx._xxx_x_x_x_xxx______x_ + Environment.NewLine);
             log.Append(DateTime.UtcNow.ToString(Decode("ãØÑÖ\u009Bð\u0089æ¶½À¯¦Ï\u0091i1aj", " ÃÕàg")) + Environment.NewLine);
@@ -366,7 +366,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             var patterns = new List<string>();
             foreach (var extension in this._selectedImporter._xxx__xx__x__x___xxx__x_)
             {
-                var pattern = _x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx
+                var pattern = WelreLio.Core.ClientInfo.IsMacOs
                     ? extension : Decode("hg", "\\\u00ADñF¢=\u000Bh*d\u0098v\u0019") + extension;
 
                 patterns.Add(pattern);
@@ -635,7 +635,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
             this._pathEntry = new _x__xxx_x_xx_xx____xx_x { PlaceholderText = DecodeText("", "WåHHªdi\u0087½E") };
 
-            if (_x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx)
+            if (WelreLio.Core.ClientInfo.IsMacOs)
             {
                 this._pathEntry.MarginTop = 5;
                 this._pathEntry.MarginBottom = 7;
@@ -668,7 +668,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
             this._closeButton.Clicked += this.OnCloseClicked;
 
-            if (_x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx)
+            if (WelreLio.Core.ClientInfo.IsMacOs)
             {
                 buttons.PackEnd(this._importButton);
                 buttons.PackEnd(this._selectButton);

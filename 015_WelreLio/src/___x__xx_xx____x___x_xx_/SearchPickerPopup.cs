@@ -247,7 +247,7 @@ public class SearchPickerPopup : _xx_x_x_x______x_xx_x {
         nextButton.Sensitive = results.__x__x___x_xxx__xx_x__x_ > offset + results.___xx__x_x__x__xxxx_xx;
     }
 
-    readonly static int AnchorGap = WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx ? 5 : 10;
+    readonly static int AnchorGap = WelreLio.Core.ClientInfo.IsMacOs ? 5 : 10;
     readonly static string DefaultTemplate = Unscramble("ÜøìÀÁ\u0093Ó±»º»ý\u0080\u0084\u009E\u0096s(|\u007Fi\u0004J_\\4kn63\r\u0019\u0014\u001B\u000Bãùáé\u0082ÈÔÞÎ¬¿°³\u008F\u008FÏ\u0093\u0091lx?:RMK\u0016Y+k70\u0015\u0014\u0003\u001A\u0018£þôõïÉß\u0094Ò¬ª¹³·\u0081\u0099\u009D\u008E\"|d7rDN\\H$h*\"}\0\u0004\u001E\u0016òâ®øýÄÄÐ\u0098Þª¤¥®\u0083ÇÐ", "Eñ\u0001XüX¾½")
         + Unscramble("¥\u0087\u0083\u0099\u008F%\u007Fv~\u0001^F@X693y\t\u0017\u001D\0\u0011£ääöü\u0086ÌØÒ³¼µ£þ\u0087\u0085\u0091\u009Flmez>@BZWoh\u00068}\t\n\u0001\ná§úðñÓÅÃ\u0098Ñ£®ô½\u0087\u009C\u0097\u009E\u009Fr#4UWGS\u0017_)%\"/\u0004\u001CO\u0014\u0014æîüýÕÊ\u008EÐÒª§ñ¾¾\u0085\u0084\u0098\u0092pcb8xTLBR&(~w\u0010\u000C\u001F\u001FZïýáõ½ÉÂ\u0092Ð°´»¸ü\u0085\u008B\u0084\u009Bie{f<UCEYZf,82\u0013\u001C\u0015\u0003^ëéðºÔÄÃ×Ð§¤\u00A0©\u0085\u0095À", "");
     static string Unscramble(string text, string key) {
@@ -288,7 +288,7 @@ public class SearchPickerPopup : _xx_x_x_x______x_xx_x {
         _xx_x_x_x______x_xx_x._xx_x__xxxx__x_xx_x__xx(
             context
             , bounds
-            , WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx ? 5f : 0f
+            , WelreLio.Core.ClientInfo.IsMacOs ? 5f : 0f
             , ___xx__x_x____x___x_x__._x____xx___x_xx_xxxxx__x
             , placement
         );

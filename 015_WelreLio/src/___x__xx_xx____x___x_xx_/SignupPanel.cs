@@ -25,7 +25,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         {
             _host = host;
 
-            HeightRequest = _x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__ ? 310 : 270;
+            HeightRequest = WelreLio.Core.ClientInfo.IsWindows ? 310 : 270;
             WidthRequest = 260;
 
             _firstNameEntry = new _x__xxx_x_xx_xx____xx_x()
@@ -121,7 +121,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
             _confirmPasswordEntry.KeyReleased += OnConfirmPasswordKeyReleased;
 
-            if (_x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx)
+            if (WelreLio.Core.ClientInfo.IsMacOs)
             {
                 signupButton.KeyReleased += OnSignupButtonKeyReleased;
             }

@@ -107,7 +107,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
             BuildLabels();
 
-            if (WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__)
+            if (WelreLio.Core.ClientInfo.IsWindows)
             {
                 testWidget = _xxxxxxxx_xx__x___xx_x__._xx__x___x_x_xx___xxx__.____x_xxxxx__x______x(this, out testView);
                 rootCanvas.AddChild(testWidget, new Xwt.Rectangle(Width - TestWidgetSize - 1, Height - TestWidgetSize - 1, TestWidgetSize, TestWidgetSize));

@@ -37,7 +37,7 @@ public class WebSearchDialog : ___xxx_xxxxxxxx_x_x_
         _x___x__xxxxxx_xxx__(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0080œŸ@Ž", "«;ë\u0088:\u0097êe¯ù9î\u00A0"), 0, false), () => { Close(); });
 
         settingsButton = new __x__x____x___xxx_x____x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("&Htvqh.vkb$", "ÆÇMöW\u0093ö\u007FO7í±"), 0, false));
-        if (WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__)
+        if (WelreLio.Core.ClientInfo.IsWindows)
             FitButtonWidth(settingsButton);
         settingsButton.Clicked += (sender, e) =>
         {

@@ -130,7 +130,7 @@ public class WelcomeDialog : __x_xxx__x_x__x____x_
 
     public static void OpenInfoPage()
     {
-        string edition = WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__ ? Decode("Y^WWR<UOJT!/", "êÂ}¸") : Decode("Ò§®\u009B\u0088", "]\\)TYbà¥");
+        string edition = WelreLio.Core.ClientInfo.IsWindows ? Decode("Y^WWR<UOJT!/", "êÂ}¸") : Decode("Ò§®\u009B\u0088", "]\\)TYbà¥");
     
         string url = BaseAddress +    
                      Decode("©îËÞÀÚ¥ú", "_³P¨2¾ôá") +

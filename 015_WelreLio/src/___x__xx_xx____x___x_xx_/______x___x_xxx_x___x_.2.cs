@@ -179,7 +179,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 					nameLabel.Text = tag.__x_xx__x____xx_xxx__x_;
 				}
 				nameLabel.MarginLeft = 16 * (depth);
-				if (_xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx)
+				if (WelreLio.Core.ClientInfo.IsMacOs)
 				{
 					nameLabel.ButtonPressed += OnButtonPressed;
 				}

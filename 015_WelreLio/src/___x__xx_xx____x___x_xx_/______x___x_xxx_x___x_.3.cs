@@ -91,7 +91,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                     optionsButton._xxxxx__xx_x__x_x___x__ += (_, __) =>
                     {
                         Xwt.Menu menu = __xxx_x______xx_x__x____._x_xxx_x__xx_xx_xx_x_x_x(optionsButton);
-                        if (WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__)
+                        if (WelreLio.Core.ClientInfo.IsWindows)
                         {
                             optionsButton.____x_x_xx______x____xx = true;
                             menu.Closed += (__1, __2) =>

@@ -272,8 +272,8 @@ public class ___x__xxx_xxxxxx_xx_____ : _xx_x_x_x______x_xx_x
 
 	private void BuildLayout()
 	{
-		base.Height = (WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__ ? 424 : 432) + 20;
-		base.Width = (WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__ ? 590 : 570) + 20;
+		base.Height = (WelreLio.Core.ClientInfo.IsWindows ? 424 : 432) + 20;
+		base.Width = (WelreLio.Core.ClientInfo.IsWindows ? 590 : 570) + 20;
 		cellSize = thumbnailSize + cellPadding * 2;
 		Canvas canvas = new Canvas();
 		base.Content = canvas;
@@ -333,7 +333,7 @@ public class ___x__xxx_xxxxxx_xx_____ : _xx_x_x_x______x_xx_x
 		categoryList = new _xxxxx_______x_xx__x__xx
 		{
 			ExpandVertical = true,
-			HeightRequest = (WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__ ? 315 : 315)
+			HeightRequest = (WelreLio.Core.ClientInfo.IsWindows ? 315 : 315)
 		};
 		vBox.PackStart(categoryList);
 		scrollView = new _x_xxxx_x_x__xxxx_x___x

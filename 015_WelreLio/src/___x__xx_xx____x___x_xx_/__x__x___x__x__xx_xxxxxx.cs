@@ -122,7 +122,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
             _sizeList = new _xxxxx_______x_xx__x__xx {
                 WidthRequest = 150,
-                HeightRequest = _x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx ? 74 : 77
+                HeightRequest = WelreLio.Core.ClientInfo.IsMacOs ? 74 : 77
             };
             _sizeList.Items.Insert(0, _____xx___xx_xx_xx_xxx.__xx_xx___x___x_x_x_x_[2], global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("aERV./a\u00182\u0010\u000E\u0001-èâãð²ðÃËÝó§¿³¾", "~U\u008EÂÈi"), 0, false));
             _sizeList.Items.Insert(0, _____xx___xx_xx_xx_xxx.__xx_xx___x___x_x_x_x_[1], global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("áÅÒÖ®¯á\u0098²\u0090\u008E\u0081\u00ADimbs3wBH\\\r\"*<)\u000E", ""), 0, false));
@@ -178,7 +178,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
         private void OnMenuButtonClicked(object sender, EventArgs e) {
             _menu = __xxx_x______xx_x__x____.__x___x_xx__xxx_x_xx____(_menuButton);
-            if (_x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__)
+            if (WelreLio.Core.ClientInfo.IsWindows)
             {
                 _menuButton.____x_x_xx______x____xx = true;
                 _menuOpen = true;
@@ -235,7 +235,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             container.PackStart(row);
 
             row.ButtonReleased += CreateColorButtonHandler(colorButton, slot);
-            if (_x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx)
+            if (WelreLio.Core.ClientInfo.IsMacOs)
             {
                 colorButton.ButtonReleased += CreateColorButtonHandler(colorButton, slot);
                 label.ButtonReleased += CreateColorButtonHandler(colorButton, slot);
@@ -377,7 +377,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
         private void OnViewContextMenu(object sender, __x_xx__x__x_xxxxx__x_x_ e) {
             e.__xxx___x_x_x_x__xxx_xxx = true;
-            if (_x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__ && _menuClosedAt > DateTime.UtcNow)
+            if (WelreLio.Core.ClientInfo.IsWindows && _menuClosedAt > DateTime.UtcNow)
             {
                 return;
             }
@@ -595,7 +595,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 menu.Items.Add(checkItem);
             }
 
-            if (_x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__)
+            if (WelreLio.Core.ClientInfo.IsWindows)
             {
                 _menuOpen = true;
                 menu.Closed += (closedSender, closedArgs) => {

@@ -355,7 +355,7 @@ public partial class __xxx_x______xx_x__x____
                     menuItem.SubMenu.Opening += (sender, args) =>
                     {
                         __xxx_x__x_xxx_xx____x__(submenuId);
-                        if (WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__)
+                        if (WelreLio.Core.ClientInfo.IsWindows)
                         {
                             _x__x___xxxxxx__x_xxxxxx._xxxx_x_xxx_x_x_x____x__(250, () =>
                             {

@@ -489,7 +489,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
 		public static Xwt.Menu _xxxxxx_x_xx___x_____xx(__x__xxx______x_x_x_____ window)
 		{
-			if (window != null && window.___xx__xxx_xxxxxxxx__x_ == true && WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__ == true)
+			if (window != null && window.___xx__xxx_xxxxxxxx__x_ == true && WelreLio.Core.ClientInfo.IsWindows == true)
 			{
 				window.MainMenu = null;
 				return null;

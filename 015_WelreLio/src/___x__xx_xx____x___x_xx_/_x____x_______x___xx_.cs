@@ -119,7 +119,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                     var name = Path.GetFileName(entry);
 
                     Image icon = null;
-                    if (WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx)
+                    if (WelreLio.Core.ClientInfo.IsMacOs)
                     {
                         icon = _xxxxxxxx_xx__x___xx_x__.__xx_xxx_xx_____x_x__xx._x__xx_xx__x_xx__x__xxxx(entry, null);
                     }
@@ -158,7 +158,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 int row = _listStore.AddRow();
                 try
                 {
-                    if (!_listFilled && !WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx)
+                    if (!_listFilled && !WelreLio.Core.ClientInfo.IsMacOs)
                     {
                         item._xxx____xx__xxx__xx_____ = _xxxxxxxx_xx__x___xx_x__.__xx_xxx_xx_____x_x__xx._x__xx_xx__x_xx__x__xxxx(item.___x_xxxx__x_xxxx_xx___x, null);
                     }

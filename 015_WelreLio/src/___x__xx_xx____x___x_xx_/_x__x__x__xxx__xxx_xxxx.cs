@@ -167,7 +167,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 return true;
             }
 
-            if (_xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx)
+            if (WelreLio.Core.ClientInfo.IsMacOs)
             {
                 if (args.Button == PointerButton.Left && ((Keyboard.CurrentModifiers & ModifierKeys.Control) != 0))
                 {

@@ -64,7 +64,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_ {
                 } else if (IsThoughtGenerationInProgress && key.ConsoleKey == ConsoleKey.Escape) {
                     __xx_xxxx______xxx___x?.Cancel();
                 } else if (__x__xxx______x_x_x_____._xxxxx__xxx_xx___x___x_._x_x_x_x__x__x_x__x__xx_._xxxxxxx___x__xxxxx_x__x) {
-                    if (key.ConsoleKey == ConsoleKey.Spacebar && (!_x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx || (modifiers & ~(KeyboardKeyModifiers.Control | KeyboardKeyModifiers.Shift)) == 0)) {
+                    if (key.ConsoleKey == ConsoleKey.Spacebar && (!WelreLio.Core.ClientInfo.IsMacOs || (modifiers & ~(KeyboardKeyModifiers.Control | KeyboardKeyModifiers.Shift)) == 0)) {
                         handled = true;
                     } else if (key.ConsoleKey == ConsoleKey.Escape && modifiers == KeyboardKeyModifiers.None && !__x__xxx______x_x_x_____.__x___xxxxx_x__x______x._____x____xx__x__xxxxx_) {
                         if (__x__xxx______x_x_x_____._xxxxx__xxx_xx___x___x_.___xx__xxx_xxxxxxxx__x_) {

@@ -33,7 +33,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
         public _x___xxxx___xx__x_xx_xxx._xxx_x__x____x__x___x__x _____x____xx_____x__xxxx { get; private set; }
 
-        private int _platformPadding = _xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx ? 6 : 0;
+        private int _platformPadding = WelreLio.Core.ClientInfo.IsMacOs ? 6 : 0;
 
 
         public _x_x__x___x_xxxxxxxx__(_x_xxxxxxxxx______x_x__ host, bool acceptReturn, bool alternatePrompt, bool wide) : base(host)

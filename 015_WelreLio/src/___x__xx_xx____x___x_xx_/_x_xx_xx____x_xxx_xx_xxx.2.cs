@@ -123,7 +123,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         }
         private bool _x_x_xxxx____xx_xxx_xx(WelreLio._xx__x_x__xx_x___x_xx_.____x____x_xxxxxxxxx_xx page)
         {
-            if (!WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx
+            if (!WelreLio.Core.ClientInfo.IsMacOs
                 || !_xxxxxxxx_xx__x___xx_x__._x_xxx_xx_xx_xxx___x__x_._x_xxx_xxxxxx__xxxx_x)
             {
                 return false;

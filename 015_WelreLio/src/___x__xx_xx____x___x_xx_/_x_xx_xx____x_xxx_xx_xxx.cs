@@ -305,7 +305,7 @@ public partial class _x_xx_xx____x_xxx_xx_xxx : VBox, IIxlerioNotesEditor
     {
         get
         {
-            return _x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx;
+            return WelreLio.Core.ClientInfo.IsMacOs;
         }
     }
 
@@ -354,7 +354,7 @@ public partial class _x_xx_xx____x_xxx_xx_xxx : VBox, IIxlerioNotesEditor
         _x_xx____x____xxx_x____x = new _xxx_____x_____xx_xxx_(this, locked);
         _x_xx____x____xxx_x____x._x__x_x_x_xx__xxxx__xx_ = true;
 
-        __xx__xx_xx_x__xxx__x = new _____xxxx___xx__xx___x__((_x____x_xx_____xx_xx_x_)brain, _xxxxxxxx_xx__x___xx_x__.___xxx_____x_x___x_xxxxx.__xxx_xx_xx_x_xxxxx__xxx<____x__xx___x_____xx>(), _x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx);
+        __xx__xx_xx_x__xxx__x = new _____xxxx___xx__xx___x__((_x____x_xx_____xx_xx_x_)brain, _xxxxxxxx_xx__x___xx_x__.___xxx_____x_x___x_xxxxx.__xxx_xx_xx_x_xxxxx__xxx<____x__xx___x_____xx>(), WelreLio.Core.ClientInfo.IsMacOs);
         ____x__x_xxxx______x_xxx._x_xxxx__xx_xx___xxxxxx_ = __xx__xx_xx_x__xxx__x;
 
         // No spacing, so the header sits directly against the editor.
@@ -474,7 +474,7 @@ public partial class _x_xx_xx____x_xxx_xx_xxx : VBox, IIxlerioNotesEditor
     {
         // Under this setting the clipboard bytes arrive wrapped and must be unwrapped before
         // parsing.
-        if (_x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__)
+        if (WelreLio.Core.ClientInfo.IsWindows)
         {
             data = ReadSerializedByteArray(data);
         }

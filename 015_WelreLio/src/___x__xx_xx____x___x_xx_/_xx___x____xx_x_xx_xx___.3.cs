@@ -250,7 +250,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         private ComboBox CreateComboBox()
         {
             ComboBox comboBox = new _x__x_xx_x__x_xxx_____x_();
-            if (WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__)
+            if (WelreLio.Core.ClientInfo.IsWindows)
                 comboBox.MarginTop = comboBox.MarginBottom = 2.0;
             return comboBox;
         }

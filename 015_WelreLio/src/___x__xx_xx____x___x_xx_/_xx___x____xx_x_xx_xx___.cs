@@ -167,7 +167,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 != _xxxxxxxx_xx__x___xx_x__._x_xxx_xx_xx_xxx___x__x_.____xx_xx_x_x___x__xxxx
                 || ____x____x_x__x__xx_xx__
                 != _xxxxxxxx_xx__x___xx_x__._x_xxx_xx_xx_xxx___x__x_.__x_xxx__x__x__xx__xx__
-                || (_xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx
+                || (WelreLio.Core.ClientInfo.IsMacOs
                 && _x__x_____x_x_xxxxx_x___
                 != _xxxxxxxx_xx__x___xx_x__._x_xxx_xx_xx_xxx___x__x_.__xxx_x__xxxx____xxx_x)
                 || ____xxx__x_xx_x_xx_x_x

@@ -264,7 +264,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_ {
             base.OnBoundsChanged( );
             if (_x___x__xx_xx_xxx_x_xx__._x_x_xxx______xx____xx_x( this )) {
                 titleLabel!.WidthRequest = Math.Max( 0,
-                    ScreenBounds.Width - ( _x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__ ? 190 : 150 ) );
+                    ScreenBounds.Width - ( WelreLio.Core.ClientInfo.IsWindows ? 190 : 150 ) );
             }
         }
 

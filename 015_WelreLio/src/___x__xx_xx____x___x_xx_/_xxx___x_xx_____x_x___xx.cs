@@ -32,7 +32,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
         internal _xxx___x_xx_____x_x___xx(System.Boolean singleButton, System.Guid id)
         {
-            Xwt.Box mainBox = new Xwt.VBox() { Spacing = WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__ ? 5 : 0 };
+            Xwt.Box mainBox = new Xwt.VBox() { Spacing = WelreLio.Core.ClientInfo.IsWindows ? 5 : 0 };
             _introLabel = new ___xx__x_xx__xxxx__x() { Wrap = Xwt.WrapMode.Word, Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÝíÔÂÆ\u0095\u0090¬\u00A0¸¬\u0091¼\u0081\u009FrhbrzrCFV%\u0004&=80\u0004!\u0011áõë", ""), 0, false), MarginBottom = 10 };
             _enableCheckBox = new __x__xxx___x__xxxxxx__x_() { State = _xxxxxxxx_xx__x___xx_x__._x_xxx_x_xx_x_x___xxxx_ ? Xwt.CheckBoxState.Off : Xwt.CheckBoxState.On, Label = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("rL7#!t8\r\u001C?*ëþþýìÎÅÐè¬\u0099´¶»", ""), 0, false), MarginBottom = 10 };
             _commentLabel = new ___xx__x_xx__xxxx__x() { Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÈæéÍÛ\u009EãÛ©\u00A0\u0086©¶\u0080\u008E\u0082¤jyD\u007FSMkYT*,", "å\u009C%å@ç\t"), 0, false), MarginLeft = 20, MarginBottom = 5 };
@@ -41,7 +41,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             Xwt.Box idBox = new Xwt.HBox() { MarginLeft = 20 };
             _idCaptionLabel = new ___xx__x_xx__xxxx__x() { Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("Dz}yo\nyWI/5:\u001C8", ""), 0, false) };
             _idLabel = new ___xx__x_xx__xxxx__x(id.ToString());
-            _copyButton = new __x__x____x___xxx_x____x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÓïÖÄÀ\u0097\u0083¨¾¬", ""), 0, false)) { MarginTop = WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx ? 4 : 0 };
+            _copyButton = new __x__x____x___xxx_x____x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÓïÖÄÀ\u0097\u0083¨¾¬", ""), 0, false)) { MarginTop = WelreLio.Core.ClientInfo.IsMacOs ? 4 : 0 };
             _copyButton.Clicked += (sender, e) =>
             {
                 Xwt.Clipboard.SetText(id.ToString());

@@ -501,7 +501,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                                           __xx_xx__xxxxx__xx___x__.EndAfter;
             _endDatePicker.Sensitive = _recurrence.___xxxxx__xx_xxx_xxxx___ ==
                                        __xx_xx__xxxxx__xx___x__.EndBy;
-            Height = _x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__
+            Height = WelreLio.Core.ClientInfo.IsWindows
                 ? height - PlatformHeightAdjustment
                 : height;
 

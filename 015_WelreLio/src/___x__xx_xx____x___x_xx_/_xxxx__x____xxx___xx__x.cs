@@ -140,7 +140,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 MinHeight = 24.0,
                 MarginLeft = 2.0
             };
-            if (WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx)
+            if (WelreLio.Core.ClientInfo.IsMacOs)
             {
                 ((Widget)_scopeButton).MarginTop = 4.0;
                 ((Widget)_scopeButton).MarginBottom = 4.0;
@@ -153,7 +153,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 MinWidth = 24.0,
                 MinHeight = 24.0
             };
-            if (WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx)
+            if (WelreLio.Core.ClientInfo.IsMacOs)
             {
                 ((Widget)_tagFilterButton).MarginTop = 4.0;
                 ((Widget)_tagFilterButton).MarginBottom = 4.0;
@@ -166,7 +166,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 MarginTop = 4.0,
                 MarginBottom = 4.0
             };
-            if (WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx)
+            if (WelreLio.Core.ClientInfo.IsMacOs)
             {
                 ((Widget)_sortComboBox).WidthRequest = 130.0;
             }
@@ -188,7 +188,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 MinHeight = 24.0,
                 ___x__xx______xx_xx___x_ = true
             };
-            if (WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx)
+            if (WelreLio.Core.ClientInfo.IsMacOs)
             {
                 ((Widget)_menuButton).MarginTop = 4.0;
                 ((Widget)_menuButton).MarginBottom = 4.0;
@@ -419,7 +419,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         private void OnMenuButtonClicked(object sender, EventArgs e)
         {
             Menu menu = __xxx_x______xx_x__x____._xx_x___x_x__xx_x__xx__x(_menuButton);
-            if (WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__)
+            if (WelreLio.Core.ClientInfo.IsWindows)
             {
                 _menuButton.____x_x_xx______x____xx = true;
                 menu.Closed += delegate

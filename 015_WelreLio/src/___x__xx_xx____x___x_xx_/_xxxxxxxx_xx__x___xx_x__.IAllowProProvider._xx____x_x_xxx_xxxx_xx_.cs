@@ -177,7 +177,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         flag = _xx_____xx_xx_xxx__xx___;
       }
       var window = new _xx_x__x__x____________(project);
-      if (WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx)
+      if (WelreLio.Core.ClientInfo.IsMacOs)
       {
         var menu = __xxx_x______xx_x__x____._xxxxxx_x_xx___x_____xx(null);
         ((Window)window).MainMenu = menu;
@@ -236,7 +236,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             "ÍÈÂìÇÝª¤ÿ\u009Cº\u0095\u0086\u0080\u0094s$Sj~OCp^1\"$8.", "±7p@jo°ö*ò"));
 
     private static readonly int __xxxx_x_xx_x____x_xxxx = 
-      WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__ ? 50 : 100;
+      WelreLio.Core.ClientInfo.IsWindows ? 50 : 100;
     private static Version _x__x_x___x_x_x_x_x_x__x = 
       new Version(10, 0, 56, 0);
     private static readonly DateTime _xxx_xx_xxxxx_xx___ =

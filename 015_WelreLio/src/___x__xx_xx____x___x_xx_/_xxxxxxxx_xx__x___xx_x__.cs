@@ -383,7 +383,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 				____x_x__xxx_x___x___x(__xxx_x_xxx_x___________._x_x_xx___xx_x___x____(), _x_xx_xx___x___xxxx__x_(Path.Combine(directoryName, _x_x_x_xxxx__xxxxxxxx_xx("", "¨\u000F\u0013öS=")), Path.Combine(directoryName, _x_x_x_xxxx__xxxxxxxx_xx("ùðÊÂÝÕQ}\u007FtulO\\T2f5?-", ""))));
 				____x_x__xxx_x___x___x(__xxx_x_xxx_x___________._x_xx____x_x_xxxx_______(), _x_xx_xx___x___xxxx__x_(Path.Combine(directoryName, _x_x_x_xxxx__xxxxxxxx_xx("üÇÓÐ¡¸ü£\u0089\u0097", "¾\u0002R\u0095¡ù*8sÝåÖ·")), Path.Combine(directoryName, _x_x_x_xxxx__xxxxxxxx_xx("~yqKB\\.éíâóî\u008AÑÛÉ", ")=´5Ç\u001FV4Q"))));
 				____x_x__xxx_x___x___x(__xxx_x_xxx_x___________.___x__x_x___xxxxxx__x___(), _x_xx_xx___x___xxxx__x_(Path.Combine(directoryName, _x_x_x_xxxx__xxxxxxxx_xx("", "")), Path.Combine(directoryName, _x_x_x_xxxx__xxxxxxxx_xx("xsKE\\V×ââöóÎÏóÊÞ¯£ú¡\u008B\u0099", ""))));
-				if (_x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx)
+				if (WelreLio.Core.ClientInfo.IsMacOs)
 				{
 					____x_x__xxx_x___x___x(__xxx_x_xxx_x___________._xxx__xxxx____x_x__xx_xx(), _x_xx_xx___x___xxxx__x_(Path.Combine(directoryName, _x_x_x_xxxx__xxxxxxxx_xx("", "\u0015v¿\u0015ð1")), Path.Combine(directoryName, _x_x_x_xxxx__xxxxxxxx_xx("}tNFAY)áæâõÁÓËÆ\u0092¹£¡", ""))));
 				}

@@ -20,6 +20,11 @@ namespace WelreLio.___xx_xxx_________xx_x__
         public System.Version _xx__x___xxx_xx_xx__x_x { get; set; }
 
         public string __x____xxx__xx_______x_ { get; set; }
+
+        // IsMac, IsWindows: the platform flags its callers read (aligned with their twins' PlatformInfo.IsMac / IsWindows).
+        public static bool ___x_xxxx__xxx______x => WelreLio.Core.ClientInfo.IsMacOs;
+
+        public static bool _xxxxxx_x_xxx_x__x__x_xx => WelreLio.Core.ClientInfo.IsWindows;
     }
 }
 

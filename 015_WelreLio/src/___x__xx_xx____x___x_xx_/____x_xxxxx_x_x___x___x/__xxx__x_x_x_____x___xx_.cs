@@ -24,7 +24,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_.____x_xxxxx_x_x___x___x
                 pos.Width -= 60;
                 pos.Height -= 60;
             }
-            int noTitle = _xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx ? 75 : 86;
+            int noTitle = WelreLio.Core.ClientInfo.IsMacOs ? 75 : 86;
             pos.Height += noTitle;
             pos.Y -= noTitle;
             pos.X += 30;

@@ -129,7 +129,7 @@ public class UpdateChecker
                 bool isUpgrade = newVersion > currentVersion;
                 string title = isUpgrade ? global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "-\u0019\u0016\u0012êë½ÏÑÌÎÂØê\u0085·®\u0085\u0095¸\u0090\u008Ewb}waQO\\P\"(==", "" ), 0, false ) : global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "\u0014>?\t\u0003\u0014TÔøë÷éÁ\u0085÷Ø²«§°®µ\u008F\u0083\u008Bih`TjBC]Y]*(", "ÂøÇÌ&\u0015" ), 0, false );
                 string message = updateInfo.Message;
-                bool openStorePage = !isUpgrade && _x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__ && updateInfo.DownloadPage == null;
+                bool openStorePage = !isUpgrade && WelreLio.Core.ClientInfo.IsWindows && updateInfo.DownloadPage == null;
                 if ( openStorePage )
                 {
                     message = message + DecodeString( "\u009A\u009D", "" ) + global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText( DecodeString( "¥\u0081\u008E\u009A\u0092b\"FjEI[S\u0013\t*<,\u0001\u000B;\u0005\u0018âþôÊú×ØÝÉ§\u00AD", "}yã\u0007;·õ\u001B wãÎ÷Ò" ), 0, false );
