@@ -16,8 +16,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
         #region StyledTextEntry()
         public StyledTextEntry() 
         {
-            BackgroundColor = ___xxx__x___x___x_xx_._x__x___x_x__xx___x_xxx_;
-            TextColor = ___xxx__x___x___x_xx_._x_____x_x_x__xxxx__;
+            BackgroundColor = global::WelreLio.Desktop.Colors.BackgroundColor;
+            TextColor = global::WelreLio.Desktop.Colors.ForegroundColor;
 
             Changed += new System.EventHandler(
                 (sender, e) => { 

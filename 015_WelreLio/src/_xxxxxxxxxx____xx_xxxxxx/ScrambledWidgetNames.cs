@@ -6,3 +6,8 @@ global using _x_x_xx__x_xxxx_x__xxxxx = WelreLio._xxxxxxxxxx____xx_xxxxxx.Themed
 global using __x_xxxx_xx_xx___x__xx_ = WelreLio._xxxxxxxxxx____xx_xxxxxx.ThemedComboBox;
 global using ___x__x_xxxx_____x__ = WelreLio._xxxxxxxxxx____xx_xxxxxx.ThemedCheckBox;
 global using _xx_xx__xxxxxx_x__xxxxx = WelreLio._xxxxxxxxxx____xx_xxxxxx.ThemedListBox;
+// The themed text entry: _____xx_xxxx______xx_xx stands where the twins put StyledTextEntry (JobSearchDialog.cs against
+// Desktop/FindReplaceView.cs) and ThemedTextEntry (AiQueryMessageBox.cs against Desktop/SearchWebDialog.cs); the class is
+// StyledTextEntry of _xxxxx_xx____x___x_____, which Dialogs/LinkDialog.cs and Desktop/FindReplaceView.cs name unqualified.
+global using _____xx_xxxx______xx_xx = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;
+global using StyledTextEntry = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;
