@@ -54,8 +54,8 @@ namespace WelreLio.ModTools {
 
 			InitTitle(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("°uebrsJRWKDP@", ""), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("°uebrsJRWKDP@", ""), 0, false));
 
-			nameEntry = new global::WelreLio.ThemedTextEntry{ WidthRequest = 300 };
-			urlEntry = new global::WelreLio.ThemedTextEntry{ WidthRequest = 300 };
+			nameEntry = new global::WelreLio._xxxxx_xx____x___x_____.StyledTextEntry{ WidthRequest = 300 };
+			urlEntry = new global::WelreLio._xxxxx_xx____x___x_____.StyledTextEntry{ WidthRequest = 300 };
 
 			var box = new Xwt.Table ();
 			box.Add (new global::WelreLio.ThemedLabel (global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("Ó÷ÄÀÜÝï\u0085®¸¼\u0083\u008E·\u0097ex`\u007FsPX\u001Cw!*+", "__1§\u008Cï"), 0, false) + Decrypt("Ú", "")), 0, 0);

@@ -11,3 +11,5 @@ global using _xx_xx__xxxxxx_x__xxxxx = WelreLio._xxxxxxxxxx____xx_xxxxxx.ThemedL
 // StyledTextEntry of _xxxxx_xx____x___x_____, which Dialogs/LinkDialog.cs and Desktop/FindReplaceView.cs name unqualified.
 global using _____xx_xxxx______xx_xx = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;
 global using StyledTextEntry = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;
+// ThemedTextEntry, declared nowhere, is the same entry (Linking/WebLinkDialog.cs has it where its twin Dialogs/LinkDialog.cs has StyledTextEntry).
+global using ThemedTextEntry = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;
