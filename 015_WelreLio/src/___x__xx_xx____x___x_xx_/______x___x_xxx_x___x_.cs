@@ -17,7 +17,7 @@ using MessageButtons = global::WelreLio._xx__x_x__xx_x___x_xx_.____xxxxxxxxx_x_x
 using MessageStyle = global::WelreLio._xx__x_x__xx_x___x_xx_.__xx_x_x_x_xxxxxx_x_x_x;
 using MessageService = global::WelreLio._xx__x_x__xx_x___x_xx_._x_xxxxxx_x__xx_x__x___x;
 using Localizer = global::WelreLio._xx__x_x__xx_x___x_xx_.__xxxxxxxx_x_x____x_xxx;
-using PlatformInfo = global::WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_;
+using PlatformInfo = global::WelreLio.Core.ClientInfo;
 using ILogger = global::WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger;
 using LogManager = global::WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x;
 using LogFormat = global::WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._x_xx_x______xxx_x___x_;
@@ -276,7 +276,7 @@ public partial class ______x___x_xxx_x___x_ : VBox
 			Rectangle bounds = ToolboxWindow._xx_x____xx___xx__x__x_x(anchorBounds, this.ContentBox.Surface.GetPreferredSize(false).Height + 2.0, ______x___x_xxx_x___x_._xx_x___xxxxx_xxxx__x_xx, screen, false);
 			base.ScreenBounds = bounds;
 			base.Show();
-			if (PlatformInfo._x_x_x_x_x__xx_xx__)
+			if (PlatformInfo.IsWindows)
 			{
 				base.ScreenBounds = bounds;
 			}
