@@ -8,7 +8,7 @@ using WelreLio.Utilities;
 
 namespace WelreLio.Linking
 {
-	public class WebLinkDialog : BaseDialog
+	public class WebLinkDialog : WelreLio.Dialogs.DialogBase
 	{
 		#region Private Members
 		private Xwt.TextEntry nameEntry;
@@ -54,8 +54,8 @@ namespace WelreLio.Linking
 		#region Private Methods
 		void UpdateOkButton()
 		{
-            OkButton.Sensitive = WelreLio.Net.UrlChecker.
-                         IsValidUrl(addressEntry.Text, false) && 
+            OkButton.Sensitive = WelreLio.Utilities.UrlHelper.
+                         IsUrl(addressEntry.Text) && 
                          (addressEntry.Text.StartsWith(Unscramble("", "")) ||
                           addressEntry.Text.StartsWith(Unscramble("ÛÎµ¸¼ìòË", "¿êÒ®R»õv")));
 		}
@@ -65,7 +65,7 @@ namespace WelreLio.Linking
             Title = Localizer.GetText(Unscramble("z,-?5\u0006F\"\u0017\u0013åì÷ÜÎÃÞÚÕ\u00AD¾¢ö\u009A\u0088\u0089\u0084\u0094jdeHmI]QI6 5$", "áx\u009DFýKù"), 0, false);
 			Width = 350;
 
-            AddButtons(Localizer.GetText(Unscramble("_Q_FV.i\u001D4*\u0006", ""), 0, false), new string[] { Localizer.GetText(Unscramble("wôÂÅõÝÌÆÒÔÊÀ×ÛÍ¼", "ü¡§Á"), 0, false) });
+            SetButtons(Localizer.GetText(Unscramble("_Q_FV.i\u001D4*\u0006", ""), 0, false), new string[] { Localizer.GetText(Unscramble("wôÂÅõÝÌÆÒÔÊÀ×ÛÍ¼", "ü¡§Á"), 0, false) });
 
 			var table = new Table();
 
