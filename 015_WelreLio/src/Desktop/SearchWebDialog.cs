@@ -37,11 +37,11 @@ namespace WelreLio.Desktop {
 			}
 
 			{
-				AddOkButton(Localizer.GetText(Unscramble("ÒôÅÇÝÞî\u0090«·\u008F\u0086\u008B\u0083\u009BhCgtpLM\u001FkZ'?73", "\u0013êæ±5"), 0, false), Search);
+				SetDefaultButton(Localizer.GetText(Unscramble("ÒôÅÇÝÞî\u0090«·\u008F\u0086\u008B\u0083\u009BhCgtpLM\u001FkZ'?73", "\u0013êæ±5"), 0, false), Search);
 			}
 
 			{
-				AddCancelButton(Localizer.GetText(Unscramble("", ""), 0, false), () => {
+				AddButton(Localizer.GetText(Unscramble("", ""), 0, false), () => {
 					Close();
 				});
 			}
@@ -100,7 +100,7 @@ namespace WelreLio.Desktop {
 
 		void UpdateOkButton() 
         {
-			OkButton.Sensitive = _engineCombo.SelectedIndex > -1 && _engineCombo.SelectedIndex < App.SearchSettings.Engines.Count && _searchEntry.Text.Length > 0;
+			DefaultButton.Sensitive = _engineCombo.SelectedIndex > -1 && _engineCombo.SelectedIndex < App.SearchSettings.Engines.Count && _searchEntry.Text.Length > 0;
 		}
 
 		void OnShown(object sender, EventArgs args)  
