@@ -29,16 +29,22 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_
 }
 
 // WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x is a class (files take it with `using static`, read two static
-// flags from it and keep an instance of it), which GlobalUsings.cs imported as a namespace; token alignment of the themed
-// controls with their readable twins Controls/Styled*.cs pairs it with Platform (IsMac, IsWindows), the client info's flags
-// (Widgets/Styled*.cs, another version, ask PlatformInfo.IsGtk at the second place). Declared nowhere: its static flags answer
-// as the built WelreLio.Core.ClientInfo does; partial, so the client-info instance side can join it where 014 has it.
+// flags from it and keep an instance of it), which GlobalUsings.cs imported as a namespace. Its flags are the platform tests:
+// _x___xxx_xx_x____x_ is Windows and __x_xxxxxxxxx_x___xx_xxx is macOS. Evidence: five dialogs write
+// "_x___xxx_xx_x____x_ || __x_xxxxxxxxx_x___xx_xxx && OSVersion.Major >= 14" where their readable twins (10 of 10) write
+// "IsWindows || IsMac && Major >= 14" and the first commit's own copy (_xx__xxx_x__x__xxx_xx_xx/_x___x_xx_x_xxxxx_xx_xx.cs)
+// writes it with its declared flags IsOSPlatform(Windows) || IsOSPlatform(OSX); the 010 line end "_x___xxx_xx_x____x_ ? two
+// chars : one" stands where NoteLinkExporter.cs and ____XXXXXXX____XXX__XX.cs test Windows; the folder limit "? 50 : 100" is
+// the Windows path limit (IsWindows in its readable twins); StyledMenu's "!__x_xxxxxxxxx_x___xx_xxx ? 4 : 0" matches
+// "IsWindows ? 4 : 0" only this way. (The themed controls' readable twins Controls/Styled*.cs, another version, have IsMac where
+// these copies have _x___xxx_xx_x____x_.) Declared nowhere: the flags answer as the built WelreLio.Core.ClientInfo does;
+// partial, so the client-info instance side can join it where 014 has it.
 namespace WelreLio._xx__xx__x_x_x___x__xxx_
 {
     public sealed partial class _x_x___x_x_xx_xx_x_xx__x
     {
-        public static bool _x___xxx_xx_x____x_ => WelreLio.Core.ClientInfo.IsMacOs;
-        public static bool __x_xxxxxxxxx_x___xx_xxx => WelreLio.Core.ClientInfo.IsWindows;
+        public static bool _x___xxx_xx_x____x_ => WelreLio.Core.ClientInfo.IsWindows;
+        public static bool __x_xxxxxxxxx_x___xx_xxx => WelreLio.Core.ClientInfo.IsMacOs;
     }
 }
 

@@ -207,7 +207,7 @@ public sealed class __x__x_xxx____x_x_x_
             if (location.StartsWith(DecodeString("xL@V\0ng", "C_\u00A0ÚÔp"), StringComparison.InvariantCultureIgnoreCase))
             {
                 location = location.Substring(7);
-                if (_xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__)
+                if (WelreLio.Core.ClientInfo.IsWindows)
                 {
                     if (location.StartsWith(DecodeString("à", "ˆ≠Ø«"), StringComparison.InvariantCultureIgnoreCase)) location = location.Substring(1);
                     location = location.Replace(DecodeString("¢", "Uð»\u008B,ã9f\u009F9q"), DecodeString("ç", "J9vÁÎ%ë"));
