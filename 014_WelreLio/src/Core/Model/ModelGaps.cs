@@ -39,4 +39,11 @@ namespace WelreLio.Core.Model
         Relative,
         Data,
     }
+
+    // ICoreBlobStore.AddAttachment and the 015 attachment commands: where an added attachment came from.
+    public enum AttachmentOrigin
+    {
+        None,
+        Inbox,
+    }
 }

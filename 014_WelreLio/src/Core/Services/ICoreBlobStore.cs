@@ -18,40 +18,40 @@ namespace WelreLio.Core.Services {
 	/// calls take the CoreContext, while the plain path helpers do not.
 	/// </summary>
 	public interface ICoreBlobStore {
-		WelreLio.Core.Common.StatusResult CheckAttachment(CoreContext context, WelreLio.Core.Model.Attachment attachment);
+		WelreLio.Core.Results.OperationResult CheckAttachment(CoreContext context, WelreLio.Core.Model.Attachment attachment);
 		/// <summary>
 		/// The overwrite flag decides whether existing content for this attachment may be replaced.
 		/// The returned StreamResult carries the outcome of the write.
 		/// </summary>
-		WelreLio.Core.Common.StreamResult UploadAttachment(CoreContext context, WelreLio.Core.Model.Attachment attachment, System.IO.Stream content, bool overwrite);
+		WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.StreamResult UploadAttachment(CoreContext context, WelreLio.Core.Model.Attachment attachment, System.IO.Stream content, bool overwrite);
 		/// <summary>
 		/// Takes a HashSet, so each attachment in one call appears at most once.
 		/// </summary>
-		WelreLio.Core.Common.Result DeleteAttachments(CoreContext context, System.Collections.Generic.HashSet<WelreLio.Core.Model.Attachment> attachments);
-		WelreLio.Core.Common.Result<long> GetAttachmentSize(CoreContext context, WelreLio.Core.Model.Attachment attachment);
-		WelreLio.Core.Common.Result DownloadAttachment(CoreContext context, WelreLio.Core.Model.Attachment attachment);
-		WelreLio.Core.Common.Result SyncAttachments(CoreContext context);
+		WelreLio.Core.Results.OperationResult DeleteAttachments(CoreContext context, System.Collections.Generic.HashSet<WelreLio.Core.Model.Attachment> attachments);
+		WelreLio.Core.Results.Result<long> GetAttachmentSize(CoreContext context, WelreLio.Core.Model.Attachment attachment);
+		WelreLio.Core.Results.OperationResult DownloadAttachment(CoreContext context, WelreLio.Core.Model.Attachment attachment);
+		WelreLio.Core.Results.OperationResult SyncAttachments(CoreContext context);
 		/// <summary>
 		/// Works on a raw path with no attachment record or context involved.
 		/// </summary>
-		WelreLio.Core.Common.StreamResult SaveStream(System.IO.Stream stream, string path);
-		WelreLio.Core.Common.Result DeleteFile(string path);
-        WelreLio.Core.Common.StatusResult FileExists(string path);
-		WelreLio.Core.Common.StatusResult CreateDirectory(string path);
+		WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.StreamResult SaveStream(System.IO.Stream stream, string path);
+		WelreLio.Core.Results.OperationResult DeleteFile(string path);
+        WelreLio.Core.Results.OperationResult FileExists(string path);
+		WelreLio.Core.Results.OperationResult CreateDirectory(string path);
 		/// <summary>
 		/// targetId names the owner the copy is attached to. The source attachment is passed
 		/// separately.
 		/// </summary>
-		WelreLio.Core.Common.Result CopyAttachment(CoreContext context, WelreLio.Core.Model.Attachment attachment, System.Guid targetId);
-		WelreLio.Core.Common.Result AddAttachment(CoreContext context, WelreLio.Core.Model.Attachment attachment, System.Guid ownerId);
+		WelreLio.Core.Results.OperationResult CopyAttachment(CoreContext context, WelreLio.Core.Model.Attachment attachment, System.Guid targetId);
+		WelreLio.Core.Results.OperationResult AddAttachment(CoreContext context, WelreLio.Core.Model.Attachment attachment, System.Guid ownerId);
 		/// <summary>
 		/// This overload builds the attachment from its parts and returns it in the Result. The
 		/// other overload attaches an existing instance.
 		/// </summary>
-		WelreLio.Core.Common.Result<WelreLio.Core.Model.Attachment> AddAttachment(CoreContext context, System.Guid ownerId, WelreLio.Core.Model.Attachment.AttachmentType type, System.Guid attachmentId, WelreLio.Core.Model.AttachmentOrigin origin, string location);
-		WelreLio.Core.Common.Result ImportFile(CoreContext context, WelreLio.Core.Model.Attachment attachment, string path);
-		WelreLio.Core.Common.Result ExportFile(CoreContext context, WelreLio.Core.Model.Attachment attachment, string path);
-		WelreLio.Core.Common.Result RenameAttachment(CoreContext context, WelreLio.Core.Model.Attachment attachment, string newName);
+		WelreLio.Core.Results.Result<WelreLio.Core.Model.Attachment> AddAttachment(CoreContext context, System.Guid ownerId, WelreLio.Core.Model.AttachmentType type, System.Guid attachmentId, WelreLio.Core.Model.AttachmentOrigin origin, string location);
+		WelreLio.Core.Results.OperationResult ImportFile(CoreContext context, WelreLio.Core.Model.Attachment attachment, string path);
+		WelreLio.Core.Results.OperationResult ExportFile(CoreContext context, WelreLio.Core.Model.Attachment attachment, string path);
+		WelreLio.Core.Results.OperationResult RenameAttachment(CoreContext context, WelreLio.Core.Model.Attachment attachment, string newName);
 		/// <summary>
 		/// Returns a plain bool, not a Result, so callers get no failure detail here.
 		/// </summary>
