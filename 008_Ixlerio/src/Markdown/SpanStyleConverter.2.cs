@@ -6,6 +6,7 @@ using System.Net;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using System.Text;
+using Ixlerio.ExtendedClasses;
 
 
 namespace Ixlerio.Markdown
@@ -32,7 +33,7 @@ namespace Ixlerio.Markdown
         public string Convert(HtmlNode node)
         {
             string content;
-            if (MarkdownHelper.IsVerbatim(node.InnerHtml))
+            if (GeniusMarkdownHtmlConverter.IsPlainText(node.InnerHtml))
             {
                 content = node.InnerHtml;
             }
@@ -76,19 +77,19 @@ namespace Ixlerio.Markdown
                         if (value.Contains(Unscramble("É¥«ø", "¸\r\u00A0Un\u0088§d")))
                         {
                             string fallback = (name == Unscramble("26=\u000E\u000B\u0001\u0015ôæë»þËÇÝË", ";c*\u0087¹u°óµÇ\u008Bò")) ? PrimaryFallback : SecondaryFallback;
-                            value = MarkdownHelper.ResolveColor(value, fallback);
+                            value = GeniusMarkdownHtmlConverter.ConvertColor(value, fallback);
                         }
                         if (name == ("text-decoration"))
                         {
                             if (value == (Unscramble("", ";Ð\u008EM\u0001")))
                             {
-                                prefix += (MarkdownHelper.PrimaryDecorationMarker);
-                                suffix += (MarkdownHelper.PrimaryDecorationMarker);
+                                prefix += (GeniusMarkdownHtmlConverter.UnderlineMarkdown);
+                                suffix += (GeniusMarkdownHtmlConverter.UnderlineMarkdown);
                             }
                             else if (value == (Unscramble("", "üÁø4púìO\u000EåWã")))
                             {
-                                prefix += (MarkdownHelper.SecondaryDecorationMarker);
-                                suffix += (MarkdownHelper.SecondaryDecorationMarker);
+                                prefix += (GeniusMarkdownHtmlConverter.StrikethroughMarkdown);
+                                suffix += (GeniusMarkdownHtmlConverter.StrikethroughMarkdown);
                             }
                         }
                         else if (!(_ignoreColors) || !(name == (Unscramble("", "¤¥.o£0\u001Fè.\u0011Í|")) || name == (Unscramble("Y#*;0,\n\u0019\u001D\u001E¬ëàúòÖ", "aø\u0012Î´\u0092"))))

@@ -6,6 +6,7 @@ using System.Net;
 using System.Text;
 using ReverseMarkdown;
 using CalsaVia;
+using Ixlerio.ExtendedClasses;
 namespace Ixlerio.Markdown
 {
     internal class StyleConverter : IConverter
@@ -23,7 +24,7 @@ namespace Ixlerio.Markdown
         public string Convert(HtmlNode node)
         {
             string content;
-            if (MarkdownUtils.IsCodeFenced(node.InnerHtml))
+            if (GeniusMarkdownHtmlConverter.IsPlainText(node.InnerHtml))
             {
                 content = node.InnerHtml;
             }
@@ -65,19 +66,19 @@ namespace Ixlerio.Markdown
                         if (v.Contains(Decode("ÃßÝî", "8÷\u0005|")))
                         {
                             var fgbg = p == Obfuscated.Create("ϜϕϔϞϙΨ") ? COLOR : BGCOLOR;
-                            v = MarkdownUtils.ConvertHexColor(v, fgbg);
+                            v = GeniusMarkdownHtmlConverter.ConvertColor(v, fgbg);
                         }
                         if (p == "text-decoration")
                         {
                             if (v == Obfuscated.Create("βѝϦϡώϐ"))
                             {
-                                leading += MarkdownUtils.UNDERLINE_MARKDOWN;
-                                closing += MarkdownUtils.UNDERLINE_MARKDOWN;
+                                leading += GeniusMarkdownHtmlConverter.UnderlineMarkdown;
+                                closing += GeniusMarkdownHtmlConverter.UnderlineMarkdown;
                             }
                             else if (v == Obfuscated.Create("ѕюљѧѓѧ"))
                             {
-                                leading += MarkdownUtils.STRIKE_MARKDOWN;
-                                closing += MarkdownUtils.STRIKE_MARKDOWN;
+                                leading += GeniusMarkdownHtmlConverter.StrikethroughMarkdown;
+                                closing += GeniusMarkdownHtmlConverter.StrikethroughMarkdown;
                             }
                         }
                         else if (this._isIgnoreSpanWithoutStyleOrClass

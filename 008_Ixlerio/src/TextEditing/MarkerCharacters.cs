@@ -10,7 +10,7 @@ namespace Ixlerio.TextEditing
     public const uint SecondRangeEnd   = 0xF5FF;
 
     public static void FindMarkers( string text,
-                                  WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx.TargetCharacterTypeFound callback )
+                                  Ixlerio.TargetCharacterTypeFound callback )
     {
       for ( int index = 0; index < text.Length; ++index )
       {

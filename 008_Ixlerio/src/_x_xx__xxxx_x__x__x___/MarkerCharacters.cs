@@ -2,7 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Text;
 
 using WelreLio.Sys;
-using static WelreLio._x_x__xx__x_x__xxx_xx_x.__x_x_xx_x_____x__x_xx_;
+using WelreLio._x_x__xx__x_x__xxx_xx_x.__x_x_xx_x_____x__x_xx_;
 
 namespace Ixlerio._x_xx__xxxx_x__x__x___
     {
