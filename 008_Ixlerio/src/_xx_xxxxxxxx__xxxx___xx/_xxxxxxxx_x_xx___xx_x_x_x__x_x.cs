@@ -32,9 +32,9 @@ namespace Ixlerio._xx_xxxxxxxx__xxxx___xx
     {private static readonly WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Logger = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(DecodeString("Iljv0hCW_-f\u00043'\u0005\"\u001F\u0018çâÃôòÂÍÔÊ", "¼\u000E²\u0084FN¤d"));
 
         public static readonly DocumentCache Instance = new DocumentCache();
-        private System.Collections.Generic.Dictionary<string, __x_x_x_x__xxx__x_x_x_x> _documents = new System.Collections.Generic.Dictionary<string, __x_x_x_x__xxx__x_x_x_x>();
+        private System.Collections.Generic.Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx> _documents = new System.Collections.Generic.Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx>();
 
-        public __x_x_x_x__xxx__x_x_x_x GetDocument(string path, string root)
+        public Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx GetDocument(string path, string root)
         {
             if (path == null)
             {
@@ -47,12 +47,12 @@ namespace Ixlerio._xx_xxxxxxxx__xxxx___xx
                 string key = BuildKey(root, path, false);
                 if (_documents.ContainsKey(key))
                 {
-                    _documents[key].__xx___x_x_xxx_x_xxxxx();
+                    _documents[key].__xxx__x_xxxxx_xxx___x();
                     return _documents[key];
                 }
 
-                var lazy = new __x_x_x_x__xxx__x_x_x_x(path, root);
-                lazy.__xx___x_x_xxx_x_xxxxx();
+                var lazy = new Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx(path, root);
+                lazy.__xxx__x_xxxxx_xxx___x();
                 _documents[key] = lazy;
                 return lazy;
             }
@@ -91,11 +91,11 @@ namespace Ixlerio._xx_xxxxxxxx__xxxx___xx
                     {
                         lock (_syncRoot)
                         {
-                            foreach (__x_x_x_x__xxx__x_x_x_x document in _documents.Values)
+                            foreach (Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx document in _documents.Values)
                             {
-                                if (!document.__x____xxxxxxx_xxxxxxx__ && document._xx_x______xxx_x_x_xxx_x > ___xx_____xxx_x______x.____xxxxxx_xx_xx_xxx_x_x)
+                                if (!document._xxx_xx___x__x_x__x__x && document.____x_x_____xxx___xx____ > Ixlerio.____xxx___x____x___x_x.____x__xx_xxx__xx__xxx_)
                                 {
-                                    document.__xxxxx___x_xx__x_xxxx__(false);
+                                    document.__xxxxxx_xx___x__x_x____(false);
                                 }
                             }
                         }
@@ -118,7 +118,7 @@ namespace Ixlerio._xx_xxxxxxxx__xxxx___xx
                 {
                     if (key.StartsWith(prefix))
                     {
-                        _documents[key].__xxxxx___x_xx__x_xxxx__(true);
+                        _documents[key].__xxxxxx_xx___x__x_x____(true);
                     }
                 }
             }
