@@ -14,6 +14,12 @@ namespace WelreLio.Common
         public static bool Matches(Guid tenantId, Guid otherId) => tenantId == otherId;
     }
 
+    // HostedUserInfo.IsOwnSession: the session is the user's own when it carries the user's id (as TenantUtils matches).
+    public static class UserSessionHelper
+    {
+        public static bool IsOwnSession(Guid userId, Guid sessionId) => userId == sessionId;
+    }
+
     // CleanupRecord keeps an entry's type and state by these names; no caller names a member.
     public enum EntryType
     {

@@ -10,3 +10,13 @@ namespace WelreLio.Cloud.Models
         PublicReader = 4,
     }
 }
+
+// Gap: ShareAccessInfo.IsOwner asks whether the authorized person owns the share; declared nowhere. As the model's
+// AccessHelper.IsOwnBrain (WelreLio.Model) compares a user with a brain, a share of one's own carries the owner's id.
+namespace WelreLio.Cloud
+{
+    public static class ShareHelper
+    {
+        public static bool IsOwnShare(System.Guid ownerId, System.Guid shareId) => ownerId == shareId;
+    }
+}

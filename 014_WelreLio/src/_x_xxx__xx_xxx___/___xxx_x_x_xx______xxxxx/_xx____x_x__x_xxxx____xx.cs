@@ -27,7 +27,7 @@ public class AttachmentResult : _xx_xxxx__________x___xx<AttachmentResult>
         return result;
     }
 
-    public static AttachmentResult CreateWithDetails(_x___x___x_xxxx__xxxx__._xx__x___xxxxxxx_xx__xx_ kind, Guid optionalId, Guid relatedId)
+    public static AttachmentResult CreateWithDetails(_x___x___x_xxxx__xxxx__.SourceKind kind, Guid optionalId, Guid relatedId)
     {
         AttachmentResult result = new AttachmentResult();
         result.Data = new AttachmentOperationData();
@@ -48,7 +48,7 @@ public class AttachmentOperationData
 
     public bool SecondaryFlag { get; set; }
 
-    public _x___x___x_xxxx__xxxx__._xx__x___xxxxxxx_xx__xx_? AttachmentKind { get; set; }
+    public _x___x___x_xxxx__xxxx__.SourceKind? AttachmentKind { get; set; }
 
     public Guid? OptionalId { get; set; }
 
