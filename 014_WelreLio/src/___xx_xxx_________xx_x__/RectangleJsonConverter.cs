@@ -9,33 +9,33 @@ namespace WelreLio.___xx_xxx_________xx_x__
     {
         public override bool CanConvert(Type objectType)
         {
-            return typeof(__xxxx__xxx____x_xx_xx__).IsAssignableFrom(objectType);
+            return typeof(RectangleF).IsAssignableFrom(objectType);
         }
 
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
-            __xxxx__xxx____x_xx_xx__ rect = (__xxxx__xxx____x_xx_xx__)value;
+            RectangleF rect = (RectangleF)value;
             writer.WriteStartObject();
             writer.WritePropertyName(RectangleJsonConverter.Unscramble("^", "CÞF\u009D8/s\u0091I"));
-            serializer.Serialize(writer, rect._x__x___xxx_xxx___x_____);
+            serializer.Serialize(writer, rect.X);
             writer.WritePropertyName(RectangleJsonConverter.Unscramble(",", "µp^ðò\u009BÄ^ñ"));
-            serializer.Serialize(writer, rect._x_xxxx_x_xxx__xx_x___x);
+            serializer.Serialize(writer, rect.Y);
             writer.WritePropertyName(RectangleJsonConverter.Unscramble(")ìèçò", ""));
-            serializer.Serialize(writer, rect.____xxxx_x_x_x_x__xx_x_);
+            serializer.Serialize(writer, rect.Width);
             writer.WritePropertyName(RectangleJsonConverter.Unscramble("ÍéúýÉÜ", "j(n\u0084;T\"/"));
-            serializer.Serialize(writer, rect._x_x_x__xxx_x_xxxxx_xxxx);
+            serializer.Serialize(writer, rect.Height);
             writer.WriteEndObject();
         }
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
             JObject jobject = JObject.Load(reader);
-            return new __xxxx__xxx____x_xx_xx__
+            return new RectangleF
             {
-                _x__x___xxx_xxx___x_____ = jobject[RectangleJsonConverter.Unscramble("Ô", "")].Value<float>(),
-                _x_xxxx_x_xxx__xx_x___x = jobject[RectangleJsonConverter.Unscramble("\u001B", "è\u0018æZ÷÷\t;yÃí")].Value<float>(),
-                ____xxxx_x_x_x_x__xx_x_ = jobject[RectangleJsonConverter.Unscramble("HOI@S", "")].Value<float>(),
-                _x_x_x__xxx_x_xxxxx_xxxx = jobject[RectangleJsonConverter.Unscramble("ëÏØß×²", "")].Value<float>()
+                X = jobject[RectangleJsonConverter.Unscramble("Ô", "")].Value<float>(),
+                Y = jobject[RectangleJsonConverter.Unscramble("\u001B", "è\u0018æZ÷÷\t;yÃí")].Value<float>(),
+                Width = jobject[RectangleJsonConverter.Unscramble("HOI@S", "")].Value<float>(),
+                Height = jobject[RectangleJsonConverter.Unscramble("ëÏØß×²", "")].Value<float>()
             };
         }
 

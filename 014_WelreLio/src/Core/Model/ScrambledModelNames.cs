@@ -10,3 +10,9 @@ global using SearchableEntityKind = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxx
 // ___xxx_x_x_xx______xxxxx and the blob store read its Type, Name, DataLength, SourceId, Id; its nested source kind is
 // Thought/Link): WelreLio.Core.Model.Attachment, the built one.
 global using _x___x___x_xxxx__xxxx__ = WelreLio.Core.Model.Attachment;
+// ___x__x_x_xxx___xx___x_x: the entities' base in the scrambled copy _____x__x__x__xxx_______ (its field instance and field
+// definition derive from it and call its Configure; its JSON library reads Id, ModificationDateTime, SyncUpdateDateTime).
+global using ___x__x_x_xxx___xx___x_x = WelreLio.Core.Model.SyncEntityBase;
+// _xx_x_x_x_xxxx_____: a field definition's data type in that copy (column DataType), as the built field definition copy
+// names it __xx__xxxx_xx__xx__x__ (ModelTypeNames.cs): WelreLio.Core.Enums.FieldDataType.
+global using _xx_x_x_x_xxxx_____ = WelreLio.Core.Enums.FieldDataType;

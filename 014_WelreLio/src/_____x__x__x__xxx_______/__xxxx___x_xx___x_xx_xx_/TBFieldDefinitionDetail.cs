@@ -10,7 +10,7 @@ namespace WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_
         public static void ConfigureModel(bool storeGuidsAsText, Microsoft.EntityFrameworkCore.ModelBuilder modelBuilder)
         {
             var entity = modelBuilder.Entity<TBFieldDefinitionDetail>();
-            ___x__x_x_xxx___xx___x_x._x_____xx_____xxx__xxx_x<TBFieldDefinitionDetail>(storeGuidsAsText, entity);
+            ___x__x_x_xxx___xx___x_x.Configure<TBFieldDefinitionDetail>(storeGuidsAsText, entity);
         }
 
         [System.ComponentModel.DataAnnotations.Schema.Column("Name")]

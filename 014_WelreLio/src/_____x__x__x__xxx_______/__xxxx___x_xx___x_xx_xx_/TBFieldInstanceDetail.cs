@@ -11,7 +11,7 @@ namespace WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_
         public static void ConfigureModel(bool storeGuidsAsText, Microsoft.EntityFrameworkCore.ModelBuilder modelBuilder)
         {
             var entity = modelBuilder.Entity<TBFieldInstanceDetail>();
-            ___x__x_x_xxx___xx___x_x._x_____xx_____xxx__xxx_x<TBFieldInstanceDetail>(storeGuidsAsText, entity);
+            ___x__x_x_xxx___xx___x_x.Configure<TBFieldInstanceDetail>(storeGuidsAsText, entity);
 
             // Without these conversions these Guid columns would keep the provider's default
             // storage while other ids are stored as text, and comparisons across them would fail.

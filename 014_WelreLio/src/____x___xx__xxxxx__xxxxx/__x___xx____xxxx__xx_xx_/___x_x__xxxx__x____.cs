@@ -8,7 +8,7 @@ namespace WelreLio.____x___xx__xxxxx__xxxxx.__x___xx____xxxx__xx_xx_
 
         public WelreLio._xxxxx_xx____x__xx_x_x_._x___xx_xx___xx_x___xxx_ Source {get;set;}
 
-        public CoreFx.System.Drawing._x_x__xxxxxxxxxx_xxxx SourceSize { get; set; }
+        public CoreFx.System.Drawing.SizeF SourceSize { get; set; }
 
         public Guid Id { get; set; }
 
