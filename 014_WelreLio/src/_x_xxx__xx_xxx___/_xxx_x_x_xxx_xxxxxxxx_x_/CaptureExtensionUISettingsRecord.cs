@@ -37,9 +37,9 @@ public record CaptureExtensionUISettingsRecord
     public bool _xxx_x__xxxx__xxx__x___  { get; init; } = true;
     public bool _x___x_x_______x_x_xx___ { get; init; } = true;
     public bool ____xx_x___x__x___xx__x_ { get; init; }
-    public _xxx______xxx___xx___xx _____xxx_x_x__xxx__x_xx { get; init; }
+    public WelreLio.CaptureExtension.Models.ApplicationCaptureType _____xxx_x_x__xxx__x_xx { get; init; }
     public string __x____xx__x__xxx_x { get; init; } = "";
-    public ____x__x_x__x___x_x_xx_x ____x__xxxx__x_x_xxx____ { get; init; } = ____x__x_x__x___x_x_xx_x.___x____x_____x__x__x_x;
+    public WelreLio.CaptureExtension.Models.AITopicModality ____x__xxxx__x_x_xxx____ { get; init; } = WelreLio.CaptureExtension.Models.AITopicModality.None;
     public Guid _xxx_x_x_xx___x____x__x_ { get; init; } = Guid.Empty;
     public Guid __xxxx_____xxx___xx___ { get; init; } = Guid.Empty;
 

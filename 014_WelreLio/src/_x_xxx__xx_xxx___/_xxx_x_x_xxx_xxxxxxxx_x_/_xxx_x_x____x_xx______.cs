@@ -18,8 +18,8 @@ public class _xxx_x_x____x_xx______
 
     public bool _xxxxxx_xx__xxxx_xx____;
     public string _xxxx_xx__xx_x_x_x__xx_ = "";
-    public _xxx______xxx___xx___xx ____xx__xxxxx_x__x___x_;
-    public ____x__x_x__x___x_x_xx_x ____x_x_xxx_x__x___xxx_ = ____x__x_x__x___x_x_xx_x.___x____x_____x__x__x_x;
+    public WelreLio.CaptureExtension.Models.ApplicationCaptureType ____xx__xxxxx_x__x___x_;
+    public WelreLio.CaptureExtension.Models.AITopicModality ____x_x_xxx_x__x___xxx_ = WelreLio.CaptureExtension.Models.AITopicModality.None;
     public Guid ___x__x_xx_xx__x___xx_x_ = Guid.Empty;
     public Guid _x___x_xx__x_xxx__x_x_xx = Guid.Empty;
 
@@ -30,7 +30,7 @@ public class _xxx_x_x____x_xx______
     public void ___x_xx_xxxxxxxxxxx_x__()
     {
         _xxxx_xx__xx_x_x_x__xx_ = "";
-        ____x_x_xxx_x__x___xxx_ = ____x__x_x__x___x_x_xx_x.___x____x_____x__x__x_x;
+        ____x_x_xxx_x__x___xxx_ = WelreLio.CaptureExtension.Models.AITopicModality.None;
         ___x__x_xx_xx__x___xx_x_ = Guid.Empty;
         _x___x_xx__x_xxx__x_x_xx = Guid.Empty;
     }

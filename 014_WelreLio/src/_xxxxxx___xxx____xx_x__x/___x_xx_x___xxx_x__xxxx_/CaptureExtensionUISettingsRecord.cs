@@ -15,9 +15,9 @@ public record CaptureExtensionUISettingsRecord
     /// Left at false, unlike the four flags above.
     /// </summary>
     public bool _xx____x_x__x_xxx__x__x { get; init; }
-    public __xxx____x__xxxx_x__xxxx ___xxxx_xx_xx_xx_x_xx_x { get; init; }
+    public WelreLio.CaptureExtension.Models.ApplicationCaptureType ___xxxx_xx_xx_xx_x_xx_x { get; init; }
     public string ___x_x__x_x_x_x_xxx_x_xx { get; init; } = "";
-    public __xxx_x__x__xx_xxxx_x__x _x__xx_x_xx_xxx__x__xxxx { get; init; } = __xxx_x__x__xx_xxxx_x__x._x_______x_xx_x_x_____;
+    public WelreLio.CaptureExtension.Models.AITopicModality _x__xx_x_xx_xxx__x__xxxx { get; init; } = WelreLio.CaptureExtension.Models.AITopicModality.None;
     public Guid _xxxxx__xxx_xx_____x_xxx { get; init; } = Guid.Empty;
     public Guid __x____xx_xxxxx_xx__x_x { get; init; } = Guid.Empty;
 

@@ -12,7 +12,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_
     {
         public bool ____x_______x__x_______x;
 
-        public __xxx____x__xxxx_x__xxxx __xxx_xx_x__x_xx__xxx_;
+        public WelreLio.CaptureExtension.Models.ApplicationCaptureType __xxx_xx_x__x_xx__xxx_;
 
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_
         public void __x_x_xxxx_xx___x___x_x()
         {
             _x_x__x_______xx__xxx__x = "";
-            ___xxxx____xxx___x___x__ = __xxx_x__x__xx_xxxx_x__x._x_______x_xx_x_x_____;
+            ___xxxx____xxx___x___x__ = WelreLio.CaptureExtension.Models.AITopicModality.None;
             __x__xx_x_xxxxx__x_x_xxx = Guid.Empty;
             _xx__x__xxxx_x_xxx____ = Guid.Empty;
         }
@@ -51,7 +51,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_
 
         public string _x_x__x_______xx__xxx__x = "";
 
-        public __xxx_x__x__xx_xxxx_x__x ___xxxx____xxx___x___x__ = __xxx_x__x__xx_xxxx_x__x._x_______x_xx_x_x_____;
+        public WelreLio.CaptureExtension.Models.AITopicModality ___xxxx____xxx___x___x__ = WelreLio.CaptureExtension.Models.AITopicModality.None;
 
         public Guid __x__xx_x_xxxxx__x_x_xxx = Guid.Empty;
 
