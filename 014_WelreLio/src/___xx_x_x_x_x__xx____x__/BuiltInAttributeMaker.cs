@@ -1,6 +1,7 @@
 namespace WelreLio.___xx_x_x_x_x__xx____x__ {
     using System;
     using _xxx___xx_xxx__xxxx_;
+    using PropertyDataType = WelreLio.Core.Models.PropertyDataType;
     
     public static class BuiltInAttributeMaker {
         private static String Decode(String encoded, String key)
@@ -45,7 +46,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__ {
                 throw new Exception(Decode("ÐÓÂÌÚ«\u008B½¾\u008E\u008D´\u0092\u0098oc}oKF^s_1-s3\u0012H\u000C\u0019\u000Föþâí", "¾Îh\u00AD\u00ADb#Üp"));
             }
             String name = Decode("", "\u0083\u0003çÌÁ") + (String)Definitions[index * 3 + 1];
-            return _xxxxxx__xx__xx_xxxxxx.Utilities.GuidGenerator(brainId, name);
+            return WelreLio.Utilities.GuidGenerator.FromName(brainId, name);
         }
 
         private static readonly DateTime FixedDateTime = new DateTime(2018,10,29,0,0,0,DateTimeKind.Utc);

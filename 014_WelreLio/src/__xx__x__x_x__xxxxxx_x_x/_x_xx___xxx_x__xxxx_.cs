@@ -59,7 +59,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x {
 		public GuidMapper(Guid source, Guid target) {
 			sourceId = source;
 			targetId = target;
-			derivedSourceId = _____x_xx__x_xx_xxxxx___._x__x_x_x_x___x_x_xx_xxx(source);
+			derivedSourceId = WelreLio.Common.GuidDerivation.Derive(source);
 		}
 		public Guid? Map(Guid? id) {
 			if (!id.HasValue) {
@@ -79,10 +79,10 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x {
 			}
 
 			if (id == derivedSourceId) {
-				   return _____x_xx__x_xx_xxxxx___._x__x_x_x_x___x_x_xx_xxx(targetId);
+				   return WelreLio.Common.GuidDerivation.Derive(targetId);
 			}
 
-			return WelreLio.__xxx_xxxxx_xxxx__xxx_.______xxx____x__xxxx_x_x._x_xx__xxx_xx_____x__xx(targetId, id.ToString());
+			return WelreLio.Common.GuidUtility.Create(targetId, id.ToString());
 		}
 	}
 }

@@ -16,7 +16,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_ {
         /// starts at index n*3, so rows must follow enum order.
         /// </summary>
         private static readonly object[] AttributeTable = new object[] {
-            BuiltInAttribute.IntegerAttribute, Decode("ÅÐÐ³ª¼¯Ï\u009D\u0089\u0087\u009B+dg6J@TS[+", "dâlýt\u009E'\u0002!bÖ¯ø"), ______xx_____xx______xxx._xx__xx__xxxxx_xxx_x__xx.Integer
+            BuiltInAttribute.IntegerAttribute, Decode("ÅÐÐ³ª¼¯Ï\u009D\u0089\u0087\u009B+dg6J@TS[+", "dâlýt\u009E'\u0002!bÖ¯ø"), WelreLio.Core.Models.PropertyDataType.Integer
         };
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_ {
 
             var name = Decode("\u0005\u0004÷ÿ÷ôæÎËÙØí", "÷PgÆþ=\u0091&yî¯´") + (string)AttributeTable[i * 3 + 1];
 
-            var _dataType = (______xx_____xx______xxx._xx__xx__xxxxx_xxx_x__xx)AttributeTable[i * 3 + 2];
+            var _dataType = (WelreLio.Core.Models.PropertyDataType)AttributeTable[i * 3 + 2];
             
             return new WelreLio.Core.Models.PropertyDefinition() {
                 Id = id,
@@ -60,7 +60,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_ {
             var name = Decode("zidj@AuS$$+x", "«Ê«æ¸Åµ\u0089íro=\u0015Ð") + (string)AttributeTable[i * 3 + 1];
             // The id comes only from welrelio id and the name, so the same inputs always give the
             // same Guid, and changing a table name changes the id.
-            return WelreLio._xxx______xxxxx_xx__xxx_.__xxx_____x_xxx___x__x._____xx___xxx_xxxx_x__xx(brainId, name);
+            return WelreLio.Common.GuidUtility.Create(brainId, name);
         }
         
         private static String Decode(String encoded, String key)

@@ -19,7 +19,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
         private static readonly object[] Definitions = new object[]
         {
             WaveKind.Primary, Decode("ÅÐÐ³ª¼¯Ï\u009D\u0089\u0087\u009B+dg6J@TS[+", "xSß\u0006AM\u001DÐª'"),
-            __xx____x__x__xx______.Integer
+            WelreLio.Core.Models.PropertyDataType.Integer
         };
 
         private static string Decode(string text, string key)
@@ -38,7 +38,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
             int idx = (int)kind;
             Guid wId = GetId(brainId, kind);
             string name = Decode("~mhVL]qW  7t", "ê\u000C\u0096\u007F\u00A0jµ1") + (string)Definitions[idx * 3 + 1];
-            __xx____x__x__xx______ dataType = (__xx____x__x__xx______)Definitions[idx * 3 + 2];
+            WelreLio.Core.Models.PropertyDataType dataType = (WelreLio.Core.Models.PropertyDataType)Definitions[idx * 3 + 2];
             return new WelreLio.Core.Models.PropertyDefinition
             {
                 Id = wId,
@@ -58,7 +58,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
                 throw new Exception(Decode("", "~8<\u009A.\u007F\t"));
             }
             string str = Decode("gbQ]UZx,)?>O", "eè6\u008F\u0013ËR") + (string)Definitions[i * 3 + 1];
-            return WelreLio._x_x_xxx__x____x_xx_xx._x__x_xx_x_x_xx____xxxxx._x_xx_x_x_x__x_x_x_xx_x(brainId, str);
+            return WelreLio.Utilities.GuidGenerator.FromName(brainId, str);
         }
     }
 }
