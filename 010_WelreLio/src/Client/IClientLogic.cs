@@ -4,6 +4,7 @@ using WelreLio.Core;
 using WelreLio.Core.DataExchange;
 using WelreLio.Core.Model;
 using WelreLio.Core.Operations;
+using System.Threading.Tasks;
 
 namespace WelreLio.Client
 {
