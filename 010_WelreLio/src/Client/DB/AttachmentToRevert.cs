@@ -99,7 +99,7 @@ public sealed class
     Guid userId,
     Guid brainId,
     Guid attachmentId) =>
-    GuidHelper.CreateNamed(userId,
+    GuidUtility.Create(userId,
       $"{brainId}{attachmentId}");
 
   /// <summary>

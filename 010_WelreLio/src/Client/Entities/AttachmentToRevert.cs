@@ -34,7 +34,7 @@ namespace WelreLio.Client.Entities
 
         public static Guid CreateId(Guid userId, Guid brainId, Guid attachmentId)
         {
-            return Common.GuidHelper.CreateFromName(userId, string.Format("{0}{1}",
+            return GuidUtility.Create(userId, string.Format("{0}{1}",
                 brainId, attachmentId));
         }
 

@@ -48,6 +48,6 @@ public sealed class AttachmentToRevert : ISqliteDataModel
 
     public static Guid CreateKey(Guid userId, Guid brainId, Guid attachmentInfoId)
     {
-        return GuidHelper.CreateFromName(userId, $"{brainId}{attachmentInfoId}");
+        return GuidUtility.Create(userId, $"{brainId}{attachmentInfoId}");
     }
 }
