@@ -13,7 +13,7 @@ namespace WelreLio.Classes.Accounts
         public static void OnModelCreatingFor_ModelObject(bool isSQLite, ModelBuilder modelBuilder)
         {
             var entity = modelBuilder.Entity<AttachmentToRevert>();
-            _Root_WelreLioObject.OnModelCreatingFor_ModelObject<AttachmentToRevert>(isSQLite, entity);
+            _Root_WelreLioObject.ConfigureModel(isSQLite, entity);
 
             if (isSQLite)
             {
@@ -27,7 +27,7 @@ namespace WelreLio.Classes.Accounts
         {
             return new AttachmentToRevert()
             {
-                InternalModelId = CreateId(userId, brainId, attachmentId),
+                Id = CreateId(userId, brainId, attachmentId),
                 UserId = userId,
                 BrainId = brainId,
                 AttachmentId = attachmentId,
@@ -36,7 +36,7 @@ namespace WelreLio.Classes.Accounts
 
         public static Guid CreateId(Guid userId, Guid brainId, Guid attachmentId)
         {
-            return GuidHelper.CreateDeterministic(userId, $"{brainId}{attachmentId}");
+            return GuidUtility.Create(userId, $"{brainId}{attachmentId}");
         }
 
         [Column("UserId")]

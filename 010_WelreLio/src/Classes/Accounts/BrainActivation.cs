@@ -12,7 +12,7 @@ namespace WelreLio.Classes.Accounts
         public static void OnModelCreatingFor_ModelObject(bool isSQLite, Microsoft.EntityFrameworkCore.ModelBuilder modelBuilder)
         {
             var entity = modelBuilder.Entity<BrainActivation>();
-            _Root_WelreLioObject.OnModelCreatingFor_ModelObject<BrainActivation>(isSQLite, entity);
+            _Root_WelreLioObject.ConfigureModel(isSQLite, entity);
 
             if (isSQLite)
             {

@@ -13,7 +13,7 @@ namespace WelreLio.Classes.Accounts
         public static void OnModelCreatingFor_ModelObject(bool isSQLite, ModelBuilder modelBuilder)
         {
             var entity = modelBuilder.Entity<BrainAutoSync>();
-            _Root_WelreLioObject.OnModelCreatingFor_ModelObject<BrainAutoSync>(isSQLite, entity);
+            _Root_WelreLioObject.ConfigureModel(isSQLite, entity);
 
             if (isSQLite)
             {

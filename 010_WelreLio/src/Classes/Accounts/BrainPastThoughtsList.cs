@@ -14,7 +14,7 @@ namespace WelreLio.Classes.Accounts
         public static void OnModelCreatingFor_ModelObject(bool isSQLite, ModelBuilder modelBuilder)
         {
             var entity = modelBuilder.Entity<BrainPastThoughtsList>();
-            _Root_WelreLioObject.OnModelCreatingFor_ModelObject<BrainPastThoughtsList>(isSQLite, entity);
+            _Root_WelreLioObject.ConfigureModel(isSQLite, entity);
 
             if (isSQLite)
             {
@@ -27,7 +27,7 @@ namespace WelreLio.Classes.Accounts
         {
             return new BrainPastThoughtsList()
             {
-                InternalModelId = Guid.NewGuid(),
+                Id = Guid.NewGuid(),
                 BrainId = brainId,
                 UserId = userId,
                 PastThoughtIds = pastThoughtIds
