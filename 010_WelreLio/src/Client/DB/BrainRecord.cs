@@ -1,7 +1,7 @@
 using System;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
-using WelreLio.Sys.Brains;
+using WelreLio.Core.Enums;
 
 using DbRecord = WelreLio.Client.Database.EntityBase;
 

@@ -40,7 +40,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
 
         public static Guid CreateId(Guid userId,Guid brainId, Guid attachmentId)
         {
-            return _xx_xx_xx_xxxx_x___xx__._x_xxxxx_x__x__xxxx_xxx(userId, string.Format("{0}{1}", brainId, attachmentId));
+            return GuidUtility.Create(userId, string.Format("{0}{1}", brainId, attachmentId));
         }
 
         public static AttachmentToRevert Create(Guid userId, Guid brainId, Guid attachmentId)

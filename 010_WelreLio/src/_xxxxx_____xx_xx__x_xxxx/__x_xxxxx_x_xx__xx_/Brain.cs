@@ -14,7 +14,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
     internal sealed class Brain : ___x___x_____xxx_x_xx_
     {
         [Column("BrainState")]
-        public ____x_x_x__x_x_xx____xxx BrainState { get; set; }
+        public WelreLio.Core.Enums.BrainState BrainState { get; set; }
         [Column("BrainStateContext")]
         public string BrainStateContext { get; set; }
         public static void ConfigureModel(bool useValueConversions,ModelBuilder modelBuilder)
