@@ -23,5 +23,5 @@ public class ValuedPoint
         Point = new((float)x, (float)y);
         Value = value;
     }
-    public CoreFx.System.Drawing._x_xxx____x_xx____x__x Point { get; private set; }
+    public CoreFx.System.Drawing.PointF Point { get; private set; }
 }

@@ -8,14 +8,14 @@ public class ValuedPoint
     public ValuedPoint(float x, float y)
     {
         Point =
-            new CoreFx.System.Drawing._xxxx____x_xxx___xx_xxxx(x, y);
+            new CoreFx.System.Drawing.PointF(x, y);
     }
 
     public ValuedPoint(double x, double y)
     {
         // Double coordinates are narrowed to float, so precision beyond single-precision is lost.
         Point =
-            new CoreFx.System.Drawing._xxxx____x_xxx___xx_xxxx((float)x,
+            new CoreFx.System.Drawing.PointF((float)x,
                 (float)y);
     }
 
@@ -23,11 +23,11 @@ public class ValuedPoint
         double value)
     {
         Point =
-            new CoreFx.System.Drawing._xxxx____x_xxx___xx_xxxx((float)x,
+            new CoreFx.System.Drawing.PointF((float)x,
                 (float)y);
         Value = value;
     }
 
-    public CoreFx.System.Drawing._xxxx____x_xxx___xx_xxxx Point { get; private set; }
+    public CoreFx.System.Drawing.PointF Point { get; private set; }
     public double Value;
 }
