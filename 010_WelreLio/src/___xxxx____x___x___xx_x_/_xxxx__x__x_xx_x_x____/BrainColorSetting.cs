@@ -13,7 +13,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____
 		public int? BrainColorValue { get; set; }
 
 		[JsonIgnore]
-		public _x___x__xx_x__x__xx_x__? BrainColor
+		public WelreLio.Graphics.ArgbColor? BrainColor
 		{
 			get
 			{
@@ -21,13 +21,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____
 				{
 					return null;
 				}
-				return _x___x__xx_x__x__xx_x__._xx_x_xxx______xxxxx_xx_(BrainColorValue.Value);
+				return WelreLio.Graphics.ArgbColor.FromArgb(BrainColorValue.Value);
 			}
 			set
 			{
 				if (value.HasValue)
 				{
-					BrainColorValue = (int?)value.Value.___xxxx__x_x_xxxx_xx__();
+					BrainColorValue = (int?)value.Value.ToArgb();
 				}
 				else
 				{
