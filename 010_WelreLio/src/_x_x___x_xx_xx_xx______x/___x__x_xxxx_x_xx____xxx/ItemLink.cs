@@ -4,15 +4,15 @@ namespace WelreLio._x_x___x_xx_xx_xx______x.___x__x_xxxx_x_xx____xxx
 {
     public class ItemLink
     {
-        public readonly _x_xx_x_x_x__x___x_xx__x Kind;
+        public readonly WelreLio.Client.Linking.ItemLinkType Kind;
         public readonly string[] Parts;
-        public bool IsAttachment { get { return Kind == _x_xx_x_x_x__x___x_xx__x.Attachment; } }
-        public Ixlerio.____x_x_xxxxxx___x_x.___xx_____xxx___xxx Details { get; set; }
-        public bool IsCalendarEvent { get { return Kind == _x_xx_x_x_x__x___x_xx__x.CalendarEvent; } }
+        public bool IsAttachment { get { return Kind == WelreLio.Client.Linking.ItemLinkType.Attachment; } }
+        public Ixlerio.Data.LinkMetadata Details { get; set; }
+        public bool IsCalendarEvent { get { return Kind == WelreLio.Client.Linking.ItemLinkType.CalendarEvent; } }
         public Guid? AttachmentId { get { return IsAttachment ? (Guid?)Guid.Parse(Parts[0]) : null; } }
         public Guid? CalendarEventId { get { return IsCalendarEvent ? (Guid?)Guid.Parse(Parts[0]) : null; } }
         public static readonly string Prefix = Decode("\x16\x03KWP", "}F]B\u009CF");
-        public ItemLink(_x_xx_x_x_x__x___x_xx__x kind, params object[] values)
+        public ItemLink(WelreLio.Client.Linking.ItemLinkType kind, params object[] values)
         {
             Kind = kind;
             Parts = new string[values.Length];
@@ -34,7 +34,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x.___x__x_xxxx_x_xx____xxx
             }
             link = link.Substring(5);
             string[] segments = link.Split('/');
-            Enum.TryParse<_x_xx_x_x_x__x___x_xx__x>(segments[0], out Kind);
+            Enum.TryParse<WelreLio.Client.Linking.ItemLinkType>(segments[0], out Kind);
             Parts = new string[segments.Length - 1];
             for (int index = 0; index < Parts.Length; index++)
             {

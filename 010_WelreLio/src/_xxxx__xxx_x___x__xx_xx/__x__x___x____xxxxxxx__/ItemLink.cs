@@ -8,11 +8,11 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx.__x__x___x____xxxxxxx__
     {
         public static readonly string Prefix = Decode("ðå©µ\u008E", "8ñ\u0007T\u0097Þ]Gà");
 
-        public readonly __xx_xx_xxx_xxxx_xxxx_ LinkType;
+        public readonly WelreLio.Client.Linking.ItemLinkType LinkType;
 
         public readonly String[] Arguments;
 
-        public bool IsAttachment => LinkType == __xx_xx_xxx_xxxx_xxxx_.Attachment;
+        public bool IsAttachment => LinkType == WelreLio.Client.Linking.ItemLinkType.Attachment;
 
         public Ixlerio._xxx__x_x__x_xxxx_xxxx.__xx_x____xxxxxx_xx___x_ Context { get; set; }
 
@@ -28,13 +28,13 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx.__x__x___x____xxxxxxx__
             return new String(chars);
         }
 
-        public bool IsCalendarEvent => LinkType == __xx_xx_xxx_xxxx_xxxx_.CalendarEvent;
+        public bool IsCalendarEvent => LinkType == WelreLio.Client.Linking.ItemLinkType.CalendarEvent;
 
         public Guid? AttachmentId => IsAttachment ? Guid.Parse(Arguments[0]) : null;
 
         public Guid? CalendarEventId => IsCalendarEvent ? Guid.Parse(Arguments[0]) : null;
 
-        public ItemLink(__xx_xx_xxx_xxxx_xxxx_ linkType, params object[] arguments)
+        public ItemLink(WelreLio.Client.Linking.ItemLinkType linkType, params object[] arguments)
         {
             LinkType = linkType;
             Arguments = new String[arguments.Length];
