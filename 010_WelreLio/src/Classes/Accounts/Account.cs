@@ -7,6 +7,7 @@ using KC.Models;
 using System.Linq.Expressions;
 using Microsoft.EntityFrameworkCore;
 using System.Collections.Generic;
+using IsAccountThumbPrint = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
 
 namespace WelreLio.Classes.Accounts
 {
@@ -18,7 +19,7 @@ namespace WelreLio.Classes.Accounts
         public static void OnModelCreatingFor_ModelObject(bool isSQLite, ModelBuilder modelBuilder)
         {
             var entity = modelBuilder.Entity<Account>();
-            _Root_WelreLioObject.OnModelCreatingFor_ModelObject<Account>(isSQLite, entity);
+            _Root_WelreLioObject.ConfigureModel(isSQLite, entity);
 
             if (isSQLite)
             {
@@ -32,7 +33,7 @@ namespace WelreLio.Classes.Accounts
         }
 
         [Column("UserId")]
-        [IsAccountThumbPrint(IsThumbPrint = true)]
+        [IsAccountThumbPrint(IsUnique = true)]
         public Guid UserId { get; set; }
 
         [Column("Username")]
@@ -67,7 +68,7 @@ namespace WelreLio.Classes.Accounts
         public Guid EndpointId { get; set; }
 
         [Column("AccountKey")]
-        [IsAccountThumbPrint(IsThumbPrint = true)]
+        [IsAccountThumbPrint(IsUnique = true)]
         public int AccountKey { get; set; }
 
         [NotMapped]
@@ -123,7 +124,7 @@ namespace WelreLio.Classes.Accounts
 
         public Account()
         {
-            InternalModelId = Guid.NewGuid();
+            Id = Guid.NewGuid();
         }
 
         public static Guid CurrentThreadIdentity = Guid.Parse(GetKeySaltFoAESEncryption("", ""));

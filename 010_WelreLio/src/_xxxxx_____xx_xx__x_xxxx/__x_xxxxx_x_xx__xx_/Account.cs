@@ -7,6 +7,7 @@ using WelreLio.___xx_xxx_________xx_x__;
 using WelreLio.___xx_xxx_________xx_x__._xx_x__x_x_xx_xxx____xx;
 using WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_;
 using Microsoft.EntityFrameworkCore;
+using _x_x___xx__x_xx_xx_x___ = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
 
 namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
 {
@@ -19,7 +20,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
     public class Account : ___x___x_____xxx_x_xx_, IComparable
     {
         public const int DefaultAccountKey = 0;
-        [_x_x___xx__x_xx_xx_x___(___x_x__x__x_x_____xx_x_ = true)]
+        [_x_x___xx__x_xx_xx_x___(IsUnique = true)]
         [Column("UserId")]
         public Guid UserId { get; set; } = Guid.Empty;
 
@@ -45,7 +46,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
         public string OfflineAccessToken { get; set; }
         [Column("EndpointId")]
         public Guid EndpointId { get; set; }
-        [_x_x___xx__x_xx_xx_x___(___x_x__x__x_x_____xx_x_ = true)]
+        [_x_x___xx__x_xx_xx_x___(IsUnique = true)]
         [Column("AccountKey")]
         public int AccountKey { get; set; } = 0;
         [NotMapped]
