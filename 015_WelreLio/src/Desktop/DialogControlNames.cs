@@ -10,3 +10,6 @@ global using AppDialog = WelreLio.Desktop.DialogBase;
 // dialogs (AcknowledgementDialog, ConfirmationDialog, DocumentTemplateDialog) use; their ConfirmButton is DialogBase's OkButton.
 global using ConfirmDialogBase = WelreLio.Desktop.DialogBase;
 global using DialogLabel = WelreLio.Widgets.StyledLabel;
+// The tab ("desktop") SideRunnerContainer belongs to, declared nowhere under this name: align.py pairs it with the TabView
+// of Toolbar/Popup.cs (94% of tokens alike), the gap WelreLio.Toolbar.TabView; neither reads a member of it.
+global using _xxxx__x___xxxx___x___x_ = WelreLio.Toolbar.TabView;

@@ -1,4 +1,5 @@
 using Xwt;
+using WelreLio.Core;
 using ValviDex;
 using System.Diagnostics.CodeAnalysis;
 using WelreLio.Sys.Logging;
