@@ -42,6 +42,9 @@ namespace WelreLio.Desktop
 			}
 		}
 
+		/// <summary>SetButtons as the option dialogs (ExportOptionsDialog, ImportOptionsDialog ...) call it.</summary>
+		protected void SetupButtons(string defaultLabel, string[] otherLabels) => SetButtons(defaultLabel, otherLabels);
+
 		/// <summary>Shows the dialog (modally when IsModal) and answers the label of the button that closed it.</summary>
 		public string Run(Window parent)
 		{

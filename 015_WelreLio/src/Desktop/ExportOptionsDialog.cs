@@ -42,7 +42,7 @@ namespace WelreLio.Desktop
 			var box = new VBox();
 			Content = box;
 
-			var headerLabel = new WelreLio.Widgets.AppLabel(useAlternateText ? Localizer.GetText(Decode("2ö÷íïºîÖÒÓ¦®¦¼Ú -&.0757", "´\u0082ò\u009FÌªÙÇ%WQ\u0080iåX"), new string[] { itemName }) : Localizer.GetText(Decode(":ìíÿõÆ\u0086ëÓÑ¡¿·\u009B\u0092\u0086\u0087\u009BÒSj`wIII", "È%3]è\u009AyH\u001B"), new string[] { itemName }))
+			var headerLabel = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel(useAlternateText ? Localizer.GetText(Decode("2ö÷íïºîÖÒÓ¦®¦¼Ú -&.0757", "´\u0082ò\u009FÌªÙÇ%WQ\u0080iåX"), new string[] { itemName }) : Localizer.GetText(Decode(":ìíÿõÆ\u0086ëÓÑ¡¿·\u009B\u0092\u0086\u0087\u009BÒSj`wIII", "È%3]è\u009AyH\u001B"), new string[] { itemName }))
 			{ 
 				Margin = 10,
 				WidthRequest = 330,
@@ -50,17 +50,17 @@ namespace WelreLio.Desktop
 				TextAlignment = Alignment.Center
 			};
 			headerLabel.Font = headerLabel.Font.WithSize(14).WithWeight(FontWeight.Bold);
-			headerLabel.TextColor = AppColors.Warning;
+			headerLabel.TextColor = AppColors.WarningColor;
 
-			var descriptionLabel = new WelreLio.Widgets.AppLabel(useAlternateText ? Localizer.GetText(Decode("Ë¥èì\u008FÆöÀ¼áØÒ÷ìöÈÌÆ¬²¦²¶­¬«­®ÓÓÕÏÛÂ", "=\u00AD$çþ¹®NîTU\u009E=êò¼"), 0, false) : Localizer.GetText(Decode("O{xLHI\u001Bx&&4,:$\u001F\u0015\u0012ì§ÓøðÃÅÁ×\u00A0¼¦¹³´\u0099\u009D\u0094q|", "tjRÙAÒ1"), 0, false))
+			var descriptionLabel = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel(useAlternateText ? Localizer.GetText(Decode("Ë¥èì\u008FÆöÀ¼áØÒ÷ìöÈÌÆ¬²¦²¶­¬«­®ÓÓÕÏÛÂ", "=\u00AD$çþ¹®NîTU\u009E=êò¼"), 0, false) : Localizer.GetText(Decode("O{xLHI\u001Bx&&4,:$\u001F\u0015\u0012ì§ÓøðÃÅÁ×\u00A0¼¦¹³´\u0099\u009D\u0094q|", "tjRÙAÒ1"), 0, false))
 			{ 
 				MarginBottom = 10,
 				WidthRequest = 330,
 				Wrap = WrapMode.Word
 			};
 
-			firstConfirmCheckBox = new WelreLio.Widgets.AppCheckBox(Localizer.GetText(Decode("ÏûøÌÈÉ\u009Bø¦¦´¬º¤\u009F\u0095\u0092m$U}sCYQz.%\u001998\n\u001E\u001E\u001Bõáàø", "\u001BJ»jîê"), 0, false)) { MarginLeft = 20 };
-			secondConfirmCheckBox = new WelreLio.Widgets.AppCheckBox(Localizer.GetText(Decode("#\u0007\u0014\u0010ìí¿ÜúÊÈÀÞ\u0080»±¾°Ë¸\u009B\u0093qJqypJXq_\u0014&+93\u0001", "\u007F9û²J\t"), 0, false)) { MarginLeft = 20 };
+			firstConfirmCheckBox = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppCheckBox(Localizer.GetText(Decode("ÏûøÌÈÉ\u009Bø¦¦´¬º¤\u009F\u0095\u0092m$U}sCYQz.%\u001998\n\u001E\u001E\u001Bõáàø", "\u001BJ»jîê"), 0, false)) { MarginLeft = 20 };
+			secondConfirmCheckBox = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppCheckBox(Localizer.GetText(Decode("#\u0007\u0014\u0010ìí¿ÜúÊÈÀÞ\u0080»±¾°Ë¸\u009B\u0093qJqypJXq_\u0014&+93\u0001", "\u007F9û²J\t"), 0, false)) { MarginLeft = 20 };
 
 			box.PackStart(headerLabel);
 			box.PackStart(descriptionLabel);
@@ -72,6 +72,7 @@ namespace WelreLio.Desktop
 
 		static string Decode(string text, string key)
 		{
+			if (key.Length < 4) return text;
 			char seed = (char)(key[0] + key[1]
 				+ key[2] + key[3]);
 			char[] chars = text.ToCharArray();
