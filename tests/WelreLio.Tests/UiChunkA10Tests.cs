@@ -52,3 +52,61 @@ namespace WelreLio.Tests
         }
     }
 }
+
+namespace WelreLio.Tests
+{
+    [Collection("Chosen brain and desktop")] // the actions' brain in front is one shared store
+    public class UiChunkA10CommandTests
+    {
+        // View.CollapseAll (CollapseAllCommand.2), found in the command manager, runs only while the brain in front shows
+        // its outline and some node can still be collapsed; then it collapses the outline.
+        [Fact]
+        public void CommandManager_CollapseAllCollapsesTheOutlineOnlyWhileItCan()
+        {
+            var plex = new PlexDouble();
+            var brain = new BrainDouble(plex);
+            try
+            {
+                var command = WelreLio.Desktop.CommandManager.Get<WelreLio.Desktop.Commands.CollapseAllCommand>();
+                Assert.False(command.Run(new CommandContext()));
+
+                WelreLio.Desktop.Actions.ActionBase.Brain = brain;
+                Assert.False(command.Run(new CommandContext()));
+                Assert.Equal(0, plex.Collapsed);
+
+                plex.Collapsible = true;
+                Assert.True(command.Run(new CommandContext()));
+                Assert.Equal(1, plex.Collapsed);
+
+                brain.IsPlexActive = false;
+                Assert.False(command.Run(new CommandContext()));
+                Assert.Equal(1, plex.Collapsed);
+            }
+            finally
+            {
+                WelreLio.Desktop.Actions.ActionBase.Brain = null;
+            }
+        }
+
+        private sealed class PlexDouble : WelreLio.Desktop.Actions.IActionPlex
+        {
+            public bool Collapsible;
+            public int Collapsed;
+            public bool CanCollapseAll() => Collapsible;
+            public void CollapseAll() { Collapsed++; Collapsible = false; }
+            public void MoveDown() { }
+            public void MoveLeft() { }
+            public void CancelSelection() { }
+        }
+
+        private sealed class BrainDouble : WelreLio.Desktop.Actions.IActionBrain
+        {
+            public BrainDouble(WelreLio.Desktop.Actions.IActionPlex plex) { Plex = plex; }
+            public WelreLio.Desktop.Actions.IActionPlex Plex { get; }
+            public bool IsPlexActive { get; set; } = true;
+            public WelreLio.Desktop.Actions.IThoughtHistory History => null;
+            public WelreLio.Desktop.Actions.IActionBrainInfo Info => null;
+            public void Navigate(Guid thoughtId, bool isHome, object origin) { }
+        }
+    }
+}

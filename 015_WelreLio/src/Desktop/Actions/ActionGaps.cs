@@ -79,6 +79,11 @@ namespace WelreLio.Desktop.Actions
 
     public interface IActionPlex
     {
+        /// <summary>Some node of the plex can still be collapsed (View.CollapseAll).</summary>
+        bool CanCollapseAll();
+
+        void CollapseAll();
+
         void MoveDown();
 
         void MoveLeft();
