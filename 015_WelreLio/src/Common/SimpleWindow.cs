@@ -10,7 +10,7 @@ namespace WelreLio.Common{
         public delegate bool KeyPressed(KeyboardKey key);
 
 		public SimpleWindow() {
-			WindowStyler.Default.Apply(this);
+			WelreLio.Desktop.WindowStyling.Current.Apply(this);
 		}
 
 		protected override void OnShown() {

@@ -20,11 +20,11 @@ namespace WelreLio.Common{
 
 		public static bool HandleKey(Xwt.KeyboardKey key){
 			if (IsCancelKey(key)){
-				if (PopupManager.CloseTopPopup()) {
+				if (WelreLio.Desktop.PopupManager.CloseTopmost()) {
 					return true;
 				}
-				if (EditController.Active != null) { 
-					EditController.Active.Cancel();
+				if (WelreLio.Desktop.OperationTracker.Current != null) { 
+					WelreLio.Desktop.OperationTracker.Current.Cancel();
 				}
 			}
 			if (openWindows.Count > 0) {

@@ -10,7 +10,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
 
         public KeyAwareWindow()
         {
-            __x_x_____xx___x___xx_xx.__xx__x___x_x_x_xxxx_x_._xxxxxx_xxxx_x_x__x_xx_x(this);
+            WelreLio.Desktop.WindowStyling.Current.Apply(this);
         }
 
         protected override void OnShown()

@@ -26,13 +26,13 @@ namespace WelreLio._xxx_x_x_____xx____x__x
         {
             if (IsCancelKey(key))
             {
-                if (_____xxx_xx_____xxxx_xxx.__xx__xx_x_______xx_())
+                if (WelreLio.Desktop.PopupManager.CloseTopmost())
                 {
                     return true;
                 }
-                else if (__xx____x_x_xxx_x_x__xx_._____xxxxxxxxxx__x is not null)
+                else if (WelreLio.Desktop.OperationTracker.Current is not null)
                 {
-                    __xx____x_x_xxx_x_x__xx_._____xxxxxxxxxx__x.____x__xxx____x____x__();
+                    WelreLio.Desktop.OperationTracker.Current.Cancel();
                 }
             }
             if (windows.Count > 0)

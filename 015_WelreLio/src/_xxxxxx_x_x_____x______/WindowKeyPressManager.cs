@@ -46,13 +46,13 @@ namespace WelreLio._xxxxxx_x_x_____x______
             bool bPressedEscape = IsCancelKey(key);
             if (bPressedEscape)
             {
-                if (__x_x_x_______xx_x_x_xxx.___xx_x___x____xxxx())
+                if (WelreLio.Desktop.PopupManager.CloseTopmost())
                 {
                     return true;
                 }
-                else if (_x_xxx_xxx___xx___xxxxx_.__x_xx__x___xxxxx__xxxx_ != null)
+                else if (WelreLio.Desktop.OperationTracker.Current != null)
                 {
-                    _x_xxx_xxx___xx___xxxxx_.__x_xx__x___xxxxx__xxxx_._x_xxx_xx__x____xx_x_x__();
+                    WelreLio.Desktop.OperationTracker.Current.Cancel();
                 }
             }
 
@@ -74,7 +74,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
         
         public KeyPressWindow()
         {
-            ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.__x_xx__x_xx_x__xx_x___x(this);
+            WelreLio.Desktop.WindowStyling.Current.Apply(this);
         }
 
         protected override void OnShown()
