@@ -128,12 +128,10 @@ namespace WelreLio.garvabex._x_xxx_xx_xxx_x__x__x_x { }
 namespace WelreLio.garvabex._xx__x_xxx_xx_____x__ { }
 namespace WelreLio.garvabex._xx_xxx_xx_xxxxxxx_x { }
 namespace WelreLio.garvabex._xxxx_x_x_x_x__xx_____ { }
-namespace CalsaVia.Markdown { }
 namespace CalsaVia.Utilities { }
 namespace Client.Api { }
 namespace Core.Common.Data { }
 namespace Core.Common.Search { }
-namespace Ixlerio.Scene { }
 namespace Ixlerio.Text.Layout { }
 namespace Ixlerio.Utils.Collections { }
 namespace Ixlerio.WrapperView.Core { }
@@ -146,7 +144,6 @@ namespace WelreLio.Api.Client.Services { }
 namespace WelreLio.AppSettings.Commands { }
 namespace WelreLio.Backup.Business { }
 namespace WelreLio.Boxes { }
-namespace WelreLio.BrainModel { }
 namespace WelreLio.Brains.Export { }
 namespace WelreLio.Calendar.Model { }
 namespace WelreLio.CarefulCopyToolDesktop { }
@@ -157,7 +154,6 @@ namespace WelreLio.Client.References { }
 namespace WelreLio.Client.Services { }
 namespace WelreLio.Client.Statistics { }
 namespace WelreLio.ClientCore { }
-namespace WelreLio.ColorPicker { }
 namespace WelreLio.Common.DataExchange.Import { }
 namespace WelreLio.Common.Settings.Storage { }
 namespace WelreLio.Config { }
@@ -210,7 +206,6 @@ namespace WelreLio.Display { }
 namespace WelreLio.Documents { }
 namespace WelreLio.ExtensionSystem.Attachment { }
 namespace WelreLio.Functions.Attachment.Pickers { }
-namespace WelreLio.Globals { }
 namespace WelreLio.Issues.Model { }
 namespace WelreLio.Logging.Extensions { }
 namespace WelreLio.Logic.Accounts { }
@@ -250,8 +245,6 @@ namespace WelreLio.ValviDex.Search { }
 namespace WelreLio.ValviDex.Windows { }
 namespace WelreLio.Views.Layout.Helpers { }
 namespace WelreLio.Views.Selection { }
-namespace WelreLio.WelreLioData { }
-namespace WelreLio.WelreLioData.Types { }
 namespace WelreLio.Windows.Registry { }
 namespace WelreLioCore.Model { }
 namespace CalsaVia.Models { }
