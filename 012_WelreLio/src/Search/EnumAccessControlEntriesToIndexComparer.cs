@@ -1,4 +1,5 @@
 using WelreLio.Core;
+using IndexEntry = Lucene.Net.Documents.Document; // join: the index document the base comparer orders (as EnumSearchResultsByIndexDateModified)
 
 namespace WelreLio.Search;
 

@@ -30,6 +30,9 @@ namespace Foundation
 
 		public bool IsValid => timer != null;
 
+		// the leeway the system may take in firing the timer (seconds); kept, the timer fires on its interval
+		public double Tolerance { get; set; }
+
 		public static NSTimer CreateRepeatingScheduledTimer (double seconds, Action<NSTimer> block) => Schedule (new NSTimer (seconds, true, block));
 
 		public static NSTimer CreateRepeatingScheduledTimer (TimeSpan interval, Action<NSTimer> block) => CreateRepeatingScheduledTimer (interval.TotalSeconds, block);
