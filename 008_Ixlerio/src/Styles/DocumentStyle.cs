@@ -4,6 +4,10 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
+using ParagraphStyle = Ixlerio.BlockType;
+using HeadingLinesType = Ixlerio.EdgeLines;
+using Justification = Ixlerio.TextAlignment;
+using ColorConvert = Ixlerio.ColorHelper;
 
 namespace Ixlerio.Styles
 {

@@ -4,6 +4,10 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using Newtonsoft.Json;
+using TextStyleType = Ixlerio.BlockType;
+using HeadingLinesType = Ixlerio.EdgeLines;
+using Justification = Ixlerio.TextAlignment;
+using ColorUtil = Ixlerio.ColorHelper;
 
 namespace Ixlerio.Styles
 {

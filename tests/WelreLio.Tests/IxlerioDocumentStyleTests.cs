@@ -1,0 +1,28 @@
+using Ixlerio;
+using Ixlerio.Styles;
+using SkiaSharp;
+using Xunit;
+
+namespace WelreLio.Tests
+{
+    public class IxlerioDocumentStyleTests
+    {
+        // A document style hands its colours to the colour scheme: a heading takes its own font colour
+        // ("#AARRGGBB", as stored) or else the text colour; headings are bold unless a weight is set.
+        [Fact]
+        public void ApplyColors_HeadingTakesItsFontColourOrTheTextColour()
+        {
+            var style = new DocumentStyle();
+            style.TextSkColor = new SKColor(10, 20, 30);
+            style.FontColorDict[BlockType.H2] = "#ff112233";
+            var scheme = new ColorScheme();
+
+            style.ApplyColors(scheme);
+
+            Assert.Equal(new SKColor(0x11, 0x22, 0x33), scheme.H2Color);
+            Assert.Equal(new SKColor(10, 20, 30), scheme.H1Color);
+            Assert.Equal(FontWeights.Bold, style.GetFontWeight(BlockType.H3));
+            Assert.Equal(style.DefaultFontWeight, style.GetFontWeight(BlockType.Normal));
+        }
+    }
+}
