@@ -4,6 +4,11 @@ using System.Globalization;
 using System.Text;
 using Newtonsoft.Json;
 using SkiaSharp;
+using Ixlerio.Styles;
+using BoldMode = Ixlerio.BlockType;
+using FontDecoration = Ixlerio.EdgeLines;
+using Alignment = Ixlerio.TextAlignment;
+using ColorFormat = Ixlerio.ColorHelper;
 
 namespace Ixlerio.CoreLibrary.Serialization
 {
@@ -15,7 +20,7 @@ namespace Ixlerio.CoreLibrary.Serialization
             // Start from the default scheme's colors.
             SetDefaultColors();
             DefaultFontFamilies = new string[] { null };
-            DefaultFontWeight = FontDefaults.Weight;
+            DefaultFontWeight = FontWeights.Regular;
             HeadingScaleFactor = HeadingScaleFactors[2];
         }
 
@@ -255,7 +260,7 @@ namespace Ixlerio.CoreLibrary.Serialization
             {
                 if (mode >= BoldMode.H1 &&
                     mode <= BoldMode.H6)
-                    return FontDefaults.HeadingWeight;
+                    return FontWeights.Bold;
 
                 return DefaultFontWeight;
             }
@@ -534,24 +539,24 @@ namespace Ixlerio.CoreLibrary.Serialization
             var fontStacks = new HashSet<string>();
             string defaultFamily = null;
 
-            var bodyFontStack = Ixlerio.Workspace.Settings.Typography.BodyFontStack
+            var bodyFontStack = Ixlerio.Common.Properties.Resources.PrimaryFontFamily
                 .Replace(Unscramble("Ö", "Íé_ßá\u009D\u0014ãcKÉÜd"), Unscramble("-", ""));
             var delimiter = Unscramble("", "JÁ0\u0096>Zù÷\u0002å\u000BÛ");
-            fontStacks.Add(bodyFontStack + Unscramble("?", "") + FontDefaults.Weight.ToString());
+            fontStacks.Add(bodyFontStack + Unscramble("?", "") + FontWeights.Regular.ToString());
 
             if (DefaultFontFamilies.Length != 0 && DefaultFontFamilies[0] != null)
                 defaultFamily = DefaultFontFamilies[0];
             else
-                defaultFamily = Ixlerio.Workspace.Settings.Typography.DefaultFontFamily
+                defaultFamily = Ixlerio.Common.Properties.Resources.DefaultFontFamily
                     .Replace(Unscramble("n", ".`jU\\"), Unscramble("³", "\u0089t¡ø\u000CÃHfÍó"));
 
-            fontStacks.Add(defaultFamily + Unscramble("%", "²\u008Ansyq¨v") + FontDefaults.Weight.ToString() +
+            fontStacks.Add(defaultFamily + Unscramble("%", "²\u008Ansyq¨v") + FontWeights.Regular.ToString() +
                            Unscramble("X\u0019®à¼õ÷", "N\u0099U7ôr"));
 
             foreach (var key in FontFamiliesDict.Keys)
             {
                 var family = GetFontFamily(key).Replace(' ', '+');
-                family = family + Unscramble("©", "") + FontDefaults.Weight.ToString() +
+                family = family + Unscramble("©", "") + FontWeights.Regular.ToString() +
                          Unscramble("", "DP§\u0019\u0018¼±");
                 fontStacks.Add(family);
             }
@@ -695,7 +700,7 @@ namespace Ixlerio.CoreLibrary.Serialization
             foreach (var key in FontFamiliesDict.Keys)
             {
                 var family = GetFontFamily(key);
-                var className = BoldModeNames.ToCssClass(key);
+                var className = StyleSelectors.GetSelector(key);
 
                 if (className != "")
                     css = css + Unscramble("\u009A", "\u0093[Àà\u000B§+Ã¿\u008A") + scope +
@@ -705,7 +710,7 @@ namespace Ixlerio.CoreLibrary.Serialization
 
             foreach (var key in FontItalicDict.Keys)
             {
-                var className = BoldModeNames.ToCssClass(key);
+                var className = StyleSelectors.GetSelector(key);
                 var italic = IsItalic(key) ? Unscramble("O_YJh?'#\r\rUV\u0014ðêþðÃ\u009C", "\u0011ïì;ºÛÚL") : "";
                 css = css + Unscramble("\u000B", "\u0091ÊÃàxø>è¼\u0087") + scope +
                       Unscramble("\u0011", "]\u001EËé\u0096") + className + Unscramble("Å\u0097ùÚ\"", "") + italic +
@@ -714,7 +719,7 @@ namespace Ixlerio.CoreLibrary.Serialization
 
             foreach (var key in FontWeightDict.Keys)
             {
-                var className = BoldModeNames.ToCssClass(key);
+                var className = StyleSelectors.GetSelector(key);
                 var weight = GetFontWeight(key);
 
                 css = string.Concat(new[]
@@ -726,7 +731,7 @@ namespace Ixlerio.CoreLibrary.Serialization
 
             foreach (var key in JustificationDict.Keys)
             {
-                var className = BoldModeNames.ToCssClass(key);
+                var className = StyleSelectors.GetSelector(key);
                 var alignment = GetJustification(key) == Alignment.Left
                     ? ""
                     : GetJustification(key) == Alignment.Right
@@ -739,7 +744,7 @@ namespace Ixlerio.CoreLibrary.Serialization
 
             foreach (var key in FontColorDict.Keys)
             {
-                var className = BoldModeNames.ToCssClass(key);
+                var className = StyleSelectors.GetSelector(key);
                 var color = FontColorDict[key].Substring(3, 6);
                 css = css + Unscramble("\u0096", "eÕ\u0080à,4") + scope + Unscramble("w", "|ä+Ê\u0017@\u008C") +
                       className + Unscramble("\rO1bi382\n\u001EIZ¢", "") + color + Unscramble("þÆ®Ð", "");
@@ -747,7 +752,7 @@ namespace Ixlerio.CoreLibrary.Serialization
 
             foreach (var key in FontLetterSpacingDict.Keys)
             {
-                var className = BoldModeNames.ToCssClass(key);
+                var className = StyleSelectors.GetSelector(key);
                 var spacing = FontLetterSpacingDict[key];
                 if (spacing == 0) continue;
                 css = string.Concat(new[]
@@ -761,7 +766,7 @@ namespace Ixlerio.CoreLibrary.Serialization
 
             foreach (var key in FontIsAllCapsDict.Keys)
             {
-                var className = BoldModeNames.ToCssClass(key);
+                var className = StyleSelectors.GetSelector(key);
                 if (FontIsAllCapsDict[key])
                     css = css + Unscramble("\u0084", "") + scope + Unscramble(">", "ëþ\u008F£\nî?«w") + className +
                           Unscramble("", "è,nOr\u0094w");
@@ -769,7 +774,7 @@ namespace Ixlerio.CoreLibrary.Serialization
 
             foreach (var key in HeadingLinesTypeDict.Keys)
             {
-                var className = BoldModeNames.ToCssClass(key);
+                var className = StyleSelectors.GetSelector(key);
 
                 var bottom = false;
                 var top = false;
