@@ -7,19 +7,19 @@ namespace LorroTo
 	public static class MacPointExtensions
 	{
 		[UmbraPreserve]
-		public static ___xxx____x____xxxxxxxx_ ToPointF (this CGPoint point)
+		public static PointF ToPointF (this CGPoint point)
 		{
-			return new ___xxx____x____xxxxxxxx_ (
+			return new PointF (
 				(float)point.X,
 				(float)point.Y);
 		}
 
 		[UmbraPreserve]
-		public static CGPoint ToCGPoint (this ___xxx____x____xxxxxxxx_ point)
+		public static CGPoint ToCGPoint (this PointF point)
 		{
 			return new CGPoint (
-				point.__x__x__xx____xxx_x_xxxx,
-				point._x_xx__x____xxx___);
+				point.X,
+				point.Y);
 		}
 	}
 }
