@@ -34,8 +34,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
             // reaches storage through this interface only.
             container.Register<WelreLio.Core.Data.IBrainDataConnectionManager, WelreLio.Data.Sqlite.SqliteBrainDataConnectionManager>().AsSingleton();
             container.Register<WelreLio.Client.IBrainAccessEntryProvider, WelreLio.___xxxx____x___x___xx_x_._x_xx_x_xxxx_xxx_x_____x>().AsSingleton();
-            container.Register<WelreLio._xxxxxx__x_xxxxx__xxx__.IAllowProProvider, _x_xxx____x___x__x_____x>().AsSingleton();
-            container.Register<WelreLio.ISearcher, WelreLio.__xx_xx_xxxx___xxx_x_x__.___xxx_____xx_xx_xx_xx_x._xx_xx_xxxxx______x_xx_>().AsSingleton();
+            container.Register<WelreLio.Core.IAllowProProvider, _x_xxx____x___x__x_____x>().AsSingleton();
+            container.Register<WelreLio.ISearcher, WelreLio.Search.Indexing.LuceneSearcher>().AsSingleton();
             container.Register<WelreLio.__xx_xx_xxxx___xxx_x_x__.____x_x___x_x_____x__x_x>().AsSingleton();
             container.Register<WelreLio.__xx_xx_xxxx___xxx_x_x__._xxx_x__xxxx_xxx___>().AsSingleton();
             container.Register<WelreLio.ISearchResultAccessControlFilter, WelreLio.Search.SearchResultAccessControlFilter>().AsSingleton();
