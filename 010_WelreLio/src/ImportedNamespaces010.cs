@@ -798,3 +798,6 @@ namespace WelreLio._____x__x__x__xxx_______
     {
     }
 }
+namespace WelreLio.Sys.Serialisation { }
+namespace WelreLio.Sys.Data { }
+namespace WelreLio.Common.Annotations { }

@@ -7,6 +7,7 @@ using Newtonsoft.Json;
 using WelreLio.Sys.Serialisation;
 
 using DbRecord = WelreLio.Client.Database.EntityBase;
+using Serialisable = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
 
 namespace WelreLio.Client.DB;
 
@@ -18,7 +19,7 @@ public class Account : DbRecord, IComparable
   /// <summary>
   ///   Gets or sets the user id that is associated with the database row.
   /// </summary>
-  [Serialisable(Include = true)]
+  [Serialisable(IsUnique = true)]
   [Column("UserId")]
   public Guid UserId { get; set; }
 
@@ -96,7 +97,7 @@ public class Account : DbRecord, IComparable
   /// <summary>
   ///   Gets or sets the client key that is associated with the database row.
   /// </summary>
-  [Serialisable(Include = true)]
+  [Serialisable(IsUnique = true)]
   [Column("AccountKey")]
   public int AccountKey
   {

@@ -5,6 +5,7 @@ using Newtonsoft.Json;
 using WelreLio.Sys.Data;
 
 using DataEntity = WelreLio.Storage.Entities.EntityBase;
+using RequiredAttribute = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
 
 namespace WelreLio.Cloud.Data
 {
@@ -32,7 +33,7 @@ namespace WelreLio.Cloud.Data
             }
         }
 
-        [RequiredAttribute(IsRequired = true)]
+        [RequiredAttribute(IsUnique = true)]
         [Column("UserId")]
         public Guid UserId { get; set; }
 
@@ -66,7 +67,7 @@ namespace WelreLio.Cloud.Data
         [Column("EndpointId")]
         public Guid EndpointId { get; set; }
 
-        [RequiredAttribute(IsRequired = true)]
+        [RequiredAttribute(IsUnique = true)]
         [Column("AccountKey")]
         public int AccountKey { get; set; }
 

@@ -4,6 +4,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
 using WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___;
 using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
+using _xxx_xxxxx________xxx_x_ = WelreLio.Data.Storage.IndexAttribute;
 
 namespace WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____
 {
@@ -29,13 +30,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____
 
 		[_xxx_xxxxx________xxx_x_]
 		[Column("AccessType")]
-		public ____x_x__x___xxx_x_xx_ AccessType { get; set; }
+		public WelreLio.Core.Model.AccessType AccessType { get; set; }
 
 		public BrainAccessEntry()
 		{
 		}
 
-		public BrainAccessEntry(Guid brainId, Guid accessorId, ____x_x__x___xxx_x_xx_ accessType)
+		public BrainAccessEntry(Guid brainId, Guid accessorId, WelreLio.Core.Model.AccessType accessType)
 		{
 			Id = Guid.NewGuid();
 			BrainId = brainId;
@@ -43,13 +44,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____
 			AccessType = accessType;
 		}
 
-		public static explicit operator _______xx_x__x__xxx_x__x(BrainAccessEntry entry)
+		public static explicit operator WelreLio.Client.CoreBrainAccessEntry(BrainAccessEntry entry)
 		{
 			if (entry == null)
 			{
 				return null;
 			}
-			return new _______xx_x__x__xxx_x__x
+			return new WelreLio.Client.CoreBrainAccessEntry
 			{
 				BrainId = entry.BrainId,
 				AccessorId = entry.AccessorId,

@@ -3,6 +3,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___;
+using _xxx_xxxxx________xxx_x_ = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
 
 namespace WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____
 {
@@ -32,7 +33,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____
 				Id = Guid.NewGuid(),
 				BrainId = brainId,
 				UserId = userId,
-				BrainStatus = ___xxx_xxx__x_xxx_xxx__x._x_xxxx_x______x_xxx_xx
+				BrainStatus = WelreLio.Client.BrainStatus.None
 			};
 		}
 
@@ -45,7 +46,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____
 		[Column("AutoSync")]
 		public bool AutoSync { get; set; }
 
-		[_xxx_xxxxx________xxx_x_(_x__xx__xx__xx__x_x__x_x = true)]
+		[_xxx_xxxxx________xxx_x_(IsUnique = true)]
 		[Column("BrainKey")]
 		public int BrainKey { get; set; }
 
@@ -67,7 +68,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____
 }
 
 		[Column("BrainStatus")]
-		public ___xxx_xxx__x_xxx_xxx__x BrainStatus { get; set; }
+		public WelreLio.Client.BrainStatus BrainStatus { get; set; }
 
 		[Column("ConsecutiveSyncFailureCount")]
 		public int ConsecutiveSyncFailureCount { get; set; }

@@ -6,6 +6,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using WelreLio.Client.Persistence;
 using WelreLio.Common.Annotations;
 using EntityBase = WelreLio.Client.Database.EntityBase;
+using TrackedProperty = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
 
 namespace WelreLio.Client.Persistence.Entities;
 
@@ -28,7 +29,7 @@ public class Account : EntityBase, IComparable
         }
     }
 
-    [TrackedProperty(IsKey = true)]
+    [TrackedProperty(IsUnique = true)]
     [Column("UserId")]
     public Guid UserId { get; set; }
 
@@ -62,7 +63,7 @@ public class Account : EntityBase, IComparable
     [Column("EndpointId")]
     public Guid EndpointId { get; set; }
 
-    [TrackedProperty(IsKey = true)]
+    [TrackedProperty(IsUnique = true)]
     [Column("AccountKey")]
     public int AccountKey { get; set; }
 
