@@ -35,15 +35,15 @@ namespace WelreLio._xx__x_x_x_x__x___x__xxx._x_xx_______x_xxx__x_x
         public BrainId BrainId { get; [UsedImplicitly] set; }
 
         [NotNull]
-        [_x__xxxxxx_xx___xxx_xx_]
+        [WelreLio.Data.Storage.Index]
         [Column("AccessType")]
-        public WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._x_x__x_x___x_x___x_xxx AccessType { get; [UsedImplicitly] set; }
+        public WelreLio.Core.Model.AccessType AccessType { get; [UsedImplicitly] set; }
 
         public BrainAccessEntry()
         {
         }
 
-        public BrainAccessEntry([NotNull] Guid brainId, [NotNull] Guid accessorId, WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._x_x__x_x___x_x___x_xxx accessType)
+        public BrainAccessEntry([NotNull] Guid brainId, [NotNull] Guid accessorId, WelreLio.Core.Model.AccessType accessType)
         {
             Id = Guid.NewGuid();
             BrainId = brainId;
@@ -52,13 +52,13 @@ namespace WelreLio._xx__x_x_x_x__x___x__xxx._x_xx_______x_xxx__x_x
         }
 
         [CanBeNull]
-        public static explicit operator WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xx___x__xx_________x__x([CanBeNull] BrainAccessEntry entry)
+        public static explicit operator WelreLio.Client.CoreBrainAccessEntry([CanBeNull] BrainAccessEntry entry)
         {
             if (entry == null)
             {
                 return null;
             }
-            return new WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xx___x__xx_________x__x
+            return new WelreLio.Client.CoreBrainAccessEntry
                    {
                        BrainId = entry.BrainId,
                        AccessorId = entry.AccessorId,
