@@ -24,15 +24,15 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx._xxxxx__xxxx___x__x___x_
         [Column("BrainId")]
         public Guid BrainId { get; set; }
 
-        [WelreLio._x__x__xx_______xxxxx__x.__x_x__x__x_x_x__xx_x_x_._x__xxxx_xx___x_xx_xxxx_Attribute]
+        [WelreLio.Data.Storage.IndexAttribute]
         [Column("AccessType")]
-        public WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_.__x_xxxx_xxxxxxx_x__xx AccessType { get; set; }
+        public WelreLio.Core.Model.AccessType AccessType { get; set; }
 
         public BrainAccessEntry()
         {
         }
 
-        public BrainAccessEntry(Guid brainId, Guid accessorId, WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_.__x_xxxx_xxxxxxx_x__xx accessType)
+        public BrainAccessEntry(Guid brainId, Guid accessorId, WelreLio.Core.Model.AccessType accessType)
         {
             Id = Guid.NewGuid();
             BrainId = brainId;
@@ -40,11 +40,11 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx._xxxxx__xxxx___x__x___x_
             AccessType = accessType;
         }
 
-        public static explicit operator WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_._x_x_x_xxx__xxxxxxx_xx(BrainAccessEntry entry)
+        public static explicit operator WelreLio.Client.CoreBrainAccessEntry(BrainAccessEntry entry)
         {
             if (entry == null)
                 return null;
-            return new WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_._x_x_x_xxx__xxxxxxx_xx
+            return new WelreLio.Client.CoreBrainAccessEntry
             {
                 BrainId = entry.BrainId,
                 AccessorId = entry.AccessorId,
