@@ -34,14 +34,14 @@ namespace WelreLio.Client.Data{
 		public System.Guid BrainId { get; set; }
 
 		[Column("AccessType")]
-		[WelreLio.Core.Data.EnumColumn()]
-		public WelreLio.Core.Model.BrainAccessType AccessType { get; set; }
+		[WelreLio.Data.Storage.Index()]
+		public WelreLio.Core.Model.AccessType AccessType { get; set; }
 
 		public BrainAccessEntry()
 		{
 		}
 
-		public BrainAccessEntry( System.Guid brainId, System.Guid accessorId, WelreLio.Core.Model.BrainAccessType accessType )
+		public BrainAccessEntry( System.Guid brainId, System.Guid accessorId, WelreLio.Core.Model.AccessType accessType )
 		{
 			Id = System.Guid.NewGuid();
 			BrainId = brainId;
@@ -49,13 +49,13 @@ namespace WelreLio.Client.Data{
 			AccessType = accessType;
 		}
 
-		public static explicit operator WelreLio.Core.Model.BrainAccess(BrainAccessEntry entry)
+		public static explicit operator WelreLio.Client.CoreBrainAccessEntry(BrainAccessEntry entry)
 		{
 			if (entry == null)
 			{
 				return null;
 			}
-			return new WelreLio.Core.Model.BrainAccess
+			return new WelreLio.Client.CoreBrainAccessEntry
 			{
 				BrainId = entry.BrainId,
 				AccessorId = entry.AccessorId,

@@ -31,15 +31,15 @@ namespace WelreLio.Storage.Entities
         [Column("BrainId")]
         public Guid BrainId { get; set; }
 
-        [WelreLio.Core.Serialization.StringEnum]
+        [WelreLio.Data.Storage.Index]
         [System.ComponentModel.DataAnnotations.Schema.Column("AccessType")]
-        public WelreLio.Core.Model.BrainAccessType AccessType { get; set; }
+        public WelreLio.Core.Model.AccessType AccessType { get; set; }
 
         public BrainAccessEntry()
         {
         }
 
-        public BrainAccessEntry(Guid brainId, Guid accessorId, WelreLio.Core.Model.BrainAccessType accessType)
+        public BrainAccessEntry(Guid brainId, Guid accessorId, WelreLio.Core.Model.AccessType accessType)
         {
             Id = System.Guid.NewGuid();
             BrainId = brainId;
@@ -47,11 +47,11 @@ namespace WelreLio.Storage.Entities
             AccessType = accessType;
         }
 
-        public static explicit operator BrainAccess(BrainAccessEntry entry)
+        public static explicit operator WelreLio.Client.CoreBrainAccessEntry(BrainAccessEntry entry)
         {
             if (entry == null)
                 return null;
-            return new BrainAccess()
+            return new WelreLio.Client.CoreBrainAccessEntry()
             {
                 BrainId = entry.BrainId,
                 AccessorId = entry.AccessorId,
