@@ -801,3 +801,4 @@ namespace WelreLio._____x__x__x__xxx_______
 namespace WelreLio.Sys.Serialisation { }
 namespace WelreLio.Sys.Data { }
 namespace WelreLio.Common.Annotations { }
+namespace WelreLio.Common.Attributes { }

@@ -5,6 +5,7 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using WelreLio.Sys.Serialisation;
 
 using DbRecord = WelreLio.Client.Database.EntityBase;
+using Serialisable = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
 
 namespace WelreLio.Client.DB;
 
@@ -76,7 +77,7 @@ public class ClientBrain : DbRecord
       BrainId = brainId,
       UserId = userId,
       Status =
-        BrainStatus.New,
+        BrainStatus.None,
     };
 
   /// <summary>
@@ -113,9 +114,7 @@ public class ClientBrain : DbRecord
   /// <summary>
   ///   Gets or sets welreLio Key.
   /// </summary>
-  [Serialisable(
-     Include =
-       true)]
+  [Serialisable(IsUnique = true)]
   [System.ComponentModel.DataAnnotations.Schema.Column("BrainKey")]
   public int BrainKey
   {

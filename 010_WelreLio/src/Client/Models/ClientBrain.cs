@@ -5,6 +5,7 @@ using WelreLio.Common.Attributes;
 using System.ComponentModel.DataAnnotations.Schema;
 
 using ISqliteDataModel = WelreLio.Client.Database.EntityBase;
+using WelreLioClientOnlyProperty = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
 
 namespace WelreLio.Client.Models;
 
@@ -35,7 +36,7 @@ public class ClientBrain : ISqliteDataModel
             Id = Guid.NewGuid(),
             BrainId = brainId,
             UserId = userId,
-            BrainStatus = ClientBrainStatus.New
+            BrainStatus = WelreLio.Client.BrainStatus.None
         };
     }
 
@@ -43,7 +44,7 @@ public class ClientBrain : ISqliteDataModel
     [Column("UserId")] public Guid UserId { get; set; }
     [Column("AutoSync")] public bool AutoSync { get; set; }
 
-    [WelreLioClientOnlyProperty(GenerateFeatureSource = true)]
+    [WelreLioClientOnlyProperty(IsUnique = true)]
     [Column("BrainKey")] public int BrainKey { get; set; }
 
     private static string Decode(string source, string key)
@@ -61,6 +62,6 @@ public class ClientBrain : ISqliteDataModel
     [NotMapped] public string BrainKeyPreview => Decode("&", "å\u008EÌ#}4ñ+¤Ý") + BrainKey.ToString().PadLeft(2, '0');
 
     [Column("LastSyncDate")] public DateTime LastSyncDate { get; set; }
-    [Column("BrainStatus")] public ClientBrainStatus BrainStatus { get; set; }
+    [Column("BrainStatus")] public WelreLio.Client.BrainStatus BrainStatus { get; set; }
     [Column("ConsecutiveSyncFailureCount")] public int ConsecutiveSyncFailureCount { get; set; }
 }

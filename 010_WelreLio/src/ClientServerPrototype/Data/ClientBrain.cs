@@ -8,6 +8,7 @@ using WelreLio.Core.Data;
 #pragma warning disable 8632
 
 using DbEntity = WelreLio.Storage.Entities.EntityBase;
+using ColumnIndex = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
 
 namespace WelreLio.ClientServerPrototype.Data;
 
@@ -50,7 +51,7 @@ public class ClientBrain : DbEntity
 
                    UserId      = userId ,
 
-                   BrainStatus = BrainStatus.New
+                   BrainStatus = WelreLio.Client.BrainStatus.None
                };
     }
 
@@ -77,7 +78,7 @@ public class ClientBrain : DbEntity
     public DateTime LastSyncDate { get; set; }
 
     [Column("BrainStatus")]
-    public BrainStatus BrainStatus { get; set; }
+    public WelreLio.Client.BrainStatus BrainStatus { get; set; }
 
     [Column("ConsecutiveSyncFailureCount")]
     public int ConsecutiveSyncFailureCount { get; set; }

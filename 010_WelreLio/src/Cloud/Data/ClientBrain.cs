@@ -4,6 +4,7 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using WelreLio.Sys.Data;
 
 using DataEntity = WelreLio.Storage.Entities.EntityBase;
+using RequiredAttribute = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
 
 namespace WelreLio.Cloud.Data
 {
@@ -38,7 +39,7 @@ namespace WelreLio.Cloud.Data
                 Id = Guid.NewGuid(),
                 BrainId = brainId,
                 UserId = userId,
-                BrainStatus = BrainSyncStatus.Pending
+                BrainStatus = WelreLio.Client.BrainStatus.None
             };
         }
 
@@ -61,7 +62,7 @@ namespace WelreLio.Cloud.Data
         [Column("AutoSync")]
         public bool AutoSync { get; set; }
 
-        [RequiredAttribute(IsRequired = true)]
+        [RequiredAttribute(IsUnique = true)]
         [Column("BrainKey")]
         public int BrainKey { get; set; }
 
@@ -80,7 +81,7 @@ namespace WelreLio.Cloud.Data
         public DateTime LastSyncDate { get; set; }
 
         [Column("BrainStatus")]
-        public BrainSyncStatus BrainStatus { get; set; }
+        public WelreLio.Client.BrainStatus BrainStatus { get; set; }
 
         /// <summary>
         /// The number of consecutive failures we have as we try to sync.
