@@ -11,11 +11,11 @@ public class ItemChangedEventArgs : EventArgs
 {
     public Guid SourceId { get; }
     public Guid TargetId { get; }
-    public _xx_xxxx_xxx____x_x___x_ ChangeKind { get; }
+    public WelreLio.Client.Events.ItemChangeKind ChangeKind { get; }
     public int Position { get; }
-    public _x_xx_x_xxx_x_xxxxxx_x_x Category { get; }
+    public WelreLio.Core.Enums.ItemKind Category { get; }
     public int Count { get; }
-    public __x__xx__x_xxxxxx_xx__x._x_xx__x_x___xxx____xxx_ State { get; }
+    public WelreLio.Client.Model.ItemState State { get; }
 
     /// <summary>
     /// Arguments are stored as given, with no null, empty-id or range checks on position or count.
@@ -23,11 +23,11 @@ public class ItemChangedEventArgs : EventArgs
     public ItemChangedEventArgs(
         Guid sourceId, 
         Guid targetId, 
-        _xx_xxxx_xxx____x_x___x_ changeKind, 
+        WelreLio.Client.Events.ItemChangeKind changeKind, 
         int position,
-        _x_xx_x_xxx_x_xxxxxx_x_x category,
+        WelreLio.Core.Enums.ItemKind category,
         int count,
-        __x__xx__x_xxxxxx_xx__x._x_xx__x_x___xxx____xxx_ state
+        WelreLio.Client.Model.ItemState state
     )
     {
         SourceId = sourceId;
