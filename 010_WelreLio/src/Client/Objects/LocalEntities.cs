@@ -5,6 +5,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using Newtonsoft.Json;
+using EntityBase = WelreLio.Client.Database.EntityBase;
 
 namespace WelreLio.Client.Objects
 {
@@ -15,7 +16,7 @@ public const int DefaultAccountKey = 0 ;
 public static void Configure ( bool convertGuids , ModelBuilder modelBuilder )
 {
 EntityTypeBuilder < Account > builder = modelBuilder . Entity < Account > ( ) ;
-EntityBase . Configure < Account > ( convertGuids , builder ) ;
+EntityBase . ConfigureModel ( convertGuids , builder ) ;
 if ( convertGuids )
 {
 		builder . Property < System.Guid > ( account => account . UserId ) . HasConversion < string > ( ) ;
@@ -25,7 +26,7 @@ if ( convertGuids )
   }
 		}
 
-[WelreLio. Data. Annotations . IndexedAttribute ( IsUnique = true ) ]
+[WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute ( IsUnique = true ) ]
 [Column ( "UserId" ) ] public System . Guid UserId { get ; set ; }
 [Column ( "Username" ) ] public string Username { get ; set ; }
 [Column ( "FirstName" ) ] public string FirstName { get ; set ; }
@@ -46,7 +47,7 @@ return new string ( chars );
 [Column ( "EmailAddress" ) ] public string EmailAddress { get ; set ; }
 [Column ( "OfflineAccessToken" ) ] public string OfflineAccessToken { get ; set ; }
 [Column ( "EndpointId" ) ] public Guid EndpointId { get ; set ; }
-[WelreLio. Data. Annotations . IndexedAttribute ( IsUnique = true ) ]
+[WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute ( IsUnique = true ) ]
 [Column ( "AccountKey" ) ] public int AccountKey { get ; set ; }
 [NotMapped ( ) ]
 public string AccountFolderName => ( Decode("\r","¨X¶\u00A0") + AccountKey . ToString ( ) . PadLeft ( 2 , '0' ) ) ;
@@ -85,7 +86,7 @@ public sealed class AttachmentToRevert : EntityBase
  public static void Configure ( bool convertGuids , ModelBuilder modelBuilder ) 
 {
  EntityTypeBuilder < AttachmentToRevert > builder = modelBuilder . Entity < AttachmentToRevert > ( ) ;
- EntityBase . Configure < AttachmentToRevert > ( convertGuids , builder ) ;
+ EntityBase . ConfigureModel ( convertGuids , builder ) ;
  if ( convertGuids )
  {
  builder . Property < System.Guid > ( attachment => attachment. BrainId ) . HasConversion < string > ( ) ;
@@ -98,7 +99,7 @@ return(new AttachmentToRevert
 { Id= MakeId ( userId , brainId , attachmentId ) , UserId= userId , BrainId= brainId , AttachmentId= attachmentId});}
 public static System . Guid MakeId ( System . Guid userId , System . Guid brainId , System . Guid attachmentId )
 {
-return ( WelreLio . Common . GuidUtility . CreateFromName ( userId , ( string . Format ( "{0}{1}" , brainId , attachmentId ) ) ) ) ;
+return ( WelreLio . Common . GuidUtility . Create ( userId , ( string . Format ( "{0}{1}" , brainId , attachmentId ) ) ) ) ;
 }
 [Column ( "UserId" ) ] public System . Guid UserId { get ; set ; }
 [Column ( "BrainId" ) ] public System . Guid BrainId { get ; set ; }
@@ -111,9 +112,9 @@ sealed class BrainRecord : EntityBase
  public static void Configure ( bool convertGuids , ModelBuilder modelBuilder ) 
 {
  EntityTypeBuilder < BrainRecord > builder = modelBuilder . Entity < BrainRecord > ( ) ;
- EntityBase . Configure < BrainRecord > ( convertGuids , builder ) ;
+ EntityBase . ConfigureModel ( convertGuids , builder ) ;
  }
-[Column ( "BrainState" ) ] public WelreLio. Data. Brains. BrainState State { get ; set ; }
+[Column ( "BrainState" ) ] public WelreLio.Core.Enums.BrainState State { get ; set ; }
 [Column ( "BrainStateContext" ) ] public string StateContext { get ; set ; }
  }
 
@@ -123,7 +124,7 @@ public sealed class BrainActivation : EntityBase
  public static void Configure ( bool convertGuids , ModelBuilder modelBuilder ) 
 {
  EntityTypeBuilder < BrainActivation > builder = modelBuilder . Entity < BrainActivation > ( ) ;
- EntityBase . Configure < BrainActivation > ( convertGuids , builder ) ;
+ EntityBase . ConfigureModel ( convertGuids , builder ) ;
  if ( convertGuids )
  {
  builder . Property < System.Guid > ( activation => activation. BrainId ) . HasConversion < string > ( ) ;
@@ -141,7 +142,7 @@ public sealed class BrainAutoSync : EntityBase
  public static void Configure ( bool convertGuids , ModelBuilder modelBuilder ) 
 {
  EntityTypeBuilder < BrainAutoSync > builder = modelBuilder . Entity < BrainAutoSync > ( ) ;
- EntityBase . Configure < BrainAutoSync > ( convertGuids , builder ) ;
+ EntityBase . ConfigureModel ( convertGuids , builder ) ;
  if ( convertGuids )
  {
  builder . Property < System.Guid > ( autoSync => autoSync. BrainId ) . HasConversion < string > ( ) ;
@@ -158,7 +159,7 @@ public class BrainPastThoughtsList : EntityBase
  public static void Configure ( bool convertGuids , ModelBuilder modelBuilder ) 
 {
  EntityTypeBuilder < BrainPastThoughtsList > builder = modelBuilder . Entity < BrainPastThoughtsList > ( ) ;
- EntityBase . Configure < BrainPastThoughtsList > ( convertGuids , builder ) ;
+ EntityBase . ConfigureModel ( convertGuids , builder ) ;
  if ( convertGuids )
  {
  builder . Property < System.Guid > ( list => list. BrainId ) . HasConversion < string > ( ) ;
@@ -181,7 +182,7 @@ public const int MaxConsecutiveSyncFailures = 5 ;
  public static void Configure ( bool convertGuids , ModelBuilder modelBuilder ) 
 {
  EntityTypeBuilder < ClientBrain > builder = modelBuilder . Entity < ClientBrain > ( ) ;
- EntityBase . Configure < ClientBrain > ( convertGuids , builder ) ;
+ EntityBase . ConfigureModel ( convertGuids , builder ) ;
  if ( convertGuids )
  {
  builder . Property < System.Guid > ( brain => brain. BrainId ) . HasConversion < string > ( ) ;
@@ -190,18 +191,18 @@ builder . Property < System.DateTime > ( brain => brain. LastSyncDate ) . HasCon
 } }
 public static ClientBrain Create ( System . Guid brainId , System . Guid userId )
 {
-return ( new ClientBrain { Id = ( System . Guid . NewGuid ( ) ) , BrainId = brainId , UserId = userId , Status = ClientBrainStatus . Active } )
+return ( new ClientBrain { Id = ( System . Guid . NewGuid ( ) ) , BrainId = brainId , UserId = userId , Status = WelreLio.Client.BrainStatus.None } )
 	;
 }
 [Column ( "BrainId" ) ] public System . Guid BrainId { get ; set ; }
 [Column ( "UserId" ) ] public System . Guid UserId { get ; set ; }
 [Column ( "AutoSync" ) ] public bool AutoSync { get ; set ; }
-[WelreLio. Data. Annotations . IndexedAttribute ( IsUnique = true ) ]
+[WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute ( IsUnique = true ) ]
 [Column ( "BrainKey" ) ] public int BrainKey { get ; set ; }
 [NotMapped ( ) ]
 public string BrainFolderName => ( Decode("õ","öMîtɤêÑ") + BrainKey . ToString ( ) . PadLeft ( 2 , '0' ) ) ;
 [Column ( "LastSyncDate" ) ] public System . DateTime LastSyncDate { get ; set ; }
-[Column ( "BrainStatus" ) ] public ClientBrainStatus Status { get ; set ; }
+[Column ( "BrainStatus" ) ] public WelreLio.Client.BrainStatus Status { get ; set ; }
 [Column ( "ConsecutiveSyncFailureCount" ) ] public int ConsecutiveSyncFailureCount { get ; set ; }
 static string Decode (string text,string key)
 {
