@@ -802,3 +802,4 @@ namespace WelreLio.Sys.Serialisation { }
 namespace WelreLio.Sys.Data { }
 namespace WelreLio.Common.Annotations { }
 namespace WelreLio.Common.Attributes { }
+namespace WelreLio.Sys.Framework.Client { }

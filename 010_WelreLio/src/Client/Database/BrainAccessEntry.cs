@@ -17,16 +17,16 @@ namespace WelreLio.Client.Database
         [Column("AccessorId")]
         public Guid AccessorId { get; set; }
 
-        [PersistedEnum]
+        [WelreLio.Data.Storage.Index]
         [Column("AccessType")]
-        public BrainAccessType AccessType { get; set; }
+        public WelreLio.Core.Model.AccessType AccessType { get; set; }
 
         public BrainAccessEntry()
         {
 
         }
 
-        public BrainAccessEntry(Guid brainId, Guid accessorId, BrainAccessType accessType)
+        public BrainAccessEntry(Guid brainId, Guid accessorId, WelreLio.Core.Model.AccessType accessType)
         {
             this.Id = Guid.NewGuid();
             this.BrainId = brainId;
@@ -47,13 +47,13 @@ namespace WelreLio.Client.Database
             }
         }
 
-        public static explicit operator BrainAccess(BrainAccessEntry entry)
+        public static explicit operator WelreLio.Client.CoreBrainAccessEntry(BrainAccessEntry entry)
         {
             if (entry == null)
             {
                 return null;
             }
-            return new BrainAccess()
+            return new WelreLio.Client.CoreBrainAccessEntry()
             {
                 BrainId = entry.BrainId,
                 AccessorId = entry.AccessorId,
