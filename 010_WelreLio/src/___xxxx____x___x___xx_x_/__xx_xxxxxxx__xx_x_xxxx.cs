@@ -12,9 +12,9 @@ public class __xx_xxxxxxx__xx_x_xxxx
 
 	public bool _xx__xx___xx____xxxxxxx_ { get; set; }
 
-	public _xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__.___x_xxxx___x_x_xx_xx_x_ __x__x_x___xx_xx_xx { get; set; }
+	public WelreLio.Client.EntityQuery __x__x_x___xx_xx_xx { get; set; }
 
-	public _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xxxx_x_xxxx____xxxxx_x _x__x_x_x____x_____x____ { get; set; }
+	public WelreLio.Client.SyncJobType _x__x_x_x____x_____x____ { get; set; }
 
 	public bool _xxxxx__x_xxxx_xx__xx_ { get; set; }
 }

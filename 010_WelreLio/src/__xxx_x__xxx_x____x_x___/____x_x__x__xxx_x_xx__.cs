@@ -12,11 +12,11 @@ public class ____x_x__x__xxx_x_xx__
     public bool __x__x_xx__xxxx_xxx__x__ { get; set; }
     public bool __xx_xx_x____xxxx__xx_xx { get; set; }
 
-    public _x_xx__xx_____xxx___x__x.__xxxx_____xx____x__xxx._____x_xx__x___xx__x_xxx
+    public WelreLio.Client.EntityQuery
         _x__xx_x______x_xxxxxx_
     { get; set; }
 
-    public _x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x._______x_x_xx_xx__xx_xxx
+    public WelreLio.Client.SyncJobType
         _xxx_x_x__xx_x__x__x_xxx
     { get; set; }
 

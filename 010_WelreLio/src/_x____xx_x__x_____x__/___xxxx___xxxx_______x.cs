@@ -27,12 +27,12 @@ namespace WelreLio._x____xx_x__x_____x__
 			get;
 			set;
 		}
-		public WelreLio._xx_xx_x___xxx_x_xx__.__xx__x_xx__xx__x___x__x._xxx__xxx_xx__x___xxx_ _xx___x_____x___x_x_x___
+		public WelreLio.Client.EntityQuery _xx___x_____x___x_x_x___
 		{
 			get;
 			set;
 		}
-		public WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_._x__x__x_x_x_xx_x__x__x ____x___x___xxx_xx_xxx__
+		public WelreLio.Client.SyncJobType ____x___x___xxx_xx_xxx__
 		{
 			get;
 			set;
