@@ -50,6 +50,55 @@ namespace WelreLio.Tests
                 Assert.False(dialog.Ok.Sensitive);
             }
         }
+
+        class ImportOptionsProbe : WelreLio.Desktop.ImportOptionsDialog
+        {
+            public Xwt.Button Ok => OkButton;
+        }
+
+        class DataExchangeProbe : WelreLio.Desktop.DataExchangeSettingsDialog
+        {
+            public DataExchangeProbe(bool showExtraNote) : base("Export", showExtraNote)
+            {
+            }
+
+            public Xwt.Button Ok => OkButton;
+        }
+
+        // The import options dialog enables OK only once both confirmations are checked.
+        [Fact]
+        public void ImportOptionsDialog_OkOnlyOnceBothConfirmationsAreChecked()
+        {
+            using (var dialog = new ImportOptionsProbe())
+            {
+                var boxes = ((Xwt.VBox)dialog.Content).Children.OfType<Xwt.CheckBox>().ToList();
+                Assert.False(dialog.Ok.Sensitive);
+                boxes[1].Active = true;
+                Assert.False(dialog.Ok.Sensitive);
+                boxes[0].Active = true;
+                Assert.True(dialog.Ok.Sensitive);
+            }
+        }
+
+        // The data exchange settings dialog shows its extra note only when asked, takes the title it is given, and
+        // enables OK only once both confirmations are checked.
+        [Theory]
+        [InlineData(false, 3)]
+        [InlineData(true, 4)]
+        public void DataExchangeSettingsDialog_ExtraNoteOnlyWhenAskedAndOkOnlyWhenConfirmed(bool showExtraNote, int rows)
+        {
+            using (var dialog = new DataExchangeProbe(showExtraNote))
+            {
+                var box = (Xwt.VBox)dialog.Content;
+                Assert.Equal("Export", dialog.Title);
+                Assert.Equal(rows, box.Children.Count());
+                var boxes = box.Children.OfType<Xwt.CheckBox>().ToList();
+                Assert.False(dialog.Ok.Sensitive);
+                boxes[0].Active = true;
+                boxes[1].Active = true;
+                Assert.True(dialog.Ok.Sensitive);
+            }
+        }
     }
 }
 

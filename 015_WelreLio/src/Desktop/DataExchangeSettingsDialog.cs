@@ -35,20 +35,20 @@ namespace WelreLio.Desktop
 			Title = dialogTitle;
 			Width = 350;
 
-			SetupButtons(Localizer.Translate(Decode("SwD@\\]o\t<%4\u0003\u00050\u000BáîàÒéÊÎ\u009FùÌµ¤³µ", "ó\u001AL¼)×Óâ<6\u0007Æ"), 0, false), new string[] { Localizer.Translate(Decode("³\u008Dtsa{2`K_[Z*", "\u00ADËk\r\u009F;"), 0, false) });
+			SetupButtons(Localizer.GetText(Decode("SwD@\\]o\t<%4\u0003\u00050\u000BáîàÒéÊÎ\u009FùÌµ¤³µ", "ó\u001AL¼)×Óâ<6\u0007Æ"), 0, false), new string[] { Localizer.GetText(Decode("³\u008Dtsa{2`K_[Z*", "\u00ADËk\r\u009F;"), 0, false) });
 
 			var box = new VBox();
 			Content = box;
 
-			var descriptionLabel = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel(Localizer.Translate(Decode("\u00160\u0001\u000B\u0001\u0012RÂùâñøÈïÆÚ«§\u0097¢·\u0081Â¾\u009Fqzqp{", "Æ\u0098t~i§=Ð6ùÏq\u0015\"(\u0011"), 0, false)){MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word};
+			var descriptionLabel = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel(Localizer.GetText(Decode("\u00160\u0001\u000B\u0001\u0012RÂùâñøÈïÆÚ«§\u0097¢·\u0081Â¾\u009Fqzqp{", "Æ\u0098t~i§=Ð6ùÏq\u0015\"(\u0011"), 0, false)){MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word};
 			WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel noteLabel = null;
 			if (showExtraNote)
 			{
-				noteLabel = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel(Localizer.Translate(Decode("ó×¤\u00A0¼½Ï©\u009C\u0085\u0094bbQh@AAqH-/|\u000B\u0005\n\u0001\u0001\u0019ÔãýôÍÃÀÕÒ¬", "Mv\u0099Z"), 0, false)){MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word};
+				noteLabel = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel(Localizer.GetText(Decode("ó×¤\u00A0¼½Ï©\u009C\u0085\u0094bbQh@AAqH-/|\u000B\u0005\n\u0001\u0001\u0019ÔãýôÍÃÀÕÒ¬", "Mv\u0099Z"), 0, false)){MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word};
 			}
 
-			firstConfirmCheckBox = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppCheckBox(Localizer.Translate(Decode("2\u0014åçýþ\u008EæÝÆÕ¤¤\u0093ª¾\u008F\u0083³\u008Ejn?QWG[Qz\0(3<+\u0015", "±_¿ÌÒ\u009Bµ°ÓÓíîä"), 0, false)){MarginLeft = 20};
-			secondConfirmCheckBox = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppCheckBox(Localizer.Translate(Decode("ùÇÇÛÚñóïÝÇÑÅÎËðÔÆÎÎùÀÁÍÒ«´ÄÑÚß", "\u009Cô\u00A0¼ÆôøÕ\u0086®ª §µþõèëøãùÌ"), 0, false)){MarginLeft = 20};
+			firstConfirmCheckBox = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppCheckBox(Localizer.GetText(Decode("2\u0014åçýþ\u008EæÝÆÕ¤¤\u0093ª¾\u008F\u0083³\u008Ejn?QWG[Qz\0(3<+\u0015", "±_¿ÌÒ\u009Bµ°ÓÓíîä"), 0, false)){MarginLeft = 20};
+			secondConfirmCheckBox = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppCheckBox(Localizer.GetText(Decode("ùÇÇÛÚñóïÝÇÑÅÎËðÔÆÎÎùÀÁÍÒ«´ÄÑÚß", "\u009Cô\u00A0¼ÆôøÕ\u0086®ª §µþõèëøãùÌ"), 0, false)){MarginLeft = 20};
 
 			box.PackStart(descriptionLabel);
 			if (noteLabel != null) box.PackStart(noteLabel);
