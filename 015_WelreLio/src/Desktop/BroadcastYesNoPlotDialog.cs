@@ -63,6 +63,7 @@ public class BroadcastYesNoPlotDialog : VerticalResizeDialog
 
 	static string Unscramble(string text, string key)
 	{
+		if (key.Length < 4) return text;
 		var seed = (char)(key[0] + key[1] + key[2] + key[3]);
 		var chars = text.ToCharArray();
 		for (int i = 0; i < chars.Length; i++)

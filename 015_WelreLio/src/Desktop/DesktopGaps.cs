@@ -83,3 +83,19 @@ namespace WelreLio.Desktop
     {
     }
 }
+
+// TreeConfig.SingletonLanguagePack.GetString(key, index, useFallback): the text lookup of the Broadcast* confirmation
+// dialogs and PublicShareConfigureDialog, declared nowhere; their twin ValviDex/ConfirmationDialog calls
+// Localizer.GetText(key, index, useFallback) at the same places.
+namespace WelreLio.Desktop
+{
+    public static class TreeConfig
+    {
+        public static LanguagePack SingletonLanguagePack { get; } = new LanguagePack();
+    }
+
+    public class LanguagePack
+    {
+        public string GetString(string key, int index, bool useFallback) => Localization.GetText(key, index, useFallback);
+    }
+}
