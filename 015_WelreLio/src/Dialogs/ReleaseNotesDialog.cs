@@ -3,7 +3,7 @@ namespace WelreLio.Dialogs
     /// <summary>
     /// Shows the release notes
     /// </summary>
-    public class ReleaseNotesDialog : MessageDialogBase
+    public class ReleaseNotesDialog : DialogBase
     {
         /// <summary>
         /// Constructor
@@ -21,9 +21,9 @@ namespace WelreLio.Dialogs
         /// <param name="extraContent">Extra content</param>
         private void BuildUi(bool isMajorVersion, string mainContent, string extraContent)
         {
-            Title = WelreLio.Common.LocalizationManager.GetString(DecodeString("×ëÒÈÜ\u009Bé\u00AD¯©¨º\u0085\u0099\u0091\u009FFxcwm", "-¿E`\u0082\u009A× "), 0, false);
+            Title = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("×ëÒÈÜ\u009Bé\u00AD¯©¨º\u0085\u0099\u0091\u009FFxcwm", "-¿E`\u0082\u009A× "), 0, false);
 
-            Xwt.Label notesLabel = new AppLabel(WelreLio.Common.LocalizationManager.GetString(DecodeString("M}drV\u0005gW%?>0?\u0017\u000F\u0015=\rôâæ", "óv\u001F~>ÈDO%"), 1, new[]
+            Xwt.Label notesLabel = new AppLabel(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("M}drV\u0005gW%?>0?\u0017\u000F\u0015=\rôâæ", "óv\u001F~>ÈDO%"), 1, new[]
             {
                 string.Join('\n', new[]
                 {
@@ -34,12 +34,12 @@ namespace WelreLio.Dialogs
             notesLabel.Wrap = Xwt.WrapMode.Word;
             if (isMajorVersion)
             {
-                SetFooter(WelreLio.Common.LocalizationManager.GetString(DecodeString("~0;?%p7\t\0\u000Eàúû", ""), 0, false), System.Array.Empty<string>());
+                SetButtons(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("~0;?%p7\t\0\u000Eàúû", ""), 0, false), System.Array.Empty<string>());
             }
             else
             {
-                SetFooter(WelreLio.Common.LocalizationManager.GetString(DecodeString("", "jW9L\u000FÙ3ËÉ"), 0, false), new string[]
-                    {WelreLio.Common.LocalizationManager.GetString(DecodeString("ÎàëÏÕ\u0080çÙ°¾°ª«", ""), 0, false)});
+                SetButtons(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "jW9L\u000FÙ3ËÉ"), 0, false), new string[]
+                    {WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÎàëÏÕ\u0080çÙ°¾°ª«", ""), 0, false)});
             }
 
             Content = notesLabel;
