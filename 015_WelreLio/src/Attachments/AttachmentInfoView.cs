@@ -1,5 +1,5 @@
 using WelreLio.Model;
-using WelreLio.Platform;
+using static WelreLio.Platform;
 
 namespace WelreLio.Attachments
 {

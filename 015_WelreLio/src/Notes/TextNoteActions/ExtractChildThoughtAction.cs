@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using WelreLio.Core;
-using static Ixlerio;
+using Ixlerio;
 
 namespace WelreLio.Notes.TextNoteActions
 {

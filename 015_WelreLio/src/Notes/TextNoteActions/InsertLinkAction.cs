@@ -1,5 +1,5 @@
 using WelreLio.Core;
-using static Ixlerio;
+using Ixlerio;
 using static WelreLio.CoreExchange;
 
 namespace WelreLio.Notes.TextNoteActions

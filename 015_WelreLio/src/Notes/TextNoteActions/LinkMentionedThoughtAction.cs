@@ -2,7 +2,7 @@ using System;
 using WelreLio.Client;
 using WelreLio.Core;
 using WelreLio.Core.Mentions;
-using static Ixlerio;
+using Ixlerio;
 using static WelreLio.CoreExchange;
 
 namespace WelreLio.Notes.TextNoteActions

@@ -1,4 +1,4 @@
-using static Ixlerio;
+using Ixlerio;
 
 namespace WelreLio.Notes.TextNoteActions
 {

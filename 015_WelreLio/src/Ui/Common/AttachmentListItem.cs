@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using WelreLio.Data;
-using WelreLio.Platform;
+using static WelreLio.Platform;
 using WelreLio.UI.Common.Actions;
 using WelreLio.UI.Common.Commands;
 using Xwt;
