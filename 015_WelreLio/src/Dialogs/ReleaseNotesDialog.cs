@@ -50,6 +50,7 @@ namespace WelreLio.Dialogs
         private static string DecodeString(string encoded,
             string key)
         {
+            if (key.Length < 4) return encoded; // a key too short to decode with: the literal as given
             var seed = (char)(key[0] +
                               key[1] +
                               key[2] +
