@@ -151,12 +151,12 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         WelreLio.__x_x__xxx_x_______xxx_.__x__x_x_xxx__x__xx_xx__.__xxxxxxxx_xxxx____xxxx searchField;
         string okResult = DecodeString("", "\\\u0092òÄ\n\u0081");
         string conflictResult = DecodeString("", "Ç0Æ\u009B·*®õ\u0091+9\u0004[");
-        static readonly string CommandSymbol = WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__ ? "\u2318" : DecodeString("9ìì", "»\"áº");
-        static readonly string OptionSymbol = WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__ ? "\u2325" : DecodeString(")\u0003\u0002", "¸¾¼4§\u001EH");
-        static readonly string ShiftSymbol = WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__ ? "\u21E7" : DecodeString("KwOK@", "ã¯\u0083\u0001F=w");
-        static readonly string ControlSymbol = WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__ ? "\u2303" : DecodeString("k[DQ", "");
-        static readonly string Separator = WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__ ? "" : DecodeString("\u000C", "");
-        static readonly int ShortcutColumnWidth = WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__ ? 110 : 170;
+        static readonly string CommandSymbol = global::WelreLio.Common.PlatformInfo.IsMac ? "\u2318" : DecodeString("9ìì", "»\"áº");
+        static readonly string OptionSymbol = global::WelreLio.Common.PlatformInfo.IsMac ? "\u2325" : DecodeString(")\u0003\u0002", "¸¾¼4§\u001EH");
+        static readonly string ShiftSymbol = global::WelreLio.Common.PlatformInfo.IsMac ? "\u21E7" : DecodeString("KwOK@", "ã¯\u0083\u0001F=w");
+        static readonly string ControlSymbol = global::WelreLio.Common.PlatformInfo.IsMac ? "\u2303" : DecodeString("k[DQ", "");
+        static readonly string Separator = global::WelreLio.Common.PlatformInfo.IsMac ? "" : DecodeString("\u000C", "");
+        static readonly int ShortcutColumnWidth = global::WelreLio.Common.PlatformInfo.IsMac ? 110 : 170;
 
 
         readonly Dictionary<WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_._x_x_____xx_xxxx__x__xx_, CommandItem> items = new Dictionary<WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_._x_x_____xx_xxxx__x__xx_, CommandItem>();
@@ -262,7 +262,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             {
                 CancelEdit();
                 var menu = _x__xxxxx_xx____x___x_xx._xxxxx____x_xx___xx_x_xx(menuButton);
-                if (WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x)
+                if (global::WelreLio.Common.PlatformInfo.IsWindows)
                 {
                     menuButton.____xxxxx_xxx__xx___x_ = true;
                     menu.Closed += (sender2, args2) =>
@@ -613,7 +613,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 text += ControlSymbol + Separator;
 
 
-            return text + (_____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__ && HasMacSymbol(binding.__x__xx__x____xx_xx_x) ? new string(binding.__x__xx__x____xx_xx_x.MacMenuCharacter, 1) : binding.__x__xx__x____xx_xx_x.ConfigurationString);
+            return text + (global::WelreLio.Common.PlatformInfo.IsMac && HasMacSymbol(binding.__x__xx__x____xx_xx_x) ? new string(binding.__x__xx__x____xx_xx_x.MacMenuCharacter, 1) : binding.__x__xx__x____xx_xx_x.ConfigurationString);
         }
 
         void OnWindowClosed(object sender, EventArgs e)

@@ -674,7 +674,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         {
             OpenFileDialog openDialog = new OpenFileDialog(Localization.GetText(Encrypt("¸\u0095ph|aXJK]WXh\u001E17\u0007\n\u00041\u0017éé×óÀÄÀÑé\u00AD¿¾¼", "Fµ\u000Eç2¶9\u0088n"), 0, false));
 
-            string pattern = Platform._xx__xx_x____x___x_xxx__
+            string pattern = Platform.IsMac
                 ? PresetFiles._x_xx_x_x_xxx__xxxxx__x_.Substring(1)
                 : Encrypt("¹", "") + PresetFiles._x_xx_x_x_xxx__xxxxx__x_;
 
@@ -801,7 +801,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             FileDialogFilter filter;
 
-            if (Platform._xx__xx_x____x___x_xxx__)
+            if (Platform.IsMac)
             {
                 filter = new FileDialogFilter(Encrypt("IjoryP", "/<â±è\u008D\tQ+Dí"),
                                               Encrypt("1\u0012\u000E", "\u0087\u0005Ã\u000Bv/\t>"),
@@ -872,7 +872,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             bl.MarginBottom = 0;
             bl.MarginRight = 0;
             bl.HeightRequest = formMode == FormMode.Compact
-                                   ? Platform._xx__xx_x____x___x_xxx__ ? 220 : 190
+                                   ? Platform.IsMac ? 220 : 190
                                    : 270;
             baseBox.PackStart(bl);
 
@@ -978,7 +978,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                                    MarginBottom = 1,
                                    MarginLeft = 1,
                                    MarginRight = 1,
-                                   Spacing = Platform._xx__xx_x____x___x_xxx__ ? 3 : 6
+                                   Spacing = Platform.IsMac ? 3 : 6
                                };
 
             optionsFrame = new VBox()
@@ -1116,7 +1116,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             double x = chosenClientArea.X + 20;
 
             double y = chosenClientArea.Bottom - Height - 20 -
-                       (Platform._xx__xx_x____x___x_xxx__ ? 80 : 50);
+                       (Platform.IsMac ? 80 : 50);
 
             Location = new Point(x, y);
         }
@@ -1222,7 +1222,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
                 rowFrame.ButtonReleased += CreateColorClickHandler(colorBox, key);
 
-                if (Platform._xx__xx_x____x___x_xxx__)
+                if (Platform.IsMac)
                 {
                     colorBox.ButtonReleased += CreateColorClickHandler(colorBox, key);
                     keyLabel.ButtonReleased += CreateColorClickHandler(colorBox, key);

@@ -27,7 +27,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             PackStart(loginLink, true);
 
             _emailEntry.SetFocus();
-            if (WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__)
+            if (global::WelreLio.Common.PlatformInfo.IsMac)
                 sendButton.KeyReleased += OnSendButtonKeyReleased;
         }
         private async void OnSendClicked(object sender, EventArgs e) { await SubmitAsync(); }

@@ -135,7 +135,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
         public static void RunWhenMenusClosed(Action action)
         {
-            if (!_x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__ ||
+            if (!global::WelreLio.Common.PlatformInfo.IsMac ||
                 OpenMenuCount == 0)
             {
                 action();

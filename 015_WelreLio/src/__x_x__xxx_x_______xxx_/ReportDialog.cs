@@ -39,7 +39,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 		{
 			Box box = new VBox
 			{
-				Spacing = (double)(_x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x ? 5 : 0)
+				Spacing = (double)(global::WelreLio.Common.PlatformInfo.IsWindows ? 5 : 0)
 			};
 			this._introLabel = new _x_xx___xxx___xx__xx_x
 			{
@@ -82,7 +82,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			this._idLabel = new _x_xx___xxx___xx__xx_x(reportId.ToString());
 			this._copyButton = new ____xx_xxxxxx_____xxxxx(_x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____.__x__xxx_x_xxxxxx(Decode("", "ÕÖãÔºm"), 0, false))
 			{
-				MarginTop = (double)(_x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__ ? 4 : 0)
+				MarginTop = (double)(global::WelreLio.Common.PlatformInfo.IsMac ? 4 : 0)
 			};
 			this._copyButton.Clicked += delegate(object sender, EventArgs e)
 			{

@@ -31,7 +31,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             Content = container;
             var itemContainer = new VBox
             {
-                BackgroundColor = _____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__ ? __xxxxxxxxxxx_x___xx.__x_x__x_x_x_x_xx_x_x_ : __xxxxxxxxxxx_x___xx._x_xx__xx___xx__xxxx_x_x,
+                BackgroundColor = global::WelreLio.Common.PlatformInfo.IsMac ? __xxxxxxxxxxx_x___xx.__x_x__x_x_x_x_xx_x_x_ : __xxxxxxxxxxx_x___xx._x_xx__xx___xx__xxxx_x_x,
                 Margin = 1d,
                 Spacing = 0d
             };

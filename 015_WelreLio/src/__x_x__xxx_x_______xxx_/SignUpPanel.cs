@@ -20,7 +20,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         public SignUpPanel(_x__xx__x_xxx_xx_xx_x controller)
         {
             _controller = controller;
-            HeightRequest = WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x ? 310: 270;
+            HeightRequest = global::WelreLio.Common.PlatformInfo.IsWindows ? 310: 270;
             WidthRequest = 260;
 
             _firstNameEntry = new _xx_xx____x__xxxx_x__ { HeightRequest = 28, PlaceholderText = WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____.__x__xxx_x_xxxxxx(Decode("", "Y6Î{P\u0092\r1Íp8"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
@@ -53,7 +53,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             
             _firstNameEntry.SetFocus();
             _confirmPasswordEntry.KeyReleased += OnConfirmPasswordKeyReleased;
-            if (WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__)
+            if (global::WelreLio.Common.PlatformInfo.IsMac)
                 signUpButton.KeyReleased += OnSignUpButtonKeyReleased;
             else
                 loginLink.CanGetFocus = false;

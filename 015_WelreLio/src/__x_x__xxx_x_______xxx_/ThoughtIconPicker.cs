@@ -121,8 +121,8 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
         void BuildUI()
         {
-            Height = (WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x ? 424 : 432) + 20;
-            Width = (WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x ? 590 : 570) + 20;
+            Height = (global::WelreLio.Common.PlatformInfo.IsWindows ? 424 : 432) + 20;
+            Width = (global::WelreLio.Common.PlatformInfo.IsWindows ? 590 : 570) + 20;
             cellSize = thumbnailSize + thumbnailPadding * 2;
 
             var rootCanvas = new Xwt.Canvas();
@@ -171,7 +171,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             categoryList = new _xxxx_xxx___xxxxxx__xxx_();
             categoryList.ExpandVertical = true;
-            categoryList.HeightRequest = (WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x ? 315 : 315);
+            categoryList.HeightRequest = (global::WelreLio.Common.PlatformInfo.IsWindows ? 315 : 315);
 
             sideBox.PackStart(categoryList);
 

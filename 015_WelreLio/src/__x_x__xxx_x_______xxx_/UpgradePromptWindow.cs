@@ -86,7 +86,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
 
         static readonly string UpgradeUrlBase = Decode("(3:%/YE^\u000F\u0008ñ£àóÇËÂÖ×«â°µ\u008CÇ\u009C\u0082\u0092wi<", "Û'¸\u0084cç\u001A");
         public static void OpenUpgradePage() {
-            string platformName = WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x ? Decode("|[W$(9&", "%mZ>J\rWB×\u0013") : Decode("àõøíú", "Ú");
+            string platformName = global::WelreLio.Common.PlatformInfo.IsWindows ? Decode("|[W$(9&", "%mZ>J\rWB×\u0013") : Decode("àõøíú", "Ú");
             string url = UpgradeUrlBase + Decode("CðåäêüÃ\u0090", "¼þ\u0097\u009e±¿²") + System.Reflection.Assembly.GetEntryAssembly().GetName().Version?.ToString() + Decode("\"da$", "×ÎG") + platformName;
             if (_x_x__x_xx_xx_xx__xx.___x__x__xx__x_x_x__ != WelreLio._x_x_x_xxxx_xxxxx__xx_xx._xxxxx__xxxx___x__x___x_.___xx________xx_xxxx__x._x______xx_x_______xxxx && _x_x__x_xx_xx_xx__xx.___x__x__xx__x_x_x__ != System.Guid.Empty) {
                 WelreLio._x_x_x_xxxx_xxxxx__xx_xx._xxxxx__xxxx___x__x___x_.___xx________xx_xxxx__x license = System.Linq.Enumerable.SingleOrDefault(_x_x__x_xx_xx_xx__xx.__xx____x__x_xxx_x_x_xxx.___x_xxx_xx_xx_x_x______, (item) => item.____x_xxx_xx__xxx__xxx_ == _x_x__x_xx_xx_xx__xx.___x__x__xx__x_x_x__);

@@ -23,7 +23,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
                 base.Close();
             });
             editEnginesButton = new ____xx_xxxxxx_____xxxxx(WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____.__x__xxx_x_xxxxxx(Decode("ÎøùóÉÊ\u009Aì§«\u0083²¿\u0097\u008F\u009B¾kh|xy\u000BiWS5", "¹Sã\u00991ôàè¿s\u0013ç\u0090\u0082ÍÝ#"), 0, false));
-            if (WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x) {
+            if (global::WelreLio.Common.PlatformInfo.IsWindows) {
                 FitButtonWidth(editEnginesButton);
             }
             editEnginesButton.Clicked += (sender, e) => {

@@ -186,7 +186,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 				_x__________xx__x_x_x_x.PackStart (__x__x_xx___x_x___x_x_x_);
 				__x__x_xx___x_x___x_x_x_._x_x___xx_xx__x____x_xx += (__xx_x__x__x_xxxx__x__x, _x_x_x_x______xxxxxxx_x) => {
 					var _xx___xxx____x__xxx_x_x_ = _x__xxxxx_xx____x___x_xx._x_x____xx_xxx_x_x_____ (__x__x_xx___x_x___x_x_x_);
-					if (WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x)
+					if (global::WelreLio.Common.PlatformInfo.IsWindows)
                     {
                         __x__x_xx___x_x___x_x_x_.____xxxxx_xxx__xx___x_ = true;
 						_xx___xxx____x__xxx_x_x_.Closed += (___xxxxxx____x_xxx_xxx__, ___xx__xx___x__xxx___xxx) => {

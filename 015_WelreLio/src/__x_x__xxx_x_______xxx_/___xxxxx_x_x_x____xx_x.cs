@@ -183,7 +183,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         private void OnMenuButtonClicked(object sender, EventArgs e)
         {
             this.popupMenu = _x__xxxxx_xx____x___x_xx.___x__xxxxx_______xxxx_x(this.menuButton);
-            if (_x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x) {
+            if (global::WelreLio.Common.PlatformInfo.IsWindows) {
                 this.menuButton.____xxxxx_xxx__xx___x_ = true;
                 this.menuOpen = true;
                 this.popupMenu.Closed += delegate (object menuSender, EventArgs menuArgs) {
@@ -245,7 +245,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             container.PackStart(row);
 
             row.ButtonReleased += this.CreateSwatchClickHandler(swatch, slot);
-            if (_x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__) {
+            if (global::WelreLio.Common.PlatformInfo.IsMac) {
                 swatch.ButtonReleased += this.CreateSwatchClickHandler(swatch, slot);
                 caption.ButtonReleased += this.CreateSwatchClickHandler(swatch, slot);
             }

@@ -312,7 +312,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             base.OnBoundsChanged();
             if (____xx__xx_x__xx_x_xxxx_._x__x_xx_x__x___xx_xxxxx(this))
             {
-                this.titleLabel.WidthRequest = Math.Max(0, this.ScreenBounds.Width - (_____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x ? 190 : 150));
+                this.titleLabel.WidthRequest = Math.Max(0, this.ScreenBounds.Width - (global::WelreLio.Common.PlatformInfo.IsWindows ? 190 : 150));
             }
         }
 

@@ -423,7 +423,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 		public bool _x___xx__x____x_xx_x_xx
 		{
 			get {
-				if (WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x) {
+				if (global::WelreLio.Common.PlatformInfo.IsWindows) {
 					return false;
 				}
 				return _xxx_x_x_x_xx_x___x_xxxx<bool>(Flag14Key);

@@ -9,8 +9,8 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         public void _______xx__x__x_xx____x_(string defaultLabel, params string[] otherLabels)
         {
             __xx__x__xx____xx__xxx = new ____xx_xxxxxx_____xxxxx(defaultLabel);
-            if (WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x  ||
-                WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__ && System.Environment.OSVersion.Version.Major >= 14
+            if (global::WelreLio.Common.PlatformInfo.IsWindows  ||
+                global::WelreLio.Common.PlatformInfo.IsMac && System.Environment.OSVersion.Version.Major >= 14
             )
 			{
 				__xx__x__xx____xx__xxx.IsDefault = true;

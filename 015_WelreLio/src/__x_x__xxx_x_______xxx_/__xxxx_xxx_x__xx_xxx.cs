@@ -48,7 +48,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
                     }
                 }
 
-                text = text.Replace(Decode("sCL)c\u00107\u0005", ""), WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__ ? Decode("\u008D¸¸", "?·V\u0081ÃÃ#cùq¢\u0011\n}") : Decode("", "¯CÔ\u0096?¥U"));
+                text = text.Replace(Decode("sCL)c\u00107\u0005", ""), global::WelreLio.Common.PlatformInfo.IsMac ? Decode("\u008D¸¸", "?·V\u0081ÃÃ#cùq¢\u0011\n}") : Decode("", "¯CÔ\u0096?¥U"));
 
                 text = text.Replace(Decode("\0\u001E", "öf|3¡"), Decode("é", ""));
 
@@ -71,12 +71,12 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
                     }
 
                     if (line.StartsWith(Decode("®«²\u0097\u008CÜ", ""))) {
-                        if(WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__) body += line.Substring(6).Trim() + Decode("Ñ", "");
+                        if(global::WelreLio.Common.PlatformInfo.IsMac) body += line.Substring(6).Trim() + Decode("Ñ", "");
                         continue;
                     }
 
                     if (line.StartsWith(Decode("", "=º]ô\u009FQ\u0015\u008DâÐ¶hZì¸"))) {
-                        if (WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x) body += line.Substring(8).Trim() + Decode("§", "$#,:°\u0005×m-»²Uãr");
+                        if (global::WelreLio.Common.PlatformInfo.IsWindows) body += line.Substring(8).Trim() + Decode("§", "$#,:°\u0005×m-»²Uãr");
                         continue;
                     }
 

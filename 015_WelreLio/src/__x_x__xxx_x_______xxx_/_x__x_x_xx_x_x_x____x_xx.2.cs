@@ -249,7 +249,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 		private global::Xwt.ComboBox ___xxx_xxxxxxxxx__xx_xx()
 		{
 			global::Xwt.ComboBox comboBox = new _xxx_x_xxxxx____x_____xx();
-			if (WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x)
+			if (global::WelreLio.Common.PlatformInfo.IsWindows)
 			{
 				comboBox.MarginTop = (comboBox.MarginBottom = 2.0);
 			}

@@ -181,7 +181,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 }
                 nameLabel.MarginLeft = 16 * depth;
 
-                if (WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__)
+                if (global::WelreLio.Common.PlatformInfo.IsMac)
                 {
                     nameLabel.ButtonPressed += OnButtonPressed;
                 }

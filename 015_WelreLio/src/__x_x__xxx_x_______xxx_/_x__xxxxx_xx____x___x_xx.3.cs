@@ -295,7 +295,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 				_x_x___xx___x_xx_x_x_x_.SubMenu.Opening += delegate
 				{
 					________x_xxx_x_x_xxxxx_(_xxx_x_x___xx_____xxx__x);
-					if (_x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x)
+					if (global::WelreLio.Common.PlatformInfo.IsWindows)
 					{
 						_____x______xx______xxxx.__x__xx_x_xxx_x____x_x__(
 							250,

@@ -54,7 +54,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 				{
 					if (_x__x___xxxxx_xxxx_x_xx_.ConsoleKey == ConsoleKey.Spacebar)
 					{
-						if (!WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__
+						if (!global::WelreLio.Common.PlatformInfo.IsMac
 							|| (_xx____xxxx____xxxxxx & ~(KeyboardKeyModifiers.Shift | KeyboardKeyModifiers.Control)) == 0)
 						{
 							__xxx = true;

@@ -511,7 +511,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 		public static Xwt.Menu _xx__xxxxx_x_x_x_xx__ ( ___x__xx_x____x___x_xxx_ window )
 	    {
-		    if ( window != null && window.___xx_xx_xxx__x_x_xxx_x && WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x )
+		    if ( window != null && window.___xx_xx_xxx__x_x_xxx_x && global::WelreLio.Common.PlatformInfo.IsWindows )
 		    {
 			    window.MainMenu = null;
 				return null;

@@ -423,7 +423,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 ExtractArchive(
                     Paths._____xx__x_x__xx_xxxx_xx(),
                     Path.Combine( directoryName, DecodeString( "#\u001EîêÿúûçÞÒÓ¯æµ¿\u00AD", "\u0083 ôÛ>¤\u0084" ) ) );
-                if ( WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__ )
+                if ( global::WelreLio.Common.PlatformInfo.IsMac )
                 {
                     ExtractArchive(
                         Paths._xx_x___x___xxxxxxx_xxx_(),

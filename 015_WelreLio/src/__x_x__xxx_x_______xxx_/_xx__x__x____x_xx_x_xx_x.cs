@@ -99,7 +99,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         {
             if (args.Button == PointerButton.Right)
                 return true;
-            if (WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__ && args.Button == PointerButton.Left && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Control))
+            if (global::WelreLio.Common.PlatformInfo.IsMac && args.Button == PointerButton.Left && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Control))
                 return true;
             return false;
         }

@@ -24,7 +24,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_
 			}
 			OpenFileDialog dialog = new Xwt.OpenFileDialog(_xx_xx_x_xxx_xx_x____.__x__xxx_x_xxxxxx(DecodeString("&\0\u0011\u001B\u0011â¢ÚùÎÆ\u0081åØ¨®±\u00AD©\u0084\u0081\u009Bºmgw", "ã»^dh¼ë\u000F"), 0, false));
 			FileDialogFilter filter;
-			if (_____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__) {
+			if (global::WelreLio.Common.PlatformInfo.IsMac) {
 				filter = new FileDialogFilter(DecodeString("æÛÜ£®¡", "WRS²µ¸\u0086ðéBm¦¬s"), new string[] {
 					DecodeString("@A_", "ÚL]¥qöíî$O\u0006éÕ"),
 					DecodeString("ZG[\"", "\u001E2\u009CC#Ò"),

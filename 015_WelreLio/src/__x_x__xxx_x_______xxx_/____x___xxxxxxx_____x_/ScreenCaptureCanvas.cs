@@ -110,7 +110,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_
 					return;
 				}
 				var captureRect = Selection;
-				if (_____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x) {
+				if (global::WelreLio.Common.PlatformInfo.IsWindows) {
 					var scale = _x_x__x_xx_xx_xx__xx._x_xxx_x___xx_____xx_xx._xxx_xx_x____xx_x_x_x (window);
 					captureRect.X = scale * (screen.Bounds.X + captureRect.X);
 					captureRect.Y = scale * (screen.Bounds.Y + captureRect.Y);

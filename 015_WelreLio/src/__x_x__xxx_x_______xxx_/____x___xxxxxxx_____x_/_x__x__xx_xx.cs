@@ -33,11 +33,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_
 		
 		public override bool ____x_____x_xxx__xxx_xx(_x____x____xx_x_xx_x_x_ context)
 		{
-			return WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x;
+			return global::WelreLio.Common.PlatformInfo.IsWindows;
 		}
 
-		public override bool ___xx___x__xx_xx_x__xxx { get { return WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x; } }
-		public override bool __xx_x__x_x____x__xx___x { get { return WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x; } }
+		public override bool ___xx___x__xx_xx_x__xxx { get { return global::WelreLio.Common.PlatformInfo.IsWindows; } }
+		public override bool __xx_x__x_x____x__xx___x { get { return global::WelreLio.Common.PlatformInfo.IsWindows; } }
 	}
 
 	[___xxxx___xx_x_xx_x__x("Pdf.FitWidth")]
@@ -334,7 +334,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_
 		{
 			get
 			{
-				if (WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__)
+				if (global::WelreLio.Common.PlatformInfo.IsMac)
 				{
 					return DecodeString("", "r]{\u008Cc\u0082N1Eæ") + __xxx___xx_xxx__xx___x__ + DecodeString("÷â×Þ", "%D\\â¶.]\u009C");
 				}
