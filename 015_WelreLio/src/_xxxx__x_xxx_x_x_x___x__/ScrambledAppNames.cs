@@ -7,7 +7,12 @@
 // _x___xx___x__x__xxxxxxx(path, size) and _xx__xxx___x______x_xxxx(id) are its LoadImage, LoadImageOrIcon (200000 is its
 // maxFileSize), LoadFileIcon and LoadResourceImage. _x_xx_xx_xx_xxxx__xxxxx_ is App.Services (the main window's twin
 // Desktop/MainWindow.cs: Services.Get<T>() at the three places of _x_x_xxxx__xxx____x_xxxx<T>()), the service container
-// with its look-up. Its other members have no readable member of a built class at their places and stay unwritten.
+// with its look-up. ___x_________xxxx_x_xxxx is App.Platform, the host platform (XwtExtensions.cs of this folder against its
+// twin Ui/WidgetExtensions.cs: App.Platform.IsWidgetRealized / GetScreenPosition / SetMenuStyle stand at the places of its
+// ____xxx__x_x_xxx__xx / _xxx_xx__x_____x_xx_xx / __xx__x_xxx_xx_x__xxx_x_, and the main window's twin Desktop/MainWindow.cs
+// calls GetScreenBounds(widget) where this folder's main window calls _x__xx_xx_x______x_xx_x_); those four calls hand on
+// to the platform's members. __xxx_x_x_xxxx__x__xx__(window) stands where the twins give a window the host's look
+// (KeyHandlingWindow.cs against Desktop/...KeyAwareWindow: WindowStyling.Current.Apply(this)). Its other members have no readable member of a built class at their places and stay unwritten.
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
     public static class _x_xx__xx__x_xxx___x_xx_
@@ -16,6 +21,16 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static bool _x_x____xxx_xxxx___x__ => global::WelreLio.App.IsLicensed;
         public static WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader _xxx_x_xx__x____x____x => global::WelreLio.App.Images;
         public static TinyIoC.TinyIoCContainer _x_xx_xx_xx_xxxx__xxxxx_ => global::WelreLio.App.Services;
+        public static global::PlatformServices.UiPlatform ___x_________xxxx_x_xxxx => global::WelreLio.App.Platform;
+    }
+
+    public static class ScrambledPlatformNames
+    {
+        public static bool ____xxx__x_x_xxx__xx(this global::PlatformServices.UiPlatform platform, Xwt.Widget widget) => platform.IsWidgetRealized(widget);
+        public static Xwt.Point _xxx_xx__x_____x_xx_xx(this global::PlatformServices.UiPlatform platform, Xwt.Widget widget) => platform.GetScreenPosition(widget);
+        public static void __xx__x_xxx_xx_x__xxx_x_(this global::PlatformServices.UiPlatform platform, Xwt.Menu menu, string styleName) => platform.SetMenuStyle(menu, styleName);
+        public static void __xxx_x_x_xxxx__x__xx__(this global::PlatformServices.UiPlatform platform, Xwt.Window window) => global::WelreLio.Desktop.WindowStyling.Current.Apply(window);
+        public static Xwt.Rectangle _x__xx_xx_x______x_xx_x_(this global::PlatformServices.UiPlatform platform, Xwt.Widget widget) => platform.GetScreenBounds(widget);
     }
 
     public static class ScrambledAppServiceNames
