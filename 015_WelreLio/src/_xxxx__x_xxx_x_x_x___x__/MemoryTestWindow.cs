@@ -176,6 +176,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
         }
 
         private static string Decode(string text, string key) {
+            if (key.Length < 4) return text;
             char seed = ((char)((((key[0] + key[1]) 
                             + key[2]) + key[3])));
             char[] chars = text.ToCharArray();

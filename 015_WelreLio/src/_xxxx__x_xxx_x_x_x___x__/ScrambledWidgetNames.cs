@@ -1,0 +1,18 @@
+// Join: this folder's files name the project's widgets under other names. Token alignment of MemoryTestWindow.cs against
+// its twin Testing/MemoryTestWindow.cs pairs _xxx___x__xx_xx_xxxxx_xx with CustomButton (7 places), _x__x__xxx__xx__x___xx_x
+// with CustomScrollView and __x_xxx__x__x_x__xxxxx_x with CustomTextEntry (the widgets of ___xxxxx___x____x_______/), and
+// _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(ms, handler) with the UI loop's timer (UiTimer.AddTimeout in the twin
+// MemoryTesting/MemoryTestWindow.cs, UiDispatcher.TimeoutInvoke in Testing/): declared nowhere under this name, it hands on
+// to the built UiTimer. The main window's twin calls the same class Util (TimeoutInvoke, LoadImage ...); its other members
+// have no readable member of a built class at their places and stay unwritten.
+global using _xxx___x__xx_xx_xxxxx_xx = WelreLio.___xxxxx___x____x_______.CustomButton;
+global using _x__x__xxx__xx__x___xx_x = WelreLio.___xxxxx___x____x_______.CustomScrollView;
+global using __x_xxx__x__x_x__xxxxx_x = WelreLio.___xxxxx___x____x_______.CustomTextEntry;
+
+namespace WelreLio._xxxx__x_xxx_x_x_x___x__
+{
+    public static class _xx_x_x______x____xx__
+    {
+        public static System.IDisposable _xxx_xxx_xx__x__x____x__(int milliseconds, System.Func<bool> handler) => global::WelreLio.UiTimer.TimeoutInvoke(milliseconds, handler);
+    }
+}
