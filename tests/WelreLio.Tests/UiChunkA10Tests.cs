@@ -7,20 +7,40 @@ namespace WelreLio.Tests
     [Collection("Xwt application")] // the conditions take the folder's main window (an Xwt window)
     public class UiChunkA10Tests
     {
-        // The "BrainVisible" menu condition of _x_x_x_________xx_____x holds only for a window that shows a brain.
+        // The "BrainVisible" menu condition of _x_x_x_________xx_____x holds only for a context that shows a brain.
         [Fact]
-        public void BrainVisibleCondition_HoldsOnlyForAWindowShowingABrain()
+        public void BrainVisibleCondition_HoldsOnlyForAContextShowingABrain()
         {
             var condition = new WelreLio._x_x_x_________xx_____x._xxxx___xxxxx_x_x_xxxx();
             Assert.False(condition.___x___x__x_x_x_xxx__x_x(null));
+            var context = new WelreLio.WelreLioContext();
+            Assert.False(condition.___x___x__x_x_x_xxx__x_x(context));
+            context.Brain = new WelreLio.WelreLioContext.BrainContext();
+            Assert.True(condition.___x___x__x_x_x_xxx__x_x(context));
+        }
 
-            using (var window = new WelreLio._x_x_x_________xx_____x.__x_xx__xxxx_x___xxxx__())
+        // The "CursorInTable" condition holds while the notes editor's cursor is in a table or right before or after one.
+        [Fact]
+        public void CursorInTableCondition_HoldsInATableAndRightBesideIt()
+        {
+            var condition = new WelreLio._x_x_x_________xx_____x.CursorInTableCondition();
+            var editor = new WelreLio.WelreLioContext.NotesEditorContext
             {
-                Assert.False(condition.___x___x__x_x_x_xxx__x_x(window));
-                window._x_xx__xx__x__x_x_xx_ = new object();
-                Assert.True(condition.___x___x__x_x_x_xxx__x_x(window));
+                KTable = new WelreLio.WelreLioContext.TextViewContext(),
+                TableMap = new WelreLio.WelreLioContext.TableMap((10, 5))
+            };
+            var context = new WelreLio.WelreLioContext
+            {
+                Brain = new WelreLio.WelreLioContext.BrainContext { NotesPanel = new WelreLio.WelreLioContext.NotesPanelContext { Editor = editor } }
+            };
+            Assert.False(condition.___x___x__x_x_x_xxx__x_x(new WelreLio.WelreLioContext()));
+            foreach (var (position, expected) in new[] { (8, false), (9, true), (12, true), (15, true), (16, false) })
+            {
+                editor.KTable.Selection.Start = position;
+                Assert.Equal(expected, condition.___x___x__x_x_x_xxx__x_x(context));
             }
         }
+
         class ExportOptionsProbe : WelreLio.Desktop.ExportOptionsDialog
         {
             public ExportOptionsProbe(bool useAlternateText) : base("Brain", useAlternateText)
@@ -47,6 +67,105 @@ namespace WelreLio.Tests
                 boxes[1].Active = true;
                 Assert.True(dialog.Ok.Sensitive);
                 boxes[0].Active = false;
+                Assert.False(dialog.Ok.Sensitive);
+            }
+        }
+
+        class ImportOptionsProbe : WelreLio.Desktop.ImportOptionsDialog
+        {
+            public Xwt.Button Ok => OkButton;
+        }
+
+        class DataExchangeProbe : WelreLio.Desktop.DataExchangeSettingsDialog
+        {
+            public DataExchangeProbe(bool showExtraNote) : base("Export", showExtraNote)
+            {
+            }
+
+            public Xwt.Button Ok => OkButton;
+        }
+
+        // The import options dialog enables OK only once both confirmations are checked.
+        [Fact]
+        public void ImportOptionsDialog_OkOnlyOnceBothConfirmationsAreChecked()
+        {
+            using (var dialog = new ImportOptionsProbe())
+            {
+                var boxes = ((Xwt.VBox)dialog.Content).Children.OfType<Xwt.CheckBox>().ToList();
+                Assert.False(dialog.Ok.Sensitive);
+                boxes[1].Active = true;
+                Assert.False(dialog.Ok.Sensitive);
+                boxes[0].Active = true;
+                Assert.True(dialog.Ok.Sensitive);
+            }
+        }
+
+        // The data exchange settings dialog shows its extra note only when asked, takes the title it is given, and
+        // enables OK only once both confirmations are checked.
+        [Theory]
+        [InlineData(false, 3)]
+        [InlineData(true, 4)]
+        public void DataExchangeSettingsDialog_ExtraNoteOnlyWhenAskedAndOkOnlyWhenConfirmed(bool showExtraNote, int rows)
+        {
+            using (var dialog = new DataExchangeProbe(showExtraNote))
+            {
+                var box = (Xwt.VBox)dialog.Content;
+                Assert.Equal("Export", dialog.Title);
+                Assert.Equal(rows, box.Children.Count());
+                var boxes = box.Children.OfType<Xwt.CheckBox>().ToList();
+                Assert.False(dialog.Ok.Sensitive);
+                boxes[0].Active = true;
+                boxes[1].Active = true;
+                Assert.True(dialog.Ok.Sensitive);
+            }
+        }
+
+        class BroadcastProbe : WelreLio.Desktop.BroadcastYesNoDialog
+        {
+            public BroadcastProbe(bool isSuccessful) : base("Share", isSuccessful)
+            {
+            }
+
+            public Xwt.Button Ok => _confirmButton;
+        }
+
+        class BroadcastSelectionProbe : WelreLio.Desktop.BroadcastYesNoSelectionDialog
+        {
+            public Xwt.Button Ok => _confirmButton;
+        }
+
+        // The broadcast confirmation shows its warning line only after a success, takes the title it is given, and
+        // confirms only once both boxes are checked.
+        [Theory]
+        [InlineData(false, 3)]
+        [InlineData(true, 4)]
+        public void BroadcastYesNoDialog_WarningOnlyAfterSuccessAndConfirmOnlyWhenBothChecked(bool isSuccessful, int rows)
+        {
+            using (var dialog = new BroadcastProbe(isSuccessful))
+            {
+                var box = (Xwt.VBox)dialog.Content;
+                Assert.Equal("Share", dialog.Title);
+                Assert.Equal(rows, box.Children.Count());
+                var boxes = box.Children.OfType<Xwt.CheckBox>().ToList();
+                Assert.False(dialog.Ok.Sensitive);
+                boxes[0].Active = true;
+                Assert.False(dialog.Ok.Sensitive);
+                boxes[1].Active = true;
+                Assert.True(dialog.Ok.Sensitive);
+            }
+        }
+
+        // The broadcast selection dialog confirms only while both of its boxes are checked.
+        [Fact]
+        public void BroadcastYesNoSelectionDialog_ConfirmOnlyWhileBothChecked()
+        {
+            using (var dialog = new BroadcastSelectionProbe())
+            {
+                var boxes = ((Xwt.VBox)dialog.Content).Children.OfType<Xwt.CheckBox>().ToList();
+                boxes[0].Active = true;
+                boxes[1].Active = true;
+                Assert.True(dialog.Ok.Sensitive);
+                boxes[1].Active = false;
                 Assert.False(dialog.Ok.Sensitive);
             }
         }
