@@ -14,6 +14,12 @@ namespace Ixlerio.ExtendedClasses
         // The Markdown marker around struck-through text (the one IxlerioExtensions holds).
         public static string StrikethroughMarkdown => IxlerioExtensions.STRIKE_MARKDOWN;
 
+        // The Markdown of a checked / unchecked checkbox (the markers ReverseMarkdownConverter writes, as the
+        // twin Markdown/CheckboxConverter returns them).
+        public static string CheckedBoxMarkdown => ReverseMarkdownConverter.CheckedMarker;
+
+        public static string UncheckedBoxMarkdown => ReverseMarkdownConverter.UncheckedMarker;
+
         // The Markdown marker around underlined text.
         public static readonly string UnderlineMarkdown = "++";
 
