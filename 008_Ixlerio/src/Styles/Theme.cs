@@ -4,6 +4,10 @@ using System.Globalization;
 using System.Text;
 using Newtonsoft.Json;
 using SkiaSharp;
+using ParagraphStyle = Ixlerio.BlockType;
+using HeadingLines = Ixlerio.EdgeLines;
+using Justification = Ixlerio.TextAlignment;
+using ThemeColors = Ixlerio.Styles.ColorScheme;
 namespace Ixlerio.Styles
 {
 	public class Theme
@@ -52,11 +56,11 @@ namespace Ixlerio.Styles
 		{
 			get
 			{
-				return ColorHex.Format(TextColor);
+				return ColorHelper.ToHex(TextColor);
 			}
 			set
 			{
-				TextColor = ColorHex.Parse(value);
+				TextColor = ColorHelper.FromHex(value);
 			}
 		}
 
@@ -65,11 +69,11 @@ namespace Ixlerio.Styles
 		{
 			get
 			{
-				return ColorHex.Format(BackgroundColor);
+				return ColorHelper.ToHex(BackgroundColor);
 			}
 			set
 			{
-				BackgroundColor = ColorHex.Parse(value);
+				BackgroundColor = ColorHelper.FromHex(value);
 			}
 		}
 
@@ -78,11 +82,11 @@ namespace Ixlerio.Styles
 		{
 			get
 			{
-				return ColorHex.Format(LinkColor);
+				return ColorHelper.ToHex(LinkColor);
 			}
 			set
 			{
-				LinkColor = ColorHex.Parse(value);
+				LinkColor = ColorHelper.FromHex(value);
 			}
 		}
 
@@ -91,11 +95,11 @@ namespace Ixlerio.Styles
 		{
 			get
 			{
-				return ColorHex.Format(CursorColor);
+				return ColorHelper.ToHex(CursorColor);
 			}
 			set
 			{
-				CursorColor = ColorHex.Parse(value);
+				CursorColor = ColorHelper.FromHex(value);
 			}
 		}
 
@@ -104,11 +108,11 @@ namespace Ixlerio.Styles
 		{
 			get
 			{
-				return ColorHex.Format(DesktopColor);
+				return ColorHelper.ToHex(DesktopColor);
 			}
 			set
 			{
-				DesktopColor = ColorHex.Parse(value);
+				DesktopColor = ColorHelper.FromHex(value);
 			}
 		}
 
@@ -117,11 +121,11 @@ namespace Ixlerio.Styles
 		{
 			get
 			{
-				return ColorHex.Format(PaperEdgeColor);
+				return ColorHelper.ToHex(PaperEdgeColor);
 			}
 			set
 			{
-				PaperEdgeColor = ColorHex.Parse(value);
+				PaperEdgeColor = ColorHelper.FromHex(value);
 			}
 		}
 
@@ -163,12 +167,12 @@ namespace Ixlerio.Styles
 
 		private void ResetColors()
 		{
-			TextColor = DefaultColors.Text;
-			BackgroundColor = DefaultColors.Background;
-			LinkColor = DefaultColors.Link;
-			CursorColor = DefaultColors.Cursor;
-			DesktopColor = DefaultColors.Desktop;
-			PaperEdgeColor = DefaultColors.PaperEdge;
+			TextColor = DefaultColors.TextColor;
+			BackgroundColor = DefaultColors.BackgroundColor;
+			LinkColor = DefaultColors.LinkColor;
+			CursorColor = DefaultColors.CursorColor;
+			DesktopColor = DefaultColors.DesktopColor;
+			PaperEdgeColor = DefaultColors.PaperEdgeColor;
 		}
 
 		public void CopyColorsFrom(Theme source)
@@ -309,19 +313,19 @@ namespace Ixlerio.Styles
 
 		public void ApplyTo(ThemeColors colors)
 		{
-			colors.Text = TextColor;
-			colors.Background = BackgroundColor;
-			colors.Link = LinkColor;
-			colors.Desktop = DesktopColor;
-			colors.PaperEdge = PaperEdgeColor;
+			colors.TextColor = TextColor;
+			colors.BackgroundColor = BackgroundColor;
+			colors.LinkColor = LinkColor;
+			colors.DesktopColor = DesktopColor;
+			colors.PaperEdgeColor = PaperEdgeColor;
 			colors.UpdateDerivedColors();
-			colors.Cursor = CursorColor;
-			colors.Heading1 = GetFontColor(ParagraphStyle.H1) ?? colors.Text;
-			colors.Heading2 = GetFontColor(ParagraphStyle.H2) ?? colors.Text;
-			colors.Heading3 = GetFontColor(ParagraphStyle.H3) ?? colors.Text;
-			colors.Heading4 = GetFontColor(ParagraphStyle.H4) ?? colors.Text;
-			colors.Heading5 = GetFontColor(ParagraphStyle.H5) ?? colors.Text;
-			colors.Heading6 = GetFontColor(ParagraphStyle.H6) ?? colors.Text;
+			colors.CursorColor = CursorColor;
+			colors.H1Color = GetFontColor(ParagraphStyle.H1) ?? colors.TextColor;
+			colors.H2Color = GetFontColor(ParagraphStyle.H2) ?? colors.TextColor;
+			colors.H3Color = GetFontColor(ParagraphStyle.H3) ?? colors.TextColor;
+			colors.H4Color = GetFontColor(ParagraphStyle.H4) ?? colors.TextColor;
+			colors.H5Color = GetFontColor(ParagraphStyle.H5) ?? colors.TextColor;
+			colors.H6Color = GetFontColor(ParagraphStyle.H6) ?? colors.TextColor;
 		}
 
 		public void SetFontFamily(ParagraphStyle style, string family)
@@ -431,7 +435,7 @@ namespace Ixlerio.Styles
 			string textHex = Decode("b", "\u008BeíbÓE¨Í\nád") + TextColorHex.Substring(0, 6);
 			HashSet<string> fontRequests = new HashSet<string>();
 			string bodyFont = null;
-			string interfaceFont = Ixlerio.Rendering.Fonts.DefaultFonts.Interface.Replace(Decode("û", "\u0010là~\u008D"), Decode("u", "ïü Qëø"));
+			string interfaceFont = Ixlerio.Common.Properties.Resources.PrimaryFontFamily.Replace(Decode("û", "\u0010là~\u008D"), Decode("u", "ïü Qëø"));
 			string extraFont = Decode("ÇÞÖÐµ½µ¸\u0087", "");
 			fontRequests.Add(interfaceFont + Decode("Y", "áÊ\u00A0\u0016É%M") + FontWeights.Regular);
 			if (DefaultFontFamilies.Length != 0 && DefaultFontFamilies[0] != null)
@@ -440,7 +444,7 @@ namespace Ixlerio.Styles
 			}
 			else
 			{
-				bodyFont = Ixlerio.Rendering.Fonts.DefaultFonts.Body.Replace(Decode("\u000E", ""), Decode("\r", "¯Ãø¹"));
+				bodyFont = Ixlerio.Common.Properties.Resources.DefaultFontFamily.Replace(Decode("\u000E", ""), Decode("\r", "¯Ãø¹"));
 			}
 			fontRequests.Add(bodyFont + Decode(";", "è¤O$\u008C\u0092") + FontWeights.Regular + Decode("d-z4H\t\u001B", "Å£§7º\u001A·"));
 			foreach (ParagraphStyle style in FontFamiliesByStyle.Keys)
@@ -542,7 +546,7 @@ namespace Ixlerio.Styles
 			foreach (ParagraphStyle style in FontFamiliesByStyle.Keys)
 			{
 				string family = GetFontFamily(style);
-				string selector = StyleSelectors.Get(style);
+				string selector = StyleSelectors.GetSelector(style);
 				if (selector != "")
 				{
 					css = css + Decode("]", "¤R\u0010P\u00959m6%{u") + scope + Decode("@", "") + selector + Decode("Ñ\u0083\n'.ssM^\u001C^^+$8\"XIW", "o\u001F\u0090Ò?ü¹\ruL±") + family + Decode("bwY'k", "");
@@ -550,31 +554,31 @@ namespace Ixlerio.Styles
 			}
 			foreach (ParagraphStyle style in ItalicByStyle.Keys)
 			{
-				string selector = StyleSelectors.Get(style);
+				string selector = StyleSelectors.GetSelector(style);
 				string italic = IsItalic(style) ? Decode("\u001Bëåæ´ÓÓ×ÙÙùê¸¬¾\u008A\u0084\u0097À", "[C$ºø\u0082\u001DªºU9X\u0012") : "";
 				css = css + Decode("\u009E", "Eî\u0082ÝîµÇ¢") + scope + Decode("A", "¬_[ù\u0019j¨") + selector + Decode("Ùz\u0002/6", "\u00A07ó.\u0087") + italic + Decode("qÿ\u0083", "");
 			}
 			foreach (ParagraphStyle style in FontWeightByStyle.Keys)
 			{
-				string selector = StyleSelectors.Get(style);
+				string selector = StyleSelectors.GetSelector(style);
 				int weight = GetFontWeight(style);
 				css = css + Decode("Õ", "¨ò-\u0017GPD\u00A0") + scope + Decode("\u009C", "+ÚV`Ò\u0006;C,") + selector + Decode("í¯ÑÂÉ\u0096\u0098\u0090r c~KNXC\u0004e", "") + $"{weight}" + Decode("(\u0010\\\"", "Ý_\u001F¶\u009E&\u00ADúá_ï");
 			}
 			foreach (ParagraphStyle style in JustificationByStyle.Keys)
 			{
-				string selector = StyleSelectors.Get(style);
+				string selector = StyleSelectors.GetSelector(style);
 				string alignment = (GetJustification(style) == Justification.Left) ? "" : ((GetJustification(style) == Justification.Right) ? Decode("", "\u000Eàih\u001Eù&kZ") : Decode("¡¹\u009B\u009EÜ\u0099lni{&\u0003ITVK#?o", "\u00954×4ýÜ)\u009EÈ"));
 				css = css + Decode("=", "bpït\u0010VÃí") + scope + Decode("~", "¤P¶²u\u0081") + selector + Decode("\u008DÏ±âé", "\r\u0094\u00AD^Ø$Õò2") + alignment + Decode("ñ~\0", "è\nc¥Ý\u0012\u0091mL");
 			}
 			foreach (ParagraphStyle style in FontColorByStyle.Keys)
 			{
-				string selector = StyleSelectors.Get(style);
+				string selector = StyleSelectors.GetSelector(style);
 				string color = FontColorByStyle[style].Substring(3, 6);
 				css = css + Decode("6", "\u0082\u0083ú;÷T") + scope + Decode("±", "") + selector + Decode("", "") + color + Decode("\r79A", "7 \u0083[\u001B");
 			}
 			foreach (ParagraphStyle style in LetterSpacingByStyle.Keys)
 			{
-				string selector = StyleSelectors.Get(style);
+				string selector = StyleSelectors.GetSelector(style);
 				float spacing = LetterSpacingByStyle[style];
 				if (spacing != 0f)
 				{
@@ -583,7 +587,7 @@ namespace Ixlerio.Styles
 			}
 			foreach (ParagraphStyle style in AllCapsByStyle.Keys)
 			{
-				string selector = StyleSelectors.Get(style);
+				string selector = StyleSelectors.GetSelector(style);
 				if (AllCapsByStyle[style])
 				{
 					css = css + Decode("ò", "") + scope + Decode("Ø", "") + selector + Decode("", "");
@@ -591,7 +595,7 @@ namespace Ixlerio.Styles
 			}
 			foreach (ParagraphStyle style in HeadingLinesByStyle.Keys)
 			{
-				string selector = StyleSelectors.Get(style);
+				string selector = StyleSelectors.GetSelector(style);
 				bool lineBelow = false;
 				bool lineAbove = false;
 				switch (HeadingLinesByStyle[style])
