@@ -33,11 +33,11 @@ namespace Ixlerio._x_xxx__xxx___x_x
 
 		bool _xx____x_x_xx________x_ { get; }
 
-		___xx__xx__xxxxxx_xx___x _xx_x_x_xxxxx_xx____xx_ { get; }
+		WelreLio.Client.UndeleteOption _xx_x_x_xxxxx_xx____xx_ { get; }
 
 		int __x____x__x_x_xxxxx_xxx_ { get; }
 
-		DataTypes.___x_x_x__xx__x_x_x_x__x _xxxx_x__x____x_xx___x_ { get; }
+		global::Ixlerio.Notes.DropSelection _xxxx_x__x____x_xx___x_ { get; }
 
 
 		string ____xxxxxxx_xxx_x___xxxx(long __x_xx_x____xxx______x);
@@ -45,6 +45,6 @@ namespace Ixlerio._x_xxx__xxx___x_x
 		bool ____xxxx_xx_x___x__xxxx { get; }
 
 
-		string _x___x__xxx___xx______(__xx_x___x_x__xx__x__ __xx_xxx_xxx__x___x_x__x);
+		string _x___x__xxx___xx______(global::Ixlerio.Notes.ScreenPoint __xx_xxx_xxx__x___x_x__x);
 	}
 }
