@@ -6,6 +6,7 @@ using WelreLio.___xx_xxx_________xx_x__._xx_x__x_x_xx_xxx____xx;
 using WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+using _x_x___xx__x_xx_xx_x___ = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
 
 namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
 {
@@ -28,7 +29,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
         public Guid UserId { get; set; } = Guid.Empty;
         [Column("AutoSync")]
         public bool AutoSync { get; set; } = false;
-        [_x_x___xx__x_xx_xx_x___(___x_x__x__x_x_____xx_x_ = true)]
+        [_x_x___xx__x_xx_xx_x___(IsUnique = true)]
         [Column("BrainKey")]
         public int BrainKey { get; set; }
         [NotMapped]
@@ -42,7 +43,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
         [Column("LastSyncDate")]
         public DateTime LastSyncDate { get; set; } = DateTime.MinValue;        
         [Column("BrainStatus")]
-        public _xx_____xxxx_x_xx__xx BrainStatus { get; set; }
+        public WelreLio.Client.BrainStatus BrainStatus { get; set; }
         //THIS IS THE AMMOUNT OF SYNCS THAT WE HAVE TRIED TO EMPTY THE CHANGELOGS WITH BUT HAVE FAILED!
         [Column("ConsecutiveSyncFailureCount")]
         public int ConsecutiveSyncFailureCount { get; set; } = 0;
@@ -79,7 +80,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
             return new ClientBrain
             {
                 ___x_xx_xx__xxxxx_x_xxx_ = Guid.NewGuid(),
-                BrainStatus = _xx_____xxxx_x_xx__xx._xx____x____xxx_x_xxx_xx,
+                BrainStatus = WelreLio.Client.BrainStatus.None,
                 BrainId = brainId,
                 UserId = userId,
             };
