@@ -803,3 +803,4 @@ namespace WelreLio.Sys.Data { }
 namespace WelreLio.Common.Annotations { }
 namespace WelreLio.Common.Attributes { }
 namespace WelreLio.Sys.Framework.Client { }
+namespace WelreLio.Interface.Models { }

@@ -13,11 +13,11 @@ namespace WelreLio.Classes.Accounts
         public static void OnModelCreatingFor_ModelObject(bool isSQLite, Microsoft.EntityFrameworkCore.ModelBuilder modelBuilder)
         {
             var entity = modelBuilder.Entity<Brain>();
-            _Root_WelreLioObject.OnModelCreatingFor_ModelObject<Brain>(isSQLite, entity);
+            _Root_WelreLioObject.ConfigureModel(isSQLite, entity);
         }
 
         [Column("BrainState")]
-        public BrainFilesystemState FilesystemState { get; set; }
+        public WelreLio.Core.Enums.BrainState FilesystemState { get; set; }
 
         [Column("BrainStateContext")]
         public string FilesystemStateBrainstemContext { get; set; }
