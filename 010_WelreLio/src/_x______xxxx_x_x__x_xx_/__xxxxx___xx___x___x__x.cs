@@ -11,11 +11,11 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
         private static readonly ILogger Logger = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(DecryptString("Ôïë×îÂÃß\u0096üª¤±µ\u0096Ç£\u0092\u008Ardz|e[_BN", "r#Ó\u0017\u008Bô"));
         private bool _loaded;
 
-        private readonly IClientDataConnectionManager _connectionManager;
+        private readonly WelreLio.Client.Data.IClientDataConnectionManager _connectionManager;
 
         protected abstract void __xx__x__xxxxxx_x_x___x();
 
-        public __xxxxx___xx___x___x__x(IClientDataConnectionManager connectionManager)
+        public __xxxxx___xx___x___x__x(WelreLio.Client.Data.IClientDataConnectionManager connectionManager)
         {
             _connectionManager = connectionManager;
         }
@@ -36,9 +36,9 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
         {
             bool found = false;
             string json;
-            using (__xx_x_x____x__xxx_x___x connection = _connectionManager._x_x_x_______x__x___x_xx())
+            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection())
             {
-                json = connection._x__xx___x__x_x__x_____(key) ?? "";
+                json = connection.GetMetaSetting(key) ?? "";
                 if (json != "")
                 {
                     found = true;
@@ -77,28 +77,28 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
                 _loaded = true;
                 __xx__x__xxxxxx_x_x___x();
             }
-            using (__xx_x_x____x__xxx_x___x connection = _connectionManager._x_x_x_______x__x___x_xx())
+            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection())
             {
-                connection._____x_x_x_xx___xxxx_(key, JsonConvert.SerializeObject(value));
-                connection.___x_xx_x_x__x_xx_x_x__();
+                connection.SetMetaSetting(key, JsonConvert.SerializeObject(value));
+                connection.SaveChanges();
             }
             _values[key] = value;
         }
         protected void _xx_xxxx_xx______xxx_x_(string key)
         {
-            using (__xx_x_x____x__xxx_x___x connection = _connectionManager._x_x_x_______x__x___x_xx())
+            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection())
             {
-                connection._____x_x_x_xx___xxxx_(key, null);
-                connection.___x_xx_x_x__x_xx_x_x__();
+                connection.SetMetaSetting(key, null);
+                connection.SaveChanges();
             }
             _values[key] = null;
         }
         protected void ___x_xxxx_x_xxxx__x__xx<T>(string key, T defaultValue) where T : struct
         {
             string json;
-            using (__xx_x_x____x__xxx_x___x connection = _connectionManager._x_x_x_______x__x___x_xx())
+            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection())
             {
-                json = connection._x__xx___x__x_x__x_____(key) ?? "";
+                json = connection.GetMetaSetting(key) ?? "";
             }
             try
             {
@@ -114,9 +114,9 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
         protected void ______xxx_xx_xxx__xxx_x<T>(string key, T defaultValue) where T : class
         {
             string json;
-            using (__xx_x_x____x__xxx_x___x connection = _connectionManager._x_x_x_______x__x___x_xx())
+            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection())
             {
-                json = connection._x__xx___x__x_x__x_____(key) ?? "";
+                json = connection.GetMetaSetting(key) ?? "";
             }
             try
             {
