@@ -24,9 +24,9 @@ namespace WelreLio.Client
             bool found = false;
             string json;
 
-            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.OpenConnection())
+            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection())
             {
-                json = connection.GetSetting(key) ?? "";
+                json = connection.GetMetaSetting(key) ?? "";
                 if (json != "")
                 {
                     found = true;
@@ -71,9 +71,9 @@ namespace WelreLio.Client
                 LoadSettings();
             }
 
-            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.OpenConnection())
+            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection())
             {
-                connection.SetSetting(key, JsonConvert.SerializeObject(value));
+                connection.SetMetaSetting(key, JsonConvert.SerializeObject(value));
                 connection.SaveChanges();
             }
 
@@ -94,9 +94,9 @@ namespace WelreLio.Client
 
         protected void ClearValue(string key)
         {
-            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.OpenConnection())
+            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection())
             {
-                connection.SetSetting(key, null);
+                connection.SetMetaSetting(key, null);
                 connection.SaveChanges();
             }
 
@@ -113,9 +113,9 @@ namespace WelreLio.Client
         protected void LoadStructValue<T>(string key, T defaultValue) where T : struct
         {
             string json;
-            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.OpenConnection())
+            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection())
             {
-                json = connection.GetSetting(key) ?? "";
+                json = connection.GetMetaSetting(key) ?? "";
             }
             if(_overrides.ContainsKey(key.ToLowerInvariant()))
             {
@@ -149,9 +149,9 @@ namespace WelreLio.Client
         protected void LoadClassValue<T>(string key, T defaultValue) where T : class
         {
             string json;
-            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.OpenConnection())
+            using (WelreLio.Client.Data.ClientDataConnection connection = _connectionManager.GetConnection())
             {
-                json = connection.GetSetting(key) ?? "";
+                json = connection.GetMetaSetting(key) ?? "";
             }
             try
             {
