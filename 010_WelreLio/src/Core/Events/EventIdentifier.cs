@@ -5,12 +5,12 @@ namespace WelreLio.Core.Events
 {
     public class EventIdentifier
     {
-        public readonly EventRefType EventRefType;
+        public readonly WelreLio.Client.Linking.ItemLinkType EventRefType;
         public readonly string[] Values;
 
-        public bool IsAttachement => EventRefType == EventRefType.Attachment;
-        public FTrainCore.FAttachment Attachement { get; set; }
-        public bool IsCalendarEvent => EventRefType == EventRefType.CalendarEvent;
+        public bool IsAttachement => EventRefType == WelreLio.Client.Linking.ItemLinkType.Attachment;
+        public global::Ixlerio.Data.LinkMetadata Attachement { get; set; }
+        public bool IsCalendarEvent => EventRefType == WelreLio.Client.Linking.ItemLinkType.CalendarEvent;
 
         public Guid? Tag1_Guid => IsAttachement
             ? Guid.Parse(Values[0])
@@ -19,7 +19,7 @@ namespace WelreLio.Core.Events
             ? Guid.Parse(Values[0])
             : ((Guid?)null);
 
-        public EventIdentifier(EventRefType eventRefType, params object[] values)
+        public EventIdentifier(WelreLio.Client.Linking.ItemLinkType eventRefType, params object[] values)
         {
             EventRefType = eventRefType;
             Values = new string[values.Length];
