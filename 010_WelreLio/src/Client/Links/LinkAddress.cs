@@ -7,17 +7,17 @@ namespace WelreLio.Client.Links
 {
     public class LinkAddress
     {
-        public readonly LinkTargetType Type;
+        public readonly WelreLio.Client.Linking.ItemLinkType Type;
         public readonly string[] Parts;
 
        
-        public bool IsAttachment => Type == LinkTargetType.Attachment;
+        public bool IsAttachment => Type == WelreLio.Client.Linking.ItemLinkType.Attachment;
 
      
-        public global::Ixlerio.Http.HttpResource Resource
+        public global::Ixlerio.Data.LinkMetadata Resource
         { get; set; }
 
-        public bool IsCalendarEvent => Type == LinkTargetType.CalendarEvent;
+        public bool IsCalendarEvent => Type == WelreLio.Client.Linking.ItemLinkType.CalendarEvent;
 
         public Guid? AttachmentId
         {
@@ -48,7 +48,7 @@ namespace WelreLio.Client.Links
 
             return new string(chars);
         }
-        public LinkAddress(LinkTargetType type, params object[] parts)
+        public LinkAddress(WelreLio.Client.Linking.ItemLinkType type, params object[] parts)
         {
             Type = type;
             Parts = new string[parts.Length];
