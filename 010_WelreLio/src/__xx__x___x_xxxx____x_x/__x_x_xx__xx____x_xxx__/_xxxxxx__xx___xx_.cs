@@ -5,7 +5,7 @@ using WelreLio.____x___xxxxx_x_xx_xxxx;
 
 namespace WelreLio.__xx__x___x_xxxx____x_x.__x_x_xx__xx____x_xxx__
 {
-    public sealed class _xxxxxx__xx___xx_ : IClientDataConnectionManager
+    public sealed class _xxxxxx__xx___xx_ : WelreLio.Client.Data.IClientDataConnectionManager
     {
         private static readonly string FolderName =
             Decode(
@@ -19,15 +19,15 @@ namespace WelreLio.__xx__x___x_xxxx____x_x.__x_x_xx__xx____x_xxx__
 
         private readonly string _databasePath;
 
-        public _xxxxxx__xx___xx_(_xx_x__xxxxxx____xxx_xx paths)
+        public _xxxxxx__xx___xx_(WelreLio.Core.CoreConfiguration paths)
         {
             _databasePath = Path.Combine(
-                paths._x_xx___x____xxx__x____,
+                paths.ApplicationDataDirectory,
                 FolderName,
                 DatabaseFileName);
         }
 
-        public __xx_xxxx_xx_xxxx___ _xx____x__xxxxx__x__xx()
+        public WelreLio.Client.Data.ClientDataConnection GetConnection()
         {
             // The file is created empty on first use so later connections open an existing
             // database.
@@ -39,7 +39,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x.__x_x_xx__xx____x_xxx__
                 File.Create(_databasePath).Close();
             }
 
-            return new __xx_xxxx_xx_xxxx___(
+            return new WelreLio.Client.Data.ClientDataConnection(
                 true,
                 ConfigureOptions,
                 TryAddEntity);
@@ -59,7 +59,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x.__x_x_xx__xx____x_xxx__
             optionsBuilder.UseSqlite(Decode("\n4(\u0002J\"\u0017\nôîñ¦", "Îln¤\u0018\u0003À") + _databasePath);
         }
 
-        private static bool TryAddEntity(DbContext context, _xxx__xx_x_x____xxxxx_x._x___xxxx____xxx_xx__ entity)
+        private static bool TryAddEntity(DbContext context, WelreLio.Client.Model.EntityBase entity)
         {
             context.Add(entity);
             try
