@@ -1,6 +1,8 @@
 using System;
 using System.Runtime.InteropServices;
 using WelreLio.Common.Models;
+using ClientType = WelreLio.Core.ClientKind; // join: the client kind and platform as the built ClientInfo copies name them
+using DevicePlatform = WelreLio.Core.Enums.ClientPlatform;
 
 namespace WelreLio.Common;
 
@@ -103,7 +105,7 @@ public sealed class ClientInfo
 
     public static ClientInfo Create(string name, Version appVersion, ClientType clientType, DevicePlatform platform, Version osVersion, string osDescription, bool isPreview)
     {
-        Guid id = WelreLio.Utilities.GuidUtility.Create(NamespaceId, name);
+        Guid id = WelreLio.Common.GuidUtility.Create(NamespaceId, name);
         return new ClientInfo(name, id, appVersion, clientType, platform, osVersion, osDescription, isPreview);
     }
 }
