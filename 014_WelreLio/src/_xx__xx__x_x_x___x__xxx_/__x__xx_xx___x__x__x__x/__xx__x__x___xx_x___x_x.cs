@@ -25,7 +25,7 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_.__x__xx_xx___x__x__x__x {
 		public String OperatingSystemDescription { get; set; }
 
 		[DataMember(Name = "OperatingSystemType")]
-		public _xxxx__x_x__x_xxxx_x_x_x OperatingSystemType { get; set; }
+		public OperatingSystemKind OperatingSystemType { get; set; }
 
 		[DataMember(Name = "ActiveUserId")]
 		public Guid ActiveUserId { get; set; }
