@@ -19,7 +19,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xx____x___x__xx____x
         public string OperatingSystemDescription { get; set; }
 
         [DataMember(Name = "OperatingSystemType")]
-        public __xx_xxxxx___xxxx_x__x_.__x_x__xx_xxxxx__x__xx_x OperatingSystemType { get; set; }
+        public OperatingSystemKind OperatingSystemType { get; set; }
 
         [DataMember(Name = "ActiveUserId")]
         public Guid ActiveUserId { get; set; }
