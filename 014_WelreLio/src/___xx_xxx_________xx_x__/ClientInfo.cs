@@ -10,7 +10,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
 
         public string OsDescription { get; }
 
-        public _xx_xxxx___xx_x____xxx_._x___xx_xxx_xxxxx__x__xx ClientType { get; }
+        public WelreLio.Core.ClientKind ClientType { get; }
 
         public _xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____ Platform { get; }
 
@@ -28,7 +28,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
             }
         }
 
-        private ClientInfo(string appName, Guid id, Version appVersion, _xx_xxxx___xx_x____xxx_._x___xx_xxx_xxxxx__x__xx clientType, _xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____ platform, Version osVersion, string osDescription)
+        private ClientInfo(string appName, Guid id, Version appVersion, WelreLio.Core.ClientKind clientType, _xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____ platform, Version osVersion, string osDescription)
         {
             this.AppName = appName;
             this.Id = id;
@@ -47,9 +47,9 @@ namespace WelreLio.___xx_xxx_________xx_x__
             }
         }
 
-        public static ClientInfo Create(string appName, Version appVersion, _xx_xxxx___xx_x____xxx_._x___xx_xxx_xxxxx__x__xx clientType, _xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____ platform, Version osVersion, string osDescription)
+        public static ClientInfo Create(string appName, Version appVersion, WelreLio.Core.ClientKind clientType, _xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____ platform, Version osVersion, string osDescription)
         {
-            Guid id = _xx_xx_xx_xxxx_x___xx__._x_xxxxx_x__x__xxxx_xxx(AppNamespace, appName);
+            Guid id = WelreLio.Common.GuidUtility.Create(AppNamespace, appName);
             return new ClientInfo(appName, id, appVersion, clientType, platform, osVersion, osDescription);
         }
 
