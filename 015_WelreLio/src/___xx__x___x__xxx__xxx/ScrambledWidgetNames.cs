@@ -3,3 +3,6 @@
 // folder holds no copy of either, so they name the built WelreLio.Desktop.ThemedLabel and WelreLio.Widgets.StyledButton.
 global using ___xx_____x_x_x__xx_x_ = WelreLio.Desktop.ThemedLabel;
 global using _xxx__xxxx__xxxx_xx_xx__ = WelreLio.Widgets.StyledButton;
+// Its text entry ___xxxxx_xx_______xxx_ (7 files; assigned to TextEntry fields, parameterless): alignment of its users
+// against their readable twins pairs it with StyledTextEntry (4 places) and DialogTextEntry (2): the built StyledTextEntry.
+global using ___xxxxx_xx_______xxx_ = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;

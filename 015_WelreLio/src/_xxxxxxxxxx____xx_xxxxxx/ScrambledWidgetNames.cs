@@ -13,3 +13,6 @@ global using _____xx_xxxx______xx_xx = WelreLio._xxxxx_xx____x___x_____.StyledTe
 global using StyledTextEntry = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;
 // ThemedTextEntry, declared nowhere, is the same entry (Linking/WebLinkDialog.cs has it where its twin Dialogs/LinkDialog.cs has StyledTextEntry).
 global using ThemedTextEntry = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;
+// Its radio button ___xx_xx_xx_x_x___x_xxx_ (4 files, built from a label): alignment of its users against their readable
+// twins pairs it with ThemedRadioButton (5 places); this folder's ThemedRadioButton.cs (same constructors).
+global using ___xx_xx_xx_x_x___x_xxx_ = WelreLio._xxxxxxxxxx____xx_xxxxxx.ThemedRadioButton;
