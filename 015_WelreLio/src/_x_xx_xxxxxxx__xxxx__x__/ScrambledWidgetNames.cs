@@ -13,3 +13,6 @@ global using __x_xx_x___x_x_x__xx_xx = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppRadi
 // ThemedTextEntry, AttachmentEditorView.cs against AttachmentViews/WebAttachmentView.cs with AddressEntry; the folder
 // holds no entry of its own, so it names the entry ThemedTextEntry names (StyledTextEntry, parameterless).
 global using _______xx___xxx_xxx_x_ = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;
+// Its combo box _xx_x_x____xx____xxxxxxx (6 files, parameterless, assigned to ComboBox fields): alignment of its users
+// against their readable twins pairs it with ThemedComboBox; this folder's AppComboBox.cs.
+global using _xx_x_x____xx____xxxxxxx = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppComboBox;
