@@ -798,3 +798,8 @@ namespace WelreLio._____x__x__x__xxx_______
     {
     }
 }
+namespace WelreLio.Sys.Serialisation { }
+namespace WelreLio.Sys.Data { }
+namespace WelreLio.Common.Annotations { }
+namespace WelreLio.Common.Attributes { }
+namespace WelreLio.Sys.Framework.Client { }
