@@ -16,7 +16,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
         public void AddOkButton(string label, Action onOk)
         {
             __xxx_x__xxx_xxx_x_x_x = new __x_xx___xx_x___x__x_xx_(label);
-            if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___ || WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ && Environment.OSVersion.Version.Major >= 14)
+            if (WelreLio.Platform.IsWindows || WelreLio.Platform.IsMac && Environment.OSVersion.Version.Major >= 14)
             {
                 __xxx_x__xxx_xxx_x_x_x.IsDefault = true;
             }
