@@ -23,6 +23,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         static string Decode(string encoded, string key)
         {
+            if (key.Length < 4) return encoded;
             char num = (char)(key[0] + key[1] + key[2] + key[3]);
             char[] array = encoded.ToCharArray();
             for (int i = 0; i < array.Length; i++)
