@@ -5,25 +5,25 @@ using WelreLio.Core.Model;
 
 namespace WelreLio.Client.Database.Repair
 {
-	internal abstract class DeletionRecordFixer<T> : EntityFixer<T> where T : SyncedEntity
+	internal abstract class DeletionRecordFixer<T> : EntityFixer<T> where T : WelreLio.Core.Model.SyncEntityBase
 	{
 		protected abstract string DescribeEntity(RepairContext context, T entity);
 
 		public override void Fix(RepairContext context, T entity)
 		{
-			if (context.Repository.IsDeleted<T>(((IIdentifiable)entity).Id))
+			if (context.Repository.IsDeleted<T>(((WelreLio.Core.Model.SyncEntityBase)entity).Id))
 			{
 				return;
 			}
-			DeletedItem deletedItem = context.Repository.Find<DeletedItem>(((IIdentifiable)entity).Id);
+			Tombstone deletedItem = context.Repository.Find<Tombstone>(((WelreLio.Core.Model.SyncEntityBase)entity).Id);
 			if (deletedItem == null)
 			{
 				return;
 			}
-			DeletionRecordFixer<T>.Log.Warn(LogMessage.Create(typeof(T).Name + DeletionRecordFixer<T>.Unscramble(" ", "ÝûBãÎ;Ïwj¿\u0019µÆòä") + string.Format("{0}", ((IIdentifiable)entity).Id) + DeletionRecordFixer<T>.Unscramble("~\r\r\0Zà¨ÛùðÆØÆÖ®¢", ""), Array.Empty<object>()), 31);
+			DeletionRecordFixer<T>.Log.Warn(LogMessage.Create(typeof(T).Name + DeletionRecordFixer<T>.Unscramble(" ", "ÝûBãÎ;Ïwj¿\u0019µÆòä") + string.Format("{0}", ((WelreLio.Core.Model.SyncEntityBase)entity).Id) + DeletionRecordFixer<T>.Unscramble("~\r\r\0Zà¨ÛùðÆØÆÖ®¢", ""), Array.Empty<object>()), 31);
 			entity.SyncUpdateDateTime = new DateTime?(DateTime.UtcNow);
 			context.Repository.Save<T>(entity, false, false);
-			context.Repository.Delete<DeletedItem>(deletedItem);
+			context.Repository.Delete<Tombstone>(deletedItem);
 			context.RepairLog.Add(new RepairLogEntry
 			{
 				LogId = Localizer.GetText(DeletionRecordFixer<T>.Unscramble("", "ðAbB3xÛ«\u0005\u0005"), new string[]
@@ -41,6 +41,7 @@ namespace WelreLio.Client.Database.Repair
 
 		private static string Unscramble(string text, string key)
 		{
+			if (key.Length < 4) return text;
 			char c = (char)(key[0] + key[1] + key[2] + key[3]);
 			char[] array = text.ToCharArray();
 			for (int i = 0; i < array.Length; i++)
