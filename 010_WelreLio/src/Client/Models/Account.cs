@@ -5,6 +5,8 @@ using System.Text.Json;
 using WelreLio.Common.Attributes;
 using System.ComponentModel.DataAnnotations.Schema;
 using Newtonsoft.Json;
+using ISqliteDataModel = WelreLio.Client.Database.EntityBase;
+using WelreLioClientOnlyProperty = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
 
 namespace WelreLio.Client.Models;
 
@@ -28,7 +30,7 @@ public class Account : ISqliteDataModel, IComparable
         }
     }
 
-    [WelreLioClientOnlyProperty(GenerateFeatureSource = true)]
+    [WelreLioClientOnlyProperty(IsUnique = true)]
     [Column("UserId")] public Guid UserId { get; set; }
 
     [Column("Username")] public string? Username { get; set; }
@@ -50,7 +52,7 @@ public class Account : ISqliteDataModel, IComparable
         return new string(chars);
     }
 
-    [WelreLioClientOnlyProperty(GenerateFeatureSource = true)]
+    [WelreLioClientOnlyProperty(IsUnique = true)]
     [Column("AccountKey")] public int AccountKey { get; set; }
 
     [NotMapped] public string GenerateKeyAndNamePreview => Decode("¼", "\u0089Lh«ä¬råÅ") + AccountKey.ToString().PadLeft(2, '0');
