@@ -1,6 +1,8 @@
 using System;
 using CoreFx.System.Drawing;
-using WelreLio.Model.Enums;
+using Alignment = WelreLio.Data.Definitions.Alignment; // join: WelreLio.Model.Enums is declared nowhere (and would hide WelreLio.Enums from the WelreLio.Model files); the alignment, mode and centre helper of its built twin WelreLio.Core.Maths.SizeMath
+using CroppingMode = WelreLio.Core.Maths.ZoomMode;
+using RectangleHelper = WelreLio.Core.Maths.GeometryHelper;
 
 namespace WelreLio.Core.Imaging
 {

@@ -1,4 +1,7 @@
 using System;
+// join: the resize mode and centre helper of its built twin WelreLio.Core.Maths.SizeMath (the same members)
+using ResizeMode = WelreLio.Core.Maths.ZoomMode;
+using RectangleExtensions = WelreLio.Core.Maths.GeometryHelper;
 
 // ReSharper disable once CheckNamespace
 namespace WelreLio.Graphics.Drawing {
@@ -30,42 +33,42 @@ namespace WelreLio.Graphics.Drawing {
             return new CoreFx.System.Drawing.SizeF((Single) (Int32) Math.Round(width, MidpointRounding.AwayFromZero), (Single) (Int32) Math.Round(height, MidpointRounding.AwayFromZero));
         }
 
-        public static CoreFx.System.Drawing.RectangleF Place(CoreFx.System.Drawing.RectangleF area, CoreFx.System.Drawing.SizeF size, ResizeMode mode, Boolean force, WelreLio.Environments.Enums.Alignment alignment) {
+        public static CoreFx.System.Drawing.RectangleF Place(CoreFx.System.Drawing.RectangleF area, CoreFx.System.Drawing.SizeF size, ResizeMode mode, Boolean force, WelreLio.Data.Definitions.Alignment alignment) {
             CoreFx.System.Drawing.SizeF resized = Resize(size, area.Size, mode, force);
             CoreFx.System.Drawing.PointF center = RectangleExtensions.GetCenter(area);
             Single x = 0F;
             switch (alignment) {
-                case WelreLio.Environments.Enums.Alignment.TopLeft:
-                case WelreLio.Environments.Enums.Alignment.MiddleLeft:
-                case WelreLio.Environments.Enums.Alignment.BottomLeft:
+                case WelreLio.Data.Definitions.Alignment.TopLeft:
+                case WelreLio.Data.Definitions.Alignment.MiddleLeft:
+                case WelreLio.Data.Definitions.Alignment.BottomLeft:
                     x = area.Left;
                     break;
-                case WelreLio.Environments.Enums.Alignment.MiddleCenter:
-                case WelreLio.Environments.Enums.Alignment.TopCenter:
-                case WelreLio.Environments.Enums.Alignment.BottomCenter:
+                case WelreLio.Data.Definitions.Alignment.MiddleCenter:
+                case WelreLio.Data.Definitions.Alignment.TopCenter:
+                case WelreLio.Data.Definitions.Alignment.BottomCenter:
                     x = center.X - resized.Width / 2F;
                     break;
-                case WelreLio.Environments.Enums.Alignment.TopRight:
-                case WelreLio.Environments.Enums.Alignment.MiddleRight:
-                case WelreLio.Environments.Enums.Alignment.BottomRight:
+                case WelreLio.Data.Definitions.Alignment.TopRight:
+                case WelreLio.Data.Definitions.Alignment.MiddleRight:
+                case WelreLio.Data.Definitions.Alignment.BottomRight:
                     x = area.Right - resized.Width;
                     break;
             }
             Single y = 0F;
             switch (alignment) {
-                case WelreLio.Environments.Enums.Alignment.TopLeft:
-                case WelreLio.Environments.Enums.Alignment.TopCenter:
-                case WelreLio.Environments.Enums.Alignment.TopRight:
+                case WelreLio.Data.Definitions.Alignment.TopLeft:
+                case WelreLio.Data.Definitions.Alignment.TopCenter:
+                case WelreLio.Data.Definitions.Alignment.TopRight:
                     y = area.Top;
                     break;
-                case WelreLio.Environments.Enums.Alignment.MiddleCenter:
-                case WelreLio.Environments.Enums.Alignment.MiddleLeft:
-                case WelreLio.Environments.Enums.Alignment.MiddleRight:
+                case WelreLio.Data.Definitions.Alignment.MiddleCenter:
+                case WelreLio.Data.Definitions.Alignment.MiddleLeft:
+                case WelreLio.Data.Definitions.Alignment.MiddleRight:
                     y = center.Y - resized.Height / 2F;
                     break;
-                case WelreLio.Environments.Enums.Alignment.BottomLeft:
-                case WelreLio.Environments.Enums.Alignment.BottomCenter:
-                case WelreLio.Environments.Enums.Alignment.BottomRight:
+                case WelreLio.Data.Definitions.Alignment.BottomLeft:
+                case WelreLio.Data.Definitions.Alignment.BottomCenter:
+                case WelreLio.Data.Definitions.Alignment.BottomRight:
                     y = area.Bottom - resized.Height;
                     break;
             }

@@ -1,4 +1,6 @@
 using CoreFx.System.Drawing;
+// join: the centre helper of its built twin WelreLio.Core.Maths.SizeMath
+using RectangleExtensions = WelreLio.Core.Maths.GeometryHelper;
 
 namespace WelreLio.Graphics.Layout
 {
@@ -60,7 +62,7 @@ namespace WelreLio.Graphics.Layout
             SizeF contentSize,
             ImageScaleMode scaleMode,
             bool alwaysScale,
-            WelreLio.Common.Enums.Alignment alignment)
+            WelreLio.Data.Definitions.Alignment alignment)
         {
             SizeF scaledSize =
                 WelreLio.Graphics.Layout.LayoutHelper.ScaleSize(contentSize, bounds.Size, scaleMode, alwaysScale);
@@ -69,28 +71,28 @@ namespace WelreLio.Graphics.Layout
             float x = 0f;
             switch (alignment)
             {
-                case WelreLio.Common.Enums.Alignment.
+                case WelreLio.Data.Definitions.Alignment.
                         TopLeft:
-                case WelreLio.Common.Enums.Alignment.
+                case WelreLio.Data.Definitions.Alignment.
                         MiddleLeft:
-                case WelreLio.Common.Enums.Alignment.
+                case WelreLio.Data.Definitions.Alignment.
                         BottomLeft:
                     x = bounds.Left;
                     break;
-                case WelreLio.Common.Enums.Alignment.
+                case WelreLio.Data.Definitions.Alignment.
                         MiddleCenter:
-                case WelreLio.Common.Enums.Alignment.
+                case WelreLio.Data.Definitions.Alignment.
                         TopCenter:
-                case WelreLio.Common.Enums.Alignment.
+                case WelreLio.Data.Definitions.Alignment.
                         BottomCenter:
                     x = center.X -
                            scaledSize.Width / 2f;
                     break;
-                case WelreLio.Common.Enums.Alignment.
+                case WelreLio.Data.Definitions.Alignment.
                         TopRight:
-                case WelreLio.Common.Enums.Alignment.
+                case WelreLio.Data.Definitions.Alignment.
                         MiddleRight:
-                case WelreLio.Common.Enums.Alignment.
+                case WelreLio.Data.Definitions.Alignment.
                         BottomRight:
                     x = bounds.Right -
                            scaledSize.Width;
@@ -99,28 +101,28 @@ namespace WelreLio.Graphics.Layout
             float y0 = 0f;
             switch (alignment)
             {
-                case WelreLio.Common.Enums.Alignment.
+                case WelreLio.Data.Definitions.Alignment.
                         TopLeft:
-                case WelreLio.Common.Enums.Alignment.
+                case WelreLio.Data.Definitions.Alignment.
                         TopCenter:
-                case WelreLio.Common.Enums.Alignment.
+                case WelreLio.Data.Definitions.Alignment.
                         TopRight:
                     y0 = bounds.Top;
                     break;
-                case WelreLio.Common.Enums.Alignment.
+                case WelreLio.Data.Definitions.Alignment.
                         MiddleCenter:
-                case WelreLio.Common.Enums.Alignment.
+                case WelreLio.Data.Definitions.Alignment.
                         MiddleLeft:
-                case WelreLio.Common.Enums.Alignment.
+                case WelreLio.Data.Definitions.Alignment.
                         MiddleRight:
                     y0 = center.Y -
                             scaledSize.Height / 2f;
                     break;
-                case WelreLio.Common.Enums.Alignment.
+                case WelreLio.Data.Definitions.Alignment.
                         BottomLeft:
-                case WelreLio.Common.Enums.Alignment.
+                case WelreLio.Data.Definitions.Alignment.
                         BottomCenter:
-                case WelreLio.Common.Enums.Alignment.
+                case WelreLio.Data.Definitions.Alignment.
                         BottomRight:
                     y0 = bounds.Bottom -
                             scaledSize.Height;

@@ -1,5 +1,8 @@
 using System;
 using CoreFx.System.Drawing;
+// join: the scale mode, alignment and centre helper of its built twin WelreLio.Core.Maths.SizeMath (the same members)
+using ScaleMode = WelreLio.Core.Maths.ZoomMode;
+using GeometryHelper = WelreLio.Core.Maths.GeometryHelper;
 
 namespace WelreLio.Graphics.Utilities {
     public static class SizeHelper {
@@ -30,42 +33,42 @@ namespace WelreLio.Graphics.Utilities {
             return new SizeF((float)(int)Math.Round((double)width, MidpointRounding.AwayFromZero), (float)(int)Math.Round((double)height, MidpointRounding.AwayFromZero));
         }
 
-        public static RectangleF AlignInBounds(RectangleF bounds, SizeF size, ScaleMode mode, bool alwaysScale, WelreLio.Model.Enums.ImageAlignment alignment) {
+        public static RectangleF AlignInBounds(RectangleF bounds, SizeF size, ScaleMode mode, bool alwaysScale, WelreLio.Data.Definitions.Alignment alignment) {
             SizeF scaled = ScaleToFit(size, bounds.Size, mode, alwaysScale);
             PointF center = GeometryHelper.GetCenter(bounds);
             float x = 0f;
             switch (alignment) {
-            case WelreLio.Model.Enums.ImageAlignment.TopLeft:
-            case WelreLio.Model.Enums.ImageAlignment.MiddleLeft:
-            case WelreLio.Model.Enums.ImageAlignment.BottomLeft:
+            case WelreLio.Data.Definitions.Alignment.TopLeft:
+            case WelreLio.Data.Definitions.Alignment.MiddleLeft:
+            case WelreLio.Data.Definitions.Alignment.BottomLeft:
                 x = bounds.X;
                 break;
-            case WelreLio.Model.Enums.ImageAlignment.MiddleCenter:
-            case WelreLio.Model.Enums.ImageAlignment.TopCenter:
-            case WelreLio.Model.Enums.ImageAlignment.BottomCenter:
+            case WelreLio.Data.Definitions.Alignment.MiddleCenter:
+            case WelreLio.Data.Definitions.Alignment.TopCenter:
+            case WelreLio.Data.Definitions.Alignment.BottomCenter:
                 x = center.X - scaled.Width / 2f;
                 break;
-            case WelreLio.Model.Enums.ImageAlignment.TopRight:
-            case WelreLio.Model.Enums.ImageAlignment.MiddleRight:
-            case WelreLio.Model.Enums.ImageAlignment.BottomRight:
+            case WelreLio.Data.Definitions.Alignment.TopRight:
+            case WelreLio.Data.Definitions.Alignment.MiddleRight:
+            case WelreLio.Data.Definitions.Alignment.BottomRight:
                 x = bounds.Right - scaled.Width;
                 break;
             }
             float y = 0f;
             switch (alignment) {
-            case WelreLio.Model.Enums.ImageAlignment.TopLeft:
-            case WelreLio.Model.Enums.ImageAlignment.TopCenter:
-            case WelreLio.Model.Enums.ImageAlignment.TopRight:
+            case WelreLio.Data.Definitions.Alignment.TopLeft:
+            case WelreLio.Data.Definitions.Alignment.TopCenter:
+            case WelreLio.Data.Definitions.Alignment.TopRight:
                 y = bounds.Y;
                 break;
-            case WelreLio.Model.Enums.ImageAlignment.MiddleCenter:
-            case WelreLio.Model.Enums.ImageAlignment.MiddleLeft:
-            case WelreLio.Model.Enums.ImageAlignment.MiddleRight:
+            case WelreLio.Data.Definitions.Alignment.MiddleCenter:
+            case WelreLio.Data.Definitions.Alignment.MiddleLeft:
+            case WelreLio.Data.Definitions.Alignment.MiddleRight:
                 y = center.Y - scaled.Height / 2f;
                 break;
-            case WelreLio.Model.Enums.ImageAlignment.BottomLeft:
-            case WelreLio.Model.Enums.ImageAlignment.BottomCenter:
-            case WelreLio.Model.Enums.ImageAlignment.BottomRight:
+            case WelreLio.Data.Definitions.Alignment.BottomLeft:
+            case WelreLio.Data.Definitions.Alignment.BottomCenter:
+            case WelreLio.Data.Definitions.Alignment.BottomRight:
                 y = bounds.Bottom - scaled.Height;
                 break;
             }
