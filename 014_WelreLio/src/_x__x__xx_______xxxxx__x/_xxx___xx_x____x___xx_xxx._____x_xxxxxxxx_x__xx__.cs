@@ -8,33 +8,33 @@ namespace WelreLio._x__x__xx_______xxxxx__x {
         public Guid Id { get; }
         public Version AppVersion { get; }
 
-        public __xx_____xx_x_x__xxxx__x ClientType { get; }
-        public _xx_x_x_xx___xxxxxx_xx__ Platform { get; }
+        public WelreLio.Core.ClientKind ClientType { get; }
+        public WelreLio.Core.Model.ClientPlatform Platform { get; }
         public Version OsVersion { get; }
         public string OsDescription { get; }
 
         public bool IsMobile {
             get {
-                return Platform == _xx_x_x_xx___xxxxxx_xx__.Android || Platform == _xx_x_x_xx___xxxxxx_xx__.Ios;
+                return Platform == WelreLio.Core.Model.ClientPlatform.Android || Platform == WelreLio.Core.Model.ClientPlatform.Ios;
             }
         }
 
         public static ClientInfo Create(string appName,
                                         Version appVersion,
-                                        __xx_____xx_x_x__xxxx__x clientType,
-                                        _xx_x_x_xx___xxxxxx_xx__ platform,
+                                        WelreLio.Core.ClientKind clientType,
+                                        WelreLio.Core.Model.ClientPlatform platform,
                                         Version osVersion,
                                         string osDescription)
         {
-            Guid guid = WelreLio._x__x_xx___x___xxx__xxx_._x__xx_xxx_x__xxxx_____x._xx_xxx_x_x_x__x_xxx__(ClientNamespace, appName);
+            Guid guid = WelreLio.Sys.GuidUtility.Create(ClientNamespace, appName);
             return new ClientInfo(appName, guid, appVersion, clientType, platform, osVersion, osDescription);
         }
 
         private ClientInfo(string appName,
                            Guid id,
                            Version appVersion,
-                           __xx_____xx_x_x__xxxx__x clientType,
-                           _xx_x_x_xx___xxxxxx_xx__ platform,
+                           WelreLio.Core.ClientKind clientType,
+                           WelreLio.Core.Model.ClientPlatform platform,
                            Version osVersion,
                            string osDescription)
         {
