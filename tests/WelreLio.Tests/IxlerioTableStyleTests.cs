@@ -2,6 +2,7 @@ using Ixlerio.Styles;
 using Ixlerio.Themes;
 using SkiaSharp;
 using Xunit;
+using Theme = Ixlerio.Themes.Theme;
 
 namespace WelreLio.Tests
 {
