@@ -1,3 +1,4 @@
+using CacheEntry = Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx;
 namespace DocumentRendering.Formatting
 {
     public class FileCache
@@ -20,11 +21,11 @@ namespace DocumentRendering.Formatting
                 string key = BuildKey(root, path);
                 if (_entries.ContainsKey(key))
                 {
-                    _entries[key].Touch();
+                    _entries[key].__xxx__x_xxxxx_xxx___x();
                     return _entries[key];
                 }
                 CacheEntry entry = new CacheEntry(path, root);
-                entry.Touch();
+                entry.__xxx__x_xxxxx_xxx___x();
                 _entries[key] = entry;
                 return entry;
             }
@@ -61,10 +62,10 @@ namespace DocumentRendering.Formatting
                         {
                             foreach (CacheEntry entry in _entries.Values)
                             {
-                                if (!entry.IsReleased && entry.IdleTime >
-                                    RenderSettings.TextWidth)
+                                if (!entry._xxx_xx___x__x_x__x__x && entry.____x_x_____xxx___xx____ >
+                                    Ixlerio.____xxx___x____x___x_x.____x__xx_xxx__xx__xxx_)
                                 {
-                                    entry.Release(false);
+                                    entry.__xxxxxx_xx___x__x_x____(false);
                                 }
                             }
                         }
@@ -87,7 +88,7 @@ namespace DocumentRendering.Formatting
                 {
                     if (item.StartsWith(key))
                     {
-                        _entries[item].Release(true);
+                        _entries[item].__xxxxxx_xx___x__x_x____(true);
                     }
                 }
             }
