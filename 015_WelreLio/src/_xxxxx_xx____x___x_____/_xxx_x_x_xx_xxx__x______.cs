@@ -147,8 +147,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
             }
             else
             {
-                center = Desktop.PrimaryScreen.VisibleBounds.Center;
-                screen = Desktop.PrimaryScreen;
+                center = global::Xwt.Desktop.PrimaryScreen.VisibleBounds.Center;
+                screen = global::Xwt.Desktop.PrimaryScreen;
             }
 
             Point location = default(Point);
