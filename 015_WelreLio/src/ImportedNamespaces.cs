@@ -2044,7 +2044,6 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_x_xxx_xx_
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_xx_x_xx___x_xx_x__x_ { }
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._xx_xx____xxx__xxxxx_ { }
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx._xx_x___xx_x__xx_xxxx_.___________x { }
-namespace WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____ { }
 namespace WelreLio._x__xxx_______xxx_x_x_x_x { }
 namespace WelreLio._x__xxx__x__xxx_x_xx___.___xx_xxx_x_x__x_x { }
 namespace WelreLio._x__xxx__x__xxx_x_xx___.__xxxxxxxxxx_ { }

@@ -14,7 +14,7 @@ using Xwt;
 using WelreLio.____xxxxx_x_x__x_x___;
 using WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_xx_x_xx___x_xx_x__x_.___xxxxxxx_xxxxxxx___x_x;
 using WelreLio._x__xx_xxx___x_xxxxx__xx.___x__x__xx__xxxx_x__x;
-using WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____;
+using static WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____;
 using WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_;
 using WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._xx_xx____xxx__xxxxx_;
 using WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_xx_x_xx___x_xx_x__x_;
