@@ -12,7 +12,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
     public static class _xx_xx_x_xxx_xx_x____
     {
         public static readonly string ___xxx_xx_xx___xxxxx__x_ =
-            _x_xxx__xx__x___x_xxxxx._xxx_x_x_x_____xx_x__x;
+            WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_._xx__xx__x___xxx__x_xxx_;
 
         public static List<string> __xx_x_xx___xx__x_x_x_ = new() { ___xxx_xx_xx___xxxxx__x_ };
 
@@ -39,8 +39,8 @@ namespace WelreLio._x__x__xx_______xxxxx__x
         /// <summary>
         /// Load language files for translation
         /// </summary>
-        public static void _xx_xxxx__x_xx_xx_xx__xx(_____x_xxxxxxxx_x__xx__ settings,
-            WelreLio._x__x__xx_______xxxxx__x.___xxx_x__xx_xx___x_x_.____x_xx_x_x_x___x___xx paths,
+        public static void _xx_xxxx__x_xx_xx_xx__xx(_xxx_x__xxx________xxx_x settings,
+            WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x._x_x___x__x_xx__x__x_ paths,
             string language)
         {
             if (_loaded)
@@ -49,10 +49,10 @@ namespace WelreLio._x__x__xx_______xxxxx__x
 
             if (__xx_x_xx___xx__x_x_x_.Count < 2)
                 FindLanguages(
-                    settings._xxxxx_x__xxx_x_x_xx_x__);
+                    settings._xx__xxxxxxxx_x_x___xxx_);
 
             var selectedLanguage =
-                _x_xxx__xx__x___x_xxxxx._x_x___x_xx_xxxx_xx_xx__(language,
+                WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_._x__x_xx__xxx_x_xxxxx_x(language,
                     __xx_x_xx___xx__x_x_x_,
                     DefaultLanguage);
 
@@ -64,14 +64,14 @@ namespace WelreLio._x__x__xx_______xxxxx__x
             var languageFileName =
                 Unscramble("ÈäñøÌÎÔÔÈª¥¿\u0087", "¾\u0007Iuìw\u0004ß") + selectedLanguage +
                 Unscramble("·ÔßÚ", "");
-            var languageFilePath = paths.____xx_xx_xxx_xx_xxx__x_(languageFileName);
+            var languageFilePath = paths._x_xxxx_xx_x_x___xx(languageFileName);
 
             var defaultFileName =
                 Unscramble("", "") + DefaultLanguage +
                 Unscramble("£àãÖ", "");
-            var defaultFilePath = paths.____xx_xx_xxx_xx_xxx__x_(defaultFileName);
+            var defaultFilePath = paths._x_xxxx_xx_x_x___xx(defaultFileName);
 
-            var overrideFilePath = paths.____xx_xx_xxx_xx_xxx__x_(OverrideFileName);
+            var overrideFilePath = paths._x_xxxx_xx_x_x___xx(OverrideFileName);
             _usingOverride = File.Exists(overrideFilePath);
             var textFilePath = _usingOverride ? overrideFilePath : languageFilePath;
 
@@ -117,8 +117,8 @@ namespace WelreLio._x__x__xx_______xxxxx__x
             __xx_x_xx___xx__x_x_x_.AddRange(languages);
         }
 
-        private static void ExtractLanguageFile(_____x_xxxxxxxx_x__xx__ settings,
-            WelreLio._x__x__xx_______xxxxx__x.___xxx_x__xx_xx___x_x_.____x_xx_x_x_x___x___xx paths, string language)
+        private static void ExtractLanguageFile(_xxx_x__xxx________xxx_x settings,
+            WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x._x_x___x__x_xx__x__x_ paths, string language)
         {
             string languageFileName =
                 LanguageFilePrefix + language +
@@ -130,7 +130,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
             var assembly = System.Reflection.Assembly.GetAssembly(
                 typeof(_xx_xx_x_xxx_xx_x____));
             string targetPath =
-                paths.____xx_xx_xxx_xx_xxx__x_(languageFileName);
+                paths._x_xxxx_xx_x_x___xx(languageFileName);
             Directory.CreateDirectory(Path.GetDirectoryName(targetPath));
             using (Stream target = new FileStream(targetPath, FileMode.Create))
             {
@@ -141,7 +141,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
                     languageResource.CopyTo(target);
                 }
 
-                if (settings._xxxxx_x__xxx_x_x_xx_x__)
+                if (settings._xx__xxxxxxxx_x_x___xxx_)
                     using (Stream extraResource = assembly.GetManifestResourceStream(
                                Unscramble("sFP~1+86q%\u0002\u0006\u001E¬ÛõäñÐÞÐß²æ", "") +
                                extraFileName))
@@ -152,7 +152,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
         }
 
         private static Dictionary<string, string[]> ReadTexts(
-            _____x_xxxxxxxx_x__xx__ settings, string filePath)
+            _xxx_x__xxx________xxx_x settings, string filePath)
         {
             var texts = new Dictionary<string, string[]>();
             string[] lines = File.ReadAllLines(filePath);
@@ -174,11 +174,11 @@ namespace WelreLio._x__x__xx_______xxxxx__x
 
                         // À l'exclusion de Windows, qui utilise _ en standard, remplacer dans tous les autres OS
                         // les _ utilisés pour déterminer les résultats de pluriels par des remplacants adequats pour chaque OS
-                        if (settings._xxxxxxx_xx____x_x_xxxxx != WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_._xx_x_x_xx___xxxxxx_xx__.Windows)
+                        if (settings._x____x___xx__xx_xx_x_x != WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____.Windows)
                             for (var fieldIndex = 1;
                                  fieldIndex < fields.Length;
                                  fieldIndex++)
-                                if (____x_x_xx_xxx_x_x_xx.Contains(fields[fieldIndex], '_'))
+                                if (WelreLio._xxx__xxx__xx__x__x_xxxx._xxxxx___x_xx__xx__x__.Contains(fields[fieldIndex], '_'))
                                 {
                                     int underscoreIndex = fields[fieldIndex].IndexOf('_');
                                     // Workaround -- special case for (_) format, just remove it
@@ -208,6 +208,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
         private static string
             Unscramble(string text, string key)
         {
+            if (key.Length < 4) return text;
             char seed = (char)(key[0] + key[1] +
                                key[2] + key[3]);
             char[] chars = text.ToCharArray();
