@@ -4,7 +4,7 @@ using WelreLio.___x_xxx_x__x_x_____xxx;
 using WelreLio.___x____x_x__x_x_x__xxx_;
 using WelreLio._xx_xx_x__xx______x____x;
 using WelreLio._xxxx__x__xxx_xx_xx_x_x_;
-using WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x;
+using static WelreLio.Common.ClientInfo;
 using static WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx;
 using WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x__x_xx____x__xxxx_x;
 using WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_;
@@ -93,7 +93,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
 					_xxxxx___xxx_____xx__x_.___x_x_xx_x_xx___xxx_x_ = brain;
 
-					if (Keyboard.CurrentModifiers.HasFlag (_xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? ModifierKeys.Command : ModifierKeys.Control)) {
+					if (Keyboard.CurrentModifiers.HasFlag (WelreLio.Common.ClientInfo.IsMacOS ? ModifierKeys.Command : ModifierKeys.Control)) {
 						__xxx_x__xx_x_x__xx_xx__.__xx____x__xxx____x___<___xx_xx___x_xxxxxx__x_x> ().__xxxx___xxx_x____xxxx_ (new _xx___xxxx_xx_x___x____ (_x_x__xx__x_____x__x____.___x__xx_xxxxxxxx___xxx_));
 					} else {
 						__xxx_x__xx_x_x__xx_xx__.__xx____x__xxx____x___<______x_xx_xx_x__xx_x_> ().__xxxx___xxx_x____xxxx_ (new _xx___xxxx_xx_x___x____ (_x_x__xx__x_____x__x____.___x__xx_xxxxxxxx___xxx_));

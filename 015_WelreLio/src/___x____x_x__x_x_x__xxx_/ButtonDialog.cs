@@ -18,7 +18,7 @@ SetupOkButton(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__
 public void SetupOkButton(string text, Action onOk)
 {
 _xxxx__xxx_xx_x__xx_xxx = new _x_x__xx_xxx_xx__x___x_(text);
-if (_xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx || _xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x && Environment.OSVersion.Version.Major >= 14)
+if (WelreLio.Common.ClientInfo.IsWindows || WelreLio.Common.ClientInfo.IsMacOS && Environment.OSVersion.Version.Major >= 14)
 {
 _xxxx__xxx_xx_x__xx_xxx.IsDefault = true;
 }

@@ -221,7 +221,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
             SelectSwatch(customColorSwatch);
 
-            if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx)
+            if (WelreLio.Common.ClientInfo.IsWindows)
                 Xwt.Application.Deactivated += OnApplicationDeactivated;
 
             canClose = false;
@@ -229,7 +229,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             colorDialog.Close();
             canClose = true;
 
-            if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx)
+            if (WelreLio.Common.ClientInfo.IsWindows)
                 Xwt.Application.Deactivated -= OnApplicationDeactivated;
         }
 
@@ -319,13 +319,13 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 bounds.Y += 12;
             bounds.Height -= 12;
 
-            RoundedPopupWindow.DrawRoundedBackground (ctx, bounds, WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 5f : 0f, Colors.Transparent, (_x_x_x_x_x_xxx_xx_____x.____xx___xx_xx__x__xx)(opensUpward ? 4 : 1));
+            RoundedPopupWindow.DrawRoundedBackground (ctx, bounds, WelreLio.Common.ClientInfo.IsMacOS ? 5f : 0f, Colors.Transparent, (_x_x_x_x_x_xxx_xx_____x.____xx___xx_xx__x__xx)(opensUpward ? 4 : 1));
         }
 
         /// <summary>
         /// How high above the parent widget the window should be placed
         /// </summary>
-        private static readonly int WindowSpacing = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 5 : 10;
+        private static readonly int WindowSpacing = WelreLio.Common.ClientInfo.IsMacOS ? 5 : 10;
 
         public static double SwatchSize = 20;
 

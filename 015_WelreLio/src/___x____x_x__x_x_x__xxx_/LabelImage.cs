@@ -38,7 +38,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			this.label = label;
 			this.showOverlay = showOverlay;
 
-			if (_____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx)
+			if (WelreLio.Common.ClientInfo.IsWindows)
 			{
 				leftOffset += 30;
 
@@ -113,8 +113,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			Rectangle dirtyRect)
 		{
             var bounds = dirtyRect;
-            bounds.Y += _____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx ? 0 : 1;
-            bounds.Height -= _____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx ? 0 : 1;
+            bounds.Y += WelreLio.Common.ClientInfo.IsWindows ? 0 : 1;
+            bounds.Height -= WelreLio.Common.ClientInfo.IsWindows ? 0 : 1;
             bounds.X += this.leftOffset;
             bounds.Width -= this.leftOffset;
 
@@ -184,7 +184,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 						this.iconSize);
 				}
 				
-				if (_____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx && this.showOverlay)
+				if (WelreLio.Common.ClientInfo.IsWindows && this.showOverlay)
 				{
 					ctx.DrawImage(overlayImage, 0, 0, 1);
 				}
@@ -193,7 +193,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
 		protected override Size GetDefaultSize()
 		{
-			if (_____x_xxxx__xxxxx__x__x.__x___xx__xx_xxx___)
+			if (WelreLio.Common.ClientInfo.IsWindows7OrOlder)
 			{
 				return new Size(LabelImage.DefaultWidth,
 					this.labelSize.Height);

@@ -486,7 +486,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		protected override void OnDraw (Context ctx, Rectangle bounds)
 		{
 			Rectangle rect;
-			if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx)
+			if (WelreLio.Common.ClientInfo.IsWindows)
 			{
 				var size = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x__x__xxxx_x_xx__x_x__x(owner);
 

@@ -29,7 +29,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 
         public RegisterView(_xxx_x_xx_x__xxxx___x__x host) {
             _host = host;
-            HeightRequest = _____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx ? 310 : 270;
+            HeightRequest = WelreLio.Common.ClientInfo.IsWindows ? 310 : 270;
             WidthRequest = 260;
 
             VBox t = new VBox();
@@ -110,7 +110,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 
             _confirmPasswordEntry.KeyReleased += OnConfirmPasswordKeyReleased;
 
-            if (_____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x) {
+            if (WelreLio.Common.ClientInfo.IsMacOS) {
                 registerButton.KeyReleased += OnRegisterButtonKeyReleased;
             } else {
                 loginLink.CanGetFocus = false;

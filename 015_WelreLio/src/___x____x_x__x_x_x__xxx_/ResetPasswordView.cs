@@ -39,7 +39,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             PackStart(resetButton);
             PackStart(loginLink, true);
             _emailEntry.SetFocus();
-            if (_____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x) {
+            if (WelreLio.Common.ClientInfo.IsMacOS) {
                 resetButton.KeyReleased += OnResetButtonKeyReleased;
             }
         }

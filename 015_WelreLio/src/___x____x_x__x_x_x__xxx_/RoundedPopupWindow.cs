@@ -111,8 +111,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
                 context.SetColor (
                     WelreLio.
                         _xxxx__x__xxx_xx_xx_x_x_.
-                            _____x_xxxx__xxxxx__x__x.
-                                ___xxxx__xxx_xx_xxxxx_x ? _x__xx__xx__xxxx_xx__x_.
+                            WelreLio.Common.ClientInfo.
+                                IsMacOS ? _x__xx__xx__xxxx_xx__x_.
                                     _xx_xxxx_x_x_xxx______xx : _x__xx__xx__xxxx_xx__x_.
                                         _x_x_____xx__xxxxxx__xx
                 );
@@ -128,8 +128,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             context.SetLineWidth (
                 WelreLio.
                     _xxxx__x__xxx_xx_xx_x_x_.
-                        _____x_xxxx__xxxxx__x__x.
-                            ___xxxx__xxx_xx_xxxxx_x ? 1 : 0.5
+                        WelreLio.Common.ClientInfo.
+                            IsMacOS ? 1 : 0.5
             );
             context.Stroke ();
         }

@@ -113,7 +113,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             
             BuildContent();
             
-            if (_xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx)
+            if (WelreLio.Common.ClientInfo.IsWindows)
             {
                 _testWidget = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x__xxx___x_xxx_xx____x(this, out _testView);
                 

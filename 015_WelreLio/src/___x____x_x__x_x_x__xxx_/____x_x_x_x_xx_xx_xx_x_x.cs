@@ -591,7 +591,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
                     // When the flag is set, the entry box gets focus again after a button raises
                     // this event. The null-conditional covers toolbars built without an entry box.
-                    if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x)
+                    if (WelreLio.Common.ClientInfo.IsMacOS)
                     {
                         button._xx_xxxxxxx_x__x___xxx__._x_xxxx______x_xx___xxxx +=
                             (sender, args) =>

@@ -280,7 +280,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
                 this.Show();
 
-                if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx)
+                if (WelreLio.Common.ClientInfo.IsWindows)
                 {
                     this.ScreenBounds = rr;
                 }

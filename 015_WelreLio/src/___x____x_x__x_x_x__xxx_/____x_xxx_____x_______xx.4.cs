@@ -57,7 +57,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 					=>
 				{
 					var ___x____xxxx_x__x = __xxx_x__xx_x_x__xx_xx__._____xx_xx___x__xx_x__x_(_xxxxx_x_x___xx_x_x_x_x_);
-					if (_____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx)
+					if (WelreLio.Common.ClientInfo.IsWindows)
 					{
 						_xxxxx_x_x___xx_x_x_x_x_._x_xx__xx_____xxxx__ = true;
 						___x____xxxx_x__x.Closed += delegate

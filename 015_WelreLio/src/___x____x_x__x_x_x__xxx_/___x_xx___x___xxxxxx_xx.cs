@@ -177,9 +177,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 _view._xx____xx_x_x_x__x_xx_x.__x___x________xx_x_xx_x = selected;
                 __xxx_x__xx_x_x__xx_xx__.__xx_x_x___x__xxxx__xxx(null, false);
 
-                if (!WelreLio._xxxx__x__xxx_xx_xx_x_x_
-                    ._____x_xxxx__xxxxx__x__x
-                        ._xx_x_xx____x_______xx)
+                if (!WelreLio.Common
+                    .ClientInfo
+                        .IsWindows)
                 {
                     _x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(WideWidth, () =>
                     {

@@ -420,7 +420,7 @@ public class ___xx____x__x___x__x_ : RoundedPopupWindow
 
     protected double ___x_xx_x__xxx_x__xx_x_x()
     {
-        int scrollBarWidth = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 0 : 17;
+        int scrollBarWidth = WelreLio.Common.ClientInfo.IsMacOS ? 0 : 17;
         return _____x_x_x_______xxx.Width - 10 - (__x_x__x_x__x_xxxxx_xxx_.VerticalScrollPolicy == Xwt.ScrollPolicy.Never ? 0 : scrollBarWidth) - 2;
     }
 

@@ -128,7 +128,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 
 			// With the flag set and the window visible on a screen, a scale factor of exactly 1.0
 			// trims 1.5 from the height and any other factor trims 1; otherwise it is always 1.5.
-			if (global::WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x
+			if (global::WelreLio.Common.ClientInfo.IsMacOS
 				&& this.ParentWindow.Visible && this.ParentWindow.Screen != null) {
 				heightAdjust = this.ParentWindow.Screen.ScaleFactor == 1.0 ? -1.5 : -1;
 			} else {

@@ -27,7 +27,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			ownerWindow = owner;
 			actionBar = new _xx___x____xx_xx_xx_x__x(this);
 
-			if (_____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x)
+			if (WelreLio.Common.ClientInfo.IsMacOS)
 			{
 				actionBar.ButtonReleased += (sender, args) =>
 				{
@@ -171,7 +171,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
 			var panel = currentAction.__x_xxx___xx___x__x_xx_x as __xxx__xx_x_x___xxx__xx_;
 			var hiddenWidgets = new List<Widget>();
-			if (_____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx && panel != null)
+			if (WelreLio.Common.ClientInfo.IsWindows && panel != null)
 			{
 				if (panel._xx_xx__xx_x__xxxx_x_xx != null)
 				{
@@ -196,7 +196,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			{
 				if (focusContent)
 				{
-					if (_____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx && panel != null)
+					if (WelreLio.Common.ClientInfo.IsWindows && panel != null)
 						Xwt.Application.TimeoutInvoke(10, () =>
 						{
 							LocateMainInteractable(panel);

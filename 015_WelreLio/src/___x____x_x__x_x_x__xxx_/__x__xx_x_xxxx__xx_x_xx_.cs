@@ -123,7 +123,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 var fileName = Path.GetFileName(entry);
                 Xwt.Drawing.Image icon = null;
 
-                if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x)
+                if (WelreLio.Common.ClientInfo.IsMacOS)
                 {
                     icon = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xx_xx_xx___xxxxxx_xx(entry);
                 }
@@ -163,7 +163,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
                 try
                 {
-                    if (!_storeFilled && !WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x)
+                    if (!_storeFilled && !WelreLio.Common.ClientInfo.IsMacOS)
                     {
                         item._x_xxx_xx__x_x_x_xxxx_x_ = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xx_xx_xx___xxxxxx_xx(item._x___xx__x_xxx__x_xx_xx);
                     }

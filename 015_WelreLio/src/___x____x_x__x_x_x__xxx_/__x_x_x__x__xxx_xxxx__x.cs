@@ -544,7 +544,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 var point =
                     new CoreFx.System.Drawing._x_xx__x__x_xx_____xxx_x(
                         (float)position.X,
-                        WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x
+                        WelreLio.Common.ClientInfo.IsMacOS
                             ? (float)position.Y - (float)origin.Y
                             : (float)position.Y);
 
@@ -587,7 +587,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 var point =
                     new CoreFx.System.Drawing._x_xx__x__x_xx_____xxx_x(
                         (float)position.X,
-                        WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x
+                        WelreLio.Common.ClientInfo.IsMacOS
                             ? (float)position.Y - (float)origin.Y
                             : (float)position.Y);
 
@@ -1259,7 +1259,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 dialog.Show();
                 return;
             }
-            var message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx___x__xxxx__xxx(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "j\u008E¼ëqÌäàVQFgÉ*ð"), WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx ? 0 : 1, false), ____x_xx___xxx____x__x__.___x___xxxx_xx__x___xx_, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Error, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.None);
+            var message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx___x__xxxx__xxx(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "j\u008E¼ëqÌäàVQFgÉ*ð"), WelreLio.Common.ClientInfo.IsWindows ? 0 : 1, false), ____x_xx___xxx____x__x__.___x___xxxx_xx__x___xx_, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Error, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.None);
             _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(message);
         }
         public void __x_xxxxx_xx_xxxxx___x_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx thought, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x___x_x__x__xxxx_x_xxx_ fieldKind, int x, int y, Action onClosed)
@@ -1311,7 +1311,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 var textHandler = __xxx_x__xx_x_x__xx_xx__.__xx____x__xxx____x___<WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x._xxx_______x_xxxxxx_____>();
                 if (textHandler != null && textHandler.____xx_xxx_xxx_x__xxx_x(paths[0]))
                 {
-                    if (!WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx)
+                    if (!WelreLio.Common.ClientInfo.IsWindows)
                     {
                         textHandler._xxxxxx_____xx_x_x_x__x(((WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xxx__xx_xxxxxxxxx_____)thought).Id, paths[0]);
                     }

@@ -404,7 +404,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
 		public static Menu __x__x_xx_x_x______xx_(__x_xx_x_____xx_x_xxxx_x window)
 		{
-			if (window != null && window.__x_x_x_x_xxxx_x_x__xxxx && WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx)
+			if (window != null && window.__x_x_x_x_xxxx_x_x__xxxx && WelreLio.Common.ClientInfo.IsWindows)
 			{
 				window.MainMenu = null;
 				return null;

@@ -253,7 +253,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
           var map = Guid.NewGuid();
           menuItem.SubMenu.Opening += (sender, args) => {
             _____x_x____xx___xxx_(map);
-            if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx) {
+            if (WelreLio.Common.ClientInfo.IsWindows) {
               _x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(250, () => {
                 if (!menuItem.IsSubMenuOpen) {
                   __xx__x____xx___xxxx__xx(map);

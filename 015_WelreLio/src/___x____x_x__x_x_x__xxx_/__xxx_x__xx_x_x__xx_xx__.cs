@@ -171,7 +171,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
 		public static void _x_xx_x___x_x__x__xx___(Action action)
 		{
-			if (!WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x || _xx_x_x__x_xx_xx_xx_x_x_ == 0)
+			if (!WelreLio.Common.ClientInfo.IsMacOS || _xx_x_x__x_xx_xx_xx_x_x_ == 0)
 			{
 				action();
 			}

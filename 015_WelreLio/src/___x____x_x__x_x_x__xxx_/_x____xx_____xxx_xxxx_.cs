@@ -231,7 +231,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
                 x = screen.VisibleBounds.Left;
             }
 			double num = screen.VisibleBounds.Top;
-			if (_____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx) {
+			if (WelreLio.Common.ClientInfo.IsWindows) {
 				num += 30d;
 			}
 			if (Location.Y + Height > screen.VisibleBounds.Bottom) {

@@ -148,9 +148,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         private void BuildUI()
         {
-            Height = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx ? 424 : 432;
+            Height = WelreLio.Common.ClientInfo.IsWindows ? 424 : 432;
             Height += 20;
-            Width = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx ? 590 : 570;
+            Width = WelreLio.Common.ClientInfo.IsWindows ? 590 : 570;
             Width += 20;
 
             cellSize = iconSize + iconPadding * 2;
@@ -217,7 +217,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
             categoryList = new _xx__x__x__x___x_xx__x_x {
                 ExpandVertical = true,
-                HeightRequest = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx ? 315 : 315
+                HeightRequest = WelreLio.Common.ClientInfo.IsWindows ? 315 : 315
             };
             s.PackStart(categoryList);
 

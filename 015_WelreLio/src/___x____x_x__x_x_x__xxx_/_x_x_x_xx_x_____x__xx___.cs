@@ -173,7 +173,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 {
                     Xwt.Menu menu = __xxx_x__xx_x_x__xx_xx__._x_x___xxx___x_xxx_xx___(menuButton);
 
-                    if (_____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx)
+                    if (WelreLio.Common.ClientInfo.IsWindows)
                     {
                         menuButton._x_xx__xx_____xxxx__ = true;
                         menu.Closed += (closedSender, closedArgs) =>

@@ -148,8 +148,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
             _searchEntry = new _xx___x_xx_x_x__x___x_xx._xx_x__x__x_x__x__x____(___xx_x___xx_xx___xx___._x_xxxx__x_x__xxx_x, true, false, true)
             {
-                MarginTop = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 5 : 2,
-                MarginBottom = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 2 : 0,
+                MarginTop = WelreLio.Common.ClientInfo.IsMacOS ? 5 : 2,
+                MarginBottom = WelreLio.Common.ClientInfo.IsMacOS ? 2 : 0,
                 MarginLeft = 5d,
                 MarginRight = 2d,
                 ____x_xx_x_xx_xxx_x__x_ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_x_x_xx_x_x__x_xxxxx__xx.Decode("kCG_2\r+?)\u000B\u0019\\?ééê", "Oº\u001Fûµ(0ï\rRûB"))
@@ -157,18 +157,18 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
             _nextButton = new __x_____x_xxxxxx_x_x_xx_(_x_x_xx_x_x__x_xxxxx__xx.Decode("äßÛ\u0087¾²³\u008FÆ«\u0093\u008Enx|j\u000FaBWZ!8|\u0017\u000F\u0013\u000B\u0006RÍååýì\u0088ãÑÃ¶ç\u00A0¹¹", " \u0096L\u00AD«\u008F"), _x_x_xx_x_x__x_xxxxx__xx.Decode("", "Õ\u0001Ú¬qy|i"))
             {
-                MarginTop = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 2 : 0
+                MarginTop = WelreLio.Common.ClientInfo.IsMacOS ? 2 : 0
             };
 
             _previousButton = new __x_____x_xxxxxx_x_x_xx_(_x_x_xx_x_x__x_xxxxx__xx.Decode("", "C\u001D\u0097Þ\"P"), _x_x_xx_x_x__x_xxxxx__xx.Decode("", "OUèMP'\u0008"))
             {
-                MarginTop = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 2 : 0
+                MarginTop = WelreLio.Common.ClientInfo.IsMacOS ? 2 : 0
             };
 
             _closeSearchButton = new __x_____x_xxxxxx_x_x_xx_(_x_x_xx_x_x__x_xxxxx__xx.Decode("©miQh@AA\u0018y!89-\u000F\u0017@<\u0011âíôë±èÂÀÞ±ç\u009E¸ª\u0080\u009FÝ¾mgu9nKK", "%Ý\u0086t¯ò\u0090"), _x_x_xx_x_x__x_xxxxx__xx.Decode("XrPNA|$.::.M.\u001E\u0016\u001A", "÷*\u00ADF\u0092+Î»"))
             {
                 MarginRight = 2d,
-                MarginTop = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 2 : 0
+                MarginTop = WelreLio.Common.ClientInfo.IsMacOS ? 2 : 0
             };
 
             _searchEntry.KeyPressed += (sender, e) =>
@@ -201,7 +201,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             _searchWidgets.PackStart(_nextButton);
             _searchWidgets.PackStart(_resultsLabel);
             _searchWidgets.PackStart(_closeSearchButton);
-            _searchWidgets.HeightRequest = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 30 : 25;
+            _searchWidgets.HeightRequest = WelreLio.Common.ClientInfo.IsMacOS ? 30 : 25;
             _searchWidgets.MarginBottom = 1;
             _searchWidgets.BackgroundColor = _x__xx__xx__xxxx_xx__x_.___xx___xxxxx_xx__x____;
         }

@@ -50,8 +50,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         private float locationHeight;
         private List<Widget> themedWidgets = new List<Widget>();
         private int[] reminderMinuteOptions = new int[] { 5, 10, 30, 60, 120, 240, 480, 1440, 2880, 4320, 5760, 7200, 8640, 10080, 20160, 30240, 40320 };
-        private readonly int initialHeight = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 251 : 228;
-        private readonly int fixedHeight = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 170 : 147;
+        private readonly int initialHeight = WelreLio.Common.ClientInfo.IsMacOS ? 251 : 228;
+        private readonly int fixedHeight = WelreLio.Common.ClientInfo.IsMacOS ? 170 : 147;
         public _x_x_xxxx_x__x___xxx_x_x(Widget parent, WelreLio._xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx brain, _x_x_x_xx_x_____x__xx___ calendar, Guid eventId) : base(parent)
         {
             this.brain = brain;
@@ -120,7 +120,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             sourceMenuButton._x_xxxx______x_xx___xxxx += (sender, e) =>
             {
                 sourceMenu = __xxx_x__xx_x_x__xx_xx__._xx____xxxx_xx____xxxx_x(sourceMenuButton);
-                if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx)
+                if (WelreLio.Common.ClientInfo.IsWindows)
                 {
                     sourceMenuButton._x_xx__xx_____xxxx__ = true;
                     blockClose = true;

@@ -33,7 +33,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 MinWidth = 24,
                 MinHeight = 24
             };
-            if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x)
+            if (WelreLio.Common.ClientInfo.IsMacOS)
             {
                 sourceMenuButton.MarginTop = 4;
                 sourceMenuButton.MarginBottom = 4;
@@ -126,7 +126,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             }
             var buttonRow = new HBox
             {
-                MarginLeft = 10 - (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 6 : 0),
+                MarginLeft = 10 - (WelreLio.Common.ClientInfo.IsMacOS ? 6 : 0),
                 MarginRight = 10,
                 MarginTop = 5
             };

@@ -17,11 +17,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
         }
 
         const int DropTargetMargin = 30;
-        private static double FloatingOffsetX => _____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 1.0d : 0.0d;
-        private static double FloatingOffsetY => _____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? -10.0d : _xxxxx_____x_xxxx___x._x___x_x_xx__xxxxxxxxxxx ? 0: 24;
-        private static double DragOffsetX => _____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 0.0d : _xxxxx_____x_xxxx___x._x___x_x_xx__xxxxxxxxxxx ? -5.0d : 4;
-        private static double DragOffsetY => _____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 10.0d : _xxxxx_____x_xxxx___x._x___x_x_xx__xxxxxxxxxxx ? 3.0d : 27;
-        private static double SnapOffsetY => _____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 22.0d : _xxxxx_____x_xxxx___x._x___x_x_xx__xxxxxxxxxxx ? 6.0d : 53;
+        private static double FloatingOffsetX => WelreLio.Common.ClientInfo.IsMacOS ? 1.0d : 0.0d;
+        private static double FloatingOffsetY => WelreLio.Common.ClientInfo.IsMacOS ? -10.0d : _xxxxx_____x_xxxx___x._x___x_x_xx__xxxxxxxxxxx ? 0: 24;
+        private static double DragOffsetX => WelreLio.Common.ClientInfo.IsMacOS ? 0.0d : _xxxxx_____x_xxxx___x._x___x_x_xx__xxxxxxxxxxx ? -5.0d : 4;
+        private static double DragOffsetY => WelreLio.Common.ClientInfo.IsMacOS ? 10.0d : _xxxxx_____x_xxxx___x._x___x_x_xx__xxxxxxxxxxx ? 3.0d : 27;
+        private static double SnapOffsetY => WelreLio.Common.ClientInfo.IsMacOS ? 22.0d : _xxxxx_____x_xxxx___x._x___x_x_xx__xxxxxxxxxxx ? 6.0d : 53;
         public const int ____xxx__xxx__xxx_x__xx_ = 23;
         const int CloseButtonWidth = 20;
         public const int __xx_x_xx_x_xx_xx__xx__x = 3;
@@ -45,7 +45,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
                 titleLabel.Text = value;
                 // Relayout on title change only on the platform the flag selects, and only while
                 // attached to a strip.
-                if (_____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx && tabStrip != null) LayoutChildren(tabStrip);
+                if (WelreLio.Common.ClientInfo.IsWindows && tabStrip != null) LayoutChildren(tabStrip);
             }
         }
 
@@ -206,7 +206,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             // The last tab cannot leave an empty strip visible, so its window is hidden; on one
             // platform by opacity, otherwise by moving it 1000 units left of the leftmost screen.
             if (tabStrip.___xxxxxx__xx_xx___xx_ == 1) {
-                if (_____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x)
+                if (WelreLio.Common.ClientInfo.IsMacOS)
                     ((Widget)tabStrip).ParentWindow.Opacity = 0;
                 else {
                     double offscreenX = System.Linq.Enumerable.Min(Xwt.Desktop.Screens, screen => screen.Bounds.X) - 1000d;
@@ -256,7 +256,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             var bottomAdjust = -3.5;
             // The bottom edge is pulled up a further 1.5, or 1 on a scaled screen on the flagged
             // platform, so the outline clips just above the strip's bottom line.
-            if (_____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x && ParentWindow.Visible && ParentWindow.Screen != null) {
+            if (WelreLio.Common.ClientInfo.IsMacOS && ParentWindow.Visible && ParentWindow.Screen != null) {
                 bottomAdjust += ParentWindow.Screen.ScaleFactor == 1 ? -1.5d : -1d;
             } else {
                 bottomAdjust += -1.5d;
@@ -367,7 +367,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 
                 var menu = __xxx_x__xx_x_x__xx_xx__._x_x___xx__x_____xx_x_();
 
-                if (_____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx) {
+                if (WelreLio.Common.ClientInfo.IsWindows) {
                     // One platform raises Closed on the menu; otherwise a callback is registered
                     // so the strip's flag is cleared when the menu goes away.
                     menu.Closed += (menuSender, menuArgs) => tabStrip.___xxxx____x_xxxxxxxxxx.____x___xxxx__x____x_xx = false;
@@ -486,7 +486,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             // moves the whole parent window instead of tearing the tab off, and only on the
             // platform flagged by the first static check.
             if (MovesWholeWindow) {
-                if (_____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x) {
+                if (WelreLio.Common.ClientInfo.IsMacOS) {
                     var windowX = screenPoint.X - pressOffsetInWindow.X;
                     var windowY = screenPoint.Y - pressOffsetInWindow.Y;
 

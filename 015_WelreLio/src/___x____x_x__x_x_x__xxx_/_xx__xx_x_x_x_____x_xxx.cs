@@ -98,15 +98,15 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			BackgroundColor = _x__xx__xx__xxxx_xx__x_._x_x___x_xxxxx__x_x_x_xx;
             _toolbar = new Xwt.HBox { Spacing = 0d };
             _singleFilterButton = new __x_____x_xxxxxx_x_x_xx_(DecodeString("ÍÈÂìÇÝª¤ÿ\u009Cº\u0095\u0086\u0080\u0094s$Xu~AHG\u0015\u0016&?;<\u0004\u001E]4àþæñüÐÎ\u009Cø£³§£½\u0097\u008F¥\u0081pb erD", "K(\u009E\u0087àâõsRJ I"), null) { VerticalPlacement = Xwt.WidgetPlacement.Center, MinWidth = 24d, MinHeight = 24d, MarginLeft = 2d };
-            if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x) { __x_____x_xxxxxx_x_x_xx_ button = _singleFilterButton; button.MarginTop = 4; button.MarginBottom = 4; }
+            if (WelreLio.Common.ClientInfo.IsMacOS) { __x_____x_xxxxxx_x_x_xx_ button = _singleFilterButton; button.MarginTop = 4; button.MarginBottom = 4; }
             _singleFilterButton._x_xxxx______x_xx___xxxx += (sender, e) => { __xx__x_xxxxx_x__xx__x__(); };
             _toolbar.PackStart(_singleFilterButton);
             _multiFilterButton = new __x_____x_xxxxxx_x_x_xx_(DecodeString("ÓæðÞÑËØÖ\u0091\u0082¨§°\u0096\u0086\u0080Ù·kls~Q\u0007dXQ).2(O&\u000E\0\u0014ãêæü\u008EæÍÁÕµ«¥½\u008B\u0087\u008AÚ\u008Bmm", ""), null) { VerticalPlacement = Xwt.WidgetPlacement.Center, MinWidth = 24d, MinHeight = 24d };
-            if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x) { __x_____x_xxxxxx_x_x_xx_ button = _multiFilterButton; button.MarginTop = 4; button.MarginBottom = 4; }
+            if (WelreLio.Common.ClientInfo.IsMacOS) { __x_____x_xxxxxx_x_x_xx_ button = _multiFilterButton; button.MarginTop = 4; button.MarginBottom = 4; }
             _multiFilterButton._x_xxxx______x_xx___xxxx += (sender, e) => { _x____xx_xx___x_xx____x_(); };
             _toolbar.PackStart(_multiFilterButton);
             _sortComboBox = new ___x_x_x_xx__xx__xx____ { MarginRight = 5, MarginTop = 4, MarginBottom = 4 };
-            if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x)
+            if (WelreLio.Common.ClientInfo.IsMacOS)
             {
                 _sortComboBox.WidthRequest = 130;
             }
@@ -121,11 +121,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             _toolbar.PackStart(new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", ""), 0) + DecodeString("\u0008", "") ) { MarginLeft = 5, MarginRight = 5 });
             _toolbar.PackStart(_sortComboBox);
             _menuButton = new __x_____x_xxxxxx_x_x_xx_(DecodeString("ÀóÇëÂÖ×«â\u0097¿\u0092\u0083\u009B\u0099\u008D+E~{FM\\\u0018~+&?8\u000E\u0003,\0\u0008÷åÿ¶þÅÙÝÔ¬ºþ§°\u0082", ""), null) { _x_xx__xx_____xxxx__ = false, VerticalPlacement = Xwt.WidgetPlacement.Center, MinWidth = 24d, MinHeight = 24d, _xx_xxxx___xxxxxx_xx_xx = true };
-            if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x) { __x_____x_xxxxxx_x_x_xx_ button = _menuButton; button.MarginTop = 4; button.MarginBottom = 4; }
+            if (WelreLio.Common.ClientInfo.IsMacOS) { __x_____x_xxxxxx_x_x_xx_ button = _menuButton; button.MarginTop = 4; button.MarginBottom = 4; }
             _menuButton._x_xxxx______x_xx___xxxx += (sender, e) =>
             {
                 Xwt.Menu menu = __xxx_x__xx_x_x__xx_xx__._xx__x__x___xx__xx_xx(_menuButton);
-                if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx)
+                if (WelreLio.Common.ClientInfo.IsWindows)
                 {
                     _menuButton._x_xx__xx_____xxxx__ = true;
                     menu.Closed += (closedSender, closedArgs) =>

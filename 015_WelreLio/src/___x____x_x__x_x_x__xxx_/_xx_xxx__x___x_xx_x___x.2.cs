@@ -122,7 +122,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				};
 
 
-				if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x)
+				if (WelreLio.Common.ClientInfo.IsMacOS)
 				{
 				_x___xxxxxxx__x_.State = SSettings.__xx_______x___x_x_xxxxx ? CheckBoxState.On : CheckBoxState.Off;
 				_x___xxxxxxx__x_.Toggled += (sender, e) =>
@@ -195,7 +195,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				};
 
 
-				if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx)
+				if (WelreLio.Common.ClientInfo.IsWindows)
 				{
 				__x__xx__x_x__x__xx____x.State = SSettings._xxxxx_xx_xxxxx_xx_x__xx ? CheckBoxState.On : CheckBoxState.Off;
 				__x__xx__x_x__x__xx____x.Toggled += (sender, e) =>
@@ -380,7 +380,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				_x_xxxxxxxxxxxx____x__x_ ();
 				};
 
-				if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx)
+				if (WelreLio.Common.ClientInfo.IsWindows)
 				{
 				_xxxxxxxx____xx_xxx_xx_x.State = !SSettings.___x_x_x_xxxxx_x_xxxxxx_ ? CheckBoxState.On : CheckBoxState.Off;
 				_xxxxxxxx____xx_xxx_xx_x.Toggled += (sender, e) =>

@@ -286,7 +286,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
     private ComboBox CreateComboBox()
     {
       ComboBox comboBox = new ___x_x_x_xx__xx__xx____();
-      if (_xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx)
+      if (WelreLio.Common.ClientInfo.IsWindows)
         comboBox.MarginTop = comboBox.MarginBottom = 2.0;
       return comboBox;
     }

@@ -19,7 +19,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
 		private const int MaxListHeight = 520;
 
-		private int ScrollbarSpacerWidth => _____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 1 : 18;
+		private int ScrollbarSpacerWidth => WelreLio.Common.ClientInfo.IsMacOS ? 1 : 18;
 
 		private VBox mainBox;
 		private VBox listBox;

@@ -64,7 +64,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			get { return _xx_xx____xxx_x_x_x_xxxx.__x___garvabex_x; }
 		}
 
-		private readonly int _layoutDelay = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx ? 50 : 500;
+		private readonly int _layoutDelay = WelreLio.Common.ClientInfo.IsWindows ? 50 : 500;
 		private Dictionary<string, string> _styleByButtonId = new Dictionary<string, string>();
 		private List<Xwt.HBox> _rows = new List<Xwt.HBox>();
 		public List<_xxx___xx_____xx> _xxxx___x_x_xxx__x___xx_ = new List<_xxx___xx_____xx>();
@@ -241,7 +241,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		private void BuildWidgets()
 		{
 			_widgetsBuilt = true;
-			int topMargin = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 5 : 0;
+			int topMargin = WelreLio.Common.ClientInfo.IsMacOS ? 5 : 0;
 			IReadOnlyCollection<_xxx___xx_____xx>[] layoutSources = new IReadOnlyCollection<_xxx___xx_____xx>[] { __xxx_x__xx_x_x__xx_xx__._xx___xxx___x___x__xxxxx, __xxx_x__xx_x_x__xx_xx__.___xx_x__x____x____x_xx_, __xxx_x__xx_x_x__xx_xx__._xx_xx___x_xxx__xx_xxx_, __xxx_x__xx_x_x__xx_xx__._xx_x__x___xx_xxxxx_x, __xxx_x__xx_x_x__xx_xx__.__xx__xxx_x__xxx_xxxx___, __xxx_x__xx_x_x__xx_xx__.__x___x_xx_xxx_xxxxx__xx };
 			Dictionary<string, Xwt.Widget> created = new Dictionary<string, Xwt.Widget>();
 			for (int layoutIndex = 0; layoutIndex < layoutSources.Length; layoutIndex++)
@@ -310,7 +310,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 					}
 					else if (item.__xxxx_x__xx____xx__x_xx == __x___xx__xx__xxx___xxx._x___x__x_xxxx__xx__x)
 					{
-						_layouts[layoutIndex].Add(new _____x__xx_______xxx_x_x { MarginTop = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 4 : 0, MarginBottom = 2 });
+						_layouts[layoutIndex].Add(new _____x__xx_______xxx_x_x { MarginTop = WelreLio.Common.ClientInfo.IsMacOS ? 4 : 0, MarginBottom = 2 });
 						totalWidth += 3d;
 					}
 					else if (item.__xxxx_x__xx____xx__x_xx == __x___xx__xx__xxx___xxx.__xx__x___x_xxxx__x____)
@@ -326,8 +326,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 							styleButton = new ___x_xxx_x___x_x_x_x_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("j_ZS$\"7t", "máÀ\u0019\u0081§°\u0015IÇqT½É") + item._xxx_x_xx___xx____x__xx, 0, false), iconName, 24, true)
 							{
 								WidthRequest = 150d,
-								MarginTop = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 6 : 2,
-								MarginBottom = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 2 : 4
+								MarginTop = WelreLio.Common.ClientInfo.IsMacOS ? 6 : 2,
+								MarginBottom = WelreLio.Common.ClientInfo.IsMacOS ? 2 : 4
 							};
 							created[key] = styleButton;
 							_widgetsById[item._x_x_xxxxxxxxx_xx_x_xxxx.___x_x_______x_xxx_xxxxx] = styleButton;
@@ -353,8 +353,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 							_x___x__x____x_____x__ = new ___x_xxx_x___x_x_x_x_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("íÚÑ®«¿¼ñ", "") + item._xxx_x_xx___xx____x__xx, 0, false), iconName, 24, true)
 							{
 								WidthRequest = 70d,
-								MarginTop = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 5 : 2,
-								MarginBottom = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 1 : 4
+								MarginTop = WelreLio.Common.ClientInfo.IsMacOS ? 5 : 2,
+								MarginBottom = WelreLio.Common.ClientInfo.IsMacOS ? 1 : 4
 							};
 							created[key] = _x___x__x____x_____x__;
 							_widgetsById[item._x_x_xxxxxxxxx_xx_x_xxxx.___x_x_______x_xxx_xxxxx] = _x___x__x____x_____x__;
@@ -382,8 +382,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 							_________x__xx__x_x____ = new ___x_xxx_x___x_x_x_x_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "") + item._xxx_x_xx___xx____x__xx, 0, false), iconName, 24, true)
 							{
 								WidthRequest = 65d,
-								MarginTop = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 5 : 2,
-								MarginBottom = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 1 : 4
+								MarginTop = WelreLio.Common.ClientInfo.IsMacOS ? 5 : 2,
+								MarginBottom = WelreLio.Common.ClientInfo.IsMacOS ? 1 : 4
 							};
 							created[key] = _________x__xx__x_x____;
 							_widgetsById[item._x_x_xxxxxxxxx_xx_x_xxxx.___x_x_______x_xxx_xxxxx] = _________x__xx__x_x____;
@@ -422,24 +422,24 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			_findBar = new Xwt.HBox { Spacing = 0d, Visible = false };
 			_findEntry = new WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx._xx_x__x__x_x__x__x____((Ixlerio._x_x_xx__x__x_xxxxx___.___xx_x___xx_xx___xx___)1, true, false, true)
 			{
-				MarginTop = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 5 : 2,
-				MarginBottom = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 2 : 0,
+				MarginTop = WelreLio.Common.ClientInfo.IsMacOS ? 5 : 2,
+				MarginBottom = WelreLio.Common.ClientInfo.IsMacOS ? 2 : 0,
 				MarginLeft = 5d,
 				MarginRight = 2d,
 				____x_xx_x_xx_xxx_x__x_ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("°iyqhgMYCQ7b\u00153\u000F\u000C", "´ÀÍ»g·5øÂg"), 0, false)
 			};
 			_findNextButton = new __x_____x_xxxxxx_x_x_xx_(DecodeString("y\\^\0;1>0K(\u0016\têüàæ³íÆÓÞ¥´à\u009B³\u0097\u008F\u0082ÖNhzpo\rdT@Kh=:<", "-¢¿\u009DÖ"), DecodeString("|V4\"=\u00108\n\u001E\u001E\nQÈèìï", "ù\u0012ãBMÎ²·ò\u008ApZÉ"))
 			{
-				MarginTop = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 2 : 0
+				MarginTop = WelreLio.Common.ClientInfo.IsMacOS ? 2 : 0
 			};
 			_findPreviousButton = new __x_____x_xxxxxx_x_x_xx_(DecodeString("#\u0016àÎáûÈÆ\u0081òØ·\u00A0¦¶\u0090É§\u0098\u009Dcna7nHZPOm\u0004>,:\u0015C$\tçÿ¾çðÂ", ""), DecodeString("", "¨ßÚtÔ\u001F8¦"))
 			{
-				MarginTop = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 2 : 0
+				MarginTop = WelreLio.Common.ClientInfo.IsMacOS ? 2 : 0
 			};
 			_closeFindButton = new __x_____x_xxxxxx_x_x_xx_(DecodeString("", "bÊ4\u000C\tô"), DecodeString("<\u0016ôâýÐøÊÞÞÊ\u0091\u0082¢º¾", ""))
 			{
 				MarginRight = 2d,
-				MarginTop = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 2 : 0
+				MarginTop = WelreLio.Common.ClientInfo.IsMacOS ? 2 : 0
 			};
 			_findBar.PackStart(_findEntry, true);
 			_findBar.PackStart(_findPreviousButton);
@@ -449,7 +449,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			_replaceBar = new Xwt.HBox { Spacing = 0d, Visible = false };
 			_replaceEntry = new WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx._xx_x__x__x_x__x__x____((Ixlerio._x_x_xx__x__x_xxxxx___.___xx_x___xx_xx___xx___)1, true, false, true)
 			{
-				MarginTop = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 5 : 2,
+				MarginTop = WelreLio.Common.ClientInfo.IsMacOS ? 5 : 2,
 				MarginLeft = 5d,
 				MarginRight = 2d
 			};
@@ -520,7 +520,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			_tableButton = new __xxx__x_x__x____x_xxx__(__xxx_x__xx_x_x__xx_xx__.__xx____x__xxx____x___<WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x._xxx____x___x__x__xxx_x>(), DecodeString("", ""), DecodeString("", "zÐD¡2\"\u009CåM")) { MarginTop = 2d, MarginLeft = 5d, WidthRequest = 25d };
 			_tableBar.PackStart(tableLabel);
 			_tableBar.PackStart(_tableButton);
-			_____x__xx_______xxx_x_x firstSeparator = new _____x__xx_______xxx_x_x { MarginTop = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 4 : 2, MarginBottom = 2d };
+			_____x__xx_______xxx_x_x firstSeparator = new _____x__xx_______xxx_x_x { MarginTop = WelreLio.Common.ClientInfo.IsMacOS ? 4 : 2, MarginBottom = 2d };
 			_tableBar.PackStart(firstSeparator);
 			_tableButton1 = new __xxx__x_x__x____x_xxx__(__xxx_x__xx_x_x__xx_xx__.__xx____x__xxx____x___<WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x.____xxx__xx__x____xx_xxx>(), DecodeString("", ""), DecodeString("", "")) { MarginTop = 2d, WidthRequest = 25d };
 			_tableButton2 = new __xxx__x_x__x____x_xxx__(__xxx_x__xx_x_x__xx_xx__.__xx____x__xxx____x___<WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x._x_x_xxxxxx_x__x___x_x_>(), DecodeString("\u008E\u0089\u008D\u00AD\u0084\u009Clb=^D[DBR4e\u001B4\u0001\0\u000B\u0006RÍååýì\u0088ãÛÏ§ºþ\u009A±\u0093\u0089°\u009FneB~yMX\u001DJ//", "rÐ[<ø\u000F³\u0012ø"), DecodeString("Gd\u007FtAIJ\u001Br,>4+\u000B\u0007\u000F\u0018\u001E¬Äÿáû÷ÅÔÒµ", "«HGÈ\u0091g¡MÔ06~®")) { MarginTop = 2d, WidthRequest = 25d };
@@ -530,7 +530,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			_tableBar.PackStart(_tableButton2);
 			_tableBar.PackStart(_tableButton3);
 			_tableBar.PackStart(_tableButton4);
-			_____x__xx_______xxx_x_x secondSeparator = new _____x__xx_______xxx_x_x { MarginTop = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 4 : 2, MarginBottom = 2d };
+			_____x__xx_______xxx_x_x secondSeparator = new _____x__xx_______xxx_x_x { MarginTop = WelreLio.Common.ClientInfo.IsMacOS ? 4 : 2, MarginBottom = 2d };
 			_tableBar.PackStart(secondSeparator);
 			_tableButton5 = new __xxx__x_x__x____x_xxx__(__xxx_x__xx_x_x__xx_xx__.__xx____x__xxx____x___<WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x._x__x_xxxx__x_____xx_x_x>(), DecodeString(":\u001D\u0019Áøðññ\u0088éÑÈ©½¿§ð¬\u0081\u0092\u009Dgz>YqQI@\u0014\u000F';3.J/\u0007\tìîíôèÆéÞÔÊ«£\u009B©°\u0086\u0087Ù\u008Ehj", ""), DecodeString("\0%<5>\u0008\tZ5íýõäÊÄÎßßï\u008Cº¦±\u008D\u0088\u0093\u008DdK`zhIE}K\u0012(9", "")) { MarginTop = 2d, WidthRequest = 25d };
 			_tableBar.PackStart(_tableButton5);
@@ -540,7 +540,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		private Xwt.Button CreateButton(string label)
 		{
 			Xwt.Button button = new _x_x__xx_xxx_xx__x___x_(label);
-			if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx)
+			if (WelreLio.Common.ClientInfo.IsWindows)
 			{
 				button.Margin = 2d;
 			}
@@ -849,7 +849,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 					}
 				}
 			}
-			if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx)
+			if (WelreLio.Common.ClientInfo.IsWindows)
 			{
 				PackStart(new Xwt.VBox { HeightRequest = 2d });
 			}
@@ -862,7 +862,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			PackStart(_replaceBar);
 			PackStart(_tableSeparator);
 			PackStart(_tableBar);
-			PackStart(new Xwt.VBox { HeightRequest = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx ? 1 : 2 });
+			PackStart(new Xwt.VBox { HeightRequest = WelreLio.Common.ClientInfo.IsWindows ? 1 : 2 });
 			PackStart(new Xwt.VBox { HeightRequest = 1d, BackgroundColor = _x__xx__xx__xxxx_xx__x_._x__xxxxxx_xx__x_x___xx_ });
 			UpdateToggleStates();
 			if (width < 50d)
@@ -1430,7 +1430,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				{
 					throw new Exception(DecodeString("", "AØÂ\u0007\u001Aj4"));
 				}
-				if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx)
+				if (WelreLio.Common.ClientInfo.IsWindows)
 				{
 					_colorPicker.Hide();
 				}

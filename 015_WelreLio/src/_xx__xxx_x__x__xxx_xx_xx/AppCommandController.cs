@@ -21,7 +21,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                         PresentMainWindow();
                         return true;
                     default:
-                        Logger.___xxxxx_xxxxxxxx___x_x_(
+                        Logger.Warn(
                             WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(
                                 DecodeString("©j`|vWI\u000EVS.'06;F\u001F\u0011\u0018çàæòú\u009F\u008C", "z\u008C\u0084q.") +
                                 cArg

@@ -125,7 +125,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                 }
             }
             if (image == null) {
-                logger.___xxxxx_xxxxxxxx___x_x_(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Decode("", "") + string.Format("{0}", entry)));
+                logger.Warn(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Decode("", "") + string.Format("{0}", entry)));
                 image = LoadImage(WelreLio.____x___xxxxx_x_xx_xxxx.__xxx_xxx_x_x_xx_x____x.___xx___xxx_xxxxxx_xx_x, size);
             }
             return image;
@@ -237,7 +237,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             var completion = new TaskCompletionSource<Tuple<bool, string, bool>>();
             Tuple<bool, string, bool> s;
             if (dialogOpen) {
-                logger.___xxxxx_xxxxxxxx___x_x_(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Decode("", "")));
+                logger.Warn(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Decode("", "")));
                 s = new Tuple<bool, string, bool>(false, "", false);
             } else {
                 dialogOpen = true;
@@ -303,7 +303,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                 logger.____x____x__xx___xx_x_x_(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Decode("\u001F\u0019\u000B\n\u0006\tíäü¹ÔÏÜÚË\u00ADê¦°¶\u008A\u0088Ô\u009Aw~tuoRDZ\\b=?w9\u0004\u0018\u001B\u001Fó§üóóÀ\u008B×Ë²¨¼õ®\u0086\u009A\u009E\u008At=.", "Û+\u0019:\\÷a\u009CuX£U+") + sendError));
             }
             if (dialogOpen) {
-                logger.___xxxxx_xxxxxxxx___x_x_(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Decode("@rKK_\\S#)t>\u0010\u001B\u001F\u0005^ãéöþÃÉÌÝ\u009D¥§\u00A0¼\u0081\u0083\u0097Õ\u008CaevpN@\0", "")));
+                logger.Warn(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Decode("@rKK_\\S#)t>\u0010\u001B\u001F\u0005^ãéöþÃÉÌÝ\u009D¥§\u00A0¼\u0081\u0083\u0097Õ\u008CaevpN@\0", "")));
             } else {
                 dialogOpen = true;
                 Xwt.Application.ExecuteOnApplicationThread(() => {

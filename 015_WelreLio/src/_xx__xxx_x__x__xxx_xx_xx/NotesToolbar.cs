@@ -1014,7 +1014,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			UpdateToggleStates();
 			if (num < 50.0)
 			{
-				Log.___xxxxx_xxxxxxxx___x_x_(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Unscramble("", "È[æ\u008E%D") + $"{num}" + Unscramble("¯¨ÝóìÑÎÁÍ©©©õ²\u0086\u009DÑ\u0094a~a`h\u0003C_\u0018\nv}t6\u0011G", ""), Array.Empty<object>()), 947);
+				Log.Warn(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Unscramble("", "È[æ\u008E%D") + $"{num}" + Unscramble("¯¨ÝóìÑÎÁÍ©©©õ²\u0086\u009DÑ\u0094a~a`h\u0003C_\u0018\nv}t6\u0011G", ""), Array.Empty<object>()), 947);
 				_x_x_x___x__x_xx__xx__x._x_x__x_xx_x_xxxx___xx_x(500, delegate
 				{
 					RequestLayout(true);

@@ -427,7 +427,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				}
 				catch (Exception)
 				{
-					Logger.___xxxxx_xxxxxxxx___x_x_(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(DecodeString("ÞþÏÁÑßâ½¿÷º\u0080\u0080\u0096\u008Eg)brsJXV\u001A\u0011\u000C\tv)\u0001\u0006\u0002Yæîâð¼", "ôÞg]×f¿\r") + this._downloadedFilePath + DecodeString("¡¶ÛÍÇ×\u0099·®¢¹ü\u0081\u008FÑ\u009CekkayG\n^V\u001F4('/\u0003\u001B\u0004Y", "\u007Fn_B"), Array.Empty<object>()), 354);
+					Logger.Warn(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(DecodeString("ÞþÏÁÑßâ½¿÷º\u0080\u0080\u0096\u008Eg)brsJXV\u001A\u0011\u000C\tv)\u0001\u0006\u0002Yæîâð¼", "ôÞg]×f¿\r") + this._downloadedFilePath + DecodeString("¡¶ÛÍÇ×\u0099·®¢¹ü\u0081\u008FÑ\u009CekkayG\n^V\u001F4('/\u0003\u001B\u0004Y", "\u007Fn_B"), Array.Empty<object>()), 354);
 				}
 			}
 		}

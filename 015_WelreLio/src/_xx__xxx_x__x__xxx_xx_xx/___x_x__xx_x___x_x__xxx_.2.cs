@@ -199,15 +199,15 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 							_____x_xx_xx_x_xxx_____._x____x___x__x_x_____x(id);
 						}
 						else
-							_xx__x_xx_______x___xx_.___xxxxx_xxxxxxxx___x_x_(__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(___xx_x___xxxxx___x_x_("\u00148\t\u000B\u000B\u0011\\÷å±èþÔÞÑ\u009B£\u00AD´¥»\u0096\u009FÉÚ", "") + e.__x_x___x_xx_x____xx__x_, Array.Empty<object>()));
+							_xx__x_xx_______x___xx_.Warn(__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(___xx_x___xxxxx___x_x_("\u00148\t\u000B\u000B\u0011\\÷å±èþÔÞÑ\u009B£\u00AD´¥»\u0096\u009FÉÚ", "") + e.__x_x___x_xx_x____xx__x_, Array.Empty<object>()));
 					}
 					else
-						_xx__x_xx_______x___xx_.___xxxxx_xxxxxxxx___x_x_(__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(___xx_x___xxxxx___x_x_("", "s\u001CÎ|#óy\u0006") +
+						_xx__x_xx_______x___xx_.Warn(__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(___xx_x___xxxxx___x_x_("", "s\u001CÎ|#óy\u0006") +
 							e.__x_x___x_xx_x____xx__x_, Array.Empty<object>()));
 				}
 				else
 				{
-					_xx__x_xx_______x___xx_.___xxxxx_xxxxxxxx___x_x_(__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(___xx_x___xxxxx___x_x_("Dvz^]QX6,4w7\u0008\r\u0014\u001F¡äàõüÐÂÝ×úç", "") +
+					_xx__x_xx_______x___xx_.Warn(__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(___xx_x___xxxxx___x_x_("Dvz^]QX6,4w7\u0008\r\u0014\u001F¡äàõüÐÂÝ×úç", "") +
 						e.__x_x___x_xx_x____xx__x_, Array.Empty<object>()));
 				}
 			}

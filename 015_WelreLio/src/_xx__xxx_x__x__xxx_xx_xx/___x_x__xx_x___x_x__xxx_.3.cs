@@ -317,7 +317,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				}
 				catch (Exception ex)
 				{
-					_xx__x_xx_______x___xx_.___xxxxx_xxxxxxxx___x_x_(__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(___xx_x___xxxxx___x_x_("`TP_1<&93D\u001C\u001A\u0010ìâ®ùóÌÁØÖØæ«»©Â\u009D\u0089\u0087\u009Bb-`~Z]\n\u0017", "³_¨i\u001AL«`") + ex.Message));
+					_xx__x_xx_______x___xx_.Warn(__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(___xx_x___xxxxx___x_x_("`TP_1<&93D\u001C\u001A\u0010ìâ®ùóÌÁØÖØæ«»©Â\u009D\u0089\u0087\u009Bb-`~Z]\n\u0017", "³_¨i\u001AL«`") + ex.Message));
 				}
 			}
 			_______xx__x__xxx?.Invoke(this, args);
@@ -512,7 +512,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				__x__x_x_x____x_xxx__xxx._____x_x___xx__xx__x__x_();
 			}
 			else
-				_xx__x_xx_______x___xx_.___xxxxx_xxxxxxxx___x_x_(__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(___xx_x___xxxxx___x_x_("\u007FWKf>5-\u000B\u0007\u0017W\u0010êøöé\u0081ÛÆØÞ¡ë¦±\u0085\u009EÎ\u0091\u0095`+|vT\u0007H\\R*99x3\t\u000C\u0010\u0012ìî¾", "9]°éNØ¡-+ý")));
+				_xx__x_xx_______x___xx_.Warn(__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(___xx_x___xxxxx___x_x_("\u007FWKf>5-\u000B\u0007\u0017W\u0010êøöé\u0081ÛÆØÞ¡ë¦±\u0085\u009EÎ\u0091\u0095`+|vT\u0007H\\R*99x3\t\u000C\u0010\u0012ìî¾", "9]°éNØ¡-+ý")));
 		}
 		
 		void ____xxxxx___x__xx___xxx_()

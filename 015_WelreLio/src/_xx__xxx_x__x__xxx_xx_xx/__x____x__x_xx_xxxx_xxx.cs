@@ -339,7 +339,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             }
             else
             {
-                _x_x__xxx____xxxxx_x_xx.___xxxxx_xxxxxxxx___x_x_(___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(_xxx_xx_x_xxx_xxxxx_xx_x("/\u0001\u0015æåõ·øÌÀÖ\u009A¥§ª¥ý\u008A\u0084\u0086Ùdpfei\n\u000BwA0\"-!9\u0007J\u0010\u000C_ý½é", "¡i!Aq¤\u0011\u0084\u001Fq¹õÕV"), sourcePath), 357);
+                _x_x__xxx____xxxxx_x_xx.Warn(___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(_xxx_xx_x_xxx_xxxxx_xx_x("/\u0001\u0015æåõ·øÌÀÖ\u009A¥§ª¥ý\u008A\u0084\u0086Ùdpfei\n\u000BwA0\"-!9\u0007J\u0010\u000C_ý½é", "¡i!Aq¤\u0011\u0084\u001Fq¹õÕV"), sourcePath), 357);
             }
         }
 

@@ -22,7 +22,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             }
             if (path.EndsWith(Decode("¾àûÇÜ", ")Ìû\u009E]w\tâÐ¯"), StringComparison.OrdinalIgnoreCase))
             {
-                Logger.___xxxxx_xxxxxxxx___x_x_(__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Decode("", "¶9¬½($\u0018\u0006\u001B"), Array.Empty<object>()), 27);
+                Logger.Warn(__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Decode("", "¶9¬½($\u0018\u0006\u001B"), Array.Empty<object>()), 27);
                 using (var svgBitmap = SKBitmap.Decode(path))
                 {
                     using (var mem = new MemoryStream())

@@ -890,7 +890,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 				}
 				catch (Exception ex)
 				{
-					____xx_x__xxx___xxxxx_.___xxxxx_xxxxxxxx___x_x_(__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Unscramble("AjpDAQVb91%-\u000C\u0002\u0014ZâäææÿËÊÀÝà³«\u00AD¨é", "½ËY.zl\u008FÌI\u009D1") + $"{ex}" + Unscramble("jJCXv", "B\u0087TBí\u00170¦ð") + format));
+					____xx_x__xxx___xxxxx_.Warn(__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Unscramble("AjpDAQVb91%-\u000C\u0002\u0014ZâäææÿËÊÀÝà³«\u00AD¨é", "½ËY.zl\u008FÌI\u009D1") + $"{ex}" + Unscramble("jJCXv", "B\u0087TBí\u00170¦ð") + format));
 				}
 
 				return temporary;

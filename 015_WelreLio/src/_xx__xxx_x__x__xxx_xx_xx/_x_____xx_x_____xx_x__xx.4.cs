@@ -89,7 +89,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 					Guid id = ((WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.____xx_x___xx_x__xxxxx_x)child.___x__xxxx_xx_x_x__xxx__).Id;
 					if (checkBoxes.ContainsKey(id))
 					{
-						_x_____xx_x_____xx_x__xx._x__x_xxxx__x___xx_xx__x.___xxxxx_xxxxxxxx___x_x_(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(DecodeString("", "Ü´Ipï&Ðc¤ò\u0017~") + string.Format("{0}", id) + DecodeString("@JN", "X$\u001FÄ\u008CJ") + child.___x__xxxx_xx_x_x__xxx__.Name, Array.Empty<object>()), 1411);
+						_x_____xx_x_____xx_x__xx._x__x_xxxx__x___xx_xx__x.Warn(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(DecodeString("", "Ü´Ipï&Ðc¤ò\u0017~") + string.Format("{0}", id) + DecodeString("@JN", "X$\u001FÄ\u008CJ") + child.___x__xxxx_xx_x_x__xxx__.Name, Array.Empty<object>()), 1411);
 					}
 					else
 					{
@@ -156,7 +156,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 					Guid id = ((WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.____xx_x___xx_x__xxxxx_x)child.___x__xxxx_xx_x_x__xxx__).Id;
 					if (checkBoxes.ContainsKey(id))
 					{
-						_x_____xx_x_____xx_x__xx._x__x_xxxx__x___xx_xx__x.___xxxxx_xxxxxxxx___x_x_(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(DecodeString("", "") + string.Format("{0}", id) + DecodeString("UQ£", ",ï\u0017B") + child.___x__xxxx_xx_x_x__xxx__.Name, Array.Empty<object>()), 1465);
+						_x_____xx_x_____xx_x__xx._x__x_xxxx__x___xx_xx__x.Warn(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(DecodeString("", "") + string.Format("{0}", id) + DecodeString("UQ£", ",ï\u0017B") + child.___x__xxxx_xx_x_x__xxx__.Name, Array.Empty<object>()), 1465);
 					}
 					else
 					{

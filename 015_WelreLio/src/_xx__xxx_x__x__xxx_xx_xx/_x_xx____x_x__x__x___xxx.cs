@@ -99,7 +99,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                 Application.TimeoutInvoke(100, () => {
                     if (tickCount == 2) {
                         if (!____x_xxxx_x____xx_x._____xxxxxxx____x____xx_(testWidget)) {
-                            logger.___xxxxx_xxxxxxxx___x_x_(___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Decode("!\u000F\u001C\u0010æî±ìð\u0086ÎÛÖ²¥µ£»Å\u009F\u0098\u0093c)qywHMGS.&o\"8\u0017\u001F\\", "ozË±\u009B~")));
+                            logger.Warn(___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Decode("!\u000F\u001C\u0010æî±ìð\u0086ÎÛÖ²¥µ£»Å\u009F\u0098\u0093c)qywHMGS.&o\"8\u0017\u001F\\", "ozË±\u009B~")));
                             return false;
                         }
                         bool rendered = testView.___xx_x_x_x__xx_xxxx_();

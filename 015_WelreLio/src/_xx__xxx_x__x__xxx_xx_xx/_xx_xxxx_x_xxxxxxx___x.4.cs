@@ -402,7 +402,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                     command = __x__x__xxx_x________(commandText);
                 }
                 catch (Exception) {
-                    _x__xxxxx___xxxx__xx____.___xxxxx_xxxxxxxx___x_x_(___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(
+                    _x__xxxxx___xxxx__xx____.Warn(___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(
                             _xx_xx____x__x_x_xx_x_xx(
                                 "|25!'|\u0011\u000F\u0010\u001C\u0016èê´òÌÙÅÃ\u009E§¥½¾\u0088\u0086\u0088ØÝLk}uSAAQ\u001D'$?4\u0001\t\nU\u0007³÷¿¸ÑÉ\u008DÙÚ¶ª¸¾°\u0082Ì\u0090\u0095odqyz\u0005IKS2<<x",
                                 ""),
@@ -491,7 +491,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                                 command = __x__x__xxx_x________(commandText);
                             }
                             catch (Exception) {
-                                _x__xxxxx___xxxx__xx____.___xxxxx_xxxxxxxx___x_x_(___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(
+                                _x__xxxxx___xxxx__xx____.Warn(___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(
                                     _xx_xx____x__x_x_xx_x_xx(
                                         "§\u009B\u0082\u0098\u008C&\u007FqzF@^P\u001E,\"#/\u0015H\r\u001F\u0013àâüþ\u008E\u0087íÚÑ®«¿¼ÿ\u009DÝ\u0089Ûgetk?HB@\u001B'19$*KL \u0011èøÿÿóÃ\u008BÛ×°²ºõ¾\u008A\u0084\u0095\u0091n` ",
                                         ""),
@@ -502,7 +502,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
                             IInputBinding binding = ___x_x__x___x____xxxxxx_(bindingText);
                             if (binding == null) {
-                                _x__xxxxx___xxxx__xx____.___xxxxx_xxxxxxxx___x_x_(
+                                _x__xxxxx___xxxx__xx____.Warn(
                                     ___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(_xx_xx____x__x_x_xx_x_xx(
                                         "ñÉ°¦¢÷¬\u0080\u008D\u0097\u0093ln0~pUYG\u001A#!!24\n\u000C\\YÉéþàè\u0083ÈØÖÛ¯£³û\u0099Ù\u008D×\u0097u-znNE\u001E\u0017m.%#*\u0008\u0006\u0008V\u0014êûçí\u0080ÅÇÛØª¤¶ö",
                                         "§ª?#\u0093\u0018\tÇ0}\"Ò¾\u009E"), new object[] { commandText }), 0x500);

@@ -132,7 +132,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                         ReadFileSignature(wallpaperPath, 512);
                 }
                 else {
-                    Log.___xxxxx_xxxxxxxx___x_x_(
+                    Log.Warn(
                         LogFormat.___xx_xx__xxxxx_x____x__(Unscramble("ViczmE[WK`!'99C\u000C\u001E\n_¡", "\u0019Ëd·¸oVTj") + _name + Unscramble("", "\u0019¢upLÈÈ")));
                 }
             }
@@ -368,7 +368,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                         var name = ___xx___x_xx_x_x_xx__(files[i]);
                         var nextName = ___xx___x_xx_x_x_xx__(files[i + 1]);
                         if (name == nextName) {
-                            Log.___xxxxx_xxxxxxxx___x_x_(
+                            Log.Warn(
                                 LogFormat.___xx_xx__xxxxx_x____x__(Unscramble("", "\u00171<Ðõ2") + name));
                             noDuplicates = false;
                             FileInfo first = new FileInfo(files[i]);

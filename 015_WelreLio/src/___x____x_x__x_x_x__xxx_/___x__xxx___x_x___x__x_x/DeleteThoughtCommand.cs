@@ -23,7 +23,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                 return false;
             }
             WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx thought = _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x______x__xx__x_x_xxxxx(_xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x.Id).Thought;
-            if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Shift) || WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Alt))
+            if (WelreLio.Common.ClientInfo.IsWindows && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Shift) || WelreLio.Common.ClientInfo.IsMacOS && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Alt))
             {
                 return true;
             }

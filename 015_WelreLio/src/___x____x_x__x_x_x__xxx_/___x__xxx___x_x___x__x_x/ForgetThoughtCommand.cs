@@ -31,7 +31,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
             {
                 return false;
             }
-            if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Shift) || WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Alt))
+            if (WelreLio.Common.ClientInfo.IsWindows && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Shift) || WelreLio.Common.ClientInfo.IsMacOS && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Alt))
             {
                 return false;
             }

@@ -82,7 +82,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 
 		protected static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decrypt("Pcw[RFG[\u0012\u0007/\"3+\t\u001DZ8íäýöðÁß\u009Dô®¼ª¥\u0089\u008C\u008E\u009F\u009CBgb{|JOpX3\"", "÷;Ûô\u0083í°#\u00867h"));
         public static string NotesThemeExtension = Decrypt("Ò°¾¨´º", "");
-        public static string NotesThemeFilter = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? NotesThemeExtension : Decrypt("\u0011l", "") + NotesThemeExtension;
+        public static string NotesThemeFilter = WelreLio.Common.ClientInfo.IsMacOS ? NotesThemeExtension : Decrypt("\u0011l", "") + NotesThemeExtension;
 
 
         public _______x_x_x_x_xxx_xx_x_ NotesEditor => _xxxx_x_xx___xx_x_xxx___._x_x_x__x___xxxxx_x_xxxx;

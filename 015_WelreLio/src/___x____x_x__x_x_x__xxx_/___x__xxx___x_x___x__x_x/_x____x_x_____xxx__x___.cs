@@ -4,7 +4,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x {
 		protected override void _x__xxx___xxx_xx_xxx_x_(_xx___xxxx_xx_x___x____ __xxxx_x___xx___x_xx____) {
 			_xxxxx_____x_xxxx___x._xx_x____xxx_x__x__x___x(true, true, true, true, true);
 		}
-		public override bool _x____xx_xxx_xxxxx___xx { get { return WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx; } }
-		public override bool __xx_xx_____x_x_xxxx__x { get { return WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx; } }
+		public override bool _x____xx_xxx_xxxxx___xx { get { return WelreLio.Common.ClientInfo.IsWindows; } }
+		public override bool __xx_xx_____x_x_xxxx__x { get { return WelreLio.Common.ClientInfo.IsWindows; } }
 	}
 }

@@ -5,7 +5,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx {
 	public class __x_xx_xx__xxx______x_ : _xx_x__x__x_x__x__x____ {
 		protected const int _xxx__xxxx_xxxx____xxx__ = 250;
 		const int _____x_xx__x_xx_x_x_x_xx = 200;
-		protected readonly int _____x_xx__xx___xx_xxx__ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x ? 200 : 400;
+		protected readonly int _____x_xx__xx___xx_xxx__ = WelreLio.Common.ClientInfo.IsMacOS ? 200 : 400;
 		protected readonly int _xxxxxx___x_xxxxx__xx__ = 500;
 
 		protected bool ___xx_x__xxx_xx_x_x___x_;

@@ -137,7 +137,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
 
             if (((IUpdateResult)result).__x__xx_x_xxx___xx____xx())
             {
-                __xxx_xxxx__x__x__xxx_xx.___xxxxx_xxxxxxxx___x_x_(LogText.___xx_xx__xxxxx_x____x__(DecodeString("", "kqÊA\u001Bx") 
+                __xxx_xxxx__x__x__xxx_xx.Warn(LogText.___xx_xx__xxxxx_x____x__(DecodeString("", "kqÊA\u001Bx") 
                         + ((IUpdateResult)result).Errors.FirstOrDefault(), Array.Empty<object>()));
 
                 status.__xxxx_x_x___x_xx___x___ = Localizer.GetText(DecodeString("|V'!;<L<\0\u0013\u001Fñé½ÙÉÍÌÝû¥¢¾¼\u0084", "\n$-Ücµ¨²²©\u009D\u008B"), 0, false);
@@ -249,7 +249,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
                             }
                             catch (Exception ex)
                             {
-                                __xxx_xxxx__x__x__xxx_xx.___xxxxx_xxxxxxxx___x_x_(LogText.___xx_xx__xxxxx_x____x__(DecodeString("K\u0007C", "Ä;\n&\u001D"), new object[] { ex }));
+                                __xxx_xxxx__x__x__xxx_xx.Warn(LogText.___xx_xx__xxxxx_x____x__(DecodeString("K\u0007C", "Ä;\n&\u001D"), new object[] { ex }));
 
                                 status.__xxxx_x_x___x_xx___x___ = "";
                                 status._xxxx_x_xxxx_xxxx_x_xx__ = UpdateState.___xxxxxx_xx__x___x_xx;
@@ -316,7 +316,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
 
                         if (((IUpdateResult)result).__x__xx_x_xxx___xx____xx())
                         {
-                            __xxx_xxxx__x__x__xxx_xx.___xxxxx_xxxxxxxx___x_x_(LogText.___xx_xx__xxxxx_x____x__(
+                            __xxx_xxxx__x__x__xxx_xx.Warn(LogText.___xx_xx__xxxxx_x____x__(
                                 DecodeString("Øúè×ÊÓÒÍ¶ª¦¶Á\u0089\u009B\u0082\u0098h|g:UG\u000FUU!(9y\u0006\u0008\u001CU\u000Câãõ¸êÖÉÕÏ§óð", "wg\u008D!8 \u0080") 
                                     + ((IUpdateResult)result).Errors.FirstOrDefault(), Array.Empty<object>()));
 

@@ -31,7 +31,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                 cached => cached._xx__x_x_x___x_xx_x___x_ == brainId);
             if (s == null)
             {
-                Log.___xxxxx_xxxxxxxx___x_x_(___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(DecodeText("±\u0098of`b=HDQX4\"n4?\0\u0005\u0004\u0016\u000B¦ëûé\u0082Ò\u0080Ê\u0090", "PV½\u008E±§»Õ"), new object[] { brainId }), 29);
+                Log.Warn(___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(DecodeText("±\u0098of`b=HDQX4\"n4?\0\u0005\u0004\u0016\u000B¦ëûé\u0082Ò\u0080Ê\u0090", "PV½\u008E±§»Õ"), new object[] { brainId }), 29);
             }
             return s;
         }
@@ -88,7 +88,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             string path = __x____x__x_xx_xxxx_xxx._x__x_xxxxx__xx_x__x___x.__xxx_xxx____xx_xx_x_x();
             if (!Directory.Exists(path))
             {
-                Log.___xxxxx_xxxxxxxx___x_x_(___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(
+                Log.Warn(___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(
                     DecodeText(
                     "XM\\\\S\u001E+#'z\u0002\u001A\n\u0017\tá«æìÔÈÜÜÝ¯ê¥°°\u0093\u008A\u009C\u008Fp*s}|GXG^b=82~\u0017\t\u0002\u000Fèúêò½ÂÂÞÜ³çªºü\u008D\u0085\u0085Øe\u007Fgfh\u0003KE\u0018",
                     "韑呾\ud38f悧\ud7efﵦ\uec50䜽"
