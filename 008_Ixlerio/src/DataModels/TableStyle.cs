@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using System.Globalization;
 using Ixlerio.FileFormats;
 
+using TableColorInfo = Ixlerio.___xxx________xx_xxx___._xxx__xxx_x____xx__xx__x;
 namespace Ixlerio.DataModels
 {
     public class TableStyle
@@ -39,11 +40,11 @@ namespace Ixlerio.DataModels
         {
             get
             {
-                return ColorHelper.ColorToString(ForegroundColor);
+                return ColorHelper.ToHex(ForegroundColor);
             }
             set
             {
-                ForegroundColor = ColorHelper.StringToColor(value);
+                ForegroundColor = ColorHelper.FromHex(value);
             }
         }
         [JsonProperty(PropertyName = "BackgroundColor")]
@@ -51,11 +52,11 @@ namespace Ixlerio.DataModels
         {
             get
             {
-                return ColorHelper.ColorToString(BackgroundColor);
+                return ColorHelper.ToHex(BackgroundColor);
             }
             set
             {
-                BackgroundColor = ColorHelper.StringToColor(value);
+                BackgroundColor = ColorHelper.FromHex(value);
             }
         }
         [JsonProperty(PropertyName = "AltBackgroundColor")]
@@ -63,11 +64,11 @@ namespace Ixlerio.DataModels
         {
             get
             {
-                return ColorHelper.ColorToString(AltBackgroundColor);
+                return ColorHelper.ToHex(AltBackgroundColor);
             }
             set
             {
-                AltBackgroundColor = ColorHelper.StringToColor(value);
+                AltBackgroundColor = ColorHelper.FromHex(value);
             }
         }
         [JsonProperty(PropertyName = "LineColor")]
@@ -75,11 +76,11 @@ namespace Ixlerio.DataModels
         {
             get
             {
-                return ColorHelper.ColorToString(LineColor);
+                return ColorHelper.ToHex(LineColor);
             }
             set
             {
-                LineColor = ColorHelper.StringToColor(value);
+                LineColor = ColorHelper.FromHex(value);
             }
         }
         [JsonProperty(PropertyName = "FirstRowForegroundColor")]
@@ -87,11 +88,11 @@ namespace Ixlerio.DataModels
         {
             get
             {
-                return ColorHelper.ColorToString(FirstRowForegroundColor);
+                return ColorHelper.ToHex(FirstRowForegroundColor);
             }
             set
             {
-                FirstRowForegroundColor = ColorHelper.StringToColor(value);
+                FirstRowForegroundColor = ColorHelper.FromHex(value);
             }
         }
         [JsonProperty(PropertyName = "FirstRowBackgroundColor")]
@@ -99,11 +100,11 @@ namespace Ixlerio.DataModels
         {
             get
             {
-                return ColorHelper.ColorToString(FirstRowBackgroundColor);
+                return ColorHelper.ToHex(FirstRowBackgroundColor);
             }
             set
             {
-                FirstRowBackgroundColor = ColorHelper.StringToColor(value);
+                FirstRowBackgroundColor = ColorHelper.FromHex(value);
             }
         }
         private static string DecodeString(string text, string key)
@@ -121,11 +122,11 @@ namespace Ixlerio.DataModels
         {
             get
             {
-                return ColorHelper.ColorToString(FirstRowLineColor);
+                return ColorHelper.ToHex(FirstRowLineColor);
             }
             set
             {
-                FirstRowLineColor = ColorHelper.StringToColor(value);
+                FirstRowLineColor = ColorHelper.FromHex(value);
             }
         }
         [JsonProperty(PropertyName = "FirstColumnForegroundColor")]
@@ -133,11 +134,11 @@ namespace Ixlerio.DataModels
         {
             get
             {
-                return ColorHelper.ColorToString(FirstColumnForegroundColor);
+                return ColorHelper.ToHex(FirstColumnForegroundColor);
             }
             set
             {
-                FirstColumnForegroundColor = ColorHelper.StringToColor(value);
+                FirstColumnForegroundColor = ColorHelper.FromHex(value);
             }
         }
         [JsonProperty(PropertyName = "FirstColumnBackgroundColor")]
@@ -145,11 +146,11 @@ namespace Ixlerio.DataModels
         {
             get
             {
-                return ColorHelper.ColorToString(FirstColumnBackgroundColor);
+                return ColorHelper.ToHex(FirstColumnBackgroundColor);
             }
             set
             {
-                FirstColumnBackgroundColor = ColorHelper.StringToColor(value);
+                FirstColumnBackgroundColor = ColorHelper.FromHex(value);
             }
         }
         [JsonProperty(PropertyName = "FirstColumnLineColor")]
@@ -157,11 +158,11 @@ namespace Ixlerio.DataModels
         {
             get
             {
-                return ColorHelper.ColorToString(FirstColumnLineColor);
+                return ColorHelper.ToHex(FirstColumnLineColor);
             }
             set
             {
-                FirstColumnLineColor = ColorHelper.StringToColor(value);
+                FirstColumnLineColor = ColorHelper.FromHex(value);
             }
         }
         public TableStyle()
@@ -210,25 +211,25 @@ namespace Ixlerio.DataModels
         public bool MatchesColors(TableColorInfo colors)
         {
             bool result = false;
-            if(ForegroundColor == colors.ForegroundColor)
+            if(ForegroundColor == colors.___xxx___x____xxx___xxx_)
             {
-                if(BackgroundColor == colors.BackgroundColor)
+                if(BackgroundColor == colors._xx_x_x_xxx_________x_xx)
                 {
-                    if(AltBackgroundColor == colors.AltBackgroundColor)
+                    if(AltBackgroundColor == colors.__________x_xxx___x_)
                     {
-                        if(LineColor == colors.LineColor)
+                        if(LineColor == colors.__x_____x_x_x_x_xxx_x__)
                         {
-                            if(FirstRowForegroundColor == colors.FirstRowForegroundColor)
+                            if(FirstRowForegroundColor == colors.__xxxxxx__x__x__xxx__x_)
                             {
-                                if(FirstRowBackgroundColor == colors.FirstRowBackgroundColor)
+                                if(FirstRowBackgroundColor == colors.__x___xx_x__xx__x_x_xx_x)
                                 {
-                                    if(FirstRowLineColor == colors.FirstRowLineColor)
+                                    if(FirstRowLineColor == colors.__xx__xx___x___xx_xxx___)
                                     {
-                                        if(FirstColumnForegroundColor == colors.FirstColumnForegroundColor)
+                                        if(FirstColumnForegroundColor == colors.__xx_x___x_xxxxx_xx__x__)
                                         {
-                                            if(FirstColumnBackgroundColor == colors.FirstColumnBackgroundColor)
+                                            if(FirstColumnBackgroundColor == colors._x_x_x__xx___xx_xx_xxx_)
                                             {
-                                                if(FirstColumnLineColor == colors.FirstColumnLineColor)
+                                                if(FirstColumnLineColor == colors._x_xxx_xx__xxxxxxx__)
                                                 {
                                                     result = true;
                                                 }

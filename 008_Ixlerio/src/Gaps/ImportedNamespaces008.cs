@@ -895,3 +895,4 @@ namespace _xxxxx_xx__x__x_xx_xx_x_ { }
 namespace _xxxxx_xx_x___x____x { }
 namespace _xxxxx_xx_x__x_x__xxxx { }
 namespace WelreLio._xx_x_C_____x__x__x___.__x__x___x__xxx_ { }
+namespace Ixlerio.FileFormats { }
