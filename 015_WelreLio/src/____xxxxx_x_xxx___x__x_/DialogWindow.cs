@@ -105,13 +105,13 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
                 EqualizeWidths(buttons.Concat(new System.Collections.Generic.List<Button> { cancelButton }));
 
-                if (WelreLio.__xx__x__x_x__xxxxxx_x_x.__x__xx____xx_xxxx__xx_x.______x__x_xx_x_x______)
+                if (WelreLio.Platform.IsWindows)
                     rightButtonBox.PackStart(cancelButton);
 
                 foreach (var button in buttons)
                     rightButtonBox.PackStart(button);
 
-                if (WelreLio.__xx__x__x_x__xxxxxx_x_x.__x__xx____xx_xxxx__xx_x._xxxx__xx______x_xx_xxx_)
+                if (WelreLio.Platform.IsMac)
                     rightButtonBox.PackStart(cancelButton);
 
                 foreach (var leftButton in leftButtons)
@@ -155,8 +155,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             else
             {
-                center = Desktop.PrimaryScreen.VisibleBounds.Center;
-                screen = Desktop.PrimaryScreen;
+                center = global::Xwt.Desktop.PrimaryScreen.VisibleBounds.Center;
+                screen = global::Xwt.Desktop.PrimaryScreen;
             }
 
             var location = new Point();

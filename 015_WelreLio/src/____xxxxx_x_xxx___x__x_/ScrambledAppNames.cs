@@ -16,6 +16,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
         public static bool ____xxxxx_____x_xxxx_ => global::WelreLio.App.IsDarkTheme;
         public static TinyIoCContainer __xxxxx_x_xxx_x____xx__ => global::WelreLio.App.Services;
         public static ImageLoader __xx_xx_xxx_xxx_x_x___x => global::WelreLio.App.Images;
+        public static global::WelreLio.DialogManager __xx_x___xx_____x___x => global::WelreLio.App.WindowManager;
     }
 
     public static class ScrambledAppServiceNames
