@@ -1,5 +1,5 @@
 // Gap: some files reach the same logger as WelreLio.Common.Logging, WelreLio.Diagnostics.Logging, WelreLio.Logging or
-// WelreLio.Sys.App (ApplicationEvents.CreateLogger, LogEvent.Create);
+// WelreLio.Sys.App (ApplicationEvents.CreateLogger, LogEvent.Create), WelreLio.Log (Log.GetLogger);
 // these names hand on to WelreLio.Sys.Logging.
 using System;
 
@@ -121,4 +121,16 @@ namespace WelreLio.Sys.App
     }
 
     public class LogEvent : WelreLio.Sys.Logging.LogMessage { }
+}
+
+namespace WelreLio.Log
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+    }
+
+    public static class Log
+    {
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+    }
 }
