@@ -18,6 +18,7 @@ using Newtonsoft.Json;
 using ReverseMarkdown;
 using WelreLio;
 using WelreLio._x_xxxx___xx_xx_xx_x_;
+using __x_xxxx___xxx__xx_xx__x = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x;
 using WelreLio.__xxx___xx_x_x____xx_;
 using Path = System.IO.Path;
 

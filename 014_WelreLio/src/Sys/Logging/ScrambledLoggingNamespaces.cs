@@ -138,6 +138,7 @@ namespace WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx
 {
     public interface ILogger : WelreLio.Sys.Logging.ILogger
     {
+        void _xxx_xx_x_xx_xxx_xxxx_x_(string message, int line = 0) => Error(message, line);
         void __xx_xx_xxxxxx_x_____xxx(string message, int line = 0) => Error(message, line);
         void _x__xxx_xx_______x_xxxx_(string message, int line = 0) => Info(message, line);
     }
@@ -199,6 +200,7 @@ namespace WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___
 {
     public interface ILogger : WelreLio.Sys.Logging.ILogger
     {
+        void ___x_____xx_x__x____xx__(string message, int line = 0) => Error(message, line);
         void _____x___x___xx_xx_xx_x_(string message, int line = 0) => Error(message, line);
         void _x__xx_x_xx__xxx_x___(string message, int line = 0) => Info(message, line);
         void _x_xxx______x_xx___x__x(string message, int line = 0) => Info(message, line);
@@ -356,6 +358,7 @@ namespace WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x
 {
     public interface ILogger : WelreLio.Sys.Logging.ILogger
     {
+        void _x__x_xx__x__xx_xx_xx___(string message, int line = 0) => Error(message, line);
         void __x___x_xxxxx_xxx___xx__(string message, int line = 0) => Error(message, line);
         void __x_x_x___x_x____x__x___(string message, int line = 0) => Info(message, line);
         void ___xx__xx__xx__xx_x_x___(string message, int line = 0) => Warn(message, line);
@@ -442,6 +445,7 @@ namespace WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_
 {
     public interface ILogger : WelreLio.Sys.Logging.ILogger
     {
+        void ___xxx__xxxx__xxx____xxx(string message, int line = 0) => Error(message, line);
         void __xx_xxxxxxxx___xxxxx_xx(string message, int line = 0) => Warn(message, line);
         void _x_x__xxx_xx_xx_xx__x_x(string message, int line = 0) => Info(message, line);
         void _xxxxx_xx__x_xx_xx__xxx_(string message, int line = 0) => Error(message, line);
@@ -463,6 +467,7 @@ namespace WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x
 {
     public interface ILogger : WelreLio.Sys.Logging.ILogger
     {
+        void _x_xxx_x_xx_xx__x__xx__(string message, int line = 0) => Write(message, line);
         void _xx_x___xx__xxx____x(string message, int line = 0) => Warn(message, line);
         void _xx_xxx_xxx__x__xx____x(string message, int line = 0) => Info(message, line);
         void _xxxx________x_x_xxxxxx_(string message, int line = 0) => Error(message, line);
