@@ -42,7 +42,8 @@ namespace WelreLio.Sys.Logging
 
         internal sealed class Logger : ILogger, WelreLio.Common.Logging.ILogger, WelreLio.Diagnostics.Logging.ILogger, WelreLio.Logging.ILogger,
             WelreLio.Sys.Logs.ILogger, WelreLio.SysV2.Diagnostics.ILogger, WelreLio.Sys.Utils.ILogger, WelreLio.Sys.App.ILogger,
-            WelreLio.Core.Logging.ILogger, WelreLio.Core.Diagnostics.ILogger, WelreLio.Log.ILogger, WelreLio.Utilities.Logging.ILogger,
+            WelreLio.Core.Logging.ILogger, WelreLio.Core.Diagnostics.ILogger, WelreLio.Log.ILogger, WelreLio.Data.Logging.ILogger, WelreLio.Shared.Logging.ILogger,
+            WelreLio.Infrastructure.Logging.ILogger, WelreLio.Sys.Log.ILogger, WelreLio.OTHER.ToolsAndExtensions.ILogger, WelreLio.Utilities.Logging.ILogger,
             WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger,
             WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger,
             WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger,

@@ -134,3 +134,78 @@ namespace WelreLio.Log
         public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
     }
 }
+
+// WelreLio.Data.Logging, WelreLio.Shared.Logging, WelreLio.Infrastructure.Logging (LogManager.GetLogger), WelreLio.Sys.Log
+// (LogFactory.GetLogger) and WelreLio.OTHER.ToolsAndExtensions (LoggerFactory.Get), with the log-line builders their files
+// name: the same logger.
+namespace WelreLio.Data.Logging
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+    }
+
+    public static class LogManager
+    {
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+    }
+
+    public class LogFormatter : WelreLio.Sys.Logging.LogMessage { }
+}
+
+namespace WelreLio.Shared.Logging
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+    }
+
+    public static class LogManager
+    {
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+    }
+
+    public class LogMessage : WelreLio.Sys.Logging.LogMessage { }
+    public class LogText : WelreLio.Sys.Logging.LogMessage { }
+    public class LogFormatter : WelreLio.Sys.Logging.LogMessage { }
+}
+
+namespace WelreLio.Infrastructure.Logging
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+    }
+
+    public static class LogManager
+    {
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+    }
+
+    public class LogMessage : WelreLio.Sys.Logging.LogMessage { }
+    public class LogText : WelreLio.Sys.Logging.LogMessage { }
+}
+
+namespace WelreLio.Sys.Log
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+    }
+
+    public static class LogFactory
+    {
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+    }
+
+    public class LogMessage : WelreLio.Sys.Logging.LogMessage { }
+    public class LogText : WelreLio.Sys.Logging.LogMessage { }
+}
+
+namespace WelreLio.OTHER.ToolsAndExtensions
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+    }
+
+    public static class LoggerFactory
+    {
+        public static ILogger Get(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+    }
+}
