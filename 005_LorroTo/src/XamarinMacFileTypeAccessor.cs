@@ -21,7 +21,7 @@ namespace LorroTo
         {
         }
 
-        public List<_xx_x________xxx_xx_x__x> __x__x_xx____xx__xxx_x()
+        public List<_xx_x________xxx_xx_x__x> GetFileTypes()
         {
             try
             {

@@ -17,7 +17,7 @@ namespace LorroTo {
     private static readonly ILogger Log = ____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(DecodeString("'\u0012äÊý÷ôÊæÓÚî\u0081§¹¹·\u0093\u0081\u009DAdmpoPEC", "ß\u009E´@kI\nÍ¶\u009B"));
     private static readonly string TypePrefix = DecodeString("", "ãÂø£t\u0083Ð°\u000Fê\u000Fâk\nJ");
 
-    public List<____x___xx__xxx___x_x___> _x_xx__xxx_xx__x_x__x() {
+    public List<____x___xx__xxx___x_x___> GetFileTypes() {
       try {
         return ReadFileTypes();
       }

@@ -25,6 +25,7 @@ namespace WelreLio.Logic.StartOption { }
 namespace WelreLio.Logic.Values { }
 namespace WelreLio.Notes { }
 namespace WelreLio.Notes.Interactions { }
+namespace WelreLio.Platform { }
 namespace WelreLio.Rendering.Images { }
 namespace WelreLio.Source.AppSpecific { }
 namespace WelreLio.Source.Os.AppSpecific { }

@@ -32,5 +32,21 @@ namespace WelreLio.Testing
 
 namespace WelreLio.Design
 {
-    public class FileType { }
+    // One file type the platform's accessor lists (005 MacFileTypeAccessor.cs, 006 WindowsFileTypeAccessor.cs build it as
+    // (extension, description, icon, path)); the attachment lists read Extension, Name, Icon (set late) and Path.
+    public class FileType
+    {
+        public FileType(string extension, string name, global::Xwt.Drawing.Image icon, string path)
+        {
+            Extension = extension;
+            Name = name;
+            Icon = icon;
+            Path = path;
+        }
+
+        public string Extension { get; }
+        public string Name { get; }
+        public global::Xwt.Drawing.Image Icon { get; set; }
+        public string Path { get; }
+    }
 }
