@@ -16,7 +16,7 @@ using LogManager = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x
 using LogText = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.___x__x__xx___x_xx__xx_;
 using Notification = WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x;
 using NotificationPriority = WelreLio._x__x__xx_______xxxxx__x.__xx____x_xxxx__x_xxx___;
-using Platform = WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__;
+using Platform = WelreLio._x__x__xx_______xxxxx__x.ClientInfo;
 using PresetFiles = WelreLio._x__x__xx_______xxxxx__x.___xxx_x__xx_xx___x_x_.___xxx_x_xxxxx_xx_x___xx;
 using SettingEntry = WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_._____x_xxx_x_xxxx_x_x__x;
 
@@ -674,7 +674,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         {
             OpenFileDialog openDialog = new OpenFileDialog(Localization.GetText(Encrypt("¸\u0095ph|aXJK]WXh\u001E17\u0007\n\u00041\u0017éé×óÀÄÀÑé\u00AD¿¾¼", "Fµ\u000Eç2¶9\u0088n"), 0, false));
 
-            string pattern = Platform.IsMac
+            string pattern = Platform.IsMacOS
                 ? PresetFiles._x_xx_x_x_xxx__xxxxx__x_.Substring(1)
                 : Encrypt("¹", "") + PresetFiles._x_xx_x_x_xxx__xxxxx__x_;
 
@@ -801,7 +801,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             FileDialogFilter filter;
 
-            if (Platform.IsMac)
+            if (Platform.IsMacOS)
             {
                 filter = new FileDialogFilter(Encrypt("IjoryP", "/<â±è\u008D\tQ+Dí"),
                                               Encrypt("1\u0012\u000E", "\u0087\u0005Ã\u000Bv/\t>"),
@@ -872,7 +872,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             bl.MarginBottom = 0;
             bl.MarginRight = 0;
             bl.HeightRequest = formMode == FormMode.Compact
-                                   ? Platform.IsMac ? 220 : 190
+                                   ? Platform.IsMacOS ? 220 : 190
                                    : 270;
             baseBox.PackStart(bl);
 
@@ -902,7 +902,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             HBox buttonBox = new HBox();
             buttonBox.MarginLeft = 8;
             buttonBox.MarginRight = 8;
-            if (Platform._xxx_x__x____xxxx______x)
+            if (Platform.IsWindows)
             {
                 buttonBox.Margin = 15;
             }
@@ -978,7 +978,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                                    MarginBottom = 1,
                                    MarginLeft = 1,
                                    MarginRight = 1,
-                                   Spacing = Platform.IsMac ? 3 : 6
+                                   Spacing = Platform.IsMacOS ? 3 : 6
                                };
 
             optionsFrame = new VBox()
@@ -1116,7 +1116,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             double x = chosenClientArea.X + 20;
 
             double y = chosenClientArea.Bottom - Height - 20 -
-                       (Platform.IsMac ? 80 : 50);
+                       (Platform.IsMacOS ? 80 : 50);
 
             Location = new Point(x, y);
         }
@@ -1222,7 +1222,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
                 rowFrame.ButtonReleased += CreateColorClickHandler(colorBox, key);
 
-                if (Platform.IsMac)
+                if (Platform.IsMacOS)
                 {
                     colorBox.ButtonReleased += CreateColorClickHandler(colorBox, key);
                     keyLabel.ButtonReleased += CreateColorClickHandler(colorBox, key);

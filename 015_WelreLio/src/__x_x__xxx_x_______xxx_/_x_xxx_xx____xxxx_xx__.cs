@@ -1,6 +1,6 @@
 using System;
 using WelreLio.__x_x__xxx_x_______xxx_.__x__x_x_xxx__x__xx_xx__;
-using WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__;
+using static WelreLio._x__x__xx_______xxxxx__x.ClientInfo;
 using static WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____;
 using WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x___x;
 
