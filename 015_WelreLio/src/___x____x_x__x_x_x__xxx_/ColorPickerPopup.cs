@@ -1,7 +1,7 @@
 using System;
 using Xwt;
 using Xwt.Drawing;
-using BrainColor = WelreLio.__xxxxx___xx____x__xx__._____xx_x_x__xx__xx_x;
+// using BrainColor = WelreLio.__xxxxx___xx____x__xx__._____xx_x_x__xx__xx_x; (joined: the global alias BrainColor names the built WelreLio.Graphics.ArgbColor)
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
