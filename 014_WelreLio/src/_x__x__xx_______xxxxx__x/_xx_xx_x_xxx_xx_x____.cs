@@ -39,7 +39,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
         /// <summary>
         /// Load language files for translation
         /// </summary>
-        public static void _xx_xxxx__x_xx_xx_xx__xx(_xxx_x__xxx________xxx_x settings,
+        public static void _xx_xxxx__x_xx_xx_xx__xx(ClientInfo settings,
             WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x._x_x___x__x_xx__x__x_ paths,
             string language)
         {
@@ -49,7 +49,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
 
             if (__xx_x_xx___xx__x_x_x_.Count < 2)
                 FindLanguages(
-                    settings._xx__xxxxxxxx_x_x___xxx_);
+                    settings.IsMobile);
 
             var selectedLanguage =
                 WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_._x__x_xx__xxx_x_xxxxx_x(language,
@@ -117,7 +117,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
             __xx_x_xx___xx__x_x_x_.AddRange(languages);
         }
 
-        private static void ExtractLanguageFile(_xxx_x__xxx________xxx_x settings,
+        private static void ExtractLanguageFile(ClientInfo settings,
             WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x._x_x___x__x_xx__x__x_ paths, string language)
         {
             string languageFileName =
@@ -141,7 +141,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
                     languageResource.CopyTo(target);
                 }
 
-                if (settings._xx__xxxxxxxx_x_x___xxx_)
+                if (settings.IsMobile)
                     using (Stream extraResource = assembly.GetManifestResourceStream(
                                Unscramble("sFP~1+86q%\u0002\u0006\u001E¬ÛõäñÐÞÐß²æ", "") +
                                extraFileName))
@@ -152,7 +152,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
         }
 
         private static Dictionary<string, string[]> ReadTexts(
-            _xxx_x__xxx________xxx_x settings, string filePath)
+            ClientInfo settings, string filePath)
         {
             var texts = new Dictionary<string, string[]>();
             string[] lines = File.ReadAllLines(filePath);
@@ -174,7 +174,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
 
                         // À l'exclusion de Windows, qui utilise _ en standard, remplacer dans tous les autres OS
                         // les _ utilisés pour déterminer les résultats de pluriels par des remplacants adequats pour chaque OS
-                        if (settings._x____x___xx__xx_xx_x_x != WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____.Windows)
+                        if (settings.Platform != WelreLio.Core.Model.ClientPlatform.Windows)
                             for (var fieldIndex = 1;
                                  fieldIndex < fields.Length;
                                  fieldIndex++)
