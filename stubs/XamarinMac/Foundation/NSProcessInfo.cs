@@ -1,11 +1,8 @@
 // Stand-in for Xamarin.Mac's Foundation.NSProcessInfo, NSFileManager, NSUserDefaults and NSBundle: they answer from this machine
-// (its operating system, file systems, the process's files); user defaults are kept for the run. Bundles are the folders
-// at the given paths, their Info.plist read as an XML property list.
+// (its operating system, file systems, the process's files); user defaults are kept for the run.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Xml.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 
@@ -54,51 +51,9 @@ namespace Foundation
 		public ulong FreeSize { get; internal set; }
 	}
 
-	public enum NSSearchPathDirectory : ulong
-	{
-		ApplicationDirectory = 1,
-	}
-
-	[Flags]
-	public enum NSSearchPathDomain : ulong
-	{
-		User = 1,
-		Local = 2,
-		Network = 4,
-		System = 8,
-		All = 0x0ffff,
-	}
-
 	public class NSFileManager : NSObject
 	{
 		public static NSFileManager DefaultManager { get; } = new NSFileManager ();
-
-		// The application folders of the domains, where macOS keeps them (whether or not this machine has them).
-		public NSUrl[] GetUrls (NSSearchPathDirectory directory, NSSearchPathDomain domains)
-		{
-			var folders = new List<string> ();
-			if (domains.HasFlag (NSSearchPathDomain.User))
-				folders.Add (Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.UserProfile), "Applications"));
-			if (domains.HasFlag (NSSearchPathDomain.Local))
-				folders.Add ("/Applications");
-			if (domains.HasFlag (NSSearchPathDomain.Network))
-				folders.Add ("/Network/Applications");
-			if (domains.HasFlag (NSSearchPathDomain.System))
-				folders.Add ("/System/Applications");
-			return folders.Select (folder => new NSUrl (folder, true)).ToArray ();
-		}
-
-		// The names of the folder's entries; null and an error when the folder cannot be read.
-		public string[] GetDirectoryContent (string path, out NSError error)
-		{
-			error = null;
-			try {
-				return Directory.GetFileSystemEntries (path).Select (Path.GetFileName).ToArray ();
-			} catch (Exception) {
-				error = new NSError (new NSString ("NSCocoaErrorDomain"), 260);
-				return null;
-			}
-		}
 
 		public NSFileSystemAttributes GetFileSystemAttributes (string path)
 		{
@@ -131,49 +86,12 @@ namespace Foundation
 	public class NSBundle : NSObject
 	{
 		readonly Assembly assembly;
-		readonly string path;
 
 		NSBundle (Assembly assembly) { this.assembly = assembly; }
-		NSBundle (string path) { this.path = path; }
 
 		public static NSBundle MainBundle { get; } = new NSBundle (Assembly.GetEntryAssembly ());
 
-		public string BundlePath => path ?? AppContext.BaseDirectory.TrimEnd (Path.DirectorySeparatorChar);
-		public string BundleIdentifier => path != null ? (InfoDictionary ["CFBundleIdentifier"] as NSString)?.ToString () : assembly?.GetName ().Name;
-
-		public static NSBundle FromPath (string path) => Directory.Exists (path) ? new NSBundle (path) : null;
-
-		// Only the bundles this process knows: the main one.
-		public static NSBundle FromIdentifier (string identifier) => MainBundle.BundleIdentifier == identifier ? MainBundle : null;
-
-		public NSDictionary InfoDictionary {
-			get {
-				var plist = new[] { Path.Combine (BundlePath, "Contents", "Info.plist"), Path.Combine (BundlePath, "Info.plist") }.FirstOrDefault (File.Exists);
-				var root = plist != null ? XDocument.Load (plist).Root?.Elements ().FirstOrDefault () : null;
-				return root != null ? FromPropertyList (root) as NSDictionary ?? new NSDictionary () : new NSDictionary ();
-			}
-		}
-
-		static NSObject FromPropertyList (XElement element)
-		{
-			switch (element.Name.LocalName) {
-			case "dict":
-				var dictionary = new NSMutableDictionary ();
-				var children = element.Elements ().ToList ();
-				for (int i = 0; i + 1 < children.Count; i += 2)
-					dictionary.Add (new NSString (children [i].Value), FromPropertyList (children [i + 1]));
-				return dictionary;
-			case "array":
-				return new NSArray (element.Elements ().Select (FromPropertyList));
-			default:
-				return new NSString (element.Value);
-			}
-		}
-
-		public static string PathForResourceAbsolute (string name, string ofType, string bundlePath)
-		{
-			var file = string.IsNullOrEmpty (ofType) ? name : name + "." + ofType.TrimStart ('.');
-			return new[] { Path.Combine (bundlePath, "Contents", "Resources", file), Path.Combine (bundlePath, file) }.FirstOrDefault (File.Exists);
-		}
+		public string BundlePath => AppContext.BaseDirectory.TrimEnd (Path.DirectorySeparatorChar);
+		public string BundleIdentifier => assembly?.GetName ().Name;
 	}
 }
