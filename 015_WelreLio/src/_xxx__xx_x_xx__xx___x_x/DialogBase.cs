@@ -142,7 +142,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                                                        AcceptButton
                                                    }));
 
-                if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___)
+                if (WelreLio.Common.ClientInfo.IsWindows)
                 {
                     rightBox.PackStart(AcceptButton);
                 }
@@ -152,7 +152,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                     rightBox.PackStart(button);
                 }
 
-                if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+                if (WelreLio.Common.ClientInfo.IsMacOS)
                 {
                     rightBox.PackStart(AcceptButton);
                 }

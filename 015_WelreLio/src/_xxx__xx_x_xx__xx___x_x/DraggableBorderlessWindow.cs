@@ -28,7 +28,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		protected override void Dispose(bool disposing)
 		{
 			base.Dispose(disposing);
-			if (!WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+			if (!WelreLio.Common.ClientInfo.IsMacOS)
 			{
 				foreach (Widget item in _dragHandles)
 				{
@@ -51,7 +51,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		private void AttachEvents()
 		{
 			base.Shown += OnShown;
-			if (!WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+			if (!WelreLio.Common.ClientInfo.IsMacOS)
 			{
 				foreach (Widget item in _dragHandles)
 				{
@@ -113,12 +113,12 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			bounds.Y += 0.5;
 			bounds.Width -= 1.0;
 			bounds.Height -= 1.0;
-			_x__xxx_xxx_x_x_x__x._xx__x_xxxxx__xxx___x(context, bounds, WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ ? 5f : 0f, Xwt.Drawing.Colors.Transparent, _xx_xxx__x___x_x_____x._xx___x_x_xxxxx__x_xxxxx.____x_xx_x_xx____x_xx);
+			_x__xxx_xxx_x_x_x__x._xx__x_xxxxx__xxx___x(context, bounds, WelreLio.Common.ClientInfo.IsMacOS ? 5f : 0f, Xwt.Drawing.Colors.Transparent, _xx_xxx__x___x_x_____x._xx___x_x_xxxxx__x_xxxxx.____x_xx_x_xx____x_xx);
 		}
 
 		private void OnShown(object sender, EventArgs e)
 		{
-			if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+			if (WelreLio.Common.ClientInfo.IsMacOS)
 			{
 				___xx__xx__xx___xxx_x_x._x___xxxxx___xx_x_xx_xxx._x_x_xxx__xxx__xx__xx__x(this);
 				foreach (Widget item in _dragHandles)

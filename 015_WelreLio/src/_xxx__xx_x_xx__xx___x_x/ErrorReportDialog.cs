@@ -32,7 +32,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		internal ErrorReportDialog(bool singleButton, Guid reportId)
 		{
 			Xwt.Box mainBox = new Xwt.VBox {
-                Spacing = (double)(_xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___ ? 5 : 0)
+                Spacing = (double)(WelreLio.Common.ClientInfo.IsWindows ? 5 : 0)
 			};
 			this._introLabel = new _x_xx__xx_x__xxx_xx_x_x {
                 Wrap = Xwt.WrapMode.Word,
@@ -67,7 +67,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			};
 			this._reportIdLabel = new _x_xx__xx_x__xxx_xx_x_x (reportId.ToString ());
 			this._copyButton = new __x_xx___xx_x___x__x_xx_ (WelreLio.___xx_xxx_________xx_x__.Localization.GetText (DecodeString ("QiPFB\u0019}*<*", ""), 0, false)) {
-                MarginTop = (double)(_xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ ? 4 : 0)
+                MarginTop = (double)(WelreLio.Common.ClientInfo.IsMacOS ? 4 : 0)
 			};
 			this._copyButton.Clicked += delegate(object sender, EventArgs e)
 			{

@@ -75,7 +75,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			BuildLayout(location);
 		}
 
-		private static readonly int PopupGap = (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ ? 5 : 10);
+		private static readonly int PopupGap = (WelreLio.Common.ClientInfo.IsMacOS ? 5 : 10);
 
 		private static readonly string DefaultContextText = string.Concat(Decode("r*>67A\u0001\u001F\u0005\u0008é«ööÌÈÜ\u0095Ïª¾ñ¹²\u0083\u0099ØÛ`e\u007FkzEYQO7;p6:\u000C\u001C\u001A\tâááñ½ÁÇÛÍìç½°¸Ã\u008E\u009EØen{fqLN\u0011LZ+=;)B\0\u001E\u0014\u0017áå÷ïÏÜ\u008FÃÉä§³»\u008F\u0095\u008BÕ\u0099p+vvLH\\P\u001C.+66>F\u000C\u0018\u0012óüñ¹¾", ""), Decode("\u001D\u000F\u000B\u0001\u0007\\ðïõ¸éÏÛÑÉ°¨ð¾®\u0096\u0099\u009EÚl|~t>D@ZK4-;v?\r\t\u0017\u0017äòãµùÍÃÜ\u0096\u009F\u008F£ô¶\u0083\u009A\u0083\u0096ÞrhykM[\u0010Y[&l5?\u0014\u000F\u0006\u0017\tª«ÜìÎÄ\u008EÔÐª»¤½«Æ\u008F\u009D\u0099fdumr\u0006HZR/i66=\u000C\0\u001A\tèû¯ñïÅÝÛÝ¡éî\u009Bµ\u0090\u0086Ñ\u0096uim5qJ\nXHL3 t=\u0003\u001C\u0013\u001E\u001Cðÿ³ìÈÜÎÓ\u009D¥§»¨\u0095\u0082\u009AÕ\u0092ah2lLKOX_,8!=-H", "GNG|æ>÷¨\u00136\u0089V:ÜÌ5Ï"));
 
@@ -311,7 +311,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				bounds.Y += 12.0;
 			}
 			bounds.Height -= 12.0;
-			_x__xxx_xxx_x_x_x__x._xx__x_xxxxx__xxx___x(context, bounds, WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ ? 5f : 0f, __x_____x_x_xxx__x_x_x_.____xx_x____x___x_xxxx__, _arrowPosition);
+			_x__xxx_xxx_x_x_x__x._xx__x_xxxxx__xxx___x(context, bounds, WelreLio.Common.ClientInfo.IsMacOS ? 5f : 0f, __x_____x_x_xxx__x_x_x_.____xx_x____x___x_xxxx__, _arrowPosition);
 		}
 
 		private static string Decode(string encoded, string key)

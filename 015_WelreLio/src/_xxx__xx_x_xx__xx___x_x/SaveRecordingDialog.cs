@@ -179,7 +179,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             {
                 Text = _filePath
             };
-            if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+            if (WelreLio.Common.ClientInfo.IsMacOS)
             {
                 _pathEntry.MarginTop = 5;
                 _pathEntry.MarginBottom = 7;
@@ -194,7 +194,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                                                                                              "\u0095ÕÌUâ`&'ß\u0099í"), 0, false));
             _browseButton.Clicked += OnBrowseClicked;
 #pragma warning disable 618
-            if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+            if (WelreLio.Common.ClientInfo.IsMacOS)
             {
                 _browseButton.MarginTop = 1;
             }
@@ -210,7 +210,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 (WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeText("ÔþÿÉÃÔ\u0094\u0084°¿¹¯\u0090Å°\u0098bczf", ""), 0, false));
 #pragma warning restore 618
 
-            if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+            if (WelreLio.Common.ClientInfo.IsMacOS)
             {
                 buttonBox.PackEnd(_saveButton);
                 buttonBox.PackEnd(cancelButton);

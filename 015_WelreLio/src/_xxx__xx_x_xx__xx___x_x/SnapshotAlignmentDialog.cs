@@ -33,7 +33,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             _x_xx__x___x_x__x__x__x_(___xx_xxx_________xx_x__.Localization.GetText(Unscramble("Ó÷ÄÀÜÝï\u009Fª´\u008E\u0081\u008A\u0080\u009AiLfwqKL\u001Cj%&<64", "½ù\u009FÀ<ü\u00E9"), 0, false), Search);
             _xx__xxx___xxxx__x_x____(___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "Öéë¤%Ûªí¼"), 0, false), () => { Close(); });
             editButton = new __x_xx___xx_x___x__x_xx_(___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", "!g\u0088,(#"), 0, false));
-            if (_xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___) { FitButtonWidth(editButton); }
+            if (WelreLio.Common.ClientInfo.IsWindows) { FitButtonWidth(editButton); }
             editButton.Clicked += (sender, e) => { EditProviders(); };
             providerBox = new HBox();
             providerLabel = new _x_xx__xx_x__xxx_xx_x_x(___xx_xxx_________xx_x__.Localization.GetText(Unscramble("©\u009D\u009Aoev6HCOg^#;3?\u001A\u000C\r\u001F\u0015æ¦ÜóüÖÈÚü®\u00A0§»¹", "\u0099\u0081Þó\"_S"), 0, false));

@@ -115,7 +115,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             };
 
             BuildInfoLabels();
-            if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___)
+            if (WelreLio.Common.ClientInfo.IsWindows)
             {
                 _skiaTestWidget =
                     ___xx__xx__xx___xxx_x_x._x___xxxxx___xx_x_xx_xxx.__xx_xx__x__xx_x__xx_xxx(this, out _skiaTestView);

@@ -563,7 +563,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
         {
             get
             {
-                bool unavailable = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___;
+                bool unavailable = WelreLio.Common.ClientInfo.IsWindows;
                 bool result;
                 if (unavailable)
                 {

@@ -72,7 +72,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                     __xxx_x___xxx_x____x__x_.Text = _xxx_x_x_x___x__xxx_xx.___x_xxx_x_xx__x__x_x;
                 __xxx_x___xxx_x____x__x_.MarginLeft = _x___xx___x_xx_xxxxx__x_ * 16;
 
-                if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+                if (WelreLio.Common.ClientInfo.IsMacOS)
                     __xxx_x___xxx_x____x__x_.ButtonPressed += __x___x___xx_xx______x;
 
                 PackStart(__xxx_x___xxx_x____x__x_);

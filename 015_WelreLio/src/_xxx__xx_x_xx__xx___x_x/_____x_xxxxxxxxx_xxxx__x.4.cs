@@ -55,7 +55,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 menuButton._xx__xx__xx_xx_x___xx___ += (sender, e) =>
                 {
                     var menu = _xxx__x_xx__x_x_x__xx_x_._x_x_xxx____xx__x__x_x_x(menuButton);
-                    if (_xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___)
+                    if (WelreLio.Common.ClientInfo.IsWindows)
                     {
                         menuButton._xxx__xx__x_x_xx____x__x = true;
                         menu.Closed += (menuSender, menuArgs) =>

@@ -16,12 +16,12 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             //Main tab header
 
-            var HeaderBox = new HBox { MarginLeft = 5, MarginRight = 5, MarginTop = _xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ ? 0 : 5, MarginBottom = _xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ ? 0 : 5 };
+            var HeaderBox = new HBox { MarginLeft = 5, MarginRight = 5, MarginTop = WelreLio.Common.ClientInfo.IsMacOS ? 0 : 5, MarginBottom = WelreLio.Common.ClientInfo.IsMacOS ? 0 : 5 };
 
             this.PackStart(HeaderBox);
 
 
-            var HeaderIconsBox = new VBox() { Spacing = _xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ ? 0 : 5 };
+            var HeaderIconsBox = new VBox() { Spacing = WelreLio.Common.ClientInfo.IsMacOS ? 0 : 5 };
 
             HeaderBox.PackStart(HeaderIconsBox, true);
 
@@ -33,7 +33,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             HeaderButtons1Box.PackStart(labelPin);
 
             _x_xx_x_xxx_x_xxxxx__x_x = new ___xxxx__x___xx__x__x___();
-            if(_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__){
+            if(WelreLio.Common.ClientInfo.IsMacOS){
                 _x_xx_x_xxx_x_xxxxx__x_x.MarginLeft = 8;
             }
 
@@ -97,7 +97,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             _x___xxxx__x__x_xx_____.PackStart(labelSearchDB);
 
             ____x____xx__x_xxxxx___ = new ___xxxx__x___xx__x__x___();
-            if(_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__){
+            if(WelreLio.Common.ClientInfo.IsMacOS){
                 ____x____xx__x_xxxxx___.MarginLeft = 4;
             }
             ____x____xx__x_xxxxx___.Items.Add(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx_x_x__x_x__x__x____("¹\u0097\u0089nz{8\\P_SZ(*+;(\u0010D8\u0016\u000BãÿúúÎ", "ûÂn¾\u0013`BD/?"), 0, false));
@@ -135,7 +135,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             };
             _____xxxxx______________.Changed += (sender, e) => _xx__xx_xxx__x__xx____xx = _____xxxxx______________.Text;
 
-            if(_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+            if(WelreLio.Common.ClientInfo.IsMacOS)
             {
                 _____xxxxx______________.MarginLeft = 7;
                 _____xxxxx______________.MarginRight = 7;
@@ -164,7 +164,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             };
             _xx___xxxx_x_x_x__x_xx__.Changed += (sender, e) => _x___xxxx_xx_x___x_xx = _xx___xxxx_x_x_x__x_xx__.Text;
 
-            if(_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+            if(WelreLio.Common.ClientInfo.IsMacOS)
             {
                 _xx___xxxx_x_x_x__x_xx__.MarginLeft = 7;
                 _xx___xxxx_x_x_x__x_xx__.MarginRight = 7;
@@ -206,7 +206,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             };
             ___xxxxx_xxxxxxx_x___x.Changed += (sender, e) => _xxxxx_x_x__x___xx___xx_ = ___xxxxx_xxxxxxx_x___x.Text;
 
-            if(_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+            if(WelreLio.Common.ClientInfo.IsMacOS)
             {
                 ___xxxxx_xxxxxxx_x___x.MarginLeft = 7;
                 ___xxxxx_xxxxxxx_x___x.MarginRight = 7;
@@ -236,7 +236,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 WidthRequest = 64
             };
 
-            if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+            if (WelreLio.Common.ClientInfo.IsMacOS)
             {
                 _x_xx___x__x_xxx___x_.MarginLeft = 4;
                 _x_xx___x__x_xxx___x_.MarginRight = 4;
@@ -257,7 +257,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             HeaderButtons1Box = new HBox();
             ___xx__x_xxxx_xxxxxxx_x = new ___xxxx__x___xx__x__x___();
 
-            if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+            if (WelreLio.Common.ClientInfo.IsMacOS)
             {
                 ___xx__x_xxxx_xxxxxxx_x.MarginLeft = 4;
             }
@@ -278,7 +278,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             var tagNavigatorBtn = new _xx_xxxx__xx_x____x__xx(_xxx_x_x__x_x__x__x____("m(\"\u000C'=\n\u0004_<\u001AõæàôÒ\u0087ùÚß¢©\u00A0ô£\u009A\u0080\u0081\u008E`~GuNDMWOj\u001975\u000F\u0006\n[\u000Cíí", ""), null) { _xxx__xx__x_x_xx____x__x = false, MarginLeft = 5, VerticalPlacement = WidgetPlacement.Center, MinWidth = 24, MinHeight = 24 };
 
-            if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+            if (WelreLio.Common.ClientInfo.IsMacOS)
             {
                 tagNavigatorBtn.MarginTop = 4;
                 tagNavigatorBtn.MarginBottom = 4;
@@ -289,7 +289,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             __x_x__x_xx_xxxxxx_x_x_x = new _xx_xxxx__xx_x____x__xx(_xxx_x_x__x_x__x__x____("\u00036\0.\u0001\u001Bèæ¡Òø×ÀÆÖ°é\u0087¸½\u0084\u008F\u0082ÖChcx}MNsMK2\":u\u0003\n\u0004\u001E\u0011ëÿ½êÏÏ", "5¶\naW\"GN\u000C"), null) { _xxx__xx__x_x_xx____x__x = false, VerticalPlacement = WidgetPlacement.Center, MinWidth = 24, MinHeight = 24, __xxx__xxxxx_x___xxxx___ = true };
 
-            if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+            if (WelreLio.Common.ClientInfo.IsMacOS)
             {
                 __x_x__x_xx_xxxxxx_x_x_x.MarginTop = 4;
                 __x_x__x_xx_xxxxxx_x_x_x.MarginBottom = 4;
@@ -298,7 +298,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             __x_x__x_xx_xxxxxx_x_x_x._xx__xx__xx_xx_x___xx___ += (sender, e) => 
             {
                 var menu = _xxx__x_xx__x_x_x__xx_x_.__________xxx_x_xx_x_(__x_x__x_xx_xxxxxx_x_x_x);
-                if (_xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___)
+                if (WelreLio.Common.ClientInfo.IsWindows)
                 {
                     __x_x__x_xx_xxxxxx_x_x_x._xxx__xx__x_x_xx____x__x = true;
                     menu.Closed += (closedSender, closedArgs) => __x_x__x_xx_xxxxxx_x_x_x._xxx__xx__x_x_xx____x__x = false;

@@ -105,8 +105,8 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
         void BuildLayout()
         {
-            Height = (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___ ? 424 : 432) + 20;
-            Width = (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___ ? 590 : 570) + 20;
+            Height = (WelreLio.Common.ClientInfo.IsWindows ? 424 : 432) + 20;
+            Width = (WelreLio.Common.ClientInfo.IsWindows ? 590 : 570) + 20;
 
             cellSize = thumbnailSize + thumbnailPadding * 2;
 
@@ -151,7 +151,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             folderList = new _xxxxxx_____x__x_____xxx()
             {
                 ExpandVertical = true,
-                HeightRequest = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___ ? 315 : 315
+                HeightRequest = WelreLio.Common.ClientInfo.IsWindows ? 315 : 315
             };
             sidePanel.PackStart(folderList);
 

@@ -16,7 +16,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
     public partial class ___xx__xx__xx___xxx_x_x
     {
         private static readonly ILogger _xx_x_x__x__x_xx____x_xx = _xx_x_xxx_xxxx__x_xx_.___xx_xx_xx_x_x_xx_xxx__(__xxxx___xx_x_x_xxxxxxx("@sGkBVW+b\u0017?\u0012\u0003\u001B\u0019\rªÉàøÉÉêÐÏ¨¾¾¨", "?\u008F¤\u00A0\u001A¦Ëîk"));
-        private static readonly int _xx_xx___xxxxxx_x___x__ = _xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___ ? 50 : 100;
+        private static readonly int _xx_xx___xxxxxx_x___x__ = WelreLio.Common.ClientInfo.IsWindows ? 50 : 100;
         static Version ___x______x__x_x_xxx__ = new Version(10, 0, 56, 0);
         public static readonly string _____x__xxxx_xx_xxx__xxx = __xxxx___xx_x_x_xxxxxxx("9);=MµԓҐӟҎԕәӑԗӓҡաэӝԓӛӅӻԭ԰Ӳӓӱ.1', );.+.1#,6#);#)$,8!?-1!7", "\u07f4ǷʸʼϺȨȭϮӺɬȴȴӾڸӤסڸϻܻעץӿٷ=>'\"!='\u001c3##&$&.&1'$.~&4!&~6&.!6,0\"#)9~9");
         private static readonly DateTime __x__xx__xxx_x_xxxxx___x = DateTime.MaxValue;
@@ -157,7 +157,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 isNew = markAsNew;
             }
             _x_xxx___x___x__xx__xxx_ window = new _x_xxx___x___x__xx__xxx_(brainInfo);
-            if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+            if (WelreLio.Common.ClientInfo.IsMacOS)
             {
                 Menu menu = _xxx__x_xx__x_x_x__xx_x_._xx___xx__xxxx_x_xxx(null);
                 window.MainMenu = menu;

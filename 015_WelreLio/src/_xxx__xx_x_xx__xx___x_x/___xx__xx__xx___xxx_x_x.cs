@@ -153,7 +153,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			get;
 			private set;
 		}
-		public static WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x Product
+		public static WelreLio.Common.ClientInfo Product
 		{
 			get;
 			private set;
@@ -390,7 +390,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				___xx__xx__xx___xxx_x_x.ExtractArchive(Paths._x_x___xx_x_x_x__x_xxxx(), Path.Combine(directoryName, ___xx__xx__xx___xxx_x_x.DecodeString("\u001D!3\0\u00018\u001B\u0010èþºáËÙ", "")));
 				___xx__xx__xx___xxx_x_x.ExtractArchive(Paths.__xx__xx_x__x__x_x_xx_x(), Path.Combine(directoryName, ___xx__xx__xx___xxx_x_x.DecodeString("", "")));
 				___xx__xx__xx___xxx_x_x.ExtractArchive(Paths._xx___x__x__x_xx__xx__(), Path.Combine(directoryName, ___xx__xx__xx___xxx_x_x.DecodeString("", "évÁ2×")));
-				if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+				if (WelreLio.Common.ClientInfo.IsMacOS)
 				{
 					___xx__xx__xx___xxx_x_x.ExtractArchive(Paths._xx___x______xxx__xx__xx(), Path.Combine(directoryName, ___xx__xx__xx___xxx_x_x.DecodeString("", "Á\u007F\u009Eáâs")));
 				}

@@ -7,7 +7,7 @@ using WelreLio._x_xx_xx___xx_xx_xxxxx_._xx___xxxxx_;
 using Xwt;
 using Xwt.Drawing;
 // using Localizer = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_xx_xxxx_x_x_xx___x_x; (joined: the global alias Localizer names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
-using PlatformInfo = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x;
+using PlatformInfo = WelreLio.Common.ClientInfo;
 using ModeOption = WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.___xx___xx_xxxxx_x_xx___;
 using SkinEntry = WelreLio._x_____x_xxxxxx__xx___x.____xx_x_x_xxx_x_x______._xxxx__xxx____xx___xxx_x;
 using PageLayoutOption = WelreLio._x_____x_xxxxxx__xx___x.____xx_x___xx_x__xxx___x;
@@ -64,7 +64,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 __x__xx____x__x_x___x_x_.__xxxxx__xx__x___xx_xx_x,
                 _x_xxxxx_x_x_____x__x__x("5\u0014\u000B\u00075íþôêùÇÎÑ", ""),
                 _x_xxxxx_x_x_____x__x__x("ò×Ò¶¬·¯µ\u0080\u009E\u0093\u0091qY}oNL", ""), 0);
-            _xxxxxxxx___xxx_xx__x___(page, ___xx___xx___xx_x___xx, PlatformInfo._xxxx__xx__xxx_xx_xx___);
+            _xxxxxxxx___xxx_xx__x___(page, ___xx___xx___xx_x___xx, PlatformInfo.IsWindows);
 
             _xxx_x__x____xx___xxxxxx = _x_xx_xx_x__xxxxx___x_xx();
             if (___xx__xx__xx___xxx_x_x._x___xxxxx___xx_x_xx_xxx._x_x__xx_____x__xx___xx_())
@@ -261,7 +261,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 __x__xx____x__x_x___x_x_.__xxxxx__xx__x___xx_xx_x,
                 _x_xxxxx_x_x_____x__x__x("", ""),
                 _x_xxxxx_x_x_____x__x__x("JUHwW'(\"\u0003'\u0015\t'\u0015ÓíáòøÖÿ×Á´", "ØG¿?ªæÎ¥Ö="), 0);
-            _xxxxxxxx___xxx_xx__x___(page, _x_xxxx_x__xxxx_x_xxx_, PlatformInfo._xxxx__xx__xxx_xx_xx___);
+            _xxxxxxxx___xxx_xx__x___(page, _x_xxxx_x__xxxx_x_xxx_, PlatformInfo.IsWindows);
 
             _______xx_x___x_x___(page,
                 _x_xxxxx_x_x_____x__x__x("!\u0005\u0012\u0016îï¡ÆïÁÍ×Ë¥©\u00AD°¯Í¦\u0098\u0096kt", "ºKÒ\u008C¨\"\u000BÓë\u0095L"), false);
@@ -450,7 +450,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 __x__xx____x__x_x___x_x_.__xxx__xxxxx______x__x_x,
                 _x_xxxxx_x_x_____x__x__x("°\u0095l}uyju^VL(-8%", "Â\u0003ñ<¾¥Ï`³Ñp"),
                 _x_xxxxx_x_x_____x__x__x("°\u0091fnv}ECoAH\")95:\u0008\u0019$\tçÿùòé", "ÖÛJø8"), 0);
-            _xxxxxxxx___xxx_xx__x___(page, _x__xxx___xxxxxxx__x_xx, PlatformInfo._xxx__x__xxxxxx_xxx__x__);
+            _xxxxxxxx___xxx_xx__x___(page, _x__xxx___xxxxxxx__x_xx, PlatformInfo.IsMacOS);
 
             _x_x_x__xx___xxxxxx_____ = __xx__xxx_x__x_x_x__x_x_(
                 __x__xx____x__x_x___x_x_.__xxx__xxxxx______x__x_x,
@@ -501,7 +501,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 _x_xxxxx_x_x_____x__x__x("j@TR|7-:4/\t\u0002\u00134êßóû", ""), 0);
             _xxxxxxxx___xxx_xx__x___(page, _xxx_x____x__x_______x, true);
 
-            if (PlatformInfo._xxxx__xx__xxx_xx_xx___)
+            if (PlatformInfo.IsWindows)
             {
                 HBox linkRow = new HBox();
                 __x_xx_xx_xx_xxx____x_ = __xx__xxx_x__x_x_x__x_x_(
@@ -678,7 +678,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 MarginTop = 2,
                 MarginBottom = 2
             };
-            if (PlatformInfo._xxx__x__xxxxxx_xxx__x__)
+            if (PlatformInfo.IsMacOS)
             {
                 _x____xx_____x____x_x_x_.MarginTop = 5;
                 _x____xx_____x____x_x_x_.MarginBottom = 7;
@@ -994,7 +994,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 _x_xxxxx_x_x_____x__x__x("¢\u008Ebl`~aAQYP  ", "©î\u0017H\u001Aª-"),
                 _xxxxx__x__xx__x__x_xx__);
 
-            if (PlatformInfo._xxx__x__xxxxxx_xxx__x__)
+            if (PlatformInfo.IsMacOS)
             {
                 _______xx_x___x_x___(page,
                     _x_xxxxx_x_x_____x__x__x(".\u0018\u0019\u0013éêºËÐÌÖÒÌ\u00A0¢°¿\u0092Æ¿\u0093\u008Fccaw@FLS", "ë¹Ôï§:èA\u008B\u0010"), false);
@@ -1040,7 +1040,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 _x_xxxxx_x_x_____x__x__x("", ""),
                 _xxxxx__x__xx__x__x_xx__);
 
-            if (PlatformInfo._xxx__x__xxxxxx_xxx__x__)
+            if (PlatformInfo.IsMacOS)
             {
                 _____x___x__x_xx___xx__x.Sensitive = false;
                 _xxxx___x_xxxxxxxx_____x(page, _x_xxxxx_x_x_____x__x__x(
@@ -1058,7 +1058,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             };
             _x_xx_x__xxxxxxx_x_xxxx_ = new _x__x_xx_x_xx_xxxx______();
             _x_xx_x__xxxxxxx_x_xxxx_.WidthRequest = 400;
-            if (PlatformInfo._xxx__x__xxxxxx_xxx__x__)
+            if (PlatformInfo.IsMacOS)
             {
                 _x_xx_x__xxxxxxx_x_xxxx_.MarginTop = 5;
                 _x_xx_x__xxxxxxx_x_xxxx_.MarginBottom = 7;
@@ -1080,7 +1080,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 _x_xxxxx_x_x_____x__x__x("", "T'n$_á\u009E\u0093ü\""), 0);
             firstOptionRow.PackStart(_x___x_x___x_x__xxx__x__);
             fourthBox.PackStart(firstOptionRow);
-            firstOptionRow.MarginBottom = PlatformInfo._xxxx__xx__xxx_xx_xx___ ? 5 : 0;
+            firstOptionRow.MarginBottom = PlatformInfo.IsWindows ? 5 : 0;
 
             HBox secondPathRow = new HBox
             {
@@ -1088,7 +1088,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             };
             ____x_xxx__xxx__x_ = new _x__x_xx_x_xx_xxxx______();
             ____x_xxx__xxx__x_.WidthRequest = 400;
-            if (PlatformInfo._xxx__x__xxxxxx_xxx__x__)
+            if (PlatformInfo.IsMacOS)
             {
                 ____x_xxx__xxx__x_.MarginTop = 5;
                 ____x_xxx__xxx__x_.MarginBottom = 7;
@@ -1114,7 +1114,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 _x_xxxxx_x_x_____x__x__x("n1,\0%1\u001D\u0015 \u001Fóþêä", "C\rÞ\u000C\u0007\u0082Þh"), 0);
             secondOptionRow.PackStart(__x__xx____xx_xxxx__x__x);
             fourthBox.PackStart(secondOptionRow);
-            secondOptionRow.MarginBottom = PlatformInfo._xxxx__xx__xxx_xx_xx___ ? 5 : 0;
+            secondOptionRow.MarginBottom = PlatformInfo.IsWindows ? 5 : 0;
 
             HBox firstFieldsRow = new HBox
             {
@@ -1149,7 +1149,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 _x_xxxxx_x_x_____x__x__x("eN,2(\n:\u0017\u0018\u001D\tçúÑâêÍÉÝÎ¨«®¢´\u008B\u0085", ""), 0);
             thirdOptionRow.PackStart(_xx_x___xxx_x_xx_xx__x_);
             fourthBox.PackStart(thirdOptionRow);
-            thirdOptionRow.MarginBottom = PlatformInfo._xxxx__xx__xxx_xx_xx___ ? 5 : 0;
+            thirdOptionRow.MarginBottom = PlatformInfo.IsWindows ? 5 : 0;
 
             HBox secondFieldsRow = new HBox
             {

@@ -243,7 +243,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
         private ComboBox CreateComboBox()
         {
             ComboBox comboBox = new ___xxxx__x___xx__x__x___();
-            if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___)
+            if (WelreLio.Common.ClientInfo.IsWindows)
             {
                 comboBox.MarginTop = (comboBox.MarginBottom = 2.0);
             }

@@ -127,7 +127,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 					}
 					owner.___x_xx_xx_x_xxx___xx_x._xxxx__x______xx_x_____.__x_x_x_______xx__xx_x_x = new Guid?(((_x___x___xx_xxxxx__x__x_)calendarEvent).Id);
 					Menu menu = _xxx__x_xx__x_x_x__xx_x_._x_xx_x_x__x_x_x_xxxx___((Widget)sender, e.X, e.Y);
-					if (_xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___)
+					if (WelreLio.Common.ClientInfo.IsWindows)
 					{
 						menu.Closed += delegate(object menuSender, EventArgs menuArgs)
 						{

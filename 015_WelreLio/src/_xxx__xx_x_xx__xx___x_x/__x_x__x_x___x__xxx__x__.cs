@@ -176,14 +176,14 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                     (Ixlerio._x__xx__x_xxxxx_xx______._x_xxx_xxxx_xx__x_x_x_x.YES, true, false, true)
                 {
                     MarginTop =
-                        WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x.
+                        WelreLio.Common.ClientInfo.
 
 
                             _xxx__x__xxxxxx_xxx__x__
                             ? 5
                             : 2,
                     MarginBottom =
-                        WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x.
+                        WelreLio.Common.ClientInfo.
 
 
                             _xxx__x__xxxxxx_xxx__x__
@@ -199,7 +199,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                     Decode("8\u0012ðîáÜÄÎÚÚÎí\u0084´\u00A0«", "J\ny¨\u009Aqé\u0004r"))
                 {
                     MarginTop =
-                        WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x.
+                        WelreLio.Common.ClientInfo.
 
 
                             _xxx__x__xxxxxx_xxx__x__
@@ -212,7 +212,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             )
             {
                 MarginTop =
-                    WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x.
+                    WelreLio.Common.ClientInfo.
 
 
                         _xxx__x__xxxxxx_xxx__x__
@@ -225,7 +225,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 {
                     MarginRight = 2,
                     MarginTop =
-                        WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x.
+                        WelreLio.Common.ClientInfo.
 
 
                             _xxx__x__xxxxxx_xxx__x__
@@ -260,7 +260,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             _searchBar.PackStart(_resultLabel);
             _searchBar.PackStart(_closeSearchButton);
             _searchBar.HeightRequest =
-                WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x.
+                WelreLio.Common.ClientInfo.
 
 
                     _xxx__x__xxxxxx_xxx__x__

@@ -120,7 +120,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 						return;
 					}
 					__x_x_xxxxx_xxx__xx_x___.__xx_x_x_xxx_x_x__x___x_ = selected;
-					if ((Keyboard.CurrentModifiers.HasFlag(WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ ? ModifierKeys.Command : ModifierKeys.Control)))
+					if ((Keyboard.CurrentModifiers.HasFlag(WelreLio.Common.ClientInfo.IsMacOS ? ModifierKeys.Command : ModifierKeys.Control)))
 					{
 						_xxx__x_xx__x_x_x__xx_x_.__x________xxx_x____x__x<WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x._x__xx___x__x_xx_____x_x>().__x_xxx_x__x_xxx_x____(new ____x____xx____x_x_xxx_x(______xx__xxx___xx____x_.__x_xx____xx__xx____xx_));
 					}

@@ -47,7 +47,7 @@ public class __x_x_x__x__x____x__xx
 			Spacing = 5.0,
 			MinHeight = 24.0
 		};
-		bar.BackgroundColor = (_xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ ? __x_____x_x_xxx__x_x_x_._xxx_xx__xxx_xx__x_xxxxx : __x_____x_x_xxx__x_x_x_.___xxx_x____xxx__x___xx);
+		bar.BackgroundColor = (WelreLio.Common.ClientInfo.IsMacOS ? __x_____x_x_xxx__x_x_x_._xxx_xx__xxx_xx__x_xxxxx : __x_____x_x_xxx__x_x_x_.___xxx_x____xxx__x___xx);
 		_xx_xxxx__xx_x____x__xx menuButton = new _xx_xxxx__xx_x____x__xx(Decode("o*,\u0012%?\u000C\u0002]>äûäâòÔ\u0085ûÔ¡\u00A0«¦ò\u00A0\u0085\u009C\u0095aijWiW^^V\u0011'. 2\r\u0007\u0003Y\u000Eëë", ""), null)
 		{
 			MinWidth = 24.0,
@@ -57,7 +57,7 @@ public class __x_x_x__x__x____x__xx
 		menuButton._xx__xx__xx_xx_x___xx___ += delegate
 		{
 			Menu a = CreateFilterMenu(menuButton);
-			if (_xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___)
+			if (WelreLio.Common.ClientInfo.IsWindows)
 			{
 				menuButton._xxx__xx__x_x_xx____x__x = true;
 				a.Closed += delegate

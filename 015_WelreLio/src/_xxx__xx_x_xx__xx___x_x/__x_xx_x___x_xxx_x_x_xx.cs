@@ -29,7 +29,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		{
 			get
 			{
-				if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+				if (WelreLio.Common.ClientInfo.IsMacOS)
 				{
 					return 6;
 				}
@@ -41,7 +41,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		{
 			get
 			{
-				if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+				if (WelreLio.Common.ClientInfo.IsMacOS)
 				{
 					return 7;
 				}
@@ -53,7 +53,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		{
 			get
 			{
-				if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+				if (WelreLio.Common.ClientInfo.IsMacOS)
 				{
 					return -12;
 				}
@@ -65,7 +65,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		{
 			get
 			{
-				if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+				if (WelreLio.Common.ClientInfo.IsMacOS)
 				{
 					return -16;
 				}
@@ -140,7 +140,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		{
 			___xx__xx__xx___xxx_x_x._x___xxxxx___xx_x_xx_xxx._x_xx__x_______xx_x_x__x(this);
 			_anchorWidget = ownerWidget;
-			if (_xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___ && ownerWidget != null)
+			if (WelreLio.Common.ClientInfo.IsWindows && ownerWidget != null)
 			{
 				___xx__xx__xx___xxx_x_x._x___xxxxx___xx_x_xx_xxx._x___xx_x__xxxxxxx___x_(this, ownerWidget);
 			}
@@ -160,7 +160,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			{
 				previous.Close();
 			}
-			if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ && _anchorWidget != null)
+			if (WelreLio.Common.ClientInfo.IsMacOS && _anchorWidget != null)
 			{
 				___xx__xx__xx___xxx_x_x._x___xxxxx___xx_x_xx_xxx._x___xx_x__xxxxxxx___x_(this, _anchorWidget);
 			}

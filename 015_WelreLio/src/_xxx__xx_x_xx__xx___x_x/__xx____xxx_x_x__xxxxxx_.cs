@@ -74,7 +74,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				return true;
 			}
 
-			if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ &&
+			if (WelreLio.Common.ClientInfo.IsMacOS &&
 				args.Button == PointerButton.Left &&
 				Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Control)) {
 				return true;

@@ -23,8 +23,8 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x {
         }
 
         private static readonly _xxx______xxxxx_xx__xxx_.___xx_x_xx__x_x_xx__x___.ILogger Log = _xxx______xxxxx_xx__xxx_.___xx_x_xx__x_x_xx__x___._xx_x_xxx_xxxx__x_xx_.___xx_xx_xx_x_x_xx_xxx__(Unscramble("\u0086±\u0085¥\u009C\u0094\u0095j%V|SLZZLm\u00068646\u001F\u001B\u000BçûäþûÖèÚÛ\u00AD§¨", ""));
-        private static readonly double ButtonMarginLeft = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ ? 0 : 10;
-        private static readonly double ButtonWidth = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ ? 150 : 135;
+        private static readonly double ButtonMarginLeft = WelreLio.Common.ClientInfo.IsMacOS ? 0 : 10;
+        private static readonly double ButtonWidth = WelreLio.Common.ClientInfo.IsMacOS ? 150 : 135;
 
         private const double WindowWidth = 373d;
         private const double WindowHeight = 115d;
@@ -64,7 +64,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x {
 
         private _xx_xxxx__xx_x____x__xx _directionButton = CreateImageButton(Unscramble("®jlRe\u007FLB\u001D~$;$\"2\u0014E;\u0014áàëæ²áßÅÌÐ¨¾ú·\u008B\u0087\u009B²\u008Fslx5RGW", "\u0002*O\u007Fiq{s«"), Unscramble("¼ifbz{\rfXVT\u0016?;+\u0007\u001B\u0004\u001E\u001Bö¢ÐòÀÆÈÓù\u00AD¹·º\u0094\u008E\u0081\u009B", ""));
         private _xx_xxxx__xx_x____x__xx _infoButton = CreateImageButton(Unscramble("", "üÒæ ¬Ü`ÚÙ"), Unscramble("\u0004./93\u0004D%\u0010\u0010óêüïòÛßÇÛ·¸º¿\u0092Æ§\u009F\u008Eqcac", ""));
-        private double _spacing = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ ? 6 : 3;
+        private double _spacing = WelreLio.Common.ClientInfo.IsMacOS ? 6 : 3;
         private string _noTypeText = ___xx_xxx_________xx_x__.Localization.GetText(Unscramble("{/,84\u0005G$\u001F\u0011ðëûîñÚÀÆØ¶¿»¼\u0093Éº\u008C\u008Ca", "ð\u008B ¢Ì\u0003\\"));
 
         private string _lastName = "";
@@ -201,7 +201,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x {
             topRow.PackStart(_colorSwatch);
 
             var styleRow = new HBox { MarginLeft = margin, Spacing = _spacing };
-            if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___) styleRow.MarginTop = 5;
+            if (WelreLio.Common.ClientInfo.IsWindows) styleRow.MarginTop = 5;
             root.PackStart(styleRow);
 
             _containers.Add(styleRow);
@@ -221,14 +221,14 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x {
             styleRow.PackStart(_directionCheckBox);
 
             var typeRow = new HBox { MarginLeft = margin, Spacing = 0 };
-            if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___) typeRow.MarginTop = 10;
+            if (WelreLio.Common.ClientInfo.IsWindows) typeRow.MarginTop = 10;
             root.PackStart(typeRow);
 
             _containers.Add(typeRow);
 
             _menuButton = CreateImageButton(Unscramble("", " ø1Ê»\u0013ì\u0017"), Unscramble("", "gè(Þ\u0004w}ú"));
             _menuButton.__xxx__xxxxx_x___xxxx___ = true;
-            if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+            if (WelreLio.Common.ClientInfo.IsMacOS)
             {
                 _menuButton.MarginTop = 4;
                 _menuButton.MarginBottom = 7;
@@ -298,7 +298,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x {
                         ? _xxx__x_xx__x_x_x__xx_x_.__xxx_xx_____x__x__x_xx(_menuButton)
                         : _xxx__x_xx__x_x_x__xx_x_.__xxx__x_xx___x_xx_____x(_menuButton);
 
-                if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___)
+                if (WelreLio.Common.ClientInfo.IsWindows)
                 {
                     _menuButton._xxx__xx__x_x_xx____x__x = true;
                     _menuOpen = true;
@@ -508,7 +508,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x {
                 _labelEntry.SetFocus();
                 // For some reason, selection is sometimes not quite there after focus, 
                 //   so trying again after a timer
-                if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+                if (WelreLio.Common.ClientInfo.IsMacOS)
                 {
                     ____xxxxx_xxx__xx___x_x_._x_x__xxxx_x_xx_xxx___x_(0, () =>
                     {

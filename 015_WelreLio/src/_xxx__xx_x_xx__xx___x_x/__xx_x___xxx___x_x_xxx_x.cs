@@ -223,7 +223,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                     _openButton,
                 });
 
-            if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+            if (WelreLio.Common.ClientInfo.IsMacOS)
             {
                 buttonBox.PackEnd(_exportButton);
                 buttonBox.PackEnd(_closeButton);
@@ -390,7 +390,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             var extensions =
                 new System.Collections.Generic.List<string>();
 
-            string extension = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ ?
+            string extension = WelreLio.Common.ClientInfo.IsMacOS ?
                 _selectedExporter.__xx_x__x_xx_x____x__ :
                 Decode("ÈÇ", "") + _selectedExporter.__xx_x__x_xx_x____x__;
 

@@ -133,7 +133,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				                                                                          "òò\u0088\u0081û·u;SØ"), 0, false);
 				string importedNotBy;
 
-				if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+				if (WelreLio.Common.ClientInfo.IsMacOS)
 					importedNotBy =
 						___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._xxxxx____x_xxx_x(
 						                                                                  global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
@@ -345,7 +345,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		private void WriteImportLog(List<_xxx_x____xxxx_xxxxxxxx> items, string sourcePath)
 		{
 			var builder = new StringBuilder();
-			var platform = _xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___
+			var platform = WelreLio.Common.ClientInfo.IsWindows
 				               ? Decode("¥\u0090ol`an", "]íeBÕ\u009C\u001F½\u00ADC")
 				               : Decode("hmpUr", " ¨Vån1\u00973z$G`");
 
@@ -397,7 +397,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			foreach (var ext in _selectedImporter._xxxx_xx__x_xxxxxxx_x_x_)
 			{
 				var nameMask =
-					_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__
+					WelreLio.Common.ClientInfo.IsMacOS
 						? ext
 						: Decode("¤»", "tË\tE") + ext;
 				names.Add(nameMask);
@@ -657,7 +657,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 			_fileNameEntry = new _x__x_xx_x_xx_xxxx______();
 			_fileNameEntry.PlaceholderText = DecodeLayoutText("", "");
-			if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+			if (WelreLio.Common.ClientInfo.IsMacOS)
 			{
 				_fileNameEntry.MarginTop = 5;
 				_fileNameEntry.MarginBottom = 7;
@@ -698,7 +698,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				                                                                                          ""), 0, false));
 
 			__xxxx_xx_x__x___x_x_xx.__xx_x_xx__x____xxx____x(new Widget[] {_cancelButton, _importButton, _chooseButton});
-			if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+			if (WelreLio.Common.ClientInfo.IsMacOS)
 			{
 				buttonsHBox.PackEnd(_importButton);
 				buttonsHBox.PackEnd(_chooseButton);

@@ -30,7 +30,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             };
             Content = outerBox;
             var innerBox = new VBox {
-                BackgroundColor = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__
+                BackgroundColor = WelreLio.Common.ClientInfo.IsMacOS
                                   ? __x_____x_x_xxx__x_x_x_._xxx_xx__xxx_xx__x_xxxxx
                                   : __x_____x_x_xxx__x_x_x_.___xxx_x____xxx__x___xx,
                 Margin = 1,

@@ -71,7 +71,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				MarginTop = 10,
 				MarginLeft = 10,
 				WidthRequest = 460,
-				HeightRequest = WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___ ? 45 : 50,
+				HeightRequest = WelreLio.Common.ClientInfo.IsWindows ? 45 : 50,
 				Wrap    = WrapMode.Word
 			};
 

@@ -287,7 +287,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			table.Add(summaryText, 1, row, 1, 1, false, false, Xwt.WidgetPlacement.Fill, Xwt.WidgetPlacement.Fill);
 			occurrencesEntry.Sensitive = recurrence.________xxxx__xx_x_xx__x == _xxxx_____x__xxxxxxxx_x.AfterOccurrences;
 			endDatePicker.Sensitive = recurrence.________xxxx__xx_x_xx__x == _xxxx_____x__xxxxxxxx_x.OnDate;
-			Height = _xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___ ? height - HeightReduction : height;
+			Height = WelreLio.Common.ClientInfo.IsWindows ? height - HeightReduction : height;
 			if (Visible)
                 _xx_xx_x_x_x_xx__x__xx (Screen);
 		}

@@ -12,7 +12,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		{
 			host = owner;
 
-			HeightRequest = _xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___ ? 310 : 270;
+			HeightRequest = WelreLio.Common.ClientInfo.IsWindows ? 310 : 270;
 			WidthRequest = 260;
 
 			firstEntry = new _x__x_xx_x_xx_xxxx______
@@ -114,7 +114,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 			confirmPasswordEntry.KeyReleased += OnConfirmPasswordKeyReleased;
 
-			if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+			if (WelreLio.Common.ClientInfo.IsMacOS)
 			{
 				submitButton.KeyReleased += OnSubmitKeyReleased;
 			}

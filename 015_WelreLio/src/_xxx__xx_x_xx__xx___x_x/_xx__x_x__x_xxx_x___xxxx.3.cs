@@ -98,7 +98,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 		private bool _x___x_x__x_xxx_x__x____(_x_xx_x___x__x___xxxxx thought)
 		{
-			if (!_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ || !___xx__xx__xx___xxx_x_x._x_x_xx_x_x_xx_xx_xx_x_.___x_xx___x_x__x__xx_x)
+			if (!WelreLio.Common.ClientInfo.IsMacOS || !___xx__xx__xx___xxx_x_x._x_x_xx_x_x_xx_xx_xx_x_.___x_xx___x_x__x__xx_x)
 				return false;
 			if (thought._x__xx_xx___xx_x_x_xxx_x != WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._____xxx_xx_xxx_x__x_x_x.Type &&
 				thought._x__xx_xx___xx_x_x_xxx_x != WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._____xxx_xx_xxx_x__x_x_x.Event &&

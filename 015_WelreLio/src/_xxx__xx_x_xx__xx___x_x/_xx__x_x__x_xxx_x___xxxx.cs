@@ -141,7 +141,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 		public bool _x_xxx_xxx______xx_x___
 		{
-			get { return _xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__; }
+			get { return WelreLio.Common.ClientInfo.IsMacOS; }
 		}
 
         public string ____x_____x_____
@@ -293,7 +293,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             _x__x___x___xx_xx_xx_.__xxxxx_xxxx_xxx____x__ = __x_x_x_x__x__xxx__x__x_;
             _x__x___x___xx_xx_xx_._x_x_____xxx________x__ = _xxx_x__xx_x__x__xxxx_;
             __xxx_x__xxxx__x_xxx__x_ = new ___xxxxx_______xx_x_x(this, __x_______xxxx_x____x) { _____xx_x_xxx__xxxx__ = true };
-            _xx_xx_x___xx__xxx_x_xxx = new _x_____x_xxxxxx__xx___x._xx___x___x__xxx_xx_x__.__x__x__xx_xxx___x__x__(_x_xxx____xx__xx_xx_x__x, ___xx__xx__xx___xxx_x_x.__xx_____xxxxx_x_x__x___._______x_____x__x__x__x_<Ixlerio.___x____x_xx_xxx_xxx_xxx>(), _xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__);
+            _xx_xx_x___xx__xxx_x_xxx = new _x_____x_xxxxxx__xx___x._xx___x___x__xxx_xx_x__.__x__x__xx_xxx___x__x__(_x_xxx____xx__xx_xx_x__x, ___xx__xx__xx___xxx_x_x.__xx_____xxxxx_x_x__x___._______x_____x__x__x__x_<Ixlerio.___x____x_xx_xxx_xxx_xxx>(), WelreLio.Common.ClientInfo.IsMacOS);
             _x__x___x___xx_xx_xx_.__x_x__xx__x_xx___x_x_ = _xx_xx_x___xx__xxx_x_xxx;
             Spacing = 0;
             base.PackStart(__xxx_x__xxxx__x_xxx__x_, false);
@@ -367,7 +367,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		
 		string[] ___x_x_x_x_xxxxx__x__x__(byte[] data)
         {
-            if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___)
+            if (WelreLio.Common.ClientInfo.IsWindows)
             {
                 using (var ms = new MemoryStream(data))
                 {

@@ -47,7 +47,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 			inputEntry.SetFocus();
 
-			if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__)
+			if (WelreLio.Common.ClientInfo.IsMacOS)
 			{
 				submitButton.KeyReleased += OnSubmitKeyReleased;
 			} 

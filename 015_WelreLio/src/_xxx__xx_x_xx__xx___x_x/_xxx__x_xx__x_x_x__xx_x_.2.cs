@@ -415,7 +415,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		}
 		public static Menu _xx___xx__xxxx_x_xxx(__x_xx__xx__xxxx_x_x__xx window)
 		{
-			if (window != null && window._xx_____x_xx___xxx___xx && WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___)
+			if (window != null && window._xx_____x_xx___xxx___xx && WelreLio.Common.ClientInfo.IsWindows)
 			{
 				window.MainMenu = null;
 				return null;

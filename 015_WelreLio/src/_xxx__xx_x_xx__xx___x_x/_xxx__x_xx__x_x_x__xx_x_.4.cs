@@ -26,7 +26,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				{
 					isTagged = taggedIds.Contains(tag.Id);
 					icon = new _x_xxx_xx_x__x______xx_x(tag, isTagged, depth * 16, 16, brain);
-					if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ & isTagged)
+					if (WelreLio.Common.ClientInfo.IsMacOS & isTagged)
 					{
 						CheckBoxMenuItem checkItem = _xx_xxxx__x_x__x_xx____.__xxx____xxx__x_x___xxxx("", false);
 						checkItem.Image = icon;
@@ -111,7 +111,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 		private static void ___xxx__x___x__xxxxxxx_(Image image, MenuItem item)
 		{
-			if (_xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___)
+			if (WelreLio.Common.ClientInfo.IsWindows)
 			{
 				double spaceWidth = 3.25;
 				double offset = 35.0;

@@ -29,7 +29,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 var brain = node._xx_xxx__xxxx___xx_xx_xx;
                 var image = new _x_xxx_xx_x__x______xx_x(brain, currentId == brain.Id, level * 16,
                     16, viewModel);
-                var showCheck = _xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ && currentId == brain.Id;
+                var showCheck = WelreLio.Common.ClientInfo.IsMacOS && currentId == brain.Id;
                 if (showCheck)
                 {
                     var checkItem = _xx_xxxx__x_x__x_xx____.__xxx____xxx__x_x___xxxx("", true);

@@ -118,7 +118,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		/// <param name="__x__x___x_xx_x__xxxx">Action.</param>
 		public static void __x_xxxx__xx__xx_x____x(Action __x__x___x_xx_x__xxxx)
 		{
-			if (!WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ || __xxx_xx_x__x__xx_xxx__x == 0)
+			if (!WelreLio.Common.ClientInfo.IsMacOS || __xxx_xx_x__x__xx_xxx__x == 0)
 			{
 				__x__x___x_xx_x__xxxx();
 				return;

@@ -52,7 +52,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                     }
                 }
 
-                text = text.Replace(Decode("öÈ±¦þ\u009B²\u0082", "mê\u00AD¯\u009DìÈ\u0019úÃ"), _xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ ? Decode("rU[", "Mâ\ró\u0018`%") : Decode("", "óå+ÔýE\u0015"));
+                text = text.Replace(Decode("öÈ±¦þ\u009B²\u0082", "mê\u00AD¯\u009DìÈ\u0019úÃ"), WelreLio.Common.ClientInfo.IsMacOS ? Decode("rU[", "Mâ\ró\u0018`%") : Decode("", "óå+ÔýE\u0015"));
                 text = text.Replace(Decode("r\u008C", ""), Decode("\u001E", "qyºn\u000Bù"));
                 tipTitles = new List<string>();
                 tipBodies = new List<string>();
@@ -67,11 +67,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                         }
                         body = "";
                     } else if (line.StartsWith(Decode("\u0011âéÞË¥", "á\u0099¶J\u0008²="))) {
-                        if (_xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__) {
+                        if (WelreLio.Common.ClientInfo.IsMacOS) {
                             body += line.Substring(6).Trim() + Decode("Z", "r½FÙlßh<á\u007F");
                         }
                     } else if (line.StartsWith(Decode("ÎÉÉÊÚË°ð", "\u0010\u001CÂªs¢#^,\nÚ=iebH"))) {
-                        if (_xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___) {
+                        if (WelreLio.Common.ClientInfo.IsWindows) {
                             body += line.Substring(8).Trim() + Decode("¤", "k\u0083@\u007Fi=Çëù®");
                         }
                     } else {

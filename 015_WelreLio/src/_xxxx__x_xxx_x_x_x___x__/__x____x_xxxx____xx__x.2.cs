@@ -38,7 +38,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 				if (item.__x_xxx__x_x_x___xx_x != ____x_x__x___x___xx__x__.__xxxx______x__x_xxx_x__ || item.__xx__x_x__x_xxxx__x__x_ == null || item.__xx__x_x__x_xxxx__x__x_.___xxxx____xx__x__x_xxx(context) == true)
 				{
-					if (item.__x_xxx__x_x_x___xx_x != 0 || item.__x___x____x_x____xx_xx_.__xx_x__x_xxx___xx__x_(filter) == true)
+					if (item.__x_xxx__x_x_x___xx_x != 0 || item.__x___x____x_x____xx_xx_.IsEnabled(filter) == true)
 					{
 						List<Xwt.MenuItem> itemMenuItems = ___x_xxx_xx_xxxxx___xxx_(context, item);
 						menuItems.AddRange(itemMenuItems);

@@ -291,7 +291,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             foreach (_____xx_xx_x__x_x__xx.____xx___x__x__xxxxxxx__ shortcut in __x__x_xx_xxx___xxx_x_x)
             {
-                if (!shortcut._xxxxxx_____x____x_x_x_x)
+                if (!shortcut.ShowInMenu)
                 {
                     continue;
                 }

@@ -371,7 +371,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			// Should button be visible?
 			if (_xx__xxxxx__x__xx_xxx_x.__x___x____x_x____xx_xx_ is { })
 			{
-				_x_x_xxx____xxxxxxx_____.Visible = _xx__xxxxx__x__xx_xxx_x.__x___x____x_x____xx_xx_.__xx_x__x_xxx___xx__x_(context);
+				_x_x_xxx____xxxxxxx_____.Visible = _xx__xxxxx__x__xx_xxx_x.__x___x____x_x____xx_xx_.IsEnabled(context);
 
 				if (_x_x_xxx____xxxxxxx_____._xxx______xx_x_x_x____x_)
 				{

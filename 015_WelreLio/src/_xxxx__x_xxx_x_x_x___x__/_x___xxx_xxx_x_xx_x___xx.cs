@@ -268,7 +268,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			get
 			{
-				return __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.____xx___xx_xxxx__>().__xx_x__x_xxx___xx__x_(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
+				return __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.____xx___xx_xxxx__>().IsEnabled(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
 			}
 		}
 

@@ -32,8 +32,8 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
                 return false;
             }
 
-            if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___ && Xwt.Keyboard.CurrentModifiers.HasFlag(Xwt.ModifierKeys.Shift)
-                || WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ && Xwt.Keyboard.CurrentModifiers.HasFlag(Xwt.ModifierKeys.Alt))
+            if (WelreLio.Common.ClientInfo.IsWindows && Xwt.Keyboard.CurrentModifiers.HasFlag(Xwt.ModifierKeys.Shift)
+                || WelreLio.Common.ClientInfo.IsMacOS && Xwt.Keyboard.CurrentModifiers.HasFlag(Xwt.ModifierKeys.Alt))
             {
                 return false;
             }

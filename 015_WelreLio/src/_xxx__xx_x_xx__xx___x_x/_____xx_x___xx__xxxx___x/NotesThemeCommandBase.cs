@@ -52,7 +52,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
 			}
 		}
 
-		public static string ThemeFilePattern = _xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ ? ThemeFileExtension : Decode("¹´", "Iú\u008DÁ\u000C\u0018X") + ThemeFileExtension;
+		public static string ThemeFilePattern = WelreLio.Common.ClientInfo.IsMacOS ? ThemeFileExtension : Decode("¹´", "Iú\u008DÁ\u000C\u0018X") + ThemeFileExtension;
 
 		private static string Decode(string text, string key)
 		{

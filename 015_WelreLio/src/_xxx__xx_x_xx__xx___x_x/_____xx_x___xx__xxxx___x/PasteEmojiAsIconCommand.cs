@@ -108,17 +108,17 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
 
         public override bool _x_x_xxxxxxxxxxx___x_x_x
         {
-            get { return WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__; }
+            get { return WelreLio.Common.ClientInfo.IsMacOS; }
         }
 
         public override bool _x_xx__xxxxxxxxx_x_x__x
         {
-            get { return WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__; }
+            get { return WelreLio.Common.ClientInfo.IsMacOS; }
         }
 
         public override bool _x_xx___xxx__xx_x__xxxx_
         {
-            get { return WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__; }
+            get { return WelreLio.Common.ClientInfo.IsMacOS; }
         }
 
         /// <summary>
@@ -126,7 +126,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
         /// </summary>
         public override bool ___x_x_x_xxx_xx_x_x__xx_(____x____xx____x_x_xxx_x target)
         {
-            if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___)
+            if (WelreLio.Common.ClientInfo.IsWindows)
                 return false;
             if (
                 !_______xxxx____x_xxx____.___x_x_x_xxxxxx__xxxx__

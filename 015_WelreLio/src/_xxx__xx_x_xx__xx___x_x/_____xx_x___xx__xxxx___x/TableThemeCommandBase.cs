@@ -14,7 +14,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
 
 		public static string ThemeFileExtension = Decode("", "\u0004çvëvËª");
 
-		public static string ThemeFilePattern = _xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ ? ThemeFileExtension : Decode("kf", "âb\u0092iÂ") + ThemeFileExtension;
+		public static string ThemeFilePattern = WelreLio.Common.ClientInfo.IsMacOS ? ThemeFileExtension : Decode("kf", "âb\u0092iÂ") + ThemeFileExtension;
 
 		public virtual void RunThemeCommand()
 		{

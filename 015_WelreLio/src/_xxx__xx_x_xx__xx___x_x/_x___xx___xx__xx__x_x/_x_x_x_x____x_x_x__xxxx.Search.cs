@@ -75,7 +75,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x
                     }
                     if (state == Entities._x_xxx__xxx_xx__xxxxx_.Running)
                     {
-                        header._xx_xxx__x__x_xxx_x__x_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Shared._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___ ? Decode("ÌÃÌÆØª\u009Bµ¤«\u0089\u0098Ý¹plqc{fDZV%\u001F&89\u000B\u001C\u0001", "\u009C¨hñ*\u00A0\u001B.u") : Decode("ÊÅÆÜÖÔ\u0091¯¢\u00AD³\u0092Ã·\u0089fke}\\NDX_\u000F(3\u0018\r", ",\u0084J\u009Eª"), 0, false);
+                        header._xx_xxx__x__x_xxx_x__x_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(WelreLio.Common.ClientInfo.IsWindows ? Decode("ÌÃÌÆØª\u009Bµ¤«\u0089\u0098Ý¹plqc{fDZV%\u001F&89\u000B\u001C\u0001", "\u009C¨hñ*\u00A0\u001B.u") : Decode("ÊÅÆÜÖÔ\u0091¯¢\u00AD³\u0092Ã·\u0089fke}\\NDX_\u000F(3\u0018\r", ",\u0084J\u009Eª"), 0, false);
                         return;
                     }
                     throw new Exception(Decode("\u001D!3%\u0014\u000E\u0011\råã®ùõÍÁãÝÓ§¹½´\u008CÉ", "") + string.Format("{0}", state));
@@ -329,7 +329,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x
                 if (_showProgressHeader && !headerShown)
                 {
                     var progressItem = new __xxx__x______xx_x_(_x__x___x_xx_xx_x_x_x___.__xxx_xxx__xx_xxx__xxx_x, ______x___xxxxx__x____x.___x_xxxx__xxxx__xx_xxxx, _x_xx__xx__x_x___x_x_x_.___xx____xx_x_xxxx__, Entities._xx___xx_____x_xxx_x_.None);
-                    progressItem.__xx_x______x_xx_x_xx_xx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Shared._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___ ? Decode("sBOG_+\u00184+*\n\u0019Z8ðìñãûæÄÚÖ¥\u009F¦¸¹\u008B\u009C\u0081", "\u0017Qy>Áb¢Ñ;") : Decode("o&+#;74\u0008\u0007\u000Eîý¾ÔìÀÍÇß\u0082\u00A0¦º¹©\u008A\u0091¶R", "Å!\u0001TÈtâ\u008F3"), 0, false);
+                    progressItem.__xx_x______x_xx_x_xx_xx = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(WelreLio.Common.ClientInfo.IsWindows ? Decode("sBOG_+\u00184+*\n\u0019Z8ðìñãûæÄÚÖ¥\u009F¦¸¹\u008B\u009C\u0081", "\u0017Qy>Áb¢Ñ;") : Decode("o&+#;74\u0008\u0007\u000Eîý¾ÔìÀÍÇß\u0082\u00A0¦º¹©\u008A\u0091¶R", "Å!\u0001TÈtâ\u008F3"), 0, false);
                     results.Insert(0, progressItem);
                     ShowResults(results, false);
                     headerShown = true;
@@ -742,7 +742,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x
                 {
                     if (!skipToolbar)
                     {
-                        _toolbar = new HBox { Spacing = 5, MinHeight = 24, BackgroundColor = Shared._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ ? __x_____x_x_xxx__x_x_x_._xxx_xx__xxx_xx__x_xxxxx : __x_____x_x_xxx__x_x_x_.___xxx_x____xxx__x___xx };
+                        _toolbar = new HBox { Spacing = 5, MinHeight = 24, BackgroundColor = WelreLio.Common.ClientInfo.IsMacOS ? __x_____x_x_xxx__x_x_x_._xxx_xx__xxx_xx__x_xxxxx : __x_____x_x_xxx__x_x_x_.___xxx_x____xxx__x___xx };
 
                         if (_showMenuButton)
                         {
@@ -756,7 +756,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x
                             {
                                 var menu = _xxx__x_xx__x_x_x__xx_x_._x__xx__xxx_xx_x_xx_xxxx(_menuButton);
 
-                                if (Shared._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___)
+                                if (WelreLio.Common.ClientInfo.IsWindows)
                                 {
                                     _menuButton._xxx__xx__x_x_xx____x__x = true;
                                     menu.Closed += delegate

@@ -66,7 +66,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             return false;
         }
 
-        public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x parameter)
+        public override bool IsEnabled(___________x_xxxxx_xx_x parameter)
         {
             return _xxx____xxx__x_xxx_xxxx_(parameter);
         }

@@ -13,7 +13,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
   {
     private static readonly ILogger Logger = __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x("f49ef7dfe5bf4346b9324e51c50a4329");
 
-    public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x parameter)
+    public override bool IsEnabled(___________x_xxxxx_xx_x parameter)
     {
       if (____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_ == null ||
           !_x_xx_xxxx_xxxx_x______x)

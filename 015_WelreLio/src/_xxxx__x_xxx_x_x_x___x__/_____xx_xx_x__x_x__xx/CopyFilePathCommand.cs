@@ -13,7 +13,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
       return __xxx_xxx__xx________x_ && _x_x____xxx_xx_x_xxxx__.Count == 1;
     }
 
-    public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x parameter)
+    public override bool IsEnabled(___________x_xxxxx_xx_x parameter)
     {
       return __xxx_xxx__xx________x_;
     }    

@@ -26,7 +26,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
       return ________x_x_x__xxxx___xx.__xxxx_x_xx__x_xx_x_x_;
     }
 
-    public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x parameter)
+    public override bool IsEnabled(___________x_xxxxx_xx_x parameter)
     {
       return ________x_x_x__xxxx___xx.___x_x__x_x_xxxxxx_x___x;
     }

@@ -13,10 +13,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
   {
     public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x parameter)
     {
-      return __xx_x__x_xxx___xx__x_(parameter) && ________x_x_x__xxxx___xx.__xxxx_x_xx__x_xx_x_x_;
+      return IsEnabled(parameter) && ________x_x_x__xxxx___xx.__xxxx_x_xx__x_xx_x_x_;
     }
 
-    public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x parameter)
+    public override bool IsEnabled(___________x_xxxxx_xx_x parameter)
     {
       return ________x_x_x__xxxx___xx.___x_x__x_x_xxxxxx_x___x && _x_x____xxx_xx_x_xxxx__.Count > 1;
     }

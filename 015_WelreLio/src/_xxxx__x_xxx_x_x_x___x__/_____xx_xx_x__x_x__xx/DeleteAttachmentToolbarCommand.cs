@@ -6,7 +6,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
   public class DeleteAttachmentToolbarCommand :
     _xxxx_x___x_x___x_xx_xx_
   {
-    public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x parameter)
+    public override bool IsEnabled(___________x_xxxxx_xx_x parameter)
     {
       return true;
     }
@@ -16,7 +16,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
       get { return false; }
     }
 
-    public override bool _xxxxxx_____x____x_x_x_x
+    public override bool ShowInMenu
     {
       get { return false; }
     }

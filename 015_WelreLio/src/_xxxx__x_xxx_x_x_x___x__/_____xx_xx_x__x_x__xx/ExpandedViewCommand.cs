@@ -19,7 +19,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 			return _x_xx__xx__x_xxx___x_xx_.______xx__x__x___x__x___;
 		}
 		public override bool _____x_x_____x_x____xx__ => _x_xx__xx__x_xxx___x_xx_.______xx__x__x___x__x___;
-		public override bool _xxxxxx_____x____x_x_x_x => _x_xx__xx__x_xxx___x_xx_.______xx__x__x___x__x___;
+		public override bool ShowInMenu => _x_xx__xx__x_xxx___x_xx_.______xx__x__x___x__x___;
 		public override bool IsChecked(___________x_xxxxx_xx_x context)
 		{
 			return ____xx___x__x__xxxxxxx__._____x__xxxxxxx_x____x && ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_.__xx_xxxx_x___xxx_xxx_xx.ViewMode ==

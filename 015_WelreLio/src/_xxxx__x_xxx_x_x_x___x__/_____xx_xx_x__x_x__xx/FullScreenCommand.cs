@@ -15,7 +15,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 			return WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx;
 		}
 		public override bool _____x_x_____x_x____xx__ => WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx;
-		public override bool _xxxxxx_____x____x_x_x_x => WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx;
+		public override bool ShowInMenu => WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx;
 		public override bool IsChecked(___________x_xxxxx_xx_x context) => ((WindowFrame) __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x).WindowState == WindowState.FullScreen;
 		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{

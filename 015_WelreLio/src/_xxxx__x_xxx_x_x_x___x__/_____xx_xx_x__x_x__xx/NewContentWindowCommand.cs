@@ -21,7 +21,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 		{
 			return IsDevelopmentBuild;
 		}
-		public override bool _xxxxxx_____x____x_x_x_x => IsDevelopmentBuild;
+		public override bool ShowInMenu => IsDevelopmentBuild;
 		public override bool _____x_x_____x_x____xx__ => IsDevelopmentBuild;
 		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{

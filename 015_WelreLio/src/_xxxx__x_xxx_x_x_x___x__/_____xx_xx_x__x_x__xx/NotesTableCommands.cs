@@ -27,13 +27,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 			return __xx_xx____xxx__xx___x_x && !(____xx___x__x__xxxxxxx__._xxxx_xx____xxx_x_xxxx__.__xxx___x___xx_x___xxx_.__x_xxxxx___xx__xxx__x.__xx____x___x___x_xx_xx < firstCellStart);
 		}
 
-		public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x context)
+		public override bool IsEnabled(___________x_xxxxx_xx_x context)
 		{
 			if (_xxxxx____x_xx_xxx_x__ != null)
 			{
 				return _xxxxx____x_xx_xxx_x__._xxx_x_____xx_xx_xx__xx_;
 			}
-			return base.__xx_x__x_xxx___xx__x_(context);
+			return base.IsEnabled(context);
 		}
 
 		public override string __xxx____xx_____xxxxxx__
@@ -95,13 +95,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 			return __xx_xx____xxx__xx___x_x && !(____xx___x__x__xxxxxxx__._xxxx_xx____xxx_x_xxxx__.__xxx___x___xx_x___xxx_.__x_xxxxx___xx__xxx__x.__xx____x___x___x_xx_xx > lastCellEnd);
 		}
 
-		public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x context)
+		public override bool IsEnabled(___________x_xxxxx_xx_x context)
 		{
 			if (_xxxxx____x_xx_xxx_x__ != null)
 			{
 				return _xxxxx____x_xx_xxx_x__._xxx_x_____xx_xx_xx__xx_;
 			}
-			return base.__xx_x__x_xxx___xx__x_(context);
+			return base.IsEnabled(context);
 		}
 
 		public override string __xxx____xx_____xxxxxx__
@@ -151,13 +151,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 			return base._xxx____xxx__x_xxx_xxxx_(context) && __xx_xx____xxx__xx___x_x && !___xx_xxx__xxxxx_xxx_x__(____xx___x__x__xxxxxxx__._xxxx_xx____xxx_x_xxxx__.__xxx___x___xx_x___xxx_.__x_xxxxx___xx__xxx__x.__xxx_x_xxx_xxx_x_____xx);
 		}
 
-		public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x context)
+		public override bool IsEnabled(___________x_xxxxx_xx_x context)
 		{
 			if (_xxxxx____x_xx_xxx_x__ != null)
 			{
 				return !_xxxxx____x_xx_xxx_x__._xxx_x_____xx_xx_xx__xx_;
 			}
-			return base.__xx_x__x_xxx___xx__x_(context);
+			return base.IsEnabled(context);
 		}
 
 		public override string __xxx____xx_____xxxxxx__
@@ -213,13 +213,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 			return __xx_xx____xxx__xx___x_x && !atTableEnd;
 		}
 
-		public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x context)
+		public override bool IsEnabled(___________x_xxxxx_xx_x context)
 		{
 			if (_xxxxx____x_xx_xxx_x__ != null)
 			{
 				return !_xxxxx____x_xx_xxx_x__._xxx_x_____xx_xx_xx__xx_;
 			}
-			return base.__xx_x__x_xxx___xx__x_(context);
+			return base.IsEnabled(context);
 		}
 
 		public override string __xxx____xx_____xxxxxx__

@@ -29,7 +29,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             }
         }
 
-        public override bool __xx_x__x_xxx___xx__x_(___________x_xxxxx_xx_x app)
+        public override bool IsEnabled(___________x_xxxxx_xx_x app)
         {
             bool result;
             if (_xxxxx____x_xx_xxx_x__ != null)
@@ -38,7 +38,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             }
             else
             {
-                result = base.__xx_x__x_xxx___xx__x_(app);
+                result = base.IsEnabled(app);
             }
 
             return result;
