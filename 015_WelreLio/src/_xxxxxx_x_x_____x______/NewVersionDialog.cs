@@ -33,7 +33,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		{
 			Title = title;
 			Width = 450;
-			__x_x__xx__xx__xxx_x_xx_(buttonText, WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("\u00AD\u0083\u0089qc}4bIAUX(", "\u0003$VrÏò\u000FÀsX"), 0, false));
+			SetButtons(buttonText, WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("\u00AD\u0083\u0089qc}4bIAUX(", "\u0003$VrÏò\u000FÀsX"), 0, false));
 			var mainBox = new VBox() { Spacing = 20 };
 			Content = mainBox;
 			var versionLabel = new __x_xx_x_x__xxxxxxxx___x(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("ÌÇÉê\u009Cû¨«×ï¯¹¡±W~d|m_[XT\u00108(%+\u0003\u0004", "ÙÚñ»éî\u0008o\u0016û)ü"), 0, new string[] { version.ToString() }));

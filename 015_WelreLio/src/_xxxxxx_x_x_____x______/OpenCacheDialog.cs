@@ -72,7 +72,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 + (char)67 + (char)97 + (char)99 + (char)104 + (char)101, "®¬ïÄ\u0002L¸c_"), 0, false);
 			Width = 350;
 			
-			__x_x__xx__xx__xxx_x_xx_(___xxx__xx____xx_xx_x(Decode("" + (char)99 + (char)111 + (char)112 + (char)121 
+			SetButtons(___xxx__xx____xx_xx_x(Decode("" + (char)99 + (char)111 + (char)112 + (char)121 
                 + (char)67 + (char)97 + (char)99 + (char)104 + (char)101, "3JN{²t"), 0, false), new string[] { ___xxx__xx____xx_xx_x(Decode("_Q_FV.i\r42\0\u000F\u001D", ""), 0, false) });
 			
 			_nameEntry = new ____x_x_____xxx_xx_xx___ {

@@ -5,3 +5,7 @@ global using _xx__x___xxxx_xxxx__x = WelreLio.Dialogs.BaseDialog;
 global using __x_xx_x_x__xxxxxxxx___x = WelreLio.DialogLabel;
 global using ____x_x_____xxx_xx_xx___ = WelreLio.DialogTextEntry;
 global using ___x__xxxx_x_x___xxx_xx_ = Xwt.DialogButton;
+// The dialog base of ShareDialog, OpenCacheDialog, NewVersionDialog and DetailsDialog: its callers set Title and Content,
+// call __x_x__xx__xx__xxx_x_xx_(firstLabel, otherLabels) (renamed SetButtons in these callers) and run it with a parent
+// window (___xxxx_x_x_xx__x_____x.cs), the members of the built WelreLio.Desktop.DialogBase.
+global using _x_xx____x_xxx_____xxx__ = WelreLio.Desktop.DialogBase;

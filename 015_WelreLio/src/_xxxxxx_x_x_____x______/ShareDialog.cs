@@ -120,11 +120,11 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			
 			if (hasSingleButton)
 			{
-				__x_x__xx__xx__xxx_x_xx_(___xxx__xx____xx_xx_x(Decode("ÂüçóÑ\u0084ãÝÌ²¬¦¯", "¼\u0086sÐ¥Ç&+ÄÖ"), 0, false));
+				SetButtons(___xxx__xx____xx_xx_x(Decode("ÂüçóÑ\u0084ãÝÌ²¬¦¯", "¼\u0086sÐ¥Ç&+ÄÖ"), 0, false));
 			}
 			else
 			{
-				__x_x__xx__xx__xxx_x_xx_(___xxx__xx____xx_xx_x(Decode("2\u000C÷ãá´âÇÁÂÔª¾·", "\u0008°ïÎ¦\u0094"), 0, false), ___xxx__xx____xx_xx_x(Decode("\u0086¸£·\u00ADÈ¿\u0091\u0088wkcl", "\u000EÙûßLíjyªÀ#¶óÐ"), 0, false));
+				SetButtons(___xxx__xx____xx_xx_x(Decode("2\u000C÷ãá´âÇÁÂÔª¾·", "\u0008°ïÎ¦\u0094"), 0, false), ___xxx__xx____xx_xx_x(Decode("\u0086¸£·\u00ADÈ¿\u0091\u0088wkcl", "\u000EÙûßLíjyªÀ#¶óÐ"), 0, false));
 			}
 
 			Content = main;

@@ -87,7 +87,7 @@ public partial class ___xxxx_x_x_xx__x_____x : IAllowProProvider
                 WidthRequest = 500.0
             };
             string firstButton = e._x_____x_____xx_x_x__xx[0];
-            dialog.__x_x__xx__xx__xxx_x_xx_(firstButton, e._x_____x_____xx_x_x__xx.Skip(1).ToArray());
+            dialog.SetButtons(firstButton, e._x_____x_____xx_x_x__xx.Skip(1).ToArray());
             e.______x_xx_xx___xx_x_ = dialog._x__xx__x_x___x_____x_(_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx);
         }, false);
     }
