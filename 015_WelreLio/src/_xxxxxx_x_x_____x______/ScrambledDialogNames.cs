@@ -9,3 +9,7 @@ global using ___x__xxxx_x_x___xxx_xx_ = Xwt.DialogButton;
 // call __x_x__xx__xx__xxx_x_xx_(firstLabel, otherLabels) (renamed SetButtons in these callers) and run it with a parent
 // window (___xxxx_x_x_xx__x_____x.cs), the members of the built WelreLio.Desktop.DialogBase.
 global using _x_xx____x_xxx_____xxx__ = WelreLio.Desktop.DialogBase;
+// The check box of this folder's dialogs and windows: its readable twins name it ThemedCheckBox (Desktop/WhatsNewPopup.cs
+// against ChangeLogWindow.cs), or SettingsCheckBox, WrappingCheckBox, AppCheckBox, each a themed Xwt check box; the built
+// one of these is WelreLio.Widgets.ThemedCheckBox (the global alias ThemedCheckBox), with the () and (label) constructors used.
+global using _xx____xxx_xx_x_x_xxxx_x = WelreLio.Widgets.ThemedCheckBox;

@@ -1,0 +1,18 @@
+// Join: this folder's colour class _x_x_xx_x__xx___x_xxx_ (18 files, declared nowhere) is the theme colours class
+// ThemeColors: align.py pairs its users with their readable twins (___xxx_x_x______xx__x_x_.2.cs with
+// Windows/PreferencesWindow.cs, ChangeLogWindow.cs with Desktop/WhatsNewPopup.cs, __xxxx___x_xxx___xx_____.3.cs with
+// FocusInterfaceSelectProperties.cs), which name it ThemeColors and its members Text (5), DisabledText (5),
+// PopupBackground (2) and SecondaryText (1). Its other members have no clear readable twin and stay unwritten.
+using Xwt.Drawing;
+using WelreLio.Widgets;
+
+namespace WelreLio._xxxxxx_x_x_____x______
+{
+    public static class _x_x_xx_x__xx___x_xxx_
+    {
+        public static Color _xx_xxxx_x_x__xx_xxx_xx => ThemeColors.Text;
+        public static Color __x__xx__xx__x__x__x__xx => ThemeColors.DisabledText;
+        public static Color __xxxx__xxx______x_x_xx_ => ThemeColors.PopupBackground;
+        public static Color _x___xx_x__xxxxx__xxx_x_ => ThemeColors.SecondaryText;
+    }
+}
