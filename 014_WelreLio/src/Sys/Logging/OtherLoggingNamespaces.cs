@@ -209,3 +209,65 @@ namespace WelreLio.OTHER.ToolsAndExtensions
         public static ILogger Get(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
     }
 }
+
+// WelreLio.Utils.Logging, WelreLio.Sys.Diagnostics, WelreLio.Bcl.Logging and WelreLio.Common.Diagnostics (LogManager.GetLogger
+// and the log-line builders their files name): the same logger.
+namespace WelreLio.Utils.Logging
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+    }
+
+    public static class LogManager
+    {
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+    }
+
+    public class LogMessage : WelreLio.Sys.Logging.LogMessage { }
+    public class LogFormat : WelreLio.Sys.Logging.LogMessage { }
+    public class LogText : WelreLio.Sys.Logging.LogMessage { }
+}
+
+namespace WelreLio.Sys.Diagnostics
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+    }
+
+    public static class LogManager
+    {
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+    }
+
+    public class LogMessage : WelreLio.Sys.Logging.LogMessage { }
+    public class LogText : WelreLio.Sys.Logging.LogMessage { }
+    public class LogFormatter : WelreLio.Sys.Logging.LogMessage { }
+}
+
+namespace WelreLio.Bcl.Logging
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+    }
+
+    public static class LogManager
+    {
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+    }
+
+    public class LogMessage : WelreLio.Sys.Logging.LogMessage { }
+}
+
+namespace WelreLio.Common.Diagnostics
+{
+    public interface ILogger : WelreLio.Sys.Logging.ILogger
+    {
+    }
+
+    public static class LogManager
+    {
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+    }
+
+    public class LogFormat : WelreLio.Sys.Logging.LogMessage { }
+}
