@@ -11,7 +11,7 @@ using System.Net;
 using System.Text.RegularExpressions;
 using Ixlerio.Markdown;
 using WelreLio;
-using WelreLio.XU.Logging;
+using WelreLio.Logging;
 
 
 namespace Ixlerio.Doc.Converter {
