@@ -10,17 +10,17 @@ namespace WelreLio.Core
     {
         public bool CanRead {
             get {
-                return AccessLevel == Enumerations.AccessLevel.Admin ||
-                    AccessLevel == Enumerations.AccessLevel.Writer ||
-                    AccessLevel == Enumerations.AccessLevel.Reader ||
-                    AccessLevel == Enumerations.AccessLevel.PublicReader;
+                return AccessLevel == Enums.AccessRole.Admin ||
+                    AccessLevel == Enums.AccessRole.Writer ||
+                    AccessLevel == Enums.AccessRole.Reader ||
+                    AccessLevel == Enums.AccessRole.PublicReader;
             }
         }
         
         public bool CanWrite {
             get {
-                return AccessLevel == Enumerations.AccessLevel.Admin ||
-                    AccessLevel == Enumerations.AccessLevel.Writer;
+                return AccessLevel == Enums.AccessRole.Admin ||
+                    AccessLevel == Enums.AccessRole.Writer;
             }
         }
         
@@ -28,13 +28,13 @@ namespace WelreLio.Core
         public string Name { get; }
         public Guid OwnerId { get; }
         public string OwnerName { get; }
-        public Enumerations.AccessLevel AccessLevel { get; }
+        public Enums.AccessRole AccessLevel { get; }
         public bool IsShared { get; }
         public string DisplayKey { get; }
 
         public bool IsPersonal {
             get {
-                return WorkspaceIds.IsPersonal(
+                return WelreLio.Model.AccessHelper.IsOwnBrain(
                     OwnerId, Id);
             }
         }
@@ -43,7 +43,7 @@ namespace WelreLio.Core
 
         public WorkspaceAccess(
                 Guid id, string name, Guid ownerId,
-                string ownerName, Enumerations.AccessLevel accessLevel,
+                string ownerName, Enums.AccessRole accessLevel,
                 bool isShared)
             : this(
                 id, name, ownerId,
@@ -54,7 +54,7 @@ namespace WelreLio.Core
 
         public WorkspaceAccess(
                 Guid id, string name, Guid ownerId,
-                string ownerName, Enumerations.AccessLevel accessLevel,
+                string ownerName, Enums.AccessRole accessLevel,
                 bool isShared, List<Guid> groupIds)
         {
             Id = id;
@@ -85,7 +85,7 @@ namespace WelreLio.Core
                 var ownerId = Guid.Parse(json[Decode("fYSP.\u000E*", "3\u009A]ø¬\u0005Ei/")].Value<string>());
                 var ownerName = json[Decode("¾vj{wkBW", "Õø,\u0002b\u0018m")].Value<string>();
                 var accessLevel =
-                    (Enumerations.AccessLevel)json[Decode("", "Ñ\u001D\u000Cå¹õ")].Value<int>();
+                    (Enums.AccessRole)json[Decode("", "Ñ\u001D\u000Cå¹õ")].Value<int>();
 
                 var isShared = json[Decode("¶\u0092jbcKPF", "\u0082<GñµS\u0080`3\u0012ëEf")].Value<bool>();
 
