@@ -42,7 +42,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
             string localPath;
             string warning = null;
             _xxxx__xxx____xx___xxx_x root;
-            if (_xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___)
+            if (WelreLio.Common.ClientInfo.IsWindows)
             {
                 int separatorCount = basePath.Count(c => c == '\\');
                 int start = 0;

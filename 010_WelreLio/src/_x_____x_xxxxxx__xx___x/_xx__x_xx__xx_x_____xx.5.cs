@@ -211,7 +211,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
                 if (text.StartsWith(_x__x__xxx__x__x__xxx_xx("Z*&4bpI", ""), StringComparison.InvariantCultureIgnoreCase))
                 {
                     text = text.Substring(7);
-                    if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___)
+                    if (WelreLio.Common.ClientInfo.IsWindows)
                     {
                         if (text.StartsWith(_x__x__xxx__x__x__xxx_xx("@", "\u000F¾r/¥m\\"), StringComparison.InvariantCultureIgnoreCase))
                         {

@@ -7,11 +7,11 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.___x__x____xxxxxxxxx___
     public class _xx__xx____x_xxxxxxxx : __x_x_x___xx_xxxxx_x_x
     {
         private readonly __x___xxxx_x_xxxx___x_x           requestClient;
-        private readonly _xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x clientContext;
+        private readonly WelreLio.Common.ClientInfo clientContext;
 
         public _xx__xx____x_xxxxxxxx(
             __x___xxxx_x_xxxx___x_x           client,
-            _xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x   context)
+            WelreLio.Common.ClientInfo   context)
         {
             requestClient = client;
             clientContext = context;

@@ -11,12 +11,12 @@ namespace WelreLio._x_____x_xxxxxx__xx___x._xxxx_xxx_xxxx__x_x___xx._x__xx__xx_x
 
         private readonly IBrainFilePathResolverFactory _pathResolverFactory;
         private readonly ___x_x_x_x__xxxx_x_x_x__ _missingFileHandler;
-        private readonly WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x _settings;
+        private readonly WelreLio.Common.ClientInfo _settings;
 
         public MissingFileRepair(
             IBrainFilePathResolverFactory pathResolverFactory,
             ___x_x_x_x__xxxx_x_x_x__ missingFileHandler,
-            WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x settings) {
+            WelreLio.Common.ClientInfo settings) {
             _pathResolverFactory = pathResolverFactory;
             _missingFileHandler = missingFileHandler;
             _settings = settings;
