@@ -83,3 +83,30 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public ____xxx_xx__x_x__xxx____ ___xx_x__x__x__x___x__x;
     }
 }
+
+namespace Ixlerio._x__xx__xx__x_x___xx_x_x
+{
+    // Base of the parser of this folder that names it: Ixlerio.TextModel.MatchReplacer under the names its callers
+    // give it: its match, its group and its replacement of a list of matches, handed on to MatchReplacer.
+    public class _xx____xx__x_xx_x__x__x : Ixlerio.TextModel.MatchReplacer
+    {
+        public class _____xx___xx_xx__x____xx : MatchGroup
+        {
+            public _____xx___xx_xx__x____xx(int index, string value) : base(index, value)
+            {
+            }
+        }
+
+        public class __x__xx__x____xx_xxx__ : MatchResult
+        {
+            public __x__xx__x____xx_xxx__(params _____xx___xx_xx__x____xx[] groups) : base(groups)
+            {
+            }
+        }
+
+        internal static string ___xxx__xx___xx_xxx_x___(string text, System.Collections.Generic.List<__x__xx__x____xx_xxx__> matches, System.Func<__x__xx__x____xx_xxx__, string> replacer, int count = -1, int start = 0)
+        {
+            return Replace(text, matches.ConvertAll(match => (MatchResult)match), match => replacer((__x__xx__x____xx_xxx__)match), count, start);
+        }
+    }
+}
