@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using Ixlerio.ExtendedClasses;
 
 namespace Ixlerio._____xxxxx_xxx_x__xx_xxx
 {
@@ -80,9 +81,9 @@ namespace Ixlerio._____xxxxx_xxx_x__xx_xxx
 			{
 				if (node.Attributes[Unscramble("z<F]", "\u0010}8)+p$Ø\u008F")] != null)
 				{
-					return _xxxxx_____xx__xx______._xx_xxxx_xxx_x___x__xxx_;
+					return GeniusMarkdownHtmlConverter.CheckedBoxMarkdown;
 				}
-				return _xxxxx_____xx__xx______._xxx_____xxx_x___xx_;
+				return GeniusMarkdownHtmlConverter.UncheckedBoxMarkdown;
 			}
 			return "";
 		}
@@ -170,7 +171,7 @@ namespace Ixlerio._____xxxxx_xxx_x__xx_xxx
 			bool pendingClose = false;
 			foreach (char c in text)
 			{
-				if (!WelreLio.__xxxx_xxx_x_x_x___x_x.___x_xxxx__x_x____x__x_x._x_____xx_x__xx__x___x_(c))
+				if (!WelreLio.Text.CharacterClasses.IsSeparator(c))
 				{
 					if (atWordStart)
 					{
@@ -178,7 +179,7 @@ namespace Ixlerio._____xxxxx_xxx_x__xx_xxx
 						atWordStart = false;
 						pendingClose = false;
 					}
-					if (WelreLio.__xxxx_xxx_x_x_x___x_x.___x_xxxx__x_x____x__x_x._xxxx_xxxxx__xx_x______x(c))
+					if (WelreLio.Text.CharacterClasses.IsWordCharacter(c))
 					{
 						pendingClose = true;
 					}
@@ -197,7 +198,7 @@ namespace Ixlerio._____xxxxx_xxx_x__xx_xxx
 			if (!pendingClose && node.NextSibling != null)
 			{
 				string nextText = node.NextSibling.InnerText;
-				if (!string.IsNullOrEmpty(nextText) && WelreLio.__xxxx_xxx_x_x_x___x_x.___x_xxxx__x_x____x__x_x.__x__xxx_x_xx____xxxx__(nextText[0]))
+				if (!string.IsNullOrEmpty(nextText) && WelreLio.Text.CharacterClasses.IsWordStart(nextText[0]))
 				{
 					pendingClose = true;
 				}
@@ -249,7 +250,7 @@ namespace Ixlerio._____xxxxx_xxx_x__xx_xxx
 		public string Convert(HtmlNode node)
 		{
 			string content;
-			if (_xxxxx_____xx__xx______._xx___xxx______xxxx___x_(node.InnerHtml))
+			if (GeniusMarkdownHtmlConverter.IsPlainText(node.InnerHtml))
 			{
 				content = node.InnerHtml;
 			}
@@ -291,19 +292,19 @@ namespace Ixlerio._____xxxxx_xxx_x__xx_xxx
 						if (value.Contains(Unscramble("ÇÛ¡â", "")))
 						{
 							string format = (name == Unscramble("26=\u000E\u000B\u0001\u0015ôæë»þËÇÝË", "iâä\u001FÈY¾o+")) ? PrimaryFormat : FallbackFormat;
-							value = _xxxxx_____xx__xx______._x___x_xx__xxxxxxxxxx_(value, format);
+							value = GeniusMarkdownHtmlConverter.ConvertColor(value, format);
 						}
 						if (name == "text-decoration")
 						{
 							if (value == Unscramble("òàñùÑÆØÖÚ", "|\u008E°Ë\u0083É"))
 							{
-								prefix += _xxxxx_____xx__xx______.___xxxxx__xxx_____xxxx;
-								suffix += _xxxxx_____xx__xx______.___xxxxx__xxx_____xxxx;
+								prefix += GeniusMarkdownHtmlConverter.UnderlineMarkdown;
+								suffix += GeniusMarkdownHtmlConverter.UnderlineMarkdown;
 							}
 							else if (value == Unscramble("ðä÷Ö¹¸Â¼", "òo\\#°®\u0096/Y¬\u0082"))
 							{
-								prefix += _xxxxx_____xx__xx______.___x__xx_xxx__xx_x__xx_x;
-								suffix += _xxxxx_____xx__xx______.___x__xx_xxx__xx_x__xx_x;
+								prefix += GeniusMarkdownHtmlConverter.StrikethroughMarkdown;
+								suffix += GeniusMarkdownHtmlConverter.StrikethroughMarkdown;
 							}
 						}
 						else if (!_limitProperties
@@ -362,7 +363,7 @@ namespace Ixlerio._____xxxxx_xxx_x__xx_xxx
 		public string Convert(HtmlNode node)
 		{
 			string content;
-			if (_xxxxx_____xx__xx______._xx___xxx______xxxx___x_(node.InnerHtml))
+			if (GeniusMarkdownHtmlConverter.IsPlainText(node.InnerHtml))
 			{
 				content = node.InnerHtml;
 			}
@@ -401,7 +402,7 @@ namespace Ixlerio._____xxxxx_xxx_x__xx_xxx
 					if (value.Contains(Unscramble("ÓÏÍ\u009E", "")))
 					{
 						string format = (name == Unscramble("MW^/, 6\u0015\t\nX\u001Fìæþê", "Êa\u001Cæí[Ë")) ? PrimaryFormat : FallbackFormat;
-						value = _xxxxx_____xx__xx______._x___x_xx__xxxxxxxxxx_(value, format);
+						value = GeniusMarkdownHtmlConverter.ConvertColor(value, format);
 					}
 					if (name == "text-decoration")
 					{

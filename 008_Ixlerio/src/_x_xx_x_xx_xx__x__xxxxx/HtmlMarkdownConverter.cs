@@ -19,6 +19,14 @@ using System.Net;
 using System.Text.RegularExpressions;
 using WelreLio;
 using Exception = System.Exception;
+using _xx__xx_x___x_xxxx__xx_ = Ixlerio.Converters.ClassAwareStrongConverter;
+using ___xxx_xx_x_xxx_x_xxx_ = Ixlerio.Converters.ClassAwareBlockQouteConverter;
+using _xx_x________xx_x__xx_ = Ixlerio.Converters.ClassAwarePreConverter;
+using _______xx____x_xx______x = Ixlerio.Converters.ClassAwareCodeConverterIxlerio;
+using _xxx_x__x____x_x__xx_xx_ = Ixlerio.Converters.ClassAwareCodeConverter;
+using __x_x___xxxx___x___x_x_ = Ixlerio.Converters.ClassAwareDivConverter;
+using _______xx___x_x_x_ = Ixlerio.Converters.ClassAwareLinkConverter;
+using _xx_xx_x____xx_xx___x__ = Ixlerio.Converters.PandocStyleTableConverter;
 
 public static class HtmlMarkdownConverter
 {
@@ -314,7 +322,7 @@ public static class HtmlMarkdownConverter
                 Decode("ÿ", "æÀ»<\u0016`"), "");
         }
 
-        if (!_____x_x__xx_x__xxx_xx__.__xxxx________xxx__x__(line, out _))
+        if (!Ixlerio.Markdown.MarkdownHelper.IsTableRow(line, out _))
         {
             line = ReplaceLinePrefix(line);
             for (int index = line.IndexOf(Decode("þ«¢é", ".àõ½\u0018Y\u009F¤v"), StringComparison.OrdinalIgnoreCase); index != -1;
@@ -324,12 +332,12 @@ public static class HtmlMarkdownConverter
                 int after = index + 4;
                 bool atStart = false;
                 bool atEnd = false;
-                if (before < 0 || WelreLio._______xx_x__xx____x_x__._xxx__x_x__x____xxxx_xxx.__xxxx_x____xx_x_x___(line[before]))
+                if (before < 0 || WelreLio.Text.CharacterClasses.IsWhitespace(line[before]))
                 {
                     atStart = true;
                 }
 
-                if (after >= line.Length || WelreLio._______xx_x__xx____x_x__._xxx__x_x__x____xxxx_xxx.__xxxx_x____xx_x_x___(line[after]))
+                if (after >= line.Length || WelreLio.Text.CharacterClasses.IsWhitespace(line[after]))
                 {
                     atEnd = true;
                 }
@@ -409,11 +417,11 @@ public static class HtmlMarkdownConverter
             line = line.Substring(2);
         }
 
-        int headingLevel = _____x_x__xx_x__xxx_xx__._x__x___x__x_xxxx__xx_x_(line);
+        int headingLevel = Ixlerio.Markdown.MarkdownHelper.GetHeadingLevel(line);
         if (headingLevel > 0)
         {
             string outText;
-            int indentCount = _____x_x__xx_x__xxx_xx__.____x_x_x_x_x_xx__xxxx_x(line.Substring(headingLevel + 1), out outText);
+            int indentCount = Ixlerio.Markdown.MarkdownHelper.GetHeadingIndent(line.Substring(headingLevel + 1), out outText);
             if (indentCount > 0)
             {
                 StringBuilder heading = new();
@@ -428,10 +436,10 @@ public static class HtmlMarkdownConverter
             }
         }
 
-        if (_____x_x__xx_x__xxx_xx__.__xxxx________xxx__x__(line, out _))
+        if (Ixlerio.Markdown.MarkdownHelper.IsTableRow(line, out _))
         {
-            if (!_____x_x__xx_x__xxx_xx__.__xxxx________xxx__x__(nextLine, out _)
-                && !_____x_x__xx_x__xxx_xx__.__xxxx________xxx__x__(previousLine, out _))
+            if (!Ixlerio.Markdown.MarkdownHelper.IsTableRow(nextLine, out _)
+                && !Ixlerio.Markdown.MarkdownHelper.IsTableRow(previousLine, out _))
             {
                 stringBuilder.Append(Decode("¾µÚ", "¤9)»\u0019ÕãÄ;IÎå\u0096>P"));
             }
@@ -450,7 +458,7 @@ public static class HtmlMarkdownConverter
                     if (IsHtmlCell(text))
                     {
                         text = ConvertToMarkdown(text, preserveLineBreaks, useIndentation, alternateStyle)
-                            .Replace(Decode("\u008D", " ^¼L\u0086¼Ó"), _____x_x__xx_x__xxx_xx__._x_x_xxx__x__x__x_x_xxx);
+                            .Replace(Decode("\u008D", " ^¼L\u0086¼Ó"), Ixlerio.Markdown.MarkdownHelper.CellBreak);
                     }
                     else
                     {
@@ -461,12 +469,12 @@ public static class HtmlMarkdownConverter
                                 alternateStyle);
                         }
 
-                        text = string.Join(_____x_x__xx_x__xxx_xx__._x_x_xxx__x__x__x_x_xxx, parts);
+                        text = string.Join(Ixlerio.Markdown.MarkdownHelper.CellBreak, parts);
                     }
 
                     text = TrimCellBreaks(text);
-                    text = text.Replace(_____x_x__xx_x__xxx_xx__._x_x_xxx__x__x__x_x_xxx + _____x_x__xx_x__xxx_xx__._x_x_xxx__x__x__x_x_xxx,
-                        _____x_x__xx_x__xxx_xx__._x_x_xxx__x__x__x_x_xxx);
+                    text = text.Replace(Ixlerio.Markdown.MarkdownHelper.CellBreak + Ixlerio.Markdown.MarkdownHelper.CellBreak,
+                        Ixlerio.Markdown.MarkdownHelper.CellBreak);
                     row.Append(text);
                     row.Append(Decode(";", ""));
                 }
@@ -480,12 +488,12 @@ public static class HtmlMarkdownConverter
 
     private static string TrimCellBreaks(string cell)
     {
-        while (cell.StartsWith(Decode("\"G^\r", "")) || cell.StartsWith(_____x_x__xx_x__xxx_xx__._x_x_xxx__x__x__x_x_xxx))
+        while (cell.StartsWith(Decode("\"G^\r", "")) || cell.StartsWith(Ixlerio.Markdown.MarkdownHelper.CellBreak))
         {
             cell = cell.Substring(4);
         }
 
-        while (cell.EndsWith(Decode("ð±¨ß", "")) || cell.EndsWith(_____x_x__xx_x__xxx_xx__._x_x_xxx__x__x__x_x_xxx))
+        while (cell.EndsWith(Decode("ð±¨ß", "")) || cell.EndsWith(Ixlerio.Markdown.MarkdownHelper.CellBreak))
         {
             cell = cell.Remove(cell.Length - 4);
         }
@@ -633,7 +641,7 @@ public static class HtmlMarkdownConverter
 
     private static string ReplaceLinePrefix(string line)
     {
-        if (___xxxx_xxx_xxx___x___x_._x_xxxx_xxx_x_xx_xxx_xx(LinePrefixRegex, line))
+        if (Ixlerio.RegexHelper.IsMatch(LinePrefixRegex, line))
         {
             return LinePrefixRegex.Replace(line, Decode("Ã", "£^§:g\u0003êìH"));
         }
