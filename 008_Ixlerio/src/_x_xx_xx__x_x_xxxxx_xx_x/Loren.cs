@@ -112,7 +112,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
 
     public class __x_x__xx_x__x__xx___xxx
     {
-        public _x_xxx__x__x___x_xx__xx_ _x__xx__x___x_xxx__x_x(string _xxx_xxx_x_xx____x_x_x_,
+        public Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx _x__xx__x___x_xxx__x_x(string _xxx_xxx_x_xx____x_x_x_,
                                                                string ___x_x_____x_x_x________)
         {
             if (_xxx_xxx_x_xx____x_x_x_ == null)
@@ -126,12 +126,12 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
                 var key = BuildKey(___x_x_____x_x_x________, _xxx_xxx_x_xx____x_x_x_, false);
                 if (_entries.ContainsKey(key))
                 {
-                    _entries[key]._xxx_x__x_x_xxxxxx__x_x_();
+                    _entries[key].__xxx__x_xxxxx_xxx___x();
                     return _entries[key];
                 }
 
-                var entry = new _x_xxx__x__x___x_xx__xx_(_xxx_xxx_x_xx____x_x_x_, ___x_x_____x_x_x________);
-                entry._xxx_x__x_x_xxxxxx__x_x_();
+                var entry = new Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx(_xxx_xxx_x_xx____x_x_x_, ___x_x_____x_x_x________);
+                entry.__xxx__x_xxxxx_xxx___x();
                 _entries[key] = entry;
 
                 return entry;
@@ -176,7 +176,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
             return $"{folder.Replace('\\', '/')}{Decode("\0", "©*Ê\u0090é¼ûj")}{path.Replace('\\', '/')}";
         }
 
-        private System.Collections.Generic.Dictionary<string, _x_xxx__x__x___x_xx__xx_> _entries = new System.Collections.Generic.Dictionary<string, _x_xxx__x__x___x_xx__xx_>();
+        private System.Collections.Generic.Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx> _entries = new System.Collections.Generic.Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx>();
         private object _syncRoot = new object();
 
         private __x_x__xx_x__x__xx___xxx()
@@ -196,9 +196,9 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
                         {
                             foreach (var entry in _entries.Values)
                             {
-                                if (!entry._xx__xx_xxx_x_xxx_x_x___ && entry.__x_x_xx___x__x_______ > ___xx__x_x_xx_xxxxx_._xxxxx_x_xxxxx___xx____)
+                                if (!entry._xxx_xx___x__x_x__x__x && entry.____x_x_____xxx___xx____ > Ixlerio.____xxx___x____x___x_x.____x__xx_xxx__xx__xxx_)
                                 {
-                                    entry._xxx_xxx_____xxxxxx_xxxx(false);
+                                    entry.__xxxxxx_xx___x__x_x____(false);
                                 }
                             }
                         }
@@ -221,7 +221,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
                 {
                     if (key.StartsWith(prefix))
                     {
-                        _entries[key]._xxx_xxx_____xxxxxx_xxxx(true);
+                        _entries[key].__xxxxxx_xx___x__x_x____(true);
                     }
                 }
             }
