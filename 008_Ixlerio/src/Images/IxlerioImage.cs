@@ -11,6 +11,11 @@ using SkiaSharp.Extended.Svg;
 using CSharpMath.Rendering.FrontEnd;
 using CSharpMath.SkiaSharp;
 using CSharpMath.Structures;
+using ImageReference = Ixlerio._xx_xxx__x_x____x__xx_xx._xxx_x_x__x_x_x_x_x___x_;
+using ImageSources = Ixlerio._xx_xxx__x_x____x__xx_xx.___xxxx_xxx_xxx___x___x_;
+using MathSource = Ixlerio._xx_xxx__x_x____x__xx_xx.__xxxxx_xx___x__xxx;
+using ImageSettings = Ixlerio.____xxx___x____x___x_x;
+using BitmapHelper = WelreLio.SkiaCommon.SkiaBitmapDecoder;
 
 namespace Ixlerio.Images
 {
@@ -42,17 +47,17 @@ namespace Ixlerio.Images
 			}
 
 			var reference = new ImageReference(source);
-			if (reference.ScalePercent != null)
+			if (reference._xx____x__x_xx_xx__xx_xx != null)
 			{
-				_scale = reference.ScalePercent.Value / 100.0f;
+				_scale = reference._xx____x__x_xx_xx__xx_xx.Value / 100.0f;
 			}
-			else if (reference.WidthPercent != null)
+			else if (reference._x___x_xx___x__xx_xxxx_ != null)
 			{
-				_relativeWidth = reference.WidthPercent.Value / 100.0f;
+				_relativeWidth = reference._x___x_xx___x__xx_xxxx_.Value / 100.0f;
 			}
 
-			Label = reference.Label;
-			this.Source = reference.Path;
+			Label = reference.___x_x_x__xx_xxx__xx_xxx;
+			this.Source = reference._xx___xxxxx___x___xxxxx;
 			this._lastAccess = DateTime.UtcNow;
 		}
 
@@ -229,11 +234,11 @@ namespace Ixlerio.Images
 			_loading = true;
 			_onLoaded = onLoaded;
 
-			if (ImageSources.IsWebUrl(this.Source))
+			if (ImageSources.____x_x_x_x__xx___xx_xx(this.Source))
 			{
 				try
 				{
-					using (Stream response = await ImageSources.HttpClient.GetStreamAsync(Source))
+					using (Stream response = await ImageSources.__x_xx_x___x_xx__xx_xx.GetStreamAsync(Source))
 					{
 						using (MemoryStream memory = new MemoryStream())
 						{
@@ -347,9 +352,9 @@ namespace Ixlerio.Images
 
 			if (Source.StartsWith(MathPrefix))
 			{
-				var math = MathSource.Parse(Source);
+				var math = MathSource.___x__x______xxxxx(Source);
 				const float scale = 3;
-				_bitmap = RenderMath(math.Expression, math.Color, math.Color, scale);
+				_bitmap = RenderMath(math.Expression, math._x_xxx_____x_xxx__xx___, math._x_xxx_____x_xxx__xx___, scale);
 				if (_bitmap != null)
 				{
 					this.Width = _bitmap.Width / scale;
@@ -362,7 +367,7 @@ namespace Ixlerio.Images
 			}
 
 			string extension;
-			if (ImageSources.TryParseDataUri(Source, out extension))
+			if (ImageSources._x_x_x_xx_x_x__xxxx_x___(Source, out extension))
 			{
 				var dataStart = Source.IndexOf(',');
 				using (var dataStream = new MemoryStream(Convert.FromBase64String(Source.Substring(dataStart + 1))))
@@ -519,7 +524,7 @@ namespace Ixlerio.Images
 			float ratio = AspectRatio(width, height);
 
 			int size = ((int)Math.Floor((double)(available / ratio)));
-			if (ImageSettings.FitToAvailableSize && available < size)
+			if (ImageSettings.___x_x___xx___x___xx____ && available < size)
 			{
 				size = (int)available;
 			}
