@@ -18,25 +18,25 @@ public class FormulaData
     {
         get
         {
-            return __xx__x_x__x_xxxxxx_xxxx.__x_x__xx__x__xx___x___(Color);
+            return Ixlerio.ColorHelper.ToHex(Color);
         }
 
         set
         {
-            Color = __xx__x_x__x_xxxxxx_xxxx.__x_xxxxx_xxx___xxx_xx__(value);
+            Color = Ixlerio.ColorHelper.FromHex(value);
         }
     }
     
-    internal string Serialized => _x_xx_xxx_xxxxxxxxxxxx_._xxx__xxx_xx_x__xx_xx_xx + JsonConvert.SerializeObject(this);
+    internal string Serialized => Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_ + JsonConvert.SerializeObject(this);
 
     internal static FormulaData Parse(string text)
     {
-        if(!text.StartsWith(_x_xx_xxx_xxxxxxxxxxxx_._xxx__xxx_xx_x__xx_xx_xx))
+        if(!text.StartsWith(Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_))
         {
             throw new Exception(Decode("°o~nzt@\u000B[T! +u=\u0007\u000E\u0003\u001D\u000Cõ\u00AD", "u\u0096\u0080m24") + text);    
         }
 
-        return JsonConvert.DeserializeObject<FormulaData>(text.Substring(_x_xx_xxx_xxxxxxxxxxxx_._xxx__xxx_xx_x__xx_xx_xx.Length));
+        return JsonConvert.DeserializeObject<FormulaData>(text.Substring(Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_.Length));
     }
 
     private static string Decode(string data, string key)

@@ -1,7 +1,5 @@
 namespace Ixlerio._x_xx__xxxx_x__x__x___;
 
-using PaperSize = Ixlerio._x_xx_xx__x_x_xxxxx_xx_x.PaperSize;
-
 public static class PaperSizes
 {
 	public static PaperSize Find(
@@ -19,9 +17,9 @@ public static class PaperSizes
 		if(landscape)
 			size = new PaperSize(
 				size.Name,
-				size.Height,
-				size.Width,
-				size.Margin
+				size.HeightInches,
+				size.WidthInches,
+				size.MarginInches
 			);
 		return size;
 	}

@@ -20,18 +20,18 @@ public class TextStyle
 	{
 		get
 		{
-			return _xx__xx__xx_x____xx__x_.___xx_xx__x_xxxxxx_xxxxx(TextColor);
+			return Ixlerio.ColorHelper.ToHex(TextColor);
 		}
 		set
 		{
-			TextColor = _xx__xx__xx_x____xx__x_.____xxx_xx___x____xxx__x(value);
+			TextColor = Ixlerio.ColorHelper.FromHex(value);
 		}
 	}
-	internal  string                  Serialized => _x_xx_x_x_x__x_x___x__._xxxx__x_x_x__x__x____x + JsonConvert.SerializeObject(this);
+	internal  string                  Serialized => Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_ + JsonConvert.SerializeObject(this);
 	internal static TextStyle Parse
-	(string serialized) => serialized.StartsWith(_x_xx_x_x_x__x_x___x__._xxxx__x_x_x__x__x____x) is false
+	(string serialized) => serialized.StartsWith(Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_) is false
 		? throw new Exception(Decode("", "ð®¬ªàw") + serialized)
-		: JsonConvert.DeserializeObject<TextStyle>(serialized.Substring(_x_xx_x_x_x__x_x___x__._xxxx__x_x_x__x__x____x.Length));
+		: JsonConvert.DeserializeObject<TextStyle>(serialized.Substring(Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_.Length));
 	private static string Decode(
 
 		string value,
