@@ -5,6 +5,9 @@ using System.Text;
 
 using SkiaSharp;
 using Newtonsoft.Json;
+using HeadingLinesType = Ixlerio.EdgeLines;
+using Justification = Ixlerio.TextAlignment;
+using Ixlerio.Styles;
 
 
 namespace Ixlerio.Theming
@@ -55,7 +58,7 @@ namespace Ixlerio.Theming
             var fontNames = new HashSet<string>();
 
             string defaultFontFamily = null;
-            var codeFontFamily = CalsaVia.AppSettings.Current.CodeFontFamily.Replace(
+            var codeFontFamily = Ixlerio.Fonts.FontCatalog.Defaults.CodeFontFamily.Replace(
                 DecodeString("°", "½\u0089jÞ L|ëßB¼ì3Ë"), DecodeString("·", ""));
 
             var fallbackFonts =
@@ -68,7 +71,7 @@ namespace Ixlerio.Theming
                 defaultFontFamily = DefaultFontFamilies[0];
             else
                 defaultFontFamily =
-                    CalsaVia.AppSettings.Current.DefaultFontFamily.Replace(
+                    Ixlerio.Fonts.FontCatalog.Defaults.TextFontFamily.Replace(
                         DecodeString("Ü", "\u00AD\u0093·\u0004z®é= "), DecodeString("K", "FlhE¦'"));
 
             fontNames.Add(defaultFontFamily + DecodeString("ª", "o\u0013Ò;Ë)Æ\u0097") +

@@ -10,6 +10,7 @@ using HtmlAgilityPack;
 using Newtonsoft.Json;
 using ReverseMarkdown;
 using SkiaSharp;
+using Ixlerio.Styles;
 
 
 
