@@ -52,6 +52,9 @@ namespace Ixlerio.Styles
 
         // The same selector under the name ThemeConfig calls.
         public static string GetSelectorFromType(BlockType style) => GetSelector(style);
+
+        // The selector of the older paragraph style (H1..H7) that StyleSettings calls (DocumentTheme's).
+        public static string GetSelector(Ixlerio.Theming.ParagraphStyle style) => Ixlerio.Theming.StyleNames.GetCssClass(style);
     }
 }
 
