@@ -899,3 +899,8 @@ namespace Ixlerio.FileFormats { }
 
 // The type that CacheBlockManager imports with 'using static' and no file declares (none of its members is used).
 namespace WelreLio.___xxxxx_x__xx__x_x_ { public static class __x_xxx__x_xx___x_x__ { } }
+
+// The namespace and the type that Diffing's event arguments import (the type with 'using static'); none of
+// their members is used.
+namespace WelreLio.Map { }
+namespace Ixlerio { public static class MainFunctions { } }
