@@ -1,8 +1,11 @@
 // Gap: the notes theme commands of WelreLio.Desktop.Options (NotesTheme.Copy / Paste / PasteColors / Import / Export:
 // Workspace.ActiveNotes, a NotesController with CopyTheme, PasteTheme, PasteThemeColors, GetCopiedTheme, ImportTheme,
-// ExportTheme; MessageService.Default.ShowError; RuntimePlatform.IsMac); declared nowhere. The notes pane in front hands
+// ExportTheme; MessageService.Default.ShowError; RuntimePlatform.IsMac) and, as for them, the table theme commands
+// (TableTheme.ClearAttributes / Export / Import: TableThemeCommand, TableStyles, Workspace.Tables); declared nowhere. The notes pane in front hands
 // itself in as Workspace.ActiveNotes; errors go to the toolkit's error message; RuntimePlatform is WelreLio.Platform.
 global using RuntimePlatform = WelreLio.Platform;
+using WelreLio.Desktop.Commands;
+using WelreLio.Sys.Logging;
 
 namespace WelreLio.Desktop
 {
@@ -11,6 +14,22 @@ namespace WelreLio.Desktop
     {
         /// <summary>The notes pane in front; null while none is.</summary>
         public static NotesController ActiveNotes { get; set; }
+
+        /// <summary>The table styles of the notes in front (the table theme commands act on them); null while none are.</summary>
+        public static TableStylesController Tables { get; set; }
+    }
+
+    /// <summary>The notes' table styles as the table theme commands use them: cleared, exported and imported.</summary>
+    public abstract class TableStylesController
+    {
+        /// <summary>Takes the table attributes off the notes' tables.</summary>
+        public abstract void ClearAttributes();
+
+        /// <summary>The table styles as a table theme file holds them.</summary>
+        public abstract string Export();
+
+        /// <summary>Applies the styles read from a table theme file.</summary>
+        public abstract void ImportStyles(string styles);
     }
 
     /// <summary>A notes pane as the notes theme commands use it: its theme copied, pasted, imported and exported.</summary>
@@ -45,5 +64,49 @@ namespace WelreLio.Desktop
         public static IMessageService Default { get; } = new MessageService();
 
         public void ShowError(string title, string message) => global::Xwt.MessageDialog.ShowError(title, message);
+    }
+}
+
+namespace WelreLio.Desktop.Options
+{
+    /// <summary>The base of the table theme commands (as NotesThemeCommand is of the notes theme ones): they run while
+    /// the notes in front hand in their table styles. The file extension, pattern and logger name are the first
+    /// commit's literals of the table theme command (_x_xx_xxxxxxx__xxxx__x__/_xxx_xxxx_xxxxx_x__x___/TableThemeCommand.cs).</summary>
+    public class TableThemeCommand : WelreLio.Desktop.Commands.AppCommand
+    {
+        public static readonly ILogger Log = LogManager.GetLogger(Decode("", "|w¦.;\u00989"));
+
+        public static string FileExtension = Decode("ûåéÝÇ×", "R25Õô<*º");
+
+        public static string FilePattern = RuntimePlatform.IsMac ? FileExtension : string.Concat(Decode("\u009B\u0096", "\u009A\u0089c*XìU="), FileExtension);
+
+        protected readonly IMessageService Dialogs = MessageService.Default;
+
+        protected static TableStylesController TableStyles => Workspace.Tables;
+
+        public override bool CanExecute(CommandParameter parameter) => Workspace.Tables != null && (parameter == null || parameter.Source != 0);
+
+        protected override void Execute(CommandParameter parameter)
+        {
+            ExecuteAction();
+        }
+
+        public virtual void ExecuteAction()
+        {
+        }
+
+        public override bool CreatesUndo => false;
+        public override bool RestoresFocus => false;
+
+        private static string Decode(string text, string key)
+        {
+            char seed = (char)(key[0] + key[1] + key[2] + key[3]);
+            var chars = text.ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
+            {
+                chars[i] = (char)(chars[i] ^ (seed + i * 7) % 255);
+            }
+            return new string(chars);
+        }
     }
 }

@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using Xunit;
+
+namespace WelreLio.Tests
+{
+    // Jobs of 015 chunk A brought in by session 13, run through their first-commit classes.
+    public class UiChunkA13Tests
+    {
+        private sealed class TableStylesDouble : WelreLio.Desktop.TableStylesController
+        {
+            public readonly List<string> Calls = new List<string>();
+            public override void ClearAttributes() => Calls.Add("Clear");
+            public override string Export() => "styles";
+            public override void ImportStyles(string styles) => Calls.Add("Import " + styles);
+        }
+
+        // TableTheme.ClearAttributes clears the table styles of the notes in front when started from a menu; with no
+        // notes in front, or from no source, it does not run.
+        [Fact]
+        public void ClearTableAttributes_ClearsTheStylesInFrontFromAMenu()
+        {
+            var command = new WelreLio.Desktop.Options.ClearTableAttributes();
+            var menu = new CommandContext(WelreLio.CommandSource.Menu);
+            var styles = new TableStylesDouble();
+            try
+            {
+                WelreLio.Desktop.Workspace.Tables = null;
+                Assert.False(command.Run(menu));
+                WelreLio.Desktop.Workspace.Tables = styles;
+                Assert.False(command.Run(new CommandContext()));
+                Assert.True(command.Run(menu));
+                Assert.Equal(new[] { "Clear" }, styles.Calls);
+            }
+            finally
+            {
+                WelreLio.Desktop.Workspace.Tables = null;
+            }
+        }
+    }
+}
