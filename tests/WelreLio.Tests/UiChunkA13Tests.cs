@@ -36,5 +36,16 @@ namespace WelreLio.Tests
                 WelreLio.Desktop.Workspace.Tables = null;
             }
         }
+    
+        // A link typed for an attachment is made an address: a full address stays as typed, a bare host name gets
+        // a prefix (and so becomes an address).
+        [Fact]
+        public void AttachmentCommandBase_NormalizeUrl_KeepsAnAddressAndPrefixesABareHost()
+        {
+            Assert.Equal("https://example.com/page", WelreLio.Desktop.Commands.AttachmentCommandBase.NormalizeUrl("https://example.com/page"));
+            var normalized = WelreLio.Desktop.Commands.AttachmentCommandBase.NormalizeUrl("www.example.com");
+            Assert.EndsWith("www.example.com", normalized);
+            Assert.True(normalized.Length > "www.example.com".Length);
+        }
     }
 }
