@@ -1,7 +1,8 @@
 // Gaps: the names DistribHelpers.cs and this folder's ImageLoader.cs use that stand nowhere in the tree, written from
 // those callers (the readable twin Desktop/DesktopUtil.cs names them ExternalLauncherType, AppActions,
 // CrashReportDialog, FileNames.GetExtension), with only the members they call. ______xxxxx__x____xxxxxx is the main window
-// the menu conditions of this folder take (BrainVisible: its shown brain, as the twin folders' MainWindowGap.cs holds it).
+// the menu conditions of this folder take (BrainVisible, LinkFocused: its shown brain, the WelreLioContext brain the
+// twin folders' MainWindowGap.cs and ValviDex/Keyboard conditions read).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,7 +30,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger logger = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(nameof(______xxxxx__x____xxxxxx));
 
         /// <summary>The brain shown in this window (the menu condition BrainVisible tests it); null while none is open.</summary>
-        public object _xxx_x__x___x_x_________ { get; set; }
+        public WelreLio.WelreLioContext.BrainContext _xxx_x__x___x_x_________ { get; set; }
 
         /// <summary>The links and arguments handed to the program, in order, until a window takes them.</summary>
         public static Queue<string> PendingRequests { get; } = new Queue<string>();

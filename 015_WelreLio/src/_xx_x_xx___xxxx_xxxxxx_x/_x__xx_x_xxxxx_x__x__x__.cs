@@ -24,7 +24,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
 		#region Methods
 
-		public override bool _xxxxxxx______________xx(______xxxxx__x____xxxxxx _x___xx_x__xxx__xxxxx_) => _x___xx_x__xxx__xxxxx_ != null && _x___xx_x__xxx__xxxxx_._xxx_x__x___x_x_________ != null && _x___xx_x__xxx__xxxxx_._xxx_x__x___x_x_________._x_x____x_x_xx_xx__x__x.__x__x_x__x_xxxxx_x__x.__xxx______xx_xx__x_xx__ != null;
+		public override bool _xxxxxxx______________xx(______xxxxx__x____xxxxxx _x___xx_x__xxx__xxxxx_) => _x___xx_x__xxx__xxxxx_ != null && _x___xx_x__xxx__xxxxx_._xxx_x__x___x_x_________ != null && _x___xx_x__xxx__xxxxx_._xxx_x__x___x_x_________.ActiveUser.ActiveHt.ActiveLink != null;
 
 		#endregion
 	}
