@@ -3,22 +3,22 @@ using static WelreLio.___xx_xxx_________xx_x__.Localization;
 
 namespace WelreLio.Desktop
 {
-    [BehaviorName("CursorInTable")]
-    public class CursorInTableBehavior : BehaviorBase
+    [WelreLio.MenuEnablements.MenuEnablement("CursorInTable")]
+    public class CursorInTableBehavior : WelreLio.MenuEnablements.BaseMenuEnablementEvaluator
     {
-        public override bool IsAvailable => true;
+        public override bool IsTrue => true;
 
-        public override bool Evaluate(BehaviorContext context)
+        public override bool Accepts(WelreLioContext context)
         {
-            if (context?.Host?.Editor?.Document?.Selection == null)
+            if (context?.Brain?.NotesPanel?.Editor?.KTable == null)
             {
                 return false;
             }
 
-            var cursorInTable = context.Host.Editor.Document.Selection.Start.Index;
-            var isAtCursor = context.Host.Editor.Document.Tables.ContainsPosition(cursorInTable);
-            var beforeCursor = !isAtCursor && context.Host.Editor.Document.Tables.ContainsPosition(cursorInTable + 1);
-            var afterCursor = !isAtCursor && context.Host.Editor.Document.Tables.ContainsPosition(cursorInTable - 1);
+            var cursorInTable = context.Brain.NotesPanel.Editor.KTable.Selection.Start;
+            var isAtCursor = context.Brain.NotesPanel.Editor.TableMap.IsInTable(cursorInTable);
+            var beforeCursor = !isAtCursor && context.Brain.NotesPanel.Editor.TableMap.IsInTable(cursorInTable + 1);
+            var afterCursor = !isAtCursor && context.Brain.NotesPanel.Editor.TableMap.IsInTable(cursorInTable - 1);
             return isAtCursor || afterCursor || beforeCursor;
         }
     }

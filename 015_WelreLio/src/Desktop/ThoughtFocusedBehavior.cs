@@ -2,16 +2,16 @@ using static WelreLio.___xx_xxx_________xx_x__.Localization;
 
 namespace WelreLio.Desktop
 {
-    [BehaviorName("ThoughtFocused")]
-    public class ThoughtFocusedBehavior : BehaviorBase
+    [WelreLio.MenuEnablements.MenuEnablement("ThoughtFocused")]
+    public class ThoughtFocusedBehavior : WelreLio.MenuEnablements.BaseMenuEnablementEvaluator
     {
-        public override bool IsAvailable => true;
-        public override bool Evaluate(BehaviorContext context)
+        public override bool IsTrue => true;
+        public override bool Accepts(WelreLioContext context)
         {
             return
                 context != null &&
-                context.Host != null &&
-                context.Host.Brain.Focus.ActiveThought != null;
+                context.Brain != null &&
+                context.Brain.ActiveUser.ActiveHt.ActiveThought != null;
         }
     }
 }
