@@ -904,3 +904,6 @@ namespace WelreLio.___xxxxx_x__xx__x_x_ { public static class __x_xxx__x_xx___x_
 // their members is used.
 namespace WelreLio.Map { }
 namespace Ixlerio { public static class MainFunctions { } }
+
+// The namespace CustomHtmlToMarkdown imports (no type of it is used).
+namespace WelreLio.Common.Markdown { }

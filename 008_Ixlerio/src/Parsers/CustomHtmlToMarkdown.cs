@@ -7,6 +7,7 @@ using ReverseMarkdown;
 using ReverseMarkdown.Converters;
 using WelreLio.Common;
 using WelreLio.Common.Markdown;
+using Ixlerio.ExtendedClasses;
 
 namespace Ixlerio.Parsers
 {
@@ -75,8 +76,8 @@ namespace Ixlerio.Parsers
     {
       if (node.Attributes[Decode(@"", "³xjU\u001A\u0001")] != null && node.Attributes[Decode("÷óáý", "MGö÷]¢È")].Value == Decode(@"", @"^ßÌ'l,뼫)"))
       {
-        if (node.Attributes[Decode("\u0096\u0094ahy|D", @"ÃÂÁ¢³ÀÅ¢ðð")] != null) return MarkdownHelper.CheckedBox;
-        return MarkdownHelper.UncheckedBox;
+        if (node.Attributes[Decode("\u0096\u0094ahy|D", @"ÃÂÁ¢³ÀÅ¢ðð")] != null) return GeniusMarkdownHtmlConverter.CheckedBoxMarkdown;
+        return GeniusMarkdownHtmlConverter.UncheckedBoxMarkdown;
       }
 
       return @"";
@@ -170,7 +171,7 @@ namespace Ixlerio.Parsers
       for (int i = 0; i < text.Length; i++)
       {
         char ch = text[i];
-        if (!CharHelper.IsSeparator(ch))
+        if (!WelreLio.Text.CharacterClasses.IsSeparator(ch))
         {
           if (atSegmentStart)
           {
@@ -179,7 +180,7 @@ namespace Ixlerio.Parsers
             needsClosing = false;
           }
 
-          if (CharHelper.IsMarkable(ch))
+          if (WelreLio.Text.CharacterClasses.IsWordCharacter(ch))
           {
             needsClosing = true;
           }
@@ -200,7 +201,7 @@ namespace Ixlerio.Parsers
       if (!needsClosing && node.NextSibling != null)
       {
         string nextText = node.NextSibling.InnerText;
-        if (!string.IsNullOrEmpty(nextText) && CharHelper.IsBoundary(nextText[0])) needsClosing = true;
+        if (!string.IsNullOrEmpty(nextText) && WelreLio.Text.CharacterClasses.IsWordStart(nextText[0])) needsClosing = true;
       }
 
       if (needsClosing) result.Append(marker);
@@ -225,7 +226,7 @@ namespace Ixlerio.Parsers
     public string Convert(HtmlNode node)
     {
       string content;
-      if (MarkdownHelper.IsRawHtml(node.InnerHtml))
+      if (GeniusMarkdownHtmlConverter.IsPlainText(node.InnerHtml))
       {
         content = node.InnerHtml;
       }
@@ -264,20 +265,20 @@ namespace Ixlerio.Parsers
             if (value.Contains(Decode("7+1r", "ml\u009BÏØbÙZç\\L")))
             {
               var fallbackColor = property == Decode(@"ËÀÉ½½ÉÎËÇÀ", "\u0012|¢æhp{\u0010") ? DefaultBackgroundColor : DefaultTextColor;
-              value = MarkdownHelper.ConvertRgbColor(value, fallbackColor);
+              value = GeniusMarkdownHtmlConverter.ConvertColor(value, fallbackColor);
             }
 
             if (property == "text-decoration")
             {
               if (value == Decode(@"åþêÛûÓ", "Zé7Ó°\u007F-"))
               {
-                prefix += MarkdownHelper.UnderlineMarker;
-                suffix += MarkdownHelper.UnderlineMarker;
+                prefix += GeniusMarkdownHtmlConverter.UnderlineMarkdown;
+                suffix += GeniusMarkdownHtmlConverter.UnderlineMarkdown;
               }
               else if (value == Decode(@"Ðñða®òïé§", @"¹º»¼½Áÿþüßþ"))
               {
-                prefix += MarkdownHelper.StrikethroughMarker;
-                suffix += MarkdownHelper.StrikethroughMarker;
+                prefix += GeniusMarkdownHtmlConverter.StrikethroughMarkdown;
+                suffix += GeniusMarkdownHtmlConverter.StrikethroughMarkdown;
               }
             }
             else if (!ignoreStyles || !(property == Decode("øÍÅßÅ", "'0Éz\u0090") || property == Decode(@"÷¸È»ÇéµÌÖÁÇ", "\u009F×vDh\u009Dr\ndnÄ")))
@@ -333,7 +334,7 @@ namespace Ixlerio.Parsers
     public string Convert(HtmlNode node)
     {
       string content;
-      if (MarkdownHelper.IsRawHtml(node.InnerHtml))
+      if (GeniusMarkdownHtmlConverter.IsPlainText(node.InnerHtml))
       {
         content = node.InnerHtml;
       }
@@ -370,7 +371,7 @@ namespace Ixlerio.Parsers
           if (value.Contains(Decode("xvz7", "æÀà\u0081\u0005z6")))
           {
             string fallbackColor = property == Decode(@"úü{ÝÇìîýêùîë", "ºNPÎzZ/ù") ? DefaultBackgroundColor : DefaultTextColor;
-            value = MarkdownHelper.ConvertRgbColor(value, fallbackColor);
+            value = GeniusMarkdownHtmlConverter.ConvertColor(value, fallbackColor);
           }
 
           if (property == "text-decoration")
