@@ -12,6 +12,14 @@ using System.Text.RegularExpressions;
 using Ixlerio.Markdown;
 using WelreLio;
 using WelreLio.Logging;
+using CustomTableConverter = Ixlerio.Converters.ClassAwareStrongConverter;
+using CustomImgConverter = Ixlerio.Converters.ClassAwareBlockQouteConverter;
+using CustomPreConverter = Ixlerio.Converters.ClassAwarePreConverter;
+using IndentedBlockConverter = Ixlerio.Converters.ClassAwareCodeConverterIxlerio;
+using FlatBlockConverter = Ixlerio.Converters.ClassAwareCodeConverter;
+using CustomSpanConverter = Ixlerio.Converters.ClassAwareDivConverter;
+using CustomTagConverter = Ixlerio.Converters.ClassAwareLinkConverter;
+using NestedConverter = Ixlerio.Converters.PandocStyleTableConverter;
 
 
 namespace Ixlerio.Doc.Converter {
@@ -218,7 +226,7 @@ namespace Ixlerio.Doc.Converter {
             output = ReplaceMarker(output, NoBoldMarker, Decode("¥", "\u008CP>m\u0017ú²"));
             output = FixLineBreaks(output);
             output = output.Replace(Decode("", "bn?\u008F±RÅ\u008AÅ\\"), Decode("", "t\u001D´GÖm\u00A0Ñ-2ûV"));
-            if (hasBodyMarker && MarkdownSettings.CleanupMarkers) {
+            if (hasBodyMarker && MarkdownSettings.JoinFencedBlocks) {
                 output = output.Replace(Decode("RU", "+Ö\u0090Å\u0007üØ/êJ\u0016pE"), Decode("\u009E", ""));
             }
             return output;
@@ -261,8 +269,8 @@ namespace Ixlerio.Doc.Converter {
                 line = StripCodeWrapper(line);
                 int index = line.IndexOf(Decode("J\u001Föµ", "öÊü·h]\u0094"), StringComparison.OrdinalIgnoreCase);
                 while (index != -1) {
-                    bool atStart = index - 1 < 0 || WelreLio.Text.CharHelper.IsBoundary(line[index - 1]);
-                    bool atEnd = index + 4 >= line.Length || WelreLio.Text.CharHelper.IsBoundary(line[index + 4]);
+                    bool atStart = index - 1 < 0 || WelreLio.Text.CharacterClasses.IsWhitespace(line[index - 1]);
+                    bool atEnd = index + 4 >= line.Length || WelreLio.Text.CharacterClasses.IsWhitespace(line[index + 4]);
                     string separator = !atStart && !atEnd ? Decode("\u0097", "") : "";
                     line = line.Substring(0, index) + separator + line.Substring(index + 4);
                     index = line.IndexOf(Decode("k<\u0017R", "×2)$\u008An8Ö;RLÚ"), StringComparison.OrdinalIgnoreCase);
@@ -318,7 +326,7 @@ namespace Ixlerio.Doc.Converter {
 
             int headingLevel = MarkdownHelper.GetHeadingLevel(line);
             if (headingLevel > 0) {
-                int depth = MarkdownHelper.GetIndentDepth(line.Substring(headingLevel + 1), out string text);
+                int depth = MarkdownHelper.GetHeadingIndent(line.Substring(headingLevel + 1), out string text);
                 if (depth > 0) {
                     var heading = new StringBuilder();
                     for (int i = 0; i < depth; i++) {
@@ -343,16 +351,16 @@ namespace Ixlerio.Doc.Converter {
                     }
                     string cell = cells[i].Trim();
                     if (LooksLikeHtml(cell)) {
-                        cell = HtmlToMarkdown(cell, handleFileIds, preserveIndent, plainCode).Replace(Decode("ç", "qtr\u0095\u0092ãÈðf"), MarkdownHelper.CellLineBreak);
+                        cell = HtmlToMarkdown(cell, handleFileIds, preserveIndent, plainCode).Replace(Decode("ç", "qtr\u0095\u0092ãÈðf"), MarkdownHelper.CellBreak);
                     } else {
                         string[] parts = cell.Split(new[] { Decode("u2%`", "³'\u0013[çô\"\u001DQç") }, StringSplitOptions.None);
                         for (int j = 0; j < parts.Length; j++) {
                             parts[j] = ProcessLine(parts[j], null, null, handleFileIds, preserveIndent, plainCode);
                         }
-                        cell = string.Join(MarkdownHelper.CellLineBreak, parts);
+                        cell = string.Join(MarkdownHelper.CellBreak, parts);
                     }
                     cell = TrimCellBreaks(cell);
-                    cell = cell.Replace(MarkdownHelper.CellLineBreak + MarkdownHelper.CellLineBreak, MarkdownHelper.CellLineBreak);
+                    cell = cell.Replace(MarkdownHelper.CellBreak + MarkdownHelper.CellBreak, MarkdownHelper.CellBreak);
                     row.Append(cell);
                     row.Append(Decode("A", ""));
                 }
@@ -362,10 +370,10 @@ namespace Ixlerio.Doc.Converter {
         }
 
         private static string TrimCellBreaks(string cell) {
-            while (cell.StartsWith(Decode("\u0097ÐËþ", "5Ëú¯\u0098P¢\u0089")) || cell.StartsWith(MarkdownHelper.CellLineBreak)) {
+            while (cell.StartsWith(Decode("\u0097ÐËþ", "5Ëú¯\u0098P¢\u0089")) || cell.StartsWith(MarkdownHelper.CellBreak)) {
                 cell = cell.Substring(4);
             }
-            while (cell.EndsWith(Decode("É\u009Ev5", "")) || cell.EndsWith(MarkdownHelper.CellLineBreak)) {
+            while (cell.EndsWith(Decode("É\u009Ev5", "")) || cell.EndsWith(MarkdownHelper.CellBreak)) {
                 cell = cell.Remove(cell.Length - 4);
             }
             return cell;
