@@ -1,9 +1,11 @@
 // Gap: this folder's main window as the menu conditions take it (_x__xxx___x_x__x_x_x____: is the condition true for this
 // window); declared nowhere under this name, as the main windows of chunks C/D (their MainWindowGap.cs files); its fullest copy
-// (_xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs) is not built yet. Only the type: the built files call none of its members.
+// (_xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs) is not built yet. Only the members this folder's built files call.
 namespace WelreLio._xxxxxx_x_x_____x______
 {
     public partial class _x_xxx_xxx___xx___xxxxx_ : Xwt.Window
     {
+        /// <summary>The brain shown in this window; null while none is open (the BrainVisible condition tests only that).</summary>
+        public object _xx__xxx_xxx__xx_____ { get; set; }
     }
 }
