@@ -51,7 +51,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
         void UpdateAcceptSensitivity()
         {
-            _x_____x____x_xxx_xxxxxx.Sensitive = _xx__xx__x___x__x___xx(_locationEntry.Text, false) && (_locationEntry.Text.StartsWith(Decode("" + (char)115 
+            OkButton.Sensitive = WelreLio.Utilities.UrlHelper.IsUrl(_locationEntry.Text) && (_locationEntry.Text.StartsWith(Decode("" + (char)115 
                 + (char)104 + (char)97 + (char)114 + (char)101, "\u008A©\u0095Dy¢¥Ø?M")) || _locationEntry.Text.StartsWith(Decode("", "")));
         }
 
