@@ -161,6 +161,7 @@ namespace WelreLio.DesktopUI.Commands { }
 namespace WelreLio.Display { }
 namespace WelreLio.Documents { }
 namespace WelreLio.Functions.Attachment.Pickers { }
+namespace WelreLio.Keys { } // MenuEnablements/*Evaluator.cs import it; 014's UI/Tutorial files alias CoreFx Keys, which it would hide
 namespace WelreLio.Logic.Accounts { }
 namespace WelreLio.Managment.UI.Desktop.AboutPanels.Controls { }
 namespace WelreLio.NotesEditor.Controls { }

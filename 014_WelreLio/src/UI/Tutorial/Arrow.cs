@@ -4,6 +4,7 @@ using CoreFx.System.Windows.Forms;
 using WelreLio;
 
 namespace WelreLio.UI.Tutorial {
+	using Keys = global::CoreFx.System.Windows.Forms.Keys; // WelreLio.Keys (015 MenuEnablements imports it) would hide it
 	public class Arrow : TriggerArea {
 		private MouseButtons _mask;
 		private float _innerRadius;

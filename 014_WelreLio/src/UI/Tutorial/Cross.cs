@@ -3,6 +3,7 @@ using CoreFx.System.Windows.Forms;
 using CoreFx.System.Drawing;
 
 namespace WelreLio.UI.Tutorial {
+	using Keys = global::CoreFx.System.Windows.Forms.Keys; // WelreLio.Keys (015 MenuEnablements imports it) would hide it
 	public class Cross : TriggerArea {
 		private Vector2 _location;
 		private float _size;

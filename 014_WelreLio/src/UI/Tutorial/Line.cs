@@ -5,6 +5,7 @@ using CoreFx.System.Windows.Forms;
 using WelreLio;
 
 namespace WelreLio.UI.Tutorial {
+	using Keys = global::CoreFx.System.Windows.Forms.Keys; // WelreLio.Keys (015 MenuEnablements imports it) would hide it
 	public class Line : TriggerArea {
 		private Vector2 from, to;
 		private float distance;

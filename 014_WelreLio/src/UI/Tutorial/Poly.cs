@@ -6,6 +6,7 @@ using WelreLio.Core;
 using Rectangle = CoreFx.System.Drawing.Rectangle;
 
 namespace WelreLio.UI.Tutorial {
+	using Keys = global::CoreFx.System.Windows.Forms.Keys; // WelreLio.Keys (015 MenuEnablements imports it) would hide it
 	public class Poly : TriggerArea {
 		public List<Vector2> Points;
 		private Rectangle bounds;
