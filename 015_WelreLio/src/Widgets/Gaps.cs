@@ -31,3 +31,13 @@ namespace WelreLio
         public static IDisposable After(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
     }
 }
+
+// Join: the image getter as IdeaButton and CustomizedButton call it (ImageLibrary.GetImage(name, adaptToTheme)) is the one
+// that stands as DistribHelpers.GetImage (the toolbar's ImageStore.GetImage hands on to it too).
+namespace WelreLio.Widgets
+{
+    internal static class ImageLibrary
+    {
+        public static Xwt.Drawing.Image GetImage(string name, bool adaptToTheme) => WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.GetImage(name, adaptToTheme);
+    }
+}
