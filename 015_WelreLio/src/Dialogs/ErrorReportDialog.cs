@@ -149,12 +149,13 @@ namespace WelreLio.Dialogs
         private void OnCloseRequested(object sender,
             CloseRequestedEventArgs args)
         {
-            if (string.IsNullOrEmpty(Result)) args.AllowClose = false;
+            if (string.IsNullOrEmpty(result)) args.AllowClose = false;
         }
 
         private static string Decode(string data,
             string key)
         {
+            if (key.Length < 4) return data;
             var a = (char)(key[0] + key[1] +
                 key[2] + key[3]);
             var bs = data.ToCharArray();
