@@ -137,7 +137,7 @@ namespace WelreLio.Linking
 
 		void OnCloseRequested(Object sender, CloseRequestedEventArgs args)
 		{
-			if (String.IsNullOrEmpty(SelectedCommand))
+			if (String.IsNullOrEmpty(Result))
 			{
 				args.AllowClose = false;
 			}
