@@ -47,7 +47,7 @@ internal sealed class CloudAccessDialog : DialogBase
 		//
 		// _cbRemote
 		//
-		_cbRemote = new StyledCheckBox()
+		_cbRemote = new WelreLio.Widgets.StyledCheckBox()
 		{
 			State = CloudSettings.IsDisabled
 				? CheckBoxState.Off
@@ -103,7 +103,7 @@ internal sealed class CloudAccessDialog : DialogBase
 		//
 		// _btnCopy
 		//
-		_btnCopy = new StyledButton(Localization.GetText(DecodeText("dZ]YOj\u0008=)\u0019", "W¦YÉÆ\u001DF"), 0, false))
+		_btnCopy = new WelreLio.Widgets.StyledButton(Localization.GetText(DecodeText("dZ]YOj\u0008=)\u0019", "W¦YÉÆ\u001DF"), 0, false))
 		{
 			MarginTop = Platform.IsMac ? 4 : 0,
 		};
@@ -160,7 +160,7 @@ internal sealed class CloudAccessDialog : DialogBase
 
 	private void OnCloseRequested(object sender, Xwt.CloseRequestedEventArgs args)
 	{
-		if(string.IsNullOrEmpty(Result))
+		if(string.IsNullOrEmpty(result))
 			args.AllowClose=false;
 	}
 
