@@ -9,5 +9,8 @@ namespace WelreLio._xxxxxx_x_x_____x______
         internal static PlatformServices.UiPlatform _xx_xxx_x_x_xx_xxx___xx => PlatformServices.UiPlatform.Instance;
 
         internal static bool ____xx_____xxx___xxx_xx => WelreLio.Widgets.DesktopApp.IsDarkMode;
+
+        /// <summary>ShareDialog's twin ModTools/ModPublishDialog.cs reads ModSettings.PreferLocalMod at this place.</summary>
+        internal static bool _______xxx_xx_xx_x_x___x => WelreLio.ModTools.ModSettings.PreferLocalMod;
     }
 }

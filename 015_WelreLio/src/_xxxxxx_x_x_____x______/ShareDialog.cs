@@ -149,7 +149,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		
 		void OnCloseRequested(object sender, CloseRequestedEventArgs args)
 		{
-			if (string.IsNullOrEmpty(___x_xx____x_xxxxxx_x_))
+			if (string.IsNullOrEmpty(result))
 			{
 				args.AllowClose = false;
 			}
