@@ -12,5 +12,25 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
         /// <summary>ShareDialog's twin ModTools/ModPublishDialog.cs reads ModSettings.PreferLocalMod at this place.</summary>
         internal static bool _______xxx_xx_xx_x_x___x => WelreLio.ModTools.ModSettings.PreferLocalMod;
+
+        // _____xxx__x_x_x_xx_x__xx.cs against its twins (__x_x__xxx_x_______xxx_/_xx_xxxxx______xxxxxx__.cs, AttachmentDownload.cs):
+        // the app's image loader (App.Images, whose _xx_xxxxxx___x_xxx__x___(path, width, height) is LoadImage) and its temporary
+        // files (App.TempFiles, whose _x_xx__xx_xx__xx_xxx__(name) is GetPath).
+        internal static WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader __xxxxx___xx__xx_x__x___ => global::WelreLio.App.Images;
+
+        internal static WelreLio.TempFiles __xx___x_x____x__xx____x => global::WelreLio.App.TempFiles;
+    }
+
+    internal static class ScrambledAppMemberNamesB
+    {
+        public static Xwt.Drawing.Image _xx_xxxxxx___x_xxx__x___(this WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader loader, string path, int width, int height) => loader.LoadImage(path, width, height);
+
+        public static string _x_xx__xx_xx__xx_xxx__(this WelreLio.TempFiles tempFiles, string name) => tempFiles.GetPath(name);
+    }
+
+    /// <summary>Where the twins call a canvas' SetChildBounds(child, bounds), this folder's files call this helper with the canvas.</summary>
+    internal static class ____xx___x_x__xxxxx_xx__
+    {
+        public static void _x_x_xxx__x_xxx__xxx_(Xwt.Canvas canvas, Xwt.Widget child, Xwt.Rectangle bounds) => canvas.SetChildBounds(child, bounds);
     }
 }
