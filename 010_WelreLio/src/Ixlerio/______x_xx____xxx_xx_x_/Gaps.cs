@@ -1,0 +1,21 @@
+// Types that this folder's IIxlerioNotesEditor names and no file declares (no twin under another
+// name: grep and align.py find none). The interface names them only as property and parameter
+// types, so they hold no members.
+
+namespace Ixlerio.______x_xx____xxx_xx_x_
+{
+    /// <summary>The organizer's view mode (IIxlerioNotesEditor.ViewMode).</summary>
+    public enum OrganizerViewMode
+    {
+    }
+
+    /// <summary>The note open in the editor (IIxlerioNotesEditor.CurrentNote).</summary>
+    public class Note
+    {
+    }
+
+    /// <summary>An attachment of a note (IIxlerioNotesEditor.GetAttachmentPath).</summary>
+    public class NoteAttachment
+    {
+    }
+}
