@@ -9,3 +9,12 @@ namespace WelreLio.Shared.Access.Updaters
     {
     }
 }
+
+// Gap: the storage format of a brain's relevant data context (BrainsRelevantDataContext parses it from an int),
+// declared nowhere.
+namespace WelreLio.Shared.Access.Updaters
+{
+    public enum DataStorageFormat
+    {
+    }
+}
