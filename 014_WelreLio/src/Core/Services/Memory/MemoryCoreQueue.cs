@@ -1,13 +1,14 @@
 using System;
 using WelreLio.Core.Model.Records;
 using WelreLio.Sys;
+using WelreLio.Utilities;
 
 namespace WelreLio.Core.Services.Memory {
     public sealed class MemoryCoreQueue : ICoreQueue {
         private WorkerQueue<QueueItem> normalQueue;
         private WorkerQueue<QueueItem> priorityQueue;
 
-        public void Start(Action<QueueItem> handler) {
+        public void Subscribe(Action<QueueItem> handler) {
             if (normalQueue != null) {
                 throw new Exception(string.Empty);
             }
