@@ -14,6 +14,12 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_
     public class ____x_xxxxxx_xxx__x___x_
     {
     }
+
+    // The value type of the interaction info's items (_xxxx_x___xxxx_x_xx_x__x in _xxx__x__x_x_xxx names it here by its
+    // full name); no caller here reads a member of it.
+    public enum ____xxxxxx____x___x__x_
+    {
+    }
 }
 
 namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_____xx_x____xxx_x_x
