@@ -84,7 +84,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxx
         /// </summary>
         /// <value>The type of the account.</value>
         [DataMember(Name = "AccountType")]
-        public _x_x_x_xx__x___xxxx_xxx_ AccountType { get; set; }
+        public WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x_x_x_xx____x_____xx AccountType { get; set; }
 
         /// <summary>
         /// Gets the group ids.
@@ -101,7 +101,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxx
         /// </summary>
         /// <param name="model">The model.</param>
         /// <returns>The user profile.</returns>
-        public static UserProfile FromModel(___x___xx_x__x_____x____ model)
+        public static UserProfile FromModel(WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.UserInfo model)
         {
             return new UserProfile()
             {
@@ -110,7 +110,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxx
                 EmailAddress = model.Email,
                 FirstName = model.FirstName,
                 LastName = model.LastName,
-                AccountType = model._x__x___x_x_x_x_xx_xxx__,
+                AccountType = model.AccountType,
                 LVer = model.LVer,
                 LHCheck = model.LHCheck,
                 LVUntil = model.LVUntil,

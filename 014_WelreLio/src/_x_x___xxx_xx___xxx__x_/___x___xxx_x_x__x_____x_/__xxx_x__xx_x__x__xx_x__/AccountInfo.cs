@@ -87,14 +87,14 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
         /// </summary>
         /// <value>The type of the account.</value>
         [System.Runtime.Serialization.DataMember(Name = "AccountType")]
-        public _x_xxxxx__xx_xxxxxxx_ AccountType { get; set; }
+        public WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x_x_x_xx____x_____xx AccountType { get; set; }
 
         /// <summary>
         /// Creates the specified account info.
         /// </summary>
         /// <param name="accountInfo">The account info.</param>
         /// <returns></returns>
-        public static AccountInfo Create(WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x__xx____xx__x._xxxxxxx_____x__x__xx_x_ accountInfo)
+        public static AccountInfo Create(WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.UserInfo accountInfo)
         {
             return new AccountInfo()
             {
@@ -103,7 +103,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
                 EmailAddress = accountInfo.Email,
                 FirstName = accountInfo.FirstName,
                 LastName = accountInfo.LastName,
-                AccountType = accountInfo.___xx______x__x__xxx_xx_,
+                AccountType = accountInfo.AccountType,
                 LVer = accountInfo.LVer,
                 LHCheck = accountInfo.LHCheck,
                 LVUntil = accountInfo.LVUntil,

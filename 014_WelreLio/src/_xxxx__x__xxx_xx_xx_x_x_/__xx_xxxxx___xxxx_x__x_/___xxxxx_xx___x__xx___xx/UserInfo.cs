@@ -6,7 +6,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.___xxxxx_xx_
 {
     public sealed class UserInfo
     {
-        public static UserInfo FromAccount(WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._xx_______xx_xxx__xxxxx account)
+        public static UserInfo FromAccount(WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.UserInfo account)
         {
             return new UserInfo()
             {
@@ -15,7 +15,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.___xxxxx_xx_
                 EmailAddress = account.Email,
                 FirstName = account.FirstName,
                 LastName = account.LastName,
-                AccountType = account._x_xxx_xx_xx_x__x_xx,
+                AccountType = account.AccountType,
                 LVer = account.LVer,
                 LHCheck = account.LHCheck,
                 LVUntil = account.LVUntil,
@@ -49,7 +49,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.___xxxxx_xx_
         public string LHCheck { get; set; }
 
         [DataMember(Name = "AccountType")]
-        public _xxx__xx_x__xx______x_ AccountType { get; set; }
+        public WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x_x_x_xx____x_____xx AccountType { get; set; }
 
         [DataMember(Name = "GroupIds")]
         public List<Guid> GroupIds { get; set; } = new List<Guid>();
