@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+namespace WelreLio.Tests
+{
+    // Jobs of 015 chunk A brought in by session 13, run through their first-commit classes.
+    [Collection("Xwt application")] // the dialogs are Xwt windows
+    public class UiChunkA13Tests
+    {
+        private sealed class TableStylesDouble : WelreLio.Desktop.TableStylesController
+        {
+            public readonly List<string> Calls = new List<string>();
+            public override void ClearAttributes() => Calls.Add("Clear");
+            public override string Export() => "styles";
+            public override void ImportStyles(string styles) => Calls.Add("Import " + styles);
+        }
+
+        // TableTheme.ClearAttributes clears the table styles of the notes in front when started from a menu; with no
+        // notes in front, or from no source, it does not run.
+        [Fact]
+        public void ClearTableAttributes_ClearsTheStylesInFrontFromAMenu()
+        {
+            var command = new WelreLio.Desktop.Options.ClearTableAttributes();
+            var menu = new CommandContext(WelreLio.CommandSource.Menu);
+            var styles = new TableStylesDouble();
+            try
+            {
+                WelreLio.Desktop.Workspace.Tables = null;
+                Assert.False(command.Run(menu));
+                WelreLio.Desktop.Workspace.Tables = styles;
+                Assert.False(command.Run(new CommandContext()));
+                Assert.True(command.Run(menu));
+                Assert.Equal(new[] { "Clear" }, styles.Calls);
+            }
+            finally
+            {
+                WelreLio.Desktop.Workspace.Tables = null;
+            }
+        }
+    
+        // A link typed for an attachment is made an address: a full address stays as typed, a bare host name gets
+        // a prefix (and so becomes an address).
+        [Fact]
+        public void AttachmentCommandBase_NormalizeUrl_KeepsAnAddressAndPrefixesABareHost()
+        {
+            Assert.Equal("https://example.com/page", WelreLio.Desktop.Commands.AttachmentCommandBase.NormalizeUrl("https://example.com/page"));
+            var normalized = WelreLio.Desktop.Commands.AttachmentCommandBase.NormalizeUrl("www.example.com");
+            Assert.EndsWith("www.example.com", normalized);
+            Assert.True(normalized.Length > "www.example.com".Length);
+        }
+    
+        // The "ThoughtFocused" menu condition of _x_x_x_________xx_____x holds while the shown brain's user has a
+        // thought focused; a focused link alone does not make it hold (that is "LinkFocused").
+        [Fact]
+        public void ThoughtFocusedCondition_HoldsWhileAThoughtIsFocused()
+        {
+            var thought = new WelreLio._x_x_x_________xx_____x.ThoughtFocusedCondition();
+            var link = new WelreLio._x_x_x_________xx_____x._xxxxxx_________x_xxx__();
+            var ht = new WelreLio.WelreLioContext.HtContext();
+            var context = new WelreLio.WelreLioContext
+            {
+                Brain = new WelreLio.WelreLioContext.BrainContext { ActiveUser = new WelreLio.WelreLioContext.UserContext { ActiveHt = ht } }
+            };
+            Assert.False(thought.___x___x__x_x_x_xxx__x_x(new WelreLio.WelreLioContext()));
+            ht.ActiveLink = new object();
+            Assert.False(thought.___x___x__x_x_x_xxx__x_x(context));
+            Assert.True(link.___x___x__x_x_x_xxx__x_x(context));
+            ht.ActiveThought = new object();
+            Assert.True(thought.___x___x__x_x_x_xxx__x_x(context));
+        }
+    
+        private sealed class RulesImportProbe : WelreLio.Desktop.RulesImportDialog
+        {
+            public RulesImportProbe(bool showRulesOverwrite) : base("Brain", showRulesOverwrite)
+            {
+            }
+
+            public Xwt.Button Ok => OkButton;
+        }
+
+        // The rules import dialog lets its OK button go only once both of its confirmations are checked; the note on
+        // overwritten rules shows only when asked for.
+        [Fact]
+        public void RulesImportDialog_OkOnlyOnceBothConfirmationsAreChecked()
+        {
+            using (var plain = new RulesImportProbe(false))
+            using (var dialog = new RulesImportProbe(true))
+            {
+                var content = (Xwt.VBox)dialog.Content;
+                Assert.Equal(((Xwt.VBox)plain.Content).Children.Count() + 1, content.Children.Count());
+                var boxes = content.Children.OfType<Xwt.CheckBox>().ToList();
+                Assert.Equal(2, boxes.Count);
+                Assert.False(dialog.Ok.Sensitive);
+                boxes[0].Active = true;
+                Assert.False(dialog.Ok.Sensitive);
+                boxes[1].Active = true;
+                Assert.True(dialog.Ok.Sensitive);
+            }
+        }
+    }
+}
