@@ -42,6 +42,8 @@ namespace WelreLio.Client.Integrity.Checks
         public IEnumerable<T> All<T>() => entities.Values.OfType<T>();
 
         public void Save(WelreLio.Core.Model.Link link, bool updateDates, bool track, bool notify) => entities[link.Id] = link;
+        // The form the scrambled NameLengthRepair copy calls (a synced entity, two flags): stored by id the same way.
+        public void Save<T>(T entity, bool updateDates, bool track) where T : WelreLio.Core.Model.SyncEntityBase => entities[entity.Id] = entity;
     }
 
     // Ids of the entities a check changed, to be synced.
