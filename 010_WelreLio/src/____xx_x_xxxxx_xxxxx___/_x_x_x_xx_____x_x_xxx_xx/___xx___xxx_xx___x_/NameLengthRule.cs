@@ -1,11 +1,12 @@
 using System;
+using WelreLio.Client.Integrity.Checks;
 using WelreLio._xxxxxx___xxx____xx_x__x;
 using WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_;
 using WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___;
 
 namespace WelreLio.____xx_x_xxxxx_xxxxx___._x_x_x_xx_____x_x_xxx_xx.___xx___xxx_xx___x_
 {
-    internal sealed class NameLengthRule : _x_xx_xx__xxx_x_xx_xxx_<___xx_xxxx_xxxx___x_>
+    internal sealed class NameLengthRule : IntegrityCheck<WelreLio.Core.Model.Link>
     {
         private const int MaxNameLength = 1024;
 
@@ -14,9 +15,9 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___._x_x_x_xx_____x_x_xxx_xx.___xx___xxx_
                 "¼\u0087\u0093¿wmzt\u000Fk@DXj\u000F3-\u0001.\0\u0001\u0019äøøìæ\u0088ùÕÈ©ºþ\u009B·\u008B\u0087½\u009BolTvjDe]N$/=?)\u001D?\u0013\në",
                 "nËJd.ByÏ\u0082Æà\u0001ë="));
 
-        public override void _x_x_xx__xx_x_x___x__xx(
-            _x_x_xxxxxx_x_xx_____xxx context,
-            ___xx_xxxx_xxxx___x_ entity)
+        public override void Check(
+            IntegrityCheckContext context,
+            WelreLio.Core.Model.Link entity)
         {
             var truncated = false;
 
@@ -45,30 +46,30 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___._x_x_x_xx_____x_x_xxx_xx.___xx___xxx_
             if (truncated)
             {
                 context
-                    ._xxxx__x__x_x___xx__xx
-                    ._xxx___x_xx_x_x__x_x_xxx
-                    <___xx_xxxx_xxxx___x_>(entity, true, false);
+                    .Repository
+                    .Save
+                    <WelreLio.Core.Model.Link>(entity, true, false);
 
                 context
-                    ._x_xx_xx_x______x__x_x
-                    ._xxxxx_x___xxx__x_xxx__x(entity.Id);
+                    .ChangeTracker
+                    .MarkModified(entity.Id);
             }
 
             if (truncated)
             {
                 context
-                    ._xxx_xx___xxxxxxx__xx_x
+                    .Issues
                     .Add(
-                        new __x__xxx_x_x__________x
+                        new IntegrityIssue
                         {
-                            __xxx_xxx_x___x____xx_ =
-                                __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                            Description =
+                                Localization.GetText(
                                     Decode("ðÚ¶¨\u0099¹ª\u0080\u008B\u0081\u0093vp>ClLA^_%\u0004&86*\n\u001F\u001CÓïáçèçÏÂÛÍ¯½\u00A0²\u008D\u0087", "{\u0010¨\u0080U^kH?¡`Ç\r"),
                                     0, false),
-                            ____xx_xx_xxxx___x_xxx_x =
-                                __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__("Name exceeds limit by {0}",
+                            Resolution =
+                                Localization.GetText("Name exceeds limit by {0}",
                                     new string[] { (originalName.Length - MaxNameLength).ToString() }),
-                            __xx_xxxx____xxxx__x_xxx =
+                            Entity =
                                 entity
                         }
                     );

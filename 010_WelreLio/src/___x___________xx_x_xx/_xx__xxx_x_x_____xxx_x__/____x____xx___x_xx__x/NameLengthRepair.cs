@@ -1,17 +1,16 @@
 using System;
 using System.Collections.Generic;
-using WelreLio.Common.Logging;
 using WelreLio.Client.Integrity.Checks;
 
 namespace WelreLio.___x___________xx_x_xx._xx__xxx_x_x_____xxx_x__.____x____xx___x_xx__x {
     internal sealed class NameLengthRepair : IntegrityCheck<WelreLio.Core.Model.Link> {
-        private static readonly ILogger Logger = LogManager.GetLogger(DecodeString("ÊÍÉñÈ\u00A0¡¡ø\u009E\u008B\u0099\u0097×Ei{wTJ_W^2.:,r7\u000B\u0002\u0013\u000C¨ÁýõÉçÑÚÛ\u0081\u00AD§»¨\u0086\u009B\u0093\u009AwegcuI\\]", ""));
+        private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Logger = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(DecodeString("ÊÍÉñÈ\u00A0¡¡ø\u009E\u008B\u0099\u0097×Ei{wTJ_W^2.:,r7\u000B\u0002\u0013\u000C¨ÁýõÉçÑÚÛ\u0081\u00AD§»¨\u0086\u009B\u0093\u009AwegcuI\\]", ""));
 
         public override void Check(IntegrityCheckContext context, WelreLio.Core.Model.Link entity) {
             bool truncated = false;
             string originalName = entity.Name;
             if (!string.IsNullOrWhiteSpace(entity.Name) && entity.Name.Length > 1024) {
-                Logger.Warn(LogMessage.Format(string.Concat(new string[]{DecodeString("°mey9NFCP\u001C&22=:\u0002\u001ET", ""), $"{1024}", DecodeString("\u00AD÷óÃÛÑÔÊ\u00A0¾\u00A0ôÁ¼\u009D\u009F\u0090he}}\u000F\u0008c_S/\u00026c@", ""), $"{((WelreLio.Core.Model.SyncEntityBase)entity).Id}", DecodeString("+", "")}), Array.Empty<object>()), 22);
+                Logger.___x_____xx_x__x____xx__(WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._x_xx_x______xxx_x___x_.___x__x_xxxxxx__xxx_xx_x(string.Concat(new string[]{DecodeString("°mey9NFCP\u001C&22=:\u0002\u001ET", ""), $"{1024}", DecodeString("\u00AD÷óÃÛÑÔÊ\u00A0¾\u00A0ôÁ¼\u009D\u009F\u0090he}}\u000F\u0008c_S/\u00026c@", ""), $"{((WelreLio.Core.Model.SyncEntityBase)entity).Id}", DecodeString("+", "")}), Array.Empty<object>()), 22);
                 entity.Name = entity.Name.Remove(1024);
                 truncated = true;
             }
