@@ -12,11 +12,11 @@ public class ____x_x__xxx___x_x__xx_x : EventArgs
 {
     public Guid _x__xx__xxx_xxx__x_x_xx { get; }
     public Guid ____x_xxxxx__x_xxxx_xx { get; }
-    public __xx_xx_x__x__x__xx__x __x__xxxx__________x_x_ { get; }
+    public WelreLio.Client.ClientSyncJobStatus __x__xxxx__________x_x_ { get; }
     public int __xx__xxx_xx_x__xx_x_xxx { get; }
-    public _xx_xx__xxx__xx____xxxx_ __x_x_xxx___xx____xxx___ { get; }
+    public WelreLio.Client.NotificationProgressIndicator __x_x_xxx___xx____xxx___ { get; }
     public int _x____xxxx_xx__xxxxx_xx_ { get; }
-    public ___xx_xxx_x___xx___x____ _xxxx__xx___x_x___x_xxxx { get; }
+    public WelreLio.Client.SyncJobType _xxxx__xx___x_x___x_xxxx { get; }
 
     /// <summary>
     /// Arguments map to properties in declaration order; the two Guids and the two ints share a
@@ -25,11 +25,11 @@ public class ____x_x__xxx___x_x__xx_x : EventArgs
     public ____x_x__xxx___x_x__xx_x(
         Guid _____xxxx_____x_x__xx__x,
         Guid _xxx__xx_xxxxxxxxxx__,
-        __xx_xx_x__x__x__xx__x _x__x_____x___x_xx_xxxx,
+        WelreLio.Client.ClientSyncJobStatus _x__x_____x___x_xx_xxxx,
         int _x__xxxx___x_x_xx_xx__,
-        _xx_xx__xxx__xx____xxxx_ ____x____xxxx___x_x____,
+        WelreLio.Client.NotificationProgressIndicator ____x____xxxx___x_x____,
         int _xx_xx__xxxx__xxxxxx_x_x,
-        ___xx_xxx_x___xx___x____ ____x__x_x____xx___x_x__)
+        WelreLio.Client.SyncJobType ____x__x_x____xx___x_x__)
     {
         _x__xx__xxx_xxx__x_x_xx = _____xxxx_____x_x__xx__x;
         ____x_xxxxx__x_xxxx_xx = _xxx__xx_xxxxxxxxxx__;
