@@ -1,8 +1,10 @@
+using WelreLio.Client.Integrity.Checks;
+
 namespace WelreLio.____xxxxx_x_x__x_x___.___x___xxxxxx__x__xx_xx_._x_xx___xx_x___x____x_;
 
-internal sealed class NameLengthCheck : _x__x_x___xxxxxx_xxx__<WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x______x__x_x_xx_x_xxx_>
+internal sealed class NameLengthCheck : IntegrityCheck<WelreLio.Core.Model.Link>
 {
-    public override void _xx_x_xxx__xxxx_xx_xx___(_xx_xx_x_xx__x_xxxx__x_ context, WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x______x__x_x_xx_x_xxx_ entity)
+    public override void Check(IntegrityCheckContext context, WelreLio.Core.Model.Link entity)
     {
         bool changed = false;
         string originalName = entity.Name;
@@ -12,7 +14,7 @@ internal sealed class NameLengthCheck : _x__x_x___xxxxxx_xxx__<WelreLio._x__xx_x
             {
                 DecodeString("äÆØÖä¥³´\u0085Ç\u008B\u008D\u009Fanvj\0", "ÒXÖ¦Îä"),
                 $"{1024}", DecodeString("", "7kz²q\u0005[üùA5"),
-                $"{((WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_.___x___xxx__xx___x__xx_)entity).Id}", DecodeString("]", "-Õúu°Ùtê>ê&\u009FÈ½\u000B")
+                $"{((WelreLio.Core.Model.SyncEntityBase)entity).Id}", DecodeString("]", "-Õúu°Ùtê>ê&\u009FÈ½\u000B")
             }), System.Array.Empty<object>()), 22);
             entity.Name = entity.Name.Remove(1024);
             changed = true;
@@ -20,28 +22,28 @@ internal sealed class NameLengthCheck : _x__x_x___xxxxxx_xxx__<WelreLio._x__xx_x
 
         if (changed)
         {
-            context._x_x____x_xxxx____x___x_.__xxxx______xx_xx_x_xx_<WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x______x__x_x_xx_x_xxx_>(entity, true, false);
-            context._xxxxx_____x__x____xxx
-                .__x__xxxxx_xxxxx_xx_x_x_(new System.Guid[]
+            context.Repository.Save<WelreLio.Core.Model.Link>(entity, true, false);
+            context.ChangeTracker
+                .MarkModified(new System.Guid[]
                 {
-                    ((WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_.___x___xxx__xx___x__xx_)entity).Id
+                    ((WelreLio.Core.Model.SyncEntityBase)entity).Id
                 });
         }
 
         if (changed)
         {
-            System.Collections.Generic.List<__xxxx__x__x_xx_xx__x_> issues = context._xxx_x___xx___x_x__x__x_;
-            __xxxx__x__x_xx_xx__x_ issue = new __xxxx__x__x_xx_xx__x_();
-            issue._xxx_xxx_xx___xx_x__x_ = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____
+            System.Collections.Generic.List<IntegrityIssue> issues = context.Issues;
+            IntegrityIssue issue = new IntegrityIssue();
+            issue.Description = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____
                 .___xxx__xx____xx_xx_x(DecodeString("", "ò\u0088èþÑü\u0093g"), 0, false);
-            issue.____xx_xxxx_xxx_xxxx___ = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____
+            issue.Resolution = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____
                 .___xxx__xx____xx_xx_x(
                     DecodeString("VxTFg[H&-#1+\u001FC \tëäýòúéÅÝÑ\u008F©¢³\u0091\u008B\u0085\u0095½d{ldtT_[V.", "`|\u0010%\u008B¯T"),
                     new[]
                     {
                         (originalName.Length - 1024).ToString()
                     });
-            issue._x____x___x__xxxxxxxx__ = entity;
+            issue.Entity = entity;
             issues.Add(issue);
         }
     }
