@@ -34,16 +34,28 @@ namespace WelreLio.Client.Integrity.Checks
         public object Entity { get; set; }
     }
 
-    // The brain's entities the checks run over, by id.
+    // The brain's entities the checks run over, by type and id; deleted ones are kept apart from the live ones.
     internal sealed class IntegrityRepository
     {
-        readonly Dictionary<Guid, object> entities = new Dictionary<Guid, object>();
+        readonly Dictionary<(Type, Guid), object> entities = new Dictionary<(Type, Guid), object>();
+        readonly HashSet<(Type, Guid)> deleted = new HashSet<(Type, Guid)>();
 
         public IEnumerable<T> All<T>() => entities.Values.OfType<T>();
 
-        public void Save(WelreLio.Core.Model.Link link, bool updateDates, bool track, bool notify) => entities[link.Id] = link;
-        // The form the scrambled NameLengthRepair copy calls (a synced entity, two flags): stored by id the same way.
-        public void Save<T>(T entity, bool updateDates, bool track) where T : WelreLio.Core.Model.SyncEntityBase => entities[entity.Id] = entity;
+        public void Save(WelreLio.Core.Model.Link link, bool updateDates, bool track, bool notify) => entities[(link.GetType(), link.Id)] = link;
+        // The form the scrambled copies of the checks call (a synced entity, two flags): stored the same way.
+        public void Save<T>(T entity, bool updateDates, bool track) where T : WelreLio.Core.Model.SyncEntityBase => entities[(typeof(T), entity.Id)] = entity;
+
+        // The deletion-record check of a scrambled copy (as the repair folder's RepairRepository does).
+        public bool IsDeleted<T>(Guid id) => deleted.Contains((typeof(T), id));
+
+        public T Find<T>(Guid id) where T : class => entities.TryGetValue((typeof(T), id), out var entity) ? (T)entity : null;
+
+        public void Delete<T>(T entity) where T : WelreLio.Core.Model.SyncEntityBase
+        {
+            entities.Remove((typeof(T), entity.Id));
+            deleted.Add((typeof(T), entity.Id));
+        }
     }
 
     // Ids of the entities a check changed, to be synced.

@@ -1,9 +1,10 @@
 using WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_;
+using WelreLio.Client.Integrity.Checks;
 
 namespace WelreLio.____xxxxx_x_x__x_x___.___x___xxxxxx__x__xx_xx_._x_xx___xx_x___x____x_
 {
-    sealed class ____xxx__x_x__x____xxxx_ : ___xx_xx_x_xxx_x_xxx_x<_x_x__xx____xxxx___x__x>
+    sealed class ____xxx__x_x__x____xxxx_ : ___xx_xx_x_xxx_x_xxx_x<WelreLio.Core.Model.Attachment>
     {
-        protected override string GetItemName(_xx_xx_x_xx__x_xxxx__x_ context, _x_x__xx____xxxx___x__x item) => item.Name;
+        protected override string GetItemName(IntegrityCheckContext context, WelreLio.Core.Model.Attachment item) => item.Name;
     }
 }
