@@ -1,0 +1,30 @@
+using System;
+using System.Threading;
+using Xunit;
+
+namespace WelreLio.Tests
+{
+    public class FrontMacFrameTimerTests
+    {
+        // The macOS frame timer (005 FrameTimer): a registered stage's handler ticks when a frame is requested
+        // (RenderEvents, as the editor view requests one on a mouse move), and not twice within one frame interval.
+        [Fact]
+        public void RequestedFrameTicksRegisteredHandlerOncePerFrameInterval()
+        {
+            int ticks = 0;
+            EventHandler handler = (sender, e) => Interlocked.Increment(ref ticks);
+            LorroTo.FrameTimer.Register(handler, null);
+            try
+            {
+                Thread.Sleep(50);
+                WelreLio.Common.RenderEvents.__x____x__x__x__xx__xx();
+                WelreLio.Common.RenderEvents.__x____x__x__x__xx__xx();
+                Assert.Equal(1, ticks);
+            }
+            finally
+            {
+                LorroTo.FrameTimer.Unregister(handler, null);
+            }
+        }
+    }
+}
