@@ -2,6 +2,7 @@ using System;
 using AppKit;
 using WelreLio.StageContracts;
 using Xwt;
+using PointerAction = WelreLio.Design.EmbeddedMouseEventType;
 
 namespace LorroTo
 {
@@ -32,27 +33,27 @@ namespace LorroTo
             // Button number 0 maps to Left. Any other button, including middle, is reported as
             // Right.
             var button = theEvent.ButtonNumber == 0 ? PointerButton.Left : PointerButton.Right;
-            pointerCallback(PointerAction.Down, location.X, location.Y, button);
+            pointerCallback(PointerAction.ButtonPressed, location.X, location.Y, button);
         }
 
         public override void MouseUp(NSEvent theEvent)
         {
             var button = theEvent.ButtonNumber == 0 ? PointerButton.Left : PointerButton.Right;
             var location= Desktop.MouseLocation;
-            pointerCallback(PointerAction.Up, location.X, location.Y, button);
+            pointerCallback(PointerAction.ButtonReleased, location.X, location.Y, button);
         }
 
         public override void MouseDragged(NSEvent theEvent)
         {
             var location = Desktop.MouseLocation;
             // Drags and plain moves both report DragMove with the default button.
-            pointerCallback(PointerAction.DragMove, location.X, location.Y, default(PointerButton));
+            pointerCallback(PointerAction.Moved, location.X, location.Y, default(PointerButton));
         }
 
         public override void MouseMoved(NSEvent theEvent)
         {
             var location = Desktop.MouseLocation;
-            pointerCallback(PointerAction.DragMove, location.X, location.Y, default(PointerButton));
+            pointerCallback(PointerAction.Moved, location.X, location.Y, default(PointerButton));
         }
 
         public override bool AcceptsFirstMouse(NSEvent theEvent)
