@@ -15,7 +15,7 @@ namespace WelreLio.Tests
             using (var window = new WelreLio._x_x__xxx_x____xxx_x_xx.__x___x_x__xxxx_xx_x___x())
             {
                 Assert.False(condition.___x_x___x_xxxx_x_x_x_x_(window));
-                window.__xx_x_xxx__x_x_x_x__xx_ = new object();
+                window.__xx_x_xxx__x_x_x_x__xx_ = new WelreLioContext.BrainContext();
                 Assert.True(condition.___x_x___x_xxxx_x_x_x_x_(window));
             }
         }

@@ -20,7 +20,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 		{
 			return ___x___x_xxx_xxx_x___xx_ != null &&
 				___x___x_xxx_xxx_x___xx_.__x__x_xx____xxx__x_x_xx != null &&
-				___x___x_xxx_xxx_x___xx_.__x__x_xx____xxx__x_x_xx.____x__x_________x__xx.__x_x_xxx___xx___x_xxxx_.__xx__x__x_xxx_x_xxx__x != null;
+				___x___x_xxx_xxx_x___xx_.__x__x_xx____xxx__x_x_xx.ActiveUser.ActiveHt.ActiveLink != null;
 		}
 	}
 }

@@ -10,8 +10,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         /// <summary>The main window in front; null while none is open.</summary>
         public static __x___x_x__xxxx_xx_x___x __xxxxxx_xxx__xx__xxxxxx { get; private set; }
 
-        /// <summary>The brain shown in this window; null while none is open (the BrainVisible condition tests only that).</summary>
-        public object __xx_x_xxx__x_x_x_x__xx_ { get; set; }
+        /// <summary>The brain shown in this window; null while none is open. The BrainVisible, ThoughtFocused and CursorInTable
+        /// conditions read it as their twins (ValviDex/Keyboard) read WelreLioContext.Brain.</summary>
+        public WelreLioContext.BrainContext __xx_x_xxx__x_x_x_x__xx_ { get; set; }
 
         /// <summary>Opens a new main window; it becomes the one in front until it closes.</summary>
         public static __x___x_x__xxxx_xx_x___x _xx_x___xx_____x_xxx_x(Guid? userId)
