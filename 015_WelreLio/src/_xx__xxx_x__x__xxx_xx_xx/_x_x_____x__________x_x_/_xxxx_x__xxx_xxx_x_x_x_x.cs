@@ -3,12 +3,12 @@ using WelreLio.____x___xxxxx_x_xx_xxxx;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
 {
-    [_xx_xxxx_x__x_x______xx_("Notes.ReplacePrevious")]
-    public class _xxxx_x__xxx_xxx_x_x_x_x : _x_x__x__xx_x_x___xx____
+    [WelreLio.Desktop.Notes.RegisterControl("Notes.ReplacePrevious")]
+    public class _xxxx_x__xxx_xxx_x_x_x_x : WelreLio.Desktop.Notes.ShortcutSelectionAction
     {
-        public override void ___xx_xxx_xx_x_x_x__xx_x(___x_x__xx_x___x_x__xxx_ editor)
+        public override void OnSelectionChanged(WelreLio.Desktop.NoteEditorContext editor)
         {
-            editor.__x_xxx_x_xxxx__x_._x__xx_______x_x___x_x_x(false);
+            editor.MainWindow.ReplaceFind(false);
         }
     }
 }
