@@ -1,16 +1,16 @@
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
 {
-    [_xx_xx____xxx___xx_x_x__("NotesTheme.PasteColors")]
-    public class PasteNotesThemeColorsCommand : NotesThemeCommand
+    [WelreLio.CommandName("NotesTheme.PasteColors")]
+    public class PasteNotesThemeColorsCommand : WelreLio.Desktop.Options.NotesThemeCommand
     {
-        public override bool __xxxx_xxx__x__xxx____x_(_xx_____x_xx_xxx____x_xx context)
+        public override bool CanExecute(CommandParameter context)
         {
-            return null != CurrentNotesTheme?._xxx_xxx_xxxx_xxxxx_xxxx();
+            return null != Notes?.GetCopiedTheme();
         }
 
-        public override void ExecuteCommand()
+        public override void ExecuteNotesAction()
         {
-            CurrentNotesTheme._____x_x_x_x_xxxxx_xx();
+            Notes.PasteThemeColors();
         }
     }
 }

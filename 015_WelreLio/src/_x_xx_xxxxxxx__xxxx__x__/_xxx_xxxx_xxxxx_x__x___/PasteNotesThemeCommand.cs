@@ -1,16 +1,16 @@
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
 {
-    [_xx_xx____xxx___xx_x_x__("NotesTheme.Paste")]
-    public class PasteNotesThemeCommand : NotesThemeCommand
+    [WelreLio.CommandName("NotesTheme.Paste")]
+    public class PasteNotesThemeCommand : WelreLio.Desktop.Options.NotesThemeCommand
     {
-        public override bool __xxxx_xxx__x__xxx____x_(_xx_____x_xx_xxx____x_xx context)
+        public override bool CanExecute(CommandParameter context)
         {
-            return null != CurrentNotesTheme?._xxx_xxx_xxxx_xxxxx_xxxx();
+            return null != Notes?.GetCopiedTheme();
         }
 
-        public override void ExecuteCommand()
+        public override void ExecuteNotesAction()
         {
-            CurrentNotesTheme._x_x_xxx___xx___xx();
+            Notes.PasteTheme();
         }
     }
 }
