@@ -3,13 +3,13 @@ using WelreLio.____x___xxxxx_x_xx_xxxx;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
 {
-    [_xx_xxxx_x__x_x______xx_("Notes.OpenInBrowser")]
-    public class __xxxxx_x____x___x___xxx : __xxx___xxx_xxxx__xx_x
+    [WelreLio.Command("Notes.OpenInBrowser")]
+    public class __xxxxx_x____x___x___xxx : WelreLio.CoreUi.PropertyBrowserCommand
     {
-        public override void ___xx_xxx_xx_x_x_x__xx_x(___x_x__xx_x___x_x__xxx_ editor)
+        public override void Run(WelreLio.CoreUi.TextAssistant editor)
         {
-            editor.__x_x_x_xx_x__xxxxx_xxxx(false);
-            editor.____x__x_x__xxxxx_x__xxx();
+            editor.OpenInPropertyBrowser(false);
+            editor.OpenInExternalBrowser();
         }
     }
 }

@@ -3,12 +3,12 @@ using WelreLio.____x___xxxxx_x_xx_xxxx;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
 {
-    [_xx_xxxx_x__x_x______xx_("Notes.Print")]
-    public class _x_x__xxxx_xx_x_x_x__ : _x_x__x__xx_x_x___xx____
+    [WelreLio.Command("Notes.Print")]
+    public class _x_x__xxxx_xx_x_x_x__ : WelreLio.CoreUi.TextAssistantCommandBase
     {
-        public override void ___xx_xxx_xx_x_x_x__xx_x(___x_x__xx_x___x_x__xxx_ editor)
+        public override void Run(WelreLio.CoreUi.TextAssistant editor)
         {
-            editor.__x_x_x_x__xxxx_x_x_xx();
+            editor.Print();
         }
     }
 }
