@@ -18,14 +18,14 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 		public override bool ___x_x___xxxxxxx_x__x__x(___x__xx_x____x___x_xxx_ ___x___x_xxx_xxx_x___xx_)
 		{
-			if (___x___x_xxx_xxx_x___xx_?.__x__x_xx____xxx__x_x_xx?.___xxx______x_xx_x_xx_?.__x_xxxx___xxxx_x_xxx?.___xxxx_x_x___x___xx == null)
+			if (___x___x_xxx_xxx_x___xx_?.__x__x_xx____xxx__x_x_xx?.NotesPanel?.Editor?.KTable == null)
 				return false;
 
-			int _xxxx = ___x___x_xxx_xxx_x___xx_.__x__x_xx____xxx__x_x_xx.___xxx______x_xx_x_xx_.__x_xxxx___xxxx_x_xxx.___xxxx_x_x___x___xx.____xx__x_xx____xx_xx___.___xxxxxxxx__xx__xx__x__;
+			int _xxxx = ___x___x_xxx_xxx_x___xx_.__x__x_xx____xxx__x_x_xx.NotesPanel.Editor.KTable.Selection.Start;
 
-			bool __xxx = ___x___x_xxx_xxx_x___xx_.__x__x_xx____xxx__x_x_xx.___xxx______x_xx_x_xx_.__x_xxxx___xxxx_x_xxx.__xxx_x_____xx__xx___x_._xxx_x__x__x______x_xx_(_xxxx);
-			bool _xx__xx_x___x_x_x_x___ = !__xxx && ___x___x_xxx_xxx_x___xx_.__x__x_xx____xxx__x_x_xx.___xxx______x_xx_x_xx_.__x_xxxx___xxxx_x_xxx.__xxx_x_____xx__xx___x_._xxx_x__x__x______x_xx_(_xxxx + 1);
-			bool __x_x__x_xx_xx__x_x__x_x = !__xxx && ___x___x_xxx_xxx_x___xx_.__x__x_xx____xxx__x_x_xx.___xxx______x_xx_x_xx_.__x_xxxx___xxxx_x_xxx.__xxx_x_____xx__xx___x_._xxx_x__x__x______x_xx_(_xxxx - 1);
+			bool __xxx = ___x___x_xxx_xxx_x___xx_.__x__x_xx____xxx__x_x_xx.NotesPanel.Editor.TableMap.IsInTable(_xxxx);
+			bool _xx__xx_x___x_x_x_x___ = !__xxx && ___x___x_xxx_xxx_x___xx_.__x__x_xx____xxx__x_x_xx.NotesPanel.Editor.TableMap.IsInTable(_xxxx + 1);
+			bool __x_x__x_xx_xx__x_x__x_x = !__xxx && ___x___x_xxx_xxx_x___xx_.__x__x_xx____xxx__x_x_xx.NotesPanel.Editor.TableMap.IsInTable(_xxxx - 1);
 
 
 			return __xxx || __x_x__x_xx_xx__x_x__x_x || _xx__xx_x___x_x_x_x___;
