@@ -21,7 +21,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         {
             var hasThoughtFocused = solutionPart != null
                                     && solutionPart.___xx__x__xxxxx__x_xx__ != null
-                                    && solutionPart.___xx__x__xxxxx__x_xx__.____x_xx___xxx____x__x__.__x_x__x_x_xxx_x_x_xx_x_._xxx_xx_x__x___xx_x__xx_ != null;
+                                    && solutionPart.___xx__x__xxxxx__x_xx__.ActiveUser.ActiveHt.ActiveThought != null;
 
             return hasThoughtFocused;
         }

@@ -14,15 +14,15 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         public override bool _xx_xx____x_____x_xxx_x_(__x_xx_x_____xx_x_xxxx_x solutionPart)
         {
-            if (solutionPart?.___xx__x__xxxxx__x_xx__?._xxx_xxxxx___xx_____x_x_?._xxxxx_x__x__xxx_xxx_x_x?.__x__xx_xx_xx________xx == null)
+            if (solutionPart?.___xx__x__xxxxx__x_xx__?.NotesPanel?.Editor?.KTable == null)
             {
                 return false;
             }
 
-			int pos = solutionPart.___xx__x__xxxxx__x_xx__._xxx_xxxxx___xx_____x_x_._xxxxx_x__x__xxx_xxx_x_x.__x__xx_xx_xx________xx._xxx__x_xx__xx______x_x.__x_x_xxx_x_xxxxx__x_xx;
-			bool result = solutionPart.___xx__x__xxxxx__x_xx__._xxx_xxxxx___xx_____x_x_._xxxxx_x__x__xxx_xxx_x_x.__x___garvabex_x._x__xxx___x___xx____x_x_(pos);
-			bool result2 = !result && solutionPart.___xx__x__xxxxx__x_xx__._xxx_xxxxx___xx_____x_x_._xxxxx_x__x__xxx_xxx_x_x.__x___garvabex_x._x__xxx___x___xx____x_x_(pos + 1);
-			bool result3 = !result && solutionPart.___xx__x__xxxxx__x_xx__._xxx_xxxxx___xx_____x_x_._xxxxx_x__x__xxx_xxx_x_x.__x___garvabex_x._x__xxx___x___xx____x_x_(pos - 1);
+			int pos = solutionPart.___xx__x__xxxxx__x_xx__.NotesPanel.Editor.KTable.Selection.Start;
+			bool result = solutionPart.___xx__x__xxxxx__x_xx__.NotesPanel.Editor.TableMap.IsInTable(pos);
+			bool result2 = !result && solutionPart.___xx__x__xxxxx__x_xx__.NotesPanel.Editor.TableMap.IsInTable(pos + 1);
+			bool result3 = !result && solutionPart.___xx__x__xxxxx__x_xx__.NotesPanel.Editor.TableMap.IsInTable(pos - 1);
 			return result || result2 || result3;
 
 		}

@@ -14,7 +14,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
 		public override bool ___x_x___xxxxxxx_x__x__x(___x__xx_x____x___x_xxx_ context) {
 			return context != null && 
 				context.__x__x_xx____xxx__x_x_xx != null && 
-				context.__x__x_xx____xxx__x_x_xx.____x__x_________x__xx.__x_x_xxx___xx___x_xxxx_._x_xxx__xxx____xxxx__x__ != null;
+				context.__x__x_xx____xxx__x_x_xx.ActiveUser.ActiveHt.ActiveThought != null;
 		}
 	}
 }
