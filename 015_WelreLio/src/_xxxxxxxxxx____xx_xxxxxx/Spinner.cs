@@ -11,7 +11,7 @@ public class Spinner : Canvas
 	protected override void Dispose(bool disposing)
 	{
 		base.Dispose(disposing);
-		__x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx.__x____xxxxx_xxx_xx__xxx(OnTick);
+		WelreLio.Widgets.DesktopApp.AnimationTimer.Unsubscribe(OnTick);
 	}
 
 	private void OnTick(object sender, EventArgs e)
@@ -28,7 +28,7 @@ public class Spinner : Canvas
 	public Spinner()
 	{
 		startTime = DateTime.Now;
-		__x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx.___x__xx_x_xx_xxx_x___(OnTick);
+		WelreLio.Widgets.DesktopApp.AnimationTimer.Subscribe(OnTick);
 		base.WidthRequest = 20.0;
 		base.HeightRequest = 20.0;
 		if (global::WelreLio.DesktopIntegration.UseAlternateLabels)

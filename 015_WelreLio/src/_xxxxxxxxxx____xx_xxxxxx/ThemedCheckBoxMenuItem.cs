@@ -16,7 +16,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 Checked = isChecked
             };
 
-            _x_xxx_xx_xx_x_x___x__x_._x__xx___x_xx__x____x__x(item);
+            WelreLio.Widgets.MenuStyling.Apply(item);
 
             return item;
         }
