@@ -28,5 +28,9 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         public static void _x_____xx_xx_x_x__xxxx__(this global::WelreLio.Desktop.OperationTracker operation) => operation.Cancel();
 
         public static void __xx_x_xx_xx__xx(this global::PlatformServices.UiPlatform platform, Xwt.Window window) => global::WelreLio.Desktop.WindowStyling.Current.Apply(window);
+
+        /// <summary>The widget's rectangle on the screen (RoundedTextButtonImage measures its button with it, the tab host
+        /// its window's area): the platform's GetScreenBounds.</summary>
+        public static Xwt.Rectangle ___xx__xxx__xx__xxxx__xx(this global::PlatformServices.UiPlatform platform, Xwt.Widget widget) => platform.GetScreenBounds(widget);
     }
 }

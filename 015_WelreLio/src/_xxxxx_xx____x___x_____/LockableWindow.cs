@@ -20,7 +20,7 @@ namespace WelreLio._xxxxx_xx____x___x_____ {
 			set;
         }
 
-		public override bool ____xxxxxxx_x____x_x____ {
+		public override bool ShouldBlockUI {
 			get {
                 return true;
             }
