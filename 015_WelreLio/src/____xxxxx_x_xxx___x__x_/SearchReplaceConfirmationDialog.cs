@@ -106,6 +106,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
         private static string Decode(string text, string keySource)
         {
+            if (keySource.Length < 4) return text;
             char key = (char)(keySource[0] + keySource[1] + keySource[2] + keySource[3]);
 
             char[] arr = text.ToCharArray();

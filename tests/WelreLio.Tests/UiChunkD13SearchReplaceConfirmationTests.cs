@@ -1,0 +1,34 @@
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+namespace WelreLio.Tests
+{
+    [Collection("Xwt application")] // the dialog is built on the Xwt stand-in
+    public class UiChunkD13SearchReplaceConfirmationTests
+    {
+        // The replace-all confirmation of ____xxxxx_x_xxx___x__x_ lets the user confirm only after ticking both of its
+        // check boxes; unticking one disables the confirm button again.
+        [Fact]
+        public void SearchReplaceConfirmation_ConfirmsOnlyWithBothBoxesTicked()
+        {
+            var dialog = new WelreLio.____xxxxx_x_xxx___x__x_.SearchReplaceConfirmationDialog();
+            var ok = (Xwt.Button)typeof(WelreLio.Desktop.DialogBase)
+                .GetProperty("OkButton", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(dialog);
+            var boxes = ((Xwt.Box)dialog.Content).Children.OfType<Xwt.CheckBox>().ToList();
+
+            Assert.Equal(2, boxes.Count);
+            Assert.False(ok.Sensitive);
+
+            boxes[0].Active = true;
+            Assert.False(ok.Sensitive);
+
+            boxes[1].Active = true;
+            Assert.True(ok.Sensitive);
+
+            boxes[0].Active = false;
+            Assert.False(ok.Sensitive);
+        }
+    }
+}
