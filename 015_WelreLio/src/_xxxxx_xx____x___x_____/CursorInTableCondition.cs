@@ -14,22 +14,22 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         public override bool _____xxx_x_x__xxxxxx_xxx(_xx_x___xxx__x_x_x_xx_x_ context)
         {
-            if (context?.__xx_x_xxxx_xx_x_xxx___x?.___xx__xxx___x__x_xxxxx_?.___xxxxx_xxxxx_xxxx_xxx_?._xxx_____x___xxxx_xxx == null)
+            if (context?.__xx_x_xxxx_xx_x_xxx___x?.NotesPanel?.Editor?.KTable == null)
             {
                 return false;
             }
 
             var position =
-                context.__xx_x_xxxx_xx_x_xxx___x.___xx__xxx___x__x_xxxxx_.___xxxxx_xxxxx_xxxx_xxx_.
-                    _xxx_____x___xxxx_xxx
-                    .____x_____xxx_xxx__x___x._xxxx__x___xxx_x__x___x_;
+                context.__xx_x_xxxx_xx_x_xxx___x.NotesPanel.Editor.
+                    KTable
+                    .Selection.Start;
 
-            return context.__xx_x_xxxx_xx_x_xxx___x.___xx__xxx___x__x_xxxxx_.___xxxxx_xxxxx_xxxx_xxx_._xx_xx_x_x___xx__x_.
-                       _x_xxx_x__xxx_x_xxx__xx(position) ||
-                   context.__xx_x_xxxx_xx_x_xxx___x.___xx__xxx___x__x_xxxxx_.___xxxxx_xxxxx_xxxx_xxx_._xx_xx_x_x___xx__x_.
-                       _x_xxx_x__xxx_x_xxx__xx(position + 1) ||
-                   context.__xx_x_xxxx_xx_x_xxx___x.___xx__xxx___x__x_xxxxx_.___xxxxx_xxxxx_xxxx_xxx_._xx_xx_x_x___xx__x_.
-                       _x_xxx_x__xxx_x_xxx__xx(position - 1);
+            return context.__xx_x_xxxx_xx_x_xxx___x.NotesPanel.Editor.TableMap.
+                       IsInTable(position) ||
+                   context.__xx_x_xxxx_xx_x_xxx___x.NotesPanel.Editor.TableMap.
+                       IsInTable(position + 1) ||
+                   context.__xx_x_xxxx_xx_x_xxx___x.NotesPanel.Editor.TableMap.
+                       IsInTable(position - 1);
         }
     }
 }

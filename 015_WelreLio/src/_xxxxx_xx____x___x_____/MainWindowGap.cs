@@ -1,6 +1,6 @@
 // Gap: this folder's main window as CommandHandler use it (the window in front, and a new one); declared nowhere under
 // this name, its fullest copy (_xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs) is not built yet. Only the
-// members this folder's built files call.
+// members this folder's built files call (and the brain the CursorInTable condition reads).
 using System;
 
 namespace WelreLio._xxxxx_xx____x___x_____
@@ -22,5 +22,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
             _xx_xx__x__x_x_x___xx_x = window;
             return window;
         }
+
+        /// <summary>The brain shown in this window, as the conditions read it (CursorInTableCondition; its twin in
+        /// ValviDex/Keyboard reads the same chain on WelreLioContext.Brain); null while none is open.</summary>
+        public WelreLio.WelreLioContext.BrainContext __xx_x_xxxx_xx_x_xxx___x { get; set; }
     }
 }
