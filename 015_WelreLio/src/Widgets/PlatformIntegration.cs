@@ -10,8 +10,9 @@ namespace WelreLio.Common
     {
         public static bool IsMac => OperatingSystem.IsMacOS();
         public static bool IsWindows => OperatingSystem.IsWindows();
-        /// <summary>Rounded button corners (IdeaButton): its scrambled twin _xx__xxx_x__x__xxx_xx_xx/_x___xxx____xxxx__x_x__x.cs reads the
-        /// platform flag at that place that its folder's key texts use for the Mac symbols, i.e. IsMac.</summary>
+        /// <summary>Rounded button corners (IdeaButton): the same button-drawing routine in _xx__xxx_x__x__xxx_xx_xx/_x___xxx____xxxx__x_x__x.cs
+        /// (inset by 1.5, radius 2 or 0) reads at this place the platform flag that its folder's key texts use for the Mac
+        /// symbols (⌘, ⌥), i.e. IsMac.</summary>
         public static bool UseRoundedCorners => IsMac;
         public static bool IsGtk => OperatingSystem.IsLinux();
         public static bool SupportsAccessibleText => IsMac || IsWindows;
