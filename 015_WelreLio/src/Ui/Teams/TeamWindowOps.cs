@@ -1,5 +1,6 @@
 using System;
 using WelreLio.Ganz;
+using WelreLio.Sys.Log; // the logger facade (ILogger, LogFactory.GetLogger) the file's logging names; WelreLio.Ganz declares none
 using WelreLio.UI;
 using Xwt;
 
