@@ -108,7 +108,7 @@ public struct _xxx_x_______xx___xx_x_
         return CreateFromPath(WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___.__xxxx_x_xx__x__x__x, paths);
     }
 
-    public static _xxx_x_______xx___xx_x_ _x_xx______x_x_xx__xx_x_(WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_x__xx____xxxx___x__x source)
+    public static _xxx_x_______xx___xx_x_ _x_xx______x_x_xx__xx_x_(WelreLio.Core.Model.Attachment source)
     {
         return _x_xx______x_x_xx__xx_x_(source.BrainId, source.SourceId, source.Location);
     }
@@ -119,7 +119,7 @@ public struct _xxx_x_______xx___xx_x_
         return new _xxx_x_______xx___xx_x_(WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___.__xx__x__x_xx_x__xx_, brainId, sourceId, location);
     }
 
-    public static _xxx_x_______xx___xx_x_ __________xx_x_xxx__x__x(WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_x__xx____xxxx___x__x source)
+    public static _xxx_x_______xx___xx_x_ __________xx_x_xxx__x__x(WelreLio.Core.Model.Attachment source)
     {
         return new _xxx_x_______xx___xx_x_(WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___.__x_x_x_x_xxxxxxx_xxxxx_, source.BrainId, source.SourceId,
             source.Location);
