@@ -3,8 +3,40 @@
 
 namespace Ixlerio.___xxx________xx_xxx___
 {
-    public class _xx_x_____xxxx_x_____xx_
+    // A text selection's saved state (declared nowhere): the caret and the selection's start and end, fixed when
+    // made from a builder (__xx_x___xx_xxx_x_xxxx_x) that the edit actions and the editors fill.
+    public class ___x_xxxxx_xx_x___xxx___
     {
+        public readonly _xx_x_____xxxx_x_____xx_ __x__xxxx_x_x_xxxx_x, _x__xxxx_x_x__xxxx__x_x_, _xxx__x__xx___x_x__x__xx;
+
+        public ___x_xxxxx_xx_x___xxx___(__xx_x___xx_xxx_x_xxxx_x builder)
+        {
+            __x__xxxx_x_x_xxxx_x = builder.__x__xxxx_x_x_xxxx_x;
+            _x__xxxx_x_x__xxxx__x_x_ = builder._x__xxxx_x_x__xxxx__x_x_;
+            _xxx__x__xx___x_x__x__xx = builder._xxx__x__xx___x_x__x__xx;
+        }
+    }
+
+    // The builder of ___x_xxxxx_xx_x___xxx___: the same three positions, settable, copied from a saved state.
+    public class __xx_x___xx_xxx_x_xxxx_x
+    {
+        public _xx_x_____xxxx_x_____xx_ __x__xxxx_x_x_xxxx_x, _x__xxxx_x_x__xxxx__x_x_, _xxx__x__xx___x_x__x__xx;
+
+        public void __x_x__xxxx__x___xx__xx_(___x_xxxxx_xx_x___xxx___ state)
+        {
+            __x__xxxx_x_x_xxxx_x = state.__x__xxxx_x_x_xxxx_x;
+            _x__xxxx_x_x__xxxx__x_x_ = state._x__xxxx_x_x__xxxx__x_x_;
+            _xxx__x__xx___x_x__x__xx = state._xxx__x__xx___x_x__x__xx;
+        }
+    }
+
+    // What an edit action (_xxx___x_xx__x___x____x) does: remove, insert, or mark a snapshot or a replacement.
+    public enum _x_x_x__xx___x___xxxxxxx
+    {
+        __xxxxxx______x_x_x_xxx_,
+        _x_x__x_xx____xx_x__x___,
+        __x____x__x_x_x__xx___xx,
+        _x__x_x_x___x__x_x_x_xx_
     }
 
     /// <summary>A table's ten colours, each optional, as the table style compares them (declared nowhere).</summary>

@@ -102,7 +102,7 @@ namespace Ixlerio.___xxx________xx_xxx___
             if (_x__xx_xx_xxx__xxx__xx_ != null)
                 if (_x__xx_xx_xxx__xxx__xx_ >= from)
                 {
-                    _x__xx_xx_xxx__xxx__xx_ = new _xx_x_____xxxx_x_____xx_(_x__xx_xx_xxx__xxx__xx_._x_x__xxx___xx____xxx_x + lineDelta, _x__xx_xx_xxx__xxx__xx_.___xxx_xx_xx_____xxx___x);
+                    _x__xx_xx_xxx__xxx__xx_ = new _xx_x_____xxxx_x_____xx_(_x__xx_xx_xxx__xxx__xx_.Line + lineDelta, _x__xx_xx_xxx__xxx__xx_.Column);
                     positionShifted = true;
                 }
             var builder = new __xx_x___xx_xxx_x_xxxx_x();
@@ -110,17 +110,17 @@ namespace Ixlerio.___xxx________xx_xxx___
             builder.__x_x__xxxx__x___xx__xx_(__x_x__x__xx__xxx_x_____);
             if (builder.__x__xxxx_x_x_xxxx_x >= from)
             {
-                builder.__x__xxxx_x_x_xxxx_x = new _xx_x_____xxxx_x_____xx_(builder.__x__xxxx_x_x_xxxx_x._x_x__xxx___xx____xxx_x + lineDelta, builder.__x__xxxx_x_x_xxxx_x.___xxx_xx_xx_____xxx___x);
+                builder.__x__xxxx_x_x_xxxx_x = new _xx_x_____xxxx_x_____xx_(builder.__x__xxxx_x_x_xxxx_x.Line + lineDelta, builder.__x__xxxx_x_x_xxxx_x.Column);
                 styleShifted = true;
             }
             if (builder._x__xxxx_x_x__xxxx__x_x_ >= from)
             {
-                builder._x__xxxx_x_x__xxxx__x_x_ = new _xx_x_____xxxx_x_____xx_(builder._x__xxxx_x_x__xxxx__x_x_._x_x__xxx___xx____xxx_x + lineDelta, builder._x__xxxx_x_x__xxxx__x_x_.___xxx_xx_xx_____xxx___x);
+                builder._x__xxxx_x_x__xxxx__x_x_ = new _xx_x_____xxxx_x_____xx_(builder._x__xxxx_x_x__xxxx__x_x_.Line + lineDelta, builder._x__xxxx_x_x__xxxx__x_x_.Column);
                 styleShifted = true;
             }
             if (builder._xxx__x__xx___x_x__x__xx >= from)
             {
-                builder._xxx__x__xx___x_x__x__xx = new _xx_x_____xxxx_x_____xx_(builder._xxx__x__xx___x_x__x__xx._x_x__xxx___xx____xxx_x + lineDelta, builder._xxx__x__xx___x_x__x__xx.___xxx_xx_xx_____xxx___x);
+                builder._xxx__x__xx___x_x__x__xx = new _xx_x_____xxxx_x_____xx_(builder._xxx__x__xx___x_x__x__xx.Line + lineDelta, builder._xxx__x__xx___x_x__x__xx.Column);
                 styleShifted = true;
             }
             if (styleShifted)
