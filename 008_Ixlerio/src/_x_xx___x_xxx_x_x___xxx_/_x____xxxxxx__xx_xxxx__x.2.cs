@@ -43,8 +43,8 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
                     String innerResult = organizer._xxxx_x___xxx_x_x__x__(input, organizer._x_x__xxxxx_x__xxxx_xx_, out _, out Boolean innerHandled);
                     if (innerResult != null)
                     {
-                        organizer._x_xxxxxxx_x__x_____x_(innerResult, new Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_(organizer._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x, 0), organizer._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____, out innerHandled, false);
-                        organizer.___xxx___x_x_xxxx___xxx_._xx_x___x____xxxxxxx_(organizer.___xxx___x_x_xxxx___xxx_.__x__xxx_x_x__x____x__, true, out Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ blockBegin, out Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ _);
+                        organizer._x_xxxxxxx_x__x_____x_(innerResult, new Ixlerio.TextModel.TextPosition(organizer._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x, 0), organizer._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____, out innerHandled, false);
+                        organizer.___xxx___x_x_xxxx___xxx_._xx_x___x____xxxxxxx_(organizer.___xxx___x_x_xxxx___xxx_.__x__xxx_x_x__x____x__, true, out Ixlerio.TextModel.TextPosition blockBegin, out Ixlerio.TextModel.TextPosition _);
                         converted = organizer.___xxx___x_x_xxxx___xxx_.______x_x_xxx________(blockBegin, organizer._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____, false);
                     }
                 }));
@@ -126,11 +126,11 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
             }
             return result;
         }
-        public void _xxx_xxxxx___xx_x_xxx_x_(String text, Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ start, Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ end, out Boolean modified, Boolean option = false)
+        public void _xxx_xxxxx___xx_x_xxx_x_(String text, Ixlerio.TextModel.TextPosition start, Ixlerio.TextModel.TextPosition end, out Boolean modified, Boolean option = false)
         {
             _xxx_xxxxx___xx_x_xxx_x_(text, start, end, out modified, option, false);
         }
-        void _xxx_xxxxx___xx_x_xxx_x_(String text, Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ start, Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ end, out Boolean modified, Boolean option, Boolean groupFlag)
+        void _xxx_xxxxx___xx_x_xxx_x_(String text, Ixlerio.TextModel.TextPosition start, Ixlerio.TextModel.TextPosition end, out Boolean modified, Boolean option, Boolean groupFlag)
         {
             modified = false;
             String current = ___xx___x_xx_xx_x_xx___.______x_x_xxx________(start, end, false);

@@ -118,7 +118,7 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, System.IDisposabl
                 if (ut != uh || us == null)
                 {
                     string uv = _xxx__x_xxxxx_x____x__.Substring(uh, ut - uh);
-                    us = new _____x_xxxxxx____x___xx_(uv, tz, on, new Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_(___xx_xxx_xxxx_xxxx_xxxx, __xxx_x__x_x___x__x_ + uh), ua._xx___xx_xxx_x_x_xxx_x_, ua._____xx_____x__xx_____x_, @or, um, ul, _x_xxxxxxxx_xx_xx__xx_x_, _x_xx__x__xxx_xxxx__x__, ___xx___x_xx_xx_x_xx___, _xx_xx_xxxx__x_x_x_x_x_._xx__x__x_xx__x_xxxxxx__);
+                    us = new _____x_xxxxxx____x___xx_(uv, tz, on, new Ixlerio.TextModel.TextPosition(___xx_xxx_xxxx_xxxx_xxxx, __xxx_x__x_x___x__x_ + uh), ua._xx___xx_xxx_x_x_xxx_x_, ua._____xx_____x__xx_____x_, @or, um, ul, _x_xxxxxxxx_xx_xx__xx_x_, _x_xx__x__xxx_xxxx__x__, ___xx___x_xx_xx_x_xx___, _xx_xx_xxxx__x_x_x_x_x_._xx__x__x_xx__x_xxxxxx__);
                     tx.____x_x__x____xx_x_x__(us, __xxx_x__x_x___x__x_);
                     if (!uq)
                     {
@@ -169,7 +169,7 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, System.IDisposabl
                             
                             if (uv.StartsWith(_xxx___xxx___x___x__x_x_("l", "AS$\u0093\rêuM\u0099\u0005âUÌ"), System.StringComparison.OrdinalIgnoreCase))
                             {
-                                vd = new _____x_xxxxxx____x___xx_(_xxx___xxx___x___x__x_x_("5", ""), tz, on, new Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_(___xx_xxx_xxxx_xxxx_xxxx, __xxx_x__x_x___x__x_ + uh), null, null, @or, up._x_x____x____x_x_x_x_x_x, ul, _x_xxxxxxxx_xx_xx__xx_x_, _x_xx__x__xxx_xxxx__x__, ___xx___x_xx_xx_x_xx___, _xx_xx_xxxx__x_x_x_x_x_._xx__x__x_xx__x_xxxxxx__);
+                                vd = new _____x_xxxxxx____x___xx_(_xxx___xxx___x___x__x_x_("5", ""), tz, on, new Ixlerio.TextModel.TextPosition(___xx_xxx_xxxx_xxxx_xxxx, __xxx_x__x_x___x__x_ + uh), null, null, @or, up._x_x____x____x_x_x_x_x_x, ul, _x_xxxxxxxx_xx_xx__xx_x_, _x_xx__x__xxx_xxxx__x__, ___xx___x_xx_xx_x_xx___, _xx_xx_xxxx__x_x_x_x_x_._xx__x__x_xx__x_xxxxxx__);
                                 tx.____x_x__x____xx_x_x__(vd, __xxx_x__x_x___x__x_);
                                 up.__xxx_x_x__xx__x___x__(vd);
                                 um = vd;
@@ -224,7 +224,7 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, System.IDisposabl
                                             vn.Dispose();
                                         }
                                         _x___xx_x_x__x_____x__x_(tw, ty + uh + vl.Length, out tz, out ua, out ub);
-                                        us = new _____x_xxxxxx____x___xx_(vl, tz, on, new Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_(___xx_xxx_xxxx_xxxx_xxxx, __xxx_x__x_x___x__x_ + uh), ua._xx___xx_xxx_x_x_xxx_x_, ua._____xx_____x__xx_____x_, @or, um, ul, _x_xxxxxxxx_xx_xx__xx_x_, _x_xx__x__xxx_xxxx__x__, ___xx___x_xx_xx_x_xx___, _xx_xx_xxxx__x_x_x_x_x_._xx__x__x_xx__x_xxxxxx__);
+                                        us = new _____x_xxxxxx____x___xx_(vl, tz, on, new Ixlerio.TextModel.TextPosition(___xx_xxx_xxxx_xxxx_xxxx, __xxx_x__x_x___x__x_ + uh), ua._xx___xx_xxx_x_x_xxx_x_, ua._____xx_____x__xx_____x_, @or, um, ul, _x_xxxxxxxx_xx_xx__xx_x_, _x_xx__x__xxx_xxxx__x__, ___xx___x_xx_xx_x_xx___, _xx_xx_xxxx__x_x_x_x_x_._xx__x__x_xx__x_xxxxxx__);
                                         tx.____x_x__x____xx_x_x__(us, __xxx_x__x_x___x__x_);
                                         up.__xxx_x_x__xx__x___x__(us);
                                         um = un = us;
@@ -241,7 +241,7 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, System.IDisposabl
                                             vp.Dispose();
                                         }
                                         _x___xx_x_x__x_____x__x_(tw, ty + uh + 1, out tz, out ua, out ub);
-                                        vo = new _____x_xxxxxx____x___xx_(_xxx___xxx___x___x__x_x_("¥", ""), tz, on, new Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_(___xx_xxx_xxxx_xxxx_xxxx, __xxx_x__x_x___x__x_ + uh), null, null, @or, up._x_x____x____x_x_x_x_x_x, ul, _x_xxxxxxxx_xx_xx__xx_x_, _x_xx__x__xxx_xxxx__x__, ___xx___x_xx_xx_x_xx___, _xx_xx_xxxx__x_x_x_x_x_._xx__x__x_xx__x_xxxxxx__);
+                                        vo = new _____x_xxxxxx____x___xx_(_xxx___xxx___x___x__x_x_("¥", ""), tz, on, new Ixlerio.TextModel.TextPosition(___xx_xxx_xxxx_xxxx_xxxx, __xxx_x__x_x___x__x_ + uh), null, null, @or, up._x_x____x____x_x_x_x_x_x, ul, _x_xxxxxxxx_xx_xx__xx_x_, _x_xx__x__xxx_xxxx__x__, ___xx___x_xx_xx_x_xx___, _xx_xx_xxxx__x_x_x_x_x_._xx__x__x_xx__x_xxxxxx__);
                                         tx.____x_x__x____xx_x_x__(vo, __xxx_x__x_x___x__x_);
                                         up.__xxx_x_x__xx__x___x__(vo);
                                         um = vo;
@@ -287,7 +287,7 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, System.IDisposabl
                         }
                         if (uz.Count > 0 && uz[0].Length > 0)
                         {
-                            us = new _____x_xxxxxx____x___xx_(uz[0], tz, on, new Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_(___xx_xxx_xxxx_xxxx_xxxx, __xxx_x__x_x___x__x_ + uh), ua._xx___xx_xxx_x_x_xxx_x_, ua._____xx_____x__xx_____x_, @or, um, ul, _x_xxxxxxxx_xx_xx__xx_x_, _x_xx__x__xxx_xxxx__x__, ___xx___x_xx_xx_x_xx___, _xx_xx_xxxx__x_x_x_x_x_._xx__x__x_xx__x_xxxxxx__);
+                            us = new _____x_xxxxxx____x___xx_(uz[0], tz, on, new Ixlerio.TextModel.TextPosition(___xx_xxx_xxxx_xxxx_xxxx, __xxx_x__x_x___x__x_ + uh), ua._xx___xx_xxx_x_x_xxx_x_, ua._____xx_____x__xx_____x_, @or, um, ul, _x_xxxxxxxx_xx_xx__xx_x_, _x_xx__x__xxx_xxxx__x__, ___xx___x_xx_xx_x_xx___, _xx_xx_xxxx__x_x_x_x_x_._xx__x__x_xx__x_xxxxxx__);
                             tx.____x_x__x____xx_x_x__(us, __xxx_x__x_x___x__x_);
                             up.__xxx_x_x__xx__x___x__(us);
                             um = un = us;
@@ -299,7 +299,7 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, System.IDisposabl
                             break;
                         }
                         __xx__x_xx_x__xxx_xxx__x._xxxx_xx_x_x__x_x(WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(_xxx___xxx___x___x__x_x_("³\u0082\u008Cthzo\u0002EYY[e% z\u0004\u0005\u001F\u0002\u0004¤êüý\u0080ÉÁÁÔª¤¶ø¶\u0095Í\u0096\u009Ejdv8~BIQ_li\u00113:\u000C\u0002\u0014Zõàê¶ûÑÇÞ\u0099³¢¿\u00A0¹\u008D\u0089\u0094Øth.tjLCU\u0018Y'$8.\u0010\u000CP\u0003\u0011¥í÷ìÀÆÌÓ\u0093", "÷å|\u0096j"), System.Array.Empty<object>()), 7735);
-                        us = new _____x_xxxxxx____x___xx_(uv, tz, on, new Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_(___xx_xxx_xxxx_xxxx_xxxx, __xxx_x__x_x___x__x_ + uh), ua._xx___xx_xxx_x_x_xxx_x_, ua._____xx_____x__xx_____x_, @or, um, ul, _x_xxxxxxxx_xx_xx__xx_x_, _x_xx__x__xxx_xxxx__x__, ___xx___x_xx_xx_x_xx___, _xx_xx_xxxx__x_x_x_x_x_._xx__x__x_xx__x_xxxxxx__);
+                        us = new _____x_xxxxxx____x___xx_(uv, tz, on, new Ixlerio.TextModel.TextPosition(___xx_xxx_xxxx_xxxx_xxxx, __xxx_x__x_x___x__x_ + uh), ua._xx___xx_xxx_x_x_xxx_x_, ua._____xx_____x__xx_____x_, @or, um, ul, _x_xxxxxxxx_xx_xx__xx_x_, _x_xx__x__xxx_xxxx__x__, ___xx___x_xx_xx_x_xx___, _xx_xx_xxxx__x_x_x_x_x_._xx__x__x_xx__x_xxxxxx__);
                         tx.____x_x__x____xx_x_x__(us, __xxx_x__x_x___x__x_);
                         up.__xxx_x_x__xx__x___x__(us);
                         um = un = us;
@@ -338,7 +338,7 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, System.IDisposabl
                     up = new _x___xx___xx____xxxx_(on, @if, @is, _x_x___xx___x__x_x__x__, ___x__x_x_xxxx_x_____x_, up);
                     up._x__xxx_xx_xx_x__x__x_x_ += ue * _____xx_xxx________x__x;
                     up.__xxxx_xxxx___x_x__x__ = uf * _____xx_xxx________x__x;
-                    _____x_xxxxxx____x___xx_ vt = new _____x_xxxxxx____x___xx_("", tz, on, new Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_(___xx_xxx_xxxx_xxxx_xxxx, __xxx_x__x_x___x__x_ + uh), "", "", @or, us, ul + 1, _x_xxxxxxxx_xx_xx__xx_x_, _x_xx__x__xxx_xxxx__x__, ___xx___x_xx_xx_x_xx___, _xx_xx_xxxx__x_x_x_x_x_._xx__x__x_xx__x_xxxxxx__);
+                    _____x_xxxxxx____x___xx_ vt = new _____x_xxxxxx____x___xx_("", tz, on, new Ixlerio.TextModel.TextPosition(___xx_xxx_xxxx_xxxx_xxxx, __xxx_x__x_x___x__x_ + uh), "", "", @or, us, ul + 1, _x_xxxxxxxx_xx_xx__xx_x_, _x_xx__x__xxx_xxxx__x__, ___xx___x_xx_xx_x_xx___, _xx_xx_xxxx__x_x_x_x_x_._xx__x__x_xx__x_xxxxxx__);
                     vt.__xx__x___x_____xx_x___x = true;
                     up.__xxx_x_x__xx__x___x__(vt);
                     ug._x_____x__xx____xxxx___(up);

@@ -284,7 +284,7 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, IDisposable {
             throw new Exception(_xxx___xxx___x___x__x_x_("2\u0019\u0011èâà»ÏÆÆÒ\u009E²¤¶´Á\u009B\u008A\u009A\u0098fxzuO\u0008FX^(>6<\u0013G\u0003\0\u0010÷ãáôú\u0086ÞÑØ¶\u00A0¿¹\u00AD", ""));
         }
         lastLine = _xx_xx_xxxx__x_x_x_x_x_._xxxx__x_x__xx_xxx_x_x__(lastLine);
-        Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ header, footer;
+        Ixlerio.TextModel.TextPosition header, footer;
         ___xx___x_xx_xx_x_xx___._xx_x___x____xxxxxxx_(firstSheet, false, out header, out footer);
         if (direction == -1 && firstLine <= header._x_x__xxx___xx____xxx_x) {
             return;
@@ -295,7 +295,7 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, IDisposable {
         __xxxxx_xxx_____x__x___x(_xxx___xxx___x___x__x_x_("g^NZ\n$:>\u0011", "²s6Í\u009A "), false);
         int targetLine;
         int otherLine;
-        Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ targetSegment;
+        Ixlerio.TextModel.TextPosition targetSegment;
         for (int i = firstLine; i <= lastLine; i++) {
             if (_xx_xx_xxxx__x_x_x_x_x_._x__xxx__x___x_x__x__x_(i)) {
                 _xx_xx_xxxx__x_x_x_x_x_.__xxx_x_x____x__x_x____(i, false);
@@ -327,7 +327,7 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, IDisposable {
         bool firstFlag;
         ___xx___x_xx_xx_x_xx___._xxx_xx_x_x_x_xx__xxxx_x(targetSegment, targetText.Length + 1, ___xx_____x_x_xx___x_xx_._xxxxx_xx_xx____x_____xx, _x__xxxx_xx___x__xx___x_, out firstFlag);
         bool secondFlag;
-        Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ insertSegment;
+        Ixlerio.TextModel.TextPosition insertSegment;
         if (otherLine != footer._x_x__xxx___xx____xxx_x) {
             insertSegment = ___xx___x_xx_xx_x_xx___.__x__x_xx____x__xx__x__(otherLine);
             ___xx___x_xx_xx_x_xx___._x_x_xxxxxxx____xxx____(insertSegment, targetText + _xxx___xxx___x___x__x_x_("X", "ç\u0003üj"), ___xx_____x_x_xx___x_xx_._xxxxx_xx_xx____x_____xx, ____xxxxxxxx_x_xxxx_xx__, out firstFlag, out secondFlag, false, false);
