@@ -2,7 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 
-namespace Ixlerio._x___x_x____x___x____x__
+namespace Ixlerio.Collections
 {
     
     /// <summary>
