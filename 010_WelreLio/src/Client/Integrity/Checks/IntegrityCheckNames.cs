@@ -48,6 +48,9 @@ namespace WelreLio.Client.Integrity.Checks
         // The form the scrambled copies of the checks call (a synced entity, two flags): stored the same way.
         public void Save<T>(T entity, bool updateDates, bool track) where T : WelreLio.Core.Model.SyncEntityBase => entities[(typeof(T), entity.Id)] = entity;
 
+        // The row a refresh action inserts for an entity that has none yet.
+        public void Insert<T>(T entity) where T : WelreLio.Core.Model.SyncEntityBase => entities[(typeof(T), entity.Id)] = entity;
+
         // The deletion-record check of a scrambled copy (as the repair folder's RepairRepository does).
         public bool IsDeleted<T>(Guid id) => deleted.Contains((typeof(T), id));
 
