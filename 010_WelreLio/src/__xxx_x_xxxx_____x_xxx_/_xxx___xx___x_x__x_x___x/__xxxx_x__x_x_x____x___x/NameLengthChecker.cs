@@ -1,40 +1,41 @@
 using System;
+using WelreLio.Client.Integrity.Checks;
 using WelreLio._xx__xx___xxxx_x___x____;
 using WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x;
 
 namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxx___xx___x_x__x_x___x.__xxxx_x__x_x_x____x___x;
 
-internal sealed class NameLengthChecker : _xx_xxx___x__xxxx_xxxx_x<_xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx_x_x__xxxx_x_x___x__x>
+internal sealed class NameLengthChecker : IntegrityCheck<WelreLio.Core.Model.Link>
 {
-    public override void ___xx_x___xx_x__x__x___x(_xx_xxx_x___xxx___x_x_xx context, _xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx_x_x__xxxx_x_x___x__x item)
+    public override void Check(IntegrityCheckContext context, WelreLio.Core.Model.Link item)
     {
         var truncated = false;
         var originalName = item.Name;
         if (!string.IsNullOrWhiteSpace(item.Name) && item.Name.Length > (1 << 10))
         {
-            Log._xxxx_xx_x_x__x_x(_____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(Decrypt("]qqM\rZZ/,p2&\u0006\t\u0016\u001Eò¨", "\u008E8ãf\u0018ö¥1Ñ(") + $"{1 << 10}" + Decrypt("8|NLFZ!=5%-KL'\u0008èåâÿóÃ\u0085\u0092õ©©¥\u009C¸ÙÊ", "") + $"{((_xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx_xxx__xxx_xx___xxxx_)item).Id}" + Decrypt("c", ""), Array.Empty<object>()));
+            Log._xxxx_xx_x_x__x_x(_____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(Decrypt("]qqM\rZZ/,p2&\u0006\t\u0016\u001Eò¨", "\u008E8ãf\u0018ö¥1Ñ(") + $"{1 << 10}" + Decrypt("8|NLFZ!=5%-KL'\u0008èåâÿóÃ\u0085\u0092õ©©¥\u009C¸ÙÊ", "") + $"{((WelreLio.Core.Model.SyncEntityBase)item).Id}" + Decrypt("c", ""), Array.Empty<object>()));
             item.Name = item.Name.Remove(1 << 10);
             truncated = true;
         }
         if (truncated)
         {
-            context.____xx__x_x_x_x___xxxx_._xx_xxxxx___x__x_x__xx_x<_xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx_x_x__xxxx_x_x___x__x>(item, true, false);
-            context.___x_xxx_x__xx_x__xx____.______x__x__xx___x_xxx__(new Guid[]
+            context.Repository.Save<WelreLio.Core.Model.Link>(item, true, false);
+            context.ChangeTracker.MarkModified(new Guid[]
             {
-                ((_xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx_xxx__xxx_xx___xxxx_)item).Id
+                ((WelreLio.Core.Model.SyncEntityBase)item).Id
             });
         }
         if (truncated)
         {
-            var changes = context._xxx_____x_xx___xx_xxx;
-            changes.Add(new ChangeFileSpecification
+            var changes = context.Issues;
+            changes.Add(new IntegrityIssue
             {
-                ChangeType = GeneralLocalizer.Instance(Decrypt("ðÚ¶¨\u0099¹ª\u0080\u008B\u0081\u0093vp>ClLA^_%\u0004&86*\n\u001F\u001CÓïáçèçÏÂÛÍ¯½\u00A0²\u008D\u0087", "\u0099EúÚun5åÌ"), 0, false),
-                Description = GeneralLocalizer.Instance(Decrypt("Åéû÷ÔÊß×Þ²®º¬ò·\u0098\u0098\u0095mbjYuMA\u007FYR#\u0001;5\u0005-\u0015\u0004\u001D÷åãîÈÇÁ", ",¢Ñà`&x"), new string[]
+                Description = Localization.GetText(Decrypt("ðÚ¶¨\u0099¹ª\u0080\u008B\u0081\u0093vp>ClLA^_%\u0004&86*\n\u001F\u001CÓïáçèçÏÂÛÍ¯½\u00A0²\u008D\u0087", "\u0099EúÚun5åÌ"), 0, false),
+                Resolution = Localization.GetText(Decrypt("Åéû÷ÔÊß×Þ²®º¬ò·\u0098\u0098\u0095mbjYuMA\u007FYR#\u0001;5\u0005-\u0015\u0004\u001D÷åãîÈÇÁ", ",¢Ñà`&x"), new string[]
                 {
                     (originalName.Length - (1 << 10)).ToString()
                 }),
-                ChangeRequest = item
+                Entity = item
             });
         }
     }
