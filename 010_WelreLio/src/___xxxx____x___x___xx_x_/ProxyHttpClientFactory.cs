@@ -6,24 +6,24 @@ using WelreLio.___xxxx____x___x___xx_x_;
 
 namespace WelreLio.___xxxx____x___x___xx_x_
 {
-    public sealed class ProxyHttpClientFactory : IHttpClientFactory
+    public sealed class ProxyHttpClientFactory : WelreLio.Client.IHttpClientFactory
     {
-        private readonly _x_xxx___x_x_xxx_xx_xx__ _settings;
+        private readonly WelreLio.Client.ProxySettings _settings;
 
         private static readonly ILogger Log = ______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(Unscramble("", "bÀ¥#ê\u00039\u0091³Î"));
-        public ProxyHttpClientFactory(_x_xxx___x_x_xxx_xx_xx__ settings)
+        public ProxyHttpClientFactory(WelreLio.Client.ProxySettings settings)
         {
             _settings = settings;
         }
-        public HttpClient __x____xx__x__xxxxx_x_x_()
+        public HttpClient CreateClient()
         {
             HttpClient client;
-            if (_settings._xxxx_x____x__x__xx_x_x_)
+            if (_settings.UseProxy)
             {
                 try
                 {
-                    String uri = String.Format(Unscramble("=})a\u0019X\r", "j»n±d"), _settings.__x__x_x___x__xxxxxxxx__, _settings._xx____xx_xxx_x_x______);
-                    NetworkCredential credential = new NetworkCredential(_settings.__xx_x_x__xx____xx_x__x_, _settings._xxx__xxx____xxxx_x_xx_);
+                    String uri = String.Format(Unscramble("=})a\u0019X\r", "j»n±d"), _settings.Host, _settings.Port);
+                    NetworkCredential credential = new NetworkCredential(_settings.UserName, _settings.Password);
                     var proxy = new WebProxy(uri, false);
                     proxy.Credentials = credential;
 
@@ -32,7 +32,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         Proxy = proxy,
                         PreAuthenticate = true,
                         UseDefaultCredentials = false,
-                        Credentials = new NetworkCredential(_settings.__xx_x_x__xx____xx_x__x_, _settings._xxx__xxx____xxxx_x_xx_)
+                        Credentials = new NetworkCredential(_settings.UserName, _settings.Password)
                     });
                 }
                 catch (Exception ex)
