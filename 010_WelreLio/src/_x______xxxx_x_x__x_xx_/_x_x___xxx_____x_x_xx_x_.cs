@@ -5,11 +5,11 @@ using WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__;
 
 namespace WelreLio._x______xxxx_x_x__x_xx_
 {
-    public sealed class _x_x___xxx_____x_x_xx_x_ : IHttpClientFactory
+    public sealed class _x_x___xxx_____x_x_xx_x_ : WelreLio.Client.IHttpClientFactory
     {
         private static readonly ILogger Logger = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(DecryptString("Ôïë×îÂÃß\u0096üª¤±µ\u0096Ç£\u0083\u009FhiuiFaDCN\u0006 :?\u000F\u001C)\u0017\u001Eðäàà", "faQgê\u0091\u00ADY"));
-        private readonly __xx_xxxxx___xxx__ _settings;
-        public _x_x___xxx_____x_x_xx_x_(__xx_xxxxx___xxx__ settings)
+        private readonly WelreLio.Client.ProxySettings _settings;
+        public _x_x___xxx_____x_x_xx_x_(WelreLio.Client.ProxySettings settings)
         {
             _settings = settings;
         }
@@ -23,15 +23,15 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
             }
             return new string(chars);
         }
-        public HttpClient _xx___x__x___x_____xx__x()
+        public HttpClient CreateClient()
         {
             HttpClient client;
-            if (_settings._xxx____x___x___xx_xx)
+            if (_settings.UseProxy)
             {
                 try
                 {
-                    string proxyAddress = string.Format(DecryptString("\u0094Æ\u0080?w\"g", "W,Ñ\u009A(oè]}"), (object)_settings.__xx__x_xx__x___xxx_x__, (object)_settings.__x_x_xx_____xx__x_x_xx_);
-                    NetworkCredential credentials = new NetworkCredential(_settings._xxxx_x___x__xx__xxxxx_x, _settings.__xx_x__x_xx_xxxx_x);
+                    string proxyAddress = string.Format(DecryptString("\u0094Æ\u0080?w\"g", "W,Ñ\u009A(oè]}"), (object)_settings.Host, (object)_settings.Port);
+                    NetworkCredential credentials = new NetworkCredential(_settings.UserName, _settings.Password);
                     WebProxy proxy = new WebProxy(proxyAddress, false)
                     {
                         Credentials = credentials,
@@ -41,7 +41,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
                         Proxy = proxy,
                         PreAuthenticate = true,
                         UseDefaultCredentials = false,
-                        Credentials = new NetworkCredential(_settings._xxxx_x___x__xx__xxxxx_x, _settings.__xx_x__x_xx_xxxx_x),
+                        Credentials = new NetworkCredential(_settings.UserName, _settings.Password),
                     });
                 }
                 catch (Exception ex)
