@@ -1,6 +1,6 @@
 // Gap: this folder's main window as CommandHandler use it (the window in front, and a new one); declared nowhere under
 // this name, its fullest copy (_xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs) is not built yet. Only the
-// members this folder's built files call (and the brain the CursorInTable condition reads).
+// members this folder's built files call (and the brain the CursorInTable and ThoughtFocused conditions read).
 using System;
 
 namespace WelreLio._xxxxx_xx____x___x_____

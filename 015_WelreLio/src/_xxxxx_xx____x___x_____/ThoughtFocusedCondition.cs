@@ -14,7 +14,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         public override bool _____xxx_x_x__xxxxxx_xxx(_xx_x___xxx__x_x_x_xx_x_ context) 
         { 
-            return context != null && context.__xx_x_xxxx_xx_x_xxx___x != null && ((___x__x_x____xxxx__x_xxx)context.__xx_x_xxxx_xx_x_xxx___x._x_xx__x__x___xxxx_x___x)._x_xx_xx____x_xx_x____.__x_x__xxxx_x____xx_x_xx != null; 
+            return context != null && context.__xx_x_xxxx_xx_x_xxx___x != null && ((WelreLio.WelreLioContext.UserContext)context.__xx_x_xxxx_xx_x_xxx___x.ActiveUser).ActiveHt.ActiveThought != null; 
         } 
     }
 }
