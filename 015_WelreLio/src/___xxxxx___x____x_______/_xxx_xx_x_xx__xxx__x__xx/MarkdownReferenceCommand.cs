@@ -9,11 +9,11 @@ namespace WelreLio.___xxxxx___x____x_______._xxx_xx_x_xx__xxx__x__xx
     /// Implements a command for displaying Markdown reference.
     /// </summary>
     [_xx_x__xx_____x_xx_x_xxx("Notes.MarkdownReference")]
-    public class MarkdownReferenceCommand : __x__xx_xx___x___xxx_x__
+    public class MarkdownReferenceCommand : WelreLio.CoreUi.TextAssistantCommandBase
     {
-        public override void ___x_xx_x_xx_x_x_x_x_(____x_xx__xx____x__xxxx_ document)
+        public override void Run(WelreLio.CoreUi.TextAssistant document)
         {
-            ___xxxxx_xxxxxx_x_xxx___.__x_xxxx_x__x_xx__x_x_x(DecodeString("", "Ëû\u009EûõXº½U"), true);
+            WelreLio.Commands.Notes.LinkOpener.Open(DecodeString("", "Ëû\u009EûõXº½U"), true);
         }
 
         /// <summary>

@@ -3,12 +3,12 @@ using WelreLio._xxx______xxxxx_xx__xxx_;
 
 namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
 {
-	[_x_xx_xxx____x__xxxx_xxx("NotesTheme.Copy")]
-	public class CopyNotesThemeCommand : NotesThemeCommandBase
+	[WelreLio.CommandName("NotesTheme.Copy")]
+	public class CopyNotesThemeCommand : WelreLio.Desktop.Options.NotesThemeCommand
 	{
-		public override void RunThemeCommand()
+		public override void ExecuteNotesAction()
 		{
-			CurrentNotesTheme._x__xxx_xx_x_xx__x_x_xx_();
+			Notes.CopyTheme();
 		}
 	}
 }
