@@ -6,14 +6,14 @@ using Xwt;
 
 namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
 {
-	[_x_xx_xxx____x__xxxx_xxx("TableTheme.Import")]
-	public class ImportTableThemeCommand : TableThemeCommandBase
+	[WelreLio.CommandName("TableTheme.Import")]
+	public class ImportTableThemeCommand : WelreLio.Desktop.Options.TableThemeCommand
 	{
-		public override void RunThemeCommand()
+		public override void ExecuteAction()
 		{
 			OpenFileDialog dialog = new OpenFileDialog(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("{/,84\u0005G$\u0016\u001CééÇòÄÅÊ\u0098ô©»½«\u0094³\u008F\u0097\u0090aXf`LBh\\P&", "&§P!´\u0085\u0095"), 0, false));
 			dialog.CurrentFolder = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-			dialog.Filters.Add(new FileDialogFilter(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "\u000E¦´_\u0001¼Mä²õ\u0016ö6"), 0, false), TableThemeCommandBase.ThemeFilePattern));
+			dialog.Filters.Add(new FileDialogFilter(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "\u000E¦´_\u0001¼Mä²õ\u0016ö6"), 0, false), WelreLio.Desktop.Options.TableThemeCommand.FilePattern));
 			dialog.ActiveFilter = dialog.Filters[0];
 			dialog.Multiselect = false;
 			if (dialog.Run())
@@ -26,12 +26,12 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._____xx_x___xx__xxxx___x
 				}
 				catch (Exception ex)
 				{
-					MessageService._x___xxxxxx_x_xx_x_x___x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÊüýÏÅÖ\u0096ë§¯¸¾¶\u0081\u0095\u009A\u009B(DykM[DgL*.??\u000C", "F\u001B\u0003*\u0010"), 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ù\u00ADª¾¶\u0087Éº\u0094\u009EhnFqEJK\u001Bu.:>*+6\u001F\u001B\u0019îìý", "·ÊãW½û3l\u009Dà°´"), 1, new string[] { fileName }));
-					TableThemeCommandBase.Logger._x_______x_xx__x_xxx____(__x_xxxx_xxxx_xx___xx___.______x__x___x_x_x_x_x(Decode("", "B\u00951S0") + fileName + Decode("íñ¾\u00AD\u0089\u0080Ô\u009Fjyz8hNHZ\u001B6;)>0\u0002L\u0007\u0015¡áâæòÖß\u0092×¯³«¦ü\u0090\u009E\u0088\u0094e'h|pF\u0010;", "") + $"{ex}", Array.Empty<object>()));
+					Dialogs.ShowError(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÊüýÏÅÖ\u0096ë§¯¸¾¶\u0081\u0095\u009A\u009B(DykM[DgL*.??\u000C", "F\u001B\u0003*\u0010"), 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ù\u00ADª¾¶\u0087Éº\u0094\u009EhnFqEJK\u001Bu.:>*+6\u001F\u001B\u0019îìý", "·ÊãW½û3l\u009Dà°´"), 1, new string[] { fileName }));
+					WelreLio.Desktop.Options.TableThemeCommand.Log.Error(WelreLio.Sys.Logging.LogFormat.Format(Decode("", "B\u00951S0") + fileName + Decode("íñ¾\u00AD\u0089\u0080Ô\u009Fjyz8hNHZ\u001B6;)>0\u0002L\u0007\u0015¡áâæòÖß\u0092×¯³«¦ü\u0090\u009E\u0088\u0094e'h|pF\u0010;", "") + $"{ex}", Array.Empty<object>()));
 				}
 				if (text != null)
 				{
-					___xxxxx_______xx_x_x.___x____x_x_xx_______xx_.___x____x__x_xxxxx_xx__x(text);
+					WelreLio.Desktop.Workspace.Tables.ImportStyles(text);
 				}
 			}
 		}
