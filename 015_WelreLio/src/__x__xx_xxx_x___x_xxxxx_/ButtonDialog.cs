@@ -3,7 +3,7 @@ using WelreLio._xx_xx_x___xxx_x_xx__;
 
 namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
     {
-    public class ButtonDialog : _xxxxxxxx____xx____xxxx_
+    public class ButtonDialog : WelreLio.Dialogs.WindowBase
         {
         public ButtonDialog()
             {
@@ -16,36 +16,36 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 
         public void SetOkButton(string text, Action onOk)
             {
-            __x__xxx_x__xx__x__xx_xx = new _x__x___xxx__x_xx___xxxx(text);
-            if (WelreLio._xx_xx_x___xxx_x_xx__._xx__xx_____xx___xxxx_.__xxxxx_xx___xx___xxxxxx || WelreLio._xx_xx_x___xxx_x_xx__._xx__xx_____xx___xxxx_._xxx_xxx_xx_x_xxx___x___ && Environment.OSVersion.Version.Major >= 14)
+            DefaultButton = new Xwt.DialogButton(text);
+            if (WelreLio.Platform.IsWindows || WelreLio.Platform.IsMac && Environment.OSVersion.Version.Major >= 14)
                 {
-                __x__xxx_x__xx__x__xx_xx.IsDefault = true;
+                DefaultButton.IsDefault = true;
                 }
-            __x__xxx_x__xx__x__xx_xx.Clicked += (sender, e) =>
+            DefaultButton.Clicked += (sender, e) =>
                 {
                 onOk();
                 };
-            __x_x_xx___x_______xx_x = onOk;
+            DefaultAction = onOk;
             }
 
         public void AddCancelButton()
             {
-            we = new _x__x___xxx__x_xx___xxxx(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("\u00f1\u00cf\u00b5\u00bc\u00a0\u00b8\u00f3\u00a7\u008a\u009c\u009add", ""), 0, false));
-            we.Clicked += (sender, e) =>
+            CancelButton = new Xwt.DialogButton(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("\u00f1\u00cf\u00b5\u00bc\u00a0\u00b8\u00f3\u00a7\u008a\u009c\u009add", ""), 0, false));
+            CancelButton.Clicked += (sender, e) =>
                 {
-                _xxx_x__xx__xx___x_x__x_();
+                CancelAction();
                 };
-            __xx___xxx___x__xxxxxx.Add(we);
+            Buttons.Add(CancelButton);
             }
 
         public void AddButton(string text, Action onClick)
             {
-            var button = new _x__x___xxx__x_xx___xxxx(text);
+            var button = new Xwt.DialogButton(text);
             button.Clicked += (sender, e) =>
                 {
                 onClick();
                 };
-            __xx___xxx___x__xxxxxx.Add(button);
+            Buttons.Add(button);
             }
 
         private static string DecodeString(string data, string key)
@@ -64,12 +64,12 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 
         public void AddAlternateButton(string text, Action onClick)
             {
-            var button = new _x__x___xxx__x_xx___xxxx(text);
+            var button = new Xwt.DialogButton(text);
             button.Clicked += (sender, e) =>
                 {
                 onClick();
                 };
-            _xxx_______xx__x____xxxx.Add(button);
+            LeftButtons.Add(button);
             }
         }
     }
