@@ -8,7 +8,7 @@ using WelreLio._x_____x_xxxxxx__xx___x;
 
 namespace WelreLio._xxx__xx_x_xx__xx___x_x
 {
-    public class DialogBase : _xxx__x_x____xxxxx__x_xx
+    public class DialogBase : WelreLio.BaseWindow
     {
         private bool _isModal;
 
@@ -27,11 +27,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
         public DialogBase()
         {
-            ___xx__xx__xx___xxx_x_x._x___xxxxx___xx_x_xx_xxx._x_xx__x_______xx_x_x__x(this);
+            WelreLio.App.Dialogs.Register(this);
             ShowInTaskbar = false;
             Resizable = false;
 
-            _xx_x_x_x__x__x__x_xx_x = () => Close();
+            CloseAction = () => Close();
 
         }
 
@@ -51,7 +51,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
         public string ShowModal(Window owner)
         {
-            if (__x_x______x____x() != null)
+            if (GetBlockingDialog() != null)
             {
                 return null;
             }
@@ -65,7 +65,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             }
 
 #pragma warning disable 618
-            ___xx__xx__xx___xxx_x_x._x___xxxxx___xx_x_xx_xxx._x_x__x__x_xxxx___x__xxx(this, owner);
+            WelreLio.App.Dialogs.RunModal(this, owner);
 #pragma warning restore 618
 
             return Result;
@@ -73,7 +73,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
         public void ShowModeless(Window owner)
         {
-            if (__x_x______x____x() != null)
+            if (GetBlockingDialog() != null)
             {
                 return;
             }
@@ -82,7 +82,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             _isModal = false;
 
 #pragma warning disable 618
-            ___xx__xx__xx___xxx_x_x._x___xxxxx___xx_x_xx_xxx._____x__xx___xx__xxx_xx_(this,
+            WelreLio.App.Dialogs.Show(this,
                                                                                        owner ==
                                                                                        null
                                                                                            ? null
@@ -96,14 +96,14 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             BuildLayout();
 
 #pragma warning disable 618
-            if (___xx__xx__xx___xxx_x_x._x___xxxxx___xx_x_xx_xxx.____xx_xx_xx__x__xx__x_x(owner))
+            if (WelreLio.App.Dialogs.IsMinimized(owner))
             {
-                ___xx__xx__xx___xxx_x_x._x___xxxxx___xx_x_xx_xxx._x___x_xx_xxxx_x_xxxx_xx(owner);
+                WelreLio.App.Dialogs.Restore(owner);
             }
 #pragma warning restore 618
 
             PositionWindow(owner);
-            _x_xx_x_x_xxxxxx___x___x();
+            OnBeforeShow();
         }
 
         private void BuildLayout()
@@ -186,7 +186,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                 location.Y = ownerCenter.Y - Math.Max(preferredSize.Height, Height) / 2;
 
                 Location = location;
-                _xx_xx_x_x_x_xx__x__xx(owner.Screen);
+                EnsureOnScreen(owner.Screen);
             }
         }
 
@@ -202,11 +202,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             if (_isModal)
             {
-                ___xx__xx__xx___xxx_x_x._x___xxxxx___xx_x_xx_xxx.___x____xx__x_xx____xx(this);
+                WelreLio.App.Dialogs.ReleaseModal(this);
                 _isModal = false;
             }
 
-            ___xxx___xx______x_x_();
+            ReleaseResources();
             Dispose();
         }
 
@@ -223,13 +223,13 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             {
                 Application.Invoke(() =>
                                    {
-                                       ___xx__xx__xx___xxx_x_x._x___xxxxx___xx_x_xx_xxx.___x____xx__x_xx____xx(
+                                       WelreLio.App.Dialogs.ReleaseModal(
                                            this);
                                    }, true);
                 _isModal = false;
             }
 
-            ___xxx___xx______x_x_();
+            ReleaseResources();
         }
 
         public static void EqualizeWidths(IEnumerable<Widget> widgets)
