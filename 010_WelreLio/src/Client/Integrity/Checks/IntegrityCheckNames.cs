@@ -25,6 +25,8 @@ namespace WelreLio.Client.Integrity.Checks
         public IntegrityRepository Repository { get; } = new IntegrityRepository();
         public IntegrityChangeTracker ChangeTracker { get; } = new IntegrityChangeTracker();
         public List<IntegrityIssue> Issues { get; } = new List<IntegrityIssue>();
+        // Messages the brain's event handlers raise (a set, as the data-integrity run context keeps them: each is reported once).
+        public HashSet<string> Messages { get; } = new HashSet<string>();
     }
 
     internal sealed class IntegrityIssue

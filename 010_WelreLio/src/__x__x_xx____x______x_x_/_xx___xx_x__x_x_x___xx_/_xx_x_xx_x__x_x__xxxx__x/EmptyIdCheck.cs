@@ -7,11 +7,11 @@ namespace WelreLio.__x__x_xx____x______x_x_._xx___xx_x__x_x_x___xx_._xx_x_xx_x__
 {
     internal abstract class EmptyIdCheck<T> : EntityCheck<T> where T : _x__xxx__xxxx__x__xxxxxx, new()
     {
-        public override void Check(CheckContext context, T entity)
+        public override void Check(WelreLio.Client.Integrity.Checks.IntegrityCheckContext context, T entity)
         {
-            if (((___x_xx_x__xxx__x__x___)entity).Id == Guid.Empty)
+            if (((_x__xxx__xxxx__x__xxxxxx)entity).Id == Guid.Empty)
             {
-                context.Session._x__xx__x__x_xxx_xxx___<T>(entity);
+                context.Repository.Delete<T>(entity);
                 context.Messages.Add(_____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(Unscramble("", "Ö\u0017\u000FM(oHu"), 0, false));
             }
         }
