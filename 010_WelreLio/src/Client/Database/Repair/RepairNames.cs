@@ -36,6 +36,9 @@ namespace WelreLio.Client.Database.Repair
 
         public void Save<T>(T entity, bool updateDates, bool notify) where T : SyncEntityBase => live[(typeof(T), entity.Id)] = entity;
 
+        // The form a scrambled copy of DeletionRecordFixer (MissingEntityRestoreHandler) calls, with no flags: stored the same way.
+        public void Save<T>(T entity) where T : SyncEntityBase => Save(entity, false, false);
+
         // The form a scrambled copy of DeletionRecordFixer (PropertyUpdateCommand) calls, with one flag more: stored the same way.
         public void Save<T>(T entity, bool updateDates, bool notify, bool track) where T : SyncEntityBase => Save(entity, updateDates, notify);
 
