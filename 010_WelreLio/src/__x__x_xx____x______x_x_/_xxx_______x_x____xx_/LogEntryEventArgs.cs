@@ -8,20 +8,20 @@ namespace WelreLio.__x__x_xx____x______x_x_._xxx_______x_x____xx_ {
     public class LogEntryEventArgs : System.EventArgs {
         public System.Guid SourceId { get; }
         public System.Guid ItemId { get; }
-        public _xx_x_xx___x_x_x__xx___ Kind { get; }
+        public WelreLio.Client.ClientSyncJobStatus Kind { get; }
         public int Number { get; }
-        public WelreLio._xx__xx__x_x_x___x__xxx_.____x_x_x_x____x_x___xx Level { get; }
+        public WelreLio.Client.NotificationProgressIndicator Level { get; }
         public int Value { get; }
-        public WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.__x__x_x_x__xxxx__xx__x State { get; }
+        public WelreLio.Client.SyncJobType State { get; }
 
         public LogEntryEventArgs(
             System.Guid sourceId,
             System.Guid itemId,
-            _xx_x_xx___x_x_x__xx___ kind,
+            WelreLio.Client.ClientSyncJobStatus kind,
             int number,
-            WelreLio._xx__xx__x_x_x___x__xxx_.____x_x_x_x____x_x___xx level,
+            WelreLio.Client.NotificationProgressIndicator level,
             int value,
-            WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.__x__x_x_x__xxxx__xx__x state
+            WelreLio.Client.SyncJobType state
         ) {
             // Arguments are stored as passed, with no checks, so an empty Guid or any int value is
             // kept unchanged.

@@ -11,17 +11,17 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
     {
         public Guid EntityId { get; }
         public Guid BrainId { get; }
-        public _x___xx_x_x__x_x____xx_x Entity { get; }
+        public WelreLio.Client.ClientSyncJobStatus Entity { get; }
         public int Revision { get; }
-        public _x_xx_x___xx_xx___x_x__ Change { get; }
+        public WelreLio.Client.NotificationProgressIndicator Change { get; }
         public int Position { get; }
-        public ______xx_____xx______xxx._xx__xxxxx_xxx_xxxx_xx__ Kind { get; }
+        public WelreLio.Client.SyncJobType Kind { get; }
 
         /// <summary>
         /// Arguments are stored as passed, without null or range checks, so any validation of
         /// revision or position must happen before construction.
         /// </summary>
-        public EntityChangedEventArgs(Guid entityId, Guid brainId, _x___xx_x_x__x_x____xx_x entity, int revision, _x_xx_x___xx_xx___x_x__ change, int position, ______xx_____xx______xxx._xx__xxxxx_xxx_xxxx_xx__ kind)
+        public EntityChangedEventArgs(Guid entityId, Guid brainId, WelreLio.Client.ClientSyncJobStatus entity, int revision, WelreLio.Client.NotificationProgressIndicator change, int position, WelreLio.Client.SyncJobType kind)
         {
             EntityId = entityId;
             BrainId = brainId;
