@@ -1,10 +1,10 @@
 namespace WelreLio._xxxxxxxxxx____xx_xxxxxx;
 
-public class GuardedCloseWindow : ___xx_x_x_xxxxx__xxx_x_
+public class GuardedCloseWindow : WelreLio._xx_x_xx___xxxx_xxxxxx_x._x_x__x____x_x_xx_xx_x_
 {
     public bool AllowClose { get; set; } = false;
 
-    public override bool _xx_x___x__x_xxxxxxx_xxx => true;
+    public override bool ShouldBlockUI => true;
 
     protected override bool OnCloseRequested() => AllowClose;
 }
