@@ -5,7 +5,7 @@ using Xwt.Drawing;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
-    public class DialogMessageBox : __xxxxxx__xxxxx___x_x_xx
+    public class DialogMessageBox : WelreLio._xx_x_xx___xxxx_xxxxxx_x._x_x__x____x_x_xx_xx_x_
     {
         public DialogMessageBox()
         {
@@ -13,28 +13,28 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         public void SetButtons(string defaultLabel, params string[] otherLabels)
         {
-            _xxxx__xxx_xx_x__xx_xxx = new _x_x__xx_xxx_xx__x___x_(defaultLabel);
-            if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx || (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x && System.Environment.OSVersion.Version.Major >= 14)) _xxxx__xxx_xx_x__xx_xxx.IsDefault = true;
-            _x______xxxx_xx_xxxxx__x = () =>
+            _x__xx__xx___xx__xxxx_x_ = new WelreLio.Widgets.StyledButton(defaultLabel);
+            if (WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.___x__xx____xxxx_____x_x || (WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.____xx__x_xxxx_xx__x && System.Environment.OSVersion.Version.Major >= 14)) _x__xx__xx___xx__xxxx_x_.IsDefault = true;
+            ___xxx_x_xxx_x_x_x_xxxxx = () =>
             {
-                CloseWith(_xxxx__xxx_xx_x__xx_xxx.Label);
+                CloseWithResult(_x__xx__xx___xx__xxxx_x_.Label);
             };
 
-            _xxxx__xxx_xx_x__xx_xxx.Clicked += (sender, e) =>
+            _x__xx__xx___xx__xxxx_x_.Clicked += (sender, e) =>
             {
-                CloseWith(_xxxx__xxx_xx_x__xx_xxx.Label);
+                CloseWithResult(_x__xx__xx___xx__xxxx_x_.Label);
             };
             Button[] buttons = new Button[otherLabels.Length];
 
             for (int i = 0; i < buttons.Length; i++)
             {
-                buttons[i] = new _x_x__xx_xxx_xx__x___x_(otherLabels[i]);
+                buttons[i] = new WelreLio.Widgets.StyledButton(otherLabels[i]);
                 string label = buttons[i].Label;
                 buttons[i].Clicked += (sender, e) =>
                 {
-                    CloseWith(label);
+                    CloseWithResult(label);
                 };
-                ______x__x_____xxx____xx.Add(buttons[i]);
+                __xx_xxxxx_x___xx__xxx.Add(buttons[i]);
             }
         }
 
@@ -43,11 +43,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             get { return true; }
         }
 
-        void CloseWith(string result)
+        void CloseWithResult(string result)
         {
             if (!CanClose) return;
 
-            __xxxxxx_x___x_______xx = result;
+            ___xx_xxx______xxx_xx_xx = result;
 
             Close();
         }
