@@ -5,7 +5,7 @@ using Xwt.Drawing;
 
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 	class PanelButton : Canvas {
-		protected __xx___x_x_xx_x_____ owner;
+		protected WelreLio.Toolbar.MainTabWindow owner;
 
         protected bool isHovered;
         public bool IsHovered {
@@ -24,7 +24,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
         void OnMouseExited(object sender, EventArgs e) { IsHovered = false; }
         void OnMouseEntered(object sender, EventArgs e) { IsHovered = true; }
         void OnMouseMoved(object sender, MouseMovedEventArgs e) { IsHovered = true; }
-        public PanelButton(__xx___x_x_xx_x_____ owner) {
+        public PanelButton(WelreLio.Toolbar.MainTabWindow owner) {
             this.owner = owner;
             MouseEntered += OnMouseEntered;
             MouseExited += OnMouseExited;
@@ -36,16 +36,16 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             if (isHovered) {
                 rect = Bounds;
                 ctx.RoundRectangle(rect, CornerRadius);
-                ctx.SetColor(_xxxxx_x_x_xx___xxxx.__xx__xx__x_xxxx_xx_xx.WithAlpha(HoverAlpha));
+                ctx.SetColor(WelreLio.Toolbar._ToolbarColorScheme.HilightFillColor.WithAlpha(HoverAlpha));
                 ctx.Fill();
                 rect = rect.Inflate(-0.5, -0.5);
                 ctx.RoundRectangle(rect, CornerRadius);
-                ctx.SetColor(_xxxxx_x_x_xx___xxxx._x_x_xxx_xxx__x__xx_xxx);
+                ctx.SetColor(WelreLio.Toolbar._ToolbarColorScheme.HilightStrokeColor);
                 ctx.Stroke();
                 return;
             }
             Rectangle bounds = Bounds;
-            if (owner.___x_x_x__xxxx___x_x_xxx == 0) {
+            if (owner.DeviceOrientation == 0) {
                 bounds.Width -= 2;
                 bounds.X++;
             } else {
@@ -53,7 +53,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
                 bounds.Y++;
             }
             ctx.RoundRectangle(bounds, CornerRadius);
-            ctx.SetColor(_xxxxx_x_x_xx___xxxx.__xx__xx__x_xxxx_xx_xx.WithAlpha(IdleAlpha));
+            ctx.SetColor(WelreLio.Toolbar._ToolbarColorScheme.HilightFillColor.WithAlpha(IdleAlpha));
             ctx.Fill();
         }
 	}

@@ -7,11 +7,11 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
     class SecondPanelButton : PanelButton {
         Image verticalImage;
         Image horizontalImage;
-        public SecondPanelButton(__xx___x_x_xx_x_____ owner) : base( owner ) {
+        public SecondPanelButton(WelreLio.Toolbar.MainTabWindow owner) : base( owner ) {
             ButtonReleased += OnButtonReleased;
 
-            verticalImage = _x_xx_xxx_xxx_____x__xxx._x_xxxx____x__x_x_x___xx(DecodeString(")ìîÐëÁÎÀ\u009Bø¦¹º¬°\u0096Ã½\u0096bmtk1u]XR6=5%p6\u001C\u001F\u0013õüêäÎÓÊÂñ¯µà¥²\u0084", "\u00A0Q·Ó\u0002\u008BU"), true);
-            horizontalImage = _x_xx_xxx_xxx_____x__xxx._x_xxxx____x__x_x_x___xx(DecodeString("", "ä@2/ãaíRÍ\u0096Ë)"), true);
+            verticalImage = WelreLio.Toolbar.ImageStore.GetImage(DecodeString(")ìîÐëÁÎÀ\u009Bø¦¹º¬°\u0096Ã½\u0096bmtk1u]XR6=5%p6\u001C\u001F\u0013õüêäÎÓÊÂñ¯µà¥²\u0084", "\u00A0Q·Ó\u0002\u008BU"), true);
+            horizontalImage = WelreLio.Toolbar.ImageStore.GetImage(DecodeString("", "ä@2/ãaíRÍ\u0096Ë)"), true);
 
             TooltipText = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", "Øæê·SeÍµ¢¹"), 0, false);
         }
@@ -27,13 +27,13 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
         protected override void OnDraw(Context ctx, Rectangle dirtyRect) {
             base.OnDraw(ctx, dirtyRect);
 
-            Image image = owner.___x_x_x__xxxx___x_x_xxx == 0 ? horizontalImage : verticalImage;
+            Image image = owner.DeviceOrientation == 0 ? horizontalImage : verticalImage;
             ctx.DrawImage(image, System.Math.Round(Bounds.Left + (Bounds.Width - image.Width) / 2), System.Math.Round(Bounds.Top + (Bounds.Height - image.Height) / 2), 1);
         }
 
         void OnButtonReleased(object sender, ButtonEventArgs e) {
-            owner._xxxxx__x_x_xxxxx_xx____();
-            owner.___x_x__xx__xxx________();
+            owner.Unmark();
+            owner.GoBack();
         }
     }
 }

@@ -11,36 +11,36 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 
         bool isActive;
 
-        public StatePanelButton(__xx___x_x_xx_x_____ owner, bool active) : base( owner ) {
+        public StatePanelButton(WelreLio.Toolbar.MainTabWindow owner, bool active) : base( owner ) {
             ButtonReleased += OnButtonReleased;
 
             isActive = active;
 
             if (active) {
-                horizontalImage = _x_xx_xxx_xxx_____x__xxx._x_xxxx____x__x_x_x___xx(DecodeString("", "\u007F&1\\"), true);
+                horizontalImage = WelreLio.Toolbar.ImageStore.GetImage(DecodeString("", "\u007F&1\\"), true);
 
-                verticalImage = _x_xx_xxx_xxx_____x__xxx._x_xxxx____x__x_x_x___xx(DecodeString("^y}]TL]Ul\r5$5\u0011\u0003\u0003TÈåîñø×\u0085áÉ¬®º¡¹\u0091Ä¢\u0088lnzayQkCJP1\u00011=\u0016G\0\u0019\u0019", ":F-\\Ö"), true);
+                verticalImage = WelreLio.Toolbar.ImageStore.GetImage(DecodeString("^y}]TL]Ul\r5$5\u0011\u0003\u0003TÈåîñø×\u0085áÉ¬®º¡¹\u0091Ä¢\u0088lnzayQkCJP1\u00011=\u0016G\0\u0019\u0019", ":F-\\Ö"), true);
             }
             else {
-                horizontalImage = _x_xx_xxx_xxx_____x__xxx._x_xxxx____x__x_x_x___xx(DecodeString("", "\u000Fð\u000E»"), true);
+                horizontalImage = WelreLio.Toolbar.ImageStore.GetImage(DecodeString("", "\u000Fð\u000E»"), true);
 
-                verticalImage = _x_xx_xxx_xxx_____x__xxx._x_xxxx____x__x_x_x___xx(DecodeString("\u00050:$\u001F\u0015\u0012ì§ÔòíÎØÜÊï\u0081¢·º\u0081\u0098ÜªqdfbiAY\u001Cj0+'!(\u0006\u00180\n\réúÆòÅÁÄ\u0099Î««", ""), true);
+                verticalImage = WelreLio.Toolbar.ImageStore.GetImage(DecodeString("\u00050:$\u001F\u0015\u0012ì§ÔòíÎØÜÊï\u0081¢·º\u0081\u0098ÜªqdfbiAY\u001Cj0+'!(\u0006\u00180\n\réúÆòÅÁÄ\u0099Î««", ""), true);
             }
             TooltipText = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(active ? DecodeString("bGB[\\*/|\u000E\t\t\n\u001A\u000B\u00ADÙáôöÒÙÑÉ\u008E¬£¤", "\tl`K×|") : DecodeString("", "á6C\n§¸K)þÚ"), 0, false);
         }
 
         protected override void OnDraw(Context ctx, Rectangle dirtyRect) {
             base.OnDraw(ctx, dirtyRect);
-            Image image = owner.___x_x_x__xxxx___x_x_xxx == 0 ? horizontalImage : verticalImage;
+            Image image = owner.DeviceOrientation == 0 ? horizontalImage : verticalImage;
             ctx.DrawImage(image, System.Math.Round(Bounds.Left + (Bounds.Width - image.Width) / 2), System.Math.Round(Bounds.Top + (Bounds.Height - image.Height) / 2), 1);
         }
 
         void OnButtonReleased(object sender, ButtonEventArgs e) {
-            owner._xxxxx__x_x_xxxxx_xx____();
+            owner.Unmark();
             if (isActive)
-                owner.__x___xxxxx__xx_xxx_x_x_();
+                owner.ShowEditView();
             else
-                owner.___x_xx____x___x_xxx_x__();
+                owner.ShowDoneView();
         }
 
         static string DecodeString(string text, string key) {
