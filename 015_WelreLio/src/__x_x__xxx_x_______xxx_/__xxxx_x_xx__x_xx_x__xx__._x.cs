@@ -1,6 +1,6 @@
 namespace WelreLio.__x_x__xxx_x_______xxx_
 {
-    public class _xxx_x_xx_x_xx_x___x_x: _x__x_x__x__xx___xx_xxx_
+    public class _xxx_x_xx_x_xx_x___x_x: WelreLio._xx_x_xx___xxxx_xxxxxx_x._x_x__x____x_x_xx_xx_x_
     {
         public _xxx_x_xx_x_xx_x___x_x()
         {
@@ -8,33 +8,33 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
         public void _______xx__x__x_xx____x_(string defaultLabel, params string[] otherLabels)
         {
-            __xx__x__xx____xx__xxx = new ____xx_xxxxxx_____xxxxx(defaultLabel);
+            _x__xx__xx___xx__xxxx_x_ = new WelreLio.Widgets.StyledButton(defaultLabel);
             if (global::WelreLio.Common.PlatformInfo.IsWindows  ||
                 global::WelreLio.Common.PlatformInfo.IsMac && System.Environment.OSVersion.Version.Major >= 14
             )
 			{
-				__xx__x__xx____xx__xxx.IsDefault = true;
+				_x__xx__xx___xx__xxxx_x_.IsDefault = true;
 			}
-            _xxx__xx____xx___xx_xx__ = new System.Action(() =>
+            ___xxx_x_xxx_x_x_x_xxxxx = new System.Action(() =>
 
             {
-            SelectButton(__xx__x__xx____xx__xxx.Label);
+            SelectButton(_x__xx__xx___xx__xxxx_x_.Label);
         });
-            __xx__x__xx____xx__xxx.Clicked += (object sender, System.EventArgs e) =>
+            _x__xx__xx___xx__xxxx_x_.Clicked += (object sender, System.EventArgs e) =>
             {
-                SelectButton(__xx__x__xx____xx__xxx.Label);
+                SelectButton(_x__xx__xx___xx__xxxx_x_.Label);
             };
             var buttons = new Xwt.Button[otherLabels.Length];
             for (var i = 0;  i < buttons.Length; i++)
             {
-                buttons[i] = new ____xx_xxxxxx_____xxxxx(otherLabels[i]);
+                buttons[i] = new WelreLio.Widgets.StyledButton(otherLabels[i]);
 
                 var label = buttons[i].Label;
                 buttons[i].Clicked += (
                     object sender,
                     System.EventArgs e
                 ) => SelectButton(label);
-                __xxx_xxxxxxxx_xxx___x__.Add(buttons[i]);
+                __xx_xxxxx_x___xx__xxx.Add(buttons[i]);
             }
         }
 
@@ -55,7 +55,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 
 
-			_xx__xxxx___x_xxxxxxx_xx = buttonLabel;
+			___xx_xxx______xxx_xx_xx = buttonLabel;
 			Close();
 		}
 
