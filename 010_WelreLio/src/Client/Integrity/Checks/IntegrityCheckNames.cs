@@ -25,6 +25,8 @@ namespace WelreLio.Client.Integrity.Checks
         public IntegrityRepository Repository { get; } = new IntegrityRepository();
         public IntegrityChangeTracker ChangeTracker { get; } = new IntegrityChangeTracker();
         public List<IntegrityIssue> Issues { get; } = new List<IntegrityIssue>();
+        // Messages the brain's event handlers raise (a set, as the data-integrity run context keeps them: each is reported once).
+        public HashSet<string> Messages { get; } = new HashSet<string>();
     }
 
     internal sealed class IntegrityIssue
@@ -45,6 +47,9 @@ namespace WelreLio.Client.Integrity.Checks
         public void Save(WelreLio.Core.Model.Link link, bool updateDates, bool track, bool notify) => entities[(link.GetType(), link.Id)] = link;
         // The form the scrambled copies of the checks call (a synced entity, two flags): stored the same way.
         public void Save<T>(T entity, bool updateDates, bool track) where T : WelreLio.Core.Model.SyncEntityBase => entities[(typeof(T), entity.Id)] = entity;
+
+        // The row a refresh action inserts for an entity that has none yet.
+        public void Insert<T>(T entity) where T : WelreLio.Core.Model.SyncEntityBase => entities[(typeof(T), entity.Id)] = entity;
 
         // The deletion-record check of a scrambled copy (as the repair folder's RepairRepository does).
         public bool IsDeleted<T>(Guid id) => deleted.Contains((typeof(T), id));
