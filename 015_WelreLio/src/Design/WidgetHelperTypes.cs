@@ -10,11 +10,6 @@ namespace Ixlerio.IxlerioInternals
     public interface IEventArgsInternal { }
 }
 
-namespace WelreLio.Graphics
-{
-    public interface IStageController { }
-}
-
 namespace WelreLio.Services
 {
     public class SelectionInfo { }
