@@ -33,7 +33,7 @@ public class _x__xx_xxx____x_xxx____x
         var e = new WelreLio.Common.MessageEventArgs(__x____xx_xxx_x____xx, ___x___x_xxx_xxx_xxx_x__, _x_xx_____xxxxxxx__x_x_x);
         ___xx_x_x_____xxxx_xx___?.Invoke(this, e);
 
-        return e.__xx__x__x__x_x_x_xx__x_;
+        return e.Result;
     }
 
     public void ___xx_xx__x_______x___x(Guid __xxx_x_x_x__xxx_xxx__, bool _xxxxxxxx_x_x_xxx_x_x_x_)
@@ -84,7 +84,7 @@ public class _x__xx_xxx____x_xxx____x
     public void _x_x__xxxxx____x___x___x(WelreLio.Common.Models.RestrictedFeature ___x_xxxxxxxx_x___x_x___)
     {
         if (_x_x_x_xx__xxx_x__xx__x_)
-            throw new ___xx_x_x__xx___x_____x(___x_xxxxxxxx_x___x_x___);
+            throw new WelreLio.Common.FeatureRestrictedException(___x_xxxxxxxx_x___x_x___);
 
         string result;
         string extraMessage = null;
