@@ -34,6 +34,15 @@ namespace WelreLio.Common
     {
     }
 
+    // SharedState keeps one shared registry, Channels one shared message channel, per item kind; no caller names a member.
+    public class Registry<T>
+    {
+    }
+
+    public class MessageChannel<T>
+    {
+    }
+
     // AppNotifier shows a titled message with its buttons and returns the answer a listener puts in Result; it reports
     // status with StatusEventArgs (no caller names a member).
     public class MessageEventArgs : EventArgs
