@@ -46,9 +46,9 @@ namespace WelreLio._xx_xx_xx_x_x_xx_x___xxx
             _xx_xx__x_x___xx__x__x_ = other._xx_xx__x_x___xx__x__x_;
         }
 
-        public _xx___x__x___xxxx_xxx___ _xx_xx__x_x___xx__x__x_;
+        public WelreLio.CanvasModel.PointerDevice _xx_xx__x_x___xx__x__x_;
 
-        public ___x_x_xxxx__xx_xx__x_ __x_x_xxxxx_____x_x__x_x;
+        public WelreLio.CanvasModel.PointerButton __x_x_xxxxx_____x_x__x_x;
         public CoreFx.System.Drawing.PointF __xx___x___x__x__xx_xx__;
         public CoreFx.System.Drawing.PointF ___x___x___x_xx_x___x__;
 
