@@ -30,7 +30,7 @@ namespace WelreLio.Core.References
       return new EntityReference(id, EntityType.Brain, ThoughtKind.Undefined);
     }
 
-    public static EntityReference ForThought(Thought thought)
+    public static EntityReference ForThought(Model.Thought thought)
     {
       return new EntityReference(thought.Id, EntityType.Thought, thought.Kind);
     }
