@@ -174,8 +174,11 @@ namespace Xwt
 		public WidgetPlacement VerticalPlacement { get; set; }
 	}
 
-	public class Table : Widget
+	public class Table : Widget, System.Collections.IEnumerable
 	{
+		// Callers fill a table with a collection initializer: { widget, left, top } stands for Add (widget, left, top).
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator () => Children.GetEnumerator ();
+
 		readonly List<TablePlacement> placements = new List<TablePlacement> ();
 		readonly Dictionary<int, double> rowSpacings = new Dictionary<int, double> ();
 		readonly Dictionary<int, double> colSpacings = new Dictionary<int, double> ();

@@ -9,6 +9,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
     {
         protected string __xx_xxxxxxx_xx__x_____ { get => result; set => result = value; }
         public void _x__x__x_x__xxx______x_x(string defaultLabel, params string[] otherLabels) => SetButtons(defaultLabel, otherLabels);
+        protected Xwt.Button ___xx_x___x__xxxxx__x_x_ => OkButton;
     }
 
     public class __x_xx_x_xx_x_____x__x : WelreLio.Dialogs.DialogWindow

@@ -35,7 +35,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
 		private void UpdateOkButton()
 		{
-			___xx_x___x__xxxxx__x_x_.Sensitive = ___x_xxx_x___x___x_xxx_.___xx___x___xxx______xx_(keyEntry.Text, false)
+			___xx_x___x__xxxxx__x_x_.Sensitive = WelreLio.Common.UrlHelper.IsValidUrl(keyEntry.Text, false)
 																	  && (keyEntry.Text
 																			  .StartsWith(Decode("XCJ5v|u", "\u001Av>a½Þ")) ||
 																		  keyEntry.Text
