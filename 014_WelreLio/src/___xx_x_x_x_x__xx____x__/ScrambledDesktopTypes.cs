@@ -6,7 +6,7 @@ using System;
 
 namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_
 {
-    /// <summary>Where a toolbar button's picture comes from (DistribHelpers.GetButtonImage).</summary>
+    /// <summary>An attachment's type (___xxxxxxxxxxx_xxxxx returns its item's Type as it); with the members DistribHelpers.GetButtonImage tests.</summary>
     public enum _xx_xx__xxxxx_x_xxxxx_x
     {
         Glyph,
