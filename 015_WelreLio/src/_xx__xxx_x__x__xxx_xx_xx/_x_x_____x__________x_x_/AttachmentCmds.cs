@@ -7,31 +7,31 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
     [_xx_xxxx_x__x_x______xx_("Attachment.MoveFromInboxToActionItem")]
     public class MoveFromInboxToActionItemCommand : _xxx_xxxx_xx_xxxx_x_xx_x
     {
-        public override string _xxxx_______x_xx__xxxx__(___xxxxx____x_____xxx__x context)
+        public override string _xxxx_______x_xx__xxxx__(CommandContext context)
         {
             return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xxx_____xxxxx_xx_x(____xxxx___x__x_x_x_____.Count, null), new string[] { _xxx_xxxx_xx_xxxx_x_xx_x.___x_xxxx_xxx___x_xxx_x_._x_x___xx__x_xxxxx_x_x_ });
         }
 
-        public override string ___xx_xx__x___x_xx_x____(___xxxxx____x_____xxx__x context)
+        public override string ___xx_xx__x___x_xx_x____(CommandContext context)
         {
             return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xxx_____xxxxx_xx_x(____xxxx___x__x_x_x_____.Count, null), 1, false);
         }
 
-        public override bool ______xxxxxx_xx__x_xx__(___xxxxx____x_____xxx__x context)
+        public override bool CanExecute(CommandContext context)
         {
             return _xxx_xxxx_xx_xxxx_x_xx_x.__x_x_x__xx__xx________;
         }
 
-        public override bool _x_xx__xxxx___xxxx_xxxxx(___xxxxx____x_____xxx__x context)
+        public override bool IsVisible(CommandContext context)
         {
             return _xxx_xxxx_xx_xxxx_x_xx_x._xxxxxxxx__xxxxx_x___x_;
         }
 
-        public override string ___x_xx_xx_x_x_xx____
+        public override string IconName
         {
             get
             {
-                return base.___x_xx_xx_x_x_xx____ + DecodeString("®\u009A\u0094f`~p", "\u000CÕJÀÂG&[");
+                return base.IconName + DecodeString("®\u009A\u0094f`~p", "\u000CÕJÀÂG&[");
             }
         }
 
@@ -44,7 +44,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             }
             return new string(chars);
         }
-        protected override void _x______x_x________xx_(___xxxxx____x_____xxx__x context)
+        protected override void OnExecute(CommandContext context)
         {
             WelreLio.____x___xxxxx_x_xx_xxxx._x___x_xxx__x_x__x__x.___x__xx___xxxx___x_xx_x lastResult = null;
             foreach (var attachment in ____xxxx___x__x_x_x_____)
@@ -66,7 +66,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                 {
                     throw new Exception(DecodeString("`R&2!=<\u0012\u0008\u0010[ãýäöýÍÁÖÔµè»¯\u00AD\u0081ÑÒ", "\u001CÍ%&\u0097l\\þ¦pòG") + string.Format("{0}", attachment._xx__x_x_xxx__x_x_xx_x_));
                 }
-                lastResult = ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_._x__xxxx_xx__x_xxxxxx_x(attachment._x___xxxxxx_xx_xxxx_x___, _xxx_xxxx_xx_xxxx_x_xx_x.___x_xxxx_xxx___x_xxx_x_, attachmentType, WelreLio.__xx__x___x_xxxx____x_x.__xx_x__x__xxx____x_xx.AttachmentInfo, false, location);
+                lastResult = ________x__x_x_x_xx__x_.ActiveBrain._x__xxxx_xx__x_xxxxxx_x(attachment._x___xxxxxx_xx_xxxx_x___, _xxx_xxxx_xx_xxxx_x_xx_x.___x_xxxx_xxx___x_xxx_x_, attachmentType, WelreLio.__xx__x___x_xxxx____x_x.__xx_x__x__xxx____x_xx.AttachmentInfo, false, location);
             }
             if (lastResult != null && __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._xxx__xx_x_xx__xx_x__xx)
             {
@@ -77,27 +77,27 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
     [_xx_xxxx_x__x_x______xx_("Attachment.MoveFromInboxToChild")]
     public class MoveFromInboxToChildCommand : _xxx_xxxx_xx_xxxx_x_xx_x
     {
-        public override string _xxxx_______x_xx__xxxx__(___xxxxx____x_____xxx__x context)
+        public override string _xxxx_______x_xx__xxxx__(CommandContext context)
         {
             return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xxx_____xxxxx_xx_x(____xxxx___x__x_x_x_____.Count, null), 0, false);
         }
 
-        public override string ___xx_xx__x___x_xx_x____(___xxxxx____x_____xxx__x context)
+        public override string ___xx_xx__x___x_xx_x____(CommandContext context)
         {
             return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xxx_____xxxxx_xx_x(____xxxx___x__x_x_x_____.Count, null), 1, false);
         }
 
-        public override bool ______xxxxxx_xx__x_xx__(___xxxxx____x_____xxx__x context)
+        public override bool CanExecute(CommandContext context)
         {
             return _xxx_xxxx_xx_xxxx_x_xx_x.__x_x_x__xx__xx________;
         }
 
-        public override bool _x_xx__xxxx___xxxx_xxxxx(___xxxxx____x_____xxx__x context)
+        public override bool IsVisible(CommandContext context)
         {
             return _xxx_xxxx_xx_xxxx_x_xx_x._xxxxxxxx__xxxxx_x___x_;
         }
 
-        protected override void _x______x_x________xx_(___xxxxx____x_____xxx__x context)
+        protected override void OnExecute(CommandContext context)
         {
             WelreLio.____x___xxxxx_x_xx_xxxx._x___x_xxx__x_x__x__x.___x__xx___xxxx___x_xx_x lastResult = null;
             var parentId = _xxx_xxxx_xx_xxxx_x_xx_x.___x_xxxx_xxx___x_xxx_x_.Id;
@@ -106,7 +106,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                 string location;
                 WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxx_xxxxxxx___x____xxxx attachmentType;
                 _x___xxx______x__x_xxxx_(attachment, true, out location, out attachmentType);
-                lastResult = ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_._xxxx_xxx__xx__x__x(attachmentType, WelreLio.__xx__x___x_xxxx____x_x.__xx_x__x__xxx____x_xx.AttachmentInfo, attachment._x___xxxxxx_xx_xxxx_x___, location, false, parentId);
+                lastResult = ________x__x_x_x_xx__x_.ActiveBrain._xxxx_xxx__xx__x__x(attachmentType, WelreLio.__xx__x___x_xxxx____x_x.__xx_x__x__xxx____x_xx.AttachmentInfo, attachment._x___xxxxxx_xx_xxxx_x___, location, false, parentId);
             }
             if (lastResult != null && __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._xxx__xx_x_xx__xx_x__xx)
             {
@@ -117,16 +117,16 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
     [_xx_xxxx_x__x_x______xx_("Attachment.MoveSelectionFromInboxToChild")]
     public class MoveSelectionFromInboxToChildCommand : _xxx_xxxx_xx_xxxx_x_xx_x
     {
-        public override bool ______xxxxxx_xx__x_xx__(___xxxxx____x_____xxx__x context)
+        public override bool CanExecute(CommandContext context)
         {
-            return _x_xx__xxxx___xxxx_xxxxx(context) && _xxx_xxxx_xx_xxxx_x_xx_x.__x_x_x__xx__xx________;
+            return IsVisible(context) && _xxx_xxxx_xx_xxxx_x_xx_x.__x_x_x__xx__xx________;
         }
 
-        public override bool _x_xx__xxxx___xxxx_xxxxx(___xxxxx____x_____xxx__x context)
+        public override bool IsVisible(CommandContext context)
         {
             return _xxx_xxxx_xx_xxxx_x_xx_x._xxxxxxxx__xxxxx_x___x_ && ____xxxx___x__x_x_x_____.Count > 1;
         }
-        protected override void _x______x_x________xx_(___xxxxx____x_____xxx__x context)
+        protected override void OnExecute(CommandContext context)
         {
             List<WelreLio.____x___xxxxx_x_xx_xxxx.__xx_x___x_x__xx__x__> attachments = ____xxxx___x__x_x_x_____;
             _x_xxxx___xx_xx_xxxx_xxx.__xxxxxxxx_x__x_xx______(WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._x__x__xxxx__x_x_.AttachmentBrowser, WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x___x_xx__xxx_xx___x_x.WhereAmI, true, ((Action<List<WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x_____x_x__xx_x___>>)(targets =>
@@ -139,7 +139,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                         string location;
                         WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxx_xxxxxxx___x____xxxx attachmentType;
                         _x___xxx______x__x_xxxx_(attachment, true, out location, out attachmentType);
-                        ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_._x__xxxx_xx__x_xxxxxx_x(attachment._x___xxxxxx_xx_xxxx_x___, (WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.IAttachmentSource)target, attachmentType, WelreLio.__xx__x___x_xxxx____x_x.__xx_x__x__xxx____x_xx.AttachmentInfo, false, location);
+                        ________x__x_x_x_xx__x_.ActiveBrain._x__xxxx_xx__x_xxxxxx_x(attachment._x___xxxxxx_xx_xxxx_x___, (WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.IAttachmentSource)target, attachmentType, WelreLio.__xx__x___x_xxxx____x_x.__xx_x__x__xxx____x_xx.AttachmentInfo, false, location);
                     }
                 }
                 return;
@@ -157,24 +157,24 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                 var result = new List<WelreLio.____x___xxxxx_x_xx_xxxx.__xx_x___x_x__xx__x__>();
                 foreach (var thoughtId in ________x__x_x_x_xx__x_._x_xxxxx_xxx___xx__.__xxxxxxx_xx___xx__x_)
                 {
-                    var attachments = ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_._xxx_x__x_x_xxxx_xx__xx_(thoughtId, WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xx____xxx_x___x______x.____x__x_xx_x____xxx_x__.Attachments, false, false).Item;
+                    var attachments = ________x__x_x_x_xx__x_.ActiveBrain._xxx_x__x_x_xxxx_xx__xx_(thoughtId, WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xx____xxx_x___x______x.____x__x_xx_x____xxx_x__.Attachments, false, false).Item;
                     result.AddRange(attachments.FindAll(attachment => attachment._xx__x_x_xxx__x_x_xx_x_ == WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.___xx___xx_xxxx__x____x.File || attachment._xx__x_x_xxx__x_x_xx_x_ == WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.___xx___xx_xxxx__x____x.FolderWebSite));
                 }
                 return result;
             }
         }
 
-        public override bool ______xxxxxx_xx__x_xx__(___xxxxx____x_____xxx__x context)
+        public override bool CanExecute(CommandContext context)
         {
-            return _x_xx__xxxx___xxxx_xxxxx(context) && ________x__x_x_x_xx__x_.____x_xxx_x_x_x__x_x_x__;
+            return IsVisible(context) && ________x__x_x_x_xx__x_.____x_xxx_x_x_x__x_x_x__;
         }
 
-        public override bool _x_xx__xxxx___xxxx_xxxxx(___xxxxx____x_____xxx__x context)
+        public override bool IsVisible(CommandContext context)
         {
             return ________x__x_x_x_xx__x_.__xxx__xxxxx__x__xx___ && SelectedFileAttachments.Count > 0;
         }
 
-        public override string ___x_xx_xx_x_x_xx____
+        public override string IconName
         {
             get
             {
@@ -199,7 +199,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             }
             return new string(chars);
         }
-        protected override void _x______x_x________xx_(___xxxxx____x_____xxx__x context)
+        protected override void OnExecute(CommandContext context)
         {
             WelreLio.__xxxx_x__xx_x_xx_x_x___.____xxx_xx_____xx.EnableExceptionLogging(Task.Run(() =>
             {
@@ -208,14 +208,14 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                 var actionName = _attachmentAction == WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__xxx_xx__xxxx__xxx_x.InsertAllAttachmentsIntoBrain ? WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", ""), 0, false) : WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", "¹\u0082yC\u0095\u000B"), 0, false);
                 var operationId = __x____x__x_xx_xxxx_xxx.__xx____xx_x_x____xxx_x.________x__xxx_xxxxx__xx(string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", ""), 0, false), doneCount, totalCount, actionName));
                 var progressManager = __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_;
-                var progressItem = WelreLio.____x___xxxxx_x_xx_xxxx._x__xx_x_xx_x__xx_x__xx._xx____xxxxx_x_x__xx(string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("PrCE_P\u0010\u0008#%?.\u001A,\u0019\rýÍûõÅÔçÛÈ¬\u0088£¹¶\u0088Ã¤\u0089lmc}lU", ""), 0, false), (object)doneCount, (object)totalCount, (object)actionName), ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_.__xxx____x_xx___x_xx_xx_, ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_.___x__x______x_____xx___.____x__xxxxxxx_xxxxx___x, WelreLio.____x___xxxxx_x_xx_xxxx._x__xx_x_xx_x__xx_x__xx.____xxx_x__xx__xxxx_x_xx.progressBar, WelreLio.____x___xxxxx_x_xx_xxxx._xxxx__xxx__x__xxxx_xxxx.SwitchTime);
+                var progressItem = WelreLio.____x___xxxxx_x_xx_xxxx._x__xx_x_xx_x__xx_x__xx._xx____xxxxx_x_x__xx(string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("PrCE_P\u0010\u0008#%?.\u001A,\u0019\rýÍûõÅÔçÛÈ¬\u0088£¹¶\u0088Ã¤\u0089lmc}lU", ""), 0, false), (object)doneCount, (object)totalCount, (object)actionName), ________x__x_x_x_xx__x_.ActiveBrain.__xxx____x_xx___x_xx_xx_, ________x__x_x_x_xx__x_.ActiveBrain.___x__x______x_____xx___.____x__xxxxxxx_xxxxx___x, WelreLio.____x___xxxxx_x_xx_xxxx._x__xx_x_xx_x__xx_x__xx.____xxx_x__xx__xxxx_x_xx.progressBar, WelreLio.____x___xxxxx_x_xx_xxxx._xxxx__xxx__x__xxxx_xxxx.SwitchTime);
                 progressManager._xx_xx_xx_____xxxxx_x___(progressItem);
                 var sources = new List<WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xx____xxx_x___x______x>();
                 foreach (var attachment in SelectedFileAttachments)
                 {
                     sources.Add(attachment.__xxx___xx_x_xx__x_xx);
                 }
-                ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_._x__x_xxxx__x_x___x__x(sources, _attachmentAction, ((Action<int>)(processed =>
+                ________x__x_x_x_xx__x_.ActiveBrain._x__x_xxxx__x_x___x__x(sources, _attachmentAction, ((Action<int>)(processed =>
                 {
                     doneCount = processed;
                     progressItem.__x_xxx_xx__x__xxxx_ = (int)((float)doneCount / (float)totalCount * 100);
@@ -240,7 +240,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             }));
         }
 
-        public override string _xxxx_______x_xx__xxxx__(___xxxxx____x_____xxx__x context)
+        public override string _xxxx_______x_xx__xxxx__(CommandContext context)
         {
             if (!________x__x_x_x_xx__x_._x_xx_x__x_xxxx_____xxxx)
             {
@@ -250,7 +250,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xxx_____xxxxx_xx_x(count, null), new string[] { count.ToString() ?? "" });
         }
 
-        public override string ___xx_xx__x___x_xx_x____(___xxxxx____x_____xxx__x context)
+        public override string ___xx_xx__x___x_xx_x____(CommandContext context)
         {
             var count = SelectedFileAttachments.Count;
             return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xxx_____xxxxx_xx_x(count, null), 1, new string[] { count.ToString() ?? "" });
@@ -275,9 +275,9 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
     [_xx_xxxx_x__x_x______xx_("Attachment.OpenAttachmentToolbar")]
     public class OpenAttachmentToolbarCommand : _x___xx_x____xx__x______
     {
-        public override bool _x_xx__xxxx___xxxx_xxxxx(___xxxxx____x_____xxx__x context)
+        public override bool IsVisible(CommandContext context)
         {
-            return base._x_xx__xxxx___xxxx_xxxxx(context);
+            return base.IsVisible(context);
         }
 
         public override bool _x__x_xxxxx_x__x_xx_xx_x

@@ -3,13 +3,13 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
     public abstract class AttachmentCommand : _xxxx_xxx_x_xx_x_xxxx_
     {
         /// <inheritdoc />
-        public override bool ______xxxxxx_xx__x_xx__(___xxxxx____x_____xxx__x parameter)
+        public override bool CanExecute(CommandContext parameter)
         {
-            return ________x__x_x_x_xx__x_.___x___x_xx_x__x_xx_x_;
+            return ________x__x_x_x_xx__x_.IsThoughtSelected;
         }
 
         protected bool HasAttachments
-            => ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_._xxx_x__x_x_xxxx_xx__xx_(________x__x_x_x_xx__x_._x__x__x_xx__x_x__x____.Id, ________x__x_x_x_xx__x_._x__x__x_xx__x_x__x____._____xxxxxx__x_____xx_x, false, false).Item.Count > 0;
+            => ________x__x_x_x_xx__x_.ActiveBrain._xxx_x__x_x_xxxx_xx__xx_(________x__x_x_x_xx__x_._x__x__x_xx__x_x__x____.Id, ________x__x_x_x_xx__x_._x__x__x_xx__x_x__x____._____xxxxxx__x_____xx_x, false, false).Item.Count > 0;
 
         private static string Decode(string value, string key) {
             char seed = (char)(key[0] +

@@ -13,7 +13,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             editor.__x_x_x_xx_x__xxxxx_xxxx(false);
             List<Guid> targetsId = new List<Guid>();
             targetsId.Add(editor._xxxx_x_x_xxx_xx__x__);
-            var c = new ______xxxxx____xx___xx(________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_, targetsId, ________x__x_x_x_xx__x_.___x_x__xx___x_x__x_x._xx___xxx_xx_x____x_x__());
+            var c = new ______xxxxx____xx___xx(________x__x_x_x_xx__x_.ActiveBrain, targetsId, ________x__x_x_x_xx__x_.___x_x__xx___x_x__x_x._xx___xxx_xx_x____x_x__());
             c.__x_x_x_xx_x_____xx__x_x(________x__x_x_x_xx__x_.__xxx___xx__x__x_xx_____);
         }
     }

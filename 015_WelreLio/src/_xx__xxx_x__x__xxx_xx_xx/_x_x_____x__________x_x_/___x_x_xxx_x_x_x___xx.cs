@@ -5,11 +5,11 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
     [_xx_xxxx_x__x_x______xx_("Thought.SwitchNameAndLabel")]
     public class ___x_x_xxx_x_x_x___xx : ________x__x_x_x_xx__x_
     {
-        public override bool ______xxxxxx_xx__x_xx__(___xxxxx____x_____xxx__x context)
+        public override bool CanExecute(CommandContext context)
         {
-            if (___xx_xxxx_x_x_x__xxxxx.___xxx_xxx_x__x_x__xx_xx != null && ________x__x_x_x_xx__x_.___x___x_xx_x__x_xx_x_)
+            if (___xx_xxxx_x_x_x__xxxxx.___xxx_xxx_x__x_x__xx_xx != null && ________x__x_x_x_xx__x_.IsThoughtSelected)
                 return ___xx_xxxx_x_x_x__xxxxx.___xxx_xxx_x__x_x__xx_xx.___x_xx_xx__xx_____x__xx;
-            if (________x__x_x_x_xx__x_._x___x__xxxx__xx_xxxxxx_ && ________x__x_x_x_xx__x_.___x___x_xx_x__x_xx_x_)
+            if (________x__x_x_x_xx__x_._x___x__xxxx__xx_xxxxxx_ && ________x__x_x_x_xx__x_.IsThoughtSelected)
             {
                 WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x_____x_x__xx_x___ thought = (WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x_____x_x__xx_x___)________x__x_x_x_xx__x_._x__x__x_xx__x_x__x____;
                 if (string.IsNullOrEmpty(thought.Label)) return false;
@@ -18,7 +18,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             return false;
         }
 
-        protected override void _x______x_x________xx_(___xxxxx____x_____xxx__x context)
+        protected override void OnExecute(CommandContext context)
         {
             if (___xx_xxxx_x_x_x__xxxxx.___xxx_xxx_x__x_x__xx_xx != null)
                 ___xx_xxxx_x_x_x__xxxxx.___xxx_xxx_x__x_x__xx_xx.____xx_xxx___x_x_x_x_xx();
@@ -31,8 +31,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                 string nameDecoration = "";
                 if (cleanName.Length > 0)
                     nameDecoration = name.Replace(cleanName, "");
-                ___xx_xxxx_x_x_x__xxxxx.__xxx_xxx__xxx_x__x_xxx(________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_, thought.Id, thought.Kind, nameDecoration + label, name, cleanName);
-                ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_._xx_xxxxxx_xx_xxx_x_x_xx(cleanName, thought.Id);
+                ___xx_xxxx_x_x_x__xxxxx.__xxx_xxx__xxx_x__x_xxx(________x__x_x_x_xx__x_.ActiveBrain, thought.Id, thought.Kind, nameDecoration + label, name, cleanName);
+                ________x__x_x_x_xx__x_.ActiveBrain._xx_xxxxxx_xx_xxx_x_x_xx(cleanName, thought.Id);
             }
         }
     }

@@ -5,15 +5,15 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
     [_xx_xxxx_x__x_x______xx_("Thought.RemoveTag")]
     public class _x__x_xxxx_xxxx__xx_____ : ________x__x_x_x_xx__x_
     {
-        public override bool ______xxxxxx_xx__x_xx__(___xxxxx____x_____xxx__x context)
+        public override bool CanExecute(CommandContext context)
         {
             if (________x__x_x_x_xx__x_._xxx_x_xxx______xxx_.HasValue)
             {
                 if (________x__x_x_x_xx__x_._____xxx_xxxx_x____x_x_.HasValue)
                 {
-                    if (________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_.___x_____x_x___x_xxxx__x(________x__x_x_x_xx__x_._____xxx_xxxx_x____x_x_.Value))
+                    if (________x__x_x_x_xx__x_.ActiveBrain.___x_____x_x___x_xxxx__x(________x__x_x_x_xx__x_._____xxx_xxxx_x____x_x_.Value))
                     {
-                        return ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_.___x_____x_x___x_xxxx__x(________x__x_x_x_xx__x_._xxx_x_xxx______xxx_.Value);
+                        return ________x__x_x_x_xx__x_.ActiveBrain.___x_____x_x___x_xxxx__x(________x__x_x_x_xx__x_._xxx_x_xxx______xxx_.Value);
                     }
                 }
             }
@@ -24,9 +24,9 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
 
         public override bool __xxxx___x____x__xxxx_ => false;
 
-        protected override void _x______x_x________xx_(___xxxxx____x_____xxx__x context)
+        protected override void OnExecute(CommandContext context)
         {
-            WelreLio.__xx__x___x_xxxx____x_x._xxxx_x__x_xx___x_xx____ brain = ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_;
+            WelreLio.__xx__x___x_xxxx____x_x._xxxx_x__x_xx___x_xx____ brain = ________x__x_x_x_xx__x_.ActiveBrain;
             System.Collections.Generic.List<Guid> linkIds;
             Guid? value = ________x__x_x_x_xx__x_._____xxx_xxxx_x____x_x_;
             WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxxxxxx_xxxx_.__x_x__x_xx_x___x_xxx linkData = brain._xxxxx__xx___xx_x_xxx_x(value.Value).Data;
@@ -52,7 +52,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             }
             if (linkIds.Count > 0)
             {
-                ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_.__x_x_xx___xxx_xx___x(linkIds);
+                ________x__x_x_x_xx__x_.ActiveBrain.__x_x_xx___xxx_xx___x(linkIds);
             }
         }
     }

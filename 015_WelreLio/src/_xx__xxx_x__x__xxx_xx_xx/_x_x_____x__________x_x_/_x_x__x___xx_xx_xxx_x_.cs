@@ -9,9 +9,9 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
     [_xx_xxxx_x__x_x______xx_("Notes.InsertTable")]
     public class _x_x__x___xx_xx_xxx_x_ : __x__x_xx___xxx___
     {
-        public override bool ______xxxxxx_xx__x_xx__(___xxxxx____x_____xxx__x context)
+        public override bool CanExecute(CommandContext context)
         {
-            if (!base.______xxxxxx_xx__x_xx__(context) || ________x__x_x_x_xx__x_._x_____xx_xx_xx__xx_xxxx._x___xxxxxx_xx_xxx_x_x.________x__xx___xxxxx___(________x__x_x_x_xx__x_._x_____xx_xx_xx__xx_xxxx.____x__xxxxxx__x__x__xx_.__xxx___x_x____xxxx__._xxx_x__x_xx_xx_x_x_x_)) {
+            if (!base.CanExecute(context) || ________x__x_x_x_xx__x_._x_____xx_xx_xx__xx_xxxx._x___xxxxxx_xx_xxx_x_x.________x__xx___xxxxx___(________x__x_x_x_xx__x_._x_____xx_xx_xx__xx_xxxx.____x__xxxxxx__x__x__xx_.__xxx___x_x____xxxx__._xxx_x__x_xx_xx_x_x_x_)) {
                 return false;
             }
 
@@ -27,7 +27,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             windowFrame.Show();
         }
 
-        protected override void _x______x_x________xx_(___xxxxx____x_____xxx__x context)
+        protected override void OnExecute(CommandContext context)
         {
             ___xx_xxx_xx_x_x_x__xx_x(_x___xxxx_x___xx_xxxx__x);
         }

@@ -36,7 +36,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             return s;
         }
 
-        protected override void _x______x_x________xx_(___xxxxx____x_____xxx__x parameter)
+        protected override void OnExecute(CommandContext parameter)
         {
             __x__xxx_____x__x__xx_xx context = _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._xx__xx___x_xx_xx_x_x___._x__xx__xxxx___x_x___xxx._____x___x_xxx___xx__ as __x__xxx_____x__x__xx_xx;
             ___xx___xxx__x___xxxxx_x currentBrain = FindCachedBrain(context._____xx_xxx___x___xxx);
@@ -129,7 +129,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             s._x_x_______x_____xxx_xxx(false);
         }
 
-        public override bool ______xxxxxx_xx__x_xx__(___xxxxx____x_____xxx__x parameter)
+        public override bool CanExecute(CommandContext parameter)
         {
             return __x____x__x_xx_xxxx_xxx._xx_x__xxxxx___xxx_x_xxx && ________x__x_x_x_xx__x_.__xxx___xx__x__x_xx_____ != null;
         }

@@ -14,15 +14,15 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
     [_xx_xxxx_x__x_x______xx_("Notes.LinkMentionedThought")]
     public class _xx_x____x____xx_x_x____ : _x_x__xxxx__xx_xxx_x
     {
-        public override bool _x_xx__xxxx___xxxx_xxxxx(___xxxxx____x_____xxx__x context)
+        public override bool IsVisible(CommandContext context)
         {
             _x_x__x________x_x target = ________x__x_x_x_xx__x_._x_____xx_xx_xx__xx_xxxx.__x_x_____xxxxxxx_x__x(________x__x_x_x_xx__x_._x_____xx_xx_xx__xx_xxxx.____x__xxxxxx__x__x__xx_.__xxx___x_x____xxxx__);
-            return target != null && ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_._xxxxx_x_x_x______xx__(target.______xxx__x_xx_____xx_x)._x__xxxx___x_xxx__xxx__() || _x___xxxx_x___xx_xxxx__x._x__x__x_xx_x__xxxx__x_ != null;
+            return target != null && ________x__x_x_x_xx__x_.ActiveBrain._xxxxx_x_x_x______xx__(target.______xxx__x_xx_____xx_x)._x__xxxx___x_xxx__xxx__() || _x___xxxx_x___xx_xxxx__x._x__x__x_xx_x__xxxx__x_ != null;
         }
 
-        public override string ___x_xx_xx_x_x_xx____ => base.___x_xx_xx_x_x_xx____ + Decode("\0 >37\u000B\u000B", "²+\u008BØ\rúE\u0010¿ë");
+        public override string IconName => base.IconName + Decode("\0 >37\u000B\u000B", "²+\u008BØ\rúE\u0010¿ë");
 
-        public override bool ______xxxxxx_xx__x_xx__(___xxxxx____x_____xxx__x context)
+        public override bool CanExecute(CommandContext context)
         {
             ________x__x_x_x_xx__x_._x_____xx_xx_xx__xx_xxxx.__x_x_____xxxxxxx_x__x(________x__x_x_x_xx__x_._x_____xx_xx_xx__xx_xxxx.____x__xxxxxx__x__x__xx_.__xxx___x_x____xxxx__);
             Ixlerio.__x_xxxxx___xxxxxxxx_x__.__xx_x_x_xx_x_x__xx___xx mentionedLocalRelative;
@@ -41,13 +41,13 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             return new string(array);
         }
 
-        public override string _xxxx_______x_xx__xxxx__(___xxxxx____x_____xxx__x context)
+        public override string _xxxx_______x_xx__xxxx__(CommandContext context)
         {
             _x_x__x________x_x mentionedLocal = ________x__x_x_x_xx__x_._x_____xx_xx_xx__xx_xxxx.__x_x_____xxxxxxx_x__x(________x__x_x_x_xx__x_._x_____xx_xx_xx__xx_xxxx.____x__xxxxxx__x__x__xx_.__xxx___x_x____xxxx__);
             if (mentionedLocal != null) {
                 string content = "";
                 Guid mentionedId = mentionedLocal.______xxx__x_xx_____xx_x;
-                _x___x_xxx__x_x__x__x._xxxx_x_x_xxxxx______xx_ mentioned = ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_._xxxxx_x_x_x______xx__(mentionedId);
+                _x___x_xxx__x_x__x__x._xxxx_x_x_xxxxx______xx_ mentioned = ________x__x_x_x_xx__x_.ActiveBrain._xxxxx_x_x_x______xx__(mentionedId);
                 if (mentioned._x__xxxx___x_xxx__xxx__()) {
                     content = mentioned.Thought.Name;
                 }

@@ -3,7 +3,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
     [_xx_xxxx_x__x_x______xx_("Thought.ShowThoughtProperties")]
     public class _xxx_______x_xx___x_x_x : ________x__x_x_x_xx__x_
     {
-        public override bool ______xxxxxx_xx__x_xx__(___xxxxx____x_____xxx__x context) =>
+        public override bool CanExecute(CommandContext context) =>
             ________x__x_x_x_xx__x_._x___x__xxxx__xx_xxxxxx_;
 
         public override string _____x_x_x_xx_x__xx___x => DecodeString("(\u0003ÙÏÉÈ¦", "Êk\u008D¦ÏÙã+ÚTGâ");
@@ -16,7 +16,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             return new string(chArray);
         }
 
-        protected override void _x______x_x________xx_(___xxxxx____x_____xxx__x context)
+        protected override void OnExecute(CommandContext context)
         {
             if (___xx_xxxx_x_x_x__xxxxx.___xxx_xxx_x__x_x__xx_xx != null) return;
 
@@ -26,7 +26,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
 
             ___xx_xxxx_x_x_x__xxxxx propertiesWindow = new ___xx_xxxx_x_x_x__xxxxx(
                 ________x__x_x_x_xx__x_._xxx___xxx_x_x____xx_xxx,
-                ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_,
+                ________x__x_x_x_xx__x_.ActiveBrain,
                 ________x__x_x_x_xx__x_._x_xxxxx_xxx___xx__._xx___x__x__x____x_xx.Id,
                 isThoughtSelected);
             if (selection != null)

@@ -5,17 +5,17 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
 
     public abstract class _xxx__xx___x_xxxxxxx_xx : ________x__x_x_x_xx__x_
     {
-        public override bool ______xxxxxx_xx__x_xx__(___xxxxx____x_____xxx__x context) =>
+        public override bool CanExecute(CommandContext context) =>
             __x____x__x_xx_xxxx_xxx._x__x_x__xxx_x_xx______ &&
-            ________x__x_x_x_xx__x_.___x___x_xx_x__x_xx_x_ &&
-            _x_xx__xxxx___xxxx_xxxxx(context);
+            ________x__x_x_x_xx__x_.IsThoughtSelected &&
+            IsVisible(context);
 
-        public override bool _x_xx__xxxx___xxxx_xxxxx(___xxxxx____x_____xxx__x context)
+        public override bool IsVisible(CommandContext context)
             => ________x__x_x_x_xx__x_._x___x__xxxx__xx_xxxxxx_ && (________x__x_x_x_xx__x_._x__x__x_xx__x_x__x____ as WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x_____x_x__xx_x___).Kind == WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x___x_xx__xxx_xx___x_x.Type;
 
         protected bool HasDynamicWallpaper()
         {
-            var thought = ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_._x_xx_xx__x___x______()._x_xxx__xx_xxxxxx_xxxx_x(
+            var thought = ________x__x_x_x_xx__x_.ActiveBrain._x_xx_xx__x___x______()._x_xxx__xx_xxxxxx_xxxx_x(
                     ________x__x_x_x_xx__x_._x__x__x_xx__x_x__x____.Id);
             return thought != null && !string.IsNullOrEmpty(thought._xx__x___x_xxx____xxx__);
         }

@@ -13,14 +13,14 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
     [_xx_xxxx_x__x_x______xx_("Notes.InsertLink")]
     public class _xxx__xx_xx_x_xx_xx__x_x : __x__x_xx___xxx___
     {
-        public override bool _x_xx__xxxx___xxxx_xxxxx(___xxxxx____x_____xxx__x context)
+        public override bool IsVisible(CommandContext context)
         {
             return _x___xxxx_x___xx_xxxx__x != null;
         }
 
-        public override bool ______xxxxxx_xx__x_xx__(___xxxxx____x_____xxx__x context)
+        public override bool CanExecute(CommandContext context)
         {
-            if (!base.______xxxxxx_xx__x_xx__(context)) {
+            if (!base.CanExecute(context)) {
                 return false;
             }
 
@@ -35,7 +35,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             return ________x__x_x_x_xx__x_.____x_xxx_x_x_x__x_x_x__;
         }
 
-        public override string _xxxx_______x_xx__xxxx__(___xxxxx____x_____xxx__x context)
+        public override string _xxxx_______x_xx__xxxx__(CommandContext context)
         {
             if (_x___xxxx_x___xx_xxxx__x != null && !_x___xxxx_x___xx_xxxx__x._____x__x__x____x_x___(_x___xxxx_x___xx_xxxx__x.__x_xx___xx_x_x__x___x, out Ixlerio.__x_xxxxx___xxxxxxxx_x__._x__xxx_xxx_xx____xx___ uri)) {
                 return _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("+\0\u001B\u0010ååö·îÈÚÐÏí\u0083¿«º\u0094\u0099¸\u0092ma", "éW|ªì§ë)\u0089i"), 0, false);
@@ -44,7 +44,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             return _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "\u001Eenà|Æ\u0096ï´·"), 0, false);
         }
 
-        public override string ___x_xx_xx_x_x_xx____ => base.___x_xx_xx_x_x_xx____ + Decode("ÏýõÆÀÞÐ", "7\u008AååvÚ\u00819Í\r\u008AÜ,`");
+        public override string IconName => base.IconName + Decode("ÏýõÆÀÞÐ", "7\u008AååvÚ\u00819Í\r\u008AÜ,`");
 
         public override bool _xx_xx__x_x_xxx__xx_xx_ => true;
 
@@ -53,7 +53,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             editor._xxx_xxx__xxx_x_xxxxxx__();
         }
 
-        protected override void _x______x_x________xx_(___xxxxx____x_____xxx__x context)
+        protected override void OnExecute(CommandContext context)
         {
             ___xx_xxx_xx_x_x_x__xx_x(_x___xxxx_x___xx_xxxx__x);
         }
