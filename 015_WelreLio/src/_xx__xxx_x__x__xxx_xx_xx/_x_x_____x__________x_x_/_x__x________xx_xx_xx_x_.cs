@@ -12,7 +12,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             editor.__x_xxx_x_xxxx__x_._x_x___x_x_xx_x_xxx___();
         }
 
-        public override bool IsChecked(CommandContext context)
+        public override bool ______________xx_x_x_xx_(___xxxxx____x_____xxx__x context)
         {
             return __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._x__x_xx_x__xx__xx_xx_x_;
         }
