@@ -4,7 +4,7 @@ using WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_;
 namespace WelreLio._______x____xxxxx_x_xxxx._x_xx___x__x_xxxxx_xxxxx;
 
 internal abstract class _xxx__x_xx___x_x__xx_xx<T>
-    where T : __xx_xx_______x___xxx___
+    where T : WelreLio.Core.Model.SyncEntityBase
 {
-    public abstract void _x____xxxx__xxxxxxx_____(_xxxxxxxxxx_x_x_xxxxx_x context, T entity);
+    public abstract void _x____xxxx__xxxxxxx_____(WelreLio.Client.Integrity.Checks.IntegrityCheckContext context, T entity);
 }

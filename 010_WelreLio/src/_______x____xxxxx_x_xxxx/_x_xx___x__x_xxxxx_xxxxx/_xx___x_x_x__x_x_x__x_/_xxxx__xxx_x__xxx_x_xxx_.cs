@@ -5,15 +5,15 @@ using WelreLio.__xx__x__x_x__xxxxxx_x_x.________x_x_xx__x__xxxx;
 namespace WelreLio._______x____xxxxx_x_xxxx._x_xx___x__x_xxxxx_xxxxx._xx___x_x_x__x_x_x__x_;
 
 internal abstract class _xxxx__xxx_x__xxx_x_xxx_<T> : _xxx__x_xx___x_x__xx_xx<T>
-    where T : __xx_xx_______x___xxx___, new()
+    where T : WelreLio.Core.Model.SyncEntityBase, new()
 {
-    public override void _x____xxxx__xxxxxxx_____(_xxxxxxxxxx_x_x_xxxxx_x context, T entity)
+    public override void _x____xxxx__xxxxxxx_____(WelreLio.Client.Integrity.Checks.IntegrityCheckContext context, T entity)
     {
-        if (((__xxxx___xxx_xx_xxx_xx__)(object)entity).Id == Guid.Empty)
+        if (((WelreLio.Core.Model.SyncEntityBase)(object)entity).Id == Guid.Empty)
         {
-            context.______x___x___x_x__xxxx.__x_xxxxx__x_______xx_x<T>(entity);
+            context.Repository.Delete<T>(entity);
 
-            context._xx__x_x_x___x_xxx_x.Add(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("!\r\u0007\u001BÈæûóúÖÂÆÀî\u008A§»³\u0091©\u009D\u009Dai{eLFXWWM+(0", "\u0084b\u0080ý"), 0, false));
+            context.Messages.Add(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("!\r\u0007\u001BÈæûóúÖÂÆÀî\u008A§»³\u0091©\u009D\u009Dai{eLFXWWM+(0", "\u0084b\u0080ý"), 0, false));
         }
     }
 
