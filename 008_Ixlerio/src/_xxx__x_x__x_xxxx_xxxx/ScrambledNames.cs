@@ -30,7 +30,7 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx
 
         public class __x_x__xxxxxx____xx_x_ : MatchResult
         {
-            public __x_x__xxxxxx____xx_x_(__x_x_xx_xxxxx__x_x___x[] groups) : base(groups)
+            public __x_x__xxxxxx____xx_x_(params __x_x_xx_xxxxx__x_x___x[] groups) : base(groups)
             {
             }
         }

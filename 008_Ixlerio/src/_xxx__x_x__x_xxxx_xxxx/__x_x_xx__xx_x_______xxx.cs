@@ -16,8 +16,8 @@ public class __x_x_xx__xx_x_______xxx : _xx__xx_x_xx_xx_x_xxxx__
 
     public static List<__x_x__xxxxxx____xx_x_> _xx__xxxxx___x_x_xx___x_(string _x___x__xx_x_x_____x___x)
     {
-        var masked = __xx__xx_xxxxxxxxxxxx_._xxx___x_xx_x__xxx____(_x___x__xx_x_x_____x___x,
-            previous => new string('x', previous.__xx__xx____xxxx_xxxxxx));
+        var masked = HtmlParser.ReplaceMarkup(_x___x__xx_x_x_____x___x,
+            previous => new string('x', previous.Length));
 
 
         var matches = PatternRegex.Matches(masked);
