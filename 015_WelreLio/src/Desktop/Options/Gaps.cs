@@ -98,15 +98,7 @@ namespace WelreLio.Desktop.Options
         public override bool CreatesUndo => false;
         public override bool RestoresFocus => false;
 
-        private static string Decode(string text, string key)
-        {
-            char seed = (char)(key[0] + key[1] + key[2] + key[3]);
-            var chars = text.ToCharArray();
-            for (int i = 0; i < chars.Length; i++)
-            {
-                chars[i] = (char)(chars[i] ^ (seed + i * 7) % 255);
-            }
-            return new string(chars);
-        }
+        // The project's decoder (010 EncodedStringTable), as the first-commit twin decodes these literals.
+        private static string Decode(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
     }
 }
