@@ -1,7 +1,7 @@
 using System;
 
 namespace WelreLio._xx__xx__x_x_x___x__xxx_ {
-    public sealed class TinyIoCDependencyResolver : IDependencyResolver
+    public sealed class TinyIoCDependencyResolver : WelreLio.Core.IDependencyResolver
     {
         private readonly TinyIoC.TinyIoCContainer _container;
         
@@ -10,12 +10,12 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_ {
             _container = container;
         }
         
-        public T _x_xxxxx_______xx__<T>() where T : class
+        public T Resolve<T>() where T : class
         {
             return _container.Resolve<T>();
         }
 
-        public object _x_xxxxx_______xx__(Type type)
+        public object Resolve(Type type)
         {
             return _container.Resolve(type);
         }
