@@ -11,8 +11,8 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_ {
     /// </summary>
     public class SearchResultItem {
 
-        public ______xx_____xx______xxx.ISearchableEntity Entity { get; set; }
-        public ______xx_____xx______xxx._xx___xx_____x_xxx_x_ Kind { get; set; }
+        public WelreLio.Core.Model.ISearchableEntity Entity { get; set; }
+        public WelreLio.Core.BrainElementDataType Kind { get; set; }
         public Guid Id { get; set; }
         public Guid ParentId { get; private set; }
 
@@ -23,7 +23,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_ {
             set {
                 // Assignments are dropped silently unless the entry was made by FromText, so set
                 // Kind before this.
-                if (Kind == _xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._xx___xx_____x_xxx_x_._xxx___xxx____x_xx_x____) {
+                if (Kind == WelreLio.Core.BrainElementDataType.Redirect) {
                     _customValue = value;
                 }
             }
@@ -33,7 +33,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_ {
         public String CustomDetail {
             get { return _customDetail; }
             set {
-                if (Kind == _xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._xx___xx_____x_xxx_x_._xxx___xxx____x_xx_x____) {
+                if (Kind == WelreLio.Core.BrainElementDataType.Redirect) {
                     _customDetail = value;
                 }
             }
@@ -46,13 +46,13 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_ {
                 // An override set through DisplayName wins over the entity name; with neither, the
                 // name is an empty string.
                 String name = _displayNameOverride != null ? _displayNameOverride : Entity != null ? Entity.NameForSearch : "";
-                if (Kind == _xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._xx___xx_____x_xxx_x_.____xx___x_xxxxx__x__x_x)
+                if (Kind == WelreLio.Core.BrainElementDataType.Entity)
                     return name;
-                else if (Kind == _xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._xx___xx_____x_xxx_x_.____x_x___x_x_x___x_x_xx)
+                else if (Kind == WelreLio.Core.BrainElementDataType.Query)
                     return name;
-                else if (Kind == _xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._xx___xx_____x_xxx_x_.___x___x_xxxx______xxx_x)
+                else if (Kind == WelreLio.Core.BrainElementDataType.Tag)
                     return Prefix + Separator + name;
-                else if (Kind == _xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._xx___xx_____x_xxx_x_._xxx___xxx____x_xx_x____)
+                else if (Kind == WelreLio.Core.BrainElementDataType.Redirect)
                     return Prefix;
                 else
                     return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("Popj|N\u007FQH7%$y\u000B\u000B\u0007\u001D\u0015öæ¯ÐôÈÎ", "ag\u0019!ôi\u009C"), 0, false);
@@ -75,19 +75,19 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_ {
             return new string(charArr);
         }
 
-        private SearchResultItem(Guid id, _xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._xx___xx_____x_xxx_x_ kind) {
+        private SearchResultItem(Guid id, WelreLio.Core.BrainElementDataType kind) {
             Id = id;
             Kind = kind;
         }
 
         public static SearchResultItem FromEntity(
-            ______xx_____xx______xxx.ISearchableEntity entity
+            WelreLio.Core.Model.ISearchableEntity entity
         )
         {
             // Uses the entity's own Id, so the entry shares its identity with the entity.
             return new SearchResultItem(
                 entity.Id, 
-                _xx___xx_____x_xxx_x_.____xx___x_xxxxx__x__x_x
+                WelreLio.Core.BrainElementDataType.Entity
             )
             { 
                 Entity = entity
@@ -97,7 +97,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_ {
         public static SearchResultItem FromId(Guid id) {
             return new SearchResultItem(
                 id,
-                _xx___xx_____x_xxx_x_.____x_x___x_x_x___x_x_xx
+                WelreLio.Core.BrainElementDataType.Query
             );
         }
 
@@ -109,7 +109,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_ {
         {
             return new SearchResultItem(
                 id, 
-                _xx___xx_____x_xxx_x_.___x___x_xxxx______xxx_x
+                WelreLio.Core.BrainElementDataType.Tag
             )   { 
                 Prefix = prefix,
                 ParentId = parentId
@@ -121,7 +121,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_ {
             // them apart.
             return new SearchResultItem(
                 System.Guid.Empty, 
-                _xx___xx_____x_xxx_x_._xxx___xxx____x_xx_x____
+                WelreLio.Core.BrainElementDataType.Redirect
             ) {
                 Prefix =text
             };
