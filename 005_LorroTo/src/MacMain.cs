@@ -15,7 +15,7 @@ namespace LorroTo
             container.Register<WelreLio.Drawing.SkiaSharp.ISkiaNativeImageLoader, MacNativeImageLoader>().AsSingleton();
             container.Register<WelreLio.Graphics.IGraphicsManager, WelreLio.Drawing.SkiaSharp.SkiaGraphicsManager>().AsSingleton();
             container.Register<WelreLio._x_xxxx___xx_xx_xx_x_.______xx__x____x_x__x>().AsSingleton();
-            container.Register<WelreLio.Design.INativeDesktopUtilities, _xx__x___xx__xxxxx_x_x_>().AsSingleton();
+            container.Register<WelreLio.Design.INativeDesktopUtilities, NativeDesktopUtilities>().AsSingleton();
             container.Register<WelreLio.Core.INativeCoreUtilities, MacNativeUtilities>().AsSingleton();
             container.Register<WelreLio.Client.INativeClientUtilities, MacNativeUtilities>().AsSingleton();
             container.Register<WelreLio.Desktop.Updates.IPlatformUpdateLogic, MacUpdates>().AsSingleton();

@@ -19,21 +19,21 @@ namespace WelreLio._xxxxx_xx____x___x_____
             // Forwards requests for this type to the singleton registered just above, so both
             // types resolve to the same instance instead of creating a second one.
             container.Register<WelreLio.___xxxx____x___x___xx_x_._x_xxx___x_x_xxx_xx_xx__>((resolver, overloads) => resolver.Resolve<__x_xxxxxx__x__xx____x_>());
-            container.Register<WelreLio.___xxxx____x___x___xx_x_.IClientLogic, WelreLio.___xxxx____x___x___xx_x_.__xx_______x_xx__x_x____>().AsSingleton();
-            container.Register<WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.ICoreBlobStore, WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.____x_x_xx____xxx_x__xx_._x__xxx___xxx__x__x__xx_>().AsSingleton();
-            container.Register<WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.IBrainFilePathResolverFactory, WelreLio.___xxxx____x___x___xx_x_._x_xxx_xxxx___x____xxx_x>().AsSingleton();
-            container.Register<WelreLio.Client.IFileSystemEventProcessor, WelreLio.___xxxx____x___x___xx_x_._x___xx__x_xxxx__x_xxx_>().AsSingleton();
-            container.Register<WelreLio.Client.IAttachmentSourceDirectoryVerifier, WelreLio.___xxxx____x___x___xx_x_._x__xx_xxxxx__xx_x___x_>().AsSingleton();
+            container.Register<WelreLio.Client.IClientLogic, WelreLio.___xxxx____x___x___xx_x_.__xx_______x_xx__x_x____>().AsSingleton();
+            container.Register<WelreLio.Core.Services.ICoreBlobStore, WelreLio.Core.Storage.Local.CoreBlobStore>().AsSingleton();
+            container.Register<WelreLio.Core.IO.IBrainFilePathResolverFactory, WelreLio.Client.BrainFilePathResolverFactory>().AsSingleton();
+            container.Register<WelreLio.Client.IFileSystemEventProcessor, WelreLio.Client.FileSystemEventProcessor>().AsSingleton();
+            container.Register<WelreLio.Client.IAttachmentSourceDirectoryVerifier, WelreLio.Client.AttachmentSourceDirectoryVerifier>().AsSingleton();
             // Without AsSingleton these factory registrations use TinyIoC's default lifetime for
             // interface-to-type mappings rather than an explicit one.
-            container.Register<WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__.IServerLogicConnectorFactory, WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__.____x__xx__x_x__xx____>();
+            container.Register<WelreLio.Client.Connectors.IServerLogicConnectorFactory, WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__.____x__xx__x_x__xx____>();
             container.Register<WelreLio.Core.DataExchange.IDataExchangeLoggerProvider, WelreLio.Core.DataExchange.DataExchangeLoggerProvider>();
             container.Register<WelreLio.___xxxx____x___x___xx_x_._xx___xx_xx_xx_xx_xx___>().AsSingleton();
-            container.Register<WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx.IClientDataConnectionManager, WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx.__xx_x_xxx___x_xx_____>().AsSingleton();
+            container.Register<WelreLio.Client.Data.IClientDataConnectionManager, WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx.__xx_x_xxx___x_xx_____>().AsSingleton();
             // Welrelio data connection manager is bound to the SQLite implementation, so core code
             // reaches storage through this interface only.
             container.Register<WelreLio.Core.Data.IBrainDataConnectionManager, WelreLio.Data.Sqlite.SqliteBrainDataConnectionManager>().AsSingleton();
-            container.Register<WelreLio.Client.IBrainAccessEntryProvider, WelreLio.___xxxx____x___x___xx_x_._x_xx_x_xxxx_xxx_x_____x>().AsSingleton();
+            container.Register<WelreLio.Client.IBrainAccessEntryProvider, WelreLio.Client.BrainAccessEntryProvider>().AsSingleton();
             container.Register<WelreLio.Core.IAllowProProvider, _x_xxx____x___x__x_____x>().AsSingleton();
             container.Register<WelreLio.ISearcher, WelreLio.Search.Indexing.LuceneSearcher>().AsSingleton();
             container.Register<WelreLio.__xx_xx_xxxx___xxx_x_x__.____x_x___x_x_____x__x_x>().AsSingleton();
@@ -45,7 +45,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             container.Register<WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx, WelreLio.___xxxx____x___x___xx_x_._____xxx__x_x____x___x_>().AsMultiInstance();
             container.Register<WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx.__xxx___x_xx___xx_xxxxxx>().AsSingleton();
             container.Register<__x_xx____xx_x_xx_xx___x>().AsSingleton();
-            container.Register<WelreLio.Client.IActivationPreventer, __x___xx_x_xxxx___x__x__>().AsSingleton();
+            container.Register<WelreLio.Client.IActivationPreventer, WelreLio.Desktop.ActivationPreventer>().AsSingleton();
 
             // Runs after all registrations above so the client's own step can override or build on
             // them; TinyIoC keeps the last registration for a type.
