@@ -1,6 +1,13 @@
 // Join: the macOS front end's views and services implement the contracts the UI declares (015 Design/WidgetHelper.cs,
 // Desktop/Updates/IPlatformUpdateLogic.cs) under the same names, reached here through usings (StageContracts ...)
 // that no file fills; these names hand on to them.
+// Checked member by member: IFileTypeAccessor and IPlatformUpdateLogic are the contracts the Mac classes implement
+// (MacFileTypeAccessor.2.cs, MacUpdates.cs, MacUpdateLogic.cs: the same members). The views' and utilities' contracts
+// declared in Design are another version: the Mac classes implement other members under other names (MediaPlayerView
+// Open/Close/SeekTo/IsPlaying, not Load/Unload/GoToPosition/Playing; the attachment web views GoBack/GoForward/Reload/
+// Close/Url/CanGoBack, as 015 WebViewBox and AttachmentEditorView call them, not OnOpenContextMenu ... LoadFailed;
+// StageGLView Redraw, not ProcessPendingAnimationsIfAny; NativeDesktopUtilities CreateStageView ..., not
+// GetNativeStageWrapper ...), so those files stay out with CS0535: their own contracts stand nowhere.
 global using IStageView = WelreLio.Design.IStageView;
 global using IStageController = WelreLio.Graphics.IStageController;
 global using IAttachmentWebView = WelreLio.Design.IAttachmentWebView;
