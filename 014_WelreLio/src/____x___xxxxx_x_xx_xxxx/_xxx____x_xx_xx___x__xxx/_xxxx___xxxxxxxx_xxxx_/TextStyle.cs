@@ -1,4 +1,5 @@
-using Color = WelreLio._x_x__xx__x_x_x__xxxx_xx.___x__xx_xxxx___x_xx___;
+// join: the colour of its twins (the scrambled image managers and drawing commands name it here), WelreLio.Drawing.ArgbColor
+using Color = WelreLio.Drawing.ArgbColor;
 
 namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxxxxxx_xxxx_
 {
@@ -11,7 +12,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxx
         public static string BuildStyle(Color backgroundColor, Color textColor, string fontFamily, int fontSize)
         {
             var result = System.String.Format(DecodeString("", "") + DecodeString("", "dË\u009BGj\u0086\u0017æÕT*æ¾Õ") + DecodeString("\u008B¨¯¶½ÇÄÞÖ²ýîö§ÒÐ©Î}<", "¤M»Ó\u001Ea$é¢Ä\u0088\u009Cï¢") + DecodeString("ÌíôûÂ\u008F\u009F\u0099\u008A+kuvKEI\r\u001Eg7a'CS", "") + DecodeString("", "ËÌ;cvÈ\u008C\u0093") + DecodeString("hI\r\n", "S_ÓÛ+w"),
-                backgroundColor.__xxx_xx_xx___xxx__xxx__() & 0xFFFFFF, textColor.__xxx_xx_xx___xxx__xxx__() & 0xFFFFFF, fontFamily, fontSize);
+                backgroundColor.ToArgb() & 0xFFFFFF, textColor.ToArgb() & 0xFFFFFF, fontFamily, fontSize);
 
             return result;
         }
@@ -41,11 +42,11 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxx
                 {
                     case "background-color":
                         styleValue = styleValue.Substring(1);
-                        result.BackgroundColor = Color.__x__x_x__x_______xx__x(int.Parse(styleValue, System.Globalization.NumberStyles.HexNumber));
+                        result.BackgroundColor = Color.FromArgb(int.Parse(styleValue, System.Globalization.NumberStyles.HexNumber));
                         break;
                     case "color":
                         styleValue = styleValue.Substring(1);
-                        result.TextColor = Color.__x__x_x__x_______xx__x(int.Parse(styleValue, System.Globalization.NumberStyles.HexNumber));
+                        result.TextColor = Color.FromArgb(int.Parse(styleValue, System.Globalization.NumberStyles.HexNumber));
                         break;
                     case "font-family":
                         var ff = styleValue.Replace(DecodeString("f", "öiE\u009EÑÏMKç\u00ADß>%\u001A"), "");
@@ -78,8 +79,8 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxx
         }
         #endregion Methods
         #region Static Fields\Properties
-        public static readonly Color DefaultBackgroundColor = Color.___x_x_x_x_x____xxxx_x;
-        public static readonly Color DefaultTextColor = Color._x_xxxxx_xxx_x_x_x_x____;
+        public static readonly Color DefaultBackgroundColor = Color.White;
+        public static readonly Color DefaultTextColor = Color.Empty;
         public static readonly string DefaultFontFamily = DecodeString("", "Øv\u0010oäÊ");
         public static readonly string[] StandardFonts = {DecodeString("{JDT\"", ""),
         DecodeString("ÅüÊØ\u009FÊ¥µ§³", "÷+:9j3\u000FØÕø\u0001"),
