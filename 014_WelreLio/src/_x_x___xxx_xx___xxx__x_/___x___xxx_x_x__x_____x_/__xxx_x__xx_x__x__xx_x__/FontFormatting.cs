@@ -2,6 +2,8 @@ using System;
 using System.Text.RegularExpressions;
 using System.Globalization;
 using WelreLio._x_xxx_xx_x___xx_xx_x_xx;
+// join: the colour its twin TextStyle (____x___xxxxx_x_xx_xxxx) and the scrambled image managers use, WelreLio.Drawing.ArgbColor
+using _xx_x_x__x_x__x__xxx___ = WelreLio.Drawing.ArgbColor;
 
 namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_x__x__xx_x__
 {
@@ -43,7 +45,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
         public bool IsModified { get; private set; }
         public static string ToStyleString(_xx_x_x__x_x__x__xxx___ background, _xx_x_x__x_x__x__xxx___ foreground, string fontFamily, int fontSize)
         {
-            return String.Format(Decode("êàòä\u0084ÐÉ", "") + Decode("", "") + Decode("\u000307>\u0005O\\V.:uv~\u001FZH!¶úµ", "") + Decode("", ";\u0082\u00ADË´§") + Decode("{X_¦\u00ADòôÌÝ\u009DÄ×¿©éú\u009AÛ\u0092\u0086\u0085>", "") + Decode("\u000C-if", "RÑ5¬îÄ\u0016sÃÞ]ð"), (background._xxx__x__xx_xx_x__xx___() & 0xffffff), (foreground._xxx__x__xx_xx_x__xx___() & 0xffffff), fontFamily, fontSize);
+            return String.Format(Decode("êàòä\u0084ÐÉ", "") + Decode("", "") + Decode("\u000307>\u0005O\\V.:uv~\u001FZH!¶úµ", "") + Decode("", ";\u0082\u00ADË´§") + Decode("{X_¦\u00ADòôÌÝ\u009DÄ×¿©éú\u009AÛ\u0092\u0086\u0085>", "") + Decode("\u000C-if", "RÑ5¬îÄ\u0016sÃÞ]ð"), (background.ToArgb() & 0xffffff), (foreground.ToArgb() & 0xffffff), fontFamily, fontSize);
         }
         static string Decode(string text, string key)
         {
@@ -74,11 +76,11 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
                 {
                     case "background-color":
                         propertyValue = propertyValue.Substring(1);
-                        formatting.BackgroundColor = _xx_x_x__x_x__x__xxx___.____xx_x___xx_xx__x_xxxx(Int32.Parse(propertyValue, NumberStyles.HexNumber));
+                        formatting.BackgroundColor = _xx_x_x__x_x__x__xxx___.FromArgb(Int32.Parse(propertyValue, NumberStyles.HexNumber));
                         break;
                     case "color":
                         propertyValue = propertyValue.Substring(1);
-                        formatting.ForegroundColor = _xx_x_x__x_x__x__xxx___.____xx_x___xx_xx__x_xxxx(Int32.Parse(propertyValue, NumberStyles.HexNumber));
+                        formatting.ForegroundColor = _xx_x_x__x_x__x__xxx___.FromArgb(Int32.Parse(propertyValue, NumberStyles.HexNumber));
                         break;
                     case "font-family":
                         var fontFamily = propertyValue.Replace(Decode("D", "}\u0085\u009DÅ«w?¥Lµ"), "");
@@ -119,12 +121,12 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
         /// <summary>
         /// The default background color.
         /// </summary>
-        public static readonly _xx_x_x__x_x__x__xxx___ DefaultBackgroundColor = _xx_x_x__x_x__x__xxx___.__x_xx_x_xxxxx__xxxxx_xx;
+        public static readonly _xx_x_x__x_x__x__xxx___ DefaultBackgroundColor = _xx_x_x__x_x__x__xxx___.White;
 
         /// <summary>
         /// The default text color.
         /// </summary>
-        public static readonly _xx_x_x__x_x__x__xxx___ DefaultForegroundColor = _xx_x_x__x_x__x__xxx___._xxxx_x_xxxxx_x__x_xxx_;
+        public static readonly _xx_x_x__x_x__x__xxx___ DefaultForegroundColor = _xx_x_x__x_x__x__xxx___.Empty;
 
         /// <summary>
         /// Gets the name of the default font.
