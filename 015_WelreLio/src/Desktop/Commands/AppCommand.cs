@@ -17,7 +17,7 @@ namespace WelreLio.Desktop.Commands
 
         public virtual string Key => Name;
 
-        public virtual string Title => Name;
+        public virtual string Title => _x_xxx__x__xxx___xx_x__;
 
         public virtual string DisplayName => ___xxx_x_x_xx_xx_x__x___;
 
@@ -27,9 +27,9 @@ namespace WelreLio.Desktop.Commands
 
         public virtual bool IsCustomizable => true;
 
-        public virtual bool RestoresFocus => true;
+        public virtual bool RestoresFocus => _x__x_x_x__x__xxxxxx__xx;
 
-        public virtual bool CreatesUndo => false;
+        public virtual bool CreatesUndo => _x_xx_xxxx_xxx__x_xxxxxx;
 
         public virtual bool RecordsUndo => true;
 
@@ -39,7 +39,7 @@ namespace WelreLio.Desktop.Commands
 
         public virtual bool ShowInToolbar => true;
 
-        public virtual string ToolTip => Description;
+        public virtual string ToolTip => _x____xx___x___xxxx_xxx;
 
         public virtual string Description => DisplayName;
 
@@ -85,11 +85,11 @@ namespace WelreLio.Desktop.Commands
 
         public virtual bool CanExecute(CommandContext context) => __x__x_xxxxx_x_x__x____x(context);
 
-        public virtual bool __x__x_xxxxx_x_x__x____x(CommandContext context) => IsEnabledInternal(MenuCommand.ActiveBrainScreen);
+        public virtual bool __x__x_xxxxx_x_x__x____x(CommandContext context) => __xxxx_xxx__x__xxx____x_(context);
 
         public virtual bool IsEnabled(CommandContext context) => CanExecute(context);
 
-        public virtual bool IsVisible(CommandContext context) => IsVisibleInternal(MenuCommand.ActiveBrainScreen);
+        public virtual bool IsVisible(CommandContext context) => _x_xx___xx_xxxx_x_xx(context);
 
         public virtual bool IsChecked(CommandContext context) => false;
 
@@ -129,7 +129,7 @@ namespace WelreLio.Desktop.Commands
             _____xx__x_xx_x_xx_xx___(context);
         }
 
-        protected virtual void _____xx__x_xx_x_xx_xx___(CommandContext context) => OnExecute(context);
+        protected virtual void _____xx__x_xx_x_xx_xx___(CommandContext context) => ___x_xx___x__xx_x__x_xx_(context);
 
         protected virtual void OnExecute(CommandContext context)
         {
