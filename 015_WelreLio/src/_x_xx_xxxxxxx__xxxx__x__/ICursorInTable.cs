@@ -14,17 +14,17 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
         public override bool _x____________x_xxx_____(_xxxx__x__x___xx_xxx____ context)
         {
-            if (context?._xxx___xx_xx_x_x_x_x___?.__x_xx____xxxx_________?._xx_x_x_xx____xxx_x____?._x_x__xxxxx_x__xxxx_xx_ == null)
+            if (context?._xxx___xx_xx_x_x_x_x___?.NotesPanel?.Editor?.KTable == null)
             {
                 return false;
             }
 
 
-            int cursorIdx = context._xxx___xx_xx_x_x_x_x___.__x_xx____xxxx_________._xx_x_x_xx____xxx_x____._x_x__xxxxx_x__xxxx_xx_.___xxxx__x__x__x__xx_xx._x_x__xxx___xx____xxx_x;
+            int cursorIdx = context._xxx___xx_xx_x_x_x_x___.NotesPanel.Editor.KTable.Selection.Start;
 
-            bool isCursor = context._xxx___xx_xx_x_x_x_x___.__x_xx____xxxx_________._xx_x_x_xx____xxx_x____.___xxx___x_x_xxxx___xxx_._xx_x__x_xxx_x____x__x__(cursorIdx);
-            bool afterIsCursor = !isCursor && context._xxx___xx_xx_x_x_x_x___.__x_xx____xxxx_________._xx_x_x_xx____xxx_x____.___xxx___x_x_xxxx___xxx_._xx_x__x_xxx_x____x__x__(cursorIdx + 1);
-            bool beforeIsCursor = !isCursor && context._xxx___xx_xx_x_x_x_x___.__x_xx____xxxx_________._xx_x_x_xx____xxx_x____.___xxx___x_x_xxxx___xxx_._xx_x__x_xxx_x____x__x__(cursorIdx - 1);
+            bool isCursor = context._xxx___xx_xx_x_x_x_x___.NotesPanel.Editor.TableMap.IsInTable(cursorIdx);
+            bool afterIsCursor = !isCursor && context._xxx___xx_xx_x_x_x_x___.NotesPanel.Editor.TableMap.IsInTable(cursorIdx + 1);
+            bool beforeIsCursor = !isCursor && context._xxx___xx_xx_x_x_x_x___.NotesPanel.Editor.TableMap.IsInTable(cursorIdx - 1);
             return isCursor || beforeIsCursor || afterIsCursor;
         }
     }
@@ -45,7 +45,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         {
             return context is not null
                     && context._xxx___xx_xx_x_x_x_x___ is not null
-                    && ((WelreLio.__xxx_x_xxxx_____x_xxx_._x_xx___xxxx__xx__xxxx_)context._xxx___xx_xx_x_x_x_x___._______xxxxx_x_xxxx_)._xxxxxx_x__x_x__xxxxx___._xx_x_xx_x__x__xxx_xx__x is not null;
+                    && ((WelreLio.WelreLioContext.UserContext)context._xxx___xx_xx_x_x_x_x___.ActiveUser).ActiveHt.ActiveThought is not null;
         }
     }
 
