@@ -1,30 +1,30 @@
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___;
 
-[WelreLio.CommandId("Brain.RemoveBrainIcon")]
-public class CT_RemoveBrainIcon : WelreLio.Desktop.Commands.BrainCommand
+[_xx_xx____xxx___xx_x_x__("Brain.RemoveBrainIcon")]
+public class CT_RemoveBrainIcon : BrainCommandBase
 {
-    public override bool CanExecute(WelreLio.CommandContext context)
+    public override bool __xxxx_xxx__x__xxx____x_(_xx_____x_xx_xxx____x_xx context)
     {
-        return HasBrain && !CurrentBrain.IsReadOnly && CanEdit;
+        return HasBrain && !TargetBrain.IsReadOnly && CanManageBrain;
     }
 
-    public override bool IsVisible(WelreLio.CommandContext context)
+    public override bool _x_xx___xx_xxxx_x_xx(_xx_____x_xx_xxx____x_xx context)
     {
-        if (!CanExecute(context))
+        if (!__xxxx_xxx__x__xxx____x_(context))
         {
             return false;
         }
         WelreLio.Model.BrainSession brainData = (WelreLio.Model.BrainSession)App.Services.Get<WelreLio.Model.IBrainSession>();
-        brainData.Open(CurrentBrain, (string)null, false);
+        brainData.Open(TargetBrain, (string)null, false);
         bool hasIcon = !string.IsNullOrEmpty(brainData.GetBrainIconPath());
         brainData.Close(false);
         return hasIcon;
     }
 
-    protected override void Execute(WelreLio.CommandContext context)
+    protected override void ___x_xx___x__xx_x__x_xx_(_xx_____x_xx_xxx____x_xx context)
     {
         WelreLio.Model.BrainSession brainData = App.Services.Get<WelreLio.Model.BrainSession>();
-        brainData.Open(CurrentBrain, (string)null, false);
+        brainData.Open(TargetBrain, (string)null, false);
         brainData.RemoveBrainIcon();
         brainData.Close(false);
     }
