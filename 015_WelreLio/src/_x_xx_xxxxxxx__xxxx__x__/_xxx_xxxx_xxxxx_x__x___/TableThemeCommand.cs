@@ -8,13 +8,13 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
         protected static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(DecodeString("", "|w¦.;\u00989"));
         public static string ThemeFileExtension = DecodeString("ûåéÝÇ×", "R25Õô<*º");
         public static string ThemeFilePattern = WelreLio.Common.PlatformInfo.IsGtk ? ThemeFileExtension : string.Concat(DecodeString("\u009B\u0096", "\u009A\u0089c*XìU="), ThemeFileExtension);
-        protected readonly WelreLio._xx__xx___xxxx_x___x____._x__xx_xxx____x_xxx____x dialogService = _x__x_x__x_xxxx________x.__x___xx__xx_________x_;
+        protected readonly WelreLio.Desktop.IMessageService dialogService = WelreLio.Desktop.MessageService.Default;
 
         public override bool __xxxx_xxx__x__xxx____x_(_xx_____x_xx_xxx____x_xx context)
         {
-            return _xxxx_x_xxxx____x_xx_x_x._xx____xx_xxx_x_xx_xx_x != null && (null ==
+            return WelreLio.Desktop.Workspace.Tables != null && (null ==
                 context ||
-                0u != context.__x_x_xxx____x_xx__xxxx);
+                0u != context.Source);
         }
 
         protected override void ___x_xx___x__xx_x__x_xx_(_xx_____x_xx_xxx____x_xx context)
@@ -29,7 +29,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
 
         public override bool _x__x_x_x__x__xxxxxx__xx =>  false;
 
-        public ___x__x_x____xx___x____ CurrentTableTheme => _xxxx_x_xxxx____x_xx_x_x._xx____xx_xxx_x_xx_xx_x;
+        public WelreLio.Desktop.TableStylesController CurrentTableTheme => WelreLio.Desktop.Workspace.Tables;
 
         private static string DecodeString(string cipherText, string key)
         {
