@@ -11,10 +11,10 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.___xxxxx_xx_
         public const int DefaultFontSize = 12;
 
         public static readonly WelreLio.Drawing.Color DefaultBackgroundColor =
-            WelreLio.Drawing.Color._xx__xxxxxx__x____xx__x;
+            WelreLio.Drawing.Color.White;
 
         public static readonly WelreLio.Drawing.Color DefaultForegroundColor =
-            WelreLio.Drawing.Color.__xx_xx__xxx___x_xxxxx__;
+            WelreLio.Drawing.Color.Black;
 
         public static readonly string DefaultFontFamily = Decode("ºqcpt", ",åÇ\"_¼º");
 
@@ -52,7 +52,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.___xxxxx_xx_
         string fontFamily, int fontSize)
         {
             return string.Format(Decode("", "#¦È¸\u0091\u00072Ô¤ýµ") + Decode("", "") + Decode("", "0ü×ã#ª8M¤!Ñy") + Decode("v£ª±¸ùÉÃÀ\u0096¤¨½¾²\u009CÖÓØy;m5%", "") + Decode("lMT[¢ïÿùê\u0088ßÚÀ¤òï\u00ADî\u0099\u009B\u008AÂ", "»*\u001Fa") + Decode("3`:3", "¬¤B¥2"),
-                backgroundColor._xx__x_xxx_xxx_xxxx__xxx() & 0x00ffffff, foregroundColor._xx__x_xxx_xxx_xxxx__xxx() & 0x00ffffff,
+                backgroundColor.ToArgb() & 0x00ffffff, foregroundColor.ToArgb() & 0x00ffffff,
                 fontFamily, fontSize);
         }
 
@@ -69,12 +69,12 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.___xxxxx_xx_
                 {
                     case "background-color":
                         value = value.Substring(1);
-                        style.BackgroundColor = WelreLio.Drawing.Color.__x__x_xx__x_xxx_x__x(int.Parse(value, System.Globalization.NumberStyles.HexNumber));
+                        style.BackgroundColor = WelreLio.Drawing.Color.FromArgb(int.Parse(value, System.Globalization.NumberStyles.HexNumber));
                         break;
 
                     case "color":
                         value = value.Substring(1);
-                        style.ForegroundColor = WelreLio.Drawing.Color.__x__x_xx__x_xxx_x__x(int.Parse(value, System.Globalization.NumberStyles.HexNumber));
+                        style.ForegroundColor = WelreLio.Drawing.Color.FromArgb(int.Parse(value, System.Globalization.NumberStyles.HexNumber));
                         break;
 
                     case "font-family":
