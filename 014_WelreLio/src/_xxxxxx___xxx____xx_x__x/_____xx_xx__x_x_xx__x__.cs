@@ -17,7 +17,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
             }
         }
 
-        public ___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx _x_x_xxxx_xx_xx__x_x_xxx
+        public WelreLio.Core.Model.AttachmentType _x_x_xxxx_xx_xx__x_x_xxx
         {
             get { return _item.Type; }
         }
@@ -46,11 +46,11 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         {
             get
             {
-                if (_x_x_xxxx_xx_xx__x_x_xxx != ___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx.__xxx_xx__xxxx_x_x_x) return _____x___xx_x__x_xx_xxxx; else return _x__x_xx_xxxxx__x_______;
+                if (_x_x_xxxx_xx_xx__x_x_xxx != WelreLio.Core.Model.AttachmentType.ExternalLink) return _____x___xx_x__x_xx_xxxx; else return _x__x_xx_xxxxx__x_______;
             }
         }
 
-        public WelreLio.Core.Model.Attachment._____x__x__x_xx__x___x_x __xx____xx_x_x_____xxx__
+        public WelreLio.Core.Model.Attachment.SourceKind __xx____xx_x_x_____xxx__
         {
             get { return _item.SourceType; }
         }
