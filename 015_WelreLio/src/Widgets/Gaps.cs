@@ -1,7 +1,11 @@
 // Gap: UiTimer, the UI loop's timer as 25 files call it (Widgets/DateEntry.cs, DatePicker.cs, Controls/DateEntry.cs, the
 // reports and preferences panels ... and 005's LegacyAttachmentWebView): each call runs the handler on the UI loop after the
 // given milliseconds, and again each time while it returns true; declared nowhere. The callers name that one call eleven
-// ways; each is the UI loop's TimeoutInvoke.
+// ways; each is the UI loop's TimeoutInvoke. Seven more files (Reports/ReportView.cs, Palettes/ShortcutPalette.cs,
+// Widgets/DateEntry.2.cs, Testing/MemoryTestWindow.cs ...) name the same timer UiDispatcher (TimeoutInvoke, AddTimeout;
+// RunAfter is left to be written when a caller of it is built), declared nowhere either: the same class.
+global using UiDispatcher = WelreLio.UiTimer;
+
 using System;
 
 namespace WelreLio
