@@ -9,14 +9,14 @@ namespace WelreLio._xxxxxx_x_x_____x______
         {
             // Any missing link in the context chain means no table check is possible, so the
             // condition reports false.
-            if (context?._xx__xxx_xxx__xx_____?.__xx__xxx__x__x_x__xxxx_?.__x____x_____x_xx__x_x?._x_____xx____xxxx_xx_ == null)
+            if (context?._xx__xxx_xxx__xx_____?.NotesPanel?.Editor?.KTable == null)
                 return false;
-            int position = context._xx__xxx_xxx__xx_____.__xx__xxx__x__x_x__xxxx_.__x____x_____x_xx__x_x._x_____xx____xxxx_xx_._x_x_x___xx_x__x_xxxx_xx._x_____x_xxxxxxxxx____xx;
-            var inTable = context._xx__xxx_xxx__xx_____.__xx__xxx__x__x_x__xxxx_.__x____x_____x_xx__x_x.__xx___x_xxx__x_____.___xxxxx_x__x__x_xx__(position);
+            int position = context._xx__xxx_xxx__xx_____.NotesPanel.Editor.KTable.Selection.Start;
+            var inTable = context._xx__xxx_xxx__xx_____.NotesPanel.Editor.TableMap.IsInTable(position);
             // The neighbours are checked too, so a cursor right before or after a table also
             // counts as in the table.
-            var after = !inTable && context._xx__xxx_xxx__xx_____.__xx__xxx__x__x_x__xxxx_.__x____x_____x_xx__x_x.__xx___x_xxx__x_____.___xxxxx_x__x__x_xx__(position + 1);
-            var before = !inTable && context._xx__xxx_xxx__xx_____.__xx__xxx__x__x_x__xxxx_.__x____x_____x_xx__x_x.__xx___x_xxx__x_____.___xxxxx_x__x__x_xx__(position - 1);
+            var after = !inTable && context._xx__xxx_xxx__xx_____.NotesPanel.Editor.TableMap.IsInTable(position + 1);
+            var before = !inTable && context._xx__xxx_xxx__xx_____.NotesPanel.Editor.TableMap.IsInTable(position - 1);
             return inTable || before || after;
         }
     }
@@ -33,7 +33,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
         {
             return context != null
                 && context._xx__xxx_xxx__xx_____ != null
-                && ((_x_x_x__xx_xxxx_xx__x_xx)context._xx__xxx_xxx__xx_____._x_xx__xx__x_xxx_xx_x_x_).___xx_x_xx____xxxx__x__x.____x____x____xx_____ != null;
+                && ((WelreLioContext.UserContext)context._xx__xxx_xxx__xx_____.ActiveUser).ActiveHt.ActiveThought != null;
         }
     }
 }
