@@ -229,6 +229,7 @@ public class ForceLayout
 
   private static string Decode(string text, string key)
   {
+    if (key.Length < 4) return text;
     char seed = (char) (key[0] + key[1] + key[2] + key[3]);
     char[] chars = text.ToCharArray();
     for (int index = 0; index < chars.Length; ++index)
