@@ -1,10 +1,9 @@
 using TinyIoC;
 using WelreLio._xxxxxx__x_xxxxx__xxx__;
-// Join: the client's interfaces and HTTP client factory stand in WelreLio.Client under these names (the readable copies
+// Join: the client's interface and HTTP client factory stand in WelreLio.Client under these names (the readable copies
 // of this registration, Client/Configuration.cs and ClientServiceRegistration.cs, pair them the same way).
 using IHttpClientFactory = WelreLio.Client.IHttpClientFactory;
 using ___xx____x_xxx__xx_x_x_ = WelreLio.Client.HttpClientFactory;
-using IAttachmentSourceDirectoryVerifier = WelreLio.Client.IAttachmentSourceDirectoryVerifier;
 
 namespace WelreLio.___xxxx____x___x___xx_x_;
 
