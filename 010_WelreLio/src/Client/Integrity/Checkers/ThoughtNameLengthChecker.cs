@@ -1,30 +1,31 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
+using WelreLio.Client.Integrity.Checks;
 
 namespace WelreLio.Client.Integrity.Checkers {
-    internal sealed class ThoughtNameLengthChecker : EntityChecker<WelreLio.Core.Model.Thought>
+    internal sealed class ThoughtNameLengthChecker : IntegrityCheck<WelreLio.Core.Model.Thought>
     {
-        public override void Check(CheckContext context, WelreLio.Core.Model.Thought thought)
+        public override void Check(IntegrityCheckContext context, WelreLio.Core.Model.Thought thought)
         {
             bool changed = false;
             string originalName = thought.Name;
             if (!string.IsNullOrWhiteSpace(thought.Name) && thought.Name.Length > 1024)
             {
-                Log.Warn(WelreLio.Sys.Logging.LogMessage.Create(string.Concat(new string[]{Decode("\u00195\r\u0001Q\u0016\u001Eëè´þÚÊÕÒÚ¶ì", ""), $"{1024}", Decode("b*86,\u0004\u000F\u0007\u001Fóû¡¶ÉÖÂßÔ©©©ûü¯\u0083\u009F\u0093Ic45", ""), $"{((WelreLio.Core.Model.Entity)thought).Id}", Decode("%", "æ\u009D5QI\n")}), System.Array.Empty<object>()), 22);
+                Log.Warn(WelreLio.Sys.Logging.LogMessage.Create(string.Concat(new string[]{Decode("\u00195\r\u0001Q\u0016\u001Eëè´þÚÊÕÒÚ¶ì", ""), $"{1024}", Decode("b*86,\u0004\u000F\u0007\u001Fóû¡¶ÉÖÂßÔ©©©ûü¯\u0083\u009F\u0093Ic45", ""), $"{((WelreLio.Core.Model.SyncEntityBase)thought).Id}", Decode("%", "æ\u009D5QI\n")}), System.Array.Empty<object>()), 22);
                 thought.Name = thought.Name.Remove(1024);
                 changed = true;
             }
             if (changed)
             {
                 context.Repository.Save<WelreLio.Core.Model.Thought>(thought, true, false);
-                context.Changes.MarkModified(new System.Guid[]{((WelreLio.Core.Model.Entity)thought).Id});
+                context.ChangeTracker.MarkModified(new System.Guid[]{((WelreLio.Core.Model.SyncEntityBase)thought).Id});
             }
             if (changed)
             {
                 System.Collections.Generic.List<IntegrityIssue> issues = context.Issues;
                 IntegrityIssue issue = new IntegrityIssue();
-                issue.Title = WelreLio.Core.Strings.Get(Decode("", "ÝÎQÈÁ"), 0, false);
-                issue.Description = WelreLio.Core.Strings.Get(Decode("ÉõïÃàÞÃÛ¢¾º®\u0098Æ»\u0084\u0094hav~mAA]s%&7\u0015\u000F\t\t1\u0019ðéãñïÒÄÛÕ", ""), new string[]{(originalName.Length - 1024).ToString()});
+                issue.Description = Localization.GetText(Decode("", "ÝÎQÈÁ"), 0, false);
+                issue.Resolution = Localization.GetText(Decode("ÉõïÃàÞÃÛ¢¾º®\u0098Æ»\u0084\u0094hav~mAA]s%&7\u0015\u000F\t\t1\u0019ðéãñïÒÄÛÕ", ""), new string[]{(originalName.Length - 1024).ToString()});
                 issue.Entity = thought;
                 issues.Add(issue);
             }
@@ -32,6 +33,7 @@ namespace WelreLio.Client.Integrity.Checkers {
 
         private static string Decode(string text, string key)
         {
+            if (key.Length < 4) return text;
             char seed = (char)(key[0] + key[1] + key[2] + key[3]);
             char[] chars = text.ToCharArray();
             for (int i = 0; i < chars.Length; i++)
