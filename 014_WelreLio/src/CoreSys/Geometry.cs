@@ -4,7 +4,7 @@ using CoreFx.System.Drawing;
 using WelreLio.Utils;
 
 namespace WelreLio.CoreSys {
-    public static class Geometry {
+    public static partial class Geometry {
 
         /// <summary>
         /// Absolute tolerance in drawing units for the parallel and collinear tests. It does not

@@ -29,7 +29,7 @@ namespace WelreLio.UI.Tutorial {
 			if (radius == 0)
 				return box.Contains(point);
 
-			return Geometry.RoundedRectangleContains(box, point, radius, false);
+			return CoreSys.Geometry.RoundedRectangleContains(box, point, radius, false);
 		}
 
 	}

@@ -20,7 +20,7 @@ namespace WelreLio.UI.Tutorial {
 			// Bounds are padded by Margin (4), wider than the 3 used below, so the early reject
 			// never cuts off points near an edge.
 			bounds = new Rectangle(minX - Margin, minY - Margin, maxX - minX + 2 * Margin, maxY - minY + 2 * Margin);
-			Points = Geometry.PoligonCw(poly).ToList();
+			Points = CoreSys.Geometry.PoligonCw(poly).ToList();
 		}
 		public override bool ContainsPoint(Vector2 mouse, MouseButtons button, Keys? modifiers) {
 			if (!bounds.Contains(mouse))

@@ -29,3 +29,14 @@ namespace WelreLio.Core
         public static float Max(params float[] values) => global::System.Linq.Enumerable.Max(values);
     }
 }
+
+// Gap: Box and Poly test the mouse position against their bounds with Rectangle.Contains(Vector2), which the
+// CoreFx Rectangle does not hold: edges included.
+namespace WelreLio.UI.Tutorial
+{
+    internal static class RectangleContains
+    {
+        public static bool Contains(this CoreFx.System.Drawing.Rectangle rect, Vector2 point) =>
+            point.X >= rect.Left && point.X <= rect.Right && point.Y >= rect.Top && point.Y <= rect.Bottom;
+    }
+}
