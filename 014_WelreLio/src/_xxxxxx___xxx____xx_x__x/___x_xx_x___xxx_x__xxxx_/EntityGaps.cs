@@ -20,6 +20,21 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_
     public enum ____xxxxxx____x___x__x_
     {
     }
+
+    // The access an accessor holds on a brain (_x___x__x_xxx_xx_xxx_xx_.AccessType), declared nowhere; the account identity
+    // of _xxx__x__x_x_xxx (IxviTix.cs) reads it as the account's rank and names these members.
+    public enum _x_x_x___xxxxxxx_x__x_x_
+    {
+        Admin,
+        Branch,
+        Headquarters,
+        DigiFormula,
+    }
+
+    // The kind of a note that NoteResponse (__xx___x____x__xx_xxx__) carries beside its text; no caller reads a member.
+    public enum ____x____xx_xxxxxx____
+    {
+    }
 }
 
 namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_____xx_x____xxx_x_x
