@@ -30,5 +30,29 @@ namespace WelreLio.Tests
             Assert.True(cross.ContainsPoint(new Vector2(13, 13), MouseButtons.None, null));
             Assert.False(cross.ContainsPoint(new Vector2(15, 10), MouseButtons.None, null));
         }
+
+        // A tutorial box with round corners counts a click inside it but not one in a cut-off corner, which a box
+        // without radius counts.
+        [Fact]
+        public void Box_IsHitInsideItsRoundedCornersOnly()
+        {
+            var rounded = new Box(new CoreFx.System.Drawing.Rectangle(0, 0, 100, 50), 10);
+            var square = new Box(new CoreFx.System.Drawing.Rectangle(0, 0, 100, 50), 0);
+
+            Assert.True(rounded.ContainsPoint(new Vector2(50, 25), MouseButtons.None, null));
+            Assert.False(rounded.ContainsPoint(new Vector2(1, 1), MouseButtons.None, null));
+            Assert.True(square.ContainsPoint(new Vector2(1, 1), MouseButtons.None, null));
+            Assert.False(square.ContainsPoint(new Vector2(101, 1), MouseButtons.None, null));
+        }
+
+        // A tutorial polygon counts a click near its outline, not one in its middle.
+        [Fact]
+        public void Poly_IsHitNearItsOutlineOnly()
+        {
+            var poly = new Poly(new[] { new Vector2(0, 0), new Vector2(100, 0), new Vector2(100, 100), new Vector2(0, 100) });
+
+            Assert.True(poly.ContainsPoint(new Vector2(50, 2), MouseButtons.None, null));
+            Assert.False(poly.ContainsPoint(new Vector2(50, 50), MouseButtons.None, null));
+        }
     }
 }
