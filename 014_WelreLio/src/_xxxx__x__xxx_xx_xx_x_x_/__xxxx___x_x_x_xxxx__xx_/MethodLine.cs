@@ -8,17 +8,17 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xxxx___x_x_x_xxxx__xx_
     /// </summary>
     internal sealed class MethodLine 
     {
-        private static readonly __xx_xxxxx___xxxx_x__x_.___x_xxx___x_x_x___[] DataActions = new[] {
-            __xx_xxxxx___xxxx_x__x_.___x_xxx___x_x_x___.Insert,
-            __xx_xxxxx___xxxx_x__x_.___x_xxx___x_x_x___.Update,
-            __xx_xxxxx___xxxx_x__x_.___x_xxx___x_x_x___.Delete,
+        private static readonly WelreLio.Core.Model.ChangeOperation[] DataActions = new[] {
+            WelreLio.Core.Model.ChangeOperation.Insert,
+            WelreLio.Core.Model.ChangeOperation.Update,
+            WelreLio.Core.Model.ChangeOperation.Delete,
         };
 
-        private static readonly __xx_xxxxx___xxxx_x__x_.___x_xxx___x_x_x___[] AttachmentActions = new[] {
-            __xx_xxxxx___xxxx_x__x_.___x_xxx___x_x_x___.RestoreAttachmentFromTrash,
-            __xx_xxxxx___xxxx_x__x_.___x_xxx___x_x_x___.MoveAttachmentToTrash,
-            __xx_xxxxx___xxxx_x__x_.___x_xxx___x_x_x___.MoveAttachmentToPath,
-            __xx_xxxxx___xxxx_x__x_.___x_xxx___x_x_x___.RestoreAttachmentFromPath
+        private static readonly WelreLio.Core.Model.ChangeOperation[] AttachmentActions = new[] {
+            WelreLio.Core.Model.ChangeOperation.RestoreAttachmentFromTrash,
+            WelreLio.Core.Model.ChangeOperation.MoveAttachmentToTrash,
+            WelreLio.Core.Model.ChangeOperation.MoveAttachmentToPath,
+            WelreLio.Core.Model.ChangeOperation.RestoreAttachmentFromPath
         };
 
         public bool IsDataAction { get { return DataActions.Contains(Action); } }
@@ -28,7 +28,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xxxx___x_x_x_xxxx__xx_
 
         public UndoStep Owner { get; }
 
-        public __xx_xxxxx___xxxx_x__x_.___x_xxx___x_x_x___ Action { get; }
+        public WelreLio.Core.Model.ChangeOperation Action { get; }
 
         public string ArgumentsJson { get; }
 
@@ -36,7 +36,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xxxx___x_x_x_xxxx__xx_
 
         public object Value { get; }
 
-        private MethodLine(UndoStep owner, __xx_xxxxx___xxxx_x__x_.___x_xxx___x_x_x___ action,string argumentsJson,System.Type argumentType, object value)
+        private MethodLine(UndoStep owner, WelreLio.Core.Model.ChangeOperation action,string argumentsJson,System.Type argumentType, object value)
         {
             this.Owner = owner;
             this.Action = action;
@@ -45,13 +45,13 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xxxx___x_x_x_xxxx__xx_
             this.Value = value;
         }
 
-        public static MethodLine Create<T>(UndoStep owner, T argument, __xx_xxxxx___xxxx_x__x_.___x_xxx___x_x_x___ action) where T : __xx_xxxxx___xxxx_x__x_.__x_x_x_xx___x__xxx_xx
+        public static MethodLine Create<T>(UndoStep owner, T argument, WelreLio.Core.Model.ChangeOperation action) where T : WelreLio.Core.Model.SyncEntityBase
         {
             var argsJson = Newtonsoft.Json.JsonConvert.SerializeObject(argument);
             return new MethodLine(owner, action, argsJson, typeof(T), null);
         }
 
-        public static MethodLine Create<T>(UndoStep owner, T argument, __xx_xxxxx___xxxx_x__x_.___x_xxx___x_x_x___ action, object value) where T : __xx_xxxxx___xxxx_x__x_.__x_x_x_xx___x__xxx_xx
+        public static MethodLine Create<T>(UndoStep owner, T argument, WelreLio.Core.Model.ChangeOperation action, object value) where T : WelreLio.Core.Model.SyncEntityBase
         {
             var argsJson = Newtonsoft.Json.JsonConvert.SerializeObject(argument);
             return new MethodLine(owner, action, argsJson, typeof(T), value);

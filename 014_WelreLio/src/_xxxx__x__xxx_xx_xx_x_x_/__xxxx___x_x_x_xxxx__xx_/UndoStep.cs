@@ -31,7 +31,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xxxx___x_x_x_xxxx__xx_
             }
         }
 
-        public _xxxx_xxxxx_x___xx_x___x Context { get; }
+        public WelreLio._x_xxx__xx_xxx___._xx__x__x_xxxx_xx_____x.ResultAccumulator Context { get; }
         private readonly List<MethodLine> doLines = new List<MethodLine>();
         private readonly List<MethodLine> undoLines = new List<MethodLine>();
 
@@ -39,7 +39,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xxxx___x_x_x_xxxx__xx_
         public UndoStep(string descriptionFormat, params string[] args)
         {
             this.Id = Guid.NewGuid();
-            this.Context = new _xxxx_xxxxx_x___xx_x___x();
+            this.Context = new WelreLio._x_xxx__xx_xxx___._xx__x__x_xxxx_xx_____x.ResultAccumulator();
             this.Description = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(descriptionFormat, args);
             this.DescriptionFormat = descriptionFormat;
         }
@@ -52,22 +52,22 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xxxx___x_x_x_xxxx__xx_
         /// <summary>
         /// Adding method contecxt.
         /// </summary>
-        public void AddDoLine<T>(T argument, __xx_xxxxx___xxxx_x__x_.___x_xxx___x_x_x___ action) where T : __xx_xxxxx___xxxx_x__x_.__x_x_x_xx___x__xxx_xx
+        public void AddDoLine<T>(T argument, WelreLio.Core.Model.ChangeOperation action) where T : WelreLio.Core.Model.SyncEntityBase
         {
             this.doLines.Add(MethodLine.Create<T>(this, argument, action));
         }
 
-        public void AddDoLine<T>(T argument, __xx_xxxxx___xxxx_x__x_.___x_xxx___x_x_x___ action, object value) where T : __xx_xxxxx___xxxx_x__x_.__x_x_x_xx___x__xxx_xx
+        public void AddDoLine<T>(T argument, WelreLio.Core.Model.ChangeOperation action, object value) where T : WelreLio.Core.Model.SyncEntityBase
         {
             this.doLines.Add(MethodLine.Create<T>(this, argument, action, value));
         }
 
-        public void AddUndoLine<T>(T argument, __xx_xxxxx___xxxx_x__x_.___x_xxx___x_x_x___ action) where T : __xx_xxxxx___xxxx_x__x_.__x_x_x_xx___x__xxx_xx
+        public void AddUndoLine<T>(T argument, WelreLio.Core.Model.ChangeOperation action) where T : WelreLio.Core.Model.SyncEntityBase
         {
             this.undoLines.Add(MethodLine.Create<T>(this, argument, action));
         }
 
-        public void AddUndoLine<T>(T argument, __xx_xxxxx___xxxx_x__x_.___x_xxx___x_x_x___ action, object value) where T : __xx_xxxxx___xxxx_x__x_.__x_x_x_xx___x__xxx_xx
+        public void AddUndoLine<T>(T argument, WelreLio.Core.Model.ChangeOperation action, object value) where T : WelreLio.Core.Model.SyncEntityBase
         {
             this.undoLines.Add(MethodLine.Create<T>(this, argument, action, value));
         }
@@ -76,7 +76,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xxxx___x_x_x_xxxx__xx_
         {
             doLines.AddRange(other.DoLines);
             undoLines.AddRange(other.UndoLines);
-            this.Context._xx___xx_xx_x______xxx_(other.Context);
+            this.Context.Merge(other.Context);
         }
 
 
