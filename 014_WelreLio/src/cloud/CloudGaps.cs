@@ -20,3 +20,28 @@ namespace WelreLio.Cloud
         public static bool IsOwnShare(System.Guid ownerId, System.Guid shareId) => ownerId == shareId;
     }
 }
+
+// Gap: the kinds a searchable entity of the cloud index keeps (SearchableEntityBase: its entity type and sub type, its
+// index type, and the brain updater's task-by-sentences mode), imported from WelreLio.cloud.Types, where no file
+// declares them; no built caller reads a member of them.
+namespace WelreLio.cloud.Types
+{
+    public enum SearchableEntityType
+    {
+    }
+
+    public enum SearchableEntitySubType
+    {
+    }
+
+    public enum SearchIndexType
+    {
+    }
+
+    public class BrainUpdater
+    {
+        public enum TaskBySentences
+        {
+        }
+    }
+}
