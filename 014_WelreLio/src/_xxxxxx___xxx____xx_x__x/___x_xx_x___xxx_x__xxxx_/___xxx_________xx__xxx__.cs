@@ -10,7 +10,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_;
 /// </summary>
 [DataContract]
 [Table("FieldDefinitions")]
-public sealed class ___xxx_________xx__xxx__ : _xx_xx_x_x_xxx_xx_x_x___
+public sealed class ___xxx_________xx__xxx__ : WelreLio.Core.Model.SyncEntityBase
 {
     /// <summary>
     /// Only the shared base mapping applies; unlike field values, no string conversion is added
@@ -19,7 +19,7 @@ public sealed class ___xxx_________xx__xxx__ : _xx_xx_x_x_xxx_xx_x_x___
     public static void _x_x__x____xxxxx_xx____x(bool ___x__xx_xx__xxx___x_xx_, ModelBuilder _xxxx___x_x__xxx___xx__x)
     {
         var _x_xx__xxx____xx_____ = _xxxx___x_x__xxx___xx__x.Entity<___xxx_________xx__xxx__>();
-        _xx_xx_x_x_xxx_xx_x_x___._x_x__x____xxxxx_xx____x(___x__xx_xx__xxx___x_xx_, _x_xx__xxx____xx_____);
+        WelreLio.Core.Model.SyncEntityBase.Configure(___x__xx_xx__xxx___x_xx_, _x_xx__xxx____xx_____);
     }
 
 
@@ -29,7 +29,7 @@ public sealed class ___xxx_________xx__xxx__ : _xx_xx_x_x_xxx_xx_x_x___
 
     [Column("DataType")]
     [DataMember(Name = "DataType")]
-    public ___x_x_x__xxxx___x__xx DataType { get; set; }
+    public WelreLio.Core.Enums.FieldDataType DataType { get; set; }
 
     private static string _x_xxxx_x__x_________x_(string _xxx_x___xx_xx__x__x__x, string ___xx_x_xxxxxxx_x_x__xxx)
     {

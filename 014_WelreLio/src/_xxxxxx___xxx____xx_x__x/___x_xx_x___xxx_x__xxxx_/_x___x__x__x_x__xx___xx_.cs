@@ -13,7 +13,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_;
 /// </summary>
 [DataContract]
 [Table("FieldInstances")]
-public sealed class _x___x__x__x_x__xx___xx_ : _xx_xx_x_x_xxx_xx_x_x___
+public sealed class _x___x__x__x_x__xx___xx_ : WelreLio.Core.Model.SyncEntityBase
 {
     /// <summary>
     /// Runs the shared base configuration first. When the flag is set, both Guid keys are stored as
@@ -22,7 +22,7 @@ public sealed class _x___x__x__x_x__xx___xx_ : _xx_xx_x_x_xxx_xx_x_x___
     public static void _x_x__x____xxxxx_xx____x(bool ___x__xx_xx__xxx___x_xx_, ModelBuilder _xxxx___x_x__xxx___xx__x)
     {
         var _x_xx__xxx____xx_____ = _xxxx___x_x__xxx___xx__x.Entity<_x___x__x__x_x__xx___xx_>();
-        _xx_xx_x_x_xxx_xx_x_x___._x_x__x____xxxxx_xx____x(___x__xx_xx__xxx___x_xx_, _x_xx__xxx____xx_____);
+        WelreLio.Core.Model.SyncEntityBase.Configure(___x__xx_xx__xxx___x_xx_, _x_xx__xxx____xx_____);
 
         if (___x__xx_xx__xxx___x_xx_)
         {
@@ -44,12 +44,12 @@ public sealed class _x___x__x__x_x__xx___xx_ : _xx_xx_x_x_xxx_xx_x_x___
         _xx___xx__xx_x_xx____ = 3,
     }
 
-    [__x__x_x_x__x_x_xxx__xx]
+    [WelreLio._x_xx__xx_____xxx___x__x.__xxx_xx________xx_xxx__.__x_xx_x_x_x_x__x__xx_x_]
     [Column("FieldDefinitionId")]
     [DataMember(Name = "FieldDefinitionId")]
     public Guid FieldDefinitionId { get; set; } = Guid.Empty;
 
-    [__x__x_x_x__x_x_xxx__xx]
+    [WelreLio._x_xx__xx_____xxx___x__x.__xxx_xx________xx_xxx__.__x_xx_x_x_x_x__x__xx_x_]
     [Column("SourceId")]
     [DataMember(Name = "SourceId")]
     public Guid SourceId { get; set; } = Guid.Empty;
@@ -59,7 +59,7 @@ public sealed class _x___x__x__x_x__xx___xx_ : _xx_xx_x_x_xxx_xx_x_x___
     public __x____xx__xxx_____x___ SourceType { get; set; }
 
 
-    [__x__x_x_x__x_x_xxx__xx]
+    [WelreLio._x_xx__xx_____xxx___x__x.__xxx_xx________xx_xxx__.__x_xx_x_x_x_x__x__xx_x_]
     [Column("TextValue")]
     [DataMember(Name = "TextValue")]
     public string TextValue { get; set; }
@@ -68,7 +68,7 @@ public sealed class _x___x__x__x_x__xx___xx_ : _xx_xx_x_x_xxx_xx_x_x___
     /// <summary>
     /// Non-nullable, so a text-only value is still stored with DecimalValue set to 0.
     /// </summary>
-    [__x__x_x_x__x_x_xxx__xx]
+    [WelreLio._x_xx__xx_____xxx___x__x.__xxx_xx________xx_xxx__.__x_xx_x_x_x_x__x__xx_x_]
     [Column("DecimalValue")]
     [DataMember(Name = "DecimalValue")]
     public decimal DecimalValue { get; set; }
