@@ -30,5 +30,29 @@ namespace WelreLio.Tests
             Assert.True(target.SixthFlag);
             Assert.False(target.SecondFlag);
         }
+
+        // An undo step records each do and undo line with its action and the argument's type, tells data actions from
+        // attachment actions, and merging another step appends that step's lines to its own.
+        [Fact]
+        public void UndoStep_Merge_AppendsTheOtherStepsLines()
+        {
+            var thought = new WelreLio.Core.Model.Thought { Id = System.Guid.NewGuid(), Name = "idea" };
+            var first = new WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xxxx___x_x_x_xxxx__xx_.UndoStep("rename");
+            first.AddDoLine(thought, WelreLio.Core.Model.ChangeOperation.Update);
+            first.AddUndoLine(thought, WelreLio.Core.Model.ChangeOperation.Update, "old name");
+
+            var second = new WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xxxx___x_x_x_xxxx__xx_.UndoStep("trash");
+            second.AddDoLine(thought, WelreLio.Core.Model.ChangeOperation.MoveAttachmentToTrash);
+
+            first.Merge(second);
+
+            var lines = first.DoLines.ToList();
+            Assert.Equal(2, lines.Count);
+            Assert.True(lines[0].IsDataAction);
+            Assert.True(lines[1].IsAttachmentAction);
+            Assert.False(lines[1].IsDataAction);
+            Assert.Equal(typeof(WelreLio.Core.Model.Thought), lines[0].ArgumentType);
+            Assert.Equal("old name", first.UndoLines.Single().Value);
+        }
     }
 }
