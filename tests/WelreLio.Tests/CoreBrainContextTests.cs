@@ -9,8 +9,8 @@ namespace WelreLio.Tests
 {
     public class CoreBrainContextTests
     {
-        // A source's name at a point in time is the latest name change up to then (its new value); changes of other
-        // kinds and later ones do not count.
+        // A source's name at a point in time is the new value of its latest name change up to then; later changes
+        // do not count, and a source without changes has no name.
         [Fact]
         public void GetNameAt_TakesTheLatestNameChangeUpToThatTime()
         {
