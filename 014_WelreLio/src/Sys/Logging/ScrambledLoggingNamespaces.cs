@@ -161,6 +161,7 @@ namespace WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__
     {
         void ____x____x__xx___xx_x_x_(string message, int line = 0) => Error(message, line);
         void _xx__x__x__xx_xx_xxxx_(string message, int line = 0) => Info(message, line);
+        void ___xxxxx_xxxxxxxx___x_x_(string message, int line = 0) => Warn(message, line);
     }
 
     public static class __xx_xxxx_xxxxxx_x_x_x_
