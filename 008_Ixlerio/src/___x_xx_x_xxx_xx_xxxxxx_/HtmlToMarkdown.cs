@@ -9,6 +9,15 @@ using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using WelreLio;
+using ____xxx_xx_xxx____xxx__ = Ixlerio.Converters.ClassAwareStrongConverter;
+using _xxxxx_xxxxx__xxxx_xx_ = Ixlerio.Converters.ClassAwareBlockQouteConverter;
+using _xxx_x__xx_xx__x___x_x = Ixlerio.Converters.ClassAwarePreConverter;
+using __xx_xxx_xxxxx___x___xxx = Ixlerio.Converters.ClassAwareCodeConverterIxlerio;
+using ___xxxx__xx_xxx__xx_xx_x = Ixlerio.Converters.ClassAwareCodeConverter;
+using _xx_xxx__x_x_x_x____xxx = Ixlerio.Converters.ClassAwareDivConverter;
+using ___x_xxxxxx_x_x_xxxx_x__ = Ixlerio.Converters.ClassAwareLinkConverter;
+using _xx__x_x___xx__xx_xxx_xx = Ixlerio.Converters.PandocStyleTableConverter;
+using __x_x___xx__x_x_x__x___ = Ixlerio.RegexHelper;
 
 namespace Ixlerio.___x_xx_x_xxx_xx_xxxxxx_
 {
@@ -353,7 +362,7 @@ namespace Ixlerio.___x_xx_x_xxx_xx_xxxxxx_
 			{
 				line = DecodeString("U\\#", "\u0098öÊÚÒ\u0012·'â¿X5C") + line.Substring(3).Replace(DecodeString("©", "zÂ\u00ADÞÌ"), "");
 			}
-			if (!Ixlerio._x__x__x_x_xx_x_xxxx___._xx_x__xx_x_xxxxx__x_xx.__x_xxx___x___xxxx___x__(line, out var n))
+			if (!Ixlerio.Markdown.MarkdownHelper.IsTableRow(line, out var n))
 			{
 				line = ReplaceMatchingText(line);
 				for (int num = line.IndexOf(DecodeString("Ï\u0098p7", "p¤ßþ´ðs\u0085"), StringComparison.OrdinalIgnoreCase); num != -1; num = line.IndexOf(DecodeString("k<\u0017R", "ÖÞ¨ø\u0093çÚ"), StringComparison.OrdinalIgnoreCase))
@@ -362,11 +371,11 @@ namespace Ixlerio.___x_xx_x_xxx_xx_xxxxxx_
 					int num3 = num + 4;
 					bool flag = false;
 					bool flag2 = false;
-					if (num2 < 0 || WelreLio.______x__xxx_x__x__xx_x._xxxxx_xxxxx_x___x_xx_._____xxx____x______xx_x(line[num2]))
+					if (num2 < 0 || WelreLio.Text.CharacterClasses.IsWhitespace(line[num2]))
 					{
 						flag = true;
 					}
-					if (num3 >= line.Length || WelreLio.______x__xxx_x__x__xx_x._xxxxx_xxxxx_x___x_xx_._____xxx____x______xx_x(line[num3]))
+					if (num3 >= line.Length || WelreLio.Text.CharacterClasses.IsWhitespace(line[num3]))
 					{
 						flag2 = true;
 					}
@@ -434,10 +443,10 @@ namespace Ixlerio.___x_xx_x_xxx_xx_xxxxxx_
 				stringBuilder.Append(DecodeString("íî", ""));
 				line = line.Substring(2);
 			}
-			int num8 = Ixlerio._x__x__x_x_xx_x_xxxx___._xx_x__xx_x_xxxxx__x_xx._xxxxxxxxx____xx_xxx__x_(line);
+			int num8 = Ixlerio.Markdown.MarkdownHelper.GetHeadingLevel(line);
 			if (num8 > 0)
 			{
-				int num9 = Ixlerio._x__x__x_x_xx_x_xxxx___._xx_x__xx_x_xxxxx__x_xx.__xxx_xxx_x_xx__xx__xx_(line.Substring(num8 + 1), out string ex);
+				int num9 = Ixlerio.Markdown.MarkdownHelper.GetHeadingIndent(line.Substring(num8 + 1), out string ex);
 				if (num9 > 0)
 				{
 					StringBuilder stringBuilder2 = new StringBuilder();
@@ -450,9 +459,9 @@ namespace Ixlerio.___x_xx_x_xxx_xx_xxxxxx_
 					line = stringBuilder2.ToString();
 				}
 			}
-			if (Ixlerio._x__x__x_x_xx_x_xxxx___._xx_x__xx_x_xxxxx__x_xx.__x_xxx___x___xxxx___x__(line, out n))
+			if (Ixlerio.Markdown.MarkdownHelper.IsTableRow(line, out n))
 			{
-				if (!Ixlerio._x__x__x_x_xx_x_xxxx___._xx_x__xx_x_xxxxx__x_xx.__x_xxx___x___xxxx___x__(upcomingLine, out n) && !Ixlerio._x__x__x_x_xx_x_xxxx___._xx_x__xx_x_xxxxx__x_xx.__x_xxx___x___xxxx___x__(previousLine, out n))
+				if (!Ixlerio.Markdown.MarkdownHelper.IsTableRow(upcomingLine, out n) && !Ixlerio.Markdown.MarkdownHelper.IsTableRow(previousLine, out n))
 				{
 					stringBuilder.Append(DecodeString("po\u0010", ""));
 				}
@@ -468,7 +477,7 @@ namespace Ixlerio.___x_xx_x_xxx_xx_xxxxxx_
 					string text2 = array[k].Trim();
 					if (NeedsHtmlConversion(text2))
 					{
-						text2 = ConvertHtml(text2, recursion, reTable, beautyTable).Replace(DecodeString("¯", ""), Ixlerio._x__x__x_x_xx_x_xxxx___._xx_x__xx_x_xxxxx__x_xx._x____xxx________x__xx_);
+						text2 = ConvertHtml(text2, recursion, reTable, beautyTable).Replace(DecodeString("¯", ""), Ixlerio.Markdown.MarkdownHelper.CellBreak);
 					}
 					else
 					{
@@ -477,10 +486,10 @@ namespace Ixlerio.___x_xx_x_xxx_xx_xxxxxx_
 						{
 							array2[l] = FormatLine(array2[l], null, null, recursion, reTable, beautyTable);
 						}
-						text2 = string.Join(Ixlerio._x__x__x_x_xx_x_xxxx___._xx_x__xx_x_xxxxx__x_xx._x____xxx________x__xx_, array2);
+						text2 = string.Join(Ixlerio.Markdown.MarkdownHelper.CellBreak, array2);
 					}
 					text2 = TrimCellBreaks(text2);
-					text2 = text2.Replace(Ixlerio._x__x__x_x_xx_x_xxxx___._xx_x__xx_x_xxxxx__x_xx._x____xxx________x__xx_ + Ixlerio._x__x__x_x_xx_x_xxxx___._xx_x__xx_x_xxxxx__x_xx._x____xxx________x__xx_, Ixlerio._x__x__x_x_xx_x_xxxx___._xx_x__xx_x_xxxxx__x_xx._x____xxx________x__xx_);
+					text2 = text2.Replace(Ixlerio.Markdown.MarkdownHelper.CellBreak + Ixlerio.Markdown.MarkdownHelper.CellBreak, Ixlerio.Markdown.MarkdownHelper.CellBreak);
 					stringBuilder3.Append(text2);
 					stringBuilder3.Append(DecodeString("-", "ö\u0006hëNêYD\u001C>:\u0083VI"));
 				}
@@ -491,11 +500,11 @@ namespace Ixlerio.___x_xx_x_xxx_xx_xxxxxx_
 
 		private static string TrimCellBreaks(string cell)
 		{
-			while (cell.StartsWith(DecodeString("\u007F(#f", "ÊÑ°õÞæ]M\u009C&¾±Â")) || cell.StartsWith(Ixlerio._x__x__x_x_xx_x_xxxx___._xx_x__xx_x_xxxxx__x_xx._x____xxx________x__xx_))
+			while (cell.StartsWith(DecodeString("\u007F(#f", "ÊÑ°õÞæ]M\u009C&¾±Â")) || cell.StartsWith(Ixlerio.Markdown.MarkdownHelper.CellBreak))
 			{
 				cell = cell.Substring(4);
 			}
-			while (cell.EndsWith(DecodeString("-zm\u0018", "\u008FÚÆß÷_º#_D«")) || cell.EndsWith(Ixlerio._x__x__x_x_xx_x_xxxx___._xx_x__xx_x_xxxxx__x_xx._x____xxx________x__xx_))
+			while (cell.EndsWith(DecodeString("-zm\u0018", "\u008FÚÆß÷_º#_D«")) || cell.EndsWith(Ixlerio.Markdown.MarkdownHelper.CellBreak))
 			{
 				cell = cell.Remove(cell.Length - 4);
 			}
@@ -642,7 +651,7 @@ namespace Ixlerio.___x_xx_x_xxx_xx_xxxxxx_
 
 		private static string ReplaceMatchingText(string line)
 		{
-			if (__x_x___xx__x_x_x__x___.______x__x___xxx_x_x_x(TextMatchRegex, line))
+			if (__x_x___xx__x_x_x__x___.IsMatch(TextMatchRegex, line))
 			{
 				return TextMatchRegex.Replace(line, DecodeString("ì", ""));
 			}
