@@ -7,6 +7,15 @@ using HtmlAgilityPack;
 using System.Net;
 using ReverseMarkdown;
 using System.IO;
+using _xx_x___x_xxx___x___xx_x = Ixlerio.___x_xx_x_xxx_xx_xxxxxx_._____x_xxxxxx__x_xx;
+using __x_____x__xx___xxxxxx_ = Ixlerio.Converters.ClassAwareStrongConverter;
+using __xxxx__xx__xxx_x_x__xx = Ixlerio.Converters.ClassAwareBlockQouteConverter;
+using _x_xx_xx__xxxx__x_x_x = Ixlerio.Converters.ClassAwarePreConverter;
+using _xxx___xxx__x__x_xx____x = Ixlerio.Converters.ClassAwareCodeConverterIxlerio;
+using _xxxxx_x_____xxx_x_x__x = Ixlerio.Converters.ClassAwareCodeConverter;
+using ___x__x_xxx_x_x__x_x___ = Ixlerio.Converters.ClassAwareDivConverter;
+using _x_x_x_x______xx_x__xx_x = Ixlerio.Converters.ClassAwareLinkConverter;
+using _xxx___xx___x__x_x_x___ = Ixlerio.Converters.PandocStyleTableConverter;
 
 namespace Ixlerio.______xx____xxx___x_____
 {
@@ -203,7 +212,7 @@ namespace Ixlerio.______xx____xxx___x_____
             result = result.Replace(DecodeString("Ü×îÆßÔ\u000B", " E2?9~"),
                                     DecodeString("\u0088\u0083½º³¯", "zèÖHôêopôð\u0092"));
 
-            if (hasMarker && ___xx__x_x_xx_xxxxx_.__x_________xx_x___x_x)
+            if (hasMarker && Ixlerio.MarkdownSettings.JoinFencedBlocks)
             {
                 result = result.Replace(DecodeString("ÏÆ", "ãoó~EõL\u000FCå¢ò"),
                                         DecodeString("u", "º\u000FãÑ"));
@@ -283,7 +292,7 @@ namespace Ixlerio.______xx____xxx___x_____
                            DecodeString("\u0000", "ÝâÖÈ\u0003[¦"), "");
             }
 
-            if (!Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._xxx_____xx____x____x_x.__xx__x_xxx___xx_x_xxx_(line, out _))
+            if (!Ixlerio.Markdown.MarkdownHelper.IsTableRow(line, out _))
             {
                 line = ReplaceIfMatch(line);
 
@@ -297,12 +306,12 @@ namespace Ixlerio.______xx____xxx___x_____
                     bool beforeIsSymbolOrSpace = false;
                     bool afterIsSymbolOrSpace = false;
 
-                    if (beforeIndex < 0 || WelreLio._xx_xx__xxxx_x____xx_xx._xxx_xx____x_xxxxxxx___.___x__x___xx_x_xx__x___(line[beforeIndex]))
+                    if (beforeIndex < 0 || WelreLio.Text.CharacterClasses.IsWhitespace(line[beforeIndex]))
                     {
                         beforeIsSymbolOrSpace = true;
                     }
 
-                    if (afterIndex >= line.Length || WelreLio._xx_xx__xxxx_x____xx_xx._xxx_xx____x_xxxxxxx___.___x__x___xx_x_xx__x___(line[afterIndex]))
+                    if (afterIndex >= line.Length || WelreLio.Text.CharacterClasses.IsWhitespace(line[afterIndex]))
                     {
                         afterIsSymbolOrSpace = true;
                     }
@@ -391,10 +400,10 @@ namespace Ixlerio.______xx____xxx___x_____
             }
 
 
-            int hashStart = Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._xxx_____xx____x____x_x._xxx_x_xxx___xx_x_xxxx_(line);
+            int hashStart = Ixlerio.Markdown.MarkdownHelper.GetHeadingLevel(line);
             if (hashStart > 0)
             {
-                int count = Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._xxx_____xx____x____x_x.____x_x__xxx_xx_xx___xxx(line.Substring(hashStart + 1), out string endText);
+                int count = Ixlerio.Markdown.MarkdownHelper.GetHeadingIndent(line.Substring(hashStart + 1), out string endText);
 
                 if (count > 0)
                 {
@@ -409,10 +418,10 @@ namespace Ixlerio.______xx____xxx___x_____
                 }
             }
 
-            if (Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._xxx_____xx____x____x_x.__xx__x_xxx___xx_x_xxx_(line, out _))
+            if (Ixlerio.Markdown.MarkdownHelper.IsTableRow(line, out _))
             {
-                if (!Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._xxx_____xx____x____x_x.__xx__x_xxx___xx_x_xxx_(nextLine, out _) &&
-                    !Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._xxx_____xx____x____x_x.__xx__x_xxx___xx_x_xxx_(previousLine, out _))
+                if (!Ixlerio.Markdown.MarkdownHelper.IsTableRow(nextLine, out _) &&
+                    !Ixlerio.Markdown.MarkdownHelper.IsTableRow(previousLine, out _))
                 {
                     prefix.Append(DecodeString("A8A", "u @g[l@\u0007¾¢\u001D"));
                 }
@@ -436,7 +445,7 @@ namespace Ixlerio.______xx____xxx___x_____
                                                handlePreBlocks,
                                                codeBlockOption
                                               ).Replace(DecodeString("\u008F", "2_+È&4Ì¼"),
-                                                        Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._xxx_____xx____x____x_x._xx__x___x___xxx_xx__);
+                                                        Ixlerio.Markdown.MarkdownHelper.CellBreak);
                         }
                         else
                         {
@@ -447,14 +456,14 @@ namespace Ixlerio.______xx____xxx___x_____
                                 pieces[i] = ProcessLine(pieces[i], null, null, replaceVideos, handlePreBlocks, codeBlockOption);
                             }
 
-                            cell = string.Join(Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._xxx_____xx____x____x_x._xx__x___x___xxx_xx__, pieces);
+                            cell = string.Join(Ixlerio.Markdown.MarkdownHelper.CellBreak, pieces);
                         }
 
                         cell = TrimSpacing(cell);
                         cell = cell
-                                   .Replace(Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._xxx_____xx____x____x_x._xx__x___x___xxx_xx__
-                                          + Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._xxx_____xx____x____x_x._xx__x___x___xxx_xx__,
-                                            Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._xxx_____xx____x____x_x._xx__x___x___xxx_xx__);
+                                   .Replace(Ixlerio.Markdown.MarkdownHelper.CellBreak
+                                          + Ixlerio.Markdown.MarkdownHelper.CellBreak,
+                                            Ixlerio.Markdown.MarkdownHelper.CellBreak);
                         row.Append(cell);
                         row.Append(DecodeString("¤", ""));
                     }
@@ -468,12 +477,12 @@ namespace Ixlerio.______xx____xxx___x_____
         private static string TrimSpacing(string text)
         {
             while (text.StartsWith(DecodeString("H\u0019ð·", "£=\u0089\nln§Ç"))
-                || text.StartsWith(Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._xxx_____xx____x____x_x._xx__x___x___xxx_xx__))
+                || text.StartsWith(Ixlerio.Markdown.MarkdownHelper.CellBreak))
             {
                 text = text.Substring(4);
             }
             while (text.EndsWith(DecodeString("\u0086£ºñ", ""))
-                || text.EndsWith(Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._xxx_____xx____x____x_x._xx__x___x___xxx_xx__))
+                || text.EndsWith(Ixlerio.Markdown.MarkdownHelper.CellBreak))
             {
                 text = text.Remove(text.Length - 4);
             }
@@ -669,7 +678,7 @@ namespace Ixlerio.______xx____xxx___x_____
 
         private static string ReplaceIfMatch(string text)
         {
-            if (_xxxx_x__xx____x__x__x__.__x__xx___x__x_x_x_x_xx(LinePattern, text))
+            if (Ixlerio.RegexHelper.IsMatch(LinePattern, text))
             {
                 return LinePattern.Replace(text, DecodeString("ä", "~\u000C\u0089°&¾vËvê\""));
             }
