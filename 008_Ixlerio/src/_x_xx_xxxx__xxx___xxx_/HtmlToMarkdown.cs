@@ -7,7 +7,17 @@ using System.Text.RegularExpressions;
 using HtmlAgilityPack;
 using ReverseMarkdown;
 
-using TableSyntax = Ixlerio.____x_xx____xxxxxx___x.__x_x_x___x__xxx_xx_x_x_;
+using TableSyntax = Ixlerio.Markdown.MarkdownHelper;
+using __xxx_xx______x____xx__x = Ixlerio.___x_xx_x_xxx_xx_xxxxxx_._____x_xxxxxx__x_xx;
+using _x_____x_x___x___x__x___ = Ixlerio.Converters.ClassAwareStrongConverter;
+using ___x_x_xxxx___x_xxx_x_x = Ixlerio.Converters.ClassAwareBlockQouteConverter;
+using ___xxxx__x_x_x___x_x_xx = Ixlerio.Converters.ClassAwarePreConverter;
+using _x__xx_xx___xx__x__x___ = Ixlerio.Converters.ClassAwareCodeConverterIxlerio;
+using _xx__xx___xx_xxxxx_x_x = Ixlerio.Converters.ClassAwareCodeConverter;
+using _xx__x__xx_xxxx__x_x_x_ = Ixlerio.Converters.ClassAwareDivConverter;
+using ___xxx_x___x_xxxxxxx__x = Ixlerio.Converters.ClassAwareLinkConverter;
+using ____xxxx___xxx_xx____xxx = Ixlerio.Converters.PandocStyleTableConverter;
+using __xxxxx___xxxx__xx_x_x_x = Ixlerio.RegexHelper;
 
 namespace Ixlerio._x_xx_xxxx__xxx___xxx_
 {
@@ -453,8 +463,8 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
 
 			if(
 				hasMarker &&
-				_______xxx___xxxx_x_x_
-					.__x__x__x_xxxx_x__xxxx__
+				Ixlerio.MarkdownSettings
+					.JoinFencedBlocks
 			){
 				final = 
 				final.Replace(
@@ -800,7 +810,7 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
 			int
 			cellCount;
 
-			if(!TableSyntax._xxx__xx__xxxx___x_x_x_(line, out cellCount))
+			if(!TableSyntax.IsTableRow(line, out cellCount))
 			{
 				line = ReplaceIfMatches(line);
 
@@ -817,14 +827,14 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
 
 					if(
 						previous < 0 ||
-						WelreLio._____x___xxxx_xxx_xx_xx._x_xx__xxx_x__xxx___x__x.___xx___x_xxx__xx_x(line[previous])
+						WelreLio.Text.CharacterClasses.IsWhitespace(line[previous])
 					){
 						atStart = true;
 					}
 
 					if(
 						next >= line.Length ||
-						WelreLio._____x___xxxx_xxx_xx_xx._x_xx__xxx_x__xxx___x__x.___xx___x_xxx__xx_x(line[next])
+						WelreLio.Text.CharacterClasses.IsWhitespace(line[next])
 					){
 						atEnd = true;
 					}
@@ -920,7 +930,7 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
 			}
 
 			int
-			level = TableSyntax._x_x__xx__x__x__x_______(line);
+			level = TableSyntax.GetHeadingLevel(line);
 
 			if(level > 0)
 			{
@@ -928,7 +938,7 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
 				text;
 
 				int
-				count = TableSyntax.______x_xxx_x__xx_xx_x_(line.Substring(level + 1), out text);
+				count = TableSyntax.GetHeadingIndent(line.Substring(level + 1), out text);
 
 				if(count > 0)
 				{
@@ -947,11 +957,11 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
 				}
 			}
 
-			if(TableSyntax._xxx__xx__xxxx___x_x_x_(line, out cellCount))
+			if(TableSyntax.IsTableRow(line, out cellCount))
 			{
 				if(
-					!TableSyntax._xxx__xx__xxxx___x_x_x_(after, out cellCount) &&
-					!TableSyntax._xxx__xx__xxxx___x_x_x_(before, out cellCount)
+					!TableSyntax.IsTableRow(after, out cellCount) &&
+					!TableSyntax.IsTableRow(before, out cellCount)
 				){
 					prefix.Append(Decode("¿¶Û", "É¶¾\u0084¶"));
 				}
@@ -977,7 +987,7 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
 						{
 							cell =
 							ConvertToMarkdown(cell, preserveBreaks, useIndentation, extendedMode)
-							.Replace(Decode("\u0083", "x=Yzr¾\u008E¢\u009E>¸\u000Cô"), TableSyntax.____xx__xx_xx_xxxxxx_x_x);
+							.Replace(Decode("\u0083", "x=Yzr¾\u008E¢\u009E>¸\u000Cô"), TableSyntax.CellBreak);
 						}
 						else
 						{
@@ -989,14 +999,14 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
 								parts[k] = ProcessLine(parts[k], null, null, preserveBreaks, useIndentation, extendedMode);
 							}
 
-							cell = string.Join(TableSyntax.____xx__xx_xx_xxxxxx_x_x, parts);
+							cell = string.Join(TableSyntax.CellBreak, parts);
 						}
 
 						cell = TrimBreaks(cell);
 
 						cell = cell.Replace(
-							TableSyntax.____xx__xx_xx_xxxxxx_x_x + TableSyntax.____xx__xx_xx_xxxxxx_x_x,
-							TableSyntax.____xx__xx_xx_xxxxxx_x_x
+							TableSyntax.CellBreak + TableSyntax.CellBreak,
+							TableSyntax.CellBreak
 						);
 
 						row.Append(cell);
@@ -1016,14 +1026,14 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
 		{
 			while(
 				text.StartsWith(Decode("\\\u0005\u001CK", "")) ||
-				text.StartsWith(TableSyntax.____xx__xx_xx_xxxxxx_x_x)
+				text.StartsWith(TableSyntax.CellBreak)
 			){
 				text = text.Substring(4);
 			}
 
 			while(
 				text.EndsWith(Decode("<e|+", "j$3>7ã")) ||
-				text.EndsWith(TableSyntax.____xx__xx_xx_xxxxxx_x_x)
+				text.EndsWith(TableSyntax.CellBreak)
 			){
 				text = text.Remove(text.Length - 4);
 			}
@@ -1247,7 +1257,7 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
 		private static string
 		ReplaceIfMatches(string text)
 		{
-			if(__xxxxx___xxxx__xx_x_x_x._xx__x_x___x__xxxx__xxx_(LineRegex, text))
+			if(__xxxxx___xxxx__xx_x_x_x.IsMatch(LineRegex, text))
 			{
 				return LineRegex.Replace(text, Decode("é", "bÎ;]Ùüü\u001A\u000Bè5k"));
 			}
