@@ -22,7 +22,6 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 {
 	public partial class __________x____x__xx__x
 	{
-	    private static string _x________xx___x_xxxxx_x(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 		private string __x__xxx_x____x__x__xx_(string text)
 		{
 			return __________xxxx_x_x____x_.Replace(text, (match) =>

@@ -4,6 +4,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x;
 
 public partial class __________x____x__xx__x
 {
+    private static string _x________xx___x_xxxxx_x(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
     #region Logger
 
     static readonly ILogger __x_x_xxxx__xx__x_xx_ =
