@@ -7,8 +7,18 @@ using System.Text;
 using System.Text.RegularExpressions;
 using HtmlAgilityPack;
 using ReverseMarkdown;
-using LineTools = Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x;
-using CharTools = WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____;
+using LineTools = Ixlerio.Markdown.MarkdownHelper;
+using CharTools = WelreLio.Text.CharacterClasses;
+using ___x_x__x_____xx_xx__x = Ixlerio.___x_xx_x_xxx_xx_xxxxxx_._____x_xxxxxx__x_xx;
+using __x_____xxx__x__x_xx_x = Ixlerio.Converters.ClassAwareStrongConverter;
+using _x_x_xx_x_xx__x_xx__xxx_ = Ixlerio.Converters.ClassAwareBlockQouteConverter;
+using ___xx_____x___xxxx_x__ = Ixlerio.Converters.ClassAwarePreConverter;
+using _x_x_xxx__x_x__xxx__x_x_ = Ixlerio.Converters.ClassAwareCodeConverterIxlerio;
+using ____x____x_xxx_xx___x_x_ = Ixlerio.Converters.ClassAwareCodeConverter;
+using __xxxx___xx_xxx__xxx____ = Ixlerio.Converters.ClassAwareDivConverter;
+using __xx__x_xxx_xxx_x_ = Ixlerio.Converters.ClassAwareLinkConverter;
+using _xx_xxx______x__xx_xxx__ = Ixlerio.Converters.PandocStyleTableConverter;
+using __xxx___xx_x___x_xxxx__x = Ixlerio.RegexHelper;
 
 namespace Ixlerio._x_x_x__x__x_x___x_xx_
 {
@@ -183,7 +193,7 @@ namespace Ixlerio._x_x_x__x__x_x___x_xx_
             markdown = JoinBrokenLines(markdown);
 
             markdown = markdown.Replace(Decode("»²µëàùÑ", ""), Decode("", "¡v\"Zøñ¤´û\u0092"));
-            if (isCode && _______xx_x___xx__xxx___.__x__x___x_x_x__x_x_xx)
+            if (isCode && Ixlerio.MarkdownSettings.JoinFencedBlocks)
             {
                 markdown = markdown.Replace(Decode("îá", "(æof\u0007\u0008"), Decode("¶", ""));
             }
@@ -259,7 +269,7 @@ namespace Ixlerio._x_x_x__x__x_x___x_xx_
             }
 
             int s;
-            if (!LineTools._xxxx____xx_xxx___xxx_xx(line, out s))
+            if (!LineTools.IsTableRow(line, out s))
             {
                 line = ReplaceIfMatch(line);
 
@@ -272,12 +282,12 @@ namespace Ixlerio._x_x_x__x__x_x___x_xx_
                     int iRight = i + 4;
                     bool left = false;
                     bool right = false;
-                    if (iLeft < 0 || CharTools._xxxxxx___xxxxxxxxx__x(line[iLeft]))
+                    if (iLeft < 0 || CharTools.IsWhitespace(line[iLeft]))
                     {
                         left = true;
                     }
 
-                    if (iRight >= line.Length || CharTools._xxxxxx___xxxxxxxxx__x(line[iRight]))
+                    if (iRight >= line.Length || CharTools.IsWhitespace(line[iRight]))
                     {
                         right = true;
                     }
@@ -362,11 +372,11 @@ namespace Ixlerio._x_x_x__x__x_x___x_xx_
                 line = line.Substring(2);
             }
 
-            int tagLevel = LineTools._xxxxx_x_x____xx_x_x_xx(line);
+            int tagLevel = LineTools.GetHeadingLevel(line);
             if (tagLevel > 0)
             {
                 string result;
-                int prefixSpace = LineTools.____x____xxx_x_x__x_x___(line.Substring(tagLevel + 1), out result);
+                int prefixSpace = LineTools.GetHeadingIndent(line.Substring(tagLevel + 1), out result);
                 if (prefixSpace > 0)
                 {
                     StringBuilder stringBuilder = new StringBuilder();
@@ -381,9 +391,9 @@ namespace Ixlerio._x_x_x__x__x_x___x_xx_
                 }
             }
 
-            if (LineTools._xxxx____xx_xxx___xxx_xx(line, out s))
+            if (LineTools.IsTableRow(line, out s))
             {
-                if (!LineTools._xxxx____xx_xxx___xxx_xx(nextLine, out s) && !LineTools._xxxx____xx_xxx___xxx_xx(previousLine, out s))
+                if (!LineTools.IsTableRow(nextLine, out s) && !LineTools.IsTableRow(previousLine, out s))
                 {
                     sb.Append(Decode(">5Z", ""));
                 }
@@ -402,7 +412,7 @@ namespace Ixlerio._x_x_x__x__x_x___x_xx_
 
                         if (NeedsHtmlConversion(t))
                         {
-                            t = ConvertHtml(t, escapeSymbols, compatMode, blockMath).Replace(Decode("Ä", "¯\u009E(X)çà"), LineTools.__x__x_x___xxxx__x___x_);
+                            t = ConvertHtml(t, escapeSymbols, compatMode, blockMath).Replace(Decode("Ä", "¯\u009E(X)çà"), LineTools.CellBreak);
                         }
                         else
                         {
@@ -412,11 +422,11 @@ namespace Ixlerio._x_x_x__x__x_x___x_xx_
                                 cells[k] = ConvertLine(cells[k], null, null, escapeSymbols, compatMode, blockMath);
                             }
 
-                            t = string.Join(LineTools.__x__x_x___xxxx__x___x_, cells);
+                            t = string.Join(LineTools.CellBreak, cells);
                         }
 
                         t = TrimCellBreaks(t);
-                        t = t.Replace(LineTools.__x__x_x___xxxx__x___x_ + LineTools.__x__x_x___xxxx__x___x_, LineTools.__x__x_x___xxxx__x___x_);
+                        t = t.Replace(LineTools.CellBreak + LineTools.CellBreak, LineTools.CellBreak);
 
                         stringBuilder.Append(t);
                         stringBuilder.Append(Decode("\u009C", ""));
@@ -431,13 +441,13 @@ namespace Ixlerio._x_x_x__x__x_x___x_xx_
         private static string TrimCellBreaks(string cell)
         {
             while (cell.StartsWith(Decode("0qh\u001F", "\u001Eêà\"\u0014È´Ä4\u0002\u001B#WÙæ\u000B"))
-                   || cell.StartsWith(LineTools.__x__x_x___xxxx__x___x_))
+                   || cell.StartsWith(LineTools.CellBreak))
             {
                 cell = cell.Substring(4);
             }
 
             while (cell.EndsWith(Decode("\u00ADúí\u0098", "®ùÙ\u000Fµ[dÔÙy"))
-                   || cell.EndsWith(LineTools.__x__x_x___xxxx__x___x_))
+                   || cell.EndsWith(LineTools.CellBreak))
             {
                 cell =
                     cell.Remove(cell.Length - 4);
@@ -588,7 +598,7 @@ namespace Ixlerio._x_x_x__x__x_x___x_xx_
         }
         private static string ReplaceIfMatch(string text)
         {
-            if (__xxx___xx_x___x_xxxx__x.____xxx_x_xxx__x__x__x(MatchCheckRegex, text))
+            if (__xxx___xx_x___x_xxxx__x.IsMatch(MatchCheckRegex, text))
             {
                 return MatchCheckRegex.Replace(text, Decode("®", ""));
             }
