@@ -75,7 +75,7 @@ namespace Ixlerio.Caching
         }
 
         private CacheContainer _container;
-        private Ixlerio.Sheets.IIxlerioWrapperView
+        private Ixlerio.IIxlerioWrapperView
             _view;
         private const float BaseFactor = 0.6f;
         private void Subscribe()
@@ -171,7 +171,7 @@ namespace Ixlerio.Caching
 
         public ExpiringCache(
             CacheContainer container,
-            Ixlerio.Sheets.IIxlerioWrapperView view
+            Ixlerio.IIxlerioWrapperView view
             )
         {
             _container = container;

@@ -2,7 +2,7 @@ namespace CalsaVia
 {
     public class OrbInlineRenderer
     {
-        private readonly Ixlerio.Layout.IIxlerioOrganizer _organizer;
+        private readonly Ixlerio.IIxlerioOrganizer _organizer;
         readonly private string _boldMarker = MarkdownSyntax.Bold.Open;
 
         readonly private string _italicMarker = MarkdownSyntax.Italic.Open;
@@ -20,7 +20,7 @@ namespace CalsaVia
         private LineDocument Document => _organizer.Document;
 
 
-        internal OrbInlineRenderer(Ixlerio.Layout.IIxlerioOrganizer organizer)
+        internal OrbInlineRenderer(Ixlerio.IIxlerioOrganizer organizer)
         {
             _organizer = organizer;
 

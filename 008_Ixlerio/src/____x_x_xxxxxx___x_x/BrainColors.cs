@@ -135,7 +135,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
         /// <summary>
         /// March 31, 2025 | Apply colors from parameters to nodes
         /// </summary>
-        public void ApplyToTable(Ixlerio.__x___x_xx_x_x_xxxx_xxx_.IIxlerioOrganizer organizer, ___xxxxxx_x__xxx_xxx__ context, int row)
+        public void ApplyToTable(Ixlerio.IIxlerioOrganizer organizer, ___xxxxxx_x__xxx_xxx__ context, int row)
         {
             ___xx_____xxx___xxx cell = new ___xx_____xxx___xxx(row, 0);
 

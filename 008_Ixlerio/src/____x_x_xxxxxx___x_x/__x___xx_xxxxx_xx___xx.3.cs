@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using IIxlerioOrganizer = Ixlerio.__x___x_xx_x_x_xxxx_xxx_.IIxlerioOrganizer;
+using IIxlerioOrganizer = Ixlerio.IIxlerioOrganizer;
 
 namespace Ixlerio.____x_x_xxxxxx___x_x;
 

@@ -5,7 +5,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x {
     public partial class __xxxxx_xxx_____x_x_x_xx {
         internal string _______xxxxx__x_x_xx_(__x____x_x__x__x_xxx_x__ selection, out __x____x_x__x__x_xxx_x__ newSelection, bool mergeBefore, bool mergeAfter, bool isBackspace) {
             if (__x_xx_x_x_xxxxx_xx_.__x____xxxxx__xxx_____x(selection._xx__xx____x_x__x__x___, selection.__xx__xx___x_x_xx__xx_x_)) {
-                return _x_x_xx_____xxxx__x_x__(selection, out newSelection, (Ixlerio.__x_x__x__x_____xx_____.IIxlerioOrganizer organizer) =>
+                return _x_x_xx_____xxxx__x_x__(selection, out newSelection, (Ixlerio.IIxlerioOrganizer organizer) =>
             {
                 mergeBefore = !organizer.___xxx__xx_xx_x__xx_xx._x_xx_x__x_xx__xx___(organizer._x_x_xx__x_x_x_xxxx____._xx__xx____x_x__x__x___._____xxxx__x___x___x_xxx - 1, false);
                 mergeAfter = !organizer.___xxx__xx_xx_x__xx_xx._x_xx_x__x_xx__xx___(organizer._x_x_xx__x_x_x_xxxx____.__xx__xx___x_x_xx__xx_x_._____xxxx__x___x___x_xxx + 1, false);

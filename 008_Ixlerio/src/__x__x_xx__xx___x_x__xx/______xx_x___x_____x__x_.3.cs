@@ -22,7 +22,7 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
                 for (int i = 0; i < elements.Length - 1; i++)
                 {
                     var s = _xx____x__x_x_x___x_x_x_._xxx_x_____xxx_____x_(elements[i], null);
-                    _____xx_xxxx__xxxx_xxx._x__xxx_x__xx_xxxxxx__x(s, false, (Ixlerio._xxxxxx_xxxxx_xx_xx.IIxlerioOrganizer organizer) =>
+                    _____xx_xxxx__xxxx_xxx._x__xxx_x__xx_xxxxxx__x(s, false, (Ixlerio.IIxlerioOrganizer organizer) =>
                     {
                         s = organizer._xx____x___x__x__xx__xx_.ToMarkdown(organizer._x_____xx____xxxx_xx_);
                     });
@@ -142,7 +142,7 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
         {
             if (____x_xxxx_xx_xx_x_x_xx._xx_xxx_x__xx_xxxxxxxxx(range.__xxx__x__xx_x___x___x_, range._x_xx__x__xxxxx_xx___x_x))
             {
-                return __x_x_xx_xx__x_____xxx_(range, out resultRange, (Ixlerio._xxxxxx_xxxxx_xx_xx.IIxlerioOrganizer organizer) =>
+                return __x_x_xx_xx__x_____xxx_(range, out resultRange, (Ixlerio.IIxlerioOrganizer organizer) =>
                 {
                     var markdownIxlerioText = organizer._xx____x___x__x__xx__xx_.PasteNodes(nodes, organizer._x_____xx____xxxx_xx_, out __x_______xx__x___xxx___ innerRange);
                     return new ______xx_x___x_____x__x_._x__x_x__xx_xx___x_xx_() { _x__x_xxxxx_____x__x___ = markdownIxlerioText, _xx_xxx__xxxx__x_xx_x_x_ = innerRange };

@@ -46,7 +46,7 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
 
             if (____x_xxxx_xx_xx_x_x_xx._xx_xxx_x__xx_xxxxxxxxx(context.__xxx__x__xx_x___x___x_, context._x_xx__x__xxxxx_xx___x_x))
             {
-                return __x_x_xx_xx__x_____xxx_(context, out resultContext, (Ixlerio._xxxxxx_xxxxx_xx_xx.IIxlerioOrganizer organizer) => new _x__x_x__xx_xx___x_xx_
+                return __x_x_xx_xx__x_____xxx_(context, out resultContext, (Ixlerio.IIxlerioOrganizer organizer) => new _x__x_x__xx_xx___x_xx_
                 {
                     _x__x_xxxxx_____x__x___ = organizer._xx____x___x__x__xx__xx_.___x_xxxxxx_xxx_xx_xxx__(
                         organizer._x_____xx____xxxx_xx_, out __x_______xx__x___xxx___ innerContext, direction),
@@ -73,7 +73,7 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
         {
             if (____x_xxxx_xx_xx_x_x_xx._xx_xxx_x__xx_xxxxxxxxx(context.__xxx__x__xx_x___x___x_, context._x_xx__x__xxxxx_xx___x_x))
             {
-                return __x_x_xx_xx__x_____xxx_(context, out resultContext, (Ixlerio._xxxxxx_xxxxx_xx_xx.IIxlerioOrganizer organizer) => new _x__x_x__xx_xx___x_xx_
+                return __x_x_xx_xx__x_____xxx_(context, out resultContext, (Ixlerio.IIxlerioOrganizer organizer) => new _x__x_x__xx_xx___x_xx_
                 {
                     _x__x_xxxxx_____x__x___ = organizer._xx____x___x__x__xx__xx_._______xx_x_xx__x____x__(
                         organizer._x_____xx____xxxx_xx_, out __x_______xx__x___xxx___ innerContext, outdent),

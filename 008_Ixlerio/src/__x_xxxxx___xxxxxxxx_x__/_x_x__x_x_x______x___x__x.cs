@@ -56,7 +56,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
 	public class ___x__xxx_xx_x__x_x_x__x
 	{
 		private _x_x___xxx_xx_xxx_xx____ source;
-		private Ixlerio._x_xxx__xxx___x_x.IIxlerioWrapperView wrapperView;
+		private Ixlerio.IIxlerioWrapperView wrapperView;
 		private const float TransitionFactor = .6f;
 
 		/// <summary>
@@ -148,7 +148,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
 
 		public ___x__xxx_xx_x__x_x_x__x(
 									_x_x___xxx_xx_xxx_xx____ source,
-									Ixlerio._x_xxx__xxx___x_x.IIxlerioWrapperView wrapperView)
+									Ixlerio.IIxlerioWrapperView wrapperView)
 		{
 			// The states are built before the tick subscription so that OnTick never indexes an
 			// empty list.

@@ -7,7 +7,7 @@ namespace Ixlerio._x__xxx_xxxxx___x__x
     /// <summary>
     /// Defines how fonts are loaded and aliased for the renderers.
     /// </summary>
-    public class _xxx_x_x____x_x___x_xx : WelreLio._xxxxxx__x___xxx_xxxx_.ISkiaTypefaceManager
+    public class _xxx_x_x____x_x___x_xx : WelreLio.SkiaCommon.ISkiaTypefaceManager
     {
         /// <summary>
         /// Default family to use when not specified as system default font.

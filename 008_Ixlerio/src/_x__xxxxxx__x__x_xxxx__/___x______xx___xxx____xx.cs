@@ -154,7 +154,7 @@ namespace Ixlerio._x__xxxxxx__x__x_xxxx__
         /// <summary>
         /// 从序号器刷新
         /// </summary>
-        public void ApplyToOrganizer(Ixlerio._x_xx_xxxxx_x_x_x____xxx.IIxlerioOrganizer organizer, __x_x____x__x___xx_x__ document, int index)
+        public void ApplyToOrganizer(Ixlerio.IIxlerioOrganizer organizer, __x_x____x__x___xx_x__ document, int index)
         {
             __x_xxxxx__x_xx__xxx position = new __x_xxxxx__x_xx__xxx(index, 0);
             ApplyTableColorAttribute(organizer._xxxxx_x__x__xxx__x___x_, document, position, TitleTextColor, Decode("AAGY$8>-1\u0002@\u0017\u0014îæâ", ""));

@@ -151,7 +151,7 @@ public class TableColors
     }
 
     public void Apply(
-        Ixlerio.____xxxxxx__x___x__x___.IIxlerioOrganizer organizer,
+        Ixlerio.IIxlerioOrganizer organizer,
         _xx_x_x___x____xxx_x_x_ target,
         int index)
     {

@@ -9,7 +9,7 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x {
         private string _xxx___xx_x______xx__xx(
             _xx_x_x___x____xxx_x_x_ selection,
             out _xx_x_x___x____xxx_x_x_ newSelection,
-            Func<Ixlerio.____xxxxxx__x___x__x___.IIxlerioOrganizer, __x_xx_xx_xxxxx__x___xx> edit,
+            Func<Ixlerio.IIxlerioOrganizer, __x_xx_xx_xxxxx__x___xx> edit,
             bool widenLines = false
         )
         {
@@ -23,7 +23,7 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x {
                 selection._x__x_x___xxx___x_x_x_x_.___xx______xx__xx_xx_xx_ - blockOffset;
             int endOffset =
                 selection.__x__x_x__xxxx__xx__xx_.___xx______xx__xx_xx_xx_ - blockOffset;
-            Ixlerio.____xxxxxx__x___x__x___.IIxlerioOrganizer innerOrganizer = _x_x_x_xx__xx_x_x_xxx_xx.__xxx___x_____xx_x_x__x_(
+            Ixlerio.IIxlerioOrganizer innerOrganizer = _x_x_x_xx__xx_x_x_xxx_xx.__xxx___x_____xx_x_x__x_(
                 blockText.Insert(endOffset, _x_____xx_x__x_x__x_.__x_x__x_x__x___x_x__xx_).Insert(
                     startOffset,
                     _x_____xx_x__x_x__x_._x_xxx___x__xxxxxx_xxx_x
@@ -216,7 +216,7 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x {
         }
 
         internal void ___xx_______x__xxx___x__(
-            Ixlerio.____xxxxxx__x___x__x___.IIxlerioOrganizer organizer,
+            Ixlerio.IIxlerioOrganizer organizer,
             string text,
             _xx_x_x___x____xxx_x_x_ selection,
             int? startLine = null,

@@ -6,12 +6,12 @@ namespace Ixlerio._x_xx__xxxx_x__x__x___
 {
 	public partial class _x_xxx_x__xx_x_x_x_xx_x_
 	{
-		internal _x_xxx_x__xx_x_x_x_xx_x_(Ixlerio._xx__xx___x___xx__x_xx_x.IIxlerioOrganizer organizer)
+		internal _x_xxx_x__xx_x_x_x_xx_x_(Ixlerio.IIxlerioOrganizer organizer)
 		{
 			___xxx_x_x_xxx_xxxxxxx__ = organizer;
 		}
 
-		private readonly Ixlerio._xx__xx___x___xx__x_xx_x.IIxlerioOrganizer ___xxx_x_x_xxx_xxxxxxx__;
+		private readonly Ixlerio.IIxlerioOrganizer ___xxx_x_x_xxx_xxxxxxx__;
 
 		private ____xx___xx_xx__xxxx_x__ __xxxxx_x_x_xxxx__xx_ => ___xxx_x_x_xxx_xxxxxxx__._xx_xxx__xx__x_x_______x;
 

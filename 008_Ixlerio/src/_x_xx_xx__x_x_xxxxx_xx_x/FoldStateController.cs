@@ -7,7 +7,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
     public class FoldStateController
     {
         private _xxxxx____x_x_x___xx_xx_ _document;
-        private Ixlerio.______xxxx_xx__xx_x____.IIxlerioWrapperView _view;
+        private Ixlerio.IIxlerioWrapperView _view;
         private const float AnimationFactor = 0.6f;
         /// <summary>
         /// The view calls OnTimerTick on each tick. It stays attached for the life of this
@@ -114,7 +114,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
         }
         private System.Collections.Generic.List<FoldStateController.LineState> _lineStates = new System.Collections.Generic.List<FoldStateController.LineState>();
         private System.Collections.Generic.HashSet<int> _pendingLines = new System.Collections.Generic.HashSet<int>();
-        public FoldStateController(_xxxxx____x_x_x___xx_xx_ document, Ixlerio.______xxxx_xx__xx_x____.IIxlerioWrapperView view)
+        public FoldStateController(_xxxxx____x_x_x___xx_xx_ document, Ixlerio.IIxlerioWrapperView view)
         {
             _document = document;
             _view = view;

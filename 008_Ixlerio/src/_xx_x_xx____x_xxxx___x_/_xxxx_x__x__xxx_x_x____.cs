@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace Ixlerio._xx_x_xx____x_xxxx___x_
 {
-    public class _xxxx_x__x__xxx_x_x____ : WelreLio._xx_xx__xxxx_x____xx_xx.ISkiaTypefaceManager
+    public class _xxxx_x__x__xxx_x_x____ : WelreLio.SkiaCommon.ISkiaTypefaceManager
     {
         private const int DefaultWeight = 400;
         public string ____x_x________x_xx_xx_x { get; private set; }

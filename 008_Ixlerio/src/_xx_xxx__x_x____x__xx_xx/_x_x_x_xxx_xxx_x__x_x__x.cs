@@ -14,7 +14,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 	public class _x_x_x_xxx_xxx_x__x_x__x
 	{
 		private _xxxxx_x_x_x_xxx_____xx_ _keyChain;
-		private Ixlerio.belretec.IIxlerioWrapperView _view;
+		private Ixlerio.IIxlerioWrapperView _view;
 		/// <summary>
 		/// GetDelaySteps compares the repeat count with this value times 2, 4, 8 … 256. That gives
 		/// thresholds of 1.2, 2.4, 4.8 and so on, so the delay step grows by one each time the

@@ -10,7 +10,7 @@ public partial class ____x__xx_xxxxxxx_xxxxx_
 	{
         if(__x_x_xx___x_xx_xxx_xxx_.__xxxxx_x_x__x_xxxxx___x(_x_xx___xx_xx______xxx__.__x_xxxxx_xxxxx___xx_xx, _x_xx___xx_xx______xxx__._x_x_x______xx____xxxx__))
         {
-            return ___xx___x__x__xx___xxxx_(_x_xx___xx_xx______xxx__, out _xx____xx____xx_x__x____, (Ixlerio._xxxx______x_xxxx_x_xxx.IIxlerioOrganizer ___xx_x_x__x_x__xx__xx_x) =>
+            return ___xx___x__x__xx___xxxx_(_x_xx___xx_xx______xxx__, out _xx____xx____xx_x__x____, (Ixlerio.IIxlerioOrganizer ___xx_x_x__x_x__xx__xx_x) =>
             {
                 ___x_xx_x__xxxxxxxx_____ = !___xx_x_x__x_x__xx__xx_x._xx__xxx_____x_x__xxx__x._x_x_x_xx__xxxxx__x___x_(___xx_x_x__x_x__xx__xx_x._xx____xxxxx__xx__x_x.__x_xxxxx_xxxxx___xx_xx.___x__x_x_xx____x_x_x_x_ - 1, false);
                 ____xxxxx___xx_xxxxx__x = !___xx_x_x__x_x__xx__xx_x._xx__xxx_____x_x__xxx__x._x_x_x_xx__xxxxx__x___x_(___xx_x_x__x_x__xx__xx_x._xx____xxxxx__xx__x_x._x_x_x______xx____xxxx__.___x__x_x_xx____x_x_x_x_ + 1, false);
@@ -170,7 +170,7 @@ public partial class ____x__xx_xxxxxxx_xxxxx_
             for(int i = 0; i < lines.Length - 1; i++)
             {
                 string __xx_x__xxx_____x_____x_ = ____xxxx_x_x___x__x__._xxxx___x__xxxxx_x_xx_(lines[i], null);
-                _____xx__x_x_x____x____._x___x__x___________xx_x(__xx_x__xxx_____x_____x_, false, (Ixlerio._xxxx______x_xxxx_x_xxx.IIxlerioOrganizer ___xx_x_x__x_x__xx__xx_x) =>
+                _____xx__x_x_x____x____._x___x__x___________xx_x(__xx_x__xxx_____x_____x_, false, (Ixlerio.IIxlerioOrganizer ___xx_x_x__x_x__xx__xx_x) =>
                 {
                     __xx_x__xxx_____x_____x_ = ___xx_x_x__x_x__xx__xx_x._xx______x__x__x____x_xx.__x_x_x_x_x__xx_____x_x(___xx_x_x__x_x__xx__xx_x._xx____xxxxx__xx__x_x);
 				});

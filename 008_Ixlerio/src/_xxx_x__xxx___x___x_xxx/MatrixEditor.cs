@@ -13,7 +13,7 @@ namespace Ixlerio._xxx_x__xxx___x___x_xxx
         // The matrix being edited
         private readonly Ixlerio.__xxxxx__x______x____xx.___xxx__x________x__xx_x _matrix;
         // The organizer that holds the document of the matrix
-        private readonly Ixlerio.__xxxxx__x______x____xx.IIxlerioOrganizer _organizer;
+        private readonly Ixlerio.IIxlerioOrganizer _organizer;
         // Cached width and height of the grid
         private int _columnCount;
         private int _rowCount;
@@ -74,13 +74,13 @@ namespace Ixlerio._xxx_x__xxx___x___x_xxx
             }
         }
 
-        internal static void Edit(Ixlerio.__xxxxx__x______x____xx.IIxlerioOrganizer organizer, Ixlerio.__xxxxx__x______x____xx._xx___xxx_____xx____xxx_ source, int lineIndex,
+        internal static void Edit(Ixlerio.IIxlerioOrganizer organizer, Ixlerio.__xxxxx__x______x____xx._xx___xxx_____xx____xxx_ source, int lineIndex,
             Action<MatrixEditor> edit)
         {
             Edit(organizer, source.____xx__xxxxx__x______xx(lineIndex), lineIndex, edit);
         }
 
-        internal static void Edit(Ixlerio.__xxxxx__x______x____xx.IIxlerioOrganizer organizer, Ixlerio.__xxxxx__x______x____xx.___xxx__x________x__xx_x matrix, int lineIndex,
+        internal static void Edit(Ixlerio.IIxlerioOrganizer organizer, Ixlerio.__xxxxx__x______x____xx.___xxx__x________x__xx_x matrix, int lineIndex,
             Action<MatrixEditor> edit)
         {
             organizer._xx_x_x__xxx_x___xxx_x__._______x______x_____xx__(organizer._x_x__xxxxxxx_x__xx__x__, Unscramble("JDZIYO)\n1-\t\u0008\0", "\"'Üói\u001C\u0090"), false);
@@ -93,7 +93,7 @@ namespace Ixlerio._xxx_x__xxx___x___x_xxx
         // Text of each cell
         private Dictionary<_x__x__xx___x___x_xxxx_x, string> _cells = new Dictionary<_x__x__xx___x___x_xxxx_x, string>();
 
-        internal MatrixEditor(int lineIndex, Ixlerio.__xxxxx__x______x____xx.IIxlerioOrganizer organizer, Ixlerio.__xxxxx__x______x____xx.___xxx__x________x__xx_x matrix, bool markSelection)
+        internal MatrixEditor(int lineIndex, Ixlerio.IIxlerioOrganizer organizer, Ixlerio.__xxxxx__x______x____xx.___xxx__x________x__xx_x matrix, bool markSelection)
         {
             _organizer = organizer;
             if (!TextBuffer.__x_____x__x_x_xxxx_x_xx(lineIndex))

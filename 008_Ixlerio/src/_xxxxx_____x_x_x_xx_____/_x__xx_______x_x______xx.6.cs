@@ -54,7 +54,7 @@ namespace Ixlerio._xxxxx_____x_x_x_xx_____ {
                 string text = _x_x__xxxx_x_xxxxx_xxx_x(start, true, out lineEnd, out lineText);
                 __x__xxxxx___x___xxx_xx_ organizerType = __x__xxxxx___x___xxx_xx_.Unknown;
                 _xxx_xx_xxxx_xxx_xxxx_x organizerFormat = _xxx_xx_xxxx_xxx_xxxx_x.Unknown;
-                __x_xx_x__x_xx____x___.__x__xxx__xx___x_____x_x(text, false, delegate (Ixlerio._x_xx_x____x_x_x_xx__xx.IIxlerioOrganizer organizer) {
+                __x_xx_x__x_xx____x___.__x__xxx__xx___x_____x_x(text, false, delegate (Ixlerio.IIxlerioOrganizer organizer) {
                     organizerType = organizer.__xxx_x_____xx__xx___x_.___x__xx_____x_____xx__(organizer.___xxxx_x_x___x___xx.___xxxxxx___x___xx__x_x_, organizer.___xxxx_x_x___x___xx.__x_x_xxx_x_xxx__x_x_, out organizerFormat, viaOrganizer);
                 });
                 format = organizerFormat;
