@@ -8,13 +8,10 @@ namespace Ixlerio.____x_xx____xxxxxx___x
     {
     }
     // Where a document change comes from, as the document's insert methods and change events carry it
-    // (user input, the other insert forms, a change raised for one branch); the members its callers name.
+    // (user input, the other insert forms, a change raised for one branch). The built caller
+    // (__________x____x__xx__x.6.cs) only names the type; the members come with the callers that name them.
     public enum __x______xxx_x___x__xxx_
     {
-        __x__x___xxxxxxx_x_x_xx_,
-        __x_xx_x_____xxx_x_xx,
-        _xxxxxx____x_x_x___xxxxx,
-        __x_____x___xx__xxx_x___
     }
     // A text position (line, column) as this folder's callers name it: None, Shift, ordering by line then
     // column, as Ixlerio._x_x_xx__x__x_xxxxx___.TextPosition.
