@@ -7,6 +7,7 @@ using System.Net;
 using System;
 using HtmlAgilityPack;
 using ReverseMarkdown;
+using Ixlerio.ExtendedClasses;
 
 namespace Ixlerio._x_xx_xxxx__xxx___xxx_
 {
@@ -80,9 +81,9 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
             {
                 if (node.Attributes[Unscramble("ãïëö÷ÆÎ", "«>^8a¥\u0099¥á¤")] != null)
                 {
-                    return ___xx__xxxxxx_xxx__x__x.___x____xxxxxx_x____x_;
+                    return GeniusMarkdownHtmlConverter.CheckedBoxMarkdown;
                 }
-                return ___xx__xxxxxx_xxx__x__x._x_xxxx_______x_x_xx_x_;
+                return GeniusMarkdownHtmlConverter.UncheckedBoxMarkdown;
             }
             return "";
         }
@@ -111,8 +112,8 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
         {
             string content = _converter.Convert(node.InnerHtml);
 
-            return Ixlerio.____x_xx____xxxxxx___x.__x_x_x___x__xxx_xx_x_x_._x_xxx___x_xxx__xxx_xx.___xx__x______xx___xx___ + content +
-                    Ixlerio.____x_xx____xxxxxx___x.__x_x_x___x__xxx_xx_x_x_._x_xxx___x_xxx__xxx_xx.__x____xx__x___x_x____x_;
+            return Ixlerio.Common.MarkdownTokens.Highlight.Start + content +
+                    Ixlerio.Common.MarkdownTokens.Highlight.End;
         }
     }
 
@@ -189,7 +190,7 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
 
             foreach (var c in text)
             {
-                if (!_x_xx__xxx_x__xxx___x__x.___xx___x_xxx__xx_x(c))
+                if (!WelreLio.Text.CharacterClasses.IsSeparator(c))
                 {
                     if (spaceEncountered)
                     {
@@ -197,7 +198,7 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
                         spaceEncountered = false;
                         spaceIsPendingAtEnd = false;
                     }
-                    if (_x_xx__xxx_x__xxx___x__x.___x_xx_xxx_x___xx__xxx(c))
+                    if (WelreLio.Text.CharacterClasses.IsWordCharacter(c))
                         spaceIsPendingAtEnd = true;
                 }
                 else
@@ -216,7 +217,7 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
             if (!spaceIsPendingAtEnd && node.NextSibling != null)
             {
                 string next = node.NextSibling.InnerText;
-                if (!string.IsNullOrEmpty(next) && _x_xx__xxx_x__xxx___x__x._x__xxxx_xxx__x___xxxx(next[0]))
+                if (!string.IsNullOrEmpty(next) && WelreLio.Text.CharacterClasses.IsWordStart(next[0]))
                     spaceIsPendingAtEnd = true;
             }
 
@@ -242,7 +243,7 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
         public string Convert(HtmlNode node)
         {
             string content;
-            if (___xx__xxxxxx_xxx__x__x._x_xxx_x__xxx__x___x__(node.InnerHtml))
+            if (GeniusMarkdownHtmlConverter.IsPlainText(node.InnerHtml))
             {
                 content = node.InnerHtml;
             }
@@ -280,19 +281,19 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
                         if (value.Contains(Unscramble("", "ÂÝüÌ\u009A\"÷£")))
                         {
                             string replacement = property == Unscramble("", "û\u0012õÛ\u009Eä") ? PrimaryReplacement : SecondaryReplacement;
-                            value = ___xx__xxxxxx_xxx__x__x._x_x___xx_x_xx___xx_(value, replacement);
+                            value = GeniusMarkdownHtmlConverter.ConvertColor(value, replacement);
                         }
                         if (property == "text-decoration")
                         {
                             if (value == Unscramble("", ""))
                             {
-                                prefix += ___xx__xxxxxx_xxx__x__x._xx_xxxx_x_x_xx__xxxxx__;
-                                suffix += ___xx__xxxxxx_xxx__x__x._xx_xxxx_x_x_xx__xxxxx__;
+                                prefix += GeniusMarkdownHtmlConverter.UnderlineMarkdown;
+                                suffix += GeniusMarkdownHtmlConverter.UnderlineMarkdown;
                             }
                             else if (value == Unscramble("dfxx\t_ZK/2)=", ""))
                             {
-                                prefix += ___xx__xxxxxx_xxx__x__x._x__xxxxx_x_x__xxxxx__;
-                                suffix += ___xx__xxxxxx_xxx__x__x._x__xxxxx_x_x__xxxxx__;
+                                prefix += GeniusMarkdownHtmlConverter.StrikethroughMarkdown;
+                                suffix += GeniusMarkdownHtmlConverter.StrikethroughMarkdown;
                             }
                         }
                         else if (!_restrictStyles || (!(property == Unscramble("Y.$ $", "ªög1\u0087ø¶!lJ|")) && !(property == Unscramble("", "ö\u00134Vûfv"))))
@@ -350,7 +351,7 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
         public string Convert(HtmlNode node)
         {
             string content;
-            if (___xx__xxxxxx_xxx__x__x._x_xxx_x__xxx__x___x__(node.InnerHtml))
+            if (GeniusMarkdownHtmlConverter.IsPlainText(node.InnerHtml))
             {
                 content = node.InnerHtml;
             }
@@ -386,7 +387,7 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
                     if (value.Contains(Unscramble("ÕÉ×\u0094", "´gGD\u000B|H")))
                     {
                         string replacement = property == Unscramble("", "Ü\u0002ålÑû\u0008'Þè") ? PrimaryReplacement : SecondaryReplacement;
-                        value = ___xx__xxxxxx_xxx__x__x._x_x___xx_x_xx___xx_(value, replacement);
+                        value = GeniusMarkdownHtmlConverter.ConvertColor(value, replacement);
                     }
                     if (property == "text-decoration")
                     {
