@@ -99,3 +99,20 @@ namespace WelreLio.Desktop
         public string GetString(string key, int index, bool useFallback) => Localization.GetText(key, index, useFallback);
     }
 }
+
+// DesktopApp.BrainsList: the list of brains that the desktop shows and that View.RefreshBrainsList reloads
+// (Commands/RefreshBrainsListCommand.cs), declared nowhere (no copy of DesktopApp holds it). The brain list hands itself
+// in while it is shown; none is while no brain list is open.
+namespace WelreLio.Desktop
+{
+    public partial class DesktopApp
+    {
+        public static IBrainsList BrainsList { get; set; }
+    }
+
+    public interface IBrainsList
+    {
+        /// <summary>Reads the list of brains again (the flag as View.RefreshBrainsList passes it: false).</summary>
+        void Reload(bool force);
+    }
+}

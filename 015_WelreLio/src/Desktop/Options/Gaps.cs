@@ -102,3 +102,35 @@ namespace WelreLio.Desktop.Options
         private static string Decode(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
     }
 }
+
+// AppCommand.ActiveWindow / HasActiveWindow: the window in front as the option shortcuts use it (Options.CommandSearch,
+// Options/CommandSearchShortcut.cs: hides the navigator's search, closes the popups and puts the command prefix into the
+// window's search box); declared nowhere. The brain window in front hands itself in; none is while no window is open.
+namespace WelreLio.Desktop.Commands
+{
+    public abstract partial class AppCommand
+    {
+        public static ICommandWindow ActiveWindow { get; set; }
+
+        public static bool HasActiveWindow => ActiveWindow != null;
+    }
+
+    public interface ICommandWindow
+    {
+        ICommandNavigator Navigator { get; }
+
+        ICommandSearchBox SearchBox { get; }
+    }
+
+    public interface ICommandNavigator
+    {
+        void SetSearchVisible(bool visible);
+    }
+
+    public interface ICommandSearchBox
+    {
+        string SearchText { get; set; }
+
+        void SetFocus();
+    }
+}

@@ -1,0 +1,9 @@
+// Gap: DesktopCommand, the command base that this folder's brain-list and view commands name
+// ([Command("View.RefreshBrainsList")] class RefreshBrainsListCommand : DesktopCommand ...), declared nowhere. It is the
+// desktop's command base AppCommand under the name these files give it.
+namespace WelreLio.Desktop.Commands
+{
+    public abstract class DesktopCommand : AppCommand
+    {
+    }
+}
