@@ -10,7 +10,7 @@ namespace WelreLio.Desktop.Actions
     {
         private string _id;
 
-        /// <summary>The id the class is marked with ([ActionId], [Action], [ActionExport] or [ActionType]).</summary>
+        /// <summary>The id the class is marked with ([ActionId], [Action], [ActionExport], [ActionType] or [WelreLioActionAttribute]).</summary>
         public string Id => _id ??= GetId(GetType());
 
         public virtual string Title => Id;
@@ -104,6 +104,7 @@ namespace WelreLio.Desktop.Actions
                     case ActionAttribute action: return action.Id;
                     case ActionExportAttribute export: return export.Id;
                     case ActionTypeAttribute actionType: return actionType.Id;
+                    case WelreLioActionAttribute welreLioAction: return welreLioAction.Id;
                 }
             }
             return null;

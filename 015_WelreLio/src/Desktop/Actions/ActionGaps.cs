@@ -185,3 +185,31 @@ namespace WelreLio.ViewModels.Menu
     {
     }
 }
+
+// Gap: [WelreLioActionAttribute("Attachment.OpenAttachmentToolbar")] marks the attachment actions of WelreLio.Desktop.Actions
+// (Attachment.ToolbarActions, Attachment.MoveActions, Attachment.MoveAttachments), and ToolbarAction is the base of the action
+// that opens a toolbar (IsEnabled, ShouldDisplayToolbarInFloatingWindow / InPersistentWindow); declared nowhere.
+namespace WelreLio.Desktop.Actions
+{
+    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
+    public sealed class WelreLioActionAttribute : Attribute
+    {
+        public WelreLioActionAttribute(string id)
+        {
+            Id = id;
+        }
+
+        public string Id { get; }
+    }
+
+    /// <summary>An action that opens a toolbar; the toolbar is shown in the floating and the persistent window unless the
+    /// action says otherwise.</summary>
+    public abstract class ToolbarAction : ActionBase
+    {
+        public virtual bool IsEnabled(Context context) => true;
+
+        public virtual bool ShouldDisplayToolbarInFloatingWindow => true;
+
+        public virtual bool ShouldDisplayToolbarInPersistentWindow => true;
+    }
+}
