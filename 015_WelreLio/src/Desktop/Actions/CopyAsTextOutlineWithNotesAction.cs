@@ -2,7 +2,7 @@ using WelreLio.ViewModels.Menu;
 
 namespace WelreLio.Desktop.Actions {
 	[ActionInfo("Edit.CopyAsTextOutlineWithNotes")]
-	public class CopyAsTextOutlineWithNotesAction : CopyAsTextOutlineAction {
+	public class CopyAsTextOutlineWithNotesAction : CopyAsTextAction {
 		protected override void Execute(BrainMenuHierarchyItem item) {
 			base.Execute(true);
 		}
