@@ -36,7 +36,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
         private _xxxx_x_x_x_xxxxx__xx_x _arrowButton = CreateIconButton(DecodeString("]xr\\WMZTo\u000C*%6\u0010\u0004\u0002WÉêïòùÐ\u0084óÍË²¢º¨Ì\u0085\u0099\u0099\u0095C|azN\u0007@YY", ""), DecodeString("", "p\u0091H?f\u0006"));
         private _xxxx_x_x_x_xxxxx__xx_x _infoButton = CreateIconButton(DecodeString("", ""), DecodeString("", ">µ^L\u0007å"));
-        private double _rowSpacing = WelreLio.WelreLio.Common.PlatformInfo.IsGtk ? 6 : 3;
+        private double _rowSpacing = WelreLio.Common.PlatformInfo.IsGtk ? 6 : 3;
         private string _noTypeText = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("i]Z.&7y\n\r\u0003\u0006\u001DéüßäòÔÎÀÍ©¢½û\u0088\u009A\u009A\u0094", "÷â\u0008JµLöd"), 0, false);
         private string _lastSetLabel = "";
         private _xxxx_x_x_x_xxxxx__xx_x _editTypeButton = CreateIconButton(DecodeString("ÛþøæÙÓÐ®é\u008A°¯\u0088\u009E\u009E\u0088.Nct{FY\u001FzJ29;5\u0011G5\u0013\u0017ñ¢ãôÆ", "ÂÀ¾M¥ØfKb\u0096µ"), DecodeString("", "C¯?îB.\u000BL\u0005æ\u009B¥ÊØ\u0084"));
@@ -44,8 +44,8 @@ namespace WelreLio.___xxxxx___x____x_______
         private List<Widget> _containers = new List<Widget>();
 
         private static readonly WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Logger = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(DecodeString("ÝøòÜ×ÍÚÔï\u008Cª¥¶\u0090\u0084\u0082×Maa}MVDB\\23'0/'\u0003\u0010\u0014\u0010á", "Ê\u0085û=<\u009B^"));
-        private static readonly double ButtonMarginLeft = WelreLio.WelreLio.Common.PlatformInfo.IsGtk ? 0 : 10;
-        private static readonly double ButtonWidth = WelreLio.WelreLio.Common.PlatformInfo.IsGtk ? 150 : 135;
+        private static readonly double ButtonMarginLeft = WelreLio.Common.PlatformInfo.IsGtk ? 0 : 10;
+        private static readonly double ButtonWidth = WelreLio.Common.PlatformInfo.IsGtk ? 150 : 135;
 
         public AddSubThoughtDlg(Widget owner, WelreLio.__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_ brain, Action onClosed, WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x._xx_xxx_xx_xxxxxxxxxx_xx link = null, bool isTypeEditor = false, AddSubThoughtDlg parentDialog = null) : base(owner)
         {
@@ -168,7 +168,7 @@ namespace WelreLio.___xxxxx___x____x_______
             HBox styleRow = new HBox();
             styleRow.MarginLeft = margin;
             styleRow.Spacing = _rowSpacing;
-            if (WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText)
+            if (WelreLio.Common.PlatformInfo.SupportsAccessibleText)
             {
                 styleRow.MarginTop = 5d;
             }
@@ -191,7 +191,7 @@ namespace WelreLio.___xxxxx___x____x_______
             HBox typeRow = new HBox();
             typeRow.MarginLeft = margin;
             typeRow.Spacing = 0d;
-            if (WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText)
+            if (WelreLio.Common.PlatformInfo.SupportsAccessibleText)
             {
                 typeRow.MarginTop = 10d;
             }
@@ -200,7 +200,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
             _optionsButton = CreateIconButton(DecodeString("", "Â²y×0\u0086"), DecodeString("(\u001A\u001Bíçè¸ÉÌÄÇÞ¨³\u009E§³\u0093\u008F\u0083\u008Cib};]@^XWQ5", "\u0088Kíª«á¼â²ª"));
             _optionsButton.___x__x___xx_xxxxxx___x = true;
-            if (WelreLio.WelreLio.Common.PlatformInfo.IsGtk)
+            if (WelreLio.Common.PlatformInfo.IsGtk)
             {
                 _optionsButton.MarginTop = 4d;
                 _optionsButton.MarginBottom = 7d;
@@ -279,7 +279,7 @@ namespace WelreLio.___xxxxx___x____x_______
                 {
                     menu = ___x_xx_xxx_x_x____x_x_x._xx____x__x__xx___x__x_x(_optionsButton);
                 }
-                if (WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText)
+                if (WelreLio.Common.PlatformInfo.SupportsAccessibleText)
                 {
                     _optionsButton._______x_x_xx_x_xxxx_x = true;
                     _menuOpen = true;
@@ -479,7 +479,7 @@ namespace WelreLio.___xxxxx___x____x_______
             if (_labelEntry.Sensitive)
             {
                 _labelEntry.SetFocus();
-                if (WelreLio.WelreLio.Common.PlatformInfo.IsGtk)
+                if (WelreLio.Common.PlatformInfo.IsGtk)
                 {
                     ___xxxxx_xxxxxx_x_xxx___.____x_xxxx__xx__x_xxxx_x(0, new Func<bool>(() =>
                     {

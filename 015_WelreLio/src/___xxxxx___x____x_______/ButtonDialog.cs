@@ -22,8 +22,8 @@ namespace WelreLio.___xxxxx___x____x_______
         public void SetAcceptButton(string text, Action onAccept)
         {
             __xxxx___x__xxx_x___xx = new __x__x__x___x______xxxx_(text);
-            if (WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText || 
-                WelreLio.WelreLio.Common.PlatformInfo.IsGtk &&
+            if (WelreLio.Common.PlatformInfo.SupportsAccessibleText || 
+                WelreLio.Common.PlatformInfo.IsGtk &&
                 (Environment.OSVersion.Version.Major >= 14))
             {
                 __xxxx___x__xxx_x___xx.IsDefault = true;

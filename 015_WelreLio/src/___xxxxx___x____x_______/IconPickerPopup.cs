@@ -136,8 +136,8 @@ public class IconPickerPopup : __xx__x__x_x__xx_____xxx
     private void BuildLayout()
     {
         // Set window size
-        Height = ((WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText ? 424 : 432) + 20);
-        Width = ((WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText ? 590 : 570) + 20);
+        Height = ((WelreLio.Common.PlatformInfo.SupportsAccessibleText ? 424 : 432) + 20);
+        Width = ((WelreLio.Common.PlatformInfo.SupportsAccessibleText ? 590 : 570) + 20);
 
         cellSize = iconSize + iconPadding * 2;
         Canvas mainCanvas = new Canvas();

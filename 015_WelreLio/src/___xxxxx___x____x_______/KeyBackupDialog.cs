@@ -47,7 +47,7 @@ namespace WelreLio.___xxxxx___x____x_______
             // outer container
             var outerBox = new Xwt.VBox
             {
-                Spacing = WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText ? 5 : 0
+                Spacing = WelreLio.Common.PlatformInfo.SupportsAccessibleText ? 5 : 0
             };
 
             // Prompt text
@@ -108,7 +108,7 @@ namespace WelreLio.___xxxxx___x____x_______
             // the button to copy it
             this.copyButton = new __x__x__x___x______xxxx_(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("\u0007;\"8,K/\u001C\nø", "ð5MÎÒM¨\u0083\u0091Å"), 0, false))
             {
-                MarginTop = WelreLio.WelreLio.Common.PlatformInfo.IsGtk ? 4 : 0
+                MarginTop = WelreLio.Common.PlatformInfo.IsGtk ? 4 : 0
             };
             this.copyButton.Clicked += (object sender, System.EventArgs e) =>
             {

@@ -57,7 +57,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
             _buttonsBox = new HBox();
             var addButton = new __x__x__x___x______xxxx_(_addButtonText);
-            if(WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText)
+            if(WelreLio.Common.PlatformInfo.SupportsAccessibleText)
             {
                 _owner._xx______x_x___x_x____x_(addButton);
             }
@@ -66,7 +66,7 @@ namespace WelreLio.___xxxxx___x____x_______
             };
             _buttonsBox.PackStart(addButton);
             var resetButton = new __x__x__x___x______xxxx_(_resetButtonText);
-            if(WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText)
+            if(WelreLio.Common.PlatformInfo.SupportsAccessibleText)
             {
                 _owner._xx______x_x___x_x____x_(resetButton);
             }

@@ -152,7 +152,7 @@ namespace WelreLio.___xxxxx___x____x_______
         }
         private bool ___x_xx_xx__x_x_xx___(WelreLio._x_xx__xx_____xxx___x__x._xxxx_x_x_x___xxxx_xxx_x brain)
         {
-            if (!WelreLio.WelreLio.Common.PlatformInfo.IsGtk || !_xx__xx__x_x_xxx_xx_x_x_._x_x_xx__x_xxxxxxx___xx._xxx_x_xxx___xx__x_xx__)
+            if (!WelreLio.Common.PlatformInfo.IsGtk || !_xx__xx__x_x_xxx_xx_x_x_._x_x_xx__x_xxxxxxx___xx._xxx_x_xxx___xx__x_xx__)
             {
                 return false;
             }

@@ -262,7 +262,7 @@ namespace WelreLio.___xxxxx___x____x_______
         {
             get
             {
-                return WelreLio.WelreLio.Common.PlatformInfo.IsGtk;
+                return WelreLio.Common.PlatformInfo.IsGtk;
             }
         }
         
@@ -455,7 +455,7 @@ namespace WelreLio.___xxxxx___x____x_______
             __x____x____xx__x_xxx__.__xxx__x_x__xx____xxx__x = new System.Func<string, string>(__xx_xxxx__xxx_x_xx_____);
             _x_x__x_xxx_xxx_x_xxx___ = new __xxxx______x_xxx_xx_(this, initialEditMode);
             _x_x__x_xxx_xxx_x_xxx___._x_x_xx_x__xxx_xxxxx___ = true;
-            _xx_x______x__x___xxx___ = new WelreLio.__xxx_x__xxx_x____x_x___.____x_xx_x_x_xxx___x_xx._x_xx__x__x_x_x_x__xxx_x((WelreLio.__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_)model, _xx__xx__x_x_xxx_xx_x_x_._____xx__xxxx___x___xx_.__x_x__x__x______xx_x_x<Ixlerio._x__x____x__x___xx_xx__x>(), WelreLio.WelreLio.Common.PlatformInfo.IsGtk);
+            _xx_x______x__x___xxx___ = new WelreLio.__xxx_x__xxx_x____x_x___.____x_xx_x_x_xxx___x_xx._x_xx__x__x_x_x_x__xxx_x((WelreLio.__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_)model, _xx__xx__x_x_xxx_xx_x_x_._____xx__xxxx___x___xx_.__x_x__x__x______xx_x_x<Ixlerio._x__x____x__x___xx_xx__x>(), WelreLio.Common.PlatformInfo.IsGtk);
             __x____x____xx__x_xxx__.___x_xxxx_xxx_xx_xxx__x = (Ixlerio._x_x___x__xxxx__x_xx___)_xx_x______x__x___xxx___;
             // The toolbar is packed first and does not expand, and the editor widget takes the
             // remaining height.
@@ -549,7 +549,7 @@ namespace WelreLio.___xxxxx___x____x_______
         {
             WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x._x__x_x____xx____xx_xx_._x____x__xx_xx_x_xx_x package;
             string[] result;
-            if (WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText) {
+            if (WelreLio.Common.PlatformInfo.SupportsAccessibleText) {
                 data = ReadSerializedByteArray(data);
                 if (data == null) {
                     return null;

@@ -473,7 +473,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
         public static Menu _x_x__xx_xxx____x_x_xx(__xxxx_xxxx___x__xxx_xx_ owner)
         {
-            if (owner != null && owner._____xx__x__xx_xx__xxx_ && WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText)
+            if (owner != null && owner._____xx__x__xx_xx__xxx_ && WelreLio.Common.PlatformInfo.SupportsAccessibleText)
             {
                 owner.MainMenu = null;
                 return null;

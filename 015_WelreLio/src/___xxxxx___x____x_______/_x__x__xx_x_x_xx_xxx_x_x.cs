@@ -179,7 +179,7 @@ namespace WelreLio.___xxxxx___x____x_______
 					}
 					owner._xxx_x_xxx_x_xxx_xxx__x._x_x_____xx__x__x__x___.__xxxx___x__xxx_x_xx_x = new Guid?(((_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.______x__xx_x_x__xxx__x_)clickedEvent).Id);
 					Menu menu = ___x_xx_xxx_x_x____x_x_x._x__xxxx___xx_x___xxx__((Widget)sender, args.X, args.Y);
-					if (WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText)
+					if (WelreLio.Common.PlatformInfo.SupportsAccessibleText)
 					{
 						menu.Closed += delegate(object menuSender, EventArgs menuArgs)
 						{

@@ -57,7 +57,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
 					___x___x__xxxxxx_x____x_ = _xx__x__xxxxx_x_xxx_ (___xxxxxx__xx_xx_xxx___x.___xx_____x__xxx___xxx_, _x_x_xxx_xxx__xx__xxxx_ ("-\u000CãÿÝõÖÌÂÑß¦©", "ªÞr|YG"), _x_x_xxx_xxx__xx__xxxx_ ("³\u0098\u0093vlwou@^SQ2\u0018:.\r\r", ""), 0) ;
 					___x___x__xxxxxx_x____x_.MarginBottom = 5 ;
-					__x_x_xx___xx_xx_xx_x__x (box2, ___x___x__xxxxxx_x____x_, WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText) ;
+					__x_x_xx___xx_xx_xx_x__x (box2, ___x___x__xxxxxx_x____x_, WelreLio.Common.PlatformInfo.SupportsAccessibleText) ;
 					
 					__x_xxxxx__x____xxxx__x = _xx__x__xxxxx_x_xxx_ (___xxxxxx__xx_xx_xxx___x.______x__xx_x__x______x, _x_x_xxx_xxx__xx__xxxx_ ("\u0085¥°º\u0094", ""), _x_x_xxx_xxx__xx__xxxx_ ("?\u0017áéÑèÀÁÁøÜ©®\u009B·´\u0086\u008C", ">Ö\u0092Ï-"), 0) ;
 					__x_x_xx___xx_xx_xx_x__x (box2, __x_xxxxx__x____xxxx__x, true) ;
@@ -158,7 +158,7 @@ namespace WelreLio.___xxxxx___x____x_______
 					__x_x_xx___xx_xx_xx_x__x (box2, _xxx__x__x__xxxx_x___xx, true) ;
 
 					_xxx_x___x_x_xx____x_x_x = _xx__x__xxxxx_x_xxx_ (___xxxxxx__xx_xx_xxx___x.___xx_____x__xxx___xxx_, _x_x_xxx_xxx__xx__xxxx_ ("Va\u007FbyMX@", ""), _x_x_xxx_xxx__xx__xxxx_ ("", "üM(×îôS\u000C~û#a"), 0) ;
-					__x_x_xx___xx_xx_xx_x__x (box2, _xxx_x___x_x_xx____x_x_x, WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText) ;
+					__x_x_xx___xx_xx_xx_x__x (box2, _xxx_x___x_x_xx____x_x_x, WelreLio.Common.PlatformInfo.SupportsAccessibleText) ;
 				}
 			
 				_x_x_x_xx__xxxxx_x__x__ (vbox, _x_x_xxx_xxx__xx__xxxx_ ("", "Y7åmu\u007F"), false) ;
@@ -261,7 +261,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				__x_x_xx___xx_xx_xx_x__x (vbox, _x_xxxx_____x__xxxxx___x, true) ;
 
 				___x_x__x_x____x___xxxx_ = _xx__x__xxxxx_x_xxx_ (___xxxxxx__xx_xx_xxx___x.______x__xx_x__x______x, _x_x_xxx_xxx__xx__xxxx_ ("", "h5;¿O¤\u0088¼6Â"), _x_x_xxx_xxx__xx__xxxx_ ("gDRRZ!)7\u001B\u0015\u001C\u000E\u0015\u0015éîüíðÕËÃÕ¦½", "©Ë_M\u000B"), 0) ;
-				__x_x_xx___xx_xx_xx_x__x (vbox, ___x_x__x_x____x___xxxx_, WelreLio.WelreLio.Common.PlatformInfo.IsGtk) ;
+				__x_x_xx___xx_xx_xx_x__x (vbox, ___x_x__x_x____x___xxxx_, WelreLio.Common.PlatformInfo.IsGtk) ;
 
 				_____xxx__xxx_x_x__x_xx_ = _xx__x__xxxxx_x_xxx_ (___xxxxxx__xx_xx_xxx___x.______x__xx_x__x______x, _x_x_xxx_xxx__xx__xxxx_ ("", "\u0093<=Ó"), _x_x_xxx_xxx__xx__xxxx_ ("{@\\6.+\"\u0013\r+\u0005\u000C\u001Eåå", "QY\u009Fà\u001A~F\u00ADá"), 0) ;
 				__x_x_xx___xx_xx_xx_x__x (vbox, _____xxx__xxx_x_x__x_xx_, true) ;
@@ -286,7 +286,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				_x_x_x__xx___x__xxxx = _xx__x__xxxxx_x_xxx_ (___xxxxxx__xx_xx_xxx___x.______x__xx_x__x______x, _x_x_xxx_xxx__xx__xxxx_ ("¡\u0081\u0094ay", ">Ñ¬2ËU+ûi¨+ô"), _x_x_xxx_xxx__xx__xxxx_ ("ÜùçÏÀÝÁ§\u0099¼²¦¤\u0082\u0097¹mgdrpQc]~.=-:8'\u0007\u001B\u001Aë", "Gb\u0014Ó\u0098%xÆU"), 0) ;
 				__x_x_xx___xx_xx_xx_x__x (box, _x_x_x__xx___x__xxxx, true) ;
 
-				if (WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText) {
+				if (WelreLio.Common.PlatformInfo.SupportsAccessibleText) {
 					var hbox3 = new Xwt.HBox () ;
 					___x_x_x_xxxxx_x__x_x_x = _xx__x__xxxxx_x_xxx_ (___xxxxxx__xx_xx_xxx___x.______x__xx_x__x______x, _x_x_xxx_xxx__xx__xxxx_ ("¼\u008Ejlb", ""), _x_x_xxx_xxx__xx__xxxx_ ("", ".0\u008Cw\u0001¶ÇQ5m"), 0) ;
 					hbox3.PackStart (___x_x_x_xxxxx_x__x_x_x) ;
@@ -378,7 +378,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				__x__xxx____x_x________x.MarginRight = 40 ;
 				__x__xxx____x_x________x.MarginTop = 2 ;
 				__x__xxx____x_x________x.MarginBottom = 2 ;
-				if (WelreLio.WelreLio.Common.PlatformInfo.IsGtk) {
+				if (WelreLio.Common.PlatformInfo.IsGtk) {
 					__x__xxx____x_x________x.MarginTop = 5 ;
 					__x__xxx____x_x________x.MarginBottom = 7 ;
 				}
@@ -565,7 +565,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				}
 				__xx__x___x____xxx_xx (vbox, _xx_xxx_x___xx_x_xx_x__x, ___xxxxxx__xx_xx_xxx___x.___x_xxx_xx_x_x_______x, _x_x_xxx_xxx__xx__xxxx_ ("ðÜ×Ûµ\u00AD¼", ""), _x_x_xxx_xxx__xx__xxxx_ ("ÖúõùëÃîÜÚ¬§µ»", "6ß\u0002k_ÉX&ßö\u000B:"), _xxxxxx__xxx_x_xx_x_x_x_, 20) ;
 				
-				if (WelreLio.WelreLio.Common.PlatformInfo.IsGtk) {
+				if (WelreLio.Common.PlatformInfo.IsGtk) {
 					_x_x_x_xx__xxxxx_x__x__ (vbox, _x_x_xxx_xxx__xx__xxxx_ ("ÏûøÌÈÉ\u009Bì±¯·½\u00AD\u0083\u0083\u0097\u009Ep$A}m@BFV#'32", ""), false) ;
 
 					__x__x____xx_xxx___x_ = _xx__x__xxxxx_x_xxx_ (___xxxxxx__xx_xx_xxx___x.___x_xxx_xx_x_x_______x, _x_x_xxx_xxx__xx__xxxx_ ("5\t\u0001\u001Cîúâ÷óÇÎ", "Ü¯bvóc"), _x_x_xxx_xxx__xx__xxxx_ ("", "»ÀÈ\u009BÎ\u008F'¿c@"), 0) ;
@@ -587,7 +587,7 @@ namespace WelreLio.___xxxxx___x____x_______
 					__xx_x___xxxx___x_xxxx.Items.Add (name == WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.___xx_xx__x__xxx_x____x ? WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "'¢\u009CÆ\u009F") + WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.___xx_xx__x__xxx_x____x, 0, false) : new System.Globalization.CultureInfo (name).EnglishName) ;
 				}
 				__xx__x___x____xxx_xx (vbox, __xx_x___xxxx___x_xxxx, ___xxxxxx__xx_xx_xxx___x.___x_xxx_xx_x_x_______x, _x_x_xxx_xxx__xx__xxxx_ ("", "Sh\u0084ù\u001E l"), _x_x_xxx_xxx__xx__xxxx_ ("?\u0003\u001FíäìþøÇÀþØ®\u00A0»´»\u0086", "Ï¡Æ4bGÌØ"), _xxxxxx__xxx_x_xx_x_x_x_, 20) ;
-				if (WelreLio.WelreLio.Common.PlatformInfo.IsGtk) {
+				if (WelreLio.Common.PlatformInfo.IsGtk) {
 					__xx_x___xxxx___x_xxxx.Sensitive = false ;
 					___x_x___x_x__xx___xxxxx (vbox, _x_x_xxx_xxx__xx__xxxx_ ("&\0\u0011\u001B\u0011â¢ÃèÄÎÊÄØª¨·ªÎª\u008F\u0096¯tn~uCOKVW\u00062!4>\u000F\u0003\u0011\u001F", "^7½\u000Fe+j8l")) ;
 				}
@@ -599,7 +599,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				hbox.MarginLeft = 20 ;
 				_x_xxxxx_xxxx__xx_x____x = new __x__x_x___x_xx_xxxx___x () ;
 				_x_xxxxx_xxxx__xx_x____x.WidthRequest = 400 ;
-				if (WelreLio.WelreLio.Common.PlatformInfo.IsGtk) {
+				if (WelreLio.Common.PlatformInfo.IsGtk) {
 					_x_xxxxx_xxxx__xx_x____x.MarginTop = 5 ;
 					_x_xxxxx_xxxx__xx_x____x.MarginBottom = 7 ;
 				}
@@ -614,13 +614,13 @@ namespace WelreLio.___xxxxx___x____x_______
 				___x_xxxx_xxx__x__xx_xxx = _xx__x__xxxxx_x_xxx_ (___xxxxxx__xx_xx_xxx___x.___x_xxx_xx_x_x_______x, _x_x_xxx_xxx__xx__xxxx_ ("ØæöÒÆÉÐ", "9©u3Ú-7"), _x_x_xxx_xxx__xx__xxxx_ ("Ufb|wKKwS3-,\"2\u0016\u0012", "/®¦}Ê\u0004"), 0) ;
 				hbox2.PackStart (___x_xxxx_xxx__x__xx_xxx) ;
 				vbox.PackStart (hbox2) ;
-				hbox2.MarginBottom = WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText ? 5 : 0 ;
+				hbox2.MarginBottom = WelreLio.Common.PlatformInfo.SupportsAccessibleText ? 5 : 0 ;
 
 				var hbox3 = new Xwt.HBox () ;
 				hbox3.MarginLeft = 20 ;
 				_x_x_x_x__xxxxxxxx_xx__ = new __x__x_x___x_xx_xxxx___x () ;
 				_x_x_x_x__xxxxxxxx_xx__.WidthRequest = 400 ;
-				if (WelreLio.WelreLio.Common.PlatformInfo.IsGtk) {
+				if (WelreLio.Common.PlatformInfo.IsGtk) {
 					_x_x_x_x__xxxxxxxx_xx__.MarginTop = 5 ;
 					_x_x_x_x__xxxxxxxx_xx__.MarginBottom = 7 ;
 				}
@@ -637,7 +637,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				__x__xx________x_x____x = _xx__x__xxxxx_x_xxx_ (___xxxxxx__xx_xx_xxx___x.___x_xxx_xx_x_x_______x, _x_x_xxx_xxx__xx__xxxx_ ("[`vX^}PH7#??,", "\u009Aj¼I\u001D"), _x_x_xxx_xxx__xx__xxxx_ ("", "\u008B'Ò57¶\u0091"), 0) ;
 				hbox4.PackStart (__x__xx________x_x____x) ;
 				vbox.PackStart (hbox4) ;
-				hbox4.MarginBottom = WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText ? 5 : 0 ;
+				hbox4.MarginBottom = WelreLio.Common.PlatformInfo.SupportsAccessibleText ? 5 : 0 ;
 
 				var hbox5 = new Xwt.HBox () ;
 				hbox5.MarginLeft = 40 ;
@@ -656,7 +656,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				____xxx_x__x_xx____xxxx_ = _xx__x__xxxxx_x_xxx_ (___xxxxxx__xx_xx_xxx___x.___x_xxx_xx_x_x_______x, _x_x_xxx_xxx__xx__xxxx_ ("¢\u008BnpvExP_[W'4", "-AT09\u0094d"), _x_x_xxx_xxx__xx__xxxx_ ("ÈíÉÕÍé§¸¥¾¬\u0080\u009F²\u008FvauyjLORN('!", "ðmWâì\nT\nÞÇ"), 0) ;
 				hbox6.PackStart (____xxx_x__x_xx____xxxx_) ;
 				vbox.PackStart (hbox6) ;
-				hbox6.MarginBottom = WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText ? 5 : 0 ;
+				hbox6.MarginBottom = WelreLio.Common.PlatformInfo.SupportsAccessibleText ? 5 : 0 ;
 
 				var hbox7 = new Xwt.HBox () ;
 				hbox7.MarginLeft = 40 ;
@@ -706,7 +706,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				link.NavigateToUrl += (sender, e) => ___xxxxx_xxxxxx_x_xxx___.__x_xxxx_x__x_xx__x_x_x (_x_x_xxx_xxx__xx__xxxx_ ("PK2=ntM\u001E\u0007\0PñäöøÓÉÆØ\u0093§¤¿ö\u0084\u0088\u008D\u0086Ók{wwAN\u0003TL*g:=&K\u0005\u0011\u0017ò", ""), true) ;
 				hbox.PackStart (link) ;
 				vbox.PackStart (hbox) ;
-				hbox.MarginBottom = WelreLio.WelreLio.Common.PlatformInfo.SupportsAccessibleText ? 5 : 0 ;
+				hbox.MarginBottom = WelreLio.Common.PlatformInfo.SupportsAccessibleText ? 5 : 0 ;
 
 				var hbox2 = new Xwt.HBox () ;
 				hbox2.MarginLeft = 40 ;

@@ -26,7 +26,7 @@ namespace WelreLio.___xxxxx___x____x_______ {
                                          BackgroundColor = __xx___xx__xx_xxxxx_x_.____x_xx_x_xx__xxxx_xx_
                                      };
             var frame = new VBox() {
-                                                           BackgroundColor = WelreLio.WelreLio.Common.PlatformInfo.IsGtk
+                                                           BackgroundColor = WelreLio.Common.PlatformInfo.IsGtk
                                                                                      ? __xx___xx__xx_xxxxx_x_._x_x__xx_x__xxx_x__
                                                                                      : __xx___xx__xx_xxxxx_x_.__x_____x__x_xxxx__,
                                                            Margin = 1,

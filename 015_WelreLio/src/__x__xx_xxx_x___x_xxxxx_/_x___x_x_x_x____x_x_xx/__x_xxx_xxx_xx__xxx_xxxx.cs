@@ -2,7 +2,7 @@ using __x_x_x_x___x_xxx_xx___x___._x__x__x__xx__xxxx_xx_;
 using Ixlerio._x__xxxxxx__x__x_xxxx__;
 using System;
 using Ixlerio._x_xx_xxxxx_x_x_x____xxx;
-using WelreLio._xx_xx_x___xxx_x_xx__.WelreLio._x____xx_x__x_____x__.__x__xxxx_x_xx__x_xxxxx_;
+using WelreLio._x____xx_x__x_____x__.__x__xxxx_x_xx__x_xxxxx_;
 using WelreLio._xx_xx_x___xxx_x_xx__;
 using WelreLio._xx_xx_x___xxx_x_xx__._x__x___x_xxxx_xxx_xx;
 using WelreLio._x____xx_x__x_____x__;

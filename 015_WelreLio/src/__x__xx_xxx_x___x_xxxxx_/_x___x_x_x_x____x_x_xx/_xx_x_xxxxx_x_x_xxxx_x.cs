@@ -1,4 +1,4 @@
-using WelreLio._xx_xx_x___xxx_x_xx__.WelreLio._x____xx_x__x_____x__.__x__xxxx_x_xx__x_xxxxx_;
+using WelreLio._x____xx_x__x_____x__.__x__xxxx_x_xx__x_xxxxx_;
 using Ixlerio._x__xxxxxx__x__x_xxxx__;
 using System.Linq;
 using WelreLio._xx_xx_x___xxx_x_xx__;

@@ -1,5 +1,5 @@
 using Ixlerio._x__xxxxxx__x__x_xxxx__;
-using WelreLio._xx_xx_x___xxx_x_xx__.WelreLio._x____xx_x__x_____x__.__x__xxxx_x_xx__x_xxxxx_;
+using WelreLio._x____xx_x__x_____x__.__x__xxxx_x_xx__x_xxxxx_;
 using WelreLio._xx_xx_x___xxx_x_xx__;
 
 namespace WelreLio.__x__xx_xxx_x___x_xxxxx_._x___x_x_x_x____x_x_xx

@@ -1,5 +1,5 @@
 using System;
-using WelreLio._xx_xx_x___xxx_x_xx__.WelreLio._x____xx_x__x_____x__.__x__xxxx_x_xx__x_xxxxx_;
+using WelreLio._x____xx_x__x_____x__.__x__xxxx_x_xx__x_xxxxx_;
 using WelreLio._xx_xx_x___xxx_x_xx__;
 using WelreLio._xx_xx_x___xxx_x_xx__._x__x___x_xxxx_xxx_xx;
 using WelreLio._x____xx_x__x_____x__;
