@@ -2,6 +2,7 @@
 // those imports resolve; the types the files need are filled where they belong. WelreLio.Core.Model.Transient is
 // imported by 38 files of the client (010) that wait on other names too.
 namespace WelreLio.Core.Model.Transient { }
+namespace WelreLio.Core.Platform { }
 namespace WelreLio.Serialization { }
 namespace WelreLio.Cloud.Models { }
 namespace WelreLio._x_xxx__xx_xxx___.__x_x_x____x_x____xx_xx { }

@@ -17,6 +17,10 @@ namespace WelreLio.___xx_xxx_________xx_x__
 
         public System.Version _x___xxx_xx_x_xx_x_x____ { get; set; }
 
+        // Version: the application version as ExchangePackageManifest reads it (its twin BrainExchangeReport reads the
+        // client info's Version at the same place).
+        public System.Version Version => _x___xxx_xx_x_xx_x_x____;
+
         public System.Version _xx__x___xxx_xx_xx__x_x { get; set; }
 
         public string __x____xxx__xx_______x_ { get; set; }
