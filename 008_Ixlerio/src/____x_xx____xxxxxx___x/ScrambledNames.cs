@@ -7,6 +7,12 @@ namespace Ixlerio.____x_xx____xxxxxx___x
     public class _____xxxx___x____xxxxxx_
     {
     }
+    // Where a document change comes from, as the document's insert methods and change events carry it
+    // (user input, the other insert forms, a change raised for one branch). The built caller
+    // (__________x____x__xx__x.6.cs) only names the type; the members come with the callers that name them.
+    public enum __x______xxx_x___x__xxx_
+    {
+    }
     // A text position (line, column) as this folder's callers name it: None, Shift, ordering by line then
     // column, as Ixlerio._x_x_xx__x__x_xxxxx___.TextPosition.
     public class ___x__x_xx__x_____x__x_ : IComparable, IEquatable<___x__x_xx__x_____x__x_>
