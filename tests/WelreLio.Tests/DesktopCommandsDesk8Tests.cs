@@ -76,4 +76,48 @@ namespace WelreLio.Tests
             public void SetFocus() => Calls += "focus";
         }
     }
+
+    // Brain.SetActiveThought (015 Desktop/Commands): shown for the brain's active thought while the main view shows the
+    // outline; run, it makes that thought the active one in the brain window in front.
+    [Collection("Chosen brain and desktop")] // the commands' brain is one shared store
+    public class DesktopBrainCommandsDesk8Tests
+    {
+        [Fact]
+        public void SetActiveThought_ActivatesTheBrainsActiveThoughtInTheWindowInFront()
+        {
+            var command = new SetActiveThoughtCommand();
+            var window = new BrainWindowDouble();
+            var thought = new WelreLio.Core.Model.Thought { Id = System.Guid.NewGuid(), Name = "plan" };
+            try
+            {
+                AppCommand.MainView = window;
+                AppCommand.BrainWindow = window;
+                AppCommand.Brain = new WelreLio.Core.Brain();
+                Assert.False(command.IsVisible(new WelreLio.CommandContext()));
+
+                AppCommand.Brain.ActiveThought = thought;
+                Assert.True(command.IsVisible(new WelreLio.CommandContext()));
+                Assert.True(command.Run(new WelreLio.CommandContext()));
+                Assert.Equal(thought.Id + " True", window.Activated);
+            }
+            finally
+            {
+                AppCommand.MainView = null;
+                AppCommand.BrainWindow = null;
+                AppCommand.Brain = null;
+            }
+        }
+
+        class BrainWindowDouble : IMainView, IMainViewState, IThoughtActivator
+        {
+            public string Activated;
+
+            public IMainViewState State => this;
+
+            public WelreLio.Model.Views.ViewMode ViewMode => WelreLio.Model.Views.ViewMode.Outline;
+
+            public void ActivateThought(System.Guid thoughtId, bool select, object origin) => Activated = thoughtId + " " + select;
+        }
+    }
 }
+

@@ -1,0 +1,41 @@
+// Gap: the main view and the brain window as Brain.SetActiveThought (Commands/Brain.SetActiveThought.cs) uses them,
+// declared nowhere: AppCommand.MainView (the view mode of its state), AppCommand.BrainWindow (ActivateThought) and the
+// view modes it compares (WelreLio.Model.Views.ViewMode, a namespace that stands empty). The brain window in front
+// hands itself in as both; none is while no brain window is open.
+using System;
+
+namespace WelreLio.Desktop.Commands
+{
+    public abstract partial class AppCommand
+    {
+        public static IMainView MainView { get; set; }
+
+        public static IThoughtActivator BrainWindow { get; set; }
+    }
+
+    public interface IMainView
+    {
+        IMainViewState State { get; }
+    }
+
+    public interface IMainViewState
+    {
+        WelreLio.Model.Views.ViewMode ViewMode { get; }
+    }
+
+    public interface IThoughtActivator
+    {
+        /// <summary>Makes the thought the brain's active one (the flag and origin as Brain.SetActiveThought passes them).</summary>
+        void ActivateThought(Guid thoughtId, bool select, object origin);
+    }
+}
+
+namespace WelreLio.Model.Views
+{
+    /// <summary>How the main view shows the brain (the modes Brain.SetActiveThought compares).</summary>
+    public enum ViewMode
+    {
+        Outline,
+        Mindmap
+    }
+}
