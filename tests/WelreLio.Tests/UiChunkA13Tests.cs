@@ -14,6 +14,9 @@ namespace WelreLio.Tests
             public override void ClearAttributes() => Calls.Add("Clear");
             public override string Export() => "styles";
             public override void ImportStyles(string styles) => Calls.Add("Import " + styles);
+            public override void CopyTheme() => throw new System.NotSupportedException();
+            public override object GetCopiedTheme() => throw new System.NotSupportedException();
+            public override void PasteTheme() => throw new System.NotSupportedException();
         }
 
         // TableTheme.ClearAttributes clears the table styles of the notes in front when started from a menu; with no

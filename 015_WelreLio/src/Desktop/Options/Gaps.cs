@@ -1,7 +1,7 @@
 // Gap: the notes theme commands of WelreLio.Desktop.Options (NotesTheme.Copy / Paste / PasteColors / Import / Export:
 // Workspace.ActiveNotes, a NotesController with CopyTheme, PasteTheme, PasteThemeColors, GetCopiedTheme, ImportTheme,
 // ExportTheme; MessageService.Default.ShowError; RuntimePlatform.IsMac) and, as for them, the table theme commands
-// (TableTheme.ClearAttributes / Export / Import: TableThemeCommand, TableStyles, Workspace.Tables); declared nowhere. The notes pane in front hands
+// (TableTheme.ClearAttributes / Export / Import / Copy / Paste: TableThemeCommand, TableStyles, Workspace.Tables); declared nowhere. The notes pane in front hands
 // itself in as Workspace.ActiveNotes; errors go to the toolkit's error message; RuntimePlatform is WelreLio.Platform.
 global using RuntimePlatform = WelreLio.Platform;
 using WelreLio.Desktop.Commands;
@@ -30,6 +30,14 @@ namespace WelreLio.Desktop
 
         /// <summary>Applies the styles read from a table theme file.</summary>
         public abstract void ImportStyles(string styles);
+
+        /// <summary>Keeps the table theme to paste it on other tables (TableTheme.Copy).</summary>
+        public abstract void CopyTheme();
+
+        /// <summary>The table theme kept by CopyTheme; null while none is.</summary>
+        public abstract object GetCopiedTheme();
+
+        public abstract void PasteTheme();
     }
 
     /// <summary>A notes pane as the notes theme commands use it: its theme copied, pasted, imported and exported.</summary>

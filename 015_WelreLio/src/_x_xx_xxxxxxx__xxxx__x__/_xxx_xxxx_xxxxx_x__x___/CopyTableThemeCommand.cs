@@ -5,7 +5,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
     {
         public override void ExecuteCommand()
         {
-            CurrentTableTheme._x_xxx__x__x__x_x___x_xx();
+            CurrentTableTheme.CopyTheme();
         }
     }
 }

@@ -5,12 +5,12 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
     {
         public override bool __xxxx_xxx__x__xxx____x_(_xx_____x_xx_xxx____x_xx context)
         {
-            return null != CurrentTableTheme?.__x_x__x___xx_x_xxx__x_();
+            return null != CurrentTableTheme?.GetCopiedTheme();
         }
 
         public override void ExecuteCommand()
         {
-            CurrentTableTheme._______x__xxx_x___xxx_();
+            CurrentTableTheme.PasteTheme();
         }
     }
 }
