@@ -453,6 +453,7 @@ namespace WelreLio.Tests
             WelreLio.Desktop.Actions.IThoughtHistory WelreLio.Desktop.Actions.IActionBrain.History => History;
             public WelreLio.Desktop.Actions.IActionBrainInfo Info => null;
             public void Navigate(Guid thoughtId, bool isHome, object origin) => Navigations.Add((thoughtId, isHome));
+            public void DeleteLinkType(Guid linkTypeId) => throw new NotSupportedException();
 
             public sealed class HistoryDouble : WelreLio.Desktop.Actions.IThoughtHistory
             {

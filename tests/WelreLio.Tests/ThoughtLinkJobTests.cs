@@ -7,6 +7,7 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
+    [Collection("Chosen brain and desktop")] // the actions' controller in front is one shared store
     public class ThoughtLinkJobTests
     {
         // Selection.LinkAsChildren links every selected thought to the thought in focus and stores the links in the brain:

@@ -216,6 +216,7 @@ namespace WelreLio.Tests
             public void MoveDown() { }
             public void MoveLeft() { }
             public void CancelSelection() { }
+            public object SelectedItem => null;
         }
 
         private sealed class BrainDouble : WelreLio.Desktop.Actions.IActionBrain
@@ -226,6 +227,7 @@ namespace WelreLio.Tests
             public WelreLio.Desktop.Actions.IThoughtHistory History => null;
             public WelreLio.Desktop.Actions.IActionBrainInfo Info => null;
             public void Navigate(Guid thoughtId, bool isHome, object origin) { }
+            public void DeleteLinkType(Guid linkTypeId) => throw new NotSupportedException();
         }
     }
 }

@@ -1,5 +1,6 @@
 // Gap: what the plain actions of WelreLio.Desktop.Actions reach through ActionBase (Brain, Plex, IsPlexActive in the
-// Navigate.* and plex arrow/escape actions; ActiveBrainControl in Edit.CenterSelectionInVisibleArea) and the brain
+// Navigate.* and plex arrow/escape actions; SelectedItem, IsLinkSelected, CanEdit, Brain.DeleteLinkType in Link.DeleteLinkType;
+// ActiveBrainControl in Edit.CenterSelectionInVisibleArea) and the brain
 // menu's item or the key press an action is run from (Execute(BrainMenuHierarchyItem), Execute(KeyboardHandlingResult);
 // the view, text view and notes editor in front in Edit.SearchThis); declared nowhere. The brain window that shows the plex hands itself in
 // through ActionBase.Brain; the actions read and drive it through these members only.
@@ -30,6 +31,14 @@ namespace WelreLio.Desktop.Actions
 
         public static bool IsNotesEditing => NoteEditor != null;
 
+        /// <summary>The item selected in the plex (a thought or a link); null while none is.</summary>
+        protected static object SelectedItem => Plex?.SelectedItem;
+
+        protected static bool IsLinkSelected => SelectedItem is WelreLio.Core.Model.Link;
+
+        /// <summary>Whether the brain in front can be edited (IsEditable).</summary>
+        protected static bool CanEdit => IsEditable;
+
         public virtual bool IsEnabled(KeyboardHandlingResult keyboardResult) => CanExecute(keyboardResult);
 
         public virtual string GetTitle(KeyboardHandlingResult keyboardResult) => Title;
@@ -54,6 +63,8 @@ namespace WelreLio.Desktop.Actions
         IActionBrainInfo Info { get; }
 
         void Navigate(Guid thoughtId, bool isHome, object origin);
+
+        void DeleteLinkType(Guid linkTypeId);
     }
 
     public interface IThoughtHistory
@@ -89,6 +100,8 @@ namespace WelreLio.Desktop.Actions
         void MoveLeft();
 
         void CancelSelection();
+
+        object SelectedItem { get; }
     }
 }
 
