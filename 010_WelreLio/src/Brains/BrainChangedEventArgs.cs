@@ -4,6 +4,6 @@ namespace WelreLio.Brains;
 
 public class BrainChangedEventArgs : EventArgs
 {
-    public WelreLio.Brains.BrainSession.ChangeKind Kind;
+    public WelreLio.Model.BrainSession.ChangeKind Kind;
     public bool IsLocal;
 }

@@ -31,6 +31,12 @@ namespace WelreLio.Model
 
     public class BrainSession : IBrainSession
     {
+        // Gap: the kind of change that 010's BrainChangedEventArgs.Kind carries (BrainSession.ChangeKind), declared
+        // nowhere; no caller names a value of it.
+        public enum ChangeKind
+        {
+        }
+
         public Brain Brain { get; private set; }
 
         public void Open(Brain brain, string password, bool readOnly)
