@@ -1,0 +1,62 @@
+// Gap: the base of the notes panel's toggle commands ([Command("Notes.ShowBacklinks")] class ShowBacklinksCommand : ToggleCommand,
+// IsChecked/IsEnabled(CommandContext), Toggle(CommandContext)) and the notes settings they flip (UserSettings.Notes.ShowBacklinks ...);
+// declared nowhere. A toggle command is checkable, its checked state mirrors its setting, and running it toggles the setting.
+// The brain views whose notes panel they refresh (ViewManager.GetViews(brainId), BrainView.NotesPanel) are declared nowhere too.
+using System;
+using System.Collections.Generic;
+using WelreLio.Desktop.Commands;
+
+namespace WelreLio.Desktop.NotesCommands
+{
+    public abstract class ToggleCommand : AppCommand
+    {
+        public override bool IsCheckable => true;
+
+        protected override void Execute(CommandContext context) => Toggle(context);
+
+        protected abstract void Toggle(CommandContext context);
+    }
+
+    public static class UserSettings
+    {
+        public static NotesSettings Notes { get; } = new NotesSettings();
+    }
+
+    public class NotesSettings
+    {
+        public bool CompactToolbar { get; set; }
+
+        public bool ShowMappedLinks { get; set; }
+
+        public bool ShowBacklinks { get; set; }
+
+        public bool ShowUnlinkedMentions { get; set; }
+    }
+}
+
+namespace WelreLio
+{
+    /// <summary>A brain shown in a window, with its notes panel.</summary>
+    public class BrainView
+    {
+        public BrainViewNotesPanel NotesPanel { get; } = new BrainViewNotesPanel();
+    }
+
+    /// <summary>Stand-in for the notes panel of a brain view: the toggles ask it to lay itself out again; it has no widgets to lay out.</summary>
+    public class BrainViewNotesPanel
+    {
+        public void RefreshLayout()
+        {
+        }
+
+        public void RebuildToolbar(bool force)
+        {
+        }
+    }
+
+    /// <summary>Stand-in for the list of open brain views: no brain window opens on the stand-ins, so it lists none.</summary>
+    public static class ViewManager
+    {
+        public static IEnumerable<BrainView> GetViews(Guid brainId) => Array.Empty<BrainView>();
+    }
+}
