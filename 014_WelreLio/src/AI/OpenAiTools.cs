@@ -223,15 +223,15 @@ namespace WelreLio.AI
             switch (model)
             {
                 case AiDefinitions.AiModel.Gpt35Turbo:
-                    return Models.Gpt_3_5_Turbo;
+                    return OpenAI.ObjectModels.Models.Gpt_3_5_Turbo;
                 case AiDefinitions.AiModel.Gpt35Turbo16k:
-                    return Models.Gpt_3_5_Turbo_16k;
+                    return OpenAI.ObjectModels.Models.Gpt_3_5_Turbo_16k;
                 case AiDefinitions.AiModel.Gpt35Turbo1106:
-                    return Models.Gpt_3_5_Turbo_1106;
+                    return OpenAI.ObjectModels.Models.Gpt_3_5_Turbo_1106;
                 case AiDefinitions.AiModel.Gpt4Turbo:
-                    return Models.Gpt_4_turbo;
+                    return OpenAI.ObjectModels.Models.Gpt_4_turbo;
                 case AiDefinitions.AiModel.Gpt4o:
-                    return Models.Gpt_4o;
+                    return OpenAI.ObjectModels.Models.Gpt_4o;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(model), model, null);
             }

@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using WelreLio.BrainOs.Attributes;
+using WelreLio.Core.Enums;
 
 namespace WelreLio.BrainOs.Processing;
 
