@@ -1,4 +1,5 @@
 using CoreFx.System.Drawing;
+using Rectangle = CoreFx.System.Drawing.Rectangle;
 using System;
 
 namespace WelreLio.Engine.Search
