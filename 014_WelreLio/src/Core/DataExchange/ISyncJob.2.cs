@@ -4,7 +4,7 @@ namespace WelreLio.Core.DataExchange {
 	/// <summary>
 	/// A data-exchange job that also states which way it syncs.
 	/// </summary>
-	public interface ISyncJob : IDataExchangeJob {
-		WelreLio.Core.Model.SyncDirection Direction{ get; }
+	public partial interface ISyncJob : IDataExchangeJob {
+		WelreLio.Core.Brains.SyncDirection Direction{ get; }
 	}
 }

@@ -3,7 +3,7 @@ namespace WelreLio.Core.DataExchange {
   /// <summary>
   /// A sync job carries its own logger and can itself appear as a log source.
   /// </summary>
-  public interface ISyncJob : IDataExchangeJob, IDataExchangeLoggable {
+  public partial interface ISyncJob : IDataExchangeJob, IDataExchangeLoggable {
     ILogger Logger { get; }
   }
 }

@@ -5,7 +5,7 @@ namespace WelreLio.Core.DataExchange
     /// <summary>
     /// Adds the sync outcome to the common job data.
     /// </summary>
-    public interface ISyncJob : IDataExchangeJob, IDataExchangeLoggable
+    public partial interface ISyncJob : IDataExchangeJob, IDataExchangeLoggable
     {
         SyncResult SyncBrainResult { get; }
     }
