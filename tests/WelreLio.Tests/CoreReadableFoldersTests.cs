@@ -37,5 +37,23 @@ namespace WelreLio.Tests
             FieldInstanceEntity.Configure(false, plain);
             Assert.Null(plain.Model.FindEntityType(typeof(FieldInstanceEntity)).FindProperty("Id"));
         }
+
+        // A process search copies only the fields it was given, in the order given, onto a process; the default search
+        // is the only one that lists the status, even though a fresh criteria process starts with the default status.
+        [Fact]
+        public void ProcessSearch_AppliesOnlyItsFieldsAndKnowsTheDefaultSearch()
+        {
+            var sourceId = Guid.NewGuid();
+            var target = new BrainProcessEntity { SourceId = Guid.NewGuid(), RecurrenceData = "weekly" };
+
+            ProcessSearch.ProcessWithSource(sourceId, BrainProcessEntity.ProcessSourceType.None).ApplyTo(target);
+
+            Assert.Equal(sourceId, target.SourceId);
+            Assert.Equal("weekly", target.RecurrenceData);
+            Assert.True(ProcessSearch.Default.IsDefault);
+            Assert.False(new ProcessSearch().IsDefault);
+            Assert.True(ProcessSearch.BrainProcessToCalendar(DateTime.Today, DateTime.Today.AddDays(1)).HasDateRange);
+            Assert.False(ProcessSearch.ReminderProcesses.HasDateOrTime);
+        }
     }
 }
