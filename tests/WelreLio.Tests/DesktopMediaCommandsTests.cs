@@ -32,6 +32,25 @@ namespace WelreLio.Tests
             }
         }
 
+        // Media.Open stops the player before the media file goes to the system's player (through the container's viewer).
+        [Fact]
+        public void MediaOpen_StopsThePlayerFirst()
+        {
+            var area = App.MainWindow.ContentArea;
+            var player = new PlayerDouble();
+            player.Play();
+            try
+            {
+                area.AttachmentViewer = new AttachmentViewerArea { MediaPanel = new MediaPanelView { Player = player, MediaPath = "/no/such/film.mp4" } };
+                Assert.True(CommandManager.Execute("Media.Open", new CommandContext()));
+                Assert.True(player.Stopped);
+            }
+            finally
+            {
+                area.AttachmentViewer = null;
+            }
+        }
+
         class PlayerDouble : IMediaPlayer
         {
             public List<double> Positions { get; } = new List<double>();
@@ -42,7 +61,8 @@ namespace WelreLio.Tests
             public void Pause() => Playing = false;
             public void GoToPosition(double position) => Positions.Add(position);
             public void Load(string filePath) { }
-            public void Stop() { }
+            public bool Stopped { get; private set; }
+            public void Stop() => Stopped = true;
             public void Reset() { }
             public void Unload() { }
             public void SetVolumeMarker(double value) { }

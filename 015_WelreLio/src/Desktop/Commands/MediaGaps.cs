@@ -5,6 +5,9 @@
 // IMediaPlayer.SkipSeconds / TogglePlayPause: the player contract the UI declares (Design/WidgetHelper.cs) holds them under
 // other forms (Playing, Play, Pause, CurrentTime, GoToPosition); the other versions of the player (013 MediaPlayerControl,
 // 004 MediaPlayerView) skip by moving the position (in seconds) by the seconds given, within the media, and toggle play and pause.
+// ServiceLocator.Get<T>() (Media.Open, UpdateManager, Program ...): the look-up in the program's service container, App.Services,
+// which the start fills. ExternalMediaViewer (Media.Open): opens the media file of the panel in the system's player, as the main
+// window opens files (AppMainWindow.GetLauncherTypeForFile).
 using System.Runtime.CompilerServices;
 using WelreLio.Design;
 
@@ -51,6 +54,21 @@ namespace WelreLio.Desktop
                 player.Pause();
             else
                 player.Play();
+        }
+    }
+
+    public static class ServiceLocator
+    {
+        public static T Get<T>() where T : class => App.Services.Resolve<T>();
+    }
+
+    public class ExternalMediaViewer
+    {
+        public void Open(CommandContext context)
+        {
+            string path = App.MainWindow.ContentArea.AttachmentViewer?.MediaPanel?.MediaPath;
+            if (!string.IsNullOrEmpty(path))
+                App.MainWindow.GetLauncherTypeForFile(path);
         }
     }
 }
