@@ -2,6 +2,8 @@
 // and AppSettings.DynamicWallpaperEnabled (the dynamic-wallpaper commands); declared nowhere. The brain in front may be
 // edited by the rule of the readable BrainCommand.CanEdit: a brain is open, it is not read-only and the user owns it.
 // DynamicWallpaperEnabled has no source in the tree (no file sets it or reads a stored value): it stays false.
+// AppSettings.Folders (Thought.SetDynamicWallpaper: the folder its image dialog opens in and then remembers) and
+// FileDialogHelper.Prepare (called before that dialog is shown): declared nowhere.
 using WelreLio.Core.Settings;
 using WelreLio.Model;
 
@@ -22,5 +24,22 @@ namespace WelreLio.Desktop.Commands
     public static class AppSettings
     {
         public static bool DynamicWallpaperEnabled { get; set; }
+
+        public static FolderSettings Folders { get; } = new FolderSettings();
+    }
+
+    /// <summary>The folders the file dialogs last opened in.</summary>
+    public class FolderSettings
+    {
+        public string LastImageFolder { get; set; }
+    }
+
+    /// <summary>Stand-in for the host's file-panel preparation: the panels of the Xwt stand-in need none.</summary>
+    public static class FileDialogHelper
+    {
+        public static void Prepare()
+        {
+        }
     }
 }
+

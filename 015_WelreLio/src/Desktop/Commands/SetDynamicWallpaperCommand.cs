@@ -15,7 +15,7 @@ namespace WelreLio.Desktop.Commands
             Xwt.OpenFileDialog dialog = new Xwt.OpenFileDialog(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "SÁ7C%Ïí\u0004"), 0, false));
             FileDialogHelper.Prepare();
             dialog.CurrentFolder = AppSettings.Folders.LastImageFolder;
-            Xwt.FileDialogFilter filter = (!WelreLio.Core.Platform.IsMacOS) ? new Xwt.FileDialogFilter(Decode("ÍæóþÅÔ", "%l\u0092`Ê~bêÖî"), new string[]
+            Xwt.FileDialogFilter filter = (!WelreLio.Platform.IsMacOS) ? new Xwt.FileDialogFilter(Decode("ÍæóþÅÔ", "%l\u0092`Ê~bêÖî"), new string[]
             {
                 Decode("rq\u000C\u001D\u0013", "¥³ó\u000B\u0095\u0001vG"),
                 Decode("kf%&8\u0003", "&YqP²"),
@@ -37,6 +37,7 @@ namespace WelreLio.Desktop.Commands
 
         private static string Decode(string text, string key)
         {
+            if (key.Length < 4) return text;
             char c = (char)(key[0] + key[1] + key[2] + key[3]);
             char[] array = text.ToCharArray();
             for (int i = 0; i < array.Length; i++)
