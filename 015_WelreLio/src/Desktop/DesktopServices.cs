@@ -6,7 +6,7 @@ using Xwt;
 
 namespace WelreLio.Desktop;
 
-public partial class DesktopServices : IAllowProProvider
+public partial class DesktopServices : WelreLio.Core.IAllowProProvider
 {
     private static readonly int ItemLimit = DesktopInterop.ConnectedToTestServer ? 50 : 100;
     private static Version MinimumVersion = new Version(10, 0, 56, 0);
