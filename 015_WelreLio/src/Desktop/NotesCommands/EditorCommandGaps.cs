@@ -2,6 +2,9 @@
 // ... : EditorCommand, Execute(NotesEditorContext), ShowInCommandPalette) and the notes editor context they run on; declared
 // nowhere. The notes editor in front hands its context in through EditorCommand.ActiveContext; run through the command
 // manager, an editor command runs on that context and is enabled only while there is one.
+// The context's editor and document (Notes.CollapseAll / CollapseHere / CollapseAllExceptHere / ExpandAll / ExpandHere /
+// ExpandCollapseToggle: collapse, expand and toggle paragraphs at the caret or the selection, the document at once, and ask
+// the folding whether a paragraph is expanded) are declared nowhere too; the notes editor hands them in with its context.
 using WelreLio.Desktop.Commands;
 
 namespace WelreLio.Desktop.NotesCommands
@@ -20,8 +23,52 @@ namespace WelreLio.Desktop.NotesCommands
         protected override void Execute(CommandContext context) => Execute(ActiveContext);
     }
 
-    /// <summary>The notes editor a command runs on.</summary>
+    /// <summary>The notes editor a command runs on: the editor and the document it shows.</summary>
     public class NotesEditorContext
     {
+        public NotesFoldingEditor Editor { get; set; }
+
+        public object Document { get; set; }
+    }
+
+    /// <summary>The folding side of the notes editor as the expand/collapse commands use it; paragraphs are given by index.</summary>
+    public abstract class NotesFoldingEditor
+    {
+        public NotesEditorSelection Selection { get; } = new NotesEditorSelection();
+
+        public abstract NotesFolding Folding { get; }
+
+        public abstract void Collapse(int paragraph);
+
+        public abstract void Expand(int paragraph);
+
+        public abstract void ToggleExpanded(int paragraph, bool animate);
+
+        /// <summary>Collapses every paragraph but those from the first to the last given.</summary>
+        public abstract void CollapseAllExcept(int firstParagraph, int lastParagraph);
+
+        public abstract void CollapseAll(object document);
+
+        public abstract void ExpandAll(object document);
+    }
+
+    public abstract class NotesFolding
+    {
+        public abstract bool IsExpanded(int paragraph);
+    }
+
+    /// <summary>The caret and the selection's ends, kept by the editor as they move.</summary>
+    public class NotesEditorSelection
+    {
+        public NotesParagraphPosition Caret { get; set; }
+
+        public NotesParagraphPosition Start { get; set; }
+
+        public NotesParagraphPosition End { get; set; }
+    }
+
+    public struct NotesParagraphPosition
+    {
+        public int Paragraph { get; set; }
     }
 }
