@@ -41,7 +41,7 @@ public struct ResultCommon
         }
     }
 
-    public static ResultCommon FromThought(Models.Thought thought)
+    public static ResultCommon FromThought(Thought thought)
     {
         return new ResultCommon(thought);
     }
@@ -82,7 +82,7 @@ public struct ResultCommon
         IsHandled = false;
     }
 
-    private ResultCommon(Models.Thought thought)
+    private ResultCommon(Thought thought)
     {
         Status = Models.ResultType.Thought;
         Value = null;

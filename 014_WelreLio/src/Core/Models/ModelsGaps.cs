@@ -52,3 +52,29 @@ namespace WelreLio.Core.Models
         Owner,
     }
 }
+
+namespace WelreLio.Core.Models
+{
+    // ResultCommon: what a common result holds (nothing, a file, a folder, a location, a remote location, a thought or
+    // an error message); members as ResultCommon names them.
+    public enum ResultType
+    {
+        None,
+        File,
+        Folder,
+        Location,
+        RemoteLocation,
+        Thought,
+        Error,
+    }
+
+    // ResultCommon: a location in a brain (the brain, the source item and the location within it).
+    public struct SourceLocation
+    {
+        public Guid BrainId { get; set; }
+
+        public Guid SourceId { get; set; }
+
+        public string Location { get; set; }
+    }
+}
