@@ -22,6 +22,19 @@ namespace WelreLio.Tests
             Assert.Throws<ArgumentOutOfRangeException>(() => tools.GetModelName((AiDefinitions.AiModel)99));
         }
 
+        // The code assistant's other version drops the first line of a reply (all of it when it has one line only) and
+        // picks the service's model name for its own model list.
+        [Fact]
+        public void OpenAIApi_RemovesTheFirstLineAndMapsItsModels()
+        {
+            var api = new OpenAIApi("key", new HttpClient());
+
+            Assert.Equal("second\nthird", api.RemoveFirstLine("first\nsecond\nthird"));
+            Assert.Equal(string.Empty, api.RemoveFirstLine("only"));
+            Assert.Null(api.RemoveFirstLine(null));
+            Assert.Equal(OpenAI.ObjectModels.Models.Gpt_4_turbo, api.GetModelName(BrainTypes.AiModel.Gpt4Turbo));
+        }
+
         // A field instance's Guid columns (the shared Id and its own definition and source ids) are stored as text
         // only when the model is built with string Guids.
         [Fact]
