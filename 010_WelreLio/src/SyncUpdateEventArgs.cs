@@ -1,5 +1,6 @@
 using System ;
 using WelreLio .Model ;
+using WelreLio.Core.Enums;
 
 namespace WelreLio .Client .Sync
 {
