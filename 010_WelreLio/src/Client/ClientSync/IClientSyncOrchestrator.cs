@@ -1,3 +1,5 @@
+using WelreLio.Client.Clients;
+
 namespace WelreLio.Client.ClientSync;
 
 /// <summary>
