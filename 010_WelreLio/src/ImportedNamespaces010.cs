@@ -804,3 +804,10 @@ namespace WelreLio.Common.Annotations { }
 namespace WelreLio.Common.Attributes { }
 namespace WelreLio.Sys.Framework.Client { }
 namespace WelreLio.Interface.Models { }
+// Namespaces of the client that files of 010 and 015 import (using WelreLio.Client.Editor; ... .Navigation, .Utilities,
+// .Import, .Statistics) and that no file declares: declared here, empty, so that those imports resolve.
+namespace WelreLio.Client.Editor { }
+namespace WelreLio.Client.Navigation { }
+namespace WelreLio.Client.Utilities { }
+namespace WelreLio.Client.Import { }
+namespace WelreLio.Client.Statistics { }
