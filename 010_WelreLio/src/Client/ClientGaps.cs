@@ -40,3 +40,16 @@ namespace WelreLio.Client
         }
     }
 }
+
+// Gap of ServiceStateEventArgs.cs (declared nowhere in the tree): the client service whose state the event arguments
+// carry (ClientService.ServiceState); no caller names a state. (The ClientService class of __xx__x___x_xxxx____x_x
+// stands in another namespace and has no states.)
+namespace WelreLio.Client
+{
+    public partial class ClientService
+    {
+        public enum ServiceState
+        {
+        }
+    }
+}
