@@ -53,7 +53,7 @@ namespace LorroTo
 
             try
             {
-                FileUtilities.CopyDirectory(AppBundlePath, to, true,
+                SysUtil.CopyDirectory(AppBundlePath, to, true,
                     true);
             }
             catch (DirectoryNotFoundException)
@@ -66,7 +66,7 @@ namespace LorroTo
 
             LaunchUpdater(to, welreLioApp);
 
-            Xwt.Application.ExecuteOnApplicationThread(() => { DesktopApplication.Quit(restart, true, true, true, false); }, true);
+            Xwt.Application.ExecuteOnApplicationThread(() => { WelreLio._xxxxx_xx____x___x_____._x_xxx____x___x__x_____x._xxxx____xxx___xxxx_x_xx(restart, true, true, true, false); }, true);
             return true;
         }
 

@@ -30,7 +30,7 @@ namespace LorroTo
 			}
 			try
 			{
-				WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.__x____xx__xx__xx_xxxxx(BundledUpdaterPath, tempDirPath, true, true);
+				WelreLio.Sys.SysUtil.CopyDirectory(BundledUpdaterPath, tempDirPath, true, true);
 			}
 			catch (DirectoryNotFoundException)
 			{
