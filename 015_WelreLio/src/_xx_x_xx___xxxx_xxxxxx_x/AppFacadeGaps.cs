@@ -119,6 +119,13 @@ namespace WelreLio
 
         public AppFolders(string root) => this.root = root;
 
+        /// <summary>The program's folders, as the macOS file-type accessor reads them (005 MacFileTypeAccessor.2.cs): App.Folders.</summary>
+        public static AppFolders Current => App.Folders;
+
+        /// <summary>The file templates (App.Paths / DesktopApp.Folders.GetTemplatesFolder callers); "Templates" under the data
+        /// folder, as the client's path resolver names it (010 Client/ApplicationFilePathResolver.cs).</summary>
+        public string GetTemplatesFolder() => Path.Combine(root, "Templates");
+
         public string GetLogFolder() => Path.Combine(root, "Logs");
 
         public string GetIconCacheFolder() => Path.Combine(root, "IconCache");

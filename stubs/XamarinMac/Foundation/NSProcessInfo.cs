@@ -71,6 +71,47 @@ namespace Foundation
 				return null;
 			}
 		}
+
+		// the standard folders of the given kind in the given domains (the applications folders here)
+		public NSUrl[] GetUrls (NSSearchPathDirectory directory, NSSearchPathDomain domains)
+		{
+			var urls = new List<NSUrl> ();
+			if (directory == NSSearchPathDirectory.ApplicationDirectory) {
+				if ((domains & NSSearchPathDomain.User) != 0)
+					urls.Add (NSUrl.FromFilename (Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.UserProfile), "Applications")));
+				if ((domains & NSSearchPathDomain.Local) != 0)
+					urls.Add (NSUrl.FromFilename ("/Applications"));
+			}
+			return urls.ToArray ();
+		}
+
+		// the names of the folder's entries; null with an error when it cannot be read
+		public string[] GetDirectoryContent (string path, out NSError error)
+		{
+			error = null;
+			try {
+				return Array.ConvertAll (Directory.GetFileSystemEntries (path), Path.GetFileName);
+			} catch (Exception) {
+				error = new NSError (new NSString ("NSCocoaErrorDomain"), 260);
+				return null;
+			}
+		}
+	}
+
+	public enum NSSearchPathDirectory : ulong
+	{
+		ApplicationDirectory = 1,
+	}
+
+	[Flags]
+	public enum NSSearchPathDomain : ulong
+	{
+		None = 0,
+		User = 1,
+		Local = 2,
+		Network = 4,
+		System = 8,
+		All = 0x0ffff,
 	}
 
 	public class NSUserDefaults : NSObject
@@ -86,12 +127,31 @@ namespace Foundation
 	public class NSBundle : NSObject
 	{
 		readonly Assembly assembly;
+		readonly string path;
 
 		NSBundle (Assembly assembly) { this.assembly = assembly; }
 
+		NSBundle (string path) { this.path = path; }
+
 		public static NSBundle MainBundle { get; } = new NSBundle (Assembly.GetEntryAssembly ());
 
-		public string BundlePath => AppContext.BaseDirectory.TrimEnd (Path.DirectorySeparatorChar);
-		public string BundleIdentifier => assembly?.GetName ().Name;
+		// the bundle at this folder; null when there is none
+		public static NSBundle FromPath (string path) => Directory.Exists (path) ? new NSBundle (path) : null;
+
+		// the bundle with this identifier: only this program's own bundle is known here
+		public static NSBundle FromIdentifier (string identifier) => identifier == MainBundle.BundleIdentifier ? MainBundle : null;
+
+		// the path of a resource in the bundle's resources folder; null when it is not there
+		public static string PathForResourceAbsolute (string name, string ofType, string bundlePath)
+		{
+			string file = Path.Combine (bundlePath, "Contents", "Resources", name + (string.IsNullOrEmpty (ofType) || ofType.StartsWith (".") ? ofType : "." + ofType));
+			return File.Exists (file) ? file : null;
+		}
+
+		public string BundlePath => path ?? AppContext.BaseDirectory.TrimEnd (Path.DirectorySeparatorChar);
+		public string BundleIdentifier => path != null ? Path.GetFileNameWithoutExtension (path) : assembly?.GetName ().Name;
+
+		// the bundle's information property list: no property list is read on this machine, so it holds no entries
+		public NSDictionary InfoDictionary { get; } = new NSDictionary ();
 	}
 }
