@@ -52,7 +52,7 @@ namespace LorroTo
 
             MacEngine.App.Terminating += (sender, e) =>
             {
-                _x_xxx____x___x__x_____x._____xxxx_x___xxx_x_xx_x(true, true, true, true, false);
+                _x_xxx____x___x__x_____x._xxxx____xxx___xxxx_x_xx(true, true, true, true, false);
                 e.Reply = NSApplicationTerminateReply.Now;
             };
 
