@@ -111,7 +111,7 @@ namespace LorroTo
             settings._xxxx___x_x_x__x____xx = true;
             string primaryPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), Decode(string.Empty, "ÒÈÔÆ\u0001"), Decode("ÁøðññÕ", "2z ¶\u0011"));
             string fallbackPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), Decode("ÏæúËÇÃ", "òÜÇõ¦ß\u0006Z"));
-            bool primaryExists = __xx_______x_xx__x_x____._x_x_x_x_xxxxxx____x_x_x(primaryPath);
+            bool primaryExists = WelreLio.Client.ClientLogic.ContainsDataFolders(primaryPath);
             settings._xx_x__x_xx__xxxx_x_xxx = primaryExists ? primaryPath : fallbackPath;
             Log._x__xxx___xx_xxx_x__xx_x(__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(Decode(string.Empty, string.Empty) + settings._xx_x__x_xx__xxxx_x_xxx), 104);
             __x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.____xx_______x___xxxxxxx(Path.Combine(settings._xx__x___xxx_x_x____x__, __xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_._x__xx_x____x___x_xxxxx_));
