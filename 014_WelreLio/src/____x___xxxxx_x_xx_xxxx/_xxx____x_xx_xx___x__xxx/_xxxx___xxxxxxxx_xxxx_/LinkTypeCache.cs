@@ -1,6 +1,6 @@
 namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxxxxxx_xxxx_
 {
-    public class LinkTypeCache : TypeHierarchyCache<_x_xxx___xxxxx_xxxx___x_>
+    public class LinkTypeCache : TypeHierarchyCache<WelreLio.Core.Model.Link>
     {
         #region Methods
 
@@ -9,30 +9,30 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxx
         /// </summary>
         /// <param name="ancestor">The transient ancestor</param>
         /// <param name="descendant">The transient descendant</param>
-        protected override void ApplyInheritance(_x_xxx___xxxxx_xxxx___x_ ancestor, _x_xxx___xxxxx_xxxx___x_ descendant)
+        protected override void ApplyInheritance(WelreLio.Core.Model.Link ancestor, WelreLio.Core.Model.Link descendant)
         {
-            descendant._xxx_x___xx_xx____xxxxx_ = descendant.Name;
-            descendant.____xxxxxxx_xxx__xx___x = descendant._x__xx___xx_xx_xx__xx_x;
-            descendant.__x_x____x_x_xx_xxx_xx_ = descendant.Thickness;
-            descendant.______x__x_xx___x___xxx = descendant.Direction;
+            descendant.EffectiveName = descendant.Name;
+            descendant.EffectiveColor = descendant.LinkColor;
+            descendant.EffectiveThickness = descendant.Thickness;
+            descendant.EffectiveDirection = descendant.Direction;
 
             if (ancestor != null)
             {
-                if (string.IsNullOrEmpty(descendant._xxx_x___xx_xx____xxxxx_))
+                if (string.IsNullOrEmpty(descendant.EffectiveName))
                 {
-                    descendant._xxx_x___xx_xx____xxxxx_ = ancestor._xxx_x___xx_xx____xxxxx_;
+                    descendant.EffectiveName = ancestor.EffectiveName;
                 }
-                if (!descendant.____xxxxxxx_xxx__xx___x.HasValue)
+                if (!descendant.EffectiveColor.HasValue)
                 {
-                    descendant.____xxxxxxx_xxx__xx___x = ancestor.____xxxxxxx_xxx__xx___x;
+                    descendant.EffectiveColor = ancestor.EffectiveColor;
                 }
-                if (descendant.__x_x____x_x_xx_xxx_xx_ == -1)
+                if (descendant.EffectiveThickness == -1)
                 {
-                    descendant.__x_x____x_x_xx_xxx_xx_ = ancestor.__x_x____x_x_xx_xxx_xx_;
+                    descendant.EffectiveThickness = ancestor.EffectiveThickness;
                 }
-                if (descendant.______x__x_xx___x___xxx == -1)
+                if (descendant.EffectiveDirection == -1)
                 {
-                    descendant.______x__x_xx___x___xxx = ancestor.______x__x_xx___x___xxx;
+                    descendant.EffectiveDirection = ancestor.EffectiveDirection;
                 }
             }
         }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using WelreLio.__xxxx_x__xx_x_xx_x_x___;
+using WelreLio.Collections;
 using WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__;
 
 namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxxxxxx_xxxx_
@@ -10,13 +10,13 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxx
     /// Caches type definitions loaded from a type tree and lets descendants inherit settings from their ancestors.
     /// </summary>
     public abstract class TypeHierarchyCache<TType>
-        where TType : ____xx_x___xx_x__xxxxx_x, IKeyedItem<Guid>, ITypedEntity
+        where TType : WelreLio.Core.Model.SyncEntityBase, IKeyedItem<Guid>, WelreLio.Core.ITypedEntity
     {
         #region Fields
 
         private Dictionary<Guid, TType> _types;
 
-        private __x___x_xx__x___xx_xx_<TType, Guid> _root;
+        private KeyedTreeNode<TType, Guid> _root;
 
         private readonly static ILogger Logger = __xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(DecodeString("", "\u00A0Òç÷üð|y)/"));
 
@@ -35,7 +35,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxx
         /// Gets the root of the type tree.
         /// </summary>
         /// <value>The root.</value>
-        public __x___x_xx__x___xx_xx_<TType, Guid> Root => _root;
+        public KeyedTreeNode<TType, Guid> Root => _root;
 
         /// <summary>
         /// Gets a value indicating whether this cache is loaded.
@@ -73,7 +73,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxx
         public void Clear()
         {
             _types = new Dictionary<Guid, TType>();
-            _root = new __x___x_xx__x___xx_xx_<TType, Guid>();
+            _root = new KeyedTreeNode<TType, Guid>();
             IsCached = false;
         }
 
@@ -81,7 +81,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxx
         /// Loads the fully populated item tree
         /// </summary>
         /// <param name="root">Root of the item tree</param>
-        public void Load(__x___x_xx__x___xx_xx_<TType, Guid> root)
+        public void Load(KeyedTreeNode<TType, Guid> root)
         {
             lock (_syncRoot)
             {
@@ -90,15 +90,15 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxx
                 // Copy the item tree to our local dictionary for fast lookups
                 _types = new Dictionary<Guid, TType>();
                 // Traverse the items in the tree and compose the lookup dictionary
-                var queue = new Queue<__x___x_xx__x___xx_xx_<TType, Guid>>();
+                var queue = new Queue<KeyedTreeNode<TType, Guid>>();
                 queue.Enqueue(root);
                 while (queue.Count > 0)
                 {
                     var node = queue.Dequeue();
-                    var parent = node.___x__xxxx_xx_x_x__xxx__;
-                    foreach (var child in node._xxx_xxxx____xxx__x_xx_)
+                    var parent = node.Value;
+                    foreach (var child in node.Children)
                     {
-                        var item = child.___x__xxxx_xx_x_x__xxx__;
+                        var item = child.Value;
                         if (_types.ContainsKey(item.Id))
                         {
                             Logger.____x____x__xx___xx_x_x_(
