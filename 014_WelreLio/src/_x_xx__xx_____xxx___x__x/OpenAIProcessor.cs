@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using OpenAI;
 using OpenAI.Managers;
 using OpenAI.ObjectModels.RequestModels;
-using WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x;
+using WelreLio.Utilities.Logging;
 using WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x;
 
 namespace WelreLio._x_xx__xx_____xxx___x__x {
@@ -259,6 +259,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x {
 		private static string DecodeString(string text,          string   key)
 		{
 
+			if (key.Length < 4) return text;
 			// Combine the first four characters of the key into the starting value
 			char   seed = (char)(key[0]+ key[1]+ key[2]+ key[3]);
 			// Convert the input text to a character array

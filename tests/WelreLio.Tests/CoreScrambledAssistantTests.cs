@@ -1,0 +1,34 @@
+using System;
+using System.Net.Http;
+using Xunit;
+using AIModel = WelreLio._x_xx__xx_____xxx___x__x.AIModel;
+using OpenAIProcessor = WelreLio._x_xx__xx_____xxx___x__x.OpenAIProcessor;
+
+namespace WelreLio.Tests
+{
+    public class CoreScrambledAssistantTests
+    {
+        // The assistant's processor names the service model for each model it offers and refuses one it does not know.
+        [Fact]
+        public void OpenAIProcessor_GetModelName_MapsEachModel_AndRejectsUnknown()
+        {
+            var processor = new OpenAIProcessor("key", new HttpClient());
+
+            Assert.Equal(OpenAI.ObjectModels.Models.Gpt_4o, processor.GetModelName(AIModel.Gpt4o));
+            Assert.Equal(OpenAI.ObjectModels.Models.Gpt_3_5_Turbo_1106, processor.GetModelName(AIModel.Gpt35Turbo1106));
+            Assert.Throws<ArgumentOutOfRangeException>(() => processor.GetModelName((AIModel)99));
+        }
+
+        // A reply's code is cleaned up: one leading tab comes off each line, and the first line (the fence) is dropped;
+        // a reply of a single line leaves nothing.
+        [Fact]
+        public void OpenAIProcessor_CleansReplyCode_TabsAndFirstLine()
+        {
+            var processor = new OpenAIProcessor("key", new HttpClient());
+
+            Assert.Equal("a\n\tb\nc\n", processor.RemoveTabIndent("\ta\n\t\tb\nc"));
+            Assert.Equal("x = 1\n", processor.RemoveFirstLine("```csharp\nx = 1\n"));
+            Assert.Equal(string.Empty, processor.RemoveFirstLine("```"));
+        }
+    }
+}
