@@ -36,13 +36,13 @@ public sealed class BusParams
         return NeedsPinsRefresh || NeedsBrainSettingsRefresh || NeedsContentRefresh || NeedsTabNameRefresh || NeedsTypesRefresh || NeedsTagsRefresh || NeedsWallpaperRefresh || NeedsBrainAttachmentsRefresh || Thoughts.Count > 0 || Links.Count > 0 || Attachments.Count > 0 || CalendarEvents.Count > 0;
     }
 
-    public void AddDeletedEntity(_xxxx_x_xx___xxxxx_xxx entity)
+    public void AddDeletedEntity(WelreLio.Core.Model.Tombstone entity)
     {
         switch (entity.Type)
         {
-            case _xxxx_x_xx___xxxxx_xxx._x__x_x_xxx_x__x_____x_.___x__xxxxxxx_x_xx___: Attachments.Add(new EntityEviction(entity.Id, true)); WithContentRefresh(null, false); break;
-            case _xxxx_x_xx___xxxxx_xxx._x__x_x_xxx_x__x_____x_.__x_xxxx_xx___x_x_xx____: Links.Add(new EntityEviction(entity.Id, true)); break;
-            case _xxxx_x_xx___xxxxx_xxx._x__x_x_xxx_x__x_____x_._xx_xxxx_xx_xxxxxxxxx__x: Thoughts.Add(new EntityEviction(entity.Id, true)); break;
+            case WelreLio.Core.Model.Tombstone.EntityType.Attachment: Attachments.Add(new EntityEviction(entity.Id, true)); WithContentRefresh(null, false); break;
+            case WelreLio.Core.Model.Tombstone.EntityType.Link: Links.Add(new EntityEviction(entity.Id, true)); break;
+            case WelreLio.Core.Model.Tombstone.EntityType.Thought: Thoughts.Add(new EntityEviction(entity.Id, true)); break;
         }
     }
 
