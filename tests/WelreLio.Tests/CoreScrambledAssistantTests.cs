@@ -2,6 +2,7 @@ using System;
 using System.Net.Http;
 using Xunit;
 using AIModel = WelreLio._x_xx__xx_____xxx___x__x.AIModel;
+using AiChatService = WelreLio._xx_xx_x___xxx_x_xx__.AiChatService;
 using OpenAIProcessor = WelreLio._x_xx__xx_____xxx___x__x.OpenAIProcessor;
 
 namespace WelreLio.Tests
@@ -29,6 +30,18 @@ namespace WelreLio.Tests
             Assert.Equal("a\n\tb\nc\n", processor.RemoveTabIndent("\ta\n\t\tb\nc"));
             Assert.Equal("x = 1\n", processor.RemoveFirstLine("```csharp\nx = 1\n"));
             Assert.Equal(string.Empty, processor.RemoveFirstLine("```"));
+        }
+
+        // The chat service (the processor's other version) names its models through the same model list: each one its
+        // service model, the ones it does not know refused.
+        [Fact]
+        public void AiChatService_GetModelName_UsesTheSameModelList()
+        {
+            var service = new AiChatService("key", new HttpClient());
+
+            Assert.Equal(OpenAI.ObjectModels.Models.Gpt_4_turbo, service.GetModelName(AIModel.Gpt4Turbo));
+            Assert.Equal(OpenAI.ObjectModels.Models.Gpt_3_5_Turbo_16k, service.GetModelName(AIModel.Gpt35Turbo16k));
+            Assert.Throws<ArgumentOutOfRangeException>(() => service.GetModelName((AIModel)42));
         }
     }
 }
