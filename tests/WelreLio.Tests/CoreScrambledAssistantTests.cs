@@ -3,7 +3,9 @@ using System.Net.Http;
 using Xunit;
 using AIModel = WelreLio._x_xx__xx_____xxx___x__x.AIModel;
 using AiChatService = WelreLio._xx_xx_x___xxx_x_xx__.AiChatService;
+using OpenAIChatClient = WelreLio._x_x___xxx_xx___xxx__x_.OpenAIChatClient;
 using OpenAIProcessor = WelreLio._x_xx__xx_____xxx___x__x.OpenAIProcessor;
+using TaskType = WelreLio._x_xx__xx_____xxx___x__x.TaskType;
 
 namespace WelreLio.Tests
 {
@@ -42,6 +44,21 @@ namespace WelreLio.Tests
             Assert.Equal(OpenAI.ObjectModels.Models.Gpt_4_turbo, service.GetModelName(AIModel.Gpt4Turbo));
             Assert.Equal(OpenAI.ObjectModels.Models.Gpt_3_5_Turbo_16k, service.GetModelName(AIModel.Gpt35Turbo16k));
             Assert.Throws<ArgumentOutOfRangeException>(() => service.GetModelName((AIModel)42));
+        }
+
+        // The chat client builds a prompt about a thought: the thought's name and the text both go in; a task kind it
+        // does not know gets no prompt.
+        [Fact]
+        public void OpenAIChatClient_BuildUserPrompt_ForAThought_CarriesItsNameAndTheText()
+        {
+            var client = new OpenAIChatClient("key", new HttpClient());
+            var thought = new WelreLio.Core.Model.Thought { Name = "Harbour plans" };
+
+            string prompt = client.BuildUserPrompt(TaskType.CompileError, "fix the quay", default, thought, false, null);
+
+            Assert.Contains("Harbour plans", prompt);
+            Assert.Contains("fix the quay", prompt);
+            Assert.Null(client.BuildUserPrompt((TaskType)7, "fix the quay", default, thought, false, null));
         }
     }
 }
