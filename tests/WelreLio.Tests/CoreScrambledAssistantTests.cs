@@ -3,6 +3,7 @@ using System.Net.Http;
 using Xunit;
 using AIModel = WelreLio._x_xx__xx_____xxx___x__x.AIModel;
 using AiChatService = WelreLio._xx_xx_x___xxx_x_xx__.AiChatService;
+using AiTextService = WelreLio._x__xx_xxx___x_xxxxx__xx.AiTextService;
 using OpenAIChatClient = WelreLio._x_x___xxx_xx___xxx__x_.OpenAIChatClient;
 using OpenAIProcessor = WelreLio._x_xx__xx_____xxx___x__x.OpenAIProcessor;
 using TaskType = WelreLio._x_xx__xx_____xxx___x__x.TaskType;
@@ -59,6 +60,21 @@ namespace WelreLio.Tests
             Assert.Contains("Harbour plans", prompt);
             Assert.Contains("fix the quay", prompt);
             Assert.Null(client.BuildUserPrompt((TaskType)7, "fix the quay", default, thought, false, null));
+        }
+
+        // The text service (a fourth version) builds a prompt from a text and extra material when asked to: both go
+        // in; without a thought or extra material a document question gets the text alone wrapped.
+        [Fact]
+        public void AiTextService_BuildPrompt_WithExtraMaterial_CarriesTextAndExtra()
+        {
+            var service = new AiTextService("key", new HttpClient());
+
+            string prompt = service.BuildPrompt(TaskType.None, "draft agenda", default, null, true, "meeting notes");
+            Assert.Contains("draft agenda", prompt);
+            Assert.Contains("meeting notes", prompt);
+
+            Assert.Contains("draft agenda", service.BuildPrompt(TaskType.DocumentQnA, "draft agenda", default, null, false, null));
+            Assert.Null(service.BuildPrompt((TaskType)9, "draft agenda", default, null, false, null));
         }
     }
 }
