@@ -51,5 +51,28 @@ namespace WelreLio.Tests
             Assert.False(busParams.NeedsContentRefreshFor(Guid.NewGuid()));
             Assert.True(busParams.NeedsTagsRefresh);
         }
+
+        // A posted brain refresh reaches the early listeners first, then the late ones, with the same parameters.
+        [Fact]
+        public void BusEvents_PostBrainRefresh_ReachesEarlyThenLateListeners()
+        {
+            var seen = new System.Collections.Generic.List<string>();
+            var args = new BrainBusEventArgs(BusParams.Create(Guid.NewGuid()).WithTagsRefresh());
+            EventHandler<BrainBusEventArgs> late = (s, e) => seen.Add("late:" + (e == args));
+            EventHandler<BrainBusEventArgs> early = (s, e) => seen.Add("early:" + (e == args));
+            BusEvents.BrainRefreshLate += late;
+            BusEvents.BrainRefresh += early;
+            try
+            {
+                BusEvents.PostBrainRefresh(args);
+            }
+            finally
+            {
+                BusEvents.BrainRefresh -= early;
+                BusEvents.BrainRefreshLate -= late;
+            }
+
+            Assert.Equal(new[] { "early:True", "late:True" }, seen);
+        }
     }
 }

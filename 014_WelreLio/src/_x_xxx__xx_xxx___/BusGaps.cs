@@ -1,4 +1,4 @@
-// Gap: what the brain bus (BusParams, EntityEviction) is handed and names, declared nowhere: the reason a refresh is
+// Gap: what the brain bus (BusParams, EntityEviction, BusEvents) is handed and names, declared nowhere: the reason a refresh is
 // posted for (only the default reason that BusParams.Create gives is named), and the eviction record that the sync
 // server's Orion eviction feed sends (Vulcan.Model.Orion.EvictorDto), with the members BusParams.FromEvictor and
 // EntityEviction.FromDto read.
@@ -10,6 +10,16 @@ namespace WelreLio._x_xxx__xx_xxx___
     public enum _x_x______xx_xxx_x__x_x
     {
         __xx_xxx_____x_____x__x,
+    }
+
+    // The arguments of the bus's posted messages and statuses (BusEvents.PostMessage / PostStatus); no built file reads
+    // a member of them.
+    public class __xx__x_x_x_x___x_x__xx_ : EventArgs
+    {
+    }
+
+    public class __xxxx__xxx____x_x_xxxx_ : EventArgs
+    {
     }
 }
 
