@@ -2,6 +2,7 @@ using System;
 using WelreLio.Collections;
 using WelreLio.Core.Model;
 using Xunit;
+using KeyedEntityCollection = WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_x__x__xx_x__.KeyedEntityCollection<WelreLio.Core.Model.Thought>;
 using LinkTypeCache = WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxxxxxx_xxxx_.LinkTypeCache;
 
 namespace WelreLio.Tests
@@ -38,6 +39,43 @@ namespace WelreLio.Tests
             var untyped = new Link { Id = Guid.NewGuid(), TypeId = Guid.NewGuid(), Thickness = 10 };
             cache.ApplyInheritance(untyped);
             Assert.Equal(0, untyped.EffectiveThickness);
+        }
+
+        sealed class ThoughtCollection : KeyedEntityCollection
+        {
+            public readonly System.Collections.Generic.List<(Thought Parent, Thought Item)> Added = new();
+
+            protected override void OnItemAdded(Thought reference, Thought element) => Added.Add((reference, element));
+        }
+
+        // A keyed thought collection loaded from a tree hands each item with its parent to the subclass once, keeps it
+        // by id, and takes a later item only when its type is one it holds (an untyped one has no type item).
+        [Fact]
+        public void KeyedEntityCollection_Load_AddsEachItemOnceWithItsParent_AndAddLooksUpTheType()
+        {
+            var tags = new Thought { Id = Guid.NewGuid(), Name = "Tags" };
+            var urgent = new Thought { Id = Guid.NewGuid(), Name = "Urgent", TypeId = tags.Id };
+            var tagsNode = new KeyedTreeNode<Thought, Guid> { Value = tags };
+            tagsNode.Children.Add(new KeyedTreeNode<Thought, Guid> { Value = urgent });
+            var root = new KeyedTreeNode<Thought, Guid>();
+            root.Children.Add(tagsNode);
+            root.Children.Add(new KeyedTreeNode<Thought, Guid> { Value = tags });
+
+            var collection = new ThoughtCollection();
+            Assert.Equal(0, collection.Count);
+            collection.Load(root);
+
+            Assert.True(collection.IsLoaded);
+            Assert.Equal(2, collection.Count);
+            Assert.Equal((null, tags), collection.Added[0]);
+            Assert.Equal((tags, urgent), collection.Added[1]);
+            Assert.Same(urgent, collection.Get(urgent.Id));
+
+            var typed = new Thought { Id = Guid.NewGuid(), TypeId = urgent.Id };
+            collection.Add(typed);
+            Assert.Equal((urgent, typed), collection.Added[2]);
+            collection.Add(new Thought { Id = Guid.NewGuid(), TypeId = Guid.NewGuid() });
+            Assert.Equal(3, collection.Added.Count);
         }
     }
 }

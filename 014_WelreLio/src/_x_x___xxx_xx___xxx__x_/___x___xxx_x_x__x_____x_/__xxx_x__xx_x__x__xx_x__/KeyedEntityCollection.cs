@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using WelreLio.___x_xx_x___xx__x__x;
+using WelreLio.Collections;
+using WelreLio.Core;
 
 namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_x__x__xx_x__
 {
@@ -12,12 +13,12 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
     /// <typeparam name="TItem">The type of the object being stored.</typeparam>
     public abstract class KeyedEntityCollection<TItem>
         where TItem :
-            _xx_x_x_xxxx__x_______x,
+            WelreLio.Core.Model.SyncEntityBase,
             IKeyedItem<Guid>, ITypedEntity
     {
         private Dictionary<Guid, TItem> _items;
 
-        private ___xxx_xx__xx____xxxxx<TItem, Guid> _tree;
+        private KeyedTreeNode<TItem, Guid> _tree;
 
         /// <summary>
         /// Called when item added.
@@ -30,7 +31,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
         /// Gets the tree.
         /// </summary>
         /// <value>The tree.</value>
-        public ___xxx_xx__xx____xxxxx<TItem, Guid> Tree
+        public KeyedTreeNode<TItem, Guid> Tree
         {
             get
             {
@@ -77,7 +78,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
         public void Clear()
         {
             _items = new Dictionary<Guid, TItem>();
-            _tree = new ___xxx_xx__xx____xxxxx<TItem, Guid>();
+            _tree = new KeyedTreeNode<TItem, Guid>();
             IsLoaded = false;
             return;
         }
@@ -86,7 +87,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
         /// Loads the specified item tree.
         /// </summary>
         /// <param name="tree">The item tree.</param>
-        public void Load(___xxx_xx__xx____xxxxx<TItem, Guid> tree)
+        public void Load(KeyedTreeNode<TItem, Guid> tree)
         {
             lock (_syncRoot)
             {
@@ -94,15 +95,15 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
                 _tree = tree;
 
                 _items = new Dictionary<Guid, TItem>();
-                var pending = new Queue<___xxx_xx__xx____xxxxx<TItem, Guid>>();
+                var pending = new Queue<KeyedTreeNode<TItem, Guid>>();
                 pending.Enqueue(tree);
                 while (pending.Count > 0)
                 {
                     var current = pending.Dequeue();
-                    var parent = ((_x__xxxxx_xxx_x____xxx_<TItem>)current)._x_x_xx_xxx_x_x_xxxxxxx;
-                    foreach (___xxx_xx__xx____xxxxx<TItem, Guid> child in ((_x__xxxxx_xxx_x____xxx_<TItem>)current)._x__x__x_x_x_x_x_xx__x__)
+                    var parent = ((KeyedTreeNode<TItem, Guid>)current).Value;
+                    foreach (KeyedTreeNode<TItem, Guid> child in ((KeyedTreeNode<TItem, Guid>)current).Children)
                     {
-                        var item = ((_x__xxxxx_xxx_x____xxx_<TItem>)child)._x_x_xx_xxx_x_x_xxxxxxx;
+                        var item = ((KeyedTreeNode<TItem, Guid>)child).Value;
                         if (_items.ContainsKey(item.Id))
                         {
                             Log.________x_xxx___x__xxxxx(WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._____xx__x___x_x__x_x._x___xx_x_x_x_xx__xxxxxx(Decode("¬\u008F\u009Eiep:UZJS\u001D097<@\u0003\u000B\u0001\u0019àþôü¿\u008B\u008DÝÜ¬¦¢¾°\u0082Ì\u0090\u0083aeyt>IE]Qo", "\u0091®£\u000CucHKN\u001Bá\u0001ÏÁ\u0005·"), Array.Empty<object>()), 63);
