@@ -3,6 +3,7 @@ using WelreLio.Collections;
 using WelreLio.Core.Model;
 using Xunit;
 using KeyedEntityCollection = WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_x__x__xx_x__.KeyedEntityCollection<WelreLio.Core.Model.Thought>;
+using LabelCollection = WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_x__x__xx_x__.LabelCollection;
 using LinkTypeCache = WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxxxxxx_xxxx_.LinkTypeCache;
 
 namespace WelreLio.Tests
@@ -76,6 +77,27 @@ namespace WelreLio.Tests
             Assert.Equal((urgent, typed), collection.Added[2]);
             collection.Add(new Thought { Id = Guid.NewGuid(), TypeId = Guid.NewGuid() });
             Assert.Equal(3, collection.Added.Count);
+        }
+
+        // The label collection (link types kept by the keyed collection) resolves a label from its parent label as it
+        // loads: unset thickness and direction come from the parent, its own name stays.
+        [Fact]
+        public void LabelCollection_Load_FillsUnsetLabelValuesFromTheParent()
+        {
+            var parent = new Link { Id = Guid.NewGuid(), Name = "Depends on", Thickness = 25, Direction = 2 };
+            var child = new Link { Id = Guid.NewGuid(), Name = "Blocks", TypeId = parent.Id };
+            var parentNode = new KeyedTreeNode<Link, Guid> { Value = parent };
+            parentNode.Children.Add(new KeyedTreeNode<Link, Guid> { Value = child });
+            var root = new KeyedTreeNode<Link, Guid>();
+            root.Children.Add(parentNode);
+
+            var labels = new LabelCollection();
+            labels.Load(root);
+
+            Assert.Equal("Blocks", child.EffectiveName);
+            Assert.Equal(25, child.EffectiveThickness);
+            Assert.Equal(2, child.EffectiveDirection);
+            Assert.Same(child, labels.Get(child.Id));
         }
     }
 }

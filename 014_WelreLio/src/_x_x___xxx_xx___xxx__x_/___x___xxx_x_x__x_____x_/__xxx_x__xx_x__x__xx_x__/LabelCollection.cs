@@ -16,27 +16,27 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
         /// <param name="element">The element.</param>
         protected override void OnItemAdded(__x_x__xx_xx___x_xx_x reference, __x_x__xx_xx___x_xx_x element)
         {
-            element.__x_xxx_x__xxx_xx______x = element.Name;
-            element.__x_xx____x____x__x___x_ = element.___xx_xxx_xx___xx__xxx_;
-            element.___xx_x___xxxxx____x_x = element.Thickness;
-            element._xxx__x___xx__x_____x__x = element.Direction;
+            element.EffectiveName = element.Name;
+            element.EffectiveColor = element.LinkColor;
+            element.EffectiveThickness = element.Thickness;
+            element.EffectiveDirection = element.Direction;
             if (reference != null)
             {
-                if (String.IsNullOrEmpty(element.__x_xxx_x__xxx_xx______x))
+                if (String.IsNullOrEmpty(element.EffectiveName))
                 {
-                    element.__x_xxx_x__xxx_xx______x = reference.__x_xxx_x__xxx_xx______x;
+                    element.EffectiveName = reference.EffectiveName;
                 }
-                if (!element.__x_xx____x____x__x___x_.HasValue)
+                if (!element.EffectiveColor.HasValue)
                 {
-                    element.__x_xx____x____x__x___x_ = reference.__x_xx____x____x__x___x_;
+                    element.EffectiveColor = reference.EffectiveColor;
                 }
-                if (element.___xx_x___xxxxx____x_x == -1)
+                if (element.EffectiveThickness == -1)
                 {
-                    element.___xx_x___xxxxx____x_x = reference.___xx_x___xxxxx____x_x;
+                    element.EffectiveThickness = reference.EffectiveThickness;
                 }
-                if (element._xxx__x___xx__x_____x__x == -1)
+                if (element.EffectiveDirection == -1)
                 {
-                    element._xxx__x___xx__x_____x__x = reference._xxx__x___xx__x_____x__x;
+                    element.EffectiveDirection = reference.EffectiveDirection;
                 }
             }
             return;
