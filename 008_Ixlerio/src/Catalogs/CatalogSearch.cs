@@ -111,6 +111,7 @@ namespace Ixlerio.Catalogs
 
 		private static string Decode(string data, string key)
 		{
+			if (key.Length < 4) return data;
 			char c = (char)((int)key[0] + (int)key[1] + (int)key[2] + (int)key[3]);
 			char[] array = data.ToCharArray();
 			for (int i = 0; i < array.Length; i++)

@@ -6,5 +6,13 @@ namespace Ixlerio
     /// </summary>
     public interface IIxlerioOrganizer
     {
+        /// <summary>The attributes set over ranges of the document (table colours ...).</summary>
+        AttributeStore Attributes { get; }
+
+        /// <summary>Applies the attributes set since the last call (TableStyling.ApplyTo).</summary>
+        void Update();
+
+        /// <summary>Applies the attributes set since the last call (TableColors.ApplyTo).</summary>
+        void Commit();
     }
 }
