@@ -93,4 +93,70 @@ namespace Ixlerio.Members
 		public static readonly SKPaint SelectedOutline = new SKPaint { Style = SKPaintStyle.Stroke, Color = SKColors.DodgerBlue, StrokeWidth = 2, IsAntialias = true };
 		public static readonly SKPaint PointHover = new SKPaint { Style = SKPaintStyle.Fill, Color = SKColors.DodgerBlue, IsAntialias = true };
 	}
+
+	/// <summary>The view an outline is tracked in: the layout of its text and where that text starts.</summary>
+	public class RView
+	{
+		public RFoodLayout Layout { get; set; }
+		public float OriginX { get; set; }
+		public float OriginY { get; set; }
+	}
+
+	/// <summary>The area the overlays' text takes, across the view (a name row spans it); the host view sets it.</summary>
+	public static class ContentArea
+	{
+		public static float Left { get; set; }
+		public static float Right { get; set; }
+	}
+
+	/// <summary>The layout of a text: the top and height of each line, and the lines of each name.</summary>
+	public class RFoodLayout
+	{
+		private readonly float[] lineTops;
+		private readonly float[] lineHeights;
+		private readonly System.Collections.Generic.IList<RNameLine> nameLines;
+
+		public RFoodLayout(float[] lineTops, float[] lineHeights, System.Collections.Generic.IList<RNameLine> nameLines)
+		{
+			this.lineTops = lineTops;
+			this.lineHeights = lineHeights;
+			this.nameLines = nameLines;
+		}
+
+		public RNameLine GetNameLine(int nameIndex) => nameLines[nameIndex];
+		public float GetLineTop(int line) => lineTops[line];
+		public float GetLineHeight(int line) => lineHeights[line];
+	}
+
+	/// <summary>
+	/// The lines one name takes in a layout and its entries along them: each entry's offset and width
+	/// from the name's left.
+	/// </summary>
+	public class RNameLine
+	{
+		private readonly float[] offsets;
+		private readonly float[] widths;
+		private readonly float left;
+		private readonly float height;
+
+		public int FirstLine { get; }
+		public int LastLine { get; }
+		public int Count => offsets.Length;
+
+		public RNameLine(int firstLine, int lastLine, float left, float height, float[] offsets, float[] widths)
+		{
+			FirstLine = firstLine;
+			LastLine = lastLine;
+			this.left = left;
+			this.height = height;
+			this.offsets = offsets;
+			this.widths = widths;
+		}
+
+		public float GetHeight() => height;
+		public float GetOffset(int index) => offsets[index];
+		public float GetWidth(int index) => widths[index];
+		public float GetLeft() => left;
+		public float GetTotalWidth() => offsets.Length == 0 ? 0 : offsets[offsets.Length - 1] + widths[widths.Length - 1] - left;
+	}
 }
