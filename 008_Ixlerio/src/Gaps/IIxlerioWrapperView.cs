@@ -2,9 +2,11 @@ namespace Ixlerio
 {
     /// <summary>
     /// The view that hosts an editor (implemented by the platform views and the headless wrapper).
-    /// The implementers share no member under one name, so the contract holds none.
+    /// The implementers share no member under one name; the members are those the built callers use.
     /// </summary>
     public interface IIxlerioWrapperView
     {
+        /// <summary>Gets the view ready for the page that is being set up in it (KzPerSesListPage).</summary>
+        void PrepareView();
     }
 }
