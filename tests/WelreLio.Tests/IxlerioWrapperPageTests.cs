@@ -1,4 +1,5 @@
 using Ixlerio;
+using Ixlerio.Desktop;
 using Ixlerio.Views;
 using Xunit;
 
@@ -9,10 +10,16 @@ namespace WelreLio.Tests
         private class HostView : IIxlerioWrapperView
         {
             public string ModeWhenPrepared;
+            public string PlatformWhenInitialized;
 
             public void PrepareView()
             {
                 ModeWhenPrepared = KzPageState.CurrentMode;
+            }
+
+            public void Initialize()
+            {
+                PlatformWhenInitialized = PlatformMode.Current;
             }
         }
 
@@ -34,6 +41,27 @@ namespace WelreLio.Tests
 
             page.SetMargins(1, 2, 3, 4);
             Assert.Equal((1, 2, 3, 4), page.ContentList.Margins);
+        }
+    
+        // The desktop main page sets the desktop layout and platform mode before the host view
+        // initializes; each resize pads the toolbar 5, 15, 4, 5, makes it compact and selects its
+        // first item again.
+        [Fact]
+        public void DesktopMainPage_InitializesTheViewInDesktopModeAndResetsTheToolbarOnResize()
+        {
+            var host = new HostView();
+            var page = new PrismDesktopMain(host);
+            Assert.Equal(PlatformMode.Desktop, host.PlatformWhenInitialized);
+            Assert.Equal(Ixlerio.Layout.LayoutKind.Desktop, page.LayoutSettings.Kind);
+
+            page.OnResize(800, 600);
+            page.Toolbar.SelectIndex(4);
+            page.Toolbar.IsCompact = false;
+            page.OnResize(900, 600);
+
+            Assert.Equal((5, 15, 4, 5), page.Toolbar.Padding);
+            Assert.True(page.Toolbar.IsCompact);
+            Assert.Equal(0, page.Toolbar.SelectedIndex);
         }
     }
 }

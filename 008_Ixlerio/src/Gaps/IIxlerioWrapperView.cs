@@ -8,5 +8,8 @@ namespace Ixlerio
     {
         /// <summary>Gets the view ready for the page that is being set up in it (KzPerSesListPage).</summary>
         void PrepareView();
+
+        /// <summary>Sets the view up for the main page, in the platform mode that page recorded (PrismDesktopMain).</summary>
+        void Initialize();
     }
 }
