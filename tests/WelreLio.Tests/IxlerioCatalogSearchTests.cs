@@ -68,5 +68,29 @@ namespace WelreLio.Tests
             Assert.Equal(-1, colors.GetColumnValue(0));
             Assert.True(colors.IsEmpty);
         }
+    
+        // The table colour settings count as set while any of their colours is; a colour that is
+        // cleared again leaves them empty.
+        [Fact]
+        public void TableColorSettings_AreEmptyOnlyWithNoColourAndNoColumnValue()
+        {
+            var settings = new TableColorSettings();
+            settings.FooterTextColor = SkiaSharp.SKColors.Red;
+            Assert.False(settings.IsEmpty);
+
+            settings.FooterTextColor = null;
+            Assert.True(settings.IsEmpty);
+        }
+
+        // The table format reads a column value it does not hold as -1.
+        [Fact]
+        public void TableFormat_ReadsAMissingColumnValueAsMinusOne()
+        {
+            var format = new TableFormat();
+            format.SetColumnValue(3, 0);
+
+            Assert.Equal(0, format.GetColumnValue(3));
+            Assert.Equal(-1, format.GetColumnValue(4));
+        }
     }
 }
