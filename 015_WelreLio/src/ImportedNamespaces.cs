@@ -105,6 +105,7 @@ namespace WelreLio.Bindings { }
 namespace WelreLio.Bl { }
 namespace WelreLio.BrainAssist.Widgets { }
 namespace WelreLio.BrainHelper { }
+namespace WelreLio.BrainModel { }
 namespace WelreLio.BrainShared { }
 namespace WelreLio.Brains.Records { }
 namespace WelreLio.Brains.Views { }
@@ -132,6 +133,7 @@ namespace WelreLio.Client.Cloud { }
 namespace WelreLio.Client.Connections { }
 namespace WelreLio.Client.Cursors { }
 namespace WelreLio.Client.Data.Enums { }
+namespace WelreLio.Client.Display { }
 namespace WelreLio.Client.Entries { }
 namespace WelreLio.Client.Formatting { }
 namespace WelreLio.Client.Interfaces { }
@@ -273,6 +275,7 @@ namespace WelreLio.Core.BusinessLogic { }
 namespace WelreLio.Core.CalendarEvents { }
 namespace WelreLio.Core.Calendars { }
 namespace WelreLio.Core.Chat { }
+namespace WelreLio.Core.Client { }
 namespace WelreLio.Core.Cloud { }
 namespace WelreLio.Core.Collections.ExtensionPoints { }
 namespace WelreLio.Core.Colors.Serialization { }
