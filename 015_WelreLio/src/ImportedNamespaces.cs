@@ -6,9 +6,12 @@ namespace BuildInfo { }
 namespace CalsaVia.AI { }
 namespace CalsaVia.Base.Data.Logic { }
 namespace CalsaVia.Brains { }
+namespace CalsaVia.Client { }
 namespace CalsaVia.Commands { }
 namespace CalsaVia.Configs { }
+namespace CalsaVia.Extensions { }
 namespace CalsaVia.Framework.AuxiliaryUtilities { }
+namespace CalsaVia.Helper { }
 namespace CalsaVia.IO { }
 namespace CalsaVia.IxlerioHelper { }
 namespace CalsaVia.Main { }
@@ -17,6 +20,9 @@ namespace CalsaVia.ManagedCode.IO { }
 namespace CalsaVia.ManagedCode.Patterns.Command.Prerequisite { }
 namespace CalsaVia.Native { }
 namespace CalsaVia.Notes { }
+namespace CalsaVia.Platform { }
+namespace CalsaVia.Settings { }
+namespace CalsaVia.Utilities { }
 namespace CalsaVia.Win { }
 namespace CalsaVia.Wumpus { }
 namespace CalsaVia.____xx__x_xxxx_xx___.___x_x_x____x_x_x____x { }
@@ -86,6 +92,7 @@ namespace WelreLio.Ai.Chat { }
 namespace WelreLio.Ai.Results { }
 namespace WelreLio.Alerts { }
 namespace WelreLio.Analytics { }
+namespace WelreLio.Api.Client { }
 namespace WelreLio.AppLogic { }
 namespace WelreLio.AppLogic.Attachments { }
 namespace WelreLio.Archive { }
@@ -93,6 +100,7 @@ namespace WelreLio.Assets { }
 namespace WelreLio.AttachmentSystem { }
 namespace WelreLio.Attachments.Commands { }
 namespace WelreLio.BackEnds { }
+namespace WelreLio.Backup.Business { }
 namespace WelreLio.Backups { }
 namespace WelreLio.Backups.Comparison { }
 namespace WelreLio.Backups.Cryptography { }
@@ -107,6 +115,7 @@ namespace WelreLio.BrainAssist.Widgets { }
 namespace WelreLio.BrainHelper { }
 namespace WelreLio.BrainModel { }
 namespace WelreLio.BrainShared { }
+namespace WelreLio.Brains.Export { }
 namespace WelreLio.Brains.Records { }
 namespace WelreLio.Brains.Views { }
 namespace WelreLio.Business.Integrations { }
@@ -114,6 +123,7 @@ namespace WelreLio.Business._x_____________x { }
 namespace WelreLio.BusinessLogic.Backup { }
 namespace WelreLio.Calculators { }
 namespace WelreLio.Calendar.Controls { }
+namespace WelreLio.Calendar.Model { }
 namespace WelreLio.Calendar.Services { }
 namespace WelreLio.CarefulCopy { }
 namespace WelreLio.Chat { }
@@ -134,6 +144,7 @@ namespace WelreLio.Client.Connections { }
 namespace WelreLio.Client.Cursors { }
 namespace WelreLio.Client.Data.Enums { }
 namespace WelreLio.Client.Display { }
+namespace WelreLio.Client.Editor { }
 namespace WelreLio.Client.Entries { }
 namespace WelreLio.Client.Formatting { }
 namespace WelreLio.Client.Interfaces { }
@@ -155,6 +166,7 @@ namespace WelreLio.Client.Products { }
 namespace WelreLio.Client.Queries { }
 namespace WelreLio.Client.Refe___x_x_xx_Positions_ { }
 namespace WelreLio.Client.Refe___x_x_xx_SjakkColors_ { }
+namespace WelreLio.Client.References { }
 namespace WelreLio.Client.Results { }
 namespace WelreLio.Client.SQLite { }
 namespace WelreLio.Client.Samples { }
@@ -165,11 +177,13 @@ namespace WelreLio.Client.Service { }
 namespace WelreLio.Client.Shared { }
 namespace WelreLio.Client.Sharing { }
 namespace WelreLio.Client.Sources { }
+namespace WelreLio.Client.Statistics { }
 namespace WelreLio.Client.Thoughts.Links { }
 namespace WelreLio.Client.TimelineUi { }
 namespace WelreLio.Client.Toolbar { }
 namespace WelreLio.Client.Updates { }
 namespace WelreLio.Client.Updates.Contracts { }
+namespace WelreLio.Client.Utilities { }
 namespace WelreLio.Client.V_11 { }
 namespace WelreLio.Client.V_11._x_xx_x_xxx__xxx___x____ { }
 namespace WelreLio.Client.V_12_3 { }
@@ -207,6 +221,7 @@ namespace WelreLio.Common.Client.Other.Interfaces { }
 namespace WelreLio.Common.Data.Collections { }
 namespace WelreLio.Common.DataExchange { }
 namespace WelreLio.Common.DataExchange.Base { }
+namespace WelreLio.Common.DataExchange.Import { }
 namespace WelreLio.Common.DataExchange._______x___________xx_xx__xx_xx_xx__x___xx__ { }
 namespace WelreLio.Common.Database { }
 namespace WelreLio.Common.Database.Clauses { }
@@ -290,6 +305,7 @@ namespace WelreLio.Core.Connections { }
 namespace WelreLio.Core.Connectors { }
 namespace WelreLio.Core.Converters { }
 namespace WelreLio.Core.Core.Common.Interface.Data_Exchange { }
+namespace WelreLio.Core.Core.DataExchange.Extensions { }
 namespace WelreLio.Core.Core.DataExchange.Interface { }
 namespace WelreLio.Core.Core.Logic { }
 namespace WelreLio.Core.Core.Logic.ApiHandlers.AppApiHandlers { }
@@ -302,6 +318,7 @@ namespace WelreLio.Core.Core.ValueTypes { }
 namespace WelreLio.Core.Data.BlobStorage { }
 namespace WelreLio.Core.Data.Blobs { }
 namespace WelreLio.Core.Data.Exchange { }
+namespace WelreLio.Core.Data.Extensions { }
 namespace WelreLio.Core.Data.Files { }
 namespace WelreLio.Core.Data.Serialization { }
 namespace WelreLio.Core.Data.ThoughtChangeRecord { }
@@ -314,6 +331,7 @@ namespace WelreLio.Core.DataExchange.Converters { }
 namespace WelreLio.Core.DataExchange.Converters._xx_____xx_x_xxx_x____xx { }
 namespace WelreLio.Core.DataExchange.IO { }
 namespace WelreLio.Core.DataExchange.Importers { }
+namespace WelreLio.Core.DataExchange.Model { }
 namespace WelreLio.Core.DataExchange.Models._xxx_x___xx____xx___ { }
 namespace WelreLio.Core.DataExchange.Outlines { }
 namespace WelreLio.Core.Diagnostics { }
@@ -348,8 +366,10 @@ namespace WelreLio.Core.Jobs { }
 namespace WelreLio.Core.Json { }
 namespace WelreLio.Core.KnowledgeManagement { }
 namespace WelreLio.Core.KnowledgeNetwork.Repository.Abstractions { }
+namespace WelreLio.Core.Layout { }
 namespace WelreLio.Core.Licensing { }
 namespace WelreLio.Core.Links { }
+namespace WelreLio.Core.Logger { }
 namespace WelreLio.Core.Logging { }
 namespace WelreLio.Core.Logic { }
 namespace WelreLio.Core.Logic.AutomationRules.Actions { }
@@ -377,7 +397,9 @@ namespace WelreLio.Core.Models.Recurrence { }
 namespace WelreLio.Core.Net { }
 namespace WelreLio.Core.Notes { }
 namespace WelreLio.Core.Notes.Owners { }
+namespace WelreLio.Core.Notes.Utils { }
 namespace WelreLio.Core.NotificationCommands { }
+namespace WelreLio.Core.Plex { }
 namespace WelreLio.Core.Processing { }
 namespace WelreLio.Core.Projects { }
 namespace WelreLio.Core.Proposals { }
@@ -390,6 +412,7 @@ namespace WelreLio.Core.Release { }
 namespace WelreLio.Core.Reminders { }
 namespace WelreLio.Core.Remote { }
 namespace WelreLio.Core.Reports { }
+namespace WelreLio.Core.Resources { }
 namespace WelreLio.Core.Results.Outlines { }
 namespace WelreLio.Core.Scheduling { }
 namespace WelreLio.Core.Scheduling.Expressions { }
@@ -402,6 +425,7 @@ namespace WelreLio.Core.Shared { }
 namespace WelreLio.Core.Shared.CanvasRendering { }
 namespace WelreLio.Core.Sharing { }
 namespace WelreLio.Core.Sharing.Accessors { }
+namespace WelreLio.Core.Sharing.Models { }
 namespace WelreLio.Core.Sources { }
 namespace WelreLio.Core.StaticMindmaps { }
 namespace WelreLio.Core.Symt { }
@@ -409,15 +433,18 @@ namespace WelreLio.Core.SystemTray { }
 namespace WelreLio.Core.Systems.DataExchange.Converters { }
 namespace WelreLio.Core.Tags { }
 namespace WelreLio.Core.Tests { }
+namespace WelreLio.Core.Text { }
 namespace WelreLio.Core.Themes { }
 namespace WelreLio.Core.Timelines { }
 namespace WelreLio.Core.Tools.Converters { }
+namespace WelreLio.Core.Types { }
 namespace WelreLio.Core.Undo { }
 namespace WelreLio.Core.Update.Versions { }
 namespace WelreLio.Core.Updates { }
 namespace WelreLio.Core.Users { }
 namespace WelreLio.Core.Utility { }
 namespace WelreLio.Core.Utility.Logging { }
+namespace WelreLio.Core.ViewModel { }
 namespace WelreLio.Core.Viewers { }
 namespace WelreLio.Core.Views { }
 namespace WelreLio.Core.Web { }
@@ -439,6 +466,7 @@ namespace WelreLio.Core._xxx_______xx_x_x_xx { }
 namespace WelreLio.Core.v14.Content { }
 namespace WelreLio.CoreLib { }
 namespace WelreLio.CoreLib.Attachments { }
+namespace WelreLio.CoreLib.Model { }
 namespace WelreLio.CoreSystem { }
 namespace WelreLio.CoreUi { }
 namespace WelreLio.CrossCutting.Dependencies { }
@@ -455,11 +483,15 @@ namespace WelreLio.Data.Contracts { }
 namespace WelreLio.Data.DataRows { }
 namespace WelreLio.Data.DataTypes { }
 namespace WelreLio.Data.DataTypes.NoteKinds { }
+namespace WelreLio.Data.Defaults { }
+namespace WelreLio.Data.Desktop { }
 namespace WelreLio.Data.Dto { }
 namespace WelreLio.Data.Elements { }
 namespace WelreLio.Data.Enumerations { }
 namespace WelreLio.Data.Enums { }
 namespace WelreLio.Data.ExceptionManagement { }
+namespace WelreLio.Data.Export { }
+namespace WelreLio.Data.Extensions { }
 namespace WelreLio.Data.Extras { }
 namespace WelreLio.Data.Formatting { }
 namespace WelreLio.Data.GameElements { }
@@ -469,6 +501,7 @@ namespace WelreLio.Data.Interfaces { }
 namespace WelreLio.Data.Items { }
 namespace WelreLio.Data.Logic { }
 namespace WelreLio.Data.Model.DataExchange { }
+namespace WelreLio.Data.Models { }
 namespace WelreLio.Data.Native.Tables { }
 namespace WelreLio.Data.Notes.Blocks { }
 namespace WelreLio.Data.Notes.Blocks.Contents { }
@@ -508,11 +541,15 @@ namespace WelreLio.DataTransfer.Progress { }
 namespace WelreLio.Database { }
 namespace WelreLio.Desktop.Data_Exchange { }
 namespace WelreLio.Desktop.Editing { }
+namespace WelreLio.Desktop.Logic { }
+namespace WelreLio.Desktop.Model { }
 namespace WelreLio.Desktop.Panels { }
+namespace WelreLio.Desktop.Search { }
 namespace WelreLio.Desktop.Services { }
 namespace WelreLio.Desktop.Ticket { }
 namespace WelreLio.Date { }
 namespace WelreLio.DependencyInjection { }
+namespace WelreLio.Desktop.Utilities { }
 namespace WelreLio.DesktopCommon.Commands { }
 namespace WelreLio.DesktopCommon.Integration { }
 namespace WelreLio.DesktopCore { }
@@ -585,6 +622,7 @@ namespace WelreLio.Kernel { }
 namespace WelreLio.LayoutEngine { }
 namespace WelreLio.LocalBrain { }
 namespace WelreLio.Logger.V3 { }
+namespace WelreLio.Logging.Extensions { }
 namespace WelreLio.Logic.Actions.Commands { }
 namespace WelreLio.Logic.Attachments { }
 namespace WelreLio.Logic.Cache { }
@@ -593,6 +631,7 @@ namespace WelreLio.Logic.Logging { }
 namespace WelreLio.Logic.NeuronSets { }
 namespace WelreLio.Logic.Notes { }
 namespace WelreLio.Logic.Searching { }
+namespace WelreLio.Logic.State { }
 namespace WelreLio.Logs { }
 namespace WelreLio.Main { }
 namespace WelreLio.Main.Notes { }
@@ -620,10 +659,13 @@ namespace WelreLio.Model.Identifiers { }
 namespace WelreLio.Model.Import.TextOutline { }
 namespace WelreLio.Model.Links { }
 namespace WelreLio.Model.Notes { }
+namespace WelreLio.Model.Plex { }
+namespace WelreLio.Model.References { }
 namespace WelreLio.Model.Reports { }
 namespace WelreLio.Model.Results { }
 namespace WelreLio.Model.Servers { }
 namespace WelreLio.Model.Services { }
+namespace WelreLio.Model.Sync { }
 namespace WelreLio.Model.Templates { }
 namespace WelreLio.Model.Themes { }
 namespace WelreLio.Model.Things { }
@@ -635,6 +677,7 @@ namespace WelreLio.Models.DataMapping { }
 namespace WelreLio.Models.Files { }
 namespace WelreLio.Models.Nodes { }
 namespace WelreLio.Models.Notes { }
+namespace WelreLio.Models.Resources { }
 namespace WelreLio.MyIxlerio.Sys { }
 namespace WelreLio.Native { }
 namespace WelreLio.Native.Brains { }
@@ -649,6 +692,7 @@ namespace WelreLio.NodeModel.Attachments.TypeTrees { }
 namespace WelreLio.NodeModel._x_x_xxxx___x__xxxx__xx { }
 namespace WelreLio.Notes.Outline { }
 namespace WelreLio.NotesData { }
+namespace WelreLio.Notifications.Storage { }
 namespace WelreLio.ObjectModel { }
 namespace WelreLio.Operations { }
 namespace WelreLio.Optimizers { }
@@ -664,6 +708,7 @@ namespace WelreLio.Plex.Visuals { }
 namespace WelreLio.Plugin.Source.Source_Explorer.AttachmentsPicker { }
 namespace WelreLio.Popups.Commands { }
 namespace WelreLio.Potiron { }
+namespace WelreLio.Preferences.Model { }
 namespace WelreLio.Print { }
 namespace WelreLio.Processes.PluginAndThirdPartyIntegration { }
 namespace WelreLio.Processing { }
@@ -732,6 +777,7 @@ namespace WelreLio.Sys.Globalization { }
 namespace WelreLio.Sys.GuiTool { }
 namespace WelreLio.Sys.IO { }
 namespace WelreLio.Sys.Logs { }
+namespace WelreLio.Sys.Model { }
 namespace WelreLio.Sys.Models.Actions { }
 namespace WelreLio.Sys.Models.EventBus { }
 namespace WelreLio.Sys.Options { }
@@ -753,6 +799,7 @@ namespace WelreLio.Text._x_x_____x__x_x_xx_xx { }
 namespace WelreLio.Text._xxx__x_x_xxxxxxxx__x { }
 namespace WelreLio.TextStyles { }
 namespace WelreLio.TheBroker { }
+namespace WelreLio.TheBroker.Data { }
 namespace WelreLio.TheCrypt { }
 namespace WelreLio.TheDesk { }
 namespace WelreLio.TheKernel { }
@@ -788,8 +835,10 @@ namespace WelreLio.Util.Code { }
 namespace WelreLio.Util.Logging { }
 namespace WelreLio.Utilities.Caching { }
 namespace WelreLio.Utilities.Logging { }
+namespace WelreLio.Utilities.Text { }
 namespace WelreLio.Utility.Misc { }
 namespace WelreLio.Utility.SequentialTasks { }
+namespace WelreLio.Utils.Extensions { }
 namespace WelreLio.Utils.Logging { }
 namespace WelreLio.Utils.NugetExtensions { }
 namespace WelreLio.VB.Diagnostics { }
@@ -802,6 +851,7 @@ namespace WelreLio.Viewer.Controls { }
 namespace WelreLio.Views.CalendarCommands { }
 namespace WelreLio.Views.Commands { }
 namespace WelreLio.Views.Notes { }
+namespace WelreLio.Views.Selection { }
 namespace WelreLio.Views.Transitions { }
 namespace WelreLio.WPF.Lunch { }
 namespace WelreLio.WebSearch { }
@@ -810,8 +860,10 @@ namespace WelreLio.WelreLioClient.Attachments { }
 namespace WelreLio.WelreLioCore.GraphicElements.Layers { }
 namespace WelreLio.WelreLioCore._x____xx_xx______xx_ { }
 namespace WelreLio.WelreLioCore._xx_x__x___x__xxx__x__x.__xx___________xx__ { }
+namespace WelreLio.WelreLioData { }
 namespace WelreLio.WelreLio_IBus { }
 namespace WelreLio.Widgets.Activities { }
+namespace WelreLio.Windows.Registry { }
 namespace WelreLio.Workers.JobQueue { }
 namespace WelreLio.World { }
 namespace WelreLio.World.Control { }
@@ -2871,14 +2923,17 @@ namespace WelreLioCommonInterface { }
 namespace WelreLioCore { }
 namespace WelreLioCore.AI { }
 namespace WelreLioCore.AITokenCounter { }
+namespace WelreLioCore.Client { }
 namespace WelreLioCore.Data.Types._x_x_x__x___x_x__xxxxx.__xx_x__xxxxxx__xx_xx___x { }
 namespace WelreLioCore.Data.Users { }
 namespace WelreLioCore.Dialogs { }
 namespace WelreLioCore.ExtensionSystem { }
 namespace WelreLioCore.GlobalSearch { }
 namespace WelreLioCore.Logging { }
+namespace WelreLioCore.Model { }
 namespace WelreLioCore.Services { }
 namespace WelreLioCore.Structures { }
+namespace WelreLioCore.Utilities { }
 namespace WelreLioCore.Versioning { }
 namespace WelreLioCore._x_____x__xx__xxxx_xx__ { }
 namespace WelreLioCore._x_x_x__x_x_xx__x_xx___ { }
