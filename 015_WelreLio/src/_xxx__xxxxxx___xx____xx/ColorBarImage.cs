@@ -16,11 +16,11 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         private Xwt.Drawing.Color barColor;
         private Xwt.Drawing.Color? barBorderColor;
 
-        public ColorBarImage(string iconName, _xx__xxx__x___xx_xx___ color)
+        public ColorBarImage(string iconName, WelreLio.Graphics.Color color)
         {
-            icon = _x____xxx_x_x_xxxxxx__.___x__x___x_xxx__x_xxx(iconName, true);
-            barColor = _x____xxx_x_x_xxxxxx__._xxxx___xxx___x_x_xxx_(color);
-            barBorderColor = _x____xxx_x_x_xxxxxx__.__xxx_xxxxx_xxxxx____(barColor);
+            icon = WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.GetImage(iconName, true);
+            barColor = WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.AsColor(color);
+            barBorderColor = WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.GetContrastingColor(barColor);
         }
 
         protected override void OnDraw(Context ctx, Rectangle bounds)

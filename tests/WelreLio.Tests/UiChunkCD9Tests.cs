@@ -5,7 +5,7 @@ using WelreLio.___xx__x___x__xxx__xxx;
 namespace WelreLio.Tests
 {
     [Collection("Xwt application")] // the selector buttons are Xwt buttons
-    public class UiChunkCD9SelectorButtonTests
+    public class UiChunkCD9Tests
     {
         // A selector group starts with only the given button selected; clicking another selects it and returns every
         // other button of the group to normal, each showing the icon of its state.
@@ -24,6 +24,21 @@ namespace WelreLio.Tests
             group.Buttons[2].Click();
             Assert.Equal(new[] { normal, normal, selected }, group.Buttons.Select(b => b.State));
             Assert.Same(normalIcon, group.Buttons[1].Icon);
+        }
+
+        // The colour bar image outlines its bar in the colour that contrasts with the bar: black on a white bar,
+        // white on a black one.
+        [Theory]
+        [InlineData(0xFFFFFFFFu, false)]
+        [InlineData(0xFF000000u, true)]
+        public void ColorBarImage_OutlinesTheBarInItsContrastingColour(uint argb, bool whiteOutline)
+        {
+            var image = new WelreLio._xxx__xxxxxx___xx____xx.ColorBarImage("icon", WelreLio.Graphics.Color.FromArgb(argb));
+            var ctx = new Xwt.Drawing.Context();
+            typeof(WelreLio._xxx__xxxxxx___xx____xx.ColorBarImage)
+                .GetMethod("OnDraw", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(image, new object[] { ctx, new Xwt.Rectangle(0, 0, 24, 24) });
+            Assert.Equal(whiteOutline ? Xwt.Drawing.Colors.White : Xwt.Drawing.Colors.Black, ctx.CurrentColor);
         }
     }
 }
