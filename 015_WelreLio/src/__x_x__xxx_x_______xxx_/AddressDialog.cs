@@ -48,11 +48,12 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 		private void UpdateSensitivity()
 		{
-			this.__xx__x__xx____xx__xxx.Sensitive = (_x__x_xx___x___xxx__xxx_._x_xxx__xx__x___x_xxxxx._xx_xxxxxx_xxxx_x__x(this._addressEntry.Text, false) && (this._addressEntry.Text.StartsWith(Decode("ñÔÓÞ\u008F\u0093ì", "ic\u007FMÂÁ»A\u0080")) || this._addressEntry.Text.StartsWith(Decode("", "ó\u000E÷ØÊ"))));
+			this.__xx__x__xx____xx__xxx.Sensitive = (WelreLio.Common.UrlHelper.IsValidUrl(this._addressEntry.Text, false) && (this._addressEntry.Text.StartsWith(Decode("ñÔÓÞ\u008F\u0093ì", "ic\u007FMÂÁ»A\u0080")) || this._addressEntry.Text.StartsWith(Decode("", "ó\u000E÷ØÊ"))));
 		}
 
 		private static string Decode(string text, string key)
 		{
+			if (key.Length < 4) return text;
 			char c = (char)(key[0] + key[1] + key[2] + key[3]);
 			char[] array = text.ToCharArray();
 			for (int i = 0; i < array.Length; i++)

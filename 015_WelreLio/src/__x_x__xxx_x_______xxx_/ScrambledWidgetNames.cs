@@ -7,3 +7,7 @@ global using _x_xx___xxx___xx__xx_x = WelreLio.Desktop.ThemedLabel;
 global using ____xx_xxxxxx_____xxxxx = WelreLio.Desktop.ThemedButton;
 // The spinner its busy windows show (3 files; alignment against BusyWindow.cs twins pairs it with BusySpinner): the built one.
 global using __xx__x_x___x_xx__xx_xx_ = WelreLio.Widgets.BusySpinner;
+// Its text entry _xx_xx____x__xxxx_x__ (4 files, parameterless, assigned to TextEntry fields): alignment of its users against
+// their readable twins pairs it with StyledTextEntry (SignUpPanel.cs against Accounts/SignUpView.cs) and AppTextEntry
+// (WebSearchDialog.cs against Dialogs/SearchFrame.cs, declared nowhere): the built StyledTextEntry of _xxxxx_xx____x___x_____.
+global using _xx_xx____x__xxxx_x__ = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;

@@ -1,6 +1,6 @@
 namespace WelreLio.__x_x__xxx_x_______xxx_
 {
-    public class _xxx_x_xx_x_xx_x___x_x: WelreLio._xx_x_xx___xxxx_xxxxxx_x._x_x__x____x_x_xx_xx_x_
+    public partial class _xxx_x_xx_x_xx_x___x_x: WelreLio._xx_x_xx___xxxx_xxxxxx_x._x_x__x____x_x_xx_xx_x_
     {
         public _xxx_x_xx_x_xx_x___x_x()
         {
