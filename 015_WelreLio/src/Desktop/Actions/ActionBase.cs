@@ -45,6 +45,7 @@ namespace WelreLio.Desktop.Actions
         {
             BrainMenuHierarchyItem item => IsEnabled(item),
             KeyboardHandlingResult keyboardResult => IsEnabled(keyboardResult),
+            ActionParameters parameters => IsEnabled(parameters),
             _ => CanExecute(context)
         };
 
@@ -53,11 +54,11 @@ namespace WelreLio.Desktop.Actions
 
         public virtual bool IsVisible(ActionContext context) => true;
 
-        public virtual bool IsAvailable(ActionContext context) => true;
+        public virtual bool IsAvailable(ActionContext context) => context is not ActionParameters parameters || IsAvailable(parameters);
 
         public virtual string GetTitle(ActionContext context) => context is KeyboardHandlingResult keyboardResult ? GetTitle(keyboardResult) : Title;
 
-        public virtual string GetText(ActionContext context) => GetTitle(context);
+        public virtual string GetText(ActionContext context) => context is ActionParameters parameters ? GetText(parameters) : GetTitle(context);
 
         public virtual string GetMenuText(ActionContext context) => MenuText;
 
@@ -80,6 +81,8 @@ namespace WelreLio.Desktop.Actions
                 Execute(item);
             else if (context is KeyboardHandlingResult keyboardResult)
                 Execute(keyboardResult);
+            else if (context is ActionParameters parameters)
+                DoIt(parameters);
             else
                 OnExecute(context);
         }

@@ -3,7 +3,7 @@
 // subclasses override.
 namespace WelreLio.Desktop.Actions
 {
-    public abstract class BrainAction : ActionBase
+    public abstract partial class BrainAction : ActionBase
     {
         public virtual string Text => Title;
 

@@ -4,13 +4,13 @@ using WelreLio.Sys.Logging;
 namespace WelreLio.Desktop.Actions;
 public abstract class DynamicWallpaperActionBase : BrainAction
 {
-    protected static readonly ILogger Log = LoggerFactory.GetLogger(Decode("º\u009D\u0099FyspN\tjPO(>>(q%\u0002\u0019\u0016ãçôä°áÕÝÛ¬¡¬\u0081¼\u0088\u0087\u0082\u0098qm}UrIFSW$\u0005/&9", ""));
+    protected static readonly ILogger Log = LogManager.GetLogger(Decode("º\u009D\u0099FyspN\tjPO(>>(q%\u0002\u0019\u0016ãçôä°áÕÝÛ¬¡¬\u0081¼\u0088\u0087\u0082\u0098qm}UrIFSW$\u0005/&9", ""));
     public override bool IsAvailable(ActionParameters parameters)
         => App.HasProFeatures && BrainAction.CanEdit &&
            IsEnabled(parameters);
 
     public override bool IsEnabled(ActionParameters parameters) =>
-        BrainAction.HasActiveThought && (BrainAction.ActiveThought as Thought).Kind == ThoughtKind.SimpleThought;
+        BrainAction.HasActiveThought && (BrainAction.ActiveThought as Thought).Kind == ThoughtKind.Type;
 
     protected bool HasWallpaper()
     {
@@ -25,6 +25,7 @@ public abstract class DynamicWallpaperActionBase : BrainAction
 
     private static string Decode(string text, string key)
     {
+        if (key.Length < 4) return text;
         char seed = (char)(key[0] + key[1] + key[2] + key[3]);
         char[] chars = text.ToCharArray();
         for (int index = 0; index < chars.Length; index++)

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using WelreLio.Core;
+using WelreLio.Localizations;
 using Xwt;
 
 namespace WelreLio.Desktop.Actions;
@@ -47,6 +48,7 @@ public class SetDynamicWallpaperAction : DynamicWallpaperActionBase
 
     private static string Decode(string text, string key)
     {
+        if (key.Length < 4) return text;
         char seed = (char)(key[0] + key[1] + key[2] + key[3]);
         char[] chars = text.ToCharArray();
         for (int index = 0; index < chars.Length; index++)

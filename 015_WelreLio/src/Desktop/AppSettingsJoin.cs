@@ -1,0 +1,27 @@
+// Gap: App.Settings, the user's desktop settings that ~38 files of Desktop/ read and set (App.Settings.LastImageFolder,
+// PasteAsPlainText, NotesLayout, LastAttachmentFolder, Export* ...); declared nowhere. No settings class of the tree
+// holds these members (the desktop's DesktopSettings copies hold others and do not compile), so the facade hands out
+// this one, with the members its built callers use. A folder that stands under another name is that one:
+// App.Settings.LastImageFolder is the folder the Thought.SetDynamicWallpaper command keeps (AppSettings.Folders).
+namespace WelreLio
+{
+    public static partial class App
+    {
+        /// <summary>The user's desktop settings.</summary>
+        public static WelreLio.Desktop.AppUserSettings Settings { get; } = new WelreLio.Desktop.AppUserSettings();
+    }
+}
+
+namespace WelreLio.Desktop
+{
+    /// <summary>The user's desktop settings, kept for the session.</summary>
+    public class AppUserSettings
+    {
+        /// <summary>The folder the image dialogs last opened in.</summary>
+        public string LastImageFolder
+        {
+            get => WelreLio.Desktop.Commands.AppSettings.Folders.LastImageFolder;
+            set => WelreLio.Desktop.Commands.AppSettings.Folders.LastImageFolder = value;
+        }
+    }
+}
