@@ -29,5 +29,30 @@ namespace WelreLio.Tests
                 App.Brain = null;
             }
         }
+
+        // Edit.SelectAll (the action), with no text view or notes panel in front, selects every thought of the brain the
+        // window's controller shows.
+        [Fact]
+        public void SelectAllAction_SelectsEveryThoughtOfTheBrainInFront()
+        {
+            var brain = new WelreLio.Core.Brain { Id = Guid.NewGuid() };
+            var a = new WelreLio.Core.Model.Thought { Id = Guid.NewGuid() };
+            var b = new WelreLio.Core.Model.Thought { Id = Guid.NewGuid() };
+            brain.GetThoughts().Add(a);
+            brain.GetThoughts().Add(b);
+            var controller = new WelreLio.Controllers.BrainController(brain);
+            try
+            {
+                WelreLio.Desktop.Actions.ActionBase.Controller = controller;
+                var action = new WelreLio.Desktop.Actions.SelectAllAction();
+
+                Assert.True(action.Run(new WelreLio.Desktop.Actions.KeyboardHandlingResult()));
+                Assert.Equal(new[] { a.Id, b.Id }, controller.Selection.SelectedIds);
+            }
+            finally
+            {
+                WelreLio.Desktop.Actions.ActionBase.Controller = null;
+            }
+        }
     }
 }

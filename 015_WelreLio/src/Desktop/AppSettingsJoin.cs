@@ -3,12 +3,16 @@
 // holds these members (the desktop's DesktopSettings copies hold others and do not compile), so the facade hands out
 // this one, with the members its built callers use. A folder that stands under another name is that one:
 // App.Settings.LastImageFolder is the folder the Thought.SetDynamicWallpaper command keeps (AppSettings.Folders).
+// App.ThoughtSelection (Edit.SelectAll) is the selection of the brain in front, which its controller keeps.
 namespace WelreLio
 {
     public static partial class App
     {
         /// <summary>The user's desktop settings.</summary>
         public static WelreLio.Desktop.AppUserSettings Settings { get; } = new WelreLio.Desktop.AppUserSettings();
+
+        /// <summary>The thoughts selected in the brain in front (Edit.SelectAll); an empty selection while no brain is.</summary>
+        public static WelreLio.Controllers.ThoughtSelection ThoughtSelection => WelreLio.Desktop.Actions.ActionBase.Controller?.Selection ?? new WelreLio.Controllers.ThoughtSelection();
     }
 }
 

@@ -168,6 +168,9 @@ namespace WelreLio.Desktop.Actions
         IActionTextBuffer Buffer { get; }
 
         bool IsEmpty(object selection);
+
+        /// <summary>The text view selects all its text itself (Edit.SelectAll then leaves it to it); a view that says nothing does not.</summary>
+        bool HandlesSelectAll => false;
     }
 
     public interface IActionTextBuffer

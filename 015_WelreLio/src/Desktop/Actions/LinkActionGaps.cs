@@ -33,6 +33,7 @@ namespace WelreLio.Controllers
         public BrainController(WelreLio.Core.Brain brain)
         {
             Brain = brain;
+            Selection.Brain = brain;
         }
 
         public WelreLio.Core.Brain Brain { get; }
@@ -78,5 +79,16 @@ namespace WelreLio.Controllers
         public Thought FocusThought { get; set; }
 
         public List<Guid> SelectedIds { get; } = new List<Guid>();
+
+        /// <summary>The brain whose thoughts are selected (Edit.SelectAll selects all of them).</summary>
+        internal WelreLio.Core.Brain Brain { get; set; }
+
+        /// <summary>Selects every thought of the brain (none while no brain is shown).</summary>
+        public void SelectAll()
+        {
+            SelectedIds.Clear();
+            if (Brain != null)
+                SelectedIds.AddRange(System.Linq.Enumerable.Select(Brain.GetThoughts(), thought => thought.Id));
+        }
     }
 }

@@ -40,6 +40,12 @@ namespace WelreLio
     public class BrainView
     {
         public BrainViewNotesPanel NotesPanel { get; } = new BrainViewNotesPanel();
+
+        /// <summary>The notes panel under the name Edit.SelectAll reads it.</summary>
+        public BrainViewNotesPanel NotesView => NotesPanel;
+
+        /// <summary>The keyboard is in the notes panel; the window sets it as the focus moves.</summary>
+        public bool IsNotesFocused { get; set; }
     }
 
     /// <summary>Stand-in for the notes panel of a brain view: the toggles ask it to lay itself out again; it has no widgets to lay out.</summary>
@@ -52,6 +58,9 @@ namespace WelreLio
         public void RebuildToolbar(bool force)
         {
         }
+
+        /// <summary>Selects all of the notes; it holds no text, so it selects nothing and says so.</summary>
+        public bool SelectAll() => false;
     }
 
     /// <summary>Stand-in for the list of open brain views: no brain window opens on the stand-ins, so it lists none.</summary>
