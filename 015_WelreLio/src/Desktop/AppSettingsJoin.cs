@@ -1,7 +1,8 @@
 // Gap: App.Settings, the user's desktop settings that ~38 files of Desktop/ read and set (App.Settings.LastImageFolder,
 // PasteAsPlainText, NotesLayout, LastAttachmentFolder, Export* ...); declared nowhere. No settings class of the tree
 // holds these members (the desktop's DesktopSettings copies hold others and do not compile), so the facade hands out
-// this one, with the members its built callers use. A folder that stands under another name is that one:
+// this one, with the members its built callers use (partial: the owner of a caller adds what it reads). A folder that
+// stands under another name is that one:
 // App.Settings.LastImageFolder is the folder the Thought.SetDynamicWallpaper command keeps (AppSettings.Folders).
 // App.ThoughtSelection (Edit.SelectAll) is the selection of the brain in front, which its controller keeps.
 namespace WelreLio
@@ -19,7 +20,7 @@ namespace WelreLio
 namespace WelreLio.Desktop
 {
     /// <summary>The user's desktop settings, kept for the session.</summary>
-    public class AppUserSettings
+    public partial class AppUserSettings
     {
         /// <summary>The folder the image dialogs last opened in.</summary>
         public string LastImageFolder
