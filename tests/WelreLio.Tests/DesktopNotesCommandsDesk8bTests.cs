@@ -2,6 +2,7 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
+    [Collection("Notes editor in front")] // EditorCommand.ActiveContext is one shared slot
     public class DesktopNotesCommandsDesk8bTests
     {
         // Notes.ToplevelStyleLabel, found in the command manager, is kept out of the menu and the command palette and runs only

@@ -6,6 +6,7 @@ using Xunit;
 namespace WelreLio.Tests
 {
     // 015 Desktop/NotesCommands: the expand/collapse commands run on the notes editor in front, through the command manager.
+    [Collection("Notes editor in front")] // EditorCommand.ActiveContext is one shared slot
     public class DesktopNotesFoldingCommandsTests
     {
         // Notes.CollapseAllExceptHere keeps the selected paragraphs open; with no notes editor in front it does not run.

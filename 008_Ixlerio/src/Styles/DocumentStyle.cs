@@ -4,13 +4,13 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
-using ParagraphStyle = Ixlerio.BlockType;
 using HeadingLinesType = Ixlerio.EdgeLines;
 using Justification = Ixlerio.TextAlignment;
 using ColorConvert = Ixlerio.ColorHelper;
 
 namespace Ixlerio.Styles
 {
+	using ParagraphStyle = Ixlerio.BlockType; // inside the namespace, so that it is not hidden by Ixlerio.ParagraphStyle
 	public class DocumentStyle
 	{
 		[JsonProperty(PropertyName = "Name")]

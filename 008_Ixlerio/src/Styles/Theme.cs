@@ -4,12 +4,12 @@ using System.Globalization;
 using System.Text;
 using Newtonsoft.Json;
 using SkiaSharp;
-using ParagraphStyle = Ixlerio.BlockType;
 using HeadingLines = Ixlerio.EdgeLines;
 using Justification = Ixlerio.TextAlignment;
 using ThemeColors = Ixlerio.Styles.ColorScheme;
 namespace Ixlerio.Styles
 {
+	using ParagraphStyle = Ixlerio.BlockType; // inside the namespace, so that it is not hidden by Ixlerio.ParagraphStyle
 	public class Theme
 	{
 		public static readonly float[] HeadingScaleFactors = new float[] { 0.2f, 0.35f, 0.5f };

@@ -2,7 +2,6 @@ using Ixlerio.Themes;
 using Newtonsoft.Json;
 using SkiaSharp;
 using Ixlerio.Styles;
-using TextStyle = Ixlerio.BlockType;
 using HeadingLinesType = Ixlerio.EdgeLines;
 using Justification = Ixlerio.TextAlignment;
 using CssSelectorHelper = Ixlerio.Styles.StyleSelectors;
@@ -14,6 +13,7 @@ using System.Text;
 
 namespace Ixlerio.Themes
 {
+    using TextStyle = Ixlerio.BlockType; // inside the namespace, so that it is not hidden by Ixlerio.TextStyle
     public class ThemeConfig // 主题配置类
     {
         [JsonProperty("Name")]

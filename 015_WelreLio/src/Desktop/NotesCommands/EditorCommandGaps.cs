@@ -24,7 +24,7 @@ namespace WelreLio.Desktop.NotesCommands
     }
 
     /// <summary>The notes editor a command runs on: the editor and the document it shows.</summary>
-    public class NotesEditorContext
+    public partial class NotesEditorContext
     {
         public NotesFoldingEditor Editor { get; set; }
 
@@ -32,7 +32,7 @@ namespace WelreLio.Desktop.NotesCommands
     }
 
     /// <summary>The folding side of the notes editor as the expand/collapse commands use it; paragraphs are given by index.</summary>
-    public abstract class NotesFoldingEditor
+    public abstract partial class NotesFoldingEditor
     {
         public NotesEditorSelection Selection { get; } = new NotesEditorSelection();
 
