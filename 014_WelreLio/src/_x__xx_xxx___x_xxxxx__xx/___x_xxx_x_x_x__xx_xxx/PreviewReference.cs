@@ -7,22 +7,22 @@ using WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_;
 #nullable enable
 
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx.___x_xxx_x_x_x__xx_xxx{public
- sealed class PreviewReference :___xx_x_x__xxxxx_x____xx{public ___x_xxxx_x_xx_xx__x____
- Kind{get;}public __xx___x_xxx__x_x___xxxx Origin{get;}
+ sealed class PreviewReference :WelreLio.Core.References.EntityIdentity{public WelreLio.Core.Model.ThoughtKind
+ Kind{get;}public WelreLio.Core.Model.EntityType Origin{get;}
  public static PreviewReference CreateForPrimary(Guid
- id)=>new(id,__xx___x_xxx__x_x___xxxx.
- _xx_xx___x__x______xxxxx,___x_xxxx_x_xx_xx__x____.Undefined);public static PreviewReference
+ id)=>new(id,WelreLio.Core.Model.EntityType.
+ Link,WelreLio.Core.Model.ThoughtKind.Undefined);public static PreviewReference
  CreateForSecondary(Guid id)=>new(id
- ,__xx___x_xxx__x_x___xxxx._xxxxx_x_____x__xx_x_xxx,___x_xxxx_x_xx_xx__x____.Undefined);public static
+ ,WelreLio.Core.Model.EntityType.Attachment,WelreLio.Core.Model.ThoughtKind.Undefined);public static
  PreviewReference CreateForTertiary(Guid id
- )=>new(id,__xx___x_xxx__x_x___xxxx.___xxx_xxx_xxx_x___xx__,
- ___x_xxxx_x_xx_xx__x____.Undefined);public static PreviewReference FromEntry(
- _xx_xxx_x_xxxxxxx__x_x_ entry)=>new(entry.Id
- ,__xx___x_xxx__x_x___xxxx._x_x__x_____x___x_____x,entry.Kind);
- PreviewReference(Guid id,__xx___x_xxx__x_x___xxxx
- origin,___x_xxxx_x_xx_xx__x____ kind):base(
+ )=>new(id,WelreLio.Core.Model.EntityType.Brain,
+ WelreLio.Core.Model.ThoughtKind.Undefined);public static PreviewReference FromEntry(
+ WelreLio.Core.Model.Thought entry)=>new(entry.Id
+ ,WelreLio.Core.Model.EntityType.Thought,entry.Kind);
+ PreviewReference(Guid id,WelreLio.Core.Model.EntityType
+ origin,WelreLio.Core.Model.ThoughtKind kind):base(
  id){Origin=origin;
  Kind=kind;}public PreviewReference
- __x___xx__x__xxx_xxx___x(){base.__x___xx__x__xxx_xxx___x();return this;}
- public PreviewReference _x_xx_xx__x_x____x_x__xx(){base._x_xx_xx__x_x____x_x__xx();
+ Include(){base.Include();return this;}
+ public PreviewReference Exclude(){base.Exclude();
  return this;}}}
