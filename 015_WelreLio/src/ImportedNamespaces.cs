@@ -1257,6 +1257,7 @@ namespace WelreLio.___x_xx__xx_xxxx__xxxx { }
 namespace WelreLio.___x_xx_x___x_x__xx___ { }
 namespace WelreLio.___x_xx_x___xx__x__x { }
 namespace WelreLio.___x_xx_x___xx__x__x.___x_x_xx_x_xxxx_ { }
+namespace WelreLio.___x_xx_x___xx__x__x._xx_x__x_xxxx_x__x___x { }
 namespace WelreLio.___x_xx_x___xx__x__x.___xx__x_____x___x { }
 namespace WelreLio.___x_xx_x___xx__x__x.___xx_x_xxx_xx____x_x__ { }
 namespace WelreLio.___x_xx_x___xx__x__x.__xx__x_x_xxxx_xxx_ { }
