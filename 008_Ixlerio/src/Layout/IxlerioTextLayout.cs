@@ -1,6 +1,7 @@
 using System;
 using CalsaVia;
 using WelreLio.Diagnostics.Logging;
+using TableSyntax = Ixlerio.Markdown.MarkdownHelper;
 
 namespace Ixlerio.Layout
 {

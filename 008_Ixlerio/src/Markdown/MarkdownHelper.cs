@@ -1,4 +1,5 @@
-// The Markdown line helpers that the HTML-to-Markdown converters call as MarkdownHelper (no file declares it).
+// The Markdown line helpers that the HTML-to-Markdown converters call as MarkdownHelper (no file declares it),
+// and that HtmlToMarkdown and IxlerioTextLayout call as TableSyntax (a using alias in those files).
 // Fuller copies of these members stand in MarkdownUtils (src/_xxxxx_____x_x_x_xx_____/CalsaVia.B.cs) and
 // IxlerioTextUtility, which do not compile yet; callers can move there once they do.
 using System.Text.RegularExpressions;
@@ -49,6 +50,22 @@ namespace Ixlerio.Markdown
 
             headingText = text.Substring(indent);
             return indent;
+        }
+
+        // The text columns of a table row's cell separators ('|'); one escaped with '\' counts only when
+        // includeEscaped is set (IxlerioTextLayout reads cells as TableSyntax.GetCellBoundaries).
+        public static int[] GetCellBoundaries(string line, bool includeEscaped)
+        {
+            var boundaries = new System.Collections.Generic.List<int>();
+            for (int i = 0; i < line.Length; i++)
+            {
+                if (line[i] == '|' && (includeEscaped || i == 0 || line[i - 1] != '\\'))
+                {
+                    boundaries.Add(i);
+                }
+            }
+
+            return boundaries.ToArray();
         }
     }
 }
