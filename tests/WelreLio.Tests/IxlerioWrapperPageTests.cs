@@ -1,5 +1,7 @@
 using Ixlerio;
 using Ixlerio.Desktop;
+using Ixlerio.Screens;
+using Ixlerio.WindowsOS;
 using Ixlerio.Views;
 using Xunit;
 
@@ -17,9 +19,18 @@ namespace WelreLio.Tests
                 ModeWhenPrepared = KzPageState.CurrentMode;
             }
 
+            public string ExplorerModeWhenInitialized;
+            public string ScreenModeWhenRefreshed;
+
             public void Initialize()
             {
                 PlatformWhenInitialized = PlatformMode.Current;
+                ExplorerModeWhenInitialized = WrapperSettings.ActiveMode;
+            }
+
+            public void RequestRefresh()
+            {
+                ScreenModeWhenRefreshed = ScreenSettings.CurrentMode;
             }
         }
 
@@ -62,6 +73,43 @@ namespace WelreLio.Tests
             Assert.Equal((5, 15, 4, 5), page.Toolbar.Padding);
             Assert.True(page.Toolbar.IsCompact);
             Assert.Equal(0, page.Toolbar.SelectedIndex);
+        }
+    
+        // The file explorer wrapper initializes its view in explorer mode; its margins wait for its
+        // content, which every resize shows and scrolls back to the first item.
+        [Fact]
+        public void FileExplorerWrapper_InitializesInExplorerModeAndAppliesMarginsOnceItsContentIsThere()
+        {
+            var host = new HostView();
+            var wrapper = new FileExplorerWrapper(host);
+            Assert.Equal(WrapperSettings.ExplorerMode, host.ExplorerModeWhenInitialized);
+            Assert.Null(wrapper.Content);
+
+            wrapper.OnResize(300, 200);
+            wrapper.Content.ScrollTo(5);
+            wrapper.OnResize(300, 240);
+            Assert.True(wrapper.Content.Visible);
+            Assert.Equal(0, wrapper.Content.ScrollIndex);
+
+            wrapper.SetMargins(2, 3, 4, 5);
+            Assert.Equal((2, 3, 4, 5), wrapper.Content.Margins);
+        }
+
+        // The main screen refreshes its view in main mode with the default style; each resize sets
+        // margins 5, 15, 4, 5, makes the layout size itself and arranges it from the first item.
+        [Fact]
+        public void MainScreen_RefreshesInMainModeAndRearrangesOnResize()
+        {
+            var host = new HostView();
+            var screen = new MainScreen(host);
+            Assert.Equal(ScreenSettings.MainMode, host.ScreenModeWhenRefreshed);
+            Assert.Equal(Ixlerio.Styling.StyleKind.Default, screen.Style.Kind);
+
+            screen.OnResize(640, 480);
+
+            Assert.Equal((5, 15, 4, 5), screen.Layout.Margins);
+            Assert.True(screen.Layout.AutoSize);
+            Assert.Equal(0, screen.Layout.ArrangedFrom);
         }
     }
 }

@@ -11,5 +11,8 @@ namespace Ixlerio
 
         /// <summary>Sets the view up for the main page, in the platform mode that page recorded (PrismDesktopMain).</summary>
         void Initialize();
+
+        /// <summary>Refreshes the view for the screen set up in it, in the mode that screen recorded (MainScreen).</summary>
+        void RequestRefresh();
     }
 }
