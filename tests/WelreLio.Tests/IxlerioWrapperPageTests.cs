@@ -1,7 +1,10 @@
 using Ixlerio;
 using Ixlerio.Desktop;
 using Ixlerio.Screens;
-using Ixlerio.WindowsOS;
+using Ixlerio.Themes;
+using Ixlerio.Wrappers;
+using ExplorerSettings = Ixlerio.WindowsOS.WrapperSettings;
+using FileExplorerWrapper = Ixlerio.WindowsOS.FileExplorerWrapper;
 using Ixlerio.Views;
 using Xunit;
 
@@ -14,9 +17,12 @@ namespace WelreLio.Tests
             public string ModeWhenPrepared;
             public string PlatformWhenInitialized;
 
+            public string WrapperStyleWhenPrepared;
+
             public void PrepareView()
             {
                 ModeWhenPrepared = KzPageState.CurrentMode;
+                WrapperStyleWhenPrepared = WrapperSettings.ActiveStyle;
             }
 
             public string ExplorerModeWhenInitialized;
@@ -25,12 +31,19 @@ namespace WelreLio.Tests
             public void Initialize()
             {
                 PlatformWhenInitialized = PlatformMode.Current;
-                ExplorerModeWhenInitialized = WrapperSettings.ActiveMode;
+                ExplorerModeWhenInitialized = ExplorerSettings.ActiveMode;
             }
+
+            public string ThemeModeWhenInvalidated;
 
             public void RequestRefresh()
             {
                 ScreenModeWhenRefreshed = ScreenSettings.CurrentMode;
+            }
+
+            public void InvalidateLayout()
+            {
+                ThemeModeWhenInvalidated = ThemeSettings.CurrentMode;
             }
         }
 
@@ -82,7 +95,7 @@ namespace WelreLio.Tests
         {
             var host = new HostView();
             var wrapper = new FileExplorerWrapper(host);
-            Assert.Equal(WrapperSettings.ExplorerMode, host.ExplorerModeWhenInitialized);
+            Assert.Equal(ExplorerSettings.ExplorerMode, host.ExplorerModeWhenInitialized);
             Assert.Null(wrapper.Content);
 
             wrapper.OnResize(300, 200);
@@ -110,6 +123,44 @@ namespace WelreLio.Tests
             Assert.Equal((5, 15, 4, 5), screen.Layout.Margins);
             Assert.True(screen.Layout.AutoSize);
             Assert.Equal(0, screen.Layout.ArrangedFrom);
+        }
+    
+        // Making the standard theme resets the shared display mode before the view lays out again;
+        // each layout pass pads the toolbar 5, 15, 4, 5, makes it compact and selects its first item.
+        [Fact]
+        public void StandardTheme_ResetsTheDisplayModeAndTheToolbarOnEachLayout()
+        {
+            ThemeSettings.CurrentMode = "dark";
+            var host = new HostView();
+            var theme = new StandardTheme(host);
+            Assert.Equal(ThemeSettings.DefaultMode, host.ThemeModeWhenInvalidated);
+
+            theme.UpdateLayout(800, 600);
+            theme.Toolbar.SelectIndex(2);
+            theme.UpdateLayout(800, 640);
+
+            Assert.Equal((5, 15, 4, 5), theme.Toolbar.Padding);
+            Assert.True(theme.Toolbar.IsCompact);
+            Assert.Equal(0, theme.Toolbar.SelectedIndex);
+        }
+
+        // The margin wrapper layout prepares its view in the default style; each resize stretches its
+        // content view and puts it back at offset 0, and later margins reach the content view.
+        [Fact]
+        public void MarginWrapperLayout_PreparesInTheDefaultStyleAndResetsTheOffsetOnResize()
+        {
+            var host = new HostView();
+            var layout = new MarginWrapperLayout(host);
+            Assert.Equal(WrapperSettings.DefaultStyle, host.WrapperStyleWhenPrepared);
+
+            layout.Resize(400, 300);
+            layout.ContentView.SetOffset(9);
+            layout.Resize(400, 320);
+            Assert.True(layout.ContentView.IsStretched);
+            Assert.Equal(0, layout.ContentView.Offset);
+
+            layout.SetMargins(5, 15, 0, 0);
+            Assert.Equal((5, 15, 0, 0), layout.ContentView.Margins);
         }
     }
 }

@@ -14,5 +14,8 @@ namespace Ixlerio
 
         /// <summary>Refreshes the view for the screen set up in it, in the mode that screen recorded (MainScreen).</summary>
         void RequestRefresh();
+
+        /// <summary>Lays the view out again for the theme set up in it, in the mode that theme recorded (StandardTheme).</summary>
+        void InvalidateLayout();
     }
 }
