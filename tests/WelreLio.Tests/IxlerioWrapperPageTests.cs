@@ -1,5 +1,6 @@
 using Ixlerio;
 using Ixlerio.Desktop;
+using Ixlerio.KControls;
 using Ixlerio.Screens;
 using Ixlerio.Themes;
 using Ixlerio.Wrappers;
@@ -35,6 +36,12 @@ namespace WelreLio.Tests
             }
 
             public string ThemeModeWhenInvalidated;
+            public string ReactionWhenRedrawn;
+
+            public void RequestRedraw()
+            {
+                ReactionWhenRedrawn = ReactionMode.Current;
+            }
 
             public void RequestRefresh()
             {
@@ -161,6 +168,30 @@ namespace WelreLio.Tests
 
             layout.SetMargins(5, 15, 0, 0);
             Assert.Equal((5, 15, 0, 0), layout.ContentView.Margins);
+        }
+    
+        private class ObservedButton : IxlerioWrapperReactiveButton
+        {
+            public ObservedButton(IIxlerioWrapperView view) : base(view) { }
+            public Ixlerio.ViewStructure.ControlAttributes Attributes => _ctrlAttributes;
+            public ReactiveControl Control => _myControl;
+        }
+
+        // A reactive button switches the shared reaction mode before its view redraws; setting its
+        // colours rounds its background 5, 15, 4, 5, makes it follow its parent and picks palette colour 0.
+        [Fact]
+        public void ReactiveButton_RedrawsInReactModeAndStylesItsControlWhenColoursAreSet()
+        {
+            var host = new HostView();
+            var button = new ObservedButton(host);
+            Assert.Equal(ReactionMode.React, host.ReactionWhenRedrawn);
+            Assert.Equal(Ixlerio.ViewStructure.GtCtrlType.Body, button.Attributes.Type);
+
+            button.SetColorsAreGood(1, 2);
+
+            Assert.Equal((5, 15, 4, 5), button.Control.BgRounding);
+            Assert.True(button.Control.Active_invisible_follow_parent);
+            Assert.Equal(0, button.Control.PaletteIndex);
         }
     }
 }

@@ -17,5 +17,8 @@ namespace Ixlerio
 
         /// <summary>Lays the view out again for the theme set up in it, in the mode that theme recorded (StandardTheme).</summary>
         void InvalidateLayout();
+
+        /// <summary>Redraws the view for the button set up in it, in the mode that button recorded (IxlerioWrapperReactiveButton).</summary>
+        void RequestRedraw();
     }
 }
