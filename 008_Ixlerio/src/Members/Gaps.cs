@@ -129,8 +129,8 @@ namespace Ixlerio.Members
 	}
 
 	/// <summary>
-	/// The lines one name takes in a layout and its entries along them: each entry's offset and width
-	/// from the name's left.
+	/// The lines one name takes in a layout and its entries along them: each entry's offset (measured
+	/// as the name's left is) and width; the name spans from its left to the end of its last entry.
 	/// </summary>
 	public class RNameLine
 	{
