@@ -13,7 +13,7 @@ namespace WelreLio.Commands
     }
 
     /// <summary>The application's shared state as the commands reach it.</summary>
-    public static class TheWorld
+    public static partial class TheWorld
     {
         public static WorldConfiguration Configuration { get; } = new WorldConfiguration();
     }

@@ -48,6 +48,7 @@ public class PdfShowInFolderCommand : AttachmentCommand
 
     private static string DecodeString(string value, string key) 
     {
+        if (key.Length < 4) return value;
         char xor = (char) (key[0] + key[1] + key[2] + key[3]);
         char[] chars = value.ToCharArray();
         for (var j = 0; j < chars.Length; j++)
