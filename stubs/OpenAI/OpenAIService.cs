@@ -18,7 +18,7 @@ namespace OpenAI.Interfaces
     {
         Task<ChatCompletionCreateResponse> CreateCompletion(ChatCompletionCreateRequest chatCompletionCreate, string modelId = null, CancellationToken cancellationToken = default);
 
-        IAsyncEnumerable<ChatCompletionCreateResponse> CreateCompletionAsStream(ChatCompletionCreateRequest chatCompletionCreate, string modelId = null, CancellationToken cancellationToken = default);
+        IAsyncEnumerable<ChatCompletionCreateResponse> CreateCompletionAsStream(ChatCompletionCreateRequest chatCompletionCreate, string modelId = null, bool justDataMode = true, CancellationToken cancellationToken = default);
     }
 }
 
@@ -50,7 +50,7 @@ namespace OpenAI.Managers
             return HttpClientExtensions.ReadResponse(body, response.IsSuccessStatusCode);
         }
 
-        public async IAsyncEnumerable<ChatCompletionCreateResponse> CreateCompletionAsStream(ChatCompletionCreateRequest chatCompletionCreate, string modelId = null, [EnumeratorCancellation] CancellationToken cancellationToken = default)
+        public async IAsyncEnumerable<ChatCompletionCreateResponse> CreateCompletionAsStream(ChatCompletionCreateRequest chatCompletionCreate, string modelId = null, bool justDataMode = true, [EnumeratorCancellation] CancellationToken cancellationToken = default)
         {
             chatCompletionCreate.Model = modelId ?? chatCompletionCreate.Model;
             chatCompletionCreate.Stream = true;

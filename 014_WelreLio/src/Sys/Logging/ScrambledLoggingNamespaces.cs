@@ -384,6 +384,7 @@ namespace WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___
         void ____xxxxx___xx__xx_x__x_(string message, int line = 0) => Warn(message, line);
         void __xx__x_xxxxx_x_xxx__x_(string message, int line = 0) => Error(message, line);
         void _xxxxx_xxxx___x__xxx__(string message, int line = 0) => Info(message, line);
+        void _x_x__xxxxx_xxxxxxx(string message, int line = 0) => Info(message, line);
     }
 
     public static class __x__x__x_xxx_xxxx_x_x__
