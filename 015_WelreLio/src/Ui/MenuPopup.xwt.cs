@@ -73,6 +73,7 @@ namespace WelreLio.UI
 
 		private static string Decode(string text, string key)
 		{
+			if (key.Length < 4) return text;
 			char c = (char)(key[0] + key[1] + key[2] + key[3]);
 			char[] array = text.ToCharArray();
 			for (int i = 0; i < array.Length; i++)
@@ -100,7 +101,7 @@ namespace WelreLio.UI
 
 		public void RecenterOnMouse()
 		{
-			Point mouseLocation = Desktop.MouseLocation;
+			Point mouseLocation = Xwt.Desktop.MouseLocation;
 			mouseLocation.X -= base.Width / 2.0;
 			mouseLocation.Y -= base.Height / 2.0;
 			base.Location = mouseLocation;
