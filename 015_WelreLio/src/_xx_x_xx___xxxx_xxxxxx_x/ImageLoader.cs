@@ -54,6 +54,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             }
             return loaded;
         }
+        // Join: the callers name LoadImage Load (App.Images.Load(path, -1, -1)); the unbuilt twin Desktop/SkiaImages.cs writes it so.
+        public Image Load(string path, int width = -1, int height = -1) => LoadImage(path, width, height);
         public Image LoadResourceImage(string resourceId)
         {
             if (resourceId.StartsWith(DecodeString("úÝÙ\u0081¸°±±È®\u009B\u0089f$", "×÷ks.\u0083")))
