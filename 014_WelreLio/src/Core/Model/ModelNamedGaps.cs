@@ -58,6 +58,12 @@ namespace WelreLio.Utilities
                 return new Guid(md5.ComputeHash(all));
             }
         }
+
+        // LinkRewriter (WelreLio.Core) reads and writes the thought ids of a brain link with these; the same file writes
+        // and reads the ids of its markdown with Guid.ToString / Guid.Parse.
+        public static string GuidToString(Guid id) => id.ToString();
+
+        public static Guid ParseGuid(string text) => Guid.Parse(text);
     }
 
     public static class EnumHelper

@@ -283,3 +283,12 @@ namespace WelreLio.Common.Diagnostics
 
     public class LogFormat : WelreLio.Sys.Logging.LogMessage { }
 }
+
+// WelreLio.Sys.Logging (LogFactory.GetLogger, as WelreLio.Core's LinkRewriter names it): the same logger.
+namespace WelreLio.Sys.Logging
+{
+    public static class LogFactory
+    {
+        public static ILogger GetLogger(string name) => LogManager.GetLogger(name);
+    }
+}
