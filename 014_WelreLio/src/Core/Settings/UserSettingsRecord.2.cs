@@ -3,6 +3,11 @@ namespace WelreLio.Core.Settings;
 using System.Collections.Concurrent;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using Language = WelreLio.Core.Enums.Language;
+using Theme = WindowTheme;
+using BrainsListSort = BrainsListSortOption;
+using BrainsListGroup = BrainsListGroupOption;
+using CaptureExtensionUISettingsRecord = WelreLio.CaptureExtension.Models.CaptureExtensionUISettingsRecord;
 
 /// <summary>
 /// User-specific settings for WelreLio application.
@@ -66,7 +71,7 @@ public record UserSettingsRecord
         this.BrainsLastAccessed = new Dictionary<Guid, DateTime>((IDictionary<Guid, DateTime>)userSettings.BrainsLastAccessed);
         // A copy for the same reason. Order and any duplicate ids are kept exactly as they are in
         // the source list.
-        this.FavoriteBrainsIdsList = new List<Guid>(userSettings.FavoriteBrainsIdsList);
+        this.FavoriteBrainsIdsList = new List<Guid>(userSettings.FavoriteBrainsIds);
     }
 
     /// <summary>
@@ -81,7 +86,7 @@ public record UserSettingsRecord
             LanguageSelection = this.LanguageSelection,
             AiGenerationLanguage = this.AiGenerationLanguage,
             AutoDetectLanguage = this.AutoDetectLanguage,
-            CaptureExtensionUiSettings = this.CaptureExtensionUiSettings.ToCaptureExtensionUISettings(),
+            CaptureExtensionUiSettings = this.CaptureExtensionUiSettings.ToSettings(),
             WindowTheme = this.WindowTheme,
             EnableSpellcheck = this.EnableSpellcheck,
             AutoCapitalizeThoughtNameOnCreation = this.AutoCapitalizeThoughtNameOnCreation,
@@ -106,7 +111,7 @@ public record UserSettingsRecord
             BrainsListSortOption = this.BrainsListSortOption,
             BrainsListGroupOption = this.BrainsListGroupOption,
             BrainsLastAccessed = new ConcurrentDictionary<Guid, DateTime>(this.BrainsLastAccessed),
-            FavoriteBrainsIdsList = new List<Guid>(this.FavoriteBrainsIdsList),
+            FavoriteBrainsIds = new List<Guid>(this.FavoriteBrainsIdsList),
         };
     }
     

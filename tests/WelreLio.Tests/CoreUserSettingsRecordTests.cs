@@ -1,0 +1,28 @@
+using System;
+using Newtonsoft.Json;
+using WelreLio.Core.Settings;
+using Xunit;
+
+namespace WelreLio.Tests
+{
+    public class CoreUserSettingsRecordTests
+    {
+        // A saved settings file without the brains-list keys still loads into empty collections (the record's
+        // constructor sets them), and the favourite brains stored under "FavoriteBrainsIdsList" come back on the
+        // user's settings; the language stays English when the file names none.
+        [Fact]
+        public void SavedSettingsWithoutCollectionKeys_LoadEmptyCollectionsAndTheFavourites()
+        {
+            Guid favourite = Guid.NewGuid();
+            string json = "{\"CaptureExtensionUiSettings\":{},\"EnableSpellcheck\":true,\"FavoriteBrainsIdsList\":[\"" + favourite + "\"]}";
+
+            UserSettings settings = JsonConvert.DeserializeObject<UserSettingsRecord>(json).ToUserSettings();
+
+            Assert.True(settings.EnableSpellcheck);
+            Assert.Equal(favourite, Assert.Single(settings.FavoriteBrainsIds));
+            Assert.Empty(settings.BrainsLastAccessed);
+            Assert.Equal(WelreLio.Core.Enums.Language.English, settings.LanguageSelection);
+            Assert.True(settings.AutoDetectLanguage);
+        }
+    }
+}
