@@ -2,10 +2,20 @@
 // restart (_x_xxx____x___x__x_____x.2.cs) call it once an update is staged; declared nowhere under this name. Its readable
 // twin (__x_xxxx____xx_xxx_xx/__xx_x___xx_xxx_x____x.cs Quit, not built) confirms, prepares the exit (indexing, sign-in,
 // sync: services not built here) and leaves the UI loop; this leaves the UI loop and reports that the quit goes ahead.
+// Also the core's licence queries (WelreLio.Core.IAllowProProvider), which the class declares (its main partial) and the
+// UI registration (__x____xxxxxxxxx___xxx_.cs) registers it for; no file of the class holds the three members (nor does
+// its readable twin Desktop/DesktopApp.cs). Written here, they answer unlicensed: no pro, no editing, expired (as the
+// LicenceGap.cs files of the other application classes do).
 namespace WelreLio._xxxxx_xx____x___x_____
 {
-    public partial class _x_xxx____x___x__x_____x
+    public partial class _x_xxx____x___x__x_____x : WelreLio.Core.IAllowProProvider
     {
+        public bool IsProAllowed(System.Guid brainId) => false;
+
+        public bool IsEditingAllowed(System.Guid brainId) => false;
+
+        public System.DateTime GetExpirationDate(System.Guid brainId) => System.DateTime.MinValue;
+
         public static bool _xxxx____xxx___xxxx_x_xx(bool stopIndexing, bool keepSignedIn, bool synchronize, bool updateAccount = true, bool notify = false)
         {
             Xwt.Application.Exit();

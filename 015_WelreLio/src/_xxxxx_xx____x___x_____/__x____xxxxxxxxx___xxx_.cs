@@ -26,7 +26,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             container.Register<WelreLio.Client.IAttachmentSourceDirectoryVerifier, WelreLio.Client.AttachmentSourceDirectoryVerifier>().AsSingleton();
             // Without AsSingleton these factory registrations use TinyIoC's default lifetime for
             // interface-to-type mappings rather than an explicit one.
-            container.Register<WelreLio.Client.Connectors.IServerLogicConnectorFactory, WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__.____x__xx__x_x__xx____>();
+            container.Register<WelreLio.Client.Connectors.IServerLogicConnectorFactory, WelreLio.Client.Connectors.RemoteServerLogicConnectorFactory>();
             container.Register<WelreLio.Core.DataExchange.IDataExchangeLoggerProvider, WelreLio.Core.DataExchange.DataExchangeLoggerProvider>();
             container.Register<WelreLio.___xxxx____x___x___xx_x_._xx___xx_xx_xx_xx_xx___>().AsSingleton();
             container.Register<WelreLio.Client.Data.IClientDataConnectionManager, WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx.__xx_x_xxx___x_xx_____>().AsSingleton();

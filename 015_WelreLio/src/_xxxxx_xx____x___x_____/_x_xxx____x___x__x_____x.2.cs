@@ -12,7 +12,7 @@ using LogText = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xx
 
 namespace WelreLio._xxxxx_xx____x___x_____
 {
-    public partial class _x_xxx____x___x__x_____x : IAllowProProvider
+    public partial class _x_xxx____x___x__x_____x : WelreLio.Core.IAllowProProvider
     {
         private async void OpenFolder(string path, bool ignorePending)
         {
