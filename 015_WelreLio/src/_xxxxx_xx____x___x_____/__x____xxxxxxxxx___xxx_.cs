@@ -21,7 +21,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             container.Register<WelreLio.___xxxx____x___x___xx_x_._x_xxx___x_x_xxx_xx_xx__>((resolver, overloads) => resolver.Resolve<__x_xxxxxx__x__xx____x_>());
             container.Register<WelreLio.Client.IClientLogic, WelreLio.Client.ClientLogic>().AsSingleton();
             container.Register<WelreLio.Core.Services.ICoreBlobStore, WelreLio.Core.Storage.Local.CoreBlobStore>().AsSingleton();
-            container.Register<WelreLio.Core.IO.IBrainFilePathResolverFactory, WelreLio.Client.BrainFilePathResolverFactory>().AsSingleton();
+            container.Register<WelreLio.Core.IO.IBrainFilePathResolverFactory, WelreLio.Core.IO.BrainFilePathResolverFactory>().AsSingleton();
             container.Register<WelreLio.Client.IFileSystemEventProcessor, WelreLio.Client.FileSystemEventProcessor>().AsSingleton();
             container.Register<WelreLio.Client.IAttachmentSourceDirectoryVerifier, WelreLio.Client.AttachmentSourceDirectoryVerifier>().AsSingleton();
             // Without AsSingleton these factory registrations use TinyIoC's default lifetime for
