@@ -10,9 +10,4 @@ namespace WelreLio.Core
     public interface IBrainFilePathResolver
     {
     }
-
-    // Gap: the brain file path resolver that the path resolver factories (WelreLio.Core.Files, WelreLio.Core.IO and the
-    // client's WelreLio.Client) hand out, declared nowhere: a delegate from a thought's or file's id to its folder (they
-    // make it from a lambda, new BrainFilePathResolver(id => Path.Combine(folder, id.ToString())), or return the lambda).
-    public delegate string BrainFilePathResolver(System.Guid id);
 }
