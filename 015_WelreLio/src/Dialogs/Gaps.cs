@@ -14,3 +14,32 @@ namespace WelreLio.Dialogs
         public static bool IsDisabled { get; set; }
     }
 }
+
+// Join: the OK/cancel dialog of the option dialogs (OptionsDialog.2.cs, ExportOptionsDialog.cs: class ... : OkCancelDialog,
+// SetOkAction(...), InitializeButtons() / AddDialogButtons(), Result = DefaultButton.Label), declared nowhere under this
+// name. align.py pairs OptionsDialog.2.cs with its scrambled copy _x_x__xxx_x____xxx_x_xx/OptionsDialog.cs (89%) and
+// ExportOptionsDialog.cs with it (84%): there the base is _x__xx__xx______x_xx_xxx, whose OK and button calls are the
+// built DialogWindow's SetDefaultButton and AddCancelButton, and Result is DialogBase's result.
+namespace WelreLio.Dialogs
+{
+    public class OkCancelDialog : DialogWindow
+    {
+        protected string Result { get => result; set => result = value; }
+
+        public void SetOkAction(System.Action action) => SetDefaultButton(action);
+
+        public void InitializeButtons() => AddCancelButton();
+
+        public void AddDialogButtons() => AddCancelButton();
+    }
+}
+
+// Gap: the text of a localization key as ExportOptionsDialog reads it (Shared.Localizer.Translate(key, index, fallback)),
+// declared nowhere: the app's localized texts, which the other dialogs of WelreLio.Dialogs read through Localization.GetText.
+namespace WelreLio.Shared
+{
+    public static class Localizer
+    {
+        public static string Translate(string key, int index, bool useFallback) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
+    }
+}

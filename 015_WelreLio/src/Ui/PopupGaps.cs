@@ -33,7 +33,7 @@ namespace WelreLio.UI
 
     /// <summary>The main window as the popups of this folder name it (declared nowhere under this name): the one in
     /// front, as UrlHandling/Gaps.cs MainWindowManager takes it from that folder's main window type.</summary>
-    internal static class MainWindow
+    public class MainWindow
     {
         public static Window Current => WelreLio._xxxxx_xx____x___x_____._xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x;
     }
