@@ -41,7 +41,7 @@ namespace WelreLio.MacroBlocks.NotesTable
 
     public override void Execute(MacroInvocation invocation, bool addStateInfo)
     {
-      Ixlerio.Text.TextSelection selection = invocation.Editor.View.Selection;
+      Ixlerio.Editing.TextSelection selection = invocation.Editor.View.Selection;
       if (addStateInfo && this.State != null)
         selection = this.State.SavedSelection;
       invocation.Editor.AlignColumn(selection, Ixlerio.TextAlignment.Left);
