@@ -80,3 +80,14 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_
         public static Xwt.Drawing.Color _x___x___xxx__xx_x_x => global::Styling.UiColors.ControlBackground;
     }
 }
+
+// Gap: ImageResources.Load(name, adaptToTheme), the images of the tree canvas (TreeCanvas.cs) and of other panels
+// (Toast.cs, Controls/ItemTile.cs, History/ModificationHistoryCanvas.2.cs ...), declared nowhere: the app's image
+// loader, DistribHelpers.GetImage (the name the toolbar's and widgets' images are joined to).
+namespace WelreLio
+{
+    public static class ImageResources
+    {
+        public static Xwt.Drawing.Image Load(string name, bool adaptToTheme) => WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.GetImage(name, adaptToTheme);
+    }
+}

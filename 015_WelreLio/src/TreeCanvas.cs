@@ -73,7 +73,7 @@ namespace WelreLio
             if (HeightRequest < dirtyRect.Height)
             {
                 context.Rectangle(new Rectangle(dirtyRect.X, HeightRequest, dirtyRect.Width, dirtyRect.Height - HeightRequest));
-                context.SetColor(Theme.BackgroundColor);
+                context.SetColor(WelreLio.Desktop.Colors.BackgroundColor);
                 context.Fill();
             }
         }

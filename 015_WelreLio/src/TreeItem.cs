@@ -47,7 +47,7 @@ namespace WelreLio
             }
             bool isEvenRow = rowIndex % 2 == 0;
             context.Rectangle(new Rectangle(x, y, width, RowHeight));
-            Color rowColor = isEvenRow ? Theme.AlternateRowColor : Theme.BackgroundColor;
+            Color rowColor = isEvenRow ? WelreLio.Desktop.Colors.AlternateRowColor : WelreLio.Desktop.Colors.BackgroundColor;
             context.SetColor(rowColor);
             context.Fill();
             double iconWidth = 20d;
