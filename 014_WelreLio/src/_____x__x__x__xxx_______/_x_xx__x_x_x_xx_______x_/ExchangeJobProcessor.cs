@@ -8,6 +8,7 @@ using WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_;
 using WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___;
 using WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_;
 using WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
 {
@@ -151,7 +152,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
           if (Directory.Exists(destinationFolder)) Directory.Delete(destinationFolder, true);
           Directory.CreateDirectory(destinationFolder);
           long requiredSpace = ___x_xxx___xx_x_xxx___._x_____x_xxxx___x_xx_xx_(sourceFolder);
-          if (nativeUtilities._xxx_x_xx_x___xx__x_x_x_(destinationFolder) < requiredSpace) throw new _xx____xxx___xxxx_x_x_(sourceFolder, requiredSpace);
+          if (nativeUtilities.GetFreeSpace(destinationFolder) < requiredSpace) throw new _xx____xxx___xxxx_x_x_(sourceFolder, requiredSpace);
           ___x_xxx___xx_x_xxx___.___xxxx_x_x___x_xxx__x_x(sourceFolder, destinationFolder, message => logger._x____xx_xxx__x_x__x_x_(_xx__xxxx_x__xx___x_xxx_.Warn, job, message, 262), false);
         }
 

@@ -1,5 +1,6 @@
 using ICSharpCode.SharpZipLib.Zip;
 using System;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x
 {
@@ -217,7 +218,7 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x
         {
             var rootDirectory = _directoryProvider._____xxxx_xxxxxx_x__xxxx(id);
             
-            if (_nativeUtilities._________x__xx_x__xxxxx(rootDirectory) < requiredBytes)
+            if (_nativeUtilities.GetFreeSpace(rootDirectory) < requiredBytes)
             {
                 throw new _xxx_x___x_xx__xx_xxxx_(rootDirectory, requiredBytes);
             }

@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using WelreLio.___xx_x_x_x_x__xx____x__;
 using WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx;
 using WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio.___xx_x_x_x_x__xx____x__.___x_x_xx____x_x_xx__xxx
 {
@@ -248,7 +249,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__.___x_x_xx____x_x_xx__xxx
 
 			Directory.CreateDirectory(targetFolder);
             long c = WelreLio._xxxxxx__xx__xx_xxxxxx.__xx_x__x_x_xx__________.__xxxx____x__xx_xx_x__x_(archivePath);
-			if (_nativeUtilities.__x__x__x_x_x____x_x_xx_(targetFolder) < c)
+			if (_nativeUtilities.GetFreeSpace(targetFolder) < c)
 			{
 				throw new ___xx_x_xxxxx_______xx_x(archivePath, c);
 			}

@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_;
 using WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_
 {
@@ -135,7 +136,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_
         /// </summary>
         public void _xx___xx_xxx__xxx_xxx_x_()
         {
-            _nativeUtilities._xx___xxxx_x_xx_xx_____(_databasePath._x_xx__xxxxx_x_x_xx());
+            _nativeUtilities.OpenFolder(_databasePath._x_xx__xxxxx_x_x_xx());
         }
 
         /// <summary>
@@ -143,7 +144,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_
         /// </summary>
         public void _xxxx__xx_____xx_xx_x___(_x___x__xxxx___xx__x___x thought)
         {
-            _nativeUtilities._xx___xxxx_x_xx_xx_____(_databasePath._x__x_____x_x_xx_xx_xx__(thought._xx_xx___xxx_____x_x_x_));
+            _nativeUtilities.OpenFolder(_databasePath._x__x_____x_x_xx_xx_xx__(thought._xx_xx___xxx_____x_x_x_));
         }
 
         /// <summary>

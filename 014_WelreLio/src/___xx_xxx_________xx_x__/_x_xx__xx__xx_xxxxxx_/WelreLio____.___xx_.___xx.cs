@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.IO;
 using WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_;
 using WelreLio.___xx_xxx_________xx_x__._xx_x__x_x_xx_xxx____xx;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio.___xx_xxx_________xx_x__._x_xx__xx__xx_xxxxxx_
 {
@@ -318,7 +319,7 @@ namespace WelreLio.___xx_xxx_________xx_x__._x_xx__xx__xx_xxxxxx_
             Directory.CreateDirectory(targetPath);
 
             var requiredSpace = _xxx__xxx__xx__x__x_xxxx._xxx___x____xx___x_x__x.____x_x_xxx____xx___x(sourcePath);
-            if (_nativeUtilities._xxx_x_xx_xx_xxx_xx_xxx_(targetPath) < requiredSpace) {
+            if (_nativeUtilities.GetFreeSpace(targetPath) < requiredSpace) {
                 throw new ____xx_________xx_x_xx_(sourcePath, requiredSpace);
             }
 

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using ICSharpCode.SharpZipLib.Zip;
 using WelreLio.__xx__x__x_x__xxxxxx_x_x._x_x_x_x_x_xx_xx___x__x;
 using WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio.__xx__x__x_x__xxxxxx_x_x.________x_x_xx__x__xxxx
 {
@@ -166,7 +167,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x.________x_x_xx__x__xxxx
         {
             string brainFolder=brainPathProvider.__x_xx__xxxxx____xxx__xx(brainId);
 
-            if (nativeCoreUtilities._x_x_xxx____x_xx_x_x_x(brainFolder) < requiredBytes)
+            if (nativeCoreUtilities.GetFreeSpace(brainFolder) < requiredBytes)
             {
                 throw new _____x_x___xx_x___x____(brainFolder,requiredBytes);
             }

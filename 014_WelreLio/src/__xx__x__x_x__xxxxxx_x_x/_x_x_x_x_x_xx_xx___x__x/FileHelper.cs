@@ -1,4 +1,5 @@
 using WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio.__xx__x__x_x__xxxxxx_x_x._x_x_x_x_x_xx_xx___x__x
 {
@@ -159,11 +160,11 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x._x_x_x_x_x_xx_xx___x__x
         }
         public void OpenDataFolder()
         {
-            _nativeUtilities._xxx_x__xxxxxx_xxx____(_pathSource._x__xx__xx_x_xxxx___xxxx());
+            _nativeUtilities.OpenFolder(_pathSource._x__xx__xx_x_xxxx___xxxx());
         }
         public void OpenItemFolder(_xxx____xx_____xx___x_ item)
         {
-            _nativeUtilities._xxx_x__xxxxxx_xxx____(_pathSource.___xx____xxxx_x_x__xx_(item._x______x_____x_xxx__xx_));
+            _nativeUtilities.OpenFolder(_pathSource.___xx____xxxx_x_x__xx_(item._x______x_____x_xxx__xx_));
         }
         public static bool TryMoveOrCopyFile(string sourcePath, string destinationPath, bool move)
         {

@@ -4,6 +4,7 @@ using Ionic.Zip;
 using Ionic.Zlib;
 using WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___;
 using WelreLio.Utility.Annotations;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio._x__x__xx_______xxxxx__x.___xxx_x__xx_xx___x_x_
 {
@@ -125,11 +126,11 @@ namespace WelreLio._x__x__xx_______xxxxx__x.___xxx_x__xx_xx___x_x_
         }
 
         public void _x__x___xx_x__x___x_x__() {
-            _nativeUtilities.__x_______x____x____xxx(_paths._xx___xxx_x__xx_x_x__xxx());
+            _nativeUtilities.OpenFolder(_paths._xx___xxx_x__xx_x_x__xxx());
         }
 
         public void _xxxx___xx_xx_x_x_x_x_(_x__xxx_x__x_x__xx_xxx_ brain) {
-            _nativeUtilities.__x_______x____x____xxx(_paths.____xxxx___x_x____xx_x_x(brain.___xxx_xx__x__xx_x___x__));
+            _nativeUtilities.OpenFolder(_paths.____xxxx___x_x____xx_x_x(brain.___xxx_xx__x__xx_x___x__));
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ using System.Text;
 using ICSharpCode.SharpZipLib.Zip;
 
 using Newtonsoft.Json;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx.____x____x___xx_x_____x_
 {
@@ -219,12 +220,12 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx.____x____x___xx_x_____x_
 
         public void _____x_x_x__x__x___x___()
         {
-            _nativeCoreUtilities._xx___xxxx___xx____x_xx_(_folderLocator.__x_x__xxxx_x___xxxx__x());
+            _nativeCoreUtilities.OpenFolder(_folderLocator.__x_x__xxxx_x___xxxx__x());
         }
 
         public void ____xxx__x_x____xxxxx_(_xx_x___xx__xx___x__ item)
         {
-            _nativeCoreUtilities._xx___xxxx___xx____x_xx_(_folderLocator._xx__x___x_xx_____x__x_(item._xx_xx__xxx___xxxx_xxx_x));
+            _nativeCoreUtilities.OpenFolder(_folderLocator._xx__x___x_xx_____x__x_(item._xx_xx__xxx___xxxx_xxx_x));
         }
 
         public static bool _x_xx___x_x__x_x__x__x_(string sourcePath, string destinationPath, bool move)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio._x_x___xxx_xx___xxx__x_._xxx__x__xx___xx_xxx_x
 {
@@ -514,7 +515,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_._xxx__x__xx___xx_xxx_x
                 string folder = resolver._x__xx_x_xxxx___x__xx__x(id);
                 if (System.IO.Directory.Exists(folder))
                 {
-                    _nativeUtilities.___x_______xx_____xxx__(folder, finished);
+                    _nativeUtilities.SetFinderFlag(folder, finished);
                 }
             }
         }

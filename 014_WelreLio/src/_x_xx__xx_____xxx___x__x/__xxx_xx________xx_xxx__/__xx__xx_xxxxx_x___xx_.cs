@@ -6,6 +6,7 @@ using ICSharpCode.SharpZipLib.Zip;
 using WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x;
 using WelreLio._x_xx__xx_____xxx___x__x.__xxxxxx___________xxx;
 using WelreLio._x_xx__xx_____xxx___x__x.__xxxx_____xx____x__xxx;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio._x_xx__xx_____xxx___x__x.__xxx_xx________xx_xxx__;
 
@@ -182,7 +183,7 @@ public class __xx__xx_xxxxx_x___xx_ : ISyncDataStore {
     public void _x___xxxxxxxx_x____xxxx(Guid id, ___xxxxx_xx_x_x___xx__xx kind,
         long requiredSpace) {
         string path = _settings.__xxxx_xxx__xx_xx____xx_(id);
-        if (_calls.__x______xx_xxxx__xxxxx(path) < requiredSpace)
+        if (_calls.GetFreeSpace(path) < requiredSpace)
             throw new __x__xx_xxxxxxx_xxx_(path, requiredSpace);
     }
 

@@ -26,6 +26,7 @@ using _x_xx__xxx__x.___x_______xxxx____xx__x._xx_x_x______xxx_x_xx;
 using _x_xx__xxx__x.___x_______xxxx____xx__x._x_xx_xx_xxx_xxxx__x__;
 using _x_xx__xxx__x.___x_______xxxx____xx__x._xx__xxx___xxx_xxx_xx;
 using _x_xx__xxx__x.___x_______xxxx____xx__x.____xx__xx___xxxx__x_;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 namespace WelreLio._x_xx__xx_____xxx___x__x.__xxxxxx___________xxx
 {
     public class CoreUtilities
@@ -189,11 +190,11 @@ namespace WelreLio._x_xx__xx_____xxx___x__x.__xxxxxx___________xxx
         }
         public void ApplyToNative()
         {
-            nativeCoreUtilities._______x_______x_xx_x__x(brainContext._x___x_x_x__x__x___xxx());
+            nativeCoreUtilities.OpenFolder(brainContext._x___x_x_x__x__x___xxx());
         }
         public void ApplyToNative(________x__xxx_x____x_ entry)
         {
-            nativeCoreUtilities._______x_______x_xx_x__x(brainContext.____xx____x__xx_xx__x__(entry._xx_x___xxxxx__xxx__x));
+            nativeCoreUtilities.OpenFolder(brainContext.____xx____x__xx_xx__x__(entry._xx_x___xxxxx__xxx__x));
         }
 
         public static bool TryMoveOrCopyFile(string source, string destination, bool move)

@@ -141,7 +141,7 @@ namespace WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x
         public void _x_xx_x____x_x_xxxx____(System.Guid id, _x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xxx_x_x_xxx_xxxx____ folderType, long requiredBytes)
         {
             string root = _pathProvider._x_x__xx_xxx______x_x___(id);
-            if (_nativeUtilities.___xxx__xx_xxxx_x_x_x_xx(root) < requiredBytes)
+            if (_nativeUtilities.GetFreeSpace(root) < requiredBytes)
             {
                 throw new __x_xxxxxx_x_xxx_xxx_x__(root, requiredBytes);
             }

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using WelreLio._xx__x_x__xx_x___x_xx_.__xxxx__x_xx__xxx_xx__xx;
 using WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______;
 using static WelreLio._xx__x_x__xx_x___x_xx_.__xxxx__x_xx__xxx_xx__xx.___xxxxx___xx____xxxx_x_;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio._xx__x_x__xx_x___x_xx_.__x__x___xx____xxx__xxx_
 {
@@ -180,7 +181,7 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_.__x__x___xx____xxx__xxx_
         {
             var brainFolder = _pathProvider.__xxxx_____xxx_x____x__x(brainId);
 
-            if (_nativeUtilities.__x__xx_x_x__x____x_x___(brainFolder) < requiredBytes)
+            if (_nativeUtilities.GetFreeSpace(brainFolder) < requiredBytes)
             {
                 throw new ________x______x_xx_xx__(brainFolder, requiredBytes);
             }

@@ -13,6 +13,7 @@ using WelreLio._xx__x_x__xx_x___x_xx_.__x__x___xx____xxx__xxx_;
 using WelreLio._xx__x_x__xx_x___x_xx_.__x_xxxx_x_x____x__xx__x;
 using WelreLio.Core;
 using WelreLio.Engines._x_x_x__x_xxxx__xx_____;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio._xx__x_x__xx_x___x_xx_.__xxxx__x_xx__xxx_xx__xx;
 
@@ -247,12 +248,12 @@ public class FileHelper
 
     public void OpenDataFolder()
     {
-        _nativeUtilities._x_x_xx__x____xxx__xx_x(_paths.__xxxxxx__x_x__xxx__x__x());
+        _nativeUtilities.OpenFolder(_paths.__xxxxxx__x_x__xxx__x__x());
     }
 
     public void OpenFolder(_x_x_x_____xxxxxxxxx__xx item)
     {
-        _nativeUtilities._x_x_xx__x____xxx__xx_x(
+        _nativeUtilities.OpenFolder(
             _paths.__x_x___xxx___xx_____x__(item
                 ._xx___x_xx____x___));
     }

@@ -8,6 +8,7 @@ using WelreLio._xx_xx_x___xxx_x_xx__._x_x_xx_xx____x_x_x_xx__;
 using ICSharpCode.SharpZipLib.Zip;
 using WelreLio._xx_xx_x___xxx_x_xx__;
 using Logging = WelreLio._xx_xx__xx__xxxxx_x_xx__.__x_xx__x_x__x_x___x_xx;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio._xx_xx_x___xxx_x_xx__._x_x___xxxxx_x__x___x_x
 {
@@ -223,12 +224,12 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__._x_x___xxxxx_x__x___x_x
 
         public void UpdateNativeSettings()
         {
-            _nativeUtilities._xxx_xx_x_x_x_x_x(_context.__x_x__x_x__xxxx______x());
+            _nativeUtilities.OpenFolder(_context.__x_x__x_x__xxxx______x());
         }
 
         public void UpdateNativeSettings(_xxxxxxxxxxxx__xx__xxx_ userPrefs)
         {
-            _nativeUtilities._xxx_xx_x_x_x_x_x(_context.___xx______x__xx_x__xxx_(userPrefs.___x___x___xxxxxxx__xxxx));
+            _nativeUtilities.OpenFolder(_context.___xx______x__xx_x__xxx_(userPrefs.___x___x___xxxxxxx__xxxx));
         }
 
         public static bool TryMoveOrCopyFile(string sourcePath, string destinationPath,

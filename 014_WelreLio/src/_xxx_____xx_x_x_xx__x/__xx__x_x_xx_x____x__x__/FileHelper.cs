@@ -17,6 +17,7 @@ using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.EntityFrameworkCore;
 
 using Newtonsoft.Json;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio._xxx_____xx_x_x_xx__x.__xx__x_x_xx_x____x__x__ {
     public class FileHelper {
@@ -181,11 +182,11 @@ namespace WelreLio._xxx_____xx_x_x_xx__x.__xx__x_x_xx_x____x__x__ {
 
         public void ShowRootFolder()
         {
-            _nativeCoreUtilities._xxx_xx_xx___xx__x_xxx_(_pathProvider.__x__x_xx_x___x_xx____());
+            _nativeCoreUtilities.OpenFolder(_pathProvider.__x__x_xx_x___x_xx____());
         }
         public void ShowItemFolder(__x__x_xxxxxx_x__xx____ item)
         {
-            _nativeCoreUtilities._xxx_xx_xx___xx__x_xxx_(_pathProvider.__xx___xxx___x__x______x(item._______xxx__xx_______x_));
+            _nativeCoreUtilities.OpenFolder(_pathProvider.__xx___xxx___x__x______x(item._______xxx__xx_______x_));
         }
 
         public static bool TryMoveOrCopyFile(string sourcePath, string destinationPath,

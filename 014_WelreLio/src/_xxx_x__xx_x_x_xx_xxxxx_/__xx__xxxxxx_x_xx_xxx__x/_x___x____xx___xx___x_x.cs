@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Newtonsoft.Json;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__xx__xxxxxx_x_xx_xxx__x
 {
@@ -366,7 +367,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__xx__xxxxxx_x_xx_xxx__x
             {
                 var directory = resolver._x_xxx_x_xxx_x___x_xx__(sourceId);
                 if (Directory.Exists(directory))
-                    this.nativeUtilities.__x_____x___x_____xx_x_x(directory, afterImport);
+                    this.nativeUtilities.SetFinderFlag(directory, afterImport);
             }
         }
         void ImportFile<T>(IDataExchangeJob job, string filePath,

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Threading;
 using WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_xx__x__xx___x_x_x_xx_;
 using WelreLio._xxxx__x__xxx_xx_xx_x_x_.__x__x__xx______xxxx____;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
 {
@@ -532,7 +533,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
             {
                 string directory = pathResolver.__x__xxxx__xxx__xxxxx__x(sourceId);
                 if (Directory.Exists(directory))
-                    _nativeUtilities._x__xxxx___x__x_xxxx____(directory, restore);
+                    _nativeUtilities.SetFinderFlag(directory, restore);
             }
         }
 

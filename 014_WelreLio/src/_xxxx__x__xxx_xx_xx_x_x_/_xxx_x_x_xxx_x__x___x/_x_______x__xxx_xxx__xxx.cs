@@ -10,6 +10,7 @@ using WelreLio._xxxx__x__xxx_xx_xx_x_x_.__x__x__xx______xxxx____;
 using WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_;
 using WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_xx__x__xx___x_x_x_xx_;
 using WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_xx__x__xx___x_x_x_xx_._x___xx_x__xxx__xxxxxx;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
 {
@@ -242,7 +243,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
 			}
 			Directory.CreateDirectory(targetFolder);
 			long num = ___x_xxx_x__x_x_____xxx._xx_xxxxxx___x_xx__xx_._xx_x_x___x__xxx_(archivePath);
-			if (this._nativeUtilities._xx____xx__xxx_x__x__x(targetFolder) < num)
+			if (this._nativeUtilities.GetFreeSpace(targetFolder) < num)
 			{
 				throw new __xxx_x__x_xxxxx_x__x_x(archivePath, num);
 			}

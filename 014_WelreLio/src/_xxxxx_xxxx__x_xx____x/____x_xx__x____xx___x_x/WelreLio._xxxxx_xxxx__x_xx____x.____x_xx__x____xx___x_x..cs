@@ -1,6 +1,7 @@
 using ICSharpCode.SharpZipLib.Zip;
 using WelreLio._xxxxx_xxxx__x_xx____x.___xxx_x__x_xx_x______x_;
 using WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio._xxxxx_xxxx__x_xx____x.____x_xx__x____xx___x_x;
 
@@ -231,7 +232,7 @@ public class _x_xxxxxxxx__xx____x_x : ISyncDataStore
     public void _xxxx_____xxxxxx_xx_xx(Guid storeId, __x__xx__x_xxxxxx_xx__x.___xx_xxx_xx_xxx__x___xx folder, long requiredSize)
     {
         var rootPath = _pathProvider._____x_x__xxxxxx____(storeId);
-        var availableSize = _nativeUtilities.__x__xxx_x_x__xx_xx_xx_(rootPath);
+        var availableSize = _nativeUtilities.GetFreeSpace(rootPath);
 
         if (availableSize < requiredSize)
             throw new __x____xxxx_x_xxxxxx__xx(rootPath, requiredSize);

@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using WelreLio._xxxxxx___xxx____xx_x__x._x___x_x_xxx__xxx__x_x__;
+using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 
 namespace WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx__xx_______x___
 {
@@ -178,7 +179,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx__xx_______x___
         public void EnsureFreeSpace(Guid brainId, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xxxxx____x___xxx_x_xx_ area, long requiredBytes)
         {
             string brainFolder = _brainFolders.___x__x_x__x_xx_xxx__x(brainId);
-            if (_nativeUtilities.__x___x_x__xx___xxx_xx_x(brainFolder) < requiredBytes)
+            if (_nativeUtilities.GetFreeSpace(brainFolder) < requiredBytes)
             {
                 throw new __xx_x__xx__xx______(brainFolder, requiredBytes);
             }
