@@ -16,12 +16,12 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
 
 		private static readonly string GuidPatternText = DecodeString("¬ÈÀ\u008C\u0083ìêâíâùòºØÂÏ\u009C(jNa\u0019Ut\u001B`{cmc;WCL\u001D®ìÌã«Ûö\u0099æýà«ä£¾ÜÞÃc$vJe\u0014\u001EN\u0013\u001Dfa|\u0001M", "äpÂuö¾\u008F\u0098");
 		private static readonly Regex GuidPattern = new Regex(GuidPatternText, RegexOptions.Compiled);
-		public static void RewriteFile(Guid sourceBrainId, Guid targetBrainId, __x__x_x_xx_xx_xxx____xx idMap, string path, WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x_______x__xx___xxx_x__ format)
+		public static void RewriteFile(Guid sourceBrainId, Guid targetBrainId, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap, string path, WelreLio.Core.Model.NoteFormat format)
 		{
 			if (File.Exists(path)) {
 				string originalText = File.ReadAllText(path);
 				string newText = RewriteLinks(originalText, idMap, sourceBrainId, targetBrainId, format);
-				if (format == _xx_xxxx___xx_x____xxx_._x_______x__xx___xxx_x__.MarkdownText)
+				if (format == WelreLio.Core.Model.NoteFormat.MarkdownText)
 					newText = ReplaceMarkdownGuids(newText, idMap);
 
 				if (!originalText.Equals(newText))
@@ -29,7 +29,7 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
 			}
 		}
 
-		public static string ReplaceMarkdownGuids(string text, __x__x_x_xx_xx_xxx____xx idMap) {
+		public static string ReplaceMarkdownGuids(string text, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap) {
 			StringBuilder result = new StringBuilder();
 			MatchCollection matches = GuidPattern.Matches(text);
 			int position = 0;
@@ -38,7 +38,7 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
 				result.Append(text.Substring(position, length));
 				Guid oldId = Guid.Parse(match.Groups[1].Value);
 
-				var newId = idMap.__x_xxxx___x_x__xx__xx(oldId);
+				var newId = idMap._x__x_xxxx_x__x_x__xxxxx(oldId);
 				string newIdText = newId.ToString();
 				result.Append(newIdText);
 				position += length + newIdText.Length;
@@ -47,14 +47,14 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
 			return result.ToString();
 		}
 
-		public static string RewriteLinks(string text, __x__x_x_xx_xx_xxx____xx idMap, Guid sourceBrainId, Guid targetBrainId, WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x_______x__xx___xxx_x__ format)
+		public static string RewriteLinks(string text, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap, Guid sourceBrainId, Guid targetBrainId, WelreLio.Core.Model.NoteFormat format)
 		{
 			StringBuilder result = new StringBuilder();
 
 			int position = 0;
 
-			string linkStart = format != WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x_______x__xx___xxx_x__.MarkdownText ? TextLinkStart : MarkdownLinkStart;
-			string linkEnd = format != WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x_______x__xx___xxx_x__.MarkdownText ? TextLinkEnd  : MarkdownLinkEnd;
+			string linkStart = format != WelreLio.Core.Model.NoteFormat.MarkdownText ? TextLinkStart : MarkdownLinkStart;
+			string linkEnd = format != WelreLio.Core.Model.NoteFormat.MarkdownText ? TextLinkEnd  : MarkdownLinkEnd;
 
 			while (true) {
 				var start = text.IndexOf(linkStart, position, StringComparison.InvariantCultureIgnoreCase);
@@ -75,7 +75,7 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
 					Guid id;
 					try {
 						id = _xx_xx_xx_xxxx_x___xx__.__xx__xx__x_____xx_x___x(parts[0]);
-						string mappedId = _xx_xx_xx_xxxx_x___xx__._xxxxx_xx_xxx__xx_x_x_xx(idMap.__x_xxxx___x_x__xx__xx(id));
+						string mappedId = _xx_xx_xx_xxxx_x___xx__._xxxxx_xx_xxx__xx_x_x_xx(idMap._x__x_xxxx_x__x_x__xxxxx(id));
 						parts[0] = mappedId;
 					}
 					catch (Exception) {
@@ -92,7 +92,7 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
 						if (_xx_xx_xx_xxxx_x___xx__.__xx__xx__x_____xx_x___x(parts[1]) == sourceBrainId) {
 							parts[1] = _xx_xx_xx_xxxx_x___xx__._xxxxx_xx_xxx__xx_x_x_xx(targetBrainId);
 							Guid itemId = _xx_xx_xx_xxxx_x___xx__.__xx__xx__x_____xx_x___x(parts[2]);
-							string mappedId = _xx_xx_xx_xxxx_x___xx__._xxxxx_xx_xxx__xx_x_x_xx(idMap.__x_xxxx___x_x__xx__xx(itemId));
+							string mappedId = _xx_xx_xx_xxxx_x___xx__._xxxxx_xx_xxx__xx_x_x_xx(idMap._x__x_xxxx_x__x_x__xxxxx(itemId));
 							parts[2] = mappedId;
 						}
 					}

@@ -11,13 +11,13 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx
     {
         private static readonly ILogger logger = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_("__xxxxxx_x____x__x__x__");
 
-        public static void RewriteFile(Guid sourceOwnerId, Guid targetOwnerId, _xx___xx_xx_x__xxxxxx_ idMap, string filePath, _xx__x___x__xxx_xx_xxx_.__x_xxxx____x_x_x___xx_ format)
+        public static void RewriteFile(Guid sourceOwnerId, Guid targetOwnerId, _xx___xx_xx_x__xxxxxx_ idMap, string filePath, WelreLio.Core.Model.NoteFormat format)
         {
             if (System.IO.File.Exists(filePath))
             {
                 string originalText = System.IO.File.ReadAllText(filePath);
                 string rewrittenText = RewriteLinks(originalText, idMap, sourceOwnerId, targetOwnerId, format);
-                if (format == _xx__x___x__xxx_xx_xxx_.__x_xxxx____x_x_x___xx_.MarkdownText)
+                if (format == WelreLio.Core.Model.NoteFormat.MarkdownText)
                 {
                     rewrittenText = ReplaceEmbeddedIds(rewrittenText, idMap);
                 }
@@ -61,13 +61,13 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx
 
             return builder.ToString();
         }
-        public static string RewriteLinks(string text, _xx___xx_xx_x__xxxxxx_ idMap, Guid sourceOwnerId, Guid targetOwnerId, _xx__x___x__xxx_xx_xxx_.__x_xxxx____x_x_x___xx_ format)
+        public static string RewriteLinks(string text, _xx___xx_xx_x__xxxxxx_ idMap, Guid sourceOwnerId, Guid targetOwnerId, WelreLio.Core.Model.NoteFormat format)
         {
             StringBuilder builder = new StringBuilder();
             int position = 0;
-            string prefix = format != _xx__x___x__xxx_xx_xxx_.__x_xxxx____x_x_x___xx_.MarkdownText
+            string prefix = format != WelreLio.Core.Model.NoteFormat.MarkdownText
                     ? linkPrefix : markdownLinkPrefix;
-            string terminator = format != _xx__x___x__xxx_xx_xxx_.__x_xxxx____x_x_x___xx_.MarkdownText
+            string terminator = format != WelreLio.Core.Model.NoteFormat.MarkdownText
                     ? linkTerminator : markdownLinkTerminator;
             int linkStart = 0;
             while (true)

@@ -125,9 +125,9 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_
             Missing = 10
         }
 
-        public static ViewerKind Resolve(__xxxx__xxx__xx_x____x_x item, bool allowWebContent, bool allowPdf, Func<string, bool> supportsExternalViewer, Func<string, bool> supportsPreview)
+        public static ViewerKind Resolve(WelreLio.Core.AttachmentItem item, bool allowWebContent, bool allowPdf, Func<string, bool> supportsExternalViewer, Func<string, bool> supportsPreview)
         {
-            var extension = Path.GetExtension(item._xx_x_x_xx_x__xx____x_).ToLowerInvariant();
+            var extension = Path.GetExtension(item.FilePath).ToLowerInvariant();
             if (extension.Length > 1)
             {
                 extension = extension.Substring(1);
@@ -135,8 +135,8 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_
             var isPdf = extension == Unscramble("\0\u0013\u0018", "(\u0096aPo");
             var hasExternalViewer = extension.Length > 0 && supportsExternalViewer.Invoke(extension);
             var hasPreview = extension.Length > 0 && supportsPreview.Invoke(extension);
-            var isNative = extension == __xxxx__x__xx_x______x_x._x_xx__x___x___xx_xxx_x.Substring(1);
-            if (item._x__xx___xxx_xxx_x_xxxx == ___x___xxx_x_x__x_____x_._xx__x_x_xx__x_x__xxx___.__xxx__xx__xx_xx__x_xxx_ && WelreLio.___x_xx_x___xx__x__x.___x_xxx_x___x___x_xxx_._xx__xx_xxxxxxx_xx_x__(item._x____x___x_x___xxxxxx))
+            var isNative = extension == WelreLio.Utilities.FileConstants.NativeExtension.Substring(1);
+            if (item.Type == WelreLio.Core.Model.AttachmentType.ExternalUrl && WelreLio.Utilities.UrlHelper.IsUrl(item.Location))
             {
                 if (allowWebContent)
                 {
@@ -150,17 +150,17 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_
                         return ViewerKind.ExternalViewer;
                     }
 
-                    if (IsPdfUrl(item._x____x___x_x___xxxxxx))
+                    if (IsPdfUrl(item.Location))
                     {
                         return ViewerKind.Pdf;
                     }
 
-                    if (!_______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__ && IsMediaUrl(item._x____x___x_x___xxxxxx))
+                    if (!WelreLio.Core.ClientInfo.IsWindows && IsMediaUrl(item.Location))
                     {
                         return ViewerKind.Media;
                     }
 
-                    if (IsBlockedUrl(item._x____x___x_x___xxxxxx))
+                    if (IsBlockedUrl(item.Location))
                     {
                         return ViewerKind.None;
                     }
@@ -171,9 +171,9 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_
                 return ViewerKind.None;
             }
 
-            bool isFileAttachment = item._x__xx___xxx_xxx_x_xxxx == ___x___xxx_x_x__x_____x_._xx__x_x_xx__x_x__xxx___.__x___xxxx_xxx_xx_xxx_x_ || item._x__xx___xxx_xxx_x_xxxx == ___x___xxx_x_x__x_____x_._xx__x_x_xx__x_x__xxx___.________xxxxxxx_xx_xx_ || item._x__xx___xxx_xxx_x_xxxx == ___x___xxx_x_x__x_____x_._xx__x_x_xx__x_x__xxx___._____xxxx____xx_xx_xx || item._x__xx___xxx_xxx_x_xxxx == ___x___xxx_x_x__x_____x_._xx__x_x_xx__x_x__xxx___._x___x_xx_xx_xx_xxx___ || item._x__xx___xxx_xxx_x_xxxx == ___x___xxx_x_x__x_____x_._xx__x_x_xx__x_x__xxx___._x_xxx_x_xxx___x__x__ || item._x__xx___xxx_xxx_x_xxxx == ___x___xxx_x_x__x_____x_._xx__x_x_xx__x_x__xxx___._x__x__xx_xxxxxxxx_xx_xx;
+            bool isFileAttachment = item.Type == WelreLio.Core.Model.AttachmentType.InternalFile || item.Type == WelreLio.Core.Model.AttachmentType.ExternalFile || item.Type == WelreLio.Core.Model.AttachmentType.InternalFolder || item.Type == WelreLio.Core.Model.AttachmentType.ExternalFolder || item.Type == WelreLio.Core.Model.AttachmentType.NotesFile || item.Type == WelreLio.Core.Model.AttachmentType.ImportedFile;
 
-            if (isFileAttachment && !File.Exists(item._xx_x_x_xx_x__xx____x_))
+            if (isFileAttachment && !File.Exists(item.FilePath))
             {
                 return ViewerKind.Missing;
             }
@@ -198,14 +198,14 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_
                 return ViewerKind.ExternalViewer;
             }
 
-            if (isFileAttachment && IsTextFile(item._xx_x_x_xx_x__xx____x_))
+            if (isFileAttachment && IsTextFile(item.FilePath))
             {
                 return ViewerKind.Text;
             }
 
-            if (isFileAttachment && IsHtmlFile(item._xx_x_x_xx_x__xx____x_) || IsImageFile(item._xx_x_x_xx_x__xx____x_))
+            if (isFileAttachment && IsHtmlFile(item.FilePath) || IsImageFile(item.FilePath))
             {
-                if (IsHtmlFile(item._xx_x_x_xx_x__xx____x_))
+                if (IsHtmlFile(item.FilePath))
                 {
                     return ViewerKind.Html;
                 }

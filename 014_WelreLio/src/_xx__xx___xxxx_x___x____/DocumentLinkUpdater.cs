@@ -6,13 +6,13 @@ namespace WelreLio._xx__xx___xxxx_x___x____
   {
 
 
-    public static void UpdateLinksInFile(Guid oldBrainId, Guid newBrainId, ___xx__xx_xx__xxxxx___x_ idMap, string filePath, WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.__xx___xxxx__xx_x___xx__ format)
+    public static void UpdateLinksInFile(Guid oldBrainId, Guid newBrainId, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap, string filePath, WelreLio.Core.Model.NoteFormat format)
     {
       if (File.Exists(filePath))
       {
         string contents = File.ReadAllText(filePath);
         string converted = ReplaceLinks(contents, idMap, oldBrainId, newBrainId, format);
-        if (format == WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.__xx___xxxx__xx_x___xx__.MarkdownText)
+        if (format == WelreLio.Core.Model.NoteFormat.MarkdownText)
           converted = ReplaceMarkdownIds(converted, idMap);
 
         if (!contents.Equals(converted))
@@ -33,7 +33,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____
     private static readonly System.Text.RegularExpressions.Regex MarkdownIdRegex =
       new System.Text.RegularExpressions.Regex(MarkdownIdPattern, System.Text.RegularExpressions.RegexOptions.Compiled);
 
-    public static string ReplaceMarkdownIds(string text, ___xx__xx_xx__xxxxx___x_ idMap)
+    public static string ReplaceMarkdownIds(string text, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap)
     {
       var res = new System.Text.StringBuilder();
       var matches = MarkdownIdRegex.Matches(text);
@@ -43,7 +43,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____
         int chunkSize = m.Groups[1].Index - pos;
         res.Append(text.Substring(pos, chunkSize));
         Guid oldDocId = Guid.Parse(m.Groups[1].Value);
-        Guid newDocId = idMap._xxx___x_xxxxx__x__xx_xx(oldDocId);
+        Guid newDocId = idMap._x__x_xxxx_x__x_x__xxxxx(oldDocId);
         var newId = newDocId.ToString();
         res.Append(newId);
         pos += chunkSize + newId.Length; // Continue parsing after the id
@@ -53,12 +53,12 @@ namespace WelreLio._xx__xx___xxxx_x___x____
       return res.ToString();
     }
 
-    public static string ReplaceLinks(string text, ___xx__xx_xx__xxxxx___x_ idMap, Guid oldBrainId, Guid newBrainId, WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.__xx___xxxx__xx_x___xx__ format)
+    public static string ReplaceLinks(string text, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap, Guid oldBrainId, Guid newBrainId, WelreLio.Core.Model.NoteFormat format)
     {
       var res = new System.Text.StringBuilder();
       int pos = 0;
-      string anchorTag = format != WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.__xx___xxxx__xx_x___xx__.MarkdownText ? LinkStart : MarkdownLinkStart;
-      string anchorTagEnd = format != WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.__xx___xxxx__xx_x___xx__.MarkdownText ? LinkEnd : MarkdownLinkEnd;
+      string anchorTag = format != WelreLio.Core.Model.NoteFormat.MarkdownText ? LinkStart : MarkdownLinkStart;
+      string anchorTagEnd = format != WelreLio.Core.Model.NoteFormat.MarkdownText ? LinkEnd : MarkdownLinkEnd;
 
       while (true)
       {
@@ -80,7 +80,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____
           try
           {
             Guid targetDocId = _x_x_x_xx____xx__x_xx___.__xxx_x___x_xx___x__x_.__x__x_xxx__xx__xx___(linkParts[0]);
-            var newDocId = _x_x_x_xx____xx__x_xx___.__xxx_x___x_xx___x__x_.__x_xx_x__xx_xx_______x(idMap._xxx___x_xxxxx__x__xx_xx(targetDocId));
+            var newDocId = _x_x_x_xx____xx__x_xx___.__xxx_x___x_xx___x__x_.__x_xx_x__xx_xx_______x(idMap._x__x_xxxx_x__x_x__xxxxx(targetDocId));
             linkParts[0] = newDocId;
           }
           catch (Exception)
@@ -102,7 +102,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____
             {
               linkParts[1] = _x_x_x_xx____xx__x_xx___.__xxx_x___x_xx___x__x_.__x_xx_x__xx_xx_______x(newBrainId);
               Guid targetDocId = _x_x_x_xx____xx__x_xx___.__xxx_x___x_xx___x__x_.__x__x_xxx__xx__xx___(linkParts[2]);
-              string newDocId = _x_x_x_xx____xx__x_xx___.__xxx_x___x_xx___x__x_.__x_xx_x__xx_xx_______x(idMap._xxx___x_xxxxx__x__xx_xx(targetDocId));
+              string newDocId = _x_x_x_xx____xx__x_xx___.__xxx_x___x_xx___x__x_.__x_xx_x__xx_xx_______x(idMap._x__x_xxxx_x__x_x__xxxxx(targetDocId));
               linkParts[2] = newDocId;
             }
           }

@@ -61,9 +61,9 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__
 
         public static void RemapFileLinks(
             Guid oldBrainId, Guid newBrainId,
-            _xxxx_x__x_x___xx_xx_xxx idMap,
+            WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap,
             string filePath,
-            _xxx_x_____xxx___x_____x format
+            WelreLio.Core.Model.NoteFormat format
         )
         {
             if (File.Exists(filePath) == false) return;
@@ -73,14 +73,14 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__
             var updatedText = RemapLinks(originalText, idMap,
                 oldBrainId, newBrainId, format);
 
-            if (format == _xxx_x_____xxx___x_____x.MarkdownText)
+            if (format == WelreLio.Core.Model.NoteFormat.MarkdownText)
                 updatedText = RemapMarkdownIds(updatedText, idMap);
 
             if (originalText.Equals(updatedText) == false) File.WriteAllText(filePath, updatedText);
         }
 
         public static string RemapMarkdownIds(
-            string text, _xxxx_x__x_x___xx_xx_xxx idMap
+            string text, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap
         )
         {
             var builder = new StringBuilder();
@@ -97,7 +97,7 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__
 
                 var oldId = Guid.Parse(match.Groups[1].Value);
 
-                var newId = idMap._xxxx___x_x____x__xx(oldId);
+                var newId = idMap._x__x_xxxx_x__x_x__xxxxx(oldId);
 
                 var newIdText = newId.ToString();
 
@@ -135,19 +135,19 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__
 
         public static string RemapLinks(
             string text,
-            _xxxx_x__x_x___xx_xx_xxx idMap, Guid oldBrainId, Guid newBrainId,
-            _xxx_x_____xxx___x_____x format
+            WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap, Guid oldBrainId, Guid newBrainId,
+            WelreLio.Core.Model.NoteFormat format
         )
         {
             var builder = new StringBuilder();
 
             var position = 0;
 
-            var linkStartMarker = format != _xxx_x_____xxx___x_____x.MarkdownText
+            var linkStartMarker = format != WelreLio.Core.Model.NoteFormat.MarkdownText
                 ? HtmlLinkStart
                 : MarkdownLinkStart;
 
-            var linkEndMarker = format != _xxx_x_____xxx___x_____x.MarkdownText ? HtmlLinkEnd : MarkdownLinkEnd;
+            var linkEndMarker = format != WelreLio.Core.Model.NoteFormat.MarkdownText ? HtmlLinkEnd : MarkdownLinkEnd;
 
             while (true)
             {
@@ -189,7 +189,7 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__
 
                         var newIdText =
                             __xx_xxxxxxxxx_x__x__._x__xxx_x__x____x___x_x_(
-                                idMap._xxxx___x_x____x__xx(oldId));
+                                idMap._x__x_xxxx_x__x_x__xxxxx(oldId));
 
                         parts[0] = newIdText;
                     }
@@ -226,7 +226,7 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__
 
                             var newIdText =
                                 __xx_xxxxxxxxx_x__x__._x__xxx_x__x____x___x_x_(
-                                    idMap._xxxx___x_x____x__xx(oldId));
+                                    idMap._x__x_xxxx_x__x_x__xxxxx(oldId));
 
                             parts[2] = newIdText;
                         }

@@ -12,9 +12,9 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
 
 		public static void ConvertFile(Guid oldId,
 			Guid newId,
-			_x_xxxx______xxxx_____x_ converter,
+			WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ converter,
 			string path,
-			__xxx_xx_x____x_xxxx__x_._xx_xxx_x_xxxxxxxxxxxx__ format)
+			WelreLio.Core.Model.NoteFormat format)
 		{
 			if (File.Exists(path))
 			{
@@ -23,7 +23,7 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
 				var converted = ConvertLinks(original, converter,
 					oldId, newId, format);
 
-				if (format == __xxx_xx_x____x_xxxx__x_._xx_xxx_x_xxxxxxxxxxxx__.MarkdownText)
+				if (format == WelreLio.Core.Model.NoteFormat.MarkdownText)
 				{
 					converted = ReplaceMatchedIds(converted, converter);
 				}
@@ -35,7 +35,7 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
 			}
 		}
 
-		public static string ReplaceMatchedIds(string text, _x_xxxx______xxxx_____x_ converter)
+		public static string ReplaceMatchedIds(string text, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ converter)
 		{
 			var result = new StringBuilder();
 			var matches = IdRegex.Matches(text);
@@ -50,7 +50,7 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
 
 				var originalId = Guid.Parse(match
 					.Groups[1].Value);
-				var convertedId = converter._x____xxxxx__xxxxxx__xx_(originalId);
+				var convertedId = converter._x__x_xxxx_x__x_x__xxxxx(originalId);
 				var convertedText = convertedId.ToString();
 				result.Append(convertedText);
 
@@ -63,17 +63,17 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
 		}
 
 		public static string ConvertLinks(string text,
-			_x_xxxx______xxxx_____x_ converter, Guid oldId,
-			Guid newId, __xxx_xx_x____x_xxxx__x_._xx_xxx_x_xxxxxxxxxxxx__ format)
+			WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ converter, Guid oldId,
+			Guid newId, WelreLio.Core.Model.NoteFormat format)
 		{
 			var result = new StringBuilder();
 			var position = 0;
 
-			var startMarker = format == __xxx_xx_x____x_xxxx__x_._xx_xxx_x_xxxxxxxxxxxx__.MarkdownText
+			var startMarker = format == WelreLio.Core.Model.NoteFormat.MarkdownText
 				? MarkdownLinkStart
 				: PlainLinkStart;
 
-			var endMarker = format == __xxx_xx_x____x_xxxx__x_._xx_xxx_x_xxxxxxxxxxxx__.MarkdownText
+			var endMarker = format == WelreLio.Core.Model.NoteFormat.MarkdownText
 				? MarkdownLinkEnd
 				: PlainLinkEnd;
 
@@ -106,7 +106,7 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
 						var id = __x___x___xx__x_x_xxxxx.__x_xx_x_x_x_xx_x_xx__xx._______x_x_x__x_xx_xx_x_(parts[0]);
 
 						var convertedText =
-							__x___x___xx__x_x_xxxxx.__x_xx_x_x_x_xx_x_xx__xx._xxxx___xxx___x_xxxx__x_(converter._x____xxxxx__xxxxxx__xx_(id));
+							__x___x___xx__x_x_xxxxx.__x_xx_x_x_x_xx_x_xx__xx._xxxx___xxx___x_xxxx__x_(converter._x__x_xxxx_x__x_x__xxxxx(id));
 
 						parts[0] = convertedText;
 					}
@@ -134,7 +134,7 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
 
 							var id = __x___x___xx__x_x_xxxxx.__x_xx_x_x_x_xx_x_xx__xx._______x_x_x__x_xx_xx_x_(parts[2]);
 							var convertedText =
-								__x___x___xx__x_x_xxxxx.__x_xx_x_x_x_xx_x_xx__xx._xxxx___xxx___x_xxxx__x_(converter._x____xxxxx__xxxxxx__xx_(id));
+								__x___x___xx__x_x_xxxxx.__x_xx_x_x_x_xx_x_xx__xx._xxxx___xxx___x_xxxx__x_(converter._x__x_xxxx_x__x_x__xxxxx(id));
 
 							parts[2] = convertedText;
 						}

@@ -4,15 +4,15 @@ using WelreLio._xxx_x__xx_x_x_xx_xxxxx_;
 using System;
 using System.Text.RegularExpressions;
 using WelreLio._xxx______xxxxx_xx__xxx_;
-using static WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._x___x_xx_x___xx_xx_x;
+using static WelreLio.Core.Model.NoteFormat;
 
 namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
 {
     public static class LinkRemapper
     {
-        public static void RemapFile(Guid oldBrainId, Guid newBrainId, _x__xxxx__xxx_x_xxx__x__ idMap,
+        public static void RemapFile(Guid oldBrainId, Guid newBrainId, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap,
                                      string path,
-                                     WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._x___x_xx_x___xx_xx_x format)
+                                     WelreLio.Core.Model.NoteFormat format)
         {
             if (File.Exists(path))
             {
@@ -20,7 +20,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
                 string remapped = RemapLinks(original, idMap, oldBrainId,
                                              newBrainId,
                                              format);
-                if (format == WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._x___x_xx_x___xx_xx_x.MarkdownText)
+                if (format == WelreLio.Core.Model.NoteFormat.MarkdownText)
                 {
                     remapped = ReplaceGuids(remapped, idMap);
                 }
@@ -45,7 +45,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
 
         static readonly Regex GuidRegex = new Regex(GuidPattern, RegexOptions.Compiled);
 
-        public static string ReplaceGuids(string text, _x__xxxx__xxx_x_xxx__x__ idMap)
+        public static string ReplaceGuids(string text, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap)
         {
             StringBuilder builder = new StringBuilder();
             MatchCollection matches = GuidRegex.Matches(text);
@@ -56,7 +56,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
                 builder.Append(text.Substring(position,
                                               length));
                 Guid oldId = Guid.Parse(match.Groups[1].Value);
-                Guid newId = idMap._xxxx_x___xxx___________(oldId);
+                Guid newId = idMap._x__x_xxxx_x__x_x__xxxxx(oldId);
                 string newIdText = newId.ToString();
                 builder.Append(newIdText);
                 position += length + newIdText.Length;
@@ -65,10 +65,10 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
             return builder.ToString();
         }
 
-        public static string RemapLinks(string text, _x__xxxx__xxx_x_xxx__x__ idMap,
+        public static string RemapLinks(string text, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap,
                                         System.Guid oldBrainId,
                                         System.Guid newBrainId,
-                                        ______xx_____xx______xxx._x___x_xx_x___xx_xx_x format)
+                                        WelreLio.Core.Model.NoteFormat format)
         {
             StringBuilder builder = new StringBuilder();
             int position = 0;
@@ -111,7 +111,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
                     try
                     {
                         Guid thoughtId = WelreLio._xxx______xxxxx_xx__xxx_.__xxx_____x_xxx___x__x._x_xxx_x__xxx_xx_xx_____(parts[0]);
-                        string newThoughtId = WelreLio._xxx______xxxxx_xx__xxx_.__xxx_____x_xxx___x__x._x__x_xx_x___x_xxx____x_(idMap._xxxx_x___xxx___________(thoughtId));
+                        string newThoughtId = WelreLio._xxx______xxxxx_xx__xxx_.__xxx_____x_xxx___x__x._x__x_xx_x___x_xxx____x_(idMap._x__x_xxxx_x__x_x__xxxxx(thoughtId));
                         parts[0] = newThoughtId;
                     }
                         catch (Exception) { Logger.__x_xxxx__xxx___x__x____(WelreLio._xxx______xxxxx_xx__xxx_.___xx_x_xx__x_x_xx__x___.__x_xxxx_xxxx_xx___xx___.______x__x___x_x_x_x_x(DecodeString("ØÄÅßß¥è»¹ý\u0094\u008A\u0080\u008Ad(HCT`\u000B[W3.*0|\u000C\u000CQ\u0016\u0010òèç¡\u0082Ò\u0080Ê\u009Eèì§²\u0088\u009BÏ\u009A\u0094kg3mHDC\u0016S+?r;\u0005G\u0003\u001A\u0018êìøýû", ""), link), 80); }
@@ -129,7 +129,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
                         {
                             parts[1] = WelreLio._xxx______xxxxx_xx__xxx_.__xxx_____x_xxx___x__x._x__x_xx_x___x_xxx____x_(newBrainId);
                             Guid thoughtId = WelreLio._xxx______xxxxx_xx__xxx_.__xxx_____x_xxx___x__x._x_xxx_x__xxx_xx_xx_____(parts[2]);
-                            string newThoughtId = WelreLio._xxx______xxxxx_xx__xxx_.__xxx_____x_xxx___x__x._x__x_xx_x___x_xxx____x_(idMap._xxxx_x___xxx___________(thoughtId));
+                            string newThoughtId = WelreLio._xxx______xxxxx_xx__xxx_.__xxx_____x_xxx___x__x._x__x_xx_x___x_xxx____x_(idMap._x__x_xxxx_x__x_x__xxxxx(thoughtId));
                             parts[2] = newThoughtId;
                         }
                     }

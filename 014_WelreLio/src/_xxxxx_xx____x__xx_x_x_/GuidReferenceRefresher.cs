@@ -32,14 +32,14 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_
         /// <param name="refreshContext"></param>
         /// <param name="filePath"></param>
         /// <param name="fileType"></param>
-        public static void RefreshFile(Guid oldCollectionId, Guid newCollectionId, _xxx_xxxx___xx__x___x_x_ refreshContext, string filePath, WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xx__xxxxxxxxx___x_xxxx_ fileType)
+        public static void RefreshFile(Guid oldCollectionId, Guid newCollectionId, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ refreshContext, string filePath, WelreLio.Core.Model.NoteFormat fileType)
         {
             // reads a file and replaces guids with their new guids
             if (File.Exists(filePath))
             {
                 String originalContent = File.ReadAllText(filePath);
                 String fileContent = RefreshReferences(originalContent, refreshContext, oldCollectionId, newCollectionId, fileType);
-                if (fileType == WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xx__xxxxxxxxx___x_xxxx_.MarkdownText)
+                if (fileType == WelreLio.Core.Model.NoteFormat.MarkdownText)
                 {
                     fileContent = RefreshMarkdownGuids(fileContent, refreshContext);
                 }
@@ -56,7 +56,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_
         /// <param name="markdownText"></param>
         /// <param name="fileRefreshContext"></param>
         /// <returns>string</returns>
-        public static string RefreshMarkdownGuids(string markdownText, _xxx_xxxx___xx__x___x_x_ fileRefreshContext)
+        public static string RefreshMarkdownGuids(string markdownText, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ fileRefreshContext)
         {
 
             // Initialize a StringBuilder for constructing the updated string
@@ -84,7 +84,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_
                     Guid oldGuid = Guid.Parse(match.Groups[1].Value);
 
                     // Update With NewGuid
-                    Guid newGuid = fileRefreshContext._x__xx____x_xxxx___x__(oldGuid);
+                    Guid newGuid = fileRefreshContext._x__x_xxxx_x__x_x__xxxxx(oldGuid);
 
                     // Convert the GUID to a string
                     String newGuidText = newGuid.ToString();
@@ -113,12 +113,12 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_
         /// <param name="newCollectionId"></param>
         /// <param name="fileType"></param>
         /// <returns>string</returns>
-        public static string RefreshReferences(string fileContent, _xxx_xxxx___xx__x___x_x_ refreshContext, Guid oldCollectionId, Guid newCollectionId, WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xx__xxxxxxxxx___x_xxxx_ fileType)
+        public static string RefreshReferences(string fileContent, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ refreshContext, Guid oldCollectionId, Guid newCollectionId, WelreLio.Core.Model.NoteFormat fileType)
         {
             StringBuilder result = new StringBuilder();
             int startIndex = 0;
-            string tagStart = fileType != WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xx__xxxxxxxxx___x_xxxx_.MarkdownText ? DefaultTagStart : MarkdownTagStart;
-            string tagEnd = fileType != WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xx__xxxxxxxxx___x_xxxx_.MarkdownText ? DefaultTagEnd : MarkdownTagEnd;
+            string tagStart = fileType != WelreLio.Core.Model.NoteFormat.MarkdownText ? DefaultTagStart : MarkdownTagStart;
+            string tagEnd = fileType != WelreLio.Core.Model.NoteFormat.MarkdownText ? DefaultTagEnd : MarkdownTagEnd;
 
             while (true)
             {
@@ -143,7 +143,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_
                     try
                     {
                         Guid itemId = WelreLio._xx___x___xxxxxx_xxxxxx._xxx_x___xx_x_x___xx____._x_____xx____x____xx_xx_(parts[0]);
-                        string newItemId = WelreLio._xx___x___xxxxxx_xxxxxx._xxx_x___xx_x_x___xx____.__xx___xx__x_xxx____xx(refreshContext._x__xx____x_xxxx___x__(itemId));
+                        string newItemId = WelreLio._xx___x___xxxxxx_xxxxxx._xxx_x___xx_x_x___xx____.__xx___xx__x_xxx____xx(refreshContext._x__x_xxxx_x__x_x__xxxxx(itemId));
                         parts[0] = newItemId; // just replace the value
                     }
                     catch (Exception)
@@ -163,7 +163,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_
                         {
                             parts[1] = WelreLio._xx___x___xxxxxx_xxxxxx._xxx_x___xx_x_x___xx____.__xx___xx__x_xxx____xx(newCollectionId);
                             Guid childId = WelreLio._xx___x___xxxxxx_xxxxxx._xxx_x___xx_x_x___xx____._x_____xx____x____xx_xx_(parts[2]);
-                            string newChildId = WelreLio._xx___x___xxxxxx_xxxxxx._xxx_x___xx_x_x___xx____.__xx___xx__x_xxx____xx(refreshContext._x__xx____x_xxxx___x__(childId));
+                            string newChildId = WelreLio._xx___x___xxxxxx_xxxxxx._xxx_x___xx_x_x___xx____.__xx___xx__x_xxx____xx(refreshContext._x__x_xxxx_x__x_x__xxxxx(childId));
                             parts[2] = newChildId;
                         }
                     }

@@ -40,7 +40,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         /// <param name="idMapper">The mapping from old note IDs to replacement note IDs.</param>
         /// <param name="filePath">The path of the file to perform replacements on.</param>
         /// <param name="noteType">The type of the note.</param>
-        public static void ReplaceIdsInFile(Guid oldNoteId, Guid newNoteId, _x__xxx__x_x_xxx_x______ idMapper, string filePath, ____x____xx_xxxxxx____ noteType)
+        public static void ReplaceIdsInFile(Guid oldNoteId, Guid newNoteId, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMapper, string filePath, WelreLio.Core.Model.NoteFormat noteType)
         {
             // fetch the file content
             if (File.Exists(filePath))
@@ -50,7 +50,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                     oldNoteId, newNoteId, noteType);
 
                 if (noteType
-                    == ____x____xx_xxxxxx____.MarkdownText)
+                    == WelreLio.Core.Model.NoteFormat.MarkdownText)
                 {
                     replaced = FixNoteIds(replaced, idMapper);
                 }
@@ -69,7 +69,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         /// <param name="content">The content that needs to be fixed.</param>
         /// <param name="idMapper">The mapping from old note IDs to replacement note IDs.</param>
         /// <returns>The content with the note IDs fixed.</returns>
-        public static string FixNoteIds(string content, _x__xxx__x_x_xxx_x______ idMapper)
+        public static string FixNoteIds(string content, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMapper)
         {
             var sb = new StringBuilder();
             MatchCollection matches = NoteIdRegex.Matches(content);
@@ -83,7 +83,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                     length));
                 var oldId = Guid.Parse(match.Groups[1].Value);
                 var newId =
-                    idMapper._xx___xxx___x_x_xx__x_x(oldId);
+                    idMapper._x__x_xxxx_x__x_x__xxxxx(oldId);
                 var newIdText = newId.ToString();
                 sb.Append(newIdText);
                 position += length + newIdText.Length;
@@ -103,18 +103,18 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         /// <param name="noteType">The type of the note.</param>
         /// <returns>The content of the note with all note IDs replaced with new ones.</returns>
         public static string ReplaceNoteIds(string content,
-            _x__xxx__x_x_xxx_x______ idMapper,
+            WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMapper,
             Guid oldNoteId, Guid newNoteId,
-            ____x____xx_xxxxxx____ noteType)
+            WelreLio.Core.Model.NoteFormat noteType)
         {
             var sb = new StringBuilder();
             int position = 0;
             string linkStart =
-                noteType == ____x____xx_xxxxxx____.MarkdownText
+                noteType == WelreLio.Core.Model.NoteFormat.MarkdownText
                 ? MarkdownLinkStart
                 : LinkStart;
             string linkEnd =
-                noteType == ____x____xx_xxxxxx____.MarkdownText
+                noteType == WelreLio.Core.Model.NoteFormat.MarkdownText
                 ? MarkdownLinkEnd
                 : LinkEnd;
 
@@ -159,7 +159,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                         // convert the old ID to the replacement note ID
                         var oldId = WelreLio._xx_x__x__x_x__x_x_xx.____xxx__xx_x__x__x_x_xx._x_x_x_x_x_____x(parts[0]);
                         var newId = WelreLio._xx_x__x__x_x__x_x_xx.____xxx__xx_x__x__x_x_xx.__x__xxx___x__x_xxxxx_xx(
-                            idMapper._xx___xxx___x_x_xx__x_x(oldId));
+                            idMapper._x__x_xxxx_x__x_x__xxxxx(oldId));
                         parts[0] = newId;
                     }
                     catch (Exception)
@@ -194,7 +194,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                                 var oldId = WelreLio._xx_x__x__x_x__x_x_xx.____xxx__xx_x__x__x_x_xx._x_x_x_x_x_____x(
                                     parts[2]);
                                 var newId = WelreLio._xx_x__x__x_x__x_x_xx.____xxx__xx_x__x__x_x_xx.__x__xxx___x__x_xxxxx_xx(
-                                    idMapper._xx___xxx___x_x_xx__x_x(oldId));
+                                    idMapper._x__x_xxxx_x__x_x__xxxxx(oldId));
                                 parts[2] = newId;
                             }
                         }

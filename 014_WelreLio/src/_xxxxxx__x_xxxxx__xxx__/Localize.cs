@@ -53,13 +53,13 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         public static readonly string DateTimeSeparator;
 
         // Map of all available cultureNames.
-        private static Dictionary<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__> CultureMap;
+        private static Dictionary<string, WelreLio.Core.Enums.Language> CultureMap;
 
         // Map of all available language names.
         public static Dictionary<string, string> LanguageNames;
 
         // Map of all available cultures in reverse.
-        private static Dictionary<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__, string> ReverseCultureMap;
+        private static Dictionary<WelreLio.Core.Enums.Language, string> ReverseCultureMap;
 
         /// <summary>
         /// Sets up the static data of the <see cref="Localize"/> class.
@@ -92,91 +92,91 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             DateTimeSeparator = Decipher("¥°", "ÔÈ³8þ¿");
 
             // The supported cultures.
-            CultureMap = new Dictionary<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__>()
+            CultureMap = new Dictionary<string, WelreLio.Core.Enums.Language>()
             {
-                { Decipher("OS\u0011\u0019\u000B", "gß\u0087_:&;^×Òi"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Afrikaans },
-                { Decipher("ÅÌé\u008A\u009E", "ó*÷\u00A0½³r"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Albanian },
-                { Decipher("\u0092\u0088/ZQ", "\u0093þ\u008DÓ·«"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Arabic },
-                { Decipher("", "\u001EÞ»ó¸¢"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Armenian },
-                { Decipher("ËÆÙ", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Awadhi },
-                { Decipher("YEk\u000C\u000E", "fÌä ºÂ\u0095\u009EZ"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Azerbaijani },
-                { Decipher("if7d{", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Basque },
-                { Decipher("\u0001\u000F\\:&", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Belarusian },
-                { Decipher("\u0089\u009CÔCL", "Ù\u0014R« [Æ"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Bengali },
-                { Decipher("", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Bhojpuri },
-                { Decipher("\u0005\u001DX>Â", "\u0098´ã6ïÃ\"ÃË\u0016èÙ`"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Bosnian },
-                { Decipher("\u001BçªÌÒ", "Û!É²Û°¦\u00AD¯÷"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Bulgarian },
-                { Decipher("\u009F\u0084Þ¹L", "n±xM.\u008BÇP\u0013¤"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Mandarin },
-                { Decipher("·¼öª¢", "·\u008BS7B¸äÄ\"~^\u000CåC"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Cantonese },
-                { Decipher("\u008D\u0094ÑAX", "v@Öam¯"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Catalan },
-                { Decipher("\u009C\u0089.BC", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Croatian },
-                { Decipher("ôí\u0088ïé", "D-9ìÈ\u0095\u0018,?"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Czech },
-                { Decipher("CO\u0018x\u0008", "l]D\u0019\u0011,U{\t"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Danish },
-                { Decipher("\u009B\u0090)E^", "¤\u0094dX÷2"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Dutch },
-                { Decipher("Z(`\u0001\u0008", "\u0016ç0\u0011-\u00AD"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.English },
-                { Decipher("\u0012\n¨ÉÖ", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Estonian },
-                { Decipher("\u0084\u0080Ý±·", "/AÃ®\u000BÞ<ëª\u009E\u000C kEQü"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Finnish },
-                { Decipher("Ý°ä\u0096\u0085", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.French },
-                { Decipher("\u008A\u0098ÖFY", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Galician },
-                { Decipher("ñÀ\u0085èó", "·Ç(ò\u0008\u009DÏ%PãÜ"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Georgian },
-                { Decipher("äâ£ÑÙ", ">|µ\u0010ñW"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.German },
-                { Decipher("¬¼ú\u0099·", "3\u001D\u0008q="), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Greek },
-                { Decipher("\u0015\u000C\u00ADÎÀ", "=.J¼Ý2» «"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Gujarati },
-                { Decipher("R$e\u0006\u001A", "®sÙ>r\u0014W¢ÙÂ*\u0017ý"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Hebrew },
-                { Decipher("\u0098\u009EÓOC", "Í°vû"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Hindi },
-                { Decipher("\u0015ñ¦ÚÌ", "^Áûa\u0086Î\u001D"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Hungarian },
-                { Decipher("ª¹ü\u0091\u008C", "#aÐnøÁ³"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Icelandic },
-                { Decipher("Ó¥å\u0086\u0092", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Indonesian },
-                { Decipher("q|\tbw", "U&ò§\u00AD\u0084"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Irish },
-                { Decipher("\u009A\u008E/@D", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Italian },
-                { Decipher("\u009B\u0099-M^", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Japanese },
-                { Decipher("\u008D\u0098Øµ@", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Javanese },
-                { Decipher("\0\u001CTÉÉ", "H\u009B\t~\u0095[Ñ)"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Kannada },
-                { Decipher("\0\u0019TËÝ", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Kazakh },
-                { Decipher("ùöË", "/ri\u0087üµ"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Konkani },
-                { Decipher("ÉÆ\u009Düì", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Korean },
-                { Decipher("(3|\u0013\u0018", "\u0012§¼Ìø"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Kyrgyz },
-                { Decipher("¿¬Ì¤¹", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Latvian },
-                { Decipher("\u008A\u0099Ù·W", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Lithuanian },
-                { Decipher("87N':", "+Yke)T\u009FV"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Macedonian },
-                { Decipher("£´µ", "ÔÈ8øÔ,»#´"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Maithili },
-                { Decipher("éø¿Ôù", "ñ-ýg\u008B\u0002R"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Malay },
-                { Decipher("\u0015\u000B«ÀÀ", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Maltese },
-                { Decipher("¯»ý\u009E\u0090", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Marathi },
-                { Decipher("\u0094o%BX", "ª\r¦\u009Bç_\u0081Ü"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Mongolian },
-                { Decipher("\u0008\u0008Y5Ò", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Nepali },
-                { Decipher("Ó«æ\u009C\u0096", "DXø(ÚÏ"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Norwegian },
-                { Decipher("FB\u001Aw\u000B", "*$´&%\u0019\u0085"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Oriya },
-                { Decipher("÷ý¸Ýå", "ÅhX\u0001\u0094t"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Pashto },
-                { Decipher("ÕÛì\u0081\u009D", "\u001DD\u00AD¤I¡~"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Farsi },
-                { Decipher("PK\u0003ep", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Polish },
-                { Decipher("Î±á\u0091\u0088", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Portuguese },
-                { Decipher("÷ï¸Õí", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Punjabi },
-                { Decipher("\u0087\u0093)Y]", "Ðï½wÊ7"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Romanian },
-                { Decipher("79~\u00084", "\u0017l\"\u009F\u00A0"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Russian },
-                { Decipher("¦½Î£¿", "¦\rá@`ú\u0094¹"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Sanskrit },
-                { Decipher("¿¡÷³»", "\u0006³*è+_\u008Efy"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Serbian },
-                { Decipher("\u000Fç§ØÖ", "\u009A\u0096nÜ´Ü\u0015o!³Édm"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Sindhi },
-                { Decipher("\u0096\u0085Þ¶I", "1\n\u0018\u0092õ"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Sinhala },
-                { Decipher("\u000Eï¦ÁÒ", "\u0087×:ã,\\\n¼"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Slovak },
-                { Decipher("pf<KV", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Slovenian },
-                { Decipher("¥´ã\u0090\u008F", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Spanish },
-                { Decipher("\u0082\u008E-TK", "osEÉ\u008F\tP\"l"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Swedish },
-                { Decipher("º´ñª¤", "\u000Bmhíí\u008F~"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Tamil },
-                { Decipher("\u0007\u0012¬ÜÇ", "ý6aÝò\u008FXÉ"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Thai },
-                { Decipher("]B\u001Aj\u0017", "_èpp\u0015i½\u0087"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Turkish },
-                { Decipher(";>q6+", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Ukrainian },
-                { Decipher("w{=GU", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Urdu },
-                { Decipher("", "\u007FûèÌçu r\r3"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Uzbek },
-                { Decipher("7!b\0\u0013", ""), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Vietnamese },
-                { Decipher("æõ¾Ýã", "\u0096\u0084\u001BOðªï@"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Welsh },
-                { Decipher("IX\u0013\u000B\u000B", "°\u0003¾½\u000B\u000Bå&"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Yoruba },
-                { Decipher("¾¾ÿ\u0083¡", "\u00A0Ocqí\u0013"), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.Zulu }
+                { Decipher("OS\u0011\u0019\u000B", "gß\u0087_:&;^×Òi"), WelreLio.Core.Enums.Language.Afrikaans },
+                { Decipher("ÅÌé\u008A\u009E", "ó*÷\u00A0½³r"), WelreLio.Core.Enums.Language.Albanian },
+                { Decipher("\u0092\u0088/ZQ", "\u0093þ\u008DÓ·«"), WelreLio.Core.Enums.Language.Arabic },
+                { Decipher("", "\u001EÞ»ó¸¢"), WelreLio.Core.Enums.Language.Armenian },
+                { Decipher("ËÆÙ", ""), WelreLio.Core.Enums.Language.Awadhi },
+                { Decipher("YEk\u000C\u000E", "fÌä ºÂ\u0095\u009EZ"), WelreLio.Core.Enums.Language.Azerbaijani },
+                { Decipher("if7d{", ""), WelreLio.Core.Enums.Language.Basque },
+                { Decipher("\u0001\u000F\\:&", ""), WelreLio.Core.Enums.Language.Belarusian },
+                { Decipher("\u0089\u009CÔCL", "Ù\u0014R« [Æ"), WelreLio.Core.Enums.Language.Bengali },
+                { Decipher("", ""), WelreLio.Core.Enums.Language.Bhojpuri },
+                { Decipher("\u0005\u001DX>Â", "\u0098´ã6ïÃ\"ÃË\u0016èÙ`"), WelreLio.Core.Enums.Language.Bosnian },
+                { Decipher("\u001BçªÌÒ", "Û!É²Û°¦\u00AD¯÷"), WelreLio.Core.Enums.Language.Bulgarian },
+                { Decipher("\u009F\u0084Þ¹L", "n±xM.\u008BÇP\u0013¤"), WelreLio.Core.Enums.Language.Mandarin },
+                { Decipher("·¼öª¢", "·\u008BS7B¸äÄ\"~^\u000CåC"), WelreLio.Core.Enums.Language.Cantonese },
+                { Decipher("\u008D\u0094ÑAX", "v@Öam¯"), WelreLio.Core.Enums.Language.Catalan },
+                { Decipher("\u009C\u0089.BC", ""), WelreLio.Core.Enums.Language.Croatian },
+                { Decipher("ôí\u0088ïé", "D-9ìÈ\u0095\u0018,?"), WelreLio.Core.Enums.Language.Czech },
+                { Decipher("CO\u0018x\u0008", "l]D\u0019\u0011,U{\t"), WelreLio.Core.Enums.Language.Danish },
+                { Decipher("\u009B\u0090)E^", "¤\u0094dX÷2"), WelreLio.Core.Enums.Language.Dutch },
+                { Decipher("Z(`\u0001\u0008", "\u0016ç0\u0011-\u00AD"), WelreLio.Core.Enums.Language.English },
+                { Decipher("\u0012\n¨ÉÖ", ""), WelreLio.Core.Enums.Language.Estonian },
+                { Decipher("\u0084\u0080Ý±·", "/AÃ®\u000BÞ<ëª\u009E\u000C kEQü"), WelreLio.Core.Enums.Language.Finnish },
+                { Decipher("Ý°ä\u0096\u0085", ""), WelreLio.Core.Enums.Language.French },
+                { Decipher("\u008A\u0098ÖFY", ""), WelreLio.Core.Enums.Language.Galician },
+                { Decipher("ñÀ\u0085èó", "·Ç(ò\u0008\u009DÏ%PãÜ"), WelreLio.Core.Enums.Language.Georgian },
+                { Decipher("äâ£ÑÙ", ">|µ\u0010ñW"), WelreLio.Core.Enums.Language.German },
+                { Decipher("¬¼ú\u0099·", "3\u001D\u0008q="), WelreLio.Core.Enums.Language.Greek },
+                { Decipher("\u0015\u000C\u00ADÎÀ", "=.J¼Ý2» «"), WelreLio.Core.Enums.Language.Gujarati },
+                { Decipher("R$e\u0006\u001A", "®sÙ>r\u0014W¢ÙÂ*\u0017ý"), WelreLio.Core.Enums.Language.Hebrew },
+                { Decipher("\u0098\u009EÓOC", "Í°vû"), WelreLio.Core.Enums.Language.Hindi },
+                { Decipher("\u0015ñ¦ÚÌ", "^Áûa\u0086Î\u001D"), WelreLio.Core.Enums.Language.Hungarian },
+                { Decipher("ª¹ü\u0091\u008C", "#aÐnøÁ³"), WelreLio.Core.Enums.Language.Icelandic },
+                { Decipher("Ó¥å\u0086\u0092", ""), WelreLio.Core.Enums.Language.Indonesian },
+                { Decipher("q|\tbw", "U&ò§\u00AD\u0084"), WelreLio.Core.Enums.Language.Irish },
+                { Decipher("\u009A\u008E/@D", ""), WelreLio.Core.Enums.Language.Italian },
+                { Decipher("\u009B\u0099-M^", ""), WelreLio.Core.Enums.Language.Japanese },
+                { Decipher("\u008D\u0098Øµ@", ""), WelreLio.Core.Enums.Language.Javanese },
+                { Decipher("\0\u001CTÉÉ", "H\u009B\t~\u0095[Ñ)"), WelreLio.Core.Enums.Language.Kannada },
+                { Decipher("\0\u0019TËÝ", ""), WelreLio.Core.Enums.Language.Kazakh },
+                { Decipher("ùöË", "/ri\u0087üµ"), WelreLio.Core.Enums.Language.Konkani },
+                { Decipher("ÉÆ\u009Düì", ""), WelreLio.Core.Enums.Language.Korean },
+                { Decipher("(3|\u0013\u0018", "\u0012§¼Ìø"), WelreLio.Core.Enums.Language.Kyrgyz },
+                { Decipher("¿¬Ì¤¹", ""), WelreLio.Core.Enums.Language.Latvian },
+                { Decipher("\u008A\u0099Ù·W", ""), WelreLio.Core.Enums.Language.Lithuanian },
+                { Decipher("87N':", "+Yke)T\u009FV"), WelreLio.Core.Enums.Language.Macedonian },
+                { Decipher("£´µ", "ÔÈ8øÔ,»#´"), WelreLio.Core.Enums.Language.Maithili },
+                { Decipher("éø¿Ôù", "ñ-ýg\u008B\u0002R"), WelreLio.Core.Enums.Language.Malay },
+                { Decipher("\u0015\u000B«ÀÀ", ""), WelreLio.Core.Enums.Language.Maltese },
+                { Decipher("¯»ý\u009E\u0090", ""), WelreLio.Core.Enums.Language.Marathi },
+                { Decipher("\u0094o%BX", "ª\r¦\u009Bç_\u0081Ü"), WelreLio.Core.Enums.Language.Mongolian },
+                { Decipher("\u0008\u0008Y5Ò", ""), WelreLio.Core.Enums.Language.Nepali },
+                { Decipher("Ó«æ\u009C\u0096", "DXø(ÚÏ"), WelreLio.Core.Enums.Language.Norwegian },
+                { Decipher("FB\u001Aw\u000B", "*$´&%\u0019\u0085"), WelreLio.Core.Enums.Language.Oriya },
+                { Decipher("÷ý¸Ýå", "ÅhX\u0001\u0094t"), WelreLio.Core.Enums.Language.Pashto },
+                { Decipher("ÕÛì\u0081\u009D", "\u001DD\u00AD¤I¡~"), WelreLio.Core.Enums.Language.Farsi },
+                { Decipher("PK\u0003ep", ""), WelreLio.Core.Enums.Language.Polish },
+                { Decipher("Î±á\u0091\u0088", ""), WelreLio.Core.Enums.Language.Portuguese },
+                { Decipher("÷ï¸Õí", ""), WelreLio.Core.Enums.Language.Punjabi },
+                { Decipher("\u0087\u0093)Y]", "Ðï½wÊ7"), WelreLio.Core.Enums.Language.Romanian },
+                { Decipher("79~\u00084", "\u0017l\"\u009F\u00A0"), WelreLio.Core.Enums.Language.Russian },
+                { Decipher("¦½Î£¿", "¦\rá@`ú\u0094¹"), WelreLio.Core.Enums.Language.Sanskrit },
+                { Decipher("¿¡÷³»", "\u0006³*è+_\u008Efy"), WelreLio.Core.Enums.Language.Serbian },
+                { Decipher("\u000Fç§ØÖ", "\u009A\u0096nÜ´Ü\u0015o!³Édm"), WelreLio.Core.Enums.Language.Sindhi },
+                { Decipher("\u0096\u0085Þ¶I", "1\n\u0018\u0092õ"), WelreLio.Core.Enums.Language.Sinhala },
+                { Decipher("\u000Eï¦ÁÒ", "\u0087×:ã,\\\n¼"), WelreLio.Core.Enums.Language.Slovak },
+                { Decipher("pf<KV", ""), WelreLio.Core.Enums.Language.Slovenian },
+                { Decipher("¥´ã\u0090\u008F", ""), WelreLio.Core.Enums.Language.Spanish },
+                { Decipher("\u0082\u008E-TK", "osEÉ\u008F\tP\"l"), WelreLio.Core.Enums.Language.Swedish },
+                { Decipher("º´ñª¤", "\u000Bmhíí\u008F~"), WelreLio.Core.Enums.Language.Tamil },
+                { Decipher("\u0007\u0012¬ÜÇ", "ý6aÝò\u008FXÉ"), WelreLio.Core.Enums.Language.Thai },
+                { Decipher("]B\u001Aj\u0017", "_èpp\u0015i½\u0087"), WelreLio.Core.Enums.Language.Turkish },
+                { Decipher(";>q6+", ""), WelreLio.Core.Enums.Language.Ukrainian },
+                { Decipher("w{=GU", ""), WelreLio.Core.Enums.Language.Urdu },
+                { Decipher("", "\u007FûèÌçu r\r3"), WelreLio.Core.Enums.Language.Uzbek },
+                { Decipher("7!b\0\u0013", ""), WelreLio.Core.Enums.Language.Vietnamese },
+                { Decipher("æõ¾Ýã", "\u0096\u0084\u001BOðªï@"), WelreLio.Core.Enums.Language.Welsh },
+                { Decipher("IX\u0013\u000B\u000B", "°\u0003¾½\u000B\u000Bå&"), WelreLio.Core.Enums.Language.Yoruba },
+                { Decipher("¾¾ÿ\u0083¡", "\u00A0Ocqí\u0013"), WelreLio.Core.Enums.Language.Zulu }
             };
 
             // The name maps.
             LanguageNames = new Dictionary<string, string>();
-            ReverseCultureMap = new Dictionary<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__, string>();
+            ReverseCultureMap = new Dictionary<WelreLio.Core.Enums.Language, string>();
 
             // Build the reverse map of cultures.
             foreach (string cultureName in CultureMap.Keys)
@@ -618,13 +618,13 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <param name="index">The index into the word; used for pluralization.</param>
         /// <param name="culture">The culture to get.</param>
         /// <returns>The localized word for the supplied culture.</returns>
-        public static string GetText(string name, int index, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__ culture)
+        public static string GetText(string name, int index, WelreLio.Core.Enums.Language culture)
         {
             // If the culture is missing, fall back to the default language.
             if (!ReverseCultureMap.ContainsKey(culture))
             {
                 // Use the default language.
-                culture = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.English;
+                culture = WelreLio.Core.Enums.Language.English;
             }
 
             // Pass in the cached culture.
@@ -1002,7 +1002,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             LanguageNames.Add(Decipher("", ""), Decipher("", "\u008A÷\n\"Ò^"));
 
             // For each culture.
-            foreach (WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__ language in (WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__[])Enum.GetValues(typeof(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__)))
+            foreach (WelreLio.Core.Enums.Language language in (WelreLio.Core.Enums.Language[])Enum.GetValues(typeof(WelreLio.Core.Enums.Language)))
             {
                 // Only add supported cultures.
                 if (GetCultureName(language) != null)
@@ -1018,7 +1018,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// </summary>
         /// <param name="language">Language.</param>
         /// <returns>The name of the culture.</returns>
-        public static string GetCultureName(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__ language)
+        public static string GetCultureName(WelreLio.Core.Enums.Language language)
         {
             // Culture doesn't exist.
             if (!ReverseCultureMap.ContainsKey(language))
@@ -1036,10 +1036,10 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// </summary>
         /// <param name="cultureName">The culture to get.</param>
         /// <returns>The language.</returns>
-        public static WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__ GetLanguage(string cultureName)
+        public static WelreLio.Core.Enums.Language GetLanguage(string cultureName)
         {
             // Build the culture.
-            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__ language;
+            WelreLio.Core.Enums.Language language;
 
             // If the culture is supported.
             if (CultureMap.TryGetValue(cultureName, out language))
@@ -1070,7 +1070,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             }
 
             // All failsafes have tripped.
-            return WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__.English;
+            return WelreLio.Core.Enums.Language.English;
         }
 
         /// <summary>
@@ -1078,7 +1078,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// </summary>
         /// <param name="language">The language.</param>
         /// <returns>Localized language name.</returns>
-        public static string GetNativeLanguageName(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xx__xxxx_x___x__x__ language)
+        public static string GetNativeLanguageName(WelreLio.Core.Enums.Language language)
         {
             // Get the culture name.
             string cultureName = GetCultureName(language);

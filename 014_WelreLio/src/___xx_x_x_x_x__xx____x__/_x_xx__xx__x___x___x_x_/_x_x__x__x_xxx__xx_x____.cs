@@ -51,10 +51,10 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_
         public string _x__x_____x_x_xx_xx_xx__(System.Guid brainId) => System.IO.Path.Combine(_x_xx__xxxxx_x_x_xx(), brainId.ToString());
         public string _x_xx__xxxxx_x_x_xx() => System.IO.Path.Combine(_directories.__x__x__xx___x__xxxxx, Decode("", "´HP\u0007©«(¼\nÙ\u0011ð\u0091"));
 
-        public string __xxx_x____xx_xx__x_xx(WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.__xx__xxx_xx___xxxxx___x attachment, System.Guid id)
+        public string __xxx_x____xx_xx__x_xx(WelreLio.Core.Model.Attachment attachment, System.Guid id)
         {
             string fileName;
-            if (attachment.Type == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.___x_xx_xx____x__x_x_x_ || attachment.Type == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.__xxxx__xxx_x_x__xxxxxxx)
+            if (attachment.Type == WelreLio.Core.Model.AttachmentType.Folder || attachment.Type == WelreLio.Core.Model.AttachmentType.WebLink)
                 fileName = attachment.Name + Decode("\u0087", "XR\u0008&\u001F±3k-") + id.ToString(Decode("ô", "\u001D]è7\u0014"));
             else
                 fileName = System.IO.Path.GetFileNameWithoutExtension(attachment.Location) + Decode("\u0091", "") + id.ToString(Decode("\u0086", "w\u0096Í\räù1þÐÐ²&\u0001c")) + System.IO.Path.GetExtension(attachment.Location);

@@ -91,11 +91,11 @@ public class StoragePaths
         return Path.Combine(_settings._xx__x___xxx_x_x____x__, Decode("öÛÑÄÖ", ""));
     }
 
-    public string GetVersionedFilePath(____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment, Guid version)
+    public string GetVersionedFilePath(WelreLio.Core.Model.Attachment attachment, Guid version)
     {
         string text;
-        if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx._xx_xx_xxxxx__x_x_xx__xx ||
-            attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx._xxx___xx_x_x___xxx_x_)
+        if (attachment.Type == WelreLio.Core.Model.AttachmentType.Folder ||
+            attachment.Type == WelreLio.Core.Model.AttachmentType.WebLink)
             text = attachment.Name + Decode("\u0008", "µm\u001E\u0016_5I¶Y5") +
                    version.ToString(Decode("ñ", ""));
         else
