@@ -155,7 +155,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_
                         return ViewerKind.Pdf;
                     }
 
-                    if (!WelreLio.Core.ClientInfo.IsWindows && IsMediaUrl(item.Location))
+                    if (!_______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__ && IsMediaUrl(item.Location))
                     {
                         return ViewerKind.Media;
                     }
