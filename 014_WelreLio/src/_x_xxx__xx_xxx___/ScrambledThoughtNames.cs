@@ -1,0 +1,13 @@
+// The thought entity under the scrambled names its copies (014, 010 and 015 folders of one copy each) give it, declared
+// nowhere: their callers name the values thought, parentThought, linkedThought ... and read the thought's own members
+// (Id, Name, Label, Kind, TypeId, ACType, ForgottenDateTime, ActivationDateTime, BrainId) from them. One name per copy.
+global using _xx_xxxx_x___x__x_x_xx__ = WelreLio.Core.Model.Thought;
+global using ___xxxxx_x_xx___xx__xx_ = WelreLio.Core.Model.Thought;
+global using __x___x_x_xxx_x_xx_x = WelreLio.Core.Model.Thought;
+global using __xx_xxxxxxxxx_xxxx_xxxx = WelreLio.Core.Model.Thought;
+global using _xxxx_____xx____xxx = WelreLio.Core.Model.Thought;
+global using _____xxxxx______xx_x___ = WelreLio.Core.Model.Thought;
+global using _xxx_x__x_x_x_____xx__x = WelreLio.Core.Model.Thought;
+global using ____xx__xx_x___x_xxxx_x_ = WelreLio.Core.Model.Thought;
+global using ____x_xxx_x_xxxxxx_x_x_ = WelreLio.Core.Model.Thought;
+global using __x_____x_x__xx_x___ = WelreLio.Core.Model.Thought;
