@@ -72,7 +72,7 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
         }
 
         public static bool IsSpecialFile(string path) {
-            string file_ext = _xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_._xxx___x__xxxx_xxxx_xxx(path);
+            string file_ext = WelreLio.Utilities.UrlHelper.GetHost(path);
             return file_ext == Unscramble("uc|}p\u0008N[V", "") || file_ext == Unscramble("\u0083\u008Ct$hwjRXV^l*?:", "æwø\u009D\u0086á-¯") || file_ext == Unscramble("juT\\Z\u0018_!", "");
         }
 
@@ -120,7 +120,7 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
             string text = null;
 
             string mt;
-            string vt = _xxx__xxx__xx__x__x_xxxx.__xx_x_xx_x_xxx_x_x__x__._x_x_x_xx__x__x_xxxx_xxx(name, out mt);
+            string vt = WelreLio.Utilities.WebHelper.ParseVideoId(name, out mt);
 
             int seaw =GetSeason(name);
 
@@ -151,7 +151,7 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
         }
 
         public static bool IsMediaUrl(string url, int timeout) {
-            var response = _xxx__xxx__xx__x__x_xxxx.__xx_x_xx_x_xxx_x_x__x__._xx____x___x_x_xx_xxxxxx(url, timeout);
+            var response = WelreLio.Utilities.WebHelper.GetResponse(url, timeout);
             if(response == null) {
                 return false;
             }
@@ -179,8 +179,8 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
             Missing,
         }
 
-        public static FileAction Classify(_xx_x___xx____x_x_x_x item, bool autoScan, bool extractArchives, Func<string, bool> isVideoExtension, Func<string, bool> isAudioExtension) {
-            string ext = Path.GetExtension(item._xx__xx_x____xx_xx__xxxx).ToLowerInvariant();
+        public static FileAction Classify(WelreLio.Core.AttachmentItem item, bool autoScan, bool extractArchives, Func<string, bool> isVideoExtension, Func<string, bool> isAudioExtension) {
+            string ext = Path.GetExtension(item.FilePath).ToLowerInvariant();
             if(ext.Length > 1) {
                 ext = ext.Substring(1);
             }
@@ -188,8 +188,8 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
             bool goExtract = ext == Unscramble("4/4", "\u0093Þ:\u0097J^kÂ");
             bool goVideo = ext.Length > 0 && isVideoExtension(ext);
             bool goAudio = ext.Length > 0 && isAudioExtension(ext);
-            bool goSubs = ext == __x__xxxxx__xx__xx__x__x.__xxx__xxx________xx.Substring(1);
-            if(item.___x_xxx_xx_xxx_xx____xx == _xx_xxxx___xx_x____xxx_._x__xxxxx___x____x___xxx.__xx_xx_xxx__x_xx_x_xx && _xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_._x__x___x_x_xx__x___xx(item._xxxxx______xxx_)) {
+            bool goSubs = ext == WelreLio.Utilities.FileConstants.NativeExtension.Substring(1);
+            if(item.Type == WelreLio.Core.Model.AttachmentType.ExternalUrl && WelreLio.Utilities.UrlHelper.IsUrl(item.Location)) {
                 if(autoScan) {
 
                     if(goAudio) {
@@ -198,13 +198,13 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
                     else if(goVideo) {
                         return FileAction.Video;
                     }
-                    else if(IsExtractable(item._xxxxx______xxx_)) {
+                    else if(IsExtractable(item.Location)) {
                         return FileAction.Extract;
                     }
-                    else if(!_xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx && IsSpecialFile(item._xxxxx______xxx_)) {
+                    else if(!_xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx && IsSpecialFile(item.Location)) {
                         return FileAction.Special;
                     }
-                    else if(IsMatchedName(item._xxxxx______xxx_)) {
+                    else if(IsMatchedName(item.Location)) {
                         return FileAction.None;
                     }
                     else {
@@ -216,8 +216,8 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
                 }
             }
 
-            bool dFileBotScan = item.___x_xxx_xx_xxx_xx____xx == _xx_xxxx___xx_x____xxx_._x__xxxxx___x____x___xxx.__xx___xxxx_xxxx_x_xx___ || item.___x_xxx_xx_xxx_xx____xx == _xx_xxxx___xx_x____xxx_._x__xxxxx___x____x___xxx._x_x_xxxxxx_x___x___xxx_ || item.___x_xxx_xx_xxx_xx____xx == _xx_xxxx___xx_x____xxx_._x__xxxxx___x____x___xxx.__xxx_____xx__x__x___xx_ || item.___x_xxx_xx_xxx_xx____xx == _xx_xxxx___xx_x____xxx_._x__xxxxx___x____x___xxx._xxxxxxxx_xxx_______xxx_ || item.___x_xxx_xx_xxx_xx____xx == _xx_xxxx___xx_x____xxx_._x__xxxxx___x____x___xxx._x___x__xxxxx_____ || item.___x_xxx_xx_xxx_xx____xx == _xx_xxxx___xx_x____xxx_._x__xxxxx___x____x___xxx._x__xx__x_xx__xxxx_x___x;
-            if(dFileBotScan && !File.Exists(item._xx__xx_x____xx_xx__xxxx)) {
+            bool dFileBotScan = item.Type == WelreLio.Core.Model.AttachmentType.InternalFile || item.Type == WelreLio.Core.Model.AttachmentType.ExternalFile || item.Type == WelreLio.Core.Model.AttachmentType.InternalFolder || item.Type == WelreLio.Core.Model.AttachmentType.ExternalFolder || item.Type == WelreLio.Core.Model.AttachmentType.NotesFile || item.Type == WelreLio.Core.Model.AttachmentType.ImportedFile;
+            if(dFileBotScan && !File.Exists(item.FilePath)) {
                 return FileAction.Missing;
             }
             else if(dFileBotScan & goExtract) {
@@ -234,11 +234,11 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
             else if(dFileBotScan & goVideo) {
                 return FileAction.Video;
             }
-            else if(dFileBotScan && IsCompanionFile(item._xx__xx_x____xx_xx__xxxx)) {
+            else if(dFileBotScan && IsCompanionFile(item.FilePath)) {
                 return FileAction.Companion;
             }
-            else if(dFileBotScan && IsBundleFile(item._xx__xx_x____xx_xx__xxxx) || IsKnownFile(item._xx__xx_x____xx_xx__xxxx)) {
-                if(IsBundleFile(item._xx__xx_x____xx_xx__xxxx)) {
+            else if(dFileBotScan && IsBundleFile(item.FilePath) || IsKnownFile(item.FilePath)) {
+                if(IsBundleFile(item.FilePath)) {
                     return FileAction.Bundle;
                 }
                 else {
@@ -253,7 +253,7 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
 
         public static bool IsMatchedName(string path) {
             string mt;
-            return _xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx && _xxx__xxx__xx__x__x_xxxx.__xx_x_xx_x_xxx_x_x__x__._x_x_x_xx__x__x_xxxx_xxx(path, out mt) != null;
+            return _xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx && WelreLio.Utilities.WebHelper.ParseVideoId(path, out mt) != null;
         }
     }
 }
