@@ -11,10 +11,10 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
         public System.Guid Id { get; set; }
         public string Name { get; set; }
         public string AlternateName { get; set; }
-        public WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xxx_xxxxx_xxxxxxxxxx__ EntityType { get; set; }
-        public WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.__xx___x___x___xx_.__xx_x_x_xx_xx_x_x__ Category { get; set; }
-        public WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.__xx___xxxx__xx_x_xxxx_ Details { get; set; }
-        public WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_________xxx____xxx Kind { get; set; }
+        public WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType EntityType { get; set; }
+        public WelreLio.Search.Model.Attachment.SourceKind Category { get; set; }
+        public WelreLio.Search.Model.MatchField Details { get; set; }
+        public WelreLio.Search.Model.SearchResultKind Kind { get; set; }
     }
 
     public class SearchResult
@@ -26,17 +26,17 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
         private string _displayNameOverride;
 
         public System.Guid Id { get; set; }
-        public WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.ISearchableEntity Entity { get; set; }
+        public WelreLio.Core.Model.ISearchableEntity Entity { get; set; }
         public string EntityName { get; set; }
-        public WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_________xxx____xxx Kind { get; set; }
+        public WelreLio.Search.Model.SearchResultKind Kind { get; set; }
         public bool HasPrefix { get; set; }
         public string Text { get; set; }
         public System.Guid OwnerId {get; private set;}
         public string Prefix { get; set; }
         public System.Guid RelatedId { get; set; }
-        public WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xxx_xxxxx_xxxxxxxxxx__ EntityType {get; private set;}
-        public WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.__xx___x___x___xx_.__xx_x_x_xx_xx_x_x__ Category {get; private set;}
-        public WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.__xx___xxxx__xx_x_xxxx_ Details { get; set; }
+        public WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType EntityType {get; private set;}
+        public WelreLio.Search.Model.Attachment.SourceKind Category {get; private set;}
+        public WelreLio.Search.Model.MatchField Details { get; set; }
 
         [JsonIgnore]
         public string FreeTextValue
@@ -44,7 +44,7 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
             get { return _freeTextValue; }
             set
             {
-                if (Kind == _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_________xxx____xxx.__xx__xxx_x_xx_xx___x_xx)
+                if (Kind == WelreLio.Search.Model.SearchResultKind.Text)
                     _freeTextValue = value;
             }
         }
@@ -55,7 +55,7 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
 	        get { return _freeTextExtra; }
 	        set
 	        {
-		        if (Kind == _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_________xxx____xxx.__xx__xxx_x_xx_xx___x_xx)
+		        if (Kind == WelreLio.Search.Model.SearchResultKind.Text)
 					_freeTextExtra = value;
 			}
         }
@@ -73,18 +73,18 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
 					!string.IsNullOrEmpty(_displayNameOverride) ? _displayNameOverride
 					: !string.IsNullOrEmpty(EntityName) ? EntityName
 					: Entity != null && Entity.SearchableEntityType !=
-					      _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xxx_xxxxx_xxxxxxxxxx__.CalendarEvent
+					      WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.CalendarEvent
 						? Entity.NameForSearch
 						: "";
 
-			    if (Kind == WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_________xxx____xxx._x__x_xxx_xxxxx__xxx_)
+			    if (Kind == WelreLio.Search.Model.SearchResultKind._x__x_xxx_xxxxx__xxx_)
 				    return sLexic;
-			    if (Kind == WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_________xxx____xxx.__xxx_x__xxx_xxx___xxx__)
+			    if (Kind == WelreLio.Search.Model.SearchResultKind.__xxx_x__xxx_xxx___xxx__)
 				    return sLexic;
-			    if (Kind == WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_________xxx____xxx._xx_____xxxx_xxxx__x_ ||
-			            Kind == WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_________xxx____xxx._xx______xxx__xx__x_)
+			    if (Kind == WelreLio.Search.Model.SearchResultKind._xx_____xxxx_xxxx__x_ ||
+			            Kind == WelreLio.Search.Model.SearchResultKind._xx______xxx__xx__x_)
 					return sLexic + (sLexic.Length > 0 && !sLexic.EndsWith(Separator) ? Separator : "") + Text;
-				if (Kind == WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_________xxx____xxx.__xx__xxx_x_xx_xx___x_xx)
+				if (Kind == WelreLio.Search.Model.SearchResultKind.Text)
 				    return Text;
 
 			    return global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("tKTN \"\u0003=,\u0013\u0001\0U×çûùñÒÂ\u0093ü¨¤ª", "¿æ¡½"), 0, false);
@@ -101,17 +101,17 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
             return new string(s);
         }
 
-	    private SearchResult(System.Guid id, WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_________xxx____xxx kind)
+	    private SearchResult(System.Guid id, WelreLio.Search.Model.SearchResultKind kind)
         {
             Id = id;
             Kind = kind;
         }
 
         public static SearchResult FromEntity(
-            WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.ISearchableEntity
+            WelreLio.Core.Model.ISearchableEntity
                 entity
        ) {
-            return new SearchResult(entity.Id, entity.SearchableEntityType == WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xxx_xxxxx_xxxxxxxxxx__.CalendarEvent ? WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_________xxx____xxx._xx______xxx__xx__x_ : WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_________xxx____xxx.__xx__x_xx_xx_xx_x ){
+            return new SearchResult(entity.Id, entity.SearchableEntityType == WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.CalendarEvent ? WelreLio.Search.Model.SearchResultKind._xx______xxx__xx__x_ : WelreLio.Search.Model.SearchResultKind.__xx__x_xx_xx_xx_x ){
                 Entity = entity,
                 EntityType = entity.SearchableEntityType,
                 Text = entity.NameForSearch
@@ -121,10 +121,10 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
         public static SearchResult ForEntityReference(
             System.Guid id,
             System.Guid ownerId,
-            WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.__xx___x___x___xx_.__xx_x_x_xx_xx_x_x__ category = _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.__xx___x___x___xx_.__xx_x_x_xx_xx_x_x__._____xxx_x_xxx_xx__x_x
+            WelreLio.Search.Model.Attachment.SourceKind category = WelreLio.Search.Model.Attachment.SourceKind.Local
         ) {
-            return new SearchResult(id, WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_________xxx____xxx.__xxx_x__xxx_xxx___xxx__){
-                EntityType = WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xxx_xxxxx_xxxxxxxxxx__.___x_x_x___x____xxxx_x__,
+            return new SearchResult(id, WelreLio.Search.Model.SearchResultKind.__xxx_x__xxx_xxx___xxx__){
+                EntityType = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.___x_x_x___x____xxxx_x__,
                 OwnerId = ownerId, 
                 Category = category
             };
@@ -134,12 +134,12 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
             System.Guid id,
             string text,
             System.Guid ownerId,
-            WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.__xx___x___x___xx_.__xx_x_x_xx_xx_x_x__ category = _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.__xx___x___x___xx_.__xx_x_x_xx_xx_x_x__._____xxx_x_xxx_xx__x_x
+            WelreLio.Search.Model.Attachment.SourceKind category = WelreLio.Search.Model.Attachment.SourceKind.Local
         ) {
-            return new SearchResult(id, WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_________xxx____xxx.__xxxx_xx_x__xx___xx__){
+            return new SearchResult(id, WelreLio.Search.Model.SearchResultKind.__xxxx_xx_x__xx___xx__){
                 Text = text,
                 OwnerId = ownerId,
-                EntityType = _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xxx_xxxxx_xxxxxxxxxx__.___x_x_x___x____xxxx_x__, 
+                EntityType = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.___x_x_x___x____xxxx_x__, 
                 Category = category
             };
         }
@@ -147,7 +147,7 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
         public static SearchResult FromText(
             string text
         ) {
-            return new SearchResult(System.Guid.Empty, _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.____x_________xxx____xxx.__xx__xxx_x_xx_xx___x_xx){
+            return new SearchResult(System.Guid.Empty, WelreLio.Search.Model.SearchResultKind.Text){
                 Text = text
             };
         }
@@ -160,7 +160,7 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
 			    data.Kind){
 			    HasPrefix = true,
 			    Prefix = data.Prefix,
-			    Text = data.EntityType == _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______._xxx_xxxxx_xxxxxxxxxx__.___x_x_x___x____xxxx_x__
+			    Text = data.EntityType == WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.___x_x_x___x____xxxx_x__
 				    ? data.AlternateName
 				    : data.Name,               
 			    RelatedId = data.RelatedId, 
