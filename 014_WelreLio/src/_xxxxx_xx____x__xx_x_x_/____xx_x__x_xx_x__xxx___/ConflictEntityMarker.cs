@@ -23,7 +23,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_.____xx_x__x_xx_x__xxx___
         public HashSet<Guid> MarkConflictedEntities(
             SyncParameters parameters)
         {
-            using var reader = _syncDataStore.____x__x____xxxxxxx_____(parameters.__x___xx_x___x_x_x_x_, WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.__x__xxx_x____x__x_xxxx_._x_x_x_x_x_xxx_x_x__x__, ______xx_xxxxx_______x.__xx_____xx_____xx_xx);
+            using var reader = _syncDataStore.____x__x____xxxxxxx_____(parameters.BrainId, WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.__x__xxx_x____x__x_xxxx_._x_x_x_x_x_xxx_x_x__x__, ______xx_xxxxx_______x.__xx_____xx_____xx_xx);
             var conflictIds = new List<Guid>();
             foreach (var entity in _x__x_x__xx__xx__x_._x____x_xxx__xx_xx__xxx_<WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._x_x__xxx___x_x_xx_x__x_>(reader))
             {
