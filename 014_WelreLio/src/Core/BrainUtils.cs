@@ -5,6 +5,10 @@ using Humanizer;
 using WelreLio.Core.Model;
 using WelreLio.Sys;
 using WelreLio.Sys.Logging;
+using FileReadiness = WelreLio.Core.Enums.BrainState;
+using ThoughtType = WelreLio.Core.Model.Thought;
+using ThoughtTypeKind = WelreLio.Core.Model.ThoughtKind;
+using NoteFormat = WelreLio.Core.Model.Text.NoteFormat;
 
 namespace WelreLio.Core;
 
@@ -113,22 +117,22 @@ public static class BrainUtils
 
         if (showTime)
         {
-            return Localizer.FormatDateTime(
+            return Localizer.FormatDate(
                 date, false, true, true, false, false);
         }
 
-        return Localizer.FormatDate(
+        return Localizer.FormatShortDate(
             date, true, true, false, false);
     }
 
     public static string ToFriendlyDateTime(this DateTime date,
         bool withSeconds = true)
     {
-        return ToFriendlyDate(date, false) + Localizer.Separator
+        return ToFriendlyDate(date, false) + Localizer.DateTimeSeparator
             + (withSeconds
-                ? Localizer.FormatDate(
+                ? Localizer.FormatShortDate(
                     date, false, false, true, true)
-                : Localizer.FormatDate(
+                : Localizer.FormatShortDate(
                     date, false, false, true, false));
     }
 
@@ -352,6 +356,7 @@ public static class BrainUtils
     private static string Unscramble(string text,
         string key)
     {
+        if (key.Length < 4) return text;
         var seed = (char)(key[0] + key[1] +
                                           key[2] + key[3]);
         var chars = text.ToCharArray();
