@@ -84,7 +84,7 @@ internal static class SingleInstance
 
 	public static void StartListening()
 	{
-		WelreLio._____x__x__x_xx___x_x_.__xx___x_____xxx_xx__xx_.EnableExceptionLogging(Task.Run(async delegate
+		WelreLio.TaskLogging.EnableExceptionLogging(Task.Run(async delegate
 		{
 			while (!_stopRequested)
 			{
