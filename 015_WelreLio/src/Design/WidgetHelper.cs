@@ -207,6 +207,13 @@ namespace WelreLio.Design
         void SendUndoKeyPress();
         void SendRedoKeyPress();
         SystemAppearance GetSystemAppearance();
+        // The members below are held by the macOS implementer (005 NativeDesktopUtilities.cs) and called through
+        // this contract by the Application commands of _x_x_x_________xx_____x.
+        void HideApplication();
+        void HideOtherApplications();
+        void ShowAllApplications();
+        bool Restart(bool keepSession);
+        Xwt.Rectangle GetWidgetScreenBounds(Widget widget);
     }
 
     public interface AttachmentSelectionInfoProvider

@@ -9,7 +9,7 @@ using static WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._xxxx____
 
 namespace WelreLio._x_x_x_________xx_____x;
 
-public partial class __x_xxx_xx_x_xxxxxxxx_ : WelreLio._xx__xx__x_x_x___x__xxx_.IAllowProProvider
+public partial class __x_xxx_xx_x_xxxxxxxx_ : WelreLio.Core.IAllowProProvider
 {
     public const _xxx_x_x__xxxx_xxx____xx _______x_x______x = _xxx_x_x__xxxx_xxx____xx._xx__xx_x_xx_x__x__;
 
@@ -136,14 +136,14 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : WelreLio._xx__xx__x_x_x___x__xxx_.
     public static ___xxxx__x____x_xxxx_xx _xxx___xxxxx______xx { get; private set; }
 
     public static WelreLio.____x_x____xx_xxxxxxx_._x______xxx__xxxxxxx__ ____x__x_x__xx___x { get; private set; }
-    public static WelreLio.____x_x____xx_xxxxxxx_.ISearcher __xxxx_x___xxx_x___x___x { get; private set; }
+    public static WelreLio.Search.ISearcher __xxxx_x___xxx_x___x___x { get; private set; }
     public static WelreLio.____x_x____xx_xxxxxxx_._x____x___xxxx____xxxxx _xx_x_x_xxxxxxxx______xx { get; private set; }
     public static WelreLio._x_x_x_________xx_____x.___xxx__x___xx_xxx__xxxx._xx_xx___xxx__xxx_x_ __xxxxx__x___xx_xxx_x_x_ { get; private set; }
     public static bool _x__x_xx_x_xx___x_x_x_x { get; private set; }
     public static _x_xx__x__xxx__x___xx_x __xx_____x_x_x_x__x___xx { get; private set; }
     public static WelreLio._xx__xx__x_x_x___x__xxx_.____xxx_x_x_xx__x______ _xxx____x_xx___xx_x_x___ { get; private set; }
-    public static WelreLio.__x__x_xx____x______x_x_.IClientLogic ___x_xxx_x_x_x____x_xx_x { get; private set; }
-    public static WelreLio.__x__x_xx____x______x_x_._xxx_______x_x____xx_.IClientSyncOrchestrator _______x_xx__xxx___xxx_ { get; private set; }
+    public static WelreLio.Client.IClientLogic ___x_xxx_x_x_x____x_xx_x { get; private set; }
+    public static WelreLio.Client.ClientSync.IClientSyncOrchestrator _______x_xx__xxx___xxx_ { get; private set; }
     public static _xx_x_x__x_x_x_x_x_xxx_ _xxxxxxx_x___xx__x__xxxx { get; private set; }
 
     public bool __xxx_xx__x_x_x_x__x_x_x(Guid ____xxxxxx__x____x_xx_) => __x_x________xxx_xx_x_x_;

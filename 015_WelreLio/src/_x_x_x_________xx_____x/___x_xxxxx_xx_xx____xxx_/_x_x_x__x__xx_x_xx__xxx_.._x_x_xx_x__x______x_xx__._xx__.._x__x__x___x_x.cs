@@ -16,7 +16,7 @@ namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
             _xxxxx____x__x_____xxx dialog = new _xxxxx____x__x_____xxx(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__.Content);
             dialog._x_x_xx_x_x____x_x___x();
 
-            Rectangle buttonBounds = __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.______x___xxxxx_xxxx_x__(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__.Content);
+            Rectangle buttonBounds = __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.GetWidgetScreenBounds(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__.Content);
 
             const double margin = 20;
             dialog.X = buttonBounds.X + margin;

@@ -11,6 +11,6 @@ namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
         public override bool __x__xxx_xx__xxx_x__x_x => __x_xxxxxxxxx_x___xx_xxx;
 
         protected override void _____xx__x_xx_x_xx_xx___(___x_x_x__x____x__xxxx__ context)
-            => __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_._x_x_x_xx__x__x_x_x___x();
+            => __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.HideOtherApplications();
     }
 }

@@ -44,7 +44,7 @@ namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
 
             __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._xxx_xxx_xxx__xxx_xx_xx_(setting);
 
-            if (!__x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_._x__xx___x_____xx__x_x__(true))
+            if (!__x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.Restart(true))
             {
                 __x_xxx_xx_x_xxxxxxxx_.__xxx__x__xxxxx_x__xx__x._x__x_xxx__xx_x_x__xx_(Unscramble("©fyeymR\rf^3<9%;\u0001", "\u009E\u009E¿þ"), _x_x_x__x__x_x_xxxxx_xxx.__x__xx_xxxxx__x__x__x);
             }
