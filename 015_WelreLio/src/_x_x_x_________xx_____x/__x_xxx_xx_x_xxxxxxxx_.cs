@@ -262,7 +262,7 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : WelreLio.Core.IAllowProProvider
     public static WelreLio._xx__xx__x_x_x___x__xxx_.______xxx_____x______x_.___x_____x_xx__xx___x__x __x_xx____xx_xx_____x__x { get; private set; }
     public static WelreLio.__x__x_xx____x______x_x_._x__xxxxxxx___x___x _xxx_x___x_x__x_x_xxxx { get; private set; }
     public static WelreLio.__x__x_xx____x______x_x_._xx_____xx_xxxxx___x _xxx___x_x_xx___x____xx { get; private set; }
-    public static WelreLio._xx__xx__x_x_x___x__xxx_.___xxxx_x__x___xx__x__x __xxx__x__xxxxx_x__xx__x { get; private set; }
+    public static WelreLio.Client.NotificationManager __xxx__x__xxxxx_x__xx__x { get; private set; }
     public static __x_x__xx____x__xx__xx__ __x_x_x________x___ { get; private set; }
     public static __xxx__xxxxx_xx_x_x_xx_ _x_x__xx_xx_x_____x { get; private set; }
     public static _x____xxx___x__x_x_x_ _____x_x_x__xxx__x_xx_ { get; private set; }
