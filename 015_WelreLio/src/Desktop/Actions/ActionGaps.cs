@@ -229,3 +229,59 @@ namespace WelreLio.Desktop.Actions
         public virtual bool ShouldDisplayToolbarInPersistentWindow => true;
     }
 }
+
+// Gap: the focus moves of Navigate.ActivateTag and Navigate.ActivateType: the thought editor and the thought panel in front
+// (UiState.ActiveThoughtEditor / ActiveThoughtPanel), the main window's focus areas they fall back to
+// (Shell.ActivateTarget(FocusTargets.Tags / Types / Recent)) and whether the main window has the keyboard
+// (ActionBase.IsMainWindowActive); declared nowhere. The editor and the panel in front hand themselves in, and the main
+// window hands in how its areas take the focus; while none is, nothing takes it.
+namespace WelreLio.Desktop.Actions
+{
+    public abstract partial class ActionBase
+    {
+        protected static bool IsMainWindowActive => DesktopApp.MainWindow != null && DesktopApp.MainWindow.HasFocus;
+    }
+
+    public static class UiState
+    {
+        /// <summary>The thought editor open in front; null while none is.</summary>
+        public static ThoughtEditor ActiveThoughtEditor { get; set; }
+
+        /// <summary>The thought panel in front; null while none is.</summary>
+        public static IThoughtPanel ActiveThoughtPanel { get; set; }
+    }
+
+    /// <summary>The editor of one thought (its name, tags and types).</summary>
+    public abstract class ThoughtEditor
+    {
+        /// <summary>The editor stays open while the focus moves into it.</summary>
+        public bool KeepOpen { get; set; }
+
+        public abstract void FocusTags();
+
+        public abstract void FocusTypes();
+    }
+
+    public interface IThoughtPanel
+    {
+        void ActivateTag();
+
+        void ActivateType();
+    }
+
+    /// <summary>The areas of the main window the keyboard focus can be moved to.</summary>
+    public enum FocusTargets
+    {
+        Recent,
+        Tags,
+        Types,
+    }
+
+    public static class Shell
+    {
+        /// <summary>Moves the keyboard focus to an area of the main window; handed in by the main window.</summary>
+        public static Action<FocusTargets> FocusHandler { get; set; }
+
+        public static void ActivateTarget(FocusTargets target) => FocusHandler?.Invoke(target);
+    }
+}
