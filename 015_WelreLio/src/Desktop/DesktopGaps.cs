@@ -130,3 +130,36 @@ namespace WelreLio.Desktop.Commands
         public static Xwt.Window MainWindow => DesktopApp.MainWindow;
     }
 }
+
+// Gap: the translatable texts of LanguageItems.RecurrenceDialog.cs (its items: EmptyText with the English text and its
+// translations, AliasText standing for another item, both ITranslatableText, in the context RC), declared nowhere. RC is the
+// context the file's items share: the recurrence dialog they are named for (RecurrenceDialog_...).
+namespace WelreLio.Desktop
+{
+    public interface ITranslatableText
+    {
+    }
+
+    public class EmptyText : ITranslatableText
+    {
+        public string Context { get; set; }
+        public string English { get; set; }
+        public string French { get; set; }
+        public string ChineseSimplified { get; set; }
+        public string ChineseTraditional { get; set; }
+        public string Polish { get; set; }
+        public string Russian { get; set; }
+        public string Spanish { get; set; }
+    }
+
+    public class AliasText : ITranslatableText
+    {
+        public string Context { get; set; }
+        public ITranslatableText Alias { get; set; }
+    }
+
+    public partial class LanguageItems
+    {
+        private const string RC = "RecurrenceDialog";
+    }
+}
