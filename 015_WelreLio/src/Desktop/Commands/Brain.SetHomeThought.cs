@@ -1,4 +1,5 @@
 using WelreLio.Common.Thoughts;
+using WelreLio.Core.Model;
 
 namespace WelreLio.Desktop.Commands
 {

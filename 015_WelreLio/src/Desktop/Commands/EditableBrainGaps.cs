@@ -1,6 +1,8 @@
 // Gap: AppCommand.IsBrainEditable (the wallpaper, attachment and paste commands ask it before they change the brain)
 // and AppSettings.DynamicWallpaperEnabled (the dynamic-wallpaper commands); declared nowhere. The brain in front may be
 // edited by the rule of the readable BrainCommand.CanEdit: a brain is open, it is not read-only and the user owns it.
+// Brain.SetHomeThought asks the same rule as AppCommand.CanEditBrain, and compares the thought's access-control type with
+// ThoughtACType.Normal (WelreLio.Common.Thoughts, declared nowhere), which its copies write as ACType == 0.
 // DynamicWallpaperEnabled has no source in the tree (no file sets it or reads a stored value): it stays false.
 // AppSettings.Folders (Thought.SetDynamicWallpaper: the folder its image dialog opens in and then remembers) and
 // FileDialogHelper.Prepare (called before that dialog is shown): declared nowhere.
@@ -19,6 +21,8 @@ namespace WelreLio.Desktop.Commands
                 return brain != null && !brain.IsReadOnly && brain.Info.Access == BrainAccess.Owner;
             }
         }
+
+        public static bool CanEditBrain => IsBrainEditable;
     }
 
     public static class AppSettings
@@ -43,3 +47,11 @@ namespace WelreLio.Desktop.Commands
     }
 }
 
+
+namespace WelreLio.Common.Thoughts
+{
+    public static class ThoughtACType
+    {
+        public const int Normal = 0;
+    }
+}
