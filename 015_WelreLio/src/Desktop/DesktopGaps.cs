@@ -102,8 +102,7 @@ namespace WelreLio.Desktop
 
 // DesktopApp.MainWindow: the main window in front (dialogs run over it, popups keep to its Screen), declared nowhere; the
 // start (DesktopApp.cs) takes it as MainWindow.Current; the built app facade holds the program's main window as
-// App.MainWindow.Window (set once the start has made it). AppCommand.MainWindow (also read as MenuCommand.MainWindow and
-// ABrainMenuCommand.MainWindow by the commands that run their dialogs over it) is the same window.
+// App.MainWindow.Window (set once the start has made it).
 // DesktopApp.BrainsList: the list of brains that the desktop shows and that View.RefreshBrainsList reloads
 // (Commands/RefreshBrainsListCommand.cs), declared nowhere (no copy of DesktopApp holds it). The brain list hands itself
 // in while it is shown; none is while no brain list is open.
@@ -120,14 +119,6 @@ namespace WelreLio.Desktop
     {
         /// <summary>Reads the list of brains again (the flag as View.RefreshBrainsList passes it: false).</summary>
         void Reload(bool force);
-    }
-}
-
-namespace WelreLio.Desktop.Commands
-{
-    public abstract partial class AppCommand
-    {
-        public static Xwt.Window MainWindow => DesktopApp.MainWindow;
     }
 }
 

@@ -232,7 +232,7 @@ namespace WelreLio.Desktop.Actions
 
 // Gap: the focus moves of Navigate.ActivateTag and Navigate.ActivateType: the thought editor and the thought panel in front
 // (UiState.ActiveThoughtEditor / ActiveThoughtPanel), the main window's focus areas they fall back to
-// (Shell.ActivateTarget(FocusTargets.Tags / Types / Recent)) and whether the main window has the keyboard
+// (Shell.ActivateTarget(FocusTargets.Tags / Types)) and whether the main window has the keyboard
 // (ActionBase.IsMainWindowActive); declared nowhere. The editor and the panel in front hand themselves in, and the main
 // window hands in how its areas take the focus; while none is, nothing takes it.
 namespace WelreLio.Desktop.Actions
@@ -272,7 +272,6 @@ namespace WelreLio.Desktop.Actions
     /// <summary>The areas of the main window the keyboard focus can be moved to.</summary>
     public enum FocusTargets
     {
-        Recent,
         Tags,
         Types,
     }
