@@ -47,7 +47,7 @@ namespace WelreLio.___x___________xx_x_xx
 
         private readonly List<Tuple<Guid, Guid>> _pausedFolders;
 
-        public QueuedFileSystemEventProcessor(WelreLio._xx__x_x__xx_x___x_xx_.IDependencyResolver dependencyResolver, IClientLogic clientLogic)
+        public QueuedFileSystemEventProcessor(WelreLio.Core.IDependencyResolver dependencyResolver, IClientLogic clientLogic)
         {
             this._clientLogic = clientLogic;
             this._syncService = new Lazy<___x_x__xxxxxxxx_xx_xxx_>(() => dependencyResolver._xx__x__x_xxx_x___xxxx_x<___x_x__xxxxxxxx_xx_xxx_>());

@@ -8,14 +8,14 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
 {
     public class WebLinkIconFetcher
 	{
-		readonly WelreLio._x_x___xxx_xx___xxx__x_.IDependencyResolver _resolver;
+		readonly WelreLio.Core.IDependencyResolver _resolver;
 		readonly WelreLio._x_x___xxx_xx___xxx__x_.___x__x_x____xxx__x___xx.ICoreBlobStore _blobStore;
 		readonly WelreLio._x_x___xxx_xx___xxx__x_._x_x__xx_xx_xxxx_xxx_xxx _brainOperations;
 		readonly WelreLio._x_x___xxx_xx___xxx__x_.___x__x_x____xxx__x___xx.ICoreQueue _queue;
 		readonly WelreLio._x_x___xxx_xx___xxx__x_._x__x__xx___x_xx__x__.__xx_xxx__xx_x_xxx_x_x_x _iconPaths;
 		readonly IBrainAccessEntryProvider _accessEntryProvider;
 		private readonly WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x _settings;
-		public WebLinkIconFetcher(WelreLio._x_x___xxx_xx___xxx__x_.IDependencyResolver resolver,
+		public WebLinkIconFetcher(WelreLio.Core.IDependencyResolver resolver,
 			WelreLio._x_x___xxx_xx___xxx__x_.___x__x_x____xxx__x___xx.ICoreBlobStore blobStore,
 			WelreLio._x_x___xxx_xx___xxx__x_._x_x__xx_xx_xxxx_xxx_xxx brainOperations,
 			WelreLio._x_x___xxx_xx___xxx__x_.___x__x_x____xxx__x___xx.ICoreQueue queue,

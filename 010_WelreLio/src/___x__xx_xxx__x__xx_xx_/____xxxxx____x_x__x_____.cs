@@ -24,7 +24,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
 
         public ____xxxxx____x_x__x_____(WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x credentials,
             IHttpClientFactory httpClientFactory, ___xx_____xxxx_x_x___x_x.IClientDataConnectionManager connectionManager,
-            WelreLio._x_x___xxx_xx___xxx__x_.IDependencyResolver dependencyResolver)
+            WelreLio.Core.IDependencyResolver dependencyResolver)
         {
             _credentials = credentials;
             _httpClientFactory = httpClientFactory;

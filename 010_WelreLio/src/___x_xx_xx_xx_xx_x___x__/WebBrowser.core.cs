@@ -15,7 +15,7 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__
         private readonly _xx__x__x____xxx_x_x _xx_x____xx___xx______x_;
         private readonly WelreLio._xxx_____xx_x_x_xx__x.__xx__x_x_xx_x____x__x__.IBrainFilePathResolverFactory ____xxxxxx_xxx_x__xx_xx_;
         private readonly WelreLio._xxx_____xx_x_x_xx__x.__xxx____x___xxx_xxxx_xx _xxx__x__x_x__x__x_x__x_;
-        private readonly WelreLio._xxx_____xx_x_x_xx__x.IDependencyResolver _x_xxxx_x___xxx__x__x;
+        private readonly WelreLio.Core.IDependencyResolver _x_xxxx_x___xxx__x__x;
         private readonly WelreLio.___x_xx_xx_xx_xx_x___x__.___xx_xx__x___x_xx__xx__.IClientDataConnectionManager _xxxx__xxx__x_xxxx___xx_;
         private readonly WelreLio._xxx_____xx_x_x_xx__x._xxxxxxx______x_xx__x_x.ICoreBlobStore _x_xx_x____x_x__x___x_x_;
         private readonly WelreLio._xxx_____xx_x_x_xx__x.IAllowProProvider _xx_____x_xxxxx_xxxx_xx_;
@@ -45,7 +45,7 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__
         private readonly Dictionary<Guid, WelreLio.___x_xx_xx_xx_xx_x___x__._x____x_xx__xxxx_x_x_x._xx_xx_xx_xxx_x___xxx__> _x___x__x_xx_x__x__xxxxx = new Dictionary<Guid, WelreLio.___x_xx_xx_xx_xx_x___x__._x____x_xx__xxxx_x_x_x._xx_xx_xx_xxx_x___xxx__>();
         private readonly Dictionary<Guid, WelreLio.___x_xx_xx_xx_xx_x___x__._x____x_xx__xxxx_x_x_x.___xxxx____x_____xx_x__> __x__x_______xxx________ = new Dictionary<Guid, WelreLio.___x_xx_xx_xx_xx_x___x__._x____x_xx__xxxx_x_x_x.___xxxx____x_____xx_x__>();
 
-        public _______xx_x_x__x__xx_x_(__xx_x_x_x_xx__x_xxxx___ settings, WelreLio._xxx_____xx_x_x_xx__x._xxxxxxx______x_xx__x_x.IBrainDataConnectionManager brainDataConnectionManager, _xx__x__x____xxx_x_x pathProvider, WelreLio._xxx_____xx_x_x_xx__x.__xx__x_x_xx_x____x__x__.IBrainFilePathResolverFactory filePathResolverFactory, WelreLio._xxx_____xx_x_x_xx__x.__xxx____x___xxx_xxxx_xx messageService, WelreLio._xxx_____xx_x_x_xx__x.IDependencyResolver dependencyResolver, WelreLio.___x_xx_xx_xx_xx_x___x__.___xx_xx__x___x_xx__xx__.IClientDataConnectionManager clientDataConnectionManager, WelreLio._xxx_____xx_x_x_xx__x._xxxxxxx______x_xx__x_x.ICoreBlobStore blobStore, WelreLio._xxx_____xx_x_x_xx__x.IAllowProProvider allowProProvider, WelreLio.___x_xx_xx_xx_xx_x___x__.___xx_xx__x___x_xx__xx__.____xxx_xxx_______x_x_x_ clientDataContext)
+        public _______xx_x_x__x__xx_x_(__xx_x_x_x_xx__x_xxxx___ settings, WelreLio._xxx_____xx_x_x_xx__x._xxxxxxx______x_xx__x_x.IBrainDataConnectionManager brainDataConnectionManager, _xx__x__x____xxx_x_x pathProvider, WelreLio._xxx_____xx_x_x_xx__x.__xx__x_x_xx_x____x__x__.IBrainFilePathResolverFactory filePathResolverFactory, WelreLio._xxx_____xx_x_x_xx__x.__xxx____x___xxx_xxxx_xx messageService, WelreLio.Core.IDependencyResolver dependencyResolver, WelreLio.___x_xx_xx_xx_xx_x___x__.___xx_xx__x___x_xx__xx__.IClientDataConnectionManager clientDataConnectionManager, WelreLio._xxx_____xx_x_x_xx__x._xxxxxxx______x_xx__x_x.ICoreBlobStore blobStore, WelreLio._xxx_____xx_x_x_xx__x.IAllowProProvider allowProProvider, WelreLio.___x_xx_xx_xx_xx_x___x__.___xx_xx__x___x_xx__xx__.____xxx_xxx_______x_x_x_ clientDataContext)
         {
             __xxxxx_xx___xx_x__xx__x = settings;
             _x__xxx_______xx_xxxx = brainDataConnectionManager;

@@ -9,7 +9,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
 {
 	public class __x__x_x_x_x__xxxxxx__x_
 	{
-		private readonly WelreLio._xxx_x__xx_x_x_xx_xxxxx_.IDependencyResolver _dependencyResolver;
+		private readonly WelreLio.Core.IDependencyResolver _dependencyResolver;
 		public virtual bool _x_x_xx___x_xx_xxx__x_
 		{
 			get
@@ -17,7 +17,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
 				return true;
 			}
 		}
-		public __x__x_x_x_x__xxxxxx__x_(WelreLio._xxx_x__xx_x_x_xx_xxxxx_.IDependencyResolver dependencyResolver)
+		public __x__x_x_x_x__xxxxxx__x_(WelreLio.Core.IDependencyResolver dependencyResolver)
 		{
 			_dependencyResolver = dependencyResolver;
 			JsonConvert.DefaultSettings = () => new JsonSerializerSettings

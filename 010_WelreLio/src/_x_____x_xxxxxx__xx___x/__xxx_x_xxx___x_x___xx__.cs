@@ -14,7 +14,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
 		private readonly IDependencyResolver _dependencyResolver;
 		private readonly _x__xxxxxx___x_xxxxxxxxx _environment;
 		private readonly ConcurrentDictionary<Guid, string> _brainFolders = new ConcurrentDictionary<Guid, string>();
-		public __xxx_x_xxx___x_x___xx__(WelreLio._xxx_x__xx_x_x_xx_xxxxx_.IDependencyResolver dependencyResolver, _x__xxxxxx___x_xxxxxxxxx environment)
+		public __xxx_x_xxx___x_x___xx__(WelreLio.Core.IDependencyResolver dependencyResolver, _x__xxxxxx___x_xxxxxxxxx environment)
 		{
 			_dependencyResolver = dependencyResolver;
 			_environment = environment;

@@ -11,7 +11,7 @@ namespace WelreLio._x____xx_x__x_____x__
         private readonly Lazy<__xxx__x_x_xxxx_xxx_x> fileHandler;
         private readonly List<Tuple<Guid, Guid>> suspendedScopes = new List<Tuple<Guid, Guid>>();
 
-        public FileSystemEventProcessor(WelreLio._xx_xx_x___xxx_x_xx__.IDependencyResolver dependencyResolver, IClientLogic clientLogic)
+        public FileSystemEventProcessor(WelreLio.Core.IDependencyResolver dependencyResolver, IClientLogic clientLogic)
         {
             this.clientLogic = clientLogic;
             fileHandler = new(() => dependencyResolver.__x_x_x__xxx_x__xx__x_x_<__xxx__x_x_xxxx_xxx_x>());

@@ -33,7 +33,7 @@ public class __xxxxx__xxx_x_xx_x_x_xx : IFileSystemEventProcessor
 
 public class ____xxxxx_xx___xxxx__ : IFileSystemEventProcessor
 {
-    public ____xxxxx_xx___xxxx__(WelreLio.____xx__x__x__x__x.IDependencyResolver dependencyResolver, IClientLogic clientLogic)
+    public ____xxxxx_xx___xxxx__(WelreLio.Core.IDependencyResolver dependencyResolver, IClientLogic clientLogic)
     {
         _clientLogic = clientLogic;
         _synchronizer = new Lazy<__xxxx_xx__xx_xx_xxx_xxx>(

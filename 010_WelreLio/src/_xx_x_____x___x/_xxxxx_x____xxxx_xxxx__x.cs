@@ -17,7 +17,7 @@ namespace WelreLio._xx_x_____x___x
         private readonly WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___.IBrainFilePathResolverFactory __xx_xxx_x_xx__xxx_x_x;
         private readonly WelreLio._____x__x__x__xxx_______.___x____xx_____x_____x_x ___x__x___x_xx__xxxx__;
         private readonly IServerLogicConnectorFactory _xxxxx__x____xxxxx__xx;
-        private readonly WelreLio._____x__x__x__xxx_______.IDependencyResolver _x__x_x__x_x_x__xx_x_xx;
+        private readonly WelreLio.Core.IDependencyResolver _x__x_x__x_x_x__xx_x_xx;
         private readonly _x_x_x___xxx_xxx_xxx_xxx _x____x_xxx_xx_x___xx;
         private readonly IClientDataConnectionManager _x__x___xx_x___x_____xx_;
         private readonly WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_.ICoreBlobStore _x__xxxxxx_xx_x___x___xx;
@@ -39,7 +39,7 @@ namespace WelreLio._xx_x_____x___x
         private readonly Dictionary<Guid, WelreLio._xx_x_____x___x.__xxx_xx_x_x_x__xxxxxx_x.___x____x_x____________> _x_x_xxxx_x__xx_xxxx__x_ = new Dictionary<Guid, WelreLio._xx_x_____x___x.__xxx_xx_x_x_x__xxxxxx_x.___x____x_x____________>();
         private readonly Dictionary<Guid, WelreLio._xx_x_____x___x.__xxx_xx_x_x_x__xxxxxx_x.__xxxxxxxx_xx_x____xx__x> _x_x_xx__x_xx_xxxx_xx__x = new Dictionary<Guid, WelreLio._xx_x_____x___x.__xxx_xx_x_x_x__xxxxxx_x.__xxxxxxxx_xx_x____xx__x>();
 
-        public _xxxxx_x____xxxx_xxxx__x(_x_x__x_x__xxx___x_x___ __x_x________xxxx___x_xx, WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_.IBrainDataConnectionManager ____x__x_x_xxxx_____xxx_, __xxx__xx_x_x______x_xxx _xxxx_x_xx___x__xxx_xx, WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___.IBrainFilePathResolverFactory ___xx__xxxxx___x__x_xxx_, WelreLio._____x__x__x__xxx_______.___x____xx_____x_____x_x _xx__xxx___xx_x_xxxxxx, IServerLogicConnectorFactory __xx__xx____xxxx_xxx_xx_, WelreLio._____x__x__x__xxx_______.IDependencyResolver ____x____x_xxx__x___xxx, _x_x_x___xxx_xxx_xxx_xxx _xx_xx_xxx__x_xx____xxx_, IClientDataConnectionManager _xx_xxx_xxx_______xx, WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_.ICoreBlobStore _xx_xxxx__xxxxx__xx__x__)
+        public _xxxxx_x____xxxx_xxxx__x(_x_x__x_x__xxx___x_x___ __x_x________xxxx___x_xx, WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_.IBrainDataConnectionManager ____x__x_x_xxxx_____xxx_, __xxx__xx_x_x______x_xxx _xxxx_x_xx___x__xxx_xx, WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___.IBrainFilePathResolverFactory ___xx__xxxxx___x__x_xxx_, WelreLio._____x__x__x__xxx_______.___x____xx_____x_____x_x _xx__xxx___xx_x_xxxxxx, IServerLogicConnectorFactory __xx__xx____xxxx_xxx_xx_, WelreLio.Core.IDependencyResolver ____x____x_xxx__x___xxx, _x_x_x___xxx_xxx_xxx_xxx _xx_xx_xxx__x_xx____xxx_, IClientDataConnectionManager _xx_xxx_xxx_______xx, WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_.ICoreBlobStore _xx_xxxx__xxxxx__xx__x__)
         {
             __xxxx_x__xx_xx___xx_xx = __x_x________xxxx___x_xx;
             _xx_x__xxx__x_x_xxx__ = ____x__x_x_xxxx_____xxx_;

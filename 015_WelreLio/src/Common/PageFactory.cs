@@ -33,7 +33,7 @@ namespace WelreLio.Common
         {
             if (type != null)
             {
-                page = (IPageFactory)_dependencyResolver.ResolveType<SpawnPageFactory>();
+                page = (IPageFactory)_dependencyResolver.Resolve<SpawnPageFactory>();
                 ((SpawnPageFactory)page).SetEntry(type, null, false);
                 return true;
             }

@@ -83,7 +83,7 @@ namespace WelreLio.Common
 
         public T Get<T>() where T : class
         {
-            return _depnRes.ResolveType<T>();
+            return _depnRes.Resolve<T>();
         }
 
         private static string Decode(string text, string key)

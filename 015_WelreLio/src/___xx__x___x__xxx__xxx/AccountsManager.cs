@@ -8,11 +8,11 @@ namespace WelreLio.___xx__x___x__xxx__xxx
     public class AccountsManager
     {
         private const int MaxCachedAccounts = 15;
-        private readonly WelreLio._x_x___xxx_xx___xxx__x_.IDependencyResolver resolver;
+        private readonly WelreLio.Core.IDependencyResolver resolver;
 
         private WelreLio.___x_xx_x___xx__x__x._xx_xxx_xx__x_xxxx___x<System.Tuple<System.Guid, System.Guid>, WelreLio.___x__xx_xxx__x__xx_xx_.__x_x__x___xxx_x__> accountCache = new WelreLio.___x_xx_x___xx__x__x._xx_xxx_xx__x_xxxx___x<System.Tuple<System.Guid, System.Guid>, WelreLio.___x__xx_xxx__x__xx_xx_.__x_x__x___xxx_x__>(15, false);
 
-        public AccountsManager(WelreLio._x_x___xxx_xx___xxx__x_.IDependencyResolver dependencyResolver)
+        public AccountsManager(WelreLio.Core.IDependencyResolver dependencyResolver)
         {
             this.resolver = dependencyResolver;
             this.accountCache.__xxxx__x_x__x__xx_x_x_ += new System.EventHandler<WelreLio.___x__xx_xxx__x__xx_xx_.__x_x__x___xxx_x__>(this.OnAccountEvicted);

@@ -10,9 +10,9 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 {
     public class GlobalServiceAccess : _xx_x_x__x_x_xxx_xx_x_x_
     {
-        private readonly WelreLio._x_x___xxx_xx___xxx__x_.IDependencyResolver resolver;
+        private readonly WelreLio.Core.IDependencyResolver resolver;
 
-        public GlobalServiceAccess(WelreLio._x_x___xxx_xx___xxx__x_.IDependencyResolver dependencyResolver) : base(dependencyResolver)
+        public GlobalServiceAccess(WelreLio.Core.IDependencyResolver dependencyResolver) : base(dependencyResolver)
         {
             this.resolver = dependencyResolver;
         }

@@ -7,9 +7,9 @@ using WelreLio.__x___x___xx__x_x_xxxxx;
 namespace WelreLio.__x_xxxx____xx_xxx_xx {
 
 	public class AccountHandler : WelreLio.___x_xx_xx_xx_xx_x___x__.__xx_x_x_x_xx__x_xxxx___ {
-		private readonly WelreLio._xxx_____xx_x_x_xx__x.IDependencyResolver dependencyResolver;
+		private readonly WelreLio.Core.IDependencyResolver dependencyResolver;
 
-		public AccountHandler(WelreLio._xxx_____xx_x_x_xx__x.IDependencyResolver resolver)
+		public AccountHandler(WelreLio.Core.IDependencyResolver resolver)
 			: base(resolver) {
 			dependencyResolver = resolver;
 		}

@@ -7,10 +7,10 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx {
 	public class ControllerCache {
 
 		private const int CacheSize = 15;
-		private readonly WelreLio._xxx_____xx_x_x_xx__x.IDependencyResolver dependencyResolver;
+		private readonly WelreLio.Core.IDependencyResolver dependencyResolver;
 		private _xxx_xxxx_x__xxxxxxxx_x_<Tuple<Guid, Guid>, __x_xx_xx_x_xx_x_x_x_x_> controllers = new _xxx_xxxx_x__xxxxxxxx_x_<Tuple<Guid, Guid>, __x_xx_xx_x_xx_x_x_x_x_>(CacheSize, false);
 
-		public ControllerCache(WelreLio._xxx_____xx_x_x_xx__x.IDependencyResolver resolver) {
+		public ControllerCache(WelreLio.Core.IDependencyResolver resolver) {
 			dependencyResolver = resolver;
 			controllers._x__x____x______x___xxxx += OnControllerRemoved;
 		}

@@ -6,7 +6,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 {
     public partial class __x__x____xx__x___x___xx : WelreLio._xxxxx_xx____x__xx_x_x_.IAllowProProvider
     {
-        public static async System.Threading.Tasks.Task _x_x_xx_x___xx_xx__xx_x(__xx____x_x_____x_x____x context, WelreLio._xxxxx_xx____x__xx_x_x_.IDependencyResolver resolver, Action onStarted)
+        public static async System.Threading.Tasks.Task _x_x_xx_x___xx_xx__xx_x(__xx____x_x_____x_x____x context, WelreLio.Core.IDependencyResolver resolver, Action onStarted)
         {
             string versionLine = String.Concat(_xxx___x___x__x_xxx_xx_x("Þ%X{\u007FcZN_Sd\u000F7*\u000B\u0013\u0001\u0005\\ÕïãëöÉÃ\u0094", "\u0002¦@\u0015\u000B«¬"), $"{System.Reflection.Assembly.GetEntryAssembly().GetName().Version}", _xxx___x___x__x_xxx_xx_x("\u009Få", "IZ¤w\u009Dùv\u0006\t"));
             var frame = new System.Text.StringBuilder();

@@ -396,7 +396,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             }
         }
 
-        public static async Task StartAsync(_xx_xxx_xx_xx__xx_x__x_x host, WelreLio.___xx_xxx_________xx_x__.IDependencyResolver resolver, Action onStarted)
+        public static async Task StartAsync(_xx_xxx_xx_xx__xx_x__x_x host, WelreLio.Core.IDependencyResolver resolver, Action onStarted)
         {
             var banner = Decode(")1LwCoFZ+'p\u0013;\u0016\u0007\u0007\u0015ñ¨Ùóï×ÂÝ×à", "]\u00A0¶U\u0084v\u009Eo") + Assembly.GetEntryAssembly().GetName().Version + Decode("²º", "");
             var underline = new StringBuilder();

@@ -3,11 +3,11 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
     public class ColorManager
     {
         const int CacheSize = 15;
-        readonly WelreLio._xx__xx___xxxx_x___x____.IDependencyResolver dependencyResolver;
+        readonly WelreLio.Core.IDependencyResolver dependencyResolver;
 
         WelreLio._x_x_x_xx____xx__x_xx___.__x_______x___x__<System.Tuple<System.Guid, System.Guid>, WelreLio.__xxx_x_xxxx_____x_xxx_.__xxx_xx___x_xxxx> colorPalettesCache = new WelreLio._x_x_x_xx____xx__x_xx___.__x_______x___x__<System.Tuple<System.Guid, System.Guid>, WelreLio.__xxx_x_xxxx_____x_xxx_.__xxx_xx___x_xxxx>(CacheSize, false);
 
-        public ColorManager(WelreLio._xx__xx___xxxx_x___x____.IDependencyResolver dependencyResolver)
+        public ColorManager(WelreLio.Core.IDependencyResolver dependencyResolver)
         {
             this.dependencyResolver = dependencyResolver;
 

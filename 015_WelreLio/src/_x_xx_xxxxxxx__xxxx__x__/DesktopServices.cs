@@ -2,9 +2,9 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 {
     public class DesktopServices : WelreLio.__xxx_x_xxxx_____x_xxx_._x__xx_xx_xxx_xxxxxxxxxx
     {
-        readonly WelreLio._xx__xx___xxxx_x___x____.IDependencyResolver dependencyResolver;
+        readonly WelreLio.Core.IDependencyResolver dependencyResolver;
 
-        public DesktopServices(WelreLio._xx__xx___xxxx_x___x____.IDependencyResolver dependencyResolver)
+        public DesktopServices(WelreLio.Core.IDependencyResolver dependencyResolver)
             : base(dependencyResolver)
         {
             this.dependencyResolver = dependencyResolver;

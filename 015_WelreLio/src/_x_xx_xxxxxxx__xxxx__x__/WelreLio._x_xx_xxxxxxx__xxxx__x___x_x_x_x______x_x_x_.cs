@@ -12,7 +12,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 {
 	public partial class _x__x_x__x_xxxx________x : WelreLio._xx__xx___xxxx_x___x____.IAllowProProvider
 	{
-		public static async Task __xxxxx_xxxx_x__xxx____x(_x_x_x__x__x__xx_x_xxxx startupOptions, WelreLio._xx__xx___xxxx_x___x____.IDependencyResolver resolver, Action onStarted)
+		public static async Task __xxxxx_xxxx_x__xxx____x(_x_x_x__x__x__xx_x_xxxx startupOptions, WelreLio.Core.IDependencyResolver resolver, Action onStarted)
 		{
 			String versionText = string.Concat(__x__x_xx_xx___x__x_xx_("", "\u0092³<7\u008Cak"), $"{Assembly.GetEntryAssembly().GetName().Version}", __x__x_xx_xx___x__x_xx_("ÖÞ", "\u0080¸KryÆ{Î\u0002b"));
 			StringBuilder underline = new StringBuilder();

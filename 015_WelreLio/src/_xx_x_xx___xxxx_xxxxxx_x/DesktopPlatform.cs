@@ -4,8 +4,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 {
     public class DesktopPlatform : WelreLio._x______xxxx_x_x__x_xx_.___xx_xxxx_x_xx_x___x_x
     {
-        private readonly WelreLio.___xx_x_x_x_x__xx____x__.IDependencyResolver _dependencyResolver;
-        public DesktopPlatform(WelreLio.___xx_x_x_x_x__xx____x__.IDependencyResolver dependencyResolver) : base(dependencyResolver)
+        private readonly WelreLio.Core.IDependencyResolver _dependencyResolver;
+        public DesktopPlatform(WelreLio.Core.IDependencyResolver dependencyResolver) : base(dependencyResolver)
         {
             _dependencyResolver = dependencyResolver;
         }

@@ -16,7 +16,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 {
     public partial class MainActivity : WelreLio.Core.IAllowProProvider
     {
-        public static async Task LaunchAsync(___x___x____x____xxxx_x app, WelreLio.____xx__x__x__x__x.IDependencyResolver resolver, Action onStarted)
+        public static async Task LaunchAsync(___x___x____x____xxxx_x app, WelreLio.Core.IDependencyResolver resolver, Action onStarted)
         {
             string versionBanner = __x__x____xxxxxxxx_xx__("", "") + $"{Assembly.GetEntryAssembly().GetName().Version}" + __x__x____xxxxxxxx_xx__("¿\u0085", "oâ%(\u000FÆ");
             var bannerBar = new System.Text.StringBuilder();

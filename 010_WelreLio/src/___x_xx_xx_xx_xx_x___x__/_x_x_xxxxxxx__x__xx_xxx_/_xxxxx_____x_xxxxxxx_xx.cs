@@ -9,7 +9,7 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__._x_x_xxxxxxx__x__xx_xxx_
 {
     public sealed class _xxxxx_____x_xxxxxxx_xx
     {
-        private readonly WelreLio._xxx_____xx_x_x_xx__x.IDependencyResolver _resolver;
+        private readonly WelreLio.Core.IDependencyResolver _resolver;
         private readonly WelreLio._xxx_____xx_x_x_xx__x._xxxxxxx______x_xx__x_x.IBrainDataConnectionManager _connectionManager;
         private readonly WelreLio._xxx_____xx_x_x_xx__x._x___x_xxxxxxxxxxxx_x__x _settings;
         private readonly WelreLio._xxx_____xx_x_x_xx__x._xx__xx___x__xx__x____._xx_x__x__xxxx_xx_xxx_xx _options;
@@ -21,7 +21,7 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__._x_x_xxxxxxx__x__xx_xxx_
         ///     Ctor.
         /// </summary>
         public _xxxxx_____x_xxxxxxx_xx(
-            WelreLio._xxx_____xx_x_x_xx__x.IDependencyResolver resolver
+            WelreLio.Core.IDependencyResolver resolver
             , WelreLio._xxx_____xx_x_x_xx__x._xxxxxxx______x_xx__x_x.IBrainDataConnectionManager connectionManager
             , WelreLio._xxx_____xx_x_x_xx__x._x___x_xxxxxxxxxxxx_x__x settings
             , WelreLio._xxx_____xx_x_x_xx__x._xx__xx___x__xx__x____._xx_x__x__xxxx_xx_xxx_xx options

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace WelreLio.___x__xx_xxx__x__xx_xx_.___x__x__xx_xxx_xxx_x_x._x_xxx_x_xxx__xx__x____;
 
 internal sealed class RefreshKuduFileInfoCacheAction : CacheAction<WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_._xxx__x_x_xxx__x__xxx_x> {
-	public RefreshKuduFileInfoCacheAction(WelreLio._x_x___xxx_xx___xxx__x_.IDependencyResolver resolver, WelreLio._x_x___xxx_xx___xxx__x_._xx_____x_x_xxxx_x__xx__ operationHost, WelreLio._x_x___xxx_xx___xxx__x_._x_x__xx_xx_xxxx_xxx_xxx fileService, WelreLio._x_x___xxx_xx___xxx__x_._x__x__xx___x_xx__x__.IBrainFilePathResolverFactory pathResolverFactory) {
+	public RefreshKuduFileInfoCacheAction(WelreLio.Core.IDependencyResolver resolver, WelreLio._x_x___xxx_xx___xxx__x_._xx_____x_x_xxxx_x__xx__ operationHost, WelreLio._x_x___xxx_xx___xxx__x_._x_x__xx_xx_xxxx_xxx_xxx fileService, WelreLio._x_x___xxx_xx___xxx__x_._x__x__xx___x_xx__x__.IBrainFilePathResolverFactory pathResolverFactory) {
 		_resolver = resolver;
 		_operationHost = operationHost;
 		_fileService = fileService;
@@ -52,7 +52,7 @@ internal sealed class RefreshKuduFileInfoCacheAction : CacheAction<WelreLio._x_x
 		return new string (chars);
 	}
 
-	private readonly WelreLio._x_x___xxx_xx___xxx__x_.IDependencyResolver _resolver;
+	private readonly WelreLio.Core.IDependencyResolver _resolver;
 
 	private readonly WelreLio._x_x___xxx_xx___xxx__x_._xx_____x_x_xxxx_x__xx__ _operationHost;
 
@@ -65,7 +65,7 @@ internal sealed class RefreshKuduFileInfoCacheAction : CacheAction<WelreLio._x_x
 	private sealed class RenameFileOperation : __xxx__x__x___x___x_ {
 		private readonly WelreLio._x_x___xxx_xx___xxx__x_._xx_____x_x_xxxx_x__xx__ _operationHost;
 
-		private readonly WelreLio._x_x___xxx_xx___xxx__x_.IDependencyResolver _resolver;
+		private readonly WelreLio.Core.IDependencyResolver _resolver;
 
 		private readonly __xxx___x_xxxx____xxx___ _store;
 
@@ -83,7 +83,7 @@ internal sealed class RefreshKuduFileInfoCacheAction : CacheAction<WelreLio._x_x
 
 		private readonly string _newName = string.Empty;
 
-		public RenameFileOperation(WelreLio._x_x___xxx_xx___xxx__x_._xx_____x_x_xxxx_x__xx__ operationHost, WelreLio._x_x___xxx_xx___xxx__x_.IDependencyResolver resolver, __xxx___x_xxxx____xxx___ store, Guid fileId, string newName) : base(operationHost) {
+		public RenameFileOperation(WelreLio._x_x___xxx_xx___xxx__x_._xx_____x_x_xxxx_x__xx__ operationHost, WelreLio.Core.IDependencyResolver resolver, __xxx___x_xxxx____xxx___ store, Guid fileId, string newName) : base(operationHost) {
 			_operationHost = operationHost;
 			_resolver = resolver;
 			_store = store;

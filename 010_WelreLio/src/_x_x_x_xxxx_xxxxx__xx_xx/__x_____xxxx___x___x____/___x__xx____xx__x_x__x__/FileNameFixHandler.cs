@@ -5,7 +5,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__x_____xxxx___x___x____.___x__xx___
 {
     internal sealed class FileNameFixHandler : ___xx___x_x_x_x__x_xx__<WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_.__x__xx_x__xx__xx__xx___>
     {
-        private readonly WelreLio._x__x__xx_______xxxxx__x.IDependencyResolver _dependencyResolver;
+        private readonly WelreLio.Core.IDependencyResolver _dependencyResolver;
 
         private readonly WelreLio._x__x__xx_______xxxxx__x.__x_x___xxxxxx_xxxx_xx _notifier;
 
@@ -15,7 +15,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__x_____xxxx___x___x____.___x__xx___
 
         private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Logger = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(Decode("", "èÐ*^3\\"));
 
-        public FileNameFixHandler(WelreLio._x__x__xx_______xxxxx__x.IDependencyResolver dependencyResolver, WelreLio._x__x__xx_______xxxxx__x.__x_x___xxxxxx_xxxx_xx notifier, WelreLio._x__x__xx_______xxxxx__x.______x___x_______x__ fileService, WelreLio._x__x__xx_______xxxxx__x.___xxx_x__xx_xx___x_x_.IBrainFilePathResolverFactory pathResolverFactory)
+        public FileNameFixHandler(WelreLio.Core.IDependencyResolver dependencyResolver, WelreLio._x__x__xx_______xxxxx__x.__x_x___xxxxxx_xxxx_xx notifier, WelreLio._x__x__xx_______xxxxx__x.______x___x_______x__ fileService, WelreLio._x__x__xx_______xxxxx__x.___xxx_x__xx_xx___x_x_.IBrainFilePathResolverFactory pathResolverFactory)
         {
             _dependencyResolver = dependencyResolver;
             _notifier = notifier;
@@ -75,7 +75,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__x_____xxxx___x___x____.___x__xx___
         {
             private readonly WelreLio._x__x__xx_______xxxxx__x.__x_x___xxxxxx_xxxx_xx _notifier;
 
-            private readonly WelreLio._x__x__xx_______xxxxx__x.IDependencyResolver _dependencyResolver;
+            private readonly WelreLio.Core.IDependencyResolver _dependencyResolver;
 
             private readonly _x_x___xxx__xx_x_x_xx__ _target;
 
@@ -95,7 +95,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__x_____xxxx___x___x____.___x__xx___
                 }
             }
 
-            public FileNameResolution(WelreLio._x__x__xx_______xxxxx__x.__x_x___xxxxxx_xxxx_xx notifier, WelreLio._x__x__xx_______xxxxx__x.IDependencyResolver dependencyResolver, _x_x___xxx__xx_x_x_xx__ target, Guid fileId, string newLocation) : base(notifier)
+            public FileNameResolution(WelreLio._x__x__xx_______xxxxx__x.__x_x___xxxxxx_xxxx_xx notifier, WelreLio.Core.IDependencyResolver dependencyResolver, _x_x___xxx__xx_x_x_xx__ target, Guid fileId, string newLocation) : base(notifier)
             {
                 _notifier = notifier;
                 _dependencyResolver = dependencyResolver;
