@@ -6,6 +6,10 @@ namespace WelreLio.Controls
     internal static class Theme
     {
         public static Xwt.Drawing.Color TextColor => global::Styling.UiColors.Text;
+
+        // Join: BrainTile's colour dot outlines itself in Theme.ButtonForeground; the value stands only as
+        // ButtonForegroundColor in Desktop/_AppColors.cs (the AppColors version left out), whose light value it is.
+        public static Xwt.Drawing.Color ButtonForeground { get; } = new Xwt.Drawing.Color(0, 0, 0);
     }
 }
 

@@ -6,7 +6,7 @@
 // screen's commands read it as the brain chosen in the list (IListedBrain: BrainId, UserId, IsOpen, IsOffline, remote access).
 namespace WelreLio.Core
 {
-    public class Brain : WelreLio.Commands.IListedBrain
+    public partial class Brain : WelreLio.Commands.IListedBrain
     {
         private readonly BrainThoughts _thoughts = new BrainThoughts();
 
