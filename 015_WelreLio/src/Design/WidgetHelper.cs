@@ -56,6 +56,20 @@ namespace WelreLio.Design
         int NumberOfPages { get; }
         event EventHandler PageIndexChanged;
         string SelectedText { get; }
+        // The zoom as the PDF commands of Desktop/Plugins call it: the macOS viewer (004 PdfViewer.cs) holds ZoomIn / ZoomOut
+        // itself and answers actual size while its scale is 1; these forward to the contract's own zoom where a viewer doesn't.
+        void ZoomIn() => ZoomLevelIncrease();
+        void ZoomOut() => ZoomLevelDecrease();
+        float CurrentScale => ZoomFactor;
+        bool IsActualSize
+        {
+            get => ZoomFactor == 1f;
+            set
+            {
+                if (value)
+                    ZoomToActualSize();
+            }
+        }
     }
 
     /// <summary>

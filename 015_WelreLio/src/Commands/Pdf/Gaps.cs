@@ -36,7 +36,9 @@ namespace WelreLio.Commands.Pdf
     public enum PdfZoom
     {
         FitWidth,
-        FitPage
+        FitPage,
+        /// <summary>A scale of the user's own (the zoom commands of Desktop/Plugins and Desktop/Commands/BulletProof.cs set it).</summary>
+        Custom
     }
 
     public interface IPdfCommandViewer

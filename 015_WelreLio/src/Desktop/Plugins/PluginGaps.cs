@@ -1,0 +1,64 @@
+// Gap: what the PDF commands of this folder (Pdf.ActualSize, Pdf.ZoomIn, Pdf.ZoomOut on PdfCommand) reach, declared nowhere:
+// - [KeyCommand("Pdf.ZoomIn")] is the desktop's [Command] attribute under another name (the same "Area.Name" ids, e.g.
+//   Desktop/Commands/BulletProof.cs marks its Pdf.ZoomIn [Command]);
+// - their base AttachmentCommand, on the desktop's command base: it is enabled by Enabled and runs Call (its subclasses
+//   override those), the way the command manager runs every command (CanExecute, ExecuteCore);
+// - the tab in front (CommandBase.CurrentTab: ITabContent) and its preview pane (PreviewPanel: the PDF viewer it shows, and
+//   its toolbar that shows the viewer's zoom again after a command); the tab in front hands itself in, none while no tab is;
+// - the settings they store the zoom in (Services.Settings): the zoom mode is the one the PDF commands of WelreLio.Commands.Pdf
+//   store (TheWorld.Configuration.PdfZoom), the scale is kept beside it.
+global using KeyCommandAttribute = WelreLio.CommandAttribute;
+
+namespace WelreLio.Desktop.Plugins
+{
+    public abstract class AttachmentCommand : CommandBase
+    {
+        public virtual bool Enabled(CommandContext context) => true;
+
+        protected abstract void Call(CommandContext context);
+
+        public override bool CanExecute(CommandContext context) => Enabled(context);
+
+        protected override void ExecuteCore(CommandContext context) => Call(context);
+    }
+}
+
+namespace WelreLio.Desktop.Commands
+{
+    public abstract partial class AppCommand
+    {
+        public static ITabContent CurrentTab { get; set; }
+    }
+}
+
+namespace WelreLio.Desktop
+{
+    public interface ITabContent
+    {
+        PreviewPanel PreviewPane { get; }
+    }
+
+    public class PreviewPanel
+    {
+        public WelreLio.Design.IPdfViewer PdfViewer { get; set; }
+
+        /// <summary>Shows the viewer's state (zoom, actual size) in the pane's toolbar again; a pane with a toolbar does it.</summary>
+        public virtual void UpdateToolbar()
+        {
+        }
+    }
+}
+
+namespace WelreLio.Desktop.Services
+{
+    public static class Settings
+    {
+        public static WelreLio.Commands.Pdf.PdfZoom PdfZoomMode
+        {
+            get => WelreLio.Commands.TheWorld.Configuration.PdfZoom;
+            set => WelreLio.Commands.TheWorld.Configuration.PdfZoom = value;
+        }
+
+        public static float PdfZoom { get; set; } = 1f;
+    }
+}
