@@ -175,3 +175,79 @@ namespace CalsaVia
         public Ixlerio.TextModel.TextPosition SelExtend;
     }
 }
+
+namespace CalsaVia
+{
+    // What CalsaVia.GeometryObject fills its rects with (declared nowhere).
+
+    /// <summary>How a rect is filled; None leaves it to its value type or its cell kind.</summary>
+    public enum FillKind
+    {
+        None,
+        Solid,
+        Half,
+        Transparent,
+        Semi
+    }
+
+    /// <summary>The kind of cell a rect marks; only code cells are filled.</summary>
+    public enum CellKind
+    {
+        None,
+        Code
+    }
+
+    /// <summary>The colours a document's rects are filled and stroked with (set by the program).</summary>
+    public class DocumentPreferences
+    {
+        public SKColor SolidFillColor;
+        public SKColor SolidStrokeColor;
+        public SKColor HalfFillColor;
+        public SKColor TransparentFillColor;
+        public SKColor SemiFillColor;
+        public SKColor StrokeColor;
+        public SKColor ValueBaseColor;
+        public SKColor ValueStrokeColor;
+        public SKColor CodeFillColor;
+        public SKColor CodeStrokeColor;
+    }
+
+    /// <summary>Sizes of the editor's marks (set by the program): the stroke width of a selected rect.</summary>
+    public static class GuiState
+    {
+        public static float RectSelectWidth { get; set; }
+    }
+
+    /// <summary>Colour arithmetic of the drawn rects.</summary>
+    public static class ColorUtils
+    {
+        /// <summary>The perceived brightness of a colour, 0 (black) to 255 (white).</summary>
+        public static float GetBrightness(SKColor color)
+        {
+            return 0.299f * color.Red + 0.587f * color.Green + 0.114f * color.Blue;
+        }
+
+        /// <summary>The colour that lies percent (0 to 100) of the way from the first colour to the second.</summary>
+        public static SKColor BlendColors(SKColor from, SKColor to, float percent)
+        {
+            float t = percent / 100f;
+            byte Mix(byte a, byte b) => (byte)Math.Round(a + (b - a) * t);
+            return new SKColor(Mix(from.Red, to.Red), Mix(from.Green, to.Green), Mix(from.Blue, to.Blue), Mix(from.Alpha, to.Alpha));
+        }
+    }
+}
+
+namespace Ixlerio.Tools
+{
+    /// <summary>The tool a document's value rects are drawn for: how transparent (percent) each value type is shown;
+    /// a type it does not list is not shown.</summary>
+    public class Tool
+    {
+        public readonly System.Collections.Generic.Dictionary<Guid, float> Transparency = new System.Collections.Generic.Dictionary<Guid, float>();
+
+        public float ValueToTransparent(Guid typeGuid)
+        {
+            return Transparency.TryGetValue(typeGuid, out float percent) ? percent : 0f;
+        }
+    }
+}
