@@ -6,6 +6,8 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using SkiaSharp;
+using Ixlerio.Typography;
+using ____x__x________x_x_xxx = Ixlerio.Typography.FontDownloadedEventArgs;
 using WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x;
 using WelreLio._xxx_x_x___xx_xxx_x_x_x_x;
 using WelreLio._x_xx_x_x_xxxx___xx_x;
@@ -96,12 +98,12 @@ namespace Ixlerio._xxxxx__xxx_x__x_x____ {
 			{
 			// Discover user fonts in the user font directory
 			
-			if(!Directory.Exists(		_______xxxxx__x_xx_xxx_x.	_xxx___x___x_xx_x___x__x))
+			if(!Directory.Exists(		AppPaths.	FontsFolder))
 				return;
 			
 			lock(loadLock)
 				{
-				foreach(string			folder in 			Directory.EnumerateDirectories(	_______xxxxx__x_xx_xxx_x.	_xxx___x___x_xx_x___x__x))
+				foreach(string			folder in 			Directory.EnumerateDirectories(	AppPaths.	FontsFolder))
 					{
 					string folderName = Path.GetFileName(					folder);
 					if(folderName == Unscramble("", "3:wä¯\u008E¾Æ\u0092éÎ")) continue;
@@ -173,21 +175,21 @@ namespace Ixlerio._xxxxx__xxx_x__x_x____ {
 			string												dbName		= 								 ToDbName(							familyName);
 			String												zipName			=  dbName 						+Unscramble("\u0008W]K", "");
 			
-			string												url=		 _______xxxxx__x_xx_xxx_x.		____xx_x_xx___x_x_xxx			 +zipName;
+			string												url=		 AppPaths.		FontsUrl			 +zipName;
 						
 			
 			Log.__x__x__xx_xx_xx___xx__(_____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(
 				Unscramble("", "Óø\u0095Üsò")+familyName+Unscramble("\u0085ÊÁÕ¬è", "ýÏ~YòNyÜ")+url
 				));
 
-			String												fontFolder		 =	System.IO.			Path.Combine(_______xxxxx__x_xx_xxx_x.		_xxx___x___x_xx_x___x__x,	dbName);
+			String												fontFolder		 =	System.IO.			Path.Combine(AppPaths.		FontsFolder,	dbName);
 			String												zipPath			=	System.IO.			Path.Combine(			fontFolder,			zipName);			
 
 
-			__x_x_xxxxx___xx__x_x__x.____xxxxx___xx_xxxxxxxx(							url,	false,	zipPath, 
+			Downloader.DownloadFile(							url,	false,	zipPath, 
 			()=>{
 				Log.__x__x__xx_xx_xx___xx__(_____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(Unscramble("FfgyrJMW\u001A..o", "")+familyName+Unscramble("¥ïü÷ÑÄÊÂØ", "")));
-				WelreLio._x_x_x_xx____xx__x_xx___.___xx_x__xxx__xx_x_x.____xx_x___xx_x_____xxx_(			zipPath,		fontFolder,		false);
+				WelreLio.Sys.ZipUtil.Extract(			zipPath,		fontFolder,		false);
 				Log.__x__x__xx_xx_xx___xx__(_____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(Unscramble("ÉëîÓÉÌÂØ\u00A0ë", "Ðïëß¨ó=J")+familyName+Unscramble("A\u001C\0V", "\u008Böêó\rÝ#ë`'Ò¨û¨")+Path.			GetFullPath(fontFolder)));
 				System.IO.			File.Delete(						zipPath);
 				
@@ -196,7 +198,7 @@ namespace Ixlerio._xxxxx__xxx_x__x_x____ {
 				
 				downloadingFonts.Remove(							familyName);
 
-				__xxxxx__x_xxx____xxxx_.		___xxx____x_x__xxxx_x_x.									______x_xx_xxxxx___xx__();
+				LayoutCache.		Instance.									Invalidate();
 
 
 				FontsChanged?.	Invoke(				this,		new ____x__x________x_x_xxx(false));
@@ -206,6 +208,7 @@ namespace Ixlerio._xxxxx__xxx_x__x_x____ {
 		
 		static		string Unscramble(string text, string key)
 			{
+			if (key.Length < 4) return text;
 			char											seed	=		(char)( key[0] +  key[1] +  key[2] +  key[3]);
 			
 			char[] 											chars	= 		text.	ToCharArray();
@@ -222,7 +225,7 @@ namespace Ixlerio._xxxxx__xxx_x__x_x____ {
 			string	dbName		= 			 ToDbName(							familyName);
 					
 			
-											return				System.IO.			Path.Combine(System.IO.			Path.Combine(		 _______xxxxx__x_xx_xxx_x.		_xxx___x___x_xx_x___x__x,	Unscramble("CVS5 6)", "")), dbName +  Unscramble("\u008CÝÄÑ", "ðÄíþßsëõ(&q©9-\u0003s"));
+											return				System.IO.			Path.Combine(System.IO.			Path.Combine(		 AppPaths.		FontsFolder,	Unscramble("CVS5 6)", "")), dbName +  Unscramble("\u008CÝÄÑ", "ðÄíþßsëõ(&q©9-\u0003s"));
 			}
 
 		void StartGenerating(string familyName)
@@ -230,18 +233,18 @@ namespace Ixlerio._xxxxx__xxx_x__x_x____ {
 			string dbName = ToDbName(							familyName);			
 			generatingFonts.Add(								dbName);
 
-			string												url=		 _______xxxxx__x_xx_xxx_x.		____xx_x_xx___x_x_xxx			 +					 dbName +Unscramble("\u0099", "\u000FOmê\u0098Ñ4C")+_x_xx_xxx___xxxx__xxx_x_.	____xxx_xx_x_x__xxxx____;			
+			string												url=		 AppPaths.		FontsUrl			 +					 dbName +Unscramble("\u0099", "\u000FOmê\u0098Ñ4C")+FallbackFont.	Extension;			
 			
 			Log.__x__x__xx_xx_xx___xx__(_____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(Unscramble("wU6&#9<\0\u0002\u001C\u001E\u00A0ôïøìÏÏ\u0091×Ùæ", "")+familyName+Unscramble("\u0091ÞÍ©\u00A0ô", "\u0081ßâmU\u0010Ûûm@\u0095F¬")+url));
 			
 			string fontPath		= GetGeneratedFontPath( 					familyName);			
 
 
-			__x_x_xxxxx___xx__x_x__x.____xxxxx___xx_xxxxxxxx(							url,	false,	fontPath, 
+			Downloader.DownloadFile(							url,	false,	fontPath, 
 			()=>{
 				Log.__x__x__xx_xx_xx___xx__(_____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(Unscramble("", "É-Åe")+familyName+Unscramble("", "l\u0094]Ðû*\u0085¸Ø&&kµ¬")));
 				generatingFonts.Remove(							dbName);	
-				__xxxxx__x_xxx____xxxx_.		___xxx____x_x__xxxx_x_x.									______x_xx_xxxxx___xx__();
+				LayoutCache.		Instance.									Invalidate();
 				FontsChanged?.	Invoke(				this,		new ____x__x________x_x_xxx(true));
 				}
 			);
