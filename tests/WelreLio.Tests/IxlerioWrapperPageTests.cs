@@ -7,6 +7,8 @@ using Ixlerio.Wrappers;
 using ExplorerSettings = Ixlerio.WindowsOS.WrapperSettings;
 using FileExplorerWrapper = Ixlerio.WindowsOS.FileExplorerWrapper;
 using Ixlerio.Views;
+using Ixlerio.Sheets;
+using ViewportStyle = Ixlerio.___xx___xx___xxx_____x_x.________xxxx____x___x_.__xx__xxx____xxx___xx_;
 using Xunit;
 
 namespace WelreLio.Tests
@@ -51,6 +53,13 @@ namespace WelreLio.Tests
             public void InvalidateLayout()
             {
                 ThemeModeWhenInvalidated = ThemeSettings.CurrentMode;
+            }
+
+            public string ViewportStyleWhenSetUp;
+
+            public void __xxxxxxx_x_x____xx_xx_()
+            {
+                ViewportStyleWhenSetUp = ViewportStyle.__x_x_xxx_xx____x__x;
             }
         }
 
@@ -170,6 +179,26 @@ namespace WelreLio.Tests
             Assert.Equal((5, 15, 0, 0), layout.ContentView.Margins);
         }
     
+        // The viewport control sets its view up in the viewport style; each size change flags its renderer for an
+        // update and scrolls it back to 0, and its bounds (5, 15, 0, 0 at first) reach the renderer once it is there.
+        [Fact]
+        public void ViewportControl_SetsUpInTheViewportStyleAndResetsTheScrollOnSizeChange()
+        {
+            var host = new HostView();
+            var control = new ViewportControl(host);
+            Assert.Equal(ViewportStyle._xxx____x_x_xx____xx___x, host.ViewportStyleWhenSetUp);
+
+            control.OnSizeChanged(400, 300);
+            control._xxx___xxxxxx_xxx__x__xx.__x___xxxx_x__________(9);
+            control.OnSizeChanged(400, 320);
+            Assert.True(control._xxx___xxxxxx_xxx__x__xx.___x__xxx_x___xxx_xx);
+            Assert.Equal(0, control._xxx___xxxxxx_xxx__x__xx.ScrollOffset);
+
+            control.SetBounds(5, 15, 0, 0);
+            Assert.Equal((5, 15, 0, 0), control._xxx___xxxxxx_xxx__x__xx.Bounds);
+            Assert.False(control.IsLayoutValid);
+        }
+
         private class ObservedButton : IxlerioWrapperReactiveButton
         {
             public ObservedButton(IIxlerioWrapperView view) : base(view) { }

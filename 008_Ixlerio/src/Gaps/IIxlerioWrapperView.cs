@@ -20,5 +20,8 @@ namespace Ixlerio
 
         /// <summary>Redraws the view for the button set up in it, in the mode that button recorded (IxlerioWrapperReactiveButton).</summary>
         void RequestRedraw();
+
+        /// <summary>Sets the view up for the viewport control, in the style that control recorded (ViewportControl).</summary>
+        void __xxxxxxx_x_x____xx_xx_();
     }
 }
