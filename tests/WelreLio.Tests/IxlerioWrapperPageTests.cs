@@ -61,6 +61,13 @@ namespace WelreLio.Tests
             {
                 ViewportStyleWhenSetUp = ViewportStyle.__x_x_xxx_xx____x__x;
             }
+
+            public string InputModeWhenMouseEnabled;
+
+            public void EnableMouseInput()
+            {
+                InputModeWhenMouseEnabled = Ixlerio.Terminal.InputModes.Settings.CurrentMode;
+            }
         }
 
         // The per-session list page records its mode before the host view is prepared; its margins
@@ -197,6 +204,26 @@ namespace WelreLio.Tests
             control.SetBounds(5, 15, 0, 0);
             Assert.Equal((5, 15, 0, 0), control._xxx___xxxxxx_xxx__x__xx.Bounds);
             Assert.False(control.IsLayoutValid);
+        }
+
+        // The terminal text editor hands its input (shown as typed) to the text it edits and takes mouse input in
+        // editor mode; each resize sets its buffer's margins 5, 15, 4, 5, wraps words and scrolls back to the top.
+        [Fact]
+        public void TerminalTextEditor_TakesMouseInputInEditorModeAndResetsTheBufferOnResize()
+        {
+            var host = new HostView();
+            var view = new Ixlerio.UI.TerminalView.TextEditorView(host);
+            Assert.Equal(Ixlerio.Terminal.InputModes.Settings.EditorMode, host.InputModeWhenMouseEnabled);
+            Assert.Same(view.TextEditing, view.InputHandler.Target);
+            Assert.True(view.InputHandler.DisplayInput);
+
+            view.OnResize(400, 300);
+            view.Buffer.ScrollTo(9);
+            view.OnResize(400, 320);
+            Assert.Equal((5, 15, 4, 5), view.Buffer.Margins);
+            Assert.True(view.Buffer.WordWrap);
+            Assert.Equal(0, view.Buffer.ScrollPosition);
+            Assert.Equal((400, 320), view.Buffer.Size);
         }
 
         private class ObservedButton : IxlerioWrapperReactiveButton

@@ -23,5 +23,8 @@ namespace Ixlerio
 
         /// <summary>Sets the view up for the viewport control, in the style that control recorded (ViewportControl).</summary>
         void __xxxxxxx_x_x____xx_xx_();
+
+        /// <summary>Lets the view take mouse input for the terminal view set up in it, in the mode that view recorded (TextEditorView).</summary>
+        void EnableMouseInput();
     }
 }
