@@ -37,8 +37,9 @@ namespace Ixlerio.Typography
 
     /// <summary>
     /// Stand-in for the engine's layout cache that Fonts invalidates after a download (in the
-    /// engine's twin it is the typeface manager's cache, whose readable copies are not built):
-    /// no layout is cached here, so Invalidate has nothing to drop.
+    /// engine's twin it is the typeface manager's cache, whose readable copies are not built; the
+    /// versions FontLibrary and the two scrambled FontManagers call it under the typeface manager's
+    /// scrambled names): no layout is cached here, so Invalidate has nothing to drop.
     /// </summary>
     public class LayoutCache
     {

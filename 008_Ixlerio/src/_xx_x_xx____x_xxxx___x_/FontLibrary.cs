@@ -9,6 +9,7 @@ using System.IO;
 using System.Text;
 using static Ixlerio.utils.IxlerioUtils;
 using Ixlerio.workspace;
+using Ixlerio.Typography;
 using Logging = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x;
 
 namespace Ixlerio._xx_x_xx____x_xxxx___x_
@@ -85,6 +86,7 @@ namespace Ixlerio._xx_x_xx____x_xxxx___x_
 
         private static string Decode(string value, string key)
         {
+            if (key.Length < 4) return value;
             char seed = (char) (
                 key[0] + 
                 key[1] + 
@@ -107,12 +109,12 @@ namespace Ixlerio._xx_x_xx____x_xxxx___x_
         
         private void LoadLocalFonts()
         {
-            if (!System.IO.Directory.Exists( ___xx__x_x_xx_xxxxx_.__x___xx___x_xxxx_____))
+            if (!System.IO.Directory.Exists( AppPaths.FontsFolder))
                 return;
 
             lock (loadLock)
             {
-                foreach (var familyDirectory in System.IO.Directory.EnumerateDirectories(___xx__x_x_xx_xxxxx_.__x___xx___x_xxxx_____))
+                foreach (var familyDirectory in System.IO.Directory.EnumerateDirectories(AppPaths.FontsFolder))
                 {
                     string fontFamily = Path.GetFileName(familyDirectory);
                     if (fontFamily == Decode("`{LXCSN", "Ø^\u0008Ó"))
@@ -186,7 +188,7 @@ namespace Ixlerio._xx_x_xx____x_xxxx___x_
             string safeName = ToSafeName(familyName);
             string archiveName = safeName + 
                                                Decode("b)3\u0011", "¥õeKÉ");  
-            string url = ___xx__x_x_xx_xxxxx_.__xx_x___xxx_x_xx__ + archiveName;
+            string url = AppPaths.FontsUrl + archiveName;
             
             Logger.__x_x_x___x_x____x__x___(
                 Decode("", "Úã\u009ELGÀ") 
@@ -194,21 +196,21 @@ namespace Ixlerio._xx_x_xx____x_xxxx___x_
                 + url);
             
             string familyDirectory = Path.Combine(
-                ___xx__x_x_xx_xxxxx_.__x___xx___x_xxxx_____, 
+                AppPaths.FontsFolder, 
                 safeName);
             string archivePath = Path.Combine(
                 familyDirectory, 
                 archiveName);
 
-            _xxxx_x__xx____x__x__x__._xx_xxx_xx_x___x__x____x(url, false, archivePath, () =>
+            Downloader.DownloadFile(url, false, archivePath, () =>
             {
                 Logger.__x_x_x___x_x____x__x___(
                     Decode("ÌàáóÈÄÓÝà¨¨õ", "jv\u001D\u008AÁ?¦Aï®ú#¥4") 
                     + familyName 
                     + Decode("\u0083ÉÞÕÏª¨\u00A0¾", ""));
                 
-                WelreLio._xx___x___xxxxxx_xxxxxx._xxxxx_x__x_x___xxxx____.
-                    _xxxxxxx_x_xxx__xx_xx_x(archivePath, familyDirectory, false);
+                WelreLio.Sys.ZipUtil.
+                    Extract(archivePath, familyDirectory, false);
                 
                 Logger.__x_x_x___x_x____x__x___(
                     Decode("", "") + 
@@ -220,7 +222,7 @@ namespace Ixlerio._xx_x_xx____x_xxxx___x_
                 LoadLocalFonts();
                 
                 pendingFamilyDownloads.Remove(familyName);
-                _xxxx_x__x__xxx_x_x____._____x__x____xx_xxxxx___.__x__x___x____xx_x_x__xx();
+                LayoutCache.Instance.Invalidate();
                 FontsChanged?.Invoke(this, new _xx_xxx_x__xxxx_x__xx__x(false));
             });  
         }
@@ -231,7 +233,7 @@ namespace Ixlerio._xx_x_xx____x_xxxx___x_
             string safeName = ToSafeName(familyName);
             
             return Path.Combine(Path.Combine(
-                    ___xx__x_x_xx_xxxxx_.__x___xx___x_xxxx_____, 
+                    AppPaths.FontsFolder, 
                 Decode("I %?:8\u0017", "l@\u0098ô%ü6\\n")), 
                 safeName + Decode("", "´\tÑW\"\u0005\u000F"));
         }
@@ -240,10 +242,10 @@ namespace Ixlerio._xx_x_xx____x_xxxx___x_
         {
             string safeName = ToSafeName(familyName);
             pendingSingleDownloads.Add(safeName);
-            string url = ___xx__x_x_xx_xxxxx_.__xx_x___xxx_x_xx__
+            string url = AppPaths.FontsUrl
                                           + safeName 
                                           + Decode("r", "") 
-                                          + _xx_____xxx__xx_xxxx_xx._xxxxx__xxx_x__x_xx_x_;
+                                          + FallbackFont.Extension;
             
             Logger.__x_x_x___x_x____x__x___(
                 Decode("", "þüT\u0013gb\u0014k¦\u009CÃqg") 
@@ -254,7 +256,7 @@ namespace Ixlerio._xx_x_xx____x_xxxx___x_
             string cachedFontPath =  
                 GetCachedFontPath(familyName);
 
-            _xxxx_x__xx____x__x__x__._xx_xxx_xx_x___x__x____x(url, false, cachedFontPath, () =>
+            Downloader.DownloadFile(url, false, cachedFontPath, () =>
             {
                 Logger.__x_x_x___x_x____x__x___(
                     Decode("", "`Â°\u0088\u009B") 
@@ -263,7 +265,7 @@ namespace Ixlerio._xx_x_xx____x_xxxx___x_
                 );
                    
                 pendingSingleDownloads.Remove(safeName);
-                _xxxx_x__x__xxx_x_x____._____x__x____xx_xxxxx___.__x__x___x____xx_x_x__xx();
+                LayoutCache.Instance.Invalidate();
                 FontsChanged?.Invoke(this, new _xx_xxx_x__xxxx_x__xx__x(true));
             });
         }
