@@ -13,5 +13,11 @@ namespace Ixlerio
         public static IEnumerable<string> Languages => Dictionaries;
 
         public static List<string> SupportedSpellcheckLanguages => Dictionaries;
+
+        /// <summary>
+        /// Readies the platform checker for a spelling language, with the application's data folder (its user
+        /// dictionary) and the folder its dictionaries are installed in (ClientContainer.Initialize).
+        /// </summary>
+        public abstract void Init(string language, string applicationDataDirectory, string dictionaryLocation);
     }
 }
