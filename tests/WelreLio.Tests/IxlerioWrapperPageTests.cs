@@ -223,7 +223,6 @@ namespace WelreLio.Tests
             Assert.Equal((5, 15, 4, 5), view.Buffer.Margins);
             Assert.True(view.Buffer.WordWrap);
             Assert.Equal(0, view.Buffer.ScrollPosition);
-            Assert.Equal((400, 320), view.Buffer.Size);
         }
 
         private class ObservedButton : IxlerioWrapperReactiveButton

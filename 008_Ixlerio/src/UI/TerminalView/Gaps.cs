@@ -18,7 +18,7 @@ namespace Ixlerio.Terminal
 
     /// <summary>
     /// A terminal view hosted in a wrapper view: the text it edits, the handler its input goes to, and its buffer
-    /// (made on the first resize); a resize marks the view for the next pass.
+    /// (made on the first resize).
     /// </summary>
     public abstract class TerminalViewBase
     {
@@ -35,22 +35,17 @@ namespace Ixlerio.Terminal
 
         public TerminalBuffer Buffer { get; private set; }
 
-        public bool IsLayoutValid { get; private set; }
-
         public abstract bool IsEditable { get; set; }
 
         public virtual void OnResize(int width, int height)
         {
             if (Buffer == null) Buffer = new TerminalBuffer();
-            Buffer.Size = (width, height);
-            IsLayoutValid = false;
         }
     }
 
-    /// <summary>A terminal view's buffer: its size, its margins, whether it wraps words, and its scroll position.</summary>
+    /// <summary>A terminal view's buffer: its margins, whether it wraps words, and its scroll position.</summary>
     public class TerminalBuffer
     {
-        public (int Width, int Height) Size { get; set; }
         public (int Left, int Top, int Right, int Bottom) Margins { get; private set; }
         public bool WordWrap { get; set; }
         public int ScrollPosition { get; private set; }
