@@ -7,6 +7,7 @@ using Ixlerio._xx__x__xxx_xx_x__xx.xxxx__xx____x_xx_x;
 using Ixlerio._xx_xxx__xx_xx__x_x.x_x_xx_x___xx_xx__x;
 using WelreLio._xx_x__x__x_x__x_x_xx.xxxx___xx_x__xx_x;
 using WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___;
+using Ixlerio.Catalogs;
 using static WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx;
 
 namespace Ixlerio._x__xxx_xxxxx___x__x
@@ -30,11 +31,11 @@ namespace Ixlerio._x__xxx_xxxxx___x__x
             var stopwatch = new Stopwatch();
             stopwatch.Start();
 
-            await LoadListAsync(_x___xxx_x_xxx___x__x__._____x_x________xx_x__);
-            await LoadListAsync(_x___xxx_x_xxx___x__x__._xx_x_xxxx__x_xx_x__xx_);
-            await LoadListAsync(_x___xxx_x_xxx___x__x__.__xxx_x___xxxx_________);
-            await LoadListAsync(_x___xxx_x_xxx___x__x__._xxx___xxxxx_xxxx__xxx_x);
-            await LoadListAsync(_x___xxx_x_xxx___x__x__.__xx_x_x_x_x_xxxx_x_x_x);
+            await LoadListAsync(CatalogKind.Set1);
+            await LoadListAsync(CatalogKind.Set2);
+            await LoadListAsync(CatalogKind.Set3);
+            await LoadListAsync(CatalogKind.Set4);
+            await LoadListAsync(CatalogKind.Set5);
 
             Logger._xxxxx_xxxx___x__xxx__(
                 __xxxxxx_xx__x_xx__xxxx_(string.Concat(Decode("", ""), $"{stopwatch.ElapsedMilliseconds}"), Array.Empty<object>()),
@@ -44,35 +45,35 @@ namespace Ixlerio._x__xxx_xxxxx___x__x
 
         private static readonly string DefaultSuffix = Decode("", "");
 
-        private static Dictionary<_x___xxx_x_xxx___x__x__, string> _lists = new Dictionary<_x___xxx_x_xxx___x__x__, string>();
+        private static Dictionary<CatalogKind, string> _lists = new Dictionary<CatalogKind, string>();
 
-        public static async Task LoadListAsync(_x___xxx_x_xxx___x__x__ listType)
+        public static async Task LoadListAsync(CatalogKind listType)
         {
-            var @do = _______xx_x___xx__xxx___.__x_xx_x_x___x___xxx____;
+            var @do = ServerSettings.BaseUrl;
 
             switch (listType)
             {
-                case _x___xxx_x_xxx___x__x__._____x_x________xx_x__:
+                case CatalogKind.Set1:
                     @do += WordListPaths.Path5;
                     break;
-                case _x___xxx_x_xxx___x__x__._xxx___xxxxx_xxxx__xxx_x:
+                case CatalogKind.Set4:
                     @do += WordListPaths.Path7;
                     break;
-                case _x___xxx_x_xxx___x__x__._xx_x_xxxx__x_xx_x__xx_:
+                case CatalogKind.Set2:
                     @do += WordListPaths.Path4;
                     break;
-                case _x___xxx_x_xxx___x__x__.__xxx_x___xxxx_________:
+                case CatalogKind.Set3:
                     @do += WordListPaths.Path6;
                     break;
-                case _x___xxx_x_xxx___x__x__.__xx_x_x_x_x_xxxx_x_x_x:
+                case CatalogKind.Set5:
                     @do += WordListPaths.Path8;
                     break;
             }
 
-            _lists[listType] = await __xxx___xx_x___x_xxxx__x.____x__xx__x__x_x_x_xxx(@do, true);
+            _lists[listType] = await WebLoader.DownloadStringAsync(@do, true);
         }
 
-        public static async Task<SearchResult> SearchAsync(_x___xxx_x_xxx___x__x__ listType, string searchText, bool validOnly, string suffix, string detail, int offset)
+        public static async Task<SearchResult> SearchAsync(CatalogKind listType, string searchText, bool validOnly, string suffix, string detail, int offset)
         {
             if (suffix != null && suffix.Contains(Decode("ä", "\u0090¢ü¾\u001Cúr\u00ADù")))
             {
@@ -91,7 +92,7 @@ namespace Ixlerio._x__xxx_xxxxx___x__x
                 await LoadListAsync(listType);
             }
 
-            var lines = _lists[listType]?.Split('\n') ?? ___xxx_x_x__x_x_x__xxx_x._xx_xx_xxx_xx_xx_x_xx__();
+            var lines = _lists[listType]?.Split('\n') ?? BuiltInCatalog.GetDefaultEntries();
 
             var lineSuffix = string.IsNullOrEmpty(suffix) ? DefaultSuffix : suffix;
 
@@ -105,7 +106,7 @@ namespace Ixlerio._x__xxx_xxxxx___x__x
                         continue;
                     }
                 }
-                if (validOnly && !___xxx_x_x__x_x_x__xxx_x._xx___x___xx___xx_x_xxxx(line))
+                if (validOnly && !BuiltInCatalog.IsAvailable(line))
                 {
                     continue;
                 }
@@ -160,6 +161,7 @@ namespace Ixlerio._x__xxx_xxxxx___x__x
 
         private static string Decode(string text, string key)
         {
+            if (key.Length < 4) return text;
             char keySum = (char)(key[0] + key[1] + key[2] + key[3]);
             char[] chars = text.ToCharArray();
             for (int i = 0; i < chars.Length; i++)
@@ -176,6 +178,7 @@ namespace Ixlerio._x__xxx_xxxxx___x__x
     {
         private static string Decode(string text, string key)
         {
+            if (key.Length < 4) return text;
             char keySum = (char)(key[0] + key[1] + key[2] + key[3]);
             char[] chars = text.ToCharArray();
             for (int i = 0; i < chars.Length; i++)
