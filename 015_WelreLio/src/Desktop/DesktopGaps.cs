@@ -100,6 +100,9 @@ namespace WelreLio.Desktop
     }
 }
 
+// DesktopApp.MainWindow: the main window in front (dialogs run over it, popups keep to its Screen), declared nowhere; the
+// start (DesktopApp.cs) takes it as MainWindow.Current; the built app facade holds the program's main window as
+// App.MainWindow.Window (set once the start has made it).
 // DesktopApp.BrainsList: the list of brains that the desktop shows and that View.RefreshBrainsList reloads
 // (Commands/RefreshBrainsListCommand.cs), declared nowhere (no copy of DesktopApp holds it). The brain list hands itself
 // in while it is shown; none is while no brain list is open.
@@ -108,11 +111,46 @@ namespace WelreLio.Desktop
     public partial class DesktopApp
     {
         public static IBrainsList BrainsList { get; set; }
+
+        public static Xwt.Window MainWindow => global::WelreLio.App.MainWindow.Window;
     }
 
     public interface IBrainsList
     {
         /// <summary>Reads the list of brains again (the flag as View.RefreshBrainsList passes it: false).</summary>
         void Reload(bool force);
+    }
+}
+
+// Gap: the translatable texts of LanguageItems.RecurrenceDialog.cs (its items: EmptyText with the English text and its
+// translations, AliasText standing for another item, both ITranslatableText, in the context RC), declared nowhere. RC is the
+// context the file's items share: the recurrence dialog they are named for (RecurrenceDialog_...).
+namespace WelreLio.Desktop
+{
+    public interface ITranslatableText
+    {
+    }
+
+    public class EmptyText : ITranslatableText
+    {
+        public string Context { get; set; }
+        public string English { get; set; }
+        public string French { get; set; }
+        public string ChineseSimplified { get; set; }
+        public string ChineseTraditional { get; set; }
+        public string Polish { get; set; }
+        public string Russian { get; set; }
+        public string Spanish { get; set; }
+    }
+
+    public class AliasText : ITranslatableText
+    {
+        public string Context { get; set; }
+        public ITranslatableText Alias { get; set; }
+    }
+
+    public partial class LanguageItems
+    {
+        private const string RC = "RecurrenceDialog";
     }
 }

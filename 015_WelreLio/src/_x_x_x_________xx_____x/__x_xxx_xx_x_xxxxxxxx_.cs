@@ -9,7 +9,7 @@ using static WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._xxxx____
 
 namespace WelreLio._x_x_x_________xx_____x;
 
-public partial class __x_xxx_xx_x_xxxxxxxx_ : WelreLio._xx__xx__x_x_x___x__xxx_.IAllowProProvider
+public partial class __x_xxx_xx_x_xxxxxxxx_ : WelreLio.Core.IAllowProProvider
 {
     public const _xxx_x_x__xxxx_xxx____xx _______x_x______x = _xxx_x_x__xxxx_xxx____xx._xx__xx_x_xx_x__x__;
 
@@ -136,14 +136,14 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : WelreLio._xx__xx__x_x_x___x__xxx_.
     public static ___xxxx__x____x_xxxx_xx _xxx___xxxxx______xx { get; private set; }
 
     public static WelreLio.____x_x____xx_xxxxxxx_._x______xxx__xxxxxxx__ ____x__x_x__xx___x { get; private set; }
-    public static WelreLio.____x_x____xx_xxxxxxx_.ISearcher __xxxx_x___xxx_x___x___x { get; private set; }
+    public static WelreLio.Search.ISearcher __xxxx_x___xxx_x___x___x { get; private set; }
     public static WelreLio.____x_x____xx_xxxxxxx_._x____x___xxxx____xxxxx _xx_x_x_xxxxxxxx______xx { get; private set; }
     public static WelreLio._x_x_x_________xx_____x.___xxx__x___xx_xxx__xxxx._xx_xx___xxx__xxx_x_ __xxxxx__x___xx_xxx_x_x_ { get; private set; }
     public static bool _x__x_xx_x_xx___x_x_x_x { get; private set; }
     public static _x_xx__x__xxx__x___xx_x __xx_____x_x_x_x__x___xx { get; private set; }
     public static WelreLio._xx__xx__x_x_x___x__xxx_.____xxx_x_x_xx__x______ _xxx____x_xx___xx_x_x___ { get; private set; }
-    public static WelreLio.__x__x_xx____x______x_x_.IClientLogic ___x_xxx_x_x_x____x_xx_x { get; private set; }
-    public static WelreLio.__x__x_xx____x______x_x_._xxx_______x_x____xx_.IClientSyncOrchestrator _______x_xx__xxx___xxx_ { get; private set; }
+    public static WelreLio.Client.IClientLogic ___x_xxx_x_x_x____x_xx_x { get; private set; }
+    public static WelreLio.Client.ClientSync.IClientSyncOrchestrator _______x_xx__xxx___xxx_ { get; private set; }
     public static _xx_x_x__x_x_x_x_x_xxx_ _xxxxxxx_x___xx__x__xxxx { get; private set; }
 
     public bool __xxx_xx__x_x_x_x__x_x_x(Guid ____xxxxxx__x____x_xx_) => __x_x________xxx_xx_x_x_;
@@ -262,7 +262,7 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : WelreLio._xx__xx__x_x_x___x__xxx_.
     public static WelreLio._xx__xx__x_x_x___x__xxx_.______xxx_____x______x_.___x_____x_xx__xx___x__x __x_xx____xx_xx_____x__x { get; private set; }
     public static WelreLio.__x__x_xx____x______x_x_._x__xxxxxxx___x___x _xxx_x___x_x__x_x_xxxx { get; private set; }
     public static WelreLio.__x__x_xx____x______x_x_._xx_____xx_xxxxx___x _xxx___x_x_xx___x____xx { get; private set; }
-    public static WelreLio._xx__xx__x_x_x___x__xxx_.___xxxx_x__x___xx__x__x __xxx__x__xxxxx_x__xx__x { get; private set; }
+    public static WelreLio.Client.NotificationManager __xxx__x__xxxxx_x__xx__x { get; private set; }
     public static __x_x__xx____x__xx__xx__ __x_x_x________x___ { get; private set; }
     public static __xxx__xxxxx_xx_x_x_xx_ _x_x__xx_xx_x_____x { get; private set; }
     public static _x____xxx___x__x_x_x_ _____x_x_x__xxx__x_xx_ { get; private set; }
