@@ -27,7 +27,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 	{
 		private _______x__xx_x_xx______x owner;
 
-		private Ixlerio._xx__xxxx_xxxxx_xxx_____.IIxlerioWrapperView contentView;
+		private Ixlerio.IIxlerioWrapperView contentView;
 
 		private Xwt.Widget contentWidget;
 

@@ -12,7 +12,7 @@ using Xwt.Drawing;
 
 namespace WelreLio.____x_xxx__xxx___x_x_
 {
-    public partial class _______x__xx_x_xx______x : VBox, Ixlerio._xx__xxxx_xxxxx_xxx_____.IIxlerioNotesEditor
+    public partial class _______x__xx_x_xx______x : VBox, Ixlerio.Notes.IIxlerioNotesEditor
     {
         private bool ___xxx_xxx___x__xx_x_(object data)
         {

@@ -340,7 +340,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
         public static List<MenuItem> ____x__xxx_x_x_xxxxxxx__(
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ position,
-            Ixlerio._xx__xxxx_xxxxx_xxx_____.IIxlerioOrganizer organizer)
+            Ixlerio.IIxlerioOrganizer organizer)
         {
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ start;
             

@@ -34,9 +34,9 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         private global::WelreLio._xx_x__x__x_x__x_x_xx._x__xxxx__x__x__x___xxxx<bool> relayoutThrottle;
         private readonly bool editable;
 
-        Ixlerio._xx__xxxx_xxxxx_xxx_____.IIxlerioWrapperView WrapperView
+        Ixlerio.IIxlerioWrapperView WrapperView
             { get { return editor._______x_x_xx_x_xx___xx; } }
-        public Ixlerio._xx__xxxx_xxxxx_xxx_____.IIxlerioOrganizer __xxxxx______xx__x_xx
+        public Ixlerio.IIxlerioOrganizer __xxxxx______xx__x_xx
             { get { return WrapperView.__xxxxxx__x_xx_x_x___x_; } }
         public _x_xx_xx__x_xx_x___x_x_ _x_xx_xxxx_xx____x_xx { get; private set; }
         public _x_xx_xx__x_xx_x___x_x_ _____xxx_x_x__x_____x { get; private set; }
@@ -1603,7 +1603,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             colorDialog.Show();
         }
 
-        public void _____xxx_xxx__x_xx__xx_(Ixlerio._xx__xxxx_xxxxx_xxx_____.IIxlerioOrganizer organizer, EventHandler<_x______x______x__> onDone)
+        public void _____xxx_xxx__x_xx__xx_(Ixlerio.IIxlerioOrganizer organizer, EventHandler<_x______x______x__> onDone)
         {
             if (onDone == null)
             {
@@ -1612,7 +1612,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             ShowLinkDialog(organizer, LinkButton, null, onDone);
         }
 
-        private void ShowLinkDialog(Ixlerio._xx__xxxx_xxxxx_xxx_____.IIxlerioOrganizer organizer, object anchor, EventArgs args, EventHandler<_x______x______x__> onDone)
+        private void ShowLinkDialog(Ixlerio.IIxlerioOrganizer organizer, object anchor, EventArgs args, EventHandler<_x______x______x__> onDone)
         {
             if (linkDialog != null && linkDialog._xx___xxx_____x_xxx_xx_)
             {

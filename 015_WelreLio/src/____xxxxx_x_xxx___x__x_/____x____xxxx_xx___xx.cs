@@ -83,8 +83,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
         #region Init
 
-        Ixlerio._xxxx_x___xxx_x__x_xx_xx.IIxlerioWrapperView WrapperView { get { return _owner._x_xx_x_x_xxx_xx_x___; } }
-        public Ixlerio._xxxx_x___xxx_x__x_xx_xx.IIxlerioOrganizer __xx_____xxxxxxxx_x__x => WrapperView._x_x___xxx_xxxx_xxx_x_xx;
+        Ixlerio.IIxlerioWrapperView WrapperView { get { return _owner._x_xx_x_x_xxx_xx_x___; } }
+        public Ixlerio.IIxlerioOrganizer __xx_____xxxxxxxx_x__x => WrapperView._x_x___xxx_xxxx_xxx_x_xx;
 
         public Ixlerio._x__x__x_x_xx_x_xxxx___._x_x__x____xxxx_x_xx___ __xxxxx___xxx_x_xxxx____ => __xx_____xxxxxxxx_x__x.____xx___xx_x_xxx___xx__;
 
@@ -1671,7 +1671,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
         /// <summary>
         /// This creates a folder selector window.
         /// </summary>
-        public void ____xxxx_xxx_x_xxx___(Ixlerio._xxxx_x___xxx_x__x_xx_xx.IIxlerioOrganizer organizer, EventHandler<__xx__x_xxx_x_xx_xxx> folderSelected)
+        public void ____xxxx_xxx_x_xxx___(Ixlerio.IIxlerioOrganizer organizer, EventHandler<__xx__x_xxx_x_xx_xxx> folderSelected)
         {
             folderSelected ??= OnFolderSelected;
             OpenFolderSelector(organizer, FolderSelectorButton, null, folderSelected);
@@ -1680,7 +1680,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
         /// <summary>
         /// This creates a folder selector window.
         /// </summary>
-        private void OpenFolderSelector(Ixlerio._xxxx_x___xxx_x__x_xx_xx.IIxlerioOrganizer organizer, object sender, System.EventArgs e, EventHandler<__xx__x_xxx_x_xx_xxx> folderSelected)
+        private void OpenFolderSelector(Ixlerio.IIxlerioOrganizer organizer, object sender, System.EventArgs e, EventHandler<__xx__x_xxx_x_xx_xxx> folderSelected)
         {
             if (_folderSelector is not null && _folderSelector._x_x____x__xxx_x___x__)
             {

@@ -280,7 +280,7 @@ public partial class __x_x____xx_x_x_____x
 	/// list always ends with the regenerate and automatic items, plus either the suggestions or one
 	/// disabled placeholder.
 	/// </summary>
-	public static System.Collections.Generic.List<MenuItem> ____x_x_xxxxxxx__xx__x__(Ixlerio._x__x__x_x_xx_x_xxxx___.__x_xx_x_xx___x__x____xx position, Ixlerio._xxxx_x___xxx_x__x_xx_xx.IIxlerioOrganizer organizer)
+	public static System.Collections.Generic.List<MenuItem> ____x_x_xxxxxxx__xx__x__(Ixlerio._x__x__x_x_xx_x_xxxx___.__x_xx_x_xx___x__x____xx position, Ixlerio.IIxlerioOrganizer organizer)
 	{
 		Ixlerio._x__x__x_x_xx_x_xxxx___.__x_xx_x_xx___x__x____xx start;
 		Ixlerio._x__x__x_x_xx_x_xxxx___.__x_xx_x_xx___x__x____xx end;

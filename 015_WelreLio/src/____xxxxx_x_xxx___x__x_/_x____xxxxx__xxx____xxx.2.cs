@@ -8,7 +8,7 @@ using Path = System.IO.Path;
 namespace WelreLio.____xxxxx_x_xxx___x__x_
 {
     public partial class _x____xxxxx__xxx____xxx : VBox,
-        Ixlerio._xxxx_x___xxx_x__x_xx_xx.IIxlerioNotesEditor
+        Ixlerio.Notes.IIxlerioNotesEditor
     {
         private bool __xx_xx_x_x_x____x______(object _xxxx____xx__x_xxxx__x_x)
         {

@@ -8,7 +8,7 @@ using WelreLio._______x____xxxxx_x_xxxx;
 
 namespace WelreLio.____xxxxx_x_xxx___x__x_
 {
-	public partial class _x____xxxxx__xxx____xxx: VBox, Ixlerio._xxxx_x___xxx_x__x_xx_xx.IIxlerioNotesEditor
+	public partial class _x____xxxxx__xxx____xxx: VBox, Ixlerio.Notes.IIxlerioNotesEditor
 	{
 		string _x_x___x__xxxxxxxx_xx__(string text)
         {

@@ -4,7 +4,7 @@ using Ixlerio;
 
 namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 
-    public partial class _x____xxxxx__xxx____xxx : Xwt.VBox, Ixlerio._xxxx_x___xxx_x__x_xx_xx.IIxlerioNotesEditor {
+    public partial class _x____xxxxx__xxx____xxx : Xwt.VBox, Ixlerio.Notes.IIxlerioNotesEditor {
 
         public Ixlerio._xxxx_x___xxx_x__x_xx_xx._x_x__x_x__xx__x_x___x_x ClickedElement { get; private set; }
 

@@ -7,7 +7,7 @@ using Xwt;
 
 namespace WelreLio.____xxxxx_x_xxx___x__x_
 {
-	public partial class _x____xxxxx__xxx____xxx : VBox, Ixlerio._xxxx_x___xxx_x__x_xx_xx.IIxlerioNotesEditor
+	public partial class _x____xxxxx__xxx____xxx : VBox, Ixlerio.Notes.IIxlerioNotesEditor
 	{
 		internal void _xx_x_x_x_xxx__x_x_xxx__(Ixlerio._x__x__x_x_xx_x_xxxx___.__x_xx_x_xx___x__x____xx position)
 		{

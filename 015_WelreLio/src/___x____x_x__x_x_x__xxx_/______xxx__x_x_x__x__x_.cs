@@ -79,7 +79,7 @@ public class ______xxx__x_x_x__x__x_ : __xxxxxx__xxxxx___x_x_xx
 
 	private Xwt.Button _cancelButton;
 
-	private Ixlerio._x___x_x____x___x____x__.IIxlerioWrapperView _descriptionView;
+	private Ixlerio.IIxlerioWrapperView _descriptionView;
 
 	private Xwt.HBox _descriptionBox;
 

@@ -90,7 +90,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 
 	public static class _x_xx_x_____x_xx_x__xxx_ {
 
-		public static void _x_x_xx____x_x________xx(this Ixlerio._x___x_x____x___x____x__.IIxlerioOrganizer organizer) {
+		public static void _x_x_xx____x_x________xx(this Ixlerio.IIxlerioOrganizer organizer) {
 			if (
 				_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__xxxx_x_x__x__x__xxx_x_() ||
 				_xxxxx_____x_xxxx___x.__x_xx___x__x__x_x__x___) {

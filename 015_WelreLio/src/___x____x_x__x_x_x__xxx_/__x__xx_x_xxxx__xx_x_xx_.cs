@@ -18,7 +18,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         private _xx___x_xx_x_x__x___x_xx.__xx___x_xx__x___x____xx _brainView;
         private WelreLio._xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx _brainClient;
         private ____x____x_x__xxx_xxxxx_ _controller;
-        private WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource _attachmentSource;
+        private WelreLio.Core.Model.IAttachmentSource _attachmentSource;
         public const int __x___xx_x__xx_x___x___x = 450;
         private const double MinimumContentWidth = 60d;
         private ___xx__x_____xx_x_ _tabs;
@@ -240,7 +240,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             UpdateChildBounds();
         }
 
-        public void _x_x_xx_____xxxxxxx_xx_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource attachmentSource, bool showRecentFirst)
+        public void _x_x_xx_____xxxxxxx_xx_x(WelreLio.Core.Model.IAttachmentSource attachmentSource, bool showRecentFirst)
         {
             if (!_initialized || _tabs._xx_xxxxxxx______x__xx__.Bounds.Width <= MinimumContentWidth)
             {

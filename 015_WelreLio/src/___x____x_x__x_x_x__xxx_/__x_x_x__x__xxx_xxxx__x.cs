@@ -29,7 +29,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		private Widget stageWidget;
 		private _x_x_x_xxx_xx_____xx_x_ popupFactory;
 		private _x_xx_x____x_x__xx_xx__x overlayCanvas;
-		private WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource currentSource;
+		private WelreLio.Core.Model.IAttachmentSource currentSource;
 		private bool currentSourceIsAlternate;
 		public bool _x__xx_x_xxx___xxxxx_ {
 			get {
@@ -1147,7 +1147,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 return false;
             });
         }
-        void LoadSource(WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource source, bool isAlternate)
+        void LoadSource(WelreLio.Core.Model.IAttachmentSource source, bool isAlternate)
         {
             currentSource = source;
             currentSourceIsAlternate = isAlternate;
@@ -1325,11 +1325,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 {
                     foreach (var item in dragList.____x_xxxxxx_xxx_x_x__.AsEnumerable())
                     {
-                        ____x_xx___xxx____x__x__.__x___x_x_x____x__x_xxxx(item._xx_x_x____xx__x_x__x, (WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource)thought, actions[item.___xx____x_x__xxxx__x__x], default(WelreLio._xx_xx_x__xx______x____x.____x___xx__xxx_x__xxx), true, item.___xx____x_x__xxxx__x__x);
+                        ____x_xx___xxx____x__x__.__x___x_x_x____x__x_xxxx(item._xx_x_x____xx__x_x__x, (WelreLio.Core.Model.IAttachmentSource)thought, actions[item.___xx____x_x__xxxx__x__x], default(WelreLio._xx_xx_x__xx______x____x.____x___xx__xxx_x__xxx), true, item.___xx____x_x__xxxx__x__x);
                     }
                     return;
                 }
-                var result = ____x_xx___xxx____x__x__._x__x_x___x_xxxxx_xx____((WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource)thought, actions, default(WelreLio._xx_xx_x__xx______x____x.____x___xx__xxx_x__xxx), false, paths);
+                var result = ____x_xx___xxx____x__x__._x__x_x___x_xxxxx_xx____((WelreLio.Core.Model.IAttachmentSource)thought, actions, default(WelreLio._xx_xx_x__xx______x____x.____x___xx__xxx_x__xxx), false, paths);
                 if (_xxxxx_____x_xxxx___x._______x_x_xxxxx_____.___x_x__xxxxx_x_x___xxx_)
                 {
                     _xx____xx_x_x_x__x_xx_x.____x_x___x_x__xxxx_xx__(result);
@@ -1340,10 +1340,10 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         {
             RefreshToolbar();
         }
-        WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource GetCurrentSource(out bool isAlternate)
+        WelreLio.Core.Model.IAttachmentSource GetCurrentSource(out bool isAlternate)
         {
             isAlternate = false;
-            WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource source;
+            WelreLio.Core.Model.IAttachmentSource source;
             if (_xxxxx_____x_xxxx___x._______x_x_xxxxx_____.__xx__x_x_x__xxx_xxxxx_)
             {
                 if (____x_xx___xxx____x__x__.__x_x__x_x_xxx_x_x_xx_x_.__x_x_x_x__x_____xx_x_xx != null)

@@ -323,6 +323,6 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         {
             summary.__x_x_____xx__xx_xx_xxx_ = text;
         }
-        internal WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource __x_x___xxxx__x_x___x_() => sourceView._x_x_xx__xx____xxx_xxxxx;
+        internal WelreLio.Core.Model.IAttachmentSource __x_x___xxxx__x_x___x_() => sourceView._x_x_xx__xx____xxx_xxxxx;
     }
 }

@@ -31,7 +31,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         private __xxx_xxx_x_xxx_x_xxx__ _multiFilterPopup;
         private ___xxxx__xx_xxx________ _singleFilterPopup;
         private const int ToolbarHeight = 30;
-        private Ixlerio._x___x_x____x___x____x__.IIxlerioWrapperView _wrapperView;
+        private Ixlerio.IIxlerioWrapperView _wrapperView;
         private Boolean _isEnabled;
         public _xx__xx_x_x_x_____x_xxx(WelreLio._xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx model, __x_x_x__x__xxx_xxxx__x owner)
         {
@@ -91,9 +91,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             _controller._x__xxxxxx____xxxxx__xx_(id);
         }
 
-        public Ixlerio._x___x_x____x___x____x__.IIxlerioWrapperView _x_x_x_x_x__x_x_xx_xx_xx => _wrapperView;
+        public Ixlerio.IIxlerioWrapperView _x_x_x_x_x__x_x_xx_xx_xx => _wrapperView;
 
-        private Ixlerio._x___x_x____x___x____x__.IIxlerioOrganizer Organizer => _wrapperView._xxx_x__x____xxxx_xx_xx_;
+        private Ixlerio.IIxlerioOrganizer Organizer => _wrapperView._xxx_x__x____xxxx_xx_xx_;
         private void InitializeComponent() {
 			BackgroundColor = _x__xx__xx__xxxx_xx__x_._x_x___x_xxxxx__x_x_x_xx;
             _toolbar = new Xwt.HBox { Spacing = 0d };

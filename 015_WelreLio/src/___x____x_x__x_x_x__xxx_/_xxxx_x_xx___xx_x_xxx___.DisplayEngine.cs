@@ -49,12 +49,12 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		private _xx_xx__xx_xxx_xxx__x__x _colorPicker;
 		private _____x__x_x_x__xx_x_xxxx _linkDialog;
 
-		private Ixlerio._x___x_x____x___x____x__.IIxlerioWrapperView WrapperView
+		private Ixlerio.IIxlerioWrapperView WrapperView
 		{
 			get { return _editor._xxxxx______xxxxxx_xx; }
 		}
 
-		public Ixlerio._x___x_x____x___x____x__.IIxlerioOrganizer _xx_xx____xxx_x_x_x_xxxx
+		public Ixlerio.IIxlerioOrganizer _xx_xx____xxx_x_x_x_xxxx
 		{
 			get { return WrapperView._xxx_x__x____xxxx_xx_xx_; }
 		}
@@ -550,7 +550,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		public void _x_xxxx__xxx__xxxx__x__x(___x_xxx_x___x_x_x_x_x anchor, List<_xxx___xx_____xx> items)
 		{
 			bool attachedToCurrent = true;
-			WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource source = __x_xx_x_____xx_x_xxxx_x._x_xxx_xx__xxxx__xxxxx._x_xx_xxxxxx_x_xxx__x__x;
+			WelreLio.Core.Model.IAttachmentSource source = __x_xx_x_____xx_x_xxxx_x._x_xxx_xx__xxxx__xxxxx._x_xx_xxxxxx_x_xxx__x__x;
 			if (source is WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx)
 			{
 				attachedToCurrent = ((WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xxx__xx_xxxxxxxxx_____)source).Id == __x_xx_x_____xx_x_xxxx_x._x_xxx_xx__xxxx__xxxxx.__xxxx___x_xxx_x_x_xxxx && __x_xx_x_____xx_x_xxxx_x._x_xxx_xx__xxxx__xxxxx._____x_x__xx_x__xxx_xx == null;
@@ -900,7 +900,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				_xxxx_xx____x_xx__xx._xxx__xx_x__xxx_x__xxx__();
 				List<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xx___xxxxx_x_____x__> settings = brain._xxx____x_____x_xx_xxxx()._xx__x_xx_x_x_x_xxx____x;
 				string value = _x_x_x__x___xxxxx_x_xxxx._xx__xx__x_xx_x_xxxxx__x.__xxx_xxx___x_x___xxx__();
-				brain.__xxxx_x_x__xx_x__xxxxx(settings, (WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.BrainSettingKey)34, value);
+				brain.__xxxx_x_x__xx_x__xxxxx(settings, (WelreLio.Core.Model.BrainSettingKey)34, value);
 				brain._xx_x____xx__x__x___x___._xxx__x_xx_x__x___xxxxxx();
 				_x_x_x__x___xxxxx_x_xxxx = null;
 				return true;
@@ -1439,7 +1439,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			_colorPicker.Show();
 		}
 
-		public void ____x_x_xx_xxxxx_xxxxxxx(Ixlerio._x___x_x____x___x____x__.IIxlerioOrganizer organizer, EventHandler<_x_x_xx__xxx_____xx_x_x_> handler)
+		public void ____x_x_xx_xxxxx_xxxxxxx(Ixlerio.IIxlerioOrganizer organizer, EventHandler<_x_x_xx__xxx_____xx_x_x_> handler)
 		{
 			if (handler == null)
 			{
@@ -1448,7 +1448,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			ShowLinkDialog(organizer, LinkButton, null, handler);
 		}
 
-		private void ShowLinkDialog(Ixlerio._x___x_x____x___x____x__.IIxlerioOrganizer organizer, object sender, EventArgs e, EventHandler<_x_x_xx__xxx_____xx_x_x_> handler)
+		private void ShowLinkDialog(Ixlerio.IIxlerioOrganizer organizer, object sender, EventArgs e, EventHandler<_x_x_xx__xxx_____xx_x_x_> handler)
 		{
 			if (_linkDialog != null && _linkDialog.__xx____x_xx__x____xx_x)
 			{

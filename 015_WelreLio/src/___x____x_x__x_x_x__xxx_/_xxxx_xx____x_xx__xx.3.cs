@@ -8,7 +8,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
     /// <summary>
     /// Map the Thought to the notes editor
     /// </summary>
-    public partial class _xxxx_xx____x_xx__xx : VBox, Ixlerio._x___x_x____x___x____x__.IIxlerioNotesEditor
+    public partial class _xxxx_xx____x_xx__xx : VBox, Ixlerio.Notes.IIxlerioNotesEditor
     {
         private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger _x__xxx__x__xx_x = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(nameof(_xxxx_xx____x_xx__xx));
 

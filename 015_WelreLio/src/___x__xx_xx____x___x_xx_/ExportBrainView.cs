@@ -9,7 +9,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         private Xwt.Button exportButton;
         private Xwt.Button openButton;
         private Xwt.Button closeButton;
-        private Ixlerio.__x_x__x__x_____xx_____.IIxlerioWrapperView descriptionView;
+        private Ixlerio.IIxlerioWrapperView descriptionView;
         private Xwt.HBox descriptionBox;
         private string formatDescriptions;
         private Xwt.CheckBox addToIndexCheckBox;

@@ -19,7 +19,7 @@ public class SearchPickerPopup : _xx_x_x_x______x_xx_x {
 
     private string variantText = _xxxxxxxx_xx__x___xx_x__._x__xx_x_xxx_x_xxxxxxx_x ? Unscramble("W^Y +2", "XS9L\u00A0\u000B}o")
     : Unscramble("ÛÂÉ18?", "\u000Cü/³\u008AKÑ¥/\n");
-    private Ixlerio.__x_x__x__x_____xx_____.IIxlerioWrapperView? resultsView;
+    private Ixlerio.IIxlerioWrapperView? resultsView;
     private Label pageLabel;
     private Button previousButton;
     private Button nextButton;

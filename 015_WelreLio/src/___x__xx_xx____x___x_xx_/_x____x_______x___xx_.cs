@@ -22,7 +22,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         private WelreLio.___x__xx_xx____x___x_xx_._x___xxxx___xx__x_xx_xxx._xx__xx_xxx_x_x__xx___xx _homeThoughtView;
         private WelreLio.___x___________xx_x_xx._x_____xxx_x___xx_x_xxxx _brain;
         private ___x_xx_xx_x_x___x_xxx_ _host;
-        private WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.IAttachmentSource _attachmentSource;
+        private WelreLio.Core.Model.IAttachmentSource _attachmentSource;
         private __x___x___x_xxx_x_xx_xxx _tabView;
 
         #endregion
@@ -238,7 +238,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         /// <summary>
         /// Initialise the control
         /// </summary>
-        public void __xxxxx_xxx_xx____x_x_(WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.IAttachmentSource attachmentSource, bool selectHomeTab)
+        public void __xxxxx_xxx_xx____x_x_(WelreLio.Core.Model.IAttachmentSource attachmentSource, bool selectHomeTab)
     {
         if (!_initialized || _tabView._xxxx____xx_xx_xxx__x.Bounds.Width <= MinimumTabWidth)
         {

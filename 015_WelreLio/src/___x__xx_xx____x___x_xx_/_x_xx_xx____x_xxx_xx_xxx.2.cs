@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace WelreLio.___x__xx_xx____x___x_xx_
 {
-    public partial class _x_xx_xx____x_xxx_xx_xxx : Xwt.VBox, Ixlerio.__x_x__x__x_____xx_____.IIxlerioNotesEditor
+    public partial class _x_xx_xx____x_xxx_xx_xxx : Xwt.VBox, Ixlerio.Notes.IIxlerioNotesEditor
     {
         private void ___xx_xxx___xxx__x_xxx__(object sender, Ixlerio.__x_x__x__x_____xx_____._xxxxxxx_x_xx_xx_xx__ args)
         {

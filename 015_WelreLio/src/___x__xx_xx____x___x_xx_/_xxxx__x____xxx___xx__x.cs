@@ -32,7 +32,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
         private const int HeaderHeight = 30;
 
-        private Ixlerio.__x_x__x__x_____xx_____.IIxlerioWrapperView _wrapperView;
+        private Ixlerio.IIxlerioWrapperView _wrapperView;
 
         private bool _optionEnabled;
 
@@ -110,7 +110,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             _controller._______xxxxxxx____x_xx_x(id);
         }
 
-        public Ixlerio.__x_x__x__x_____xx_____.IIxlerioWrapperView ___x_xx_x_xxx__x___xxx_x
+        public Ixlerio.IIxlerioWrapperView ___x_xx_x_xxx__x___xxx_x
         {
             get
             {
@@ -118,7 +118,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             }
         }
 
-        private Ixlerio.__x_x__x__x_____xx_____.IIxlerioOrganizer Organizer
+        private Ixlerio.IIxlerioOrganizer Organizer
         {
             get
             {

@@ -6,7 +6,7 @@ using Xwt;
 
 namespace WelreLio.___x__xx_xx____x___x_xx_
 {
-  public partial class _xxxxxxxx_xx__x___xx_x__ : WelreLio._xx__x_x__xx_x___x_xx_.IAllowProProvider
+  public partial class _xxxxxxxx_xx__x___xx_x__ : WelreLio.Core.IAllowProProvider
   {
     private static List<WelreLio.___x___________xx_x_xx._x_x__xx__xxx_____x____x.___x_x____x_x_xxxx_xx_x> _xxxxx_x____x_____x_xxx()
     {

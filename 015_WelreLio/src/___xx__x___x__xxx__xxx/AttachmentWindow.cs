@@ -7,7 +7,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         private Xwt.Canvas rootCanvas;
         private static System.Collections.Generic.HashSet<AttachmentWindow> openWindows = new System.Collections.Generic.HashSet<AttachmentWindow>();
 
-        public AttachmentWindow(WelreLio.___x__xx_xxx__x__xx_xx_.__xxx___x_xxxx____xxx___ brainInfo, WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.IAttachmentSource attachmentSource)
+        public AttachmentWindow(WelreLio.___x__xx_xxx__x__xx_xx_.__xxx___x_xxxx____xxx___ brainInfo, WelreLio.Core.Model.IAttachmentSource attachmentSource)
         {
             BrainSession = _xx_____xx_xxxx_xx__xxx_.__xxx_x__xx__x__xx___x__.___xxxxx___xxx_____x_<WelreLio.___x__xx_xxx__x__xx_xx_.__x_x__x___xxx_x__>();
             BrainSession.___________x_xxxx_____(brainInfo, null);
@@ -40,7 +40,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             Content = rootCanvas;
         }
 
-        public void ShowAttachment(WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.IAttachmentSource attachmentSource, bool reload)
+        public void ShowAttachment(WelreLio.Core.Model.IAttachmentSource attachmentSource, bool reload)
         {
             AttachmentView._x__xxx_____xxx__xx_xx_(attachmentSource, reload, false);
 

@@ -1,7 +1,7 @@
 namespace WelreLio.___xx__x___x__xxx__xxx
 {
 
-  public partial class _______x_xxx__xx_xxxx_x : Xwt.VBox, Ixlerio._x____x_x_xx_xxxx__xxxx.IIxlerioNotesEditor
+  public partial class _______x_xxx__xx_xxxx_x : Xwt.VBox, Ixlerio.Notes.IIxlerioNotesEditor
   {
 
     private Xwt.Point LocationToScreenPoint(Ixlerio.__xxxx__xx__x_xxxxxx___.__xxx_x___x__xxx__x_x_xx location, bool useTop)

@@ -37,7 +37,7 @@ WelreLio.___xx__x___x__xxx__xxx.___x_x__x_xxxx___xxxxxxx owner) : base(owner) {
         WelreLio.___xx__x___x__xxx__xxx._xxxx___x___xx__x__xx__x {
         private WelreLio.___xx__x___x__xxx__xxx._______x_xxx__xx_xxxx_x
             controller;
-        private Ixlerio._x____x_x_xx_xxxx__xxxx.IIxlerioWrapperView
+        private Ixlerio.IIxlerioWrapperView
             wrapperView;
         private Xwt.Widget viewWidget;
         private const int MinHeight = 10;

@@ -5,7 +5,7 @@ using Xwt;
 namespace WelreLio.___xx__x___x__xxx__xxx;
 
 public partial class _______x_xxx__xx_xxxx_x : VBox,
-                                       Ixlerio._x____x_x_xx_xxxx__xxxx.IIxlerioNotesEditor
+                                       Ixlerio.Notes.IIxlerioNotesEditor
 {
     public void ____x_x__xx__x__xx___x_x(
         object sender, EventArgs e)

@@ -11,13 +11,13 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         /// <summary>
         /// Static, so only one attachment is held for all instances; Dispose sets it back to null.
         /// </summary>
-        public static WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.IAttachmentSource _x_x_xxxx__x___x__xx_;
+        public static WelreLio.Core.Model.IAttachmentSource _x_x_xxxx__x___x__xx_;
         private WelreLio.___x__xx_xxx__x__xx_xx_.__x_x__x___xxx_x__ _context;
         private _xxx_xxxxx__xxxxxx_xxxx_ _propertiesPanel;
         private _x_xxx_xx_xx___x_xxxx _owner;
         public WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_._x____xx_x__xxx____xxx__ _x__x_x____x_x_x_x_x__xx;
 
-        public ______x_xxxxxxx_xxxx_xx_(WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.IAttachmentSource attachmentSource, 
+        public ______x_xxxxxxx_xxxx_xx_(WelreLio.Core.Model.IAttachmentSource attachmentSource, 
             WelreLio.___x__xx_xxx__x__xx_xx_.__x_x__x___xxx_x__                                                                             context, 
             _x_xxx_xx_xx___x_xxxx                                                                                           owner, bool
             option)

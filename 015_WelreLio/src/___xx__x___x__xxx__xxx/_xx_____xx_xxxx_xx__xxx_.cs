@@ -51,8 +51,8 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         #region big methods
         public static _xxxxx__xxx___x___x_x_xx _xxx__x_______x_x__xx_x_ { get; private set; }
         public static WelreLio._x_x___xxx_xx___xxx__x_._xxx_x__xx___xxx__x_xxx ____xx____x_xxxxx__x_xxx { get; private set; }
-        public static WelreLio.___x__xx_xxx__x__xx_xx_.IClientLogic __xx__x__x_xx_x_xx__xx__ { get; private set; }
-        public static WelreLio.___x__xx_xxx__x__xx_xx_._xxxxx__xxxx_xxxxx_xx_x_.IClientSyncOrchestrator _x___x__xx__xx___xxxx_x_ { get; private set; }
+        public static WelreLio.Client.IClientLogic __xx__x__x_xx_x_xx__xx__ { get; private set; }
+        public static WelreLio.Client.ClientSync.IClientSyncOrchestrator _x___x__xx__xx___xxxx_x_ { get; private set; }
         public static _xxxxxx_x_x__x__x_xx_xx _x___xxxxx__xxxxx_xxxxx_ { get; private set; }
         public static Guid _x___xx___x_x___x___xx__ { get => _xx_xxx_xxxx_x_xxxxxx == Guid.Empty ? WelreLio.___x__xx_xxx__x__xx_xx_._xxx_x_xx_x________xx_._xx___xx_____xxxxxx_xx__.______xxxxx_xxxx_x______ : _xx_xxx_xxxx_x_xxxxxx; set { if (_xx_xxx_xxxx_x_xxxxxx == value) { return; } _xx_xxx_xxxx_x_xxxxxx = value; _x__x___xxxx_x____xx____ = null; } }
 

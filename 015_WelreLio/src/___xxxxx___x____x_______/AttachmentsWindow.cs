@@ -5,12 +5,12 @@ namespace WelreLio.___xxxxx___x____x_______
 {
     public class AttachmentsWindow : __xx__x__x_x__xx_____xxx
     {
-        public static WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.IAttachmentSource CurrentAttachmentSource;
+        public static WelreLio.Core.Model.IAttachmentSource CurrentAttachmentSource;
         private WelreLio.__xxx_x__xxx_x____x_x___.__x_xx_x______x__x_x__x_ attachmentTarget;
         private _x__xx__xxx_x_xxx___x_x_ attachmentsPanel;
         private _xx______x_xx__xxx__x_xx parentWindow;
         public _x__x__xx_xxxx___xx_xx AttachmentView;
-        public AttachmentsWindow(WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.IAttachmentSource attachmentSource, WelreLio.__xxx_x__xxx_x____x_x___.__x_xx_x______x__x_x__x_ target, _xx______x_xx__xxx__x_xx parent, bool expanded)
+        public AttachmentsWindow(WelreLio.Core.Model.IAttachmentSource attachmentSource, WelreLio.__xxx_x__xxx_x____x_x___.__x_xx_x______x__x_x__x_ target, _xx______x_xx__xxx__x_xx parent, bool expanded)
             : base(parent)
         {
             CurrentAttachmentSource = attachmentSource;

@@ -36,7 +36,7 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 	private Button _chooseFileButton;
 	private Button _importButton;
 	private Button _cancelButton;
-	private Ixlerio._xxxx______x_xxxx_x_xxx.IIxlerioWrapperView _helpView;
+	private Ixlerio.IIxlerioWrapperView _helpView;
 	private HBox _helpBox;
 	private RadioButton _newBrainRadio;
 	private RadioButton _currentBrainRadio;

@@ -6,7 +6,7 @@ using SkiaSharp;
 namespace WelreLio.___xxxxx___x____x_______
 {
 
-	public partial class ____x_xx__xx____x__xxxx_ : VBox, Ixlerio._xxxx______x_xxxx_x_xxx.IIxlerioNotesEditor
+	public partial class ____x_xx__xx____x__xxxx_ : VBox, Ixlerio.Notes.IIxlerioNotesEditor
 	{
 		private bool OnDrop(object dragData)
 		{

@@ -52,7 +52,7 @@ using WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x;
 using Xwt;
 namespace WelreLio.___xxxxx___x____x_______
 {
-    public partial class ____x_xx__xx____x__xxxx_ : Xwt.VBox, Ixlerio._xxxx______x_xxxx_x_xxx.IIxlerioNotesEditor
+    public partial class ____x_xx__xx____x__xxxx_ : Xwt.VBox, Ixlerio.Notes.IIxlerioNotesEditor
     {
         private void __x_xx__x_x___x_xxx__(object sender, Ixlerio._xxxx______x_xxxx_x_xxx._xxxxx_xxx__x__x__xx____ e)
         {

@@ -1,6 +1,6 @@
 namespace WelreLio.___xxxxx___x____x_______
 {
-    public partial class ____x_xx__xx____x__xxxx_: Xwt.VBox, Ixlerio._xxxx______x_xxxx_x_xxx.IIxlerioNotesEditor
+    public partial class ____x_xx__xx____x__xxxx_: Xwt.VBox, Ixlerio.Notes.IIxlerioNotesEditor
     {
         
         
@@ -14,7 +14,7 @@ namespace WelreLio.___xxxxx___x____x_______
         private const int _x_x___xx_x_x__x_x_xx___ = 100;
         
         
-        private readonly Ixlerio._xxxx______x_xxxx_x_xxx.IIxlerioWrapperView ____xxx__xx_____x_x___xx;
+        private readonly Ixlerio.IIxlerioWrapperView ____xxx__xx_____x_x___xx;
         
         public readonly WelreLio.__xxx_x__xxx_x____x_x___.__x_xx_x______x__x_x__x_ ____x___x_x__xx___xx_x__;
         
@@ -335,7 +335,7 @@ namespace WelreLio.___xxxxx___x____x_______
         
         public event System.EventHandler<Ixlerio._xxxx______x_xxxx_x_xxx._x_xxx_x_xxx___xxxxxx__> ___x__x_xxx__x_x_xxx___x;
         
-        public Ixlerio._xxxx______x_xxxx_x_xxx.IIxlerioOrganizer __x____x____xx__x_xxx__ {
+        public Ixlerio.IIxlerioOrganizer __x____x____xx__x_xxx__ {
             get
             {
                 return ____xxx__xx_____x_x___xx.__xx_xx____x___xxx_xx;
@@ -349,7 +349,7 @@ namespace WelreLio.___xxxxx___x____x_______
             }
         }
         
-        public Ixlerio._xxxx______x_xxxx_x_xxx.IIxlerioWrapperView __x_x_xx_xx_x_x__x__x {
+        public Ixlerio.IIxlerioWrapperView __x_x_xx_xx_x_x__x__x {
             get
             {
                 return ____xxx__xx_____x_x___xx;
@@ -448,7 +448,7 @@ namespace WelreLio.___xxxxx___x____x_______
             }
             _x________xx_x_xxx____x._x_xx__x_x__x_x_x______x = settings;
             _x________xx_x_xxx____x._xx___xx_x__xxx_xx_xxx();
-            _xx_x_x_x____xxxx_xx_x_ = new WelreLio.__xxx_x__xxx_x____x_x___.____x_xx_x_x_xxx___x_xx._xxxx__x_x__x__x_x___x(____x___x_x__xx___xx_x__, (Ixlerio._xxxx______x_xxxx_x_xxx.IIxlerioNotesEditor)this);
+            _xx_x_x_x____xxxx_xx_x_ = new WelreLio.__xxx_x__xxx_x____x_x___.____x_xx_x_x_xxx___x_xx._xxxx__x_x__x__x_x___x(____x___x_x__xx___xx_x__, (Ixlerio.Notes.IIxlerioNotesEditor)this);
             ___xxx_x_xx_xx_x______();
             __x____x____xx__x_xxx__._x_xx__xxxxxxx_x____xx_ = _xx__xx__x_x_xxx_xx_x_x_._x_x_xx__x_xxxxxxx___xx._xxxxxxxxx_xxx_xxx______;
             __x____x____xx__x_xxx__._x_x_x_x__x_____x______ = 100;

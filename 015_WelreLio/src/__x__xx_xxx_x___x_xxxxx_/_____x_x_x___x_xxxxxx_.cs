@@ -7,7 +7,7 @@ using WelreLio._x____xx_x__x_____x__;
 using __xxx_xx_x_x_xx_x____x_x = WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_.__xxx_xx_x_x_xx_x____x_x;
 using _xxxxxxxx___xxxxx_xx_x_ = WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_._xxxxxxxx___xxxxx_xx_x_;
 using _x____xxxx_x__x__xxx_x__ = WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_._x____xxxx_x__x__xxx_x__;
-using IAttachmentSource = WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_.IAttachmentSource;
+using IAttachmentSource = WelreLio.Core.Model.IAttachmentSource;
 using __xx____xx__xxxxx_x___xx = WelreLio._xx_xx_x___xxx_x_xx__._x__x___x_xxxx_xxx_xx.__xx____xx__xxxxx_x___xx;
 
 namespace WelreLio.__x__xx_xxx_x___x_xxxxx_

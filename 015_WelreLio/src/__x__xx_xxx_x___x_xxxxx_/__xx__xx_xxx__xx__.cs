@@ -16,7 +16,7 @@ using WelreLio.__xx_xx__x__xx_x_x__xxx__;
 namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 {
     // Widget 
-    public partial class __xx__xx_xxx__xx__: VBox, Ixlerio._x_xx_xxxxx_x_x_x____xxx.IIxlerioNotesEditor
+    public partial class __xx__xx_xxx__xx__: VBox, Ixlerio.Notes.IIxlerioNotesEditor
     {
         void ____x__x_x_x_xxx_x__xx__(object sender, Ixlerio._x_xx_xxxxx_x_x_x____xxx._xxxx___x_x____xxx_xx_ e)
         {

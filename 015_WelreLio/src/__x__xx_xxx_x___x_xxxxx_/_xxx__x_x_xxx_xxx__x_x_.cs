@@ -21,7 +21,7 @@ public class _xxx__x_x_xxx_xxx__x_x_ : Canvas
     private static List<_x_x_x_x_xx_x__xxx__x_xx>                                         templates = null;
 
     private _x_xx__x__x___xx___xx_xx             controller;
-    private WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_.IAttachmentSource attachmentSource;
+    private WelreLio.Core.Model.IAttachmentSource attachmentSource;
     public const  int                            ___x___xxxxx__x_xx__xxx    = 450;
     private const double                         MinTabWidth   = 60;
     private       _xx_x_x_xx_x__xx____           tabs;
@@ -186,7 +186,7 @@ public class _xxx__x_x_xxx_xxx__x_x_ : Canvas
         LayoutContent();
     }
 
-    public void ___x_xxx_xxxxxx_xxxxxx(WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_.IAttachmentSource source, bool preferExtraTab)
+    public void ___x_xxx_xxxxxx_xxxxxx(WelreLio.Core.Model.IAttachmentSource source, bool preferExtraTab)
     {
         if (!initialized || tabs._x_x_x_xx_x_x___xx____.Bounds.Width <= MinTabWidth)
         {

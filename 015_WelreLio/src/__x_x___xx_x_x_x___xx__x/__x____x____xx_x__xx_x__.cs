@@ -124,7 +124,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                     aiOptionsBox.Visible = false;
                     apiKeyFilePath = null;
                     ApplySetting(
-                        WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.BrainSettingKey
+                        WelreLio.Core.Model.BrainSettingKey
                             .OpenAIApiKeyFileLocation);
                 }
             };
@@ -133,7 +133,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 if (!isRefreshing)
                 {
                     ApplySetting(
-                        WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.BrainSettingKey.OpenAIApiModel);
+                        WelreLio.Core.Model.BrainSettingKey.OpenAIApiModel);
                 }
             };
             temperatureComboBox.SelectionChanged += (sender, args) =>
@@ -141,7 +141,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 if (!isRefreshing)
                 {
                     ApplySetting(
-                        WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.BrainSettingKey.AiChatTemperature);
+                        WelreLio.Core.Model.BrainSettingKey.AiChatTemperature);
                 }
             };
             variationComboBox.SelectionChanged += (sender, args) =>
@@ -149,7 +149,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 if (!isRefreshing)
                 {
                     ApplySetting(
-                        WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.BrainSettingKey.AiChatTemperature);
+                        WelreLio.Core.Model.BrainSettingKey.AiChatTemperature);
                 }
             };
             applyKeyFileButton.Clicked += (sender, args) =>
@@ -352,14 +352,14 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
         }
 
         private void ApplySetting(
-            WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.BrainSettingKey settingKey)
+            WelreLio.Core.Model.BrainSettingKey settingKey)
         {
             _xxx_x_x___xxx__xxx_xx_x selected;
             try
             {
                 switch (settingKey)
                 {
-                    case WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.BrainSettingKey
+                    case WelreLio.Core.Model.BrainSettingKey
                         .OpenAIApiKeyFileLocation:
                         if (apiKeyFilePath != null && File.Exists(apiKeyFilePath))
                         {
@@ -374,14 +374,14 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                         _xxx_x_x___xxx__xxx_xx_x.__x_x____x__x___xx____xx(true, false);
                         RefreshSettings();
                         break;
-                    case WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.BrainSettingKey.OpenAIApiModel:
+                    case WelreLio.Core.Model.BrainSettingKey.OpenAIApiModel:
                         settings._xx__xx____xx_xx__x__x_ = (string)modelComboBox.SelectedItem;
                         ((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)brain).__xx_x_xxxx_xx___x_xxxx(
-                            WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.BrainSettingKey.OpenAIApiModel,
+                            WelreLio.Core.Model.BrainSettingKey.OpenAIApiModel,
                             settings._xx__xx____xx_xx__x__x_);
                         _xxx_x_x___xxx__xxx_xx_x.__x_x____x__x___xx____xx(false, false);
                         break;
-                    case WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.BrainSettingKey
+                    case WelreLio.Core.Model.BrainSettingKey
                         .AiChatTemperature:
                         WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x._x__xxx_xx_xx__x__xx__xx
                             temperature;
@@ -451,13 +451,13 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
                         settings.__xx__xxx__xx_xxxx______ = temperature;
                         ((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)brain).__xx_x_xxxx_xx___x_xxxx(
-                            WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.BrainSettingKey.AiChatTemperature,
+                            WelreLio.Core.Model.BrainSettingKey.AiChatTemperature,
                             settings.__xx__xxx__xx_xxxx______.ToString());
                         _xxx_x_x___xxx__xxx_xx_x.__x_x____x__x___xx____xx(true, false);
                         break;
-                    case WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.BrainSettingKey
+                    case WelreLio.Core.Model.BrainSettingKey
                         ._xxxxx_xx_x__x_xx___x:
-                    case WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.BrainSettingKey
+                    case WelreLio.Core.Model.BrainSettingKey
                         ._x______xxxxx__x__xx:
                         useKeyFileCheckBox.State = CheckBoxState.Off;
                         ((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)brain).______x___x__xx___x_xx__();
@@ -468,7 +468,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                         _xxx_x_x___xxx__xxx_xx_x.__x_x____x__x___xx____xx(true, true);
                         RefreshSettings();
                         break;
-                    case WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.BrainSettingKey.WpOnlineRootAddress:
+                    case WelreLio.Core.Model.BrainSettingKey.WpOnlineRootAddress:
                         break;
                     default:
                         ((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)brain).__xx_x_xxxx_xx___x_xxxx(
@@ -827,7 +827,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
             apiKeyFilePath = openFileName;
             ApplySetting(
-                WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.BrainSettingKey.OpenAIApiKeyFileLocation);
+                WelreLio.Core.Model.BrainSettingKey.OpenAIApiKeyFileLocation);
             __x_xx___x__xxx____xx_._x__x_xxxx_xx_xx_____xx_._x_xxxxx_xx__x_xx____x =
                 Directory.GetParent(dialog.FileName).FullName;
             return true;
@@ -1107,7 +1107,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
         }
 
         private System.EventHandler<ButtonEventArgs> CreateColorClickHandler(__xx_xx_x_xxx___xxx____ colorImage,
-            WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.BrainSettingKey settingKey)
+            WelreLio.Core.Model.BrainSettingKey settingKey)
         {
             return (sender, args) =>
             {
@@ -1146,7 +1146,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             _xxxxxxxxxxx_xx_x___xx_x.__xx__xx_x___xxx_xx(colorRowsBox);
             colorRowsBox.PackStart(new _x___xxx_x_x_xx_x_x_(2));
             var index = 0;
-            foreach (WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.BrainSettingKey settingKey in
+            foreach (WelreLio.Core.Model.BrainSettingKey settingKey in
                      WelreLio._xxxxx_xxxx__x_xx____x.______x__xx_x____x_x_xx._xx_xx__x_xxxx_x__x____x)
             {
                 var row = new HBox()
@@ -1167,9 +1167,9 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 {
                     HeightRequest = 14, WidthRequest = 12,
                 };
-                if (settingKey == WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.BrainSettingKey
+                if (settingKey == WelreLio.Core.Model.BrainSettingKey
                     ._xxxxx_xx_x__x_xx___x ||
-                    settingKey == WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.BrainSettingKey
+                    settingKey == WelreLio.Core.Model.BrainSettingKey
                     ._x______xxxxx__x__xx)
                 {
                     colorImage._xx_x__xx_x__x_xx__xxx_x =

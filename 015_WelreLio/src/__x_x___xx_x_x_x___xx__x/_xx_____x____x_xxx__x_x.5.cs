@@ -14,7 +14,7 @@ using WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__;
 using Xwt;
 
 namespace WelreLio.__x_x___xx_x_x_x___xx__x {
-    public partial class _xx_____x____x_xxx__x_x : VBox, Ixlerio.__xxxxx__x______x____xx.IIxlerioNotesEditor {
+    public partial class _xx_____x____x_xxx__x_x : VBox, Ixlerio.Notes.IIxlerioNotesEditor {
 
         internal void __x_xxx_x_xx_x_x_x_xxx__(Ixlerio._xxx_x__xxx___x___x_xxx.__xx___xxxx____x_x_xx_x_ linkSpan) {
             _x_xxx_xxx_x__x_xx_x_x._xx__x__x___x_xx_____x_x(linkSpan, out string name, out string resource, out Ixlerio._xxx_x__xxx___x___x_xxx.__xx___xxxx____x_x_xx_x_ anchorSpan, out Ixlerio._xxx_x__xxx___x___x_xxx.__xx___xxxx____x_x_xx_x_ endSpan, out bool hasCaption);

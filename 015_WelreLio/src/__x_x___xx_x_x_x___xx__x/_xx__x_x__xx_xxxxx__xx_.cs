@@ -43,7 +43,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
         Xwt.Button exportButton;
         Xwt.Button openButton;
         Xwt.Button closeButton;
-        Ixlerio.__xxxxx__x______x____xx.IIxlerioWrapperView sampleView;
+        Ixlerio.IIxlerioWrapperView sampleView;
         Xwt.HBox samplePanel;
         string samplesText;
         Xwt.CheckBox optionCheckBox;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Xwt;
-using AttachmentSource = WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_.IAttachmentSource;
+using AttachmentSource = WelreLio.Core.Model.IAttachmentSource;
 using BrainContext = WelreLio._x_x_x_xxxx_xxxxx__xx_xx._x_x___xxx__xx_x_x_xx__;
 using ViewerSession = WelreLio._x_x_x_xxxx_xxxxx__xx_xx._x__xx_______xx____xx_x;
 

@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using Xwt;
 using BrainColor = WelreLio._x_x_xxx_x___x__x__x_x_.___xx_x____x_x____xx___;
-using BrainSettingKey = WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_.BrainSettingKey;
+using BrainSettingKey = WelreLio.Core.Model.BrainSettingKey;
 using BrainSettings = WelreLio._x__x__xx_______xxxxx__x.__x_x_xxx_x_xxxx_x___x;
 using BrainWindow = WelreLio._x_x_x_xxxx_xxxxx__xx_xx._x__xx_______xx____xx_x;
 using DefaultBrainColors = WelreLio._x__x__xx_______xxxxx__x.__x_x_xxx_x_xxxx_x___x.______x_xxxxx__x____x_xx;

@@ -10,7 +10,7 @@ using Xwt.Drawing;
 
 namespace WelreLio.__x_x__xxx_x_______xxx_
 {
-    public partial class ___x____x_xxxx_x__x_____ : Xwt.VBox, Ixlerio._x_xx_x____x_x_x_xx__xx.IIxlerioNotesEditor
+    public partial class ___x____x_xxxx_x__x_____ : Xwt.VBox, Ixlerio.Notes.IIxlerioNotesEditor
     {
         
         public double __xx_x_xxxxx__xxxx_xxx__

@@ -18,7 +18,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
     /// <summary>
     /// The editor of notes that can contain text, images, WelreLio objects, files and folders.
     /// </summary>
-    public partial class ___x____x_xxxx_x__x_____ : VBox, Ixlerio._x_xx_x____x_x_x_xx__xx.IIxlerioNotesEditor
+    public partial class ___x____x_xxxx_x__x_____ : VBox, Ixlerio.Notes.IIxlerioNotesEditor
     {
         private bool _xx__x__xx_xxxx_xx___xx_(object data)
         {

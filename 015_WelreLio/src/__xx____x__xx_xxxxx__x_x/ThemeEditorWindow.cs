@@ -7,7 +7,7 @@ using Xwt.Drawing;
 using WelreLio._xxxxx_xx____x__xx_x_x_;
 using WelreLio._xx__x_x_x_x__x___x__xxx;
 using WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x;
-using BrainSettingKey = WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.BrainSettingKey;
+using BrainSettingKey = WelreLio.Core.Model.BrainSettingKey;
 using ImagePosition = WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._x_xx_x__x___x_xx___xx;
 
 #pragma warning disable 1591

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace WelreLio.__xx____x__xx_xxxxx__x_x
 {
-    public partial class __x__x____xx__x___x___xx : WelreLio._xxxxx_xx____x__xx_x_x_.IAllowProProvider
+    public partial class __x__x____xx__x___x___xx : WelreLio.Core.IAllowProProvider
     {
         public static async System.Threading.Tasks.Task _x_x_xx_x___xx_xx__xx_x(__xx____x_x_____x_x____x context, WelreLio._xxxxx_xx____x__xx_x_x_.IDependencyResolver resolver, Action onStarted)
         {
@@ -30,10 +30,10 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                     _x___x_xxxxx__xxx_x_ = resolver.___xxx_x_x________x__xx_<WelreLio.__xx____x__xx_xxxxx__x_x._xxx__xxxx___xxxx__xxx.__xxx_xxx_x_xx_xxx___x__>();
                     ___xx___x___x_x__xx_x__x = resolver.___xxx_x_x________x__xx_<__xx_xx_x___x_xxx_xx_x_x>();
                     __x____x__xxxxxxx_x__x = new WelreLio._xxxxx_xx____x__xx_x_x_.___x_x___xxx_x_xxx__xxx(resolver.___xxx_x_x________x__xx_<WelreLio._xxxxx_xx____x__xx_x_x_.______x_xx___x__xxxxx_xx>()._xxx_xx_x_xx___xxx_x);
-                    _x_xx_xx_xx_xx____x__xx_ = resolver.___xxx_x_x________x__xx_<WelreLio._xx__x_x_x_x__x___x__xxx.IClientLogic>();
+                    _x_xx_xx_xx_xx____x__xx_ = resolver.___xxx_x_x________x__xx_<WelreLio.Client.IClientLogic>();
                     __xx_xxxx____x___xxx_xx = new __x____x__xxxxx_xx_x_xx_();
                     ______xxxx_xx_x_x_xxx___ = new _xxx_xx_xx_x_x_xx_x__xxx();
-                    ____x_x_xx__xxx_x_____xx = resolver.___xxx_x_x________x__xx_<WelreLio._xx__x_x_x_x__x___x__xxx._xxx_xxxx____xx__x__x_xx.IClientSyncOrchestrator>();
+                    ____x_x_xx__xxx_x_____xx = resolver.___xxx_x_x________x__xx_<WelreLio.Client.ClientSync.IClientSyncOrchestrator>();
                     ___x_xx_x__x_x__x_xxxxx_ = resolver.___xxx_x_x________x__xx_<_xxx_____xxxx_xx____x_>();
                     __x_x__x_x_______x____ = resolver.___xxx_x_x________x__xx_<WelreLio._xx__x_x_x_x__x___x__xxx._xx_x__xx__x_x_xx_x_x_xx>();
                     __xx_x_xxx_xx__x__x_x__x = resolver.___xxx_x_x________x__xx_<WelreLio._xxxxx_xx____x__xx_x_x_._xxx____xx____x____xxxxx>();
@@ -391,7 +391,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                     }
 
                     __x______xxx__x__xxxx_.__x_x_x___x_x____x__x___(WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.____x_x__x___xx_x_____._x_x_x_____xx_xxxx_x_xxx(_xxx___x___x__x_xxx_xx_x("", "A»òJ\u0098ikì")));
-                    resolver.___xxx_x_x________x__xx_<WelreLio._xx__x_x_x_x__x___x__xxx._xxx_xxxx____xx__x__x_xx.IClientSyncOrchestrator>().__xx__x___xx_x__x_x___x(() => ____x_xxx_xxxxxxxxx_, accountId =>
+                    resolver.___xxx_x_x________x__xx_<WelreLio.Client.ClientSync.IClientSyncOrchestrator>().__xx__x___xx_x__x_x___x(() => ____x_xxx_xxxxxxxxx_, accountId =>
                         {
                             Xwt.Application.ExecuteOnApplicationThread(() =>
                                 {

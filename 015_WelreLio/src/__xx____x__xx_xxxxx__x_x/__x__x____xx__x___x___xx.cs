@@ -8,7 +8,7 @@ using WelreLio.Design;
 
 namespace WelreLio.__xx____x__xx_xxxxx__x_x
 {
-	public partial class __x__x____xx__x___x___xx : WelreLio._xxxxx_xx____x__xx_x_x_.IAllowProProvider
+	public partial class __x__x____xx__x___x___xx : WelreLio.Core.IAllowProProvider
 	{
 		public const __x___x_x___xxx_xx_x__xx ______x_x_xxx_x_xxx_x__x = __x___x_x___xxx_xx_x__xx._____x__xx__x_x__xxx;
 		private const int ___x__x___x_x = 60000;
@@ -35,8 +35,8 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 		public static Boolean _x_xxxxxx___x______xx_xx { get; private set; }
 		public static __xx_xx_x___x_xxx_xx_x_x ___xx___x___x_x__xx_x__x { get; private set; }
 		public static WelreLio._xxxxx_xx____x__xx_x_x_.___x_x___xxx_x_xxx__xxx __x____x__xxxxxxx_x__x { get; private set; }
-		public static WelreLio._xx__x_x_x_x__x___x__xxx.IClientLogic _x_xx_xx_xx_xx____x__xx_ { get; private set; }
-		public static WelreLio._xx__x_x_x_x__x___x__xxx._xxx_xxxx____xx__x__x_xx.IClientSyncOrchestrator ____x_x_xx__xxx_x_____xx { get; private set; }
+		public static WelreLio.Client.IClientLogic _x_xx_xx_xx_xx____x__xx_ { get; private set; }
+		public static WelreLio.Client.ClientSync.IClientSyncOrchestrator ____x_x_xx__xxx_x_____xx { get; private set; }
 		public static _xxx_____xxxx_xx____x_ ___x_xx_x__x_x__x_xxxxx_ { get; private set; }
 
 		public static Guid ___x_xx__x_x________xx_x

@@ -7,7 +7,7 @@ using WelreLio._xx__x_x_x_x__x___x__xxx;
 using AttachmentType = WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.__x_x_x__xxxx_xxx_x;
 using AttachmentLocation = WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xx____x___x__xxxxxxx;
 using AttachmentOwner = WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._x_xx___________xxxx_x__;
-using IAttachmentSource = WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.IAttachmentSource;
+using IAttachmentSource = WelreLio.Core.Model.IAttachmentSource;
 using TransferMode = WelreLio._xx__x_x_x_x__x___x__xxx._xxxxxxx_x_xx_xx____x__;
 using WelreLio.Client;
 

@@ -159,7 +159,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             ContextMenu.Popup(_xx_x___xx_xx_x_xxx_xx);
         }
 
-        public static List<MenuItem> _____x__x_x__xx__xx_xx(Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._____xx___xxxxxxx_x_xx__ position, Ixlerio.______xxxx_xx__xx_x____.IIxlerioOrganizer organizer)
+        public static List<MenuItem> _____x__x_x__xx__xx_xx(Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._____xx___xxxxxxx_x_xx__ position, Ixlerio.IIxlerioOrganizer organizer)
         {
             Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._____xx___xxxxxxx_x_xx__ start; Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._____xx___xxxxxxx_x_xx__ end;
             List<MenuItem> result = null;

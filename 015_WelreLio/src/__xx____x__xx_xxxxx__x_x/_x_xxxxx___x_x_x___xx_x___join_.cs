@@ -153,7 +153,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
         return;
       }
 
-      WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.IAttachmentSource thought;
+      WelreLio.Core.Model.IAttachmentSource thought;
       var text = "";
 
       foreach (var typeId in __x_xxxx____xx_xxxx___x)

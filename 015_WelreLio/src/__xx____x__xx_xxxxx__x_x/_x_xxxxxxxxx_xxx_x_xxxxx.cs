@@ -15,7 +15,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
         #region Main Panel Fields
         private WelreLio._xx__x_x_x_x__x___x__xxx.__x_x___x___x__xx_xx_x _brain;
-        private Ixlerio.______xxxx_xx__xx_x____.IIxlerioWrapperView _mainView, _previewView;
+        private Ixlerio.IIxlerioWrapperView _mainView, _previewView;
         private FrameBox _mainFrame, _previewFrame;
         private Widget _mainWidget, _previewWidget;
         private VBox _mainBox, _previewBox;

@@ -6,7 +6,7 @@ using Xwt;
 
 namespace WelreLio.__xx____x__xx_xxxxx__x_x
 {
-    public partial class _xx_xx_x_xxxx____x_x__ : VBox, Ixlerio.______xxxx_xx__xx_x____.IIxlerioNotesEditor
+    public partial class _xx_xx_x_xxxx____x_x__ : VBox, Ixlerio.Notes.IIxlerioNotesEditor
     {
         internal void ___xx_xxxxxxx___x____xx_()
         {

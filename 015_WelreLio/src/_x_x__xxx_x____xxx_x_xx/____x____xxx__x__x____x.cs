@@ -38,7 +38,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         private Xwt.Button chooseButton;
         private Xwt.Button importButton;
         private Xwt.Button cancelButton;
-        private Ixlerio.belretec.IIxlerioWrapperView helpView;
+        private Ixlerio.IIxlerioWrapperView helpView;
         private CancellationTokenSource analyzeCancellation;
         private Xwt.HBox helpBox;
         private Xwt.RadioButton localRadio;

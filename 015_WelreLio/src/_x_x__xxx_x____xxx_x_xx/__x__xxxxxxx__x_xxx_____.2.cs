@@ -4,7 +4,7 @@ using Xwt;
 
 namespace WelreLio._x_x__xxx_x____xxx_x_xx
 {
-    public partial class __x__xxxxxxx__x_xxx_____ : VBox, Ixlerio.belretec.IIxlerioNotesEditor
+    public partial class __x__xxxxxxx__x_xxx_____ : VBox, Ixlerio.Notes.IIxlerioNotesEditor
     {
         public void __xxxxxx_xxx__x_x__()
         {

@@ -6,7 +6,7 @@ using Xwt;
 
 namespace WelreLio._x_x__xxx_x____xxx_x_xx;
 
-public partial class __x__xxxxxxx__x_xxx_____ : Xwt.VBox, Ixlerio.belretec.IIxlerioNotesEditor {
+public partial class __x__xxxxxxx__x_xxx_____ : Xwt.VBox, Ixlerio.Notes.IIxlerioNotesEditor {
 	/// <summary>
 	/// True when any paragraph from the selection's start paragraph to its end paragraph,
 	/// inclusive, passes the per-paragraph test, so a selection inside one paragraph checks just

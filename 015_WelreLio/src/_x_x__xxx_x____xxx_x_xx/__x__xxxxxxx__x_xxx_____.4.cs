@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace WelreLio._x_x__xxx_x____xxx_x_xx
 {
-	public partial class __x__xxxxxxx__x_xxx_____ : VBox, Ixlerio.belretec.IIxlerioNotesEditor
+	public partial class __x__xxxxxxx__x_xxx_____ : VBox, Ixlerio.Notes.IIxlerioNotesEditor
 	{
        internal void ____xx_____x__xxx_x_x(Action<Guid> onThoughtChosen)
        {

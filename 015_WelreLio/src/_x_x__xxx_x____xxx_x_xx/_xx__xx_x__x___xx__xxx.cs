@@ -242,7 +242,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             menu.Popup(_________xxx_x__xx__x___);
         }
 
-        public static List<Xwt.MenuItem> _____x_x__x_x_x__x__(Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x position, Ixlerio.belretec.IIxlerioOrganizer organizer)
+        public static List<Xwt.MenuItem> _____x_x__x_x_x__x__(Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x position, Ixlerio.IIxlerioOrganizer organizer)
         {
             Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x start, end;
             List<MenuItem> items = null;

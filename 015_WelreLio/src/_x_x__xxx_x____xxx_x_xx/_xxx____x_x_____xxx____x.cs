@@ -197,7 +197,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         {
             WelreLio.___xx_xxx_________xx_x__._x__xx__xxx_xxx_xx___x.__x____xxxx__xxxx__xx__ ev = 0;
 
-            if (item._xxxx_xx_xxxx_x_x__x__xx is WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.IAttachmentSource att)
+            if (item._xxxx_xx_xxxx_x_x__x__xx is WelreLio.Core.Model.IAttachmentSource att)
             {
                 imageview.__x_x_xx_xx__xx_x_xx__x(att, false, false);
 

@@ -6,7 +6,7 @@ using Xwt;
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
     public class HtmlPopup : _xxxxxx____xxxx__xxx_x_ {
         private __xx_xxx_____xx___xxxxxx brain;
-        private Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView view;
+        private Ixlerio.IIxlerioWrapperView view;
         private Widget viewWidget;
         private const int HeightPadding = 10;
         private const int MaxHeight = 400;

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 {
-	public partial class _x__x_x__x_xxxx________x : WelreLio._xx__xx___xxxx_x___x____.IAllowProProvider
+	public partial class _x__x_x__x_xxxx________x : WelreLio.Core.IAllowProProvider
 	{
 		public static async Task __xxxxx_xxxx_x__xxx____x(_x_x_x__x__x__xx_x_xxxx startupOptions, WelreLio._xx__xx___xxxx_x___x____.IDependencyResolver resolver, Action onStarted)
 		{
@@ -41,10 +41,10 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 				__x_xx____x_x__x_xxxxxxx = resolver.______xxx_xxxx__xx_x_xx_<WelreLio._x_xx_xxxxxxx__xxxx__x__.__x__xxxxx_xxx__xxxx._xx_xxxx__x_xx___x_xx__>();
 				____xx__x_x_xxx__x_xx_xx = resolver.______xxx_xxxx__xx_x_xx_<_xxx____xx__xxx____x>();
 				___xx__x___x_x__xx_xx___ = new WelreLio._xx__xx___xxxx_x___x____._xxx_____xx_x_xx__xx_xx_(resolver.______xxx_xxxx__xx_x_xx_<WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_>().___x_x__xx_xx_xx__x_x_x_);
-				___xx__x___xxxxx__xx__ = resolver.______xxx_xxxx__xx_x_xx_<WelreLio.__xxx_x_xxxx_____x_xxx_.IClientLogic>();
+				___xx__x___xxxxx__xx__ = resolver.______xxx_xxxx__xx_x_xx_<WelreLio.Client.IClientLogic>();
 				_x__xxx___x____xxxxx_xx = new _xxxx__xxxxx_x_____x__x_();
 				_xxxx__x_xx_x_xxxxx_x__ = new ___xxx_xx___x_xx_xxx_x__();
-				_x__x_x____xx_x_x_xxx_xx = resolver.______xxx_xxxx__xx_x_xx_<WelreLio.__xxx_x_xxxx_____x_xxx_._x_____xxx__x__x_x__x.IClientSyncOrchestrator>();
+				_x__x_x____xx_x_x_xxx_xx = resolver.______xxx_xxxx__xx_x_xx_<WelreLio.Client.ClientSync.IClientSyncOrchestrator>();
 				_____x_x_x_xx__x___x___ = resolver.______xxx_xxxx__xx_x_xx_<_xx___x_x__xxx__x__xx_>();
 				___xxx_x_xxx_x__xx__x_ = resolver.______xxx_xxxx__xx_x_xx_<WelreLio.__xxx_x_xxxx_____x_xxx_._x__xx___x_____xxx_xxxx>();
 				__x___xx__xx_________x_ = resolver.______xxx_xxxx__xx_x_xx_<WelreLio._xx__xx___xxxx_x___x____._x__xx_xxx____x_xxx____x>();
@@ -448,7 +448,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 				____x_____x_x__x_x__xxx.__x__x__xx_xx_xx___xx__(WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(__x__x_xx_xx___x__x_xx_("", "")));
 
-				resolver.______xxx_xxxx__xx_x_xx_<WelreLio.__xxx_x_xxxx_____x_xxx_._x_____xxx__x__x_x__x.IClientSyncOrchestrator>()._x_x_x_x____x__xx___xxx_(
+				resolver.______xxx_xxxx__xx_x_xx_<WelreLio.Client.ClientSync.IClientSyncOrchestrator>()._x_x_x_x____x__xx___xxx_(
 					() => __xx_x_____xx___x____xx,
 					(Guid versionId) =>
 					{

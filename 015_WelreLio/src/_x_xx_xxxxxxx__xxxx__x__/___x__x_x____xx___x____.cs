@@ -8,7 +8,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 {
 	public class ___x__x_x____xx___x____ : _xx___xxx_xx____xx_x_xx
 	{
-		Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView wrapperView;
+		Ixlerio.IIxlerioWrapperView wrapperView;
 		Widget previewWidget;
 		ListBox themeList;
 

@@ -10,7 +10,7 @@ using Xwt;
 
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__;
 
-public partial class __xx_xxx_____xx___xxxxxx : VBox, Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioNotesEditor
+public partial class __xx_xxx_____xx___xxxxxx : VBox, Ixlerio.Notes.IIxlerioNotesEditor
 {
     /// <summary>
     /// Milliseconds between passes of the maintenance loop (10 s).
@@ -19,7 +19,7 @@ public partial class __xx_xxx_____xx___xxxxxx : VBox, Ixlerio._x_xx___x_xxx_x_x_
 
     private const int _x_x_xxxxxx___x__xxx___ = 100;
 
-    private readonly Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView _x_x___xxx_x______x_x;
+    private readonly Ixlerio.IIxlerioWrapperView _x_x___xxx_x______x_x;
     public readonly WelreLio.__xxx_x_xxxx_____x_xxx_.__xxx_xx___x_xxxx _xxx__xxxx___x___x_x__;
     public readonly WelreLio.__xxx_x_xxxx_____x_xxx_._x_____xx_x____x__x___x_.__xxx__xx__x_xxx__xxx __x_xxx_xx_x____x__x_x;
 
@@ -47,9 +47,9 @@ public partial class __xx_xxx_____xx___xxxxxx : VBox, Ixlerio._x_xx___x_xxx_x_x_
 
     public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.____xxx____x__x______> __x__xxxxxxx__xx_x_xx_;
     public event EventHandler<Ixlerio.___xxx________xx_xxx___.__xxxxx_x__xx___x_xx___> __x__xx___x____x_xxx___;
-    public Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioOrganizer _xx_x_x_xx____xxx_x____ => _x_x___xxx_x______x_x._xxxx_xx____x__x_x_xx_x;
+    public Ixlerio.IIxlerioOrganizer _xx_x_x_xx____xxx_x____ => _x_x___xxx_x______x_x._xxxx_xx____x__x_x_xx_x;
     public Ixlerio.___xxx________xx_xxx___._xxx_xx__x_x_xx__x_ __xxx__xxxx_x_x_xx_x_x__ => _xx_x_x_xx____xxx_x____.___xxx___x_x_xxxx___xxx_;
-    public Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView _x_xxxx______xx__xxx_x_x => _x_x___xxx_x______x_x;
+    public Ixlerio.IIxlerioWrapperView _x_xxxx______xx__xxx_x_x => _x_x___xxx_x______x_x;
 
     public event EventHandler<KeyEventArgs> KeyPressed;
     /// <summary>

@@ -150,7 +150,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 				return;
 			}
 
-			WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.IAttachmentSource source;
+			WelreLio.Core.Model.IAttachmentSource source;
 			var caption = "";
 			foreach (var id in _x_____x_xx_x_xx___)
 			{

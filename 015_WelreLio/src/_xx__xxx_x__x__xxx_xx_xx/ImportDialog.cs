@@ -35,7 +35,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         Button _chooseButton;
         Button _importButton;
         Button _closeButton;
-        Ixlerio._x_xxx__xxx___x_x.IIxlerioWrapperView _descriptionView;
+        Ixlerio.IIxlerioWrapperView _descriptionView;
         HBox _descriptionBox;
         RadioButton _newBrainRadio;
         RadioButton _currentBrainRadio;

@@ -119,9 +119,9 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
 		private ___x__xx_xxxx___x_xx___ _defaultHighlightColor = ___x__xx_xxxx___x_xx___.___x_x_x_x_x____xxxx_x;
 
-		private Ixlerio._x_xxx__xxx___x_x.IIxlerioWrapperView WrapperView => _editorHost._xxxx___x_x_x__xxx_xx_x;
+		private Ixlerio.IIxlerioWrapperView WrapperView => _editorHost._xxxx___x_x_x__xxx_xx_x;
 
-		public Ixlerio._x_xxx__xxx___x_x.IIxlerioOrganizer Organizer => WrapperView._xx_x__xx_xx_x__x__x__xx;
+		public Ixlerio.IIxlerioOrganizer Organizer => WrapperView._xx_x__xx_xx_x__x__x__xx;
 
 		public Ixlerio.__x_xxxxx___xxxxxxxx_x__._x_x___xxx_xx_xxx_xx____ Document => Organizer._x___xxxxxx_xx_xxx_x_x;
 
@@ -684,7 +684,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		public void ShowDropdownMenu(___x__xxx_xxxxx_x_xx____ button, List<_x___xx__x___x_x_xxxxx__> items)
 		{
 			bool flag = true;
-			WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.IAttachmentSource source = _x__x__x___x_x__xxxx_x.__xx_x__xxxxx_x_x__x_x__._xx___x__x__x____x_xx;
+			WelreLio.Core.Model.IAttachmentSource source = _x__x__x___x_x__xxxx_x.__xx_x__xxxxx_x_x__x_x__._xx___x__x__x____x_xx;
 			if (source is WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x_____x_x__xx_x___)
 			{
 				flag = ((WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.____xx_x___xx_x__xxxxx_x)(source as WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x_____x_x__xx_x___)).Id == _x__x__x___x_x__xxxx_x.__xx_x__xxxxx_x_x__x_x__._xxxx_xx____x_x_x_x_xxx_ && _x__x__x___x_x__xxxx_x.__xx_x__xxxxx_x_x__x_x__._xxx_x_x_xx_x_x_x____x_ == null;
@@ -1055,7 +1055,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				___x_x__xx_x___x_x__xxx_.___xx_xxx__x______x_x_x();
 				List<WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.____xx__xxxxx_x_xxx___> attachments = brain._xxxx__x_xxxxx___x__x_x_().__xxxxx_x_x__x_xxx;
 				string value = SaveDialog._x__xxx_xx_xxxxxx__xxx_.___________x____x__x__xx();
-				brain.____x____x_xxx_xxxx__xx_(attachments, WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.BrainSettingKey.LASTCWD, value);
+				brain.____x____x_xxx_xxxx__xx_(attachments, WelreLio.Core.Model.BrainSettingKey.LASTCWD, value);
 				brain.__xx_xxxx_xx___x_x_x_xx.___xx___xx_xx_x_xxxxx_x();
 				SaveDialog = null;
 				return true;
@@ -1501,7 +1501,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			_colorPicker.Show();
 		}
 
-		public void ShowLinkPopup(Ixlerio._x_xxx__xxx___x_x.IIxlerioOrganizer organizer, EventHandler<_xxx_______xx__xxx___xxx> handler)
+		public void ShowLinkPopup(Ixlerio.IIxlerioOrganizer organizer, EventHandler<_xxx_______xx__xxx___xxx> handler)
 		{
 			if (handler == null)
 			{
@@ -1510,7 +1510,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			ShowLinkPopup(organizer, LinkButton, null, handler);
 		}
 
-		private void ShowLinkPopup(Ixlerio._x_xxx__xxx___x_x.IIxlerioOrganizer organizer, object anchor, EventArgs args, EventHandler<_xxx_______xx__xxx___xxx> handler)
+		private void ShowLinkPopup(Ixlerio.IIxlerioOrganizer organizer, object anchor, EventArgs args, EventHandler<_xxx_______xx__xxx___xxx> handler)
 		{
 			if (_linkPopup != null && _linkPopup._x_________x__x__xx__xx_)
 			{

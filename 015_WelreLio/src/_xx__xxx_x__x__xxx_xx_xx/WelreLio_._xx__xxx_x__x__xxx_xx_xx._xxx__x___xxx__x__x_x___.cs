@@ -10,13 +10,13 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         /// Static, so every instance shares it; constructing a second dialog overwrites it and
         /// disposing any dialog nulls it for all.
         /// </summary>
-        public static WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.IAttachmentSource _x____xx___x__xx___x_x_;
+        public static WelreLio.Core.Model.IAttachmentSource _x____xx___x__xx___x_x_;
         private WelreLio.__xx__x___x_xxxx____x_x._xxxx_x__x_xx___x_xx____ _context;
         private _x_x_xxxxxx_x___x__x____ _attachmentPanel;
         private _xxxx__xx___xxx__x_x_xx _owner;
         public WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_x___xx__x___xxxx_x_._xxx_xx__x___xxx_x___x__ _xxx_x_x_xxxxx___xxx___;
 
-        public _xxx__x___xxx__x__x_x___(WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.IAttachmentSource attachmentSource, WelreLio.__xx__x___x_xxxx____x_x._xxxx_x__x_xx___x_xx____ context, _xxxx__xx___xxx__x_x_xx owner, bool option) : base(owner)
+        public _xxx__x___xxx__x__x_x___(WelreLio.Core.Model.IAttachmentSource attachmentSource, WelreLio.__xx__x___x_xxxx____x_x._xxxx_x__x_xx___x_xx____ context, _xxxx__xx___xxx__x_x_xx owner, bool option) : base(owner)
         {
             _x____xx___x__xx___x_x_ = attachmentSource;
             _context = context;

@@ -22,7 +22,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 	/// </summary>
 	public class __xxxx_xxxx_x_x__x_xxx : _x___x_xx_x_xxxxx_xx_xx
 	{
-		private Ixlerio._x_xxx__xxx___x_x.IIxlerioWrapperView wrapperView;
+		private Ixlerio.IIxlerioWrapperView wrapperView;
 
 		/// <summary>
 		/// Gets the current style.

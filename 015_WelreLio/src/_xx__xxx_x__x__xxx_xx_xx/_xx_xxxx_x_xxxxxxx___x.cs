@@ -239,7 +239,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		}
 
 		public static List<MenuItem> __xx__xxxx___x_x__x_xx(Ixlerio.__x_xxxxx___xxxxxxxx_x__._x__xxx_xxx_xx____xx___ range,
-			Ixlerio._x_xxx__xxx___x_x.IIxlerioOrganizer organizer)
+			Ixlerio.IIxlerioOrganizer organizer)
 		{
 			Ixlerio.__x_xxxxx___xxxxxxxx_x__._x__xxx_xxx_xx____xx___ start, end;
 			List<MenuItem> items = null;

@@ -46,7 +46,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 		private __x__x_x______xxxxxxx__x? _filterCheckBox;
 
-		private Ixlerio._x______xx__xxxxxxx_xxx.IIxlerioWrapperView? _resultsView;
+		private Ixlerio.IIxlerioWrapperView? _resultsView;
 
 		private Label? _pageLabel;
 

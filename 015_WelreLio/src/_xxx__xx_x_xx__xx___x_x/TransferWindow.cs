@@ -19,7 +19,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
         // Creates a window for a specific transfer.
         // |context| is handed to the user interface of the window.
         // |attachmentSource| is the source for the attachment.
-		public TransferWindow(WelreLio._x_____x_xxxxxx__xx___x.__x_xx___x_x_xx_xx_____ context, WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.IAttachmentSource attachmentSource)
+		public TransferWindow(WelreLio._x_____x_xxxxxx__xx___x.__x_xx___x_x_xx_xx_____ context, WelreLio.Core.Model.IAttachmentSource attachmentSource)
 		{
 			UserInterface = ___xx__xx__xx___xxx_x_x.__xx_____xxxxx_x_x__x___._______x_____x__x__x__x_<WelreLio._x_____x_xxxxxx__xx___x._xx__x_xx__xx_x_____xx>();
 			UserInterface.__xx_x_xxxx__xxx__x____(context);
@@ -51,7 +51,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		// Sets the attachment source.
 		// |attachmentSource| is the source to the attachment.
 		// |userCanceled| is true if the user has canceled a downlaod.
-        public void SetAttachmentSource(WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.IAttachmentSource attachmentSource, bool userCanceled)
+        public void SetAttachmentSource(WelreLio.Core.Model.IAttachmentSource attachmentSource, bool userCanceled)
         {
             TransferWidget._x__xxxxxx___________xx_(attachmentSource, userCanceled, false);
             Title = attachmentSource.___x_xxx_x_xx__x__x_x;

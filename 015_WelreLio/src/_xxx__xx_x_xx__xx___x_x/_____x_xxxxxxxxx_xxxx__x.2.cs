@@ -127,7 +127,7 @@ using Xwt;
                 ___x_x___xx_____x_____x_.Label = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(_xxx_x_x__x_x__x__x____("öÎÂÖ²³à\u0094°\u008F", ""));
                 return;
             }            
-            WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.IAttachmentSource source;
+            WelreLio.Core.Model.IAttachmentSource source;
             var text = "";
             foreach (var id in _x_xxx__x__x_x_x_x_x___x)
             {

@@ -26,7 +26,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
         private Xwt.Button _closeButton;
 
-        private Ixlerio._x______xx__xxxxxxx_xxx.IIxlerioWrapperView _descriptionView;
+        private Ixlerio.IIxlerioWrapperView _descriptionView;
 
         private Xwt.HBox _descriptionBox;
 

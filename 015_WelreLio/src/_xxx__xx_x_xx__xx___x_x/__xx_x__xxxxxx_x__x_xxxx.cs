@@ -37,7 +37,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		private Button _chooseButton;
 		private Button _importButton;
 		private Button _cancelButton;
-		private Ixlerio._x______xx__xxxxxxx_xxx.IIxlerioWrapperView _helpView;
+		private Ixlerio.IIxlerioWrapperView _helpView;
 		private HBox _helpBox;
 		private RadioButton _importAsNewRadio;
 		private RadioButton _copyToRadio;

@@ -16,7 +16,7 @@ using LogMessage = WelreLio._xxx______xxxxx_xx__xxx_.___xx_x_xx__x_x_xx__x___.__
 
 namespace WelreLio._xxx__xx_x_xx__xx___x_x {
 
-	public partial class _xx__x_x__x_xxx_x___xxxx : VBox, Ixlerio._x______xx__xxxxxxx_xxx.IIxlerioNotesEditor {
+	public partial class _xx__x_x__x_xxx_x___xxxx : VBox, Ixlerio.Notes.IIxlerioNotesEditor {
 
 		internal void __x__xxx_xx__xxx__xxx___(Action<Guid> onThoughtChosen) {
 			Guid thoughtId;

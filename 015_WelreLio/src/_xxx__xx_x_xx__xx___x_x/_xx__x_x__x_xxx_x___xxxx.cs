@@ -20,10 +20,10 @@ using WelreLio._x_____x_xxxxxx__xx___x._xx___x___x__xxx_xx_x__;
 
 namespace WelreLio._xxx__xx_x_xx__xx___x_x
 {
-	public partial class _xx__x_x__x_xxx_x___xxxx : VBox, Ixlerio._x______xx__xxxxxxx_xxx.IIxlerioNotesEditor
+	public partial class _xx__x_x__x_xxx_x___xxxx : VBox, Ixlerio.Notes.IIxlerioNotesEditor
 	{
 		const int _x_________x___xx___xxx = 10000;
-		readonly Ixlerio._x______xx__xxxxxxx_xxx.IIxlerioWrapperView _xx_x_x__xxx_xxx__xxx__x;
+		readonly Ixlerio.IIxlerioWrapperView _xx_x_x__xxx_xxx__xxx__x;
 		public readonly _xx__x_xx__xx_x_____xx _xxxxxxxx__x__xx__xx_x_;
 		public readonly _x_____x_xxxxxx__xx___x._xx___x___x__xxx_xx_x__._xx__xx_x___xx__x___xx__ __x__xxx_x__xx_xxxx____x;
 		VMode _____xxx_xx_xx__x_x_x__x;
@@ -206,11 +206,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
         public event System.EventHandler<Ixlerio._x______xx__xxxxxxx_xxx._xx_x__x__xx__x_____x_x_> _xx_x_xx___x_xxxxxxxx__;
         public event System.EventHandler<_xxx__x____xxxx_x______x> _xxx_xxx__xx__xxx__xx_xx;
-        public Ixlerio._x______xx__xxxxxxx_xxx.IIxlerioOrganizer _x__x___x___xx_xx_xx_ { get { return _xx_x_x__xxx_xxx__xxx__x.___xxx_xx_xx_x___x_xxxx_; } }
+        public Ixlerio.IIxlerioOrganizer _x__x___x___xx_xx_xx_ { get { return _xx_x_x__xxx_xxx__xxx__x.___xxx_xx_xx_x___x_xxxx_; } }
         public __xxxx___x____xxx_x___x_ __x__xx_______xx___x_xx { get { return _x__x___x___xx_xx_xx_._xx_xxx_x_____xx___xx__; } }
         public event System.EventHandler<Ixlerio._x__xx__x_xxxxx_xx______._xxxx_xxx__xxx__xxx_x__> _xxx_xx_x_x__x_;
         public event System.EventHandler<Xwt.KeyEventArgs> KeyPressed;
-        public Ixlerio._x______xx__xxxxxxx_xxx.IIxlerioWrapperView __xx_x_x____xx_x___xxxxx { get { return _xx_x_x__xxx_xxx__xxx__x; } }
+        public Ixlerio.IIxlerioWrapperView __xx_x_x____xx_x___xxxxx { get { return _xx_x_x__xxx_xxx__xxx__x; } }
         public Xwt.Widget __xx_x____x_xxxx__xxxxxx { get; private set; }
         public bool __x_xxxxx_x__x_x_____xxx
         {

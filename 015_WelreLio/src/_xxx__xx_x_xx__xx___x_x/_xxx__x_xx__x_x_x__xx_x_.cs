@@ -312,7 +312,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		/// <returns>The menu items, or null.</returns>
 		/// <param name="_x___x_x__xx_____xx__">Position.</param>
 		/// <param name="__xx_xxxxxx__xx___xx_x_x">Organizer.</param>
-		public static List<MenuItem> _xx__x_x_x_xx_xxxx_xxx(_x__xx__x_xxxxx_xx______._xx_x________x___xxxxx_x _x___x_x__xx_____xx__, Ixlerio._x______xx__xxxxxxx_xxx.IIxlerioOrganizer __xx_xxxxxx__xx___xx_x_x)
+		public static List<MenuItem> _xx__x_x_x_xx_xxxx_xxx(_x__xx__x_xxxxx_xx______._xx_x________x___xxxxx_x _x___x_x__xx_____xx__, Ixlerio.IIxlerioOrganizer __xx_xxxxxx__xx___xx_x_x)
 		{
 			_x__xx__x_xxxxx_xx______._xx_x________x___xxxxx_x start;
 			_x__xx__x_xxxxx_xx______._xx_x________x___xxxxx_x end;

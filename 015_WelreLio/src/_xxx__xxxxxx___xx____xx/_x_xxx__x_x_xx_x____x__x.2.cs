@@ -7,7 +7,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
     /// <summary>
     ///Special VBox thatsupports editing markdown freely as if it were just a freeform text area.
     /// </summary>
-    public partial class _x_xxx__x_x_xx_x____x__x : VBox, Ixlerio.__xxxxxx_x_xx_x___x_xxx.IIxlerioNotesEditor
+    public partial class _x_xxx__x_x_xx_x____x__x : VBox, Ixlerio.Notes.IIxlerioNotesEditor
     {
         private void OnLinkClicked(object sender, Ixlerio.__xxxxxx_x_xx_x___x_xxx._x__x__x___x_xxxxxx__xxx args)
         {

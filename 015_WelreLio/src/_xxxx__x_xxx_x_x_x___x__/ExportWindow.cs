@@ -13,8 +13,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 	{
 		private IReadOnlyList<Guid> thoughtIds;
 		private WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain;
-		private Ixlerio.______x_xx____xxx_xx_x_.IIxlerioWrapperView outlineView;
-		private Ixlerio.______x_xx____xxx_xx_x_.IIxlerioWrapperView textView;
+		private Ixlerio.IIxlerioWrapperView outlineView;
+		private Ixlerio.IIxlerioWrapperView textView;
 		private FrameBox outlineFrame;
 		private FrameBox textFrame;
 		private Widget outlineWidget;

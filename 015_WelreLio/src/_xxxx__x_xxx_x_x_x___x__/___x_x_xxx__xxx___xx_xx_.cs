@@ -14,7 +14,7 @@ using WelreLio.____xxx_xxx__xx_xxx._xxxxx_xxxxxx____xx;
 using WelreLio._xx_x_____x___x;
 using WelreLio._xx_x_____x___x.__x_x___x___xxx_x_x_xxxx;
 
-using View = Ixlerio.______x_xx____xxx_xx_x_.IIxlerioWrapperView;
+using View = Ixlerio.IIxlerioWrapperView;
 using WelreLio._x___x___xx_x.__xx__x____xxx_x;
 using Ixlerio._x_____x_x____.___x_xxxx_xx_x_x;
 using Ixlerio.______x_xx____xxx_xx_x_;

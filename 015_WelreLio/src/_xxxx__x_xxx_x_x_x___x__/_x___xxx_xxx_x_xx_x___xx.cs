@@ -42,7 +42,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		private _x____xxxx_____xxx_xxxxx messageCanvas;
 
-		private WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.IAttachmentSource lastSource;
+		private WelreLio.Core.Model.IAttachmentSource lastSource;
 
 		private bool lastSourceSecondary;
 
@@ -1201,7 +1201,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				}
 				_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(timeInMilliseconds, delegate
 				{
-					WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.IAttachmentSource attachmentSource = GetActiveSource(out bool result);
+					WelreLio.Core.Model.IAttachmentSource attachmentSource = GetActiveSource(out bool result);
 					if (attachmentSource == null)
 					{
 						return false;
@@ -1258,7 +1258,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public void _x_____xx_x_xxxxx_xxxxxx(bool all, HashSet<Guid> changedIds)
 		{
-			WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.IAttachmentSource attachmentSource = GetActiveSource(out bool result);
+			WelreLio.Core.Model.IAttachmentSource attachmentSource = GetActiveSource(out bool result);
 			if (attachmentSource == null)
 			{
 				return;
@@ -1332,7 +1332,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			});
 		}
 
-		private void ShowSource(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.IAttachmentSource source, bool secondary)
+		private void ShowSource(WelreLio.Core.Model.IAttachmentSource source, bool secondary)
 		{
 			lastSource = source;
 			lastSourceSecondary = secondary;
@@ -1535,11 +1535,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 					foreach (WelreLio._____x__x__x__xxx_______._xxxx__x_x____xx_____ item in pack._xxxxx__x_xxx__xx_x__x_x)
 					{
-						__xx__xxxx__x_x_x__x__._x___x_x__x_____x_xx____(item._x_xx_x_x___x_xxx, (WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.IAttachmentSource)thought, states[item._x__x______xx__x___xx_x], default(WelreLio._xx_x_____x___x.___xx_x___xxxx__x_x_x_xx), true, item._x__x______xx__x___xx_x);
+						__xx__xxxx__x_x_x__x__._x___x_x__x_____x_xx____(item._x_xx_x_x___x_xxx, (WelreLio.Core.Model.IAttachmentSource)thought, states[item._x__x______xx__x___xx_x], default(WelreLio._xx_x_____x___x.___xx_x___xxxx__x_x_x_xx), true, item._x__x______xx__x___xx_x);
 					}
 					return;
 				}
-				edit = __xx__xxxx__x_x_x__x__._xxx_xx____x__x_xxx__x__((WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.IAttachmentSource)thought, states, default(WelreLio._xx_x_____x___x.___xx_x___xxxx__x_x_x_xx), false, fileNames);
+				edit = __xx__xxxx__x_x_x__x__._xxx_xx____x__x_xxx__x__((WelreLio.Core.Model.IAttachmentSource)thought, states, default(WelreLio._xx_x_____x___x.___xx_x___xxxx__x_x_x_xx), false, fileNames);
 				if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____x__x_xx_xx_xxx_x_xxx)
 				{
 					__x_____x___x_____x___._xxx____xxx_xxxx_x_xx_(edit);
@@ -1552,10 +1552,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			RefreshCommandBar();
 		}
 
-		private WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.IAttachmentSource GetActiveSource(out bool secondary)
+		private WelreLio.Core.Model.IAttachmentSource GetActiveSource(out bool secondary)
 		{
 			secondary = false;
-			WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.IAttachmentSource attachmentSource;
+			WelreLio.Core.Model.IAttachmentSource attachmentSource;
 			if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._____x_xxx__xx__x_)
 			{
 				if (__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._xxxx_xxx__x___x_x______ != null)

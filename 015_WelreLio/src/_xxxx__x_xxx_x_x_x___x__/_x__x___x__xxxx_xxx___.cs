@@ -49,7 +49,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         private Button selectButton;
         private Button importButton;
         private Button cancelButton;
-        private Ixlerio.______x_xx____xxx_xx_x_.IIxlerioWrapperView descriptionView;
+        private Ixlerio.IIxlerioWrapperView descriptionView;
         private HBox descriptionBox;
         private RadioButton newBrainRadio;
         private RadioButton currentBrainRadio;

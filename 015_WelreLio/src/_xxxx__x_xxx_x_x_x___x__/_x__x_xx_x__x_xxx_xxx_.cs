@@ -18,7 +18,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         private WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xxx__xxx____x____x__x_ _searchBox;
         private ComboBox _sourceCombo;
         private _____x_xxx____x_xx___x _optionCheckBox;
-        private Ixlerio.______x_xx____xxx_xx_x_.IIxlerioWrapperView _resultsView;
+        private Ixlerio.IIxlerioWrapperView _resultsView;
         private Label _pageLabel;
         private Button _previousButton;
         private Button _nextButton;

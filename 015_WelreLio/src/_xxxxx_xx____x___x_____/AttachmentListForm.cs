@@ -27,14 +27,14 @@ namespace WelreLio._xxxxx_xx____x___x_____
         /// Static, so every instance shares one slot: constructing a second form overwrites it, and
         /// disposing any form sets it to null for all of them.
         /// </summary>
-        public static WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IAttachmentSource AttachmentSource;
+        public static WelreLio.Core.Model.IAttachmentSource AttachmentSource;
         private _x_x_x__xx_xx_____xx__ owner;
 
         private WelreLio.___xxxx____x___x___xx_x_._____xxx__x_x____x___x_ context;
         private __xx__x________x_____ attachmentList;
         public WelreLio._xxxxx_xx____x___x_____._xxx_x____xxxxxx_x_x_x_x._xxxxxx_xxx_x__x_xxxx_x AttachmentModel;
 
-        public AttachmentListForm(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IAttachmentSource attachmentSource, WelreLio.___xxxx____x___x___xx_x_._____xxx__x_x____x___x_ context, _x_x_x__xx_xx_____xx__ owner, bool allowEditing) : base(owner)
+        public AttachmentListForm(WelreLio.Core.Model.IAttachmentSource attachmentSource, WelreLio.___xxxx____x___x___xx_x_._____xxx__x_x____x___x_ context, _x_x_x__xx_xx_____xx__ owner, bool allowEditing) : base(owner)
         {
             AttachmentSource = attachmentSource;
             this.context = context;

@@ -68,8 +68,8 @@ public class NotesToolbar : Xwt.VBox {
     private Xwt.Drawing.Color _flashBaseColor;
     private int _flashCyclesLeft;
 
-    private Ixlerio.____xxxxxx__x___x__x___.IIxlerioWrapperView WrapperView => _owner._x___x__xx__x_______x_x_;
-    public Ixlerio.____xxxxxx__x___x__x___.IIxlerioOrganizer Editor => WrapperView._x_xxx_x_x__xxx_xx_xxx_;
+    private Ixlerio.IIxlerioWrapperView WrapperView => _owner._x___x__xx__x_______x_x_;
+    public Ixlerio.IIxlerioOrganizer Editor => WrapperView._x_xxx_x_x__xxx_xx_xxx_;
     public Ixlerio._x_x__xxx_x_xx_xx_x_x_x._x_____xx_x__x_x__x_ Document => Editor._xx_xx_x_x___xx__x_;
 
     private readonly int _relayoutDelay = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__
@@ -739,7 +739,7 @@ public class NotesToolbar : Xwt.VBox {
 
     public void ShowDropDownMenu(____x__x__x_xx_xxx_xxx_ dropDown, List<_xxx_x___x_______xx__x_> items) {
         bool matchesSelection = true;
-        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IAttachmentSource source = _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_._xxxx_____x___xx__x__xx;
+        WelreLio.Core.Model.IAttachmentSource source = _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_._xxxx_____x___xx__x__xx;
         if (source is WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thoughtSource) {
             matchesSelection = ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)thoughtSource).Id == _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.___x__xxxx__xxxx___xxxx
                 && _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.____xxx_x__xx_xx_xxxxx == null;
@@ -1046,7 +1046,7 @@ public class NotesToolbar : Xwt.VBox {
             WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx brain = (WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x.__xx_x_xxxx_xx_x_xxx___x._x_xx__x__x___xxxx_x___x;
             ____xx__xx_____x_x___xxx.___x__x_xxxx_xxx__xxx___();
             string value = SettingsDialog._x___x__x_x_xxxx__xx_x__._x__x__xx___x_____x_x__x();
-            brain._x__x_xx_x_x___xxxxxxx_x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainSettingKey.NotesEditorSettings, value);
+            brain._x__x_xx_x_x___xxxxxxx_x(WelreLio.Core.Model.BrainSettingKey.NotesEditorSettings, value);
             brain.__x_xx_x__x____x___x___x._xx_xx__x_x_x_xxx____xx();
             SettingsDialog = null;
             return true;
@@ -1419,14 +1419,14 @@ public class NotesToolbar : Xwt.VBox {
         _colorPickerWindow.Show();
     }
 
-    public void ShowGenerationDialog(Ixlerio.____xxxxxx__x___x__x___.IIxlerioOrganizer editor, EventHandler<___x_xxx__x___x_xx_xxx_x> onConfirmed) {
+    public void ShowGenerationDialog(Ixlerio.IIxlerioOrganizer editor, EventHandler<___x_xxx__x___x_xx_xxx_x> onConfirmed) {
         if (onConfirmed == null) {
             onConfirmed = OnGenerationConfirmed;
         }
         ShowGenerationDialog(editor, GenerateButton, null, onConfirmed);
     }
 
-    private void ShowGenerationDialog(Ixlerio.____xxxxxx__x___x__x___.IIxlerioOrganizer editor, object sender, EventArgs e, EventHandler<___x_xxx__x___x_xx_xxx_x> onConfirmed) {
+    private void ShowGenerationDialog(Ixlerio.IIxlerioOrganizer editor, object sender, EventArgs e, EventHandler<___x_xxx__x___x_xx_xxx_x> onConfirmed) {
         if (_generationDialog != null && _generationDialog.__x___x_x_x__xxxx_x_xxx) {
             return;
         }

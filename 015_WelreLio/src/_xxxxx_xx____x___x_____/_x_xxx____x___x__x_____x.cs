@@ -11,7 +11,7 @@ using _x__x_xxxx__xx_x__x_xx_ = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__x
 
 namespace WelreLio._xxxxx_xx____x___x_____
 {
-    public partial class _x_xxx____x___x__x_____x : WelreLio._xxxxxx__x_xxxxx__xxx__.IAllowProProvider
+    public partial class _x_xxx____x___x__x_____x : WelreLio.Core.IAllowProProvider
     {
         public static readonly TransferDataType _x___xx_x_x__xxxxxxx_xx_ = TransferDataType.FromType(
             typeof(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.__x_xx___x_x_x_x___x__x_));

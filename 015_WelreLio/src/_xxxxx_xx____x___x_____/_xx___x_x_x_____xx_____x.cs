@@ -52,8 +52,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
         private ___xxxx____x___x___xx_x_._____xxx__x_x____x___x_ _dataSource;
         private Ixlerio.____xxxxxx__x___x__x___._x__xx___xxx_xxxxxx_____ _style;
 
-        private Ixlerio.____xxxxxx__x___x__x___.IIxlerioWrapperView _blockView;
-        private Ixlerio.____xxxxxx__x___x__x___.IIxlerioWrapperView _wholeView;
+        private Ixlerio.IIxlerioWrapperView _blockView;
+        private Ixlerio.IIxlerioWrapperView _wholeView;
 
         // 每页显示的最大区域高度（单位：像素）
         private const int PreviewHeight = 600;

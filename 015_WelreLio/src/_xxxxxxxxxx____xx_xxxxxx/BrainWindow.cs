@@ -959,7 +959,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         {
             try
             {
-                WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.IAttachmentSource source = brain.___xx__x_xx___xxx___x_x_( itemId ).Thought;
+                WelreLio.Core.Model.IAttachmentSource source = brain.___xx__x_xx___xxx___x_x_( itemId ).Thought;
                 if ( source == null )
                 {
                     source = brain.______x___xx______xx_xx( itemId, true ).Link;

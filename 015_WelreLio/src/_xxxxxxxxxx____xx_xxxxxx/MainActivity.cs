@@ -40,10 +40,10 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 _x_xxxxx_xx_xx___xx____ = resolver._xx____x_x____xx___xxxx_<WelreLio._xxxxxxxxxx____xx_xxxxxx._xxxxx_xx__xxxxxx_xxx.____x________x_x_xxx__xx>();
                 _x__xx_x_xxx_x_x_xxx_xxx = resolver._xx____x_x____xx___xxxx_<____xxxx__x_xx_x_xxxxx__>();
                 __x___x_xx_xxxx_xxx_x_ = new WelreLio.____xx__x__x__x__x.______x___x___xx______(resolver._xx____x_x____xx___xxxx_<RuntimeFlags>().____x_x_xxx__x__x_xxx___);
-                _xxx_xxxxx__xxx_xx_ = resolver._xx____x_x____xx___xxxx_<WelreLio._x_x___x_xx_xx_xx______x.IClientLogic>();
+                _xxx_xxxxx__xxx_xx_ = resolver._xx____x_x____xx___xxxx_<WelreLio.Client.IClientLogic>();
                 ___xx__xx__xx__x_x_xxx_ = new _x___xx_x___xxxx_x___xxx();
                 _____xx_x__x_x___xx_____ = new __x__x_xxxx_x___x_xxxx__();
-                _x___x_x__xxx_x_x_x_ = resolver._xx____x_x____xx___xxxx_<WelreLio._x_x___x_xx_xx_xx______x.________x__x__xxx__x_x__.IClientSyncOrchestrator>();
+                _x___x_x__xxx_x_x_x_ = resolver._xx____x_x____xx___xxxx_<WelreLio.Client.ClientSync.IClientSyncOrchestrator>();
                 _xxx_xxxxxx_xxx_x_x___xx = resolver._xx____x_x____xx___xxxx_<___xx___x_xx_x_x_x_x_x_>();
                 ___x_xx_x__x_xx_xx__xxx = resolver._xx____x_x____xx___xxxx_<WelreLio._x_x___x_xx_xx_xx______x.___x__xxx_x____x__>();
                 _xx__x_xxx__xx__xx___x = resolver._xx____x_x____xx___xxxx_<WelreLio.____xx__x__x__x__x._x_xx___x_x_xx__xx__x__>();
@@ -365,7 +365,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                     }
                 }
                 _x__x__x_xx_x_x_x___x_xx._xx_xxx_xxx__x__xx____x(TextFormat.__xxx__xxx_xx______xx__(__x__x____xxxxxxxx_xx__("", ""), Array.Empty<object>()), 1025);
-                resolver._xx____x_x____xx___xxxx_<WelreLio._x_x___x_xx_xx_xx______x.________x__x__xxx__x_x__.IClientSyncOrchestrator>()._xx__xx_x__xx_xx_x____xx(() => _xxxxx_xxxx_x_xx___x, (Guid brainId) =>
+                resolver._xx____x_x____xx___xxxx_<WelreLio.Client.ClientSync.IClientSyncOrchestrator>()._xx__xx_x__xx_xx_x____xx(() => _xxxxx_xxxx_x_xx___x, (Guid brainId) =>
                 {
                     Xwt.Application.ExecuteOnApplicationThread(() =>
                     {

@@ -10,8 +10,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
     public class __x__xx___x__x_x_xx_xxx : __xx__xx___x____x_______ {
         private IReadOnlyList<Guid> _thoughtIds;
         private WelreLio._x_x___x_xx_xx_xx______x.__x_xxx_x_xx_xx__x__x_x_ _brain;
-        private Ixlerio.__x___x_xx_x_x_xxxx_xxx_.IIxlerioWrapperView _previewView;
-        private Ixlerio.__x___x_xx_x_x_xxxx_xxx_.IIxlerioWrapperView _sourceView;
+        private Ixlerio.IIxlerioWrapperView _previewView;
+        private Ixlerio.IIxlerioWrapperView _sourceView;
         private Xwt.FrameBox _previewFrame;
         private Xwt.FrameBox _sourceFrame;
         private Xwt.Widget _previewWidget;

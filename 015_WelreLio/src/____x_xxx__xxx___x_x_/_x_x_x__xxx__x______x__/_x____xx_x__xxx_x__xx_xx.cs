@@ -206,7 +206,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__ {
 			___xx_xxx___xxxxx____x(_x__x_xx_xx_xx_xx___.___xxx_______x_xx___xx_x, _x__x_xx_xx_xx_xx___._x____x_x___xx___xx_x_, null, out label, out handler);
 			handler(this, EventArgs.Empty);
 		}
-		public static void ___xx_xxx___xxxxx____x(_x___xxxxxx__xx_x_xx_x_x view, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.IAttachmentSource source, System.Action beforePaste, out string label, out EventHandler handler)
+		public static void ___xx_xxx___xxxxx____x(_x___xxxxxx__xx_x_xx_x_x view, WelreLio.Core.Model.IAttachmentSource source, System.Action beforePaste, out string label, out EventHandler handler)
 		{
 			label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("dA[H&$%\x000E6\x0003\x001AZ:æí¾ÇÿÖØÖûµ¼®µµ\x0089\x008E\x009C\x008D", "È=h¸pg"), 0, false);
 			handler = null;

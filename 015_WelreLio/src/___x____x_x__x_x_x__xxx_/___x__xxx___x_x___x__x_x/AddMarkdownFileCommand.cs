@@ -14,7 +14,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 
         protected override void _x__xxx___xxx_xx_xxx_x_(_xx___xxxx_xx_x___x____ parameter)
         {
-            WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource initialSource = _xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x;
+            WelreLio.Core.Model.IAttachmentSource initialSource = _xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x;
             _____x__xx_xx_xxx__xx_ dialog = new _____x__xx_xx_xxx__xx_(__x_xx_x_____xx_x_xxxx_x.___x___x_x__x__x__xxxx__, new Action<string>(fileName =>
             {
                 fileName = fileName.Trim();
@@ -28,7 +28,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                 string name = fileName + DecodeString("ì¤´", "");
                 string path = Path.Combine(folder, name);
                 File.Create(path).Dispose();
-                WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource source = initialSource == null ? _xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x : initialSource;
+                WelreLio.Core.Model.IAttachmentSource source = initialSource == null ? _xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x : initialSource;
                 WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__ attachment = _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x__x_x___x_xxxxx_xx____(source, _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx.___x__x_x__x__xxxx_xx_x((WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xx__x__x_x___xx_x___)2, new string[] { path }), (WelreLio._xx_xx_x__xx______x____x.____x___xx__xxx_x__xxx)2, false, new string[] { path });
                 if (_xxxxx_____x_xxxx___x._______x_x_xxxxx_____.___x_x__xxxxx_x_x___xxx_)
                 {

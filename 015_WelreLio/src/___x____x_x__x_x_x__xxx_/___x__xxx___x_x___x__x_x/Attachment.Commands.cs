@@ -113,7 +113,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x {
 						string location;
 						WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xx__x__x_x___xx_x___ kind;
 						___x__xx___xxxxxxx___x__(attachment, true, out location, out kind);
-						_xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx.__x___x_x_x____x__x_xxxx(attachment._xx_x_x____xx__x_x__x, (WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource)target, kind, (WelreLio._xx_xx_x__xx______x____x.____x___xx__xxx_x__xxx)0, false, location);
+						_xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx.__x___x_x_x____x__x_xxxx(attachment._xx_x_x____xx__x_x__x, (WelreLio.Core.Model.IAttachmentSource)target, kind, (WelreLio._xx_xx_x__xx______x____x.____x___xx__xxx_x__xxx)0, false, location);
 					}
 				}
 			});

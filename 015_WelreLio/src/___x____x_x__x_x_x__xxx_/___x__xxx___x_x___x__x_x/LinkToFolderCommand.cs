@@ -14,7 +14,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
         {
             SelectFolderDialog dialog = new SelectFolderDialog(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("]JBG_/<\u0019?8\u0013E3\u001Dä©ÂüòÈþÞþÐª©±©", ""), 0, false));
             dialog.Multiselect = false;
-            WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource source = _xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x;
+            WelreLio.Core.Model.IAttachmentSource source = _xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x;
             if (dialog.Run())
             {
                 WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__ attachment = _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x__x_x___x_xxxxx_xx____(source, _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx.___x__x_x__x__xxxx_xx_x((WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xx__x__x_x___xx_x___)0, new string[] { dialog.Folder }), (WelreLio._xx_xx_x__xx______x____x.____x___xx__xxx_x__xxx)0, false, new string[] { dialog.Folder });

@@ -13,7 +13,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 
         protected override void _x__xxx___xxx_xx_xxx_x_(_xx___xxxx_xx_x___x____ parameter)
         {
-            WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource initialSource = _xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x;
+            WelreLio.Core.Model.IAttachmentSource initialSource = _xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x;
             _____x__xx_xx_xxx__xx_ dialog = new _____x__xx_xx_xxx__xx_(__x_xx_x_____xx_x_xxxx_x.___x___x_x__x__x__xxxx__, new Action<string>(url =>
             {
                 url = url.Trim();
@@ -27,7 +27,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                     AttachmentCommand.Logger.__x_xx____xx__xx____x_xx(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(DecodeString("fZAY.:%=;F\u0019\u001B[ãýäöýÍ\u008CÚÔ·©£¿¹Ä¾\u00A0µ!s?k", "S[ô\u0083C¿r?\u000E "), new object[] { url }), 174);
                     return;
                 }
-                WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource source = initialSource == null ? _xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x : initialSource;
+                WelreLio.Core.Model.IAttachmentSource source = initialSource == null ? _xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x : initialSource;
                 WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__ attachment = _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x__x_x___x_xxxxx_xx____(source, _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx.___x__x_x__x__xxxx_xx_x((WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xx__x__x_x___xx_x___)0, new string[] { url }), (WelreLio._xx_xx_x__xx______x____x.____x___xx__xxx_x__xxx)0, false, new string[] { url });
                 if (_xxxxx_____x_xxxx___x._______x_x_xxxxx_____.___x_x__xxxxx_x_x___xxx_)
                 {

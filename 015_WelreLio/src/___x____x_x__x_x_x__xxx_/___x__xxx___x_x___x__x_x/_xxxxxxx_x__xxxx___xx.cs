@@ -31,7 +31,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x {
 			}
 			return _xxxx_x__x_x_x____x__xxx;
 		}
-		protected static WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource _x__x____x____x_xx___x {
+		protected static WelreLio.Core.Model.IAttachmentSource _x__x____x____x_xx___x {
 			get {
 				if(__x_xx_x_____xx_x_xxxx_x._x_xxx_xx__xxxx__xxxxx == null) return null;
 				return __x_xx_x_____xx_x_xxxx_x._x_xxx_xx__xxxx__xxxxx._x_xx_xxxxxx_x_xxx__x__x;
@@ -192,7 +192,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x {
 				return ____x______x____xx___x?._x____xx____x___xxx_xxxx;
 			}
 		}
-		protected static Ixlerio._x___x_x____x___x____x__.IIxlerioOrganizer ____xxx__x_x_______xxx_x {
+		protected static Ixlerio.IIxlerioOrganizer ____xxx__x_x_______xxx_x {
 			get {
 				return _x__xxxx_x_x__x_x_xx___x?._xxxxx_x__x__xxx_xxx_x_x;
 			}

@@ -259,7 +259,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_.____x_xxxxx_x_x___x___x
 			Log.___x_____xx_x__x____xx__ (WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._x_xx_x______xxx_x___x_.___x__x_xxxxxx__xxx_xx_x (Decode ("8\u001B\u0015ôïçâÞÈÂÂÛ¯¦¼±\u009E\u0096\u0084\u0095\u0094e'mzrWKXVLf}t/\n\u0006\u0005\u0010\u0016ñÿ½", ""), System.Array.Empty<object> ()), 269);
 			return null;
 		}
-		public static void __x__xx__x____x__x___x__ (WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.IAttachmentSource source)
+		public static void __x__xx__x____x__x___x__ (WelreLio.Core.Model.IAttachmentSource source)
 		{
 			var data = (byte[])_x__x___xxxxxx__x_xxxxxx.__xxx_x__xx__x_x_xx_xx (_xxxxxxxx_xx__x___xx_x__.____x_____x__xxx__xxx_x);
 			if (data == null) {
@@ -267,7 +267,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_.____x_xxxxx_x_x___x___x
 			}
 			__x__xx__x____x__x___x__ (source, data);
 		}
-		public static void __x__xx__x____x__x___x__ (WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.IAttachmentSource source, byte[] data, bool flag = false)
+		public static void __x__xx__x____x__x___x__ (WelreLio.Core.Model.IAttachmentSource source, byte[] data, bool flag = false)
 		{
 			if (!_xxxxxxxx_xx__x___xx_x__._xxxxx_xxxxxxxxxx_xxxx__) {
 				_xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx.___xx_x_xxx_____xxx____x (WelreLio.___xx_xxx_________xx_x__.Localization.GetText (Decode ("", "ä\u008B¨ÕH\t\u0089³É"), 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText (Decode ("æÕËÐù§£¥±°\u0088Ã·\u0094ssPv{vLGO'\u001D88+\u0002\u0004\u0007\tÈæßäò", ""), 0, false));

@@ -18,7 +18,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
 
         protected override void ___x_xxxxx_xxx__x_xx_xx_(_x__x__x__xxxx__x_x__xx context)
         {
-            WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.IAttachmentSource source =
+            WelreLio.Core.Model.IAttachmentSource source =
                 _x___xx_x_xx__xxx___xx_x.__________x___xx_xx___x;
             _x_xx__x_xxxxxxx_xx__ inputWindow = new _x_xx__x_xxxxxxx_xx__(
                 _x_xxx____x_x_x_xxxx_xxx._x_x__xxx_x_xx__xxxx____,
@@ -38,7 +38,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
                     string name = fileName + Decode("!{y", "`ªê\u0019yÒ.");
                     string path = Path.Combine(folder, name);
                     File.Create(path).Dispose();
-                    WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.IAttachmentSource target =
+                    WelreLio.Core.Model.IAttachmentSource target =
                         source ?? _x___xx_x_xx__xxx___xx_x.__________x___xx_xx___x;
                     WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x__xx____xx__x.__x_x_x_xx_x__x___xx attachment =
                         ((WelreLio.___x__xx_xxx__x__xx_xx_.__xx__xxx__xx__xxx)_x___xx_x_xx__xxx___xx_x._xx_xx___xx_x_______x__x)

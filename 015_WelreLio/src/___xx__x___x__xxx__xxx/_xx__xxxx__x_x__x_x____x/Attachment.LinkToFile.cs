@@ -20,7 +20,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
                 WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
                     Decode("rWQ2(:/4\0\u0015\0PÄè÷´íÁÁÝé«\u008D»µ\u0085", "\u000EÕ¾\u008E<Ú"), 0, false));
             openFileDialog.Multiselect = true;
-            WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.IAttachmentSource source =
+            WelreLio.Core.Model.IAttachmentSource source =
                 _x___xx_x_xx__xxx___xx_x.__________x___xx_xx___x;
             if (openFileDialog.Run())
             {

@@ -139,7 +139,7 @@ public class ____x_xx_x__xx_xxxxxxx : _x___xx_x_xx__xxx___xx_x
 			false);
 
 		brainStore.___xx_xx_x_x___xx__x(
-			WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.BrainSettingKey.BrainID,
+			WelreLio.Core.Model.BrainSettingKey.BrainID,
 			Decode("KsqvNK", "ukìA\u008DìwWÓ"));
 
 		foreach (var item in ((WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_x__x__xx_x__

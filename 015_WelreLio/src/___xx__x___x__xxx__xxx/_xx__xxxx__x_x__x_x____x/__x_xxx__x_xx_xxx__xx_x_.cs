@@ -314,7 +314,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
             return null;
         }
 
-        public static void ___________xx___xx_xx_xx(WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.IAttachmentSource source)
+        public static void ___________xx___xx_xx_xx(WelreLio.Core.Model.IAttachmentSource source)
         {
             byte[] data = (byte[])___x_xx_xx_x__xx______xx.___x_x_x_xxx_x_xxx____x_(_xx_____xx_xxxx_xx__xxx_.__xxxx__x_x_x__x___x_xx);
             if (data == null)
@@ -323,7 +323,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
             ___________xx___xx_xx_xx(source, data, false);
         }
 
-        public static void ___________xx___xx_xx_xx(WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.IAttachmentSource source, byte[] hxmlData, bool openErrorDialog = false)
+        public static void ___________xx___xx_xx_xx(WelreLio.Core.Model.IAttachmentSource source, byte[] hxmlData, bool openErrorDialog = false)
         {
             if (!_xx_____xx_xxxx_xx__xxx_._x__xxx_xx_x_x_xx__x___)
             {

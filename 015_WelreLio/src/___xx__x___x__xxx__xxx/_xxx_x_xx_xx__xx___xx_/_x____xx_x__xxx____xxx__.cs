@@ -35,7 +35,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_
 
         private ScrollView scrollView;
 
-        private Ixlerio._x____x_x_xx_xxxx__xxxx.IIxlerioWrapperView emptyView;
+        private Ixlerio.IIxlerioWrapperView emptyView;
 
         private Widget emptyWidget;
 

@@ -348,12 +348,12 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.__x____xx_____xx__
             else if (target is WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._xxx_x__x_x_x_____xx__x attachmentTarget)
             {
                 window._x_xx_____x__x_xx_xx_xx_
-                    ._x_x_xx__xxxx_xxx_x_____((WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.IAttachmentSource)attachmentTarget);
+                    ._x_x_xx__xxxx_xxx_x_____((WelreLio.Core.Model.IAttachmentSource)attachmentTarget);
             }
             else if (target is WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.___xxxx___x_x_xxx_x__x__ otherAttachmentTarget)
             {
                 window._x_xx_____x__x_xx_xx_xx_
-                    ._x_x_xx__xxxx_xxx_x_____((WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.IAttachmentSource)otherAttachmentTarget);
+                    ._x_x_xx__xxxx_xxx_x_____((WelreLio.Core.Model.IAttachmentSource)otherAttachmentTarget);
             }
             else if (target is WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.__x_xxx_x____xx_xx_x_x itemTarget)
             {

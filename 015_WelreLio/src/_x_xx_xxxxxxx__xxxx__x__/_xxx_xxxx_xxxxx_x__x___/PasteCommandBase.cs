@@ -6,7 +6,7 @@ using Xwt;
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___ {
     public abstract class PasteCommandBase : _xx____x__x___x___xx_x_
     {
-        public static PasteAction GetPasteAction(WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.IAttachmentSource source)
+        public static PasteAction GetPasteAction(WelreLio.Core.Model.IAttachmentSource source)
         {
             WelreLio.__xxx_x_xxxx_____x_xxx_._x_xx___xxxx__xx__xxxx_ brain = _xx____x__x___x___xx_x_.______xx___xxx_x__xx_x_x;
             if (!_xx____x__x___x___xx_x_._x__xx____xx__x_x__xx__x)

@@ -5,7 +5,7 @@ using AttachmentType = WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_
 using AttachmentKind = WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._x_xx_xx_xx_x__xx_xx___x;
 using AttachmentStorage = WelreLio.__xxx_x_xxxx_____x_xxx_._x_xx_xxxxxxx_x_x_x___;
 using AttachedItem = WelreLio._xx__xx___xxxx_x___x____.___x__x_xx_x_xx_xx___x_.__x_xxx_xx__x_xxx___x;
-using IAttachmentSource = WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.IAttachmentSource;
+using IAttachmentSource = WelreLio.Core.Model.IAttachmentSource;
 using Texts = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____;
 using LocationCheck = WelreLio._x_x_x_xx____xx__x_xx___.__xx___xxxx__xx____xx_;
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___ {

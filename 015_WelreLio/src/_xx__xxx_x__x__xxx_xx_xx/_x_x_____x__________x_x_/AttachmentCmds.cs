@@ -139,7 +139,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                         string location;
                         WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxx_xxxxxxx___x____xxxx attachmentType;
                         _x___xxx______x__x_xxxx_(attachment, true, out location, out attachmentType);
-                        ________x__x_x_x_xx__x_.ActiveBrain._x__xxxx_xx__x_xxxxxx_x(attachment._x___xxxxxx_xx_xxxx_x___, (WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.IAttachmentSource)target, attachmentType, WelreLio.__xx__x___x_xxxx____x_x.__xx_x__x__xxx____x_xx.AttachmentInfo, false, location);
+                        ________x__x_x_x_xx__x_.ActiveBrain._x__xxxx_xx__x_xxxxxx_x(attachment._x___xxxxxx_xx_xxxx_x___, (WelreLio.Core.Model.IAttachmentSource)target, attachmentType, WelreLio.__xx__x___x_xxxx____x_x.__xx_x__x__xxx____x_xx.AttachmentInfo, false, location);
                     }
                 }
                 return;

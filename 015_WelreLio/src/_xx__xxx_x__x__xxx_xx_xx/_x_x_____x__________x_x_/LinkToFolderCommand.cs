@@ -14,7 +14,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             Xwt.SelectFolderDialog dialog = new Xwt.SelectFolderDialog(
                 WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "\u001A\u000BñÊìë\r0_î"), 0, false));
             dialog.Multiselect = false;
-            WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.IAttachmentSource source = ________x__x_x_x_xx__x_._x__x__x_xx__x_x__x____;
+            WelreLio.Core.Model.IAttachmentSource source = ________x__x_x_x_xx__x_._x__x__x_xx__x_x__x____;
             if (dialog.Run())
             {
                 WelreLio.____x___xxxxx_x_xx_xxxx._x___x_xxx__x_x__x__x.___x__xx___xxxx___x_xx_x result = ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_._xxx_x_x___xxxxx____x_x(source, ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_.__xxx_x__xxx_x__xx__xx(WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxx_xxxxxxx___x____xxxx.External, new []{dialog.Folder}), WelreLio.__xx__x___x_xxxx____x_x.__xx_x__x__xxx____x_xx.External, false, new []{dialog.Folder});

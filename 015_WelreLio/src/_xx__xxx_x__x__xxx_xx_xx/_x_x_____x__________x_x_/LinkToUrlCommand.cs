@@ -11,7 +11,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
 
         protected override void _x______x_x________xx_(___xxxxx____x_____xxx__x parameter)
         {
-            WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.IAttachmentSource source = ________x__x_x_x_xx__x_._x__x__x_xx__x_x__x____;
+            WelreLio.Core.Model.IAttachmentSource source = ________x__x_x_x_xx__x_._x__x__x_xx__x_x__x____;
             __x__xxxx___xx_x_x_x_x_x dialog = new __x__xxxx___xx_x_x_x_x_x(_x__x__x___x_x__xxxx_x._x_xx_xxxxxxxxxxxx_x__xx,
                 new System.Action<string>((string url) =>
                 {
@@ -29,7 +29,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                         return;
                     }
 
-                    WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.IAttachmentSource attachmentSource = source == null ? ________x__x_x_x_xx__x_._x__x__x_xx__x_x__x____ : source;
+                    WelreLio.Core.Model.IAttachmentSource attachmentSource = source == null ? ________x__x_x_x_xx__x_._x__x__x_xx__x_x__x____ : source;
                     WelreLio.____x___xxxxx_x_xx_xxxx._x___x_xxx__x_x__x__x.___x__xx___xxxx___x_xx_x result = ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_._xxx_x_x___xxxxx____x_x(attachmentSource, ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_.__xxx_x__xxx_x__xx__xx(WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxx_xxxxxxx___x____xxxx.External, new []{url}), WelreLio.__xx__x___x_xxxx____x_x.__xx_x__x__xxx____x_xx.External, false, new []{url});
 
                     if (__x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._xxx__xx_x_xx__xx_x__xx) ________x__x_x_x_xx__x_._x_x_xx_xxxxx____._x_xx_x_x_x___x___x__xxx(result);

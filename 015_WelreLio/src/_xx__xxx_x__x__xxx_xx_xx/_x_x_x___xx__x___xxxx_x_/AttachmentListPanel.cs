@@ -19,7 +19,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_x___xx__x___xxxx_x_
         private bool listOption;
         private _x_x_______xxxxx__x___ attachmentList;
         private Xwt.ScrollView scrollView;
-        private Ixlerio._x_xxx__xxx___x_x.IIxlerioWrapperView emptyView;
+        private Ixlerio.IIxlerioWrapperView emptyView;
         private Xwt.Widget emptyWidget;
         private bool isDisposed;
 

@@ -7,7 +7,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx
 	public class IxlerioWrapperWidget : VBox
 	{
 		private readonly Widget _editorWidget;
-		private readonly Ixlerio.______x_xx____xxx_xx_x_.IIxlerioWrapperView _wrapperView;
+		private readonly Ixlerio.IIxlerioWrapperView _wrapperView;
 		public readonly bool AlwaysEditable;
 		public event EventHandler<__xx_x______xx_xxxxx____> AddingBrains;
 		public event EventHandler<Ixlerio.______x__xx___xxx______._xx__________x__x__xxxx> ContentChanged;
@@ -28,8 +28,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx
 		}
 		public event EventHandler<Ixlerio.______x_xx____xxx_xx_x_.__xx_x____x_x_____xxx__x> WrapperViewEvent;
 
-		public Ixlerio.______x_xx____xxx_xx_x_.IIxlerioWrapperView WrapperView => _wrapperView;
-		public Ixlerio.______x_xx____xxx_xx_x_.IIxlerioOrganizer Organizer => _wrapperView._xxx_xx__x___x_x_x____x;
+		public Ixlerio.IIxlerioWrapperView WrapperView => _wrapperView;
+		public Ixlerio.IIxlerioOrganizer Organizer => _wrapperView._xxx_xx__x___x_x_x____x;
 		public Ixlerio.______x__xx___xxx______._xxxxxxxx_x_xx___x_xxx__ TextBox => Organizer._x___x____x_xx__xx_xxx_x;
 		private int _maxLength = -1;
 		public IxlerioWrapperWidget(Ixlerio.______x__xx___xxx______._xx_xx_____x_xx_xx_xxxx_ settings, bool hideScrollbars, bool alwaysEditable,

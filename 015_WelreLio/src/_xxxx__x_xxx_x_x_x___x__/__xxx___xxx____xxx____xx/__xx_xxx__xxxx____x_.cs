@@ -39,7 +39,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx
 
         private ScrollView scrollView;
 
-        private Ixlerio.______x_xx____xxx_xx_x_.IIxlerioWrapperView emptyView;
+        private Ixlerio.IIxlerioWrapperView emptyView;
 
         private Widget emptyWidget;
 
