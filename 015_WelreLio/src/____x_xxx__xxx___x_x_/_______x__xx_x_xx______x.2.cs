@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 using System;
 using System.Collections.Generic;
 using Ixlerio._xx__xxxx_xxxxx_xxx_____;

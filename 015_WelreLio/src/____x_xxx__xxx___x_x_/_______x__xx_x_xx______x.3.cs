@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 using SkiaSharp;
 using System;
 using System.Collections.Generic;

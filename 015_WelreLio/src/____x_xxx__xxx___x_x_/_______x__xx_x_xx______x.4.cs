@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 using System;
 using Ixlerio;
 using Ixlerio._x__xx__xx__x_x___xx_x_x;

@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 using Ixlerio;
 using Ixlerio._xxxx_x___xxx_x__x_xx_xx;
 using Ixlerio._x__x__x_x_xx_x_xxxx___;

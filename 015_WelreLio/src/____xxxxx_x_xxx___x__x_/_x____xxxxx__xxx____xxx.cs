@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 namespace WelreLio.____xxxxx_x_xxx___x__x_
 {
     using static ___x__x___xxx__xxxx_____;

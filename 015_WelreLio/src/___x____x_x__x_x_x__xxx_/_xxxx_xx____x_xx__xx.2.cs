@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
     using System;

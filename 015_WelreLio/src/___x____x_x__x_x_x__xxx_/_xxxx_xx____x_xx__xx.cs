@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 using System.Linq;
 using System;
 using WelreLio._xxxx__x__xxx_xx_xx_x_x_;

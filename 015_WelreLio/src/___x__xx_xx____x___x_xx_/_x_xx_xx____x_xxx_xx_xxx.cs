@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 namespace WelreLio.___x__xx_xx____x___x_xx_;
 
 using System;

@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 namespace WelreLio.___xx__x___x__xxx__xxx;
 
 using System;

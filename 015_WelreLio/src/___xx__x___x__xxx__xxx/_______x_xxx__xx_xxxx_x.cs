@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 using Ixlerio._x;
 using Ixlerio.__xx_xxxx_;
 using Ixlerio.__xxxx__xx__x_xxxxxx___;

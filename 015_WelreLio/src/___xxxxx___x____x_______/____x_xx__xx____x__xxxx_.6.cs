@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 using Ixlerio;
 using Ixlerio._xx_xxxxxxxx__xxxx___xx;
 using Ixlerio._xxxx______x_xxxx_x_xxx;

@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 using Ixlerio;
 using Ixlerio._xxx_x__xxx___x___x_xxx;
 using System;

@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 using System;
 using System.Collections.Generic;
 using WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___;

@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 using Ixlerio;
 using Ixlerio._x_xx_xx__x_x_xxxxx_xx_x;
 using Ixlerio.______xxxx_xx__xx_x____;

@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 using System;
 using Ixlerio;
 using Ixlerio._xx_xxx__x_x____x__xx_xx;

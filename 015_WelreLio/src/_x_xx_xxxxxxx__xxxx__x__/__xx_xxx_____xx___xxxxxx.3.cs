@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 using Ixlerio.___xxx________xx_xxx___;
 using Ixlerio._x_xx___x_xxx_x_x___xxx_;
 using SkiaSharp;

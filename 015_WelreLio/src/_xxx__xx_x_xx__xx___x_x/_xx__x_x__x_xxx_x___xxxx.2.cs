@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 using Ixlerio;
 using Ixlerio._x______xx__xxxxxxx_xxx;
 using Ixlerio._x__xx__x_xxxxx_xx______;

@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 using System;
 using WelreLio._xxx__xx_x_xx__xx___x_x;
 using WelreLio._xxx_x__xx_x_x_xx_xxxxx_;

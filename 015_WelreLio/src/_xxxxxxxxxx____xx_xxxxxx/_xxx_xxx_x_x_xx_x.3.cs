@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 using Ixlerio;
 using Ixlerio.__x___x_xx_x_x_xxxx_xxx_;
 using Ixlerio.____x_x_xxxxxx___x_x;

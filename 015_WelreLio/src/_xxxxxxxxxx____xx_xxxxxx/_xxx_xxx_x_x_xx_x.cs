@@ -1,3 +1,4 @@
+using IIxlerioNotesEditor = Ixlerio.Notes.IIxlerioNotesEditor;
 namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 {
     using System;
