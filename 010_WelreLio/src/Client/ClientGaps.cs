@@ -53,3 +53,15 @@ namespace WelreLio.Client
         }
     }
 }
+
+// Gap of RemoteRequest.cs (declared nowhere in the tree): the kind of a request to the server. Post sends the
+// parameters (and any file or stream) in the body; Download sends an empty body and the parameters in the query string
+// (RemoteRequest.Url / GetHttpContent). Callers name these two.
+namespace WelreLio.Client
+{
+    public enum RemoteRequestType
+    {
+        Post,
+        Download
+    }
+}

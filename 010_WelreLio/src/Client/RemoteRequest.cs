@@ -1,3 +1,4 @@
+using PlatformInfo = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -108,7 +109,7 @@ namespace WelreLio.Client
 
 			var timestamp = DateTimeOffset.UtcNow;
 
-			var encryptString = ApiRequestMetaData.Encrypt(platformInfo, httpMethod.ToString().ToUpper(), new Uri(Url), SessionId, timestamp, md5String);
+			var encryptString = WelreLio.___xx_xxx_________xx_x__.RequestHeader.Create(platformInfo, httpMethod.ToString().ToUpper(), new Uri(Url), SessionId, timestamp, md5String);
 
 			request.Headers.Date = timestamp;
 			request.Headers.Authorization = new AuthenticationHeaderValue("TB1", encryptString);
