@@ -1,4 +1,6 @@
 using Newtonsoft.Json;
+using PlatformInfo = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x;
+using Ixlerio;
 using System.IO;
 using System.Reflection;
 using WelreLio.Client.Data;

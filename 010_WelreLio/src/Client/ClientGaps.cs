@@ -65,3 +65,66 @@ namespace WelreLio.Client
         Download
     }
 }
+
+// Gap of ClientContainer.cs, Migration/Migrator.cs, BrainTransactionProvider.cs and DataIntegrity/DataIntegrityRunContext.cs
+// (declared nowhere in the tree): the kind of program the client runs in, as the platform info carries it
+// (PlatformInfo.EnvironmentType). ClientContainer starts the spell checker on WinDesktop only; the migrator and the
+// brain transactions read the same value. WinDesktop is the first kind: the scrambled twins of ClientContainer and of
+// the brain path provider compare the platform info's kind with 0 where ClientContainer names WinDesktop.
+namespace WelreLio.Client
+{
+    public enum EnvironmentType
+    {
+        WinDesktop,
+        Desktop
+    }
+}
+
+// Join: the program's platform info (PlatformInfo in the client's files, WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x
+// where it is declared, partial) gets the environment kind its client callers read; the front end that creates the
+// platform info sets it.
+namespace WelreLio.___xx_xxx_________xx_x__
+{
+    public partial class _xxx_x__xxx________xxx_x
+    {
+        public WelreLio.Client.EnvironmentType EnvironmentType { get; set; }
+    }
+}
+
+// Gaps of ClientFactory.cs (declared nowhere in the tree): the credentials the factory's clients are created with, the
+// account a client works for, and the client itself, which takes the HTTP client, credentials, options, client logic,
+// data connection manager and account it is created with. No caller reads a member of them.
+namespace WelreLio.Client
+{
+    using System.Net.Http;
+    using WelreLio.Client.Data;
+    using WelreLio.Client.Models;
+
+    public class ApiCredentials
+    {
+    }
+
+    public class ClientAccount
+    {
+    }
+
+    public class TradingClient
+    {
+        private readonly HttpClient _httpClient;
+        private readonly ApiCredentials _credentials;
+        private readonly ClientOptions _options;
+        private readonly IClientLogic _clientLogic;
+        private readonly IClientDataConnectionManager _dataConnectionManager;
+        private readonly ClientAccount _account;
+
+        public TradingClient(HttpClient httpClient, ApiCredentials credentials, ClientOptions options, IClientLogic clientLogic, IClientDataConnectionManager dataConnectionManager, ClientAccount account)
+        {
+            _httpClient = httpClient;
+            _credentials = credentials;
+            _options = options;
+            _clientLogic = clientLogic;
+            _dataConnectionManager = dataConnectionManager;
+            _account = account;
+        }
+    }
+}
