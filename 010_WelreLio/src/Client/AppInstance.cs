@@ -1,5 +1,6 @@
 using ICSharpCode.SharpZipLib.Zip;
 using Newtonsoft.Json;
+using Formatting = Newtonsoft.Json.Formatting;
 
 using System;
 using System.IO;

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Ionic.Zip;
 using Newtonsoft.Json;
+using Formatting = Newtonsoft.Json.Formatting;
 using WelreLio.Client.Connectors;
 using WelreLio.Core;
 using WelreLio.Core.Diagnostics;

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 
 using Newtonsoft.Json;
+using Formatting = Newtonsoft.Json.Formatting;
 
 using ICSharpCode.SharpZipLib.Zip;
 
