@@ -78,11 +78,11 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
 
             public bool IsSameAs(StateData other)
             {
-                if (_xxxxxx_x__x_xxxxx__xx._x__xx_x__xxx_x__x_____<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>((IDictionary<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>)ThoughtStates, (IDictionary<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>)other.ThoughtStates) && PressedIndex == other.PressedIndex)
+                if (WelreLio.Client.Plex.Deq.DictionaryEqual<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>((IDictionary<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>)ThoughtStates, (IDictionary<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>)other.ThoughtStates) && PressedIndex == other.PressedIndex)
                 {
                     if (MarkedId == other.MarkedId && PressedThought == other.PressedThought && PairEndId == other.PairEndId && PairStartId == other.PairStartId)
                     {
-                        return _xxxxxx_x__x_xxxxx__xx._x__xx_x__xxx_x__x_____<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>((IDictionary<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>)LinkStates, (IDictionary<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>)other.LinkStates);
+                        return WelreLio.Client.Plex.Deq.DictionaryEqual<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>((IDictionary<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>)LinkStates, (IDictionary<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>)other.LinkStates);
                     }
                 }
 
