@@ -811,3 +811,11 @@ namespace WelreLio.Client.Navigation { }
 namespace WelreLio.Client.Utilities { }
 namespace WelreLio.Client.Import { }
 namespace WelreLio.Client.Statistics { }
+// Imported by __xx__x___x_xxxx____x_x/ClientOptions.cs, declared by no file (no type of that name either): declared here, empty.
+namespace ___x_.__x_xx___x_x_x__x_x_ { }
+namespace ___x_._x_x_x_x_x_x___x___x_ { }
+namespace ___x_._xx__x__x__ { }
+namespace ___x_._xx_x_x___x_x___x_xx { }
+namespace ___x_._xxx_xx__xxx___xxxx { }
+namespace ___x_.___x_xx_x_xx__x_xx { }
+namespace ____x___xxxxx_x_xx_xxxx._x___x_x__x_xxxxxx_x_x__ { }
