@@ -20,5 +20,11 @@ namespace Ixlerio
 
         /// <summary>Redraws the view for the button set up in it, in the mode that button recorded (IxlerioWrapperReactiveButton).</summary>
         void RequestRedraw();
+
+        /// <summary>Sets the view up for the viewport control, in the style that control recorded (ViewportControl).</summary>
+        void __xxxxxxx_x_x____xx_xx_();
+
+        /// <summary>Lets the view take mouse input for the terminal view set up in it, in the mode that view recorded (TextEditorView).</summary>
+        void EnableMouseInput();
     }
 }
