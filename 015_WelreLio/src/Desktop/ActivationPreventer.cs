@@ -2,7 +2,7 @@ using WelreLio.Client.Interfaces.ViewModels.Modelless;
 
 namespace WelreLio.Desktop
 {
-    public class ActivationPreventer : IActivationPreventer
+    public partial class ActivationPreventer : IActivationPreventer
     {
         /// <summary>
         /// Blocks while generation runs or awaits confirmation. The fade message is shown only if
