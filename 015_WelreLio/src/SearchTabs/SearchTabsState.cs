@@ -19,6 +19,7 @@ public class SearchTabsState : BrainTabsState
 
     private static string Decrypt(string data, string key)
     {
+        if (key.Length < 4) return data;
         char chKey = (char)(key[0] + key[1] + key[2] + key[3]);
         char[] chData = data.ToCharArray();
         for (int i = 0; i < chData.Length; i++)
