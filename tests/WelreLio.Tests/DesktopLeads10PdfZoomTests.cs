@@ -13,6 +13,7 @@ namespace WelreLio.Tests
         private sealed class TabDouble : ITabContent
         {
             public PreviewPanel PreviewPane { get; } = new PreviewPanel();
+            public void ShowPreview(string location) { }
         }
 
         private sealed class ViewerDouble : WelreLio.Design.IPdfViewer

@@ -8,8 +8,8 @@ public class OpenWaybackAttachmentCommand : AttachmentCommand {
 	private static readonly string UrlPrefix = Decode("MXGJ2r`y*\u0001\t\\\u0018òäæüêÆ\u0084ÞÊØéº±¹ÍÃß", "ãí¹\u0099°Å\u0092kÞ");
 
     public override bool Visible(CommandContext context) {
-        foreach (Attachment item in SelectedAttachments) {
-            if (item.Type == AttachmentType.Web) {
+        foreach (AttachmentItem item in SelectedAttachments) {
+            if (item.Type == WelreLio.Core.Model.AttachmentType.Url) {
                 return true;
             }
         }
@@ -21,8 +21,8 @@ public class OpenWaybackAttachmentCommand : AttachmentCommand {
     }
 
     protected override void Call(CommandContext context) {
-        foreach (Attachment item in SelectedAttachments) {
-            PlatformServices.OpenTab(UrlPrefix + item.Url, true);
+        foreach (AttachmentItem item in SelectedAttachments) {
+            PlatformServices.OpenTab(UrlPrefix + item.Location, true);
         }
     }
 

@@ -13,11 +13,27 @@ namespace WelreLio.Desktop.Plugins
 {
     public abstract class AttachmentCommand : CommandBase
     {
+        /// <summary>The attachments selected in the attachment list of the tab in front (the list hands them in); empty while none is.</summary>
+        public static System.Collections.Generic.List<WelreLio.Core.AttachmentItem> SelectedAttachments { get; set; } = new();
+
+        /// <summary>The attachment list has the keyboard focus.</summary>
+        public static bool AttachmentsFocused { get; set; }
+
+        /// <summary>A text (a thought's name, a note, an attachment's name) is being edited.</summary>
+        public static bool IsEditing { get; set; }
+
+        /// <summary>The text being edited stands in the attachment list.</summary>
+        public static bool InAttachmentList { get; set; }
+
         public virtual bool Enabled(CommandContext context) => true;
+
+        public virtual bool Visible(CommandContext context) => true;
 
         protected abstract void Call(CommandContext context);
 
         public override bool CanExecute(CommandContext context) => Enabled(context);
+
+        public override bool IsVisible(CommandContext context) => Visible(context);
 
         protected override void ExecuteCore(CommandContext context) => Call(context);
     }
@@ -36,6 +52,9 @@ namespace WelreLio.Desktop
     public interface ITabContent
     {
         PreviewPanel PreviewPane { get; }
+
+        /// <summary>Shows the attachment at the location in the tab's preview pane.</summary>
+        void ShowPreview(string location);
     }
 
     public class PreviewPanel
@@ -46,6 +65,16 @@ namespace WelreLio.Desktop
         public virtual void UpdateToolbar()
         {
         }
+    }
+}
+
+namespace WelreLio.Desktop.Plugins
+{
+    /// <summary>The platform as the commands of this folder name it (the namespace PlatformServices hides any such type).</summary>
+    public static class PlatformServices
+    {
+        /// <summary>Opens the web address in a browser tab.</summary>
+        public static bool OpenTab(string url, bool external) => WelreLio.WebLauncher.OpenUrl(url, external);
     }
 }
 

@@ -16,7 +16,7 @@ public class PreviewAttachmentCommand : AttachmentCommand {
     }
 
     protected override void Call(CommandContext context) {
-        foreach (Attachment item in SelectedAttachments) {
+        foreach (AttachmentItem item in SelectedAttachments) {
             CommandBase.CurrentTab.ShowPreview(item.Location);
         }
     }
