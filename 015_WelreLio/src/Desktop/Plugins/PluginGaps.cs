@@ -7,6 +7,9 @@
 //   its toolbar that shows the viewer's zoom again after a command); the tab in front hands itself in, none while no tab is;
 // - the settings they store the zoom in (Services.Settings): the zoom mode is the one the PDF commands of WelreLio.Commands.Pdf
 //   store (TheWorld.Configuration.PdfZoom), the scale is kept beside it.
+// The attachment commands (Attachment.PreviewAttachment, Attachment.OpenWaybackAttachment) add: the attachment list's selection
+// and focus on AttachmentCommand (the list hands them in), Visible (the manager's IsVisible), the tab's ShowPreview, and
+// PlatformServices.OpenTab (joined to WebLauncher.OpenUrl; a type here, as the namespace PlatformServices holds none).
 global using KeyCommandAttribute = WelreLio.CommandAttribute;
 
 namespace WelreLio.Desktop.Plugins
