@@ -2,7 +2,7 @@ namespace WelreLio.Core.IO {
     using System;
     using System.IO;
 
-    public sealed class BrainFilePathResolverFactory : IBrainFilePathResolverFactory {
+    public sealed partial class BrainFilePathResolverFactory : IBrainFilePathResolverFactory {
         private readonly BrainStorageSettings storageSettings;
 
         public BrainFilePathResolverFactory(BrainStorageSettings storageSettings) {
