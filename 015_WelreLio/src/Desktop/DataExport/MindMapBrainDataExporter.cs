@@ -13,35 +13,6 @@ using WelreLio.Core.Notes;
 
 namespace WelreLio.Desktop.DataExport
 {
-	public sealed class ExportResult
-	{
-		public bool Succeeded
-		{
-			get;
-		}
-		public string Message
-		{
-			get;
-		}
-		private ExportResult(bool succeeded, string message)
-		{
-			this.Succeeded = succeeded;
-			this.Message = message;
-		}
-		
-		public static ExportResult Success(string message)
-		{
-			return new ExportResult(true, message);
-		}
-		
-		public static ExportResult Failure(string message)
-		{
-			return new ExportResult(false, message);
-		}
-	}
-}
-namespace WelreLio.Desktop.DataExport
-{
     public class MarkdownFolderExporter : IBrainDataExporter
     {
         public string Name

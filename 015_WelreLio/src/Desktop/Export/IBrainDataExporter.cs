@@ -1,7 +1,9 @@
 using System;
 using System.Threading;
 
+using WelreLio.Core.Model.Data;
 using WelreLio.Data;
+using WelreLio.Desktop.DataExport;
 using WelreLio.Tasks;
 
 namespace WelreLio.Desktop.Export
