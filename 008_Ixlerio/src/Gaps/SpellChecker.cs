@@ -19,5 +19,9 @@ namespace Ixlerio
         /// dictionary) and the folder its dictionaries are installed in (ClientContainer.Initialize).
         /// </summary>
         public abstract void Init(string language, string applicationDataDirectory, string dictionaryLocation);
+
+        /// <summary>Whether the word stands in the language's dictionary (the name linkers: BelleRenResolver,
+        /// ThoughtNameLinker, ThoughtNameMatcher).</summary>
+        public abstract bool IsKnownWord(string word);
     }
 }
