@@ -3,7 +3,7 @@ namespace Ixlerio.Editor
     public partial class EditorSheet : IIxlerioSheet, System.IDisposable
     {
         private static string DecodeString(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
-        internal void ExecuteTableCommand(Ixlerio.Text.TextPosition position, TableCommand command, object argument = null)
+        internal void ExecuteTableCommand(Ixlerio.TextModel.TextPosition position, TableCommand command, object argument = null)
         {
             TableBlock table = TableIndex.FindTable(position.Line);
             if (table == null)
@@ -25,7 +25,7 @@ namespace Ixlerio.Editor
                 if (!string.Equals(currentMarker, newMarker))
                 {
                     TextBuffer.BeginUndo(___xx___x_x___xx_xxxx_, DecodeString("\u007F9-,#)\u0001?\u0013\u001BìâÍúñÎËßÜ", ""), false);
-                    Ixlerio.Text.TextPosition lineStart = new Ixlerio.Text.TextPosition(table.FirstLine, 0);
+                    Ixlerio.TextModel.TextPosition lineStart = new Ixlerio.TextModel.TextPosition(table.FirstLine, 0);
                     bool changed;
                     if (!((int)currentAlignment == 0 || currentAlignment == CellAlignment.Default))
                     {
@@ -204,7 +204,7 @@ namespace Ixlerio.Editor
                 }
             }
         }
-        private Ixlerio.Text.TableCell CellAt(Ixlerio.Text.TextPosition position, TableBlock table)
+        private Ixlerio.Text.TableCell CellAt(Ixlerio.TextModel.TextPosition position, TableBlock table)
         {
             int column = table.ColumnIndexAt(position);
             if (column == -1)
@@ -219,15 +219,15 @@ namespace Ixlerio.Editor
             }
             return new Ixlerio.Text.TableCell(column, row, table.FirstLine);
         }
-        public void AppendLineEnds(Ixlerio.Text.TextPosition position)
+        public void AppendLineEnds(Ixlerio.TextModel.TextPosition position)
         {
             TextBuffer.BeginUndo(___xx___x_x___xx_xxxx_, DecodeString("rXC_I\u0010*05\u0005", "4¾°}\u0084ô§"), false);
             string line = TextBuffer.GetLine(position.Line);
             string nextLine;
             bool changed, inserted;
-            TextBuffer.Insert(new Ixlerio.Text.TextPosition(position.Line, line.Length), DecodeString("À", "ZT#ø`þ\u0017"), ___xx___x_x___xx_xxxx_, out changed, out inserted, false);
+            TextBuffer.Insert(new Ixlerio.TextModel.TextPosition(position.Line, line.Length), DecodeString("À", "ZT#ø`þ\u0017"), ___xx___x_x___xx_xxxx_, out changed, out inserted, false);
             nextLine = TextBuffer.GetLine(position.Line + 1);
-            TextBuffer.Insert(new Ixlerio.Text.TextPosition(position.Line + 1, nextLine.Length), DecodeString("¬", "rçúQyó(Ë#\u0093"), ___xx___x_x___xx_xxxx_, out inserted, out changed, false);
+            TextBuffer.Insert(new Ixlerio.TextModel.TextPosition(position.Line + 1, nextLine.Length), DecodeString("¬", "rçúQyó(Ë#\u0093"), ___xx___x_x___xx_xxxx_, out inserted, out changed, false);
             TextBuffer.EndUndo(___xx___x_x___xx_xxxx_, DecodeString("+\u000FêäàÏÃËÜÒ", "õæ³ªìÑ\u001F"));
         }
         public bool FindTableGaps(out System.Collections.Generic.List<int> tableLines, out System.Collections.Generic.List<int> emptyLines)
@@ -301,7 +301,7 @@ namespace Ixlerio.Editor
                     {
                         int missing = columnCount - cellCount;
                         bool replaced;
-                        Replace(new string('|', missing), new Ixlerio.Text.TextPosition(line, text.Length), new Ixlerio.Text.TextPosition(line, text.Length), out replaced, false);
+                        Replace(new string('|', missing), new Ixlerio.TextModel.TextPosition(line, text.Length), new Ixlerio.TextModel.TextPosition(line, text.Length), out replaced, false);
                     }
                 }
                 foreach (int line in tableLines)
@@ -315,7 +315,7 @@ namespace Ixlerio.Editor
                         if (alignment != CellAlignment.Default || (int)alignment != 0)
                         {
                             bool replaced;
-                            Replace(remainder, new Ixlerio.Text.TextPosition(line, 0), new Ixlerio.Text.TextPosition(line, text.Length), out replaced, false);
+                            Replace(remainder, new Ixlerio.TextModel.TextPosition(line, 0), new Ixlerio.TextModel.TextPosition(line, text.Length), out replaced, false);
                         }
                     }
                 }
@@ -324,16 +324,16 @@ namespace Ixlerio.Editor
                 {
                     int target = line - removed;
                     bool replaced;
-                    Replace("", new Ixlerio.Text.TextPosition(target, 0), new Ixlerio.Text.TextPosition(target + 1, 0), out replaced, false);
+                    Replace("", new Ixlerio.TextModel.TextPosition(target, 0), new Ixlerio.TextModel.TextPosition(target + 1, 0), out replaced, false);
                     removed++;
                 }
                 TextBuffer.EndUndo(___xx___x_x___xx_xxxx_, DecodeString("t%5)0\u0008\u0002\u0008\u001D\u001D\u000CÏãÇþÎÌÓÃ×ª¢", "Øû▌Â"));
             }
         }
-        public void MoveCaret(Ixlerio.Text.TextPosition position, bool keepAnchor, bool scroll)
+        public void MoveCaret(Ixlerio.TextModel.TextPosition position, bool keepAnchor, bool scroll)
         {
             ResetCaretState();
-            Ixlerio.Text.TextPosition resolved = __xx__xxx___x__x_xx_x___.ResolvePosition(position, SnapMode.Nearest, _xxx___xx______x_xx_____, false, false, false);
+            Ixlerio.TextModel.TextPosition resolved = __xx__xxx___x__x_xx_x___.ResolvePosition(position, SnapMode.Nearest, _xxx___xx______x_xx_____, false, false, false);
             if (!keepAnchor)
             {
                 _x_xxxxx_x__x_xx______xx.Anchor = resolved;
@@ -348,11 +348,11 @@ namespace Ixlerio.Editor
         public void MoveCaretToEnd()
         {
             Ixlerio.Text.SelectionState selection = _x_xxxxx_x__x_xx______xx;
-            Ixlerio.Text.TextPosition end;
+            Ixlerio.TextModel.TextPosition end;
             _x_xxxxx_x__x_xx______xx.Caret = end = _x_xxxxx_x__x_xx______xx.Anchor = TextBuffer.PositionAt(TextBuffer.Length);
             selection.Target = end;
         }
-        public bool IsWordBoundary(Ixlerio.Text.TextPosition position, BoundaryKind kind)
+        public bool IsWordBoundary(Ixlerio.TextModel.TextPosition position, BoundaryKind kind)
         {
             char before, after;
             WelreLio.Characters.CharClass.GetCharsAround(TextBuffer.GetLine(position.Line), position.Column, out before, out after);
@@ -370,7 +370,7 @@ namespace Ixlerio.Editor
             }
             return kind == BoundaryKind.SymbolEnd && (!WelreLio.Characters.CharClass.IsSymbol(before) && WelreLio.Characters.CharClass.IsSymbol(after));
         }
-        public bool IsNearBoundary(Ixlerio.Text.TextPosition position, BoundaryKind kind)
+        public bool IsNearBoundary(Ixlerio.TextModel.TextPosition position, BoundaryKind kind)
         {
             if (IsWordBoundary(position, kind))
             {

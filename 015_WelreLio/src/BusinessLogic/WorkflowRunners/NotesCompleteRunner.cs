@@ -39,7 +39,7 @@ namespace WelreLio.BusinessLogic.WorkflowRunners {
             string notesText = context.NotesProvider.GetNotesText(context.ActiveThought);
             string sourceText = hasSelection ? selectedText : notesText;
             string promptContext = await GetPromptContextAsync(sourceText);
-            Ixlerio.Text.TextPosition position;
+            Ixlerio.TextModel.TextPosition position;
             if (hasSelection) {
                 position = selection.End;
             } else {

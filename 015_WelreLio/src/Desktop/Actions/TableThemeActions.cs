@@ -50,7 +50,7 @@ namespace WelreLio.Desktop.Actions
 
 		public override void OnClick(ActionContext data, bool confirmed)
 		{
-			Ixlerio.Text.TextPosition lastAlign = data.NotesView.Selection.Position;
+			Ixlerio.TextModel.TextPosition lastAlign = data.NotesView.Selection.Position;
 			if (confirmed && sender != null) {
 				lastAlign = sender.LastSelectedPosition;
 			}
@@ -152,8 +152,8 @@ namespace WelreLio.Desktop.Actions
 		public override void OnClick(ActionContext data, bool confirmed)
 		{
 			Ixlerio.Tables.TextTable table = TableAction.CurrentView.GetTable(TableAction.CurrentView.Selection.Position.Paragraph);
-			Ixlerio.Text.TextPosition range = table.GetRange(1, 0).Start;
-			Ixlerio.Text.TextPosition range2 = table.GetRange(table.RowCount - 2, table.ColumnCount - 1).End;
+			Ixlerio.TextModel.TextPosition range = table.GetRange(1, 0).Start;
+			Ixlerio.TextModel.TextPosition range2 = table.GetRange(table.RowCount - 2, table.ColumnCount - 1).End;
 			TableAction.CurrentView.SelectTableRange(range, range2, true);
 		}
 	}

@@ -17,7 +17,7 @@ namespace WelreLio.Desktop.Activities {
 		}
 
 		public override void Execute(Brain brain, bool fromContextMenu) {
-			Ixlerio.Text.TextPosition position = brain.NotesEditor.Selection.Start;
+			Ixlerio.TextModel.TextPosition position = brain.NotesEditor.Selection.Start;
 			if (fromContextMenu && ContextTarget != null) {
 				position = ContextTarget.Position;
 			}
@@ -39,7 +39,7 @@ namespace WelreLio.Desktop.Activities {
 		}
 
 		public override void Execute(Brain brain, bool fromContextMenu) {
-			Ixlerio.Text.TextPosition position = brain.NotesEditor.Selection.Start;
+			Ixlerio.TextModel.TextPosition position = brain.NotesEditor.Selection.Start;
 			if (fromContextMenu && ContextTarget != null) {
 				position = ContextTarget.Position;
 			}
@@ -61,7 +61,7 @@ namespace WelreLio.Desktop.Activities {
 		}
 
 		public override void Execute(Brain brain, bool fromContextMenu) {
-			Ixlerio.Text.TextPosition position = brain.NotesEditor.Selection.Start;
+			Ixlerio.TextModel.TextPosition position = brain.NotesEditor.Selection.Start;
 			if (fromContextMenu && ContextTarget != null) {
 				position = ContextTarget.Position;
 			}
@@ -123,7 +123,7 @@ namespace WelreLio.Desktop.Activities {
 		}
 
 		public override void Execute(Brain brain, bool fromContextMenu) {
-			Ixlerio.Text.TextPosition position = brain.NotesEditor.Selection.Start;
+			Ixlerio.TextModel.TextPosition position = brain.NotesEditor.Selection.Start;
 			if (fromContextMenu && ContextTarget != null) {
 				position = ContextTarget.Position;
 			}
@@ -179,7 +179,7 @@ namespace WelreLio.Desktop.Activities {
 		}
 
 		public override void Execute(Brain brain, bool fromContextMenu) {
-			Ixlerio.Text.TextPosition position = brain.NotesEditor.Selection.Start;
+			Ixlerio.TextModel.TextPosition position = brain.NotesEditor.Selection.Start;
 			if (fromContextMenu && ContextTarget != null) {
 				position = ContextTarget.Position;
 			}
@@ -233,7 +233,7 @@ namespace WelreLio.Desktop.Activities {
 		}
 
 		public override void Execute(Brain brain, bool fromContextMenu) {
-			Ixlerio.Text.TextPosition position = brain.NotesEditor.Selection.Start;
+			Ixlerio.TextModel.TextPosition position = brain.NotesEditor.Selection.Start;
 			if (fromContextMenu && ContextTarget != null) {
 				position = ContextTarget.Position;
 			}
@@ -293,7 +293,7 @@ namespace WelreLio.Desktop.Activities {
 		}
 
 		public override void Execute(Brain brain, bool fromContextMenu) {
-			Ixlerio.Text.TextPosition position = brain.NotesEditor.Selection.Start;
+			Ixlerio.TextModel.TextPosition position = brain.NotesEditor.Selection.Start;
 			if (fromContextMenu && ContextTarget != null) {
 				position = ContextTarget.Position;
 			}
@@ -344,10 +344,10 @@ namespace WelreLio.Desktop.Activities {
 			int styleStart, styleLength;
 			string headerLine = Notes.Editor.Document.GetLineText(table.StartLine);
 			currentStyle = Ixlerio.Text.TableStyleParser.Parse(headerLine, out styleStart, out styleLength);
-			Ixlerio.Text.TextPosition styleFrom =
-				new Ixlerio.Text.TextPosition(table.StartLine, styleStart);
-			Ixlerio.Text.TextPosition styleTo =
-				new Ixlerio.Text.TextPosition(table.StartLine, styleStart + styleLength);
+			Ixlerio.TextModel.TextPosition styleFrom =
+				new Ixlerio.TextModel.TextPosition(table.StartLine, styleStart);
+			Ixlerio.TextModel.TextPosition styleTo =
+				new Ixlerio.TextModel.TextPosition(table.StartLine, styleStart + styleLength);
 			if (theme == null) {
 				return;
 			}
@@ -367,7 +367,7 @@ namespace WelreLio.Desktop.Activities {
 			if (currentStyle != null) {
 				Notes.Editor.ReplaceRange(newStyle.ToString(), styleFrom, styleTo, out changed, false);
 			} else {
-				Ixlerio.Text.TextPosition lineEnd = new Ixlerio.Text.TextPosition(table.StartLine,
+				Ixlerio.TextModel.TextPosition lineEnd = new Ixlerio.TextModel.TextPosition(table.StartLine,
 					Notes.Editor.Document.GetLineText(table.StartLine).Length);
 				bool inserted;
 				Notes.Editor.Document.Insert(lineEnd, newStyle.ToString(), Notes.Editor.Selection, out changed, out inserted, false);

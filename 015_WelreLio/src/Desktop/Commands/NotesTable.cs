@@ -78,7 +78,7 @@ namespace WelreLio.Desktop.Commands
     {
         public override void ExecuteOnTable(NotesPanel panel, bool fromContextMenu)
         {
-            Ixlerio.Text.TextPosition where = panel.Editor.Selection.Start;
+            Ixlerio.TextModel.TextPosition where = panel.Editor.Selection.Start;
             // A right-clicked cell overrides the caret position; otherwise the selection start is
             // used.
             if (fromContextMenu && ContextCell != null)
@@ -112,7 +112,7 @@ namespace WelreLio.Desktop.Commands
 
         public override void ExecuteOnTable(NotesPanel panel, bool fromContextMenu)
         {
-            Ixlerio.Text.TextPosition where = panel.Editor.Selection.Start;
+            Ixlerio.TextModel.TextPosition where = panel.Editor.Selection.Start;
             if (fromContextMenu && ContextCell != null)
             {
                 where = ContextCell.Position;
@@ -140,7 +140,7 @@ namespace WelreLio.Desktop.Commands
 
         public override void ExecuteOnTable(NotesPanel panel, bool fromContextMenu)
         {
-            Ixlerio.Text.TextPosition where = panel.Editor.Selection.Start;
+            Ixlerio.TextModel.TextPosition where = panel.Editor.Selection.Start;
             if (fromContextMenu && ContextCell != null)
             {
                 where = ContextCell.Position;

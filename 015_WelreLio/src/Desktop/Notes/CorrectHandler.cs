@@ -55,7 +55,7 @@ namespace WelreLio.Desktop.Notes
 
 		protected override async System.Threading.Tasks.Task HandleNoteAsync(NoteActionContext context, string selection, System.Threading.CancellationToken cancellationToken, System.Threading.SynchronizationContext syncContext, WelreLio.Common.NoteNodeContext nodeContext = null)
 		{
-			Ixlerio.Text.TextSelection textSelection = context.Pane.Selection;
+			Ixlerio.Editing.TextSelection textSelection = context.Pane.Selection;
 			bool hasSelection = context.Pane.Selection.HasSelection;
 			string selectedText = context.Pane.Editor.GetText(textSelection.Start, textSelection.End, false);
 			string noteText = context.NoteStore.GetNoteText(context.ActiveThought);

@@ -14,8 +14,8 @@ namespace WelreLio.Desktop.NotesCommands
         }
         public override void Execute(ItemMenuArg arg, bool singleOnly) {
             Ixlerio.Tables.Table table = NotesPanel.ActiveEditor.GetTable(NotesPanel.ActiveEditor.Selection.Start.Block);
-            Ixlerio.Text.TextPosition start = table.GetCell(1, 0).Start;
-            Ixlerio.Text.TextPosition end = table.GetCell(table.RowCount - 2, table.ColumnCount - 1).End;
+            Ixlerio.TextModel.TextPosition start = table.GetCell(1, 0).Start;
+            Ixlerio.TextModel.TextPosition end = table.GetCell(table.RowCount - 2, table.ColumnCount - 1).End;
             NotesPanel.ActiveEditor.Select(start, end, true);
         }
     }

@@ -25,7 +25,7 @@ namespace WelreLio.Desktop.NotesCommands
             return !(TableHeader is null) || (base.IsVisible(item) && IsNotesFocused);
         }
         public override void Execute(ItemMenuArg arg, bool singleOnly) {
-            Ixlerio.Text.TextPosition span = arg.NotesEditor.Selection.Start;
+            Ixlerio.TextModel.TextPosition span = arg.NotesEditor.Selection.Start;
             if (singleOnly && !(TableHeader is null)) {
                 span = TableHeader.Position;
             }
@@ -63,7 +63,7 @@ namespace WelreLio.Desktop.NotesCommands
             return !(TableHeader is null) || (base.IsVisible(item) && IsNotesFocused);
         }
         public override void Execute(ItemMenuArg arg, bool singleOnly) {
-            Ixlerio.Text.TextPosition span = arg.NotesEditor.Selection.Start;
+            Ixlerio.TextModel.TextPosition span = arg.NotesEditor.Selection.Start;
             if (singleOnly && !(TableHeader is null)) {
                 span = TableHeader.Position;
             }
@@ -101,7 +101,7 @@ namespace WelreLio.Desktop.NotesCommands
             return !(TableHeader is null) || (base.IsVisible(item) && IsNotesFocused);
         }
         public override void Execute(ItemMenuArg arg, bool singleOnly) {
-            Ixlerio.Text.TextPosition span = arg.NotesEditor.Selection.Start;
+            Ixlerio.TextModel.TextPosition span = arg.NotesEditor.Selection.Start;
             if (singleOnly && !(TableHeader is null)) {
                 span = TableHeader.Position;
             }
@@ -139,7 +139,7 @@ namespace WelreLio.Desktop.NotesCommands
             return !(TableHeader is null) || (base.IsVisible(item) && IsNotesFocused);
         }
         public override void Execute(ItemMenuArg arg, bool singleOnly) {
-            Ixlerio.Text.TextPosition span = arg.NotesEditor.Selection.Start;
+            Ixlerio.TextModel.TextPosition span = arg.NotesEditor.Selection.Start;
             if (singleOnly && !(TableHeader is null)) {
                 span = TableHeader.Position;
             }
@@ -177,7 +177,7 @@ namespace WelreLio.Desktop.NotesCommands
             return !(TableHeader is null) || (base.IsVisible(item) && IsNotesFocused);
         }
         public override void Execute(ItemMenuArg arg, bool singleOnly) {
-            Ixlerio.Text.TextPosition span = arg.NotesEditor.Selection.Start;
+            Ixlerio.TextModel.TextPosition span = arg.NotesEditor.Selection.Start;
             if (singleOnly && !(TableHeader is null)) {
                 span = TableHeader.Position;
             }
@@ -215,7 +215,7 @@ namespace WelreLio.Desktop.NotesCommands
             return !(TableHeader is null) || (base.IsVisible(item) && IsNotesFocused);
         }
         public override void Execute(ItemMenuArg arg, bool singleOnly) {
-            Ixlerio.Text.TextPosition span = arg.NotesEditor.Selection.Start;
+            Ixlerio.TextModel.TextPosition span = arg.NotesEditor.Selection.Start;
             if (singleOnly && !(TableHeader is null)) {
                 span = TableHeader.Position;
             }

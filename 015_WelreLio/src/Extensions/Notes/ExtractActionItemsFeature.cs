@@ -55,14 +55,14 @@ namespace WelreLio.Extensions.Notes
         protected override async Task GenerateAnswer(NoteFeatureContext _this, string text, CancellationToken cancellationToken,
             SynchronizationContext synchronizationContext, WelreLio.Common.Callback onDone = null)
         {
-            Ixlerio.Text.TextSelection selection = _this.Editor.Selection;
+            Ixlerio.Editing.TextSelection selection = _this.Editor.Selection;
             bool hasSelection = _this.Editor.Selection.HasContent;
             string selectedText = _this.Editor.Document.GetText(selection.Start, selection.End, false);
             string noteText = _this.Converter.GetPlainText(_this.Note);
             string userText = hasSelection ? selectedText : noteText;
 
             string promptContext = await GeneratePrompt(userText);
-            Ixlerio.Text.TextPosition position;
+            Ixlerio.TextModel.TextPosition position;
             if (hasSelection)
             {
                 position = selection.End;

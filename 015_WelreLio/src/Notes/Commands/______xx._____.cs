@@ -40,7 +40,7 @@ namespace WelreLio.Notes.Commands
 
 		public override void Execute(NotePanel panel)
 		{
-			Ixlerio.Text.TextPosition start, end;
+			Ixlerio.TextModel.TextPosition start, end;
 			string text;
 
 			if (Host.TextEditor.Document.IsSingleLine(Host.TextEditor.Selection.Start,
@@ -75,8 +75,8 @@ namespace WelreLio.Notes.Commands
 					}
 				}
 
-				start = new Ixlerio.Text.TextPosition(start.Line, firstColumn);
-				end = new Ixlerio.Text.TextPosition(end.Line, lastColumn);
+				start = new Ixlerio.TextModel.TextPosition(start.Line, firstColumn);
+				end = new Ixlerio.TextModel.TextPosition(end.Line, lastColumn);
 
 				text = Host.TextEditor.Document.GetText(start, end, true);
 				text = text.Replace(Ixlerio.Text.TextUtils.SoftLineBreak, Decode("\u0080", "V)f¤ßå\u00ADÊ"));
@@ -85,10 +85,10 @@ namespace WelreLio.Notes.Commands
 			{
 				int endLine = Host.TextEditor.Selection.End.Line;
 
-				start = new Ixlerio.Text.TextPosition(Host.TextEditor.Selection.Start.Line,
+				start = new Ixlerio.TextModel.TextPosition(Host.TextEditor.Selection.Start.Line,
 					0);
 
-				end = new Ixlerio.Text.TextPosition(endLine,
+				end = new Ixlerio.TextModel.TextPosition(endLine,
 					Host.TextEditor.Document.GetLineText(endLine).Length);
 
 				text = Host.TextEditor.Document.GetText(start, end, true);
@@ -343,7 +343,7 @@ namespace WelreLio.Notes.Commands
 
 			bool isInvalid;
 
-			Ixlerio.Text.TextPosition linkStart,
+			Ixlerio.TextModel.TextPosition linkStart,
 			linkEnd;
 
 			NoteView.Editor.GetLinkInfo(Host.TextEditor.Selection.Start,
@@ -363,7 +363,7 @@ namespace WelreLio.Notes.Commands
 
 		public override string GetLabel(CommandEvent commandEvent)
 		{
-			Ixlerio.Text.TextPosition linkPosition;
+			Ixlerio.TextModel.TextPosition linkPosition;
 
 			if (NoteView != null &&
 				!NoteView.TryFindLink(
