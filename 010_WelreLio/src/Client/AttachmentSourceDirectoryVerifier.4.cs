@@ -41,18 +41,18 @@ namespace WelreLio.Client
             this.graphicsManager = graphicsManager;
 
             // Work for the same key within one second is merged into a single DoWork call.
-            debouncer = new Debouncer<Tuple<Guid, Attachment.EntityType, AccessContext>>(1000, DoWork);
+            debouncer = new Debouncer<Tuple<Guid, Attachment.SourceKind, AccessContext>>(1000, DoWork);
         }
 
         #endregion
         #region public
 
-        public void AddWork(Guid sourceId, Attachment.EntityType sourceType, AccessContext accessContext)
+        public void AddWork(Guid sourceId, Attachment.SourceKind sourceType, AccessContext accessContext)
         {
             // The key is the user id plus the source id, so one user's bursts of changes to one
             // source collapse into one pass.
             var debounceKey = accessContext.UserId.ToString() + sourceId.ToString();
-            debouncer.AddWork(debounceKey, new Tuple<Guid, Attachment.EntityType, AccessContext>(sourceId, sourceType, accessContext));
+            debouncer.AddWork(debounceKey, new Tuple<Guid, Attachment.SourceKind, AccessContext>(sourceId, sourceType, accessContext));
         }
 
         #endregion
@@ -62,7 +62,7 @@ namespace WelreLio.Client
         /// Compares the source's attachments folder on disk with its recorded file and folder
         /// attachments. It then removes, adds and updates records in one transaction.
         /// </summary>
-        private void DoWork(Tuple<Guid, Attachment.EntityType, AccessContext> tuple)
+        private void DoWork(Tuple<Guid, Attachment.SourceKind, AccessContext> tuple)
         {
             var sourceId = tuple.Item1;
             var sourceType = tuple.Item2;
@@ -320,16 +320,16 @@ namespace WelreLio.Client
             }
 
             //ensure the attachmentsToAdd have the proper SourceType set
-            if (attachmentsToAdd.Count > 0 && sourceType == Attachment.EntityType.Unknown)
+            if (attachmentsToAdd.Count > 0 && sourceType == Attachment.SourceKind.Unknown)
             {
-                Attachment.EntityType knownSourceType;
+                Attachment.SourceKind knownSourceType;
                 if (brainLogic.GetThought(accessContext, sourceId).IsSuccess())
                 {
-                    knownSourceType = Attachment.EntityType.Thought;
+                    knownSourceType = Attachment.SourceKind.Thought;
                 }
                 else if (brainLogic.GetLink(accessContext, sourceId).IsSuccess())
                 {
-                    knownSourceType = Attachment.EntityType.Link;
+                    knownSourceType = Attachment.SourceKind.Link;
                 }
                 else
                 {
@@ -646,7 +646,7 @@ namespace WelreLio.Client
         private HashSet<string> unhandledDeletedFilePaths = new HashSet<string>();
         private HashSet<Guid> LongPathExceptionSourceIds = new HashSet<Guid>();
         private static readonly ILogger logger = LogManager.GetLogger("WelreLio.Client.AttachmentSourceDirectoryVerifier");
-        private readonly Debouncer<Tuple<Guid, Attachment.EntityType, AccessContext>> debouncer;
+        private readonly Debouncer<Tuple<Guid, Attachment.SourceKind, AccessContext>> debouncer;
 
     }
 }

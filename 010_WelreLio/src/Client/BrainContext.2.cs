@@ -15,7 +15,7 @@ namespace WelreLio.Client
 {
 	public partial class BrainContext
 	{
-		public BasicResponse SaveNotes(Guid sourceId, Attachment.EntityType sourceType, string notes, bool useInternalProtocol, NoteType noteType)
+		public BasicResponse SaveNotes(Guid sourceId, Attachment.SourceKind sourceType, string notes, bool useInternalProtocol, NoteType noteType)
 		{
 			var notesFolderPath = GetNotesDirectory(sourceId);
 
@@ -81,7 +81,7 @@ namespace WelreLio.Client
 			return BrainLogicConnector.SaveNotes(Brain.Id, sourceId, sourceType, notes, noteType);
 		}
 
-		private Dictionary<Guid, Guid> RestoreMissingMarkdownImages(Guid sourceId, Attachment.EntityType sourceType, string notes)
+		private Dictionary<Guid, Guid> RestoreMissingMarkdownImages(Guid sourceId, Attachment.SourceKind sourceType, string notes)
 		{
 			var result = new Dictionary<Guid, Guid>();
 			HashSet<string> imagePaths = GetLocalImagePathsFromMarkdown(notes);
@@ -136,7 +136,7 @@ namespace WelreLio.Client
 			return imagePaths;
 		}
 
-		private string CopyNotesAssetAttachmentsToMarkdownImages(Guid sourceId, Attachment.EntityType sourceType, string notes)
+		private string CopyNotesAssetAttachmentsToMarkdownImages(Guid sourceId, Attachment.SourceKind sourceType, string notes)
 		{
 			var imageFilenames = GetNotesAssetFilenamesFromMarkdown(notes);
 			foreach (var imageFilename in imageFilenames)
@@ -396,7 +396,7 @@ namespace WelreLio.Client
 		/// It also takes stock of already existing files in the asset folder so we don't go through the work of restoring files
 		/// already in the right place.
 		/// </summary>
-		public bool RestoreMissingNotesAssetAttachmentsAndMakeNotesReady(Guid sourceId, Attachment.EntityType sourceType,
+		public bool RestoreMissingNotesAssetAttachmentsAndMakeNotesReady(Guid sourceId, Attachment.SourceKind sourceType,
 			ref string notes, bool useInternalProtocol, bool embedVideos, string notesAssetFolder)
 		{
 			// Process:

@@ -207,7 +207,7 @@ namespace WelreLio.Client
         /// </summary>
         /// <param name="sourceId">The source id</param>
         /// <param name="entityType">The source type</param>
-        public void UpdateAttachmentsBasedOnFolder(Guid sourceId, Attachment.EntityType entityType)
+        public void UpdateAttachmentsBasedOnFolder(Guid sourceId, Attachment.SourceKind entityType)
         {
             attachmentSourceDirectoryVerifier.AddWork(sourceId, entityType, Brain.AccessContext);
         }
@@ -404,7 +404,7 @@ namespace WelreLio.Client
         /// <summary>
         /// Get the notes attachment for the given source/source type. This entity is separate to the actual notes themselves
         /// </summary>
-        public Attachment GetNotesAttachment(Guid sourceId, Attachment.EntityType sourceType)
+        public Attachment GetNotesAttachment(Guid sourceId, Attachment.SourceKind sourceType)
         {
             var attachmentsResponse = GetAttachments(sourceId, sourceType, true, false);
 
@@ -427,7 +427,7 @@ namespace WelreLio.Client
         /// <param name="sourceType">The type of notes being requested i.e. Thought or Link</param>
         /// <param name="useInternalProtocol">Whether to use the internal protocol</param>
         /// <param name="attemptAttachmentRestore">Flag indicating if attempting to restore missing note assets attachments should be made.</param>
-        public NotesResponse GetNotes(Guid sourceId, Attachment.EntityType sourceType, bool useInternalProtocol, bool embedVids, bool attemptAttachmentRestore, string notesAssetFolder)
+        public NotesResponse GetNotes(Guid sourceId, Attachment.SourceKind sourceType, bool useInternalProtocol, bool embedVids, bool attemptAttachmentRestore, string notesAssetFolder)
         {
             // A default id means the active thought. If no graph or active thought is available,
             // an error is returned instead.
@@ -438,7 +438,7 @@ namespace WelreLio.Client
                     return NotesResponse.CreateError("Thought not ready");
                 }
                 sourceId = ActiveThought.Id;
-                sourceType = Attachment.EntityType.Thought;
+                sourceType = Attachment.SourceKind.Thought;
             }
 
             var response = BrainLogicConnector.GetNotes(Brain.Id, sourceId, sourceType);
@@ -474,7 +474,7 @@ namespace WelreLio.Client
         /// Get the Markdown for the notes, along with the file name and last modified
         /// date to be used when rendering and editing the notes
         /// </summary>
-        public string GetMarkdownForNotes(Guid contentSourceId, Attachment.EntityType contentSourceType, out string notesFileName, out DateTime lastModified, bool attemptAttachmentRestore)
+        public string GetMarkdownForNotes(Guid contentSourceId, Attachment.SourceKind contentSourceType, out string notesFileName, out DateTime lastModified, bool attemptAttachmentRestore)
         {
             var notesAttachment = GetNotesAttachment(contentSourceId, contentSourceType);
             string notesMarkdown = "";

@@ -206,7 +206,7 @@ namespace WelreLio.Client
     private string GetBrainAttachmentPath(string fileKey)
     {
       if (!Brain.IsRemoteOnly) {
-        var attachmentsResponse = BrainLogicConnector.GetAllAttachments(Brain.Id, Brain.Id, Core.Model.Attachment.EntityType.Brain);
+        var attachmentsResponse = BrainLogicConnector.GetAllAttachments(Brain.Id, Brain.Id, Core.Model.Attachment.SourceKind.Brain);
 
         if (attachmentsResponse.IsSuccess()) {
           var att = attachmentsResponse.Data.Attachments.FirstOrDefault(a => a.Location == fileKey);
@@ -228,7 +228,7 @@ namespace WelreLio.Client
     /// </summary>
     private void RemoveBrainAttachment(string fileKey)
     {
-      var attachmentsResponse = BrainLogicConnector.GetAllAttachments(Brain.Id, Brain.Id, Core.Model.Attachment.EntityType.Brain);
+      var attachmentsResponse = BrainLogicConnector.GetAllAttachments(Brain.Id, Brain.Id, Core.Model.Attachment.SourceKind.Brain);
 
       if (attachmentsResponse.IsSuccess()) {
         foreach (var att in attachmentsResponse.Data.Attachments.Where(a => a.Location == fileKey)) {
@@ -259,7 +259,7 @@ namespace WelreLio.Client
     {
       if (string.IsNullOrEmpty(GetBrainAttachmentPath(fileKey))) {
         var category = new AttachmentCreationOperationGroup(new string[] { filePath }, AttachmentDisposition.Copy, AttachmentConflictResolution.Replace,
-            coreFilePathResolver, notificationManager, () => new ExistingEntityAttachmentDestination(BrainId, Core.Model.Attachment.EntityType.Brain), Core.Model.Transient.UrlUpdateType.ReplaceExisting);
+            coreFilePathResolver, notificationManager, () => new ExistingEntityAttachmentDestination(BrainId, Core.Model.Attachment.SourceKind.Brain), Core.Model.Transient.UrlUpdateType.ReplaceExisting);
         category.Operations.Single().AttachmentName = fileKey;
         category.Operations.Single().AttachmentLocation = fileKey;
         ProcessAttachmentCreationOperationGroup(category);
@@ -309,7 +309,7 @@ namespace WelreLio.Client
       }
 
       var info = new FileInfo(tempFilePath);
-      var att = new Core.Model.Attachment(Brain.Id, BrainId, Core.Model.Attachment.EntityType.Brain, report.Name, "", info.Length, info.LastWriteTimeUtc, AttachmentType.Report);
+      var att = new Core.Model.Attachment(Brain.Id, BrainId, Core.Model.Attachment.SourceKind.Brain, report.Name, "", info.Length, info.LastWriteTimeUtc, AttachmentType.Report);
       // The location is derived from the attachment's own id, which makes every saved report
       // location distinct.
       att.Location = "report_" + att.Id.ToString();
@@ -340,7 +340,7 @@ namespace WelreLio.Client
     /// </summary>
     public ResolvedAttachment[] GetReportsList()
     {
-      var atts = GetAttachments(BrainId, Core.Model.Attachment.EntityType.Brain);
+      var atts = GetAttachments(BrainId, Core.Model.Attachment.SourceKind.Brain);
       return atts.Item
           .ToArray()
           .Where(a => a.Type == AttachmentType.Report)
@@ -367,7 +367,7 @@ namespace WelreLio.Client
     /// A successful response with a created attachment, an existing path, and any other failure are
     /// each reported as a different result.
     /// </summary>
-    public AttachmentsResponse AttachExternalUrlPath(Guid thoughtId, Core.Model.Attachment.EntityType entityType, string title, string url)
+    public AttachmentsResponse AttachExternalUrlPath(Guid thoughtId, Core.Model.Attachment.SourceKind entityType, string title, string url)
     {
       var attachmentType = BasicAttachmentType.URL;
       var response = BrainLogicConnector.AttachExternalPath(BrainId, entityType, thoughtId, title,

@@ -313,15 +313,15 @@ namespace WelreLio.Client
 		#endregion setThought Related
 
 		#region Archives
-		public AttachmentsResponse AttachNotesAsset(string filePath, Guid sourceId, Attachment.EntityType sourceType)
+		public AttachmentsResponse AttachNotesAsset(string filePath, Guid sourceId, Attachment.SourceKind sourceType)
 		{
 			return AttachGuidBasedAttachment(filePath, sourceId, sourceType, AttachmentType.NotesFile);
 		}
-		public AttachmentsResponse AttachMarkdownImage(string filePath, Guid sourceId, Attachment.EntityType sourceType)
+		public AttachmentsResponse AttachMarkdownImage(string filePath, Guid sourceId, Attachment.SourceKind sourceType)
 		{
 			return AttachGuidBasedAttachment(filePath, sourceId, sourceType, AttachmentType.MarkdownImage);
 		}
-		private AttachmentsResponse AttachGuidBasedAttachment(string filePath, Guid sourceId, Attachment.EntityType sourceType, AttachmentType attachmentType)
+		private AttachmentsResponse AttachGuidBasedAttachment(string filePath, Guid sourceId, Attachment.SourceKind sourceType, AttachmentType attachmentType)
 		{
 			switch (attachmentType)
 			{
@@ -340,7 +340,7 @@ namespace WelreLio.Client
 			a.Id = attachmentId;
 			return BrainLogicConnector.CreateAttachment(Brain.Id, a, false, AttachmentDisposition.MoveFile);
 		}
-		private AttachmentsResponse AttachExternalPath(string name, string path, Attachment.EntityType sourceType, Guid sourceId, BasicAttachmentType basicAttachmentType, bool createChild, UrlUpdateType urlUpdateType = UrlUpdateType.AsProjected)
+		private AttachmentsResponse AttachExternalPath(string name, string path, Attachment.SourceKind sourceType, Guid sourceId, BasicAttachmentType basicAttachmentType, bool createChild, UrlUpdateType urlUpdateType = UrlUpdateType.AsProjected)
 		{
 			var resp = BrainLogicConnector.AttachExternalPath(BrainId, sourceType, sourceId, name, path, basicAttachmentType, createChild, urlUpdateType);
 			if (resp.Data.CreatedAttachment != null)
@@ -401,15 +401,15 @@ namespace WelreLio.Client
 				}
 				else if (result == global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("ExistingAttachment.Navigate", 0, false))
 				{
-					if (resp.Data.ConflictingAttachmentEntityType == Attachment.EntityType.Thought)
+					if (resp.Data.ConflictingAttachmentEntityType == Attachment.SourceKind.Thought)
 					{
 						ActivateThought(resp.Data.ConflictingAttachmentEntityId.Value, true, null);
 					}
-					else if (resp.Data.ConflictingAttachmentEntityType == Attachment.EntityType.Link)
+					else if (resp.Data.ConflictingAttachmentEntityType == Attachment.SourceKind.Link)
 					{
 
 						Link l = GetLink(resp.Data.ConflictingAttachmentEntityId.Value).Link;
-						AttachmentSourceInfo asi = new AttachmentSourceInfo(l.Id, Attachment.EntityType.Link, LayoutType.CenterPlex);
+						AttachmentSourceInfo asi = new AttachmentSourceInfo(l.Id, Attachment.SourceKind.Link, LayoutType.CenterPlex);
 						Plex.SetPendingFocusItem(asi);
 						ActivateThought(l.ThoughtIdA, true, asi);
 					}

@@ -33,7 +33,7 @@ namespace WelreLio.Client
         // A single operation aimed at an attachment folder is exempt from the free-edition block
         // on file and folder attachments; any other group holding a file or folder is refused as a
         // whole.
-        bool singleAttachDestination = operationGroup.Operations.Count == 1 && operationGroup.Operations.Single().Destination.EntityType == Attachment.EntityType.AttachmentFolder;
+        bool singleAttachDestination = operationGroup.Operations.Count == 1 && operationGroup.Operations.Single().Destination.EntityType == Attachment.SourceKind.AttachmentFolder;
         if (!singleAttachDestination && operationGroup.Operations.Where(o => o.BasicAttachmentType == BasicAttachmentType.File || o.BasicAttachmentType == BasicAttachmentType.Folder).Count() > 0)
         {
           notificationManager.RaiseAlert(Localization.GetText("FreeEdition.UpgradeToPro"), Localization.GetText("FreeEdition.FileAttachmentsDisabled"));
@@ -550,7 +550,7 @@ namespace WelreLio.Client
     {
       using (fileSystemEventProcessor.GetPauseHandle(null))
       {
-        AttachmentsResponse attachmentsResponse = this.BrainLogicConnector.GetAllAttachments(this.Brain.Id, thoughtId, Attachment.EntityType.Thought);
+        AttachmentsResponse attachmentsResponse = this.BrainLogicConnector.GetAllAttachments(this.Brain.Id, thoughtId, Attachment.SourceKind.Thought);
         if (attachmentsResponse.HasErrors())
         {
           return Response<BasicResponse>.CreateError((List<string>)null);

@@ -40,7 +40,7 @@ namespace WelreLio.Client
 				foreach (var thoughtId in thoughtIds)
 				{
 					// Try and delete brain file attachments
-					var attResp = BrainLogicConnector.GetAllAttachments(Brain.Id, thoughtId, Attachment.EntityType.Thought);
+					var attResp = BrainLogicConnector.GetAllAttachments(Brain.Id, thoughtId, Attachment.SourceKind.Thought);
 					if (attResp.HasErrors()) return BasicResponse.CreateError();
 
 					foreach (var att in attResp.Data.Attachments.Where(att => att.Type == AttachmentType.BrainFolder
@@ -147,7 +147,7 @@ namespace WelreLio.Client
 		{
 			// Check to see if the item at 'index' has been deleted from our brain, and if it has
 			// remove it from history (api functions included)
-			if (thoughtOrLinkInfo.SourceType == Attachment.EntityType.Thought)
+			if (thoughtOrLinkInfo.SourceType == Attachment.SourceKind.Thought)
 			{
 				// Attachment-kind thoughts count as absent, so they are never treated as navigable
 				// entries.
@@ -157,7 +157,7 @@ namespace WelreLio.Client
 				else
 					return false;
 			}
-			else if (thoughtOrLinkInfo.SourceType == Attachment.EntityType.Link)
+			else if (thoughtOrLinkInfo.SourceType == Attachment.SourceKind.Link)
 			{
 				return GetLink(thoughtOrLinkInfo.Id).Link != null;
 			}
@@ -197,11 +197,11 @@ namespace WelreLio.Client
 		/// <param name="thoughtOrLinkInfo">Thought or link to activate</param>
 		public void ActivateThoughtOrLink(AttachmentSourceInfo thoughtOrLinkInfo)
 		{
-			if (thoughtOrLinkInfo.SourceType == Attachment.EntityType.Thought)
+			if (thoughtOrLinkInfo.SourceType == Attachment.SourceKind.Thought)
 			{
 				this.ActivateThought(thoughtOrLinkInfo.Id, true);
 			}
-			else if (thoughtOrLinkInfo.SourceType == Attachment.EntityType.Link)
+			else if (thoughtOrLinkInfo.SourceType == Attachment.SourceKind.Link)
 			{
 				var link = this.GetLink(thoughtOrLinkInfo.Id).Link;
 
@@ -309,7 +309,7 @@ namespace WelreLio.Client
 			{
 				if (focusHere == null)
 				{
-					focusHere = new AttachmentSourceInfo(thoughtId, Attachment.EntityType.Thought, LayoutType.CenterPlex);
+					focusHere = new AttachmentSourceInfo(thoughtId, Attachment.SourceKind.Thought, LayoutType.CenterPlex);
 				}
 
 				this.Plex.SetFocusedItem(focusHere);
@@ -321,7 +321,7 @@ namespace WelreLio.Client
 			// when focusing on thoughts.
 			// Also send errors out if it looks like another instance of WelreLioClientFramework is trying to open the same thing
 			if (!Brain.IsRemoteOnly && !platformInfo.IsMobileOs)
-				UpdateAttachmentsBasedOnFolder(thoughtId, Attachment.EntityType.Thought);
+				UpdateAttachmentsBasedOnFolder(thoughtId, Attachment.SourceKind.Thought);
 
 			// Must be assigned before the forgotten/private toggles below, because those toggles
 			// rebuild the current graph; coalescing first lets that rebuild come from the cache.
@@ -540,11 +540,11 @@ namespace WelreLio.Client
 			IAttachmentSource attachmentSource = null;
 			// Any source type other than thought or link leaves attachmentSource null, and null is
 			// what gets passed on.
-			if (attachmentSourceInfo.SourceType == Attachment.EntityType.Thought)
+			if (attachmentSourceInfo.SourceType == Attachment.SourceKind.Thought)
 			{
 				attachmentSource = this.GetThought(attachmentSourceInfo.Id).Thought;
 			}
-			else if (attachmentSourceInfo.SourceType == Attachment.EntityType.Link)
+			else if (attachmentSourceInfo.SourceType == Attachment.SourceKind.Link)
 			{
 				attachmentSource = this.GetLink(attachmentSourceInfo.Id).Link;
 			}
@@ -578,13 +578,13 @@ namespace WelreLio.Client
 			return this.BrainGraph.GetAttachment(attachmentId);
 		}
 
-		private Attachment.EntityType GetEntityType(Guid id)
+		private Attachment.SourceKind GetEntityType(Guid id)
 		{
 			// Any ID that is not a found thought is assumed to be a link.
 			if (GetThought(id).IsSuccess())
-				return Attachment.EntityType.Thought;
+				return Attachment.SourceKind.Thought;
 			else
-				return Attachment.EntityType.Link;
+				return Attachment.SourceKind.Link;
 		}
 
 		#endregion Data and Logic

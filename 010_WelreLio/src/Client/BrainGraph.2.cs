@@ -340,7 +340,7 @@ namespace WelreLio.Client {
           // TryGetAttachmentsBySourceId misses and reloads the full list instead of returning a
           // partial one.
           sourceIdToAttachmentIds.TryRemove(attachment.SourceId);
-          if(attachment.SourceType == Attachment.EntityType.Thought && ThoughtTypeTree.ContainsItem(attachment.SourceId)) {
+          if(attachment.SourceType == Attachment.SourceKind.Thought && ThoughtTypeTree.ContainsItem(attachment.SourceId)) {
             evictor.WithTypesRefresh();
           }
         }

@@ -2030,7 +2030,7 @@ namespace WelreLio.Client
             return true;
         }
 
-        public AttachmentsResponse AttachmentExists(AccessContext accessContext, Guid sourceId, Attachment.EntityType sourceType, string filePath)
+        public AttachmentsResponse AttachmentExists(AccessContext accessContext, Guid sourceId, Attachment.SourceKind sourceType, string filePath)
         {
             var response = GetLocalBrainLogicConnector(accessContext.UserId).GetAllAttachments(accessContext.BrainId, sourceId, sourceType);
 

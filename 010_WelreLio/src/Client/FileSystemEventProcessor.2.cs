@@ -94,7 +94,7 @@ namespace WelreLio.Client
                 this.attachmentSourceDirectoryVerifier.Value.AddDeletedFilePath(fileSystemEvent.FilePath);
             }
 
-            this.attachmentSourceDirectoryVerifier.Value.AddWork(attachmentId, Core.Model.Attachment.EntityType.NotSet, accessContext);
+            this.attachmentSourceDirectoryVerifier.Value.AddWork(attachmentId, Core.Model.Attachment.SourceKind.NotSet, accessContext);
         }
 
         /// <summary>

@@ -366,7 +366,7 @@ namespace WelreLio.Client
 				createSymbolicLinkDelegate(path + "/" + attachment.Name, attachment.LocalFilePath);
 			}
 
-			var notes = brainContext.GetNotes(id, Attachment.EntityType.Thought, false, true, false, hiddenNotesDir);
+			var notes = brainContext.GetNotes(id, Attachment.SourceKind.Thought, false, true, false, hiddenNotesDir);
 
 			writeNotesToFileDelegate(notes, path, hiddenNotesDir);
 

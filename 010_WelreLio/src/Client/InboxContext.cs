@@ -45,7 +45,7 @@ namespace WelreLio.Client
         {
             // A null Item yields an empty list rather than null, so callers can always enumerate
             // the result.
-            GenericResponse<List<ResolvedAttachment>> response = BrainContext.GetResolvedAttachments( InboxThoughtId, Attachment.EntityType.Thought );
+            GenericResponse<List<ResolvedAttachment>> response = BrainContext.GetResolvedAttachments( InboxThoughtId, Attachment.SourceKind.Thought );
 
             // Newest first: the comparison returns 1 when x is older, so later CreationDateTime
             // values sort toward the front and equal times compare as 0.
@@ -69,7 +69,7 @@ namespace WelreLio.Client
         {
             // Duplicate names are kept side by side via KeepBoth rather than overwriting an
             // existing inbox attachment.
-            return BrainContext.AttachPathsToExistingEntity( null, new Plex.AttachmentSourceInfo( this.InboxThoughtId, Attachment.EntityType.Thought, Plex.LayoutType.Unknown ), attachmentDisposition, AttachmentConflictResolution.KeepBoth, filePaths );
+            return BrainContext.AttachPathsToExistingEntity( null, new Plex.AttachmentSourceInfo( this.InboxThoughtId, Attachment.SourceKind.Thought, Plex.LayoutType.Unknown ), attachmentDisposition, AttachmentConflictResolution.KeepBoth, filePaths );
         }
 
         public AttachmentsResponse RemoveAttachment( Guid attachmentId, bool isUserAction )
@@ -84,7 +84,7 @@ namespace WelreLio.Client
 
         public AttachmentsResponse AddUrl( string title, string url )
         {
-            return BrainContext.AttachExternalUrlPath( InboxThoughtId, Attachment.EntityType.Thought, title, url );
+            return BrainContext.AttachExternalUrlPath( InboxThoughtId, Attachment.SourceKind.Thought, title, url );
         }
 
         #endregion

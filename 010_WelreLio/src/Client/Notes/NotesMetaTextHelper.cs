@@ -17,7 +17,7 @@ using WelreLio.Core.Response;
 using WelreLio.Sys;
 using WelreLio.Client.Timeline;
 using WelreLio.Client.Plex.Layouts;
-using EntityType = WelreLio.Core.Model.Attachment.EntityType;
+using EntityType = WelreLio.Core.Model.Attachment.SourceKind;
 
 namespace WelreLio.Client.Notes
 {

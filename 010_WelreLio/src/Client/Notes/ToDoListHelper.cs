@@ -273,7 +273,7 @@ namespace WelreLio.Client.Notes
 
             // summaryUpdateDateTimes[id] throws if this section was never summarised; entries are
             // only written by UpdateSummary.
-            bool lineWasUpdated = UpdateLineInNote(id, Core.Model.Attachment.EntityType.Thought, idx, summaryUpdateDateTimes[id], (line) =>
+            bool lineWasUpdated = UpdateLineInNote(id, Core.Model.Attachment.SourceKind.Thought, idx, summaryUpdateDateTimes[id], (line) =>
             {
                 string inBoundsModifiedLine = Document.GetLogicalLine(modifiedLineNum);
                 int firstCommandCharIndex = inBoundsModifiedLine.IndexOf(InBoundsToggleCharacter);
@@ -312,7 +312,7 @@ namespace WelreLio.Client.Notes
             }
         }
 
-        private bool UpdateLineInNote(Guid sourceId, Core.Model.Attachment.EntityType sourceType, int lineNum, DateTime failIfModifiedAfter, Func<string, string> getModifiedLine)
+        private bool UpdateLineInNote(Guid sourceId, Core.Model.Attachment.SourceKind sourceType, int lineNum, DateTime failIfModifiedAfter, Func<string, string> getModifiedLine)
         {
             string markdown = BrainContext.GetMarkdownForNotes(sourceId, sourceType, out _, out DateTime originalModDateTime, false);
 
@@ -616,7 +616,7 @@ namespace WelreLio.Client.Notes
         {
             toDoCount = doneCount = 0;
            
-            string markdown = BrainContext.GetMarkdownForNotes(src.Id, src is Thought ? Core.Model.Attachment.EntityType.Thought : Core.Model.Attachment.EntityType.Notes, out _, out _, false);
+            string markdown = BrainContext.GetMarkdownForNotes(src.Id, src is Thought ? Core.Model.Attachment.SourceKind.Thought : Core.Model.Attachment.SourceKind.Notes, out _, out _, false);
 
             Document doc = new Document(DocumentType.MarkdownWithLineDelimiter, false);
             doc.SetSectionText(doc.FirstSectionId, markdown);

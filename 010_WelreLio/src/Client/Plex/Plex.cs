@@ -27,7 +27,7 @@ using WelreLio.Graphics.Primitives;
 using WelreLio.Sys;
 using WelreLio.Sys.Logging;
 
-using EntityType = WelreLio.Core.Model.Attachment.EntityType;
+using EntityType = WelreLio.Core.Model.Attachment.SourceKind;
 
 namespace WelreLio.Client.Plex
 {

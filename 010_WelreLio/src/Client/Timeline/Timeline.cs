@@ -314,7 +314,7 @@ namespace WelreLio.Client.Timeline
             {
                 if (ThoughtOrLink != null)
                 {
-                    if (ThoughtOrLink.SourceType == Attachment.EntityType.Thought)
+                    if (ThoughtOrLink.SourceType == Attachment.SourceKind.Thought)
                     {
                         var thought = brainContext.GetThought(ThoughtOrLink.Id).Thought;
                         if (thought != null)
@@ -326,7 +326,7 @@ namespace WelreLio.Client.Timeline
                                 return thought.CachedBackgroundColor.Value;
                         }     
                     }
-                    else if (ThoughtOrLink.SourceType == Attachment.EntityType.Link)
+                    else if (ThoughtOrLink.SourceType == Attachment.SourceKind.Link)
                     {
                         var link = brainContext.GetLink(ThoughtOrLink.Id).Link;
                         if (link != null)

@@ -126,7 +126,7 @@ namespace WelreLio.Client.DataIntegrity.Tasks
                             string markdown = string.Empty;
                             if (deletedLink != null)
                             {
-                                markdown = context.GetMarkdownForNotes(deletedLink.Id, Core.Model.Attachment.EntityType.Link, out string notesDir, out DateTime updatedDate, true);
+                                markdown = context.GetMarkdownForNotes(deletedLink.Id, Core.Model.Attachment.SourceKind.Link, out string notesDir, out DateTime updatedDate, true);
                                 // because these images are not defined in a markdown file, they don't get moved to .data/md-images
                                 var notesFiles = Directory.EnumerateFiles(context.Brain.BrainFilePathResolver.ResolveNotesDirectory(deletedLink.Id)).ToList();
                                 foreach (var file in notesFiles)

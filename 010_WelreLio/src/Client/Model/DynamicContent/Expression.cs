@@ -31,8 +31,8 @@ namespace WelreLio.Client.Model.DynamicContent
                     fieldText = context.GetMarkdownForNotes(
                         src.Id
                       , src is Core.Model.Thought
-                            ? Attachment.EntityType.Thought
-                            : Attachment.EntityType.Link
+                            ? Attachment.SourceKind.Thought
+                            : Attachment.SourceKind.Link
                       , out _
                       , out _
                       , false);

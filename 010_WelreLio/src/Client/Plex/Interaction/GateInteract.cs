@@ -85,7 +85,7 @@ namespace WelreLio.Client.Plex.Interaction
             var gi1 = sie.CurTag as GateInteract;
             var canUserEdit = factory.Plex.BrainContext.CanEditEntity(EntityType.Thought, gi1.ThoughtId);
             // The pre-hover item is recorded on every hover event, released or not.
-            factory.preHoverItem = new AttachmentSourceInfo(gi1.ThoughtId, Model.Attachment.EntityType.Thought, factory.Plex.GetLayoutType(gi1.thoughtA.ParentLayout));
+            factory.preHoverItem = new AttachmentSourceInfo(gi1.ThoughtId, Model.Attachment.SourceKind.Thought, factory.Plex.GetLayoutType(gi1.thoughtA.ParentLayout));
             if (sie.Released)
             {
                 EndHover(gi1);

@@ -101,7 +101,7 @@ namespace WelreLio.Client.Plex.Interaction
             if (factory.Plex.IsNormallyAnimating) { return; }
             IconHover(sie);
             var iiph = sie.StartTag as IconInteract;
-            factory.preHoverItem = new AttachmentSourceInfo(iiph.ThoughtRep.Thought.Id, Model.Attachment.EntityType.Thought, factory.Plex.GetLayoutType(iiph.ThoughtRep.ParentLayout));
+            factory.preHoverItem = new AttachmentSourceInfo(iiph.ThoughtRep.Thought.Id, Model.Attachment.SourceKind.Thought, factory.Plex.GetLayoutType(iiph.ThoughtRep.ParentLayout));
             factory.Plex.GetFactory<ThoughtInteractFactory>().DoThoughtInteractHover(iiph.ThoughtRep, false);
         }
 

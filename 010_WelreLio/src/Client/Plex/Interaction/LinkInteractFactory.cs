@@ -101,7 +101,7 @@ namespace WelreLio.Client.Plex.Interaction
       factory.LastLinkFocused = linkRep;
       factory.Plex.SetFocusedItem(new AttachmentSourceInfo(
         factory.LastLinkFocused.Link.Id, 
-        WelreLio.Core.Model.Attachment.EntityType.Link,
+        WelreLio.Core.Model.Attachment.SourceKind.Link,
         LayoutType.CenterPlex));
       factory.Plex.RestageAndRender();
       factory.Plex.PlexUiHelper.RefreshContentSourceId();
@@ -158,7 +158,7 @@ namespace WelreLio.Client.Plex.Interaction
           factory.LastLinkFocused = li.lr;
           factory.Plex.SetFocusedItem(new AttachmentSourceInfo(
             factory.LastLinkFocused.Link.Id,
-            WelreLio.Core.Model.Attachment.EntityType.Link,
+            WelreLio.Core.Model.Attachment.SourceKind.Link,
             LayoutType.CenterPlex));
           factory.Plex.RestageAndRender();
           factory.Plex.PlexUiHelper.RefreshContentSourceId();
@@ -179,7 +179,7 @@ namespace WelreLio.Client.Plex.Interaction
 
       factory.prehoverItem = new AttachmentSourceInfo(
         li.lr.linkId,
-        WelreLio.Core.Model.Attachment.EntityType.Link,
+        WelreLio.Core.Model.Attachment.SourceKind.Link,
         LayoutType.CenterPlex);
 
       // Other highlights are cleared before this link is highlighted, so only the hovered link

@@ -68,7 +68,7 @@ namespace WelreLio.Client.Plex.Interaction
         factory.Plex.SetContextItem(
           new AttachmentSourceInfo(
             thoughtRep.Thought.Id,
-            WelreLio.Core.Model.Attachment.EntityType.Thought,
+            WelreLio.Core.Model.Attachment.SourceKind.Thought,
             LayoutType.Unknown));
         factory.Plex.AlterThought(
           thoughtRep.ParentLayout,

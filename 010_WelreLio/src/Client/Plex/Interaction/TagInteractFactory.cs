@@ -73,7 +73,7 @@ namespace WelreLio.Client.Plex.Interaction
         factory.Plex.SetContextItem(
           new AttachmentSourceInfo(
             tagThought.Id,
-            WelreLio.Core.Model.Attachment.EntityType.Thought,
+            WelreLio.Core.Model.Attachment.SourceKind.Thought,
             LayoutType.Unknown));
         // The tag thought is altered within the tagged thought's layout.
         factory.Plex.AlterThought(

@@ -55,7 +55,7 @@ namespace WelreLio.Client.Plex.Interaction
 
             // Records the hovered thought as the possible source before the released check, so it
             // is set on release as well as during hover.
-            factory.prehoverItem = new AttachmentSourceInfo(hover.trep.Thought.Id, Core.Model.Attachment.EntityType.Thought, factory.Plex.GetLayoutType(hover.trep.ParentLayout));
+            factory.prehoverItem = new AttachmentSourceInfo(hover.trep.Thought.Id, Core.Model.Attachment.SourceKind.Thought, factory.Plex.GetLayoutType(hover.trep.ParentLayout));
 
             if (sie.Released)
                 {
