@@ -4,6 +4,8 @@ using WelreLio.Core.Model;
 
 namespace WelreLio.Client.Model.DynamicContent
 {
+    using Core = global::WelreLio.Core; // WelreLio.Client.Core hides the core's namespace here
+
     public class Expression : IEvaluatable
     {
         public readonly Field      Field;
