@@ -10,7 +10,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
             container.Register<WelreLio._x_x_x_xxxx_xxxxx__xx_xx._xxx_xx_x__x_xxxxx_x_xxx.IClientDataConnectionManager, WelreLio._x_x_x_xxxx_xxxxx__xx_xx._xxx_xx_x__x_xxxxx_x_xxx._xx_xxx_xx___xxx__xx_x_x>().AsSingleton();
             container.Register<IHttpClientFactory, __xxxx_xx_xx______x_xx_x>().AsSingleton();
 
-            container.Register<WelreLio._x__x__xx_______xxxxx__x.IAttachmentSearchLogic, ____xxx____xx_xx_x_x_>().AsSingleton();
+            container.Register<WelreLio.Core.IAttachmentSearchLogic, ____xxx____xx_xx_x_x_>().AsSingleton();
             container.Register<WelreLio._x_x_x_xxxx_xxxxx__xx_xx._x__xxxxx_xx_xxx_xxxxx_x._x_xxxx_x___xxxx_x__x__x>().AsSingleton();
             container.Register<WelreLio._x_x_x_xxxx_xxxxx__xx_xx._x__xxxxx_xx_xxx_xxxxx_x._xx____xxxx_xx___xx__x>().AsSingleton();
 

@@ -32,7 +32,7 @@ namespace WelreLio._xx_x_____x___x
             __xxx_xx___xxxxx_x_xxx.Register<WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_.IBrainDataConnectionManager, WelreLio.Data.Sqlite.___xxx_____xxxxxxxxx_x__>().AsSingleton();
             __xxx_xx___xxxxx_x_xxx.Register<WelreLio._xx_x_____x___x._xxxxx__x_xxx_xxxx_x___x.IClientDataConnectionManager, WelreLio._xx_x_____x___x._xxxxx__x_xxx_xxxx_x___x.__x___x____xx_x_x__x>().AsSingleton();
             __xxx_xx___xxxxx_x_xxx.Register<IHttpClientFactory, __x_x_xx__xx__xxxxx_x_x>().AsSingleton();
-            __xxx_xx___xxxxx_x_xxx.Register<WelreLio._____x__x__x__xxx_______.IAttachmentSearchLogic, _____x__x__xxx_______x__>().AsSingleton();
+            __xxx_xx___xxxxx_x_xxx.Register<WelreLio.Core.IAttachmentSearchLogic, _____x__x__xxx_______x__>().AsSingleton();
 
             __xxx_xx___xxxxx_x_xxx.Register<WelreLio._xx_x_____x___x.___xxxxxxx___x__x_x__._x__x_xxxx____x__xx_____>().AsSingleton();
             __xxx_xx___xxxxx_x_xxx.Register<WelreLio._xx_x_____x___x.___xxxxxxx___x__x_x__.__x_xx_xxx__xxxx_x_xx___>().AsSingleton();
