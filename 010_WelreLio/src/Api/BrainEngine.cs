@@ -27,7 +27,7 @@ namespace WelreLio.Api
                 {
                     var thoughtResult = ___x_____xxx__x_x______
                         .GetThought(_xxx___x__x___xxxxxxxx_x.BrainId, id,
-                            Attachment.OwnerType.Thought
+                            Attachment.SourceKind.Thought
                         );
 
                     if (thoughtResult.IsFailure())
@@ -126,14 +126,14 @@ namespace WelreLio.Api
 
         public bool IsChangeRelevant(ChangeInfo change)
         {
-            if (change.EntityType == Attachment.OwnerType.Thought)
+            if (change.EntityType == Attachment.SourceKind.Thought)
             {
                 var thought = LoadThought(change.EntityId).Thought;
                 // Missing thoughts and System thoughts are never relevant. Any entity type other
                 // than Thought or Link is never relevant either.
                 return thought != null && thought.Kind != ThoughtKind.System;
             }
-            return change.EntityType == Attachment.OwnerType.Link
+            return change.EntityType == Attachment.SourceKind.Link
                 && LoadLink(change.EntityId).Link != null;
         }
 
@@ -153,12 +153,12 @@ namespace WelreLio.Api
 
         public void OnChanged(ChangeInfo change)
         {
-            if (change.EntityType == Attachment.OwnerType.Thought)
+            if (change.EntityType == Attachment.SourceKind.Thought)
             {
                 UpdateForThought(change.EntityId, true);
                 return;
             }
-            if (change.EntityType == Attachment.OwnerType.Link)
+            if (change.EntityType == Attachment.SourceKind.Link)
             {
                 var link = LoadLink(change.EntityId).Link;
                 if (link == null)
@@ -250,7 +250,7 @@ namespace WelreLio.Api
                     // With no change given, the update is recorded as a navigation.
                     change = new ChangeInfo(
                         thoughtId,
-                        Attachment.OwnerType.Thought,
+                        Attachment.SourceKind.Thought,
                         ChangeAction.Navigated);
                 }
 
@@ -261,7 +261,7 @@ namespace WelreLio.Api
             // The search index is left alone for read-only brains and while opening.
             if (!_xxx___x__x___xxxxxxxx_x.IsReadOnly && !_xxxxxx_x_xxx__xxx__x___.IsOpening)
             {
-                UpdateSearchIndex(thoughtId, Attachment.OwnerType.Thought);
+                UpdateSearchIndex(thoughtId, Attachment.SourceKind.Thought);
             }
 
             _activeGraph = graphResult.Data;

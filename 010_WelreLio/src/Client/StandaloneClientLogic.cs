@@ -40,7 +40,7 @@ public class StandaloneClientLogic : ClientLogicBase
         Observer?.BrainOpened(this, isNew);
     }
 
-    public List<Attachment> GetAttachmentsUnder(Guid thoughtId, Attachment.OwnerType ownerType, string location)
+    public List<Attachment> GetAttachmentsUnder(Guid thoughtId, Attachment.SourceKind ownerType, string location)
     {
         var result = AttachmentRepository.GetAttachments(CurrentBrainId, thoughtId, ownerType);
         if (result.Failed())
@@ -55,7 +55,7 @@ public class StandaloneClientLogic : ClientLogicBase
             .ToList();
     }
 
-    public override OperationResult CreateAttachment(Guid thoughtId, Attachment.OwnerType ownerType, string name, bool isFolder, NewAttachmentType type)
+    public override OperationResult CreateAttachment(Guid thoughtId, Attachment.SourceKind ownerType, string name, bool isFolder, NewAttachmentType type)
     {
         if (type != NewAttachmentType.Document)
         {
@@ -71,13 +71,13 @@ public class StandaloneClientLogic : ClientLogicBase
         relativePath = Unscramble("ì", "jS·O~#%\u0015Í\u00ADÚ\u001F") + BrainFolders.DataFolder + Unscramble("\u0099", "îÍ&ÓªêOà") + BrainFolders.AttachmentsFolder + Unscramble("|", "ÐÁ¡\u001F'^") + fileName;
     }
 
-    public override void OnAttachmentOpened(Guid attachmentId, Attachment.OwnerType ownerType)
+    public override void OnAttachmentOpened(Guid attachmentId, Attachment.SourceKind ownerType)
     {
     }
 
     protected override void RemoveBrainAttachment(string location)
     {
-        var result = AttachmentRepository.GetAttachments(Brain.Id, Brain.Id, Attachment.OwnerType.Brain);
+        var result = AttachmentRepository.GetAttachments(Brain.Id, Brain.Id, Attachment.SourceKind.Brain);
         if (result.Succeeded())
         {
             foreach (Attachment attachment in result.Data.Attachments.Where(a => a.Location == location))
@@ -87,7 +87,7 @@ public class StandaloneClientLogic : ClientLogicBase
         }
     }
 
-    protected override void RemoveAttachmentByLocation(ThoughtResult thought, string location, Attachment.OwnerType ownerType)
+    protected override void RemoveAttachmentByLocation(ThoughtResult thought, string location, Attachment.SourceKind ownerType)
     {
         var result = AttachmentRepository.GetAttachmentsForOwner(CurrentBrainId, thought.Data.ThoughtId.Value, ownerType);
         if (!result.Succeeded())
@@ -123,7 +123,7 @@ public class StandaloneClientLogic : ClientLogicBase
         BrainSettings settings = Brain.Settings;
         if (!settings.AllowsMultipleAttachments)
         {
-            if (!(request.Items.Count == 1 && request.Items.Single().Destination.OwnerType == Attachment.OwnerType.Brain))
+            if (!(request.Items.Count == 1 && request.Items.Single().Destination.OwnerType == Attachment.SourceKind.Brain))
             {
                 if (request.Items.Any(i => i.Kind == ImportItemKind.File || i.Kind == ImportItemKind.Folder))
                 {
@@ -403,7 +403,7 @@ public class StandaloneClientLogic : ClientLogicBase
         Attachment found = null;
         if (Preferences.TemplateThoughtId.HasValue)
         {
-            var result = AttachmentRepository.GetAttachmentsForOwner(Brain.Id, Preferences.TemplateThoughtId.Value, Attachment.OwnerType.Thought);
+            var result = AttachmentRepository.GetAttachmentsForOwner(Brain.Id, Preferences.TemplateThoughtId.Value, Attachment.SourceKind.Thought);
             if (result.Succeeded())
             {
                 found = result.Data.Attachments.SingleOrDefault(a => a.Name.StartsWith(Unscramble("", "\u009Cs+\t¼\u0007W")));

@@ -201,7 +201,7 @@ namespace WelreLio.Client.Ixlerio
             }
         }
 
-        public void RefreshHeader(Guid pThoughtId, Attachment.OwnerType pOwnerType, bool pShowLinkPlaceholder)
+        public void RefreshHeader(Guid pThoughtId, Attachment.SourceKind pOwnerType, bool pShowLinkPlaceholder)
         {
             if (this.Document.IsSectionEditing(this.TitleSectionId) || this.Document.IsSectionEditing(this.LinkSectionId))
             {
@@ -228,7 +228,7 @@ namespace WelreLio.Client.Ixlerio
                 TextPosition end;
                 this.Document.GetSectionRange(this.LinkSectionId, true, out start, out end);
                 bool selectionInLink = this.Organizer.Selection.Start.Paragraph == start.Paragraph;
-                if (pOwnerType == Attachment.OwnerType.Link)
+                if (pOwnerType == Attachment.SourceKind.Link)
                 {
                     this.Document.SetSectionText(this.LinkSectionId, this.EmptyMarkString);
                 }
@@ -244,7 +244,7 @@ namespace WelreLio.Client.Ixlerio
                 {
                     this.Document.SetSectionText(this.LinkSectionId, this.RenderLink(pThoughtId, pOwnerType));
                 }
-                if (pOwnerType == Attachment.OwnerType.Link)
+                if (pOwnerType == Attachment.SourceKind.Link)
                 {
                     this.Document.SetSectionPlaceholder(this.TitleSectionId, this.AppCore.GetLinkLabel(pThoughtId));
                     return;
@@ -256,7 +256,7 @@ namespace WelreLio.Client.Ixlerio
             this.Document.SetSectionText(this.LinkSectionId, this.EmptyMarkString);
         }
 
-        public string RenderTitle(Guid pThoughtId, Attachment.OwnerType pOwnerType)
+        public string RenderTitle(Guid pThoughtId, Attachment.SourceKind pOwnerType)
         {
             string iconPath = this.GetThoughtIconPath(pThoughtId, pOwnerType);
             string inlineIcon = "";
@@ -315,7 +315,7 @@ namespace WelreLio.Client.Ixlerio
                     string style;
                     if (thought != null)
                     {
-                        string iconPath = this.GetThoughtIconPath(thoughtId, Attachment.OwnerType.Thought);
+                        string iconPath = this.GetThoughtIconPath(thoughtId, Attachment.SourceKind.Thought);
                         if (iconPath != null)
                         {
                             iconPath = iconPath.Replace('\\', '/');
@@ -335,7 +335,7 @@ namespace WelreLio.Client.Ixlerio
                 else
                 {
                     pBackgroundColor = null;
-                    AttachmentItem item = new AttachmentItem(new Attachment(this.BrainId, thoughtId, Attachment.OwnerType.Thought, text, url, 0L, null, AttachmentType.ExternalUrl, 0d), "");
+                    AttachmentItem item = new AttachmentItem(new Attachment(this.BrainId, thoughtId, Attachment.SourceKind.Thought, text, url, 0L, null, AttachmentType.ExternalUrl, 0d), "");
                     string iconPath = this.GetAttachmentIconPath(item);
                     if (iconPath != null)
                     {
@@ -361,13 +361,13 @@ namespace WelreLio.Client.Ixlerio
             return new SKColor((uint)pColor.ToArgb());
         }
 
-        public string RenderLink(Guid pThoughtId, Attachment.OwnerType pOwnerType)
+        public string RenderLink(Guid pThoughtId, Attachment.SourceKind pOwnerType)
         {
             string link = this.AppCore.GetLink(pThoughtId, pOwnerType);
             return DecodeString("ïðùÁ", "Æ\u001F)½") + string.Format("{0}{1}{2}{3}{4}", this.TitleMarkString, UnicodeDividerGlyphChar, link, UnicodeDividerGlyphChar, this.TitleMarkString);
         }
 
-        private async Task UpdateRenamedLinksAsync(Guid pThoughtId, Attachment.OwnerType pOwnerType, string pOldName, string pNewName)
+        private async Task UpdateRenamedLinksAsync(Guid pThoughtId, Attachment.SourceKind pOwnerType, string pOldName, string pNewName)
         {
             await Task.Run(() =>
             {
@@ -385,7 +385,7 @@ namespace WelreLio.Client.Ixlerio
                             Thought thought = this.AppCore.GetThoughtInfo(result.EntityId).Thought;
                             string notesPath;
                             DateTime modified;
-                            string notes = this.AppCore.GetNotes(thought.Id, Attachment.OwnerType.Thought, out notesPath, out modified, false);
+                            string notes = this.AppCore.GetNotes(thought.Id, Attachment.SourceKind.Thought, out notesPath, out modified, false);
                             MatchCollection matches = linkRegex.Matches(notes);
                             if (matches != null && matches.Count > 0)
                             {
@@ -395,7 +395,7 @@ namespace WelreLio.Client.Ixlerio
                                 {
                                     notes = notes.Replace(match.Value, newLink);
                                 }
-                                this.AppCore.SaveNotes(result.EntityId, Attachment.OwnerType.Thought, notes, false, NotesUpdateReason.LinkRename);
+                                this.AppCore.SaveNotes(result.EntityId, Attachment.SourceKind.Thought, notes, false, NotesUpdateReason.LinkRename);
                             }
                         }
                     }
@@ -407,14 +407,14 @@ namespace WelreLio.Client.Ixlerio
             });
         }
 
-        public void UpdateRenamedLinks(Guid pThoughtId, Attachment.OwnerType pOwnerType, string pOldName, string pNewName)
+        public void UpdateRenamedLinks(Guid pThoughtId, Attachment.SourceKind pOwnerType, string pOldName, string pNewName)
         {
             this.UpdateRenamedLinksAsync(pThoughtId, pOwnerType, pOldName, pNewName);
         }
 
-        private string GetThoughtIconPath(Guid pThoughtId, Attachment.OwnerType pOwnerType)
+        private string GetThoughtIconPath(Guid pThoughtId, Attachment.SourceKind pOwnerType)
         {
-            if (pOwnerType != Attachment.OwnerType.Thought)
+            if (pOwnerType != Attachment.SourceKind.Thought)
             {
                 return null;
             }
@@ -430,7 +430,7 @@ namespace WelreLio.Client.Ixlerio
             return null;
         }
 
-        public void RefreshAttachments(Guid pThoughtId, Attachment.OwnerType pOwnerType)
+        public void RefreshAttachments(Guid pThoughtId, Attachment.SourceKind pOwnerType)
         {
             if (!this.NotesEditor.ShowAttachments)
             {
@@ -459,7 +459,7 @@ namespace WelreLio.Client.Ixlerio
             this.Document.SetSectionText(this.AttachmentsSectionId, this.RenderAttachments(pThoughtId, pOwnerType, attachments, isTrimmed));
         }
 
-        public string RenderAttachments(Guid pThoughtId, Attachment.OwnerType pOwnerType)
+        public string RenderAttachments(Guid pThoughtId, Attachment.SourceKind pOwnerType)
         {
             Result<List<AttachmentItem>> attachments = this.AppCore.GetAttachments(pThoughtId, pOwnerType, false, true);
             if (!attachments.IsSuccess() || attachments.Item.Count == 0)
@@ -476,7 +476,7 @@ namespace WelreLio.Client.Ixlerio
             return this.RenderAttachments(pThoughtId, pOwnerType, attachments, isTrimmed);
         }
 
-        private string RenderAttachments(Guid pThoughtId, Attachment.OwnerType pOwnerType, Result<List<AttachmentItem>> pAttachments, bool pShowEventCount)
+        private string RenderAttachments(Guid pThoughtId, Attachment.SourceKind pOwnerType, Result<List<AttachmentItem>> pAttachments, bool pShowEventCount)
         {
             StringBuilder html = new StringBuilder();
             string calendarIcon;
@@ -608,7 +608,7 @@ namespace WelreLio.Client.Ixlerio
             return this.NotesEditor.GetAttachmentIconPath(pItem);
         }
 
-        public void BeginRender(Guid pThoughtId, Attachment.OwnerType pOwnerType)
+        public void BeginRender(Guid pThoughtId, Attachment.SourceKind pOwnerType)
         {
             this.CollapseStateRestored = false;
         }
@@ -618,11 +618,11 @@ namespace WelreLio.Client.Ixlerio
             return string.Join(DecodeString("B", "L\u0085\u0084ñË®"), new string[] { this.Document.GetSectionText(this.RelatedHeaderSectionId), this.Document.GetSectionText(this.RelatedThoughtsSectionId), this.Document.GetSectionText(this.NotesLinksSectionId), this.Document.GetSectionText(this.MentionsSectionId) });
         }
 
-        public async Task RefreshRelatedAsync(Guid pThoughtId, Attachment.OwnerType pOwnerType, bool pKeepSearchResults, bool pDontWait)
+        public async Task RefreshRelatedAsync(Guid pThoughtId, Attachment.SourceKind pOwnerType, bool pKeepSearchResults, bool pDontWait)
         {
             ThoughtNeighbors neighbors = null;
             NeighborsResult result = null;
-            if (pOwnerType == Attachment.OwnerType.Thought)
+            if (pOwnerType == Attachment.SourceKind.Thought)
             {
                 result = this.AppCore.GetNeighbors(pThoughtId, this.NotesEditor.NeighborOptions, false);
                 if (result.IsSuccess())
@@ -779,17 +779,17 @@ namespace WelreLio.Client.Ixlerio
             }
         }
 
-        public string GetTitleText(Guid pThoughtId, Attachment.OwnerType pOwnerType)
+        public string GetTitleText(Guid pThoughtId, Attachment.SourceKind pOwnerType)
         {
             string name = this.AppCore.GetName(pThoughtId, pOwnerType);
-            if (pOwnerType == Attachment.OwnerType.Link && name.Length == 0)
+            if (pOwnerType == Attachment.SourceKind.Link && name.Length == 0)
             {
                 name = this.AppCore.GetLinkLabel(pThoughtId);
             }
             return name;
         }
 
-        private async Task RefreshNotesLinksAsync(Guid pThoughtId, Attachment.OwnerType pOwnerType, ThoughtNeighbors pNeighbors, bool pDontWait)
+        private async Task RefreshNotesLinksAsync(Guid pThoughtId, Attachment.SourceKind pOwnerType, ThoughtNeighbors pNeighbors, bool pDontWait)
         {
             if (!this.NotesEditor.ShowNotesLinks)
             {
@@ -849,7 +849,7 @@ namespace WelreLio.Client.Ixlerio
                         int thoughtLineCount = 0;
                         string notesPath;
                         DateTime modified;
-                        string notes = this.AppCore.GetNotes(thought.Id, Attachment.OwnerType.Thought, out notesPath, out modified, false);
+                        string notes = this.AppCore.GetNotes(thought.Id, Attachment.SourceKind.Thought, out notesPath, out modified, false);
                         IxlerioDocument notesDocument = new IxlerioDocument(DocumentKind.Notes, false);
                         notesDocument.SetSectionText(notesDocument.RootSectionId, notes);
                         for (int i = 0; i < notesDocument.ParagraphCount; i++)
@@ -891,7 +891,7 @@ namespace WelreLio.Client.Ixlerio
             }
         }
 
-        private async Task RefreshMentionsAsync(Guid pThoughtId, Attachment.OwnerType pOwnerType, ThoughtNeighbors pNeighbors, List<NotesLineRef> pNotesLinkLines)
+        private async Task RefreshMentionsAsync(Guid pThoughtId, Attachment.SourceKind pOwnerType, ThoughtNeighbors pNeighbors, List<NotesLineRef> pNotesLinkLines)
         {
             if (!this.NotesEditor.ShowMentions)
             {
@@ -993,7 +993,7 @@ namespace WelreLio.Client.Ixlerio
                             int thoughtMentionCount = 0;
                             string notesPath;
                             DateTime modified;
-                            string notes = this.AppCore.GetNotes(thought.Id, Attachment.OwnerType.Thought, out notesPath, out modified, false);
+                            string notes = this.AppCore.GetNotes(thought.Id, Attachment.SourceKind.Thought, out notesPath, out modified, false);
                             IxlerioDocument notesDocument = new IxlerioDocument(DocumentKind.Notes, false);
                             notesDocument.SetSectionText(notesDocument.RootSectionId, notes);
                             TextPosition start;
@@ -1164,7 +1164,7 @@ namespace WelreLio.Client.Ixlerio
             List<SearchResult> results = new List<SearchResult>();
             foreach (CachedNotes cached in matches)
             {
-                if (cached.Kind == Attachment.OwnerType.Thought)
+                if (cached.Kind == Attachment.SourceKind.Thought)
                 {
                     results.Add(SearchResult.FromEntity(this.AppCore.GetThoughtInfo(cached.ThoughtId).Thought));
                 }
@@ -1199,7 +1199,7 @@ namespace WelreLio.Client.Ixlerio
             throw new Exception(DecodeString("b\\Na-!9(\u0003\u0003R\u001Féââñï\u0083\u0082ÔÖÛï", ""));
         }
 
-        public static void CacheNotes(Guid pBrainId, Guid pThoughtId, Attachment.OwnerType pOwnerType, string pNotes)
+        public static void CacheNotes(Guid pBrainId, Guid pThoughtId, Attachment.SourceKind pOwnerType, string pNotes)
         {
             if (NotesCache.ContainsKey(pThoughtId))
             {
@@ -1260,11 +1260,11 @@ namespace WelreLio.Client.Ixlerio
         {
             public Guid ThoughtId { get; private set; }
             public Guid BrainId { get; private set; }
-            public Attachment.OwnerType Kind { get; private set; }
+            public Attachment.SourceKind Kind { get; private set; }
             public string Notes { get; private set; }
             public DateTime LastUpdateUtc { get; private set; }
 
-            public CachedNotes(Guid pBrainId, Guid pThoughtId, Attachment.OwnerType pKind, string pNotes)
+            public CachedNotes(Guid pBrainId, Guid pThoughtId, Attachment.SourceKind pKind, string pNotes)
             {
                 this.BrainId = pBrainId;
                 this.ThoughtId = pThoughtId;

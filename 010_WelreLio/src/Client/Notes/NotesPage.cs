@@ -183,7 +183,7 @@ namespace WelreLio.Client.Notes
 			}
 		}
 
-		public void LoadNotes(Guid entryId, Attachment.OwnerType ownerType, bool showPlaceholder)
+		public void LoadNotes(Guid entryId, Attachment.SourceKind ownerType, bool showPlaceholder)
 		{
 			if (Document.IsModified(TitleSection) || Document.IsModified(NotesSection))
 			{
@@ -214,7 +214,7 @@ namespace WelreLio.Client.Notes
 				DocumentPosition end;
 				Document.GetSectionRange(NotesSection, true, out start, out end);
 				bool caretInNotes = Document.GetSectionAt(Organizer.Selection.Caret) == NotesSection;
-				if (ownerType == Attachment.OwnerType.TextFile)
+				if (ownerType == Attachment.SourceKind.TextFile)
 				{
 					Document.SetSectionText(NotesSection, _emptySection);
 				}
@@ -230,7 +230,7 @@ namespace WelreLio.Client.Notes
 				{
 					Document.SetSectionText(NotesSection, BuildNotesLink(entryId, ownerType));
 				}
-				if (ownerType == Attachment.OwnerType.TextFile)
+				if (ownerType == Attachment.SourceKind.TextFile)
 				{
 					Document.SetBaseline(TitleSection, _store.GetTextFileName(entryId));
 					return;
@@ -242,7 +242,7 @@ namespace WelreLio.Client.Notes
 			Document.SetSectionText(NotesSection, _emptySection);
 		}
 
-		public string BuildTitle(Guid entryId, Attachment.OwnerType ownerType)
+		public string BuildTitle(Guid entryId, Attachment.SourceKind ownerType)
 		{
 			string path = GetNotesFilePath(entryId, ownerType);
 			string inline = "";
@@ -303,7 +303,7 @@ namespace WelreLio.Client.Notes
 					string style;
 					if (thought != null)
 					{
-						string path = GetNotesFilePath(thoughtId, Attachment.OwnerType.Thought);
+						string path = GetNotesFilePath(thoughtId, Attachment.SourceKind.Thought);
 						if (path != null)
 						{
 							path = path.Replace('\\', '/');
@@ -323,7 +323,7 @@ namespace WelreLio.Client.Notes
 				else
 				{
 					color = null;
-					var attachment = new Attachment(BrainId, thoughtId, Attachment.OwnerType.Thought, text, target, 0L, null, AttachmentType.WebLink, 0d);
+					var attachment = new Attachment(BrainId, thoughtId, Attachment.SourceKind.Thought, text, target, 0L, null, AttachmentType.WebLink, 0d);
 					string location = GetAttachmentLocation(attachment);
 					if (location != null)
 					{
@@ -349,13 +349,13 @@ namespace WelreLio.Client.Notes
 			return new SKColor((uint)color.ToArgb());
 		}
 
-		public string BuildNotesLink(Guid entryId, Attachment.OwnerType ownerType)
+		public string BuildNotesLink(Guid entryId, Attachment.SourceKind ownerType)
 		{
 			string text = _store.GetNotesText(entryId, ownerType);
 			return string.Concat(Unscramble("v\u007F@J", "Tº\u001C*Æ*$g°"), $"{_fieldMarker}\uF400{text}\uF400{_fieldMarker}");
 		}
 
-		private async Task ReplaceMentionLinksAsync(Guid thoughtId, Attachment.OwnerType ownerType, string oldName, string newName)
+		private async Task ReplaceMentionLinksAsync(Guid thoughtId, Attachment.SourceKind ownerType, string oldName, string newName)
 		{
 			await Task.Run(() =>
 			{
@@ -379,7 +379,7 @@ namespace WelreLio.Client.Notes
 							Thought thought = _store.FindThought(result.EntityId).Thought;
 							string notesPath;
 							DateTime modified;
-							string notes = _store.GetNotes(thought.Id, Attachment.OwnerType.Thought, out notesPath, out modified, false);
+							string notes = _store.GetNotes(thought.Id, Attachment.SourceKind.Thought, out notesPath, out modified, false);
 							MatchCollection matches = regex.Matches(notes);
 							if (matches != null && matches.Count > 0)
 							{
@@ -389,7 +389,7 @@ namespace WelreLio.Client.Notes
 								{
 									notes = notes.Replace(match.Value, replacement);
 								}
-								_store.SaveNotes(result.EntityId, Attachment.OwnerType.Thought, notes, false, SaveReason.AutoLink);
+								_store.SaveNotes(result.EntityId, Attachment.SourceKind.Thought, notes, false, SaveReason.AutoLink);
 							}
 						}
 					}
@@ -401,14 +401,14 @@ namespace WelreLio.Client.Notes
 			});
 		}
 
-		public void ReplaceMentionLinks(Guid thoughtId, Attachment.OwnerType ownerType, string oldName, string newName)
+		public void ReplaceMentionLinks(Guid thoughtId, Attachment.SourceKind ownerType, string oldName, string newName)
 		{
 			_ = ReplaceMentionLinksAsync(thoughtId, ownerType, oldName, newName);
 		}
 
-		private string GetNotesFilePath(Guid entryId, Attachment.OwnerType ownerType)
+		private string GetNotesFilePath(Guid entryId, Attachment.SourceKind ownerType)
 		{
-			if (ownerType != Attachment.OwnerType.Thought)
+			if (ownerType != Attachment.SourceKind.Thought)
 			{
 				return null;
 			}
@@ -424,7 +424,7 @@ namespace WelreLio.Client.Notes
 			return null;
 		}
 
-		public void LoadAttachments(Guid entryId, Attachment.OwnerType ownerType)
+		public void LoadAttachments(Guid entryId, Attachment.SourceKind ownerType)
 		{
 			if (!_editor.ShowAttachments)
 			{
@@ -458,7 +458,7 @@ namespace WelreLio.Client.Notes
 			Document.SetSectionText(AttachmentsSection, BuildAttachmentsText(entryId, ownerType, result, trimmed));
 		}
 
-		public string GetAttachmentsText(Guid entryId, Attachment.OwnerType ownerType)
+		public string GetAttachmentsText(Guid entryId, Attachment.SourceKind ownerType)
 		{
 			Result<List<Attachment>> result = _store.GetAttachments(entryId, ownerType, false);
 			if (!result.IsSuccess())
@@ -484,7 +484,7 @@ namespace WelreLio.Client.Notes
 			return BuildAttachmentsText(entryId, ownerType, result, trimmed);
 		}
 
-		private string BuildAttachmentsText(Guid entryId, Attachment.OwnerType ownerType, Result<List<Attachment>> result, bool trimmed)
+		private string BuildAttachmentsText(Guid entryId, Attachment.SourceKind ownerType, Result<List<Attachment>> result, bool trimmed)
 		{
 			var sb = new StringBuilder();
 			string indent;
@@ -625,7 +625,7 @@ namespace WelreLio.Client.Notes
 			return _editor.GetAttachmentUrl(attachment);
 		}
 
-		public void OnEntryChanged(Guid entryId, Attachment.OwnerType ownerType)
+		public void OnEntryChanged(Guid entryId, Attachment.SourceKind ownerType)
 		{
 			_foldStateApplied = false;
 		}
@@ -641,11 +641,11 @@ namespace WelreLio.Client.Notes
 			});
 		}
 
-		public async Task LoadConnectionsAsync(Guid entryId, Attachment.OwnerType ownerType, bool keepMentions, bool runInBackground)
+		public async Task LoadConnectionsAsync(Guid entryId, Attachment.SourceKind ownerType, bool keepMentions, bool runInBackground)
 		{
 			ThoughtGraph graph = null;
 			GraphResult graphResult = null;
-			if (ownerType == Attachment.OwnerType.Thought)
+			if (ownerType == Attachment.SourceKind.Thought)
 			{
 				graphResult = _store.GetGraph(entryId, _editor.GraphOptions, false);
 				if (graphResult.IsSuccess())
@@ -802,17 +802,17 @@ namespace WelreLio.Client.Notes
 			}
 		}
 
-		public string GetEntryName(Guid entryId, Attachment.OwnerType ownerType)
+		public string GetEntryName(Guid entryId, Attachment.SourceKind ownerType)
 		{
 			string name = _store.GetDisplayName(entryId, ownerType);
-			if (ownerType == Attachment.OwnerType.TextFile && name.Length == 0)
+			if (ownerType == Attachment.SourceKind.TextFile && name.Length == 0)
 			{
 				name = _store.GetTextFileName(entryId);
 			}
 			return name;
 		}
 
-		private async Task LoadTextMentionsAsync(Guid entryId, Attachment.OwnerType ownerType, ThoughtGraph graph, bool runInBackground)
+		private async Task LoadTextMentionsAsync(Guid entryId, Attachment.SourceKind ownerType, ThoughtGraph graph, bool runInBackground)
 		{
 			if (!_editor.ShowTextMentions)
 			{
@@ -867,7 +867,7 @@ namespace WelreLio.Client.Notes
 						int found = 0;
 						string notesPath;
 						DateTime modified;
-						string notes = _store.GetNotes(thought.Id, Attachment.OwnerType.Thought, out notesPath, out modified, false);
+						string notes = _store.GetNotes(thought.Id, Attachment.SourceKind.Thought, out notesPath, out modified, false);
 						var document = new IxlerioDocument(DocumentFormat.Markdown, false);
 						document.SetSectionText(document.RootSectionId, notes);
 						for (int paragraph = 0; paragraph < document.ParagraphCount; paragraph++)
@@ -909,7 +909,7 @@ namespace WelreLio.Client.Notes
 			}
 		}
 
-		private async Task LoadUnlinkedMentionsAsync(Guid entryId, Attachment.OwnerType ownerType, ThoughtGraph graph, List<MentionLocation> linkedLocations)
+		private async Task LoadUnlinkedMentionsAsync(Guid entryId, Attachment.SourceKind ownerType, ThoughtGraph graph, List<MentionLocation> linkedLocations)
 		{
 			if (!_editor.ShowUnlinkedMentions)
 			{
@@ -1012,7 +1012,7 @@ namespace WelreLio.Client.Notes
 							visited.Add(thought.Id);
 							int found = 0;
 							DateTime modified;
-							string notes = _store.GetNotes(thought.Id, Attachment.OwnerType.Thought, out otherForm, out modified, false);
+							string notes = _store.GetNotes(thought.Id, Attachment.SourceKind.Thought, out otherForm, out modified, false);
 							var document = new IxlerioDocument(DocumentFormat.Markdown, false);
 							document.SetSectionText(document.RootSectionId, notes);
 							DocumentPosition rangeStart;
@@ -1189,7 +1189,7 @@ namespace WelreLio.Client.Notes
 			var results = new List<SearchResult>();
 			foreach (RecentNote entry in entries)
 			{
-				if (entry.OwnerType == Attachment.OwnerType.Thought)
+				if (entry.OwnerType == Attachment.SourceKind.Thought)
 				{
 					results.Add(SearchResult.FromEntity(_store.FindThought(entry.EntryId).Thought));
 				}
@@ -1224,7 +1224,7 @@ namespace WelreLio.Client.Notes
 			throw new Exception(Unscramble("", "tyØ\u0017¾6é·É²%\u008A³"));
 		}
 
-		public static void RememberNotes(Guid brainId, Guid entryId, Attachment.OwnerType ownerType, string text)
+		public static void RememberNotes(Guid brainId, Guid entryId, Attachment.SourceKind ownerType, string text)
 		{
 			if (RecentNotes.ContainsKey(entryId))
 			{
@@ -1291,11 +1291,11 @@ namespace WelreLio.Client.Notes
 		{
 			public Guid EntryId { get; private set; }
 			public Guid BrainId { get; private set; }
-			public Attachment.OwnerType OwnerType { get; private set; }
+			public Attachment.SourceKind OwnerType { get; private set; }
 			public string Text { get; private set; }
 			public DateTime UpdatedUtc { get; private set; }
 
-			public RecentNote(Guid brainId, Guid entryId, Attachment.OwnerType ownerType, string text)
+			public RecentNote(Guid brainId, Guid entryId, Attachment.SourceKind ownerType, string text)
 			{
 				BrainId = brainId;
 				EntryId = entryId;

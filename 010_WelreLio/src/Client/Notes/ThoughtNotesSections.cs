@@ -224,7 +224,7 @@ namespace WelreLio.Client.Notes {
             }
         }
 
-        public void UpdateNameAndLabel(Guid entityId, Attachment.OwnerType ownerType, bool showLabelPlaceholder) {
+        public void UpdateNameAndLabel(Guid entityId, Attachment.SourceKind ownerType, bool showLabelPlaceholder) {
             if (Document.IsBlockFocused(NameBlockKey) || Document.IsBlockFocused(LabelBlockKey)) {
                 return;
             }
@@ -248,7 +248,7 @@ namespace WelreLio.Client.Notes {
                 Document.GetBlockRange(LabelBlockKey, true, out labelStart, out labelEnd);
                 bool caretInLabel = Organizer.Selection.Start.ParagraphIndex == labelStart.ParagraphIndex;
 
-                if (ownerType == Attachment.OwnerType.Link) {
+                if (ownerType == Attachment.SourceKind.Link) {
                     Document.SetBlockText(LabelBlockKey, EmptyBlock);
                 } else if (showLabelPlaceholder && string.IsNullOrEmpty(label) && !caretInLabel) {
                     Document.SetBlockText(LabelBlockKey, Unscramble("", "£\u001F»*") + string.Format("{0}{1}{2}{3}", FieldMarker, '\uF400', '\uF400', FieldMarker));
@@ -258,7 +258,7 @@ namespace WelreLio.Client.Notes {
                     Document.SetBlockText(LabelBlockKey, BuildLabelBlock(entityId, ownerType));
                 }
 
-                if (ownerType == Attachment.OwnerType.Link) {
+                if (ownerType == Attachment.SourceKind.Link) {
                     Document.SetBlockHint(NameBlockKey, _brain.GetLinkName(entityId));
                     return;
                 }
@@ -270,7 +270,7 @@ namespace WelreLio.Client.Notes {
             Document.SetBlockText(LabelBlockKey, EmptyBlock);
         }
 
-        public string BuildNameBlock(Guid entityId, Attachment.OwnerType ownerType) {
+        public string BuildNameBlock(Guid entityId, Attachment.SourceKind ownerType) {
             string url = GetWebLinkAddress(entityId, ownerType);
             string beforeName = "";
             string aboveName = "";
@@ -317,7 +317,7 @@ namespace WelreLio.Client.Notes {
                     backgroundColor = ToSKColor(_brain.Data.Settings.Colors.Background);
 
                     if (thought != null) {
-                        string url = GetWebLinkAddress(linkedId, Attachment.OwnerType.Thought);
+                        string url = GetWebLinkAddress(linkedId, Attachment.SourceKind.Thought);
                         if (url != null) {
                             url = url.Replace('\\', '/');
                             url = url.Replace(Unscramble("À", ""), Unscramble("2*\u0015", "¬jò\rÇ(\u0089H"));
@@ -332,7 +332,7 @@ namespace WelreLio.Client.Notes {
                     caption += colorMarkup;
                 } else {
                     backgroundColor = null;
-                    AttachmentItem webLink = new AttachmentItem(new Attachment(BrainId, linkedId, Attachment.OwnerType.Thought, linkText, linkTarget, 0L, null, AttachmentType.WebLink), "");
+                    AttachmentItem webLink = new AttachmentItem(new Attachment(BrainId, linkedId, Attachment.SourceKind.Thought, linkText, linkTarget, 0L, null, AttachmentType.WebLink), "");
                     string icon = GetAttachmentIcon(webLink);
                     if (icon != null) {
                         icon = icon.Replace('\\', '/');
@@ -357,12 +357,12 @@ namespace WelreLio.Client.Notes {
             return new SKColor((uint)color.ToArgb());
         }
 
-        public string BuildLabelBlock(Guid entityId, Attachment.OwnerType ownerType) {
+        public string BuildLabelBlock(Guid entityId, Attachment.SourceKind ownerType) {
             string label = _brain.GetLabel(entityId, ownerType);
             return Unscramble("©²»¿", "a³Ç\u00ADµ·á·\r") + string.Format("{0}{1}{2}{3}{4}", FieldMarker, '\uF400', label, '\uF400', FieldMarker);
         }
 
-        private async Task UpdateMentionsAfterRenameAsync(Guid thoughtId, Attachment.OwnerType ownerType, string oldName, string newName) {
+        private async Task UpdateMentionsAfterRenameAsync(Guid thoughtId, Attachment.SourceKind ownerType, string oldName, string newName) {
             await Task.Run(() => {
                 try {
                     string shortId = IdFormat.ToShortId(thoughtId);
@@ -382,7 +382,7 @@ namespace WelreLio.Client.Notes {
                             Thought thought = _brain.GetEntity(result.EntityId).Thought;
                             string format;
                             DateTime modified;
-                            string notes = _brain.GetNotes(thought.Id, Attachment.OwnerType.Thought, out format, out modified, false);
+                            string notes = _brain.GetNotes(thought.Id, Attachment.SourceKind.Thought, out format, out modified, false);
                             MatchCollection matches = mentionPattern.Matches(notes);
                             if (matches != null && matches.Count > 0) {
                                 string url = BrainUtils.UrlPrefix + shortId + "/" + BrainSession.EncodeUrlSegment(newName);
@@ -390,7 +390,7 @@ namespace WelreLio.Client.Notes {
                                 foreach (Match match in matches) {
                                     notes = notes.Replace(match.Value, replacement);
                                 }
-                                _brain.SaveNotes(result.EntityId, Attachment.OwnerType.Thought, notes, false, NotesChangeSource.MentionUpdate);
+                                _brain.SaveNotes(result.EntityId, Attachment.SourceKind.Thought, notes, false, NotesChangeSource.MentionUpdate);
                             }
                         }
                     }
@@ -400,12 +400,12 @@ namespace WelreLio.Client.Notes {
             });
         }
 
-        public void UpdateMentionsAfterRename(Guid thoughtId, Attachment.OwnerType ownerType, string oldName, string newName) {
+        public void UpdateMentionsAfterRename(Guid thoughtId, Attachment.SourceKind ownerType, string oldName, string newName) {
             UpdateMentionsAfterRenameAsync(thoughtId, ownerType, oldName, newName);
         }
 
-        private string GetWebLinkAddress(Guid thoughtId, Attachment.OwnerType ownerType) {
-            if (ownerType != Attachment.OwnerType.Thought) {
+        private string GetWebLinkAddress(Guid thoughtId, Attachment.SourceKind ownerType) {
+            if (ownerType != Attachment.SourceKind.Thought) {
                 return null;
             }
             Thought thought = _brain.GetEntity(thoughtId).Thought;
@@ -418,7 +418,7 @@ namespace WelreLio.Client.Notes {
             return null;
         }
 
-        public void UpdateAttachmentsBlock(Guid entityId, Attachment.OwnerType ownerType) {
+        public void UpdateAttachmentsBlock(Guid entityId, Attachment.SourceKind ownerType) {
             if (!_notesEditor.ShowAttachments) {
                 Document.SetBlockText(AttachmentsBlockKey, EmptyBlock);
                 return;
@@ -446,7 +446,7 @@ namespace WelreLio.Client.Notes {
             Document.SetBlockText(AttachmentsBlockKey, BuildAttachmentsText(entityId, ownerType, attachments, eventsTrimmed));
         }
 
-        public string BuildAttachmentsText(Guid entityId, Attachment.OwnerType ownerType) {
+        public string BuildAttachmentsText(Guid entityId, Attachment.SourceKind ownerType) {
             ItemResult<List<AttachmentItem>> attachments = _brain.GetAttachments(entityId, ownerType, false, true);
             if (!attachments.IsSuccess() || attachments.Item.Count == 0) {
                 return "";
@@ -462,7 +462,7 @@ namespace WelreLio.Client.Notes {
             return BuildAttachmentsText(entityId, ownerType, attachments, eventsTrimmed);
         }
 
-        private string BuildAttachmentsText(Guid entityId, Attachment.OwnerType ownerType, ItemResult<List<AttachmentItem>> attachments, bool eventsTrimmed) {
+        private string BuildAttachmentsText(Guid entityId, Attachment.SourceKind ownerType, ItemResult<List<AttachmentItem>> attachments, bool eventsTrimmed) {
             StringBuilder text = new StringBuilder();
             string bullet;
             string cellEnd = Unscramble("", "") + string.Format("{0}", _notesEditor.CellSeparator) + Unscramble("19\u000B\u0013", "9\rµ\u0018q (");
@@ -575,7 +575,7 @@ namespace WelreLio.Client.Notes {
             return _notesEditor.GetAttachmentIcon(item);
         }
 
-        public void ResetCollapsedStates(Guid entityId, Attachment.OwnerType ownerType) {
+        public void ResetCollapsedStates(Guid entityId, Attachment.SourceKind ownerType) {
             _collapsedStatesRestored = false;
         }
 
@@ -588,10 +588,10 @@ namespace WelreLio.Client.Notes {
             });
         }
 
-        public async Task UpdateRelatedBlocksAsync(Guid entityId, Attachment.OwnerType ownerType, bool keepStaleResults, bool dontWait) {
+        public async Task UpdateRelatedBlocksAsync(Guid entityId, Attachment.SourceKind ownerType, bool keepStaleResults, bool dontWait) {
             ThoughtStore.Neighborhood relations = null;
             RelationsResult relationsResult = null;
-            if (ownerType == Attachment.OwnerType.Thought) {
+            if (ownerType == Attachment.SourceKind.Thought) {
                 relationsResult = _brain.GetRelations(entityId, _notesEditor.RelationsOptions, false);
                 if (relationsResult.IsSuccess()) {
                     relations = relationsResult.Data;
@@ -724,15 +724,15 @@ namespace WelreLio.Client.Notes {
             }
         }
 
-        public string GetDisplayName(Guid entityId, Attachment.OwnerType ownerType) {
+        public string GetDisplayName(Guid entityId, Attachment.SourceKind ownerType) {
             string name = _brain.GetName(entityId, ownerType);
-            if (ownerType == Attachment.OwnerType.Link && name.Length == 0) {
+            if (ownerType == Attachment.SourceKind.Link && name.Length == 0) {
                 name = _brain.GetLinkName(entityId);
             }
             return name;
         }
 
-        private async Task UpdateBacklinksAsync(Guid thoughtId, Attachment.OwnerType ownerType, ThoughtStore.Neighborhood relations, bool dontWait) {
+        private async Task UpdateBacklinksAsync(Guid thoughtId, Attachment.SourceKind ownerType, ThoughtStore.Neighborhood relations, bool dontWait) {
             if (!_notesEditor.ShowBacklinks) {
                 if (_notesEditor.CurrentThoughtId == thoughtId) {
                     Document.SetBlockText(BacklinksBlockKey, EmptyBlock);
@@ -782,7 +782,7 @@ namespace WelreLio.Client.Notes {
                         int found = 0;
                         string format;
                         DateTime modified;
-                        string notes = _brain.GetNotes(thought.Id, Attachment.OwnerType.Thought, out format, out modified, false);
+                        string notes = _brain.GetNotes(thought.Id, Attachment.SourceKind.Thought, out format, out modified, false);
                         NoteDocument notesDocument = new NoteDocument(DocumentKind.Notes, false);
                         notesDocument.SetBlockText(notesDocument.FirstBlockKey, notes);
                         for (int paragraph = 0; paragraph < notesDocument.ParagraphCount; paragraph++) {
@@ -817,7 +817,7 @@ namespace WelreLio.Client.Notes {
             }
         }
 
-        private async Task UpdateUnlinkedMentionsAsync(Guid thoughtId, Attachment.OwnerType ownerType, ThoughtStore.Neighborhood relations, List<ParagraphRef> backlinkParagraphs) {
+        private async Task UpdateUnlinkedMentionsAsync(Guid thoughtId, Attachment.SourceKind ownerType, ThoughtStore.Neighborhood relations, List<ParagraphRef> backlinkParagraphs) {
             if (!_notesEditor.ShowUnlinkedMentions) {
                 if (_notesEditor.CurrentThoughtId == thoughtId) {
                     Document.SetBlockText(UnlinkedMentionsBlockKey, EmptyBlock);
@@ -910,7 +910,7 @@ namespace WelreLio.Client.Notes {
                         int found = 0;
                         string format;
                         DateTime modified;
-                        string notes = _brain.GetNotes(thought.Id, Attachment.OwnerType.Thought, out format, out modified, false);
+                        string notes = _brain.GetNotes(thought.Id, Attachment.SourceKind.Thought, out format, out modified, false);
                         NoteDocument notesDocument = new NoteDocument(DocumentKind.Notes, false);
                         notesDocument.SetBlockText(notesDocument.FirstBlockKey, notes);
                         TextPosition firstPosition;
@@ -1056,7 +1056,7 @@ namespace WelreLio.Client.Notes {
                 .ToList();
             List<SearchResult> results = new List<SearchResult>();
             foreach (RecentText entry in matchingEntries) {
-                if (entry.OwnerType == Attachment.OwnerType.Thought) {
+                if (entry.OwnerType == Attachment.SourceKind.Thought) {
                     results.Add(SearchResult.FromEntity(_brain.GetEntity(entry.EntityId).Thought));
                 }
             }
@@ -1084,7 +1084,7 @@ namespace WelreLio.Client.Notes {
             throw new Exception(Unscramble("", "2½\u0091LÓ±ç]¥ê¥ª\u008FìD\u0083"));
         }
 
-        public static void RememberRecentText(Guid brainId, Guid entityId, Attachment.OwnerType ownerType, string text) {
+        public static void RememberRecentText(Guid brainId, Guid entityId, Attachment.SourceKind ownerType, string text) {
             if (_recentTexts.ContainsKey(entityId)) {
                 _recentTexts[entityId].UpdateText(text);
                 return;
@@ -1147,7 +1147,7 @@ namespace WelreLio.Client.Notes {
                 private set;
             }
 
-            public Attachment.OwnerType OwnerType {
+            public Attachment.SourceKind OwnerType {
                 get;
                 private set;
             }
@@ -1162,7 +1162,7 @@ namespace WelreLio.Client.Notes {
                 private set;
             }
 
-            public RecentText(Guid brainId, Guid entityId, Attachment.OwnerType ownerType, string text) {
+            public RecentText(Guid brainId, Guid entityId, Attachment.SourceKind ownerType, string text) {
                 BrainId = brainId;
                 EntityId = entityId;
                 OwnerType = ownerType;

@@ -186,7 +186,7 @@ namespace WelreLio.Client.ViewModels
             }
         }
 
-        public void UpdateHeader(Guid id, Attachment.OwnerType ownerType, bool isNewSelection)
+        public void UpdateHeader(Guid id, Attachment.SourceKind ownerType, bool isNewSelection)
         {
             if (Document.IsSectionBeingEdited(TitleSectionId) || Document.IsSectionBeingEdited(LabelSectionId))
             {
@@ -213,7 +213,7 @@ namespace WelreLio.Client.ViewModels
             {
                 Document.GetSectionRange(LabelSectionId, true, out TextPosition labelStart, out _);
                 bool caretInLabel = Organizer.Selection.Start.Line == labelStart.Line;
-                if (ownerType == Attachment.OwnerType.Link)
+                if (ownerType == Attachment.SourceKind.Link)
                 {
                     Document.SetSectionText(LabelSectionId, _emptySection);
                 }
@@ -230,7 +230,7 @@ namespace WelreLio.Client.ViewModels
                     Document.SetSectionText(LabelSectionId, BuildLabel(id, ownerType));
                 }
 
-                if (ownerType == Attachment.OwnerType.Link)
+                if (ownerType == Attachment.SourceKind.Link)
                 {
                     Document.SetSectionSourceText(TitleSectionId, _brainSession.GetLinkDescription(id));
                     return;
@@ -244,7 +244,7 @@ namespace WelreLio.Client.ViewModels
             Document.SetSectionText(LabelSectionId, _emptySection);
         }
 
-        public string BuildTitle(Guid id, Attachment.OwnerType ownerType)
+        public string BuildTitle(Guid id, Attachment.SourceKind ownerType)
         {
             string url = GetThoughtUrl(id, ownerType);
             string inlinePath = "";
@@ -303,7 +303,7 @@ namespace WelreLio.Client.ViewModels
                     string style;
                     if (thought != null)
                     {
-                        string thoughtUrl = GetThoughtUrl(thoughtId, Attachment.OwnerType.Thought);
+                        string thoughtUrl = GetThoughtUrl(thoughtId, Attachment.SourceKind.Thought);
                         if (thoughtUrl != null)
                         {
                             thoughtUrl = thoughtUrl.Replace('\\', '/');
@@ -332,7 +332,7 @@ namespace WelreLio.Client.ViewModels
                 else
                 {
                     background = null;
-                    AttachmentItem item = new AttachmentItem(new Attachment(BrainId, thoughtId, Attachment.OwnerType.Thought, linkText, linkUri, 0L, null, AttachmentType.Url, 0d), "");
+                    AttachmentItem item = new AttachmentItem(new Attachment(BrainId, thoughtId, Attachment.SourceKind.Thought, linkText, linkUri, 0L, null, AttachmentType.Url, 0d), "");
                     string attachmentPath = GetAttachmentPath(item);
                     if (attachmentPath != null)
                     {
@@ -360,13 +360,13 @@ namespace WelreLio.Client.ViewModels
             return new SKColor((uint)color.ToArgb());
         }
 
-        public string BuildLabel(Guid id, Attachment.OwnerType ownerType)
+        public string BuildLabel(Guid id, Attachment.SourceKind ownerType)
         {
             string label = _brainSession.GetLabel(id, ownerType);
             return Decode("DMV\\", "·°\u001Dá\u0084©¤") + string.Format("{0}{1}{2}{3}{4}", _headerMark, '\uF400', label, '\uF400', _headerMark);
         }
 
-        private async Task LinkMentionsAsync(Guid id, Attachment.OwnerType ownerType, string text, string linkText)
+        private async Task LinkMentionsAsync(Guid id, Attachment.SourceKind ownerType, string text, string linkText)
         {
             await Task.Run(() =>
             {
@@ -382,7 +382,7 @@ namespace WelreLio.Client.ViewModels
                         if (result.Searchable.SearchableEntityType == SearchableEntityType.Thought)
                         {
                             Thought thought = _brainSession.FindThought(result.Id).Thought;
-                            string notes = _brainSession.ReadNotes(thought.Id, Attachment.OwnerType.Thought, out _, out _, false);
+                            string notes = _brainSession.ReadNotes(thought.Id, Attachment.SourceKind.Thought, out _, out _, false);
                             MatchCollection matches = mentionRegex.Matches(notes);
                             if (matches != null && matches.Count > 0)
                             {
@@ -392,7 +392,7 @@ namespace WelreLio.Client.ViewModels
                                 {
                                     notes = notes.Replace(match.Value, replacement);
                                 }
-                                _brainSession.WriteNotes(result.Id, Attachment.OwnerType.Thought, notes, false, SaveReason.Mention);
+                                _brainSession.WriteNotes(result.Id, Attachment.SourceKind.Thought, notes, false, SaveReason.Mention);
                             }
                         }
                     }
@@ -404,14 +404,14 @@ namespace WelreLio.Client.ViewModels
             });
         }
 
-        public void LinkMentions(Guid id, Attachment.OwnerType ownerType, string text, string linkText)
+        public void LinkMentions(Guid id, Attachment.SourceKind ownerType, string text, string linkText)
         {
             LinkMentionsAsync(id, ownerType, text, linkText);
         }
 
-        private string GetThoughtUrl(Guid id, Attachment.OwnerType ownerType)
+        private string GetThoughtUrl(Guid id, Attachment.SourceKind ownerType)
         {
-            if (ownerType != Attachment.OwnerType.Thought)
+            if (ownerType != Attachment.SourceKind.Thought)
             {
                 return null;
             }
@@ -428,7 +428,7 @@ namespace WelreLio.Client.ViewModels
             return null;
         }
 
-        public void ShowAttachments(Guid id, Attachment.OwnerType ownerType)
+        public void ShowAttachments(Guid id, Attachment.SourceKind ownerType)
         {
             if (!_notesEditor.ShowAttachments)
             {
@@ -461,7 +461,7 @@ namespace WelreLio.Client.ViewModels
             Document.SetSectionText(AttachmentsSectionId, BuildAttachmentsText(id, ownerType, attachments, trimmed));
         }
 
-        public string BuildAttachmentsText(Guid id, Attachment.OwnerType ownerType)
+        public string BuildAttachmentsText(Guid id, Attachment.SourceKind ownerType)
         {
             Result<List<AttachmentItem>> attachments = _brainSession.GetAttachments(id, ownerType, false, true);
             if (!attachments.IsSuccess() || attachments.Item.Count == 0)
@@ -480,7 +480,7 @@ namespace WelreLio.Client.ViewModels
             return BuildAttachmentsText(id, ownerType, attachments, trimmed);
         }
 
-        private string BuildAttachmentsText(Guid id, Attachment.OwnerType ownerType, Result<List<AttachmentItem>> attachments, bool trimmed)
+        private string BuildAttachmentsText(Guid id, Attachment.SourceKind ownerType, Result<List<AttachmentItem>> attachments, bool trimmed)
         {
             StringBuilder text = new StringBuilder();
             string title;
@@ -618,7 +618,7 @@ namespace WelreLio.Client.ViewModels
             return _notesEditor.GetAttachmentUri(item);
         }
 
-        public void ResetFoldState(Guid id, Attachment.OwnerType ownerType)
+        public void ResetFoldState(Guid id, Attachment.SourceKind ownerType)
         {
             _sectionsPopulated = false;
         }
@@ -634,11 +634,11 @@ namespace WelreLio.Client.ViewModels
             });
         }
 
-        public async Task ShowRelativesAsync(Guid id, Attachment.OwnerType ownerType, bool keepExisting, bool runInBackground)
+        public async Task ShowRelativesAsync(Guid id, Attachment.SourceKind ownerType, bool keepExisting, bool runInBackground)
         {
             RelativesData relatives = null;
             RelativesResult result = null;
-            if (ownerType == Attachment.OwnerType.Thought)
+            if (ownerType == Attachment.SourceKind.Thought)
             {
                 result = _brainSession.GetRelatives(id, _notesEditor.RelativesDepth, false);
                 if (result.IsSuccess())
@@ -807,17 +807,17 @@ namespace WelreLio.Client.ViewModels
             }
         }
 
-        public string GetDisplayName(Guid id, Attachment.OwnerType ownerType)
+        public string GetDisplayName(Guid id, Attachment.SourceKind ownerType)
         {
             string name = _brainSession.GetName(id, ownerType);
-            if (ownerType == Attachment.OwnerType.Link && name.Length == 0)
+            if (ownerType == Attachment.SourceKind.Link && name.Length == 0)
             {
                 name = _brainSession.GetLinkDescription(id);
             }
             return name;
         }
 
-        private async Task ShowBacklinksAsync(Guid id, Attachment.OwnerType ownerType, RelativesData relatives, bool runInBackground)
+        private async Task ShowBacklinksAsync(Guid id, Attachment.SourceKind ownerType, RelativesData relatives, bool runInBackground)
         {
             if (!_notesEditor.ShowBacklinks)
             {
@@ -879,7 +879,7 @@ namespace WelreLio.Client.ViewModels
                     foreach (Thought thought in thoughts)
                     {
                         int thoughtMatches = 0;
-                        string notes = _brainSession.ReadNotes(thought.Id, Attachment.OwnerType.Thought, out _, out _, false);
+                        string notes = _brainSession.ReadNotes(thought.Id, Attachment.SourceKind.Thought, out _, out _, false);
                         NoteDocument document = new NoteDocument(DocumentKind.Notes, false);
                         document.SetSectionText(document.RootSectionId, notes);
                         for (int line = 0; line < document.LineCount; line++)
@@ -927,7 +927,7 @@ namespace WelreLio.Client.ViewModels
             }
         }
 
-        private async Task ShowMentionsAsync(Guid id, Attachment.OwnerType ownerType, RelativesData relatives, List<MentionLocation> knownLocations)
+        private async Task ShowMentionsAsync(Guid id, Attachment.SourceKind ownerType, RelativesData relatives, List<MentionLocation> knownLocations)
         {
             if (!_notesEditor.ShowMentions)
             {
@@ -1031,7 +1031,7 @@ namespace WelreLio.Client.ViewModels
 
                         visited.Add(thought.Id);
                         int thoughtMatches = 0;
-                        string notes = _brainSession.ReadNotes(thought.Id, Attachment.OwnerType.Thought, out _, out DateTime modified, false);
+                        string notes = _brainSession.ReadNotes(thought.Id, Attachment.SourceKind.Thought, out _, out DateTime modified, false);
                         NoteDocument document = new NoteDocument(DocumentKind.Notes, false);
                         document.SetSectionText(document.RootSectionId, notes);
                         document.GetSectionRange(document.RootSectionId, false, out TextPosition start, out TextPosition end);
@@ -1217,7 +1217,7 @@ namespace WelreLio.Client.ViewModels
             List<SearchResult> results = new List<SearchResult>();
             foreach (CachedNotes notes in matches)
             {
-                if (notes.OwnerType == Attachment.OwnerType.Thought)
+                if (notes.OwnerType == Attachment.SourceKind.Thought)
                 {
                     results.Add(SearchResult.FromEntity(_brainSession.FindThought(notes.Id).Thought));
                 }
@@ -1257,7 +1257,7 @@ namespace WelreLio.Client.ViewModels
             throw new Exception(Decode("", "~D\u00AD$"));
         }
 
-        public static void CacheNotes(Guid brainId, Guid id, Attachment.OwnerType ownerType, string text)
+        public static void CacheNotes(Guid brainId, Guid id, Attachment.SourceKind ownerType, string text)
         {
             if (NotesCache.ContainsKey(id))
             {
@@ -1332,13 +1332,13 @@ namespace WelreLio.Client.ViewModels
 
             public Guid BrainId { get; private set; }
 
-            public Attachment.OwnerType OwnerType { get; private set; }
+            public Attachment.SourceKind OwnerType { get; private set; }
 
             public string Text { get; private set; }
 
             public DateTime LastAccess { get; private set; }
 
-            public CachedNotes(Guid brainId, Guid id, Attachment.OwnerType ownerType, string text)
+            public CachedNotes(Guid brainId, Guid id, Attachment.SourceKind ownerType, string text)
             {
                 BrainId = brainId;
                 Id = id;

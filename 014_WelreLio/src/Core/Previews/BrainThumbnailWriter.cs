@@ -42,10 +42,10 @@ namespace WelreLio.Core.Previews
       if (SettingsLookup.ForBrain(brain.Id, this._brainData.GetBrain(brain).BrainSettings) == null)
         return;
       BrainSettings settings = this._brainData.GetBrain(brain).BrainSettings;
-      Attachment image = this._brainData.GetAttachmentsAsync(brain, brain.Id, Attachment.OwnerType.Brain, Attachment.BrainThumbnailName).Result.Data.Attachments.FirstOrDefault();
+      Attachment image = this._brainData.GetAttachmentsAsync(brain, brain.Id, Attachment.SourceKind.Brain, Attachment.BrainThumbnailName).Result.Data.Attachments.FirstOrDefault();
       bool hasThumbnail = image != null && this._blobStore.IsAvailable(brain, image);
       if (!hasThumbnail)
-        image = this._brainData.GetAttachmentsAsync(brain, brain.Id, Attachment.OwnerType.Brain, Attachment.WallpaperName).Result.Data.Attachments.FirstOrDefault();
+        image = this._brainData.GetAttachmentsAsync(brain, brain.Id, Attachment.SourceKind.Brain, Attachment.WallpaperName).Result.Data.Attachments.FirstOrDefault();
       string imagePath = "";
       try
       {

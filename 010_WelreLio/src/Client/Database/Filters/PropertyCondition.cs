@@ -26,7 +26,7 @@ namespace WelreLio.Client.Database.Filters
                 case FilterProperty.Notes:
                     string notesPath;
                     DateTime modified;
-                    Attachment.OwnerType ownerType = source is Thought ? Attachment.OwnerType.Thought : Attachment.OwnerType.Link;
+                    Attachment.SourceKind ownerType = source is Thought ? Attachment.SourceKind.Thought : Attachment.SourceKind.Link;
                     text = brain.GetNotes(source.Id, ownerType, out notesPath, out modified, false);
                     break;
                 case FilterProperty.Name:

@@ -453,7 +453,7 @@ namespace WelreLio.Core.Storage.FileSystem
         public WelreLio.Core.Results.ValueResult<WelreLio.Core.Model.Attachment> RestoreAttachment(
             BrainReference brain,
             System.Guid attachmentId,
-            WelreLio.Core.Model.Attachment.OwnerType ownerType,
+            WelreLio.Core.Model.Attachment.SourceKind ownerType,
             System.Guid archiveId,
             WelreLio.Core.Model.AttachmentType type,
             string sourcePath)
