@@ -108,7 +108,7 @@ namespace WelreLio.Client
         }
 
         public List<Attachment> GetAttachmentsInFolder(Guid sourceId,
-            Attachment.SourceType sourceType,
+            Attachment.SourceKind sourceType,
             string folder)
         {
             AttachmentsResult result =
@@ -127,7 +127,7 @@ namespace WelreLio.Client
         }
 
         public override ActionResult AddAttachment(Guid sourceId,
-            Attachment.SourceType sourceType, string location, bool replace,
+            Attachment.SourceKind sourceType, string location, bool replace,
             AttachmentKind kind)
         {
             if (kind != AttachmentKind.ExternalLink)
@@ -149,7 +149,7 @@ namespace WelreLio.Client
                 Unscramble("Å", "\u001CêizNç¸_") + fileName;
         }
 
-        public override void ClearAttachments(Guid sourceId, Attachment.SourceType sourceType)
+        public override void ClearAttachments(Guid sourceId, Attachment.SourceKind sourceType)
         {
         }
 
@@ -157,7 +157,7 @@ namespace WelreLio.Client
         {
             AttachmentsResult result =
                 DataStore.GetAttachments(Brain.Id, Brain.Id,
-                    Attachment.SourceType.Thought);
+                    Attachment.SourceKind.Thought);
 
             if (result.IsSuccess())
             {
@@ -168,7 +168,7 @@ namespace WelreLio.Client
             }
         }
 
-        protected override void RemoveAttachmentAt(ThoughtResult thought, string location, Attachment.SourceType sourceType)
+        protected override void RemoveAttachmentAt(ThoughtResult thought, string location, Attachment.SourceKind sourceType)
         {
             AttachmentsResult result =
                 DataStore.GetSourceAttachments(CurrentBrainId, thought.Data.ThoughtId.Value, sourceType);
@@ -226,7 +226,7 @@ namespace WelreLio.Client
 
             if (!settings.IsStandalone)
             {
-                if (!(request.Entries.Count == 1 && request.Entries.Single().Destination.SourceType == Attachment.SourceType.Thought))
+                if (!(request.Entries.Count == 1 && request.Entries.Single().Destination.SourceType == Attachment.SourceKind.Thought))
                 {
                     if (request.Entries.Any(entry => entry.Kind == EntryKind.File || entry.Kind == EntryKind.Folder))
                     {
@@ -529,7 +529,7 @@ namespace WelreLio.Client
             if (Context.HomeThoughtId.HasValue)
             {
                 AttachmentsResult result = DataStore.GetSourceAttachments(Brain.Id, Context.HomeThoughtId.Value
-                    , Attachment.SourceType.Link);
+                    , Attachment.SourceKind.Link);
                 if (result.IsSuccess())
                 {
                     attachment = result.Data.Attachments.SingleOrDefault(item => item.Name.StartsWith(Unscramble("", "")));

@@ -15,7 +15,7 @@ namespace WelreLio.Client
         protected AttachResult AttachWithChecks(
             string name,
             string location,
-            Attachment.SourceType sourceType,
+            Attachment.SourceKind sourceType,
             Guid sourceId,
             AttachmentType attachmentType,
             bool firstFlag,
@@ -85,14 +85,14 @@ namespace WelreLio.Client
                 }
                 if (answer == Localizer.GetText(DecryptString("ÇñùäêÌÂÔûµ¼®µµ\u0089\u008E\u009C\u008D/Fn`tCJF\\", "9\u0018oÁb¯\u001EÍÚÙ´["), 0, false))
                 {
-                    if (check.Data.DuplicateSourceType == Attachment.SourceType.Thought)
+                    if (check.Data.DuplicateSourceType == Attachment.SourceKind.Thought)
                     {
                         NavigateTo(check.Data.DuplicateSourceId.Value, true, null);
                     }
-                    else if (check.Data.DuplicateSourceType == Attachment.SourceType.Link)
+                    else if (check.Data.DuplicateSourceType == Attachment.SourceKind.Link)
                     {
                         Link link = GetLinkInfo(check.Data.DuplicateSourceId.Value, true).Link;
-                        ActionLog.Entry entry = new ActionLog.Entry(link.Id, Attachment.SourceType.Link, ActionLog.EntryKind.Navigation);
+                        ActionLog.Entry entry = new ActionLog.Entry(link.Id, Attachment.SourceKind.Link, ActionLog.EntryKind.Navigation);
                         Navigator.Push(entry);
                         NavigateTo(link.ThoughtIdA, true, entry);
                     }

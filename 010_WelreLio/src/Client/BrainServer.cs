@@ -51,7 +51,7 @@ namespace WelreLio.Client
             ClientLogic?.OnBrainOpened(this, silent);
         }
 
-        public List<Attachment> GetAttachmentsInFolder(Guid sourceId, Attachment.SourceType sourceType, string folderLocation)
+        public List<Attachment> GetAttachmentsInFolder(Guid sourceId, Attachment.SourceKind sourceType, string folderLocation)
         {
             AttachmentsResponse response = AttachmentService.GetAttachments(BrainId, sourceId, sourceType);
             if (response.Failed())
@@ -66,7 +66,7 @@ namespace WelreLio.Client
                 .ToList();
         }
 
-        public override OperationResponse CreateNewAttachment(Guid sourceId, Attachment.SourceType sourceType, string fileName, bool openAfterCreate, NewAttachmentType attachmentType)
+        public override OperationResponse CreateNewAttachment(Guid sourceId, Attachment.SourceKind sourceType, string fileName, bool openAfterCreate, NewAttachmentType attachmentType)
         {
             if (attachmentType != NewAttachmentType.Document)
             {
@@ -82,13 +82,13 @@ namespace WelreLio.Client
             relativePath = DecodeString("á", "") + StoragePaths.BrainFolderName + DecodeString("\u0018", "") + StoragePaths.AttachmentsFolderName + DecodeString("¿", "\u007F\u0015K°ò]GÏö>\"q") + name;
         }
 
-        public override void SyncAttachments(Guid sourceId, Attachment.SourceType sourceType)
+        public override void SyncAttachments(Guid sourceId, Attachment.SourceKind sourceType)
         {
         }
 
         protected override void RemoveBrainAttachmentAt(string location)
         {
-            AttachmentsResponse response = AttachmentService.GetAttachments(CurrentBrain.Id, CurrentBrain.Id, Attachment.SourceType.Brain);
+            AttachmentsResponse response = AttachmentService.GetAttachments(CurrentBrain.Id, CurrentBrain.Id, Attachment.SourceKind.Brain);
             if (response.Succeeded())
             {
                 foreach (Attachment attachment in response.Data.Attachments.Where(candidate => candidate.Location == location))
@@ -98,7 +98,7 @@ namespace WelreLio.Client
             }
         }
 
-        protected override void RemoveAttachmentAt(ThoughtResponse thought, string location, Attachment.SourceType sourceType)
+        protected override void RemoveAttachmentAt(ThoughtResponse thought, string location, Attachment.SourceKind sourceType)
         {
             AttachmentsResponse response = AttachmentService.LoadAttachments(BrainId, thought.Data.ThoughtId.Value, sourceType);
             if (!response.Succeeded())
@@ -133,7 +133,7 @@ namespace WelreLio.Client
             BrainSettings settings = CurrentBrain.Settings;
             if (!settings.CanAttachFiles)
             {
-                if (!(request.Items.Count == 1 && request.Items.Single().Destination.SourceType == Attachment.SourceType.Brain))
+                if (!(request.Items.Count == 1 && request.Items.Single().Destination.SourceType == Attachment.SourceKind.Brain))
                 {
                     if (request.Items.Any(entry => entry.Mode == TransferMode.Copy || entry.Mode == TransferMode.Move))
                     {
@@ -399,7 +399,7 @@ namespace WelreLio.Client
             Attachment preview = null;
             if (ActiveView.ActiveThoughtId.HasValue)
             {
-                AttachmentsResponse response = AttachmentService.LoadAttachments(CurrentBrain.Id, ActiveView.ActiveThoughtId.Value, Attachment.SourceType.Thought);
+                AttachmentsResponse response = AttachmentService.LoadAttachments(CurrentBrain.Id, ActiveView.ActiveThoughtId.Value, Attachment.SourceKind.Thought);
                 if (response.Succeeded())
                 {
                     preview = response.Data.Attachments.SingleOrDefault(attachment => attachment.Name.StartsWith(DecodeString("", "")));

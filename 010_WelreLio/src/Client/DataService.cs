@@ -32,7 +32,7 @@ namespace WelreLio.Client
 						(
 							_x_x___xx__x__x__xxx__x.DatabasePath,
 							id,
-							Attachment.EntityKind.Thought
+							Attachment.SourceKind.Thought
 						);
 
 					if (thoughtResult.IsFailed())
@@ -188,7 +188,7 @@ namespace WelreLio.Client
 
 		public bool IsSearchable(SearchIndexEntry entry)
 		{
-			if (entry.EntityKind == Attachment.EntityKind.Thought)
+			if (entry.EntityKind == Attachment.SourceKind.Thought)
 			{
 				var t = GetThoughtInfo
 					(entry.EntityId).Thought;
@@ -197,7 +197,7 @@ namespace WelreLio.Client
 					t.Kind !=
 					ThoughtKind.Image;
 			}
-			else if (entry.EntityKind == Attachment.EntityKind.Link)
+			else if (entry.EntityKind == Attachment.SourceKind.Link)
 			{
 				var link =
 					GetLinkInfo(entry.EntityId).Link;
@@ -242,13 +242,13 @@ namespace WelreLio.Client
 			SearchIndexEntry entry
 		)
 		{
-			if (entry.EntityKind == Attachment.EntityKind.Thought)
+			if (entry.EntityKind == Attachment.SourceKind.Thought)
 			{
 				RefreshThought(entry.EntityId, true, null);
 				return;
 			}
 
-			if (entry.EntityKind == Attachment.EntityKind.Link)
+			if (entry.EntityKind == Attachment.SourceKind.Link)
 			{
 				var link = GetLinkInfo
 					(entry.EntityId).Link;
@@ -365,7 +365,7 @@ namespace WelreLio.Client
 				if (entry == null)
 					entry = new SearchIndexEntry(
 					thoughtId,
-					Attachment.EntityKind.Thought,
+					Attachment.SourceKind.Thought,
 					IndexState.Activated);
 
 				searchIndexer.Add(
@@ -381,7 +381,7 @@ namespace WelreLio.Client
 			{
 				AddToHistory(
 					thoughtId,
-					Attachment.EntityKind.Thought);
+					Attachment.SourceKind.Thought);
 			}
 
 			currentState = mindResult.Data;

@@ -129,7 +129,7 @@ public partial class BrainService
             if (existingLink == null)
             {
                 addedIds.Add(linkedThought.Id);
-                linkAttachments.Add(link, GetAttachments(manager.BrainId, link.Id, Attachment.EntityKind.Link).Data.Attachments);
+                linkAttachments.Add(link, GetAttachments(manager.BrainId, link.Id, Attachment.SourceKind.Link).Data.Attachments);
                 linkEvents.Add(link.Id, events);
                 linkNotes.Add(link.Id, linkNote);
                 linkFolders.Add(link.Id, new List<string> { folder });
@@ -222,7 +222,7 @@ public partial class BrainService
 
             if (templateThought.IconInfo.Source == IconSource.Attachment)
             {
-                var icon = GetAttachments(manager.BrainId, templateThought.Id, Attachment.EntityKind.Thought).Data.Attachments
+                var icon = GetAttachments(manager.BrainId, templateThought.Id, Attachment.SourceKind.Thought).Data.Attachments
                     .FirstOrDefault(attachment => attachment.Type == AttachmentType.Icon);
                 if (icon != null)
                 {
@@ -234,7 +234,7 @@ public partial class BrainService
             }
             else if (mergedThought.IconInfo.Source == IconSource.Attachment)
             {
-                var icon = GetAttachments(manager.BrainId, mergedThought.Id, Attachment.EntityKind.Thought).Data.Attachments
+                var icon = GetAttachments(manager.BrainId, mergedThought.Id, Attachment.SourceKind.Thought).Data.Attachments
                     .FirstOrDefault(attachment => attachment.Type == AttachmentType.Icon);
                 if (icon != null)
                 {

@@ -122,7 +122,7 @@ namespace WelreLio.Core.DataExchange
                 Attachment attachment = _connection.Find<Attachment>(attachmentId);
 
                 Guid sourceId = attachment.SourceId;
-                if (attachment.SourceType == Attachment.EntityKind.Thought) // The attachment is from a Thought..
+                if (attachment.SourceType == Attachment.SourceKind.Thought) // The attachment is from a Thought..
                 {
                     Thought thought = _connection.Find<Thought>(sourceId); // Load the thought..
                     if (thought != null)
@@ -138,7 +138,7 @@ namespace WelreLio.Core.DataExchange
                         return;
                     }
                 }
-                else if (attachment.SourceType == Attachment.EntityKind.Link) // The attachment is from a Link..
+                else if (attachment.SourceType == Attachment.SourceKind.Link) // The attachment is from a Link..
                 {
                     Link link = _connection.Find<Link>(sourceId); // Load the Link..
                     if (link != null)

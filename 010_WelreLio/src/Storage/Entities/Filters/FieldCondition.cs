@@ -19,7 +19,7 @@ namespace WelreLio.Storage.Entities.Filters
         {
             string text = Field switch
             {
-                FilterField.Notes => context.GetNotes(source.Id, source is Thought ? Attachment.SourceType.Thought : Attachment.SourceType.Link, out string _, out System.DateTime _, false),
+                FilterField.Notes => context.GetNotes(source.Id, source is Thought ? Attachment.SourceKind.Thought : Attachment.SourceKind.Link, out string _, out System.DateTime _, false),
                 FilterField.Name => source.Name,
                 FilterField.Label => (source as Thought)?.Label,
                 FilterField.Forgotten => ((source as Thought)?.ForgottenDateTime != null).ToString(),
