@@ -4,6 +4,8 @@ using WelreLio.Core.Model;
 
 namespace WelreLio.Client.Model.DynamicContent
 {
+    using Core = global::WelreLio.Core; // WelreLio.Client.Core hides the core's namespace here
+
     public class Expression : IEvaluatable
     {
         public readonly Field      Field;
@@ -31,8 +33,8 @@ namespace WelreLio.Client.Model.DynamicContent
                     fieldText = context.GetMarkdownForNotes(
                         src.Id
                       , src is Core.Model.Thought
-                            ? Attachment.EntityType.Thought
-                            : Attachment.EntityType.Link
+                            ? Attachment.SourceKind.Thought
+                            : Attachment.SourceKind.Link
                       , out _
                       , out _
                       , false);
