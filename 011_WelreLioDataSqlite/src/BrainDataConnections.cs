@@ -17,25 +17,6 @@ namespace WelreLio.Data.Sqlite
         public bool IsLegacy { get; set; }
     }
 
-    /// <summary>
-    /// A brain's files lie in a folder named after its id, under the brains folder (as the core's
-    /// BrainFilePathResolverFactory copies place them).
-    /// </summary>
-    public sealed class BrainFilePathResolverFactory : WelreLio.Core.IO.IBrainFilePathResolverFactory
-    {
-        private readonly string _brainsFolderPath;
-
-        public BrainFilePathResolverFactory(string brainsFolderPath)
-        {
-            _brainsFolderPath = brainsFolderPath;
-        }
-
-        public string GetBrainFolder(BrainDescriptor brain)
-        {
-            return Path.Combine(_brainsFolderPath, brain.Id.ToString());
-        }
-    }
-
     // The brain database's file name as the other copies of the manager and ClientLogic name it.
     public static class BrainConstants
     {

@@ -23,7 +23,7 @@ namespace WelreLio.Tests
         [Fact]
         public void BrainDatabaseIsCreatedFilledAndPurgedThroughTheConnectionManager()
         {
-            var manager = new SqliteBrainDataConnectionManager(new BrainDataSettings(), new BrainFilePathResolverFactory(directory));
+            var manager = new SqliteBrainDataConnectionManager(new BrainDataSettings(), new WelreLio.Core.IO.BrainFilePathResolverFactory(new WelreLio.Core.IO.BrainStorageSettings { BrainsFolderPath = directory }));
             var brain = new BrainDescriptor { Id = Guid.NewGuid() };
 
             Assert.Equal(BrainDataStatus.Missing, manager.GetStatus(brain));
