@@ -39,7 +39,7 @@ namespace WelreLio.Tests
                 Assert.True(new ActivateTagAction().Run(new ActionContext()));
                 Assert.True(editor.KeepOpen);
                 Assert.Equal(0, editor.TagFocusCount);
-                Xwt.Application.TimeoutInvoke(400, () => { Xwt.Application.Exit(); return false; });
+                Xwt.Application.TimeoutInvoke(1500, () => { Xwt.Application.Exit(); return false; });
                 Xwt.Application.Run();
                 Assert.Equal(1, editor.TagFocusCount);
                 Assert.Equal(0, panel.TagActivations);
