@@ -23,9 +23,9 @@ namespace Ixlerio.Sheets
 
         class LanguageModelResult
         {
-            internal Layouts.Narrow.Narrow Organizer { get; private set; }
+            internal _xxx_x__xxx___x___x_xxx.__x__x___x_xxxxx_xxx__x_ Organizer { get; private set; }
             internal bool ModelIsLoaded { get; set; }
-            internal LanguageModelResult(Layouts.Narrow.Narrow x)
+            internal LanguageModelResult(_xxx_x__xxx___x___x_xxx.__x__x___x_xxxxx_xxx__x_ x)
             {
                 Organizer = x;
                 ModelIsLoaded = false;
