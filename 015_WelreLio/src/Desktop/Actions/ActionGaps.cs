@@ -274,6 +274,7 @@ namespace WelreLio.Desktop.Actions
     {
         Tags,
         Types,
+        Recent,
     }
 
     public static class Shell
@@ -282,5 +283,27 @@ namespace WelreLio.Desktop.Actions
         public static Action<FocusTargets> FocusHandler { get; set; }
 
         public static void ActivateTarget(FocusTargets target) => FocusHandler?.Invoke(target);
+    }
+}
+
+// Gap: Navigate.ActivateRecent leaves the focus where it is while the main window's search popup is visible
+// (DesktopApp.MainWindow.SearchPopup.IsVisible), else moves it to the recent list (FocusTargets.Recent); declared nowhere.
+// The search popup hands itself in while it is open over the main window; while none is, the recent list takes the focus.
+namespace WelreLio.Desktop.Actions
+{
+    public interface ISearchPopup
+    {
+        bool IsVisible { get; }
+    }
+
+    public static class MainWindowSearchPopup
+    {
+        public static ISearchPopup Current { get; set; }
+
+        extension(Xwt.Window window)
+        {
+            /// <summary>The search popup open over the main window; null while none is.</summary>
+            public ISearchPopup SearchPopup => Current;
+        }
     }
 }
