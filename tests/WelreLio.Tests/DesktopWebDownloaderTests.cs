@@ -8,6 +8,7 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
+    [Collection("Loopback server")]
     public class DesktopWebDownloaderTests
     {
         // 015 Desktop/Web/WebDownloader: a file is copied from the response in chunks while the whole percent reached is

@@ -8,6 +8,7 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
+    [Collection("Loopback server")]
     public class FrontExternalUrlProtocolTests
     {
         // The macOS front end's proxy for external pages (005 ExternalUrlProtocol): the page is requested

@@ -9,6 +9,7 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
+    [Collection("Loopback server")]
     public class IxlerioCatalogSearchTests
     {
         // A catalog not loaded yet is downloaded from the server the settings name (here a listener on

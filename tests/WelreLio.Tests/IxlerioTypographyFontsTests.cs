@@ -9,6 +9,7 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
+    [Collection("Loopback server")]
     public class IxlerioTypographyFontsTests
     {
         // A family that is neither installed nor downloading is fetched as an archive from the fonts
