@@ -29,7 +29,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             container.Register<WelreLio.Client.Connectors.IServerLogicConnectorFactory, WelreLio.Client.Connectors.RemoteServerLogicConnectorFactory>();
             container.Register<WelreLio.Core.DataExchange.IDataExchangeLoggerProvider, WelreLio.Core.DataExchange.DataExchangeLoggerProvider>();
             container.Register<WelreLio.___xxxx____x___x___xx_x_._xx___xx_xx_xx_xx_xx___>().AsSingleton();
-            container.Register<WelreLio.Client.Data.IClientDataConnectionManager, WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx.__xx_x_xxx___x_xx_____>().AsSingleton();
+            container.Register<WelreLio.Client.Data.IClientDataConnectionManager, WelreLio.Client.Data.SqliteClientDataConnectionManager>().AsSingleton();
             // Welrelio data connection manager is bound to the SQLite implementation, so core code
             // reaches storage through this interface only.
             container.Register<WelreLio.Core.Data.IBrainDataConnectionManager, WelreLio.Data.Sqlite.SqliteBrainDataConnectionManager>().AsSingleton();
