@@ -9,7 +9,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     using WelreLio.___xxxx____x___x___xx_x_.___xxxxx__x___x__xxxx;
     using WelreLio.___xxxx____x___x___xx_x_.__xxx___x__x____x__xxx_;
 
-    public class _x_xxx___x_x_xxx_xx_xx__: __x__x_x_x__x_xx____x_
+    public class _x_xxx___x_x_xxx_xx_xx__: PreferencesBase
     {
         private DateTime? startedAtUtc;
         private bool cachedFlagA;
@@ -42,7 +42,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key4);
+                return Get<bool>(Key4);
             }
             set
             {
@@ -53,153 +53,153 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 else if (startedAtUtc.HasValue)
                 {
                     TimeSpan elapsed = DateTime.UtcNow - startedAtUtc.Value;
-                    _x_x_xx__x___x_____xx_(Key11, (int)elapsed.TotalSeconds);
+                    Set(Key11, (int)elapsed.TotalSeconds);
                     startedAtUtc = null;
                 }
                 else
                 {
-                    _x_x_xx__x___x_____xx_(Key11, 0);
+                    Set(Key11, 0);
                 }
-                _x_x_xx__x___x_____xx_(Key4, value);
+                Set(Key4, value);
             }
         }
 
         public bool _xx_x___xx_xx___x_xx_x__ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key6);
+                return Get<bool>(Key6);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key6, value);
+                this.Set(Key6, value);
             }
         }
 
         public bool __x_x_xxxxx_x_x__x___ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key5);
+                return Get<bool>(Key5);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key5, value);
+                this.Set(Key5, value);
             }
         }
 
         public bool __x_x_x__xxxxx_xx____ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key7);
+                return Get<bool>(Key7);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key7, value);
+                this.Set(Key7, value);
             }
         }
 
         public bool __xxxxx_xxxxxxx_x___x_x_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key8);
+                return Get<bool>(Key8);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key8, value);
+                this.Set(Key8, value);
             }
         }
 
         public bool ___x__xxx_x_x___xxx_xx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key9);
+                return Get<bool>(Key9);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key9, value);
+                this.Set(Key9, value);
             }
         }
 
         public bool _xxx_xxxx__xxxx__xxxxx_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key10);
+                return Get<bool>(Key10);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key10, value);
+                this.Set(Key10, value);
             }
         }
 
         public int __x_x____xxx__x__xxxx_x_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<int>(Key11);
+                return Get<int>(Key11);
             }
         }
 
         public string __xx____x__xx_xxx__x_x_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<string>(Key14);
+                return Get<string>(Key14);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key14, value);
+                this.Set(Key14, value);
             }
         }
 
         public string __xxx__x_x_x___xx__x___ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<string>(Key13);
+                return Get<string>(Key13);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key13, value);
+                this.Set(Key13, value);
             }
         }
 
         public bool __x___xxxx___xxx___x__x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key112);
+                return Get<bool>(Key112);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key112, value);
+                this.Set(Key112, value);
             }
         }
 
         public bool _xx_xx____xx_xxx_x__x_x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key111);
+                return Get<bool>(Key111);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key111, value);
+                this.Set(Key111, value);
             }
         }
 
         public bool _x___xxxx_x__x_x_x____x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key110);
+                return Get<bool>(Key110);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key110, value);
+                this.Set(Key110, value);
             }
         }
 
         public float __x___x_xx____x_xxx_xxx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<float>(Key104);
+                return Get<float>(Key104);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key104, value);
+                this.Set(Key104, value);
             }
         }
 
@@ -207,22 +207,22 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             get
             {
                 return
-__xxx___x_xx__x_xxx_x<global::Ixlerio.__xxxxx__x___xxxx___x__x>(Key109);
+Get<global::Ixlerio.__xxxxx__x___xxxx___x__x>(Key109);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key109, value);
+                this.Set(Key109, value);
             }
         }
 
         public bool _xx____x__xxx_________xx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key105);
+                return Get<bool>(Key105);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key105, value);
+                this.Set(Key105, value);
                 Ixlerio._x___x_xx_x_xx_xx__xx.__x__x__xxx__x___x_x__x = value;
             }
         }
@@ -243,11 +243,11 @@ key[2] + key[3]);
         public bool ____x_x_____x__xx_xxxxx_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key106);
+                return Get<bool>(Key106);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key106, value);
+                this.Set(Key106, value);
                 Ixlerio._x___x_xx_x_xx_xx__xx._x_____xxx_x__xxx_x__x_ = value;
             }
         }
@@ -255,22 +255,22 @@ key[2] + key[3]);
         public bool _x_xx__x_xxxx____xxx___ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key107);
+                return Get<bool>(Key107);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key107, value);
+                this.Set(Key107, value);
             }
         }
 
         public bool __x__x_____x____xx_xxx_x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key108);
+                return Get<bool>(Key108);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key108, value);
+                this.Set(Key108, value);
                 Ixlerio._x___x_xx_x_xx_xx__xx.__xx__xx__xx_____x_xx_ = value;
             }
         }
@@ -278,11 +278,11 @@ key[2] + key[3]);
         public bool ___xxx__xxx__x_x____xx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key100);
+                return Get<bool>(Key100);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key100, value);
+                this.Set(Key100, value);
                 Ixlerio._x___x_xx_x_xx_xx__xx._xx__xx_xxxxx_x_x_xx_ = value;
             }
         }
@@ -290,11 +290,11 @@ key[2] + key[3]);
         public bool _x__xxx_x_xx_x___xxxx__x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key113);
+                return Get<bool>(Key113);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key113, value);
+                this.Set(Key113, value);
                 Ixlerio._x___x_xx_x_xx_xx__xx._x_xx_xxxxx_x____xxx_x = value;
             }
         }
@@ -302,33 +302,33 @@ key[2] + key[3]);
         public bool __x_xxxx___x_x_x______x_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key114);
+                return Get<bool>(Key114);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key114, value);
+                this.Set(Key114, value);
             }
         }
 
         public bool _xx_x_xxxx_x_x_x___xx___ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key115);
+                return Get<bool>(Key115);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key115, value);
+                this.Set(Key115, value);
             }
         }
 
         public string _____xx___x_xxx_x_x__x_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<string>(Key116);
+                return Get<string>(Key116);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key116, value);
+                this.Set(Key116, value);
             }
         }
 
@@ -337,22 +337,22 @@ ____xx_xxxxx__x__xx_.____xx_xxx_x_xx__xx_xx _xxx____xxx___x__xx__xx {
             get
             {
                 return
-__xxx___x_xx__x_xxx_x<global::WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xx_xxx_x_xx__xx_xx>(Key117);
+Get<global::WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xx_xxx_x_xx__xx_xx>(Key117);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key117, value);
+                this.Set(Key117, value);
             }
         }
 
         public bool __x_xx__x___x__xx_xxxxx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key101);
+                return Get<bool>(Key101);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key101, value);
+                this.Set(Key101, value);
             }
         }
 
@@ -360,132 +360,132 @@ __xxx___x_xx__x_xxx_x<global::WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__
             get
             {
                 return
-__xxx___x_xx__x_xxx_x<__xxx_xx_xxxxxx____xx__x>(Key90);
+Get<__xxx_xx_xxxxxx____xx__x>(Key90);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key90, value);
+                this.Set(Key90, value);
             }
         }
 
         public bool _x_x_xxxx_xx__xx_xxx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key102);
+                return Get<bool>(Key102);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key102, value);
+                this.Set(Key102, value);
             }
         }
 
         public bool _xx___xxx_x______x_xx__x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key103);
+                return Get<bool>(Key103);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key103, value);
+                this.Set(Key103, value);
             }
         }
 
         public bool ___x_x_xx_x____xxxxxx_x_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key87);
+                return Get<bool>(Key87);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key87, value);
+                this.Set(Key87, value);
             }
         }
 
         public bool __xxxxxxx__xx_xxx_____x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key88);
+                return Get<bool>(Key88);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key88, value);
+                this.Set(Key88, value);
             }
         }
 
         public bool _xxx_x__x_xx_xxxx___xx__ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key89);
+                return Get<bool>(Key89);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key89, value);
+                this.Set(Key89, value);
             }
         }
 
         public bool __x_____x_x______x_x_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key91);
+                return Get<bool>(Key91);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key91, value);
+                this.Set(Key91, value);
             }
         }
 
         public bool _x_xx_xxxxx__xx_xx__x_x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key92);
+                return Get<bool>(Key92);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key92, value);
+                this.Set(Key92, value);
             }
         }
 
         public bool __xx_xx___xx____x__x_xxx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key93);
+                return Get<bool>(Key93);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key93, value);
+                this.Set(Key93, value);
             }
         }
 
         public bool _x__xxx_____xx_x__x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key94);
+                return Get<bool>(Key94);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key94, value);
+                this.Set(Key94, value);
             }
         }
 
         public bool ___x__xxx_xx_x_xx__x_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key95);
+                return Get<bool>(Key95);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key95, value);
+                this.Set(Key95, value);
             }
         }
 
         public bool _x_xxxx_x__xxxxx_x_x_x__ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key96);
+                return Get<bool>(Key96);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key96, value);
+                this.Set(Key96, value);
                 Ixlerio._x___x_xx_x_xx_xx__xx._xx_xx_x___xxxx___x_x_x = value;
             }
         }
@@ -493,11 +493,11 @@ __xxx___x_xx__x_xxx_x<__xxx_xx_xxxxxx____xx__x>(Key90);
         public bool ______xx_xx___x_x__x__ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key97);
+                return Get<bool>(Key97);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key97, value);
+                this.Set(Key97, value);
                 Ixlerio._x___x_xx_x_xx_xx__xx.__x____xxxxx__x__x_xx_x_ = value;
             }
         }
@@ -505,55 +505,55 @@ __xxx___x_xx__x_xxx_x<__xxx_xx_xxxxxx____xx__x>(Key90);
         public bool ___xxxx____x__x_xxxx_x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key83);
+                return Get<bool>(Key83);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key83, value);
+                this.Set(Key83, value);
             }
         }
 
         public bool __xx___xxxx__x__x___x_x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key84);
+                return Get<bool>(Key84);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key84, value);
+                this.Set(Key84, value);
             }
         }
 
         public bool _xxxx___xx_xx__x_x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key85);
+                return Get<bool>(Key85);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key85, value);
+                this.Set(Key85, value);
             }
         }
 
         public bool __xx__xx_xx__x_x___x__xx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key86);
+                return Get<bool>(Key86);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key86, value);
+                this.Set(Key86, value);
             }
         }
 
         public bool __xx_xxxxxx_xx_xx__x__x_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key98);
+                return Get<bool>(Key98);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key98, value);
+                this.Set(Key98, value);
                 Ixlerio._x___x_xx_x_xx_xx__xx.____xx__xx_x_xx_x_x___x_ = value;
             }
         }
@@ -561,11 +561,11 @@ __xxx___x_xx__x_xxx_x<__xxx_xx_xxxxxx____xx__x>(Key90);
         public bool __x_xxxx_xxx____x_xx__x_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key99);
+                return Get<bool>(Key99);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key99, value);
+                this.Set(Key99, value);
                 Ixlerio._x___x_xx_x_xx_xx__xx.__x_xxxxxx_xx__xx_xx_x_x = value;
             }
         }
@@ -573,11 +573,11 @@ __xxx___x_xx__x_xxx_x<__xxx_xx_xxxxxx____xx__x>(Key90);
         public float ___x_x_x___x___xxxxx____ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<float>(Key64);
+                return Get<float>(Key64);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key64, value);
+                this.Set(Key64, value);
                 Ixlerio._x___x_xx_x_xx_xx__xx._xxxxxxxx__x_x___x_x_xxx = value;
             }
         }
@@ -585,77 +585,77 @@ __xxx___x_xx__x_xxx_x<__xxx_xx_xxxxxx____xx__x>(Key90);
         public int _xxxx___xx_x_x___x___x_x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<int>(Key65);
+                return Get<int>(Key65);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key65, value);
+                this.Set(Key65, value);
             }
         }
 
         public double _xx_x__x_x__xx_xxxx___x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<double>(Key66);
+                return Get<double>(Key66);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key66, value);
+                this.Set(Key66, value);
             }
         }
 
         public bool _x___xx___x__xx____xx__ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key67);
+                return Get<bool>(Key67);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key67, value);
+                this.Set(Key67, value);
             }
         }
 
         public bool __x_x_xx__xx___xx_x_xx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key68);
+                return Get<bool>(Key68);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key68, value);
+                this.Set(Key68, value);
             }
         }
 
         public bool _xxxxx_x_x_x___xxx_xxxx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key69);
+                return Get<bool>(Key69);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key69, value);
+                this.Set(Key69, value);
             }
         }
 
         public bool _x__x_xxxxxx_x___x_xxx_x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key70);
+                return Get<bool>(Key70);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key70, value);
+                this.Set(Key70, value);
             }
         }
 
         public bool ___xxx__x_xx____x_x____x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key71);
+                return Get<bool>(Key71);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key71, value);
+                this.Set(Key71, value);
             }
         }
 
@@ -663,110 +663,110 @@ __xxx___x_xx__x_xxx_x<__xxx_xx_xxxxxx____xx__x>(Key90);
             get
             {
                 return (global::Ixlerio._____x_xx___x_x_xx___xxx)
-__xxx___x_xx__x_xxx_x<int>(Key72);
+Get<int>(Key72);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key72, value);
+                this.Set(Key72, value);
             }
         }
 
         public int _x_xx___x_xx____x_x___x_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<int>(Key73);
+                return Get<int>(Key73);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key73, value);
+                this.Set(Key73, value);
             }
         }
 
         public bool _xxxxxxxxx_____xx_____xx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key74);
+                return Get<bool>(Key74);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key74, value);
+                this.Set(Key74, value);
             }
         }
 
         public bool _xxxxxx_xx__xx_x___xxx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key75);
+                return Get<bool>(Key75);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key75, value);
+                this.Set(Key75, value);
             }
         }
 
         public bool _x_xxx_xxxxxxx__x_xx____ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key76);
+                return Get<bool>(Key76);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key76, value);
+                this.Set(Key76, value);
             }
         }
 
         public bool _xx_x___x_x_xxx______x_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key77);
+                return Get<bool>(Key77);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key77, value);
+                this.Set(Key77, value);
             }
         }
 
         public bool _x_x_xxxx__xxxx__x_xxx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key78);
+                return Get<bool>(Key78);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key78, value);
+                this.Set(Key78, value);
             }
         }
 
         public string _x____xxx_x_xx_x__x_x__ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<string>(Key79);
+                return Get<string>(Key79);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key79, value);
+                this.Set(Key79, value);
             }
         }
 
         public bool __xx_x___x_xx_xxx_xx___ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key80);
+                return Get<bool>(Key80);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key80, value);
+                this.Set(Key80, value);
             }
         }
 
         public bool _xx_x___xx___x______xxx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key81);
+                return Get<bool>(Key81);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key81, value);
+                this.Set(Key81, value);
                 Ixlerio._x___x_xx_x_xx_xx__xx.___x_xxx_xx__xxxx__x____ = value;
                 Ixlerio._x___x_xx_x_xx_xx__xx._x__x_x__x_x_xx____x__x = value;
             }
@@ -775,11 +775,11 @@ __xxx___x_xx__x_xxx_x<int>(Key72);
         public bool ____xx_xx__xx__x_x_x_xx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key82);
+                return Get<bool>(Key82);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key82, value);
+                this.Set(Key82, value);
                 Ixlerio._x___x_xx_x_xx_xx__xx.____x_xx__xxxxxxx_x___x_ = value;
             }
         }
@@ -787,33 +787,33 @@ __xxx___x_xx__x_xxx_x<int>(Key72);
         public bool _x____xx____xx_xxx___xx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key31);
+                return Get<bool>(Key31);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key31, value);
+                this.Set(Key31, value);
             }
         }
 
         public string ___x_xxx___xx_xxx___ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<string>(Key63);
+                return Get<string>(Key63);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key63, value);
+                this.Set(Key63, value);
             }
         }
 
         public bool _x____xxx_x_____x__x_x_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key62);
+                return Get<bool>(Key62);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key62, value);
+                this.Set(Key62, value);
             }
         }
 
@@ -821,66 +821,66 @@ __xxx___x_xx__x_xxx_x<int>(Key72);
             get
             {
                 return (__xxxx____xxxx_xx___x__x)
-__xxx___x_xx__x_xxx_x<int>(Key59);
+Get<int>(Key59);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key59, value);
+                this.Set(Key59, value);
             }
         }
 
         public bool _x___xx_xxxx__xxx_x_x___ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key57);
+                return Get<bool>(Key57);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key57, value);
+                this.Set(Key57, value);
             }
         }
 
         public bool _xxxxxx___xxxx_x_x_x_xx_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key58);
+                return Get<bool>(Key58);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key58, value);
+                this.Set(Key58, value);
             }
         }
 
         public bool _x_xxxx_x___xx_xx_xxxx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key60);
+                return Get<bool>(Key60);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key60, value);
+                this.Set(Key60, value);
             }
         }
 
         public string __x__xxx_xx____x_xx_xx_x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<string>(Key61);
+                return Get<string>(Key61);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key61, value);
+                this.Set(Key61, value);
             }
         }
 
         public bool __x__xxxxx___xx__xxx_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key56);
+                return Get<bool>(Key56);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key56, value);
+                this.Set(Key56, value);
                 Ixlerio._x___x_xx_x_xx_xx__xx._xxxxx__xxxx_xx__xx__x_x = value;
             }
         }
@@ -888,198 +888,198 @@ __xxx___x_xx__x_xxx_x<int>(Key59);
         public bool __xxx_______xx_x__xx_x__ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key34);
+                return Get<bool>(Key34);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key34, value);
+                this.Set(Key34, value);
             }
         }
 
         public bool _x__xx__xxxx___x_x___ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key35);
+                return Get<bool>(Key35);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key35, value);
+                this.Set(Key35, value);
             }
         }
 
         public bool _x_x__xx__x___x__xxx___ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key36);
+                return Get<bool>(Key36);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key36, value);
+                this.Set(Key36, value);
             }
         }
 
         public bool __x__x_x_xxxx___xx_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key32);
+                return Get<bool>(Key32);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key32, value);
+                this.Set(Key32, value);
             }
         }
 
         public bool ___xx_xxxxx___x_xx_x_x__ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key3);
+                return Get<bool>(Key3);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key3, value);
+                this.Set(Key3, value);
             }
         }
 
         public bool __x__x_xxxxxx___x_xx_x_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key25);
+                return Get<bool>(Key25);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key25, value);
+                this.Set(Key25, value);
             }
         }
 
         public float __xx_x__xx_x_xxx__x____ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<float>(Key33);
+                return Get<float>(Key33);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key33, value);
+                this.Set(Key33, value);
             }
         }
 
         public float __xxx_xxxx_xx___xx_xxx__ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<float>(Key40);
+                return Get<float>(Key40);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key40, value);
+                this.Set(Key40, value);
             }
         }
 
         public float _xx___x____x_____x_x__xx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<float>(Key1);
+                return Get<float>(Key1);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key1, value);
+                this.Set(Key1, value);
             }
         }
 
         public double _x____xxxx__x_xxx____x_x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<double>(Key2);
+                return Get<double>(Key2);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key2, value);
+                this.Set(Key2, value);
             }
         }
 
         public int ___xxx_xxx__x__xx_x_x_x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<int>(Key12);
+                return Get<int>(Key12);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key12, value);
+                this.Set(Key12, value);
             }
         }
 
         public bool ____xx__x___xxxx__x__x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key38);
+                return Get<bool>(Key38);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key38, value);
+                this.Set(Key38, value);
             }
         }
 
         public bool _xx_____xx__xx_x___ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key39);
+                return Get<bool>(Key39);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key39, value);
+                this.Set(Key39, value);
             }
         }
 
         public bool _____x_x__x____x__x_x_x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key41);
+                return Get<bool>(Key41);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key41, value);
+                this.Set(Key41, value);
             }
         }
 
         public bool _xxx_xxx__x___x_x__x____ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key42);
+                return Get<bool>(Key42);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key42, value);
+                this.Set(Key42, value);
             }
         }
 
         public bool ____x_x_xxx__x__xx_xxx_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key43);
+                return Get<bool>(Key43);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key43, value);
+                this.Set(Key43, value);
             }
         }
 
         public bool __x_x_x____xxx___x___x_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key44);
+                return Get<bool>(Key44);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key44, value);
+                this.Set(Key44, value);
             }
         }
 
         public bool _xx_xx___x_xx__x_xx_xx_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key46);
+                return Get<bool>(Key46);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key46, value);
+                this.Set(Key46, value);
             }
         }
 
@@ -1088,18 +1088,18 @@ __xxx___x_xx__x_xxx_x<int>(Key59);
             set
             {
                 cachedFlagA = value;
-                this._x_x_xx__x___x_____xx_(Key47, value);
+                this.Set(Key47, value);
             }
         }
 
         public bool _xxxx__x_x_x_x__x_x_xx_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key48);
+                return Get<bool>(Key48);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key48, value);
+                this.Set(Key48, value);
             }
         }
 
@@ -1108,7 +1108,7 @@ __xxx___x_xx__x_xxx_x<int>(Key59);
             set
             {
                 cachedEnumA = value;
-                this._x_x_xx__x___x_____xx_(Key49, value);
+                this.Set(Key49, value);
             }
         }
 
@@ -1117,7 +1117,7 @@ __xxx___x_xx__x_xxx_x<int>(Key59);
             set
             {
                 cachedEnumB = value;
-                this._x_x_xx__x___x_____xx_(Key50, value);
+                this.Set(Key50, value);
             }
         }
 
@@ -1126,7 +1126,7 @@ __xxx___x_xx__x_xxx_x<int>(Key59);
             set
             {
                 cachedEnumC = value;
-                this._x_x_xx__x___x_____xx_(Key52, value);
+                this.Set(Key52, value);
             }
         }
 
@@ -1135,7 +1135,7 @@ __xxx___x_xx__x_xxx_x<int>(Key59);
             set
             {
                 cachedEnumD = value;
-                this._x_x_xx__x___x_____xx_(Key53, value);
+                this.Set(Key53, value);
                 Ixlerio._x___x_xx_x_xx_xx__xx._xxx__xx_x___xx_xx_xx_x_ = value;
             }
         }
@@ -1146,40 +1146,40 @@ __xxx___x_xx__x_xxx_x<int>(Key59);
             set
             {
                 cachedEnumE = value;
-                this._x_x_xx__x___x_____xx_(Key51, value);
+                this.Set(Key51, value);
             }
         }
 
         public bool _xxx_x_x_xxx_xxx__xxx___ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key54);
+                return Get<bool>(Key54);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key54, value);
+                this.Set(Key54, value);
             }
         }
 
         public int _xx__xxx_xxxxxx_xx__x_xx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<int>(Key55);
+                return Get<int>(Key55);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key55, value);
+                this.Set(Key55, value);
             }
         }
 
         public bool ___xxxxx__xxx_xx__xxxxx_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key30);
+                return Get<bool>(Key30);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key30, value);
+                this.Set(Key30, value);
             }
         }
 
@@ -1188,18 +1188,18 @@ __xxx___x_xx__x_xxx_x<int>(Key59);
             set
             {
                 cachedFlagB = value;
-                this._x_x_xx__x___x_____xx_(Key37, value);
+                this.Set(Key37, value);
             }
         }
 
         public string ___x__xxx_x_xxxx________ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<string>(Key26);
+                return Get<string>(Key26);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key26, value);
+                this.Set(Key26, value);
                 Ixlerio._x___x_xx_x_xx_xx__xx.__xxxxxx_xx__x___xxx_ = value;
             }
         }
@@ -1207,271 +1207,271 @@ __xxx___x_xx__x_xxx_x<int>(Key59);
         public string _x__xx__xxxxx_xxxxx_x_xx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<string>(Key27);
+                return Get<string>(Key27);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key27, value);
+                this.Set(Key27, value);
             }
         }
 
         public string _x__x_x_x___x_xxx__x__x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<string>(Key15);
+                return Get<string>(Key15);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key15, value);
+                this.Set(Key15, value);
             }
         }
 
         public string _x__xxxx___x_x__x_x_xxxx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<string>(Key16);
+                return Get<string>(Key16);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key16, value);
+                this.Set(Key16, value);
             }
         }
 
         public bool _xxxx_x____x__x__xx_x_x_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key17);
+                return Get<bool>(Key17);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key17, value);
+                this.Set(Key17, value);
             }
         }
 
         public string __x__x_x___x__xxxxxxxx__ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<string>(Key18);
+                return Get<string>(Key18);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key18, value);
+                this.Set(Key18, value);
             }
         }
 
         public string _xx____xx_xxx_x_x______ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<string>(Key19);
+                return Get<string>(Key19);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key19, value);
+                this.Set(Key19, value);
             }
         }
 
         public bool _x____x___xxx__x___x__xx {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key20);
+                return Get<bool>(Key20);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key20, value);
+                this.Set(Key20, value);
             }
         }
 
         public string __xx_x_x__xx____xx_x__x_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<string>(Key21);
+                return Get<string>(Key21);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key21, value);
+                this.Set(Key21, value);
             }
         }
 
         public string _xxx__xxx____xxxx_x_xx_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<string>(Key22);
+                return Get<string>(Key22);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key22, value);
+                this.Set(Key22, value);
             }
         }
 
         public bool ________xx____xx____x_ {
             get
             {
-                return __xxx___x_xx__x_xxx_x<bool>(Key23);
+                return Get<bool>(Key23);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key23, value);
+                this.Set(Key23, value);
             }
         }
 
         public string _x______xx_xx___x____x_x {
             get
             {
-                return __xxx___x_xx__x_xxx_x<string>(Key24);
+                return Get<string>(Key24);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key24, value);
+                this.Set(Key24, value);
             }
         }
 
-        protected override void _x_____xx_x____x_xx____()
+        protected override void Load()
         {
-            _x____x_x___x_x_x_x__xxx<bool>(Key32, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key3, false);
-            _x____x_x___x_x_x_x__xxx<int>(Key55, 0);
-            _x____x_x___x_x_x_x__xxx<float>(Key33, 0.5f);
-            _x____x_x___x_x_x_x__xxx<float>(Key1, 16);
-            _x____x_x___x_x_x_x__xxx<double>(Key2, 0.78);
-            _x____x_x___x_x_x_x__xxx<bool>(Key34, false);
-            _x____x_x___x_x_x_x__xxx<bool>(Key35, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key36, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key25, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key7, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key8, __xxx__xx_x__xxxxx_x_xxx);
-            _x____x_x___x_x_x_x__xxx<bool>(Key9, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key10, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key38, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key39, true);
-            _x____x_x___x_x_x_x__xxx<float>(Key40, 0);
-            _x____x_x___x_x_x_x__xxx<bool>(Key41, false);
-            _x____x_x___x_x_x_x__xxx<bool>(Key42, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key43, false);
-            _x____x_x___x_x_x_x__xxx<bool>(Key44, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key45, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key46, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key47, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key48, false);
-            _x____x_x___x_x_x_x__xxx<_x_xxx_xx__xx_x_x____x_>(Key52,
+            LoadValue<bool>(Key32, true);
+            LoadValue<bool>(Key3, false);
+            LoadValue<int>(Key55, 0);
+            LoadValue<float>(Key33, 0.5f);
+            LoadValue<float>(Key1, 16);
+            LoadValue<double>(Key2, 0.78);
+            LoadValue<bool>(Key34, false);
+            LoadValue<bool>(Key35, true);
+            LoadValue<bool>(Key36, true);
+            LoadValue<bool>(Key25, true);
+            LoadValue<bool>(Key7, true);
+            LoadValue<bool>(Key8, __xxx__xx_x__xxxxx_x_xxx);
+            LoadValue<bool>(Key9, true);
+            LoadValue<bool>(Key10, true);
+            LoadValue<bool>(Key38, true);
+            LoadValue<bool>(Key39, true);
+            LoadValue<float>(Key40, 0);
+            LoadValue<bool>(Key41, false);
+            LoadValue<bool>(Key42, true);
+            LoadValue<bool>(Key43, false);
+            LoadValue<bool>(Key44, true);
+            LoadValue<bool>(Key45, true);
+            LoadValue<bool>(Key46, true);
+            LoadValue<bool>(Key47, true);
+            LoadValue<bool>(Key48, false);
+            LoadValue<_x_xxx_xx__xx_x_x____x_>(Key52,
 _x_xxx_xx__xx_x_x____x_._xx____xxxx_x_xxx___xx_);
-            _x____x_x___x_x_x_x__xxx<Ixlerio._x___xx___xxx_x__xxx_>(Key53, 0);
-            _x____x_x___x_x_x_x__xxx<___xxx_xxxx____xxxxxx___>(Key49,
+            LoadValue<Ixlerio._x___xx___xxx_x__xxx_>(Key53, 0);
+            LoadValue<___xxx_xxxx____xxxxxx___>(Key49,
 ___xxx_xxxx____xxxxxx___._x_xxx______x__xxxxx_xx);
-            _x____x_x___x_x_x_x__xxx<_xx_xxx___xx__xxxxx__x_>(Key50,
+            LoadValue<_xx_xxx___xx__xxxxx__x_>(Key50,
 _xx_xxx___xx__xxxxx__x_.__xxx___xxxx_xx___x_);
-            _x____x_x___x_x_x_x__xxx<_xx_xxx___xx__xxxxx__x_>(Key51,
+            LoadValue<_xx_xxx___xx__xxxxx__x_>(Key51,
 _xx_xxx___xx__xxxxx__x_._xxx_xxx__xxxxx______x);
-            _x____x_x___x_x_x_x__xxx<bool>(Key54, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key30, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key37, false);
-            __x___x__xxxxx_xx__xxx_x<string>(Key26,
+            LoadValue<bool>(Key54, true);
+            LoadValue<bool>(Key30, true);
+            LoadValue<bool>(Key37, false);
+            LoadObject<string>(Key26,
 _x___x_xx____xxx_x_xxx__._xxx__xx_____x_x_xx_);
-            __x___x__xxxxx_xx__xxx_x<string>(Key27,
+            LoadObject<string>(Key27,
 Ixlerio.____xxxxxxxx__xxx_xx_._x__xx_xxxx_x____x___x__[0]);
-            _x____x_x___x_x_x_x__xxx<___xxx__xxxxxxxx_x_x>(Key29,
+            LoadValue<___xxx__xxxxxxxx_x_x>(Key29,
 ___xxx__xxxxxxxx_x_x.__xxx___x__xx_x_xx__xxx_);
-            _x____x_x___x_x_x_x__xxx<bool>(Key56, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key57, false);
-            _x____x_x___x_x_x_x__xxx<bool>(Key58, true);
-            _x____x_x___x_x_x_x__xxx<int>(Key59, 2);
-            _x____x_x___x_x_x_x__xxx<bool>(Key60, false);
-            __x___x__xxxxx_xx__xxx_x<string>(Key61,
+            LoadValue<bool>(Key56, true);
+            LoadValue<bool>(Key57, false);
+            LoadValue<bool>(Key58, true);
+            LoadValue<int>(Key59, 2);
+            LoadValue<bool>(Key60, false);
+            LoadObject<string>(Key61,
 Decode("GPµ¢£´\u0091", "õÇ@\u008B\u0093&/É\u000BB¼ã"));
-            _x____x_x___x_x_x_x__xxx<bool>(Key62, true);
-            __x___x__xxxxx_xx__xxx_x<string>(Key63, null);
-            _x____x_x___x_x_x_x__xxx<bool>(Key31, true);
-            _x____x_x___x_x_x_x__xxx<__xxx_xx_xxxxxx____xx__x>(Key90,
+            LoadValue<bool>(Key62, true);
+            LoadObject<string>(Key63, null);
+            LoadValue<bool>(Key31, true);
+            LoadValue<__xxx_xx_xxxxxx____xx__x>(Key90,
 __xxx_xx_xxxxxx____xx__x._x___x_x___xx_xx___xxxx_);
-            _x____x_x___x_x_x_x__xxx<float>(Key104, 1.2f);
-            _x____x_x___x_x_x_x__xxx<float>(Key64, 1.6f);
-            _x____x_x___x_x_x_x__xxx<int>(Key65, 80);
-            _x____x_x___x_x_x_x__xxx<double>(Key66, 5);
-            _x____x_x___x_x_x_x__xxx<bool>(Key67, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key68, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key69, false);
-            _x____x_x___x_x_x_x__xxx<bool>(Key70, false);
-            _x____x_x___x_x_x_x__xxx<bool>(Key71, false);
-            _x____x_x___x_x_x_x__xxx<Ixlerio._____x_xx___x_x_xx___xxx>(Key72,
+            LoadValue<float>(Key104, 1.2f);
+            LoadValue<float>(Key64, 1.6f);
+            LoadValue<int>(Key65, 80);
+            LoadValue<double>(Key66, 5);
+            LoadValue<bool>(Key67, true);
+            LoadValue<bool>(Key68, true);
+            LoadValue<bool>(Key69, false);
+            LoadValue<bool>(Key70, false);
+            LoadValue<bool>(Key71, false);
+            LoadValue<Ixlerio._____x_xx___x_x_xx___xxx>(Key72,
 (Ixlerio._____x_xx___x_x_xx___xxx)1);
-            _x____x_x___x_x_x_x__xxx<int>(Key73, 75);
-            _x____x_x___x_x_x_x__xxx<bool>(Key74, false);
-            _x____x_x___x_x_x_x__xxx<bool>(Key75, false);
-            _x____x_x___x_x_x_x__xxx<bool>(Key76, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key77, false);
-            _x____x_x___x_x_x_x__xxx<bool>(Key78, false);
-            __x___x__xxxxx_xx__xxx_x<string>(Key79,
+            LoadValue<int>(Key73, 75);
+            LoadValue<bool>(Key74, false);
+            LoadValue<bool>(Key75, false);
+            LoadValue<bool>(Key76, true);
+            LoadValue<bool>(Key77, false);
+            LoadValue<bool>(Key78, false);
+            LoadObject<string>(Key79,
 Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xx__x__x__x_x_x___x__xx._x__x_xx_x_x_xx____x_x_x[0]._x_x_x_x_x__xx_x_x_x_xx_);
-            _x____x_x___x_x_x_x__xxx<bool>(Key80, false);
-            _x____x_x___x_x_x_x__xxx<Ixlerio.__xxxxx__x___xxxx___x__x>(Key109,
+            LoadValue<bool>(Key80, false);
+            LoadValue<Ixlerio.__xxxxx__x___xxxx___x__x>(Key109,
 (Ixlerio.__xxxxx__x___xxxx___x__x)0);
-            _x____x_x___x_x_x_x__xxx<bool>(Key81, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key105, false);
-            _x____x_x___x_x_x_x__xxx<bool>(Key106, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key107, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key82, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key108, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key102, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key103, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key87, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key88, false);
-            _x____x_x___x_x_x_x__xxx<bool>(Key89, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key91, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key92, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key93, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key94, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key95, false);
-            _x____x_x___x_x_x_x__xxx<bool>(Key96, false);
-            _x____x_x___x_x_x_x__xxx<bool>(Key97, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key83, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key84, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key85, false);
-            _x____x_x___x_x_x_x__xxx<bool>(Key86, false);
-            _x____x_x___x_x_x_x__xxx<bool>(Key98, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key99, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key100, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key101, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key110, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key111, true); 
-            _x____x_x___x_x_x_x__xxx<bool>(Key112, false);
-            _x____x_x___x_x_x_x__xxx<bool>(Key113, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key114, false);
-            _x____x_x___x_x_x_x__xxx<bool>(Key115, true);
-            __x___x__xxxxx_xx__xxx_x<string>(Key116, null);
-            _x____x_x___x_x_x_x__xxx<
+            LoadValue<bool>(Key81, true);
+            LoadValue<bool>(Key105, false);
+            LoadValue<bool>(Key106, true);
+            LoadValue<bool>(Key107, true);
+            LoadValue<bool>(Key82, true);
+            LoadValue<bool>(Key108, true);
+            LoadValue<bool>(Key102, true);
+            LoadValue<bool>(Key103, true);
+            LoadValue<bool>(Key87, true);
+            LoadValue<bool>(Key88, false);
+            LoadValue<bool>(Key89, true);
+            LoadValue<bool>(Key91, true);
+            LoadValue<bool>(Key92, true);
+            LoadValue<bool>(Key93, true);
+            LoadValue<bool>(Key94, true);
+            LoadValue<bool>(Key95, false);
+            LoadValue<bool>(Key96, false);
+            LoadValue<bool>(Key97, true);
+            LoadValue<bool>(Key83, true);
+            LoadValue<bool>(Key84, true);
+            LoadValue<bool>(Key85, false);
+            LoadValue<bool>(Key86, false);
+            LoadValue<bool>(Key98, true);
+            LoadValue<bool>(Key99, true);
+            LoadValue<bool>(Key100, true);
+            LoadValue<bool>(Key101, true);
+            LoadValue<bool>(Key110, true);
+            LoadValue<bool>(Key111, true); 
+            LoadValue<bool>(Key112, false);
+            LoadValue<bool>(Key113, true);
+            LoadValue<bool>(Key114, false);
+            LoadValue<bool>(Key115, true);
+            LoadObject<string>(Key116, null);
+            LoadValue<
                 global::WelreLio._xxxxxx__x_xxxxx__xxx__.
             ____xx_xxxxx__x__xx_.____xx_xxx_x_xx__xx_xx>(Key117,
 global::WelreLio._xxxxxx__x_xxxxx__xxx__.
             ____xx_xxxxx__x__xx_.____xx_xxx_x_xx__xx_xx
                 .____xx_xxxxx_____x____xxxx__xx_x____xx_xxxxx___xx
             );
-            __x___x__xxxxx_xx__xxx_x<string>(Key14,
+            LoadObject<string>(Key14,
 Decode("GPµ¢£´\u0091", "")
 );
-            _x____x_x___x_x_x_x__xxx<int>(Key12, 0);
-            _x____x_x___x_x_x_x__xxx<int>(Key11, 0);
-            __x___x__xxxxx_xx__xxx_x<string>(Key13,
+            LoadValue<int>(Key12, 0);
+            LoadValue<int>(Key11, 0);
+            LoadObject<string>(Key13,
 Decode("sdavoH]", ""));
-            _x____x_x___x_x_x_x__xxx<bool>(Key4, false);
-            _x____x_x___x_x_x_x__xxx<bool>(Key5, true);
-            _x____x_x___x_x_x_x__xxx<bool>(Key6, true);
-            __x___x__xxxxx_xx__xxx_x<string>(Key15, null);
-            __x___x__xxxxx_xx__xxx_x<string>(Key16, null);
-            _x____x_x___x_x_x_x__xxx<bool>(Key17, false);
-            __x___x__xxxxx_xx__xxx_x<string>(Key18, null);
-            __x___x__xxxxx_xx__xxx_x<string>(Key19, null);
-            _x____x_x___x_x_x_x__xxx<bool>(Key20, false);
-            __x___x__xxxxx_xx__xxx_x<string>(Key21, null);
-            __x___x__xxxxx_xx__xxx_x<string>(Key22, null);
-            _x____x_x___x_x_x_x__xxx<bool>(Key23, false);
-            __x___x__xxxxx_xx__xxx_x<string>(Key24, null);
+            LoadValue<bool>(Key4, false);
+            LoadValue<bool>(Key5, true);
+            LoadValue<bool>(Key6, true);
+            LoadObject<string>(Key15, null);
+            LoadObject<string>(Key16, null);
+            LoadValue<bool>(Key17, false);
+            LoadObject<string>(Key18, null);
+            LoadObject<string>(Key19, null);
+            LoadValue<bool>(Key20, false);
+            LoadObject<string>(Key21, null);
+            LoadObject<string>(Key22, null);
+            LoadValue<bool>(Key23, false);
+            LoadObject<string>(Key24, null);
 
-            cachedFlagA = __xxx___x_xx__x_xxx_x<bool>(Key47);
-            cachedEnumA = __xxx___x_xx__x_xxx_x<___xxx_xxxx____xxxxxx___>(Key49);
-            cachedEnumB = __xxx___x_xx__x_xxx_x<_xx_xxx___xx__xxxxx__x_>(Key50);
-            cachedEnumE = __xxx___x_xx__x_xxx_x<_xx_xxx___xx__xxxxx__x_>(Key51);
-            cachedFlagB = __xxx___x_xx__x_xxx_x<bool>(Key37);
-            cachedEnumC = __xxx___x_xx__x_xxx_x<_x_xxx_xx__xx_x_x____x_>(Key52);
-            cachedEnumD = __xxx___x_xx__x_xxx_x<global::Ixlerio._x___xx___xxx_x__xxx_>(Key53);
+            cachedFlagA = Get<bool>(Key47);
+            cachedEnumA = Get<___xxx_xxxx____xxxxxx___>(Key49);
+            cachedEnumB = Get<_xx_xxx___xx__xxxxx__x_>(Key50);
+            cachedEnumE = Get<_xx_xxx___xx__xxxxx__x_>(Key51);
+            cachedFlagB = Get<bool>(Key37);
+            cachedEnumC = Get<_x_xxx_xx__xx_x_x____x_>(Key52);
+            cachedEnumD = Get<global::Ixlerio._x___xx___xxx_x__xxx_>(Key53);
 
             Ixlerio._x___x_xx_x_xx_xx__xx._xxxxxxxx__x_x___x_x_xxx = ___x_x_x___x___xxxxx____;
             Ixlerio._x___x_xx_x_xx_xx__xx.___x_xxx_xx__xxxx__x____ = _xx_x___xx___x______xxx;
@@ -1558,13 +1558,13 @@ ____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x
         {
             get
             {
-                return __xxx___x_xx__x_xxx_x
+                return Get
                     <_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
                     .___xxx__xxxxxxxx_x_x>(Key29);
             }
             set
             {
-                this._x_x_xx__x___x_____xx_(Key29, value);
+                this.Set(Key29, value);
             }
         }
 

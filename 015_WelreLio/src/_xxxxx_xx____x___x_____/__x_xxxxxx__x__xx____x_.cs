@@ -11,23 +11,23 @@ public class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_._x_xxx_
 
     private System.DateTime _validatedDate = System.DateTime.MinValue;
 
-    public __x_xxxxxx__x__xx____x_(WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx.IClientDataConnectionManager connectionManager) : base(connectionManager)
+    public __x_xxxxxx__x__xx____x_(WelreLio.Client.Data.IClientDataConnectionManager connectionManager) : base(connectionManager)
     {
     }
 
-    public string __x_x_xxxxx_x_x_xxx___x_ { get => this.__xxx___x_xx__x_xxx_x<string>(Text1Key); set => this._x_x_xx__x___x_____xx_(Text1Key, value); }
+    public string __x_x_xxxxx_x_x_xxx___x_ { get => this.Get<string>(Text1Key); set => this.Set(Text1Key, value); }
 
-    public string __x_____xxx_xx__x____x_x { get => this.__xxx___x_xx__x_xxx_x<string>(Text2Key); set => this._x_x_xx__x___x_____xx_(Text2Key, value); }
+    public string __x_____xxx_xx__x____x_x { get => this.Get<string>(Text2Key); set => this.Set(Text2Key, value); }
 
-    public string ____x_xxxx__x_xxx_xxx_x_ { get => this.__xxx___x_xx__x_xxx_x<string>(Text3Key); set => this._x_x_xx__x___x_____xx_(Text3Key, value); }
+    public string ____x_xxxx__x_xxx_xxx_x_ { get => this.Get<string>(Text3Key); set => this.Set(Text3Key, value); }
 
-    public string _x_xx___xx___xx____xxx { get => this.__xxx___x_xx__x_xxx_x<string>(Text4Key); set => this._x_x_xx__x___x_____xx_(Text4Key, value); }
+    public string _x_xx___xx___xx____xxx { get => this.Get<string>(Text4Key); set => this.Set(Text4Key, value); }
 
-    public CoreFx.System.Drawing._xx_xx__x_xxx_xx_____x_x __xxx_xx___xx___xx____xx { get => this.__xxx___x_xx__x_xxx_x<CoreFx.System.Drawing._xx_xx__x_xxx_xx_____x_x>(ColorKey); set => this._x_x_xx__x___x_____xx_(ColorKey, value); }
+    public CoreFx.System.Drawing._xx_xx__x_xxx_xx_____x_x __xxx_xx___xx___xx____xx { get => this.Get<CoreFx.System.Drawing._xx_xx__x_xxx_xx_____x_x>(ColorKey); set => this.Set(ColorKey, value); }
 
-    public System.DateTime _xx__x___xx_x___xxxx____ { get => this.__xxx___x_xx__x_xxx_x<System.DateTime>(Date1Key); set => this._x_x_xx__x___x_____xx_(Date1Key, value); }
+    public System.DateTime _xx__x___xx_x___xxxx____ { get => this.Get<System.DateTime>(Date1Key); set => this.Set(Date1Key, value); }
 
-    public int __xxx_x____x_x__x__ { get => this.__xxx___x_xx__x_xxx_x<int>(Number1Key); set => this._x_x_xx__x___x_____xx_(Number1Key, value); }
+    public int __xxx_x____x_x__x__ { get => this.Get<int>(Number1Key); set => this.Set(Number1Key, value); }
 
     private static string DecodeKey(string encoded, string salt)
     {
@@ -40,13 +40,13 @@ public class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_._x_xxx_
         return new string(chars);
     }
 
-    public string _xx_xx_xxxxxx_x_x__xx_x_ { get => this.__xxx___x_xx__x_xxx_x<string>(Text5Key); set => this._x_x_xx__x___x_____xx_(Text5Key, value); }
+    public string _xx_xx_xxxxxx_x_x__xx_x_ { get => this.Get<string>(Text5Key); set => this.Set(Text5Key, value); }
 
     public System.DateTime __x_xxxxxxxxx_x__x_x
     {
         get
         {
-            System.DateTime date = this.__xxx___x_xx__x_xxx_x<System.DateTime>(Date2Key);
+            System.DateTime date = this.Get<System.DateTime>(Date2Key);
             if (date == _validatedDate)
             {
                 return date;
@@ -61,77 +61,77 @@ public class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_._x_xxx_
 
         set
         {
-            this._x_x_xx__x___x_____xx_(Date2Key, value);
+            this.Set(Date2Key, value);
         }
     }
 
-    public System.DateTime _____xxxxxx_x___x__x { get => this.__xxx___x_xx__x_xxx_x<System.DateTime>(Date3Key); set => this._x_x_xx__x___x_____xx_(Date3Key, value); }
+    public System.DateTime _____xxxxxx_x___x__x { get => this.Get<System.DateTime>(Date3Key); set => this.Set(Date3Key, value); }
 
-    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___xxxx__x___xx__x_x ___x_x_________xx_x_xx__ { get => this.__xxx___x_xx__x_xxx_x<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___xxxx__x___xx__x_x>(LevelKey); set => this._x_x_xx__x___x_____xx_(LevelKey, value); }
+    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___xxxx__x___xx__x_x ___x_x_________xx_x_xx__ { get => this.Get<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___xxxx__x___xx__x_x>(LevelKey); set => this.Set(LevelKey, value); }
 
-    public string ____xxxx__x___xxxx__x_x_ { get => this.__xxx___x_xx__x_xxx_x<string>(Text6Key); set => this._x_x_xx__x___x_____xx_(Text6Key, value); }
+    public string ____xxxx__x___xxxx__x_x_ { get => this.Get<string>(Text6Key); set => this.Set(Text6Key, value); }
 
-    public System.Version __xx_x__x____xxxxxx___x { get => this.__xxx___x_xx__x_xxx_x<System.Version>(Version1Key); set => this._x_x_xx__x___x_____xx_(Version1Key, value); }
+    public System.Version __xx_x__x____xxxxxx___x { get => this.Get<System.Version>(Version1Key); set => this.Set(Version1Key, value); }
 
-    public System.Version ___x_x_x_x_x_xxx__xx_x { get => this.__xxx___x_xx__x_xxx_x<System.Version>(Version2Key); set => this._x_x_xx__x___x_____xx_(Version2Key, value); }
+    public System.Version ___x_x_x_x_x_xxx__xx_x { get => this.Get<System.Version>(Version2Key); set => this.Set(Version2Key, value); }
 
-    public System.Version __x__xx_x_x__xx_xx______ { get => this.__xxx___x_xx__x_xxx_x<System.Version>(Version3Key); set => this._x_x_xx__x___x_____xx_(Version3Key, value); }
+    public System.Version __x__xx_x_x__xx_xx______ { get => this.Get<System.Version>(Version3Key); set => this.Set(Version3Key, value); }
 
-    public System.Version __x__xxxx_xxxxx_x_____ { get => this.__xxx___x_xx__x_xxx_x<System.Version>(Version4Key); set => this._x_x_xx__x___x_____xx_(Version4Key, value); }
+    public System.Version __x__xxxx_xxxxx_x_____ { get => this.Get<System.Version>(Version4Key); set => this.Set(Version4Key, value); }
 
-    public string _xx_xx__xx_xx__xx___x__ { get => this.__xxx___x_xx__x_xxx_x<string>(ModeTextKey); set => this._x_x_xx__x___x_____xx_(ModeTextKey, value); }
+    public string _xx_xx__xx_xx__xx___x__ { get => this.Get<string>(ModeTextKey); set => this.Set(ModeTextKey, value); }
 
-    public System.Collections.Generic.HashSet<System.Guid> ______xx______xxxxx_x_xx { get => JsonConvert.DeserializeObject<System.Collections.Generic.HashSet<System.Guid>>(this.__xxx___x_xx__x_xxx_x<string>(GuidSetKey)) ?? new(); set => this._x_x_xx__x___x_____xx_(GuidSetKey, value == null ? "" : JsonConvert.SerializeObject(value, Newtonsoft.Json.Formatting.None)); }
+    public System.Collections.Generic.HashSet<System.Guid> ______xx______xxxxx_x_xx { get => JsonConvert.DeserializeObject<System.Collections.Generic.HashSet<System.Guid>>(this.Get<string>(GuidSetKey)) ?? new(); set => this.Set(GuidSetKey, value == null ? "" : JsonConvert.SerializeObject(value, Newtonsoft.Json.Formatting.None)); }
 
-    public string _xx__x_x__x_x_xxxxxxx_x_ { get => this.__xxx___x_xx__x_xxx_x<string>(Text7Key); set => this._x_x_xx__x___x_____xx_(Text7Key, value); }
+    public string _xx__x_x__x_x_xxxxxxx_x_ { get => this.Get<string>(Text7Key); set => this.Set(Text7Key, value); }
 
-    public string ___xx_x_x_xx___xx_xxxxxx { get => this.__xxx___x_xx__x_xxx_x<string>(Text8Key); set => this._x_x_xx__x___x_____xx_(Text8Key, value); }
+    public string ___xx_x_x_xx___xx_xxxxxx { get => this.Get<string>(Text8Key); set => this.Set(Text8Key, value); }
 
-    public string _xx_xxxxxx____xxx__x__ { get => this.__xxx___x_xx__x_xxx_x<string>(Text9Key); set => this._x_x_xx__x___x_____xx_(Text9Key, value); }
+    public string _xx_xxxxxx____xxx__x__ { get => this.Get<string>(Text9Key); set => this.Set(Text9Key, value); }
 
-    public string _xxx_xx_x_x_xx_xxx_x { get => this.__xxx___x_xx__x_xxx_x<string>(Text10Key); set => this._x_x_xx__x___x_____xx_(Text10Key, value); }
+    public string _xxx_xx_x_x_xx_xxx_x { get => this.Get<string>(Text10Key); set => this.Set(Text10Key, value); }
 
-    public System.Collections.Generic.List<_x_x_____xx_xxxx_x_x_x> __xxx_____xxxxx___xxx_x { get => this.__xxx___x_xx__x_xxx_x<System.Collections.Generic.List<_x_x_____xx_xxxx_x_x_x>>(ItemListKey); set => this._x_x_xx__x___x_____xx_(ItemListKey, value); }
+    public System.Collections.Generic.List<_x_x_____xx_xxxx_x_x_x> __xxx_____xxxxx___xxx_x { get => this.Get<System.Collections.Generic.List<_x_x_____xx_xxxx_x_x_x>>(ItemListKey); set => this.Set(ItemListKey, value); }
 
-    public int _x__x_x_x_x______x__xx_ { get => this.__xxx___x_xx__x_xxx_x<int>(Number2Key); set => this._x_x_xx__x___x_____xx_(Number2Key, value); }
+    public int _x__x_x_x_x______x__xx_ { get => this.Get<int>(Number2Key); set => this.Set(Number2Key, value); }
 
-    public System.Collections.Generic.List<WelreLio.___xxxx____x___x___xx_x_.___xxxxxxxx_xx_x___x_x__> _x_x_xx_____x_xxxx_x_xxx { get => this.__xxx___x_xx__x_xxx_x<System.Collections.Generic.List<WelreLio.___xxxx____x___x___xx_x_.___xxxxxxxx_xx_x___x_x__>>(EntryListKey); set => this._x_x_xx__x___x_____xx_(EntryListKey, value); }
+    public System.Collections.Generic.List<WelreLio.___xxxx____x___x___xx_x_.___xxxxxxxx_xx_x___x_x__> _x_x_xx_____x_xxxx_x_xxx { get => this.Get<System.Collections.Generic.List<WelreLio.___xxxx____x___x___xx_x_.___xxxxxxxx_xx_x___x_x__>>(EntryListKey); set => this.Set(EntryListKey, value); }
 
-    public double _____xxx_x_xx { get => this.__xxx___x_xx__x_xxx_x<double>(DecimalKey); set => this._x_x_xx__x___x_____xx_(DecimalKey, value); }
+    public double _____xxx_x_xx { get => this.Get<double>(DecimalKey); set => this.Set(DecimalKey, value); }
 
-    public System.Guid ____xx____x_x_xx__xx_x_ { get => this.__xxx___x_xx__x_xxx_x<System.Guid>(IdKey); set => this._x_x_xx__x___x_____xx_(IdKey, value); }
+    public System.Guid ____xx____x_x_xx__xx_x_ { get => this.Get<System.Guid>(IdKey); set => this.Set(IdKey, value); }
 
-    public _xx__x_xx______x__xxxx _xx_x_xx____xx__x_x__x_x { get => this.__xxx___x_xx__x_xxx_x<_xx__x_xx______x__xxxx>(OptionKey); set => this._x_x_xx__x___x_____xx_(OptionKey, value); }
+    public _xx__x_xx______x__xxxx _xx_x_xx____xx__x_x__x_x { get => this.Get<_xx__x_xx______x__xxxx>(OptionKey); set => this.Set(OptionKey, value); }
 
-    public float _xx_x___x__xxxx_x__xx_ { get => this.__xxx___x_xx__x_xxx_x<float>(FactorKey); set => this._x_x_xx__x___x_____xx_(FactorKey, value); }
+    public float _xx_x___x__xxxx_x__xx_ { get => this.Get<float>(FactorKey); set => this.Set(FactorKey, value); }
 
-    public bool __xx_x_xx_x_x_x__xx_x___ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag01Key); set => this._x_x_xx__x___x_____xx_(Flag01Key, value); }
+    public bool __xx_x_xx_x_x_x__xx_x___ { get => this.Get<bool>(Flag01Key); set => this.Set(Flag01Key, value); }
 
-    public bool ___x____x___xxxx_xx___ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag02Key); set => this._x_x_xx__x___x_____xx_(Flag02Key, value); }
+    public bool ___x____x___xxxx_xx___ { get => this.Get<bool>(Flag02Key); set => this.Set(Flag02Key, value); }
 
-    public bool _x____x_xxx_x__x_x_x_x__ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag03Key); set => this._x_x_xx__x___x_____xx_(Flag03Key, value); }
+    public bool _x____x_xxx_x__x_x_x_x__ { get => this.Get<bool>(Flag03Key); set => this.Set(Flag03Key, value); }
 
-    public bool _xx__x_x_xx____xx__xxx__ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag04Key); set => this._x_x_xx__x___x_____xx_(Flag04Key, value); }
+    public bool _xx__x_x_xx____xx__xxx__ { get => this.Get<bool>(Flag04Key); set => this.Set(Flag04Key, value); }
 
-    public bool ___x_x______x_x_x____x_x { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag05Key); set => this._x_x_xx__x___x_____xx_(Flag05Key, value); }
+    public bool ___x_x______x_x_x____x_x { get => this.Get<bool>(Flag05Key); set => this.Set(Flag05Key, value); }
 
-    public bool _xx_x_x_xx__x__x_x____x_ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag06Key); set => this._x_x_xx__x___x_____xx_(Flag06Key, value); }
+    public bool _xx_x_x_xx__x__x_x____x_ { get => this.Get<bool>(Flag06Key); set => this.Set(Flag06Key, value); }
 
-    public bool _xx___xxxx__x_x__xxx____ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag07Key); set => this._x_x_xx__x___x_____xx_(Flag07Key, value); }
+    public bool _xx___xxxx__x_x__xxx____ { get => this.Get<bool>(Flag07Key); set => this.Set(Flag07Key, value); }
 
-    public bool ______xxx_x______xx_ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag08Key); set => this._x_x_xx__x___x_____xx_(Flag08Key, value); }
+    public bool ______xxx_x______xx_ { get => this.Get<bool>(Flag08Key); set => this.Set(Flag08Key, value); }
 
-    public int __xx__xxx_xx____xxxxxx_x { get => this.__xxx___x_xx__x_xxx_x<int>(Number3Key); set => this._x_x_xx__x___x_____xx_(Number3Key, value); }
+    public int __xx__xxx_xx____xxxxxx_x { get => this.Get<int>(Number3Key); set => this.Set(Number3Key, value); }
 
-    public bool _xxxx__xxxxx__xxx_ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag09Key); set => this._x_x_xx__x___x_____xx_(Flag09Key, value); }
+    public bool _xxxx__xxxxx__xxx_ { get => this.Get<bool>(Flag09Key); set => this.Set(Flag09Key, value); }
 
-    public bool _xxx_xxx_xxxxx_xx__ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag10Key); set => this._x_x_xx__x___x_____xx_(Flag10Key, value); }
+    public bool _xxx_xxx_xxxxx_xx__ { get => this.Get<bool>(Flag10Key); set => this.Set(Flag10Key, value); }
 
-    public bool __xxx_x_xxxx___xx_x_xxxx { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag11Key); set => this._x_x_xx__x___x_____xx_(Flag11Key, value); }
+    public bool __xxx_x_xxxx___xx_x_xxxx { get => this.Get<bool>(Flag11Key); set => this.Set(Flag11Key, value); }
 
-    public bool _x____xxxx_x_x_x_x_xxx { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag12Key); set => this._x_x_xx__x___x_____xx_(Flag12Key, value); }
+    public bool _x____xxxx_x_x_x_x_xxx { get => this.Get<bool>(Flag12Key); set => this.Set(Flag12Key, value); }
 
-    public bool ______xxx___x_x___x_xx { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag13Key); set => this._x_x_xx__x___x_____xx_(Flag13Key, value); }
+    public bool ______xxx___x_x___x_xx { get => this.Get<bool>(Flag13Key); set => this.Set(Flag13Key, value); }
 
     public bool _x_xx_x_x_x_xxx___x__x_x
     {
@@ -141,26 +141,26 @@ public class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_._x_xxx_
             {
                 return false;
             }
-            return this.__xxx___x_xx__x_xxx_x<bool>(Flag14Key);
+            return this.Get<bool>(Flag14Key);
         }
 
         set
         {
-            this._x_x_xx__x___x_____xx_(Flag14Key, value);
+            this.Set(Flag14Key, value);
         }
     }
 
-    public bool _x_xx_x______x__x_xxx_ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag15Key); set => this._x_x_xx__x___x_____xx_(Flag15Key, value); }
+    public bool _x_xx_x______x__x_xxx_ { get => this.Get<bool>(Flag15Key); set => this.Set(Flag15Key, value); }
 
-    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_ _x_xx_x_xxxx___xx_x___x_ { get => this.__xxx___x_xx__x_xxx_x<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_>(ModeKey); set => this._x_x_xx__x___x_____xx_(ModeKey, value); }
+    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_ _x_xx_x_xxxx___xx_x___x_ { get => this.Get<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_>(ModeKey); set => this.Set(ModeKey, value); }
 
-    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x _x_xxx__xxxxx__x_xx__ { get => this.__xxx___x_xx__x_xxx_x<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x>(StyleKey); set => this._x_x_xx__x___x_____xx_(StyleKey, value); }
+    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x _x_xxx__xxxxx__x_xx__ { get => this.Get<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x>(StyleKey); set => this.Set(StyleKey, value); }
 
     public bool __xxx_x__xx____x__xxx_x
     {
         get
         {
-            return this.__xxx___x_xx__x_xxx_x<bool>(WelreLio.___xxxx____x___x___xx_x_._x_xxx___x_x_xxx_xx_xx__._xxxx_xxxx_x_____xx_xx) && _x_xxx____x___x__x_____x._xxx___xxxxxx_x_____xxxx;
+            return this.Get<bool>(WelreLio.___xxxx____x___x___xx_x_._x_xxx___x_x_xxx_xx_xx__._xxxx_xxxx_x_____xx_xx) && _x_xxx____x___x__x_____x._xxx___xxxxxx_x_____xxxx;
         }
 
         set
@@ -182,62 +182,62 @@ public class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_._x_xxx_
                 ));
                 return ;
             }
-            this._x_x_xx__x___x_____xx_(WelreLio.___xxxx____x___x___xx_x_._x_xxx___x_x_xxx_xx_xx__._xxxx_xxxx_x_____xx_xx, value);
+            this.Set(WelreLio.___xxxx____x___x___xx_x_._x_xxx___x_x_xxx_xx_xx__._xxxx_xxxx_x_____xx_xx, value);
         }
     }
 
-    public WelreLio.___xxxx____x___x___xx_x_._xx__x_xx____xx_x_x_x__x _xx_x_xxxxxxx___x_ { get => this.__xxx___x_xx__x_xxx_x<WelreLio.___xxxx____x___x___xx_x_._xx__x_xx____xx_x_x_x__x>(KindKey); set => this._x_x_xx__x___x_____xx_(KindKey, value); }
+    public WelreLio.___xxxx____x___x___xx_x_._xx__x_xx____xx_x_x_x__x _xx_x_xxxxxxx___x_ { get => this.Get<WelreLio.___xxxx____x___x___xx_x_._xx__x_xx____xx_x_x_x__x>(KindKey); set => this.Set(KindKey, value); }
 
-    public bool _x_xx_xxxxxxx___xxx__x_ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag16Key); set => this._x_x_xx__x___x_____xx_(Flag16Key, value); }
+    public bool _x_xx_xxxxxxx___xxx__x_ { get => this.Get<bool>(Flag16Key); set => this.Set(Flag16Key, value); }
 
-    public bool __x_x_xxx_xx_xx_x_x__xx_ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag17Key); set => this._x_x_xx__x___x_____xx_(Flag17Key, value); }
+    public bool __x_x_xxx_xx_xx_x_x__xx_ { get => this.Get<bool>(Flag17Key); set => this.Set(Flag17Key, value); }
 
-    public bool __xx__x__x________x__x_x { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag18Key); set => this._x_x_xx__x___x_____xx_(Flag18Key, value); }
+    public bool __xx__x__x________x__x_x { get => this.Get<bool>(Flag18Key); set => this.Set(Flag18Key, value); }
 
-    public bool ___xxx_x_x_xxxx_x_xxxxx_ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag19Key); set => this._x_x_xx__x___x_____xx_(Flag19Key, value); }
+    public bool ___xxx_x_x_xxxx_x_xxxxx_ { get => this.Get<bool>(Flag19Key); set => this.Set(Flag19Key, value); }
 
     public bool _x_x____xxx__xxx_x_x_x__ 
     { 
-        get => this.__xxx___x_xx__x_xxx_x<bool>(Flag20Key);
+        get => this.Get<bool>(Flag20Key);
         set
         {
-            this._x_x_xx__x___x_____xx_(Flag20Key, value);
+            this.Set(Flag20Key, value);
             _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.__x____xx__xx_x_xxx = value;
         }
     }
 
-    public bool __x__xx__xxxx_xx__x__x__ { get => this.__xxx___x_xx__x_xxx_x<bool>(Flag21Key); set => this._x_x_xx__x___x_____xx_(Flag21Key, value); }
+    public bool __x__xx__xxxx_xx__x__x__ { get => this.Get<bool>(Flag21Key); set => this.Set(Flag21Key, value); }
 
     public bool __xx__x_x_xxx__xxxxx___x 
     { 
-        get => this.__xxx___x_xx__x_xxx_x<bool>(Flag22Key); 
+        get => this.Get<bool>(Flag22Key); 
         set {
 
             if (this.__xx__x_x_xxx__xxxxx___x == value) return;
 
-            this._x_x_xx__x___x_____xx_(Flag22Key, value); 
+            this.Set(Flag22Key, value); 
         }
     }
 
     public bool __x__x___x_x_x__xx_xxx 
     { 
-        get => this.__xxx___x_xx__x_xxx_x<bool>(Flag23Key); 
+        get => this.Get<bool>(Flag23Key); 
         set 
         {
             if (this.__x__x___x_x_x__xx_xxx == value) return;
 
-            this._x_x_xx__x___x_____xx_(Flag23Key, value); 
+            this.Set(Flag23Key, value); 
         }
     }
 
     public bool _xx_x_x_x____xx__xxxx_x_ 
     { 
-        get => this.__xxx___x_xx__x_xxx_x<bool>(Flag24Key); 
+        get => this.Get<bool>(Flag24Key); 
         set
         {
             if (this._xx_x_x_x____xx__xxxx_x_ == value) return;
 
-            this._x_x_xx__x___x_____xx_(Flag24Key, value); 
+            this.Set(Flag24Key, value); 
         }
     }
 
@@ -246,14 +246,14 @@ public class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_._x_xxx_
         if (enabled && !(this.__xx__xx_x_xxx___x____x(name)))
         {
             this._names.Add(name);
-            this._x_x_xx__x___x_____xx_(NameListKey, this._names);
+            this.Set(NameListKey, this._names);
             return;
         }
 
         if (enabled == false && this.__xx__xx_x_xxx___x____x(name))
         {
             this._names.Remove(name);
-            this._x_x_xx__x___x_____xx_(NameListKey, this._names);
+            this.Set(NameListKey, this._names);
         }
     }
 
@@ -261,7 +261,7 @@ public class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_._x_xxx_
     {
         if (this._names == null)
         {
-            this._names = this.__xxx___x_xx__x_xxx_x<System.Collections.Generic.List<string>>(NameListKey);
+            this._names = this.Get<System.Collections.Generic.List<string>>(NameListKey);
             if (this._names == null)
             {
                 this._names = new();
@@ -270,74 +270,74 @@ public class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_._x_xxx_
         return this._names.Contains(name);
     }
 
-    protected override void _x_____xx_x____x_xx____() {
-        base._x_____xx_x____x_xx____();
+    protected override void Load() {
+        base.Load();
 
-        base.__x___x__xxxxx_xx__xxx_x<string>(Text1Key, "");
-        base.__x___x__xxxxx_xx__xxx_x<string>(Text2Key, "");
-        base.__x___x__xxxxx_xx__xxx_x<string>(Text3Key, "");
-        base.__x___x__xxxxx_xx__xxx_x<string>(Text4Key, "");
-        base._x____x_x___x_x_x_x__xxx<CoreFx.System.Drawing._xx_xx__x_xxx_xx_____x_x>(ColorKey, CoreFx.System.Drawing._xx_xx__x_xxx_xx_____x_x._x__xx_xxx___x_x__xx_x__);
-        base._x____x_x___x_x_x_x__xxx<System.DateTime>(Date1Key, System.DateTime.MinValue);
-        base._x____x_x___x_x_x_x__xxx<int>(Number1Key, 0);
-        base._x____x_x___x_x_x_x__xxx<System.DateTime>(Date2Key, DateTime.MinValue);
-        base._x____x_x___x_x_x_x__xxx<System.DateTime>(Date3Key, DateTime.MinValue);
-        base.__x___x__xxxxx_xx__xxx_x<string>(Text5Key, "");
-        base.__x___x__xxxxx_xx__xxx_x<System.Version>(Version1Key, null);
-        base.__x___x__xxxxx_xx__xxx_x<System.Version>(Version2Key, null);
-        base.__x___x__xxxxx_xx__xxx_x<System.Version>(Version3Key, null);
-        base.__x___x__xxxxx_xx__xxx_x<System.Version>(Version4Key, null);
-        base.__x___x__xxxxx_xx__xxx_x<string>(ModeTextKey, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xxxxxxx__x___x_xxx__xxx.Web.ToString());
-        base.__x___x__xxxxx_xx__xxx_x<string>(GuidSetKey, "");
-        base.__x___x__xxxxx_xx__xxx_x<string>(Text7Key, null);
-        base.__x___x__xxxxx_xx__xxx_x<string>(Text8Key, null);
-        base.__x___x__xxxxx_xx__xxx_x<string>(Text10Key, null);
-        base.__x___x__xxxxx_xx__xxx_x<System.Collections.Generic.List<_x_x_____xx_xxxx_x_x_x>>(ItemListKey, null);
-        base.__x___x__xxxxx_xx__xxx_x<string>(Text9Key, null);
-        base._x____x_x___x_x_x_x__xxx<int>(Number2Key, 0);
-        base.__x___x__xxxxx_xx__xxx_x<System.Collections.Generic.List<WelreLio.___xxxx____x___x___xx_x_.___xxxxxxxx_xx_x___x_x__>>(EntryListKey, WelreLio.___xxxx____x___x___xx_x_.___xxxxxxxx_xx_x___x_x__._x____x__xxx___x____x_x);
-        base._x____x_x___x_x_x_x__xxx<double>(DecimalKey, -1);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag08Key, false);
-        base._x____x_x___x_x_x_x__xxx<Guid>(IdKey, WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____._x_x__x_xxx___xxxxxx_xx_._xx_xx_xxx__x___xx_x__x_);
-        base._x____x_x___x_x_x_x__xxx<_xx__x_xx______x__xxxx>(OptionKey, _xx__x_xx______x__xxxx._xx______xxx__x_x_xxx__);
-        base._x____x_x___x_x_x_x__xxx<float>(FactorKey, 1.0f);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag06Key, true);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag07Key, false);
-        base._x____x_x___x_x_x_x__xxx<int>(Number3Key, 0);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag09Key, false);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag10Key, true);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag11Key, false);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag01Key, false);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag02Key, false);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag04Key, false);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag05Key, false);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag13Key, true);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag15Key, false);
+        base.LoadObject<string>(Text1Key, "");
+        base.LoadObject<string>(Text2Key, "");
+        base.LoadObject<string>(Text3Key, "");
+        base.LoadObject<string>(Text4Key, "");
+        base.LoadValue<CoreFx.System.Drawing._xx_xx__x_xxx_xx_____x_x>(ColorKey, CoreFx.System.Drawing._xx_xx__x_xxx_xx_____x_x._x__xx_xxx___x_x__xx_x__);
+        base.LoadValue<System.DateTime>(Date1Key, System.DateTime.MinValue);
+        base.LoadValue<int>(Number1Key, 0);
+        base.LoadValue<System.DateTime>(Date2Key, DateTime.MinValue);
+        base.LoadValue<System.DateTime>(Date3Key, DateTime.MinValue);
+        base.LoadObject<string>(Text5Key, "");
+        base.LoadObject<System.Version>(Version1Key, null);
+        base.LoadObject<System.Version>(Version2Key, null);
+        base.LoadObject<System.Version>(Version3Key, null);
+        base.LoadObject<System.Version>(Version4Key, null);
+        base.LoadObject<string>(ModeTextKey, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xxxxxxx__x___x_xxx__xxx.Web.ToString());
+        base.LoadObject<string>(GuidSetKey, "");
+        base.LoadObject<string>(Text7Key, null);
+        base.LoadObject<string>(Text8Key, null);
+        base.LoadObject<string>(Text10Key, null);
+        base.LoadObject<System.Collections.Generic.List<_x_x_____xx_xxxx_x_x_x>>(ItemListKey, null);
+        base.LoadObject<string>(Text9Key, null);
+        base.LoadValue<int>(Number2Key, 0);
+        base.LoadObject<System.Collections.Generic.List<WelreLio.___xxxx____x___x___xx_x_.___xxxxxxxx_xx_x___x_x__>>(EntryListKey, WelreLio.___xxxx____x___x___xx_x_.___xxxxxxxx_xx_x___x_x__._x____x__xxx___x____x_x);
+        base.LoadValue<double>(DecimalKey, -1);
+        base.LoadValue<bool>(Flag08Key, false);
+        base.LoadValue<Guid>(IdKey, WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____._x_x__x_xxx___xxxxxx_xx_._xx_xx_xxx__x___xx_x__x_);
+        base.LoadValue<_xx__x_xx______x__xxxx>(OptionKey, _xx__x_xx______x__xxxx._xx______xxx__x_x_xxx__);
+        base.LoadValue<float>(FactorKey, 1.0f);
+        base.LoadValue<bool>(Flag06Key, true);
+        base.LoadValue<bool>(Flag07Key, false);
+        base.LoadValue<int>(Number3Key, 0);
+        base.LoadValue<bool>(Flag09Key, false);
+        base.LoadValue<bool>(Flag10Key, true);
+        base.LoadValue<bool>(Flag11Key, false);
+        base.LoadValue<bool>(Flag01Key, false);
+        base.LoadValue<bool>(Flag02Key, false);
+        base.LoadValue<bool>(Flag04Key, false);
+        base.LoadValue<bool>(Flag05Key, false);
+        base.LoadValue<bool>(Flag13Key, true);
+        base.LoadValue<bool>(Flag15Key, false);
 
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag14Key, true);
+        base.LoadValue<bool>(Flag14Key, true);
 
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag12Key, false);
-        base._x____x_x___x_x_x_x__xxx<bool>(WelreLio.___xxxx____x___x___xx_x_._x_xxx___x_x_xxx_xx_xx__._xxxx_xxxx_x_____xx_xx, true);
-        base._x____x_x___x_x_x_x__xxx<WelreLio.___xxxx____x___x___xx_x_._xx__x_xx____xx_x_x_x__x>(KindKey, default);
+        base.LoadValue<bool>(Flag12Key, false);
+        base.LoadValue<bool>(WelreLio.___xxxx____x___x___xx_x_._x_xxx___x_x_xxx_xx_xx__._xxxx_xxxx_x_____xx_xx, true);
+        base.LoadValue<WelreLio.___xxxx____x___x___xx_x_._xx__x_xx____xx_x_x_x__x>(KindKey, default);
 
-        base._x____x_x___x_x_x_x__xxx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___xxxx__x___xx__x_x>(LevelKey, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___xxxx__x___xx__x_x._x__xxxxxx_x_xxxx_x___xx);
+        base.LoadValue<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___xxxx__x___xx__x_x>(LevelKey, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___xxxx__x___xx__x_x._x__xxxxxx_x_xxxx_x___xx);
         
-        base.__x___x__xxxxx_xx__xxx_x<string>(Text6Key, "");
-        base._x____x_x___x_x_x_x__xxx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_> (ModeKey, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_._x__xxxxxx_x_xxxx_x___xx);
-        base._x____x_x___x_x_x_x__xxx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x> (StyleKey, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x._xx__x__xx_xx___x_x);
+        base.LoadObject<string>(Text6Key, "");
+        base.LoadValue<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_> (ModeKey, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_._x__xxxxxx_x_xxxx_x___xx);
+        base.LoadValue<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x> (StyleKey, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x._xx__x__xx_xx___x_x);
 
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag16Key, false);
-        base.__x___x__xxxxx_xx__xxx_x<System.Collections.Generic.List<string>>(NameListKey, new());
+        base.LoadValue<bool>(Flag16Key, false);
+        base.LoadObject<System.Collections.Generic.List<string>>(NameListKey, new());
 
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag17Key, true);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag18Key, false);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag03Key, false);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag19Key, true);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag20Key, true);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag21Key, false);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag22Key, false);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag23Key, true);
-        base._x____x_x___x_x_x_x__xxx<bool>(Flag24Key, false);
+        base.LoadValue<bool>(Flag17Key, true);
+        base.LoadValue<bool>(Flag18Key, false);
+        base.LoadValue<bool>(Flag03Key, false);
+        base.LoadValue<bool>(Flag19Key, true);
+        base.LoadValue<bool>(Flag20Key, true);
+        base.LoadValue<bool>(Flag21Key, false);
+        base.LoadValue<bool>(Flag22Key, false);
+        base.LoadValue<bool>(Flag23Key, true);
+        base.LoadValue<bool>(Flag24Key, false);
 
         if (base._x_x_x__xx_____xx__x_xx_<bool>(LegacyModeFlagKey, out bool legacyEnabled) == true)
         {
