@@ -9,8 +9,12 @@ namespace WelreLio.Client
     /// Queues attachment-folder changes on a single worker and hands them to the source-directory
     /// verifier.
     /// </summary>
-    public class FileSystemEventProcessor
+    public class FileSystemEventProcessor : IFileSystemEventProcessor
     {
+        // Join: the processor contract the registrations bind it to names the pause and the queueing SetPending and FileSystemEvent.
+        IDisposable IFileSystemEventProcessor.SetPending(Tuple<Guid, Guid> originClientInfoTokenAndID) => GetPauseHandle(originClientInfoTokenAndID);
+        void IFileSystemEventProcessor.FileSystemEvent(FileSystemEvent fileSystemEvent) => AddWork(fileSystemEvent);
+
         private readonly MultiThreadedWorkerPool<FileSystemEvent> queue;
         /// <summary>
         /// While paused, events for these user and map pairs are dropped rather than queued.
