@@ -13,6 +13,7 @@ using WelreLio.Model;
 using WelreLio.Model.Accounts;
 using WelreLio.Utilities;
 using WelreLio.Utilities.Logging;
+using PlatformInfo = WelreLio.Common.PlatformInfo;
 
 namespace WelreLio.Desktop
 {
@@ -1365,7 +1366,7 @@ namespace WelreLio.Desktop
 
 							if (pressedTitleBar != null)
 							{
-								var titleBarBounds = App.WindowService.GetScreenBounds(pressedTitleBar.Widget);
+								var titleBarBounds = App.WindowService.GetScreenBounds(pressedTitleBar.TitlebarWidget);
 								x -= titleBarBounds.X;
 								y -= titleBarBounds.Y;
 
@@ -1374,7 +1375,7 @@ namespace WelreLio.Desktop
 								pressedArgs.Y = y;
 								pressedArgs.Button = button;
 
-								pressedTitleBar.OnButtonPressed(pressedTitleBar, pressedArgs);
+								pressedTitleBar.TitlebarWidget_MouseCaptured(pressedTitleBar, pressedArgs);
 								return true;
 							}
 							return false;
@@ -1383,7 +1384,7 @@ namespace WelreLio.Desktop
 						if (pressedTitleBar == null)
 							return false;
 
-						var widgetBounds = App.WindowService.GetScreenBounds(pressedTitleBar.Widget);
+						var widgetBounds = App.WindowService.GetScreenBounds(pressedTitleBar.TitlebarWidget);
 						x -= widgetBounds.X;
 						y -= widgetBounds.Y;
 
@@ -1394,13 +1395,13 @@ namespace WelreLio.Desktop
 							releasedArgs.Y = y;
 							releasedArgs.Button = button;
 
-							pressedTitleBar.OnButtonReleased(pressedTitleBar, releasedArgs);
+							pressedTitleBar.TitlebarWidget_MouseButtonReleased(pressedTitleBar, releasedArgs);
 							pressedTitleBar = null;
 						}
 						else
 						{
 							var movedArgs = new MouseMovedEventArgs(DateTime.Now.Ticks, x, y);
-							pressedTitleBar.OnMouseMoved(pressedTitleBar, movedArgs);
+							pressedTitleBar.TitlebarWidget_MouseMoved(pressedTitleBar, movedArgs);
 						}
 
 						return true;
