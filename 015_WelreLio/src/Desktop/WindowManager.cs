@@ -129,7 +129,7 @@ namespace WelreLio.Desktop
 			}
 		}
 
-		public static Plex.ThoughtSelection CurrentSelection
+		public static Controllers.ThoughtSelection CurrentSelection
 		{
 			get
 			{
@@ -738,7 +738,7 @@ namespace WelreLio.Desktop
 			return tab;
 		}
 
-		public Tab OpenBrainTab(BrainInfo brain, Plex.PlexState state, Guid userId, bool selectTab = true)
+		public Tab OpenBrainTab(BrainInfo brain, Client.Plex.PlexPersistentUserState state, Guid userId, bool selectTab = true)
 		{
 			RememberUser(userId);
 			CommitPendingEdits();
