@@ -1357,10 +1357,10 @@ namespace WelreLio.Desktop
 
 			if (PlatformInfo.IsMac)
 			{
-				Func<TitleBarEvent, double, double, PointerButton, bool> sendMessage =
+				Func<Design.EmbeddedMouseEventType, double, double, PointerButton, bool> sendMessage =
 					(titleBarEvent, x, y, button) =>
 					{
-						if (titleBarEvent == TitleBarEvent.ButtonPressed)
+						if (titleBarEvent == Design.EmbeddedMouseEventType.ButtonPressed)
 						{
 							pressedTitleBar = LayoutHelper.FindTitleBar(container, x, y);
 
@@ -1388,7 +1388,7 @@ namespace WelreLio.Desktop
 						x -= widgetBounds.X;
 						y -= widgetBounds.Y;
 
-						if (titleBarEvent == TitleBarEvent.ButtonReleased)
+						if (titleBarEvent == Design.EmbeddedMouseEventType.ButtonReleased)
 						{
 							var releasedArgs = new ButtonEventArgs();
 							releasedArgs.X = x;
