@@ -240,13 +240,13 @@ namespace WelreLio.Desktop
 			if (PlatformInfo.IsMac)
 			{
 				if (value && WindowState != Xwt.WindowState.FullScreen)
-					App.WindowService.ToggleFullScreen(this);
+					App.Platform.ToggleFullScreen(this);
 				else if (!wasNativeFullScreen && WindowState == Xwt.WindowState.FullScreen)
-					App.WindowService.ToggleFullScreen(this);
+					App.Platform.ToggleFullScreen(this);
 			}
 			else
 			{
-				App.WindowService.SetTitleBarVisible(this, !value);
+				App.Platform.SetTitleBarVisible(this, !value);
 				Decorated = !value;
 				if (value)
 				{
@@ -285,7 +285,7 @@ namespace WelreLio.Desktop
 				isRestartingForUpdate = true;
 				return;
 			}
-			App.WindowService.Register(this);
+			App.Platform.Register(this);
 			BuildLayout();
 			ApplyInitialBounds(parameter);
 			pendingRestore = parameter;
@@ -405,7 +405,7 @@ namespace WelreLio.Desktop
 
 					foreach (var window in windows)
 					{
-						App.WindowService.Register(window);
+						App.Platform.Register(window);
 						window.EnsureOnScreen();
 					}
 				};
@@ -883,14 +883,14 @@ namespace WelreLio.Desktop
 		protected override void OnBoundsChanged(BoundsChangedEventArgs args)
 		{
 			base.OnBoundsChanged(args);
-			App.WindowService.OnWindowBoundsChanged();
+			App.Platform.OnWindowBoundsChanged();
 			if (PlatformInfo.IsMac && isFullScreen && WindowState != Xwt.WindowState.FullScreen)
 			{
 				IsFullScreen = false;
 			}
 			if (WindowState == Xwt.WindowState.Normal && !IsMinimized)
 			{
-				var bounds = App.WindowService.GetFrameBounds(this, false);
+				var bounds = App.Platform.GetFrameBounds(this, false);
 				if (bounds.X != -32000 || bounds.Y != -32000)
 				{
 					LastNormalBounds = bounds;
@@ -907,24 +907,24 @@ namespace WelreLio.Desktop
 				if (window.Opacity != 0)
 				{
 					var strip = window.TabSelector.Strip;
-					var bounds = App.WindowService.GetScreenBounds(strip);
+					var bounds = App.Platform.GetScreenBounds(strip);
 					result[bounds] = window;
 				}
 			}
 			return result;
 		}
 
-		public bool IsMinimized => App.WindowService.IsMinimized(this);
+		public bool IsMinimized => App.Platform.IsMinimized(this);
 
 		public void Hide()
 		{
-			App.WindowService.Hide(this);
+			App.Platform.Hide(this);
 			WindowSession.ScheduleSave();
 		}
 
 		public void Minimize()
 		{
-			App.WindowService.Minimize(this);
+			App.Platform.Minimize(this);
 		}
 
 		public static void OpenThought(Brain brain, Guid thoughtId, bool handleErrors = true)
@@ -1366,7 +1366,7 @@ namespace WelreLio.Desktop
 
 							if (pressedTitleBar != null)
 							{
-								var titleBarBounds = App.WindowService.GetScreenBounds(pressedTitleBar.TitlebarWidget);
+								var titleBarBounds = App.Platform.GetScreenBounds(pressedTitleBar.TitlebarWidget);
 								x -= titleBarBounds.X;
 								y -= titleBarBounds.Y;
 
@@ -1384,7 +1384,7 @@ namespace WelreLio.Desktop
 						if (pressedTitleBar == null)
 							return false;
 
-						var widgetBounds = App.WindowService.GetScreenBounds(pressedTitleBar.TitlebarWidget);
+						var widgetBounds = App.Platform.GetScreenBounds(pressedTitleBar.TitlebarWidget);
 						x -= widgetBounds.X;
 						y -= widgetBounds.Y;
 
@@ -1413,7 +1413,7 @@ namespace WelreLio.Desktop
 						for (int n = 0; n < TabSelector.Strip.Count; ++n)
 						{
 							var tab = TabSelector.Strip.GetTab(n);
-							var tabBounds = App.WindowService.GetScreenBounds(tab);
+							var tabBounds = App.Platform.GetScreenBounds(tab);
 							if (tabsBounds == Rectangle.Zero)
 								tabsBounds = tabBounds;
 							else
@@ -1425,11 +1425,11 @@ namespace WelreLio.Desktop
 						return tabsBounds;
 					};
 
-				App.WindowService.InstallCustomTitleBar(this, container, 0, 0, sendMessage, getTabBounds);
+				App.Platform.InstallCustomTitleBar(this, container, 0, 0, sendMessage, getTabBounds);
 
 				TabSelector.Strip.LayoutChanged += (object sender, EventArgs e) =>
 				{
-					App.WindowService.UpdateTitleBarRegion(this, getTabBounds);
+					App.Platform.UpdateTitleBarRegion(this, getTabBounds);
 				};
 
 				TabSelector.Strip.EmptyAreaButtonPressed = container.OnEmptyAreaButtonPressed;
@@ -1462,7 +1462,7 @@ namespace WelreLio.Desktop
 
 		public void OnTitleBarDoubleClick()
 		{
-			var action = App.WindowService.GetTitleBarDoubleClickAction();
+			var action = App.Platform.GetTitleBarDoubleClickAction();
 			if (action == TitleBarDoubleClickAction.Zoom)
 			{
 				ToggleMaximize();
@@ -1588,7 +1588,7 @@ namespace WelreLio.Desktop
 				LayoutHelper.PlaceTabSelector(container, TabSelector, bounds);
 			}
 
-			App.WindowService.InvalidateLayout(container);
+			App.Platform.InvalidateLayout(container);
 		}
 
 		public void EnsureOnScreen()
@@ -1644,7 +1644,7 @@ namespace WelreLio.Desktop
 			var bounds = new Rectangle(x, y, width, height);
 			if (bounds != ScreenBounds)
 			{
-				App.WindowService.MoveWindow(this, bounds);
+				App.Platform.MoveWindow(this, bounds);
 			}
 		}
 
