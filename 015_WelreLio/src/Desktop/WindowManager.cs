@@ -84,7 +84,7 @@ namespace WelreLio.Desktop
 		{
 			get
 			{
-				var toolWindow = ToolWindow.GetAll()
+				var toolWindow = BaseWindow.GetAll()
 					.Where(candidate => candidate is NoteWindow || candidate is ReportWindow)
 					.SingleOrDefault();
 				if (toolWindow is ReportWindow)
