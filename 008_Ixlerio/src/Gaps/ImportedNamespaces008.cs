@@ -905,6 +905,9 @@ namespace WelreLio.___xxxxx_x__xx__x_x_ { public static class __x_xxx__x_xx___x_
 // their members is used.
 namespace WelreLio.Map { }
 namespace Ixlerio { public static class MainFunctions { } }
+// Classes that 015 dialogs import with "using static" and use nothing of.
+namespace Ixlerio { public static class StringO { } }
+namespace Ixlerio.Database { public static class GeneralO { } }
 
 // The namespace CustomHtmlToMarkdown imports (no type of it is used).
 namespace WelreLio.Common.Markdown { }
