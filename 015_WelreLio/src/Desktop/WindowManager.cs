@@ -13,6 +13,7 @@ using WelreLio.Model;
 using WelreLio.Model.Accounts;
 using WelreLio.Utilities;
 using WelreLio.Utilities.Logging;
+using PlatformInfo = WelreLio.Common.PlatformInfo;
 
 namespace WelreLio.Desktop
 {
@@ -83,7 +84,7 @@ namespace WelreLio.Desktop
 		{
 			get
 			{
-				var toolWindow = ToolWindow.GetAll()
+				var toolWindow = BaseWindow.GetAll()
 					.Where(candidate => candidate is NoteWindow || candidate is ReportWindow)
 					.SingleOrDefault();
 				if (toolWindow is ReportWindow)
@@ -128,7 +129,7 @@ namespace WelreLio.Desktop
 			}
 		}
 
-		public static Plex.ThoughtSelection CurrentSelection
+		public static Controllers.ThoughtSelection CurrentSelection
 		{
 			get
 			{
@@ -239,13 +240,13 @@ namespace WelreLio.Desktop
 			if (PlatformInfo.IsMac)
 			{
 				if (value && WindowState != Xwt.WindowState.FullScreen)
-					App.WindowService.ToggleFullScreen(this);
+					App.Platform.ToggleFullScreen(this);
 				else if (!wasNativeFullScreen && WindowState == Xwt.WindowState.FullScreen)
-					App.WindowService.ToggleFullScreen(this);
+					App.Platform.ToggleFullScreen(this);
 			}
 			else
 			{
-				App.WindowService.SetTitleBarVisible(this, !value);
+				App.Platform.SetTitleBarVisible(this, !value);
 				Decorated = !value;
 				if (value)
 				{
@@ -284,7 +285,7 @@ namespace WelreLio.Desktop
 				isRestartingForUpdate = true;
 				return;
 			}
-			App.WindowService.Register(this);
+			App.Platform.Register(this);
 			BuildLayout();
 			ApplyInitialBounds(parameter);
 			pendingRestore = parameter;
@@ -404,7 +405,7 @@ namespace WelreLio.Desktop
 
 					foreach (var window in windows)
 					{
-						App.WindowService.Register(window);
+						App.Platform.Register(window);
 						window.EnsureOnScreen();
 					}
 				};
@@ -737,7 +738,7 @@ namespace WelreLio.Desktop
 			return tab;
 		}
 
-		public Tab OpenBrainTab(BrainInfo brain, Plex.PlexState state, Guid userId, bool selectTab = true)
+		public Tab OpenBrainTab(BrainInfo brain, Client.Plex.PlexPersistentUserState state, Guid userId, bool selectTab = true)
 		{
 			RememberUser(userId);
 			CommitPendingEdits();
@@ -882,14 +883,14 @@ namespace WelreLio.Desktop
 		protected override void OnBoundsChanged(BoundsChangedEventArgs args)
 		{
 			base.OnBoundsChanged(args);
-			App.WindowService.OnWindowBoundsChanged();
+			App.Platform.OnWindowBoundsChanged();
 			if (PlatformInfo.IsMac && isFullScreen && WindowState != Xwt.WindowState.FullScreen)
 			{
 				IsFullScreen = false;
 			}
 			if (WindowState == Xwt.WindowState.Normal && !IsMinimized)
 			{
-				var bounds = App.WindowService.GetFrameBounds(this, false);
+				var bounds = App.Platform.GetFrameBounds(this, false);
 				if (bounds.X != -32000 || bounds.Y != -32000)
 				{
 					LastNormalBounds = bounds;
@@ -906,24 +907,24 @@ namespace WelreLio.Desktop
 				if (window.Opacity != 0)
 				{
 					var strip = window.TabSelector.Strip;
-					var bounds = App.WindowService.GetScreenBounds(strip);
+					var bounds = App.Platform.GetScreenBounds(strip);
 					result[bounds] = window;
 				}
 			}
 			return result;
 		}
 
-		public bool IsMinimized => App.WindowService.IsMinimized(this);
+		public bool IsMinimized => App.Platform.IsMinimized(this);
 
 		public void Hide()
 		{
-			App.WindowService.Hide(this);
+			App.Platform.Hide(this);
 			WindowSession.ScheduleSave();
 		}
 
 		public void Minimize()
 		{
-			App.WindowService.Minimize(this);
+			App.Platform.Minimize(this);
 		}
 
 		public static void OpenThought(Brain brain, Guid thoughtId, bool handleErrors = true)
@@ -1356,16 +1357,16 @@ namespace WelreLio.Desktop
 
 			if (PlatformInfo.IsMac)
 			{
-				Func<TitleBarEvent, double, double, PointerButton, bool> sendMessage =
+				Func<Design.EmbeddedMouseEventType, double, double, PointerButton, bool> sendMessage =
 					(titleBarEvent, x, y, button) =>
 					{
-						if (titleBarEvent == TitleBarEvent.ButtonPressed)
+						if (titleBarEvent == Design.EmbeddedMouseEventType.ButtonPressed)
 						{
 							pressedTitleBar = LayoutHelper.FindTitleBar(container, x, y);
 
 							if (pressedTitleBar != null)
 							{
-								var titleBarBounds = App.WindowService.GetScreenBounds(pressedTitleBar.Widget);
+								var titleBarBounds = App.Platform.GetScreenBounds(pressedTitleBar.TitlebarWidget);
 								x -= titleBarBounds.X;
 								y -= titleBarBounds.Y;
 
@@ -1374,7 +1375,7 @@ namespace WelreLio.Desktop
 								pressedArgs.Y = y;
 								pressedArgs.Button = button;
 
-								pressedTitleBar.OnButtonPressed(pressedTitleBar, pressedArgs);
+								pressedTitleBar.TitlebarWidget_MouseCaptured(pressedTitleBar, pressedArgs);
 								return true;
 							}
 							return false;
@@ -1383,24 +1384,24 @@ namespace WelreLio.Desktop
 						if (pressedTitleBar == null)
 							return false;
 
-						var widgetBounds = App.WindowService.GetScreenBounds(pressedTitleBar.Widget);
+						var widgetBounds = App.Platform.GetScreenBounds(pressedTitleBar.TitlebarWidget);
 						x -= widgetBounds.X;
 						y -= widgetBounds.Y;
 
-						if (titleBarEvent == TitleBarEvent.ButtonReleased)
+						if (titleBarEvent == Design.EmbeddedMouseEventType.ButtonReleased)
 						{
 							var releasedArgs = new ButtonEventArgs();
 							releasedArgs.X = x;
 							releasedArgs.Y = y;
 							releasedArgs.Button = button;
 
-							pressedTitleBar.OnButtonReleased(pressedTitleBar, releasedArgs);
+							pressedTitleBar.TitlebarWidget_MouseButtonReleased(pressedTitleBar, releasedArgs);
 							pressedTitleBar = null;
 						}
 						else
 						{
 							var movedArgs = new MouseMovedEventArgs(DateTime.Now.Ticks, x, y);
-							pressedTitleBar.OnMouseMoved(pressedTitleBar, movedArgs);
+							pressedTitleBar.TitlebarWidget_MouseMoved(pressedTitleBar, movedArgs);
 						}
 
 						return true;
@@ -1412,7 +1413,7 @@ namespace WelreLio.Desktop
 						for (int n = 0; n < TabSelector.Strip.Count; ++n)
 						{
 							var tab = TabSelector.Strip.GetTab(n);
-							var tabBounds = App.WindowService.GetScreenBounds(tab);
+							var tabBounds = App.Platform.GetScreenBounds(tab);
 							if (tabsBounds == Rectangle.Zero)
 								tabsBounds = tabBounds;
 							else
@@ -1424,11 +1425,11 @@ namespace WelreLio.Desktop
 						return tabsBounds;
 					};
 
-				App.WindowService.InstallCustomTitleBar(this, container, 0, 0, sendMessage, getTabBounds);
+				App.Platform.InstallCustomTitleBar(this, container, 0, 0, sendMessage, getTabBounds);
 
 				TabSelector.Strip.LayoutChanged += (object sender, EventArgs e) =>
 				{
-					App.WindowService.UpdateTitleBarRegion(this, getTabBounds);
+					App.Platform.UpdateTitleBarRegion(this, getTabBounds);
 				};
 
 				TabSelector.Strip.EmptyAreaButtonPressed = container.OnEmptyAreaButtonPressed;
@@ -1461,7 +1462,7 @@ namespace WelreLio.Desktop
 
 		public void OnTitleBarDoubleClick()
 		{
-			var action = App.WindowService.GetTitleBarDoubleClickAction();
+			var action = App.Platform.GetTitleBarDoubleClickAction();
 			if (action == TitleBarDoubleClickAction.Zoom)
 			{
 				ToggleMaximize();
@@ -1587,7 +1588,7 @@ namespace WelreLio.Desktop
 				LayoutHelper.PlaceTabSelector(container, TabSelector, bounds);
 			}
 
-			App.WindowService.InvalidateLayout(container);
+			App.Platform.InvalidateLayout(container);
 		}
 
 		public void EnsureOnScreen()
@@ -1643,7 +1644,7 @@ namespace WelreLio.Desktop
 			var bounds = new Rectangle(x, y, width, height);
 			if (bounds != ScreenBounds)
 			{
-				App.WindowService.MoveWindow(this, bounds);
+				App.Platform.MoveWindow(this, bounds);
 			}
 		}
 
