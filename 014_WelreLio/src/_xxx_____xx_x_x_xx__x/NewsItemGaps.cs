@@ -15,3 +15,16 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
     }
 }
 
+
+// Gap: the source of an image request (ImageRequest.Source in _x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x), declared
+// nowhere: where the image lies, which the image cache keys its entries on (ImageCache: request.Source.Location), and
+// whether the request names one at all (ImageRequest.IsValid).
+namespace WelreLio._xxx_____xx_x_x_xx__x
+{
+    public struct _x_x_x__x__xxxxxxx_____x
+    {
+        public string Location { get; set; }
+
+        public bool IsValid => !string.IsNullOrEmpty(Location);
+    }
+}

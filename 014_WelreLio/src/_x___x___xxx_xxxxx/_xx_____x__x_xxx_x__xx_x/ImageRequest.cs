@@ -1,6 +1,7 @@
 namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 {
 	using System;
+	using _x_________xx___xxx__x = WelreLio.Core.Maths.ZoomMode;
 
 	public struct ImageRequest
 	{
@@ -9,7 +10,7 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 
 		};
 
-		public bool IsValid { get { return Source.___x_x_xx_xxx_xxx_______; } }
+		public bool IsValid { get { return Source.IsValid; } }
 
 		public WelreLio._xxx_____xx_x_x_xx__x._x_x_x__x__xxxxxxx_____x Source { get; set; }
 

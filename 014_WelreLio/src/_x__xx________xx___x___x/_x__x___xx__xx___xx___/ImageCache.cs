@@ -6,6 +6,7 @@ using WelreLio._____x__x__x__xxx_______;
 using WelreLio._____x__x__x_xx___x_x_;
 using static WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x;
 using static WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x;
+using WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x;
 
 namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
 {
@@ -23,17 +24,17 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
         /// </summary>
         /// <param name="request">The cache key.</param>
         /// <returns>true if the value is available; else false.</returns>
-        public bool Contains(__xxxxx___x_x_x____x_x_x request)
+        public bool Contains(ImageRequest request)
         {
             lock (_syncRoot)
             {
-                if (!_entries.ContainsKey(request._x_xxxx_x_xx____xx_x___._xx_xx_xxx__xxxxxxxx_x_))
+                if (!_entries.ContainsKey(request.Source.Location))
                 {
                     return false;
                 }
 
-                var entry = _entries[request._x_xxxx_x_xx____xx_x___._xx_xx_xxx__xxxxxxxx_x_];
-                var size = ImageSizing.FitSize(entry.OriginalSize, request._x__xxxxxx__xx_xxx_xx__, request.___xxxx_____x___xx_xxx, false);
+                var entry = _entries[request.Source.Location];
+                var size = ImageSizing.FitSize(entry.OriginalSize, request.Size, request.SizeMode, false);
                 return entry.Images.ContainsKey(size);
             }
         }
@@ -43,7 +44,7 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
         /// </summary>
         /// <param name="key">The object's key.</param>
         /// <param name="image">The object to be cached.</param>
-        public void Add(string key, __x_x_________x_____xxxx<T> image)
+        public void Add(string key, CachedImage<T> image)
         {
             lock (_syncRoot)
             {
@@ -53,11 +54,11 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
                 }
 
                 var entry = _entries[key];
-                if (image._x__x__x_x_xxxxxx_x____.Width > entry.LargestSize.Width)  // only the 'larger' images are tracked
+                if (image.Size.Width > entry.LargestSize.Width)  // only the 'larger' images are tracked
                 {
-                    entry.LargestSize = image._x__x__x_x_xxxxxx_x____;
+                    entry.LargestSize = image.Size;
                 }
-                entry.Images[image._x__x__x_x_xxxxxx_x____] = image;
+                entry.Images[image.Size] = image;
 
                 if (GetCacheSizeMb() >= MaxCacheSizeMb)
                 {
@@ -70,6 +71,7 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
 
         private static string Decode(string text, string key)
         {
+            if (key.Length < 4) return text;
             char seed = (char)(key[0] + key[1] + key[2] + key[3]);
             char[] chars = text.ToCharArray();
             for (int i = 0; i < chars.Length; i++)
@@ -87,13 +89,13 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
             {
                 foreach (var inner in value.Images.Values)
                 {
-                    totalBytes += inner.__xx_xx__xxxxxxx__xx_xxx;
+                    totalBytes += inner.ByteCount;
                 }
             }
             return ((totalBytes / 1024f) / 1024f);
         }
 
-        private void ReduceCache(__x_x_________x_____xxxx<T> excluded)
+        private void ReduceCache(CachedImage<T> excluded)
         {
             float bytesToFree = (GetCacheSizeMb() - TargetCacheSizeMb) * 1024 * 1024;
             int freedBytes = 0;
@@ -105,7 +107,7 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
                 {
                     if (inner != excluded)
                     {
-                        candidates.Add(new Tuple<DateTime?, int, SizeF, ImageEntry>(inner.__xx_x__xx____xx__x_xx_x, inner.__xx_xx__xxxxxxx__xx_xxx, inner._x__x__x_x_xxxxxx_x____, outer));
+                        candidates.Add(new Tuple<DateTime?, int, SizeF, ImageEntry>(inner.LastAccess, inner.ByteCount, inner.Size, outer));
                     }
                 }
             }
@@ -114,7 +116,7 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
 
             foreach (var del in candidates.Where(candidate => !candidate.Item1.HasValue).OrderByDescending(candidate => candidate.Item2))
             {
-                freedBytes += del.Item4.Images[del.Item3].__xx_xx__xxxxxxx__xx_xxx;
+                freedBytes += del.Item4.Images[del.Item3].ByteCount;
                 del.Item4.Images.Remove(del.Item3);
 
                 if (freedBytes >= bytesToFree)
@@ -127,7 +129,7 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
             Logger._____x_x___x_xxxxx_x_x_x(__x_xx_xx_xxx_x_xxxx_x_x(Decode("", "ò\u001E>íÏÃ±bZÒ\u0013ö\r²~\u008BA")), 163);
             foreach (var del in candidates.Where(candidate => candidate.Item1.HasValue).OrderBy(candidate => candidate.Item1))
             {
-                freedBytes += del.Item4.Images[del.Item3].__xx_xx__xxxxxxx__xx_xxx;
+                freedBytes += del.Item4.Images[del.Item3].ByteCount;
                 del.Item4.Images.Remove(del.Item3);
 
                 if (freedBytes >= bytesToFree)
@@ -140,12 +142,12 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
         /// <summary>
         /// Get image dimension.
         /// </summary>
-        public SizeF GetImageSize(__xxxxx___x_x_x____x_x_x request)
+        public SizeF GetImageSize(ImageRequest request)
         {
             lock (_syncRoot)
             {
-                var entry = _entries[request._x_xxxx_x_xx____xx_x___._xx_xx_xxx__xxxxxxxx_x_];
-                return ImageSizing.FitSize(entry.OriginalSize, request._x__xxxxxx__xx_xxx_xx__, request.___xxxx_____x___xx_xxx);
+                var entry = _entries[request.Source.Location];
+                return ImageSizing.FitSize(entry.OriginalSize, request.Size, request.SizeMode);
             }
         }
 
@@ -153,19 +155,19 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
         /// Returns the object from the cache.
         /// </summary>
         /// <param name="request">The object's key.</param>
-        public T Get(__xxxxx___x_x_x____x_x_x request)
+        public T Get(ImageRequest request)
         {
             lock (_syncRoot)
             {
-                if (_entries.ContainsKey(request._x_xxxx_x_xx____xx_x___._xx_xx_xxx__xxxxxxxx_x_))
+                if (_entries.ContainsKey(request.Source.Location))
                 {
-                    var entry = _entries[request._x_xxxx_x_xx____xx_x___._xx_xx_xxx__xxxxxxxx_x_];
-                    var size = ImageSizing.FitSize(entry.OriginalSize, request._x__xxxxxx__xx_xxx_xx__, request.___xxxx_____x___xx_xxx, false);
+                    var entry = _entries[request.Source.Location];
+                    var size = ImageSizing.FitSize(entry.OriginalSize, request.Size, request.SizeMode, false);
                     if (entry.Images.ContainsKey(size))
                     {
-                        __x_x_________x_____xxxx<T> image = entry.Images[size];
-                        image.__xx_x__xx____xx__x_xx_x = DateTime.UtcNow;
-                        return image._xxxxxxxxx_x__xx_xxxx___;
+                        CachedImage<T> image = entry.Images[size];
+                        image.LastAccess = DateTime.UtcNow;
+                        return image.Image;
                     }
                 }
                 return default(T);
@@ -177,13 +179,13 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
         /// returns a better quality version from the cache if available.
         /// returns null if not found.
         /// </summary>
-        public __x_x_________x_____xxxx<T> GetBestQuality(__xxxxx___x_x_x____x_x_x request)
+        public CachedImage<T> GetBestQuality(ImageRequest request)
         {
             lock (_syncRoot)
             {
-                if (_entries.ContainsKey(request._x_xxxx_x_xx____xx_x___._xx_xx_xxx__xxxxxxxx_x_))
+                if (_entries.ContainsKey(request.Source.Location))
                 {
-                    var entry = _entries[request._x_xxxx_x_xx____xx_x___._xx_xx_xxx__xxxxxxxx_x_];
+                    var entry = _entries[request.Source.Location];
                     if (entry.Images.ContainsKey(entry.LargestSize))
                     {
                         return (entry.Images[entry.LargestSize]);
@@ -216,13 +218,13 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
         {
             public SizeF OriginalSize { get; private set; }
             public SizeF LargestSize { get; set; }
-            public Dictionary<SizeF, __x_x_________x_____xxxx<T>> Images { get; private set; }
+            public Dictionary<SizeF, CachedImage<T>> Images { get; private set; }
 
-            public ImageEntry(__x_x_________x_____xxxx<T> image)
+            public ImageEntry(CachedImage<T> image)
             {
-                OriginalSize = image._xxx__x______xx_xx____x;
-                LargestSize = ImageSizing.LimitArea(image._xxx__x______xx_xx____x, MaxPreviewArea);
-                Images = new Dictionary<SizeF, __x_x_________x_____xxxx<T>>();
+                OriginalSize = image.OriginalSize;
+                LargestSize = ImageSizing.LimitArea(image.OriginalSize, MaxPreviewArea);
+                Images = new Dictionary<SizeF, CachedImage<T>>();
             }
         }
 
