@@ -28,6 +28,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_
 
         private static string Unscramble(string text, string key)
         {
+            if (key.Length < 4) return text;
             var seed = (char)(key[0] + key[1] + key[2] + key[3]);
             var chars = text.ToCharArray();
             for (var i = 0; i < chars.Length; i++)
@@ -74,7 +75,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_
 
         public static bool IsMediaUrl(string url)
         {
-            string contentType = WelreLio.___x_xx_x___xx__x__x.___x_xxx_x___x___x_xxx_._x_xx_xx_xxxxx_xxxx_xxx_(url);
+            string contentType = WelreLio.Utilities.UrlHelper.GetHost(url);
             return contentType == Unscramble("\u0084\u0090lm`8~KF", "") || contentType == Unscramble("\u000E÷ð\u00A0ìóÖÞÄÚÚè®»¶", "ûf}\u0099¤\u0091[-í") || contentType == Unscramble("}dgmU\tLP", "\u009Cª\u0018¤¾&ª");
         }
 
@@ -281,7 +282,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_
         public static string GetEmbedHtml(string url)
         {
             string html = null;
-            string videoId = WelreLio.___x_xx_x___xx__x__x._x_x__x__x__xxx_xx_x_x.___x__x______xx_______x_(url, out string provider);
+            string videoId = WelreLio.Utilities.WebHelper.ParseVideoId(url, out string provider);
             int startSeconds = ParseStartTime(url);
             if (videoId != null)
             {
