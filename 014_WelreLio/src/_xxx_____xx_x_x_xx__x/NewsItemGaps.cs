@@ -18,13 +18,30 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
 
 // Gap: the source of an image request (ImageRequest.Source in _x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x), declared
 // nowhere: where the image lies, which the image cache keys its entries on (ImageCache: request.Source.Location), and
-// whether the request names one at all (ImageRequest.IsValid).
+// whether the request names one at all (ImageRequest.IsValid); what kind of place that is and whether a dark image may be
+// tinted, which the image manager (ImageManager.Load) reads. Readable names as the unbuilt readable image managers read
+// them (Rendering/Images/ImageManagerBase.cs: Source.Location, Source.Kind; Rendering/Imaging: Resource.AllowTint).
+// The kinds ImageManager tells apart (a file, an embedded resource, a named image), under the names it gives them.
 namespace WelreLio._xxx_____xx_x_x_xx__x
 {
     public struct _x_x_x__x__xxxxxxx_____x
     {
         public string Location { get; set; }
 
+        public __xxx_xx_x____x_xxxx__x_.___xx_xxx____xx__xxxx__ Kind { get; set; }
+
+        public bool AllowTint { get; set; }
+
         public bool IsValid => !string.IsNullOrEmpty(Location);
+    }
+}
+
+namespace WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_
+{
+    public enum ___xx_xxx____xx__xxxx__
+    {
+        ____x__xxx_xx___xxx_,
+        _xx__x_x_____x_xx__xx_,
+        _____x_______xxx_x__x__x,
     }
 }

@@ -5,6 +5,8 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 	using System;
 	using System.Collections.Generic;
 	using System.IO;
+	using WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___;
+	using _xxxx_xxx__x_xxx_x_x__x_ = WelreLio.Graphics.ArgbColor;
 
 	public abstract class ImageManager<TImage> :
 		IImageManager
@@ -28,10 +30,8 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 
 		public event EventHandler<ImageLoadedEventArgs> ImageLoaded;
 
-		private readonly WelreLio.__x___x___xx__x_x_xxxxx.
-			_x__xx__xx_xx__x___xxxx_<TImage> cache =
-			new WelreLio.__x___x___xx__x_x_xxxxx.
-				_x__xx__xx_xx__x___xxxx_<TImage>();
+		private readonly ImageCache<TImage> cache =
+			new ImageCache<TImage>();
 
 		private readonly List<ImageRequest>
 			pending =
@@ -56,22 +56,22 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 
 		public bool IsCached(ImageRequest request)
 		{
-			return cache._____x__xxxxxxxxx_x__x__(request);
+			return cache.Contains(request);
 		}
 
 		public TImage GetImage(ImageRequest request)
 		{
-			return cache.__x__xxx___xx__x__x___x(request);
+			return cache.Get(request);
 		}
 
 		public SizeF GetImageSize(ImageRequest request)
 		{
-			return cache._xx______x_x_xxxx____x_(request);
+			return cache.GetImageSize(request);
 		}
 
 		public void RemoveImage(string path)
 		{
-			cache.___x___x_x__x_____x__xx(path);
+			cache.Remove(path);
 		}
 
 		public void RequestImage(ImageRequest request)
@@ -95,20 +95,20 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 			if (cached == null)
 			{ return; }
 
-			SizeF size = _xxx_x_xxxx_xxx_x_xxx___._xxxx__x_xxx_x_x_x______(cached.OriginalSize, request.Size, request.SizeMode, false);
+			SizeF size = ImageSizing.FitSize(cached.OriginalSize, request.Size, request.SizeMode, false);
 
 			if (cached.Size != size)
 			{
 				Log.__xxxx__x_x_x_xxx_x_x_x_(
 					WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.____xx__xxx_xxxxxx_xx_xx._x__xxxxx___x_x__x_x_xx(
 						Decode("", "\u0008\u0090ç\u000C"),
-						new object[] { cached.Size, size, request.Source.__xxxxx_x___xxx___xx_xxx }),
+						new object[] { cached.Size, size, request.Source.Location }),
 					74);
 
 				CachedImage<TImage> resized =
 					new CachedImage<TImage>(Resize(cached.Image, size), size, cached.OriginalSize, cached.BitsPerPixel);
 
-				cache.___x__x___x__xx____xxxx_(request.Source.__xxxxx_x___xxx___xx_xxx, resized);
+				cache.Add(request.Source.Location, resized);
 			}
 
 			OnImageLoaded(request.Id);
@@ -120,12 +120,12 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 		private CachedImage<TImage> Load(ImageRequest request)
 		{
 			var changed = false;
-			var bitmapInfo = cache._xxxxx___x__xxx____xx_x(request);
+			var bitmapInfo = cache.GetBestQuality(request);
 			if (bitmapInfo == null)
 			{ changed = true; }
 			else
 			{
-				SizeF contentSize = _xxx_x_xxxx_xxx_x_xxx___._xxxx__x_xxx_x_x_x______(bitmapInfo.OriginalSize, request.Size, request.SizeMode, false);
+				SizeF contentSize = ImageSizing.FitSize(bitmapInfo.OriginalSize, request.Size, request.SizeMode, false);
 
 				if (contentSize.Width > bitmapInfo.Size.Width)
 				{ changed = true; }
@@ -137,20 +137,20 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 				TImage image;
 				SizeF size, fittedSize, limitedSize;
 
-				if (request.Source.__x___x_xx__x__x___xx__x == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.___xx_xxx____xx__xxxx__.____x__xxx_xx___xxx_)
+				if (request.Source.Kind == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.___xx_xxx____xx__xxxx__.____x__xxx_xx___xxx_)
 				{
-					loaded = LoadFromFile(request.Source.__xxxxx_x___xxx___xx_xxx);
+					loaded = LoadFromFile(request.Source.Location);
 				}
-				else if (request.Source.__x___x_xx__x__x___xx__x == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.___xx_xxx____xx__xxxx__._xx__x_x_____x_xx__xx_)
+				else if (request.Source.Kind == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.___xx_xxx____xx__xxxx__._xx__x_x_____x_xx__xx_)
 				{
-					using (Stream stream = typeof(IImageManager).Assembly.GetManifestResourceStream(request.Source.__xxxxx_x___xxx___xx_xxx))
+					using (Stream stream = typeof(IImageManager).Assembly.GetManifestResourceStream(request.Source.Location))
 					{
 						loaded = LoadFromStream(stream);
 					}
 				}
-				else if (request.Source.__x___x_xx__x__x___xx__x == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.___xx_xxx____xx__xxxx__._____x_______xxx_x__x__x)
+				else if (request.Source.Kind == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.___xx_xxx____xx__xxxx__._____x_______xxx_x__x__x)
 				{
-					loaded = LoadFromName(request.Source.__xxxxx_x___xxx___xx_xxx);
+					loaded = LoadFromName(request.Source.Location);
 				}
 				else
 				{
@@ -162,15 +162,15 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 					Log.__xxxx__x_x_x_xxx_x_x_x_(
 						WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.____xx__xxx_xxxxxx_xx_xx._x__xxxxx___x_x__x_x_xx(
 							Decode("", "öÓz!\u008EEI×á"),
-							new object[] { request.Source.__xxxxx_x___xxx___xx_xxx }),
+							new object[] { request.Source.Location }),
 						132);
 					return null;
 				}
 
 				image = loaded.Image;
 				size = loaded.Size;
-				fittedSize = _xxx_x_xxxx_xxx_x_xxx___._xxxx__x_xxx_x_x_x______(loaded.Size, request.Size, request.SizeMode, false);
-				limitedSize = _xxx_x_xxxx_xxx_x_xxx___.__x______xxx__xxxxx_xx_(loaded.Size, 20000);
+				fittedSize = ImageSizing.FitSize(loaded.Size, request.Size, request.SizeMode, false);
+				limitedSize = ImageSizing.LimitArea(loaded.Size, 20000);
 
 				if (fittedSize != loaded.Size && limitedSize != loaded.Size)
 				{
@@ -183,15 +183,15 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 					(loaded.Image as IDisposable)?.Dispose();
 				}
 
-				if (request.Source._x_x____xx_xx___x_xx___x)
+				if (request.Source.AllowTint)
 				{
-					if (GetAverageColor(image).____xxxxxxxx__x__xx_xxx_ < 64)
-					{ image = Recolor(image, _xxxx_xxx__x_xxx_x_x__x_.___x__xx_xxxxxxx__xx); }
+					if (GetAverageColor(image).Brightness < 64)
+					{ image = Recolor(image, _xxxx_xxx__x_xxx_x_x__x_.White); }
 				}
 
 				bitmapInfo = new CachedImage<TImage>(image, size, loaded.Size, loaded.BitsPerPixel);
 
-				cache.___x__x___x__xx____xxxx_(request.Source.__xxxxx_x___xxx___xx_xxx, bitmapInfo);
+				cache.Add(request.Source.Location, bitmapInfo);
 			}
 
 			return bitmapInfo;
@@ -199,6 +199,7 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 
 		private static string Decode(string encoded, string key)
 		{
+			if (key.Length < 4) return encoded;
 			char seed =
 				(char)(key[0]
 				+ key[1]
