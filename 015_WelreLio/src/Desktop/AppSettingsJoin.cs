@@ -28,5 +28,8 @@ namespace WelreLio.Desktop
             get => WelreLio.Desktop.Commands.AppSettings.Folders.LastImageFolder;
             set => WelreLio.Desktop.Commands.AppSettings.Folders.LastImageFolder = value;
         }
+
+        /// <summary>How the notes panel lays out (Notes.ToggleNotesLayout switches one column and two columns with a splitter).</summary>
+        public Ixlerio.NotesLayoutMode NotesLayout { get; set; }
     }
 }

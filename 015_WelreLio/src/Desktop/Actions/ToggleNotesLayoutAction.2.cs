@@ -18,7 +18,7 @@ namespace WelreLio.Desktop.Actions
 			App.Settings.NotesLayout = App.Settings.NotesLayout == Ixlerio.NotesLayoutMode.OneColumn
             ? Ixlerio.NotesLayoutMode.TwoColumnWithSplitter : Ixlerio.NotesLayoutMode.OneColumn;
 
-			foreach (BrainView view in BrainViewRegistry.GetViews(Guid.Empty))
+			foreach (BrainView view in ViewManager.GetViews(Guid.Empty))
 			{
 				view.RefreshLayout();
 			}

@@ -46,6 +46,9 @@ namespace WelreLio
 
         /// <summary>The keyboard is in the notes panel; the window sets it as the focus moves.</summary>
         public bool IsNotesFocused { get; set; }
+
+        /// <summary>Lays the view out again after the notes layout changed (Notes.ToggleNotesLayout): its notes panel's layout.</summary>
+        public void RefreshLayout() => NotesPanel.RefreshLayout();
     }
 
     /// <summary>Stand-in for the notes panel of a brain view: the toggles ask it to lay itself out again; it has no widgets to lay out.</summary>
