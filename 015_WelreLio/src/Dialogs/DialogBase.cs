@@ -232,6 +232,22 @@ public class DialogBase : BaseWindow
         }
     }
 
+    /// <summary>Gap (TextInputDialog, LinkChooserDialog, WorkspacePropertiesEditDialog): the default button under the name
+    /// those input dialogs give it (the twin _xxx__xx_x_xx__xx___x_x/DialogBase.cs keeps it in a field named so), made by
+    /// AddAcceptButton to run the dialog's own accept action; labelled as the built ButtonDialog.AddOkButton labels it.</summary>
+    protected Button AcceptButton => primaryButton;
+
+    protected void AddAcceptButton(Action accept)
+    {
+        primaryButton = new Button(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("(\u0004\u000C\u000BéãºÔé", ">¶â\u0092å!\u008F"), 0, false));
+        primaryButton.IsDefault = PlatformInfo.IsWindows || (PlatformInfo.IsMac && Environment.OSVersion.Version.Major >= 14);
+        primaryButton.Clicked += delegate { accept(); };
+        acceptAction = accept;
+    }
+
+    /// <summary>Gives the buttons made so far one width (the layout shown places them).</summary>
+    protected void FinalizeButtons() => MatchWidths(buttons.Concat(new[] { primaryButton }).Where(button => button != null));
+
     private void OnButtonChosen(string label)
     {
         result = label;

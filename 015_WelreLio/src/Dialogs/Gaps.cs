@@ -43,3 +43,29 @@ namespace WelreLio.Shared
         public static string Translate(string key, int index, bool useFallback) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
     }
 }
+
+// Gap: the helpers TextInputDialog calls through WelreLio.Common, declared nowhere: WidgetUtil.SetMaxLength (the entries
+// of EventDialog, CalendarEventPopup and SearchAndPromptWindow are capped the same way, as entry.SetMaxLength(n)) and
+// TextUtil.Sanitize(name, allowPathSeparators, replaceWithUnderscore), the file-name filter the core holds as
+// Utils.FilterIllegalFilenameCharacters (010 and 014 call it under other names with the same arguments).
+namespace WelreLio.Common
+{
+    public static class WidgetUtil
+    {
+        /// <summary>Keeps the entry's text at most maxLength characters long: longer text, typed or set, is cut.</summary>
+        public static void SetMaxLength(Xwt.TextEntry entry, int maxLength)
+        {
+            entry.Changed += (sender, e) =>
+            {
+                if (entry.Text.Length > maxLength)
+                    entry.Text = entry.Text.Substring(0, maxLength);
+            };
+        }
+    }
+
+    public static class TextUtil
+    {
+        public static string Sanitize(string text, bool allowPathSeparators, bool replaceWithUnderscore) =>
+            WelreLio.Core.Utils.FilterIllegalFilenameCharacters(text, allowPathSeparators, replaceWithUnderscore);
+    }
+}
