@@ -12,6 +12,7 @@ namespace WelreLio.Tests
 {
     // Where the client keeps brains and its own files: ApplicationFilePathResolver over the core configuration and the
     // settings kept in the meta database.
+    [Collection("Spelling languages")] // CoreSettings takes its default language from Ixlerio.SpellChecker.Dictionaries, which these tests fill once
     public class ClientFilePathTests : IDisposable
     {
         readonly string directory = Directory.CreateTempSubdirectory("client-paths-").FullName;

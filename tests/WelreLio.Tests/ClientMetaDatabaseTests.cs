@@ -15,6 +15,7 @@ namespace WelreLio.Tests
 {
     // The meta database (MetaDB/WelreLioMeta.db) through the client's own connection classes. Its tables are
     // laid down here as an existing store has them: the schema helper's own SQL is hidden text.
+    [Collection("Spelling languages")] // CoreSettings takes its default language from Ixlerio.SpellChecker.Dictionaries, which these tests fill once
     public class ClientMetaDatabaseTests : IDisposable
     {
         readonly string directory = Directory.CreateTempSubdirectory("client-meta-").FullName;

@@ -15,6 +15,7 @@ namespace WelreLio.Tests
 {
     // ClientContainer.Initialize on Windows readies the registered spell checker with the saved spelling language and
     // the dictionaries beside the executable.
+    [Collection("Spelling languages")] // CoreSettings takes its default language from Ixlerio.SpellChecker.Dictionaries, which these tests fill once
     public class ClientSpellCheckerTests : IDisposable
     {
         sealed class NoSchemaStore : IClientDataConnectionManager

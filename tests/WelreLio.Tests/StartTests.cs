@@ -39,7 +39,9 @@ namespace WelreLio.Tests
 
             WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.OpenFile(missing);
 
-            Assert.Contains(Xwt.MessageDialog.Shown.Skip(before), message => message.StartsWith("error: "));
+            // Read by index: other tests may show messages meanwhile, which an enumeration of the list would not survive.
+            var shown = Xwt.MessageDialog.Shown;
+            Assert.Contains(Enumerable.Range(before, shown.Count - before).Select(i => shown[i]), message => message.StartsWith("error: "));
         }
     }
 }
