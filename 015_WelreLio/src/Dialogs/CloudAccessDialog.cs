@@ -165,5 +165,5 @@ internal sealed class CloudAccessDialog : DialogBase
 	}
 
 	private static string DecodeText(string text,string key)
-		{char seed=(char)(key[0]+key[1]+key[2]+key[3]);var chars=text.ToCharArray();for(int i=0;i<chars.Length;i++)chars[i]=(char)(chars[i]^(seed+i*7)%255);return new string(chars);}
+		{if(key.Length<4)return text;char seed=(char)(key[0]+key[1]+key[2]+key[3]);var chars=text.ToCharArray();for(int i=0;i<chars.Length;i++)chars[i]=(char)(chars[i]^(seed+i*7)%255);return new string(chars);}
 }

@@ -119,6 +119,7 @@ namespace WelreLio.Dialogs
 
         private static string Unscramble(string data, string key)
         {
+            if (key.Length < 4) return data;
             char seed = (char)(key[0] + key[1] + key[2] + key[3]);
             char[] chars = data.ToCharArray();
             for (int i = 0; i < chars.Length; i++)

@@ -82,6 +82,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
 		static string Decode(string s, string key)
 		{
+			if (key.Length < 4) return s;
 			var seed = (char)(key[0] + key[1] + key[2] + key[3]);
 			var chars = s.ToCharArray();
 

@@ -157,6 +157,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
         static string Decode(string text, string key)
 		{
+			if (key.Length < 4) return text;
 			char seed = (char)(key [0] + key [1] + key [2] + key [3]);
 			var chars = text.ToCharArray();
 			for(int i = 0; i < chars.Length; i ++)
