@@ -36,6 +36,7 @@ namespace WelreLio.Core
 
         private static string Decode(string cipherText, string key)
         {
+            if (key.Length < 4) return cipherText;
             var seed = (char)(key[0] + key[1] + key[2] + key[3]);
             var chars = cipherText.ToCharArray();
             for (var i = 0; i < chars.Length; i++)

@@ -78,6 +78,7 @@ namespace WelreLio.Desktop
 
         private static string DecodeString(string text, string key)
         {
+            if (key.Length < 4) return text;
             char seed = (char)((int)key[0] + (int)key[1] + (int)key[2] + (int)key[3]);
             char[] chars = text.ToCharArray();
             for (int i = 0; i < chars.Length; i++)
