@@ -48,6 +48,7 @@ namespace WelreLio.Desktop.Options
         }
         private static string Decode(string text, string key)
 {
+if (key.Length < 4) return text;
 char seed = (char)(key[0] + key[1] + key[2] + key[3]);
             var chars = text.ToCharArray();
             for (int i = 0; i < chars.Length; i++)
