@@ -780,13 +780,14 @@ namespace _x_x___xxx_xx___xxx__x_._xxx__x__xx___xx_xxx_x { }
 
 // WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_ is a class (38 files of 008, 010, 014 and 015 read two static flags
 // from it; one file imported it as a namespace): token alignment with the readable twins pairs it with Platform (IsMac, IsWindows).
-// Declared nowhere: its flags answer as the built WelreLio.Core.ClientInfo does.
+// Declared nowhere: its flags answer from the runtime, as the built WelreLio.Core.ClientInfo's do (not through ClientInfo, whose
+// static setup parses a hidden identifier).
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx
 {
     public static class __xxx_xxx___x_x_____xxx_
     {
-        public static bool _x_xx____x__x_xx__xx_xx => WelreLio.Core.ClientInfo.IsMacOs;
-        public static bool __x___x__x__x_xx_x__x => WelreLio.Core.ClientInfo.IsWindows;
+        public static bool _x_xx____x__x_xx__xx_xx => System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX);
+        public static bool __x___x__x__x_xx_x__x => System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows);
     }
 }
 
