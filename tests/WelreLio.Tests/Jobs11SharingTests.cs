@@ -4,7 +4,7 @@ using Xunit;
 namespace WelreLio.Tests
 {
     // Sharing: the share dialog (015 _xxxxxx_x_x_____x______/ShareDialog.cs) on the Xwt stand-in. Nothing in the first
-    // commit opens it yet, so the test creates it the way its twin ModTools/ModPublishDialog is run (created, shown).
+    // commit opens it yet (nor its twin ModTools/ModPublishDialog), so the test creates and shows it.
     [Collection("Xwt application")] // the dialog registers with the app's window manager
     public class Jobs11SharingTests
     {
