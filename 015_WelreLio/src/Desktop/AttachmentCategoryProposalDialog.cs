@@ -17,7 +17,7 @@ namespace WelreLio.Desktop
 	/// </summary>
 	public class AttachmentCategoryProposalDialog : ThemedDialog
 	{
-		public static WelreLio.Core.Attachments.IAttachmentSource MainAttachmentSource;
+		public static WelreLio.Core.Model.IAttachmentSource MainAttachmentSource;
 
 		WelreLio.ViewModels.AttachmentView.AttachmentCategoryProposal _attachmentCategoryProposal;
 		AttachmentCategoryProposalMenuModel _attachmentCategoryProposalMenuModel;
@@ -25,7 +25,7 @@ namespace WelreLio.Desktop
 
 		public WelreLio.Desktop.AttachmentView.AttachmentCategoryProposalView CategoryProposalView;
 
-		public AttachmentCategoryProposalDialog(WelreLio.Core.Attachments.IAttachmentSource attachmentSource, WelreLio.ViewModels.AttachmentView.AttachmentCategoryProposal attachmentCategoryProposal, WelreLio.ViewModels.DataExchange.SRThemeVM sRThemeVM, bool closeWhenEscapePressed) : base(sRThemeVM)
+		public AttachmentCategoryProposalDialog(WelreLio.Core.Model.IAttachmentSource attachmentSource, WelreLio.ViewModels.AttachmentView.AttachmentCategoryProposal attachmentCategoryProposal, WelreLio.ViewModels.DataExchange.SRThemeVM sRThemeVM, bool closeWhenEscapePressed) : base(sRThemeVM)
 		{
 			// Overwrites any source set by a previously opened dialog.
 			MainAttachmentSource = attachmentSource;

@@ -14,7 +14,7 @@ namespace WelreLio.Viewers
 
 		private Canvas rootCanvas;
 
-		public AttachmentWindow(WelreLio.Brains.BrainInfo brain, WelreLio.Core.Attachments.IAttachmentSource source)
+		public AttachmentWindow(WelreLio.Brains.BrainInfo brain, WelreLio.Core.Model.IAttachmentSource source)
 		{
 			Session = Platform.Services.Create<WelreLio.Brains.IBrainSession>();
 			((WelreLio.Brains.BrainSession)Session).Open(brain, (string)null, false);
@@ -41,7 +41,7 @@ namespace WelreLio.Viewers
 			rootCanvas.AddChild(View);
 			Content = rootCanvas;
 		}
-		public void SetAttachment(WelreLio.Core.Attachments.IAttachmentSource source, bool activate)
+		public void SetAttachment(WelreLio.Core.Model.IAttachmentSource source, bool activate)
 		{
 			((AttachmentView)View).ShowAttachment(source, activate, false);
 			Title = source.DisplayName;

@@ -14,7 +14,7 @@ namespace WelreLio.Desktop.Commands
 
 		protected override void OnExecute(CommandContext context)
 		{
-			WelreLio.Core.Attachments.IAttachmentSource source = CommandBase.SelectedAttachmentSource;
+			WelreLio.Core.Model.IAttachmentSource source = CommandBase.SelectedAttachmentSource;
 
 			TextInputWindow inputWindow = new TextInputWindow(DesktopApp.ActiveView, fileName =>
 			{
@@ -35,7 +35,7 @@ namespace WelreLio.Desktop.Commands
 				// 3. 创建空文件
 				System.IO.File.Create(filePath).Dispose();
 
-				WelreLio.Core.Attachments.IAttachmentSource target = source ?? CommandBase.SelectedAttachmentSource;
+				WelreLio.Core.Model.IAttachmentSource target = source ?? CommandBase.SelectedAttachmentSource;
 				WelreLio.Core.Results.ChangeSet changes = ((WelreLio.Storage.LocalBrain)CommandBase.ActiveBrain).AddAttachments(target, WelreLio.Storage.LocalBrain.GetAttachmentName(WelreLio.Core.Attachments.AttachmentKind.Internal, new string[] { filePath }), WelreLio.Storage.AttachmentLocation.Internal, false, new string[] { filePath });
 
 				if (DesktopSettings.Preferences.SyncAfterAttach)

@@ -99,7 +99,7 @@ namespace WelreLio.Desktop.Commands {
             GetPasteAction(BrainCommand.ActiveWindow, BrainCommand.ActiveThought, null, out title, out pasteHandler);
             pasteHandler.Invoke(this, System.EventArgs.Empty);
         }
-        public static void GetPasteAction(BrainWindow window, WelreLio.Core.Attachments.IAttachmentSource source, System.Action beforePaste, out string title, out System.EventHandler pasteHandler) {
+        public static void GetPasteAction(BrainWindow window, WelreLio.Core.Model.IAttachmentSource source, System.Action beforePaste, out string title, out System.EventHandler pasteHandler) {
             title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "m\u0080Ç%êX"), 0, false);
             pasteHandler = null;
             WelreLio.Data.Brain brain = window.Brain;

@@ -15,7 +15,7 @@ namespace WelreLio.Desktop.Commands
 		{
             OpenFileDialog dialog = new OpenFileDialog(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false));
             dialog.Multiselect = true;
-            WelreLio.Core.Attachments.IAttachmentSource source = CommandBase.SelectedAttachmentSource;
+            WelreLio.Core.Model.IAttachmentSource source = CommandBase.SelectedAttachmentSource;
 
             if (dialog.Run())
             {

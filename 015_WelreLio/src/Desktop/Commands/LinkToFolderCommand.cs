@@ -14,7 +14,7 @@ namespace WelreLio.Desktop.Commands
 		{
             SelectFolderDialog dialog = new SelectFolderDialog(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", ""), 0, false));
             dialog.Multiselect = false;
-            WelreLio.Core.Attachments.IAttachmentSource source = CommandBase.SelectedAttachmentSource;
+            WelreLio.Core.Model.IAttachmentSource source = CommandBase.SelectedAttachmentSource;
 
 			if (dialog.Run())
 			{

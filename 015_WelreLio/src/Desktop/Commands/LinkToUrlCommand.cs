@@ -14,7 +14,7 @@ namespace WelreLio.Desktop.Commands
 
 		protected override void OnExecute(CommandContext context)
 		{
-			WelreLio.Core.Attachments.IAttachmentSource source = CommandBase.SelectedAttachmentSource;
+			WelreLio.Core.Model.IAttachmentSource source = CommandBase.SelectedAttachmentSource;
 
 			TextInputWindow inputWindow = new TextInputWindow(DesktopApp.ActiveView, url =>
 			{
@@ -29,7 +29,7 @@ namespace WelreLio.Desktop.Commands
 					return;
 				}
 
-				WelreLio.Core.Attachments.IAttachmentSource target = source ?? CommandBase.SelectedAttachmentSource;
+				WelreLio.Core.Model.IAttachmentSource target = source ?? CommandBase.SelectedAttachmentSource;
 				WelreLio.Core.Results.ChangeSet changes = ((WelreLio.Storage.LocalBrain)CommandBase.ActiveBrain).AddAttachments(target, WelreLio.Storage.LocalBrain.GetAttachmentName(WelreLio.Core.Attachments.AttachmentKind.External, new string[] { url }), WelreLio.Storage.AttachmentLocation.External, false, new string[] { url });
 
 				if (DesktopSettings.Preferences.SyncAfterAttach)
