@@ -3619,3 +3619,7 @@ namespace WelreLio.Desktop.Widgets { }
 namespace WelreLio.Sys.Tasks { }
 namespace WelreLio.Web { }
 namespace WelreLio.__x__x_xx____x______x_x_.___xxx___x_xxx_x_x_xxxx { }
+
+// Classes that dialogs of _xxxxxx_x_x_____x______ import with "using static" and use nothing of (as 008's Ixlerio.StringO).
+namespace WelreLio.Common { public static class GeneralO { } }
+namespace WelreLio.Data { public static class GeneralO { } }
