@@ -28,8 +28,12 @@ namespace WelreLio.Common
 
 namespace WelreLio
 {
-    public static class AppInfo
+    /// <summary>The running program's info that the client start resolves (ClientStartup.Start hands Version to the update check).</summary>
+    public class AppInfo
     {
+        /// <summary>The entry assembly's version, as 005 MacMain's app-info factory takes it.</summary>
+        public Version Version { get; } = System.Reflection.Assembly.GetEntryAssembly()?.GetName().Version;
+
         public static class Features
         {
             public static bool AccessibilityEnabled { get; set; }
