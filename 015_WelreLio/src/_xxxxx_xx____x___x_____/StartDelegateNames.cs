@@ -73,37 +73,3 @@ namespace WelreLio._xxxxx_xx____x___x_____
 // empty, so that its imports resolve (no code in WelreLio.Sys or CalsaVia names Xwt or Application by a qualified name).
 namespace CalsaVia.Application { }
 namespace WelreLio.Sys.Xwt { }
-
-// Client and search services that the UI registration (__x____xxxxxxxxx___xxx_.cs) registers as singletons and that stand
-// nowhere, under these names or the names its copies give them (Desktop/Initializers.cs: ClientCoordinator, SearchIndexer,
-// SearchResultProcessor, SearchIndexUpdater, DataConnectionMonitor; Desktop/ValviDexContainerInitializer.cs: RestClient,
-// SearchDataBank, SearchMatcherFactory, SearchResultApplicationsMatcher, ConnectionSynchronizer); no built file reads a
-// member of them.
-namespace WelreLio.___xxxx____x___x___xx_x_
-{
-    public class _xx___xx_xx_xx_xx_xx___
-    {
-    }
-}
-
-namespace WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx
-{
-    public class __xxx___x_xx___xx_xxxxxx
-    {
-    }
-}
-
-namespace WelreLio.__xx_xx_xxxx___xxx_x_x__
-{
-    public class ____x_x___x_x_____x__x_x
-    {
-    }
-
-    public class _xxx_x__xxxx_xxx___
-    {
-    }
-
-    public class __xx__xxxx_xx__xx_x_xxx_
-    {
-    }
-}
