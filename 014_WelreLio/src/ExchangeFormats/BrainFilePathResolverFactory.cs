@@ -1,6 +1,4 @@
 using WelreLio.Win32;
-using Brain = WelreLio.Core.Brain; // join: the core's brain, as the built factory of WelreLio.Core.IO takes it
-using BrainFilePathResolver = WelreLio.Core.IO.BrainFilePathResolver;
 
 namespace WelreLio.ExchangeFormats;
 

@@ -8,17 +8,6 @@ namespace WelreLio.ExchangeFormats
     {
     }
 
-    // BrainFilePathResolverFactory.cs implements the factory interface of this namespace (nothing calls the factory
-    // through it, so it has no member yet) and takes the folder of new brains from the configuration.
-    public interface IBrainFilePathResolverFactory
-    {
-    }
-
-    public class Config
-    {
-        public string NewBrainsDirectoryPath { get; set; }
-    }
-
     public class AssemblyType
     {
         public Version AssemblyVersion { get; set; }

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using WelreLio.Backup;
-using Brain = WelreLio.Core.Brain; // join: the core's brain, declared nowhere in WelreLio.Backup
-using BrainFilePathResolver = WelreLio.Core.IO.BrainFilePathResolver;
 
 namespace WelreLio.Backup.FileManagement
 {

@@ -1,8 +1,5 @@
 using System;
 using System.IO;
-using BrainDescriptor = WelreLio.Data.Sqlite.BrainDescriptor; // join: the brain descriptor and the folder settings of the built factory of WelreLio.Core.IO
-using BrainExchangeEnvironment = WelreLio.Core.IO.BrainStorageSettings;
-using BrainFilePathResolver = WelreLio.Core.IO.BrainFilePathResolver;
 
 namespace WelreLio.BrainExchange.FilePaths
 {

@@ -4,7 +4,6 @@ using System.IO;
 using WelreLio.Core.Brains;
 using WelreLio.Core.Operations;
 using shortGuid = System.Guid;
-using OperationResult = WelreLio.Core.Results.OperationResult; // join: the outcome of the operations of WelreLio.Core
 
 namespace WelreLio.Core.DataStore
 {
