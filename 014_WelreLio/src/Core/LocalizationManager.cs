@@ -8,9 +8,6 @@ using System.Text;
 using WelreLio.Core.Storage;
 using WelreLio.Shared;
 using WelreLio.Shared.Logging;
-using AppConfiguration = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x; // join: the platform info, file path resolver and culture helper of its built twin ___xx_xxx_________xx_x__/Localization.cs
-using CultureHelper = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_;
-using IPathResolver = WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x._x_x___x__x_xx__x__x_;
 
 namespace WelreLio.Core;
 
@@ -263,7 +260,7 @@ public static class LocalizationManager
             var parts = line.Replace(Unscramble("}F", ""), Unscramble("'", ""))
                 .Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
 
-            if (config.Platform != OperatingSystemKind.Windows)
+            if (config.Platform != WelreLio.Core.Enums.PlatformType.Windows)
                 for (var i = 1; i < parts.Length; i++)
                 {
                     if (!parts[i].Contains('_'))

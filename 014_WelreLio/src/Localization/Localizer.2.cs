@@ -7,10 +7,6 @@ using System.Reflection;
 using System.Text;
 using WelreLio.Sys;
 using WelreLio.Sys.Logging;
-using AppFolder = WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x._x_x___x__x_xx__x__x_; // join: the file path resolver, culture helper, language enums and platform info of its built twin ___xx_xxx_________xx_x__/Localization.cs
-using Languages = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_;
-using Locale = WelreLio.Core.Enums;
-using SettingsController = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x;
 
 namespace WelreLio.Localizations
 {
@@ -193,7 +189,7 @@ namespace WelreLio.Localizations
       /// <param name="language">
       ///    Код языка, выбранный пользователем.
       /// </param>
-      public static void Initialize(SettingsController settings, AppFolder storage, string language)
+      public static void Initialize(SettingsController settings, Storage.AppFolder storage, string language)
       {
          if (initialized)
          {
@@ -315,7 +311,7 @@ namespace WelreLio.Localizations
       /// <param name="settings">Контроллер настроек программы.</param>
       /// <param name="storage">Хранилище файлов приложения.</param>
       /// <param name="language">Идентификатор языка для загрузки.</param>
-      private static void LoadUserStrings(SettingsController settings, AppFolder storage, string language)
+      private static void LoadUserStrings(SettingsController settings, Storage.AppFolder storage, string language)
       {
          // определить текущий язык
          string current = Languages.Resolve(language, AvailableLanguages, FallbackLanguage);
@@ -429,7 +425,7 @@ namespace WelreLio.Localizations
          AvailableLanguages.AddRange(codes);
       }
 
-      private static void ExtractLanguageFile(SettingsController settings, AppFolder storage, string code)
+      private static void ExtractLanguageFile(SettingsController settings, Storage.AppFolder storage, string code)
       {
          string mainName = ResourcePrefix + code + Decode("Sðóæ", "Í\u0007ýª-¿ò\t\u008A");
          string desktopName = DesktopPrefix + code + Decode("Ø\u0089}x", "");
@@ -539,7 +535,7 @@ namespace WelreLio.Localizations
                string[] parts = line.Replace(Decode("\u0097¼", "\tB©Ö"), Decode("¸", "Ö\u0091æc\u001E9@ª")).Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
 
                // если платформа не Windows, то обрезать в строках подсказки
-               if (settings.CurrentPlatform != OperatingSystemKind.Windows)
+               if (settings.CurrentPlatform != Locale.Platform.Windows)
                {
                   for (int i = 1; i < parts.Length; i++)
                   {

@@ -9,10 +9,6 @@ using WelreLio.Sys;
 using WelreLio.Sys.Logging;
 using WelreLio.Translation.Models;
 using WelreLio.Translation.Storage;
-using CultureCode = WelreLio.Core.Enums.Language; // join: the language, culture helper, platform info and file path resolver of its built twin ___xx_xxx_________xx_x__/Localization.cs
-using CultureHelper = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_;
-using TranslationOptions = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x;
-using UserStorage = WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x._x_x___x__x_xx__x__x_;
 
 namespace WelreLio.Translation
 {
@@ -327,7 +323,7 @@ namespace WelreLio.Translation
                 var parts = line.Replace(Decode("ÂË", "Éôäú?Ì\u0088_"), Decode("\0", ""))
                     .Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
 
-                if (settings.Platform != OperatingSystemKind.Windows)
+                if (settings.Platform != Platform.Windows)
                 {
                     for (int iii = 1; iii < parts.Length; iii++)
                     {

@@ -6,14 +6,5 @@ namespace WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x
     {
         // GetFullPath
         string _x_xxxx_xx_x_x___xx(string fileName);
-
-        // The same under the name Core/LocalizationManager.cs (the readable twin of Localization) calls.
-        string GetFullPath(string fileName) => _x_xxxx_xx_x_x___xx(fileName);
-
-        // The same under the name Translation/LocalizedLabels.cs calls.
-        string ResolvePath(string fileName) => _x_xxxx_xx_x_x___xx(fileName);
-
-        // The same under the name Localization/Localizer.2.cs calls.
-        string GetPath(string fileName) => _x_xxxx_xx_x_x___xx(fileName);
     }
 }

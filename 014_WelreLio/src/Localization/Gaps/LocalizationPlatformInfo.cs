@@ -11,26 +11,6 @@ namespace WelreLio.___xx_xxx_________xx_x__
         // Platform: the system the program runs on.
         public _xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____ _x____x___xx__xx_xx_x_x { get; set; }
 
-        // The same two under the names of the readable twin Core/LocalizationManager.cs, which also asks whether the
-        // override string table replaces the main one (set by whoever makes the platform info; off by default).
-        public bool UseSupplementalStrings => _xx__xxxxxxxx_x_x___xxx_;
-
-        public _xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____ Platform => _x____x___xx__xx_xx_x_x;
-
-        public bool UseOverrideStrings { get; set; }
-
-        // The same two under the names of the readable twin Translation/LocalizedLabels.cs.
-        public bool IsExtended => UseSupplementalStrings;
-
-        public bool IsFedora => UseOverrideStrings;
-
-        // The same three under the names of the readable twin Localization/Localizer.2.cs.
-        public bool IsDesktop => UseSupplementalStrings;
-
-        public bool IsApple => UseOverrideStrings;
-
-        public _xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____ CurrentPlatform => _x____x___xx__xx_xx_x_x;
-
         // MachineId, ApplicationVersion, OsVersion, OsDescription: what RequestHeader signs into each request and
         // ErrorReport records.
         public System.Guid ___x_x___x_x__xxxx_x_x__ { get; set; }

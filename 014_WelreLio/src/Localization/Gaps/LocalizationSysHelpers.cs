@@ -15,21 +15,6 @@ namespace WelreLio._xxx__xxx__xx__x__x_xxxx
             if (string.IsNullOrEmpty(language) == false && available.Contains(language)) return language;
             return fallback;
         }
-
-        // The same two under the names Core/LocalizationManager.cs (the readable twin of Localization) calls.
-        public static string DefaultLanguage => _xx__xx__x___xxx__x_xxx_;
-
-        public static string ResolveLanguage(string language, List<string> available, string fallback) => _x__x_xx__xxx_x_xxxxx_x(language, available, fallback);
-
-        // The same two under the names Translation/LocalizedLabels.cs calls.
-        public static string Untranslated => _xx__xx__x___xxx__x_xxx_;
-
-        public static string SelectCulture(string language, List<string> available, string fallback) => _x__x_xx__xxx_x_xxxxx_x(language, available, fallback);
-
-        // The same two under the names Localization/Localizer.2.cs calls.
-        public static string DefaultCode => _xx__xx__x___xxx__x_xxx_;
-
-        public static string Resolve(string language, List<string> available, string fallback) => _x__x_xx__xxx_x_xxxxx_x(language, available, fallback);
     }
 
     public static partial class _xxxxx___x_xx__xx__x__
