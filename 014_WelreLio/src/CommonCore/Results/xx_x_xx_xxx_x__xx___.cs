@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using WelreLio.CommonCore.Model;
 using WelreLio.CommonCore.Operations;
-using ISearchableEntity = WelreLio.Core.Model.ISearchableEntity; // join: the entity, sync refusal, sync point and thought its built twins in Core/Responses hold at the same places
-using SyncFailReason = WelreLio.Core.Model.SyncFailReason;
-using SyncPointInfo = WelreLio.Core.Model.SyncPoint;
-using ThoughtInfo = WelreLio.Core.Model.Thought;
 namespace WelreLio.CommonCore.Results
 {
     public class SearchableEntitiesResult : ResultBase<SearchableEntitiesResult>
