@@ -6,7 +6,7 @@ namespace WelreLio.Core
 {
 	public partial class BrainSettings
 	{
-		private static void ApplyColorSetting(BrainSettings brainSettings, WelreLio.Core.Model.BrainSettingKey key, WelreLio.Core.Entities.BrainSetting setting)
+		private static void ApplyColorSetting(BrainSettings brainSettings, WelreLio.Core.Model.BrainSettingKey key, WelreLio.Core.Model.BrainSetting setting)
 		{
 			string value = DecodeString("½", "Å\u00A0k»\u0092-");
 			if (setting != null && setting.Value != null) value = setting.Value;
@@ -14,7 +14,7 @@ namespace WelreLio.Core
 			brainSettings.Colors.SetColor(key, WelreLio.Graphics.ArgbColor.FromArgb(int.Parse(value)));
 		}
 
-		public static BrainSettings FromSettings(List<WelreLio.Core.Entities.BrainSetting> settings, Guid brainId)
+		public static BrainSettings FromSettings(List<WelreLio.Core.Model.BrainSetting> settings, Guid brainId)
 		{
 			var brainSettings = new BrainSettings();
 
@@ -112,8 +112,8 @@ namespace WelreLio.Core
 			});
 			ReadSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.Visibility, setting =>
 			{
-				WelreLio.Core.Entities.BrainVisibility visibility;
-				if (Enum.TryParse<WelreLio.Core.Entities.BrainVisibility>(setting.Value, out visibility))
+				WelreLio.Core.Model.BrainVisibility visibility;
+				if (Enum.TryParse<WelreLio.Core.Model.BrainVisibility>(setting.Value, out visibility))
 				{
 					brainSettings.Visibility = visibility;
 				}
@@ -130,7 +130,7 @@ namespace WelreLio.Core
 			return brainSettings;
 		}
 
-		public static void SaveToSettings(List<WelreLio.Core.Entities.BrainSetting> settings, BrainSettings brainSettings, Guid brainId)
+		public static void SaveToSettings(List<WelreLio.Core.Model.BrainSetting> settings, BrainSettings brainSettings, Guid brainId)
 		{
 			foreach (var colorKey in ColorSettingKeys)
 			{
@@ -163,9 +163,9 @@ namespace WelreLio.Core
 			WriteSetting(settings, brainId, WelreLio.Core.Model.BrainSettingKey.EmbedLinkedWebPages, brainSettings.EmbedLinkedWebPages.ToString());
 		}
 
-		private static void ReadSetting(List<WelreLio.Core.Entities.BrainSetting> settings, Guid brainId, WelreLio.Core.Model.BrainSettingKey key, Action<WelreLio.Core.Entities.BrainSetting> apply)
+		private static void ReadSetting(List<WelreLio.Core.Model.BrainSetting> settings, Guid brainId, WelreLio.Core.Model.BrainSettingKey key, Action<WelreLio.Core.Model.BrainSetting> apply)
 		{
-			var keyId = WelreLio.Core.Entities.BrainSetting.CreateId(brainId, key);
+			var keyId = WelreLio.Core.Model.BrainSetting.GetSettingId(brainId, key);
 			var setting = settings.SingleOrDefault(candidate => candidate.Id == keyId);
 			if (setting != null)
 			{
@@ -173,13 +173,13 @@ namespace WelreLio.Core
 			}
 		}
 
-		private static void WriteSetting(List<WelreLio.Core.Entities.BrainSetting> settings, Guid brainId, WelreLio.Core.Model.BrainSettingKey key, string value)
+		private static void WriteSetting(List<WelreLio.Core.Model.BrainSetting> settings, Guid brainId, WelreLio.Core.Model.BrainSettingKey key, string value)
 		{
-			var keyId = WelreLio.Core.Entities.BrainSetting.CreateId(brainId, key);
+			var keyId = WelreLio.Core.Model.BrainSetting.GetSettingId(brainId, key);
 			var setting = settings.SingleOrDefault(candidate => candidate.Id == keyId);
 			if (setting == null)
 			{
-				setting = WelreLio.Core.Entities.BrainSetting.Create(brainId, key);
+				setting = WelreLio.Core.Model.BrainSetting.Create(brainId, key);
 				settings.Add(setting);
 			}
 			if (value != setting.Value)

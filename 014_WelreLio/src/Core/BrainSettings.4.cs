@@ -14,13 +14,14 @@ namespace WelreLio.Core
 			Colors = new BrainSettings.BrainColors();
 			ThumbnailDate = DateTime.UtcNow;
 			SortMethod = WelreLio.Core.Entities.ThoughtSortMethod.Type;
-			Visibility = WelreLio.Core.Entities.BrainVisibility.Private;
+			Visibility = WelreLio.Core.Model.BrainVisibility.Private;
 			EmbedLinkedWebPages = WelreLio.Core.Entities.EmbedWebPagesMode.Never;
 			HideTagsInPlex = false;
 		}
 
 		private static string DecodeString(string encoded, string key)
 		{
+			if (key.Length < 4) return encoded;
 			char seed = (char)(key[0] + key[1] + key[2] + key[3]);
 			char[] chars = encoded.ToCharArray();
 			for (int i = 0; i < chars.Length; i++)
@@ -89,7 +90,7 @@ namespace WelreLio.Core
 
 		public WelreLio.Core.Entities.WallpaperLocation WallpaperImageLocation { get; set; }
 
-		public WelreLio.Core.Entities.BrainVisibility Visibility { get; set; }
+		public WelreLio.Core.Model.BrainVisibility Visibility { get; set; }
 
 		public WelreLio.Core.Entities.EmbedWebPagesMode EmbedLinkedWebPages { get; set; }
 	}
