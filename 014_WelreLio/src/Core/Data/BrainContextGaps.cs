@@ -1,3 +1,8 @@
+// The context's other half (the former ThoughtStore, same namespace, the same sealed partial IDisposable class with
+// Query<T>) names the modification entity ModificationLogEntry and a field's value FieldValue: the built
+// Modification below and WelreLio.FieldInstance (a field definition's value on a source).
+global using ModificationLogEntry = WelreLio.Core.Model.Modification;
+global using FieldValue = WelreLio.FieldInstance;
 // Gap: BrainContext.cs queries the brain's thoughts and their modifications through EF Core (Query<T>, and Dispose
 // as an IDisposable); the context's DbContext half is defined nowhere, nor the modification entity of WelreLio.Core.Model
 // that it reads (its source, kind, extra id and creation time; the kinds numbered as ModificationLog.ModType numbers
@@ -40,6 +45,13 @@ namespace WelreLio.Core.Data
             {
                 modelBuilder.Entity<WelreLio.Core.Model.Thought>();
                 modelBuilder.Entity<WelreLio.Core.Model.Modification>().HasIndex(modification => modification.SourceId);
+                // The links, attachments and field values the context's queries read (its other half, the former
+                // ThoughtStore), each configured as its own entity class configures itself.
+                WelreLio.Core.Model.Link.ConfigureModel(false, modelBuilder);
+                WelreLio.Core.Model.Attachment.Configure(false, modelBuilder);
+                WelreLio.FieldInstance.Configure(false, modelBuilder);
+                // FieldInstance marks both its definition and its source as [Key]: one value a source and definition.
+                modelBuilder.Entity<WelreLio.FieldInstance>().HasKey(value => new { value.FieldDefinitionId, value.SourceId });
             }
         }
     }
@@ -62,12 +74,30 @@ namespace WelreLio.Core.Model
 
         public Guid ExtraAId { get; set; }
 
+        // The second extra id and the modification time, as the context's log queries read them
+        // (GetModifications, GetModificationsOf).
+        public Guid ExtraBId { get; set; }
+
         public DateTime CreationDateTime { get; set; }
+
+        public DateTime ModificationDateTime { get; set; }
 
         public ModificationType ModType { get; set; }
 
         public string OldValue { get; set; }
 
         public string NewValue { get; set; }
+    }
+}
+
+namespace WelreLio.Core.Model
+{
+    // Gap: the thought filter of the context's ApplyFilter, declared nowhere; its members as the filter names them.
+    public enum ThoughtFilter
+    {
+        OnlyNotForgotten,
+        OnlyForgotten,
+        Types,
+        Tags,
     }
 }

@@ -1,9 +1,10 @@
 using System;
-using WelreLio.Core.Entities;
+using WelreLio.Core.Model;
 
 namespace WelreLio.Core.Data;
 
-public sealed partial class ThoughtStore : IDisposable
+// Joined: this half of the brain context was named ThoughtStore here; its Query<T> and Dispose stand in BrainContextGaps.cs.
+public sealed partial class BrainContext : IDisposable
 {
     // Called in this class and defined nowhere: joined to the project decoder.
     private static string Decrypt(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
@@ -111,7 +112,7 @@ public sealed partial class ThoughtStore : IDisposable
     /// <param name="count">The maximum of entries returned , -1 for all</param>
     public List<ModificationLogEntry> GetModifications(DateTime from, DateTime to, int count)
     {
-        var entries = Query<ModificationLogEntry>()
+        IQueryable<ModificationLogEntry> entries = Query<ModificationLogEntry>()
                                   .Where(entry => entry.ModificationDateTime >= from && entry.ModificationDateTime <= to)
                                   .OrderByDescending(entry => entry.ModificationDateTime);
         if (count != -1)

@@ -68,6 +68,11 @@ namespace WelreLio.Core.Model {
     public enum LinkMeaning : int {
         Normal = 0,
         Jump = 1,
+        // Gap: the type and tag meanings the brain context's GetChildren reads; numbered here, after Jump (chosen).
+        TypeOf = 2,
+        SuperType = 3,
+        TagOf = 4,
+        SuperTag = 5,
     }
 
     public enum ThoughtRelation : int {
