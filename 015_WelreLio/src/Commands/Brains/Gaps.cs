@@ -4,6 +4,10 @@
 // hands in its chosen brain, the desktop window hands itself in. The other copies of the brain-list commands (the app
 // actions of WelreLio.Desktop.AppActions, the brain menu of ValviDex.Logic, WelreLio.Desktop.BrainCommands, the brain
 // screen's AppCommand.BrainsOpener) read this one chosen brain and desktop under the names they call.
+// Brain.OpenBrain (OpenBrain.cs) reads where the chosen brain is kept (Brain.Location: LocalOnly, Synced, ServerOnly, the
+// values it, DeleteBrain.cs and BrainAccessEdit.cs compare against), the base's menu caption (base.GetCaption) and the app's
+// brain downloads (AppServices.BrainDownloads.IsDownloading): a brain kept on the server only cannot be opened while it is
+// being downloaded. Whoever downloads brains hands its downloads in, as the desktop hands itself in.
 using System;
 using System.Collections.Generic;
 
@@ -26,6 +30,9 @@ namespace WelreLio.Commands
 
         /// <summary>The menus' text of the command: the name it is marked with ([Command("Brain.OpenBrainInNewTab")]).</summary>
         public virtual string GetTitle(CommandContext context) => AppCommand.GetName(GetType());
+
+        /// <summary>The menu item's text: the text the menu gives, else the command's title.</summary>
+        protected virtual string GetCaption(int index, string defaultText = null) => defaultText ?? GetTitle(null);
 
         /// <summary>The keys and gestures bound to the command (the menus show the first key binding).</summary>
         public List<IInputBinding> InputBindings { get; } = new List<IInputBinding>();
@@ -78,6 +85,10 @@ namespace WelreLio.Commands
 
         /// <summary>The list's entry for a brain not made yet (a brain the list holds is made).</summary>
         bool IsNewBrainPlaceholder => false;
+
+        /// <summary>Where the brain is kept: on this machine, on both, or on the server only (value chosen here: a brain
+        /// the list holds is kept on this machine unless its entry says otherwise).</summary>
+        BrainLocation Location => BrainLocation.LocalOnly;
     }
 
     /// <summary>The window that shows the brain list and opens its brains; the one desktop of the brain-list commands,
@@ -164,5 +175,26 @@ namespace WelreLio.Commands
     {
         /// <summary>Shows or hides the list's brains by the filter's rules (hidden brains among them).</summary>
         void Apply();
+    }
+
+    /// <summary>Where a brain of the brain list is kept.</summary>
+    public enum BrainLocation
+    {
+        LocalOnly,
+        Synced,
+        ServerOnly
+    }
+
+    /// <summary>The brains being downloaded from the server.</summary>
+    public interface IBrainDownloads
+    {
+        bool IsDownloading(IListedBrain brain);
+    }
+
+    /// <summary>The app's services as the brain-list commands name them.</summary>
+    public static class AppServices
+    {
+        /// <summary>The app's brain downloads, handed in by whoever downloads brains.</summary>
+        public static IBrainDownloads BrainDownloads { get; set; }
     }
 }
