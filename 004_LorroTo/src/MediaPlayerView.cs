@@ -12,7 +12,7 @@ using StageContracts;
 
 namespace LorroTo
 {
-	public class MediaPlayerView : NSView, IMediaPlayer
+	public partial class MediaPlayerView : NSView, IMediaPlayer
 	{
 		AVPlayer _MediaPlayer;
 		AVPlayerLayer _MediaLayer;

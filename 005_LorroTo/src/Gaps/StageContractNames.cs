@@ -7,7 +7,8 @@
 // Open/Close/SeekTo/IsPlaying, not Load/Unload/GoToPosition/Playing; the attachment web views GoBack/GoForward/Reload/
 // Close/Url/CanGoBack, as 015 WebViewBox and AttachmentEditorView call them, not OnOpenContextMenu ... LoadFailed;
 // StageGLView Redraw, not ProcessPendingAnimationsIfAny; NativeDesktopUtilities CreateStageView ..., not
-// GetNativeStageWrapper ...), so those files stay out with CS0535: their own contracts stand nowhere.
+// GetNativeStageWrapper ...), so those files stay out with CS0535: their own contracts stand nowhere. The media view alone
+// joins the contract the built media commands call (004 Gaps/MediaPlayerViewGaps.cs).
 global using IStageView = WelreLio.Design.IStageView;
 global using IStageController = WelreLio.Graphics.IStageController;
 global using IAttachmentWebView = WelreLio.Design.IAttachmentWebView;

@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.Mac's AVFoundation, CoreMedia.CMTime and CoreAnimation.CALayer. No media playback here: a player
-// keeps its item, rate and position as the code sets them; a layer keeps its frame and sublayers.
+// keeps its item, rate, volume and position as the code sets them, and an asset has no tracks; a layer keeps its frame and sublayers.
 using System;
 using System.Collections.Generic;
 using CoreGraphics;
@@ -39,6 +39,13 @@ namespace AVFoundation
 		AVUrlAsset (NSUrl url) { Url = url; }
 		public NSUrl Url { get; }
 		public static AVUrlAsset FromUrl (NSUrl url) => new AVUrlAsset (url);
+		// no media is read here, so an asset has no tracks
+		public AVAssetTrack[] Tracks { get; } = new AVAssetTrack[0];
+	}
+
+	public class AVAssetTrack : NSObject
+	{
+		public CGSize NaturalSize { get; }
 	}
 
 	public class AVPlayerItem : NSObject
@@ -54,6 +61,7 @@ namespace AVFoundation
 		public AVPlayer (AVPlayerItem playerItem) { CurrentItem = playerItem; }
 		public AVPlayerItem CurrentItem { get; private set; }
 		public float Rate { get; set; }
+		public float Volume { get; set; } = 1;
 		public NSError Error { get; }
 		public void Play () => Rate = 1;
 		public void Pause () => Rate = 0;
