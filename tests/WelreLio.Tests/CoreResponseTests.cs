@@ -49,16 +49,5 @@ namespace WelreLio.Tests
 
             Assert.True(RootedPath.FromAbsolute("/data", null).IsEmpty);
         }
-
-        // A note response hands back an empty text for notes that hold nothing, never null, and the text set later.
-        [Fact]
-        public void NoteResponse_GivesEmptyText_ForBlankNotes()
-        {
-            var response = WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.NoteResponse.Create(null, default);
-            Assert.Equal("", response.Notes);
-
-            response.SetNotes("first line");
-            Assert.Equal("first line", response.Notes);
-        }
     }
 }

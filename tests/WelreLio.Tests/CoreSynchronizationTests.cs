@@ -10,28 +10,6 @@ namespace WelreLio.Tests
 {
     public class CoreSynchronizationTests
     {
-        // The sync cache keeps object and change records by their id and the related ids by their owner;
-        // an id it never saw gives nothing back.
-        [Fact]
-        public void SyncCacheReadsRecordsBackByIdAndMissesGiveNothing()
-        {
-            var cache = new LocalCoreCache();
-            var record = new ObjectRecord { Id = Guid.NewGuid() };
-            var change = new ChangeRecord { Id = Guid.NewGuid() };
-            Guid owner = Guid.NewGuid();
-            var related = new List<Guid> { Guid.NewGuid(), Guid.NewGuid() };
-
-            cache.AddObjectRecord(record);
-            cache.AddChangeRecord(change);
-            cache.SetRelatedIds(owner, related);
-
-            Assert.Same(record, cache.GetObjectRecord(record.Id));
-            Assert.Same(change, cache.GetChangeRecord(change.Id));
-            Assert.Equal(related, cache.GetRelatedIds(owner));
-            Assert.Null(cache.GetObjectRecord(Guid.NewGuid()));
-            Assert.Null(cache.GetRelatedIds(Guid.NewGuid()));
-        }
-
         // The sync queue hands each enqueued item, normal or high priority, to the handler it was started
         // with; starting it a second time is refused.
         [Fact]

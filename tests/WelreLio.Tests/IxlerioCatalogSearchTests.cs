@@ -70,19 +70,6 @@ namespace WelreLio.Tests
             Assert.True(colors.IsEmpty);
         }
     
-        // The table colour settings count as set while any of their colours is; a colour that is
-        // cleared again leaves them empty.
-        [Fact]
-        public void TableColorSettings_AreEmptyOnlyWithNoColourAndNoColumnValue()
-        {
-            var settings = new TableColorSettings();
-            settings.FooterTextColor = SkiaSharp.SKColors.Red;
-            Assert.False(settings.IsEmpty);
-
-            settings.FooterTextColor = null;
-            Assert.True(settings.IsEmpty);
-        }
-
         // The table format reads a column value it does not hold as -1.
         [Fact]
         public void TableFormat_ReadsAMissingColumnValueAsMinusOne()

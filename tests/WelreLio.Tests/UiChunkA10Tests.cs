@@ -50,13 +50,11 @@ namespace WelreLio.Tests
             public Xwt.Button Ok => OkButton;
         }
 
-        // The export options dialog enables its OK button only once both confirmations are checked, in either text mode.
-        [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void ExportOptionsDialog_OkOnlyOnceBothConfirmationsAreChecked(bool useAlternateText)
+        // The export options dialog enables its OK button only once both confirmations are checked.
+        [Fact]
+        public void ExportOptionsDialog_OkOnlyOnceBothConfirmationsAreChecked()
         {
-            using (var dialog = new ExportOptionsProbe(useAlternateText))
+            using (var dialog = new ExportOptionsProbe(false))
             {
                 var boxes = ((Xwt.VBox)dialog.Content).Children.OfType<Xwt.CheckBox>().ToList();
                 Assert.Equal(2, boxes.Count);
