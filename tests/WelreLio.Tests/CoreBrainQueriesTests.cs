@@ -10,7 +10,7 @@ namespace WelreLio.Tests
 {
     // The brain context's queries over a brain database on SQLite: the links between two thoughts either way, the
     // children of a type (its type links pointing at it), the modification log of a source with or without the entries
-    // that name it as an extra, and the attachments of one kind at one place.
+    // that name it as an extra, a source's name at a point in time, and the attachments of one kind at one place.
     public class CoreBrainQueriesTests : IDisposable
     {
         private readonly string _path = Path.Combine(Path.GetTempPath(), "core12-brain-" + Guid.NewGuid() + ".db");
@@ -69,6 +69,27 @@ namespace WelreLio.Tests
             Assert.Equal(new[] { "second", "first" }, context.GetModificationsOf(source, -1, false).Select(entry => entry.NewValue));
             Assert.Equal(new[] { "second", "linked", "first" }, context.GetModificationsOf(source, -1, true).Select(entry => entry.NewValue));
             Assert.Equal("second", Assert.Single(context.GetModificationsOf(source, 1, true)).NewValue);
+        }
+
+        // A source's name at a point in time is the new value of its latest name change up to then; later changes
+        // do not count, and a source without changes has no name.
+        [Fact]
+        public void GetNameAt_TakesTheLatestNameChangeUpToThatTime()
+        {
+            Guid source = Guid.NewGuid();
+            DateTime t0 = new DateTime(2024, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            using (var db = new BrainContext.BrainDbContext(_options))
+            {
+                db.Add(new Modification { Id = Guid.NewGuid(), SourceId = source, CreationDateTime = t0, ModType = Modification.ModificationType.Created, NewValue = "first" });
+                db.Add(new Modification { Id = Guid.NewGuid(), SourceId = source, CreationDateTime = t0.AddDays(1), ModType = Modification.ModificationType.ChangedName, OldValue = "first", NewValue = "second" });
+                db.Add(new Modification { Id = Guid.NewGuid(), SourceId = source, CreationDateTime = t0.AddDays(3), ModType = Modification.ModificationType.ChangedName, OldValue = "second", NewValue = "third" });
+                db.SaveChanges();
+            }
+
+            using var context = new BrainContext(_options);
+            Assert.Equal("second", context.GetNameAt(source, t0.AddDays(2)));
+            Assert.Equal("first", context.GetNameAt(source, t0));
+            Assert.Null(context.GetNameAt(Guid.NewGuid(), t0.AddDays(5)));
         }
 
         [Fact]

@@ -6,6 +6,7 @@ using AiChatService = WelreLio._xx_xx_x___xxx_x_xx__.AiChatService;
 using AiTextService = WelreLio._x__xx_xxx___x_xxxxx__xx.AiTextService;
 using OpenAIChatClient = WelreLio._x_x___xxx_xx___xxx__x_.OpenAIChatClient;
 using OpenAIProcessor = WelreLio._x_xx__xx_____xxx___x__x.OpenAIProcessor;
+using OpenAiAssistant = WelreLio._xxxxxx___xxx____xx_x__x.OpenAiAssistant;
 using TaskType = WelreLio._x_xx__xx_____xxx___x__x.TaskType;
 
 namespace WelreLio.Tests
@@ -75,6 +76,20 @@ namespace WelreLio.Tests
 
             Assert.Contains("draft agenda", service.BuildPrompt(TaskType.DocumentQnA, "draft agenda", default, null, false, null));
             Assert.Null(service.BuildPrompt((TaskType)9, "draft agenda", default, null, false, null));
+        }
+
+        // The assistant (another version of OpenAIProcessor) names the service model for each model it offers and
+        // refuses one it does not know; a prompt for a document question without target or context wraps the text,
+        // and a task it has no prompt for gives none.
+        [Fact]
+        public void OpenAiAssistant_PicksTheModelAndBuildsThePromptPerTask()
+        {
+            var assistant = new OpenAiAssistant("key", new HttpClient());
+
+            Assert.Equal(OpenAI.ObjectModels.Models.Gpt_4_turbo, assistant.GetModelId(AIModel.Gpt4Turbo));
+            Assert.Throws<ArgumentOutOfRangeException>(() => assistant.GetModelId((AIModel)42));
+            Assert.Contains("the text", assistant.BuildPrompt(TaskType.DocumentQnA, "the text", 0, null, false, null));
+            Assert.Null(assistant.BuildPrompt((TaskType)7, "the text", 0, null, false, null));
         }
     }
 }
