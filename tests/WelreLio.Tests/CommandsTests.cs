@@ -276,6 +276,40 @@ namespace WelreLio.Tests
             }
         }
 
+        // Pdf.Find, in each of its three copies (the PDF command, the PDF action, the application action), shows and hides
+        // the one find panel the PDF pane hands in, and says it is checked while the panel shows.
+        [Fact]
+        public void PdfFind_EveryCopyTogglesTheFindPanelThePaneHandsIn()
+        {
+            var panel = new FindPanelDouble();
+            try
+            {
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = new PdfViewerDouble();
+                WelreLio.Commands.Pdf.PdfCommand.ActiveSearchPanel = panel;
+
+                Assert.True(new WelreLio.Commands.Pdf.PdfFindCommand().Execute(new WelreLio.Commands.CommandArgs()));
+                Assert.True(panel.DoVisible);
+                Assert.True(new WelreLio.Desktop.Actions.PdfFindAction().IsChecked(new WelreLio.Desktop.Actions.InputUIContext()));
+
+                Assert.True(new WelreLio.Desktop.Actions.PdfFindAction().Run(new WelreLio.Desktop.Actions.InputUIContext()));
+                Assert.False(panel.DoVisible);
+
+                Assert.True(new WelreLio.Actions.Applications.Find().Run(new WelreLio.Actions.Applications.BrainActionContext()));
+                Assert.True(panel.DoVisible);
+                Assert.True(new WelreLio.Actions.Applications.Find().IsChecked(new WelreLio.Actions.Applications.BrainActionContext()));
+            }
+            finally
+            {
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
+                WelreLio.Commands.Pdf.PdfCommand.ActiveSearchPanel = null;
+            }
+        }
+
+        private sealed class FindPanelDouble : WelreLio.Commands.Pdf.IPdfSearchPanel
+        {
+            public bool DoVisible { get; set; }
+        }
+
         // The client's settings in a meta database of a temporary folder, registered in the app's service container as
         // the start registers them; the container the app had comes back on Dispose.
         private sealed class PreferencesInMetaDatabase : IDisposable

@@ -1,6 +1,6 @@
 // Gap: the base of the PDF actions of WelreLio.Actions.Applications ([BrainActionInfo("Pdf.Find")] class Find : PdfAction)
-// and the context they run in (OnExecute(BrainActionContext)); declared nowhere. The PDF pane hands its find bar in
-// through PdfAction.ActiveFindBar while it is shown; the viewer is the one the PDF commands drive.
+// and the context they run in (OnExecute(BrainActionContext)); declared nowhere. The find bar and the viewer are the ones
+// the PDF commands drive (PdfCommand.ActiveSearchPanel, PdfCommand.ActiveViewer), which the PDF pane hands in.
 namespace WelreLio.Actions.Applications
 {
     /// <summary>What the window shows, as the PDF actions ask it (Pdf.FitPage: ApplicationViewState.IsPdfShown): a PDF is
@@ -15,16 +15,11 @@ namespace WelreLio.Actions.Applications
     {
     }
 
-    public interface IPdfFindBar
-    {
-        bool IsVisible { get; set; }
-    }
-
     public abstract class PdfAction
     {
-        public static IPdfFindBar ActiveFindBar { get; set; }
+        public static WelreLio.Commands.Pdf.IPdfSearchPanel ActiveFindBar { get => WelreLio.Commands.Pdf.PdfCommand.ActiveSearchPanel; set => WelreLio.Commands.Pdf.PdfCommand.ActiveSearchPanel = value; }
 
-        protected static IPdfFindBar FindBar => ActiveFindBar;
+        protected static WelreLio.Commands.Pdf.IPdfSearchPanel FindBar => ActiveFindBar;
 
         /// <summary>The shown PDF's viewer, the one the PDF commands drive.</summary>
         protected static WelreLio.Commands.Pdf.IPdfCommandViewer PdfViewer => WelreLio.Commands.Pdf.PdfCommand.ActiveViewer;

@@ -62,9 +62,17 @@ namespace WelreLio.Commands.Pdf
         void RotateCounterclockwise();
     }
 
+    /// <summary>The find panel of the shown PDF; the pane hands it in once (PdfCommand.ActiveSearchPanel), and the three
+    /// Pdf.Find copies show and hide it under the names they call.</summary>
     public interface IPdfSearchPanel
     {
         bool DoVisible { get; set; }
+
+        /// <summary>The PDF actions' name of DoVisible (WelreLio.Desktop.Actions).</summary>
+        bool IsOpen { get => DoVisible; set => DoVisible = value; }
+
+        /// <summary>The application actions' name of DoVisible (WelreLio.Actions.Applications).</summary>
+        bool IsVisible { get => DoVisible; set => DoVisible = value; }
     }
 
     public abstract class PdfCommand

@@ -1,6 +1,7 @@
 // Gap: the base of the PDF actions of WelreLio.Desktop.Actions ([Action("Pdf.RotateClockwise")] class ... : PdfAction) and
 // the input context they run in (ExecuteOnPdf(InputUIContext)); declared nowhere. They drive the viewer of the shown
-// PDF, the one the PDF commands drive (PdfCommand.ActiveViewer), and its find panel.
+// PDF, the one the PDF commands drive (PdfCommand.ActiveViewer), and its find panel, the one the PDF commands show
+// (PdfCommand.ActiveSearchPanel).
 using WelreLio.Commands.Pdf;
 
 namespace WelreLio.Desktop.Actions
@@ -10,18 +11,13 @@ namespace WelreLio.Desktop.Actions
     {
     }
 
-    public interface IPdfFindPanel
-    {
-        bool IsOpen { get; set; }
-    }
-
     public abstract class PdfAction : ActionBase
     {
-        public static IPdfFindPanel ActiveFindPanel { get; set; }
+        public static IPdfSearchPanel ActiveFindPanel { get => PdfCommand.ActiveSearchPanel; set => PdfCommand.ActiveSearchPanel = value; }
 
         protected static IPdfCommandViewer PdfViewer => PdfCommand.ActiveViewer;
 
-        protected static IPdfFindPanel FindPanel => ActiveFindPanel;
+        protected static IPdfSearchPanel FindPanel => ActiveFindPanel;
 
         public virtual bool ShowInMainMenu => true;
 
