@@ -80,5 +80,110 @@ namespace WelreLio.Tests
                     Directory.Delete(root, true);
             }
         }
+
+        // Attachments from a drop: each dropped path gets its own destination from the caller, and a dropped folder
+        // is walked breadth first into operations that share its destination, located under the folder's own name,
+        // hidden dot entries left out; a file:// address is read as its path.
+        [Fact]
+        public void DroppedPaths_OneDestinationEach_FolderWalkedUnderItsName()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "drop13-" + Guid.NewGuid().ToString("N"));
+            string folder = Path.Combine(root, "trip");
+            Directory.CreateDirectory(Path.Combine(folder, "photos"));
+            Directory.CreateDirectory(Path.Combine(folder, ".cache"));
+            File.WriteAllText(Path.Combine(folder, "plan.txt"), "plan");
+            File.WriteAllText(Path.Combine(folder, ".hidden"), "x");
+            File.WriteAllText(Path.Combine(folder, "photos", "beach.jpg"), "jpg");
+            string single = Path.Combine(root, "ticket.pdf");
+            File.WriteAllText(single, "pdf");
+            try
+            {
+                var destinations = new List<IAttachmentDestination>();
+                var group = new AttachmentCreationOperationGroup(new[] { folder, "file://" + single }, AttachmentDisposition.Copy,
+                    AttachmentConflictResolution.KeepBoth, null, new NotificationManager(new RecordingNotifier()),
+                    () => { var destination = new ExistingEntityAttachmentDestination(Guid.NewGuid(), WelreLio.Core.Model.EntityType.Thought); destinations.Add(destination); return destination; });
+
+                var operations = group.Operations.ToList();
+                Assert.Equal(2, destinations.Count);
+                Assert.Equal(new[] { "trip", "trip/plan.txt", "trip/photos", "trip/photos/beach.jpg", "ticket.pdf" },
+                    operations.Select(o => o.AttachmentLocation.Replace('\\', '/')).ToArray());
+                Assert.All(operations.Take(4), o => Assert.Same(destinations[0], o.Destination));
+                Assert.Same(destinations[1], operations[4].Destination);
+                Assert.Equal(new[] { false, true, true, true, false }, operations.Select(o => o.IsSubOperation).ToArray());
+                Assert.Equal(single, operations[4].SourcePath);
+                Assert.True(group.CanContinue);
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        // A move of a file that cannot be moved (here read-only) becomes a copy for the whole drop, and the user is told.
+        [Fact]
+        public void DroppedPaths_MoveOfReadOnlyFile_CopiedInsteadAndUserTold()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "drop13-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            string locked = Path.Combine(root, "locked.txt");
+            string free = Path.Combine(root, "free.txt");
+            File.WriteAllText(locked, "a");
+            File.WriteAllText(free, "b");
+            new FileInfo(locked).IsReadOnly = true;
+            try
+            {
+                var notifier = new RecordingNotifier();
+                var group = new AttachmentCreationOperationGroup(new[] { free, locked }, AttachmentDisposition.Move,
+                    AttachmentConflictResolution.Replace, null, new NotificationManager(notifier),
+                    () => new ExistingEntityAttachmentDestination(Guid.NewGuid(), WelreLio.Core.Model.EntityType.Thought));
+
+                Assert.Equal(AttachmentDisposition.Copy, group.AttachmentDisposition);
+                Assert.Single(notifier.Messages);
+                Assert.Equal(2, group.Operations.Count);
+
+                var movable = new AttachmentCreationOperationGroup(new[] { free }, AttachmentDisposition.Move,
+                    AttachmentConflictResolution.Replace, null, new NotificationManager(notifier),
+                    () => new ExistingEntityAttachmentDestination(Guid.NewGuid(), WelreLio.Core.Model.EntityType.Thought));
+                Assert.Equal(AttachmentDisposition.Move, movable.AttachmentDisposition);
+                Assert.Single(notifier.Messages);
+            }
+            finally
+            {
+                new FileInfo(locked).IsReadOnly = false;
+                Directory.Delete(root, true);
+            }
+        }
+
+        // A linked folder is attached as one item: it is not walked.
+        [Fact]
+        public void DroppedPaths_LinkedFolder_NotWalked()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "drop13-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "inner"));
+            File.WriteAllText(Path.Combine(folder, "inner", "note.txt"), "n");
+            try
+            {
+                var group = new AttachmentCreationOperationGroup(new[] { folder }, AttachmentDisposition.Link,
+                    AttachmentConflictResolution.Skip, null, new NotificationManager(new RecordingNotifier()),
+                    () => new ExistingEntityAttachmentDestination(Guid.NewGuid(), WelreLio.Core.Model.EntityType.Thought));
+
+                var operation = Assert.Single(group.Operations);
+                Assert.Equal(BasicAttachmentType.Folder, operation.BasicAttachmentType);
+                Assert.False(operation.IsSubOperation);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        private sealed class RecordingNotifier : IUserNotifier
+        {
+            public List<string> Messages { get; } = new List<string>();
+
+            public void ShowMessage(string title, string message) => Messages.Add(message);
+
+            public void ShowWarning(string title, string message) => Messages.Add(message);
+        }
     }
 }

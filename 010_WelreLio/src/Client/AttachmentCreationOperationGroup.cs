@@ -6,6 +6,7 @@ using WelreLio.Core.FileSystem;
 using WelreLio.Core.Model;
 using WelreLio.Core.Model.Transient;
 using WelreLio.Sys.Logging;
+using PlatformInfo = WelreLio.Common.PlatformInfo;
 
 namespace WelreLio.Client
 {

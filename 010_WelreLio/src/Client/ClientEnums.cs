@@ -71,12 +71,8 @@ public enum NotesFormat
 	Markdown = 2,
 }
 
-public enum AttachmentConflictResolution
-{
-	Ask = 0,
-	KeepLocal = 1,
-	KeepRemote = 2,
-}
+// AttachmentConflictResolution (Ask, KeepLocal, KeepRemote) stood here, a shorter enum of the same name that no file
+// reads; the one built is the fuller of Client/AttachmentCreationOperationGroup.cs, whose members its callers read.
 
 /// <summary>
 /// Levels rise with the value, so comparisons can rank access.
