@@ -22,6 +22,7 @@ namespace WelreLio.Client.Maintenance.Validators
 
     private static string Reveal(string text, string key)
     {
+      if (key.Length < 4) return text;
       char ch1 = (char) ((uint) key[0] + (uint) key[1] + (uint) key[2] + (uint) key[3]);
       char[] charArray = text.ToCharArray();
       for (int index = 0; index < charArray.Length; ++index)
