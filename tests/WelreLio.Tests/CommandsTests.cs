@@ -69,6 +69,38 @@ namespace WelreLio.Tests
             }
         }
 
+        // View.Normal of the main window's commands, run by name through the command manager, shows the plex of the brain in
+        // front in the normal view; it is checked while the plex shows the normal or the outline view, and does not run while
+        // no plex is shown.
+        [Fact]
+        public void CommandManager_NormalViewShowsThePlexInTheNormalView()
+        {
+            var plex = new PlexDouble { ViewMode = WelreLio.Model.Views.ViewMode.Mindmap };
+            var brain = new BrainDouble { Plex = plex };
+            try
+            {
+                WelreLio.Desktop.Actions.ActionBase.Brain = null;
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("View.Normal", new CommandContext()));
+
+                WelreLio.Desktop.Actions.ActionBase.Brain = brain;
+                var command = WelreLio.Desktop.CommandManager.Get("View.Normal");
+                Assert.False(command.IsChecked(new CommandContext()));
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("View.Normal", new CommandContext()));
+                Assert.Equal(WelreLio.Model.Views.ViewMode.Normal, plex.ViewMode);
+                Assert.True(command.IsChecked(new CommandContext()));
+                plex.ViewMode = WelreLio.Model.Views.ViewMode.Outline;
+                Assert.True(command.IsChecked(new CommandContext()));
+
+                brain.IsPlexActive = false;
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("View.Normal", new CommandContext()));
+                Assert.Equal(WelreLio.Model.Views.ViewMode.Outline, plex.ViewMode);
+            }
+            finally
+            {
+                WelreLio.Desktop.Actions.ActionBase.Brain = null;
+            }
+        }
+
         // The command manager finds Brain.OpenBrainInNewTab by its name and runs it: the chosen brain opens in a new,
         // selected tab once the workspace has prepared it; a brain that is already open is not opened again.
         [Fact]
@@ -474,6 +506,19 @@ namespace WelreLio.Tests
             public void RotateCounterclockwise() { }
         }
 
+        private sealed class PlexDouble : WelreLio.Desktop.Actions.IActionPlex, WelreLio.Desktop.Actions.IActionPlexSettings
+        {
+            public WelreLio.Model.Views.ViewMode ViewMode { get; set; }
+            public WelreLio.Desktop.Actions.IActionPlexSettings Settings => this;
+            public void SetViewMode(WelreLio.Model.Views.ViewMode viewMode) => ViewMode = viewMode;
+            public bool CanCollapseAll() => false;
+            public void CollapseAll() { }
+            public void MoveDown() { }
+            public void MoveLeft() { }
+            public void CancelSelection() { }
+            public object SelectedItem => null;
+        }
+
         private sealed class BrainDouble : WelreLio.Desktop.Actions.IActionBrain
         {
             public readonly List<int> Moves = new List<int>();
@@ -481,7 +526,7 @@ namespace WelreLio.Tests
 
             public BrainDouble() { History = new HistoryDouble(this); }
 
-            public WelreLio.Desktop.Actions.IActionPlex Plex => null;
+            public WelreLio.Desktop.Actions.IActionPlex Plex { get; set; }
             public bool IsPlexActive { get; set; } = true;
             public HistoryDouble History { get; }
             WelreLio.Desktop.Actions.IThoughtHistory WelreLio.Desktop.Actions.IActionBrain.History => History;

@@ -20,6 +20,8 @@ namespace WelreLio.Tests
             public void MoveDown() { }
             public void MoveLeft() { }
             public void CancelSelection() { }
+            public IActionPlexSettings Settings => null;
+            public void SetViewMode(WelreLio.Model.Views.ViewMode viewMode) { }
         }
 
         private sealed class BrainDouble : IActionBrain

@@ -215,6 +215,8 @@ namespace WelreLio.Tests
             public void MoveLeft() { }
             public void CancelSelection() { }
             public object SelectedItem => null;
+            public WelreLio.Desktop.Actions.IActionPlexSettings Settings => null;
+            public void SetViewMode(WelreLio.Model.Views.ViewMode viewMode) { }
         }
 
         private sealed class BrainDouble : WelreLio.Desktop.Actions.IActionBrain

@@ -88,7 +88,7 @@ namespace WelreLio.Desktop.Actions
         Guid HomeThoughtId { get; }
     }
 
-    public interface IActionPlex
+    public partial interface IActionPlex
     {
         /// <summary>Some node of the plex can still be collapsed (View.CollapseAll).</summary>
         bool CanCollapseAll();

@@ -43,10 +43,11 @@ namespace WelreLio.Desktop.Commands
 
 namespace WelreLio.Model.Views
 {
-    /// <summary>How the main view shows the brain (the modes Brain.SetActiveThought compares).</summary>
+    /// <summary>How the main view shows the brain (the modes Brain.SetActiveThought compares; View.Normal sets Normal).</summary>
     public enum ViewMode
     {
         Outline,
-        Mindmap
+        Mindmap,
+        Normal
     }
 }
