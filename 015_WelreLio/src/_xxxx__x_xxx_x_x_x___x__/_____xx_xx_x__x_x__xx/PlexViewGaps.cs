@@ -6,7 +6,9 @@
 // DesktopCommand.HasPlex, DesktopCommand.Plex, Plex.Settings.ViewMode, Plex.SetViewMode(ViewMode.Normal), ViewMode.Outline).
 // HasPlex and Plex stand as AppCommand.IsOutlineActive and AppCommand.Outline (Desktop/Commands/OutlineGaps.cs: the plex of
 // the brain in front, which the brain window hands in through ActionBase.Brain); the view modes are those of
-// WelreLio.Model.Views.ViewMode (Desktop/Commands/MainViewGaps.cs), which the scrambled names point at.
+// WelreLio.Model.Views.ViewMode (Desktop/Commands/MainViewGaps.cs), which the scrambled names point at. View.Outline
+// (OutlineViewCommand.cs, not built: it waits on the main window) sets yet another mode, _x_x_x_x_x____x_xxx_, that no
+// readable twin names; it is not mapped.
 namespace WelreLio.Desktop.Commands
 {
     public abstract partial class AppCommand
