@@ -43,5 +43,27 @@ namespace WelreLio.Tests
             var shown = Xwt.MessageDialog.Shown;
             Assert.Contains(Enumerable.Range(before, shown.Count - before).Select(i => shown[i]), message => message.StartsWith("error: "));
         }
+
+        // The UI's start moves the data folder only to a path within the length limit (100 characters here, 50 on Windows):
+        // a longer one is refused before anything is asked or moved, and the data folder stays where it is.
+        [Fact]
+        public async System.Threading.Tasks.Task ChangeDataFolder_ToAPathOverTheLengthLimit_IsRefused_TheDataFolderStays()
+        {
+            var current = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
+            var tooLong = Path.Combine(current, new string('x', 101));
+            var before = WelreLio.Desktop.AppSettings.DataFolder;
+            WelreLio.Desktop.AppSettings.DataFolder = current;
+            try
+            {
+                await WelreLio.Desktop.DesktopApp.ChangeDataFolderAsync(tooLong, false);
+
+                Assert.Equal(current, WelreLio.Desktop.AppSettings.DataFolder);
+                Assert.False(Directory.Exists(tooLong));
+            }
+            finally
+            {
+                WelreLio.Desktop.AppSettings.DataFolder = before;
+            }
+        }
     }
 }

@@ -11,7 +11,7 @@ namespace WelreLio.Client
 	/// <summary>
 	/// Client-wide operations on open brains, clients, service points and access setup.
 	/// </summary>
-	public interface IClientLogic
+	public partial interface IClientLogic
 	{
 		List<Guid> AddFileAccess(Guid clientToken, Guid brainId);
 

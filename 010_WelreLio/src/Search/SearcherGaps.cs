@@ -3,7 +3,7 @@
 // versions stand in WelreLio.Search and WelreLio.Searching). Its members differ from copy to copy, so it names none.
 namespace WelreLio
 {
-    public interface ISearcher
+    public partial interface ISearcher
     {
     }
 }

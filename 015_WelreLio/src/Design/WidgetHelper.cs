@@ -86,7 +86,7 @@ namespace WelreLio.Design
     /// Per-platform native services, reached through one contract so shared UI code needs no
     /// platform checks.
     /// </summary>
-    public interface INativeDesktopUtilities
+    public partial interface INativeDesktopUtilities
     {
         void AddWindowClosedHandler(System.EventHandler eventHandler);
         void RemoveWindowClosedHandler(System.EventHandler eventHandler);

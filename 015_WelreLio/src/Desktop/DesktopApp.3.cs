@@ -8,7 +8,10 @@ using WelreLio.Client.Brains;
 using WelreLio.Common;
 using WelreLio.Common.Logging;
 using WelreLio.Core;
+using WelreLio.Localizations;
 using Xwt;
+using AppWindows = WelreLio._xxxxx_xx____x___x_____._xx_x___xxx__x_x_x_xx_x_;
+using IFileChangeMonitor = WelreLio.Client.IFileSystemEventProcessor;
 
 namespace WelreLio.Desktop;
 
@@ -161,7 +164,7 @@ public partial class DesktopApp : IAllowProProvider
                 if (hasOtherEntries)
                 {
                     bool movedBack = true;
-                    using (Services.Get<IFileChangeMonitor>().Suspend(null))
+                    using (Services.Get<IFileChangeMonitor>().SetPending(null))
                     {
                         foreach (string entry in Directory.EnumerateFileSystemEntries(newFolder, Decode("·", "\u0086þß8\u009BÚ"), SearchOption.TopDirectoryOnly))
                         {

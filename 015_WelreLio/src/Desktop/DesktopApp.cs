@@ -8,17 +8,20 @@ using System.Threading;
 using System.Threading.Tasks;
 using WelreLio.Client;
 using WelreLio.Client.Chat;
+using WelreLio.Client.ClientSync;
 using WelreLio.Client.Data;
 using WelreLio.Client.Notifications;
 using WelreLio.Client.Sync;
 using WelreLio.Core;
 using WelreLio.Core.Chat;
+using WelreLio.Core.Logging;
 using WelreLio.Core.Storage;
 using WelreLio.Desktop.Commands;
 using WelreLio.Desktop.Hosting;
 using WelreLio.Search;
 using WelreLio.Sys;
 using WelreLio.Sys.Text;
+using TaskHelper = WelreLio.TaskLogging;
 
 namespace WelreLio.Desktop {
     public partial class DesktopApp : IAllowProProvider {

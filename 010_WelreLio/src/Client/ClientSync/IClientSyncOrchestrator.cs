@@ -5,7 +5,7 @@ namespace WelreLio.Client.ClientSync;
 /// <summary>
 /// Queues sync requests per brain connection and reports their lifecycle through events.
 /// </summary>
-public interface IClientSyncOrchestrator
+public partial interface IClientSyncOrchestrator
 {
 	event EventHandler<SyncStartedEventArgs> SyncStarted;
 
