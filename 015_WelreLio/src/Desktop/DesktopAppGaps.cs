@@ -70,6 +70,9 @@ namespace WelreLio.Desktop {
 
         private static DialogService Dialogs => dialogs;
 
+        /// <summary>The native desktop utilities the start resolved (the restart after a data-folder move asks them).</summary>
+        internal static INativeDesktopUtilities NativeUtilities => desktopUtilities;
+
         private static TinyIoC.TinyIoCContainer Services => App.Services;
 
         public bool IsProAllowed(Guid brainId) => false;

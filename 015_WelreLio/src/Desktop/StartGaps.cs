@@ -20,6 +20,8 @@ using System.Linq;
 using System.Threading.Tasks;
 
 namespace WelreLio.Desktop {
+    /// <summary>The program's environment: the platform (the UI's platform flags), the data folder the platform gives, and the
+    /// licence state: no pro edition, expired.</summary>
     public class AppEnvironment {
         public static bool IsWindows => WelreLio.Common.PlatformInfo.IsWindows;
 
@@ -34,6 +36,7 @@ namespace WelreLio.Desktop {
         public bool IsExpired => true;
     }
 
+    /// <summary>The program's paths under its data folder.</summary>
     public class AppPaths {
         public AppPaths(string dataFolder) {
             DataFolder = dataFolder;
@@ -42,6 +45,8 @@ namespace WelreLio.Desktop {
         public string DataFolder { get; }
     }
 
+    /// <summary>The user's start settings, kept for the session (the data folder moved to and the brain chosen among them,
+    /// the last run's version and state, the safe-mode and connection choices, the chat provider in use).</summary>
     public class AppSettings {
         public static string DataFolder { get; set; }
         public static int SelectedBrainIndex { get; set; }
@@ -62,6 +67,8 @@ namespace WelreLio.Desktop {
         public Guid SelectedChatProviderId { get; set; }
     }
 
+    /// <summary>The UI helpers the start calls, handed on to the built ones (DistribHelpers: links, timers, crash reports);
+    /// the version text shown in the UI is kept here.</summary>
     public static class UiHelper {
         public static string VersionText { get; set; }
 
@@ -123,12 +130,15 @@ namespace WelreLio.Desktop {
         public string GetTempFolder() => Path.Combine(Path.GetTempPath(), typeof(FileLocations).Assembly.GetName().Name);
     }
 
+    /// <summary>The signed-in user's credentials: nobody is signed in.</summary>
     public class CredentialStore {
         public string GetUserName() => null;
 
         public string GetPassword() => null;
     }
 
+    /// <summary>The account service the start waits on before it opens the brains (AppConfig.cs CloudService: IsSignedIn,
+    /// Initialize, Connect): sign-in is not rebuilt, so nobody is signed in and nothing connects.</summary>
     public class DatabaseEngine {
         public bool IsReady() => false;
 
@@ -208,6 +218,7 @@ namespace WelreLio.Desktop {
         public void SetEnabled(bool enabled) => this.enabled = enabled;
     }
 
+    /// <summary>Tracks the accounts of the brains in use (asked of the start's provider); nobody is signed in.</summary>
     public class AccountTracker {
         public delegate List<Guid> GetAccountsInUse();
 
@@ -218,6 +229,7 @@ namespace WelreLio.Desktop {
         public void SetAccountsProvider(GetAccountsInUse provider) => accountsProvider = provider;
     }
 
+    /// <summary>Loads notes ahead of their use; the start makes one with no notes and disposes of it.</summary>
     public class NotePreloader : IDisposable {
         public NotePreloader(PreloadMode mode, IEnumerable<Guid> noteIds) {
         }
@@ -237,6 +249,7 @@ namespace WelreLio.Desktop {
         Advanced
     }
 
+    /// <summary>An assistant (chat) provider of the client: the default one, or one of an account.</summary>
     public class ChatProvider {
         public static readonly Guid DefaultProviderId = Guid.Empty;
 
@@ -245,18 +258,23 @@ namespace WelreLio.Desktop {
         public Guid AccountId { get; set; }
     }
 
+    /// <summary>Raised when the chat provider in use changes.</summary>
     public static class ChatEvents {
         public static event EventHandler ProviderChanged;
     }
 
+    /// <summary>Raised once the UI has loaded.</summary>
     public static class UiEvents {
         public static event EventHandler LoadCompleted;
     }
 
+    /// <summary>The first layout of the start: the main window shown, in front unless the start offers its welcome.</summary>
     public static class StartupLayout {
         public static void Apply(bool showWelcome, bool showStartScreen) => App.ShowMainWindow(true, false, true, !showWelcome, false);
     }
 
+    /// <summary>The desktop's services as the start reaches them once the brains are loaded: the program's container
+    /// (App.Services). The services it would start late stand nowhere yet, so there are none to start.</summary>
     public static class ServiceRegistry {
         public static void InitializeDeferred() {
         }
@@ -264,11 +282,13 @@ namespace WelreLio.Desktop {
         public static T Get<T>() where T : class => App.Services.Resolve<T>();
     }
 
+    /// <summary>The local server other programs reach the desktop through: not rebuilt (no run calls out or listens).</summary>
     public static class LocalServer {
         public static void Start() {
         }
     }
 
+    /// <summary>Whether a tutorial runs (the start shows no tips over one); no tutorial runner is built, so none does.</summary>
     public static class TutorialState {
         public static bool IsActive { get; set; }
     }
@@ -336,10 +356,12 @@ namespace WelreLio.Desktop {
         }
     }
 
+    /// <summary>An existing folder with nothing in it.</summary>
     public static class FolderUtil {
         public static bool IsEmptyFolder(string folder) => Directory.Exists(folder) && !Directory.EnumerateFileSystemEntries(folder).Any();
     }
 
+    /// <summary>Moves and deletes entries of the data folder; a move that fails is reported as such.</summary>
     public class FileOps {
         public static FileOps Current { get; } = new FileOps();
 
@@ -362,14 +384,19 @@ namespace WelreLio.Desktop {
         public void DeleteDirectory(string folder, bool recursive) => Directory.Delete(folder, recursive);
     }
 
+    /// <summary>Restarts the program after the data folder has moved: the native desktop utilities the start resolved
+    /// restart it (AppConfig.cs calls them for this, as TryRestart; the contract and the macOS implementer, 005
+    /// NativeDesktopUtilities.cs, name it Restart: the restart helper is launched and the program quits); false when
+    /// none are there or they cannot, and the move then ends the program.</summary>
     public static class Restarter {
-        public static bool TryRestart(bool saveState) => false;
+        public static bool TryRestart(bool keepSession) => DesktopApp.NativeUtilities != null && DesktopApp.NativeUtilities.Restart(keepSession);
     }
 
     public enum UsageEvent {
         DataFolderMoveFailed
     }
 
+    /// <summary>The usage events the program would report; reporting is not rebuilt (no run calls out), so none is sent.</summary>
     public class UsageTracker {
         public static UsageTracker Current { get; } = new UsageTracker();
 

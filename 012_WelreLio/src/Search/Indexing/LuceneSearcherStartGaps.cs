@@ -1,8 +1,9 @@
 // Gap: what the UI's start (015 Desktop/DesktopApp.cs StartAsync) asks of the searcher it resolves (WelreLio.ISearcher) before
 // it opens the brains, declared by no version of the searcher or its contract: take the index store, tell whether the index
 // is damaged, list the index backups (newest first when asked), restore one, and name the index folder. Written on
-// Lucene.Net 4.8: the index is damaged when Lucene's index check finds it unclean; a backup is a folder of the store's
-// backup folder holding an index, and restoring it replaces the documents of this index with those of the backup.
+// Lucene.Net 4.8: the index is damaged when it has been written and Lucene's index check finds it unclean (one not yet
+// committed is new, not damaged); a backup is a folder of the store's backup folder holding an index, and restoring it
+// replaces the documents of this index with those of the backup.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -21,7 +22,7 @@ namespace WelreLio.Search.Indexing
         public Task<bool> IsIndexDamagedAsync() => Task.Run(() =>
         {
             lock (_indexLock)
-                return !new CheckIndex(_indexWriter.Directory).DoCheckIndex().Clean;
+                return DirectoryReader.IndexExists(_indexWriter.Directory) && !new CheckIndex(_indexWriter.Directory).DoCheckIndex().Clean;
         });
 
         public Task<List<string>> GetBackupPathsAsync(bool newestFirst) => Task.Run(() =>
