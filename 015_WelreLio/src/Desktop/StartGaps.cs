@@ -21,7 +21,8 @@ using System.Threading.Tasks;
 
 namespace WelreLio.Desktop {
     /// <summary>The program's environment: the platform (the UI's platform flags), the data folder the platform gives, and the
-    /// licence state: no pro edition, expired.</summary>
+    /// licence state: no pro edition, expired. (Where the start reads IsProEdition and IsExpired, Desktop/AppConfig.cs reads
+    /// the Windows flag and an unsupported-system flag; under these names they are licence queries and answer so.)</summary>
     public class AppEnvironment {
         public static bool IsWindows => WelreLio.Common.PlatformInfo.IsWindows;
 
