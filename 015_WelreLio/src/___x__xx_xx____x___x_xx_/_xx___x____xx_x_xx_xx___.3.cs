@@ -166,7 +166,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             ____xxx_xxx_xx_xx_xx__xx.Sensitive = ____xxxx_x_xxx___x_x_x__.State == CheckBoxState.Off;
         }
 
-        public void SelectNextLogLevel()
+        public void SelectNextTabIfAny()
         {
             List<__x_x_xx___x__xx__x_xx_> logLevelOptions = _xx___xxx___xx_x_xx__x_._x______xxxxxx_x__x_____._xxx_x_x_xxxx__x__x_xx_;
             __x_x_xx___x__xx__x_xx_ selectedOption = _xx___xxx___xx_x_xx__x_._xxxx____xx_xx_xxx__x;
@@ -176,7 +176,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             _xx___xxx___xx_x_xx__x_._xxxx____xx_xx_xxx__x = logLevelOptions[num];
         }
 
-        public void SelectPreviousLogLevel()
+        public void SelectPreviousTabIfAny()
         {
             List<__x_x_xx___x__xx__x_xx_> logLevelOptions = _xx___xxx___xx_x_xx__x_._x______xxxxxx_x__x_____._xxx_x_x_xxxx__x__x_xx_;
             __x_x_xx___x__xx__x_xx_ selectedOption = _xx___xxx___xx_x_xx__x_._xxxx____xx_xx_xxx__x;
