@@ -16,19 +16,19 @@ internal sealed class BrowserRequestHandler : RequestHandler
     protected override bool OnBeforeBrowse(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IRequest request, bool userGesture, bool isRedirect)
     {
         var url = request.Url;
-        if (url.StartsWith(WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx._xxxx_x_xx____x__xxxx_xx))
+        if (url.StartsWith(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx.___xxx____x_x_xx___x_x_x))
         {
             Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.__x_xx___x_xx_xx__x____(url); }, true);
             return false;
         }
 
-        if (url.StartsWith(WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx._x_x___xx_xx__xx_x__xx_x))
+        if (url.StartsWith(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx))
         {
-            Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.___xxxx___x_______x___(new[] { url.Substring(WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx._x_x___xx_xx__xx_x__xx_x.Length) }); }, true);
+            Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.___xxxx___x_______x___(new[] { url.Substring(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx.Length) }); }, true);
             return false;
         }
 
-        if (url.StartsWith(WelreLio._____x__x__x__xxx_______._x_x_x_______x____x__xx.__x_x__xx__xxxxxxx_x____))
+        if (url.StartsWith(WelreLio.___xx_x_x_x_x__xx____x__._xxx__xxx_xxxx_xx_x__xx_._____x_x__xxx_xx____x__))
         {
             Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____._xxx__xxxx____x_x_x_x_xx(url); }, true);
             return false;

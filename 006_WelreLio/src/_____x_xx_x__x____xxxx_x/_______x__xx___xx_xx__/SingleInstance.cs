@@ -65,7 +65,7 @@ internal static class SingleInstance
 
 	public static bool NotifyRunningInstance()
 	{
-		return SendMessage(WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx._xxxx_x_xx____x__xxxx_xx + "Present");
+		return SendMessage(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx.___xxx____x_x_xx___x_x_x + "Present");
 	}
 
 	public static bool SendArguments(string arguments)
@@ -118,7 +118,7 @@ internal static class SingleInstance
 									Thread.Sleep(100);
 								}
 
-								Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__._xx_x_x______x____xx__._xxxx_xx___x___xxxxx__(message, false); }, true);
+								Xwt.Application.Invoke(() => { WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.LaunchUrl(message, false); }, true);
 							}
 						}
 					}
