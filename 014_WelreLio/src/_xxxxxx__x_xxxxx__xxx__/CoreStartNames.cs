@@ -27,8 +27,12 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     }
 
     // the start's services object: made on the container's resolver, registered as the client's dependencies
-    // (010 _x__x_x_xxx_xxx____xxx), told how to run work on the UI thread
-    public class _xxx_x___xx__xx___x : WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x
+    // (010 _x__x_x_xxx_xxx____xxx), told how to run work on the UI thread; the start hands it to the UI's start as the
+    // platform services (its readable twins: 004 Main.ki.cs DependencyContainer(resolver), which DesktopApp.5.cs takes as
+    // PlatformServices and asks GetService<T>): the services the container resolves, and the data root and its support
+    // folder as the start sets them on the core's settings (004 Main.ki.cs DataDirectory, SupportDirectory), which the
+    // core's registration puts in the container as its CoreOptions
+    public class _xxx_x___xx__xx___x : WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x, WelreLio.Core.IPlatformServices
     {
         private readonly WelreLio.Core.IDependencyResolver resolver;
         private Action<Action> invokeOnMainThread;
@@ -42,6 +46,14 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         {
             invokeOnMainThread = invoker;
         }
+
+        public string DataDirectory => Settings._xx__x___xxx_x_x____x__;
+
+        public string ConfigurationDataPath => Settings._xxx__x_x______x_xx___xx;
+
+        public T Get<T>() where T : class => resolver.Resolve<T>();
+
+        private ___xxxxxx_xx__xxx_xxxxxx Settings => (___xxxxxx_xx__xxx_xxxxxx)resolver.Resolve<WelreLio.Core.CoreOptions>();
     }
 
     // the app's description (005 MacMain.CreateAppInfo builds it); the platform flags that the UI's files read here

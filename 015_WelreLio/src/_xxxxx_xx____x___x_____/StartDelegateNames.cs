@@ -1,7 +1,7 @@
 // Gap: names of this namespace that the macOS start (005 AppDelegate.2.cs) and the files here use and that no file
 // declares, written from those callers: the application-wide mouse events that the front end's event monitors raise
 // (a popup subscribes to the left-button press, with the screen point), and the context a command is invoked in,
-// made from where it is invoked (menu, toolbar, shortcut ...).
+// made from where it is invoked (menu, toolbar, shortcut ...); and the key windows' share of a pressed key.
 using System;
 using Xwt;
 
@@ -60,6 +60,15 @@ namespace WelreLio._xxxxx_xx____x___x_____
         }
 
         public __x_x__x_xxxxx__x__xx_ Source { get; }
+    }
+
+    // the key windows' share of a pressed key, which the start's key monitor asks first (004 Main.ki.cs ShortcutBlocker.IsBlocked:
+    // a key it takes goes to no shortcut): the key router of the windows of the UI that the start runs (WelreLio.Desktop's
+    // DesktopApp; its key windows, Desktop/AppWindow.cs, register with WindowKeyRouter): Escape closes the top popup or
+    // cancels the running operation, and the key window in front takes the key
+    public static class _xx____xxxxx____xx_x___
+    {
+        public static bool ___x_xxx___x_x_x_xxx__(KeyboardKey key) => WelreLio.Desktop.WindowKeyRouter.HandleKey(key);
     }
 
     // the desktop's environment, which the UI registration (__x____xxxxxxxxx___xxx_.cs) registers as a singleton; it stands

@@ -6,6 +6,11 @@
 // UI registration (__x____xxxxxxxxx___xxx_.cs) registers it for; no file of the class holds the three members (nor does
 // its readable twin Desktop/DesktopApp.cs). Written here, they answer unlicensed: no pro, no editing, expired (as the
 // LicenceGap.cs files of the other application classes do).
+// Also the start that the macOS start (005 AppDelegate.2.cs) runs: ._xxx__xxxxxx__xxxx_xxxx_(services, resolver, onReady)
+// is InitializeAsync of its readable twin (004 Main.ki.cs PasteboardTypes.InitializeAsync), the UI's readable start
+// DesktopApp.StartAsync under this class's name (the class is DesktopApp's scrambled version); it is handed on there, the
+// start's services object being the platform services. And whether the keyboard's input source is a special one
+// (Main.ki.cs IsSpecialInputSource), which the start sets as the input source changes; no file reads it yet.
 namespace WelreLio._xxxxx_xx____x___x_____
 {
     public partial class _x_xxx____x___x__x_____x : WelreLio.Core.IAllowProProvider
@@ -15,6 +20,11 @@ namespace WelreLio._xxxxx_xx____x___x_____
         public bool IsEditingAllowed(System.Guid brainId) => false;
 
         public System.DateTime GetExpirationDate(System.Guid brainId) => System.DateTime.MinValue;
+
+        public static System.Threading.Tasks.Task _xxx__xxxxxx__xxxx_xxxx_(WelreLio.Core.IPlatformServices services, WelreLio.Core.IDependencyResolver resolver, System.Action onReady) =>
+            WelreLio.Desktop.DesktopApp.StartAsync(services, resolver, onReady);
+
+        public static bool _x___xxx_xxx__x_xx_x____ { get; set; }
 
         public static bool _xxxx____xxx___xxxx_x_xx(bool stopIndexing, bool keepSignedIn, bool synchronize, bool updateAccount = true, bool notify = false)
         {

@@ -1,7 +1,8 @@
 // Gap: the base of the notes panel's toggle commands ([Command("Notes.ShowBacklinks")] class ShowBacklinksCommand : ToggleCommand,
 // IsChecked/IsEnabled(CommandContext), Toggle(CommandContext)) and the notes settings they flip (UserSettings.Notes.ShowBacklinks ...);
 // declared nowhere. A toggle command is checkable, its checked state mirrors its setting, and running it toggles the setting.
-// The brain views whose notes panel they refresh (ViewManager.GetViews(brainId), BrainView.NotesPanel) are declared nowhere too.
+// The brain views whose notes panel they refresh (ViewManager.GetViews(brainId), BrainView.NotesPanel) are declared nowhere too;
+// the brain view's canvas and edit commit are what the main window (_xxxxx_xx____x___x_____/MainWindowGap.cs) asks of it.
 using System;
 using System.Collections.Generic;
 using WelreLio.Desktop.Commands;
@@ -49,6 +50,15 @@ namespace WelreLio
 
         /// <summary>Lays the view out again after the notes layout changed (Notes.ToggleNotesLayout): its notes panel's layout.</summary>
         public void RefreshLayout() => NotesPanel.RefreshLayout();
+
+        /// <summary>The canvas the brain is drawn on (the macOS start focuses it when the application is reopened).</summary>
+        public Xwt.Canvas Canvas { get; } = new Xwt.Canvas();
+
+        /// <summary>Commits the edits pending in the view's editors (the main window does so when the application is
+        /// deactivated); the view holds no editor yet, so none is pending.</summary>
+        public void CommitEdits()
+        {
+        }
     }
 
     /// <summary>Stand-in for the notes panel of a brain view: the toggles ask it to lay itself out again; it has no widgets to lay out.</summary>
