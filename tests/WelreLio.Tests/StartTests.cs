@@ -44,6 +44,23 @@ namespace WelreLio.Tests
             Assert.Contains(Enumerable.Range(before, shown.Count - before).Select(i => shown[i]), message => message.StartsWith("error: "));
         }
 
+        // The macOS start hands its services object to the UI's start as the platform services: once the core's registration
+        // (which the start's registrations end with) has taken the start's settings, it gives the data root the start chose
+        // (where the UI's start keeps its data) and the services of the container (here the core's queue).
+        [Fact]
+        public void ServicesObject_AfterTheCoreRegistration_GivesTheUiStartTheDataRootAndTheContainersServices()
+        {
+            var container = new TinyIoC.TinyIoCContainer();
+            var services = new WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x(new WelreLio.Core.TinyIoCDependencyResolver(container));
+            var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx { _xx__x___xxx_x_x____x__ = Path.Combine(Path.GetTempPath(), "start-data") };
+
+            WelreLio.Core.CoreRegistration.RegisterServices(container, settings);
+
+            WelreLio.Core.IPlatformServices platform = services;
+            Assert.Equal(settings._xx__x___xxx_x_x____x__, new WelreLio.Desktop.AppEnvironment(platform).DataFolder);
+            Assert.Same(container.Resolve<WelreLio.Synchronization.Interfaces.ICoreQueue>(), platform.Get<WelreLio.Synchronization.Interfaces.ICoreQueue>());
+        }
+
         // The UI's start moves the data folder only to a path within the length limit (100 characters here, 50 on Windows):
         // a longer one is refused before anything is asked or moved, and the data folder stays where it is.
         [Fact]
