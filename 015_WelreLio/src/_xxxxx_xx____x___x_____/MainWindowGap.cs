@@ -30,8 +30,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
             return window;
         }
 
-        /// <summary>The brain shown in this window, as the conditions read it (CursorInTableCondition; its twin in
-        /// ValviDex/Keyboard reads the same chain on WelreLioContext.Brain); null while none is open.</summary>
+        /// <summary>The window's active panel: the brain shown in it, as the conditions read it (CursorInTableCondition; its
+        /// twin in ValviDex/Keyboard reads the same chain on WelreLioContext.Brain); null while none is open.</summary>
         public MainWindowPanel __xx_x_xxxx_xx_x_xxx___x { get; set; }
 
         /// <summary>The window is hidden (GUI/MainWindow.cs IsHidden: the window manager's hidden state of the window).</summary>
