@@ -246,5 +246,35 @@ namespace WelreLio.Tests
             Assert.Equal("GET http://brains.service.test/status HTTP/1.1", requestLine.Result);
             proxy.Stop();
         }
+            // The start's brain list (ClientLogic.LoadBrains, the client logic's RefreshBrains) holds the client brains the meta
+        // database lists, each under the account owning it.
+        [Fact]
+        public void ClientLogic_LoadBrains_ListsTheMetaDatabasesBrainsByOwner()
+        {
+            var accountId = Guid.NewGuid();
+            var brainId = Guid.NewGuid();
+            var manager = CreateStore(
+                "CREATE TABLE ClientSyncJobs (Id TEXT PRIMARY KEY, Data TEXT);" +
+                "INSERT INTO ClientBrains (Id, BrainId, UserId, AutoSync, BrainKey, LastSyncDate, BrainStatus, ConsecutiveSyncFailureCount) VALUES ($c, $b, $a, 0, 1, 0, 0, 0);",
+                ("$a", accountId.ToString()), ("$b", brainId.ToString()), ("$c", Guid.NewGuid().ToString()));
+            var folders = new WelreLio.Core.IO.BrainFilePathResolverFactory(new WelreLio.Core.IO.BrainStorageSettings { BrainsFolderPath = Path.Combine(directory, "Brains") });
+            var logic = new ClientLogic(
+                new WelreLio.Client.Connections.DataConnectionManager(),
+                new WelreLio.Data.Sqlite.SqliteBrainDataConnectionManager(new WelreLio.Data.Sqlite.BrainDataSettings(), folders),
+                new WelreLio.Client.Connections.FolderResolver(new CoreConfiguration { ApplicationDataDirectory = directory }),
+                folders,
+                WelreLio.Desktop.MessageService.Default,
+                null,
+                manager,
+                null,
+                null,
+                new WelreLio.Client.Connections.ApplicationFolderResolver());
+
+            Assert.False(logic.ContainsBrain(brainId, accountId));
+            logic.LoadBrains();
+
+            Assert.True(logic.ContainsBrain(brainId, accountId));
+            Assert.False(logic.ContainsBrain(brainId, Guid.NewGuid()));
+        }
     }
 }

@@ -12,6 +12,8 @@ using WelreLio.Client.Data;
 using WelreLio.Sys.Logging;
 using WelreLio.Shared.Sync;
 using WelreLio.Client.Sync;
+using BrainSyncState = WelreLio.Client.Model.ClientBrain;
+using BrainSyncSetting = WelreLio.Client.Model.BrainAutoSync;
 
 namespace WelreLio.Client {
     public partial class ClientLogic : IClientLogic {

@@ -13,6 +13,11 @@ using WelreLio.Core.Configuration;
 using WelreLio.Core.Data;
 using WelreLio.Core.Files;
 using WelreLio.Sys.Logging;
+using BrainEntry = WelreLio.Client.Model.ClientBrain;
+using PendingEntry = WelreLio.Client.Model.PersistedClientSyncJob;
+using ServerBrainEntry = WelreLio.Client.Model.ClientBrainAccessEntry;
+using MessageNotifier = WelreLio.Desktop.IMessageService;
+using IBrainFilePathResolverFactory = WelreLio.Core.IO.IBrainFilePathResolverFactory;
 
 namespace WelreLio.Client
 {
