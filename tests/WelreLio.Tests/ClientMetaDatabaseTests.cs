@@ -257,8 +257,44 @@ namespace WelreLio.Tests
                 "CREATE TABLE ClientSyncJobs (Id TEXT PRIMARY KEY, Data TEXT);" +
                 "INSERT INTO ClientBrains (Id, BrainId, UserId, AutoSync, BrainKey, LastSyncDate, BrainStatus, ConsecutiveSyncFailureCount) VALUES ($c, $b, $a, 0, 1, 0, 0, 0);",
                 ("$a", accountId.ToString()), ("$b", brainId.ToString()), ("$c", Guid.NewGuid().ToString()));
+            var logic = CreateClientLogic(manager);
+
+            Assert.False(logic.ContainsBrain(brainId, accountId));
+            logic.LoadBrains();
+
+            Assert.True(logic.ContainsBrain(brainId, accountId));
+            Assert.False(logic.ContainsBrain(brainId, Guid.NewGuid()));
+        }
+
+        // A brain's sync mode (ClientLogic.SetSyncMode) is kept in its one auto-sync record: set to sync for an account, then
+        // to ignore, which clears the account.
+        [Fact]
+        public void ClientLogic_SetSyncMode_KeepsOneRecordPerBrain()
+        {
+            var accountId = Guid.NewGuid();
+            var brainId = Guid.NewGuid();
+            var manager = CreateStore("CREATE TABLE BrainAutoSync (Id TEXT PRIMARY KEY, BrainId TEXT, UserId TEXT, AutoSync INTEGER);");
+            var logic = CreateClientLogic(manager);
+
+            logic.SetSyncMode(brainId, accountId, WelreLio.Shared.Sync.BrainSyncTypes.SyncMode.Sync);
+            using (var conn = manager.GetConnection())
+            {
+                var setting = Assert.Single(conn.GetAll<BrainAutoSync>());
+                Assert.Equal((brainId, accountId, true), (setting.BrainId, setting.UserId, setting.AutoSync));
+            }
+
+            logic.SetSyncMode(brainId, accountId, WelreLio.Shared.Sync.BrainSyncTypes.SyncMode.Ignore);
+            using (var conn = manager.GetConnection())
+            {
+                var setting = Assert.Single(conn.GetAll<BrainAutoSync>());
+                Assert.Equal((brainId, Guid.Empty, false), (setting.BrainId, setting.UserId, setting.AutoSync));
+            }
+        }
+
+        ClientLogic CreateClientLogic(SqliteClientDataConnectionManager manager)
+        {
             var folders = new WelreLio.Core.IO.BrainFilePathResolverFactory(new WelreLio.Core.IO.BrainStorageSettings { BrainsFolderPath = Path.Combine(directory, "Brains") });
-            var logic = new ClientLogic(
+            return new ClientLogic(
                 new WelreLio.Client.Connections.DataConnectionManager(),
                 new WelreLio.Data.Sqlite.SqliteBrainDataConnectionManager(new WelreLio.Data.Sqlite.BrainDataSettings(), folders),
                 new WelreLio.Client.Connections.FolderResolver(new CoreConfiguration { ApplicationDataDirectory = directory }),
@@ -269,12 +305,6 @@ namespace WelreLio.Tests
                 null,
                 null,
                 new WelreLio.Client.Connections.ApplicationFolderResolver());
-
-            Assert.False(logic.ContainsBrain(brainId, accountId));
-            logic.LoadBrains();
-
-            Assert.True(logic.ContainsBrain(brainId, accountId));
-            Assert.False(logic.ContainsBrain(brainId, Guid.NewGuid()));
         }
     }
 }

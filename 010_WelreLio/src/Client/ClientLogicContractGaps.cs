@@ -5,6 +5,8 @@
 // (no server, service point, access setup or sharing is reached: those answer false, null or nothing), Standalone mode (no
 // sync runs). The start's members are joined to the partials' own jobs: the data check (ValidateData), the brain list read
 // from the meta database (RefreshBrains, BrainEntries), the pending entries (LoadPendingEntries) and the brain folders' status.
+// The commands, data-exchange jobs and tasks handed to ExecuteCommand, CommitDataExchange and CompleteTask carry no member
+// that any file declares, so there is nothing to run on them yet; the result types (ClientLogicGaps.cs) carry no members.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -254,8 +256,11 @@ namespace WelreLio.Client
 
         public EditAttachmentSecondaryRefsResult ClosingPropertiesWindow(Guid nodToken, Guid thoughtID) => new EditAttachmentSecondaryRefsResult();
 
+        /// <summary>Removes what the brain's database keeps as deleted.</summary>
         public PurgeResult PurgeBrain(Brain brain, Action<int> progress)
         {
+            progress(0);
+            _brainDataConnectionManager.PurgeDeleted(DateTime.UtcNow, new List<BrainDescriptor> { new BrainDescriptor { Id = brain.Id } });
             progress(100);
             return new PurgeResult();
         }
