@@ -104,7 +104,10 @@ namespace WelreLio.Client
 
         public void ReloadClients(List<ClientInfo> clients, ReloadMode mode) => _clients = new List<ClientInfo>(clients);
 
-        public void RefreshClients() => ReloadClients(_clients, default);
+        /// <summary>No client list to read afresh: none attaches in Standalone mode.</summary>
+        public void RefreshClients()
+        {
+        }
 
         public void ForEachClient(Brain brain, Action<ClientInfo> action)
         {
