@@ -65,6 +65,59 @@ namespace WelreLio.Tests
             Assert.False(BrainFileUtility.MoveDirectory(Path.Combine(other, "b.txt"), Path.Combine(directory, "c")));
         }
 
+        // A file downloaded in chunks: each chunk is written into the file's own folder at its position, so the next
+        // chunk continues the file; a chunk for an earlier position (the file is already longer) is written over the
+        // file from there.
+        [Fact]
+        public void FileChunks_AreWrittenAtTheirPosition()
+        {
+            var storage = new WelreLio.Core.Brains.BrainStorage(new WelreLio.Core.IO.BrainStorageSettings
+            {
+                BrainsFolderPath = Path.Combine(directory, "brains"),
+                ShortRootFolderPath = Path.Combine(directory, "short")
+            });
+            var utility = new BrainFileUtility(storage, new RecordingNativeUtilities());
+            Guid fileId = Guid.NewGuid();
+
+            utility.WriteFileChunk(fileId, 0, new MemoryStream(Encoding.UTF8.GetBytes("abc")));
+            utility.WriteFileChunk(fileId, 3, new MemoryStream(Encoding.UTF8.GetBytes("def")));
+            Assert.Equal("abcdef", File.ReadAllText(storage.GetFilePath(fileId)));
+            Assert.StartsWith(Path.Combine(directory, "short"), storage.GetFilePath(fileId));
+
+            utility.WriteFileChunk(fileId, 2, new MemoryStream(Encoding.UTF8.GetBytes("XY")));
+            Assert.Equal("abXYef", File.ReadAllText(storage.GetFilePath(fileId)));
+        }
+
+        // Opening the brains folder, or one brain's folder, hands that folder to the platform's file browser.
+        [Fact]
+        public void OpeningBrainFolders_HandsTheFolderToThePlatform()
+        {
+            var native = new RecordingNativeUtilities();
+            var utility = new BrainFileUtility(new WelreLio.Core.Brains.BrainStorage(new WelreLio.Core.IO.BrainStorageSettings
+            {
+                BrainsFolderPath = Path.Combine(directory, "brains")
+            }), native);
+            var brain = new WelreLio.Core.Brain { Id = Guid.NewGuid() };
+
+            utility.OpenBrainsFolder();
+            utility.OpenBrainFolder(brain);
+
+            Assert.Equal(new[] { Path.Combine(directory, "brains"), Path.Combine(directory, "brains", brain.Id.ToString()) }, native.Opened);
+        }
+
+        sealed class RecordingNativeUtilities : WelreLio.Core.INativeCoreUtilities
+        {
+            public readonly System.Collections.Generic.List<string> Opened = new System.Collections.Generic.List<string>();
+
+            public bool FileExists(string path) => File.Exists(path);
+
+            public void SetReadOnly(string path, bool readOnly) => new FileInfo(path).IsReadOnly = readOnly;
+
+            public long GetFileSize(string path) => new FileInfo(path).Length;
+
+            public void OpenFolder(string path) => Opened.Add(path);
+        }
+
         static string Read(ZipEntry entry)
         {
             var content = new MemoryStream();

@@ -15,7 +15,7 @@ namespace WelreLio.Core {
         object Resolve(Type serviceType);
     }
 
-    public interface INativeCoreUtilities {
+    public partial interface INativeCoreUtilities {
         bool FileExists(string path);
 
         void SetReadOnly(string path, bool readOnly);

@@ -15,6 +15,10 @@ namespace WelreLio.Core.IO {
 
     public class BrainStorageSettings {
         public string BrainsFolderPath { get; set; }
+
+        // The short root folder under which BrainStorage (WelreLio.Core.Brains) keeps a chunked file's folder, as the
+        // core's start settings hold it beside the data folder (_xxxxxx__x_xxxxx__xxx__/CoreStartNames.cs).
+        public string ShortRootFolderPath { get; set; }
     }
 
     public sealed class BrainFilePathResolver {
