@@ -6,7 +6,8 @@
 // _x_xx__xx__x___x___x_x_/_x_x__x__x_xxx__xx_x____.cs, Core/IO/FileUtilities.cs' GetPartialFileFolder/GetPartialFilePath):
 // one folder per brain id under the brains folder (as the built BrainFilePathResolverFactory gives it), and a file's
 // chunks in a folder of its own under the short root folder, named by the first 22 characters of the id in base 64.
-// The copies name the chunk file by a hidden name; here it is named by the file id.
+// The copies name the chunk file by a hidden name (here it is named by the file id) and cut the folder name to 5
+// characters on Windows without long paths (BrainStorage is given no platform description, so it does not).
 global using BrainStorage = WelreLio.Core.Brains.BrainStorage;
 
 using System;
