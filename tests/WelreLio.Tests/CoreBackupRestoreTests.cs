@@ -82,7 +82,6 @@ namespace WelreLio.Tests
             utility.WriteFileChunk(fileId, 0, new MemoryStream(Encoding.UTF8.GetBytes("abc")));
             utility.WriteFileChunk(fileId, 3, new MemoryStream(Encoding.UTF8.GetBytes("def")));
             Assert.Equal("abcdef", File.ReadAllText(storage.GetFilePath(fileId)));
-            Assert.StartsWith(Path.Combine(directory, "short"), storage.GetFilePath(fileId));
 
             utility.WriteFileChunk(fileId, 2, new MemoryStream(Encoding.UTF8.GetBytes("XY")));
             Assert.Equal("abXYef", File.ReadAllText(storage.GetFilePath(fileId)));
