@@ -11,7 +11,7 @@ namespace LorroTo
                                             WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx coreConfig)
         {
             WelreLio._xxxxx_xx____x___x_____.__x____xxxxxxxxx___xxx_._xxx_xx__xx__xxx_x__xxx(container, clientConfig, coreConfig);
-            container.Register<WelreLio.SkiaCommon.ISkiaTypefaceManager, Ixlerio._x_xxx_x__x_x___x_xx_x__._x_xx_xx__xx_xxxx_x____x>().AsSingleton();
+            container.Register<WelreLio.SkiaCommon.ISkiaTypefaceManager, WelreLio.Drawing.SkiaSharp.SkiaTypefaceManager>().AsSingleton();
             container.Register<WelreLio.Drawing.SkiaSharp.ISkiaNativeImageLoader, MacNativeImageLoader>().AsSingleton();
             container.Register<WelreLio.Graphics.IGraphicsManager, WelreLio.Drawing.SkiaSharp.SkiaGraphicsManager>().AsSingleton();
             container.Register<WelreLio._x_xxxx___xx_xx_xx_x_.______xx__x____x_x__x>().AsSingleton();
@@ -19,7 +19,7 @@ namespace LorroTo
             container.Register<WelreLio.Core.INativeCoreUtilities, MacNativeUtilities>().AsSingleton();
             container.Register<WelreLio.Client.INativeClientUtilities, MacNativeUtilities>().AsSingleton();
             container.Register<WelreLio.Desktop.Updates.IPlatformUpdateLogic, MacUpdates>().AsSingleton();
-            container.Register<Ixlerio.____xxxxxxxx__xxx_xx_, Ixlerio._x_x___xxxxx__xxx_xxx__._xx_x__xxxxxx_x_x_x__x>().AsSingleton();
+            container.Register<Ixlerio.SpellChecker, Ixlerio.WordListSpellChecker>().AsSingleton();
             container.Register<WelreLio.Design.IFileTypeAccessor, MacFileTypeAccessor>().AsSingleton();
             WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx appInfo = CreateAppInfo();
             container.Register<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx>(appInfo);

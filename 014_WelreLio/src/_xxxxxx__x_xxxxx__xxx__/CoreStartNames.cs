@@ -2,7 +2,7 @@
 // AppDelegate) fills and hands to the service registrations (005 MacMain.RegisterServices, 015 __x____xxxxxxxxx___xxx_,
 // 010 _x__x_x_xxx_xxx____xxx), the storage paths and the client's database manager; the platform they name; and the
 // services object the start builds on the container's resolver and hands on as the client's dependencies; the app
-// description's platform flags; the log file's name. Only the members those files set and read.
+// description's platform flags and the factory MacMain makes it with; the log file's name. Only the members those files set and read.
 using System;
 
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__
@@ -53,6 +53,28 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
         // Windows
         public static bool ______xx________x__xx__ => WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.___x__xx____xxxx_____x_x;
+
+        // what 005 MacMain.CreateAppInfo hands the factory below: the app's name and version, its client kind and
+        // interface, the system's version and description, and a last flag (its readable twin MacPlatformRegistration.cs
+        // hands the same seven to ApplicationFolders.Create, the Windows twin 013 PlatformInfo.Create names it Option)
+        public string AppName { get; private set; }
+        public Version AppVersion { get; private set; }
+        public ____xx_xxxxx__x__xx_._xx_x__xxxxxx_xxxx_xx_x_ ClientKind { get; private set; }
+        public ____xx_xxxxx__x__xx_.__x_xx_xx_x_x__xxxxx_x_ Interface { get; private set; }
+        public Version OsVersion { get; private set; }
+        public string OsDescription { get; private set; }
+        public bool Option { get; private set; }
+
+        public static _x_x__xx_xxx_x__x__x_xxx __x_xx___x_xx_x_xx_x_xx_(string appName, Version appVersion,
+            ____xx_xxxxx__x__xx_._xx_x__xxxxxx_xxxx_xx_x_ clientKind, ____xx_xxxxx__x__xx_.__x_xx_xx_x_x__xxxxx_x_ userInterface,
+            Version osVersion, string osDescription, bool option)
+        {
+            return new _x_x__xx_xxx_x__x__x_xxx
+            {
+                AppName = appName, AppVersion = appVersion, ClientKind = clientKind, Interface = userInterface,
+                OsVersion = osVersion, OsDescription = osDescription, Option = option
+            };
+        }
     }
 }
 
@@ -62,6 +84,17 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     public enum _x__x_xx_xxxxxxxxx__x_x
     {
         _x_xxx_____x_xx_x__x_,
+    }
+
+    // the client kind and the interface of the app's description (005 MacMain.CreateAppInfo: Macos, Gui)
+    public enum _xx_x__xxxxxx_xxxx_xx_x_
+    {
+        Macos,
+    }
+
+    public enum __x_xx_xx_x_x__xxxxx_x_
+    {
+        Gui,
     }
 }
 

@@ -1,0 +1,39 @@
+// Gap: five services that the client registration (__x____xxxxxxxxx___xxx_.cs) registers as singletons and that no file
+// declares under any name: its readable copy Desktop/Initializers.cs names them ClientCoordinator, SearchIndexer,
+// SearchResultProcessor, SearchIndexUpdater and DataConnectionMonitor, and the other copies of the registration (the
+// DesktopServiceRegistration.cs files, ValviDexContainerInitializer.cs) name them under names declared nowhere either.
+// The registration only makes them; the files that call their members (ProjectBrainTab.cs, _x_xxx____x___x__x_____x.cs,
+// the scrambled ClientLogic copy in 010 that takes the monitor) are not built, so they hold no members yet.
+namespace WelreLio.___xxxx____x___x___xx_x_
+{
+    // ClientCoordinator
+    public class _xx___xx_xx_xx_xx_xx___
+    {
+    }
+}
+
+namespace WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx
+{
+    // DataConnectionMonitor: the monitor the client database connection is handed (010 __xx_x_xxx___x_xx_____.cs)
+    public class __xxx___x_xx___xx_xxxxxx
+    {
+    }
+}
+
+namespace WelreLio.__xx_xx_xxxx___xxx_x_x__
+{
+    // SearchIndexer
+    public class ____x_x___x_x_____x__x_x
+    {
+    }
+
+    // SearchResultProcessor
+    public class _xxx_x__xxxx_xxx___
+    {
+    }
+
+    // SearchIndexUpdater
+    public class __xx__xxxx_xx__xx_x_xxx_
+    {
+    }
+}
