@@ -1,6 +1,7 @@
 // Gap: the editor's static options, Ixlerio.____xxx___x____x___x_x, declared nowhere. The client settings (010) and
 // the desktop start (015 DesktopApp) write them, the editor files read them; typed from those assignments and reads.
-// The member the client settings type with Ixlerio._xxxxxx_x_xx_xxxxx_xx__ (declared nowhere, shape unknown) is left out.
+// The member the client settings type with Ixlerio._xxxxxx_x_xx_xxxxx_xx__ (declared nowhere) is typed with the kind the other
+// client preferences version (010 ___xxxx____x___x___xx_x_/_x_xxx___x_x_xxx_xx_xx__.cs) stores at the same place, Ixlerio._x___xx___xxx_x__xxx_.
 namespace Ixlerio
 {
     public static class ____xxx___x____x___x_x
@@ -38,5 +39,7 @@ namespace Ixlerio
         public static bool ___xx__x____x___xxxxx_;
         public static bool _xxx___x___xxxxxx__xxx__;
         public static bool ___xx_____xxx____xx_x_xx;
+
+        public static _x___xx___xxx_x__xxx_ _xx_x___xxxxxxx_xxxx_xxx;
     }
 }

@@ -1367,7 +1367,7 @@ _xx_xxx___xx__xxxxx__x_._xxx_xxx__xxxxx______x);
             LoadObject<string>(Key26,
 _x___x_xx____xxx_x_xxx__._xxx__xx_____x_x_xx_);
             LoadObject<string>(Key27,
-Ixlerio.____xxxxxxxx__xxx_xx_._x__xx_xxxx_x____x___x__[0]);
+Ixlerio.SpellChecker.Dictionaries[0]);
             LoadValue<___xxx__xxxxxxxx_x_x>(Key29,
 ___xxx__xxxxxxxx_x_x.__xxx___x__xx_x_xx__xxx_);
             LoadValue<bool>(Key56, true);
@@ -1400,7 +1400,7 @@ __xxx_xx_xxxxxx____xx__x._x___x_x___xx_xx___xxxx_);
             LoadValue<bool>(Key77, false);
             LoadValue<bool>(Key78, false);
             LoadObject<string>(Key79,
-Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xx__x__x__x_x_x___x__xx._x__x_xx_x_x_xx____x_x_x[0]._x_x_x_x_x__xx_x_x_x_xx_);
+Ixlerio._x_x__xxx_x_xx_xx_x_x_x.PageSizes.KnownSizes[0].Name);
             LoadValue<bool>(Key80, false);
             LoadValue<Ixlerio.__xxxxx__x___xxxx___x__x>(Key109,
 (Ixlerio.__xxxxx__x___xxxx___x__x)0);

@@ -1,6 +1,6 @@
 // Join: the text lookup this folder's files call as _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(key, 0, false) and with arguments is Localization.GetText
 // (token alignment of this folder's files against their readable twins pairs the two names); declared nowhere under
-// this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
+// this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization (also its default language).
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 {
     public static class _x___x_xx____xxx_x_xxx__
@@ -10,5 +10,8 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         public static string ___x___xxx_x_______xxxx(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
 
         public static string ___x___xxx_x_______xxxx(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
+
+        // the default language the client preferences fall back to (010 _x_xxx___x_x_xxx_xx_xx__.cs)
+        public static string _xxx__xx_____x_x_xx_ => global::WelreLio.___xx_xxx_________xx_x__.Localization.DefaultLanguage;
     }
 }
