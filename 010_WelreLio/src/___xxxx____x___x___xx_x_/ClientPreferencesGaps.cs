@@ -8,7 +8,8 @@
 // set twice at the same places) and in their setters, of the same type.
 // Also pointed at the built names in the preferences' defaults: the spell checker's language list (Ixlerio.____xxxxxxxx__xxx_xx_,
 // the base the client container resolves, Ixlerio.SpellChecker.Dictionaries) and the first known page size's name
-// (Ixlerio._x_x__xxx_x_xx_xx_x_x_x.PageSizes, which the export pages' files call under another class name).
+// (the fourteen known sizes stand built twice, in Ixlerio.Styling.PageSizes and Ixlerio._x_x__xxx_x_xx_xx_x_x_x.PageSizes, the
+// scrambled name's namespace; the preferences read Styling's, the one whose names its own decoder reads).
 namespace WelreLio.___xxxx____x___x___xx_x_
 {
     public enum ___xxx_xxxx____xxxxxx___

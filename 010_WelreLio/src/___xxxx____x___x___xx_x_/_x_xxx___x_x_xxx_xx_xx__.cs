@@ -1400,7 +1400,7 @@ __xxx_xx_xxxxxx____xx__x._x___x_x___xx_xx___xxxx_);
             LoadValue<bool>(Key77, false);
             LoadValue<bool>(Key78, false);
             LoadObject<string>(Key79,
-Ixlerio._x_x__xxx_x_xx_xx_x_x_x.PageSizes.KnownSizes[0].Name);
+Ixlerio.Styling.PageSizes.All[0].Name);
             LoadValue<bool>(Key80, false);
             LoadValue<Ixlerio.__xxxxx__x___xxxx___x__x>(Key109,
 (Ixlerio.__xxxxx__x___xxxx___x__x)0);
