@@ -15,7 +15,7 @@
 // (KeyHandlingWindow.cs against Desktop/...KeyAwareWindow: WindowStyling.Current.Apply(this)). Its other members have no readable member of a built class at their places and stay unwritten.
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
-    public static class _x_xx__xx__x_xxx___x_xx_
+    public static partial class _x_xx__xx__x_xxx___x_xx_
     {
         public static bool _x___x_x___xxxx__xxxx__ => global::WelreLio.App.IsDarkTheme;
         public static bool _x_x____xxx_xxxx___x__ => global::WelreLio.App.IsLicensed;

@@ -11,7 +11,7 @@ global using __x_xxx__x__x_x__xxxxx_x = WelreLio.___xxxxx___x____x_______.Custom
 
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
-    public static class _xx_x_x______x____xx__
+    public static partial class _xx_x_x______x____xx__
     {
         public static System.IDisposable _xxx_xxx_xx__x__x____x__(int milliseconds, System.Func<bool> handler) => global::WelreLio.UiTimer.TimeoutInvoke(milliseconds, handler);
     }

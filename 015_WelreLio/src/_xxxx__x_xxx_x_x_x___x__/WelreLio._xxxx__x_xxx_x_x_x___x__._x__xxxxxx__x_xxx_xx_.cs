@@ -116,7 +116,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						___xxxx_xxxxx___xxxxxx_();
 						return;
 					case HitArea.SecondaryButton:
-						__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._xxxxx__xxxxxx_________x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
+						__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__.TitleBarSecondaryCommand>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
 						return;
 					case HitArea.CommandButton:
 						break;
@@ -197,7 +197,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		public void _xxx__x______xx______x()
 		{
 			___________x_xxxxx_xx_x command = new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx);
-			__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.___xxx_x_x_x__x_xx>()._xx____x___x___xxxx(command);
+			__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.ShowSystemMenuCommand>()._xx____x___x___xxxx(command);
 		}
 
 		public void ___xxxx_xxxxx___xxxxxx_()
@@ -253,7 +253,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		private void HandleMouseMoved(object sender, MouseMovedEventArgs e)
 		{
 			SecondaryHovered = IsOverSecondary(e.X, e.Y);
-			CommandHovered = IsOverCommand(e.X, e.Y) && __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.___xxx_x_x_x__x_xx>()._xxx____xxx__x_xxx_xxxx_(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+			CommandHovered = IsOverCommand(e.X, e.Y) && __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.ShowSystemMenuCommand>()._xxx____xxx__x_xxx_xxxx_(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
 			mouseInside = true;
 		}
 

@@ -36,7 +36,7 @@ private bool isFullScreen;
 private bool wasNativeFullScreen;
 private bool wasMaximized;
 private Xwt.Rectangle boundsBeforeFullScreen;
-private __xx___x__x_xxxx__xxxx_x pendingSettings;
+private WelreLio.SearchTabs.SearchTabsState pendingSettings;
 private bool isUpdating;
 public object _xxx_x__x_x_xxxx_x___xx;
 private static System.DateTime lastDropTime;
@@ -57,7 +57,7 @@ public static __xx_x__xx____x___x_____ _x_xxxx_x__xxxxx__x_x_x { get; private se
 
 public Xwt.Rectangle _xx_x_x_x__x__x_x_x_xxx_ { get; private set; }
 
-public static _x___xxx_xxx_x_xx_x___xx ___x___xxxxxx_x_xxx_xx__
+public static WelreLio.BrainView ___x___xxxxxx_x_xxx_xx__
 {
 get
 {
@@ -139,7 +139,7 @@ return (null);
 }}
 }
 
-public static WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx ____xx__x__x__xx_xx__xxx
+public static WelreLio.Core.Brain ____xx__x__x__xx_xx__xxx
 {
 get
 {
@@ -168,11 +168,11 @@ return (_x_xxxx_x__xxxxx__x_x_x.___xxx____xx_x__x__xxx);
 }
 }
 
-public static WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx._x___xxx__x______x___x__ _x__x_x__x____xx__xxxxxx
+public static WelreLio.Controllers.ThoughtSelection _x__x_x__x____xx__xxxxxx
 {
 get
 {
-WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx inst = ____xx__x__x__xx_xx__xxx;
+WelreLio.Core.Brain inst = ____xx__x__x__xx_xx__xxx;
 if (inst != null&&inst._x__xx__x__x__x_xxxx___ != null)
 {
 return (inst._x__xx__x__x__x_xxxx___);
@@ -183,7 +183,7 @@ return (null);
 }}
 }
 
-public _x___xxx_xxx_x_xx_x___xx ___xxxx__xx____x____xxx
+public WelreLio.BrainView ___xxxx__xx____x____xxx
 {
 get
 {
@@ -365,7 +365,7 @@ ___x___xxxxxx_x_xxx_xx__.______x_____x_x__x_x_xx();
 }
 }
 
-private __xx_x__xx____x___x_____(__xx___x__x_xxxx__xxxx_x settings)
+private __xx_x__xx____x___x_____(WelreLio.SearchTabs.SearchTabsState settings)
 {
 if (CheckPendingUpdate())
 {
@@ -389,7 +389,7 @@ allWindows.Add(this);
 isFirstWindow = false;
 }
 
-public static __xx_x__xx____x___x_____ __xx____x_____x__xx__(__xx___x__x_xxxx__xxxx_x settings)
+public static __xx_x__xx____x___x_____ __xx____x_____x__xx__(WelreLio.SearchTabs.SearchTabsState settings)
 {
 return (new __xx_x__xx____x___x_____(settings));
 }
@@ -455,7 +455,7 @@ if (pendingVersion != null)
 {
 _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xx____x____xx___xx__xx = null;
 _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx___xxx__x__xx___xx__ = pendingVersion;
-if (_x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio._xxxx__x_xxx_x_x_x___x__.__x___xxx_x___xx_______x.IPlatformUpdateLogic>()._x__x__xxxx_xxx__xxx__x(pendingVersion, false))
+if (_x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio.Desktop.Updates.IPlatformUpdateLogic>().InstallUpdate(pendingVersion, false))
 {
 return true;
 }
@@ -567,7 +567,7 @@ WindowState = pendingSettings._xxx_x_x________x_x__x__;
 if (pendingSettings.____xxxx__xx____x_____x.Count == 0)
 {
 __x__xx_x_xx_xxxxxx_xxx(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x, false);
-}foreach (__xx___xx_xxxxx_xx___xx tabSettings in pendingSettings.____xxxx__xx____x_____x)
+}foreach (WelreLio.SearchTabs.SearchTabState tabSettings in pendingSettings.____xxxx__xx____x_____x)
 {
 if (tabSettings.SelectBrain && !tabSettings.IsInboxTab)
 {
@@ -585,8 +585,8 @@ __x__xx_x_xx_xxxxxx_xxx(tabSettings.UserId, false);
 continue;
 }
 ___x__x__xxx_x__xxx_x___ view = (___x__x__xxx_x__xxx_x___) __x__xx_x_xx_xxxxxx_xxx(tabSettings.____x_xx_xxxx__x_x_____x, tabSettings.PlexPersistentUserState, tabSettings.UserId, true)._____xxxxxx___xx_xxx__;
-_x___xxx_xxx_x_xx_x___xx brainView = view._xxx________x__x_xx__x;
-WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain = brainView.__xx__xxxx__x_x_x__x__;
+WelreLio.BrainView brainView = view._xxx________x__x_xx__x;
+WelreLio.Core.Brain brain = brainView.__xx__xxxx__x_x_x__x__;
 brainView.__xx_xx_xxxx__xx___xxx__.___x__xxxx____x_x_x_x_ = ((_x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x) (tabSettings.MainSplitterIsHorizontal ? 0 : 1));
 brainView.__xx_xx_xxxx__xx___xxx__._xx_xxxxx_xx_x_xx__x__ = tabSettings.MainSplitterPosition;
 if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
@@ -634,7 +634,7 @@ ____x__xx_x__x__x__x__xx._x__x_x__xx___xx_x(____x__xx_x__x__x__x__xx.__xxxxx_xxx
 }pendingSettings = null;
 }
 
-public void ___x__xxx__x__x_x_xx__x_(__xx___xx_xxxxx_xx___xx tabSettings)
+public void ___x__xxx__x__x_x_xx__x_(WelreLio.SearchTabs.SearchTabState tabSettings)
 {
 if (tabSettings.SelectBrain)
 {
@@ -650,8 +650,8 @@ __x__xx_x_xx_xxxxxx_xxx(tabSettings.UserId, false);
 else
 {
 ___x__x__xxx_x__xxx_x___ view = (___x__x__xxx_x__xxx_x___) __x__xx_x_xx_xxxxxx_xxx(tabSettings.____x_xx_xxxx__x_x_____x, tabSettings.PlexPersistentUserState, tabSettings.UserId, true)._____xxxxxx___xx_xxx__;
-_x___xxx_xxx_x_xx_x___xx brainView = view._xxx________x__x_xx__x;
-WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain = brainView.__xx__xxxx__x_x_x__x__;
+WelreLio.BrainView brainView = view._xxx________x__x_xx__x;
+WelreLio.Core.Brain brain = brainView.__xx__xxxx__x_x_x__x__;
 brainView.__xx_xx_xxxx__xx___xxx__.___x__xxxx____x_x_x_x_ = ((_x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x) (tabSettings.MainSplitterIsHorizontal ? 0 : 1));
 brainView.__xx_xx_xxxx__xx___xxx__._xx_xxxxx_xx_x_xx__x__ = tabSettings.MainSplitterPosition;
 if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
@@ -776,7 +776,7 @@ ____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
 return (tab);
 }
 
-public _x____x__xxxxxxx_xx__ __x__xx_x_xx_xxxxxx_xxx(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain, WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.__xx__x__xxx__xxxx__x_x_ userState, System.Guid userId, bool activate = true)
+public _x____x__xxxxxxx_xx__ __x__xx_x_xx_xxxxxx_xxx(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain, WelreLio.Client.Plex.PlexPersistentUserState userState, System.Guid userId, bool activate = true)
 {
 _x__xx_____x__x_xxx__xxx(userId);
 SaveActiveView();
@@ -967,7 +967,7 @@ public void _x__xx__________x_x_xx_x()
 _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.___xx____xxx_x_x__x__xx_(this);
 }
 
-public static void _x_x_xxx__xxx_x_x_____x_(WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain, System.Guid thoughtId, bool handleErrors = true)
+public static void _x_x_xxx__xxx_x_x_____x_(WelreLio.Core.Brain brain, System.Guid thoughtId, bool handleErrors = true)
 {
 try
 {
@@ -1007,17 +1007,17 @@ _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(Welre
 
 public static bool __x_xx___x_xx_xx__x____(string link)
 {
-if (link.StartsWith(WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx._xxxx_x_xx____x__xxxx_xx))
+if (link.StartsWith(WelreLio.Core.Brain._xxxx_x_xx____x__xxxx_xx))
 {
-link = link.Substring(WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx._xxxx_x_xx____x__xxxx_xx.Length);
+link = link.Substring(WelreLio.Core.Brain._xxxx_x_xx____x__xxxx_xx.Length);
 return (____x__x__xxx__x_xx_xx_._xxxxxx__xxxxx_xx_xx_x(link));
 }
 return false;
 }
 
-public static System.Collections.Generic.List<_x___xxx_xxx_x_xx_x___xx> __x_xxx_x_xx_xx__(System.Guid brainId)
+public static System.Collections.Generic.List<WelreLio.BrainView> __x_xxx_x_xx_xx__(System.Guid brainId)
 {
-var result = new System.Collections.Generic.List<_x___xxx_xxx_x_xx_x___xx>();
+var result = new System.Collections.Generic.List<WelreLio.BrainView>();
 foreach (__xx_x__xx____x___x_____ win in _xx_____x__xxxx__xxxx___)
 {
 foreach (_x____x__xxxxxxx_xx__ tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
@@ -1054,7 +1054,7 @@ return (result);
 
 public static void __x_x__x_x__xx__xx_xx__x(bool force = false)
 {
-foreach (_x___xxx_xxx_x_xx_x___xx brainView in __x_xxx_x_xx_xx__(System.Guid.Empty))
+foreach (WelreLio.BrainView brainView in __x_xxx_x_xx_xx__(System.Guid.Empty))
 {
 brainView._xxx__xxxxx_xxx___x_x__x._x__xx__x_x__x___xxxx__(force);
 }
@@ -1070,7 +1070,7 @@ __x_x__x_x__xx__xx_xx__x(true);
 
 public static void ___xxxx___x_______x___(string[] files)
 {
-WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain = (_x_xxxx_x__xxxxx__x_x_x?.____x__xx_x__x__x__x__xx?.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___)?._xxx________x__x_xx__x?.__xx__xxxx__x_x_x__x__;
+WelreLio.Core.Brain brain = (_x_xxxx_x__xxxxx__x_x_x?.____x__xx_x__x__x__x__xx?.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___)?._xxx________x__x_xx__x?.__xx__xxxx__x_x_x__x__;
 if (files.Length == 1)
 {
 string file = files[0];
@@ -1486,7 +1486,7 @@ chars[index] = (char) (chars[index] ^ ((seed + index * 7) % 255));
 return (new string(chars));
 }
 
-private void InitBounds(__xx___x__x_xxxx__xxxx_x settings)
+private void InitBounds(WelreLio.SearchTabs.SearchTabsState settings)
 {
 Xwt.Rectangle bounds;
 if (settings != null)

@@ -97,7 +97,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             _addButton.___xx___xx__xxx______x += delegate
             {
                 ___________x_xxxxx_xx_x request = new ___________x_xxxxx_xx_x( __xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx );
-                __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<global::WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.____x__x__xxxx_xx_x__x>()._xx____x___x___xxxx( request );
+                __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<global::WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.NewTabCommand>()._xx____x___x___xxxx( request );
             };
             #endregion
 

@@ -10,9 +10,9 @@ namespace WelreLio.Desktop.Commands
     {
         public static __xx_x__xx____x___x_____ TargetWindow => __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x;
 
-        public static _x___xxx_xxx_x_xx_x___xx ActiveNotesPanel => __xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__;
+        public static WelreLio.BrainView ActiveNotesPanel => __xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__;
 
-        public static _x___xxx_xxx_x_xx_x___xx ________x_x_xxx_x_x__x_ => ActiveNotesPanel;
+        public static WelreLio.BrainView ________x_x_xxx_x_x__x_ => ActiveNotesPanel;
 
         public static bool IsNotesActive => ActiveNotesPanel != null;
 

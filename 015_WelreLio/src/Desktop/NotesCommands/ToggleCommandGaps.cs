@@ -37,7 +37,7 @@ namespace WelreLio.Desktop.NotesCommands
 namespace WelreLio
 {
     /// <summary>A brain shown in a window, with its notes panel.</summary>
-    public class BrainView
+    public partial class BrainView
     {
         public BrainViewNotesPanel NotesPanel { get; } = new BrainViewNotesPanel();
 
