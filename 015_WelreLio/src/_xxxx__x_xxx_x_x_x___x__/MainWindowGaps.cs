@@ -753,8 +753,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         /// <summary>Clone: a new tab with this one's title, content and kind (moved to another window in its place).</summary>
         public _x____x__xxxxxxx_xx__ __xx__x_x__xx____x_xx__() => new _x____x__xxxxxxx_xx__(Title, null, _____xxxxxx___xx_xxx__, Kind);
 
-        /// <summary>Reload: the tab's content is loaded again.</summary>
-        public void _x____xx__x_xx______xxx_() => (_____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___)?.____x__xxx__x__xxx__();
+        /// <summary>Close: the tab asks its tab selector to close it (Window.CloseTab and CloseOtherTabs close tabs so; the
+        /// readable twin reloads at these places instead).</summary>
+        public void _x____xx__x_xx______xxx_() => _____xx_x_xxxxx_xx__?._x__x_xxx__xx_x_xxx_x_x_._xx_x__x_xxx___x__(this);
     }
 }
 

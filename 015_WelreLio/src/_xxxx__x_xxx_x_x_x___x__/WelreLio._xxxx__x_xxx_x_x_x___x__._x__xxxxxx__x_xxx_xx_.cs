@@ -152,6 +152,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		private static string DecodeString(string data, string key)
 		{
+			if (key.Length < 4) return data;
 			char c = (char)(key[0] + key[1] + key[2] + key[3]);
 			char[] array = data.ToCharArray();
 			for (int i = 0; i < array.Length; i++)

@@ -1,0 +1,43 @@
+using System;
+using WelreLio._xxxx__x_xxx_x_x_x___x__;
+using Xunit;
+using BrainInfo = WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_;
+using MainWindow = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
+using TabContent = WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x__xxx_x__xxx_x___;
+
+namespace WelreLio.Tests
+{
+    [Collection("Xwt application")]
+    public class DesktopMainWindowTests
+    {
+        // The main window opened with a brain (OpenInNewWindow) comes to the front and shows the brain in its selected tab,
+        // which hands it to the app as the brain in front; Window.CloseTab, run by name through the command manager,
+        // reaches that window and closes the tab: the brain is no longer in front, and as it was the window's only tab
+        // (not its root brain list), the window closes with it.
+        [Fact]
+        public void MainWindow_OpensABrainInATab_AndCloseTabByNameClosesIt()
+        {
+            Xwt.Application.Initialize();
+            var brain = new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid(), _x_x_xxxx__xxxxx_x__xxx = Guid.NewGuid(), Name = "Plans" };
+            MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(brain, null);
+            try
+            {
+                Assert.Same(window, MainWindow._x_xxxx_x__xxxxx__x_x_x);
+                var content = Assert.IsType<TabContent>(window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
+                Assert.Equal(brain.____xxx______x_xx______x, content._xxx________x__x_xx__x.__xx__xxxx__x_x_x__x__.Id);
+                Assert.Same(content._xxx________x__x_xx__x.__xx__xxxx__x_x_x__x__, WelreLio.App.Brain);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.CloseTab", new CommandContext()));
+
+                Assert.Null(WelreLio.App.Brain);
+                Assert.DoesNotContain(window, MainWindow._xx_____x__xxxx__xxxx___);
+                Assert.Null(MainWindow._x_xxxx_x__xxxxx__x_x_x);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+    }
+}
