@@ -350,6 +350,19 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     /// <summary>NoteWindow: a note in a window of its own, with its editor.</summary>
     public class _xx_x____xxxx____xxx__x : __xxx__x_xx___x__x__xxx_
     {
+        public _xx_x____xxxx____xxx__x()
+        {
+        }
+
+        /// <summary>The user's inbox note in a window of its own, by the window it was opened from (View.OpenInbox).</summary>
+        public _xx_x____xxxx____xxx__x(Xwt.Widget owner, Guid userId)
+        {
+            UserId = userId;
+            Width = 360;
+        }
+
+        public Guid UserId { get; }
+
         public WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xxx__xxxx____x_ _x_xxxxx_xxxxx_xxx_x___x { get; set; }
     }
 
@@ -389,6 +402,32 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static List<Xwt.Rectangle> SavedWindows { get; } = new List<Xwt.Rectangle>();
 
         public static void _xx__x__xx_xx_x__x_xxxx_() => IsSavePending = true;
+
+        /// <summary>GetTabState: the saved state of a tab (its user, its brain and the layout of its brain view).</summary>
+        public static WelreLio.BrainTabState ___x_xxx_x_xxx_xxx_x_xx(_x____x__xxxxxxx_xx__ tab)
+        {
+            var content = tab._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___;
+            var state = new WelreLio.BrainTabState { TabTitle = tab.Title, UserId = content?.__x___xx__x_xxxx____xx ?? Guid.Empty, SelectBrain = content?._xxx________x__x_xx__x == null };
+            WelreLio.BrainView view = content?._xxx________x__x_xx__x;
+            if (view != null)
+            {
+                state.BrainId = view.__xx__xxxx__x_x_x__x__.Id;
+                state.PlexPersistentUserState = view.PlexState;
+                state.MainSplitterIsHorizontal = view.__xx_xx_xxxx__xx___xxx__.___x__xxxx____x_x_x_x_ == _x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x._x_xxxx_x__x_x__x__x__;
+                state.MainSplitterPosition = view.__xx_xx_xxxx__xx___xxx__.Position;
+                state.MainSplitterState = view.__xx_xx_xxxx__xx___xxx__.Collapsed;
+                state.MainSplitterSwapped = view.__xx_xx_xxxx__xx___xxx__.IsSwapped;
+                state.RightPanelIsOpen = view._x__x____x_xxx___xxxxxx_;
+                state.RightPanelSelectedTab = view.__xxx__x__x___x_____xxx_;
+                state.RightPanelSpitterPosition = view.__xx_x__x_xx_x_xx__xxxx.Position;
+                state.TimelinePanelIsOpen = view._xxx_xxx___x___xxx_xxx;
+                state.NotesEditorTextZoomRatio = view.__xx__xxxx__x_x_x__x__._xx____xxxxx__xx_x___x;
+                state.ShowForgottenThoughts = view.__xx__xxxx__x_x_x__x__.ShowsForgotten;
+                state.ShouldHidePrivateThoughts = view.__xx__xxxx__x_x_x__x__.HidesPrivate;
+                state.SelectedThoughtIds = new List<Guid>(view.__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.SelectedIds);
+            }
+            return state;
+        }
 
         public static void ___x___x_xxxxxxx_xxx___()
         {
@@ -483,6 +522,9 @@ namespace WelreLio
         public ViewPanel __x_x_x_x__x_x_xx_xx_xxx { get; } = new ViewPanel();
         public ViewPanel _xxx__xxxxx_xxx___x_x__x { get; } = new ViewPanel();
         public _xxxx__x_xxx_x_x_x___x__.FocusPanel _x____xx_x______xx_x_x_x { get; } = new _xxxx__x_xxx_x_x_x___x__.FocusPanel();
+
+        /// <summary>The view's area: its main splitter fills it.</summary>
+        public Xwt.Rectangle Bounds => __xx_xx_xxxx__xx___xxx__.Bounds;
 
         /// <summary>UpdateLayout: lays the view out again.</summary>
         public void ______x_____x_x__x_x_xx() => RefreshLayout();
@@ -676,7 +718,17 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         extension(WelreLio.SearchTabs.SearchTabState state)
         {
             /// <summary>Brain: the saved tab's brain (its id and owner).</summary>
-            public WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ ____x_xx_xxxx__x_x_____x => new WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ { ____xxx______x_xx______x = state.BrainId, _x_x_xxxx__xxxxx_x__xxx = state.UserId, Name = state.TabTitle };
+            public WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ ____x_xx_xxxx__x_x_____x
+            {
+                get => new WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ { ____xxx______x_xx______x = state.BrainId, _x_x_xxxx__xxxxx_x__xxx = state.UserId, Name = state.TabTitle };
+                set
+                {
+                    state.SelectBrain = value == null;
+                    state.BrainId = value?.____xxx______x_xx______x ?? Guid.Empty;
+                    if (value != null)
+                        state.UserId = value._x_x_xxxx__xxxxx_x__xxx;
+                }
+            }
         }
 
         extension(WelreLio.CommandContext context)
@@ -836,10 +888,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     /// collapsed states, on the built splitter (Gui.CollapsingLine).</summary>
     public static class _x_xxx_xx___xxxx__x__xx_
     {
+        /// <summary>Horizontal (0: the panels side by side; Window.ResetWindow picks it for a wide view) and vertical (1).</summary>
         public enum _x__x_x_xxx____xxxxx___x
         {
-            Horizontal,
-            Vertical,
+            _x_xxxx_x__x_x__x__x__,
+            _x_____xxxx__x_x_______,
         }
 
         public static class _x____x__x_x___________x
@@ -857,8 +910,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             public _x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x ___x__xxxx____x_x_x_x_
             {
-                get => line.Orientation == CollapsingLine.SplitOrientation.Vertical ? _x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x.Vertical : _x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x.Horizontal;
-                set => line.Orientation = value == _x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x.Vertical ? CollapsingLine.SplitOrientation.Vertical : CollapsingLine.SplitOrientation.Horizontal;
+                get => line.Orientation == CollapsingLine.SplitOrientation.Vertical ? _x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x._x_____xxxx__x_x_______ : _x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x._x_xxxx_x__x_x__x__x__;
+                set => line.Orientation = value == _x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x._x_____xxxx__x_x_______ ? CollapsingLine.SplitOrientation.Vertical : CollapsingLine.SplitOrientation.Horizontal;
             }
 
             public double _xx_xxxxx_xx_x_xx__x__

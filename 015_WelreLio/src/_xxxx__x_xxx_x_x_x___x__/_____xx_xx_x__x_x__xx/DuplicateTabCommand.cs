@@ -18,7 +18,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             _x____x__xxxxxxx_xx__ tab;
-            _x___xxx_xxx_x_xx_x___xx view;
+            WelreLio.BrainView view;
             // When the main window's flag is set, the tab and view come from the other property.
             // The view is reached through an "as" cast, so that tab's content must be of the cast
             // type.
@@ -34,7 +34,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             }
             // The new tab is built by a static helper from the chosen tab. View state is carried
             // over only when a view exists; otherwise it is null.
-            __xx___xx_xxxxx_xx___xx newTab = new __xx___xx_xxxxx_xx___xx(____xxx__x_xx_x__x__x___.___x_xxx_x_xxx_xxx_x_xx(tab));
+            WelreLio.SearchTabs.SearchTabState newTab = new WelreLio.SearchTabs.SearchTabState(____xxx__x_xx_x__x__x___.___x_xxx_x_xxx_xxx_x_xx(tab));
             newTab.____x_xx_xxxx__x_x_____x = view == null ? null : view.__xx__xxxx__x_x_x__x__._xx_x_xx___xx____xxxxx;
             ____xx___x__x__xxxxxxx__.TargetWindow.___x__xxx__x__x_x_xx__x_(newTab);
         }
