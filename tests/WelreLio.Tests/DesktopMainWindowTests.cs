@@ -39,5 +39,31 @@ namespace WelreLio.Tests
                 WelreLio.App.Brain = null;
             }
         }
+
+        // A window opened from the one in front takes its place and is moved 30 px right and down, so neither hides the
+        // other; saved bounds that lie off every screen give way to the default: 80% of the primary screen's visible area,
+        // centred.
+        [Fact]
+        public void MainWindow_CascadesFromTheWindowInFront_AndFallsBackToDefaultBoundsOffScreen()
+        {
+            Xwt.Application.Initialize();
+            var bounds = new Xwt.Rectangle(100, 100, 800, 600);
+            try
+            {
+                MainWindow first = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null, bounds);
+                MainWindow second = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                Assert.Equal(bounds, first.ScreenBounds);
+                Assert.Equal(new Xwt.Rectangle(130, 130, 800, 600), second.ScreenBounds);
+
+                var saved = new WelreLio.SearchTabs.SearchTabsState(new WelreLio.BrainTabsState { WindowBounds = new Xwt.Rectangle(5000, 5000, 800, 600) });
+                MainWindow restored = MainWindow.__xx____x_____x__xx__(saved);
+                Assert.Equal(new Xwt.Rectangle(192, 130, 1536, 844), restored.ScreenBounds);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
     }
 }

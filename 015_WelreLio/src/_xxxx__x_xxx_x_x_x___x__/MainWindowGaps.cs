@@ -358,7 +358,6 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public _xx_x____xxxx____xxx__x(Xwt.Widget owner, Guid userId)
         {
             UserId = userId;
-            Width = 360;
         }
 
         public Guid UserId { get; }
@@ -1020,7 +1019,6 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public _x_____x_x_______x_x__x(Xwt.Widget owner, Guid userId)
         {
             UserId = userId;
-            Width = 280;
             Decorated = false;
         }
 
@@ -1107,12 +1105,13 @@ namespace WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_
 
 namespace WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___
 {
-    /// <summary>FileTypes: the extensions of a brain file and a brain archive (hidden in the tree: none known), and the
+    /// <summary>FileTypes: the extensions of a brain file and a brain archive (hidden in the tree: none known, so no dropped
+    /// file is taken for one), and the
     /// release of the files the program holds open at the last window's close.</summary>
     public class _xxx__xx_xxxxx__xxx_x_
     {
-        public static readonly string _xx_x_xx_xxx_x_xxxx__x_x = string.Empty;
-        public static readonly string _x__xxx__x__xxxxx_x_x = string.Empty;
+        public static readonly string _xx_x_xx_xxx_x_xxxx__x_x = null;
+        public static readonly string _x__xxx__x__xxxxx_x_x = null;
 
         public int Releases { get; private set; }
 
