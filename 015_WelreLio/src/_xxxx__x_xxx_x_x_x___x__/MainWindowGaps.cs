@@ -173,7 +173,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     }
 
     /// <summary>App.Settings members of the window: its last bounds, the update versions, the screen layout logged, the
-    /// brains whose version the user accepted.</summary>
+    /// brains whose version the user accepted, whether tabs hide the brain's name.</summary>
     public class WindowSettings
     {
         public string ____x_____x___xxx_x__x_x { get; set; }
@@ -181,6 +181,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public Version _xx___xxx__x__xx___xx__ { get; set; }
         public object ____x__xxx_xx_xxxx__x__x { get; set; }
         public HashSet<Guid> _x_xx_x___xx___x__x__ { get; } = new HashSet<Guid>();
+
+        /// <summary>The tabs show no brain name (Window.HideBrainNameInTab toggles it).</summary>
+        public bool _xxxxxx_____xx___xxxx__ { get; set; }
     }
 
     /// <summary>App.Updater: the update check runs against the program's server, which no run here calls.</summary>
