@@ -10,7 +10,13 @@
 //   the dialog, search and note-editor panels that the readable twin also hangs on it are not built, so none is open;
 // - sign-in is not rebuilt: the account list holds the one cloud account (the title bar looks it up), nobody is signed
 //   in, no brain of an account is listed, sync and update checks do nothing, no sign-in or import dialog opens;
-// - the session saver, main menu, command registry and embedded host of the twin hold what the window hands them.
+// - the session saver, main menu, command registry and embedded host of the twin hold what the window hands them;
+// - three of these stand, fuller, in files of this folder that do not build yet (the search panel _xxx_x__x__xxxxx____x_xx.xwt.cs,
+//   the note editor __xxx___xxx____xxx____xx/__xx_xxx__xxxx____x_.cs, the main menu's partials __x____x_xxxx____xx__x*.cs):
+//   the type and the members the window calls are written here until those build, and then leave.
+// Values: the brain-link prefix is the core's hidden literal handed to the project's decoder; the extensions of a brain
+// file and an archive, the window title and the server's web address stand nowhere readable (only as hidden text or not at
+// all) and are left empty; the title bar's colours are the plain system ones.
 global using ____xx_x_x__x_x___xx_xx = WelreLio.Design.EmbeddedMouseEventType;
 global using __xxxxxxxx__xx___xx_____ = WelreLio.CommandSource;
 using System;
