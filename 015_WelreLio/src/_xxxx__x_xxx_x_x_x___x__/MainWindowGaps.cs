@@ -525,7 +525,7 @@ namespace WelreLio
         public bool _xxx_xxx___x___xxx_xxx { get; set; }
         public bool __xx_x_xx_xxxx_xx_xxx__x { get; set; }
 
-        /// <summary>The view's panels: its notes editor, its map and its tiles (hidden while the tab changes, focused).</summary>
+        /// <summary>The view's panels: its editor, its map and its notes view (hidden while the tab changes, focused).</summary>
         public ViewPanel __xx_xxx____x_xx_x_x__x_ { get; } = new ViewPanel();
         public ViewPanel __x_x_x_x__x_x_xx_xx_xxx { get; } = new ViewPanel();
         public ViewPanel _xxx__xxxxx_xxx___x_x__x { get; } = new ViewPanel();
@@ -533,6 +533,12 @@ namespace WelreLio
 
         /// <summary>The view's area: its main splitter fills it.</summary>
         public Xwt.Rectangle Bounds => __xx_xx_xxxx__xx___xxx__.Bounds;
+
+        /// <summary>ActivateNotes: the keyboard goes to the notes (Window.FocusNotes).</summary>
+        public void _x_x_____xx_xx_x___xxx__() => IsNotesFocused = true;
+
+        /// <summary>NotesEditor: the view's notes panel.</summary>
+        public BrainViewNotesPanel __x_____x___x_____x___ => NotesPanel;
 
         /// <summary>UpdateLayout: lays the view out again.</summary>
         public void ______x_____x_x__x_x_xx() => RefreshLayout();
@@ -543,6 +549,15 @@ namespace WelreLio
             __xx_xxx____x_xx_x_x__x_.QueueDraw();
             __x_x_x_x__x_x_xx_xx_xxx.QueueDraw();
             _xxx__xxxxx_xxx___x_x__x.QueueDraw();
+        }
+    }
+
+    /// <summary>SelectAll of the notes editor, under the name Window.FocusNotes calls it.</summary>
+    public static class BrainViewNotesPanelNames
+    {
+        extension(BrainViewNotesPanel panel)
+        {
+            public void ____xx_xxx____xxxxx_x_x_() => panel.SelectAll();
         }
     }
 
