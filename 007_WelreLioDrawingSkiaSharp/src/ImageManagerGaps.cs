@@ -3,6 +3,9 @@
 // under these names (014's WelreLio.Rendering.Images.ImageManagerBase is another version, with other hooks).
 // The base keeps one loaded image per reference: GetNativeImage loads it through the platform's LoadFromFile hook
 // (which falls back to the platform's own images for a path that is no file) the first time it is asked for.
+// Session 13: the graphics manager (SkiaGraphicsManager.cs) hands this manager on as the built contract's image manager
+// (WelreLio.Graphics.Imaging.IImageManager of 014 GraphicsContracts.cs, the same contract on ImageHandle, declared empty):
+// the reference is that handle, and the contract's members answer from the same loaded images.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,7 +15,7 @@ namespace WelreLio.Graphics.Images
 {
     using ArgbColor = WelreLio.Drawing.ArgbColor;
 
-    public sealed class ImageReference : IEquatable<ImageReference>
+    public sealed class ImageReference : WelreLio.Graphics.Imaging.ImageHandle, IEquatable<ImageReference>
     {
         public ImageReference(string path)
         {
@@ -45,9 +48,42 @@ namespace WelreLio.Graphics.Images
         public int BitsPerPixel { get; set; }
     }
 
-    public abstract class ImageManagerBase<T>
+    public abstract class ImageManagerBase<T> : WelreLio.Graphics.Imaging.IImageManager
     {
         private readonly Dictionary<ImageReference, ImageLoadResult<T>> loaded = new Dictionary<ImageReference, ImageLoadResult<T>>();
+
+        public event EventHandler<WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x.ImageLoadedEventArgs> ImageLoaded;
+
+        public bool IsLoaded(WelreLio.Graphics.Imaging.ImageHandle image)
+        {
+            lock (loaded)
+                return image is ImageReference reference && loaded.TryGetValue(reference, out ImageLoadResult<T> result) && result != null && result.Success;
+        }
+
+        public SizeF GetSize(WelreLio.Graphics.Imaging.ImageHandle image)
+        {
+            lock (loaded)
+                return image is ImageReference reference && loaded.TryGetValue(reference, out ImageLoadResult<T> result) && result != null && result.Success ? result.Size : SizeF.Empty;
+        }
+
+        public void Load(WelreLio.Graphics.Imaging.ImageHandle image)
+        {
+            GetNativeImage(image as ImageReference);
+            ImageLoaded?.Invoke(this, new WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x.ImageLoadedEventArgs());
+        }
+
+        public void Unload(WelreLio.Graphics.Imaging.ImageHandle image)
+        {
+            lock (loaded)
+                if (image is ImageReference reference)
+                    loaded.Remove(reference);
+        }
+
+        public void Invalidate(string key)
+        {
+            lock (loaded)
+                loaded.Remove(new ImageReference(key));
+        }
 
         public abstract ArgbColor GetAverageColor(T image);
 

@@ -9,7 +9,7 @@ public sealed class SkiaGraphicsManager : WelreLio.Graphics.IGraphicsManager
 
 	private readonly ISkiaTypefaceManager typefaceManager;
 
-	public WelreLio.Graphics.Images.IImageManager ImageManager => imageManager;
+	public WelreLio.Graphics.Imaging.IImageManager ImageManager => imageManager;
 
 	public WelreLio.Rendering.IOffscreenStageRenderer CreateOffscreenRenderer(WelreLio.Graphics.IStageController stageController, int width, int height)
 	{
@@ -20,6 +20,11 @@ public sealed class SkiaGraphicsManager : WelreLio.Graphics.IGraphicsManager
 	{
 		imageManager = new SkiaImageManager(nativeImageLoader);
 		this.typefaceManager = typefaceManager;
+	}
+
+	public WelreLio.Rendering.RenderSurface CreateSurface()
+	{
+		return CreateStage();
 	}
 
 	public WelreLio.Graphics.Stage CreateStage()

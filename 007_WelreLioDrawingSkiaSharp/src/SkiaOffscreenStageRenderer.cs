@@ -22,12 +22,17 @@ public sealed class SkiaOffscreenStageRenderer : WelreLio.Rendering.IOffscreenSt
 		this.stageController = stageController;
 		this.width = width;
 		this.height = height;
-		stage = stageController.CreateStage();
+		stage = (Stage)stageController.GetSurface();
 		stage.Owner = this;
 		stage.SetSize(width, height);
-		stageController.InvalidateRequested = delegate
+		stageController.RedrawRequested = delegate
 		{
 		};
+	}
+
+	public void Render(System.IO.Stream output)
+	{
+		RenderToStream(output, false);
 	}
 
 	public void RenderToStream(System.IO.Stream output, bool useWebp)
@@ -35,7 +40,7 @@ public sealed class SkiaOffscreenStageRenderer : WelreLio.Rendering.IOffscreenSt
 		SKImage val;
 		using (SKSurface sKSurface = SKSurface.Create(width, height, SKImageInfo.PlatformColorType, SKAlphaType.Premul))
 		{
-			stageController.PrepareFrame();
+			stageController.Step();
 			stage.PlatformGraphics.SetRenderTarget(sKSurface);
 			stage.Render();
 			val = sKSurface.Snapshot();

@@ -1,6 +1,7 @@
 using CoreFx.System.Drawing;
 using WelreLio.Graphics;
 using WelreLio.OffscreenStage;
+using Color = WelreLio.Graphics.Color;
 
 namespace WelreLio.Client
 {
