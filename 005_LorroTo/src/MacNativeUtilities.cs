@@ -8,12 +8,12 @@ using WelreLio.Core;
 
 namespace LorroTo
 {
-	public class MacNativeUtilities : INativeCoreUtilities, INativeClientUtilities
+	public partial class MacNativeUtilities : INativeCoreUtilities, INativeClientUtilities
 	{
-		readonly FileChangeDispatcher fileChangeDispatcher;
+		readonly IFileSystemEventProcessor fileChangeDispatcher;
 		CoreServices.FSEventStream eventStream;
 
-		public MacNativeUtilities (FileChangeDispatcher dispatcher)
+		public MacNativeUtilities (IFileSystemEventProcessor dispatcher)
 		{
 			fileChangeDispatcher = dispatcher;
 		}
@@ -23,12 +23,12 @@ namespace LorroTo
 			return Decode ("ÁõûèÀØÚÙ\u00A0è\u0081³¨\u0081", "3õ£¼OË\u0098\\¤\u0007");
 		}
 
-		public string FormatFileSize (long size)
+		public string FormatByteCount (long size)
 		{
-			return SizeFormatter.FormatBytes (size);
+			return BrainUtils.FormatByteSize (size);
 		}
 
-		public void WatchFolder (string folderPath)
+		public void InitializeBrainFileMonitor (string folderPath)
 		{
 			if (eventStream != null) {
 				eventStream.Stop ();
@@ -49,30 +49,30 @@ namespace LorroTo
 		{
 			foreach (FSEvent fsEvent in args.Events) {
 				if (fsEvent.Flags.HasFlag (FSEventStreamEventFlags.ItemCreated)) {
-					fileChangeDispatcher.Dispatch (new FileChangeEvent () {
-						ChangeType = FileChangeType.Added,
-						Path = fsEvent.Path
+					fileChangeDispatcher.FileSystemEvent (new FileSystemEvent () {
+						EventType = FileSystemEventType.Created,
+						FilePath = fsEvent.Path
 					});
 				} else if (fsEvent.Flags.HasFlag (FSEventStreamEventFlags.ItemRemoved)) {
-					fileChangeDispatcher.Dispatch (new FileChangeEvent () {
-						ChangeType = FileChangeType.Removed,
-						Path = fsEvent.Path
+					fileChangeDispatcher.FileSystemEvent (new FileSystemEvent () {
+						EventType = FileSystemEventType.Deleted,
+						FilePath = fsEvent.Path
 					});
 				} else if (fsEvent.Flags.HasFlag (FSEventStreamEventFlags.ItemXattrMod)) {
-					fileChangeDispatcher.Dispatch (new FileChangeEvent () {
-						ChangeType = FileChangeType.AttributesChanged,
-						Path = fsEvent.Path
+					fileChangeDispatcher.FileSystemEvent (new FileSystemEvent () {
+						EventType = FileSystemEventType.Modified,
+						FilePath = fsEvent.Path
 					});
 				} else if (fsEvent.Flags.HasFlag (FSEventStreamEventFlags.ItemRenamed)) {
 					if (System.IO.File.Exists (fsEvent.Path)) {
-						fileChangeDispatcher.Dispatch (new FileChangeEvent () {
-							ChangeType = FileChangeType.Added,
-							Path = fsEvent.Path
+						fileChangeDispatcher.FileSystemEvent (new FileSystemEvent () {
+							EventType = FileSystemEventType.Created,
+							FilePath = fsEvent.Path
 						});
 					} else {
-						fileChangeDispatcher.Dispatch (new FileChangeEvent () {
-							ChangeType = FileChangeType.Removed,
-							Path = fsEvent.Path
+						fileChangeDispatcher.FileSystemEvent (new FileSystemEvent () {
+							EventType = FileSystemEventType.Deleted,
+							FilePath = fsEvent.Path
 						});
 					}
 				}

@@ -62,6 +62,7 @@ namespace Foundation
 		public string Domain { get; }
 		public nint Code { get; }
 		public string LocalizedDescription => "The operation couldn’t be completed. (" + Domain + " error " + Code + ".)";
+		public string Description => LocalizedDescription;
 
 		public override string ToString () => LocalizedDescription;
 	}
