@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Xunit;
 
@@ -58,6 +59,44 @@ namespace WelreLio.Tests
                 if (File.Exists(trashed))
                     File.Delete(trashed);
                 Directory.Delete(folder, true);
+            }
+        }
+            // The brain-folder watch: a file created in the watched folder reaches the file-system event processor as a
+        // created file, on the main loop (run here by a modal session until the processor has it).
+        [Fact]
+        public void FolderWatchReportsCreatedFile()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "nat13-watch-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                AppKit.NSApplication.Init();
+                var processor = new RecordingProcessor();
+                WelreLio.Client.INativeClientUtilities utilities = new LorroTo.MacNativeUtilities(processor);
+                utilities.InitializeBrainFileMonitor(folder);
+                string file = Path.Combine(folder, "created.txt");
+                File.WriteAllText(file, "new");
+                using (new System.Threading.Timer(_ => AppKit.NSApplication.SharedApplication.StopModal(), null, 10000, System.Threading.Timeout.Infinite))
+                    AppKit.NSApplication.SharedApplication.RunModalForWindow(new AppKit.NSWindow());
+
+                Assert.Contains(processor.Events, e => e.FilePath == file && e.EventType == WelreLio.Client.FileSystemEventType.Created);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        sealed class RecordingProcessor : WelreLio.Client.IFileSystemEventProcessor
+        {
+            public readonly List<WelreLio.Client.FileSystemEvent> Events = new List<WelreLio.Client.FileSystemEvent>();
+
+            public IDisposable SetPending(Tuple<Guid, Guid> originClientInfoTokenAndID = null) => null;
+
+            public void FileSystemEvent(WelreLio.Client.FileSystemEvent fileSystemEvent)
+            {
+                Events.Add(fileSystemEvent);
+                AppKit.NSApplication.SharedApplication.StopModal();
             }
         }
     }
