@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Xunit;
+
+namespace WelreLio.Tests
+{
+    public class FrontMacNativeUtilitiesTests
+    {
+        // The macOS native utilities (005 MacNativeUtilities) as MacMain registers them for the core and client contracts.
+        static LorroTo.MacNativeUtilities CreateUtilities() => new LorroTo.MacNativeUtilities(new WelreLio.Client.NullServerEventController());
+
+        // A file's size through the core contract.
+        [Fact]
+        public void CoreContractGivesFileSize()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllBytes(file, new byte[1234]);
+                WelreLio.Core.INativeCoreUtilities utilities = CreateUtilities();
+
+                Assert.Equal(1234, utilities.GetFileSize(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        // The free space of the volume a folder stands on, read from the file manager's volume attributes.
+        [Fact]
+        public void FreeSpaceIsTheVolumesAvailableSpace()
+        {
+            string folder = Path.GetTempPath();
+            long expected = new DriveInfo(folder).AvailableFreeSpace;
+
+            long free = CreateUtilities().GetFreeSpace(folder);
+
+            Assert.InRange(free, expected - 100_000_000, expected + 100_000_000);
+        }
+
+        // A file moved to the trash leaves its folder.
+        [Fact]
+        public void MoveToTrashTakesTheFileOutOfItsFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "nat13-trash-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string file = Path.Combine(folder, Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(file, "trash me");
+            string trashed = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Trash", "files", Path.GetFileName(file));
+            try
+            {
+                Assert.True(CreateUtilities().MoveToTrash(file));
+                Assert.False(File.Exists(file));
+            }
+            finally
+            {
+                if (File.Exists(trashed))
+                    File.Delete(trashed);
+                Directory.Delete(folder, true);
+            }
+        }
+            // The brain-folder watch: a file created in the watched folder reaches the file-system event processor as a
+        // created file, on the main loop (run here by a modal session until the processor has it).
+        [Fact]
+        public void FolderWatchReportsCreatedFile()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "nat13-watch-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                AppKit.NSApplication.Init();
+                var processor = new RecordingProcessor();
+                WelreLio.Client.INativeClientUtilities utilities = new LorroTo.MacNativeUtilities(processor);
+                utilities.InitializeBrainFileMonitor(folder);
+                string file = Path.Combine(folder, "created.txt");
+                File.WriteAllText(file, "new");
+                using (new System.Threading.Timer(_ => AppKit.NSApplication.SharedApplication.StopModal(), null, 10000, System.Threading.Timeout.Infinite))
+                    AppKit.NSApplication.SharedApplication.RunModalForWindow(new AppKit.NSWindow());
+
+                Assert.Contains(processor.Events, e => e.FilePath == file && e.EventType == WelreLio.Client.FileSystemEventType.Created);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        sealed class RecordingProcessor : WelreLio.Client.IFileSystemEventProcessor
+        {
+            public readonly List<WelreLio.Client.FileSystemEvent> Events = new List<WelreLio.Client.FileSystemEvent>();
+
+            public IDisposable SetPending(Tuple<Guid, Guid> originClientInfoTokenAndID = null) => null;
+
+            public void FileSystemEvent(WelreLio.Client.FileSystemEvent fileSystemEvent)
+            {
+                Events.Add(fileSystemEvent);
+                AppKit.NSApplication.SharedApplication.StopModal();
+            }
+        }
+    }
+}
