@@ -43,6 +43,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     public enum ___xxx__xxxxxxxx_x_x
     {
         __xxx___x__xx_x_xx__xxx_,
+        _xx__x__xx_xx___x_x, // the desktop settings' default (015 __x_xxxxxx__x__xx____x_.cs)
     }
 
     public enum ____xx_xxx_x_xx__xx_xx

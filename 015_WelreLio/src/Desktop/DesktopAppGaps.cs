@@ -68,7 +68,7 @@ namespace WelreLio.Desktop {
         private static Guid activeChatProviderId;
         private static bool startupFinished;
 
-        private static DialogService Dialogs => dialogs;
+        internal static DialogService Dialogs => dialogs;
 
         /// <summary>The native desktop utilities the start resolved (the restart after a data-folder move asks them).</summary>
         internal static INativeDesktopUtilities NativeUtilities => desktopUtilities;

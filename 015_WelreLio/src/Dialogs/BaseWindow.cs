@@ -89,5 +89,8 @@ namespace WelreLio
         public bool IsMinimized(Window window) => window != null && (window.WindowState == WindowState.Minimized || window.WindowState == WindowState.Iconified);
 
         public void Restore(Window window) => window.WindowState = WindowState.Normal;
+
+        /// <summary>A window flag the desktop settings (__x_xxxxxx__x__xx____x_.cs) hand on as it is set; nothing reads it yet.</summary>
+        public bool __x____xx__xx_x_xxx { get; set; }
     }
 }

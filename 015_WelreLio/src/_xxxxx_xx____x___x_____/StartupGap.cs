@@ -11,6 +11,10 @@
 // DesktopApp.StartAsync under this class's name (the class is DesktopApp's scrambled version); it is handed on there, the
 // start's services object being the platform services. And whether the keyboard's input source is a special one
 // (Main.ki.cs IsSpecialInputSource), which the start sets as the input source changes; no file reads it yet.
+// Also what the desktop settings (__x_xxxxxx__x__xx____x_.cs) and the licence window (LicenseActivationWindow.cs) read of the
+// class, held by no partial of it: the licence-date check (App.LicenseValidator.IsValid in their readable twins), which
+// answers not valid (so the stored licence date reads as none: expired); the pro flag, false (unlicensed); and the message
+// service, the start's dialog service (DesktopApp's, which shows the start's messages).
 namespace WelreLio._xxxxx_xx____x___x_____
 {
     public partial class _x_xxx____x___x__x_____x : WelreLio.Core.IAllowProProvider
@@ -25,6 +29,17 @@ namespace WelreLio._xxxxx_xx____x___x_____
             WelreLio.Desktop.DesktopApp.StartAsync(services, resolver, onReady);
 
         public static bool _x___xxx_xxx__x_xx_x____ { get; set; }
+
+        public static LicenceDateCheck _xxxxxxxxx_x_____xx__xxx { get; } = new LicenceDateCheck();
+
+        public static bool _xxx___xxxxxx_x_____xxxx => false;
+
+        public static WelreLio.Desktop.DialogService _x_xxxxx__xxx_xx_xxxxx => WelreLio.Desktop.DesktopApp.Dialogs;
+
+        public class LicenceDateCheck
+        {
+            public bool ___xxxx_xxx_xx______x_xx(System.DateTime validUntil, int version, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___xxxx__x___xx__x_x licenceType, string check) => false;
+        }
 
         public static bool _xxxx____xxx___xxxx_x_xx(bool stopIndexing, bool keepSignedIn, bool synchronize, bool updateAccount = true, bool notify = false)
         {

@@ -23,7 +23,7 @@ public class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_._x_xxx_
 
     public string _x_xx___xx___xx____xxx { get => this.Get<string>(Text4Key); set => this.Set(Text4Key, value); }
 
-    public CoreFx.System.Drawing._xx_xx__x_xxx_xx_____x_x __xxx_xx___xx___xx____xx { get => this.Get<CoreFx.System.Drawing._xx_xx__x_xxx_xx_____x_x>(ColorKey); set => this.Set(ColorKey, value); }
+    public CoreFx.System.Drawing.RectangleF __xxx_xx___xx___xx____xx { get => this.Get<CoreFx.System.Drawing.RectangleF>(ColorKey); set => this.Set(ColorKey, value); }
 
     public System.DateTime _xx__x___xx_x___xxxx____ { get => this.Get<System.DateTime>(Date1Key); set => this.Set(Date1Key, value); }
 
@@ -169,7 +169,7 @@ public class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_._x_xxx_
 
             if (_x_xxx____x___x__x_____x._xxx___xxxxxx_x_____xxxx == false && value == true)
             {
-                _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____
+                _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.ShowMessage
                 ( 
                     WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeKey("", ""), 
                     0, 
@@ -277,7 +277,7 @@ public class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_._x_xxx_
         base.LoadObject<string>(Text2Key, "");
         base.LoadObject<string>(Text3Key, "");
         base.LoadObject<string>(Text4Key, "");
-        base.LoadValue<CoreFx.System.Drawing._xx_xx__x_xxx_xx_____x_x>(ColorKey, CoreFx.System.Drawing._xx_xx__x_xxx_xx_____x_x._x__xx_xxx___x_x__xx_x__);
+        base.LoadValue<CoreFx.System.Drawing.RectangleF>(ColorKey, CoreFx.System.Drawing.RectangleF.Empty);
         base.LoadValue<System.DateTime>(Date1Key, System.DateTime.MinValue);
         base.LoadValue<int>(Number1Key, 0);
         base.LoadValue<System.DateTime>(Date2Key, DateTime.MinValue);
@@ -298,7 +298,7 @@ public class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_._x_xxx_
         base.LoadObject<System.Collections.Generic.List<WelreLio.___xxxx____x___x___xx_x_.___xxxxxxxx_xx_x___x_x__>>(EntryListKey, WelreLio.___xxxx____x___x___xx_x_.___xxxxxxxx_xx_x___x_x__._x____x__xxx___x____x_x);
         base.LoadValue<double>(DecimalKey, -1);
         base.LoadValue<bool>(Flag08Key, false);
-        base.LoadValue<Guid>(IdKey, WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____._x_x__x_xxx___xxxxxx_xx_._xx_xx_xxx__x___xx_x__x_);
+        base.LoadValue<Guid>(IdKey, WelreLio.Client.Persistence.Entities.Account.DefaultUserId);
         base.LoadValue<_xx__x_xx______x__xxxx>(OptionKey, _xx__x_xx______x__xxxx._xx______xxx__x_x_xxx__);
         base.LoadValue<float>(FactorKey, 1.0f);
         base.LoadValue<bool>(Flag06Key, true);
@@ -339,10 +339,10 @@ public class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_._x_xxx_
         base.LoadValue<bool>(Flag23Key, true);
         base.LoadValue<bool>(Flag24Key, false);
 
-        if (base._x_x_x__xx_____xx__x_xx_<bool>(LegacyModeFlagKey, out bool legacyEnabled) == true)
+        if (base.TryReadStored<bool>(LegacyModeFlagKey, out bool legacyEnabled) == true)
         {
             var mode = legacyEnabled == true ? WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.Web : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.None;
-            this.__xxxx_x__xxx__xx___x_xx(LegacyModeFlagKey);
+            this.Clear(LegacyModeFlagKey);
             this._x_xx_x_xxxx___xx_x___x_ = mode;
         }
 
