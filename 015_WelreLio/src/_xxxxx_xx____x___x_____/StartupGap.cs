@@ -13,8 +13,8 @@
 // (Main.ki.cs IsSpecialInputSource), which the start sets as the input source changes; no file reads it yet.
 // Also what the desktop settings (__x_xxxxxx__x__xx____x_.cs) and the licence window (LicenseActivationWindow.cs) read of the
 // class, held by no partial of it: the licence-date check (App.LicenseValidator.IsValid in their readable twins), which
-// answers not valid (so the stored licence date reads as none: expired); the pro flag, false (unlicensed); and the message
-// service, the start's dialog service (DesktopApp's, which shows the start's messages).
+// answers not valid (so the stored licence date reads as none: expired); the pro flag, the start's (AppEnvironment.IsProEdition:
+// unlicensed); and the message service, the start's dialog service (DesktopApp's, which shows the start's messages).
 namespace WelreLio._xxxxx_xx____x___x_____
 {
     public partial class _x_xxx____x___x__x_____x : WelreLio.Core.IAllowProProvider
@@ -32,7 +32,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         public static LicenceDateCheck _xxxxxxxxx_x_____xx__xxx { get; } = new LicenceDateCheck();
 
-        public static bool _xxx___xxxxxx_x_____xxxx => false;
+        public static bool _xxx___xxxxxx_x_____xxxx => WelreLio.Desktop.AppEnvironment.IsProEdition;
 
         public static WelreLio.Desktop.DialogService _x_xxxxx__xxx_xx_xxxxx => WelreLio.Desktop.DesktopApp.Dialogs;
 
