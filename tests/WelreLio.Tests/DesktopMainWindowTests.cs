@@ -1,5 +1,6 @@
 using System;
 using WelreLio._xxxx__x_xxx_x_x_x___x__;
+using WelreLio._xxxxx_xx____x___x_____;
 using Xunit;
 using BrainInfo = WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_;
 using MainWindow = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
@@ -58,6 +59,36 @@ namespace WelreLio.Tests
                 var saved = new WelreLio.SearchTabs.SearchTabsState(new WelreLio.BrainTabsState { WindowBounds = new Xwt.Rectangle(5000, 5000, 800, 600) });
                 MainWindow restored = MainWindow.__xx____x_____x__xx__(saved);
                 Assert.Equal(new Xwt.Rectangle(192, 130, 1536, 844), restored.ScreenBounds);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // A link handed to the app through the macOS start's app model (OpenUrl) reaches the main window's link handler: a
+        // link to a thought of a brain open in a window behind brings that window to the front with the thought active;
+        // a link that is no program link is refused.
+        [Fact]
+        public void AppModelOpenUrl_BringsTheWindowOfTheLinkedBrainToTheFrontOnTheThought()
+        {
+            Xwt.Application.Initialize();
+            var brainId = Guid.NewGuid();
+            var thought = new WelreLio.Core.Model.Thought { Id = Guid.NewGuid(), BrainId = brainId };
+            try
+            {
+                MainWindow first = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = brainId }, null);
+                WelreLio.Core.Brain brain = first.___xxxx__xx____x____xxx.__xx__xxxx__x_x_x__x__;
+                brain.GetThoughts().Add(thought);
+                MainWindow second = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                Assert.Same(second, MainWindow._xx_xx__x__x_x_x___xx_x);
+
+                Assert.True(MainWindow._x__xx___x___x__xxx_x___("app/" + brainId + "/" + thought.Id));
+
+                Assert.Same(first, MainWindow._xx_xx__x__x_x_x___xx_x);
+                Assert.Same(thought, brain.ActiveThought);
+                Assert.False(MainWindow._x__xx___x___x__xxx_x___("https://example.org/page"));
             }
             finally
             {

@@ -7,3 +7,22 @@
 global using CentralManagerV3 = WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x;
 global using ICentralManagerV3 = WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x;
 global using Bootstrapper = WelreLio.Desktop.DesktopApp;
+// The start's WindowManager is the UI's main window, built as 015 _xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs (the
+// scrambled twin of Desktop/WindowManager.cs, whose names the start calls): the window in front (Current), a link handed to
+// the app (HandleLink) and files handed to it (OpenFiles), under the names the start calls.
+global using WindowManager = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
+
+namespace SELREREX
+{
+    public static class WindowManagerNames
+    {
+        extension(WindowManager)
+        {
+            public static WindowManager Current => WindowManager._x_xxxx_x__xxxxx__x_x_x;
+
+            public static bool HandleLink(string url) => WindowManager._xxx__xxxx____x_x_x_x_xx(url);
+
+            public static void OpenFiles(string[] paths) => WindowManager.___xxxx___x_______x___(paths);
+        }
+    }
+}

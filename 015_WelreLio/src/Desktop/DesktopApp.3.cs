@@ -10,7 +10,7 @@ using WelreLio.Common.Logging;
 using WelreLio.Core;
 using WelreLio.Localizations;
 using Xwt;
-using AppWindows = WelreLio._xxxxx_xx____x___x_____._xx_x___xxx__x_x_x_xx_x_;
+using AppWindows = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
 using IFileChangeMonitor = WelreLio.Client.IFileSystemEventProcessor;
 
 namespace WelreLio.Desktop;

@@ -68,6 +68,9 @@ namespace WelreLio.Desktop {
         private static Guid activeChatProviderId;
         private static bool startupFinished;
 
+        /// <summary>The start has finished (the app facade's started flag that the Windows start's single-instance listener waits on).</summary>
+        internal static bool StartupFinished => startupFinished;
+
         private static DialogService Dialogs => dialogs;
 
         /// <summary>The native desktop utilities the start resolved (the restart after a data-folder move asks them).</summary>

@@ -530,15 +530,18 @@ namespace WelreLio {
 }
 
 // Join: the data-folder move's AppWindows (Desktop/DesktopApp.3.cs, through the alias at its top) is the main window class of
-// the scrambled start (015 _xxxxx_xx____x___x_____/MainWindowGap.cs), which its scrambled twin (_x_xxx____x___x__x_____x.2.cs)
-// calls in the same places: the window in front, a new one, all closed. Under the names the move calls them.
-namespace WelreLio._xxxxx_xx____x___x_____ {
-    public partial class _xx_x___xxx__x_x_x_xx_x_ {
-        public static _xx_x___xxx__x_x_x_xx_x_ MainWindow => _xx_xx__x__x_x_x___xx_x;
+// the scrambled start (015 _xxxxx_xx____x___x_____/MainWindowGap.cs: the built main window), which its scrambled twin
+// (_x_xxx____x___x__x_____x.2.cs) calls in the same places: the window in front, a new one, all closed. Under the names the
+// move calls them.
+namespace WelreLio.Desktop {
+    public static class MainWindowStartNames {
+        extension(WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____) {
+            public static WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____ MainWindow => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x;
 
-        public static _xx_x___xxx__x_x_x_xx_x_ CreateMainWindow(Guid? userId) => __xxx_xx_________x_x_xx_(userId);
+            public static WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____ CreateMainWindow(Guid? userId) => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.___x__x__x_x__x_x__xx___(userId);
 
-        /// <summary>Closes the main window in front (the only one this class keeps).</summary>
-        public static void CloseAll(bool closingAll) => _xx_xx__x__x_x_x___xx_x?.Close();
+            /// <summary>Closes the main windows (CloseAll).</summary>
+            public static void CloseAll(bool closingAll) => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.__x_xx_____xx_xx_x____xx(closingAll);
+        }
     }
 }

@@ -7,8 +7,8 @@ namespace WelreLio.UrlHandling
 {
     internal static class MainWindowManager
     {
-        public static Xwt.Window MainWindow => WelreLio._xxxxx_xx____x___x_____._xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x;
+        public static Xwt.Window MainWindow => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x;
 
-        public static Xwt.Window CreateMainWindow(Guid? userId) => WelreLio._xxxxx_xx____x___x_____._xx_x___xxx__x_x_x_xx_x_.__xxx_xx_________x_x_xx_(userId);
+        public static Xwt.Window CreateMainWindow(Guid? userId) => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.___x__x__x_x__x_x__xx___(userId);
     }
 }

@@ -12,7 +12,8 @@
 // ____xxx__x_x_xxx__xx / _xxx_xx__x_____x_xx_xx / __xx__x_xxx_xx_x__xxx_x_, and the main window's twin Desktop/MainWindow.cs
 // calls GetScreenBounds(widget) where this folder's main window calls _x__xx_xx_x______x_xx_x_); those four calls hand on
 // to the platform's members. __xxx_x_x_xxxx__x__xx__(window) stands where the twins give a window the host's look
-// (KeyHandlingWindow.cs against Desktop/...KeyAwareWindow: WindowStyling.Current.Apply(this)). Its other members have no readable member of a built class at their places and stay unwritten.
+// (KeyHandlingWindow.cs against Desktop/...KeyAwareWindow: WindowStyling.Current.Apply(this)). ______x__x_xx_x___x_xx_ is the start's finished flag (006 SingleInstance.cs waits
+// on it where its twins wait on AppHost.IsInitialized): DesktopApp's startupFinished. Its other members have no readable member of a built class at their places and stay unwritten.
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
     public static partial class _x_xx__xx__x_xxx___x_xx_
@@ -22,6 +23,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader _xxx_x_xx__x____x____x => global::WelreLio.App.Images;
         public static TinyIoC.TinyIoCContainer _x_xx_xx_xx_xxxx__xxxxx_ => global::WelreLio.App.Services;
         public static global::PlatformServices.UiPlatform ___x_________xxxx_x_xxxx => global::WelreLio.App.Platform;
+
+        /// <summary>The UI's start has finished (the Windows start's SingleInstance waits on it before handing a message on;
+        /// twins: AppHost.IsInitialized): DesktopApp's startupFinished.</summary>
+        public static bool ______x__x_xx_x___x_xx_ => global::WelreLio.Desktop.DesktopApp.StartupFinished;
     }
 
     public static class ScrambledPlatformNames

@@ -204,6 +204,8 @@ return (null);
 
 private static string DecodeString(string text, string key)
 {
+if (key.Length < 4)
+return (text);
 char seed = ((char) (key[0] + key[1] + key[2] + key[3]));
 char[] chars = text.ToCharArray();
 for (int index = 0; index < chars.Length; index++)

@@ -1,49 +1,56 @@
 // Gap: this folder's main window as CommandHandler use it (the window in front, and a new one); declared nowhere under
-// this name, its fullest copy (_xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs) is not built yet. Only the
-// members this folder's built files call (and the brain the CursorInTable and ThoughtFocused conditions read).
-// Also what the macOS start (005 AppDelegate.2.cs) asks of it, named by its readable older twin (004 Main.ki.cs
-// AppController.MainWindow) and written from the main window's readable versions (Desktop/MainWindow.cs, GUI/MainWindow.cs,
-// not built): whether the window is hidden (IsHidden), the brain view it shows (BrainView, the built WelreLio.BrainView) with
-// the canvas the brain is drawn on (Canvas), its active panel (ActivePanel: the brain the conditions read, with the widget
-// that takes the keyboard in it, FocusTarget, and whether that has it, HasFocus; FocusTarget is the panel's text entry,
-// as the start reads it), and, when the application is deactivated, the edits pending in the window in front are
-// committed (OnApplicationDeactivated: Desktop/MainWindow.cs CommitEdits, GUI/MainWindow.cs DeactivateCurrent).
+// this name. It is the UI's main window, built as _xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs (the window manager
+// of Desktop/WindowManager.cs): this folder's unbuilt users call on it what the built window holds (the window in front,
+// the open windows, a new window for a user, the brain in front, closing them all), the conditions take it as the window
+// they read, and the macOS start (005 AppDelegate.2.cs, its readable older twin 004 Main.ki.cs AppController.MainWindow)
+// asks it for what the main window's versions hold (Desktop/MainWindow.cs, GUI/MainWindow.cs: OpenFiles and OpenUrl stand
+// there as WindowManager.OpenFiles and HandleLink do in the built one's twin). So the name is that window's (the alias
+// below), and its members of this folder hand on to the built window's:
+// - the window in front and a new one (Current, CreateWithBrain); the files handed to the app (OpenFiles: a brain file or
+//   archive to its import, the rest attached to the brain in front) and a link to the app (OpenUrl: HandleLink);
+// - whether the window is hidden (IsHidden, GUI/MainWindow.cs: not shown), the brain view it shows (BrainView) with the canvas
+//   the brain is drawn on (Canvas), and, when the application is deactivated, the edits pending in the brain view in front
+//   are committed (OnApplicationDeactivated: Desktop/MainWindow.cs CommitEdits, GUI/MainWindow.cs DeactivateCurrent);
+// - its active panel (ActivePanel: the brain the conditions read, with the widget that takes the keyboard in it,
+//   FocusTarget, and whether that has it, HasFocus; FocusTarget is the panel's text entry, as the start reads it): the
+//   built window's tabs hold no such panel (the dialog and search panels its twin hangs on a tab are not built), so none.
+global using _xx_x___xxx__x_x_x_xx_x_ = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
 using System;
 
 namespace WelreLio._xxxxx_xx____x___x_____
 {
-    public partial class _xx_x___xxx__x_x_x_xx_x_ : Xwt.Window
-    {
-        /// <summary>The main window in front; null while none is open.</summary>
-        public static _xx_x___xxx__x_x_x_xx_x_ _xx_xx__x__x_x_x___xx_x { get; private set; }
+    using MainWindow = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
 
-        /// <summary>Opens a new main window; it becomes the one in front until it closes.</summary>
-        public static _xx_x___xxx__x_x_x_xx_x_ __xxx_xx_________x_x_xx_(Guid? userId)
+    public static class MainWindowNames
+    {
+        extension(MainWindow)
         {
-            var window = new _xx_x___xxx__x_x_x_xx_x_();
-            window.Closed += (sender, e) =>
-            {
-                if (_xx_xx__x__x_x_x___xx_x == window)
-                    _xx_xx__x__x_x_x___xx_x = null;
-            };
-            _xx_xx__x__x_x_x___xx_x = window;
-            return window;
+            /// <summary>The main window in front; null while none is open.</summary>
+            public static MainWindow _xx_xx__x__x_x_x___xx_x => MainWindow._x_xxxx_x__xxxxx__x_x_x;
+
+            /// <summary>Opens a new main window for the user (the one signed in when none is given).</summary>
+            public static MainWindow __xxx_xx_________x_x_xx_(Guid? userId) => MainWindow.___x__x__x_x__x_x__xx___(userId);
+
+            /// <summary>Files handed to the app (opened with it, dropped on its icon).</summary>
+            public static void _x___xx_x_x_xxx__x____x(string[] files) => MainWindow.___xxxx___x_______x___(files);
+
+            /// <summary>A link handed to the app.</summary>
+            public static bool _x__xx___x___x__xxx_x___(string url) => MainWindow._xxx__xxxx____x_x_x_x_xx(url);
+
+            /// <summary>The application was deactivated: the edits pending in the window in front are committed.</summary>
+            public static void ___xxxxxxx_x_xxx_x_() => MainWindow._x_xxxx_x__xxxxx__x_x_x?.___xxxx__xx____x____xxx?.CommitEdits();
         }
 
-        /// <summary>The window's active panel: the brain shown in it, as the conditions read it (CursorInTableCondition; its
-        /// twin in ValviDex/Keyboard reads the same chain on WelreLioContext.Brain); null while none is open.</summary>
-        public MainWindowPanel __xx_x_xxxx_xx_x_xxx___x { get; set; }
-
-        /// <summary>The window is hidden (GUI/MainWindow.cs IsHidden: the window manager's hidden state of the window).</summary>
-        public bool ___x_x_xx__xx_x___x___x_ => !Visible;
-
-        /// <summary>The brain view the window shows; null while none is open.</summary>
-        public WelreLio.BrainView _xx_x_x__xxxxxxx { get; set; }
-
-        /// <summary>The application was deactivated: the edits pending in the window in front are committed.</summary>
-        public static void ___xxxxxxx_x_xxx_x_()
+        extension(MainWindow window)
         {
-            _xx_xx__x__x_x_x___xx_x?._xx_x_x__xxxxxxx?.CommitEdits();
+            /// <summary>The window is hidden.</summary>
+            public bool ___x_x_xx__xx_x___x___x_ => !window.Visible;
+
+            /// <summary>The brain view the window shows; null while none is open.</summary>
+            public WelreLio.BrainView _xx_x_x__xxxxxxx => window.___xxxx__xx____x____xxx;
+
+            /// <summary>The window's active panel: none (see above).</summary>
+            public MainWindowPanel __xx_x_xxxx_xx_x_xxx___x => null;
         }
     }
 
