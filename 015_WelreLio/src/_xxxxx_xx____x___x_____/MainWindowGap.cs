@@ -7,7 +7,8 @@
 // there as WindowManager.OpenFiles and HandleLink do in the built one's twin). So the name is that window's (the alias
 // below), and its members of this folder hand on to the built window's:
 // - the window in front and a new one (Current, CreateWithBrain); the files handed to the app (OpenFiles: a brain file or
-//   archive to its import, the rest attached to the brain in front) and a link to the app (OpenUrl: HandleLink);
+//   archive to its import, the rest added for the user in front, whose brains sync two seconds after the last) and a link
+//   to the app (OpenUrl: HandleLink, a link to a thought opening it in the window that shows its brain);
 // - whether the window is hidden (IsHidden, GUI/MainWindow.cs: not shown), the brain view it shows (BrainView) with the canvas
 //   the brain is drawn on (Canvas), and, when the application is deactivated, the edits pending in the brain view in front
 //   are committed (OnApplicationDeactivated: Desktop/MainWindow.cs CommitEdits, GUI/MainWindow.cs DeactivateCurrent);
