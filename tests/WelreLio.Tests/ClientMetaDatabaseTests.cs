@@ -4,8 +4,11 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading.Tasks;
 using Microsoft.Data.Sqlite;
+using TinyIoC;
 using WelreLio.Client;
+using WelreLio.Client.Connectors;
 using WelreLio.Client.Data;
 using WelreLio.Client.Model;
 using WelreLio.Core;
@@ -289,6 +292,54 @@ namespace WelreLio.Tests
                 var setting = Assert.Single(conn.GetAll<BrainAutoSync>());
                 Assert.Equal((brainId, Guid.Empty, false), (setting.BrainId, setting.UserId, setting.AutoSync));
             }
+        }
+
+        // The server connector factory that the client registration names (Client/Connectors/RemoteServerLogicConnectorFactory.cs),
+        // resolved as the registration registers it: with nobody signed in, its connector works against the meta database's
+        // default cloud endpoint (here a loopback server, which answers the availability check); a sign-in comes back failed,
+        // nobody signed in, and no request reaches the server (each signed request stops on the request signature's hidden key).
+        [Fact]
+        public async Task ServerConnectorWithNoUser_UsesTheStoredEndpoint_AndTheSignInIsRefused()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using var listener = new HttpListener();
+            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+            listener.Start();
+            var paths = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            _ = Task.Run(async () =>
+            {
+                while (listener.IsListening)
+                {
+                    HttpListenerContext context = await listener.GetContextAsync();
+                    paths.Enqueue(context.Request.Url.AbsolutePath);
+                    context.Response.StatusCode = 200;
+                    context.Response.Close();
+                }
+            });
+            var manager = CreateStore(
+                "CREATE TABLE Endpoints (Id TEXT PRIMARY KEY, Name TEXT, Value TEXT);" +
+                "INSERT INTO Endpoints (Id, Name, Value) VALUES ($e, 'cloud', $v);",
+                ("$e", WelreLio.Client.Model.Endpoint.ENDPOINT_DEAULT_CLOUD.ToString()), ("$v", $"http://127.0.0.1:{port}/"));
+            var container = new TinyIoCContainer();
+            container.Register<IClientDataConnectionManager>(manager);
+            container.Register(CreateClientLogic(manager));
+            container.Register(new CoreSettings(manager));
+            container.Register(new NotificationManager(null));
+            container.Register(new WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x());
+            container.Register<IHttpClientFactory>(new HttpClientFactory(new ProxySettings()));
+            container.Register<IDependencyResolver>(new TinyIoCDependencyResolver(container));
+            container.Register<IServerLogicConnectorFactory, RemoteServerLogicConnectorFactory>();
+
+            var connector = container.Resolve<IServerLogicConnectorFactory>().GetConnectorWithNoUser();
+
+            Assert.True(connector.IsServerAvailable());
+            var reply = await connector.AuthenticateAsync("someone", "secret");
+            Assert.True(reply.Failed);
+            Assert.False(reply.IsSuccess());
+            Assert.Equal(new[] { "/ServerLogic/IsAvailable" }, paths.ToArray());
         }
 
         ClientLogic CreateClientLogic(SqliteClientDataConnectionManager manager)

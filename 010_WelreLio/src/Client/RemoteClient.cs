@@ -1,4 +1,5 @@
 using PlatformInfo = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x;
+using Endpoint = WelreLio.Client.Model.Endpoint;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -192,7 +193,7 @@ namespace WelreLio.Client
 				if (lastServerAvailable == false)
 				{
 					//be sure that we can find the server using DNS
-					Dns.GetHostEntry(Utils.GetDomain(endpoint.Value));
+					Dns.GetHostEntry(WelreLio.Core.Utils.GetDomain(endpoint.Value));
 				}
 
 				//now see if we can make a basic Get request successfully

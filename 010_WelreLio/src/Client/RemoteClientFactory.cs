@@ -1,4 +1,5 @@
 using PlatformInfo = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x;
+using Endpoint = WelreLio.Client.Model.Endpoint;
 using System;
 using WelreLio.Client.Model;
 using WelreLio.Core;

@@ -1,3 +1,4 @@
+using PlatformInfo = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,13 +1,39 @@
 // Gap: the answer of the brain/sync logic (BasicResponse, GenericResponse<T>, Response<T>) that the client (010)
-// returns and reads; defined nowhere. Members as the callers use them.
+// returns and reads; defined nowhere. Members as the callers use them. Response<T> is the base of each answer, as the
+// remote client (010 Client/RemoteClient.cs) constrains its replies (`where T : Response<T>, new()`) and reads their
+// status, failure flag and downloaded data; the status values are the ones it tests.
 using System.Collections.Generic;
+using System.IO;
 using Newtonsoft.Json;
 
 namespace WelreLio.Core.Response
 {
-    public class BasicResponse
+    public enum ResponseStatus
+    {
+        Success,
+        Failure,
+        InvalidSession,
+        InvalidAuthenticationToken,
+        TimeDifferenceTooGreat,
+    }
+
+    public abstract class Response<T> where T : Response<T>, new()
     {
         public List<string> Errors { get; set; } = new List<string>();
+
+        public ResponseStatus Status { get; set; }
+
+        // Set where no answer came (no connection, an HTTP error status).
+        public bool Failed { get; set; }
+
+        // A download's body, handed over as it came.
+        [JsonIgnore]
+        public Stream Data { get; private set; }
+
+        public void AddData(Stream stream)
+        {
+            Data = stream;
+        }
 
         public bool HasErrors()
         {
@@ -20,43 +46,15 @@ namespace WelreLio.Core.Response
         }
 
         // The same answer read as another response type (e.g. a finalize reply handed on as BasicResponse).
-        public T ConvertTo<T>() where T : BasicResponse, new()
+        public T2 ConvertTo<T2>() where T2 : Response<T2>, new()
         {
-            if (this is T same)
+            if (this is T2 same)
                 return same;
-            var result = JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(this)) ?? new T();
+            var result = JsonConvert.DeserializeObject<T2>(JsonConvert.SerializeObject(this)) ?? new T2();
             result.Errors = new List<string>(Errors ?? new List<string>());
             return result;
         }
 
-        public static BasicResponse CreateSuccess()
-        {
-            return new BasicResponse();
-        }
-
-        public static BasicResponse CreateError(string error)
-        {
-            return Response<BasicResponse>.CreateError(error);
-        }
-    }
-
-    public class GenericResponse<T> : BasicResponse
-    {
-        public T Item { get; set; }
-
-        public static GenericResponse<T> CreateSuccess(T item)
-        {
-            return new GenericResponse<T> { Item = item };
-        }
-
-        public static new GenericResponse<T> CreateError(string error)
-        {
-            return Response<GenericResponse<T>>.CreateError(error);
-        }
-    }
-
-    public static class Response<T> where T : BasicResponse, new()
-    {
         public static T CreateSuccess()
         {
             return new T();
@@ -70,6 +68,20 @@ namespace WelreLio.Core.Response
         public static T CreateError(List<string> errors)
         {
             return new T { Errors = errors ?? new List<string>() };
+        }
+    }
+
+    public class BasicResponse : Response<BasicResponse>
+    {
+    }
+
+    public class GenericResponse<T> : Response<GenericResponse<T>>
+    {
+        public T Item { get; set; }
+
+        public static GenericResponse<T> CreateSuccess(T item)
+        {
+            return new GenericResponse<T> { Item = item };
         }
     }
 }
