@@ -29,7 +29,7 @@ namespace Ixlerio.Themes
         public static string CurrentMode { get; set; }
     }
 
-    /// <summary>A theme hosted in a wrapper view: its style and its toolbar (made on the first layout pass).</summary>
+    /// <summary>A theme hosted in a wrapper view: its style and its toolbar (the main page's, made on the first layout pass).</summary>
     public abstract class ThemeBase
     {
         protected readonly IIxlerioWrapperView WrapperView;
@@ -41,31 +41,13 @@ namespace Ixlerio.Themes
 
         public ThemeStyle Style { get; protected set; }
 
-        public ThemeToolbar Toolbar { get; private set; }
+        public Ixlerio.Desktop.PrismToolbar Toolbar { get; private set; }
 
         public abstract bool HasCustomLayout { get; set; }
 
         public virtual void UpdateLayout(int width, int height)
         {
-            if (Toolbar == null) Toolbar = new ThemeToolbar();
-        }
-    }
-
-    /// <summary>A theme's toolbar: its padding, whether it is compact, and the item selected.</summary>
-    public class ThemeToolbar
-    {
-        public bool IsCompact { get; set; }
-        public int SelectedIndex { get; private set; } = -1;
-        public (int Left, int Top, int Right, int Bottom) Padding { get; private set; }
-
-        public void SetPadding(int left, int top, int right, int bottom)
-        {
-            Padding = (left, top, right, bottom);
-        }
-
-        public void SelectIndex(int index)
-        {
-            SelectedIndex = index;
+            if (Toolbar == null) Toolbar = new Ixlerio.Desktop.PrismToolbar();
         }
     }
 }
