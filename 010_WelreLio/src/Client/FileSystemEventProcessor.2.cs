@@ -15,7 +15,7 @@ namespace WelreLio.Client
         IDisposable IFileSystemEventProcessor.SetPending(Tuple<Guid, Guid> originClientInfoTokenAndID) => GetPauseHandle(originClientInfoTokenAndID);
         void IFileSystemEventProcessor.FileSystemEvent(FileSystemEvent fileSystemEvent) => AddWork(fileSystemEvent);
 
-        private readonly MultiThreadedWorkerPool<FileSystemEvent> queue;
+        private readonly WelreLio.Utilities.WorkerQueue<FileSystemEvent> queue;
         /// <summary>
         /// While paused, events for these user and map pairs are dropped rather than queued.
         /// </summary>
@@ -29,7 +29,7 @@ namespace WelreLio.Client
             this.clientLogic = clientLogic;
             // Lazy resolution puts off creating the verifier until the first event is processed.
             this.attachmentSourceDirectoryVerifier = new Lazy<AttachmentSourceDirectoryVerifier>(() => dependencyResolver.Resolve<AttachmentSourceDirectoryVerifier>());
-            this.queue = new MultiThreadedWorkerPool<FileSystemEvent>(1, ProcessFileSystemEvent);
+            this.queue = new WelreLio.Utilities.WorkerQueue<FileSystemEvent>(1, ProcessFileSystemEvent);
         }
 
         protected bool IsPaused
@@ -80,7 +80,7 @@ namespace WelreLio.Client
                     return;
                 }
             }
-            this.queue.AddWork(fileSystemEvent);
+            this.queue.Enqueue(fileSystemEvent);
         }
 
         private void ProcessFileSystemEvent(FileSystemEvent fileSystemEvent)

@@ -1,5 +1,7 @@
 // Gap: the queue, cache, record and job names that LocalCoreQueue, LocalCoreCache and DataExchangeJob
 // (WelreLio.Synchronization) use and that no file declares, in the namespaces they name, with only the members they call.
+// WorkerQueue's Pause, Resume and IsPaused are called by 010 Client/FileSystemEventProcessor.2.cs (its MultiThreadedWorkerPool):
+// while paused, items are still queued and none is handed on; each pause handle resumes once, so pauses are counted.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -73,6 +75,30 @@ namespace WelreLio.Utilities
             }
         }
 
+        private int _pauseCount;
+
+        public bool IsPaused
+        {
+            get { lock (_items) { return _pauseCount > 0; } }
+        }
+
+        public void Pause()
+        {
+            lock (_items)
+            {
+                _pauseCount++;
+            }
+        }
+
+        public void Resume()
+        {
+            lock (_items)
+            {
+                _pauseCount--;
+                Monitor.PulseAll(_items);
+            }
+        }
+
         public void Enqueue(T item)
         {
             lock (_items)
@@ -89,7 +115,7 @@ namespace WelreLio.Utilities
                 T item;
                 lock (_items)
                 {
-                    while (_items.Count == 0)
+                    while (_items.Count == 0 || _pauseCount > 0)
                     {
                         Monitor.Wait(_items);
                     }
