@@ -101,6 +101,35 @@ namespace WelreLio.Tests
             }
         }
 
+        // The app controller's key handler, to which the macOS start hands each key pressed, runs the commands bound to the key
+        // and its modifiers (here Cmd+1 bound to View.Normal, from the keyboard): another modifier runs nothing, and a key held
+        // down runs no command that may not repeat.
+        [Fact]
+        public void AppControllerHandleKey_RunsTheCommandBoundToTheKeyAndModifiers()
+        {
+            var plex = new PlexDouble { ViewMode = WelreLio.Model.Views.ViewMode.Mindmap };
+            var brain = new BrainDouble { Plex = plex };
+            var command = WelreLio.Desktop.CommandManager.Get("View.Normal");
+            var one = System.Linq.Enumerable.Single(Xwt.KeyboardKey.AllKeys, key => key.ConsoleKey == ConsoleKey.D1);
+            var binding = new CommandedKeyBinding(Xwt.KeyboardKeyModifiers.Command, one);
+            command.InputBindings.Add(binding);
+            try
+            {
+                WelreLio.Desktop.Actions.ActionBase.Brain = brain;
+                Assert.False(WelreLio._xxxxx_xx____x___x_____.____xx____x_xx__x_xxx__._xx__x__x__x__xx_xxxxx__(one, Xwt.KeyboardKeyModifiers.Shift, false));
+                Assert.False(WelreLio._xxxxx_xx____x___x_____.____xx____x_xx__x_xxx__._xx__x__x__x__xx_xxxxx__(one, Xwt.KeyboardKeyModifiers.Command, true));
+                Assert.Equal(WelreLio.Model.Views.ViewMode.Mindmap, plex.ViewMode);
+
+                Assert.True(WelreLio._xxxxx_xx____x___x_____.____xx____x_xx__x_xxx__._xx__x__x__x__xx_xxxxx__(one, Xwt.KeyboardKeyModifiers.Command, false));
+                Assert.Equal(WelreLio.Model.Views.ViewMode.Normal, plex.ViewMode);
+            }
+            finally
+            {
+                command.InputBindings.Remove(binding);
+                WelreLio.Desktop.Actions.ActionBase.Brain = null;
+            }
+        }
+
         // The command manager finds Brain.OpenBrainInNewTab by its name and runs it: the chosen brain opens in a new,
         // selected tab once the workspace has prepared it; a brain that is already open is not opened again.
         [Fact]

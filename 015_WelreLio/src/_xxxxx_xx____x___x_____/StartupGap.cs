@@ -15,6 +15,8 @@
 // class, held by no partial of it: the licence-date check (App.LicenseValidator.IsValid in their readable twins), which
 // answers not valid (so the stored licence date reads as none: expired); the pro flag, false (unlicensed); and the message
 // service, the start's dialog service (DesktopApp's, which shows the start's messages).
+// Also the desktop settings the app controller (____xx____x_xx__x_xxx__.cs) reads of the class: the settings singleton the UI
+// registration (__x____xxxxxxxxx___xxx_.cs) registers, resolved by the start as DesktopApp.StartAsync resolves its settings.
 namespace WelreLio._xxxxx_xx____x___x_____
 {
     public partial class _x_xxx____x___x__x_____x : WelreLio.Core.IAllowProProvider
@@ -25,8 +27,13 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         public System.DateTime GetExpirationDate(System.Guid brainId) => System.DateTime.MinValue;
 
-        public static System.Threading.Tasks.Task _xxx__xxxxxx__xxxx_xxxx_(WelreLio.Core.IPlatformServices services, WelreLio.Core.IDependencyResolver resolver, System.Action onReady) =>
-            WelreLio.Desktop.DesktopApp.StartAsync(services, resolver, onReady);
+        public static System.Threading.Tasks.Task _xxx__xxxxxx__xxxx_xxxx_(WelreLio.Core.IPlatformServices services, WelreLio.Core.IDependencyResolver resolver, System.Action onReady)
+        {
+            _xxxx__x_xxxx_x_xxxxx_ = resolver.Resolve<__x_xxxxxx__x__xx____x_>();
+            return WelreLio.Desktop.DesktopApp.StartAsync(services, resolver, onReady);
+        }
+
+        public static __x_xxxxxx__x__xx____x_ _xxxx__x_xxxx_x_xxxxx_ { get; private set; }
 
         public static bool _x___xxx_xxx__x_xx_x____ { get; set; }
 
