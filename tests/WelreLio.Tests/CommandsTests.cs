@@ -576,3 +576,45 @@ namespace WelreLio.Tests
         }
     }
 }
+
+namespace WelreLio.Tests
+{
+    // The app controller's menus: its entries become the menu's items.
+    [Collection("Xwt application")]
+    public class AppControllerMenuTests
+    {
+        // A command entry gives an item with the command's label; a command that is not visible where the menu is invoked
+        // gives none.
+        [Fact]
+        public void AddMenus_ShowsTheVisibleCommandEntriesOnly()
+        {
+            var menu = new Xwt.Menu();
+            var entries = new List<WelreLio._xxxxx_xx____x___x_____._xxx_x___x_______xx__x_>
+            {
+                new WelreLio._xxxxx_xx____x___x_____._xxx_x___x_______xx__x_ { _xxx___x_xxx__xxxx___xxx = new EntryCommand("Shown", true) },
+                new WelreLio._xxxxx_xx____x___x_____._xxx_x___x_______xx__x_ { _xxx___x_xxx__xxxx___xxx = new EntryCommand("Hidden", false) },
+            };
+
+            WelreLio._xxxxx_xx____x___x_____.____xx____x_xx__x_xxx__._x______x_xx_xx____x_xx(null, menu, entries, null, false);
+
+            Assert.Single(menu.Items);
+            Assert.Equal("Shown", menu.Items[0].Label);
+        }
+
+        private sealed class EntryCommand : WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__.__xx____xx_x_xxxx__xx__x
+        {
+            private readonly string _label;
+            private readonly bool _visible;
+
+            public EntryCommand(string label, bool visible)
+            {
+                _label = label;
+                _visible = visible;
+            }
+
+            public override string Label => _label;
+
+            public override bool __x___xxx_xx_xx__xx_xx_x(WelreLio._xxxxx_xx____x___x_____._xx_xx___x_xxxxx_xx__x__ context) => _visible;
+        }
+    }
+}
