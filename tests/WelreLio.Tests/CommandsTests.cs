@@ -101,6 +101,35 @@ namespace WelreLio.Tests
             }
         }
 
+        // The app controller's key handler, to which the macOS start hands each key pressed, runs the commands bound to the key
+        // and its modifiers (here Cmd+1 bound to View.Normal, from the keyboard): another modifier runs nothing, and a key held
+        // down runs no command that may not repeat.
+        [Fact]
+        public void AppControllerHandleKey_RunsTheCommandBoundToTheKeyAndModifiers()
+        {
+            var plex = new PlexDouble { ViewMode = WelreLio.Model.Views.ViewMode.Mindmap };
+            var brain = new BrainDouble { Plex = plex };
+            var command = WelreLio.Desktop.CommandManager.Get("View.Normal");
+            var one = System.Linq.Enumerable.Single(Xwt.KeyboardKey.AllKeys, key => key.ConsoleKey == ConsoleKey.D1);
+            var binding = new CommandedKeyBinding(Xwt.KeyboardKeyModifiers.Command, one);
+            command.InputBindings.Add(binding);
+            try
+            {
+                WelreLio.Desktop.Actions.ActionBase.Brain = brain;
+                Assert.False(WelreLio._xxxxx_xx____x___x_____.____xx____x_xx__x_xxx__._xx__x__x__x__xx_xxxxx__(one, Xwt.KeyboardKeyModifiers.Shift, false));
+                Assert.False(WelreLio._xxxxx_xx____x___x_____.____xx____x_xx__x_xxx__._xx__x__x__x__xx_xxxxx__(one, Xwt.KeyboardKeyModifiers.Command, true));
+                Assert.Equal(WelreLio.Model.Views.ViewMode.Mindmap, plex.ViewMode);
+
+                Assert.True(WelreLio._xxxxx_xx____x___x_____.____xx____x_xx__x_xxx__._xx__x__x__x__xx_xxxxx__(one, Xwt.KeyboardKeyModifiers.Command, false));
+                Assert.Equal(WelreLio.Model.Views.ViewMode.Normal, plex.ViewMode);
+            }
+            finally
+            {
+                command.InputBindings.Remove(binding);
+                WelreLio.Desktop.Actions.ActionBase.Brain = null;
+            }
+        }
+
         // The command manager finds Brain.OpenBrainInNewTab by its name and runs it: the chosen brain opens in a new,
         // selected tab once the workspace has prepared it; a brain that is already open is not opened again.
         [Fact]
@@ -544,6 +573,48 @@ namespace WelreLio.Tests
                 public bool CanGoForward() => ForwardSteps > 0;
                 public void Move(int delta) { _brain.Moves.Add(delta); ForwardSteps += delta; }
             }
+        }
+    }
+}
+
+namespace WelreLio.Tests
+{
+    // The app controller's menus: its entries become the menu's items.
+    [Collection("Xwt application")]
+    public class AppControllerMenuTests
+    {
+        // A command entry gives an item with the command's label; a command that is not visible where the menu is invoked
+        // gives none.
+        [Fact]
+        public void AddMenus_ShowsTheVisibleCommandEntriesOnly()
+        {
+            var menu = new Xwt.Menu();
+            var entries = new List<WelreLio._xxxxx_xx____x___x_____._xxx_x___x_______xx__x_>
+            {
+                new WelreLio._xxxxx_xx____x___x_____._xxx_x___x_______xx__x_ { _xxx___x_xxx__xxxx___xxx = new EntryCommand("Shown", true) },
+                new WelreLio._xxxxx_xx____x___x_____._xxx_x___x_______xx__x_ { _xxx___x_xxx__xxxx___xxx = new EntryCommand("Hidden", false) },
+            };
+
+            WelreLio._xxxxx_xx____x___x_____.____xx____x_xx__x_xxx__._x______x_xx_xx____x_xx(null, menu, entries, null, false);
+
+            Assert.Single(menu.Items);
+            Assert.Equal("Shown", menu.Items[0].Label);
+        }
+
+        private sealed class EntryCommand : WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__.__xx____xx_x_xxxx__xx__x
+        {
+            private readonly string _label;
+            private readonly bool _visible;
+
+            public EntryCommand(string label, bool visible)
+            {
+                _label = label;
+                _visible = visible;
+            }
+
+            public override string Label => _label;
+
+            public override bool __x___xxx_xx_xx__xx_xx_x(WelreLio._xxxxx_xx____x___x_____._xx_xx___x_xxxxx_xx__x__ context) => _visible;
         }
     }
 }
