@@ -1,4 +1,5 @@
-// Gap: the app controller's missing partial (____xx____x_xx__x_xxx__.cs, main partial, names it; no partial holds it) and the
+// Gap (also the command base's run member and the reopen command the macOS start resolves, Window.NewWindow, declared
+// nowhere under its scrambled name): the app controller's missing partial (____xx____x_xx__x_xxx__.cs, main partial, names it; no partial holds it) and the
 // names that partial uses and nothing declares. Its start: the class makes its commands and its conditions when first used
 // (nothing calls the two makers; the XML loader waits on its hidden resource name and is not started). Its menu lists (48 lists of menu entries, set by its XML loader); its
 // tables of commands by name and by type and of conditions by name (filled by its command and condition makers, read by its
@@ -148,6 +149,18 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
         public string __xx_x_x___x____xxx__x { get; set; }
 
         public virtual bool __x___xxx_xx_xx__xx_xx_x(_xx_xx___x_xxxxx_xx__x__ context) => true;
+
+        /// <summary>Runs the command for the start (005 AppDelegate.2.cs), through the command's own rules.</summary>
+        public void __xx___x__x_x____x_xx_x_(_xx_xx___x_xxxxx_xx__x__ context) => Run(new CommandContext(CommandSource.Default));
+    }
+
+    /// <summary>The command the macOS start runs when the app is reopened with no main window: Window.NewWindow, as the built
+    /// _____xx_xx_x__x_x__xx/NewWindowCommand.cs does it (a new main window for the user signed in, shown).</summary>
+    [______xx_x_xxxxx_x_x_x_("Window.NewWindow")]
+    public class _xx_x_xxx__x___x___x___ : __xx____xx_x_xxxx__xx__x
+    {
+        protected override void OnExecute(CommandContext context) =>
+            WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.___x__x__x_x__x_x__xx___((Guid?)null).Show();
     }
 }
 
