@@ -4,6 +4,7 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
+    [Collection("Xwt application")] // the main loop and its timers are one shared store
     public class FrontMacFrameTimerTests
     {
         // The macOS frame timer (005 FrameTimer): a registered stage's handler ticks when a frame is requested

@@ -5,6 +5,7 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
+    [Collection("Xwt application")] // the main loop and its timers are one shared store
     public class FrontMacNativeUtilitiesTests
     {
         // The macOS native utilities (005 MacNativeUtilities) as MacMain registers them for the core and client contracts.
