@@ -10,7 +10,7 @@ using Xwt;
 
 namespace LorroTo
 {
-	class PdfPreviewView : NSView, IPdfViewer
+	partial class PdfPreviewView : NSView, IPdfViewer
 	{
 		PdfView _View;
 		PdfThumbnailView _ThumbView;
@@ -68,7 +68,7 @@ namespace LorroTo
 			_View.Document = _Document;
 			_View.Hidden = false;
 
-			ThumbnailsVisible = ((WelreLio.Desktop.Settings)PasteboardTypes.CurrentSettings).AnnotashiShown;
+			ThumbnailsVisible = WelreLio.App.Preferences.ShowPdfThumbnails;
 
 			Application.TimeoutInvoke (50, () => {
 				_View.GoToNextPage (this);
@@ -261,7 +261,7 @@ namespace LorroTo
 			_View.ClearSelection();
 		}
 
-		static readonly StageTelemetry.Utilities.ILogger mLogger = LogManager.GetLogger (Decrypt("", "Ú9w6(j®¾"));
+		static readonly WelreLio.Sys.Logging.ILogger mLogger = WelreLio.Sys.Logging.LogManager.GetLogger (Decrypt("", "Ú9w6(j®¾"));
 	}
 
 	/// <summary>

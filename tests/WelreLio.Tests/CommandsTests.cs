@@ -342,6 +342,45 @@ namespace WelreLio.Tests
             public bool DoVisible { get; set; }
         }
 
+        // The macOS PDF viewer (004 PdfPreviewView, as the viewer contract IPdfViewer): a loaded file's pages are counted,
+        // the increase and decrease calls move the current page and raise PageIndexChanged, and its thumbnails show as
+        // the user's preference says.
+        [Fact]
+        public void MacPdfViewer_LoadsAFileAndStepsThroughItsPages()
+        {
+            var preferences = new PreferencesInMetaDatabase();
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".pdf");
+            try
+            {
+                var builder = new UglyToad.PdfPig.Writer.PdfDocumentBuilder();
+                var font = builder.AddStandard14Font(UglyToad.PdfPig.Fonts.Standard14Fonts.Standard14Font.Helvetica);
+                for (int page = 1; page <= 3; page++)
+                    builder.AddPage(UglyToad.PdfPig.Content.PageSize.A4).AddText("Page " + page, 12, new UglyToad.PdfPig.Core.PdfPoint(25, 700), font);
+                System.IO.File.WriteAllBytes(path, builder.Build());
+                preferences.Settings.ShowPdfThumbnails = false;
+                var viewerType = typeof(LorroTo.PointerEventView).Assembly.GetType("LorroTo.PdfPreviewView");
+                var viewer = (WelreLio.Design.IPdfViewer)Activator.CreateInstance(viewerType, true);
+                int changes = 0;
+                viewer.PageIndexChanged += (sender, e) => changes++;
+
+                viewer.Load(path);
+                Assert.Equal(3, viewer.NumberOfPages);
+                Assert.Equal(0, viewer.CurrentPageIndex);
+                Assert.False((bool)viewerType.GetProperty("ThumbnailsVisible").GetValue(viewer));
+
+                viewer.PageIndexIncrease();
+                Assert.Equal(1, viewer.CurrentPageIndex);
+                viewer.PageIndexDecrease();
+                Assert.Equal(0, viewer.CurrentPageIndex);
+                Assert.Equal(2, changes);
+            }
+            finally
+            {
+                preferences.Dispose();
+                System.IO.File.Delete(path);
+            }
+        }
+
         // The client's settings in a meta database of a temporary folder, registered in the app's service container as
         // the start registers them; the container the app had comes back on Dispose.
         private sealed class PreferencesInMetaDatabase : IDisposable

@@ -28,6 +28,7 @@ namespace PdfKit
 		internal PdfPage (PdfDocument document, string text) { Document = document; Text = text; }
 		public PdfDocument Document { get; }
 		internal string Text { get; }
+		public nint Rotation { get; set; }
 	}
 
 	public class PdfSelection : NSObject
@@ -73,6 +74,7 @@ namespace PdfKit
 
 		public PdfPage GetPage (nint index) => index >= 0 && index < pages.Count ? pages [(int)index] : null;
 		public nint GetPageIndex (PdfPage page) => pages.IndexOf (page);
+		public nint PageCount => pages.Count;
 
 		// Searches every page's text on the main loop and reports each match, as PdfKit's asynchronous find does.
 		public void FindAsync (string text, NSStringCompareOptions options)
@@ -113,6 +115,7 @@ namespace PdfKit
 		public void GoToPage (PdfPage page) { if (page != null) CurrentPage = page; }
 		public void GoToFirstPage (NSObject sender) => GoToPage (document?.GetPage (0));
 		public void GoToNextPage (NSObject sender) => GoToPage (document?.GetPage (document.GetPageIndex (CurrentPage) + 1));
+		public void GoToPreviousPage (NSObject sender) => GoToPage (document?.GetPage (document.GetPageIndex (CurrentPage) - 1));
 		public void SetCurrentSelection (PdfSelection selection, bool animate) => CurrentSelection = selection;
 		public void ClearSelection () => CurrentSelection = null;
 		public void Print (NSObject sender) => NSApplication.Log ("PdfView: no printer here");
