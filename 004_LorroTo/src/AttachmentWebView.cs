@@ -9,7 +9,7 @@ using StageContracts;
 
 namespace LorroTo
 {
-   public class AttachmentWebView : WebKit.WebView, IAttachmentWebView
+   public partial class AttachmentWebView : WebKit.WebView, IAttachmentWebView
    {
       private ScriptBridge _scriptBridge;
 
@@ -84,6 +84,8 @@ namespace LorroTo
       }
       private static string DecodeString(string text, string key)
       {
+         if (key.Length < 4)
+            return text;
          // Very simple XOR
          char seed = (char)(key[0] + key[1] + key[2] + key[3]);
          char[] chars = text.ToCharArray();
@@ -95,7 +97,7 @@ namespace LorroTo
       static AttachmentWebView()
       {
          // Register our custom NSUrlProtocol
-         NSUrlProtocol.RegisterClass(new Class(typeof(CachingUrlProtocol)));
+         NSUrlProtocol.RegisterClass(new Class(typeof(AppCacheUrlProtocol)));
       }
 
       /// <summary>
@@ -129,7 +131,7 @@ namespace LorroTo
                if (value.Contains(DecodeString("", "I\u000E×\u0097¼\t>Àz")) && value.Contains(DecodeString("", ""))  && _loadWorkaroundDone == false)
                {
 
-                  UiScheduler.StartTimer(500, () => // No way to know when it's actually finished without this hack so we wait a set time
+                  Xwt.Application.TimeoutInvoke(500, () => // No way to know when it's actually finished without this hack so we wait a set time
                   {
                      ReloadPage();
                      _loadWorkaroundDone = true;

@@ -139,11 +139,15 @@ namespace WebKit
 		public bool GoBack () { var moved = history.Back (); if (moved) Navigate (); return moved; }
 		public bool GoForward () { var moved = history.Forward (); if (moved) Navigate (); return moved; }
 		public void Reload (NSObject sender) => Navigate ();
+		public bool IsLoading { get; private set; }
+		public void Close () { } // nothing is rendered, so nothing to release
 
 		void Navigate ()
 		{
+			IsLoading = true;
 			CommitedLoad?.Invoke (this, EventArgs.Empty);
 			history.Load (history.Current);
+			IsLoading = false;
 			FinishedLoad?.Invoke (this, EventArgs.Empty);
 		}
 	}
