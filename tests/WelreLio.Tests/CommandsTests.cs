@@ -640,6 +640,26 @@ namespace WelreLio.Tests
             Assert.Equal("Shown", menu.Items[0].Label);
         }
 
+        // The command the macOS start resolves when the app is reopened with no main window (005 AppDelegate.2.cs): the
+        // controller makes its commands when first used and gives it back by type; run for the start, it opens a new main
+        // window in front.
+        [Fact]
+        public void Resolve_GivesTheReopenCommand_WhichOpensAMainWindowInFront()
+        {
+            Xwt.Application.Initialize();
+            var command = WelreLio._xxxxx_xx____x___x_____.____xx____x_xx__x_xxx__.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__._xx_x_xxx__x___x___x___>();
+            try
+            {
+                Assert.Null(WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x);
+                command.__xx___x__x_x____x_xx_x_(new WelreLio._xxxxx_xx____x___x_____._xx_xx___x_xxxxx_xx__x__(WelreLio._xxxxx_xx____x___x_____.__x_x__x_xxxxx__x__xx_.Windows));
+                Assert.NotNull(WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x);
+            }
+            finally
+            {
+                WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.__x_xx_____xx_xx_x____xx(true);
+            }
+        }
+
         private sealed class EntryCommand : WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__.__xx____xx_x_xxxx__xx__x
         {
             private readonly string _label;
