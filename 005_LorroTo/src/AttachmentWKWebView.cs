@@ -9,7 +9,7 @@ using System.Net.Http;
 
 namespace LorroTo
 {
-	public class AttachmentWKWebView: WKWebView, IAttachmentWebView
+	public partial class AttachmentWKWebView: WKWebView, IAttachmentWebView
 	{
 
 		AttachmentViewMode mode;

@@ -10,7 +10,7 @@ using System.Net.Http;
 
 namespace LorroTo
 {
-	public class LegacyAttachmentWebView: WebView, IAttachmentWebView
+	public partial class LegacyAttachmentWebView: WebView, IAttachmentWebView
 	{
 		ScriptBridge scriptBridge;
 		public event EventHandler<EventArgs> NavigationCommitted;

@@ -75,6 +75,7 @@ namespace WebKit
 		public NSUrl Url => NSUrl.FromString (history.Current);
 		public bool CanGoBack => history.CanGoBack;
 		public bool CanGoForward => history.CanGoForward;
+		public bool IsLoading { get; private set; }
 
 		public WKNavigation LoadRequest (NSUrlRequest request)
 		{
@@ -95,8 +96,10 @@ namespace WebKit
 		WKNavigation Navigate ()
 		{
 			var navigation = new WKNavigation ();
+			IsLoading = true;
 			NavigationDelegate?.DidCommitNavigation (this, navigation);
 			history.Load (history.Current);
+			IsLoading = false;
 			NavigationDelegate?.DidFinishNavigation (this, navigation);
 			return navigation;
 		}
