@@ -73,7 +73,7 @@ namespace LorroTo
             View.AutoresizingMask = NSViewResizingMask.WidthSizable | NSViewResizingMask.HeightSizable;
             View.WantsLayer = true;
 
-            RedrawScheduler.RegisterStage(new EventHandler(OnFrameTick), stageView);
+            FrameTimer.Register(new EventHandler(OnFrameTick), stageView);
 
             // layout tracking area
             CreateTrackingArea();
@@ -219,7 +219,7 @@ namespace LorroTo
             location = GetMouseLocation();
             // A single & evaluates both sides, so IsActive is always called even when tracking is
             // false.
-            active = PasteboardTypes.AppState.IsActive() & tracking;
+            active = Ixlerio._x_x___xxxxx__xxx_xxx__.___xxx_xx_x_x___xxxxxxxx.IsActive & tracking;
 
             CGRect bounds = View.Bounds;
             // Leaving the bounds or losing activity ends hover: first an exit for the old target,
@@ -270,7 +270,7 @@ namespace LorroTo
 
         internal void SubscribeFrameTick()
         {
-            RedrawScheduler.UnregisterStage(new EventHandler(OnFrameTick), _stageView);
+            FrameTimer.Unregister(new EventHandler(OnFrameTick), _stageView);
         }
 
         private void SendExit(StagePoint location, DateTime time)
@@ -301,7 +301,7 @@ namespace LorroTo
         {
             // With no window or an inactive app this returns the origin. If the origin is outside
             // the bounds, the poll then treats it as losing the mouse.
-            if (View.Window == null || !PasteboardTypes.AppState.IsActive())
+            if (View.Window == null || !Ixlerio._x_x___xxxxx__xxx_xxx__.___xxx_xx_x_x___xxxxxxxx.IsActive)
                 return new StagePoint(0f, 0f);
 
             return View.ConvertPointFromView(View.Window.ConvertScreenToBase(NSEvent.CurrentMouseLocation), null).ToPointF();

@@ -15,7 +15,7 @@ namespace LorroTo
 	/// the backing scale factor changes.
 	/// </summary>
 	[Register("StageGLView")]
-    public class StageGLView : SKGLView, IStageView
+    public partial class StageGLView : SKGLView, IStageView
     {
         private readonly StageInputHandler inputHandler;
         private const int RefreshInterval = 16;
@@ -150,7 +150,7 @@ namespace LorroTo
         /// <summary>
         /// Drawing is scheduled through the frame tick rather than done immediately.
         /// </summary>
-        public void Redraw()
+        public void ProcessPendingAnimationsIfAny()
         {
             inputHandler.SubscribeFrameTick();
         }

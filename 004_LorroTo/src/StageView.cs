@@ -125,7 +125,7 @@ namespace LorroTo
          _inputHandler.OnScrollWheel(theEvent);
       }
 
-      public void ReloadStage()
+      public void ProcessPendingAnimationsIfAny()
       {
          _inputHandler.SubscribeFrameTick();
       }

@@ -1,14 +1,17 @@
 // Stand-in for the graph renderer's stage, WelreLio.Graphics.Stage: the renderer that lays the brain's thoughts, links
 // and labels out as shapes on layers and draws them (a whole renderer; no file of the tree declares it under any name,
 // no served package is it). Written from its callers (007 SkiaGraphicsManager.CreateStage, SkiaOffscreenStageRenderer,
-// 010 Client/EmojiPngMaker.cs) with only the members they call: it keeps its size, owner, colours and the text shapes
-// added to its layers; Render hands the drawing on to SkiaSharp on the target its platform graphics was given.
+// 010 Client/EmojiPngMaker.cs, and the macOS stage views' input handler, 004 DrawingView.stage.cs, which holds it as its
+// StageLayout) with only the members they call: it keeps its size, owner, colours, host view, scale and the text shapes
+// added to its layers; Render hands the drawing on to SkiaSharp on the target its platform graphics was given (Painter.Paint
+// on a view's surface); HitTest answers the topmost shape under a point.
 // It is the surface of the built contracts (IGraphicsManager.CreateSurface, IStageController.GetSurface).
 using System.Collections.Generic;
 using System.Linq;
 using CoreFx.System.Drawing;
 using SkiaSharp;
 using WelreLio.Drawing.SkiaSharp;
+using WelreLio.StageModel;
 
 namespace WelreLio.Graphics
 {
@@ -38,10 +41,51 @@ namespace WelreLio.Graphics
         /// <summary>The shapes added to a layer, in the order they were added.</summary>
         public IReadOnlyList<StageTextItem> Items => items;
 
+        /// <summary>The view the stage is shown in.</summary>
+        public object HostView { get; set; }
+
+        /// <summary>The view's backing scale factor.</summary>
+        public float Scale { get; set; } = 1f;
+
+        /// <summary>What draws the stage onto a view's surface: the stage itself.</summary>
+        public Stage Painter => this;
+
         public void SetSize(int width, int height)
         {
             Width = width;
             Height = height;
+        }
+
+        public void SetSize(float width, float height)
+        {
+            Width = width;
+            Height = height;
+        }
+
+        /// <summary>Draws the stage onto the given surface (a view's frame).</summary>
+        public void Paint(SKSurface surface)
+        {
+            PlatformGraphics.SetRenderTarget(surface);
+            Render();
+        }
+
+        /// <summary>The frame is drawn: the view's surface is no longer the target.</summary>
+        public void EndFrame()
+        {
+            PlatformGraphics.SetRenderTarget(null);
+        }
+
+        /// <summary>The topmost shape whose box holds the point, or null.</summary>
+        public object HitTest(PointF point, EventKind kind, MouseButton button)
+        {
+            foreach (StageTextItem item in items.OrderByDescending(item => item.Layer))
+            {
+                SizeF size = PlatformGraphics.MeasureText(item.Text, item.FontName, item.FontSize);
+                if (point.X >= item.Location.X && point.X <= item.Location.X + size.Width &&
+                    point.Y >= item.Location.Y && point.Y <= item.Location.Y + size.Height)
+                    return item;
+            }
+            return null;
         }
 
         public void Clear()

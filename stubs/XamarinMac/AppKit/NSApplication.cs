@@ -25,6 +25,8 @@ namespace AppKit
 
 		NSWindow modalWindow;
 
+		public NSWindow ModalWindow => modalWindow;
+
 		// Runs the main loop's queued work until StopModal, as a modal session does.
 		public nint RunModalForWindow (NSWindow theWindow)
 		{

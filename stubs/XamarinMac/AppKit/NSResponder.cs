@@ -81,6 +81,7 @@ namespace AppKit
 		public NSAppearance Appearance { get; set; }
 
 		public virtual void SetFrameSize (CGSize newSize) => frame.Size = newSize;
+		public void SetBoundsSize (CGSize newSize) => Bounds = new CGRect (Bounds.Location, newSize);
 		public virtual void DrawRect (CGRect dirtyRect) { }
 		public virtual void UpdateTrackingAreas () { }
 		public virtual void DidChangeBackingProperties () { }

@@ -27,6 +27,9 @@ namespace Foundation
 
 		public void BeginInvokeOnMainThread (Action action) => NSRunLoop.Main.BeginInvoke (action);
 
+		// Runs the action on the main loop after the delay (in seconds).
+		public void Invoke (Action action, double delay) => NSTimer.CreateScheduledTimer (delay, false, _ => action ());
+
 		// Key-value coding: values set by key are kept on the object (collections override it with their entries).
 		System.Collections.Generic.Dictionary<string, NSObject> keyedValues;
 

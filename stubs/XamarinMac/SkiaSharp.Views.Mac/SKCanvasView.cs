@@ -42,6 +42,9 @@ namespace SkiaSharp.Views.Mac
 
 		public event EventHandler<SKPaintGLSurfaceEventArgs> PaintSurface;
 
+		// The GL backing is fitted to the view's size here; with no OpenGL each frame's surface is made at the view's size.
+		public virtual void Reshape () { }
+
 		public override void DrawRect (CGRect dirtyRect) => SKViewPainter.Paint (this, (surface, info) => PaintSurface?.Invoke (this, new SKPaintGLSurfaceEventArgs (surface, info)));
 	}
 
