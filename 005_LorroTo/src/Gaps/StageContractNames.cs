@@ -7,8 +7,10 @@
 // Open/Close/SeekTo/IsPlaying, not Load/Unload/GoToPosition/Playing; the attachment web views GoBack/GoForward/Reload/
 // Close/Url/CanGoBack, as 015 WebViewBox and AttachmentEditorView call them, not OnOpenContextMenu ... LoadFailed;
 // StageGLView Redraw, not ProcessPendingAnimationsIfAny; NativeDesktopUtilities CreateStageView ..., not
-// GetNativeStageWrapper ...), so those files stay out with CS0535: their own contracts stand nowhere. The media view alone
-// joins the contract the built media commands call (004 Gaps/MediaPlayerViewGaps.cs).
+// GetNativeStageWrapper ...), so those files stayed out with CS0535: their own contracts stand nowhere. The media view
+// joins the contract the built media commands call (004 Gaps/MediaPlayerViewGaps.cs); since session 13 the attachment web
+// views (004 Gaps/AttachmentWebViewGaps.cs, 005 Gaps/*AttachmentWebViewGaps.cs) and the stage views (004
+// Gaps/StageInputHandlerGaps.cs) join theirs too.
 global using IStageView = WelreLio.Design.IStageView;
 global using IStageController = WelreLio.Graphics.IStageController;
 global using IAttachmentWebView = WelreLio.Design.IAttachmentWebView;
