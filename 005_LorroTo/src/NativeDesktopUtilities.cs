@@ -20,7 +20,7 @@ using Xwt.Backends;
 
 namespace LorroTo
 {
-    internal sealed class NativeDesktopUtilities : INativeDesktopUtilities
+    internal sealed partial class NativeDesktopUtilities : INativeDesktopUtilities
     {
         private static readonly ILogger Logger = LogManager.GetLogger(Decode("'\u0012äÊý÷ôÊæÓÚî\u008A¯¶\u0092\u0082\u009E\u0098\u008EeCkfwWEAmK/!=/\u000B\u000C\u0003", "¤¹ç-Ñ\u0091\u001D"));
 
@@ -417,7 +417,7 @@ namespace LorroTo
 
         public void SetupCustomTitlebar(Xwt.Window xwtWindow, Xwt.Widget content,
             int buttonsOffsetX, int buttonsOffsetY,
-            Func<MouseEventKind, double, double, Xwt.PointerButton, bool>
+            Func<WelreLio.Design.EmbeddedMouseEventType, double, double, Xwt.PointerButton, bool>
                 mouseHandler,
             Func<Xwt.Rectangle> overlayBounds)
         {
@@ -451,7 +451,7 @@ namespace LorroTo
 
         private void PositionWindowButtons(NSWindow window, int offsetX,
             int offsetY,
-            Func<MouseEventKind, double, double, Xwt.PointerButton, bool>
+            Func<WelreLio.Design.EmbeddedMouseEventType, double, double, Xwt.PointerButton, bool>
                 mouseHandler,
             Func<Xwt.Rectangle> overlayBounds)
         {
@@ -480,7 +480,7 @@ namespace LorroTo
                             {
                                 titlebarOverlays[
                                     window ] =
-                                    new TitlebarOverlayView(mouseHandler);
+                                    new PointerEventView(mouseHandler);
                                 nsview.Superview.AddSubview(titlebarOverlays[ window ]);
                             }
                         }
@@ -597,13 +597,13 @@ namespace LorroTo
             }
         }
 
-        public OpenResult OpenFile(string path)
+        public OpenFileResult OpenFile(string path)
         {
 
             if (!System.IO.File.Exists(path) &&
                 !System.IO.Directory.Exists(path))
             {
-                return OpenResult.FileNotFound;
+                return OpenFileResult.NotFound;
             }
 
             try
@@ -614,14 +614,14 @@ namespace LorroTo
                         Decode("¸ocp~P", "Jo]çÉ'"));
                 }
 
-                return OpenResult.Success;
+                return OpenFileResult.Succeeded;
             }
             catch (Exception ex)
             {
                 Logger.Error(LogMessage.Format(
                     Decode("aO\\P&.q,0F\u0002\u0004\u001Eì©", "¦E?ûæ") + path +
                     Decode("èâö", "4é\u0081)±f") + $"{ex}"));
-                return OpenResult.Failed;
+                return OpenFileResult.Failed;
             }
         }
 
@@ -631,21 +631,21 @@ namespace LorroTo
             NSWorkspace.SharedWorkspace.SelectFile(path, path);
         }
 
-        public OpenResult OpenLink(string link)
+        public OpenFileResult OpenLink(string link)
         {
             try
             {
                 var startInfo = new System.Diagnostics.ProcessStartInfo(Decode("'?33", ",î\u0008%¤â\u0081"));
                 startInfo.ArgumentList.Add(link.Trim());
                 System.Diagnostics.Process.Start(startInfo);
-                return OpenResult.Success;
+                return OpenFileResult.Succeeded;
             }
             catch (Exception ex)
             {
                 Logger.Error(LogMessage.Format(
                     Decode("", "ù\u0016Øù,\u009D") + link +
                     Decode("à¼\u009Dstory\u0019\n", "") + ex.Message));
-                return OpenResult.Failed;
+                return OpenFileResult.Failed;
             }
         }
 
@@ -730,10 +730,10 @@ namespace LorroTo
         {
             if (DesktopApp.Options.UseAlternateStageView)
             {
-                return new MacAlternateStageView(controller);
+                return new StageGLView(controller);
             }
 
-            return new MacStageView(controller);
+            return new StageView(controller);
         }
 
 
@@ -742,10 +742,10 @@ namespace LorroTo
         {
             if (kind == AttachmentWebViewKind.Default)
             {
-                return new DefaultAttachmentWebView(kind, onNavigate);
+                return new AttachmentWKWebView(kind, onNavigate);
             }
 
-            return new MacAttachmentWebView(kind, onNavigate);
+            return new LegacyAttachmentWebView(kind, onNavigate);
         }
 
         public string[] GetClipboardFilePaths()
@@ -1138,7 +1138,7 @@ namespace LorroTo
 
         public Xwt.Widget CreatePdfViewer(out IPdfViewer pdfViewer)
         {
-            pdfViewer = new MacPdfViewer();
+            pdfViewer = new PdfPreviewView();
             return Xwt.Toolkit.CurrentEngine.WrapWidget(pdfViewer);
         }
 
@@ -1154,13 +1154,13 @@ namespace LorroTo
 
         public Xwt.Widget CreateMediaPlayer(out IMediaPlayer mediaPlayer)
         {
-            mediaPlayer = new MacMediaPlayer();
+            mediaPlayer = new MediaPlayerView();
             return Xwt.Toolkit.CurrentEngine.WrapWidget(mediaPlayer);
         }
 
         public bool IsMediaFileSupported(string extension)
         {
-            return MacMediaPlayer.SupportedExtensions.Contains(extension);
+            return MediaPlayerView.SupportedExtensionSet.Contains(extension);
         }
 
         public void SetHardwareAcceleration(bool value)

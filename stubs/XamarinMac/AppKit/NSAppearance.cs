@@ -1,6 +1,8 @@
-// Stand-in for Xamarin.Mac's AppKit drawing resources (NSAppearance, NSColor, NSCursor, NSImage, NSGraphicsContext): they keep their values.
+// Stand-in for Xamarin.Mac's AppKit drawing resources (NSAppearance, NSColor, NSCursor, NSImage, NSGraphicsContext): they keep their values;
+// NSFontManager lists the font families installed on the machine (through SkiaSharp's font manager).
 using System;
 using System.IO;
+using System.Linq;
 using CoreGraphics;
 using Foundation;
 
@@ -17,6 +19,13 @@ namespace AppKit
 
 		public static NSAppearance GetAppearance (NSString name) => new NSAppearance (name);
 
+	}
+
+	public class NSFontManager : NSObject
+	{
+		public static NSFontManager SharedFontManager { get; } = new NSFontManager ();
+
+		public string[] AvailableFontFamilies => SkiaSharp.SKFontManager.Default.FontFamilies.ToArray ();
 	}
 
 	public class NSColor : NSObject

@@ -79,6 +79,8 @@ namespace AppKit
 		public bool PostsFrameChangedNotifications { get; set; }
 		public virtual bool IsFlipped => false;
 		public NSAppearance Appearance { get; set; }
+		public NSView NextKeyView { get; set; }
+		public bool AutoresizesSubviews { get; set; } = true;
 
 		public virtual void SetFrameSize (CGSize newSize) => frame.Size = newSize;
 		public void SetBoundsSize (CGSize newSize) => Bounds = new CGRect (Bounds.Location, newSize);
@@ -104,6 +106,7 @@ namespace AppKit
 		public void SetNeedsDisplayInRect (CGRect invalidRect) => NeedsDisplay = true;
 
 		public CGPoint ConvertPointFromView (CGPoint aPoint, NSView aView) => Offset (aPoint, aView, -1);
+		public CGRect ConvertRectToView (CGRect aRect, NSView aView) => new CGRect (Offset (aRect.Location, aView, 1), aRect.Size);
 
 		// Window coordinates are the sum of the frames' origins up to the window's content.
 		CGPoint Offset (CGPoint point, NSView other, int sign)
@@ -174,7 +177,7 @@ namespace AppKit
 		NSTextView fieldEditor;
 
 		// The field editor a cell edits its text in, one per cell here.
-		public NSText FieldEditorForView (NSView view) => fieldEditor ?? (fieldEditor = new NSTextView ());
+		public NSTextView FieldEditorForView (NSView view) => fieldEditor ?? (fieldEditor = new NSTextView ());
 	}
 
 	public class NSTextFieldCell : NSCell

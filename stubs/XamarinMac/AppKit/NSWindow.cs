@@ -81,7 +81,7 @@ namespace AppKit
 		public event EventHandler DidResignKey;
 		public event EventHandler WillClose;
 
-		public bool IsVisible { get; private set; }
+		public bool IsVisible { get; set; }
 		public bool IsKeyWindow { get; private set; }
 		public bool IsMiniaturized { get; private set; }
 		public string Title { get; set; } = string.Empty;

@@ -27,6 +27,7 @@ namespace CoreGraphics
 		public nfloat Height { get; set; }
 
 		public CGSize (nfloat width, nfloat height) { Width = width; Height = height; }
+		public CGSize (double width, double height) : this ((nfloat)width, (nfloat)height) { }
 
 		public static readonly CGSize Empty = default;
 
@@ -44,6 +45,7 @@ namespace CoreGraphics
 		public CGSize Size { get; set; }
 
 		public CGRect (nfloat x, nfloat y, nfloat width, nfloat height) { Location = new CGPoint (x, y); Size = new CGSize (width, height); }
+		public CGRect (double x, double y, double width, double height) : this ((nfloat)x, (nfloat)y, (nfloat)width, (nfloat)height) { }
 		public CGRect (CGPoint location, CGSize size) { Location = location; Size = size; }
 
 		public static readonly CGRect Empty = default;

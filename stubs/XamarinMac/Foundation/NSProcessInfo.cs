@@ -55,6 +55,18 @@ namespace Foundation
 	{
 		public static NSFileManager DefaultManager { get; } = new NSFileManager ();
 
+		public bool CreateSymbolicLink (string path, string destPath, out NSError error)
+		{
+			error = null;
+			try {
+				File.CreateSymbolicLink (path, destPath);
+				return true;
+			} catch (Exception) {
+				error = new NSError (new NSString ("NSCocoaErrorDomain"), 512);
+				return false;
+			}
+		}
+
 		public NSFileSystemAttributes GetFileSystemAttributes (string path)
 		{
 			var drive = new DriveInfo (Path.GetFullPath (path));

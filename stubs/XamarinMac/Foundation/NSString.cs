@@ -126,5 +126,7 @@ namespace Foundation
 		public override void SetValueForKey (NSObject value, NSString key) => map [key] = value;
 		public void Remove (NSObject key) => map.Remove (key);
 		public void Clear () => map.Clear ();
+		// The objects stand for their handles (a nil key is refused, as the real dictionary refuses it).
+		public void LowlevelSetObject (IntPtr obj, IntPtr key) => map [ObjCRuntime.Runtime.GetNSObject (key)] = ObjCRuntime.Runtime.GetNSObject (obj);
 	}
 }
