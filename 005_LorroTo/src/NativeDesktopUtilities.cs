@@ -98,7 +98,7 @@ namespace LorroTo
             {
                 Xwt.Application.ExecuteOnApplicationThread((() =>
                     {
-                        DesktopApp.Quit(true, keepSession, true, true, false);
+                        DesktopApp.ExitApplication(true, keepSession, true, true, false);
                     }
                 ), true);
                 return true;
@@ -737,10 +737,10 @@ namespace LorroTo
         }
 
 
-        public IAttachmentWebView CreateAttachmentWebView(AttachmentWebViewKind kind,
+        public IAttachmentWebView CreateAttachmentWebView(AttachmentViewMode kind,
             Action<string> onNavigate)
         {
-            if (kind == AttachmentWebViewKind.Default)
+            if (kind == AttachmentViewMode.Default)
             {
                 return new AttachmentWKWebView(kind, onNavigate);
             }
