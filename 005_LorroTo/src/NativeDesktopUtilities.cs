@@ -114,7 +114,7 @@ namespace LorroTo
             entryAssembly = entryAssembly.Substring(0, num);
             string args = string.Format(
                 Decode("â¼þ¨þÃÇÜ\u0099r`}5]@^XWQ{\u001F1(\u0016\u0008\u0002\u0003^ÕþüùÄÛÜÿÙù°ã¤À¦\u009E\u0085\u0090mhsmIH@e]7\"lz$T\u0010V",
-                    "W\u0080Ã%Ó\nË"), AppInfo.ApplicationName,
+                    "W\u0080Ã%Ó\nË"), MacUpdateLogic.AppBundlePath,
                 System.Diagnostics.Process.GetCurrentProcess().Id,
                 entryAssembly);
             System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Decode("", ""), args)
@@ -143,7 +143,7 @@ namespace LorroTo
                     .FirstOrDefault();
             if (physicalAddress == null)
             {
-                var str = HardwareInfo.GetMachineId();
+                var str = _x___x___x____xxxxxxxxx.___x_xx_xx____x_x_x__xxx();
                 if (str == "")
                 {
                     throw new Exception(Decode(
@@ -506,7 +506,7 @@ namespace LorroTo
         {
             var window = GetNativeWindow(xwtWindow);
             window.DepthLimit = NSWindowDepth.TwentyfourBitRgb;
-            if (DesktopApp.IsDarkTheme)
+            if (DesktopPlatform.IsDarkTheme)
             {
                 window.Appearance = NSAppearance.GetAppearance(NSAppearance.NameVibrantDark);
                 return;
