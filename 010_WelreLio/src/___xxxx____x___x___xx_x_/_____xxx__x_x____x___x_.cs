@@ -37,7 +37,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             WelreLio._xxxxxx__x_xxxxx__xxx__._xxxx_x_xx___xx_xx_xxxx messenger,
             ____xx_____x_x___xxx settings,
             IClientLogic clientLogic,
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.ISyncDataStore syncDataStore,
+            WelreLio.Core.DataStore.ISyncDataStore syncDataStore,
             WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ fileSystem,
             ___xx___xxxxx_xxx_x_x repository,
             WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__x______xxx_xx_xx_ attachmentServices,
@@ -45,11 +45,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             _x__xx_xxxxx__xx_x___x_ relationshipUpdater,
             _x___xx__x_xxxx__x_xxx_ historyTracker,
             WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx thumbnailService,
-            WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.IBrainFilePathResolverFactory filePathResolverFactory,
-            WelreLio.__xx_xx_xxxx___xxx_x_x__.ISearcher searcher,
+            WelreLio.Core.IO.IBrainFilePathResolverFactory filePathResolverFactory,
+            WelreLio.ISearcher searcher,
             WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ indexService,
             _x_xxx___x_x_xxx_xx_xx__ eventAggregator,
-            IActivationPreventer activationPreventer)
+            WelreLio.Client.IActivationPreventer activationPreventer)
             : base(
                   messenger,
                   settings,

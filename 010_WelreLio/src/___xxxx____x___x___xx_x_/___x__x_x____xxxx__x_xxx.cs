@@ -153,17 +153,17 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         protected readonly _x_xxx___x_x_xxx_xx_xx__ Host;
 
-        protected readonly WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.IBrainFilePathResolverFactory
+        protected readonly WelreLio.Core.IO.IBrainFilePathResolverFactory
             BrainFilePathResolverFactory;
 
         private readonly WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx Cache;
-        protected readonly IFileSystemEventProcessor FileSystemEventProcessor;
+        protected readonly WelreLio.Client.IFileSystemEventProcessor FileSystemEventProcessor;
 
         private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ SettingsStore;
 
-        protected readonly WelreLio.__xx_xx_xxxx___xxx_x_x__.ISearcher Searcher;
+        protected readonly WelreLio.ISearcher Searcher;
 
-        protected readonly IActivationPreventer ActivationPreventer;
+        protected readonly WelreLio.Client.IActivationPreventer ActivationPreventer;
 
         protected string WorkingPath;
 
@@ -382,9 +382,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x._x__xx___x_x_xxx_x____x options,
             WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx cache,
             WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ settingsStore,
-            _x_xxx___x_x_xxx_xx_xx__ host, IFileSystemEventProcessor fileSystemEventProcessor,
-            WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.IBrainFilePathResolverFactory brainFilePathResolverFactory,
-            WelreLio.__xx_xx_xxxx___xxx_x_x__.ISearcher searcher, IActivationPreventer activationPreventer)
+            _x_xxx___x_x_xxx_xx_xx__ host, WelreLio.Client.IFileSystemEventProcessor fileSystemEventProcessor,
+            WelreLio.Core.IO.IBrainFilePathResolverFactory brainFilePathResolverFactory,
+            WelreLio.ISearcher searcher, WelreLio.Client.IActivationPreventer activationPreventer)
         {
             InstanceId = Guid.NewGuid();
             Services = services;
@@ -405,12 +405,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             registry._x_x__x__x___x_xx_xx_x_(this);
         }
 
-        public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ RegisterItem(Guid itemId,
-            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind,
-            string name, bool isNew,
-            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x source);
-
-        protected abstract void OpenBrainCore(_xx_xx_xx___xxx_x_x_xx__ settings,
+        protected abstract void _x____xxx_x__x_x_xxxxx__(_xx_xx_xx___xxx_x_x_xx__ settings,
             string path = null,
             bool readOnly = false);
 
@@ -419,7 +414,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             try
             {
-                OpenBrainCore(settings, path, readOnly);
+                _x____xxx_x__x_x_xxxxx__(settings, path, readOnly);
             }
             catch (Exception exception)
             {
@@ -494,39 +489,37 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
         }
 
-        public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ Execute(string command,
+        public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ _x_x____x_x_x_x___xxxx__(string command,
             WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.___xx_x_________x_xxx__ request,
             Dictionary<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_> values,
             _xxx_xxx_x__xxxxx_xxxxx_ options, bool silent,
             params string[] arguments);
 
-        protected abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ HandleNotification(
+        protected abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ ___xx______x_x_x_xx__x_x(
             WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__._xx__xxxx_xx_x__xxxxxxxx notification);
 
-        public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ GetItem(
+        public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ _xxx______xx_xx_xx____x(
             Guid itemId);
 
-        protected abstract void ResolvePaths(Guid itemId, string name,
+        protected abstract void _x_xx_xxxx_x_x__x_xxxx__(Guid itemId, string name,
             out string firstPath, out string secondPath);
 
-        public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ GetItems(List<Guid> itemIds);
+        public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ ___x__x__xx_x_x_xxx__x_(List<Guid> itemIds);
 
-        protected abstract string GetName(Guid itemId);
+        protected abstract HashSet<string> ____xx__xxxxx__xxx_x__(Guid itemId);
 
-        protected abstract HashSet<string> GetNames(Guid itemId);
-
-        public abstract void UpdateItem(Guid itemId,
+        public abstract void _x__x_xxxx__xx__x_x_x_(Guid itemId,
             WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind);
-        public abstract string Describe(bool detailed = false);
+        public abstract string _x_x_xx_x__x__xxx(bool detailed = false);
 
-        protected abstract void SetActive(bool active);
-        protected abstract void HandlePath(string path);
-        protected abstract string TransformPath(string path);
+        protected abstract void _xxx__x__xx_x__xx__xx_(bool active);
+        protected abstract void _x____x_x_xxxx__x____xx(string path);
+        protected abstract string _x_____xx___xxxxxxx__xxx(string path);
 
-        protected abstract void ApplyChange(WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx_____x_x__x_x change,
+        protected abstract void _x__xxx_xx_xxxxxxxxxx_x_(WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx_____x_x__x_x change,
             string name,
             WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind);
 
-        protected abstract string GetPath(Guid itemId);
+        protected abstract string ___x_x_x______xxx____xxx(Guid itemId);
     }
 }
