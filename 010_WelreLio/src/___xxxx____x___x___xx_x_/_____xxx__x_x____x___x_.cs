@@ -1,4 +1,5 @@
 using System.Text;
+using System.Threading.Tasks;
 using System.Text.RegularExpressions;
 
 using WelreLio.___xxxx____x___x___xx_x_;

@@ -17,31 +17,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     {
         protected static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger ___xxxxxxx___xx__x____x = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._____x_x_x____xx__x_xxx___(typeof(___x__x_x____xxxx__x_xxx));
 
-        protected readonly WelreLio._xxxxxx__x_xxxxx__xxx__._xxxx_x_xx___xx_xx_xxxx _x__xx______xx__x______x;
-
-        private readonly WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx __x_x_____xx_xx__x_x____;
-
-        protected readonly WelreLio.__xx_xx_xxxx___xxx_x_x__.ISearcher _xxxxx____xxxxxxxxx_xx;
-
         public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ ___xxx___xxx__x_xx___x_(System.Guid _x___xxxx__x____x____x, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x _xxx_xx_x_xxx_x_x_x___x, string ___xx___xxx____xx___x, bool __x___xx__x__xxxx______x, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x _xxx___xxx_xxxx___xx_x_x);
         protected abstract string ___xx__x_x____x___x_xxxx(System.Guid _x_xx_xx_x_xx__x___x__x_);
 
-        public _xx_xx_xx___xxx_x_x_xx__ _x___xx__xx__x_xx__xx
-        {
-            get;
-        }
-        public System.Guid _x_x___xx_xx_xx_xxxx__
-        {
-            get;
-        }
-        protected WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__._x__x___x_xxxx____x __xxx___xxx__x__x_xx___
-        {
-            get;
-        }
-        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x __x_____x__x__x__xxx_xx_
-        {
-            get;
-        }
         public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_ ___xx___x_xxxx_x__xxx___(System.Guid __xx_____xxxxx_xx__x_x_x, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x _x__x_xxx_xxxxx__xx_x__, bool _x__xxx____xx__xxx_x__xx, bool _xxx__x_xxx_x____x_x_xxx, bool _x___xxxx_x_x__xxx__x__x, string _x_x_x_x_xx_xx__xxx_xx)
         {
             if (__xx_____xxxxx_xx__x_x_x == default(System.Guid))

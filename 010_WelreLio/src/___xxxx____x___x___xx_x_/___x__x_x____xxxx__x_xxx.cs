@@ -49,8 +49,6 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 {
     public abstract partial class ___x__x_x____xxxx__x_xxx
     {
-        protected static readonly ILogger Log = new Logger(typeof(___x__x_x____xxxx__x_xxx));
-
         public static readonly string DefaultRootPath =
             Decode("", "\u008Cà¸\u0081'ÿY");
 
@@ -133,7 +131,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         protected const bool DefaultFlag = true;
 
-        protected readonly _xxxx_x_xx___xx_xx_xxxx Services;
+        protected readonly _xxxx_x_xx___xx_xx_xxxx _x__xx______xx__x______x;
 
         protected readonly IClientLogic ClientLogic;
         private readonly ISyncDataStore SyncDataStore;
@@ -156,12 +154,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         protected readonly WelreLio.Core.IO.IBrainFilePathResolverFactory
             BrainFilePathResolverFactory;
 
-        private readonly WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx Cache;
+        private readonly WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx __x_x_____xx_xx__x_x____;
         protected readonly WelreLio.Client.IFileSystemEventProcessor FileSystemEventProcessor;
 
         private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ SettingsStore;
 
-        protected readonly WelreLio.ISearcher Searcher;
+        protected readonly WelreLio.ISearcher _xxxxx____xxxxxxxxx_xx;
 
         protected readonly WelreLio.Client.IActivationPreventer ActivationPreventer;
 
@@ -197,7 +195,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public event EventHandler<____x_xx_x__xx__xx_xxx_x> ItemEvent;
 
-        protected void OnItemEvent(____x_xx_x__xx__xx_xxx_x args)
+        protected void _____x_xx______xx_xxx(____x_xx_x__xx__xx_xxx_x args)
         {
             ItemEvent?.Invoke(this, args);
         }
@@ -230,12 +228,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         private void RaiseUpdateTabName()
         {
-            UpdateTabName?.Invoke(Settings._xxx_____x__xx_x_xxxxx_x);
+            UpdateTabName?.Invoke(_x___xx__xx__x_xx__xx._xxx_____x__xx_x_xxxxx_x);
         }
 
         public void RaiseUpdateTabBrainStatus()
         {
-            UpdateTabBrainStatus?.Invoke(Settings);
+            UpdateTabBrainStatus?.Invoke(_x___xx__xx__x_xx__xx);
         }
 
         private static string Capitalize(string word)
@@ -278,7 +276,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x item,
             string                                 serverUrl, bool forceRemote = false)
         {
-            return GetUrl(BrainId,
+            return GetUrl(_x_x___xx_xx_xx_xxxx__,
                 ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx____x__xxx_xxx__xx_x_)item).BrainId,
                 ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)item).Id, item.___xx_x__xxxxxx_xxxxxxx,
                 serverUrl, forceRemote);
@@ -303,7 +301,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             if (serverUrl == null)
             {
-                Log.___xx_____xx__xx_x_xx_x_(
+                ___xxxxxxx___xx__x____x.___xx_____xx__xx_x_xx_x_(
                     _x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(Decode("", "Æ:jÈzO\u001CS")));
                 return "";
             }
@@ -318,12 +316,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public ___xx_xxx_________xx_x_ Session { get; protected set; }
 
-        public _xx_xx_xx___xxx_x_x_xx__ Settings
+        public _xx_xx_xx___xxx_x_x_xx__ _x___xx__xx__x_xx__xx
         {
             get { return Session?.__x_xx_xx_x______x___xx_; }
         }
 
-        public Guid BrainId
+        public Guid _x_x___xx_xx_xx_xxxx__
         {
             get
             {
@@ -336,22 +334,22 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
         }
 
-        protected WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__._x__x___x_xxxx____x Storage
+        protected WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__._x__x___x_xxxx____x __xxx___xxx__x__x_xx___
         {
             get { return Session.__x_xx_xx_x______x___xx_.__xx_x____xxxxxxx_x__x__; }
         }
 
         public string SoftwareVersion { get; protected set; }
 
-        public _________x_x_x__xxxxxxx Workspace { get; protected set; }
+        public _________x_x_x__xxxxxxx _x_xxxx__xx__x__xx_xx_x_ { get; protected set; }
 
-        public _x_xx___xx___xxxx_xx_xxx CurrentEntry { get; protected set; }
+        public _x_xx___xx___xxxx_xx_xxx _x___xx_xx_xx_xxxx_x_x_x { get; protected set; }
 
         protected WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ CurrentObject { get; set; }
 
         public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__xx_____x__x__xx_ Selection { get; private set; }
 
-        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x SelectedItem
+        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x __x_____x__x__x__xxx_xx_
         {
             get { return Selection?._x______xxx__xxx_x_; }
         }
@@ -387,7 +385,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             WelreLio.ISearcher searcher, WelreLio.Client.IActivationPreventer activationPreventer)
         {
             InstanceId = Guid.NewGuid();
-            Services = services;
+            _x__xx______xx__x______x = services;
             Registry = registry;
             ClientLogic = clientLogic;
             SyncDataStore = syncDataStore;
@@ -395,12 +393,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             Loader = loader;
             Context = context;
             Options = options;
-            Cache = cache;
+            __x_x_____xx_xx__x_x____ = cache;
             SettingsStore = settingsStore;
             Host = host;
             FileSystemEventProcessor = fileSystemEventProcessor;
             BrainFilePathResolverFactory = brainFilePathResolverFactory;
-            Searcher = searcher;
+            _xxxxx____xxxxxxxxx_xx = searcher;
             ActivationPreventer = activationPreventer;
             registry._x_x__x__x___x_xx_xx_x_(this);
         }
@@ -418,7 +416,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
             catch (Exception exception)
             {
-                Log.___xx_____xx__xx_x_xx_x_(
+                ___xxxxxxx___xx__x____x.___xx_____xx__xx_x_xx_x_(
                     _x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
                         Decode("\u0014&=3:\r\u0018\u0006\u001Còîàò¼áØÐÑÑæ©¡¾Â\u009D\u009F×\u009B~nqkV@_Y\u001E!9!3\u000F\u000FO?\u0013íÿ²ÿÏÕ\u008E", "ò{½\u0015\u000CGV\u0095Â7°") +
                         $"{settings.___x___x__xxx__xx_x}" +
@@ -435,12 +433,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public void UpdateRequiredVersions(string clientVersion, string formatVersion)
         {
-            if (!Settings._xx_x_xx__x_xx__x___x__.___x_x___xx__xx__xxxx_)
+            if (!_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__.___x_x___xx__xx__xxxx_)
             {
                 return;
             }
 
-            ClientLogic._x___x___xxx_x______xx_x(Settings._xxxxxx__x__x_xxxxx, Settings.___x___x__xxx__xx_x,
+            ClientLogic._x___x___xxx_x______xx_x(_x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx, _x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
                 out string storedClientVersion, out string storedFormatVersion);
 
             if (!Version.TryParse(storedClientVersion, out Version storedClient))
@@ -485,7 +483,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     _x__x_xx_x_x___xxxxxxx_x(BrainSettingKey.RequiredFormatVersion, formatVersion);
                 }
 
-                SettingsStore._x_x___xx______(Settings._xx_x_xx__x_xx__x___x__);
+                SettingsStore._x_x___xx______(_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__);
             }
         }
 
