@@ -1,5 +1,7 @@
 using WelreLio.Core.Access;
 using WelreLio.Client.Entities;
+// Join: the entry the provider hands out is the client's brain access entry (BrainAccessEntryName.cs); no file declares IBrainAccessEntry.
+using IBrainAccessEntry = WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.BrainAccessEntry;
 
 
 namespace WelreLio.Client
@@ -13,6 +15,9 @@ namespace WelreLio.Client
         {
             _accessEntryRepository = accessEntryRepository;
         }
+
+        // Join: the provider contract names the lookup GetBrainAccessEntry(user token, brain, related ids).
+        public BrainAccessEntry GetBrainAccessEntry(System.Guid clientToken, System.Guid brainId, System.Collections.Generic.List<System.Guid> relatedBrainIds) => GetAccessEntry(brainId, clientToken, relatedBrainIds);
 
         public IBrainAccessEntry GetAccessEntry(
           System.Guid brainId,
