@@ -50,6 +50,10 @@ namespace WelreLio.Data.Sqlite
                 modelBuilder.Entity<BrainDataThought>().Property(thought => thought.DeletedDateTime)
                     .HasConversion(new Microsoft.EntityFrameworkCore.Storage.ValueConversion.DateTimeToTicksConverter());
             }
+            // The attachments and links the client's brain logic reads and writes through this context
+            // (010 Client/AttachmentSourceDirectoryVerifierGaps.cs), each configured as its entity class configures itself.
+            WelreLio.Core.Model.Attachment.Configure(false, modelBuilder);
+            WelreLio.Core.Model.Link.ConfigureModel(false, modelBuilder);
         }
 
         public void CreateSchema()

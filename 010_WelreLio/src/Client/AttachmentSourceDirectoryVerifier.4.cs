@@ -13,6 +13,10 @@ using WelreLio.Sys;
 using WelreLio.Sys.Logging;
 
 using WelreLio.Graphics;
+// Join: the factory and resolver the start's client registration binds (WelreLio.Core.IO), and the note format as Attachment names it.
+using IBrainFilePathResolverFactory = WelreLio.Core.IO.IBrainFilePathResolverFactory;
+using BrainFilePathResolver = WelreLio.Core.IO.BrainFilePathResolver;
+using NoteType = WelreLio.Core.Model.NoteFormat;
 
 namespace WelreLio.Client
 {
@@ -20,8 +24,12 @@ namespace WelreLio.Client
     /// Verifies the attachments in a thought's source directory, and adds/removes attachments appropriately.
     /// Add new work that has a debounce period of 1 second so we don't process on every key stroke etc.
     /// </summary>
-    public sealed class AttachmentSourceDirectoryVerifier
+    public sealed class AttachmentSourceDirectoryVerifier : IAttachmentSourceDirectoryVerifier
     {
+        // Join: the verifier contract the registrations bind it to asks for a source's folder of a brain; the brain is opened
+        // with the signed-in account's access (the transaction provider's), the source's kind looked up.
+        void IAttachmentSourceDirectoryVerifier.Verify(Guid attachedThoughtId, Attachment.LocationType sourceType, Brain brain) => AddWork(attachedThoughtId, Attachment.SourceKind.Unknown, brainTransactionProvider.GetAccessContext(brain.Id));
+
         #region construction
         public AttachmentSourceDirectoryVerifier(
             IBrainDataConnectionManager brainDataConnectionManager,
@@ -228,7 +236,7 @@ namespace WelreLio.Client
                 var type = AttachmentType.File;
 
                 var name = fileInfo.Name;
-                var newName = Utils.FilterIllegalFilenameCharacters(fileInfo.Name);
+                var newName = WelreLio.Core.Utils.FilterIllegalFilenameCharacters(fileInfo.Name);
 
                 // The name differs from the relative path only when the file sits in a subfolder,
                 // which makes it a NoteFile. Unsafe names in subfolders are therefore never
@@ -242,10 +250,10 @@ namespace WelreLio.Client
                     if (resolvedLocation.StartsWith("Notes/", StringComparison.InvariantCultureIgnoreCase))
                     {
                         // only the notes file itself is added from the notes directory
-                        if (!hasNotesAttachment && resolvedLocation.Equals("Notes/" + FileManager.GetNotesFileName(NoteType.Markdown), StringComparison.InvariantCultureIgnoreCase))
+                        if (!hasNotesAttachment && resolvedLocation.Equals("Notes/" + FileManager.GetNotesFileName(NoteType.MarkdownText), StringComparison.InvariantCultureIgnoreCase))
                         {
                             type = AttachmentType.NotesNote;
-                            resolvedLocation = FileManager.GetNotesFileName(NoteType.Markdown);
+                            resolvedLocation = FileManager.GetNotesFileName(NoteType.MarkdownText);
                         }
                         else
                             continue;

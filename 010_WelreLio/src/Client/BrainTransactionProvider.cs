@@ -11,6 +11,8 @@ using WelreLio.Core.FileSystem;
 using WelreLio.Core.Model;
 using WelreLio.Core.Serialization;
 using WelreLio.Core.Undo;
+// Join: the program's platform info, as the UI's start names it (015 DesktopApp.cs).
+using PlatformInfo = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x;
 
 namespace WelreLio.Client
 {

@@ -98,7 +98,7 @@ namespace WelreLio.Client
                 this.attachmentSourceDirectoryVerifier.Value.AddDeletedFilePath(fileSystemEvent.FilePath);
             }
 
-            this.attachmentSourceDirectoryVerifier.Value.AddWork(attachmentId, Core.Model.Attachment.SourceKind.NotSet, accessContext);
+            this.attachmentSourceDirectoryVerifier.Value.AddWork(attachmentId, WelreLio.Core.Model.Attachment.SourceKind.Unknown, accessContext);
         }
 
         /// <summary>

@@ -3,7 +3,7 @@
 // an alert is handed on to the front end's notifier.
 namespace WelreLio.Client
 {
-    public class NotificationManager
+    public partial class NotificationManager
     {
         private readonly IUserNotifier notifier;
 

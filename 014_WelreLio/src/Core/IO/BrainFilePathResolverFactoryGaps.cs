@@ -21,7 +21,7 @@ namespace WelreLio.Core.IO {
         public string ShortRootFolderPath { get; set; }
     }
 
-    public sealed class BrainFilePathResolver {
+    public sealed partial class BrainFilePathResolver {
         private readonly Func<Guid, string> resolve;
 
         public BrainFilePathResolver(Func<Guid, string> resolve) {

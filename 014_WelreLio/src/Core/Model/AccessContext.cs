@@ -5,7 +5,7 @@ namespace WelreLio.Core.Model
     // Declared nowhere in the first commit: who opens which brain, with which keys and access.
     public class AccessContext
     {
-        public AccessContext(Guid userId, string accountKey, Guid brainId, string brainKey, AccessType accessType, bool allowPro)
+        public AccessContext(Guid userId, string accountKey, Guid brainId, string brainKey, AccessType accessType, bool allowPro, System.Collections.Generic.List<Guid> groupIds = null)
         {
             UserId = userId;
             AccountKey = accountKey;
@@ -13,6 +13,7 @@ namespace WelreLio.Core.Model
             BrainKey = brainKey;
             AccessType = accessType;
             AllowPro = allowPro;
+            GroupIds = groupIds;
         }
 
         public Guid UserId { get; }
@@ -26,5 +27,8 @@ namespace WelreLio.Core.Model
         public AccessType AccessType { get; }
 
         public bool AllowPro { get; }
+
+        // The user's groups, as BrainTransactionProvider (010) opens a brain with them.
+        public System.Collections.Generic.List<Guid> GroupIds { get; }
     }
 }

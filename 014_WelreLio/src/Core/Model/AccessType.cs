@@ -10,5 +10,7 @@ namespace WelreLio.Core.Model
         Write = 2,
         Admin = 3,
         Owner = Admin,
+        // The snapshot access BrainTransactionProvider opens a brain shared by visibility with (PublicReader 4 of BrainAccessLevel).
+        Snapshot = 4,
     }
 }

@@ -28,5 +28,11 @@ namespace WelreLio.Core.Model
         FolderLink,
         NotesImage,
         NotesResource,
+        // Named by the attachment-folder verifier (010 Client/AttachmentSourceDirectoryVerifier.4.cs): a file or folder in a
+        // subfolder of a source's attachment folder, the notes file itself, a link attachment.
+        NoteFile,
+        NoteFolder,
+        NotesNote,
+        LinkAttachment,
     }
 }

@@ -63,6 +63,9 @@ namespace WelreLio.Core.Model {
     public enum BrainVisibility : int {
         Private = 0,
         Public = 1,
+        // The snapshot permissions BrainTransactionProvider reads by name (010 Client/BrainTransactionProvider.cs).
+        All = 2,
+        Custom = 3,
     }
 
     public enum LinkMeaning : int {

@@ -115,6 +115,7 @@ namespace WelreLio.Core.Model
 		public enum SourceKind
 		{
 			Invalid = -1,
+			Unknown = 0, // the verifier's unknown source kind, looked up as thought or link (010 AttachmentSourceDirectoryVerifier.4.cs)
 			Brain = 1,
 			Thought = 2,
 			Link = 3,
@@ -207,7 +208,7 @@ namespace WelreLio.Core.Model
 		public Attachment(Guid brainId, Guid sourceId,
 			SourceKind sourceType, string name,
 			string location, long dataLength, DateTime? fileModificationDateTime,
-			AttachmentType type, double position)
+			AttachmentType type, double position = 0)
 		{
 			Id = Guid.NewGuid();
 			BrainId = brainId;

@@ -18,7 +18,7 @@ namespace WelreLio.Sys.Logging
         }
 
         // The data exchange loggers build a message with its arguments and hand it to ILogger's string methods.
-        public static LogMessage Create(string format, object[] args)
+        public static LogMessage Create(string format, params object[] args)
         {
             return new LogMessage(Format(format, args));
         }
