@@ -10,8 +10,9 @@
 //   SqliteBrainDataConnectionManager.CreateContext), reading the brain's attachments by source;
 // - the brain logic calls on a transaction (the client's BrainLogic, whose written half, BrainLogic.cs, is not built and
 //   holds none of them): an attachment added, removed, its file facts set, pointed at a file outside the brain; a thought
-//   or link looked up. A change needs write access (the access context's Write or Admin), else it is refused as
-//   unauthorized, as the verifier's callers expect;
+//   or link looked up. An addition, removal or file-facts change needs write access (the access context's Write or
+//   Admin), else it is refused as unauthorized (error "Unauthorized", chosen), as the verifier expects; pointing a record
+//   at the desktop copy of a refused file follows such a refusal and is not checked again;
 // - the image cache's removal (IImageManager.Invalidate) and the notes editor's image reload (008 ImageTracker's
 //   RequestResend: the image is sent again on the next page request);
 // - the notification manager's broadcast and asked alert (the notifier shows them; it asks nothing, so no action is picked);
