@@ -96,5 +96,32 @@ namespace WelreLio.Tests
                 WelreLio.App.Brain = null;
             }
         }
+
+        // View.FullScreen of the main window's commands is the macOS toggle: it is offered and runs only where the platform
+        // flags say macOS, so here, run by name, it is refused and the window keeps its state; its tick follows the state
+        // of the window in front.
+        [Fact]
+        public void FullScreenByName_IsRefusedOffMacOS_AndItsTickFollowsTheWindowInFront()
+        {
+            Xwt.Application.Initialize();
+            try
+            {
+                MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                var command = WelreLio.Desktop.CommandManager.Get("View.FullScreen");
+                Assert.IsType<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.FullScreenCommand>(command);
+
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("View.FullScreen", new CommandContext()));
+                Assert.NotEqual(Xwt.WindowState.FullScreen, window.WindowState);
+                Assert.False(command._____x_x_____x_x____xx__);
+
+                window.WindowState = Xwt.WindowState.FullScreen;
+                Assert.True(command.IsChecked(new CommandContext()));
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
     }
 }
