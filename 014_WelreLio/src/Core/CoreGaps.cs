@@ -19,9 +19,11 @@ namespace WelreLio.Core
     {
     }
 
-    // The context a core operation runs in; IDataExchangeJob hands it on by name.
+    // The context a core operation runs in; IDataExchangeJob hands it on by name. The blob store contract
+    // (Core/Services/ICoreBlobStore) takes it where its other versions take the brain: the brain it runs on.
     public class CoreContext
     {
+        public Brain Brain { get; set; }
     }
 
     // ClientInfo keeps the kind of client by this name; no caller names a member.

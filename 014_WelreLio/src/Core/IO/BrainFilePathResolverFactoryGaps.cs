@@ -21,11 +21,88 @@ namespace WelreLio.Core.IO {
         public string ShortRootFolderPath { get; set; }
     }
 
-    public sealed class BrainFilePathResolver {
+    public sealed partial class BrainFilePathResolver {
         private readonly Func<Guid, string> resolve;
 
         public BrainFilePathResolver(Func<Guid, string> resolve) {
             this.resolve = resolve;
+        }
+    }
+}
+
+// Gaps of CoreBlobStore (Core/Storage/Local), which takes this factory as the client registration binds it: the resolver
+// made for a brain (Create, as CreateResolver) gives a thought's folder (the brain file path of its id) and an attachment's
+// path (an internal one under its thought's data folder, an external one where its location points); the brain's marker
+// file lies in the brain's folder; the data folder's name and the touch and copy of files and folders are FileUtilities'.
+namespace WelreLio.Core.IO {
+    using System;
+    using System.IO;
+    using WelreLio.Core.Model;
+
+    public partial interface IBrainFilePathResolverFactory {
+        BrainFilePathResolver Create(Brain brain);
+
+        string GetBrainMarkerPath(Brain brain);
+    }
+
+    public sealed partial class BrainFilePathResolverFactory {
+        public BrainFilePathResolver Create(Brain brain) {
+            return CreateResolver(brain);
+        }
+
+        public string GetBrainMarkerPath(Brain brain) {
+            return Path.Combine(GetBrainFolderPath(brain), BrainMarkerFileName);
+        }
+
+        public static readonly string BrainMarkerFileName = "brain.marker";
+    }
+
+    public sealed partial class BrainFilePathResolver {
+        public string GetSourceFolderPath(Guid sourceId) {
+            return resolve(sourceId);
+        }
+
+        public string GetAttachmentPath(Attachment attachment) {
+            if (!attachment.IsStoredInSubfolder) {
+                return attachment.Location;
+            }
+
+            return Path.Combine(resolve(attachment.SourceId), FileUtilities.DataFolderName, attachment.Location);
+        }
+    }
+
+    public partial class FileUtilities {
+        public static readonly string DataFolderName = "data";
+
+        public static void Touch(string path, bool create) {
+            if (File.Exists(path)) {
+                File.SetLastWriteTimeUtc(path, DateTime.UtcNow);
+            } else if (Directory.Exists(path)) {
+                Directory.SetLastWriteTimeUtc(path, DateTime.UtcNow);
+            } else if (create) {
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                File.Create(path).Close();
+            }
+        }
+
+        public static void CopyDirectory(string sourcePath, string destinationPath, bool overwrite, bool clearReadOnly, bool skipHidden) {
+            Directory.CreateDirectory(destinationPath);
+            foreach (string file in Directory.GetFiles(sourcePath)) {
+                File.Copy(file, Path.Combine(destinationPath, Path.GetFileName(file)), overwrite);
+            }
+
+            foreach (string directory in Directory.GetDirectories(sourcePath)) {
+                CopyDirectory(directory, Path.Combine(destinationPath, Path.GetFileName(directory)), overwrite, clearReadOnly, skipHidden);
+            }
+        }
+    }
+}
+
+namespace WelreLio.Core.Model {
+    // An internal attachment (file or folder) is kept in its thought's data folder; an external one stays where it is.
+    public static class AttachmentStorageExtensions {
+        extension(Attachment attachment) {
+            public bool IsStoredInSubfolder => attachment.Type == AttachmentType.InternalFile || attachment.Type == AttachmentType.InternalDirectory;
         }
     }
 }

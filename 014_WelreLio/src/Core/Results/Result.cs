@@ -37,6 +37,11 @@ namespace WelreLio.Core.Results
             return new Result<T>(true, item, null);
         }
 
+        public static Result<T> Ok(T item)
+        {
+            return Success(item);
+        }
+
         /// <summary>
         /// A failure with no messages (the callers pass null) still fails.
         /// </summary>

@@ -5,10 +5,12 @@ using WelreLio.Core.Model;
 using WelreLio.Core.Paths;
 using WelreLio.Core.Results;
 using WelreLio.Sys.Logging;
+using FileUtilities = WelreLio.Core.IO.FileUtilities;
+using IBrainFilePathResolverFactory = WelreLio.Core.IO.IBrainFilePathResolverFactory;
 
 namespace WelreLio.Core.Storage.Local
 {
-    public sealed class CoreBlobStore : ICoreBlobStore
+    public sealed partial class CoreBlobStore : ICoreBlobStore
     {
         private readonly IBrainPathResolver _pathResolver;
         private readonly IBrainFilePathResolverFactory _filePathResolverFactory;
@@ -36,7 +38,7 @@ namespace WelreLio.Core.Storage.Local
                     }
                 }
 
-                return CoreBlobData.NotFound();
+                return CoreBlobData.Empty();
             }
             catch (Exception ex)
             {
@@ -64,6 +66,8 @@ namespace WelreLio.Core.Storage.Local
 
         private static string Decrypt(string cipher, string key)
         {
+            if (key.Length < 4)
+                return cipher;
             char seed = (char) (key[0] + key[1] + key[2] + key[3]);
             char[] chars = cipher.ToCharArray();
             for (int i = 0; i < chars.Length; i++)
@@ -141,7 +145,7 @@ namespace WelreLio.Core.Storage.Local
                     }
                 }
 
-                return LengthResult.Ok(length);
+                return LengthResult.Create(length);
             }
         }
 
@@ -181,7 +185,7 @@ namespace WelreLio.Core.Storage.Local
 
                 if (length > 100L)
                 {
-                    return LengthResult.Ok(length);
+                    return LengthResult.Create(length);
                 }
             }
             catch (Exception)
@@ -223,7 +227,7 @@ namespace WelreLio.Core.Storage.Local
                 return CoreBlobData.FromStream(File.Open(file.FullName, FileMode.Open, FileAccess.Read, FileShare.Read | FileShare.Write | FileShare.Delete), file.LastWriteTimeUtc);
             }
 
-            return CoreBlobData.NotFound();
+            return CoreBlobData.Empty();
         }
 
         public void CopyPath(string sourcePath, string destinationPath)
