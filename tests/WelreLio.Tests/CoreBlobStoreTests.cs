@@ -38,7 +38,7 @@ namespace WelreLio.Tests
                     Assert.True(contract.UploadAttachment(context, attachment, content, false).HasErrors());
                 }
 
-                Assert.True(File.Exists(Path.Combine(root, brain.Id.ToString(), thoughtId.ToString(), FileUtilities.DataFolderName, "note.txt")));
+                Assert.True(File.Exists(Path.Combine(root, brain.Id.ToString(), thoughtId.ToString(), WelreLio.Core.Files.BrainFileUtility.DataFolderName, "note.txt")));
                 Assert.True(contract.IsDownloaded(context, attachment));
                 Assert.Equal(10L, contract.GetAttachmentSize(context, attachment).Item);
                 using (var blob = store.GetAttachmentData(brain, attachment))

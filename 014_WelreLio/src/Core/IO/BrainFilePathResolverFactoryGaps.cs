@@ -33,7 +33,8 @@ namespace WelreLio.Core.IO {
 // Gaps of CoreBlobStore (Core/Storage/Local), which takes this factory as the client registration binds it: the resolver
 // made for a brain (Create, as CreateResolver) gives a thought's folder (the brain file path of its id) and an attachment's
 // path (an internal one under its thought's data folder, an external one where its location points); the brain's marker
-// file lies in the brain's folder; the data folder's name and the touch and copy of files and folders are FileUtilities'.
+// file lies in the brain's folder; the data folder's name and the touch and copy of files and folders are the file utility's (BrainFileUtility,
+// which the not built Core/IO/FileUtilities.cs, named by CoreBlobStore, is another version of).
 namespace WelreLio.Core.IO {
     using System;
     using System.IO;
@@ -67,11 +68,25 @@ namespace WelreLio.Core.IO {
                 return attachment.Location;
             }
 
-            return Path.Combine(resolve(attachment.SourceId), FileUtilities.DataFolderName, attachment.Location);
+            return Path.Combine(resolve(attachment.SourceId), WelreLio.Core.Files.BrainFileUtility.DataFolderName, attachment.Location);
         }
     }
+}
 
-    public partial class FileUtilities {
+namespace WelreLio.Core.Model {
+    // An internal attachment (file or folder) is kept in its thought's data folder; an external one stays where it is.
+    public static class AttachmentStorageExtensions {
+        extension(Attachment attachment) {
+            public bool IsStoredInSubfolder => attachment.Type == AttachmentType.InternalFile || attachment.Type == AttachmentType.InternalDirectory;
+        }
+    }
+}
+
+namespace WelreLio.Core.Files {
+    using System;
+    using System.IO;
+
+    public partial class BrainFileUtility {
         public static readonly string DataFolderName = "data";
 
         public static void Touch(string path, bool create) {
@@ -94,15 +109,6 @@ namespace WelreLio.Core.IO {
             foreach (string directory in Directory.GetDirectories(sourcePath)) {
                 CopyDirectory(directory, Path.Combine(destinationPath, Path.GetFileName(directory)), overwrite, clearReadOnly, skipHidden);
             }
-        }
-    }
-}
-
-namespace WelreLio.Core.Model {
-    // An internal attachment (file or folder) is kept in its thought's data folder; an external one stays where it is.
-    public static class AttachmentStorageExtensions {
-        extension(Attachment attachment) {
-            public bool IsStoredInSubfolder => attachment.Type == AttachmentType.InternalFile || attachment.Type == AttachmentType.InternalDirectory;
         }
     }
 }

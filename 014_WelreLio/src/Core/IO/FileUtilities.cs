@@ -4,7 +4,7 @@ namespace WelreLio.Core.IO {
     using Ionic.Zip;
     using Ionic.Zlib;
     using WelreLio.Sys.Logging;
-    public partial class FileUtilities {
+    public class FileUtilities {
         public const int MaxPathLength = 260;
         public const int MaxDirectoryPathLength = 247;
 

@@ -5,7 +5,7 @@ using WelreLio.Core.Model;
 using WelreLio.Core.Paths;
 using WelreLio.Core.Results;
 using WelreLio.Sys.Logging;
-using FileUtilities = WelreLio.Core.IO.FileUtilities;
+using FileUtilities = WelreLio.Core.Files.BrainFileUtility;
 using IBrainFilePathResolverFactory = WelreLio.Core.IO.IBrainFilePathResolverFactory;
 
 namespace WelreLio.Core.Storage.Local

@@ -52,7 +52,7 @@ namespace WelreLio.Core.Storage.Local
     using WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx;
     using WelreLio.Core.Model;
     using WelreLio.Core.Results;
-    using FileUtilities = WelreLio.Core.IO.FileUtilities;
+    using FileUtilities = WelreLio.Core.Files.BrainFileUtility;
 
     // The built blob store contract (Core/Services/ICoreBlobStore, which the client registration binds to this class) is
     // this class's contract under other names, member for member in the same order and shape (the three other versions
