@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using WelreLio._xxxx__x_xxx_x_x_x___x__;
 using WelreLio._xxxxx_xx____x___x_____;
 using Xunit;
@@ -39,6 +40,68 @@ namespace WelreLio.Tests
                 MainWindow.__x_xx_____xx_xx_x____xx(true);
                 WelreLio.App.Brain = null;
             }
+        }
+
+        // View.Mindmap of the main window's commands, run by name, shows the plex of the brain in front as a mind map and ticks;
+        // as the app is not licensed, a notice with an Undo button opens over the window's brain view, and Undo goes back
+        // to the normal view. View.Outline then shows the outline view and takes the tick.
+        [Fact]
+        public void MindmapViewByName_ShowsTheMindmap_AndTheUnlicensedNoticeUndoesIt()
+        {
+            Xwt.Application.Initialize();
+            var plex = new ViewPlexDouble { ViewMode = WelreLio.Model.Views.ViewMode.Normal };
+            try
+            {
+                MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                WelreLio.Desktop.Actions.ActionBase.Brain = new ViewBrainDouble { Plex = plex };
+                int windowsBefore = Xwt.WindowFrame.OpenWindows.Count;
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("View.Mindmap", new CommandContext()));
+                Assert.Equal(WelreLio.Model.Views.ViewMode.Mindmap, plex.ViewMode);
+                Assert.True(WelreLio.Desktop.CommandManager.Get("View.Mindmap").IsChecked(new CommandContext()));
+
+                var notice = Assert.IsType<Xwt.Window>(Xwt.WindowFrame.OpenWindows[windowsBefore]);
+                var undo = Assert.Single(((Xwt.HBox)notice.Content).Children.OfType<Xwt.Button>());
+                undo.Click();
+                Assert.Equal(WelreLio.Model.Views.ViewMode.Normal, plex.ViewMode);
+                Assert.DoesNotContain(notice, Xwt.WindowFrame.OpenWindows);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("View.Outline", new CommandContext()));
+                Assert.Equal(WelreLio.Model.Views.ViewMode.Outline, plex.ViewMode);
+                Assert.True(WelreLio.Desktop.CommandManager.Get("View.Outline").IsChecked(new CommandContext()));
+                Assert.False(WelreLio.Desktop.CommandManager.Get("View.Mindmap").IsChecked(new CommandContext()));
+            }
+            finally
+            {
+                foreach (var window in Xwt.WindowFrame.OpenWindows.OfType<Xwt.Window>().Where(window => !(window is MainWindow)).ToList())
+                    window.Close();
+                WelreLio.Desktop.Actions.ActionBase.Brain = null;
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        private sealed class ViewPlexDouble : WelreLio.Desktop.Actions.IActionPlex, WelreLio.Desktop.Actions.IActionPlexSettings
+        {
+            public WelreLio.Model.Views.ViewMode ViewMode { get; set; }
+            public WelreLio.Desktop.Actions.IActionPlexSettings Settings => this;
+            public void SetViewMode(WelreLio.Model.Views.ViewMode viewMode) => ViewMode = viewMode;
+            public bool CanCollapseAll() => false;
+            public void CollapseAll() { }
+            public void MoveDown() { }
+            public void MoveLeft() { }
+            public void CancelSelection() { }
+            public object SelectedItem => null;
+        }
+
+        private sealed class ViewBrainDouble : WelreLio.Desktop.Actions.IActionBrain
+        {
+            public WelreLio.Desktop.Actions.IActionPlex Plex { get; set; }
+            public bool IsPlexActive => true;
+            public WelreLio.Desktop.Actions.IThoughtHistory History => null;
+            public WelreLio.Desktop.Actions.IActionBrainInfo Info => null;
+            public void Navigate(Guid thoughtId, bool isHome, object origin) { }
+            public void DeleteLinkType(Guid linkTypeId) { }
         }
 
         // A window opened from the one in front takes its place and is moved 30 px right and down, so neither hides the

@@ -6,9 +6,9 @@
 // DesktopCommand.HasPlex, DesktopCommand.Plex, Plex.Settings.ViewMode, Plex.SetViewMode(ViewMode.Normal), ViewMode.Outline).
 // HasPlex and Plex stand as AppCommand.IsOutlineActive and AppCommand.Outline (Desktop/Commands/OutlineGaps.cs: the plex of
 // the brain in front, which the brain window hands in through ActionBase.Brain); the view modes are those of
-// WelreLio.Model.Views.ViewMode (Desktop/Commands/MainViewGaps.cs), which the scrambled names point at. View.Outline
-// (OutlineViewCommand.cs, not built: it waits on the main window) sets yet another mode, _x_x_x_x_x____x_xxx_, that no
-// readable twin names; it is not mapped.
+// WelreLio.Model.Views.ViewMode (Desktop/Commands/MainViewGaps.cs), which the scrambled names point at. View.Mindmap and
+// View.Outline (MindmapViewCommand.cs, OutlineViewCommand.cs) set _xx___x___x_xx____ and _x_x_x_x_x____x_xxx_, which no
+// readable twin names: they are the modes their commands are named after.
 namespace WelreLio.Desktop.Commands
 {
     public abstract partial class AppCommand
@@ -48,5 +48,11 @@ namespace WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx
         public const WelreLio.Model.Views.ViewMode ____x__xx___x_xxxx_x_x = WelreLio.Model.Views.ViewMode.Normal;
 
         public const WelreLio.Model.Views.ViewMode ____x__x_xx____x__x_xx = WelreLio.Model.Views.ViewMode.Outline;
+
+        /// <summary>The modes View.Mindmap and View.Outline (MindmapViewCommand.cs, OutlineViewCommand.cs) set and tick, named
+        /// by their commands.</summary>
+        public const WelreLio.Model.Views.ViewMode _xx___x___x_xx____ = WelreLio.Model.Views.ViewMode.Mindmap;
+
+        public const WelreLio.Model.Views.ViewMode _x_x_x_x_x____x_xxx_ = WelreLio.Model.Views.ViewMode.Outline;
     }
 }
