@@ -3,8 +3,9 @@
 // changing the view mode, declared nowhere: _x_____x_x_x_x_x_xxxx__._x_xx__x__x____xx_x__x_x(view, text, seconds, undo).
 // The readable twins (Desktop/Commands/ExpandAllCommand.cs, ExpandedViewCommand.cs) call it
 // Notifications.ShowWithUndo(DesktopApp.MainWindow.NotificationArea, text, 15, delegate { back to the normal view }).
-// Written from those callers: the text and an Undo button stand in a borderless window for the given seconds; Undo closes
-// it and runs the handed action once; the time running out closes it without. The button's text, "Undo", is chosen here:
+// Written from those callers: the text and an Undo button stand in a borderless window of its own for the given seconds
+// (the view is where the twins place it; no notification area of a view is built, so it is not read); Undo closes it and
+// runs the handed action once; the time running out closes it without. The button's text, "Undo", is chosen here:
 // no readable file of the tree gives it.
 using System;
 
