@@ -32,6 +32,9 @@ namespace WelreLio.Desktop.NotesCommands
         public bool ShowBacklinks { get; set; }
 
         public bool ShowUnlinkedMentions { get; set; }
+
+        /// <summary>The notes show the table toolbar (NotesTable.ToggleTableToolbar flips it).</summary>
+        public bool ShowTableToolbar { get; set; }
     }
 }
 
