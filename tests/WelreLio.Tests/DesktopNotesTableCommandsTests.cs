@@ -86,6 +86,48 @@ namespace WelreLio.Tests
             }
         }
 
+        // NotesTable.SelectAllInTable selects the table the selection starts in, from the first cell after the header row to
+        // the last cell of the next-to-last row; it runs only while the caret is in a table of the notes that have the keyboard.
+        [Fact]
+        public void SelectAllInTable_SelectsTheTableBody_WhileTheCaretIsInATable()
+        {
+            var editor = new TableEditorDouble();
+            editor.Selection.Start = new NotesParagraphPosition { Paragraph = 2 };
+            try
+            {
+                NotesPanel.ActiveEditor = editor;
+                NotesPanel.IsFocused = true;
+                NotesPanel.Caret = new NotesCaretInfo { IsInTable = false };
+                Assert.False(CommandManager.Execute("NotesTable.SelectAllInTable", new CommandContext()));
+                Assert.Empty(editor.Calls);
+
+                NotesPanel.Caret.IsInTable = true;
+                Assert.True(CommandManager.Execute("NotesTable.SelectAllInTable", new CommandContext()));
+                Assert.Equal(new List<string> { "table of block 2", "select 11/0 to 12/5" }, editor.Calls);
+            }
+            finally
+            {
+                NotesPanel.ActiveEditor = null;
+                NotesPanel.IsFocused = false;
+                NotesPanel.Caret = null;
+            }
+        }
+
+        // A table of four rows and three columns whose cell (row, column) holds the text of line 10 + row, from column
+        // 2 * column to 2 * column + 1.
+        class TableDouble : Ixlerio.Tables.Table
+        {
+            public override int RowCount => 4;
+
+            public override int ColumnCount => 3;
+
+            public override Ixlerio.Tables.TableCell GetCell(int row, int column) => new Ixlerio.Tables.TableCell
+            {
+                Start = new Ixlerio.TextModel.TextPosition(10 + row, 2 * column),
+                End = new Ixlerio.TextModel.TextPosition(10 + row, 2 * column + 1),
+            };
+        }
+
         class TableEditorDouble : NotesTableEditor
         {
             public bool Mergeable { get; set; }
@@ -102,6 +144,15 @@ namespace WelreLio.Tests
                 tableIds = new List<int>();
                 return Mergeable;
             }
+
+            public override Ixlerio.Tables.Table GetTable(int block)
+            {
+                Calls.Add("table of block " + block);
+                return new TableDouble();
+            }
+
+            public override void Select(Ixlerio.TextModel.TextPosition start, Ixlerio.TextModel.TextPosition end, bool scrollToSelection) =>
+                Calls.Add("select " + start.Line + "/" + start.Column + " to " + end.Line + "/" + end.Column);
         }
     }
 }

@@ -70,5 +70,9 @@ namespace WelreLio.Desktop.NotesCommands
     public struct NotesParagraphPosition
     {
         public int Paragraph { get; set; }
+
+        /// <summary>The block the position is in: the notes' blocks are their paragraphs (a table is one), as the table
+        /// commands name them (NotesTable.SelectAllInTable: GetTable(Selection.Start.Block)).</summary>
+        public int Block => Paragraph;
     }
 }
