@@ -1,15 +1,14 @@
 // Gap: the base of the notes table commands of WelreLio.Desktop.NotesCommands ([MenuCommand("NotesTable.SplitTable")] class
 // SplitTableCommand : NotesCommand; NotesTable.MergeTables, NotesTable.ToggleTableToolbar, NotesTable.SelectAllInTable): the
-// menu item they are asked about
-// (IsVisible / IsEnabled(MenuItem)), the menu argument they run on (ItemMenuArg: the notes editor with its selection, SplitTable,
-// MergeTables; the notes options' ShowTableToolbar), whether the notes have the keyboard (IsNotesFocused), where the caret is
-// (CaretInfo.IsInTable) and the notes panel in front (NotesPanel.ActiveEditor: CanMergeTables, GetTable, Select;
-// NotesPanel.IsEditable); declared nowhere. The table the editor gives (Ixlerio.Tables.Table: its rows, columns and cells with
-// their text positions) is declared nowhere either. Their twins
+// menu item they are asked about (IsVisible / IsEnabled(MenuItem)), the menu argument they run on (ItemMenuArg: the notes editor
+// with its selection, SplitTable, MergeTables; the notes options' ShowTableToolbar), whether the notes have the keyboard
+// (IsNotesFocused), where the caret is (CaretInfo.IsInTable) and the notes panel in front (NotesPanel.ActiveEditor:
+// CanMergeTables, GetTable, Select; NotesPanel.IsEditable); declared nowhere. The table the editor gives (Ixlerio.Tables.Table:
+// its rows, columns and cells with their text positions) is declared nowhere either. Their twins
 // (Notes/Commands/TableStyleCommands.cs) run the same commands on the notes view in front: its editor splits and merges the
 // tables, its settings hold ShowTableToolbar. The notes options are the notes settings the toggle commands flip
-// (UserSettings.Notes). The notes panel in front hands in its editor, its edit state and its focus; run through the command
-// manager, a notes command runs on the editor in front, and only while its menu item would be shown and enabled.
+// (UserSettings.Notes). The notes panel in front hands in its editor, its edit state, its focus and its caret; run through the
+// command manager, a notes command runs on the editor in front, and only while its menu item would be shown and enabled.
 using System;
 using System.Collections.Generic;
 using WelreLio.Desktop.Commands;
