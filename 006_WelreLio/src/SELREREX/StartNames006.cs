@@ -11,6 +11,10 @@ global using Bootstrapper = WelreLio.Desktop.DesktopApp;
 // scrambled twin of Desktop/WindowManager.cs, whose names the start calls): the window in front (Current), a link handed to
 // the app (HandleLink) and files handed to it (OpenFiles), under the names the start calls.
 global using WindowManager = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
+// The start's SettingsStore, where it sets the preference defaults found in the registry by key, is the preferences' base
+// (010 PreferencesBase.cs), whose overrides by key the preferences read before their stored values; the other Windows
+// start, 013 SELREREX/WelreLioApp.cs, sets them as Preferences.SetPreferenceValue at the same step.
+global using SettingsStore = WelreLio.___xxxx____x___x___xx_x_.PreferencesBase;
 
 namespace SELREREX
 {
@@ -23,6 +27,20 @@ namespace SELREREX
             public static bool HandleLink(string url) => WindowManager._xxx__xxxx____x_x_x_x_xx(url);
 
             public static void OpenFiles(string[] paths) => WindowManager.___xxxx___x_______x___(paths);
+
+            // The tooltip the app closes when it loses the focus: no version of the main window shows a tooltip of its
+            // own, so there is none to close.
+            public static void DismissToolTip()
+            {
+            }
+        }
+    }
+
+    public static class SettingsStoreNames
+    {
+        extension(SettingsStore)
+        {
+            public static void SetValue(string key, string value) => SettingsStore.SetOverride(key, value);
         }
     }
 }

@@ -73,6 +73,12 @@ namespace WelreLio.Desktop {
 
         internal static DialogService Dialogs => dialogs;
 
+        /// <summary>The user's start settings and the program's paths that the start resolved (the Windows start, 006
+        /// SELREREX/WelreLioApp.cs, reads them as Bootstrapper.Preferences and .Paths once the start has run).</summary>
+        public static AppSettings Preferences => settings;
+
+        public static AppPaths Paths => appPaths;
+
         /// <summary>The native desktop utilities the start resolved (the restart after a data-folder move asks them).</summary>
         internal static INativeDesktopUtilities NativeUtilities => desktopUtilities;
 
