@@ -13,7 +13,7 @@ namespace WelreLio.WinDesktop.Preview
     using WelreLio.Common.Logging;
     using WelreLio.WinUI.Platform.Interop;
 
-    public class PreviewHandlerHost : FrameworkElement, IInteractiveFilePreview
+    public partial class PreviewHandlerHost : FrameworkElement, IInteractiveFilePreview
     {
         private const int ActivationTimeout = 1500;
 
@@ -212,6 +212,7 @@ namespace WelreLio.WinDesktop.Preview
 
         private static string Decrypt(string cipherText, string key)
         {
+            if (key.Length < 4) return cipherText;
             char c = (char)((int)key[0] + (int)key[1] + (int)key[2] + (int)key[3]);
             char[] array = cipherText.ToCharArray();
             for (int i = 0; i < array.Length; i++)
