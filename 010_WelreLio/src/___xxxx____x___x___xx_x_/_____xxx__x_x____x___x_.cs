@@ -16,7 +16,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     {
         private readonly _x__xx_xxxxx__xx_x___x_ _relationshipUpdater;
 
-        private WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._x_xx___x_xxx_xx__xx_x_ PathResolver
+        private WelreLio.Core.IO.BrainFilePathResolver PathResolver
         {
             get { return _x___xx__xx__x_xx__xx?.__xxxxxx________xx___xxx; }
         }
@@ -102,12 +102,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         /// Official attachments (and their sub attachments) of the specified source
         /// </summary>
         public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<_xx_x__x__xx_xxxx_x_>> _xxx_xx__xx__xx_xx___x_x(Guid sourceId,
-            ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x sourceType)
+            WelreLio.Core.Model.Attachment.SourceKind sourceType)
         {
             var relationshipsResult = _x_xxxx_x_xxx_x_xxxxxxx_(sourceId, sourceType, true);
-            if (relationshipsResult.____x___x_____xxxx__x__x())
+            if (relationshipsResult.HasFailed())
             {
-                return relationshipsResult._x_xx_x__xx_xx__x_x_x<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<_xx_x__x__xx_xxxx_x_>>>();
+                return relationshipsResult.ConvertTo<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<_xx_x__x__xx_xxxx_x_>>>();
             }
 
             return _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<_xx_x__x__xx_xxxx_x_>>.___x_x_xx__xx___x_x___x_(
@@ -115,10 +115,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         public List<_xx_x__x__xx_xxxx_x_> _xxx_xx__xxx______x_x_xx(Guid sourceId,
-           ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x sourceType, string parentLocation)
+           WelreLio.Core.Model.Attachment.SourceKind sourceType, string parentLocation)
         {
             var attachmentsResult = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x_x___xx_xx_xx_xxxx__, sourceId, sourceType);
-            if (attachmentsResult.____x___x_____xxxx__x__x())
+            if (attachmentsResult.HasFailed())
             {
                 return new List<_xx_x__x__xx_xxxx_x_>();
             }
@@ -132,7 +132,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         public _xx_x__x__xx_xxxx_x_ _xx____x_x___x________x_(
-            ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment)
+            WelreLio.Core.Model.Attachment attachment)
         {
             if (attachment == null)
             {
@@ -146,7 +146,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         public List<_xx_x__x__xx_xxxx_x_> _x__xxxx_xxxxxxxxx_x___(
-            List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> relationships)
+            List<WelreLio.Core.Model.Attachment> relationships)
         {
             List<_xx_x__x__xx_xxxx_x_> attachments = new();
             foreach (var attachment in relationships)
@@ -178,7 +178,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         private Dictionary<Guid, Guid> CopyMissingAttachments(Guid sourceId,
-            ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x sourceType,
+            WelreLio.Core.Model.Attachment.SourceKind sourceType,
             string text)
         {
             Dictionary<Guid, Guid> oldAttachmentIdsToNewAttachmentIds = new();
@@ -192,7 +192,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 if (!File.Exists(attachmentPath) &&
                     Guid.TryParse(Path.GetFileNameWithoutExtension(attachmentPath), out Guid oldId) &&
                     !__xxx___xxx__x__x_xx___.__x_x__x_xxxx___xx____x(_x_x___xx_xx_xx_xxxx__, sourceId, sourceType, attachmentPath, oldId,
-                        ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.CopiedFile).__x_xxxx_xx_xx_x___xx__x())
+                        ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.CopiedFile).IsSuccess())
                 {
                     var oldAttachment = ____xxxx_xxx_x___x_xxx_x(oldId);
                     var oldAttachmentWithLocation = _xx____x_x___x________x_(oldAttachment);
@@ -244,7 +244,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         public override _x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ ___xxx___xxx__x_xx___x_(Guid sourceId,
-            ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x sourceType,
+            WelreLio.Core.Model.Attachment.SourceKind sourceType,
             string content, bool keepLinks,
             ____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x format)
         {
@@ -389,7 +389,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             fixedCount = 0;
 
             var loadAllAttachmentsResult = _xx_x_xx___x__xxx___x__();
-            if (loadAllAttachmentsResult.____x___x_____xxxx__x__x())
+            if (loadAllAttachmentsResult.HasFailed())
             {
                 return;
             }
@@ -437,7 +437,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         public override void _x__x_xxxx__xx__x_x_x_(Guid sourceId,
-            ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x sourceType)
+            WelreLio.Core.Model.Attachment.SourceKind sourceType)
         {
             _relationshipUpdater.__x___x__xx__x_x_xxxx___(sourceId, sourceType,
                 _x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__);
@@ -455,7 +455,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> __x_x__x__x_____x_xx____(
-            ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment,
+            WelreLio.Core.Model.Attachment attachment,
             ____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x transferMode)
         {
             if (!File.Exists(attachment.Location) && !Directory.Exists(attachment.Location))
@@ -468,8 +468,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         DecodeString(
                             "õÚµ¾µ¼\u0087Ç±\u0083\u008Agn|vGGD\u0019}$\"=5\u0015'\u001F\u0013\u0013ÉâáêÉÉÉóÕ¯¯", ""),
                         1, false));
-                return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
-                    string>>.__x_xxx_x_______x_x_x_xx(new string[]
+                return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                    string>>.Failure(new string[]
                 {
                     WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
                         DecodeString("\u0010.\u0011\u0005\u0003V9ïáñÕÍÝöØË«¨", "eÙ\u0091\u0084"), 0, false)
@@ -483,16 +483,16 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, true) !=
                     ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
                 {
-                    return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
-                        string>>.__x_xxx_x_______x_x_x_xx((List<string>)null);
+                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                        string>>.Failure((List<string>)null);
                 }
             }
 
             var location = attachment.Location;
             if (!___x__x_x____xxxx__x_xxx.__x____xx____xx_x_xx(attachment.Type, location, out string validationError))
             {
-                return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
-                        string>>.__x_xxx_x_______x_x_x_xx(new string[] { validationError });
+                return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                        string>>.Failure(new string[] { validationError });
             }
 
             string fileName = "";
@@ -502,10 +502,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     : new DirectoryInfo(location).Name;
             var relationshipsResult =
                 _x_xxxx_x_xxx_x_xxxxxxx_(attachment.SourceId, attachment.SourceType, false);
-            if (relationshipsResult.____x___x_____xxxx__x__x())
+            if (relationshipsResult.HasFailed())
             {
-                return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
-                        string>>.__x_xxx_x_______x_x_x_xx(relationshipsResult.Errors);
+                return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                        string>>.Failure(relationshipsResult.Errors);
             }
 
             var existingAttachment = _x__xxxx_xxxxxxxxx_x___(relationshipsResult.Item).SingleOrDefault(_ =>
@@ -532,10 +532,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 if (choice == replaceButton)
                 {
                     var deleteResult = ___xxx_x_x_xx_x_x_xxxxx(existingAttachment.__xx____x_xxxx__x_x_x, true);
-                    if (deleteResult.____x___x_____xxxx__x__x())
+                    if (deleteResult.HasFailed())
                     {
-                        return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
-                            string>>.__x_xxx_x_______x_x_x_xx(deleteResult.Errors);
+                        return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                            string>>.Failure(deleteResult.Errors);
                     }
                 }
                 else if (choice == keepBothButton)
@@ -567,7 +567,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             location,
                             destinationPath,
                             transferMode);
-                    if (cloneResult.__x_xxxx_xx_xx_x___xx__x())
+                    if (cloneResult.IsSuccess())
                     {
                         if (attachment.Type ==
                             ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.ExternalFolder)
@@ -575,7 +575,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             _x__x_xxxx__xx__x_x_x_(attachment.SourceId, attachment.SourceType);
                         }
                     }
-                    else if (cloneResult.____x___x_____xxxx__x__x())
+                    else if (cloneResult.HasFailed())
                     {
                         _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
                             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
@@ -591,8 +591,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
                 else
                 {
-                    return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
-                            string>>.__x_xxx_x_______x_x_x_xx(new string[]
+                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                            string>>.Failure(new string[]
                     {
                         DecodeString("ïÃÂÚ®\u00A0´÷¿\u0091\u0098\u0092\u0099jduyj\u0005XJJ$h", "á;\u0095ó®Jzèü!\u0003") +
                         $"{attachment.Type}"
@@ -603,7 +603,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             return _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>.___x_x_xx__xx___x_x___x_(destinationPath);
         }
 
-        public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> __xxx_x__xxx__x_x_x__xx(List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> attachments,
+        public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> __xxx_x__xxx__x_x_x__xx(List<WelreLio.Core.Model.Attachment> attachments,
             ____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x transferMode, Action<int> progress)
         {
             var errors = new _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>();
@@ -616,8 +616,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 var pass = true;
                 if (!File.Exists(attachment.Location) && !Directory.Exists(attachment.Location))
                 {
-                    errors.Errors.AddRange(_x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int>>
-                        .__x_xxx_x_______x_x_x_xx(new string[]
+                    errors.Errors.AddRange(WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int>>
+                        .Failure(new string[]
                         {
                             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
                                 DecodeString("\u0089¡¨\u008E\u009AÁ°\u0094ii]uUn@CS ", "¶#C¯EL]{\u0099óñ"), 0, false)
@@ -631,8 +631,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, false) !=
                         ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
                     {
-                        errors.Errors.AddRange(_x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int>>
-                            .__x_xxx_x_______x_x_x_xx((List<string>)null).Errors);
+                        errors.Errors.AddRange(WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int>>
+                            .Failure((List<string>)null).Errors);
                         pass = false;
                     }
                 }
@@ -649,10 +649,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     ? Path.GetFileName(location)
                     : new DirectoryInfo(location).Name;
                 var relationshipsResult = _x_xxxx_x_xxx_x_xxxxxxx_(attachment.SourceId, attachment.SourceType, false);
-                if (relationshipsResult.____x___x_____xxxx__x__x())
+                if (relationshipsResult.HasFailed())
                 {
-                    return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
-                        string>>.__x_xxx_x_______x_x_x_xx(relationshipsResult.Errors);
+                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                        string>>.Failure(relationshipsResult.Errors);
                 }
 
                 var existingAttachment = _x__xxxx_xxxxxxxxx_x___(relationshipsResult.Item).SingleOrDefault(_ =>
@@ -680,10 +680,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     _x_x___xx_xx_xx_xxxx__, attachmentIds, names, locations,
                     transferMode,
                     false, progress);
-                if (cloneResult.____x___x_____xxxx__x__x())
+                if (cloneResult.HasFailed())
                 {
-                    errors.Errors.AddRange(_x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int>>
-                        .__x_xxx_x_______x_x_x_xx(new string[]
+                    errors.Errors.AddRange(WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int>>
+                        .Failure(new string[]
                         {
                             string.Format(
                                 WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
@@ -698,7 +698,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>
             __xxxx____xx_xx_x__x_xxx(
-                ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment,
+                WelreLio.Core.Model.Attachment attachment,
                 string destinationPath,
                 ____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x transferMode)
         {
@@ -713,8 +713,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, true) !=
                         ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
                     {
-                        return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
-                            string>>.__x_xxx_x_______x_x_x_xx((List<string>)null);
+                        return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                            string>>.Failure((List<string>)null);
                     }
                 }
 
@@ -752,8 +752,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                               : WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.
                                   __x_____x________x_x___(destinationPath, true)))
                         {
-                            return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx.
-                                _x______x_x_x_x____x__x<string>>.__x_xxx_x_______x_x_x_xx(new string[]
+                            return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.
+                                _x______x_x_x_x____x__x<string>>.Failure(new string[]
                                 {
                                     DecodeString("ãÆÀ\u0092Èã¸´¨³\u0087\u008E\u0091ÛfrxkkOCS\u001B#=$6=\r\u0001\u0016\u0014õ¨",
                                         "º%ÄûN\u0011") + destinationPath +
@@ -788,8 +788,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
                 else
                 {
-                    return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
-                            string>>.__x_xxx_x_______x_x_x_xx(new string[]
+                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                            string>>.Failure(new string[]
                     {
                         DecodeString("", "±\u001B°\u001D\u0099®") +
                         $"{attachment.Type}"
@@ -802,7 +802,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> _xxxx_xxx_xxx_x_________(
-            List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> attachments,
+            List<WelreLio.Core.Model.Attachment> attachments,
             string directory,
             ____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x transferMode,
             Action<int> progress)
@@ -898,10 +898,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     _x_x___xx_xx_xx_xxxx__, attachmentIds, paths, locations,
                     transferMode,
                     true, progress);
-                if (cloneResult.____x___x_____xxxx__x__x())
+                if (cloneResult.HasFailed())
                 {
-                    errors.Errors.AddRange(_x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>>
-                        .__x_xxx_x_______x_x_x_xx(new string[]
+                    errors.Errors.AddRange(WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>>
+                        .Failure(new string[]
                         {
                             string.Format(
                                 WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
@@ -949,8 +949,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         protected override void _x____x_x_xxxx__x____xx(string location)
         {
             var attachmentsResult = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, _x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
-                ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Brain);
-            if (attachmentsResult.__x_xxxx_xx_xx_x___xx__x())
+                WelreLio.Core.Model.Attachment.SourceKind.Brain);
+            if (attachmentsResult.IsSuccess())
             {
                 foreach (var attachment in attachmentsResult.Data.Attachments!.Where(
                              _ => _.Location == location))
@@ -963,11 +963,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         protected override void _x__xxx_xx_xxxxxxxxxx_x_(_x_x_xxxx___x__xxxx__xx.___xxx_____x_x__x_x sourceResult,
-            string attachmentName, ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x sourceType)
+            string attachmentName, WelreLio.Core.Model.Attachment.SourceKind sourceType)
         {
             var attachmentsResult = _xxx_xx__xx__xx_xx___x_x(sourceResult.Data.___xx_xxxx___x__x_x.Value,
                 sourceType);
-            if (!attachmentsResult.__x_xxxx_xx_xx_x___xx__x())
+            if (!attachmentsResult.IsSuccess())
             {
                 return;
             }
@@ -998,8 +998,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 _x_xxxx_x_xxx_x_xxxxxxx_(target._x___xx_xxxx_x____xxxx, target._x_x__xx_xx___xxx__xx, false).Item.Any())
             {
                 _x__xx______xx__x______x.__x__xx_xxxxxx__x_xx__x_(____xx_xxxxx__x__xx_.__x___x__x_x__x__x_.MultipleAttachments);
-                return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
-                    .__x_xxx_x_______x_x_x_xx(new string[] { DecodeString("", "") });
+                return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                    .Failure(new string[] { DecodeString("", "") });
             }
 
             List<string> invalidFiles = new();
@@ -1027,21 +1027,21 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         protected override _x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ ___xx______x_x_x_xx__x_x(
             __x__x_xx__x___x_x__xx__._xx__xxxx_xx_x__xxxxxxxx request)
         {
-            List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> createdRelationships;
+            List<WelreLio.Core.Model.Attachment> createdRelationships;
             var brain = _x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__;
             if (!brain.__xx_xxx__xxxxxxx___xx)
             {
                 if (!(request._x_xx_x_xxx_______x__x.Count == 1 &&
                       request._x_xx_x_xxx_______x__x.Single().__xxx__x__xxx_x_xx__x__x._xx_xx________xx_x__x_ ==
-                      ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Brain))
+                      WelreLio.Core.Model.Attachment.SourceKind.Brain))
                 {
                     if (request._x_xx_x_xxx_______x__x.Any(_ =>
                             _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.File ||
                             _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Folder))
                     {
                         _x__xx______xx__x______x.__x__xx_xxxxxx__x_xx__x_(____xx_xxxxx__x__xx_.__x___x__x_x__x__x_.FileAttachments);
-                        return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
-                            .__x_xxx_x_______x_x_x_xx(new string[]
+                        return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                            .Failure(new string[]
                             {
                                 DecodeString("Fnbp<B^EY\\. 15\u0016\u001AP\u0016\u000Cà¬÷óÒÉÍÚØ\u00A0", "ÀV\u008A^Vë\u001EO\u000BÁC")
                             });
@@ -1073,15 +1073,15 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         });
                     ___xxxxxxx___xx__x____x._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.
                         ________x___xx_____x_x_(DecodeString("", "B*\u000FØ¡-q¯á\u0018-¡\u0097") + item._xx_xxxx_____xx_x_xxxx__));
-                    return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
-                        .__x_xxx_x_______x_x_x_xx(new string[]
+                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                        .Failure(new string[]
                         {
                             DecodeString("", "\u00AD?\\k\u0082") + item._xx_xxxx_____xx_x_xxxx__
                         });
                 }
             }
 
-            createdRelationships = new List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>();
+            createdRelationships = new List<WelreLio.Core.Model.Attachment>();
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
                 if (request._xxxx_xx_xxxxxxx_xx__xxx.Contains(_xxx____x_xx__x_x_xxxxx_.DuplicateItems))
@@ -1139,8 +1139,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                 if (!request._x__x__x_x_xxx___x___x_)
                 {
-                    return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
-                        .__x_xxx_x_______x_x_x_xx(new string[] { DecodeString("", "\u0014_\u000Cm\u0006ò") });
+                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                        .Failure(new string[] { DecodeString("", "\u0014_\u000Cm\u0006ò") });
                 }
 
                 foreach (var item in request._x_xx_x_xxx_______x__x.OrderByDescending(_ =>
@@ -1185,7 +1185,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             destination._xx_xx________xx_x__x_, targetId, item.___xxxx____xxx_x_xx,
                             destination._xx___xxx_x_____x_____x, request.___x_______x_xx__x__xx,
                             item._xxx__xx__xx_x_x__x__x);
-                        if (linkResult.__x_xxxx_xx_xx_x___xx__x())
+                        if (linkResult.IsSuccess())
                         {
                             Guid? previousSourceId = _x_xxxx__xx__x__xx_xx_x_.__xx_xxx____xx_xx_x__xxx();
                             createdRelationships.AddRange(linkResult.Data.Attachments);
@@ -1214,10 +1214,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         string existingPath = null;
                         var relationshipsResult = _x_xxxx_x_xxx_x_xxxxxxx_(destination._x_xxx__x____x____x__x_,
                             destination._xx_xx________xx_x__x_, false);
-                        if (relationshipsResult.____x___x_____xxxx__x__x())
+                        if (relationshipsResult.HasFailed())
                         {
-                            return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
-                                .__x_xxx_x_______x_x_x_xx(relationshipsResult.Errors);
+                            return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                                .Failure(relationshipsResult.Errors);
                         }
 
                         var existingAttachment = relationshipsResult.Item.SingleOrDefault(_ =>
@@ -1276,10 +1276,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             if (conflictMode == _xxx_xxx_x__xxxxx_xxxxx_.Replace)
                             {
                                 var deleteResult = ___xxx_x_x_xx_x_x_xxxxx(existingId, true);
-                                if (deleteResult.____x___x_____xxxx__x__x())
+                                if (deleteResult.HasFailed())
                                 {
-                                    return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
-                                        .__x_xxx_x_______x_x_x_xx(deleteResult.Errors);
+                                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                                        .Failure(deleteResult.Errors);
                                 }
                             }
                             else if (conflictMode == _xxx_xxx_x__xxxxx_xxxxx_.KeepBoth)
@@ -1320,8 +1320,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                     if (!item._x__x__x_xxx_x_xxxxx_xx_(this, ____x_x_xx__x_________x_.ImportAttachments))
                     {
-                        return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
-                            .__x_xxx_x_______x_x_x_xx(new string[]
+                        return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                            .Failure(new string[]
                             {
                                 DecodeString("k0, 6,\0(\u0016\tõáá÷éÍÄÜ\u0099¦¦§¹¹\u0087", "")
                             });
@@ -1343,7 +1343,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                     double position = __xxx___xxx__x__x_xx___.__x__x_x_x___x__xx_x_x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
                         destination._x_xxx__x____x____x__x_, destination._xx_xx________xx_x__x_).Item - 1d;
-                    var relationship = new ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
+                    var relationship = new WelreLio.Core.Model.Attachment(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
                         destination._x_xxx__x____x____x__x_, destination._xx_xx________xx_x__x_,
                         item._x__x_xx____xx_xxxxxx__x, item.__________x_____x_xx_x, item._x_xx___xx_xx_xx__xx___x,
                         item._x_xxxx____x__xx_x_xxx_, attachmentType, position);
@@ -1357,7 +1357,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                                 fileStream, item._xx_xxxx_____xx_x_xxxx__);
                         }
 
-                        if (createResult.__x_xxxx_xx_xx_x___xx__x() &&
+                        if (createResult.IsSuccess() &&
                             locationType == ____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.Move)
                         {
                             string createdAttachmentFileName =
@@ -1415,7 +1415,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             null, item._xx_xxxx_____xx_x_xxxx__);
                     }
 
-                    if (createResult.__x_xxxx_xx_xx_x___xx__x())
+                    if (createResult.IsSuccess())
                     {
                         createdRelationships.AddRange(createResult.Data.Attachments);
                     }
@@ -1462,11 +1462,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
                 var attachmentsResult = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
-                    thoughtId, ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought);
-                if (attachmentsResult.____x___x_____xxxx__x__x())
+                    thoughtId, WelreLio.Core.Model.Attachment.SourceKind.Thought);
+                if (attachmentsResult.HasFailed())
                 {
-                    return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>
-                        .__x_xxx_x_______x_x_x_xx((List<string>)null);
+                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>
+                        .Failure((List<string>)null);
                 }
 
                 foreach (var attachment in attachmentsResult.Data.Attachments.Where(_ =>
@@ -1486,8 +1486,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             if (__xx__xx_x_x__xxxxx____x(attachmentPath, false, true) !=
                                 ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
                             {
-                                return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>
-                                    .__x_xxx_x_______x_x_x_xx((List<string>)null);
+                                return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>
+                                    .Failure((List<string>)null);
                             }
                         }
                     }
@@ -1505,11 +1505,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 foreach (Guid thoughtId in thoughtIds)
                 {
                     var attachmentsResult = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
-                        thoughtId, ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought);
-                    if (attachmentsResult.____x___x_____xxxx__x__x())
+                        thoughtId, WelreLio.Core.Model.Attachment.SourceKind.Thought);
+                    if (attachmentsResult.HasFailed())
                     {
-                        return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>
-                            .__x_xxx_x_______x_x_x_xx((List<string>)null);
+                        return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>
+                            .Failure((List<string>)null);
                     }
 
                     foreach (var attachment in attachmentsResult.Data.Attachments.Where(_ =>
@@ -1529,8 +1529,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                                 if (__xx__xx_x_x__xxxxx____x(attachmentPath, false, true) !=
                                     ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
                                 {
-                                    return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>
-                                        .__x_xxx_x_______x_x_x_xx((List<string>)null);
+                                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>
+                                        .Failure((List<string>)null);
                                 }
                             }
                         }
@@ -1543,14 +1543,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         protected override void _xxx__x__xx_x__xx__xx_(bool force)
         {
-            ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ previousAttachment = null;
-            ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ currentAttachment = null;
+            WelreLio.Core.Model.Attachment previousAttachment = null;
+            WelreLio.Core.Model.Attachment currentAttachment = null;
             if (__x_____x__x__x__xxx_xx_.__x_xxx_x__xxx_xxx__x__.HasValue)
             {
                 var attachmentsResult = __xxx___xxx__x__x_xx___.__xx___xxxx__x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
                     __x_____x__x__x__xxx_xx_.__x_xxx_x__xxx_xxx__x__.Value,
-                    ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought);
-                if (attachmentsResult.__x_xxxx_xx_xx_x___xx__x())
+                    WelreLio.Core.Model.Attachment.SourceKind.Thought);
+                if (attachmentsResult.IsSuccess())
                 {
                     currentAttachment = attachmentsResult.Data.Attachments.FirstOrDefault(_ =>
                         _.Name?.StartsWith(DecodeString("UH\\[N$<6(O", "")) ?? false);

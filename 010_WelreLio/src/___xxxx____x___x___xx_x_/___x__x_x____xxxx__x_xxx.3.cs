@@ -17,21 +17,21 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     {
         protected static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger ___xxxxxxx___xx__x____x = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._____x_x_x____xx__x_xxx___(typeof(___x__x_x____xxxx__x_xxx));
 
-        public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ ___xxx___xxx__x_xx___x_(System.Guid _x___xxxx__x____x____x, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x _xxx_xx_x_xxx_x_x_x___x, string ___xx___xxx____xx___x, bool __x___xx__x__xxxx______x, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x _xxx___xxx_xxxx___xx_x_x);
+        public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ ___xxx___xxx__x_xx___x_(System.Guid _x___xxxx__x____x____x, WelreLio.Core.Model.Attachment.SourceKind _xxx_xx_x_xxx_x_x_x___x, string ___xx___xxx____xx___x, bool __x___xx__x__xxxx______x, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x _xxx___xxx_xxxx___xx_x_x);
         protected abstract string ___xx__x_x____x___x_xxxx(System.Guid _x_xx_xx_x_xx__x___x__x_);
 
-        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_ ___xx___x_xxxx_x__xxx___(System.Guid __xx_____xxxxx_xx__x_x_x, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x _x__x_xxx_xxxxx__xx_x__, bool _x__xxx____xx__xxx_x__xx, bool _xxx__x_xxx_x____x_x_xxx, bool _x___xxxx_x_x__xxx__x__x, string _x_x_x_x_xx_xx__xxx_xx)
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_ ___xx___x_xxxx_x__xxx___(System.Guid __xx_____xxxxx_xx__x_x_x, WelreLio.Core.Model.Attachment.SourceKind _x__x_xxx_xxxxx__xx_x__, bool _x__xxx____xx__xxx_x__xx, bool _xxx__x_xxx_x____x_x_xxx, bool _x___xxxx_x_x__xxx__x__x, string _x_x_x_x_xx_xx__xxx_xx)
         {
             if (__xx_____xxxxx_xx__x_x_x == default(System.Guid))
             {
                 if (_x_x___xxx_xxxx_xxx__xx_ == null || __x_____x__x__x__xxx_xx_ == null)
-                    return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_>.__x_xxx_x_______x_x_x_xx(new[] { __xxxx___x_x_x_x_x__x_x_("áÔ¬¿¶°«Æ\u0083\u009B\u008F#xty{_", "") });
+                    return WelreLio.CommonCore.Results.ResultBase<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_>.Failure(new[] { __xxxx___x_x_x_x_x__x_x_("áÔ¬¿¶°«Æ\u0083\u009B\u008F#xty{_", "") });
 
                 __xx_____xxxxx_xx__x_x_x = ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)__x_____x__x__x__xxx_xx_).Id;
-                _x__x_xxx_xxxxx__xx_x__ = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.__xx__x___x_xxx_xx__x_;
+                _x__x_xxx_xxxxx__xx_x__ = WelreLio.Core.Model.Attachment.SourceKind.__xx__x___x_xxx_xx__x_;
             }
             WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_ noteResult = __xxx___xxx__x__x_xx___._x_x___xxxx___x__x___x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, __xx_____xxxxx_xx__x_x_x, _x__x_xxx_xxxxx__xx_x__);
-            if (((WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_>)noteResult).__x_xxxx_xx_xx_x___xx__x())
+            if (((WelreLio.CommonCore.Results.ResultBase<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_>)noteResult).IsSuccess())
             {
                 if (noteResult.NoteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.Markdown || noteResult.NoteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.Html)
                 {
@@ -56,9 +56,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             string unusedText;
             System.DateTime unusedDate;
             if ((object)_xxxxxxx___x_x_xx___xx__(__x_xx___x_x_xx_x_xx_).Thought != null)
-                text = _x__xx__xxxx__xxxx___(__x_xx___x_x_xx_x_xx_, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.__xx__x___x_xxx_xx__x_, out unusedText, out unusedDate, true);
+                text = _x__xx__xxxx__xxxx___(__x_xx___x_x_xx_x_xx_, WelreLio.Core.Model.Attachment.SourceKind.__xx__x___x_xxx_xx__x_, out unusedText, out unusedDate, true);
             else if ((object)_____xx__xx_xx_xxxx_xxx_(__x_xx___x_x_xx_x_xx_, true).Link != null)
-                text = _x__xx__xxxx__xxxx___(__x_xx___x_x_xx_x_xx_, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.___x__xxx__x_xxx_x__x, out unusedText, out unusedDate, true);
+                text = _x__xx__xxxx__xxxx___(__x_xx___x_x_xx_x_xx_, WelreLio.Core.Model.Attachment.SourceKind.___x__xxx__x_xxx_x__x, out unusedText, out unusedDate, true);
             else
                 throw new Exception(string.Concat(__xxxx___x_x_x_x_x__x_x_("ÃóÅÉÞÜà³¡õº\u008A\u0084\u0095Øtoa`{K^\u0011WMf!=5\tI\u0007\u001E\ní¬àõÔÚÌÓô\u00A0ñò", "%LVÎñÉV"), $"{__x_xx___x_x_xx_x_xx_}", __xxxx___x_x_x_x_x__x_x_("t", "\u009EãÝù\u009BÒ")));
 
@@ -68,12 +68,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             return text;
         }
 
-        protected WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>> _xx_x_xx___x__xxx___x__()
+        protected WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>> _xx_x_xx___x__xxx___x__()
         {
             WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ attachmentsResult = __xxx___xxx__x__x_xx___._x_x_____x____x_x___x__(_x_x___xx_xx_xx_xxxx__, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.__xxxx____x, WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.____x_xx___xx_x___));
-            if (((WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>)attachmentsResult).____x___x_____xxxx__x__x())
-                return ((WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>)attachmentsResult)._x_xx_x__xx_xx__x_x_x<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>>>();
-            return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>>.___x_x_xx__xx___x_x___x_(attachmentsResult.Data.Attachments);
+            if (((WelreLio.CommonCore.Results.ResultBase<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>)attachmentsResult).HasFailed())
+                return ((WelreLio.CommonCore.Results.ResultBase<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>)attachmentsResult).ConvertTo<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>>>();
+            return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>>.___x_x_xx__xx___x_x___x_(attachmentsResult.Data.Attachments);
         }
 
         public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x __x_____xx____xx_____x(string _x___xxxxxxx___xxxx, int _xx______x_x__xx___xx__ = 100)
@@ -110,7 +110,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx thoughtResult = __xxx___xxx__x__x_xx___.__x__xxxx__xxx__xx__xxx(_x_x___xx_xx_xx_xxxx__, __x___xxx_xx__xx_x__xxx, _x___xxxxxxxxxx_x_xx_xxx, _x__xx__x_xxx_xx_xxx___x);
 
-            if (((WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx>)thoughtResult).__x_xxxx_xx_xx_x___xx__x())
+            if (((WelreLio.CommonCore.Results.ResultBase<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx>)thoughtResult).IsSuccess())
             {
                 return thoughtResult.Thought;
             }

@@ -41,7 +41,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             var entities = new Dictionary<System.Guid, ISearchableEntity>();
             var ids = results.Where(_ => _.__x_x_x_x_xxx____xx_____ == __xx_xxxx_x_x___xx__xxxx.Thought && !_.___xxxx_xxx____x__xx__x_).Select(_ => _._____x______xxxxxxx__xx_).Distinct().ToList();
             var thoughtsResult = _x_____xxx_x_x__x_(ids, true);
-            if (!thoughtsResult.__x_xxxx_xx_xx_x___xx__x())
+            if (!thoughtsResult.IsSuccess())
             {
                 return new List<_x__x__xx_____xx_xxx____>();
             }
@@ -112,7 +112,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
             return filtered;
         }
-        public ___xx__xxx____x_x_x_xx_ ___xxxx__xx_xxx__xxxxx_(bool useCached, out bool fromCache)
+        public WelreLio.Core.Model.Attachment ___xxxx__xx_xxx__xxxxx_(bool useCached, out bool fromCache)
         {
             fromCache = false;
             if (useCached && __x__x_____x__x_xx_x_xx != null)
@@ -122,21 +122,21 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
             else
             {
-                return _xxx_xxxxxxx_x__x_x__xx_(___xx__xxx____x_x_x_xx_._x___x__xx__xxx______x);
+                return _xxx_xxxxxxx_x__x_x__xx_(WelreLio.Core.Model.Attachment._x___x__xx__xxx______x);
             }
         }
         public void ___xx_xx_x_xx_xx_x_x_xx()
         {
-            _x____x_x_xxxx__x____xx(___xx__xxx____x_x_x_xx_._x___x__xx__xxx______x);
+            _x____x_x_xxxx__x____xx(WelreLio.Core.Model.Attachment._x___x__xx__xxx______x);
         }
         public void __xxx__xx_xx_x_x_x__xxx_(string filePath)
         {
-            ___xx_xx_xx_xx____x_x_xx(filePath, ___xx__xxx____x_x_x_xx_._x___x__xx__xxx______x);
+            ___xx_xx_xx_xx____x_x_xx(filePath, WelreLio.Core.Model.Attachment._x___x__xx__xxx______x);
         }
         public void _x__x___xxxxx_x_x___x___(System.Guid id, string value)
         {
             var result = __xxx___xxx__x__x_xx___.______x___x___x__xxxx_x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, value);
-            if (result.__x_xxxx_xx_xx_x___xx__x())
+            if (result.IsSuccess())
             {
                 if (!string.IsNullOrEmpty(result.String))
                 {
@@ -147,20 +147,20 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
         public void ______x_xxxxxx_x__x_x__()
         {
-            _x____x_x_xxxx__x____xx(___xx__xxx____x_x_x_xx_._x_xx__x_x____x__x_x__xx);
+            _x____x_x_xxxx__x____xx(WelreLio.Core.Model.Attachment._x_xx__x_x____x__x_x__xx);
             _xxx__x__x_____xxxx__xx_._xx_x__xx__xxx___xxxxxx_(new _xxxxxx_xxxxxxxxxx__x(_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, _x_x___xx_xx_xx_xxxx__, false));
         }
         public void _xxxx_xx____x_x_x_x__x_x(string filePath)
         {
-            ___xx_xx_xx_xx____x_x_xx(filePath, ___xx__xxx____x_x_x_xx_._x_xx__x_x____x__x_x__xx);
+            ___xx_xx_xx_xx____x_x_xx(filePath, WelreLio.Core.Model.Attachment._x_xx__x_x____x__x_x__xx);
             _xxx__x__x_____xxxx__xx_._xx_x__xx__xxx___xxxxxx_(new _xxxxxx_xxxxxxxxxx__x(_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, _x_x___xx_xx_xx_xxxx__, false));
         }
-        protected ___xx__xxx____x_x_x_xx_ _xxx_xxxxxxx_x__x_x__xx_(string location)
+        protected WelreLio.Core.Model.Attachment _xxx_xxxxxxx_x__x_x__xx_(string location)
         {
             if (!_x___xx__xx__x_xx__xx.____x_x__x___x____x)
             {
-                var attachments = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, _x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Brain);
-                if (attachments.__x_xxxx_xx_xx_x___xx__x())
+                var attachments = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, _x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, WelreLio.Core.Model.Attachment.SourceKind.Brain);
+                if (attachments.IsSuccess())
                 {
                     return attachments.Data.Attachments.FirstOrDefault(attachment => attachment.Location == location);
                 }
@@ -169,14 +169,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
         public string _xx_xxxxx____x__xxx_xxx()
         {
-            return _x_____xx___xxxxxxx__xxx(___xx__xxx____x_x_x_xx_._x_xx__x_x____x__x_x__xx);
+            return _x_____xx___xxxxxxx__xxx(WelreLio.Core.Model.Attachment._x_xx__x_x____x__x_x__xx);
         }
         void ___xx_xx_xx_xx____x_x_xx(string filePath, string location)
         {
             var existingPath = _x_____xx___xxxxxxx__xxx(location);
             if (string.IsNullOrEmpty(existingPath))
             {
-                var request = new _xx__xxxx_xx_x__xxxxxxxx(new string[] { filePath }, __xx_x_xx_xxx__x___x_x_(__x__x_x_x__x_xxxx_x_xx_.File, new string[] { filePath }), _xxx_xxx_x__xxxxx_xxxxx_.___xxx_x_x_xx_x_________, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x, () => new __x_xx__x___xxxxxxxx_x_x(_x_x___xx_xx_xx_xxxx__, ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Brain), __xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__.Replace, null, false);
+                var request = new _xx__xxxx_xx_x__xxxxxxxx(new string[] { filePath }, __xx_x_xx_xxx__x___x_x_(__x__x_x_x__x_xxxx_x_xx_.File, new string[] { filePath }), _xxx_xxx_x__xxxxx_xxxxx_.___xxx_x_x_xx_x_________, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x, () => new __x_xx__x___xxxxxxxx_x_x(_x_x___xx_xx_xx_xxxx__, WelreLio.Core.Model.Attachment.SourceKind.Brain), __xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__.Replace, null, false);
                 request._x_xx_x_xxx_______x__x.Single().___x____xxxx_xxxxxxx__ = location;
                 request._x_xx_x_xxx_______x__x.Single().__________x_____x_xx_x = location;
                 ___xx______x_x_x_xx__x_x(request);
@@ -184,13 +184,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
             using (var stream = File.OpenRead(filePath))
             {
-                if (location == ___xx__xxx____x_x_x_xx_._x___x__xx__xxx______x)
+                if (location == WelreLio.Core.Model.Attachment._x___x__xx__xxx______x)
                 {
                     __xxx___xxx__x__x_xx___._x_x_x_x_x___xx___x__xx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, stream);
                     __x__xx_xx__xx__xx__xx_x(existingPath);
                     return;
                 }
-                if (location == ___xx__xxx____x_x_x_xx_._x_xx__x_x____x__x_x__xx)
+                if (location == WelreLio.Core.Model.Attachment._x_xx__x_x____x__x_x__xx)
                 {
                     __xxx___xxx__x__x_xx___._xx___x__x_xx____x_xxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, stream);
                     return;
@@ -210,7 +210,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         protected _x_x___x__x_xx_xxx_xxx__ _x________xxxxxxxxx_x__()
         {
             var result = __xxx___xxx__x__x_xx___.____x_x_xxxxx__xxxxx_x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x);
-            if (result.__x_xxxx_xx_xx_x___xx__x())
+            if (result.IsSuccess())
             {
                 return result;
             }

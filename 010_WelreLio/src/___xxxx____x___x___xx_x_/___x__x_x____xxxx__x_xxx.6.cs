@@ -97,29 +97,29 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
         private _x_x_x_xx__x____x_xx_xx_ _xx___xx_____xxxxx_xxx__(
             string filePath,
             Guid ownerId,
-            ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind
+            WelreLio.Core.Model.Attachment.SourceKind kind
             ) {
             return _xx_x__xx_x_____xx_____x(filePath, ownerId, kind, ____xxx_xx__xxxx___x__xx.On);
         }
         public _x_x_x_xx__x____x_xx_xx_ _xxxxx_x_x_x_x____xx_xx(
             string filePath,
             Guid ownerId,
-            ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind
+            WelreLio.Core.Model.Attachment.SourceKind kind
         ) {
             return _xx_x__xx_x_____xx_____x(filePath, ownerId, kind, ____xxx_xx__xxxx___x__xx.W64);
         }
         protected _x_x_x_xx__x____x_xx_xx_ _xx_x__xx_x_____xx_____x(Stream stream,
             DateTime modifiedUtc, string fileName,
             Guid ownerId,
-            ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind,
+            WelreLio.Core.Model.Attachment.SourceKind kind,
             ____xxx_xx__xxxx___x__xx storage
         ) {
             switch (storage) {
                 case ____xxx_xx__xxxx___x__xx.On:
                 case ____xxx_xx__xxxx___x__xx.W64:
                     Guid id = Guid.Parse(Path.GetFileNameWithoutExtension(fileName));
-                    ___xx__xxx____x_x_x_xx_ attachment =
-                        new ___xx__xxx____x_x_x_xx_(_x_x___xx_xx_xx_xxxx__, ownerId, kind, fileName, fileName,
+                    WelreLio.Core.Model.Attachment attachment =
+                        new WelreLio.Core.Model.Attachment(_x_x___xx_xx_xx_xxxx__, ownerId, kind, fileName, fileName,
                             stream.Length, modifiedUtc, storage, 0d) {
                         Id = id
                     };
@@ -129,7 +129,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             }
         }
         private _x_x_x_xx__x____x_xx_xx_ _xx_x__xx_x_____xx_____x(string filePath,
-            Guid ownerId, ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind,
+            Guid ownerId, WelreLio.Core.Model.Attachment.SourceKind kind,
             ____xxx_xx__xxxx___x__xx storage) {
             switch (storage) {
                 case ____xxx_xx__xxxx___x__xx.On:
@@ -137,8 +137,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                     string fileName = Path.GetFileName(filePath);
                     Guid id = Guid.Parse(Path.GetFileNameWithoutExtension(filePath));
                     FileInfo fileInfo = new FileInfo(filePath);
-                    ___xx__xxx____x_x_x_xx_ attachment =
-                        new ___xx__xxx____x_x_x_xx_(_x_x___xx_xx_xx_xxxx__, ownerId, kind, fileName, fileName,
+                    WelreLio.Core.Model.Attachment attachment =
+                        new WelreLio.Core.Model.Attachment(_x_x___xx_xx_xx_xxxx__, ownerId, kind, fileName, fileName,
                             fileInfo.Length, fileInfo.LastWriteTimeUtc, storage, 0d) {
                         Id = id
                     };
@@ -190,26 +190,26 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             return result;
         }
 
-        public ___xx__xxx____x_x_x_xx_ ____xxxx_xxx_x___x_xxx_x(Guid attachmentId) {
-            ___xx__xxx____x_x_x_xx_ attachment = null;
+        public WelreLio.Core.Model.Attachment ____xxxx_xxx_x___x_xxx_x(Guid attachmentId) {
+            WelreLio.Core.Model.Attachment attachment = null;
             attachment= __x_xx_x__x____x___x___x._x_xxx_x_xx_x_x__xx____(attachmentId);
             if (attachment != null) {
                 return attachment;
             }
             _x_x_x_xx__x____x_xx_xx_ response = __xxx___xxx__x__x_xx___._x_x____xxx_x_x____x___x(_x_x___xx_xx_xx_xxxx__, attachmentId);
-            if (response.__x_xxxx_xx_xx_x___xx__x() && response.Data.Attachments != null && response.Data.Attachments.Count > 0) {
+            if (response.IsSuccess() && response.Data.Attachments != null && response.Data.Attachments.Count > 0) {
                 __x_xx_x__x____x___x___x.___x_x_xx__xx__xxx___x(response.Data.Attachments.FirstOrDefault());
             }
             return __x_xx_x__x____x___x___x._x_xxx_x_xx_x_x__xx____(attachmentId);
         }
-        public _x______x_x_x_x____x__x<List<___xx__xxx____x_x_x_xx_>> _x_xxxx_x_xxx_x_xxxxxxx_(Guid parentId,
-            ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind, bool skipCheck) {
-            List<___xx__xxx____x_x_x_xx_> attachments = null;
+        public _x______x_x_x_x____x__x<List<WelreLio.Core.Model.Attachment>> _x_xxxx_x_xxx_x_xxxxxxx_(Guid parentId,
+            WelreLio.Core.Model.Attachment.SourceKind kind, bool skipCheck) {
+            List<WelreLio.Core.Model.Attachment> attachments = null;
             __x_xx_x__x____x___x___x._x_x_xx____xxxxxx___xx__(parentId, out attachments);
             if (attachments == null) {
                 var response = __xxx___xxx__x__x_xx___.__xx___xxxx__x(_x_x___xx_xx_xx_xxxx__, parentId, kind);
-                if (response.____x___x_____xxxx__x__x()) {
-                    return __x_______xxx___xx_xxx_<_x______x_x_x_x____x__x<List<___xx__xxx____x_x_x_xx_>>>.__x_xxx_x_______x_x_x_xx(response.Errors);
+                if (response.HasFailed()) {
+                    return WelreLio.CommonCore.Results.ResultBase<_x______x_x_x_x____x__x<List<WelreLio.Core.Model.Attachment>>>.Failure(response.Errors);
                 }
                 attachments = response.Data.Attachments;
                 __x_xx_x__x____x___x___x.__x___x_x_xxxx__xxx___xx(parentId, attachments);
@@ -217,11 +217,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             if (!skipCheck) {
                 _x_x_xxx_x_xxx_xxx_xxxx(attachments);
             }
-            return _x______x_x_x_x____x__x<List<___xx__xxx____x_x_x_xx_>>.___x_x_xx__xx___x_x___x_(
+            return _x______x_x_x_x____x__x<List<WelreLio.Core.Model.Attachment>>.___x_x_xx__xx___x_x___x_(
                 attachments.OrderBy(item => item.Position).ThenBy(item => item.Name)
                     .ToList());
         }
-        public _x_x_x_xx__x____x_xx_xx_ __x__xxx_x__x_x_xxxx_x__(Guid parentId, ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind) {
+        public _x_x_x_xx__x____x_xx_xx_ __x__xxx_x__x_x_xxxx_x__(Guid parentId, WelreLio.Core.Model.Attachment.SourceKind kind) {
             return __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x_x___xx_xx_xx_xxxx__, parentId, kind);
         }
         public _xx__x__x____x___xxx _xxx__x__x__x__xx__xxxxx(Guid attachmentId) {

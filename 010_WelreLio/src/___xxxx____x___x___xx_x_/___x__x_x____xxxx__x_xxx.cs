@@ -345,7 +345,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public _x_xx___xx___xxxx_xx_xxx _x___xx_xx_xx_xxxx_x_x_x { get; protected set; }
 
-        protected WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ CurrentObject { get; set; }
+        protected WelreLio.Core.Model.Attachment CurrentObject { get; set; }
 
         public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__xx_____x__x__xx_ Selection { get; private set; }
 
@@ -507,7 +507,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         protected abstract HashSet<string> ____xx__xxxxx__xxx_x__(Guid itemId);
 
         public abstract void _x__x_xxxx__xx__x_x_x_(Guid itemId,
-            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind);
+            WelreLio.Core.Model.Attachment.SourceKind kind);
         public abstract string _x_x_xx_x__x__xxx(bool detailed = false);
 
         protected abstract void _xxx__x__xx_x__xx__xx_(bool active);
@@ -516,7 +516,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         protected abstract void _x__xxx_xx_xxxxxxxxxx_x_(WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx_____x_x__x_x change,
             string name,
-            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind);
+            WelreLio.Core.Model.Attachment.SourceKind kind);
 
         protected abstract string ___x_x_x______xxx____xxx(Guid itemId);
     }

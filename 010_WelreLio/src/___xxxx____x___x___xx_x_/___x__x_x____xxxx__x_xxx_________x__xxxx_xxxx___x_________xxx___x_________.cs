@@ -16,7 +16,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     {
         protected static string __x___xxx___xx____xxxx_(string html, string htmlDocumentUrl, bool removeSelfLinks)
         {
-            html = html.Replace(______x_______x_x_x___(htmlDocumentUrl, removeSelfLinks), WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.___x___xx___x____xx___xx);
+            html = html.Replace(______x_______x_x_x___(htmlDocumentUrl, removeSelfLinks), WelreLio.Core.Model.Attachment.___x___xx___x____xx___xx);
             html = ___x____xxxx_x__x___xx__(html);
             html = WelreLio._x_xxxx___xx_xx_xx_x_.___x___xxxxxxx___x_xx__.__xxxxxx_x_xxxx______xx_(html);
             return html;
@@ -62,7 +62,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             if (revPos >= 0) builder = builder.Remove(revPos, 5);
             return builder;
         }
-        protected string __xxxx__xxx_xxxx__x__(Guid brainId, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x owner, string content, string folderName)
+        protected string __xxxx__xxx_xxxx__x__(Guid brainId, WelreLio.Core.Model.Attachment.SourceKind owner, string content, string folderName)
         {
             HashSet<string> referencedFiles = FindReferencedFiles(content, folderName);
 
@@ -103,12 +103,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             return fileNames;
         }
 
-        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ __xxxxxx__x__x_x___x_(Guid brainId, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x owner)
+        public WelreLio.Core.Model.Attachment __xxxxxx__x__x_x___x_(Guid brainId, WelreLio.Core.Model.Attachment.SourceKind owner)
         {
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>> result = _x_xxxx_x_xxx_x_xxxxxxx_(brainId, owner, true);
-            if (result.__x_xxxx_xx_xx_x___xx__x())
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<WelreLio.Core.Model.Attachment>> result = _x_xxxx_x_xxx_x_xxxxxxx_(brainId, owner, true);
+            if (result.IsSuccess())
             {
-                System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> attachments = result.Item
+                System.Collections.Generic.List<WelreLio.Core.Model.Attachment> attachments = result.Item
                     .FindAll(item => item._x__xxx__x_xxx___xxxx__)
                         .OrderByDescending(item => item.ModificationDateTime)
                     .ToList();
@@ -119,9 +119,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
             return null;
         }
-        public string _x__xx__xxxx__xxxx___(Guid brainId, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x owner, out string location, out DateTime modified, bool flag)
+        public string _x__xx__xxxx__xxxx___(Guid brainId, WelreLio.Core.Model.Attachment.SourceKind owner, out string location, out DateTime modified, bool flag)
         {
-            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment = __xxxxxx__x__x_x___x_(brainId, owner);
+            WelreLio.Core.Model.Attachment attachment = __xxxxxx__x__x_x___x_(brainId, owner);
 
             var text = "";
             modified = DateTime.MinValue;
@@ -133,7 +133,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
 
                 WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_ note = ___xx___x_xxxx_x__xxx___(brainId, owner, false, false, flag, __xxxx___x_x_x_x_x__x_x_("e]M%4", "¯\u008C¦H"));
-                if (note.__x_xxxx_xx_xx_x___xx__x() && note.Notes != "")
+                if (note.IsSuccess() && note.Notes != "")
                 {
                     WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x noteType = note.NoteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.__xx___xxxx__x_x__x_x_x ? WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.__x__x_xxxx__xx_x__x : note.NoteType;
                     if (noteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x._x_xx__x___x_ || noteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.__x__x_xxxx__xx_x__x)
@@ -173,7 +173,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___x_x_xx_x_xx__xxx_ _x_____xx_xxxxx_x_x___(Guid id)
         {
             WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___x_x_xx_x_xx__xxx_> result = __xxx___xxx__x__x_xx___._xx_x__x__xx_x__x_xxx_xx(_x_x___xx_xx_xx_xxxx__, id);
-            if (!result.__x_xxxx_xx_xx_x___xx__x())
+            if (!result.IsSuccess())
             {
                 return null;
             }
@@ -207,7 +207,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         path = path.Replace(__xxxx___x_x_x_x_x__x_x_("T", "<\u0099´èqÐ"), "");
                         path = path.Replace(__xxxx___x_x_x_x_x__x_x_("î", "¬7m{,R\u0008Y"), "");
                         path = path.Replace(__x_xx___xxx_xxxx_x__xx_, "");
-                        path = path.Replace(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.___x___xx___x____xx___xx, folder);
+                        path = path.Replace(WelreLio.Core.Model.Attachment.___x___xx___x____xx___xx, folder);
                         paths.Add(___xx___xxxxxx___x_x_x_x(path));
                     }
                 }

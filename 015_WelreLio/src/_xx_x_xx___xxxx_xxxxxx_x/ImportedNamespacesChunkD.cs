@@ -109,7 +109,6 @@ namespace WelreLio.___x__x____x__xxxxx_x___._xx_xx___xx______x__x_ { }
 namespace WelreLio.___x__x____x__xxxxx_x___._xx_xxxx_x_x__x_x_x___ { }
 namespace WelreLio.___x__x____x__xxxxx_x___._xx_xxxx_xx___x_xxx { }
 namespace WelreLio.___xxxx____x___x___xx_x_._x_x__x_xxx___xxxxxx_xx_ { }
-namespace WelreLio.___xxxx____x___x___xx_x_._xx_xx_xx___xxx_x_x_xx__ { }
 namespace WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____._x_x__x_xxx___xxxxxx_xx_ { }
 namespace WelreLio.__x___x_xxxx_xx_xx____x_ { }
 namespace WelreLio.__x___x_xxxx_xx_xx____x_._x__x____x_xx___ { }
