@@ -12,17 +12,29 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
     // Result<T> of the readable client: a value or the errors.
     public class _x______x_x_x_x____x__x<T> : WelreLio.CommonCore.Results.ResultBase<_x______x_x_x_x____x__x<T>>
     {
-        public T __x___x_x_xxx_x_xx_x { get; set; }
+        public T Item { get; set; }
 
         public static _x______x_x_x_x____x__x<T> ___x_x_xx__xx___x_x___x_(T item)
         {
-            return new _x______x_x_x_x____x__x<T> { __x___x_x_xxx_x_xx_x = item };
+            return new _x______x_x_x_x____x__x<T> { Item = item };
         }
     }
 
-    // ThoughtResult of the readable client.
+    // ThoughtResult of the readable client: the attachments an operation on a thought gives back.
     public class _x_x_x_xx__x____x_xx_xx_ : WelreLio.CommonCore.Results.ResultBase<_x_x_x_xx__x____x_xx_xx_>
     {
+        public AttachmentsData Data { get; set; } = new AttachmentsData();
+
+        // FromAttachments
+        public static _x_x_x_xx__x____x_xx_xx_ _xx___x__x_xx_xxx_x_xx_x(List<WelreLio.Core.Model.Attachment> attachments)
+        {
+            return new _x_x_x_xx__x____x_xx_xx_ { Data = new AttachmentsData { Attachments = attachments } };
+        }
+
+        public sealed class AttachmentsData
+        {
+            public List<WelreLio.Core.Model.Attachment> Attachments { get; set; }
+        }
     }
 
     // OperationResult of the readable client.
@@ -33,31 +45,26 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
     // The note read for a thought (its NoteType is Markdown or Html).
     public class ___xxx___xx_x_xxxxxxx_x_ : WelreLio.CommonCore.Results.ResultBase<___xxx___xx_x_xxxxxxx_x_>
     {
+        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x NoteType { get; set; }
+
+        public string Notes { get; set; }
     }
 
-    // SyncEvent of the readable client: a change the sync hands on.
+    // SyncEvent of the readable client: a change the sync hands on, with the source it touched.
     public class ___xxx_____x_x__x_x
     {
+        public SourceData Data { get; set; } = new SourceData();
+
+        public sealed class SourceData
+        {
+            // The id of the source (thought or brain) the change is about.
+            public Guid? ___xx_xxxx___x__x_x { get; set; }
+        }
     }
 }
 
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
 {
-    // AttachmentType of the readable client.
-    public enum ____xxx_xx__xxxx___x__xx
-    {
-        InternalFile,
-        InternalFolder,
-        ExternalFile,
-        ExternalFolder,
-        CopiedFile,
-        InternalSubFile,
-        InternalSubFolder,
-        // ThoughtServiceBase.3.cs of the readable versions names these two InternalFile and ExternalFile.
-        On = InternalFile,
-        W64 = ExternalFile,
-    }
-
     // ImportKind of the readable client: what an import item is.
     public enum __x____x_____xx__x__xxx
     {
@@ -83,6 +90,14 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     {
         Html,
         Markdown,
+    }
+
+    // UpgradePrompt of the readable client: the feature an upgrade offer is about.
+    public enum __x___x__x_x__x__x_
+    {
+        AttachmentLimit,
+        FileAttachments,
+        MultipleAttachments,
     }
 
     // SearchableEntityKind of the readable client.
@@ -124,52 +139,73 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     {
     }
 
-    // UserInteraction of the readable client: the messages and questions to the user.
+    // UserInteraction of the readable client: the messages and questions to the user; the platform answers them.
     public interface _xxxx_x_xx___xx_xx_xxxx
     {
+        // ShowMessage: a message with a title, and the buttons it offers.
+        void __x__xxx_xx___xx___x____(string title, string message, string[] buttons = null);
+
+        // Ask: the answer the user picks among the given ones.
+        string _x___xx_xx____x____x_(string title, string question, string[] answers);
+
+        // ShowUpgradePrompt: the offer to upgrade, for the feature the user reached the limit of.
+        void __x__xx_xxxxxx__x_xx__x_(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__x_x__x__x_ prompt);
     }
 }
 
 namespace WelreLio.___xxxx____x___x___xx_x_
 {
-    // ThoughtSelection of the readable client.
+    // ImportWarning of the readable client: what an import request found while reading its paths.
+    public enum _xxx____x_xx__x_x_xxxxx_
+    {
+        DuplicateItems,
+        InaccessibleItems,
+        PathTooLong,
+    }
+
+    // ThoughtSelection of the readable client: the thought the client has active.
     public class _________x_x_x__xxxxxxx
     {
-    }
+        private Guid? activeId;
 
-    // NavigationHistory of the readable client.
-    public class _x_xx___xx___xxxx_xx_xxx
-    {
-    }
+        // SetActive
+        public void _x______xxx_xxxxx__x_x(Guid thoughtId)
+        {
+            activeId = thoughtId;
+        }
 
-    // The registry of open brain contexts (RegisterBrainContext/UnregisterBrainContext of the readable BrainDataManager).
-    public class ____xx_____x_x___xxx
-    {
+        // GetActiveId
+        public Guid? __xx_xxx____xx_xx_x__xxx()
+        {
+            return activeId;
+        }
     }
 
     public interface ___xx___xxxxx_xxx_x_x
     {
     }
 
+    // The session of an open brain: the brain and the client state.
     public class ___xx_xxx_________xx_x_
     {
-    }
+        public _xx_xx_xx___xxx_x_x_xx__ __x_xx_xx_x______x___xx_ { get; set; }
 
-    public interface _x___xx__x_xxxx__x_xxx_
-    {
+        public WelreLio._xxxxxx__x_xxxxx__xxx__.__x_x_x_xxx_x__xxx__xx _x_x__x__x_x_xxxx__ { get; set; }
     }
 
     public interface _x__xx_xxxxx__xx_x___x_
     {
     }
 
-    // ConflictResolution of the readable client: what an import does with a name already there.
+    // ConflictResolution of the readable client: what an import does with a name already there (the readable
+    // ThoughtServiceBase_partial.cs names the last ImportBehavior.Attach).
     public enum _xxx_xxx_x__xxxxx_xxxxx_
     {
         Ask,
         Replace,
         KeepBoth,
         Skip,
+        ___xxx_x_x_xx_x_________,
     }
 
     // ThoughtKind of the readable ThoughtServiceBase.
@@ -195,14 +231,51 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     {
     }
 
-    // AttachmentInfo of the readable client.
+    // AttachmentInfo of the readable client: an attachment with the path of its file ("" where it has none, as for a
+    // brain kept only in the cloud).
     public class _xx_x__x__xx_xxxx_x_
     {
+        private readonly WelreLio.Core.Model.Attachment attachment;
+
+        public _xx_x__x__xx_xxxx_x_(WelreLio.Core.Model.Attachment attachment, string filePath)
+        {
+            this.attachment = attachment;
+            _x___x_xxxx___xxxxxx___ = filePath;
+        }
+
+        // FilePath
+        public string _x___x_xxxx___xxxxxx___ { get; }
+
+        // AttachmentId
+        public Guid __xx____x_xxxx__x_x_x => attachment.Id;
+
+        // Type
+        public WelreLio.Core.Model.AttachmentType _xxx_xx_x__x_x_x_x__x___ => attachment.Type;
+
+        // Name
+        public string ____xx_xx_xx_xx__x_xx__ => attachment.Name;
+
+        // Location
+        public string _xx___x__x_x_x_x_xxx_xx_ => attachment.Location;
     }
 
     // ExtendedBrainInfo of the readable BrainContext: the open brain.
     public class _xx_xx_xx___xxx_x_x_xx__
     {
+        // Id
+        public Guid ___x___x__xxx__xx_x { get; set; }
+
+        // Name
+        public string _xxx_____x__xx_x_xxxxx_x { get; set; }
+
+        // The home thought's id.
+        public Guid __x_x_xx__xx_x___x___xx { get; set; }
+
+        // IsCloudOnly: the brain has no local folder, so its attachments have no local path.
+        public bool ____x_x__x___x____x { get; set; }
+
+        // PathResolver: where the brain's thoughts and attachments lie.
+        public WelreLio.Core.IO.BrainFilePathResolver __xxxxxx________xx___xxx { get; set; }
     }
 
     public delegate void UpdateTabNameHandler(string name);
@@ -266,5 +339,41 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x___
     // The thought filter the base's selection holds.
     public class _x___x__xx_____x__x__xx_
     {
+    }
+}
+
+namespace WelreLio.Core.IO
+{
+    using System.IO;
+
+    // The brain folder's resolver as the brain client asks it (GetThoughtFolder, GetAttachmentsFolder, GetNoteFolder and
+    // GetNoteAttachmentsFolder of the readable client): a thought's folder is the brain file path of its id, and its
+    // internal attachments, its note among them, lie in that folder's data folder, as GetAttachmentPath places them; the
+    // files a note points at lie beside it.
+    public sealed partial class BrainFilePathResolver
+    {
+        // GetThoughtFolder
+        public string _x_________xxx_x_x_x_x_x(Guid sourceId)
+        {
+            return resolve(sourceId);
+        }
+
+        // GetAttachmentsFolder
+        public string _x___x__xxxx_xxx_x_x___x(Guid sourceId)
+        {
+            return Path.Combine(resolve(sourceId), WelreLio.Core.Files.BrainFileUtility.DataFolderName);
+        }
+
+        // GetNoteFolder
+        public string __xx_xx__xxx_xxxx_x_xx__(Guid sourceId)
+        {
+            return _x___x__xxxx_xxx_x_x___x(sourceId);
+        }
+
+        // GetNoteAttachmentsFolder
+        public string _x_xxx_x__x_x_x_x_xx_x_(Guid sourceId)
+        {
+            return __xx_xx__xxx_xxxx_x_xx__(sourceId);
+        }
     }
 }

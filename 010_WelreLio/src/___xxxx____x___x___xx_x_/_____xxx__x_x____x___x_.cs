@@ -44,7 +44,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__x______xxx_xx_xx_ attachmentServices,
             WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x._x__xx___x_x_xxx_x____x noteServices,
             _x__xx_xxxxx__xx_x___x_ relationshipUpdater,
-            _x___xx__x_xxxx__x_xxx_ historyTracker,
+            WelreLio.Client.IFileSystemEventProcessor historyTracker,
             WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx thumbnailService,
             WelreLio.Core.IO.IBrainFilePathResolverFactory filePathResolverFactory,
             WelreLio.ISearcher searcher,
@@ -141,7 +141,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             var locationResult = _x___xx__xx__x_xx__xx.____x_x__x___x____x || attachment.Location == null
                 ? ""
-                : PathResolver._xx_xxx_xx_x____x_xxx_(attachment);
+                : PathResolver.GetAttachmentPath(attachment);
             return new(attachment, locationResult);
         }
 
@@ -153,7 +153,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 var locationResult = _x___xx__xx__x_xx__xx.____x_x__x___x____x || attachment.Location == null
                     ? ""
-                    : PathResolver._xx_xxx_xx_x____x_xxx_(attachment);
+                    : PathResolver.GetAttachmentPath(attachment);
                 _xx_x__x__xx_xxxx_x_ attachmentRelationship = new(attachment, locationResult);
                 attachments.Add(attachmentRelationship);
             }
@@ -192,7 +192,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 if (!File.Exists(attachmentPath) &&
                     Guid.TryParse(Path.GetFileNameWithoutExtension(attachmentPath), out Guid oldId) &&
                     !__xxx___xxx__x__x_xx___.__x_x__x_xxxx___xx____x(_x_x___xx_xx_xx_xxxx__, sourceId, sourceType, attachmentPath, oldId,
-                        ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.CopiedFile).IsSuccess())
+                        WelreLio.Core.Model.AttachmentType.CopiedFile).IsSuccess())
                 {
                     var oldAttachment = ____xxxx_xxx_x___x_xxx_x(oldId);
                     var oldAttachmentWithLocation = _xx____x_x___x________x_(oldAttachment);
@@ -265,7 +265,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 var attachments = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, sourceId,
                         sourceType).Data
                     .Attachments!.Where(_ =>
-                        _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile &&
+                        _.Type == WelreLio.Core.Model.AttachmentType.InternalFile &&
                         _.Location.EndsWith(DecodeString("à¸¸", "³æ`Ó"),
                             StringComparison.InvariantCultureIgnoreCase) &&
                         !_._x__xxx__x_xxx___xxxx__);
@@ -451,7 +451,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 return null;
             }
 
-            return PathResolver._xx_xxx_xx_x____x_xxx_(attachment);
+            return PathResolver.GetAttachmentPath(attachment);
         }
 
         public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> __x_x__x__x_____x_xx____(
@@ -476,10 +476,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 });
             }
 
-            if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
-                attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder)
+            if (attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFile ||
+                attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFolder)
             {
-                string attachmentPath = PathResolver._xx_xxx_xx_x____x_xxx_(attachment);
+                string attachmentPath = PathResolver.GetAttachmentPath(attachment);
                 if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, true) !=
                     ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
                 {
@@ -497,7 +497,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             string fileName = "";
             fileName =
-                attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.ExternalFolder
+                attachment.Type == WelreLio.Core.Model.AttachmentType.ExternalFolder
                     ? Path.GetFileName(location)
                     : new DirectoryInfo(location).Name;
             var relationshipsResult =
@@ -509,8 +509,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
 
             var existingAttachment = _x__xxxx_xxxxxxxxx_x___(relationshipsResult.Item).SingleOrDefault(_ =>
-                (_._xxx_xx_x__x_x_x_x__x___ == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
-                 _._xxx_xx_x__x_x_x_x__x___ == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder) &&
+                (_._xxx_xx_x__x_x_x_x__x___ == WelreLio.Core.Model.AttachmentType.InternalFile ||
+                 _._xxx_xx_x__x_x_x_x__x___ == WelreLio.Core.Model.AttachmentType.InternalFolder) &&
                 _.____xx_xx_xx_xx__x_xx__.ToLower() == attachment.Name.ToLower());
             if (existingAttachment != null)
             {
@@ -558,8 +558,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         .SourceId);
                 Directory.CreateDirectory(noteAttachmentsDirectory);
 
-                if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.ExternalFile ||
-                    attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.ExternalFolder)
+                if (attachment.Type == WelreLio.Core.Model.AttachmentType.ExternalFile ||
+                    attachment.Type == WelreLio.Core.Model.AttachmentType.ExternalFolder)
                 {
                     destinationPath = Path.Combine(noteAttachmentsDirectory, fileName);
                     var cloneResult =
@@ -570,7 +570,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     if (cloneResult.IsSuccess())
                     {
                         if (attachment.Type ==
-                            ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.ExternalFolder)
+                            WelreLio.Core.Model.AttachmentType.ExternalFolder)
                         {
                             _x__x_xxxx__xx__x_x_x_(attachment.SourceId, attachment.SourceType);
                         }
@@ -627,7 +627,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                 if (transferMode == ____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x.Copy)
                 {
-                    string attachmentPath = PathResolver._xx_xxx_xx_x____x_xxx_(attachment);
+                    string attachmentPath = PathResolver.GetAttachmentPath(attachment);
                     if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, false) !=
                         ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
                     {
@@ -645,7 +645,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
 
                 string name = "";
-                name = attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.ExternalFolder
+                name = attachment.Type == WelreLio.Core.Model.AttachmentType.ExternalFolder
                     ? Path.GetFileName(location)
                     : new DirectoryInfo(location).Name;
                 var relationshipsResult = _x_xxxx_x_xxx_x_xxxxxxx_(attachment.SourceId, attachment.SourceType, false);
@@ -656,8 +656,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
 
                 var existingAttachment = _x__xxxx_xxxxxxxxx_x___(relationshipsResult.Item).SingleOrDefault(_ =>
-                    (_._xxx_xx_x__x_x_x_x__x___ == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
-                     _._xxx_xx_x__x_x_x_x__x___ == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder) &&
+                    (_._xxx_xx_x__x_x_x_x__x___ == WelreLio.Core.Model.AttachmentType.InternalFile ||
+                     _._xxx_xx_x__x_x_x_x__x___ == WelreLio.Core.Model.AttachmentType.InternalFolder) &&
                     _.____xx_xx_xx_xx__x_xx__.ToLower() == attachment.Name.ToLower());
                 if (existingAttachment != null)
                 {
@@ -704,11 +704,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
-                if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
-                    attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder)
+                if (attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFile ||
+                    attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFolder)
                 {
                     string attachmentPath =
-                        PathResolver._xx_xxx_xx_x____x_xxx_(
+                        PathResolver.GetAttachmentPath(
                             attachment);
                     if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, true) !=
                         ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
@@ -746,7 +746,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     if (choice == replaceButton)
                     {
                         if (!(attachment.Type ==
-                              ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile
+                              WelreLio.Core.Model.AttachmentType.InternalFile
                               ? WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.
                                   ___x__x_xxxx___xxxxxxxx_(destinationPath)
                               : WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.
@@ -773,15 +773,15 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
                 }
 
-                string location = _x___xx__xx__x_xx__xx.__xxxxxx________xx___xxx._xx_xxx_xx_x____x_xxx_(
+                string location = _x___xx__xx__x_xx__xx.__xxxxxx________xx___xxx.GetAttachmentPath(
                     attachment);
-                if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
-                    attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder)
+                if (attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFile ||
+                    attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFolder)
                 {
                     __xxx___xxx__x__x_xx___._xxx___xxx_xx_x___x_____(_x_x___xx_xx_xx_xxxx__, attachment.Id,
                         location,
                         destinationPath, transferMode);
-                    if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder)
+                    if (attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFolder)
                     {
                         _x__x_xxxx__xx__x_x_x_(attachment.SourceId, attachment.SourceType);
                     }
@@ -816,10 +816,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 var path = Path.Combine(directory, attachment.Name);
                 var pass = true;
-                if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
-                    attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder)
+                if (attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFile ||
+                    attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFolder)
                 {
-                    var attachmentPath = PathResolver._xx_xxx_xx_x____x_xxx_(attachment);
+                    var attachmentPath = PathResolver.GetAttachmentPath(attachment);
                     if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, true) !=
                         ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
                     {
@@ -857,7 +857,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         new string[] { cancelButton, keepBothButton, replaceButton });
                     if (choice == replaceButton)
                     {
-                        bool deleted = attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile
+                        bool deleted = attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFile
                             ? WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x__x_xxxx___xxxxxxxx_(path)
                             : WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.__x_____x________x_x___(path,
                                 true);
@@ -879,8 +879,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
                 }
 
-                if (attachment.Type != ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile &&
-                    attachment.Type != ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder)
+                if (attachment.Type != WelreLio.Core.Model.AttachmentType.InternalFile &&
+                    attachment.Type != WelreLio.Core.Model.AttachmentType.InternalFolder)
                 {
                     errors.Errors.Add(DecodeString("", "") + $"{attachment.Type}");
                 }
@@ -888,7 +888,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 {
                     attachmentIds.Add(attachment.Id);
                     paths.Add(attachment.Id, path);
-                    locations.Add(attachment.Id, _x___xx__xx__x_xx__xx.__xxxxxx________xx___xxx._xx_xxx_xx_x____x_xxx_(attachment));
+                    locations.Add(attachment.Id, _x___xx__xx__x_xx__xx.__xxxxxx________xx___xxx.GetAttachmentPath(attachment));
                 }
             }
 
@@ -912,7 +912,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                 foreach (var attachment in attachments)
                 {
-                    if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder)
+                    if (attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFolder)
                     {
                         _x__x_xxxx__xx__x_x_x_(attachment.SourceId, attachment.SourceType);
                     }
@@ -940,7 +940,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 ___xxxx__xx_xxx__xxxxx_(create, out var wasCreated);
             if (attachmentResult != null)
             {
-                return PathResolver._xx_xxx_xx_x____x_xxx_(attachmentResult);
+                return PathResolver.GetAttachmentPath(attachmentResult);
             }
 
             return null;
@@ -956,7 +956,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                              _ => _.Location == location))
                 {
                     ___xxx_x_x_xx_x_x_xxxxx(attachment.Id, true);
-                    var locationResult = PathResolver._xx_xxx_xx_x____x_xxx_(attachment);
+                    var locationResult = PathResolver.GetAttachmentPath(attachment);
                     __x__xx_xx__xx__xx__xx_x(locationResult);
                 }
             }
@@ -1221,13 +1221,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         }
 
                         var existingAttachment = relationshipsResult.Item.SingleOrDefault(_ =>
-                            (_.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
-                             _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder) &&
+                            (_.Type == WelreLio.Core.Model.AttachmentType.InternalFile ||
+                             _.Type == WelreLio.Core.Model.AttachmentType.InternalFolder) &&
                             _.Name.ToLower() == item._x__x_xx____xx_xxxxxx__x.ToLower());
                         if (existingAttachment != null)
                         {
                             existingId = existingAttachment.Id;
-                            existingPath = PathResolver._xx_xxx_xx_x____x_xxx_(existingAttachment);
+                            existingPath = PathResolver.GetAttachmentPath(existingAttachment);
                         }
                         else
                         {
@@ -1327,18 +1327,18 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             });
                     }
 
-                    ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx attachmentType;
+                    WelreLio.Core.Model.AttachmentType attachmentType;
                     if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.File)
                     {
                         attachmentType = item._xx_xx_x_x_x_xx___
-                            ? ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalSubFile
-                            : ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile;
+                            ? WelreLio.Core.Model.AttachmentType.InternalSubFile
+                            : WelreLio.Core.Model.AttachmentType.InternalFile;
                     }
                     else
                     {
                         attachmentType = item._xx_xx_x_x_x_xx___
-                            ? ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalSubFolder
-                            : ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder;
+                            ? WelreLio.Core.Model.AttachmentType.InternalSubFolder
+                            : WelreLio.Core.Model.AttachmentType.InternalFolder;
                     }
 
                     double position = __xxx___xxx__x__x_xx___.__x__x_x_x___x__xx_x_x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
@@ -1361,7 +1361,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             locationType == ____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.Move)
                         {
                             string createdAttachmentFileName =
-                                PathResolver._xx_xxx_xx_x____x_xxx_(relationship);
+                                PathResolver.GetAttachmentPath(relationship);
                             File.SetCreationTime(createdAttachmentFileName,
                                 File.GetCreationTime(item._xx_xxxx_____xx_x_xxxx__));
                             File.SetLastWriteTime(createdAttachmentFileName,
@@ -1470,15 +1470,15 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
 
                 foreach (var attachment in attachmentsResult.Data.Attachments.Where(_ =>
-                             _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
-                             _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.ExternalFile ||
-                             _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder ||
-                             _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.ExternalFolder).ToList())
+                             _.Type == WelreLio.Core.Model.AttachmentType.InternalFile ||
+                             _.Type == WelreLio.Core.Model.AttachmentType.ExternalFile ||
+                             _.Type == WelreLio.Core.Model.AttachmentType.InternalFolder ||
+                             _.Type == WelreLio.Core.Model.AttachmentType.ExternalFolder).ToList())
                 {
-                    if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
-                        attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder)
+                    if (attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFile ||
+                        attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFolder)
                     {
-                        string attachmentPath = PathResolver._xx_xxx_xx_x____x_xxx_(attachment);
+                        string attachmentPath = PathResolver.GetAttachmentPath(attachment);
                         if (File.Exists(attachmentPath))
                         {
                             FileInfo fileInfo = new(attachmentPath);
@@ -1513,15 +1513,15 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
 
                     foreach (var attachment in attachmentsResult.Data.Attachments.Where(_ =>
-                                 _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
-                                 _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.ExternalFile ||
-                                 _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder ||
-                                 _.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.ExternalFolder).ToList())
+                                 _.Type == WelreLio.Core.Model.AttachmentType.InternalFile ||
+                                 _.Type == WelreLio.Core.Model.AttachmentType.ExternalFile ||
+                                 _.Type == WelreLio.Core.Model.AttachmentType.InternalFolder ||
+                                 _.Type == WelreLio.Core.Model.AttachmentType.ExternalFolder).ToList())
                     {
-                        if (attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
-                            attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFolder)
+                        if (attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFile ||
+                            attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFolder)
                         {
-                            string attachmentPath = PathResolver._xx_xxx_xx_x____x_xxx_(attachment);
+                            string attachmentPath = PathResolver.GetAttachmentPath(attachment);
                             if (File.Exists(attachmentPath))
                             {
                                 FileInfo fileInfo = new(attachmentPath);
@@ -1575,7 +1575,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             if (previousAttachment != null)
             {
-                _x_xx_xx____x_xx_x____.__x___x__x____xxxx__xx_x(PathResolver._xx_xxx_xx_x____x_xxx_(previousAttachment));
+                _x_xx_xx____x_xx_x____.__x___x__x____xxxx__xx_x(PathResolver.GetAttachmentPath(previousAttachment));
             }
         }
 

@@ -99,24 +99,24 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             Guid ownerId,
             WelreLio.Core.Model.Attachment.SourceKind kind
             ) {
-            return _xx_x__xx_x_____xx_____x(filePath, ownerId, kind, ____xxx_xx__xxxx___x__xx.On);
+            return _xx_x__xx_x_____xx_____x(filePath, ownerId, kind, WelreLio.Core.Model.AttachmentType.On);
         }
         public _x_x_x_xx__x____x_xx_xx_ _xxxxx_x_x_x_x____xx_xx(
             string filePath,
             Guid ownerId,
             WelreLio.Core.Model.Attachment.SourceKind kind
         ) {
-            return _xx_x__xx_x_____xx_____x(filePath, ownerId, kind, ____xxx_xx__xxxx___x__xx.W64);
+            return _xx_x__xx_x_____xx_____x(filePath, ownerId, kind, WelreLio.Core.Model.AttachmentType.W64);
         }
         protected _x_x_x_xx__x____x_xx_xx_ _xx_x__xx_x_____xx_____x(Stream stream,
             DateTime modifiedUtc, string fileName,
             Guid ownerId,
             WelreLio.Core.Model.Attachment.SourceKind kind,
-            ____xxx_xx__xxxx___x__xx storage
+            WelreLio.Core.Model.AttachmentType storage
         ) {
             switch (storage) {
-                case ____xxx_xx__xxxx___x__xx.On:
-                case ____xxx_xx__xxxx___x__xx.W64:
+                case WelreLio.Core.Model.AttachmentType.On:
+                case WelreLio.Core.Model.AttachmentType.W64:
                     Guid id = Guid.Parse(Path.GetFileNameWithoutExtension(fileName));
                     WelreLio.Core.Model.Attachment attachment =
                         new WelreLio.Core.Model.Attachment(_x_x___xx_xx_xx_xxxx__, ownerId, kind, fileName, fileName,
@@ -130,10 +130,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
         }
         private _x_x_x_xx__x____x_xx_xx_ _xx_x__xx_x_____xx_____x(string filePath,
             Guid ownerId, WelreLio.Core.Model.Attachment.SourceKind kind,
-            ____xxx_xx__xxxx___x__xx storage) {
+            WelreLio.Core.Model.AttachmentType storage) {
             switch (storage) {
-                case ____xxx_xx__xxxx___x__xx.On:
-                case ____xxx_xx__xxxx___x__xx.W64:
+                case WelreLio.Core.Model.AttachmentType.On:
+                case WelreLio.Core.Model.AttachmentType.W64:
                     string fileName = Path.GetFileName(filePath);
                     Guid id = Guid.Parse(Path.GetFileNameWithoutExtension(filePath));
                     FileInfo fileInfo = new FileInfo(filePath);

@@ -114,19 +114,19 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public double Progress { get; set; }
 
-        protected static readonly ____xxx_xx__xxxx___x__xx[] SupportedKinds =
+        protected static readonly WelreLio.Core.Model.AttachmentType[] SupportedKinds =
         {
-            ____xxx_xx__xxxx___x__xx.__xx___x__xxxx_x__xxxx____,
-            ____xxx_xx__xxxx___x__xx.__xxx__x_xxxx__x___,
-            ____xxx_xx__xxxx___x__xx.______xx____xxxx___x,
-            ____xxx_xx__xxxx___x__xx.__xxxxx__x_x_xx_xx___,
-            ____xxx_xx__xxxx___x__xx.__x_x__x_xxx_x_x_____,
-            ____xxx_xx__xxxx___x__xx.__x______xxxx___xxx_x,
-            ____xxx_xx__xxxx___x__xx.__xx_______x__x_xxxx_,
-            ____xxx_xx__xxxx___x__xx.__xxxxx___xx_x__xx_x_,
-            ____xxx_xx__xxxx___x__xx.________x__x_x__x___,
-            ____xxx_xx__xxxx___x__xx.__x_______x__x__x___,
-            ____xxx_xx__xxxx___x__xx.__x__xxx__x______x_x_
+            WelreLio.Core.Model.AttachmentType.__xx___x__xxxx_x__xxxx____,
+            WelreLio.Core.Model.AttachmentType.__xxx__x_xxxx__x___,
+            WelreLio.Core.Model.AttachmentType.______xx____xxxx___x,
+            WelreLio.Core.Model.AttachmentType.__xxxxx__x_x_xx_xx___,
+            WelreLio.Core.Model.AttachmentType.__x_x__x_xxx_x_x_____,
+            WelreLio.Core.Model.AttachmentType.__x______xxxx___xxx_x,
+            WelreLio.Core.Model.AttachmentType.__xx_______x__x_xxxx_,
+            WelreLio.Core.Model.AttachmentType.__xxxxx___xx_x__xx_x_,
+            WelreLio.Core.Model.AttachmentType.________x__x_x__x___,
+            WelreLio.Core.Model.AttachmentType.__x_______x__x__x___,
+            WelreLio.Core.Model.AttachmentType.__x__xxx__x______x_x_
         };
 
         protected const bool DefaultFlag = true;

@@ -81,7 +81,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                     using (System.IO.FileStream stream = new System.IO.FileStream(sourcePath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                     {
-                        _xx_x__xx_x_____xx_____x(stream, fileInfo.LastWriteTimeUtc, newFileName, brainId, owner, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.___xxx_x__x___x_);
+                        _xx_x__xx_x_____xx_____x(stream, fileInfo.LastWriteTimeUtc, newFileName, brainId, owner, WelreLio.Core.Model.AttachmentType.___xxx_x__x___x_);
                     }
 
                     File.Delete(sourcePath);
