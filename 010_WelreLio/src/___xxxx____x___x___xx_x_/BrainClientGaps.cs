@@ -50,6 +50,11 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
         public string Notes { get; set; }
     }
 
+    // ThoughtRecord of the readable ThoughtServiceBase: a thought looked up.
+    public class _xx_____x_x_x_xx_x___xxx : WelreLio.CommonCore.Results.ResultBase<_xx_____x_x_x_xx_x___xxx>
+    {
+    }
+
     // SyncEvent of the readable client: a change the sync hands on, with the source it touched.
     public class ___xxx_____x_x__x_x
     {
@@ -219,10 +224,6 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         Tag,
     }
 
-    public class _xx_____x_x_x_xx_x___xxx
-    {
-    }
-
     public class _x_x___x__x_xx_xxx_xxx__
     {
     }
@@ -336,6 +337,14 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______
 
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx
 {
+    // How an import makes its attachments: new ones, or one that replaces the attachment of the same name.
+    public enum ___xxx_xx_x_x_x_xx__xx__
+    {
+        AddAttachment,
+        AddOrUpdateAttachment,
+        Replace,
+    }
+
     // The thought filter the base's selection holds.
     public class _x___x__xx_____x__x__xx_
     {
