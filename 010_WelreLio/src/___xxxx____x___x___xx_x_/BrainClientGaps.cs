@@ -269,6 +269,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         // Name
         public string _xxx_____x__xx_x_xxxxx_x { get; set; }
 
+        // UserId: the user the brain is open for.
+        public Guid _xxxxxx__x__x_xxxxx { get; set; }
+
+        // CustomFolder: the folder the user chose for the brain's files, if any.
+        public string _xx_____xx_x___xxx_x_x_ { get; set; }
+
         // The home thought's id.
         public Guid __x_x_xx__xx_x___x___xx { get; set; }
 
