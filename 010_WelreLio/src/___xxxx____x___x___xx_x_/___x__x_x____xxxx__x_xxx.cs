@@ -114,19 +114,19 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public double Progress { get; set; }
 
-        protected static readonly ____xxx_xx__xxxx___x__xx[] SupportedKinds =
+        protected static readonly WelreLio.Core.Model.AttachmentType[] SupportedKinds =
         {
-            ____xxx_xx__xxxx___x__xx.__xx___x__xxxx_x__xxxx____,
-            ____xxx_xx__xxxx___x__xx.__xxx__x_xxxx__x___,
-            ____xxx_xx__xxxx___x__xx.______xx____xxxx___x,
-            ____xxx_xx__xxxx___x__xx.__xxxxx__x_x_xx_xx___,
-            ____xxx_xx__xxxx___x__xx.__x_x__x_xxx_x_x_____,
-            ____xxx_xx__xxxx___x__xx.__x______xxxx___xxx_x,
-            ____xxx_xx__xxxx___x__xx.__xx_______x__x_xxxx_,
-            ____xxx_xx__xxxx___x__xx.__xxxxx___xx_x__xx_x_,
-            ____xxx_xx__xxxx___x__xx.________x__x_x__x___,
-            ____xxx_xx__xxxx___x__xx.__x_______x__x__x___,
-            ____xxx_xx__xxxx___x__xx.__x__xxx__x______x_x_
+            WelreLio.Core.Model.AttachmentType.__xx___x__xxxx_x__xxxx____,
+            WelreLio.Core.Model.AttachmentType.__xxx__x_xxxx__x___,
+            WelreLio.Core.Model.AttachmentType.______xx____xxxx___x,
+            WelreLio.Core.Model.AttachmentType.__xxxxx__x_x_xx_xx___,
+            WelreLio.Core.Model.AttachmentType.__x_x__x_xxx_x_x_____,
+            WelreLio.Core.Model.AttachmentType.__x______xxxx___xxx_x,
+            WelreLio.Core.Model.AttachmentType.__xx_______x__x_xxxx_,
+            WelreLio.Core.Model.AttachmentType.__xxxxx___xx_x__xx_x_,
+            WelreLio.Core.Model.AttachmentType.________x__x_x__x___,
+            WelreLio.Core.Model.AttachmentType.__x_______x__x__x___,
+            WelreLio.Core.Model.AttachmentType.__x__xxx__x______x_x_
         };
 
         protected const bool DefaultFlag = true;
@@ -345,7 +345,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public _x_xx___xx___xxxx_xx_xxx _x___xx_xx_xx_xxxx_x_x_x { get; protected set; }
 
-        protected WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ CurrentObject { get; set; }
+        protected WelreLio.Core.Model.Attachment CurrentObject { get; set; }
 
         public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__xx_____x__x__xx_ Selection { get; private set; }
 
@@ -507,7 +507,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         protected abstract HashSet<string> ____xx__xxxxx__xxx_x__(Guid itemId);
 
         public abstract void _x__x_xxxx__xx__x_x_x_(Guid itemId,
-            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind);
+            WelreLio.Core.Model.Attachment.SourceKind kind);
         public abstract string _x_x_xx_x__x__xxx(bool detailed = false);
 
         protected abstract void _xxx__x__xx_x__xx__xx_(bool active);
@@ -516,7 +516,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         protected abstract void _x__xxx_xx_xxxxxxxxxx_x_(WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx_____x_x__x_x change,
             string name,
-            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind);
+            WelreLio.Core.Model.Attachment.SourceKind kind);
 
         protected abstract string ___x_x_x______xxx____xxx(Guid itemId);
     }
