@@ -4,7 +4,7 @@ using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
 
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x;
 
-public class StoragePaths
+public partial class StoragePaths
 {
     public static readonly string ReservedName = Decode("\u0085¿°\u00AD", "Õ\u0017.®");
     private readonly _x_x__xx_xxx_x__x__x_xxx _environment;
@@ -19,6 +19,7 @@ public class StoragePaths
 
     private static string Decode(string value, string key)
     {
+        if (key.Length < 4) return value;
         var num = (char)(key[0] + key[1] +
                          key[2] + key[3]);
         var array = value.ToCharArray();
