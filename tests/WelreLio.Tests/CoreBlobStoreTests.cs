@@ -55,5 +55,49 @@ namespace WelreLio.Tests
                 }
             }
         }
+
+        // The blob store the client registration binds, made by the container after the core's registration (which the
+        // client's own registration ends with) and the app description (which the start registers): its image cache lies
+        // under the data root of the start's core settings, where the cached image written is read back.
+        [Fact]
+        public void CachedImage_IsKeptUnderTheStartsDataRoot()
+        {
+            var root = Path.Combine(Path.GetTempPath(), "coreblob-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                var container = new TinyIoC.TinyIoCContainer();
+                var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx { _xx__x___xxx_x_x____x__ = root };
+                CoreRegistration.RegisterServices(container, settings);
+                container.Register<WelreLio.Core.Services.ICoreBlobStore, CoreBlobStore>().AsSingleton();
+                container.Register<IBrainFilePathResolverFactory, BrainFilePathResolverFactory>().AsSingleton();
+                container.Register(WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.__x_xx___x_xx_x_xx_x_xx_("app", new Version(1, 0),
+                    WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx_x__xxxxxx_xxxx_xx_x_.Macos,
+                    WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x_xx_xx_x_x__xxxxx_x_.Gui, new Version(14, 0), "macOS", false));
+                var store = (CoreBlobStore)container.Resolve<WelreLio.Core.Services.ICoreBlobStore>();
+                var image = new byte[300];
+                new Random(7).NextBytes(image);
+
+                using (var content = new MemoryStream(image))
+                {
+                    Assert.Equal(300L, store.WriteCachedImage(content, "picture").Value);
+                }
+
+                Assert.Single(Directory.GetFiles(root, "picture*", SearchOption.AllDirectories));
+                using (var blob = store.GetCachedImage("picture"))
+                {
+                    Assert.True(blob.HasContent);
+                    var read = new MemoryStream();
+                    blob.ContentStream.CopyTo(read);
+                    Assert.Equal(image, read.ToArray());
+                }
+            }
+            finally
+            {
+                if (Directory.Exists(root))
+                {
+                    Directory.Delete(root, true);
+                }
+            }
+        }
     }
 }
