@@ -107,6 +107,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     public enum __x_xx_xx_x_x__xxxxx_x_
     {
         Gui,
+        // the system family StoragePaths (__xx___xxxx__xx___xxx_x) compares the description's fourth value with
         Windows,
     }
 }
