@@ -49,7 +49,7 @@ namespace LorroTo
 			var client = this.Client;
 			System.IO.Stream stream;
 			string contentType;
-			WelreLio.Common.EmbeddedResources.TryOpen((Uri)Request.Url, out stream, out contentType);
+			WelreLio.Desktop.EmbeddedResources.TryOpenUri((Uri)Request.Url, out stream, out contentType);
 			if (stream != null)
 			{
 				// A length of -1 leaves the content length unknown, so the whole stream is read as

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -43,6 +45,33 @@ namespace WelreLio.Tests
                 builder.Append(Encoding.UTF8.GetString(chunk));
 
             Assert.Equal("<html>external</html>", builder.ToString());
+        }
+
+        // The app's own scheme (005 ResourceUrlProtocol): a request is answered from the embedded-resource server
+        // (015 Desktop/EmbeddedResources.2.cs) or the load fails with no response handed on. The server's scheme is
+        // hidden text (empty as given), so no address is served here and the failure is what a load gives.
+        [Fact]
+        public void ResourceRequestTheAppCannotServeFailsTheLoad()
+        {
+            var protocol = (LorroTo.ResourceUrlProtocol)Activator.CreateInstance(typeof(LorroTo.ResourceUrlProtocol), new object[] { (nint)0 });
+            var client = new RecordingProtocolClient();
+            var missing = new Uri(Path.Combine(Path.GetTempPath(), "missing-" + Guid.NewGuid() + ".html"));
+            typeof(Foundation.NSUrlProtocol).GetProperty("Request").SetValue(protocol, new Foundation.NSUrlRequest(new Foundation.NSUrl(missing.AbsoluteUri)));
+            typeof(Foundation.NSUrlProtocol).GetProperty("Client").SetValue(protocol, client);
+
+            protocol.StartLoading();
+
+            Assert.Equal(new[] { "FailedWithError" }, client.Calls);
+        }
+
+        sealed class RecordingProtocolClient : Foundation.NSObject, Foundation.INSUrlProtocolClient
+        {
+            public List<string> Calls { get; } = new List<string>();
+
+            public void ReceivedResponse(Foundation.NSUrlProtocol protocol, Foundation.NSUrlResponse response, Foundation.NSUrlCacheStoragePolicy policy) => Calls.Add("ReceivedResponse");
+            public void DataLoaded(Foundation.NSUrlProtocol protocol, Foundation.NSData data) => Calls.Add("DataLoaded");
+            public void FinishedLoading(Foundation.NSUrlProtocol protocol) => Calls.Add("FinishedLoading");
+            public void FailedWithError(Foundation.NSUrlProtocol protocol, Foundation.NSError error) => Calls.Add("FailedWithError");
         }
     }
 }
