@@ -104,6 +104,48 @@ namespace WelreLio.Tests
             Assert.Equal(new[] { Path.Combine(directory, "brains"), Path.Combine(directory, "brains", brain.Id.ToString()) }, native.Opened);
         }
 
+        // An attachment backed up by the blob store the client registration binds leaves its thought's folder for its
+        // backup copy, and restoring it from that backup puts the same content back in place; with the backup used up,
+        // a second restore is refused. The store's own path resolver (StoragePaths) names the backup copy with a hidden
+        // Guid format, so the test hands the store a resolver that keeps backups in a folder of their own.
+        [Fact]
+        public void AttachmentBackedUp_IsRestoredFromItsBackup()
+        {
+            var factory = new WelreLio.Core.IO.BrainFilePathResolverFactory(new WelreLio.Core.IO.BrainStorageSettings { BrainsFolderPath = Path.Combine(directory, "brains") });
+            var store = new WelreLio.Core.Storage.Local.CoreBlobStore(new BackupFolder(Path.Combine(directory, "backups")), factory);
+            var brain = new WelreLio.Core.Brain { Id = Guid.NewGuid() };
+            var attachment = new WelreLio.Core.Model.Attachment(brain.Id, Guid.NewGuid(), WelreLio.Core.Model.Attachment.SourceKind.Thought, "plan.txt", "plan.txt", 0, null, WelreLio.Core.Model.AttachmentType.InternalFile, 0);
+            using (var content = new MemoryStream(Encoding.UTF8.GetBytes("first plan")))
+            {
+                store.WriteAttachment(brain, attachment, content, false);
+            }
+            Guid backupId = Guid.NewGuid();
+
+            store.BackupAttachment(brain, attachment, backupId);
+            Assert.False(store.AttachmentExists(brain, attachment));
+            Assert.True(File.Exists(Path.Combine(directory, "backups", backupId.ToString())));
+
+            Assert.True(store.RestoreAttachment(brain, attachment, backupId).IsSuccess());
+            using (var blob = store.GetAttachmentData(brain, attachment))
+            {
+                Assert.Equal("first plan", new StreamReader(blob.ContentStream).ReadToEnd());
+            }
+            Assert.True(store.RestoreAttachment(brain, attachment, backupId).HasErrors());
+        }
+
+        sealed class BackupFolder : WelreLio.Core.Paths.IBrainPathResolver
+        {
+            readonly string folder;
+
+            public BackupFolder(string folder) => this.folder = folder;
+
+            public string GetImageCachePath(string key) => Path.Combine(folder, "images", key);
+
+            public string GetFileCachePath(string key) => Path.Combine(folder, "files", key);
+
+            public string GetBackupPath(WelreLio.Core.Model.Attachment attachment, Guid backupId) => Path.Combine(folder, backupId.ToString());
+        }
+
         sealed class RecordingNativeUtilities : WelreLio.Core.INativeCoreUtilities
         {
             public readonly System.Collections.Generic.List<string> Opened = new System.Collections.Generic.List<string>();
