@@ -342,6 +342,37 @@ namespace WelreLio.Tests
             Assert.Equal(new[] { "/ServerLogic/IsAvailable" }, paths.ToArray());
         }
 
+        // The client's brain folders (Client/ClientBrainFilePathResolverFactory.cs): a brain lies under the brain data folder,
+        // in its account's folder, in the folder of the key the meta database gave it (read again when the brain list does
+        // not hold it yet); each thought has its folder inside; a folder registered for a brain wins; a brain with no key is
+        // refused.
+        [Fact]
+        public void BrainFolder_IsTheAccountsFolderAndTheBrainKey_RegisteredFolderWins_UnknownBrainRefused()
+        {
+            var accountId = Guid.NewGuid();
+            var brainId = Guid.NewGuid();
+            var thoughtId = Guid.NewGuid();
+            var manager = CreateStore(
+                "INSERT INTO ClientBrains (Id, BrainId, UserId, AutoSync, BrainKey, LastSyncDate, BrainStatus, ConsecutiveSyncFailureCount) VALUES ($c, $b, $a, 0, 3, 0, 0, 0);",
+                ("$a", accountId.ToString()), ("$b", brainId.ToString()), ("$c", Guid.NewGuid().ToString()));
+            var container = new TinyIoCContainer();
+            container.Register(CreateClientLogic(manager));
+            container.Register(new CoreSettings(manager));
+            var brainsRoot = Path.Combine(directory, "Brains");
+            var factory = new ClientBrainFilePathResolverFactory(new TinyIoCDependencyResolver(container), new CoreConfiguration { BrainDataDirectory = brainsRoot });
+            var context = new WelreLio.Core.Model.AccessContext(accountId, "A01", brainId, "B03", WelreLio.Core.Model.AccessType.Write, false);
+
+            Assert.Equal(Path.Combine(brainsRoot, "A01", "B03"), factory.ResolveBrainDirectory(context));
+            Assert.Equal(Path.Combine(brainsRoot, "A01", "B03", thoughtId.ToString()), factory.CreateWithAccessContext(context).GetSourceFolderPath(thoughtId));
+
+            var unknown = new WelreLio.Core.Model.AccessContext(accountId, "A01", Guid.NewGuid(), "B04", WelreLio.Core.Model.AccessType.Write, false);
+            Assert.Throws<Exception>(() => { factory.ResolveBrainDirectory(unknown); });
+
+            var elsewhere = Path.Combine(directory, "Elsewhere");
+            factory.RegisterSpecialBrainDirectory(unknown.BrainId, elsewhere);
+            Assert.Equal(elsewhere, factory.ResolveBrainDirectory(unknown));
+        }
+
         ClientLogic CreateClientLogic(SqliteClientDataConnectionManager manager)
         {
             var folders = new WelreLio.Core.IO.BrainFilePathResolverFactory(new WelreLio.Core.IO.BrainStorageSettings { BrainsFolderPath = Path.Combine(directory, "Brains") });

@@ -4,6 +4,7 @@ using System.IO;
 using WelreLio.Client;
 using WelreLio.Core;
 using WelreLio.Core.FileSystem;
+using BrainFilePathResolver = WelreLio.Core.IO.BrainFilePathResolver;
 
 namespace WelreLio.Client
 {
