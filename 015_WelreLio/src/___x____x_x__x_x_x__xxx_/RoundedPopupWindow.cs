@@ -35,7 +35,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
                         WindowCornerRadius
                     );
 
-            Content = backgroundCanvas;
+            base.Content = backgroundCanvas;
             backgroundCanvas.QueueDraw ();
 
             // After 50 units the content is shown and the hook runs; returning false makes the
@@ -110,8 +110,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             else {
                 context.SetColor (
                     WelreLio.
-                        _xxxx__x__xxx_xx_xx_x_x_.
-                            WelreLio.Common.ClientInfo.
+                            Common.ClientInfo.
                                 IsMacOS ? _x__xx__xx__xxxx_xx__x_.
                                     _xx_xxxx_x_x_xxx______xx : _x__xx__xx__xxxx_xx__x_.
                                         _x_x_____xx__xxxxxx__xx
@@ -127,8 +126,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             // The outline is 1 wide when the theme flag is set and 0.5 otherwise.
             context.SetLineWidth (
                 WelreLio.
-                    _xxxx__x__xxx_xx_xx_x_x_.
-                        WelreLio.Common.ClientInfo.
+                        Common.ClientInfo.
                             IsMacOS ? 1 : 0.5
             );
             context.Stroke ();

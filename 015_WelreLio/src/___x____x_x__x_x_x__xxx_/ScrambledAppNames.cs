@@ -3,9 +3,12 @@
 // __x_xx___x__x__x_x__x___ is IsDarkTheme (the dark/light background of the popups: Desktop/IconPickerPopup.cs
 // DesktopApp.IsDarkTheme at the same place as _x_x_x_xx_____x_x_x_x__x.cs), __x____xx__xx__x___xx__ is the service
 // container with its look-up __xxxxx_x_xx_x_x_x___<T>() (Controls/AboutDialog.cs Platform.Services.Get<T>,
-// Desktop/ImportDialog.5.cs DesktopApp.Services.Resolve<T>), _x_x_x_x__xxxxxxx__xxx__ with its tick calls
-// ___xx__x_______xx__xxxx_ / _xx_xxx_x__x__xx_xxx_x is the app's animation clock (BusySpinner.cs against its twin
-// Widgets/BusySpinner.cs: DesktopApp.AnimationTimer.Subscribe / Unsubscribe(OnTick)), _xx___x__xx__x_x_x___xx is the
+// Desktop/ImportDialog.5.cs DesktopApp.Services.Resolve<T>), _x_x_x_x__xxxxxxx__xxx__ is the app's host platform
+// App.Platform (RoundedPopupWindow.cs makes its window transparent and rounds its canvas through it where its twin
+// _xxx__xxxxxx___xx____xx/AlertDialog.cs calls the host platform of its folder, joined to App.Platform in
+// ScrambledKeyNamesD.cs), whose tick calls ___xx__x_______xx__xxxx_ / _xx_xxx_x__x__xx_xxx_x hand on to the app's
+// animation clock (BusySpinner.cs against its twin Widgets/BusySpinner.cs: DesktopApp.AnimationTimer.Subscribe /
+// Unsubscribe(OnTick)), as the platform's own tick calls do; _xx___x__xx__x_x_x___xx is the
 // app's image loader (Platform.ImageLoader in the twins; App.Images) whose calls _xxx_xxx_xx_x_x_xxxx_xx(assembly, id) /
 // (id) and _xxx_xx__xx__x_x__xx_x__(path[, width, height]) are its LoadResourceImage and LoadImage. Its other members, and the other
 // calls on _x_x_x_x__xxxxxxx__xxx__, have no readable member of a built class at their places and stay unwritten.
@@ -17,7 +20,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
     {
         public static bool __x_xx___x__x__x_x__x___ => global::WelreLio.App.IsDarkTheme;
         public static TinyIoCContainer __x____xx__xx__x___xx__ => global::WelreLio.App.Services;
-        public static WelreLio.Widgets.AnimationTimer _x_x_x_x__xxxxxxx__xxx__ => WelreLio.Widgets.DesktopApp.AnimationTimer;
+        public static global::PlatformServices.UiPlatform _x_x_x_x__xxxxxxx__xxx__ => global::WelreLio.App.Platform;
         public static WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader _xx___x__xx__x_x_x___xx => global::WelreLio.App.Images;
     }
 
@@ -30,8 +33,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
     public static class ScrambledAnimationTimerNames
     {
-        public static void ___xx__x_______xx__xxxx_(this WelreLio.Widgets.AnimationTimer timer, System.EventHandler handler) => timer.Subscribe(handler);
-        public static void _xx_xxx_x__x__xx_xxx_x(this WelreLio.Widgets.AnimationTimer timer, System.EventHandler handler) => timer.Unsubscribe(handler);
+        public static void ___xx__x_______xx__xxxx_(this global::PlatformServices.UiPlatform platform, System.EventHandler handler) => WelreLio.Widgets.DesktopApp.AnimationTimer.Subscribe(handler);
+        public static void _xx_xxx_x__x__xx_xxx_x(this global::PlatformServices.UiPlatform platform, System.EventHandler handler) => WelreLio.Widgets.DesktopApp.AnimationTimer.Unsubscribe(handler);
     }
 
     public static class ScrambledServiceLookups

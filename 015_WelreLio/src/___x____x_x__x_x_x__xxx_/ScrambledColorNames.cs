@@ -3,7 +3,10 @@
 // and its members with ThemeColors' colours: _x__xx_x____x___x____xx_ with Foreground (5), _x__x_x_x_xxx___xx_x___ with
 // SecondaryText (3), _x__xxxxxx_xx__x_x___xx_ with Separator (3), _x_x___x_xxxxx__x_x_x_xx with PanelBackground (2),
 // ___xx___xxxxx_xx__x____ with ToolbarBackground (2) and _xxx_xxxx_x__x_xx_x__ with ContrastFallback (2). Its other
-// members have no clear readable twin and stay unwritten.
+// members have no clear readable twin and stay unwritten, but for the two fills of RoundedPopupWindow.cs's background
+// when it is given none (the macOS one _xx_xxxx_x_x_xxx______xx, the other platforms' _x_x_____xx__xxxxxx__xx, also the
+// fill of the rounded box of ___x_xx___x___xxxxxx_xx.cs): no file names them readably, so chosen here: the window
+// background on macOS (Desktop/Colors.cs gives the window background its own macOS value), the popup background elsewhere.
 using Xwt.Drawing;
 using WelreLio.Widgets;
 
@@ -17,5 +20,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         public static Color _x_x___x_xxxxx__x_x_x_xx => ThemeColors.PanelBackground;
         public static Color ___xx___xxxxx_xx__x____ => ThemeColors.ToolbarBackground;
         public static Color _xxx_xxxx_x__x_xx_x__ => ThemeColors.ContrastFallback;
+        public static Color _xx_xxxx_x_x_xxx______xx => ThemeColors.WindowBackground;
+        public static Color _x_x_____xx__xxxxxx__xx => ThemeColors.PopupBackground;
     }
 }

@@ -3,6 +3,11 @@
 // WithAlpha (BusySpinner.cs / Widgets/BusySpinner.cs SpokeColor.WithAlpha), _x_x____xx_xx__xx___x_xx with PopupBelow
 // (12 places) and __xx__x_x____x___xxxx__ with IsShownOnScreen / IsRealized (12 places). Their other members have no
 // readable member of a built class at their places and stay unwritten.
+// RoundedPopupWindow.cs draws its outline with __x__xxxxxxxxx_x_x_x___(context, rect, radius, side, 12, 0.5) where its
+// twin AlertDialog.cs draws a rounded box with an arrow: WidgetExtensions.CalloutRectangle(context, rect, radius, arrowSide,
+// arrowSize, arrowPosition = 0.5), whose ArrowSide the nested ____xx___xx_xx__x__xx stands for (its default
+// ___x_x__xxxx__xxx_x_xx__ is None; ColorPickerPopup.cs casts 1 and 4, Top and Bottom, for a popup opening down or up).
+// C# cannot alias a nested type, so the enum carries ArrowSide's values and the call casts it back.
 using WelreLio.Ui;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
@@ -12,5 +17,13 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         public static Xwt.Drawing.Color _x_x_x__x____xxxx_xxxx_x(Xwt.Drawing.Color color, double alpha) => color.WithAlphaValue(alpha);
         public static void _x_x____xx_xx__xx___x_xx(Xwt.Menu menu, Xwt.Widget widget) => menu.PopupBelow(widget);
         public static bool __xx__x_x____x___xxxx__(Xwt.Widget widget) => WidgetExtensions.IsVisibleOnScreen(widget);
+
+        public enum ____xx___xx_xx__x__xx
+        {
+            ___x_x__xxxx__xxx_x_xx__ = (int)WidgetExtensions.ArrowSide.None,
+        }
+
+        public static void __x__xxxxxxxxx_x_x_x___(Xwt.Drawing.Context context, Xwt.Rectangle rect, double radius, ____xx___xx_xx__x__xx side, double arrowSize, double arrowPosition) =>
+            context.CalloutRectangle(rect, radius, (WidgetExtensions.ArrowSide)side, arrowSize, arrowPosition);
     }
 }

@@ -8,3 +8,6 @@ global using _x_x__xxxx_x_xx_xx_x____ = WelreLio.Desktop.ThemedLabel;
 // Its text entry _x_x_xxx_x_x_xx___x_x__ (6 files, parameterless): alignment of its users against their readable twins
 // pairs it with StyledTextEntry (3 places): the built one of _xxxxx_xx____x___x_____.
 global using _x_x_xxx_x_x_xx___x_x__ = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;
+// The vertical slider of SliderPopup.cs (parameterless, a VSlider): no readable twin names it; the styled text entry's
+// folder holds the one themed VSlider that, like this folder's widgets, gives itself an accessible text (VerticalSlider).
+global using ___xx__x__xxxxx_x______x = WelreLio._xxxxx_xx____x___x_____.VerticalSlider;
