@@ -133,6 +133,21 @@ namespace AppKit
 		int lastTrackingTag;
 		public nint AddTrackingRect (CGRect aRect, NSObject anObject, IntPtr data, bool assumeInside) => ++lastTrackingTag;
 		public void RemoveTrackingRect (nint tag) { }
+
+		// Drag destination: the types the view accepts, and the hooks a drag calls (none by itself here).
+		public string[] RegisteredDragTypes { get; private set; } = new string[0];
+		public void RegisterForDraggedTypes (string[] newTypes) => RegisteredDragTypes = newTypes ?? new string[0];
+		public virtual NSDragOperation DraggingEntered (INSDraggingInfo sender) => NSDragOperation.None;
+		public virtual NSDragOperation DraggingUpdated (INSDraggingInfo sender) => NSDragOperation.None;
+		public virtual void DraggingExited (INSDraggingInfo sender) { }
+		public virtual void DraggingEnded (INSDraggingInfo sender) { }
+		public virtual bool PerformDragOperation (INSDraggingInfo sender) => false;
+		// The same hooks as the older binding gave them, with the drag as a class (the other 002 editor view overrides these).
+		public virtual NSDragOperation DraggingEntered (NSDraggingInfo sender) => NSDragOperation.None;
+		public virtual NSDragOperation DraggingUpdated (NSDraggingInfo sender) => NSDragOperation.None;
+		public virtual void DraggingExited (NSDraggingInfo sender) { }
+		public virtual void DraggingEnded (NSDraggingInfo sender) { }
+		public virtual bool PerformDragOperation (NSDraggingInfo sender) => false;
 	}
 
 	[Flags]

@@ -1,0 +1,62 @@
+// Stand-in for Xamarin.Mac's AppKit drag-and-drop destination types (NSDragOperation, INSDraggingInfo and the older
+// NSDraggingInfo) and the text-input client protocol, as the macOS editor views (002) use them. No window server: a
+// drag is what the caller builds (the pasteboard it carries, the operations its source allows, where it is).
+using System;
+using CoreGraphics;
+using Foundation;
+
+namespace AppKit
+{
+	[Flags]
+	public enum NSDragOperation : ulong
+	{
+		None = 0,
+		Copy = 1,
+		Link = 2,
+		Generic = 4,
+		Private = 8,
+		Move = 16,
+		Delete = 32,
+		AllObsolete = 15,
+		Every = ulong.MaxValue,
+	}
+
+	public interface INSDraggingInfo
+	{
+		NSDragOperation DraggingSourceOperationMask { get; }
+		NSPasteboard DraggingPasteboard { get; }
+		CGPoint DraggingLocation { get; }
+	}
+
+	public class NSDraggingInfo : NSObject, INSDraggingInfo
+	{
+		public NSDraggingInfo (NSPasteboard pasteboard, NSDragOperation sourceOperationMask, CGPoint location)
+		{
+			DraggingPasteboard = pasteboard;
+			DraggingSourceOperationMask = sourceOperationMask;
+			DraggingLocation = location;
+		}
+
+		public NSDragOperation DraggingSourceOperationMask { get; }
+		public NSPasteboard DraggingPasteboard { get; }
+		public CGPoint DraggingLocation { get; }
+	}
+
+	// The text-input protocol: the views implement its methods under their [Export] selectors; nothing here calls them.
+	public interface INSTextInputClient
+	{
+	}
+}
+
+namespace Foundation
+{
+	// A string with attributes; the views read only its text.
+	public class NSAttributedString : NSObject
+	{
+		public NSAttributedString (string str) { Value = str ?? string.Empty; }
+
+		public string Value { get; }
+
+		public override string ToString () => Value;
+	}
+}
