@@ -60,3 +60,24 @@ namespace Foundation
 		public override string ToString () => Value;
 	}
 }
+
+namespace AppKit
+{
+	// A scroll view's clip view: its bounds' origin is the scrolled position of the document.
+	public class NSClipView : NSView
+	{
+		CGPoint boundsOrigin;
+
+		public NSClipView () { }
+		public NSClipView (CGRect frameRect) : base (frameRect) { }
+
+		public override CGRect Bounds { get => new CGRect (boundsOrigin, Frame.Size); set { boundsOrigin = value.Location; base.Bounds = value; } }
+
+		public void SetBoundsOrigin (CGPoint newOrigin) => boundsOrigin = newOrigin;
+	}
+
+	// Printing settings; there is no printer here.
+	public class NSPrintInfo : NSObject
+	{
+	}
+}

@@ -43,6 +43,9 @@ namespace AppKit
 	{
 		public static NSString KeyboardSelectionDidChangeNotification { get; } = new NSString ("NSTextInputContextKeyboardSelectionDidChangeNotification");
 
+		// No input method composes text here: no event is consumed.
+		public bool HandleEvent (NSEvent theEvent) => false;
+
 		// The input source this machine's session uses, as macOS names its input sources.
 		public string SelectedKeyboardInputSource => "com.apple.keylayout." + (Environment.GetEnvironmentVariable ("XKB_DEFAULT_LAYOUT") ?? "US");
 	}

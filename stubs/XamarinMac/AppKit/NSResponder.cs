@@ -77,6 +77,7 @@ namespace AppKit
 		public CoreAnimation.CALayer Layer { get; set; }
 		public bool NeedsDisplay { get; set; }
 		public bool PostsFrameChangedNotifications { get; set; }
+		public bool PostsBoundsChangedNotifications { get; set; }
 		public virtual bool IsFlipped => false;
 		public NSAppearance Appearance { get; set; }
 		public NSView NextKeyView { get; set; }
@@ -136,6 +137,45 @@ namespace AppKit
 
 		// Drag destination: the types the view accepts, and the hooks a drag calls (none by itself here).
 		public string[] RegisteredDragTypes { get; private set; } = new string[0];
+		// The input context of a text-input client. No input method runs here, so it consumes no event.
+		NSTextInputContext inputContext;
+		public NSTextInputContext InputContext => this is INSTextInputClient ? inputContext ??= new NSTextInputContext () : null;
+
+		// The part of the bounds not clipped by an enclosing clip view (views are not clipped otherwise here).
+		public CGRect VisibleRect ()
+		{
+			CGRect visible = Bounds;
+			for (var v = Superview; v != null; v = v.Superview) {
+				if (!(v is NSClipView clip))
+					continue;
+				CGRect clipRect = clip.Bounds;
+				CGPoint origin = ConvertPointFromView (clipRect.Location, clip);
+				nfloat left = (nfloat)Math.Max (visible.X, origin.X), top = (nfloat)Math.Max (visible.Y, origin.Y);
+				nfloat right = (nfloat)Math.Min (visible.Right, origin.X + clipRect.Width), bottom = (nfloat)Math.Min (visible.Bottom, origin.Y + clipRect.Height);
+				visible = right > left && bottom > top ? new CGRect (left, top, right - left, bottom - top) : new CGRect (left, top, 0, 0);
+			}
+			return visible;
+		}
+
+		// Scrolls the nearest enclosing clip view by the least amount that shows the rectangle; false when nothing moved.
+		public bool ScrollRectToVisible (CGRect rect)
+		{
+			for (var v = Superview; v != null; v = v.Superview) {
+				if (!(v is NSClipView clip))
+					continue;
+				CGRect target = new CGRect (ConvertRectToView (rect, clip).Location, rect.Size);
+				CGRect shown = clip.Bounds;
+				nfloat x = shown.X, y = shown.Y;
+				if (target.X < x) x = target.X; else if (target.Right > shown.Right) x = target.Right - shown.Width;
+				if (target.Y < y) y = target.Y; else if (target.Bottom > shown.Bottom) y = target.Bottom - shown.Height;
+				if (x == shown.X && y == shown.Y)
+					return false;
+				clip.SetBoundsOrigin (new CGPoint (x, y));
+				return true;
+			}
+			return false;
+		}
+
 		public void RegisterForDraggedTypes (string[] newTypes) => RegisteredDragTypes = newTypes ?? new string[0];
 		public virtual NSDragOperation DraggingEntered (INSDraggingInfo sender) => NSDragOperation.None;
 		public virtual NSDragOperation DraggingUpdated (INSDraggingInfo sender) => NSDragOperation.None;
@@ -265,7 +305,7 @@ namespace AppKit
 				documentView?.RemoveFromSuperview ();
 				documentView = value;
 				if (value != null)
-					AddSubview (value);
+					ContentView.AddSubview (value);
 			}
 		}
 
@@ -273,6 +313,23 @@ namespace AppKit
 		public bool AutohidesScrollers { get; set; }
 		public bool HasVerticalScroller { get; set; }
 		public nfloat Magnification { get; set; } = 1;
+		public NSColor BackgroundColor { get; set; }
+
+		// The clip view the document view is scrolled in (the scroll view's own area).
+		NSClipView contentView;
+		public NSClipView ContentView {
+			get {
+				if (contentView == null)
+					AddSubview (contentView = new NSClipView (new CGRect (CGPoint.Empty, Frame.Size)));
+				return contentView;
+			}
+		}
+
+		public override void SetFrameSize (CGSize newSize)
+		{
+			base.SetFrameSize (newSize);
+			contentView?.SetFrameSize (newSize);
+		}
 	}
 
 	public class NSViewController : NSResponder

@@ -61,6 +61,12 @@ namespace CoreGraphics
 
 		public bool Contains (CGPoint point) => point.X >= X && point.X < Right && point.Y >= Y && point.Y < Bottom;
 
+		public void Inflate (nfloat x, nfloat y)
+		{
+			Location = new CGPoint (X - x, Y - y);
+			Size = new CGSize (Width + 2 * x, Height + 2 * y);
+		}
+
 		public bool IntersectsWith (CGRect r) => r.X < Right && X < r.Right && r.Y < Bottom && Y < r.Bottom;
 
 		public static bool operator == (CGRect a, CGRect b) => a.Location == b.Location && a.Size == b.Size;

@@ -17,5 +17,14 @@ namespace CoreGraphics
 	public class CGContext : IDisposable
 	{
 		public void Dispose () { }
+
+		// No window server: the colours set are kept, the strokes and fills draw nothing.
+		public (nfloat Red, nfloat Green, nfloat Blue, nfloat Alpha) StrokeColor { get; private set; }
+		public (nfloat Red, nfloat Green, nfloat Blue, nfloat Alpha) FillColor { get; private set; }
+
+		public void SetStrokeColor (nfloat red, nfloat green, nfloat blue, nfloat alpha) => StrokeColor = (red, green, blue, alpha);
+		public void SetFillColor (nfloat red, nfloat green, nfloat blue, nfloat alpha) => FillColor = (red, green, blue, alpha);
+		public void StrokeRectWithWidth (CGRect rect, nfloat width) { }
+		public void FillRect (CGRect rect) { }
 	}
 }
