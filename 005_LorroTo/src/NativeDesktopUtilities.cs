@@ -1097,14 +1097,14 @@ namespace LorroTo
             window.ScreenBounds = bounds;
         }
 
-        public Xwt.Widget CreateEditorWidget(IxlerioDocument document,
+        public Xwt.Widget CreateEditorWidget(Ixlerio.____x_xxx_x_xxx_xxxx_x_x document,
             bool useWrapper, out IIxlerioWrapperView wrapperView)
         {
             if (!useWrapper)
             {
-                IxlerioEditorView editorView = new IxlerioEditorView(document,
+                Ixlerio._xxx_____x___xxxxxxx____.___x__x_x_x_xx___xx____x editorView = new Ixlerio._xxx_____x___xxxxxxx____.___x__x_x_x_xx___xx____x(document,
                     new CoreGraphics.CGRect(0f, 0f, 0f, 0f));
-                editorView.Init();
+                editorView.__x__x_x__xx_____xxxxx_x();
                 Xwt.Widget widget = Xwt.Toolkit.CurrentEngine.WrapWidget(editorView);
                 GetNativeView(widget).AutoresizesSubviews = false;
                 widget.BoundsChanged += (sender, e) =>
@@ -1115,10 +1115,10 @@ namespace LorroTo
                             (double)editorView.Frame.Height));
                     }
                 };
-                editorView.HeightChanged += (sender, e) =>
+                editorView._x_x____xxxx_xx_xx__x += (sender, e) =>
                 {
-                    widget.HeightRequest = (double)e.Height;
-                    editorView.SetFrameSize(new CoreGraphics.CGSize(widget.Size.Width, (double)e.Height));
+                    widget.HeightRequest = (double)e.____xx____x_x___x_x_x_;
+                    editorView.SetFrameSize(new CoreGraphics.CGSize(widget.Size.Width, (double)e.____xx____x_x___x_x_x_));
                 };
                 wrapperView = editorView;
                 return widget;
