@@ -1,6 +1,7 @@
 // Stand-in for Xamarin.Mac's AppKit drag-and-drop destination types (NSDragOperation, INSDraggingInfo and the older
-// NSDraggingInfo) and the text-input client protocol, as the macOS editor views (002) use them. No window server: a
-// drag is what the caller builds (the pasteboard it carries, the operations its source allows, where it is).
+// NSDraggingInfo), the text-input client protocol, NSAttributedString, a scroll view's clip view and NSPrintInfo, as the
+// macOS editor views (002) use them. No window server: a drag is what the caller builds (the pasteboard it carries, the
+// operations its source allows, where it is); a clip view's bounds origin is the scrolled position; nothing prints.
 using System;
 using CoreGraphics;
 using Foundation;
