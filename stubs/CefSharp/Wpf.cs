@@ -59,6 +59,7 @@ namespace CefSharp.Wpf
         public ICommand ForwardCommand { get; }
         public ICommand ReloadCommand { get; }
         public bool IsDisposed { get; private set; }
+        public bool IsLoading { get; private set; }
 
         public event EventHandler<LoadingStateChangedEventArgs> LoadingStateChanged;
 
@@ -79,8 +80,10 @@ namespace CefSharp.Wpf
         {
             current = index;
             address = history[index];
+            IsLoading = true;
             LoadingStateChanged?.Invoke(this, new LoadingStateChangedEventArgs(this, current > 0, current < history.Count - 1, true));
             Cef.FactoryFor(address)?.Create(null, null, address.Substring(0, address.IndexOf(':')), new Navigation { Url = address });
+            IsLoading = false;
             LoadingStateChanged?.Invoke(this, new LoadingStateChangedEventArgs(this, current > 0, current < history.Count - 1, false));
         }
 

@@ -13,7 +13,7 @@ using Application = Xwt.Application;
 
 namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
 {
-    internal class __x__xxxxxxxxxxxxx_x_x_ : ContentControl, IAttachmentWebView
+    internal partial class __x__xxxxxxxxxxxxx_x_x_ : ContentControl, IAttachmentWebView
     {
       
     #region Fields
