@@ -8,7 +8,7 @@ using WelreLio.____xxxxx_x_xxx___x__x_;
 using WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx;
 
 namespace WelreLio.Deployment.Detection {
-	sealed class MediaPlayerControl : ContentControl, IMediaPlayer {
+	sealed partial class MediaPlayerControl : ContentControl, IMediaPlayer {
 
 		const double EndMargin = 1; // seconds.		
 		readonly MediaElement mediaElement;
