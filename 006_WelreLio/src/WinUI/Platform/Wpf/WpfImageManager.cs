@@ -80,6 +80,7 @@ namespace WelreLio.WinUI.Platform.Wpf
 
         private static string Decode(string text, string key)
         {
+            if (key.Length < 4) return text;
             var theKey = (char)(key[0] + key[1] +
                                 key[2] + key[3]);
             var theString = text.ToCharArray();
