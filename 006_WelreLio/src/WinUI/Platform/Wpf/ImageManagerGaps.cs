@@ -8,9 +8,10 @@
 // - WelreLio.Rendering.Images.ImageManagerBase<T> and ImageLoadResult<T>: the base under the hooks this manager overrides, on
 //   the built base (007 WelreLio.Graphics.Images.ImageManagerBase<T>, which keeps one loaded image per reference and answers
 //   the core's image manager contract); its hooks hand on to the WPF manager's: a file through LoadImageFromFile, and, where
-//   WPF cannot decode an existing file, through LoadImageWithGdi (the name's fallback: Windows' own GDI decoder, which is also
-//   the platform's own loader the base asks for a name that is no file); a stream through LoadImage; resizing through
-//   ResizeImage; a background through FlattenImage. GetImage is the base's loaded image of a reference.
+//   WPF cannot decode an existing file, through LoadImageWithGdi (the name's fallback: Windows' own GDI decoder); a stream
+//   through LoadImage; resizing through ResizeImage; a background through FlattenImage. The platform's own images by name
+//   (LoadNativeImage, which the Skia manager asks for a path that is no file): the WPF manager holds none, so none loads.
+//   GetImage is the base's loaded image of a reference.
 // - GdiBitmapLoader.Load(path) and GdiImageConverter.ToImageSource(bitmap): a file decoded by GDI (System.Drawing) and handed to
 //   WPF as a frozen bitmap (through PNG in memory, keeping its alpha).
 // - FormatWith: the format string filled with its arguments (string.Format), as the manager's warnings call it.
@@ -60,7 +61,7 @@ namespace WelreLio.Rendering.Images
             return ToBaseResult(result);
         }
 
-        protected sealed override WelreLio.Graphics.Images.ImageLoadResult<T> LoadNativeImage(string name) => ToBaseResult(LoadImageWithGdi(name));
+        protected sealed override WelreLio.Graphics.Images.ImageLoadResult<T> LoadNativeImage(string name) => new WelreLio.Graphics.Images.ImageLoadResult<T>();
 
         protected sealed override WelreLio.Graphics.Images.ImageLoadResult<T> LoadFromStream(Stream stream) => ToBaseResult(LoadImage(stream));
 
