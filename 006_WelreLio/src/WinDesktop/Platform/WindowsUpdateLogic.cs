@@ -54,6 +54,7 @@ namespace WelreLio.WinDesktop.Platform
 
         private static string Decrypt(string cipherText, string key)
         {
+            if (key.Length < 4) return cipherText;
             char c = (char)((int)key[0] + (int)key[1] + (int)key[2] + (int)key[3]);
             char[] array = cipherText.ToCharArray();
             for (int i = 0; i < array.Length; i++)
