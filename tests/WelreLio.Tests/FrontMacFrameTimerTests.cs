@@ -17,10 +17,21 @@ namespace WelreLio.Tests
             LorroTo.FrameTimer.Register(handler, null);
             try
             {
-                Thread.Sleep(50);
-                WelreLio.Common.RenderEvents.__x____x__x__x__xx__xx();
-                WelreLio.Common.RenderEvents.__x____x__x__x__xx__xx();
-                Assert.Equal(1, ticks);
+                // The two requests must fall within one frame interval (1/60 s); a busy machine may pause the test between
+                // them, so a try whose requests lay further apart is taken again.
+                for (int attempt = 0; ; attempt++)
+                {
+                    Thread.Sleep(50);
+                    ticks = 0;
+                    var watch = System.Diagnostics.Stopwatch.StartNew();
+                    WelreLio.Common.RenderEvents.__x____x__x__x__xx__xx();
+                    WelreLio.Common.RenderEvents.__x____x__x__x__xx__xx();
+                    if (watch.Elapsed.TotalSeconds < 0.015 || attempt == 4)
+                    {
+                        Assert.Equal(1, ticks);
+                        break;
+                    }
+                }
             }
             finally
             {

@@ -22,7 +22,9 @@ namespace WelreLio.Tests
                 Assert.Same(popup.Shown, background.Content);
                 Assert.False(popup.Shown.Visible);
 
-                Xwt.Application.TimeoutInvoke(300, () => { Xwt.Application.Exit(); return false; });
+                // The loop runs until 200 ms after the hook first ran (time for a second run to show), or 10 s at most.
+                popup.HookRan = () => Xwt.Application.TimeoutInvoke(200, () => { Xwt.Application.Exit(); return false; });
+                Xwt.Application.TimeoutInvoke(10000, () => { Xwt.Application.Exit(); return false; });
                 Xwt.Application.Run();
 
                 Assert.True(popup.Shown.Visible);
@@ -45,7 +47,13 @@ namespace WelreLio.Tests
 
             public int HookRuns { get; private set; }
 
-            protected override void OnContentMadeVisible() => HookRuns++;
+            public System.Action HookRan;
+
+            protected override void OnContentMadeVisible()
+            {
+                if (HookRuns++ == 0)
+                    HookRan?.Invoke();
+            }
         }
     }
 }
