@@ -6,8 +6,6 @@ using System.Diagnostics;
 using _xx_xx__x_xxxxxx_x_x = Ixlerio._x__xx__xx__x_x___xx_x_x._____xxxxxx__xx___xxx;
 using _x___xxxxxx___xx__x_ = Ixlerio._x__xx__xx__x_x___xx_x_x._x___xxxxxx___xx__x_;
 using _xx__x__x____x__x___xx = Ixlerio._x__xx__xx__x_x___xx_x_x._xx__x__x____x__x___xx;
-using ____xxx_xx__x_x__xxx____ = Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____;
-using _x__xx_x___x___xxx___x = Ixlerio._x__xx__xx__x_x___xx_x_x._x__xx_x___x___xxx___x;
 using ______x_xx____xx_xxx__x = Ixlerio._x__xx__xx__x_x___xx_x_x.______x_xx____xx_xxx__x;
 using _x__xxxxx__x__xx____x_ = Ixlerio._x__xx__xx__x_x___xx_x_x._x__xxxxx__x__xx____x_;
 using ______xxxx_____x__x_x___x = Ixlerio._x__xx__xx__x_x___xx_x_x.______xxxx_____x__x_x___x;

@@ -122,7 +122,6 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         private float __xxx_______x___xx_xxxx;
         #endregion
 
-        public int _x_x_xxx__xxxx____xx__x_ { get; }
 
         public _x____x_x___xxx___x__xxx _____xx__x_x_xx__x__x___ {
             get;
