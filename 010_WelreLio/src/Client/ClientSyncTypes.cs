@@ -15,7 +15,12 @@ namespace WelreLio.Client
         Full,
         FullWithAttachments,
         FullDownload,
-        DataExchange
+        DataExchange,
+        // The predicted direction of a brain's sync, as ExtendedBrainInfo names it: a local brain pushes (an
+        // upload), a remote one pulls (a download), a synced one goes both ways (a sync).
+        ToRemote = Upload,
+        ToLocal = Download,
+        Both = Sync
     }
 
     /// <summary>

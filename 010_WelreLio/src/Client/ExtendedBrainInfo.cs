@@ -2,6 +2,7 @@ using System;
 using WelreLio.Client.Connectors;
 using WelreLio.Core;
 using WelreLio.Core.FileSystem;
+using WelreLio.Core.IO;
 using WelreLio.Core.Model;
 using WelreLio.Core.Model.Transient;
 

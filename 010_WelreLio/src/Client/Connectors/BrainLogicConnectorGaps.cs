@@ -96,3 +96,14 @@ namespace WelreLio.Core.Undo
 
     public class UndoRedoResult { }
 }
+
+// Gap: the connector of a brain kept only on the server, which ExtendedBrainInfo tests a brain's connector against
+// (IsRemoteOnly) and the client logic (Client/ClientLogic.7.cs, not built) makes over the remote client; declared
+// nowhere. Written with only what built code uses of it, its type: no server is reached in this build, so its calls stay
+// unwritten (abstract, as the connector it derives from).
+namespace WelreLio.Client.Connectors
+{
+    public abstract class RemoteBrainLogicConnector : BrainLogicConnector
+    {
+    }
+}
