@@ -58,7 +58,8 @@ namespace WelreLio.Tests
 
         // The blob store the client registration binds, made by the container after the core's registration (which the
         // client's own registration ends with) and the app description (which the start registers): its image cache lies
-        // under the data root of the start's core settings, where the cached image written is read back.
+        // under the data root of the start's core settings, where the cached image written is read back; an attachment it
+        // uploads lands in its brain's folder under the start's brains folder (the storage settings the core registers).
         [Fact]
         public void CachedImage_IsKeptUnderTheStartsDataRoot()
         {
@@ -83,6 +84,16 @@ namespace WelreLio.Tests
                 }
 
                 Assert.Single(Directory.GetFiles(root, "picture*", SearchOption.AllDirectories));
+                var brain = new Brain { Id = Guid.NewGuid() };
+                var thoughtId = Guid.NewGuid();
+                var attachment = new Attachment(brain.Id, thoughtId, Attachment.SourceKind.Thought, "note.txt", "note.txt", 0, null, AttachmentType.InternalFile, 0);
+                using (var content = new MemoryStream(Encoding.UTF8.GetBytes("hello blob")))
+                {
+                    Assert.True(((WelreLio.Core.Services.ICoreBlobStore)store).UploadAttachment(new CoreContext { Brain = brain }, attachment, content, false).IsSuccess());
+                }
+
+                var paths = (WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.StoragePaths)container.Resolve<WelreLio.Core.Paths.IBrainPathResolver>();
+                Assert.True(File.Exists(Path.Combine(paths.GetBrainFolder(brain.Id), thoughtId.ToString(), WelreLio.Core.Files.BrainFileUtility.DataFolderName, "note.txt")));
                 using (var blob = store.GetCachedImage("picture"))
                 {
                     Assert.True(blob.HasContent);
