@@ -115,6 +115,8 @@ namespace WelreLio.Tests
             public long GetFileSize(string path) => new FileInfo(path).Length;
 
             public void OpenFolder(string path) => Opened.Add(path);
+
+            public long GetFreeSpace(string path) => new DriveInfo(path).AvailableFreeSpace;
         }
 
         static string Read(ZipEntry entry)

@@ -14,7 +14,7 @@ public static class _x__x_x_xxx_xxx____xxx
 		container.Register(instance);
 		container.Register<IHttpClientFactory, ___xx____x_xxx__xx_x_x_>().AsSingleton();
 		container.Register<WelreLio.Client.ClientSync.IClientSyncOrchestrator, WelreLio.Client.Sync.ClientSyncOrchestrator>().AsSingleton();
-		container.Register<WelreLio.Core.DataStore.ISyncDataStore, _xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___._x_xx_xx_xx__xx_xx__x_xx>().AsSingleton();
+		container.Register<WelreLio.Core.DataStore.ISyncDataStore, WelreLio.Core.Storage.FileSyncDataStore>().AsSingleton();
 		container.Register<IAttachmentSourceDirectoryVerifier, WelreLio.Client.AttachmentSourceDirectoryVerifier>().AsSingleton();
 		container.Register<WelreLio.___xxxx____x___x___xx_x_.__x__x_xxxx_x___xxx_x_._____x_xxxxxxxx___xx_>().AsSingleton();
 		container.Register<WelreLio.Client.ThumbnailProvider>().AsSingleton();

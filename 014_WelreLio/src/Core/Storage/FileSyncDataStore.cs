@@ -14,7 +14,7 @@ using System.Threading.Tasks;
 
 namespace WelreLio.Core.Storage
 {
-    public class FileSyncDataStore : ISyncDataStore
+    public partial class FileSyncDataStore : ISyncDataStore
     {
         private WelreLio.Core.Brains.BrainStorage brainStorage;
 
@@ -161,7 +161,7 @@ namespace WelreLio.Core.Storage
         public void EnsureFreeSpace(Guid brainId, Synchronization.SyncFolder folder, long requiredBytes)
         {
             string path = this.brainStorage.GetBrainDirectory(brainId);
-            if (this.nativeUtilities.GetAvailableDiskSpace(path) < requiredBytes)
+            if (this.nativeUtilities.GetFreeSpace(path) < requiredBytes)
             {
                 throw new InsufficientDiskSpaceException(path, requiredBytes);
             }
