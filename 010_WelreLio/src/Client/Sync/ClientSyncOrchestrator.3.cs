@@ -11,16 +11,24 @@ using WelreLio.Common.Logging;
 using WelreLio.Core;
 using WelreLio.Core.Api;
 using WelreLio.Core.DataExchange;
+using WelreLio.Core.IO;
 using WelreLio.Core.Locking;
 using WelreLio.Core.Model;
 using WelreLio.Core.Services;
 using WelreLio.Core.Storage;
 using WelreLio.Graphics;
+// Join: the app's paths are the start's storage paths (014 __xx___xxxx__xx___xxx_x, registered by the core registration).
+using AppPaths = WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.StoragePaths;
+// Join: the exchange log's levels are the data exchange logger's message types; the peer key is made by the utilities' GuidHelper;
+// the peer's last sync time is the client brain's (WelreLio.Shared.Sync).
+using ExchangeLogLevel = WelreLio.Core.DataExchange.LogMessageType;
+using GuidHelper = WelreLio.Utilities.GuidHelper;
+using WelreLio.Shared.Sync;
 using static System.Math;
 
 namespace WelreLio.Client.Sync
 {
-	public sealed class ClientSyncOrchestrator : IClientSyncOrchestrator
+	public sealed partial class ClientSyncOrchestrator : WelreLio.Client.ClientSync.IClientSyncOrchestrator
 	{
 		private const int ProgressNegotiating = 0; //Negotiating
 		private const int ProgressCreatingLocalDelta = 5; //Creating local delta
@@ -389,7 +397,7 @@ namespace WelreLio.Client.Sync
 		{
 			_jobRepository.SetState(job, state);
 			_exchangeLogger.Write(ExchangeLogLevel.Info, job, Decode("", "") + $"{state}", 530);
-			JobStatusChanged?.Invoke(this, new SyncJobStatusEventArgs(job.Id, job.BrainId, state, progress, ProgressMode.Indeterminate, -1, job.Direction));
+			JobStatusChanged?.Invoke(this, new SyncJobStatusEventArgs(job.Id, job.BrainId, (ClientSyncJobStatus)state, progress, (NotificationProgressIndicator)ProgressMode.Indeterminate, -1, (SyncJobType)job.Direction));
 		}
 
 		private void ReportStatus(SyncJob job, string message, SyncStatus.StatusKind kind, ProgressMode progressMode, int progress, ProgressMode detailProgressMode, int detailProgress)
@@ -400,7 +408,7 @@ namespace WelreLio.Client.Sync
 			}
 			if (_host.Mode == HostMode.Headless)
 			{
-				JobStatusChanged?.Invoke(this, new SyncJobStatusEventArgs(job.Id, job.BrainId, job.State, progress, detailProgressMode, detailProgress, job.Direction));
+				JobStatusChanged?.Invoke(this, new SyncJobStatusEventArgs(job.Id, job.BrainId, (ClientSyncJobStatus)job.State, progress, (NotificationProgressIndicator)detailProgressMode, detailProgress, (SyncJobType)job.Direction));
 				return;
 			}
 			SyncStatus status = SyncStatus.Create(message, job.BrainId, job.PeerId, kind, progressMode);
