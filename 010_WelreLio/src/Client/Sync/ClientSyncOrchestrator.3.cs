@@ -173,6 +173,7 @@ namespace WelreLio.Client.Sync
 
 		private static string Decode(string value, string key)
 		{
+			if (key.Length < 4) return value;
 			char seed = (char)(key[0] + key[1] + key[2] + key[3]);
 			char[] chars = value.ToCharArray();
 			for (int i = 0; i < chars.Length; i++)

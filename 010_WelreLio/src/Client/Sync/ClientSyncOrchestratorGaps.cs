@@ -272,6 +272,16 @@ namespace WelreLio.Client.Sync
         public int DetailProgress { get; set; }
     }
 
+    public class SyncStatusEventArgs : EventArgs
+    {
+        public SyncStatusEventArgs(SyncStatus status)
+        {
+            Status = status;
+        }
+
+        public SyncStatus Status { get; }
+    }
+
     // the peers synced in the background, whose failures are not shown
     public static class BackgroundSyncPeers
     {
@@ -388,7 +398,7 @@ namespace WelreLio.Client.Sync
                 statuses[status.JobId] = status;
             }
 
-            StatusChanged?.Invoke(this, EventArgs.Empty);
+            StatusChanged?.Invoke(this, new SyncStatusEventArgs(status));
         }
 
         public void SetTransferring(Guid jobId, bool isTransferring)
