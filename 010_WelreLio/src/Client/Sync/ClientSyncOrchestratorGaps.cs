@@ -177,6 +177,8 @@ namespace WelreLio.Client.Sync
     {
         private readonly List<SyncJob> jobs = new List<SyncJob>();
 
+        // the jobs are kept in memory only (the copies keep them in the client database on EF Core, whose job table no
+        // built file declares), so there is nothing stored to load from an earlier run
         public void Load()
         {
         }
@@ -429,6 +431,7 @@ namespace WelreLio.Client.Sync
     {
         private readonly List<BrainWindow> windows = new List<BrainWindow>();
 
+        // nothing built opens a brain through this session list yet, so no open brain is held here to reload
         public void Reload(WelreLio.Core.Brain brain)
         {
         }
@@ -590,6 +593,8 @@ namespace WelreLio.Client
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
+    using WelreLio.Shared.Sync;
 
     public partial interface IClientLogic
     {
@@ -609,8 +614,23 @@ namespace WelreLio.Client
 
         public void UpdatePeerState(WelreLio.Core.Brain brain, Action<WelreLio.Client.Model.ClientBrain> modify) => ModifySyncState(new WelreLio.Shared.Sync.BrainAccountKey(brain.Id, brain.UserId), modify);
 
+        // before a pulled brain's data comes in, its client record is set up (the readable copy ClientSyncOrchestrator.4.cs
+        // calls the same step InitializeNewBrainBeforeImport, in ClientLogic.7.cs, not built): a new brain and user get one
         public void BackupBeforeMerge(WelreLio.Client.Sync.SyncJob job)
         {
+            if (__xx__x__xx_x_x_x___xxx_.Any(state => state.BrainId == job.BrainId && state.UserId == job.Brain.UserId))
+            {
+                return;
+            }
+
+            WelreLio.Client.Model.ClientBrain clientBrain = WelreLio.Client.Model.ClientBrain.CreateNew(job.BrainId, job.Brain.UserId);
+            using (var connection = _xxxx_xx_xx___xx_x____x_.CreateConnection())
+            {
+                connection.Insert(clientBrain);
+                connection.Commit();
+            }
+
+            __xx__x__xx_x_x_x___xxx_.Add(clientBrain);
         }
     }
 
