@@ -1,4 +1,10 @@
-// Gap: what the job-based sync orchestrator (ClientSyncOrchestrator.3.cs) names and no file declares.
+// Gap: what the job-based sync orchestrator (ClientSyncOrchestrator.3.cs, which the client's registration binds to the
+// built contract) names and no file declares: its settings and folders, the job with its states, repository, negotiator
+// and delta engine, the status it shows, the peer, the brain's kind, and the joins of the calls it makes in another form
+// (the exchange log's Write, the free space, the peer's sync state on the client logic). Their behaviour follows the
+// orchestrator's own use of them and its readable copies (SyncJobManager.cs, Controllers/ClientSyncOrchestrator.cs,
+// ClientSyncOrchestrator.4.cs); the sync service itself is not part of the program: its API client is a stand-in below.
+// The folder and file names written here in plain text are chosen here (the copies' names are hidden strings).
 namespace WelreLio.Client.Settings
 {
     using System.IO;
