@@ -695,7 +695,8 @@ namespace WelreLio.Client.Sync
                 return new DeltaCreationResult { IsInvalid = true };
             }
 
-            using (ZipOutputStream container = store.CreateZipStream(job.Id, (BrainDataStoreTypes)SyncFileKind.Delta))
+            Directory.CreateDirectory(store.GetBrainFolderPath(job.Id));
+            using (ZipOutputStream container = store.CreateZipStream(job.Id, (BrainDataStoreTypes)WelreLio.Core.Synchronization.SyncFolder.Outgoing))
             {
                 foreach (string file in Directory.GetFiles(brainFolder, "*", SearchOption.AllDirectories))
                 {
@@ -713,7 +714,7 @@ namespace WelreLio.Client.Sync
         public void ApplyRemoteDelta(SyncJob job, bool reloadAll, bool keepOpen, BrainState snapshot)
         {
             string brainFolder = folders.GetBrainDirectory(job.BrainId);
-            using (Stream container = store.OpenStream(job.Id, (BrainDataStoreTypes)SyncFileKind.Remote, WelreLio.Core.Brains.SyncFileNames.IncomingArchive, FileAccess.Read, 0L, 0L))
+            using (Stream container = store.OpenStream(job.Id, (BrainDataStoreTypes)SyncFileKind.Delta, WelreLio.Core.Brains.SyncFileNames.IncomingArchive, FileAccess.Read, 0L, 0L))
             using (var zip = new ZipInputStream(container))
             {
                 for (ZipEntry entry = zip.GetNextEntry(); entry != null; entry = zip.GetNextEntry())
@@ -729,13 +730,12 @@ namespace WelreLio.Client.Sync
         }
     }
 
-    // the kinds of a job's files in the sync data store (the store's folder kinds: the outgoing delta, the incoming one,
-    // the changes listed beside them)
+    // the kinds of a job's files in the sync data store, as its folder kinds: the deltas are the store's archives, which it
+    // keeps in the job's own folder; the changes that came in lie in its incoming folder
     public enum SyncFileKind
     {
-        Changes = 1,
-        Delta = 2,
-        Remote = 3,
+        Delta = 0,
+        Changes = 3,
     }
 
     // the job's container is the store's outgoing archive
