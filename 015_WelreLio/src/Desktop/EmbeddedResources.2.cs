@@ -101,7 +101,7 @@ namespace WelreLio.Desktop
 					path = System.Net.WebUtility.UrlDecode(path);
 					if (System.IO.File.Exists(path))
 					{
-						mimeType = WelreLio.IO.MimeTypes.GetMimeType(path);
+						mimeType = WelreLio.Utilities.MimeTypes.GetMimeType(path);
 						stream = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 						return true;
 					}
@@ -121,7 +121,7 @@ namespace WelreLio.Desktop
 			stream = typeof(EmbeddedResources).Assembly.GetManifestResourceStream(resourceName);
 			if (stream != null)
 			{
-				mimeType = WelreLio.IO.MimeTypes.GetMimeType(resourceName);
+				mimeType = WelreLio.Utilities.MimeTypes.GetMimeType(resourceName);
 				return true;
 			}
 			return false;
