@@ -152,7 +152,6 @@ namespace WelreLio.Desktop.Commands
                     case CommandNameAttribute name: return name.Name;
                     case CommandDescriptionAttribute description: return description.Name;
                     case CommandDescriptorAttribute descriptor: return descriptor.Name;
-                    case WelreLio.Desktop.NotesCommands.MenuCommandAttribute menu: return menu.Name;
                     case global::WelreLio._x_x_x_________xx_____x.__xx__x_xx__xx_xxxx_xxx_Attribute marked: return marked._x____xx_x_xx__x_xx_x_;
                 }
             }

@@ -9,23 +9,14 @@
 // tables, its settings hold ShowTableToolbar. The notes options are the notes settings the toggle commands flip
 // (UserSettings.Notes). The notes panel in front hands in its editor, its edit state, its focus and its caret; run through the
 // command manager, a notes command runs on the editor in front, and only while its menu item would be shown and enabled.
-using System;
+// [MenuCommand("..")] names the command the class stands for, as [Command("..")] does: it is the built command attribute
+// (014 Commands/CommandAttributes.cs) under another name.
+global using MenuCommandAttribute = WelreLio.CommandAttribute;
 using System.Collections.Generic;
 using WelreLio.Desktop.Commands;
 
 namespace WelreLio.Desktop.NotesCommands
 {
-    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
-    public sealed class MenuCommandAttribute : Attribute
-    {
-        public MenuCommandAttribute(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; }
-    }
-
     /// <summary>The menu item a notes command is asked about.</summary>
     public class MenuItem
     {
