@@ -574,7 +574,7 @@ namespace WelreLio.Tests
             public void RotateCounterclockwise() { }
         }
 
-        private sealed class PlexDouble : WelreLio.Desktop.Actions.IActionPlex, WelreLio.Desktop.Actions.IActionPlexSettings
+        internal sealed class PlexDouble : WelreLio.Desktop.Actions.IActionPlex, WelreLio.Desktop.Actions.IActionPlexSettings
         {
             public WelreLio.Model.Views.ViewMode ViewMode { get; set; }
             public WelreLio.Desktop.Actions.IActionPlexSettings Settings => this;

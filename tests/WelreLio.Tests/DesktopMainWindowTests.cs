@@ -49,7 +49,7 @@ namespace WelreLio.Tests
         public void MindmapViewByName_ShowsTheMindmap_AndTheUnlicensedNoticeUndoesIt()
         {
             Xwt.Application.Initialize();
-            var plex = new ViewPlexDouble { ViewMode = WelreLio.Model.Views.ViewMode.Normal };
+            var plex = new CommandsTests.PlexDouble { ViewMode = WelreLio.Model.Views.ViewMode.Normal };
             try
             {
                 MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
@@ -79,19 +79,6 @@ namespace WelreLio.Tests
                 MainWindow.__x_xx_____xx_xx_x____xx(true);
                 WelreLio.App.Brain = null;
             }
-        }
-
-        private sealed class ViewPlexDouble : WelreLio.Desktop.Actions.IActionPlex, WelreLio.Desktop.Actions.IActionPlexSettings
-        {
-            public WelreLio.Model.Views.ViewMode ViewMode { get; set; }
-            public WelreLio.Desktop.Actions.IActionPlexSettings Settings => this;
-            public void SetViewMode(WelreLio.Model.Views.ViewMode viewMode) => ViewMode = viewMode;
-            public bool CanCollapseAll() => false;
-            public void CollapseAll() { }
-            public void MoveDown() { }
-            public void MoveLeft() { }
-            public void CancelSelection() { }
-            public object SelectedItem => null;
         }
 
         private sealed class ViewBrainDouble : WelreLio.Desktop.Actions.IActionBrain
