@@ -103,38 +103,10 @@ namespace WelreLio.Desktop.Actions
             {
                 switch (attribute)
                 {
-                    case ActionIdAttribute id: return id.Id;
                     case ActionAttribute action: return action.Id;
-                    case ActionExportAttribute export: return export.Id;
-                    case ActionTypeAttribute actionType: return actionType.Id;
-                    case WelreLioActionAttribute welreLioAction: return welreLioAction.Id;
                 }
             }
             return null;
         }
-    }
-
-    /// <summary>Marks an action class with the id it is exported under ([ActionExport("Navigate.Forward")]).</summary>
-    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
-    public sealed class ActionExportAttribute : Attribute
-    {
-        public ActionExportAttribute(string id)
-        {
-            Id = id;
-        }
-
-        public string Id { get; }
-    }
-
-    /// <summary>Marks an action class with its action type ([ActionType("Thought.RememberThought")]).</summary>
-    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
-    public sealed class ActionTypeAttribute : Attribute
-    {
-        public ActionTypeAttribute(string id)
-        {
-            Id = id;
-        }
-
-        public string Id { get; }
     }
 }

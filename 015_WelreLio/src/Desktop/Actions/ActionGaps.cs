@@ -203,21 +203,11 @@ namespace WelreLio.ViewModels.Menu
 }
 
 // Gap: [WelreLioActionAttribute("Attachment.OpenAttachmentToolbar")] marks the attachment actions of WelreLio.Desktop.Actions
-// (Attachment.ToolbarActions, Attachment.MoveActions, Attachment.MoveAttachments), and ToolbarAction is the base of the action
-// that opens a toolbar (IsEnabled, ShouldDisplayToolbarInFloatingWindow / InPersistentWindow); declared nowhere.
+// (Attachment.ToolbarActions, Attachment.MoveActions, Attachment.MoveAttachments; it is [Action] under another name,
+// Actions/ActionAttributes.cs), and ToolbarAction is the base of the action that opens a toolbar (IsEnabled,
+// ShouldDisplayToolbarInFloatingWindow / InPersistentWindow); declared nowhere.
 namespace WelreLio.Desktop.Actions
 {
-    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
-    public sealed class WelreLioActionAttribute : Attribute
-    {
-        public WelreLioActionAttribute(string id)
-        {
-            Id = id;
-        }
-
-        public string Id { get; }
-    }
-
     /// <summary>An action that opens a toolbar; the toolbar is shown in the floating and the persistent window unless the
     /// action says otherwise.</summary>
     public abstract class ToolbarAction : ActionBase
