@@ -1,5 +1,7 @@
 // Gap: the command classes of the desktop (015) are marked [Command("..")], [CommandId("..")], [CommandName("..")];
-// the attributes are defined nowhere. Each names the command the class stands for.
+// the attributes are defined nowhere. Each names the command the class stands for; [CommandId] is [Command] under
+// another name.
+global using CommandIdAttribute = WelreLio.CommandAttribute;
 using System;
 
 namespace WelreLio
@@ -13,17 +15,6 @@ namespace WelreLio
         }
 
         public string Name { get; }
-    }
-
-    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
-    public sealed class CommandIdAttribute : Attribute
-    {
-        public CommandIdAttribute(string id)
-        {
-            Id = id;
-        }
-
-        public string Id { get; }
     }
 
     [AttributeUsage(AttributeTargets.Class, Inherited = false)]

@@ -4,4 +4,4 @@
 // CommandParameter, aliased the same way). The scrambled members are forwarded in AppCommand.ChunkC.cs.
 global using _xx____x__x___x___xx_x_ = WelreLio.Desktop.Commands.AppCommand;
 global using _xx_____x_xx_xxx____x_xx = WelreLio.CommandContext;
-global using _xx_xx____xxx___xx_x_x__ = WelreLio.CommandIdAttribute;
+global using _xx_xx____xxx___xx_x_x__ = WelreLio.CommandAttribute;

@@ -148,7 +148,6 @@ namespace WelreLio.Desktop.Commands
                 switch (attribute)
                 {
                     case CommandAttribute command: return command.Name;
-                    case CommandIdAttribute id: return id.Id;
                     case CommandNameAttribute name: return name.Name;
                     case global::WelreLio._x_x_x_________xx_____x.__xx__x_xx__xx_xxxx_xxx_Attribute marked: return marked._x____xx_x_xx__x_xx_x_;
                 }
