@@ -20,6 +20,13 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
         _x__xxxxxx_x_xxxx_x___xx,
         None,
         Web,
+        // Named by the brain client and its base (010 ___xxxx____x___x___xx_x_/_____xxx__x_x____x___x_.cs, ___x__x_x____xxxx__x_xxx.4.cs
+        // and .6.cs): where an imported item comes from and how it is taken in (ImportSource.File, a link, a move; the
+        // readable Sync/ThoughtServiceBase_partial.cs and Client/WelreLioClient.cs), and the kind a stored attachment is added with.
+        File,
+        Link,
+        Move,
+        ______xxx_x__x_x__xxx_x,
     }
 
     public enum _xxxxxxx__x___x_xxx__xxx

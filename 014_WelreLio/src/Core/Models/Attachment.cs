@@ -119,6 +119,9 @@ namespace WelreLio.Core.Model
 			Brain = 1,
 			Thought = 2,
 			Link = 3,
+			// The thought and link kinds under the names of the brain client's base (010 ___x__x_x____xxxx__x_xxx.3.cs).
+			__xx__x___x_xxx_xx__x_ = Thought,
+			___x__xxx__x_xxx_x__x = Link,
 		}
 
 		[Column("NoteType")]
@@ -136,6 +139,14 @@ namespace WelreLio.Core.Model
 
 		[NotMapped]
 		public string Summary => "";
+
+		// Declared nowhere: the locations of a brain's home page and help page attachments (HomeLocation and HelpLocation of
+		// the readable Sync/ThoughtServiceBase_partial.cs; the brain client's base, 010 ___x__x_x____xxxx__x_xxx.4.cs, under
+		// scrambled names). No file gives their text: chosen here.
+		public static readonly string HomeLocation = "Home";
+		public static readonly string HelpLocation = "Help";
+		public static string _x___x__xx__xxx______x => HomeLocation;
+		public static string _x_xx__x_x____x__x_x__xx => HelpLocation;
 
 		public static readonly string WallpaperLocation = Decode(
 			"{rvMXNFX6e\u0022\u0037\u0007",
