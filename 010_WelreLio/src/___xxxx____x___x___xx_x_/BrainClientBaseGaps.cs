@@ -1,7 +1,7 @@
 // Gap: the types of the brain client's base ___x__x_x____xxxx__x_xxx that take the base itself, so they wait with it
 // (BrainClientGaps.cs holds the others): its navigation history and the registry it registers with. Their behaviour is
 // that of the readable versions (Client/WelreLioClient.cs's NavigationHistory, Client/BrainDataManager.cs's
-// RegisterBrainContext/UnregisterBrainContext).
+// RegisterBrainContext/UnregisterBrainContext), and the import item's TryPrepare, which takes the client.
 using System;
 using System.Collections.Generic;
 
@@ -53,6 +53,25 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
 
             contexts.TryRemove(context.InstanceId, out _);
+        }
+    }
+
+    public static class ImportItemPreparation
+    {
+        // TryPrepare of the readable client: an item is ready to be taken in for the given client while its file or folder
+        // is still there (an address always is); its target is a thought that is there already, so nothing is made for it.
+        public static bool _x__x__x_xxx_x_xxxxx_xx_(this __x__x_xx__x___x_x__xx__.ImportItem item, ___x__x_x____xxxx__x_xxx client,
+            ____x_x_xx__x_________x_ context)
+        {
+            switch (item.___xxxx____xxx_x_xx)
+            {
+                case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.File:
+                    return System.IO.File.Exists(item._xx_xxxx_____xx_x_xxxx__);
+                case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Folder:
+                    return System.IO.Directory.Exists(item._xx_xxxx_____xx_x_xxxx__);
+                default:
+                    return true;
+            }
         }
     }
 }

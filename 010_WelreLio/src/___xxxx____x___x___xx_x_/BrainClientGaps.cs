@@ -160,6 +160,12 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
 namespace WelreLio.___xxxx____x___x___xx_x_
 {
+    // ImportContext of the readable client: what an import item gets ready for (TryPrepare).
+    public enum ____x_x_xx__x_________x_
+    {
+        ImportAttachments,
+    }
+
     // ImportWarning of the readable client: what an import request found while reading its paths.
     public enum _xxx____x_xx__x_x_xxxxx_
     {
@@ -297,9 +303,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_
     {
     }
 
-    // ImportTarget of the readable client.
+    // ImportTarget of the readable client: the thought (or other source) an import goes to.
     public class ___xx_x_________x_xxx__
     {
+        // ThoughtId
+        public Guid _x___xx_xxxx_x____xxxx { get; set; }
+
+        // SourceType
+        public WelreLio.Core.Model.Attachment.SourceKind _x_x__xx_xx___xxx__xx { get; set; }
     }
 }
 
@@ -327,9 +338,244 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__xxx___x_x_xxx__xx_x_xx_x
 
 namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
 {
-    // ImportRequest of the readable client.
+    using System.IO;
+    using System.Linq;
+    using ImportKind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx;
+    using ImportSource = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_;
+    using CreationMode = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__;
+
+    // ThoughtAttachmentDestination of the readable client: an import into a thought (or other source) that is there
+    // already, so no thought is made for it (as the built Client/AttachmentCreation/ExistingEntityAttachmentDestination.cs).
+    public class __x_xx__x___xxxxxxxx_x_x
+    {
+        public __x_xx__x___xxxxxxxx_x_x(Guid thoughtId, WelreLio.Core.Model.Attachment.SourceKind sourceType)
+        {
+            _x_xxx__x____x____x__x_ = thoughtId;
+            _xx_xx________xx_x__x_ = sourceType;
+        }
+
+        // ThoughtId
+        public Guid _x_xxx__x____x____x__x_ { get; }
+
+        // SourceType
+        public WelreLio.Core.Model.Attachment.SourceKind _xx_xx________xx_x__x_ { get; }
+
+        // IsNewThought: never, the thought is there.
+        public bool _xx___xxx_x_____x_____x => false;
+
+        // ParentThoughtId: only a new thought has one.
+        public Guid ___x_x_xxxxxxxx_x__xx_x_ => throw new NotSupportedException();
+    }
+
+    // An item of an import request: a dropped file, folder or address, or a file or folder found inside a dropped folder
+    // (IsNested), with the name and place it takes in the brain.
+    public class ImportItem
+    {
+        // Kind
+        public ImportKind ___xxxx____xxx_x_xx { get; set; }
+
+        // Target
+        public __x_xx__x___xxxxxxxx_x_x __xxx__x__xxx_x_xx__x__x { get; set; }
+
+        // SourcePath
+        public string _xx_xxxx_____xx_x_xxxx__ { get; set; }
+
+        // LinkUrl: the address an Url item links to.
+        public string _xxx__xx__xx_x_x__x__x { get; set; }
+
+        // FileName
+        public string _x__x_xx____xx_xxxxxx__x { get; set; }
+
+        // RelativeName: its place under the thought's folder (a nested item's begins with the dropped folder's name).
+        public string __________x_____x_xx_x { get; set; }
+
+        // Title: the name shown for it.
+        public string ___x____xxxx_xxxxxxx__ { get; set; }
+
+        // Length of a file.
+        public long _x_xx___xx_xx_xx__xx___x { get; set; }
+
+        // Last write time of a file (UTC).
+        public DateTime? _x_xxxx____x__xx_x_xxx_ { get; set; }
+
+        // IsNested
+        public bool _xx_xx_x_x_x_xx___ { get; set; }
+
+        // Exists: the file or folder is there and its place in the brain stays within the length the import allows.
+        public bool ___xx_x____xx_x__x_xx_x { get; set; }
+
+        // Skipped
+        public bool ______xxx___x______xxx__ { get; set; }
+    }
+
+    // ImportRequest of the readable client: the dropped paths turned into items, each top-level path with its own target
+    // and everything inside a dropped folder with its folder's target, the way each path is taken in (by the path, a nested
+    // item by its folder's), and the warnings found on the way. Written after the built attachment creation group
+    // (Client/AttachmentCreationOperationGroup.cs): a move that cannot be made becomes a copy and the user is told, a
+    // linked folder is not walked, hidden entries are left out, a place longer than 150 characters is refused; a name
+    // given for the import is the title of what was dropped.
     public class _xx__xxxx_xx_x__xxxxxxxx
     {
+        private const int MaxRelativeNameLength = 150;
+
+        private readonly List<ImportItem> items = new List<ImportItem>();
+        private readonly HashSet<WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_> warnings =
+            new HashSet<WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_>();
+
+        public _xx__xxxx_xx_x__xxxxxxxx(IEnumerable<string> paths, Dictionary<string, ImportSource> operations,
+            WelreLio.___xxxx____x___x___xx_x_._xxx_xxx_x__xxxxx_xxxxx_ conflictResolution,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ fileSystem,
+            WelreLio._xxxxxx__x_xxxxx__xxx__._xxxx_x_xx___xx_xx_xxxx userInteraction,
+            Func<__x_xx__x___xxxxxxxx_x_x> destinationFactory, CreationMode creationMode,
+            string proposedName, bool openAfterImport)
+        {
+            _xxxxxx__xx_xx__xxxx_x_ = conflictResolution;
+            ___x_______x_xx__x__xx = creationMode;
+            _x_xx_x__xx_xxx_xxxx_xx = new Dictionary<string, ImportSource>(operations);
+
+            var seen = new HashSet<string>();
+            foreach (var path in paths)
+            {
+                if (!seen.Add(path))
+                {
+                    warnings.Add(WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_.DuplicateItems);
+                    continue;
+                }
+
+                _x_xx_x__xx_xxx_xxxx_xx.TryGetValue(path, out var operation);
+                if (operation == ImportSource.Move && !CanMove(path))
+                {
+                    userInteraction?.__x__xxx_xx___xx___x____(Localization.GetText("Error.WarningTitle"),
+                        Localization.GetText("Error.CopiedInsteadOfMovedFileMaybeLocked"));
+                    operation = ImportSource.File;
+                    _x_xx_x__xx_xxx_xxxx_xx[path] = operation;
+                }
+
+                var target = destinationFactory();
+                var root = CreateItem(path, target, false);
+                if (proposedName != null)
+                {
+                    root.___x____xxxx_xxxxxxx__ = proposedName;
+                }
+
+                items.Add(root);
+                if (root.___xxxx____xxx_x_xx != ImportKind.Folder || operation == ImportSource.Link || !root.___xx_x____xx_x__x_xx_x)
+                {
+                    continue;
+                }
+
+                var parent = new DirectoryInfo(path).Parent.FullName;
+                var queue = new Queue<string>();
+                queue.Enqueue(path);
+                while (queue.Count > 0)
+                {
+                    var current = queue.Dequeue();
+                    IEnumerable<string> entries;
+                    try
+                    {
+                        entries = Directory.EnumerateFiles(current).Concat(Directory.EnumerateDirectories(current)).ToList();
+                    }
+                    catch (UnauthorizedAccessException)
+                    {
+                        warnings.Add(WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_.InaccessibleItems);
+                        continue;
+                    }
+
+                    foreach (var entry in entries)
+                    {
+                        if (Path.GetFileName(entry)[0] == '.')
+                        {
+                            continue;
+                        }
+
+                        var nested = CreateItem(entry, target, true);
+                        nested.__________x_____x_xx_x = entry.Substring(parent.EndsWith(Path.DirectorySeparatorChar.ToString())
+                            ? parent.Length
+                            : parent.Length + 1).Replace('\\', '/');
+                        nested.___xx_x____xx_x__x_xx_x = nested.__________x_____x_xx_x.Length <= MaxRelativeNameLength;
+                        items.Add(nested);
+                        _x_xx_x__xx_xxx_xxxx_xx[entry] = operation;
+                        if (nested.___xxxx____xxx_x_xx == ImportKind.Folder)
+                        {
+                            queue.Enqueue(entry);
+                        }
+                    }
+                }
+            }
+
+            if (items.Any(item => item.___xxxx____xxx_x_xx != ImportKind.Url && !item.___xx_x____xx_x__x_xx_x))
+            {
+                warnings.Add(WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_.PathTooLong);
+            }
+        }
+
+        // Items
+        public List<ImportItem> _x_xx_x_xxx_______x__x => items;
+
+        // Operations: how each path is taken in.
+        public Dictionary<string, ImportSource> _x_xx_x__xx_xxx_xxxx_xx { get; }
+
+        // Warnings
+        public ICollection<WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_> _xxxx_xx_xxxxxxx_xx__xxx => warnings;
+
+        // CanWrite: every file and folder is there and can be read, and none takes too long a place.
+        public bool _x__x__x_x_xxx___x___x_ =>
+            !warnings.Contains(WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_.PathTooLong) &&
+            !warnings.Contains(WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_.InaccessibleItems);
+
+        // ConflictResolution
+        public WelreLio.___xxxx____x___x___xx_x_._xxx_xxx_x__xxxxx_xxxxx_ _xxxxxx__xx_xx__xxxx_x_ { get; }
+
+        // LinkTarget: how the attachments are made.
+        public CreationMode ___x_______x_xx__x__xx { get; }
+
+        private static ImportItem CreateItem(string path, __x_xx__x___xxxxxxxx_x_x target, bool nested)
+        {
+            var item = new ImportItem { __xxx__x__xxx_x_xx__x__x = target, _xx_xxxx_____xx_x_xxxx__ = path, _xx_xx_x_x_x_xx___ = nested };
+            if (Directory.Exists(path))
+            {
+                item.___xxxx____xxx_x_xx = ImportKind.Folder;
+                item._x__x_xx____xx_xxxxxx__x = new DirectoryInfo(path).Name;
+                item.___xx_x____xx_x__x_xx_x = true;
+            }
+            else if (File.Exists(path))
+            {
+                var info = new FileInfo(path);
+                item.___xxxx____xxx_x_xx = ImportKind.File;
+                item._x__x_xx____xx_xxxxxx__x = info.Name;
+                item._x_xx___xx_xx_xx__xx___x = info.Length;
+                item._x_xxxx____x__xx_x_xxx_ = info.LastWriteTimeUtc;
+                item.___xx_x____xx_x__x_xx_x = true;
+            }
+            else if (Uri.TryCreate(path, UriKind.Absolute, out var address) && !address.IsFile)
+            {
+                item.___xxxx____xxx_x_xx = ImportKind.Url;
+                item._x__x_xx____xx_xxxxxx__x = path;
+                item._xxx__xx__xx_x_x__x__x = path;
+            }
+            else
+            {
+                item.___xxxx____xxx_x_xx = ImportKind.File;
+                item._x__x_xx____xx_xxxxxx__x = Path.GetFileName(path);
+            }
+
+            item.__________x_____x_xx_x = item._x__x_xx____xx_xxxxxx__x;
+            item.___x____xxxx_xxxxxxx__ = item.___xxxx____xxx_x_xx == ImportKind.File
+                ? Path.GetFileNameWithoutExtension(item._x__x_xx____xx_xxxxxx__x)
+                : item._x__x_xx____xx_xxxxxx__x;
+            return item;
+        }
+
+        private static bool CanMove(string path)
+        {
+            if (File.Exists(path))
+            {
+                return WelreLio.Core.CoreUtilities.CheckFileMoveOrDeleteState(path) == WelreLio.Core.MoveOrDeleteState.Ok;
+            }
+
+            return !Directory.Exists(path) ||
+                   WelreLio.Core.CoreUtilities.CheckFolderMoveOrDeleteState(path, out _) == WelreLio.Core.MoveOrDeleteState.Ok;
+        }
     }
 }
 

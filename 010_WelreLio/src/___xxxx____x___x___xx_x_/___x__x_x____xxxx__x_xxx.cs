@@ -136,7 +136,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         protected readonly IClientLogic ClientLogic;
         private readonly ISyncDataStore SyncDataStore;
 
-        protected readonly WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ FileStore;
+        protected readonly WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ _xx__x_x__x____x__xxx___;
 
         private readonly ___xx___xxxxx_xxx_x_x Loader;
 
@@ -389,7 +389,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             Registry = registry;
             ClientLogic = clientLogic;
             SyncDataStore = syncDataStore;
-            FileStore = fileStore;
+            _xx__x_x__x____x__xxx___ = fileStore;
             Loader = loader;
             Context = context;
             Options = options;
