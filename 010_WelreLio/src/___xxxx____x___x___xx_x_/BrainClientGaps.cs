@@ -289,6 +289,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         // PathResolver: where the brain's thoughts and attachments lie.
         public WelreLio.Core.IO.BrainFilePathResolver __xxxxxx________xx___xxx { get; set; }
+
+        // AccessContext: who opens the brain and what they may do there.
+        public WelreLio.Core.Model.AccessContext _xx_x_xx__x_xx__x___x__ { get; set; }
+
+        // BrainOperations: the brain's records on its data store.
+        public WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__._x__x___x_xxxx____x __xx_x____xxxxxxx_x__x__ { get; set; }
     }
 
     public delegate void UpdateTabNameHandler(string name);
@@ -324,8 +330,162 @@ namespace WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x
 
 namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
 {
+    using System.IO;
+    using System.Linq;
+    using WelreLio.Core.Model;
+    using WelreLio.Data.Sqlite;
+    using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
+    using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_;
+
+    // BrainOperations of the readable client: a brain's records read and written on its data store, the built brain
+    // database (011 BrainDataContext, opened for the brain by the registered brain data manager, one context per
+    // operation), the files of its internal attachments placed by the brain's path resolver. Only the operations the
+    // client's import, attachment and delete paths call are here.
     public class _x__x___x_xxxx____x
     {
+        private readonly WelreLio.Core.Data.IBrainDataConnectionManager connectionManager;
+        private readonly WelreLio.Core.IO.BrainFilePathResolver pathResolver;
+
+        public _x__x___x_xxxx____x(WelreLio.Core.Data.IBrainDataConnectionManager connectionManager,
+            WelreLio.Core.IO.BrainFilePathResolver pathResolver)
+        {
+            this.connectionManager = connectionManager;
+            this.pathResolver = pathResolver;
+        }
+
+        private BrainDataContext Open(Guid brainId)
+        {
+            return connectionManager.CreateContext(new BrainDescriptor { Id = brainId });
+        }
+
+        // GetAttachments: the attachments of a thought, link or the brain itself.
+        public ThoughtResult _x__x____xx_x___x_xxxx_(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType)
+        {
+            using (var context = Open(brainId))
+            {
+                return ThoughtResult._xx___x__x_xx_xxx_x_xx_x(context.Set<Attachment>()
+                    .Where(attachment => attachment.SourceId == sourceId && attachment.SourceType == sourceType)
+                    .OrderBy(attachment => attachment.Position)
+                    .ToList());
+            }
+        }
+
+        // GetThoughtAttachments
+        public ThoughtResult __xx___xxxx__x(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType)
+        {
+            return _x__x____xx_x___x_xxxx_(brainId, sourceId, sourceType);
+        }
+
+        // GetMinPosition: the lowest position among a source's attachments (0 with none), so a new one goes before them.
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<double> __x__x_x_x___x__xx_x_x_x(
+            Guid brainId, Guid sourceId, Attachment.SourceKind sourceType)
+        {
+            var attachments = _x__x____xx_x___x_xxxx_(brainId, sourceId, sourceType).Data.Attachments;
+            return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<double>.___x_x_xx__xx___x_x___x_(
+                attachments.Count == 0 ? 0d : attachments.Min(attachment => attachment.Position));
+        }
+
+        // CreateAttachment: the record stored; with writeFile, an internal file's content (or an internal folder) is put
+        // in its place in the brain first. How it was taken in (a copy, a move) is the caller's: a move's source is
+        // removed by the caller once the attachment stands.
+        public ThoughtResult __xx___x__xx_x__xx____xx(Guid brainId, Attachment attachment, bool writeFile,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_ source, Stream content, string sourcePath)
+        {
+            if (writeFile && attachment.IsStoredInSubfolder)
+            {
+                var path = pathResolver.GetAttachmentPath(attachment);
+                if (content != null)
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(path));
+                    using (var target = File.Create(path))
+                    {
+                        content.CopyTo(target);
+                    }
+
+                    attachment.DataLength = new FileInfo(path).Length;
+                }
+                else
+                {
+                    Directory.CreateDirectory(path);
+                }
+            }
+
+            using (var context = Open(brainId))
+            {
+                context.Set<Attachment>().Add(attachment);
+                context.SaveChanges();
+            }
+
+            return ThoughtResult._xx___x__x_xx_xxx_x_xx_x(new List<Attachment> { attachment });
+        }
+
+        // AddAttachmentRecord: the record of a file that already lies in the brain (a note's copied image), under the id
+        // its file name carries; refused when the file is not there.
+        public ThoughtResult __x_x__x_xxxx___xx____x(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType, string path,
+            Guid attachmentId, AttachmentType type)
+        {
+            if (!File.Exists(path))
+            {
+                return ThoughtResult.Failure("The attachment file is missing: " + path);
+            }
+
+            var info = new FileInfo(path);
+            var position = __x__x_x_x___x__xx_x_x_x(brainId, sourceId, sourceType).Item - 1d;
+            var attachment = new Attachment(brainId, sourceId, sourceType, info.Name, info.Name, info.Length,
+                info.LastWriteTimeUtc, type, position) { Id = attachmentId };
+            return __xx___x__xx_x__xx____xx(brainId, attachment, false, default, null, path);
+        }
+
+        // DeleteAttachment: its record removed (its file is the caller's).
+        public OperationResult __xxx_x__xxxx_x___x__x_x(Guid brainId, Guid attachmentId)
+        {
+            using (var context = Open(brainId))
+            {
+                var attachment = context.Set<Attachment>().Find(attachmentId);
+                if (attachment == null)
+                {
+                    return OperationResult.Failure("No attachment " + attachmentId);
+                }
+
+                context.Set<Attachment>().Remove(attachment);
+                context.SaveChanges();
+                return new OperationResult();
+            }
+        }
+
+        // UpdateAttachmentFileInfo: an attachment's file changed on disk.
+        public OperationResult _xx_xx_x_x_x___x_xx__x__(Guid brainId, Guid attachmentId, DateTime lastWriteTimeUtc, long length)
+        {
+            using (var context = Open(brainId))
+            {
+                var attachment = context.Set<Attachment>().Find(attachmentId);
+                if (attachment == null)
+                {
+                    return OperationResult.Failure("No attachment " + attachmentId);
+                }
+
+                attachment.FileModificationDateTime = lastWriteTimeUtc;
+                attachment.DataLength = length;
+                context.SaveChanges();
+                return new OperationResult();
+            }
+        }
+
+        // DeleteThoughts: the thoughts marked deleted (the brain data manager purges them later).
+        public OperationResult _xxxx___x___xx_x____x__x(Guid brainId, List<Guid> thoughtIds)
+        {
+            using (var context = Open(brainId))
+            {
+                var now = DateTime.UtcNow;
+                foreach (var thought in context.Thoughts.Where(thought => thoughtIds.Contains(thought.Id)))
+                {
+                    thought.DeletedDateTime = now;
+                }
+
+                context.SaveChanges();
+                return new OperationResult();
+            }
+        }
     }
 }
 
@@ -600,6 +760,23 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x___
     // The thought filter the base's selection holds.
     public class _x___x__xx_____x__x__xx_
     {
+    }
+}
+
+namespace WelreLio.Core.Model
+{
+    // The access context's rights under the names the brain client and its base read them (the readable
+    // ExtendedBrainInfo.AccessContext): writing (the built CanWrite) and Pro features (AllowPro).
+    public static class AccessContextClientNames
+    {
+        extension(AccessContext accessContext)
+        {
+            // CanWrite
+            public bool ___x_x___xx__xx__xxxx_ => accessContext.CanWrite;
+
+            // AllowPro
+            public bool __xx_xxx__xxxxxxx___xx => accessContext.AllowPro;
+        }
     }
 }
 

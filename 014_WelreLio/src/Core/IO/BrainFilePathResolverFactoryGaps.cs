@@ -75,9 +75,12 @@ namespace WelreLio.Core.IO {
 
 namespace WelreLio.Core.Model {
     // An internal attachment (file or folder) is kept in its thought's data folder; an external one stays where it is.
+    // (The internal folder and the files and folders imported inside a folder, which the brain client makes, are internal too.)
     public static class AttachmentStorageExtensions {
         extension(Attachment attachment) {
-            public bool IsStoredInSubfolder => attachment.Type == AttachmentType.InternalFile || attachment.Type == AttachmentType.InternalDirectory;
+            public bool IsStoredInSubfolder => attachment.Type == AttachmentType.InternalFile || attachment.Type == AttachmentType.InternalDirectory ||
+                attachment.Type == AttachmentType.InternalFolder || attachment.Type == AttachmentType.InternalSubFile ||
+                attachment.Type == AttachmentType.InternalSubFolder;
         }
     }
 }
