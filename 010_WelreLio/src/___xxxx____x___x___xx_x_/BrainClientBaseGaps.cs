@@ -1,7 +1,7 @@
 // Gap: the types of the brain client's base ___x__x_x____xxxx__x_xxx that take the base itself, so they wait with it
 // (BrainClientGaps.cs holds the others): its navigation history and the registry it registers with. Their behaviour is
 // that of the readable versions (Client/WelreLioClient.cs's NavigationHistory, Client/BrainDataManager.cs's
-// RegisterBrainContext/UnregisterBrainContext), and the import item's TryPrepare, which takes the client.
+// RegisterBrainContext/UnregisterBrainContext), the import item's TryPrepare and the brain's view, which take the client.
 using System;
 using System.Collections.Generic;
 
@@ -73,5 +73,51 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     return true;
             }
         }
+    }
+}
+
+namespace WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x
+{
+    using System;
+    using System.Collections.Generic;
+
+    // IBrainView of the readable client (its View, which the readable base takes in the place where this base takes
+    // this interface): the brain's view, which the platform implements; only the members the client and its base call.
+    public interface _x__xx___x_x_xxx_x____x
+    {
+        // OnBrainOpened
+        void __xx__x_x___xxx__xxx_xxx(___x__x_x____xxxx__x_xxx client, bool isNewBrain);
+
+        // RefreshAttachments
+        void _x___x______x_x____x___(bool force);
+
+        // RefreshNote
+        void _x_x____x__xxxxxxx_xxxx_(bool force);
+
+        // CloseNote: the note file the view showed.
+        void __x___x__x____xxxx__xx_x(string notePath);
+
+        // The thoughts selected in the view, in the order they were selected.
+        IReadOnlyList<Guid> _xxxxx_x_x____xxx___ { get; }
+
+        // Graph
+        IBrainGraphView _xxxxx____x_xx__xx__x_x { get; }
+
+        // The page the view shows for the brain's home and help pages.
+        IBrainPageView ___xx__x___xxx_x__x__x_ { get; }
+    }
+
+    // The view's graph of thoughts.
+    public interface IBrainGraphView
+    {
+        // Reload: the given thoughts drawn again (all of them with force).
+        void _x_____x_xx__xxx___x_x_x(bool force, HashSet<Guid> thoughtIds);
+    }
+
+    // The view's page of a brain's home or help attachment.
+    public interface IBrainPageView
+    {
+        // Shows the file at the path.
+        void _x_x_xx_x__xx__x__xx_xx_(string path);
     }
 }

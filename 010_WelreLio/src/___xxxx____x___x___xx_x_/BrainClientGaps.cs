@@ -90,11 +90,20 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
         Copy,
     }
 
-    // The note formats.
+    // The note formats. The base's note reader (the long-named partial) names five more: an older format it reads as
+    // __x__x_xxxx__xx_x__x, two it converts to text (_x_xx__x___x_ and __x__x_xxxx__xx_x__x), one it takes as plain text
+    // (_xxx_x__x__x___x_, also the note file's default name) and one it refuses; its .3.cs names Markdown by the name
+    // the readable Client/BrainContext.3.cs gives it (GetNotesFileName(NoteType.Markdown)).
     public enum __xx_x__xxxx___x_xx__x_x
     {
         Html,
         Markdown,
+        __xx___xxxx__x_x__x_x_x,
+        __x__x_xxxx__xx_x__x,
+        _x_xx__x___x_,
+        _xxx_x__x__x___x_,
+        _xx_x_xx__x___x__xx__x,
+        ____x_xx___xx_x___ = Markdown,
     }
 
     // UpgradePrompt of the readable client: the feature an upgrade offer is about.
@@ -317,14 +326,6 @@ namespace WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_
 
         // SourceType
         public WelreLio.Core.Model.Attachment.SourceKind _x_x__xx_xx___xxx__xx { get; set; }
-    }
-}
-
-namespace WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x
-{
-    // The note services the client takes.
-    public interface _x__xx___x_x_xxx_x____x
-    {
     }
 }
 
@@ -763,10 +764,13 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x___
     }
 }
 
-namespace WelreLio.Core.Model
+namespace WelreLio.___xxxx____x___x___xx_x_
 {
+    using WelreLio.Core.Model;
+
     // The access context's rights under the names the brain client and its base read them (the readable
-    // ExtendedBrainInfo.AccessContext): writing (the built CanWrite) and Pro features (AllowPro).
+    // ExtendedBrainInfo.AccessContext): writing (the built CanWrite) and Pro features (AllowPro); in the client's
+    // namespace, where its files find them.
     public static class AccessContextClientNames
     {
         extension(AccessContext accessContext)

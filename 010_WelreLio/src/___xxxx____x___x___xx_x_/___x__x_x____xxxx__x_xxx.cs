@@ -312,7 +312,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__x______xxx_xx_xx_ Context { get; private set; }
 
-        public WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x._x__xx___x_x_xxx_x____x Options { get; private set; }
+        public WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x._x__xx___x_x_xxx_x____x _x_xx_xx____x_xx_x____ { get; private set; }
 
         public ___xx_xxx_________xx_x_ Session { get; protected set; }
 
@@ -392,7 +392,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             _xx__x_x__x____x__xxx___ = fileStore;
             Loader = loader;
             Context = context;
-            Options = options;
+            _x_xx_xx____x_xx_x____ = options;
             __x_x_____xx_xx__x_x____ = cache;
             SettingsStore = settingsStore;
             Host = host;
