@@ -7,6 +7,16 @@ using System.Collections.Generic;
 
 namespace WelreLio.___xxxx____x___x___xx_x_
 {
+    // Members of the base that the client and the base's .4.cs use and no partial declares.
+    public abstract partial class ___x__x_x____xxxx__x_xxx
+    {
+        // The note attachment shown last (_currentNoteAttachment of the readable client).
+        protected WelreLio.Core.Model.Attachment __x__x_____x__x_xx_x_xx;
+
+        // DisplayName: the open brain's name, as the client logs and shows it.
+        protected string _xx__x_x__xxxxxxx_xxx_x_ => _x___xx__xx__x_xx__xx?._xxx_____x__xx_x_xxxxx_x;
+    }
+
     // NavigationHistory of the readable client: the thoughts the client went to, in order.
     public class _x_xx___xx___xxxx_xx_xxx
     {

@@ -217,6 +217,33 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     {
     }
 
+    // BrainWatcher of the readable client (Start): what the client holds while a brain is open, the brain and the client
+    // state for it.
+    public static class _xx_x____x_xx__xx____
+    {
+        // Start
+        public static ___xx_xxx_________xx_x_ ____x___x_x_xx___x_x_xx(_xx_xx_xx___xxx_x_x_xx__ brain)
+        {
+            return new ___xx_xxx_________xx_x_
+            {
+                __x_xx_xx_x______x___xx_ = brain,
+                _x_x__x__x_x_xxxx__ = new WelreLio._xxxxxx__x_xxxxx__xxx__.__x_x_x_xxx_x__xxx__xx(),
+            };
+        }
+    }
+
+    // The attachment watcher of the readable client is the file-system event processor the base takes: its Suspend is the
+    // processor's SetPending (the events of the client's own file changes held back until the handle is disposed).
+    public static class AttachmentWatcherNames
+    {
+        // Suspend
+        public static IDisposable _xx_x_xx__xx____x___xxx_(this WelreLio.Client.IFileSystemEventProcessor processor,
+            Tuple<Guid, Guid> originClientInfoTokenAndId)
+        {
+            return processor.SetPending(originClientInfoTokenAndId);
+        }
+    }
+
     // ConflictResolution of the readable client: what an import does with a name already there (the readable
     // ThoughtServiceBase_partial.cs names the last ImportBehavior.Attach).
     public enum _xxx_xxx_x__xxxxx_xxxxx_

@@ -155,7 +155,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             BrainFilePathResolverFactory;
 
         private readonly WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx __x_x_____xx_xx__x_x____;
-        protected readonly WelreLio.Client.IFileSystemEventProcessor FileSystemEventProcessor;
+        protected readonly WelreLio.Client.IFileSystemEventProcessor _x___xxx__xx__x_x_xx_;
 
         private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ SettingsStore;
 
@@ -314,20 +314,20 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x._x__xx___x_x_xxx_x____x _x_xx_xx____x_xx_x____ { get; private set; }
 
-        public ___xx_xxx_________xx_x_ Session { get; protected set; }
+        public ___xx_xxx_________xx_x_ __x_xx_x__x____x___x___x { get; protected set; }
 
         public _xx_xx_xx___xxx_x_x_xx__ _x___xx__xx__x_xx__xx
         {
-            get { return Session?.__x_xx_xx_x______x___xx_; }
+            get { return __x_xx_x__x____x___x___x?.__x_xx_xx_x______x___xx_; }
         }
 
         public Guid _x_x___xx_xx_xx_xxxx__
         {
             get
             {
-                if (Session != null)
+                if (__x_xx_x__x____x___x___x != null)
                 {
-                    return Session.__x_xx_xx_x______x___xx_.___x___x__xxx__xx_x;
+                    return __x_xx_x__x____x___x___x.__x_xx_xx_x______x___xx_.___x___x__xxx__xx_x;
                 }
 
                 return Guid.Empty;
@@ -336,7 +336,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         protected WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__._x__x___x_xxxx____x __xxx___xxx__x__x_xx___
         {
-            get { return Session.__x_xx_xx_x______x___xx_.__xx_x____xxxxxxx_x__x__; }
+            get { return __x_xx_x__x____x___x___x.__x_xx_xx_x______x___xx_.__xx_x____xxxxxxx_x__x__; }
         }
 
         public string SoftwareVersion { get; protected set; }
@@ -358,17 +358,17 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             get
             {
-                if (Session == null)
+                if (__x_xx_x__x____x___x___x == null)
                 {
                     return null;
                 }
 
                 if (StateTransform != null)
                 {
-                    return StateTransform(Session._x_x__x__x_x_xxxx__);
+                    return StateTransform(__x_xx_x__x____x___x___x._x_x__x__x_x_xxxx__);
                 }
 
-                return Session._x_x__x__x_x_xxxx__;
+                return __x_xx_x__x____x___x___x._x_x__x__x_x_xxxx__;
             }
         }
 
@@ -396,7 +396,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             __x_x_____xx_xx__x_x____ = cache;
             SettingsStore = settingsStore;
             Host = host;
-            FileSystemEventProcessor = fileSystemEventProcessor;
+            _x___xxx__xx__x_x_xx_ = fileSystemEventProcessor;
             BrainFilePathResolverFactory = brainFilePathResolverFactory;
             _xxxxx____xxxxxxxxx_xx = searcher;
             ActivationPreventer = activationPreventer;
