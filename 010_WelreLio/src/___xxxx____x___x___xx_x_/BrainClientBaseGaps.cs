@@ -15,6 +15,39 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         // DisplayName: the open brain's name, as the client logs and shows it.
         protected string _xx__x_x__xxxxxxx_xxx_x_ => _x___xx__xx__x_xx__xx?._xxx_____x__xx_x_xxxxx_x;
+
+        // CheckPath: whether the file (or every file in the folder) at the path can be opened for reading and/or writing
+        // while no other program holds it (the client reads a file it copies, writes one it deletes, and both for one it
+        // moves or renames); a path that is not there holds nothing.
+        protected WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x __xx__xx_x_x__xxxxx____x(
+            string path, bool read, bool write)
+        {
+            var files = System.IO.Directory.Exists(path)
+                ? System.IO.Directory.EnumerateFiles(path, "*", System.IO.SearchOption.AllDirectories)
+                : System.IO.File.Exists(path) ? new[] { path } : Array.Empty<string>();
+            var access = read && write ? System.IO.FileAccess.ReadWrite
+                : write ? System.IO.FileAccess.Write : System.IO.FileAccess.Read;
+            var share = write ? System.IO.FileShare.None : System.IO.FileShare.ReadWrite;
+            foreach (var file in files)
+            {
+                try
+                {
+                    using (new System.IO.FileStream(file, System.IO.FileMode.Open, access, share))
+                    {
+                    }
+                }
+                catch (System.IO.IOException)
+                {
+                    return WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Locked;
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    return WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Locked;
+                }
+            }
+
+            return WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked;
+        }
     }
 
     // NavigationHistory of the readable client: the thoughts the client went to, in order.

@@ -78,10 +78,11 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
         Url,
     }
 
-    // PathStatus of the readable client.
+    // PathStatus of the readable client: whether a file or folder can be used as asked, or another program holds it.
     public enum _xx__xxxx__xxx__x_x__x_x
     {
         Unlocked,
+        Locked,
     }
 
     // CopyMode of the readable client: how a file is taken into the brain.
@@ -206,11 +207,64 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     }
 
     // The session of an open brain: the brain and the client state.
+    // It keeps the attachments read for the brain, by id and by the source they belong to, so the base reads each once.
     public class ___xx_xxx_________xx_x_
     {
+        private readonly Dictionary<Guid, WelreLio.Core.Model.Attachment> attachmentsById =
+            new Dictionary<Guid, WelreLio.Core.Model.Attachment>();
+
+        private readonly Dictionary<Guid, List<WelreLio.Core.Model.Attachment>> attachmentsBySource =
+            new Dictionary<Guid, List<WelreLio.Core.Model.Attachment>>();
+
         public _xx_xx_xx___xxx_x_x_xx__ __x_xx_xx_x______x___xx_ { get; set; }
 
         public WelreLio._xxxxxx__x_xxxxx__xxx__.__x_x_x_xxx_x__xxx__xx _x_x__x__x_x_xxxx__ { get; set; }
+
+        // The attachment kept under its id, or null.
+        public WelreLio.Core.Model.Attachment _x_xxx_x_xx_x_x__xx____(Guid attachmentId)
+        {
+            lock (attachmentsById)
+            {
+                return attachmentsById.TryGetValue(attachmentId, out var attachment) ? attachment : null;
+            }
+        }
+
+        // Keeps an attachment under its id.
+        public void ___x_x_xx__xx__xxx___x(WelreLio.Core.Model.Attachment attachment)
+        {
+            if (attachment == null)
+            {
+                return;
+            }
+
+            lock (attachmentsById)
+            {
+                attachmentsById[attachment.Id] = attachment;
+            }
+        }
+
+        // The attachments kept for a source (null when none were kept).
+        public void _x_x_xx____xxxxxx___xx__(Guid sourceId, out List<WelreLio.Core.Model.Attachment> attachments)
+        {
+            lock (attachmentsBySource)
+            {
+                attachmentsBySource.TryGetValue(sourceId, out attachments);
+            }
+        }
+
+        // Keeps a source's attachments, each also under its id.
+        public void __x___x_x_xxxx__xxx___xx(Guid sourceId, List<WelreLio.Core.Model.Attachment> attachments)
+        {
+            lock (attachmentsBySource)
+            {
+                attachmentsBySource[sourceId] = attachments;
+            }
+
+            foreach (var attachment in attachments)
+            {
+                ___x_x_xx__xx__xxx___x(attachment);
+            }
+        }
     }
 
     public interface _x__xx_xxxxx__xx_x___x_
