@@ -53,6 +53,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
     // ThoughtRecord of the readable ThoughtServiceBase: a thought looked up.
     public class _xx_____x_x_x_xx_x___xxx : WelreLio.CommonCore.Results.ResultBase<_xx_____x_x_x_xx_x___xxx>
     {
+        public WelreLio.Core.Model.Thought Thought { get; set; }
     }
 
     // SyncEvent of the readable client: a change the sync hands on, with the source it touched.
@@ -126,11 +127,6 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     {
         Default,
         Exact,
-    }
-
-    // Item of the readable client: a thought or other brain item.
-    public class __x___x_x_xxx_x_xx_x
-    {
     }
 
     public class ___x___x_x_xx_x_xx__xxx_
@@ -288,6 +284,20 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
     // The attachment watcher of the readable client is the file-system event processor the base takes: its Suspend is the
     // processor's SetPending (the events of the client's own file changes held back until the handle is disposed).
+    // The thought (Item of the readable client) is the built WelreLio.Core.Model.Thought, which 014's
+    // ScrambledThoughtNames.cs names __x___x_x_xxx_x_xx_x; the client and its base read its name and id under these names.
+    public static class ThoughtClientNames
+    {
+        extension(WelreLio.Core.Model.Thought thought)
+        {
+            // Name
+            public string ___xx_x__xxxxxx_xxxxxxx => thought.Name;
+
+            // ThoughtId: the thought's id, none without a thought.
+            public Guid? __x_xxx_x__xxx_xxx__x__ => thought?.Id;
+        }
+    }
+
     public static class AttachmentWatcherNames
     {
         // Suspend

@@ -76,7 +76,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>>.___x_x_xx__xx___x_x___x_(attachmentsResult.Data.Attachments);
         }
 
-        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x __x_____xx____xx_____x(string _x___xxxxxxx___xxxx, int _xx______x_x__xx___xx__ = 100)
+        public __x___x_x_xxx_x_xx_x __x_____xx____xx_____x(string _x___xxxxxxx___xxxx, int _xx______x_x__xx___xx__ = 100)
         {
             System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__._x__x__xx_____xx_xxx____> ______x_x_xx__x______x_x = default(System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__._x__x__xx_____xx_xxx____>);
 
@@ -96,7 +96,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 if (_x_xx_x_x_x__xx_x__xx.______xxx_xx____xxx__ == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_____x____xx_x____.NoteInfo &&
                     _x_xx_x_x_x__xx_x__xx._x______xxxx_xxxx______x != null &&
-                    _x_xx_x_x_x__xx_x__xx._x______xxxx_xxxx______x is WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x asd)
+                    _x_xx_x_x_x__xx_x__xx._x______xxxx_xxxx______x is __x___x_x_xxx_x_xx_x asd)
                 {
                     if (asd.___xx_x__xxxxxx_xxxxxxx == _x___xxxxxxx___xxxx)
                         return asd;
@@ -106,7 +106,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             return null;
         }
 
-        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x __x__xxx_xxxxxxxx_(string __x___xxx_xx__xx_x__xxx)
+        public __x___x_x_xxx_x_xx_x __x__xxx_xxxxxxxx_(string __x___xxx_xx__xx_x__xxx)
         {
             WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx thoughtResult = __xxx___xxx__x__x_xx___.__x__xxxx__xxx__xx__xxx(_x_x___xx_xx_xx_xxxx__, __x___xxx_xx__xx_x__xxx, _x___xxxxxxxxxx_x_xx_xxx, _x__xx__x_xxx_xx_xxx___x);
 
@@ -169,8 +169,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             List<Guid> __xx_x_x_x_xx___xxxxx_ = new List<Guid>();
 
             HashSet<Guid> _x___x_x____xx_xx__x = new HashSet<Guid>();
-            _x___x_x____xx_xx__x.UnionWith(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x>)_x_xxx_xx__x____xx____x()).__x_xx_xxx__x_xx_x___x_().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)x).Id));
-            _x___x_x____xx_xx__x.UnionWith(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x>)_x__xx_____x______xxx_x_()).__x_xx_xxx__x_xx_x___x_().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)x).Id));
+            _x___x_x____xx_xx__x.UnionWith(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<__x___x_x_xxx_x_xx_x>)_x_xxx_xx__x____xx____x()).__x_xx_xxx__x_xx_x___x_().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)x).Id));
+            _x___x_x____xx_xx__x.UnionWith(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<__x___x_x_xxx_x_xx_x>)_x__xx_____x______xxx_x_()).__x_xx_xxx__x_xx_x___x_().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)x).Id));
 
             int _x_x_x_x______x__xx__xx__ = 0;
             bool __xx______xx_xx__x___ = false;
@@ -292,7 +292,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             return _x_x___xxxxx_x___xxxxxxx;
         }
 
-        public System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__._x__x__xx_____xx_xxx____> ____x__x_x_x_x____x_x(string ___x___x____x___xx__xx__, System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x> __xxx_x__xxxx____x_x_xxx)
+        public System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__._x__x__xx_____xx_xxx____> ____x__x_x_x_x____x_x(string ___x___x____x___xx__xx__, System.Collections.Generic.List<__x___x_x_xxx_x_xx_x> __xxx_x__xxxx____x_x_xxx)
         {
             List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ISearchableEntity> _x_xx_xx___xx_x___x_x = new List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ISearchableEntity>();
 

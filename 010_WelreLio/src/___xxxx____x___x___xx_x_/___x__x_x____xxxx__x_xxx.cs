@@ -273,7 +273,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         public string GetUrl(
-            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x item,
+            __x___x_x_xxx_x_xx_x item,
             string                                 serverUrl, bool forceRemote = false)
         {
             return GetUrl(_x_x___xx_xx_xx_xxxx__,
@@ -349,7 +349,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__xx_____x__x__xx_ Selection { get; private set; }
 
-        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x __x_____x__x__x__xxx_xx_
+        public __x___x_x_xxx_x_xx_x __x_____x__x__x__xxx_xx_
         {
             get { return Selection?._x______xxx__xxx_x_; }
         }
