@@ -432,7 +432,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
     // BrainOperations of the readable client: a brain's records read and written on its data store, the built brain
     // database (011 BrainDataContext, opened for the brain by the registered brain data manager, one context per
     // operation), the files of its internal attachments placed by the brain's path resolver. Only the operations the
-    // client's import, attachment and delete paths call are here.
+    // client's import, attachment, copy and delete paths call are here.
     public class _x__x___x_xxxx____x
     {
         private readonly WelreLio.Core.Data.IBrainDataConnectionManager connectionManager;
@@ -526,6 +526,67 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
             var attachment = new Attachment(brainId, sourceId, sourceType, info.Name, info.Name, info.Length,
                 info.LastWriteTimeUtc, type, position) { Id = attachmentId };
             return __xx___x__xx_x__xx____xx(brainId, attachment, false, default, null, path);
+        }
+
+        // GetAttachment: the attachment with the id (none found: no attachments).
+        public ThoughtResult _x_x____xxx_x_x____x___x(Guid brainId, Guid attachmentId)
+        {
+            using (var context = Open(brainId))
+            {
+                var attachment = context.Set<Attachment>().Find(attachmentId);
+                return ThoughtResult._xx___x__x_xx_xxx_x_xx_x(attachment == null
+                    ? new List<Attachment>()
+                    : new List<Attachment> { attachment });
+            }
+        }
+
+        // GetAttachmentsByLocation: the brain's attachments of a kind at a location (a note file's name, say).
+        public ThoughtResult _x_x_____x____x_x___x__(Guid brainId, AttachmentType type, string location)
+        {
+            using (var context = Open(brainId))
+            {
+                return ThoughtResult._xx___x__x_xx_xxx_x_xx_x(context.Set<Attachment>()
+                    .Where(attachment => attachment.Type == type && attachment.Location == location)
+                    .ToList());
+            }
+        }
+
+        // CopyAttachmentFile: an attachment's file or folder copied from where it lies to the destination (which must
+        // not be there yet); its record is the caller's. Refused with the reason when the copy fails.
+        public ThoughtResult _xxx___xxx_xx_x___x_____(Guid brainId, Guid attachmentId, string sourcePath, string destinationPath,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x mode)
+        {
+            try
+            {
+                if (Directory.Exists(sourcePath))
+                {
+                    CopyFolder(sourcePath, destinationPath);
+                }
+                else
+                {
+                    File.Copy(sourcePath, destinationPath, false);
+                }
+            }
+            catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException)
+            {
+                return ThoughtResult.Failure(exception.Message);
+            }
+
+            return _x_x____xxx_x_x____x___x(brainId, attachmentId);
+        }
+
+        private static void CopyFolder(string sourcePath, string destinationPath)
+        {
+            Directory.CreateDirectory(destinationPath);
+            foreach (var file in Directory.EnumerateFiles(sourcePath))
+            {
+                File.Copy(file, Path.Combine(destinationPath, Path.GetFileName(file)), false);
+            }
+
+            foreach (var folder in Directory.EnumerateDirectories(sourcePath))
+            {
+                CopyFolder(folder, Path.Combine(destinationPath, Path.GetFileName(folder)));
+            }
         }
 
         // DeleteAttachment: its record removed (its file is the caller's).
