@@ -53,6 +53,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
     // ThoughtRecord of the readable ThoughtServiceBase: a thought looked up.
     public class _xx_____x_x_x_xx_x___xxx : WelreLio.CommonCore.Results.ResultBase<_xx_____x_x_x_xx_x___xxx>
     {
+        public WelreLio.Core.Model.Thought Thought { get; set; }
     }
 
     // SyncEvent of the readable client: a change the sync hands on, with the source it touched.
@@ -78,10 +79,11 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
         Url,
     }
 
-    // PathStatus of the readable client.
+    // PathStatus of the readable client: whether a file or folder can be used as asked, or another program holds it.
     public enum _xx__xxxx__xxx__x_x__x_x
     {
         Unlocked,
+        Locked,
     }
 
     // CopyMode of the readable client: how a file is taken into the brain.
@@ -90,11 +92,20 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
         Copy,
     }
 
-    // The note formats.
+    // The note formats. The base's note reader (the long-named partial) names five more: an older format it reads as
+    // __x__x_xxxx__xx_x__x, two it converts to text (_x_xx__x___x_ and __x__x_xxxx__xx_x__x), one it takes as plain text
+    // (_xxx_x__x__x___x_, also the note file's default name) and one it refuses; its .3.cs names Markdown by the name
+    // the readable Client/BrainContext.3.cs gives it (GetNotesFileName(NoteType.Markdown)).
     public enum __xx_x__xxxx___x_xx__x_x
     {
         Html,
         Markdown,
+        __xx___xxxx__x_x__x_x_x,
+        __x__x_xxxx__xx_x__x,
+        _x_xx__x___x_,
+        _xxx_x__x__x___x_,
+        _xx_x_xx__x___x__xx__x,
+        ____x_xx___xx_x___ = Markdown,
     }
 
     // UpgradePrompt of the readable client: the feature an upgrade offer is about.
@@ -116,11 +127,6 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     {
         Default,
         Exact,
-    }
-
-    // Item of the readable client: a thought or other brain item.
-    public class __x___x_x_xxx_x_xx_x
-    {
     }
 
     public class ___x___x_x_xx_x_xx__xxx_
@@ -160,6 +166,12 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
 namespace WelreLio.___xxxx____x___x___xx_x_
 {
+    // ImportContext of the readable client: what an import item gets ready for (TryPrepare).
+    public enum ____x_x_xx__x_________x_
+    {
+        ImportAttachments,
+    }
+
     // ImportWarning of the readable client: what an import request found while reading its paths.
     public enum _xxx____x_xx__x_x_xxxxx_
     {
@@ -191,15 +203,109 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     }
 
     // The session of an open brain: the brain and the client state.
+    // It keeps the attachments read for the brain, by id and by the source they belong to, so the base reads each once.
     public class ___xx_xxx_________xx_x_
     {
+        private readonly Dictionary<Guid, WelreLio.Core.Model.Attachment> attachmentsById =
+            new Dictionary<Guid, WelreLio.Core.Model.Attachment>();
+
+        private readonly Dictionary<Guid, List<WelreLio.Core.Model.Attachment>> attachmentsBySource =
+            new Dictionary<Guid, List<WelreLio.Core.Model.Attachment>>();
+
         public _xx_xx_xx___xxx_x_x_xx__ __x_xx_xx_x______x___xx_ { get; set; }
 
         public WelreLio._xxxxxx__x_xxxxx__xxx__.__x_x_x_xxx_x__xxx__xx _x_x__x__x_x_xxxx__ { get; set; }
+
+        // The attachment kept under its id, or null.
+        public WelreLio.Core.Model.Attachment _x_xxx_x_xx_x_x__xx____(Guid attachmentId)
+        {
+            lock (attachmentsById)
+            {
+                return attachmentsById.TryGetValue(attachmentId, out var attachment) ? attachment : null;
+            }
+        }
+
+        // Keeps an attachment under its id.
+        public void ___x_x_xx__xx__xxx___x(WelreLio.Core.Model.Attachment attachment)
+        {
+            if (attachment == null)
+            {
+                return;
+            }
+
+            lock (attachmentsById)
+            {
+                attachmentsById[attachment.Id] = attachment;
+            }
+        }
+
+        // The attachments kept for a source (null when none were kept).
+        public void _x_x_xx____xxxxxx___xx__(Guid sourceId, out List<WelreLio.Core.Model.Attachment> attachments)
+        {
+            lock (attachmentsBySource)
+            {
+                attachmentsBySource.TryGetValue(sourceId, out attachments);
+            }
+        }
+
+        // Keeps a source's attachments, each also under its id.
+        public void __x___x_x_xxxx__xxx___xx(Guid sourceId, List<WelreLio.Core.Model.Attachment> attachments)
+        {
+            lock (attachmentsBySource)
+            {
+                attachmentsBySource[sourceId] = attachments;
+            }
+
+            foreach (var attachment in attachments)
+            {
+                ___x_x_xx__xx__xxx___x(attachment);
+            }
+        }
     }
 
     public interface _x__xx_xxxxx__xx_x___x_
     {
+    }
+
+    // BrainWatcher of the readable client (Start): what the client holds while a brain is open, the brain and the client
+    // state for it.
+    public static class _xx_x____x_xx__xx____
+    {
+        // Start
+        public static ___xx_xxx_________xx_x_ ____x___x_x_xx___x_x_xx(_xx_xx_xx___xxx_x_x_xx__ brain)
+        {
+            return new ___xx_xxx_________xx_x_
+            {
+                __x_xx_xx_x______x___xx_ = brain,
+                _x_x__x__x_x_xxxx__ = new WelreLio._xxxxxx__x_xxxxx__xxx__.__x_x_x_xxx_x__xxx__xx(),
+            };
+        }
+    }
+
+    // The attachment watcher of the readable client is the file-system event processor the base takes: its Suspend is the
+    // processor's SetPending (the events of the client's own file changes held back until the handle is disposed).
+    // The thought (Item of the readable client) is the built WelreLio.Core.Model.Thought, which 014's
+    // ScrambledThoughtNames.cs names __x___x_x_xxx_x_xx_x; the client and its base read its name and id under these names.
+    public static class ThoughtClientNames
+    {
+        extension(WelreLio.Core.Model.Thought thought)
+        {
+            // Name
+            public string ___xx_x__xxxxxx_xxxxxxx => thought.Name;
+
+            // ThoughtId: the thought's id, none without a thought.
+            public Guid? __x_xxx_x__xxx_xxx__x__ => thought?.Id;
+        }
+    }
+
+    public static class AttachmentWatcherNames
+    {
+        // Suspend
+        public static IDisposable _xx_x_xx__xx____x___xxx_(this WelreLio.Client.IFileSystemEventProcessor processor,
+            Tuple<Guid, Guid> originClientInfoTokenAndId)
+        {
+            return processor.SetPending(originClientInfoTokenAndId);
+        }
     }
 
     // ConflictResolution of the readable client: what an import does with a name already there (the readable
@@ -283,6 +389,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         // PathResolver: where the brain's thoughts and attachments lie.
         public WelreLio.Core.IO.BrainFilePathResolver __xxxxxx________xx___xxx { get; set; }
+
+        // AccessContext: who opens the brain and what they may do there.
+        public WelreLio.Core.Model.AccessContext _xx_x_xx__x_xx__x___x__ { get; set; }
+
+        // BrainOperations: the brain's records on its data store.
+        public WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__._x__x___x_xxxx____x __xx_x____xxxxxxx_x__x__ { get; set; }
     }
 
     public delegate void UpdateTabNameHandler(string name);
@@ -297,24 +409,236 @@ namespace WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_
     {
     }
 
-    // ImportTarget of the readable client.
+    // ImportTarget of the readable client: the thought (or other source) an import goes to.
     public class ___xx_x_________x_xxx__
     {
-    }
-}
+        // ThoughtId
+        public Guid _x___xx_xxxx_x____xxxx { get; set; }
 
-namespace WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x
-{
-    // The note services the client takes.
-    public interface _x__xx___x_x_xxx_x____x
-    {
+        // SourceType
+        public WelreLio.Core.Model.Attachment.SourceKind _x_x__xx_xx___xxx__xx { get; set; }
     }
 }
 
 namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
 {
+    using System.IO;
+    using System.Linq;
+    using WelreLio.Core.Model;
+    using WelreLio.Data.Sqlite;
+    using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
+    using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_;
+
+    // BrainOperations of the readable client: a brain's records read and written on its data store, the built brain
+    // database (011 BrainDataContext, opened for the brain by the registered brain data manager, one context per
+    // operation), the files of its internal attachments placed by the brain's path resolver. Only the operations the
+    // client's import, attachment, copy and delete paths call are here.
     public class _x__x___x_xxxx____x
     {
+        private readonly WelreLio.Core.Data.IBrainDataConnectionManager connectionManager;
+        private readonly WelreLio.Core.IO.BrainFilePathResolver pathResolver;
+
+        public _x__x___x_xxxx____x(WelreLio.Core.Data.IBrainDataConnectionManager connectionManager,
+            WelreLio.Core.IO.BrainFilePathResolver pathResolver)
+        {
+            this.connectionManager = connectionManager;
+            this.pathResolver = pathResolver;
+        }
+
+        private BrainDataContext Open(Guid brainId)
+        {
+            return connectionManager.CreateContext(new BrainDescriptor { Id = brainId });
+        }
+
+        // GetAttachments: the attachments of a thought, link or the brain itself.
+        public ThoughtResult _x__x____xx_x___x_xxxx_(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType)
+        {
+            using (var context = Open(brainId))
+            {
+                return ThoughtResult._xx___x__x_xx_xxx_x_xx_x(context.Set<Attachment>()
+                    .Where(attachment => attachment.SourceId == sourceId && attachment.SourceType == sourceType)
+                    .OrderBy(attachment => attachment.Position)
+                    .ToList());
+            }
+        }
+
+        // GetThoughtAttachments
+        public ThoughtResult __xx___xxxx__x(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType)
+        {
+            return _x__x____xx_x___x_xxxx_(brainId, sourceId, sourceType);
+        }
+
+        // GetMinPosition: the lowest position among a source's attachments (0 with none), so a new one goes before them.
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<double> __x__x_x_x___x__xx_x_x_x(
+            Guid brainId, Guid sourceId, Attachment.SourceKind sourceType)
+        {
+            var attachments = _x__x____xx_x___x_xxxx_(brainId, sourceId, sourceType).Data.Attachments;
+            return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<double>.___x_x_xx__xx___x_x___x_(
+                attachments.Count == 0 ? 0d : attachments.Min(attachment => attachment.Position));
+        }
+
+        // CreateAttachment: the record stored; with writeFile, an internal file's content (or an internal folder) is put
+        // in its place in the brain first. How it was taken in (a copy, a move) is the caller's: a move's source is
+        // removed by the caller once the attachment stands.
+        public ThoughtResult __xx___x__xx_x__xx____xx(Guid brainId, Attachment attachment, bool writeFile,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_ source, Stream content, string sourcePath)
+        {
+            if (writeFile && attachment.IsStoredInSubfolder)
+            {
+                var path = pathResolver.GetAttachmentPath(attachment);
+                if (content != null)
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(path));
+                    using (var target = File.Create(path))
+                    {
+                        content.CopyTo(target);
+                    }
+
+                    attachment.DataLength = new FileInfo(path).Length;
+                }
+                else
+                {
+                    Directory.CreateDirectory(path);
+                }
+            }
+
+            using (var context = Open(brainId))
+            {
+                context.Set<Attachment>().Add(attachment);
+                context.SaveChanges();
+            }
+
+            return ThoughtResult._xx___x__x_xx_xxx_x_xx_x(new List<Attachment> { attachment });
+        }
+
+        // AddAttachmentRecord: the record of a file that already lies in the brain (a note's copied image), under the id
+        // its file name carries; refused when the file is not there.
+        public ThoughtResult __x_x__x_xxxx___xx____x(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType, string path,
+            Guid attachmentId, AttachmentType type)
+        {
+            if (!File.Exists(path))
+            {
+                return ThoughtResult.Failure("The attachment file is missing: " + path);
+            }
+
+            var info = new FileInfo(path);
+            var position = __x__x_x_x___x__xx_x_x_x(brainId, sourceId, sourceType).Item - 1d;
+            var attachment = new Attachment(brainId, sourceId, sourceType, info.Name, info.Name, info.Length,
+                info.LastWriteTimeUtc, type, position) { Id = attachmentId };
+            return __xx___x__xx_x__xx____xx(brainId, attachment, false, default, null, path);
+        }
+
+        // GetAttachment: the attachment with the id (none found: no attachments).
+        public ThoughtResult _x_x____xxx_x_x____x___x(Guid brainId, Guid attachmentId)
+        {
+            using (var context = Open(brainId))
+            {
+                var attachment = context.Set<Attachment>().Find(attachmentId);
+                return ThoughtResult._xx___x__x_xx_xxx_x_xx_x(attachment == null
+                    ? new List<Attachment>()
+                    : new List<Attachment> { attachment });
+            }
+        }
+
+        // GetAttachmentsByLocation: the brain's attachments of a kind at a location (a note file's name, say).
+        public ThoughtResult _x_x_____x____x_x___x__(Guid brainId, AttachmentType type, string location)
+        {
+            using (var context = Open(brainId))
+            {
+                return ThoughtResult._xx___x__x_xx_xxx_x_xx_x(context.Set<Attachment>()
+                    .Where(attachment => attachment.Type == type && attachment.Location == location)
+                    .ToList());
+            }
+        }
+
+        // CopyAttachmentFile: an attachment's file or folder copied from where it lies to the destination (which must
+        // not be there yet); its record is the caller's. Refused with the reason when the copy fails.
+        public ThoughtResult _xxx___xxx_xx_x___x_____(Guid brainId, Guid attachmentId, string sourcePath, string destinationPath,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x mode)
+        {
+            try
+            {
+                if (Directory.Exists(sourcePath))
+                {
+                    CopyFolder(sourcePath, destinationPath);
+                }
+                else
+                {
+                    File.Copy(sourcePath, destinationPath, false);
+                }
+            }
+            catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException)
+            {
+                return ThoughtResult.Failure(exception.Message);
+            }
+
+            return _x_x____xxx_x_x____x___x(brainId, attachmentId);
+        }
+
+        private static void CopyFolder(string sourcePath, string destinationPath)
+        {
+            Directory.CreateDirectory(destinationPath);
+            foreach (var file in Directory.EnumerateFiles(sourcePath))
+            {
+                File.Copy(file, Path.Combine(destinationPath, Path.GetFileName(file)), false);
+            }
+
+            foreach (var folder in Directory.EnumerateDirectories(sourcePath))
+            {
+                CopyFolder(folder, Path.Combine(destinationPath, Path.GetFileName(folder)));
+            }
+        }
+
+        // DeleteAttachment: its record removed (its file is the caller's).
+        public OperationResult __xxx_x__xxxx_x___x__x_x(Guid brainId, Guid attachmentId)
+        {
+            using (var context = Open(brainId))
+            {
+                var attachment = context.Set<Attachment>().Find(attachmentId);
+                if (attachment == null)
+                {
+                    return OperationResult.Failure("No attachment " + attachmentId);
+                }
+
+                context.Set<Attachment>().Remove(attachment);
+                context.SaveChanges();
+                return new OperationResult();
+            }
+        }
+
+        // UpdateAttachmentFileInfo: an attachment's file changed on disk.
+        public OperationResult _xx_xx_x_x_x___x_xx__x__(Guid brainId, Guid attachmentId, DateTime lastWriteTimeUtc, long length)
+        {
+            using (var context = Open(brainId))
+            {
+                var attachment = context.Set<Attachment>().Find(attachmentId);
+                if (attachment == null)
+                {
+                    return OperationResult.Failure("No attachment " + attachmentId);
+                }
+
+                attachment.FileModificationDateTime = lastWriteTimeUtc;
+                attachment.DataLength = length;
+                context.SaveChanges();
+                return new OperationResult();
+            }
+        }
+
+        // DeleteThoughts: the thoughts marked deleted (the brain data manager purges them later).
+        public OperationResult _xxxx___x___xx_x____x__x(Guid brainId, List<Guid> thoughtIds)
+        {
+            using (var context = Open(brainId))
+            {
+                var now = DateTime.UtcNow;
+                foreach (var thought in context.Thoughts.Where(thought => thoughtIds.Contains(thought.Id)))
+                {
+                    thought.DeletedDateTime = now;
+                }
+
+                context.SaveChanges();
+                return new OperationResult();
+            }
+        }
     }
 }
 
@@ -327,9 +651,244 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__xxx___x_x_xxx__xx_x_xx_x
 
 namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
 {
-    // ImportRequest of the readable client.
+    using System.IO;
+    using System.Linq;
+    using ImportKind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx;
+    using ImportSource = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_;
+    using CreationMode = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__;
+
+    // ThoughtAttachmentDestination of the readable client: an import into a thought (or other source) that is there
+    // already, so no thought is made for it (as the built Client/AttachmentCreation/ExistingEntityAttachmentDestination.cs).
+    public class __x_xx__x___xxxxxxxx_x_x
+    {
+        public __x_xx__x___xxxxxxxx_x_x(Guid thoughtId, WelreLio.Core.Model.Attachment.SourceKind sourceType)
+        {
+            _x_xxx__x____x____x__x_ = thoughtId;
+            _xx_xx________xx_x__x_ = sourceType;
+        }
+
+        // ThoughtId
+        public Guid _x_xxx__x____x____x__x_ { get; }
+
+        // SourceType
+        public WelreLio.Core.Model.Attachment.SourceKind _xx_xx________xx_x__x_ { get; }
+
+        // IsNewThought: never, the thought is there.
+        public bool _xx___xxx_x_____x_____x => false;
+
+        // ParentThoughtId: only a new thought has one.
+        public Guid ___x_x_xxxxxxxx_x__xx_x_ => throw new NotSupportedException();
+    }
+
+    // An item of an import request: a dropped file, folder or address, or a file or folder found inside a dropped folder
+    // (IsNested), with the name and place it takes in the brain.
+    public class ImportItem
+    {
+        // Kind
+        public ImportKind ___xxxx____xxx_x_xx { get; set; }
+
+        // Target
+        public __x_xx__x___xxxxxxxx_x_x __xxx__x__xxx_x_xx__x__x { get; set; }
+
+        // SourcePath
+        public string _xx_xxxx_____xx_x_xxxx__ { get; set; }
+
+        // LinkUrl: the address an Url item links to.
+        public string _xxx__xx__xx_x_x__x__x { get; set; }
+
+        // FileName
+        public string _x__x_xx____xx_xxxxxx__x { get; set; }
+
+        // RelativeName: its place under the thought's folder (a nested item's begins with the dropped folder's name).
+        public string __________x_____x_xx_x { get; set; }
+
+        // Title: the name shown for it.
+        public string ___x____xxxx_xxxxxxx__ { get; set; }
+
+        // Length of a file.
+        public long _x_xx___xx_xx_xx__xx___x { get; set; }
+
+        // Last write time of a file (UTC).
+        public DateTime? _x_xxxx____x__xx_x_xxx_ { get; set; }
+
+        // IsNested
+        public bool _xx_xx_x_x_x_xx___ { get; set; }
+
+        // Exists: the file or folder is there and its place in the brain stays within the length the import allows.
+        public bool ___xx_x____xx_x__x_xx_x { get; set; }
+
+        // Skipped
+        public bool ______xxx___x______xxx__ { get; set; }
+    }
+
+    // ImportRequest of the readable client: the dropped paths turned into items, each top-level path with its own target
+    // and everything inside a dropped folder with its folder's target, the way each path is taken in (by the path, a nested
+    // item by its folder's), and the warnings found on the way. Written after the built attachment creation group
+    // (Client/AttachmentCreationOperationGroup.cs): a move that cannot be made becomes a copy and the user is told, a
+    // linked folder is not walked, hidden entries are left out, a place longer than 150 characters is refused; a name
+    // given for the import is the title of what was dropped.
     public class _xx__xxxx_xx_x__xxxxxxxx
     {
+        private const int MaxRelativeNameLength = 150;
+
+        private readonly List<ImportItem> items = new List<ImportItem>();
+        private readonly HashSet<WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_> warnings =
+            new HashSet<WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_>();
+
+        public _xx__xxxx_xx_x__xxxxxxxx(IEnumerable<string> paths, Dictionary<string, ImportSource> operations,
+            WelreLio.___xxxx____x___x___xx_x_._xxx_xxx_x__xxxxx_xxxxx_ conflictResolution,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ fileSystem,
+            WelreLio._xxxxxx__x_xxxxx__xxx__._xxxx_x_xx___xx_xx_xxxx userInteraction,
+            Func<__x_xx__x___xxxxxxxx_x_x> destinationFactory, CreationMode creationMode,
+            string proposedName, bool openAfterImport)
+        {
+            _xxxxxx__xx_xx__xxxx_x_ = conflictResolution;
+            ___x_______x_xx__x__xx = creationMode;
+            _x_xx_x__xx_xxx_xxxx_xx = new Dictionary<string, ImportSource>(operations);
+
+            var seen = new HashSet<string>();
+            foreach (var path in paths)
+            {
+                if (!seen.Add(path))
+                {
+                    warnings.Add(WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_.DuplicateItems);
+                    continue;
+                }
+
+                _x_xx_x__xx_xxx_xxxx_xx.TryGetValue(path, out var operation);
+                if (operation == ImportSource.Move && !CanMove(path))
+                {
+                    userInteraction?.__x__xxx_xx___xx___x____(Localization.GetText("Error.WarningTitle"),
+                        Localization.GetText("Error.CopiedInsteadOfMovedFileMaybeLocked"));
+                    operation = ImportSource.File;
+                    _x_xx_x__xx_xxx_xxxx_xx[path] = operation;
+                }
+
+                var target = destinationFactory();
+                var root = CreateItem(path, target, false);
+                if (proposedName != null)
+                {
+                    root.___x____xxxx_xxxxxxx__ = proposedName;
+                }
+
+                items.Add(root);
+                if (root.___xxxx____xxx_x_xx != ImportKind.Folder || operation == ImportSource.Link || !root.___xx_x____xx_x__x_xx_x)
+                {
+                    continue;
+                }
+
+                var parent = new DirectoryInfo(path).Parent.FullName;
+                var queue = new Queue<string>();
+                queue.Enqueue(path);
+                while (queue.Count > 0)
+                {
+                    var current = queue.Dequeue();
+                    IEnumerable<string> entries;
+                    try
+                    {
+                        entries = Directory.EnumerateFiles(current).Concat(Directory.EnumerateDirectories(current)).ToList();
+                    }
+                    catch (UnauthorizedAccessException)
+                    {
+                        warnings.Add(WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_.InaccessibleItems);
+                        continue;
+                    }
+
+                    foreach (var entry in entries)
+                    {
+                        if (Path.GetFileName(entry)[0] == '.')
+                        {
+                            continue;
+                        }
+
+                        var nested = CreateItem(entry, target, true);
+                        nested.__________x_____x_xx_x = entry.Substring(parent.EndsWith(Path.DirectorySeparatorChar.ToString())
+                            ? parent.Length
+                            : parent.Length + 1).Replace('\\', '/');
+                        nested.___xx_x____xx_x__x_xx_x = nested.__________x_____x_xx_x.Length <= MaxRelativeNameLength;
+                        items.Add(nested);
+                        _x_xx_x__xx_xxx_xxxx_xx[entry] = operation;
+                        if (nested.___xxxx____xxx_x_xx == ImportKind.Folder)
+                        {
+                            queue.Enqueue(entry);
+                        }
+                    }
+                }
+            }
+
+            if (items.Any(item => item.___xxxx____xxx_x_xx != ImportKind.Url && !item.___xx_x____xx_x__x_xx_x))
+            {
+                warnings.Add(WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_.PathTooLong);
+            }
+        }
+
+        // Items
+        public List<ImportItem> _x_xx_x_xxx_______x__x => items;
+
+        // Operations: how each path is taken in.
+        public Dictionary<string, ImportSource> _x_xx_x__xx_xxx_xxxx_xx { get; }
+
+        // Warnings
+        public ICollection<WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_> _xxxx_xx_xxxxxxx_xx__xxx => warnings;
+
+        // CanWrite: every file and folder is there and can be read, and none takes too long a place.
+        public bool _x__x__x_x_xxx___x___x_ =>
+            !warnings.Contains(WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_.PathTooLong) &&
+            !warnings.Contains(WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_.InaccessibleItems);
+
+        // ConflictResolution
+        public WelreLio.___xxxx____x___x___xx_x_._xxx_xxx_x__xxxxx_xxxxx_ _xxxxxx__xx_xx__xxxx_x_ { get; }
+
+        // LinkTarget: how the attachments are made.
+        public CreationMode ___x_______x_xx__x__xx { get; }
+
+        private static ImportItem CreateItem(string path, __x_xx__x___xxxxxxxx_x_x target, bool nested)
+        {
+            var item = new ImportItem { __xxx__x__xxx_x_xx__x__x = target, _xx_xxxx_____xx_x_xxxx__ = path, _xx_xx_x_x_x_xx___ = nested };
+            if (Directory.Exists(path))
+            {
+                item.___xxxx____xxx_x_xx = ImportKind.Folder;
+                item._x__x_xx____xx_xxxxxx__x = new DirectoryInfo(path).Name;
+                item.___xx_x____xx_x__x_xx_x = true;
+            }
+            else if (File.Exists(path))
+            {
+                var info = new FileInfo(path);
+                item.___xxxx____xxx_x_xx = ImportKind.File;
+                item._x__x_xx____xx_xxxxxx__x = info.Name;
+                item._x_xx___xx_xx_xx__xx___x = info.Length;
+                item._x_xxxx____x__xx_x_xxx_ = info.LastWriteTimeUtc;
+                item.___xx_x____xx_x__x_xx_x = true;
+            }
+            else if (Uri.TryCreate(path, UriKind.Absolute, out var address) && !address.IsFile)
+            {
+                item.___xxxx____xxx_x_xx = ImportKind.Url;
+                item._x__x_xx____xx_xxxxxx__x = path;
+                item._xxx__xx__xx_x_x__x__x = path;
+            }
+            else
+            {
+                item.___xxxx____xxx_x_xx = ImportKind.File;
+                item._x__x_xx____xx_xxxxxx__x = Path.GetFileName(path);
+            }
+
+            item.__________x_____x_xx_x = item._x__x_xx____xx_xxxxxx__x;
+            item.___x____xxxx_xxxxxxx__ = item.___xxxx____xxx_x_xx == ImportKind.File
+                ? Path.GetFileNameWithoutExtension(item._x__x_xx____xx_xxxxxx__x)
+                : item._x__x_xx____xx_xxxxxx__x;
+            return item;
+        }
+
+        private static bool CanMove(string path)
+        {
+            if (File.Exists(path))
+            {
+                return WelreLio.Core.CoreUtilities.CheckFileMoveOrDeleteState(path) == WelreLio.Core.MoveOrDeleteState.Ok;
+            }
+
+            return !Directory.Exists(path) ||
+                   WelreLio.Core.CoreUtilities.CheckFolderMoveOrDeleteState(path, out _) == WelreLio.Core.MoveOrDeleteState.Ok;
+        }
     }
 }
 
@@ -354,6 +913,26 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x___
     // The thought filter the base's selection holds.
     public class _x___x__xx_____x__x__xx_
     {
+    }
+}
+
+namespace WelreLio.___xxxx____x___x___xx_x_
+{
+    using WelreLio.Core.Model;
+
+    // The access context's rights under the names the brain client and its base read them (the readable
+    // ExtendedBrainInfo.AccessContext): writing (the built CanWrite) and Pro features (AllowPro); in the client's
+    // namespace, where its files find them.
+    public static class AccessContextClientNames
+    {
+        extension(AccessContext accessContext)
+        {
+            // CanWrite
+            public bool ___x_x___xx__xx__xxxx_ => accessContext.CanWrite;
+
+            // AllowPro
+            public bool __xx_xxx__xxxxxxx___xx => accessContext.AllowPro;
+        }
     }
 }
 
