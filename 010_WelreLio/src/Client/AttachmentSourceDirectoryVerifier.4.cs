@@ -13,8 +13,7 @@ using WelreLio.Sys;
 using WelreLio.Sys.Logging;
 
 using WelreLio.Graphics;
-// Join: the factory and resolver the start's client registration binds (WelreLio.Core.IO), and the note format as Attachment names it.
-using IBrainFilePathResolverFactory = WelreLio.Core.IO.IBrainFilePathResolverFactory;
+// Join: the resolver the client's own folder factory (ClientBrainFilePathResolverFactory.cs) hands out, and the note format as Attachment names it.
 using BrainFilePathResolver = WelreLio.Core.IO.BrainFilePathResolver;
 using NoteType = WelreLio.Core.Model.NoteFormat;
 

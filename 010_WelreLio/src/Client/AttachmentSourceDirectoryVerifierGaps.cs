@@ -2,10 +2,11 @@
 // registration as IAttachmentSourceDirectoryVerifier and resolved by the file-system event processor) calls and no file
 // declares under these names. Each is joined to the built class that does the job where one stands, else written from
 // its callers:
-// - a source's attachment folder: the brain folder the registered factory gives (WelreLio.Core.IO, GetBrainFolder), one
-//   folder per source id under it, as the client's own factory (ClientBrainFilePathResolverFactory.cs, not built) lays it
-//   out; the notes folder "Notes" inside it and an attachment's place under the one or the other, as the verifier builds
-//   and compares them;
+// - a source's attachment folder: the source's folder itself (the resolver's GetSourceFolderPath, under its first-commit
+//   name), which the client's own factory (ClientBrainFilePathResolverFactory.CreateWithAccessContext, that the verifier
+//   takes) lays out as brain data folder / account key / brain key / source id, and whose inbox folder "BrainBox" is the
+//   inbox thought's attachments folder (InboxContext.cs, Migrator.cs); the notes folder "Notes" inside it and an
+//   attachment's place under the one or the other, as the verifier builds and compares them;
 // - the brain data connection of an access context: the registered brain data manager's context of that brain (011
 //   SqliteBrainDataConnectionManager.CreateContext), reading the brain's attachments by source;
 // - the brain logic calls on a transaction (the client's BrainLogic, whose written half, BrainLogic.cs, is not built and
@@ -31,7 +32,7 @@ namespace WelreLio.Core.IO
     {
         public const string NotesDirectoryName = "Notes";
 
-        public string ResolveAttachmentsDirectory(Guid sourceId) => resolve(sourceId);
+        public string ResolveAttachmentsDirectory(Guid sourceId) => GetSourceFolderPath(sourceId);
 
         public string ResolveNotesDirectory(Guid sourceId) => Path.Combine(ResolveAttachmentsDirectory(sourceId), NotesDirectoryName);
 
@@ -237,12 +238,6 @@ namespace WelreLio.Client
 
     public static class AttachmentFolderAccess
     {
-        public static WelreLio.Core.IO.BrainFilePathResolver CreateWithAccessContext(this WelreLio.Core.IO.IBrainFilePathResolverFactory factory, AccessContext accessContext)
-        {
-            var brainDirectory = factory.GetBrainFolder(new WelreLio.Data.Sqlite.BrainDescriptor { Id = accessContext.BrainId });
-            return new WelreLio.Core.IO.BrainFilePathResolver(sourceId => Path.Combine(brainDirectory, sourceId.ToString()));
-        }
-
         public static void ForceImageReload(this Ixlerio.______x__xx___xxx______.ImageTracker tracker, string path, string pageUrl) => tracker.RequestResend(path, pageUrl);
     }
 

@@ -1,15 +1,15 @@
 // Gap: ClientLogic.TryParseAttachmentPath, which the file-system event processor (FileSystemEventProcessor.2.cs) calls to
-// turn a changed path into its source and access context; its written version (ClientLogic.7.cs, not built) parses the
-// account-key and brain-key folder layout of the client's own folder factory (not built either). Written here after it
-// for the layout the built client uses (the registered factory's folder of each brain of the meta database, one folder
-// per source under it, as the attachment-folder verifier resolves it): system files are ignored, the first folder under
-// a brain's folder is the source (the brain's own id is not one), and the access context is the brain owner's, with the
-// access type of the owner's entry in the client database (none without one) and pro only as the licence allows.
+// turn a changed path into its source and access context; written after its version in ClientLogic.7.cs (not built), on
+// the layout of the client's own folder factory (ClientBrainFilePathResolverFactory.cs): under the brains root
+// (ApplicationFilePathResolver.ResolveBrainsRoot, resolved as the factory resolves its collaborators) lie the account
+// key's folder, the brain key's folder and one folder per source. System files are ignored, a path needs those three
+// folders; the brain is the meta database's entry of that key (keys are unique there), and the access context is that
+// entry's user's, with the access type of its entry in the client database (none without one) and pro only as the
+// licence allows. ClientLogic.7.cs's Windows-only repair of a drive letter's case is left to that version.
 using System;
 using System.IO;
 using System.Linq;
 using WelreLio.Core.Model;
-using WelreLio.Data.Sqlite;
 
 namespace WelreLio.Client
 {
@@ -30,32 +30,35 @@ namespace WelreLio.Client
                 return false;
             }
 
-            foreach (var entry in _brainEntries)
+            var brainRoot = _dependencyResolver.Resolve<ApplicationFilePathResolver>().ResolveBrainsRoot();
+            if (!filePath.StartsWith(brainRoot, StringComparison.InvariantCultureIgnoreCase))
             {
-                string brainFolder = _filePathResolverFactory.GetBrainFolder(new BrainDescriptor { Id = entry.BrainId });
-                if (!filePath.StartsWith(brainFolder + Path.DirectorySeparatorChar, StringComparison.InvariantCultureIgnoreCase))
-                {
-                    continue;
-                }
-
-                var pathParts = filePath.Substring(brainFolder.Length + 1).Split(Path.DirectorySeparatorChar);
-                if (!Guid.TryParse(pathParts[0], out sourceId) || sourceId == entry.BrainId)
-                {
-                    return false;
-                }
-
-                pathRelativeToSource = string.Join(Path.DirectorySeparatorChar.ToString(), pathParts.Skip(1));
-                brainKey = entry.BrainKey;
-                AccessType accessType;
-                using (var connection = _clientDataConnectionManager.GetConnection())
-                {
-                    accessType = connection.GetBrainAccessEntry(entry.BrainId, entry.UserId)?.AccessType ?? AccessType.None;
-                }
-                accessContext = new AccessContext(entry.UserId, accountKey, entry.BrainId, brainKey, accessType, _allowProProvider.IsProAllowed(entry.BrainId));
-                return true;
+                return false;
             }
 
-            return false;
+            var pathParts = filePath.Substring(brainRoot.Length + 1).Split(Path.DirectorySeparatorChar);
+            if (pathParts.Length < 3)
+            {
+                return false;
+            }
+
+            var entryBrainKey = pathParts[1];
+            var entry = _brainEntries.SingleOrDefault(brain => brain.BrainKey == entryBrainKey);
+            if (entry == null || !Guid.TryParse(pathParts[2], out sourceId))
+            {
+                return false;
+            }
+
+            accountKey = pathParts[0];
+            brainKey = entry.BrainKey;
+            pathRelativeToSource = string.Join(Path.DirectorySeparatorChar.ToString(), pathParts.Skip(3));
+            AccessType accessType;
+            using (var connection = _clientDataConnectionManager.GetConnection())
+            {
+                accessType = connection.GetBrainAccessEntry(entry.BrainId, entry.UserId)?.AccessType ?? AccessType.None;
+            }
+            accessContext = new AccessContext(entry.UserId, accountKey, entry.BrainId, brainKey, accessType, _allowProProvider.IsProAllowed(entry.BrainId));
+            return true;
         }
     }
 }

@@ -22,6 +22,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
             container.Register<WelreLio.Client.IClientLogic, WelreLio.Client.ClientLogic>().AsSingleton();
             container.Register<WelreLio.Core.Services.ICoreBlobStore, WelreLio.Core.Storage.Local.CoreBlobStore>().AsSingleton();
             container.Register<WelreLio.Core.IO.IBrainFilePathResolverFactory, WelreLio.Core.IO.BrainFilePathResolverFactory>().AsSingleton();
+            // Join: the client's own brain-folder factory, which the attachment-folder verifier takes (one layout: account key, brain key, source).
+            container.Register<WelreLio.Core.FileSystem.IBrainFilePathResolverFactory, WelreLio.Client.ClientBrainFilePathResolverFactory>().AsSingleton();
             container.Register<WelreLio.Client.IFileSystemEventProcessor, WelreLio.Client.FileSystemEventProcessor>().AsSingleton();
             container.Register<WelreLio.Client.IAttachmentSourceDirectoryVerifier, WelreLio.Client.AttachmentSourceDirectoryVerifier>().AsSingleton();
             // Without AsSingleton these factory registrations use TinyIoC's default lifetime for
