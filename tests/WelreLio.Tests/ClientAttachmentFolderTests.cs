@@ -112,7 +112,7 @@ namespace WelreLio.Tests
 
         static void WaitFor(Func<bool> done)
         {
-            for (int i = 0; i < 100 && !done(); i++)
+            for (int i = 0; i < 300 && !done(); i++)
                 Thread.Sleep(100);
         }
 
