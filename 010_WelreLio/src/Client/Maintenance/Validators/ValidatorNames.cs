@@ -61,8 +61,6 @@ namespace WelreLio.Client.Maintenance.Validators
     {
         public HashSet<Guid> Stale { get; } = new HashSet<Guid>();
 
-        public void Refresh(Guid[] ids) => Stale.UnionWith(ids);
-
         // The thought-type validator drops the changed thoughts' cached copies, then has the cache rebuilt.
         public int Rebuilds { get; private set; }
 
