@@ -813,15 +813,16 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public bool IsHovered { get; private set; }
 
+        // The tab bar calls this one when the pointer is not over the tab (leave) and the next when it is (enter).
         public void _x__x_xx__xx__xxxxx_xx__(object sender, EventArgs e)
         {
-            IsHovered = true;
+            IsHovered = false;
             QueueDraw();
         }
 
         public void _x____xx_xx_xx_xx__xxxx(object sender, EventArgs e)
         {
-            IsHovered = false;
+            IsHovered = true;
             QueueDraw();
         }
 
