@@ -68,6 +68,6 @@ namespace WelreLio.Client.Integrity.Checks
     {
         public HashSet<Guid> Modified { get; } = new HashSet<Guid>();
 
-        public void MarkModified(params Guid[] ids) => Modified.UnionWith(ids);
+        public void MarkModified(Guid[] ids) => Modified.UnionWith(ids);
     }
 }
