@@ -21,6 +21,7 @@ namespace WelreLio.Tests
     // data manager lays it out and a source's folder as the client's own folder factory (ClientBrainFilePathResolverFactory)
     // lays it out (brains root / account key / brain key of the meta database / source id): a file whose size or date changed
     // gets its record updated, a file reported deleted loses its record, and a change under a source's folder reaches the verifier.
+    [Collection("Spelling languages")] // CoreSettings takes its default language from Ixlerio.SpellChecker.Dictionaries, which these tests fill once
     public class ClientAttachmentFolderTests : IDisposable
     {
         readonly string directory = Directory.CreateTempSubdirectory("client-attachments-").FullName;
@@ -62,6 +63,10 @@ namespace WelreLio.Tests
                 new WelreLio.Client.Connections.FolderResolver(configuration), folders,
                 WelreLio.Desktop.MessageService.Default, resolver, meta, null, new Unlicensed(), new WelreLio.Client.Connections.ApplicationFolderResolver());
             clientLogic.LoadBrains();
+            if (Ixlerio.SpellChecker.Dictionaries.Count == 0)
+            {
+                Ixlerio.SpellChecker.Dictionaries.Add("en-US");
+            }
             var settings = new CoreSettings(meta);
             container.Register(clientLogic);
             container.Register(settings);
@@ -112,7 +117,7 @@ namespace WelreLio.Tests
 
         static void WaitFor(Func<bool> done)
         {
-            for (int i = 0; i < 300 && !done(); i++)
+            for (int i = 0; i < 100 && !done(); i++)
                 Thread.Sleep(100);
         }
 
