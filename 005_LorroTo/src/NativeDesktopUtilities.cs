@@ -862,9 +862,9 @@ namespace LorroTo
         public bool IsMacPlatform =>  true;
 
         public bool IsDelegateActive {
-            get => MacAppDelegate.IsActive;
+            get => FrameTimer.LowFrameRate;
 
-            set => MacAppDelegate.IsActive = value;
+            set => FrameTimer.LowFrameRate = value;
         }
 
         public void SearchWeb(string text)
@@ -1144,12 +1144,12 @@ namespace LorroTo
 
         public void AddAppEventHandler(EventHandler handler)
         {
-            MacAppDelegate.AddHandler(handler, null);
+            FrameTimer.Register(handler, null);
         }
 
         public void RemoveAppEventHandler(EventHandler handler)
         {
-            MacAppDelegate.RemoveHandler(handler, null);
+            FrameTimer.Unregister(handler, null);
         }
 
         public Xwt.Widget CreateMediaPlayer(out IMediaPlayer mediaPlayer)

@@ -19,6 +19,7 @@ namespace AppKit
 		Closable = 2,
 		Miniaturizable = 4,
 		Resizable = 8,
+		FullScreen = 1 << 14,
 		FullSizeContentView = 1 << 15,
 	}
 
@@ -148,7 +149,17 @@ namespace AppKit
 		public void Miniaturize (NSObject sender) => IsMiniaturized = true;
 		public void Deminiaturize (NSObject sender) => IsMiniaturized = false;
 		public void Zoom (NSObject sender) { }
-		public void ToggleFullScreen (NSObject sender) { }
+		public void ToggleFullScreen (NSObject sender) => StyleMask ^= NSWindowStyle.FullScreen;
+
+		// Takes the window off the screen without closing it.
+		public void OrderOut (NSObject sender) => IsVisible = false;
+
+		// Puts the window in the middle of its screen, a little above the centre as AppKit does (a third of the free height above).
+		public void Center ()
+		{
+			var screen = Screen.Frame;
+			frame = new CGRect (screen.X + (screen.Width - frame.Width) / 2, screen.Y + (screen.Height - frame.Height) * 2 / 3, frame.Width, frame.Height);
+		}
 		public void SelectNextKeyView (NSObject sender) { }
 		public void SelectPreviousKeyView (NSObject sender) { }
 

@@ -1,0 +1,47 @@
+// Gap: names the macOS desktop utilities (NativeDesktopUtilities.cs, not built yet: its note in 005 part.props) call and no file
+// declares under any name (its four scrambled copies and 004's two name them under scrambled names declared nowhere either),
+// written from its calls, with only the members it calls:
+// - LanguageRecognitionResult: what GetLanguageRecognitionResult parses from the helper process's output line by name
+//   (Enum.TryParse), Unknown until a line names another; the copies' ProcessExitCode (None) and their scrambled enums at the
+//   same step hold no other member either.
+// - KeyEventInfo: the editor's key event as ToKeyEventArgs reads it, the AppKit event it came from; it is the editor event
+//   the contract's GetKeyEventArgs takes (Ixlerio.IxlerioInternals.IEventArgsInternal), which the class hands on to it.
+// - NativeViewHost: an Xwt widget that hosts a native AppKit view; SetTabOrder puts the hosted view in the key-view loop.
+// - ClipboardHelper.GetData: the pasteboard's data of one Xwt transfer type, read through Xwt's clipboard (the WPF version
+//   reads the same through its DesktopHelpers.GetClipboardData).
+using System;
+
+namespace LorroTo
+{
+    public enum LanguageRecognitionResult
+    {
+        Unknown
+    }
+
+    public sealed class KeyEventInfo : Ixlerio.IxlerioInternals.IEventArgsInternal
+    {
+        public KeyEventInfo(object nativeEvent)
+        {
+            NativeEvent = nativeEvent;
+        }
+
+        /// <summary>The AppKit event (NSEvent) the key event came from.</summary>
+        public object NativeEvent { get; }
+    }
+
+    public class NativeViewHost : Xwt.Widget
+    {
+        public NativeViewHost(object nativeView)
+        {
+            NativeView = nativeView;
+        }
+
+        /// <summary>The hosted AppKit view (NSView).</summary>
+        public object NativeView { get; }
+    }
+
+    public static class ClipboardHelper
+    {
+        public static object GetData(Xwt.TransferDataType type) => Xwt.Clipboard.GetData(type);
+    }
+}
