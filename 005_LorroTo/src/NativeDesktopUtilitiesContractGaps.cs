@@ -18,7 +18,9 @@
 // - The rest stand in no version of the class nor of the other platforms' implementers under these names, and nothing built
 //   calls them but the start (DesktopApp.StartAsync: HasPendingUpdate and ApplyProSettings in the Pro edition only,
 //   IsSafeModeKeyPressed, IsDebugModeRequested, not run yet) and StartDrag: they refuse (NotSupportedException), as the views'
-//   LoadFailed does, until their job is known.
+//   LoadFailed does, until their job is known. So do two whose arguments the class cannot take: GetIxlerioWrapperWidget (its
+//   initializer, a bare marker, carries no document kind for CreateEditorWidget) and GetNativeAttachmentWebViewWrapper (the
+//   contract's kinds Web/Pdf/Office/Media are not the views' kinds).
 global using OpenFileResult = WelreLio.Design.OpenFileResult;
 
 using System;

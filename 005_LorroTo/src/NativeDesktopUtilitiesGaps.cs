@@ -9,6 +9,10 @@
 // - NativeViewHost: an Xwt widget that hosts a native AppKit view; SetTabOrder puts the hosted view in the key-view loop.
 // - ClipboardHelper.GetData: the pasteboard's data of one Xwt transfer type, read through Xwt's clipboard (the WPF version
 //   reads the same through its DesktopHelpers.GetClipboardData).
+// Join: MainWindow is the built main window (015 _xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs, the macOS start's app
+// model, Gaps/AppModelName.cs; the readable twin 004 Main.ki.cs names it MainWindow), and MainWindow.Instance its window in
+// front, _x_xxxx_x__xxxxx__x_x_x, which the scrambled copy ____xxxx___xxx_xx_xx_.cs reads at the same step (UpdateFloatingPanels).
+global using MainWindow = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
 using System;
 
 namespace LorroTo
@@ -38,6 +42,14 @@ namespace LorroTo
 
         /// <summary>The hosted AppKit view (NSView).</summary>
         public object NativeView { get; }
+    }
+
+    public static class MainWindowNames
+    {
+        extension(MainWindow)
+        {
+            public static MainWindow Instance => MainWindow._x_xxxx_x__xxxxx__x_x_x;
+        }
     }
 
     public static class ClipboardHelper

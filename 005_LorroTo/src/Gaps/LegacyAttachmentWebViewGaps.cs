@@ -3,7 +3,8 @@
 // view's side of the web-view contract (015 Design/WidgetHelper.cs IAttachmentWebView).
 // - AttachmentViewMode: what the page's script bridge may do, as the legacy view's bridge reads it: Prerelease reads
 //   local attachments as base64, Release and Debug send messages. The same role as the 004 sibling's BridgeAccessLevel
-//   (LocalFiles; Messaging, Full), under the names these files read.
+//   (LocalFiles; Messaging, Full), under the names these files read. Default is the kind the desktop utilities make the
+//   WKWebView view for (NativeDesktopUtilities.CreateAttachmentWebView; the scrambled copy's kind holds it at the same step).
 // - FileUtility.ReadFileAsBase64 is the sibling's Base64FileCodec.ReadFileAsBase64 (the same call at the same step of
 //   the same bridge), and AttachmentUrlProtocol the AppCacheUrlProtocol the sibling registers in its static constructor.
 //   UiTimer is the UI loop's timer of 015 (Widgets/Gaps.cs), which names this view among its callers.
@@ -22,6 +23,7 @@ namespace LorroTo
 {
 	public enum AttachmentViewMode
 	{
+		Default,
 		Prerelease,
 		Release,
 		Debug
