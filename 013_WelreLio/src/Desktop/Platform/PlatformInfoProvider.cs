@@ -90,6 +90,7 @@ internal static class PlatformInfoProvider {
     }
 
     private static string Unscramble(string text, string key) {
+        if (key.Length < 4) return text;
 
         char seed = (char)(key[0] + key[1] + key[2] + key[3]);
 
