@@ -16,8 +16,23 @@ using WelreLio.Core.Model.Thumbnails;
 using WelreLio.Core.Results;
 using WelreLio.Core.Storage;
 using WelreLio.Imaging;
+// Join: the names this file takes under other names. The core queue the core registration registers; the favicon files as the
+// registered path resolver keeps cached images and files by key (its two paths), the blob store writing them and its length
+// result; the brain client's attachment result; the brain opened through the client's brain transactions (the access
+// context set up with the user's groups, account key, user and key and entry lookups, a transaction committed); the
+// core's WebHelper.
+using ICoreQueue = WelreLio.Synchronization.Interfaces.ICoreQueue;
+using FaviconFileStore = WelreLio.Core.Paths.IBrainPathResolver;
+using BlobStoreResult = WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.NumberResult;
+using AttachmentResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
+using BrainManager = WelreLio.Client.BrainTransactionProvider;
+using BrainContainer = WelreLio.Core.Data.BrainTransaction;
+using WebHelper = WelreLio.Utilities.WebHelper;
 
 namespace WelreLio.Client;
+// Join: the brain a request names is the brain as the client lists it (user, access context, name).
+using BrainInfo = WelreLio.Client.ExtendedBrainInfo;
+
 public class ThumbnailProvider
 {
 	private readonly IDependencyResolver resolver;
@@ -184,6 +199,7 @@ public class ThumbnailProvider
 
 	private static string DecodeString(string value, string key)
 	{
+		if (key.Length < 4) return value;
 		char c = (char)(key[0] + key[1] + key[2] + key[3]);
 		char[] array = value.ToCharArray();
 		for (int i = 0; i < array.Length; i++)
