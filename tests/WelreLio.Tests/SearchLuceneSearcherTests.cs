@@ -49,5 +49,50 @@ namespace WelreLio.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        // Deleting from the index (the documents half's DeleteItemDocuments, then DeleteBrainDocuments, each followed by Commit):
+        // a deleted thought is no longer found while its brain's other thought still is, and a deleted brain leaves nothing.
+        [Fact]
+        public void DeletedThoughtAndDeletedBrainLeaveTheResults()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "search-index-" + Guid.NewGuid().ToString("N"));
+            var searcher = new LuceneSearcher(folder);
+            try
+            {
+                var type = typeof(LuceneSearcher);
+                const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+                var brainId = Guid.NewGuid();
+                var indexThought = type.GetMethod("IndexThought", Private);
+                var commit = type.GetMethod("Commit", Private);
+                var plan = new Thought { Id = Guid.NewGuid(), BrainId = brainId, Name = "Garden plan", CreationDateTime = DateTime.Now, ModificationDateTime = DateTime.Now };
+                var tools = new Thought { Id = Guid.NewGuid(), BrainId = brainId, Name = "Garden tools", CreationDateTime = DateTime.Now, ModificationDateTime = DateTime.Now };
+                foreach (var thought in new[] { plan, tools })
+                    indexThought.Invoke(searcher, new[] { thought, Enum.ToObject(indexThought.GetParameters()[1].ParameterType, 0), null });
+                commit.Invoke(searcher, null);
+
+                var nameField = (string)type.GetField("NameField", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                List<string> Find(string query)
+                {
+                    var arguments = new object[] { query, 10, (Guid?)brainId, null, null, null, null, null, null, null, null, null, null, new List<string>(), WelreLio.Core.Search.SearchScope.Undefined, false, new CancellationTokenSource(), null };
+                    var documents = (List<Document>)type.GetMethod("SearchDocuments", Private).Invoke(searcher, arguments);
+                    return documents.ConvertAll(document => document.Get(nameField));
+                }
+
+                type.GetMethod("DeleteItemDocuments", Private).Invoke(searcher, new object[] { plan.Id });
+                commit.Invoke(searcher, null);
+                var found = Find("Garden");
+                Assert.Contains("garden tools", found);
+                Assert.DoesNotContain("garden plan", found);
+
+                type.GetMethod("DeleteBrainDocuments", Private).Invoke(searcher, new object[] { brainId });
+                commit.Invoke(searcher, null);
+                Assert.Empty(Find("Garden"));
+            }
+            finally
+            {
+                searcher.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }

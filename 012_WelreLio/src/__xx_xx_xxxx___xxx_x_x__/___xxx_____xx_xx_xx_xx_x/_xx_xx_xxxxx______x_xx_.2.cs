@@ -1,9 +1,9 @@
 using Lucene.Net.Documents;
 using Lucene.Net.Search;
 using System.Diagnostics;
+using System.Threading.Tasks;
 using WelreLio.___xxxx____x___x___xx_x_;
 using WelreLio.__xx_xxxx_xx_________x;
-using WelreLio._x__x__xx_____xx_xxx____;
 using WelreLio._x_x_x_xxxx_x_xxxxxxxx_;
 using WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x;
 using WelreLio._xxxxxx__x_xxxxx__xxx__;
@@ -11,6 +11,7 @@ using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
 using ___xxxxxx__x__xxx.__x_xxx_x_x_xx__xxxxxx.Extensions;
 using Document = Lucene.Net.Documents.Document;
 using Guid = System.Guid;
+using ____xx_xxxxx__x__xx_ = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
 
 namespace WelreLio.Search.Indexing;
 
@@ -191,7 +192,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                         break;
                     }
 
-                    if (excludeForgotten && thing.SourceType == ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought)
+                    if (excludeForgotten && thing.SourceType == WelreLio.Core.Model.Attachment.SourceKind.Thought)
                     {
                         var sourceThought = brain._xxxxxxx___x_x_xx___xx__(thing.SourceId).Thought;
 

@@ -3,11 +3,13 @@ namespace WelreLio.Search.Indexing;
 using Lucene.Net.Documents;
 using Lucene.Net.Search;
 using System.Diagnostics;
+using System.Threading.Tasks;
 using WelreLio.___xxxx____x___x___xx_x_;
 using WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x;
 using WelreLio._xxxxxx__x_xxxxx__xxx__;
 using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
-using ______x___x_x__x__x__x = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x;
+using ______x___x_x__x__x__x = WelreLio.Core.Model.Attachment.SourceKind;
+using _x__x__xx_____xx_xxx____ = WelreLio.Search.SearchResult;
 
 public partial class LuceneSearcher : ISearcher, IDisposable {
 
