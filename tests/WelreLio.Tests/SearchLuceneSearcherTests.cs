@@ -94,5 +94,41 @@ namespace WelreLio.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        // The search scope picks the fields of one pass (the query half's SearchDocuments): an attachment indexed by the documents
+        // half (AddAttachmentDocument) is found by a word of its location text when the search is scoped to paths, and not
+        // when it is scoped to names, which its name alone answers.
+        [Fact]
+        public void PathScopedSearchFindsAnAttachmentByItsLocationOnly()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "search-index-" + Guid.NewGuid().ToString("N"));
+            var searcher = new LuceneSearcher(folder);
+            try
+            {
+                var type = typeof(LuceneSearcher);
+                const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+                var brainId = Guid.NewGuid();
+                var ticks = DateTime.Now.Ticks;
+                type.GetMethod("AddAttachmentDocument", Private).Invoke(searcher, new object[] { brainId.ToString(), 0, Guid.NewGuid().ToString(), "report", 0, Guid.NewGuid().ToString(), 0, "projects archive", 0, "pdf", "quarterly numbers", ticks, ticks, ticks });
+                type.GetMethod("Commit", Private).Invoke(searcher, null);
+
+                var nameField = (string)type.GetField("NameField", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                List<string> Find(string query, WelreLio.Core.Search.SearchScope scope)
+                {
+                    var arguments = new object[] { query, 10, (Guid?)brainId, null, null, null, null, null, null, null, null, null, null, new List<string>(), scope, false, new CancellationTokenSource(), null };
+                    var documents = (List<Document>)type.GetMethod("SearchDocuments", Private).Invoke(searcher, arguments);
+                    return documents.ConvertAll(document => document.Get(nameField));
+                }
+
+                Assert.Contains("report", Find("archive", WelreLio.Core.Search.SearchScope.Path));
+                Assert.Empty(Find("archive", WelreLio.Core.Search.SearchScope.Name));
+                Assert.Contains("report", Find("report", WelreLio.Core.Search.SearchScope.Name));
+            }
+            finally
+            {
+                searcher.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }
