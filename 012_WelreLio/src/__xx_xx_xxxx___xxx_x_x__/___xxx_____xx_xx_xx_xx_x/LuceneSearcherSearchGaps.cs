@@ -42,6 +42,22 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             _xx_xxxx_x____x__x_x__x = messages;
         }
     }
+
+    // IndexRecord of the readable copy: what .3.cs reads of a found document before the access check (the brain, the kind the
+    // index stores, 2 for a thought; the source kind kept in the access-type field; the item, or for an attachment its owner;
+    // the attachment).
+    public class __xxx_x_xx___xxx__xx____
+    {
+        public Guid _x___xx__xx__xxx_xxx___x { get; set; }
+
+        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx __xx__x____xx_____xxx_ { get; set; }
+
+        public WelreLio.Core.Model.Attachment.SourceKind __x_x_xx_xxxx_x_xxxx_x { get; set; }
+
+        public Guid __xxxx____x_x_xx_x__xx_ { get; set; }
+
+        public Guid _xx_x____x_x__xx_x__x___ { get; set; }
+    }
 }
 
 namespace WelreLio.Search.Indexing
