@@ -130,5 +130,35 @@ namespace WelreLio.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        // The documents half indexes the initials of a name (GetInitials: the first letter of each word of the normalised
+        // name), so a thought is found by its initials, which no word of its name holds.
+        [Fact]
+        public void ThoughtIsFoundByTheInitialsOfItsName()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "search-index-" + Guid.NewGuid().ToString("N"));
+            var searcher = new LuceneSearcher(folder);
+            try
+            {
+                var type = typeof(LuceneSearcher);
+                const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+                var brainId = Guid.NewGuid();
+                var thought = new Thought { Id = Guid.NewGuid(), BrainId = brainId, Name = "Weekly team meeting", CreationDateTime = DateTime.Now, ModificationDateTime = DateTime.Now };
+                var indexThought = type.GetMethod("IndexThought", Private);
+                indexThought.Invoke(searcher, new[] { thought, Enum.ToObject(indexThought.GetParameters()[1].ParameterType, 0), null });
+                type.GetMethod("Commit", Private).Invoke(searcher, null);
+
+                var nameField = (string)type.GetField("NameField", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                var arguments = new object[] { "wtm", 10, (Guid?)brainId, null, null, null, null, null, null, null, null, null, null, new List<string>(), WelreLio.Core.Search.SearchScope.Name, false, new CancellationTokenSource(), null };
+                var documents = (List<Document>)type.GetMethod("SearchDocuments", Private).Invoke(searcher, arguments);
+
+                Assert.Contains("weekly team meeting", documents.ConvertAll(document => document.Get(nameField)));
+            }
+            finally
+            {
+                searcher.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }
