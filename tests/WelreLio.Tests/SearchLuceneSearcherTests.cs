@@ -49,5 +49,116 @@ namespace WelreLio.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        // Deleting from the index (the documents half's DeleteItemDocuments, then DeleteBrainDocuments, each followed by Commit):
+        // a deleted thought is no longer found while its brain's other thought still is, and a deleted brain leaves nothing.
+        [Fact]
+        public void DeletedThoughtAndDeletedBrainLeaveTheResults()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "search-index-" + Guid.NewGuid().ToString("N"));
+            var searcher = new LuceneSearcher(folder);
+            try
+            {
+                var type = typeof(LuceneSearcher);
+                const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+                var brainId = Guid.NewGuid();
+                var indexThought = type.GetMethod("IndexThought", Private);
+                var commit = type.GetMethod("Commit", Private);
+                var plan = new Thought { Id = Guid.NewGuid(), BrainId = brainId, Name = "Garden plan", CreationDateTime = DateTime.Now, ModificationDateTime = DateTime.Now };
+                var tools = new Thought { Id = Guid.NewGuid(), BrainId = brainId, Name = "Garden tools", CreationDateTime = DateTime.Now, ModificationDateTime = DateTime.Now };
+                foreach (var thought in new[] { plan, tools })
+                    indexThought.Invoke(searcher, new[] { thought, Enum.ToObject(indexThought.GetParameters()[1].ParameterType, 0), null });
+                commit.Invoke(searcher, null);
+
+                var nameField = (string)type.GetField("NameField", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                List<string> Find(string query)
+                {
+                    var arguments = new object[] { query, 10, (Guid?)brainId, null, null, null, null, null, null, null, null, null, null, new List<string>(), WelreLio.Core.Search.SearchScope.Undefined, false, new CancellationTokenSource(), null };
+                    var documents = (List<Document>)type.GetMethod("SearchDocuments", Private).Invoke(searcher, arguments);
+                    return documents.ConvertAll(document => document.Get(nameField));
+                }
+
+                type.GetMethod("DeleteItemDocuments", Private).Invoke(searcher, new object[] { plan.Id });
+                commit.Invoke(searcher, null);
+                var found = Find("Garden");
+                Assert.Contains("garden tools", found);
+                Assert.DoesNotContain("garden plan", found);
+
+                type.GetMethod("DeleteBrainDocuments", Private).Invoke(searcher, new object[] { brainId });
+                commit.Invoke(searcher, null);
+                Assert.Empty(Find("Garden"));
+            }
+            finally
+            {
+                searcher.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        // The search scope picks the fields of one pass (the query half's SearchDocuments): an attachment indexed by the documents
+        // half (AddAttachmentDocument) is found by a word of its location text when the search is scoped to paths, and not
+        // when it is scoped to names, which its name alone answers.
+        [Fact]
+        public void PathScopedSearchFindsAnAttachmentByItsLocationOnly()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "search-index-" + Guid.NewGuid().ToString("N"));
+            var searcher = new LuceneSearcher(folder);
+            try
+            {
+                var type = typeof(LuceneSearcher);
+                const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+                var brainId = Guid.NewGuid();
+                var ticks = DateTime.Now.Ticks;
+                type.GetMethod("AddAttachmentDocument", Private).Invoke(searcher, new object[] { brainId.ToString(), 0, Guid.NewGuid().ToString(), "report", 0, Guid.NewGuid().ToString(), 0, "projects archive", 0, "pdf", "quarterly numbers", ticks, ticks, ticks });
+                type.GetMethod("Commit", Private).Invoke(searcher, null);
+
+                var nameField = (string)type.GetField("NameField", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                List<string> Find(string query, WelreLio.Core.Search.SearchScope scope)
+                {
+                    var arguments = new object[] { query, 10, (Guid?)brainId, null, null, null, null, null, null, null, null, null, null, new List<string>(), scope, false, new CancellationTokenSource(), null };
+                    var documents = (List<Document>)type.GetMethod("SearchDocuments", Private).Invoke(searcher, arguments);
+                    return documents.ConvertAll(document => document.Get(nameField));
+                }
+
+                Assert.Contains("report", Find("archive", WelreLio.Core.Search.SearchScope.Path));
+                Assert.Empty(Find("archive", WelreLio.Core.Search.SearchScope.Name));
+                Assert.Contains("report", Find("report", WelreLio.Core.Search.SearchScope.Name));
+            }
+            finally
+            {
+                searcher.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        // The documents half indexes the initials of a name (GetInitials: the first letter of each word of the normalised
+        // name), so a thought is found by its initials, which no word of its name holds.
+        [Fact]
+        public void ThoughtIsFoundByTheInitialsOfItsName()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "search-index-" + Guid.NewGuid().ToString("N"));
+            var searcher = new LuceneSearcher(folder);
+            try
+            {
+                var type = typeof(LuceneSearcher);
+                const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+                var brainId = Guid.NewGuid();
+                var thought = new Thought { Id = Guid.NewGuid(), BrainId = brainId, Name = "Weekly team meeting", CreationDateTime = DateTime.Now, ModificationDateTime = DateTime.Now };
+                var indexThought = type.GetMethod("IndexThought", Private);
+                indexThought.Invoke(searcher, new[] { thought, Enum.ToObject(indexThought.GetParameters()[1].ParameterType, 0), null });
+                type.GetMethod("Commit", Private).Invoke(searcher, null);
+
+                var nameField = (string)type.GetField("NameField", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                var arguments = new object[] { "wtm", 10, (Guid?)brainId, null, null, null, null, null, null, null, null, null, null, new List<string>(), WelreLio.Core.Search.SearchScope.Name, false, new CancellationTokenSource(), null };
+                var documents = (List<Document>)type.GetMethod("SearchDocuments", Private).Invoke(searcher, arguments);
+
+                Assert.Contains("weekly team meeting", documents.ConvertAll(document => document.Get(nameField)));
+            }
+            finally
+            {
+                searcher.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }
