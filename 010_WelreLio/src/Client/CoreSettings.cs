@@ -14,7 +14,7 @@ namespace WelreLio.Client
     /// IxlerioPreferences member keep the stored value and the text editor in step, and Initialize
     /// repeats those assignments once at startup.
     /// </summary>
-    public class CoreSettings : SettingGroup
+    public partial class CoreSettings : SettingGroup
     {
         #region Public properties
 

@@ -84,6 +84,7 @@ namespace WelreLio.Dialogs
 
 		static string Unscramble(string text, string key)
 		{
+			if (key.Length < 4) return text;
 			var m = (char)(key[0] + key[1] + key[2] + key[3]);
 			var mc = text.ToCharArray();
 
@@ -188,6 +189,7 @@ namespace WelreLio.Dialogs
 
 		static string UnscrambleText(string text, string key)
 		{
+			if (key.Length < 4) return text;
 			var m = (char)(key[0] + key[1] + key[2] + key[3]);
 			var mc = text.ToCharArray();
 
