@@ -94,6 +94,31 @@ namespace WelreLio.Tests
             Assert.Equal(new[] { brainId.ToString() }, Directory.GetDirectories(brains).Select(Path.GetFileName));
         }
 
+        // The brain list's Brain.BackupToBrainArchive offers the export only for a brain kept on this machine that can be
+        // edited: a cloud brain is refused, a local one gets the export dialog.
+        [Fact]
+        public void BrainMenuBackup_OpensTheExportDialogForALocalEditableBrainOnly()
+        {
+            var brain = new WelreLio.Model.Brain { Id = Guid.NewGuid(), Name = "Plans" };
+            brain.Connection.Kind = WelreLio.Desktop.Common.BrainConnection.ConnectionKind.Cloud;
+            WelreLio.Desktop.BrainCommands.BrainList.SelectedBrain = brain;
+            try
+            {
+                var command = WelreLio.Desktop.CommandManager.Get<WelreLio.Desktop.BrainCommands.BackupBrainCommand>();
+                Assert.False(command.Run(new CommandContext()));
+
+                brain.Connection.Kind = WelreLio.Desktop.Common.BrainConnection.ConnectionKind.Local;
+                string shown = null;
+                Xwt.Application.Invoke(() => shown = Xwt.WindowFrame.OpenWindows.Select(window => window.GetType().Name).SingleOrDefault(name => name == "BackupDialog"));
+                Assert.True(command.Run(new CommandContext()));
+                Assert.Equal("BackupDialog", shown);
+            }
+            finally
+            {
+                WelreLio.Desktop.BrainCommands.BrainList.SelectedBrain = null;
+            }
+        }
+
         // A brain with no folder on this machine is not exported: the export fails, no archive is written and no sync
         // folder is left behind.
         [Fact]
@@ -101,7 +126,7 @@ namespace WelreLio.Tests
         {
             var archive = Path.Combine(directory, "Exports", "missing.archive");
 
-            Assert.Throws<DirectoryNotFoundException>(() => WelreLio.App.Services.Resolve<WelreLio.Client.BrainExporter>().Export(Guid.NewGuid(), archive, false, null));
+            Assert.Throws<DirectoryNotFoundException>(() => WelreLio.App.Services.Resolve<WelreLio.Dialogs.BrainExporter>().Export(Guid.NewGuid(), archive, false, null));
 
             Assert.False(File.Exists(archive));
             Assert.False(Directory.Exists(brains) && Directory.EnumerateFileSystemEntries(brains).Any());

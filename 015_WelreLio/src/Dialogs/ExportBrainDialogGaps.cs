@@ -1,9 +1,9 @@
 // Gap: what the brain export dialog (Dialogs/ExportBrainDialog.cs) calls and no file declares.
-// - BrainExporter.Export(brainId, path, option, null): the call of the export button. Its twin Presentation/ExportBrainWindow.cs
-//   names the class WelreLio.Client.BrainExporter (the alias below gives the dialog that name). Export(brain, file, flag,
-//   null notification) is, under another name, the client's UserImportExport.ExportBrainArchive (010
-//   Client/UserImportExport.cs, not built: its sync exporter JsonExporter stands nowhere): a sync export of the brain
-//   written into the job's container in the sync data store, which is then moved to the file (a file already there is
+// - BrainExporter.Export(brainId, path, option, null): the call of the export button, in the dialog's namespace (its twin
+//   Presentation/ExportBrainWindow.cs, not built, names it Client.BrainExporter, where 010's sync classes mean the sync
+//   exporter by that name). Export(brain, file, flag, null notification) is, under another name, the client's
+//   UserImportExport.ExportBrainArchive (010 Client/UserImportExport.cs, not built: its sync exporter JsonExporter stands
+//   nowhere): a sync export of the brain written into the job's container in the sync data store, which is then moved to the file (a file already there is
 //   replaced, its folder made) and the job's sync folder deleted. The built sync export is the sync's DeltaEngine (010
 //   Client/Sync/ClientSyncOrchestratorGaps.cs): it packs the brain's folder, every file one entry, into the job's container,
 //   and reports a brain with no folder as invalid; an export of it fails. The flag is ExportBrainArchive's
@@ -21,12 +21,10 @@
 // - App.Preferences.LastExportFolder: the folder of the last export, kept with the client's other preferences in the meta
 //   database (CoreSettings, 010 Client/CoreSettings.cs); its key, "preferences.lastexportfolder", is chosen here after the
 //   others' form (the other versions keep it under hidden text); none stored reads as none.
-global using BrainExporter = WelreLio.Client.BrainExporter;
-
 using System;
 using System.IO;
 
-namespace WelreLio.Client
+namespace WelreLio.Dialogs
 {
     public class BrainExporter
     {
@@ -40,7 +38,7 @@ namespace WelreLio.Client
             this.syncDataStore = syncDataStore;
         }
 
-        public void Export(Guid brainId, string destinationFile, bool enableToAnyUser, Notification notification)
+        public void Export(Guid brainId, string destinationFile, bool enableToAnyUser, WelreLio.Client.Notification notification)
         {
             var job = new WelreLio.Client.Sync.SyncJob { Id = Guid.NewGuid(), BrainId = brainId };
             if (deltaEngine.CreateLocalDelta(job).IsInvalid)

@@ -1,0 +1,15 @@
+// Gap: BackupDialog(brain), what the brain menu's Brain.BackupToBrainArchive (BackupBrainCommand.cs) opens and no file
+// declares: the brain export dialog Dialogs/ExportBrainDialog.cs under another name, as the app menu's version of the
+// command opens it (Desktop/Commands/BackupToBrainArchiveGaps.cs: BackupToArchiveDialog). The command hands it the brain
+// of WelreLio.Model, whose id and name the dialog reads, and runs it over its window (Run is BaseDialog's ShowModal).
+namespace WelreLio.Desktop.BrainCommands
+{
+    class BackupDialog : WelreLio.Dialogs.ExportBrainDialog
+    {
+        public BackupDialog(WelreLio.Model.Brain brain) : base(new BrainInfo { Id = brain.Id, Name = brain.Name })
+        {
+        }
+
+        public string Run(Xwt.Window parent) => ShowModal(parent);
+    }
+}
