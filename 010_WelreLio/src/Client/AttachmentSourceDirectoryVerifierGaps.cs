@@ -219,16 +219,19 @@ namespace WelreLio.Client
         }
     }
 
-    public sealed class Notification
+    public sealed partial class Notification
     {
         public enum DurationType
         {
             SoftError,
+            Short,
+            Normal,
+            Never,
         }
 
-        public string Message { get; private set; }
+        public string Message { get; set; }
 
-        public DurationType Duration { get; private set; }
+        public DurationType Duration { get; set; }
 
         public static Notification CreateSystemNotification(string message, DurationType duration)
         {

@@ -203,7 +203,7 @@ namespace WelreLio.Client
 					logger.Error("Exception {0}", e);
 					notificationManager.RaiseAlert(Localization.GetText("Import.ErrorDialogTitle"), Localization.GetText("Import.ErrorUnexpected") + "\n\n" + e.Message);
 				}
-				return Response<GenericResponse<List<SyncEntityBase>>>.CreateError(null);
+				return Response<GenericResponse<List<SyncEntityBase>>>.CreateError((string)null);
 			}
 			finally
 			{
@@ -251,7 +251,7 @@ namespace WelreLio.Client
 				{
 					foreach (var brainAccessEntry in conn.GetBrainAccessEntriesForBrain(request.BrainId))
 					{
-						brainAccessEntries.Add(brainAccessEntry);
+						brainAccessEntries.Add((CoreBrainAccessEntry)brainAccessEntry);
 					}
 				}
 			}

@@ -5,7 +5,7 @@ namespace WelreLio.Core.Model
     // Declared nowhere in the first commit: who opens which brain, with which keys and access.
     public class AccessContext
     {
-        public AccessContext(Guid userId, string accountKey, Guid brainId, string brainKey, AccessType accessType, bool allowPro, System.Collections.Generic.List<Guid> groupIds = null)
+        public AccessContext(Guid userId, string accountKey, Guid brainId, string brainKey, AccessType accessType, bool allowPro = false, System.Collections.Generic.List<Guid> groupIds = null, bool isMasterAccessor = false)
         {
             UserId = userId;
             AccountKey = accountKey;
@@ -14,6 +14,7 @@ namespace WelreLio.Core.Model
             AccessType = accessType;
             AllowPro = allowPro;
             GroupIds = groupIds;
+            IsMasterAccessor = isMasterAccessor;
         }
 
         public Guid UserId { get; }
@@ -30,5 +31,8 @@ namespace WelreLio.Core.Model
 
         // The user's groups, as BrainTransactionProvider (010) opens a brain with them.
         public System.Collections.Generic.List<Guid> GroupIds { get; }
+
+        // The accessor this machine's client holds the brain for (UserImportExport sets it for an imported brain's owner).
+        public bool IsMasterAccessor { get; }
     }
 }

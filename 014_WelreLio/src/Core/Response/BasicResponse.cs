@@ -40,9 +40,10 @@ namespace WelreLio.Core.Response
             return Errors != null && Errors.Count > 0;
         }
 
+        // an error created without a message (CreateError(null)) is a failure all the same
         public bool IsSuccess()
         {
-            return !HasErrors();
+            return !HasErrors() && Status != ResponseStatus.Failure;
         }
 
         // The same answer read as another response type (e.g. a finalize reply handed on as BasicResponse).
@@ -67,7 +68,7 @@ namespace WelreLio.Core.Response
 
         public static T CreateError(List<string> errors)
         {
-            return new T { Errors = errors ?? new List<string>() };
+            return new T { Errors = errors ?? new List<string>(), Status = ResponseStatus.Failure };
         }
     }
 
