@@ -718,7 +718,6 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x_xx__ { }
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xxxxx__x_x_xx_xx_x { }
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x__xx_x__x { }
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx___xx___x____x__xx { }
-namespace WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__ { }
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__x_x__xxx____x___x____xx_xxx__xxx____x_ { }
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__x_x_x__xx___x_x_x__ { }
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xx_x___xx_x_xx__ { }

@@ -116,10 +116,11 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
         MultipleAttachments,
     }
 
-    // SearchableEntityKind of the readable client.
+    // SearchableEntityKind of the readable client: the kinds of the built SearchableEntityType, by number.
     public enum __xx_xxxx_x_x___xx__xxxx
     {
-        Thought,
+        Thought = 1,
+        __xx___xxxx__x_x__x_x_x = 8,
     }
 
     // The search mode the searcher takes.
@@ -133,18 +134,51 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     {
     }
 
-    public interface ISearchableEntity
+    // The searchable entity of the base's search (.3.cs, .4.cs): the built searchable entity (its thoughts and links
+    // found by the searcher), its kind read under the kind the base compares.
+    public interface ISearchableEntity : WelreLio.Core.Model.ISearchableEntity
     {
+        // SearchableEntityType: the built kind, by its number.
+        new __xx_xxxx_x_x___xx__xxxx SearchableEntityType =>
+            (__xx_xxxx_x_x___xx__xxxx)(int)((WelreLio.Core.Model.ISearchableEntity)this).SearchableEntityType;
+    }
+
+    // An entity with an id (the client casts a thought to it for its Id).
+    public interface __x___x__xx__x_____xx__
+    {
+        Guid Id { get; }
+    }
+
+    // An entity of a brain (the client casts a thought to it for its BrainId).
+    public interface _xx____x__xxx_xxx__xx_x_
+    {
+        Guid BrainId { get; }
+    }
+
+    // The link between two thoughts as the base's search reads it (the built Link).
+    public interface __xx_x___xx__x____xx_x__ : ISearchableEntity
+    {
+        Guid ThoughtIdA { get; }
+
+        Guid ThoughtIdB { get; }
+
+        string Name { get; }
+
+        // Name
+        string ___xx_x__xxxxxx_xxxxxxx => Name;
+    }
+
+    // MatchField of the readable ThoughtServiceBase_partial.cs: the field a search hit matched on, by the number of the
+    // built search result's match field.
+    public enum __x__x_____x____xx_x____
+    {
+        Thought,
+        NoteInfo,
     }
 }
 
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 {
-    // SearchResult of the readable client.
-    public class _x__x__xx_____xx_xxx____
-    {
-    }
-
     // The client state a session holds.
     public class __x_x_x_xxx_x__xxx__xx
     {
@@ -161,6 +195,128 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
         // ShowUpgradePrompt: the offer to upgrade, for the feature the user reached the limit of.
         void __x__xx_xxxxxx__x_xx__x_(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__x_x__x__x_ prompt);
+
+        // ShowNotification: a notice shown to the user without a question (015 hands its notices to the desktop's
+        // dialogs the same way).
+        void __xxx__xx_xx_____x__x_x(___x_____x___x__xx__x__ notification);
+    }
+
+    // A notice to the user: its text, the brain (or other source) it is about, its kind and how it is shown; made by
+    // the client when a search finds no path between two thoughts (Information) or an attachment cannot be placed
+    // (Warning).
+    public class ___x_____x___x__xx__x__
+    {
+        // The notice's kind.
+        public enum ____xx___x____xx_______
+        {
+            Information,
+            Warning,
+        }
+
+        public string Message { get; private set; }
+
+        public string Source { get; private set; }
+
+        public ____xx___x____xx_______ Kind { get; private set; }
+
+        public _x_xxxxx___xx_x_x_xx__x_ Options { get; private set; }
+
+        // Create
+        public static ___x_____x___x__xx__x__ __x_xxxxx_xx_xxx_xx__x_(string message, string source,
+            ____xx___x____xx_______ kind, _x_xxxxx___xx_x_x_xx__x_ options)
+        {
+            return new ___x_____x___x__xx__x__ { Message = message, Source = source, Kind = kind, Options = options };
+        }
+    }
+
+    // How a notice is shown: none of the extras.
+    [Flags]
+    public enum _x_xxxxx___xx_x_x_xx__x_
+    {
+        None = 0,
+    }
+
+    // The client's link texts and note text: the address prefix of a thought link within the open brain (the brain link
+    // scheme, hidden text left unset as in WelreLio.Core.LinkConstants) and a note's text as it is read.
+    public static class __xxxx_xx______xx___x_x
+    {
+        public static string _x_xx__x__xx__xxx_xx__xx => WelreLio.Core.LinkConstants.BrainUrlScheme;
+
+        // A note's text as the base hands it on: none read is empty.
+        public static string _xx__x___x_x______xxx_(string notes)
+        {
+            return notes ?? string.Empty;
+        }
+    }
+}
+
+namespace WelreLio._x_xxxx___xx_xx_xx_x_
+{
+    // The short form of an id in a thought's address (the 22-character URL-safe base64 of its bytes, as the built
+    // WelreLio.Sys.ShortGuidExtensions.ToShortGuid gives it).
+    public static class _xx___xx___xx_xxx____x
+    {
+        public static string __xx___x___xx__xx_xxxxx_(Guid id)
+        {
+            return WelreLio.Sys.ShortGuidExtensions.ToShortGuid(id);
+        }
+    }
+
+    // The path helpers the client calls: a free name beside a file or folder that is there already (MakeUnique of the
+    // readable client, the built BrainFileUtility.GetUniquePath).
+    public static partial class __x_x_x__xx_____xxxx_x_x
+    {
+        // MakeUnique
+        public static string ___x_xx_xx_xxxxxxxx_x_x(string path)
+        {
+            return WelreLio.Core.Files.BrainFileUtility.GetUniquePath(path);
+        }
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
+{
+    // The file helpers the client calls when the user replaces a file or folder of the brain (TryDeleteFile and
+    // TryDeleteDirectory of the readable client): false where it could not be removed; a folder removed with its
+    // content when asked.
+    public partial class _xxx_x_xx_xxx___xx_xx_
+    {
+        // TryDeleteFile
+        public static bool ___x__x_xxxx___xxxxxxxx_(string path)
+        {
+            try
+            {
+                if (System.IO.File.Exists(path))
+                {
+                    System.IO.File.SetAttributes(path, System.IO.FileAttributes.Normal);
+                    System.IO.File.Delete(path);
+                }
+
+                return !System.IO.File.Exists(path);
+            }
+            catch (Exception exception) when (exception is System.IO.IOException || exception is UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
+
+        // TryDeleteDirectory
+        public static bool __x_____x________x_x___(string path, bool recursive)
+        {
+            try
+            {
+                if (System.IO.Directory.Exists(path))
+                {
+                    System.IO.Directory.Delete(path, recursive);
+                }
+
+                return !System.IO.Directory.Exists(path);
+            }
+            catch (Exception exception) when (exception is System.IO.IOException || exception is UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
     }
 }
 
@@ -968,6 +1124,125 @@ namespace WelreLio.Core.IO
         public string _x_xxx_x__x_x_x_x_xx_x_(Guid sourceId)
         {
             return __xx_xx__xxx_xxxx_x_xx__(sourceId);
+        }
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
+{
+    // The note file's name for a note format (GetNotesFileName of the readable Client/BrainContext.3.cs): the built
+    // WelreLio.Core.Notes.NoteFileNames, Markdown and plain text by their format, the others as a rich (HTML) note.
+    public partial class _xxx_x_xx_xxx___xx_xx_
+    {
+        public static string ___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x noteType)
+        {
+            switch (noteType)
+            {
+                case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.Markdown:
+                    return WelreLio.Core.Notes.NoteFileNames.GetFileName(WelreLio.Core.Model.NoteFormat.MarkdownText);
+                case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x._xxx_x__x__x___x_:
+                    return WelreLio.Core.Notes.NoteFileNames.GetFileName(WelreLio.Core.Model.NoteFormat.PlainText);
+                default:
+                    return WelreLio.Core.Notes.NoteFileNames.GetFileName(WelreLio.Core.Model.NoteFormat.Undefined);
+            }
+        }
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx
+{
+    // A set of a brain's items as the base reads them (its snapshot, its pending changes and the session's links):
+    // added to, looked up by id, listed.
+    public class _x___x__x_x_xx_xxxx__x__<T> where T : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__
+    {
+        private readonly Dictionary<Guid, T> items = new Dictionary<Guid, T>();
+
+        // Add: an item kept under its id (a later one replaces it).
+        public void ___xx_xx__x___x__xx_xxx(T item)
+        {
+            lock (items)
+            {
+                items[item.Id] = item;
+            }
+        }
+
+        // Contains
+        public bool _x__xxxxxxx__xxx_x___x_(Guid id)
+        {
+            lock (items)
+            {
+                return items.ContainsKey(id);
+            }
+        }
+
+        // Items
+        public List<T> __x_xx_xxx__x_xx_x___x_()
+        {
+            lock (items)
+            {
+                return new List<T>(items.Values);
+            }
+        }
+    }
+}
+
+namespace WelreLio.___xxxx____x___x___xx_x_
+{
+    using WelreLio.Core.Model;
+    using WelreLio.Search;
+
+    // The attachment under the names the client and its base read: IsNote (the built IsNoteAttachment).
+    public static class AttachmentClientNames
+    {
+        extension(Attachment attachment)
+        {
+            // IsNote
+            public bool _x__xxx__x_xxx___xxxx__ => attachment.IsNoteAttachment;
+        }
+    }
+
+    // The built search result (012 aliases the base's name for it to WelreLio.Search.SearchResult) under the names the
+    // base's search reads (SearchableItem of the readable ThoughtServiceBase_partial.cs): its kind, entity id, entity,
+    // match field and shown name; made from a searchable entity (FromEntity).
+    public static class SearchResultClientNames
+    {
+        extension(SearchResult result)
+        {
+            // Kind: the entity kind, by the number of the built one.
+            public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx __x_x_x_x_xxx____xx_____ =>
+                (WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx)(int)result.EntityType;
+
+            // IsExternal: a hit that names no entity of the brain (a text hit, its id empty), which the brain's records
+            // cannot resolve.
+            public bool ___xxxx_xxx____x__xx__x_ => result.Id == Guid.Empty;
+
+            // EntityId
+            public Guid _____x______xxxxxxx__xx_ => result.Id;
+
+            // Entity
+            public WelreLio.Core.Model.ISearchableEntity _x______xxxx_xxxx______x
+            {
+                get => result.Entity;
+                set => result.Entity = value;
+            }
+
+            // MatchedOn: the built match field, by number.
+            public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_____x____xx_x____ ______xxx_xx____xxx__ =>
+                (WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_____x____xx_x____)(int)result.MatchField;
+
+            // DisplayName
+            public string ____xxxxx____x__x__x_xxx
+            {
+                get => result.DisplayText;
+                set => result.DisplayText = value;
+            }
+
+            // FromEntity
+            public static SearchResult ___xxx___x_x___xxxx_xxxx(
+                WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ISearchableEntity entity)
+            {
+                return SearchResult.FromEntity(entity);
+            }
         }
     }
 }

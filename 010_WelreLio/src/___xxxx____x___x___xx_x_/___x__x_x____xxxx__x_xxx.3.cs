@@ -78,7 +78,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public __x___x_x_xxx_x_xx_x __x_____xx____xx_____x(string _x___xxxxxxx___xxxx, int _xx______x_x__xx___xx__ = 100)
         {
-            System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__._x__x__xx_____xx_xxx____> ______x_x_xx__x______x_x = default(System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__._x__x__xx_____xx_xxx____>);
+            System.Collections.Generic.List<_x__x__xx_____xx_xxx____> ______x_x_xx__x______x_x = default(System.Collections.Generic.List<_x__x__xx_____xx_xxx____>);
 
 
             //(от меня) в неасинхроном методе не слишком удобно вызывать асинхронный код, потому что придется делать еще одни асинхронный метод или
@@ -292,7 +292,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             return _x_x___xxxxx_x___xxxxxxx;
         }
 
-        public System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__._x__x__xx_____xx_xxx____> ____x__x_x_x_x____x_x(string ___x___x____x___xx__xx__, System.Collections.Generic.List<__x___x_x_xxx_x_xx_x> __xxx_x__xxxx____x_x_xxx)
+        public System.Collections.Generic.List<_x__x__xx_____xx_xxx____> ____x__x_x_x_x____x_x(string ___x___x____x___xx__xx__, System.Collections.Generic.List<__x___x_x_xxx_x_xx_x> __xxx_x__xxxx____x_x_xxx)
         {
             List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ISearchableEntity> _x_xx_xx___xx_x___x_x = new List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ISearchableEntity>();
 
@@ -301,9 +301,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             return _x__x_x__xx_x_x_x_xxxx_(___x___x____x___xx__xx__, _x_xx_xx___xx_x___x_x);
         }
 
-        private System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__._x__x__xx_____xx_xxx____> _x__x_x__xx_x_x_x_xxxx_(string _xx___xx_xxxxxxx___x____, System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ISearchableEntity> _xxxxxx_x_____x__xx___)
+        private System.Collections.Generic.List<_x__x__xx_____xx_xxx____> _x__x_x__xx_x_x_x_xxxx_(string _xx___xx_xxxxxxx___x____, System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ISearchableEntity> _xxxxxx_x_____x__xx___)
         {
-            System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__._x__x__xx_____xx_xxx____> __xx_x_xxx__x_x_x__x_x_ = new System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__._x__x__xx_____xx_xxx____>();
+            System.Collections.Generic.List<_x__x__xx_____xx_xxx____> __xx_x_xxx__x_x_x__x_x_ = new System.Collections.Generic.List<_x__x__xx_____xx_xxx____>();
             for (int _xx___x___xx__x_xx____ = 0; _xx___x___xx__x_xx____ < _xxxxxx_x_____x__xx___.Count; _xx___x___xx__x_xx____++)
             {
                 WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ISearchableEntity _x_xx_xx_x_x_x__x______ = _xxxxxx_x_____x__xx___[_xx___x___xx__x_xx____];
@@ -311,7 +311,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 {
                     ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__>)__x_xx_x__x____x___x___x.__x_x_xx_x_xxx___).___xx_xx__x___x__xx_xxx((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__)_x_xx_xx_x_x_x__x______);
                 }
-                __xx_x_xxx__x_x_x__x_x_.Add(WelreLio._xxxxxx__x_xxxxx__xxx__._x__x__xx_____xx_xxx____.___xxx___x_x___xxxx_xxxx(_x_xx_xx_x_x_x__x______));
+                __xx_x_xxx__x_x_x__x_x_.Add(_x__x__xx_____xx_xxx____.___xxx___x_x___xxxx_xxxx(_x_xx_xx_x_x_x__x______));
             }
 
             return __xx_x_xxx__x_x_x__x_x_;

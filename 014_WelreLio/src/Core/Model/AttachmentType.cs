@@ -61,5 +61,8 @@ namespace WelreLio.Core.Model
         // The kind of the note attachments the base's .3.cs looks up by the note file's location (File in the readable
         // Client/BrainContext.3.cs, GetAttachmentsByLocation).
         __xxxx____x = File,
+        // The note's copied image, taken into the brain as an internal file (010 the base's long-named partial; the readable
+        // Client/WelreLioClient.cs copies it as CopiedFile's internal file).
+        ___xxx_x__x___x_ = InternalFile,
     }
 }
