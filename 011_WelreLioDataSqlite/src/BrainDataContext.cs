@@ -54,6 +54,10 @@ namespace WelreLio.Data.Sqlite
             // (010 Client/AttachmentSourceDirectoryVerifierGaps.cs), each configured as its entity class configures itself.
             WelreLio.Core.Model.Attachment.Configure(false, modelBuilder);
             WelreLio.Core.Model.Link.ConfigureModel(false, modelBuilder);
+            // The brain settings and brain users the brain client's base writes and reads through this context (010
+            // ___xxxx____x___x___xx_x_/BrainClientGaps.cs), configured as their entity classes configure themselves.
+            WelreLio.Core.Model.BrainSetting.Configure(false, modelBuilder);
+            WelreLio.Core.Model.BrainUser.Configure(false, modelBuilder);
         }
 
         public void CreateSchema()

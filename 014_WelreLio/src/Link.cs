@@ -14,7 +14,7 @@ namespace WelreLio.Core.Model
 
     [DataContract]
     [Table("Links")]
-    public class Link : SyncEntityBase, IKeyedItem<Guid>, IAttachmentSource, ITypedEntity, ISearchableEntity
+    public partial class Link : SyncEntityBase, IKeyedItem<Guid>, IAttachmentSource, ITypedEntity, ISearchableEntity
     {
         public const int MaxThickness = 100;
         public const float DefaultThicknessScale = 1.5f;

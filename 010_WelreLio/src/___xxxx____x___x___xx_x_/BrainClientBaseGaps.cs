@@ -48,6 +48,189 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             return WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked;
         }
+
+        // ImportCompleted of the readable client (WelreLioClientBase.ImportCompleted): told of each import request a client
+        // has taken in.
+        public static EventHandler<__x__x_xx__x___x_x__xx__._xx__xxxx_xx_x__xxxxxxxx> ___xx_xxx_x__x__xx_x_x_x;
+
+        // IsConnected2 of the readable ThoughtServiceBase.cs: forgotten thoughts are shown (set by the switch the base's
+        // unbuilt copy .10.cs holds); off, they are left out of search hits.
+        public bool _x___xxxxxxxxxx_x_xx_xxx { get; private set; }
+
+        // The brain-setting writer (the readable Client/BrainContext.8.cs's SetBrainSetting): the brain's setting record
+        // written on its data store; 015's notes toolbar calls it for the notes editor's settings.
+        public void _x__x_xx_x_x___xxxxxxx_x(WelreLio.Core.Model.BrainSettingKey key, string value)
+        {
+            __xxx___xxx__x__x_xx___.SetBrainSetting(_x_x___xx_xx_xx_xxxx__, key, value);
+        }
+
+        // SelectThoughts of the readable ThoughtServiceBase.2.cs: the brain's thoughts with the given ids (forgotten ones
+        // only while they are shown).
+        public WelreLio.Core.Responses.ThoughtsResult _x_____xxx_x_x__x_(IEnumerable<Guid> thoughtIds, bool connected)
+        {
+            return __xxx___xxx__x__x_xx___.GetThoughts(_x_x___xx_xx_xx_xxxx__, thoughtIds, _x___xxxxxxxxxx_x_xx_xxx);
+        }
+
+        // GetThought of the readable ThoughtServiceBase.4.cs.
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx _xxxxxxx___x_x_xx___xx__(Guid thoughtId)
+        {
+            return __xxx___xxx__x__x_xx___.GetThought(_x_x___xx_xx_xx_xxxx__, thoughtId);
+        }
+
+        // ReadAttachment of the readable client: an internal attachment's file, opened for reading.
+        protected AttachmentContent _x_xx__x___xxx_x_xxxx_(Guid attachmentId)
+        {
+            var attachment = ____xxxx_xxx_x___x_xxx_x(attachmentId);
+            return new AttachmentContent(System.IO.File.OpenRead(
+                _x___xx__xx__x_xx__xx.__xxxxxx________xx___xxx.GetAttachmentPath(attachment)));
+        }
+
+        // RefreshThought of the readable client: the thought drawn again in the brain's view.
+        protected void _xx_xxxxx_x_x________x_x(Guid thoughtId)
+        {
+            _x_xx_xx____x_xx_x____?._xxxxx____x_xx__xx__x_x?._x_____x_xx__xxx___x_x_x(false, new HashSet<Guid> { thoughtId });
+        }
+
+        // The attachment path parser of the readable client (AttachmentPathParser): where a path lies in the layout of the
+        // open brain's files.
+        protected AttachmentPathParser ___x_x_x__x_xxxxxx___x_ =>
+            new AttachmentPathParser(_x___xx__xx__x_xx__xx.__xxxxxx________xx___xxx, _x_x___xx_xx_xx_xxxx__);
+
+        // ValidateAttachmentSource of the readable client (WelreLioClientBase.ValidateAttachmentSource): an external file's
+        // or folder's path must name a file or folder that is there; other kinds have no path to check.
+        public static bool __x____xx____xx_x_xx(WelreLio.Core.Model.AttachmentType type, string location,
+            out string validationError)
+        {
+            validationError = null;
+            if (type == WelreLio.Core.Model.AttachmentType.ExternalFile && !System.IO.File.Exists(location) ||
+                type == WelreLio.Core.Model.AttachmentType.ExternalFolder && !System.IO.Directory.Exists(location))
+            {
+                validationError = location;
+                return false;
+            }
+
+            return true;
+        }
+
+        // CreateLinkThought of the readable client: an address (or a file or folder taken in by its path) attached as a link
+        // to the target thought, or to a new child thought of the parent named by the title.
+        protected WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ _x__x__x___x___x_x_xxxxx(
+            string title, string sourcePath, WelreLio.Core.Model.Attachment.SourceKind sourceType, Guid targetId,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx kind, bool isNewThought,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__ creationMode,
+            string linkUrl)
+        {
+            var sourceId = targetId;
+            if (isNewThought)
+            {
+                var created = __xxx___xxx__x__x_xx___.CreateChildThought(_x_x___xx_xx_xx_xxxx__, targetId, title);
+                if (created.HasFailed())
+                {
+                    return created.ConvertTo<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>();
+                }
+
+                sourceId = created.Thought.Id;
+                sourceType = WelreLio.Core.Model.Attachment.SourceKind.Thought;
+            }
+
+            var type = kind == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Url
+                ? WelreLio.Core.Model.AttachmentType.WebLink
+                : kind == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Folder
+                    ? WelreLio.Core.Model.AttachmentType.ExternalFolder
+                    : WelreLio.Core.Model.AttachmentType.ExternalFile;
+            var location = type == WelreLio.Core.Model.AttachmentType.WebLink ? linkUrl : sourcePath;
+            var name = type == WelreLio.Core.Model.AttachmentType.WebLink ? title : System.IO.Path.GetFileName(sourcePath);
+            var position = __xxx___xxx__x__x_xx___.__x__x_x_x___x__xx_x_x_x(_x_x___xx_xx_xx_xxxx__, sourceId, sourceType).Item - 1d;
+            var attachment = new WelreLio.Core.Model.Attachment(_x_x___xx_xx_xx_xxxx__, sourceId, sourceType, name, location, 0,
+                null, type, position);
+            return __xxx___xxx__x__x_xx___.__xx___x__xx_x__xx____xx(_x_x___xx_xx_xx_xxxx__, attachment, false, default, null,
+                sourcePath);
+        }
+    }
+
+    // The content of an attachment read by the client (ReadAttachment's result of the readable client).
+    public sealed class AttachmentContent
+    {
+        public AttachmentContent(System.IO.Stream stream)
+        {
+            _xxx__x__xx_xx__x___x = stream;
+        }
+
+        // Stream
+        public System.IO.Stream _xxx__x__xx_xx__x___x { get; }
+    }
+
+    // AttachmentPathParser of the readable client: the layout of a brain's files, <account folder>/<brain folder>/<source id>/...
+    // (the client's brain-folder factory, Client/ClientBrainFilePathResolverFactory.cs); a path is the brain's own when it
+    // lies in a source folder under the open brain's account and brain folders.
+    public sealed class AttachmentPathParser
+    {
+        private readonly WelreLio.Core.IO.BrainFilePathResolver pathResolver;
+        private readonly Guid brainId;
+
+        public AttachmentPathParser(WelreLio.Core.IO.BrainFilePathResolver pathResolver, Guid brainId)
+        {
+            this.pathResolver = pathResolver;
+            this.brainId = brainId;
+        }
+
+        // TryParse: the account and brain folders and the source id of a path inside a source folder, and its place there.
+        public bool __x_xxx_x_x__x__x_xx__xx(string path, out string userFolder, out string brainFolder, out Guid sourceId,
+            out string relativePath)
+        {
+            userFolder = null;
+            brainFolder = null;
+            sourceId = Guid.Empty;
+            relativePath = null;
+            var current = System.IO.Path.GetFullPath(path);
+            var rest = new List<string>();
+            while (!string.IsNullOrEmpty(current))
+            {
+                var parent = System.IO.Path.GetDirectoryName(current);
+                if (Guid.TryParse(System.IO.Path.GetFileName(current), out sourceId) && parent != null)
+                {
+                    brainFolder = System.IO.Path.GetFileName(parent);
+                    userFolder = System.IO.Path.GetFileName(System.IO.Path.GetDirectoryName(parent));
+                    rest.Reverse();
+                    relativePath = string.Join("/", rest);
+                    return brainFolder != null && userFolder != null;
+                }
+
+                rest.Add(System.IO.Path.GetFileName(current));
+                current = parent;
+            }
+
+            sourceId = Guid.Empty;
+            return false;
+        }
+
+        // GetUserFolder: the account folder the open brain's files lie under.
+        public string _x_________x_xxxx_x__xx(Guid userId)
+        {
+            return System.IO.Path.GetFileName(System.IO.Path.GetDirectoryName(BrainFolder()));
+        }
+
+        // GetBrainFolder: the open brain's folder.
+        public string _x_x_x___xxxxx_x_x(Guid userId, Guid brainId)
+        {
+            return System.IO.Path.GetFileName(BrainFolder());
+        }
+
+        private string BrainFolder()
+        {
+            return System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(pathResolver._x_________xxx_x_x_x_x_x(brainId)));
+        }
+    }
+
+    // EventHub of the readable ThoughtServiceBase_partial.cs: the brain-changed messages the base sends to the rest of the
+    // program, handed to the client's messenger (no part of the built program listens for them yet).
+    public static class _xxx__x__x_____xxxx__xx_
+    {
+        // Publish
+        public static void _xx_x__xx__xxx___xxxxxx_<T>(T message)
+        {
+            WelreLio.Client.Sync.Messenger.Publish(message);
+        }
     }
 
     // NavigationHistory of the readable client: the thoughts the client went to, in order.

@@ -271,6 +271,20 @@ namespace WelreLio._x_xxxx___xx_xx_xx_x_
         {
             return WelreLio.Core.Files.BrainFileUtility.GetUniquePath(path);
         }
+
+        // RandomString (RandomText.Create(3, 7) and StringUtil.RandomString(3, 7) of the readable versions, which hand it
+        // the same lengths): lower-case letters, as many as a length drawn between the two.
+        public static string ____x___xx_x_xx_x_x__(int minimumLength, int maximumLength)
+        {
+            var length = Random.Shared.Next(minimumLength, maximumLength + 1);
+            var letters = new char[length];
+            for (var index = 0; index < length; index++)
+            {
+                letters[index] = (char)('a' + Random.Shared.Next(26));
+            }
+
+            return new string(letters);
+        }
     }
 }
 
@@ -334,6 +348,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         DuplicateItems,
         InaccessibleItems,
         PathTooLong,
+    }
+
+    // AttachmentChange of the readable client: what happened to the attachments an item event names.
+    public enum __xx_xxx___x__xxxxx_x_x
+    {
+        AttachmentsAdded,
     }
 
     // ThoughtSelection of the readable client: the thought the client has active.
@@ -419,8 +439,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
     }
 
+    // AttachmentWriteScheduler of the readable client (its Schedule): the write of a source's attachments scheduled for the
+    // brain the access context opens.
     public interface _x__xx_xxxxx__xx_x___x_
     {
+        void __x___x__xx__x_x_xxxx___(Guid sourceId, WelreLio.Core.Model.Attachment.SourceKind sourceType,
+            WelreLio.Core.Model.AccessContext accessContext);
     }
 
     // BrainWatcher of the readable client (Start): what the client holds while a brain is open, the brain and the client
@@ -486,10 +510,6 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         Tag,
     }
 
-    public class _x_x___x__x_xx_xxx_xxx__
-    {
-    }
-
     public class _xx__x__x____x___xxx
     {
     }
@@ -534,8 +554,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         // UserId: the user the brain is open for.
         public Guid _xxxxxx__x__x_xxxxx { get; set; }
 
-        // CustomFolder: the folder the user chose for the brain's files, if any.
-        public string _xx_____xx_x___xxx_x_x_ { get; set; }
+        // The brain's user record the client stores when it opens a brain it may write (the base's long-named partial
+        // stores it as the built BrainUser).
+        public WelreLio.Core.Model.BrainUser _xx_____xx_x___xxx_x_x_ { get; set; }
 
         // The home thought's id.
         public Guid __x_x_xx__xx_x___x___xx { get; set; }
@@ -589,7 +610,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
     // database (011 BrainDataContext, opened for the brain by the registered brain data manager, one context per
     // operation), the files of its internal attachments placed by the brain's path resolver. Only the operations the
     // client's import, attachment, copy and delete paths call are here.
-    public class _x__x___x_xxxx____x
+    public partial class _x__x___x_xxxx____x
     {
         private readonly WelreLio.Core.Data.IBrainDataConnectionManager connectionManager;
         private readonly WelreLio.Core.IO.BrainFilePathResolver pathResolver;
@@ -800,8 +821,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
 
 namespace WelreLio.___xxxx____x___x___xx_x_.__xxx___x_x_xxx__xx_x_xx_x
 {
-    public class _xxx_x_xx_x____x
+    // AttachmentsChangedEventArgs of the readable client: what changed (ChangeType) and the attachments it touched.
+    public class _xxx_x_xx_x____x : EventArgs
     {
+        // ChangeType
+        public WelreLio.___xxxx____x___x___xx_x_.__xx_xxx___x__xxxxx_x_x __x_xx__x_x__x_x_x______ { get; set; }
+
+        // Attachments
+        public List<WelreLio.Core.Model.Attachment> __xxxx__x____x_x__xx__x { get; set; }
     }
 }
 
@@ -1050,9 +1077,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
 
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______
 {
-    // The settings store the client takes.
+    // The settings store the client takes; its ClearStack (the readable Client/BrainContext.cs clears the undo stack the
+    // same way once a brain's minimum versions change, as they may change what the brain's records hold).
     public interface _xxx__xxxxxx_xxxx_____
     {
+        void _x_x___xx______(WelreLio.Core.Model.AccessContext accessContext);
     }
 }
 
@@ -1066,9 +1095,10 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x___
         Replace,
     }
 
-    // The thought filter the base's selection holds.
+    // The thought filter the base's selection holds: the thought it has active.
     public class _x___x__xx_____x__x__xx_
     {
+        public WelreLio.Core.Model.Thought _x______xxx__xxx_x_ { get; set; }
     }
 }
 
@@ -1242,6 +1272,451 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ISearchableEntity entity)
             {
                 return SearchResult.FromEntity(entity);
+            }
+        }
+    }
+}
+
+namespace WelreLio.Core.Model
+{
+    // The built thought and link under the entity, brain-entity, searchable-entity and link contracts the brain client and
+    // its base cast them to (their Id, BrainId, ThoughtIdA, ThoughtIdB and Name are the built ones).
+    public partial class Thought : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ISearchableEntity,
+        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__,
+        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx____x__xxx_xxx__xx_x_
+    {
+    }
+
+    public partial class Link : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__,
+        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__,
+        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx____x__xxx_xxx__xx_x_
+    {
+    }
+}
+
+namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
+{
+    using System.IO;
+    using System.Linq;
+    using WelreLio.Core.Model;
+    using WelreLio.Data.Sqlite;
+    using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
+    using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_;
+    using ThoughtRecord = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx;
+    using NoteResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_;
+    using NoteKind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x;
+
+    // The brain operations the base's note, thought, setting and page paths call, on the same data store: a thought's
+    // record is the brain database's thought row (its id, brain and name: the context maps no other column), given back
+    // as the built Thought; a note is the note file in the thought's data folder with its note attachment record.
+    public partial class _x__x___x_xxxx____x
+    {
+        private static Thought ToThought(BrainDataThought row)
+        {
+            return row == null ? null : new Thought { Id = row.Id, BrainId = row.BrainId, Name = row.Name };
+        }
+
+        // GetThought: a thought that is not deleted.
+        public ThoughtRecord GetThought(Guid brainId, Guid thoughtId)
+        {
+            using (var context = Open(brainId))
+            {
+                var thought = ToThought(context.Thoughts.FirstOrDefault(row => row.Id == thoughtId && row.DeletedDateTime == null));
+                return thought == null
+                    ? ThoughtRecord.Failure("No thought " + thoughtId)
+                    : new ThoughtRecord { Thought = thought };
+            }
+        }
+
+        // GetThoughts: the thoughts with the ids that are there (forgotten ones are not told apart: the rows keep no
+        // forgotten date).
+        public WelreLio.Core.Responses.ThoughtsResult GetThoughts(Guid brainId, IEnumerable<Guid> thoughtIds, bool includeForgotten)
+        {
+            var ids = new HashSet<Guid>(thoughtIds);
+            using (var context = Open(brainId))
+            {
+                return WelreLio.Core.Responses.ThoughtsResult.Create(context.Thoughts
+                    .Where(row => ids.Contains(row.Id) && row.DeletedDateTime == null)
+                    .AsEnumerable()
+                    .Select(ToThought)
+                    .ToList());
+            }
+        }
+
+        // GetThoughtByName (__x__xxxx__xxx__xx__xxx): the first thought of the brain with the name, whatever its case.
+        public ThoughtRecord __x__xxxx__xxx__xx__xxx(Guid brainId, string name, bool includeForgotten, bool excludePrivate)
+        {
+            using (var context = Open(brainId))
+            {
+                var lowered = name.ToLower();
+                var thought = ToThought(context.Thoughts
+                    .Where(row => row.BrainId == brainId && row.DeletedDateTime == null)
+                    .AsEnumerable()
+                    .FirstOrDefault(row => row.Name != null && row.Name.ToLower() == lowered));
+                return thought == null
+                    ? ThoughtRecord.Failure("No thought named " + name)
+                    : new ThoughtRecord { Thought = thought };
+            }
+        }
+
+        // CreateChildThought: a new thought of the brain, named, and a link from the parent to it.
+        public ThoughtRecord CreateChildThought(Guid brainId, Guid parentId, string name)
+        {
+            var thought = new BrainDataThought { Id = Guid.NewGuid(), BrainId = brainId, Name = name };
+            using (var context = Open(brainId))
+            {
+                context.Thoughts.Add(thought);
+                context.Set<Link>().Add(new Link { Id = Guid.NewGuid(), BrainId = brainId, ThoughtIdA = parentId, ThoughtIdB = thought.Id });
+                context.SaveChanges();
+            }
+
+            return new ThoughtRecord { Thought = ToThought(thought) };
+        }
+
+        // SetBrainSetting: the brain's setting record under the key, made when it is not there yet.
+        public OperationResult SetBrainSetting(Guid brainId, BrainSettingKey key, string value)
+        {
+            using (var context = Open(brainId))
+            {
+                var id = BrainSetting.GetSettingId(brainId, key);
+                var setting = context.Set<BrainSetting>().Find(id);
+                if (setting == null)
+                {
+                    setting = BrainSetting.Create(brainId, key);
+                    context.Set<BrainSetting>().Add(setting);
+                }
+
+                setting.Value = value;
+                setting.ModificationDateTime = DateTime.UtcNow;
+                context.SaveChanges();
+                return new OperationResult();
+            }
+        }
+
+        // GetBrainSetting: the value of the brain's setting record under the key (none when it is not there).
+        public string GetBrainSetting(Guid brainId, BrainSettingKey key)
+        {
+            using (var context = Open(brainId))
+            {
+                return context.Set<BrainSetting>().Find(BrainSetting.GetSettingId(brainId, key))?.Value;
+            }
+        }
+
+        private string NotePath(Guid sourceId, NoteKind noteType)
+        {
+            return Path.Combine(pathResolver._x___x__xxxx_xxx_x_x___x(sourceId),
+                WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x_x__x___x_x__xxx__x(noteType));
+        }
+
+        // SaveNote (_x__xxxx_x__x_x_x__xx_xx): the note's text written to its note file in the source's data folder, and the
+        // note's attachment record (an internal file under the note file's name) made when it is not there.
+        public OperationResult _x__xxxx_x__x_x_x__xx_xx(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType, string content,
+            NoteKind noteType)
+        {
+            var path = NotePath(sourceId, noteType);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, content ?? string.Empty);
+            var name = Path.GetFileName(path);
+            using (var context = Open(brainId))
+            {
+                var record = context.Set<Attachment>().FirstOrDefault(attachment => attachment.SourceId == sourceId &&
+                    attachment.SourceType == sourceType && attachment.Type == AttachmentType.InternalFile && attachment.Name == name);
+                var info = new FileInfo(path);
+                if (record == null)
+                {
+                    context.Set<Attachment>().Add(new Attachment(brainId, sourceId, sourceType, name, name, info.Length,
+                        info.LastWriteTimeUtc, AttachmentType.InternalFile));
+                }
+                else
+                {
+                    record.DataLength = info.Length;
+                    record.FileModificationDateTime = info.LastWriteTimeUtc;
+                }
+
+                context.SaveChanges();
+            }
+
+            return new OperationResult();
+        }
+
+        // ReadNote (_x_x___xxxx___x__x___x_): the source's note, Markdown where its Markdown file is there, else its rich
+        // (HTML) note; refused when it has neither.
+        public NoteResult _x_x___xxxx___x__x___x_(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType)
+        {
+            foreach (var noteType in new[] { NoteKind.Markdown, NoteKind.Html })
+            {
+                var path = NotePath(sourceId, noteType);
+                if (File.Exists(path))
+                {
+                    return new NoteResult { NoteType = noteType, Notes = File.ReadAllText(path) };
+                }
+            }
+
+            return NoteResult.Failure("No note for " + sourceId);
+        }
+
+        private Attachment LocatedBrainAttachment(BrainDataContext context, Guid brainId, string location)
+        {
+            return context.Set<Attachment>().FirstOrDefault(attachment => attachment.SourceId == brainId &&
+                attachment.SourceType == Attachment.SourceKind.Brain && attachment.Location == location);
+        }
+
+        private OperationResult WriteBrainPage(Guid brainId, string location, Stream content)
+        {
+            using (var context = Open(brainId))
+            {
+                var attachment = LocatedBrainAttachment(context, brainId, location);
+                if (attachment == null)
+                {
+                    return OperationResult.Failure("No attachment at " + location);
+                }
+
+                var path = pathResolver.GetAttachmentPath(attachment);
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                using (var target = File.Create(path))
+                {
+                    content.CopyTo(target);
+                }
+
+                attachment.DataLength = new FileInfo(path).Length;
+                attachment.FileModificationDateTime = DateTime.UtcNow;
+                context.SaveChanges();
+                return new OperationResult();
+            }
+        }
+
+        // WriteHomeAttachment (_x_x_x_x_x___xx___x__xx): the brain's home page file replaced by the content.
+        public OperationResult _x_x_x_x_x___xx___x__xx(Guid brainId, Stream content)
+        {
+            return WriteBrainPage(brainId, Attachment.HomeLocation, content);
+        }
+
+        // WriteHelpAttachment (_xx___x__x_xx____x_xxx_): the brain's help page file replaced by the content.
+        public OperationResult _xx___x__x_xx____x_xxx_(Guid brainId, Stream content)
+        {
+            return WriteBrainPage(brainId, Attachment.HelpLocation, content);
+        }
+
+        // WriteAttachment (______x___x___x__xxxx_x_): an internal attachment's file replaced by the text; the result names
+        // the file written.
+        public AttachmentWriteResult ______x___x___x__xxxx_x_(Guid brainId, Guid attachmentId, string content)
+        {
+            using (var context = Open(brainId))
+            {
+                var attachment = context.Set<Attachment>().Find(attachmentId);
+                if (attachment == null)
+                {
+                    return AttachmentWriteResult.Failure("No attachment " + attachmentId);
+                }
+
+                var path = pathResolver.GetAttachmentPath(attachment);
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                File.WriteAllText(path, content ?? string.Empty);
+                attachment.DataLength = new FileInfo(path).Length;
+                attachment.FileModificationDateTime = DateTime.UtcNow;
+                context.SaveChanges();
+                return new AttachmentWriteResult { String = path };
+            }
+        }
+
+        // GetAttachmentList (____x_x_xxxxx__xxxxx_x_x): every attachment of the brain with the path of its file.
+        public WelreLio.___xxxx____x___x___xx_x_._x_x___x__x_xx_xxx_xxx__ ____x_x_xxxxx__xxxxx_x_x(Guid brainId)
+        {
+            using (var context = Open(brainId))
+            {
+                return WelreLio.___xxxx____x___x___xx_x_._x_x___x__x_xx_xxx_xxx__._x_xx_x_x________xx__x(context.Set<Attachment>()
+                    .Where(attachment => attachment.BrainId == brainId)
+                    .AsEnumerable()
+                    .Select(attachment => new WelreLio.___xxxx____x___x___xx_x_._x____xxx___xxx_x_x_x_x(attachment,
+                        attachment.IsStoredInSubfolder ? pathResolver.GetAttachmentPath(attachment) : attachment.Location))
+                    .ToList());
+            }
+        }
+
+        // ReadThought (__xxxx__xx__xx_xx_xx___x): a thought's attachments, and with the linked ones, those of the links
+        // that touch it.
+        public ThoughtResult __xxxx__xx__xx_xx_xx___x(Guid brainId, Guid thoughtId, bool includeLinked)
+        {
+            return __xx____xxxx___x_x_____(brainId, new List<Guid> { thoughtId }, includeLinked, null);
+        }
+
+        // ReadThoughts (__xx____xxxx___x_x_____): the same for several thoughts, the count done told after each.
+        public ThoughtResult __xx____xxxx___x_x_____(Guid brainId, List<Guid> thoughtIds, bool includeLinked, Action<int> progress)
+        {
+            var attachments = new List<Attachment>();
+            using (var context = Open(brainId))
+            {
+                var done = 0;
+                foreach (var thoughtId in thoughtIds)
+                {
+                    var sourceIds = new List<Guid> { thoughtId };
+                    if (includeLinked)
+                    {
+                        sourceIds.AddRange(context.Set<Link>()
+                            .Where(link => link.ThoughtIdA == thoughtId || link.ThoughtIdB == thoughtId)
+                            .Select(link => link.Id));
+                    }
+
+                    attachments.AddRange(context.Set<Attachment>().Where(attachment => sourceIds.Contains(attachment.SourceId)));
+                    progress?.Invoke(++done);
+                }
+            }
+
+            return ThoughtResult._xx___x__x_xx_xxx_x_xx_x(attachments);
+        }
+
+        // CopyAttachments (_xx_____x___xx__x_xx_x__): external attachments taken into their source's data folder: each
+        // file or folder copied (or moved) from its location under the new name given for it, and its record made internal;
+        // the count taken in, or the reasons of those that failed.
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int> _xx_____x___xx__x_xx_x__(
+            Guid brainId, List<Guid> attachmentIds, Dictionary<Guid, string> names, Dictionary<Guid, string> locations,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x mode, bool overwrite, Action<int> progress)
+        {
+            var errors = new List<string>();
+            var done = 0;
+            using (var context = Open(brainId))
+            {
+                foreach (var attachmentId in attachmentIds)
+                {
+                    var attachment = context.Set<Attachment>().Find(attachmentId);
+                    if (attachment == null)
+                    {
+                        errors.Add("No attachment " + attachmentId);
+                        continue;
+                    }
+
+                    var source = locations[attachmentId];
+                    var folder = pathResolver._x___x__xxxx_xxx_x_x___x(attachment.SourceId);
+                    var destination = Path.Combine(folder, names[attachmentId]);
+                    try
+                    {
+                        Directory.CreateDirectory(folder);
+                        var isFolder = Directory.Exists(source);
+                        if (isFolder)
+                        {
+                            CopyFolder(source, destination);
+                        }
+                        else
+                        {
+                            File.Copy(source, destination, overwrite);
+                        }
+
+                        attachment.Type = isFolder ? AttachmentType.InternalFolder : AttachmentType.InternalFile;
+                        attachment.Name = names[attachmentId];
+                        attachment.Location = names[attachmentId];
+                        context.SaveChanges();
+                        progress?.Invoke(++done);
+                    }
+                    catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException)
+                    {
+                        errors.Add(exception.Message);
+                    }
+                }
+            }
+
+            return errors.Count > 0
+                ? WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int>.Failure(errors)
+                : WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int>.___x_x_xx__xx___x_x___x_(done);
+        }
+
+        // UpdateBrainUser (__xxxx_xxx_xxx_x): the brain's user record stored (made when it is not there).
+        public OperationResult __xxxx_xxx_xxx_x(BrainUser user)
+        {
+            using (var context = Open(user.BrainId))
+            {
+                if (context.Set<BrainUser>().Find(user.Id) == null)
+                {
+                    context.Set<BrainUser>().Add(user);
+                }
+                else
+                {
+                    context.Set<BrainUser>().Update(user);
+                }
+
+                context.SaveChanges();
+                return new OperationResult();
+            }
+        }
+
+        // GetBrainUser (_xx_x__x__xx_x__x_xxx_xx): the brain's user record with the id.
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<BrainUser> _xx_x__x__xx_x__x_xxx_xx(
+            Guid brainId, Guid userId)
+        {
+            using (var context = Open(brainId))
+            {
+                var user = context.Set<BrainUser>().Find(userId);
+                return user == null
+                    ? WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<BrainUser>.Failure("No user " + userId)
+                    : WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<BrainUser>.___x_x_xx__xx___x_x___x_(user);
+            }
+        }
+    }
+
+    // The result of an attachment written: the path of its file (String of the readable ThoughtServiceBase_partial.cs's
+    // WriteAttachment result).
+    public class AttachmentWriteResult : WelreLio.CommonCore.Results.ResultBase<AttachmentWriteResult>
+    {
+        public string String { get; set; }
+    }
+}
+
+namespace WelreLio.___xxxx____x___x___xx_x_
+{
+    // An attachment of the brain with the path of its file (the items of AttachmentListResult of the readable
+    // ThoughtServiceBase_partial.cs).
+    public class _x____xxx___xxx_x_x_x_x : _xx_x__x__xx_xxxx_x_
+    {
+        public _x____xxx___xxx_x_x_x_x(WelreLio.Core.Model.Attachment attachment, string filePath)
+            : base(attachment, filePath)
+        {
+        }
+    }
+
+    // AttachmentListResult of the readable ThoughtServiceBase_partial.cs: the brain's attachments with their paths.
+    public partial class _x_x___x__x_xx_xxx_xxx__ : WelreLio.CommonCore.Results.ResultBase<_x_x___x__x_xx_xxx_xxx__>
+    {
+        public List<_x____xxx___xxx_x_x_x_x> Items { get; set; } = new List<_x____xxx___xxx_x_x_x_x>();
+
+        // FromItems
+        public static _x_x___x__x_xx_xxx_xxx__ _x_xx_x_x________xx__x(List<_x____xxx___xxx_x_x_x_x> items)
+        {
+            return new _x_x___x__x_xx_xxx_xxx__ { Items = items };
+        }
+    }
+
+    // The note result's text replaced (SetNotes): the base hands the text on after its links are put right.
+    public static class NoteResultNames
+    {
+        public static void _x__x_xx__xxxxxx_x_x_xxx(this WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_ note,
+            string notes)
+        {
+            note.Notes = notes;
+        }
+    }
+}
+
+namespace WelreLio.Client
+{
+    using System.Linq;
+
+    // GetMinimumVersions of the readable (unbuilt) Client/ClientLogic.7.cs, which the brain client's base calls before it
+    // raises them: the brain's recommended and required minimum versions from its setting records (none where unset).
+    public partial interface IClientLogic
+    {
+        void _x___x___xxx_x______xx_x(Guid userId, Guid brainId, out string recommended, out string required);
+    }
+
+    public partial class ClientLogic
+    {
+        public void _x___x___xxx_x______xx_x(Guid userId, Guid brainId, out string recommended, out string required)
+        {
+            using (var context = _brainDataConnectionManager.CreateContext(new WelreLio.Data.Sqlite.BrainDescriptor { Id = brainId }))
+            {
+                var settings = context.Set<WelreLio.Core.Model.BrainSetting>();
+                recommended = settings.Find(WelreLio.Core.Model.BrainSetting.GetSettingId(brainId,
+                    WelreLio.Core.Model.BrainSettingKey.MinimumVersionRecommended))?.Value;
+                required = settings.Find(WelreLio.Core.Model.BrainSetting.GetSettingId(brainId,
+                    WelreLio.Core.Model.BrainSettingKey.MinimumVersionRequired))?.Value;
             }
         }
     }

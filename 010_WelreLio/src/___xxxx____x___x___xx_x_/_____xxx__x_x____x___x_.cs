@@ -9,6 +9,7 @@ using WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_;
 using WelreLio.__xx_xx_xxxx___xxx_x_x__;
 using ____xx_xxxxx__x__xx_ = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
 using _x_x_xxxx___x__xxxx__xx = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx;
+using ____x_xx_x__xx__xx_xxx_x = WelreLio.___xxxx____x___x___xx_x_.__xxx___x_x_xxx__xx_x_xx_x._xxx_x_xx_x____x;
 
 namespace WelreLio.___xxxx____x___x___xx_x_
 {
@@ -76,13 +77,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             _x_xxxx__xx__x__xx_xx_x_ = new _________x_x_x__xxxxxxx();
             _x___xx_xx_xx_xxxx_x_x_x = new _x_xx___xx___xxxx_xx_xxx(this);
-            _x_x_xxxx_xxxxx_xxxx__xx();
+            InitSoftwareVersion();
 
             ___xxxxxxx___xx__x____x.___x_x_x___xx_x_xxx___x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
                 DecodeString(
                     "¥\u009D\u0093v`q{w_E]]a\n=74\n(\u001D\u0017ôâöá´Ø\u009AÌ\u0091\u009F\u0084¿µ²\u008C\u00A0\u0094ß\u00857p=;wZQP[\u0006#=.\u0004\u0010\u001B^\u0006¶ö»",
                     "ÄG\u0016ÊDSbÁ"), _xx__x_x__xxxxxxx_xxx_x_,
-                brainInfo.___x___x__xxx__xx_x, _x______x_x_x_xxxxxxxx_x));
+                brainInfo.___x___x__xxx__xx_x, SoftwareVersion));
 
             __x_xx_x__x____x___x___x =
                 _xx_x____x_xx__xx____.____x___x_x_xx___x_x_xx(brainInfo);

@@ -108,7 +108,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public __x___x_x_xxx_x_xx_x __x__xxx_xxxxxxxx_(string __x___xxx_xx__xx_x__xxx)
         {
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx thoughtResult = __xxx___xxx__x__x_xx___.__x__xxxx__xxx__xx__xxx(_x_x___xx_xx_xx_xxxx__, __x___xxx_xx__xx_x__xxx, _x___xxxxxxxxxx_x_xx_xxx, _x__xx__x_xxx_xx_xxx___x);
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx thoughtResult = __xxx___xxx__x__x_xx___.__x__xxxx__xxx__xx__xxx(_x_x___xx_xx_xx_xxxx__, __x___xxx_xx__xx_x__xxx, _x___xxxxxxxxxx_x_xx_xxx, IsSyncing);
 
             if (((WelreLio.CommonCore.Results.ResultBase<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx>)thoughtResult).IsSuccess())
             {

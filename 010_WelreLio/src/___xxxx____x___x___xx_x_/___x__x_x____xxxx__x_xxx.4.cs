@@ -72,7 +72,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         {
                             continue;
                         }
-                        if (_x__xx__x_xxx_xx_xxx___x && (thought.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(_____x_xx_x_xx______x___.Thought)))
+                        if (IsSyncing && (thought.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(_____x_xx_x_xx______x___.Thought)))
                         {
                             continue;
                         }
@@ -86,7 +86,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         {
                             continue;
                         }
-                        if (_x__xx__x_xxx_xx_xxx___x && (thoughtA.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(_____x_xx_x_xx______x___.Thought) || thoughtB.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(_____x_xx_x_xx______x___.Thought)))
+                        if (IsSyncing && (thoughtA.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(_____x_xx_x_xx______x___.Thought) || thoughtB.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(_____x_xx_x_xx______x___.Thought)))
                         {
                             continue;
                         }

@@ -475,12 +475,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 if (requestedClient != storedClient)
                 {
-                    _x__x_xx_x_x___xxxxxxx_x(BrainSettingKey.RequiredClientVersion, clientVersion);
+                    _x__x_xx_x_x___xxxxxxx_x(WelreLio.Core.Model.BrainSettingKey.MinimumVersionRecommended, clientVersion);
                 }
 
                 if (requestedFormat != storedFormat)
                 {
-                    _x__x_xx_x_x___xxxxxxx_x(BrainSettingKey.RequiredFormatVersion, formatVersion);
+                    _x__x_xx_x_x___xxxxxxx_x(WelreLio.Core.Model.BrainSettingKey.MinimumVersionRequired, formatVersion);
                 }
 
                 SettingsStore._x_x___xx______(_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__);

@@ -170,9 +170,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             __xxx___xxx__x__x_xx___._xxx_x_x_xx____xxxx_xxx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, value);
         }
-        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___x_x_xx_x_xx__xxx_ _x_____xx_xxxxx_x_x___(Guid id)
+        public WelreLio.Core.Model.BrainUser _x_____xx_xxxxx_x_x___(Guid id)
         {
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___x_x_xx_x_xx__xxx_> result = __xxx___xxx__x__x_xx___._xx_x__x__xx_x__x_xxx_xx(_x_x___xx_xx_xx_xxxx__, id);
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<WelreLio.Core.Model.BrainUser> result = __xxx___xxx__x__x_xx___._xx_x__x__xx_x__x_xxx_xx(_x_x___xx_xx_xx_xxxx__, id);
             if (!result.IsSuccess())
             {
                 return null;
@@ -180,7 +180,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             return result.Item;
         }
-        protected void _x___xxxxxxxx___xxxx_xx(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___x_x_xx_x_xx__xxx_ entity)
+        protected void _x___xxxxxxxx___xxxx_xx(WelreLio.Core.Model.BrainUser entity)
         {
             __xxx___xxx__x__x_xx___.__xxxx_xxx_xxx_x(entity);
         }
