@@ -4,6 +4,7 @@
 // RegisterBrainContext/UnregisterBrainContext), the import item's TryPrepare and the brain's view, which take the client.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace WelreLio.___xxxx____x___x___xx_x_
 {
@@ -47,6 +48,195 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
 
             return WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked;
+        }
+
+        // GetBelleRen of the readable ThoughtServiceBase.4.cs: the thought's plex, the thoughts linked to it (with its
+        // siblings, those linked to them).
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.____xxx__xx_x___x_x__ _x__xxx__x__xxx____xxxx(Guid thoughtId,
+            bool includeSiblings, bool readOnly = false)
+        {
+            return __xxx___xxx__x__x_xx___.GetRelatedThoughts(_x_x___xx_xx_xx_xxxx__, thoughtId, includeSiblings);
+        }
+
+        // RemoveHiddenEntries of the readable AttachmentProviderBase.2.cs: the hidden attachments, icons and the notes'
+        // images and resources left out of a thought's list.
+        private static void _x_x_xxx_x_xxx_xxx_xxxx(List<WelreLio.Core.Model.Attachment> attachments)
+        {
+            attachments.RemoveAll(attachment => attachment._x__xxx__x_xxx___xxxx__ ||
+                attachment.Type == WelreLio.Core.Model.AttachmentType.Icon ||
+                attachment.Type == WelreLio.Core.Model.AttachmentType.NotesImage ||
+                attachment.Type == WelreLio.Core.Model.AttachmentType.NotesResource);
+        }
+
+        // GetSnapshot, GetPendingChanges and ReleaseCaches of the readable ThoughtServiceBase.3.cs: the thoughts the
+        // session has read and those it has changed, held while a query skips them; released, nothing is held.
+        private _xx___x_x_____xx__xxx_x snapshotHeld;
+        private __x_________xxx_x____ pendingHeld;
+
+        protected _xx___x_x_____xx__xxx_x _x__xx_____x______xxx_x_()
+        {
+            return snapshotHeld = __x_xx_x__x____x___x___x?.Snapshot ?? new _xx___x_x_____xx__xxx_x();
+        }
+
+        protected __x_________xxx_x____ _x_xxx_xx__x____xx____x()
+        {
+            return pendingHeld = __x_xx_x__x____x___x___x?.Pending ?? new __x_________xxx_x____();
+        }
+
+        protected void _x_xx__xx_xxxx_xx__x_xxx()
+        {
+            snapshotHeld = null;
+            pendingHeld = null;
+        }
+
+        // LoadLink of the base's .8.cs (a copy of the readable ThoughtServiceBase.5.cs, not built): the link with the id,
+        // read from the brain's data store (the copy keeps the session's links first; this base reads the store).
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_x___x___x___xxx_xx_ _____xx__xx_xx_xxxx_xxx_(Guid linkId,
+            bool useSession = true)
+        {
+            return __xxx___xxx__x__x_xx___.GetLink(_x_x___xx_xx_xx_xxxx__, linkId);
+        }
+
+        // The neighbours of a thought and its neighbourhood to a depth, as the base's .5.cs (not built) gives them to .3.cs:
+        // parents, children and jumps as asked, thoughts already visited left out, a thought with children of its own left
+        // out when asked.
+        private HashSet<Guid> _xx__x_x_x_x_x____x_x_(Guid thoughtId, bool includeParents, bool includeChildren, bool includeJumps)
+        {
+            return __xxx___xxx__x__x_xx___.GetNeighbours(_x_x___xx_xx_xx_xxxx__, thoughtId, includeParents, includeChildren,
+                includeJumps);
+        }
+
+        private HashSet<Guid> _xxxxx_xx__xxxx_x_x_x(Guid thoughtId, bool includeParents, bool includeChildren, bool includeJumps,
+            bool excludeWithChildren, int depth, HashSet<Guid> visited)
+        {
+            var resultSet = new HashSet<Guid> { thoughtId };
+            resultSet.UnionWith(_xx__x_x_x_x_x____x_x_(thoughtId, includeParents, includeChildren, includeJumps)
+                .Where(candidate => !visited.Contains(candidate)));
+            if (excludeWithChildren)
+            {
+                resultSet.RemoveWhere(candidate => candidate != thoughtId &&
+                    _xx__x_x_x_x_x____x_x_(candidate, false, true, false).Any(child => !visited.Contains(child)));
+            }
+
+            visited.UnionWith(resultSet);
+            if (depth > 1)
+            {
+                foreach (var id in resultSet.ToList())
+                {
+                    resultSet.UnionWith(_xxxxx_xx__xxxx_x_x_x(id, includeParents, includeChildren, includeJumps,
+                        excludeWithChildren, depth - 1, visited));
+                }
+            }
+
+            return resultSet;
+        }
+
+        // FILE_PROTOCOL and INTERNAL_FILE_PROTOCOL of the readable Client/BrainContext.cs: the two prefixes of a note's links
+        // to its files.
+        protected const string ___xxxx___x_xxxxx__xx_xx = "file://";
+
+        protected const string __x_xx___xxx_xxxx_x__xx_ = "internal://file/";
+
+        // GetNotesBaseUrl of the readable Client/BrainContext.cs: the address of a notes folder, with the program's internal
+        // prefix or as a file address.
+        protected static string ______x_______x_x_x___(string notesDirectory, bool useInternalProtocol)
+        {
+            return (useInternalProtocol ? __x_xx___xxx_xxxx_x__xx_ : ___xxxx___x_xxxxx__xx_xx) + notesDirectory.Replace("\\", "/");
+        }
+
+        // CleanupNotesNbspChars of the readable Client/BrainContext.cs: a single non-breaking space (one not beside another
+        // space) stored as a plain space.
+        private static readonly System.Text.RegularExpressions.Regex SingleNonBreakingSpace =
+            new System.Text.RegularExpressions.Regex(@"(?<![ ;])&nbsp;(?![ &])");
+
+        protected static string ___x____xxxx_x__x___xx__(string notes)
+        {
+            return SingleNonBreakingSpace.Replace(notes, " ");
+        }
+
+        // RestoreMissingNotesAssetAttachmentsAndMakeNotesReady of the readable Client/BrainContext.2.cs: the files a note
+        // links that are not in its notes folder are taken back in (a record restored for a file missing from the folder,
+        // a copy under a new id of one that lies elsewhere), their links set on the notes folder's marker, and the marker
+        // then filled in with the notes folder's address; true when the note's text changed and is to be stored.
+        private bool _x___x__xx___x__x_xxxx(Guid sourceId, WelreLio.Core.Model.Attachment.SourceKind sourceType, ref string notes,
+            bool useInternalProtocol, bool embedVideos, string notesAssetFolder)
+        {
+            var result = false;
+            var notesFolder = ___xx__x_x____x___x_xxxx(sourceId);
+            var linkedPaths = ExtractLinkedPaths(notes, notesFolder);
+            linkedPaths.ExceptWith(____xx__xxxxx__xxx_x__(sourceId));
+            var normalizedFolder = ___xx___xxxxxx___x_x_x_x(notesFolder);
+            var marker = WelreLio.Core.Model.Attachment.___x___xx___x____xx___xx;
+            foreach (var path in linkedPaths)
+            {
+                if (path.StartsWith("http:") || path.StartsWith("https:"))
+                {
+                    continue;
+                }
+
+                string fileName;
+                try
+                {
+                    fileName = System.IO.Path.GetFileNameWithoutExtension(path);
+                }
+                catch (ArgumentException)
+                {
+                    continue;
+                }
+
+                if (!Guid.TryParse(fileName, out var fileId))
+                {
+                    continue;
+                }
+
+                var indexOfFileName = notes.IndexOf(fileName, StringComparison.Ordinal);
+                if (indexOfFileName < 0)
+                {
+                    continue;
+                }
+
+                var indexOfPrefix = Math.Max(Math.Max(notes.LastIndexOf(__x_xx___xxx_xxxx_x__xx_, indexOfFileName, StringComparison.Ordinal),
+                    notes.LastIndexOf(___xxxx___x_xxxxx__xx_xx, indexOfFileName, StringComparison.Ordinal)),
+                    notes.LastIndexOf(marker, indexOfFileName, StringComparison.Ordinal));
+                if (indexOfPrefix < 0)
+                {
+                    continue;
+                }
+
+                var before = notes.Substring(0, indexOfPrefix);
+                var after = notes.Substring(indexOfFileName);
+                var between = notes.Substring(indexOfPrefix, indexOfFileName - indexOfPrefix);
+                if (between.Length > 260 || between.Contains('\n') || between.Contains('"') || between.Contains('\''))
+                {
+                    continue;
+                }
+
+                if (!System.IO.File.Exists(path))
+                {
+                    var restored = __xxx___xxx__x__x_xx___.__x_x__x_xxxx___xx____x(_x_x___xx_xx_xx_xxxx__, sourceId, sourceType, path,
+                        fileId, WelreLio.Core.Model.AttachmentType.NotesResource).IsSuccess();
+                    if (restored && !path.StartsWith(normalizedFolder))
+                    {
+                        notes = before + marker + "/" + after;
+                        result = true;
+                    }
+                }
+                else if (!path.StartsWith(normalizedFolder))
+                {
+                    var replacementId = Guid.NewGuid();
+                    var destinationPath = System.IO.Path.Combine(notesFolder,
+                        System.IO.Path.GetFileName(path).Replace(fileName, replacementId.ToString()));
+                    System.IO.File.Copy(path, destinationPath);
+                    _xxxxx_x_x_x_x____xx_xx(destinationPath, sourceId, sourceType);
+                    notes = before + marker + "/" + after.Replace(fileName, replacementId.ToString());
+                    result = true;
+                }
+            }
+
+            // MakeNotesReadyWithBaseUrl: the marker filled in with the notes folder's address (the embedding of video
+            // addresses as players, which the readable copy hands to an HTML utility declared nowhere, is not offered).
+            notes = notes.Replace(marker, notesAssetFolder ?? ______x_______x_x_x___(notesFolder, useInternalProtocol));
+            return result;
         }
 
         // ImportCompleted of the readable client (WelreLioClientBase.ImportCompleted): told of each import request a client
@@ -319,6 +509,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x
 
         // RefreshNote
         void _x_x____x__xxxxxxx_xxxx_(bool force);
+
+        // SelectThoughts: the thoughts selected in the view (the path the base finds between two selected thoughts).
+        void _x_xxx___x__x_xxxxx___xx(List<Guid> thoughtIds, bool select);
 
         // CloseNote: the note file the view showed.
         void __x___x__x____xxxx__xx_x(string notePath);

@@ -120,14 +120,21 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     public enum __xx_xxxx_x_x___xx__xxxx
     {
         Thought = 1,
-        __xx___xxxx__x_x__x_x_x = 8,
+        // EntityType.Thought where the readable Client/BrainContext.2.cs clears a thought's notes indicator.
+        __xx___xxxx__x_x__x_x_x = Thought,
     }
 
-    // The search mode the searcher takes.
+    // The search mode the searcher takes (SearchMode of the readable ThoughtServiceBase_partial.cs): a full search, a
+    // search of thoughts only, or of thoughts' names only. The base's .4.cs names the full search Default and the names-only
+    // search Exact (Full and NamesOnly where the readable copy calls them), 012's searcher halves Standard and
+    // ThoughtNamesOnly.
     public enum _x___xx___xx__________x
     {
-        Default,
-        Exact,
+        Standard,
+        ThoughtsOnly,
+        ThoughtNamesOnly,
+        Default = Standard,
+        Exact = ThoughtNamesOnly,
     }
 
     public class ___x___x_x_xx_x_xx__xxx_
@@ -156,7 +163,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     }
 
     // The link between two thoughts as the base's search reads it (the built Link).
-    public interface __xx_x___xx__x____xx_x__ : ISearchableEntity
+    public interface __xx_x___xx__x____xx_x__ : ISearchableEntity, __x___x__xx__x_____xx__
     {
         Guid ThoughtIdA { get; }
 
@@ -242,7 +249,8 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     {
         public static string _x_xx__x__xx__xxx_xx__xx => WelreLio.Core.LinkConstants.BrainUrlScheme;
 
-        // A note's text as the base hands it on: none read is empty.
+        // UpdateNotesFormat of the readable Client/BrainContext.3.cs (CoreUtilities.UpdateNotesFormat, declared nowhere): no
+        // older note format is known to this build, so a note's text is handed on as read (none read is empty).
         public static string _xx__x___x_x______xxx_(string notes)
         {
             return notes ?? string.Empty;
@@ -392,6 +400,20 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public WelreLio._xxxxxx__x_xxxxx__xxx__.__x_x_x_xxx_x__xxx__xx _x_x__x__x_x_xxxx__ { get; set; }
 
+        // The brain's thoughts the session has read (the base's snapshot), those changed and not yet stored (its pending
+        // changes) and the links it has read.
+        public WelreLio.___xxxx____x___x___xx_x_._xx___x_x_____xx__xxx_x Snapshot { get; } =
+            new WelreLio.___xxxx____x___x___xx_x_._xx___x_x_____xx__xxx_x();
+
+        public WelreLio.___xxxx____x___x___xx_x_.__x_________xxx_x____ Pending { get; } =
+            new WelreLio.___xxxx____x___x___xx_x_.__x_________xxx_x____();
+
+        // Links
+        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<
+            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__> __x_x_xx_x_xxx___ { get; } =
+            new WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<
+                WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__>();
+
         // The attachment kept under its id, or null.
         public WelreLio.Core.Model.Attachment _x_xxx_x_xx_x_x__xx____(Guid attachmentId)
         {
@@ -499,19 +521,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         ___xxx_x_x_xx_x_________,
     }
 
-    // ThoughtKind of the readable ThoughtServiceBase.
-    public enum _x___x__xx_x__x__xx_x__
-    {
-    }
-
-    // ItemKind of the readable ThoughtServiceBase.
-    public enum ___xxxxxx__xx_x_xx_x___
-    {
-        Tag,
-    }
-
+    // An attachment looked up by id for the base (the record, none when it is not there).
     public class _xx__x__x____x___xxx
     {
+        public WelreLio.Core.Model.Attachment Attachment { get; set; }
     }
 
     // AttachmentInfo of the readable client: an attachment with the path of its file ("" where it has none, as for a
@@ -1118,6 +1131,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             // AllowPro
             public bool __xx_xxx__xxxxxxx___xx => accessContext.AllowPro;
+
+            // UserId (Account.UserId of the readable ThoughtServiceBase_partial.cs)
+            public Guid _x_x__x__x_______x__x__x => accessContext.UserId;
         }
     }
 }
@@ -1221,13 +1237,15 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     using WelreLio.Core.Model;
     using WelreLio.Search;
 
-    // The attachment under the names the client and its base read: IsNote (the built IsNoteAttachment).
+    // The attachment under the names the client and its base read: IsHidden of the readable client and
+    // AttachmentProviderBase.2.cs, an attachment not listed with a thought's attachments: its own note file (the base's
+    // long-named partial reads a thought's note from its newest hidden attachment) and its icon.
     public static class AttachmentClientNames
     {
         extension(Attachment attachment)
         {
-            // IsNote
-            public bool _x__xxx__x_xxx___xxxx__ => attachment.IsNoteAttachment;
+            // IsHidden
+            public bool _x__xxx__x_xxx___xxxx__ => attachment.IsNoteAttachment || attachment.IsIcon;
         }
     }
 
@@ -1718,6 +1736,352 @@ namespace WelreLio.Client
                 required = settings.Find(WelreLio.Core.Model.BrainSetting.GetSettingId(brainId,
                     WelreLio.Core.Model.BrainSettingKey.MinimumVersionRequired))?.Value;
             }
+        }
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
+{
+    // LinkResult of the readable ThoughtServiceBase.4.cs (GetBelleRen): a thought's plex, the thoughts linked to it (Links).
+    public class ____xxx__xx_x___x_x__ : WelreLio.CommonCore.Results.ResultBase<____xxx__xx_x___x_x__>
+    {
+        public PlexData Data { get; set; } = new PlexData();
+
+        public sealed class PlexData
+        {
+            // Links: the related thoughts.
+            public List<WelreLio.Core.Model.Thought> _xxxxx___x______xxxx__xx { get; set; } = new List<WelreLio.Core.Model.Thought>();
+        }
+    }
+}
+
+namespace WelreLio.___xxxx____x___x___xx_x_
+{
+    // The base's snapshot of a brain's thoughts (Snapshot of the readable ThoughtServiceBase.3.cs) and its pending changes
+    // (PendingChanges): sets of thoughts looked up by id.
+    public class _xx___x_x_____xx__xxx_x :
+        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<WelreLio.Core.Model.Thought>
+    {
+    }
+
+    public class __x_________xxx_x____ :
+        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<WelreLio.Core.Model.Thought>
+    {
+    }
+}
+
+namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
+{
+    using System.IO;
+    using System.Linq;
+    using WelreLio.Core.Model;
+    using WelreLio.Data.Sqlite;
+    using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
+    using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_;
+    using ThoughtRecord = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx;
+    using PlexResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.____xxx__xx_x___x_x__;
+
+    // The thought look-ups of the base's .6.cs (the readable ThoughtServiceBase.3.cs's Repository calls). The brain
+    // database keeps a thought's id, brain and name only: a look-up by date or kind is refused with that reason.
+    public partial class _x__x___x_xxxx____x
+    {
+        // GetBelleRen: the thoughts linked to a thought either way, and with the siblings, the other thoughts linked to
+        // those.
+        public PlexResult GetRelatedThoughts(Guid brainId, Guid thoughtId, bool includeSiblings)
+        {
+            using (var context = Open(brainId))
+            {
+                var related = RelatedIds(context, new HashSet<Guid> { thoughtId });
+                if (includeSiblings)
+                {
+                    related.UnionWith(RelatedIds(context, related));
+                }
+
+                related.Remove(thoughtId);
+                return new PlexResult
+                {
+                    Data = new PlexResult.PlexData
+                    {
+                        _xxxxx___x______xxxx__xx = context.Thoughts
+                            .Where(row => related.Contains(row.Id) && row.DeletedDateTime == null)
+                            .AsEnumerable()
+                            .Select(ToThought)
+                            .ToList(),
+                    },
+                };
+            }
+        }
+
+        private static HashSet<Guid> RelatedIds(BrainDataContext context, HashSet<Guid> thoughtIds)
+        {
+            var links = context.Set<Link>()
+                .Where(link => thoughtIds.Contains(link.ThoughtIdA) || thoughtIds.Contains(link.ThoughtIdB))
+                .ToList();
+            return new HashSet<Guid>(links.SelectMany(link => new[] { link.ThoughtIdA, link.ThoughtIdB }));
+        }
+
+        // GetThoughtByName (FindByName): a thought of the given brain with the name.
+        public ThoughtRecord ___xxxx__xxxx___x__x_x_x(Guid brainId, Guid ownerBrainId, string name)
+        {
+            return __x__xxxx__xxx__xx__xxx(brainId, name, false, false);
+        }
+
+        // GetBrainByPath (FindByPath): the attachments of the brain at the location.
+        public ThoughtResult __xxx___xxx_xxx_xx__x_x(Guid brainId, Guid ownerBrainId, string path)
+        {
+            using (var context = Open(brainId))
+            {
+                return ThoughtResult._xx___x__x_xx_xxx_x_xx_x(context.Set<Attachment>()
+                    .Where(attachment => attachment.BrainId == ownerBrainId && attachment.Location == path)
+                    .ToList());
+            }
+        }
+
+        // GetThoughtByDate (FindByDate): refused, the thought rows keep no dates.
+        public ThoughtRecord _xxxxx____xxxx_xxx_xxx_x(Guid brainId, Guid ownerBrainId, DateTime date)
+        {
+            return ThoughtRecord.Failure("The brain database keeps no thought dates");
+        }
+
+        // GetThoughtByFileName (FindByFileName): the thought that holds an attachment with the file name.
+        public ThoughtRecord _xx____x_x____x_xxx_xxx(Guid brainId, Guid ownerBrainId, string fileName)
+        {
+            Guid? sourceId;
+            using (var context = Open(brainId))
+            {
+                sourceId = context.Set<Attachment>()
+                    .Where(attachment => attachment.BrainId == ownerBrainId && attachment.SourceType == Attachment.SourceKind.Thought &&
+                        (attachment.Name == fileName || attachment.Location == fileName))
+                    .Select(attachment => (Guid?)attachment.SourceId)
+                    .FirstOrDefault();
+            }
+
+            return sourceId.HasValue
+                ? GetThought(brainId, sourceId.Value)
+                : ThoughtRecord.Failure("No thought holds " + fileName);
+        }
+
+        // GetThoughtByKind (FindByKind): refused, the thought rows keep no kinds.
+        public ThoughtRecord _____x__x__xxxxx_xxx_xx_(Guid brainId, Guid ownerBrainId, ThoughtKind? kind, bool strict)
+        {
+            return ThoughtRecord.Failure("The brain database keeps no thought kinds");
+        }
+
+        // GetThoughtsOfKind: refused, the thought rows keep no kinds.
+        public ThoughtRecord __xx_xxxxxx___xxxxx_xxx_(Guid brainId, Guid ownerBrainId, ThoughtKind kind)
+        {
+            return ThoughtRecord.Failure("The brain database keeps no thought kinds");
+        }
+
+        // GetThoughtsByIds (FindByIds): every id a thought of the brain, or refused with the ids that are not.
+        public OperationResult __xxxxx_x_x___xxx___xxx(Guid brainId, List<Guid> thoughtIds)
+        {
+            using (var context = Open(brainId))
+            {
+                var found = new HashSet<Guid>(context.Thoughts
+                    .Where(row => thoughtIds.Contains(row.Id) && row.DeletedDateTime == null)
+                    .Select(row => row.Id));
+                var missing = thoughtIds.Where(id => !found.Contains(id)).ToList();
+                return missing.Count == 0
+                    ? new OperationResult()
+                    : OperationResult.Failure(missing.Select(id => "No thought " + id).ToArray());
+            }
+        }
+
+        // ListAttachments: every thought listed is a thought of the brain (the kinds are not kept, so not checked).
+        public OperationResult _x_x_xx__x__x_____xx_x_x(Guid brainId, List<Guid> thoughtIds, ThoughtKind? fromKind, ThoughtKind? toKind)
+        {
+            return __xxxxx_x_x___xxx___xxx(brainId, thoughtIds);
+        }
+
+        // GetDescendants: the thoughts and every thought linked below them are there (refused with the ones that are
+        // not); depth 0 asks for the thoughts alone.
+        public OperationResult _xxxxx_xx_x_x_xx_xx_x___(Guid brainId, List<Guid> thoughtIds, int depth)
+        {
+            return __xxxxx_x_x___xxx___xxx(brainId, thoughtIds);
+        }
+
+        // The attachment's record and the records that share its file (the base's .7.cs lists them).
+        public WelreLio.___xxxx____x___x___xx_x_._xx__x__x____x___xxx ____x_x_x____xxx___xxxx_(Guid brainId, Guid attachmentId)
+        {
+            var attachment = _x_x____xxx_x_x____x___x(brainId, attachmentId).Data.Attachments.FirstOrDefault();
+            return new WelreLio.___xxxx____x___x___xx_x_._xx__x__x____x___xxx { Attachment = attachment };
+        }
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
+{
+    // AccessControlType (014's client logic aliases the name to it): a thought's access, as its ACType holds it; the tree
+    // compares a private thought's ACType with 1. The base's .4.cs names the private access of a thought Thought.
+    public enum _____x_xx_x_xx______x___
+    {
+        Public = 0,
+        Private = 1,
+        Thought = Private,
+    }
+
+    // EnumHelper.ToValue of the readable ThoughtServiceBase_partial.cs: an enum value's number.
+    public static class _xx_xx_x_x_______xx__x_
+    {
+        public static int _x_____x_____xxxx___xxx_(Enum value)
+        {
+            return Convert.ToInt32(value);
+        }
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
+{
+    // LinkResult of the readable base's LoadLink: a link looked up.
+    public class __x_x___x___x___xxx_xx_ : WelreLio.CommonCore.Results.ResultBase<__x_x___x___x___xxx_xx_>
+    {
+        public WelreLio.Core.Model.Link Link { get; set; }
+    }
+}
+
+namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
+{
+    using System.Linq;
+    using WelreLio.Core.Model;
+
+    // The link look-ups of the base's .3.cs and .4.cs.
+    public partial class _x__x___x_xxxx____x
+    {
+        // GetLink: the link with the id.
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_x___x___x___xxx_xx_ GetLink(Guid brainId, Guid linkId)
+        {
+            using (var context = Open(brainId))
+            {
+                var link = context.Set<Link>().Find(linkId);
+                return link == null
+                    ? WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_x___x___x___xxx_xx_.Failure("No link " + linkId)
+                    : new WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_x___x___x___xxx_xx_ { Link = link };
+            }
+        }
+
+        // GetNeighbours: a thought's parents (links that end on it), children (links from it) and jumps (jump links
+        // either way), as asked.
+        public HashSet<Guid> GetNeighbours(Guid brainId, Guid thoughtId, bool includeParents, bool includeChildren, bool includeJumps)
+        {
+            using (var context = Open(brainId))
+            {
+                var links = context.Set<Link>()
+                    .Where(link => link.ThoughtIdA == thoughtId || link.ThoughtIdB == thoughtId)
+                    .ToList();
+                var neighbours = new HashSet<Guid>();
+                foreach (var link in links)
+                {
+                    var isJump = link.Meaning == LinkMeaning.Jump;
+                    if (isJump ? includeJumps : link.ThoughtIdB == thoughtId ? includeParents : includeChildren)
+                    {
+                        neighbours.Add(link.ThoughtIdA == thoughtId ? link.ThoughtIdB : link.ThoughtIdA);
+                    }
+                }
+
+                return neighbours;
+            }
+        }
+    }
+}
+
+namespace WelreLio._x_xxxx___xx_xx_xx_x_
+{
+    using System.Text.RegularExpressions;
+
+    // HtmlUtility of the readable Client/BrainContext.cs (ReplaceIframesWithUrls): an embedded frame in a note's HTML
+    // stored as the address it shows, so the stored note keeps links, not players.
+    public static class ___x___xxxxxxx___x_xx__
+    {
+        private static readonly Regex IframeRegex =
+            new Regex(@"<iframe[^>]*?src=[""']([^""']*)[""'][^>]*>\s*</iframe>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+
+        // ReplaceIframesWithUrls
+        public static string __xxxxxx_x_xxxx______xx_(string html)
+        {
+            return IframeRegex.Replace(html, match => match.Groups[1].Value);
+        }
+    }
+}
+
+namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x
+{
+    // Shell.Reveal of the readable ThoughtServiceBase_partial.cs: the platform's file manager opened on a path, as the built
+    // PDF attachment commands open it (015 WelreLio.Commands.TheWorld.Platform.ShowFolder).
+    public static class _xx__xx__x_x_xxx_xx_x__x
+    {
+        public static PlatformShell ____x___xx_x__xx____xx_ { get; } = new PlatformShell();
+
+        public sealed class PlatformShell
+        {
+            // Reveal: the folder of the path (the path itself when it is a folder) shown; the second value names an item
+            // to select there, which the file managers it opens are not asked for.
+            public void _x_xx__x_xx__x_x___xxx__(string path, string selection)
+            {
+                WelreLio.Commands.TheWorld.Platform.ShowFolder(path);
+            }
+        }
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__
+{
+    // The app description's IsMobileOs (platformInfo.IsMobileOs of the readable Client/BrainContext.3.cs): the program runs
+    // on a phone or tablet system.
+    public static class AppDescriptionClientNames
+    {
+        extension(_x_x__xx_xxx_x__x__x_xxx description)
+        {
+            public bool __xxxx______x_xx____x_x_ => OperatingSystem.IsAndroid() || OperatingSystem.IsIOS();
+        }
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
+{
+    // The folders a Markdown note's images lie in, as the note links them: the thought's data folder (the built
+    // BrainFileUtility.DataFolderName the path resolver places attachments in) and the Markdown images folder
+    // ("md-images", as the readable Client/BrainContext.2.cs links them: "(.data/md-images/" + the file's name).
+    public partial class _xxx_x_xx_xxx___xx_xx_
+    {
+        public static string _____x__x_x_xx__xxx_x___ => WelreLio.Core.Files.BrainFileUtility.DataFolderName;
+
+        public static string _x_x________xxxx__x_x => "md-images";
+    }
+}
+
+namespace WelreLio.___xxxx____x___x___xx_x_
+{
+    using WelreLio.Core.Model;
+
+    // The marker a stored note holds in place of its notes folder's address (the readable Client/BrainContext.cs's
+    // "<!--BrainNotesBase-->"), on the attachment where the base's long-named partial reads it.
+    public static class AttachmentNoteNames
+    {
+        extension(Attachment)
+        {
+            public static string ___x___xx___x____xx___xx => "<!--BrainNotesBase-->";
+        }
+    }
+}
+
+namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
+{
+    using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
+    using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_;
+
+    // The thought flags of the readable Client/BrainContext.2.cs (SetThoughtNotesIndicator, SetThoughtEventCount): the
+    // brain database's thought rows keep neither, so both are refused with that reason.
+    public partial class _x__x___x_xxxx____x
+    {
+        public OperationResult __x__xxxxxxx_xxx___x_(Guid brainId, Guid thoughtId, bool hasNotes)
+        {
+            return OperationResult.Failure("The brain database keeps no notes indicator");
+        }
+
+        public OperationResult _xxx_x_x_xx____xxxx_xxx(Guid brainId, Guid thoughtId, int eventCount)
+        {
+            return OperationResult.Failure("The brain database keeps no event count");
         }
     }
 }

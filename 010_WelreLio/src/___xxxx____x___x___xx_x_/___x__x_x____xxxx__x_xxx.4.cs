@@ -8,6 +8,7 @@ using WelreLio._xxxxxx__x_xxxxx__xxx__;
 using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
 using WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx;
 using WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__;
+using __xx___xx___x____x__xx = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx;
 
 namespace WelreLio.___xxxx____x___x___xx_x_
 {

@@ -7,6 +7,8 @@ using WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx;
 using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
 using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx;
 using WelreLio.___x_x____xxx_x_____xx__;
+using _x___x__xx_x__x__xx_x__ = WelreLio.Core.Model.ThoughtKind;
+using ___xxxxxx__xx_x_xx_x___ = WelreLio.Core.Model.ThoughtKind;
 
 namespace WelreLio.___xxxx____x___x___xx_x_ {
     public abstract partial class ___x__x_x____xxxx__x_xxx {

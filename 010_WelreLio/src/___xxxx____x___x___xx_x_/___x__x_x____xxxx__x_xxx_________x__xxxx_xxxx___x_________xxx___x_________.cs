@@ -138,7 +138,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x noteType = note.NoteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.__xx___xxxx__x_x__x_x_x ? WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.__x__x_xxxx__xx_x__x : note.NoteType;
                     if (noteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x._x_xx__x___x_ || noteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.__x__x_xxxx__xx_x__x)
                     {
-                        text = Ixlerio._x_x_____xx_x__x____xxxx.___x__x_x___xxxxxxx__xxx._xxxxx____x___x__x_____(note.Notes, noteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x._x_xx__x___x_, true, false);
+                        text = Ixlerio.Markdown.ReverseMarkdownConverter.ToMarkdown(note.Notes, noteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x._x_xx__x___x_, true, false);
                     }
                     else if (noteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x._xxx_x__x__x___x_)
                     {
