@@ -116,12 +116,39 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
         MultipleAttachments,
     }
 
-    // SearchableEntityKind of the readable client: the kinds of the built SearchableEntityType, by number.
+    // SearchableEntityKind of the readable client: the kind of a searchable entity, numbered as the searcher's index
+    // stores a document's kind (012's built documents half: 2 a thought, 3 a link, 4 an attachment; 012's search halves
+    // read Thing as the attachment kind); the index stores no calendar event, whose number is chosen apart from those.
     public enum __xx_xxxx_x_x___xx__xxxx
     {
-        Thought = 1,
+        Thought = 2,
+        Link = 3,
+        Thing = 4,
+        CalendarEvent = 5,
         // EntityType.Thought where the readable Client/BrainContext.2.cs clears a thought's notes indicator.
         __xx___xxxx__x_x__x_x_x = Thought,
+    }
+
+    // The kind of the built SearchableEntityType under this kind (none for the kinds it has no counterpart of).
+    public static class SearchableEntityKinds
+    {
+        public static __xx_xxxx_x_x___xx__xxxx FromEntityType(
+            WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType entityType)
+        {
+            switch (entityType)
+            {
+                case WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.Thought:
+                    return __xx_xxxx_x_x___xx__xxxx.Thought;
+                case WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.Link:
+                    return __xx_xxxx_x_x___xx__xxxx.Link;
+                case WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.Attachment:
+                    return __xx_xxxx_x_x___xx__xxxx.Thing;
+                case WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.CalendarEvent:
+                    return __xx_xxxx_x_x___xx__xxxx.CalendarEvent;
+                default:
+                    return default;
+            }
+        }
     }
 
     // The search mode the searcher takes (SearchMode of the readable ThoughtServiceBase_partial.cs): a full search, a
@@ -145,9 +172,9 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     // found by the searcher), its kind read under the kind the base compares.
     public interface ISearchableEntity : WelreLio.Core.Model.ISearchableEntity
     {
-        // SearchableEntityType: the built kind, by its number.
+        // SearchableEntityType: the built kind under this kind.
         new __xx_xxxx_x_x___xx__xxxx SearchableEntityType =>
-            (__xx_xxxx_x_x___xx__xxxx)(int)((WelreLio.Core.Model.ISearchableEntity)this).SearchableEntityType;
+            SearchableEntityKinds.FromEntityType(((WelreLio.Core.Model.ISearchableEntity)this).SearchableEntityType);
     }
 
     // An entity with an id (the client casts a thought to it for its Id).
@@ -1256,9 +1283,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     {
         extension(SearchResult result)
         {
-            // Kind: the entity kind, by the number of the built one.
+            // Kind: the entity kind of the built one.
             public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx __x_x_x_x_xxx____xx_____ =>
-                (WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx)(int)result.EntityType;
+                WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.SearchableEntityKinds.FromEntityType(result.EntityType);
 
             // IsExternal: a hit that names no entity of the brain (a text hit, its id empty), which the brain's records
             // cannot resolve.
