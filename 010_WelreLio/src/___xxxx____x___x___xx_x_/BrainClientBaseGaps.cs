@@ -1,5 +1,5 @@
 // Gap: the types of the brain client's base ___x__x_x____xxxx__x_xxx that take the base itself, so they wait with it
-// (BrainClientGaps.cs holds the others): its navigation history and the registry it registers with. Their behaviour is
+// (BrainClientGaps.cs holds the others, the registry it registers with among them): its navigation history. Their behaviour is
 // that of the readable versions (Client/WelreLioClient.cs's NavigationHistory, Client/BrainDataManager.cs's
 // RegisterBrainContext/UnregisterBrainContext), the import item's TryPrepare and the brain's view, which take the client.
 using System;
@@ -8,8 +8,9 @@ using System.Linq;
 
 namespace WelreLio.___xxxx____x___x___xx_x_
 {
-    // Members of the base that the client and the base's .4.cs use and no partial declares.
-    public abstract partial class ___x__x_x____xxxx__x_xxx
+    // Members of the base that the client and the base's .4.cs use and no partial declares; the base is an open brain
+    // context as the registry of open contexts (BrainClientGaps.cs) keeps it, by its InstanceId.
+    public abstract partial class ___x__x_x____xxxx__x_xxx : IOpenBrainContext
     {
         // The note attachment shown last (_currentNoteAttachment of the readable client).
         protected WelreLio.Core.Model.Attachment __x__x_____x__x_xx_x_xx;
@@ -439,32 +440,6 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
 
             thoughtIds.Add(thoughtId);
-        }
-    }
-
-    // The registry of open brain contexts (RegisterBrainContext/UnregisterBrainContext of the readable BrainDataManager,
-    // which keys them by their context id, here the base's InstanceId).
-    public class ____xx_____x_x___xxx
-    {
-        private readonly System.Collections.Concurrent.ConcurrentDictionary<Guid, ___x__x_x____xxxx__x_xxx> contexts =
-            new System.Collections.Concurrent.ConcurrentDictionary<Guid, ___x__x_x____xxxx__x_xxx>();
-
-        // RegisterBrainContext
-        public void _x_x__x__x___x_xx_xx_x_(___x__x_x____xxxx__x_xxx context)
-        {
-            contexts.TryAdd(context.InstanceId, context);
-        }
-
-        // UnregisterBrainContext; the readable one also makes a sync point for the last context of a brain when asked
-        // (the second argument), which this family's contexts do not offer.
-        public void _xxx__x_xx_xx_x___xxx_x_(___x__x_x____xxxx__x_xxx context, bool shouldCreateSyncPoint)
-        {
-            if (context == null)
-            {
-                return;
-            }
-
-            contexts.TryRemove(context.InstanceId, out _);
         }
     }
 

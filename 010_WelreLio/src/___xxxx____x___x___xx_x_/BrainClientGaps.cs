@@ -385,6 +385,39 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         PathTooLong,
     }
 
+    // An open brain context as the registry keeps it (the brain client's base, by its InstanceId).
+    public interface IOpenBrainContext
+    {
+        Guid InstanceId { get; }
+    }
+
+    // The registry of open brain contexts (RegisterBrainContext/UnregisterBrainContext of the readable BrainDataManager,
+    // which keys them by their context id, here the base's InstanceId); the client's registration registers it as a
+    // singleton, the base registers each context it makes.
+    public class ____xx_____x_x___xxx
+    {
+        private readonly System.Collections.Concurrent.ConcurrentDictionary<Guid, IOpenBrainContext> contexts =
+            new System.Collections.Concurrent.ConcurrentDictionary<Guid, IOpenBrainContext>();
+
+        // RegisterBrainContext
+        public void _x_x__x__x___x_xx_xx_x_(IOpenBrainContext context)
+        {
+            contexts.TryAdd(context.InstanceId, context);
+        }
+
+        // UnregisterBrainContext; the readable one also makes a sync point for the last context of a brain when asked
+        // (the second argument), which this family's contexts do not offer.
+        public void _xxx__x_xx_xx_x___xxx_x_(IOpenBrainContext context, bool shouldCreateSyncPoint)
+        {
+            if (context == null)
+            {
+                return;
+            }
+
+            contexts.TryRemove(context.InstanceId, out _);
+        }
+    }
+
     // AttachmentChange of the readable client: what happened to the attachments an item event names.
     public enum __xx_xxx___x__xxxxx_x_x
     {
