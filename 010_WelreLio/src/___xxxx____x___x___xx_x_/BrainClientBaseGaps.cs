@@ -1,7 +1,9 @@
-// Gap: the types of the brain client's base ___x__x_x____xxxx__x_xxx that take the base itself, so they wait with it
-// (BrainClientGaps.cs holds the others, the registry it registers with among them): its navigation history. Their behaviour is
-// that of the readable versions (Client/WelreLioClient.cs's NavigationHistory, Client/BrainDataManager.cs's
-// RegisterBrainContext/UnregisterBrainContext), the import item's TryPrepare and the brain's view, which take the client.
+// Gap: the members of the brain client's base ___x__x_x____xxxx__x_xxx that no partial declares, and the types that take
+// the base itself, so they wait with it (BrainClientGaps.cs holds the others, the registry it registers with among them):
+// its navigation history, the import item's TryPrepare and the brain's view. Their behaviour is that of the readable
+// versions (Client/WelreLioClient.cs, Client/BrainContext.cs and .2.cs, Sync/ThoughtServiceBase*.cs,
+// Licensing/AttachmentProviderBase.2.cs), named where each is written; members of the base's unbuilt copies .5, .7 and .8
+// that its built partials call are written here on the brain database (see their Remove lines).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,10 @@
 // worked out from the callers and from the readable versions of the same files (Client/WelreLioClient.cs,
 // Client/BrainContext.cs, Sync/ThoughtServiceBase.3.cs and ThoughtServiceBase_partial.cs; all unbuilt). The results
 // derive from the built WelreLio.CommonCore.Results.ResultBase, whose Failure, IsSuccess, HasFailed and ConvertTo the
-// files call under other names.
+// files call under other names. The brain operations (_x__x___x_xxxx____x, BrainOperations of the readable client) work
+// on the built brain database (011 BrainDataContext: its thought rows, attachments, links, brain settings and brain
+// users); built classes the files name under other names are joined here (the thought, link and search result, the
+// attachment's hidden flag, the access context's user, the short id, the note file names, the data folder).
 using System;
 using System.Collections.Generic;
 
