@@ -1424,14 +1424,20 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
             }
         }
 
-        // GetThoughtByName (__x__xxxx__xxx__xx__xxx): the first thought of the brain with the name, whatever its case.
+        // GetThoughtByName (__x__xxxx__xxx__xx__xxx): the first thought of the brain with the name, whatever its case (the
+        // rows keep no forgotten date or access type, so the two switches select nothing more).
         public ThoughtRecord __x__xxxx__xxx__xx__xxx(Guid brainId, string name, bool includeForgotten, bool excludePrivate)
+        {
+            return ThoughtByName(brainId, brainId, name);
+        }
+
+        private ThoughtRecord ThoughtByName(Guid brainId, Guid ownerBrainId, string name)
         {
             using (var context = Open(brainId))
             {
                 var lowered = name.ToLower();
                 var thought = ToThought(context.Thoughts
-                    .Where(row => row.BrainId == brainId && row.DeletedDateTime == null)
+                    .Where(row => row.BrainId == ownerBrainId && row.DeletedDateTime == null)
                     .AsEnumerable()
                     .FirstOrDefault(row => row.Name != null && row.Name.ToLower() == lowered));
                 return thought == null
@@ -1886,7 +1892,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         // GetThoughtByName (FindByName): a thought of the given brain with the name.
         public ThoughtRecord ___xxxx__xxxx___x__x_x_x(Guid brainId, Guid ownerBrainId, string name)
         {
-            return __x__xxxx__xxx__xx__xxx(brainId, name, false, false);
+            return ThoughtByName(brainId, ownerBrainId, name);
         }
 
         // GetBrainByPath (FindByPath): the attachments of the brain at the location.
