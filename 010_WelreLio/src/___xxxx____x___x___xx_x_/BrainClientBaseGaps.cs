@@ -1,14 +1,18 @@
-// Gap: the types of the brain client's base ___x__x_x____xxxx__x_xxx that take the base itself, so they wait with it
-// (BrainClientGaps.cs holds the others): its navigation history and the registry it registers with. Their behaviour is
-// that of the readable versions (Client/WelreLioClient.cs's NavigationHistory, Client/BrainDataManager.cs's
-// RegisterBrainContext/UnregisterBrainContext), the import item's TryPrepare and the brain's view, which take the client.
+// Gap: the members of the brain client's base ___x__x_x____xxxx__x_xxx that no partial declares, and the types that take
+// the base itself, so they wait with it (BrainClientGaps.cs holds the others, the registry it registers with among them):
+// its navigation history, the import item's TryPrepare and the brain's view. Their behaviour is that of the readable
+// versions (Client/WelreLioClient.cs, Client/BrainContext.cs and .2.cs, Sync/ThoughtServiceBase*.cs,
+// Licensing/AttachmentProviderBase.2.cs), named where each is written; members of the base's unbuilt copies .5, .7 and .8
+// that its built partials call are written here on the brain database (see their Remove lines).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace WelreLio.___xxxx____x___x___xx_x_
 {
-    // Members of the base that the client and the base's .4.cs use and no partial declares.
-    public abstract partial class ___x__x_x____xxxx__x_xxx
+    // Members of the base that the client and the base's .4.cs use and no partial declares; the base is an open brain
+    // context as the registry of open contexts (BrainClientGaps.cs) keeps it, by its InstanceId.
+    public abstract partial class ___x__x_x____xxxx__x_xxx : IOpenBrainContext
     {
         // The note attachment shown last (_currentNoteAttachment of the readable client).
         protected WelreLio.Core.Model.Attachment __x__x_____x__x_xx_x_xx;
@@ -48,6 +52,374 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             return WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked;
         }
+
+        // GetBelleRen of the readable ThoughtServiceBase.4.cs: the thought's plex, the thoughts linked to it (with its
+        // siblings, those linked to them).
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.____xxx__xx_x___x_x__ _x__xxx__x__xxx____xxxx(Guid thoughtId,
+            bool includeSiblings, bool readOnly = false)
+        {
+            return __xxx___xxx__x__x_xx___.GetRelatedThoughts(_x_x___xx_xx_xx_xxxx__, thoughtId, includeSiblings);
+        }
+
+        // RemoveHiddenEntries of the readable AttachmentProviderBase.2.cs: the hidden attachments, icons and the notes'
+        // images and resources left out of a thought's list.
+        private static void _x_x_xxx_x_xxx_xxx_xxxx(List<WelreLio.Core.Model.Attachment> attachments)
+        {
+            attachments.RemoveAll(attachment => attachment._x__xxx__x_xxx___xxxx__ ||
+                attachment.Type == WelreLio.Core.Model.AttachmentType.Icon ||
+                attachment.Type == WelreLio.Core.Model.AttachmentType.NotesImage ||
+                attachment.Type == WelreLio.Core.Model.AttachmentType.NotesResource);
+        }
+
+        // GetSnapshot and GetPendingChanges of the readable ThoughtServiceBase.3.cs: the thoughts the open brain's session
+        // has read and those it has changed (empty sets before a brain is open); ReleaseCaches: the copies a query took of
+        // them are the session's own sets here, so there is nothing to let go.
+        protected _xx___x_x_____xx__xxx_x _x__xx_____x______xxx_x_()
+        {
+            return __x_xx_x__x____x___x___x?.Snapshot ?? new _xx___x_x_____xx__xxx_x();
+        }
+
+        protected __x_________xxx_x____ _x_xxx_xx__x____xx____x()
+        {
+            return __x_xx_x__x____x___x___x?.Pending ?? new __x_________xxx_x____();
+        }
+
+        protected void _x_xx__xx_xxxx_xx__x_xxx()
+        {
+        }
+
+        // LoadLink of the base's .8.cs (a copy of the readable ThoughtServiceBase.5.cs, not built): the link with the id,
+        // read from the brain's data store (the copy keeps the session's links first; this base reads the store).
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_x___x___x___xxx_xx_ _____xx__xx_xx_xxxx_xxx_(Guid linkId,
+            bool useSession = true)
+        {
+            return __xxx___xxx__x__x_xx___.GetLink(_x_x___xx_xx_xx_xxxx__, linkId);
+        }
+
+        // The neighbours of a thought and its neighbourhood to a depth, as the base's .5.cs (not built) gives them to .3.cs:
+        // parents, children and jumps as asked, thoughts already visited left out, a thought with children of its own left
+        // out when asked.
+        private HashSet<Guid> _xx__x_x_x_x_x____x_x_(Guid thoughtId, bool includeParents, bool includeChildren, bool includeJumps)
+        {
+            return __xxx___xxx__x__x_xx___.GetNeighbours(_x_x___xx_xx_xx_xxxx__, thoughtId, includeParents, includeChildren,
+                includeJumps);
+        }
+
+        private HashSet<Guid> _xxxxx_xx__xxxx_x_x_x(Guid thoughtId, bool includeParents, bool includeChildren, bool includeJumps,
+            bool excludeWithChildren, int depth, HashSet<Guid> visited)
+        {
+            var resultSet = new HashSet<Guid> { thoughtId };
+            resultSet.UnionWith(_xx__x_x_x_x_x____x_x_(thoughtId, includeParents, includeChildren, includeJumps)
+                .Where(candidate => !visited.Contains(candidate)));
+            if (excludeWithChildren)
+            {
+                resultSet.RemoveWhere(candidate => candidate != thoughtId &&
+                    _xx__x_x_x_x_x____x_x_(candidate, false, true, false).Any(child => !visited.Contains(child)));
+            }
+
+            visited.UnionWith(resultSet);
+            if (depth > 1)
+            {
+                foreach (var id in resultSet.ToList())
+                {
+                    resultSet.UnionWith(_xxxxx_xx__xxxx_x_x_x(id, includeParents, includeChildren, includeJumps,
+                        excludeWithChildren, depth - 1, visited));
+                }
+            }
+
+            return resultSet;
+        }
+
+        // FILE_PROTOCOL and INTERNAL_FILE_PROTOCOL of the readable Client/BrainContext.cs: the two prefixes of a note's links
+        // to its files.
+        protected const string ___xxxx___x_xxxxx__xx_xx = "file://";
+
+        protected const string __x_xx___xxx_xxxx_x__xx_ = "internal://file/";
+
+        // GetNotesBaseUrl of the readable Client/BrainContext.cs: the address of a notes folder, with the program's internal
+        // prefix or as a file address.
+        protected static string ______x_______x_x_x___(string notesDirectory, bool useInternalProtocol)
+        {
+            return (useInternalProtocol ? __x_xx___xxx_xxxx_x__xx_ : ___xxxx___x_xxxxx__xx_xx) + notesDirectory.Replace("\\", "/");
+        }
+
+        // CleanupNotesNbspChars of the readable Client/BrainContext.cs: a single non-breaking space (one not beside another
+        // space) stored as a plain space.
+        private static readonly System.Text.RegularExpressions.Regex SingleNonBreakingSpace =
+            new System.Text.RegularExpressions.Regex(@"(?<![ ;])&nbsp;(?![ &])");
+
+        protected static string ___x____xxxx_x__x___xx__(string notes)
+        {
+            return SingleNonBreakingSpace.Replace(notes, " ");
+        }
+
+        // RestoreMissingNotesAssetAttachmentsAndMakeNotesReady of the readable Client/BrainContext.2.cs: the files a note
+        // links that are not in its notes folder are taken back in (a record restored for a file missing from the folder,
+        // a copy under a new id of one that lies elsewhere), their links set on the notes folder's marker, and the marker
+        // then filled in with the notes folder's address; true when the note's text changed and is to be stored.
+        private bool _x___x__xx___x__x_xxxx(Guid sourceId, WelreLio.Core.Model.Attachment.SourceKind sourceType, ref string notes,
+            bool useInternalProtocol, bool embedVideos, string notesAssetFolder)
+        {
+            var result = false;
+            var notesFolder = ___xx__x_x____x___x_xxxx(sourceId);
+            var linkedPaths = ExtractLinkedPaths(notes, notesFolder);
+            linkedPaths.ExceptWith(____xx__xxxxx__xxx_x__(sourceId));
+            var normalizedFolder = ___xx___xxxxxx___x_x_x_x(notesFolder);
+            var marker = WelreLio.Core.Model.Attachment.___x___xx___x____xx___xx;
+            foreach (var path in linkedPaths)
+            {
+                if (path.StartsWith("http:") || path.StartsWith("https:"))
+                {
+                    continue;
+                }
+
+                string fileName;
+                try
+                {
+                    fileName = System.IO.Path.GetFileNameWithoutExtension(path);
+                }
+                catch (ArgumentException)
+                {
+                    continue;
+                }
+
+                if (!Guid.TryParse(fileName, out var fileId))
+                {
+                    continue;
+                }
+
+                var indexOfFileName = notes.IndexOf(fileName, StringComparison.Ordinal);
+                if (indexOfFileName < 0)
+                {
+                    continue;
+                }
+
+                var indexOfPrefix = Math.Max(Math.Max(notes.LastIndexOf(__x_xx___xxx_xxxx_x__xx_, indexOfFileName, StringComparison.Ordinal),
+                    notes.LastIndexOf(___xxxx___x_xxxxx__xx_xx, indexOfFileName, StringComparison.Ordinal)),
+                    notes.LastIndexOf(marker, indexOfFileName, StringComparison.Ordinal));
+                if (indexOfPrefix < 0)
+                {
+                    continue;
+                }
+
+                var before = notes.Substring(0, indexOfPrefix);
+                var after = notes.Substring(indexOfFileName);
+                var between = notes.Substring(indexOfPrefix, indexOfFileName - indexOfPrefix);
+                if (between.Length > 260 || between.Contains('\n') || between.Contains('"') || between.Contains('\''))
+                {
+                    continue;
+                }
+
+                if (!System.IO.File.Exists(path))
+                {
+                    var restored = __xxx___xxx__x__x_xx___.__x_x__x_xxxx___xx____x(_x_x___xx_xx_xx_xxxx__, sourceId, sourceType, path,
+                        fileId, WelreLio.Core.Model.AttachmentType.NotesResource).IsSuccess();
+                    if (restored && !path.StartsWith(normalizedFolder))
+                    {
+                        notes = before + marker + "/" + after;
+                        result = true;
+                    }
+                }
+                else if (!path.StartsWith(normalizedFolder))
+                {
+                    var replacementId = Guid.NewGuid();
+                    var destinationPath = System.IO.Path.Combine(notesFolder,
+                        System.IO.Path.GetFileName(path).Replace(fileName, replacementId.ToString()));
+                    System.IO.File.Copy(path, destinationPath);
+                    _xxxxx_x_x_x_x____xx_xx(destinationPath, sourceId, sourceType);
+                    notes = before + marker + "/" + after.Replace(fileName, replacementId.ToString());
+                    result = true;
+                }
+            }
+
+            // MakeNotesReadyWithBaseUrl: the marker filled in with the notes folder's address (the embedding of video
+            // addresses as players, which the readable copy hands to an HTML utility declared nowhere, is not offered).
+            notes = notes.Replace(marker, notesAssetFolder ?? ______x_______x_x_x___(notesFolder, useInternalProtocol));
+            return result;
+        }
+
+        // ImportCompleted of the readable client (WelreLioClientBase.ImportCompleted): told of each import request a client
+        // has taken in.
+        public static EventHandler<__x__x_xx__x___x_x__xx__._xx__xxxx_xx_x__xxxxxxxx> ___xx_xxx_x__x__xx_x_x_x;
+
+        // IsConnected2 of the readable ThoughtServiceBase.cs: forgotten thoughts are shown (set by the switch the base's
+        // unbuilt copy .10.cs holds); off, they are left out of search hits.
+        public bool _x___xxxxxxxxxx_x_xx_xxx { get; private set; }
+
+        // The brain-setting writer (the readable Client/BrainContext.8.cs's SetBrainSetting): the brain's setting record
+        // written on its data store; 015's notes toolbar calls it for the notes editor's settings.
+        public void _x__x_xx_x_x___xxxxxxx_x(WelreLio.Core.Model.BrainSettingKey key, string value)
+        {
+            __xxx___xxx__x__x_xx___.SetBrainSetting(_x_x___xx_xx_xx_xxxx__, key, value);
+        }
+
+        // SelectThoughts of the readable ThoughtServiceBase.2.cs: the brain's thoughts with the given ids (forgotten ones
+        // only while they are shown).
+        public WelreLio.Core.Responses.ThoughtsResult _x_____xxx_x_x__x_(IEnumerable<Guid> thoughtIds, bool connected)
+        {
+            return __xxx___xxx__x__x_xx___.GetThoughts(_x_x___xx_xx_xx_xxxx__, thoughtIds, _x___xxxxxxxxxx_x_xx_xxx);
+        }
+
+        // GetThought of the readable ThoughtServiceBase.4.cs.
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx _xxxxxxx___x_x_xx___xx__(Guid thoughtId)
+        {
+            return __xxx___xxx__x__x_xx___.GetThought(_x_x___xx_xx_xx_xxxx__, thoughtId);
+        }
+
+        // ReadAttachment of the readable client: an internal attachment's file, opened for reading.
+        protected AttachmentContent _x_xx__x___xxx_x_xxxx_(Guid attachmentId)
+        {
+            var attachment = ____xxxx_xxx_x___x_xxx_x(attachmentId);
+            return new AttachmentContent(System.IO.File.OpenRead(
+                _x___xx__xx__x_xx__xx.__xxxxxx________xx___xxx.GetAttachmentPath(attachment)));
+        }
+
+        // RefreshThought of the readable client: the thought drawn again in the brain's view.
+        protected void _xx_xxxxx_x_x________x_x(Guid thoughtId)
+        {
+            _x_xx_xx____x_xx_x____?._xxxxx____x_xx__xx__x_x?._x_____x_xx__xxx___x_x_x(false, new HashSet<Guid> { thoughtId });
+        }
+
+        // The attachment path parser of the readable client (AttachmentPathParser): where a path lies in the layout of the
+        // open brain's files.
+        protected AttachmentPathParser ___x_x_x__x_xxxxxx___x_ =>
+            new AttachmentPathParser(_x___xx__xx__x_xx__xx.__xxxxxx________xx___xxx, _x_x___xx_xx_xx_xxxx__);
+
+        // ValidateAttachmentSource of the readable client (WelreLioClientBase.ValidateAttachmentSource): an external file's
+        // or folder's path must name a file or folder that is there; other kinds have no path to check.
+        public static bool __x____xx____xx_x_xx(WelreLio.Core.Model.AttachmentType type, string location,
+            out string validationError)
+        {
+            validationError = null;
+            if (type == WelreLio.Core.Model.AttachmentType.ExternalFile && !System.IO.File.Exists(location) ||
+                type == WelreLio.Core.Model.AttachmentType.ExternalFolder && !System.IO.Directory.Exists(location))
+            {
+                validationError = location;
+                return false;
+            }
+
+            return true;
+        }
+
+        // CreateLinkThought of the readable client: an address (or a file or folder taken in by its path) attached as a link
+        // to the target thought, or to a new child thought of the parent named by the title.
+        protected WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ _x__x__x___x___x_x_xxxxx(
+            string title, string sourcePath, WelreLio.Core.Model.Attachment.SourceKind sourceType, Guid targetId,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx kind, bool isNewThought,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__ creationMode,
+            string linkUrl)
+        {
+            var sourceId = targetId;
+            if (isNewThought)
+            {
+                var created = __xxx___xxx__x__x_xx___.CreateChildThought(_x_x___xx_xx_xx_xxxx__, targetId, title);
+                if (created.HasFailed())
+                {
+                    return created.ConvertTo<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>();
+                }
+
+                sourceId = created.Thought.Id;
+                sourceType = WelreLio.Core.Model.Attachment.SourceKind.Thought;
+            }
+
+            var type = kind == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Url
+                ? WelreLio.Core.Model.AttachmentType.WebLink
+                : kind == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Folder
+                    ? WelreLio.Core.Model.AttachmentType.ExternalFolder
+                    : WelreLio.Core.Model.AttachmentType.ExternalFile;
+            var location = type == WelreLio.Core.Model.AttachmentType.WebLink ? linkUrl : sourcePath;
+            var name = type == WelreLio.Core.Model.AttachmentType.WebLink ? title : System.IO.Path.GetFileName(sourcePath);
+            var position = __xxx___xxx__x__x_xx___.__x__x_x_x___x__xx_x_x_x(_x_x___xx_xx_xx_xxxx__, sourceId, sourceType).Item - 1d;
+            var attachment = new WelreLio.Core.Model.Attachment(_x_x___xx_xx_xx_xxxx__, sourceId, sourceType, name, location, 0,
+                null, type, position);
+            return __xxx___xxx__x__x_xx___.__xx___x__xx_x__xx____xx(_x_x___xx_xx_xx_xxxx__, attachment, false, default, null,
+                sourcePath);
+        }
+    }
+
+    // The content of an attachment read by the client (ReadAttachment's result of the readable client).
+    public sealed class AttachmentContent
+    {
+        public AttachmentContent(System.IO.Stream stream)
+        {
+            _xxx__x__xx_xx__x___x = stream;
+        }
+
+        // Stream
+        public System.IO.Stream _xxx__x__xx_xx__x___x { get; }
+    }
+
+    // AttachmentPathParser of the readable client: the layout of a brain's files, <account folder>/<brain folder>/<source id>/...
+    // (the client's brain-folder factory, Client/ClientBrainFilePathResolverFactory.cs); a path is the brain's own when it
+    // lies in a source folder under the open brain's account and brain folders.
+    public sealed class AttachmentPathParser
+    {
+        private readonly WelreLio.Core.IO.BrainFilePathResolver pathResolver;
+        private readonly Guid brainId;
+
+        public AttachmentPathParser(WelreLio.Core.IO.BrainFilePathResolver pathResolver, Guid brainId)
+        {
+            this.pathResolver = pathResolver;
+            this.brainId = brainId;
+        }
+
+        // TryParse: the account and brain folders and the source id of a path inside a source folder, and its place there.
+        public bool __x_xxx_x_x__x__x_xx__xx(string path, out string userFolder, out string brainFolder, out Guid sourceId,
+            out string relativePath)
+        {
+            userFolder = null;
+            brainFolder = null;
+            sourceId = Guid.Empty;
+            relativePath = null;
+            var current = System.IO.Path.GetFullPath(path);
+            var rest = new List<string>();
+            while (!string.IsNullOrEmpty(current))
+            {
+                var parent = System.IO.Path.GetDirectoryName(current);
+                if (Guid.TryParse(System.IO.Path.GetFileName(current), out sourceId) && parent != null)
+                {
+                    brainFolder = System.IO.Path.GetFileName(parent);
+                    userFolder = System.IO.Path.GetFileName(System.IO.Path.GetDirectoryName(parent));
+                    rest.Reverse();
+                    relativePath = string.Join("/", rest);
+                    return brainFolder != null && userFolder != null;
+                }
+
+                rest.Add(System.IO.Path.GetFileName(current));
+                current = parent;
+            }
+
+            sourceId = Guid.Empty;
+            return false;
+        }
+
+        // GetUserFolder: the account folder the open brain's files lie under.
+        public string _x_________x_xxxx_x__xx(Guid userId)
+        {
+            return System.IO.Path.GetFileName(System.IO.Path.GetDirectoryName(BrainFolder()));
+        }
+
+        // GetBrainFolder: the open brain's folder.
+        public string _x_x_x___xxxxx_x_x(Guid userId, Guid brainId)
+        {
+            return System.IO.Path.GetFileName(BrainFolder());
+        }
+
+        private string BrainFolder()
+        {
+            return System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(pathResolver._x_________xxx_x_x_x_x_x(brainId)));
+        }
+    }
+
+    // EventHub of the readable ThoughtServiceBase_partial.cs: the brain-changed messages the base sends to the rest of the
+    // program, handed to the client's messenger (no part of the built program listens for them yet).
+    public static class _xxx__x__x_____xxxx__xx_
+    {
+        // Publish
+        public static void _xx_x__xx__xxx___xxxxxx_<T>(T message)
+        {
+            WelreLio.Client.Sync.Messenger.Publish(message);
+        }
     }
 
     // NavigationHistory of the readable client: the thoughts the client went to, in order.
@@ -70,32 +442,6 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
 
             thoughtIds.Add(thoughtId);
-        }
-    }
-
-    // The registry of open brain contexts (RegisterBrainContext/UnregisterBrainContext of the readable BrainDataManager,
-    // which keys them by their context id, here the base's InstanceId).
-    public class ____xx_____x_x___xxx
-    {
-        private readonly System.Collections.Concurrent.ConcurrentDictionary<Guid, ___x__x_x____xxxx__x_xxx> contexts =
-            new System.Collections.Concurrent.ConcurrentDictionary<Guid, ___x__x_x____xxxx__x_xxx>();
-
-        // RegisterBrainContext
-        public void _x_x__x__x___x_xx_xx_x_(___x__x_x____xxxx__x_xxx context)
-        {
-            contexts.TryAdd(context.InstanceId, context);
-        }
-
-        // UnregisterBrainContext; the readable one also makes a sync point for the last context of a brain when asked
-        // (the second argument), which this family's contexts do not offer.
-        public void _xxx__x_xx_xx_x___xxx_x_(___x__x_x____xxxx__x_xxx context, bool shouldCreateSyncPoint)
-        {
-            if (context == null)
-            {
-                return;
-            }
-
-            contexts.TryRemove(context.InstanceId, out _);
         }
     }
 
@@ -136,6 +482,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x
 
         // RefreshNote
         void _x_x____x__xxxxxxx_xxxx_(bool force);
+
+        // SelectThoughts: the thoughts selected in the view (the path the base finds between two selected thoughts).
+        void _x_xxx___x__x_xxxxx___xx(List<Guid> thoughtIds, bool select);
 
         // CloseNote: the note file the view showed.
         void __x___x__x____xxxx__xx_x(string notePath);

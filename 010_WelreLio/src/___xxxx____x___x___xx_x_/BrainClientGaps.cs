@@ -3,7 +3,10 @@
 // worked out from the callers and from the readable versions of the same files (Client/WelreLioClient.cs,
 // Client/BrainContext.cs, Sync/ThoughtServiceBase.3.cs and ThoughtServiceBase_partial.cs; all unbuilt). The results
 // derive from the built WelreLio.CommonCore.Results.ResultBase, whose Failure, IsSuccess, HasFailed and ConvertTo the
-// files call under other names.
+// files call under other names. The brain operations (_x__x___x_xxxx____x, BrainOperations of the readable client) work
+// on the built brain database (011 BrainDataContext: its thought rows, attachments, links, brain settings and brain
+// users); built classes the files name under other names are joined here (the thought, link and search result, the
+// attachment's hidden flag, the access context's user, the short id, the note file names, the data folder).
 using System;
 using System.Collections.Generic;
 
@@ -116,35 +119,103 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
         MultipleAttachments,
     }
 
-    // SearchableEntityKind of the readable client.
+    // SearchableEntityKind of the readable client: the kind of a searchable entity, numbered as the searcher's index
+    // stores a document's kind (012's built documents half: 2 a thought, 3 a link, 4 an attachment; 012's search halves
+    // read Thing as the attachment kind); the index stores no calendar event, whose number is chosen apart from those.
     public enum __xx_xxxx_x_x___xx__xxxx
     {
-        Thought,
+        Thought = 2,
+        Link = 3,
+        Thing = 4,
+        CalendarEvent = 5,
+        // EntityType.Thought where the readable Client/BrainContext.2.cs clears a thought's notes indicator.
+        __xx___xxxx__x_x__x_x_x = Thought,
     }
 
-    // The search mode the searcher takes.
+    // The kind of the built SearchableEntityType under this kind (none for the kinds it has no counterpart of).
+    public static class SearchableEntityKinds
+    {
+        public static __xx_xxxx_x_x___xx__xxxx FromEntityType(
+            WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType entityType)
+        {
+            switch (entityType)
+            {
+                case WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.Thought:
+                    return __xx_xxxx_x_x___xx__xxxx.Thought;
+                case WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.Link:
+                    return __xx_xxxx_x_x___xx__xxxx.Link;
+                case WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.Attachment:
+                    return __xx_xxxx_x_x___xx__xxxx.Thing;
+                case WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.CalendarEvent:
+                    return __xx_xxxx_x_x___xx__xxxx.CalendarEvent;
+                default:
+                    return default;
+            }
+        }
+    }
+
+    // The search mode the searcher takes (SearchMode of the readable ThoughtServiceBase_partial.cs): a full search, a
+    // search of thoughts only, or of thoughts' names only. The base's .4.cs names the full search Default and the names-only
+    // search Exact (Full and NamesOnly where the readable copy calls them), 012's searcher halves Standard and
+    // ThoughtNamesOnly.
     public enum _x___xx___xx__________x
     {
-        Default,
-        Exact,
+        Standard,
+        ThoughtsOnly,
+        ThoughtNamesOnly,
+        Default = Standard,
+        Exact = ThoughtNamesOnly,
     }
 
     public class ___x___x_x_xx_x_xx__xxx_
     {
     }
 
-    public interface ISearchableEntity
+    // The searchable entity of the base's search (.3.cs, .4.cs): the built searchable entity (its thoughts and links
+    // found by the searcher), its kind read under the kind the base compares.
+    public interface ISearchableEntity : WelreLio.Core.Model.ISearchableEntity
     {
+        // SearchableEntityType: the built kind under this kind.
+        new __xx_xxxx_x_x___xx__xxxx SearchableEntityType =>
+            SearchableEntityKinds.FromEntityType(((WelreLio.Core.Model.ISearchableEntity)this).SearchableEntityType);
+    }
+
+    // An entity with an id (the client casts a thought to it for its Id).
+    public interface __x___x__xx__x_____xx__
+    {
+        Guid Id { get; }
+    }
+
+    // An entity of a brain (the client casts a thought to it for its BrainId).
+    public interface _xx____x__xxx_xxx__xx_x_
+    {
+        Guid BrainId { get; }
+    }
+
+    // The link between two thoughts as the base's search reads it (the built Link).
+    public interface __xx_x___xx__x____xx_x__ : ISearchableEntity, __x___x__xx__x_____xx__
+    {
+        Guid ThoughtIdA { get; }
+
+        Guid ThoughtIdB { get; }
+
+        string Name { get; }
+
+        // Name
+        string ___xx_x__xxxxxx_xxxxxxx => Name;
+    }
+
+    // MatchField of the readable ThoughtServiceBase_partial.cs: the field a search hit matched on, by the number of the
+    // built search result's match field.
+    public enum __x__x_____x____xx_x____
+    {
+        Thought,
+        NoteInfo,
     }
 }
 
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 {
-    // SearchResult of the readable client.
-    public class _x__x__xx_____xx_xxx____
-    {
-    }
-
     // The client state a session holds.
     public class __x_x_x_xxx_x__xxx__xx
     {
@@ -161,6 +232,143 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
         // ShowUpgradePrompt: the offer to upgrade, for the feature the user reached the limit of.
         void __x__xx_xxxxxx__x_xx__x_(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__x_x__x__x_ prompt);
+
+        // ShowNotification: a notice shown to the user without a question (015 hands its notices to the desktop's
+        // dialogs the same way).
+        void __xxx__xx_xx_____x__x_x(___x_____x___x__xx__x__ notification);
+    }
+
+    // A notice to the user: its text, the brain (or other source) it is about, its kind and how it is shown; made by
+    // the client when a search finds no path between two thoughts (Information) or an attachment cannot be placed
+    // (Warning).
+    public class ___x_____x___x__xx__x__
+    {
+        // The notice's kind.
+        public enum ____xx___x____xx_______
+        {
+            Information,
+            Warning,
+        }
+
+        public string Message { get; private set; }
+
+        public string Source { get; private set; }
+
+        public ____xx___x____xx_______ Kind { get; private set; }
+
+        public _x_xxxxx___xx_x_x_xx__x_ Options { get; private set; }
+
+        // Create
+        public static ___x_____x___x__xx__x__ __x_xxxxx_xx_xxx_xx__x_(string message, string source,
+            ____xx___x____xx_______ kind, _x_xxxxx___xx_x_x_xx__x_ options)
+        {
+            return new ___x_____x___x__xx__x__ { Message = message, Source = source, Kind = kind, Options = options };
+        }
+    }
+
+    // How a notice is shown: none of the extras.
+    [Flags]
+    public enum _x_xxxxx___xx_x_x_xx__x_
+    {
+        None = 0,
+    }
+
+    // The client's link texts and note text: the address prefix of a thought link within the open brain (the brain link
+    // scheme, hidden text left unset as in WelreLio.Core.LinkConstants) and a note's text as it is read.
+    public static class __xxxx_xx______xx___x_x
+    {
+        public static string _x_xx__x__xx__xxx_xx__xx => WelreLio.Core.LinkConstants.BrainUrlScheme;
+
+        // UpdateNotesFormat of the readable Client/BrainContext.3.cs (CoreUtilities.UpdateNotesFormat, declared nowhere): no
+        // older note format is known to this build, so a note's text is handed on as read (none read is empty).
+        public static string _xx__x___x_x______xxx_(string notes)
+        {
+            return notes ?? string.Empty;
+        }
+    }
+}
+
+namespace WelreLio._x_xxxx___xx_xx_xx_x_
+{
+    // The short form of an id in a thought's address (the 22-character URL-safe base64 of its bytes, as the built
+    // WelreLio.Sys.ShortGuidExtensions.ToShortGuid gives it).
+    public static class _xx___xx___xx_xxx____x
+    {
+        public static string __xx___x___xx__xx_xxxxx_(Guid id)
+        {
+            return WelreLio.Sys.ShortGuidExtensions.ToShortGuid(id);
+        }
+    }
+
+    // The path helpers the client calls: a free name beside a file or folder that is there already (MakeUnique of the
+    // readable client, the built BrainFileUtility.GetUniquePath).
+    public static partial class __x_x_x__xx_____xxxx_x_x
+    {
+        // MakeUnique
+        public static string ___x_xx_xx_xxxxxxxx_x_x(string path)
+        {
+            return WelreLio.Core.Files.BrainFileUtility.GetUniquePath(path);
+        }
+
+        // RandomString (RandomText.Create(3, 7) and StringUtil.RandomString(3, 7) of the readable versions, which hand it
+        // the same lengths): lower-case letters, as many as a length drawn between the two.
+        public static string ____x___xx_x_xx_x_x__(int minimumLength, int maximumLength)
+        {
+            var length = Random.Shared.Next(minimumLength, maximumLength + 1);
+            var letters = new char[length];
+            for (var index = 0; index < length; index++)
+            {
+                letters[index] = (char)('a' + Random.Shared.Next(26));
+            }
+
+            return new string(letters);
+        }
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
+{
+    // The file helpers the client calls when the user replaces a file or folder of the brain (TryDeleteFile and
+    // TryDeleteDirectory of the readable client): false where it could not be removed; a folder removed with its
+    // content when asked.
+    public partial class _xxx_x_xx_xxx___xx_xx_
+    {
+        // TryDeleteFile
+        public static bool ___x__x_xxxx___xxxxxxxx_(string path)
+        {
+            try
+            {
+                if (System.IO.File.Exists(path))
+                {
+                    System.IO.File.SetAttributes(path, System.IO.FileAttributes.Normal);
+                    System.IO.File.Delete(path);
+                }
+
+                return !System.IO.File.Exists(path);
+            }
+            catch (Exception exception) when (exception is System.IO.IOException || exception is UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
+
+        // TryDeleteDirectory
+        public static bool __x_____x________x_x___(string path, bool recursive)
+        {
+            try
+            {
+                if (System.IO.Directory.Exists(path))
+                {
+                    System.IO.Directory.Delete(path, recursive);
+                }
+
+                return !System.IO.Directory.Exists(path);
+            }
+            catch (Exception exception) when (exception is System.IO.IOException || exception is UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
     }
 }
 
@@ -178,6 +386,45 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         DuplicateItems,
         InaccessibleItems,
         PathTooLong,
+    }
+
+    // An open brain context as the registry keeps it (the brain client's base, by its InstanceId).
+    public interface IOpenBrainContext
+    {
+        Guid InstanceId { get; }
+    }
+
+    // The registry of open brain contexts (RegisterBrainContext/UnregisterBrainContext of the readable BrainDataManager,
+    // which keys them by their context id, here the base's InstanceId); the client's registration registers it as a
+    // singleton, the base registers each context it makes.
+    public class ____xx_____x_x___xxx
+    {
+        private readonly System.Collections.Concurrent.ConcurrentDictionary<Guid, IOpenBrainContext> contexts =
+            new System.Collections.Concurrent.ConcurrentDictionary<Guid, IOpenBrainContext>();
+
+        // RegisterBrainContext
+        public void _x_x__x__x___x_xx_xx_x_(IOpenBrainContext context)
+        {
+            contexts.TryAdd(context.InstanceId, context);
+        }
+
+        // UnregisterBrainContext; the readable one also makes a sync point for the last context of a brain when asked
+        // (the second argument), which this family's contexts do not offer.
+        public void _xxx__x_xx_xx_x___xxx_x_(IOpenBrainContext context, bool shouldCreateSyncPoint)
+        {
+            if (context == null)
+            {
+                return;
+            }
+
+            contexts.TryRemove(context.InstanceId, out _);
+        }
+    }
+
+    // AttachmentChange of the readable client: what happened to the attachments an item event names.
+    public enum __xx_xxx___x__xxxxx_x_x
+    {
+        AttachmentsAdded,
     }
 
     // ThoughtSelection of the readable client: the thought the client has active.
@@ -215,6 +462,20 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public _xx_xx_xx___xxx_x_x_xx__ __x_xx_xx_x______x___xx_ { get; set; }
 
         public WelreLio._xxxxxx__x_xxxxx__xxx__.__x_x_x_xxx_x__xxx__xx _x_x__x__x_x_xxxx__ { get; set; }
+
+        // The brain's thoughts the session has read (the base's snapshot), those changed and not yet stored (its pending
+        // changes) and the links it has read.
+        public WelreLio.___xxxx____x___x___xx_x_._xx___x_x_____xx__xxx_x Snapshot { get; } =
+            new WelreLio.___xxxx____x___x___xx_x_._xx___x_x_____xx__xxx_x();
+
+        public WelreLio.___xxxx____x___x___xx_x_.__x_________xxx_x____ Pending { get; } =
+            new WelreLio.___xxxx____x___x___xx_x_.__x_________xxx_x____();
+
+        // Links
+        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<
+            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__> __x_x_xx_x_xxx___ { get; } =
+            new WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<
+                WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__>();
 
         // The attachment kept under its id, or null.
         public WelreLio.Core.Model.Attachment _x_xxx_x_xx_x_x__xx____(Guid attachmentId)
@@ -263,8 +524,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
     }
 
+    // AttachmentWriteScheduler of the readable client (its Schedule): the write of a source's attachments scheduled for the
+    // brain the access context opens.
     public interface _x__xx_xxxxx__xx_x___x_
     {
+        void __x___x__xx__x_x_xxxx___(Guid sourceId, WelreLio.Core.Model.Attachment.SourceKind sourceType,
+            WelreLio.Core.Model.AccessContext accessContext);
     }
 
     // BrainWatcher of the readable client (Start): what the client holds while a brain is open, the brain and the client
@@ -319,23 +584,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         ___xxx_x_x_xx_x_________,
     }
 
-    // ThoughtKind of the readable ThoughtServiceBase.
-    public enum _x___x__xx_x__x__xx_x__
-    {
-    }
-
-    // ItemKind of the readable ThoughtServiceBase.
-    public enum ___xxxxxx__xx_x_xx_x___
-    {
-        Tag,
-    }
-
-    public class _x_x___x__x_xx_xxx_xxx__
-    {
-    }
-
+    // An attachment looked up by id for the base (the record, none when it is not there).
     public class _xx__x__x____x___xxx
     {
+        public WelreLio.Core.Model.Attachment Attachment { get; set; }
     }
 
     // AttachmentInfo of the readable client: an attachment with the path of its file ("" where it has none, as for a
@@ -378,8 +630,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         // UserId: the user the brain is open for.
         public Guid _xxxxxx__x__x_xxxxx { get; set; }
 
-        // CustomFolder: the folder the user chose for the brain's files, if any.
-        public string _xx_____xx_x___xxx_x_x_ { get; set; }
+        // The brain's user record the client stores when it opens a brain it may write (the base's long-named partial
+        // stores it as the built BrainUser).
+        public WelreLio.Core.Model.BrainUser _xx_____xx_x___xxx_x_x_ { get; set; }
 
         // The home thought's id.
         public Guid __x_x_xx__xx_x___x___xx { get; set; }
@@ -433,7 +686,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
     // database (011 BrainDataContext, opened for the brain by the registered brain data manager, one context per
     // operation), the files of its internal attachments placed by the brain's path resolver. Only the operations the
     // client's import, attachment, copy and delete paths call are here.
-    public class _x__x___x_xxxx____x
+    public partial class _x__x___x_xxxx____x
     {
         private readonly WelreLio.Core.Data.IBrainDataConnectionManager connectionManager;
         private readonly WelreLio.Core.IO.BrainFilePathResolver pathResolver;
@@ -644,8 +897,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
 
 namespace WelreLio.___xxxx____x___x___xx_x_.__xxx___x_x_xxx__xx_x_xx_x
 {
-    public class _xxx_x_xx_x____x
+    // AttachmentsChangedEventArgs of the readable client: what changed (ChangeType) and the attachments it touched.
+    public class _xxx_x_xx_x____x : EventArgs
     {
+        // ChangeType
+        public WelreLio.___xxxx____x___x___xx_x_.__xx_xxx___x__xxxxx_x_x __x_xx__x_x__x_x_x______ { get; set; }
+
+        // Attachments
+        public List<WelreLio.Core.Model.Attachment> __xxxx__x____x_x__xx__x { get; set; }
     }
 }
 
@@ -894,9 +1153,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
 
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______
 {
-    // The settings store the client takes.
+    // The settings store the client takes; its ClearStack (the readable Client/BrainContext.cs clears the undo stack the
+    // same way once a brain's minimum versions change, as they may change what the brain's records hold).
     public interface _xxx__xxxxxx_xxxx_____
     {
+        void _x_x___xx______(WelreLio.Core.Model.AccessContext accessContext);
     }
 }
 
@@ -910,9 +1171,10 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x___
         Replace,
     }
 
-    // The thought filter the base's selection holds.
+    // The thought filter the base's selection holds: the thought it has active.
     public class _x___x__xx_____x__x__xx_
     {
+        public WelreLio.Core.Model.Thought _x______xxx__xxx_x_ { get; set; }
     }
 }
 
@@ -932,6 +1194,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             // AllowPro
             public bool __xx_xxx__xxxxxxx___xx => accessContext.AllowPro;
+
+            // UserId (Account.UserId of the readable ThoughtServiceBase_partial.cs)
+            public Guid _x_x__x__x_______x__x__x => accessContext.UserId;
         }
     }
 }
@@ -968,6 +1233,924 @@ namespace WelreLio.Core.IO
         public string _x_xxx_x__x_x_x_x_xx_x_(Guid sourceId)
         {
             return __xx_xx__xxx_xxxx_x_xx__(sourceId);
+        }
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
+{
+    // The note file's name for a note format (GetNotesFileName of the readable Client/BrainContext.3.cs): the built
+    // WelreLio.Core.Notes.NoteFileNames, Markdown and plain text by their format, the others as a rich (HTML) note.
+    public partial class _xxx_x_xx_xxx___xx_xx_
+    {
+        public static string ___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x noteType)
+        {
+            switch (noteType)
+            {
+                case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.Markdown:
+                    return WelreLio.Core.Notes.NoteFileNames.GetFileName(WelreLio.Core.Model.NoteFormat.MarkdownText);
+                case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x._xxx_x__x__x___x_:
+                    return WelreLio.Core.Notes.NoteFileNames.GetFileName(WelreLio.Core.Model.NoteFormat.PlainText);
+                default:
+                    return WelreLio.Core.Notes.NoteFileNames.GetFileName(WelreLio.Core.Model.NoteFormat.Undefined);
+            }
+        }
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx
+{
+    // A set of a brain's items as the base reads them (its snapshot, its pending changes and the session's links):
+    // added to, looked up by id, listed.
+    public class _x___x__x_x_xx_xxxx__x__<T> where T : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__
+    {
+        private readonly Dictionary<Guid, T> items = new Dictionary<Guid, T>();
+
+        // Add: an item kept under its id (a later one replaces it).
+        public void ___xx_xx__x___x__xx_xxx(T item)
+        {
+            lock (items)
+            {
+                items[item.Id] = item;
+            }
+        }
+
+        // Contains
+        public bool _x__xxxxxxx__xxx_x___x_(Guid id)
+        {
+            lock (items)
+            {
+                return items.ContainsKey(id);
+            }
+        }
+
+        // Items
+        public List<T> __x_xx_xxx__x_xx_x___x_()
+        {
+            lock (items)
+            {
+                return new List<T>(items.Values);
+            }
+        }
+    }
+}
+
+namespace WelreLio.___xxxx____x___x___xx_x_
+{
+    using WelreLio.Core.Model;
+    using WelreLio.Search;
+
+    // The attachment under the names the client and its base read: IsHidden of the readable client and
+    // AttachmentProviderBase.2.cs, an attachment not listed with a thought's attachments: its own note file (the base's
+    // long-named partial reads a thought's note from its newest hidden attachment) and its icon.
+    public static class AttachmentClientNames
+    {
+        extension(Attachment attachment)
+        {
+            // IsHidden
+            public bool _x__xxx__x_xxx___xxxx__ => attachment.IsNoteAttachment || attachment.IsIcon;
+        }
+    }
+
+    // The built search result (012 aliases the base's name for it to WelreLio.Search.SearchResult) under the names the
+    // base's search reads (SearchableItem of the readable ThoughtServiceBase_partial.cs): its kind, entity id, entity,
+    // match field and shown name; made from a searchable entity (FromEntity).
+    public static class SearchResultClientNames
+    {
+        extension(SearchResult result)
+        {
+            // Kind: the entity kind of the built one.
+            public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx __x_x_x_x_xxx____xx_____ =>
+                WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.SearchableEntityKinds.FromEntityType(result.EntityType);
+
+            // IsExternal: a hit that names no entity of the brain (a text hit, its id empty), which the brain's records
+            // cannot resolve.
+            public bool ___xxxx_xxx____x__xx__x_ => result.Id == Guid.Empty;
+
+            // EntityId
+            public Guid _____x______xxxxxxx__xx_ => result.Id;
+
+            // Entity
+            public WelreLio.Core.Model.ISearchableEntity _x______xxxx_xxxx______x
+            {
+                get => result.Entity;
+                set => result.Entity = value;
+            }
+
+            // MatchedOn: the built match field, by number.
+            public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_____x____xx_x____ ______xxx_xx____xxx__ =>
+                (WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_____x____xx_x____)(int)result.MatchField;
+
+            // DisplayName
+            public string ____xxxxx____x__x__x_xxx
+            {
+                get => result.DisplayText;
+                set => result.DisplayText = value;
+            }
+
+            // FromEntity
+            public static SearchResult ___xxx___x_x___xxxx_xxxx(
+                WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ISearchableEntity entity)
+            {
+                return SearchResult.FromEntity(entity);
+            }
+        }
+    }
+}
+
+namespace WelreLio.Core.Model
+{
+    // The built thought and link under the entity, brain-entity, searchable-entity and link contracts the brain client and
+    // its base cast them to (their Id, BrainId, ThoughtIdA, ThoughtIdB and Name are the built ones).
+    public partial class Thought : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ISearchableEntity,
+        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__,
+        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx____x__xxx_xxx__xx_x_
+    {
+    }
+
+    public partial class Link : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__,
+        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__,
+        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx____x__xxx_xxx__xx_x_
+    {
+    }
+}
+
+namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
+{
+    using System.IO;
+    using System.Linq;
+    using WelreLio.Core.Model;
+    using WelreLio.Data.Sqlite;
+    using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
+    using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_;
+    using ThoughtRecord = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx;
+    using NoteResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_;
+    using NoteKind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x;
+
+    // The brain operations the base's note, thought, setting and page paths call, on the same data store: a thought's
+    // record is the brain database's thought row (its id, brain and name: the context maps no other column), given back
+    // as the built Thought; a note is the note file in the thought's data folder with its note attachment record.
+    public partial class _x__x___x_xxxx____x
+    {
+        private static Thought ToThought(BrainDataThought row)
+        {
+            return row == null ? null : new Thought { Id = row.Id, BrainId = row.BrainId, Name = row.Name };
+        }
+
+        // GetThought: a thought that is not deleted.
+        public ThoughtRecord GetThought(Guid brainId, Guid thoughtId)
+        {
+            using (var context = Open(brainId))
+            {
+                var thought = ToThought(context.Thoughts.FirstOrDefault(row => row.Id == thoughtId && row.DeletedDateTime == null));
+                return thought == null
+                    ? ThoughtRecord.Failure("No thought " + thoughtId)
+                    : new ThoughtRecord { Thought = thought };
+            }
+        }
+
+        // GetThoughts: the thoughts with the ids that are there (forgotten ones are not told apart: the rows keep no
+        // forgotten date).
+        public WelreLio.Core.Responses.ThoughtsResult GetThoughts(Guid brainId, IEnumerable<Guid> thoughtIds, bool includeForgotten)
+        {
+            var ids = new HashSet<Guid>(thoughtIds);
+            using (var context = Open(brainId))
+            {
+                return WelreLio.Core.Responses.ThoughtsResult.Create(context.Thoughts
+                    .Where(row => ids.Contains(row.Id) && row.DeletedDateTime == null)
+                    .AsEnumerable()
+                    .Select(ToThought)
+                    .ToList());
+            }
+        }
+
+        // GetThoughtByName (__x__xxxx__xxx__xx__xxx): the first thought of the brain with the name, whatever its case (the
+        // rows keep no forgotten date or access type, so the two switches select nothing more).
+        public ThoughtRecord __x__xxxx__xxx__xx__xxx(Guid brainId, string name, bool includeForgotten, bool excludePrivate)
+        {
+            return ThoughtByName(brainId, brainId, name);
+        }
+
+        private ThoughtRecord ThoughtByName(Guid brainId, Guid ownerBrainId, string name)
+        {
+            using (var context = Open(brainId))
+            {
+                var lowered = name.ToLower();
+                var thought = ToThought(context.Thoughts
+                    .Where(row => row.BrainId == ownerBrainId && row.DeletedDateTime == null)
+                    .AsEnumerable()
+                    .FirstOrDefault(row => row.Name != null && row.Name.ToLower() == lowered));
+                return thought == null
+                    ? ThoughtRecord.Failure("No thought named " + name)
+                    : new ThoughtRecord { Thought = thought };
+            }
+        }
+
+        // CreateChildThought: a new thought of the brain, named, and a link from the parent to it.
+        public ThoughtRecord CreateChildThought(Guid brainId, Guid parentId, string name)
+        {
+            var thought = new BrainDataThought { Id = Guid.NewGuid(), BrainId = brainId, Name = name };
+            using (var context = Open(brainId))
+            {
+                context.Thoughts.Add(thought);
+                context.Set<Link>().Add(new Link { Id = Guid.NewGuid(), BrainId = brainId, ThoughtIdA = parentId, ThoughtIdB = thought.Id });
+                context.SaveChanges();
+            }
+
+            return new ThoughtRecord { Thought = ToThought(thought) };
+        }
+
+        // SetBrainSetting: the brain's setting record under the key, made when it is not there yet.
+        public OperationResult SetBrainSetting(Guid brainId, BrainSettingKey key, string value)
+        {
+            using (var context = Open(brainId))
+            {
+                var id = BrainSetting.GetSettingId(brainId, key);
+                var setting = context.Set<BrainSetting>().Find(id);
+                if (setting == null)
+                {
+                    setting = BrainSetting.Create(brainId, key);
+                    context.Set<BrainSetting>().Add(setting);
+                }
+
+                setting.Value = value;
+                setting.ModificationDateTime = DateTime.UtcNow;
+                context.SaveChanges();
+                return new OperationResult();
+            }
+        }
+
+        // GetBrainSetting: the value of the brain's setting record under the key (none when it is not there).
+        public string GetBrainSetting(Guid brainId, BrainSettingKey key)
+        {
+            using (var context = Open(brainId))
+            {
+                return context.Set<BrainSetting>().Find(BrainSetting.GetSettingId(brainId, key))?.Value;
+            }
+        }
+
+        private string NotePath(Guid sourceId, NoteKind noteType)
+        {
+            return Path.Combine(pathResolver._x___x__xxxx_xxx_x_x___x(sourceId),
+                WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x_x__x___x_x__xxx__x(noteType));
+        }
+
+        // SaveNote (_x__xxxx_x__x_x_x__xx_xx): the note's text written to its note file in the source's data folder, and the
+        // note's attachment record (an internal file under the note file's name) made when it is not there.
+        public OperationResult _x__xxxx_x__x_x_x__xx_xx(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType, string content,
+            NoteKind noteType)
+        {
+            var path = NotePath(sourceId, noteType);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, content ?? string.Empty);
+            var name = Path.GetFileName(path);
+            using (var context = Open(brainId))
+            {
+                var record = context.Set<Attachment>().FirstOrDefault(attachment => attachment.SourceId == sourceId &&
+                    attachment.SourceType == sourceType && attachment.Type == AttachmentType.InternalFile && attachment.Name == name);
+                var info = new FileInfo(path);
+                if (record == null)
+                {
+                    context.Set<Attachment>().Add(new Attachment(brainId, sourceId, sourceType, name, name, info.Length,
+                        info.LastWriteTimeUtc, AttachmentType.InternalFile));
+                }
+                else
+                {
+                    record.DataLength = info.Length;
+                    record.FileModificationDateTime = info.LastWriteTimeUtc;
+                }
+
+                context.SaveChanges();
+            }
+
+            return new OperationResult();
+        }
+
+        // ReadNote (_x_x___xxxx___x__x___x_): the source's note, Markdown where its Markdown file is there, else its rich
+        // (HTML) note; refused when it has neither.
+        public NoteResult _x_x___xxxx___x__x___x_(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType)
+        {
+            foreach (var noteType in new[] { NoteKind.Markdown, NoteKind.Html })
+            {
+                var path = NotePath(sourceId, noteType);
+                if (File.Exists(path))
+                {
+                    return new NoteResult { NoteType = noteType, Notes = File.ReadAllText(path) };
+                }
+            }
+
+            return NoteResult.Failure("No note for " + sourceId);
+        }
+
+        private Attachment LocatedBrainAttachment(BrainDataContext context, Guid brainId, string location)
+        {
+            return context.Set<Attachment>().FirstOrDefault(attachment => attachment.SourceId == brainId &&
+                attachment.SourceType == Attachment.SourceKind.Brain && attachment.Location == location);
+        }
+
+        private OperationResult WriteBrainPage(Guid brainId, string location, Stream content)
+        {
+            using (var context = Open(brainId))
+            {
+                var attachment = LocatedBrainAttachment(context, brainId, location);
+                if (attachment == null)
+                {
+                    return OperationResult.Failure("No attachment at " + location);
+                }
+
+                var path = pathResolver.GetAttachmentPath(attachment);
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                using (var target = File.Create(path))
+                {
+                    content.CopyTo(target);
+                }
+
+                attachment.DataLength = new FileInfo(path).Length;
+                attachment.FileModificationDateTime = DateTime.UtcNow;
+                context.SaveChanges();
+                return new OperationResult();
+            }
+        }
+
+        // WriteHomeAttachment (_x_x_x_x_x___xx___x__xx): the brain's home page file replaced by the content.
+        public OperationResult _x_x_x_x_x___xx___x__xx(Guid brainId, Stream content)
+        {
+            return WriteBrainPage(brainId, Attachment.HomeLocation, content);
+        }
+
+        // WriteHelpAttachment (_xx___x__x_xx____x_xxx_): the brain's help page file replaced by the content.
+        public OperationResult _xx___x__x_xx____x_xxx_(Guid brainId, Stream content)
+        {
+            return WriteBrainPage(brainId, Attachment.HelpLocation, content);
+        }
+
+        // WriteAttachment (______x___x___x__xxxx_x_): an internal attachment's file replaced by the text; the result names
+        // the file written.
+        public AttachmentWriteResult ______x___x___x__xxxx_x_(Guid brainId, Guid attachmentId, string content)
+        {
+            using (var context = Open(brainId))
+            {
+                var attachment = context.Set<Attachment>().Find(attachmentId);
+                if (attachment == null)
+                {
+                    return AttachmentWriteResult.Failure("No attachment " + attachmentId);
+                }
+
+                var path = pathResolver.GetAttachmentPath(attachment);
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                File.WriteAllText(path, content ?? string.Empty);
+                attachment.DataLength = new FileInfo(path).Length;
+                attachment.FileModificationDateTime = DateTime.UtcNow;
+                context.SaveChanges();
+                return new AttachmentWriteResult { String = path };
+            }
+        }
+
+        // GetAttachmentList (____x_x_xxxxx__xxxxx_x_x): every attachment of the brain with the path of its file.
+        public WelreLio.___xxxx____x___x___xx_x_._x_x___x__x_xx_xxx_xxx__ ____x_x_xxxxx__xxxxx_x_x(Guid brainId)
+        {
+            using (var context = Open(brainId))
+            {
+                return WelreLio.___xxxx____x___x___xx_x_._x_x___x__x_xx_xxx_xxx__._x_xx_x_x________xx__x(context.Set<Attachment>()
+                    .Where(attachment => attachment.BrainId == brainId)
+                    .AsEnumerable()
+                    .Select(attachment => new WelreLio.___xxxx____x___x___xx_x_._x____xxx___xxx_x_x_x_x(attachment,
+                        attachment.IsStoredInSubfolder ? pathResolver.GetAttachmentPath(attachment) : attachment.Location))
+                    .ToList());
+            }
+        }
+
+        // ReadThought (__xxxx__xx__xx_xx_xx___x): a thought's attachments, and with the linked ones, those of the links
+        // that touch it.
+        public ThoughtResult __xxxx__xx__xx_xx_xx___x(Guid brainId, Guid thoughtId, bool includeLinked)
+        {
+            return __xx____xxxx___x_x_____(brainId, new List<Guid> { thoughtId }, includeLinked, null);
+        }
+
+        // ReadThoughts (__xx____xxxx___x_x_____): the same for several thoughts, the count done told after each.
+        public ThoughtResult __xx____xxxx___x_x_____(Guid brainId, List<Guid> thoughtIds, bool includeLinked, Action<int> progress)
+        {
+            var attachments = new List<Attachment>();
+            using (var context = Open(brainId))
+            {
+                var done = 0;
+                foreach (var thoughtId in thoughtIds)
+                {
+                    var sourceIds = new List<Guid> { thoughtId };
+                    if (includeLinked)
+                    {
+                        sourceIds.AddRange(context.Set<Link>()
+                            .Where(link => link.ThoughtIdA == thoughtId || link.ThoughtIdB == thoughtId)
+                            .Select(link => link.Id));
+                    }
+
+                    attachments.AddRange(context.Set<Attachment>().Where(attachment => sourceIds.Contains(attachment.SourceId)));
+                    progress?.Invoke(++done);
+                }
+            }
+
+            return ThoughtResult._xx___x__x_xx_xxx_x_xx_x(attachments);
+        }
+
+        // CopyAttachments (_xx_____x___xx__x_xx_x__): external attachments taken into their source's data folder: each
+        // file or folder copied (or moved) from its location under the new name given for it, and its record made internal;
+        // the count taken in, or the reasons of those that failed.
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int> _xx_____x___xx__x_xx_x__(
+            Guid brainId, List<Guid> attachmentIds, Dictionary<Guid, string> names, Dictionary<Guid, string> locations,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x mode, bool overwrite, Action<int> progress)
+        {
+            var errors = new List<string>();
+            var done = 0;
+            using (var context = Open(brainId))
+            {
+                foreach (var attachmentId in attachmentIds)
+                {
+                    var attachment = context.Set<Attachment>().Find(attachmentId);
+                    if (attachment == null)
+                    {
+                        errors.Add("No attachment " + attachmentId);
+                        continue;
+                    }
+
+                    var source = locations[attachmentId];
+                    var folder = pathResolver._x___x__xxxx_xxx_x_x___x(attachment.SourceId);
+                    var destination = Path.Combine(folder, names[attachmentId]);
+                    try
+                    {
+                        Directory.CreateDirectory(folder);
+                        var isFolder = Directory.Exists(source);
+                        if (isFolder)
+                        {
+                            CopyFolder(source, destination);
+                        }
+                        else
+                        {
+                            File.Copy(source, destination, overwrite);
+                        }
+
+                        attachment.Type = isFolder ? AttachmentType.InternalFolder : AttachmentType.InternalFile;
+                        attachment.Name = names[attachmentId];
+                        attachment.Location = names[attachmentId];
+                        context.SaveChanges();
+                        progress?.Invoke(++done);
+                    }
+                    catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException)
+                    {
+                        errors.Add(exception.Message);
+                    }
+                }
+            }
+
+            return errors.Count > 0
+                ? WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int>.Failure(errors)
+                : WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int>.___x_x_xx__xx___x_x___x_(done);
+        }
+
+        // UpdateBrainUser (__xxxx_xxx_xxx_x): the brain's user record stored (made when it is not there).
+        public OperationResult __xxxx_xxx_xxx_x(BrainUser user)
+        {
+            using (var context = Open(user.BrainId))
+            {
+                if (context.Set<BrainUser>().Find(user.Id) == null)
+                {
+                    context.Set<BrainUser>().Add(user);
+                }
+                else
+                {
+                    context.Set<BrainUser>().Update(user);
+                }
+
+                context.SaveChanges();
+                return new OperationResult();
+            }
+        }
+
+        // GetBrainUser (_xx_x__x__xx_x__x_xxx_xx): the brain's user record with the id.
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<BrainUser> _xx_x__x__xx_x__x_xxx_xx(
+            Guid brainId, Guid userId)
+        {
+            using (var context = Open(brainId))
+            {
+                var user = context.Set<BrainUser>().Find(userId);
+                return user == null
+                    ? WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<BrainUser>.Failure("No user " + userId)
+                    : WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<BrainUser>.___x_x_xx__xx___x_x___x_(user);
+            }
+        }
+    }
+
+    // The result of an attachment written: the path of its file (String of the readable ThoughtServiceBase_partial.cs's
+    // WriteAttachment result).
+    public class AttachmentWriteResult : WelreLio.CommonCore.Results.ResultBase<AttachmentWriteResult>
+    {
+        public string String { get; set; }
+    }
+}
+
+namespace WelreLio.___xxxx____x___x___xx_x_
+{
+    // An attachment of the brain with the path of its file (the items of AttachmentListResult of the readable
+    // ThoughtServiceBase_partial.cs).
+    public class _x____xxx___xxx_x_x_x_x : _xx_x__x__xx_xxxx_x_
+    {
+        public _x____xxx___xxx_x_x_x_x(WelreLio.Core.Model.Attachment attachment, string filePath)
+            : base(attachment, filePath)
+        {
+        }
+    }
+
+    // AttachmentListResult of the readable ThoughtServiceBase_partial.cs: the brain's attachments with their paths.
+    public partial class _x_x___x__x_xx_xxx_xxx__ : WelreLio.CommonCore.Results.ResultBase<_x_x___x__x_xx_xxx_xxx__>
+    {
+        public List<_x____xxx___xxx_x_x_x_x> Items { get; set; } = new List<_x____xxx___xxx_x_x_x_x>();
+
+        // FromItems
+        public static _x_x___x__x_xx_xxx_xxx__ _x_xx_x_x________xx__x(List<_x____xxx___xxx_x_x_x_x> items)
+        {
+            return new _x_x___x__x_xx_xxx_xxx__ { Items = items };
+        }
+    }
+
+    // The note result's text replaced (SetNotes): the base hands the text on after its links are put right.
+    public static class NoteResultNames
+    {
+        public static void _x__x_xx__xxxxxx_x_x_xxx(this WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_ note,
+            string notes)
+        {
+            note.Notes = notes;
+        }
+    }
+}
+
+namespace WelreLio.Client
+{
+    using System.Linq;
+
+    // GetMinimumVersions of the readable (unbuilt) Client/ClientLogic.7.cs, which the brain client's base calls before it
+    // raises them: the brain's recommended and required minimum versions from its setting records (none where unset).
+    public partial interface IClientLogic
+    {
+        void _x___x___xxx_x______xx_x(Guid userId, Guid brainId, out string recommended, out string required);
+    }
+
+    public partial class ClientLogic
+    {
+        public void _x___x___xxx_x______xx_x(Guid userId, Guid brainId, out string recommended, out string required)
+        {
+            using (var context = _brainDataConnectionManager.CreateContext(new WelreLio.Data.Sqlite.BrainDescriptor { Id = brainId }))
+            {
+                var settings = context.Set<WelreLio.Core.Model.BrainSetting>();
+                recommended = settings.Find(WelreLio.Core.Model.BrainSetting.GetSettingId(brainId,
+                    WelreLio.Core.Model.BrainSettingKey.MinimumVersionRecommended))?.Value;
+                required = settings.Find(WelreLio.Core.Model.BrainSetting.GetSettingId(brainId,
+                    WelreLio.Core.Model.BrainSettingKey.MinimumVersionRequired))?.Value;
+            }
+        }
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
+{
+    // LinkResult of the readable ThoughtServiceBase.4.cs (GetBelleRen): a thought's plex, the thoughts linked to it (Links).
+    public class ____xxx__xx_x___x_x__ : WelreLio.CommonCore.Results.ResultBase<____xxx__xx_x___x_x__>
+    {
+        public PlexData Data { get; set; } = new PlexData();
+
+        public sealed class PlexData
+        {
+            // Links: the related thoughts.
+            public List<WelreLio.Core.Model.Thought> _xxxxx___x______xxxx__xx { get; set; } = new List<WelreLio.Core.Model.Thought>();
+        }
+    }
+}
+
+namespace WelreLio.___xxxx____x___x___xx_x_
+{
+    // The base's snapshot of a brain's thoughts (Snapshot of the readable ThoughtServiceBase.3.cs) and its pending changes
+    // (PendingChanges): sets of thoughts looked up by id.
+    public class _xx___x_x_____xx__xxx_x :
+        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<WelreLio.Core.Model.Thought>
+    {
+    }
+
+    public class __x_________xxx_x____ :
+        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<WelreLio.Core.Model.Thought>
+    {
+    }
+}
+
+namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
+{
+    using System.IO;
+    using System.Linq;
+    using WelreLio.Core.Model;
+    using WelreLio.Data.Sqlite;
+    using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
+    using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_;
+    using ThoughtRecord = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx;
+    using PlexResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.____xxx__xx_x___x_x__;
+
+    // The thought look-ups of the base's .6.cs (the readable ThoughtServiceBase.3.cs's Repository calls). The brain
+    // database keeps a thought's id, brain and name only: a look-up by date or kind is refused with that reason.
+    public partial class _x__x___x_xxxx____x
+    {
+        // GetBelleRen: the thoughts linked to a thought either way, and with the siblings, the other thoughts linked to
+        // those.
+        public PlexResult GetRelatedThoughts(Guid brainId, Guid thoughtId, bool includeSiblings)
+        {
+            using (var context = Open(brainId))
+            {
+                var related = RelatedIds(context, new HashSet<Guid> { thoughtId });
+                if (includeSiblings)
+                {
+                    related.UnionWith(RelatedIds(context, related));
+                }
+
+                related.Remove(thoughtId);
+                return new PlexResult
+                {
+                    Data = new PlexResult.PlexData
+                    {
+                        _xxxxx___x______xxxx__xx = context.Thoughts
+                            .Where(row => related.Contains(row.Id) && row.DeletedDateTime == null)
+                            .AsEnumerable()
+                            .Select(ToThought)
+                            .ToList(),
+                    },
+                };
+            }
+        }
+
+        private static HashSet<Guid> RelatedIds(BrainDataContext context, HashSet<Guid> thoughtIds)
+        {
+            var links = context.Set<Link>()
+                .Where(link => thoughtIds.Contains(link.ThoughtIdA) || thoughtIds.Contains(link.ThoughtIdB))
+                .ToList();
+            return new HashSet<Guid>(links.SelectMany(link => new[] { link.ThoughtIdA, link.ThoughtIdB }));
+        }
+
+        // GetThoughtByName (FindByName): a thought of the given brain with the name.
+        public ThoughtRecord ___xxxx__xxxx___x__x_x_x(Guid brainId, Guid ownerBrainId, string name)
+        {
+            return ThoughtByName(brainId, ownerBrainId, name);
+        }
+
+        // GetBrainByPath (FindByPath): the attachments of the brain at the location.
+        public ThoughtResult __xxx___xxx_xxx_xx__x_x(Guid brainId, Guid ownerBrainId, string path)
+        {
+            using (var context = Open(brainId))
+            {
+                return ThoughtResult._xx___x__x_xx_xxx_x_xx_x(context.Set<Attachment>()
+                    .Where(attachment => attachment.BrainId == ownerBrainId && attachment.Location == path)
+                    .ToList());
+            }
+        }
+
+        // GetThoughtByDate (FindByDate): refused, the thought rows keep no dates.
+        public ThoughtRecord _xxxxx____xxxx_xxx_xxx_x(Guid brainId, Guid ownerBrainId, DateTime date)
+        {
+            return ThoughtRecord.Failure("The brain database keeps no thought dates");
+        }
+
+        // GetThoughtByFileName (FindByFileName): the thought that holds an attachment with the file name.
+        public ThoughtRecord _xx____x_x____x_xxx_xxx(Guid brainId, Guid ownerBrainId, string fileName)
+        {
+            Guid? sourceId;
+            using (var context = Open(brainId))
+            {
+                sourceId = context.Set<Attachment>()
+                    .Where(attachment => attachment.BrainId == ownerBrainId && attachment.SourceType == Attachment.SourceKind.Thought &&
+                        (attachment.Name == fileName || attachment.Location == fileName))
+                    .Select(attachment => (Guid?)attachment.SourceId)
+                    .FirstOrDefault();
+            }
+
+            return sourceId.HasValue
+                ? GetThought(brainId, sourceId.Value)
+                : ThoughtRecord.Failure("No thought holds " + fileName);
+        }
+
+        // GetThoughtByKind (FindByKind): refused, the thought rows keep no kinds.
+        public ThoughtRecord _____x__x__xxxxx_xxx_xx_(Guid brainId, Guid ownerBrainId, ThoughtKind? kind, bool strict)
+        {
+            return ThoughtRecord.Failure("The brain database keeps no thought kinds");
+        }
+
+        // GetThoughtsOfKind: refused, the thought rows keep no kinds.
+        public ThoughtRecord __xx_xxxxxx___xxxxx_xxx_(Guid brainId, Guid ownerBrainId, ThoughtKind kind)
+        {
+            return ThoughtRecord.Failure("The brain database keeps no thought kinds");
+        }
+
+        // GetThoughtsByIds (FindByIds): every id a thought of the brain, or refused with the ids that are not.
+        public OperationResult __xxxxx_x_x___xxx___xxx(Guid brainId, List<Guid> thoughtIds)
+        {
+            using (var context = Open(brainId))
+            {
+                var found = new HashSet<Guid>(context.Thoughts
+                    .Where(row => thoughtIds.Contains(row.Id) && row.DeletedDateTime == null)
+                    .Select(row => row.Id));
+                var missing = thoughtIds.Where(id => !found.Contains(id)).ToList();
+                return missing.Count == 0
+                    ? new OperationResult()
+                    : OperationResult.Failure(missing.Select(id => "No thought " + id).ToArray());
+            }
+        }
+
+        // ListAttachments: every thought listed is a thought of the brain (the kinds are not kept, so not checked).
+        public OperationResult _x_x_xx__x__x_____xx_x_x(Guid brainId, List<Guid> thoughtIds, ThoughtKind? fromKind, ThoughtKind? toKind)
+        {
+            return __xxxxx_x_x___xxx___xxx(brainId, thoughtIds);
+        }
+
+        // GetDescendants: the thoughts and every thought linked below them are there (refused with the ones that are
+        // not); depth 0 asks for the thoughts alone.
+        public OperationResult _xxxxx_xx_x_x_xx_xx_x___(Guid brainId, List<Guid> thoughtIds, int depth)
+        {
+            return __xxxxx_x_x___xxx___xxx(brainId, thoughtIds);
+        }
+
+        // The attachment's record and the records that share its file (the base's .7.cs lists them).
+        public WelreLio.___xxxx____x___x___xx_x_._xx__x__x____x___xxx ____x_x_x____xxx___xxxx_(Guid brainId, Guid attachmentId)
+        {
+            var attachment = _x_x____xxx_x_x____x___x(brainId, attachmentId).Data.Attachments.FirstOrDefault();
+            return new WelreLio.___xxxx____x___x___xx_x_._xx__x__x____x___xxx { Attachment = attachment };
+        }
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
+{
+    // AccessControlType (014's client logic aliases the name to it): a thought's access, as its ACType holds it; the tree
+    // compares a private thought's ACType with 1. The base's .4.cs names the private access of a thought Thought.
+    public enum _____x_xx_x_xx______x___
+    {
+        Public = 0,
+        Private = 1,
+        Thought = Private,
+    }
+
+    // EnumHelper.ToValue of the readable ThoughtServiceBase_partial.cs: an enum value's number.
+    public static class _xx_xx_x_x_______xx__x_
+    {
+        public static int _x_____x_____xxxx___xxx_(Enum value)
+        {
+            return Convert.ToInt32(value);
+        }
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
+{
+    // LinkResult of the readable base's LoadLink: a link looked up.
+    public class __x_x___x___x___xxx_xx_ : WelreLio.CommonCore.Results.ResultBase<__x_x___x___x___xxx_xx_>
+    {
+        public WelreLio.Core.Model.Link Link { get; set; }
+    }
+}
+
+namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
+{
+    using System.Linq;
+    using WelreLio.Core.Model;
+
+    // The link look-ups of the base's .3.cs and .4.cs.
+    public partial class _x__x___x_xxxx____x
+    {
+        // GetLink: the link with the id.
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_x___x___x___xxx_xx_ GetLink(Guid brainId, Guid linkId)
+        {
+            using (var context = Open(brainId))
+            {
+                var link = context.Set<Link>().Find(linkId);
+                return link == null
+                    ? WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_x___x___x___xxx_xx_.Failure("No link " + linkId)
+                    : new WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_x___x___x___xxx_xx_ { Link = link };
+            }
+        }
+
+        // GetNeighbours: a thought's parents (links that end on it), children (links from it) and jumps (jump links
+        // either way), as asked.
+        public HashSet<Guid> GetNeighbours(Guid brainId, Guid thoughtId, bool includeParents, bool includeChildren, bool includeJumps)
+        {
+            using (var context = Open(brainId))
+            {
+                var links = context.Set<Link>()
+                    .Where(link => link.ThoughtIdA == thoughtId || link.ThoughtIdB == thoughtId)
+                    .ToList();
+                var neighbours = new HashSet<Guid>();
+                foreach (var link in links)
+                {
+                    var isJump = link.Meaning == LinkMeaning.Jump;
+                    if (isJump ? includeJumps : link.ThoughtIdB == thoughtId ? includeParents : includeChildren)
+                    {
+                        neighbours.Add(link.ThoughtIdA == thoughtId ? link.ThoughtIdB : link.ThoughtIdA);
+                    }
+                }
+
+                return neighbours;
+            }
+        }
+    }
+}
+
+namespace WelreLio._x_xxxx___xx_xx_xx_x_
+{
+    using System.Text.RegularExpressions;
+
+    // HtmlUtility of the readable Client/BrainContext.cs (ReplaceIframesWithUrls): an embedded frame in a note's HTML
+    // stored as the address it shows, so the stored note keeps links, not players.
+    public static class ___x___xxxxxxx___x_xx__
+    {
+        private static readonly Regex IframeRegex =
+            new Regex(@"<iframe[^>]*?src=[""']([^""']*)[""'][^>]*>\s*</iframe>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+
+        // ReplaceIframesWithUrls
+        public static string __xxxxxx_x_xxxx______xx_(string html)
+        {
+            return IframeRegex.Replace(html, match => match.Groups[1].Value);
+        }
+    }
+}
+
+namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x
+{
+    // Shell.Reveal of the readable ThoughtServiceBase_partial.cs: the platform's file manager opened on a path, as the built
+    // PDF attachment commands open it (015 WelreLio.Commands.TheWorld.Platform.ShowFolder).
+    public static class _xx__xx__x_x_xxx_xx_x__x
+    {
+        public static PlatformShell ____x___xx_x__xx____xx_ { get; } = new PlatformShell();
+
+        public sealed class PlatformShell
+        {
+            // Reveal: the folder of the path (the path itself when it is a folder) shown; the second value names an item
+            // to select there, which the file managers it opens are not asked for.
+            public void _x_xx__x_xx__x_x___xxx__(string path, string selection)
+            {
+                WelreLio.Commands.TheWorld.Platform.ShowFolder(path);
+            }
+        }
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__
+{
+    // The app description's IsMobileOs (platformInfo.IsMobileOs of the readable Client/BrainContext.3.cs): the program runs
+    // on a phone or tablet system.
+    public static class AppDescriptionClientNames
+    {
+        extension(_x_x__xx_xxx_x__x__x_xxx description)
+        {
+            public bool __xxxx______x_xx____x_x_ => OperatingSystem.IsAndroid() || OperatingSystem.IsIOS();
+        }
+    }
+}
+
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
+{
+    // The folders a Markdown note's images lie in, as the note links them: the thought's data folder (the built
+    // BrainFileUtility.DataFolderName the path resolver places attachments in) and the Markdown images folder
+    // ("md-images", as the readable Client/BrainContext.2.cs links them: "(.data/md-images/" + the file's name).
+    public partial class _xxx_x_xx_xxx___xx_xx_
+    {
+        public static string _____x__x_x_xx__xxx_x___ => WelreLio.Core.Files.BrainFileUtility.DataFolderName;
+
+        public static string _x_x________xxxx__x_x => "md-images";
+    }
+}
+
+namespace WelreLio.___xxxx____x___x___xx_x_
+{
+    using WelreLio.Core.Model;
+
+    // The marker a stored note holds in place of its notes folder's address (the readable Client/BrainContext.cs's
+    // "<!--BrainNotesBase-->"), on the attachment where the base's long-named partial reads it.
+    public static class AttachmentNoteNames
+    {
+        extension(Attachment)
+        {
+            public static string ___x___xx___x____xx___xx => "<!--BrainNotesBase-->";
+        }
+    }
+}
+
+namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
+{
+    using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
+    using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_;
+
+    // The thought flags of the readable Client/BrainContext.2.cs (SetThoughtNotesIndicator, SetThoughtEventCount): the
+    // brain database's thought rows keep neither, so both are refused with that reason.
+    public partial class _x__x___x_xxxx____x
+    {
+        public OperationResult __x__xxxxxxx_xxx___x_(Guid brainId, Guid thoughtId, bool hasNotes)
+        {
+            return OperationResult.Failure("The brain database keeps no notes indicator");
+        }
+
+        public OperationResult _xxx_x_x_xx____xxxx_xxx(Guid brainId, Guid thoughtId, int eventCount)
+        {
+            return OperationResult.Failure("The brain database keeps no event count");
         }
     }
 }

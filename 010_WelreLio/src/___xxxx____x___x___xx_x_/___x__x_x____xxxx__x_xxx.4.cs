@@ -8,6 +8,7 @@ using WelreLio._xxxxxx__x_xxxxx__xxx__;
 using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
 using WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx;
 using WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__;
+using __xx___xx___x____x__xx = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx;
 
 namespace WelreLio.___xxxx____x___x___xx_x_
 {
@@ -72,7 +73,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         {
                             continue;
                         }
-                        if (_x__xx__x_xxx_xx_xxx___x && (thought.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(_____x_xx_x_xx______x___.Thought)))
+                        if (IsSyncing && (thought.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(_____x_xx_x_xx______x___.Thought)))
                         {
                             continue;
                         }
@@ -86,7 +87,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         {
                             continue;
                         }
-                        if (_x__xx__x_xxx_xx_xxx___x && (thoughtA.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(_____x_xx_x_xx______x___.Thought) || thoughtB.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(_____x_xx_x_xx______x___.Thought)))
+                        if (IsSyncing && (thoughtA.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(_____x_xx_x_xx______x___.Thought) || thoughtB.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(_____x_xx_x_xx______x___.Thought)))
                         {
                             continue;
                         }
