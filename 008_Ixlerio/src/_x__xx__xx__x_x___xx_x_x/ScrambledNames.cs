@@ -95,6 +95,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             public _____xx___xx_xx__x____xx(int index, string value) : base(index, value)
             {
             }
+
+            // The group's index, length and value under the names the line syntax reads.
+            public int ___x__x__xx_x_x__x__x_x_ => Index;
+            public int _xx_____xx_x_____x__xx_ => Length;
+            public string __xxxx___xx_x_x_x_xx__xx => Value;
         }
 
         public class __x__xx__x____xx_xxx__ : MatchResult
@@ -102,6 +107,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             public __x__xx__x____xx_xxx__(params _____xx___xx_xx__x____xx[] groups) : base(groups)
             {
             }
+
+            // The match's groups, index, length and value under the names the line syntax reads.
+            public _____xx___xx_xx__x____xx[] _xx_xxx_x_xxxxxxx_x___xx => (_____xx___xx_xx__x____xx[])Groups;
+            public int ____xxxxx__x____xx__x_x => Index;
+            public int _x_xx__xxxx___x_xxx_x_x_ => Length;
+            public string _____xx__xx___xxx__x_x_ => Value;
         }
 
         internal static string ___xxx__xx___xx_xxx_x___(string text, System.Collections.Generic.List<__x__xx__x____xx_xxx__> matches, System.Func<__x__xx__x____xx_xxx__, string> replacer, int count = -1, int start = 0)

@@ -1,0 +1,346 @@
+// Gap: the types and members that the notes engine's line syntax ___xx___xxxxx__xxx____x (the Markdown line parser of the
+// text model _xx_xx_x_x__x__xx_xx_xx, this folder) calls and no file declares under these names. Where the tree holds
+// the thing under another name it is joined to that (line styles: Ixlerio.BlockType; alignment: Ixlerio.TextAlignment;
+// image and link parsers: ImageMarkupParser, Ixlerio.Content.LinkPatternRegex; a formula: FormulaData; character
+// classes: WelreLio.Text.CharacterClasses; marker characters: Ixlerio.Editing.MarkerCharacters); the rest is written
+// from the parser's calls and from its other versions (Markdown/MarkdownParser.cs names them MarkupDefinition,
+// MarkupType, MarkupTag, BulletKind, TextStyle, LayoutMetrics, RegexHelper, ParserSettings), only the members called.
+global using ___xx_xx_x_xx____xxxxx_x = Ixlerio.BlockType;
+global using _xx_xxxx__x___x_xx_x_x_x = Ixlerio.TextAlignment;
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using SkiaSharp;
+
+namespace Ixlerio._x__xx__xx__x_x___xx_x_x
+{
+    // The kinds of markup a parsed line marks (MarkdownParser's MarkupType): each token says where one kind starts or ends.
+    public enum _x__xxxxxxxx__xx__xx__x_
+    {
+        _x_x__x_xx_x_x_x_xx_xxxx,
+        __xx_xxx_______xxx____x_,
+        __x_xxx___xx_x________,
+        __x_x_x_x____x__x_xxxx__,
+        _xxxx___x_x___x_x_xx_,
+        _x__x_____________xx_x,
+        __x___xx_______x____x_x_,
+        ________xx_xx__x_____x,
+        __xxxx_x__xx__x_xx_x___,
+        _x_x_x_____xxx_x_x_x,
+        _x_xxx_xx_x_x__x_x___x_,
+        _x_xx_x_x_x________xx__x,
+        _x__xxx___xxx_x____x_x_x,
+        __x_x__xx_xxxx____x_x___,
+        _x_x__xxx_xxx_____x_,
+        _x_xxxx_xx__x_x__xx,
+        ______x_____x____xx_x__,
+        _x_xxx___x__xx___xx__x__,
+        ____xxxx_xx_x_x__xx_xxx_,
+        _x__xxx_x__xx__x_xx_xx_,
+        ____x__x__xx____x_xxx___,
+        _x____x_x_x___x_x____x,
+        _x_xx_xxxxx__x_x_xx____,
+        _____x_xx_x__x__xx_xx_xx,
+        __x_xxx_xx_x_____x___xx,
+        _x_xxxx_x__x__xx__x_x_x,
+        ____x__x_xxx__x_xx__x_x_,
+        ___x_x__x_xxx____xxx_,
+        _xxxx__xxxxxxxx____x_x,
+        __x_xxx__xxx_xx___xx_xx_,
+        _x___x___x___xxxx_x__xx,
+        __xx_x_xxx___x____x____,
+        _____x_xxx___x__x_xxxxx_,
+        ___xx_x_____________xx__
+    }
+
+    // An inline markup (MarkupDefinition): its opening and closing marker, its kind, whether it also counts outside
+    // Markdown, whether its markers must stand at word edges, whether it closes at the next space, whether spacing
+    // inside it is allowed (the parser hands the last three to its marker-pair search in that order).
+    public class _xxx_xxx__x____xx__x
+    {
+        public readonly bool _xx___x_x_xx_x____xx_xx_;
+        public readonly string __xxx____x_x__xxx_x__;
+        public readonly string _xx_xxxxxxxxx____x_x____;
+        public readonly _x__xxxxxxxx__xx__xx__x_ _______xx__x________x_x;
+        public readonly bool _xx__xxxx_x_x____xx__x__;
+        public readonly bool __xx___x__xxxxxxx__x_x;
+        public readonly bool _x_xxxxx_xxxx__x_xxx_xx_;
+
+        public _xxx_xxx__x____xx__x(bool plainText, string marker, _x__xxxxxxxx__xx__xx__x_ type, bool wordEdges, bool closeAtSpace, bool ignoreSpacing)
+            : this(plainText, marker, marker, type, wordEdges, closeAtSpace, ignoreSpacing)
+        {
+        }
+
+        public _xxx_xxx__x____xx__x(bool plainText, string open, string close, _x__xxxxxxxx__xx__xx__x_ type, bool wordEdges, bool closeAtSpace, bool ignoreSpacing)
+        {
+            _xx___x_x_xx_x____xx_xx_ = plainText;
+            __xxx____x_x__xxx_x__ = open;
+            _xx_xxxxxxxxx____x_x____ = close;
+            _______xx__x________x_x = type;
+            _xx__xxxx_x_x____xx__x__ = wordEdges;
+            __xx___x__xxxxxxx__x_x = closeAtSpace;
+            _x_xxxxx_xxxx__x_xxx_xx_ = ignoreSpacing;
+        }
+    }
+
+    // A markup token (MarkupTag): where a kind of markup starts or ends in the line, with a link target and a value.
+    // Positions found in the line with code spans shortened are moved back by what was removed before them; tokens
+    // sort by position, an end before a start at the same place.
+    public class __xxx__x__xxxx_xx__x_x_x : IComparable<__xxx__x__xxxx_xx__x_x_x>
+    {
+        public readonly _x__xxxxxxxx__xx__xx__x_ _xxx_x_x_x_x_xxx__x_x_xx;
+        public readonly int ___x__x_x______x_;
+        public readonly bool _x_x__x_x____x_xxxxx_;
+        public readonly string _xxx____xxx_xx_xx_xxx_xx;
+        public readonly string __xx___x____xxxxxx___xx_;
+
+        public __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_ type, int position, bool isStart, string link, string value)
+        {
+            _xxx_x_x_x_x_xxx__x_x_xx = type;
+            ___x__x_x______x_ = position;
+            _x_x__x_x____x_xxxxx_ = isStart;
+            _xxx____xxx_xx_xx_xxx_xx = link;
+            __xx___x____xxxxxx___xx_ = value;
+        }
+
+        public __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_ type, int position, List<Tuple<int, int>> removedSections, bool isStart, string link, string value)
+            : this(type, position + removedSections.Where(section => section.Item1 < position).Sum(section => section.Item2), isStart, link, value)
+        {
+        }
+
+        public int CompareTo(__xxx__x__xxxx_xx__x_x_x other)
+        {
+            if (___x__x_x______x_ != other.___x__x_x______x_)
+            {
+                return ___x__x_x______x_.CompareTo(other.___x__x_x______x_);
+            }
+
+            return _x_x__x_x____x_xxxxx_.CompareTo(other._x_x__x_x____x_xxxxx_);
+        }
+    }
+
+    // The bullet a line starts with (BulletKind).
+    public enum ___xxxx_x____x__xx_xxx_
+    {
+        ______x_x_x_x_x__xxx_xxx,
+        __x_x__xx____xxx__xx,
+        _xx_xxxx_xx__x_x_x_xxxx,
+        __xxxx_xx___xx_x_xx___x,
+        ______xx_xx_xx__x_xxx_xx
+    }
+
+    // The text style read from an HTML style attribute (TextStyle): background colour, colour, font family, font size.
+    public class ___x__x____x_xxx____x___
+    {
+        public SKColor ___x___xx_xxx_xx_xx__xx_;
+        public SKColor __xxxx_xxx_xx_x__x____xx;
+        public string _xxx_x_xx_xx_xxx_xx__x;
+        public string ______xxx___xx_x_xxx_xx_;
+    }
+
+    // A tag found in a line (the block label of MarkdownParser.ParseBlockLabel), made from the tag text.
+    public class _xxxx___xxx__x___xxx_
+    {
+        public readonly string Text;
+
+        private _xxxx___xxx__x___xxx_(string text)
+        {
+            Text = text;
+        }
+
+        public static _xxxx___xxx__x___xxx_ _x_x___xxx_xx_x_x___xx_(string text)
+        {
+            return new _xxxx___xxx__x___xxx_(text);
+        }
+    }
+
+    // A formula in a line: FormulaData under the name the parser and the sheet give it; its value is the formula's stored text.
+    public class _x__xxx__xx_xx_____xxx_ : Ixlerio._x_x__xxx_x_xx_xx_x_x_x.FormulaData
+    {
+        public string __xx_xx____x_xx_xxx____x => Serialized;
+    }
+
+    // The image parser under the name the line parser calls: ImageMarkupParser of this folder.
+    public static class ___xx_xxx_xx__x_xx_xxxxx
+    {
+        public static List<_xx____xx__x_xx_x__x__x.__x__xx__x____xx_xxx__> _x____x__x__xx_x__x__(string text) => ImageMarkupParser.FindMatches(text);
+    }
+
+    // The link parser under the name the line parser calls: Ixlerio.Content.LinkPatternRegex, its matches handed on
+    // as this folder's match type.
+    public static class ___xxx_x_____x__x___xxx
+    {
+        public static List<_xx____xx__x_xx_x__x__x.__x__xx__x____xx_xxx__> __xxx__x_x_xxx_xx_x__x__(string text)
+        {
+            return Ixlerio.Content.LinkPatternRegex.Matches(text).ConvertAll(match => new _xx____xx__x_xx_x__x__x.__x__xx__x____xx_xxx__(
+                match.Groups.Select(group => new _xx____xx__x_xx_x__x__x._____xx___xx_xx__x____xx(group.Index, group.Value)).ToArray()));
+        }
+
+        public static string ___xxx__xx___xx_xxx_x___(string text, Func<_xx____xx__x_xx_x__x__x.__x__xx__x____xx_xxx__, string> evaluator, int count, int startAt)
+        {
+            return _xx____xx__x_xx_x__x__x.___xxx__xx___xx_xxx_x___(text, __xxx__x_x_xxx_xx_x__x__(text), evaluator, count, startAt);
+        }
+    }
+
+    // The marker characters under the name the line parser calls: Ixlerio.Editing.MarkerCharacters.
+    public static class _xxx_x__x_xxx__xxx____
+    {
+        public static void _xxx_x__x_xx__xx_xx__xxx(string text, WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx.TargetCharacterTypeFound found)
+        {
+            Ixlerio.Editing.MarkerCharacters.FindMarkers(text, (index, length) => found(index, length));
+        }
+
+        public static string _____x__x_x__xx___x_xxxx(string text) => Ixlerio.Editing.MarkerCharacters.RemoveMarkers(text);
+
+        public static bool _xx_x__xx__x___xx__xxx_x(char character) => Ixlerio.Editing.MarkerCharacters.IsMarker(character);
+    }
+
+    // The regular-expression helpers the line parser calls (MarkdownParser's RegexHelper; the utilities class
+    // IxlerioUtils.2.cs holds them and is not built): replace one group of each match, split on one group, the
+    // web-address test. The address, mail and domain expressions are hidden text in every copy: left unset, they match nothing.
+    public static class __xxx___xx_x___x_xxxx__x
+    {
+        private static readonly Regex Nothing = new Regex("(?!)", RegexOptions.Compiled);
+
+        public static readonly Regex _xx_x___xx________xx____ = Nothing;
+        public static readonly Regex _xx_x_xxxx_xx_x___x_x = Nothing;
+        public static readonly Regex ______x_xxx_xxx_xxxxxx_ = Nothing;
+
+        public static string _xx____x__x__x____x(Regex regex, string text, string replacement, int group)
+        {
+            StringBuilder builder = new StringBuilder();
+            int position = 0;
+            foreach (Match match in regex.Matches(text))
+            {
+                int index = match.Groups[group].Index;
+                builder.Append(text.Substring(position, index - position));
+                position = index + match.Groups[group].Length;
+                builder.Append(replacement);
+            }
+            builder.Append(text.Substring(position));
+            return builder.ToString();
+        }
+
+        public static string[] __xx__xxxx_x_x_____xx_x(Regex regex, string text, int group, int maxCount)
+        {
+            List<string> parts = new List<string>();
+            int position = 0;
+            int count = 0;
+            foreach (Match match in regex.Matches(text))
+            {
+                Group found = match.Groups[group];
+                parts.Add(text.Substring(position, found.Index - position));
+                position = found.Index + found.Length;
+                count++;
+                if (maxCount != -1 && count > maxCount - 1)
+                {
+                    break;
+                }
+            }
+            parts.Add(text.Substring(position));
+            return parts.ToArray();
+        }
+
+        public static bool _x_xxxxx_xx_xx_____x__xx(string text)
+        {
+            return Uri.TryCreate(text, UriKind.Absolute, out Uri address) && !address.IsFile;
+        }
+    }
+
+    // The parser settings the line parser reads (MarkdownParser's ParserSettings.ParagraphDetection, ExtendedAutoLinks,
+    // AutoLinksAlways): nothing in the tree sets them, they stay false.
+    public static class _______xx_x___xx__xxx___
+    {
+        public static bool _____xx_x_x_x____x__xxx_;
+        public static bool _x_xxxxx__xxxxxxxx_x_xx_;
+        public static bool _xx___xx_x_x_xx____x___x;
+    }
+
+    // The text model's check for a block marker in a line (the four block markers of the other versions of the model,
+    // ___xxx________xx_xxx___/_xxx_xx__x_x_xx__x_.cs TryGetBlockMarker): the first one found.
+    public partial class _xx_xx_x_x__x__xx_xx_xx
+    {
+        public static bool __xx__xxx____x_x_x_xxxx_(string text, out char? marker)
+        {
+            foreach (char candidate in new[] { '\uF401', '\uF402', '\uF403', '\uF405' })
+            {
+                if (text.Contains(candidate))
+                {
+                    marker = candidate;
+                    return true;
+                }
+            }
+
+            marker = null;
+            return false;
+        }
+    }
+}
+
+namespace WelreLio._xxxxxx__x___xxx_xxxx_
+{
+    // The character classes under the name the line parser calls: WelreLio.Text.CharacterClasses.
+    public static class _____x_xxxxx__xxxxxx____
+    {
+        public static bool _xxxxxx___xxxxxxxxx__x(char character) => WelreLio.Text.CharacterClasses.IsWhitespace(character);
+
+        public static bool ____xx_x__xx_xx__x_____(char character) => WelreLio.Text.CharacterClasses.IsPunctuation(character);
+
+        public static bool _____xx_xxxxx__x____(char character) => WelreLio.Text.CharacterClasses.IsSeparator(character);
+    }
+
+    // The character-type finders the line parser calls (TextFormat.cs's CharacterTypes.Finder): emoji (pictographs
+    // from U+1F000 and the dingbat and miscellaneous-symbol blocks) and other symbols, each reported with its length.
+    public class ____x_xx____xxxxx
+    {
+        public delegate void TargetCharacterTypeFound(int index, int length);
+
+        public static class _xx_xxx___xx_x_x__x_____
+        {
+            public static void _xxxxx___x_xx_xx_x__xxx_(string text, TargetCharacterTypeFound found)
+            {
+                Find(text, found, true);
+            }
+
+            public static void __x_x_x_x_x__x__xx_x__x(string text, TargetCharacterTypeFound found)
+            {
+                Find(text, found, false);
+            }
+
+            private static void Find(string text, TargetCharacterTypeFound found, bool emoji)
+            {
+                int index = 0;
+                while (index < text.Length)
+                {
+                    Rune.DecodeFromUtf16(text.AsSpan(index), out Rune rune, out int length);
+                    bool isEmoji = rune.Value >= 0x1F000 || (rune.Value >= 0x2600 && rune.Value <= 0x27BF);
+                    UnicodeCategory category = Rune.GetUnicodeCategory(rune);
+                    bool isSymbol = !isEmoji && (category == UnicodeCategory.OtherSymbol || category == UnicodeCategory.MathSymbol);
+                    if (emoji ? isEmoji : isSymbol)
+                    {
+                        found(index, length);
+                    }
+                    index += length;
+                }
+            }
+        }
+    }
+}
+
+namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
+{
+    // The indents of bullet lines the line parser lays out (MarkdownParser's LayoutMetrics), in points: no file gives
+    // them; the indent step is PreferencesWindow's 20, the others chosen here.
+    public static class __x_x_xx__x__x__x____x_x
+    {
+        public const float _xx__xx_x__xxxxxx_ = 0;
+        public const float ___x_x___x__xx________x_ = 20;
+        public const float ___x__x_xxx_xxxx__x___x = 8;
+        public const float _x___xx_xxxxx_xx___x___x = 4;
+        public const float _________x_xxxx_xxx_xx = 20;
+        public const float __xxx_xx_____xx_x____x_ = 20;
+    }
+}
