@@ -1,11 +1,10 @@
 // Gap: the types and members that the notes engine's line syntax ___xx___xxxxx__xxx____x (the Markdown line parser of the
 // text model _xx_xx_x_x__x__xx_xx_xx, this folder) calls and no file declares under these names. Where the tree holds
-// the thing under another name it is joined to that (line styles: Ixlerio.BlockType; alignment: Ixlerio.TextAlignment;
+// the thing under another name it is joined to that (alignment: Ixlerio.TextAlignment;
 // image and link parsers: ImageMarkupParser, Ixlerio.Content.LinkPatternRegex; a formula: FormulaData; character
 // classes: WelreLio.Text.CharacterClasses; marker characters: Ixlerio.Editing.MarkerCharacters); the rest is written
 // from the parser's calls and from its other versions (Markdown/MarkdownParser.cs names them MarkupDefinition,
 // MarkupType, MarkupTag, BulletKind, TextStyle, LayoutMetrics, RegexHelper, ParserSettings), only the members called.
-global using ___xx_xx_x_xx____xxxxx_x = Ixlerio.BlockType;
 global using _xx_xxxx__x___x_xx_x_x_x = Ixlerio.TextAlignment;
 using System;
 using System.Collections.Generic;
@@ -14,6 +13,33 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using SkiaSharp;
+
+namespace Ixlerio
+{
+    // The style of a line: Ixlerio.BlockType's members and numbers (the parser counts on H1..H6 in a row and on the
+    // bullets at 10..13), with the fence and the Header1..Header6 names the text model's parts call, which BlockType lacks.
+    public enum ___xx_xx_x_xx____xxxxx_x
+    {
+        Unknown = 0,
+        Normal = 1,
+        H1 = 2,
+        H2 = 3,
+        H3 = 4,
+        H4 = 5,
+        H5 = 6,
+        H6 = 7,
+        Code = 8,
+        HR = 9,
+        BulletUnordered = 10,
+        BulletTodo = 11,
+        BulletDone = 12,
+        BulletOrdered = 13,
+        Table = 15,
+        Fence = 16,
+        Header1 = H1,
+        Header6 = H6
+    }
+}
 
 namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 {
@@ -89,7 +115,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     // A markup token (MarkupTag): where a kind of markup starts or ends in the line, with a link target and a value.
     // Positions found in the line with code spans shortened are moved back by what was removed before them; tokens
     // sort by position, an end before a start at the same place.
-    public class __xxx__x__xxxx_xx__x_x_x : IComparable<__xxx__x__xxxx_xx__x_x_x>
+    public struct __xxx__x__xxxx_xx__x_x_x : IComparable<__xxx__x__xxxx_xx__x_x_x>
     {
         public readonly _x__xxxxxxxx__xx__xx__x_ _xxx_x_x_x_x_xxx__x_x_xx;
         public readonly int ___x__x_x______x_;
@@ -161,6 +187,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     public class _x__xxx__xx_xx_____xxx_ : Ixlerio._x_x__xxx_x_xx_xx_x_x_x.FormulaData
     {
         public string __xx_xx____x_xx_xxx____x => Serialized;
+
+        [Newtonsoft.Json.JsonIgnore]
+        public SKColor _xx___x_x_x___xxxxxxxx_x { get => Color; set => Color = value; }
     }
 
     // The image parser under the name the line parser calls: ImageMarkupParser of this folder.
@@ -193,7 +222,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             Ixlerio.Editing.MarkerCharacters.FindMarkers(text, (index, length) => found(index, length));
         }
 
-        public static string _____x__x_x__xx___x_xxxx(string text) => Ixlerio.Editing.MarkerCharacters.RemoveMarkers(text);
+        public static string _____x__x_x__xx___x_xxxx(string text) => Ixlerio.Editing.MarkerCharacters.TrimMarkers(text);
+
+        public static string __xxx_x_xxxxxxx__xx_xx__(string text) => Ixlerio.Editing.MarkerCharacters.RemoveMarkers(text);
 
         public static bool _xx_x__xx__x___xx__xxx_x(char character) => Ixlerio.Editing.MarkerCharacters.IsMarker(character);
     }
@@ -244,19 +275,37 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             return parts.ToArray();
         }
 
+        // The text a contents entry shows of a heading: the replacements the utilities make are hidden text in every
+        // copy (IxlerioUtilities.cs, IxlerioUtils.2.cs CleanText), so none is made.
+        public static string __x___xx___x___x_xx___(string text) => text;
+
+        // A piece of Markdown as HTML (IxlerioUtilities.RenderHtml): a text model of its own holding the text, exported
+        // line by line with the selection's markers.
+        public static string _x_x__x_x___xx_xx_xx_xx(string text, bool withMarkup, _x__xx_x___x___xxx___x selection, Dictionary<string, string> variables, string firstContext, string secondContext)
+        {
+            var model = new _xx_xx_x_x__x__xx_xx_xx(_x_x______x_x_xxx_x_x___._xx__xxx__x__xx_x_xx_xx_, false);
+            model.__xxx_x__xxx_x____xxxxxx(new ____xxx_xx__x_x__xxx____(0, 0), text ?? "", null, out _, out _);
+            return model.___xx___x__xx_xxxxx_x_(0, model._x_x___xx_x__xxxxx_x_ - 1, selection);
+        }
+
         public static bool _x_xxxxx_xx_xx_____x__xx(string text)
         {
             return Uri.TryCreate(text, UriKind.Absolute, out Uri address) && !address.IsFile;
         }
     }
 
-    // The parser settings the line parser reads (MarkdownParser's ParserSettings.ParagraphDetection, ExtendedAutoLinks,
-    // AutoLinksAlways): nothing in the tree sets them, they stay false.
+    // The parser settings the line parser and the text model read (MarkdownParser's ParserSettings.ParagraphDetection,
+    // ExtendedAutoLinks, AutoLinksAlways, and the model's markup set and first alignment): nothing in the tree sets them,
+    // the flags stay false and the alignment is the default one.
     public static class _______xx_x___xx__xxx___
     {
         public static bool _____xx_x_x_x____x__xxx_;
         public static bool _x_xxxxx__xxxxxxxx_x_xx_;
         public static bool _xx___xx_x_x_xx____x___x;
+
+        // The text model's choice of the alternate markup set, and the alignment a new model starts with.
+        public static bool ___xxxxx___x_xx_xx__x_x;
+        public static _xx_xxxx__x___x_xx_x_x_x ___xxxx__xxx_xxx____x___ = _xx_xxxx__x___x_xx_x_x_x.Default;
     }
 
     // The text model's check for a block marker in a line (the four block markers of the other versions of the model,
@@ -282,14 +331,24 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
 namespace WelreLio._xxxxxx__x___xxx_xxxx_
 {
-    // The character classes under the name the line parser calls: WelreLio.Text.CharacterClasses.
+    // The character classes under the names the line parser and the text model call: WelreLio.Text.CharacterClasses
+    // (whitespace, punctuation, word characters, separators).
     public static class _____x_xxxxx__xxxxxx____
     {
         public static bool _xxxxxx___xxxxxxxxx__x(char character) => WelreLio.Text.CharacterClasses.IsWhitespace(character);
 
         public static bool ____xx_x__xx_xx__x_____(char character) => WelreLio.Text.CharacterClasses.IsPunctuation(character);
 
-        public static bool _____xx_xxxxx__x____(char character) => WelreLio.Text.CharacterClasses.IsSeparator(character);
+        public static bool _____xx_xxxxx__x____(char character) => WelreLio.Text.CharacterClasses.IsWordCharacter(character);
+
+        public static bool _xx___xx__x__x_xx_x_(char character) => WelreLio.Text.CharacterClasses.IsSeparator(character);
+
+        // The characters before and after a column of a text ('\0' outside it).
+        public static void ____xx___xxx__x_x_xx_x(string text, int column, out char before, out char after)
+        {
+            before = column > 0 && column <= text.Length ? text[column - 1] : '\0';
+            after = column >= 0 && column < text.Length ? text[column] : '\0';
+        }
     }
 
     // The character-type finders the line parser calls (TextFormat.cs's CharacterTypes.Finder): emoji (pictographs

@@ -1,0 +1,595 @@
+// Gap: the core state of the notes engine's text model _xx_xx_x_x__x__xx_xx_xx (this folder; its eight parts hold the
+// editing, numbering, block, HTML and caret logic, and none of them holds the lines, the line records, the blocks,
+// the change events or the types they hand around) and the types its parts name and no file declares. Written from
+// the parts' calls and from the sheet that drives the model (008 _xx__xxxx_xxxxx_xxx_____), only what they call:
+// the text is a list of lines (one record per line: its kind, outline level and block), lines are set, inserted and
+// removed through the core, each change raises the events the model's own handlers and the sheet listen to.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace Ixlerio._x__xx__xx__x_x___xx_x_x
+{
+    // Where a change comes from: typed by the user, a change of the paragraph text, a large change outside the
+    // editing zone that does not reparse, and the model's own updaters (the parts name them in these roles).
+    public enum ______xxxxx___x_x____x_
+    {
+        __x__x_______x__x____xx,
+        _xxx_x_x_xx__x_x__,
+        __xxxxx__xx__x__x_____x,
+        __xxx__x_x__xxxx_xxxxxx
+    }
+
+    // What a line event reports: a line's tokens to update, a line to redraw, lines inserted.
+    public enum ___xx____xx__xx_x__x_xx_
+    {
+        _xxx_x___x__xx_____xx_x,
+        _xxxx__x_xx___x_x__x__xx,
+        _xxxxxx_x_____xxx___xx__
+    }
+
+    // A line event: the first line and the number of lines, whether it is the last of its batch, where the change
+    // came from and the undo context it belongs to.
+    public class ______x_xx____xx_xxx__x : EventArgs
+    {
+        public readonly ___xx____xx__xx_x__x_xx_ Kind;
+        public readonly int ___x_x_x_xx___x_xx_xx___;
+        public readonly int _xxxx__xx____xx___xxx_x_;
+        public readonly bool _xx_x_xxx_x___xx_x___x_;
+        public readonly ______xxxxx___x_x____x_ __x___xxxxxx___xxxxx__x;
+        public readonly _x__xx_x___x___xxx___x _x__xx_xx_xx_x__xx______;
+
+        public ______x_xx____xx_xxx__x(___xx____xx__xx_x__x_xx_ kind, int index, int count, bool edited, bool last, ______xxxxx___x_x____x_ source, _x__xx_x___x___xxx___x context)
+        {
+            Kind = kind;
+            ___x_x_x_xx___x_xx_xx___ = index;
+            _xxxx__xx____xx___xxx_x_ = count;
+            _xx_x_xxx_x___xx_x___x_ = last;
+            __x___xxxxxx___xxxxx__x = source;
+            _x__xx_xx_xx_x__xx______ = context;
+        }
+    }
+
+    // A text change: the range from one position to another, or a shift of the text after a position by a delta.
+    public class _x__xxxxx__x__xx____x_ : EventArgs
+    {
+        public readonly ____xxx_xx__x_x__xxx____ From;
+        public readonly ____xxx_xx__x_x__xxx____ To;
+        public readonly int Delta;
+
+        private _x__xxxxx__x__xx____x_(____xxx_xx__x_x__xxx____ from, ____xxx_xx__x_x__xxx____ to, int delta)
+        {
+            From = from;
+            To = to;
+            Delta = delta;
+        }
+
+        public static _x__xxxxx__x__xx____x_ __x___x_x_xxx_x_x_xxx(____xxx_xx__x_x__xxx____ from, ____xxx_xx__x_x__xxx____ to)
+        {
+            return new _x__xxxxx__x__xx____x_(from, to, 0);
+        }
+
+        public static _x__xxxxx__x__xx____x_ _xxx____x___x_x_x_xx___(____xxx_xx__x_x__xxx____ position, int delta)
+        {
+            return new _x__xxxxx__x__xx____x_(position, position, delta);
+        }
+    }
+
+    // The editing mode of a model: plain text (no update items, glyph markups only), or Markdown.
+    public enum _x_x______x_x_xxx_x_x___
+    {
+        __xx_xxxxx_x_xxx___xxxx,
+        _xx__xxx__x__xx_x_xx_xx_
+    }
+
+    // The key of the model's position sets (declared with the model's fields; no part reads them).
+    public class __x__xxxx_x_xx_x_xx_x
+    {
+    }
+
+    // The kind of a line record: a heading, or the end of a block.
+    public enum __x_x__x_xx_x_x_x_x_x___
+    {
+        None,
+        ___x__xx__x_xxx_x_xxxxx_,
+        __x_x_xx___________xxx__
+    }
+
+    // Which edge of a fenced block an update item stands on.
+    public enum _xxx__xxxx_x___x__x_x___
+    {
+        None,
+        ___x__x___x_xxxxx_xx_xx_,
+        __xx__x__x__xxx_xx_x_x_x
+    }
+
+    // A table as the HTML export reads it: its first and last line and its column count with the two edges.
+    public class __xxx___xxx_xx______x
+    {
+        public int __xx__xxx_xx_x_xx___x___;
+        public int _x__xxxx_xxxxx_x__x__xxx;
+        public int _x_x_xxx__x_x_xxxx_xxx_;
+    }
+
+    // A selection as the table export rebuilds it for one cell: its start, end and caret.
+    public class __xx___xx_xx_x_____x_xx
+    {
+        public ____xxx_xx__x_x__xxx____ __x_xx_xxx__x_x_x_xxx___;
+        public ____xxx_xx__x_x__xxx____ __xxx__xx_x_x_x__x______;
+        public ____xxx_xx__x_x__xxx____ __xx___xx_x__x_xxxxxx__;
+    }
+
+    // A position as the sheet saves and restores it: its line and column, and for a rich position (one counted in
+    // laid-out characters) the table cell and the line within the cell it stands in.
+    public class __xx_x__xxxx_xxx_xxx_x
+    {
+        public bool _x_xxxxxxx_____x___x____;
+        public int _x_x____x_x_xx____x__;
+        public int ___x_xx__x__xx______x__;
+        public int? _x_xxx_xxxxx_x_xx___x_x;
+        public int? __xxx_xxxxx_xx___xxx;
+    }
+
+    // The style of a table as its header's tag gives it: the attributes of the table, its rows and cells and the
+    // width of a column. The tag's syntax is hidden text (the line syntax's tag pattern), so a style takes nothing
+    // from it: every attribute stays unset and no column has a width.
+    public class __x___x__xx_x__x__x__x_x
+    {
+        public string _x__xx_x_x____x_x__xxxx;
+        public string _____xx_xxx_x__xx___x_xx;
+        public string _____x___x__x___xx_x___x;
+        public string __x__x__xxx__xxx_xxx_xx;
+        public string __x_x_xxxx____xxxx__x;
+        public string _x_____x____xx___xx_x_;
+        public string _x_xx_x__xxx_xx_xx_x__xx;
+        public string _x_x____xxxx_xx__xxxx_;
+        public string ____x_x_x_x_xxxxxxx_xxx_;
+        public string __x_xxxx__x______xx__x__;
+
+        public void __x____xx__xx__xxxx_xxx(_xxxx___xxx__x___xxx_ tag)
+        {
+        }
+
+        public int _x____x_xxx_xxxxx___x___(int column) => -1;
+    }
+
+    // The direction a caret moves in.
+    public enum _____x__x_xx_xx_xx_x_xx
+    {
+        Left,
+        Right,
+        Up,
+        Down
+    }
+
+    public partial class _xx_xx_x_x__x__xx_xx_xx
+    {
+        // An update item: what a line starts (a fence, a numbered item, a heading, a table, a placeholder), the value
+        // it carries (heading level, table columns) and its line, kept in line order.
+        public class ___x___x_xx_x__xxxxx__xx
+        {
+            public readonly ___x_____x_______x_x_xxx _x_xxxxx___xxxx_xx___xx_;
+            public readonly int Value;
+            public int __x___x__x___x_xxxxxxx_;
+            public _xxx__xxxx_x___x__x_x___ _xxxxx__xx__x___xx___x_x;
+
+            public ___x___x_xx_x__xxxxx__xx(___x_____x_______x_x_xxx kind, int value, int line)
+            {
+                _x_xxxxx___xxxx_xx___xx_ = kind;
+                Value = value;
+                __x___x__x___x_xxxxxxx_ = line;
+            }
+        }
+
+        // The kinds of update items.
+        public enum ___x_____x_______x_x_xxx
+        {
+            _xx_xxxxx__x___xxxx__x_x,
+            _x________x_x_xx_x__x_xx,
+            ____xx_____x____xx_xx__,
+            _x_xx_x__xxx__xx____xxx,
+            __x_xx_x____xxx_xx____x
+        }
+
+        // A line record: its kind, its outline level and the block it belongs to.
+        public class _x__xx__xx__xx__x_x___xx
+        {
+            public __x_x__x_xx_x_x_x_x_x___ __x________x_xxxx___xx__;
+            public int _x_x_____xxx____xx__x__;
+            public Guid Block;
+        }
+
+        // A block of lines: whether it changed since it was last read, and the outline level it starts at.
+        public class _xx_xxxxxx_x__x__
+        {
+            public bool ____xxxx_xx____x_x_xxxx;
+            public int _xx__xxxx_x_xxxxxx_x_xx_;
+        }
+
+        // A character of a line as laid out: the character and where it stands in the line.
+        public class ____xx_xx_xxxxxx_xx_x__
+        {
+            public readonly char ____xx__x__x___x___xx_xx;
+            public readonly int _xxx___x_xxxxx_x_x_____;
+
+            public ____xx_xx_xxxxxx_xx_x__(char character, int index)
+            {
+                ____xx__x__x___x___xx_xx = character;
+                _xxx___x_xxxxx_x_x_____ = index;
+            }
+        }
+    }
+}
+
+namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
+{
+    // The colours a note is exported with: the text colour a formula takes when it has none of its own.
+    public class _xxx__xxx_x__x_x_x_x__xx
+    {
+        public SkiaSharp.SKColor _x_x__xxx___xx____xx_x_x;
+    }
+}
+
+namespace Ixlerio._x_x_x__x__x_x___x_xx_
+{
+    // A replacement in a text: Ixlerio._____xxxxx_xxx_x__xx_xxx.TextEdit under the name the text model gives it, with
+    // its replacements applied in order, each moving the ones after it.
+    public class _xxx_xxxx__x_xxxx_xx_xx_ : Ixlerio._____xxxxx_xxx_x__xx_xxx.TextEdit
+    {
+        public _xxx_xxxx__x_xxxx_xx_xx_(int position, int length, string replacement) : base(position, length, replacement)
+        {
+        }
+
+        public static string __xx___x_xxxxx_____xx_xx(string text, List<_xxx_xxxx__x_xxxx_xx_xx_> edits)
+        {
+            return ApplyAll(text, edits.ConvertAll<Ixlerio._____xxxxx_xxx_x__xx_xxx.TextEdit>(edit => edit));
+        }
+    }
+}
+
+namespace Ixlerio._x__xx__xx__x_x___xx_x_x
+{
+    // The model's change record for its tracker: an insertion of a length at a position, or a deletion of a text
+    // from a position, in an undo context.
+    public class ______________xx_x_xxx_x
+    {
+        public readonly ____xxx_xx__x_x__xxx____ Position;
+        public readonly int Length;
+        public readonly string RemovedText;
+        public readonly _x__xx_x___x___xxx___x Context;
+
+        private ______________xx_x_xxx_x(____xxx_xx__x_x__xxx____ position, int length, string removedText, _x__xx_x___x___xxx___x context)
+        {
+            Position = position;
+            Length = length;
+            RemovedText = removedText;
+            Context = context;
+        }
+
+        public static ______________xx_x_xxx_x __xxx_xx_x_xx__x__xx__(____xxx_xx__x_x__xxx____ position, int length, _x__xx_x___x___xxx___x context)
+        {
+            return new ______________xx_x_xxx_x(position, length, null, context);
+        }
+
+        public static ______________xx_x_xxx_x __x_xxx_xxx_x_x__xxxxxxx(____xxx_xx__x_x__xxx____ position, string removedText, _x__xx_x___x___xxx___x context)
+        {
+            return new ______________xx_x_xxx_x(position, removedText.Length, removedText, context);
+        }
+    }
+
+    // The model's change tracker: keeps the changes made since the model was reset, in order, with where each came
+    // from, and the named groups the model opens and closes around an edit; while a group is open the model holds
+    // back its change notices until the group closes.
+    public class _xx_xx___xxxx_xx_xxxx
+    {
+        private readonly _xx_xx_x_x__x__xx_xx_xx _model;
+        private readonly List<Tuple<______________xx_x_xxx_x, ______xxxxx___x_x____x_>> _changes = new List<Tuple<______________xx_x_xxx_x, ______xxxxx___x_x____x_>>();
+        private readonly Stack<string> _groups = new Stack<string>();
+
+        public _xx_xx___xxxx_xx_xxxx(_xx_xx_x_x__x__xx_xx_xx model)
+        {
+            _model = model;
+        }
+
+        public bool ____xx_xx__xxxxxx___x_ => _groups.Count > 0;
+
+        public void ____x____xxxxx_x__x__x__(______________xx_x_xxx_x change, ______xxxxx___x_x____x_ source)
+        {
+            _changes.Add(Tuple.Create(change, source));
+        }
+
+        public void _x_x__xxx__x_____x__x_x_()
+        {
+            _changes.Clear();
+            _groups.Clear();
+        }
+
+        internal void Open(string name)
+        {
+            _groups.Push(name);
+        }
+
+        internal void Close(string name)
+        {
+            if (_groups.Count > 0)
+            {
+                _groups.Pop();
+            }
+
+            if (_groups.Count == 0)
+            {
+                _model.__x_x__x__x_x_xxx_xx_x_x();
+            }
+        }
+    }
+
+    // A scope the HTML export holds while it reads the model: the model's lines do not change under it.
+    public class _____x__x__xx_xx_x_xx__ : IDisposable
+    {
+        private readonly object _lock;
+
+        public _____x__x__xx_xx_x_xx__(object owner, _xx_xx_x_x__x__xx_xx_xx model)
+        {
+            _lock = model._x__x___x_xxx_xxx_x__x_;
+            System.Threading.Monitor.Enter(_lock);
+        }
+
+        public void Dispose()
+        {
+            System.Threading.Monitor.Exit(_lock);
+        }
+    }
+
+    public partial class _xx_xx_x_x__x__xx_xx_xx
+    {
+        // The model's log.
+        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger _x__x_xx___xx__xx_xx_ = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(typeof(_xx_xx_x_x__x__xx_xx_xx));
+
+        // The model's identity, mode, flag given at creation and change tracker.
+        private string _xxx___xx__x___xx_x_;
+        private _x_x______x_x_xxx_x_x___ ____x___x_x_x____xxx____;
+        private bool __xxxx_xxxx__xxxxx__xx_x;
+        private _xx_xx___xxxx_xx_xxxx _x_xxxx___x_xxx__x_x_x_;
+
+        // State the parts keep: update items to sort, items changed, the update timer and whether it is attached,
+        // normalising switched off, update items switched off, paragraphs over several lines.
+        private bool _____x_xx___x_xxxx__x_xx;
+        private bool ____x_xx_x_x_xx_x_x__xxx;
+        private System.Timers.Timer __x_x_x_xxxxx__xx_xx__;
+        private bool _____x_xxx___xxxx______x;
+        private bool ____x_____x__x____x___;
+        private bool _x_x_xxx_x_____xx____xx;
+        private bool __x_____xxxxxxx__x__x__;
+
+        // A position is stored as line * this + column (a negative column above half of it).
+        private const int ___xxx_xxxx__xx___xxxx = 1 << 20;
+        private const int __x___x_xx__x_xx_____x__ = ___xxx_xxxx__xx___xxxx / 2;
+
+        // The markers the model's own exports append (a line of a copied block, an entry of the contents), which its
+        // cleaning removes again.
+        private static readonly string ___x_x_______xxxx_x_x_x = "\uF402";
+        private static readonly string _xxxxxxxxxxx_xx_xx____xx = "\uF401";
+
+        // The separator of the alternatives the model joins into its expression, and of its other joined markers.
+        private static readonly string _x________x_x__x_x_x__x_ = "|";
+        private static readonly string _x___x_xxxx_x____x__x__x = "|";
+
+        // Class and id prefixes of the HTML export, the text of a contents line, the line a copied block ends with and
+        // the expression that masks inline code: hidden text in every copy, left unset (the expression matches nothing).
+        private static readonly string _xx_x___xx___x_xx__xxx;
+        private static readonly string _xx_x_xxx_________x___xx;
+        private static readonly string _x_xx__x__x_xxx_x_x_____;
+        private static readonly string _xxx______x__x____xxx;
+        private static readonly string _xxxx_xx__x_____x__xx__;
+        private static readonly string _xx__xx_xx______x_xx_x__;
+        private static readonly string _xx_x__xx_xx___x___xx_;
+        private static readonly string _x_xx_x___x__xx______x_x;
+        private static readonly string _xxx____x__x_xx_x_xxx___;
+        private static readonly string _x__x_x__xxxx_x__xxxx__x;
+        private static readonly string __xxx_x___x_xx__xx_x__x_;
+        private static readonly Regex _____x__x_x__x_x__xx____ = new Regex("(?!)");
+
+        // Events: the model was reset; a line's tokens are to be updated; lines were removed; lines were inserted;
+        // a line is to be redrawn; lines are being inserted; the text changed (at once, and once no group is open);
+        // the update items changed.
+        public event EventHandler _x_x___xx_xxx__x_x__xx__;
+        public event EventHandler<______x_xx____xx_xxx__x> _____x_x__x_xxx_x__xx_;
+        public event EventHandler<______x_xx____xx_xxx__x> _xxx_x_x__x__xx__x_xx_x;
+        public event EventHandler<______x_xx____xx_xxx__x> _x_x_x__x_x_xxx_x_x__;
+        public event EventHandler<______x_xx____xx_xxx__x> _xx_x_xx___xx_xxx_xxxxxx;
+        public event EventHandler<______x_xx____xx_xxx__x> _x_xxx_xxx_x_x__x__x_xx;
+        public event EventHandler<_x__xxxxx__x__xx____x_> _xx_x___x_x__xx_x_____;
+        public event EventHandler<_x__xxxxx__x__xx____x_> _____xx_xx__x___xx___x_;
+        public event EventHandler _____x_xx_xxx_____xx__;
+
+        // The first block, which the model's first line opens.
+        public Guid __x_x__xxx_xx_x_xx_ { get; private set; }
+
+        public int _x_x___xx_x__xxxxx_x_ => _xxx__x__xxx__xxxxxx_xxx.Count;
+
+        public string ___xx__x_xxxxxx_________(int line) => _xxx__x__xxx__xxxxxx_xxx[line];
+
+        public int __xx_x__xxx___xx___xx___(int line) => _xx_x_x_x__xxx____x__xx_[line]._x_x_____xxx____xx__x__;
+
+        public Guid _x_x_x_xx__xxxxxxx___x__(int line) => _xx_x_x_x__xxx____x__xx_[line].Block;
+
+        // A line lies in code while an odd number of fence boundaries stand at or before it.
+        public bool ____xx_x______xx__xxx___(int line) => _x____x_____x_x_x_xxx_x.Count(boundary => boundary <= line) % 2 == 1;
+
+        // A line is a table row.
+        public bool __x__x__xx___x___xx_(int line) => line >= 0 && line < _x_x___xx_x__xxxxx_x_ && ___xx___xxxxx__xxx____x._xxxx____xx_xxx___xxx_xx(___xx__x_xxxxxx_________(line), out _);
+
+        // The line after this one is a numbered item.
+        private bool ___xxx___xxx_xxx_xxxx_x_(int line) => line + 1 < _x_x___xx_x__xxxxx_x_ && ___xx___xxxxx__xxx____x._x____xxx___x_xxxx__x___(___xx__x_xxxxxx_________(line + 1));
+
+        // Text typed into a table row stays on its line.
+        public bool _x__x_xxx____x__xxxxx___(____xxx_xx__x_x__xxx____ position) => __x__x__xx___x___xx_(position.__xx___x_x__x_x_xxxxx___);
+
+        // A contents line is made by the model and not typed into.
+        public bool _xxx______xx__x__xx(____xxx_xx__x_x__xxx____ position, bool before, bool after)
+            => position.__xx___x_x__x_x_xxxxx___ < _x_x___xx_x__xxxxx_x_ && _x__x_x___x_____xx_(___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___));
+
+        public bool ___x_x__x____x___x____x_(____xxx_xx__x_x__xxx____ from, ____xxx_xx__x_x__xxx____ to, bool before, bool after)
+        {
+            for (int line = from.__xx___x_x__x_x_xxxxx___; line <= to.__xx___x_x__x_x_xxxxx___ && line < _x_x___xx_x__xxxxx_x_; line++)
+            {
+                if (_x__x_x___x_____xx_(___xx__x_xxxxxx_________(line)))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        // A line's text as exported and copied: without the model's markers.
+        private string _xxx_xx_xx_xx_xx__x_x_xx(string text) => text == null ? null : _x__xx___x__xxxx___x_xx_(text);
+
+        private string _x__xx___x__x_xxxxxx(string text) => _x__xx___x__xxxx___x_xx_(text);
+
+        // An HTML attribute, or nothing without a value.
+        private static string ____x_x___xxx__x__x_xxx_Attribute(string name, string value)
+        {
+            if (string.IsNullOrEmpty(value))
+            {
+                return "";
+            }
+
+            return " " + name + "=\"" + System.Net.WebUtility.HtmlEncode(value) + "\"";
+        }
+
+        // Groups of changes that undo takes back as one.
+        private void _x__xx_____xx___xxxx_x(_x__xx_x___x___xxx___x context, string name, bool wrap) => _x_xxxx___x_xxx__x_x_x_.Open(name);
+
+        private void _x_x_x__xx__x__x___xxx__(_x__xx_x___x___xxx___x context, string name) => _x_xxxx___x_xxx__x_x_x_.Close(name);
+
+        // Sets a line's text and its record.
+        private void ___x_xxxx__x__x___x_xx_x(int line, string text)
+        {
+            _xxx__x__xxx__xxxxxx_xxx[line] = text;
+            Describe(line);
+        }
+
+        // Inserts a line in the block of the line before it.
+        private void ___xx_xxxx__xx_____x_x_(int line, string text)
+        {
+            Guid block = line > 0 ? _x_x_x_xx__xxxxxxx___x__(line - 1) : __x_x__xxx_xx_x_xx_;
+            _xxx__x__xxx__xxxxxx_xxx.Insert(line, text);
+            _xx_x_x_x__xxx____x__xx_.Insert(line, new _x__xx__xx__xx__x_x___xx { Block = block });
+            Describe(line);
+        }
+
+        // Inserts an empty line opening a block (a new one when none is given).
+        private void _xx___xx__x___xxxxx___x(int line, Guid? block)
+        {
+            Guid id = block ?? Guid.NewGuid();
+            if (!_xx__x_xxxx_____xx_x_xx.ContainsKey(id))
+            {
+                _xx__x_xxxx_____xx_x_xx[id] = new _xx_xxxxxx_x__x__();
+            }
+
+            if (_xxx__x__xxx__xxxxxx_xxx.Count == 0)
+            {
+                __x_x__xxx_xx_x_xx_ = id;
+            }
+
+            _xxx__x__xxx__xxxxxx_xxx.Insert(line, "");
+            _xx_x_x_x__xxx____x__xx_.Insert(line, new _x__xx__xx__xx__x_x___xx { Block = id });
+            Describe(line);
+        }
+
+        // Removes lines and tells the listeners.
+        private void ___x______x__x__xxxx_xxx(int line, int count, ______xxxxx___x_x____x_ source, _x__xx_x___x___xxx___x context)
+        {
+            _xxx__x__xxx__xxxxxx_xxx.RemoveRange(line, count);
+            _xx_x_x_x__xxx____x__xx_.RemoveRange(line, count);
+            _xxx_x_x__x__xx__x_xx_x?.Invoke(this, new ______x_xx____xx_xxx__x(___xx____xx__xx_x__x_xx_._xxxx__x_xx___x_x__x__xx, line, count, false, true, source, context));
+        }
+
+        // A line record: a heading keeps its level, other lines stand below the headings by their indent.
+        private void Describe(int line)
+        {
+            string text = _xxx__x__xxx__xxxxxx_xxx[line];
+            _x__xx__xx__xx__x_x___xx record = _xx_x_x_x__xxx____x__xx_[line];
+            int heading = ___xx___xxxxx__xxx____x._xxxxx_x_x____xx_x_x_xx(text);
+            record.__x________x_xxxx___xx__ = heading > 0 ? __x_x__x_xx_x_x_x_x_x___.___x__xx__x_xxx_x_xxxxx_ : __x_x__x_xx_x_x_x_x_x___.None;
+            record._x_x_____xxx____xx__x__ = heading > 0 ? heading : 7 + ___xx___xxxxx__xxx____x.___x_xx_xxx____xxxxx_(text);
+        }
+
+        // The first and last line of a block.
+        public void ___xxxxx_xxxx_x_xx_xx_(Guid block, bool whole, out ____xxx_xx__x_x__xxx____ start, out ____xxx_xx__x_x__xxx____ end)
+        {
+            int first = -1;
+            int last = -1;
+            for (int line = 0; line < _xx_x_x_x__xxx____x__xx_.Count; line++)
+            {
+                if (_xx_x_x_x__xxx____x__xx_[line].Block == block)
+                {
+                    if (first == -1)
+                    {
+                        first = line;
+                    }
+
+                    last = line;
+                }
+            }
+
+            if (first == -1)
+            {
+                start = end = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
+                return;
+            }
+
+            start = new ____xxx_xx__x_x__xxx____(first, 0);
+            end = new ____xxx_xx__x_x__xxx____(last, ___xx__x_xxxxxx_________(last).Length);
+        }
+
+        public ____xxx_xx__x_x__xxx____ _x_x__xxxx_xx_xx__xx_x_x(Guid block)
+        {
+            ___xxxxx_xxxx_x_xx_xx_(block, false, out ____xxx_xx__x_x__xxx____ start, out _);
+            return start == ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x ? __x__xx___xx____xxxxxxx_ : start;
+        }
+
+        // Updates the tokens of a line and says how many lines that took.
+        private int ________xxxxxxx__xx_x(int line)
+        {
+            return ____xxx__x_x_xxx_x_x__(line, ______xxxxx___x_x____x_.__xxx__x_x__xxxx_xxxxxx, null) - line + 1;
+        }
+
+        // The update items changed: they are in order again.
+        private void _______xx_xxxx__xx___()
+        {
+            _x_xxx___xxxxx___x_xxx_();
+            ____x_xx_x_x_xx_x_x__xxx = false;
+        }
+
+        // The markup tokens of a line.
+        private List<__xxx__x__xxxx_xx__x_x_x> ____xxxx_xx_x_x_____xx_(string text, bool isCode, bool ignoreSpacing)
+        {
+            ___xx_xx_x_xx____xxxxx_x style = isCode ? ___xx_xx_x_xx____xxxxx_x.Code : ___xx___xxxxx__xxx____x._x_x_xx_xxxx_x___x_x_x(text, false, out _, out int level, out int keyLength, out _, __xx__x_x_x_xx___x_x__x);
+            return ___xx___xxxxx__xxx____x.____________xxxx___xx___(text, style, 0, 0, ___xxxxxxx__x_x_x___x_x_, true, ignoreSpacing, -1);
+        }
+
+        // A caret moved one character left or right, or to the same column on the line above or below.
+        private ____xxx_xx__x_x__xxx____ _x___xx_x_____xx___xxxxx(____xxx_xx__x_x__xxx____ position, _____x__x_xx_xx_xx_x_xx direction, bool extend, bool first, bool second, bool third, HashSet<____xxx_xx__x_x__xxx____> seen, HashSet<____xxx_xx__x_x__xxx____> visited)
+        {
+            switch (direction)
+            {
+                case _____x__x_xx_xx_xx_x_xx.Left:
+                    return _xx__xxxxxxx___xxx_xx(position, -1, true);
+                case _____x__x_xx_xx_xx_x_xx.Right:
+                    return _xx__xxxxxxx___xxx_xx(position, 1, true);
+                default:
+                    int line = position.__xx___x_x__x_x_xxxxx___ + (direction == _____x__x_xx_xx_xx_x_xx.Up ? -1 : 1);
+                    if (line < 0 || line >= _x_x___xx_x__xxxxx_x_)
+                    {
+                        return position;
+                    }
+
+                    return new ____xxx_xx__x_x__xxx____(line, Math.Min(position.____x_xxx_xxxxx___xxxx__, ___xx__x_xxxxxx_________(line).Length));
+            }
+        }
+    }
+}
