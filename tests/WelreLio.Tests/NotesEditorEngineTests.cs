@@ -1,0 +1,22 @@
+using Xunit;
+using LineSyntax = Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x;
+
+namespace WelreLio.Tests
+{
+    public class NotesEditorEngineTests
+    {
+        // The notes engine's line syntax keeps the code spans of a line as ranges, where escapes and markup are not
+        // read: a position is inside a span from its start up to and including its end.
+        [Fact]
+        public void CodeSpanRanges_HoldAPositionFromTheStartThroughTheEnd()
+        {
+            var ranges = new LineSyntax._x__xxxxxxx_x___xx__x__x();
+            ranges.__x____x__xx_xx__xxxx__(3, 7, 1);
+
+            Assert.False(ranges.___x__x_xx__xx_x_xxx____(2));
+            Assert.True(ranges.___x__x_xx__xx_x_xxx____(3));
+            Assert.True(ranges.___x__x_xx__xx_x_xxx____(7));
+            Assert.False(ranges.___x__x_xx__xx_x_xxx____(8));
+        }
+    }
+}
