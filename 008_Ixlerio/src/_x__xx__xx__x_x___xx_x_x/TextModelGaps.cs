@@ -22,19 +22,21 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         __xxx__x_x__xxxx_xxxxxx
     }
 
-    // What a line event reports: a line's tokens to update, a line to redraw, lines inserted.
+    // What a line event reports: a line's tokens to update, a line to redraw, lines inserted, lines removed (the
+    // sheet shifts its lines by the count on the last two).
     public enum ___xx____xx__xx_x__x_xx_
     {
         _xxx_x___x__xx_____xx_x,
         _xxxx__x_xx___x_x__x__xx,
-        _xxxxxx_x_____xxx___xx__
+        _xxxxxx_x_____xxx___xx__,
+        __x_____x____xxx___xxx__
     }
 
     // A line event: the first line and the number of lines, whether it is the last of its batch, where the change
     // came from and the undo context it belongs to.
     public class ______x_xx____xx_xxx__x : EventArgs
     {
-        public readonly ___xx____xx__xx_x__x_xx_ Kind;
+        public readonly ___xx____xx__xx_x__x_xx_ _x_xx_x_xxxx_xx__xx___xx;
         public readonly int ___x_x_x_xx___x_xx_xx___;
         public readonly int _xxxx__xx____xx___xxx_x_;
         public readonly bool _xx_x_xxx_x___xx_x___x_;
@@ -43,7 +45,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         public ______x_xx____xx_xxx__x(___xx____xx__xx_x__x_xx_ kind, int index, int count, bool edited, bool last, ______xxxxx___x_x____x_ source, _x__xx_x___x___xxx___x context)
         {
-            Kind = kind;
+            _x_xx_x_xxxx_xx__xx___xx = kind;
             ___x_x_x_xx___x_xx_xx___ = index;
             _xxxx__xx____xx___xxx_x_ = count;
             _xx_x_xxx_x___xx_x___x_ = last;
@@ -155,13 +157,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public int _x____x_xxx_xxxxx___x___(int column) => -1;
     }
 
-    // The direction a caret moves in.
+    // How a position is snapped (the other versions' SnapMode); the model's parts name none of its values.
     public enum _____x__x_xx_xx_xx_x_xx
     {
-        Left,
-        Right,
-        Up,
-        Down
     }
 
     public partial class _xx_xx_x_x__x__xx_xx_xx
@@ -349,19 +347,20 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         // The model's identity, mode, flag given at creation and change tracker.
         private string _xxx___xx__x___xx_x_;
-        private _x_x______x_x_xxx_x_x___ ____x___x_x_x____xxx____;
+        public _x_x______x_x_xxx_x_x___ ____x___x_x_x____xxx____;
         private bool __xxxx_xxxx__xxxxx__xx_x;
         private _xx_xx___xxxx_xx_xxxx _x_xxxx___x_xxx__x_x_x_;
 
         // State the parts keep: update items to sort, items changed, the update timer and whether it is attached,
-        // normalising switched off, update items switched off, paragraphs over several lines.
+        // normalising switched off, update items switched off, paragraphs over several lines (the last three the
+        // sheet reads too).
         private bool _____x_xx___x_xxxx__x_xx;
         private bool ____x_xx_x_x_xx_x_x__xxx;
         private System.Timers.Timer __x_x_x_xxxxx__xx_xx__;
         private bool _____x_xxx___xxxx______x;
-        private bool ____x_____x__x____x___;
-        private bool _x_x_xxx_x_____xx____xx;
-        private bool __x_____xxxxxxx__x__x__;
+        public bool ____x_____x__x____x___;
+        public bool _x_x_xxx_x_____xx____xx;
+        public bool __x_____xxxxxxx__x__x__;
 
         // A position is stored as line * this + column (a negative column above half of it).
         private const int ___xxx_xxxx__xx___xxxx = 1 << 20;
@@ -372,12 +371,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         private static readonly string ___x_x_______xxxx_x_x_x = "\uF402";
         private static readonly string _xxxxxxxxxxx_xx_xx____xx = "\uF401";
 
-        // The separator of the alternatives the model joins into its expression, and of its other joined markers.
-        private static readonly string _x________x_x__x_x_x__x_ = "|";
-        private static readonly string _x___x_xxxx_x____x__x__x = "|";
+        // The separators the model joins the pieces of an expression and of four markers with (fields no part reads):
+        // no file gives them, left unset.
+        private static readonly string _x________x_x__x_x_x__x_;
+        private static readonly string _x___x_xxxx_x____x__x__x;
 
         // Class and id prefixes of the HTML export, the text of a contents line, the line a copied block ends with and
-        // the expression that masks inline code: hidden text in every copy, left unset (the expression matches nothing).
+        // the expression that masks inline code: no file of the tree gives them, left unset (the expression matches
+        // nothing).
         private static readonly string _xx_x___xx___x_xx__xxx;
         private static readonly string _xx_x_xxx_________x___xx;
         private static readonly string _x_xx__x__x_xxx_x_x_____;
@@ -505,7 +506,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
             _xxx__x__xxx__xxxxxx_xxx.RemoveRange(line, count);
             _xx_x_x_x__xxx____x__xx_.RemoveRange(line, count);
-            _xxx_x_x__x__xx__x_xx_x?.Invoke(this, new ______x_xx____xx_xxx__x(___xx____xx__xx_x__x_xx_._xxxx__x_xx___x_x__x__xx, line, count, false, true, source, context));
+            _xxx_x_x__x__xx__x_xx_x?.Invoke(this, new ______x_xx____xx_xxx__x(___xx____xx__xx_x__x_xx_.__x_____x____xxx___xxx__, line, count, false, true, source, context));
         }
 
         // A line record: a heading keeps its level, other lines stand below the headings by their indent.
@@ -572,24 +573,19 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             return ___xx___xxxxx__xxx____x.____________xxxx___xx___(text, style, 0, 0, ___xxxxxxx__x_x_x___x_x_, true, ignoreSpacing, -1);
         }
 
-        // A caret moved one character left or right, or to the same column on the line above or below.
-        private ____xxx_xx__x_x__xxx____ _x___xx_x_____xx___xxxxx(____xxx_xx__x_x__xxx____ position, _____x__x_xx_xx_xx_x_xx direction, bool extend, bool first, bool second, bool third, HashSet<____xxx_xx__x_x__xxx____> seen, HashSet<____xxx_xx__x_x__xxx____> visited)
+        // A position snapped into the text (Document.Snap of the other versions): onto an existing line and within its
+        // length. How the other versions snap further by mode (to word edges, past hidden marks) stands in no part of
+        // this model, so the mode and the three options change nothing here.
+        private ____xxx_xx__x_x__xxx____ _x___xx_x_____xx___xxxxx(____xxx_xx__x_x__xxx____ position, _____x__x_xx_xx_xx_x_xx mode, bool extend, bool first, bool second, bool third, HashSet<____xxx_xx__x_x__xxx____> seen, HashSet<____xxx_xx__x_x__xxx____> visited)
         {
-            switch (direction)
+            if (position == ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x || _x_x___xx_x__xxxxx_x_ == 0)
             {
-                case _____x__x_xx_xx_xx_x_xx.Left:
-                    return _xx__xxxxxxx___xxx_xx(position, -1, true);
-                case _____x__x_xx_xx_xx_x_xx.Right:
-                    return _xx__xxxxxxx___xxx_xx(position, 1, true);
-                default:
-                    int line = position.__xx___x_x__x_x_xxxxx___ + (direction == _____x__x_xx_xx_xx_x_xx.Up ? -1 : 1);
-                    if (line < 0 || line >= _x_x___xx_x__xxxxx_x_)
-                    {
-                        return position;
-                    }
-
-                    return new ____xxx_xx__x_x__xxx____(line, Math.Min(position.____x_xxx_xxxxx___xxxx__, ___xx__x_xxxxxx_________(line).Length));
+                return position;
             }
+
+            int line = Math.Max(0, Math.Min(position.__xx___x_x__x_x_xxxxx___, _x_x___xx_x__xxxxx_x_ - 1));
+            int column = Math.Max(0, Math.Min(position.____x_xxx_xxxxx___xxxx__, ___xx__x_xxxxxx_________(line).Length));
+            return new ____xxx_xx__x_x__xxx____(line, column);
         }
     }
 }
