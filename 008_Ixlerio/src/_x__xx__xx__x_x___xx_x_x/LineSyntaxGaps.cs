@@ -1,5 +1,6 @@
 // Gap: the types and members that the notes engine's line syntax ___xx___xxxxx__xxx____x (the Markdown line parser of the
-// text model _xx_xx_x_x__x__xx_xx_xx, this folder) calls and no file declares under these names. Where the tree holds
+// text model _xx_xx_x_x__x__xx_xx_xx, this folder) and the text model call and no file declares under these names
+// (the model's own core is in TextModelGaps.cs). Where the tree holds
 // the thing under another name it is joined to that (alignment: Ixlerio.TextAlignment;
 // image and link parsers: ImageMarkupParser, Ixlerio.Content.LinkPatternRegex; a formula: FormulaData; character
 // classes: WelreLio.Text.CharacterClasses; marker characters: Ixlerio.Editing.MarkerCharacters); the rest is written
@@ -231,7 +232,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
     // The regular-expression helpers the line parser calls (MarkdownParser's RegexHelper; the utilities class
     // IxlerioUtils.2.cs holds them and is not built): replace one group of each match, split on one group, the
-    // web-address test. The address, mail and domain expressions are hidden text in every copy: left unset, they match nothing.
+    // web-address test. The address, mail and domain expressions are hidden text where the utilities hold them: left
+    // unset, they match nothing.
     public static class __xxx___xx_x___x_xxxx__x
     {
         private static readonly Regex Nothing = new Regex("(?!)", RegexOptions.Compiled);
