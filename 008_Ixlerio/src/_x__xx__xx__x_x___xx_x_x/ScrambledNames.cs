@@ -81,6 +81,23 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public ____xxx_xx__x_x__xxx____ _x__xxxx__x_xx_xx_xxx_x;
         public ____xxx_xx__x_x__xxx____ ____x_xx_xx_xx_x__xxxxx;
         public ____xxx_xx__x_x__xxx____ ___xx_x__x__x__x___x__x;
+
+        public _x__xx_x___x___xxx___x()
+        {
+        }
+
+        // A selection made from a range (start, end, caret), as the text model's table export makes one per cell.
+        public _x__xx_x___x___xxx___x(__xx___xx_xx_x_____x_xx range)
+        {
+            _x_xx__xxxxxxxx_x_xx__x = range.__x_xx_xxx__x_x_x_xxx___;
+            _________x_xxx_xx__xx_x = range.__xxx__xx_x_x_x__x______;
+            _x__xxxx__x_xx_xx_xxx_x = range.__xx___xx_x__x_xxxxxx__;
+        }
+
+        // Whether the selection covers a range, and where it starts.
+        public bool __xxx_x____xxx_xxxxxx__x => _x_xx__xxxxxxxx_x_xx__x != _________x_xxx_xx__xx_x;
+
+        public ____xxx_xx__x_x__xxx____ _x_x__x____x_xxx__x_xx => _x_xx__xxxxxxxx_x_xx__x;
     }
 }
 
@@ -95,6 +112,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             public _____xx___xx_xx__x____xx(int index, string value) : base(index, value)
             {
             }
+
+            // The group's index, length and value under the names the line syntax reads.
+            public int ___x__x__xx_x_x__x__x_x_ => Index;
+            public int _xx_____xx_x_____x__xx_ => Length;
+            public string __xxxx___xx_x_x_x_xx__xx => Value;
         }
 
         public class __x__xx__x____xx_xxx__ : MatchResult
@@ -102,6 +124,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             public __x__xx__x____xx_xxx__(params _____xx___xx_xx__x____xx[] groups) : base(groups)
             {
             }
+
+            // The match's groups, index, length and value under the names the line syntax reads.
+            public _____xx___xx_xx__x____xx[] _xx_xxx_x_xxxxxxx_x___xx => (_____xx___xx_xx__x____xx[])Groups;
+            public int ____xxxxx__x____xx__x_x => Index;
+            public int _x_xx__xxxx___x_xxx_x_x_ => Length;
+            public string _____xx__xx___xxx__x_x_ => Value;
         }
 
         internal static string ___xxx__xx___xx_xxx_x___(string text, System.Collections.Generic.List<__x__xx__x____xx_xxx__> matches, System.Func<__x__xx__x____xx_xxx__, string> replacer, int count = -1, int start = 0)
