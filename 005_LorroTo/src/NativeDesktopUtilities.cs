@@ -762,7 +762,7 @@ namespace LorroTo
             nsPasteboard.SetPropertyListForType(nsArray, (string)NSPasteboard.NSFilenamesType);
         }
 
-        public void CopyItemsToClipboard(List<ClipboardItem> items)
+        public void CopyItemsToClipboard(List<WelreLio.Bundles.BundleAttachment> items)
         {
             NSPasteboard nsPasteboard = NSPasteboard.GeneralPasteboard;
             nsPasteboard.ClearContents();
@@ -798,18 +798,18 @@ namespace LorroTo
             nsPasteboard.DeclareTypes(list2.ToArray(), null);
             NSData nsdata =
                 NSData.FromArray(
-                    ClipboardPackage.FromItems(
-                        items).ToBytes());
+                    WelreLio.Core.Bundles.Bundle.FromAttachments(
+                        items).ToData());
             nsPasteboard.SetDataForType(nsdata, DesktopApp.ClipboardDataType);
         }
 
         public bool HasClipboardItems =>
             NSPasteboard.GeneralPasteboard.GetDataForType(DesktopApp.ClipboardDataType) != null;
 
-        public ClipboardPackage GetClipboardPackage()
+        public WelreLio.Core.Bundles.Bundle GetClipboardPackage()
         {
             return
-                ClipboardPackage.FromBytes(
+                WelreLio.Core.Bundles.Bundle.FromData(
                     NSPasteboard.GeneralPasteboard.GetDataForType(
                         DesktopApp.ClipboardDataType).ToArray());
         }
