@@ -728,7 +728,7 @@ namespace LorroTo
 
         public IStageView CreateStageView(IStageController controller)
         {
-            if (DesktopApp.Options.UseAlternateStageView)
+            if (WelreLio._xxxxx_xx____x___x_____._x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__x__xx__xxxx_xx__x__x__)
             {
                 return new StageGLView(controller);
             }
