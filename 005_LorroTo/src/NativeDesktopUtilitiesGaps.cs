@@ -9,6 +9,10 @@
 // - NativeViewHost: an Xwt widget that hosts a native AppKit view; SetTabOrder puts the hosted view in the key-view loop.
 // - ClipboardHelper.GetData: the pasteboard's data of one Xwt transfer type, read through Xwt's clipboard (the WPF version
 //   reads the same through its DesktopHelpers.GetClipboardData).
+// - DesktopApp.Folders: the program's folders, whose temporary folder by name (GetTempFolder(name)) the thumbnail maker
+//   writes to: the client's path helper, 010 Client/PathHelper.cs (the only class with that member), taken from the
+//   program's service container (App.Services, which the start fills), as the scrambled copy ____xxxx___xxx_xx_xx_.cs reads the
+//   folders its app class resolved at its start (_x__x_x__x_xxxx________x.___xx___x__xxxx____x__xx).
 // Join: MainWindow is the built main window (015 _xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs, the macOS start's app
 // model, Gaps/AppModelName.cs; the readable twin 004 Main.ki.cs names it MainWindow), and MainWindow.Instance its window in
 // front, _x_xxxx_x__xxxxx__x_x_x, which the scrambled copy ____xxxx___xxx_xx_xx_.cs reads at the same step (UpdateFloatingPanels).
@@ -49,6 +53,14 @@ namespace LorroTo
         extension(MainWindow)
         {
             public static MainWindow Instance => MainWindow._x_xxxx_x__xxxxx__x_x_x;
+        }
+    }
+
+    public static class DesktopAppFolderNames
+    {
+        extension(WelreLio.Desktop.DesktopApp)
+        {
+            public static WelreLio.Client.PathHelper Folders => WelreLio.App.Services.Resolve<WelreLio.Client.PathHelper>();
         }
     }
 

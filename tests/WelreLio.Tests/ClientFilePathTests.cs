@@ -82,5 +82,25 @@ namespace WelreLio.Tests
             Assert.True(files["photo.jpg"].IsFile());
             Assert.Equal(Path.Combine(inbox, "photo.jpg"), files["photo.jpg"].Path);
         }
+
+        // The client's path helper (the macOS thumbnail maker's folders): a temporary folder asked for by name is made
+        // under one temporary root inside the start's working folder, and asked again gives the same folder.
+        [Fact]
+        public void PathHelper_TempFolder_IsMadeByNameUnderOneRootInTheWorkingFolder()
+        {
+            var storage = new WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.StoragePaths(null,
+                new WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx { _xx__x___xxx_x_x____x__ = directory });
+            var helper = new WelreLio.Client.PathHelper(new FilePaths(storage), storage, new ApplicationVariables());
+
+            var thumbnails = helper.GetTempFolder("thumbnails");
+            var previews = helper.GetTempFolder("previews");
+
+            Assert.True(Directory.Exists(thumbnails));
+            Assert.Equal("thumbnails", Path.GetFileName(thumbnails));
+            Assert.Equal(Path.GetDirectoryName(thumbnails), Path.GetDirectoryName(previews));
+            Assert.Equal(helper.GetTempRootFolder(), Path.GetDirectoryName(thumbnails));
+            Assert.Equal(storage.GetWorkingFolder(), Path.GetDirectoryName(helper.GetTempRootFolder()));
+            Assert.Equal(thumbnails, helper.GetTempFolder("thumbnails"));
+        }
     }
 }

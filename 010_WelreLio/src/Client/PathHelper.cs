@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using WelreLio.Common;
 using WelreLio.Common.IO;
+using AppPaths = WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.StoragePaths;
 
 namespace WelreLio.Client {
     /// <summary>
