@@ -13,6 +13,10 @@
 //   writes to: the client's path helper, 010 Client/PathHelper.cs (the only class with that member), taken from the
 //   program's service container (App.Services, which the start fills), as the scrambled copy ____xxxx___xxx_xx_xx_.cs reads the
 //   folders its app class resolved at its start (_x__x_x__x_xxxx________x.___xx___x__xxxx____x__xx).
+// - DesktopApp.ClipboardDataType: the pasteboard type the package of items is put under, no literal: the package class's
+//   assembly-qualified name, as the copies declare it on their app class (015 _x_x_x_________xx_____x/__x_xxx_xx_x_xxxxxxxx_.2.cs
+//   _xxxx_x___x__xx___x_x__x, whose FromItems the copy _____xxxx_x_x_xxxx_x_xxx.cs calls at that step; the startup class
+//   _xxxxx_xx____x___x_____/_x_xxx____x___x__x_____x.cs ______xx____x_x_xx_x; both not built); the package here is the built Bundle.
 // Join: MainWindow is the built main window (015 _xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs, the macOS start's app
 // model, Gaps/AppModelName.cs; the readable twin 004 Main.ki.cs names it MainWindow), and MainWindow.Instance its window in
 // front, _x_xxxx_x__xxxxx__x_x_x, which the scrambled copy ____xxxx___xxx_xx_xx_.cs reads at the same step (UpdateFloatingPanels).
@@ -61,6 +65,8 @@ namespace LorroTo
         extension(WelreLio.Desktop.DesktopApp)
         {
             public static WelreLio.Client.PathHelper Folders => WelreLio.App.Services.Resolve<WelreLio.Client.PathHelper>();
+
+            public static string ClipboardDataType => typeof(WelreLio.Core.Bundles.Bundle).AssemblyQualifiedName;
         }
     }
 
