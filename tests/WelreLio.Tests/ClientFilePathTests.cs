@@ -83,14 +83,16 @@ namespace WelreLio.Tests
             Assert.Equal(Path.Combine(inbox, "photo.jpg"), files["photo.jpg"].Path);
         }
 
-        // The client's path helper (the macOS thumbnail maker's folders): a temporary folder asked for by name is made
-        // under one temporary root inside the start's working folder, and asked again gives the same folder.
+        // The client's path helper (the macOS thumbnail maker's folders), as the program's container makes it after the
+        // core's registration: a temporary folder asked for by name is made under one temporary root inside the start's
+        // working folder, and asked again gives the same folder.
         [Fact]
         public void PathHelper_TempFolder_IsMadeByNameUnderOneRootInTheWorkingFolder()
         {
-            var storage = new WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.StoragePaths(null,
-                new WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx { _xx__x___xxx_x_x____x__ = directory });
-            var helper = new WelreLio.Client.PathHelper(new FilePaths(storage), storage, new ApplicationVariables());
+            var container = new TinyIoC.TinyIoCContainer();
+            CoreRegistration.RegisterServices(container, new WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx { _xx__x___xxx_x_x____x__ = directory });
+            var helper = container.Resolve<WelreLio.Client.PathHelper>();
+            var storage = container.Resolve<WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.StoragePaths>();
 
             var thumbnails = helper.GetTempFolder("thumbnails");
             var previews = helper.GetTempFolder("previews");
