@@ -60,7 +60,7 @@ namespace LorroTo
         }
     }
 
-    public static class DesktopAppFolderNames
+    public static class DesktopAppNames
     {
         extension(WelreLio.Desktop.DesktopApp)
         {

@@ -5,7 +5,8 @@ namespace WelreLio.Bundles
 {
     // Gap: an attachment that a Bundle carries (serialized under "Attachments"); declared nowhere. It is also the item the
     // macOS desktop utilities put on the pasteboard (005 NativeDesktopUtilities.cs CopyItemsToClipboard, named ClipboardItem
-    // there; its scrambled copy ____xxxx___xxx_xx_xx_.cs passes the same list to the package's FromAttachments at that step):
+    // there; its scrambled copy ____xxxx___xxx_xx_xx_.cs passes the same list, of the item type of 014's unbuilt AttachmentPackage
+    // (___x__xx______x______x/___x__xx______x__x_x_x_.cs, Bundle's twin), to that package at that step):
     // one text item goes on as text, items with no text as their file paths, the rest packed into a Bundle. Members as that
     // caller reads them: its kind, its text and its file path.
     public class BundleAttachment
