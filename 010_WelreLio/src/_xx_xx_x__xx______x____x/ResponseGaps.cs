@@ -1,0 +1,58 @@
+// Gap: the answer types of the brain logic under their scrambled names, declared nowhere: the base __x_xx____x_x______xx_<T>
+// and the answer with an item _x_x__xx____xxx______xx_<T>, in the namespace their callers name. Called by the open brain's
+// model (this folder, __x_xx____x_xxx__xx_x_xx.cs and .2-.10), the scrambled brain logic (014 _xxxx__x__xxx_xx_xx_x_x_/
+// __xxxx_x_x_xx_x_xx_x___*.cs) and its 015 users. They are the built Response<T> and GenericResponse<T> (014
+// Core/Response/BasicResponse.cs) under other names, paired by the model's readable twin Client/BrainContext.cs
+// (ConvertAttachmentsResponseToResolvedAttachmentList: HasErrors, ConvertTo, CreateSuccess, Item): so the base derives from
+// Response<T> and each scrambled member hands on to the built one. _xx___x____xxx__xx__xx_x is HasErrors and
+// __xxx___x_xx_xx_____xx_ IsSuccess, as their callers test them ("succeeded and a thought came back").
+using System.Collections.Generic;
+using System.Linq;
+
+namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x
+{
+    public abstract class __x_xx____x_x______xx_<T> : WelreLio.Core.Response.Response<T> where T : __x_xx____x_x______xx_<T>, new()
+    {
+        // CreateError
+        public static T _x____xx___x__x__xx_xx(IEnumerable<string> errors)
+        {
+            return CreateError(errors == null ? null : errors.ToList());
+        }
+
+        // CreateSuccess
+        public static T _x_xx___xxx___xxx____x()
+        {
+            return CreateSuccess();
+        }
+
+        // IsSuccess
+        public bool __xxx___x_xx_xx_____xx_()
+        {
+            return IsSuccess();
+        }
+
+        // HasErrors
+        public bool _xx___x____xxx__xx__xx_x()
+        {
+            return HasErrors();
+        }
+
+        // ConvertTo
+        public T2 __x__x__x__xx_x_x_xxxxxx<T2>() where T2 : WelreLio.Core.Response.Response<T2>, new()
+        {
+            return ConvertTo<T2>();
+        }
+    }
+
+    // GenericResponse<T>
+    public class _x_x__xx____xxx______xx_<T> : __x_xx____x_x______xx_<_x_x__xx____xxx______xx_<T>>
+    {
+        public T Item { get; set; }
+
+        // CreateSuccess(item)
+        public static _x_x__xx____xxx______xx_<T> _x____xx__xx___xx(T item)
+        {
+            return new _x_x__xx____xxx______xx_<T> { Item = item };
+        }
+    }
+}
