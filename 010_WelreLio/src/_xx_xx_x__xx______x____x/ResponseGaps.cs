@@ -5,7 +5,10 @@
 // Core/Response/BasicResponse.cs) under other names, paired by the model's readable twin Client/BrainContext.cs
 // (ConvertAttachmentsResponseToResolvedAttachmentList: HasErrors, ConvertTo, CreateSuccess, Item): so the base derives from
 // Response<T> and each scrambled member hands on to the built one. _xx___x____xxx__xx__xx_x is HasErrors and
-// __xxx___x_xx_xx_____xx_ IsSuccess, as their callers test them ("succeeded and a thought came back").
+// __xxx___x_xx_xx_____xx_ IsSuccess, as their callers test them ("succeeded and a thought came back"). The plain answer
+// _x_x_xxx_x_xx______x__ is BasicResponse (its factory, called with no data by every caller, answers success) and
+// ___x_xxx__x__xx_x_x__ is IdResponse (nothing is read from it), paired by the same alignment.
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -54,5 +57,20 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x
         {
             return new _x_x__xx____xxx______xx_<T> { Item = item };
         }
+    }
+
+    // BasicResponse
+    public class _x_x_xxx_x_xx______x__ : __x_xx____x_x______xx_<_x_x_xxx_x_xx______x__>
+    {
+        // CreateSuccess
+        public static _x_x_xxx_x_xx______x__ ____xx_xxx_x_x_x___xx_x(Hashtable data)
+        {
+            return CreateSuccess();
+        }
+    }
+
+    // IdResponse
+    public class ___x_xxx__x__xx_x_x__ : __x_xx____x_x______xx_<___x_xxx__x__xx_x_x__>
+    {
     }
 }
