@@ -249,6 +249,7 @@ namespace WelreLio.Common.Scheduling { }
 namespace WelreLio.Common.Security { }
 namespace WelreLio.Common.Serialization { }
 namespace WelreLio.Common.Services { }
+namespace WelreLio.Common.Settings.Storage { }
 namespace WelreLio.Common.Settings.Values { }
 namespace WelreLio.Common.StateAndSnapShot { }
 namespace WelreLio.Common.StateAndSnapShot.GeneratedStateAndSnapShotDataClasses { }
@@ -826,6 +827,7 @@ namespace WelreLio.Ui.Editing { }
 namespace WelreLio.Ui.Elements { }
 namespace WelreLio.Ui.Notes { }
 namespace WelreLio.Ui.Shapes { }
+namespace WelreLio.Ui.Settings { }
 namespace WelreLio.Ui.ZipImport { }
 namespace WelreLio.Updates { }
 namespace WelreLio.Updates.Launch { }
