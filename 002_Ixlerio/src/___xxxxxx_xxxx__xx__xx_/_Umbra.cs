@@ -488,7 +488,7 @@ public class FrameTimer
                 NSRunLoop.Main.AddTimer(timer, NSRunLoopMode.ModalPanel);
             }
 
-            WelreLio.___x_xxx_x__x_x_____xxx.___xxx_x___xx__xx_xxx_x_._xx__xx_____xxxx_x__x___ += OnExternalTick;
+            WelreLio.Common.RenderEvents.RenderRequested += OnExternalTick;
         }
     }
 
@@ -508,7 +508,7 @@ public class FrameTimer
                 timer = null;
             }
 
-            WelreLio.___x_xxx_x__x_x_____xxx.___xxx_x___xx__xx_xxx_x_._xx__xx_____xxxx_x__x___ -= OnExternalTick;
+            WelreLio.Common.RenderEvents.RenderRequested -= OnExternalTick;
         }
     }
 

@@ -12,10 +12,11 @@ using ObjCRuntime;
 using PdfKit;
 using SkiaSharp;
 using SkiaSharp.Views.Mac;
+using Ixlerio.___xxxxxx_xxxx__xx__xx_;
 
 namespace Ixlerio._xxx_____x___xxxxxxx____
 {
-    public class ___x__x_x_x_xx___xx____x : NSView, Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView, INSTextInputClient
+    public class ___x__x_x_x_xx___xx____x : NSView, Ixlerio.IIxlerioWrapperView, INSTextInputClient
     {
         private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = 
             WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.
@@ -48,24 +49,24 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
 
         public ___x__x_x_x_xx___xx____x(____x_xxx_x_xxx_xxxx_x_x organizerKind, CGRect frame) : base(frame)
         {
-            _clipboard = new Ixlerio._x_xx___x_xxx_x_x___xxx_._____x_xx___x_____xx((Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView)this);
+            _clipboard = new Ixlerio._x_xx___x_xxx_x_x___xxx_._____x_xx___x_____xx((Ixlerio.IIxlerioWrapperView)this);
             _instanceId = _instanceCount++;
             switch (organizerKind)
             {
                 case ____x_xxx_x_xxx_xxxx_x_x._xxxx_xx____x__x_x_xx_x___xxx___x_x_xxxx___xxx_:
-                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_.__xxxx_x____xxx____x__((Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView)this);
+                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_.__xxxx_x____xxx____x__((Ixlerio.IIxlerioWrapperView)this);
                     break;
                 case ____x_xxx_x_xxx_xxxx_x_x.__x_x__xx_x_x____xxx___xxx__:
-                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_.______xx_x__x_xx__x___xx((Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView)this);
+                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_.______xx_x__x_xx__x___xx((Ixlerio.IIxlerioWrapperView)this);
                     break;
                 case ____x_xxx_x_xxx_xxxx_x_x._xx_x___xxx__xxx_x_xx_x_xx____xx:
-                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_.__x_xx_x_x_x_x_x_xxx__((Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView)this);
+                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_.__x_xx_x_x_x_x_x_xxx__((Ixlerio.IIxlerioWrapperView)this);
                     break;
                 case ____x_xxx_x_xxx_xxxx_x_x._xxx__xx_x_x__xx__xxx__xx_x__x:
-                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_.____x___xxx___x__x_xx_((Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView)this);
+                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_.____x___xxx___x__x_xx_((Ixlerio.IIxlerioWrapperView)this);
                     break;
                 case ____x_xxx_x_xxx_xxxx_x_x.__x_xxx_x_xxx___x_x___xx:
-                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_._x_x_x_xx__x__xx____x__x((Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView)this);
+                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_._x_x_x_xx__x__xx____x__x((Ixlerio.IIxlerioWrapperView)this);
                     break;
             }
 
@@ -81,7 +82,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                 (string) NSPasteboard.NSPasteboardTypeString,
                 (string) NSPasteboard.NSPasteboardTypePNG,
                 (string) NSPasteboard.NSPasteboardTypeTIFF,
-                _xx__x__xxxx___x_xxxx__x._x_x__xx__xx__x__x_
+                ClipboardHelper.ExternalDataPasteboardType
             };
 
             WelreLio._x___x__xxx_x_x_x____x_x._x__x___xx______x__x_x__.FallbackImageLoader = stream =>
@@ -141,7 +142,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             }
         }
 
-        private IMacIxlerioCanvasView RentCanvasView(Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioSheet sheet)
+        private IMacIxlerioCanvasView RentCanvasView(Ixlerio.IIxlerioSheet sheet)
         {
             lock (_poolLock)
             {
@@ -157,7 +158,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                 }
                 _activeCanvases.Add(canvasView);
                 canvasView._____x_x__x_xxxxx_xx_(this);
-                canvasView._x_xxx___xx_xxxxxxxx_xx_ = sheet;
+                canvasView.Sheet = sheet;
                 return canvasView;
             }
         }
@@ -268,10 +269,10 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
 
             _lastDropTime = DateTime.UtcNow;
 
-            if (_xx__x__xxxx___x_xxxx__x.____x__xx__x_x___x__xxx(pasteboard,
+            if (ClipboardHelper.HasFiles(pasteboard,
                     _xxxx_xx____x__x_x_xx_x.__xxxxx_xxx__xxxxxx))
             {
-                var files = _xx__x__xxxx___x_xxxx__x._xxx___xxx_x_xx_x___xxx(out var isUrl, pasteboard,
+                var files = ClipboardHelper.GetFiles(out var isUrl, pasteboard,
                     _xxxx_xx____x__x_x_xx_x.__xxxxx_xxx__xxxxxx);
                 foreach (var file in files)
                 {
@@ -288,17 +289,17 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                 return true;
             }
 
-            if (_xx__x__xxxx___x_xxxx__x.______x___xx__x_x__xx_x_(pasteboard) &&
+            if (ClipboardHelper.HasImage(pasteboard) &&
                 _xxxx_xx____x__x_x_xx_x.____xx__x_xx_x_x___xx_)
             {
-                var image = _xx__x__xxxx___x_xxxx__x.______xx_x___xx_xx_xx_xx(pasteboard);
+                var image = ClipboardHelper.GetImage(pasteboard);
                 _xxxx_xx____x__x_x_xx_x._x____x___x_xxx_x_x___(image);
                 return true;
             }
 
-            if (_xx__x__xxxx___x_xxxx__x._xx__x_x_x_xxx_xx_x_x_x_(pasteboard))
+            if (ClipboardHelper.HasText(pasteboard))
             {
-                var text = _xx__x__xxxx___x_xxxx__x._xxxxxxx__x_x__x_xx_(pasteboard);
+                var text = ClipboardHelper.GetText(pasteboard);
 
                 if (!string.IsNullOrEmpty(text))
                 {
@@ -314,15 +315,15 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
 
         public bool __x_x__xx_x__xx__(object draggingInfo)
         {
-            return _xx__x__xxxx___x_xxxx__x.______x___xx__x_x__xx_x_(((INSDraggingInfo)draggingInfo).DraggingPasteboard);
+            return ClipboardHelper.HasImage(((INSDraggingInfo)draggingInfo).DraggingPasteboard);
         }
 
         public SKBitmap ____x_xx_xx_xxxx___xxxx(object draggingInfo)
         {
             var pasteboard = ((INSDraggingInfo)draggingInfo).DraggingPasteboard;
-            if (_xx__x__xxxx___x_xxxx__x.______x___xx__x_x__xx_x_(pasteboard))
+            if (ClipboardHelper.HasImage(pasteboard))
             {
-                return _xx__x__xxxx___x_xxxx__x.______xx_x___xx_xx_xx_xx(pasteboard);
+                return ClipboardHelper.GetImage(pasteboard);
             }
 
             return null;
@@ -330,7 +331,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
 
         public bool ___xx_xxx_xx_x_x______x_(object draggingInfo)
         {
-            return _xx__x__xxxx___x_xxxx__x.____x__xx__x_x___x__xxx(
+            return ClipboardHelper.HasFiles(
                 ((INSDraggingInfo) draggingInfo).DraggingPasteboard,
                 _xxxx_xx____x__x_x_xx_x.__xxxxx_xxx__xxxxxx);
         }
@@ -340,11 +341,11 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             isUrl = false;
 
             var pasteboard = ((INSDraggingInfo) draggingInfo).DraggingPasteboard;
-            if (_xx__x__xxxx___x_xxxx__x.____x__xx__x_x___x__xxx(
+            if (ClipboardHelper.HasFiles(
                     pasteboard,
                     _xxxx_xx____x__x_x_xx_x.__xxxxx_xxx__xxxxxx))
             {
-                return _xx__x__xxxx___x_xxxx__x._xxx___xxx_x_xx_x___xxx(out isUrl, pasteboard,
+                return ClipboardHelper.GetFiles(out isUrl, pasteboard,
                     _xxxx_xx____x__x_x_xx_x.__xxxxx_xxx__xxxxxx);
             }
 
@@ -353,15 +354,15 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
 
         public bool _x_____x_x___x___x_x_x_x(object draggingInfo)
         {
-            return _xx__x__xxxx___x_xxxx__x._xx__x_x_x_xxx_xx_x_x_x_(((INSDraggingInfo)draggingInfo).DraggingPasteboard);
+            return ClipboardHelper.HasText(((INSDraggingInfo)draggingInfo).DraggingPasteboard);
         }
 
         public string _xxx_______xxxx___x_x__(object draggingInfo)
         {
             var pasteboard = ((INSDraggingInfo)draggingInfo).DraggingPasteboard;
-            if (_xx__x__xxxx___x_xxxx__x._xx__x_x_x_xxx_xx_x_x_x_(pasteboard))
+            if (ClipboardHelper.HasText(pasteboard))
             {
-                return _xx__x__xxxx___x_xxxx__x._xxxxxxx__x_x__x_xx_(pasteboard);
+                return ClipboardHelper.GetText(pasteboard);
             }
 
             return null;
@@ -433,8 +434,8 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
 
         public override bool IsFlipped => true;
 
-        public Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioCanvasView _x_x_____x_x_xx_____x___(
-            Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioSheet sheet)
+        public Ixlerio.Views.IIxlerioCanvasView _x_x_____x_x_xx_____x___(
+            Ixlerio.IIxlerioSheet sheet)
         {
             var canvasView = RentCanvasView(sheet);
             AddSubview((NSView)canvasView);
@@ -442,7 +443,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
         }
 
         public void _______xx_x___x_xx____xx(
-            Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioCanvasView canvasView, SKRect rect)
+            Ixlerio.Views.IIxlerioCanvasView canvasView, SKRect rect)
         {
             if (_xxxx_xx____x__x_x_xx_x._xx_x_xx_xx____xxxxxxxx_ != 1.0f)
             {
@@ -451,18 +452,18 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
 
             if (___x__x__xxxxxx_x____x__ > 0)
             {
-                var innerBounds = _xx___xxx__x_x______x_x.GetSKRect(Bounds);
+                var innerBounds = RectExtensions.GetSKRect(Bounds);
                 innerBounds.Inflate(-___x__x__xxxxxx_x____x__, -___x__x__xxxxxx_x____x__);
                 rect.Intersect(innerBounds);
             }
 
-            if (canvasView.__x_xx_x_xxxxx_x____xx_ != rect)
+            if (canvasView.Bounds != rect)
             {
-                var previousRect = canvasView._xx_x_x___xxxx_xxx___;
-                canvasView._xx_x_x___xxxx_xxx___ = rect;
+                var previousRect = canvasView.Viewport;
+                canvasView.Viewport = rect;
                 foreach (var uncoveredRect in Ixlerio._x_xx___x_xxx_x_x___xxx_.______x_x____x_x_xx__xx.Subtract(previousRect, rect))
                 {
-                    SetNeedsDisplayInRect(_xx___xxx__x_x______x_x.GetCGRect(uncoveredRect));
+                    SetNeedsDisplayInRect(RectExtensions.GetCGRect(uncoveredRect));
                 }
             }
         }
@@ -485,7 +486,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
 
             var highlightRects = _xxxx_xx____x__x_x_xx_x._xx_x____x___xx____xx__x();
 
-            var dirty = _xx___xxx__x_x______x_x.GetSKRect(dirtyRect);
+            var dirty = RectExtensions.GetSKRect(dirtyRect);
 
             context.SetFillColor(
                 _xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._xxxx___xxx___x_x__xxx_.Red / 255f,
@@ -501,7 +502,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                 if (scaled.IntersectsWith(dirty))
                 {
                     scaled.Intersect(dirty);
-                    context.FillRect(_xx___xxx__x_x______x_x.GetCGRect(scaled));
+                    context.FillRect(RectExtensions.GetCGRect(scaled));
                 }
             }
         }
@@ -511,7 +512,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             _xxxx_xx____x__x_x_xx_x.__x__x__xx_x__x_xxxx___((int)size.Width, (int)size.Height);
         }
 
-        public void _x_____x___xxx_xx____xxx(Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioCanvasView canvasView)
+        public void _x_____x___xxx_xx____xxx(Ixlerio.Views.IIxlerioCanvasView canvasView)
         {
             var macCanvasView = canvasView as IMacIxlerioCanvasView;
 
@@ -519,17 +520,17 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             ReturnToPool(macCanvasView);
         }
 
-        public void _xx_xx__x_xxx___x_x_xxxx(__xx____xx__xx____x_x_x_ cursor)
+        public void _xx_xx__x_xxx___x_x_xxxx(CursorKind cursor)
         {
             switch (cursor)
             {
-                case __xx____xx__xx____x_x_x_.Arrow:
+                case CursorKind.Arrow:
                     AppKit.NSCursor.ArrowCursor.Set();
                     break;
-                case __xx____xx__xx____x_x_x_.IBeam:
+                case CursorKind.IBeam:
                     AppKit.NSCursor.IBeamCursor.Set();
                     break;
-                case __xx____xx__xx____x_x_x_.Hand:
+                case CursorKind.Hand:
                     AppKit.NSCursor.PointingHandCursor.Set();
                     break;
                 default:
@@ -537,7 +538,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             }       
         }
 
-        public void _x____x_x_x__x_xxxxx__x_(__xx____xx__xx____x_x_x_ cursor)
+        public void _x____x_x_x__x_xxxxx__x_(CursorKind cursor)
         {
            
         }
@@ -564,7 +565,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
 
         public override void MouseExited(NSEvent theEvent)
         {
-            _xx_xx__x_xxx___x_x_xxxx(__xx____xx__xx____x_x_x_.Arrow);
+            _xx_xx__x_xxx___x_x_xxxx(CursorKind.Arrow);
             _xxxx_xx____x__x_x_xx_x.__x_xxx__x_xx_x___x_xx();
         }
 
@@ -584,8 +585,8 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
         {
             if (_spellChecker == null)
             {
-                _spellChecker = new _xx___x___xxx__xx____x__();
-                _spellChecker.___x______xx_xxxxxx___x_(null, null, null, null);
+                _spellChecker = new MacSpellChecker();
+                _spellChecker.__x_x___xx_xx_____x__xx_(null, null, null, null);
             }
 
             return _spellChecker;
@@ -755,21 +756,21 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                 return;
             }
 
-            switch ((_x_xx____xxxxx_____xxx_x)theEvent.KeyCode)
+            switch ((MacKeyCode)theEvent.KeyCode)
             {
-                case _x_xx____xxxxx_____xxx_x._x___x_x__x_x_xx_xxx___:
+                case MacKeyCode.PageUp:
                     _xxxx_xx____x__x_x_xx_x.__x___xxx_______x_x__x(-1.0f);
                     break;
-                case _x_xx____xxxxx_____xxx_x.__x_x_x______x_x____x_:
+                case MacKeyCode.PageDown:
                     _xxxx_xx____x__x_x_xx_x.__x___xxx_______x_x__x(1.0f);
                     break;
-                case _x_xx____xxxxx_____xxx_x.__xxx___xx_x__xxx_xxx:
+                case MacKeyCode.Delete:
                     _xxxx_xx____x__x_x_xx_x.__x___xxx__xxx_x___xx__x(true, (alt | command), false);
                     break;
-                case _x_xx____xxxxx_____xxx_x._x___xx_x_____x___x___x:
+                case MacKeyCode.ForwardDelete:
                     _xxxx_xx____x__x_x_xx_x.__x___xxx__xxx_x___xx__x(false, (alt | command), false);
                     break;
-                case _x_xx____xxxxx_____xxx_x.__x_xx___x____x__x_x_xxx:
+                case MacKeyCode.Tab:
                 {
                     if (_xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__x___xx______x_x_xx_xx)
                     {
@@ -788,7 +789,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                     }
                     break;
                 }
-                case _x_xx____xxxxx_____xxx_x.________xxx_xxxxx___xx_x:
+                case MacKeyCode.Return:
                 {
                     if (!_xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__x___xx______x_x_xx_xx)
                     {
@@ -823,7 +824,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                 }
  
                         break;
-                case _x_xx____xxxxx_____xxx_x._xxxxxxxx__xxxxx____xxx:
+                case MacKeyCode.Escape:
                     _xxxx_xx____x__x_x_xx_x._xxxx____x___xxxx_x_x_();
                     break;
                 default:
@@ -897,37 +898,37 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
         {
             GetModifiers(keyEvent, out var shift, out var control, out var alt,
                 out var command);
-            switch ((_x_xx____xxxxx_____xxx_x)keyEvent.KeyCode)
+            switch ((MacKeyCode)keyEvent.KeyCode)
             {
-                case _x_xx____xxxxx_____xxx_x.__x_xx_xxx__xxxxx____x__:
+                case MacKeyCode.LeftArrow:
                     return command
                         ? _x_xx____xxxxx___x___.LineStart
                         : (alt
                             ? _x_xx____xxxxx___x___.WordLeft
                             : _x_xx____xxxxx___x___.Left);
-                case _x_xx____xxxxx_____xxx_x._xxxx__x_xx___xx___:
+                case MacKeyCode.RightArrow:
                     return command
                         ? _x_xx____xxxxx___x___.LineEnd
                         : (alt
                             ? _x_xx____xxxxx___x___.WordRight
                             : _x_xx____xxxxx___x___.Right);
-                case _x_xx____xxxxx_____xxx_x.__x____xxx___xx____:
+                case MacKeyCode.DownArrow:
                     return command
                         ? _x_xx____xxxxx___x___.DocumentEnd
                         : (alt
                             ? _x_xx____xxxxx___x___.ParagraphEnd
                             : _x_xx____xxxxx___x___.Down);
-                case _x_xx____xxxxx_____xxx_x._xx__xxx__x____xxxxx__x:
+                case MacKeyCode.UpArrow:
                     return command
                         ? _x_xx____xxxxx___x___.DocumentStart
                         : (alt
                             ? _x_xx____xxxxx___x___.ParagraphStart
                             : _x_xx____xxxxx___x___.Up);
-                case _x_xx____xxxxx_____xxx_x._xxx_xx_xx_x__xx_x____x_:
+                case MacKeyCode.Home:
                     return _x_xx____xxxxx___x___.LineStart;
-                case _x_xx____xxxxx_____xxx_x._x_________xxxx_x__x_:
+                case MacKeyCode.End:
                     return _x_xx____xxxxx___x___.LineEnd;
-                case _x_xx____xxxxx_____xxx_x._x___x_x__x_x_xx_xxx___:
+                case MacKeyCode.PageUp:
                 {
                     if (shift | alt)
                     {
@@ -935,7 +936,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                     }
                     break;
                 }
-                case _x_xx____xxxxx_____xxx_x.__x_x_x______x_x____x_:
+                case MacKeyCode.PageDown:
                 {
                     if (shift | alt)
                     {
@@ -1058,7 +1059,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                     rect = WelreLio._x___x__xxx_x_x_x____x_x._____x____xx__xx_x_x___.Scale(rect, _xxxx_xx____x__x_x_xx_x._xx_x_xx_xx____xxxxxxxx_);
                     if (rect.Width > 0 && rect.Height > 0)
                     {
-                        ScrollRectToVisible(_xx___xxx__x_x______x_x.GetCGRect(rect));
+                        ScrollRectToVisible(RectExtensions.GetCGRect(rect));
                         _visibleRect = rect;
                     }
                     else
@@ -1080,7 +1081,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
         public void __xx_xxx_xx__xxx__x__x_x()
         {
             var visibleRect = VisibleRect();
-            _visibleRect = _xx___xxx__x_x______x_x.GetSKRect(visibleRect);
+            _visibleRect = RectExtensions.GetSKRect(visibleRect);
         }
 
         public SKRect ___xxx_xx_x_x___xxx_x_x()
@@ -1128,7 +1129,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
         {
             var position = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__((long) range.Location);
             var characterBounds = _xxxx_xx____x__x_x_xx_x._xx_xx____xxx_xx_xxx__x(position);
-            var screenRect = ConvertRectToView(_xx___xxx__x_x______x_x.GetCGRect(characterBounds), null);
+            var screenRect = ConvertRectToView(RectExtensions.GetCGRect(characterBounds), null);
 
             screenRect = Window.ConvertRectToScreen(screenRect);
 
@@ -1500,7 +1501,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
 
                 if (misspelledWord != null && _xxxx_xx____x__x_x_xx_x._x__x_x_x___xxx_x_xxx(misspelledWord) && !_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.___x_xx____xxx__x_x___)
                 {
-                    var suggestions = _spellChecker._xx_xxxxxxxx_xx_____x__(misspelledWord);
+                    var suggestions = _spellChecker._x_x_xx__x_xxx__x__x_x(misspelledWord);
                     var menu = new NSMenu();
 
                     if (suggestions.Count > 0)
@@ -1532,7 +1533,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                     var ignoreItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.__xxxx_xx__x____xxxxx_x.__xx__x_xxx__xxxx__x_x__,
                         (sender, args) =>
                         {
-                            _spellChecker._x___x___xxx___xxxx__x_(misspelledWord);
+                            _spellChecker.___x___x__x_xx_x__xxxx(misspelledWord);
 
                             _xxxx_xx____x__x_x_xx_x.___x_xxxxx__xxxx_xx_x__x();
                         });
@@ -1540,7 +1541,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                     var learnItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.__xxxx_xx__x____xxxxx_x._x___x___x___xx___x_xx,
                         (sender, args) =>
                         {
-                            _spellChecker.__xxxxx_xx__xx__xxx__(misspelledWord);
+                            _spellChecker.____x__x___x__xx_xxxx__x(misspelledWord);
 
                             _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x____xxx__x__x_x_xx_x__(position._x_x__xxx___xx____xxx_x, ___xx_____x_x_xx___x_xx_.___xx_x_x_xxxx__x_,
                                 _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_);
@@ -1664,12 +1665,12 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
         
         public void _x_x_x_xxx__xx_x_x_x___x(EventHandler handler)
         {
-            _x___xxx_x___x___x__xx_._xx_x____xxxx_x______xx_(handler);
+            FrameTimer.Subscribe(handler);
         }
 
         public void __x___x___xx__x_x_xx___(EventHandler handler)
         {
-            _x___xxx_x___x___x__xx_._xxxxxxxx__xxx___x_x__(handler);
+            FrameTimer.Unsubscribe(handler);
         }
 
         public float _____x_xxxxx_xx_x_x___x_(float fontSize, int level)
@@ -1679,63 +1680,63 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
 
         public void _x_x_xx_x___xx_____x_xxx(string text)
         {
-            _xx__x__xxxx___x_xxxx__x.__x___x_______xxx______(text);
+            ClipboardHelper.SetText(text);
         }
 
         public void __x__xx_xxxxx__x_x___xx_(List<Ixlerio.___xxx________xx_xxx___.___xxxx___xxxx_xx___x> items, string text, string html, string rtf, SKBitmap image)
         {
-            _xx__x__xxxx___x_xxxx__x._xx_x__xx_x_x_x_x_x_(items, text, html, rtf,
+            ClipboardHelper.SetContent(items, text, html, rtf,
                 image);
         }
 
         public List<Ixlerio.___xxx________xx_xxx___.___xxxx___xxxx_xx___x> __x__xx_x_x__x_xx_xxxxx()
         {
-            return _xx__x__xxxx___x_xxxx__x._xxxx_x_xxx__x___xx_____();
+            return ClipboardHelper.GetItems();
         }
 
         public string __x__x__xxxxx_x____xxxx_()
         {
-            return _xx__x__xxxx___x_xxxx__x._xxx__x_xx_x__xx__x_xx_();
+            return ClipboardHelper.GetHtml();
         }
 
         public string __x____x__xx_x____xx_()
         {
-            return _xx__x__xxxx___x_xxxx__x._xxxxxxx__x_x__x_xx_();
+            return ClipboardHelper.GetText();
         }
 
         public string[] ___xxx___x_x__x_x_x___x()
         {
-            return _xx__x__xxxx___x_xxxx__x._xxx___xxx_x_xx_x___xxx(out _);
+            return ClipboardHelper.GetFiles(out _);
         }
 
         public SKBitmap _xxxx_x_xx_x_xxxxxx_____()
         {
-            return _xx__x__xxxx___x_xxxx__x.______xx_x___xx_xx_xx_xx();
+            return ClipboardHelper.GetImage();
         }
 
         public bool _xxx_xx____xxxx_xx_x_x__()
         {
-            return _xx__x__xxxx___x_xxxx__x.______x_x_xx__x_xxx();
+            return ClipboardHelper.HasItems();
         }
 
         public bool __x____xx_xx__x_x__x_()
         {
-            return _xx__x__xxxx___x_xxxx__x.____x__xx__x_x___x__xxx();
+            return ClipboardHelper.HasFiles();
         }
 
         public bool _x____xxx_xxxx_xxx____x()
         {
-            return _xx__x__xxxx___x_xxxx__x.______x___xx__x_x__xx_x_();
+            return ClipboardHelper.HasImage();
         }
 
         public bool _x__xx______x__xxx_x_x_x()
         {
-            return _xx__x__xxxx___x_xxxx__x._xx__x_x_x_xxx_xx_x_x_x_();
+            return ClipboardHelper.HasText();
         }
 
         public bool ____x__xxx______xx__x()
         {
-            return _xx__x__xxxx___x_xxxx__x._x_xxx__x_xxxx_xxxxxx_xx();
+            return ClipboardHelper.HasHtml();
         }
 
     }

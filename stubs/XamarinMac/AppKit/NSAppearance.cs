@@ -56,7 +56,7 @@ namespace AppKit
 		public void Set () => CurrentCursor = this;
 	}
 
-	public class NSImage : NSObject
+	public class NSImage : NSObject, INSPasteboardWriting
 	{
 		public NSImage () { }
 		public NSImage (CGSize size) { Size = size; }

@@ -25,6 +25,8 @@ namespace AppKit
 
 		public nint ChangeCount { get; private set; }
 		public string[] Types { get { lock (contents) return types.ToArray (); } }
+		// the data written since the last clear, as one item
+		public NSPasteboardItem[] PasteboardItems { get { lock (contents) return types.Count == 0 ? new NSPasteboardItem[0] : new[] { new NSPasteboardItem (types.ToArray ()) }; } }
 
 		public nint ClearContents ()
 		{
@@ -72,6 +74,8 @@ namespace AppKit
 		};
 		public NSObject GetPropertyListForType (string dataType) => Get (dataType) as NSObject;
 
+		public bool WriteObjects (INSPasteboardWriting[] objects) => WriteObjects (objects.OfType<NSObject> ().ToArray ());
+
 		public bool WriteObjects (NSObject[] objects)
 		{
 			foreach (var o in objects) {
@@ -84,5 +88,17 @@ namespace AppKit
 			}
 			return true;
 		}
+	}
+
+	// what can be written to a pasteboard (NSString, NSImage)
+	public interface INSPasteboardWriting
+	{
+	}
+
+	public class NSPasteboardItem : NSObject
+	{
+		public NSPasteboardItem (string[] types) { Types = types; }
+
+		public string[] Types { get; }
 	}
 }

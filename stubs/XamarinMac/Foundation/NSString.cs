@@ -8,7 +8,7 @@ using ObjCRuntime;
 
 namespace Foundation
 {
-	public class NSString : NSObject
+	public class NSString : NSObject, AppKit.INSPasteboardWriting
 	{
 		readonly string value;
 

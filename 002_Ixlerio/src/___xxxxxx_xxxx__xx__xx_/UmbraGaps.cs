@@ -1,0 +1,58 @@
+// Gap: names the macOS helpers of _Umbra.cs (pasteboard ClipboardHelper, MacSpellChecker, RectExtensions) use and no
+// file declares. The spell-checker base _x_x__xx__xxxx__xx______ is the built Ixlerio.SpellChecker under its scrambled
+// name (010 CoreModulesLoader readies it with the language, the data folder, the application folder and a main-thread
+// invoker, as ClientContainer calls SpellChecker.Init with the first three): it derives from SpellChecker, declares the
+// members MacSpellChecker overrides, and answers SpellChecker's Init and IsKnownWord through them. The pasteboard items
+// type is what ClipboardHelper writes as JSON and reads back (no member is called on it); [UmbraPreserve] is
+// WelreLio.Umbra.UmbraPreserveAttribute (no behaviour).
+using System;
+using System.Collections.Generic;
+
+namespace Ixlerio
+{
+    public abstract class _x_x__xx__xxxx__xx______ : SpellChecker
+    {
+        /// <summary>Readies the checker for a language, the data folder, the application folder and a main-thread invoker.</summary>
+        public abstract void __x_x___xx_xx_____x__xx_(string firstArgument, string secondArgument, string thirdArgument, Action<Action> invoker);
+
+        public abstract void __xxxxxx__x__xx_x_x____x();
+
+        /// <summary>Whether the word is spelled right.</summary>
+        public abstract bool ____xxxx___xxxx_xx___xxx(string word);
+
+        /// <summary>Ignores the word from now on.</summary>
+        public abstract void ___x___x__x_xx_x__xxxx(string word);
+
+        /// <summary>The guesses for a misspelled word.</summary>
+        public abstract List<string> _x_x_xx__x_xxx__x__x_x(string word);
+
+        /// <summary>Learns the word.</summary>
+        public abstract void ____x__x___x__xx_xxxx__x(string word);
+
+        public override void Init(string language, string applicationDataDirectory, string dictionaryLocation)
+        {
+            __x_x___xx_xx_____x__xx_(language, applicationDataDirectory, dictionaryLocation, null);
+        }
+
+        public override bool IsKnownWord(string word)
+        {
+            return ____xxxx___xxxx_xx___xxx(word);
+        }
+    }
+}
+
+namespace Ixlerio._x_x_xx__x__x_xxxxx___
+{
+    /// <summary>An item the editor copies (kept on the pasteboard as JSON by ClipboardHelper.SetContent/GetItems).</summary>
+    public class _x____xx__xx_xxx__xxxxx
+    {
+    }
+}
+
+namespace WelreLio.___x_xxx_x__x_x_____xxx
+{
+    [AttributeUsage(AttributeTargets.All, Inherited = false)]
+    public sealed class UmbraPreserveAttribute : WelreLio.Umbra.UmbraPreserveAttribute
+    {
+    }
+}
