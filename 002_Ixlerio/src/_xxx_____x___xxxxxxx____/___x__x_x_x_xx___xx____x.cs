@@ -16,7 +16,7 @@ using Ixlerio.___xxxxxx_xxxx__xx__xx_;
 
 namespace Ixlerio._xxx_____x___xxxxxxx____
 {
-    public class ___x__x_x_x_xx___xx____x : NSView, Ixlerio.IIxlerioWrapperView, INSTextInputClient
+    public partial class ___x__x_x_x_xx___xx____x : NSView, Ixlerio.IIxlerioWrapperView, INSTextInputClient
     {
         private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = 
             WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.
@@ -28,7 +28,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
         
         public Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioOrganizer _xxxx_xx____x__x_x_xx_x { get; private set; }
 
-        private _x__x_x_xx_xxxx___xx__xx _spellChecker;
+        private _x_x__xx__xxxx__xx______ _spellChecker;
         private readonly int _poolSize = 20;
         private static List<IMacIxlerioCanvasView> _canvasPool = new List<IMacIxlerioCanvasView>();
         private static object _poolLock = new object();
@@ -157,7 +157,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                     _canvasPool.Remove(canvasView);
                 }
                 _activeCanvases.Add(canvasView);
-                canvasView._____x_x__x_xxxxx_xx_(this);
+                canvasView.SetSurface(this);
                 canvasView.Sheet = sheet;
                 return canvasView;
             }
@@ -581,7 +581,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             _xxxx_xx____x__x_x_xx_x.____xxx__x_xx_____x___xx((int)newSize.Width, (int)newSize.Height);
         }
 
-        public _x__x_x_xx_xxxx___xx__xx __xx_xxx_xx__x_x_xx_()
+        public _x_x__xx__xxxx__xx______ __xx_xxx_xx__x_x_xx_()
         {
             if (_spellChecker == null)
             {
@@ -665,7 +665,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
 
         public override void MouseMoved(NSEvent theEvent)
         {
-            WelreLio._x_x_x_xx____xx__x_xx___._xxxx__xx_xxxxxxx_x__xx.__x____x__x__x__xx__xx();
+            WelreLio.Common.RenderEvents.__x____x__x__x__xx__xx();
 
             InputContext.HandleEvent(theEvent);
 
@@ -748,7 +748,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                 return;
             }
 
-            var paragraphIndex = _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x;
+            var paragraphIndex = _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____.Line;
             if (_xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x_x_x__xx_____xx__xx_xx(paragraphIndex) &&
                 _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._xxx_xx_x_xx_x_xx____x_x(paragraphIndex) == Ixlerio.___xxx________xx_xxx___._xxx_xx__x_x_xx__x_._xx_x__x__x_x___xx_x_xx &&
                 theEvent.KeyCode != 36)
@@ -1298,7 +1298,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                 throw new Exception(Decode("\u001E<<\u0018\u0017\u000B\u0016\u0008æî±÷ýÌÈ×Ïâ½©§»Å\u0085\u009DÚQldZ\u007FWGV^\u0015-7\"", ""));
             }
 
-            Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ start;
+            Ixlerio.TextModel.TextPosition start;
             if (replacementRange.Location == _notFound)
             {
                 start = _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._xx_x___x_______xx___x_x
@@ -1379,7 +1379,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
         }
 
         public bool _x_x___xx__________xxxxx(string link, float x, float y,
-            Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ position, bool isHover)
+            Ixlerio.TextModel.TextPosition position, bool isHover)
         {
             var linkArgs = new Ixlerio._x_xx___x_xxx_x_x___xxx_.__xx_x___xx___xxxx_x_x__(link,
                 x, y, position,
@@ -1439,7 +1439,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
         }
 
         public bool _x__xx_x_x______x_xxxxxx(string text, float x, float y,
-            Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ position, int clickCount)
+            Ixlerio.TextModel.TextPosition position, int clickCount)
         {
             var clickArgs = new Ixlerio._x_xx___x_xxx_x_x___xxx_._xxxxx_xx_xx__xx_x__xxxx(text,
                 x, y, position, clickCount);
@@ -1484,7 +1484,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             });
         }
 
-        public void _x_xxx_x__x_xx_x_x_x_x_(float x, float y, Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ position, Ixlerio._x_xx___x_xxx_x_x___xxx_._xx__xxx__x___xxx_x__ target, string link)
+        public void _x_xxx_x__x_xx_x_x_x_x_(float x, float y, Ixlerio.TextModel.TextPosition position, Ixlerio._x_xx___x_xxx_x_x___xxx_._xx__xxx__x___xxx_x__ target, string link)
         {
             var skipWordLookup = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.____xxx____xx__x_x____x_(
                 position, position, false, false);
@@ -1492,7 +1492,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             if (target == null)
             {
                 string misspelledWord = null;
-                Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ wordStart = null, wordEnd = null;
+                Ixlerio.TextModel.TextPosition wordStart = null, wordEnd = null;
                 if (!skipWordLookup)
                 {
                     misspelledWord = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._____xx_xx__xxx_____x_x(position,
@@ -1543,7 +1543,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                         {
                             _spellChecker.____x__x___x__xx_xxxx__x(misspelledWord);
 
-                            _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x____xxx__x__x_x_xx_x__(position._x_x__xxx___xx____xxx_x, ___xx_____x_x_xx___x_xx_.___xx_x_x_xxxx__x_,
+                            _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x____xxx__x__x_x_xx_x__(position.Line, ___xx_____x_x_xx___x_xx_.___xx_x_x_xxxx__x_,
                                 _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_);
                         });
 
@@ -1683,13 +1683,13 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             ClipboardHelper.SetText(text);
         }
 
-        public void __x__xx_xxxxx__x_x___xx_(List<Ixlerio.___xxx________xx_xxx___.___xxxx___xxxx_xx___x> items, string text, string html, string rtf, SKBitmap image)
+        public void __x__xx_xxxxx__x_x___xx_(List<Ixlerio._x_x_xx__x__x_xxxxx___._x____xx__xx_xxx__xxxxx> items, string text, string html, string rtf, SKBitmap image)
         {
             ClipboardHelper.SetContent(items, text, html, rtf,
                 image);
         }
 
-        public List<Ixlerio.___xxx________xx_xxx___.___xxxx___xxxx_xx___x> __x__xx_x_x__x_xx_xxxxx()
+        public List<Ixlerio._x_x_xx__x__x_xxxxx___._x____xx__xx_xxx__xxxxx> __x__xx_x_x__x_xx_xxxxx()
         {
             return ClipboardHelper.GetItems();
         }
