@@ -1,0 +1,29 @@
+using AppKit;
+using Foundation;
+using Ixlerio.___xxxxxx_xxxx__xx__xx_;
+using Xunit;
+
+namespace WelreLio.Tests
+{
+    public class FrontMacClipboardTests
+    {
+        // The macOS editor's pasteboard helper (002 _Umbra.cs ClipboardHelper), through which the editor view's drop and
+        // paste read files: the paths of the pasteboard's file list come back, an entry that is no file stays empty, the
+        // files are not taken for another instance's dragged data, and a pasteboard without a file list has no files.
+        [Fact]
+        public void FileListOnPasteboardComesBackAsFilePathsOnly()
+        {
+            var pasteboard = new NSPasteboard();
+            Assert.False(ClipboardHelper.HasFiles(pasteboard));
+
+            pasteboard.SetPropertyListForType(
+                NSArray.FromArray(new[] { new NSString("/tmp/notes/plan.txt"), new NSString("https://example.org/page") }),
+                NSPasteboard.NSFilenamesType);
+
+            Assert.True(ClipboardHelper.HasFiles(pasteboard));
+            var files = ClipboardHelper.GetFiles(out bool fromExternalData, pasteboard);
+            Assert.False(fromExternalData);
+            Assert.Equal(new[] { "/tmp/notes/plan.txt", null }, files);
+        }
+    }
+}
