@@ -1665,12 +1665,12 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
         
         public void _x_x_x_xxx__xx_x_x_x___x(EventHandler handler)
         {
-            FrameTimer.Subscribe(handler);
+            LorroTo.FrameTimer.Register(handler, null);
         }
 
         public void __x___x___xx__x_x_xx___(EventHandler handler)
         {
-            FrameTimer.Unsubscribe(handler);
+            LorroTo.FrameTimer.Unregister(handler, null);
         }
 
         public float _____x_xxxxx_xx_x_x___x_(float fontSize, int level)
