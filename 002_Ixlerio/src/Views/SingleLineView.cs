@@ -13,7 +13,7 @@ namespace Ixlerio.Views
     {
         IntPtr trackingTag;
 
-        public CanvasSettings Editor { get; private set; }
+        public Ixlerio._xxx_____x___xxxxxxx____.___x__x_x_x_xx___xx____x Editor { get; private set; }
 
         NSScrollView scrollView;
 
@@ -22,17 +22,17 @@ namespace Ixlerio.Views
         {
         }
 
-        public SingleLineView(DocumentModel document)
+        public SingleLineView(Ixlerio.____x_xxx_x_xxx_xxxx_x_x document)
         {
             Init(document);
         }
 
-        public void Init(DocumentModel document)
+        public void Init(Ixlerio.____x_xxx_x_xxx_xxxx_x_x document)
         {
             if (Editor != null)
                 throw new Exception(DecodeString(@"", "¯û¶M¦I\u001e\u0096"));
 
-            Editor = new CanvasSettings(document, Bounds)
+            Editor = new Ixlerio._xxx_____x___xxxxxxx____.___x__x_x_x_xx___xx____x(document, Bounds)
             {
                 AutoresizingMask = NSViewResizingMask.WidthSizable,
             };
@@ -45,8 +45,8 @@ namespace Ixlerio.Views
 
             AddSubview(scrollView);
             scrollView.DocumentView = Editor;
-            Editor.Init();
-            Editor.___x_xx_x_x_xx_____xx__x.__x_xxxx__x_xx_x___ = 94;
+            Editor.__x__x_x__xx_____xxxxx_x();
+            Editor._xxxx_xx____x__x_x_xx_x.__x_xxxx__x_xx_x___ = 94;
 
             trackingTag = AddTrackingRect(Bounds, this, IntPtr.Zero, false);
         }
@@ -59,7 +59,7 @@ namespace Ixlerio.Views
         public override void SetFrameSize(CGSize newSize)
         {
             base.SetFrameSize(newSize);
-            Editor.______xxxx_xx_x____x_xxx(newSize);
+            Editor._xx__x________x_____x_x(newSize);
             RemoveTrackingRect(trackingTag);
             trackingTag = AddTrackingRect(Bounds, this, IntPtr.Zero, false);
         }

@@ -14,24 +14,24 @@ namespace Ixlerio.Views
         nint trackingTag;
         EventScrollView scrollView;
 
-        public CanvasSettings Editor { get; private set; }
+        public Ixlerio._xxx_____x___xxxxxxx____.___x__x_x_x_xx___xx____x Editor { get; private set; }
 
         public ZoomContainerView(nint handle)
             : base(handle)
         {
         }
 
-        public ZoomContainerView(DocumentModel document)
+        public ZoomContainerView(Ixlerio.____x_xxx_x_xxx_xxxx_x_x document)
         {
             Init(document);
         }
 
-        public void Init(DocumentModel document)
+        public void Init(Ixlerio.____x_xxx_x_xxx_xxxx_x_x document)
         {
             if (Editor != null)
                 throw new Exception(DecodeString(@"YywQ" + '\f' + @"RV3-.2$D" + '\b' + '\x13' + '\x15' + @"ìâê»", ";pÈ\u009BÕ0"));
 
-            Editor = new CanvasSettings(document, Bounds)
+            Editor = new Ixlerio._xxx_____x___xxxxxxx____.___x__x_x_x_xx___xx____x(document, Bounds)
             {
                 AutoresizingMask = NSViewResizingMask.WidthSizable,
             };
@@ -59,7 +59,7 @@ namespace Ixlerio.Views
 
             AddSubview(scrollView);
             scrollView.DocumentView = Editor;
-            Editor.Init();
+            Editor.__x__x_x__xx_____xxxxx_x();
 
             trackingTag = AddTrackingRect(Bounds, this, IntPtr.Zero, false);
         }
@@ -70,10 +70,10 @@ namespace Ixlerio.Views
 
             float magnification = (float)theEvent.Magnification;
 
-            Magnified?.Invoke(this, new MagnifyEventArgs(1.0f + magnification));
+            Magnified?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_._x_xxxx_x_x_xxx__xxx_xx(1.0f + magnification));
         }
 
-        public event EventHandler<MagnifyEventArgs> Magnified;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_._x_xxxx_x_x_xxx__xxx_xx> Magnified;
 
         public override void MouseExited(NSEvent theEvent)
         {
@@ -97,7 +97,7 @@ namespace Ixlerio.Views
         public override void SetFrameSize(CGSize newSize)
         {
             base.SetFrameSize(newSize);
-            Editor.______xxxx_xx_x____x_xxx(newSize);
+            Editor._xx__x________x_____x_x(newSize);
             RemoveTrackingRect(trackingTag);
             trackingTag = AddTrackingRect(Bounds, this, IntPtr.Zero, false);
         }
