@@ -34,7 +34,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 																	   , NSPasteboard.NSPasteboardTypeString
 																	   , NSPasteboard.NSPasteboardTypePNG
 																	   , NSPasteboard.NSPasteboardTypeTIFF
-																	   , _xx____xx_x___x_xx_x_x_x._____xx__x_x__xxxxxxxx };
+																	   , ClipboardHelper.ExternalDataPasteboardType };
 
 		private static string						lastDroppedText;
 		private static DateTime						lastDropTime;
@@ -202,9 +202,9 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 
 			NSPasteboard	pasteboard = info.DraggingPasteboard;
 			lastDropTime = DateTime.UtcNow;
-			if ( _xx____xx_x___x_xx_x_x_x.__xxxx_xx___x_xx_xxx___( pasteboard, _xxx_x__x____xxxx_xx_xx_.___x__x_x_xxxxxxxx__xx_x ) ) {
+			if ( ClipboardHelper.HasFiles( pasteboard, _xxx_x__x____xxxx_xx_xx_.___x__x_x_xxxxxxxx__xx_x ) ) {
 				bool		isSingle;
-				string[]	files = _xx____xx_x___x_xx_x_x_x._x__xxxxx_xxxxx____x__x_( out isSingle, pasteboard, _xxx_x__x____xxxx_xx_xx_.___x__x_x_xxxxxxxx__xx_x );
+				string[]	files = ClipboardHelper.GetFiles( out isSingle, pasteboard, _xxx_x__x____xxxx_xx_xx_.___x__x_x_xxxxxxxx__xx_x );
 				foreach ( string file in files ) {
 					_xxx_x__x____xxxx_xx_xx_._xx______x__xxxx__xxxxx( file, false );
 					if ( files.Length > 1 ) {
@@ -213,13 +213,13 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 				}
 				return true;
 			}
-			if ( _xx____xx_x___x_xx_x_x_x._xxx__xxx__x_x__x_x__xx( pasteboard ) && _xxx_x__x____xxxx_xx_xx_.__x___xxx___x________xx_ ) {
-				SKBitmap	bitmap = _xx____xx_x___x_xx_x_x_x._x__xxx______xxx_xx__x__( pasteboard );
+			if ( ClipboardHelper.HasImage( pasteboard ) && _xxx_x__x____xxxx_xx_xx_.__x___xxx___x________xx_ ) {
+				SKBitmap	bitmap = ClipboardHelper.GetImage( pasteboard );
 				_xxx_x__x____xxxx_xx_xx_._xx______x__xxxx__xxxxx( bitmap );
 				return true;
 			}
-			if ( _xx____xx_x___x_xx_x_x_x._xxx___x_x__xx_xx__( pasteboard ) ) {
-				string		text = _xx____xx_x___x_xx_x_x_x._xx___x_xxxx_xx_xxxx_x( pasteboard );
+			if ( ClipboardHelper.HasText( pasteboard ) ) {
+				string		text = ClipboardHelper.GetText( pasteboard );
 				if ( !string.IsNullOrEmpty( text ) ) {
 					_xxx_x__x____xxxx_xx_xx_._xx______x__xxxx__xxxxx( text, false );
 					lastDroppedText = text;
@@ -230,38 +230,38 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 		}
 
 		public bool _xxx_xxxxx___x_x_xxx( object info ) {
-			return _xx____xx_x___x_xx_x_x_x._xxx__xxx__x_x__x_x__xx( ( (NSDraggingInfo) info ).DraggingPasteboard );
+			return ClipboardHelper.HasImage( ( (NSDraggingInfo) info ).DraggingPasteboard );
 		}
 
 		public SKBitmap _____x___xxxxxxx__x_x_x( object info ) {
 			NSPasteboard	pasteboard = ( (NSDraggingInfo) info ).DraggingPasteboard;
-			if ( _xx____xx_x___x_xx_x_x_x._xxx__xxx__x_x__x_x__xx( pasteboard ) ) {
-				return _xx____xx_x___x_xx_x_x_x._x__xxx______xxx_xx__x__( pasteboard );
+			if ( ClipboardHelper.HasImage( pasteboard ) ) {
+				return ClipboardHelper.GetImage( pasteboard );
 			}
 			return null;
 		}
 
 		public bool ___xxxx_xxx____x______x( object info ) {
-			return _xx____xx_x___x_xx_x_x_x.__xxxx_xx___x_xx_xxx___( ( (NSDraggingInfo) info ).DraggingPasteboard, _xxx_x__x____xxxx_xx_xx_.___x__x_x_xxxxxxxx__xx_x );
+			return ClipboardHelper.HasFiles( ( (NSDraggingInfo) info ).DraggingPasteboard, _xxx_x__x____xxxx_xx_xx_.___x__x_x_xxxxxxxx__xx_x );
 		}
 
 		public string[] _x___xx_xxx_x_xxx____x__( object info, out bool isSingle ) {
 			NSPasteboard	pasteboard = ( (NSDraggingInfo) info ).DraggingPasteboard;
-			if ( _xx____xx_x___x_xx_x_x_x.__xxxx_xx___x_xx_xxx___( pasteboard, _xxx_x__x____xxxx_xx_xx_.___x__x_x_xxxxxxxx__xx_x ) ) {
-				return _xx____xx_x___x_xx_x_x_x._x__xxxxx_xxxxx____x__x_( out isSingle, pasteboard, _xxx_x__x____xxxx_xx_xx_.___x__x_x_xxxxxxxx__xx_x );
+			if ( ClipboardHelper.HasFiles( pasteboard, _xxx_x__x____xxxx_xx_xx_.___x__x_x_xxxxxxxx__xx_x ) ) {
+				return ClipboardHelper.GetFiles( out isSingle, pasteboard, _xxx_x__x____xxxx_xx_xx_.___x__x_x_xxxxxxxx__xx_x );
 			}
 			isSingle = false;
 			return null;
 		}
 
 		public bool _xx_xx___x__xx_xxx__xx( object info ) {
-			return _xx____xx_x___x_xx_x_x_x._xxx___x_x__xx_xx__( ( (NSDraggingInfo) info ).DraggingPasteboard );
+			return ClipboardHelper.HasText( ( (NSDraggingInfo) info ).DraggingPasteboard );
 		}
 
 		public string ____x_x___x_x_x_x_x__( object info ) {
 			NSPasteboard	pasteboard = ( (NSDraggingInfo) info ).DraggingPasteboard;
-			if ( _xx____xx_x___x_xx_x_x_x._xxx___x_x__xx_xx__( pasteboard ) ) {
-				return _xx____xx_x___x_xx_x_x_x._xx___x_xxxx_xx_xxxx_x( pasteboard );
+			if ( ClipboardHelper.HasText( pasteboard ) ) {
+				return ClipboardHelper.GetText( pasteboard );
 			}
 			return null;
 		}
@@ -333,7 +333,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 		private CGRect GetFirstRect( NSRange   range, out NSRange actualRange )  {
 			_xx___x_xx_x_x__xxxxxxx		index = _xxx_x__x____xxxx_xx_xx_.__x___garvabex_x._xxx___xx__xxx_x_x_xxx_x((long) range.Location);
 			SKRect				charRect   = _xxx_x__x____xxxx_xx_xx_._xxx__x_x___xx_x_x_xxxx(index);
-			CGRect				screenRect  = ConvertRectToView( ___xxxxx_x___x_xx__x_x.GetCGRect( charRect ), null );
+			CGRect				screenRect  = ConvertRectToView( RectExtensions.GetCGRect( charRect ), null );
 			screenRect = this.Window.ConvertRectToScreen( screenRect );
 
 			long		location = _xxx_x__x____xxxx_xx_xx_.__x___garvabex_x.__x_xxxx_x__x_xx__x_x_( index );
@@ -851,11 +851,11 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 		}
 
 		public void _xx_xx_x_xxxx__x__xx__(EventHandler handler) {
-			_______xx__x__x_____xx_x._x____x_____x__xxx__x__(handler);
+			LorroTo.FrameTimer.Register(handler, null);
 		}
 
 		public void _xx_xx__x___x___xxx_x___(EventHandler handler) {
-			_______xx__x__x_____xx_x.___x__x___xxx_xxx___x__(handler);
+			LorroTo.FrameTimer.Unregister(handler, null);
 		}
 
 		public float ___xx__xx____xxx_xxx_x(float size, int count) {
@@ -863,52 +863,52 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 		}
 
 		public void _x_xxxx__xx_________x(string text) {
-			_xx____xx_x___x_xx_x_x_x._xx_xx_xxx__xxxxxx______(text);
+			ClipboardHelper.SetText(text);
 		}
 
 		public void ______x___x__xxxxxx___xx(List<_x____xx__xx_xxx__xxxxx> 	 styles, string plainText, string richText, string html, SKBitmap bitmap) {
-			_xx____xx_x___x_xx_x_x_x._xxx____x____xx__xxxxx_x(styles, plainText, richText, html, bitmap);
+			ClipboardHelper.SetContent(styles, plainText, richText, html, bitmap);
 		}
 
 		public bool __xx_x__xxx_x_xx_x_x_xx_() {
-			return _xx____xx_x___x_xx_x_x_x.____xx__x_xx_x__x_x_x_x();
+			return ClipboardHelper.HasItems();
 		}
 
 		public bool __xx_x_xx___xxxx__x_____() {
-			return _xx____xx_x___x_xx_x_x_x.__xxxx_xx___x_xx_xxx___(null, null);
+			return ClipboardHelper.HasFiles(null, null);
 		}
 
 		public bool _xx__x____x_xxx_xxxxxx_() {
-			return _xx____xx_x___x_xx_x_x_x._xxx__xxx__x_x__x_x__xx(null);
+			return ClipboardHelper.HasImage(null);
 		}
 
 		public bool _xxxx_x_x_x_xxx__x_x() {
-			return _xx____xx_x___x_xx_x_x_x._xxx___x_x__xx_xx__(null);
+			return ClipboardHelper.HasText(null);
 		}
 
 		public bool __x___x__x_x___xxx_x_xxx() {
-			return _xx____xx_x___x_xx_x_x_x.__x__xxxx_xxxx_x__xxxx(null);
+			return ClipboardHelper.HasHtml(null);
 		}
 
 		public string __xx_x__x___xxx___xxxxx_() {
-			return _xx____xx_x___x_xx_x_x_x._x_x_x__x__xx_x_x______(null);
+			return ClipboardHelper.GetHtml(null);
 		}
 
 		public string _xx_x__x__xx___x__x__xxx() {
-			return _xx____xx_x___x_xx_x_x_x._xx___x_xxxx_xx_xxxx_x(null);
+			return ClipboardHelper.GetText(null);
 		}
 
 		public string[] __x_xxx__x___xxxx_x_xxx() {
 			bool		isSingle;
-			return _xx____xx_x___x_xx_x_x_x._x__xxxxx_xxxxx____x__x_(out isSingle, null, null);
+			return ClipboardHelper.GetFiles(out isSingle, null, null);
 		}
 		
 		public List<_x____xx__xx_xxx__xxxxx> _x_xxx_xx_x__xxxx_x_x_() {
-			return _xx____xx_x___x_xx_x_x_x._xx__x__x_x__x__xxx_xx();
+			return ClipboardHelper.GetItems();
 		}
 		
 		public SKBitmap __x_xxx_x_x___x__xxx_xx_() {
-			return _xx____xx_x___x_xx_x_x_x._x__xxx______xxx_xx__x__(null);
+			return ClipboardHelper.GetImage(null);
 		}
 
 		[global::Foundation.Action( "paste:" )]
@@ -948,9 +948,9 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 		private _x_xxx___x___x_x_x_xx_x_ GetNavigationKey( NSEvent		theEvent )
 		{
 			GetModifiers(theEvent, out bool	shift, out bool	control, out bool	option, out bool	command);
-			switch ((__xx____xxxx_xxx__x)theEvent.KeyCode)
+			switch ((MacKeyCode)theEvent.KeyCode)
 			{
-				case __xx____xxxx_xxx__x.____x___x_x_xx_x__x_xxx:
+				case MacKeyCode.LeftArrow:
 
 					if ( command )
 						return _x_xxx___x___x_x_x_xx_x_.MoveToBeginningOfLine;
@@ -958,7 +958,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 						return _x_xxx___x___x_x_x_xx_x_.MoveWordLeft;
 					return _x_xxx___x___x_x_x_xx_x_.MoveLeft;
 
-				case __xx____xxxx_xxx__x.___x_x____xxxx____x__x_:
+				case MacKeyCode.RightArrow:
 
 					if ( command )
 						return _x_xxx___x___x_x_x_xx_x_.MoveToEndOfLine;
@@ -966,7 +966,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 						return _x_xxx___x___x_x_x_xx_x_.MoveWordRight;
 					return _x_xxx___x___x_x_x_xx_x_.MoveRight;
 
-				case __xx____xxxx_xxx__x.__xx____xx__x___x_xxx_x_:
+				case MacKeyCode.DownArrow:
 
 					if ( command )
 						return _x_xxx___x___x_x_x_xx_x_.End;
@@ -974,7 +974,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 						return _x_xxx___x___x_x_x_xx_x_.MoveToEndOfParagraph;
 					return _x_xxx___x___x_x_x_xx_x_.MoveDown;
 
-				case __xx____xxxx_xxx__x._x__x_x_x_xx__xxx_xxx_x_:
+				case MacKeyCode.UpArrow:
 
 					if ( command )
 						return _x_xxx___x___x_x_x_xx_x_.Home;
@@ -982,15 +982,15 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 						return _x_xxx___x___x_x_x_xx_x_.MoveToBeginningOfParagraph;
 					return _x_xxx___x___x_x_x_xx_x_.MoveUp;
 
-				case __xx____xxxx_xxx__x._xxxx__xx___xxxx___xx_x:
+				case MacKeyCode.Home:
 					return _x_xxx___x___x_x_x_xx_x_.MoveToBeginningOfLine;
-				case __xx____xxxx_xxx__x.__x____________xxxxx_x_x:
+				case MacKeyCode.End:
 					return _x_xxx___x___x_x_x_xx_x_.MoveToEndOfLine;
-				case __xx____xxxx_xxx__x._xx_xx_xxxxx_xx__xxxx:
+				case MacKeyCode.PageUp:
 					if ( shift || option )
 						return _x_xxx___x___x_x_x_xx_x_.MoveUpAndModifySelection;
 					break;
-				case __xx____xxxx_xxx__x._xxx_x_____x_xxxxx_x:
+				case MacKeyCode.PageDown:
 					if ( shift || option )
 						return _x_xxx___x___x_x_x_xx_x_.MoveDownAndModifySelection;
 					break;
@@ -1100,7 +1100,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 		
 		public void _xxx___x_x_xxx__x_x() {
 			CGRect		visible = VisibleRect();
-			visibleRect = ___xxxxx_x___x_xx__x_x.GetSKRect( visible );
+			visibleRect = RectExtensions.GetSKRect( visible );
 		}
 
 		public void _x_xx_xx_xx___x_x___(SKRect rect)
@@ -1108,7 +1108,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 			this.BeginInvokeOnMainThread( () => {
 				try {
 					rect = _xxx_____xx_x_xxx_x___.Scale( rect, _xxx_x__x____xxxx_xx_xx_._xxxxxx____xx_x_xxxx_x__ );
-					this.ScrollRectToVisible( ___xxxxx_x___x_xx__x_x.GetCGRect( rect ) );
+					this.ScrollRectToVisible( RectExtensions.GetCGRect( rect ) );
 					visibleRect = rect;
 				}
 				catch ( Exception ) {
@@ -1181,24 +1181,24 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 				return;
 			}
 
-			switch ( (__xx____xxxx_xxx__x) theEvent.KeyCode ) {
-				case __xx____xxxx_xxx__x._xx_xx_xxxxx_xx__xxxx:
+			switch ( (MacKeyCode) theEvent.KeyCode ) {
+				case MacKeyCode.PageUp:
 					_xxx_x__x____xxxx_xx_xx_.______x_x___xx_xxxx_x( -1 );
 					break;
 
-				case __xx____xxxx_xxx__x._xxx_x_____x_xxxxx_x:
+				case MacKeyCode.PageDown:
 					_xxx_x__x____xxxx_xx_xx_.______x_x___xx_xxxx_x( 1 );
 					break;
 
-				case __xx____xxxx_xxx__x._____x_x_x__x_xxxxx:	// Here's the Mac Delete key!
+				case MacKeyCode.Delete:	// Here's the Mac Delete key!
 					_xxx_x__x____xxxx_xx_xx_.___x__x__x__x___x_xx( true, option || command, false );					
 					break;
 					
-				case __xx____xxxx_xxx__x._x_x____xxxx_xx_x_x___x:	// Here's the Mac Forward Delete key!
+				case MacKeyCode.ForwardDelete:	// Here's the Mac Forward Delete key!
 					_xxx_x__x____xxxx_xx_xx_.___x__x__x__x___x_xx( false, option || command, false );					
 					break;
 					
-				case __xx____xxxx_xxx__x.__xx_x__x__x_xxxx___xx_:
+				case MacKeyCode.Tab:
 					if (_xxx_x__x____xxxx_xx_xx_.__x___garvabex_x.__xxx_xx_xx_____x_____x) {
 						if ( !shift )
 						{
@@ -1216,7 +1216,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 					break;
 
 
-				case __xx____xxxx_xxx__x._x__x__x______xxxx_xx: {
+				case MacKeyCode.Return: {
 					if (_xxx_x__x____xxxx_xx_xx_.__x___garvabex_x.__xxx_xx_xx_____x_____x) {
 						break;
 					}
@@ -1258,7 +1258,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 					break;
 				}
 
-				case __xx____xxxx_xxx__x._____xx_xxx_x____x_x_x_:
+				case MacKeyCode.Escape:
 					_xxx_x__x____xxxx_xx_xx_.___x_xxx_xxxxxxxx__xxxx_();
 					break;
 
@@ -1283,7 +1283,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 
 		public _x_x__xx__xxxx__xx______ _xxxxx___xxx_xxx_x_x_xxx() {
 			if ( spellChecker == null ) {
-				spellChecker = new ___xx____xx_x_xxxxx();
+				spellChecker = new MacSpellChecker();
 				spellChecker.__x_x___xx_xx_____x__xx_( null, null, null, null );
 			}
 			return spellChecker;
@@ -1421,7 +1421,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 		}
 
 		public override void MouseExited(NSEvent theEvent) {
-			_xxx_x__x____xxx___xx__x( __xx_xx_xx_______xx___x.Arrow );
+			_xxx_x__x____xxx___xx__x( CursorKind.Arrow );
 			_xxx_x__x____xxxx_xx_xx_._xxx___xxx_x___xxx_xx();
 		}
 
@@ -1429,21 +1429,21 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 			get { return true; }
 		}
 
-		public void _xxx_x__x____xxx___xx__x(__xx_xx_xx_______xx___x cursor) {
+		public void _xxx_x__x____xxx___xx__x(CursorKind cursor) {
 			switch ( cursor ) {
-				case __xx_xx_xx_______xx___x.Arrow:
+				case CursorKind.Arrow:
 					NSCursor.ArrowCursor.Set();
 					break;
-				case __xx_xx_xx_______xx___x.IBeam:
+				case CursorKind.IBeam:
 					NSCursor.IBeamCursor.Set();
 					break;
-				case __xx_xx_xx_______xx___x.Hand:
+				case CursorKind.Hand:
 					NSCursor.PointingHandCursor.Set();
 					break;
 			}
 		}
 
-		public void _____x_x__x_____xx_x(__xx_xx_xx_______xx___x cursor) { }
+		public void _____x_x__x_____xx_x(CursorKind cursor) { }
 
 		public override void SetFrameSize(CGSize newSize) {
 			if ( newSize == this.Frame.Size ) {
@@ -1483,7 +1483,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 				rect.Bottom += 1.0f;
 			}
 			if ( __x__x_xx_____x_xx_x_xxx > 0 ) {
-				var		bounds = ___xxxxx_x___x_xx__x_x.GetSKRect( Bounds );
+				var		bounds = RectExtensions.GetSKRect( Bounds );
 				bounds.Inflate( -__x__x_xx_____x_xx_x_xxx, -__x__x_xx_____x_xx_x_xxx );
 				rect.Intersect( bounds );
 			}
@@ -1493,7 +1493,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 				canvasView.___x_x__xx_x_xx_x_x_x__x = rect;
 
 				foreach ( var changedRect in ____x_x__xx_x_xxx_x_x___.Subtract( previousValue, rect ) ) {
-					SetNeedsDisplayInRect( ___xxxxx_x___x_xx__x_x.GetCGRect( changedRect ) );
+					SetNeedsDisplayInRect( RectExtensions.GetCGRect( changedRect ) );
 				}
 			}
 		}
@@ -1514,7 +1514,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 			}
 
 			List<SKRect> selectionRects =  _xxx_x__x____xxxx_xx_xx_.__x_x_xxxx____x_xxx_xx_();
-			var dirty = ___xxxxx_x___x_xx__x_x.GetSKRect( dirtyRect );
+			var dirty = RectExtensions.GetSKRect( dirtyRect );
 			contextBuffer.SetFillColor(
 				_xxx_x__x____xxxx_xx_xx_._xx____x_x____x___x_xxxx.___x_____x_xxxx__x___xxx.Red / 255.0f,
 				_xxx_x__x____xxxx_xx_xx_._xx____x_x____x___x_xxxx.___x_____x_xxxx__x___xxx.Green / 255.0f,
@@ -1525,7 +1525,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 				var	scaled = _xxx_____xx_x_xxx_x___.Scale( selectionRect, _xxx_x__x____xxxx_xx_xx_._xxxxxx____xx_x_xxxx_x__ );
 				if ( scaled.IntersectsWith(dirty) ) {
 					scaled.Intersect( dirty );
-					contextBuffer.FillRect( ___xxxxx_x___x_xx__x_x.GetCGRect( scaled ) );
+					contextBuffer.FillRect( RectExtensions.GetCGRect( scaled ) );
 				}
 			}
 		}
