@@ -461,7 +461,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             {
                 var previousRect = canvasView.Viewport;
                 canvasView.Viewport = rect;
-                foreach (var uncoveredRect in Ixlerio._x_xx___x_xxx_x_x___xxx_.______x_x____x_x_xx__xx.Subtract(previousRect, rect))
+                foreach (var uncoveredRect in Ixlerio._x___x_x____x___x____x__.____x_x__xx_x_xxx_x_x___.Subtract(previousRect, rect))
                 {
                     SetNeedsDisplayInRect(RectExtensions.GetCGRect(uncoveredRect));
                 }
