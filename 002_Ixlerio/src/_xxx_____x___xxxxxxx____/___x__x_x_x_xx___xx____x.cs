@@ -57,7 +57,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                     _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_.__xxxx_x____xxx____x__((Ixlerio.IIxlerioWrapperView)this);
                     break;
                 case ____x_xxx_x_xxx_xxxx_x_x.__x_x__xx_x_x____xxx___xxx__:
-                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_.______xx_x__x_xx__x___xx((Ixlerio.IIxlerioWrapperView)this);
+                    _xxxx_xx____x__x_x_xx_x = new Ixlerio.Views.KzPerSesListPage((Ixlerio.IIxlerioWrapperView)this);
                     break;
                 case ____x_xxx_x_xxx_xxxx_x_x._xx_x___xxx__xxx_x_xx_x_xx____xx:
                     _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_.__x_xx_x_x_x_x_x_xxx__((Ixlerio.IIxlerioWrapperView)this);
@@ -66,7 +66,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                     _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_.____x___xxx___x__x_xx_((Ixlerio.IIxlerioWrapperView)this);
                     break;
                 case ____x_xxx_x_xxx_xxxx_x_x.__x_xxx_x_xxx___x_x___xx:
-                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_._x_x_x_xx__x__xx____x__x((Ixlerio.IIxlerioWrapperView)this);
+                    _xxxx_xx____x__x_x_xx_x = new Ixlerio.Desktop.PrismDesktopMain((Ixlerio.IIxlerioWrapperView)this);
                     break;
             }
 
