@@ -1458,7 +1458,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 			_xxx_x__x____xxxx_xx_xx_._x_x_x_xxxx_x_x_x_xx_xx( (int)size.Width, (int)size.Height );
 		}
 
-		public IIxlerioCanvasView ____x___xxx__x____x( IIxlerioSheet	sheet )
+		public Ixlerio.Views.IIxlerioCanvasView ____x___xxx__x____x( IIxlerioSheet	sheet )
 		{
 			IMacIxlerioCanvasView canvasView = TakeFromPool( sheet );
 
@@ -1466,7 +1466,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 			return canvasView;
 		}
 
-		public void __xx_x_xx___xxx__x__xxx(IIxlerioCanvasView view) {
+		public void __xx_x_xx___xxx__x__xxx(Ixlerio.Views.IIxlerioCanvasView view) {
 			IMacIxlerioCanvasView canvasView = view as IMacIxlerioCanvasView;
 			canvasView.RemoveFromSuperview();
 			ReturnToPool( canvasView );
@@ -1476,7 +1476,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 			get; set;
 		}
 
-		public void _x____x_xx_x__xx__xxx_x_(IIxlerioCanvasView			canvasView,
+		public void _x____x_xx_x__xx__xxx_x_(Ixlerio.Views.IIxlerioCanvasView			canvasView,
 		                                     SKRect   rect)
 		{
 			if ( _xxx_x__x____xxxx_xx_xx_._xxxxxx____xx_x_xxxx_x__ != 1.0f ) {
@@ -1487,10 +1487,10 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 				bounds.Inflate( -__x__x_xx_____x_xx_x_xxx, -__x__x_xx_____x_xx_x_xxx );
 				rect.Intersect( bounds );
 			}
-			if ( canvasView.__x______xx___xxx_xx != rect )
+			if ( canvasView.Bounds != rect )
 			{
-				var		previousValue = canvasView.___x_x__xx_x_xx_x_x_x__x;
-				canvasView.___x_x__xx_x_xx_x_x_x__x = rect;
+				var		previousValue = canvasView.Viewport;
+				canvasView.Viewport = rect;
 
 				foreach ( var changedRect in ____x_x__xx_x_xxx_x_x___.Subtract( previousValue, rect ) ) {
 					SetNeedsDisplayInRect( RectExtensions.GetCGRect( changedRect ) );
