@@ -18,9 +18,21 @@
 //   _xxxx_x___x__xx___x_x__x, whose FromItems the copy _____xxxx_x_x_xxxx_x_xxx.cs calls at that step; the startup class
 //   _xxxxx_xx____x___x_____/_x_xxx____x___x__x_____x.cs ______xx____x_x_xx_x; both not built); the package here is the built Bundle.
 // Join: MainWindow is the built main window (015 _xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs, the macOS start's app
-// model, Gaps/AppModelName.cs; the readable twin 004 Main.ki.cs names it MainWindow), and MainWindow.Instance its window in
-// front, _x_xxxx_x__xxxxx__x_x_x, which the scrambled copy ____xxxx___xxx_xx_xx_.cs reads at the same step (UpdateFloatingPanels).
+// model, Gaps/AppModelName.cs; the readable twin 004 Main.ki.cs names it MainWindow; RegisterMainWindow takes it).
+// UpdateFloatingPanels (MainWindow.Instance.PanelHost as FloatingPanelHost, UpdateRelativePositions) is, in all the copies, the
+// search box of the brain view in front told to end its search: the scrambled copy ____xxxx___xxx_xx_xx_.cs reads the main
+// window's static brain view in front (015 _xxxx__x__x___xx_xxx____.___x________x____xxx__x_), its search box
+// (._x_xx__xx_xxxxx_xx__x___, the 015 panel host ___xx_______x_xx__.cs, not built) as the box's base __x__xx____x___xxxxxxxx_ and
+// calls ._______xx_xxxxx______x(), which the box calls itself after jumping to a thought by its id (its readable twins
+// Desktop/Search/ThoughtSearchBox.cs, SearchBox.2.cs, ValviDex/MainSearch/MainSearchBox.cs, Desktop/Controls/SearchEntry.cs
+// name it ResetText, EndSearch, ClearEntry, ResetAfterNavigation); 004's copy _x_x_____x__x_xx___x_x__.cs makes the same call under
+// the names of 015 GUI/MainWindow.cs, which makes it on CurrentBrainView before each new tab (CommitCurrentBrain). The built main
+// window makes that call at the same step (SaveActiveView): on its static brain view in front ___x___xxxxxx_x_xxx_xx__ (null with
+// no window or no brain view, as the copy's), its search box __xx_xxx____x_xx_x_x__x_ (a ViewPanel: the box's class,
+// __xxx___xxx____xxx____xx.__xx_xx_xx__x_xxxx_____x, stands nowhere) and ___x__x_x__x_x_xxxxx___(); so MainWindow.Instance is
+// that brain view, PanelHost its search box, FloatingPanelHost the ViewPanel and UpdateRelativePositions that call.
 global using MainWindow = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
+global using FloatingPanelHost = WelreLio.ViewPanel;
 using System;
 
 namespace LorroTo
@@ -56,7 +68,17 @@ namespace LorroTo
     {
         extension(MainWindow)
         {
-            public static MainWindow Instance => MainWindow._x_xxxx_x__xxxxx__x_x_x;
+            public static WelreLio.BrainView Instance => MainWindow.___x___xxxxxx_x_xxx_xx__;
+        }
+
+        extension(WelreLio.BrainView view)
+        {
+            public FloatingPanelHost PanelHost => view.__xx_xxx____x_xx_x_x__x_;
+        }
+
+        extension(FloatingPanelHost searchBox)
+        {
+            public void UpdateRelativePositions() => searchBox.___x__x_x__x_x_xxxxx___();
         }
     }
 
