@@ -19,8 +19,8 @@
 //   _xxxxx_xx____x___x_____/_x_xxx____x___x__x_____x.cs ______xx____x_x_xx_x; both not built); the package here is the built Bundle.
 // Join: MainWindow is the built main window (015 _xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs, the macOS start's app
 // model, Gaps/AppModelName.cs; the readable twin 004 Main.ki.cs names it MainWindow; RegisterMainWindow takes it).
-// UpdateFloatingPanels (MainWindow.Instance.PanelHost as FloatingPanelHost, UpdateRelativePositions) is, in all the copies, the
-// search box of the brain view in front told to end its search: the scrambled copy ____xxxx___xxx_xx_xx_.cs reads the main
+// UpdateFloatingPanels (MainWindow.Instance.PanelHost as FloatingPanelHost, UpdateRelativePositions) is the search box of the
+// brain view in front told to end its search: the scrambled copy ____xxxx___xxx_xx_xx_.cs reads the main
 // window's static brain view in front (015 _xxxx__x__x___xx_xxx____.___x________x____xxx__x_), its search box
 // (._x_xx__xx_xxxxx_xx__x___, the 015 panel host ___xx_______x_xx__.cs, not built) as the box's base __x__xx____x___xxxxxxxx_ and
 // calls ._______xx_xxxxx______x(), which the box calls itself after jumping to a thought by its id (its readable twins
