@@ -566,7 +566,7 @@ namespace WelreLio
     {
         public int Refreshes { get; private set; }
 
-        /// <summary>Save: the notes editor keeps what was typed (nothing is typed in a panel that is not built).</summary>
+        /// <summary>The search box's reset (it ends the search; the search box, 015 ___xx_______x_xx__.cs, is not built).</summary>
         public void ___x__x_x__x_x_xxxxx___()
         {
         }
