@@ -49,10 +49,10 @@ namespace WelreLio.Search.Indexing
 
             Document doc = new()
             {
-                new Int32Field(DocumentKindField, 2, Field.Store.NO),
+                new Int32Field(DocumentKindField, 2, Field.Store.YES),
                 new StringField(BrainIdField, brainId, Field.Store.NO),
                 new Int32Field(SourceField, category, Field.Store.YES),
-                new StringField(IdField, itemId, Field.Store.NO),
+                new StringField(IdField, itemId, Field.Store.YES),
                 titleFields,
                 subtitleFields,
                 markdown1Fields,
@@ -108,10 +108,10 @@ namespace WelreLio.Search.Indexing
 
             Document doc = new()
             {
-                new Int32Field(DocumentKindField, 3, Field.Store.NO),
+                new Int32Field(DocumentKindField, 3, Field.Store.YES),
                 new StringField(BrainIdField, brainId, Field.Store.NO),
                 new Int32Field(SourceField, category, Field.Store.YES),
-                new StringField(IdField, itemId, Field.Store.NO),
+                new StringField(IdField, itemId, Field.Store.YES),
                 titleFields,
                 subtitleFields,
                 markdown1Fields,
@@ -156,10 +156,10 @@ namespace WelreLio.Search.Indexing
 
             Document doc = new()
             {
-                new Int32Field(DocumentKindField, 4, Field.Store.NO),
+                new Int32Field(DocumentKindField, 4, Field.Store.YES),
                 new StringField(BrainIdField, brainId, Field.Store.NO),
                 new Int32Field(SourceField, category, Field.Store.YES),
-                new StringField(IdField, itemId, Field.Store.NO),
+                new StringField(IdField, itemId, Field.Store.YES),
                 titleFields,
                 subtitleFields,
                 new TextField(NameInitialsField, GetInitials(name), Field.Store.YES),
@@ -204,10 +204,10 @@ namespace WelreLio.Search.Indexing
             var pageNumber = documentName + DecodeString("ù", "îåÓ15\u0092ÜÛ¿") + pageLabel;
             Document doc = new()
             {
-                new Int32Field(DocumentKindField, 7, Field.Store.NO),
+                new Int32Field(DocumentKindField, 7, Field.Store.YES),
                 new StringField(BrainIdField, brainId, Field.Store.NO),
                 new Int32Field(SourceField, category, Field.Store.YES),
-                new StringField(IdField, itemId, Field.Store.NO),
+                new StringField(IdField, itemId, Field.Store.YES),
                 titleFields,
                 subtitleFields,
                 new TextField(NameInitialsField, GetInitials(name), Field.Store.YES),
