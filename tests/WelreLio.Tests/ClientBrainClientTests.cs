@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Reflection;
+using TinyIoC;
+using WelreLio.Core;
+using WelreLio.Search.Indexing;
+using Xunit;
+using BrainClient = WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx;
+
+namespace WelreLio.Tests
+{
+    // The brain client (010 ___xxxx____x___x___xx_x_/_____xxx__x_x____x___x_.cs on its base ___x__x_x____xxxx__x_xxx) as the
+    // client registration (015 __x____xxxxxxxxx___xxx_.cs, with the client's own 010 _x__x_x_xxx_xxx____xxx.cs and the core's)
+    // registers it, resolved from the container on a temp data root. What the front end registers (the user interaction,
+    // the brain view, the message service, the native utilities ...) is handed in as proxies that answer defaults; the
+    // searcher the registration binds is given its index folder. Opening a brain is not run: the base's static fields stop
+    // its type initializer (its KeyAliases table is keyed by hidden literals, all empty as given: one key added twice).
+    [Collection("Spelling languages")]
+    public class ClientBrainClientTests : IDisposable
+    {
+        readonly string directory = Directory.CreateTempSubdirectory("client-brain-").FullName;
+        readonly TinyIoCContainer container = new TinyIoCContainer();
+        readonly LuceneSearcher searcher;
+
+        public ClientBrainClientTests()
+        {
+            var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx { _xx__x___xxx_x_x____x__ = directory, _x_xxx_x___xxx___x_xx___ = Path.Combine(directory, "short"), _xxx__x_x______x_xx___xx = Path.Combine(directory, "config") };
+            var services = new WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x(new TinyIoCDependencyResolver(container));
+            WelreLio._xxxxx_xx____x___x_____.__x____xxxxxxxxx___xxx_._xxx_xx__xx__xxx_x__xxx(container, services, settings);
+            searcher = new LuceneSearcher(Path.Combine(directory, "index"));
+            container.Register<WelreLio.ISearcher>(searcher);
+            container.Register(new CoreConfiguration { ApplicationDataDirectory = directory, BrainDataDirectory = Path.Combine(directory, "Brains") });
+            RegisterDefaults<WelreLio.Desktop.IMessageService>();
+            RegisterDefaults<WelreLio.Core.INativeCoreUtilities>();
+            RegisterDefaults<WelreLio.Client.INativeClientUtilities>();
+            RegisterDefaults<WelreLio._xxxxxx__x_xxxxx__xxx__._xxxx_x_xx___xx_xx_xxxx>();
+            RegisterDefaults<WelreLio.___xxxx____x___x___xx_x_.___xx___xxxxx_xxx_x_x>();
+            RegisterDefaults<WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__x______xxx_xx_xx_>();
+            RegisterDefaults<WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x._x__xx___x_x_xxx_x____x>();
+            RegisterDefaults<WelreLio.___xxxx____x___x___xx_x_._x__xx_xxxxx__xx_x___x_>();
+            RegisterDefaults<WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____>();
+        }
+
+        public void Dispose()
+        {
+            searcher.Dispose();
+            try { Directory.Delete(directory, true); } catch (IOException) { }
+        }
+
+        public class Defaults : DispatchProxy
+        {
+            protected override object Invoke(MethodInfo targetMethod, object[] args) =>
+                targetMethod.ReturnType.IsValueType && targetMethod.ReturnType != typeof(void) ? Activator.CreateInstance(targetMethod.ReturnType) : null;
+        }
+
+        void RegisterDefaults<T>() where T : class => container.Register<T>(DispatchProxy.Create<T, Defaults>());
+
+        [Fact]
+        public void ClientRegistration_ResolvesTheBrainClient_ANewOneEachTime()
+        {
+            var first = container.Resolve<BrainClient>();
+            var second = container.Resolve<BrainClient>();
+
+            Assert.IsType<WelreLio.___xxxx____x___x___xx_x_._____xxx__x_x____x___x_>(first);
+            Assert.NotSame(first, second);
+            Assert.NotEqual(first.InstanceId, second.InstanceId);
+        }
+    }
+}
