@@ -14,7 +14,8 @@ namespace WelreLio.Tests
     // registers it, resolved from the container on a temp data root. What the front end registers (the user interaction,
     // the brain view, the message service, the native utilities ...) is handed in as proxies that answer defaults; the
     // searcher the registration binds is given its index folder. Opening a brain is not run: the base's static fields stop
-    // its type initializer (its KeyAliases table is keyed by hidden literals, all empty as given: one key added twice).
+    // its type initializer (its KeyAliases table is keyed by hidden literals, all empty as given: one key added twice); with
+    // that table out of the way, a brain opened through the client finds its indexed thought by a word of its name.
     [Collection("Spelling languages")]
     public class ClientBrainClientTests : IDisposable
     {

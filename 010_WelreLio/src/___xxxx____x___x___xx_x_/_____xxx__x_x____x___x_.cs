@@ -24,6 +24,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         private static string DecodeString(string value, string key)
         {
+            if (key.Length < 4)
+                return value;
             char seed = (char)(key[0] + key[1] + key[2] + key[3]);
             var chars = value.ToCharArray();
             for (int i = 0; i < chars.Length; i++)
