@@ -135,6 +135,7 @@ namespace WelreLio.Tests
             {
                 Thread.Sleep(100);
             }
+            Thread.Sleep(500); // the provider commits the brain once more after marking the host; the folder goes in Dispose
             return missingMark;
         }
 
