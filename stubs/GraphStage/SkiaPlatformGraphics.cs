@@ -1,14 +1,15 @@
 // Stand-in for the graph renderer's SkiaSharp back end, WelreLio.Drawing.SkiaSharp.SkiaPlatformGraphics, which 007's
 // SkiaGraphicsManager gives each stage it creates (declared nowhere; part of the renderer the stage stand-in stands for).
 // Only the members its callers use: the render target a frame is drawn on (SkiaOffscreenStageRenderer) and text measured
-// with the typeface manager's typeface (010 Client/EmojiPngMaker.cs), both handed on to SkiaSharp.
+// with the typeface manager's typeface (010 Client/EmojiPngMaker.cs), both handed on to SkiaSharp; as the stage's back end
+// (IStagePlatformGraphics, Stage.cs), the render target's canvas.
 using CoreFx.System.Drawing;
 using SkiaSharp;
 using WelreLio.SkiaCommon;
 
 namespace WelreLio.Drawing.SkiaSharp
 {
-    public sealed class SkiaPlatformGraphics
+    public sealed class SkiaPlatformGraphics : WelreLio.Graphics.IStagePlatformGraphics
     {
         private readonly ISkiaTypefaceManager typefaceManager;
 
@@ -24,6 +25,21 @@ namespace WelreLio.Drawing.SkiaSharp
             RenderTarget = surface;
         }
 
+        public void Begin(object target)
+        {
+            SetRenderTarget((SKSurface)target);
+        }
+
+        public SKCanvas OpenCanvas(int width, int height)
+        {
+            return RenderTarget.Canvas;
+        }
+
+        public void Flush()
+        {
+            RenderTarget.Canvas.Flush();
+        }
+
         public SizeF MeasureText(string text, string fontName, float fontSize)
         {
             using (SKPaint paint = new SKPaint())
@@ -36,7 +52,7 @@ namespace WelreLio.Drawing.SkiaSharp
             }
         }
 
-        internal SKTypeface GetTypeface(string fontName)
+        public SKTypeface GetTypeface(string fontName)
         {
             return typefaceManager.GetTypeface(fontName);
         }

@@ -6,6 +6,9 @@
 // added to its layers; Render hands the drawing on to SkiaSharp on the target its platform graphics was given (Painter.Paint
 // on a view's surface); HitTest answers the topmost shape under a point.
 // It is the surface of the built contracts (IGraphicsManager.CreateSurface, IStageController.GetSurface).
+// A stage draws through its platform back end (IStagePlatformGraphics): the Skia one (SkiaPlatformGraphics, on a Skia
+// surface) or the WPF one of the Windows front end (006 WpfGraphicsManager's WpfPlatformGraphics, stubs/GraphStageWpf, on a
+// WPF drawing context), which 013's WPF offscreen renderer reaches as the stage's Platform and binds with Begin.
 using System.Collections.Generic;
 using System.Linq;
 using CoreFx.System.Drawing;
@@ -22,9 +25,18 @@ namespace WelreLio.Graphics
         public Stage(SkiaPlatformGraphics platformGraphics, float topInset)
         {
             PlatformGraphics = platformGraphics;
+            Platform = platformGraphics;
+        }
+
+        public Stage(IStagePlatformGraphics platformGraphics, float topInset)
+        {
+            Platform = platformGraphics;
         }
 
         public SkiaPlatformGraphics PlatformGraphics { get; }
+
+        /// <summary>The platform back end the stage draws through.</summary>
+        public IStagePlatformGraphics Platform { get; }
 
         public object Owner { get; set; }
 
@@ -80,7 +92,7 @@ namespace WelreLio.Graphics
         {
             foreach (StageTextItem item in items.OrderByDescending(item => item.Layer))
             {
-                SizeF size = PlatformGraphics.MeasureText(item.Text, item.FontName, item.FontSize);
+                SizeF size = Platform.MeasureText(item.Text, item.FontName, item.FontSize);
                 if (point.X >= item.Location.X && point.X <= item.Location.X + size.Width &&
                     point.Y >= item.Location.Y && point.Y <= item.Location.Y + size.Height)
                     return item;
@@ -105,11 +117,11 @@ namespace WelreLio.Graphics
 
         /// <summary>
         /// Draws the background (a radial gradient from the centre colour to the edge colour) and the shapes, lowest layer
-        /// first, onto the platform graphics' render target.
+        /// first, onto the canvas of the platform back end's target, and hands the frame to the target.
         /// </summary>
         public void Render()
         {
-            SKCanvas canvas = PlatformGraphics.RenderTarget.Canvas;
+            SKCanvas canvas = Platform.OpenCanvas((int)Width, (int)Height);
             canvas.Clear(SKColors.Transparent);
             using (SKPaint background = new SKPaint())
             {
@@ -123,7 +135,7 @@ namespace WelreLio.Graphics
                 {
                     paint.IsAntialias = true;
                     paint.Color = ToSKColor(item.Color);
-                    paint.Typeface = PlatformGraphics.GetTypeface(item.FontName);
+                    paint.Typeface = Platform.GetTypeface(item.FontName);
                     paint.TextSize = item.FontSize;
                     canvas.Save();
                     canvas.RotateDegrees(item.Rotation, item.Location.X, item.Location.Y);
@@ -131,13 +143,30 @@ namespace WelreLio.Graphics
                     canvas.Restore();
                 }
             }
-            canvas.Flush();
+            Platform.Flush();
         }
 
         private static SKColor ToSKColor(Color color)
         {
             return new SKColor((uint)color.ToArgb());
         }
+    }
+
+    /// <summary>
+    /// The platform back end a stage draws through: Begin binds it to the native target (a Skia surface, a WPF drawing
+    /// context), OpenCanvas gives the canvas a frame of the given size is drawn on, Flush hands the drawn frame to the target.
+    /// </summary>
+    public interface IStagePlatformGraphics
+    {
+        void Begin(object target);
+
+        SKCanvas OpenCanvas(int width, int height);
+
+        void Flush();
+
+        SizeF MeasureText(string text, string fontName, float fontSize);
+
+        SKTypeface GetTypeface(string fontName);
     }
 
     /// <summary>A text shape of the stage with the fill colour it was created with; drawn once added to a layer.</summary>

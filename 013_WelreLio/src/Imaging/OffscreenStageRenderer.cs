@@ -8,21 +8,21 @@ using WelreLio.Stage;
 
 namespace WelreLio.Imaging
 {
-	internal sealed class OffscreenStageRenderer : IOffscreenStageRenderer
+	internal sealed partial class OffscreenStageRenderer : IOffscreenStageRenderer
 	{
-		StageGraphics _graphics;
+		WelreLio.Graphics.Stage _graphics;
 		System.Windows.Threading.Dispatcher _dispatcher;
-		IStageController _stageController;
+		WelreLio.Graphics.IStageController _stageController;
 		public int Width { get; set; }
 		public int Height { get; set; }
-		public OffscreenStageRenderer(IStageController stageController,
+		public OffscreenStageRenderer(WelreLio.Graphics.IStageController stageController,
 			int width, int height)
 		{
 			_stageController = stageController;
 			Width = width;
 			Height = height;
 			_dispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
-			_graphics = stageController.CreateGraphics();
+			_graphics = (WelreLio.Graphics.Stage)stageController.GetSurface();
 			_graphics.Owner = this;
 			_graphics.SetSize(Width, Height);
 			stageController.RedrawRequested = () =>
@@ -40,9 +40,9 @@ namespace WelreLio.Imaging
 				var visual = new DrawingVisual();
 				using (var dc = visual.RenderOpen())
 				{
-					_stageController.PrepareFrame();
-					_graphics.Platform.SetDrawingContext(dc);
-					_graphics.Draw();
+					_stageController.Step();
+					_graphics.Platform.Begin(dc);
+					_graphics.Render();
 				}
 				var bitmapSource = new RenderTargetBitmap(
 					Width, Height, // Choose your own resolution

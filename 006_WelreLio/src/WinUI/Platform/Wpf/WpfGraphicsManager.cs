@@ -9,7 +9,7 @@ using System.Windows.Media;
 namespace WelreLio.WinUI.Platform.Wpf
 {
     internal sealed class WpfGraphicsManager :
-        Rendering.IGraphicsManager
+        WelreLio.Graphics.IGraphicsManager
     {
         private readonly Hosting.HostServices _hostServices;
         private readonly WpfImageManager _imageManager = new WpfImageManager();
@@ -19,16 +19,16 @@ namespace WelreLio.WinUI.Platform.Wpf
             _hostServices = hostServices;
         }
 
-        public Rendering.Images.IImageManager ImageManager => _imageManager;
+        public WelreLio.Graphics.Imaging.IImageManager ImageManager => _imageManager;
 
-        public Rendering.StageView CreateStageView()
+        public WelreLio.Rendering.RenderSurface CreateSurface()
         {
-            return new Rendering.StageView(new WpfPlatformGraphics(_imageManager, _hostServices), 0f);
+            return new WelreLio.Graphics.Stage(new WpfPlatformGraphics(_imageManager, _hostServices), 0f);
         }
 
-        public Export.IOffscreenStageRenderer CreateOffscreenRenderer(Rendering.IStageController stageController, int width, int height)
+        public WelreLio.Rendering.IOffscreenStageRenderer CreateOffscreenRenderer(WelreLio.Graphics.IStageController stageController, int width, int height)
         {
-            return new WpfOffscreenStageRenderer(stageController, width, height);
+            return new WelreLio.Imaging.OffscreenStageRenderer(stageController, width, height);
         }
     }
 }
