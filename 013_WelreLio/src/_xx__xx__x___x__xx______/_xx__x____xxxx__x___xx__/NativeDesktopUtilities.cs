@@ -18,7 +18,7 @@ using ItemKind = WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_._xx__
 
 namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
 {
-    internal sealed partial class NativeDesktopUtilities : WelreLio.___xx__x___x__xxx__xxx.INativeDesktopUtilities
+    internal sealed partial class NativeDesktopUtilities : WelreLio.Design.INativeDesktopUtilities
     {
         private static readonly Logging.ILogger Log =
             Logging._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(Decode("@sGkBVW+b\u00043\u000F\u000C\0\u0001\u000EªÊâé\u008EðÇÛØ¬½¢\u0096¾\u0092\u0084\u0082\u009EGobskI]aO+%9#7\0\u001F", "aroÐ\u0008\u0083"));
@@ -845,7 +845,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             int index, long length)
             => System.Threading.Tasks.Task.FromResult("");
 
-        public WelreLio.___xx__x___x__xxx__xxx.IInteractiveFilePreview _x_xx__xxxxx___x___x_xxx(Xwt.Window window) =>
+        public WelreLio.Design.IInteractiveFilePreview _x_xx__xxxxx___x___x_xxx(Xwt.Window window) =>
             new _xxxx__x_xx__xx_xxxxx___._xx__x_xx__x___x____xx_x(
                 ((Xwt.WPFBackend.WindowFrameBackend)(Xwt.WPFBackend.WindowBackend)
                     Xwt.Toolkit.CurrentEngine.GetNativeWindow(window)).Window);
@@ -1084,12 +1084,12 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             }
         }
 
-        public WelreLio.___xx__x___x__xxx__xxx.IStageView ___x_xx_x__x____x_xx__(WelreLio._x_xxx_xx_x___xx_xx_x_xx.IStageController controller)
+        public WelreLio.Design.IStageView ___x_xx_x__x____x_xx__(WelreLio.Graphics.IStageController controller)
         {
             return new _xx__xxx_xx___x_x_x_x__x(controller, () => AppState._xxx__x_______x_x__xx_x_.__xxxxxxxx_xxxxxxx_x_x);
         }
 
-        public WelreLio.___xx__x___x__xxx__xxx.IAttachmentWebView ____x__xx_xxxxx_xx___x__(WelreLio.___xx__x___x__xxx__xxx._xx__x_xxxxxxxxxx_xx_xx_ host, Action<string> callback)
+        public WelreLio.Design.IAttachmentWebView ____x__xx_xxxxx_xx___x__(WelreLio.___xx__x___x__xxx__xxx._xx__x_xxxxxxxxxx_xx_xx_ host, Action<string> callback)
         {
             return new __xx__x_xx_x_xxx__xxx__x(host, callback);
         }
@@ -1363,7 +1363,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             return GetWpfWindow(window).WindowState == System.Windows.WindowState.Minimized;
         }
 
-        bool WelreLio.___xx__x___x__xxx__xxx.INativeDesktopUtilities._xxxx_x__x_x_x_x__x_x(string shortcutPath,
+        bool WelreLio.Design.INativeDesktopUtilities._xxxx_x__x_x_x_x__x_x(string shortcutPath,
             string targetPath)
         {
             shortcutPath =
@@ -1385,7 +1385,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             return true;
         }
 
-        public Xwt.Widget _x_xxx_x_x_____xxxxxx__(Xwt.Window window, out WelreLio._xxxxxxxxx_xx________x__.ISkiaTestView testView)
+        public Xwt.Widget _x_xxx_x_x_____xxxxxx__(Xwt.Window window, out WelreLio.Testing.ISkiaTestView testView)
         {
             testView = new _xx___x___x_xxxx__xxx_x(window);
             return Xwt.Toolkit.CurrentEngine.WrapWidget(testView);
@@ -1441,13 +1441,13 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             return result;
         }
 
-        public Xwt.Widget _____x__x___xx_x_xx_xxx_(out WelreLio.___xx__x___x__xxx__xxx.IPdfViewer pdfViewer)
+        public Xwt.Widget _____x__x___xx_x_xx_xxx_(out WelreLio.Design.IPdfViewer pdfViewer)
         {
             pdfViewer = new ___x_xx____xxx__xx_x__xx();
             return Xwt.Toolkit.CurrentEngine.WrapWidget(pdfViewer);
         }
 
-        public Xwt.Widget _x__x_x___xx_xx____x__x_(out WelreLio.___xx__x___x__xxx__xxx.IMediaPlayer mediaPlayer)
+        public Xwt.Widget _x__x_x___xx_xx____x__x_(out WelreLio.Design.IMediaPlayer mediaPlayer)
         {
             mediaPlayer = new ______x__xxx__x_xxx___xx();
             return Xwt.Toolkit.CurrentEngine.WrapWidget(mediaPlayer);
