@@ -8,16 +8,16 @@ using System.Runtime.InteropServices;
 using System.Security.Principal;
 using AppState = WelreLio.___xx__x___x__xxx__xxx._xx_____xx_xxxx_xx__xxx_;
 using MainStage = WelreLio.___xx__x___x__xxx__xxx._x_xxx____x_x_x_xxxx_xxx;
-using Logging = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x;
-using NativeRect = WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__._xxxx__x_xx__xx_xxxxx___._____xxxx_x__x_______xx_;
-using OpenResult = WelreLio.___xx__x___x__xxx__xxx.__xx__x_x_x_x_x_x__x_xx;
+using NativeRect = WelreLio.WinDesktop.Preview.NativeRect;
+using OpenResult = WelreLio.Design.OpenFileResult;
 using SkiaBackendType = WelreLio.___xx__x___x__xxx__xxx._____xx__x_xxxx_xx___x__;
-using ClipboardItem = WelreLio._x_x___xxx_xx___xxx__x_.__xxxx__xxx__xx_x____x_x;
-using ClipboardPayload = WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_x__x__xx_x__._______x__xx_x_xx_xxxx;
-using ItemKind = WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_._xx__x_x_xx__x_x__xxx___;
+using ClipboardItem = WelreLio.Bundles.BundleAttachment;
+using ClipboardPayload = WelreLio.Core.Bundles.Bundle;
+using ItemKind = WelreLio.Model.Clipboard.ClipboardItemKind;
 
 namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
 {
+    using Logging = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x;
     internal sealed partial class NativeDesktopUtilities : WelreLio.Design.INativeDesktopUtilities
     {
         private static readonly Logging.ILogger Log =
@@ -594,9 +594,9 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             var win = GetWpfWindow(window);
             var hp = new System.Windows.Interop.WindowInteropHelper(win);
             GetWindowRect(hp.Handle, out NativeRect nativeRect);
-            var rect = new Xwt.Rectangle(nativeRect._xx_x___x___x__xxx_xx,
-                    nativeRect._________xxx__xx__xxx_x, (nativeRect.____xx____xx__x_x_______ - nativeRect._xx_x___x___x__xxx_xx),
-                    (nativeRect._xxxx_x__x______xx_xxx__ - nativeRect._________xxx__xx__xxx_x));
+            var rect = new Xwt.Rectangle(nativeRect.Left,
+                    nativeRect.Top, (nativeRect.Right - nativeRect.Left),
+                    (nativeRect.Bottom - nativeRect.Top));
 
             if (scaleToDpi)
             {
@@ -907,12 +907,12 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             {
                 var fileInfo = new FileInfo(path);
                 Process.Start(new ProcessStartInfo { FileName = fileInfo.FullName, UseShellExecute = true });
-                return OpenResult.Success;
+                return OpenResult.Succeeded;
             }
             catch (System.ComponentModel.Win32Exception e) when (e.ErrorCode == -2147467259)
             {
                 Log.________x_xxx___x__xxxxx(Logging._____xx__x___x_x__x_x._x___xx_x_x_x_xx__xxxxxx(string.Concat(Decode("Lht{UXZU/h8>8\nK\u0013\rôâãåèÊÄÖ\u0098Ë©í»«\u0087\u0087Ð", ""), path, Decode("[b", ""), $"{e}"), Array.Empty<object>()), 794);
-                return OpenResult.NoAssociation;
+                return OpenResult.NoAssociatedApplication;
             }
             catch (Exception e)
             {
@@ -1010,12 +1010,12 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
                         Process.Start(browserPath, arguments);
                     }
                 }
-                return OpenResult.Success;
+                return OpenResult.Succeeded;
             }
             catch (System.ComponentModel.Win32Exception e) when (e.ErrorCode == -2147467259)
             {
                 Log.________x_xxx___x__xxxxx(Logging._____xx__x___x_x__x_x._x___xx_x_x_x_xx__xxxxxx(string.Concat(Decode("", ""), url, Decode("Qx", "8ä?\u000FsæË4û»g"), $"{e}"), Array.Empty<object>()), 889);
-                return OpenResult.NoAssociation;
+                return OpenResult.NoAssociatedApplication;
             }
             catch (Exception e)
             {
@@ -1120,23 +1120,23 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
         {
             var data = new System.Windows.DataObject();
             var single = items.Count == 1 ? items[0] : null;
-            if (single != null && single._x__xx___xxx_xxx_x_xxxx == ItemKind.Text)
+            if (single != null && single.Kind == ItemKind.Text)
             {
-                data.SetText(single._x____x___x_x___xxxxxx);
+                data.SetText(single.Text);
             }
             else
             {
-                var fileItems = items.Where(item => item._x__xx___xxx_xxx_x_xxxx != ItemKind.Text).ToList();
+                var fileItems = items.Where(item => item.Kind != ItemKind.Text).ToList();
                 if (fileItems.Count > 0)
                 {
                     var files = new System.Collections.Specialized.StringCollection();
-                    files.AddRange(fileItems.Select(item => item.__xxxx__xxxxxxxx__x___).ToArray());
+                    files.AddRange(fileItems.Select(item => item.Path).ToArray());
                     data.SetFileDropList(files);
                 }
             }
 
-            var payload = ClipboardPayload._x__x__x_xx_x_x_x____x__(items);
-            data.SetData(AppState._x__xxxxx__x___x___x__xx, payload.__xx_xx_xxxx_xx_xxx_xxxx());
+            var payload = ClipboardPayload.FromAttachments(items);
+            data.SetData(AppState._x__xxxxx__x___x___x__xx, payload.ToData());
             System.Windows.Clipboard.SetDataObject(data);
         }
 
@@ -1152,7 +1152,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
 
         public ClipboardPayload ____xxxx_x________xx_()
         {
-            return ClipboardPayload._x__xxx____xx__xx_xx__((byte[])System.Windows.Clipboard.GetDataObject().GetData(AppState._x__xxxxx__x___x___x__xx));
+            return ClipboardPayload.FromData((byte[])System.Windows.Clipboard.GetDataObject().GetData(AppState._x__xxxxx__x___x___x__xx));
         }
 
         public bool _____xx_xx__xxx_x____

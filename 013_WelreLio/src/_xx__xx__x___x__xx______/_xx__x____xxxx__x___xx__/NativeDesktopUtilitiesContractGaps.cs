@@ -4,7 +4,7 @@
 // Built with the class (its Remove line follows its file's).
 // - Joined: the class holds these jobs under scrambled names (read side by side with its readable copy, 006
 //   Desktop/Wpf/WpfNativeDesktopUtilities.cs, member for member in the same order, and with the macOS twin's joins):
-//   OpenFile its OpenPath (its result kinds Success/NotFound/NoAssociation/Failed as the contract's), RevealFile its
+//   OpenFile its OpenPath (its result is the contract's OpenFileResult, see the class's using aliases), RevealFile its
 //   ShowInExplorer, NavigateBrowser its OpenUrl, ResizeWindow its SetWindowBounds (GetWindowRect it holds by name),
 //   SetWindowTopMost its SetTopmost, SetWindowFullScreen its SetFullScreen, HasFocus its IsWindowActive, MinimizeWindow,
 //   RestoreWindow, SetAccessibilityInfo its automation name and text, SetKeyViewLoop its SetTabOrder, GetWidgetBounds its
@@ -27,7 +27,6 @@
 //   and so do the title-bar embedding (the class builds its title bar on its main stage instead), the attachment web view and
 //   Ixlerio wrapper widget (their kinds and initializer are not the contract's) and the macOS application commands.
 using System;
-using OpenResult = WelreLio.___xx__x___x__xxx__xxx.__xx__x_x_x_x_x_x__x_xx;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using WelreLio.Design;
@@ -49,20 +48,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
 
         public bool IsWindows => ___x_xxxxxx___x__xxx_x();
 
-        public OpenFileResult OpenFile(string filePath)
-        {
-            switch (_xxx_xxxxxxxx_x_x___(filePath))
-            {
-                case OpenResult.Success:
-                    return OpenFileResult.Succeeded;
-                case OpenResult.NotFound:
-                    return OpenFileResult.NotFound;
-                case OpenResult.NoAssociation:
-                    return OpenFileResult.NoAssociatedApplication;
-                default:
-                    return OpenFileResult.Failed;
-            }
-        }
+        public OpenFileResult OpenFile(string filePath) => _xxx_xxxxxxxx_x_x___(filePath);
 
         public OpenFileResult RevealFile(string filePath)
         {
