@@ -7,25 +7,27 @@
 //   OpenFile its OpenPath (its result is the contract's OpenFileResult, see the class's using aliases), RevealFile its
 //   ShowInExplorer, NavigateBrowser its OpenUrl, ResizeWindow its SetWindowBounds (GetWindowRect it holds by name),
 //   SetWindowTopMost its SetTopmost, SetWindowFullScreen its SetFullScreen, HasFocus its IsWindowActive, MinimizeWindow,
-//   RestoreWindow, SetAccessibilityInfo its automation name and text, SetKeyViewLoop its SetTabOrder, GetWidgetBounds its
-//   bounds in the parent, GetWidgetAbsolutePoint / GetWidgetScreenBounds its screen position and bounds, GetAbsolutePoint its
-//   ConvertToDevicePoint, TransformPointRelative its TranslatePoint, GetRetinaZoomFactor its window scale factor,
-//   SetWidgetOpacity its SetOpacity, SetTextEntryText its caret colour, SetDockBadgeText its SetApplicationBadge,
-//   GetNativeWrapper its file preview, the stage/PDF/media/Skia test widgets its Create... members, GetKeyEventArgs its
-//   ToXwtKeyEventArgs, GetResizedImage its SKBitmap conversion, IsUnsupportedMediaFile its media check on the path's extension
-//   (as the macOS twin; the set, the built media player's, is hidden text), the key presses its Copy/Paste/Undo/Redo,
-//   GetSystemAppearance its dark-theme check (and WPF's high-contrast flag), IsWindows its IsWindows.
-// - Written on WPF where the name says the job on a WPF window or the clipboard, as the class's own members do it: the
-//   clipboard text, the child windows (the window's owner), bringing to front, hiding, centring on the work area, the widget's
-//   bounds in its window, focus, a title-bar widget made clickable (WindowChrome's hit-test flag, as the class's own title bar
-//   sets it), opening a file with a given application, the folder dialog, the version (the program's assembly version).
-//   Full screen: the class's own SetFullScreen does nothing on Windows (and the main window refuses it off macOS), so no window
-//   is in full screen.
+//   RestoreWindow, SetKeyViewLoop its SetTabOrder, GetWidgetBounds its bounds in the parent, GetWidgetAbsolutePoint /
+//   GetWidgetScreenBounds its screen position and bounds, GetAbsolutePoint its ConvertToDevicePoint, TransformPointRelative
+//   its TranslatePoint, GetRetinaZoomFactor its window scale factor, SetWidgetOpacity its SetOpacity, SetDockBadgeText its
+//   SetApplicationBadge, GetNativeWrapper its file preview, the stage/PDF/media/Skia test widgets its Create... members,
+//   GetKeyEventArgs its ToXwtKeyEventArgs, IsUnsupportedMediaFile its media check on the path's extension (as the macOS twin;
+//   the set, the built media player's, is hidden text), the key presses its Copy/Paste/Undo/Redo, GetSystemAppearance its
+//   dark-theme check (and WPF's high-contrast flag), IsWindows its IsWindows.
+// - Written on WPF where the name says the job on a WPF window, widget or the clipboard, as the class's own members do it:
+//   the clipboard text, the child windows (the window's owner), bringing to front, hiding, centring on the work area, the
+//   widget's accessible name and help text (WPF's automation properties; the class's member taking a widget, a name and a
+//   label is its ApplyStyle, as its readable copy shows), the widget's bounds in its window, focus, a title-bar widget made
+//   clickable (WindowChrome's hit-test flag, as the class's own title bar sets it), opening a file with a given application,
+//   the folder dialog, the version (the program's assembly version). Full screen: the class's own SetFullScreen does nothing
+//   on Windows (and the main window refuses it off macOS), so no window is in full screen.
 // - macOS's jobs that the twin answers as empty stay so (the deactivable window, the pointer-grab hack, the top-most pointer,
 //   the accessibility-hidden flag, the menu item's shortcut text, another instance's check).
 // - The rest stand in no version of the class under these names: they refuse (NotSupportedException), as the macOS twin does,
-//   and so do the title-bar embedding (the class builds its title bar on its main stage instead), the attachment web view and
-//   Ixlerio wrapper widget (their kinds and initializer are not the contract's) and the macOS application commands.
+//   and so do the title-bar embedding (the class builds its title bar on its main stage instead), SetTextEntryText and
+//   GetResizedImage (the class's caret colour and bitmap conversion, which the macOS twin does not join either), the
+//   attachment web view and Ixlerio wrapper widget (their kinds and initializer are not the contract's) and the macOS
+//   application commands.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -72,7 +74,12 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
 
         public void RestoreWindow(Window window) => _x______x_x__x_xx_x___xx(window);
 
-        public void SetAccessibilityInfo(Widget widget, string label, string description) => __x_x_x_x_x_x_xx______xx(widget, label, description);
+        public void SetAccessibilityInfo(Widget widget, string label, string description)
+        {
+            System.Windows.FrameworkElement element = GetNativeElement(widget);
+            System.Windows.Automation.AutomationProperties.SetName(element, label);
+            System.Windows.Automation.AutomationProperties.SetHelpText(element, description);
+        }
 
         public void SetKeyViewLoop(Widget[] widgets) => _________x_x_x_xx_xx_xx(widgets);
 
@@ -91,7 +98,6 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
 
         public void SetWidgetOpacity(Widget widget, float opacity) => _xx__xx____x_xxxx__xx__(widget, opacity);
 
-        public void SetTextEntryText(TextEntry textEntry, Color shadowedColor) => ___xx_______x__xx_x__xxx(textEntry, shadowedColor);
 
         public void SetDockBadgeText(string text) => _xx_xxxx_x_xx_x_xx_x_(text);
 
@@ -108,7 +114,6 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
         public Xwt.KeyEventArgs GetKeyEventArgs(Ixlerio.IxlerioInternals.IEventArgsInternal eventArgs)
             => _xxxxxx______xxxxx_x__xx((Ixlerio._x____x_x_xx_xxxx__xxxx.___x_xx__x__xx_xxxx_xxx)eventArgs);
 
-        public Image GetResizedImage(SkiaSharp.SKBitmap bitmap) => _xx__xx_xxxxx_x__xxxx_x_(bitmap);
 
         public bool IsUnsupportedMediaFile(string selectedFilePath) => !___x_x_x_x_x__x_xx_x__xx(System.IO.Path.GetExtension(selectedFilePath));
 
@@ -241,6 +246,10 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
         public void SetWidgetTransparentBackground(Widget widget, bool value) => throw new NotSupportedException();
 
         public void CloseTabbedWindow(Window window) => throw new NotSupportedException();
+
+        public void SetTextEntryText(TextEntry textEntry, Color shadowedColor) => throw new NotSupportedException();
+
+        public Image GetResizedImage(SkiaSharp.SKBitmap bitmap) => throw new NotSupportedException();
 
         public void CancellableDialogShow(Window window, Widget title) => throw new NotSupportedException();
 
