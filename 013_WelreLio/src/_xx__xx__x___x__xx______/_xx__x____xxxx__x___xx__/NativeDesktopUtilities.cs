@@ -1449,7 +1449,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
 
         public Xwt.Widget _x__x_x___xx_xx____x__x_(out WelreLio.Design.IMediaPlayer mediaPlayer)
         {
-            mediaPlayer = new ______x__xxx__x_xxx___xx();
+            mediaPlayer = new WelreLio.Deployment.Detection.MediaPlayerControl();
             return Xwt.Toolkit.CurrentEngine.WrapWidget(mediaPlayer);
         }
 
@@ -1472,7 +1472,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
 
         public void _xx__x__x____xxx_xx_x(System.EventHandler handler) => System.Windows.Media.CompositionTarget.Rendering -= handler;
 
-        public bool ___x_x_x_x_x__x_xx_x__xx(string extension) => ______x__xxx__x_xxx___xx._____x____x_x_x_xx_x____.Contains(extension);
+        public bool ___x_x_x_x_x__x_xx_x__xx(string extension) => WelreLio.Deployment.Detection.MediaPlayerControl.SupportedExtensions.Contains(extension);
 
         public void ____x__xxxxx__xx_xxx__x(bool value)
         {
