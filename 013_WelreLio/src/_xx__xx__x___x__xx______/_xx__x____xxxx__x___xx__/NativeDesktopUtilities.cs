@@ -427,7 +427,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
                 {
                     previewExtensions = new List<string>();
                     previewExtensions.AddRange(
-                        _xxxx__x_xx__xx_xxxxx___._xx__x_xx__x___x____xx_x.___x_x______x_x__x__x);
+                        WelreLio.WinDesktop.Preview.PreviewHandlerHost.SupportedExtensions);
                     previewExtensions.Remove(Decode("\u0002\\N'", ""));
                 }
 
@@ -846,7 +846,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             => System.Threading.Tasks.Task.FromResult("");
 
         public WelreLio.Design.IInteractiveFilePreview _x_xx__xxxxx___x___x_xxx(Xwt.Window window) =>
-            new _xxxx__x_xx__xx_xxxxx___._xx__x_xx__x___x____xx_x(
+            new WelreLio.WinDesktop.Preview.PreviewHandlerHost(
                 ((Xwt.WPFBackend.WindowFrameBackend)(Xwt.WPFBackend.WindowBackend)
                     Xwt.Toolkit.CurrentEngine.GetNativeWindow(window)).Window);
 
