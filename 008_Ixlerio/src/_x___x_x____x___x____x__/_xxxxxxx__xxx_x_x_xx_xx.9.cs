@@ -7,6 +7,7 @@ namespace Ixlerio._x___x_x____x___x____x__ {
     using System.Collections.Generic;
     using SkiaSharp;
     using Sheets = Ixlerio._x_x_xx__x__x_xxxxx___;
+    using Ixlerio._x_x_xx__x__x_xxxxx___;
 
     #endregion
 
