@@ -2,7 +2,8 @@
 // text model _xx__xx__x_xx__x___x_xx_ (008 _x_x_xx__x__x_xxxxx___/, not built yet) import and that no file of the tree
 // declares (no type of those names either): declared here, empty, so that those imports resolve. Left out: the
 // WelreLio.SkiaSharp namespaces that part .2.cs imports, as a namespace WelreLio.SkiaSharp would hide the SkiaSharp
-// library from every file in a WelreLio namespace that names it qualified (015 DistribHelpers.cs).
+// library from every file in a WelreLio namespace that names it qualified (015 DistribHelpers.cs), and WelreLio.Session,
+// which part .6.cs imports: files of 010 and 015 name a type Session (010 Client/ViewModel.cs), which the namespace would hide.
 namespace Ixlerio._________.core.view.Component { }
 namespace Ixlerio.___x__xx__x__x_x_xx_xx_.Fragment { }
 namespace WelreLio.CountryCodes { }
@@ -28,7 +29,6 @@ namespace WelreLio.Secondary._x_x__xxx__x__xxx__x { }
 namespace WelreLio.Secondary._x_x_x_xxxx_x__xxx_x_ { }
 namespace WelreLio.Secondary._xx_x__xx_xx__x__x__ { }
 namespace WelreLio.SecondaryBrain { }
-namespace WelreLio.Session { }
 namespace WelreLio.StaticData { }
 namespace WelreLio.WindowsManager { }
 namespace WelreLio.functionality.initial.entitybase_nonpersist { }
