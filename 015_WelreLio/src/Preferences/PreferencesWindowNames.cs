@@ -15,6 +15,10 @@ global using SettingsWindowBase = WelreLio.Dialogs.DialogWindow;
 // layout pieces, which take it from those constructors (Preferences/PreferencesWindow.4.cs hands its PreferencesPage to
 // the BuildLayout(PreferencesTab ...) of Preferences/PreferencesWindow.2.cs).
 global using PreferencesTab = WelreLio.PreferencesPage;
+// _x_x_x_________xx_____x/__xxxx_xx_xxx_xxxx__xx (the version built) names it ___x_xx_xx___xx____x_xxx, and its six pages
+// under other names; token alignment of its layout piece (.3) with Preferences/PreferencesWindow.2.cs and .6.cs pairs them
+// with General, Brain, Appearance, Advanced, Assistant and Extensions, in the order its six tabs are made.
+global using ___x_xx_xx___xx____x_xxx = WelreLio.PreferencesPage;
 
 namespace WelreLio
 {
@@ -38,5 +42,11 @@ namespace WelreLio
         Links,
         Storage,
         Updates,
+        _xx_xxx_xx_x_x_x__x____ = General,
+        _xx______x_x__xxx_xx____ = Brain,
+        _xx_x_x_xx_____xx_x_ = Appearance,
+        _x_xx___xxxx_xxxxxxxxxx_ = Advanced,
+        __xxx__x_xxxxx_xxx_xxxx = Assistant,
+        __x____xxx_xxx____xxxxxx = Extensions,
     }
 }
