@@ -23,7 +23,11 @@ namespace WelreLio
         /// <summary>The user may resize the window (SplashScreen, PopupWindow say so).</summary>
         public virtual bool AllowResize => Resizable;
 
-        public virtual bool IsResizable => AllowResize;
+        public virtual bool IsResizable => _xx_xxxx_xx__xx__x_;
+
+        /// <summary>IsResizable as the preferences window of _x_x_x_________xx_____x overrides it (Preferences/PreferencesWindow.5.cs
+        /// overrides IsResizable at its place).</summary>
+        public virtual bool _xx_xxxx_xx__xx__x_ => AllowResize;
 
         /// <summary>The window's place and size are kept between runs; a popup's are not.</summary>
         public virtual bool PersistsBounds => true;

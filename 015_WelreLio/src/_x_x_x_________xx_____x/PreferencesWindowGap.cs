@@ -147,5 +147,11 @@ namespace WelreLio._x_x_x_________xx_____x
             _xx_x___xxx_xxx_____(initialSection, initialItem);
             __x_x_x_xxx_x_x_x__x__xx();
         }
+
+        /// <summary>ITabbedWindow: the next tab, after the last the first (.2's _xxxxxxx__xxx_x__x__xx).</summary>
+        public void SelectNextTabIfAny() => _xxxxxxx__xxx_x__x__xx();
+
+        /// <summary>ITabbedWindow: the previous tab, before the first the last (.2's _x_xx__xx__x_xxx_x_x___x).</summary>
+        public void SelectPreviousTabIfAny() => _x_xx__xx__x_xxx_x_x___x();
     }
 }
