@@ -6,7 +6,17 @@
 // constructors of its other versions do (Preferences/PreferencesWindow.4.cs: BuildLayout, then LoadValues), the
 // constructor lays the window out (.3's _xx_x___xxx_xxx_____) and then binds the settings to its controls (.cs's
 // __x_x_x_xxx_x_x_x__x__xx).
+// Its helper piece .2 holds the row helpers, update methods and decoder under other names than .3, .4 and .cs call them
+// by: each call form hands on to the one .2 holds (matched by what they do: the check box, combo box, label and header
+// makers; the seconds and rounded-percent labels beside the two sliders they update; the log scale of the spacing slider;
+// the date-format preview, calendar, display-toggle, proxy, folder and optional-entry updates by the controls they
+// read; the highlight of a searched setting). The start of that highlight is the window's creation, as the field pieces
+// of the other versions set it (Desktop/PreferencesWindow.2.cs, Preferences/PreferencesWindow.4.cs: openedAt).
+// Value chosen here: the label width of each page's rows, which only the lost piece gave: the label maker's own default,
+// 250.
+using System;
 using Xwt;
+using Xwt.Drawing;
 
 namespace WelreLio._x_x_x_________xx_____x
 {
@@ -142,6 +152,25 @@ namespace WelreLio._x_x_x_________xx_____x
         private CheckBox __x_xxxxx__x____x_x_x_x_;
         private CheckBox _x_x_xx___x__x__xxx__x_;
 
+        private Widget _xxx__x_____xx__x__xx_;
+        private DateTime _xxx__x___xx_x_____x_x_ = DateTime.UtcNow;
+        // The settings' values as the window opened (.cs takes them before binding; each has its setting's type).
+        private bool ______x_x_xx__xxxxx_;
+        private string _____x__x___xx_xxx_xx___;
+        private bool ___x__x__xxxxxx_xx_x_xx_;
+        private bool __x__xxxx_xx_xxx___xx_;
+        private bool __x_x_x_xx___xxx___x_x_x;
+        private string __xxxx_xxxx___xx__xx___;
+        private string _x__x____x_____xx__xx__;
+        private string _x__xx_xx___xxxx___xx__;
+        private bool _x_x_x_xx_xxx_xx_xx___x_;
+        private bool _xx__x____x____xxx___x_x;
+        private const int _xxxxxx__xxx_xx______ = 250;
+        private const int _____xx__x_xx______x___x = 250;
+        private const int _____xxxxxx_xx___xx_xxx_ = 250;
+        private const int _xx_xxxxxxxx_xxx__x_x_ = 250;
+        private const int __xx__x_x_xx_xxx__xx_x = 250;
+
         public __xxxx_xx_xxx_xxxx__xx(___x_xx_xx___xx____x_xxx initialSection = ___x_xx_xx___xx____x_xxx._xx_xxx_xx_x_x_x__x____, string initialItem = null)
         {
             _xx_x___xxx_xxx_____(initialSection, initialItem);
@@ -153,5 +182,56 @@ namespace WelreLio._x_x_x_________xx_____x
 
         /// <summary>ITabbedWindow: the previous tab, before the first the last (.2's _x_xx__xx__x_xxx_x_x___x).</summary>
         public void SelectPreviousTabIfAny() => _x_xx__xx__x_xxx_x_x___x();
+    
+
+        private static string _xx__xx_x___x_xx______x(string text, string key) => DecodeText(text, key);
+
+        private static string ____xxxxxxx_xxx_xxxxx__x(string text, string key) => DecodeText(text, key);
+
+        private void _x__xx______x_x_x___x_x() => EnsureSettingIndex();
+
+        private CheckBox _xxxx__xxx_x_x_xxx__x__x(___x_xx_xx___xx____x_xxx page, string caption, string textKey, int indent = 0)
+            => CreateSettingCheckBox(page, caption, textKey, indent);
+
+        private ComboBox _x__xx_xxx_xxx_x_x_xxx_() => CreateComboBox();
+
+        private Label _xxx_____x___xx_x___xx__(___x_xx_xx___xx____x_xxx page, string caption, string textKey, int width = 250)
+            => CreateSettingLabel(page, caption, textKey, width);
+
+        private Label _x_x_xx_x_xx_x__xxxx_x_x(string textKey, bool noTopMargin = false) => CreateHeaderLabel(textKey, noTopMargin);
+
+        private Label _x_xxx__x_xxx__xx___x_x(string text, bool emphasize) => CreateCaptionLabel(text, emphasize);
+
+        private void __xxx_x___x__xxx_xx_xxx() => UpdateSecondsLabel();
+
+        private void _x_xx_xxx__xx_x__x__x__x() => UpdateRoundedValueLabel();
+
+        private double __xxxx_xx__xxxxx_x___x__(double position) => SliderToScale(position);
+
+        private double _x_xx_xx__xx_xxxxx__x_x(double scale) => ScaleToSlider(scale);
+
+        private void _____x__x__xx__xxxxxxx() => UpdateDateFormatPreview();
+
+        private void ___x__xxxx_____x_x_xxxxx() => ApplyCalendarSettings();
+
+        private void _x_x_x__xx____x_x__x_x_x() => RefreshDisplayToggles();
+
+        private void __x___x__xxx__x_x___x_xx() => UpdateOptionalEntry();
+
+        private void _xx_______xx___x__x____() => UpdateProxyControls();
+
+        private void __x_x____xxx__xxxxxxxxx() => UpdateFolderControls();
+
+        private void ___xxxx_x__xx____xx_x__() => RefreshAllLayouts();
+
+        private void __xx_xx____x_x__x__x__() => RefreshAllViews();
+
+        private void _x__x_x_x_xx__xx___x__x() => InitVisibilityMenuButton();
+
+        private string _x_xxx_xx____x_xx_xx__xx(string secret) => MaskSecret(secret);
+
+        private void ____x_xxx_x_x__xx_x_____() => StartHighlightFade();
+
+        private void _x_x_x____xx_______x_xxx(Context context, Rectangle dirtyRect) => DrawHighlight(context, dirtyRect);
     }
 }
