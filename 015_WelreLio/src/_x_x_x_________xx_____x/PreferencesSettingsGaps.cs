@@ -2,11 +2,13 @@
 // sets through its application class (__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx, which its unbuilt own file declares on
 // a settings class declared nowhere). Token alignment of __xxxx_xx_xxx_xxxx__xx.cs with Ui/PreferencesWindow.cs (76% alike)
 // puts App.Settings at the same place, so the application class hands out the built App.Settings (AppUserSettings) and the
-// settings the window reads are stored there, kept for the session as App.Settings keeps its others; none of them is one of
-// AppUserSettings's two members (LastImageFolder, NotesLayout). Each stands under the name the window gives it; its type is
+// settings the window reads are stored there, kept for the session as App.Settings keeps its others; none of those stored
+// here is one of AppUserSettings's two members (LastImageFolder, NotesLayout). Each stands under the name the window gives it; its type is
 // what the window stores in it; each summary gives the name the readable twin Ui/PreferencesWindow.cs has at its place.
 // Left out: the window's settings whose types are declared nowhere (the link style, startup mode, label alignment and
-// visibility, child expansion, thought shape, proxy kind and notes layout enums) and the toolbar-visibility pair.
+// visibility, child expansion, thought shape, proxy kind and notes layout enums) and the toolbar-visibility pair. The notes
+// layout one (_xx_xxx____x__xx_xxx_x_, Tabs or Text, which _x__x_xxxxxx_.cs's Notes.ToggleNotesLayout switches) is likely
+// NotesLayout (one column or two, NotesLayoutMode) under another enum; not joined while its enum stands nowhere.
 namespace WelreLio._x_x_x_________xx_____x
 {
     public partial class __x_xxx_xx_x_xxxxxxxx_
