@@ -39,9 +39,6 @@ namespace WelreLio.Client.Database.Repair
         // The form a scrambled copy of DeletionRecordFixer (MissingEntityRestoreHandler) calls, with no flags: stored the same way.
         public void Save<T>(T entity) where T : SyncEntityBase => Save(entity, false, false);
 
-        // The form a scrambled copy of DeletionRecordFixer (PropertyUpdateCommand) calls, with one flag more: stored the same way.
-        public void Save<T>(T entity, bool updateDates, bool notify, bool track) where T : SyncEntityBase => Save(entity, updateDates, notify);
-
         public void Delete<T>(T entity) where T : SyncEntityBase
         {
             live.Remove((typeof(T), entity.Id));
