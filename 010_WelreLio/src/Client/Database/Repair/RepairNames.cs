@@ -36,9 +36,6 @@ namespace WelreLio.Client.Database.Repair
 
         public void Save<T>(T entity, bool updateDates, bool notify) where T : SyncEntityBase => live[(typeof(T), entity.Id)] = entity;
 
-        // The form a scrambled copy of DeletionRecordFixer (MissingEntityRestoreHandler) calls, with no flags: stored the same way.
-        public void Save<T>(T entity) where T : SyncEntityBase => Save(entity, false, false);
-
         public void Delete<T>(T entity) where T : SyncEntityBase
         {
             live.Remove((typeof(T), entity.Id));
