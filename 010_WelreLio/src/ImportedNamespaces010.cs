@@ -14,7 +14,6 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_ { }
 // Imported by files of the client that are not built yet, declared by no file (no type of that name either): declared here, empty.
 namespace CalsaVia.Collections { }
 namespace CalsaVia.Crumb { }
-namespace CalsaVia.Logic.Window { }
 namespace CalsaVia.ExceptionHandling { }
 namespace CalsaVia.IxlerioFiles { }
 namespace CalsaVia.Sys { }
