@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Lucene.Net.Documents;
@@ -13,6 +14,11 @@ namespace WelreLio.Tests
 {
     public class SearchLuceneSearcherTests
     {
+        // The query half's SearchDocuments (taking its search scope), beside the halves' overload that takes their search mode.
+        static readonly Type[] SearchDocumentsParameters = typeof(LuceneSearcher).GetMethods(BindingFlags.NonPublic | BindingFlags.Instance)
+            .First(method => method.Name == "SearchDocuments" && Array.Exists(method.GetParameters(), parameter => parameter.ParameterType == typeof(WelreLio.Core.Search.SearchScope)))
+            .GetParameters().Select(parameter => parameter.ParameterType).ToArray();
+
         // The searcher's own steps, as its halves hold them (no public entry joins them yet): a thought indexed
         // (IndexThought, then Commit) is found by a word of its name (indexed as the thought's search name) through the exact and broad passes of
         // SearchDocuments, within its brain only; a word it does not hold finds nothing.
@@ -35,7 +41,7 @@ namespace WelreLio.Tests
                 List<string> Find(string query, Guid scope)
                 {
                     var arguments = new object[] { query, 10, (Guid?)scope, null, null, null, null, null, null, null, null, null, null, new List<string>(), WelreLio.Core.Search.SearchScope.Undefined, false, new CancellationTokenSource(), null };
-                    var documents = (List<Document>)type.GetMethod("SearchDocuments", Private).Invoke(searcher, arguments);
+                    var documents = (List<Document>)type.GetMethod("SearchDocuments", Private, SearchDocumentsParameters).Invoke(searcher, arguments);
                     return documents.ConvertAll(document => document.Get(nameField));
                 }
 
@@ -74,7 +80,7 @@ namespace WelreLio.Tests
                 List<string> Find(string query)
                 {
                     var arguments = new object[] { query, 10, (Guid?)brainId, null, null, null, null, null, null, null, null, null, null, new List<string>(), WelreLio.Core.Search.SearchScope.Undefined, false, new CancellationTokenSource(), null };
-                    var documents = (List<Document>)type.GetMethod("SearchDocuments", Private).Invoke(searcher, arguments);
+                    var documents = (List<Document>)type.GetMethod("SearchDocuments", Private, SearchDocumentsParameters).Invoke(searcher, arguments);
                     return documents.ConvertAll(document => document.Get(nameField));
                 }
 
@@ -116,7 +122,7 @@ namespace WelreLio.Tests
                 List<string> Find(string query, WelreLio.Core.Search.SearchScope scope)
                 {
                     var arguments = new object[] { query, 10, (Guid?)brainId, null, null, null, null, null, null, null, null, null, null, new List<string>(), scope, false, new CancellationTokenSource(), null };
-                    var documents = (List<Document>)type.GetMethod("SearchDocuments", Private).Invoke(searcher, arguments);
+                    var documents = (List<Document>)type.GetMethod("SearchDocuments", Private, SearchDocumentsParameters).Invoke(searcher, arguments);
                     return documents.ConvertAll(document => document.Get(nameField));
                 }
 
@@ -150,7 +156,7 @@ namespace WelreLio.Tests
 
                 var nameField = (string)type.GetField("NameField", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
                 var arguments = new object[] { "wtm", 10, (Guid?)brainId, null, null, null, null, null, null, null, null, null, null, new List<string>(), WelreLio.Core.Search.SearchScope.Name, false, new CancellationTokenSource(), null };
-                var documents = (List<Document>)type.GetMethod("SearchDocuments", Private).Invoke(searcher, arguments);
+                var documents = (List<Document>)type.GetMethod("SearchDocuments", Private, SearchDocumentsParameters).Invoke(searcher, arguments);
 
                 Assert.Contains("weekly team meeting", documents.ConvertAll(document => document.Get(nameField)));
             }

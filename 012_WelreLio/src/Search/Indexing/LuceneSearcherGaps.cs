@@ -80,10 +80,13 @@ namespace WelreLio.Search.Indexing
         }
 
         // One pass over the fields of a method: the query parsed over them (or as a phrase of its words when it
-        // does not parse), kept to the brain in scope and to the included ids, without the excluded ones, paged
-        // after the last hit of the previous call.
-        List<Document> SearchByMethod(string query, int maxResults, ref ScoreDoc after, Guid? scopeId, List<Guid> includedIds,
-            List<Guid> excludedIds, List<string> filters, SearchMethod method, bool rawQuery, CancellationTokenSource cancellation, bool classicOnly)
+        // does not parse), kept to the brain in scope and to any of the given brains, without the excluded brains,
+        // paged after the last hit of the previous call. The two brain lists come in the order the readable copy
+        // (AccessFilters/Retention/LuceneSearcher.cs: requiredId, excludedIds, anyOfIds, all on the brain field) and the
+        // search halves (.3.cs passes its excluded brains, then the brains it searches) give them; the query half passes
+        // them on in that order under the names includedIds, excludedIds.
+        List<Document> SearchByMethod(string query, int maxResults, ref ScoreDoc after, Guid? scopeId, List<Guid> excludedIds,
+            List<Guid> includedIds, List<string> filters, SearchMethod method, bool rawQuery, CancellationTokenSource cancellation, bool classicOnly)
         {
             var documents = new List<Document>();
             if (_disposed || maxResults <= 0 || string.IsNullOrWhiteSpace(query) || cancellation is { IsCancellationRequested: true })
@@ -96,16 +99,16 @@ namespace WelreLio.Search.Indexing
             var filtered = new BooleanQuery { { match, Occur.MUST } };
             if (scopeId != null)
                 filtered.Add(new TermQuery(new Term(BrainIdField, scopeId.Value.ToString())), Occur.MUST);
-            if (includedIds != null)
+            if (includedIds?.Count > 0)
             {
                 var included = new BooleanQuery();
                 foreach (var id in includedIds)
-                    included.Add(new TermQuery(new Term(IdField, id.ToString())), Occur.SHOULD);
+                    included.Add(new TermQuery(new Term(BrainIdField, id.ToString())), Occur.SHOULD);
                 filtered.Add(included, Occur.MUST);
             }
             if (excludedIds != null)
                 foreach (var id in excludedIds)
-                    filtered.Add(new TermQuery(new Term(IdField, id.ToString())), Occur.MUST_NOT);
+                    filtered.Add(new TermQuery(new Term(BrainIdField, id.ToString())), Occur.MUST_NOT);
 
             _searcherManager.MaybeRefresh();
             var searcher = _searcherManager.Acquire();

@@ -2,8 +2,7 @@
 // thoughts and of the library; .3.cs: the paged search over brains, its access check and the search from a brain) use
 // and no file declares under these names, with the members of the searcher contract that the brain client's base calls
 // (010 ___x__x_x____xxxx__x_xxx.3.cs/.4.cs and _____xxx__x_x____x___x_.cs call them on WelreLio.ISearcher) and these
-// halves implement. Built since session 15 with the brain client, before the halves (012 part.props); until they come
-// in, the two contract members are held by Search/Indexing/LuceneSearcherClientGaps.cs. Behaviour from the readable copies of the halves
+// halves implement. Built since session 15 with the brain client; the halves themselves are built since session 15 too. Behaviour from the readable copies of the halves
 // (AccessControl/Indexing/DocumentArchiver.2.cs, Indexing/DocumentArchiver.3.cs's FilterDocuments, Retention/
 // LuceneSearcher.3.cs) and from the searcher state (010 Searching/SearcherStateStatus.cs).
 using System;
@@ -14,6 +13,11 @@ using System.Threading.Tasks;
 using Lucene.Net.Documents;
 using SearchResult = WelreLio.Search.SearchResult;
 using SearchMode = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x___xx___xx__________x;
+
+// Namespaces .2.cs imports, unused, that no file of the project declares: declared here, empty, so the imports resolve.
+namespace WelreLio.__xx_xxxx_xx_________x { }
+namespace WelreLio._x_x_x_xxxx_x_xxxxxxxx_ { }
+namespace ___xxxxxx__x__xxx.__x_xxx_x_x_xx__xxxxxx.Extensions { }
 
 namespace WelreLio
 {
@@ -61,10 +65,59 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     }
 }
 
+namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
+{
+    // CalendarEvent as .2.cs reads an event hit (the readable 015 SearchFilters/BrainAccessSearchFilter.cs reads the same
+    // members): a searchable entity of the brain with the thought or link it hangs on. Declared by no built file (the
+    // core's WelreLio.Core.Entities.CalendarEvent keeps a copy source, not the item it hangs on).
+    public class _x_x____x_x_xxx____xxxx : ISearchableEntity
+    {
+        public Guid Id { get; set; }
+
+        public Guid BrainId { get; set; }
+
+        public string Name { get; set; }
+
+        public Guid? SourceId { get; set; }
+
+        public _xxx_x___xxxx__x_xxxx_ SourceType { get; set; }
+
+        public WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType SearchableEntityType => WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.CalendarEvent;
+
+        public string NameForSearch => Name;
+
+        public string NameForSearchSort => Name;
+
+        // SourceKind: what the event hangs on (the value .2.cs names).
+        public enum _xxx_x___xxxx__x_xxxx_
+        {
+            Thought,
+        }
+    }
+}
+
 namespace WelreLio.Search.Indexing
 {
     public partial class LuceneSearcher
     {
+        // The access filter .3.cs hands each batch of index records to (accessFilter of the readable copy, whose constructor
+        // takes it as the other copies of the class do): the filter contract the registration binds. A searcher made with
+        // the index folder only has none.
+        WelreLio.ISearchResultAccessControlFilter __x___xxx__x___x__xxxx;
+
+        public LuceneSearcher(string indexPath, WelreLio.ISearchResultAccessControlFilter accessFilter) : this(indexPath)
+        {
+            __x___xxx__x___x__xxxx = accessFilter;
+        }
+
+        // The halves pass their search mode where the built query half takes its scope: by number (Standard = Undefined,
+        // ThoughtsOnly = All, ThoughtNamesOnly = Name), the order both enums are written in.
+        List<Document> SearchDocuments(string query, int maxResults, Guid? scopeId, List<Guid> includedIds, List<Guid> excludedIds, ref Lucene.Net.Search.ScoreDoc exactMethodAfter, ref Lucene.Net.Search.ScoreDoc exactNameAfter, ref Lucene.Net.Search.ScoreDoc exactContentAfter, ref Lucene.Net.Search.ScoreDoc exactDateAfter, ref Lucene.Net.Search.ScoreDoc methodAfter, ref Lucene.Net.Search.ScoreDoc nameAfter, ref Lucene.Net.Search.ScoreDoc contentAfter, ref Lucene.Net.Search.ScoreDoc dateAfter, List<string> filters, SearchMode searchMode, bool rawQuery, CancellationTokenSource cancellation, Action<List<Document>> onResults)
+        {
+            return SearchDocuments(query, maxResults, scopeId, includedIds, excludedIds, ref exactMethodAfter, ref exactNameAfter, ref exactContentAfter, ref exactDateAfter,
+                ref methodAfter, ref nameAfter, ref contentAfter, ref dateAfter, filters, (WelreLio.Core.Search.SearchScope)(int)searchMode, rawQuery, cancellation, onResults);
+        }
+
         // The searcher state that counts failed searches (010 Searching/SearcherStateStatus.cs); the readable contract hands
         // it over with SetStatus, which no file calls here, so it stays unset and each search's confirmation skips it.
         WelreLio.Searching.SearcherStateStatus ___xx___xxx____x__x_x__x;
@@ -98,7 +151,7 @@ namespace WelreLio.Search.Indexing
         }
 
         // SearchLimits: a brain whose hits reach this many is left out of the next pages (value chosen here).
-        static class __x___xxx____xx_x__xxxx_
+        internal static class __x___xxx____xx_x__xxxx_
         {
             public const int ____x__x_______xx_xx_x = 50;
         }
@@ -117,6 +170,34 @@ namespace WelreLio.Search.Indexing
             public int Compare(SearchResult x, SearchResult y) => Rank(x).CompareTo(Rank(y));
 
             int Rank(SearchResult result) => string.Equals(result.Name ?? result.Text, query, StringComparison.OrdinalIgnoreCase) ? 0 : 1;
+        }
+    }
+
+    // The built search result under the makers' names the halves call: FromIndexRecord (a record the access filter let
+    // through, as the built FromRecord), ForAttachment and ForNamedAttachment with the owner first (the built makers take
+    // the id first; the attachment's source kind passes by number to the result's).
+    public static class SearchResultSearcherNames
+    {
+        extension(SearchResult)
+        {
+            public static SearchResult ______x___xxx______x__x(WelreLio.Search.SearchHitRecord record) => SearchResult.FromRecord(record);
+
+            public static SearchResult _xxx__x____xxx_xxxx_xx(Guid ownerId, Guid id, WelreLio.Core.Model.Attachment.SourceKind sourceType) =>
+                SearchResult.ForAttachment(id, ownerId, (WelreLio.Search.Model.Attachment.SourceKind)(int)sourceType);
+
+            public static SearchResult __xxx___x_xx___xx_xx_x_(Guid ownerId, string name, Guid id, WelreLio.Core.Model.Attachment.SourceKind sourceType) =>
+                SearchResult.ForNamedAttachment(id, name, ownerId, (WelreLio.Search.Model.Attachment.SourceKind)(int)sourceType);
+        }
+    }
+
+    // GetCalendarEvent of the brain client base, as .2.cs looks up an event hit: the brain database the base opens
+    // (010 BrainClientGaps.cs) keeps no calendar events (no table of them), so no event is found and the hit is left out.
+    public static class BrainCalendarEventNames
+    {
+        extension(WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx brain)
+        {
+            public (WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx CalendarEvent, string Error) __xx_____xxxxx_xx___xxxx(Guid id) =>
+                (null, "No calendar event " + id);
         }
     }
 

@@ -50,7 +50,7 @@ namespace WelreLio.Search.Indexing
             Document doc = new()
             {
                 new Int32Field(DocumentKindField, 2, Field.Store.YES),
-                new StringField(BrainIdField, brainId, Field.Store.NO),
+                new StringField(BrainIdField, brainId, Field.Store.YES),
                 new Int32Field(SourceField, category, Field.Store.YES),
                 new StringField(IdField, itemId, Field.Store.YES),
                 titleFields,
@@ -109,7 +109,7 @@ namespace WelreLio.Search.Indexing
             Document doc = new()
             {
                 new Int32Field(DocumentKindField, 3, Field.Store.YES),
-                new StringField(BrainIdField, brainId, Field.Store.NO),
+                new StringField(BrainIdField, brainId, Field.Store.YES),
                 new Int32Field(SourceField, category, Field.Store.YES),
                 new StringField(IdField, itemId, Field.Store.YES),
                 titleFields,
@@ -157,7 +157,7 @@ namespace WelreLio.Search.Indexing
             Document doc = new()
             {
                 new Int32Field(DocumentKindField, 4, Field.Store.YES),
-                new StringField(BrainIdField, brainId, Field.Store.NO),
+                new StringField(BrainIdField, brainId, Field.Store.YES),
                 new Int32Field(SourceField, category, Field.Store.YES),
                 new StringField(IdField, itemId, Field.Store.YES),
                 titleFields,
@@ -167,7 +167,7 @@ namespace WelreLio.Search.Indexing
                 new TextField(LocationField, content, Field.Store.YES),
                 new Int32Field(AttachmentTypeField, attachmentType, Field.Store.YES),
                 new Int32Field(ACTypeField, acType, Field.Store.YES),
-                new StringField(OwnerIdField, sourceId, Field.Store.NO),
+                new StringField(OwnerIdField, sourceId, Field.Store.YES),
                 new Int32Field(AccessTypeField, favorite, Field.Store.NO),
                 new StringField(ExtensionField, location, Field.Store.YES),
                 new TextField(ContentField, details, Field.Store.YES),
@@ -205,7 +205,7 @@ namespace WelreLio.Search.Indexing
             Document doc = new()
             {
                 new Int32Field(DocumentKindField, 7, Field.Store.YES),
-                new StringField(BrainIdField, brainId, Field.Store.NO),
+                new StringField(BrainIdField, brainId, Field.Store.YES),
                 new Int32Field(SourceField, category, Field.Store.YES),
                 new StringField(IdField, itemId, Field.Store.YES),
                 titleFields,
