@@ -6,6 +6,11 @@ using System.Reflection;
 using System.Threading;
 using Lucene.Net.Documents;
 using Lucene.Net.Search;
+using Microsoft.Data.Sqlite;
+using WelreLio.Client;
+using WelreLio.Client.Data;
+using WelreLio.Client.Repositories;
+using WelreLio.Core;
 using WelreLio.Core.Model;
 using WelreLio.Search.Indexing;
 using Xunit;
@@ -164,6 +169,59 @@ namespace WelreLio.Tests
             {
                 searcher.Dispose();
                 Directory.Delete(folder, true);
+            }
+        }
+
+        // The search of given brains through the searcher's halves (.2.cs hands it to .3.cs's paged search, whose batches of
+        // index records pass the access filter the registration binds, SearchResultAccessControlFilter on the client's
+        // brain access entries): a thought of a brain the user may read is a thought hit; the same word in a brain where
+        // only another user holds an entry is left out.
+        [Fact]
+        public void SearchOfGivenBrains_FindsAThoughtOfAReadableBrain_LeavesOutABrainTheUserMayNotRead()
+        {
+            var directory = Directory.CreateTempSubdirectory("search-access-").FullName;
+            Guid user = Guid.NewGuid(), stranger = Guid.NewGuid(), readable = Guid.NewGuid(), hidden = Guid.NewGuid();
+            var metaDb = Path.Combine(directory, "MetaDB", "WelreLioMeta.db");
+            Directory.CreateDirectory(Path.GetDirectoryName(metaDb));
+            using (var sqlite = new SqliteConnection("Data Source=" + metaDb))
+            {
+                sqlite.Open();
+                var cmd = sqlite.CreateCommand();
+                cmd.CommandText = "CREATE TABLE BrainAccessEntries (Id TEXT PRIMARY KEY, AccessorId TEXT, BrainId TEXT, AccessType INTEGER);" +
+                    "INSERT INTO BrainAccessEntries VALUES ($i1, $user, $readable, 1), ($i2, $stranger, $hidden, 3);";
+                cmd.Parameters.AddWithValue("$i1", Guid.NewGuid().ToString());
+                cmd.Parameters.AddWithValue("$i2", Guid.NewGuid().ToString());
+                cmd.Parameters.AddWithValue("$user", user.ToString());
+                cmd.Parameters.AddWithValue("$stranger", stranger.ToString());
+                cmd.Parameters.AddWithValue("$readable", readable.ToString());
+                cmd.Parameters.AddWithValue("$hidden", hidden.ToString());
+                cmd.ExecuteNonQuery();
+            }
+            var manager = new SqliteClientDataConnectionManager(new CoreConfiguration { ApplicationDataDirectory = directory });
+            var filter = new WelreLio.Search.SearchResultAccessControlFilter(new BrainAccessEntryProvider(new BrainAccessEntryRepository(manager)));
+            var searcher = new LuceneSearcher(Path.Combine(directory, "index"), filter);
+            try
+            {
+                var type = typeof(LuceneSearcher);
+                const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+                var indexThought = type.GetMethod("IndexThought", Private);
+                var seen = new Thought { Id = Guid.NewGuid(), BrainId = readable, Name = "Garden plan", CreationDateTime = DateTime.Now, ModificationDateTime = DateTime.Now };
+                var unseen = new Thought { Id = Guid.NewGuid(), BrainId = hidden, Name = "Garden shed", CreationDateTime = DateTime.Now, ModificationDateTime = DateTime.Now };
+                foreach (var thought in new[] { seen, unseen })
+                    indexThought.Invoke(searcher, new[] { thought, Enum.ToObject(indexThought.GetParameters()[1].ParameterType, 0), null });
+                type.GetMethod("Commit", Private).Invoke(searcher, null);
+
+                var outcome = searcher.__xxx__x_x_x__x_x__x("garden", 10, user, new List<Guid> { readable, hidden }, null, new CancellationTokenSource()).Result;
+
+                var hit = Assert.Single(outcome.___xxxxxxx__xxx_xxx_x_x);
+                Assert.Equal(seen.Id, hit.Id);
+                Assert.Equal(WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.Thought, hit.EntityType);
+            }
+            finally
+            {
+                searcher.Dispose();
+                SqliteConnection.ClearAllPools();
+                Directory.Delete(directory, true);
             }
         }
     }
