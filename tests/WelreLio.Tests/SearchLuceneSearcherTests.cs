@@ -1,10 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Lucene.Net.Documents;
 using Lucene.Net.Search;
+using Microsoft.Data.Sqlite;
+using WelreLio.Client;
+using WelreLio.Client.Data;
+using WelreLio.Client.Repositories;
+using WelreLio.Core;
 using WelreLio.Core.Model;
 using WelreLio.Search.Indexing;
 using Xunit;
@@ -13,6 +19,11 @@ namespace WelreLio.Tests
 {
     public class SearchLuceneSearcherTests
     {
+        // The query half's SearchDocuments (taking its search scope), beside the halves' overload that takes their search mode.
+        static readonly Type[] SearchDocumentsParameters = typeof(LuceneSearcher).GetMethods(BindingFlags.NonPublic | BindingFlags.Instance)
+            .First(method => method.Name == "SearchDocuments" && Array.Exists(method.GetParameters(), parameter => parameter.ParameterType == typeof(WelreLio.Core.Search.SearchScope)))
+            .GetParameters().Select(parameter => parameter.ParameterType).ToArray();
+
         // The searcher's own steps, as its halves hold them (no public entry joins them yet): a thought indexed
         // (IndexThought, then Commit) is found by a word of its name (indexed as the thought's search name) through the exact and broad passes of
         // SearchDocuments, within its brain only; a word it does not hold finds nothing.
@@ -35,7 +46,7 @@ namespace WelreLio.Tests
                 List<string> Find(string query, Guid scope)
                 {
                     var arguments = new object[] { query, 10, (Guid?)scope, null, null, null, null, null, null, null, null, null, null, new List<string>(), WelreLio.Core.Search.SearchScope.Undefined, false, new CancellationTokenSource(), null };
-                    var documents = (List<Document>)type.GetMethod("SearchDocuments", Private).Invoke(searcher, arguments);
+                    var documents = (List<Document>)type.GetMethod("SearchDocuments", Private, SearchDocumentsParameters).Invoke(searcher, arguments);
                     return documents.ConvertAll(document => document.Get(nameField));
                 }
 
@@ -74,7 +85,7 @@ namespace WelreLio.Tests
                 List<string> Find(string query)
                 {
                     var arguments = new object[] { query, 10, (Guid?)brainId, null, null, null, null, null, null, null, null, null, null, new List<string>(), WelreLio.Core.Search.SearchScope.Undefined, false, new CancellationTokenSource(), null };
-                    var documents = (List<Document>)type.GetMethod("SearchDocuments", Private).Invoke(searcher, arguments);
+                    var documents = (List<Document>)type.GetMethod("SearchDocuments", Private, SearchDocumentsParameters).Invoke(searcher, arguments);
                     return documents.ConvertAll(document => document.Get(nameField));
                 }
 
@@ -116,7 +127,7 @@ namespace WelreLio.Tests
                 List<string> Find(string query, WelreLio.Core.Search.SearchScope scope)
                 {
                     var arguments = new object[] { query, 10, (Guid?)brainId, null, null, null, null, null, null, null, null, null, null, new List<string>(), scope, false, new CancellationTokenSource(), null };
-                    var documents = (List<Document>)type.GetMethod("SearchDocuments", Private).Invoke(searcher, arguments);
+                    var documents = (List<Document>)type.GetMethod("SearchDocuments", Private, SearchDocumentsParameters).Invoke(searcher, arguments);
                     return documents.ConvertAll(document => document.Get(nameField));
                 }
 
@@ -150,7 +161,7 @@ namespace WelreLio.Tests
 
                 var nameField = (string)type.GetField("NameField", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
                 var arguments = new object[] { "wtm", 10, (Guid?)brainId, null, null, null, null, null, null, null, null, null, null, new List<string>(), WelreLio.Core.Search.SearchScope.Name, false, new CancellationTokenSource(), null };
-                var documents = (List<Document>)type.GetMethod("SearchDocuments", Private).Invoke(searcher, arguments);
+                var documents = (List<Document>)type.GetMethod("SearchDocuments", Private, SearchDocumentsParameters).Invoke(searcher, arguments);
 
                 Assert.Contains("weekly team meeting", documents.ConvertAll(document => document.Get(nameField)));
             }
@@ -158,6 +169,59 @@ namespace WelreLio.Tests
             {
                 searcher.Dispose();
                 Directory.Delete(folder, true);
+            }
+        }
+
+        // The search of given brains through the searcher's halves (.2.cs hands it to .3.cs's paged search, whose batches of
+        // index records pass the access filter the registration binds, SearchResultAccessControlFilter on the client's
+        // brain access entries): a thought of a brain the user may read is a thought hit; the same word in a brain where
+        // only another user holds an entry is left out.
+        [Fact]
+        public void SearchOfGivenBrains_FindsAThoughtOfAReadableBrain_LeavesOutABrainTheUserMayNotRead()
+        {
+            var directory = Directory.CreateTempSubdirectory("search-access-").FullName;
+            Guid user = Guid.NewGuid(), stranger = Guid.NewGuid(), readable = Guid.NewGuid(), hidden = Guid.NewGuid();
+            var metaDb = Path.Combine(directory, "MetaDB", "WelreLioMeta.db");
+            Directory.CreateDirectory(Path.GetDirectoryName(metaDb));
+            using (var sqlite = new SqliteConnection("Data Source=" + metaDb))
+            {
+                sqlite.Open();
+                var cmd = sqlite.CreateCommand();
+                cmd.CommandText = "CREATE TABLE BrainAccessEntries (Id TEXT PRIMARY KEY, AccessorId TEXT, BrainId TEXT, AccessType INTEGER);" +
+                    "INSERT INTO BrainAccessEntries VALUES ($i1, $user, $readable, 1), ($i2, $stranger, $hidden, 3);";
+                cmd.Parameters.AddWithValue("$i1", Guid.NewGuid().ToString());
+                cmd.Parameters.AddWithValue("$i2", Guid.NewGuid().ToString());
+                cmd.Parameters.AddWithValue("$user", user.ToString());
+                cmd.Parameters.AddWithValue("$stranger", stranger.ToString());
+                cmd.Parameters.AddWithValue("$readable", readable.ToString());
+                cmd.Parameters.AddWithValue("$hidden", hidden.ToString());
+                cmd.ExecuteNonQuery();
+            }
+            var manager = new SqliteClientDataConnectionManager(new CoreConfiguration { ApplicationDataDirectory = directory });
+            var filter = new WelreLio.Search.SearchResultAccessControlFilter(new BrainAccessEntryProvider(new BrainAccessEntryRepository(manager)));
+            var searcher = new LuceneSearcher(Path.Combine(directory, "index"), filter);
+            try
+            {
+                var type = typeof(LuceneSearcher);
+                const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+                var indexThought = type.GetMethod("IndexThought", Private);
+                var seen = new Thought { Id = Guid.NewGuid(), BrainId = readable, Name = "Garden plan", CreationDateTime = DateTime.Now, ModificationDateTime = DateTime.Now };
+                var unseen = new Thought { Id = Guid.NewGuid(), BrainId = hidden, Name = "Garden shed", CreationDateTime = DateTime.Now, ModificationDateTime = DateTime.Now };
+                foreach (var thought in new[] { seen, unseen })
+                    indexThought.Invoke(searcher, new[] { thought, Enum.ToObject(indexThought.GetParameters()[1].ParameterType, 0), null });
+                type.GetMethod("Commit", Private).Invoke(searcher, null);
+
+                var outcome = searcher.__xxx__x_x_x__x_x__x("garden", 10, user, new List<Guid> { readable, hidden }, null, new CancellationTokenSource()).Result;
+
+                var hit = Assert.Single(outcome.___xxxxxxx__xxx_xxx_x_x);
+                Assert.Equal(seen.Id, hit.Id);
+                Assert.Equal(WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.Thought, hit.EntityType);
+            }
+            finally
+            {
+                searcher.Dispose();
+                SqliteConnection.ClearAllPools();
+                Directory.Delete(directory, true);
             }
         }
     }
