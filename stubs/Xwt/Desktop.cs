@@ -31,7 +31,7 @@ namespace Xwt
 		};
 		static readonly List<WindowFrame> stack = new List<WindowFrame> ();
 
-		public static IEnumerable<Screen> Screens => screens;
+		public static IReadOnlyList<Screen> Screens => screens;
 		public static Screen PrimaryScreen => screens[0];
 
 		/// <summary>The union of all screens.</summary>

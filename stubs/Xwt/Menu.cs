@@ -49,6 +49,9 @@ namespace Xwt
 		/// <summary>The item whose sub-menu this is, if any.</summary>
 		public MenuItem ParentItem { get; internal set; }
 
+		/// <summary>What the platform engine made for the menu.</summary>
+		public object Backend => Toolkit.GetBackend (this);
+
 		public void InsertAfter (MenuItem newItem, MenuItem oldItem) => Items.Insert (Items.IndexOf (oldItem) + 1, newItem);
 
 		public virtual void Popup () => Open ();
@@ -105,6 +108,9 @@ namespace Xwt
 		public KeyShortcut Shortcut { get; set; }
 		public object Tag { get; set; }
 		internal Menu ParentMenu { get; set; }
+
+		/// <summary>What the platform engine made for the item.</summary>
+		public object MenuItemBackend => Toolkit.GetBackend (this);
 
 		public Menu SubMenu {
 			get => subMenu;

@@ -100,6 +100,14 @@ namespace Xwt
 
 		public static void SetData<T> (T data) where T : class => SetData (TransferDataType.FromType (typeof (T)), data);
 
+		/// <summary>Sets a value, first clearing what is there when asked to (else it stands beside the other formats).</summary>
+		public static void SetData (TransferDataType type, object data, bool cleanClipboardFirst)
+		{
+			if (cleanClipboardFirst)
+				store.Clear ();
+			store.AddValue (type, data);
+		}
+
 		/// <summary>Adds a value beside the ones already set (several formats of one copy).</summary>
 		public static void AddData (TransferDataType type, object data) => store.AddValue (type, data);
 
