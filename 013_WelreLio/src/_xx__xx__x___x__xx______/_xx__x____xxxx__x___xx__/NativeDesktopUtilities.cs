@@ -6,8 +6,8 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Security.Principal;
-using AppState = WelreLio.___xx__x___x__xxx__xxx._xx_____xx_xxxx_xx__xxx_;
-using MainStage = WelreLio.___xx__x___x__xxx__xxx._x_xxx____x_x_x_xxxx_xxx;
+using AppState = WelreLio.App;
+using MainStage = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
 using NativeRect = WelreLio.WinDesktop.Preview.NativeRect;
 using OpenResult = WelreLio.Design.OpenFileResult;
 using SkiaBackendType = WelreLio.___xx__x___x__xxx__xxx._____xx__x_xxxx_xx___x__;
@@ -1363,7 +1363,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             return GetWpfWindow(window).WindowState == System.Windows.WindowState.Minimized;
         }
 
-        bool WelreLio.Design.INativeDesktopUtilities._xxxx_x__x_x_x_x__x_x(string shortcutPath,
+        public bool _xxxx_x__x_x_x_x__x_x(string shortcutPath,
             string targetPath)
         {
             shortcutPath =

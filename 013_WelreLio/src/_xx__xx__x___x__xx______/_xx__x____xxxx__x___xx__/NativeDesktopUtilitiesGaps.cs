@@ -1,0 +1,100 @@
+// Gap: names the Windows desktop utilities (NativeDesktopUtilities.cs beside this file) call on their app state and main stage,
+// which 015's unbuilt scrambled Design folder declares (___xx__x___x__xxx__xxx/_xx_____xx_xxxx_xx__xxx_*.cs, the app state) or
+// nobody declares (the main stage _x_xxx____x_x_x_xxxx_xxx). Built with the class (its Remove line follows its file's).
+// - Joined: the app state is the built app facade WelreLio.App (015 _xx_x_xx___xxxx_xxxxxx_x/AppFacade*.cs), the main stage the
+//   built main window (015 _xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs; the class casts it to an Xwt window and tests
+//   windows against it), see the class's using aliases. The app state's dark-theme flag __xxx_xxxx_xxxxxx__xxx__ (light glyphs
+//   and logo, the dark window styles) is the facade's IsDarkTheme; its exit ____x_xxx_xx__xxx_x____ (five flags, then
+//   Application.Exit) is the UI start's DesktopApp.Shutdown with the same five flags (as 006 UpdateManagerGaps.cs joins the update
+//   logic's exit); the main stage in front __x_x_xxxxx_x____x_x__xx is the main window's current one.
+// - Written from the Design file: the development-build check _x___x__xx___x__x____xx (the entry assembly's version is x.0.0.0),
+//   and the custom title-bar flag __xx_x____x_xx__x_x____, false: its private setter is set by no file of the tree.
+// - The clipboard type of the item package _x__xxxxx__x___x___x__xx: the package class's assembly-qualified name, as the Design
+//   file declares it (_xx_____xx_xxxx_xx__xxx_.3.cs) and the macOS twin joins it (005 NativeDesktopUtilitiesGaps.cs); the package
+//   here is the built Bundle.
+// - Joined: the Design helpers' clipboard read ___x_x_x_xxx_x_xxx____x_ is the built DistribHelpers.GetClipboardData (the
+//   readable copy, 006 Desktop/Wpf/WpfNativeDesktopUtilities.cs, calls DesktopHelpers.GetClipboardData at that step).
+// - Written (declared nowhere under any name; the readable copy names them Imaging.FileIcons.GetIcon and
+//   Imaging.BitmapConverter.ToBitmapSource): a file's icon as a bitmap (the shell's icon of the file) and a GDI bitmap as a
+//   WPF bitmap source.
+// - Written: the path 006's Windows Main (SELREREX.WelreLioApp) launches the program by, which the class starts the updater
+//   beside: the entry assembly, which that Main starts again on a restart (its other version, 013 SELREREX/WelreLioApp.cs,
+//   holds it as ApplicationLaunchPath and points it at the launcher next to it). Declared here, as Main comes in with the class.
+using System;
+using System.Reflection;
+
+namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
+{
+    internal static class _xxx__x_x___xx_x__xx___
+    {
+        internal static class _xx___xx__x_xx__xx____xx
+        {
+            public static System.Drawing.Bitmap _x___x__x_____x__xxxx(string path)
+            {
+                using (var icon = System.Drawing.Icon.ExtractAssociatedIcon(path))
+                    return icon?.ToBitmap();
+            }
+        }
+
+        internal static class __xxx_x___xx_x__xxx__
+        {
+            [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+            private static extern bool DeleteObject(IntPtr handle);
+
+            public static System.Windows.Media.Imaging.BitmapSource _xx____x_x_x______x__x__(System.Drawing.Bitmap bitmap)
+            {
+                var handle = bitmap.GetHbitmap();
+                try
+                {
+                    return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(handle, IntPtr.Zero, System.Windows.Int32Rect.Empty,
+                        System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                }
+                finally
+                {
+                    DeleteObject(handle);
+                }
+            }
+        }
+    }
+
+    internal static class AppStateNames
+    {
+        extension(WelreLio.App)
+        {
+            public static bool __xxx_xxxx_xxxxxx__xxx__ => WelreLio.App.IsDarkTheme;
+
+            public static bool __xx_x____x_xx__x_x____ => false;
+
+            public static bool _x___x__xx___x__x____xx
+            {
+                get
+                {
+                    var version = Assembly.GetEntryAssembly()!.GetName()!.Version!;
+                    return version.Minor == 0 && version.Build == 0 && version.Revision == 0;
+                }
+            }
+
+            public static string _x__xxxxx__x___x___x__xx => typeof(WelreLio.Core.Bundles.Bundle).AssemblyQualifiedName;
+
+            public static bool ____x_xxx_xx__xxx_x____(bool resetState, bool isVisible, bool openStart, bool loadLicense, bool allowStartup) =>
+                WelreLio.Desktop.DesktopApp.Shutdown(resetState, isVisible, openStart, loadLicense, allowStartup);
+        }
+
+        extension(SELREREX.WelreLioApp)
+        {
+            public static string ApplicationLaunchPath => Assembly.GetEntryAssembly().Location;
+        }
+
+        extension(WelreLio.___xx__x___x__xxx__xxx.___x_xx_xx_x__xx______xx)
+        {
+            public static object ___x_x_x_xxx_x_xxx____x_(Xwt.TransferDataType dataType) =>
+                WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.GetClipboardData(dataType);
+        }
+
+        extension(WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____)
+        {
+            public static WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____ __x_x_xxxxx_x____x_x__xx =>
+                WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x;
+        }
+    }
+}
