@@ -17,6 +17,10 @@
 // - Written (declared nowhere under any name; the readable copy names them Imaging.FileIcons.GetIcon and
 //   Imaging.BitmapConverter.ToBitmapSource): a file's icon as a bitmap (the shell's icon of the file) and a GDI bitmap as a
 //   WPF bitmap source.
+// - Joined: the updater's file name the class looks for beside the launch path (__x____xxx__x____x_x___x._x_x____x_x_xx_xx_xx__x_
+//   .____xxx__xx___xx_xx_x_x_; the readable copy's UpdaterSettings.Files.ExecutableName) is the built update logic's
+//   WindowsUpdateLogic.UpdaterFileName (006 WinDesktop/Platform), which it copies from beside the entry assembly; and the readable
+//   copy's typeof(App) at the window-icon step confirms the app state as the app facade.
 // - Written: the path 006's Windows Main (SELREREX.WelreLioApp) launches the program by, which the class starts the updater
 //   beside: the entry assembly, which that Main starts again on a restart (its other version, 013 SELREREX/WelreLioApp.cs,
 //   holds it as ApplicationLaunchPath and points it at the launcher next to it). Declared here, as Main comes in with the class.
@@ -54,6 +58,14 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
                     DeleteObject(handle);
                 }
             }
+        }
+    }
+
+    internal static class __x____xxx__x____x_x___x
+    {
+        internal static class _x_x____x_x_xx_xx_xx__x_
+        {
+            public static string ____xxx__xx___xx_xx_x_x_ => WelreLio.WinDesktop.Platform.WindowsUpdateLogic.UpdaterFileName;
         }
     }
 
