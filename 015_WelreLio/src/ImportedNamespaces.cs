@@ -3578,7 +3578,6 @@ namespace WelreLio.IO.Document { }
 namespace WelreLio.Licensing.Accounts { }
 namespace WelreLio.UI.Components.Directors { }
 namespace WelreLio.Workspace.Accounts { }
-namespace WelreLio._x_x_x________xxx__xx_ { }
 namespace CalsaVia.Common { }
 namespace CalsaVia.UI.Framework { }
 namespace WelreLio.Abstractions.Search { }

@@ -6,7 +6,7 @@
 // here is one of AppUserSettings's two members (LastImageFolder, NotesLayout). Each stands under the name the window gives it; its type is
 // what the window stores in it; each summary gives the name the readable twin Ui/PreferencesWindow.cs has at its place.
 // Left out: the window's settings whose types are declared nowhere (the link style, startup mode, label alignment and
-// visibility, child expansion, thought shape, proxy kind and notes layout enums) and the toolbar-visibility pair. The notes
+// visibility, child expansion, thought shape and notes layout enums) and the toolbar-visibility pair. The notes
 // layout one (_xx_xxx____x__xx_xxx_x_, Tabs or Text, which _x__x_xxxxxx_.cs's Notes.ToggleNotesLayout switches) is likely
 // NotesLayout (one column or two, NotesLayoutMode) under another enum; not joined while its enum stands nowhere.
 namespace WelreLio._x_x_x_________xx_____x
@@ -22,6 +22,10 @@ namespace WelreLio.Desktop
 {
     public partial class AppUserSettings
     {
+        /// <summary>ProxyProtocol in Ui/PreferencesWindow.cs; this version's Summarize and Rewrite commands read it as the AI
+        /// model choice (PreferencesImportsGaps.cs).</summary>
+        public WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx._x_xx__x_________xx___xx ___x__x_x___xx_x__xx_x__ { get; set; }
+
         /// <summary>SendUsageStatistics in Ui/PreferencesWindow.cs.</summary>
         public bool ________xx_xx___x_x_xxxx { get; set; }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using WelreLio._xx__xx__x_x_x___x__xxx_;
+using __xxxx_x______x_x__xx_xx = WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx;
 using Xwt;
 
 namespace WelreLio._x_x_x_________xx_____x {
