@@ -193,6 +193,42 @@ namespace WelreLio.Tests
             Assert.Equal(0L, MetaValue("SELECT COUNT(*) FROM ClientBrains"));
         }
 
+        // The import dialog's brain-archive import (ImportDialog: its preview, then its import, with the importer's options):
+        // an exported brain's archive is checked and listed, then brought into a new brain owned by the user, whose thoughts
+        // are there to be read, and the failed objects the dialog logs are none.
+        [Fact]
+        public void ImportDialogsBrainArchiveImport_BringsTheThoughtsIntoANewBrain()
+        {
+            var brainData = new WelreLio.Data.Sqlite.SqliteBrainDataConnectionManager(new WelreLio.Data.Sqlite.BrainDataSettings(), new WelreLio.Core.IO.BrainFilePathResolverFactory(WelreLio.App.Services.Resolve<WelreLio.Core.IO.BrainStorageSettings>()));
+            var brain = new WelreLio.Data.Sqlite.BrainDescriptor { Id = Guid.NewGuid() };
+            brainData.CreateDatabase(brain);
+            using (var context = brainData.CreateContext(brain))
+            {
+                context.Thoughts.Add(new WelreLio.Data.Sqlite.BrainDataThought { Id = Guid.NewGuid(), BrainId = brain.Id, Name = "First step" });
+                context.SaveChanges();
+            }
+            Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+            var archive = Path.Combine(directory, "Exports", "Plans.zip");
+            WelreLio.App.Services.Resolve<WelreLio.Dialogs.BrainExporter>().Export(brain.Id, archive, false, null);
+            var importer = new WelreLio.Core.DataExchange.Import.BrainZipImporter();
+            var operationId = Guid.NewGuid();
+            var userId = Guid.NewGuid();
+            var import = CreateImport(out var paths);
+
+            var preview = new WelreLio.Core.DataExchange.Import.ImportPreviewService(paths).CreatePreview(importer, archive, operationId, userId, false, Guid.Empty, Guid.Empty, CancellationToken.None, message => { });
+            var result = new WelreLio.Core.DataExchange.Import.ImportService(import).Import(operationId, preview.NewBrainId, userId, Path.Combine(brains, "U1"), null,
+                preview.Items, importer.Options, preview.Attachments, CancellationToken.None, (message, progress) => { });
+
+            Assert.True(preview.IsValid);
+            Assert.True(result.IsSuccess());
+            Assert.Empty(result.Item);
+            using (var context = brainData.CreateContext(new WelreLio.Data.Sqlite.BrainDescriptor { Id = preview.NewBrainId }))
+            {
+                Assert.Equal(new[] { "First step" }, context.Thoughts.Select(thought => thought.Name).ToArray());
+            }
+            Assert.Equal(userId.ToString(), MetaValue("SELECT AccessorId FROM BrainAccessEntries").ToString(), ignoreCase: true);
+        }
+
         WelreLio.Client.UserImportExport CreateImport(out WelreLio.Core.FileSystem.CoreFilePathResolver paths)
         {
             var configuration = WelreLio.App.Services.Resolve<WelreLio.Core.CoreConfiguration>();
