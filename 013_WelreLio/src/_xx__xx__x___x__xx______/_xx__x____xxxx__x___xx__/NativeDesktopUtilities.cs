@@ -1086,12 +1086,12 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
 
         public WelreLio.Design.IStageView ___x_xx_x__x____x_xx__(WelreLio.Graphics.IStageController controller)
         {
-            return new _xx__xxx_xx___x_x_x_x__x(controller, () => AppState._xxx__x_______x_x__xx_x_.__xxxxxxxx_xxxxxxx_x_x);
+            return new WelreLio.WindowsApp.Stage.WpfStageView(controller, () => AppState._xxx__x_______x_x__xx_x_.__xxxxxxxx_xxxxxxx_x_x);
         }
 
-        public WelreLio.Design.IAttachmentWebView ____x__xx_xxxxx_xx___x__(WelreLio.___xx__x___x__xxx__xxx._xx__x_xxxxxxxxxx_xx_xx_ host, Action<string> callback)
+        public WelreLio.Design.IAttachmentWebView ____x__xx_xxxxx_xx___x__(WelreLio._xxxx__x_xxx_x_x_x___x__.___xx____________x___xxx host, Action<string> callback)
         {
-            return new __xx__x_xx_x_xxx__xxx__x(host, callback);
+            return new WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__.__x__xxxxxxxxxxxxx_x_x_(host, callback);
         }
 
         public void __x__xx_______x___x_x__(Xwt.Window window, Xwt.Widget ownerContent)
@@ -1191,7 +1191,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             System.Windows.Input.ApplicationCommands.SelectAll.Execute(null, null);
         }
 
-        private bool IsWebViewFocused => __xx__x_xx_x_xxx__xxx__x.___x____xxxxx_x_x__x_x__;
+        private bool IsWebViewFocused => WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__.__x__xxxxxxxxxxxxx_x_x_.___x____xxxxx_x_x__x_x__;
 
         public void _x_x_x_xxxxx___x____xx_x() => Process.Start(Decode("óÿÿ×ÁÒÊï\u00AD·³", "ÛBi\t£-¨\u0015R¤\u0089"));
 
@@ -1443,7 +1443,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
 
         public Xwt.Widget _____x__x___xx_x_xx_xxx_(out WelreLio.Design.IPdfViewer pdfViewer)
         {
-            pdfViewer = new ___x_xx____xxx__xx_x__xx();
+            pdfViewer = new WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__.PdfViewerControl();
             return Xwt.Toolkit.CurrentEngine.WrapWidget(pdfViewer);
         }
 

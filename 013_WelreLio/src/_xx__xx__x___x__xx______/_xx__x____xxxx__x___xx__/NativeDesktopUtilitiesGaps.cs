@@ -24,6 +24,24 @@
 // - Written: the path 006's Windows Main (SELREREX.WelreLioApp) launches the program by, which the class starts the updater
 //   beside: the entry assembly, which that Main starts again on a restart (its other version, 013 SELREREX/WelreLioApp.cs,
 //   holds it as ApplicationLaunchPath and points it at the launcher next to it). Declared here, as Main comes in with the class.
+// - Joined (session 16): the Design helpers' colour adapter _xx_x___x__xxx___xx_ (the readable copy's DesktopHelpers.AdaptColor at the
+//   same step) is the built DistribHelpers.EnsureVisibleColor (the same rule: too dark a colour in the dark theme, too light in
+//   the light one, gives the contrast fallback); the layout helper's rectangle scaling ___xxxxxx_xx_xx_xxxx_xx.__xx_x__x_xx___xxx____x
+//   is the built WidgetExtensions.Scale (as 015 MainWindowGaps.cs joins the main window's layout helper).
+// - Written (session 16): the element-style helper ______xxxxx______xx____x, a private member of the class in its readable copy
+//   (ApplyElementStyle), with its behaviour: the style of the given key, or else the first style of the theme dictionary
+//   (ThemeStyleGaps.cs) made for the element's type name; a combo box's item style; the dictionary merged into the element's.
+//   The Skia back-end kind _____xx__x_xxxx_xx___x__, declared nowhere (the class answers CPU, its only member called).
+//   The Skia test view _xx___x___x_xxxx__xxx_x, declared nowhere under any name (every version makes one from the window, and
+//   the contract's ISkiaTestView holds no member): a Skia WPF element.
+// - Joined (session 16): the attachment web view the class makes is the built 006 view __x__xxxxxxxxxxxxx_x_x_ (on its built
+//   placement kind ___xx____________x___xxx, which the class's version names _xx__x_xxxxxxxxxx_xx_xx_; renamed in the class); its
+//   static focus flag ___x____xxxxx_x_x__x_x__ (the 013 readable copy's AttachmentWebView.HasFocus, set on the browser's focus
+//   events) is whether keyboard focus is inside such a view. The web view's focus holder _xx______x______xxx_, called instead of
+//   the app's paste and select-all while a web view has the focus, is declared nowhere and no file shows what it does: the
+//   browser handles its own paste and select-all keys, so it does nothing.
+// - Refusing (session 16): the native-services start _x___x__xx_xx___x._____x_xx__xxxxxx__x___x (the readable copy's
+//   NativeServices.Initialize), which no version of any file holds and nothing built calls.
 using System;
 using System.Reflection;
 
@@ -101,6 +119,26 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
         {
             public static object ___x_x_x_xxx_x_xxx____x_(Xwt.TransferDataType dataType) =>
                 WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.GetClipboardData(dataType);
+
+            public static Xwt.Drawing.Color _xx_x___x__xxx___xx_(Xwt.Drawing.Color color) =>
+                WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.EnsureVisibleColor(color);
+        }
+
+        extension(WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__.__x__xxxxxxxxxxxxx_x_x_)
+        {
+            public static bool ___x____xxxxx_x_x__x_x__
+            {
+                get
+                {
+                    for (var element = System.Windows.Input.Keyboard.FocusedElement as System.Windows.DependencyObject; element != null;
+                         element = System.Windows.Media.VisualTreeHelper.GetParent(element))
+                    {
+                        if (element is WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__.__x__xxxxxxxxxxxxx_x_x_)
+                            return true;
+                    }
+                    return false;
+                }
+            }
         }
 
         extension(WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____)
@@ -108,5 +146,65 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             public static WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____ __x_x_xxxxx_x____x_x__xx =>
                 WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x;
         }
+    }
+
+    internal sealed partial class NativeDesktopUtilities
+    {
+        private void ______xxxxx______xx____x(System.Windows.FrameworkElement element, string styleKey, string targetTypeName)
+        {
+            if (styleKey != null)
+            {
+                element.Style = (System.Windows.Style)__xx_x__x___x_xx_xxxxxx.__x_x_x___x_x__x_x_xx___[styleKey];
+            }
+            else
+            {
+                foreach (var resource in __xx_x__x___x_xx_xxxxxx.__x_x_x___x_x__x_x_xx___.Values)
+                {
+                    if (resource is System.Windows.Style style && style.TargetType.IsAssignableFrom(element.GetType()) &&
+                        style.TargetType.ToString() == targetTypeName)
+                    {
+                        element.Style = style;
+                        break;
+                    }
+                }
+            }
+            if (element is System.Windows.Controls.ComboBox comboBox)
+            {
+                comboBox.ItemContainerStyle = (System.Windows.Style)__xx_x__x___x_xx_xxxxxx.__x_x_x___x_x__x_x_xx___[Decode("", "F\u00b2\u001E\u00bd\u00a8\u00c4")];
+            }
+            element.Resources.MergedDictionaries.Add(__xx_x__x___x_xx_xxxxxx.__x_x_x___x_x__x_x_xx___);
+        }
+    }
+
+    internal static class _xx______x______xxx_
+    {
+        public static void _x__x__xxxx____xx_xx____()
+        {
+        }
+    }
+
+    internal static class _x___x__xx_xx___x
+    {
+        public static void _____x_xx__xxxxxx__x___x() => throw new NotSupportedException();
+    }
+
+    internal sealed class _xx___x___x_xxxx__xxx_x : SkiaSharp.Views.WPF.SKElement, WelreLio.Testing.ISkiaTestView
+    {
+        public _xx___x___x_xxxx__xxx_x(Xwt.Window window)
+        {
+        }
+    }
+}
+
+namespace WelreLio.___xx__x___x__xxx__xxx
+{
+    public enum _____xx__x_xxxx_xx___x__
+    {
+        CPU
+    }
+
+    internal static class ___xxxxxx_xx_xx_xxxx_xx
+    {
+        public static Xwt.Rectangle __xx_x__x_xx___xxx____x(Xwt.Rectangle rectangle, double factor) => WelreLio.Ui.WidgetExtensions.Scale(rectangle, factor);
     }
 }
