@@ -10,7 +10,7 @@ using System.Windows.Media;
 
 namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
 {
-	internal class PdfViewerControl : ContentControl, WelreLio._xxxx__x_xxx_x_x_x___x__.IPdfViewer
+	internal partial class PdfViewerControl : ContentControl, WelreLio.Design.IPdfViewer
 	{
 		private Grid _grid;
 
@@ -190,7 +190,7 @@ namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
 					_pageViewer.LoadDocument(array, password);
 					_thumbnailViewer.LoadDocument(array, password);
 				}
-				_x_x__xx_x___xxx____xxx = ((WelreLio._xx_x_____x___x._xx_xx_x____xx______xxx_)WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx)._x__x__x__x___x___x__x;
+				_x_x__xx_x___xxx____xxx = WelreLio.Commands.TheWorld.Configuration.PdfShowThumbnails;
 				WelreLio._xxxx__x_xxx_x_x_x___x__._xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(10, delegate
 				{
 					_pageScrollViewer.ScrollToVerticalOffset(0.0);
@@ -393,7 +393,7 @@ namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
 
 		public void ___xxxxx_x_x_xx__xx__xxx()
 		{
-			Ixlerio.__xxx__x_xxx_____x___x_x._xxxx__x________x_x_x_x._____xxxx__________xx_(base.Dispatcher, _filePath, false);
+			Ixlerio.__x__xxxxx__xxxxxxx___x_.__xx_xx_____x_xx___xxxx._x___xxx___xxxxxxxx_xx__(base.Dispatcher, _filePath, false);
 		}
 
 		public void ___xxx____x__xx__xx____x(string text, bool matchCase)
