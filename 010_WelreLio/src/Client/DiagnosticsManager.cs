@@ -8,6 +8,10 @@ using WelreLio.Core;
 using WelreLio.Core.Diagnostics;
 using WelreLio.Core.FileSystem;
 using WelreLio.Core.Model;
+using PlatformInfo = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x;
+using OsType = WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____;
+using DiagnosticReport = WelreLio.DataExchange.Diagnostics.ErrorReport;
+using ErrorReport = WelreLio.BrainExchange.Reports.BrainExchangeSerializableException;
 
 namespace WelreLio.Client
 {
@@ -50,14 +54,14 @@ namespace WelreLio.Client
             // files are deleted once the zip is closed, and only the zip stays.
             using (ZipOutputStream zipOutputStream = new ZipOutputStream(filePath))
             {
-                zipOutputStream.AlternateEncoding = Core.DataExchange.DataExchangeConstants.ENCODING;
+                zipOutputStream.AlternateEncoding = WelreLio.DataExchange.Sync.DataExchangeConstants.FileEncoding;
                 // Entry names always use the shared data-exchange encoding, not only when they
                 // hold characters outside ASCII.
                 zipOutputStream.AlternateEncodingUsage = ZipOption.Always;
                 // The VERSION entry holds the bundle format number, here "1".
                 File.WriteAllText(path, 1.ToString());
                 FileManager.WriteToZipOutputStream(zipOutputStream, "VERSION", path);
-                string v = JsonConvert.SerializeObject(ErrorReport.FromException(exception,origin,isTerminal),Formatting.Indented);
+                string v = JsonConvert.SerializeObject(ErrorReport.FromException(exception,origin,isTerminal),Newtonsoft.Json.Formatting.Indented);
                 File.WriteAllText(path3, v);
                 FileManager.WriteToZipOutputStream(zipOutputStream, "ErrorReport.json", path3);
                 string text = Path.Combine(coreConfiguration.ApplicationDataDirectory, "Logs", "Output.log");
@@ -72,7 +76,7 @@ namespace WelreLio.Client
                 // comment stored in the report, and Item3 means restart.
                 tuple = userResponseDelegate(new Tuple<bool, Guid>(isTerminal, report.Id));
                 report.UserComment = tuple.Item2;
-                string text2 = JsonConvert.SerializeObject(report, Formatting.Indented);
+                string text2 = JsonConvert.SerializeObject(report, Newtonsoft.Json.Formatting.Indented);
                 File.WriteAllText(path2, text2);
                 FileManager.WriteToZipOutputStream(zipOutputStream, "DiagnosticReport.json", Path.Combine(directoryInfo.FullName, "DiagnosticReport.json"));
             }
