@@ -1,0 +1,90 @@
+// Gap: what the preferences window __xxxx_xx_xxx_xxxx__xx (.cs, .2.cs, .3.cs) asks of the main window and the application
+// class under names nobody declares; each is joined to the built thing that holds it.
+// - The brain views: the window walks `__x_xx__xxxx_x___xxxx__.__x__x_xxxx_x__xxx__x__x(Guid.Empty)` as _x____xxx_x____xx___xxx
+//   items, and so do _x__x_xxxxxx_.cs (Notes.ToggleNotesLayout, "view") and _xx__x_x_x__xx__xxx___xx.cs (with a brain's id).
+//   The same Notes.ToggleNotesLayout command under the main window's names (DesktopXwt/CrossPlatform/Notes.ToggleNotesLayout.cs)
+//   walks the built main window's __x_xxx_x_xx_xx__(Guid.Empty), the brain views of the brain with that id (all for
+//   Guid.Empty; GetBrainViews in its readable copy Desktop/BrainWindow.cs), so the item is WelreLio.BrainView and the list
+//   that method. `__x_xx__xxxx_x___xxxx__` stands for WelreLioContext (MainWindowGaps.cs); the statics the window reads on
+//   it are the main window's, handed on here: the brain view in front (.cs line 133; CurrentBrainView, ___x___xxxxxx_x_xxx_xx__)
+//   and the main window (the parent of the folder dialog, .cs line 560; MainWindow, _x_xxxx_x__xxxxx__x_x_x). What the
+//   window and Notes.ToggleNotesLayout call on each view after the notes layout changed (_x__xx_____x_x_x____xx) is the
+//   brain view's RefreshLayout, which the main window's twin of that command calls there (__x__xx__x_xx_____xx_xx_).
+// - The application class's native desktop utilities (__x_xx____xx____xxxxxxx_, INativeDesktopUtilities in its unbuilt
+//   file __x_xxx_xx_x_xxxxxxxx_.cs) are the ones the UI's start resolved (DesktopApp.NativeUtilities).
+// - Their screen bounds of a widget (______x___xxxxx_xxxx_x__: the anchor of .2's popups, DateEntry.cs, PurchaseReminderWindow.cs)
+//   is GetWidgetScreenBounds of the contract: the macOS utilities hold the same body under both names
+//   (005 _____xxxx_x_x_xxxx_x_xxx.cs, 005 NativeDesktopUtilities.cs).
+// - The application class's client logic (___x_xxx_x_x_x____x_xx_x, WelreLio.Client.IClientLogic in the same unbuilt file) is
+//   the one the UI's start resolved (DesktopApp.ClientLogic), as the app model's is (AppControllerGaps.cs).
+// - The colours of .2's proxy rows and of the highlight of a searched setting: the readable twin Windows/PreferencesWindow.cs
+//   (UpdateProxyControls, DrawHighlight) reads ThemeColors.Text and ThemeColors.DisabledText at the places of
+//   ___x__x_xx__x_xx_x_x__ and __x___xx_x__x_x____x__xx, and the highlight colour through UiHelper.WithAlpha at the place of
+//   _xx_x_xxx___xx____xx._x__xx_xxx__x___x_xxxxx(__xxx_xxxx_xxx_x___x_x_, alpha): the built ThemeColors, the styled widgets'
+//   Highlight (UiColors) and WidgetExtensions.WithAlphaValue (the colour with that alpha).
+global using _x____xxx_x____xx___xxx = WelreLio.BrainView;
+using System;
+using System.Collections.Generic;
+using WelreLio.Design;
+using Xwt;
+
+namespace WelreLio._x_x_x_________xx_____x
+{
+    public static class PreferencesMainWindowNames
+    {
+        extension(WelreLio.WelreLioContext)
+        {
+            /// <summary>The brain views showing the brain with this id, all of them for Guid.Empty.</summary>
+            public static List<WelreLio.BrainView> __x__x_xxxx_x__xxx__x__x(Guid brainId) => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.__x_xxx_x_xx_xx__(brainId);
+
+            /// <summary>The brain view of the main window in front.</summary>
+            public static WelreLio.BrainView __x____x__xx_xxx_xx___x => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__;
+
+            /// <summary>The main window in front.</summary>
+            public static WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____ _x_x_xx_xx__xxxxx_x_xx__ => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x;
+        }
+
+        extension(WelreLio.BrainView view)
+        {
+            public void _x__xx_____x_x_x____xx() => view.RefreshLayout();
+        }
+
+        extension(INativeDesktopUtilities utilities)
+        {
+            public Rectangle ______x___xxxxx_xxxx_x__(Widget widget) => utilities.GetWidgetScreenBounds(widget);
+        }
+    }
+
+    public partial class __x_xxx_xx_x_xxxxxxxx_
+    {
+        /// <summary>The native desktop utilities the start resolved.</summary>
+        public static INativeDesktopUtilities __x_xx____xx____xxxxxxx_ => WelreLio.Desktop.DesktopApp.NativeUtilities;
+
+        /// <summary>The client logic the start resolved.</summary>
+        public static WelreLio.Client.IClientLogic ___x_xxx_x_x_x____x_xx_x => WelreLio.Desktop.DesktopApp.ClientLogic;
+    }
+
+    public static partial class _xx_x_xxx___xx____xx
+    {
+        /// <summary>The colour with the given alpha.</summary>
+        public static Xwt.Drawing.Color _x__xx_xxx__x___x_xxxxx(Xwt.Drawing.Color color, double alpha) => WelreLio.Ui.WidgetExtensions.WithAlphaValue(color, alpha);
+    }
+}
+
+namespace WelreLio._xx__xx__x_x_x___x__xxx_
+{
+    public static class PreferencesThemeColorNames
+    {
+        extension(_xxx__xx__x_xxxxxxxx_x__)
+        {
+            /// <summary>Text.</summary>
+            public static Xwt.Drawing.Color ___x__x_xx__x_xx_x_x__ => WelreLio.ThemeColors.Text;
+
+            /// <summary>DisabledText.</summary>
+            public static Xwt.Drawing.Color __x___xx_x__x_x____x__xx => WelreLio.ThemeColors.DisabledText;
+
+            /// <summary>Highlight.</summary>
+            public static Xwt.Drawing.Color __xxx_xxxx_xxx_x___x_x_ => global::Styling.UiColors.Highlight;
+        }
+    }
+}
