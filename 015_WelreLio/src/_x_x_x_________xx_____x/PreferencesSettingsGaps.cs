@@ -5,10 +5,18 @@
 // settings the window reads are stored there, kept for the session as App.Settings keeps its others; none of those stored
 // here is one of AppUserSettings's two members (LastImageFolder, NotesLayout). Each stands under the name the window gives it; its type is
 // what the window stores in it; each summary gives the name the readable twin Ui/PreferencesWindow.cs has at its place.
-// Left out: the window's settings whose types are declared nowhere (the link style, startup mode, label alignment and
-// visibility, child expansion, thought shape and notes layout enums) and the toolbar-visibility pair. The notes
-// layout one (_xx_xxx____x__xx_xxx_x_, Tabs or Text, which _x__x_xxxxxx_.cs's Notes.ToggleNotesLayout switches) is likely
-// NotesLayout (one column or two, NotesLayoutMode) under another enum; not joined while its enum stands nowhere.
+// The eight settings whose types no file declares (session 16): their enums are written, in the namespaces the window names
+// them in, with no member name, as the window names none: it lists their values by number ((kind)0 ... (kind)3 as items, or
+// the selected row's index) and stores the one chosen. The notes layout one (_xx_xxx____x__xx_xxx_x_, whose Tabs and Text
+// _x__x_xxxxxx_.cs's unbuilt Notes.ToggleNotesLayout names, at values the window shows as 0 and 3 without saying which) is
+// likely NotesLayout (NotesLayoutMode) under another enum; it stays a setting of its own, as the window's list offers other
+// values. The link kind __xx____x__x__x_x_xxx_xx has the members its callers name: Unknown, File and Folder (the window's list
+// of three, Unknown first as the default), Link and Text (010's unbuilt DroppedItemCollection.cs, which links a dropped
+// item as a file unless it is text).
+// The list of the page-size setting (_____x_xx_xx____x__x_x__, a text) offers the names of the values 1 to 3 of
+// __xxx_x_x__xxxxxxxxxx__ (and 4 for some accounts) and stores the chosen one; no name of them is known, so the enum stands
+// with none and the list shows and stores their numbers.
+// Left out: the toolbar-visibility pair (its command ids are those of the toolbar items, declared nowhere).
 namespace WelreLio._x_x_x_________xx_____x
 {
     public partial class __x_xxx_xx_x_xxxxxxxx_
@@ -313,5 +321,78 @@ namespace WelreLio.Desktop
 
         /// <summary>ShowTypes in Ui/PreferencesWindow.cs.</summary>
         public bool _xxxxxxx_x_x_xx_x_xxx__ { get; set; }
+
+        /// <summary>LinkStyle in Ui/PreferencesWindow.cs.</summary>
+        public WelreLio.__x__x_xx____x______x_x_.___xx__xx____xxx__x____x __x__xxx_xxx_x____x_xxx { get; set; }
+
+        /// <summary>LabelAlignment in Ui/PreferencesWindow.cs.</summary>
+        public WelreLio._x_x_x_________xx_____x.___xxxx_xxxxxx___ _x__x_xxxxx__xxxxx__ { get; set; }
+
+        /// <summary>ThoughtShape in Ui/PreferencesWindow.cs.</summary>
+        public WelreLio.__x__x_xx____x______x_x_._x___x__xx___x__xx___xxx _x_x_x_x_xxxx_________x_ { get; set; }
+
+        /// <summary>ParentLabelVisibility in Ui/PreferencesWindow.cs.</summary>
+        public WelreLio.__x__x_xx____x______x_x_._xxxxxxx__x__x_x_x____ _xx_xx_x__xx_xxx_x____xx { get; set; }
+
+        /// <summary>ChildLabelVisibility in Ui/PreferencesWindow.cs.</summary>
+        public WelreLio.__x__x_xx____x______x_x_._xxxxxxx__x__x_x_x____ _xxxx_xx_x__xx__xxx___ { get; set; }
+
+        /// <summary>ChildExpansion in Ui/PreferencesWindow.cs.</summary>
+        public WelreLio.__x__x_xx____x______x_x_.______xxx__xx__x__xx____ _____x__x_x__x_x_x___x { get; set; }
+
+        /// <summary>The notes layout (see above).</summary>
+        public Ixlerio.___xx_x_x___xxxx______xx _xx_xxx____x__xx_xxx_x_ { get; set; }
+
+        /// <summary>The link kind chosen in the window's list of three.</summary>
+        public WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.__xx____x__x__x_x_xxx_xx __xxxx_xxxx_xxxx__xx__ { get; set; }
+    }
+}
+
+namespace WelreLio.__x__x_xx____x______x_x_
+{
+    public enum ___xx__xx____xxx__x____x
+    {
+    }
+
+    public enum _x___x__xx___x__xx___xxx
+    {
+    }
+
+    public enum _xxxxxxx__x__x_x_x____
+    {
+    }
+
+    public enum ______xxx__xx__x__xx____
+    {
+    }
+}
+
+namespace WelreLio._x_x_x_________xx_____x
+{
+    public enum ___xxxx_xxxxxx___
+    {
+    }
+}
+
+namespace Ixlerio
+{
+    public enum ___xx_x_x___xxxx______xx
+    {
+    }
+}
+
+namespace WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx
+{
+    public enum __xxx_x_x__xxxxxxxxxx__
+    {
+    }
+
+    public enum __xx____x__x__x_x_xxx_xx
+    {
+        Unknown,
+        File,
+        Folder,
+        Link,
+        Text
     }
 }
