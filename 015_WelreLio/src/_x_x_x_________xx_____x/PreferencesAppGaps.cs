@@ -17,6 +17,14 @@
 //   (005 _____xxxx_x_x_xxxx_x_xxx.cs, 005 NativeDesktopUtilities.cs).
 // - The application class's client logic (___x_xxx_x_x_x____x_xx_x, WelreLio.Client.IClientLogic in the same unbuilt file) is
 //   the one the UI's start resolved (DesktopApp.ClientLogic), as the app model's is (AppControllerGaps.cs).
+// - Its data folder (_xx_____xxx_x_x__x_xxxx, the label of the folder page) and the move of it to the folder the user chose
+//   (_x__x____x____x_x_x____): the readable twins put App.GetDataFolder() and App.MoveDataFolder(folder, false)
+//   (Views/PreferencesWindow.cs: App.ChangeDataFolder) there, the UI start's GetDataFolder and ChangeDataFolderAsync
+//   (Desktop/DesktopApp.3.cs, which the scrambled copy __x_x__xxx_x_______xxx_/_x_x__x_xx_xx_xx__xx.3.cs repeats).
+// - The help links of the window's pages open their address with ___x_xx___xxxxxxx__x_x_.__xxxxx___x___x_x____x(url, true),
+//   UrlLauncher.Open(url, true) in the readable twin Desktop/PreferencesWindow.4.cs; that helper class (this folder's
+//   attachment rows and file links call it too) is declared nowhere: written here with that one call, which hands on to the
+//   built WebLauncher.OpenUrl (the system's opener).
 // - The colours of .2's proxy rows and of the highlight of a searched setting: the readable twin Windows/PreferencesWindow.cs
 //   (UpdateProxyControls, DrawHighlight) reads ThemeColors.Text and ThemeColors.DisabledText at the places of
 //   ___x__x_xx__x_xx_x_x__ and __x___xx_x__x_x____x__xx, and the highlight colour through UiHelper.WithAlpha at the place of
@@ -60,8 +68,20 @@ namespace WelreLio._x_x_x_________xx_____x
         /// <summary>The native desktop utilities the start resolved.</summary>
         public static INativeDesktopUtilities __x_xx____xx____xxxxxxx_ => WelreLio.Desktop.DesktopApp.NativeUtilities;
 
+        /// <summary>The data folder.</summary>
+        public static string _xx_____xxx_x_x__x_xxxx() => WelreLio.Desktop.DesktopApp.GetDataFolder();
+
+        /// <summary>Moves the data folder to the given one.</summary>
+        public static System.Threading.Tasks.Task _x__x____x____x_x_x____(string folder, bool ignoreOpenBrains) => WelreLio.Desktop.DesktopApp.ChangeDataFolderAsync(folder, ignoreOpenBrains);
+
         /// <summary>The client logic the start resolved.</summary>
         public static WelreLio.Client.IClientLogic ___x_xxx_x_x_x____x_xx_x => WelreLio.Desktop.DesktopApp.ClientLogic;
+    }
+
+    public static partial class ___x_xx___xxxxxxx__x_x_
+    {
+        /// <summary>Opens the address with the system's opener; answers whether one could be started.</summary>
+        public static bool __xxxxx___x___x_x____x(string url, bool external) => WelreLio.WebLauncher.OpenUrl(url, external);
     }
 
     public static partial class _xx_x_xxx___xx____xx
