@@ -5,7 +5,9 @@
 // settings the window reads are stored there, kept for the session as App.Settings keeps its others; none of those stored
 // here is one of AppUserSettings's two members (LastImageFolder, NotesLayout). Each stands under the name the window gives it; its type is
 // what the window stores in it; each summary gives the name the readable twin Ui/PreferencesWindow.cs has at its place.
-// The eight settings whose types no file declares (session 16): their enums are written, in the namespaces the window names
+// The eight settings whose types no file declares under the window's names (session 16): the label alignment's
+// (___xxxx_xxxxxx___, which the window names unqualified, importing Ixlerio) is Ixlerio.TextAlignment, the type the readable
+// twin casts the same list's index to (joined below); the others' enums are written, in the namespaces the window names
 // them in, with no member name, as the window names none: it lists their values by number ((kind)0 ... (kind)3 as items, or
 // the selected row's index) and stores the one chosen. The notes layout one (_xx_xxx____x__xx_xxx_x_, whose Tabs and Text
 // _x__x_xxxxxx_.cs's unbuilt Notes.ToggleNotesLayout names, at values the window shows as 0 and 3 without saying which) is
@@ -17,6 +19,8 @@
 // __xxx_x_x__xxxxxxxxxx__ (and 4 for some accounts) and stores the chosen one; no name of them is known, so the enum stands
 // with none and the list shows and stores their numbers.
 // Left out: the toolbar-visibility pair (its command ids are those of the toolbar items, declared nowhere).
+global using ___xxxx_xxxxxx___ = Ixlerio.TextAlignment;
+
 namespace WelreLio._x_x_x_________xx_____x
 {
     public partial class __x_xxx_xx_x_xxxxxxxx_
@@ -326,7 +330,7 @@ namespace WelreLio.Desktop
         public WelreLio.__x__x_xx____x______x_x_.___xx__xx____xxx__x____x __x__xxx_xxx_x____x_xxx { get; set; }
 
         /// <summary>LabelAlignment in Ui/PreferencesWindow.cs.</summary>
-        public WelreLio._x_x_x_________xx_____x.___xxxx_xxxxxx___ _x__x_xxxxx__xxxxx__ { get; set; }
+        public Ixlerio.TextAlignment _x__x_xxxxx__xxxxx__ { get; set; }
 
         /// <summary>ThoughtShape in Ui/PreferencesWindow.cs.</summary>
         public WelreLio.__x__x_xx____x______x_x_._x___x__xx___x__xx___xxx _x_x_x_x_xxxx_________x_ { get; set; }
@@ -363,13 +367,6 @@ namespace WelreLio.__x__x_xx____x______x_x_
     }
 
     public enum ______xxx__xx__x__xx____
-    {
-    }
-}
-
-namespace WelreLio._x_x_x_________xx_____x
-{
-    public enum ___xxxx_xxxxxx___
     {
     }
 }
