@@ -12,9 +12,8 @@
 // the selected row's index) and stores the one chosen. The notes layout one (_xx_xxx____x__xx_xxx_x_, whose Tabs and Text
 // _x__x_xxxxxx_.cs's unbuilt Notes.ToggleNotesLayout names, at values the window shows as 0 and 3 without saying which) is
 // likely NotesLayout (NotesLayoutMode) under another enum; it stays a setting of its own, as the window's list offers other
-// values. The link kind __xx____x__x__x_x_xxx_xx has the members its callers name: Unknown, File and Folder (the window's list
-// of three, Unknown first as the default), Link and Text (010's unbuilt DroppedItemCollection.cs, which links a dropped
-// item as a file unless it is text).
+// values. The link kind __xx____x__x__x_x_xxx_xx has the three members the window names (Unknown, File, Folder; Unknown first,
+// as the default); 010's unbuilt DroppedItemCollection.cs names the same kind with Link and Text as well.
 // The list of the page-size setting (_____x_xx_xx____x__x_x__, a text) offers the names of the values 1 to 3 of
 // __xxx_x_x__xxxxxxxxxx__ (and 4 for some accounts) and stores the chosen one; no name of them is known, so the enum stands
 // with none and the list shows and stores their numbers.
@@ -388,8 +387,6 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx
     {
         Unknown,
         File,
-        Folder,
-        Link,
-        Text
+        Folder
     }
 }
