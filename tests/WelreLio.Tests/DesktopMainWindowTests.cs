@@ -173,5 +173,76 @@ namespace WelreLio.Tests
                 WelreLio.App.Brain = null;
             }
         }
+
+        // View.OpenInboxFolder of the main window's commands, run by name on the window of a user's brain list, makes the
+        // user's inbox folder and hands it to the native utilities to open: the inbox (BrainBox) lies in the user's account
+        // folder of the brains folder, under the account key the meta database gives the user.
+        [Fact]
+        public void OpenInboxFolderByName_MakesTheUsersInboxFolder_AndOpensIt()
+        {
+            Xwt.Application.Initialize();
+            var services = WelreLio.App.Services;
+            string directory = System.IO.Directory.CreateTempSubdirectory("inbox-folder-").FullName;
+            var userId = Guid.NewGuid();
+            try
+            {
+                System.IO.Directory.CreateDirectory(System.IO.Path.Combine(directory, "MetaDB"));
+                using (var sqlite = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + System.IO.Path.Combine(directory, "MetaDB", "WelreLioMeta.db")))
+                {
+                    sqlite.Open();
+                    var cmd = sqlite.CreateCommand();
+                    cmd.CommandText =
+                        "CREATE TABLE Accounts (Id TEXT PRIMARY KEY, UserId TEXT, Username TEXT, FirstName TEXT, LastName TEXT, EmailAddress TEXT, OfflineAccessToken TEXT, EndpointId TEXT, AccountKey INTEGER, IsAuthenticated INTEGER, AuthenticationTokenId TEXT, SessionId TEXT, GroupIds TEXT);" +
+                        "CREATE TABLE MetaSettings (Name TEXT PRIMARY KEY, Value TEXT);" +
+                        "INSERT INTO Accounts (Id, UserId, Username, EndpointId, AccountKey, IsAuthenticated, AuthenticationTokenId) VALUES ($u, $u, 'someone', $u, 4, 1, $u);";
+                    cmd.Parameters.AddWithValue("$u", userId.ToString());
+                    cmd.ExecuteNonQuery();
+                }
+                if (Ixlerio.SpellChecker.Dictionaries.Count == 0)
+                    Ixlerio.SpellChecker.Dictionaries.Add("en-US");
+                var manager = new WelreLio.Client.Data.SqliteClientDataConnectionManager(new WelreLio.Core.CoreConfiguration { ApplicationDataDirectory = directory });
+                var folders = new WelreLio.Core.IO.BrainFilePathResolverFactory(new WelreLio.Core.IO.BrainStorageSettings { BrainsFolderPath = System.IO.Path.Combine(directory, "Brains") });
+                var container = new TinyIoC.TinyIoCContainer();
+                container.Register(new WelreLio.Client.ClientLogic(new WelreLio.Client.Connections.DataConnectionManager(),
+                    new WelreLio.Data.Sqlite.SqliteBrainDataConnectionManager(new WelreLio.Data.Sqlite.BrainDataSettings(), folders),
+                    new WelreLio.Client.Connections.FolderResolver(new WelreLio.Core.CoreConfiguration { ApplicationDataDirectory = directory }),
+                    folders, WelreLio.Desktop.MessageService.Default, null, manager, null, null, new WelreLio.Client.Connections.ApplicationFolderResolver()));
+                container.Register(new WelreLio.Client.CoreSettings(manager));
+                container.Register<WelreLio.Core.FileSystem.IBrainFilePathResolverFactory>(new WelreLio.Client.ClientBrainFilePathResolverFactory(
+                    new WelreLio.Core.TinyIoCDependencyResolver(container), new WelreLio.Core.CoreConfiguration { BrainDataDirectory = System.IO.Path.Combine(directory, "Brains") }));
+                var opener = new OpenedFolders();
+                container.Register<WelreLio.Core.INativeCoreUtilities>(opener);
+                WelreLio.App.Services = container;
+
+                MainWindow.___x__x__x_x__x_x__xx___(userId).Show();
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("View.OpenInboxFolder", new CommandContext()));
+
+                string inbox = System.IO.Path.Combine(directory, "Brains", "U04", "BrainBox");
+                Assert.True(System.IO.Directory.Exists(inbox));
+                Assert.Equal(new[] { inbox }, opener.Opened);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Services = services;
+                Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+                System.IO.Directory.Delete(directory, true);
+            }
+        }
+
+        private sealed class OpenedFolders : WelreLio.Core.INativeCoreUtilities
+        {
+            public readonly System.Collections.Generic.List<string> Opened = new System.Collections.Generic.List<string>();
+
+            public bool FileExists(string path) => System.IO.File.Exists(path);
+
+            public void SetReadOnly(string path, bool readOnly) => new System.IO.FileInfo(path).IsReadOnly = readOnly;
+
+            public long GetFileSize(string path) => new System.IO.FileInfo(path).Length;
+
+            public void OpenFolder(string path) => Opened.Add(path);
+
+            public long GetFreeSpace(string path) => new System.IO.DriveInfo(path).AvailableFreeSpace;
+        }
     }
 }

@@ -218,6 +218,20 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public Guid UserId { get; }
 
+        /// <summary>InboxFolderPath: the user's inbox folder, the inbox thought's folder of the user's meta brain as the
+        /// client's brain folders lay it (Client/ClientBrainFilePathResolverFactory.cs: BrainBox in the account's folder;
+        /// Client/Migration/Migrator.cs finds it the same way).</summary>
+        public string __xx___x_x_x_x___xx_x__x
+        {
+            get
+            {
+                var context = new WelreLio.Core.Model.AccessContext(UserId, WelreLio.App.Services.Resolve<WelreLio.Client.ClientLogic>().GetAccountKey(UserId),
+                    WelreLio.Core.UserMetaBrainHelper.GetBrainId(UserId), string.Empty, WelreLio.Core.Model.AccessType.Admin, true);
+                return WelreLio.App.Services.Resolve<WelreLio.Core.FileSystem.IBrainFilePathResolverFactory>().CreateWithAccessContext(context)
+                    .GetSourceFolderPath(WelreLio.Core.UserMetaBrainAccess.GetInboxThoughtId(UserId));
+            }
+        }
+
         public object _____x__x__xx_xxx_xx_xx_(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x__x__x__x____x__xx__ operation, string[] files) =>
             new WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>();
     }

@@ -1,0 +1,46 @@
+// Gap: what View.OpenInboxFolder (OpenInboxFolderCommand.cs) calls and nobody declares. The command reads the inbox folder
+// of the user of the window in front from App.BrainService (MainWindowGaps.cs, UserBrainsClient) and hands it to Util's
+// OpenPath, which the export window (ExportWindow.cs) also calls on a written file; the readable twin opens the folder with
+// DesktopUtils.OpenPath (Desktop/Windows/_MainWindowTabContent_._CommandsProvider_.cs). OpenPath hands the path to the
+// registered native utilities' OpenFolder (the built INativeCoreUtilities, as BrainFileUtility opens brain folders).
+// The inbox folder needs the user's account key: ClientLogic.GetAccountKey, whose body stands in the unbuilt duplicate
+// partial 010 Client/ClientLogic.7.cs (the local user "U00", otherwise the account's key, an unknown user refused); its
+// account list is read from the meta database here, as the built TryGetBrainKey reads the brain list.
+using System;
+using System.Linq;
+
+namespace WelreLio._xxxx__x_xxx_x_x_x___x__
+{
+    public static partial class _xx_x_x______x____xx__
+    {
+        /// <summary>OpenPath: opens a file or folder with the system's program for it.</summary>
+        public static void ___xxxxxx_xxx__xxxx_x_x(string path) => WelreLio.App.Services.Resolve<WelreLio.Core.INativeCoreUtilities>().OpenFolder(path);
+    }
+}
+
+namespace WelreLio.Client
+{
+    public partial class ClientLogic
+    {
+        public string GetAccountKey(Guid userId)
+        {
+            if (userId == WelreLio.Client.Model.Account.LOCAL_USER_ID)
+            {
+                return "U00";
+            }
+
+            WelreLio.Client.Model.Account account;
+            using (var conn = _clientDataConnectionManager.GetConnection())
+            {
+                account = conn.GetAll<WelreLio.Client.Model.Account>().SingleOrDefault(a => a.UserId == userId);
+            }
+
+            if (account == null)
+            {
+                throw new Exception("No account found for " + userId);
+            }
+
+            return account.AccountKey;
+        }
+    }
+}
