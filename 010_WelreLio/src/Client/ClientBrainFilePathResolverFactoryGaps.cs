@@ -7,6 +7,8 @@
 //   (one folder per source id), which the factory constructs;
 // - ClientLogic.TryGetBrainKey, as ClientLogic.7.cs (not built) writes it, on the built client logic's brain entries
 //   and client data connection: the entry of that user and brain, else the entries read again and looked up once more;
+//   and ClientLogic.GetAccountKey, which View.OpenInboxFolder (015) calls for the inbox folder, as ClientLogic.7.cs writes
+//   it: the local user "U00", otherwise the account's key, an unknown user refused; the accounts read from the meta database;
 // - AccessContext.IsUserMetaBrain: the context's brain is its user's meta brain, the rule its other callers
 //   (ClientSyncOrchestrator.4.cs, SyncNegotiator.cs) spell out with UserMetaBrainHelper.IsUserMetaBrainId;
 // - UserMetaBrainHelper.GetInboxThoughtId: the inbox thought of a user's meta brain, derived as the helper derives the
@@ -75,6 +77,27 @@ namespace WelreLio.Client
 
             brainKey = "";
             return false;
+        }
+
+        public string GetAccountKey(Guid userId)
+        {
+            if (userId == Account.LOCAL_USER_ID)
+            {
+                return "U00";
+            }
+
+            Account account;
+            using (var conn = _clientDataConnectionManager.GetConnection())
+            {
+                account = conn.GetAll<Account>().SingleOrDefault(a => a.UserId == userId);
+            }
+
+            if (account == null)
+            {
+                throw new Exception("No account found for " + userId);
+            }
+
+            return account.AccountKey;
         }
     }
 }
