@@ -15,7 +15,7 @@
 // that may repeat (AppCommand.IsRepeatable).
 // Also the menu entry, its kind (the two kinds the partial compares; names as in MenuTemplateItem.cs, a listed-out copy),
 // the command base of this folder's commands (a desktop AppCommand, with the name the maker gives it and its visibility in
-// a context), the app model's client logic (the client logic DesktopApp's start resolves), the two menu-styling calls on the dialog manager
+// a context), the app model's brain client (the client of the brain in front), the two menu-styling calls on the dialog manager
 // (the platform's SetMenuStyle / SetMenuItemStyle), and the key bindings of a command (InputBindings, as its twin
 // WelreLio.Commands.Command holds them).
 using System;
@@ -126,11 +126,22 @@ namespace WelreLio._xxxxx_xx____x___x_____
         _x_xxx____x_____xx__x,
     }
 
-    public static class AppModelClientLogic
+    /// <summary>The app model's brain client: the client of the brain open in the window in front (BrainWindow.CurrentBrain of
+    /// the readable twins Desktop/MenuBuilder*.cs); .2, .3 and WebViewBox.cs read it as the brain client base, the notes
+    /// toolbar reaches the same client through the window in front's brain view. Whatever opens a brain in front sets it;
+    /// the built brain view holds no client (the view that does, __x__xx__x__xxx____xxx, is declared nowhere), so
+    /// nothing built sets it yet and its readers take their no-brain path.</summary>
+    public static class AppModelBrainClient
     {
+        private static WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx current;
+
         extension(_xx_x___xxx__x_x_x_xx_x_)
         {
-            public static WelreLio.Client.IClientLogic ___x_x___x__xx_x____x_x => WelreLio.Desktop.DesktopApp.ClientLogic;
+            public static WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx ___x_x___x__xx_x____x_x
+            {
+                get => current;
+                set => current = value;
+            }
         }
     }
 
