@@ -15,7 +15,7 @@
 // that may repeat (AppCommand.IsRepeatable).
 // Also the menu entry, its kind (the two kinds the partial compares; names as in MenuTemplateItem.cs, a listed-out copy),
 // the command base of this folder's commands (a desktop AppCommand, with the name the maker gives it and its visibility in
-// a context), the app model's brain client (the client of the brain in front), the two menu-styling calls on the dialog manager
+// a context), the app model's brain client (the client of the brain in front), the start's client logic, the two menu-styling calls on the dialog manager
 // (the platform's SetMenuStyle / SetMenuItemStyle), and the key bindings of a command (InputBindings, as its twin
 // WelreLio.Commands.Command holds them).
 using System;
@@ -179,7 +179,7 @@ namespace WelreLio.Desktop
 {
     public partial class DesktopApp
     {
-        /// <summary>The client logic the start resolves.</summary>
+        /// <summary>The client logic the start resolves (read by the preferences' app names, PreferencesAppGaps.cs).</summary>
         public static WelreLio.Client.IClientLogic ClientLogic => clientLogic;
     }
 }
