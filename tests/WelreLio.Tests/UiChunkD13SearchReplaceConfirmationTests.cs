@@ -7,12 +7,13 @@ namespace WelreLio.Tests
     [Collection("Xwt application")] // the dialog is built on the Xwt stand-in
     public class UiChunkD13SearchReplaceConfirmationTests
     {
-        // The replace-all confirmation of ____xxxxx_x_xxx___x__x_ lets the user confirm only after ticking both of its
-        // check boxes; unticking one disables the confirm button again.
+        // The two-box confirmation (ConfirmUpdateDialog, built once for its copies, the replace-all confirmation of
+        // ____xxxxx_x_xxx___x__x_ among them) lets the user confirm only after ticking both of its check boxes;
+        // unticking one disables the confirm button again.
         [Fact]
         public void SearchReplaceConfirmation_ConfirmsOnlyWithBothBoxesTicked()
         {
-            var dialog = new WelreLio.____xxxxx_x_xxx___x__x_.SearchReplaceConfirmationDialog();
+            var dialog = new WelreLio.Desktop.ConfirmUpdateDialog();
             var ok = (Xwt.Button)typeof(WelreLio.Desktop.DialogBase)
                 .GetProperty("OkButton", BindingFlags.NonPublic | BindingFlags.Instance)
                 .GetValue(dialog);
