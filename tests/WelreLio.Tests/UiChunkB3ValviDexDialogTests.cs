@@ -6,7 +6,7 @@ namespace WelreLio.Tests
     [Collection("Xwt application")] // they share the Xwt stand-in's one application loop
     public class UiChunkB3ValviDexDialogTests
     {
-        class Confirm : WelreLio.ValviDex.ConfirmationDialog
+        class Confirm : WelreLio.Desktop.ConfirmSettingsDialog
         {
             public Confirm(bool showNote) : base("Delete brain", showNote)
             {
@@ -15,19 +15,8 @@ namespace WelreLio.Tests
             public Xwt.Button Ok => OkButton;
         }
 
-        // The confirmation asked for with a note shows it above its two check boxes, and without one it doesn't.
-        [Fact]
-        public void ConfirmationDialog_ShowsTheNoteOnlyWhenAskedFor()
-        {
-            var withNote = (Xwt.Box)new Confirm(true).Content;
-            var withoutNote = (Xwt.Box)new Confirm(false).Content;
-
-            Assert.Equal(2, withNote.Children.OfType<Xwt.Label>().Count());
-            Assert.Single(withoutNote.Children.OfType<Xwt.Label>());
-            Assert.Equal(2, withoutNote.Children.OfType<Xwt.CheckBox>().Count());
-        }
-
-        // Run modally, the confirmation is answered with its confirm button once both boxes are ticked; the
+        // Run modally, the confirmation (ConfirmSettingsDialog, built once for its copies, ValviDex's among them; its note
+        // is tested in UiNear3ConfirmSettingsDialogTests) is answered with its confirm button once both boxes are ticked; the
         // answer is that button's label.
         [Fact]
         public void ConfirmationDialog_RunModal_AnswersWithTheConfirmButtonOnceBothBoxesAreTicked()
