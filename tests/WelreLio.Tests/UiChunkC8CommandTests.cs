@@ -7,7 +7,7 @@ namespace WelreLio.Tests
     [Collection("Chosen brain and desktop")] // AppCommand.ActiveSession is shared
     public class UiChunkC8CommandTests
     {
-        // Brain.RemoveBrainIcon of that folder is shown (IsVisible, through its scrambled override) only while the active
+        // Brain.RemoveBrainIcon of the active session (the desktop command; its scrambled copy CT_RemoveBrainIcon is listed out) is shown only while the active
         // session's brain is writable, owned and has an icon.
         [Fact]
         public void RemoveBrainIcon_IsShownOnlyForAnOwnedBrainWithAnIcon()
@@ -22,7 +22,7 @@ namespace WelreLio.Tests
                 WelreLio.App.Services = new TinyIoC.TinyIoCContainer();
                 WelreLio.App.Services.Register<WelreLio.Model.IBrainSession>(new WelreLio.Model.BrainSession());
                 WelreLio.Desktop.Commands.AppCommand.ActiveSession = session;
-                var command = WelreLio.Desktop.CommandManager.Get<WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___.CT_RemoveBrainIcon>();
+                var command = WelreLio.Desktop.CommandManager.Get<WelreLio.Desktop.Commands.RemoveBrainIconCommand>();
                 brain.Info.Access = WelreLio.Model.BrainAccess.Owner;
                 Assert.False(command.IsVisible(new CommandContext()));
 
