@@ -4,11 +4,11 @@
 // _x_x__x____xx_xxxx_x_x_x in _xxx_x_x_____xx____x__x, whose progress panel _x__xx__xxxx_xx_x_x_____ is their twin too).
 // The views that are built take it only as their host; the sign-in views that call its members are not built yet, so it
 // holds none. Its progress view's twin in _xxxxxx_x_x_____x______ (_xxxx_xxxx_xxxxxxxxx___, 85% alike to LoginProgressView)
-// names it __x_x____x_____xx___xxx_, and the spinner it shows ___xx__xxxxxxxxx_xxx_xxx: that folder's LoadingSpinner, the
-// twin of the BusySpinner LoginProgressView shows.
+// names it __x_x____x_____xx___xxx_, and the spinner it shows ___xx__xxxxxxxxx_xxx_xxx: the BusySpinner LoginProgressView shows (that folder's
+// LoadingSpinner, its copy, is listed out).
 global using _xx_xxx__x_xxx_x_x_xxx = WelreLio.Login.LoginWindow;
 global using __x_x____x_____xx___xxx_ = WelreLio.Login.LoginWindow;
-global using ___xx__xxxxxxxxx_xxx_xxx = WelreLio._xxxxxx_x_x_____x______.LoadingSpinner;
+global using ___xx__xxxxxxxxx_xxx_xxx = WelreLio.Widgets.BusySpinner;
 global using _x_x__x____xx_xxxx_x_x_x = WelreLio.Login.LoginWindow;
 
 namespace WelreLio.Login
