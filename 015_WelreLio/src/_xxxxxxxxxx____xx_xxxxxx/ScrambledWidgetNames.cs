@@ -17,5 +17,5 @@ global using ThemedTextEntry = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;
 // twins pairs it with ThemedRadioButton (5 places); this folder's ThemedRadioButton.cs (same constructors).
 global using ___xx_xx_xx_x_x___x_xxx_ = WelreLio._xxxxxxxxxx____xx_xxxxxx.ThemedRadioButton;
 // Its scroll view _xx_x_xx___x__xxxx__ (4 files, parameterless, assigned to ScrollView fields): alignment of its users
-// against their readable twins pairs it with ThemedScrollView; this folder's ThemedScrollView.cs.
-global using _xx_x_xx___x__xxxx__ = WelreLio._xxxxxxxxxx____xx_xxxxxx.ThemedScrollView;
+// against their readable twins pairs it with ThemedScrollView; Widgets/ThemedScrollView.cs (this folder's ThemedScrollView.cs is its listed-out copy).
+global using _xx_x_xx___x__xxxx__ = WelreLio.Widgets.ThemedScrollView;
