@@ -1,7 +1,7 @@
 // Join: the label this folder's files build from nothing or a text (23 files, declared nowhere): token alignment against
 // their readable twins pairs it with ThemedLabel; this folder holds no label of its own, so it names the built
 // WelreLio.Desktop.ThemedLabel (same constructors).
-global using _x____xxx__x_x__x__x_xx = WelreLio.Desktop.ThemedLabel;
+global using _x____xxx__x_x__x__x_xx = WelreLio.Widgets.ThemedLabel; // the label; its copy Desktop.ThemedLabel is listed out
 // Its button _x____x__x_x__xxx____x_ (14 files, built from a label): alignment of __x_____x_xxxx__xxxx____.cs against its
 // readable twin Views/LicenseActivationWindow.cs (94%) pairs it with AppButton, which stands only in _x_xx_xxxxxxx__xxxx__x__
 // (same constructors: none, the label, an image).

@@ -4,7 +4,7 @@
 global using _x_x__xx_xxx_xx__x___x_ = WelreLio.Desktop.ThemedButton;
 // The label the same files build from nothing or a text (33 files; alignment against their readable twins pairs it with
 // TextLabel, declared nowhere, DialogLabel and ThemedLabel): the built themed label, as for the button.
-global using _x_x__xxxx_x_xx_xx_x____ = WelreLio.Desktop.ThemedLabel;
+global using _x_x__xxxx_x_xx_xx_x____ = WelreLio.Widgets.ThemedLabel; // the label; its copy Desktop.ThemedLabel is listed out
 // Its text entry _x_x_xxx_x_x_xx___x_x__ (6 files, parameterless): alignment of its users against their readable twins
 // pairs it with StyledTextEntry (3 places): the built one of _xxxxx_xx____x___x_____.
 global using _x_x_xxx_x_x_xx___x_x__ = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;

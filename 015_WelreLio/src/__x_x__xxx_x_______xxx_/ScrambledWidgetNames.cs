@@ -1,7 +1,7 @@
 // Join: the themed label this folder's files build (token alignment against their readable twins, e.g.
 // SearchPanel/CalendarSwitchModal.cs, pairs it with ThemedLabel); this folder holds no copy of its own, so it names
 // the built WelreLio.Desktop.ThemedLabel (same constructors: none, or the text).
-global using _x_xx___xxx___xx__xx_x = WelreLio.Desktop.ThemedLabel;
+global using _x_xx___xxx___xx__xx_x = WelreLio.Widgets.ThemedLabel; // the label; its copy Desktop.ThemedLabel is listed out
 // The themed button the same files build (alignment against the readable twins pairs it with ThemedButton; constructors
 // as the built WelreLio.Desktop.ThemedButton: none, or the label).
 global using ____xx_xxxxxx_____xxxxx = WelreLio.Desktop.ThemedButton;

@@ -1,7 +1,7 @@
 // Join: this folder's label, button and check box (declared nowhere; 21, 14 and 8 files): token alignment of their users
 // against the readable twins pairs them with ThemedLabel, StyledButton and ThemedCheckBox; this folder holds no copy of
 // them, so they name the built WelreLio.Desktop.ThemedLabel, WelreLio.Widgets.StyledButton, WelreLio.Desktop.ThemedCheckBox.
-global using ___x__xx___xx__x_xx__x__ = WelreLio.Desktop.ThemedLabel;
+global using ___x__xx___xx__x_xx__x__ = WelreLio.Widgets.ThemedLabel; // the label; its copy Desktop.ThemedLabel is listed out
 global using _xx_x____x___xxx____x__x = WelreLio.Widgets.StyledButton;
 global using _xx__xx__xxx_xxx__xx_x = WelreLio.Desktop.ThemedCheckBox;
 // Its combo box _xxxxxx__x__x__xxxxxxx__ (6 files, declared nowhere; assigned to ComboBox fields): token alignment of

@@ -14,7 +14,7 @@
 // - the label and the button its dialogs make from a text (__x__x______x_xxxx_, 15 files: Wrap, TextAlignment; __xxx_____x__x_x_x___,
 //   12 files: Clicked) are this folder's ThemedLabel and ThemedButton (the twins of InfoLinkPanel name a label there).
 global using ______x_x__xx_xx_xxx_ = WelreLio.BaseWindow;
-global using __x__x______x_xxxx_ = WelreLio._xxx_x_x_____xx____x__x.ThemedLabel;
+global using __x__x______x_xxxx_ = WelreLio.Widgets.ThemedLabel; // the label; its copy in this folder is listed out
 global using __xxx_____x__x_x_x___ = WelreLio._xxx_x_x_____xx____x__x.ThemedButton;
 
 namespace WelreLio.garvabex
