@@ -4,7 +4,7 @@
 global using ____x_x_xx_x_x_xxx__x__x = WelreLio.Widgets.ThemedLabel; // the label; its copy in this folder is listed out
 global using _x_x_xx__x_xxxx_x__xxxxx = WelreLio._xxxxxxxxxx____xx_xxxxxx.ThemedButton;
 global using __x_xxxx_xx_xx___x__xx_ = WelreLio.Widgets.ThemedComboBox; // the combo box; its copy _xxxxxxxxxx____xx_xxxxxx.ThemedComboBox is listed out
-global using ___x__x_xxxx_____x__ = WelreLio._xxxxxxxxxx____xx_xxxxxx.ThemedCheckBox;
+global using ___x__x_xxxx_____x__ = WelreLio.Widgets.ThemedCheckBox; // the check box; its copy in this folder is listed out
 global using _xx_xx__xxxxxx_x__xxxxx = WelreLio.Widgets.ThemedListBox;
 // The themed text entry: _____xx_xxxx______xx_xx stands where the twins put StyledTextEntry (JobSearchDialog.cs against
 // Desktop/FindReplaceView.cs) and ThemedTextEntry (AiQueryMessageBox.cs against Desktop/SearchWebDialog.cs); the class is
