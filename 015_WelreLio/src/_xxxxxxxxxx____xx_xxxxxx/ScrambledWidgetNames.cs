@@ -1,11 +1,11 @@
 // Join: this folder's themed widgets under the scrambled names its files call them by (token alignment of
 // AiQueryMessageBox.cs and its fellows against their readable twins, e.g. Dialogs/WebSearchDialog.cs); the classes
-// are this folder's ThemedLabel.cs, ThemedButton.cs ... (same constructors).
-global using ____x_x_xx_x_x_xxx__x__x = WelreLio._xxxxxxxxxx____xx_xxxxxx.ThemedLabel;
-global using _x_x_xx__x_xxxx_x__xxxxx = WelreLio._xxxxxxxxxx____xx_xxxxxx.ThemedButton;
-global using __x_xxxx_xx_xx___x__xx_ = WelreLio._xxxxxxxxxx____xx_xxxxxx.ThemedComboBox;
-global using ___x__x_xxxx_____x__ = WelreLio._xxxxxxxxxx____xx_xxxxxx.ThemedCheckBox;
-global using _xx_xx__xxxxxx_x__xxxxx = WelreLio._xxxxxxxxxx____xx_xxxxxx.ThemedListBox;
+// are the Widgets/ ThemedLabel.cs, ThemedButton.cs ... (same constructors; this folder's copies of them are listed out).
+global using ____x_x_xx_x_x_xxx__x__x = WelreLio.Widgets.ThemedLabel; // the label; its copy in this folder is listed out
+global using _x_x_xx__x_xxxx_x__xxxxx = WelreLio.Widgets.ThemedButton; // the button; its copy in this folder is listed out
+global using __x_xxxx_xx_xx___x__xx_ = WelreLio.Widgets.ThemedComboBox; // the combo box; its copy _xxxxxxxxxx____xx_xxxxxx.ThemedComboBox is listed out
+global using ___x__x_xxxx_____x__ = WelreLio.Widgets.ThemedCheckBox; // the check box; its copy in this folder is listed out
+global using _xx_xx__xxxxxx_x__xxxxx = WelreLio.Widgets.ThemedListBox;
 // The themed text entry: _____xx_xxxx______xx_xx stands where the twins put StyledTextEntry (JobSearchDialog.cs against
 // Desktop/FindReplaceView.cs) and ThemedTextEntry (AiQueryMessageBox.cs against Desktop/SearchWebDialog.cs); the class is
 // StyledTextEntry of _xxxxx_xx____x___x_____, which Dialogs/LinkDialog.cs and Desktop/FindReplaceView.cs name unqualified.
@@ -15,7 +15,7 @@ global using StyledTextEntry = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;
 global using ThemedTextEntry = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;
 // Its radio button ___xx_xx_xx_x_x___x_xxx_ (4 files, built from a label): alignment of its users against their readable
 // twins pairs it with ThemedRadioButton (5 places); this folder's ThemedRadioButton.cs (same constructors).
-global using ___xx_xx_xx_x_x___x_xxx_ = WelreLio._xxxxxxxxxx____xx_xxxxxx.ThemedRadioButton;
+global using ___xx_xx_xx_x_x___x_xxx_ = WelreLio.Widgets.ThemedRadioButton; // its copy in this folder is listed out
 // Its scroll view _xx_x_xx___x__xxxx__ (4 files, parameterless, assigned to ScrollView fields): alignment of its users
-// against their readable twins pairs it with ThemedScrollView; this folder's ThemedScrollView.cs.
-global using _xx_x_xx___x__xxxx__ = WelreLio._xxxxxxxxxx____xx_xxxxxx.ThemedScrollView;
+// against their readable twins pairs it with ThemedScrollView; Widgets/ThemedScrollView.cs (this folder's ThemedScrollView.cs is its listed-out copy).
+global using _xx_x_xx___x__xxxx__ = WelreLio.Widgets.ThemedScrollView;
