@@ -232,9 +232,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
 namespace Ixlerio._x_x_x__x__x_x___x_xx_
 {
-    // A replacement in a text: Ixlerio._____xxxxx_xxx_x__xx_xxx.TextEdit under the name the text model gives it, with
+    // A replacement in a text: Ixlerio.ExtendedClasses.TextEdit under the name the text model gives it, with
     // its replacements applied in order, each moving the ones after it.
-    public class _xxx_xxxx__x_xxxx_xx_xx_ : Ixlerio._____xxxxx_xxx_x__xx_xxx.TextEdit
+    public class _xxx_xxxx__x_xxxx_xx_xx_ : Ixlerio.ExtendedClasses.TextEdit
     {
         public _xxx_xxxx__x_xxxx_xx_xx_(int position, int length, string replacement) : base(position, length, replacement)
         {
@@ -242,7 +242,7 @@ namespace Ixlerio._x_x_x__x__x_x___x_xx_
 
         public static string __xx___x_xxxxx_____xx_xx(string text, List<_xxx_xxxx__x_xxxx_xx_xx_> edits)
         {
-            return ApplyAll(text, edits.ConvertAll<Ixlerio._____xxxxx_xxx_x__xx_xxx.TextEdit>(edit => edit));
+            return ApplyEdits(text, edits.ConvertAll<Ixlerio.ExtendedClasses.TextEdit>(edit => edit));
         }
     }
 }
