@@ -1,6 +1,5 @@
-// Types that the notes editor's host interfaces (Ixlerio.Notes.IIxlerioNotesEditor,
-// Ixlerio.NotesEditor.IIxlerioNotesEditor) name and no file declares; named there as property and
-// parameter types only, so they hold no members.
+// Types that the notes editor's host interface (Ixlerio.Notes.IIxlerioNotesEditor) names and no file
+// declares; named there as property and parameter types only, so they hold no members.
 
 namespace Ixlerio.Notes
 {
@@ -11,14 +10,6 @@ namespace Ixlerio.Notes
 
     /// <summary>A point on the screen (IIxlerioNotesEditor.GetThoughtAt).</summary>
     public class ScreenPoint
-    {
-    }
-}
-
-namespace Ixlerio.NotesEditor
-{
-    /// <summary>The double-click gesture that adds a thought (IIxlerioNotesEditor.AddThoughtGesture).</summary>
-    public class DoubleClickGesture
     {
     }
 }
