@@ -11,7 +11,7 @@
 //   dialog counts and writes into its import log. The dialog's brain id and path (DesktopApp.CurrentBrainId, its
 //   GetBrainPath) are the user's (its twins pass a user id there): the user's folder is named after the account key, as
 //   ClientLogic.7.cs lays the users' folders under the brains root. The archive's extension and the importers' names are
-//   hidden text wherever they stand: chosen here ("Values chosen here").
+//   hidden text wherever they stand: none is given here (no plain text in their place).
 // - ImportPreview: what CreatePreview found: the brain it goes into, the items and attachments, a summary, whether it can be
 //   imported.
 // - ImportPreviewService.CreatePreview / ImportService.Import: the dialog's two steps, handed on to the importer.
@@ -102,9 +102,9 @@ namespace WelreLio.Core.DataExchange.Import
 
     public class BrainZipImporter : Importer
     {
-        public override string Name => "Brain archive";
+        public override string Name => string.Empty;
 
-        public override string[] Extensions => new[] { "zip" };
+        public override string[] Extensions => Array.Empty<string>();
 
         internal override ImportPreview CreatePreview(ImportPreviewService service, string sourcePath, Guid operationId, bool intoCurrentBrain, Guid targetBrainId, Action<string> progress)
         {
