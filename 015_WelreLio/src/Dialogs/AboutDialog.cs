@@ -41,12 +41,12 @@ namespace WelreLio.Dialogs
 
             contentBox.PackStart(messageLabel);
 
-            SetConfirmAction(() =>
+            AddAcceptButton(() =>
             {
                 OnConfirm();
             });
 
-            FinishSetup();
+            FinalizeButtons();
         }
 
         /// <summary>
