@@ -581,6 +581,7 @@ namespace WelreLio.Tests
             public void SetViewMode(WelreLio.Model.Views.ViewMode viewMode) => ViewMode = viewMode;
             public bool CanCollapseAll() => false;
             public void CollapseAll() { }
+            public void ExpandAll() { }
             public void MoveDown() { }
             public void MoveLeft() { }
             public void CancelSelection() { }

@@ -17,6 +17,7 @@ namespace WelreLio.Tests
             public object SelectedItem { get; set; }
             public bool CanCollapseAll() => false;
             public void CollapseAll() { }
+            public void ExpandAll() { }
             public void MoveDown() { }
             public void MoveLeft() { }
             public void CancelSelection() { }

@@ -211,6 +211,7 @@ namespace WelreLio.Tests
             public int Collapsed;
             public bool CanCollapseAll() => Collapsible;
             public void CollapseAll() { Collapsed++; Collapsible = false; }
+            public void ExpandAll() { }
             public void MoveDown() { }
             public void MoveLeft() { }
             public void CancelSelection() { }

@@ -9,6 +9,8 @@
 // WelreLio.Model.Views.ViewMode (Desktop/Commands/MainViewGaps.cs), which the scrambled names point at. View.Mindmap and
 // View.Outline (MindmapViewCommand.cs, OutlineViewCommand.cs) set _xx___x___x_xx____ and _x_x_x_x_x____x_xxx_, which no
 // readable twin names: they are the modes their commands are named after.
+// View.ExpandAll (ExpandAllCommand.cs of this folder, built in place of its readable twin) also calls the plex's expand-all,
+// __x___x_xxxx__x__x_x_x_x, which its twin calls Plex.ExpandAll(): a member of the plex written here, as CollapseAll is.
 namespace WelreLio.Desktop.Commands
 {
     public abstract partial class AppCommand
@@ -29,7 +31,13 @@ namespace WelreLio.Desktop.Actions
         /// <summary>Shows the brain in the given view mode.</summary>
         void SetViewMode(WelreLio.Model.Views.ViewMode viewMode);
 
+        /// <summary>Expands every collapsed node of the plex (View.ExpandAll, ExpandAllCommand.cs of this folder; its readable
+        /// twin Desktop/Commands/ExpandAllCommand.cs calls it Plex.ExpandAll()).</summary>
+        void ExpandAll();
+
         IActionPlexSettings __xx_xxxx_x___xxx_xxx_xx => Settings;
+
+        void __x___x_xxxx__x__x_x_x_x() => ExpandAll();
 
         void _xx_xx_xx____xx__xxx_x_x(WelreLio.Model.Views.ViewMode viewMode) => SetViewMode(viewMode);
     }
