@@ -43,11 +43,13 @@ namespace WelreLio.Desktop.Commands
 
 namespace WelreLio.Model.Views
 {
-    /// <summary>How the main view shows the brain (the modes Brain.SetActiveThought compares; View.Normal sets Normal).</summary>
+    /// <summary>How the main view shows the brain (the modes Brain.SetActiveThought compares; View.Normal sets Normal,
+    /// View.Expanded Expanded).</summary>
     public enum ViewMode
     {
         Outline,
         Mindmap,
-        Normal
+        Normal,
+        Expanded
     }
 }

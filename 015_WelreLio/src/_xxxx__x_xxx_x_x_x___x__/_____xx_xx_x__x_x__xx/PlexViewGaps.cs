@@ -54,5 +54,9 @@ namespace WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx
         public const WelreLio.Model.Views.ViewMode _xx___x___x_xx____ = WelreLio.Model.Views.ViewMode.Mindmap;
 
         public const WelreLio.Model.Views.ViewMode _x_x_x_x_x____x_xxx_ = WelreLio.Model.Views.ViewMode.Outline;
+
+        /// <summary>The mode View.Expanded (ExpandedViewCommand.cs) sets and ticks; its readable twin
+        /// (Desktop/Commands/ExpandedViewCommand.cs) names it ViewMode.Expanded.</summary>
+        public const WelreLio.Model.Views.ViewMode _______xx____xx____x_xxx_ = WelreLio.Model.Views.ViewMode.Expanded;
     }
 }

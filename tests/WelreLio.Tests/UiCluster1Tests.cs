@@ -1,0 +1,64 @@
+using System;
+using System.Linq;
+using WelreLio._xxxx__x_xxx_x_x_x___x__;
+using Xunit;
+using BrainInfo = WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_;
+using MainWindow = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
+
+namespace WelreLio.Tests
+{
+    // Commands and windows built in session 17 in place of their fuller, unbuilt versions (slice 1 of the clusters).
+    [Collection("Xwt application")]
+    public class UiCluster1Tests
+    {
+        // View.Expanded of the main window's commands, run by name, is offered and runs only while the app's flag that its
+        // readable twin calls ExpandedViewEnabled holds (_x_xx__xx__x_xxx___x_xx_.______xx__x__x___x__x___, set while the app
+        // is given a version of its own); it then shows the plex of the brain in front in the expanded view and ticks, and
+        // the unlicensed app's Undo notice takes the plex back to the normal view.
+        [Fact]
+        public void ExpandedViewByName_RunsOnlyWhileOffered_AndShowsThePlexExpanded()
+        {
+            Xwt.Application.Initialize();
+            var plex = new CommandsTests.PlexDouble { ViewMode = WelreLio.Model.Views.ViewMode.Normal };
+            try
+            {
+                MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                WelreLio.Desktop.Actions.ActionBase.Brain = new ViewBrainDouble { Plex = plex };
+                var command = WelreLio.Desktop.CommandManager.Get("View.Expanded");
+
+                Assert.False(command.IsVisible(new CommandContext()));
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("View.Expanded", new CommandContext()));
+                Assert.Equal(WelreLio.Model.Views.ViewMode.Normal, plex.ViewMode);
+
+                _x_xx__xx__x_xxx___x_xx_.__x_x__xxxxx______xxx_xx = "10.0";
+                int windowsBefore = Xwt.WindowFrame.OpenWindows.Count;
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("View.Expanded", new CommandContext()));
+                Assert.Equal(WelreLio.Model.Views.ViewMode.Expanded, plex.ViewMode);
+                Assert.True(command.IsChecked(new CommandContext()));
+
+                var notice = Assert.IsType<Xwt.Window>(Xwt.WindowFrame.OpenWindows[windowsBefore]);
+                Assert.Single(((Xwt.HBox)notice.Content).Children.OfType<Xwt.Button>()).Click();
+                Assert.Equal(WelreLio.Model.Views.ViewMode.Normal, plex.ViewMode);
+            }
+            finally
+            {
+                _x_xx__xx__x_xxx___x_xx_.__x_x__xxxxx______xxx_xx = null;
+                foreach (var window in Xwt.WindowFrame.OpenWindows.OfType<Xwt.Window>().Where(window => !(window is MainWindow)).ToList())
+                    window.Close();
+                WelreLio.Desktop.Actions.ActionBase.Brain = null;
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        private sealed class ViewBrainDouble : WelreLio.Desktop.Actions.IActionBrain
+        {
+            public WelreLio.Desktop.Actions.IActionPlex Plex { get; set; }
+            public bool IsPlexActive => true;
+            public WelreLio.Desktop.Actions.IThoughtHistory History => null;
+            public WelreLio.Desktop.Actions.IActionBrainInfo Info => null;
+            public void Navigate(Guid thoughtId, bool isHome, object origin) { }
+            public void DeleteLinkType(Guid linkTypeId) { }
+        }
+    }
+}
