@@ -61,4 +61,42 @@ namespace WelreLio.Tests
             public void DeleteLinkType(Guid linkTypeId) { }
         }
     }
+
+    // Notes.RemoveInline (Workflow/Actions/RemoveInlineCommand.cs), run by name through the command manager on the notes editor
+    // in front: it takes every inline style off the selected text, and does not run while no notes editor is in front.
+    [Collection("Notes editor in front")] // EditorCommand.ActiveContext is one shared slot
+    public class UiCluster1NotesTests
+    {
+        [Fact]
+        public void RemoveInline_TakesEveryInlineStyleOffTheSelection()
+        {
+            var editor = new EditorDouble();
+            editor.SelectionTextStyles.Add(Ixlerio.TextStyle.Bold);
+            editor.SelectionTextStyles.Add(Ixlerio.TextStyle.Italic);
+            try
+            {
+                WelreLio.Desktop.NotesCommands.EditorCommand.ActiveContext = null;
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Notes.RemoveInline", new CommandContext()));
+
+                WelreLio.Desktop.NotesCommands.EditorCommand.ActiveContext = new WelreLio.Desktop.NotesCommands.NotesEditorContext { Editor = editor };
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Notes.RemoveInline", new CommandContext()));
+                Assert.Empty(editor.SelectionTextStyles);
+            }
+            finally
+            {
+                WelreLio.Desktop.NotesCommands.EditorCommand.ActiveContext = null;
+            }
+        }
+
+        private sealed class EditorDouble : WelreLio.Desktop.NotesCommands.NotesFoldingEditor
+        {
+            public override WelreLio.Desktop.NotesCommands.NotesFolding Folding => null;
+            public override void Collapse(int paragraph) { }
+            public override void Expand(int paragraph) { }
+            public override void ToggleExpanded(int paragraph, bool animate) { }
+            public override void CollapseAllExcept(int firstParagraph, int lastParagraph) { }
+            public override void CollapseAll(object document) { }
+            public override void ExpandAll(object document) { }
+        }
+    }
 }

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 
 namespace WelreLio
 {
-    public class BrainTabsState
+    public partial class BrainTabsState
     {
         public Xwt.Rectangle WindowBounds { get; set; }
         public Xwt.WindowState WindowState { get; set; }
@@ -21,7 +21,7 @@ namespace WelreLio
         public DateTime LastActiveTime { get; set; }
     }
 
-    public class BrainTabState
+    public partial class BrainTabState
     {
         public bool IsInboxTab { get; set; }
         public bool SelectBrain { get; set; }
