@@ -99,4 +99,55 @@ namespace WelreLio.Tests
             public override void ExpandAll(object document) { }
         }
     }
+
+    // NotesTable.MoveRowDown (Ui/Windows/NotesTable/Menu/MoveRowDownCommand.cs), run by name through the command manager on the
+    // notes editor in front: it moves the caret's table row down, but not the last row of the table; chosen from a row
+    // header, it moves that header's row while the row below it is a table line.
+    [Collection("Notes table editor in front")] // NoteEditors.Active and the chosen header cell are shared slots
+    public class UiCluster1NotesTableTests
+    {
+        [Fact]
+        public void MoveRowDown_MovesTheCaretsOrTheChosenHeadersRowButNotTheLastRow()
+        {
+            var editor = new TableEditorDouble(firstTableLine: 2, lastTableLine: 4);
+            try
+            {
+                WelreLio.UI.Windows.NotesTable.Menus.NoteEditors.Active = editor;
+                editor.Selection.Start = new Ixlerio.TextModel.TextPosition(3, 0);
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("NotesTable.MoveRowDown", new CommandContext()));
+                Assert.Equal(new[] { 3 }, editor.MovedRows);
+
+                editor.Selection.Start = new Ixlerio.TextModel.TextPosition(4, 0);
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("NotesTable.MoveRowDown", new CommandContext()));
+
+                WelreLio.UI.Windows.NotesTable.Menus.NotesTableCommand.ContextCell =
+                    new WelreLio.UI.Windows.NotesTable.Menus.NotesTableCell { Position = new Ixlerio.TextModel.TextPosition(2, 0) };
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("NotesTable.MoveRowDown", new CommandContext()));
+                Assert.Equal(new[] { 3, 2 }, editor.MovedRows);
+            }
+            finally
+            {
+                WelreLio.UI.Windows.NotesTable.Menus.NotesTableCommand.ContextCell = null;
+                WelreLio.UI.Windows.NotesTable.Menus.NoteEditors.Active = null;
+            }
+        }
+
+        private sealed class TableEditorDouble : WelreLio.UI.Windows.NotesTable.Menus.INotesTableEditor, WelreLio.UI.Windows.NotesTable.Menus.INotesTableDocument
+        {
+            private readonly int _firstTableLine;
+            private readonly int _lastTableLine;
+
+            public TableEditorDouble(int firstTableLine, int lastTableLine)
+            {
+                _firstTableLine = firstTableLine;
+                _lastTableLine = lastTableLine;
+            }
+
+            public System.Collections.Generic.List<int> MovedRows { get; } = new System.Collections.Generic.List<int>();
+            public WelreLio.UI.Windows.NotesTable.Menus.INotesTableDocument Document => this;
+            public Ixlerio.Editing.TextSelection Selection { get; } = new Ixlerio.Editing.TextSelection();
+            public bool IsTableLine(int line) => line >= _firstTableLine && line <= _lastTableLine;
+            public void MoveRowDown(Ixlerio.TextModel.TextPosition position) => MovedRows.Add(position.Line);
+        }
+    }
 }
