@@ -1,7 +1,8 @@
 // Gap: what Edit.CopyPathToItemFolder (CopyPathToItemFolderCommand.cs) calls and nobody declares:
 // - BrainStore, the brain whose thought folder it copies: the command hands it AppCommand.ActiveBrain, the core's runtime
-//   brain WelreLio.Core.Brain (014 Core/Brains/BrainGaps.cs); the other files naming BrainStore (Reports/ReportView.cs,
-//   Desktop/KFilterEditor.cs, Commands/Attachments/AttachmentCommands.cs, none built) take the current brain as one too;
+//   brain WelreLio.Core.Brain (014 Core/Brains/BrainGaps.cs), which implements it; the other commands of this namespace
+//   naming it (Attachment.LinkToUrl.cs, AttachmentLinkCommand.cs ..., none built) cast AppCommand.ActiveBrain to it too.
+//   Declared in this namespace only: the files importing WelreLio.Core.Storage mean that folder's BrainStore class;
 // - Brain.GetItemFolderPath: a thought's folder as the client lays its brains out (Client/ClientBrainFilePathResolverFactory.cs:
 //   a folder per thought in the brain's folder, that under the user's account key and the brain's key from the meta
 //   database), found the way the inbox folder is (MainWindowGaps.cs, UserBrainsClient); the access the context carries
@@ -13,11 +14,9 @@
 //   brains in local folders, so it holds (value chosen here);
 // - a thought's Visibility and ThoughtInfo.Scope: a thought's access as its ACType holds it, 0 public and 1 private, as the
 //   brain client's access control type numbers them (010 ___xxxx____x___x___xx_x_/BrainClientGaps.cs).
-global using BrainStore = WelreLio.Core.Brain;
-
 namespace WelreLio.Core
 {
-    public partial class Brain
+    public partial class Brain : WelreLio.Desktop.Commands.BrainStore
     {
         /// <summary>The folder of the brain's item (thought) with the given id.</summary>
         public string GetItemFolderPath(System.Guid itemId)
@@ -33,6 +32,11 @@ namespace WelreLio.Core
 
 namespace WelreLio.Desktop.Commands
 {
+    public interface BrainStore
+    {
+        string GetItemFolderPath(System.Guid itemId);
+    }
+
     public abstract partial class AppCommand
     {
         protected static bool IsLocalBrain => ActiveBrain != null
