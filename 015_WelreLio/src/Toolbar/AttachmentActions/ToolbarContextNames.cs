@@ -1,0 +1,4 @@
+// Join: ToolbarContext, what the toolbar's attachment actions are asked and run with (IsEnabled / Execute(ToolbarContext)
+// on ToolbarAction, the built action base of Desktop/Actions/ActionGaps.cs), is the actions' ActionContext under
+// another name (ActionBase.IsEnabled / Execute(ActionContext)).
+global using ToolbarContext = WelreLio.ActionContext;
