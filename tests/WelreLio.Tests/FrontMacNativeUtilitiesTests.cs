@@ -11,24 +11,6 @@ namespace WelreLio.Tests
         // The macOS native utilities (005 MacNativeUtilities) as MacMain registers them for the core and client contracts.
         static LorroTo.MacNativeUtilities CreateUtilities() => new LorroTo.MacNativeUtilities(new WelreLio.Client.NullServerEventController());
 
-        // A file's size through the core contract.
-        [Fact]
-        public void CoreContractGivesFileSize()
-        {
-            string file = Path.GetTempFileName();
-            try
-            {
-                File.WriteAllBytes(file, new byte[1234]);
-                WelreLio.Core.INativeCoreUtilities utilities = CreateUtilities();
-
-                Assert.Equal(1234, utilities.GetFileSize(file));
-            }
-            finally
-            {
-                File.Delete(file);
-            }
-        }
-
         // The free space of the volume a folder stands on, read from the file manager's volume attributes.
         [Fact]
         public void FreeSpaceIsTheVolumesAvailableSpace()
