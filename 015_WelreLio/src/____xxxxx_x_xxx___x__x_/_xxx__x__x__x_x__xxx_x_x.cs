@@ -112,37 +112,37 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 statusLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("\u00137\u0004\0\u001C\u001D¯Ûöøþ\u008AèÚÜ£¬§»»¥\u0085\u0083»hf`ryP", "coX­ºE\u0019{\u0004AÁ"), 0, false);
                 WelreLio.__xxx_xxxxx_xxxx__xxx_._xx_x_xx_xx_______xxx.EnableExceptionLogging(Task.Run(delegate ()
                 {
-                    WelreLio._______x____xxxxx_x_xxxx.__x_xx_xxxxx__x_xxx_xxx status = ___x__x___xxx__xxxx_____.__x_xx__x__x_____x___x.____x__xxxx_xx_xx_xxx_x_(brain);
+                    WelreLio.Client.ClientPreSyncStatus status = ___x__x___xxx__xxxx_____.__x_xx__x__x_____x___x.____x__xxxx_xx_xx_xxx_x_(brain);
                     Xwt.Application.Invoke(delegate ()
                     {
-                        if (status._xx____xxxx__xxx_x___xx)
+                        if (status.RequestFailed)
                         {
-                            if (status.__x_xxx_x_x_xxxxxx____x_ != null)
+                            if (status.LocalizedFailReason != null)
                             {
-                                statusLabel.Text = status.__x_xxx_x_x_xxxxxx____x_;
+                                statusLabel.Text = status.LocalizedFailReason;
                             }
                             else
                             {
                                 statusLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("]IFBZ[m\u0019(6<H(\u0006\tíûÓÿûÆÇÚÔ¦\u008E\u00A0¤\u009E\u008C\u008A\u009C\u009Ed{", "úÅ\u0001W¿\u0099G="), 0, false);
                             }
                         }
-                        else if (!status._xx_xxxxxx_x__xxxx_x__x_)
+                        else if (!status.CanSync)
                         {
-                            statusLabel.Text = status.__x_xxx_x_x_xxxxxx____x_;
+                            statusLabel.Text = status.LocalizedFailReason;
                         }
-                        else if (status.__x_xx_x_x_xxxxxxx____ && status._xxx___xx_x_____x__x__x_)
+                        else if (status.LocalHasChanges && status.RemoteHasChanges)
                         {
                             statusLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("DnoysD\u0004bAQ%c\u00184\u0001\u0008\u001C6\u0010áÞö÷ÎÜÊõÕ¥¥µ¼\u0093", "C{tÌ/æuÌ¶½µ"), 0, false);
                             statusImage.Image = _xxx_xx____xx_xxx_xxxx_._xxxx_x_xx_xxx_xxxx_xxx(DecodeString("\u00ADimMd|ME\u001C}%4%!3\u0013D8\u0015\u001EáèçµñÐÞÔí±\u00AD§¯\u0092Æ½\u0093\u0090jxvVNKNZ~,*<>\u0005\u0014@\u0005\u0012ä", "\u0013¯nÈÌ\u000E/"), true);
                         }
-                        else if (status.__x_xx_x_x_xxxxxxx____)
+                        else if (status.LocalHasChanges)
                         {
                             statusLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("¿Ã§É¦³«¥\u0089\u0087É-²ú¬³íû²¥",
                                 "ÎØËý\u009Bí")
                             , 0, false);
                             statusImage.Image = _xxx_xx____xx_xxx_xxxx_._xxxx_x_xx_xxx_xxxx_xxx(DecodeString("¢}\u0099\u0097£±Wc```rGÕÉµ¼ÐÅÙ\u008EªÖÞÞË­ØËØÌÌÊôÙ\u0005\r}{TWcq", "N¿U6\u0002U10\u008A"), true);
                         }
-                        else if (status._xxx___xx_x_____x__x__x_)
+                        else if (status.RemoteHasChanges)
                         {
                             statusLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("°\u0092bf~\u007F1uTZXl\u001B5:1\u0011\t0\u0012àæèóî", "üÂä¼í÷\u0096ÇÖ\u00AD"), 0, false);
                             statusImage.Image = _xxx_xx____xx_xxx_xxxx_._xxxx_x_xx_xxx_xxxx_xxx(DecodeString("ÑÚÑÁ´\x001F&%'1Ç«å\u009BÄ<", "^Dt\u00A0"), true);

@@ -110,14 +110,14 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
                 WelreLio._xxx______xxxxx_xx__xxx_._x_x___x_xxxx__x_xx_xx_.EnableExceptionLogging(
                     Task.Run(()=>{
-                        WelreLio._x_____x_xxxxxx__xx___x._xxx_xxxx__xxx_xx___xxx result =
+                        WelreLio.Client.ClientPreSyncStatus result =
                             ___xx__xx__xx___xxx_x_x._xx_xx_xx__x__x____x_xx._x__xx_____x_xxx___x__x(item);
                         Xwt.Application.Invoke(()=>{
-                            if (result._x____x_x_x_x_xx_xx__)
+                            if (result.RequestFailed)
                             {
-                                if (result._xx__x_xx__xxxx_x__xx__x != null)
+                                if (result.LocalizedFailReason != null)
                                 {
-                                    statusLabel.Text = result._xx__x_xx__xxxx_x__xx__x;
+                                    statusLabel.Text = result.LocalizedFailReason;
                                 }
                                 else
                                 {
@@ -125,25 +125,25 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                                         Unscramble("=éæâúû\u008DùÈÖÜè\u0088¦©\u008D\u009B³\u009F\u009Bef}uEo_E}--==\u0004\u001B", "\u000EëZ%{o5"), 0, false);
                                 }
                             }
-                            else if (!result._xx_____xxx_xx__x_x____)
+                            else if (!result.CanSync)
                             {
-                                statusLabel.Text = result._xx__x_xx__xxxx_x__xx__x;
+                                statusLabel.Text = result.LocalizedFailReason;
                             }
-                            else if (result._xx_____xx_____x____x__ && result._xxxxxxx_x_x__x_xx_xxx)
+                            else if (result.LocalHasChanges && result.RemoteHasChanges)
                             {
                                 statusLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                     Unscramble("RtEG]^n\u00147;?M&\u001E\u001B\u001EêÌúÿðÌÝØÊ\u00A0\u008F»»\u008F\u008F\u008A\u0085", "S·î\u001C×Kúk=\u00815"), 0, false);
                                 statusImage.Image = ____xxxxx_xxx__xx___x_x_._xxx__x_x__x___x__xxxx_x(
                                     Unscramble("åÐÚ\u0084¿µ²\u008CÇ´\u0092\u008Dmy{k\u000C`]VY ?}\t\u0018\u0006\u000C%\tåÿçê\u008EõËØÓ·¯\u009D·¼\u0087\u0081·\u0093bdv}l\u0008]Z\\", "@÷\u0014e\u0099ø"), true);
                             }
-                            else if (result._xx_____xx_____x____x__)
+                            else if (result.LocalHasChanges)
                             {
                                 statusLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(
                                     Unscramble("8êëý÷ø\u0088þÍÕ¡ç\u009C¸½\u0084\u0080°\u0092cgwrm", ""), 0, false);
                                 statusImage.Image = ____xxxxx_xxx__xx___x_x_._xxx__x_x__x___x__xxxx_x(
                                     Unscramble("~Y]}4,=5L-\u0015\u0004\u0015ñãã´èÅÎÑØ·å\u0081\u00A0\u008E\u0084½\u0081\u009Dp~a7lHMTP\0\"068\u0003\u001EZ\u000Bìî", "ÇíÊ©ð"), true);
                             }
-                            else if (result._xxxxxxx_x_x__x_xx_xxx)
+                            else if (result.RemoteHasChanges)
                             {
                                 statusLabel.Text = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble("", ""), 0, false);
                                 statusImage.Image = ____xxxxx_xxx__xx___x_x_._xxx__x_x__x___x__xxxx_x(Unscramble("", "\u009C(3VÕ"), true);

@@ -175,7 +175,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
         }
 
-        public WelreLio._xx_x_____x___x._xx__xxx_x__x_______xxxx _x_xxx__x_x_xxxxxx_x__x_(BrainInfo brain) => null;
+        public WelreLio.Client.ClientPreSyncStatus _x_xxx__x_x_xxxxxx_x__x_(BrainInfo brain) => null;
     }
 
     /// <summary>App.Settings members of the window: its last bounds, the update versions, the screen layout logged, the

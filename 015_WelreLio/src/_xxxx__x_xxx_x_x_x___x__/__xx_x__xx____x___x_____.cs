@@ -990,8 +990,8 @@ throw;
 }
 if (brain._xx_x_xx___xx____xxxxx.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x._____x_xx_xxxx_xxx_x_xxx.__xxxxxxx__x_xxxxx_)
 {
-WelreLio._xx_x_____x___x._xx__xxx_x__x_______xxxx share = _x_xx__xx__x_xxx___x_xx_._x__xxx_x__x____x_x__x._x_xxx__x_x_xxxxxx_x__x_(brain._xx_x_xx___xx____xxxxx);
-if (share != null && share.__xxxx__x_xx___x_x__x__)
+WelreLio.Client.ClientPreSyncStatus share = _x_xx__xx__x_xxx___x_xx_._x__xxx_x__x____x_x__x._x_xxx__x_x_xxxxxx_x__x_(brain._xx_x_xx___xx____xxxxx);
+if (share != null && share.RemoteHasChanges)
 {
 string title = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false);
 string message = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "²\u0088^Â\u008Aø//Ð[y£"), 1, false);
