@@ -11,7 +11,7 @@ using WelreLio.Core.Model;
 using PlatformInfo = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x;
 using OsType = WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____;
 using DiagnosticReport = WelreLio.DataExchange.Diagnostics.ErrorReport;
-using ErrorReport = WelreLio.BrainExchange.Reports.BrainExchangeSerializableException;
+using ErrorReport = WelreLio.DataExchange.Diagnostics.ErrorRecord;
 
 namespace WelreLio.Client
 {
@@ -61,7 +61,7 @@ namespace WelreLio.Client
                 // The VERSION entry holds the bundle format number, here "1".
                 File.WriteAllText(path, 1.ToString());
                 FileManager.WriteToZipOutputStream(zipOutputStream, "VERSION", path);
-                string v = JsonConvert.SerializeObject(ErrorReport.FromException(exception,origin,isTerminal),Newtonsoft.Json.Formatting.Indented);
+                string v = JsonConvert.SerializeObject(ErrorReport.Create(exception,origin,isTerminal),Newtonsoft.Json.Formatting.Indented);
                 File.WriteAllText(path3, v);
                 FileManager.WriteToZipOutputStream(zipOutputStream, "ErrorReport.json", path3);
                 string text = Path.Combine(coreConfiguration.ApplicationDataDirectory, "Logs", "Output.log");
