@@ -1,5 +1,3 @@
-// Gap: ProcessSearchRecord and CaptureExtensionUISettingsRecord filter by a component group and join their filters
-// with a logical operator (None by default); no file declares these.
 // Gap: the base of the brain's table entities (FieldDefinitionEntity, FieldInstanceEntity: "the shared base setup"
 // handles the common columns and Guid storage, and does not know their other Guid columns), an accessor's access type
 // (BrainProcessAccessor.AccessType) and the tracked-field mark, declared nowhere; only what WelreLioProcess calls.
@@ -15,15 +13,6 @@ using Microsoft.EntityFrameworkCore.Metadata.Builders;
 
 namespace WelreLio.BrainOs.Processing
 {
-    public enum ComponentGroup
-    {
-    }
-
-    public enum ProcessSearchLogicalOperator
-    {
-        None,
-    }
-
     public enum BrainProcessAccessType
     {
     }
