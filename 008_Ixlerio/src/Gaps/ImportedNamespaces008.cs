@@ -150,6 +150,7 @@ namespace Ixlerio.____xxx_x_x_xx_x___xxxx { }
 namespace Ixlerio.____xxxx_____xxx_ { }
 namespace Ixlerio.____xxxx_xxx_xxx__xx { }
 namespace Ixlerio.____xxxxx__xx___xx { }
+namespace Ixlerio.____xxxxxx__x___x__x___ { }
 namespace Ixlerio.____xxxxxx_x_xxx__x__ { }
 namespace Ixlerio.___x___xx_x__x_x__x__._x___x_x___x________ { }
 namespace Ixlerio.___x__x_____x_xx_xx___ { }

@@ -18,7 +18,7 @@ namespace Ixlerio.@_xxx_x__xxx___x___x_xxx{
                             string[] keyValue = entry.Split(':');
                             if (keyValue.Length == 2 && keyValue[0].Trim() == _xxxxx_x__x__xx__x__xx__("O", "êO1\u0002v")) {
                                 string url = keyValue[1].Trim().Replace(_xxxxx_x__x__xx__x__xx__("Ð", "lIaÙ\u0094¤"), _xxxxx_x__x__xx__x__xx__("d", "q\u001F¤\u001A")) 
-                                    + _xxxxx_x__x__xx__x__xx__("Q", "7ÐA\"*ÂD6") + Ixlerio.__xxxxx__x______x____xx.__xx_xx___xx_x___xx___xx.__xx__x_xxxxx_xxxx__xx__.ToString() + _xxxxx_x__x__xx__x__xx__(";w\tN\u001FX(", "");
+                                    + _xxxxx_x__x__xx__x__xx__("Q", "7ÐA\"*ÂD6") + Ixlerio._xxxx______x_xxxx_x_xxx._xxxx_x__x_x___xx__x___._xxx_xxx___xx__x_xx_x__x.ToString() + _xxxxx_x__x__xx__x__xx__(";w\tN\u001FX(", "");
                                 urls.Add(url);
                             }
                         }

@@ -390,7 +390,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 _blockView._x_xxx_x_x__xxx_xx_xxx_._x__x__x_x__xx___x___x = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_xx___x_xx____x_x___x_;
 
 
-                previewWidth = 612 + 2 * Ixlerio.____xxxxxx__x___x__x___.__x_xxx_xxx_x___x___xx_x.__x_x___x_______x____x__;
+                previewWidth = 612 + 2 * Ixlerio._xxxx______x_xxxx_x_xxx._xxxx_x__x_x___xx__x___._xxxxx_x_xx_xx_xx__x_xx;
                 _blockWidget.WidthRequest = previewWidth;
                 _blockWidget.HeightRequest = PreviewHeight;
 
