@@ -6,20 +6,4 @@ namespace WelreLio.Core
     public interface IAttachmentSearchLogic
     {
     }
-
-    // Gap: the option types 010 ClientSync/SyncModel.cs imports statically (using static WelreLio.Core.SyncEnums /
-    // UpdateOptions) for its two mode properties; declared nowhere, and no caller reads a value of them.
-    public static class SyncEnums
-    {
-        public enum JsonFormatType
-        {
-        }
-    }
-
-    public static class UpdateOptions
-    {
-        public enum SwitchUpdateMode
-        {
-        }
-    }
 }

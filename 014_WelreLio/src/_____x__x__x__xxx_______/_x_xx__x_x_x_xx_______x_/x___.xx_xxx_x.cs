@@ -37,7 +37,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_ {
       Directory.CreateDirectory(locLocalTempPath);
       using (var writer = new StreamWriter(Path.Combine(locLocalTempPath, ____xx_xxx____x__xxxxx__.__xx__xxx_x_xxx__x_x___x), true))
       {
-        string str = JsonConvert.SerializeObject((object) new _x__xxxx__x__xx_xx_xx_x()
+        string str = JsonConvert.SerializeObject((object) new WelreLio.Synchronization.DataExchange.BrainExchangeInfo()
         {
           BrainId = context._x_x___xxxxxx_x__xx_
         });
