@@ -1,4 +1,4 @@
-// Gap: the note commands of Commands/Notes (Print, ReplacePrevious ...) run on the text assistant that shows the note;
+// Gap: the note commands of Commands/Notes (Print, ToggleShowWordCount ...) run on the text assistant that shows the note;
 // TextAssistantCommandBase, PropertyBrowserCommand and TextAssistant are declared nowhere in the tree. Written from these callers with only
 // the members they call; the assistant window that implements them is not in the tree.
 namespace WelreLio.CoreUi
@@ -34,9 +34,6 @@ namespace WelreLio.CoreUi
 
     public interface ITextAssistantBuffer
     {
-        /// <summary>Repeats (or, with undo, takes back) the last replacement.</summary>
-        void RedoReplacing(bool undo);
-
         /// <summary>Shows or hides the word count of the text (AssemblyState.Preferences.ShowWordCount).</summary>
         void ToggleShowWordCount();
     }
