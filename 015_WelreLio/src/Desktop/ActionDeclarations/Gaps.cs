@@ -1,4 +1,4 @@
-// Gap: the declarations of the note actions ([Id("Notes.Print")] class ... : GenericActionDeclaration, Run(ActionArgument)),
+// Gap: the declarations of the note actions ([Id("Notes.CreateDocument")] class ... : GenericActionDeclaration, Run(ActionArgument); none built: the Print, OpenInBrowser, MarkdownReference and ToggleShowWordCount ones are listed copies of Commands/Notes),
 // the argument they run on (the note pane that shows the note) and the launcher that opens web addresses
 // (WebLauncher.OpenUrl, also called by Commands/Notes/NoteCommands.cs); declared nowhere.
 using System;
@@ -25,10 +25,6 @@ namespace WelreLio.Desktop.ActionDeclarations
 
         /// <summary>Checks that the note's links may be followed (asks to unlock when needed).</summary>
         public abstract void VerifyLinkAccess(bool silent);
-
-        public abstract void OpenInBrowser();
-
-        public abstract void PrintDocument();
     }
 }
 
