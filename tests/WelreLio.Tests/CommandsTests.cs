@@ -131,7 +131,8 @@ namespace WelreLio.Tests
         }
 
         // The command manager finds Brain.OpenBrainInNewTab by its name and runs it: the chosen brain opens in a new,
-        // selected tab once the workspace has prepared it; a brain that is already open is not opened again.
+        // selected tab once the workspace has prepared it; while a brain's view is active, or for a brain that is already
+        // open, it does not run.
         [Fact]
         public void CommandManager_RunsOpenBrainInNewTabByName()
         {
@@ -148,41 +149,20 @@ namespace WelreLio.Tests
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.OpenBrainInNewTab", new CommandContext()));
                 Assert.Single(workspace.Opened);
 
-                brain.IsOpen = true;
                 workspace.Prepares = true;
+                WelreLio.Commands.Command.IsBrainViewActive = true;
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Brain.OpenBrainInNewTab", new CommandContext()));
+                WelreLio.Commands.Command.IsBrainViewActive = false;
+
+                brain.IsOpen = true;
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("Brain.OpenBrainInNewTab", new CommandContext()));
                 Assert.Single(workspace.Opened);
             }
             finally
             {
+                WelreLio.Commands.Command.IsBrainViewActive = false;
                 WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = null;
                 WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = null;
-            }
-        }
-
-        // The desktop's Brain.RemoveBrainIcon, found in the command manager, acts on the brain of the active session through
-        // a session of its own: the brain's icon is removed; a brain whose access is not the owner's is not edited.
-        [Fact]
-        public void CommandManager_RemoveBrainIconClearsTheIconOfTheOwnedBrain()
-        {
-            var brain = new WelreLio.Model.Brain { IconPath = "icon.png" };
-            var session = new WelreLio.Model.BrainSession();
-            session.Open(brain, null, false);
-            try
-            {
-                WelreLio.Desktop.Commands.AppCommand.ActiveSession = session;
-                brain.Info.Access = WelreLio.Core.Enums.AccessRole.Reader;
-                var command = WelreLio.Desktop.CommandManager.Get<WelreLio.Desktop.Commands.RemoveBrainIconCommand>();
-                Assert.False(command.Run(new CommandContext()));
-                Assert.Equal("icon.png", brain.IconPath);
-
-                brain.Info.Access = WelreLio.Model.BrainAccess.Owner;
-                Assert.True(command.Run(new CommandContext()));
-                Assert.Null(brain.IconPath);
-            }
-            finally
-            {
-                WelreLio.Desktop.Commands.AppCommand.ActiveSession = null;
             }
         }
 
@@ -209,29 +189,75 @@ namespace WelreLio.Tests
             }
         }
 
-        // The brain screen's Brain.OpenBrainInNewWindow (WelreLio.Desktop.Commands), found in the command manager, asks the
-        // screen's rules (a reachable brain that is not offline) and opens the chosen brain in a new window.
+        // The brain menu's Brain.RemoveBrainIcon is shown only while the brain in front is writable, kept on this machine and
+        // has an icon.
         [Fact]
-        public void CommandManager_BrainScreenCommandOpensTheBrainInANewWindow()
+        public void RemoveBrainIcon_IsShownOnlyForAWritableBrainWithAnIcon()
         {
-            var desktop = new DesktopDouble();
-            var brain = new WelreLio.Core.Brain { Id = Guid.NewGuid(), UserId = Guid.NewGuid(), HasRemoteAccess = true };
+            var brain = new WelreLio.Model.Brain();
             try
             {
-                WelreLio.Desktop.Commands.AppCommand.BrainsOpener = desktop;
-                WelreLio.Desktop.Commands.AppCommand.Brain = brain;
-                var command = WelreLio.Desktop.CommandManager.Get<WelreLio.Desktop.Commands.OpenBrainInNewWindow>();
-                Assert.True(command.Run(new CommandContext()));
-                Assert.Equal(new[] { brain.BrainId }, desktop.Windows);
+                WelreLio.Desktop.BrainCommands.BrainList.SelectedBrain = brain;
+                var command = WelreLio.Desktop.CommandManager.Get("Brain.RemoveBrainIcon");
+                Assert.False(command.IsVisible(new CommandContext()));
 
-                brain.IsOffline = true;
-                Assert.False(command.Run(new CommandContext()));
-                Assert.Single(desktop.Windows);
+                brain.IconPath = "icon.png";
+                Assert.True(command.IsVisible(new CommandContext()));
+
+                brain.IsReadOnly = true;
+                Assert.False(command.IsVisible(new CommandContext()));
             }
             finally
             {
-                WelreLio.Desktop.Commands.AppCommand.BrainsOpener = null;
-                WelreLio.Desktop.Commands.AppCommand.Brain = null;
+                WelreLio.Desktop.BrainCommands.BrainList.SelectedBrain = null;
+            }
+        }
+
+        // Brain.OpenBrainInNewWindow, run by name, opens the brain chosen in the brain list in a new window once the workspace
+        // has prepared it.
+        [Fact]
+        public void CommandManager_OpenBrainInNewWindowOpensTheChosenBrainInANewWindow()
+        {
+            var workspace = new WorkspaceDouble();
+            var brain = new ListedBrainDouble();
+            try
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = workspace;
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = brain;
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.OpenBrainInNewWindow", new CommandContext()));
+                Assert.Equal(new[] { brain.BrainId }, workspace.Windows);
+            }
+            finally
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = null;
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = null;
+            }
+        }
+
+        // Brain.FavoriteBrain, run by name, toggles the chosen brain's favourite mark in the app's brain preferences and reads
+        // the brain list again; with no brain chosen it does not run.
+        [Fact]
+        public void CommandManager_FavoriteBrainTogglesTheFavouriteMark()
+        {
+            var workspace = new WorkspaceDouble();
+            var brain = new ListedBrainDouble();
+            try
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = workspace;
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Brain.FavoriteBrain", new CommandContext()));
+
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = brain;
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.FavoriteBrain", new CommandContext()));
+                Assert.True(WelreLio.App.BrainPreferences.IsFavorite(brain.BrainId, brain.UserId));
+                Assert.Equal(new[] { "Reload" }, workspace.ListCalls);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.FavoriteBrain", new CommandContext()));
+                Assert.False(WelreLio.App.BrainPreferences.IsFavorite(brain.BrainId, brain.UserId));
+            }
+            finally
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = null;
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = null;
             }
         }
 
@@ -261,32 +287,6 @@ namespace WelreLio.Tests
             {
                 WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = null;
                 WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = null;
-            }
-        }
-
-        // The brain-list version of Brain.HideBrain (WelreLio.Commands.Brains) marks the chosen brain hidden in the same
-        // brain preferences, and shows the desktop's list again; it is checked while the list holds the brain hidden.
-        [Fact]
-        public void HideBrainCommand_OfTheBrainList_MarksTheBrainHidden()
-        {
-            var desktop = new DesktopDouble();
-            var brain = new DesktopBrainDouble();
-            var command = new WelreLio.Commands.Brains.HideBrain();
-            try
-            {
-                WelreLio.Commands.BrainCommand.ActiveDesktop = desktop;
-                Assert.False(command.Run(new CommandContext()));
-
-                WelreLio.Commands.BrainCommand.SelectedBrain = brain;
-                Assert.True(command.Run(new CommandContext()));
-                Assert.True(WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId));
-                Assert.True(command.IsChecked(new CommandContext()));
-                Assert.Equal(1, desktop.Refreshes);
-            }
-            finally
-            {
-                WelreLio.Commands.BrainCommand.ActiveDesktop = null;
-                WelreLio.Commands.BrainCommand.SelectedBrain = null;
             }
         }
 
@@ -522,46 +522,18 @@ namespace WelreLio.Tests
             public readonly List<(Guid, bool)> Opened = new List<(Guid, bool)>();
             public readonly List<string> ListCalls = new List<string>();
             public bool Prepares = true;
-            public WelreLio.Commands.IBrainLauncher Launcher => null;
             public WelreLio.Commands.IBrainDesktopTabs Tabs => this;
             public WelreLio.Commands.IBrainDesktopList BrainList => this;
             public WelreLio.Commands.IBrainListFilter Filter => this;
             public bool CanOpenBrain(Guid userId, Guid brainId, bool silent) => Prepares;
-            public void OpenInNewWindow(WelreLio.Commands.IListedBrain brain, object location, object bounds) { }
+            public readonly List<Guid> Windows = new List<Guid>();
+            public void OpenInNewWindow(WelreLio.Commands.IListedBrain brain, object location, object bounds) => Windows.Add(brain.BrainId);
             public void OpenInNewTab(WelreLio.Commands.IListedBrain brain, bool select) => Opened.Add((brain.BrainId, select));
             public void Open(WelreLio.Commands.IListedBrain brain) => Opened.Add((brain.BrainId, false));
             public bool IsFavorite(Guid brainId) => false;
             public bool IsHidden(WelreLio.Commands.IListedBrain brain) => WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId);
             public void Reload() => ListCalls.Add("Reload");
-            public void Refresh() => ListCalls.Add("Refresh");
             public void Apply() => ListCalls.Add("Apply");
-        }
-
-        private sealed class DesktopBrainDouble : WelreLio.Commands.IListedBrain
-        {
-            public Guid BrainId { get; } = Guid.NewGuid();
-            public Guid UserId { get; } = Guid.NewGuid();
-            public bool IsOpen => false;
-            public bool IsOffline { get; set; }
-            public bool HasRemoteAccess { get; set; } = true;
-        }
-
-        private sealed class DesktopDouble : WelreLio.Commands.IBrainDesktop, WelreLio.Commands.IBrainDesktopTabs, WelreLio.Commands.IBrainDesktopList
-        {
-            public int Refreshes;
-            public List<Guid> Windows = new List<Guid>();
-            public WelreLio.Commands.IBrainLauncher Launcher => null;
-            public WelreLio.Commands.IBrainDesktopTabs Tabs => this;
-            public WelreLio.Commands.IBrainDesktopList BrainList => this;
-            public bool CanOpenBrain(Guid userId, Guid brainId, bool silent) => true;
-            public void OpenInNewWindow(WelreLio.Commands.IListedBrain brain, object location, object bounds) => Windows.Add(brain.BrainId);
-            public void OpenInNewTab(WelreLio.Commands.IListedBrain brain, bool select) { }
-            public void Open(WelreLio.Commands.IListedBrain brain) { }
-            public bool IsHidden(WelreLio.Commands.IListedBrain brain) => WelreLio.App.BrainPreferences.IsHidden(brain.BrainId, brain.UserId);
-            public bool IsFavorite(Guid brainId) => false;
-            public void Reload() { }
-            public WelreLio.Commands.IBrainListFilter Filter => null;
-            public void Refresh() => Refreshes++;
         }
 
         private sealed class PdfViewerDouble : WelreLio.Commands.Pdf.IPdfCommandViewer

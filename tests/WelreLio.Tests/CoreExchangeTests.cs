@@ -11,7 +11,7 @@ namespace WelreLio.Tests
     // A brain written into a brain archive and read back into a brain, as the program's dialogs and commands do it: the
     // client's settings in a meta database and the sync data store on a brains folder of a temporary folder, registered in
     // the app's container as the start registers them; the container the app had comes back afterwards.
-    [Collection("Chosen brain and desktop")] // App.Services and AppCommand.ActiveSession are shared
+    [Collection("Chosen brain and desktop")] // App.Services and the brain list's chosen brain are shared
     public class CoreExchangeTests : IDisposable
     {
         readonly string directory = Directory.CreateTempSubdirectory("exchange-").FullName;
@@ -48,14 +48,14 @@ namespace WelreLio.Tests
 
         public void Dispose()
         {
-            WelreLio.Desktop.Commands.AppCommand.ActiveSession = null;
+            WelreLio.Desktop.BrainCommands.BrainList.SelectedBrain = null;
             WelreLio.App.Services = services;
             Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
             Directory.Delete(directory, true);
         }
 
-        // Brain.BackupToBrainArchive opens the export dialog on the brain in front; its export button writes the brain's
-        // files into one archive in the folder of the last export, each file an entry under its place in the brain.
+        // Brain.BackupToBrainArchive opens the export dialog on the brain chosen in the brain list; its export button writes
+        // the brain's files into one archive in the folder of the last export, each file an entry under its place in the brain.
         [Fact]
         public void BackupToBrainArchive_ExportButton_WritesTheBrainIntoAnArchive()
         {
@@ -66,19 +66,15 @@ namespace WelreLio.Tests
             File.WriteAllText(Path.Combine(brains, brainId.ToString(), thoughtId.ToString(), "plan.txt"), "first step");
             var exports = Path.Combine(directory, "Exports");
             WelreLio.App.Preferences.LastExportFolder = exports;
-            var brain = new WelreLio.Model.Brain { Id = brainId, Name = "Plans" };
-            brain.Info.Access = WelreLio.Model.BrainAccess.Owner;
-            var session = new WelreLio.Model.BrainSession();
-            session.Open(brain, null, false);
-            WelreLio.Desktop.Commands.AppCommand.ActiveSession = session;
+            WelreLio.Desktop.BrainCommands.BrainList.SelectedBrain = new WelreLio.Model.Brain { Id = brainId, Name = "Plans" };
 
             Xwt.Application.Invoke(() =>
             {
-                var dialog = Xwt.WindowFrame.OpenWindows.Single(window => window.GetType().Name == "BackupToArchiveDialog");
+                var dialog = Xwt.WindowFrame.OpenWindows.Single(window => window.GetType().Name == "BackupDialog");
                 ((Xwt.Button)typeof(WelreLio.Dialogs.BaseDialog).Assembly.GetType("WelreLio.Dialogs.ExportBrainDialog")
                     .GetField("exportButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Click();
             });
-            Assert.True(WelreLio.Desktop.CommandManager.Get<WelreLio.Desktop.Commands.BackupToBrainArchiveCommand>().Run(new CommandContext()));
+            Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.BackupToBrainArchive", new CommandContext()));
 
             string archive = null;
             for (var waited = 0; archive == null && waited < 100; waited++)
@@ -98,24 +94,21 @@ namespace WelreLio.Tests
             Assert.Equal(new[] { brainId.ToString() }, Directory.GetDirectories(brains).Select(Path.GetFileName));
         }
 
-        // The brain list's Brain.BackupToBrainArchive offers the export only for a brain kept on this machine that can be
-        // edited: a cloud brain is refused, a local one gets the export dialog.
+        // Brain.BackupToBrainArchive offers the export only for a brain kept on this machine that can be edited: a cloud
+        // brain and a read-only brain are refused.
         [Fact]
-        public void BrainMenuBackup_OpensTheExportDialogForALocalEditableBrainOnly()
+        public void BackupToBrainArchive_RefusesACloudOrReadOnlyBrain()
         {
             var brain = new WelreLio.Model.Brain { Id = Guid.NewGuid(), Name = "Plans" };
             brain.Connection.Kind = WelreLio.Desktop.Common.BrainConnection.ConnectionKind.Cloud;
             WelreLio.Desktop.BrainCommands.BrainList.SelectedBrain = brain;
             try
             {
-                var command = WelreLio.Desktop.CommandManager.Get<WelreLio.Desktop.BrainCommands.BackupBrainCommand>();
-                Assert.False(command.Run(new CommandContext()));
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Brain.BackupToBrainArchive", new CommandContext()));
 
                 brain.Connection.Kind = WelreLio.Desktop.Common.BrainConnection.ConnectionKind.Local;
-                string shown = null;
-                Xwt.Application.Invoke(() => shown = Xwt.WindowFrame.OpenWindows.Select(window => window.GetType().Name).SingleOrDefault(name => name == "BackupDialog"));
-                Assert.True(command.Run(new CommandContext()));
-                Assert.Equal("BackupDialog", shown);
+                brain.IsReadOnly = true;
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Brain.BackupToBrainArchive", new CommandContext()));
             }
             finally
             {

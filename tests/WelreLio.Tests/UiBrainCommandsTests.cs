@@ -87,7 +87,6 @@ namespace WelreLio.Tests
             public readonly List<Guid> Opened = new List<Guid>();
             public IBrainDesktopTabs Tabs => this;
             public IBrainDesktopList BrainList => null;
-            public IBrainLauncher Launcher => null;
             public bool CanOpenBrain(Guid userId, Guid brainId, bool silent) { Prepared.Add(brainId); return true; }
             public void OpenInNewWindow(IListedBrain brain, object location, object bounds) { }
             public void OpenInNewTab(IListedBrain brain, bool select) { }

@@ -4,40 +4,11 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
-    // 015 chunk A (Desktop/, Commands/, Actions/): the app actions, the notes editor's actions and the notes theme commands
+    // 015 chunk A (Desktop/, Commands/, Actions/): the notes editor's actions and the notes theme commands
     // run through their first-commit classes.
     [Collection("Chosen brain and desktop")] // the brain list's chosen brain, the desktop and the PDF viewer are one shared store
     public class UiChunkADesktopTests
     {
-        // The brain list hands its chosen brain and the desktop in once (WelreLio.Commands): the app action
-        // Brain.OpenBrainInNewTab (WelreLio.Desktop.AppActions) asks the desktop to get that brain ready with the account
-        // first, then opens it in a new, selected tab; while a brain's view is active it does not run.
-        [Fact]
-        public void OpenBrainInNewTabAppAction_OpensTheBrainChosenInTheBrainList()
-        {
-            var desktop = new DesktopDouble();
-            var brain = new BrainDouble();
-            var action = new WelreLio.Desktop.AppActions.OpenBrainInNewTabAppAction();
-            try
-            {
-                WelreLio.Commands.BrainCommand.ActiveDesktop = desktop;
-                WelreLio.Commands.BrainCommand.SelectedBrain = brain;
-                Assert.True(action.Run(new ActionContext()));
-                Assert.Equal(new[] { (brain.UserId, brain.BrainId) }, desktop.Prepared);
-                Assert.Equal(new[] { (brain.BrainId, true) }, desktop.Opened);
-
-                WelreLio.Commands.Command.IsBrainViewActive = true;
-                Assert.False(action.Run(new ActionContext()));
-                Assert.Single(desktop.Opened);
-            }
-            finally
-            {
-                WelreLio.Commands.Command.IsBrainViewActive = false;
-                WelreLio.Commands.BrainCommand.ActiveDesktop = null;
-                WelreLio.Commands.BrainCommand.SelectedBrain = null;
-            }
-        }
-
         // Notes.FindNext / Notes.ReplacePrevious run on the notes editor's context: find forward, replace backward.
         [Fact]
         public void NotesFindActions_FindAndReplaceInTheEditorsWindow()
@@ -106,28 +77,6 @@ namespace WelreLio.Tests
             public void Print() { }
             public void RotateClockwise() { }
             public void RotateCounterclockwise() { }
-        }
-
-        private sealed class BrainDouble : WelreLio.Commands.IListedBrain
-        {
-            public Guid BrainId { get; } = Guid.NewGuid();
-            public Guid UserId { get; } = Guid.NewGuid();
-            public bool IsOpen => false;
-            public bool IsOffline => false;
-            public bool HasRemoteAccess => true;
-        }
-
-        private sealed class DesktopDouble : WelreLio.Commands.IBrainDesktop, WelreLio.Commands.IBrainDesktopTabs
-        {
-            public readonly List<(Guid, Guid)> Prepared = new List<(Guid, Guid)>();
-            public readonly List<(Guid, bool)> Opened = new List<(Guid, bool)>();
-            public WelreLio.Commands.IBrainDesktopTabs Tabs => this;
-            public WelreLio.Commands.IBrainDesktopList BrainList => null;
-            public WelreLio.Commands.IBrainLauncher Launcher => null;
-            public bool CanOpenBrain(Guid userId, Guid brainId, bool silent) { Prepared.Add((userId, brainId)); return true; }
-            public void OpenInNewWindow(WelreLio.Commands.IListedBrain brain, object location, object bounds) { }
-            public void OpenInNewTab(WelreLio.Commands.IListedBrain brain, bool select) => Opened.Add((brain.BrainId, select));
-            public void Open(WelreLio.Commands.IListedBrain brain) => Opened.Add((brain.BrainId, false));
         }
 
         private sealed class NoteEditorWindowDouble : WelreLio.Desktop.INoteEditorWindow

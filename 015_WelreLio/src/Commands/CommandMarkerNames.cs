@@ -7,7 +7,6 @@
 global using ___xx__xxxxx_xxxx_x___xxAttribute = WelreLio.CommandAttribute;
 global using InjectionAttribute = WelreLio.CommandAttribute;
 global using BrainMenuIdAttribute = WelreLio.CommandAttribute;
-global using BrainContextualMenuEntryMetadataAttribute = WelreLio.CommandAttribute;
 global using _xx_x____xxxxxx__x_xxx__Attribute = WelreLio.CommandAttribute;
 global using UiCommandTypeAttribute = WelreLio.CommandAttribute;
 global using MacroAttribute = WelreLio.CommandAttribute;

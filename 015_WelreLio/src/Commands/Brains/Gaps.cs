@@ -1,9 +1,8 @@
 // Gap: the command base of WelreLio.Commands ([Command("Brain.OpenBrainInNewTab")] class ... : BrainCommand, its static
 // view state Command.IsBrainViewActive) and the brain commands' base with the brain chosen in the brain list and the
 // desktop they open it in (Brain, HasBrain, Desktop.CanOpenBrain, Desktop.Tabs, Desktop.BrainList ...); declared nowhere. The brain list
-// hands in its chosen brain, the desktop window hands itself in. The other copies of the brain-list commands (the app
-// actions of WelreLio.Desktop.AppActions, the brain menu of ValviDex.Logic, WelreLio.Desktop.BrainCommands, the brain
-// screen's AppCommand.BrainsOpener) read this one chosen brain and desktop under the names they call.
+// hands in its chosen brain, the desktop window hands itself in. The brain-list commands of WelreLio.Desktop.BrainCommands
+// read this one chosen brain and desktop under the names they call.
 // Brain.OpenBrain (OpenBrain.cs) reads where the chosen brain is kept (Brain.Location: LocalOnly, Synced, ServerOnly, the
 // values it, DeleteBrain.cs and BrainAccessEdit.cs compare against), the base's menu caption (base.GetCaption) and the app's
 // brain downloads (AppServices.BrainDownloads.IsDownloading): a brain kept on the server only cannot be opened while it is
@@ -63,8 +62,7 @@ namespace WelreLio.Commands
         protected IBrainDesktop Desktop => ActiveDesktop;
     }
 
-    /// <summary>A brain as the brain list shows it; the one chosen brain of the brain-list commands, the app actions
-    /// (WelreLio.Desktop.AppActions), the brain menu (ValviDex.Logic) and the brain-list commands of
+    /// <summary>A brain as the brain list shows it; the one chosen brain of the brain-list commands and of
     /// WelreLio.Desktop.BrainCommands.</summary>
     public interface IListedBrain
     {
@@ -80,20 +78,13 @@ namespace WelreLio.Commands
         /// <summary>The user can reach the brain on the server.</summary>
         bool HasRemoteAccess { get; }
 
-        /// <summary>The account the brain is reached through (the brain menu's name of UserId).</summary>
-        Guid AccessorId => UserId;
-
-        /// <summary>The list's entry for a brain not made yet (a brain the list holds is made).</summary>
-        bool IsNewBrainPlaceholder => false;
-
         /// <summary>Where the brain is kept: on this machine, on both, or on the server only (value chosen here: a brain
         /// the list holds is kept on this machine unless its entry says otherwise).</summary>
         BrainLocation Location => BrainLocation.LocalOnly;
     }
 
-    /// <summary>The window that shows the brain list and opens its brains; the one desktop of the brain-list commands,
-    /// the app actions (MainWindow), the brain menu (DesktopApp.Current) and WelreLio.Desktop.BrainCommands (Workspace),
-    /// with the names each of them calls.</summary>
+    /// <summary>The window that shows the brain list and opens its brains; the one desktop of the brain-list commands
+    /// and of WelreLio.Desktop.BrainCommands (Workspace), with the names each of them calls.</summary>
     public interface IBrainDesktop
     {
         IBrainDesktopTabs Tabs { get; }
@@ -101,43 +92,15 @@ namespace WelreLio.Commands
         /// <summary>The desktop's list of brains (hidden and favourite ones marked).</summary>
         IBrainDesktopList BrainList { get; }
 
-        /// <summary>The launcher's list of brains (the brain screen's).</summary>
-        IBrainLauncher Launcher { get; }
-
         /// <summary>Gets the brain ready to open (downloads or upgrades it); answers whether it can be opened.</summary>
         bool CanOpenBrain(Guid userId, Guid brainId, bool silent);
 
         void OpenInNewWindow(IListedBrain brain, object location, object bounds);
 
-        IBrainDesktopTabs BrainTabs => Tabs;
-
-        IBrainDesktopList BrainsPanel => BrainList;
-
         bool PrepareBrain(Guid userId, Guid brainId, bool silent) => CanOpenBrain(userId, brainId, silent);
-
-        bool EnsureBrainAvailable(Guid accessorId, Guid brainId, bool silent) => CanOpenBrain(accessorId, brainId, silent);
 
         void OpenInNewWindow(IListedBrain brain) => OpenInNewWindow(brain, null, null);
 
-        void OpenBrainInNewWindow(IListedBrain brain, object location, object bounds) => OpenInNewWindow(brain, location, bounds);
-
-        void OpenBrainInNewWindow(IListedBrain brain) => OpenInNewWindow(brain, null, null);
-
-        bool IsHiddenBrain(IListedBrain brain) => BrainList.IsHidden(brain);
-
-        bool IsFavoriteBrain(Guid brainId) => BrainList.IsFavorite(brainId);
-
-        /// <summary>Reads the brains and their marks again.</summary>
-        void UpdateBrainList() => BrainList.Reload();
-    }
-
-    public interface IBrainLauncher
-    {
-        /// <summary>The brain is shown in the list (it is not hidden).</summary>
-        bool IsShowing(IListedBrain brain);
-
-        /// <summary>Reads the brains and their marks again.</summary>
-        void Update();
     }
 
     public interface IBrainDesktopTabs
@@ -146,14 +109,6 @@ namespace WelreLio.Commands
 
         /// <summary>Opens the brain in the current tab.</summary>
         void Open(IListedBrain brain);
-
-        void OpenBrainInNewTab(IListedBrain brain, bool select) => OpenInNewTab(brain, select);
-
-        void OpenBrain(IListedBrain brain, bool select) => OpenInNewTab(brain, select);
-
-        void OpenBrain(IListedBrain brain) => Open(brain);
-
-        void ShowBrain(IListedBrain brain) => Open(brain);
     }
 
     public interface IBrainDesktopList
@@ -164,9 +119,6 @@ namespace WelreLio.Commands
 
         /// <summary>Reads the brains and their marks again.</summary>
         void Reload();
-
-        /// <summary>Shows the list again with the brains' current marks.</summary>
-        void Refresh();
 
         IBrainListFilter Filter { get; }
     }

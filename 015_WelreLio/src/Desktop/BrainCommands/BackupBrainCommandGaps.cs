@@ -1,6 +1,6 @@
 // Gap: BackupDialog(brain), what the brain menu's Brain.BackupToBrainArchive (BackupBrainCommand.cs) opens and no file
-// declares: the brain export dialog Dialogs/ExportBrainDialog.cs under another name, as the app menu's version of the
-// command opens it (Desktop/Commands/BackupToBrainArchiveGaps.cs: BackupToArchiveDialog). The command hands it the brain
+// declares: the brain export dialog Dialogs/ExportBrainDialog.cs under another name (the command's other versions,
+// listed as its copies, open it as BackupToArchiveDialog). The command hands it the brain
 // of WelreLio.Model, whose id and name the dialog reads, and runs it over its window (Run is BaseDialog's ShowModal).
 namespace WelreLio.Desktop.BrainCommands
 {

@@ -1,10 +1,7 @@
-// Gap: the brain screen's side of the desktop's commands (HideBrain, OpenBrainInNewTab, OpenBrainInNewTabUnselected,
-// OpenBrainInNewWindow, OpenBrainToHomeThought ...: [CommandDescriptor] classes that override IsEnabledInternal /
-// IsVisibleInternal / RunInternal (BrainScreen) and read Brain, RemoteBrainAccess, BrainsOpener, MenuCommand.IsBrainOpen);
-// declared nowhere. The chosen brain and the window that opens brains are the ones the brain-list commands of
-// WelreLio.Commands use (IListedBrain, IBrainDesktop: CanOpenBrain, Tabs, OpenInNewWindow); the brain screen hands
-// itself, its chosen brain and its window in. Run through the command manager, a command asks the screen's rules
-// (CanExecute, IsVisible) and runs on the screen (ExecuteCore).
+// Gap: the brain screen's side of the desktop's commands ([CommandDescriptor] classes and the chunk C commands that
+// override IsEnabledInternal / IsVisibleInternal / RunInternal (BrainScreen) and read Brain, its active thought and
+// MenuCommand.ActiveBrainScreen); declared nowhere. The brain screen hands itself and its chosen brain in. Run through
+// the command manager, a command asks the screen's rules (CanExecute, IsVisible) and runs on the screen (ExecuteCore).
 using System;
 using WelreLio.Commands;
 
@@ -27,21 +24,9 @@ namespace WelreLio.Desktop.Commands
         /// <summary>A thought is chosen in the brain (the attachment commands add to it).</summary>
         public static bool IsThoughtSelected => HasActiveThought;
 
-        /// <summary>The window that opens the chosen brain (in a tab, a new window) and shows the brain list.</summary>
-        public static IBrainDesktop BrainsOpener { get => WelreLio.Commands.BrainCommand.ActiveDesktop; set => WelreLio.Commands.BrainCommand.ActiveDesktop = value; }
-
-        /// <summary>The chosen brain can be reached on the server.</summary>
-        protected static bool RemoteBrainAccess => Brain != null && Brain.HasRemoteAccess;
-
-        public virtual bool HideMenuCommand => true;
-
-        public virtual bool CommandAlwaysAvailable => true;
-
         public virtual bool IsEnabledInternal(BrainScreen brainScreen) => true;
 
         public virtual bool IsVisibleInternal(BrainScreen brainScreen) => true;
-
-        public virtual bool IsVisibleInFloatingMenuInternal(BrainScreen brainScreen) => IsVisibleInternal(brainScreen);
 
         protected virtual void RunInternal(BrainScreen brainScreen)
         {
@@ -53,9 +38,6 @@ namespace WelreLio.Desktop.Commands
     {
         /// <summary>The brain screen in front; null while none is.</summary>
         public static BrainScreen ActiveBrainScreen { get; set; }
-
-        /// <summary>The chosen brain is open already.</summary>
-        public static bool IsBrainOpen => Brain != null && Brain.IsOpen;
     }
 
     /// <summary>The start window's screen that lists the brains.</summary>
