@@ -314,55 +314,86 @@ namespace WelreLio.Tests
             }
         }
 
-        // The Pdf.Thumbnails action flips the shown PDF's thumbnails and keeps the choice in the app's preferences: the
-        // client's settings in the meta database, as the start registers them in the app's service container.
+        // Pdf.Find shows and hides the one find panel the PDF pane hands in, and says it is checked while the panel shows.
         [Fact]
-        public void PdfThumbnailsAction_KeepsTheChoiceInThePreferences()
-        {
-            var preferences = new PreferencesInMetaDatabase();
-            try
-            {
-                Assert.True(preferences.Settings.ShowPdfThumbnails);
-                var viewer = new PdfViewerDouble { ShowThumbnails = true };
-                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = viewer;
-                Assert.True(new WelreLio.Desktop.Actions.PdfThumbnailsAction().Run(new WelreLio.Desktop.Actions.InputUIContext()));
-                Assert.False(viewer.ShowThumbnails);
-                Assert.False(preferences.Settings.ShowPdfThumbnails);
-                Assert.False(preferences.Reopen().ShowPdfThumbnails);
-            }
-            finally
-            {
-                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
-                preferences.Dispose();
-            }
-        }
-
-        // Pdf.Find, in each of its three copies (the PDF command, the PDF action, the application action), shows and hides
-        // the one find panel the PDF pane hands in, and says it is checked while the panel shows.
-        [Fact]
-        public void PdfFind_EveryCopyTogglesTheFindPanelThePaneHandsIn()
+        public void PdfFind_TogglesTheFindPanelThePaneHandsIn()
         {
             var panel = new FindPanelDouble();
+            var command = new WelreLio.Commands.Pdf.PdfFindCommand();
             try
             {
                 WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = new PdfViewerDouble();
                 WelreLio.Commands.Pdf.PdfCommand.ActiveSearchPanel = panel;
 
-                Assert.True(new WelreLio.Commands.Pdf.PdfFindCommand().Execute(new WelreLio.Commands.CommandArgs()));
+                Assert.True(command.Execute(new WelreLio.Commands.CommandArgs()));
                 Assert.True(panel.DoVisible);
-                Assert.True(new WelreLio.Desktop.Actions.PdfFindAction().IsChecked(new WelreLio.Desktop.Actions.InputUIContext()));
+                Assert.True(command.IsChecked(new WelreLio.Commands.CommandArgs()));
 
-                Assert.True(new WelreLio.Desktop.Actions.PdfFindAction().Run(new WelreLio.Desktop.Actions.InputUIContext()));
+                Assert.True(command.Execute(new WelreLio.Commands.CommandArgs()));
                 Assert.False(panel.DoVisible);
-
-                Assert.True(new WelreLio.Actions.Applications.Find().Run(new WelreLio.Actions.Applications.BrainActionContext()));
-                Assert.True(panel.DoVisible);
-                Assert.True(new WelreLio.Actions.Applications.Find().IsChecked(new WelreLio.Actions.Applications.BrainActionContext()));
             }
             finally
             {
                 WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
                 WelreLio.Commands.Pdf.PdfCommand.ActiveSearchPanel = null;
+            }
+        }
+
+        // Pdf.FitWidth fits the shown PDF to the window's width and keeps that zoom in the configuration; it is checked while
+        // the viewer fits the width.
+        [Fact]
+        public void PdfFitWidth_FitsTheShownPdfAndKeepsTheZoom()
+        {
+            var command = new WelreLio.Commands.Pdf.PdfFitWidthCommand();
+            var viewer = new PdfViewerDouble();
+            try
+            {
+                WelreLio.Commands.TheWorld.Configuration.PdfZoom = WelreLio.Commands.Pdf.PdfZoom.FitPage;
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = viewer;
+                Assert.True(command.Execute(new WelreLio.Commands.CommandArgs()));
+                Assert.True(viewer.FitWidth);
+                Assert.Equal(WelreLio.Commands.Pdf.PdfZoom.FitWidth, WelreLio.Commands.TheWorld.Configuration.PdfZoom);
+                Assert.True(command.IsChecked(new WelreLio.Commands.CommandArgs()));
+            }
+            finally
+            {
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
+            }
+        }
+
+        // Pdf.FitPage fits the shown PDF's page to the window and keeps that zoom in the configuration.
+        [Fact]
+        public void PdfFitPage_FitsThePageAndKeepsTheZoom()
+        {
+            var viewer = new PdfViewerDouble();
+            try
+            {
+                WelreLio.Commands.TheWorld.Configuration.PdfZoom = WelreLio.Commands.Pdf.PdfZoom.FitWidth;
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = viewer;
+                Assert.True(new WelreLio.Commands.Pdf.PdfFitPageCommand().Execute(new WelreLio.Commands.CommandArgs()));
+                Assert.True(viewer.FitPage);
+                Assert.Equal(WelreLio.Commands.Pdf.PdfZoom.FitPage, WelreLio.Commands.TheWorld.Configuration.PdfZoom);
+            }
+            finally
+            {
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
+            }
+        }
+
+        // Pdf.RotateCounterclockwise turns the shown PDF counterclockwise.
+        [Fact]
+        public void PdfRotateCounterclockwise_TurnsTheShownPdf()
+        {
+            var viewer = new PdfViewerDouble();
+            try
+            {
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = viewer;
+                Assert.True(new WelreLio.Commands.Pdf.PdfRotateCounterclockwiseCommand().Execute(new WelreLio.Commands.CommandArgs()));
+                Assert.Equal(1, viewer.CounterclockwiseTurns);
+            }
+            finally
+            {
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
             }
         }
 
@@ -543,7 +574,8 @@ namespace WelreLio.Tests
             public bool FitPage { get; set; }
             public void Print() { }
             public void RotateClockwise() { }
-            public void RotateCounterclockwise() { }
+            public int CounterclockwiseTurns;
+            public void RotateCounterclockwise() => CounterclockwiseTurns++;
         }
 
         internal sealed class PlexDouble : WelreLio.Desktop.Actions.IActionPlex, WelreLio.Desktop.Actions.IActionPlexSettings

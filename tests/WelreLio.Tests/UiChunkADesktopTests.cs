@@ -44,41 +44,6 @@ namespace WelreLio.Tests
             }
         }
 
-        // The action Pdf.FitWidth fits the shown PDF to the window's width and keeps that zoom in the configuration the
-        // PDF commands keep; with no PDF shown it does not run.
-        [Fact]
-        public void FitWidthToWindow_FitsTheShownPdfAndKeepsTheZoom()
-        {
-            var action = new WelreLio.Actions.Applications.FitWidthToWindow();
-            var viewer = new PdfViewerDouble();
-            try
-            {
-                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
-                Assert.False(action.Run(new WelreLio.Actions.Applications.BrainActionContext()));
-
-                WelreLio.Commands.TheWorld.Configuration.PdfZoom = WelreLio.Commands.Pdf.PdfZoom.FitPage;
-                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = viewer;
-                Assert.True(action.Run(new WelreLio.Actions.Applications.BrainActionContext()));
-                Assert.True(viewer.FitWidth);
-                Assert.Equal(WelreLio.Commands.Pdf.PdfZoom.FitWidth, WelreLio.Commands.TheWorld.Configuration.PdfZoom);
-                Assert.True(action.IsChecked(new WelreLio.Actions.Applications.BrainActionContext()));
-            }
-            finally
-            {
-                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
-            }
-        }
-
-        private sealed class PdfViewerDouble : WelreLio.Commands.Pdf.IPdfCommandViewer
-        {
-            public bool ShowThumbnails { get; set; }
-            public bool FitWidth { get; set; }
-            public bool FitPage { get; set; }
-            public void Print() { }
-            public void RotateClockwise() { }
-            public void RotateCounterclockwise() { }
-        }
-
         private sealed class NoteEditorWindowDouble : WelreLio.Desktop.INoteEditorWindow
         {
             public readonly List<string> Calls = new List<string>();

@@ -2,8 +2,8 @@
 // a command is run with, the PDF view they drive and the zoom they store in the configuration (TheWorld.Configuration;
 // the thumbnails' choice is the app's preference);
 // declared nowhere. The PDF pane hands its viewer in through PdfCommand.ActiveViewer while it is shown; the PDF
-// actions of WelreLio.Desktop.Actions drive the same viewer. The PDF actions of WelreLio.Actions.Applications store the
-// same zoom under the name PdfZoomMode (DesktopApp.Settings.PdfZoom = PdfZoomMode.FitWidth).
+// actions of WelreLio.Desktop.Actions drive the same viewer. The PDF zoom commands of Desktop/Plugins name the same
+// zoom PdfZoomMode.
 global using PdfZoomMode = WelreLio.Commands.Pdf.PdfZoom;
 namespace WelreLio.Commands
 {
@@ -49,12 +49,6 @@ namespace WelreLio.Commands.Pdf
 
         bool FitPage { get; set; }
 
-        /// <summary>The PDF actions' name of FitWidth.</summary>
-        bool FitToWidth { get => FitWidth; set => FitWidth = value; }
-
-        /// <summary>The PDF actions' name of FitPage.</summary>
-        bool FitToPage { get => FitPage; set => FitPage = value; }
-
         void Print();
 
         void RotateClockwise();
@@ -62,17 +56,11 @@ namespace WelreLio.Commands.Pdf
         void RotateCounterclockwise();
     }
 
-    /// <summary>The find panel of the shown PDF; the pane hands it in once (PdfCommand.ActiveSearchPanel), and the three
-    /// Pdf.Find copies show and hide it under the names they call.</summary>
+    /// <summary>The find panel of the shown PDF; the pane hands it in once (PdfCommand.ActiveSearchPanel), and Pdf.Find
+    /// shows and hides it.</summary>
     public interface IPdfSearchPanel
     {
         bool DoVisible { get; set; }
-
-        /// <summary>The PDF actions' name of DoVisible (WelreLio.Desktop.Actions).</summary>
-        bool IsOpen { get => DoVisible; set => DoVisible = value; }
-
-        /// <summary>The application actions' name of DoVisible (WelreLio.Actions.Applications).</summary>
-        bool IsVisible { get => DoVisible; set => DoVisible = value; }
     }
 
     public abstract class PdfCommand

@@ -1,7 +1,6 @@
 // Gap: the base of the PDF actions of WelreLio.Desktop.Actions ([Action("Pdf.RotateClockwise")] class ... : PdfAction) and
 // the input context they run in (ExecuteOnPdf(InputUIContext)); declared nowhere. They drive the viewer of the shown
-// PDF, the one the PDF commands drive (PdfCommand.ActiveViewer), and its find panel, the one the PDF commands show
-// (PdfCommand.ActiveSearchPanel).
+// PDF, the one the PDF commands drive (PdfCommand.ActiveViewer).
 using WelreLio.Commands.Pdf;
 
 namespace WelreLio.Desktop.Actions
@@ -13,21 +12,9 @@ namespace WelreLio.Desktop.Actions
 
     public abstract class PdfAction : ActionBase
     {
-        public static IPdfSearchPanel ActiveFindPanel { get => PdfCommand.ActiveSearchPanel; set => PdfCommand.ActiveSearchPanel = value; }
-
         protected static IPdfCommandViewer PdfViewer => PdfCommand.ActiveViewer;
 
-        protected static IPdfSearchPanel FindPanel => ActiveFindPanel;
-
-        public virtual bool ShowInMainMenu => true;
-
-        public virtual bool ShowInContextMenu => true;
-
         public override bool CanExecute(ActionContext context) => PdfViewer != null;
-
-        public virtual bool IsChecked(InputUIContext context) => false;
-
-        public virtual bool IsVisible(InputUIContext context) => true;
 
         protected abstract void ExecuteOnPdf(InputUIContext context);
 
