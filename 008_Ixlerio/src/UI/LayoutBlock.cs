@@ -1,4 +1,5 @@
 using CSharpMath.SkiaSharp;
+using HeightList = Ixlerio.Import.HeightList;
 
 namespace Ixlerio.UI
 {
@@ -12,7 +13,7 @@ namespace Ixlerio.UI
             {
                 if (Lines != null)
                 {
-                    return Lines.Total;
+                    return Lines.TotalHeight;
 
                 }
                 else
