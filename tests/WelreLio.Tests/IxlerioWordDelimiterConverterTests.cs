@@ -1,5 +1,5 @@
 using HtmlAgilityPack;
-using Ixlerio._____xxxxx_xxx_x__xx_xxx;
+using Ixlerio._x_xx_xxxx__xxx___xxx_;
 using Xunit;
 
 namespace WelreLio.Tests
@@ -12,7 +12,7 @@ namespace WelreLio.Tests
         [Fact]
         public void DelimiterConverter_MarksEachWord()
         {
-            var converter = new DelimiterConverter(new ReverseMarkdown.Converter(), "~");
+            var converter = new DelimitedTextConverter(new ReverseMarkdown.Converter(), "~");
 
             var doc = new HtmlDocument();
             doc.LoadHtml("<sub>a, b</sub><sub>x.</sub>y");

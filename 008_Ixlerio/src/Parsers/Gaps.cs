@@ -1,4 +1,4 @@
-// Declared nowhere: the highlight markers CustomHtmlToMarkdown's HighlightConverter puts around highlighted
+// Declared nowhere: the highlight markers ___Helper.cs's WrappedContentConverter puts around highlighted
 // text. Their values are hidden constants that stand nowhere, so they stay unset (as DonationSettings.UrlTail):
 // that converter hands on the inner Markdown only, and its job is blocked.
 namespace Ixlerio.Common
