@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using WelreLio.Common.Models;
 using ClientType = WelreLio.Core.ClientKind; // join: the client kind and platform as the built ClientInfo copies name them
-using DevicePlatform = WelreLio.Core.Enums.ClientPlatform;
+using DevicePlatform = WelreLio.Core.Model.ClientPlatform;
 
 namespace WelreLio.Common;
 

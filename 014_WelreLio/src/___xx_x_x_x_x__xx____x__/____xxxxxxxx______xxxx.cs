@@ -102,7 +102,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
         /// Tipus del so operatiu
         /// </summary>
         [JsonProperty(PropertyName = "OsType", Required = Required.Always)]
-        public WelreLio.Core.Enums.ClientPlatform _xx____xx_xx_xx_x______x { get; set; }
+        public WelreLio.Core.Model.ClientPlatform _xx____xx_xx_xx_x______x { get; set; }
 
         /// <summary>
         /// Versió del sistema operatiu

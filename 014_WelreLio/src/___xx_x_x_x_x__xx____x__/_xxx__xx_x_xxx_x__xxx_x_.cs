@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_;
-using ___x_x_xxx____xxx__x_xx = WelreLio.Core.Enums.ClientPlatform; // join: the client platform enum is built under its readable name
+using ___x_x_xxx____xxx__x_xx = WelreLio.Core.Model.ClientPlatform; // join: the client platform enum is built under its readable name
 namespace WelreLio.___xx_x_x_x_x__xx____x__
 {
 	public sealed class _xxx__xx_x_xxx_x__xxx_x_

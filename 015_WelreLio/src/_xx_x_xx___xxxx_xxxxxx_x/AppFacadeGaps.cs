@@ -156,7 +156,7 @@ namespace WelreLio
         /// <summary>The crash-report service; none is set here, so a report fails and the caller shows its notice.</summary>
         public Uri Endpoint { get; set; }
 
-        public void Report(Exception exception, WelreLio.Core.Enums.ClientPlatform platform, string userId, Guid clientId, string context, bool isFatal,
+        public void Report(Exception exception, WelreLio.Core.Model.ClientPlatform platform, string userId, Guid clientId, string context, bool isFatal,
             Func<Tuple<bool, Guid>, Tuple<bool, string, bool>> askForDetails, Action afterReport)
         {
             if (Endpoint == null)

@@ -287,7 +287,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             try
             {
-                App.CrashReporter.Report(exception, WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.___x__xx____xxxx_____x_x ? WelreLio.Core.Enums.ClientPlatform.Windows : WelreLio.Core.Enums.ClientPlatform.MacOs, UserIdentifier.Trim(), App.ClientId, context, isFatal, ShowActivationDialog, HandleRestart);
+                App.CrashReporter.Report(exception, WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.___x__xx____xxxx_____x_x ? WelreLio.Core.Model.ClientPlatform.Windows : WelreLio.Core.Model.ClientPlatform.MacOs, UserIdentifier.Trim(), App.ClientId, context, isFatal, ShowActivationDialog, HandleRestart);
                 return;
             }
             catch (Exception ex)
