@@ -910,9 +910,6 @@ namespace Ixlerio { public static class MainFunctions { } }
 namespace Ixlerio { public static class StringO { } }
 namespace Ixlerio.Database { public static class GeneralO { } }
 
-// The namespace CustomHtmlToMarkdown imports (no type of it is used).
-namespace WelreLio.Common.Markdown { }
-
 // Namespaces of the editor library that files of the client (010) and the desktop (015) import and no file declares
 // (Sync/ThoughtServiceBase_partial, Client/AttachmentOpener, BoxWidget, MainIxlerioControl,
 // ExportSettingsDialogView, NotesToolbar, Sync, SyncSettings, PasteIconImage, PasteEmojiAsIcon ...).
