@@ -6,9 +6,7 @@
 // Desktop/ImportDialog.5.cs DesktopApp.Services.Resolve<T>), _x_x_x_x__xxxxxxx__xxx__ is the app's host platform
 // App.Platform (RoundedPopupWindow.cs makes its window transparent and rounds its canvas through it where its twin
 // _xxx__xxxxxx___xx____xx/AlertDialog.cs calls the host platform of its folder, joined to App.Platform in
-// ScrambledKeyNamesD.cs), whose tick calls ___xx__x_______xx__xxxx_ / _xx_xxx_x__x__xx_xxx_x hand on to the app's
-// animation clock (BusySpinner.cs against its twin Widgets/BusySpinner.cs: DesktopApp.AnimationTimer.Subscribe /
-// Unsubscribe(OnTick)), as the platform's own tick calls do; _xx___x__xx__x_x_x___xx is the
+// ScrambledKeyNamesD.cs); _xx___x__xx__x_x_x___xx is the
 // app's image loader (Platform.ImageLoader in the twins; App.Images) whose calls _xxx_xxx_xx_x_x_xxxx_xx(assembly, id) /
 // (id) and _xxx_xx__xx__x_x__xx_x__(path[, width, height]) are its LoadResourceImage and LoadImage. Its other members, and the other
 // calls on _x_x_x_x__xxxxxxx__xxx__, have no readable member of a built class at their places and stay unwritten.
@@ -29,12 +27,6 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         public static Xwt.Drawing.Image _xxx_xxx_xx_x_x_xxxx_xx(this WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader loader, System.Reflection.Assembly assembly, string resourceId) => loader.LoadResourceImage(assembly, resourceId);
         public static Xwt.Drawing.Image _xxx_xxx_xx_x_x_xxxx_xx(this WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader loader, string resourceId) => loader.LoadResourceImage(resourceId);
         public static Xwt.Drawing.Image _xxx_xx__xx__x_x__xx_x__(this WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader loader, string path, int width = -1, int height = -1) => loader.LoadImage(path, width, height);
-    }
-
-    public static class ScrambledAnimationTimerNames
-    {
-        public static void ___xx__x_______xx__xxxx_(this global::PlatformServices.UiPlatform platform, System.EventHandler handler) => WelreLio.Widgets.DesktopApp.AnimationTimer.Subscribe(handler);
-        public static void _xx_xxx_x__x__xx_xxx_x(this global::PlatformServices.UiPlatform platform, System.EventHandler handler) => WelreLio.Widgets.DesktopApp.AnimationTimer.Unsubscribe(handler);
     }
 
     public static class ScrambledServiceLookups

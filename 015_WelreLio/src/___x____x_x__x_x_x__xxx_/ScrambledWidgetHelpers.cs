@@ -1,6 +1,5 @@
 // Join: the widget helpers _x_x_x_x_x_xxx_xx_____x (23 files of this folder call them, declared nowhere) are the built
-// Ui/WidgetExtensions: token alignment of their users with the readable twins pairs _x_x_x__x____xxxx_xxxx_x with
-// WithAlpha (BusySpinner.cs / Widgets/BusySpinner.cs SpokeColor.WithAlpha), _x_x____xx_xx__xx___x_xx with PopupBelow
+// Ui/WidgetExtensions: token alignment of their users with the readable twins pairs _x_x____xx_xx__xx___x_xx with PopupBelow
 // (12 places) and __xx__x_x____x___xxxx__ with IsShownOnScreen / IsRealized (12 places). Their other members have no
 // readable member of a built class at their places and stay unwritten.
 // RoundedPopupWindow.cs draws its outline with __x__xxxxxxxxx_x_x_x___(context, rect, radius, side, 12, 0.5) where its
@@ -14,7 +13,6 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
     public static class _x_x_x_x_x_xxx_xx_____x
     {
-        public static Xwt.Drawing.Color _x_x_x__x____xxxx_xxxx_x(Xwt.Drawing.Color color, double alpha) => color.WithAlphaValue(alpha);
         public static void _x_x____xx_xx__xx___x_xx(Xwt.Menu menu, Xwt.Widget widget) => menu.PopupBelow(widget);
         public static bool __xx__x_x____x___xxxx__(Xwt.Widget widget) => WidgetExtensions.IsVisibleOnScreen(widget);
 
