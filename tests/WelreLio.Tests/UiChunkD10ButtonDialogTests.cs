@@ -6,19 +6,19 @@ namespace WelreLio.Tests
     [Collection("Xwt application")] // the dialog registers with the app's dialogs and shows itself on the Xwt stand-in
     public class UiChunkD10ButtonDialogTests
     {
-        // The button dialog of _xxx__xx_x_xx__xx___x_x: shown, its extra button stands in the row's left part and runs its
+        // The button dialog (Dialogs/DialogWindow): shown, its extra button stands in the row's left part and runs its
         // action, its cancel button stands in the right part and closes the dialog.
         [Fact]
         public void ButtonDialog_ExtraButtonRunsItsAction_CancelButtonClosesTheDialog()
         {
-            var dialog = new WelreLio._xxx__xx_x_xx__xx___x_x.ButtonDialog();
+            var dialog = new WelreLio.Dialogs.DialogWindow();
             bool more = false, accepted = false;
             try
             {
                 dialog.Content = new Xwt.Label("Import the calendar?");
-                dialog.AddOkButton("Import", () => accepted = true);
+                dialog.SetDefaultButton("Import", () => accepted = true);
                 dialog.AddCancelButton();
-                dialog.AddExtraButton("More", () => more = true);
+                dialog.AddLeftButton("More", () => more = true);
                 dialog.ShowModeless(null);
                 Assert.True(dialog.Visible);
 
