@@ -1,10 +1,6 @@
-// Gap: names that ApiUserInfo, EntityLayout and EntityPosition use and no file declares.
+// Gap: names that EntityLayout and EntityPosition use and no file declares.
 namespace WelreLio.NeuronViewer.Model
 {
-    public enum ExternalProviderType
-    {
-    }
-
     // The id of the entity a layout or position belongs to, and of the one it is attached to.
     public class NeuronID
     {
