@@ -41,7 +41,7 @@ namespace WelreLio.Sys.Logging
         }
 
         internal sealed class Logger : ILogger, WelreLio.Common.Logging.ILogger, WelreLio.Diagnostics.Logging.ILogger, WelreLio.Logging.ILogger,
-            WelreLio.Sys.Logs.ILogger, WelreLio.SysV2.Diagnostics.ILogger, WelreLio.Sys.Utils.ILogger, WelreLio.Sys.App.ILogger,
+            WelreLio.Sys.Logs.ILogger, WelreLio.SysV2.Diagnostics.ILogger, WelreLio.Sys.Utils.ILogger,
             WelreLio.Core.Logging.ILogger, WelreLio.Core.Diagnostics.ILogger, WelreLio.Log.ILogger, WelreLio.Data.Logging.ILogger, WelreLio.Shared.Logging.ILogger,
             WelreLio.Infrastructure.Logging.ILogger, WelreLio.Sys.Log.ILogger, WelreLio.OTHER.ToolsAndExtensions.ILogger,
             WelreLio.Utils.Logging.ILogger, WelreLio.Sys.Diagnostics.ILogger, WelreLio.Bcl.Logging.ILogger, WelreLio.Common.Diagnostics.ILogger, WelreLio.Utilities.Logging.ILogger,

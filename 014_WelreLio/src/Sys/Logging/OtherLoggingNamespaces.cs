@@ -1,5 +1,5 @@
 // Gap: some files reach the same logger as WelreLio.Common.Logging, WelreLio.Diagnostics.Logging, WelreLio.Logging or
-// WelreLio.Sys.App (ApplicationEvents.CreateLogger, LogEvent.Create), WelreLio.Log (Log.GetLogger);
+// WelreLio.Log (Log.GetLogger);
 // these names hand on to WelreLio.Sys.Logging.
 using System;
 
@@ -107,20 +107,6 @@ namespace WelreLio.Sys.Utils
     }
 
     public class TextFormatter : WelreLio.Sys.Logging.LogMessage { }
-}
-
-namespace WelreLio.Sys.App
-{
-    public interface ILogger : WelreLio.Sys.Logging.ILogger
-    {
-    }
-
-    public static class ApplicationEvents
-    {
-        public static ILogger CreateLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-    }
-
-    public class LogEvent : WelreLio.Sys.Logging.LogMessage { }
 }
 
 namespace WelreLio.Log
