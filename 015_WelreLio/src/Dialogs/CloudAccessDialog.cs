@@ -2,6 +2,7 @@ namespace WelreLio.Dialogs;
 
 using Xwt;
 using WelreLio.Common;
+using StyledLabel = WelreLio.Widgets.StyledLabel;
 
 internal sealed class CloudAccessDialog : DialogBase
 {

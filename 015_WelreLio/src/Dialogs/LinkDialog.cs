@@ -2,6 +2,7 @@ namespace WelreLio.Dialogs;
 
 using Xwt;
 using WelreLio.Common;
+using StyledLabel = WelreLio.Widgets.StyledLabel;
 using WelreLio.Utilities;
 
 public class LinkDialog : DialogBase
