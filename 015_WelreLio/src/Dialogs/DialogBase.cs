@@ -234,7 +234,8 @@ public class DialogBase : BaseWindow
 
     /// <summary>Gap (TextInputDialog, LinkChooserDialog, WorkspacePropertiesEditDialog): the default button under the name
     /// those input dialogs give it (the twin _xxx__xx_x_xx__xx___x_x/DialogBase.cs keeps it in a field named so), made by
-    /// AddAcceptButton to run the dialog's own accept action; labelled as the built ButtonDialog.AddOkButton labels it.</summary>
+    /// AddAcceptButton to run the dialog's own accept action; labelled as that folder's ButtonDialog.AddOkButton (now listed out as
+    /// a copy of Dialogs/DialogWindow.cs) labels it.</summary>
     protected Button AcceptButton => primaryButton;
 
     protected void AddAcceptButton(Action accept)
