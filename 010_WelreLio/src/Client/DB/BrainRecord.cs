@@ -3,7 +3,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using WelreLio.Core.Enums;
 
-using DbRecord = WelreLio.Client.Database.EntityBase;
+using DbRecord = WelreLio.Client.Model.EntityBase;
 
 namespace WelreLio.Client.DB;
 
@@ -27,7 +27,7 @@ internal sealed class BrainRecord : DbRecord
         modelBuilder
           .Entity<BrainRecord>();
     DbRecord
-      .ConfigureModel<BrainRecord>(
+      .BuildModel<BrainRecord>(
         isSqlite, entityTypeBuilder);
   }
 

@@ -3,7 +3,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
 using WelreLio.Core.Brains;
 using WelreLio.Core.Enums;
-using EntityBase = WelreLio.Storage.Entities.EntityBase;
+using EntityBase = WelreLio.Client.Model.EntityBase;
 
 namespace WelreLio.Client.Entities
 {
@@ -13,7 +13,7 @@ namespace WelreLio.Client.Entities
         public static void Configure(bool convertToStrings, ModelBuilder modelBuilder)
         {
             var entity = modelBuilder.Entity<BrainRecord>();
-            EntityBase.Configure(convertToStrings, entity);
+            EntityBase.BuildModel(convertToStrings, entity);
         }
 
         [Column("BrainState")]

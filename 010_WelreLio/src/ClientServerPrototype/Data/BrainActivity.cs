@@ -7,7 +7,7 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 #pragma warning disable 8632
 #pragma warning disable 1591
 
-using DbEntity = WelreLio.Storage.Entities.EntityBase;
+using DbEntity = WelreLio.Client.Model.EntityBase;
 
 namespace WelreLio.ClientServerPrototype.Data;
 
@@ -23,7 +23,7 @@ public sealed class BrainActivity : DbEntity
                                  ModelBuilder modelBuilder)
     {
         var entity = modelBuilder.Entity<BrainActivity>();
-        DbEntity.Configure<BrainActivity>(applyConversions,
+        DbEntity.BuildModel<BrainActivity>(applyConversions,
                                           entity);
         if (applyConversions)
         {

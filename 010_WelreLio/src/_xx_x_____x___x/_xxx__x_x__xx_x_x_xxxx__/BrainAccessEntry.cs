@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
-
+using EntityBase = WelreLio.Client.Model.EntityBase;
 
 namespace WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__
 {
@@ -13,7 +13,7 @@ public static void OnModelCreating(bool storeGuidsAsText, ModelBuilder modelBuil
 		{
 			EntityTypeBuilder<BrainAccessEntry> entity = modelBuilder.Entity<BrainAccessEntry>();
 
-			EntityBase.OnModelCreating<BrainAccessEntry>(storeGuidsAsText, entity);
+			EntityBase.BuildModel<BrainAccessEntry>(storeGuidsAsText, entity);
 			if (storeGuidsAsText)
 			{
 				entity.Property(e => e.AccessorId).

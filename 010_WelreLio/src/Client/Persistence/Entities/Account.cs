@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 using WelreLio.Client.Persistence;
 using WelreLio.Common.Annotations;
-using EntityBase = WelreLio.Client.Database.EntityBase;
+using EntityBase = WelreLio.Client.Model.EntityBase;
 using TrackedProperty = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
 
 namespace WelreLio.Client.Persistence.Entities;
@@ -18,7 +18,7 @@ public class Account : EntityBase, IComparable
     public static void ConfigureModel(bool useStringConversions, ModelBuilder modelBuilder)
     {
         var entityBuilder = modelBuilder.Entity<Account>();
-        EntityBase.ConfigureModel(useStringConversions, entityBuilder);
+        EntityBase.BuildModel(useStringConversions, entityBuilder);
 
         if (useStringConversions)
         {

@@ -3,7 +3,7 @@ using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using WelreLio.Client.Persistence;
 using WelreLio.Common.Brains;
-using EntityBase = WelreLio.Client.Database.EntityBase;
+using EntityBase = WelreLio.Client.Model.EntityBase;
 using BrainState = WelreLio.Core.Enums.BrainState;
 
 namespace WelreLio.Client.Persistence.Entities;
@@ -14,7 +14,7 @@ internal sealed class Brain : EntityBase
     public static void ConfigureModel(bool useStringConversions, ModelBuilder modelBuilder)
     {
         var entityBuilder = modelBuilder.Entity<Brain>();
-        EntityBase.ConfigureModel(useStringConversions, entityBuilder);
+        EntityBase.BuildModel(useStringConversions, entityBuilder);
     }
 
     [Column("BrainState")]
