@@ -9,12 +9,12 @@ namespace WelreLio.Client.Data
 	using WelreLio.Client.Data;
 
 	[System.ComponentModel.DataAnnotations.Schema.TableAttribute("ClientSyncJobs")]
-	public sealed class SyncJob : GlobalModel
+	public sealed class SyncJob : WelreLio.Client.Model.EntityBase
 	{
 		public static void ConfigureModel(bool storeGuidsAsText, ModelBuilder modelBuilder)
 		{
 			EntityTypeBuilder<WelreLio.Client.Data.SyncJob> builder = modelBuilder.Entity<WelreLio.Client.Data.SyncJob>();
-			GlobalModel.ConfigureModel(storeGuidsAsText, builder);
+			WelreLio.Client.Model.EntityBase.BuildModel(storeGuidsAsText, builder);
 		}
 
 		[Column("Data")]
