@@ -6,6 +6,7 @@ using System.Reflection;
 using WelreLio._x__x_xx___x___xxx__xxx_;
 using WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___;
 using WelreLio._x__x__xx_______xxxxx__x;
+using ClientInfo = WelreLio.Core.ClientInfo; // join: the client info as the kept WelreLio.Core.ClientInfo
 
 namespace WelreLio._x__x__xx_______xxxxx__x
 {

@@ -110,8 +110,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             else {
                 context.SetColor (
                     WelreLio.
-                            Common.ClientInfo.
-                                IsMacOS ? _x__xx__xx__xxxx_xx__x_.
+                            Core.ClientInfo.
+                                IsMacOs ? _x__xx__xx__xxxx_xx__x_.
                                     _xx_xxxx_x_x_xxx______xx : _x__xx__xx__xxxx_xx__x_.
                                         _x_x_____xx__xxxxxx__xx
                 );
@@ -126,8 +126,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             // The outline is 1 wide when the theme flag is set and 0.5 otherwise.
             context.SetLineWidth (
                 WelreLio.
-                        Common.ClientInfo.
-                            IsMacOS ? 1 : 0.5
+                        Core.ClientInfo.
+                            IsMacOs ? 1 : 0.5
             );
             context.Stroke ();
         }

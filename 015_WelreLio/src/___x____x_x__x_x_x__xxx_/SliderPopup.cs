@@ -40,7 +40,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 			slider.MarginTop = slider.MarginBottom = 5;
 			// The platform flag shifts the slider 3 right and narrows it by 8 (28 becomes 20). The
 			// slider is 90 high at y 5, so it fits inside the 100 high area.
-			canvas.AddChild(slider, new Rectangle(WelreLio.Common.ClientInfo.IsWindows ? 3 : 0, 5, SliderWidth - (WelreLio.Common.ClientInfo.IsWindows ? 8 : 0), SliderHeight - 10));
+			canvas.AddChild(slider, new Rectangle(WelreLio.Core.ClientInfo.IsWindows ? 3 : 0, 5, SliderWidth - (WelreLio.Core.ClientInfo.IsWindows ? 8 : 0), SliderHeight - 10));
 		}
 
 		/// <summary>
