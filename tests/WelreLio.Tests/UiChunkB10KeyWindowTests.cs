@@ -9,15 +9,15 @@ namespace WelreLio.Tests
     {
         static Xwt.KeyboardKey Key(ConsoleKey key) => Xwt.KeyboardKey.AllKeys.First(k => k.ConsoleKey == key);
 
-        // KeyWindowManager: with no popup open, Escape cancels the running operation and then goes to the window in
+        // WindowKeyRouter: with no popup open, Escape cancels the running operation and then goes to the window in
         // front; once that window is disposed, keys go to the one behind it.
         [Fact]
-        public void KeyWindowManager_EscapeCancelsTheRunningOperation_KeysGoToTheWindowInFront()
+        public void WindowKeyRouter_EscapeCancelsTheRunningOperation_KeysGoToTheWindowInFront()
         {
-            var back = new WelreLio._xxx_x_x_____xx____x__x.KeyAwareWindow();
-            var front = new WelreLio._xxx_x_x_____xx____x__x.KeyAwareWindow();
+            var back = new WelreLio.Desktop.AppWindow();
+            var front = new WelreLio.Desktop.AppWindow();
             string pressed = null;
-            back.KeyPressedHandler = key => { pressed = "back " + key.ConsoleKey; return true; };
+            back.KeyHandler = key => { pressed = "back " + key.ConsoleKey; return true; };
             try
             {
                 back.Show();
@@ -25,12 +25,12 @@ namespace WelreLio.Tests
                 var operation = new WelreLio.Desktop.OperationTracker();
                 WelreLio.Desktop.OperationTracker.Current = operation;
 
-                Assert.False(WelreLio._xxx_x_x_____xx____x__x.KeyWindowManager.HandleKey(Key(ConsoleKey.Escape)));
+                Assert.False(WelreLio.Desktop.WindowKeyRouter.HandleKey(Key(ConsoleKey.Escape)));
                 Assert.Null(WelreLio.Desktop.OperationTracker.Current);
                 Assert.Null(pressed);
 
                 front.Dispose();
-                Assert.True(WelreLio._xxx_x_x_____xx____x__x.KeyWindowManager.HandleKey(Key(ConsoleKey.A)));
+                Assert.True(WelreLio.Desktop.WindowKeyRouter.HandleKey(Key(ConsoleKey.A)));
                 Assert.Equal("back A", pressed);
             }
             finally
