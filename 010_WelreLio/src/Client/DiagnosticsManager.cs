@@ -54,7 +54,7 @@ namespace WelreLio.Client
             // files are deleted once the zip is closed, and only the zip stays.
             using (ZipOutputStream zipOutputStream = new ZipOutputStream(filePath))
             {
-                zipOutputStream.AlternateEncoding = WelreLio.DataExchange.Sync.DataExchangeConstants.FileEncoding;
+                zipOutputStream.AlternateEncoding = WelreLio.Synchronization.DataExchange.DataExchangeConstants.FileEncoding;
                 // Entry names always use the shared data-exchange encoding, not only when they
                 // hold characters outside ASCII.
                 zipOutputStream.AlternateEncodingUsage = ZipOption.Always;

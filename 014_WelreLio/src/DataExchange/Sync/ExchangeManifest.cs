@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization;
+using DataExchangeConstants = WelreLio.Synchronization.DataExchange.DataExchangeConstants;
 
 namespace WelreLio.DataExchange.Sync
 {
@@ -33,14 +34,14 @@ namespace WelreLio.DataExchange.Sync
 		{
 			if (this.ExchangeFormatVersion < 1)
 			{
-				this.CreateFileIfMissing(Path.Combine(folderPath, DataExchangeConstants.Version1FileName1));
-				this.CreateFileIfMissing(Path.Combine(folderPath, DataExchangeConstants.Version1FileName2));
-				this.CreateFileIfMissing(Path.Combine(folderPath, DataExchangeConstants.Version1FileName3));
+				this.CreateFileIfMissing(Path.Combine(folderPath, DataExchangeConstants.ObjectsFileName));
+				this.CreateFileIfMissing(Path.Combine(folderPath, DataExchangeConstants.LinksFileName));
+				this.CreateFileIfMissing(Path.Combine(folderPath, DataExchangeConstants.AttachmentsFileName));
 			}
 			if (this.ExchangeFormatVersion < 5)
 			{
-				this.CreateFileIfMissing(Path.Combine(folderPath, DataExchangeConstants.Version5FileName1));
-				this.CreateFileIfMissing(Path.Combine(folderPath, DataExchangeConstants.Version5FileName2));
+				this.CreateFileIfMissing(Path.Combine(folderPath, DataExchangeConstants.SyncPointsFileName));
+				this.CreateFileIfMissing(Path.Combine(folderPath, DataExchangeConstants.AttachmentStatesFileName));
 			}
 		}
 
