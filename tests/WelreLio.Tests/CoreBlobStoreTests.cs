@@ -35,7 +35,7 @@ namespace WelreLio.Tests
 
                 using (var content = new MemoryStream(Encoding.UTF8.GetBytes("other")))
                 {
-                    Assert.True(contract.UploadAttachment(context, attachment, content, false).HasErrors());
+                    Assert.True(contract.UploadAttachment(context, attachment, content, false).HasFailed());
                 }
 
                 Assert.True(File.Exists(Path.Combine(root, brain.Id.ToString(), thoughtId.ToString(), WelreLio.Core.Files.BrainFileUtility.DataFolderName, "note.txt")));

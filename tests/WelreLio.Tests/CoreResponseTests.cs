@@ -13,7 +13,7 @@ namespace WelreLio.Tests
         [Fact]
         public void ErrorResult_IsNoSuccess_AndKeepsItsErrorsWhenConverted()
         {
-            var failed = StringResult.CreateError("brain not found");
+            var failed = StringResult.Failure("brain not found");
             Assert.False(failed.IsSuccess());
 
             var handedOn = failed.ConvertTo<IdListResult>();
@@ -30,7 +30,7 @@ namespace WelreLio.Tests
             Assert.True(result.IsSuccess());
 
             result.Status = ResultStatus.Error;
-            Assert.True(result.HasErrors());
+            Assert.True(result.HasFailed());
 
             result.Errors.Add("first");
             result.SetError("second");

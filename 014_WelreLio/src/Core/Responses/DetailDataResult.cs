@@ -1,6 +1,8 @@
 using System.Runtime.Serialization;
 using WelreLio.Core.Model.Details;
 
+using WelreLio.CommonCore.Results;
+
 namespace WelreLio.Core.Responses
 {
   public class DetailDataResult : ResultBase<DetailDataResult>

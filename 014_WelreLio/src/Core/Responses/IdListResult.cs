@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 
+using WelreLio.CommonCore.Results;
+
 namespace WelreLio.Core.Responses
 {
   public class IdListResult : ResultBase<IdListResult>

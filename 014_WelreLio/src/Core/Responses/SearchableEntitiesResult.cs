@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
+using WelreLio.CommonCore.Results;
+
 namespace WelreLio.Core.Responses
 {
   public class SearchableEntitiesResult : ResultBase<SearchableEntitiesResult>

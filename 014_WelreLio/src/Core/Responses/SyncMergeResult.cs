@@ -1,5 +1,7 @@
 using System.Runtime.Serialization;
 
+using WelreLio.CommonCore.Results;
+
 namespace WelreLio.Core.Responses
 {
   public class SyncMergeResult : ResultBase<SyncMergeResult>

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using WelreLio.Core.Model;
 
+using WelreLio.CommonCore.Results;
+
 namespace WelreLio.Core.Responses
 {
   public class SyncPointsResult : ResultBase<SyncPointsResult>

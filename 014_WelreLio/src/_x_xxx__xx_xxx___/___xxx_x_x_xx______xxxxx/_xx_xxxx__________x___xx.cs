@@ -1,18 +1,18 @@
 // Join: the result base that the results of this folder derive from, and that their callers name here, is
-// WelreLio.Core.Responses.ResultBase<T>; the members the callers name are joined to ResultBase's (as they use
-// them: an error made from messages, the success test, Populate that the results override).
+// WelreLio.CommonCore.Results.ResultBase<T>; the members the callers name are joined to ResultBase's (as they use
+// them: an error made from messages, the success test, ApplyData that the results override).
 namespace WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx
 {
     [System.Runtime.Serialization.DataContract]
-    public abstract class _xx_xxxx__________x___xx<T> : WelreLio.Core.Responses.ResultBase<T> where T : _xx_xxxx__________x___xx<T>, new()
+    public abstract class _xx_xxxx__________x___xx<T> : WelreLio.CommonCore.Results.ResultBase<T> where T : _xx_xxxx__________x___xx<T>, new()
     {
-        public static T _xxxxxx_x___x__xxxx__xx(params string[] errors) => CreateError(errors);
+        public static T _xxxxxx_x___x__xxxx__xx(params string[] errors) => Failure(errors);
 
-        public static T _xxxxxx_x___x__xxxx__xx(System.Collections.Generic.List<string> errors) => CreateError(errors);
+        public static T _xxxxxx_x___x__xxxx__xx(System.Collections.Generic.List<string> errors) => Failure(errors);
 
         public bool __xxx__xxx_xx_x___xx___() => IsSuccess();
 
-        public sealed override void Populate(object source) => _x_____xx_x_xx_x_xx_xx_x(source);
+        public sealed override void ApplyData(object source) => _x_____xx_x_xx_x_xx_xx_x(source);
 
         public virtual void _x_____xx_x_xx_x_xx_xx_x(object source)
         {

@@ -1,19 +1,19 @@
 // Join: the response base that the responses of this folder derive from, and that their callers name here, is
-// WelreLio.Core.Responses.ResultBase<T>; the members the callers name are joined to ResultBase's (as they use
+// WelreLio.CommonCore.Results.ResultBase<T>; the members the callers name are joined to ResultBase's (as they use
 // them: an error made from messages, the success and error tests, the conversion of an error to another response).
 namespace WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__
 {
     [System.Runtime.Serialization.DataContract]
-    public abstract class __x__x___x___xxx___xxxx<T> : WelreLio.Core.Responses.ResultBase<T> where T : __x__x___x___xxx___xxxx<T>, new()
+    public abstract class __x__x___x___xxx___xxxx<T> : WelreLio.CommonCore.Results.ResultBase<T> where T : __x__x___x___xxx___xxxx<T>, new()
     {
-        public static T ____xxxx____x____x__xx_(params string[] errors) => CreateError(errors);
+        public static T ____xxxx____x____x__xx_(params string[] errors) => Failure(errors);
 
-        public static T ____xxxx____x____x__xx_(System.Collections.Generic.List<string> errors) => CreateError(errors);
+        public static T ____xxxx____x____x__xx_(System.Collections.Generic.List<string> errors) => Failure(errors);
 
         public bool __x___________x_xxx____x() => IsSuccess();
 
-        public bool _xxx_x____xxx_x_x____xx() => HasErrors();
+        public bool _xxx_x____xxx_x_x____xx() => HasFailed();
 
-        public T2 _xx__x____x__x___xx___<T2>() where T2 : WelreLio.Core.Responses.ResultBase<T2>, new() => ConvertTo<T2>();
+        public T2 _xx__x____x__x___xx___<T2>() where T2 : WelreLio.CommonCore.Results.ResultBase<T2>, new() => ConvertTo<T2>();
     }
 }

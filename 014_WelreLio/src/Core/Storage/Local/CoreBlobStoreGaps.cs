@@ -21,9 +21,9 @@ namespace WelreLio.Core.Results
             if (typeof(T) == typeof(OperationResult))
                 return (T)(object)OperationResult.FromErrors(messages);
             if (typeof(T) == typeof(StreamResult))
-                return (T)(object)StreamResult.CreateError(messages);
+                return (T)(object)StreamResult.Failure(messages);
             if (typeof(T) == typeof(NumberResult))
-                return (T)(object)NumberResult.CreateError(messages);
+                return (T)(object)NumberResult.Failure(messages);
             if (typeof(T) == typeof(Result<WelreLio.Core.Model.Attachment>))
                 return (T)(object)Result<WelreLio.Core.Model.Attachment>.Failure(messages);
             throw new NotSupportedException(typeof(T).FullName);
