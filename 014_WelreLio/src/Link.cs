@@ -10,7 +10,7 @@ using LinkKind = WelreLio.Core.Enums.LinkKind;
 namespace WelreLio.Core.Model
 {
     // Inside the namespace, so that WelreLio.Core.Color does not hide it.
-    using Color = WelreLio.Drawing.Color;
+    using Color = WelreLio.Graphics.Color;
 
     [DataContract]
     [Table("Links")]
