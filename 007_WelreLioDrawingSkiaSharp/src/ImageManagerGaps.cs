@@ -13,7 +13,7 @@ using CoreFx.System.Drawing;
 
 namespace WelreLio.Graphics.Images
 {
-    using ArgbColor = WelreLio.Drawing.ArgbColor;
+    using ArgbColor = WelreLio.Graphics.ArgbColor;
 
     public sealed class ImageReference : WelreLio.Graphics.Imaging.ImageHandle, IEquatable<ImageReference>
     {

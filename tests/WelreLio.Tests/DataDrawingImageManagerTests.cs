@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using SkiaSharp;
 using WelreLio.Drawing;
+using WelreLio.Graphics;
 using WelreLio.Drawing.SkiaSharp;
 using WelreLio.Graphics.Images;
 using Xunit;

@@ -8,6 +8,7 @@ using Lucene.Net.Util;
 using SkiaSharp;
 using WelreLio.Drawing.SkiaSharp;
 using WelreLio.Drawing;
+using WelreLio.Graphics;
 using WelreLio.Search;
 using Xunit;
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using WelreLio.Drawing;
-using Colour = WelreLio.Drawing.ArgbColor;
+using Colour = WelreLio.Graphics.ArgbColor;
 
 namespace WelreLio.Client
 {

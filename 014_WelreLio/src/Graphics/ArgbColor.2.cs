@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 namespace WelreLio.Graphics
 {
     [JsonConverter( typeof( ArgbColor.ArgbColorConverter ) )]
-    public struct ArgbColor
+    public partial struct ArgbColor
     {
         private long Value { get; set; }
 

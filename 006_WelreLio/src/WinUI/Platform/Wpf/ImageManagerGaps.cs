@@ -2,7 +2,7 @@
 // WPF graphics manager use and nobody declares under these names:
 // - CoreFx.System.Windows.Media.Matrix: the project's own copy of WPF's matrix (namespace CoreFx, as its CoreFx.System.Drawing
 //   types), named by a using alias of both managers and used by neither: declared with no member.
-// - ColorValue is the built ARGB colour (014 Drawing/ArgbColor.2.cs WelreLio.Drawing.ArgbColor, with the A, R, G, B, Empty and
+// - ColorValue is the built ARGB colour (014 Graphics/ArgbColor.2.cs WelreLio.Graphics.ArgbColor, with the A, R, G, B, Empty and
 //   FromRgb the manager calls), and ImageReference the image reference of the built image manager base (007
 //   ImageManagerGaps.cs), which the macOS graphics manager hands on as the core's image manager (WelreLio.Graphics.Imaging).
 // - WelreLio.Rendering.Images.ImageManagerBase<T> and ImageLoadResult<T>: the base under the hooks this manager overrides, on
@@ -15,7 +15,7 @@
 // - GdiBitmapLoader.Load(path) and GdiImageConverter.ToImageSource(bitmap): a file decoded by GDI (System.Drawing) and handed to
 //   WPF as a frozen bitmap (through PNG in memory, keeping its alpha).
 // - FormatWith: the format string filled with its arguments (string.Format), as the manager's warnings call it.
-global using ColorValue = WelreLio.Drawing.ArgbColor;
+global using ColorValue = WelreLio.Graphics.ArgbColor;
 global using ImageReference = WelreLio.Graphics.Images.ImageReference;
 
 using System;

@@ -2,8 +2,8 @@ using System;
 using System.Text.RegularExpressions;
 using System.Globalization;
 using WelreLio._x_xxx_xx_x___xx_xx_x_xx;
-// join: the colour its twin TextStyle (____x___xxxxx_x_xx_xxxx) and the scrambled image managers use, WelreLio.Drawing.ArgbColor
-using _xx_x_x__x_x__x__xxx___ = WelreLio.Drawing.ArgbColor;
+// join: the colour its twin TextStyle (____x___xxxxx_x_xx_xxxx) and the scrambled image managers use, WelreLio.Graphics.ArgbColor
+using _xx_x_x__x_x__x__xxx___ = WelreLio.Graphics.ArgbColor;
 
 namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_x__x__xx_x__
 {
