@@ -10,7 +10,7 @@ using LinkKind = WelreLio.Core.Enums.LinkKind;
 namespace WelreLio.Core.Model
 {
     // Inside the namespace, so that WelreLio.Core.Color does not hide it.
-    using Color = WelreLio.Graphics.Color;
+    using Color = WelreLio.Graphics.ArgbColor;
 
     [DataContract]
     [Table("Links")]

@@ -15,6 +15,7 @@ using CoreFx.System.Drawing;
 using SkiaSharp;
 using WelreLio.Drawing.SkiaSharp;
 using WelreLio.StageModel;
+using Color = WelreLio.Graphics.ArgbColor;
 
 namespace WelreLio.Graphics
 {

@@ -37,7 +37,7 @@ namespace WelreLio.Tests
             link.ThoughtIdB = Guid.NewGuid();
             link.Relation = LinkRelation.Child;
             link.Name = "leads to";
-            link.LinkColor = WelreLio.Graphics.Color.FromArgb(255, 10, 20, 30);
+            link.LinkColor = WelreLio.Graphics.ArgbColor.FromArgb(255, 10, 20, 30);
 
             using (var db = new LinkDatabase(connection))
             {
@@ -53,7 +53,7 @@ namespace WelreLio.Tests
                 Assert.True(reader.Read());
                 Assert.Equal("text", reader.GetString(0));
                 Assert.Equal("text", reader.GetString(1));
-                Assert.Equal(WelreLio.Graphics.Color.FromArgb(255, 10, 20, 30).ToArgb(), reader.GetInt32(2));
+                Assert.Equal(WelreLio.Graphics.ArgbColor.FromArgb(255, 10, 20, 30).ToArgb(), reader.GetInt32(2));
             }
 
             using (var db = new LinkDatabase(connection))

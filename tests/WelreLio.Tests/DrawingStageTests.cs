@@ -8,7 +8,7 @@ using WelreLio.Graphics;
 using WelreLio.Rendering;
 using WelreLio.SkiaCommon;
 using Xunit;
-using Color = WelreLio.Graphics.Color;
+using Color = WelreLio.Graphics.ArgbColor;
 
 namespace WelreLio.Tests
 {

@@ -33,7 +33,7 @@ namespace WelreLio.Tests
         [InlineData(0xFF000000u, true)]
         public void ColorBarImage_OutlinesTheBarInItsContrastingColour(uint argb, bool whiteOutline)
         {
-            var image = new WelreLio._xxx__xxxxxx___xx____xx.ColorBarImage("icon", WelreLio.Graphics.Color.FromArgb(argb));
+            var image = new WelreLio._xxx__xxxxxx___xx____xx.ColorBarImage("icon", WelreLio.Graphics.ArgbColor.FromArgb(argb));
             var ctx = new Xwt.Drawing.Context();
             typeof(WelreLio._xxx__xxxxxx___xx____xx.ColorBarImage)
                 .GetMethod("OnDraw", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)

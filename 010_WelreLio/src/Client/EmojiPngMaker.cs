@@ -1,7 +1,7 @@
 using CoreFx.System.Drawing;
 using WelreLio.Graphics;
 using WelreLio.OffscreenStage;
-using Color = WelreLio.Graphics.Color;
+using Color = WelreLio.Graphics.ArgbColor;
 
 namespace WelreLio.Client
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 using WelreLio.Graphics;
-using Color = WelreLio.Graphics.Color;
+using Color = WelreLio.Graphics.ArgbColor;
 
 namespace WelreLio.Client
 {

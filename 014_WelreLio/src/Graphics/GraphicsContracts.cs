@@ -5,6 +5,7 @@ using WelreLio.Core.Model;
 using WelreLio.Graphics.Drawing.Paths;
 using WelreLio.Graphics.Imaging;
 using WelreLio.Rendering;
+using Color = WelreLio.Graphics.ArgbColor;
 
 namespace WelreLio.Graphics {
     public interface IGraphicsManager {

@@ -5,8 +5,8 @@ namespace WelreLio.Html
 {
     public class HtmlStyle
     {
-        public WelreLio.Graphics.Color BackgroundColor { get; private set; }
-        public WelreLio.Graphics.Color TextColor { get; private set; }
+        public WelreLio.Graphics.ArgbColor BackgroundColor { get; private set; }
+        public WelreLio.Graphics.ArgbColor TextColor { get; private set; }
         public string FontFamily { get; private set; }
         public int FontSize { get; private set; }
         private static string Dstg(string eubaioxssv, string cccg)
@@ -22,8 +22,8 @@ namespace WelreLio.Html
         }
 
         public bool Changed { get; private set; }
-        public static readonly WelreLio.Graphics.Color DefaultBackgroundColor = WelreLio.Graphics.Color.White;
-        public static readonly WelreLio.Graphics.Color DefaultTextColor = WelreLio.Graphics.Color.Black;
+        public static readonly WelreLio.Graphics.ArgbColor DefaultBackgroundColor = WelreLio.Graphics.ArgbColor.White;
+        public static readonly WelreLio.Graphics.ArgbColor DefaultTextColor = WelreLio.Graphics.ArgbColor.Black;
         public static readonly string DefaultFontFamily = Dstg("±\u0085\u0097ga", "ÿò");
         public const int DefaultFontSize = 12;
 
@@ -33,7 +33,7 @@ namespace WelreLio.Html
             Dstg("îÅß×Ì¶¬·¾", "o\u0099d6$¤õ\u0013Í¿8")
         };
 
-        public static string Stylize(WelreLio.Graphics.Color backgroundColor, WelreLio.Graphics.Color defaultTextColor, string fontFamily, int fontSize)
+        public static string Stylize(WelreLio.Graphics.ArgbColor backgroundColor, WelreLio.Graphics.ArgbColor defaultTextColor, string fontFamily, int fontSize)
         {
             return string.Format(Dstg("FDV@`<5", "'?\u007F>÷~") + Dstg("}^¥¬³øÀËÄÑÏ«¾¼½Í\u0084\u0081\u0099\u0093v12:[\u0017\u0014m\n>q", "")
                 + Dstg("\u00045<\u0003\nRWS)?n{A\u0012AM&³ñ¨", "\u007FÔÇñq;\u000CâÎT\u007FÕáz") + Dstg("\u008B¨¯¶½ÂÄÜÍí¡¯¸µ\u008F\u0093ËØ\"|<h>\u0018", "\u0006U\u001C\nY")
@@ -55,11 +55,11 @@ namespace WelreLio.Html
                 {
                     case "background-color":
                         value = value.Substring(1);
-                        result.BackgroundColor = WelreLio.Graphics.Color.FromArgb(int.Parse(value, System.Globalization.NumberStyles.HexNumber));
+                        result.BackgroundColor = WelreLio.Graphics.ArgbColor.FromArgb(int.Parse(value, System.Globalization.NumberStyles.HexNumber));
                         break;
                     case "color":
                         value = value.Substring(1);
-                        result.TextColor = WelreLio.Graphics.Color.FromArgb(int.Parse(value, System.Globalization.NumberStyles.HexNumber));
+                        result.TextColor = WelreLio.Graphics.ArgbColor.FromArgb(int.Parse(value, System.Globalization.NumberStyles.HexNumber));
                         break;
                     case "font-family":
                         string fontFamily = value.Replace(Dstg("i", "\u0001=µWm«\u008B²å¢ý{"), "");

@@ -319,16 +319,16 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             _isShowingDialog = false;
         }
 
-        public static Xwt.Drawing.Color AsColor(this WelreLio.Graphics.Color color)
+        public static Xwt.Drawing.Color AsColor(this WelreLio.Graphics.ArgbColor color)
         {
             return Xwt.Drawing.Color.FromInt(color.ToArgb());
         }
 
-        public static SkiaSharp.SKColor AsBgraColor(this WelreLio.Graphics.Color color) =>
+        public static SkiaSharp.SKColor AsBgraColor(this WelreLio.Graphics.ArgbColor color) =>
             new SkiaSharp.SKColor((uint)color.ToArgb());
 
-        public static WelreLio.Graphics.Color AsWelreLioColor(this Xwt.Drawing.Color color) =>
-            WelreLio.Graphics.Color.FromArgb((int)(color.Alpha * 255), (int)(color.Red * 255), (int)(color.Green * 255), (int)(color.Blue * 255));
+        public static WelreLio.Graphics.ArgbColor AsWelreLioColor(this Xwt.Drawing.Color color) =>
+            WelreLio.Graphics.ArgbColor.FromArgb((int)(color.Alpha * 255), (int)(color.Red * 255), (int)(color.Green * 255), (int)(color.Blue * 255));
 
         public static CoreFx.System.Drawing.RectangleF DotNetRectangle(this Xwt.Rectangle rectangle)
         {

@@ -16,7 +16,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         private Xwt.Drawing.Color barColor;
         private Xwt.Drawing.Color? barBorderColor;
 
-        public ColorBarImage(string iconName, WelreLio.Graphics.Color color)
+        public ColorBarImage(string iconName, WelreLio.Graphics.ArgbColor color)
         {
             icon = WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.GetImage(iconName, true);
             barColor = WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.AsColor(color);

@@ -11,7 +11,7 @@ using WelreLio.Graphics;
 using WelreLio.Sys;
 using WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__;
 using WelreLio.Collections;
-using Color = WelreLio.Graphics.Color;
+using Color = WelreLio.Graphics.ArgbColor;
 using NoteType = WelreLio.Core.Model.NoteFormat;
 using ModificationLog = WelreLio.Core.Model.Modification;
 using NotesResponse = WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.NoteResponse;
