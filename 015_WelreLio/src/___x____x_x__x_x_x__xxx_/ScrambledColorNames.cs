@@ -7,6 +7,9 @@
 // when it is given none (the macOS one _xx_xxxx_x_x_xxx______xx, the other platforms' _x_x_____xx__xxxxxx__xx, also the
 // fill of the rounded box of ___x_xx___x___xxxxxx_xx.cs): no file names them readably, so chosen here: the window
 // background on macOS (Desktop/Colors.cs gives the window background its own macOS value), the popup background elsewhere.
+// The month calendar CalendarCanvas.cs draws with six more (no version of it is readable, so chosen here from its use):
+// its text (header, arrows, weekdays) the theme's text, day names and other months' days the disabled text, weekends the
+// secondary text, the selected day filled with the accent and its number on the background colour, today outlined in the accent.
 using Xwt.Drawing;
 using WelreLio.Widgets;
 
@@ -22,5 +25,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         public static Color _xxx_xxxx_x__x_xx_x__ => ThemeColors.ContrastFallback;
         public static Color _xx_xxxx_x_x_xxx______xx => ThemeColors.WindowBackground;
         public static Color _x_x_____xx__xxxxxx__xx => ThemeColors.PopupBackground;
+        public static Color _xx___x___x__x___xx_xx_ => ThemeColors.Text;
+        public static Color ___xxx_xx__x__x_x_xxx_ => ThemeColors.DisabledText;
+        public static Color _x___x__x_xxxxx___x_x_xx => ThemeColors.SecondaryText;
+        public static Color _x_xxxxxx_xxxx_x____x_x_ => ThemeColors.Accent;
+        public static Color _xxxxx_x_x_x_xx_xx__x__x => ThemeColors.Background;
+        public static Color _______x___x___xxx_xxx_ => ThemeColors.Accent;
     }
 }
