@@ -37,5 +37,9 @@ namespace WelreLio
         public static Color AlternateRowBackground => WelreLio.Desktop.Colors.AlternateRowColor;
         public static Color ButtonBackground => WelreLio.Desktop.Colors.ButtonBackgroundColor;
         public static Color HoverColor => WelreLio.Desktop.Colors.HoverColor;
+        // The table-size picker (Dialogs/TableSizePicker.cs) draws its grid in CellBackground outlined in CellBorder: the cell
+        // background and the grid lines of the palette that names a cell colour, WelreLio.Desktop.AppColors (Desktop/AppColors.cs).
+        public static Color CellBackground => WelreLio.Desktop.AppColors.CellBackgroundColor;
+        public static Color CellBorder => WelreLio.Desktop.AppColors.GridLineColor;
     }
 }
