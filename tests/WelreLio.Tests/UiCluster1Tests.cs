@@ -132,6 +132,31 @@ namespace WelreLio.Tests
             }
         }
 
+        // NotesTable.InsertColumn (Desktop/Commands/InsertColumnCommand.cs) inserts a column at the caret, or at the cell whose
+        // header menu it was chosen from.
+        [Fact]
+        public void InsertColumn_InsertsAtTheCaretOrAtTheChosenHeadersCell()
+        {
+            var editor = new TableEditorDouble(firstTableLine: 2, lastTableLine: 4);
+            try
+            {
+                WelreLio.UI.Windows.NotesTable.Menus.NoteEditors.Active = editor;
+                editor.Selection.Start = new Ixlerio.TextModel.TextPosition(3, 5);
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("NotesTable.InsertColumn", new CommandContext()));
+                Assert.Equal(new[] { (3, 5) }, editor.InsertedColumns);
+
+                WelreLio.UI.Windows.NotesTable.Menus.NotesTableCommand.ContextCell =
+                    new WelreLio.UI.Windows.NotesTable.Menus.NotesTableCell { Position = new Ixlerio.TextModel.TextPosition(2, 1), IsColumn = true };
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("NotesTable.InsertColumn", new CommandContext()));
+                Assert.Equal(new[] { (3, 5), (2, 1) }, editor.InsertedColumns);
+            }
+            finally
+            {
+                WelreLio.UI.Windows.NotesTable.Menus.NotesTableCommand.ContextCell = null;
+                WelreLio.UI.Windows.NotesTable.Menus.NoteEditors.Active = null;
+            }
+        }
+
         private sealed class TableEditorDouble : WelreLio.UI.Windows.NotesTable.Menus.INotesTableEditor, WelreLio.UI.Windows.NotesTable.Menus.INotesTableDocument
         {
             private readonly int _firstTableLine;
@@ -148,6 +173,8 @@ namespace WelreLio.Tests
             public Ixlerio.Editing.TextSelection Selection { get; } = new Ixlerio.Editing.TextSelection();
             public bool IsTableLine(int line) => line >= _firstTableLine && line <= _lastTableLine;
             public void MoveRowDown(Ixlerio.TextModel.TextPosition position) => MovedRows.Add(position.Line);
+            public System.Collections.Generic.List<(int, int)> InsertedColumns { get; } = new System.Collections.Generic.List<(int, int)>();
+            public void InsertColumn(Ixlerio.TextModel.TextPosition position) => InsertedColumns.Add((position.Line, position.Column));
         }
     }
 }

@@ -2,6 +2,7 @@ using Ixlerio.Text;
 using WelreLio.Core.Commands;
 using WelreLio.Ui.Editor;
 using WelreLio.Ui.Notes;
+using WelreLio.UI.Windows.NotesTable.Menus;
 
 #pragma warning disable S3776, S1481, S125, S1135
 
@@ -10,15 +11,15 @@ namespace WelreLio.Desktop.Commands
     [CommandName("NotesTable.InsertColumn")]
     public class InsertColumnCommand : NotesTableCommand
     {
-        public override void ExecuteOnTable(NotesEditorContext context, bool fromContextMenu)
+        public override void Execute(CommandTarget context, bool fromContextMenu)
         {
-            TextPosition position = context.TableEditor.Selection.Start;
+            TextPosition position = context.Editor.Selection.Start;
 
-            if (fromContextMenu && MenuTarget != null)
+            if (fromContextMenu && ContextCell != null)
                 position =
-                    MenuTarget.Position;
+                    ContextCell.Position;
 
-            context.TableEditor.InsertColumn(position);
+            context.Editor.InsertColumn(position);
         }
     }
 }

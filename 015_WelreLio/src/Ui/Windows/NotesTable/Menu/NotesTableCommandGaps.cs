@@ -2,7 +2,7 @@
 // class MoveRowDownCommand : NotesTableCommand: IsEnabled / IsVisible / Title / Tooltip, Execute(CommandTarget, fromContextMenu),
 // the table cell whose header menu it was chosen from (ContextCell: its Position, IsColumn), IsInTable), the notes editor in
 // front they read (NoteEditors.Active: its Document.IsTableLine(line), its Selection, MoveRowDown(position)) and the target
-// they act on (target.Editor); declared nowhere, nor is the namespace WelreLio.Common.Services.PageFactory they import.
+// they act on (target.Editor; InsertColumn(position) for NotesTable.InsertColumn); declared nowhere, nor is the namespace WelreLio.Common.Services.PageFactory they import.
 // Written from the readable base of the same commands (Desktop/Commands/NotesTableCommand.cs, NotesTable.cs, not built): a
 // table command is shown while the caret's line is a table line or touches one, is enabled while the caret's line is a
 // table line, and runs on the editor in front, from the context menu when it was chosen from a cell's header. The notes
@@ -77,6 +77,9 @@ namespace WelreLio.UI.Windows.NotesTable.Menus
 
         /// <summary>Moves the table row at the position one row down.</summary>
         void MoveRowDown(TextPosition position);
+
+        /// <summary>Inserts a table column at the position (NotesTable.InsertColumn, Desktop/Commands/InsertColumnCommand.cs).</summary>
+        void InsertColumn(TextPosition position);
     }
 
     public interface INotesTableDocument
