@@ -443,7 +443,7 @@ namespace WelreLio.Tests
 
         // The client's settings in a meta database of a temporary folder, registered in the app's service container as
         // the start registers them; the container the app had comes back on Dispose.
-        private sealed class PreferencesInMetaDatabase : IDisposable
+        internal sealed class PreferencesInMetaDatabase : IDisposable
         {
             readonly string directory = System.IO.Directory.CreateTempSubdirectory("app-preferences-").FullName;
             readonly TinyIoC.TinyIoCContainer services = WelreLio.App.Services;

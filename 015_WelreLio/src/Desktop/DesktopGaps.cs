@@ -105,7 +105,8 @@ namespace WelreLio.Desktop
 // App.MainWindow.Window (set once the start has made it).
 // DesktopApp.BrainsList: the list of brains that the desktop shows and that View.RefreshBrainsList reloads
 // (Commands/RefreshBrainsListCommand.cs), declared nowhere (no copy of DesktopApp holds it). The brain list hands itself
-// in while it is shown; none is while no brain list is open.
+// in while it is shown; none is while no brain list is open. View.SortBrainsByName / ByDate ask it to sort, show and
+// keep its order (SortItems, RefreshView, SavePreferences), declared nowhere.
 namespace WelreLio.Desktop
 {
     public partial class DesktopApp
@@ -119,6 +120,15 @@ namespace WelreLio.Desktop
     {
         /// <summary>Reads the list of brains again (the flag as View.RefreshBrainsList passes it: false).</summary>
         void Reload(bool force);
+
+        /// <summary>Puts the brains in the order of the preference BrainsListSort (View.SortBrainsByName / ByDate).</summary>
+        void SortItems();
+
+        /// <summary>Shows the list again in its current order.</summary>
+        void RefreshView();
+
+        /// <summary>Keeps the list's preferences (its sort order among them).</summary>
+        void SavePreferences();
     }
 }
 
