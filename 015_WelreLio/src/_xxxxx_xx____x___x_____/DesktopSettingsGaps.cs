@@ -4,8 +4,6 @@
 // value, as 014's pop-up areas use it) is the built CoreFx.System.Drawing.RectangleF: the settings point at it.
 // The licence level (___x___xxxx__x___xx__x_x) is what the licence-date check takes with the date (LicenseActivationWindow.cs
 // passes the licence's code there; its readable twin Licensing/LicenseActivationDialog.cs LicenseCode).
-// The startup override of one text setting (_xxxxxxx_xxxxx__x_x___, PreferencesCore in the readable Dialogs/AboutBox.cs) is set
-// by no built file: it stays null, so the stored setting is kept.
 // The search engine (___xxxxxxxx_xx_x___x_x__, WelreLio.Model.SearchEngine in the readable Dialogs/WebSearchDialog.cs) has its
 // default list only: no file names the default engines, so none are listed.
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
@@ -57,10 +55,5 @@ namespace WelreLio._xxxxx_xx____x___x_____
     public enum _xx__x_xx______x__xxxx
     {
         _xx______xxx__x_x_xxx__,
-    }
-
-    public static class _xxxxxxx_xxxxx__x_x___
-    {
-        public static string ______x_xxxx_x_xxxx_x_ { get; set; }
     }
 }

@@ -346,9 +346,9 @@ public class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_._x_xxx_
             this._x_xx_x_xxxx___xx_x___x_ = mode;
         }
 
-        if (_xxxxxxx_xxxxx__x_x___.______x_xxxx_x_xxxx_x_ != null)
+        if (WelreLio.__x_x__xxx_x_______xxx_._xxxxx_x_xx_xxx_xxxxxx.__x_x__xxx_x_____x_x_x__ != null)
         {
-            this._xxx_xx_x_x_xx_xxx_x = _xxxxxxx_xxxxx__x_x___.______x_xxxx_x_xxxx_x_;
+            this._xxx_xx_x_x_xx_xxx_x = WelreLio.__x_x__xxx_x_______xxx_._xxxxx_x_xx_xxx_xxxxxx.__x_x__xxx_x_____x_x_x__;
         }
     }
 
