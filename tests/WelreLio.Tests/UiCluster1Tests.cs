@@ -157,6 +157,34 @@ namespace WelreLio.Tests
             }
         }
 
+        // NotesTable.MoveRowUp (Desktop/Commands/MoveRowUpCommand.cs) moves the caret's table row up, but not the table's first
+        // row; chosen from a row header, it moves that header's row unless it is the first.
+        [Fact]
+        public void MoveRowUp_MovesTheCaretsOrTheChosenHeadersRowButNotTheFirstRow()
+        {
+            var editor = new TableEditorDouble(firstTableLine: 2, lastTableLine: 4);
+            try
+            {
+                WelreLio.UI.Windows.NotesTable.Menus.NoteEditors.Active = editor;
+                editor.Selection.Start = new Ixlerio.TextModel.TextPosition(3, 0);
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("NotesTable.MoveRowUp", new CommandContext()));
+                Assert.Equal(new[] { 3 }, editor.MovedUpRows);
+
+                editor.Selection.Start = new Ixlerio.TextModel.TextPosition(2, 0);
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("NotesTable.MoveRowUp", new CommandContext()));
+
+                WelreLio.UI.Windows.NotesTable.Menus.NotesTableCommand.ContextCell =
+                    new WelreLio.UI.Windows.NotesTable.Menus.NotesTableCell { Position = new Ixlerio.TextModel.TextPosition(4, 0) };
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("NotesTable.MoveRowUp", new CommandContext()));
+                Assert.Equal(new[] { 3, 4 }, editor.MovedUpRows);
+            }
+            finally
+            {
+                WelreLio.UI.Windows.NotesTable.Menus.NotesTableCommand.ContextCell = null;
+                WelreLio.UI.Windows.NotesTable.Menus.NoteEditors.Active = null;
+            }
+        }
+
         private sealed class TableEditorDouble : WelreLio.UI.Windows.NotesTable.Menus.INotesTableEditor, WelreLio.UI.Windows.NotesTable.Menus.INotesTableDocument
         {
             private readonly int _firstTableLine;
@@ -173,6 +201,8 @@ namespace WelreLio.Tests
             public Ixlerio.Editing.TextSelection Selection { get; } = new Ixlerio.Editing.TextSelection();
             public bool IsTableLine(int line) => line >= _firstTableLine && line <= _lastTableLine;
             public void MoveRowDown(Ixlerio.TextModel.TextPosition position) => MovedRows.Add(position.Line);
+            public System.Collections.Generic.List<int> MovedUpRows { get; } = new System.Collections.Generic.List<int>();
+            public void MoveRowUp(Ixlerio.TextModel.TextPosition position) => MovedUpRows.Add(position.Line);
             public System.Collections.Generic.List<(int, int)> InsertedColumns { get; } = new System.Collections.Generic.List<(int, int)>();
             public void InsertColumn(Ixlerio.TextModel.TextPosition position) => InsertedColumns.Add((position.Line, position.Column));
         }

@@ -2,6 +2,7 @@ using Ixlerio.Text;
 using WelreLio.Core.Commands;
 using WelreLio.Ui.Editor;
 using WelreLio.Ui.Notes;
+using WelreLio.UI.Windows.NotesTable.Menus;
 
 #pragma warning disable S3776, S1481, S125, S1135
 
@@ -11,37 +12,37 @@ namespace WelreLio.Desktop.Commands
     public class MoveRowUpCommand : NotesTableCommand
     {
         public override bool IsEnabled(
-            CommandInvocation invocation)
+            CommandContext invocation)
         {
-            if (MenuTarget != null)
+            if (ContextCell != null)
                 return
                     !IsFirstTableLine(
-                        MenuTarget.Position
+                        ContextCell.Position
                             .Line);
 
             return (base.IsEnabled(invocation) &&
-                    IsSelectionInTable &&
+                    IsInTable &&
                     !IsFirstTableLine(
-                        Editor.Document.Selection.Start.Line));
+                        WelreLio.UI.Windows.NotesTable.Menus.NoteEditors.Active.Selection.Start.Line));
         }
 
         public override bool IsVisible(
-            CommandInvocation invocation)
+            CommandContext invocation)
         {
-            if (MenuTarget != null)
-                return !MenuTarget.IsColumn;
+            if (ContextCell != null)
+                return !ContextCell.IsColumn;
 
             return base.IsVisible(invocation);
         }
 
-        public override string MenuTitle
+        public override string Title
         {
             get
             {
-                if (MenuTarget == null)
-                    return base.MenuTitle;
+                if (ContextCell == null)
+                    return base.Title;
 
-                return base.MenuTitle + Unscramble("kYYZ,\"4", "°\u008Cp{à·äL\u0013ª'\u0091\u0095Ù)ÛE");
+                return base.Title + Unscramble("kYYZ,\"4", "°\u008Cp{à·äL\u0013ª'\u0091\u0095Ù)ÛE");
             }
         }
 
@@ -69,15 +70,15 @@ namespace WelreLio.Desktop.Commands
             }
         }
 
-        public override void ExecuteOnTable(NotesEditorContext context, bool fromContextMenu)
+        public override void Execute(CommandTarget context, bool fromContextMenu)
         {
-            TextPosition position = context.TableEditor.Selection.Start;
+            TextPosition position = context.Editor.Selection.Start;
 
-            if (fromContextMenu && MenuTarget != null)
+            if (fromContextMenu && ContextCell != null)
                 position =
-                    MenuTarget.Position;
+                    ContextCell.Position;
 
-            context.TableEditor.MoveRowUp(position);
+            context.Editor.MoveRowUp(position);
         }
     }
 }

@@ -8,6 +8,8 @@
 // table line, and runs on the editor in front, from the context menu when it was chosen from a cell's header. The notes
 // editor hands itself in as NoteEditors.Active and the header menu its cell as ContextCell (no notes editor of the tree
 // implements the contract yet: the 008 editor sheet that moves table rows is not built).
+// NotesTable.MoveRowUp of the readable generation (Desktop/Commands/MoveRowUpCommand.cs) runs on it too: the first-table-line
+// test of the readable base (IsFirstTableLine) and the editor's MoveRowUp.
 using System;
 using Ixlerio.Editing;
 using WelreLio.Desktop.Commands;
@@ -26,6 +28,10 @@ namespace WelreLio.UI.Windows.NotesTable.Menus
         /// <summary>The caret of the notes editor in front stands on a table line.</summary>
         protected static bool IsInTable => NoteEditors.Active != null
             && NoteEditors.Active.Document.IsTableLine(NoteEditors.Active.Selection.Start.Line);
+
+        /// <summary>The line is a table's first line (NotesTable.MoveRowUp, Desktop/Commands/MoveRowUpCommand.cs; from the readable base).</summary>
+        protected static bool IsFirstTableLine(int line) => NoteEditors.Active.Document.IsTableLine(line)
+            && !NoteEditors.Active.Document.IsTableLine(line - 1);
 
         public abstract void Execute(CommandTarget target, bool fromContextMenu);
 
@@ -77,6 +83,9 @@ namespace WelreLio.UI.Windows.NotesTable.Menus
 
         /// <summary>Moves the table row at the position one row down.</summary>
         void MoveRowDown(TextPosition position);
+
+        /// <summary>Moves the table row at the position one row up (NotesTable.MoveRowUp, Desktop/Commands/MoveRowUpCommand.cs).</summary>
+        void MoveRowUp(TextPosition position);
 
         /// <summary>Inserts a table column at the position (NotesTable.InsertColumn, Desktop/Commands/InsertColumnCommand.cs).</summary>
         void InsertColumn(TextPosition position);
