@@ -373,6 +373,26 @@ namespace WelreLio.Tests
             Assert.Equal(elsewhere, factory.ResolveBrainDirectory(unknown));
         }
 
+        // The account-status poll (Client/AccountStatusUpdater.cs) asks the server logic of each account in use, through the
+        // client logic's connector for that account. Nobody is signed in here (the client logic holds no account), so the
+        // poll finds no connector and fails, and the account is not taken for one over its licence limit.
+        [Fact]
+        public void AccountStatusPoll_ForAnAccountNotSignedIn_FailsAndChangesNoStatus()
+        {
+            var logic = CreateClientLogic(CreateStore(""));
+            var account = new Account { UserId = Guid.NewGuid(), EmailAddress = "someone@example.test" };
+            var updater = new AccountStatusUpdater(logic);
+            var changes = 0;
+            updater.AccountStatusChanged += (sender, args) => changes++;
+            updater.Initialize(() => new System.Collections.Generic.List<Account> { account });
+
+            Assert.Throws<InvalidOperationException>(() => updater.UpdateNow());
+            updater.Shutdown();
+
+            Assert.False(updater.IsExceedingLicense(account.UserId));
+            Assert.Equal(0, changes);
+        }
+
         ClientLogic CreateClientLogic(SqliteClientDataConnectionManager manager)
         {
             var folders = new WelreLio.Core.IO.BrainFilePathResolverFactory(new WelreLio.Core.IO.BrainStorageSettings { BrainsFolderPath = Path.Combine(directory, "Brains") });

@@ -51,7 +51,11 @@ namespace WelreLio.Core.Model.Api
 
     public enum DistributionChannel { }
 
-    public enum AccountStatus { }
+    // The account's licence state as the server reports it (AccountStatusUpdater reads it after each poll).
+    public class AccountStatus
+    {
+        public bool IsExceedingLicense { get; set; }
+    }
 
     public class FullAccountInfo { }
 
