@@ -83,8 +83,11 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
 {
     using _xxx___xx_xxx__xxxx_;
 
-    // The attachment as DistribHelpers.GetButtonImage reads it. Its own file, ___xxxxxxxxxxx_xxxxx.cs (model3's
-    // model), can't build yet (its item and entry types stand nowhere); when it does, this declaration goes.
+    // The attachment as DistribHelpers.GetButtonImage reads it, with only the three members it reads. The first-commit
+    // class of this full name, ___xxxxxxxxxxx_xxxxx.cs (model3's model), is not built: it wraps an item
+    // (_xxx___xx_xxx__xxxx_.__xx__xxx_xx___xxxxx___x, with its nested source-type enum) or a list of events
+    // (_xxxxx___xxx_x_xx___x__x), entity types of that generation that stand nowhere (27 unbuilt files name them);
+    // when it builds, this declaration goes.
     public class ___xxxxxxxxxxx_xxxxx
     {
         public _xx_xx__xxxxx_x_xxxxx_x _x_xxx___xxxxx_____xx__ { get; set; }
