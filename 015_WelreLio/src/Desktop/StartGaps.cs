@@ -151,7 +151,12 @@ namespace WelreLio.Desktop {
     }
 
     /// <summary>The start's splash: its status text while the start runs (the unbuilt copies, Splash/SplashWindow.2.cs and
-    /// its twins, draw the licensee and a background image around it), closed by the start.</summary>
+    /// its twins, draw the licensee and a background image around it), closed by the start. It holds only the constructor and
+    /// Dismiss the start calls. The first-commit class of this full name (Desktop/SplashWindow.cs) is not built: it is another
+    /// splash, the about splash (constructor (aboutData, animate), CloseSplash, its licence text read from a resource under a
+    /// hidden name), and waits on its count-down popup _x_____xxxx_xxxx______xx, declared nowhere, and on an override its base
+    /// does not hold; the splash the start's call matches, ___x____x_x__x_x_x__xxx_/SplashWindow.cs, waits on ISkiaTestView and
+    /// some forty names declared nowhere.</summary>
     public class SplashWindow : Xwt.Window {
         public SplashWindow(string licensedTo, string organization, bool showProgress, string statusText, bool closeOnClick) {
             Decorated = false;
@@ -162,6 +167,10 @@ namespace WelreLio.Desktop {
         public void Dismiss() => Dispose();
     }
 
+    /// <summary>The desktop's service host, which the start only resolves (no member). The first-commit class of this full name
+    /// (Desktop/DesktopServiceHost.cs) is not built: it waits on its base ServiceHostBase, StringResources, the account and
+    /// sync-status types it takes and the DesktopApp members it calls (Updates, Sync, Ui, SystemInfo, ForcedLogin ...), declared
+    /// nowhere.</summary>
     public class DesktopServiceHost {
     }
 
