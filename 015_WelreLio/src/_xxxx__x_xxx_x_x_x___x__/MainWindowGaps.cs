@@ -327,8 +327,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public FocusPanel _xxxxx___xx_x__x___x___ { get; set; }
     }
 
-    /// <summary>SearchPanel of a tab (the fuller one, _xxx_x__x__xxxxx____x_xx.xwt.cs, is not built yet): its query
-    /// editor and its box with the entry to focus.</summary>
+    /// <summary>SearchPanel of a tab: its query editor and its box with the entry to focus, the two members the main window and
+    /// the tab selector read. The first-commit class of this full name (_xxx_x__x__xxxxx____x_xx.xwt.cs) is not built: it makes
+    /// the split panel _x_xxx_xx___xxxx__x__xx_ as a widget (declared nowhere; only its enums stand, static, below), its side
+    /// panel, header and result view (____x__x_x__xx__xx___x__, _xx__xxx_x_xxx_xx_xxxx__, ___xx__xx____x_xx_x___x: declared
+    /// nowhere) and the note editor below.</summary>
     public class _xxx_x__x__xxxxx____x_xx
     {
         public WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xxx__xxxx____x_ _xx__xx_xx___x_xxx_xx_ { get; set; }
@@ -509,8 +512,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx
 {
-    /// <summary>NoteEditor (the fuller one, __xx_xxx__xxxx____x_.cs of this folder, is not built yet): the editor a
-    /// tool window or a search panel holds; the main window only hands it on.</summary>
+    /// <summary>NoteEditor: the editor a tool window or a search panel holds; the main window only hands it on (no member).
+    /// The first-commit class of this full name (__xx_xxx__xxxx____x_.cs) is not built: it does not meet the built
+    /// AttachmentSelectionInfoProvider contract it names (no GetSelectionInfos), and waits on some ten types declared nowhere
+    /// (____x__x_x__xx__xx___x__, __x___x_xx_____xxx_x___, __xxxxxx_x__xxxx_xx___xx ...).</summary>
     public class __xx_xxx__xxxx____x_
     {
     }
@@ -995,16 +1000,19 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public string _x__xxxxx_xx_xxxx___(Xwt.WindowFrame parent) => null;
     }
 
-    /// <summary>BrainImportDialog: imports the brain file set on it into the brain.</summary>
+    /// <summary>BrainImportDialog: imports the brain file set on it into the brain; import is not rebuilt, so it holds only
+    /// the constructor and the file setter the main window calls. The first-commit class of this full name
+    /// (_x__x___x__xxxx_xxx___.cs, the import window with its seven importers, made from a view context) is not built: it waits
+    /// on Xwt.Constraint, its analysis result, importer base, import service and view context, declared nowhere.</summary>
     public class _x__x___x__xxxx_xxx___ : MainWindowDialog
     {
-        public _x__x___x__xxxx_xxx___(WelreLio.Core.Brain brain) => Brain = brain;
+        public _x__x___x__xxxx_xxx___(WelreLio.Core.Brain brain)
+        {
+        }
 
-        public WelreLio.Core.Brain Brain { get; }
-
-        public string File { get; private set; }
-
-        public void __xx__x_xx__xxx_____x_(string file) => File = file;
+        public void __xx__x_xx__xxx_____x_(string file)
+        {
+        }
     }
 
     /// <summary>ImportWizard: adds files to the brain in the given mode.</summary>
@@ -1027,12 +1035,15 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public _xx_x_xxx_x_x_xx_x__x_xx Mode { get; }
     }
 
-    /// <summary>SignInDialog: signs in to the account's server; sign-in is not rebuilt, so nobody signs in.</summary>
+    /// <summary>SignInDialog: signs in to the account's server; sign-in is not rebuilt, so nobody signs in. It holds only the
+    /// constructor and the signed-in user the main window reads. The first-commit class of this full name
+    /// (__x__x__x__x__x__x___x_.cs, the paged sign-in window) is not built: it waits on some eight names of the
+    /// WelreLio._xx_x_____x___x namespaces and on its page direction _xx__x__xxxxx_xx__xxx___, declared nowhere.</summary>
     public class __x__x__x__x__x__x___x_ : MainWindowDialog
     {
-        public __x__x__x__x__x__x___x_(WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ account) => Account = account;
-
-        public WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ Account { get; }
+        public __x__x__x__x__x__x___x_(WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ account)
+        {
+        }
 
         /// <summary>The user signed in: none.</summary>
         public Guid ___x_x______x____xx_____ => Guid.Empty;
