@@ -42,6 +42,115 @@ namespace WelreLio.Tests
             }
         }
 
+        // Window.DuplicateTab of the main window's commands, run by name, opens the brain of the tab in front once more in a
+        // second tab of the same window, which is then the tab in front.
+        [Fact]
+        public void DuplicateTabByName_OpensTheSameBrainInASecondTab()
+        {
+            Xwt.Application.Initialize();
+            var brain = new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid(), Name = "Plans" };
+            try
+            {
+                MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(brain, null);
+                var first = window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
+                Assert.Equal(1, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.DuplicateTab", new CommandContext()));
+
+                Assert.Equal(2, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+                Assert.NotSame(first, window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx);
+                var content = Assert.IsType<TabContent>(window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
+                Assert.Equal(brain.____xxx______x_xx______x, content._xxx________x__x_xx__x.__xx__xxxx__x_x_x__x__.Id);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // Window.MoveTabToNewWindow, run by name, is refused while the window in front holds one tab only; with two, the tab
+        // in front leaves the window and opens alone in a new window of the same size, 20 px right and down.
+        [Fact]
+        public void MoveTabToNewWindowByName_MovesTheTabInFrontIntoANewWindow()
+        {
+            Xwt.Application.Initialize();
+            var moved = new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() };
+            try
+            {
+                MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null, new Xwt.Rectangle(100, 100, 800, 600));
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.MoveTabToNewWindow", new CommandContext()));
+                window.__x__xx_x_xx_xxxxxx_xxx(moved, null, Guid.Empty, true);
+                Assert.Equal(2, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.MoveTabToNewWindow", new CommandContext()));
+
+                Assert.Equal(1, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+                MainWindow other = Assert.Single(MainWindow._xx_____x__xxxx__xxxx___, w => w != window);
+                var content = Assert.IsType<TabContent>(other.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
+                Assert.Equal(moved.____xxx______x_xx______x, content._xxx________x__x_xx__x.__xx__xxxx__x_x_x__x__.Id);
+                Assert.Equal(new Xwt.Rectangle(window.X + 20, window.Y + 20, window.Width, window.Height), other.ScreenBounds);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // Window.CloseOtherTabs, run by name, closes every tab of the window in front but the one in front.
+        [Fact]
+        public void CloseOtherTabsByName_KeepsOnlyTheTabInFront()
+        {
+            Xwt.Application.Initialize();
+            var kept = new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() };
+            try
+            {
+                MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.CloseOtherTabs", new CommandContext()));
+                var tab = window.__x__xx_x_xx_xxxxxx_xxx(kept, null, Guid.Empty, true);
+                Assert.Equal(2, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.CloseOtherTabs", new CommandContext()));
+
+                Assert.Equal(1, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+                Assert.Same(tab, window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // Window.MergeAll, run by name, moves the tabs of every other window into the window in front; the windows left
+        // without tabs close.
+        [Fact]
+        public void MergeAllByName_GathersTheTabsOfEveryWindowInTheWindowInFront()
+        {
+            Xwt.Application.Initialize();
+            var behind = new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() };
+            try
+            {
+                MainWindow.__xxxx_x_xxxxxxx__x_x___(behind, null);
+                MainWindow front = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                Assert.Equal(2, MainWindow._xx_____x__xxxx__xxxx___.Count());
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.MergeAll", new CommandContext()));
+
+                Assert.Same(front, Assert.Single(MainWindow._xx_____x__xxxx__xxxx___));
+                Assert.Equal(2, front.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+                Assert.Contains(front.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_,
+                    t => (t._____xxxxxx___xx_xxx__ as TabContent)?._xxx________x__x_xx__x?.__xx__xxxx__x_x_x__x__.Id == behind.____xxx______x_xx______x);
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.MergeAll", new CommandContext()));
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
         // View.Mindmap of the main window's commands, run by name, shows the plex of the brain in front as a mind map and ticks;
         // as the app is not licensed, a notice with an Undo button opens over the window's brain view, and Undo goes back
         // to the normal view. View.Outline then shows the outline view and takes the tick.
