@@ -151,6 +151,63 @@ namespace WelreLio.Tests
             }
         }
 
+        // Window.ResetWindow, run by name, puts the brain view's splitter of the window in front back in the middle, opens
+        // both of its panels and closes the right panel and the timeline.
+        [Fact]
+        public void ResetWindowByName_PutsTheSplitterBackAndClosesThePanels()
+        {
+            Xwt.Application.Initialize();
+            try
+            {
+                MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                WelreLio.BrainView view = window.___xxxx__xx____x____xxx;
+                view.__xx_xx_xxxx__xx___xxx__.Position = 0.2;
+                view.__xx_xx_xxxx__xx___xxx__.Collapsed = WelreLio.Gui.CollapsingLine.CollapsedPanel.First;
+                view._x__x____x_xxx___xxxxxx_ = true;
+                view._xxx_xxx___x___xxx_xxx = true;
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.ResetWindow", new CommandContext()));
+
+                Assert.Equal(0.5, view.__xx_xx_xxxx__xx___xxx__.Position);
+                Assert.Equal(WelreLio.Gui.CollapsingLine.CollapsedPanel.None, view.__xx_xx_xxxx__xx___xxx__.Collapsed);
+                Assert.False(view._x__x____x_xxx___xxxxxx_);
+                Assert.False(view._xxx_xxx___x___xxx_xxx);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // Window.SplitterRotate, run by name, turns the brain view's splitter between side by side and one above the other,
+        // and is refused while one of its panels is collapsed.
+        [Fact]
+        public void SplitterRotateByName_TurnsTheSplitter_OnlyWhileBothPanelsShow()
+        {
+            Xwt.Application.Initialize();
+            try
+            {
+                MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                var line = window.___xxxx__xx____x____xxx.__xx_xx_xxxx__xx___xxx__;
+                line.Orientation = WelreLio.Gui.CollapsingLine.SplitOrientation.Horizontal;
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.SplitterRotate", new CommandContext()));
+                Assert.Equal(WelreLio.Gui.CollapsingLine.SplitOrientation.Vertical, line.Orientation);
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.SplitterRotate", new CommandContext()));
+                Assert.Equal(WelreLio.Gui.CollapsingLine.SplitOrientation.Horizontal, line.Orientation);
+
+                line.Collapsed = WelreLio.Gui.CollapsingLine.CollapsedPanel.Second;
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.SplitterRotate", new CommandContext()));
+                Assert.Equal(WelreLio.Gui.CollapsingLine.SplitOrientation.Horizontal, line.Orientation);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
         // View.Mindmap of the main window's commands, run by name, shows the plex of the brain in front as a mind map and ticks;
         // as the app is not licensed, a notice with an Undo button opens over the window's brain view, and Undo goes back
         // to the normal view. View.Outline then shows the outline view and takes the tick.
