@@ -208,6 +208,116 @@ namespace WelreLio.Tests
             }
         }
 
+        // Window.NewTab, run by name, opens the brain list of the app's user in a new tab of the window in front and brings
+        // it to the front; with no window open it opens a window.
+        [Fact]
+        public void NewTabByName_OpensTheBrainListInANewTabInFront()
+        {
+            Xwt.Application.Initialize();
+            try
+            {
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.NewTab", new CommandContext()));
+                MainWindow window = Assert.Single(MainWindow._xx_____x__xxxx__xxxx___);
+                window.__x__xx_x_xx_xxxxxx_xxx(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null, Guid.Empty, true);
+                int tabs = window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx;
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.NewTab", new CommandContext()));
+
+                Assert.Same(window, Assert.Single(MainWindow._xx_____x__xxxx__xxxx___));
+                Assert.Equal(tabs + 1, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+                var content = Assert.IsType<TabContent>(window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
+                Assert.Null(content._xxx________x__x_xx__x);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // View.RightPanel, run by name, opens and closes the right panel of the brain view in front, its tick following;
+        // with no brain view in front it is refused.
+        [Fact]
+        public void RightPanelByName_TogglesTheRightPanelOfTheBrainViewInFront()
+        {
+            Xwt.Application.Initialize();
+            try
+            {
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("View.RightPanel", new CommandContext()));
+                MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                WelreLio.BrainView view = window.___xxxx__xx____x____xxx;
+                Assert.False(view._x__x____x_xxx___xxxxxx_);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("View.RightPanel", new CommandContext()));
+                Assert.True(view._x__x____x_xxx___xxxxxx_);
+                Assert.True(WelreLio.Desktop.CommandManager.Get("View.RightPanel").IsChecked(new CommandContext()));
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("View.RightPanel", new CommandContext()));
+                Assert.False(view._x__x____x_xxx___xxxxxx_);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // Window.SplitterMore, run by name, collapses the first panel of the brain view's splitter and is then refused;
+        // Window.SplitterSwap swaps the two panels only while neither is collapsed.
+        [Fact]
+        public void SplitterMoreAndSwapByName_CollapseOnceAndSwapOnlyBothPanelsShown()
+        {
+            Xwt.Application.Initialize();
+            try
+            {
+                MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                var line = window.___xxxx__xx____x____xxx.__xx_xx_xxxx__xx___xxx__;
+                Assert.False(line.IsSwapped);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.SplitterSwap", new CommandContext()));
+                Assert.True(line.IsSwapped);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.SplitterMore", new CommandContext()));
+                Assert.Equal(WelreLio.Gui.CollapsingLine.CollapsedPanel.First, line.Collapsed);
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.SplitterMore", new CommandContext()));
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.SplitterSwap", new CommandContext()));
+                Assert.True(line.IsSwapped);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // Window.HideBrainNameInTab, run by name, turns the tabs' brain names off and on in the app's settings, its tick
+        // following, over every tab of every window.
+        [Fact]
+        public void HideBrainNameInTabByName_FlipsTheSettingOverEveryWindow()
+        {
+            Xwt.Application.Initialize();
+            var settings = WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx;
+            bool hidden = settings._xxxxxx_____xx___xxxx__;
+            try
+            {
+                MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.HideBrainNameInTab", new CommandContext()));
+                Assert.Equal(!hidden, settings._xxxxxx_____xx___xxxx__);
+                Assert.Equal(!hidden, WelreLio.Desktop.CommandManager.Get("Window.HideBrainNameInTab").IsChecked(new CommandContext()));
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.HideBrainNameInTab", new CommandContext()));
+                Assert.Equal(hidden, settings._xxxxxx_____xx___xxxx__);
+            }
+            finally
+            {
+                settings._xxxxxx_____xx___xxxx__ = hidden;
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
         // View.Mindmap of the main window's commands, run by name, shows the plex of the brain in front as a mind map and ticks;
         // as the app is not licensed, a notice with an Undo button opens over the window's brain view, and Undo goes back
         // to the normal view. View.Outline then shows the outline view and takes the tick.
