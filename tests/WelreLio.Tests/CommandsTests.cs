@@ -166,6 +166,30 @@ namespace WelreLio.Tests
             }
         }
 
+        // Brain.OpenBrainInNewTabUnselected, run by name (no menu shows it), opens the chosen brain in a new tab behind the
+        // tab in front once the workspace has prepared it.
+        [Fact]
+        public void CommandManager_RunsOpenBrainInNewTabUnselectedByName()
+        {
+            var workspace = new WorkspaceDouble();
+            var brain = new ListedBrainDouble();
+            try
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = workspace;
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = brain;
+                Assert.False(WelreLio.Desktop.CommandManager.Get("Brain.OpenBrainInNewTabUnselected").IsVisible(new CommandContext()));
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.OpenBrainInNewTabUnselected", new CommandContext()));
+
+                Assert.Equal(new[] { (brain.BrainId, false) }, workspace.Opened);
+            }
+            finally
+            {
+                WelreLio.Desktop.BrainCommands.BrainCommand.ActiveWorkspace = null;
+                WelreLio.Desktop.BrainCommands.BrainCommand.SelectedBrain = null;
+            }
+        }
+
         // The brain menu's Brain.RemoveBrainIcon, run by name, removes the icon of the brain chosen in the brain list when
         // that brain is kept on this machine; a brain reached through the cloud is left as it is.
         [Fact]

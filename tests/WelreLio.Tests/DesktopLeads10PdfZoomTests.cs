@@ -61,5 +61,31 @@ namespace WelreLio.Tests
                 AppCommand.CurrentTab = null;
             }
         }
+
+        // Pdf.ActualSize, run by name, shows the PDF in front at its actual size (ticked while it is) and stores a custom
+        // zoom of 1.
+        [Fact]
+        public void ActualSize_ShowsTheShownPdfAtScaleOneAndStoresIt()
+        {
+            var tab = new TabDouble();
+            var viewer = new ViewerDouble { ZoomFactor = 4f };
+            try
+            {
+                AppCommand.CurrentTab = tab;
+                tab.PreviewPane.PdfViewer = viewer;
+                Assert.False(CommandManager.Get("Pdf.ActualSize").IsChecked(new CommandContext()));
+
+                Assert.True(CommandManager.Execute("Pdf.ActualSize", new CommandContext()));
+
+                Assert.Equal(1f, viewer.ZoomFactor);
+                Assert.True(CommandManager.Get("Pdf.ActualSize").IsChecked(new CommandContext()));
+                Assert.Equal(WelreLio.Commands.Pdf.PdfZoom.Custom, WelreLio.Desktop.Services.Settings.PdfZoomMode);
+                Assert.Equal(1f, WelreLio.Desktop.Services.Settings.PdfZoom);
+            }
+            finally
+            {
+                AppCommand.CurrentTab = null;
+            }
+        }
     }
 }
