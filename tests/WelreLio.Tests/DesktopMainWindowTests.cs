@@ -318,6 +318,32 @@ namespace WelreLio.Tests
             }
         }
 
+        // Window.CloseWindow, run by name, closes the window in front with its tabs: its brain is no longer the brain in
+        // front and the window behind stays open; with no window in front it is refused.
+        [Fact]
+        public void CloseWindowByName_ClosesTheWindowInFrontOnly()
+        {
+            Xwt.Application.Initialize();
+            try
+            {
+                MainWindow behind = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                MainWindow front = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                Assert.NotNull(WelreLio.App.Brain);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.CloseWindow", new CommandContext()));
+
+                Assert.Same(behind, Assert.Single(MainWindow._xx_____x__xxxx__xxxx___));
+                Assert.Null(WelreLio.App.Brain);
+                Assert.Null(MainWindow._x_xxxx_x__xxxxx__x_x_x);
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.CloseWindow", new CommandContext()));
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
         // View.Mindmap of the main window's commands, run by name, shows the plex of the brain in front as a mind map and ticks;
         // as the app is not licensed, a notice with an Undo button opens over the window's brain view, and Undo goes back
         // to the normal view. View.Outline then shows the outline view and takes the tick.
