@@ -344,6 +344,31 @@ namespace WelreLio.Tests
             }
         }
 
+        // View.PresenationMode, run by name, puts the window in front into full screen and back on any platform, its tick
+        // following; with no window in front it is refused.
+        [Fact]
+        public void PresentationModeByName_TogglesFullScreenOfTheWindowInFront()
+        {
+            Xwt.Application.Initialize();
+            try
+            {
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("View.PresenationMode", new CommandContext()));
+                MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("View.PresenationMode", new CommandContext()));
+                Assert.True(window._x___xx_x_xx_x__xxxx__x);
+                Assert.True(WelreLio.Desktop.CommandManager.Get("View.PresenationMode").IsChecked(new CommandContext()));
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("View.PresenationMode", new CommandContext()));
+                Assert.False(window._x___xx_x_xx_x__xxxx__x);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
         // View.Mindmap of the main window's commands, run by name, shows the plex of the brain in front as a mind map and ticks;
         // as the app is not licensed, a notice with an Undo button opens over the window's brain view, and Undo goes back
         // to the normal view. View.Outline then shows the outline view and takes the tick.
