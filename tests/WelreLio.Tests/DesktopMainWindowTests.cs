@@ -42,6 +42,333 @@ namespace WelreLio.Tests
             }
         }
 
+        // Window.DuplicateTab of the main window's commands, run by name, opens the brain of the tab in front once more in a
+        // second tab of the same window, which is then the tab in front.
+        [Fact]
+        public void DuplicateTabByName_OpensTheSameBrainInASecondTab()
+        {
+            Xwt.Application.Initialize();
+            var brain = new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid(), Name = "Plans" };
+            try
+            {
+                MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(brain, null);
+                var first = window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
+                Assert.Equal(1, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.DuplicateTab", new CommandContext()));
+
+                Assert.Equal(2, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+                Assert.NotSame(first, window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx);
+                var content = Assert.IsType<TabContent>(window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
+                Assert.Equal(brain.____xxx______x_xx______x, content._xxx________x__x_xx__x.__xx__xxxx__x_x_x__x__.Id);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // Window.MoveTabToNewWindow, run by name, is refused while the window in front holds one tab only; with two, the tab
+        // in front leaves the window and opens alone in a new window of the same size, 20 px right and down.
+        [Fact]
+        public void MoveTabToNewWindowByName_MovesTheTabInFrontIntoANewWindow()
+        {
+            Xwt.Application.Initialize();
+            var moved = new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() };
+            try
+            {
+                MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null, new Xwt.Rectangle(100, 100, 800, 600));
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.MoveTabToNewWindow", new CommandContext()));
+                window.__x__xx_x_xx_xxxxxx_xxx(moved, null, Guid.Empty, true);
+                Assert.Equal(2, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.MoveTabToNewWindow", new CommandContext()));
+
+                Assert.Equal(1, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+                MainWindow other = Assert.Single(MainWindow._xx_____x__xxxx__xxxx___, w => w != window);
+                var content = Assert.IsType<TabContent>(other.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
+                Assert.Equal(moved.____xxx______x_xx______x, content._xxx________x__x_xx__x.__xx__xxxx__x_x_x__x__.Id);
+                Assert.Equal(new Xwt.Rectangle(window.X + 20, window.Y + 20, window.Width, window.Height), other.ScreenBounds);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // Window.CloseOtherTabs, run by name, closes every tab of the window in front but the one in front.
+        [Fact]
+        public void CloseOtherTabsByName_KeepsOnlyTheTabInFront()
+        {
+            Xwt.Application.Initialize();
+            var kept = new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() };
+            try
+            {
+                MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.CloseOtherTabs", new CommandContext()));
+                var tab = window.__x__xx_x_xx_xxxxxx_xxx(kept, null, Guid.Empty, true);
+                Assert.Equal(2, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.CloseOtherTabs", new CommandContext()));
+
+                Assert.Equal(1, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+                Assert.Same(tab, window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // Window.MergeAll, run by name, moves the tabs of every other window into the window in front; the windows left
+        // without tabs close.
+        [Fact]
+        public void MergeAllByName_GathersTheTabsOfEveryWindowInTheWindowInFront()
+        {
+            Xwt.Application.Initialize();
+            var behind = new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() };
+            try
+            {
+                MainWindow.__xxxx_x_xxxxxxx__x_x___(behind, null);
+                MainWindow front = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                Assert.Equal(2, MainWindow._xx_____x__xxxx__xxxx___.Count());
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.MergeAll", new CommandContext()));
+
+                Assert.Same(front, Assert.Single(MainWindow._xx_____x__xxxx__xxxx___));
+                Assert.Equal(2, front.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+                Assert.Contains(front.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_,
+                    t => (t._____xxxxxx___xx_xxx__ as TabContent)?._xxx________x__x_xx__x?.__xx__xxxx__x_x_x__x__.Id == behind.____xxx______x_xx______x);
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.MergeAll", new CommandContext()));
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // Window.ResetWindow, run by name, puts the brain view's splitter of the window in front back in the middle, opens
+        // both of its panels and closes the right panel and the timeline.
+        [Fact]
+        public void ResetWindowByName_PutsTheSplitterBackAndClosesThePanels()
+        {
+            Xwt.Application.Initialize();
+            try
+            {
+                MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                WelreLio.BrainView view = window.___xxxx__xx____x____xxx;
+                view.__xx_xx_xxxx__xx___xxx__.Position = 0.2;
+                view.__xx_xx_xxxx__xx___xxx__.Collapsed = WelreLio.Gui.CollapsingLine.CollapsedPanel.First;
+                view._x__x____x_xxx___xxxxxx_ = true;
+                view._xxx_xxx___x___xxx_xxx = true;
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.ResetWindow", new CommandContext()));
+
+                Assert.Equal(0.5, view.__xx_xx_xxxx__xx___xxx__.Position);
+                Assert.Equal(WelreLio.Gui.CollapsingLine.CollapsedPanel.None, view.__xx_xx_xxxx__xx___xxx__.Collapsed);
+                Assert.False(view._x__x____x_xxx___xxxxxx_);
+                Assert.False(view._xxx_xxx___x___xxx_xxx);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // Window.SplitterRotate, run by name, turns the brain view's splitter between side by side and one above the other,
+        // and is refused while one of its panels is collapsed.
+        [Fact]
+        public void SplitterRotateByName_TurnsTheSplitter_OnlyWhileBothPanelsShow()
+        {
+            Xwt.Application.Initialize();
+            try
+            {
+                MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                var line = window.___xxxx__xx____x____xxx.__xx_xx_xxxx__xx___xxx__;
+                line.Orientation = WelreLio.Gui.CollapsingLine.SplitOrientation.Horizontal;
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.SplitterRotate", new CommandContext()));
+                Assert.Equal(WelreLio.Gui.CollapsingLine.SplitOrientation.Vertical, line.Orientation);
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.SplitterRotate", new CommandContext()));
+                Assert.Equal(WelreLio.Gui.CollapsingLine.SplitOrientation.Horizontal, line.Orientation);
+
+                line.Collapsed = WelreLio.Gui.CollapsingLine.CollapsedPanel.Second;
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.SplitterRotate", new CommandContext()));
+                Assert.Equal(WelreLio.Gui.CollapsingLine.SplitOrientation.Horizontal, line.Orientation);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // Window.NewTab, run by name, opens the brain list of the app's user in a new tab of the window in front and brings
+        // it to the front; with no window open it opens a window.
+        [Fact]
+        public void NewTabByName_OpensTheBrainListInANewTabInFront()
+        {
+            Xwt.Application.Initialize();
+            try
+            {
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.NewTab", new CommandContext()));
+                MainWindow window = Assert.Single(MainWindow._xx_____x__xxxx__xxxx___);
+                window.__x__xx_x_xx_xxxxxx_xxx(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null, Guid.Empty, true);
+                int tabs = window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx;
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.NewTab", new CommandContext()));
+
+                Assert.Same(window, Assert.Single(MainWindow._xx_____x__xxxx__xxxx___));
+                Assert.Equal(tabs + 1, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+                var content = Assert.IsType<TabContent>(window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
+                Assert.Null(content._xxx________x__x_xx__x);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // View.RightPanel, run by name, opens and closes the right panel of the brain view in front, its tick following;
+        // with no brain view in front it is refused.
+        [Fact]
+        public void RightPanelByName_TogglesTheRightPanelOfTheBrainViewInFront()
+        {
+            Xwt.Application.Initialize();
+            try
+            {
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("View.RightPanel", new CommandContext()));
+                MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                WelreLio.BrainView view = window.___xxxx__xx____x____xxx;
+                Assert.False(view._x__x____x_xxx___xxxxxx_);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("View.RightPanel", new CommandContext()));
+                Assert.True(view._x__x____x_xxx___xxxxxx_);
+                Assert.True(WelreLio.Desktop.CommandManager.Get("View.RightPanel").IsChecked(new CommandContext()));
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("View.RightPanel", new CommandContext()));
+                Assert.False(view._x__x____x_xxx___xxxxxx_);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // Window.SplitterMore, run by name, collapses the first panel of the brain view's splitter and is then refused;
+        // Window.SplitterSwap swaps the two panels only while neither is collapsed.
+        [Fact]
+        public void SplitterMoreAndSwapByName_CollapseOnceAndSwapOnlyBothPanelsShown()
+        {
+            Xwt.Application.Initialize();
+            try
+            {
+                MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                var line = window.___xxxx__xx____x____xxx.__xx_xx_xxxx__xx___xxx__;
+                Assert.False(line.IsSwapped);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.SplitterSwap", new CommandContext()));
+                Assert.True(line.IsSwapped);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.SplitterMore", new CommandContext()));
+                Assert.Equal(WelreLio.Gui.CollapsingLine.CollapsedPanel.First, line.Collapsed);
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.SplitterMore", new CommandContext()));
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.SplitterSwap", new CommandContext()));
+                Assert.True(line.IsSwapped);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // Window.HideBrainNameInTab, run by name, turns the tabs' brain names off and on in the app's settings, its tick
+        // following, over every tab of every window.
+        [Fact]
+        public void HideBrainNameInTabByName_FlipsTheSettingOverEveryWindow()
+        {
+            Xwt.Application.Initialize();
+            var settings = WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx;
+            bool hidden = settings._xxxxxx_____xx___xxxx__;
+            try
+            {
+                MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.HideBrainNameInTab", new CommandContext()));
+                Assert.Equal(!hidden, settings._xxxxxx_____xx___xxxx__);
+                Assert.Equal(!hidden, WelreLio.Desktop.CommandManager.Get("Window.HideBrainNameInTab").IsChecked(new CommandContext()));
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.HideBrainNameInTab", new CommandContext()));
+                Assert.Equal(hidden, settings._xxxxxx_____xx___xxxx__);
+            }
+            finally
+            {
+                settings._xxxxxx_____xx___xxxx__ = hidden;
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // Window.CloseWindow, run by name, closes the window in front with its tabs: its brain is no longer the brain in
+        // front and the window behind stays open; with no window in front it is refused.
+        [Fact]
+        public void CloseWindowByName_ClosesTheWindowInFrontOnly()
+        {
+            Xwt.Application.Initialize();
+            try
+            {
+                MainWindow behind = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                MainWindow front = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                Assert.NotNull(WelreLio.App.Brain);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.CloseWindow", new CommandContext()));
+
+                Assert.Same(behind, Assert.Single(MainWindow._xx_____x__xxxx__xxxx___));
+                Assert.Null(WelreLio.App.Brain);
+                Assert.Null(MainWindow._x_xxxx_x__xxxxx__x_x_x);
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.CloseWindow", new CommandContext()));
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // View.PresenationMode, run by name, puts the window in front into full screen and back on any platform, its tick
+        // following; with no window in front it is refused.
+        [Fact]
+        public void PresentationModeByName_TogglesFullScreenOfTheWindowInFront()
+        {
+            Xwt.Application.Initialize();
+            try
+            {
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("View.PresenationMode", new CommandContext()));
+                MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("View.PresenationMode", new CommandContext()));
+                Assert.True(window._x___xx_x_xx_x__xxxx__x);
+                Assert.True(WelreLio.Desktop.CommandManager.Get("View.PresenationMode").IsChecked(new CommandContext()));
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("View.PresenationMode", new CommandContext()));
+                Assert.False(window._x___xx_x_xx_x__xxxx__x);
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
         // View.Mindmap of the main window's commands, run by name, shows the plex of the brain in front as a mind map and ticks;
         // as the app is not licensed, a notice with an Undo button opens over the window's brain view, and Undo goes back
         // to the normal view. View.Outline then shows the outline view and takes the tick.
