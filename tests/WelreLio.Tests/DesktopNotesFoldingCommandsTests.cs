@@ -52,6 +52,45 @@ namespace WelreLio.Tests
             }
         }
 
+        // Notes.CollapseHere collapses the paragraph at the caret only, not the rest of the selection.
+        [Fact]
+        public void CollapseHere_CollapsesTheCaretParagraph()
+        {
+            var editor = new FoldingDouble();
+            editor.Selection.Start = new NotesParagraphPosition { Paragraph = 1 };
+            editor.Selection.End = new NotesParagraphPosition { Paragraph = 6 };
+            editor.Selection.Caret = new NotesParagraphPosition { Paragraph = 4 };
+            try
+            {
+                EditorCommand.ActiveContext = new NotesEditorContext { Editor = editor };
+                Assert.True(CommandManager.Execute("Notes.CollapseHere", new CommandContext()));
+                Assert.Equal(new List<string> { "collapse 4" }, editor.Calls);
+            }
+            finally
+            {
+                EditorCommand.ActiveContext = null;
+            }
+        }
+
+        // Notes.CollapseAll collapses the whole document that the notes editor in front shows.
+        [Fact]
+        public void CollapseAll_CollapsesTheEditorsDocument()
+        {
+            var editor = new FoldingDouble();
+            var document = new object();
+            try
+            {
+                EditorCommand.ActiveContext = new NotesEditorContext { Editor = editor, Document = document };
+                Assert.True(CommandManager.Execute("Notes.CollapseAll", new CommandContext()));
+                Assert.Equal(new List<string> { "collapse all" }, editor.Calls);
+                Assert.Same(document, editor.Document);
+            }
+            finally
+            {
+                EditorCommand.ActiveContext = null;
+            }
+        }
+
         class FoldingDouble : NotesFoldingEditor
         {
             readonly HashSet<int> collapsed = new HashSet<int>();
@@ -66,7 +105,12 @@ namespace WelreLio.Tests
                     collapsed.Add(paragraph);
             }
             public override void CollapseAllExcept(int firstParagraph, int lastParagraph) => Calls.Add("collapse all except " + firstParagraph + "-" + lastParagraph);
-            public override void CollapseAll(object document) => Calls.Add("collapse all");
+            public object Document { get; private set; }
+            public override void CollapseAll(object document)
+            {
+                Calls.Add("collapse all");
+                Document = document;
+            }
             public override void ExpandAll(object document) => Calls.Add("expand all");
         }
 
