@@ -165,5 +165,82 @@ namespace WelreLio.Tests
                 WelreLio.App.Brain = null;
             }
         }
+
+        // View.OpenInbox, run by name on the window of a user's brain list, opens the user's inbox note in a window of its own
+        // at the right end of the window's title bar, one title bar's height below its top, and asks the user's brains to
+        // sync; on a window of no user (the empty user id) it is refused.
+        [Fact]
+        public void OpenInboxByName_OpensTheUsersInboxWindowUnderTheTitleBarAndSyncsTheUsersBrains()
+        {
+            Xwt.Application.Initialize();
+            var userId = Guid.NewGuid();
+            var requests = WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_.__xx___xxxx__xxx__x_.SyncRequests;
+            Guid appUser = WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x;
+            try
+            {
+                WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = Guid.Empty;
+                MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("View.OpenInbox", new CommandContext()));
+                MainWindow window = MainWindow.___x__x__x_x__x_x__xx___(userId);
+                window.Show();
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("View.OpenInbox", new CommandContext()));
+
+                var inbox = Assert.Single(Xwt.WindowFrame.OpenWindows.OfType<WelreLio._xxxx__x_xxx_x_x_x___x__._xx_x____xxxx____xxx__x>());
+                Assert.Equal(userId, inbox.UserId);
+                Xwt.Rectangle titleBar = WelreLio.App.Platform.GetScreenBounds(window._xxx_____xxxx__xx_xx__);
+                Assert.Equal(new Xwt.Point(titleBar.Right - inbox.Width, titleBar.Top + WelreLio._xxxx__x_xxx_x_x_x___x__._x__xxxxxx__x_xxx_xx_.__x_x_x_xxx_xx____xx___), inbox.Location);
+                Assert.Equal(userId, requests.Last());
+            }
+            finally
+            {
+                WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = appUser;
+                foreach (var window in Xwt.WindowFrame.OpenWindows.OfType<WelreLio._xxxx__x_xxx_x_x_x___x__._xx_x____xxxx____xxx__x>().ToList())
+                    window.Close();
+                requests.Remove(userId);
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+
+        // View.OpenInboxInNewTab, run by name on the window of a user's brain list, opens the inbox of the app's user in a
+        // new tab of that window, in front and focused, once the UI loop comes round (at once here; later from the main
+        // menu); on a window of no user (the empty user id) it is refused.
+        [Fact]
+        public void OpenInboxInNewTabByName_OpensTheUsersInboxInANewFocusedTab()
+        {
+            Xwt.Application.Initialize();
+            var userId = Guid.NewGuid();
+            Guid appUser = WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x;
+            try
+            {
+                WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = Guid.Empty;
+                MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("View.OpenInboxInNewTab", new CommandContext()));
+                MainWindow window = MainWindow.___x__x__x_x__x_x__xx___(userId);
+                window.Show();
+                var tabs = window.____x__xx_x__x__x__x__xx;
+                int before = tabs.___xxx_xx_x_xx__xxx_xxxx;
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("View.OpenInboxInNewTab", new CommandContext()));
+                DateTime deadline = DateTime.UtcNow.AddSeconds(5);
+                while (tabs.___xxx_xx_x_xx__xxx_xxxx == before && DateTime.UtcNow < deadline)
+                {
+                    System.Threading.Thread.Sleep(10);
+                    Xwt.Application.MainLoop();
+                }
+
+                Assert.Equal(before + 1, tabs.___xxx_xx_x_xx__xxx_xxxx);
+                var content = Assert.IsType<TabContent>(tabs.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
+                Assert.Equal(userId, content.__x___xx__x_xxxx____xx);
+                Assert.True(((Xwt.Widget)tabs.__xxxxxxx_xxxxxxxxxx).HasFocus);
+            }
+            finally
+            {
+                WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = appUser;
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
     }
 }
