@@ -242,5 +242,31 @@ namespace WelreLio.Tests
                 WelreLio.App.Brain = null;
             }
         }
+
+        // Window.Zoom, run by name, zooms the window in front to fill the screen and back, as the macOS window's zoom does;
+        // it is refused while that window is minimized.
+        [Fact]
+        public void ZoomByName_MaximizesTheWindowInFrontAndBack()
+        {
+            Xwt.Application.Initialize();
+            try
+            {
+                MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.Zoom", new CommandContext()));
+                Assert.Equal(Xwt.WindowState.Maximized, window.WindowState);
+                Assert.True(window.Visible);
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.Zoom", new CommandContext()));
+                Assert.Equal(Xwt.WindowState.Normal, window.WindowState);
+
+                window.WindowState = Xwt.WindowState.Minimized;
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.Zoom", new CommandContext()));
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
     }
 }

@@ -716,10 +716,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             /// <summary>GetFrameBounds: the window's bounds on the screen.</summary>
             public Xwt.Rectangle GetWindowRect(Xwt.Window window) => window.ScreenBounds;
 
-            /// <summary>IsMinimized, Hide, Minimize, MoveWindow.</summary>
+            /// <summary>IsMinimized, ZoomWindow (the window's own Window.Zoom call: maximised and back, as the macOS utilities'
+            /// ZoomWindow), Minimize, MoveWindow.</summary>
             public bool _xx___x_x__x___x_xx_x_x(Xwt.Window window) => window.WindowState == Xwt.WindowState.Minimized || window.WindowState == Xwt.WindowState.Iconified;
 
-            public void __xxxxx_x_x_xxxx__xx__xx(Xwt.Window window) => window.Hide();
+            public void __xxxxx_x_x_xxxx__xx__xx(Xwt.Window window) =>
+                window.WindowState = window.WindowState == Xwt.WindowState.Maximized ? Xwt.WindowState.Normal : Xwt.WindowState.Maximized;
 
             public void ___xx____xxx_x_x__x__xx_(Xwt.Window window) => window.WindowState = Xwt.WindowState.Minimized;
 
