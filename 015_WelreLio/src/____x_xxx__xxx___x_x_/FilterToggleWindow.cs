@@ -39,7 +39,7 @@ public class FilterToggleWindow : _x_x___xxx____xxx_xxxx__
         base.OnClosed();
 
         // Copy the include status to the static cache
-        if (_xxx__xx___xxxxx____x__ == __x_x_x__x__x__x__x__x.Label && _includeCheckBox.State == CheckBoxState.On)
+        if (result == OkButton.Label && _includeCheckBox.State == CheckBoxState.On)
         {
             var includes = ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x._xxxx___xxxx__x_x__x_x_;
             includes.Add(_filterId);
@@ -54,7 +54,7 @@ public class FilterToggleWindow : _x_x___xxx____xxx_xxxx__
     {
         Title = _xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("äÕÄÍ¤«¶ô¯\u008D\u0098\u00A0\u0098w\u007FzuOzJUR)&77\u0004\u0002\n", "c\u0012IêT\u000FÑ"), 0, false);
         Width = 350;
-        ___x_xxx__x_xxx___xx___x(_xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("\u0005;!(\u000C\u0004_74", "\u001ENÆ\u0014ìl"), 0, false), new string[] { _xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("", "&\u0080T\u009F"), 0, false) });
+        SetButtons(_xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("\u0005;!(\u000C\u0004_74", "\u001ENÆ\u0014ìl"), 0, false), new string[] { _xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("", "&\u0080T\u009F"), 0, false) });
 
         var layout = new VBox();
         Content = layout;

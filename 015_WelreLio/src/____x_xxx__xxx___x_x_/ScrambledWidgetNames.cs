@@ -9,3 +9,10 @@ global using _x____x__x_x__xxx____x_ = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppButt
 // Its text entry _xxx__xx_xxxxx_____x_x_ (5 files, assigned to TextEntry fields): alignment pairs it with AppTextEntry,
 // declared nowhere, the plain themed entry of the other folders: StyledTextEntry.
 global using _xxx__xx_xxxxx_____x_x_ = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;
+// Its check box __x__x_x_____xx____x___ (6 files, built from a label): the readable twin of FilterToggleWindow.cs,
+// Desktop/EventIgnoreWindow.cs, names it ThemedCheckBox at the same place (same constructor: the label).
+global using __x__x_x_____xx____x___ = WelreLio.Widgets.ThemedCheckBox;
+// Its dialog base _x_x___xxx____xxx_xxxx__ (FilterToggleWindow.cs, Program.cs): the same readable twin derives from the
+// message dialog that its callers give a title, content and buttons (SetButtons) and run with a parent window (RunModal),
+// whose result is the chosen button's label: the members of the built WelreLio.Dialogs.DialogBase.
+global using _x_x___xxx____xxx_xxxx__ = WelreLio.Dialogs.DialogBase;

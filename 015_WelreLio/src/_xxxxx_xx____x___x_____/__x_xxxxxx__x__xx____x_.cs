@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 
 namespace WelreLio._xxxxx_xx____x___x_____;
 
-public class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_._x_xxx___x_x_xxx_xx_xx__
+public partial class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_._x_xxx___x_x_xxx_xx_xx__
 {
     private System.Collections.Generic.List<string> _names;
 
