@@ -1,4 +1,3 @@
-using WelreLio._xxxx__x_xxx_x_x_x___x__; // join: the image loader extensions its twin MemoryTestWindow calls stand there
 using System;
 using System.IO;
 using Xwt;
@@ -24,41 +23,41 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 			Content = vbox;
 			
 			
-			statusEntry = new __x_xxx__x__x_x__xxxxx_x(){ Sensitive=false};	
+			statusEntry = new _______xx___xxx_xxx_x_(){ Sensitive=false};	
 			vbox.PackStart(statusEntry);
 			
 																
-			var toggleButton = new _xxx___x__xx_xx_xxxxx_xx(Decode("ÁóÄÍÝÝ\u009F\u008F\u00A0µ¼\u0087É³\u0085\u009Bgy}tL", ""));
+			var toggleButton = new _xxx____xx___x_xxx_x_x(Decode("ÁóÄÍÝÝ\u009F\u008F\u00A0µ¼\u0087É³\u0085\u009Bgy}tL", ""));
 			vbox.PackStart(toggleButton);
 			toggleButton.Clicked += (sender, e) =>{
 				autoLoad = !autoLoad;
 			};
 			
-			var collectButton = new _xxx___x__xx_xx_xxxxx_xx(Decode("Àæôùí\u0086ùÑÈ¶é\u0091¥»\u0084ÌÕÚEhbu\u007FBI\u0013y.$#3>\u0010", ""));
+			var collectButton = new _xxx____xx___x_xxx_x_x(Decode("Àæôùí\u0086ùÑÈ¶é\u0091¥»\u0084ÌÕÚEhbu\u007FBI\u0013y.$#3>\u0010", ""));
 			vbox.PackStart(collectButton);
 			collectButton.Clicked += (sender, e) =>{
 				ClearTestArea();
 				System.GC.Collect(99,System.GCCollectionMode.Forced,true);
 };
 			
-			var nestButton = new _xxx___x__xx_xx_xxxxx_xx(Decode("ÁûõöêÀ\u008CñÕ¹\u00AD¼", "´i¡Â1"));
+			var nestButton = new _xxx____xx___x_xxx_x_x(Decode("ÁûõöêÀ\u008CñÕ¹\u00AD¼", "´i¡Â1"));
 			vbox.PackStart(nestButton);
 			nestButton.Clicked += (sender, e) =>{
 				AddNestedBoxes();
 };
 			
 			
-			var buttonsButton = new _xxx___x__xx_xx_xxxxx_xx(Decode("", "\u0096K÷ÔD¢¶MßcuÜ\u0090\t"));
+			var buttonsButton = new _xxx____xx___x_xxx_x_x(Decode("", "\u0096K÷ÔD¢¶MßcuÜ\u0090\t"));
 			vbox.PackStart(buttonsButton);
 			buttonsButton.Clicked += (sender, e) =>{
 				AddManyButtons();
 };
 			
-			var scrollButton = new _xxx___x__xx_xx_xxxxx_xx(Decode("", "Kò\u001E6g¡ù¨JGT"));
+			var scrollButton = new _xxx____xx___x_xxx_x_x(Decode("", "Kò\u001E6g¡ù¨JGT"));
 			vbox.PackStart(scrollButton);
 			scrollButton.Clicked += (sender, e) =>{
 				int counter =0;
-				WelreLio._xxxx__x_xxx_x_x_x___x__._xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(100,()=>{
+				_x_xx_xxx_xxx_____x__xxx.___xx__xxxx__x_x____x(100,()=>{
 					AddScrollView();
 					counter++;
 					Console.WriteLine(Decode("¤\u009C\u0090\u009Dpn2jCUAYPc+#=>F", "£\u0095,\u0082D»:³*?¥Ù\u0019`x") + counter);
@@ -71,7 +70,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 			vbox.PackStart(testArea	);
 			
 			Show();
-						WelreLio._xxxx__x_xxx_x_x_x___x__._xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(50,delegate(){ 
+						_x_xx_xxx_xxx_____x__xxx.___xx__xxxx__x_x____x(50,delegate(){ 
 				if(autoLoad)
 				{
 					LoadTestFile(20);
@@ -86,7 +85,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 			ClearTestArea();	
 			for(int i =0;i<100;i++)
 			{
-				var _ = new _xxx___x__xx_xx_xxxxx_xx(WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xx__xxx___x______x_xxxx(Decode("#\u0016àÎáûÈÆ\u0081òØ·\u00A0¦¶\u0090É§\u0098\u009Dcna7aEA@Hm:??", "'à\u0081í³")));
+				var _ = new _xxx____xx___x_xxx_x_x(_x__x_x__x_xxxx________x._x_xx__xxxx__xx_x__xx._x__xx_xx_xx_____xxxx_(Decode("#\u0016àÎáûÈÆ\u0081òØ·\u00A0¦¶\u0090É§\u0098\u009Dcna7aEA@Hm:??", "'à\u0081í³")));
 				testArea.PackStart(_);
 			
 			}
@@ -97,7 +96,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 			ClearTestArea();	
 			
 			
-			scrollView = new _x__x__xxx__xx__x___xx_x(){ Content=new _xxx___x__xx_xx_xxxxx_xx(Decode("°e~", "$ñ¢@\u0005ncçB\u001Eîü"))};
+			scrollView = new __xxxxx__xx_xxxxxx___xxx(){ Content=new _xxx____xx___x_xxx_x_x(Decode("°e~", "$ñ¢@\u0005ncçB\u001Eîü"))};
 			
 			testArea.PackStart(scrollView,true);
 		}
@@ -180,7 +179,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 				Console.WriteLine(Decode("", "")+ testFilePath +Decode("\u0016\u0010d87-@\u000E\u0003\u0014\u001BæÚðì÷\u0086ÝÆÔ²¬¢»§", ""));
 					return ;
 				}
-				WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._x___xx___x__x__xxxxxxx(testFilePath, null).GetType();
+				_x__x_x__x_xxxx________x._x_xx__xxxx__xx_x__xx.__x__x_x__x_x__x_x_x__x_(testFilePath, null).GetType();
 				loadCount++;
 			}	
 		}

@@ -1,4 +1,3 @@
-using WelreLio._xxxx__x_xxx_x_x_x___x__; // join: the image loader extensions its twin MemoryTestWindow calls stand there
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -34,43 +33,43 @@ public class __x___xxx___x_xxxxxx_x : Window
         Title = DecodeString("âÓÐ«¹«ù´\u0082\u009D\u0081Ü@bsuO@", "Ìø\\\u008D¨#æv");
         VBox box = new VBox();
         Content = box;
-        statusEntry = new __x_xxx__x__x_x__xxxxx_x
+        statusEntry = new _____xx_xxxx______xx_xx
         {
             Sensitive = false,
         };
         box.PackStart( statusEntry );
 
-        Button button = new _xxx___x__xx_xx_xxxxx_xx(DecodeString("øÜÝ¦¤ªö\u0094\u0089\u008A\u0095\u009C!K}s|PB]W", "³\u001flÁèC"));
+        Button button = new _x_x_xx__x_xxxx_x__xxxxx(DecodeString("øÜÝ¦¤ªö\u0094\u0089\u008A\u0095\u009C!K}s|PB]W", "³\u001flÁèC"));
         box.PackStart( button );
         button.Clicked += (sender, args) =>
         {
             loadingEnabled = !loadingEnabled;
         };
-        Button btnShowAlert = new _xxx___x__xx_xx_xxxxx_xx(DecodeString("uQ!* y4\u0002\u001D\u0001\\Âøôù¿\u0080\u008DóÚ°«±°»Å¯\u009C\u0096nlsc", "[\u008E`ëÉq"));
+        Button btnShowAlert = new _x_x_xx__x_xxxx_x__xxxxx(DecodeString("uQ!* y4\u0002\u001D\u0001\\Âøôù¿\u0080\u008DóÚ°«±°»Å¯\u009C\u0096nlsc", "[\u008E`ëÉq"));
         box.PackStart( btnShowAlert );
         btnShowAlert.Clicked += (sender, args) =>
         {
             ClearTestArea();
             GC.Collect(99, GCCollectionMode.Forced, true);
         };
-        Button button3 = new _xxx___x__xx_xx_xxxxx_xx(DecodeString("/4j`X$yEâìãÙËÜêÂÞå", "Ù*9¬ñN¬k©3"));
+        Button button3 = new _x_x_xx__x_xxxx_x__xxxxx(DecodeString("/4j`X$yEâìãÙËÜêÂÞå", "Ù*9¬ñN¬k©3"));
         box.PackStart( button3 );
         button3.Clicked += (sender, args) =>
         {
             BuildNestedBoxes();
         };
-        Button button2 = new _xxx___x__xx_xx_xxxxx_xx(DecodeString("\0849+\u0003M=\u0016ãîõ·ÜÐØÇÕ¯»", "tÃ\"è\u0094Üã"));
+        Button button2 = new _x_x_xx__x_xxxx_x__xxxxx(DecodeString("\0849+\u0003M=\u0016ãîõ·ÜÐØÇÕ¯»", "tÃ\"è\u0094Üã"));
         box.PackStart( button2 );
         button2.Clicked += (sender, args) =>
         {
             AddButtons();
         };
-        Button btn02 = new _xxx___x__xx_xx_xxxxx_xx(DecodeString("guîôùæ5jáºµÅ\u008Eß¼èÕâ", "\u0088m\u007f&\u0019¥¢çõ"));
+        Button btn02 = new _x_x_xx__x_xxxx_x__xxxxx(DecodeString("guîôùæ5jáºµÅ\u008Eß¼èÕâ", "\u0088m\u007f&\u0019¥¢çõ"));
         box.PackStart( btn02 );
         btn02.Clicked +=  (sender, args) =>
         {
             int rebuildCount = 0;
-            WelreLio._xxxx__x_xxx_x_x_x___x__._xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(100, () => {
+            _x__xxx_x_x__xxxx__xxx__._x_xxx_xx_xxxx___xxxx_x_(100, () => {
                      RecreateScrollView();
                     Console.WriteLine(DecodeString("\r8\x0006A\x0005\0Ç¦½\x1dØÔ±¿Î°Ö", "¢e6¦ÀæÎ¬\x1c%") + ++rebuildCount);
                     bool keepRunning =  rebuildCount < 10;
@@ -88,7 +87,7 @@ public class __x___xxx___x_xxxxxx_x : Window
         (testArea as Widget).BackgroundColor = Colors.Yellow;
         box.PackStart( testArea );
         this.Show();
-        WelreLio._xxxx__x_xxx_x_x_x___x__._xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(50, () => {
+        _x__xxx_x_x__xxxx__xxx__._x_xxx_xx_xxxx___xxxx_x_(50, () => {
             if ( loadingEnabled ) {
                 LoadTestFile(20);
             }
@@ -101,14 +100,14 @@ public class __x___xxx___x_xxxxxx_x : Window
     private void AddButtons() {
         ClearTestArea();
         for ( int i = 0; i < 100; i++ ) {
-            Button btn = new _xxx___x__xx_xx_xxxxx_xx(WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xx__xxx___x______x_xxxx(DecodeString("\x001a\x0005ªÁº¿Í°\u0084óìíûÔ", "£Ä\u0088×â")));
+            Button btn = new _x_x_xx__x_xxxx_x__xxxxx(__x_x_xx____x____xx_x_x._x_x___x___xxxx_x__xx_x.____xxxx_xx_x____xx(DecodeString("\x001a\x0005ªÁº¿Í°\u0084óìíûÔ", "£Ä\u0088×â")));
             testArea.PackStart( btn );
         }
     }
     private void RecreateScrollView() {
         ClearTestArea();
-        scrollView = new _x__x__xxx__xx__x___xx_x() {
-            Content = new _xxx___x__xx_xx_xxxxx_xx(DecodeString("¥\u0091\u0082", "]ª\u0008Ý0[5Æ\u0082Í")),
+        scrollView = new _xx_x_xx___x__xxxx__() {
+            Content = new _x_x_xx__x_xxxx_x__xxxxx(DecodeString("¥\u0091\u0082", "]ª\u0008Ý0[5Æ\u0082Í")),
         };
         testArea.PackStart( scrollView, true );
     }
@@ -174,7 +173,7 @@ public class __x___xxx___x_xxxxxx_x : Window
                 Console.WriteLine( DecodeString("îÈ\u008EÜÑ¢\u00AD´ø¹\u008F\u0081\u0091Ûeedv{\u0006L@\u001B", "ì¹Þ\u001B\u0099Ðú¢¼w\n") + testFilePath + DecodeString("ÃÇÑ\u008Bes.|qBMTh^2%t+\u0010\u0006\0\u0012\u000Céõ", "h*¤mÆzòÒ"));
                 return;
             }
-            ((object)WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._x___xx___x__x__xxxxxxx( testFilePath, default(int?) )).GetType();
+            ((object)__x_x_xx____x____xx_x_x._x_x___x___xxxx_x__xx_x._____x_xx_x_x_x___xx__x_( testFilePath, default(int?) )).GetType();
             loadCount++;
         }
     }
