@@ -1,4 +1,4 @@
-using Ixlerio.Formatting;
+using Ixlerio._x_x__xxx_x_xx_xx_x_x_x;
 using Xunit;
 
 namespace WelreLio.Tests
@@ -10,7 +10,7 @@ namespace WelreLio.Tests
         [Fact]
         public void RenderMarkedDiff_MarksInsertedAndDeletedText()
         {
-            string result = DiffMerger.RenderMarkedDiff("keep this\nold line", "keep this\nnew line", "[+", "+]", "[-", "-]");
+            string result = TextDiff.MarkChanges("keep this\nold line", "keep this\nnew line", "[+", "+]", "[-", "-]");
 
             Assert.Equal("keep this\n[-old-][+new+] line", result);
         }
