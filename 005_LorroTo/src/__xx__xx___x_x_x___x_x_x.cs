@@ -6,7 +6,7 @@ using System.IO;
 using System.Net;
 using Foundation;
 using ObjCRuntime;
-using WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___;
+using static WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___;
 
 public class __xx__xx___x_x_x___x_x_x : NSUrlProtocol
 {
