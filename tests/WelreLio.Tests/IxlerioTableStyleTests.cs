@@ -1,4 +1,3 @@
-using Ixlerio.Features;
 using Ixlerio.Styles;
 using Ixlerio.Tables;
 using Ixlerio.Themes;
@@ -44,23 +43,8 @@ namespace WelreLio.Tests
             Assert.False(theme.MatchesStyle(style));
         }
 
-        // A negative border index takes a column's border out; with no colour and no border left the
-        // styling is empty.
-        [Fact]
-        public void TableStyling_NegativeBorderRemovesTheColumnsBorder()
-        {
-            var styling = new TableStyling();
-            styling.SetColumnBorder(2, 3);
-            Assert.False(styling.IsEmpty);
-            Assert.Equal(3, styling.GetColumnBorder(2));
-
-            styling.SetColumnBorder(2, -1);
-
-            Assert.Equal(-1, styling.GetColumnBorder(2));
-            Assert.True(styling.IsEmpty);
-        }
-
-        // The table colours keep a value per column the same way: a negative value removes it.
+        // The table colours keep a value per column: a negative value removes it; with no colour and no value
+        // left they are empty.
         [Fact]
         public void TableColors_NegativeValueRemovesTheColumnsValue()
         {

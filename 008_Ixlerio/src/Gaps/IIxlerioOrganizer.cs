@@ -12,9 +12,6 @@ namespace Ixlerio
         /// <summary>The changes set over ranges of table cells (TableFormat).</summary>
         TableEditor TableEditor { get; }
 
-        /// <summary>Applies the attributes set since the last call (TableStyling.ApplyTo).</summary>
-        void Update();
-
         /// <summary>Applies the attributes set since the last call (TableColors.ApplyTo).</summary>
         void Commit();
 
