@@ -10,7 +10,7 @@ namespace WelreLio.WelreLioCore;
 
 public static class TinyIoCContainerExtensions
 {
-    public static void RegisterHandlers(TinyIoCContainer self, WMCoreSettings settings)
+    public static void RegisterHandlers(TinyIoCContainer self, WelreLio.Core.CoreOptions settings)
     {
         IDependencyResolver resolver = new TinyIocDependencyResolver(self);
         self.Register(resolver);
