@@ -7,9 +7,9 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
 {
     public class _x____xxxxxx____x_x_x__x
     {
-        public event EventHandler<WelreLio.Common.StatusEventArgs> _x_____xxxxx_x_x__xxxxx;
-        public event EventHandler<WelreLio.Common.MessageEventArgs> _____xxx___x____x__x__;
-        public event EventHandler<WelreLio.Common.MessageEventArgs> _x_xx__x_x_xx_xx__x_xxx;
+        public event EventHandler<______x______xx_x_____xx> _x_____xxxxx_x_x__xxxxx;
+        public event EventHandler<__xxx__xxxx_x_xx__xxxx__> _____xxx___x____x__x__;
+        public event EventHandler<__xxx__xxxx_x_xx__xxxx__> _x_xx__x_x_xx_xx__x_xxx;
 
         public event EventHandler<bool> _xx_xxx_xx_x___x__xx__x;
 
@@ -21,19 +21,19 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         {
             _____xxx___x____x__x__?.Invoke(
                 this,
-                new WelreLio.Common.MessageEventArgs(title, message, new[] { Localizer.GetText(DecodeString("", ""), 0, false) }));
+                new __xxx__xxxx_x_xx__xxxx__(title, message, new[] { __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", ""), 0, false) }));
         }
 
         public void __xxx_xx_xx_xxxxxxx___xx(string title, string message, params string[] buttons)
         {
-            _____xxx___x____x__x__?.Invoke(this, new WelreLio.Common.MessageEventArgs(title, message, buttons));
+            _____xxx___x____x__x__?.Invoke(this, new __xxx__xxxx_x_xx__xxxx__(title, message, buttons));
         }
 
         public string __xxx_______xx_x_x___x_(string title, string message, params string[] options)
         {
-            var args = new WelreLio.Common.MessageEventArgs(title, message, options);
+            var args = new __xxx__xxxx_x_xx__xxxx__(title, message, options);
             _x_xx__x_x_xx_xx__x_xxx?.Invoke(this, args);
-            return args.Result;
+            return args.__xx_x______x_x__xx_xx_x;
         }
 
         public void _xxxxx___xx__xx_xx____x(Guid id, bool visible)
@@ -61,12 +61,12 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
             }
         }
 
-        public void __x__xx___xx______xx_x(WelreLio.Common.StatusEventArgs args)
+        public void __x__xx___xx______xx_x(______x______xx_x_____xx args)
         {
             _x_____xxxxx_x_x__xxxxx?.Invoke(this, args);
         }
 
-        public void _xx___xx___xx_xxxxxxx_xx(WelreLio.Common.Models.RestrictedFeature feature)
+        public void _xx___xx___xx_xxxxxxx_xx(___x_xx_x___xxx_x__xxxx_.__xxxxxx_xx__x_x_x____x feature)
         {
             if (___x_____x__x___x_x_)
             {
@@ -77,18 +77,18 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
             string suffix = null;
             switch (feature)
             {
-                case WelreLio.Common.Models.RestrictedFeature.TypesAndTags:
+                case ___x_xx_x___xxx_x__xxxx_.__xxxxxx_xx__x_x_x____x.TypesAndTags:
                     message = DecodeString("DesignerHelper_RequireTags", "_j@¿¥\u0089ü");
                     break;
-                case WelreLio.Common.Models.RestrictedFeature.FileAttachments:
+                case ___x_xx_x___xxx_x__xxxx_.__xxxxxx_xx__x_x_x____x.FileAttachments:
                     message = DecodeString("DesignerHelper_RequireFileAttachments", "<v£\u0098Í<2Å\u0084Ì");
                     break;
-                case WelreLio.Common.Models.RestrictedFeature.MultipleAttachments:
+                case ___x_xx_x___xxx_x__xxxx_.__xxxxxx_xx__x_x_x____x.MultipleAttachments:
                     message = DecodeString("ÈçùÆïÕÑË¯¢ºõ¯\u009C\u009C\u0083\u0097vaqZV]QTV()=.\u0012!\u0001&\u000Fë", "\u007F1¼!\u009D¯\u0018I*QôÀÑ");
                     break;
-                case WelreLio.Common.Models.RestrictedFeature.FileAttachmentsMovedToDesktop:
+                case ___x_xx_x___xxx_x__xxxx_.__xxxxxx_xx__x_x_x____x.FileAttachmentsMovedToDesktop:
                     message = DecodeString("DesignerHelper_FileAttachmentsMovedToDesktop", "±²Ú/ú]^Ñ");
-                    suffix = DecodeString("¼", "B\u009EúÀ\u00A0") + Localizer.GetText(DecodeString("", ""), 0, false);
+                    suffix = DecodeString("¼", "B\u009EúÀ\u00A0") + __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", ""), 0, false);
                     break;
 
                 default:
@@ -96,8 +96,8 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
             }
 
             __xxx_xx_xx_xxxxxxx___xx(
-                Localizer.GetText(DecodeString("áÜÐÙ\u0086®¸¬¶\u0089\u0083Ú®smcy{Cy[k0&", "á´ç)>"), 0, false),
-                Localizer.GetText(message, 0, false) + suffix);
+                __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("áÜÐÙ\u0086®¸¬¶\u0089\u0083Ú®smcy{Cy[k0&", "á´ç)>"), 0, false),
+                __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(message, 0, false) + suffix);
         }
 
         private static string DecodeString(string encoded, string key)
