@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 namespace WelreLio.Core;
 
 public class CryptographyBagOfData
