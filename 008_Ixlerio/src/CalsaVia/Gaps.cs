@@ -10,12 +10,6 @@ namespace CalsaVia
         public string Guid;
     }
 
-    /// <summary>A stroke type as StrokeTypesStore reads it from its JSON resource, keyed by StrokeTypeGuid.</summary>
-    public class StrokeTypeInfo
-    {
-        public string StrokeTypeGuid;
-    }
-
     /// <summary>What a ScaleGesture scales (ScaleGesture.Target).</summary>
     public class GestureTarget
     {
