@@ -14,7 +14,7 @@ namespace Ixlerio
         public abstract void Open(string path);
         public static System.Collections.Generic.List<string> KnownNames = new System.Collections.Generic.List<string>()
         {
-            WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx__x___x__xx___x_x._x_x_xx_xxx____xxx__x___, Decode("\u001Bë¡ÆÉ", ""), Decode("\u009Em'VZ", "MÞöØ("), Decode("\u00A0ª", "%Ñ\u0084IÊ\u007F"), Decode("28", "°\u0083ÑP"), Decode("\u0092\u008D", "n \u008FÙöÐ6\u0010_"), Decode("^M", ""), Decode("H\\", ""), Decode("2\u0001G?7", "¾7³²ß"), Decode("(!", "ô\u0018}»\u001B"), Decode("xs\te}", "¶r¶6"), Decode("ôç", "\n¨\u001E³¼\u0004V"), Decode("\u0008\u000B«ÏÆ", "Æ~EíÎ'<\u0007pÜ"), Decode("", ""), Decode("oU", "")
+            WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x._________x__xx___xxxxx__, Decode("\u001Bë¡ÆÉ", ""), Decode("\u009Em'VZ", "MÞöØ("), Decode("\u00A0ª", "%Ñ\u0084IÊ\u007F"), Decode("28", "°\u0083ÑP"), Decode("\u0092\u008D", "n \u008FÙöÐ6\u0010_"), Decode("^M", ""), Decode("H\\", ""), Decode("2\u0001G?7", "¾7³²ß"), Decode("(!", "ô\u0018}»\u001B"), Decode("xs\te}", "¶r¶6"), Decode("ôç", "\n¨\u001E³¼\u0004V"), Decode("\u0008\u000B«ÏÆ", "Æ~EíÎ'<\u0007pÜ"), Decode("", ""), Decode("oU", "")
         };
         public static void AddHandler(System.Action handler)
         {
