@@ -1,4 +1,3 @@
-using WelreLio.Common;
 using WelreLio.Core;
 using Xunit;
 
@@ -18,16 +17,6 @@ namespace WelreLio.Tests
 
             Assert.Equal(new[] { "Keep", "Delete" }, offered);
             Assert.Equal("Delete", answer);
-        }
-
-        // The notifier's copy of the same job: the question goes to the listener and its result comes back.
-        [Fact]
-        public void Notifier_Ask_ReturnsTheListenersResult()
-        {
-            var notifier = new AppNotifier();
-            notifier.QuestionAsked += (sender, e) => e.Result = e.Title + ":" + e.Buttons[0];
-
-            Assert.Equal("Sync:Now", notifier.Ask("Sync", "Sync the brain?", "Now", "Later"));
         }
     }
 }

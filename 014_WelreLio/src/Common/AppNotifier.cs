@@ -16,7 +16,7 @@ public class AppNotifier
     public void ShowMessage(string title, string message)
     {
         MessageShown?.Invoke(this, new MessageEventArgs(title, message,
-            new string[] { Localizer.GetText(Unscramble("äØÀÏ\u00AD§þ\u0098\u0095", "\u007F8\u0088fù½ËÐ\u0084Ïþ^ê"), 0, false) }));
+            new string[] { Localizer.GetString(Unscramble("äØÀÏ\u00AD§þ\u0098\u0095", "\u007F8\u0088fù½ËÐ\u0084Ïþ^ê"), 0, false) }));
     }
 
     public void ShowMessage(string title, string message, params string[] buttons)
@@ -94,7 +94,7 @@ public class AppNotifier
                 {
                     text = Unscramble("jA_$\r+?)\r\u0004\u001CWÆîâðÝ×ÞÐÛ×«¨º¯\u0091\u00AD\u0099\u0084\u009Fdaq\u007F",
                         "²ù§×ulÔ\u0001µåÒ@");
-                    text2 = Unscramble("Ð", "_Ä)£hâÕhY\u0081t\u007F\u001B") + Localizer.GetText(
+                    text2 = Unscramble("Ð", "_Ä)£hâÕhY\u0081t\u007F\u001B") + Localizer.GetString(
                         Unscramble("", "Ü\u001DÑ7Â\u0094"), 0, false);
                     break;
                 }
@@ -104,8 +104,8 @@ public class AppNotifier
         }
 
         ShowMessage(
-            Localizer.GetText(Unscramble("", "7Á-Yº%"), 0, false),
-            Localizer.GetText(text, 0, false) + text2);
+            Localizer.GetString(Unscramble("", "7Á-Yº%"), 0, false),
+            Localizer.GetString(text, 0, false) + text2);
     }
 
     private static string Unscramble(string value, string key)

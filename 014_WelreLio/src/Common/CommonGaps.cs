@@ -42,28 +42,4 @@ namespace WelreLio.Common
     public class MessageChannel<T>
     {
     }
-
-    // AppNotifier shows a titled message with its buttons and returns the answer a listener puts in Result; it reports
-    // status with StatusEventArgs (no caller names a member).
-    public class MessageEventArgs : EventArgs
-    {
-        public MessageEventArgs(string title, string message, string[] buttons)
-        {
-            Title = title;
-            Message = message;
-            Buttons = buttons;
-        }
-
-        public string Title { get; }
-
-        public string Message { get; }
-
-        public string[] Buttons { get; }
-
-        public string Result { get; set; }
-    }
-
-    public class StatusEventArgs : EventArgs
-    {
-    }
 }

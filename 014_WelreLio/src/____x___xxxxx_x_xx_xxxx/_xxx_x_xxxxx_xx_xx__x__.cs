@@ -6,9 +6,9 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
     public class _xxx_x_xxxxx_xx_xx__x__
     {
 
-        public event EventHandler<WelreLio.Common.StatusEventArgs> __xx__xx_x_xx_xx__xxxx;
-        public event EventHandler<WelreLio.Common.MessageEventArgs> _x__xx_x__x_x______x_xxx;
-        public event EventHandler<WelreLio.Common.MessageEventArgs> __x_xxxx_x__xxx_xx__x_x_;
+        public event EventHandler<_x__xx_x_xx_x__xx_x__xx> __xx__xx_x_xx_xx__xxxx;
+        public event EventHandler<_xx_x_xxx_xx_xxxxxxx_x_> _x__xx_x__x_x______x_xxx;
+        public event EventHandler<_xx_x_xxx_xx_xxxxxxx_x_> __x_xxxx_x__xxx_xx__x_x_;
         public event EventHandler<bool> _xx_xxx_____xx__x__xx__x;
 
         /// <summary>
@@ -17,7 +17,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
         public void _xx_xx_x_xxx_x__x_xx__x(string title, string message)
         {
 
-            _x__xx_x__x_x______x_xxx?.Invoke(this, new WelreLio.Common.MessageEventArgs(title, message, new string[] { _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("+\u0005\u0003\nêâ½Õê", "\\b±ø²HòS="), 0, false) }));
+            _x__xx_x__x_x______x_xxx?.Invoke(this, new _xx_x_xxx_xx_xxxxxxx_x_(title, message, new string[] { _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("+\u0005\u0003\nêâ½Õê", "\\b±ø²HòS="), 0, false) }));
         }
 
         /// <summary>
@@ -26,14 +26,14 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
         public void _xx_xx_x_xxx_x__x_xx__x(string title, string message, params string[] arguments)
         {
 
-            _x__xx_x__x_x______x_xxx?.Invoke(this, new WelreLio.Common.MessageEventArgs(title, message, arguments));
+            _x__xx_x__x_x______x_xxx?.Invoke(this, new _xx_x_xxx_xx_xxxxxxx_x_(title, message, arguments));
         }
 
         public string __xxxx_x___x__x___xx_xxx(string title, string message, params string[] arguments)
         {
-            var eventArgs = new WelreLio.Common.MessageEventArgs(title, message, arguments);
+            var eventArgs = new _xx_x_xxx_xx_xxxxxxx_x_(title, message, arguments);
             __x_xxxx_x__xxx_xx__x_x_?.Invoke(this, eventArgs);
-            return eventArgs.Result;
+            return eventArgs._x_x__xx_xx_xx_x__x__x_;
         }
 
         private readonly System.Collections.Generic.HashSet<System.Guid> _selectedIds = new System.Collections.Generic.HashSet<System.Guid>();
@@ -69,16 +69,16 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
             }
         }
 
-        public void _xx_xx_xx_____xxxxx_x___(WelreLio.Common.StatusEventArgs eventArgs)
+        public void _xx_xx_xx_____xxxxx_x___(_x__xx_x_xx_x__xx_x__xx eventArgs)
         {
             __xx__xx_x_xx_xx__xxxx?.Invoke(this, eventArgs);
         }
 
-        public void _____x_x___xxxxx____x_x(WelreLio.Common.Models.RestrictedFeature kind)
+        public void _____x_x___xxxxx____x_x(__x_xxxx__xx____x__xx_xx kind)
         {
 
             string text = null;
-            if (kind == WelreLio.Common.Models.RestrictedFeature.TypesAndTags)
+            if (kind == __x_xxxx__xx____x__xx_xx._x_xx__xxxx____x___xxxx)
             {
                 text = Decode("", "8\u008B²A°H\u001FoG¦0©");
             }

@@ -27,13 +27,6 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_
     {
         Primary,
     }
-
-    /// <summary>What ___x_xx_x__xx__x___xx__x's notice is about (its twin ____x___xxxxx_x_xx_xxxx/_xxx_x_xxxxx_xx_xx__x__
-    /// takes a RestrictedFeature there); with the one member it tests, Web.</summary>
-    public enum _x_xxx__xxxxxx___x____x_
-    {
-        Web,
-    }
 }
 
 namespace WelreLio.___xx_x_x_x_x__xx____x__

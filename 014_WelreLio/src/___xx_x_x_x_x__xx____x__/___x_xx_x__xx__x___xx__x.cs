@@ -5,27 +5,27 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
 {
     public class ___x_xx_x__xx__x___xx__x
     {
-        public event EventHandler<WelreLio.Common.StatusEventArgs> ___xx_____x__xxx_____xxx;
-        public event EventHandler<WelreLio.Common.MessageEventArgs> __xx__x_x____x___x__x_x;
-        public event EventHandler<WelreLio.Common.MessageEventArgs> __x___xxxx_xx_xx__x__x;
+        public event EventHandler<__x___xx___xx_xxx_xx___> ___xx_____x__xxx_____xxx;
+        public event EventHandler<_x_x__xx___x_xx_xxxxx> __xx__x_x____x___x__x_x;
+        public event EventHandler<_x_x__xx___x_xx_xxxxx> __x___xxxx_xx_xx__x__x;
         public event EventHandler<bool> __xx_x___x_______xx_x___;
         private readonly HashSet<Guid> _busyIds = new HashSet<Guid>();
 		public void _xx__xxxxxxxxx_x_xxx_x__(string title, string message)
 		{
-			__xx__x_x____x___x__x_x?.Invoke(this, new WelreLio.Common.MessageEventArgs(title, message, new string[] { global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ÿ±¿¦¶\u008EÉ¡¾", ""), 0, false) }));
+			__xx__x_x____x___x__x_x?.Invoke(this, new _x_x__xx___x_xx_xxxxx(title, message, new string[] { _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("ÿ±¿¦¶\u008EÉ¡¾", ""), 0, false) }));
 		}
 
 		
         public void _xx__xxxxxxxxx_x_xxx_x__(string title, string message, params string[] options)
         {
-            __xx__x_x____x___x__x_x?.Invoke(this, new WelreLio.Common.MessageEventArgs(title, message, options));
+            __xx__x_x____x___x__x_x?.Invoke(this, new _x_x__xx___x_xx_xxxxx(title, message, options));
         }
 
         public string _x__x___x_xx_xxx__x__x_(string title, string message, params string[] options)
         {
-			WelreLio.Common.MessageEventArgs request = new WelreLio.Common.MessageEventArgs(title, message, options);
+			_x_x__xx___x_xx_xxxxx request = new _x_x__xx___x_xx_xxxxx(title, message, options);
 			__x___xxxx_xx_xx__x__x?.Invoke(this, request);
-			return request.Result;
+			return request._x__xx_xxxxxxx_xxxxx_x_;
         }
 
 		public void _xxx__xxxx__x_x_x___x_x(Guid id, bool isBusy)
@@ -55,7 +55,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
 			}
 		}
 
-		public void ___xxxx__x_xxxxxx_x_x___(WelreLio.Common.StatusEventArgs eventArgs)
+		public void ___xxxx__x_xxxxxx_x_x___(__x___xx___xx_xxx_xx___ eventArgs)
 		{
 			___xx_____x__xxx_____xxx?.Invoke(this, eventArgs);
 		}
@@ -67,7 +67,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
 			{
 				text = Decode("C~v\u007FdLFBT+%|\r\u0019\u0017\u000B\u0006=íîÅùøÕäÚë°¦", "\u00A0`¾EV");
 			}
-			_xx__xxxxxxxxx_x_xxx_x__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("Lc}zcI]O+&>y\u000B\u0015\u000B\u0001\u001BåíÛùÍÖÄ", "^\u0013&r\u001F"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(text, 0, false));
+			_xx__xxxxxxxxx_x_xxx_x__(_x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(Decode("Lc}zcI]O+&>y\u000B\u0015\u000B\u0001\u001BåíÛùÍÖÄ", "^\u0013&r\u001F"), 0, false), _x__x_xxx_x_xxx_xx_x__._xxx____x_x_x_xxxx__(text, 0, false));
 		}
 
 		private static string Decode(string text, string key)

@@ -12,16 +12,16 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
 
         public event EventHandler<_x__x__xxx__x__x__x_x__x> ActionRequested;
 
-        public event EventHandler<WelreLio.Common.MessageEventArgs> MessageRequested;
+        public event EventHandler<__x__x_x_xxxx_xxx___xx__> MessageRequested;
 
-        public event EventHandler<WelreLio.Common.MessageEventArgs> QuestionRequested;
+        public event EventHandler<__x__x_x_xxxx_xxx___xx__> QuestionRequested;
 
         public event EventHandler<bool> BusyChanged;
 
         public void ShowMessage(string title, string message)
         {
             MessageRequested?.Invoke(this,
-                new WelreLio.Common.MessageEventArgs(title, message,
+                new __x__x_x_xxxx_xxx___xx__(title, message,
                     new[] { _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("æÞÆÍ¯©à\u009A\u0097", ""), 0, false) }));
         }
 
@@ -29,16 +29,16 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
             params string[] buttons)
         {
             MessageRequested?.Invoke(this,
-                new WelreLio.Common.MessageEventArgs(title, message, buttons));
+                new __x__x_x_xxxx_xxx___xx__(title, message, buttons));
         }
 
         public string AskQuestion(string title, string message,
             params string[] buttons)
         {
-            var args = new WelreLio.Common.MessageEventArgs(title, message,
+            var args = new __x__x_x_xxxx_xxx___xx__(title, message,
                 buttons);
             QuestionRequested?.Invoke(this, args);
-            return args.Result;
+            return args._xx__xx____xxxxxxxx___x_;
         }
 
         public void SetBusy(Guid operationId, bool isBusy)
@@ -66,23 +66,23 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
             ActionRequested?.Invoke(this, request);
         }
 
-        public void ReportUnavailableFeature(WelreLio.Common.Models.RestrictedFeature
+        public void ReportUnavailableFeature(__x__xx__x_xxxxxx_xx__x._x_xxx_x__x__x___x__xxx_
             feature)
         {
             if (ThrowOnUnavailableFeature) throw new FeatureUnavailableException(feature);
             string messageKey, suffix = null;
             switch (feature)
             {
-                case WelreLio.Common.Models.RestrictedFeature.TypesAndTags:
+                case __x__xx__x_xxxxxx_xx__x._x_xxx_x__x__x___x__xxx_.TypesAndTags:
                     messageKey = DecodeString("\\DFJP]6;? A;4>9+\u001cZ^", "ý©¿¼¯¹¬±S");
                     break;
-                case WelreLio.Common.Models.RestrictedFeature.FileAttachments:
+                case __x__xx__x_xxxxxx_xx__x._x_xxx_x__x__x___x__xxx_.FileAttachments:
                     messageKey = DecodeString("^3.6<<\u0002→°©¥´§¥¥°√°€æ√ü\u0086y\u007Fw\u0093\u008B\u008Fx\u0093\u0093", "G\u0086W®R:.\u0083\tÉ×æ");
                     break;
-                case WelreLio.Common.Models.RestrictedFeature.MultipleAttachments:
+                case __x__xx__x_xxxxxx_xx__x._x_xxx_x__x__x___x__xxx_.MultipleAttachments:
                     messageKey = DecodeString("ãÞÖß\u0084¬¦¢´\u008B\u0085Ü´td{\u007FmHNsM4&-=1\u0006\u0004\u0005\u000B6èÝæô", "$\u001Aa??&, >?A77&\u00074$&!\u008A\u008B");
                     break;
-                case WelreLio.Common.Models.RestrictedFeature.FileAttachmentsMovedToDesktop:
+                case __x__xx__x_xxxxxx_xx__x._x_xxx_x__x__x___x__xxx_.FileAttachmentsMovedToDesktop:
                     messageKey = DecodeString("\\SMJsY-?;6\u000EI(\u001C\u0010æËåìþÅÅÙÞ¬½£\u0093·\u0096\u008D\u0091\u0096gm", "åKÆ\"");
                     suffix = DecodeString("²", "î\u0001z(E\u0083í\"")
                              + _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("bYW\\\u0005#'!5\u000C\u0004_9\u001BâèðÒÖÌÝÄóªº¶¾µ\u0087«\u0093\u008Enx|j", "Ùá[\r\u0095ëÏ"),
