@@ -10,16 +10,6 @@ using WelreLio._x_x__xx__x_x__xxx_xx_x;
 using HtmlAgilityPack;
 using ReverseMarkdown;
 using ReverseMarkdown.Converters;
-using __xxx_xx__xxx___xx_xx_x_ = Ixlerio.___x_xx_x_xxx_xx_xxxxxx_._____x_xxxxxx__x_xx;
-using _x__x___xxxxx_x_x__x = Ixlerio.Converters.ClassAwareStrongConverter;
-using __x__x_x__x_x_____x_xx__ = Ixlerio.Converters.ClassAwareBlockQouteConverter;
-using __xx__x__x_x_xxx_x__x_xx = Ixlerio.Converters.ClassAwarePreConverter;
-using _xx_xxxx_x__xxxxxxx__x_x = Ixlerio.Converters.ClassAwareCodeConverterIxlerio;
-using _xx_x_x_xxx_____xxxx____ = Ixlerio.Converters.ClassAwareCodeConverter;
-using _x_xx_xxx__x_xxx__x__xxx = Ixlerio.Converters.ClassAwareDivConverter;
-using ___x_xx__xx_x______xxx__ = Ixlerio.Converters.ClassAwareLinkConverter;
-using _x_x_xx_x_xx__x_____ = Ixlerio.Converters.PandocStyleTableConverter;
-using __xxx___xxx_xx___xx_x__ = Ixlerio.Markdown.MarkdownHelper;
 
 namespace Ixlerio._xxx_xx___xxxxxxx_xx_x_
 {
@@ -177,7 +167,7 @@ namespace Ixlerio._xxx_xx___xxxxxxx_xx_x_
             result = PlaceMarkerOnNewLine(result, __xxx__x__x_x___xx__, DecodeString("ô", "hÚ^8à\u0019("));
             result = TrimMatchTails(result);
             result = result.Replace(DecodeString("ò\n\r#81)", "\u0097ã(U\u001Eø"), DecodeString("", ""));
-            if (hasMarker && Ixlerio.MarkdownSettings.JoinFencedBlocks)
+            if (hasMarker && __xxx____xx__xx_xx__x___._xx____x_x___xx___xxx_x_)
             {
                 result = result.Replace(DecodeString("\u0012\u0015", "2Ó0ásA\u009A"), DecodeString("\u009B", "üòâ¾6æ¸N6ð>¢l"));
             }
@@ -243,7 +233,7 @@ namespace Ixlerio._xxx_xx___xxxxxxx_xx_x_
                 line = DecodeString("\u0013\u001Aá", "¡\u000B\u008B;æ\u000Bz") + line.Substring(3).Replace(DecodeString("x", "¡û\u0087òç\"\u009EAíÐ×û"), "");
             }
             int index, tableValue;
-            if (!__xxx___xxx_xx___xx_x__.IsTableRow(line, out tableValue))
+            if (!__xxx___xxx_xx___xx_x__.__xxxx____x___xxxxx(line, out tableValue))
             {
                 line = ReplaceKnownPattern(line);
                 for (index = line.IndexOf(DecodeString("ß\u0088\u0083Æ", "\u008A\u001AÓkUK"), StringComparison.OrdinalIgnoreCase); index != -1; index = line.IndexOf(DecodeString("±öé\u009C", "£7ò¿J\u007F\u001Eþ"), StringComparison.OrdinalIgnoreCase))
@@ -252,11 +242,11 @@ namespace Ixlerio._xxx_xx___xxxxxxx_xx_x_
                     int after = index + 4;
                     bool atStart = false;
                     bool atEnd = false;
-                    if ((before < 0) || WelreLio.Text.CharacterClasses.IsWhitespace(line[before]))
+                    if ((before < 0) || WelreLio._x_x__xx__x_x__xxx_xx_x._xxxx_xx____x___x___x_x_.____x__xx__x_______xx__x(line[before]))
                     {
                         atStart = true;
                     }
-                    if ((after >= line.Length) || WelreLio.Text.CharacterClasses.IsWhitespace(line[after]))
+                    if ((after >= line.Length) || WelreLio._x_x__xx__x_x__xxx_xx_x._xxxx_xx____x___x___x_x_.____x__xx__x_______xx__x(line[after]))
                     {
                         atEnd = true;
                     }
@@ -331,10 +321,10 @@ namespace Ixlerio._xxx_xx___xxxxxxx_xx_x_
                 prefix.Append(DecodeString("\u009B\u0098", "\u008DäwÇ"));
                 line = line.Substring(2);
             }
-            int headingLevel = __xxx___xxx_xx___xx_x__.GetHeadingLevel(line);
+            int headingLevel = __xxx___xxx_xx___xx_x__._____xx__xxx_xxx_xxx_xx(line);
             if (headingLevel > 0)
             {
-                int indent = __xxx___xxx_xx___xx_x__.GetHeadingIndent(line.Substring(headingLevel + 1), out string title);
+                int indent = __xxx___xxx_xx___xx_x__.___xx_xxxxxxx_x___x_x_x(line.Substring(headingLevel + 1), out string title);
                 if (indent > 0)
                 {
                     StringBuilder heading = new StringBuilder();
@@ -347,11 +337,11 @@ namespace Ixlerio._xxx_xx___xxxxxxx_xx_x_
                     line = heading.ToString();
                 }
             }
-            if (__xxx___xxx_xx___xx_x__.IsTableRow(line, out tableValue))
+            if (__xxx___xxx_xx___xx_x__.__xxxx____x___xxxxx(line, out tableValue))
             {
-                if (!__xxx___xxx_xx___xx_x__.IsTableRow(nextLine, out tableValue))
+                if (!__xxx___xxx_xx___xx_x__.__xxxx____x___xxxxx(nextLine, out tableValue))
                 {
-                    if (!__xxx___xxx_xx___xx_x__.IsTableRow(previousLine, out tableValue))
+                    if (!__xxx___xxx_xx___xx_x__.__xxxx____x___xxxxx(previousLine, out tableValue))
                     {
                         prefix.Append(DecodeString("¿¶Û", ""));
                     }
@@ -370,7 +360,7 @@ namespace Ixlerio._xxx_xx___xxxxxxx_xx_x_
                     {
                         cell = ____xxxx__xx_x___x__xx__(cell, useToken,
                             keepIndentation, converterOption).Replace(DecodeString("\u0012", ""),
-                            __xxx___xxx_xx___xx_x__.CellBreak);
+                            __xxx___xxx_xx___xx_x__.____x_xxxxxx_____x_x__x_);
                     }
                     else
                     {
@@ -379,10 +369,10 @@ namespace Ixlerio._xxx_xx___xxxxxxx_xx_x_
                         {
                             parts[j] = ConvertLine(parts[j], null, null, useToken, keepIndentation, converterOption);
                         }
-                        cell = string.Join(__xxx___xxx_xx___xx_x__.CellBreak, parts);
+                        cell = string.Join(__xxx___xxx_xx___xx_x__.____x_xxxxxx_____x_x__x_, parts);
                     }
                     cell = TrimCellBreaks(cell);
-                    cell = cell.Replace(__xxx___xxx_xx___xx_x__.CellBreak + __xxx___xxx_xx___xx_x__.CellBreak, __xxx___xxx_xx___xx_x__.CellBreak);
+                    cell = cell.Replace(__xxx___xxx_xx___xx_x__.____x_xxxxxx_____x_x__x_ + __xxx___xxx_xx___xx_x__.____x_xxxxxx_____x_x__x_, __xxx___xxx_xx___xx_x__.____x_xxxxxx_____x_x__x_);
                     row.Append(cell);
                     row.Append(DecodeString("§", ",%ü\u008D(p\u0099"));
                 }
@@ -392,8 +382,8 @@ namespace Ixlerio._xxx_xx___xxxxxxx_xx_x_
         }
         private static string TrimCellBreaks(string cell)
         {
-            for (; cell.StartsWith(DecodeString("\u0019NA\u0004", "")) || cell.StartsWith(__xxx___xxx_xx___xx_x__.CellBreak); cell = cell.Substring(4)) { }
-            for (; cell.EndsWith(DecodeString("Î\u009Bs6", "\u007FÙKN&#¼è")) || cell.EndsWith(__xxx___xxx_xx___xx_x__.CellBreak); cell = cell.Remove(cell.Length - 4)) { }
+            for (; cell.StartsWith(DecodeString("\u0019NA\u0004", "")) || cell.StartsWith(__xxx___xxx_xx___xx_x__.____x_xxxxxx_____x_x__x_); cell = cell.Substring(4)) { }
+            for (; cell.EndsWith(DecodeString("Î\u009Bs6", "\u007FÙKN&#¼è")) || cell.EndsWith(__xxx___xxx_xx___xx_x__.____x_xxxxxx_____x_x__x_); cell = cell.Remove(cell.Length - 4)) { }
             return cell;
         }
         private static string RemoveDelimitedSections(string html)
@@ -527,7 +517,7 @@ namespace Ixlerio._xxx_xx___xxxxxxx_xx_x_
         }
         private static string ReplaceKnownPattern(string text)
         {
-            if (Ixlerio.RegexHelper.IsMatch(KnownRegex, text))
+            if (___xx_xx___xx_xx__x_xxx._xxxxxx_x_xxxx_xx_xx__(KnownRegex, text))
             {
                 return KnownRegex.Replace(text, DecodeString("\u0002", "í§}\u000F¥\u0094ðÙ="));
             }
