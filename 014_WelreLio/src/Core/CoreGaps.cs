@@ -100,30 +100,6 @@ namespace WelreLio.Core
     }
 
     // LicenseKeyValidator folds the type's number into the key it checks.
-    // StorageLocation: where a stored item is (a known resource, a remote item, an entity, an application-data or
-    // user-documents path, an attachment or an attachment's copy); members as StorageLocation names them.
-    public enum LocationKind
-    {
-        Resource,
-        Remote,
-        Entity,
-        ApplicationData,
-        Attachment,
-        AttachmentCopy,
-        UserDocuments,
-    }
-
-    // An attachment as StorageLocation locates it: its brain, its source item and its location. Files that import
-    // WelreLio.Core name it without another declaration in scope (its other members are named by those files).
-    public partial class AttachmentInfo
-    {
-        public System.Guid BrainId { get; set; }
-
-        public System.Guid SourceId { get; set; }
-
-        public string Location { get; set; }
-    }
-
     public enum LicenseType
     {
     }

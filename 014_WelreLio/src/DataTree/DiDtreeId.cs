@@ -1,8 +1,6 @@
 using System;
 using WelreLio.DataTree.Model;
 using WelreLio.Sys.Logging;
-// join: the program's logger factory (WelreLio.Sys.Logging.LogManager.GetLogger)
-using LoggerFactory = WelreLio.Sys.Logging.LogManager;
 
 namespace WelreLio.DataTree
 {
