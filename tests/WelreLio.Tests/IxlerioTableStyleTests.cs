@@ -4,7 +4,6 @@ using Ixlerio.Tables;
 using Ixlerio.Themes;
 using SkiaSharp;
 using Xunit;
-using Theme = Ixlerio.Themes.Theme;
 
 namespace WelreLio.Tests
 {
@@ -27,21 +26,22 @@ namespace WelreLio.Tests
             Assert.Equal(SKColor.Empty, copy.LineColor);
         }
 
-        // A theme names the table style whose ten colours all equal its own; one colour apart is no match.
+        // A table style matches the table format whose ten colours all equal its own; one colour apart is no
+        // match (TableStyle.MatchesFormat; the copy Themes/Theme.cs, whose MatchesStyle this test ran, is out).
         [Fact]
-        public void Theme_MatchesOnlyTheTableStyleWithAllItsColours()
+        public void TableStyle_MatchesOnlyTheFormatWithAllItsColours()
         {
-            var theme = new Theme { Name = "night" };
-            theme.LineColor = new SKColor(0x40, 0x40, 0x40);
-            var style = new TableStyle();
-            style.LineColor = theme.LineColor;
-            style.ForegroundColor = theme.ForegroundColor;
-            style.BackgroundColor = theme.BackgroundColor;
+            var style = new TableStyle { Name = "night" };
+            style.LineColor = new SKColor(0x40, 0x40, 0x40);
+            var format = new Ixlerio.Formatting.TableFormat();
+            format.LineColor = style.LineColor;
+            format.ForegroundColor = style.ForegroundColor;
+            format.BackgroundColor = style.BackgroundColor;
 
-            Assert.True(theme.MatchesStyle(style));
+            Assert.True(style.MatchesFormat(format));
 
-            style.FirstColumnLineColor = SKColors.Red;
-            Assert.False(theme.MatchesStyle(style));
+            format.FirstColumnLineColor = SKColors.Red;
+            Assert.False(style.MatchesFormat(format));
         }
 
         // A negative border index takes a column's border out; with no colour and no border left the

@@ -4,7 +4,6 @@ using System;
 using System.Globalization;
 using System.Text;
 using Ixlerio.Tables;
-using TableStyle = Ixlerio.Styles.TableStyle;
 
 namespace Ixlerio.Themes
 {
