@@ -47,14 +47,11 @@ namespace Ixlerio.Styles
             return "";
         }
 
-        // The same selector under the name NoteStyle calls.
+        // The same selector under the name DocumentTheme calls.
         public static string GetCssSelector(BlockType style) => GetSelector(style);
 
         // The same selector under the name ThemeConfig calls.
         public static string GetSelectorFromType(BlockType style) => GetSelector(style);
-
-        // The selector of the older paragraph style (H1..H7) that StyleSettings calls (DocumentTheme's).
-        public static string GetSelector(Ixlerio.Theming.ParagraphStyle style) => Ixlerio.Theming.StyleNames.GetCssClass(style);
     }
 }
 

@@ -4,10 +4,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using Newtonsoft.Json;
-using TextStyleType = Ixlerio.BlockType;
-using HeadingLinesType = Ixlerio.EdgeLines;
-using Justification = Ixlerio.TextAlignment;
-using ColorUtil = Ixlerio.ColorHelper;
 
 namespace Ixlerio.Styles
 {

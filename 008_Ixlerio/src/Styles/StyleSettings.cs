@@ -7,11 +7,6 @@ using Newtonsoft.Json;
 
 namespace Ixlerio.Styles
 {
-    using ThemeColors = Ixlerio.Styles.ColorScheme;
-    using ColorHex = Ixlerio.ColorHelper;
-    using StyleKind = Ixlerio.Theming.ParagraphStyle;
-    using HeadingLines = Ixlerio.EdgeLines;
-    using Justification = Ixlerio.TextAlignment;
     public class StyleSettings
     {
         [Newtonsoft.Json.JsonProperty(PropertyName = "Name")] public string Name = null;
@@ -57,12 +52,12 @@ namespace Ixlerio.Styles
 
         private void ResetColors()
         {
-            TextColorValue = DefaultColors.TextColor;
-            BackgroundColorValue = DefaultColors.BackgroundColor;
-            LinkColorValue = DefaultColors.LinkColor;
-            CursorColorValue = DefaultColors.CursorColor;
-            DesktopColorValue = DefaultColors.DesktopColor;
-            PaperEdgeColorValue = DefaultColors.PaperEdgeColor;
+            TextColorValue = DefaultColors.Text;
+            BackgroundColorValue = DefaultColors.Background;
+            LinkColorValue = DefaultColors.Link;
+            CursorColorValue = DefaultColors.Cursor;
+            DesktopColorValue = DefaultColors.Desktop;
+            PaperEdgeColorValue = DefaultColors.PaperEdge;
         }
 
         public void CopyColorsFrom(StyleSettings other)
@@ -123,19 +118,19 @@ namespace Ixlerio.Styles
         }
 
         public void ApplyTo(ThemeColors colors) {
-            colors.TextColor = TextColorValue;
-            colors.BackgroundColor = BackgroundColorValue;
-            colors.LinkColor = LinkColorValue;
-            colors.DesktopColor = DesktopColorValue;
-            colors.PaperEdgeColor = PaperEdgeColorValue;
-            colors.UpdateDerivedColors();
-            colors.CursorColor = CursorColorValue;
-            colors.H1Color = GetFontColor(StyleKind.H1) ?? colors.TextColor;
-            colors.H2Color = GetFontColor(StyleKind.H2) ?? colors.TextColor;
-            colors.H3Color = GetFontColor(StyleKind.H3) ?? colors.TextColor;
-            colors.H4Color = GetFontColor(StyleKind.H4) ?? colors.TextColor;
-            colors.H5Color = GetFontColor(StyleKind.H5) ?? colors.TextColor;
-            colors.H6Color = GetFontColor(StyleKind.H6) ?? colors.TextColor;
+            colors.Text = TextColorValue;
+            colors.Background = BackgroundColorValue;
+            colors.Link = LinkColorValue;
+            colors.Desktop = DesktopColorValue;
+            colors.PaperEdge = PaperEdgeColorValue;
+            colors.RecalculateColors();
+            colors.Cursor = CursorColorValue;
+            colors.Heading1 = GetFontColor(StyleKind.H1) ?? colors.Text;
+            colors.Heading2 = GetFontColor(StyleKind.H2) ?? colors.Text;
+            colors.Heading3 = GetFontColor(StyleKind.H3) ?? colors.Text;
+            colors.Heading4 = GetFontColor(StyleKind.H4) ?? colors.Text;
+            colors.Heading5 = GetFontColor(StyleKind.H5) ?? colors.Text;
+            colors.Heading6 = GetFontColor(StyleKind.H6) ?? colors.Text;
         }
 
         public void SetFontFamily(StyleKind kind, string family) {
@@ -221,13 +216,13 @@ namespace Ixlerio.Styles
             string textColor = Unscramble("£", "\u0004eÀVìA\u008AO£&") + TextColor.Substring(0, 6);
             var fontFamilies = new HashSet<string>();
             string defaultFamily = null;
-            string monospaceFamily = Ixlerio.Fonts.FontCatalog.Defaults.CodeFontFamily.Replace(Unscramble("ª", "Ya±\u001Eî]Ñ&í"), Unscramble("!", ""));
+            string monospaceFamily = Ixlerio.Common.Fonts.Defaults.MonospaceFamily.Replace(Unscramble("ª", "Ya±\u001Eî]Ñ&í"), Unscramble("!", ""));
             string literal = Unscramble("ÀÛÕ\u00ADº\u00A0¶½\u0080", "|jea*Eþ");
             fontFamilies.Add(monospaceFamily + Unscramble("A", "") + FontWeights.Normal.ToString());
             if (DefaultFontFamilies.Length != 0 && DefaultFontFamilies[0] != null)
                 defaultFamily = DefaultFontFamilies[0];
             else
-                defaultFamily = Ixlerio.Fonts.FontCatalog.Defaults.TextFontFamily.Replace(Unscramble("V", ""), Unscramble("\u0096", ""));
+                defaultFamily = Ixlerio.Common.Fonts.Defaults.BodyFamily.Replace(Unscramble("V", ""), Unscramble("\u0096", ""));
             fontFamilies.Add(defaultFamily + Unscramble(".", "Àg\u0091Z") + FontWeights.Normal.ToString() + Unscramble("5B\u000BG\u0019^*", ""));
 
             foreach (var kind in FontFamiliesDict.Keys)

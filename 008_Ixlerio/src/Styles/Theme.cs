@@ -4,12 +4,8 @@ using System.Globalization;
 using System.Text;
 using Newtonsoft.Json;
 using SkiaSharp;
-using HeadingLines = Ixlerio.EdgeLines;
-using Justification = Ixlerio.TextAlignment;
-using ThemeColors = Ixlerio.Styles.ColorScheme;
 namespace Ixlerio.Styles
 {
-	using ParagraphStyle = Ixlerio.BlockType; // inside the namespace, so that it is not hidden by Ixlerio.ParagraphStyle
 	public class Theme
 	{
 		public static readonly float[] HeadingScaleFactors = new float[] { 0.2f, 0.35f, 0.5f };
@@ -56,11 +52,11 @@ namespace Ixlerio.Styles
 		{
 			get
 			{
-				return ColorHelper.ToHex(TextColor);
+				return ColorHex.Format(TextColor);
 			}
 			set
 			{
-				TextColor = ColorHelper.FromHex(value);
+				TextColor = ColorHex.Parse(value);
 			}
 		}
 
@@ -69,11 +65,11 @@ namespace Ixlerio.Styles
 		{
 			get
 			{
-				return ColorHelper.ToHex(BackgroundColor);
+				return ColorHex.Format(BackgroundColor);
 			}
 			set
 			{
-				BackgroundColor = ColorHelper.FromHex(value);
+				BackgroundColor = ColorHex.Parse(value);
 			}
 		}
 
@@ -82,11 +78,11 @@ namespace Ixlerio.Styles
 		{
 			get
 			{
-				return ColorHelper.ToHex(LinkColor);
+				return ColorHex.Format(LinkColor);
 			}
 			set
 			{
-				LinkColor = ColorHelper.FromHex(value);
+				LinkColor = ColorHex.Parse(value);
 			}
 		}
 
@@ -95,11 +91,11 @@ namespace Ixlerio.Styles
 		{
 			get
 			{
-				return ColorHelper.ToHex(CursorColor);
+				return ColorHex.Format(CursorColor);
 			}
 			set
 			{
-				CursorColor = ColorHelper.FromHex(value);
+				CursorColor = ColorHex.Parse(value);
 			}
 		}
 
@@ -108,11 +104,11 @@ namespace Ixlerio.Styles
 		{
 			get
 			{
-				return ColorHelper.ToHex(DesktopColor);
+				return ColorHex.Format(DesktopColor);
 			}
 			set
 			{
-				DesktopColor = ColorHelper.FromHex(value);
+				DesktopColor = ColorHex.Parse(value);
 			}
 		}
 
@@ -121,11 +117,11 @@ namespace Ixlerio.Styles
 		{
 			get
 			{
-				return ColorHelper.ToHex(PaperEdgeColor);
+				return ColorHex.Format(PaperEdgeColor);
 			}
 			set
 			{
-				PaperEdgeColor = ColorHelper.FromHex(value);
+				PaperEdgeColor = ColorHex.Parse(value);
 			}
 		}
 
@@ -167,12 +163,12 @@ namespace Ixlerio.Styles
 
 		private void ResetColors()
 		{
-			TextColor = DefaultColors.TextColor;
-			BackgroundColor = DefaultColors.BackgroundColor;
-			LinkColor = DefaultColors.LinkColor;
-			CursorColor = DefaultColors.CursorColor;
-			DesktopColor = DefaultColors.DesktopColor;
-			PaperEdgeColor = DefaultColors.PaperEdgeColor;
+			TextColor = DefaultColors.Text;
+			BackgroundColor = DefaultColors.Background;
+			LinkColor = DefaultColors.Link;
+			CursorColor = DefaultColors.Cursor;
+			DesktopColor = DefaultColors.Desktop;
+			PaperEdgeColor = DefaultColors.PaperEdge;
 		}
 
 		public void CopyColorsFrom(Theme source)
@@ -313,19 +309,19 @@ namespace Ixlerio.Styles
 
 		public void ApplyTo(ThemeColors colors)
 		{
-			colors.TextColor = TextColor;
-			colors.BackgroundColor = BackgroundColor;
-			colors.LinkColor = LinkColor;
-			colors.DesktopColor = DesktopColor;
-			colors.PaperEdgeColor = PaperEdgeColor;
+			colors.Text = TextColor;
+			colors.Background = BackgroundColor;
+			colors.Link = LinkColor;
+			colors.Desktop = DesktopColor;
+			colors.PaperEdge = PaperEdgeColor;
 			colors.UpdateDerivedColors();
-			colors.CursorColor = CursorColor;
-			colors.H1Color = GetFontColor(ParagraphStyle.H1) ?? colors.TextColor;
-			colors.H2Color = GetFontColor(ParagraphStyle.H2) ?? colors.TextColor;
-			colors.H3Color = GetFontColor(ParagraphStyle.H3) ?? colors.TextColor;
-			colors.H4Color = GetFontColor(ParagraphStyle.H4) ?? colors.TextColor;
-			colors.H5Color = GetFontColor(ParagraphStyle.H5) ?? colors.TextColor;
-			colors.H6Color = GetFontColor(ParagraphStyle.H6) ?? colors.TextColor;
+			colors.Cursor = CursorColor;
+			colors.Heading1 = GetFontColor(ParagraphStyle.H1) ?? colors.Text;
+			colors.Heading2 = GetFontColor(ParagraphStyle.H2) ?? colors.Text;
+			colors.Heading3 = GetFontColor(ParagraphStyle.H3) ?? colors.Text;
+			colors.Heading4 = GetFontColor(ParagraphStyle.H4) ?? colors.Text;
+			colors.Heading5 = GetFontColor(ParagraphStyle.H5) ?? colors.Text;
+			colors.Heading6 = GetFontColor(ParagraphStyle.H6) ?? colors.Text;
 		}
 
 		public void SetFontFamily(ParagraphStyle style, string family)
@@ -435,7 +431,7 @@ namespace Ixlerio.Styles
 			string textHex = Decode("b", "\u008BeíbÓE¨Í\nád") + TextColorHex.Substring(0, 6);
 			HashSet<string> fontRequests = new HashSet<string>();
 			string bodyFont = null;
-			string interfaceFont = Ixlerio.Common.Properties.Resources.PrimaryFontFamily.Replace(Decode("û", "\u0010là~\u008D"), Decode("u", "ïü Qëø"));
+			string interfaceFont = Ixlerio.Rendering.Fonts.DefaultFonts.Interface.Replace(Decode("û", "\u0010là~\u008D"), Decode("u", "ïü Qëø"));
 			string extraFont = Decode("ÇÞÖÐµ½µ¸\u0087", "");
 			fontRequests.Add(interfaceFont + Decode("Y", "áÊ\u00A0\u0016É%M") + FontWeights.Regular);
 			if (DefaultFontFamilies.Length != 0 && DefaultFontFamilies[0] != null)
@@ -444,7 +440,7 @@ namespace Ixlerio.Styles
 			}
 			else
 			{
-				bodyFont = Ixlerio.Common.Properties.Resources.DefaultFontFamily.Replace(Decode("\u000E", ""), Decode("\r", "¯Ãø¹"));
+				bodyFont = Ixlerio.Rendering.Fonts.DefaultFonts.Body.Replace(Decode("\u000E", ""), Decode("\r", "¯Ãø¹"));
 			}
 			fontRequests.Add(bodyFont + Decode(";", "è¤O$\u008C\u0092") + FontWeights.Regular + Decode("d-z4H\t\u001B", "Å£§7º\u001A·"));
 			foreach (ParagraphStyle style in FontFamiliesByStyle.Keys)
@@ -546,7 +542,7 @@ namespace Ixlerio.Styles
 			foreach (ParagraphStyle style in FontFamiliesByStyle.Keys)
 			{
 				string family = GetFontFamily(style);
-				string selector = StyleSelectors.GetSelector(style);
+				string selector = StyleSelectors.Get(style);
 				if (selector != "")
 				{
 					css = css + Decode("]", "¤R\u0010P\u00959m6%{u") + scope + Decode("@", "") + selector + Decode("Ñ\u0083\n'.ssM^\u001C^^+$8\"XIW", "o\u001F\u0090Ò?ü¹\ruL±") + family + Decode("bwY'k", "");
@@ -554,31 +550,31 @@ namespace Ixlerio.Styles
 			}
 			foreach (ParagraphStyle style in ItalicByStyle.Keys)
 			{
-				string selector = StyleSelectors.GetSelector(style);
+				string selector = StyleSelectors.Get(style);
 				string italic = IsItalic(style) ? Decode("\u001Bëåæ´ÓÓ×ÙÙùê¸¬¾\u008A\u0084\u0097À", "[C$ºø\u0082\u001DªºU9X\u0012") : "";
 				css = css + Decode("\u009E", "Eî\u0082ÝîµÇ¢") + scope + Decode("A", "¬_[ù\u0019j¨") + selector + Decode("Ùz\u0002/6", "\u00A07ó.\u0087") + italic + Decode("qÿ\u0083", "");
 			}
 			foreach (ParagraphStyle style in FontWeightByStyle.Keys)
 			{
-				string selector = StyleSelectors.GetSelector(style);
+				string selector = StyleSelectors.Get(style);
 				int weight = GetFontWeight(style);
 				css = css + Decode("Õ", "¨ò-\u0017GPD\u00A0") + scope + Decode("\u009C", "+ÚV`Ò\u0006;C,") + selector + Decode("í¯ÑÂÉ\u0096\u0098\u0090r c~KNXC\u0004e", "") + $"{weight}" + Decode("(\u0010\\\"", "Ý_\u001F¶\u009E&\u00ADúá_ï");
 			}
 			foreach (ParagraphStyle style in JustificationByStyle.Keys)
 			{
-				string selector = StyleSelectors.GetSelector(style);
+				string selector = StyleSelectors.Get(style);
 				string alignment = (GetJustification(style) == Justification.Left) ? "" : ((GetJustification(style) == Justification.Right) ? Decode("", "\u000Eàih\u001Eù&kZ") : Decode("¡¹\u009B\u009EÜ\u0099lni{&\u0003ITVK#?o", "\u00954×4ýÜ)\u009EÈ"));
 				css = css + Decode("=", "bpït\u0010VÃí") + scope + Decode("~", "¤P¶²u\u0081") + selector + Decode("\u008DÏ±âé", "\r\u0094\u00AD^Ø$Õò2") + alignment + Decode("ñ~\0", "è\nc¥Ý\u0012\u0091mL");
 			}
 			foreach (ParagraphStyle style in FontColorByStyle.Keys)
 			{
-				string selector = StyleSelectors.GetSelector(style);
+				string selector = StyleSelectors.Get(style);
 				string color = FontColorByStyle[style].Substring(3, 6);
 				css = css + Decode("6", "\u0082\u0083ú;÷T") + scope + Decode("±", "") + selector + Decode("", "") + color + Decode("\r79A", "7 \u0083[\u001B");
 			}
 			foreach (ParagraphStyle style in LetterSpacingByStyle.Keys)
 			{
-				string selector = StyleSelectors.GetSelector(style);
+				string selector = StyleSelectors.Get(style);
 				float spacing = LetterSpacingByStyle[style];
 				if (spacing != 0f)
 				{
@@ -587,7 +583,7 @@ namespace Ixlerio.Styles
 			}
 			foreach (ParagraphStyle style in AllCapsByStyle.Keys)
 			{
-				string selector = StyleSelectors.GetSelector(style);
+				string selector = StyleSelectors.Get(style);
 				if (AllCapsByStyle[style])
 				{
 					css = css + Decode("ò", "") + scope + Decode("Ø", "") + selector + Decode("", "");
@@ -595,7 +591,7 @@ namespace Ixlerio.Styles
 			}
 			foreach (ParagraphStyle style in HeadingLinesByStyle.Keys)
 			{
-				string selector = StyleSelectors.GetSelector(style);
+				string selector = StyleSelectors.Get(style);
 				bool lineBelow = false;
 				bool lineAbove = false;
 				switch (HeadingLinesByStyle[style])

@@ -1,7 +1,7 @@
 // Types that the Theming files (DocumentTheme) name and no file declares; only what they use.
 namespace Ixlerio.Theming
 {
-    /// <summary>The paragraph styles a theme sets fonts, colours and lines for (also StyleSettings' StyleKind): normal text and the headings
+    /// <summary>The paragraph styles a theme sets fonts, colours and lines for: normal text and the headings
     /// H1 to H7 (in order: the theme's bold headings are the range H2..H7).</summary>
     public enum ParagraphStyle
     {
