@@ -21,10 +21,10 @@ namespace WelreLio.Model
         {
             get
             {
-                return AccessLevel == Enums.AccessRole.Admin ||
-                    AccessLevel == Enums.AccessRole.Writer ||
-                    AccessLevel == Enums.AccessRole.Reader ||
-                    AccessLevel == Enums.AccessRole.PublicReader;
+                return AccessLevel == Enums.AccessLevel.Admin ||
+                    AccessLevel == Enums.AccessLevel.Writer ||
+                    AccessLevel == Enums.AccessLevel.Reader ||
+                    AccessLevel == Enums.AccessLevel.PublicReader;
             }
         }
 
@@ -35,8 +35,8 @@ namespace WelreLio.Model
         {
             get
             {
-                return AccessLevel == Enums.AccessRole.Admin ||
-                    AccessLevel == Enums.AccessRole.Writer;
+                return AccessLevel == Enums.AccessLevel.Admin ||
+                    AccessLevel == Enums.AccessLevel.Writer;
             }
         }
 
@@ -79,7 +79,7 @@ namespace WelreLio.Model
         /// <summary>
         /// The access level for the user.
         /// </summary>
-        public Enums.AccessRole AccessLevel
+        public Enums.AccessLevel AccessLevel
         {
             get;
         }
@@ -104,7 +104,7 @@ namespace WelreLio.Model
         {
             get
             {
-                return AccessHelper.IsOwnBrain(CompanyId, Id);
+                return AccessChecker.HasAccess(CompanyId, Id);
             }
         }
 
@@ -124,12 +124,12 @@ namespace WelreLio.Model
 
         #region -- Construction --
 
-        public User(System.Guid id, String name, System.Guid companyId, String companyName, Enums.AccessRole accessLevel, Boolean isActive) :
+        public User(System.Guid id, String name, System.Guid companyId, String companyName, Enums.AccessLevel accessLevel, Boolean isActive) :
             this(id, name, companyId, companyName, accessLevel, isActive, new List<System.Guid>())
         {
         }
 
-        public User(System.Guid id, String name, System.Guid companyId, String companyName, Enums.AccessRole accessLevel, Boolean isActive, List<System.Guid> databaseIds)
+        public User(System.Guid id, String name, System.Guid companyId, String companyName, Enums.AccessLevel accessLevel, Boolean isActive, List<System.Guid> databaseIds)
         {
             // Store values.
 
@@ -163,7 +163,7 @@ namespace WelreLio.Model
                 String name = jObject[DecodeString("", "eN\u0091¢í'\u00AD")].Value<String>();
                 Guid companyId = Guid.Parse(jObject[DecodeString("I`xIIgQ", "")].Value<String>());
                 String companyName = jObject[DecodeString("WnBC_sZ?", "I5SCý\u0094Ee")].Value<String>();
-                Enums.AccessRole accessLevel = (Enums.AccessRole)jObject[DecodeString("", "³â\u0094\u001B92è\u008DOg")].Value<Int32>();
+                Enums.AccessLevel accessLevel = (Enums.AccessLevel)jObject[DecodeString("", "³â\u0094\u001B92è\u008DOg")].Value<Int32>();
                 Boolean isActive = jObject[DecodeString("", "\u0019À.´D\u0082ì\tn")].Value<Boolean>();
 
                 return new User(id, name, companyId, companyName, accessLevel, isActive);
