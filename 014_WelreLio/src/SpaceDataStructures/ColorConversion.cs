@@ -6,7 +6,7 @@ namespace WelreLio.SpaceDataStructures
         /// Expects hue, saturation and lightness each in 0..1; results are not clamped, so values
         /// outside that range can overflow the byte casts.
         /// </summary>
-        public static WelreLio.Graphics.ArgbColor HslToColor(double hue, double saturation, double lightness)
+        public static _xx__xxx__x___xx_xx___ HslToColor(double hue, double saturation, double lightness)
         {
             byte red = 0;
             byte green = 0;
@@ -56,7 +56,7 @@ namespace WelreLio.SpaceDataStructures
 
             // Called with three components, unlike the four-argument call in LabToRgb that passes
             // 255 first.
-            return WelreLio.Graphics.ArgbColor.FromArgb((int)red, (int)green, (int)blue);
+            return _xx__xxx__x___xx_xx___._x_xx__xx__x_xxxx_x_((int)red, (int)green, (int)blue);
         }
 
         /// <summary>
@@ -258,7 +258,7 @@ namespace WelreLio.SpaceDataStructures
             ColorConversion.LabToRgb(lStar, aStar, bStar, ColorConversion.D65WhitePoint, out r, out g, out b);
         }
 
-        public static WelreLio.Graphics.ArgbColor LabToRgb(double lStar, double aStar, double bStar)
+        public static _xx__xxx__x___xx_xx___ LabToRgb(double lStar, double aStar, double bStar)
         {
             byte r = 0;
             byte g = 0;
@@ -267,7 +267,7 @@ namespace WelreLio.SpaceDataStructures
             // Always uses the D50 white point.
             ColorConversion.LabToRgb(lStar, aStar, bStar, ColorConversion.D50WhitePoint, out r, out g, out b);
 
-            return WelreLio.Graphics.ArgbColor.FromArgb(255, (int)r, (int)g, (int)b);
+            return _xx__xxx__x___xx_xx___._x_xx__xx__x_xxxx_x_(255, (int)r, (int)g, (int)b);
         }
     }
 }
