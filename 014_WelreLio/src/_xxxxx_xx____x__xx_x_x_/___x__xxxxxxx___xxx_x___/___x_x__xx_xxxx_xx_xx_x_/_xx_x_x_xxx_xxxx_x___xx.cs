@@ -38,13 +38,14 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.___x_x__xx_x
         public string LHCheck { get; set; }
 
         [DataMember(Name = "AccountType")]
-        public WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x_x_x_xx____x_____xx AccountType { get; set; }
+        public _xxx_x_xxx_xx_xx_____x__ AccountType { get; set; }
 
         [DataMember(Name = "GroupIds")]
         public List<Guid> GroupIds { get; set; } = new List<Guid>();
         
         public static _xx_x_x_xxx_xxxx_x___xx
-            _xxx_xxxxxxxxxxx__x_x__x(WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.UserInfo user)
+            _xxx_xxxxxxxxxxx__x_x__x(WelreLio._xxxxx_xx____x__xx_x_x_._x_____x___xx___x_____xx
+                ._xxxxx__xx____xx__xxx__x user)
         {
             return new _xx_x_x_xxx_xxxx_x___xx
             {
@@ -53,7 +54,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.___x_x__xx_x
                 EmailAddress = user.Email,
                 FirstName = user.FirstName,
                 LastName = user.LastName,
-                AccountType = user.AccountType,
+                AccountType = user._xx_x___xx_x_____xxx__x_,
                 LVer = user.LVer,
                 LHCheck = user.LHCheck,
                 LVUntil = user.LVUntil,
