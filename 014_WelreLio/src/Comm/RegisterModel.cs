@@ -1,4 +1,3 @@
-using System;
 using System.Globalization;
 using System.Text;
 using Newtonsoft.Json;
@@ -33,7 +32,7 @@ namespace WelreLio.Comm
         public Version ApplicationVersion { get; private set; }
 
         [JsonProperty(Required = Required.Always, PropertyName = "OsType")]
-        public OperatingSystemKind OsType { get; set; }
+        public Enums.OsType OsType { get; set; }
 
         [JsonProperty(Required = Required.Always, PropertyName = "OsVersion")]
         public string OsVersionString
@@ -98,10 +97,10 @@ namespace WelreLio.Comm
 
         public static string Encode(string plaintText)
         {
-            return global::WelreLio.___xx_xxx_________xx_x__.StringCipher.Encrypt(plaintText, obfuscatedConstant);
+            return Encryptor.Encrypt(plaintText, obfuscatedConstant);
         }
 
-        public static string BuildJsonMsg(ApplicationInfo encryptionLevel, string method, Uri uri, Guid sessionId, DateTimeOffset timestamp, string contractName)
+        public static string BuildJsonMsg(Encryption_level encryptionLevel, string method, Uri uri, Guid sessionId, DateTimeOffset timestamp, string contractName)
         {
             var requestId = Guid.NewGuid();
             var clientSideSignature = ComputeHmacSha256(requestId, method, uri, timestamp, contractName);
@@ -111,14 +110,14 @@ namespace WelreLio.Comm
                 RequestId = requestId,
                 SessionId = sessionId,
                 Mac = clientSideSignature,
-                MachineId = encryptionLevel.___x_x___x_x__xxxx_x_x__,
-                ApplicationVersion = encryptionLevel._x___xxx_xx_x_xx_x_x____,
-                OsType = encryptionLevel._x____x___xx__xx_xx_x_x,
-                OsVersion = encryptionLevel._xx__x___xxx_xx_xx__x_x,
-                OsDescription = encryptionLevel.__x____xxx__xx_______x_
+                MachineId = encryptionLevel.MachineId,
+                ApplicationVersion = encryptionLevel.ApplicationVersion,
+                OsType = encryptionLevel.OsType,
+                OsVersion = encryptionLevel.OsVersion,
+                OsDescription = encryptionLevel.OsDescription
             });
 
-            return global::WelreLio.___xx_xxx_________xx_x__.StringCipher.Encrypt(json, obfuscatedConstant);
+            return Encryptor.EncryptMessage(json, obfuscatedConstant);
         }
     }
 }

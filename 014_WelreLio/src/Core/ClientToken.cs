@@ -62,7 +62,7 @@ namespace WelreLio.Core
               Required = Required.Always,
               PropertyName = "OsType"
         )]
-		public OperatingSystemKind   OsType
+		public ___x_x____xxx_____x_x   OsType
 		{
 			get; set;
 		}
@@ -169,12 +169,12 @@ namespace WelreLio.Core
         public static string Decrypt(string text)
         {
             return
-                global::WelreLio.___xx_xxx_________xx_x__.StringCipher.Decrypt(
+                _xxxxx___xx__xx_xxxx_xxx.___xx_x_x____xx_xx___xx_(
                     text, encryptionKey
                 );
         }
 
-        public static string CreateEncrypted(ApplicationInfo clientInfo, string method, Uri uri, Guid sessionId, DateTimeOffset timestamp, string body)
+        public static string CreateEncrypted(__xxx_xxx___x_x_____xxx_ clientInfo, string method, Uri uri, Guid sessionId, DateTimeOffset timestamp, string body)
         {
             Guid requestId = Guid.NewGuid();
 
@@ -198,23 +198,23 @@ namespace WelreLio.Core
                     = mac,
 
                   MachineId
-                    = clientInfo.___x_x___x_x__xxxx_x_x__,
+                    = clientInfo._x_x_x___xx__x_xx_xx__xx,
 
                   ApplicationVersion
-                    = clientInfo._x___xxx_xx_x_xx_x_x____,
+                    = clientInfo.________xxxxx_x_xxxxx_x,
 
                   OsType
-                    = clientInfo._x____x___xx__xx_xx_x_x,
+                    = clientInfo.__x_xx___xx__x___x_xx_,
 
                   OsVersion
-                    = clientInfo._xx__x___xxx_xx_xx__x_x,
+                    = clientInfo.______xx__x_x_xx__x__xxx,
 
                   OsDescription
-                    = clientInfo.__x____xxx__xx_______x_,
+                    = clientInfo._xxx__x___x__xxxx__x_x,
             };
 
-            return global::WelreLio.___xx_xxx_________xx_x__.StringCipher
-                .Encrypt(
+            return _xxxxx___xx__xx_xxxx_xxx
+                .__x_xxx_____x__x__x_x_x_(
                      JsonConvert.SerializeObject(token)
                    , encryptionKey
                 );

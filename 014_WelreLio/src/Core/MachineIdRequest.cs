@@ -1,4 +1,3 @@
-using System;
 using Newtonsoft.Json;
 using System.Security.Cryptography;
 using System.Globalization;
@@ -57,7 +56,7 @@ public sealed class MachineIdRequest
 	public Version ApplicationVersion { get; private set; }
 
 	[JsonProperty (Required = Required.Always, PropertyName = "OsType")]
-	public OperatingSystemKind OsType { get; set; }
+	public Definitions.OsType OsType { get; set; }
 
 	[JsonProperty (Required = Required.Always, PropertyName = "OsVersion")]
 	public string OsVersionString
@@ -134,29 +133,29 @@ public sealed class MachineIdRequest
     /// </summary>
     public static string Decrypt (string text)
     {
-        return global::WelreLio.___xx_xxx_________xx_x__.StringCipher.Decrypt (text, SecretKey);
+        return CryptoHelper.DecryptString (text, SecretKey);
     }
 
     /// <summary>
     /// Builds the encrypted machine identification token of a request.
     /// </summary>
-    public static string CreateAuthorizationToken (ApplicationInfo machineInfo, string requestMethod, Uri requestUri, Guid sessionId, DateTimeOffset dateRequested, string bodyJson)
+    public static string CreateAuthorizationToken (MachineInfo machineInfo, string requestMethod, Uri requestUri, Guid sessionId, DateTimeOffset dateRequested, string bodyJson)
     {
 		var		requestId	=	Guid.NewGuid		();
          
         string	mac			=	BuildAuthorizationHash (requestId, requestMethod, requestUri, dateRequested, bodyJson);
 
-        return	global::WelreLio.___xx_xxx_________xx_x__.StringCipher.Encrypt (
+        return	CryptoHelper.EncryptString (
             JsonConvert.SerializeObject (new MachineIdRequest
 			{
 				RequestId			=	requestId,
 				SessionId			=	sessionId,
 				Mac					=	mac,
-				MachineId			=	machineInfo.___x_x___x_x__xxxx_x_x__,
-				ApplicationVersion	=	machineInfo._x___xxx_xx_x_xx_x_x____,
-				OsType				=	machineInfo._x____x___xx__xx_xx_x_x,
-				OsVersion			=	machineInfo._xx__x___xxx_xx_xx__x_x,
-				OsDescription		=	machineInfo.__x____xxx__xx_______x_,
+				MachineId			=	machineInfo.MachineId,
+				ApplicationVersion	=	machineInfo.ApplicationVersion,
+				OsType				=	machineInfo.OsType,
+				OsVersion			=	machineInfo.OsVersion,
+				OsDescription		=	machineInfo.OsDescription,
             }), SecretKey);
     }
     #endregion

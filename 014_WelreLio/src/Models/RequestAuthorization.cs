@@ -33,7 +33,7 @@ namespace WelreLio.Models
         public Version ApplicationVersion { get; private set; }
 
         [JsonProperty(Required = Required.Always, PropertyName = "OsType")]
-        public OperatingSystemKind OsType { get; set; }
+        public ModelTypes.OsType OsType { get; set; }
 
         [JsonProperty(Required = Required.Always, PropertyName = "OsVersion")]
         public string OsVersionString
@@ -91,27 +91,27 @@ namespace WelreLio.Models
 		}
 
 		public static string Decrypt(string value) {
-			return global::WelreLio.___xx_xxx_________xx_x__.StringCipher.Decrypt(value, EncryptionKey);
+			return CryptoHelper.Decrypt(value, EncryptionKey);
 		}
 
         /// <summary>
         /// Creates an Authorization header
         /// </summary>
-        public static string CreateAuthorizationHeader(ApplicationInfo clientInfo, string method, System.Uri uri, System.Guid sessionId, System.DateTimeOffset timestamp, string content)
+        public static string CreateAuthorizationHeader(ClientInfo clientInfo, string method, System.Uri uri, System.Guid sessionId, System.DateTimeOffset timestamp, string content)
 		{
 			var requestId = Guid.NewGuid();
 
 			var mac = ComputeMac(requestId, method, uri, timestamp, content);
 
-			return global::WelreLio.___xx_xxx_________xx_x__.StringCipher.Encrypt(JsonConvert.SerializeObject(new  RequestAuthorization
+			return CryptoHelper.Encrypt(JsonConvert.SerializeObject(new  RequestAuthorization
 			{ RequestId = requestId,
 			  SessionId = sessionId,
 			  Mac = mac,
-			  MachineId = clientInfo.___x_x___x_x__xxxx_x_x__,
-			  ApplicationVersion = clientInfo._x___xxx_xx_x_xx_x_x____,
-			  OsType = clientInfo._x____x___xx__xx_xx_x_x,
-			  OsVersion = clientInfo._xx__x___xxx_xx_xx__x_x,
-			  OsDescription = clientInfo.__x____xxx__xx_______x_}), EncryptionKey);
+			  MachineId = clientInfo.MachineId,
+			  ApplicationVersion = clientInfo.ApplicationVersion,
+			  OsType = clientInfo.OsType,
+			  OsVersion = clientInfo.OsVersion,
+			  OsDescription = clientInfo.OsDescription}), EncryptionKey);
 		}
     }
 }

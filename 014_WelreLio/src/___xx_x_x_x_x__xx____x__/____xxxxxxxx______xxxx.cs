@@ -102,7 +102,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
         /// Tipus del so operatiu
         /// </summary>
         [JsonProperty(PropertyName = "OsType", Required = Required.Always)]
-        public WelreLio.Core.Model.ClientPlatform _xx____xx_xx_xx_x______x { get; set; }
+        public WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.___x_x_xxx____xxx__x_xx _xx____xx_xx_xx_x______x { get; set; }
 
         /// <summary>
         /// Versió del sistema operatiu

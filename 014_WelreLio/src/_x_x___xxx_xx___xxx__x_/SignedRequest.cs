@@ -31,7 +31,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_
         public Version ApplicationVersion { get; private set; }
 
         [JsonProperty(Required = Required.Always, PropertyName = "OsType")]
-        public OperatingSystemKind OsType { get; set; }
+        public ___x___xxx_x_x__x_____x_._x__x____x_xx____x____x_ OsType { get; set; }
 
         [JsonProperty(Required = Required.Always, PropertyName = "OsVersion")]
         public string OsVersionText
@@ -70,7 +70,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_
             return BitConverter.ToString(hmac.ComputeHash(bytes)).Replace(Unscramble("È", "\u0084\r|×e*%1\u0008¼"), "").ToLower(CultureInfo.InvariantCulture);
         }
 
-        public static string DecryptPayload(string payload) => global::WelreLio.___xx_xxx_________xx_x__.StringCipher.Decrypt(payload, PayloadKey);
+        public static string DecryptPayload(string payload) => ____xx_x_x_x______xxxx._x_____xx___xxx__xxxx__(payload, PayloadKey);
 
         static SignedRequest()
         {
@@ -87,20 +87,20 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_
             HmacKey = Encoding.UTF8.GetBytes(builder.ToString());
         }
 
-        public static string CreateEncryptedHeader(ApplicationInfo environment, string method, Uri uri, Guid sessionId, DateTimeOffset timestamp, string body)
+        public static string CreateEncryptedHeader(_______x_xx__xx_x environment, string method, Uri uri, Guid sessionId, DateTimeOffset timestamp, string body)
         {
             Guid requestId = Guid.NewGuid();
             string mac = ComputeMac(requestId, method, uri, timestamp, body);
-            return global::WelreLio.___xx_xxx_________xx_x__.StringCipher.Encrypt(JsonConvert.SerializeObject(new SignedRequest
+            return ____xx_x_x_x______xxxx._x___x_xx_xxx__x___xxx(JsonConvert.SerializeObject(new SignedRequest
             {
                 RequestId = requestId,
                 SessionId = sessionId,
                 Mac = mac,
-                MachineId = environment.___x_x___x_x__xxxx_x_x__,
-                ApplicationVersion = environment._x___xxx_xx_x_xx_x_x____,
-                OsType = environment._x____x___xx__xx_xx_x_x,
-                OsVersion = environment._xx__x___xxx_xx_xx__x_x,
-                OsDescription = environment.__x____xxx__xx_______x_
+                MachineId = environment.__x_____xxxxx__xxx_x_x_x,
+                ApplicationVersion = environment.____xxxx____xxxx___xxx__,
+                OsType = environment._xxx____xx_xxx_x_xxxxxxx,
+                OsVersion = environment._xxx_xx_x_xxxxx__xxx,
+                OsDescription = environment.___x_x_x____xxx__xxxx_x_
             }), PayloadKey);
         }
     }

@@ -49,7 +49,7 @@ namespace WelreLio.Cloud
 
 
         [JsonProperty(Required = Required.Always, PropertyName = "OsType")]
-        public OperatingSystemKind OsType { get; set; }
+        public OperatingSystemType OsType { get; set; }
 
 
         [JsonProperty(Required = Required.Always, PropertyName = "OsVersion")]
@@ -102,11 +102,11 @@ namespace WelreLio.Cloud
 
         public static String Encrypt(String text)
         {
-            return global::WelreLio.___xx_xxx_________xx_x__.StringCipher.Encrypt(text, _secretKey);
+            return Utilities.Encrypt(text, _secretKey);
         }
 
         public static String CreateAuthenticationHeader(
-            ApplicationInfo
+            ClientInfo
                 clientInfo,
             String method,
             Uri requestUri,
@@ -120,7 +120,7 @@ namespace WelreLio.Cloud
                                                                           timestamp,
                                                                           body);
 
-            return global::WelreLio.___xx_xxx_________xx_x__.StringCipher.Encrypt(JsonConvert.SerializeObject(
+            return Utilities.EncryptForHeader(JsonConvert.SerializeObject(
                                       new
                                           RequestAuthentication
                                       {
@@ -130,16 +130,16 @@ namespace WelreLio.Cloud
                                           Mac =
                                               mac,
                                           MachineId = clientInfo.
-                                                                                      ___x_x___x_x__xxxx_x_x__,
+                                                                                      MachineId,
                                           ApplicationVersion = clientInfo.
-                                                                                      _x___xxx_xx_x_xx_x_x____,
+                                                                                      ApplicationVersion,
                                           OsType = clientInfo.
-                                                                                      _x____x___xx__xx_xx_x_x,
+                                                                                      OsType,
                                           OsVersion =
                                               clientInfo.
-                                                  _xx__x___xxx_xx_xx__x_x,
+                                                  OsVersion,
                                           OsDescription = clientInfo.
-                                                                                      __x____xxx__xx_______x_
+                                                                                      OsDescription
                                       }), _secretKey);
         }
     }
