@@ -4,7 +4,7 @@ using SkiaSharp;
 
 namespace Ixlerio.Styles
 {
-    /// <summary>The colours a style applies (DocumentStyle.ApplyColors, Preferences.ApplyTo, ThemeConfig.ApplyColorsTo as ThemeColors): text, background, link, cursor,
+    /// <summary>The colours a style applies (DocumentStyle.ApplyColors): text, background, link, cursor,
     /// desktop, paper edge and the six heading colours.</summary>
     public class ColorScheme
     {
@@ -49,9 +49,6 @@ namespace Ixlerio.Styles
 
         // The same selector under the name DocumentTheme calls.
         public static string GetCssSelector(BlockType style) => GetSelector(style);
-
-        // The same selector under the name ThemeConfig calls.
-        public static string GetSelectorFromType(BlockType style) => GetSelector(style);
     }
 }
 

@@ -1,11 +1,6 @@
 using Ixlerio.Themes;
 using Newtonsoft.Json;
 using SkiaSharp;
-using Ixlerio.Styles;
-using HeadingLinesType = Ixlerio.EdgeLines;
-using Justification = Ixlerio.TextAlignment;
-using CssSelectorHelper = Ixlerio.Styles.StyleSelectors;
-using ThemeColors = Ixlerio.Styles.ColorScheme;
 using System;
 using System.Globalization;
 using System.Collections.Generic;
@@ -13,7 +8,6 @@ using System.Text;
 
 namespace Ixlerio.Themes
 {
-    using TextStyle = Ixlerio.BlockType; // inside the namespace, so that it is not hidden by Ixlerio.TextStyle
     public class ThemeConfig // 主题配置类
     {
         [JsonProperty("Name")]
@@ -297,7 +291,7 @@ namespace Ixlerio.Themes
             // 初始化字体片段哈希集
             HashSet<string> cssPieces = new HashSet<string>();
             string defaultFont = null;
-            string bodyFont = Ixlerio.Common.Properties.Resources.PrimaryFontFamily.Replace(DecodeString("¤", "\u00AD£ZØ\n"), DecodeString("I", "õÆ\u000C\u0099Óý[\u0089|ëU"));
+            string bodyFont = Ixlerio.Assets.Fonts.FontResources.BodyFontFamily.Replace(DecodeString("¤", "\u00AD£ZØ\n"), DecodeString("I", "õÆ\u000C\u0099Óý[\u0089|ëU"));
             string fallbackFamily = DecodeString("äÿùñÖÜÒÙ¤", "\u0081¤\u007Fã");
             cssPieces.Add(bodyFont + DecodeString("\u009D", "") + FontWeights.Normal.ToString());
             if (DefaultFontFamilies.Length != 0 && DefaultFontFamilies[0] != null)
@@ -306,7 +300,7 @@ namespace Ixlerio.Themes
             }
             else
             {
-                defaultFont = Ixlerio.Common.Properties.Resources.DefaultFontFamily.Replace(DecodeString("\u0095", ""), DecodeString("º", "»\u0003!±Ô?Ñ\u0090~"));
+                defaultFont = Ixlerio.Assets.Fonts.FontResources.FallbackFontFamily.Replace(DecodeString("\u0095", ""), DecodeString("º", "»\u0003!±Ô?Ñ\u0090~"));
             }
             cssPieces.Add(defaultFont + DecodeString("\u0086", "") + FontWeights.Normal.ToString() + DecodeString("", ""));
             // 如果配置中包含字体族定义，添加对应的字体片段

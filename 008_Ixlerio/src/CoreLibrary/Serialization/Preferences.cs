@@ -4,11 +4,6 @@ using System.Globalization;
 using System.Text;
 using Newtonsoft.Json;
 using SkiaSharp;
-using Ixlerio.Styles;
-using BoldMode = Ixlerio.BlockType;
-using FontDecoration = Ixlerio.EdgeLines;
-using Alignment = Ixlerio.TextAlignment;
-using ColorFormat = Ixlerio.ColorHelper;
 
 namespace Ixlerio.CoreLibrary.Serialization
 {
@@ -20,7 +15,7 @@ namespace Ixlerio.CoreLibrary.Serialization
             // Start from the default scheme's colors.
             SetDefaultColors();
             DefaultFontFamilies = new string[] { null };
-            DefaultFontWeight = FontWeights.Regular;
+            DefaultFontWeight = FontDefaults.Weight;
             HeadingScaleFactor = HeadingScaleFactors[2];
         }
 
@@ -260,7 +255,7 @@ namespace Ixlerio.CoreLibrary.Serialization
             {
                 if (mode >= BoldMode.H1 &&
                     mode <= BoldMode.H6)
-                    return FontWeights.Bold;
+                    return FontDefaults.HeadingWeight;
 
                 return DefaultFontWeight;
             }
@@ -539,24 +534,24 @@ namespace Ixlerio.CoreLibrary.Serialization
             var fontStacks = new HashSet<string>();
             string defaultFamily = null;
 
-            var bodyFontStack = Ixlerio.Common.Properties.Resources.PrimaryFontFamily
+            var bodyFontStack = Ixlerio.Workspace.Settings.Typography.BodyFontStack
                 .Replace(Unscramble("Ö", "Íé_ßá\u009D\u0014ãcKÉÜd"), Unscramble("-", ""));
             var delimiter = Unscramble("", "JÁ0\u0096>Zù÷\u0002å\u000BÛ");
-            fontStacks.Add(bodyFontStack + Unscramble("?", "") + FontWeights.Regular.ToString());
+            fontStacks.Add(bodyFontStack + Unscramble("?", "") + FontDefaults.Weight.ToString());
 
             if (DefaultFontFamilies.Length != 0 && DefaultFontFamilies[0] != null)
                 defaultFamily = DefaultFontFamilies[0];
             else
-                defaultFamily = Ixlerio.Common.Properties.Resources.DefaultFontFamily
+                defaultFamily = Ixlerio.Workspace.Settings.Typography.DefaultFontFamily
                     .Replace(Unscramble("n", ".`jU\\"), Unscramble("³", "\u0089t¡ø\u000CÃHfÍó"));
 
-            fontStacks.Add(defaultFamily + Unscramble("%", "²\u008Ansyq¨v") + FontWeights.Regular.ToString() +
+            fontStacks.Add(defaultFamily + Unscramble("%", "²\u008Ansyq¨v") + FontDefaults.Weight.ToString() +
                            Unscramble("X\u0019®à¼õ÷", "N\u0099U7ôr"));
 
             foreach (var key in FontFamiliesDict.Keys)
             {
                 var family = GetFontFamily(key).Replace(' ', '+');
-                family = family + Unscramble("©", "") + FontWeights.Regular.ToString() +
+                family = family + Unscramble("©", "") + FontDefaults.Weight.ToString() +
                          Unscramble("", "DP§\u0019\u0018¼±");
                 fontStacks.Add(family);
             }
@@ -700,7 +695,7 @@ namespace Ixlerio.CoreLibrary.Serialization
             foreach (var key in FontFamiliesDict.Keys)
             {
                 var family = GetFontFamily(key);
-                var className = StyleSelectors.GetSelector(key);
+                var className = BoldModeNames.ToCssClass(key);
 
                 if (className != "")
                     css = css + Unscramble("\u009A", "\u0093[Àà\u000B§+Ã¿\u008A") + scope +
@@ -710,7 +705,7 @@ namespace Ixlerio.CoreLibrary.Serialization
 
             foreach (var key in FontItalicDict.Keys)
             {
-                var className = StyleSelectors.GetSelector(key);
+                var className = BoldModeNames.ToCssClass(key);
                 var italic = IsItalic(key) ? Unscramble("O_YJh?'#\r\rUV\u0014ðêþðÃ\u009C", "\u0011ïì;ºÛÚL") : "";
                 css = css + Unscramble("\u000B", "\u0091ÊÃàxø>è¼\u0087") + scope +
                       Unscramble("\u0011", "]\u001EËé\u0096") + className + Unscramble("Å\u0097ùÚ\"", "") + italic +
@@ -719,7 +714,7 @@ namespace Ixlerio.CoreLibrary.Serialization
 
             foreach (var key in FontWeightDict.Keys)
             {
-                var className = StyleSelectors.GetSelector(key);
+                var className = BoldModeNames.ToCssClass(key);
                 var weight = GetFontWeight(key);
 
                 css = string.Concat(new[]
@@ -731,7 +726,7 @@ namespace Ixlerio.CoreLibrary.Serialization
 
             foreach (var key in JustificationDict.Keys)
             {
-                var className = StyleSelectors.GetSelector(key);
+                var className = BoldModeNames.ToCssClass(key);
                 var alignment = GetJustification(key) == Alignment.Left
                     ? ""
                     : GetJustification(key) == Alignment.Right
@@ -744,7 +739,7 @@ namespace Ixlerio.CoreLibrary.Serialization
 
             foreach (var key in FontColorDict.Keys)
             {
-                var className = StyleSelectors.GetSelector(key);
+                var className = BoldModeNames.ToCssClass(key);
                 var color = FontColorDict[key].Substring(3, 6);
                 css = css + Unscramble("\u0096", "eÕ\u0080à,4") + scope + Unscramble("w", "|ä+Ê\u0017@\u008C") +
                       className + Unscramble("\rO1bi382\n\u001EIZ¢", "") + color + Unscramble("þÆ®Ð", "");
@@ -752,7 +747,7 @@ namespace Ixlerio.CoreLibrary.Serialization
 
             foreach (var key in FontLetterSpacingDict.Keys)
             {
-                var className = StyleSelectors.GetSelector(key);
+                var className = BoldModeNames.ToCssClass(key);
                 var spacing = FontLetterSpacingDict[key];
                 if (spacing == 0) continue;
                 css = string.Concat(new[]
@@ -766,7 +761,7 @@ namespace Ixlerio.CoreLibrary.Serialization
 
             foreach (var key in FontIsAllCapsDict.Keys)
             {
-                var className = StyleSelectors.GetSelector(key);
+                var className = BoldModeNames.ToCssClass(key);
                 if (FontIsAllCapsDict[key])
                     css = css + Unscramble("\u0084", "") + scope + Unscramble(">", "ëþ\u008F£\nî?«w") + className +
                           Unscramble("", "è,nOr\u0094w");
@@ -774,7 +769,7 @@ namespace Ixlerio.CoreLibrary.Serialization
 
             foreach (var key in HeadingLinesTypeDict.Keys)
             {
-                var className = StyleSelectors.GetSelector(key);
+                var className = BoldModeNames.ToCssClass(key);
 
                 var bottom = false;
                 var top = false;
