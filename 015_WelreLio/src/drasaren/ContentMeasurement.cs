@@ -8,9 +8,9 @@ namespace WelreLio.drasaren
 
         public readonly float Length;
 
-        public readonly Ixlerio._x__x__x_x_xx_x_xxxx___._xxx___xxxx__xx_xx_____ Kind;
+        public readonly global::CalsaVia.ContainerBox Kind;
 
-        public ContentMeasurement(int index, float start, float length, Ixlerio._x__x__x_x_xx_x_xxxx___._xxx___xxxx__xx_xx_____ kind)
+        public ContentMeasurement(int index, float start, float length, global::CalsaVia.ContainerBox kind)
         {
             Index = index;
             Start = start;
