@@ -3,8 +3,8 @@ using SkiaSharp;
 namespace Ixlerio
 {
     /// <summary>
-    /// The hex form of the theme and table colours (ColorHelper, called by Theme, ThemeConfig,
-    /// TableStyle and TableColorScheme for their JSON properties and declared nowhere): "#AARRGGBB"
+    /// The hex form of the theme and table colours (ColorHelper, called by TableStyle and the
+    /// formula and text styles for their JSON properties and declared nowhere): "#AARRGGBB"
     /// out, any form SKColor parses in; an empty or unreadable text is no colour (transparent).
     /// </summary>
     public static class ColorHelper

@@ -69,7 +69,7 @@ namespace Ixlerio.Common.Properties
 
 namespace Ixlerio.Fonts
 {
-    /// <summary>The font catalog's default families that NoteStyle reads (the code and text fonts), looked up in
+    /// <summary>The font catalog's default families that DocumentTheme and CalsaViaTheme read (the code and text fonts), looked up in
     /// the library's resources as DocumentStyle's Resources does.</summary>
     public static partial class FontCatalog
     {
