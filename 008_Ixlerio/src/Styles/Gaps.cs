@@ -4,7 +4,7 @@ using SkiaSharp;
 
 namespace Ixlerio.Styles
 {
-    /// <summary>The colours a style applies (DocumentStyle.ApplyColors, Preferences.ApplyTo, ThemeConfig.ApplyColorsTo as ThemeColors): text, background, link, cursor,
+    /// <summary>The colours a style applies (DocumentStyle.ApplyColors): text, background, link, cursor,
     /// desktop, paper edge and the six heading colours.</summary>
     public class ColorScheme
     {
@@ -47,14 +47,8 @@ namespace Ixlerio.Styles
             return "";
         }
 
-        // The same selector under the name NoteStyle calls.
+        // The same selector under the name DocumentTheme calls.
         public static string GetCssSelector(BlockType style) => GetSelector(style);
-
-        // The same selector under the name ThemeConfig calls.
-        public static string GetSelectorFromType(BlockType style) => GetSelector(style);
-
-        // The selector of the older paragraph style (H1..H7) that StyleSettings calls (DocumentTheme's).
-        public static string GetSelector(Ixlerio.Theming.ParagraphStyle style) => Ixlerio.Theming.StyleNames.GetCssClass(style);
     }
 }
 
@@ -75,7 +69,7 @@ namespace Ixlerio.Common.Properties
 
 namespace Ixlerio.Fonts
 {
-    /// <summary>The font catalog's default families that NoteStyle reads (the code and text fonts), looked up in
+    /// <summary>The font catalog's default families that DocumentTheme and CalsaViaTheme read (the code and text fonts), looked up in
     /// the library's resources as DocumentStyle's Resources does.</summary>
     public static partial class FontCatalog
     {
