@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System;
 using System.Runtime.Serialization;
 using WelreLio.ExchangeFormats;
 
