@@ -1,8 +1,6 @@
 using System;
 using WelreLio.cloud.Types;
 using WelreLio.Utilities;
-using BrainSetting = WelreLio.Core.Models.PropertyDefinition;
-using BrainSettingDataType = WelreLio.Core.Models.PropertyDataType;
 
 namespace WelreLio.cloud
 {
@@ -44,7 +42,7 @@ namespace WelreLio.cloud
                 throw new Exception(Decode("\u009A\u0089\u0084\u008Ac`RrGETs[#%=3\u0015\u0001\0\u00189åÿó¹ÉÔ\u008EÖÓ±¸¤¨«", "°ðÃ\u0084o>"));
             }
             string settingName = Decode("", "\u007F¢TÐ*") + (string)SettingTable[index * 3 + 1];
-            return GuidGenerator.FromName(brainId, settingName);
+            return GuidGenerator.FromGuidAndName(brainId, settingName);
         }
 
         private static readonly DateTime FixedDateTime = new DateTime(2018, 10, 29, 0, 0, 0, DateTimeKind.Utc);
