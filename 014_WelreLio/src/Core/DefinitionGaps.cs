@@ -1,4 +1,4 @@
-// Gap: the tag and property definitions that BuiltInTags and StaticDefinitions (WelreLio.Core) create, from the
+// Gap: the tag and property definitions that BuiltInTags (WelreLio.Core) and StandardWaves create, from the
 // namespaces they import (WelreLio.Core.PersistableObjects, WelreLio.Core.Models), and the name-based Guids they call
 // (GuidExtensions in WelreLio.Common, GuidGenerator in WelreLio.Utilities); declared nowhere. The Guids hand on to
 // WelreLio.Sys.GuidUtility, which makes the same Guid from the same brain and name.

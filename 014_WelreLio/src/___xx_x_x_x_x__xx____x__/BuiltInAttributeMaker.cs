@@ -1,7 +1,6 @@
 namespace WelreLio.___xx_x_x_x_x__xx____x__ {
     using System;
     using _xxx___xx_xxx__xxxx_;
-    using PropertyDataType = WelreLio.Core.Models.PropertyDataType;
     
     public static class BuiltInAttributeMaker {
         private static String Decode(String encoded, String key)
@@ -16,7 +15,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__ {
         }
 
         // ModelMaker
-        public static WelreLio.Core.Models.PropertyDefinition MakeModel(
+        public static _x__x_x__x_xxxx_xx___ MakeModel(
             Guid brainId, BuiltInAttribute attribute
         )
         {
@@ -24,9 +23,9 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__ {
             Guid id = MakeEntityId(brainId, attribute);
             String name = Decode("\u0006\u0005ðþôõÙÏÈØßì", "") 
                                     + (String)Definitions[index * 3 + 1];
-            PropertyDataType dataType =
-                                    (PropertyDataType)Definitions[index * 3 + 2];
-            return new WelreLio.Core.Models.PropertyDefinition()
+            __x_x_xx_____x_x_x_xx_x_ dataType =
+                                    (__x_x_xx_____x_x_x_xx_x_)Definitions[index * 3 + 2];
+            return new _x__x_x__x_xxxx_xx___()
             { 
                     Id                   = id,
                     BrainId              = brainId,
@@ -46,13 +45,13 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__ {
                 throw new Exception(Decode("ÐÓÂÌÚ«\u008B½¾\u008E\u008D´\u0092\u0098oc}oKF^s_1-s3\u0012H\u000C\u0019\u000Föþâí", "¾Îh\u00AD\u00ADb#Üp"));
             }
             String name = Decode("", "\u0083\u0003çÌÁ") + (String)Definitions[index * 3 + 1];
-            return WelreLio.Utilities.GuidGenerator.FromName(brainId, name);
+            return _xxxxxx__xx__xx_xxxxxx.__xx_____xxx____xxxxx.__x_____xx_x_x____xx_x(brainId, name);
         }
 
         private static readonly DateTime FixedDateTime = new DateTime(2018,10,29,0,0,0,DateTimeKind.Utc);
         private static readonly Object[] Definitions = new Object[] 
         {
-             BuiltInAttribute.Default,  Decode("", "Ô\u0083<Sþ")                , PropertyDataType.Integer,
+             BuiltInAttribute.Default,  Decode("", "Ô\u0083<Sþ")                , __x_x_xx_____x_x_x_xx_x_.Integer,
         };
 
         public enum BuiltInAttribute {
