@@ -338,7 +338,7 @@ namespace WelreLio.Desktop {
             table.Add(likeBox, 3, 2);
 
             var findBox = new HBox();
-            _findButton = new UiButton(Localizer.Translate(Decode("³¹±¿\u0005¶¹±±", "gÆ\u000Bb\u008E\u0004ÒÌý"), 0, false))
+            _findButton = new WelreLio.___xxxxx___x____x_______.CustomButton(Localizer.Translate(Decode("³¹±¿\u0005¶¹±±", "gÆ\u000Bb\u008E\u0004ÒÌý"), 0, false))
             {
                 Sensitive = false
             };
