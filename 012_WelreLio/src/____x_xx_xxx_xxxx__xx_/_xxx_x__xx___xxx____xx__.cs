@@ -22,7 +22,6 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
     using UglyToad.PdfPig.Content;
     using UglyToad.PdfPig.DocumentLayoutAnalysis;
     using UglyToad.PdfPig.DocumentLayoutAnalysis.PageSegmenter;
-    using Page = UglyToad.PdfPig.Content.Page;
 
     public class _xxx_x__xx___xxx____xx__
     {
@@ -98,7 +97,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
             }
         }
 
-        private static readonly WelreLio.Common.Logging.ILogger Log = WelreLio.Common.Logging.LoggerFactory.CreateLogger(
+        private static readonly WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Log = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(
                DecodeString("KNHvI# >y\r\0\r\u0001\u0019é¦ÛóåÐîÊÍ²¦\u00AD¡³\u0091",
                             "2@'ç\u0090£½|\"9v$Ü"));
 
@@ -194,12 +193,12 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
                     "ò/]³/®ì»¯Zb");
         private static readonly Regex FreemindRegex = new Regex(FreemindPattern, RegexOptions.Compiled);
 
-        public _xxx_x__xx___xxx____xx__(WelreLio.Sys.IndexingSettings indexSettings,
-            WelreLio.Sys.DirectoryHelper.TempFolderProvider platform)
+        public _xxx_x__xx___xxx____xx__(WelreLio._x_xx__xx_____xxx___x__x._x____x___xx_x indexSettings,
+            WelreLio._x_xx__xx_____xxx___x__x.__xxxxxx___________xxx._xxxxxx_xxx_xx_xx__x_ platform)
         {
-            this.maxFileSize = indexSettings.MaxFileSize;
-            this.maxTextLength = indexSettings.MaxTextLength;
-            this.tempDirectory = platform.GetTempDirectory();
+            this.maxFileSize = indexSettings._x_xxxxx_x__x____xxx____;
+            this.maxTextLength = indexSettings.__x___x_x_xx__x__x__xx_x;
+            this.tempDirectory = platform._x_x___xxx__x_xxxxxx_x_x();
             this.cleanupTimer = new Timer((_) =>
             {
                 this.CleanupAbandonedTasks();
@@ -280,7 +279,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
             }
             catch (Exception ex)
             {
-                Log.Error(WelreLio.Common.Logging.Messages.Format(
+                Log.__x__xx_xx_xx__x__xxx__(WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(
                     DecodeString("\u0094\u00A0«\u0094\u008C\u0097\u008FWoil?CUW^2=980E", "¹)+Ã") + $"{ex}"));
                 throw;
             }
@@ -295,7 +294,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
 
         private string ExtractMindManager(Stream stream)
         {
-            return new WelreLio.Sys.Import.MindManager.MindManagerTextExtractor().Extract(stream, this.tempDirectory);
+            return new WelreLio._x_xx__xx_____xxx___x__x.__xxxx_____xx____x__xxx._x_x_xx__xxx_x__xx_x_x_.__x_x_x_xx__x__xxxx____x()._xx_x___xx_xx__xxxx_x__x(stream, this.tempDirectory);
         }
 
         private string ExtractImx(Stream stream)
@@ -347,7 +346,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
         {
             //Lets start by saving the file to the temp directory
             string folder = Path.Combine(this.tempDirectory, Guid.NewGuid().ToString());
-            WelreLio.Common.FileSystemHelper.Extract(stream, folder);
+            WelreLio.__xxxxxx_x_x___x_xx___x._x__xx_x_x__xx_xx_x___xx._xxx_xx_x_x_xxxxxxxxxxx_(stream, folder);
             string plistPath = Path.Combine(folder, DecodeString(
                                               "h}wTB@AOm2<4",
                                               "ycÜQî\u000FL<\n\têJ\u0012í"));
@@ -368,7 +367,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
                 pending.RemoveAt(0);
                 NSDictionary titleEntry = (NSDictionary)node.ObjectForKey(DecodeString("3'!0\u0006", "§øl:+Ø\u0098o"));
                 string rawText = titleEntry.ObjectForKey(DecodeString("ÌÚ¾¹", "ß\u0084ëh")).ToString();
-                string title = Ixlerio.Text.TextNormalizer.Normalize(rawText, true, false, true);
+                string title = Ixlerio._xx_xx__x__x___xxx_x__x_.___xx__xx_x__x_x____x_x.___x__xxxx_xx_x__xxx_x(rawText, true, false, true);
                 titles.Append(title + DecodeString(
                               "k",
                               "\u009BÅ)Ö\u0087C+·"));
@@ -401,14 +400,14 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
             }
             try
             {
-                WelreLio.Sys.DirectoryHelper.Directory2.Delete(folder, true);
+                WelreLio._x_xx__xx_____xxx___x__x.__xxxxxx___________xxx._xx_x_xx____xx_x_x_xx_x_.__xxxxxx______xxx__x_x_x(folder, true);
             }
             catch
             {
-                Log.Warn(WelreLio.Common.Logging.Messages.Format(DecodeString(
+                Log._x___xxx__xxxxxxx____xx_(WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(DecodeString(
                     "\u008D³°\u008C\u0082\u008AÕ\u0088k+v|LBZP\u001C7/<(0\u0014\u000C\u0006\u0002¢íùåûÆØÜÈ¸è", "§Ågö\u008A\u0002ôD|k") + folder + DecodeString("\u0003", "\u0094k¥\u0087{º(")));
             }
-            return Ixlerio.StringUtils.Clean(titles.ToString(), true, true) + DecodeString(
+            return Ixlerio._____xx__x_x_x____x____._x_x_x___x_x_x_x_x___xx_(titles.ToString(), true, true) + DecodeString(
                     "\u0013",
                     "\u001DMZTä?")
                 + notes.ToString();
@@ -439,7 +438,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
             string folder = Path.Combine(this.tempDirectory, Guid.NewGuid().ToString());
             try
             {
-                WelreLio.Common.FileSystemHelper.Extract(stream, folder);
+                WelreLio.__xxxxxx_x_x___x_xx___x._x__xx_x_x__xx_xx_x___xx._xxx_xx_x_x_xxxxxxxxxxx_(stream, folder);
                 StringBuilder result = new StringBuilder();
                 foreach (string entryName in entryNames)
                 {
@@ -463,12 +462,12 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
                 {
                     if (Directory.Exists(folder))
                     {
-                        WelreLio.Sys.DirectoryHelper.Directory2.Delete(folder, true);
+                        WelreLio._x_xx__xx_____xxx___x__x.__xxxxxx___________xxx._xx_x_xx____xx_x_x_xx_x_.__xxxxxx______xxx__x_x_x(folder, true);
                     }
                 }
                 catch
                 {
-                    Log.Warn(WelreLio.Common.Logging.Messages.Format(DecodeString(
+                    Log._x___xxx__xxxxxxx____xx_(WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(DecodeString(
                         "\u0003-:6\u0004\u000CO\u0002\u0012¤ï÷õÅÓË\u0095È¦§¡·\u00AD\u0087\u009F\u008DÛgcc}|RBFBb",
                         "<Y¯²Âúô¢") + folder + DecodeString("\u0003", "¥?( \t÷e.Ð")));
                 }
@@ -480,15 +479,15 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
         {
             //Lets start by saving the file to the temp directory
             string folder = Path.Combine(this.tempDirectory, Guid.NewGuid().ToString());
-            WelreLio.Common.FileSystemHelper.Extract(stream, folder);
+            WelreLio.__xxxxxx_x_x___x_xx___x._x__xx_x_x__xx_xx_x___xx._xxx_xx_x_x_xxxxxxxxxxx_(stream, folder);
             string content = File.ReadAllText(Path.Combine(folder, entryName));
             try
             {
-                WelreLio.Sys.DirectoryHelper.Directory2.Delete(folder, true);
+                WelreLio._x_xx__xx_____xxx___x__x.__xxxxxx___________xxx._xx_x_xx____xx_x_x_xx_x_.__xxxxxx______xxx__x_x_x(folder, true);
             }
             catch
             {
-                Log.Warn(WelreLio.Common.Logging.Messages.Format(DecodeString(
+                Log._x___xxx__xxxxxxx____xx_(WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(DecodeString(
                     "CmzvDL\u000FBRd/75\u0005\u0013\u000BU\u0008æçá÷íÇßÍ\u009B¦\u00A0¢²½\u0091\u0083\u0081\u0083\"",
                     "^dcÞ\u0097¾t") + folder + DecodeString("\u0004", "\u00aa")));
             }
@@ -515,16 +514,16 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
         {
             //Lets start by saving the file to the temp directory
             string folder = Path.Combine(this.tempDirectory, Guid.NewGuid().ToString());
-            WelreLio.Common.FileSystemHelper.Extract(stream, folder);
+            WelreLio.__xxxxxx_x_x___x_xx___x._x__xx_x_x__xx_xx_x___xx._xxx_xx_x_x_xxxxxxxxxxx_(stream, folder);
             string entryPath = Path.Combine(folder, entryName);
             string text = this.ReadXmlText(entryPath);
             try
             {
-                WelreLio.Sys.DirectoryHelper.Directory2.Delete(folder, true);
+                WelreLio._x_xx__xx_____xxx___x__x.__xxxxxx___________xxx._xx_x_xx____xx_x_x_xx_x_.__xxxxxx______xxx__x_x_x(folder, true);
             }
             catch
             {
-                Log.Warn(WelreLio.Common.Logging.Messages.Format(DecodeString(
+                Log._x___xxx__xxxxxxx____xx_(WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(DecodeString(
                     "ÔøÉËËÑ\u009C·¥ñ¼º\u008A\u0088\u0080\u009E#~tuoI_UI;i4>,\0\u000F\u0007\u0015óñ¯",
                     "\u0088ፚኻá\u0082~°ê﫱") + folder + DecodeString("Û", "\u000CÏ\u0013\u0007")));
             }
@@ -631,7 +630,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
             catch (Exception ex)
             {
                 this.____x_xxx_____x____x__xx++;
-                Log.Error(WelreLio.Common.Logging.Messages.Format(
+                Log.__x__xx_xx_xx__x__xxx__(WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(
                     DecodeString(
                         "@kd\u007FwR\rqC!, #7\n\u0002S\réáãó½ÁÓÆË¡¤º¼²\u0084Ê\u0081\u009Cf'mzrWO_L\u001F \"&{@",
                         "gUgZ7g54giuu") + job.FileName + DecodeString("½²õÐÍãâÅðàð", "æÍÓèóã³¬·½×Úí\u009c²ß") + $"{this.___xxx_xxxx_____xx_x_x_}" + DecodeString("4*",
@@ -639,7 +638,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
                         "ÂÓðGqsrnQE\\T{", "ÈÙæüÀÒÖ¯Äº§Ê°ÈÎ") + $"{ex}"));
                 throw;
             }
-            Log.Info(WelreLio.Common.Logging.Messages.Format(DecodeString(
+            Log.____xx___x_x__xxxx__xx_x(WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(DecodeString(
                                                                   "ÀôçèÀËÛÓÙä",
                                                                   "\u0090\u0093\u0098æ\u008dâÎÙï\u0096Ï·")
                                                               + $"{text.Length:N0}" + DecodeString(
@@ -663,7 +662,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(WelreLio.Common.Logging.Messages.Format(
+                    Log.__x__xx_xx_xx__x__xxx__(WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(
                         DecodeString(
                             "ëÏéÄÅÏÍÒÖÊÞ\u00001\u00006æë©éå×é´«ã·¥Ï¨¬ó±Í¿´²pm",
                             "$\u009EtìrÄ\u009B") + job.FileName
@@ -737,7 +736,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
             }
             catch (Exception ex)
             {
-                Log.Error(WelreLio.Common.Logging.Messages.Format(DecodeString(
+                Log.__x__xx_xx_xx__x__xxx__(WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(DecodeString(
                                                                      "ú\u00827{R{¹QNw(²Ïñ³úæõ©Æ§¥æÏ¾¨ÍÀµ¾Ç@´!\f#+,\u001e\u0001kÅºÙîèÜÅ¬ïê\u009c¦òæ¾µÏâìã×ÌÀí¯ÄÃº°¿®§ÄÊÒ¸´ÇùýêìÙï©íÞèçþ\u009e¼¥²Ðí°¯ìÓºÍ¯ÍÃ°¨ô¸Ã¼áÝô¤¸±æêû³ñÄÊÊåù¨¡®ÌÈÔØÚ½ÃѹñêùȱÜßîÉð\u00800șù±¬õ®´±ÅîëÞé©ãê·ÛúÙÛÞÜôçîãÒ°ïÂÃ´çëûù¶ã¼¦ç4·ìªÝÇãôÝðàÒϯíÏÄ¢¯ñ¢¢¢ÂÀÂ·ãÂùÉÊÑÕ½°Çòè\u00789ÐêÌǬú¿½°¿æã¨µÞÙÄÉÛšõŰàÐÞÕÉìÏÜË®ÉëíÏÄ¢§¥¥¡£"
                                                                      + "o^jdd\u0001__ \"&'",
                                                                      "² ¤È9rçö\u0087l") + ex.Message));
@@ -771,7 +770,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
             }
             catch (Exception ex)
             {
-                Log.Error(WelreLio.Common.Logging.Messages.Format(
+                Log.__x__xx_xx_xx__x__xxx__(WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(
                     DecodeString(
                         "NjmRFMAh&2%\u001E-\t\0$\u0014õìâÇñÌÂÇ\u009A¤°¬³\u00AD\u0090\u0082\u009D\u0097;(",
                         "uÝEr\u0093\u00017Lê") + ex.Message));
@@ -835,7 +834,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
             }
             catch (Exception ex)
             {
-                Log.Error(WelreLio.Common.Logging.Messages.Format(
+                Log.__x__xx_xx_xx__x__xxx__(WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(
                     DecodeString(
                         "Cu`iCJDc[=8\u0015(\u000E\u0005*\u000E\u001Eáç²üØÄËÅÈª¥¿âÿ",
                         "\"\u007F±²p\u00035") + ex.Message));
@@ -887,7 +886,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
             {
                 HtmlDocument document = new HtmlDocument();
                 document.Load(stream);
-                text = Ixlerio.Text.TextNormalizer.Normalize(document.DocumentNode.OuterHtml,
+                text = Ixlerio._xx_xx__x__x___xxx_x__x_.___xx__xx_x__x_x____x_x.___x__xxxx_xx_x__xxx_x(document.DocumentNode.OuterHtml,
                     false, false, true);
                 byte[] bytes = Encoding.UTF8.GetBytes(text);
                 if ((long)bytes.Length > this.maxTextLength)
@@ -903,7 +902,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
             }
             catch (Exception ex)
             {
-                Log.Error(WelreLio.Common.Logging.Messages.Format(
+                Log.__x__xx_xx_xx__x__xxx__(WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(
                     DecodeString(
                         "ÈÍäöôóÎÄÞøãÈë:¨Ó7\b#it",
                         "¾Ò\u00126ºä{¥")

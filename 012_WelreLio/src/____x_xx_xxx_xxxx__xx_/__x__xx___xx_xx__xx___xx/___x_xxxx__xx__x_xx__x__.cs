@@ -62,7 +62,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_.__x__xx___xx_xx__xx___xx
 
 		private ICoreBlobStore _blobStore;
 		private IClientLogic _clientLogic;
-		private _xxx_x__xx___xxx____xx__ _itemStore;
+		private WelreLio.AccessControl.DocumentTextExtractor _itemStore;
 		private INativeClientUtilities _nativeUtilities;
 		private _xxxxxx_xxx_xx_xx__x_ _folderProvider;
 		private __xxxxxxx_x__xx____xx_x_ _versionInfo;
@@ -231,7 +231,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_.__x__xx___xx_xx__xx___xx
 
 		private ___x_x___xx___x______xx_ _host = null!;
 
-		public ___x_xxxx__xx__x_xx__x__(ICoreBlobStore blobStore, _x____x___xx_x options, IClientLogic clientLogic, _xxx_x__xx___xxx____xx__ itemStore, ISearchResultAccessControlFilter accessFilter, INativeClientUtilities nativeUtilities, _xxxxxx_xxx_xx_xx__x_ folderProvider, __xxxxxxx_x__xx____xx_x_ versionInfo)
+		public ___x_xxxx__xx__x_xx__x__(ICoreBlobStore blobStore, _x____x___xx_x options, IClientLogic clientLogic, WelreLio.AccessControl.DocumentTextExtractor itemStore, ISearchResultAccessControlFilter accessFilter, INativeClientUtilities nativeUtilities, _xxxxxx_xxx_xx_xx__x_ folderProvider, __xxxxxxx_x__xx____xx_x_ versionInfo)
 		{
 			_blobStore = blobStore;
 			_clientLogic = clientLogic;
