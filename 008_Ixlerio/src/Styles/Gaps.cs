@@ -46,9 +46,6 @@ namespace Ixlerio.Styles
             }
             return "";
         }
-
-        // The same selector under the name DocumentTheme calls.
-        public static string GetCssSelector(BlockType style) => GetSelector(style);
     }
 }
 
@@ -64,23 +61,5 @@ namespace Ixlerio.Common.Properties
         internal static string PrimaryFontFamily => ResourceManager.GetString("PrimaryFontFamily");
 
         internal static string DefaultFontFamily => ResourceManager.GetString("DefaultFontFamily");
-    }
-}
-
-namespace Ixlerio.Fonts
-{
-    /// <summary>The font catalog's default families that DocumentTheme and CalsaViaTheme read (the code and text fonts), looked up in
-    /// the library's resources as DocumentStyle's Resources does.</summary>
-    public static partial class FontCatalog
-    {
-        public static class Defaults
-        {
-            private static readonly System.Resources.ResourceManager ResourceManager =
-                new System.Resources.ResourceManager("Ixlerio.Fonts.FontCatalog", typeof(FontCatalog).Assembly);
-
-            public static string CodeFontFamily => ResourceManager.GetString("CodeFontFamily");
-
-            public static string TextFontFamily => ResourceManager.GetString("TextFontFamily");
-        }
     }
 }

@@ -3,14 +3,10 @@ using System.Collections.Generic;
 
 using SkiaSharp;
 using Newtonsoft.Json;
-using HeadingLinesType = Ixlerio.EdgeLines;
-using Justification = Ixlerio.TextAlignment;
-using Ixlerio.Styles;
 
 
 namespace Ixlerio.Theming
 {
-    using ColorHex = Ixlerio.ColorHelper;
     public partial class DocumentTheme
     {
         [JsonProperty("Name")]

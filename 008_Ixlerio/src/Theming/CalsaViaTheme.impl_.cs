@@ -5,9 +5,6 @@ using System.Text;
 
 using SkiaSharp;
 using Newtonsoft.Json;
-using HeadingLinesType = Ixlerio.EdgeLines;
-using Justification = Ixlerio.TextAlignment;
-using Ixlerio.Styles;
 
 
 namespace Ixlerio.Theming
@@ -58,7 +55,7 @@ namespace Ixlerio.Theming
             var fontNames = new HashSet<string>();
 
             string defaultFontFamily = null;
-            var codeFontFamily = Ixlerio.Fonts.FontCatalog.Defaults.CodeFontFamily.Replace(
+            var codeFontFamily = CalsaVia.AppSettings.Current.CodeFontFamily.Replace(
                 DecodeString("°", "½\u0089jÞ L|ëßB¼ì3Ë"), DecodeString("·", ""));
 
             var fallbackFonts =
@@ -71,7 +68,7 @@ namespace Ixlerio.Theming
                 defaultFontFamily = DefaultFontFamilies[0];
             else
                 defaultFontFamily =
-                    Ixlerio.Fonts.FontCatalog.Defaults.TextFontFamily.Replace(
+                    CalsaVia.AppSettings.Current.DefaultFontFamily.Replace(
                         DecodeString("Ü", "\u00AD\u0093·\u0004z®é= "), DecodeString("K", "FlhE¦'"));
 
             fontNames.Add(defaultFontFamily + DecodeString("ª", "o\u0013Ò;Ë)Æ\u0097") +

@@ -10,7 +10,6 @@ using HtmlAgilityPack;
 using Newtonsoft.Json;
 using ReverseMarkdown;
 using SkiaSharp;
-using Ixlerio.Styles;
 
 
 

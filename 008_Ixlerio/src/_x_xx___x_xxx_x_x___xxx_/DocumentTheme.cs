@@ -12,10 +12,6 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_ {
     using _x_xxxxxx_x___x_x____x_xx;
     using _x_xxxxxx_x___x_x____x_xx._xxxx_xx_x___x_xx_x_x_x.__x___xx_xx_x_x_xxx_x_;
     using Ixlerio._xxxxx__xxx_x__x_x____.__xxxxx__x_xxx____xxxx_;
-    using __xx__x_x_xxxxxx__xx__x_ = Ixlerio.Styles.ColorScheme;
-    using _xx_x___x_x______x__xxx_ = Ixlerio.EdgeLines;
-    using _xxxx_xxx_x_xxxxxxx_x__ = Ixlerio.Styles.FontWeights;
-    using __x_x_xxxxx___xx__x_x__x = Ixlerio.Styles.StyleSelectors;
 
     public class DocumentTheme {
 
@@ -137,17 +133,17 @@ return new string(chars);
             Name = null;
             ResetColors();
             DefaultFontFamilies = new string[] { null };
-            DefaultFontWeight = _xxxx_xxx_x_xxxxxxx_x__.Normal;
+            DefaultFontWeight = _xxxx_xxx_x_xxxxxxx_x__.__xx_x_x__x_xx_x_xxxxx_x;
             HeadingScaleFactor = HeadingScaleFactors[2];
         }
 
         private void ResetColors() {
-            TextColor = DefaultPalette.TextColor;
-            BackgroundColor = DefaultPalette.BackgroundColor;
-            LinkColor = DefaultPalette.LinkColor;
-            CursorColor = DefaultPalette.CursorColor;
-            DesktopColor = DefaultPalette.DesktopColor;
-            PaperEdgeColor = DefaultPalette.PaperEdgeColor;
+            TextColor = DefaultPalette._x__xxxxxxxx___xx____x;
+            BackgroundColor = DefaultPalette._xxxx___xxx___x_x__xxx_;
+            LinkColor = DefaultPalette.____x_xxxx___xxxxxx__xx_;
+            CursorColor = DefaultPalette.__x__xx_xxx_xx__x_xx___;
+            DesktopColor = DefaultPalette._xxxxx_x__xx_xxx_x_x;
+            PaperEdgeColor = DefaultPalette.___x______x_xxx_x_x_x_x_;
         }
 
 
@@ -208,7 +204,7 @@ return new string(chars);
     {
     if (!FontWeightDict.ContainsKey(style)) { 
         if (style >= __xxx__x___x_x_x_xxxxx_.H2 && style <= __xxx__x___x_x_x_xxxxx_.H6) {
-            return _xxxx_xxx_x_xxxxxxx_x__.Bold;
+            return _xxxx_xxx_x_xxxxxxx_x__._xx_xxxx_x__x_xxxxxx_x;
         } else { 
             return DefaultFontWeight;
         }
@@ -266,20 +262,20 @@ return new string(chars);
         }
 
         public void ApplyToPalette(__xx__x_x_xxxxxx__xx__x_ palette) {
-            palette.TextColor = TextColor;
-            palette.BackgroundColor = BackgroundColor;
-            palette.LinkColor = LinkColor;
-            palette.DesktopColor = DesktopColor;
-            palette.PaperEdgeColor = PaperEdgeColor;
-            palette.UpdateDerivedColors();
-            palette.CursorColor = CursorColor;
+            palette._x__xxxxxxxx___xx____x = TextColor;
+            palette._xxxx___xxx___x_x__xxx_ = BackgroundColor;
+            palette.____x_xxxx___xxxxxx__xx_ = LinkColor;
+            palette._xxxxx_x__xx_xxx_x_x = DesktopColor;
+            palette.___x______x_xxx_x_x_x_x_ = PaperEdgeColor;
+            palette.__xx__x___x_xx__xxxx_x__();
+            palette.__x__xx_xxx_xx__x_xx___ = CursorColor;
 
-                palette.H1Color = (GetFontColor(__xxx__x___x_x_x_xxxxx_.H1) is SKColor h1Color) ? h1Color : palette.TextColor;
-            palette.H2Color = (GetFontColor(__xxx__x___x_x_x_xxxxx_.H2) is SKColor h2Color) ? h2Color : palette.TextColor;
-            palette.H3Color = (GetFontColor(__xxx__x___x_x_x_xxxxx_.H3) is SKColor h3Color) ? h3Color : palette.TextColor;
-            palette.H4Color = (GetFontColor(__xxx__x___x_x_x_xxxxx_.H4) is SKColor h4Color) ? h4Color : palette.TextColor;
-            palette.H5Color = (GetFontColor(__xxx__x___x_x_x_xxxxx_.H5) is SKColor h5Color) ? h5Color : palette.TextColor;
-            palette.H6Color = (GetFontColor(__xxx__x___x_x_x_xxxxx_.H6) is SKColor h6Color) ? h6Color : palette.TextColor;
+                palette.____x_x_xx_x____x__x_xxx = (GetFontColor(__xxx__x___x_x_x_xxxxx_.H1) is SKColor h1Color) ? h1Color : palette._x__xxxxxxxx___xx____x;
+            palette.________xxxx__x_xxx____ = (GetFontColor(__xxx__x___x_x_x_xxxxx_.H2) is SKColor h2Color) ? h2Color : palette._x__xxxxxxxx___xx____x;
+            palette._x_x__x_xxxx____x____xx_ = (GetFontColor(__xxx__x___x_x_x_xxxxx_.H3) is SKColor h3Color) ? h3Color : palette._x__xxxxxxxx___xx____x;
+            palette._x__xx_x_x______x___x_x_ = (GetFontColor(__xxx__x___x_x_x_xxxxx_.H4) is SKColor h4Color) ? h4Color : palette._x__xxxxxxxx___xx____x;
+            palette.__x_xxx___xx_x_xxxxx__x_ = (GetFontColor(__xxx__x___x_x_x_xxxxx_.H5) is SKColor h5Color) ? h5Color : palette._x__xxxxxxxx___xx____x;
+            palette.___x_xxx_x__xxxx___ = (GetFontColor(__xxx__x___x_x_x_xxxxx_.H6) is SKColor h6Color) ? h6Color : palette._x__xxxxxxxx___xx____x;
         }
 
 
@@ -389,26 +385,26 @@ return new string(chars);
     var textColorCss = (DecodeString("\u001A", "ò\u008BpJL¾Jñ{^") + TextColorHex.Substring(0, 6));
     HashSet<string> fontFamilies = new HashSet<string>();
     string textFontFamily = null;
-    string uiFontFamily = Ixlerio.Fonts.FontCatalog.Defaults.CodeFontFamily.Replace(DecodeString("ç", "¶¿géõ"), DecodeString("\u0018", "i½\\¯Oýulô"));
+    string uiFontFamily = Ixlerio._xxxxx__xxx_x__x_x____.__xxxxx__x_xxx____xxxx_.___xxx____x_x__xxxx_x_x.__________xx_x__x_x___xx.Replace(DecodeString("ç", "¶¿géõ"), DecodeString("\u0018", "i½\\¯Oýulô"));
     string uiFontStyle = DecodeString("", "\u0086V\u0006åûþów");
 
-    fontFamilies.Add(uiFontFamily + DecodeString("â", "]Lþ0t2ÏKU") + _xxxx_xxx_x_xxxxxxx_x__.Normal.ToString());
+    fontFamilies.Add(uiFontFamily + DecodeString("â", "]Lþ0t2ÏKU") + _xxxx_xxx_x_xxxxxxx_x__.__xx_x_x__x_xx_x_xxxxx_x.ToString());
 
     if (DefaultFontFamilies.Length > 0 && DefaultFontFamilies[0] != null) {
         textFontFamily = DefaultFontFamilies[0];
     } else {
-        textFontFamily = Ixlerio.Fonts.FontCatalog.Defaults.TextFontFamily.Replace(
+        textFontFamily = Ixlerio._xxxxx__xxx_x__x_x____.__xxxxx__x_xxx____xxxx_.___xxx____x_x__xxxx_x_x._____x_x_xx__x_x___x_x_.Replace(
         DecodeString("¬", "©S<Sç\u0018°(sÖ.z"),
         DecodeString("®", "`©6E0´oâªj»"));
     }
 
-    fontFamilies.Add(textFontFamily + DecodeString("Á", "\u0010ûÎ!ñö1ùé") + _xxxx_xxx_x_xxxxxxx_x__.Normal.ToString() +
+    fontFamilies.Add(textFontFamily + DecodeString("Á", "\u0010ûÎ!ñö1ùé") + _xxxx_xxx_x_xxxxxxx_x__.__xx_x_x__x_xx_x_xxxxx_x.ToString() +
         DecodeString("Ê\u008FØ\u0092/hx", "\u0006bg\u0017W#³SÏU^°e\u0004In"));
 
     foreach (var style in FontFamiliesDict.Keys)
     {
         var family = GetFontFamily(style).Replace(' ', '+');
-        family += DecodeString("Ó", "î}\u008Fíç±ß\u0012þ") + _xxxx_xxx_x_xxxxxxx_x__.Normal.ToString() + DecodeString("e2{7I\u000E\u001A", "øºËÉ");
+        family += DecodeString("Ó", "î}\u008Fíç±ß\u0012þ") + _xxxx_xxx_x_xxxxxxx_x__.__xx_x_x__x_xx_x_xxxxx_x.ToString() + DecodeString("e2{7I\u000E\u001A", "øºËÉ");
             fontFamilies.Add(family);
     }
 
@@ -642,7 +638,7 @@ theCSS += DecodeString("\u001E", "ô\u00900^/ôçÏýá°ï\u00A0½") +
             
     foreach (var style in FontFamiliesDict.Keys) {
         var family = GetFontFamily(style);
-        var selector = __x_x_xxxxx___xx__x_x__x.GetCssSelector(style);
+        var selector = __x_x_xxxxx___xx__x_x__x.___xx_____xxx_______x___(style);
         if (selector != "") {
             theCSS += DecodeString("ï", "ÏJêàüd[vy'") +
                 selectorPrefix +
@@ -653,7 +649,7 @@ theCSS += DecodeString("\u001E", "ô\u00900^/ôçÏýá°ï\u00A0½") +
 
 
             foreach (var style in FontItalicDict.Keys) {
-                var selector = __x_x_xxxxx___xx__x_x__x.GetCssSelector(style);
+                var selector = __x_x_xxxxx___xx__x_x__x.___xx_____xxx_______x___(style);
                 var unerlinedThis = "";
 
                 if (IsItalic(style)) {
@@ -673,7 +669,7 @@ theCSS += DecodeString("\u001E", "ô\u00900^/ôçÏýá°ï\u00A0½") +
 
             foreach (var style in FontWeightDict.Keys)
             {
-                var selector = __x_x_xxxxx___xx__x_x__x.GetCssSelector(style);
+                var selector = __x_x_xxxxx___xx__x_x__x.___xx_____xxx_______x___(style);
                 var weight = GetFontWeight(style);
                 theCSS += DecodeString("ã", "ïaõ¢£4Ð\r\tix") +
     selectorPrefix +
@@ -685,7 +681,7 @@ theCSS += DecodeString("\u001E", "ô\u00900^/ôçÏýá°ï\u00A0½") +
 
 
             foreach (var style in JustificationDict.Keys) {
-                var selector = __x_x_xxxxx___xx__x_x__x.GetCssSelector(style);
+                var selector = __x_x_xxxxx___xx__x_x__x.___xx_____xxx_______x___(style);
                 var justification = GetJustification(style);
                 var alignCss = 
                      justification == _xxx___x_xxxx_xxxxx_.Left ? "" : justification == _xxx___x_xxxx_xxxxx_.Right ? DecodeString("\u0007\u001Fùü¢÷ñÍÌÜ\u0083àµ§²´\u0097Ñ", "") : DecodeString("", "èWN\\¦'\u0084"); 
@@ -707,7 +703,7 @@ theCSS += DecodeString("\u001E", "ô\u00900^/ôçÏýá°ï\u00A0½") +
 
 
             foreach (var style in FontColorDict.Keys) {
-                var selector = __x_x_xxxxx___xx__x_x__x.GetCssSelector(style);
+                var selector = __x_x_xxxxx___xx__x_x__x.___xx_____xxx_______x___(style);
                 var thisString = FontColorDict[style].Substring(3, 6);
                 theCSS += DecodeString(";", "·õ;H:¼\u0096s+f:") +
                  selectorPrefix +
@@ -722,7 +718,7 @@ theCSS += DecodeString("\u001E", "ô\u00900^/ôçÏýá°ï\u00A0½") +
 
 
             foreach (var style in FontLetterSpacingDict.Keys) {
-                var selector = __x_x_xxxxx___xx__x_x__x.GetCssSelector(style);
+                var selector = __x_x_xxxxx___xx__x_x__x.___xx_____xxx_______x___(style);
                 var sd = FontLetterSpacingDict[style];
                 if (sd != 0) {
                     theCSS +=
@@ -735,7 +731,7 @@ theCSS += DecodeString("\u001E", "ô\u00900^/ôçÏýá°ï\u00A0½") +
                 }
     }
             foreach (var style in FontIsAllCapsDict.Keys) {
-                var selector = __x_x_xxxxx___xx__x_x__x.GetCssSelector(style);
+                var selector = __x_x_xxxxx___xx__x_x__x.___xx_____xxx_______x___(style);
                 if (FontIsAllCapsDict[style]) {
                     theCSS += DecodeString("a", "\u0088\u0011÷Ù") +
                       selectorPrefix +
@@ -749,7 +745,7 @@ theCSS += DecodeString("\u001E", "ô\u00900^/ôçÏýá°ï\u00A0½") +
 
             foreach (var style in HeadingLinesTypeDict.Keys)
             {
-                var selector = __x_x_xxxxx___xx__x_x__x.GetCssSelector(style);
+                var selector = __x_x_xxxxx___xx__x_x__x.___xx_____xxx_______x___(style);
                 bool hasBottomLine = false;
                 bool hasTopLine = false;
                 switch (HeadingLinesTypeDict[style])
