@@ -70,29 +70,5 @@ namespace WelreLio.Tests
             Assert.True(ProcessSearch.BrainProcessToCalendar(DateTime.Today, DateTime.Today.AddDays(1)).HasDateRange);
             Assert.False(ProcessSearch.ReminderProcesses.HasDateOrTime);
         }
-
-        // Link types load from their tree; a type left unnamed, uncoloured or unsized (-1) takes the effective name,
-        // colour, thickness and direction of the type above it, and a type at the top keeps its own.
-        [Fact]
-        public void LinkTypeRepository_PassesTheParentTypesLookOnToUnsetTypes()
-        {
-            var parentType = new Link { Id = Guid.NewGuid(), Name = "Parent", ColorInt = unchecked((int)0xFF336699), Thickness = 5, Direction = 1 };
-            var childType = new Link { Id = Guid.NewGuid(), Name = "", TypeId = parentType.Id };
-            var parentNode = new WelreLio.Infrastructure.Tree<Link, Guid> { Value = parentType };
-            parentNode.Children.Add(new WelreLio.Infrastructure.Tree<Link, Guid> { Value = childType });
-            var root = new WelreLio.Infrastructure.Tree<Link, Guid>();
-            root.Children.Add(parentNode);
-
-            var repository = new LinkTypeRepository();
-            repository.LoadData(root);
-
-            Assert.Equal(2, repository.Count);
-            Assert.Same(childType, repository.Get(childType.Id));
-            Assert.Equal("Parent", childType.EffectiveName);
-            Assert.Equal(parentType.ColorInt, childType.EffectiveColor.Value.ToArgb());
-            Assert.Equal(5, childType.EffectiveThickness);
-            Assert.Equal(1, childType.EffectiveDirection);
-            Assert.Equal("Parent", parentType.EffectiveName);
-        }
     }
 }

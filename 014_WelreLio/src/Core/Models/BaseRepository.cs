@@ -3,15 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using WelreLio.Infrastructure.Logging;
 using WelreLio.Utilities;
-// join: the entities' base, SyncEntityBase (Id; the typed entity's TypeId), as the entities it holds (Link) derive from it
-using BaseEntity = WelreLio.Core.Model.SyncEntityBase;
 
 namespace WelreLio.Core.Models
 {
     /// <summary>
     /// Provides an in-memory repository of entities loaded from a tree
     /// </summary>
-    public abstract class BaseRepository<TEntity> where TEntity : BaseEntity, WelreLio.Collections.IKeyedItem<Guid>, ITypedEntity
+    public abstract class BaseRepository<TEntity> where TEntity : BaseEntity, WelreLio.Infrastructure.IKeyedItem<Guid>, Data.ITypedEntity
     {
         #region tree digest 
 

@@ -1,7 +1,3 @@
-// join: the link types are links (WelreLio.Core.Model.Link keeps the effective name, colour, thickness and direction a
-// type passes on to its links); its colour is LinkColor
-using LinkTypeEntity = WelreLio.Core.Model.Link;
-
 namespace WelreLio.Core.Models
 {
     public class LinkTypeRepository : BaseRepository<LinkTypeEntity>
@@ -9,7 +5,7 @@ namespace WelreLio.Core.Models
         protected override void RaiseEntityLoaded(LinkTypeEntity parent, LinkTypeEntity entity)
         {
             entity.EffectiveName = entity.Name;
-            entity.EffectiveColor = entity.LinkColor;
+            entity.EffectiveColor = entity.Color;
             entity.EffectiveThickness = entity.Thickness;
             entity.EffectiveDirection = entity.Direction;
 

@@ -78,14 +78,3 @@ namespace WelreLio.Core.Models
         public string Location { get; set; }
     }
 }
-
-namespace WelreLio.Infrastructure
-{
-    // BaseRepository loads its entities from a tree: each node holds a value and the nodes below it.
-    public class Tree<TValue, TKey>
-    {
-        public TValue Value { get; set; }
-
-        public System.Collections.Generic.List<Tree<TValue, TKey>> Children { get; } = new System.Collections.Generic.List<Tree<TValue, TKey>>();
-    }
-}

@@ -160,18 +160,6 @@ namespace WelreLio.Infrastructure.Logging
     {
     }
 
-    // BaseRepository logs a line with its level (Logger.Log(message, TheLogLevel.Critical)); neither the level nor that
-    // form is declared anywhere. A critical line is logged as an error.
-    public enum TheLogLevel
-    {
-        Critical,
-    }
-
-    public static class TheLogLevelLogging
-    {
-        public static void Log(this ILogger logger, string message, TheLogLevel level) => logger.Error(message);
-    }
-
     public static class LogManager
     {
         public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
