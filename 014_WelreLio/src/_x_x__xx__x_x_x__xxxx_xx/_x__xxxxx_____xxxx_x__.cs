@@ -8,13 +8,13 @@ namespace WelreLio._x_x__xx__x_x_x__xxxx_xx
 {
 	public class _x__xxxxx_____xxxx_x__
 	{
-		public WelreLio.CanvasModel.PointerDevice _x_x____x___x_____xxx__x;
+		public __x_xx___xxx_xx__ _x_x____x___x_____xxx__x;
 
-		public WelreLio.CanvasModel.PointerButton _x___x_____x___x___x__;
+		public __xx__x_____________xxxx _x___x_____x___x___x__;
 
-		public PointF _x_x_xx__xx_xxxx____x_xx;
+		public __xx____x_____xxx____xx _x_x_xx__xx_xxxx____x_xx;
 
-		public PointF __x_xxx_xx__xx__xxxxx_x_;
+		public __xx____x_____xxx____xx __x_xxx_xx__xx__xxxxx_x_;
 
 		public DateTime _xx_____x______xxx_xxx__;
 
@@ -36,10 +36,10 @@ namespace WelreLio._x_x__xx__x_x_x__xxxx_xx
 
 		public override string ToString()
 		{
-			return DecodeString("îï\u008A\u008Fëø", "xë0!ÖG¡já") + this._x___x_____x___x___x__.ToString() + DecodeString("x", "ï\u009D\u0019±A") + ((this._x_x__x___xx__xxxx_xx__x != null) ? this._x_x__x___xx__xxxx_xx__x.GetType().ToString() : DecodeString("", ":y~;\u000EÏÝ\"åp\u0094\u009Dæ")) + DecodeString("·", "öÐ\u0095;\u001B²A\"ç°e\u0092½") + ((this.__xx______x_x_x_xxx___ != null) ? this.__xx______x_x_x_xxx___.GetType().ToString() : DecodeString("ãá÷Î", "z¯Q\u0012mf\u0016")) + DecodeString("\u001Difr", "¿?Zã$~") + this._xxx_xx_x_xxx__xx_x_xx.ToString() + DecodeString("ëø", "") + this.____xx__xxx__x____xxx__.ToString() + DecodeString("øòËÍ", "") + this.__x_xxx_xx__xx__xxxxx_x_.X.ToString() + DecodeString("à", "N:·\u008Ct") + this.__x_xxx_xx__xx__xxxxx_x_.Y.ToString() + DecodeString("Ø/(.", "¢Zâ\u0019[\u000B\u0081h") + this._x_x_xx__xx_xxxx____x_xx.X.ToString() + DecodeString("Å", "\u00ADªt\u001D×«") + this._x_x_xx__xx_xxxx____x_xx.Y.ToString() + DecodeString("0", "û+8\u000E£\u0087á¤åþ");
+			return DecodeString("îï\u008A\u008Fëø", "xë0!ÖG¡já") + this._x___x_____x___x___x__.ToString() + DecodeString("x", "ï\u009D\u0019±A") + ((this._x_x__x___xx__xxxx_xx__x != null) ? this._x_x__x___xx__xxxx_xx__x.GetType().ToString() : DecodeString("", ":y~;\u000EÏÝ\"åp\u0094\u009Dæ")) + DecodeString("·", "öÐ\u0095;\u001B²A\"ç°e\u0092½") + ((this.__xx______x_x_x_xxx___ != null) ? this.__xx______x_x_x_xxx___.GetType().ToString() : DecodeString("ãá÷Î", "z¯Q\u0012mf\u0016")) + DecodeString("\u001Difr", "¿?Zã$~") + this._xxx_xx_x_xxx__xx_x_xx.ToString() + DecodeString("ëø", "") + this.____xx__xxx__x____xxx__.ToString() + DecodeString("øòËÍ", "") + this.__x_xxx_xx__xx__xxxxx_x_.___x_x__xx__xxxx__xxx_xx.ToString() + DecodeString("à", "N:·\u008Ct") + this.__x_xxx_xx__xx__xxxxx_x_._x_xx__xxx____xxx_xxx_.ToString() + DecodeString("Ø/(.", "¢Zâ\u0019[\u000B\u0081h") + this._x_x_xx__xx_xxxx____x_xx.___x_x__xx__xxxx__xxx_xx.ToString() + DecodeString("Å", "\u00ADªt\u001D×«") + this._x_x_xx__xx_xxxx____x_xx._x_xx__xxx____xxx_xxx_.ToString() + DecodeString("0", "û+8\u000E£\u0087á¤åþ");
 		}
 
-		public PointF ___x_x_____x___x_x_xx___
+		public __xx____x_____xxx____xx ___x_x_____x___x_x_xx___
 		{
 			get
 			{
@@ -47,11 +47,11 @@ namespace WelreLio._x_x__xx__x_x_x__xxxx_xx
 			}
 		}
 
-		public PointF ___x_x__x_x_x__x_xxx_x_x
+		public __xx____x_____xxx____xx ___x_x__x_x_x__x_xxx_x_x
 		{
 			get
 			{
-				return new PointF(this.__x_xxx_xx__xx__xxxxx_x_.X - this._x_x_xx__xx_xxxx____x_xx.X, this.__x_xxx_xx__xx__xxxxx_x_.Y - this._x_x_xx__xx_xxxx____x_xx.Y);
+				return new __xx____x_____xxx____xx(this.__x_xxx_xx__xx__xxxxx_x_.___x_x__xx__xxxx__xxx_xx - this._x_x_xx__xx_xxxx____x_xx.___x_x__xx__xxxx__xxx_xx, this.__x_xxx_xx__xx__xxxxx_x_._x_xx__xxx____xxx_xxx_ - this._x_x_xx__xx_xxxx____x_xx._x_xx__xxx____xxx_xxx_);
 			}
 		}
 

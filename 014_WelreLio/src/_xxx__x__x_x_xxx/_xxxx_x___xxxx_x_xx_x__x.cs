@@ -4,8 +4,8 @@ using CoreFx.System.Drawing;
 namespace WelreLio._xxx__x__x_x_xxx;
 public class _xxxx_x___xxxx_x_xx_x__x
 {
-  public WelreLio.CanvasModel.PointerDevice __xxxxxx___x_x_x_xx___x_;
-  public WelreLio.CanvasModel.PointerButton _x_xx__xxxx__xx_x__x____;
+  public ___x_xxxxxxx__x__x__xxxx __xxxxxx___x_x_x_xx___x_;
+  public __x__x____x_xx___ _x_xx__xxxx__xx_x__x____;
   public PointF ___x___xxxxxx_x_____xx_;
   public PointF ___xx__xxxx__x__xx_xxx;
   public DateTime _xx________xxxx_x;
