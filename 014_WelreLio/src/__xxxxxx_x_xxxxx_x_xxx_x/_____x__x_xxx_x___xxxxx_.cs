@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-// join: the device, button and points its built twin _x___x___xxx_xxxxx/InteractionInfo keeps at the same places
-using ___x_____xx___x_x__x__xx = WelreLio.CanvasModel.PointerDevice;
-using ___x__x_xx_x_____x__x_x = WelreLio.CanvasModel.PointerButton;
 
 namespace WelreLio.__xxxxxx_x_xxxxx_x_xxx_x
 {
@@ -11,7 +8,7 @@ namespace WelreLio.__xxxxxx_x_xxxxx_x_xxx_x
 
         public ___x_____xx___x_x__x__xx ___x___xxxx__xxxxxx_____;
         public ___x__x_xx_x_____x__x_x __xxxxxx_x_x____xxx_x;
-        public CoreFx.System.Drawing.PointF ___x____x__xx__x_x_x_x_, _xx_xxxxxx__xx__xxx_xx;
+        public CoreFx.System.Drawing.___xxx____x____xxxxxxxx_ ___x____x__xx__x_x_x_x_, _xx_xxxxxx__xx__xxx_xx;
         public DateTime ___x__x____xx_________x_, __x_______xx_xx__xx____x;
         public object ___xxxx_x_xxxxxxxxxxx, _xx_xx_x_x_xx_x_x_xxxx, _x_xx_xxxx__xxx_x__x_xxx;
         public bool _xx_xxxxx__x___x_____x__, ____x_xxx_x_x_x_x_x_x_xx;
@@ -23,17 +20,17 @@ namespace WelreLio.__xxxxxx_x_xxxxx_x_xxx_x
         public override string ToString()
         {
             return
-Decode("ùúùò\u0084å", "") + __xxxxxx_x_x____xxx_x + Decode("ò", "Ö\u000B³=ÌYìÍ\u0007g\u000E\u009FqÕ") + (___xxxx_x_xxxxxxxxxxx != null ? ___xxxx_x_xxxxxxxxxxx.GetType() + "" : Decode("acqH", "® /\u0011Ì:?S\u0083mP")) + Decode("Ý", "") + (_xx_xx_x_x_xx_x_x_xxxx != null ? _xx_xx_x_x_xx_x_x_xxxx.GetType() + "" : Decode("", "\u008FÐ\u0081~d")) + Decode("Ó×/)", "Ö\u000B²_;\u0090£/[") + _____x__x__x__xx_x__xx_x + Decode("\u0012\u000F", "¤pÑAº,h\"Aå") + _xx_xxxxx__x___x_____x__ + Decode("46\u000F\t", "ýüÞ:") + _xx_xxxxxx__xx__xxx_xx.X + Decode("\u009A", "]Ô¯Ô9:5ÊÜíM\u0086\u0085$r") + _xx_xxxxxx__xx__xxx_xx.Y + Decode("", "üxÞK\u0013") + ___x____x__xx__x_x_x_x_.X + Decode("\u000B", "9o+SÜ1M\u0099TÖ%¿\u0085j\u0004") + ___x____x__xx__x_x_x_x_.Y + Decode("õ", "");
+Decode("ùúùò\u0084å", "") + __xxxxxx_x_x____xxx_x + Decode("ò", "Ö\u000B³=ÌYìÍ\u0007g\u000E\u009FqÕ") + (___xxxx_x_xxxxxxxxxxx != null ? ___xxxx_x_xxxxxxxxxxx.GetType() + "" : Decode("acqH", "® /\u0011Ì:?S\u0083mP")) + Decode("Ý", "") + (_xx_xx_x_x_xx_x_x_xxxx != null ? _xx_xx_x_x_xx_x_x_xxxx.GetType() + "" : Decode("", "\u008FÐ\u0081~d")) + Decode("Ó×/)", "Ö\u000B²_;\u0090£/[") + _____x__x__x__xx_x__xx_x + Decode("\u0012\u000F", "¤pÑAº,h\"Aå") + _xx_xxxxx__x___x_____x__ + Decode("46\u000F\t", "ýüÞ:") + _xx_xxxxxx__xx__xxx_xx.__x__x__xx____xxx_x_xxxx + Decode("\u009A", "]Ô¯Ô9:5ÊÜíM\u0086\u0085$r") + _xx_xxxxxx__xx__xxx_xx._x_xx__x____xxx___ + Decode("", "üxÞK\u0013") + ___x____x__xx__x_x_x_x_.__x__x__xx____xxx_x_xxxx + Decode("\u000B", "9o+SÜ1M\u0099TÖ%¿\u0085j\u0004") + ___x____x__xx__x_x_x_x_._x_xx__x____xxx___ + Decode("õ", "");
         }
-        public CoreFx.System.Drawing.PointF _x___x_x_xxx_____x_xx_x_
+        public CoreFx.System.Drawing.___xxx____x____xxxxxxxx_ _x___x_x_xxx_____x_xx_x_
         {
             get { return _xx_xxxxxx__xx__xxx_xx; }
         }
-        public CoreFx.System.Drawing.PointF __xxx__x____x_xxx__xx__x 
+        public CoreFx.System.Drawing.___xxx____x____xxxxxxxx_ __xxx__x____x_xxx__xx__x 
         {
             get 
             { 
-                return new CoreFx.System.Drawing.PointF(_xx_xxxxxx__xx__xxx_xx.X - ___x____x__xx__x_x_x_x_.X, _xx_xxxxxx__xx__xxx_xx.Y - ___x____x__xx__x_x_x_x_.Y);
+                return new CoreFx.System.Drawing.___xxx____x____xxxxxxxx_(_xx_xxxxxx__xx__xxx_xx.__x__x__xx____xxx_x_xxxx - ___x____x__xx__x_x_x_x_.__x__x__xx____xxx_x_xxxx, _xx_xxxxxx__xx__xxx_xx._x_xx__x____xxx___ - ___x____x__xx__x_x_x_x_._x_xx__x____xxx___);
             }
         }
 

@@ -7,9 +7,9 @@ namespace WelreLio._x___x___xxx_xxxxx
 {
    public class InteractionInfo
    {
-      public WelreLio.CanvasModel.PointerDevice Context;
+      public ___xx_x_xxx__xx____xx_ Context;
 
-      public WelreLio.CanvasModel.PointerButton Kind;
+      public _xx_________x___xx_xxx_x Kind;
 
       public PointF StartPoint;
 
