@@ -9,8 +9,6 @@
 // (PlatformServices.UiPlatform). SetWidgetStyle, the native appearance a themed control asks for, is declared nowhere:
 // the host (AppKit) applies it; here it is kept per widget, as the UiPlatform stand-in keeps accessible texts.
 // ColorHelper.Invert: AppColors.ToDark calls under this name the inversion that Colors.ToDark calls ColorInverter.Invert.
-// UiHelpers.ContrastColor: the outline DotMarker draws around its fill; declared nowhere (the unbuilt helper twins
-// call it GetContrastColor: black on a fill brighter than 0.5, else white).
 namespace WelreLio.Sys
 {
     public static class Platform
@@ -56,12 +54,6 @@ namespace WelreLio.Desktop
     public static class ColorHelper
     {
         public static Xwt.Drawing.Color Invert(Xwt.Drawing.Color color) => ColorInverter.Invert(color);
-    }
-
-    public static class UiHelpers
-    {
-        public static Xwt.Drawing.Color ContrastColor(Xwt.Drawing.Color color) =>
-            color.Brightness > 0.5 ? Xwt.Drawing.Colors.Black : Xwt.Drawing.Colors.White;
     }
 }
 

@@ -48,7 +48,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             context.SetColor(_x______xx_x__xxx_xx___x);
             context.Fill();
 
-            Color borderColor = WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.GetContrastingColor(_x______xx_x__xxx_xx___x);
+            Color borderColor = __x_xxx__xx__xx__x__x__.__x_x____x_xxxx___x_____(_x______xx_x__xxx_xx___x);
 
             context.Arc(_x_x_x__x_xxxx_____x_x, __x__xx_x_xxxxxxx_xxxxxx, _x_xx____xx_x___________ - 0.5, 0, 360);
             context.SetColor(borderColor);

@@ -3,7 +3,6 @@ using Xwt.Drawing;
 
 namespace WelreLio.Desktop.UI
 {
-    using Colors = Xwt.Drawing.Colors; // WelreLio.Desktop.Colors hides it here
     /// <summary>
     /// Draws a filled circle with a contrasting outline, crossed out when the point is only approximate.
     /// </summary>
