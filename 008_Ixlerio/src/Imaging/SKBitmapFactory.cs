@@ -11,11 +11,6 @@ using CSharpMath.SkiaSharp;
 using SkiaSharp;
 
 using Svg = SkiaSharp.Extended.Svg;
-using FileChecker = Ixlerio._xx_xxx__x_x____x__xx_xx.___xxxx_xxx_xxx___x___x_;
-using ImagePathInfo = Ixlerio._xx_xxx__x_x____x__xx_xx._xxx_x_x__x_x_x_x_x___x_;
-using LatexExpression = Ixlerio._xx_xxx__x_x____x__xx_xx.__xxxxx_xx___x__xxx;
-using ImageSettings = Ixlerio.____xxx___x____x___x_x;
-using SkiaDecoder = WelreLio.SkiaCommon.SkiaBitmapDecoder;
 
 namespace Ixlerio.Imaging
 {
@@ -71,18 +66,18 @@ namespace Ixlerio.Imaging
 
 			var info = new ImagePathInfo(source);
 
-			if (info._xx____x__x_xx_xx__xx_xx != null)
+			if (info.ZoomPercent != null)
 			{
-				_zoom = (info._xx____x__x_xx_xx__xx_xx.Value / 100f);
+				_zoom = (info.ZoomPercent.Value / 100f);
 			}
-			else if (info._x___x_xx___x__xx_xxxx_ != null)
+			else if (info.ScalePercent != null)
 			{
-				_fixedScale = (info._x___x_xx___x__xx_xxxx_ / 100f);
+				_fixedScale = (info.ScalePercent / 100f);
 			}
 
-			Color = info.___x_x_x__xx_xxx__xx_xxx;
+			Color = info.Color;
 
-			Source = info._xx___xxxxx___x___xxxxx;
+			Source = info.Path;
 
 			_lastAccessed = DateTime.UtcNow;
 		}
@@ -270,11 +265,11 @@ namespace Ixlerio.Imaging
 
 			_onLoaded = onLoaded;
 
-			if (FileChecker.____x_x_x_x__xx___xx_xx(Source))
+			if (FileChecker.IsWebUrl(Source))
 			{
 				try
 				{
-					using (Stream _stream0 = await FileChecker.__x_xx_x___x_xx__xx_xx.GetStreamAsync(Source))
+					using (Stream _stream0 = await FileChecker.Client.GetStreamAsync(Source))
 					{
 						using (var _stream1 = new MemoryStream())
 						{
@@ -405,9 +400,9 @@ namespace Ixlerio.Imaging
 
 			if (Source.StartsWith(LatexPrefix))
 			{
-				var expression = LatexExpression.___x__x______xxxxx(Source);
+				var expression = LatexExpression.Parse(Source);
 				float scale = 3f;
-				_bitmap = RenderLatex(expression.Expression, expression._x_xxx_____x_xxx__xx___, expression._x_xxx_____x_xxx__xx___, scale);
+				_bitmap = RenderLatex(expression.Expression, expression.Color, expression.Color, scale);
 
 				if (_bitmap != null)
 				{
@@ -424,7 +419,7 @@ namespace Ixlerio.Imaging
 
 			string extension;
 
-			if (FileChecker._x_x_x_xx_x_x__xxxx_x___(Source, out extension))
+			if (FileChecker.IsDataUri(Source, out extension))
 			{
 				int v = Source.IndexOf(',');
 
@@ -605,7 +600,7 @@ namespace Ixlerio.Imaging
 			var imageSizeToSVGRatio = GetAspectRatio(width, height);
 			var result = (int)Math.Floor(availableWidth / imageSizeToSVGRatio);
 
-			if (ImageSettings.___x_x___xx___x___xx____ && availableWidth < result)
+			if (ImageSettings.LimitToNaturalSize && availableWidth < result)
 			{
 				result = (int)availableWidth;
 			}
