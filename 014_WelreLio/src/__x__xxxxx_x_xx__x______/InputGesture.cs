@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using CoreFx.System.Drawing;
 using StackTrace = System.Diagnostics.StackTrace;
-// join: the device, button and point its built twin _x___x___xxx_xxxxx/InteractionInfo keeps at the same places
-using _x_xxxxx__x_xxxx_x_xx__x = WelreLio.CanvasModel.PointerDevice;
-using __x_xx____xxxxx_xxx___x_ = WelreLio.CanvasModel.PointerButton;
-using _x___x_xx_xx__x_xxx_xx_ = CoreFx.System.Drawing.PointF;
 
 namespace WelreLio.__x__xxxxx_x_xx__x______
 {
@@ -26,9 +22,9 @@ namespace WelreLio.__x__xxxxx_x_xx__x______
 
         public InputGesture() { }
 
-        public override string ToString() { return Unscramble ("", "«U_jèT\u000BB\u000C¬¤£\u0002") + Kind.ToString() + Unscramble ("ò", "") + (StartTarget != null ? StartTarget.GetType().ToString() : Unscramble ("o}cz", ".+URÏëü®îv")) + Unscramble ("¯", "'e3ÀÃ\u0088") + (EndTarget != null ? EndTarget.GetType().ToString() : Unscramble ("", "5\u0013i®fFi")) + Unscramble ("", "'ñx\u0097\u001BZ¤") + DurationMilliseconds.ToString() + Unscramble ("\u0083à", "\"[µ\u0086³á") + EndFlag.ToString() + Unscramble ("ÕÑ)+", "~ø=Aò\u007F}\u0083rê") + EndPosition.X.ToString() + Unscramble ("w", "") + EndPosition.Y.ToString() + Unscramble ("NZS£", "Ü\u0016\u0092è!§s\u0092[E3H<") + StartPosition.X.ToString() + Unscramble ("\u0098", "") + StartPosition.Y.ToString() + Unscramble ("\n", "\u0003c²>i;Ñ"); }
+        public override string ToString() { return Unscramble ("", "«U_jèT\u000BB\u000C¬¤£\u0002") + Kind.ToString() + Unscramble ("ò", "") + (StartTarget != null ? StartTarget.GetType().ToString() : Unscramble ("o}cz", ".+URÏëü®îv")) + Unscramble ("¯", "'e3ÀÃ\u0088") + (EndTarget != null ? EndTarget.GetType().ToString() : Unscramble ("", "5\u0013i®fFi")) + Unscramble ("", "'ñx\u0097\u001BZ¤") + DurationMilliseconds.ToString() + Unscramble ("\u0083à", "\"[µ\u0086³á") + EndFlag.ToString() + Unscramble ("ÕÑ)+", "~ø=Aò\u007F}\u0083rê") + EndPosition.__xx_x_xx_xx__x__xx__xx_.ToString() + Unscramble ("w", "") + EndPosition._xx_x_____x__x___xx_xx.ToString() + Unscramble ("NZS£", "Ü\u0016\u0092è!§s\u0092[E3H<") + StartPosition.__xx_x_xx_xx__x__xx__xx_.ToString() + Unscramble ("\u0098", "") + StartPosition._xx_x_____x__x___xx_xx.ToString() + Unscramble ("\n", "\u0003c²>i;Ñ"); }
         public _x___x_xx_xx__x_xxx_xx_ CurrentPosition { get { return EndPosition; } }
-        public _x___x_xx_xx__x_xxx_xx_ Offset { get { return new CoreFx.System.Drawing.PointF(EndPosition.X - StartPosition.X, EndPosition.Y - StartPosition.Y); } }
+        public _x___x_xx_xx__x_xxx_xx_ Offset { get { return new CoreFx.System.Drawing._x___x_xx_xx__x_xxx_xx_(EndPosition.__xx_x_xx_xx__x__xx__xx_ - StartPosition.__xx_x_xx_xx__x__xx__xx_, EndPosition._xx_x_____x__x___xx_xx - StartPosition._xx_x_____x__x___xx_xx); } }
         public double DurationMilliseconds { get { return EndTime.Subtract(StartTime).TotalMilliseconds; } }
 
         public InputGesture (InputGesture other)
