@@ -18,16 +18,16 @@ namespace WelreLio.Tests
             {
                 Brain = new WelreLioContext.BrainContext { NotesPanel = new WelreLioContext.NotesPanelContext { Editor = editor } },
             };
-            var evaluator = new WelreLio.ValviDex.Keyboard.____xxxx____xx_xxx__x___();
+            var evaluator = new WelreLio.MenuEnablements.CursorInTableMenuEnablementEvaluator();
 
             editor.KTable.Selection.Start = 19;
-            Assert.True(evaluator._xxxx_xx___x___xxxx___x_(context));
+            Assert.True(evaluator.Accepts(context));
             editor.KTable.Selection.Start = 30;
-            Assert.True(evaluator._xxxx_xx___x___xxxx___x_(context));
+            Assert.True(evaluator.Accepts(context));
             editor.KTable.Selection.Start = 5;
-            Assert.False(evaluator._xxxx_xx___x___xxxx___x_(context));
+            Assert.False(evaluator.Accepts(context));
             editor.KTable = null;
-            Assert.False(evaluator._xxxx_xx___x___xxxx___x_(context));
+            Assert.False(evaluator.Accepts(context));
         }
     }
 }

@@ -22,7 +22,7 @@ namespace WelreLio.ValviDex.Keyboard
 
 		public override bool _xxxx_xx___x___xxxx___x_(_x__x__x___x_x__xxxx_x context)
 		{
-			return context != null && context.Brain != null;
+			return context != null && context._x__xxx___x__x_____xxxx_ != null;
 		}
 	}
 }

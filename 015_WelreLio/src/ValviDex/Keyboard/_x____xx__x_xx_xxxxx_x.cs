@@ -17,7 +17,7 @@ namespace WelreLio.ValviDex.Keyboard
 
 		public override bool _xxxx_xx___x___xxxx___x_(_x__x__x___x_x__xxxx_x context)
 		{
-			return context != null && context.Brain != null && context.Brain.ActiveUser.ActiveHt.ActiveThought != null;
+			return context != null && context._x__xxx___x__x_____xxxx_ != null && context._x__xxx___x__x_____xxxx_.__xx_x___x__x__x____xx.___xxxx_xx_xxx__x__xx_x_._x_x_x___x_xx____xx_xx_ != null;
 		}
 	}
 }
