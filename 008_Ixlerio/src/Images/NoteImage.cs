@@ -7,10 +7,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Threading.Tasks;
-using ImageSourceInfo = Ixlerio._xx_xxx__x_x____x__xx_xx._xxx_x_x__x_x_x_x_x___x_;
-using MediaHelper = Ixlerio._xx_xxx__x_x____x__xx_xx.___xxxx_xxx_xxx___x___x_;
-using LatexSource = Ixlerio._xx_xxx__x_x____x__xx_xx.__xxxxx_xx___x__xxx;
-using RenderSettings = Ixlerio.____xxx___x____x___x_x;
 
 namespace Ixlerio.Images
 {
@@ -39,16 +35,16 @@ namespace Ixlerio.Images
                 source = source.Substring(7);
             }
             var info = new ImageSourceInfo(source);
-            if (info._xx____x__x_xx_xx__xx_xx != null)
+            if (info.ScalePercent != null)
             {
-                _scale = (float)info._xx____x__x_xx_xx__xx_xx / 100;
+                _scale = (float)info.ScalePercent / 100;
             }
-            else if (info._x___x_xx___x__xx_xxxx_ != null)
+            else if (info.WidthPercent != null)
             {
-                _relativeWidth = (float)info._x___x_xx___x__xx_xxxx_ / 100;
+                _relativeWidth = (float)info.WidthPercent / 100;
             }
-            Caption = info.___x_x_x__xx_xxx__xx_xxx;
-            Source = info._xx___xxxxx___x___xxxxx;
+            Caption = info.Caption;
+            Source = info.Url;
             _lastAccess = DateTime.UtcNow;
         }
         public static List<KeyValuePair<string, string>> ParseOptions(string source)
@@ -133,11 +129,11 @@ namespace Ixlerio.Images
         {
             _loading = true;
             _onLoaded = onLoaded;
-            if (MediaHelper.____x_x_x_x__xx___xx_xx(Source))
+            if (MediaHelper.IsWebUrl(Source))
             {
                 try
                 {
-                    using (var download = await MediaHelper.__x_xx_x___x_xx__xx_xx.GetStreamAsync(Source))
+                    using (var download = await MediaHelper.HttpClient.GetStreamAsync(Source))
                     using (var buffer = new MemoryStream())
                     {
                         await download.CopyToAsync(buffer);
@@ -159,7 +155,7 @@ namespace Ixlerio.Images
                         }
                         else
                         {
-                            _bitmap = WelreLio.SkiaCommon.SkiaBitmapDecoder.Decode(buffer);
+                            _bitmap = WelreLio.___xx_xxxxx__xx_xxxx_xx_.___x_xxxx__xx___x_xxx__.__xx__xxxx_xxxx__xxxx__(buffer);
                             Width = _bitmap.Width;
                             Height = _bitmap.Height;
                         }
@@ -194,7 +190,7 @@ namespace Ixlerio.Images
                 }
                 else
                 {
-                    _bitmap = WelreLio.SkiaCommon.SkiaBitmapDecoder.Decode(stream);
+                    _bitmap = WelreLio.___xx_xxxxx__xx_xxxx_xx_.___x_xxxx__xx___x_xxx__.__xx__xxxx_xxxx__xxxx__(stream);
                     if (_bitmap != null)
                     {
                         Width = _bitmap.Width;
@@ -233,9 +229,9 @@ namespace Ixlerio.Images
             if (!_loading) return;
             if (Source.StartsWith(LatexPrefix))
             {
-                var latex = LatexSource.___x__x______xxxxx(Source);
+                var latex = LatexSource.Parse(Source);
                 var renderScale = 3f;
-                _bitmap = RenderLatex(latex.Expression, latex._x_xxx_____x_xxx__xx___, latex._x_xxx_____x_xxx__xx___, renderScale);
+                _bitmap = RenderLatex(latex.Expression, latex.Color, latex.Color, renderScale);
                 if (_bitmap != null)
                 {
                     Width = _bitmap.Width / renderScale;
@@ -244,7 +240,7 @@ namespace Ixlerio.Images
                 _loading = false;
                 _onLoaded?.Invoke();
             }
-            else if (MediaHelper._x_x_x_xx_x_x__xxxx_x___(Source, out var extension))
+            else if (MediaHelper.TryParseDataUri(Source, out var extension))
             {
                 var commaIndex = Source.IndexOf(',');
                 using (var dataStream = new MemoryStream(Convert.FromBase64String(Source.Substring(commaIndex + 1))))
@@ -343,7 +339,7 @@ namespace Ixlerio.Images
         {
             var ratio = AspectRatio(width, height);
             var result = (int)Math.Floor(availableWidth / ratio);
-            if (RenderSettings.___x_x___xx___x___xx____ && availableWidth < result)
+            if (RenderSettings.FitToAvailableWidth && availableWidth < result)
             {
                 result = (int)availableWidth;
             }

@@ -9,10 +9,6 @@ using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using WelreLio.Diagnostics.Logging;
-using WebHelper = Ixlerio._xx_xxx__x_x____x__xx_xx.___xxxx_xxx_xxx___x___x_;
-using SourceSpec = Ixlerio._xx_xxx__x_x____x__xx_xx._xxx_x_x__x_x_x_x_x___x_;
-using LatexSource = Ixlerio._xx_xxx__x_x____x__xx_xx.__xxxxx_xx___x__xxx;
-using ImageSettings = Ixlerio.____xxx___x____x___x_x;
 
 namespace Ixlerio.Imaging;
 
@@ -56,16 +52,16 @@ public class SourceImage : IDisposable
 			source = source.Substring(7);
 		}
 		SourceSpec spec = new SourceSpec(source);
-		if (spec._xx____x__x_xx_xx__xx_xx.HasValue)
+		if (spec.ScalePercent.HasValue)
 		{
-			_scale = spec._xx____x__x_xx_xx__xx_xx.Value / 100f;
+			_scale = spec.ScalePercent.Value / 100f;
 		}
-		else if (spec._x___x_xx___x__xx_xxxx_.HasValue)
+		else if (spec.FontScalePercent.HasValue)
 		{
-			_fixedScale = spec._x___x_xx___x__xx_xxxx_.Value / 100f;
+			_fixedScale = spec.FontScalePercent.Value / 100f;
 		}
-		Caption = spec.___x_x_x__xx_xxx__xx_xxx;
-		Source = spec._xx___xxxxx___x___xxxxx;
+		Caption = spec.Caption;
+		Source = spec.Location;
 		_lastAccess = DateTime.UtcNow;
 	}
 
@@ -210,11 +206,11 @@ public class SourceImage : IDisposable
 	{
 		_loading = true;
 		_onLoaded = onLoaded;
-		if (WebHelper.____x_x_x_x__xx___xx_xx(Source))
+		if (WebHelper.IsWebUrl(Source))
 		{
 			try
 			{
-				using Stream stream = await WebHelper.__x_xx_x___x_xx__xx_xx.GetStreamAsync(Source);
+				using Stream stream = await WebHelper.Client.GetStreamAsync(Source);
 				await using MemoryStream memoryStream = new MemoryStream();
 				await stream.CopyToAsync(memoryStream);
 				memoryStream.Seek(0L, SeekOrigin.Begin);
@@ -235,7 +231,7 @@ public class SourceImage : IDisposable
 				}
 				else
 				{
-					_bitmap = WelreLio.SkiaCommon.SkiaBitmapDecoder.Decode(memoryStream);
+					_bitmap = WelreLio.Imaging.BitmapDecoder.Decode(memoryStream);
 					Width = _bitmap.Width;
 					Height = _bitmap.Height;
 				}
@@ -272,7 +268,7 @@ public class SourceImage : IDisposable
 			}
 			else
 			{
-				_bitmap = WelreLio.SkiaCommon.SkiaBitmapDecoder.Decode(stream);
+				_bitmap = WelreLio.Imaging.BitmapDecoder.Decode(stream);
 				if (_bitmap != null)
 				{
 					Width = (int)_bitmap.Width;
@@ -319,9 +315,9 @@ public class SourceImage : IDisposable
 		}
 		if (Source.StartsWith(LatexPrefix))
 		{
-			LatexSource latexSource = LatexSource.___x__x______xxxxx(Source);
+			LatexSource latexSource = LatexSource.Parse(Source);
 			float num = 3f;
-			_bitmap = RenderLatex(latexSource.Expression, latexSource._x_xxx_____x_xxx__xx___, latexSource._x_xxx_____x_xxx__xx___, num);
+			_bitmap = RenderLatex(latexSource.Expression, latexSource.Color, latexSource.Color, num);
 			if (_bitmap != null)
 			{
 				Width = _bitmap.Width / num;
@@ -331,7 +327,7 @@ public class SourceImage : IDisposable
 			this._onLoaded?.Invoke();
 			return;
 		}
-		if (WebHelper._x_x_x_xx_x_x__xxxx_x___(Source, out var extension))
+		if (WebHelper.TryParseDataUri(Source, out var extension))
 		{
 			int startIndex = Source.IndexOf(',');
 			using Stream dataStream = new MemoryStream(Convert.FromBase64String(Source.Substring(startIndex + 1)));
@@ -387,7 +383,7 @@ public class SourceImage : IDisposable
 		float num = 4f;
 		using SKSurface sKSurface = SKSurface.Create(new SKImageInfo((int)((size.Width + num * 2f) * scale), (int)((size.Height + num * 2f) * scale)));
 		sKSurface.Canvas.SetMatrix(SKMatrix.CreateScale(scale, scale));
-		painter.Draw(sKSurface.Canvas, CSharpMath.Rendering.FrontEnd.TextAlignment.BottomLeft, default(CSharpMath.Structures.Thickness), num, num);
+		painter.Draw(sKSurface.Canvas, TextAlignment.BottomLeft, default(CSharpMath.Structures.Thickness), num, num);
 		using (SKImage image = sKSurface.Snapshot())
 		{
 			return SKBitmap.FromImage(image);
@@ -469,7 +465,7 @@ public class SourceImage : IDisposable
 	{
 		float num = AspectRatio(width, height);
 		int num2 = (int)Math.Floor(availableWidth / num);
-		if (ImageSettings.___x_x___xx___x___xx____ && availableWidth < num2)
+		if (ImageSettings.LimitHeightToWidth && availableWidth < num2)
 		{
 			num2 = (int)availableWidth;
 		}

@@ -1,6 +1,5 @@
 using System.Collections.Concurrent;
 using System.Reflection;
-using System.Threading.Tasks;
 using System.Web;
 using CSharpMath.Rendering;
 using Newtonsoft.Json.Linq;
@@ -11,9 +10,6 @@ using WelreLio;
 using ImageDecoding = WelreLio.___xx______x___xx_xxx_x_;
 using LogApi = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_;
 using CSharpMath.SkiaSharp;
-using _____xx_xxxx__xxxx_xxx = Ixlerio._xx_xxx__x_x____x__xx_xx.___xxxx_xxx_xxx___x___x_;
-using _xx_x_x__x_xxxx_____xx_x = Ixlerio._xx_xxx__x_x____x__xx_xx.__xxxxx_xx___x__xxx;
-using _x_x_x__xxxxxxx_xx_xxx__ = Ixlerio.____xxx___x____x___x_x;
 using SkiaSharp;
 using WelreLio.__xxx__x_x_xxx__xx_xx_xx;
 
@@ -172,11 +168,11 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
         {
             _loading = true;
             _onLoaded = onLoaded;
-            if (_____xx_xxxx__xxxx_xxx.____x_x_x_x__xx___xx_xx(Source))
+            if (_____xx_xxxx__xxxx_xxx._xx_xxx__x__xx_xx_xxx_x_(Source))
             {
                 try
                 {
-                    await using var webStream = await _____xx_xxxx__xxxx_xxx.__x_xx_x___x_xx__xx_xx.GetStreamAsync(Source);
+                    await using var webStream = await _____xx_xxxx__xxxx_xxx._xxxxxx____xx_x______xx_.GetStreamAsync(Source);
                     await using var memoryStream = new MemoryStream();
                     await webStream.CopyToAsync(memoryStream);
                     memoryStream.Seek(0, SeekOrigin.Begin);
@@ -197,7 +193,7 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
                     }
                     else
                     {
-                        _bitmap = WelreLio.SkiaCommon.SkiaBitmapDecoder.Decode(memoryStream);
+                        _bitmap = ImageDecoding._x_x_xxxxxxx_x___x___xx_._xx_x_x_x_x___x__xx___x_(memoryStream);
                         Width = _bitmap.Width;
                         Height = _bitmap.Height;
                     }
@@ -236,7 +232,7 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
                 }
                 else
                 {
-                    _bitmap = WelreLio.SkiaCommon.SkiaBitmapDecoder.Decode(stream);
+                    _bitmap = ImageDecoding._x_x_xxxxxxx_x___x___xx_._xx_x_x_x_x___x__xx___x_(stream);
                     if (_bitmap != null)
                     {
                         Width = _bitmap.Width;
@@ -282,9 +278,9 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
             if (Source.StartsWith(MathPrefix))
             {
                 // math!!!
-                var formula = _xx_x_x__x_xxxx_____xx_x.___x__x______xxxxx(Source);
+                var formula = _xx_x_x__x_xxxx_____xx_x._xxx__xx__xx_xx_x_x_x__x(Source);
                 var renderScale = 3f;
-                _bitmap = RenderMath(formula.Expression, formula._x_xxx_____x_xxx__xx___, formula._x_xxx_____x_xxx__xx___, renderScale);
+                _bitmap = RenderMath(formula.Expression, formula._xxx___xxx_xx______xxx_, formula._xxx___xxx_xx______xxx_, renderScale);
                 if (_bitmap != null)
                 {
                     Width = _bitmap.Width / renderScale;
@@ -294,7 +290,7 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
                 _loading = false;
                 _onLoaded?.Invoke();
             }
-            else if (_____xx_xxxx__xxxx_xxx._x_x_x_xx_x_x__xxxx_x___(Source, out string? format))
+            else if (_____xx_xxxx__xxxx_xxx.__x__x_xx_x_xx_xxx_x__(Source, out string? format))
             {
                 // data:...;base64,...
                 var commaIndex = Source.IndexOf(',');
@@ -432,7 +428,7 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
         {
             var aspectRatio = AspectRatio(width, height);
             var result = (int)Math.Floor(availableWidth / aspectRatio);
-            if (_x_x_x__xxxxxxx_xx_xxx__.___x_x___xx___x___xx____ && availableWidth < result)
+            if (_x_x_x__xxxxxxx_xx_xxx__._xx__x__xxxxx_xxxx_xxxxx && availableWidth < result)
             {
                 result = (int)availableWidth;
             }

@@ -18,7 +18,6 @@ using Newtonsoft.Json;
 using ReverseMarkdown;
 using WelreLio;
 using WelreLio._x_xxxx___xx_xx_xx_x_;
-using __x_xxxx___xxx__xx_xx__x = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x;
 using WelreLio.__xxx___xx_x_x____xx_;
 using Path = System.IO.Path;
 
@@ -83,18 +82,18 @@ public class ImageResource : IDisposable
 			source = source.Substring(7);
 		}
 
-		var parsed = new Ixlerio._xx_xxx__x_x____x__xx_xx._xxx_x_x__x_x_x_x_x___x_(source);
-		if (parsed._xx____x__x_xx_xx__xx_xx.HasValue)
+		var parsed = new _xxxxx__xxx___xx_x_xxx_(source);
+		if (parsed.__x____x__x___x___x_xx.HasValue)
 		{
-			_scale = parsed._xx____x__x_xx_xx__xx_xx.Value / 100f;
+			_scale = parsed.__x____x__x___x___x_xx.Value / 100f;
 		}
-		else if (parsed._x___x_xx___x__xx_xxxx_.HasValue)
+		else if (parsed.__x_____x_xxxx____xxx__.HasValue)
 		{
-			_relativeWidth = parsed._x___x_xx___x__xx_xxxx_!.Value / 100f;
+			_relativeWidth = parsed.__x_____x_xxxx____xxx__!.Value / 100f;
 		}
 
-		Description = parsed.___x_x_x__xx_xxx__xx_xxx;
-		Source = parsed._xx___xxxxx___x___xxxxx;
+		Description = parsed._x___xx_xxxxx__x____x_xx;
+		Source = parsed.__xx_xxxxx_x___x______x;
 		_lastAccess = DateTime.UtcNow;
 	}
 
@@ -216,12 +215,12 @@ public class ImageResource : IDisposable
 	{
 		_loading = true;
 		_onLoaded = onLoaded;
-		if (Ixlerio._xx_xxx__x_x____x__xx_xx.___xxxx_xxx_xxx___x___x_.____x_x_x_x__xx___xx_xx(Source))
+		if (_x_x_x_xx__xx_x_x_xxx_xx._xxx__x_xxx_xx___x_x_xx_(Source))
 		{
 			try
 			{
 				await using var responseStream =
-					await Ixlerio._xx_xxx__x_x____x__xx_xx.___xxxx_xxx_xxx___x___x_.__x_xx_x___x_xx__xx_xx.GetStreamAsync(Source);
+					await _x_x_x_xx__xx_x_x_xxx_xx.__xx____x_xx_x_xx___xxx_.GetStreamAsync(Source);
 				await using var buffer = new MemoryStream();
 				await responseStream.CopyToAsync(buffer);
 				buffer.Seek(0L, SeekOrigin.Begin);
@@ -243,7 +242,7 @@ public class ImageResource : IDisposable
 				}
 				else
 				{
-					_bitmap = WelreLio.SkiaCommon.SkiaBitmapDecoder.Decode(buffer);
+					_bitmap = __xxx___xx_x_x____xx_._xx_xxxxx_xxx_xx____xxx._x_xxx________________xx(buffer);
 					Width = _bitmap.Width;
 					Height = _bitmap.Height;
 				}
@@ -287,7 +286,7 @@ public class ImageResource : IDisposable
 			}
 			else
 			{
-				_bitmap = WelreLio.SkiaCommon.SkiaBitmapDecoder.Decode(stream);
+				_bitmap = __xxx___xx_x_x____xx_._xx_xxxxx_xxx_xx____xxx._x_xxx________________xx(stream);
 				if (_bitmap != null)
 				{
 					Width = _bitmap.Width;
@@ -351,11 +350,11 @@ public class ImageResource : IDisposable
 
 		if (Source.StartsWith(LatexPrefix))
 		{
-			var formula = Ixlerio._xx_xxx__x_x____x__xx_xx.__xxxxx_xx___x__xxx.___x__x______xxxxx(Source);
+			var formula = _xx_xxxx_x_xx_xxx_xx____._xxx__x___xxx_x___xxxx(Source);
 			var num = 3f;
 			_bitmap = RenderLatex(formula.Expression,
-				formula._x_xxx_____x_xxx__xx___,
-				formula._x_xxx_____x_xxx__xx___, num);
+				formula._xx_xxx___x_x___xx__x_xx,
+				formula._xx_xxx___x_x___xx__x_xx, num);
 			if (_bitmap != null)
 			{
 				Width = _bitmap.Width / num;
@@ -365,7 +364,7 @@ public class ImageResource : IDisposable
 			_loading = false;
 			_onLoaded?.Invoke();
 		}
-		else if (Ixlerio._xx_xxx__x_x____x__xx_xx.___xxxx_xxx_xxx___x___x_._x_x_x_xx_x_x__xxxx_x___(Source,
+		else if (_x_x_x_xx__xx_x_x_xxx_xx._x_xxx____xx_xx_x_xx__x_(Source,
 			         out var text))
 		{
 			var num2 = Source.IndexOf(',');
@@ -425,25 +424,25 @@ public class ImageResource : IDisposable
 			TextColor = textColor,
 			ErrorColor = errorColor
 		};
-		var bounds = SizeF.Empty;
+		var bounds = _xx_x_x___x_x_xx_xxx_x_x._x___xx_x__xx__x_xx_x___;
 		try
 		{
 			var size = mathPainter.Measure(2000f).Size;
-			bounds.Width = size.Width;
-			bounds.Height = size.Height;
+			bounds._xxxxx___x__xxxx_xx___x = size.Width;
+			bounds._xxxxxx_x___xx___xx__x__ = size.Height;
 		}
 		catch (InvalidOperationException)
 		{
 			Thread.Sleep(new Random().Next(50));
 			var size2 = mathPainter.Measure(2000f).Size;
-			bounds.Width = size2.Width;
-			bounds.Height = size2.Height;
+			bounds._xxxxx___x__xxxx_xx___x = size2.Width;
+			bounds._xxxxxx_x___xx___xx__x__ = size2.Height;
 		}
 
 		var num = 4f;
 		using var skSurface = SKSurface.Create(new SKImageInfo(
-			(int) ((bounds.Width + (num * 2f)) * scale),
-			(int) ((bounds.Height + (num * 2f)) * scale)));
+			(int) ((bounds._xxxxx___x__xxxx_xx___x + (num * 2f)) * scale),
+			(int) ((bounds._xxxxxx_x___xx___xx__x__ + (num * 2f)) * scale)));
 		var canvas = skSurface.Canvas;
 		canvas.SetMatrix(SKMatrix.CreateScale(scale, scale));
 		mathPainter.Draw(canvas, TextAlignment.BottomLeft, default, num, num);
@@ -533,7 +532,7 @@ public class ImageResource : IDisposable
 	{
 		var num = GetAspectRatio(imageWidth, imageHeight);
 		var num2 = (int) Math.Floor(availableSize / num);
-		if (Ixlerio.____xxx___x____x___x_x.___x_x___xx___x___xx____ && availableSize < num2)
+		if (_x___x_xx_x_xx_xx__xx._x_xx___xxx_xxxx__x__x && availableSize < num2)
 		{
 			num2 = (int) availableSize;
 		}
