@@ -8,18 +8,6 @@ namespace WelreLio.Common
     {
     }
 
-    // UserIdentity: the identity belongs to its own tenant when the two ids match.
-    public static class TenantUtils
-    {
-        public static bool Matches(Guid tenantId, Guid otherId) => tenantId == otherId;
-    }
-
-    // HostedUserInfo.IsOwnSession: the session is the user's own when it carries the user's id (as TenantUtils matches).
-    public static class UserSessionHelper
-    {
-        public static bool IsOwnSession(Guid userId, Guid sessionId) => userId == sessionId;
-    }
-
     // CleanupRecord keeps an entry's type and state by these names; no caller names a member.
     public enum EntryType
     {

@@ -10,17 +10,17 @@ namespace WelreLio.Core
     {
         public bool CanRead {
             get {
-                return AccessLevel == Enums.AccessRole.Admin ||
-                    AccessLevel == Enums.AccessRole.Writer ||
-                    AccessLevel == Enums.AccessRole.Reader ||
-                    AccessLevel == Enums.AccessRole.PublicReader;
+                return AccessLevel == Enumerations.AccessLevel.Admin ||
+                    AccessLevel == Enumerations.AccessLevel.Writer ||
+                    AccessLevel == Enumerations.AccessLevel.Reader ||
+                    AccessLevel == Enumerations.AccessLevel.PublicReader;
             }
         }
         
         public bool CanWrite {
             get {
-                return AccessLevel == Enums.AccessRole.Admin ||
-                    AccessLevel == Enums.AccessRole.Writer;
+                return AccessLevel == Enumerations.AccessLevel.Admin ||
+                    AccessLevel == Enumerations.AccessLevel.Writer;
             }
         }
         
@@ -28,13 +28,13 @@ namespace WelreLio.Core
         public string Name { get; }
         public Guid OwnerId { get; }
         public string OwnerName { get; }
-        public Enums.AccessRole AccessLevel { get; }
+        public Enumerations.AccessLevel AccessLevel { get; }
         public bool IsShared { get; }
         public string DisplayKey { get; }
 
         public bool IsPersonal {
             get {
-                return WelreLio.Model.AccessHelper.IsOwnBrain(
+                return WorkspaceIds.IsPersonal(
                     OwnerId, Id);
             }
         }
@@ -43,7 +43,7 @@ namespace WelreLio.Core
 
         public WorkspaceAccess(
                 Guid id, string name, Guid ownerId,
-                string ownerName, Enums.AccessRole accessLevel,
+                string ownerName, Enumerations.AccessLevel accessLevel,
                 bool isShared)
             : this(
                 id, name, ownerId,
@@ -54,7 +54,7 @@ namespace WelreLio.Core
 
         public WorkspaceAccess(
                 Guid id, string name, Guid ownerId,
-                string ownerName, Enums.AccessRole accessLevel,
+                string ownerName, Enumerations.AccessLevel accessLevel,
                 bool isShared, List<Guid> groupIds)
         {
             Id = id;
@@ -85,7 +85,7 @@ namespace WelreLio.Core
                 var ownerId = Guid.Parse(json[Decode("fYSP.\u000E*", "3\u009A]ø¬\u0005Ei/")].Value<string>());
                 var ownerName = json[Decode("¾vj{wkBW", "Õø,\u0002b\u0018m")].Value<string>();
                 var accessLevel =
-                    (Enums.AccessRole)json[Decode("", "Ñ\u001D\u000Cå¹õ")].Value<int>();
+                    (Enumerations.AccessLevel)json[Decode("", "Ñ\u001D\u000Cå¹õ")].Value<int>();
 
                 var isShared = json[Decode("¶\u0092jbcKPF", "\u0082<GñµS\u0080`3\u0012ëEf")].Value<bool>();
 
