@@ -223,7 +223,7 @@ namespace WelreLio.Tests
         {
             using var connection = new SqliteConnection("Data Source=:memory:");
             connection.Open();
-            var user = WelreLio.Core.Models.BrainUserDataInfo.Create(Guid.NewGuid(), Guid.NewGuid(), "ann@example.org", "ann", "Ann", "Lee", null);
+            var user = WelreLio.Core.Model.BrainUser.Create(Guid.NewGuid(), Guid.NewGuid(), "ann@example.org", "ann", "Ann", "Lee", null);
 
             using (var db = new BrainUserDatabase(connection))
             {
@@ -252,11 +252,11 @@ namespace WelreLio.Tests
 
             public BrainUserDatabase(SqliteConnection connection) => this.connection = connection;
 
-            public DbSet<WelreLio.Core.Models.BrainUserDataInfo> Users => Set<WelreLio.Core.Models.BrainUserDataInfo>();
+            public DbSet<WelreLio.Core.Model.BrainUser> Users => Set<WelreLio.Core.Model.BrainUser>();
 
             protected override void OnConfiguring(DbContextOptionsBuilder options) => options.UseSqlite(connection);
 
-            protected override void OnModelCreating(ModelBuilder modelBuilder) => WelreLio.Core.Models.BrainUserDataInfo.ConfigureModel(true, modelBuilder);
+            protected override void OnModelCreating(ModelBuilder modelBuilder) => WelreLio.Core.Model.BrainUser.Configure(true, modelBuilder);
         }
 
         // A brain database holding only the sync points, configured by the entity itself.

@@ -7,7 +7,7 @@ using WelreLio.Core.Model;
 
 namespace WelreLio.Core.Data
 {
-    // The base of a brain's data rows (BrainUserDataInfo): the shared brain-entity columns, configured
+    // The base of a brain's data rows (CalendarEvent, as BrainEntityBase): the shared brain-entity columns, configured
     // the way SyncEntityBase configures them.
     public abstract class BrainDataInfo : SyncEntityBase
     {
