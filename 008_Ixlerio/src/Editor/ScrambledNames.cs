@@ -7,7 +7,4 @@ global using _xxx_xxxxxxx__xx_x___x_ = Ixlerio._xx_xxxxxxxx__xxxx___xx._xxx_xxxx
 
 namespace Ixlerio.Editor
 {
-    public class ____x_x_x____x_x_x_x__xx
-    {
-    }
 }

@@ -6,10 +6,4 @@ global using __x_x_xxxx___x_xx____xxx = Ixlerio._xxx__x_x__x_xxxx_xxxx.__x_x_xxx
 
 namespace Ixlerio.Utils
 {
-    public class _xxx___xxx_xx__x
-    {
-    }
-    public class _xxx_xxxxx_xx_____x__xx_
-    {
-    }
 }
