@@ -15,10 +15,10 @@ namespace WelreLio.Dialogs
     }
 }
 
-// Join: the OK/cancel dialog of the option dialogs (OptionsDialog.2.cs, ExportOptionsDialog.cs: class ... : OkCancelDialog,
-// SetOkAction(...), InitializeButtons() / AddDialogButtons(), Result = DefaultButton.Label), declared nowhere under this
-// name. align.py pairs OptionsDialog.2.cs with its scrambled copy _x_x__xxx_x____xxx_x_xx/OptionsDialog.cs (89%) and
-// ExportOptionsDialog.cs with it (84%): there the base is _x__xx__xx______x_xx_xxx, whose OK and button calls are the
+// Join: the OK/cancel dialog of the options dialog (OptionsDialog.2.cs: class ... : OkCancelDialog,
+// SetOkAction(...), InitializeButtons(), Result = DefaultButton.Label), declared nowhere under this
+// name. align.py pairs OptionsDialog.2.cs with its scrambled copy _x_x__xxx_x____xxx_x_xx/OptionsDialog.cs (89%):
+// there the base is _x__xx__xx______x_xx_xxx, whose OK and button calls are the
 // built DialogWindow's SetDefaultButton and AddCancelButton, and Result is DialogBase's result.
 namespace WelreLio.Dialogs
 {
@@ -29,18 +29,6 @@ namespace WelreLio.Dialogs
         public void SetOkAction(System.Action action) => SetDefaultButton(action);
 
         public void InitializeButtons() => AddCancelButton();
-
-        public void AddDialogButtons() => AddCancelButton();
-    }
-}
-
-// Gap: the text of a localization key as ExportOptionsDialog reads it (Shared.Localizer.Translate(key, index, fallback)),
-// declared nowhere: the app's localized texts, which the other dialogs of WelreLio.Dialogs read through Localization.GetText.
-namespace WelreLio.Shared
-{
-    public static class Localizer
-    {
-        public static string Translate(string key, int index, bool useFallback) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
     }
 }
 
