@@ -1,10 +1,6 @@
 using CoreFx.System.Drawing;
 using System;
 using WelreLio.Common.Enums;
-// join: the scale mode, alignment and centre helper of its built twin WelreLio.Core.Maths.SizeMath (the same members)
-using ScaleMode = WelreLio.Core.Maths.ZoomMode;
-using ContentAlignment = WelreLio.Data.Definitions.Alignment;
-using RectangleHelper = WelreLio.Core.Maths.GeometryHelper;
 
 namespace WelreLio.Graphics.Layout
 {

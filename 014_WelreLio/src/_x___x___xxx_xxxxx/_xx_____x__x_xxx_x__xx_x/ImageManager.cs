@@ -95,7 +95,7 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 			if (cached == null)
 			{ return; }
 
-			SizeF size = ImageSizing.FitSize(cached.OriginalSize, request.Size, request.SizeMode, false);
+			SizeF size = WelreLio.Core.Maths.SizeMath.ZoomSize(cached.OriginalSize, request.Size, request.SizeMode, false);
 
 			if (cached.Size != size)
 			{
@@ -125,7 +125,7 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 			{ changed = true; }
 			else
 			{
-				SizeF contentSize = ImageSizing.FitSize(bitmapInfo.OriginalSize, request.Size, request.SizeMode, false);
+				SizeF contentSize = WelreLio.Core.Maths.SizeMath.ZoomSize(bitmapInfo.OriginalSize, request.Size, request.SizeMode, false);
 
 				if (contentSize.Width > bitmapInfo.Size.Width)
 				{ changed = true; }
@@ -169,8 +169,8 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 
 				image = loaded.Image;
 				size = loaded.Size;
-				fittedSize = ImageSizing.FitSize(loaded.Size, request.Size, request.SizeMode, false);
-				limitedSize = ImageSizing.LimitArea(loaded.Size, 20000);
+				fittedSize = WelreLio.Core.Maths.SizeMath.ZoomSize(loaded.Size, request.Size, request.SizeMode, false);
+				limitedSize = WelreLio.Core.Maths.SizeMath.LimitArea(loaded.Size, 20000);
 
 				if (fittedSize != loaded.Size && limitedSize != loaded.Size)
 				{

@@ -34,7 +34,7 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
                 }
 
                 var entry = _entries[request.Source.Location];
-                var size = ImageSizing.FitSize(entry.OriginalSize, request.Size, request.SizeMode, false);
+                var size = WelreLio.Core.Maths.SizeMath.ZoomSize(entry.OriginalSize, request.Size, request.SizeMode, false);
                 return entry.Images.ContainsKey(size);
             }
         }
@@ -147,7 +147,7 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
             lock (_syncRoot)
             {
                 var entry = _entries[request.Source.Location];
-                return ImageSizing.FitSize(entry.OriginalSize, request.Size, request.SizeMode);
+                return WelreLio.Core.Maths.SizeMath.ZoomSize(entry.OriginalSize, request.Size, request.SizeMode);
             }
         }
 
@@ -162,7 +162,7 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
                 if (_entries.ContainsKey(request.Source.Location))
                 {
                     var entry = _entries[request.Source.Location];
-                    var size = ImageSizing.FitSize(entry.OriginalSize, request.Size, request.SizeMode, false);
+                    var size = WelreLio.Core.Maths.SizeMath.ZoomSize(entry.OriginalSize, request.Size, request.SizeMode, false);
                     if (entry.Images.ContainsKey(size))
                     {
                         CachedImage<T> image = entry.Images[size];
@@ -223,7 +223,7 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
             public ImageEntry(CachedImage<T> image)
             {
                 OriginalSize = image.OriginalSize;
-                LargestSize = ImageSizing.LimitArea(image.OriginalSize, MaxPreviewArea);
+                LargestSize = WelreLio.Core.Maths.SizeMath.LimitArea(image.OriginalSize, MaxPreviewArea);
                 Images = new Dictionary<SizeF, CachedImage<T>>();
             }
         }

@@ -2,11 +2,7 @@ using CoreFx.System.Drawing;
 using System;
 using WelreLio._____x__x__x__xxx_______;
 using WelreLio._____x__x__x_xx___x_x_;
-using WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_;
-// join: the scale mode, alignment and centre helper of its built twin WelreLio.Graphics.Layout.SizeCalculator (the same members)
-using _x__x__x_xx__x__x_xxxx__ = WelreLio.Core.Maths.ZoomMode;
-using ___x_x_x___x___xxx_xx = WelreLio.Data.Definitions.Alignment;
-using __x_xx_x_x_xxxx__xx____x = WelreLio.Core.Maths.GeometryHelper;
+using static WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_;
 
 namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
 {
@@ -21,7 +17,7 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
 
             float width;
             float height;
-            if (mode == _x__x__x_xx__x__x_xxxx__.Fill)
+            if (mode == _x__x__x_xx__x__x_xxxx__.____xxxxxxx_x_x_x_x__)
             {
                 if (size.Width / size.Height > bounds.Width / bounds.Height)
                 {
@@ -34,7 +30,7 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
                     height = width * size.Height / size.Width;
                 }
             }
-            else if (mode == _x__x__x_xx__x__x_xxxx__.Fit)
+            else if (mode == _x__x__x_xx__x__x_xxxx__.__xx___xxxx__xxx__x__x)
             {
                 if (size.Width / size.Height < bounds.Width / bounds.Height)
                 {
@@ -59,25 +55,25 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
         {
             var fitted = FitSize(size, bounds.Size, mode, force);
 
-            PointF center = __x_xx_x_x_xxxx__xx____x.GetCenter(bounds);
+            PointF center = __x_xx_x_x_xxxx__xx____x.__x_x___x_xxxx_xxxxx_(bounds);
             float x = 0f;
             switch (alignment)
             {
-                case ___x_x_x___x___xxx_xx.TopLeft:
-                case ___x_x_x___x___xxx_xx.MiddleLeft:
-                case ___x_x_x___x___xxx_xx.BottomLeft:
+                case ___x_x_x___x___xxx_xx.__xxxxx__xxx_xx______xx:
+                case ___x_x_x___x___xxx_xx._x___x_x__x_x__x_xxxx_x:
+                case ___x_x_x___x___xxx_xx._xxx_xxx_x_xxxx_______x_:
                     x = bounds.X;
                     break;
 
-                case ___x_x_x___x___xxx_xx.MiddleCenter:
-                case ___x_x_x___x___xxx_xx.TopCenter:
-                case ___x_x_x___x___xxx_xx.BottomCenter:
+                case ___x_x_x___x___xxx_xx._x__xxx_x_xxxxxxxx_xx_:
+                case ___x_x_x___x___xxx_xx.__x_xxx__x___xx__x_____x:
+                case ___x_x_x___x___xxx_xx._x_xx____x___xx___xx____:
                     x = center.X - fitted.Width / 2;
                     break;
 
-                case ___x_x_x___x___xxx_xx.TopRight:
-                case ___x_x_x___x___xxx_xx.MiddleRight:
-                case ___x_x_x___x___xxx_xx.BottomRight:
+                case ___x_x_x___x___xxx_xx._____xx_x___x_x________x:
+                case ___x_x_x___x___xxx_xx._x__x_xx____xxx_xxx__xx_:
+                case ___x_x_x___x___xxx_xx._xx_xx__x_xx__x_xx__xxxx:
                     x = bounds.Right - fitted.Width;
                     break;
             }
@@ -85,21 +81,21 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
             float y = 0f;
             switch (alignment)
             {
-                case ___x_x_x___x___xxx_xx.TopLeft:
-                case ___x_x_x___x___xxx_xx.TopCenter:
-                case ___x_x_x___x___xxx_xx.TopRight:
+                case ___x_x_x___x___xxx_xx.__xxxxx__xxx_xx______xx:
+                case ___x_x_x___x___xxx_xx.__x_xxx__x___xx__x_____x:
+                case ___x_x_x___x___xxx_xx._____xx_x___x_x________x:
                     y = bounds.Y;
                     break;
 
-                case ___x_x_x___x___xxx_xx.MiddleCenter:
-                case ___x_x_x___x___xxx_xx.MiddleLeft:
-                case ___x_x_x___x___xxx_xx.MiddleRight:
+                case ___x_x_x___x___xxx_xx._x__xxx_x_xxxxxxxx_xx_:
+                case ___x_x_x___x___xxx_xx._x___x_x__x_x__x_xxxx_x:
+                case ___x_x_x___x___xxx_xx._x__x_xx____xxx_xxx__xx_:
                     y = center.Y - fitted.Height / 2;
                     break;
 
-                case ___x_x_x___x___xxx_xx.BottomLeft:
-                case ___x_x_x___x___xxx_xx.BottomCenter:
-                case ___x_x_x___x___xxx_xx.BottomRight:
+                case ___x_x_x___x___xxx_xx._xxx_xxx_x_xxxx_______x_:
+                case ___x_x_x___x___xxx_xx._x_xx____x___xx___xx____:
+                case ___x_x_x___x___xxx_xx._xx_xx__x_xx__x_xx__xxxx:
                     y = bounds.Bottom - fitted.Height;
                     break;
             }
