@@ -10,19 +10,19 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.___xxxxx_xx_
     {
         public const int DefaultFontSize = 12;
 
-        public static readonly WelreLio.Graphics.ArgbColor DefaultBackgroundColor =
-            WelreLio.Graphics.ArgbColor.White;
+        public static readonly WelreLio.__xxxxx___xx____x__xx__._____xx_x_x__xx__xx_x DefaultBackgroundColor =
+            WelreLio.__xxxxx___xx____x__xx__._____xx_x_x__xx__xx_x._xx__xxxxxx__x____xx__x;
 
-        public static readonly WelreLio.Graphics.ArgbColor DefaultForegroundColor =
-            WelreLio.Graphics.ArgbColor.Black;
+        public static readonly WelreLio.__xxxxx___xx____x__xx__._____xx_x_x__xx__xx_x DefaultForegroundColor =
+            WelreLio.__xxxxx___xx____x__xx__._____xx_x_x__xx__xx_x.__xx_xx__xxx___x_xxxxx__;
 
         public static readonly string DefaultFontFamily = Decode("ºqcpt", ",åÇ\"_¼º");
 
         public static readonly string[] FontFamilies = new string[] { Decode(">\u0011\tëï", "^°\u0085Øvl`Ì\u0012ï"),
             Decode("", "²\u000E¦Püq"), Decode("ÉäüöÓ×ÏÖÙ", "\u0081íÞ6Ó\u001BV\u001F#øÞ")};
 
-        public WelreLio.Graphics.ArgbColor BackgroundColor { get; private set; }
-        public WelreLio.Graphics.ArgbColor ForegroundColor { get; private set; }
+        public WelreLio.__xxxxx___xx____x__xx__._____xx_x_x__xx__xx_x BackgroundColor { get; private set; }
+        public WelreLio.__xxxxx___xx____x__xx__._____xx_x_x__xx__xx_x ForegroundColor { get; private set; }
         static string Decode(string text, string key) {
             char seed = (char)(key[0] + key[1] + key[2] + key[3]);
             char[] c = text.ToCharArray();
@@ -47,12 +47,12 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.___xxxxx_xx_
         }
 
         public static string ToCss(
-        WelreLio.Graphics.ArgbColor backgroundColor,
-        WelreLio.Graphics.ArgbColor foregroundColor,
+        WelreLio.__xxxxx___xx____x__xx__._____xx_x_x__xx__xx_x backgroundColor,
+        WelreLio.__xxxxx___xx____x__xx__._____xx_x_x__xx__xx_x foregroundColor,
         string fontFamily, int fontSize)
         {
             return string.Format(Decode("", "#¦È¸\u0091\u00072Ô¤ýµ") + Decode("", "") + Decode("", "0ü×ã#ª8M¤!Ñy") + Decode("v£ª±¸ùÉÃÀ\u0096¤¨½¾²\u009CÖÓØy;m5%", "") + Decode("lMT[¢ïÿùê\u0088ßÚÀ¤òï\u00ADî\u0099\u009B\u008AÂ", "»*\u001Fa") + Decode("3`:3", "¬¤B¥2"),
-                backgroundColor.ToArgb() & 0x00ffffff, foregroundColor.ToArgb() & 0x00ffffff,
+                backgroundColor._xx__x_xxx_xxx_xxxx__xxx() & 0x00ffffff, foregroundColor._xx__x_xxx_xxx_xxxx__xxx() & 0x00ffffff,
                 fontFamily, fontSize);
         }
 
@@ -69,12 +69,12 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.___xxxxx_xx_
                 {
                     case "background-color":
                         value = value.Substring(1);
-                        style.BackgroundColor = WelreLio.Graphics.ArgbColor.FromArgb(int.Parse(value, System.Globalization.NumberStyles.HexNumber));
+                        style.BackgroundColor = WelreLio.__xxxxx___xx____x__xx__._____xx_x_x__xx__xx_x.__x__x_xx__x_xxx_x__x(int.Parse(value, System.Globalization.NumberStyles.HexNumber));
                         break;
 
                     case "color":
                         value = value.Substring(1);
-                        style.ForegroundColor = WelreLio.Graphics.ArgbColor.FromArgb(int.Parse(value, System.Globalization.NumberStyles.HexNumber));
+                        style.ForegroundColor = WelreLio.__xxxxx___xx____x__xx__._____xx_x_x__xx__xx_x.__x__x_xx__x_xxx_x__x(int.Parse(value, System.Globalization.NumberStyles.HexNumber));
                         break;
 
                     case "font-family":
