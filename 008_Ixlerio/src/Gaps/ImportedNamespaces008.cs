@@ -3,6 +3,7 @@
 namespace CalsaVia.__xxx__xx_xxx___x__x_x__ { }
 namespace CalsaVia._x_xx_xxxx_x____xxxxx___ { }
 namespace CalsaVia.x_x__xxx___x__xxxxx__xx { }
+namespace Ixlerio.Documents { }
 namespace Ixlerio._X________ { }
 namespace Ixlerio.__________ { }
 namespace Ixlerio.___________________.___________ { }
