@@ -5,7 +5,7 @@ namespace Ixlerio.Content
 {
     public class EntryCache
     {
-        public Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx? Get(string? path, string root)
+        public ___xxx_x_x___xx_x___x_x? Get(string? path, string root)
         {
             if (path == null)
             {
@@ -21,12 +21,12 @@ namespace Ixlerio.Content
                 var key = BuildKey(root, path);
                 if (_entries.ContainsKey(key))
                 {
-                    _entries[key].__xxx__x_xxxxx_xxx___x();
+                    _entries[key]._xx__x_xx__x_____xx___x_();
                     return _entries[key];
                 }
 
-                var entry = new Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx(path, root);
-                entry.__xxx__x_xxxxx_xxx___x();
+                var entry = new ___xxx_x_x___xx_x___x_x(path, root);
+                entry._xx__x_xx__x_____xx___x_();
                 _entries[key] = entry;
                 return entry;
             }
@@ -40,7 +40,7 @@ namespace Ixlerio.Content
             return root.Replace('\\', '/') + Decode("ù", "û©»P¥â{k") + path.Replace('\\', '/');
         }
 
-        private Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx> _entries = new Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx>();
+        private Dictionary<string, ___xxx_x_x___xx_x___x_x> _entries = new Dictionary<string, ___xxx_x_x___xx_x___x_x>();
         private EntryCache() => StartExpiryLoop();
 
         private object _syncRoot = new object();
@@ -74,9 +74,9 @@ namespace Ixlerio.Content
                         {
                             foreach (var entry in _entries.Values)
                             {
-                                if (!entry._xxx_xx___x__x_x__x__x && entry.____x_x_____xxx___xx____ > Ixlerio.____xxx___x____x___x_x.____x__xx_xxx__xx__xxx_)
+                                if (!entry._x__xx_____xx_x___x___xx && entry.____x_x__x_x_____xx__ > _______xxxxx__x_xx_xxx_x.__x__xxx_xxx__xx_xxxxx)
                                 {
-                                    entry.__xxxxxx_xx___x__x_x____(false);
+                                    entry._xx_x_x_x____xxxx_x_(false);
                                 }
                             }
                         }
@@ -104,7 +104,7 @@ namespace Ixlerio.Content
                 {
                     if (key.StartsWith(keyPrefix))
                     {
-                        _entries[key].__xxxxxx_xx___x__x_x____(true);
+                        _entries[key]._xx_x_x_x____xxxx_x_(true);
                     }
                 }
             }

@@ -6,7 +6,7 @@ namespace Ixlerio.Content
 {
     public class ResourceCache
     {
-        public Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx GetOrCreate(string path, string root)
+        public CachedResource GetOrCreate(string path, string root)
         {
             if (path == null)
             {
@@ -18,11 +18,11 @@ namespace Ixlerio.Content
                 string text = BuildKey(root, path);
                 if (_entries.ContainsKey(text))
                 {
-                    _entries[text].__xxx__x_xxxxx_xxx___x();
+                    _entries[text].Touch();
                     return _entries[text];
                 }
-                Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx resource = new Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx(path, root);
-                resource.__xxx__x_xxxxx_xxx___x();
+                CachedResource resource = new CachedResource(path, root);
+                resource.Touch();
                 _entries[text] = resource;
                 return resource;
             }
@@ -41,7 +41,7 @@ namespace Ixlerio.Content
             return root.Replace('\\', '/') + Decode("ã", "{Ã@M\u009AÆKÑ") + path.Replace('\\', '/');
         }
 
-        private Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx> _entries = new Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx>();
+        private Dictionary<string, CachedResource> _entries = new Dictionary<string, CachedResource>();
 
         private object _sync = new object();
 
@@ -60,11 +60,11 @@ namespace Ixlerio.Content
                     {
                         lock (_sync)
                         {
-                            foreach (Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx value in _entries.Values)
+                            foreach (CachedResource value in _entries.Values)
                             {
-                                if (!value._xxx_xx___x__x_x__x__x && value.____x_x_____xxx___xx____ > Ixlerio.____xxx___x____x___x_x.____x__xx_xxx__xx__xxx_)
+                                if (!value.IsInUse && value.IdleTime > CacheSettings.IdleTimeout)
                                 {
-                                    value.__xxxxxx_xx___x__x_x____(false);
+                                    value.Release(false);
                                 }
                             }
                         }
@@ -85,7 +85,7 @@ namespace Ixlerio.Content
             {
                 if (key.StartsWith(text))
                 {
-                    _entries[key].__xxxxxx_xx___x__x_x____(true);
+                    _entries[key].Release(true);
                 }
             }
         }

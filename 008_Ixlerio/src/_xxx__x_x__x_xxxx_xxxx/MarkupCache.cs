@@ -11,7 +11,7 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx
 {
     public class MarkupCache
     {
-        public Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx GetMarkup(string source, string folder)
+        public _xx__xxx__xxxxxxx_x__x_ GetMarkup(string source, string folder)
         {
             if (source == null)
             {
@@ -26,12 +26,12 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx
                 
                 if(cachedMarkups.ContainsKey(key))
                 {
-                    cachedMarkups[key].__xxx__x_xxxxx_xxx___x();
+                    cachedMarkups[key].___x_x__xx_x_xxxx_______();
                     return cachedMarkups[key];
                 }
 
-                Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx markup = new Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx(source, folder);
-                markup.__xxx__x_xxxxx_xxx___x();
+                _xx__xxx__xxxxxxx_x__x_ markup = new _xx__xxx__xxxxxxx_x__x_(source, folder);
+                markup.___x_x__xx_x_xxxx_______();
                 cachedMarkups[key] = markup;
                 return markup;
             }
@@ -52,8 +52,8 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx
             return folder.Replace('\\', '/') + Decrypt("ü", "30É¦") + source.Replace('\\', '/');
         }
 
-        private Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx> cachedMarkups =
-            new Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx>();
+        private Dictionary<string, _xx__xxx__xxxxxxx_x__x_> cachedMarkups =
+            new Dictionary<string, _xx__xxx__xxxxxxx_x__x_>();
         private object cacheLock = new object();
 
 
@@ -78,13 +78,13 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx
                     {
                         lock (cacheLock)
                         {
-                            foreach (Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx cachedMarkup in cachedMarkups.Values)
+                            foreach (_xx__xxx__xxxxxxx_x__x_ cachedMarkup in cachedMarkups.Values)
                             {
                                 // expire ?
-                                if(!cachedMarkup._xxx_xx___x__x_x__x__x && cachedMarkup.____x_x_____xxx___xx____ >
-                                    Ixlerio.____xxx___x____x___x_x.____x__xx_xxx__xx__xxx_)
+                                if(!cachedMarkup._xxx___x_xx_x_x____x_x__ && cachedMarkup._x_xx___xxx__x_xxx_x___x >
+                                    _xx_x_xxx__xxx_xx__x_x_.__x_xxxxxx_xx____x_)
                                 {
-                                    cachedMarkup.__xxxxxx_xx___x__x_x____(false);
+                                    cachedMarkup._____xxx_xxxxxx_x__x_xxx(false);
                                 }                                
                             }
                         }
@@ -109,7 +109,7 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx
                 if (cachedKey.StartsWith(key)) 
                 {
 
-                    cachedMarkups[cachedKey].__xxxxxx_xx___x__x_x____(true);
+                    cachedMarkups[cachedKey]._____xxx_xxxxxx_x__x_xxx(true);
                 }
             }
         }
