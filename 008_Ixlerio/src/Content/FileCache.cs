@@ -8,7 +8,7 @@ namespace Ixlerio.Content
 {
     public class FileCache
     {
-        private Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx> entries = new Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx>();
+        private Dictionary<string, CachedFileEntry> entries = new Dictionary<string, CachedFileEntry>();
 
         private object syncRoot = new object();
 
@@ -16,7 +16,7 @@ namespace Ixlerio.Content
 
         public static readonly FileCache Instance = new FileCache();
 
-        public Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx Get(string path, string root)
+        public CachedFileEntry Get(string path, string root)
         {
             if (path == null)
             {
@@ -28,11 +28,11 @@ namespace Ixlerio.Content
                 string key = BuildKey(root, path, false);
                 if (entries.ContainsKey(key))
                 {
-                    entries[key].__xxx__x_xxxxx_xxx___x();
+                    entries[key].Touch();
                     return entries[key];
                 }
-                Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx entry = new Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx(path, root);
-                entry.__xxx__x_xxxxx_xxx___x();
+                CachedFileEntry entry = new CachedFileEntry(path, root);
+                entry.Touch();
                 entries[key] = entry;
                 return entry;
             }
@@ -66,11 +66,11 @@ namespace Ixlerio.Content
                     {
                         lock (syncRoot)
                         {
-                            foreach (Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx entry in entries.Values)
+                            foreach (CachedFileEntry entry in entries.Values)
                             {
-                                if (!entry._xxx_xx___x__x_x__x__x && entry.____x_x_____xxx___xx____ > Ixlerio.____xxx___x____x___x_x.____x__xx_xxx__xx__xxx_)
+                                if (!entry.IsReleased && entry.IdleSeconds > CacheSettings.EntryIdleTimeout)
                                 {
-                                    entry.__xxxxxx_xx___x__x_x____(false);
+                                    entry.Release(false);
                                 }
                             }
                         }
@@ -93,7 +93,7 @@ namespace Ixlerio.Content
                 {
                     if (key.StartsWith(prefix))
                     {
-                        entries[key].__xxxxxx_xx___x__x_x____(true);
+                        entries[key].Release(true);
                     }
                 }
             }

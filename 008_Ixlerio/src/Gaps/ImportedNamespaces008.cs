@@ -900,9 +900,6 @@ namespace _xxxxx_xx_x__x_x__xxxx { }
 namespace WelreLio._xx_x_C_____x__x__x___.__x__x___x__xxx_ { }
 namespace Ixlerio.FileFormats { }
 
-// The type that CacheBlockManager imports with 'using static' and no file declares (none of its members is used).
-namespace WelreLio.___xxxxx_x__xx__x_x_ { public static class __x_xxx__x_xx___x_x__ { } }
-
 // The namespace and the type that Diffing's event arguments import (the type with 'using static'); none of
 // their members is used.
 namespace WelreLio.Map { }

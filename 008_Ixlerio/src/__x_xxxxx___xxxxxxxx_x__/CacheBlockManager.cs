@@ -14,7 +14,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
     public class CacheBlockManager
     {
         // 字典，用于将缓存键和缓存板块关联起来
-        private System.Collections.Generic.Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx> _cacheDictionary = new Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx>();
+        private System.Collections.Generic.Dictionary<string, _xxx__xx_x_x_x_x_x_xxxx_> _cacheDictionary = new Dictionary<string, _xxx__xx_x_x_x_x_x_xxxx_>();
         private object _syncRoot = new object();
 
         /// <summary>
@@ -23,7 +23,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
         /// <param name="path"></param>
         /// <param name="appName"></param>
         /// <returns></returns>
-        public Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx GetBlock(string path, string appName)
+        public _xxx__xx_x_x_x_x_x_xxxx_ GetBlock(string path, string appName)
         {
             // 检查 path 是否为null，如果是则返回
             if (path == null)
@@ -36,13 +36,13 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
                 string key = CacheKey(appName, path, false);  // 将appName, path合并为一个唯一键
                 if (_cacheDictionary.ContainsKey(key))
                 {
-                    _cacheDictionary[key].__xxx__x_xxxxx_xxx___x();
+                    _cacheDictionary[key]._xx______x____xxx__x___x();
                     return _cacheDictionary[key];
                 }
                 else
                 {
-                    var newItem = new Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx(path, appName);
-                    newItem.__xxx__x_xxxxx_xxx___x();
+                    var newItem = new _xxx__xx_x_x_x_x_x_xxxx_(path, appName);
+                    newItem._xx______x____xxx__x___x();
                     _cacheDictionary[key] = newItem;
                     return newItem;
                 }
@@ -111,10 +111,10 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
                         {
                             foreach (var item in _cacheDictionary.Values)
                             {
-                                if (!item._xxx_xx___x__x_x__x__x &&
-                                    item.____x_x_____xxx___xx____ > _xxx____xxx______x__x_x.__xxx___xxxxxx_xxx__xxxx)
+                                if (!item._x___xxx_xxx_x_x_xxx_ &&
+                                    item._x___xx__xx_x___x___xx_ > _xxx____xxx______x__x_x.__xxx___xxxxxx_xxx__xxxx)
                                 {
-                                    item.__xxxxxx_xx___x__x_x____();
+                                    item.__xxx__x_xx_x___x__xx___();
                                 }
                             }
                         }
@@ -139,7 +139,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
             {
                 if (key.StartsWith(prefix))
                 {
-                    _cacheDictionary[key].__xxxxxx_xx___x__x_x____(true);
+                    _cacheDictionary[key].__xxx__x_xx_x___x__xx___(true);
                 }
             }
         }

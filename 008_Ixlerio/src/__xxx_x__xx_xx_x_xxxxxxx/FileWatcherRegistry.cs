@@ -12,7 +12,7 @@ namespace Ixlerio.__xxx_x__xx_xx_x_xxxxxxx
 
         public static readonly FileWatcherRegistry Instance = new FileWatcherRegistry();
 
-        public Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx GetWatcher(string filePath, string directory)
+        public _x____xxx__xxxxx_xx_xxxx GetWatcher(string filePath, string directory)
         {
             if (filePath == null)
             {
@@ -24,12 +24,12 @@ namespace Ixlerio.__xxx_x__xx_xx_x_xxxxxxx
                 string key = ComputeKey(directory, filePath);
                 if (_watchers.ContainsKey(key))
                 {
-                    _watchers[key].__xxx__x_xxxxx_xxx___x();
+                    _watchers[key]._x_x_x_xxx_x_x_x___x__x();
                     return _watchers[key];
                 }
 
-                Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx watcher = new Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx(filePath, directory);
-                watcher.__xxx__x_xxxxx_xxx___x();
+                _x____xxx__xxxxx_xx_xxxx watcher = new _x____xxx__xxxxx_xx_xxxx(filePath, directory);
+                watcher._x_x_x_xxx_x_x_x___x__x();
                 _watchers[key] = watcher;
                 return watcher;
             }
@@ -73,7 +73,7 @@ namespace Ixlerio.__xxx_x__xx_xx_x_xxxxxxx
         }
 
 
-        private Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx> _watchers = new Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx>();
+        private Dictionary<string, _x____xxx__xxxxx_xx_xxxx> _watchers = new Dictionary<string, _x____xxx__xxxxx_xx_xxxx>();
         private object _lock = new object();
 
         /// <summary>
@@ -95,13 +95,13 @@ namespace Ixlerio.__xxx_x__xx_xx_x_xxxxxxx
                     {
                         lock (_lock)
                         {
-                            List<Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx> toReload = new List<Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx>();
+                            List<_x____xxx__xxxxx_xx_xxxx> toReload = new List<_x____xxx__xxxxx_xx_xxxx>();
 
-                            foreach (Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx watcher in _watchers.Values)
+                            foreach (_x____xxx__xxxxx_xx_xxxx watcher in _watchers.Values)
                             {
-                                if (!watcher._xxx_xx___x__x_x__x__x && watcher.____x_x_____xxx___xx____ > Ixlerio.____xxx___x____x___x_x.____x__xx_xxx__xx__xxx_)
+                                if (!watcher.__x__xxxxxxx_x_xxx_xxx__ && watcher._x_xxxxx_xxxxxx_x__xxx_ > _x__xxxx_x__xxx_xxx.___x_x____x___xx__x_xx_)
                                 {
-                                    watcher.__xxxxxx_xx___x__x_x____(false);
+                                    watcher.____xxxxxxxx_xx___xx_x_x(false);
                                     toReload.Add(watcher);
                                 }
                             }
@@ -125,7 +125,7 @@ namespace Ixlerio.__xxx_x__xx_xx_x_xxxxxxx
             {
                 if (key.StartsWith(correspondingKey))
                 {
-                    _watchers[key].__xxxxxx_xx___x__x_x____(true);
+                    _watchers[key].____xxxxxxxx_xx___xx_x_x(true);
                 }
             }
         }

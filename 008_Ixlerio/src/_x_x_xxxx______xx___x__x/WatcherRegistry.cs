@@ -2,7 +2,7 @@ namespace Ixlerio._x_x_xxxx______xx___x__x
 {
     public class WatcherRegistry
     {
-        public Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx GetWatcher(string path, string root)
+        public ___xxxxx_x_x__x___xx__xx GetWatcher(string path, string root)
         {
             if (path == null)
             {
@@ -14,11 +14,11 @@ namespace Ixlerio._x_x_xxxx______xx___x__x
                 string key = BuildKey(root, path);
                 if (watchers.ContainsKey(key))
                 {
-                    watchers[key].__xxx__x_xxxxx_xxx___x();
+                    watchers[key]._x_x_xxxxx__xxx__x______();
                     return watchers[key];
                 }
-                Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx watcher = new Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx(path, root);
-                watcher.__xxx__x_xxxxx_xxx___x();
+                ___xxxxx_x_x__x___xx__xx watcher = new ___xxxxx_x_x__x___xx__xx(path, root);
+                watcher._x_x_xxxxx__xxx__x______();
                 watchers[key] = watcher;
                 return watcher;
             }
@@ -36,7 +36,7 @@ namespace Ixlerio._x_x_xxxx______xx___x__x
             return root.Replace('\\', '/') + Decode("=", "\u000C®3$\u0087«Óù\u009E2©") + path.Replace('\\', '/');
         }
 
-        private System.Collections.Generic.Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx> watchers = new System.Collections.Generic.Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx>();
+        private System.Collections.Generic.Dictionary<string, ___xxxxx_x_x__x___xx__xx> watchers = new System.Collections.Generic.Dictionary<string, ___xxxxx_x_x__x___xx__xx>();
         private object syncRoot = new object();
         private WatcherRegistry()
         {
@@ -52,13 +52,14 @@ namespace Ixlerio._x_x_xxxx______xx___x__x
                     {
                         lock (syncRoot)
                         {
-                            foreach (Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx watcher in
+                            foreach (___xxxxx_x_x__x___xx__xx watcher in
                                 watchers.Values)
                             {
-                                if (watcher._xxx_xx___x__x_x__x__x == false && watcher
-                                    .____x_x_____xxx___xx____ > Ixlerio.____xxx___x____x___x_x.____x__xx_xxx__xx__xxx_)
+                                if (watcher._xxxx__x__x_xxxxxx_xx__ == false && watcher
+                                    ._xxxxxxxxx__xxxx_xxxxxx_ > ___xxxxxxxx__xx_x_x___
+                                    .__x__xx___x_x__x__x__xx)
                                 {
-                                    watcher.__xxxxxx_xx___x__x_x____(false);
+                                    watcher._x_xxxx_x__x_x_x_x__x_xx(false);
                                 }
                             }
                         }
@@ -81,7 +82,7 @@ namespace Ixlerio._x_x_xxxx______xx___x__x
                 {
                     if (key.StartsWith(prefix))
                     {
-                        watchers[key].__xxxxxx_xx___x__x_x____(true);
+                        watchers[key]._x_xxxx_x__x_x_x_x__x_xx(true);
                     }
                 }
             }
