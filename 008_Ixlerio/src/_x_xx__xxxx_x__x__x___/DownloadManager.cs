@@ -18,7 +18,7 @@ namespace Ixlerio._x_xx__xxxx_x__x__x___
         static readonly ILogger Logger = _x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(Decode("*呼号腾然苠醳셖⁗Ⰼ荼屦턔鶸薳쯉檝䂚蘉疦Ꝓ", "?Ú}¹?\u001AÑÔ+É;¦8"));
 
         public static readonly DownloadManager Instance = new DownloadManager();
-        Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx> _downloads = new();
+        Dictionary<string, _x_xx_x_x_x__x_x___x__> _downloads = new();
         private object _lock = new();
 
         private DownloadManager()
@@ -41,9 +41,9 @@ namespace Ixlerio._x_xx__xxxx_x__x__x___
                         {
                             foreach (var download in _downloads.Values)
                             {
-                                if (!download._xxx_xx___x__x_x__x__x && download.____x_x_____xxx___xx____ > Ixlerio.____xxx___x____x___x_x.____x__xx_xxx__xx__xxx_)
+                                if (!download.____x__x_xx_x__xxx__x___ && download._xxxxxx_x_xxx__xxx___xx > __xxx____xx__xx_xx__x___._x___x_x__x_x_xx_xx_x__x)
                                 {
-                                    download.__xxxxxx_xx___x__x_x____(false);
+                                    download.__xxx_____x_xx_x_xx_xxxx(false);
                                 }
                             }
                         }
@@ -70,7 +70,7 @@ namespace Ixlerio._x_xx__xxxx_x__x__x___
                 {
                     if (key.StartsWith(prefix))
                     {
-                        _downloads[key].__xxxxxx_xx___x__x_x____(true);
+                        _downloads[key].__xxx_____x_xx_x_xx_xxxx(true);
                     }
                 }
             }
@@ -82,7 +82,7 @@ namespace Ixlerio._x_xx__xxxx_x__x__x___
         /// url: Item's main preview URL
         /// rootPath: optional custom root to save in
         /// </summary>
-        public Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx GetOrCreateDownload(string url, string rootPath)
+        public _x_xx_x_x_x__x_x___x__ GetOrCreateDownload(string url, string rootPath)
         {
             if (url == null)
             {
@@ -95,12 +95,12 @@ namespace Ixlerio._x_xx__xxxx_x__x__x___
                 string key = BuildKey(rootPath, url);
                 if (_downloads.ContainsKey(key))
                 {
-                    _downloads[key].__xxx__x_xxxxx_xxx___x();
+                    _downloads[key]._xxx__x__x____xx____x_xx();
                     return _downloads[key];
                 }
 
-                var download = new Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx(url, rootPath);
-                download.__xxx__x_xxxxx_xxx___x();
+                var download = new _x_xx_x_x_x__x_x___x__(url, rootPath);
+                download._xxx__x__x____xx____x_xx();
                 _downloads[key] = download;
                 return download;
             }
