@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Security.Cryptography;
 using Newtonsoft.Json;
-using WelreLio.Services;
 
 namespace WelreLio.Core;
 
@@ -32,12 +31,12 @@ public class EncryptedMessage
 	public EncryptedMessage(string message, string password)
 	{
 		Message = message;
-		byte[] array = CryptoHelper.GenerateKey();
-		Salt = CryptoHelper.GenerateSalt();
-		IV = CryptoHelper.GenerateIV();
-		byte[] data = CryptoHelper.DeriveKey(password, Salt);
-		PasswordHash = CryptoHelper.ComputeHash(data);
-		EncryptedKey = CryptoHelper.Encrypt(array, data, IV);
+		byte[] array = CryptoUtility.GenerateKey();
+		Salt = CryptoUtility.GenerateSalt();
+		IV = CryptoUtility.GenerateIV();
+		byte[] data = CryptoUtility.DeriveKey(password, Salt);
+		PasswordHash = CryptoUtility.ComputeHash(data);
+		EncryptedKey = CryptoUtility.Encrypt(array, data, IV);
 	}
 
 	public byte[] GetKey(string password)
@@ -46,7 +45,7 @@ public class EncryptedMessage
 		{
 			throw new Exception(Decode("", "\"¸¨,fËÝy"));
 		}
-		return CryptoHelper.Decrypt(EncryptedKey, DeriveKey(password), IV);
+		return CryptoUtility.Decrypt(EncryptedKey, DeriveKey(password), IV);
 	}
 
 	private static string Decode(string text, string key)
@@ -62,12 +61,12 @@ public class EncryptedMessage
 
 	private byte[] DeriveKey(string password)
 	{
-		return CryptoHelper.DeriveKey(password, Salt);
+		return CryptoUtility.DeriveKey(password, Salt);
 	}
 
 	public bool VerifyPassword(string password)
 	{
-		byte[] data = CryptoHelper.DeriveKey(password, Salt);
-		return PasswordHash.SequenceEqual(CryptoHelper.ComputeHash(data));
+		byte[] data = CryptoUtility.DeriveKey(password, Salt);
+		return PasswordHash.SequenceEqual(CryptoUtility.ComputeHash(data));
 	}
 }
