@@ -5,12 +5,12 @@ using WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_
 
 namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_._x__xx_x____x_x__x___x_
 {
-    public sealed class _x_x_xx_x_xxx_x_xx___xx : WelreLio.Synchronization.Interfaces.ICoreQueue
+    public sealed class _x_x_xx_x_xxx_x_xx___xx : ICoreQueue
     {
-        private WelreLio.Utilities.WorkerQueue<WelreLio.Synchronization.Model.Entities.QueueItem> _queue;
-        private WelreLio.Utilities.WorkerQueue<WelreLio.Synchronization.Model.Entities.QueueItem> _priorityQueue;
+        private __xxx_______xxx_xx___xxx<_x_xxx_xxxxx_x___x_x_xx_> _queue;
+        private __xxx_______xxx_xx___xxx<_x_xxx_xxxxx_x___x_x_xx_> _priorityQueue;
 
-        public void Start(Action<WelreLio.Synchronization.Model.Entities.QueueItem> processor)
+        public void _x_x_xx_x__x_xxxxx__xx__(Action<_x_xxx_xxxxx_x___x_x_xx_> processor)
         {
             if (_queue != null)
             {
@@ -19,19 +19,19 @@ namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_._x__xx_x____
 #pragma warning restore CA1303  // Do not pass literals as localized parameters
             }
 
-            _queue = new WelreLio.Utilities.WorkerQueue<WelreLio.Synchronization.Model.Entities.QueueItem>(1, processor);
-            _priorityQueue = new WelreLio.Utilities.WorkerQueue<WelreLio.Synchronization.Model.Entities.QueueItem>(1, processor);
+            _queue = new __xxx_______xxx_xx___xxx<_x_xxx_xxxxx_x___x_x_xx_>(1, processor);
+            _priorityQueue = new __xxx_______xxx_xx___xxx<_x_xxx_xxxxx_x___x_x_xx_>(1, processor);
         }
 
-        public void Enqueue(WelreLio.Synchronization.Model.Entities.QueueItem workItem, bool isPriority)
+        public void _x__x_xx__x_x__xx__x___x(_x_xxx_xxxxx_x___x_x_xx_ workItem, bool isPriority)
         {
             if (isPriority)
             {
-                _priorityQueue.Enqueue(workItem);
+                _priorityQueue.__xxx__xxxxxxx_x_xx_xxx(workItem);
             }
             else
             {
-                _queue.Enqueue(workItem);
+                _queue.__xxx__xxxxxxx_x_xx_xxx(workItem);
             }
         }
 

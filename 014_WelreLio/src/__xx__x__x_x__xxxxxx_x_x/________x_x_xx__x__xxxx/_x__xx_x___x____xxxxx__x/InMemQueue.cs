@@ -2,32 +2,32 @@ using System;
 
 namespace WelreLio.__xx__x__x_x__xxxxxx_x_x.________x_x_xx__x__xxxx._x__xx_x___x____xxxxx__x
 {
-    public sealed class InMemQueue : WelreLio.Synchronization.Interfaces.ICoreQueue
+    public sealed class InMemQueue : ICoreQueue
     {
-        private WelreLio.Utilities.WorkerQueue<WelreLio.Synchronization.Model.Entities.QueueItem> _normalQueue;
+        private WelreLio.__xxx_xxxxx_xxxx__xxx_.___x_x_x_xx___x__xxxx__x<WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_.__xx_x_x_x_xx___xx_x_x.___xx_xx_xx__x_xxxx____> _normalQueue;
 
-        private WelreLio.Utilities.WorkerQueue<WelreLio.Synchronization.Model.Entities.QueueItem> _priorityQueue;
+        private WelreLio.__xxx_xxxxx_xxxx__xxx_.___x_x_x_xx___x__xxxx__x<WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_.__xx_x_x_x_xx___xx_x_x.___xx_xx_xx__x_xxxx____> _priorityQueue;
 
-        public void Start(Action<WelreLio.Synchronization.Model.Entities.QueueItem> handler)
+        public void _xxx__x__x__xx__x_x__xxx(Action<WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_.__xx_x_x_x_xx___xx_x_x.___xx_xx_xx__x_xxxx____> handler)
         {
             if (_normalQueue != null)
             {
                 throw new Exception(DecodeString("eLZU-=p6:\u0001L\u0015\u0013ííëùêÊÇÝØ¤¢¼õ´\u0082\u0084\u0095\u0094eu.8<J^\u0011YS4(5?\u001BI\u0015\u000F\u0017öøà»", ""));
             }
 
-            _normalQueue = new WelreLio.Utilities.WorkerQueue<WelreLio.Synchronization.Model.Entities.QueueItem>(1, handler);
-            _priorityQueue = new WelreLio.Utilities.WorkerQueue<WelreLio.Synchronization.Model.Entities.QueueItem>(1, handler);
+            _normalQueue = new WelreLio.__xxx_xxxxx_xxxx__xxx_.___x_x_x_xx___x__xxxx__x<WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_.__xx_x_x_x_xx___xx_x_x.___xx_xx_xx__x_xxxx____>(1, handler);
+            _priorityQueue = new WelreLio.__xxx_xxxxx_xxxx__xxx_.___x_x_x_xx___x__xxxx__x<WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_.__xx_x_x_x_xx___xx_x_x.___xx_xx_xx__x_xxxx____>(1, handler);
         }
 
-        public void Enqueue(WelreLio.Synchronization.Model.Entities.QueueItem item, bool highPriority)
+        public void _xx_x__xx_x_x_x____x_x_(WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_.__xx_x_x_x_xx___xx_x_x.___xx_xx_xx__x_xxxx____ item, bool highPriority)
         {
             if (highPriority)
             {
-                _priorityQueue.Enqueue(item);
+                _priorityQueue._x_x_x____x_xx__xx__xx_(item);
                 return;
             }
 
-            _normalQueue.Enqueue(item);
+            _normalQueue._x_x_x____x_xx__xx__xx_(item);
         }
 
         private static string DecodeString(string value, string key)
