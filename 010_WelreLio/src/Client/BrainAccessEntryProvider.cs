@@ -1,5 +1,4 @@
 using WelreLio.Core.Access;
-using WelreLio.Client.Entities;
 // Join: the entry the provider hands out is the client's brain access entry (BrainAccessEntryName.cs); no file declares IBrainAccessEntry.
 using IBrainAccessEntry = WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.BrainAccessEntry;
 

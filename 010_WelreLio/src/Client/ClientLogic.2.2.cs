@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using WelreLioCore;
 
 using SkiaSharp;
-using WelreLio.Client.Entities;
 using WelreLio.Shared;
 using WelreLio.Client;
 using WelreLio.Client.Data;

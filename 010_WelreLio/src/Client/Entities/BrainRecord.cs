@@ -2,8 +2,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
 using WelreLio.Core.Brains;
-using WelreLio.Core.Enums;
-using EntityBase = WelreLio.Client.Model.EntityBase;
 
 namespace WelreLio.Client.Entities
 {
@@ -13,7 +11,7 @@ namespace WelreLio.Client.Entities
         public static void Configure(bool convertToStrings, ModelBuilder modelBuilder)
         {
             var entity = modelBuilder.Entity<BrainRecord>();
-            EntityBase.BuildModel(convertToStrings, entity);
+            EntityBase.Configure(convertToStrings, entity);
         }
 
         [Column("BrainState")]
