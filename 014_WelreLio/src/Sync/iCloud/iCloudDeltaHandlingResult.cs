@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using WelreLio.Sync.Access;
-using AccessorInfo = WelreLio.Core.Model.AccessType;
 
 namespace WelreLio.Sync.iCloud {
 /// <summary>
