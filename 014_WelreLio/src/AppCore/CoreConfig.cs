@@ -24,7 +24,7 @@ namespace WelreLio.AppCore
 
         public bool AppCacheAllowed { get; set; }
 
-        public CoreType CoreType { get; set; }
+        public HostType CoreType { get; set; }
 
         public bool TrackAppServerStatus { get; set; }
 
@@ -50,7 +50,7 @@ namespace WelreLio.AppCore
                 AppCacheDirectory = Paths.GetFullPath(config[Decode("Q{y\u007FBD\u000BzM'$:\u001F\u0003\u001D\u00113\u0017÷éðîÎÚÖ", "\u00A0\u0016Ä\u008B=gTnj9")]),
                 AppCacheAllowed = UtilMethods.ParseBool(config[Decode("", "")], false),
 
-                CoreType = UtilMethods.ParseEnum<CoreType>(config[Decode("pCW{2&';f\"\u001E\u0005\u0019\u001CîàñõÖàÞÓÛ½¥½½", "t48CO#8³Ù")]),
+                CoreType = UtilMethods.ParseEnum<HostType>(config[Decode("pCW{2&';f\"\u001E\u0005\u0019\u001CîàñõÖàÞÓÛ½¥½½", "t48CO#8³Ù")]),
                 
                 TrackAppServerStatus = UtilMethods.ParseBool(config[Decode("\u000F\n\u000C2\u0005\u001Fìâ©ÓÏÌÊÎø¼¿·«\u008E\u0086\u0082´\u0088pjqqMB@A\u007F,$%=1\u0012", "ØøÉ¿\u0016µ ð#ìÝÙò")], false),
                 

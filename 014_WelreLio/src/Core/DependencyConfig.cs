@@ -7,11 +7,11 @@ using CoreCache = WelreLio.Synchronization.Services.Local.LocalCoreCache;
 namespace WelreLio.Core;
 public static class DependencyConfig
 {
-    public static void ConfigureDependencies(TinyIoCContainer container, BootstrapSettings bootstrapSettings)
+    public static void ConfigureDependencies(TinyIoCContainer container, CoreOptions bootstrapSettings)
     {
         IDependencyResolver dependencyResolver = new DependencyResolver(container);
         container.Register<IDependencyResolver>(dependencyResolver);
-        container.Register<BootstrapSettings>(bootstrapSettings);
+        container.Register<CoreOptions>(bootstrapSettings);
         container.Register<ICoreQueue, CoreQueue>().AsSingleton();
         container.Register<ICoreCache, CoreCache>().AsSingleton();
         container.Register<CoreMethodQueueRunState>().AsSingleton();
