@@ -56,15 +56,16 @@ namespace WelreLio.Tests
             Assert.True(colors.IsEmpty);
         }
 
-        // The table format reads a column value it does not hold as -1.
+        // The table colours keep a column value of 0 and read a column value they do not hold as -1 (this test
+        // ran Tables/TableFormat, now listed out as their copy).
         [Fact]
-        public void TableFormat_ReadsAMissingColumnValueAsMinusOne()
+        public void TableColors_KeepAZeroColumnValueAndReadAMissingOneAsMinusOne()
         {
-            var format = new TableFormat();
-            format.SetColumnValue(3, 0);
+            var colors = new TableColors();
+            colors.SetColumnValue(3, 0);
 
-            Assert.Equal(0, format.GetColumnValue(3));
-            Assert.Equal(-1, format.GetColumnValue(4));
+            Assert.Equal(0, colors.GetColumnValue(3));
+            Assert.Equal(-1, colors.GetColumnValue(4));
         }
     }
 }

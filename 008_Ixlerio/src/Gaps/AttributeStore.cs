@@ -28,24 +28,6 @@ namespace Ixlerio
     }
 }
 
-namespace Ixlerio
-{
-    /// <summary>
-    /// The organizer's table editor (IIxlerioOrganizer.TableEditor): the changes (kind, name, value) set
-    /// over ranges of cells, as TableFormat applies them. A later value for the same range, kind and
-    /// name replaces the earlier one.
-    /// </summary>
-    public class TableEditor
-    {
-        private readonly Dictionary<(Ixlerio.Organizing.CellAddress, Ixlerio.Organizing.CellAddress, string, string), string> values = new Dictionary<(Ixlerio.Organizing.CellAddress, Ixlerio.Organizing.CellAddress, string, string), string>();
-
-        public void ApplyChange(Ixlerio.Organizing.CellAddress from, Ixlerio.Organizing.CellAddress to, string kind, string name, string value, Ixlerio.Organizing.EditContext context, bool notify)
-        {
-            values[(from, to, kind, name)] = value;
-        }
-    }
-}
-
 namespace Ixlerio.Cells
 {
     /// <summary>A cell: its table and row.</summary>
@@ -135,40 +117,6 @@ namespace Ixlerio.Organizing
         {
             Table = table;
             Row = row;
-        }
-    }
-
-    /// <summary>A cell of a table: row and column (TableFormat).</summary>
-    public struct CellAddress
-    {
-        public readonly int Row;
-        public readonly int Column;
-
-        public CellAddress(int row, int column)
-        {
-            Row = row;
-            Column = column;
-        }
-    }
-
-    /// <summary>The edit a table change is made in; TableFormat hands it on.</summary>
-    public class EditContext
-    {
-    }
-
-    /// <summary>An element with attributes in sections (TableFormat reads and writes its colours here).</summary>
-    public class DataElement
-    {
-        private readonly Dictionary<(string, string), string> values = new Dictionary<(string, string), string>();
-
-        public string GetAttribute(string section, string name)
-        {
-            return values.TryGetValue((section, name), out string value) ? value : null;
-        }
-
-        public void SetAttribute(string section, string name, string value)
-        {
-            values[(section, name)] = value;
         }
     }
 

@@ -9,9 +9,6 @@ namespace Ixlerio
         /// <summary>The attributes set over ranges of the document (table colours ...).</summary>
         AttributeStore Attributes { get; }
 
-        /// <summary>The changes set over ranges of table cells (TableFormat).</summary>
-        TableEditor TableEditor { get; }
-
         /// <summary>Applies the attributes set since the last call (TableColors.ApplyTo).</summary>
         void Commit();
 
