@@ -2,11 +2,8 @@ using System;
 using System.Net.Http;
 using Xunit;
 using AIModel = WelreLio._x_xx__xx_____xxx___x__x.AIModel;
-using AiChatService = WelreLio._xx_xx_x___xxx_x_xx__.AiChatService;
-using AiTextService = WelreLio._x__xx_xxx___x_xxxxx__xx.AiTextService;
-using OpenAIChatClient = WelreLio._x_x___xxx_xx___xxx__x_.OpenAIChatClient;
 using OpenAIProcessor = WelreLio._x_xx__xx_____xxx___x__x.OpenAIProcessor;
-using OpenAiAssistant = WelreLio._xxxxxx___xxx____xx_x__x.OpenAiAssistant;
+using Persona = WelreLio._x_xx__xx_____xxx___x__x.Persona;
 using TaskType = WelreLio._x_xx__xx_____xxx___x__x.TaskType;
 
 namespace WelreLio.Tests
@@ -36,60 +33,35 @@ namespace WelreLio.Tests
             Assert.Equal(string.Empty, processor.RemoveFirstLine("```"));
         }
 
-        // The chat service (the processor's other version) names its models through the same model list: each one its
-        // service model, the ones it does not know refused.
+        // The processor builds a prompt spoken as a persona: the persona's name and the subject both go in; a task kind
+        // it does not know gets no prompt. (This job's test ran OpenAIChatClient, a copy now listed out.)
         [Fact]
-        public void AiChatService_GetModelName_UsesTheSameModelList()
+        public void OpenAIProcessor_BuildSystemPrompt_AsAPersona_CarriesItsNameAndTheSubject()
         {
-            var service = new AiChatService("key", new HttpClient());
+            var processor = new OpenAIProcessor("key", new HttpClient());
+            var persona = new Persona { Name = "Harbour plans" };
 
-            Assert.Equal(OpenAI.ObjectModels.Models.Gpt_4_turbo, service.GetModelName(AIModel.Gpt4Turbo));
-            Assert.Equal(OpenAI.ObjectModels.Models.Gpt_3_5_Turbo_16k, service.GetModelName(AIModel.Gpt35Turbo16k));
-            Assert.Throws<ArgumentOutOfRangeException>(() => service.GetModelName((AIModel)42));
-        }
-
-        // The chat client builds a prompt about a thought: the thought's name and the text both go in; a task kind it
-        // does not know gets no prompt.
-        [Fact]
-        public void OpenAIChatClient_BuildUserPrompt_ForAThought_CarriesItsNameAndTheText()
-        {
-            var client = new OpenAIChatClient("key", new HttpClient());
-            var thought = new WelreLio.Core.Model.Thought { Name = "Harbour plans" };
-
-            string prompt = client.BuildUserPrompt(TaskType.CompileError, "fix the quay", default, thought, false, null);
+            string prompt = processor.BuildSystemPrompt(TaskType.CompileError, "fix the quay", default, persona, false, null);
 
             Assert.Contains("Harbour plans", prompt);
             Assert.Contains("fix the quay", prompt);
-            Assert.Null(client.BuildUserPrompt((TaskType)7, "fix the quay", default, thought, false, null));
+            Assert.Null(processor.BuildSystemPrompt((TaskType)7, "fix the quay", default, persona, false, null));
         }
 
-        // The text service (a fourth version) builds a prompt from a text and extra material when asked to: both go
-        // in; without a thought or extra material a document question gets the text alone wrapped.
+        // The processor builds a prompt with extra context when asked to: the subject and the context both go in;
+        // without a persona or context a document question gets the subject alone wrapped, and a task it has no prompt
+        // for gives none. (These jobs' tests ran AiTextService and OpenAiAssistant, copies now listed out.)
         [Fact]
-        public void AiTextService_BuildPrompt_WithExtraMaterial_CarriesTextAndExtra()
+        public void OpenAIProcessor_BuildSystemPrompt_WithContext_CarriesSubjectAndContext()
         {
-            var service = new AiTextService("key", new HttpClient());
+            var processor = new OpenAIProcessor("key", new HttpClient());
 
-            string prompt = service.BuildPrompt(TaskType.None, "draft agenda", default, null, true, "meeting notes");
+            string prompt = processor.BuildSystemPrompt(TaskType.None, "draft agenda", default, null, true, "meeting notes");
             Assert.Contains("draft agenda", prompt);
             Assert.Contains("meeting notes", prompt);
 
-            Assert.Contains("draft agenda", service.BuildPrompt(TaskType.DocumentQnA, "draft agenda", default, null, false, null));
-            Assert.Null(service.BuildPrompt((TaskType)9, "draft agenda", default, null, false, null));
-        }
-
-        // The assistant (another version of OpenAIProcessor) names the service model for each model it offers and
-        // refuses one it does not know; a prompt for a document question without target or context wraps the text,
-        // and a task it has no prompt for gives none.
-        [Fact]
-        public void OpenAiAssistant_PicksTheModelAndBuildsThePromptPerTask()
-        {
-            var assistant = new OpenAiAssistant("key", new HttpClient());
-
-            Assert.Equal(OpenAI.ObjectModels.Models.Gpt_4_turbo, assistant.GetModelId(AIModel.Gpt4Turbo));
-            Assert.Throws<ArgumentOutOfRangeException>(() => assistant.GetModelId((AIModel)42));
-            Assert.Contains("the text", assistant.BuildPrompt(TaskType.DocumentQnA, "the text", 0, null, false, null));
-            Assert.Null(assistant.BuildPrompt((TaskType)7, "the text", 0, null, false, null));
+            Assert.Contains("draft agenda", processor.BuildSystemPrompt(TaskType.DocumentQnA, "draft agenda", default, null, false, null));
+            Assert.Null(processor.BuildSystemPrompt((TaskType)9, "draft agenda", default, null, false, null));
         }
     }
 }
