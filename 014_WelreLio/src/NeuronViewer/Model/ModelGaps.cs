@@ -1,4 +1,4 @@
-// Gap: names that EntityLayout and EntityPosition use and no file declares.
+// Gap: names that EntityPosition (and its copy EntityLayout, listed out) uses and no file declares.
 namespace WelreLio.NeuronViewer.Model
 {
     // The id of the entity a layout or position belongs to, and of the one it is attached to.
