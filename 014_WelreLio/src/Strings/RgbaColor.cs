@@ -4,7 +4,7 @@ using System;
 using System.Globalization;
 using System.Text.RegularExpressions;
 
-namespace WelreLio.StringColors;
+namespace WelreLio.Strings;
 
 /*
  * Структура для работы с цветом.
