@@ -2,9 +2,6 @@ using CoreFx.System.Drawing;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-// join: the button, event kind and property value its readable twin PointerGesture (src/PointerGesture.cs) keeps at the same places
-using ____xxxx_x_xx_______x__x = Xwt.PointerButton;
-using __x__x_x_xxxx_x_xx_xx_x_ = WelreLio.PointerEventType;
 
 namespace WelreLio._x__x__xxx__xxxx_____xxx
 {
@@ -59,7 +56,7 @@ namespace WelreLio._x__x__xxx__xxxx_____xxx
         #endregion
         #region Log Others Properties
         public bool _x_xxx_x_x__xx____xxx_xx { get; set; }
-        public Dictionary<string, WelreLio.View.Controls.ControlProperty> _xx____x____x_x_x_x_xx__ { get; set; }
+        public Dictionary<string, WelreLio.garvabex._x____x___x__x__xx_xx__.__x_x_xx_x_x_x_xxx_> _xx____x____x_x_x_x_xx__ { get; set; }
         #endregion
         private static string Unscramble(string text, string key)
         {

@@ -5,15 +5,12 @@ using CoreFx.System.Drawing;
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-// join: the device and button its built twin _x___x___xxx_xxxxx/InteractionInfo keeps at the same places
-using _xx_xx__xx_x___xx_______ = WelreLio.CanvasModel.PointerDevice;
-using _x____x_x___x_xx__xx__x = WelreLio.CanvasModel.PointerButton;
 
 namespace WelreLio._x__xx________xx___x___x
 {
 	public class _x___xxx__x___x_x_x_x_x
 	{
-		public System.Collections.Generic.Dictionary<string, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x__x__x__x____x__xx__> __x___xxx__x___x_x_ {get;set;}
+		public System.Collections.Generic.Dictionary<string, __xxxx___x_xx___x_xx_xx_._x__x__x__x____x__xx__> __x___xxx__x___x_x_ {get;set;}
 		public _xx_xx__xx_x___xx_______ _x__xx____xx__xxxxx__xx_;
 		public PointF ____x__x__xx_xxx__xxxxx;
 		public PointF ___xx__x_x__x_xx_xxxxxx { get;set;}
