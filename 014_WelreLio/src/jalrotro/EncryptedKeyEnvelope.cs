@@ -25,15 +25,15 @@ namespace WelreLio.jalrotro
         public EncryptedKeyEnvelope(string message, string password)
         {
             Message = message;
-            var key = WelreLio.Services.CryptoHelper.GenerateKey();
-            Salt = WelreLio.Services.CryptoHelper.GenerateSalt();
-            Iv = WelreLio.Services.CryptoHelper.GenerateIV();
+            var key = ________x__xxxxxx___xxxx.___xxxxx_____xx___xxxx();
+            Salt = ________x__xxxxxx___xxxx._x__x__x__xxxx_x__xxx___();
+            Iv = ________x__xxxxxx___xxxx.___xx___xx___x__x_xx_();
 
-            var derivedKey = WelreLio.Services.CryptoHelper.DeriveKey(password,
+            var derivedKey = ________x__xxxxxx___xxxx.___x_xxx__x_x_____xxxxx(password,
                 Salt);
 
-            KeyHash = WelreLio.Services.CryptoHelper.ComputeHash(derivedKey);
-            EncryptedKey = WelreLio.Services.CryptoHelper.Encrypt(key, derivedKey,
+            KeyHash = ________x__xxxxxx___xxxx._____x________x____x_(derivedKey);
+            EncryptedKey = ________x__xxxxxx___xxxx._xx___xxxxxxx_x_xxxxxx__(key, derivedKey,
                 Iv);
         }
 
@@ -44,21 +44,21 @@ namespace WelreLio.jalrotro
                 throw new Exception(Decode("Q\u007F{uE\t@VM6;<(\u0005", ""));
             }
 
-            return WelreLio.Services.CryptoHelper.Decrypt(EncryptedKey,
+            return ________x__xxxxxx___xxxx.__xxxx____xxxx_xxxxx_x_(EncryptedKey,
                 DeriveKey(password), Iv);
         }
 
         private byte[] DeriveKey(string password)
         {
-            return WelreLio.Services.CryptoHelper.DeriveKey(password,
+            return ________x__xxxxxx___xxxx.___x_xxx__x_x_____xxxxx(password,
                 Salt);
         }
 
         public bool IsPasswordValid(string password)
         {
-            var derivedKey = WelreLio.Services.CryptoHelper.DeriveKey(password,
+            var derivedKey = ________x__xxxxxx___xxxx.___x_xxx__x_x_____xxxxx(password,
                 Salt);
-            return KeyHash.SequenceEqual(WelreLio.Services.CryptoHelper.ComputeHash(derivedKey));
+            return KeyHash.SequenceEqual(________x__xxxxxx___xxxx._____x________x____x_(derivedKey));
         }
 
         private static string Decode(string value, string key)
