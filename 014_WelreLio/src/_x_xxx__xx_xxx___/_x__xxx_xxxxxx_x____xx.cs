@@ -37,7 +37,7 @@ public static class _x__xxx_xxxxxx_x____xx {
 
   public static bool _x_xxxxx_xxxxxx_xx__x_xx(Stream ___xxx__xxx__x_xx__x__xx, Stream __xx_x__x_xxx____x_xx_x, string _x_x__xxxxx__x__x_____x, string ___x_x____x_x____xxx__x_, int _xxx_xx_x___xx_____xx__x = _x__xxx_xxxxxx_x____xx._x__x____xx_xx_xxxx__xxx) {
     // FIRST write the replay key, which is the only un-encrypted property
-    var __x_xx_xx_xx__x_x_xxx_xx = new WelreLio._xxxxx_xx____x__xx_x_x_.PasswordProtectedKey(_x_x__xxxxx__x__x_____x, ___x_x____x_x____xxx__x_);
+    var __x_xx_xx_xx__x_x_xxx_xx = new WelreLio.Core.ProtectedKey(_x_x__xxxxx__x__x_____x, ___x_x____x_x____xxx__x_);
     var __x_xx_xx_xx__x_x_xxx_ = JsonConvert.SerializeObject(__x_xx_xx_xx__x_x_xxx_xx, global::Newtonsoft.Json.Formatting.None);
     // zero terminated UTF8 string:
     var _xxxx_xx_____xxx_xx__x = System.Text.Encoding.UTF8.GetBytes(__x_xx_xx_xx__x_x_xxx_);
@@ -47,8 +47,8 @@ public static class _x__xxx_xxxxxx_x____xx {
 
     // THEN write all the transactions
     var ___xx___xxxx_xxx_x_ = new byte[_xxx_xx_x___xx_____xx__x];
-    var _xxx_x__x__xx_x_xx_xx_ = __x_xx_xx_xx__x_x_xxx_xx.InitializationVector;
-    var __xx_x__xxx__x__x_xxx_ = __x_xx_xx_xx__x_x_xxx_xx.UnlockKey(___x_x____x_x____xxx__x_);
+    var _xxx_x__x__xx_x_xx_xx_ = __x_xx_xx_xx__x_x_xxx_xx.Iv;
+    var __xx_x__xxx__x__x_xxx_ = __x_xx_xx_xx__x_x_xxx_xx.GetKey(___x_x____x_x____xxx__x_);
 
     while(___xxx__xxx__x_xx__x__xx.CanRead) {
       var __x_x__x__xxx___x__xx = ___xxx__xxx__x_xx__x__xx.Read(___xx___xxxx_xxx_x_, 0, _xxx_xx_x___xx_____xx__x); // read happens here
@@ -123,7 +123,7 @@ public static class _x__xxx_xxxxxx_x____xx {
       }
       __xx__xx_xxxxx_x_xx_xx_.Add(______x_xxx___x____x_[0]);
     }
-    var ______xxx__xx___xx_____ = JsonConvert.DeserializeObject<WelreLio._xxxxx_xx____x__xx_x_x_.PasswordProtectedKey>(System.Text.Encoding.UTF8.GetString(__xx__xx_xxxxx_x_xx_xx_.ToArray()));
+    var ______xxx__xx___xx_____ = JsonConvert.DeserializeObject<WelreLio.Core.ProtectedKey>(System.Text.Encoding.UTF8.GetString(__xx__xx_xxxxx_x_xx_xx_.ToArray()));
     return ______xxx__xx___xx_____.Message;
   }
 
@@ -156,7 +156,7 @@ public static class _x__xxx_xxxxxx_x____xx {
       }
       _xxx___xx__xx___x_x_.Add(_x_x__x_x__xx_xxxx_[0]);
     }
-    var _x__x___x___x_xxx_xx_ = JsonConvert.DeserializeObject<WelreLio._xxxxx_xx____x__xx_x_x_.PasswordProtectedKey>(System.Text.Encoding.UTF8.GetString(_xxx___xx__xx___x_x_.ToArray()));
+    var _x__x___x___x_xxx_xx_ = JsonConvert.DeserializeObject<WelreLio.Core.ProtectedKey>(System.Text.Encoding.UTF8.GetString(_xxx___xx__xx___x_x_.ToArray()));
     if(!_x__x___x___x_xxx_xx_.VerifyPassword(_xx___xxx_xx_x__xx___xxx)) {
       __x__x_____xx_xxxxxxx__x.__xx_x_x_x_xx_xx____x__(_x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(_xxxx_x_x__xxxxxx_xx_xx_("ìÐÑÓ£©ô¯\u008dÉ\u0086\u0092\u008cokm;RHCDI*>7", "J$Ès®\n\u0099\u009cò&")));
       return __x______xx_x_xx____xx.__xx__x_xxxxx_xx_x_x___x;
@@ -169,8 +169,8 @@ public static class _x__xxx_xxxxxx_x____xx {
 
     // THEN if this works - read and decrypt all the entities
     var _xx___x_x__x_____x__xx_ = new byte[4];
-    var _xxx_x__x__xx_x_xx_xx_ = _x__x___x___x_xxx_xx_.InitializationVector;
-    var __x__x__xxx__x__x_xxx_ = _x__x___x___x_xxx_xx_.UnlockKey(_xx___xxx_xx_x__xx___xxx);
+    var _xxx_x__x__xx_x_xx_xx_ = _x__x___x___x_xxx_xx_.Iv;
+    var __x__x__xxx__x__x_xxx_ = _x__x___x___x_xxx_xx_.GetKey(_xx___xxx_xx_x__xx___xxx);
 
     while(_xx_xx___xx__xx_x_xx_xxx.CanRead) {
       var _xxx__x_xx__x_xxxx_x__ = _xx_xx___xx__xx_x_xx_xxx.Read(_xx___x_x__x_____x__xx_, 0, 4);

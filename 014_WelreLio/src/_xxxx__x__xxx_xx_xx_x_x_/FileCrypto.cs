@@ -37,15 +37,15 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
         }
         public static bool EncryptStream(Stream input, Stream output, string hint, string password, int bufferSize = 1048576)
         {
-            WelreLio._xxxxx_xx____x__xx_x_x_.PasswordProtectedKey header = new WelreLio._xxxxx_xx____x__xx_x_x_.PasswordProtectedKey(hint, password);
+            WelreLio.Core.ProtectedKey header = new WelreLio.Core.ProtectedKey(hint, password);
             string s = JsonConvert.SerializeObject(header);
             byte[] bytes = Encoding.UTF8.GetBytes(s);
             output.Write(bytes, 0, bytes.Length);
             byte[] buffer = new byte[1];
             output.Write(buffer, 0, buffer.Length);
             byte[] array = new byte[bufferSize];
-            byte[] iv = header.InitializationVector;
-            byte[] key = header.UnlockKey(password);
+            byte[] iv = header.Iv;
+            byte[] key = header.GetKey(password);
             while (input.CanRead)
             {
                 int num = input.Read(array, 0, bufferSize);
@@ -133,7 +133,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 list.Add(array[0]);
             }
             byte[] bytes = list.ToArray();
-            WelreLio._xxxxx_xx____x__xx_x_x_.PasswordProtectedKey header = JsonConvert.DeserializeObject<WelreLio._xxxxx_xx____x__xx_x_x_.PasswordProtectedKey>(Encoding.UTF8.GetString(bytes));
+            WelreLio.Core.ProtectedKey header = JsonConvert.DeserializeObject<WelreLio.Core.ProtectedKey>(Encoding.UTF8.GetString(bytes));
             return header.Message;
         }
         public static DecryptResult DecryptFile(string sourcePath, string targetPath, string password)
@@ -174,7 +174,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 list.Add(headerByte[0]);
             }
             byte[] bytes = list.ToArray();
-            WelreLio._xxxxx_xx____x__xx_x_x_.PasswordProtectedKey header = JsonConvert.DeserializeObject<WelreLio._xxxxx_xx____x__xx_x_x_.PasswordProtectedKey>(Encoding.UTF8.GetString(bytes));
+            WelreLio.Core.ProtectedKey header = JsonConvert.DeserializeObject<WelreLio.Core.ProtectedKey>(Encoding.UTF8.GetString(bytes));
             if (!header.VerifyPassword(password))
             {
                 Logger.
@@ -191,8 +191,8 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 
 
             byte[] buffer = new byte[4];
-            byte[] iv = header.InitializationVector;
-            byte[] key = header.UnlockKey(password);
+            byte[] iv = header.Iv;
+            byte[] key = header.GetKey(password);
             while (input.CanRead)
             {
                 int num = input.Read(buffer, 0, 4);

@@ -47,17 +47,17 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_
         {
             Message = message;
 
-			var key = WelreLio.Services.CryptoHelper.GenerateKey();
+			var key = _xx_xx_xx_x_xx_x___xxxx._xx__x____x_xxx_xx___xx();
                         
-            Salt = WelreLio.Services.CryptoHelper.GenerateSalt();
+            Salt = _xx_xx_xx_x_xx_x___xxxx.___x____x_x____x_x__xx();
             
-            InitializationVector = WelreLio.Services.CryptoHelper.GenerateIV();
+            InitializationVector = _xx_xx_xx_x_xx_x___xxxx._x_____xxx_xxxx__x__x_();
 
-			var passwordKey = WelreLio.Services.CryptoHelper.DeriveKey(password, Salt);
+			var passwordKey = _xx_xx_xx_x_xx_x___xxxx._xx___xxxx_____xx_x_xx__(password, Salt);
 
-            PasswordHash =  WelreLio.Services.CryptoHelper.ComputeHash(passwordKey);
+            PasswordHash =  _xx_xx_xx_x_xx_x___xxxx.___x__xx___x_xx_xx_xx_x_(passwordKey);
 
-			EncryptedKey = WelreLio.Services.CryptoHelper.Encrypt(key, passwordKey, InitializationVector);
+			EncryptedKey = _xx_xx_xx_x_xx_x___xxxx._xxxx_xx__xx___xxxx_x__x(key, passwordKey, InitializationVector);
         }
         
         public byte[] UnlockKey(string password)
@@ -67,19 +67,19 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_
                 throw new Exception(Unscramble("", ""));
             }
 
-            return WelreLio.Services.CryptoHelper.Decrypt(EncryptedKey, DeriveKey(password), InitializationVector);
+            return _xx_xx_xx_x_xx_x___xxxx.__x__x__x_x__x_xx_x__xxx(EncryptedKey, DeriveKey(password), InitializationVector);
         }
 
         private byte[] DeriveKey(string password)
         {
-            return WelreLio.Services.CryptoHelper.DeriveKey(password, Salt);
+            return _xx_xx_xx_x_xx_x___xxxx._xx___xxxx_____xx_x_xx__(password, Salt);
         }
         
 		public bool VerifyPassword(string password)
 		{
-			var passwordKey = WelreLio.Services.CryptoHelper.DeriveKey(password, Salt);
+			var passwordKey = _xx_xx_xx_x_xx_x___xxxx._xx___xxxx_____xx_x_xx__(password, Salt);
 			
-			return PasswordHash.SequenceEqual(WelreLio.Services.CryptoHelper.ComputeHash(passwordKey));
+			return PasswordHash.SequenceEqual(_xx_xx_xx_x_xx_x___xxxx.___x__xx___x_xx_xx_xx_x_(passwordKey));
 		}
 	}
 }
