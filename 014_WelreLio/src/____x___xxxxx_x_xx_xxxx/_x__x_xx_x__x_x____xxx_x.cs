@@ -18,7 +18,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
         /// <returns><c>true</c> if this instance can convert the specified object type; otherwise, <c>false</c>.</returns>
         public override bool CanConvert(Type objectType)
         {
-            return typeof(RectangleF).IsAssignableFrom(objectType);
+            return typeof(_x_xx_x_xx_xxx___x___xx_).IsAssignableFrom(objectType);
         }
 
         /// <summary>
@@ -33,12 +33,12 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
         {
             var jsonObject = JObject.Load(reader);
 
-            return new RectangleF
+            return new _x_xx_x_xx_xxx___x___xx_
             {
-                X = jsonObject[Decode("\u00A0", "Í;8·¨\u0094")].Value<float>(),
-                Y = jsonObject[Decode("c", "m\u009D>ð§x>ô")].Value<float>(),
-                Width = jsonObject[Decode("", "ÄùLÌß$\u0017kú")].Value<float>(),
-                Height = jsonObject[Decode("", "")].Value<float>()
+                _xx______xx___xxxxx_xx_ = jsonObject[Decode("\u00A0", "Í;8·¨\u0094")].Value<float>(),
+                _x_x_xx___x_x____x_____ = jsonObject[Decode("c", "m\u009D>ð§x>ô")].Value<float>(),
+                __x_x_x__xx________ = jsonObject[Decode("", "ÄùLÌß$\u0017kú")].Value<float>(),
+                ___x_x_x_xx_xx_x__x___x = jsonObject[Decode("", "")].Value<float>()
             };
         }
 
@@ -50,7 +50,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
         /// <param name="serializer">The calling serializer.</param>
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
-            var rectangle = (RectangleF)value;
+            var rectangle = (_x_xx_x_xx_xxx___x___xx_)value;
             var firstName = Decode("/", "");
             var secondName = Decode("\"", "\u0007¹Z`±\u000ER°¬\\");
             var thirdName = Decode("^ysjM", "<ã\u0004ägôãû¾\u0013");
@@ -58,13 +58,13 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
 
             writer.WriteStartObject();
             writer.WritePropertyName(firstName);
-            serializer.Serialize(writer, rectangle.X);
+            serializer.Serialize(writer, rectangle._xx______xx___xxxxx_xx_);
             writer.WritePropertyName(secondName);
-            serializer.Serialize(writer, rectangle.Y);
+            serializer.Serialize(writer, rectangle._x_x_xx___x_x____x_____);
             writer.WritePropertyName(thirdName);
-            serializer.Serialize(writer, rectangle.Width);
+            serializer.Serialize(writer, rectangle.__x_x_x__xx________);
             writer.WritePropertyName(fourthName);
-            serializer.Serialize(writer, rectangle.Height);
+            serializer.Serialize(writer, rectangle.___x_x_x_xx_xx_x__x___x);
             writer.WriteEndObject();
         }
 
