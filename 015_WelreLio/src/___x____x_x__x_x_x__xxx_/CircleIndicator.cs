@@ -58,7 +58,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			ctx.Arc(centerX, centerY, radius, 0.0, 360.0);
 			ctx.SetColor(FillColor);
 			ctx.Fill();
-			Color borderColor = WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.GetContrastingColor(FillColor);
+			Color borderColor = _x_x_x__xxx__x___x_x_._xxx__xx__xxx__xx_x__xxx(FillColor);
 			ctx.Arc(centerX, centerY, radius - 0.5, 0.0, 360.0);
 			ctx.SetColor(borderColor);
 			ctx.Stroke();

@@ -42,7 +42,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 			ctx.SetColor(_x__x_x_xx___xx_xx____);
 			ctx.Fill();
 
-			Color borderColor = WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.GetContrastingColor(_x__x_x_xx___xx_xx____);
+			Color borderColor = ___x_xx_xx_x__xx______xx._xx_x_xx_xxx__xx_______x(_x__x_x_xx___xx_xx____);
 			ctx.Arc(___xx__xx_x___x_xx__xx__, _x_xxx__xxx_x_x__xxxxx_, _xx_xx_xxxxx_x__x__x__x_ - 0.5, 0, 360);
 			ctx.SetColor(borderColor);
 			ctx.Stroke();
