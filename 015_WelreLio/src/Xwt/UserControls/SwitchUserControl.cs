@@ -1,6 +1,6 @@
 using Xwt;
 
-namespace WelreLio.XwtUi.UserControls;
+namespace WelreLio.Xwt.UserControls;
 
 
 public class SwitchUserControl : BaseWindow
