@@ -120,11 +120,11 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			
 			if (hasSingleButton)
 			{
-				SetButtons(___xxx__xx____xx_xx_x(Decode("ÂüçóÑ\u0084ãÝÌ²¬¦¯", "¼\u0086sÐ¥Ç&+ÄÖ"), 0, false));
+				__x_x__xx__xx__xxx_x_xx_(___xxx__xx____xx_xx_x(Decode("ÂüçóÑ\u0084ãÝÌ²¬¦¯", "¼\u0086sÐ¥Ç&+ÄÖ"), 0, false));
 			}
 			else
 			{
-				SetButtons(___xxx__xx____xx_xx_x(Decode("2\u000C÷ãá´âÇÁÂÔª¾·", "\u0008°ïÎ¦\u0094"), 0, false), ___xxx__xx____xx_xx_x(Decode("\u0086¸£·\u00ADÈ¿\u0091\u0088wkcl", "\u000EÙûßLíjyªÀ#¶óÐ"), 0, false));
+				__x_x__xx__xx__xxx_x_xx_(___xxx__xx____xx_xx_x(Decode("2\u000C÷ãá´âÇÁÂÔª¾·", "\u0008°ïÎ¦\u0094"), 0, false), ___xxx__xx____xx_xx_x(Decode("\u0086¸£·\u00ADÈ¿\u0091\u0088wkcl", "\u000EÙûßLíjyªÀ#¶óÐ"), 0, false));
 			}
 
 			Content = main;
@@ -149,7 +149,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		
 		void OnCloseRequested(object sender, CloseRequestedEventArgs args)
 		{
-			if (string.IsNullOrEmpty(result))
+			if (string.IsNullOrEmpty(___x_xx____x_xxxxxx_x_))
 			{
 				args.AllowClose = false;
 			}
@@ -157,7 +157,6 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
         static string Decode(string text, string key)
 		{
-			if (key.Length < 4) return text;
 			char seed = (char)(key [0] + key [1] + key [2] + key [3]);
 			var chars = text.ToCharArray();
 			for(int i = 0; i < chars.Length; i ++)
