@@ -16,10 +16,5 @@ namespace WelreLio
         /// copy of _xxx__xx_x_xx__xx___x_x/ and __x_x__xxx_x_______xxx_/ReportDialog.cs) ask IsWindows and IsMac at those places.</summary>
         public static bool NeedsBoxSpacing => IsWindows;
         public static bool NeedsButtonTopMargin => IsMac;
-
-        /// <summary>The same spacing and button offset as ModPublishDialog asks them: its twin KeyBackupDialog
-        /// (___xxxxx___x____x_______/) reads PlatformInfo.SupportsAccessibleText and PlatformInfo.IsGtk at those places.</summary>
-        public static bool UsesBoxSpacing => PlatformInfo.SupportsAccessibleText;
-        public static bool NeedsButtonOffset => PlatformInfo.IsGtk;
     }
 }

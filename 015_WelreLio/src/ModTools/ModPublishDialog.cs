@@ -28,12 +28,12 @@ namespace WelreLio.ModTools {
 
 		internal ModPublishDialog(bool hasLocalMod, Guid modId) {
 
-			var mainLayout = new Xwt.VBox { Spacing = global::WelreLio.Platform.UsesBoxSpacing ? 5 : 0 };
+			var mainLayout = new Xwt.VBox { Spacing = global::WelreLio.Common.Platform.UsesBoxSpacing ? 5 : 0 };
 
 
-			main = new global::WelreLio.Widgets.ThemedLabel {
+			main = new global::WelreLio.ThemedLabel {
 				Wrap = WrapMode.Word,
-				Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("\\RUAG\u0012\u0011/!7-\u0012=\u0006\u001EòèâòúòÃÆÖ¥\u0084¦½¸°\u0084¡\u0091`zj", "_\u000C\u009F\u000EEÙQ"), 0, false),
+				Text = global::WelreLio.Common.Localization.GetString(Decrypt("\\RUAG\u0012\u0011/!7-\u0012=\u0006\u001EòèâòúòÃÆÖ¥\u0084¦½¸°\u0084¡\u0091`zj", "_\u000C\u009F\u000EEÙQ"), 0, false),
 				MarginBottom = 10
 			};
 
@@ -42,13 +42,13 @@ namespace WelreLio.ModTools {
 				State = ModSettings.PreferLocalMod
 				       ? Xwt.CheckBoxState.Off
 				       : Xwt.CheckBoxState.On,
-				Label = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("(\u0006\tíû¾ÎûÖåäÕ´¤«\u009A´\u008F\u008E¦\u0096Rmar", ""), 0, false),
+				Label = global::WelreLio.Common.Localization.GetString(Decrypt("(\u0006\tíû¾ÎûÖåäÕ´¤«\u009A´\u008F\u008E¦\u0096Rmar", ""), 0, false),
 				MarginBottom = 10,
 			};
 
 
-			chooseModFile = new global::WelreLio.Widgets.ThemedLabel { 
-				Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("jDO+9|\r\u0005\u000B\u0002 \u000FÔâðìÆÉØãÞ°¬\u0094¸·\u008B\u008B", " ðõ(°\u0001lÈ"), 0, false),
+			chooseModFile = new global::WelreLio.ThemedLabel { 
+				Text = global::WelreLio.Common.Localization.GetString(Decrypt("jDO+9|\r\u0005\u000B\u0002 \u000FÔâðìÆÉØãÞ°¬\u0094¸·\u008B\u008B", " ðõ(°\u0001lÈ"), 0, false),
 				MarginLeft = 20,
 				MarginBottom = 5
 			};
@@ -61,9 +61,9 @@ namespace WelreLio.ModTools {
 			};
 
 
-			chooseHtmlFile = new global::WelreLio.Widgets.ThemedLabel { 
+			chooseHtmlFile = new global::WelreLio.ThemedLabel { 
 				Wrap = WrapMode.Word,
-				Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("\u008E\u00A0«\u008F\u0095À¦\u0089t{}kTn@SS", ""), 0, false),
+				Text = global::WelreLio.Common.Localization.GetString(Decrypt("\u008E\u00A0«\u008F\u0095À¦\u0089t{}kTn@SS", ""), 0, false),
 				MarginLeft = 20
 			};
 
@@ -74,14 +74,14 @@ namespace WelreLio.ModTools {
 
 
 
-			generateLabel = new global::WelreLio.Widgets.ThemedLabel { 
-				Text = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("\u0007;\"8,K>\u0016\nîúûßù", ""), 0, false)};
+			generateLabel = new global::WelreLio.ThemedLabel { 
+				Text = global::WelreLio.Common.Localization.GetString(Decrypt("\u0007;\"8,K>\u0016\nîúûßù", ""), 0, false)};
 
 
-			generateTextBox = new global::WelreLio.Widgets.ThemedLabel { Text = modId.ToString() };
+			generateTextBox = new global::WelreLio.ThemedLabel { Text = modId.ToString() };
 
-			copyButton = new global::WelreLio.Widgets.ThemedButton(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("ØÖÙÝËî\u0084¡¥¥", ":XY±D¼\tä$R\u0087ÁÛ"), 0, false)) {
-				MarginTop = global::WelreLio.Platform.NeedsButtonOffset
+			copyButton = new global::WelreLio.ThemedButton(global::WelreLio.Common.Localization.GetString(Decrypt("ØÖÙÝËî\u0084¡¥¥", ":XY±D¼\tä$R\u0087ÁÛ"), 0, false)) {
+				MarginTop = global::WelreLio.Common.Platform.NeedsButtonOffset
 				           ? 4 
 				           : 0
 			};
@@ -109,11 +109,11 @@ namespace WelreLio.ModTools {
 			UpdateEnabledState (null, null);
 
 
-			Title = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("øp¬çÓË\u0085\u008ExWÏj'`ãÆ\u00f2í£\u00c6£åÎ¥±Â\u008A·\u0087·Ä±ò», #\"$\u00199-;½°-8,±º¦¬â¤?À¶Ü\u0090x\u0095ôÞÊt\u0013\u001BF\u0018\u001DEz÷L>>?\u001AAK÷Bt\\»sê¸ xñ\u0002\u000BÒa¼½Smð\u0015?£î\u0006bíW1í\u0086\\8lª0\"{MÞ4F²\u0006F\0UbT¢Æôæ:\u001A}\u0092âÓ®.ûðÀëÓm\u0016z6á3ô2¯p¶u\u0094", ""), 0, false);
+			Title = global::WelreLio.Common.Localization.GetString(Decrypt("øp¬çÓË\u0085\u008ExWÏj'`ãÆ\u00f2í£\u00c6£åÎ¥±Â\u008A·\u0087·Ä±ò», #\"$\u00199-;½°-8,±º¦¬â¤?À¶Ü\u0090x\u0095ôÞÊt\u0013\u001BF\u0018\u001DEz÷L>>?\u001AAK÷Bt\\»sê¸ xñ\u0002\u000BÒa¼½Smð\u0015?£î\u0006bíW1í\u0086\\8lª0\"{MÞ4F²\u0006F\0UbT¢Æôæ:\u001A}\u0092âÓ®.ûðÀëÓm\u0016z6á3ô2¯p¶u\u0094", ""), 0, false);
 			if (hasLocalMod)
-				SetButtons(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("", "Ì¿NU\u007FNYÅþ"), 0, false));
+				InitTitle(global::WelreLio.Common.Localization.GetString(Decrypt("", "Ì¿NU\u007FNYÅþ"), 0, false));
 			else 
-				SetButtons(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("", "\u0006À»1lÇ"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decrypt("", "ËÔ`\u009EÐN"), 0, false));
+				InitTitle(global::WelreLio.Common.Localization.GetString(Decrypt("", "\u0006À»1lÇ"), 0, false), global::WelreLio.Common.Localization.GetString(Decrypt("", "ËÔ`\u009EÐN"), 0, false));
 
 
 
@@ -139,7 +139,7 @@ namespace WelreLio.ModTools {
 
 		void OnCloseRequested(object sender, Xwt.CloseRequestedEventArgs args) {
 
-			if(string.IsNullOrEmpty(result))
+			if(string.IsNullOrEmpty(Result))
 				args.AllowClose = false;
 		}
 
