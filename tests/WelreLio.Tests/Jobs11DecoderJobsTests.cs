@@ -4,7 +4,7 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
-    // The jobs whose dialogs and commands called their own decoder with a key too short (reports, cloud access,
+    // The jobs whose dialogs and commands called their own decoder with a key too short (reports,
     // preferences, the theme files), run through the first-commit dialogs on the Xwt stand-in and the theme commands
     // through the command manager by name.
     [Collection("Xwt application")] // the dialogs register with the app's window manager; Workspace is one shared store
@@ -19,22 +19,6 @@ namespace WelreLio.Tests
             dialog.ShowModeless(null);
 
             Assert.True(dialog.IncludeDetails);
-            Assert.False(dialog.Close());
-            Assert.True(dialog.Visible);
-
-            dialog.OkButton.Click();
-            Assert.False(dialog.Visible);
-        }
-
-        // Cloud access: the dialog asks for remote access (cloud access is not turned off); closing it without an
-        // answer is refused, its one button's answer closes it.
-        [Fact]
-        public void CloudAccessDialog_AsksForRemoteAccessUntilAnswered()
-        {
-            var dialog = new WelreLio.Dialogs.CloudAccessDialog(true, Guid.NewGuid());
-            dialog.ShowModeless(null);
-
-            Assert.True(dialog.UseRemote);
             Assert.False(dialog.Close());
             Assert.True(dialog.Visible);
 

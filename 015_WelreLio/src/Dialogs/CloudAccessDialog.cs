@@ -2,7 +2,6 @@ namespace WelreLio.Dialogs;
 
 using Xwt;
 using WelreLio.Common;
-using StyledLabel = WelreLio.Widgets.StyledLabel;
 
 internal sealed class CloudAccessDialog : DialogBase
 {
@@ -42,18 +41,18 @@ internal sealed class CloudAccessDialog : DialogBase
 		_lMessage = new StyledLabel()
 		{
 			Wrap = WrapMode.Word,
-			Text = Localization.GetText(DecodeText("5\u0005\u000Cêþ½ÈÄØÀÄÉ\u0094¹·©\u0081\u0095\u008B\u0091«k~~}lNEPh,\u001999-\u0003", ""), 0, false),
+			Text = Translations.Get(DecodeText("5\u0005\u000Cêþ½ÈÄØÀÄÉ\u0094¹·©\u0081\u0095\u008B\u0091«k~~}lNEPh,\u001999-\u0003", ""), 0, false),
 			MarginBottom = 10e0,
 		};
 		//
 		// _cbRemote
 		//
-		_cbRemote = new WelreLio.Widgets.StyledCheckBox()
+		_cbRemote = new StyledCheckBox()
 		{
 			State = CloudSettings.IsDisabled
 				? CheckBoxState.Off
 				: CheckBoxState.On,
-			Label = Localization.GetText(DecodeText("", ""), 0, false),
+			Label = Translations.Get(DecodeText("", ""), 0, false),
 			MarginBottom = 10e0,
 		};
 		//
@@ -61,7 +60,7 @@ internal sealed class CloudAccessDialog : DialogBase
 		//
 		_lCode = new StyledLabel()
 		{
-			Text = Localization.GetText(DecodeText("", ""), 0, false),
+			Text = Translations.Get(DecodeText("", ""), 0, false),
 			MarginLeft = 20e0,
 			MarginBottom = 5e0,
 		};
@@ -80,7 +79,7 @@ internal sealed class CloudAccessDialog : DialogBase
 		_lInfo = new StyledLabel()
 		{
 			Wrap = WrapMode.Word,
-			Text = Localization.GetText(DecodeText("\u0012,\u0017\u0003\u0001TÒýÿæòÖßû×¦¨", "þa§O\u0018\u0018z|°È"), 0, false),
+			Text = Translations.Get(DecodeText("\u0012,\u0017\u0003\u0001TÒýÿæòÖßû×¦¨", "þa§O\u0018\u0018z|°È"), 0, false),
 			MarginLeft = 20e0,
 		};
 		//
@@ -95,7 +94,7 @@ internal sealed class CloudAccessDialog : DialogBase
 		//
 		_lWithOurAccount = new StyledLabel()
 		{
-			Text = Localization.GetText(DecodeText("Åõüúî\u008DøÔÈÐ´¹\u009D¿", ""), 0, false),
+			Text = Translations.Get(DecodeText("Åõüúî\u008DøÔÈÐ´¹\u009D¿", ""), 0, false),
 		};
 		//
 		// _lWithOurAccountCode
@@ -104,7 +103,7 @@ internal sealed class CloudAccessDialog : DialogBase
 		//
 		// _btnCopy
 		//
-		_btnCopy = new WelreLio.Widgets.StyledButton(Localization.GetText(DecodeText("dZ]YOj\u0008=)\u0019", "W¦YÉÆ\u001DF"), 0, false))
+		_btnCopy = new StyledButton(Translations.Get(DecodeText("dZ]YOj\u0008=)\u0019", "W¦YÉÆ\u001DF"), 0, false))
 		{
 			MarginTop = Platform.IsMac ? 4 : 0,
 		};
@@ -132,15 +131,15 @@ internal sealed class CloudAccessDialog : DialogBase
 		_cbRemote.Toggled += OnRemoteToggled;
 		OnRemoteToggled(null, null);
 		// Init dialog looks
-		Title = Localization.GetText(DecodeText("{7><(O=\u0001\u0013\u0005ôîñíÅÃëÇÎ¬¸", ""), 0, false);
+		Title = Translations.Get(DecodeText("{7><(O=\u0001\u0013\u0005ôîñíÅÃëÇÎ¬¸", ""), 0, false);
 
 		if(confirmOnly)
 		{
-			SetButtons(Localization.GetText(DecodeText("&\u0018\u0003\u0017\r¨ßñèÖÈÂÃ", ""), 0, false), System.Array.Empty<string>());
+			SetButtons(Translations.Get(DecodeText("&\u0018\u0003\u0017\r¨ßñèÖÈÂÃ", ""), 0, false), System.Array.Empty<string>());
 		}
 		else
 		{
-			SetButtons(Localization.GetText(DecodeText("", "ô×ãj]}H\u009A"), 0, false), new[] { Localization.GetText(DecodeText("", "3îaÕ{\u0087q\u0006"), 0, false) });
+			SetButtons(Translations.Get(DecodeText("", "ô×ãj]}H\u009A"), 0, false), new[] { Translations.Get(DecodeText("", "3îaÕ{\u0087q\u0006"), 0, false) });
 		}
 		Content = layer;
 		Width = 400;
@@ -161,10 +160,10 @@ internal sealed class CloudAccessDialog : DialogBase
 
 	private void OnCloseRequested(object sender, Xwt.CloseRequestedEventArgs args)
 	{
-		if(string.IsNullOrEmpty(result))
+		if(string.IsNullOrEmpty(Result))
 			args.AllowClose=false;
 	}
 
 	private static string DecodeText(string text,string key)
-		{if(key.Length<4)return text;char seed=(char)(key[0]+key[1]+key[2]+key[3]);var chars=text.ToCharArray();for(int i=0;i<chars.Length;i++)chars[i]=(char)(chars[i]^(seed+i*7)%255);return new string(chars);}
+		{char seed=(char)(key[0]+key[1]+key[2]+key[3]);var chars=text.ToCharArray();for(int i=0;i<chars.Length;i++)chars[i]=(char)(chars[i]^(seed+i*7)%255);return new string(chars);}
 }
