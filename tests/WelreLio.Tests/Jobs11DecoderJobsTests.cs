@@ -4,28 +4,12 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
-    // The jobs whose dialogs and commands called their own decoder with a key too short (reports,
-    // preferences, the theme files), run through the first-commit dialogs on the Xwt stand-in and the theme commands
-    // through the command manager by name.
+    // The jobs whose dialogs and commands called their own decoder with a key too short (preferences, the theme files;
+    // reports: UiChunkB13ErrorReportDialogTests), run through the first-commit dialogs on the Xwt stand-in and the theme
+    // commands through the command manager by name.
     [Collection("Xwt application")] // the dialogs register with the app's window manager; Workspace is one shared store
     public class Jobs11DecoderJobsTests
     {
-        // Reports: the report dialog offers to include the details (sending reports is not turned off), will not close
-        // before one of its buttons is chosen, and closes with the choice.
-        [Fact]
-        public void ReportOptionsDialog_OffersTheDetailsAndClosesOnlyWithAChosenButton()
-        {
-            var dialog = new WelreLio.___xx__x___x__xxx__xxx.ReportOptionsDialog(false, Guid.NewGuid());
-            dialog.ShowModeless(null);
-
-            Assert.True(dialog.IncludeDetails);
-            Assert.False(dialog.Close());
-            Assert.True(dialog.Visible);
-
-            dialog.OkButton.Click();
-            Assert.False(dialog.Visible);
-        }
-
         // Preferences: OK keeps the check boxes' states in the options; with the second option on, the option that
         // depends on it is unchecked.
         [Fact]

@@ -5,7 +5,7 @@ using Xwt.Drawing;
 
 namespace WelreLio.___xx__x___x__xxx__xxx
 {
-	internal sealed class ReportOptionsDialog : WelreLio.Dialogs.DialogBase
+	internal sealed class ReportOptionsDialog : _x____xx_xx_xxx__xxxx_x_
 	{
 		private readonly CheckBox includeCheckBox;
 		private readonly TextEntry detailsEntry;
@@ -21,20 +21,20 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
 		internal ReportOptionsDialog(bool informational, Guid id)
 		{
-			var box = new VBox { Spacing = WelreLio.Platform.NeedsBoxSpacing ? 5 : 0 };
+			var box = new VBox { Spacing = _______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__ ? 5 : 0 };
 
-			introLabel = new WelreLio.DialogLabel
-										 { Wrap = WrapMode.Word, Text = Localizer.GetText(Decode("", "1\u0084ùÕ\u001C4°bå%Þ"), 0, false), MarginBottom = 10 };
-			includeCheckBox = new DialogCheckBox
-			{ State = WelreLio.Dialogs.AppSettings.ReportingDisabled ? CheckBoxState.Off : CheckBoxState.On, Label = Localizer.GetText((Decode("UelJ^\u001Dc$;\u0006\u00012\u0011\u0007\u00165éìëÁóðÏßÜ", "t\u00ADÊ#")), 0, false), MarginBottom = 10 };
-			detailsLabel = new WelreLio.DialogLabel { Text = Localizer.GetText((Decode("×ëÒÈÜ\u009Bè¦¦½\u008D¬±\u0085\u0095\u008FZedOzTHpT+'7", "gtµ\u00010b\u0003tÐ")), 0, false), MarginLeft = 20, MarginBottom = 5 };
+			introLabel = new ___xx_____x_x_x__xx_x_
+										 { Wrap = WrapMode.Word, Text = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "1\u0084ùÕ\u001C4°bå%Þ"), 0, false), MarginBottom = 10 };
+			includeCheckBox = new __xxx_x___xxxx_____x_xxx
+			{ State = _xx_____xx_xxxx_xx__xxx_._x___x__xx___x__x____xx ? CheckBoxState.Off : CheckBoxState.On, Label = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x((Decode("UelJ^\u001Dc$;\u0006\u00012\u0011\u0007\u00165éìëÁóðÏßÜ", "t\u00ADÊ#")), 0, false), MarginBottom = 10 };
+			detailsLabel = new ___xx_____x_x_x__xx_x_ { Text = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x((Decode("×ëÒÈÜ\u009Bè¦¦½\u008D¬±\u0085\u0095\u008FZedOzTHpT+'7", "gtµ\u00010b\u0003tÐ")), 0, false), MarginLeft = 20, MarginBottom = 5 };
 			detailsEntry = new TextEntry { MultiLine = true, HeightRequest = 100, MarginLeft = 20 };
-			noteLabel = new WelreLio.DialogLabel { Wrap = WrapMode.Word, Text = Localizer.GetText(Decode(")\u0001\u0008îú¡ÅèÔÛÝË´\u008E\u00A0³³", ""), 0, false), MarginLeft = 20 };
+			noteLabel = new ___xx_____x_x_x__xx_x_ { Wrap = WrapMode.Word, Text = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode(")\u0001\u0008îú¡ÅèÔÛÝË´\u008E\u00A0³³", ""), 0, false), MarginLeft = 20 };
 
 			var idBox = new HBox { MarginLeft = 20 };
-			idCaptionLabel = new WelreLio.DialogLabel { Text = Localizer.GetText((Decode(":<:4=;N=4>7A\t", "ºG°û÷XPÉÖË2_\u0001$(\n")), 0, false) };
-			idLabel = new WelreLio.DialogLabel(id.ToString());
-			copyButton = new DialogButton(Localizer.GetText((Decode("¼sz`d3gDB@", "")), 0, false)){ MarginTop = WelreLio.Platform.NeedsButtonTopMargin ? 4 : 0 };
+			idCaptionLabel = new ___xx_____x_x_x__xx_x_ { Text = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x((Decode(":<:4=;N=4>7A\t", "ºG°û÷XPÉÖË2_\u0001$(\n")), 0, false) };
+			idLabel = new ___xx_____x_x_x__xx_x_(id.ToString());
+			copyButton = new _xxx__xxxx__xxxx_xx_xx__(__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x((Decode("¼sz`d3gDB@", "")), 0, false)){ MarginTop = _______x_xx__xx_x._xxx_xxxxxxxxx_x____xxxx ? 4 : 0 };
 			copyButton.Clicked += (sender, args) => Clipboard.SetText(id.ToString());
 			idBox.PackStart(idCaptionLabel);
 			idBox.PackStart(idLabel);
@@ -50,20 +50,20 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 			includeCheckBox.Toggled += OnIncludeToggled;
 			OnIncludeToggled(null, null);
 
-			Title = Localizer.GetText(Decode("\u008A¤¯\u008B\u0099Ü¬omwfxG_W]\u00055<:.", "¶´É\u009AÆ÷"), 0, false);
+			Title = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("\u008A¤¯\u008B\u0099Ü¬omwfxG_W]\u00055<:.", "¶´É\u009AÆ÷"), 0, false);
 			if (informational)
-				SetButtons(Localizer.GetText(Decode("M}drV\u0005`\\33/'(",
+				_x__x__x_x__xxx______x_x(__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("M}drV\u0005`\\33/'(",
 										"ìIjg\u0018¡"), 0, false), new string[0]);
 			else
-				SetButtons(Localizer.GetText(Decode("",
-											""), 0, false), new string[] { Localizer.GetText(Decode("°\u008Evd`7rB]A]1>",
+				_x__x__x_x__xxx______x_x(__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("",
+											""), 0, false), new string[] { __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("°\u008Evd`7rB]A]1>",
 											"õÓp»\u00A0yG;n"), 0, false) });
 			Content = box;
 			Width = 400;
 
 			CloseRequested += (sender, args) =>
 							  {
-								  if (String.IsNullOrEmpty(result))
+								  if (String.IsNullOrEmpty(__xx_xxxxxxx_xx__x_____))
 									  args.AllowClose = false;
 							  };
 		}
@@ -73,7 +73,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 			var on = includeCheckBox.State == CheckBoxState.On;
 			detailsEntry.Sensitive = on;
 			copyButton.Sensitive = on;
-			var color = on ? introLabel.TextColor : WelreLio.ThemeColors.DisabledText;
+			var color = on ? introLabel.TextColor : _x_x_____x____xx___xx_.____xxx_xx__x__x_x___;
 			detailsLabel.TextColor = color;
 			noteLabel.TextColor = color;
 			idCaptionLabel.TextColor = color;
@@ -82,7 +82,6 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
 		static string Decode(string s, string key)
 		{
-			if (key.Length < 4) return s;
 			var seed = (char)(key[0] + key[1] + key[2] + key[3]);
 			var chars = s.ToCharArray();
 
