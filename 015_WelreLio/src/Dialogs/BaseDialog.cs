@@ -180,28 +180,6 @@ namespace WelreLio.Dialogs
 			ReleaseResources();
 		}
 
-		/// <summary>Gap (BrainLinkingDialog calls it; declared nowhere on this base): the default button and the others, as
-		/// DialogBase.SetButtons makes them; the one chosen becomes Result and closes the dialog.</summary>
-		protected void AddButtons(string defaultLabel, string[] otherLabels)
-		{
-			DefaultButton = new Button(defaultLabel);
-			if (Platform.IsWindows || (Platform.IsMac && global::System.Environment.OSVersion.Version.Major >= 14))
-				DefaultButton.IsDefault = true;
-			AcceptAction = () => CloseWith(defaultLabel);
-			DefaultButton.Clicked += delegate { CloseWith(defaultLabel); };
-			foreach (var label in otherLabels) {
-				var button = new Button(label);
-				button.Clicked += delegate { CloseWith(label); };
-				ActionButtons.Add(button);
-			}
-		}
-
-		void CloseWith(string label)
-		{
-			Result = label;
-			Close();
-		}
-
 		public static void EqualizeWidths(IEnumerable<Widget> widgets)
 		{
 			var x = MinButtonWidth;

@@ -46,20 +46,20 @@ namespace WelreLio.Linking
             introLabel = new ThemedLabel()
             {
 				Wrap = WrapMode.Word,
-				Text = Localizer.GetText(Unscramble("\u0081¹\u00A0¶\u0092É¼\u0090\u008CkyfIRB^TN&.\u00067*\n\t8\u0012éìÄøÍÍÍÁß", ""), 0, false), 
+				Text = Localizer.Translate(Unscramble("\u0081¹\u00A0¶\u0092É¼\u0090\u008CkyfIRB^TN&.\u00067*\n\t8\u0012éìÄøÍÍÍÁß", ""), 0, false), 
 				MarginBottom = 10
 			};
 
             enableCheckBox = new ThemedCheckBox()
             {
                 State = LinkingPreferences.DisabledByDefault ? CheckBoxState.Off : CheckBoxState.On,
-                Label = Localizer.GetText(Unscramble("fXCWMh\u00141(+>\u001F\u0002\u0012áÀúñÄüÀåØª¯", "ª±üÉØZ§u\u008B8"), 0, false), 
+                Label = Localizer.Translate(Unscramble("fXCWMh\u00141(+>\u001F\u0002\u0012áÀúñÄüÀåØª¯", "ª±üÉØZ§u\u008B8"), 0, false), 
 				MarginBottom = 10
 			};
 
             descriptionLabel = new ThemedLabel()
             {
-                Text = Localizer.GetText(Unscramble("˜Ë Ê ýïËýîðîéìüüïãäÝÜÝÞÝïÏÐØìðÿ»ÖÁóîæÁÕÏÏçúî", "±H}aëtDã¸\u0090"), 0, false), 
+                Text = Localizer.Translate(Unscramble("˜Ë Ê ýïËýîðîéìüüïãäÝÜÝÞÝïÏÐØìðÿ»ÖÁóîæÁÕÏÏçúî", "±H}aëtDã¸\u0090"), 0, false), 
 				MarginLeft = 20, 
 				MarginBottom = 5
 			};
@@ -67,7 +67,7 @@ namespace WelreLio.Linking
             hintLabel = new ThemedLabel()
             {
                 Wrap = WrapMode.Word,
-                Text = Localizer.GetText(Unscramble("¡\u0099\u0080\u0096s&\\cmTD@M\t)(:", "²=ì\u0008@Ï\u008E¿"), 0, false),
+                Text = Localizer.Translate(Unscramble("¡\u0099\u0080\u0096s&\\cmTD@M\t)(:", "²=ì\u0008@Ï\u008E¿"), 0, false),
                 MarginLeft = 20
             };
 
@@ -78,12 +78,12 @@ namespace WelreLio.Linking
 
             idCaptionLabel = new ThemedLabel()
             {
-                Text = Localizer.GetText(Unscramble("®÷øÔßÛÛÝõÜãàãæãÒ±ò×ÐõÜgÁÐÙÒÍÏÃÑÉÔÚÉ×Ä×ÒÑÖÐÝ", ""), 0, false)
+                Text = Localizer.Translate(Unscramble("®÷øÔßÛÛÝõÜãàãæãÒ±ò×ÐõÜgÁÐÙÒÍÏÃÑÉÔÚÉ×Ä×ÒÑÖÐÝ", ""), 0, false)
 			};
 
             idValueLabel = new ThemedLabel(brainId.ToString());
 
-            copyButton = new ThemedButton(Localizer.GetText(Unscramble("", "\u001B\u0088¯}\u0099"), 0, false)) { MarginTop = Platform.IsGtk ? 4 : 0 };
+            copyButton = new ThemedButton(Localizer.Translate(Unscramble("", "\u001B\u0088¯}\u0099"), 0, false)) { MarginTop = Platform.IsGtk ? 4 : 0 };
 
             copyButton.Clicked += delegate(Object sender, EventArgs e) {
                 Clipboard.SetText(brainId.ToString());
@@ -104,12 +104,12 @@ namespace WelreLio.Linking
             OnEnableToggled(null, null);
 
 
-            Title = Localizer.GetText(Unscramble("Ù·¨¨¼¿Ó¸¿ÄÇ´ÙäÜåñåÅÂ", "û\r\u0083Ó"), 0, false);
+            Title = Localizer.Translate(Unscramble("Ù·¨¨¼¿Ó¸¿ÄÇ´ÙäÜåñåÅÂ", "û\r\u0083Ó"), 0, false);
 
             if (isNew) {
-                AddButtons(Localizer.GetText(Unscramble("eU\\ZNm\u00184++\u0007\u001F\0", "°ö\u0001w\u0017ø·[J1\u001B"), 0, false), Array.Empty<string>());
+                AddButtons(Localizer.Translate(Unscramble("eU\\ZNm\u00184++\u0007\u001F\0", "°ö\u0001w\u0017ø·[J1\u001B"), 0, false), Array.Empty<string>());
             } else {
-                AddButtons(Localizer.GetText(Unscramble("×®©©±´¸¼¾«ÌÚá¼¯®", "×í+Â\u0008é"), 0, false), new string[] { Localizer.GetText(Unscramble("¦\u0098\u0083\u0097r)\\poWKCL", "\u0097ËU+7\u0003"), 0, false) });
+                AddButtons(Localizer.Translate(Unscramble("×®©©±´¸¼¾«ÌÚá¼¯®", "×í+Â\u0008é"), 0, false), new string[] { Localizer.Translate(Unscramble("¦\u0098\u0083\u0097r)\\poWKCL", "\u0097ËU+7\u0003"), 0, false) });
             }
 
 		    Content = layout;
@@ -137,7 +137,7 @@ namespace WelreLio.Linking
 
 		void OnCloseRequested(Object sender, CloseRequestedEventArgs args)
 		{
-			if (String.IsNullOrEmpty(Result))
+			if (String.IsNullOrEmpty(SelectedCommand))
 			{
 				args.AllowClose = false;
 			}
