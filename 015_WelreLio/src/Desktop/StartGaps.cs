@@ -436,7 +436,7 @@ namespace WelreLio.Desktop {
         public void Handle(RefreshCommand command) => lastCommand = command;
     }
 
-    public class ProgressWindow : WelreLio.Views.ProgressWindow {
+    public class ProgressWindow : WelreLio.__x_x__xxx_x_______xxx_._xx_x_xxxx_xx__x__xx_xx_ {
         public ProgressWindow(string message) : base(message) {
         }
 
