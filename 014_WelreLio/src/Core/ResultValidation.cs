@@ -1,4 +1,3 @@
-using System;
 using WelreLio.Core;
 
 namespace WelreLio.Core;

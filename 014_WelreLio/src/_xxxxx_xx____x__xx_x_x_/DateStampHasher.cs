@@ -14,8 +14,8 @@ public sealed class DateStampHasher
         string characters = Decode("=#!+\u0016\u001E\u0004\u000Ct||`dV^F", ")n\u007FñX\u0007");
         for (int number = 5425; number > 4000; number -= 329)
         {
-            builder.Append(number.ToString());
-            builder.Append(characters[index]);
+            _ = builder.Append(number.ToString());
+            _ = builder.Append(characters[index]);
             index++;
         }
 
@@ -23,7 +23,7 @@ public sealed class DateStampHasher
     }
 
 
-    public bool Verify(DateTime date, int number, WelreLio.Storage.Model.SourceOrigin kind,
+    public bool Verify(DateTime date, int number, WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xxx_x_xxx_xx_xx_____x__ kind,
         string hash)
     {
         if (ComputeHash(date, number, kind) == hash)
@@ -34,7 +34,7 @@ public sealed class DateStampHasher
     }
 
 
-    public string ComputeHash(DateTime date, int number, WelreLio.Storage.Model.SourceOrigin kind)
+    public string ComputeHash(DateTime date, int number, WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xxx_x_xxx_xx_xx_____x__ kind)
         => ComputeHash($"{date.ToBinary()}{number}{(int)kind}");
 
 
@@ -47,7 +47,7 @@ public sealed class DateStampHasher
         System.Security.Cryptography.SHA256Managed sha = new();
         System.Text.StringBuilder builder = new();
         foreach (byte value in sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(text), 0, System.Text.Encoding.UTF8.GetByteCount(text)))
-            builder.Append(value.ToString(Decode("¾ÿ", "\u0019þ¯þß\u0095ÚÜí@/%ä")));
+            _ = builder.Append(value.ToString(Decode("¾ÿ", "\u0019þ¯þß\u0095ÚÜí@/%ä")));
         return builder.ToString();
     }
 
