@@ -60,7 +60,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
         /// </summary>
         /// <value>Welrelio visibility.</value>
         [JsonProperty("BrainVisibility")]
-        public WelreLio.Core.Model.BrainVisibility BrainVisibility
+        public __xx_xx_x___xxxx__x_x_ BrainVisibility
         {
             get;
             set;
@@ -71,7 +71,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
         /// </summary>
         /// <value>The setting for embedding linked web pages.</value>
         [JsonProperty("EmbedLinkedWebPages")]
-        public WelreLio.Core.Brains.EmbedLinkedWebPagesMode EmbedLinkedWebPages
+        public __x___xxxx_xxx_____x_x__ EmbedLinkedWebPages
         {
             get;
             set;
@@ -92,18 +92,18 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
         /// Updates this instance.
         /// </summary>
         /// <param name="type">The type to update with.</param>
-        public void Update(WelreLio.Core.Brain type)
+        public void Update(_xxx_x_xx__x_xx______xx_ type)
         {
             if (type == null)
             {
                 return;
             }
-            Name = type.Name;
-            HomeThoughtId = type.HomeThoughtId;
-            ThumbnailDate = type.ThumbnailDate;
-            BrainVisibility = type.Visibility;
-            EmbedLinkedWebPages = type.EmbedLinkedWebPages;
-            HideTagsInPlex = type.HideTagsInPlex;
+            Name = type._x_xxxxxxxxx____x_xxx_x_;
+            HomeThoughtId = type.__x__x_xxxxxx_xxx_xxx_x_;
+            ThumbnailDate = type._x__x_xxxxx_x_x___x_xx_;
+            BrainVisibility = type._x_xxxxx_x_x_xx_xx_x__;
+            EmbedLinkedWebPages = type._x___xxxxx_xxx____x_____;
+            HideTagsInPlex = type._xxxx_x__xx_xx__xx__xxx;
         }
 
         /// <summary>
@@ -112,7 +112,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
         /// <param name="id">The identifier.</param>
         /// <param name="type">The type.</param>
         /// <returns></returns>
-        public static ThoughtType Create(Guid id, WelreLio.Core.Brain type)
+        public static ThoughtType Create(Guid id, _xxx_x_xx__x_xx______xx_ type)
         {
             var e = new ThoughtType
             {
