@@ -34,15 +34,15 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         public string ____x_xx_x_x__xxxx_xx { get; }
         public Guid _xx_x__xxx_x_x_xx_x_ { get; }
         public Version ____xxx_xx__xx____x____x { get; }
-        public WelreLio.Core.ClientKind __xx__xx_x__x______x__ { get; }
-        public WelreLio.Core.Model.ClientPlatform _x__xx__x__xxx_xxx_x__x_ { get; }
+        public ___x_xx_x___xxx_x__xxxx_.__x__x_xxxxx_xxx_x_x_xxx __xx__xx_x__x______x__ { get; }
+        public ___x_xx_x___xxx_x__xxxx_._x____x___xx__x_x__xx_x _x__xx__x__xxx_xxx_x__x_ { get; }
         public Version ___xx_x__xx_x_x__xx___ { get; }
         public string _x_xxxx___x_x____xx__x { get; }
         public bool _x_x__xxx_x__x_x______x_ { get; }
-        public bool __xxx_xx__x___x__xx__x_ => _x__xx__x__xxx_xxx_x__x_ == WelreLio.Core.Model.ClientPlatform.Android || _x__xx__x__xxx_xxx_x__x_ == WelreLio.Core.Model.ClientPlatform.Ios;
+        public bool __xxx_xx__x___x__xx__x_ => _x__xx__x__xxx_xxx_x__x_ == ___x_xx_x___xxx_x__xxxx_._x____x___xx__x_x__xx_x.Android || _x__xx__x__xxx_xxx_x__x_ == ___x_xx_x___xxx_x__xxxx_._x____x___xx__x_x__xx_x.Ios;
 
         private __xxxxxx_x_x_x_x__xx_x__(string name, Guid id, Version version,
-            WelreLio.Core.ClientKind platform, WelreLio.Core.Model.ClientPlatform deviceKind,
+            ___x_xx_x___xxx_x__xxxx_.__x__x_xxxxx_xxx_x_x_xxx platform, ___x_xx_x___xxx_x__xxxx_._x____x___xx__x_x__xx_x deviceKind,
             Version osVersion, string description, bool flag)
         {
             ____x_xx_x_x__xxxx_xx = name;
@@ -56,10 +56,10 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         }
 
         public static __xxxxxx_x_x_x_x__xx_x__ __x__xx__x__xxx_x_xx_x_(string name,
-            Version version, WelreLio.Core.ClientKind platform, WelreLio.Core.Model.ClientPlatform deviceKind,
+            Version version, ___x_xx_x___xxx_x__xxxx_.__x__x_xxxxx_xxx_x_x_xxx platform, ___x_xx_x___xxx_x__xxxx_._x____x___xx__x_x__xx_x deviceKind,
             Version osVersion, string description, bool flag)
         {
-            Guid id = WelreLio.Sys.GuidUtility.Create(IdNamespace, name);
+            Guid id = WelreLio._xx_x__x__x_x__x_x_xx.____xxx__xx_x__x__x_x_xx.__x__xxx__x__x_x_x_xxxx(IdNamespace, name);
 
             return new __xxxxxx_x_x_x_x__xx_x__(name, id, version,
                 platform, deviceKind, osVersion, description, flag);
