@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using WelreLio.DataExchange.Common;
-using SyncAccessor = WelreLio.Core.Model.AccessType;
 
 namespace WelreLio.DataExchange.Sync
 {

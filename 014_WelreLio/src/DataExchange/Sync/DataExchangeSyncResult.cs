@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using WelreLio.DataExchange.Common;
-using SyncAccessor = WelreLio.Core.Model.AccessType;
 
 namespace WelreLio.DataExchange.Sync
 {
