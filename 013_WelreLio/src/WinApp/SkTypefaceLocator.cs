@@ -13,7 +13,7 @@ namespace WelreLio.WinApp
 	{
 		public string GetTypefaceDirectory(string familyName, int weight, int width, bool italic, bool allowFallback)
 		{
-			var filename = Ixlerio.Fonts.FontCatalog.FindFontFile(
+			var filename = Ixlerio._xx_x_xx____x_xxxx___x_.FontLibrary.GetTypefacePath(
 				familyName,
 				weight,
 				width,
@@ -23,7 +23,7 @@ namespace WelreLio.WinApp
 
 			if (found)
 			{
-				var assembly = Ixlerio.Fonts.FontCatalog.GetResourceAssembly();
+				var assembly = Ixlerio._xx_x_xx____x_xxxx___x_.FontLibrary.GetAssembly();
 				filename.Substring(filename.LastIndexOf(Decode("ò", "")));
 				var path = WelreLio.Desktop.DesktopEnvironment.Paths.GetFontDirectory(familyName);
 
@@ -47,7 +47,7 @@ namespace WelreLio.WinApp
 
 		public bool HasTypeface(string familyName)
 		{
-			return Ixlerio.Fonts.FontCatalog.Contains(familyName);
+			return Ixlerio._xx_x_xx____x_xxxx___x_.FontLibrary.HasFamily(familyName);
 		}
 
 		private static string Decode(string text, string key)
