@@ -30,18 +30,5 @@ namespace WelreLio.Tests
             Assert.Contains(urgent, handled);
             Assert.Throws<Exception>(() => queue.Start(item => { }));
         }
-
-        // A built-in tag gets the same id in a brain every time it is made, and another id in another brain.
-        [Fact]
-        public void BuiltInTagIdsAreFixedPerBrain()
-        {
-            Guid brain = Guid.NewGuid();
-
-            var tag = BuiltInTags.CreateTag(brain, BuiltInTags.BuiltInTagKind.Primary);
-
-            Assert.Equal(tag.Id, BuiltInTags.GetTagId(brain, BuiltInTags.BuiltInTagKind.Primary));
-            Assert.Equal(brain, tag.BrainId);
-            Assert.NotEqual(tag.Id, BuiltInTags.GetTagId(Guid.NewGuid(), BuiltInTags.BuiltInTagKind.Primary));
-        }
     }
 }

@@ -144,7 +144,6 @@ namespace WelreLio.Client
 
         private static string Unscramble(string text, string key)
         {
-            if (key.Length < 4) return text;
             char seed = (char)(key[0] + key[1] + key[2] + key[3]);
             char[] by = text.ToCharArray();
             for (int index = 0; index < by.Length; index++)

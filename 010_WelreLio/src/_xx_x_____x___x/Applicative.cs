@@ -19,33 +19,8 @@ namespace WelreLio._xx_x_____x___x
 		Cancelled = 3
 	}
 
-	public enum SyncStage
-	{
-		[UmbraPreserve]
-		Undefined = 0,
-		[UmbraPreserve]
-		Pending = 1,
-		[UmbraPreserve]
-		Negotiating = 2,
-		[UmbraPreserve]
-		CreatingLocalDelta = 3,
-		[UmbraPreserve]
-		UploadingLocalDelta = 4,
-		[UmbraPreserve]
-		WaitingForRemoteDelta = 5,
-		[UmbraPreserve]
-		DownloadingRemoteDelta = 6,
-		[UmbraPreserve]
-		MergingLocally = 7,
-		[UmbraPreserve]
-		WaitingForRemoteMerge = 8,
-		[UmbraPreserve]
-		CommittingSyncPoints = 9,
-		[UmbraPreserve]
-		Finalizing = 10,
-		[UmbraPreserve]
-		Finished = 11
-	}
+	// SyncStage (Undefined = 0 ... Finished = 11) stood here, the same enum member for member as SyncPhase of
+	// Client/ClientEnums.cs, which is built; no file reads either, so that one stays.
 
 	public enum TransferDirection
 	{

@@ -1,5 +1,5 @@
-// Gaps: the names of this namespace that 015's DistribHelpers.cs (crash reports, icons, links) and the
-// client platform flags (_xxx__xx_x_xxx_x__xxx_x_.cs) use and that stand nowhere in the tree; written
+// Gaps: the names of this namespace that 015's DistribHelpers.cs (crash reports, icons, links) uses
+// and that stand nowhere in the tree; written
 // from those callers (their readable twin Desktop/DesktopUtil.cs names them IconInfo, WebLinks,
 // FileTypes, Enums.LocationType, Enums.IconSource), with only the members they call.
 using System;
@@ -20,12 +20,6 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_
     {
         Embedded,
         File,
-    }
-
-    /// <summary>The role of the running client (the platform flags file names it; ClientMigrationManager asks for Primary).</summary>
-    public enum __x_xxx_x_x_x___x_x___
-    {
-        Primary,
     }
 }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_;
-using ___x_x_xxx____xxx__x_xx = WelreLio.Core.Model.ClientPlatform; // join: the client platform enum is built under its readable name
 namespace WelreLio.___xx_x_x_x_x__xx____x__
 {
 	public sealed class _xxx__xx_x_xxx_x__xxx_x_
@@ -63,7 +62,6 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
 
 		private static string Decode(string text, string key)
 		{
-			if (key.Length < 4) return text;
 			char c = (char)((int)key[0] + (int)key[1] + (int)key[2] + (int)key[3]);
 			char[] array = text.ToCharArray();
 			for (int i = 0; i < array.Length; i++)
@@ -118,7 +116,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
 
         public static _xxx__xx_x_xxx_x__xxx_x_ _x_x_x__xx_xx_____x_xxxx(string name, Version appVersion, __x_xxx_x_x_x___x_x___ platform, ___x_x_xxx____xxx__x_xx deviceType, Version osVersion, string description)
         {
-            Guid id = WelreLio.Sys.GuidUtility.Create(NamespaceId, name);
+            Guid id = _xxxxxx__xx__xx_xxxxxx.__xx_____xxx____xxxxx.__x_____xx_x_x____xx_x(NamespaceId, name);
             return new _xxx__xx_x_xxx_x__xxx_x_(name, id, appVersion, platform, deviceType, osVersion, description);
         }
     }

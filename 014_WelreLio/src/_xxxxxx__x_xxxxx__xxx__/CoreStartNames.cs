@@ -57,14 +57,14 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     }
 
     // the app's description (005 MacMain.CreateAppInfo builds it); the platform flags that the UI's files read here
-    // hand on to the built app description ___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_, which holds them
+    // hand on to the built app description ____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x, which holds them
     public class _x_x__xx_xxx_x__x__x_xxx
     {
         // macOS (the ⌘ symbols and the application-wide main menu depend on it)
-        public static bool _x_x___xx__x_xxx_____x_ => WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.____xx__x_xxxx_xx__x;
+        public static bool _x_x___xx__x_xxx_____x_ => WelreLio.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x._x_x__xx_____x____xxxxx_;
 
         // Windows
-        public static bool ______xx________x__xx__ => WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.___x__xx____xxxx_____x_x;
+        public static bool ______xx________x__xx__ => WelreLio.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x._______x_x_xx___xxx_x_x;
 
         // what 005 MacMain.CreateAppInfo hands the factory below: the app's name and version, its client kind and
         // interface, the system's version and description, and a last flag (its readable twin MacPlatformRegistration.cs

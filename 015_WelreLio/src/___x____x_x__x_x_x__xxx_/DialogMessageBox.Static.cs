@@ -14,7 +14,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         public void SetButtons(string defaultLabel, params string[] otherLabels)
         {
             _x__xx__xx___xx__xxxx_x_ = new WelreLio.Widgets.StyledButton(defaultLabel);
-            if (WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.___x__xx____xxxx_____x_x || (WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.____xx__x_xxxx_xx__x && System.Environment.OSVersion.Version.Major >= 14)) _x__xx__xx___xx__xxxx_x_.IsDefault = true;
+            if (WelreLio.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x._______x_x_xx___xxx_x_x || (WelreLio.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x._x_x__xx_____x____xxxxx_ && System.Environment.OSVersion.Version.Major >= 14)) _x__xx__xx___xx__xxxx_x_.IsDefault = true;
             ___xxx_x_xxx_x_x_x_xxxxx = () =>
             {
                 CloseWithResult(_x__xx__xx___xx__xxxx_x_.Label);

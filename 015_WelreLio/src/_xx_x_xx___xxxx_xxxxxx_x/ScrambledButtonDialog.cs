@@ -18,7 +18,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             _x__xx__xx___xx__xxxx_x_ = new ______x_xx____x__x__xx_(label);
 #pragma warning disable CS0429
-            if (___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.___x__xx____xxxx_____x_x || (___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.____xx__x_xxxx_xx__x && Environment.OSVersion.Version.Major >= 14))
+            if (WelreLio.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x._______x_x_xx___xxx_x_x || (WelreLio.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x._x_x__xx_____x____xxxxx_ && Environment.OSVersion.Version.Major >= 14))
                 _x__xx__xx___xx__xxxx_x_.IsDefault = true;
 #pragma warning restore CS0429
             _x__xx__xx___xx__xxxx_x_.Clicked += delegate { onOk(); };

@@ -192,8 +192,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             this._x__xx__xx___xx__xxxx_x_,
           }));
 
-        if (___xx_x_x_x_x__xx____x__.
-               _xxx__xx_x_xxx_x__xxx_x_.___x__xx____xxxx_____x_x) {
+        if (____x___xxxxx_x_xx_xxxx.
+               ___x_xx___xxxxxxx_xxx__x._______x_x_xx___xxx_x_x) {
           endButtons.
             PackStart(this._x__xx__xx___xx__xxxx_x_);
         }
@@ -202,8 +202,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
           endButtons.PackStart(button);
         }
 
-        if (___xx_x_x_x_x__xx____x__.
-              _xxx__xx_x_xxx_x__xxx_x_.____xx__x_xxxx_xx__x) {
+        if (____x___xxxxx_x_xx_xxxx.
+              ___x_xx___xxxxxxx_xxx__x._x_x__xx_____x____xxxxx_) {
           endButtons.
             PackStart(this._x__xx__xx___xx__xxxx_x_);
         }
